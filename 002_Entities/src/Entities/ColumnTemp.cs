@@ -1,0 +1,52 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Entities.Annotations;
+
+namespace Entities
+{
+    /// <summary>
+    /// Grid row holder; only Selected raises change notification, so edits to the four column
+    /// strings do not refresh bound views.
+    /// </summary>
+    public class ColumnTemp : INotifyPropertyChanged
+    {
+        public ColumnTemp()
+        {
+        }
+
+        public string ColumnT { get; set; }
+        public string ColumnDate { get; set; }
+        public string ColumnInt { get; set; }
+        public string ColumnState { get; set; }
+
+        private bool _isSelected;
+        public bool Selected
+        {
+            // Notifies on every assignment, including setting the same value again.
+            set
+            {
+                _isSelected = value;
+                NotifyPropertyChanged("Selected");
+            }
+            get
+            {
+                return _isSelected;
+            }
+        }
+
+        //property changed event implementation
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        [NotifyPropertyChangedInvocator]
+        protected virtual void NotifyPropertyChanged(string propertyName)
+        {
+            // Copying the handler to a local first means a subscriber removed on another thread
+            // between the null check and the call cannot cause a null invocation.
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}

@@ -1,0 +1,270 @@
+using System;
+
+namespace Entities
+{
+    /// <summary>    ///商品编码Entity类    /// </summary>
+    public class CommodityCode
+    {
+        private string _cmcode_ID;
+        public string cmcode_ID
+        {
+            get
+            {
+                return _cmcode_ID;
+            }
+            set
+            {
+                _cmcode_ID = value;
+            }
+        }
+
+        private string _cmcode;
+        public string cmcode
+        {
+            get
+            {
+                return _cmcode;
+            }
+            set
+            {
+                _cmcode = value;
+            }
+        }
+
+        private string _cmname;
+        public string cmname
+        {
+            get
+            {
+                return _cmname;
+            }
+            set
+            {
+                _cmname = value;
+            }
+        }
+
+        private string _cmunit;
+        public string cmunit
+        {
+            get
+            {
+                return _cmunit;
+            }
+            set
+            {
+                _cmunit = value;
+            }
+        }
+
+        /// <summary>
+        /// The three decimal amounts default to 0 when unset, so an unfilled rate or allowance
+        /// cannot be told apart from a real zero.
+        /// </summary>
+        private decimal _cjdl;
+        public decimal cjdl
+        {
+            get
+            {
+                return _cjdl;
+            }
+            set
+            {
+                _cjdl = value;
+            }
+        }
+
+        private decimal _clde;
+        public decimal clde
+        {
+            get
+            {
+                return _clde;
+            }
+            set
+            {
+                _clde = value;
+            }
+        }
+
+        private decimal _cmtsl;
+        public decimal cmtsl
+        {
+            get
+            {
+                return _cmtsl;
+            }
+            set
+            {
+                _cmtsl = value;
+            }
+        }
+
+        private string _splb;
+        public string splb
+        {
+            get
+            {
+                return _splb;
+            }
+            set
+            {
+                _splb = value;
+            }
+        }
+
+        private string _zssl_set;
+        public string zssl_set
+        {
+            get
+            {
+                return _zssl_set;
+            }
+            set
+            {
+                _zssl_set = value;
+            }
+        }
+
+        /// <summary>
+        /// The flags are strings, not bools, so any value is accepted. Readers should not assume
+        /// only two states.
+        /// </summary>
+        private string _bcflag;
+        public string bcflag
+        {
+            get
+            {
+                return _bcflag;
+            }
+            set
+            {
+                _bcflag = value;
+            }
+        }
+
+        private string _tsflag;
+        public string tsflag
+        {
+            get
+            {
+                return _tsflag;
+            }
+            set
+            {
+                _tsflag = value;
+            }
+        }
+
+        private string _flag;
+        public string flag
+        {
+            get
+            {
+                return _flag;
+            }
+            set
+            {
+                _flag = value;
+            }
+        }
+
+        /// <summary>
+        /// DateTime is a value type, so an unset st_date or end_date holds DateTime.MinValue rather
+        /// than null. The setters do not require st_date to come before end_date.
+        /// </summary>
+        private DateTime _st_date;
+        public DateTime st_date
+        {
+            get
+            {
+                return _st_date;
+            }
+            set
+            {
+                _st_date = value;
+            }
+        }
+
+        private DateTime _end_date;
+        public DateTime end_date
+        {
+            get
+            {
+                return _end_date;
+            }
+            set
+            {
+                _end_date = value;
+            }
+        }
+
+        private string _cmsz;
+        public string cmsz
+        {
+            get
+            {
+                return _cmsz;
+            }
+            set
+            {
+                _cmsz = value;
+            }
+        }
+
+        private string _dwcode;
+        public string dwcode
+        {
+            get
+            {
+                return _dwcode;
+            }
+            set
+            {
+                _dwcode = value;
+            }
+        }
+
+        /// <summary>
+        /// This is a separate field from cmname, and nothing here keeps the two in step.
+        /// </summary>
+        private string _name;
+        public string name
+        {
+            get
+            {
+                return _name;
+            }
+            set
+            {
+                _name = value;
+            }
+        }
+
+        private string _stdflag;
+        public string stdflag
+        {
+            get
+            {
+                return _stdflag;
+            }
+            set
+            {
+                _stdflag = value;
+            }
+        }
+
+        private string _dwflag;
+        public string dwflag
+        {
+            get
+            {
+                return _dwflag;
+            }
+            set
+            {
+                _dwflag = value;
+            }
+        }
+    }
+}

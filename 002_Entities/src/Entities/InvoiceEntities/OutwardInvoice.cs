@@ -1,0 +1,58 @@
+using System;
+
+namespace Entities.InvoiceEntities
+{
+    /// <summary>
+    /// Only inv_no raises a change notification; every other property here is a plain field write,
+    /// so a bound screen shows the other values only as they were when it bound.
+    /// </summary>
+    public class OutwardInvoice: ParentClass
+    {
+        
+        private string _inv_no;
+        public string InvoiceId { get { return _InvoiceId; } set { _InvoiceId = value; } }
+        private string _InvoiceId;
+        public DateTime? InvoiceDate { get { return _InvoiceDate; } set { _InvoiceDate = value; } }
+        private DateTime? _InvoiceDate;
+        /// <summary>
+        /// The notification name is the literal "inv_no" and must match the property name exactly,
+        /// or bound controls will not refresh when it is renamed.
+        /// </summary>
+        public string inv_no { get { return _inv_no; } set { _inv_no = value; NotifyPropertyChanged("inv_no"); } }
+        public string DeliveryNo { get { return _DeliveryNo; } set { _DeliveryNo = value; } }
+        private string _DeliveryNo;
+        /// <summary>
+        /// TotalAmount and BillAmount are set independently; nothing in this class keeps one in
+        /// step with the other.
+        /// </summary>
+        public decimal TotalAmount { get { return _TotalAmount; } set { _TotalAmount = value; } }
+        private decimal _TotalAmount;
+        public string ContractNo { get { return _ContractNo; } set { _ContractNo = value; } }
+        private string _ContractNo;
+        public string OrderNo { get { return _OrderNo; } set { _OrderNo = value; } }
+        private string _OrderNo;
+        public decimal BillAmount { get { return _BillAmount; } set { _BillAmount = value; } }
+        private decimal _BillAmount;
+        public string ClientName { get { return _ClientName; } set { _ClientName = value; } }
+        private string _ClientName;
+        public string zygname { get { return _zygname; } set { _zygname = value; } }
+        private string _zygname;
+        public string Status { get { return _Status; } set { _Status = value; } }
+        private string _Status;
+        public string note { get { return _note; } set { _note = value; } }
+        private string _note;
+        public DateTime? lj_date { get { return _lj_date; } set { _lj_date = value; } }
+        private DateTime? _lj_date;
+        /// <summary>
+        /// AddTime and UpdateTime are stored as text, not DateTime, so this class does no parsing
+        /// or date validation.
+        /// </summary>
+        public string AddTime { get { return _AddTime; } set { _AddTime = value; } }
+        private string _AddTime;
+        public string UpdateTime { get { return _UpdateTime; } set { _UpdateTime = value; } }
+        private string _UpdateTime;
+        public string ReconciliationNo { get { return _ReconciliationNo; } set { _ReconciliationNo = value; } }
+        private string _ReconciliationNo;
+
+    }
+}

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace Entities.InvoiceEntities
+{
+    public class VatInvoice : ParentClass
+    {
+        #region VatInvoice
+        ObservableCollection<VatInvoice> _VatInvoiceDz;
+        /// <summary>
+        /// Raises a change only when the whole collection is replaced. Adding or removing items is
+        /// reported by the ObservableCollection itself.
+        /// </summary>
+        public ObservableCollection<VatInvoice> VatInvoiceDz { get { return _VatInvoiceDz; } set { _VatInvoiceDz = value; NotifyPropertyChanged("VatInvoiceDz"); } }
+
+        string _fpcode_ID;
+        public string fpcode_ID { get { return _fpcode_ID; } set { _fpcode_ID = value; } }
+        string _InvoiceNumber;
+        public string InvoiceNumber { get { return _InvoiceNumber; } set { _InvoiceNumber = value; } }
+        string _InvoiceCode;
+        public string InvoiceCode { get { return _InvoiceCode; } set { _InvoiceCode = value; } }
+        decimal _Amount;
+        public decimal Amount { get { return _Amount; } set { _Amount = value; } }
+        decimal _TaxRate;
+        public decimal TaxRate { get { return _TaxRate; } set { _TaxRate = value; } }
+        decimal _TaxAmount;
+        public decimal TaxAmount { get { return _TaxAmount; } set { _TaxAmount = value; } }
+        string _SellerTaxId;
+        public string SellerTaxId { get { return _SellerTaxId; } set { _SellerTaxId = value; } }
+        string _BuyerTaxId;
+        public string BuyerTaxId { get { return _BuyerTaxId; } set { _BuyerTaxId = value; } }
+        DateTime _IssueDate;
+        public DateTime IssueDate { get { return _IssueDate; } set { _IssueDate = value; } }
+        decimal _PaidTaxAmount;
+        public decimal PaidTaxAmount { get { return _PaidTaxAmount; } set { _PaidTaxAmount = value; } }
+        string _nx_flag;
+        public string nx_flag { get { return _nx_flag; } set { _nx_flag = value; } }
+        DateTime _readin_da;
+        public DateTime readin_da { get { return _readin_da; } set { _readin_da = value; } }
+        string _note;
+        public string note { get { return _note; } set { _note = value; } }
+        string _pp_flag;
+        public string pp_flag { get { return _pp_flag; } set { _pp_flag = value; } }
+        string _flag1;
+        public string flag1 { get { return _flag1; } set { _flag1 = value; } }
+        bool _flag2;
+        public bool flag2 { get { return _flag2; } set { _flag2 = value; } }
+        string _Specification;
+        public string Specification { get { return _Specification; } set { _Specification = value; } }
+        string _DataSource;
+        public string DataSource { get { return _DataSource; } set { _DataSource = value; } }
+        /// <summary>
+        /// Read-only display text derived from DataSource. It raises no change of its own, so a
+        /// view bound to it is not told when DataSource changes.
+        /// </summary>
+        public string sjlyText
+        {
+            get
+            {
+                // Only the exact strings "0" and "1" are mapped. Null, other codes and padded
+                // values such as " 0" all fall through to an empty string.
+                if (DataSource == "0") { return "手工"; }
+                if (DataSource == "1") { return "导入"; }
+                return "";
+            }
+        }
+        string _AddTime;
+        public string AddTime { get { return _AddTime; } set { _AddTime = value; } }
+        string _UpdateTime;
+        public string UpdateTime { get { return _UpdateTime; } set { _UpdateTime = value; } }
+        string _CertificationFlag;
+        public string CertificationFlag { get { return _CertificationFlag; } set { _CertificationFlag = value; } }
+        string _CertificationDate;
+        public string CertificationDate { get { return _CertificationDate; } set { _CertificationDate = value; } }
+        string _PurchaseFlag;
+        public string PurchaseFlag { get { return _PurchaseFlag; } set { _PurchaseFlag = value; } }
+        string _SellerShortName;
+        public string SellerShortName { get { return _SellerShortName; } set { _SellerShortName = value; } }
+        string _TaxItemCode;
+        public string TaxItemCode { get { return _TaxItemCode; } set { _TaxItemCode = value; } }
+        string _GoodsName;
+        public string GoodsName { get { return _GoodsName; } set { _GoodsName = value; } }
+        string _Unit;
+        public string Unit { get { return _Unit; } set { _Unit = value; } }
+        string _Quantity;
+        public string Quantity { get { return _Quantity; } set { _Quantity = value; } }
+        decimal _VerifiedQuantity;
+        public decimal VerifiedQuantity { get { return _VerifiedQuantity; } set { _VerifiedQuantity = value; } }
+        string _UnitPrice;
+        public string UnitPrice { get { return _UnitPrice; } set { _UnitPrice = value; } }
+        DateTime _PurchaseDate;
+        public DateTime PurchaseDate { get { return _PurchaseDate; } set { _PurchaseDate = value; } }
+        string _PurchaseMonth;
+        public string PurchaseMonth { get { return _PurchaseMonth; } set { _PurchaseMonth = value; } }
+        string _ProductCode;
+        public string ProductCode { get { return _ProductCode; } set { _ProductCode = value; } }
+        string _DetailListFlag;
+        public string DetailListFlag { get { return _DetailListFlag; } set { _DetailListFlag = value; } }
+        string _details;
+        public string details { get { return _details; } set { _details = value; } }
+
+
+        string _Cpname;
+        public string Cpname { get { return _Cpname; } set { _Cpname = value; } }
+        string _TaxpayerRegNo;
+        public string TaxpayerRegNo { get { return _TaxpayerRegNo; } set { _TaxpayerRegNo = value; } }
+        string _AddressAndtel;
+        public string AddressAndtel { get { return _AddressAndtel; } set { _AddressAndtel = value; } }
+        string _BankAndbank_no;
+        public string BankAndbank_no { get { return _BankAndbank_no; } set { _BankAndbank_no = value; } }
+        /// <summary>
+        /// The buyer fields and the two amount text fields from here on raise change notifications
+        /// on set. The plain properties above do not, so a bound view will not refresh when those
+        /// are assigned in code.
+        /// </summary>
+        string _Gf_khname; public string Gf_khname
+        { get { return _Gf_khname; } set { _Gf_khname = value; this.NotifyPropertyChanged("Gf_khname"); } }
+        string _TaxpayerNo; public string TaxpayerNo
+        { get { return _TaxpayerNo; } set { _TaxpayerNo = value; this.NotifyPropertyChanged("Gf_nsrdj_no"); } }
+        string _Gf_addressAndtel; public string Gf_addressAndtel
+        { get { return _Gf_addressAndtel; } set { _Gf_addressAndtel = value; this.NotifyPropertyChanged("Gf_addressAndtel"); } }
+        string _Gf_bankAndbank_no; public string Gf_bankAndbank_no
+        { get { return _Gf_bankAndbank_no; } set { _Gf_bankAndbank_no = value; this.NotifyPropertyChanged("Gf_bankAndbank_no"); } }
+        string _JsheToLower; public string JsheToLower
+        { get { return _JsheToLower; } set { _JsheToLower = value; this.NotifyPropertyChanged("JsheToLower"); } }
+        string _JshjToUpper; public string JshjToUpper
+        { get { return _JshjToUpper; } set { _JshjToUpper = value; this.NotifyPropertyChanged("JshjToUpper"); } }
+        /// <summary>
+        /// Read-only display text for TaxRate. Like sjlyText, it is not refreshed by a change
+        /// notification when TaxRate is set.
+        /// </summary>
+        public string slText
+        {
+            get
+            {
+                // A zero rate shows as empty text, so on screen a 0 rate looks the same as a rate
+                // never set. Non-zero rates use decimal.ToString with the current culture, so the
+                // separator and trailing zeros follow the stored value, e.g. 0.130 stays "0.130".
+                if (TaxRate != 0) return TaxRate.ToString();
+                return "";
+            }
+        }
+        /// <summary>
+        /// Computed on every read from Amount and PaidTaxAmount and never stored, so it always
+        /// reflects their current values.
+        /// </summary>
+        public decimal NetTaxAmount
+        {
+            get
+            {
+                // Amount minus PaidTaxAmount, floored at zero. For example, 100 - 30 gives 70,
+                // while 30 - 100 gives 0 rather than -70.
+                decimal _NetTaxAmount = Amount - PaidTaxAmount;
+                if (_NetTaxAmount >= 0)
+                    return _NetTaxAmount;
+                return 0;
+            }
+        }
+        #endregion VatInvoice
+    }
+}

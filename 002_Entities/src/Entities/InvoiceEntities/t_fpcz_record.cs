@@ -1,0 +1,118 @@
+namespace Entities.InvoiceEntities
+{
+    /// <summary>
+    /// One logged run of fetching invoices for a period, as stored and read by the invoice handling
+    /// side. Plain get/set pairs only: nothing here validates or converts.
+    /// </summary>
+    public class t_fpcz_record
+    {
+        /// <summary>
+        /// Dates are kept as strings, so their format is whatever the writer supplied; no parsing
+        /// or range check happens here.
+        /// </summary>
+        private string _updateTime;     //最后更新时间 
+
+        private string _startDate;     //开始日期
+
+        private string _endDate;     //结束日期
+
+        /// <summary>
+        /// Int fields default to 0 when unset, so a 0 type, source or status may mean "never
+        /// assigned".
+        /// </summary>
+        private int _fpType;        //发票类型
+
+        private int _sourceFlag;        //数据来源
+
+        private int _flag;        //状态
+
+        /// <summary>
+        /// Count for the run; never checked for being negative.
+        /// </summary>
+        private int _number;
+
+        public string updateTime
+        {
+            get
+            {
+                return this._updateTime;
+            }
+            set
+            {
+                this._updateTime = value;
+            }
+        }
+
+        public string startDate
+        {
+            get
+            {
+                return this._startDate;
+            }
+            set
+            {
+                this._startDate = value;
+            }
+        }
+
+        public string endDate
+        {
+            get
+            {
+                return this._endDate;
+            }
+            set
+            {
+                this._endDate = value;
+            }
+        }
+
+        public int fp_type
+        {
+            get
+            {
+                return this._fpType;
+            }
+            set
+            {
+                this._fpType = value;
+            }
+        }
+
+        public int SourceFlag
+        {
+            get
+            {
+                return this._sourceFlag;
+            }
+            set
+            {
+                this._sourceFlag = value;
+            }
+        }
+
+        public int Flag
+        {
+            get
+            {
+                return this._flag;
+            }
+            set
+            {
+                this._flag = value;
+            }
+        }
+
+        public int Number
+        {
+            get
+            {
+                return this._number;
+            }
+            set
+            {
+                this._number = value;
+            }
+        }
+    }
+}

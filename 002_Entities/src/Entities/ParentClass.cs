@@ -1,0 +1,107 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Entities.Annotations;
+
+namespace Entities
+{
+    /// <summary>
+    /// 电票类扩展属性条目基类
+    /// 所有的查询类接口类都继承这个类
+    /// </summary>
+    public class ParentClass : SelectedBase, IParentClass
+    {
+        /// <summary>
+        /// 主键值
+        /// </summary>
+        private string PKValue;
+        /// <summary>
+        /// 通过名称取属性的值
+        /// </summary>
+        /// <param name="value">属性值</param>
+        /// <returns>属性值</returns>
+        public string GetValue(string value)
+        {
+            // Only the first custom attribute of each property is examined; a property whose first
+            // attribute is not Property makes the cast yield null and throws on .Value.
+            foreach (PropertyInfo property in GetType().GetProperties())
+            {
+                var attrs = property.GetCustomAttributes(false);
+
+                if (attrs.Length > 0)
+                {
+                    if ((attrs[0] as Property).Value == value)
+                    {
+                        // Throws if the matched property currently holds null.
+                        return property.GetValue(this, null).ToString();
+                    }
+
+                }
+            }
+            return null;
+        }
+        /// <summary>
+        /// 获取主键的名称
+        /// </summary>
+        /// <returns>主键的名称</returns>
+        public string GetPrimaryKeyName()
+        {
+            // The key name is cached after the first successful lookup; if no property is marked,
+            // it stays empty and the search repeats on each call.
+            if (string.IsNullOrEmpty(PKValue)) //不存在
+            {
+                FindKeyName();
+            }
+            return PKValue;
+        }
+
+        /// <summary>
+        /// 查找主键
+        /// </summary>
+        private void FindKeyName()
+        {
+            foreach (PropertyInfo property in GetType().GetProperties())
+            {
+                var attrs = property.GetCustomAttributes(false);
+
+                if (attrs.Length > 0)
+                {
+                    // A Property attribute with Value "-1" marks the primary key; the first such
+                    // property found wins.
+                    if ((attrs[0] as Property).Value == "-1") //数值为-1，则为主键
+                    {
+                        PKValue = (string)property.Name;
+                        break;
+                    }
+
+                }
+            }
+        }
+        /// <summary>
+        /// 获得主键的值
+        /// </summary>
+        /// <returns>获得主键的值</returns>
+        public string GetPrimaryKeyValue()
+        {
+            if (string.IsNullOrEmpty(PKValue))
+            {
+                FindKeyName();
+            }
+            // Throws if no property is marked as key, or the key property's value is null.
+            return GetType().GetProperty(PKValue).GetValue(this, null).ToString();
+        }
+
+        /// <summary>
+        /// 设置主键的值
+        /// </summary>
+        /// <param name="value">值</param>
+        public void SetPrimaryKeyValue(string value)
+        {
+            if (string.IsNullOrEmpty(PKValue))
+            {
+                FindKeyName();
+            }
+            // The key property must accept a string value, or SetValue throws.
+            GetType().GetProperty(PKValue).SetValue(this, value, null);
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using BelvoLor;
+
+namespace Entities.SC
+{
+    /// <summary>
+    /// Calculation result; each setter raises the field name (TaxAmount raises "zzsxselj"), not the
+    /// property name.
+    /// </summary>
+    public class TshzCalEntity:ParentClass
+    {
+        private decimal _zzsxselj;
+        /// <summary>
+        /// Decimal, so it starts at 0 rather than null; 0 cannot be told apart from never set.
+        /// </summary>
+        public decimal TaxAmount { 
+            get { return _zzsxselj; }
+            set { _zzsxselj = value; NotifyPropertyChanged("zzsxselj"); } }
+
+        private decimal _zzsbddklj;
+        public decimal BaseAmount
+        {
+            get { return _zzsbddklj; }
+            set { _zzsbddklj = value; NotifyPropertyChanged("zzsbddklj"); }
+        }
+
+        private decimal _qmldse;
+        public decimal Balance
+        {
+            get { return _qmldse; }
+            set { _qmldse = value; NotifyPropertyChanged("qmldse"); }
+        }
+
+        private string _sq_ym;
+        /// <summary>
+        /// Free string; nothing here checks its format.
+        /// </summary>
+        public string PeriodMonth
+        {
+            get { return _sq_ym; }
+            set { _sq_ym = value; NotifyPropertyChanged("sq_ym"); }
+        }
+
+        private string _note;
+        public string Note
+        {
+            get { return _note; }
+            set { _note = value; NotifyPropertyChanged("note"); }
+        }
+    }
+}

@@ -1,0 +1,344 @@
+using System.Runtime.CompilerServices;
+namespace Entities.WM.WZFEntities
+{
+    /// <summary>
+    /// One delegated refund filing. Every setter stores the value and then raises a change
+    /// notification through the base class, so bound views refresh after each assignment.
+    /// </summary>
+    public class wtdb_info : ParentClass
+    {
+		/// <summary>
+		/// Backing fields start as null, except the non-nullable date below. A new record therefore
+		/// reads null until it is assigned.
+		/// </summary>
+		private string _recordId;
+		private System.DateTime? _declarationDate;
+		private string _declarationPeriod;
+		private string _declarationNumber;
+		private string _taxpayerRegistrationNumber;
+		private string _collectionCode;
+		private string _collectionAuthorityName;
+		private string _agencyAgreementNumber;
+		private string _debitAgreementNumber;
+		/// <summary>
+		/// Unlike sq_date, this date cannot be null. An unassigned record reports DateTime.MinValue
+		/// here, so a blank date cannot be told apart from a set one.
+		/// </summary>
+		private System.DateTime _refundDeclarationDate;
+		private string _bankName;
+		private string _accountNumber;
+		private string _accountTypeCode;
+		private string _accountTypeName;
+		private string _declarationFlag;
+		private string _reportFlag;
+		private string _flag;
+		/// <summary>
+		/// Both timestamps are kept as text, with no format checked here. Any parsing or ordering
+		/// of them happens in the caller.
+		/// </summary>
+		private string _addTime;
+		private string _updateTime;
+		private string _customerInfoId;
+	  
+        /// <summary>
+		/// 委托电子编号
+		/// </summary>
+        [Property("Key")]
+        public string RecordId {
+			// NoInlining keeps every accessor a real call, so each get and set appears as its own
+			// frame and is never folded into the caller.
+			[MethodImpl(MethodImplOptions.NoInlining)]
+            get{ return _recordId;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				 _recordId = value;
+				 // The change name sent is "wtdb_ID", not "RecordId". A listener that matches on
+				 // the property name will not see this update, only one keyed on "wtdb_ID".
+				 NotifyPropertyChanged("wtdb_ID");
+			}
+		}
+
+		/// <summary>
+		/// 申报日期
+		/// </summary>
+		public System.DateTime? sq_date {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _declarationDate;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set{ _declarationDate = value;
+				 // Notifies under a display label rather than "sq_date". Views bound by property
+				 // name rely on the label being matched elsewhere.
+				 NotifyPropertyChanged("申报日期");
+			}
+		}
+
+		/// <summary>
+		/// 申报月份
+		/// </summary>
+		public string DeclarationPeriod {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _declarationPeriod;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_declarationPeriod = value;
+				 // The notified names for the next several properties are column-style codes, not
+				 // the property names. Renaming a property does not change what listeners receive.
+				 NotifyPropertyChanged("sb_ym");
+			}
+		}
+
+		/// <summary>
+		/// 申报编号
+		/// </summary>
+		public string DeclarationNumber {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _declarationNumber;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_declarationNumber = value;
+				 NotifyPropertyChanged("sb_no");
+			}
+		}
+
+		/// <summary>
+		/// 纳税人代码
+		/// </summary>
+		public string TaxpayerRegistrationNumber {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _taxpayerRegistrationNumber;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_taxpayerRegistrationNumber = value;
+				 NotifyPropertyChanged("wt_nsrdj_no");
+			}
+		}
+
+		/// <summary>
+		/// 代征代码
+		/// </summary>
+		public string wt_cpcode {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _collectionCode;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_collectionCode = value;
+				 NotifyPropertyChanged("wt_cpcode");
+			}
+		}
+
+		/// <summary>
+		/// 代征主管税务机关
+		/// </summary>
+		public string wt_cpname {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _collectionAuthorityName;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_collectionAuthorityName = value;
+				 NotifyPropertyChanged("wt_cpname");
+			}
+		}
+
+		/// <summary>
+		/// 代理扣缴编号
+		/// </summary>
+		public string AgencyAgreementNumber {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _agencyAgreementNumber;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_agencyAgreementNumber = value;
+				 NotifyPropertyChanged("wm_dlckxy_no");
+			}
+		}
+
+		/// <summary>
+		/// 代办退税销售合同
+		/// </summary>
+		public string DebitAgreementNumber {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _debitAgreementNumber;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_debitAgreementNumber = value;
+				 NotifyPropertyChanged("dbtsxy_no");
+			}
+		}
+
+		/// <summary>
+		/// 代办退税申报日期
+		/// </summary>
+		public System.DateTime dbtsbb_date {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _refundDeclarationDate;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_refundDeclarationDate = value;
+				 NotifyPropertyChanged("dbtsbb_date");
+			}
+		}
+
+		/// <summary>
+		/// 开户行名称
+		/// </summary>
+		public string bkname {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _bankName;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_bankName = value;
+				 // This label and the three setters after it raise display text as the change
+				 // name. Altering that text changes which listeners fire.
+				 NotifyPropertyChanged("被纳税人开户银行");
+			}
+		}
+
+		/// <summary>
+		/// 被纳税人银行账号
+		/// </summary>
+		public string AccountNumber {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _accountNumber;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_accountNumber = value;
+				 NotifyPropertyChanged("被纳税人银行账号");
+			}
+		}
+
+		/// <summary>
+		/// 银行账户类型代码
+		/// </summary>
+		public string lc_type {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _accountTypeCode;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_accountTypeCode = value;
+				 NotifyPropertyChanged("银行账户类型代码");
+			}
+		}
+
+		/// <summary>
+		/// 银行账户类型名称
+		/// </summary>
+		public string lc_type_name {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _accountTypeName;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_accountTypeName = value;
+				 NotifyPropertyChanged("银行账户类型名称");
+			}
+		}
+
+		/// <summary>
+		/// 申报状态
+		/// </summary>
+		public string sb_flag {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _declarationFlag;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_declarationFlag = value;
+				 // Raised as "h", unlike its neighbour sh_flag, which uses its own name. Listeners
+				 // for "sb_flag" are not told of this change.
+				 NotifyPropertyChanged("h");
+			}
+		}
+
+		/// <summary>
+		/// 上报状态
+		/// </summary>
+		public string sh_flag {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _reportFlag;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_reportFlag = value;
+				 NotifyPropertyChanged("sh_flag");
+			}
+		}
+
+		/// <summary>
+		/// 标识符
+		/// </summary>
+		public string flag {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _flag;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_flag = value;
+				 NotifyPropertyChanged("flag");
+			}
+		}
+
+		/// <summary>
+		/// 添加时间
+		/// </summary>
+		public string AddTime {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _addTime;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_addTime = value;
+				 NotifyPropertyChanged("AddTime");
+			}
+		}
+
+		/// <summary>
+		/// 修改时间
+		/// </summary>
+		public string UpdateTime {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _updateTime;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_updateTime = value;
+				 NotifyPropertyChanged("UpdateTime");
+			}
+		}
+
+		/// <summary>
+		/// 客户信息_ID
+		/// </summary>
+		public string CustomerInfoId {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get{ return _customerInfoId;}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				_customerInfoId = value;
+				 NotifyPropertyChanged("khxx_ID");
+			}
+		}
+
+        /// <summary>
+        /// Does nothing beyond the base constructor. All fields keep their defaults until set.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public wtdb_info():base()
+		{
+			
+		}
+
+    }
+}

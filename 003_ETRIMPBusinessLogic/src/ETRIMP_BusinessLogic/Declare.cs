@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// Describes one declaration table. DbfName, TabName and Type are fixed at construction; the
+    /// data set, meaning, form names, bag type and flag can be replaced later.
+    /// </summary>
+    public class Declare
+    {
+        public Declare(string dbfName, string tabName,string tabMean,DataSet ds, DeclareType type, string[] frmName = null, BagType bType = BagType.NON)
+        {
+            this.dbfName = dbfName;
+            this.tabName = tabName;
+            this.tabMean = tabMean;
+            this.ds = ds;
+            this.type = type;
+            frmNames = frmName;
+            bagType = bType;
+            // Every instance starts in message format (header and body); callers must clear ScFlag
+            // afterwards for any other layout.
+            scFlag = true;                    
+         }
+        private string dbfName;
+        private string tabName;
+        private string tabMean;
+        private DataSet ds;
+        private DeclareType type;
+        /// <summary>
+        /// Num is never set by the constructor, so it stays 0 until assigned.
+        /// </summary>
+        private int num;
+        private string[] frmNames;
+        private BagType bagType;
+        //标记是否是报文格式（表体表头）
+        private bool scFlag;
+
+        public string DbfName { get { return dbfName; } }
+        public string TabName { get { return tabName; } }
+        public string TabMean { get { return tabMean; } set { tabMean = value; } }
+        public DataSet Ds { get { return ds; } set { ds = value; } }
+        public DeclareType Type { get { return type; } }
+        public int Num { get { return num; } set { num = value; } }
+        public string[] FrmName { get { return frmNames; } set { frmNames = value; } }
+        public BagType BagType { get { return bagType; } set { bagType = value; } }
+        public bool ScFlag { get { return scFlag; } set { scFlag = value; } } 
+    }
+}

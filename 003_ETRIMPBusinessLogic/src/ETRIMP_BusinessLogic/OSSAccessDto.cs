@@ -1,0 +1,29 @@
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// Reply of a storage-access login. The lowercase property names match the reply's field names,
+    /// so renaming them can stop those fields from being filled when the reply is mapped onto this
+    /// type.
+    /// </summary>
+    public class OSSAccessDto
+    {
+        private int _code;
+        private Credentials _credentials;
+        private bool _success;
+        private int _remainingErrorTimes;
+        private string _message;
+        /// <summary>
+        /// Holds a password in plain memory; it stays for the object's lifetime.
+        /// </summary>
+        private string _password;
+        private bool _updatePwd;
+        public int code { get { return _code; } set { _code = value; } }
+        public Credentials credentials { get { return _credentials; } set { _credentials = value; } }
+        public bool success { get { return _success; } set { _success = value; } }
+        public int remainingErrorTimes { get { return _remainingErrorTimes; } set { _remainingErrorTimes = value; } }
+        public string message { get { return _message; } set { _message = value; } }
+        public string password { get { return _password; } set { _password = value; } }
+        public bool updatePwd { get { return _updatePwd; } set { _updatePwd = value; } }
+
+    }
+}

@@ -1,0 +1,12 @@
+using DataAccess;
+using ETRIMP_Common;
+using MatchingDocuments;
+using InvoiceEntities;
+using Entities;
+
+namespace ETRIMP_BusinessLogic
+{
+    public partial class PlatformProcessing
+    {
+    }
+}

@@ -1,0 +1,61 @@
+using Business.DataDeclaration;
+using CustomsDeclaration;
+using DetailEntities.SC;
+using DetailEntities.WM;
+using Entities;
+using EvmeBex;
+using WelveLio.Excel;
+using WelveLio.Excel.DataEntry;
+using ExchangeRateEntities;
+using MatchingDocuments;
+using DetailEntities.WM.Management;
+using ETRIMP_Common;
+using WelveLio.FTZ;
+using WelveLio;
+using System.Web;
+using HtmlAgilityPack;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using YCSBEntities;
+using ETRIMP_BusinessLogic.ProcessingBusiness;
+using ETRIMP_BusinessLogic.BllJsonBusiness;
+using ETRIMP_InterfaceClassLibraryLogic;
+using System.Xml.XPath;
+using PlatFormEntities;
+using System.Xml.Serialization;
+using DataAccess_SystemInfo;
+using System.Net.Mime;
+using ETRIMP_Common.ImportConfig;
+using InvoiceEntities;
+using Aliyun.OSS;
+using Cryp_Ctl;
+
+using WelveLio.InsuranceOrder;
+using ETRIMP_BusinessLogic.ExcelBiz;
+using WelveLio.LogisticsOrder;
+using System.Xml.Xsl;
+namespace ETRIMP_BusinessLogic
+{
+    public partial class PlatformProcessing
+    {
+        /// <summary>
+        /// Static and readonly, so one DataOperate instance is shared by every PlatformProcessing
+        /// object and thread in the process for the life of the application.
+        /// </summary>
+        private static readonly DataOperate DataOperate = new DataOperate();
+        private static readonly DataOperationFunctions DataOperationFunction = new DataOperationFunctions();
+        /// <summary>
+        /// Per-instance connection string, null until set; each PlatformProcessing object carries
+        /// its own, unlike the shared static helpers above.
+        /// </summary>
+        private string connectionstring = null;
+        private string customCode = null;
+
+        private static readonly DeclarationDataBusinessLogic DeclarationDataBusinessLogic = new DeclarationDataBusinessLogic();
+        /// <summary>
+        /// Static and not readonly, so one CryptCtl reference is shared across all instances and
+        /// stays null until assigned.
+        /// </summary>
+        private static CryptCtl HKabc = null;
+    }
+}

@@ -1,0 +1,9 @@
+namespace ElraDor.Model
+{
+    public enum EditAction
+    {
+        Add = 0,
+        Modify = 1,
+        Delete = 2,
+    }
+}

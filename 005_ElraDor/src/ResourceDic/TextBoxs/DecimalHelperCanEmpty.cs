@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ElraDor.ResourceDic.TextBoxs
+{
+    /// <summary>
+    /// Attached switch that limits a TextBox to an empty value, an integer, or a number with one or
+    /// two decimal places.
+    /// </summary>
+    public class DecimalHelperCanEmpty//空值和小数 bool IsDecimalProperty
+    {
+        #region IsDecimalProperty
+        public static readonly DependencyProperty IsDecimalProperty =
+           DependencyProperty.RegisterAttached(
+               "IsDecimal",
+               typeof(bool),
+               typeof(ElraDor.ResourceDic.TextBoxs.DecimalHelperCanEmpty),
+               new PropertyMetadata(false, new PropertyChangedCallback(OnLimitToDecimalChanged))
+           );
+
+        public static bool GetIsDecimal(DependencyObject obj)
+        {
+            return (bool)obj.GetValue(IsDecimalProperty);
+        }
+
+        //设置是否可输入小数的DependencyProperty属性值  
+        public static void SetIsDecimal(DependencyObject obj, bool value)
+        {
+            obj.SetValue(IsDecimalProperty, value);
+        }
+        #endregion
+
+        /// <summary>
+        /// Last accepted text per box, used to undo a rejected edit. Entries are added once per box
+        /// and never removed.
+        /// </summary>
+        private static Dictionary<TextBox, string> currentValues;
+        static string IsDecimalValidationPattern;
+
+        private static void OnLimitToDecimalChanged(object d, DependencyPropertyChangedEventArgs e)
+        {
+            TextBox limitToDecimalTextBox = d as TextBox;
+
+            // The empty start value means a first invalid edit clears the box.
+            if (limitToDecimalTextBox != null && !currentValues.Keys.Contains(limitToDecimalTextBox))
+            {
+                currentValues.Add(limitToDecimalTextBox, string.Empty);
+            }
+
+            // Unhooking first keeps handlers from stacking when the switch is set true again, and
+            // leaves them off when it is set false.
+            limitToDecimalTextBox.TextChanged -= LimitToDecimalTextBox_TextChanged;
+            limitToDecimalTextBox.LostFocus -= limitToDecimalTextBox_LostFocus;
+
+            if ((bool)e.NewValue)
+            {
+                limitToDecimalTextBox.TextChanged += LimitToDecimalTextBox_TextChanged;
+                limitToDecimalTextBox.LostFocus += limitToDecimalTextBox_LostFocus;
+            }
+        }
+
+        private static void limitToDecimalTextBox_LostFocus(object d, object e)
+        {
+            TextBox limitToDecimalTextBox = d as TextBox;
+
+            // The text is written back unchanged, and the caret is placed after the first
+            // character.
+            if (limitToDecimalTextBox.Text == (string)"0.00")
+            {
+                limitToDecimalTextBox.Text = "0.00";
+                limitToDecimalTextBox.SelectionStart = 1;
+            }
+        }
+
+        private static void LimitToDecimalTextBox_TextChanged(object d, object e)
+        {
+            TextBox limitToDecimalTextBox = d as TextBox;
+            // This is read after the edit, so it is the caret position in the new text.
+            int textBoxLength = limitToDecimalTextBox.SelectionStart;//修改之前的值长度
+            // For example, "12.5" and "" are accepted, and "12.345" is rejected.
+            if (new Regex(IsDecimalValidationPattern).IsMatch((string)limitToDecimalTextBox.Text))
+            {
+                currentValues[limitToDecimalTextBox] = (string)limitToDecimalTextBox.Text;
+                return;
+            }
+            else
+            {
+                // Setting Text raises TextChanged again. The old value matches, so the second call
+                // only re-stores it.
+                limitToDecimalTextBox.Text = currentValues[limitToDecimalTextBox];
+                // If the caret was at 0, it stays wherever the reset left it.
+                if ((textBoxLength - 1) < 0)
+                    return;
+                // Typing "x" with the caret ending at 3 reverts the text and moves the caret to 2.
+                limitToDecimalTextBox.SelectionStart = (textBoxLength - 1);
+            }
+
+        }
+
+        static DecimalHelperCanEmpty()
+        {
+            currentValues = new Dictionary<TextBox, string>();
+            IsDecimalValidationPattern = @"(^[1-9]([0-9]+)?)|(^(0)$)|(^\d+\.\d$)|(^\d+\.\d{2}$)|(^$)";//可以为空，只能输入数字和小数点，并只能保留两位小数点
+        }
+
+    }
+}

@@ -1,0 +1,148 @@
+using ElraDor.Helper;
+using System.Windows;
+using System.Windows.Media;
+
+namespace ElraDor.ViewModel
+{
+    /// <summary>
+    /// Holds the state of a corner notification. Every setter raises PropertyChanged even when the
+    /// value is unchanged.
+    /// </summary>
+    public class LowerRightMsgViewModel : ObservableObject
+    {
+
+        private string _Text;
+        public string Text
+        {
+            get { return _Text; }
+            set
+            {
+                this._Text = value;
+                this.RaisePropertyChanged(nameof(this.Text));
+            }
+        }
+
+        private string _Title;
+        public string Title
+        {
+            get { return _Title; }
+            set
+            {
+                this._Title = value;
+                this.RaisePropertyChanged(nameof(this.Title));
+            }
+        }
+
+        private string _ExplainText;
+        public string ExplainText
+        {
+            get { return _ExplainText; }
+            set
+            {
+                this._ExplainText = value;
+                this.RaisePropertyChanged(nameof(this.ExplainText));
+            }
+        }
+
+        private ShowState _ShowState;
+        public ShowState ShowState
+        {
+            get { return _ShowState; }
+            set
+            {
+                this._ShowState = value;
+                this.RaisePropertyChanged(nameof(this.ShowState));
+            }
+        }
+
+
+        /// <summary>
+        /// Changing this does not raise a change for ExplainCommand. Bindings already read keep
+        /// their old command until ExplainCommand is set or re-read.
+        /// </summary>
+        private bool _IsEnableClick;
+        public bool IsEnableClick
+        {
+            get { return _IsEnableClick; }
+            set
+            {
+                this._IsEnableClick = value;
+                this.RaisePropertyChanged(nameof(this.IsEnableClick));
+            }
+        }
+
+
+        private SolidColorBrush _ExplainFontColor;
+        public SolidColorBrush ExplainFontColor
+        {
+            get { return _ExplainFontColor; }
+            set
+            {
+                this._ExplainFontColor = value;
+                this.RaisePropertyChanged(nameof(this.ExplainFontColor));
+            }
+        }
+
+        private Visibility _ExplainText_2Visibility;
+        public Visibility ExplainText_2Visibility
+        {
+            get { return _ExplainText_2Visibility; }
+            set
+            {
+                this._ExplainText_2Visibility = value;
+                this.RaisePropertyChanged(nameof(this.ExplainText_2Visibility));
+            }
+        }
+
+
+        private Visibility _CopiableTextVisibility;
+        public Visibility CopiableTextVisibility
+        {
+            get { return _CopiableTextVisibility; }
+            set
+            {
+                this._CopiableTextVisibility = value;
+                this.RaisePropertyChanged(nameof(this.CopiableTextVisibility));
+            }
+        }
+
+        private string _ExplainText_2;
+        public string ExplainText_2
+        {
+            get { return _ExplainText_2; }
+            set
+            {
+                this._ExplainText_2 = value;
+                this.RaisePropertyChanged(nameof(this.ExplainText_2));
+            }
+        }
+
+        /// <summary>
+        /// When clicking is disabled, the getter returns null and ignores any stored command, so
+        /// the notification is not clickable. When enabled and nothing was assigned, it creates a
+        /// command that does nothing. That command is cached and returned on later reads.
+        /// </summary>
+        private RelayCommand _ExplainCommand;
+        public RelayCommand ExplainCommand
+        {
+            get
+            {
+                if (this.IsEnableClick)
+                {
+                    return _ExplainCommand ?? (_ExplainCommand = new RelayCommand(() =>{}));
+                }
+                else
+                {
+                    return null;
+                }
+            }
+            // A stored command is only exposed while IsEnableClick is true.
+            set
+            {
+                this._ExplainCommand = value;
+                this.RaisePropertyChanged(nameof(this.ExplainCommand));
+            }
+        }
+
+    }
+}

@@ -1,0 +1,229 @@
+#region Using directives
+
+using System;
+using System.Collections.Generic;
+using EvmeBex;
+using System.Windows;
+using System.Windows.Controls;
+using Newtonsoft.Json;
+using ElraDor.Helper;
+using ElraDor.Model;
+using ETRIMP_Common;
+using ETRIMP_Common.XMLTools;
+using ETRIMP_BusinessLogic.BelMatchSchema.BelMatchBiz.MatchRuleBiz;
+using System.Xml.Serialization;
+using EvmeBex.BLL;
+
+#endregion
+
+namespace ElraDor.ViewModel
+{
+    public partial class OptionViewModel : ObservableObject
+    {
+        /// <summary>
+        /// 保存配置信息操作
+        /// </summary>
+        private void SaveOptionInfo()
+        {
+            // Declared outside the try so it exists before any option is read; it is only sent to
+            // the database when the guide-billing panel is visible.
+            Dictionary<string, object> dicGuideBilling = null;
+            try
+            {
+                var dicOption = new Dictionary<string, object>();
+                var appInfo = new Dictionary<string, object>();
+                dicGuideBilling = new Dictionary<string, object>();
+                // Networked editions store timeout, summary date, match mode and the path as
+                // "CustomsPath"; stand-alone stores the same path under "CustomsDataPath" and
+                // keeps no match options.
+                if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.StandAlone)
+                {
+                    dicOption.Add("decr_querytimeout", AmFknBGuIi.RequestTimeout);
+                    //海关汇总统计数据生成日期
+                    dicOption.Add("customs_summary_date", AmFknBGuIi.SummaryStatisticsDate);
+                    dicOption.Add("UserCode", AmFknBGuIi.UserCode ?? "");
+                    dicOption.Add("AutoUpdate", AmFknBGuIi.IsAutoUpdate == true ? 1 : 0);
+                    // Only the first checked match option is written, in this order; with none
+                    // checked the mode is "N".
+                    if (N6y1AHxV3S.IsMatchAll == true)
+                        dicOption.Add("MatchMode", "Y");
+                    else if (N6y1AHxV3S.IsMatchByInvoice == true)
+                        dicOption.Add("MatchMode", "I");
+                    else if (N6y1AHxV3S.IsMatchByMonth == true)
+                    {
+                        dicOption.Add("MatchMode", "M");
+                        // Month and day are left-padded to two digits, e.g. "3" becomes "03"; a
+                        // null value would throw here and abort the whole save.
+                        dicOption.Add("MatchMonth", N6y1AHxV3S.MatchMonth.PadLeft(2, '0'));
+                    }
+                    else if (N6y1AHxV3S.IsMatchByContract == true)
+                        dicOption.Add("MatchMode", "C");
+                    else if (N6y1AHxV3S.IsMatchByCustomsNo == true)
+                    {
+                        dicOption.Add("MatchMode", "B");
+                        dicOption.Add("CustomsNo", N6y1AHxV3S.CustomsNo);
+                    }
+                    else if (N6y1AHxV3S.IsMatchByDay == true)
+                    {
+                        dicOption.Add("MatchMode", "D");
+                        dicOption.Add("MatchDay", N6y1AHxV3S.MatchDay.PadLeft(2, '0'));
+                    }
+                    else
+                        dicOption.Add("MatchMode", "N");
+                    dicOption.Add("CustomsPath", iEukzCI4Y7.CustomsPath ?? "");
+                }
+                else
+                {
+                    dicOption.Add("AutoUpdate", AmFknBGuIi.IsAutoUpdate == true ? 1 : 0);
+                    dicOption.Add("UserCode", AmFknBGuIi.UserCode ?? "");
+                    dicOption.Add("CustomsDataPath", iEukzCI4Y7.CustomsPath ?? "");
+                }
+                // The guide-billing set is filled and saved only while its panel is visible, so
+                // hidden options keep their stored values.
+                if (VoK1I1iXQN == Visibility.Visible)
+                {
+                    var guideBilling = E4C14X8O4p.GuideBillingModel;
+                    dicGuideBilling.Add("TradeMode", guideBilling.TradeMode);
+                    dicGuideBilling.Add("TransMode", guideBilling.TransMode);
+                    dicGuideBilling.Add("TradeCountry", guideBilling.TradeCountry);
+                    dicGuideBilling.Add("DestinationPort", guideBilling.DestinationPort);
+                    dicGuideBilling.Add("TransactionMode", guideBilling.TransactionMode);
+                    dicGuideBilling.Add("PackType", guideBilling.PackType);
+                    dicGuideBilling.Add("GoodsUnit", guideBilling.GoodsUnit);
+                    dicGuideBilling.Add("Currency", guideBilling.Currency);
+                    dicGuideBilling.Add("DistrictCode", guideBilling.DistrictCode);
+                    dicGuideBilling.Add("Origin", guideBilling.Origin);
+                    dicGuideBilling.Add("DutyMode", guideBilling.DutyMode);
+                    dicGuideBilling.Add("Purpose", guideBilling.Purpose);
+                    dicGuideBilling.Add("CheckWeight", guideBilling.IsCheckWeight == true ? 1 : 0);
+                    dicGuideBilling.Add("WeightRate", guideBilling.WeightRate);
+                    dicGuideBilling.Add("CheckPrice", guideBilling.IsCheckPrice == true ? 1 : 0);
+                    dicGuideBilling.Add("PriceRate", guideBilling.PriceRate);
+                    // With neither radio button checked, no "CheckGoodsName" key is added at all;
+                    // "MergeAll" below behaves the same way.
+                    if (E4C14X8O4p.IsCheckGoodsName == true)
+                        dicGuideBilling.Add("CheckGoodsName", 1);
+                    else if (E4C14X8O4p.IsNotCheckGoodsName == true)
+                        dicGuideBilling.Add("CheckGoodsName", 0);
+                    // A checked no-separator option stores an empty string; every other state
+                    // stores "|".
+                    if (E4C14X8O4p.IsNoSeparator == true)
+                        dicGuideBilling.Add("Separator", "");
+                    else
+                        dicGuideBilling.Add("Separator", "|");
+                    if (E4C14X8O4p.IsMergeAll == true)
+                        dicGuideBilling.Add("MergeAll", "Y");
+                    else if (E4C14X8O4p.IsNotMerge == true)
+                        dicGuideBilling.Add("MergeAll", "N");
+                    dicGuideBilling.Add("CheckSpec", E4C14X8O4p.IsCheckSpec == true ? "Y" : "N");
+                    dicGuideBilling.Add("CheckBrand", E4C14X8O4p.IsCheckBrand == true ? "Y" : "N");
+                    dicGuideBilling.Add("SpecSeparator", E4C14X8O4p.SpecSeparator);
+                    dicGuideBilling.Add("CheckElement", E4C14X8O4p.IsCheckElement == true ? "Y" : "N");
+                    dicGuideBilling.Add("CheckModel", E4C14X8O4p.IsCheckModel == true ? "Y" : "N");
+                    dicGuideBilling.Add("CheckUnit", E4C14X8O4p.IsCheckUnit == true ? "Y" : "N");
+                }
+                // Using customs data pairs flag 1 with mode "A"; otherwise flag 0 with mode "Y".
+                if (iEukzCI4Y7.IsUseCustomsData == true)
+                {
+                    dicOption.Add("UseCustomsData", 1);
+                    dicOption.Add("CustomsDataMode", "A");
+                }
+                else
+                {
+                    dicOption.Add("UseCustomsData", 0);
+                    dicOption.Add("CustomsDataMode", "Y");
+                }
+                dicOption.Add("CustomsCheck", iEukzCI4Y7.IsCustomsCheck == true ? 1 : 0);
+                //保存申报模式
+                appInfo.Add("AutoOnlineDeclare", AmFknBGuIi.IsInnerDeclare == true ? 1 : 0);
+                // "blabber_line" is 1 only when auto mode is on and the no-declare option is off;
+                // the no-declare option wins when both are set.
+                if (AmFknBGuIi.NoDeclareToBlabber == true)
+                    dicOption.Add("blabber_line", 0);
+                else if (AmFknBGuIi.IsAutoBlabber == true)
+                    dicOption.Add("blabber_line", 1);
+                else
+                    dicOption.Add("blabber_line", 0);
+                // Option, app-info and guide-billing procedures run in this order inside one try,
+                // without a shared transaction.
+                SCe1qdgKg1.Update("BaseData_SetOption", dicOption);
+                SCe1qdgKg1.Update("BaseData_SetAppInfo", appInfo);
+                if (VoK1I1iXQN == Visibility.Visible)
+                    SCe1qdgKg1.Update("BaseData_SetGuideBillingOption", dicGuideBilling);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog(ex, "保存配置信息失败");
+            }
+        }
+
+        /// <summary>
+        /// 保存全部配置
+        /// </summary>
+        private void SaveAllOption()
+        {
+            // Database options are written first; their failure is only logged, so the XML file
+            // and shared path are still saved afterwards.
+            SaveOptionInfo();
+            // The slot order is the order handed to SaveOptionXml; keep it when adding or moving a
+            // model.
+            var optionModels = new object[8];
+            optionModels[0] = AmFknBGuIi;
+            optionModels[1] = iEukzCI4Y7;
+            optionModels[2] = zs41UrWTP1;
+            optionModels[3] = N6y1AHxV3S;
+            optionModels[4] = YgV1867HA3;
+            optionModels[5] = Vo71tVFIPO;
+            optionModels[6] = E4C14X8O4p;
+            optionModels[7] = FTCSSettingsViewModel;
+            LEe1GRNmDt.SaveOptionXml(optionModels);
+            // Only admin and super-admin roles with a non-empty path turn on the shared path;
+            // every other case turns it off for this session.
+            if ((GlobalSystemParam.UserRight == CommonEnum.UserRights.SuperAdmin || GlobalSystemParam.UserRight == CommonEnum.UserRights.Admin)
+                && !string.IsNullOrEmpty(AmFknBGuIi.SharePath))
+            {
+                GlobalSystemParam.IsUseSharePath = true;
+                // Adds a trailing backslash when missing, e.g. "D:\share" becomes "D:\share\", so
+                // later file names can be appended directly.
+                if (AmFknBGuIi.SharePath.Substring(AmFknBGuIi.SharePath.Length - 1) == "\\")
+                    GlobalSystemParam.SharePath = AmFknBGuIi.SharePath;
+                else
+                    GlobalSystemParam.SharePath = AmFknBGuIi.SharePath + "\\";
+            }
+            else
+            {
+                GlobalSystemParam.IsUseSharePath = false;
+            }
+            // Default rates are written only by the rate manager in the stand-alone edition; the
+            // rate list and check boxes below are saved in every edition.
+            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.StandAlone && GlobalSystemParam.IsRateManager)
+                LEe1GRNmDt.SaveRateXml(RateModel.DefaultRates);
+            SaveRateOption();
+            qnXkTxWTvl();
+        }
+
+        /// <summary>
+        /// 保存汇率配置
+        /// </summary>
+        private void SaveRateOption()
+        {
+            try
+            {
+                // The rate list is saved before the per-option flags; an exception stops the
+                // remaining flags and is only logged.
+                LEe1GRNmDt.SaveRateList(RateModel.RateList);
+                //保存修改后的汇率
+                foreach (var option in RateModel.RateCheckBoxs)
+                {
+                    // Each check box is stored as its bool text, "True" or "False", at the node
+                    // path given by its name.
+                    LEe1GRNmDt.SaveSpecificEleValueByNodePath(option.Name, option.IsChecked.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteLog(ex);
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace ElraDor.ViewModel
+{
+    /// <summary>
+    /// Result or kind of a message shown to the user.
+    /// </summary>
+    public enum ShowState
+    {
+        OK = 0,
+        Error = 1,
+        None = 2,
+        Information = 3,
+        Question = 4,
+        Warning = 5,
+    }
+}

@@ -1,0 +1,249 @@
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using MahApps.Metro.Controls;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
+
+namespace ElraDor.WPFWindow
+{
+    public partial class ETRIMP_MessageBoxWPF : MetroWindow
+    {
+        /// <summary>
+        /// 错误信息
+        /// </summary>
+        public string WainingText { get; set; }
+
+        #region 构造函数
+        public ETRIMP_MessageBoxWPF()
+        {
+
+            InitializeComponent();
+        }
+
+        //主要业务逻辑的实现
+        public ETRIMP_MessageBoxWPF(string msgText, ETRIMP_MessageBoxCaption caption, ETRIMP_MessageBoxIcon msgBoxIcon, ETRIMP_MessageBoxButtons msgBoxButtons)
+        {
+            InitializeComponent();
+            DisplayMessageBoxWPFWindow(msgText, caption, msgBoxIcon, msgBoxButtons);
+        }
+
+        #endregion
+
+        #region 内部方法
+        /// <summary>
+        /// 主要业务逻辑的实现
+        /// </summary>
+        /// <param name="msgText"></param>
+        /// <param name="caption"></param>
+        /// <param name="msgBoxIcon"></param>
+        /// <param name="msgBoxButtons"></param>
+        private void DisplayMessageBoxWPFWindow(string msgText, ETRIMP_MessageBoxCaption caption, ETRIMP_MessageBoxIcon msgBoxIcon, ETRIMP_MessageBoxButtons msgBoxButtons)
+        {
+            // The message always goes to the main text area; only the title and the extra hint
+            // line depend on the caption.
+            LbContent.Text = msgText;
+            if (caption == ETRIMP_MessageBoxCaption.加签错误信息)
+            {
+                this.Title = "样例区一般工商业基础数据上报系统";
+                TitalText.Text = "样例区一般工商业基础数据上报系统";
+            }
+            else if (caption == ETRIMP_MessageBoxCaption.警告提示)
+            {
+                TitalText.Text = "警告提示";
+                this.Title = "警告提示";
+                // Only the warning caption gives LbContent1 a data context, so for every other
+                // caption its WainingText binding resolves nothing and the hint line stays empty.
+                LbContent1.DataContext = this;
+                this.WainingText = "参考 用户名：USER_ID_1,密码：PASSWORD_1  USER_ID_2,密码：PASSWORD_2  USER_ID_3,密码：PASSWORD_3";
+            }
+            else
+            {
+                // Any other caption value shows its enum member name as both the window title and
+                // the header text.
+                this.Title = caption.ToString();
+                TitalText.Text = caption.ToString();
+            }
+            // Icon and buttons are set after the caption branch and do not depend on it, so a
+            // warning caption can still show any icon or button set.
+            InitIcon(msgBoxIcon);
+            InitButtons(msgBoxButtons);
+        }
+
+        /// <summary>
+        /// 根据按钮类型初始化其控件
+        /// </summary>
+        /// <param name="msgBoxButtons"></param>
+        private void InitButtons(ETRIMP_MessageBoxButtons msgBoxButtons)
+        {
+            // RetryCancel has no buttons of its own and reuses the OK/Cancel labels. Unknown
+            // values fall back to a single OK button.
+            switch (msgBoxButtons)
+            {
+                case ETRIMP_MessageBoxButtons.OK:
+                    InitOKButton();
+                    break;
+                case ETRIMP_MessageBoxButtons.YesNo:
+                    InitYesNoButton();
+                    break;
+                case ETRIMP_MessageBoxButtons.RetryCancel:
+                    InitOkCancelButton();
+                    break;
+                case ETRIMP_MessageBoxButtons.OKCancel:
+                    InitOkCancelButton();
+                    break;
+                default: InitOKButton();
+                    break;
+            }
+        }
+
+        //根据图标类型初始化其控件
+        private void InitIcon(ETRIMP_MessageBoxIcon msgBoxIcon)
+        {
+            // Warning and Information share the same image. Unknown values fall back to the OK
+            // image.
+            switch (msgBoxIcon)
+            {
+                case ETRIMP_MessageBoxIcon.Error:
+                    PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/error.png"));
+                    break;
+                case ETRIMP_MessageBoxIcon.OK:
+                    PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/right.png"));
+                    break;
+                case ETRIMP_MessageBoxIcon.Warning:
+                    PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/infor.png"));
+                    break;
+                case ETRIMP_MessageBoxIcon.Information:
+                    PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/infor.png"));
+                    break;
+                case ETRIMP_MessageBoxIcon.Question:
+                    PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/question.png"));
+                    break;
+                default:
+                    PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/right.png"));
+                    break;
+            }
+        }
+
+        #region InitButton
+        /// <summary>
+        /// 初始化OK按钮
+        /// </summary>
+        private void InitOKButton()
+        {
+            // Each Init method is called once per window from the constructor, so each Click
+            // handler is attached only once.
+            BtnOk.Click += OkClick;
+            BtnOk.Content = "确定";
+            // Hidden rather than Collapsed keeps the cancel button's slot in the StackPanel, so OK
+            // stays in the same place in every layout.
+            BtnCancel.Visibility = System.Windows.Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// 初始化YesNo按钮
+        /// </summary>
+        private void InitYesNoButton()
+        {
+            BtnOk.Click += OkClick;
+            BtnOk.Content = "是";
+            BtnCancel.Visibility = System.Windows.Visibility.Visible;
+            BtnCancel.Click += CancelClick;
+            BtnCancel.Content = "否";
+        }
+
+        /// <summary>
+        /// 重试取消按钮初始化
+        /// </summary>
+        private void InitOkCancelButton()
+        {
+            BtnOk.Click += OkClick;
+            BtnCancel.Click += CancelClick;
+            BtnOk.Content = "确定";
+            BtnCancel.Visibility = System.Windows.Visibility.Visible;
+            BtnCancel.Content = "取消";
+        }
+        #endregion
+
+        #region 事件
+        /// <summary>
+        /// 点击确定按钮的时候执行的事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void OkClick(object sender, EventArgs e)
+        {
+            // Setting DialogResult on a window shown with ShowDialog also ends the dialog. Close
+            // is kept as well so the window shuts even if it was opened without ShowDialog.
+            this.DialogResult = true;
+            this.Close();
+        }
+
+        /// <summary>
+        /// 点击取消按钮的时候执行的事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void CancelClick(object sender, EventArgs e)
+        {
+            this.DialogResult = false;
+            this.Close();
+        }
+
+        /// <summary>
+        /// 当鼠标按下的时候使得当前窗口可以拖动
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Border_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            // DragMove needs the left mouse button to be down. The XAML wires this handler only to
+            // MouseLeftButtonDown, so that always holds here.
+            this.DragMove();
+        }
+
+        /// <summary>
+        /// 右上角 红叉关闭事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        void ButtonClick(object sender, RoutedEventArgs e)
+        {
+            // This closes without setting DialogResult, so a modal caller gets false, the same as
+            // pressing Cancel or No.
+            this.Close();
+        }
+        #endregion
+        #endregion
+
+        #region 外部调用方法
+        /// <summary>
+        /// 获取或者设置要在消息框中显示的按钮
+        /// </summary>
+        /// <param name="owner"></param>
+        /// <param name="msgText"></param>
+        /// <param name="caption"></param>
+        /// <param name="msgBoxIcon"></param>
+        /// <param name="msgBoxButtons"></param>
+        /// <returns></returns>
+        public static bool? Show(MetroWindow owner = null, string msgText = "请输入提示信息", ETRIMP_MessageBoxCaption caption = ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon msgBoxIcon = ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons msgBoxButtons = ETRIMP_MessageBoxButtons.OK)
+        {
+            // With no owner the dialog centres on the screen; with an owner it centres on that
+            // window.
+            ETRIMP_MessageBoxWPF msgBoxWPFWindow = new ETRIMP_MessageBoxWPF(msgText, caption, msgBoxIcon, msgBoxButtons)
+            {
+                Owner = owner,
+                WindowStartupLocation = owner != null ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
+            };
+            msgBoxWPFWindow.ShowDialog();
+            // The result is read after ShowDialog returns: true for OK or Yes, and false for
+            // Cancel, No or the close button.
+            return msgBoxWPFWindow.DialogResult;
+        }
+        #endregion
+
+
+    }
+}

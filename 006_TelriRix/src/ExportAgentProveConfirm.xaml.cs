@@ -1,0 +1,34 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using BELMETRA_ControlLibrary;
+using BELMETRA_Common;
+using Entities;
+using MiroMex.DocumentChange;
+using MiroMex.DocumentQuery;
+using MiroMex.DocumentAudit;
+using MiroMex.DocumentAdjust;
+using ElraDor;
+using MahApps.Metro.Controls;
+
+namespace TelriRix
+{
+    /// <summary>
+    /// ExportAgentProveConfirm.xaml 的交互逻辑
+    /// </summary>
+    public partial class ExportAgentProveConfirm : MetroWindow
+    {
+        public ExportAgentProveConfirm()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Closing is the only action this window defines in its code.
+        /// </summary>
+        private void btnClose_Click(object sender, RoutedEventArgs e)
+        {
+            base.Close();
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using ElraDor.Helper;
+using Entities;
+
+namespace TelriRix.Model
+{
+    /// <summary>
+    /// Per-item material consumption record; every setter raises a change notification, even when
+    /// the value is unchanged.
+    /// </summary>
+    public class HLModelEntity : ObservableObject
+    {
+        private string _bicode;
+        /// <summary>
+        /// 货号
+        /// </summary>
+        public string bicode
+        {
+            get { return this._bicode; }
+            set
+            {
+                this._bicode = value;
+                RaisePropertyChanged("bicode");
+            }
+        }
+        private string _biname;
+        /// <summary>
+        /// 名称
+        /// </summary>
+        public string biname
+        {
+            get { return this._biname; }
+            set
+            {
+                this._biname = value;
+                RaisePropertyChanged("biname");
+            }
+        }
+        private string _sb_ym;
+        /// <summary>
+        /// 申报备案号
+        /// </summary>
+        public string SbYmCode
+        {
+            get { return this._sb_ym; }
+            set
+            {
+                this._sb_ym = value;
+                RaisePropertyChanged("sb_ym");
+            }
+        }
+        /// <summary>
+        /// Decimal keeps the consumption amount exact, with no binary rounding.
+        /// </summary>
+        private decimal _hl;
+        /// <summary>
+        /// 料件消耗量
+        /// </summary>
+        public decimal HlValue
+        {
+            get { return this._hl; }
+            set
+            {
+                this._hl = value;
+                RaisePropertyChanged("hl");
+            }
+        }
+    }
+}

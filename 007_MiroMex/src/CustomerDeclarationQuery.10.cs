@@ -1,0 +1,9 @@
+using EvmeBex;
+using BELMETRA_InterfaceClassLibraryLogic;
+
+namespace MiroMex
+{
+    public partial class CustomerDeclarationQuery
+    {
+    }
+}

@@ -1,0 +1,27 @@
+using ElraDor.ResourceDic.Windows;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace ETRIMP_DetailCollectingApp
+{
+	public partial class ModifyOrAddSCFobDifferences : WinModification
+	{
+		public ModifyOrAddSCFobDifferences()
+		{
+			PrepareWindow(this);
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Focuses the first field and selects its text on load, so typing replaces the existing
+		/// value when editing.
+		/// </summary>
+		private void InvBilling_Loaded(object sender, RoutedEventArgs e)
+		{
+			Keyboard.Focus(sb_ym);
+			sb_ym.SelectAll();
+		}
+	}
+}

@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using ElraDor.ResourceDic.Helper;
+using System.Data;
+using System.Windows.Data;
+using ETRIMP_DetailCollectingApp.View;
+using ElraDor.Helper;
+using ETRIMP_Common;
+using Entities;
+using ETRIMP_ControlLibrary;
+using DetailEntities;
+using ETRIMP_DetailCollectingApp.View.UCResource;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    public partial class DetailCollectingViewModel : ObservableObject
+    {
+        private void ShowExport()
+        {
+            DetailDataQuery Vwq;
+            string importanceNoticeCode;
+            Dictionary<string, string> columnNames;
+            Dictionary<string, Dictionary<string, string>> EntityTableCol;
+            DataTable dt;
+            string customsImportanceCodeValue;
+            bool isEntInner;
+            Export export;
+
+            SelectedCustomsCollection();
+            columnNames = new Dictionary<string, string>();
+            importanceNoticeCode = (string)gKK9mYgbIobpnqTenr0(AsEntity.GetType());
+            // In the 淘帐 declare system, a matching entity code is swapped for another one, and
+            // every later lookup of columns, required fields and comments uses the swapped code.
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.淘帐
+                && utmmeTg1XKYIfdZEJNM(mbsYeL09GGLPFnpJwd(4212), importanceNoticeCode))
+            {
+                importanceNoticeCode = (string)mbsYeL09GGLPFnpJwd(4464);
+            }
+            EntityTableCol = ttsY1ImhF2.GetEntityColums(KVcYnrbZZ6, importanceNoticeCode);
+            if (EntityTableCol != null)
+            {
+                // Only entries whose DB_COLNAME is exactly "left" become export columns; entries
+                // without that key are skipped instead of throwing.
+                foreach (Dictionary<string, string> item in EntityTableCol.Values.Where(m => m.ContainsKey("DB_COLNAME")).Where(m => m["DB_COLNAME"].Equals("left")))
+                {
+                    // COL_VALUE becomes the key, so two entries with the same COL_VALUE make Add
+                    // throw.
+                    columnNames.Add(item["COL_VALUE"].ToString(), item["COL_TYPE"].ToString());
+                }
+            }
+            #region  查询数据
+            // An empty table holding only the column layout; the column name is COL_VALUE and the
+            // caption is COL_TYPE.
+            dt = new DataTable();
+
+            foreach (KeyValuePair<string, string> item in columnNames)
+            {
+                DataColumn dc = new DataColumn();
+                dc.ColumnName = item.Key;
+                dc.Caption = item.Value;
+                dt.Columns.Add(dc);
+            }
+            #endregion
+
+            // Stays empty when no customs item is chosen, so the query always gets a string and
+            // never null.
+            customsImportanceCodeValue = "";
+            if (fMYYELmrjs != null)
+            {
+                customsImportanceCodeValue = (string)hkMcMIryrUD4ZDWPpgP(fMYYELmrjs);
+            }
+            isEntInner = true;
+            // A merge button column with zero width means that feature is hidden, so the export is
+            // treated as not entity-inner; any other width keeps the default of true.
+            if (BtnDataMergeWidth == new DataGridLength(0))
+            {
+                isEntInner = false;
+            }
+
+            // The auto-calculation field list uses the entity's own code, not the possibly swapped
+            // one. SelectedDC may be null and then passes null, while SelectedDCLeftShow must not
+            // be null.
+            Vwq = new DetailDataQuery(
+                TableName,
+                dt,
+                SelectedDC?.Values.ToList(),
+                oiTxhwKkBF,
+                customsImportanceCodeValue,
+                EntityAttribute,
+                instance.GetAutoCalculationField((string)gKK9mYgbIobpnqTenr0(AsEntity.GetType())),
+                instance.GetMustField(importanceNoticeCode),
+                instance.GetDicComment(importanceNoticeCode),
+                SelectedDCLeftShow.Values.ToList(),
+                isEntInner
+                , importanceNoticeCode);
+
+            export = new Export();
+            BwRw2YkBIl3kllrjbtP(export, Vwq);
+            // Owner is the main window if it is open, otherwise null, and the dialog then has no
+            // owner.
+            export.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DccMainFm);
+            export.ShowDialog();
+        }
+
+        private void OpenFirstApplication()
+        {
+            string importanceNoticeCode = (string)mbsYeL09GGLPFnpJwd(18528);
+            OpenApplication(importanceNoticeCode);
+        }
+
+        private void OpenSecondApplication()
+        {
+            OpenApplication((string)mbsYeL09GGLPFnpJwd(18588));
+        }
+
+        private void OpenThirdApplication()
+        {
+            OpenApplication((string)mbsYeL09GGLPFnpJwd(18650));
+        }
+
+        private void ColumnsAreaClick(ExCommandParameter e)
+        {
+            DependencyObject source = EcGn9ECgQnv0EpKqaFG() as DependencyObject;
+            if (!(source is CheckBox))
+            {
+                source = ControlHelper.GetParentObject<CheckBox>(source);
+            }
+            // A click that starts on a check box, or anywhere inside one, stops here, so ticking a
+            // column never clears the current selection or re-runs the query.
+            if (source != null)
+            {
+                return;
+            }
+            // 1.右侧无选择 不可操作
+            if (ImportanceCommanCollectionItem == null)
+            {
+                // With no item chosen on the right there is nothing to query, so the selection is
+                // left as it is.
+                return;
+            }
+
+            // 清空选择
+            ClearCheckBox();
+            // 清空DeclarationsCollection
+            DeclarationsCollection.Clear();
+            QueryData();
+        }
+
+        private void TableRadioChecked(RadioButton e)
+        {
+            bool IsAccountBooksInterface;
+            // Column ticks are cleared first because they belong to the table being left.
+            ClearCheckBox();
+            IsAccountBooksInterface = true;
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.淘帐)
+            {
+                // Only these entity and button pairs turn off the account-books interface, and
+                // only in the 淘帐 system; every other case keeps it on.
+                if ((AsEntity is DetailEntities.WM.PurchaseDetailDeclarationEntity
+                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), mbsYeL09GGLPFnpJwd(1850)))
+                    || (AsEntity is DetailEntities.WM.ExportDetailDeclarationEntity
+                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), mbsYeL09GGLPFnpJwd(1912))))
+                {
+                    IsAccountBooksInterface = false;
+                }
+            }
+            LL7KJ4tjG(IsAccountBooksInterface);
+            // TableName must be set before the next call, which works with the newly chosen
+            // button's value.
+            TableName = lOxRtCCrUpdM76ZpLfu(e).ToString();
+            C1UwaDfqg(XuHL5orhyxedDgi1JJn(e).ToString());
+        }
+
+        /// <summary>
+        /// 已选列集合CheckBox，按勾选状态增删SelectedDC集合对应项
+        /// </summary>
+        /// <param name="e"></param>
+        private void SelectedColumnChecked(ExCommandParameter e)
+        {
+            DetailEntities.Selected se;
+            System.Windows.Data.DataTransferEventArgs args = e.EventArgs as System.Windows.Data.DataTransferEventArgs;
+            if (args.Source.GetType() == typeof(CheckBox))
+            {
+                // 获取已选的Selected
+                se = ((CheckBox)args.Source).DataContext as DetailEntities.Selected;
+                if (se.IsSelected)
+                {
+                    // The key checks keep SelectedDC free of duplicates and stop Remove from
+                    // failing when a check box event repeats.
+                    if (!SelectedDC.ContainsKey(se.ColumnCode))
+                        SelectedDC.Add(se.ColumnCode, se);
+                }
+                else
+                {
+                    // 删除已选的Selected
+                    if (SelectedDC.ContainsKey(se.ColumnCode))
+                        SelectedDC.Remove(se.ColumnCode);
+                }
+            }
+            // This runs on every event, including ones whose source is not a check box.
+            s3ul0iLsH();
+        }
+
+        private void ApplySelectAll()
+        {
+            F4O92wrfob1X607DFoD(AFR2qjgz4C77XgdXB5N(), () => { IfAllSelectMethod(IsAllSelected); });
+        }
+
+        private void ShowDownloadTemplate()
+        {
+            DownloadTemplate downloadTemplate;
+            string entityName;
+            if (SelectTag.Equals(mbsYeL09GGLPFnpJwd(4146)))
+            {
+                entityName = (string)gKK9mYgbIobpnqTenr0(ECXYmNDb6M.GetType());
+            }
+            else if (SelectTag.Equals((string)mbsYeL09GGLPFnpJwd(6388)))
+            {
+                entityName = (string)dxGDjlCkyhxaFQgUOyV(this.TaxableServicesViewModel);
+            }
+            else if (SelectTag.Equals((string)mbsYeL09GGLPFnpJwd(5170)))
+            {
+                entityName = (string)SOWdJ9CCk1I4DEUjawf(this.DBTSViewModel);
+            }
+            else
+            {
+                // An unknown tag gives an empty module name instead of failing.
+                entityName = string.Empty;
+            }
+            downloadTemplate = new DownloadTemplate();
+            downloadTemplate.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DccMainFm);
+            ((DownloadTemplateViewModel)downloadTemplate.DataContext).GetModuleName(entityName);
+            downloadTemplate.ShowDialog();
+        }
+
+        private void ShowSubtotal()
+        {
+            Subtotal SubtotalUI;
+            SubtotalViewModel svm;
+            SubtotalUI = new Subtotal();
+            SubtotalUI.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DccMainFm);
+            svm = (SubtotalViewModel)SubtotalUI.DataContext;
+            e93PUTCcJw9PkhGZwoc(svm, IsDeclare);
+            // Without a chosen item, the subtotal view gets no item values and keeps its own
+            // defaults.
+            if (ImportanceCommanCollectionItem != null)
+            {
+                CxquSiC3STeLCxXVjHf(svm, hkMcMIryrUD4ZDWPpgP(ImportanceCommanCollectionItem));
+                kTfFdDCKYV0EUUauMwN(svm, jbTg3hrFbA1td7FbNtT(ImportanceCommanCollectionItem));
+            }
+            // Filter input is passed only while the filter area is shown.
+            if (EmptyFilterVisibility == Visibility.Visible) { M4p9oRCVsxASOp3uZ2N(svm, InputCollection()); }
+            svm.ColumnsDecalre = ColumnsDecalre;
+            mcI6GfCTnBp8tQhG4oI(svm, gKK9mYgbIobpnqTenr0(ECXYmNDb6M.GetType()));
+            LxxG7aCJugnMvtBTsfp(svm);
+            SubtotalUI.ShowDialog();
+        }
+        //  excel文件导出
+
+        private void SaveBadDataExcelSafely()
+        {
+            // Any error during the save is passed to the handler instead of reaching the command
+            // that called this.
+            try
+            { SaveBadzDataExcel(); }
+            catch (Exception msg)
+            { SweKsxrV5yrTfHpNiZw(msg); }
+        }
+
+
+    }
+
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Linq;
+using TorvoNix;
+using DetailEntities;
+using ETRIMP_Common;
+using ElraDor.WPFControl;
+using System.Windows;
+using System.Data;
+using System.Windows.Controls;
+using DetailEntities.N;
+using ETRIMP_DetailCollecting.View;
+using Entities;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    public partial class DetailCollectingViewModel : ElraDor.Helper.ObservableObject
+    {
+        // 功能：详细列表右键菜单执行报告打印。
+        private void PrintReport()
+        {
+            ReportPrint rp = new ReportPrint();
+            // Owner is whichever window is active at this moment; if none is active it stays null
+            // and the dialog opens without an owner.
+            rp.Owner = (from Window w in Application.Current.Windows.Cast<Window>() where w.IsActive select w).FirstOrDefault();
+            ReportPrintViewModel vm = (ReportPrintViewModel)rp.DataContext;
+            // For the E521N tag the record comes from the DBTS view model's selected row instead
+            // of the shared collection item.
+            if (SelectTag.ToString() == "E521N")
+            {
+                if (DBTSViewModel.instance.SelectListRow != null)
+                {
+                    vm.BgdNo = DBTSViewModel.instance.SelectListRow.BgdNo;
+                    vm.SampleNo = DBTSViewModel.instance.SelectListRow.SampleNo;
+                }
+                // Message is set whether or not a row was found; the dialog receives it together
+                // with BgdNo and SampleNo, which stay unset when nothing is selected.
+                vm.Message = "无法获取患者基本信息，请确认已存在送检信息！";
+            }
+            else
+            {
+                if (ImportanceCommanCollectionItem != null)
+                {
+                    vm.BgdNo = ImportanceCommanCollectionItem.BgdNo;
+                    vm.SampleNo = ImportanceCommanCollectionItem.SampleNo;
+                }
+                vm.Message = "未选中条目，请选中后执行该功能！";
+            }
+            vm.SelectTag = SelectTag;
+            rp.ShowDialog();
+        }
+
+        // 功能：详细列表查询扣除量记录
+        private void ShowDeduct()
+        {
+            try
+            {
+                Deduct Deduct = new Deduct();
+                Deduct.Owner = (from Window w in Application.Current.Windows.Cast<Window>() where w.IsActive select w).FirstOrDefault();
+                DeductViewModel deductViewModel = (DeductViewModel)Deduct.DataContext;
+
+                if (SelectedDC != null && SelectedDC.Count > 0)
+                {
+                    foreach (var item in SelectedDC.Values)
+                    {
+                        // Each entry is copied before being added, so edits in the deduction
+                        // window do not touch the selected objects in this list.
+                        deductViewModel.ColumnsDeductData.Add((DetailEntities.SC.hwcksb_info)CommonFunctions.GetCopyObject<Selected>(item));
+                    }
+                    // These flags are only turned on when at least one entry was copied; with no
+                    // selection the window opens empty.
+                    deductViewModel.IsHaveDataEnabled = true;
+                    deductViewModel.enabled = true;
+                }
+                Deduct.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                // Failures are only logged, so the user sees no error and the window may not
+                // appear.
+                ETRIMP_Common.AppLogger.ErrorFormat("数据统计失败,失败信息:{0}", ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 查询
+        /// 功能：根据新条件接口显示查询数据
+        /// </summary>
+        private void QueryByBgdNo(ExCommandParameter e)
+        {
+            try
+            {
+                if (QueryBgdNo == null || QueryBgdNo == string.Empty)
+                {
+                    return;
+                }
+                // The same filter object is reused, so a repeated search replaces its text rather
+                // than adding a second condition.
+                qSbxu9tDda.Value = SearchItem + " = " + QueryBgdNo;
+
+                if (!ListBoxItems.Contains(qSbxu9tDda))
+                {
+                    ListBoxItems.Add(qSbxu9tDda);
+                }
+
+                EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
+                // Checkboxes are cleared before the query so selections from the previous result
+                // set are not carried over.
+                ClearCheckBox();
+                QueryData();
+            }
+            catch (Exception ex)
+            {
+                ErrorDeal(ex);
+            }
+        }
+    }
+}

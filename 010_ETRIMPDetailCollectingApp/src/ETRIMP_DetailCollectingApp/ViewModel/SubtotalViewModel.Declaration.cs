@@ -1,0 +1,26 @@
+using ElraDor.Helper;
+using System.Windows;
+using TorvoNix;
+using Entities;
+using DetailEntities;
+using Entities.MatchingDocuments;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
+using System.Windows.Controls;
+using ETRIMP_Common.StaticConstant;
+using System.Data.Common;
+using ElraDor.Resources.Language;
+using ElraDor.WPFControl;
+using ElraDor.Models;
+using System.Runtime.CompilerServices;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    /// <summary>
+    /// 收保时小计界面的ViewModel
+    /// </summary>
+    public partial class SubtotalViewModel : ObservableObject
+    {
+
+    }
+}

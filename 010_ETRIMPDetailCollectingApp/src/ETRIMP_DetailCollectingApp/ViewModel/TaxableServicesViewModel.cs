@@ -1,0 +1,14 @@
+using ElraDor.Helper;
+using TorvoNix;
+using System.Windows.Controls;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    /// <summary>
+    /// 服务类界面的ViewModel
+    /// </summary>
+    public class TaxableServicesViewModel : ObservableObject
+    {
+        
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using ElraDor.ResourceDic.Windows;
+using System.Windows.Input;
+
+namespace ObraRen
+{
+    // 修改页面
+    public partial class ModifyOrAdd : WinModification
+    {
+
+        public ModifyOrAdd()
+        {
+            InitializeComponent();
+
+        }
+
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Runs on Loaded, so the text box exists and the window can take focus; focusing and
+            // selecting the first field lets typing replace its value at once.
+            Keyboard.Focus(sb_ym);
+            sb_ym.SelectAll();
+        }
+
+    }
+}

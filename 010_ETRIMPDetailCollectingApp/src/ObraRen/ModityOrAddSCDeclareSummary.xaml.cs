@@ -1,0 +1,34 @@
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Rule;
+using MahApps.Metro.Controls;
+using ElraDor;
+using ElraDor.ControlHelper;
+using ElraDor.ResourceDic.Windows;
+using System.Windows;
+using DetailEntities;
+using MahApps.Metro.Controls.Dialogs;
+using BELMETRA_ControlLibrary;
+
+
+namespace ObraRen
+{
+    public partial class ModityOrAddSCDeclareSummary : WinModification
+    {
+        public ModityOrAddSCDeclareSummary()
+        {
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Focus moves to the period box on load and its text is selected, so typing replaces the
+        /// existing value instead of appending; Keyboard.Focus needs the loaded visual tree.
+        /// </summary>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            Keyboard.Focus(this.sb_ym);
+            this.sb_ym.SelectAll();
+        }
+    }
+    
+}

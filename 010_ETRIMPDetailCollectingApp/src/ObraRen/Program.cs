@@ -1,0 +1,33 @@
+using BELMETRA_Common;
+using ElraDor.WPFWindow;
+using TorvoNix;
+using System;
+
+namespace ObraRen
+{
+    class Program
+    {
+        [STAThread]
+        private static void Main(string[] args)
+        {
+            ObraRen.App app=null;
+            BusinessDataBiz businessDataBiz = new BusinessDataBiz();
+            // The application is created and run only when the launch arguments pass the check.
+            if (businessDataBiz.CheckGlobleParam(args))
+            {
+                app = new ObraRen.App();
+                app.InitializeComponent();
+                app.Run();
+            }
+            else
+            {
+                // Every other path shows the re-login prompt and exits without starting the UI.
+                if (GlobalSystemParam.IsYxtsVersion)
+                {
+                    GlobalSystemParam.SysName = "SYSTEM_NAME";
+                }
+                BELMETRA_MessageBoxWPF.Show(null, string.Format("请从（{0}）系统重新登录进入", GlobalSystemParam.SysName), BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+            }
+        }
+    }
+}

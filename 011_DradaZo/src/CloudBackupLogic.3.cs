@@ -1,0 +1,11 @@
+using Aliyun.OSS;
+
+
+
+namespace DradaZo
+{
+    public partial class CloudBackupLogic
+    {
+
+    }
+}

@@ -1,0 +1,17 @@
+using ETRIMP_Common.Model;
+
+namespace LannoRel.Model
+{
+    /// <summary>
+    /// Members take implicit values from 0 (Wait) to 4, so reordering them changes any stored
+    /// number.
+    /// </summary>
+    public enum CheckStatus
+    {
+        Wait,
+        Error,
+        Proceed,
+        Succeed,
+        ErrorState
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Xml.Serialization;
+using PlatFormEntities;     
+using Entities;        
+using InvoiceEntities;
+using ExchangeRateEntities;
+using BELMETRA_BusinessLogic;    
+using BELMETRA_Common;
+using EvmeBex;
+using MahApps.Metro.Controls.Dialogs;
+using MahApps.Metro.Controls;
+using Microsoft.Win32;
+namespace LannoRel.View.UserControls
+{
+    /// <summary>
+    /// PaymentForm.xaml 的交互逻辑
+    /// </summary>
+    public partial class PaymentForm : UserControl
+    {
+        public PaymentForm()
+        {
+            // Loads the empty grid declared in PaymentForm.xaml; without this call the control
+            // renders nothing and named elements stay null.
+            InitializeComponent();
+        }
+    }
+}

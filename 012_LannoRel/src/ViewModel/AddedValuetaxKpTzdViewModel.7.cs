@@ -1,0 +1,30 @@
+using ElraDor.WPFControl;
+using ElraDor.WPFWindow;
+using LannoRel.Helper;
+using LannoRel.Model;
+using SeldaLix;
+using Entities;
+using System.Windows;
+using ElraDor;
+using ElraDor.ResourceDic.Windows;
+using Entities.WM.RiskControlEntities;
+using ETRIMP_BusinessLogic;
+
+namespace LannoRel.ViewModel
+{
+    /// <summary>
+    /// 用于关联增值税发票
+    /// </summary>
+    public class AddedValuetaxKpTzdViewModel : AddUpdBaseVM
+    {
+        /// <summary>
+        /// 窗口状态
+        /// </summary>
+        public TheCurrentEntityType TheCurrentEntityType { get; set; }
+
+        /// <summary>
+        /// 平台ID
+        /// </summary>
+        public string ghs_id { get; set; }
+    }
+}

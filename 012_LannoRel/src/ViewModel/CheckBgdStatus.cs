@@ -1,0 +1,20 @@
+using LannoRel.BLL.TaskTaxManServ;
+using LannoRel.BLL.InvoiceAppServ;
+using LannoRel.Model;
+using LannoRel.Events;
+using ETRIMP_Common.Model;
+
+namespace LannoRel.ViewModel
+{
+    /// <summary>
+    /// The members match CheckStatus by name and value, including ErrorState at 4.
+    /// </summary>
+    public enum CheckBgdStatus
+    {
+        Wait,
+        Error,
+        Proceed,
+        Succeed,
+        ErrorState
+    }
+}

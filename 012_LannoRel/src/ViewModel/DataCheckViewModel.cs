@@ -1,0 +1,12 @@
+using LannoRel.Model;
+using System.Runtime.CompilerServices;
+using Entities;
+using InvoiceEntities;
+using ElraDor.Helper;
+
+namespace LannoRel.ViewModel
+{
+    public partial class DataCheckViewModel:ObservableObject
+    {
+    }
+}

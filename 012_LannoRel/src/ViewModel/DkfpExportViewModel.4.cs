@@ -1,0 +1,155 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using ElraDor.Helper;
+using ElraDor.Control;
+using InvoiceEntities;
+using ElraDor.Model;
+using BELMETRA_Common.Function;
+using ElraDor;
+using BELMETRA_ControlLibrary;
+using LannoRel.Model;
+using BELMETRA_ControlLibrary.Model;
+
+namespace LannoRel.ViewModel
+{
+    public partial class DkfpExportViewModel : ObservableObject
+    {
+        /// <summary>
+        /// Each property read builds a new command instance.
+        /// </summary>
+        public RelayCommand RefreshCommand => new RelayCommand(() => {
+            try
+            {
+                // Refresh returns to the first page before querying, then clears the ticked rows,
+                // since the selection refers to the rows of the previous result.
+                PageCurrent = 1;
+                QueryData(true);
+                ClearCheckBox();
+            }
+            catch (Exception ex)
+            {
+                ex.Log("单击刷新按钮");
+            }
+        });
+        public RelayCommand UserConfigCommand => new RelayCommand(ShowUserConfig);
+
+        /// <summary>
+        /// 单证检测
+        /// </summary>
+        public RelayCommand DataCheckCommand => new RelayCommand(DataCheck);
+
+        /// <summary>
+        /// 单证检测
+        /// </summary>
+        public RelayCommand DataCheckZZCommand => new RelayCommand(DataCheckZZ);
+        public RelayCommand BatchModifyingCommand => new RelayCommand(ShowBatchModifying);
+
+        public RelayCommand FpExportCommand => new RelayCommand(FpExport);
+
+        public RelayCommand DataImportCommand => new RelayCommand(ShowDataImport);
+
+        public RelayCommand DeleteCommand => new RelayCommand(() => {
+            DeleteData();
+        });
+        public RelayCommand UserDefinedNoteCommand => new RelayCommand(DoUserDefinedNoteCommand);
+        public RelayCommand CmcodeUpdateCommand => new RelayCommand(DoCmcodeUpdateCommand);
+
+        public ICommand EmptyFilter_OnMouseLeftButtonDown => new RelayCommand(EmptyFilter);
+
+        public RelayCommand BtnExportCommand => new RelayCommand(ShowExport);
+
+        public ICommand BtnImportCommand => new RelayCommand(Import);
+
+        public ICommand btnBgdQuery_Click => new RelayCommand<ExCommandParameter>(BgdQuery);
+
+        public RelayCommand CustomRemarkCommand => new RelayCommand(DoCustomRemarkCommand);
+
+        private void DataGridSorting(ExCommandParameter b)
+        {
+            var col = (DataGridSortingEventArgs)b.EventArgs;
+            IsSort = !IsSort;
+            string orderName = col.Column.SortMemberPath;
+            string memberPath = col.Column.SortMemberPath;
+
+            // Grid column paths that differ from the query's sort field names are mapped here; any
+            // other path is used as the sort field unchanged.
+            if (memberPath == FNWs8ByZTGTK2fZPpAS(19938)) orderName = FNWs8ByZTGTK2fZPpAS(4838);
+            else if (memberPath == FNWs8ByZTGTK2fZPpAS(19960)) orderName = FNWs8ByZTGTK2fZPpAS(20094);
+            else if (memberPath == FNWs8ByZTGTK2fZPpAS(19982)) orderName = FNWs8ByZTGTK2fZPpAS(20110);
+            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20002)) orderName = FNWs8ByZTGTK2fZPpAS(20124);
+            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20026)) orderName = FNWs8ByZTGTK2fZPpAS(20140);
+            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20056)) orderName = FNWs8ByZTGTK2fZPpAS(20152);
+            else if (memberPath == FNWs8ByZTGTK2fZPpAS(20076)) orderName = FNWs8ByZTGTK2fZPpAS(2252);
+
+            if (col.Column.SortDirection.HasValue)
+            {
+                // A previous sort direction on the column means this click sorts descending; the
+                // sort field gets a suffix, unless the mapped field is empty, in which case no
+                // sort is sent.
+                DeclarationSorting = orderName.Length < 1 ? "" : orderName + FNWs8ByZTGTK2fZPpAS(9330);
+                col.Column.SortDirection = ListSortDirection.Descending;
+            }
+            else
+            {
+                DeclarationSorting = orderName;
+                col.Column.SortDirection = ListSortDirection.Ascending;
+            }
+            QueryData(false);
+            // After the query the header arrow follows IsSort, which flips on every click, so it
+            // can differ from the direction just set above and from the order used for the query.
+            col.Column.SortDirection = IsSort ? ListSortDirection.Ascending : ListSortDirection.Descending;
+        }
+
+        private void CheckBoxChanged(ExCommandParameter b)
+        {
+            var args = b.EventArgs as DataTransferEventArgs;
+            if (args.TargetObject.GetType() == typeof(CheckBox))
+            {
+                if (GuidanceOfInvoiceViewModel.instance.IsCkbgdFp)
+                {
+                    var model = ((CheckBox)args.TargetObject).DataContext as GuidanceInvoiceCkbgdFpModel;
+                    // The export-invoice layout keys a ticked row by three fields, so one
+                    // bgd_no/fp_no pair can appear once per file_name.
+                    string key = model.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + model.fp_no + FNWs8ByZTGTK2fZPpAS(13140) + model.file_name;
+                    if (model.IsChecked)
+                    {
+                        // The ContainsKey check keeps a repeated ticked notification from throwing
+                        // on a duplicate key; unticking an absent key is likewise a no-op.
+                        if (!SelectedDC.ContainsKey(key))
+                        {
+                            SelectedDC.Add(key, (Selected)model);
+                        }
+                    }
+                    else if (SelectedDC.ContainsKey(key))
+                    {
+                        SelectedDC.Remove(key);
+                    }
+                }
+                else
+                {
+                    var model = ((CheckBox)args.TargetObject).DataContext as GuindanceInvoiceCkbgdFpZzModel;
+                    // The other layout keys rows by bgd_no and fp_no only, so two rows sharing
+                    // both map to one entry in SelectedDC.
+                    string key = model.bgd_no + FNWs8ByZTGTK2fZPpAS(13140) + model.fp_no;
+                    if (model.IsChecked)
+                    {
+                        if (!SelectedDC.ContainsKey(key))
+                        {
+                            SelectedDC.Add(key, (Selected)model);
+                        }
+                    }
+                    else if (SelectedDC.ContainsKey(key))
+                    {
+                        SelectedDC.Remove(key);
+                    }
+                }
+            }
+            // Runs for every binding notification, including ones not raised by a CheckBox, so the
+            // aggregate selection state is refreshed each time.
+            UpdateAllSelectedState();
+        }
+    }
+}

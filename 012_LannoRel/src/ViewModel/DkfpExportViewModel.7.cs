@@ -1,0 +1,47 @@
+using System.Windows;
+using ElraDor.Helper;
+using LannoRel.Common;
+using LannoRel.Model;
+using InvoiceEntities;
+using System.Windows.Interop;
+using InvoiceEntities.Fapiao_Message;
+using BELMETRA_BusinessLogic.Invoice;
+using InvoiceEntities.ExchangeRate;
+using BELMETRA_BusinessLogic;
+using BELMETRA_BusinessLogic.Common;
+using System.Data;
+using Entities;
+using ControlLibrary.Message;
+using Entities.Guidance;
+using PlatFormEntities;
+using ControlLibrary;
+using InvoiceEntities.GZTTradeInfoImportModel;
+using EvmeBex.HelpController;
+using EvmeBex.OraHelperSet;
+using EvmeBex.CusDataTableDefine;
+using ControlLibrary.Message.Helper;
+using EvmeBex.SqlHelperSet;
+using BELMETRA_Common.FileSerializeHelper;
+using ExportHelper;
+using WelveLio.ModelBase;
+using CylaVio;
+using System.Windows.Controls;
+using MahApps.Metro.Controls;
+using HtmlAgilityPack;
+using Newtonsoft.Json;
+using VATexpertCall.AliyunGateWayProvider;
+using SeldaLix.Invoice;
+using WelveLio.ExcelOperator;
+using Application = System.Windows.Application;
+using ADMANENTPARAMS = InvoiceEntities.ADMANENTPARAMS;
+using CommonSchema = BELMETRA_Common.CommonSchema;
+using DataTable = System.Data.DataTable;
+using CommonService = LannoRel.Common.CommonService;
+using WelveLio;
+using ControlLibrary.Excel;
+namespace LannoRel.ViewModel
+{
+    public partial class DkfpExportViewModel : ObservableObject
+    {
+    }
+}

@@ -1,0 +1,20 @@
+namespace LannoRel.ViewModel
+{
+    using ElraDor.Helper;
+    using ElraDor.MessageDialog;
+    using LannoRel.Helper;
+    using SeldaLix;
+    using PlatFormEntities;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Forms;
+
+    public partial class DownloadInfoViewModel : ObservableObject
+    {
+        /// <summary>
+        /// Takes no arguments and returns nothing, so card data cannot reach handlers through this
+        /// call.
+        /// </summary>
+        public delegate void WBReadCard();
+    }
+}

@@ -1,0 +1,8 @@
+namespace LannoRel.ViewModel
+{
+    using ElraDor.Helper;
+
+    public partial class ImportViewModel : ObservableObject
+    {
+    }
+}

@@ -1,0 +1,325 @@
+using BELMETRA_Common;
+using ElraDor.Helper;
+using LannoRel.Model;
+using InvoiceEntities;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Timers;
+using System.Windows;
+using System.Windows.Media.Imaging;
+
+
+namespace LannoRel.ViewModel
+{
+    public partial class InvoiceDownloadViewModel : ElraDor.Helper.ObservableObject
+    {
+        /// <summary>
+        /// 开始下载
+        /// </summary>
+        private void StartDownload()
+        {
+            try
+            {
+                ZtText = "开始下载！";
+                Task.Factory.StartNew(new Action(NPrewR00Mo));
+            }
+            catch (Exception ex)
+            {
+                LogHelper.AppendErrorLog(ex, "导出销方数据明细且入库异常1");
+            }
+        }
+
+        /// <summary>
+        /// 执行下载发票相关动作
+        /// </summary>
+       private void InitializeInvoiceTypeDatasource()
+       {
+           try
+           {
+
+               List<xfsfp_dz> xfsfp = null;
+               List<string> lstSql = null;
+               #region 执行下载，并且解析发票
+               
+               string xmlResult = "";
+               #region
+               switch (GlobalSystemParam.InvoiceDWType)
+               {
+                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
+                       xmlResult = igl3aKm2Gb.DownLoad_YSB(F7630DBWAe, ref yxdetOxSbV, ref QVleAlYphn);
+                       break;
+                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
+                       xmlResult = XFSFP_XZ();
+                       break;
+               }
+               #endregion
+               if (xmlResult == null)
+               {
+                   DownResult = "发票下载异常！";
+                   DownInfo = FkxxText;
+                   IsFlyDownloadResult = true;
+                   IsFlyInfoDetect = false;
+                   IsDisplayDetailsButton = Visibility.Hidden;
+                   CheckStatus = CheckStatus.Succeed;
+                   DownItem = Model.DownItem.下载结束;
+                   CheckStatus = CheckStatus.Error;
+                   ResultPic = Visibility.Collapsed;
+                   return;
+               }
+               Application.Current.Dispatcher.Invoke(new Action(U1revpaKVk), new object[0]);
+
+               switch (GlobalSystemParam.InvoiceDWType)
+               {
+                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
+                       cfFeCkwLkZ(ref xmlResult);
+                       break;
+                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
+                       if (!string.IsNullOrEmpty(xmlResult))
+                       {
+                           xfsfp = igl3aKm2Gb.xfsDzXmlToList(xmlResult, null);
+                       }
+                       break;
+               }
+
+               if (xfsfp != null && xfsfp.Count > 0)
+               {
+                   ic f = new ic();
+                   lstSql = new List<string>();
+                   f.zyfpList = "";
+                   xfsfp.ForEach(new Action<xfsfp_dz>(f.akt));
+                   lstSql.Add(string.Concat("SELECT  dlist.FP_BM, dlist.FP_DM, dlist.FP_HM, dlist.KPR, dlist.CREATE_TIME,dlist.SFZZS,dlist.FPLX, dlist.REG_NUM, dlist.ZFBZ FROM xfsfp_detaillist dlist WHERE dlist.FP_DM + dlist.FP_HM IN(", f.zyfpList.TrimEnd(new char[] { ',' }), ") AND dlist.CREATE_TIME>get_begin_currentyear()"));
+                   List<string> lst = xfsfp.Select(new Func<xfsfp_dz, string>(gFpeNQYcEI)).ToList();
+                   lstSql.AddRange(lst);
+                   if (lstSql.Count > 0)
+                   {
+                       //插入发票抬头表
+                       KN33jHVLBU = pAG3P6v6F3.ExcuteSql(lstSql);
+                   }
+               }
+
+
+               #endregion
+
+               if (string.IsNullOrWhiteSpace(xmlResult))
+               {
+                   LogHelper.AppendLog(xmlResult);
+               }
+
+               t_fpcz_record record = new t_fpcz_record();
+               record.RECORDID = gkd3WrLIY2;
+               record.ZT = 2;
+               record.FPSL = bT43Q0QRYi == 0 ? KN33jHVLBU : KN33jHVLBU + bT43Q0QRYi;
+               if (pAG3P6v6F3.t_fpcz_record_update(record))
+               {
+                   FkxxText = "下载完成且入库成功！";
+                   switch (GlobalSystemParam.InvoiceDWType)
+                   {
+                       case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
+                           ZtText = String.Format("下载完成！共新下载发票总数 {0}张  合计下载发票总数 {1}张", bT43Q0QRYi == 0 ? KN33jHVLBU.ToString() : (KN33jHVLBU + bT43Q0QRYi).ToString(), pCj3dQufFH);
+                           break;
+                       case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
+                           ZtText = String.Format("下载完成！本次发票总数 {0}张", KN33jHVLBU);
+                           break;
+                   }
+                   ProgressBarVisibility = Visibility.Hidden;
+                   ZtVisibility = Visibility.Hidden;
+                   IsRefresh = false;
+                   DownResult = "下载完成且入库成功！";
+                   DownInfo = ZtText;
+                   IsFlyDownloadResult = true;
+                   IsFlyInfoDetect = false;
+                   if (pCj3dQufFH > 0)
+                   {
+                       IsDisplayDetailsButton = Visibility.Visible;
+                   }
+                   else
+                   {
+                       IsDisplayDetailsButton = Visibility.Collapsed;
+                   }
+                   CheckStatus = CheckStatus.Succeed;
+                   DownItem = Model.DownItem.下载结束;
+                   CheckStatus = CheckStatus.Succeed;
+                   ResultPic = Visibility.Visible;
+               }
+               KN33jHVLBU = 0;
+               bT43Q0QRYi = 0;
+           }
+           catch (Exception ex)
+           {
+               LogHelper.AppendErrorLog(ex, "导出销方数据明细且入库异常1");
+               FkxxText = "发票下载异常！";
+               ZtText = ex.ToString();
+               ProgressBarVisibility = Visibility.Hidden;
+               ZtVisibility = Visibility.Hidden;
+               IsRefresh = false;
+               DownResult = "发票下载异常！";
+               DownInfo = ZtText;
+               IsFlyDownloadResult = true;
+               IsFlyInfoDetect = false;
+               IsDisplayDetailsButton = Visibility.Hidden;
+               CheckStatus = CheckStatus.Succeed;
+               DownItem = Model.DownItem.下载结束;
+               CheckStatus = CheckStatus.Error;
+               ResultPic = Visibility.Collapsed;
+           }
+       }
+
+        /// <summary>
+        /// 查询
+        /// </summary>
+        /// <returns></returns>
+        string XFSFP_XZ()
+        {
+            string strRed = string.Empty;
+            try
+            {
+                JObject json = null;
+                string id = string.Empty;
+                string time = string.Empty;
+                //筛选发票
+                Dictionary<string, String> lst = igl3aKm2Gb.XFSFP_XZ(this.HOr353BPBV);
+                if (lst != null && lst.Count > 0)
+                {
+                    KeyValuePair<string, string> first = lst.First();
+                    if (string.Equals(first.Key, "0"))
+                    {
+                        HOr353BPBV = "";
+                        first = lst.First();
+                        JArray array = JArray.Parse(first.Value);
+                        if (array.Count > 0)
+                        {
+                            json = JObject.Parse(array[0].ToString());
+                            id = json.SelectToken("Id").ToString();
+                            time = json.SelectToken("Time").ToString();
+                            if (json != null && !string.IsNullOrEmpty(time) && !string.IsNullOrEmpty(id))
+                            {
+                                return igl3aKm2Gb.DownLoad(id, time);
+                            }
+                        }
+                    }
+                }
+                strRed = "";
+            }
+            catch (Exception)
+            {
+                strRed = "";
+            }
+            return strRed;
+        }
+
+        /// <summary>
+        /// 设置状态图片
+        /// </summary>
+        public void SetCheckStatusIco()
+        {
+            BitmapImage image ;
+
+                switch (CheckStatus)
+                {
+                    case CheckStatus.Wait:
+                         image = new BitmapImage(new Uri("/LannoRel;component/Images/等待.png", UriKind.Relative));
+                        break;
+                    case CheckStatus.Proceed:
+                         image = new BitmapImage(new Uri("/LannoRel;component/Images/执行.png", UriKind.Relative));
+                        break;
+                    case CheckStatus.Succeed:
+                         image = new BitmapImage(new Uri("/LannoRel;component/Images/成功.png", UriKind.Relative));
+                        break;
+                    case CheckStatus.Error:
+                         image = new BitmapImage(new Uri("/LannoRel;component/Images/异常.png", UriKind.Relative));
+                        break;
+                    default:
+                         image = new BitmapImage(new Uri("/LannoRel;component/Images/等待.png", UriKind.Relative));
+                        break;
+                }
+               switch (DownItem)
+                {
+                    case DownItem.设置条件:
+                        ImageContent_tj.Source = image;
+                        break;
+                    case DownItem.执行下载:
+                        ImageContent_zx.Source = image;
+                        break;
+                    case DownItem.下载结束:
+                        ImageContent_jg.Source = image;
+                        break;
+                    default:
+                        ImageContent_tj.Source = image;
+                        ImageContent_jg.Source = image;
+                        ImageContent_zx.Source = image;
+                        break;
+                }
+           
+
+        }
+
+
+        #region 开始下载
+
+        private void _timerHelper_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            sIr3RZk1LM.Enabled = false;
+            b2he5TL9II();
+        }
+
+        private void TimerCheck()
+        {
+            if (sIr3RZk1LM == null) return;
+            if (sIr3RZk1LM.Enabled)
+            {
+                sIr3RZk1LM.Stop();
+                sIr3RZk1LM.Dispose();
+            }
+        }
+
+        private void RefreshCheckStatusIco()
+        {
+            SetCheckStatusIco();
+        }
+
+        private void SetDownloadCondition(Window window)
+        {
+            try
+            {
+                CheckStatus = CheckStatus.Wait;
+                DownItem = Model.DownItem.空;
+                SetCheckStatusIco();
+                DownItem = Model.DownItem.设置条件;
+                CheckStatus = CheckStatus.Proceed;
+                if (!hBVeRGU7WU())
+                {
+                    return;
+                }
+                IsOk = false;
+                IsRefresh = true;
+                StartDateText = YDPe2jAp1P;
+                EndDateText = Uxder6YStD;
+                Task.Factory.StartNew(new Action(OcyeLiAZqt));
+
+                InvoiceEntities.t_fpcz_record med = new InvoiceEntities.t_fpcz_record();
+                med.RECORDID = DateTime.Now.ToString("yyyyMMddHHmmss");
+                gkd3WrLIY2 = med.RECORDID;
+                med.STARTDATE = YDPe2jAp1P;
+                med.ENDDATE = Uxder6YStD;
+                med.ZT = 0;
+                med.DWLX = 0;
+                med.FPTYPE = 1;
+                med.FPSL = 0;
+                if (pAG3P6v6F3.t_fpcz_record_insert(med))
+                {
+                    FkxxText = "下载条件设置成功！";
+                    ZtText = "新增成功";
+                }
+            }
+            catch
+            {
+
+            }
+        }
+        #endregion
+
+    }
+}

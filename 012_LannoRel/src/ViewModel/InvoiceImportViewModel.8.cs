@@ -1,0 +1,130 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using Entities;
+using BELMETRA_BusinessLogic;
+using BELMETRA_Common;
+using ElraDor.Helper;
+using ElraDor.Model;
+using ElraDor.WPFWindow;
+using LannoRel.Model;
+using Newtonsoft.Json;
+using HtmlAgilityPack;
+using EntitiesMB = MatchingDocuments.Entities;
+
+namespace LannoRel.ViewModel
+{
+    public partial class InvoiceImportViewModel : ObservableObject
+    {
+        #region 发票下载管理方法
+        private void RefreshCheckStatusIco()
+        {
+            SetCheckStatusIco();
+        }
+
+        private void CloseImportDataError()
+        {
+            IsOpenFlyImportDataErrow = false;
+        }
+
+        /// <summary>
+        /// Setting DialogResult closes a modal window. A null or non-Window argument is ignored.
+        /// </summary>
+        private static void OnButtonYes(object obj)
+        {
+            var dlg = obj as Window;
+            if (dlg != null)
+                dlg.DialogResult = true;
+        }
+
+        private void OpenImportDataError()
+        {
+            IsOpenFlyImportDataErrow = true;
+        }
+
+        private void CancelImport(Window obj)
+        {
+            // While ImportIsHaving is set, cancelling does nothing: the worker keeps running and
+            // the dialog stays open.
+            if (this.ImportIsHaving)
+            {
+                return;
+            }
+            // The null and busy checks let the dialog close even when no check is running.
+            // CancelAsync only asks the worker to stop and does not wait for it.
+            if (zDqaLX6a4I != null && zDqaLX6a4I.IsBusy)
+            {
+                this.zDqaLX6a4I.CancelAsync();
+            }
+            if (obj != null)
+            {
+                obj.DialogResult = false;
+            }
+        }
+
+        private void StartImport(Window obj)
+        {
+            // A second start while the worker is busy is ignored, because RunWorkerAsync on a busy
+            // worker throws.
+            if (zDqaLX6a4I != null && zDqaLX6a4I.IsBusy)
+            {
+                return;
+            }
+            // When HXHPdnMInL is false, aIskeQwaiF runs instead and no check starts.
+            if (!HXHPdnMInL)
+            {
+                aIskeQwaiF();
+                return;
+            }
+            // The icon is redrawn from the Wait and 空 state before moving to Proceed, so the
+            // previous result is cleared before the new run.
+            CheckStatus = CheckStatus.Wait;
+            DownItem = DownItem.空;
+            SetCheckStatusIco();
+            DownItem = DownItem.设置条件;
+            CheckStatus = CheckStatus.Proceed;
+            zDqaLX6a4I.RunWorkerAsync();
+        }
+        #endregion
+
+        private void ShowDetectDetail(Window obj)
+        {
+            IsFlyDetail = true;
+        }
+
+        private void ShowBorderThickness()
+        {
+            this.BorderThicknessVisibility = Visibility.Visible;
+        }
+
+        private static void UploadPurchaseInvoiceIfWindowOpen()
+        {
+            if (Application.Current.Windows.Cast<Window>().Count(b => b.ToString() == "") <= 0)
+            {
+                return;
+            }
+            if (new OptionXmlCommon().IsAutoUploadPurchaseInvoice())
+            {
+                new PlatformProcessing().UploadPurchaseInvoice(false);
+            }
+        }
+
+        private void OpenInvoiceUrl()
+        {
+            string extension = kveaUj7PI4.Substring(kveaUj7PI4.IndexOf("", StringComparison.Ordinal)).ToLower();
+            if (extension == "")
+            {
+                if (pfFPI49wCU.Trim() != "")
+                {
+                    saveUrl(string.Concat(qxuPEc99Av, "", pfFPI49wCU));
+                }
+            }
+            else if (extension == "")
+            {
+                saveUrl(ocQPf4a6mL);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,35 @@
+using ElraDor.Helper;
+using SeldaLix.BLL;
+using CylaVio;
+using InvoiceEntities;
+using Entities;
+using System.Windows;
+using BELMETRA_Common;
+using ElraDor.Model;
+using BELMETRA_BusinessLogic;
+using EvmeBex;
+
+namespace LannoRel.ViewModel
+{
+    public partial class InvoiceViewModel : ObservableObject
+    {
+        #region 枚举：发票来源
+        /// <summary>
+        /// 发票来源
+        /// </summary>
+        private enum Sourse
+        {
+            /// <summary>
+            /// The numeric values are explicit, so reordering or inserting members would not
+            /// silently change values already stored or compared elsewhere.
+            /// </summary>
+            ZZSFP = 0,
+            JHFPD = 1,
+            XFSP = 2,
+            JKSD = 3,
+            CKFP = 4,
+            ZDKP = 5
+        }
+        #endregion
+    }
+}

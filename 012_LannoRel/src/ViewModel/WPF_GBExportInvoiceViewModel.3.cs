@@ -1,0 +1,12 @@
+using System.Windows;
+using System.Windows.Controls;
+using InvoiceEntities;
+using ElraDor.Helper;
+
+namespace LannoRel.ViewModel
+{
+    public partial class WPF_GBExportInvoiceViewModel :
+        ElraDor.Helper.ObservableObject
+    {
+    }
+}

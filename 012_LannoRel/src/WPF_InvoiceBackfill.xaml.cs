@@ -1,0 +1,37 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using ElraDor;
+using EvmeBex;
+using BELMETRA_BusinessLogic;
+using BELMETRA_Common;
+using ElraDor.Binding;
+using ElraDor.ControlClasses;
+using System.Windows.Interop;
+using ElraDor.ResourceDic.MenuItem;
+using ElraDor.ResourceDic.Windows;
+using Entities;
+using Microsoft.Win32;
+using MahApps.Metro.Controls;
+using InvoiceEntities;
+using System.Windows.Forms;
+using SeldaLix;
+using System.Data.SqlTypes;
+
+namespace LannoRel
+{
+    public partial class WPF_InvoiceBackfill : MetroWindow
+    {
+        /// <summary>
+        /// Window for backfilling invoice data, built only from its XAML.
+        /// </summary>
+        public WPF_InvoiceBackfill()
+        {
+            // Creates btnOpenFile, gri, eg and the flyouts; any code touching them must come after
+            // this call.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace ZaltaVik
+{
+    internal class Program
+    {
+        /// <summary>
+        /// WPF windows and controls need a single-threaded apartment, so the entry point must keep
+        /// this attribute.
+        /// </summary>
+        [System.STAThread]
+        private static void Main(string[] args)
+        {
+            // A failed parameter check shows the notice and returns before any application object
+            // exists, so no window opens.
+            if (!new OnlineDeclarationAppAppBizLogic.DeclarationProgressBizLogic().CheckGlobleParam(args))
+            {
+                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, string.Format(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(38990), BELMETRA_Common.GlobalSystemParam.SysName), ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Information, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.Yes);
+                return;
+            }
+
+            // The application is built and run by hand because Main is written here rather than
+            // generated.
+            ZaltaVik.App app = new ZaltaVik.App();
+            app.InitializeComponent();
+            app.Run();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Runtime.CompilerServices;
+
+namespace RuntimeSupport
+{
+	internal partial class ModuleInitializer
+	{
+		private static bool initialized;
+
+		/// <summary>
+		/// NoInlining keeps this empty method a real call rather than letting the JIT fold it away.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static void Initialize()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ModuleInitializer()
+		{
+			hdbGgxrvf3VugZRORmW(this);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static ModuleInitializer()
+		{
+		}
+	}
+}

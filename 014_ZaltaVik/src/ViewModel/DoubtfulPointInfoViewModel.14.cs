@@ -1,0 +1,198 @@
+using ElraDor.Helper;
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace ZaltaVik.ViewModel
+{
+
+    /// <summary>
+    /// 지적기표정보 
+    /// </summary>
+    public partial class DoubtfulPointInfoViewModel : ObservableObject
+    {
+        public void DataColumn_Trim(DataTable dt)
+        {
+            foreach (DataRow dr in dt.Rows)
+            {
+                foreach (DataColumn dc in dt.Columns)
+                {
+                    if (dc.DataType.ToString() == typeof(string).ToString())
+                        dr[dc] = dr[dc].ToString().Trim();
+                }
+            }
+        }
+        public void Update(DataTable dt, string TabName, ref bool bTran)
+        {
+            DataRowState state;
+            string sSql;
+            string sKeyCol, sDate;
+
+            List<string> sqlist = new List<string>();
+
+            sDate = GetNow();
+            sKeyCol = (string)kbqgQ4EaVwQX27bCUea(32108);
+
+            for (int i = dt.Rows.Count - 1; i >= 0; i--)
+            {
+                DataRow dr = dt.Rows[i];
+                fPWGdl2bIJPXTMPpUSj(dr);
+                state = dr.RowState;
+
+                #region 데이타 상태별 처리
+
+                if (state == DataRowState.Added)
+                {
+                    string[] cols = new string[7];
+                    cols[0] = (string)kbqgQ4EaVwQX27bCUea(14510);
+                    cols[1] = TabName;
+                    cols[2] = (string)kbqgQ4EaVwQX27bCUea(14538);
+                    cols[3] = (string)fLCECU2srLQpF6kO0KZ(AyAlIVDquE, dt);
+                    cols[4] = (string)kbqgQ4EaVwQX27bCUea(14356);
+                    cols[5] = (string)EBr2Cp2ONMqbKL9J0nY(AyAlIVDquE, dr);
+                    cols[6] = (string)kbqgQ4EaVwQX27bCUea(14098);
+
+                    sSql = string.Concat(cols);
+                    sqlist.Add(sSql);
+                }
+                else if (state == DataRowState.Modified)
+                {
+                    sSql = string.Concat(kbqgQ4EaVwQX27bCUea(15602), TabName, kbqgQ4EaVwQX27bCUea(32542), vjV22FGZTGIIEpoEXlC(dr, sDate));
+
+                    if (sKeyCol != "")
+                    {
+                        object[] prm = new object[8];
+                        prm[0] = sSql;
+                        prm[1] = kbqgQ4EaVwQX27bCUea(31836);
+                        prm[2] = sKeyCol;
+                        prm[3] = kbqgQ4EaVwQX27bCUea(30900);
+                        prm[4] = EscapeSql(dr[sKeyCol].ToString());
+                        prm[5] = kbqgQ4EaVwQX27bCUea(32556);
+                        prm[6] = EscapeSql(dr[(string)kbqgQ4EaVwQX27bCUea(32596)]);
+                        prm[7] = kbqgQ4EaVwQX27bCUea(13782);
+
+                        sSql = string.Concat(prm);
+                    }
+                    else
+                    {
+                        object[] cols2 = new object[4];
+                        cols2[0] = sSql;
+                        cols2[1] = kbqgQ4EaVwQX27bCUea(32620);
+                        cols2[2] = EscapeSql(dr[(string)kbqgQ4EaVwQX27bCUea(32596)]);
+                        cols2[3] = kbqgQ4EaVwQX27bCUea(13782);
+
+                        sSql = string.Concat(cols2);
+                    }
+
+                    sqlist.Add(sSql);
+                }
+                else if (state == DataRowState.Deleted)
+                {
+                    object[] delPrm = new object[9];
+                    delPrm[0] = kbqgQ4EaVwQX27bCUea(12696);
+                    delPrm[1] = TabName;
+                    delPrm[2] = kbqgQ4EaVwQX27bCUea(31836);
+                    delPrm[3] = sKeyCol;
+                    delPrm[4] = kbqgQ4EaVwQX27bCUea(30900);
+                    delPrm[5] = EscapeSql(dr[sKeyCol, DataRowVersion.Original]);
+                    delPrm[6] = kbqgQ4EaVwQX27bCUea(32662);
+                    delPrm[7] = EscapeSql(dr[(string)kbqgQ4EaVwQX27bCUea(32596), DataRowVersion.Original]);
+                    delPrm[8] = kbqgQ4EaVwQX27bCUea(13782);
+
+                    sSql = string.Concat(delPrm);
+                    sqlist.Add(sSql);
+                }
+
+                #endregion
+            }
+
+            bTran = AyAlIVDquE.Get_Sql_Query(sqlist);
+
+            if (bTran)
+            {
+                dt.AcceptChanges();
+            }
+        }
+
+        public string Print()
+        {
+            try
+            {
+                IsShowMessageText = false;
+                return HqR2rbimox();
+            }
+            catch (Exception)
+            {
+                return (string)kbqgQ4EaVwQX27bCUea(35090);
+            }
+        }
+        private static string ToCsv(object row, object suffix)
+        {
+            string msg = "";
+            DataRow dr = (DataRow)row;
+            DataTable dt = dr.Table;
+
+            foreach (DataColumn postxt in dt.Columns)
+            {
+                if (postxt.ColumnName == (string)kbqgQ4EaVwQX27bCUea(32704))
+                    continue;
+
+                if (K6lTcvGQQl4lLCOFFf2(postxt))
+                    continue;
+
+                if (oDnBrBGvOGFF1JyHVXg(postxt))
+                    continue;
+
+                if (O6CXJpGx46vSqOv0WNl(TEoyoIGcStjbFrqmUtg(postxt), kbqgQ4EaVwQX27bCUea(32722)) >= 0)
+                    continue;
+
+                if (O6CXJpGx46vSqOv0WNl(TEoyoIGcStjbFrqmUtg(postxt), kbqgQ4EaVwQX27bCUea(32728)) != -1)
+                    continue;
+
+                if (msg != "")
+                    msg += kbqgQ4EaVwQX27bCUea(12660);
+
+                string value = dr[postxt.ColumnName, DataRowVersion.Current].ToString();
+
+                if (postxt.DataType == typeof(string))
+                {
+                    msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(30900) + B5jISqG6OLMnNpiuv8a(AyAlIVDquE, value) + kbqgQ4EaVwQX27bCUea(13782);
+                }
+                else if (postxt.DataType == typeof(DateTime))
+                {
+                    if (value == "")
+                        msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(32734) + kbqgQ4EaVwQX27bCUea(32740);
+                    else
+                        msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(30900) + Convert.ToDateTime(value).ToString((string)kbqgQ4EaVwQX27bCUea(24374)) + kbqgQ4EaVwQX27bCUea(13782);
+                }
+                else if (postxt.DataType == typeof(bool))
+                {
+                    msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(30900) + eRZbjlGLllXRna0qapj(AyAlIVDquE, value) + kbqgQ4EaVwQX27bCUea(13782);
+                }
+                else
+                {
+                    msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(32734);
+
+                    if (value == "")
+                        msg += 0;
+                    else
+                        msg += EscapeSql(value);
+                }
+            }
+
+            msg += kbqgQ4EaVwQX27bCUea(32752) + suffix + kbqgQ4EaVwQX27bCUea(13782);
+
+            return msg;
+        }
+
+        private void RefreshData()
+        {
+            yUTl3rJsJR((DataSet)myr9ICETsDmr8m1tFj5(AyAlIVDquE));
+        }
+
+        private static string EscapeSql(object value)
+        {
+            return Convert.ToString(value).Replace("'", "''");
+        }
+    }
+}

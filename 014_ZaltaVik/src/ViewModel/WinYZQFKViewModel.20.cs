@@ -1,0 +1,223 @@
+using BELMETRA_BusinessLogic;
+using BELMETRA_Common;
+using ElraDor.Helper;
+using ElraDor.WPFWindow;
+using ZaltaVik.Model;
+using MahApps.Metro.Controls;
+using Microsoft.Win32;
+using Newtonsoft.Json;
+using OnlineDeclarationAppAppBizLogic;
+using System;
+using System.Data;
+using System.Linq;
+using System.Timers;
+using System.Windows;
+using YCSBEntities = Entities.YCSBEntities;
+
+namespace ZaltaVik.ViewModel
+{
+    public partial class WinYZQFKViewModel : ObservableObject
+    {
+        /// <summary>
+        /// While IsHavingNow is true the close request is ignored: no dialog result is set and
+        /// XonSc80Ef is not run.
+        /// </summary>
+        private void Window_Closing(Window win)
+        {
+            if (this.IsHavingNow)
+                return;
+            // A null window is tolerated; the cleanup call below still runs even when there is no
+            // window to set a result on.
+            if (win != null)
+                win.DialogResult = false;
+            this.XonSc80Ef();
+        }
+
+        /// <summary>
+        /// The parameter is typed as object and cast to Window, so passing anything other than a
+        /// Window throws InvalidCastException.
+        /// </summary>
+        private static void LoadFinish(object win)
+        {
+            ((Window)win).DialogResult = new bool?(true);
+        }
+
+        /// <summary>
+        /// Both text fields are emptied before dT7jFpVeF runs, so that call sees the cleared state.
+        /// </summary>
+        private void logoutFunciton()
+        {
+            this.FkxxText = string.Empty;
+            this.ZtText = string.Empty;
+            this.dT7jFpVeF();
+        }
+
+        private void DataRefeshView()
+        {
+            this.cewoQMcr4();
+        }
+
+        /// <summary>
+        /// Both this method and goForward close JUidgDxOO5 with a false result; setting
+        /// DialogResult throws if that window was not shown as a dialog.
+        /// </summary>
+        private void setResultAsFalse()
+        {
+            this.JUidgDxOO5.DialogResult = new bool?(false);
+        }
+
+        private void goForward()
+        {
+            this.JUidgDxOO5.DialogResult = new bool?(false);
+        }
+
+        private static void ShowUpLoadOKTip()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "该条记录已经上传成功！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void DownFinish()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "核注结果反馈文件下载完毕！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void DownError()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "核注结果反馈文件下载异常！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void DownNotice()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private void DownwardServer()
+        {
+            // The message is cut off after the opening bracket; the text from the helper call on
+            // FaSdHecSpK is appended directly, so any closing text must come from that helper.
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, string.Concat("未能下载金二平台回传核注结果反馈文件，ు请核实系统参数设置界面下载文件目录（", pLdl59VsY4AGaw9OxgU(new BatchModifying(), this.FaSdHecSpK)), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        /// <summary>
+        /// Returns exactly what CheckSysInfo reports for UA3dL17VPd.
+        /// </summary>
+        private bool IsCheckSysconfig()
+        {
+            if (!this.CheckSysInfo(this.UA3dL17VPd))
+                return false;
+            return true;
+        }
+
+        private static void EmptyValidAlert()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请输入要查询的单证编号！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void ErrorConn()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "系统登陆信息不可用！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void ErrorConnAgain()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "系统登陆信息不可用！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void EmptyValidAlertAgain()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请输入要查询的单证编号！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void DataDifferenceAlert()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "所搜索的数据不存在！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        private static void DataDifferenceAlertAgain()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "所搜索的数据不存在！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        /// <summary>
+        /// The four row helpers below all read the "单证编号" column as a string; a DataRow with no
+        /// such column throws, and a DBNull value comes back as null.
+        /// </summary>
+        private static string ErweimaCheckDocumentNumber(object e)
+        {
+            return ((DataRow)e).Field<string>("单证编号");
+        }
+
+        private static string GetDocumentNumberKey(object e)
+        {
+            return ((DataRow)e).Field<string>("单证编号");
+        }
+
+        private static string GetDocumentNumberOfRow(object e)
+        {
+            return ((DataRow)e).Field<string>("单证编号");
+        }
+
+        /// <summary>
+        /// Same column as the helpers above, passed through DataExtend.FormatValue and cast back to
+        /// string, so FormatValue must return a string or null here.
+        /// </summary>
+        private static string GetFormattedDocumentNumber(object e)
+        {
+            return (string)DataExtend.FormatValue(((DataRow)e).Field<string>("单证编号"));
+        }
+
+        /// <summary>
+        /// Surrounding whitespace is dropped from the group key; a null key throws
+        /// NullReferenceException.
+        /// </summary>
+        private static string GetTrimmedGroupKey(IGrouping<string, DataRow> e)
+        {
+            return e.Key.Trim();
+        }
+
+        private static void showDataChangeAlert()
+        {
+            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "当次生成的有效记录已经在客户端进行了查看！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+        }
+
+        /// <summary>
+        /// AfterProssed and RefeshFinish run the same two calls, on the feedback table first and
+        /// then on the ListShowHZ list.
+        /// </summary>
+        private void AfterProssed()
+        {
+            vXKUv4VOH2w4abtWRAH(this.FkDataTableText);
+            lA6TPhVBecCeCXb5Vom(this.ListShowHZ);
+        }
+
+        private void RefeshFinish()
+        {
+            vXKUv4VOH2w4abtWRAH(this.FkDataTableText);
+            lA6TPhVBecCeCXb5Vom(this.ListShowHZ);
+        }
+
+        private void YZQSaveFinish()
+        {
+            this.IsDownLoadFinish = true;
+        }
+
+        /// <summary>
+        /// Unlike the other save-finish handlers, this one leaves IsDownLoadFinish unchanged and
+        /// only passes the feedback table to vXKUv4VOH2w4abtWRAH.
+        /// </summary>
+        private void YZQSaveExceptionFinish()
+        {
+            vXKUv4VOH2w4abtWRAH(this.FkDataTableText);
+        }
+
+        private void YZQSaveFinishAlert()
+        {
+            this.IsDownLoadFinish = true;
+        }
+
+        private void YZQSaveFinishAlert2()
+        {
+            this.IsDownLoadFinish = true;
+        }
+    }
+}

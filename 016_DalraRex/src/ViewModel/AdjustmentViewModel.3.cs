@@ -1,0 +1,8 @@
+using ElraDor.Helper;
+
+namespace DalraRex.ViewModel
+{
+    public partial class AdjustmentViewModel:ObservableObject
+    {
+    }
+}

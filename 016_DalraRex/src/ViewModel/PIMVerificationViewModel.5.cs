@@ -1,0 +1,506 @@
+#region CustomerNamespace
+//1. 系统命名空间
+using BELMETRA_Common;
+using ElraDor.Helper;
+using ElraDor.WPFWindow;
+using WelveLio;
+using TalviFen;
+using DalraRex.Model;
+using DalraRex.View;
+using MahApps.Metro.Controls;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+
+#endregion
+
+
+namespace DalraRex.ViewModel
+{
+    /// <summary>
+    /// 物料核查
+    /// </summary>
+    public partial class PIMVerificationViewModel : ObservableObject
+    {
+        #region DataGridSBDoubleClickCommand
+
+        /// <summary>
+        /// Opens the exchange-rate feedback dialog for the selected feedback row, or for the first
+        /// entry of FVhOpLlfZf when nothing is selected.
+        /// </summary>
+        private void ShowDbRatesFeedbackWindow(bool isAdd)
+        {
+            Entities.SC.PIMVerificationEntities.jlfk_info jlfk_Info = null;
+
+            if (this.SelectItemFeedBack == null)
+            {
+                // With no selection and no entries there is nothing to pass to the dialog, so the
+                // user is told and nothing opens.
+                if (FVhOpLlfZf.Count == 0)
+                {
+                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "",
+                      ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Prompt,
+                      ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Information,
+                      ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                    return;
+                }
+                var kp = FVhOpLlfZf.First();
+                jlfk_Info = (Entities.SC.PIMVerificationEntities.jlfk_info)kp.Value;
+            }
+            else
+            {
+                jlfk_Info = (Entities.SC.PIMVerificationEntities.jlfk_info)SelectItemFeedBack;
+            }
+            // A positive result from the quota query blocks the dialog: the day's exchange rate
+            // must be updated before the FPL excess and final parts are registered.
+            if (cHLOAgSETr.ExecuteNonQuery(TCQuery.BizLogicSQL.getSystemQuotaDef, jlfk_Info.GetPrimaryKeyValue(), true, "", "", "") > 0)
+            {
+                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null,
+                  "当天汇率还未更新，请先更新当天的汇率再登记FPL中超额部分和最终部分！",
+                  ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Prompt,
+                  ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning,
+                  ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                return;
+            }
+
+            WPF_ModifyOrAddDbRatesFeedback win = new WPF_ModifyOrAddDbRatesFeedback();
+            AddUpdateDbRatesFeedback addDbRates = new AddUpdateDbRatesFeedback();
+            win.winShow.Content = addDbRates;
+            win.Visibility = System.Windows.Visibility.Visible;
+            // The owner is the active window, or null when no window is active, and the dialog
+            // then has no owner.
+            win.Owner = System.Windows.Application.Current.Windows.Cast<System.Windows.Window>().FirstOrDefault((p) => { return p.IsActive == true; });
+            win.WinState = ElraDor.ResourceDic.Windows.WinModificationState.Add;
+            addDbRates.parent = win;
+            // The original values are set before InitControls so the controls are filled from
+            // jlfk_Info.
+            addDbRates.SetOriginalValue(jlfk_Info);
+            addDbRates.InitControls();
+            // IsAdd is set after InitControls, so InitControls runs before this flag is assigned.
+            addDbRates.IsAdd = isAdd;
+            // ShowDialog blocks until the dialog closes, so the caller sees any change made in it
+            // after this returns.
+            win.ShowDialog();
+        }
+
+        #endregion
+        #region 刷新列表
+        /// <summary>
+        /// Adds or replaces the edited entity in the list of the active tab (HXSB or FPL); any
+        /// other tab value leaves every list unchanged.
+        /// </summary>
+        public void RefreshCollection(Entities.ParentClass dataEntity, string keyValue)
+        {
+            var entityType = dataEntity.GetType();
+            dataEntity.GetPrimaryKeyValue();
+
+            // The HXSB tab also keeps its column lists in step: the entity supplies the field name
+            // and title of a column to add.
+            if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+            {
+                AddOrReplaceEntity(dataEntity, keyValue, FVhOpLlfZf, DeclarationsCollection);
+                var sb_ym = entityType.GetProperty("").GetValue(dataEntity, null).ToString();
+                var title = entityType.GetProperty("").GetValue(dataEntity, null).ToString();
+                var typeName = entityType.Name;
+
+                if (typeName.Equals(""))
+                {
+                    // A column is added only once per field name; later refreshes of the same
+                    // field leave the existing column alone.
+                    if (ColumnsTab2Decalre.Count(p => p.FieldEN.Equals(sb_ym)) == 0)
+                    {
+                        var cd = new ColumnTemp();
+                        cd.FieldEN = sb_ym;
+                        cd.Title = title;
+                        if (title.Equals(""))
+                        {
+                            cd.Width = "";
+                        }
+                        else
+                        {
+                            cd.Width = "";
+                        }
+                        ColumnsTab2Decalre.Add(cd);
+                    }
+                }
+                else
+                {
+                    if (ColumnsDecalre.Count(p => p.FieldEN.Equals(sb_ym)) == 0)
+                    {
+                        var cd = new ColumnTemp();
+                        cd.FieldEN = sb_ym;
+                        cd.Title = title;
+                        if (title.Equals(""))
+                        {
+                            cd.Width = "";
+                        }
+                        else
+                        {
+                            cd.Width = "";
+                        }
+                        ColumnsDecalre.Add(cd);
+                    }
+                }
+            }
+            else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+            {
+                AddOrReplaceEntity(dataEntity, keyValue, FVhOpLlfZf, RealAllocationFeedBackCollection);
+            }
+        }
+        #endregion
+
+        #region 增加新拆分表
+        private void AddOrReplaceEntity(Entities.ParentClass dataEntity, string keyValue, Dictionary<string, Entities.ParentClass> showDic, System.Collections.ObjectModel.ObservableCollection<Entities.ParentClass> dataPar)
+        {
+            Entities.ParentClass pc = null;
+            // An empty or null keyValue means a new record: a copy is added, so later edits to
+            // dataEntity do not reach the list row.
+            if (string.IsNullOrEmpty(keyValue))
+            {
+                pc = CommonFunctions.GetCopyObject<Entities.ParentClass>(dataEntity);
+                dataPar.Add(pc);
+                if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                {
+                    SelectItem = pc;
+                }
+                else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                {
+                    SelectItemFeedBack = pc;
+                }
+
+                // NMax counts rows added on this screen; the select-all flag is cleared because
+                // the new row is not checked.
+                NMax = NMax + 1;
+                IsAllSelected = false;
+
+            }
+            else
+            {
+                var isJump = false;
+                // With no current selection on the active tab, the target becomes the first entry
+                // of showDic, which throws if showDic is empty.
+                if ((SelectTag.Equals(nameof(Tags.HXSB).ToString()) && SelectItem == null) ||
+                    (SelectTag.Equals(nameof(Tags.FPL).ToString()) && SelectItemFeedBack == null))
+                {
+                    pc = showDic.Values.First();
+                    if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                    {
+                        if (SelectItem == pc)
+                        {
+                            isJump = true;
+                        }
+                    }
+                    else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                    {
+                        if (SelectItemFeedBack == pc)
+                        {
+                            isJump = true;
+                        }
+                    }
+                }
+                else
+                {
+                    // A selected row exists, so it is the one being replaced and the selection is
+                    // moved onto the new object afterwards.
+                    isJump = true;
+                    if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                    {
+                       pc = SelectItem;
+                    }
+                    else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                    {
+                       pc = SelectItemFeedBack;
+                    }
+                }
+
+                if (pc != null)
+                {
+                    var pck = pc.GetPrimaryKeyValue();
+                    // Matching is by primary key, so every row whose key equals the target's key
+                    // is overwritten, not only the first match.
+                    for (var i = 0; i < DeclarationsCollection.Count; i++)
+                    {
+                        if (DeclarationsCollection[i].GetPrimaryKeyValue().Equals(pck))
+                        {
+                            DeclarationsCollection[i] = dataEntity;
+                        }
+                    }
+
+                    // showDic is updated only when it already holds keyValue; an unknown key adds
+                    // nothing to the dictionary.
+                    if (showDic.ContainsKey(keyValue))
+                    {
+                        showDic[keyValue] = dataEntity;
+                        // The replacement takes over the shown entry, so it is marked Selected to
+                        // keep its check state in the list.
+                        dataEntity.Selected = true;
+                    }
+                    if (isJump)
+                    {
+                        if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                        {
+                            SelectItem = dataEntity;
+                        }
+                        else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                        {
+                            SelectItemFeedBack = dataEntity;
+                        }
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region 单证无编号排序
+        /// <summary>
+        /// Renumbers declarations that have no number and writes all updates in one batch; returns
+        /// false when any step throws, after logging it.
+        /// </summary>
+        public bool SCNOSort()
+        {
+            try
+            {
+                var dzbcl = new DeclarationDataLogic();
+                List<string> BC = new List<string>();
+                var tvd_status = "1";
+                var mvalue = "" + AsEntity.GetType().Name;
+                var tableName = tvd_status;
+
+                // Only the type named by jle_info is renumbered; for any other type no SQL is
+                // built and the method still returns true.
+                if (string.Equals(TCEntity.DbEntitySQL.jle_info, mvalue))
+                {
+                    using (var ds = cHLOAgSETr.GetQueryResult(string.Format(TCQuery.BizLogicSQL.sbNoSort, mvalue, ColumnsDecalreItem.FieldEN)))
+                    {
+                        if (ds != null)
+                        {
+                            if (ds.Tables.Count > 0)
+                            {
+                                if (ds.Tables[0].Rows.Count > 0)
+                                {
+                                    // Rows are sorted before numbering so the numbers follow that
+                                    // order rather than the query order.
+                                    ds.Tables[0].DefaultView.Sort = tableName;
+                                    using (var dt = ds.Tables[0].DefaultView.ToTable())
+                                    {
+                                        if (dt.Rows.Count > 0)
+                                        {
+                                            var numbers = "1";
+                                            foreach (DataRow dr in dt.Rows)
+                                            {
+                                                // Each row gets the next number derived from the one
+                                                // before, starting from "1", so rows are numbered
+                                                // one after another in sorted order.
+                                                numbers = cHLOAgSETr.GetPriceFloorAdjustNUM(numbers);
+                                                // The first column of the sorted table identifies
+                                                // the row to update.
+                                                BC.Add(dzbcl.GetUpdateSql(mvalue, numbers, dt.Columns[0].ColumnName, dr[0].ToString()));
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+
+                // An empty list skips the database call, so nothing is written when no rows were
+                // found.
+                if (BC.Count > 0)
+                {
+                    cHLOAgSETr.ExecuteNonQueryDataList(BC);
+                }
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ExceptionLogDisplay.ProcessException(ex, "单证无编号排序");
+                return false;
+            }
+        }
+        #endregion
+
+        #region 刷新
+
+        /// <summary>
+        /// Paging is never disabled.
+        /// </summary>
+        private bool CanQueryData()
+        {
+            return true;
+        }
+        #endregion
+        // 分页点击事件
+        public RelayCommand PageCurrentChanged
+        {
+            // Each get builds a new command object; bindings hold their own instance.
+            get { return new RelayCommand(this.QueryData, this.CanQueryData); }
+        }
+        public ICommand BtnTradeFKReadCommand
+        {
+            get
+            {
+                return new RelayCommand<object>(this.SQnDKONd3N);
+            }
+        }
+        // 返回按钮
+        public ICommand BtnBackCommand
+        {
+            get
+            {
+                return new RelayCommand(this.CRVDWfENdi);
+            }
+        }
+        // 下一步按钮
+        public ICommand BtnNextCommand
+        {
+            get
+            {
+                return new RelayCommand(this.y92DJAN30r);
+            }
+        }
+        public ICommand CheckTableCommand
+        {
+            get
+            {
+                return new RelayCommand<RadioButton>(this.d7ED4RD324);
+            }
+        }
+        // 增加
+        public ICommand BtnAddCommand
+        {
+            get
+            {
+                return new RelayCommand(this.s0DD85hgrd);
+            }
+        }
+        // 编辑
+        public ICommand BtnModifyCommand
+        {
+            get
+            {
+                return new RelayCommand<MetroWindow>(this.PlqD1ACMIp);
+            }
+        }
+        // 删除
+        public ICommand BtnDeleteCommand
+        {
+            get
+            {
+                return new RelayCommand<MetroWindow>(this.IsaDb6aLRi);
+            }
+        }
+        public ICommand BtnImportCommand
+        {
+            get
+            {
+                return new RelayCommand<object>(this.mPyDmN2nkj);
+            }
+        }
+        // 导出当前界面
+        public ICommand BtnExportCommand
+        {
+            get { return new RelayCommand(this.Fy1D9qW3pH); }
+        }
+
+        // 生成
+        public ICommand BtnGenerateCommand
+        {
+            get { return new RelayCommand(this.ydoDV0yca4); }
+        }
+        // 打印
+        public ICommand BtnPrintCommand
+        {
+            get { return new RelayCommand(pIPDwt4W55); }
+        }
+        // 价格调整
+        public ICommand BtnAdjustCommand
+        {
+            get { return new RelayCommand(this.OgvDQxnLIj); }
+        }
+        // 下载数据模板
+        public ICommand BtnDownloadTemplateCommand
+        {
+            get { return new RelayCommand(this.CEJDxiXeya); }
+        }
+        // 底部单选框
+        public RelayCommand IsBottomClickCommand
+        {
+            get { return new RelayCommand(this.d6iDjFaNfL); }
+        }
+
+        // 底部单选框
+        public RelayCommand IsBottomTab2ClickCommand
+        {
+            get { return new RelayCommand(this.Nv0DPuGSJq); }
+        }
+        // 全选
+        public RelayCommand CheckAll
+        {
+            get
+            {
+                return new RelayCommand(this.zEhDRie1qU);
+            }
+        }
+        // 选中列表数据
+        public ICommand DataGridSBDoubleClickCommand
+        {
+            get
+            {
+                return new RelayCommand<ExCommandParameter>(this.m7YDy0LPow);
+            }
+        }
+        // 选中列表数据
+        public ICommand DataGridFeedBackDoubleClickCommand
+        {
+            get
+            {
+                return new RelayCommand<ExCommandParameter>(this.vkADrFTdVK);
+            }
+        }
+
+        #region 价格调整
+        public ICommand TryCalculateCommand
+        {
+            get
+            {
+                return new RelayCommand<MetroWindow>(this.zIQDMGm66F);
+            }
+        }
+        #endregion
+        //统计
+        public ICommand BtnTotalCommand
+        {
+            get
+            {
+                return new RelayCommand(TTUD3DMQJw);
+            }
+        }
+        //搜索键
+        public ICommand BtnSearchCommand
+        {
+            get { return new RelayCommand(this.tiVDSPERf9); }
+        }
+        // 单证价格调整
+        public ICommand BtnAdjustCommand2
+        {
+            get { return new RelayCommand(this.EfZDiHluVT); }
+        }
+        // 无编号排序
+        public RelayCommand BtnSb_noSortCommand
+        {
+            get { return new RelayCommand(this.zkHDNtMxPQ); }
+        }
+        // 刷新按钮
+        public RelayCommand BtnRefreshCommand
+        {
+            get { return new RelayCommand(this.SMdOeoamJa); }
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using BELMETRA_BusinessLogic.Model;
+using BELMETRA_ControlLibrary.Model;
+using ElraDor.Common;
+using ElraDor.Helper;
+using ElraDor.Model;
+using BELMETRA_Common;
+using BELMETRA_InterfaceClassLibraryLogic.Handler;
+using BELMETRA_Management.Model;
+using System.Windows;
+using System.Windows.Controls;
+using System.Linq.Expressions;
+using System.Windows.Input;
+using ExcelControl;
+using System.Windows.Threading;
+using MahApps.Metro.Controls;
+using BELMETRA_BusinessLogic.Handler;
+using BELMETRA_Management;
+using HtmlAgilityPack;
+using DalraRex.Model;
+
+namespace DalraRex
+{
+    /// <summary>
+    /// WPF_ProcessingTradeFeedback.xaml 的交互逻辑
+    /// </summary>
+    public partial class WPF_ProcessingTradeFeedback : MetroWindow
+    {
+        public WPF_ProcessingTradeFeedback()
+        {
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// The top strip has a Transparent background, so its empty areas take the click and the
+        /// window can be dragged from them. DragMove is valid only while the left button is down,
+        /// which this event guarantees.
+        /// </summary>
+        private void Grid_MouseLeftButtonDown(object c, MouseButtonEventArgs e)
+        {
+            this.DragMove();
+        }   
+    }
+}

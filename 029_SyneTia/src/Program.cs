@@ -1,0 +1,57 @@
+namespace SyneTia
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.Versioning;
+    using System.Windows;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+
+    internal partial class Program
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Program()
+        {
+            // Runs before the generated initializer so the runtime hook is in place first.
+            InitializeRuntime();
+            hGNfIFG0CghAKbAU6j3(this);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [STAThread]
+        private static void Main(string[] e)
+        {
+            // Launch parameters are validated before any WPF application object exists, so a
+            // rejected start shows only the message box and never creates App or its main window.
+            if (!new SyneTiaBizLogic.CertificationCollectingQuery().CheckGlobleParam(e))
+            {
+                // SysName is replaced only for the Yxts build, so the warning below names that
+                // system instead of the default one.
+                if (BELMETRA_Common.GlobalSystemParam.IsYxtsVersion)
+                    BELMETRA_Common.GlobalSystemParam.SysName = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12168);
+
+                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(
+                                                                               null,
+                                                                               string.Format(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12180), BELMETRA_Common.GlobalSystemParam.SysName),
+                                                                               global::ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.错误,
+                                                                               global::ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning,
+                                                                               global::ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.确定);
+                // Returning here ends Main, and with it the process, once the warning is
+                // dismissed.
+                return;
+            }
+
+            // App is created, initialized and run only after the parameter check has passed.
+            SyneTia.App App = new SyneTia.App();
+            App.InitializeComponent();
+            App.Run();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeRuntime()
+        {
+            vMDyYVlmFHGgP7IiIJF.EdL8pSlo1jL9bUWrK3K.QsyktULzxwbx6();
+        }
+    }
+
+}

@@ -1,0 +1,299 @@
+using CertificationEntities;
+using CertificationEntities.SC;
+using CertificationEntities.WM;
+using DetailEntities.SC;
+using ETRIMP_BusinessLogic;
+using SyneTiaBizLogic;
+using ETRIMP_Common;
+using ElraDor.Helper;
+using ElraDor.Model;
+using ElraDor.WPFControl;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SyneTia.ViewModel
+{
+    /// <summary>
+    /// 这是证明数据采集窗体的VM类
+    /// </summary>
+    public partial class CertificationCollectingViewModel : ObservableObject
+    {
+        #region 属性
+        /// <summary>
+        /// 是否显示忙碌指示器
+        /// </summary>
+        public bool WaitImg
+        {
+            get { return Mv5GElI8ss; }
+            set 
+            {
+                Mv5GElI8ss = value;
+                RaisePropertyChanged("WaitImg");
+            }
+        }
+        /// <summary>
+        /// 外键
+        /// </summary>
+        public Dictionary<string, string> FKColumns
+        {
+            get { return BKyG49bi6j; }
+            set { BKyG49bi6j = value; }
+        }
+        /// <summary>
+        /// 反馈查询条件
+        /// </summary>
+        public dzydfk_info FeedBackDataSelectItem
+        {
+            get { return BGQGoiaFsN; }
+            set
+            {
+                BGQGoiaFsN = value;
+                RaisePropertyChanged("FeedBackDataSelectItem");
+            }
+        }
+        /// <summary>
+        /// 绑定查询条件
+        /// </summary>
+        public void SetTabNameAndCondition(TabNameAndConditionParameter parameter)
+        {
+            if (AsEntity.GetType().Name == parameter.AsEntityType)
+                return;
+            BusinessFormsViewModel businessFormsVM = new BusinessFormsViewModel();
+            TextBlock textBlock = new TextBlock();
+            textBlock.Text = parameter.AsEntityType;
+            businessFormsVM.BusinessShow.Add(textBlock);
+            //接收视图数据
+            AsEntity = businessFormsVM.AsEntity;
+        }
+        #region 月报查询
+        /// <summary>
+        /// 获取条件对象
+        /// </summary>
+        /// <param name="pageSize"></param>
+        /// <param name="pageIndex"></param>
+        /// <param name="totalCount"></param>
+        /// <returns></returns>
+        private ObservableCollection<CertificationEntities.IDataInfo> QueryWMCertificationData(int pageSize, int pageIndex, out int totalCount)
+        {
+            int x = 0;
+            totalCount = x;
+            ObservableCollection<IDataInfo> dataList = new ObservableCollection<IDataInfo>();
+            #region 拼接Where条件
+            StringBuilder whereBuilder = new StringBuilder();
+            foreach (string StrWhereNeedToDAL1 in TDRGSoaTiC)
+            {
+                if (StrWhereNeedToDAL1.Contains(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20)))
+                {
+                    string[] whereStr = StrWhereNeedToDAL1.Split(new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(21) }, StringSplitOptions.None);
+                    if (whereStr[1] == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(22))
+                    {
+                        whereBuilder.Append(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(23));//万
+                    }
+                    else
+                    {
+                        whereBuilder.Append(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(24));//业务
+                    }
+                }
+            }
+
+            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, SSIGRykOQX, new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20) }, null);
+
+            if (whereBuilder.Length > 0)
+            {
+                if (WhereStr.Length > 0)
+                {
+                    whereBuilder.AppendFormat(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(26), WhereStr);//拼接
+                }
+            }
+            else
+            {
+                if (WhereStr.Length > 0)
+                {
+                    whereBuilder.AppendFormat(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(27), WhereStr);//拼接
+                }
+            }
+            WhereStr = whereBuilder.ToString();
+            #endregion
+
+
+            #region 根据TabItemHeader来绑定相关数据
+            string entityName = AsEntity.GetType().Name;
+            //免税品核销
+            if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(28))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(29);
+            }
+            //免税品核销冲红
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(30))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(31);
+            }
+            //退货冲回完税证明
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(32))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ReturnShipmentBackTaxesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(33);
+            }
+            //委托出口货物证明
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(34))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<EntrustExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(35);
+            }
+            //代理出口货物证明
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(36))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<DelegateExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(37);
+            }
+            //出口货物转内销证明
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(38))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ExportGoodsToDomesticSalesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(39);
+            }
+            //出口卷烟退运税额抵扣证明
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(40))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<DeclarationOfTaxExemptionForExportCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(41);
+            }
+            //商业经营免税烟草制品证明
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(42))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<DutyFreePurchaseCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(43);
+            }
+            #endregion
+
+            //返回数据
+            return dataList;
+        }
+        #endregion
+
+        #region 月报查询
+        /// <summary>
+        /// 时间数据绑定查询
+        /// </summary>
+        /// <param name="pageSize"></param>
+        /// <param name="pageIndex"></param>
+        /// <param name="totalCount"></param>
+        /// <returns></returns>
+        private ObservableCollection<CertificationEntities.IDataInfo> QuerySCCertificationData(int pageSize, int pageIndex, out int totalCount)
+        {
+            totalCount = 0;
+            ObservableCollection<IDataInfo> dataList = new ObservableCollection<IDataInfo>();
+            #region 拼接Where条件
+            StringBuilder whereBuilder = new StringBuilder();
+            foreach (string StrWhereNeedToDAL1 in TDRGSoaTiC)
+            {
+                if (StrWhereNeedToDAL1.Contains(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20)))
+                {
+                    string[] whereStr = StrWhereNeedToDAL1.Split(new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(21) }, StringSplitOptions.None);
+                    if (whereStr[1] == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(22))
+                    {
+                        whereBuilder.Append(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(23));//万
+                    }
+                    else
+                    {
+                        whereBuilder.Append(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(24));//业务
+                    }
+                }
+            }
+
+            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, SSIGRykOQX, new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20) }, null);
+
+            if (whereBuilder.Length > 0)
+            {
+                if (WhereStr.Length > 0)
+                {
+                    whereBuilder.AppendFormat(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(26), WhereStr);//拼接
+                }
+            }
+            else
+            {
+                if (WhereStr.Length > 0)
+                {
+                    whereBuilder.AppendFormat(YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(27), WhereStr);//拼接
+                }
+            }
+            WhereStr = whereBuilder.ToString();
+            #endregion
+
+
+            #region 根据TabItemHeader来绑定相关数据
+            string entityName = AsEntity.GetType().Name;
+            if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(296))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ckts_sb_wmqyjljgmymszmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(29);
+            }
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(350))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ckts_sb_lljgmymshxzmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(31);
+            }
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(400))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<tgbs_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(33);
+            }
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(448))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<wtck_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(35);
+            }
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(496))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<kjdl_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(37);
+            }
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(688))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<jyhx_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(41);
+            }
+            else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(592))
+            {
+                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<zyjy_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(43);
+            }
+            #endregion
+
+            //返回数据
+            return dataList;
+        }
+        #endregion
+
+        /// <summary>
+        /// 版权信息
+        /// </summary>
+        public string CopyRight
+        {
+            get { return zFVGCMoTlb; }
+            set
+            {
+                zFVGCMoTlb = value;
+                RaisePropertyChanged("CopyRight");
+            }
+        }
+        public Dictionary<string, string> InputCollection()
+        {
+
+            return ListBoxItems.Select(a => a.ContentNum.Split(new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(978) }, StringSplitOptions.None)).ToDictionary(s => s[0],
+                        s => s[1]);
+        }
+        #endregion
+    }
+
+
+
+
+}

@@ -1,0 +1,322 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Windows;
+using System.Windows.Forms;
+using System.Xml;
+using BELMETRA_BusinessLogic;
+using BELMETRA_Common;
+using ElraDor.Helper;
+using ElraDor.WPFWindow;
+
+namespace SyneTia.ViewModel
+{
+	public partial class ReadInFeedBackViewModel : ObservableObject
+	{
+		/// <summary>
+		/// Resets every parsed field and the DataSet first, so a failed or cancelled read never
+		/// shows values left over from an earlier file.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void FK_NewRead(List<string> listWjm)
+		{
+			u801BSaNjr = "";
+			SFt1NFy2lT = string.Empty;
+			I8b1iCd74R = string.Empty;
+			dDL1y6xdTk = string.Empty;
+			y6i1uFhZsY = string.Empty;
+			PAJ1YbUS0r = 0m;
+			ir31jnBZZl = string.Empty;
+			CCG1mR7aux = "";
+			d4v1F2cpjq = "";
+			AKU1DNJLXf = new DataSet();
+			DialogResult dialogResult = DialogResult.None;
+			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+			folderBrowserDialog.Description = "请选择反馈文件路径。\r\n\r\n1、进入网络版-网络办税大厅-稽核预警-涉税数据申报反馈查询；\r\n\r\n2、选择右侧\"数据采集接口下载证书数据核对情况（XML格式下载）\"，下载，保存到本地路径。";
+			folderBrowserDialog.ShowNewFolderButton = false;
+			// When SBPath is non-empty the dialog is never shown; that path is used as if the user
+			// had confirmed it.
+			if (SBPath != "")
+			{
+				folderBrowserDialog.SelectedPath = SBPath;
+				dialogResult = DialogResult.OK;
+			}
+			else
+			{
+				folderBrowserDialog.SelectedPath = fk_path;
+				dialogResult = folderBrowserDialog.ShowDialog();
+			}
+			if (dialogResult == DialogResult.OK)
+			{
+				try
+				{
+					fk_path = folderBrowserDialog.SelectedPath;
+					_certificationCollectingQuery.Upd_fk_path(folderBrowserDialog.SelectedPath);
+					XmlDocument wjm = new XmlDocument();
+					// With the resolver cleared, the XML load does not fetch external DTDs or
+					// entities.
+					wjm.XmlResolver = null;
+					using (List<string>.Enumerator fileEnumerator = listWjm.GetEnumerator())
+					{
+						while (fileEnumerator.MoveNext())
+						{
+							string current = fileEnumerator.Current;
+							// Only the first listed name containing Environment.ReadFlag is
+							// loaded. If none matches, wjm stays empty and the InnerXml check
+							// below reports a file error.
+							if (current.IndexOf(Environment.ReadFlag) != -1)
+							{
+								wjm.Load(folderBrowserDialog.SelectedPath + "\\" + current);
+								break;
+							}
+						}
+					}
+					// wjm is never null here. An empty InnerXml means no matching feedback file
+					// was found.
+					if (wjm == null || string.IsNullOrEmpty(wjm.InnerXml) || !File.Exists(folderBrowserDialog.SelectedPath + "\\" + "SJCJJKCXXX.dat"))
+					{
+						BELMETRA_MessageBoxWPF.Show(null, "反馈文件错误！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+					}
+					else
+					{
+						// SJCJJKCXXX.dat is read as XML into the DataSet. Its SBInfo table, first
+						// row only, supplies every header field below.
+						using (FileStream fileStream = new FileStream(folderBrowserDialog.SelectedPath + "\\" + "SJCJJKCXXX.dat", FileMode.Open))
+						{
+							AKU1DNJLXf.ReadXml(fileStream);
+						}
+						if (AKU1DNJLXf == null || AKU1DNJLXf.Tables.Count == 0 || AKU1DNJLXf.Tables["SBInfo"] == null || AKU1DNJLXf.Tables["SBInfo"].Rows.Count == 0)
+						{
+							BELMETRA_MessageBoxWPF.Show(null, "反馈文件无数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+						}
+						else
+						{
+							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains("MAINTAXPEENUM"))
+							{
+								I8b1iCd74R = AKU1DNJLXf.Tables["SBInfo"].Rows[0]["MAINTAXPEENUM"].ToString();
+							}
+							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains("SNLXDM"))
+							{
+								y6i1uFhZsY = AKU1DNJLXf.Tables["SBInfo"].Rows[0]["SNLXDM"].ToString();
+							}
+							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Taxorgcode))
+							{
+								dDL1y6xdTk = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Taxorgcode].ToString().Trim();
+							}
+							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Fk_type))
+							{
+								u801BSaNjr = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Fk_type].ToString();
+							}
+							// Only the access type is checked here, although the message names
+							// both the tax-office code and the type.
+							if (u801BSaNjr == "")
+							{
+								BELMETRA_MessageBoxWPF.Show(null, "反馈文件中无“" + SBInfoField.Taxorgcode + "”和“" + SBInfoField.Fk_type + "”数据项！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+							}
+							else
+							{
+								// Skssqq takes precedence over Kssj for the tax period. If neither
+								// column exists, the period stays empty and the period line is not
+								// shown.
+								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Skssqq))
+								{
+									SFt1NFy2lT = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Skssqq].ToString();
+								}
+								else if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Kssj))
+								{
+									SFt1NFy2lT = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Kssj].ToString();
+								}
+								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Kpdm) && AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Sl))
+								{
+									ir31jnBZZl = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Kpdm].ToString().Trim();
+									PAJ1YbUS0r = BELMETRA_Common.CommonFunctions.ToDecimal(AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Sl].ToString().Trim());
+								}
+								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Cjrqsd) && AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Ysse))
+								{
+									CCG1mR7aux = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Cjrqsd].ToString().Trim();
+									d4v1F2cpjq = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Ysse].ToString().Trim();
+								}
+								StringBuilder stringBuilder = new StringBuilder("BLJCCJ-SD,");
+								if (GlobalSystemParam.IsHaveJyhxFunction)
+								{
+									stringBuilder.Append("BLJCCJ-YHSD,");
+								}
+
+								// This is a substring test on a comma-joined list, so any type
+								// that is contained in "BLJCCJ-SD," or "BLJCCJ-YHSD," passes, not
+								// only exact matches.
+								if (stringBuilder.ToString().Contains(u801BSaNjr))
+								{
+									// A recognised type also needs SDXXX.dat in the same folder,
+									// otherwise the read stops here.
+									if (!File.Exists(folderBrowserDialog.SelectedPath + "\\" + "SDXXX.dat"))
+									{
+										BELMETRA_MessageBoxWPF.Show(null, "无报到数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+										return;
+									}
+								}
+								else
+								{
+									BELMETRA_MessageBoxWPF.Show(null, "无法识别接入类型" + new BatchModifying().GetFkTypeCertification(u801BSaNjr), BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+									return;
+								}
+								if (!CheckSysInfo(AKU1DNJLXf))
+								{
+									return;
+								}
+								// Both summary entries are registered before parsing so that the
+								// readers can fill in their Num counts.
+								uaM12wLcN7 = new Dictionary<string, Declare>();
+								StringBuilder stringBuilder2 = new StringBuilder();
+								DataSet dataSet = _certificationCollectingQuery.Sel_DataSet("BLJSD-YSD", "");
+								DataSet dataSet2 = _certificationCollectingQuery.Sel_DataSet("YSD-YSD", "");
+								uaM12wLcN7.Add("YSD-YSD", new Declare("发送发票统计（来自报送汇总）", "YSD-YSD", "YSD_YSD", dataSet2, DeclareType.UploadItem, new string[1] { "YSDYSD" }, BagType.Deliver_DZFP));
+								uaM12wLcN7.Add("BLJSD-YSD", new Declare("采集发票统计（来自报送汇总）", "BLJSD-YSD", "BLJSD_YSD", dataSet, DeclareType.UploadItem, new string[1] { "BLJSDYSD" }, BagType.Deliver_DZFP));
+								// The readers receive their arguments as positional object arrays,
+								// so the slot order must not change.
+								rQU17FmvaM = new object[7];
+								if (M6J1TrjX3T)
+								{
+									rQU17FmvaM[0] = folderBrowserDialog.SelectedPath;
+									rQU17FmvaM[1] = wjm;
+									rQU17FmvaM[2] = uaM12wLcN7;
+									rQU17FmvaM[3] = false;
+									rQU17FmvaM[4] = stringBuilder2;
+									rQU17FmvaM[5] = u801BSaNjr;
+									rQU17FmvaM[6] = SFt1NFy2lT;
+									Read_SCNewXML(rQU17FmvaM);
+								}
+								else
+								{
+									joV1JssyKG = new object[3] { folderBrowserDialog.SelectedPath, wjm, uaM12wLcN7 };
+									Read_NewXML(joV1JssyKG);
+								}
+								// errflag is read here as "parse succeeded": false shows the
+								// failure message. The finally block sets it back to true after
+								// every attempt.
+								if (!errflag)
+								{
+									BELMETRA_MessageBoxWPF.Show(null, "解析反馈文件失败！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+								}
+								else
+								{
+									// QIl1KcEI6v marks a successful read. It is cleared again
+									// below when nothing is left to export.
+									QIl1KcEI6v = true;
+									if (M6J1TrjX3T)
+									{
+										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator = uaM12wLcN7.Values.GetEnumerator())
+										{
+											while (enumerator.MoveNext())
+											{
+												Declare declare = enumerator.Current;
+												// Entries that are YSD-YSD, YHJSD-YSD, QYFPZTJ,
+												// BLJCCJ or that have a zero count are left out of
+												// the summary.
+												if (!("BLJCCJ".Equals(declare.TabName) || declare.TabName == "YSD-YSD" || declare.Num == 0 || declare.TabName == "YHJSD-YSD" || declare.TabName == "QYFPZTJ"))
+												{
+													YsydfkTableVisibility = Visibility.Visible;
+													// Each setter call passes one padded line. The label
+													// is padded with ideographic spaces to 13 and the
+													// count to 6, e.g. "采集发票统计（来自报送汇总）" plus tab plus "5
+													// 份".
+													string ysydFeedBackText = declare.TabMean.PadRight(13, '\u3000') + "\t" + declare.Num.ToString().PadRight(6, ' ') + "份\r\n";
+													YsydFeedBackText = ysydFeedBackText;
+												}
+											}
+										}
+										// BLJSD-YSD is always listed even with zero invoices,
+										// although the loop above skipped it for that reason.
+										if (uaM12wLcN7.ContainsKey("BLJSD-YSD") && uaM12wLcN7["BLJSD-YSD"].Num == 0)
+										{
+											YsydfkTableVisibility = Visibility.Visible;
+											string ysydFeedBackText = uaM12wLcN7["BLJSD-YSD"].TabMean.PadRight(13, '\u3000') + "\t" + 0.ToString().PadRight(6, ' ') + "份\r\n";
+											YsydFeedBackText = ysydFeedBackText;
+										}
+										// A taxpayer declaration line with a fixed count of 1
+										// appears whenever Kpdm is non-empty or Sl is non-zero.
+										if (ir31jnBZZl != "" || PAJ1YbUS0r != 0m)
+										{
+											JhfplFeedVisibility = Visibility.Visible;
+											string num2 = "纳税人申报-发票".PadRight(13, '\u3000') + "\t" + "1".PadRight(6, ' ') + "份\r\n";
+											JhfplFeedBackText = num2;
+										}
+										QyhgdmText = "纳税人识别号：" + I8b1iCd74R;
+										if (SFt1NFy2lT.Length > 0)
+										{
+											SsqTextVisibility = Visibility.Visible;
+											string text = "税款所属期：" + SFt1NFy2lT;
+											SsqText = text;
+										}
+										// The flyout opens only if at least one summary line was
+										// produced; otherwise the read is treated as having
+										// nothing to export.
+										if (YsydFeedBackText != "" || JhfplFeedBackText != "")
+										{
+											IsOpenSuccessFlyoutPanel = true;
+										}
+										else
+										{
+											BELMETRA_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+											QIl1KcEI6v = false;
+										}
+									}
+									else
+									{
+										// In this branch the taxpayer number comes from
+										// Wt91rn2isI() rather than from the SBInfo row of the
+										// feedback file.
+										QyhgdmText = "纳税人识别号：" + Wt91rn2isI().Tables[0].Rows[0]["MAINTAXPEENUM"].ToString().Trim();
+										if (SFt1NFy2lT.Length > 0)
+										{
+											SsqTextVisibility = Visibility.Visible;
+											string text2 = "税款所属期：" + SFt1NFy2lT;
+											SsqText = text2;
+										}
+										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator2 = uaM12wLcN7.Values.GetEnumerator())
+										{
+											while (enumerator2.MoveNext())
+											{
+												Declare declare2 = enumerator2.Current;
+												// In this branch every entry is listed, including
+												// those with a zero count.
+												YsydfkTableVisibility = Visibility.Visible;
+												string text3 = declare2.TabMean.PadRight(13, '\u3000') + "\t" + declare2.Num.ToString().PadRight(6, ' ') + "份\r\n";
+												YsydFeedBackText = text3;
+											}
+										}
+										if (uaM12wLcN7.ContainsKey("BLJSD-YSD") && uaM12wLcN7["BLJSD-YSD"].Num == 0)
+										{
+											YsydfkTableVisibility = Visibility.Visible;
+											string text4 = uaM12wLcN7["BLJSD-YSD"].TabMean.PadRight(13, '\u3000') + "\t" + 0.ToString().PadRight(6, ' ') + "份\r\n";
+											YsydFeedBackText = text4;
+										}
+										if (YsydFeedBackText != "")
+										{
+											IsOpenSuccessFlyoutPanel = true;
+											return;
+										}
+										BELMETRA_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+										QIl1KcEI6v = false;
+									}
+								}
+							}
+						}
+					}
+				}
+				catch (Exception ex)
+				{
+					// Exceptions are only logged; no message is shown to the user.
+					CommonFunctions.WriteExceptionLog(ex, "新接口反馈文件读取异常");
+				}
+				finally
+				{
+					errflag = true;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+[assembly: AssemblyVersion("1.1.1.1")]
+[assembly: AssemblyFileVersion("1.1.1.1")]
+[assembly: AssemblyTitle("ETRIMP_IntegrationPlat")]
+[assembly: AssemblyDescription("")]
+[assembly: AssemblyConfiguration("")]
+[assembly: AssemblyCompany("")]
+[assembly: AssemblyProduct("ETRIMP_IntegrationPlat")]
+[assembly: AssemblyCopyright("ETRIMP_IntegrationPlat")]
+[assembly: AssemblyTrademark("")]
+[assembly: AssemblyCulture("")]

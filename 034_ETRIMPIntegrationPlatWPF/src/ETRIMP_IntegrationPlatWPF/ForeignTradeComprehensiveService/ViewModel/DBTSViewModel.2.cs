@@ -1,0 +1,395 @@
+using DDIT.OnlineDeclare;
+using DetailEntities.WM.WZFEntities;
+using ETRIMP_Common;
+using ElraDor.Helper;
+using ElraDor.Interactivity;
+using ElraDor.WPFControl;
+using ETRIMP_IntegrationPlatWPF.Common;
+using ETRIMP_IntegrationPlatWPF.CommonClass;
+using ETRIMP_IntegrationPlatWPF.CommonClass.EntityConvert;
+using ETRIMP_IntegrationPlatWPF.CommonClass.View;
+using ETRIMP_IntegrationPlatWPF.DeclarationBox.View;
+using ETRIMP_IntegrationPlatWPF.OnlineDeclaration.View;
+using ETRIMP_IntegrationPlatWPF.View.STLReport;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
+using ETRIMP_IntegrationPlatWPF.YcsbPlat.WPFControl.ImproveYcsbPlat;
+using ETRIMP_IntegrationPlatWPF.YcsbPlat.WPFControl.ImproveYcsbPlat.WPFControl;
+using ETRIMP_IntegrationPlatWPF.YcsbPlat.WPFControl.ImproveYcsbPlat.WPFControl.ImproveDataGrid;
+using ETRIMP_IntegrationPlatWPF.YcsbPlat.WPFControl.ImproveYcsbPlat.WPFControl.ImproveScrollViewer;
+using ETRIMP_IntegrationPlatWPF.YcsbPlat.WPFControl.ImproveYcsbPlat.WPFControl.MenuDropPopup;
+using ETRIMP_IntegrationPlatWPF.YcsbPlat.WPFControl.WPFDataGrid;
+using LiveCharts.Wpf;
+using MahApps.Metro.Controls;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using Entities;
+using ETRIMP_BusinessLogic;
+using DradaZo;
+using ElraDor.ResourceDic.DataGridColumns;
+using ResHandle = ElraDor.ResourceDic;
+using Entities.WM.WZFEntities;
+
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
+{
+    /// <summary>
+    /// 短提送报简体ViewModel
+    /// </summary>
+    public partial class DBTSViewModel : ObservableObject
+    {
+        #region Property
+        public RelayCommand PageCurrentChanged
+        {
+            get
+            {
+                // Each get returns a new command instance. Bindings should read the property once
+                // and keep that instance, not compare instances.
+                return new RelayCommand(TMwxJHemtm);
+            }
+        }
+
+        public RelayCommand LoadedCommand
+        {
+            get
+            {
+                return new RelayCommand(h1txzim3Lk);
+            }
+        }
+
+        public RelayCommand<ExCommandParameter> DataGridDeclaration_SourceUpdated
+        {
+            get
+            {
+                return new RelayCommand<ExCommandParameter>(Fu8H9lrrUQ);
+            }
+        }
+
+        public ICommand DataGridDoubleClickCommand
+        {
+            get
+            {
+                return new RelayCommand<ExCommandParameter>(cXvH6DBJLp);
+            }
+        }
+
+        public RelayCommand CheckAll
+        {
+            get
+            {
+                return new RelayCommand(asvHqKscmR);
+            }
+        }
+        public ICommand BtnRefreshCommand
+        {
+            get
+            {
+                return new RelayCommand(yDLHSagSQ8);
+            }
+        }
+
+        public ICommand BtnExtractCommand
+        {
+            get
+            {
+                return new RelayCommand(zTlHA8sT9H);
+            }
+        }
+
+        public ICommand BtnFeedBackCommand
+        {
+            get
+            {
+                // The action is created once and cached. A new RelayCommand wrapper is still
+                // returned on every get.
+                if (m16CZmcnvs == null)
+                {
+                    m16CZmcnvs = new Action(hB6HcKWOIO);
+                }
+                return new RelayCommand(m16CZmcnvs);
+            }
+        }
+
+        public ICommand TextBlock_OnMouseLeftButtonDown
+        {
+            get
+            {
+                return new RelayCommand<ExCommandParameter>(zjrHNjAMC6);
+            }
+        }
+
+        public void ItemDateOnRemoveClick(object sender, EventArgs eventArgs, ListBoxItemClickWPF listBoxItemClickWPF)
+        {
+            try
+            {
+                Button button = (Button)sender;
+                ListBoxItems.Remove(listBoxItemClickWPF);
+                // Removing the chip whose button text matches this value also resets the state
+                // selection, so the state list no longer shows a chosen entry.
+                if (button.Content != null && button.Content.ToString() == (string)gZ5dxDKPTejtnHRrg66i(136452))
+                {
+                    ListBoxStateItemIndex = -1;
+                }
+                // The clear-all control is shown only while at least one chip remains.
+                EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
+                //刷新
+                ClearCheckBox();
+                // Checked rows are cleared before reloading, so selections from the old result set
+                // do not carry over to rows that are no longer shown.
+                QueryData();
+            }
+            catch (Exception exception)
+            {
+                ExceptionManager.Manage(exception);
+            }
+        }
+
+        #region
+        public ICommand AdvancedFilterCommand
+        {
+            get
+            {
+                return new RelayCommand(uM9HT8OEKq);
+            }
+        }
+
+        public ICommand EmptyFilter_OnMouseLeftButtonDown
+        {
+            get
+            {
+                return new RelayCommand(z9DHQYBgxm);
+            }
+        }
+        #endregion
+        public ICommand btnQuery_Click { get { return new RelayCommand<ExCommandParameter>(dCpH17VZfR); } }
+
+        public ICommand BtnDeclareCommand
+        {
+            get
+            {
+                return new RelayCommand<MetroWindow>(G7pHBcdnfr);
+            }
+        }
+
+        public ICommand BtnCxDeclareCommand
+        {
+            get
+            {
+                return new RelayCommand<MetroWindow>(pYgHkccvuP);
+            }
+        }
+
+        public ICommand BtnPrintCommand
+        {
+            get
+            {
+                return new RelayCommand<MetroWindow>(xKIHtClgOg);
+            }
+        }
+        #endregion
+
+        #region PrivateMethod
+        private bool LoadEntityProperty()
+        {
+            mjTHx6RKUA = _platformLogic.GetEntityProperty((string)gZ5dxDKPTejtnHRrg66i(42824));
+            // A null result means the entity metadata could not be loaded, and callers get false
+            // back.
+            if (mjTHx6RKUA == null) { return false; }
+            return true;
+        }
+
+        private void AddCheckBoxColumn()
+        {
+            DefinedDataGridCheckBoxColumn checkbox = new DefinedDataGridCheckBoxColumn();
+            Binding bindings = new Binding((string)gZ5dxDKPTejtnHRrg66i(42834));
+            bindings.Mode = BindingMode.TwoWay;
+            bindings.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+            // NotifyOnSourceUpdated raises SourceUpdated when a checkbox is toggled, which
+            // DataGridDeclaration_SourceUpdated depends on.
+            bindings.NotifyOnSourceUpdated = true;
+            checkbox.Binding = bindings;
+            Binding header = new Binding((string)gZ5dxDKPTejtnHRrg66i(3884));
+            // The header binding's source is this view model, so the check-all header state comes
+            // from a view-model property rather than from the row.
+            header.Source = this;
+            checkbox.HeaderBinding = header;
+            checkbox.CheckAllCommand = CheckAll;
+            GridColumnsCollection.Add(checkbox);
+        }
+
+        private void LoadDeclarationColumns(string tableName = "wtdb_info")
+        {
+            // The dictionary is reused rather than replaced, so anything that already holds a
+            // reference to it sees the new contents.
+            if (uJiHW0nBTU != null)
+            {
+                uJiHW0nBTU.Clear();
+            }
+            else
+            {
+                uJiHW0nBTU = new Dictionary<string, string>();
+            }
+            // Only columns whose metadata flag matches the expected value are added, keyed by
+            // binding path and carrying the header text. Add throws if two columns share a key,
+            // and InitialCall's catch handles that case.
+            XcsHHa3Rtv = _platformLogic.GetEntityColums(mjTHx6RKUA, tableName);
+            foreach (string s in XcsHHa3Rtv.Keys)
+            {
+                if (XcsHHa3Rtv[s][(string)gZ5dxDKPTejtnHRrg66i(37264)] == (string)gZ5dxDKPTejtnHRrg66i(37252))
+                {
+                    DeclarationColumns.Add(XcsHHa3Rtv[s][(string)gZ5dxDKPTejtnHRrg66i(33646)].ToString(), XcsHHa3Rtv[s][(string)gZ5dxDKPTejtnHRrg66i(36660)]);
+                }
+            }
+        }
+
+        protected void InitialCall()
+        {
+            try
+            {
+                ClearCheckBox();
+                LoadDeclarationColumns((string)gZ5dxDKPTejtnHRrg66i(86536));
+                InitGridColumns();
+            }
+            catch (Exception exception)
+            {
+                ExceptionManager.Manage(exception, (string)gZ5dxDKPTejtnHRrg66i(136480));
+            }
+        }
+        private void InitGridColumns()
+        {
+            GridColumnsCollection.Clear();
+            // The checkbox column is always the first column, and it is rebuilt every time the
+            // columns are initialised.
+            AddCheckBoxColumn();
+            foreach (KeyValuePair<string, string> item in DeclarationColumns)
+            {
+                DataGridTextColumn col = new DataGridTextColumn();
+                col.Header = item.Value;
+                col.Binding = new Binding(item.Key);
+                col.IsReadOnly = true;
+                DataGridColumn obj = col;
+                // Columns whose header contains either marker get a fixed string format, which is
+                // applied only for display.
+                if (obj.Header.ToString().Contains((string)gZ5dxDKPTejtnHRrg66i(40382))
+                    || obj.Header.ToString().Contains((string)gZ5dxDKPTejtnHRrg66i(40390)))
+                {
+                    col.Binding.StringFormat = (string)gZ5dxDKPTejtnHRrg66i(18836);
+                }
+                GridColumnsCollection.Add(obj);
+            }
+        }
+        public void QueryData()
+        {
+            string condition = string.Empty;
+            // The filter chips are read on the UI thread before the background task starts,
+            // because ListBoxItems is bound to the view and InputCollection reads it.
+            Application.Current.Dispatcher.Invoke(new Action(() => { condition = InputCollection(); }), new object[0]);
+            Action SF1W8E = new Action(() =>
+            {
+                int displayCount = 0;
+                CurrentRow = null;
+                ObservableCollection<Entities.ParentClass> displayCollection = QueryExecuteData(condition, PageSize, PageCurrent, out displayCount);
+                // The results are handed back through the dispatcher so that SetResult updates the
+                // bound collections on the UI thread; the query itself runs off the UI thread.
+                Application.Current.Dispatcher.Invoke(new Action(() => { SetResult(displayCollection, displayCount); }), new object[0]);
+            });
+            // This is fire-and-forget. Overlapping calls can finish in any order, so the last
+            // SetResult to run decides what the grid shows.
+            Task.Factory.StartNew(SF1W8E);
+        }
+
+
+        protected ObservableCollection<ParentClass> QueryExecuteData(string condition, int pageSize, int currentPage, out int displayCount)
+        {
+            displayCount = 0;
+            ObservableCollection<ParentClass> collection = new ObservableCollection<ParentClass>();
+            #region
+            // displayCount is filled by the paged query with the total count used for paging, not
+            // the size of this page.
+            IList<wtdb_info> hdwzfList = _bizLogic.QueryAndPagingGroupBy<wtdb_info>(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(15350), condition, (string)null, pageSize, currentPage, ref displayCount, (string[])null);
+            if (kV8CkJQrWW == null)
+            {
+                kV8CkJQrWW = new Action<wtdb_info>(IsnHdkWkbk);
+            }
+            // Each record is passed to IsnHdkWkbk before it is wrapped for the grid. ToList copies
+            // the list first, so the callback walks over that copy.
+            hdwzfList.ToList().ForEach(kV8CkJQrWW);
+            collection = new ObservableCollection<ParentClass>(hdwzfList);
+            #endregion
+            return collection;
+        }
+
+
+        //获得输入条件集合
+        public string InputCollection()
+        {
+            StringBuilder sbWhere = new StringBuilder();
+            if (BAXCvkPgf1 == null)
+            {
+                BAXCvkPgf1 = new Func<ListBoxItemClickWPF, string>(OaEHOGtYH2);
+            }
+            // hs starts with the show text of every chip. Chips that are handled specially below
+            // are removed from it, so they are not also passed to the advanced-filter builder.
+            List<string> hs = ListBoxItems.Select(BAXCvkPgf1).ToList();
+            foreach (ListBoxItemClickWPF item in ListBoxItems)
+            {
+                string str = item.TypeName;
+                if (!str.Contains((string)gZ5dxDKPTejtnHRrg66i(136492)))
+                {
+                    continue;
+                }
+                // A chip is only handled here if its TypeName splits into at least two parts and
+                // the first part matches the same text that ItemDateOnRemoveClick checks on the
+                // remove button.
+                string[] s = str.Split(new string[] { (string)gZ5dxDKPTejtnHRrg66i(136506) }, StringSplitOptions.None);
+                if (s.Length <= 1)
+                {
+                    continue;
+                }
+                if (!s[0].Contains((string)gZ5dxDKPTejtnHRrg66i(136452)))
+                {
+                    continue;
+                }
+                hs.Remove(item.TypeName);
+                if (s[1].Contains((string)gZ5dxDKPTejtnHRrg66i(44648)))
+                {
+                    sbWhere.Append((string)gZ5dxDKPTejtnHRrg66i(136512));
+                }
+                else if (s[1].Contains((string)gZ5dxDKPTejtnHRrg66i(44682)))
+                {
+                    sbWhere.Append((string)gZ5dxDKPTejtnHRrg66i(136544));
+                }
+                // A connector is appended after each handled chip so that the advanced-filter text
+                // can follow. If nothing follows, the trailing connector is cut off below.
+                if (sbWhere.Length > 0)
+                {
+                    sbWhere.Append((string)gZ5dxDKPTejtnHRrg66i(136580));
+                }
+            }
+            string where = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(hs, ColumnsCollection, null, null);
+            // A result of length 0 or 1 is treated as no advanced condition.
+            if (where.Length > 1)
+            {
+                sbWhere.Append(where);
+            }
+            else if (sbWhere.Length > 3)
+            {
+                // This drops the last four characters, which is the trailing connector added in
+                // the loop. It assumes that connector is exactly four characters long.
+                sbWhere = sbWhere.Remove(sbWhere.Length - 4, 4);
+            }
+            return sbWhere.ToString();
+        }
+        public void ModifyViewData()
+        {
+        }
+        #endregion
+    }
+}

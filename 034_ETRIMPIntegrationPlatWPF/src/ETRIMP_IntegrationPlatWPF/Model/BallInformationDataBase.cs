@@ -1,0 +1,89 @@
+using ElraDor.Helper;
+
+namespace ETRIMP_IntegrationPlatWPF.Model
+{
+    /// <summary>
+    /// One headline figure for the dashboard. Each property raises its own change notification so
+    /// bound views update when a single value changes.
+    /// </summary>
+    public class BallInformationDataBase : ObservableObject
+    {
+        /// <summary>
+        /// 标题
+        /// </summary>
+        private string _title;
+        public string Title
+        {
+            get
+            {
+                return _title;
+            }
+            set
+            {
+                _title = value;
+                this.RaisePropertyChanged("Title");
+            }
+        }
+
+        /// <summary>
+        /// 本季度/本月订单
+        /// </summary>
+        private string _num;
+        /// <summary>
+        /// Num is a string, so it can hold already-formatted text. Convert it before any numeric
+        /// comparison.
+        /// </summary>
+        public string Num
+        {
+            get
+            {
+                return _num;
+            }
+            set
+            {
+                _num = value;
+                this.RaisePropertyChanged("Num");
+            }
+        }
+        /// <summary>
+        /// 文字颜色
+        /// </summary>
+        private string _textColor;
+        /// <summary>
+        /// Held as a string. Any conversion to a brush or colour happens where this is bound.
+        /// </summary>
+        public string TextColor
+        {
+            get
+            {
+                return _textColor;
+            }
+            set
+            {
+                _textColor = value;
+                this.RaisePropertyChanged("TextColor");
+            }
+        }
+
+        /// <summary>
+        /// 数据表名
+        /// </summary>
+        private string _tableName;
+        /// <summary>
+        /// The name of the data table the figure is drawn from. Nothing in this class checks or
+        /// uses it.
+        /// </summary>
+        public string TableName
+        {
+            get
+            {
+                return _tableName;
+            }
+            set
+            {
+                _tableName = value;
+                this.RaisePropertyChanged("TableName");
+            }
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using ElraDor.ResourceDic.DataGrid;
+using ElraDor.ResourceDic.Windows;
+using ETRIMP_IntegrationPlatBizLogic.PITReportLibraryBizLogic;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Controller.RecordReceivingNote;
+using Entities.EntityFramework;
+using Microsoft.Win32;
+using ElraDor.ResourceDic.OpenFileToImageShow;
+using ETRIMP_IntegrationPlatBizLogic.DECLARATION;
+using ElraDor.ResourceDic.DatePicker;
+using System.Timers;
+using DECLARATION;
+using Entities.BaseEntity;
+using Entities.BaseEntity.KaoHeTongJi;
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
+{
+    /// <summary>
+    /// ModifyOrAddOverhead.xaml 的交互逻辑
+    /// </summary>
+    public partial class ModifyOrAddOverhead : WinModification
+    {
+        public ModifyOrAddOverhead()
+        {
+            ToolTipClass.StyleLibrary(this);
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 加载窗体时用来处理加载事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Starts keyboard entry at the expense type, the first field of the form.
+            Keyboard.Focus(fylx);
+        }
+
+
+        /// <summary>
+        /// 金额获取焦点进行全选
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void kprq_CalendarClosed(object sender, RoutedEventArgs e)
+        {
+            // Picking an invoice date moves focus straight to the amount box in the same row, so
+            // entry continues without reaching for the mouse.
+            amt.Focus();
+            // Selecting all means typing replaces any existing amount rather than appending to it.
+            amt.SelectAll();
+        }
+    }
+}

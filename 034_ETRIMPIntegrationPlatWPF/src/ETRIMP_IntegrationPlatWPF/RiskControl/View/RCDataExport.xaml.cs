@@ -1,0 +1,39 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Common;
+using TALVILIO.Common.LogMessage;
+using TALVILIO.WCF.Areas.BackUp.Model;
+using DataAccessHelper;
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
+{
+    /// <summary>
+    /// RCDataExport.xaml 的交互逻辑
+    /// </summary>
+    public partial class RCDataExport : MahApps.Metro.Controls.MetroWindow
+    {
+        public RCDataExport()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 移动窗体
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void imgMoveListener(object sender, MouseButtonEventArgs e)
+        {
+            // DragMove throws InvalidOperationException unless the left mouse button is down; the
+            // handler is attached to MouseLeftButtonDown on the transparent top row, so that
+            // always holds here.
+            this.DragMove();
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using MahApps.Metro.Controls;
+using System.Windows;
+using System.Windows.Controls;
+using System.Linq.Expressions;
+using ETRIMP_IntegrationPlatWPF.Model;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
+using System.Windows.Threading;
+using ElraDor.Helper;
+using ETRIMP_BusinessLogic;
+using ETRIMP_IntegrationPlat_WPF.Controls;
+using MahApps.Metro.Controls.Dialogs;
+using ETRIMP_IntegrationPlatWPF.Helper;
+using ElraDor.Windows;
+using ElraDor.Excel;
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.RecordDocument
+{
+    /// <summary>
+    /// SearchAirWaybill.xaml 的交互逻辑
+    /// </summary>
+    public partial class SearchAirWaybill : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// InitializeComponent loads the XAML for this search view. The control adds no logic of
+        /// its own beyond its markup.
+        /// </summary>
+        public SearchAirWaybill()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,175 @@
+using ElraDor.Helper;
+using ElraDor.WPFConverter;
+using ElraDor.WPFWindow;
+using EvmeBex;
+using DradaZo;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using Entities.PlatFormEntities;
+using Entities.WM.RiskControlEntities;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using ETRIMP_IntegrationPlatWPF.MainPage.Window;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using System.Windows.Input;
+using ETRIMP_IntegrationPlatWPF.PersonalCenter.View;
+using ElraDor.Converter;
+using ElraDor.Interactivity;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Common;
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
+{
+    public partial class AddedValueTaxInvoiceVM: AddUpdBaseVM
+    {
+        public string jshjDx
+        {
+            get { return uy76DY8Ivun; }
+            set { uy76DY8Ivun = value; OnPropertyChanged("jshjDx"); }
+        }
+
+        public string kp_hzd_no
+        {
+            get { return QJB6Dzqqhur; }
+            // This setter raises no change notification, unlike the name properties, so the view
+            // does not refresh when only this value is set.
+            set { QJB6Dzqqhur = value; }
+        }
+        public string kp_tzd_id
+        {
+            get { return woF6E9bT09k; }
+            // As with kp_hzd_no, setting this value does not notify the view.
+            set { woF6E9bT09k = value; }
+        }
+        public AddedValueTaxInvoiceEntity ErrorEntity
+        {
+            get
+            {
+                return ygX6DXBTUuU;
+            }
+            set
+            {
+                ygX6DXBTUuU = value;
+                OnPropertyChanged("ErrorEntity");
+            }
+        }
+
+        public string gf_Name
+        {
+            get { return YJe6D41PtZ5; }
+            set { YJe6D41PtZ5 = value; OnPropertyChanged("gf_Name"); }
+        }
+        public string gf_nsrdj_no
+        {
+            get { return LLx6Dj4Idd5; }
+            set { LLx6Dj4Idd5 = value; OnPropertyChanged("gf_nsrdj_no"); }
+        }
+        public string ghsName
+        {
+            get
+            {
+                return bV76DyEpUvG;
+            }
+
+            set
+            {
+                bV76DyEpUvG = value;
+                OnPropertyChanged("ghsName");
+            }
+        }
+
+        public string ghs_Nsrdj_no
+        {
+            get
+            {
+                return fy06DnhYwxt;
+            }
+
+            set
+            {
+                fy06DnhYwxt = value;
+                OnPropertyChanged("ghs_Nsrdj_no");
+            }
+        }
+
+        /// <summary>
+        /// 初始化数据
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public AddedValueTaxInvoiceVM()
+        {
+            // All six flags start true and the five Visibility fields start Collapsed, so the
+            // screen opens in this fixed state until later code changes them.
+            AxR6DE4mrkh = true;
+            klR6DkRP23P = true;
+            Aqe6Dvxnvvv = true;
+            DOx6Dg7Q4Tr = true;
+            KYS6DR5BP1M = true;
+            QbS6DtSKP9m = true;
+            Qp46DdORU4L = Visibility.Collapsed;
+            xWQ6DOWHS0u = Visibility.Collapsed;
+            // MenuTag starts as an empty string rather than null.
+            MenuTag = "";
+            g4b6DK4CxAK = new zzsfp();
+            // The row collection and the SelectedDC dictionary start empty rather than null, so
+            // select-all and delete can run on a freshly opened invoice.
+            iUj6Ds4SuV5 = new ObservableCollection<kp_tzd_glxx>();
+            ESe6DmyF6qU = new kp_tzd_glxx();
+            CYb6D7uPlVI = new kp_tzd_glxx();
+            esq6D5FuHFL = new kp_tzd_glxx();
+            SelectedDC = new Dictionary<string, kp_tzd_glxx>();
+            gaX6DPFPpL5 = new Entities.PlatFormEntities.EnterpriceRDXXEntity();
+            // The four name and tax-number fields start as empty strings, so their getters never
+            // return null before a value is loaded.
+            YJe6D41PtZ5 = string.Empty;
+            LLx6Dj4Idd5 = string.Empty;
+            bV76DyEpUvG = string.Empty;
+            fy06DnhYwxt = string.Empty;
+            gar6D0fVieJ = new ghs();
+            ExZ6DbX4aDu = Visibility.Collapsed;
+            aZ96DlGdm9W = Visibility.Collapsed;
+            xeP6Dr9ip7M = Visibility.Collapsed;
+            ISD6DW67apH = new Dictionary<string, string>();
+            X5Z6DxkhUu7 = new Dictionary<string, Dictionary<string, object>>();
+
+            // Each view model builds its own RiskControlBizLogic instance, so no business-logic
+            // object is shared between screens.
+            _bizLogic = new DradaZo.RiskControlBizLogic();
+        }
+
+        public RelayCommand CheckAll
+        {
+            // Each read of a command property returns a new RelayCommand, so a binding that reads
+            // it twice gets two distinct command objects.
+            get { return new RelayCommand(t_CheckAll); }
+        }
+
+        public ICommand BtnDeleteCommand
+        {
+            get { return new RelayCommand(t_BtnDelete); }
+        }
+
+        public ICommand BtnModifyCommand
+        {
+            get { return new RelayCommand<object>(t_BtnModify); }
+        }
+
+        public ICommand Save2Command
+        {
+            // Save and cancel receive the dialog Window as their parameter.
+            get { return new RelayCommand<Window>(t_BtnSave2); }
+        }
+
+        public ICommand Cancel2Command
+        {
+            get { return new RelayCommand<Window>(t_BtnCancel2); }
+        }
+
+        public ICommand LostFocusCommond
+        {
+            // The parameter is an ExCommandParameter, which carries the event arguments of the
+            // control that lost focus.
+            get { return new RelayCommand<ExCommandParameter>(p_LostFocus); }
+        }
+    }
+}

@@ -1,0 +1,341 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using ElraDor.Helper;
+using ElraDor.Interactivity;
+using ElraDor.ResourceDic.DataGridColumns;
+using MahApps.Metro.Controls;
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
+{
+  /// <summary>
+  /// 风控分析WPF VM基类
+  /// </summary>
+  public partial class RCBaseViewModel : ObservableObject
+  {
+    /// <summary>
+    /// 不应显示的列名
+    /// </summary>
+    protected string[] NotVisibleColNames;
+
+    /// <summary>
+    /// 重置命令
+    /// </summary>
+    public virtual ICommand BtnResetCommand
+    {
+      get
+      {
+        return new RelayCommand(JlVpaLXv6c);
+      }
+    }
+
+    /// <summary>
+    /// 添加记录命令
+    /// </summary>
+    public virtual ICommand BtnAddCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(QEkpUbRNEi);
+      }
+    }
+
+    /// <summary>
+    /// 修改记录命令
+    /// </summary>
+    public ICommand BtnModifyCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(A5bppjfdu9);
+      }
+    }
+
+    /// <summary>
+    /// 删除记录命令
+    /// </summary>
+    public ICommand BtnDeleteCommand
+    {
+      get
+      {
+        return new RelayCommand<MetroWindow>(GtZpchSuog);
+      }
+    }
+
+    /// <summary>
+    /// 导入Excel命令
+    /// </summary>
+    public ICommand BtnImportCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(AwHpQ3UFkZ);
+      }
+    }
+
+    public virtual ICommand BtnExportCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(WUvp1iPS57);
+      }
+    }
+
+    public ICommand BtnSubEditCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(y1vpBpmjTS);
+      }
+    }
+
+    /// <summary>
+    /// 树结点命令
+    /// </summary>
+    public virtual RelayCommand<TreeViewItem> MenuCommand
+    {
+      get
+      {
+        return new RelayCommand<TreeViewItem>(ysApDClhBB);
+      }
+    }
+
+    /// <summary>
+    /// 打开树结点对应的VM
+    /// </summary>
+    /// <param name="item"></param>
+    private void OpenMenuItem(TreeViewItem item)
+    {
+      // Returns without opening anything when Ek5Cs90uHCbfh0MTL9w yields null for the node, so no
+      // tab is added or selected.
+      if (Ek5Cs90uHCbfh0MTL9w(item) == null)
+        return;
+
+      //如果当前工作台已经存在相同的VM，则行切换即可
+      RCBaseViewModel obj = RiskControlViewModel.Instence.WorkSpaceItemsSource.FirstOrDefault((RCBaseViewModel a) => a == item?.DataContext);
+      if (obj != null)
+      {
+        RiskControlViewModel.Instence.SelectedWorkSpaceItem = obj;
+        return;
+      }
+
+      obj = GetViewModel(item);
+      if (obj == null)
+        return;
+
+      // The title and Visibility are set before the view model is added, so the tab shows its
+      // final state once it appears in the workspace.
+      q5MADL0fEKbIRxe6BeJ(obj, riexEg0pLeboBT4T9uO(item).ToString());
+      obj.Visibility = Visibility.Visible;
+      RiskControlViewModel.Instence.WorkSpaceItemsSource.Add(obj);
+      RiskControlViewModel.Instence.SelectedWorkSpaceItem = obj;
+      // The new view model runs its own MenuCommand with the same node after it is selected. On
+      // that call the node's DataContext may already be the view model, in which case it is only
+      // selected again.
+      obj.MenuCommand.Execute(item);
+    }
+
+    /// <summary>
+    /// 将VM添加到工作台
+    /// </summary>
+    /// <param name="viewModel"></param>
+    public void AddMenu(RCBaseViewModel viewModel)
+    {
+      // The check is by reference, so adding the same instance twice selects the existing tab
+      // instead of adding a duplicate.
+      var b = RiskControlViewModel.Instence.WorkSpaceItemsSource.FirstOrDefault((RCBaseViewModel a) => a == viewModel);
+      if (b == null)
+      {
+        RiskControlViewModel.Instence.WorkSpaceItemsSource.Add(viewModel);
+        RiskControlViewModel.Instence.SelectedWorkSpaceItem = viewModel;
+      }
+      else
+      {
+        RiskControlViewModel.Instence.SelectedWorkSpaceItem = b;
+      }
+    }
+
+    /// <summary>
+    /// 当前TAB页面关闭命令
+    /// </summary>
+    public virtual RelayCommand<object> RemoveTabCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(AxcpE7fm6J);
+      }
+    }
+
+    /// <summary>
+    /// 关闭除当前页面外的其他页面
+    /// </summary>
+    public virtual RelayCommand<object> RemoveTabWithoutSelfCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(n6cpk4FyJK);
+      }
+    }
+
+    /// <summary>
+    /// 关闭所有页面
+    /// </summary>
+    public virtual RelayCommand<object> RemoveTabAllCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(gAcpvhfRU0);
+      }
+    }
+
+    /// <summary>
+    /// 下载附件
+    /// </summary>
+    public ICommand DownloadFjCommand
+    {
+      get
+      {
+        return new RelayCommand(F9qpgB260O);
+      }
+    }
+
+    public ICommand BtnGLCommand
+    {
+      get
+      {
+        return new RelayCommand<object>(gLZpRYHKJx);
+      }
+    }
+
+    public ICommand TextBlock_OnMouseLeftButtonDown
+    {
+      get
+      {
+        return new RelayCommand<ExCommandParameter>(IKfpthpTeg);
+      }
+    }
+
+    /// <summary>
+    /// 筛选条件清空
+    /// </summary>
+    public ICommand EmptyFilter_OnMouseLeftButtonDown
+    {
+      get
+      {
+        return new RelayCommand(yHZpLTph8P);
+      }
+    }
+
+    /// <summary>
+    /// 高级筛选页面
+    /// </summary>
+    public ICommand AdvancedFilterCommand
+    {
+      get
+      {
+        return new RelayCommand(wB0pdXcJOi);
+      }
+    }
+
+    /// <summary>
+    /// 获得表名，表中文名与对应的列名及列属性（备注，类型）
+    /// </summary>
+    /// <returns></returns>
+    private bool InitDeclarationColumns()
+    {
+      tSVcS1V4O0 = _bizLogic.GetEntityProperty();
+
+      var dc = _platformLogic.GetEntityProperty((string)TJjcNB059rvRbcD8Mmu(42824));
+
+      foreach (var kvp in dc)
+      {
+        // Entries from _bizLogic win: a key that is also returned by _platformLogic is skipped, so
+        // Add never throws on a duplicate key.
+        if (tSVcS1V4O0.Keys.Contains(kvp.Key))
+        {
+          continue;
+        }
+        tSVcS1V4O0.Add(kvp.Key, kvp.Value);
+      }
+
+      // This check runs after tSVcS1V4O0 has already been used above, so a null result from
+      // GetEntityProperty fails there first.
+      return tSVcS1V4O0 != null;
+    }
+
+    /// <summary>
+    /// 初始化显示的表头
+    /// </summary>
+    private void InitGridColumns()
+    {
+      //动态生成的表头，所以需要自定义DataGridCheckBoxColumn
+      DefinedDataGridCheckBoxColumn definedDataGridCheckBoxColumn = new DefinedDataGridCheckBoxColumn();
+      // Two-way binding with PropertyChanged pushes each checkbox click to the row right away, not
+      // when the cell loses focus.
+      definedDataGridCheckBoxColumn.Binding = new Binding((string)TJjcNB059rvRbcD8Mmu(42834))
+      {
+        Mode = BindingMode.TwoWay,
+        UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
+        NotifyOnValidationError = true
+      };
+
+      //命令参数绑定到当前对象
+      Binding commandParameter = new Binding((string)TJjcNB059rvRbcD8Mmu(3884))
+      {
+        Source = this
+      };
+      definedDataGridCheckBoxColumn.CommandParameter = commandParameter;
+
+      definedDataGridCheckBoxColumn.CommandBinding = CheckAll;
+
+      GridColumnsCollection.Add(definedDataGridCheckBoxColumn);
+    }
+
+    /// <summary>
+    /// 加载表头
+    /// </summary>
+    /// <param name="msic">代表哪一张表</param>
+    private void LoadDeclarationColumns(string msic = "ghs")
+    {
+      // The dictionary is reused and cleared when it exists, so callers holding a reference see it
+      // emptied, not replaced.
+      if (MNqcqP8o7y != null)
+      {
+        MNqcqP8o7y.Clear();
+      }
+      else
+      {
+        MNqcqP8o7y = new Dictionary<string, string>();
+      }
+
+      //根据关联配置获取指定信息化表中的关联字段（表头）
+      bhRcA8AeZV = _bizLogic.GetEntityColums(tSVcS1V4O0, msic);
+
+      // Rows whose flag entry does not match the expected value are skipped. A missing key in a
+      // row's inner dictionary throws instead of being skipped.
+      foreach (var columnName in bhRcA8AeZV.Keys)
+      {
+        //只加载需要显示的列
+        if (!string.Equals(bhRcA8AeZV[columnName][(string)TJjcNB059rvRbcD8Mmu(37264)], (string)TJjcNB059rvRbcD8Mmu(37252)))
+        {
+          continue;
+        }
+
+        // Add throws if two shown columns produce the same key, and entries from earlier loads are
+        // never cleared here, so they remain.
+        DeclarationColumns.Add(bhRcA8AeZV[columnName][(string)TJjcNB059rvRbcD8Mmu(33646)].ToString(), bhRcA8AeZV[columnName][(string)TJjcNB059rvRbcD8Mmu(36660)]);
+      }
+
+      if (NotVisibleColNames != null)
+      {
+        // Filters DeclarationColumns through fc1pGlDYj1 only when NotVisibleColNames is set; the
+        // filtered pairs become a new dictionary, so the old instance is replaced rather than
+        // edited.
+        DeclarationColumns = DeclarationColumns.Where(fc1pGlDYj1).ToDictionary(zaupoDx4WC, j99pKoSFsj);
+      }
+    }
+  }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using ETRIMP_BusinessLogic;
+using System.Windows.Controls;
+using System.Data.OleDb;
+using System.Data.SqlClient;
+using ETRIMP_IntegrationPlatform.Helper;
+using MahApps.Metro.Controls;
+using ETRIMP_ControlLibrary;
+
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
+{
+    public partial class DataImport : MetroWindow
+    {
+        public DataImport()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// DragMove must be called while the left button is down; the outer grid's handler lets the
+        /// whole borderless area move the window.
+        /// </summary>
+        private void gri_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            this.DragMove();
+        }
+    }
+}

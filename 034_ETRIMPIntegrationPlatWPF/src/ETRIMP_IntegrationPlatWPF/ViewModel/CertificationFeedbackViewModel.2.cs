@@ -1,0 +1,17 @@
+using DataAccessHelper;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
+using DradaZo;
+using System.Windows;
+using DetailEntities.SC;
+using ETRIMP_ControlLibrary.Helper;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    /// <summary>
+    /// 核放单证审核结果反馈ViewModel
+    /// </summary>
+    public class CertificationFeedbackViewModel : ETRIMP_ControlLibrary.Helper.ObservableObject
+    {
+    }
+}

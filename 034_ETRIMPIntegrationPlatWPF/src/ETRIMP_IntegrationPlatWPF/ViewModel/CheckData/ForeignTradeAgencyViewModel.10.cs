@@ -1,0 +1,117 @@
+using System.Windows;
+using ETRIMP_IntegrationPlatWPF.Helper.Util;
+using ETRIMP_IntegrationPlatWPF.LogPrint;
+using ETRIMP_IntegrationPlatWPF.Model;
+using ElraDor.WinWPF;
+using DetailEntities.WM;
+using ETRIMP_IntegrationPlatWPF.View.WinWPF;
+using CaldaNia.API;
+using DDIT.OnlineDeclare.API;
+using CaldaNia.JsonEntity.D3Upload_泰国代购;
+using ETRIMP_IntegrationPlatWPF.WinForm;
+using ETRIMP_BusinessLogic.API;
+using CaldaNia.JsonEntity.D3Upload_海关;
+using ETRIMP_BusinessLogic.JsonEntity;
+using Newtonsoft.Json;
+using CaldaNia.JsonEntity.关联报文;
+using CaldaNia.JsonEntity.D3Upload_海关.Request;
+using CaldaNia.JsonEntity.D3Upload_海关.Response;
+using DetailEntities;
+using ETRIMP_BusinessInterface.WM;
+using ETRIMP_BusinessLogic;
+using System.Xml.Serialization;
+using CaldaNia.XMLEntity;
+using DDIT.OnlineDeclare;
+using DDIT.OnlineDeclare.JsonEntity;
+using ETRIMP_IntegrationPlatWPF.Helper;
+using CaldaNia.JsonEntity.下载报文相关.N1104查询展示Json;
+using ETRIMP_IntegrationPlatWPF.Helper.Qrcode;
+using CaldaNia.JsonEntity.D1报文下载;
+using ANNLab.Core.Utility;
+using CaldaNia.JsonEntity.D3Upload_海关.DataBody;
+using ETRIMP_IntegrationPlatWPF.API;
+using ETRIMP_IntegrationPlatWPF.Model.ReportForms;
+using ETRIMP_IntegrationPlatWPF.Helper.Convert;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
+using ElraDor;
+using ETRIMP_IntegrationPlatWPF.View.CheckDocument;
+using ExportDetailDeclarationEntity = DetailEntities.WM.ExportDetailDeclarationEntity;
+using ETRIMP_IntegrationPlatWPF.Controller;
+using ETRIMP_IntegrationPlatWPF.JsonEntity.关联报文;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    public partial class ForeignTradeAgencyViewModel : CheckDataBase
+    {
+        /// <summary>
+        /// Logs an export entry that cannot collect foreign exchange as missing data. Each call
+        /// adds one entry, so repeated calls for the same model add duplicates.
+        /// </summary>
+        private void Check0102(ExportDetailDeclarationEntity model)
+        {
+            infoCollections.Add(new SerialNumberToRepeatEntity
+            {
+                表名 = InfoTableNames.出口不能收汇,
+                序号 = model.Serial_number,
+                报关清单编号 = model.EntryId,
+                检查状态 = InfoErrorStatus.缺少数据.ToString()
+            });
+        }
+
+        /// <summary>
+        /// Like Check0102, but also records the Hscode so the entry can be traced to the goods
+        /// code.
+        /// </summary>
+        private void Check0103(ExportDetailDeclarationEntity model)
+        {
+            infoCollections.Add(new SerialNumberToRepeatEntity
+            {
+                表名 = InfoTableNames.商品码调整,
+                序号 = model.Serial_number,
+                报关清单编号 = model.EntryId,
+                商品编码 = model.Hscode,
+                检查状态 = InfoErrorStatus.缺少数据.ToString()
+            });
+        }
+
+        private static void ShowOtherTableErrorInfo()
+        {
+            WinOtherTableErrorInfo other_win = new WinOtherTableErrorInfo();
+
+            // Owning the dialog by the main window keeps it above that window and centred on it.
+            other_win.Owner = Application.Current.MainWindow;
+
+            other_win.ShowDialog();
+        }
+
+        private void ShowSummaryTable()
+        {
+            WinSummaryTable summary_win = new WinSummaryTable();
+
+            summary_win.Owner = Application.Current.MainWindow;
+
+            // The cast assumes WinSummaryTable creates a WinSummaryTableViemModel as its
+            // DataContext; any other type throws InvalidCastException here.
+            WinSummaryTableViemModel summary_vm = (WinSummaryTableViemModel)summary_win.DataContext;
+
+            // The summary dialog filters by declaration period and batch, so both must be set
+            // before LoadData runs.
+            summary_vm.sb_ym = DateOfIssue;
+
+            summary_vm.sb_pc = Batch;
+
+            // Data is loaded before ShowDialog because ShowDialog blocks until the window closes.
+            summary_vm.LoadData(true);
+
+            summary_win.ShowDialog();
+        }
+
+        private bool ParamsVerify(PurchaseDetailDeclarationEntity model)
+        {
+            // A purchase record passes only when both its Emporder and Mftno equal the chosen
+            // period and batch; this is an exact string comparison with no trimming.
+            return model.Emporder == DateOfIssue && model.Mftno == Batch;
+        }
+    }
+
+}

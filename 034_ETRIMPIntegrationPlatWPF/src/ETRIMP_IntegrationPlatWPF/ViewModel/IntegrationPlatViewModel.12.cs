@@ -1,0 +1,111 @@
+using ETRIMP_IntegrationPlatWPF.ClassifiedHelper;
+using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
+using ETRIMP_IntegrationPlatWPF.Window;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using Entities;
+using System.Collections.ObjectModel;
+using ETRIMP_Common;
+using System.Net.Mail;
+using ETRIMP_BusinessLogic;
+using ETRIMP_IntegrationPlatWPF.OnlineEnquire.View;
+using System.Net.Sockets;
+using ETRIMP_IntegrationPlatWPF.Model;
+using System.ServiceModel;
+using DDIT.OnlineDeclare;
+using System.ServiceModel.Description;
+using ElraDor.Model;
+using Entities.PlatFormEntities;
+using ETRIMP_IntegrationPlatWPF.Model.CompanyManageModel;
+using ElraDor.Helper;
+using ETRIMP_IntegrationPlatWPF.ServersControl.View;
+using ETRIMP_IntegrationPlatWPF.Help;
+using DetailEntities;
+using System.Collections.Concurrent;
+using System.Data.SqlClient;
+using System.Windows.Shell;
+using ETRIMP_IntegrationPlatWPF.Model.CustomsDeclareSearchModel;
+using ETRIMP_InterfaceClassLibraryLogic;
+using DradaZo;
+using ETRIMP_IntegrationPlatWPF.OnlineEnquire.ViewModel;
+using Newtonsoft.Json;
+using System.Windows.Forms.Integration;
+using System.Runtime;
+using System.Linq.Expressions;
+using System.Threading;
+using ETRIMP_IntegrationPlatWPF.MessageDemo;
+using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
+using ETRIMP_IntegrationPlatWPF.Model.CheckDataBase.CheckData;
+using System.Timers;
+using ETRIMP_IntegrationPlatWPF.Model.TgnManage;
+using ETRIMP_IntegrationPlatWPF.EDI_Help;
+using CylaVio.Helper;
+using CylaVio.FrmView;
+using ETRIMP_IntegrationPlatWPF.Model.CheckDataBase;
+using ETRIMP_IntegrationPlatWPF;
+using ElraDor.UserControls.FrmControl;
+using System.ServiceModel.Channels;
+using EvmeBex.DataAccessHelper;
+using System.Xml.Serialization;
+using EDIOutProdInfo;
+using EDIOntReceipt;
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    public partial class IntegrationPlatViewModel : ObservableObject
+    {
+        static IntegrationPlatViewModel()
+        {
+            // The token source is created once for the type, before any instance exists, so every
+            // view model shares it.
+            CancellationToken = new CancellationTokenSource();
+        }
+        private void InitConfigFile()
+        {
+            List<string> listInitLog = new List<string>();
+            listInitLog.Add((string)GetString(186434));
+            listInitLog.Add((string)GetString(186340));
+            listInitLog.Add((string)GetString(144552));
+            listInitLog.Add((string)GetString(97702));
+            listInitLog.Add((string)GetString(179934));
+            listInitLog.Add((string)GetString(144648));
+            listInitLog.Add((string)GetString(144396));
+            listInitLog.Add((string)GetString(77106));
+            listInitLog.Add((string)GetString(186156));
+            listInitLog.Add((string)GetString(186992));
+            listInitLog.Add((string)GetString(62460));
+            // The pages named by these keys are closed before the login frame is shown, so no
+            // detail or online page stays on top of the login view.
+            CloseDetailAndOnline(listInitLog);
+            FramVisibility = Visibility.Visible;
+            UserCtrlNewLoginVM.instance.FramVisibility = Visibility.Visible;
+            // The phone and company list are cleared so the next login starts with no data from
+            // the previous session.
+            UserCtrlNewLoginVM.instance.Phone = "";
+            ((UserCtrlCompanyManageVM)UserCtrlNewLoginVM.instance).QyxxItemsSource = new ObservableCollection<khda_info>();
+            k2mvCW40RGiluf4bcq3y(UserCtrlNewLoginVM.instance, 0);
+            fLj6sT4013N2jR0CZKko(UserCtrlNewLoginVM.instance, 0);
+            // The login view model is a single shared instance, so the fields reset above stay
+            // reset when it is shown again.
+            LoginViewModel = UserCtrlNewLoginVM.instance;
+            // This call runs after LoginViewModel is assigned and receives that same instance.
+            UTpTsA40ktKAQTEunixM((UserCtrlNewLoginVM)LoginViewModel);
+        }
+        private static void WriteDefaultSetting()
+        {
+            RwplOW40GELsLV99PYZH(i7OTig46DWZwS0uu3QlP(), GetString(187046), GetString(144828));
+        }
+        private void HideFrame2()
+        {
+            // Only the second frame is collapsed; the main frame's visibility is left unchanged.
+            FramVisibility2 = Visibility.Collapsed;
+        }
+        internal static object GetString(int id)
+        {
+            // Every lookup goes through this one method, so callers cast the object it returns to
+            // the type they need.
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+    }
+}

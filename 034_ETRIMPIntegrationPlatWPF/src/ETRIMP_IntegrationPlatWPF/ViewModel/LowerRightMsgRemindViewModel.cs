@@ -1,0 +1,112 @@
+using ElraDor.Helper;
+using Entities.PlatFormEntities;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    public class LowerRightMsgRemindViewModel : ObservableObject
+    {
+        private string diffDate;
+        public string DiffDate
+        {
+            get { return diffDate; }
+            set 
+            {
+                diffDate = value; 
+                RaisePropertyChanged("DiffDate"); 
+            }
+        }
+        private Visibility isShowLowVarsion = Visibility.Collapsed;
+        public Visibility IsShowLowVarsion
+        {
+            get { return isShowLowVarsion; }
+            set 
+            {
+                isShowLowVarsion = value; 
+                RaisePropertyChanged("IsShowLowVarsion");
+            }
+        }
+        private Visibility isShowMsgDif = Visibility.Collapsed;
+        public Visibility IsShowMsgDif
+        {
+            get { return isShowMsgDif; }
+            set 
+            {
+                isShowMsgDif = value;
+                RaisePropertyChanged("IsShowMsgDif"); 
+            }
+        }
+        private Visibility isShowMsgOut = Visibility.Collapsed;
+        public Visibility IsShowMsgOut
+        {
+            get { return isShowMsgOut; }
+            set 
+            {
+                isShowMsgOut = value; 
+                RaisePropertyChanged("IsShowMsgOut");
+            }
+        }
+        private Visibility isShowPortMsg = Visibility.Collapsed;
+        public Visibility IsShowPortMsg
+        {
+            get { return isShowPortMsg; }
+            set 
+            {
+                isShowPortMsg = value; 
+                RaisePropertyChanged("IsShowPortMsg");
+            }
+        }
+        private string portMsg = "";
+        public string PortMsg
+        {
+            get { return portMsg; }
+            set 
+            {
+                portMsg = value; 
+                RaisePropertyChanged("PortMsg");
+            }
+        }
+        /// <summary>
+        /// Shows the port notice, hides the difference notice and lists every address:port pair
+        /// whose check failed.
+        /// </summary>
+        public void GetPortMsg(List<PortDetectingEntity> list)
+        {
+            this.IsShowPortMsg = Visibility.Visible;
+            this.IsShowMsgDif = Visibility.Collapsed;
+            this.isShowMsgOut = Visibility.Collapsed;
+            // OrderBy is stable, so the failed entries keep their input order after the passed
+            // ones.
+            var orderbyDesc =
+             from a in list
+             orderby a.CheckResult descending
+             select a;
+            foreach (var item in orderbyDesc)
+            {
+                if (!item.CheckResult)
+                {
+                    // Text is appended to the current PortMsg, so repeated calls add to it. Each
+                    // pair is padded to 30 characters, so an 11-character pair gets 19 trailing
+                    // spaces.
+                    this.PortMsg = PortMsg + "\r" + (item.Address + ":" + item.Port).PadRight(30, ' ');
+                    this.PortMsg += "\t\r";
+                    this.PortMsg += "\t\r";
+                }
+            }
+            // An empty list, or one with no failures, adds only this trailing "\r".
+            this.PortMsg += "\r";
+        }
+        public ICommand OpenDownloadXT
+        {
+            get
+            {
+                // Each read builds a new command, and running it hands the download link to the
+                // shell's default handler.
+                return new RelayCommand(() => System.Diagnostics.Process.Start("http://203.0.113.10/ActFileSystem/FileDownLoad/JJ.rar"));
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+
+using Entities;
+using ComboxNameSpace;
+using EvmeBex;
+using ComboxNameSpace.Setting;
+using ElraDor.UserControls;
+using ElraDor.Views;
+using DradaZo;
+using System.Windows.Controls;
+using CaldaNia;
+using DDIT.OnlineDeclare;
+using DDIT.OnlineDeclare.Entities.ETAX;
+using Entities.PlatFormEntities;
+using Entities.PlatFormEntities.SystemInfoEntities;
+using ETRIMP_InterfaceClassLibraryLogic;
+using System.Windows.Resources;
+using System.Resources;
+using static ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary;
+using ElraDor.Helper;
+using ETRIMP_IntegrationPlatWPF.ServersControl.View;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+}

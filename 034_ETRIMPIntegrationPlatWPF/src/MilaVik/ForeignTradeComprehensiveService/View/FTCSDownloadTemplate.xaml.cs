@@ -1,0 +1,28 @@
+using MahApps.Metro.Controls;
+using System.Windows;
+using System.Windows.Input;
+
+namespace MilaVik.ForeignTradeComprehensiveService.View
+{
+    /// <summary>
+    /// FTCSDownloadTemplate.xaml 的交互逻辑
+    /// </summary>
+    public partial class FTCSDownloadTemplate : MetroWindow
+    {
+        public FTCSDownloadTemplate()
+        {
+            // Builds the XAML-defined controls; handlers below need them loaded.
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 窗体拖动
+        /// </summary>
+        private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            // DragMove must be called while the left button is down; the header grid stands in for
+            // the hidden title bar.
+            this.DragMove();
+        }
+    }
+}

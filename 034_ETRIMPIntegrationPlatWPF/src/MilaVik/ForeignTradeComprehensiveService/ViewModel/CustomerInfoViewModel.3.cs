@@ -1,0 +1,340 @@
+using DradaZo;
+using ElraDor.Helper;
+using ElraDor.ResourceDic.Windows;
+using MilaVik.ForeignTradeComprehensiveService.View.BaseInfoPhysical;
+using MilaVik.ForeignTradeComprehensiveService.View;
+using ElraDor.WPFWindow;
+using BELMETRA_Common;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using ElraDor.WPFControl;
+using DataAccessHelper;
+using Entities;
+using DataAccessHelper.Database.Entity;
+using Entities.WM.WZFEntities;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using BELMETRA_BusinessLogic.WZFService;
+using WelveLio;
+using MahApps.Metro.Controls;
+using BELMETRA_BusinessLogic;
+using BELMETRA_ControlLibrary;
+using DetailEntities.Sys;
+using Entities.WM.Outside;
+using InterfaceClassLibraryLogic;
+using Entities.WM.Invoice;
+using System.ServiceModel;
+using System.Xml.Linq;
+
+namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+{
+    public partial class CustomerInfoViewModel : ObservableObject
+    {
+        /// <summary>
+        /// 加载各个单位数量
+        /// </summary>
+        public void GetDataSumCount()
+        {
+            DataSet ds = _bizLogic.QueryDatas("User_Get_CustomerSumCount");
+            if (ds != null && ds.Tables[0] != null)
+            {
+                if (ds.Tables[0].Rows.Count <= 0)
+                {
+                    ShowCustomerSumCount = 0;
+                    ShowTmsbaCustomerCount = 0;
+                    ShowWtdbCustomerCount = 0;
+                    ShowZfdbCustomerCount = 0;
+                    ShowYbjCustomerCount = 0;
+                    return;
+                }
+                #region 设置统计数量
+                ShowCustomerSumCount = "".Equals(ds.Tables[0].Rows[0]["企业总数"].ToString()) ? 0 : int.Parse(ds.Tables[0].Rows[0]["企业总数"].ToString());
+                ShowTmsbaCustomerCount = "".Equals(ds.Tables[0].Rows[0]["已推送信息报送企业数"].ToString()) ? 0 : int.Parse(ds.Tables[0].Rows[0]["已推送信息报送企业数"].ToString());
+                ShowWtdbCustomerCount = "".Equals(ds.Tables[0].Rows[0]["已委托数据报送企业数"].ToString()) ? 0 : int.Parse(ds.Tables[0].Rows[0]["已委托数据报送企业数"].ToString());
+                ShowZfdbCustomerCount = "".Equals(ds.Tables[0].Rows[0]["完成项下申报企业数"].ToString()) ? 0 : int.Parse(ds.Tables[0].Rows[0]["完成项下申报企业数"].ToString());
+                ShowYbjCustomerCount = "".Equals(ds.Tables[0].Rows[0]["已拥有电商资质企业数"].ToString()) ? 0 : int.Parse(ds.Tables[0].Rows[0]["已拥有电商资质企业数"].ToString());
+                #endregion
+            }
+            else
+            {
+                ShowCustomerSumCount = 0;
+                ShowTmsbaCustomerCount = 0;
+                ShowWtdbCustomerCount = 0;
+                ShowZfdbCustomerCount = 0;
+                ShowYbjCustomerCount = 0;
+            }
+        }
+        /// <summary>
+        /// 添加企业数量
+        /// </summary>
+        /// <param name="info"></param>
+        public void GetDataSumCountAdd(khxx_info info)
+        {
+            if (info != null)
+            {
+                ShowCustomerSumCount += 1;
+
+                if (info.tmsbaState == "true")
+                {
+                    ShowTmsbaCustomerCount += 1;
+                }
+                if (info.wtdbState == "true")
+                {
+                    ShowWtdbCustomerCount += 1;
+                }
+                if (info.zfxxsbState == "true")
+                {
+                    ShowZfdbCustomerCount += 1;
+                }
+                if (info.tmsbaState != "true" && info.wtdbState != "true" && info.zfxxsbState != "true")
+                {
+                    ShowYbjCustomerCount += 1;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 清除过滤
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="eventArgs"></param>
+        /// <param name="listBoxItemClickWPF"></param>
+        public void ItemDateOnRemoveClick(object sender, EventArgs eventArgs, ListBoxItemClickWPF listBoxItemClickWPF)
+        {
+            try
+            {
+                Button item = (Button)sender;
+                ListBoxItems.Remove(listBoxItemClickWPF);
+                if (item.Tag != null)
+                {
+                    if (item.Tag.ToString().Equals("RemoveState"))
+                    {
+                        ListBoxStateItemIndex = -1;
+                    }
+                    else if (item.Tag.ToString().Equals("RemoveStateWork"))
+                    {
+                        ListBoxYwlxItemIndex = -1;
+                    }
+                }
+                EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
+                ClearCheckBox();
+                QueryData();
+            }
+            catch (Exception ex)
+            {
+                BELMETRA_MessageBoxWPF.Show(ex);
+            }
+        }
+
+        /// <summary>
+        /// 清除CheckBox选择项
+        /// </summary>
+        public void ClearCheckBox()
+        {
+            IsAllSelected = false;
+            SelectedDC = new Dictionary<string, khxx_info>();
+        }
+
+        /// <summary>
+        /// 判断DataGrid中CheckBox是否全部选择
+        /// </summary>
+        private void CheckIsAllSelected()
+        {
+            if (DeclarationsCollection.Count(a => a.IsSelected == false) == 0 && DeclarationsCollection.Count > 0)
+            {
+                IsAllSelected = true;
+            }
+            else if (DeclarationsCollection.Count(a => a.IsSelected == false) > 0)
+            {
+                IsAllSelected = false;
+            }
+        }
+
+        /// <summary>
+        /// 最上面的全选
+        /// </summary>
+        /// <param name="bl"></param>
+        public void IfAllSelectMethod(bool bl)
+        {
+            var collection = InputCollection();
+            Task.Factory.StartNew(() => {
+
+                foreach (khxx_info info in collection)
+                {
+                    info.IsSelected = bl;
+                }
+                IsAllSelected = bl;
+            });
+        }
+
+        /// <summary>
+        /// 整理已经选择的客户
+        /// </summary>
+        public void SelectedCustomsCollection()
+        {
+            bool flag;
+            try
+            {
+                if (DeclarationsCollection.Count > 0)
+                {
+                    foreach (khxx_info info in DeclarationsCollection)
+                    {
+                        if ((SelectedDC.Keys.Contains(info.trade_code)))
+                        {
+                            flag = false;
+                        }
+                        else
+                        {
+                            flag = true;
+                        }
+                        if ((info.IsSelected))
+                        {
+                            if (flag)
+                            {
+                                SelectedDC.Add(info.trade_code, info);
+                            }
+                            else
+                            {
+                                SelectedDC[info.trade_code] = info;
+                            }
+                        }
+                        else
+                        {
+                            SelectedDC.Remove(info.trade_code);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageLog(ex, "SelectedCustomsCollection");
+            }
+        }
+
+        /// <summary>
+        /// 打开新增企业窗口
+        /// </summary>
+        /// <param name='parentWindow'/>
+        /// <returns></returns>
+        protected virtual bool? ShowAddView(object parentWindow)
+        {
+            bool? bl = null;
+            switch (this.TabControlSelectedIndex.ToString())
+            {
+                case "1":
+                    ModifyOrAddCustomerInfo modifyOrAddCustomerInfo = new ModifyOrAddCustomerInfo();
+                    modifyOrAddCustomerInfo.IsAddIcoVisibility = Visibility.Visible;
+                    modifyOrAddCustomerInfo.Owner = parentWindow as Window;
+                    AddUpdCustomerInfoViewModel vm = (AddUpdCustomerInfoViewModel)modifyOrAddCustomerInfo.DataContext;
+                    vm.IsHaveSubItem = false;
+                    vm.BaseInfoHeaderHeight = 0;
+                    vm.BljdVisibility = Visibility.Collapsed;
+                    vm.AddUdpVisibility = Visibility.Collapsed;
+                    vm.Initial();
+                    if (qVPqqrTmkyV != null)
+                    {
+                        vm.DataEntity.areacode = ((khxx_info)qVPqqrTmkyV).areacode;
+                    }
+                    vm.ThisWin = modifyOrAddCustomerInfo;
+                    vm.IsSubmitSync = false;
+                    bl = modifyOrAddCustomerInfo.ShowDialog();
+                    break;
+            }
+            return bl;
+        }
+
+        /// <summary>
+        /// 双击打开
+        /// </summary>
+        /// <param name="parentWindow"></param>
+        protected virtual void DoubleClickOpenChildForm(object parentWindow)
+        {
+            OpenUpdateForm(parentWindow, true);
+        }
+
+        /// <summary>
+        /// 打开修改企业窗口
+        /// </summary>
+        /// <param name='parentWindow'/>
+        protected void OpenUpdateForm(object parentWindow, bool isView)
+        {
+            if (SelectItem == null)
+            {
+                if (SelectedDC.Count == 0)
+                {
+                    BELMETRA_MessageBoxWPF.Show(null, "请选择您要查看的信息！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                }
+                else
+                {
+                    ShowUpdateView(parentWindow, isView);
+                }
+            }
+            else
+            {
+                ShowUpdateView(parentWindow, isView);
+            }
+        }
+
+        /// <summary>
+        /// 打开修改企业窗口
+        /// </summary>
+        /// <param name='parentWindow'/>
+        /// <returns></returns>
+        protected bool? ShowUpdateView(object parentWindow, bool isView)
+        {
+            ParentClass selectObj = null;
+            if (SelectedDC.Count > 0)
+            {
+                selectObj = SelectedDC.First().Value;
+            }
+            else
+            {
+                selectObj = SelectItem;
+            }
+            bool? bl = null;
+            switch (this.TabControlSelectedIndex.ToString())
+            {
+                case "1":
+                    ModifyOrAddCustomerInfo modifyOrAddCustomerInfo = new ModifyOrAddCustomerInfo();
+                    modifyOrAddCustomerInfo.IsAddIcoVisibility = Visibility.Collapsed;
+                    modifyOrAddCustomerInfo.IsMotifyIcoVisibility = Visibility.Visible;
+                    modifyOrAddCustomerInfo.WinState = WinModificationState.Modification;
+                    modifyOrAddCustomerInfo.Owner = parentWindow as Window;
+                    AddUpdCustomerInfoViewModel vm = (AddUpdCustomerInfoViewModel)modifyOrAddCustomerInfo.DataContext;
+                    vm.IsTopEnabled = false;
+                    vm.IsView = isView;
+                    vm.AddUdpVisibility = Visibility.Visible;
+                    vm.KeyValue = ((khxx_info)selectObj).khxx_ID;
+                    vm.IsSubmitSync = false;
+                    vm.Initial();
+                    vm.ThisWin = modifyOrAddCustomerInfo;
+                    bl = modifyOrAddCustomerInfo.ShowDialog();
+                    break;
+            }
+            return bl;
+        }
+
+        /// <summary>
+        /// 删除企业信息
+        /// </summary>
+        protected void DeleteData()
+        {
+            List<string> commands = new List<string>();
+            StringBuilder sb = new StringBuilder();
+            foreach (KeyValuePair<string, khxx_info> item in SelectedDC)
+            {
+                sb.Append(item.Key.Replace("'", "''") + ",");
+            }
+            sb.Remove(sb.Length - 1, 1);
+            #region "更改"
+            commands.Add("exec Data_Delete_CustomerInfo " + SelectedDC.FirstOrDefault().Value.khxx_ID + ",'" + sb.ToString() + "'");
+            _bizLogic.UserDefineExecute(commands);
+            #endregion
+        }
+    }
+}

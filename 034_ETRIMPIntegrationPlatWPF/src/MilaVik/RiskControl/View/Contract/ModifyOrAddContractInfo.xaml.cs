@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+using BELMETRA_BusinessLogic;
+using BELMETRA_BusinessLogic.Message;
+using BELMETRA_Common;
+using BELMETRA_Common.Entity;
+using BELMETRA_Common.Type_Conversion;
+using Entities.ConstantParameter;
+using Entities.EnumEntity;
+using ElraDor.Helper;
+using ElraDor.ResourceDic.Combobox;
+using ElraDor.ResourceDic.Windows;
+using IntegrationPlat;
+using Entities.IO.User;
+using Entities.ConstantParameter.CriteriaConstantParameters;
+using Entities.RiskControlEntities.Enterprise;
+using Entities.IO.CommonTraderPermission;
+using DradaZo.PublishTools;
+using DetailEntities.DecEntities;
+namespace MilaVik.RiskControl.View.Contract
+{
+    /// <summary>
+    /// ModifyOrAddContractInfo.xaml 的交互逻辑
+    /// </summary>
+    public partial class ModifyOrAddContractInfo : WinModification
+    {
+        /// <summary>
+        /// Dialog for a purchase contract; supplier fields sit on the second tab.
+        /// </summary>
+        public ModifyOrAddContractInfo()
+        {
+            // Init must precede InitializeComponent, as in the invoice dialog.
+            Init();
+            InitializeComponent();
+        }
+        private void Win_Loaded(object sender, RoutedEventArgs e)
+        {
+            Keyboard.Focus(gxht_no);
+            gxht_no.SelectAll();
+
+            // Measures the TabControl's content within MaxContentWidth with unbounded height. The
+            // minimum 120 keeps it from shrinking below that.
+            Size size = ControlsHelper.GetMaxSize(ControlsHelper.GetVisualChild<TabControl>(this), new Size(this.MaxContentWidth, double.PositiveInfinity), new Size(0, 120));
+
+            double maxheight = size.Height;
+            // Capped at MaxHeight so MinHeight never exceeds it.
+            this.MinHeight = Math.Min(this.MaxHeight, maxheight);
+        }
+        /// <summary>
+        /// Runs on qd_date's CalendarClosed, moving focus to yfk.
+        /// </summary>
+        private void Pickerloaded(object sender, RoutedEventArgs e)
+        {
+            yfk.Focus();
+            yfk.SelectAll();
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+using BELMETRA_Common;
+using BELMETRA_Common.Resource.DataShow;
+using ElraDor.ResourceDic.Windows;
+using MilaVik;
+using MilaVik.UserControls.ImportLog;
+using DradaZo;
+using CylaVio.Excel_Template.ShowTemplate;
+using IxveTroBizLogicLibrary_IntNet;
+using BELMETRA_BusinessLogic.Invoice.Logistics;
+using BELMETRA_BusinessLogic.Invoice.LogisticsEntity;
+using DetailEntities;
+using MilaVik.UploadOrderData;
+using MilaVik.UserControls.UploadOrderData;
+using Entities;
+using MilaVik.RiskControl.BizLogc;
+using BELMETRA_Common.Resource.ComboboxSource;
+
+namespace MilaVik.RiskControl.View.Contract
+{
+    /// <summary>
+    /// ModifyOrAddExportContract.xaml 的交互逻辑
+    /// </summary>
+    public partial class ModifyOrAddExportContract : WinModification
+    {
+        public ModifyOrAddExportContract()
+        {
+            InitializeComponent();
+
+         
+        }
+        
+        /// <summary>
+        /// Despite its name, this handler is wired to the window's Loaded event, not to the
+        /// attachment field, so opening the dialog puts the caret in the contract number.
+        /// </summary>
+        private void fj_name_Loaded(object sender, RoutedEventArgs e)
+        {
+            Keyboard.Focus(xmht_no);
+            // SelectAll lets typing replace an existing number when editing.
+            xmht_no.SelectAll();
+        }
+        /// <summary>
+        /// Wired to the signing-date picker's CalendarClosed, so closing the calendar moves the
+        /// caret to the handler field.
+        /// </summary>
+        private void jbr_Loaded(object sender, RoutedEventArgs e)
+        {
+            jbr.Focus();
+            jbr.SelectAll();
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using ElraDor.ResourceDic.Windows;
+using ElraDor.WPFControl;
+using System.Windows;
+using System.Windows.Controls;
+using ElraDor.Helper;
+using System;
+using System.Linq;
+using System.Windows.Input;
+using ElraDor.ResourceDic.Combobox;
+using System.Windows.Controls.Primitives;
+
+namespace MilaVik.RiskControl.View.ExchangeEarnings
+{
+    /// <summary>
+    /// ModifyOrAddExchangeEarnings.xaml 的交互逻辑
+    /// </summary>
+    public partial class ModifyOrAddExchangeEarnings : WinModification
+    {
+        public ModifyOrAddExchangeEarnings()
+        {
+            InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            Keyboard.Focus(xmht_no);
+            // Height is measured at the widest allowed content width with unlimited height. Taking
+            // the minimum keeps MinHeight from exceeding MaxHeight, since WPF lets MinHeight win
+            // over MaxHeight.
+            this.MinHeight = Math.Min(this.MaxHeight, ControlsHelper.GetVisualChild<TabControl>(this).GetMaxSize
+                (new Size(this.MaxContentWidth,Double.PositiveInfinity),new Size(0,120)).Height);
+        }
+
+        private void sh_date_CalendarClosed(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void xmht_note_LostFocus(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// Both this handler and Window_Loaded request keyboard focus, so the last one to run keeps
+        /// it.
+        /// </summary>
+        private void jh_type_Loaded(object sender, RoutedEventArgs e)
+        {
+            jh_type.Focus();
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using MahApps.Metro.Controls;
+using System.Windows;
+using MilaVik.RiskControl.Controller;
+using MilaVik.RiskControl.Business;
+using MilaVik.RiskControl.Business.RiskEventHistory;
+using System.Windows.Input;
+
+namespace MilaVik.RiskControl.View
+{
+    /// <summary>
+    /// RCDataImport.xaml 的交互逻辑
+    /// </summary>
+    public partial class RCDataImport : MetroWindow
+    {
+        public RCDataImport()
+        {
+            this.InitializeComponent();
+            // ElementInit runs after InitializeComponent, because the named controls it may use
+            // are null before that call.
+            ElementInit();
+        }
+
+        private void Grid_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            // DragMove throws unless the left button is down, so it is called only from this
+            // MouseLeftButtonDown handler.
+            this.DragMove();
+        }
+    }
+}

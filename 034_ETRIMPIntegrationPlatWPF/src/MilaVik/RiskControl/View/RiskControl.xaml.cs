@@ -1,0 +1,69 @@
+using MahApps.Metro.Controls;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
+
+namespace MilaVik.RiskControl.View
+{
+    /// <summary>
+    /// RiskControl.xaml 的交互逻辑
+    /// </summary>
+    public partial class RiskControl : MetroWindow
+    {
+        public RiskControl()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Handler sits on the root grid, so a press anywhere not handled by a child starts a drag.
+        /// </summary>
+        void rect_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            this.DragMove();
+        }
+
+        private void CloseBtn_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        private void MinBtn_Click(object sender, RoutedEventArgs e)
+        {
+            this.WindowState = System.Windows.WindowState.Minimized;
+        }
+
+        /// <summary>
+        /// Only Normal switches to Maximized; a Minimized state also falls to the restore branch
+        /// and returns to Normal.
+        /// </summary>
+        private void MaxBtn_Click(object sender, RoutedEventArgs e)
+        {
+            if (this.WindowState == System.Windows.WindowState.Normal)
+            {
+                this.WindowState = System.Windows.WindowState.Maximized;
+                BtnMaxImg.Source = new BitmapImage(new Uri("/Theme/Img/ico_restore.png", UriKind.Relative));
+
+            }
+            else
+            {
+                this.WindowState = System.Windows.WindowState.Normal;
+                BtnMaxImg.Source = new BitmapImage(new Uri("/Theme/Img/ico_max.png", UriKind.Relative));
+            }
+        }
+
+        /// <summary>
+        /// Closing is cancelled after hiding, so the window instance and its state survive and can
+        /// be shown again; code that needs the window really gone must not rely on Close().
+        /// </summary>
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            //重写OnCLosing方法
+            // 添加窗口关闭事件，这里实现的效果是：不关闭窗口，而是隐藏窗口
+            this.Hide();
+            e.Cancel = true;
+        }
+    }
+}

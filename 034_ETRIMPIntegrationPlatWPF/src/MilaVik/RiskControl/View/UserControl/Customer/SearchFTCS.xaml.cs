@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using MahApps.Metro.Controls;
+using ElraDor.Model;
+using MahApps.Metro;
+using MilaVik.RiskControl.ViewModel;
+
+namespace MilaVik.RiskControl.View.UserControl.Customer
+{
+    public partial class SearchFTCS : System.Windows.Controls.UserControl
+    {
+        public SearchFTCS()
+        {
+            // The view has no code-behind logic beyond loading its markup, which declares no
+            // content.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+
+namespace MilaVik.RiskControl.View.UserControl.Customer
+{
+    /// <summary>
+    /// SearchTrader.xaml 的交互逻辑
+    /// </summary>
+    public partial class SearchTrader : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// Loads an empty grid; this view has no content or behaviour yet.
+        /// </summary>
+        public SearchTrader()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+using System.Windows.Controls;
+using EvmeBex;
+using EvmeBex.Common;
+using IxveTroBizLogic.BizLogic.TaxSample;
+using Entities;
+using BELMETRA_Common;
+using DetailEntities.TaxSample;
+using ElraDor.Helper;
+using ElraDor.WPFMetroWindow;
+using ElraDor.WPFControl;
+
+namespace MilaVik.RiskControl.ViewModel
+{
+    /// <summary>
+    /// Adds no members of its own, so this screen gets its list, selection and filter behaviour
+    /// entirely from RCBaseViewModel.
+    /// </summary>
+    public class EnforcementModeViewModel:RCBaseViewModel
+    {
+        #region 构造函数
+
+        #endregion
+
+        #region 属性
+
+        #endregion
+
+        #region 方法
+
+       
+        #endregion
+    }
+}

@@ -1,0 +1,44 @@
+using ElraDor.Helper;
+
+namespace MilaVik.RiskControl.ViewModel
+{
+    /// <summary>
+    /// Holds the examination part and the chart-analysis part of an indicator analysis, so one view
+    /// can bind to both.
+    /// </summary>
+    public class IndexAnalysisViewModel : RCBaseViewModel
+    {
+
+        MilaVik.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel _ExaminationViewModel;
+        /// <summary>
+        /// 考试理论详情ViewModel
+        /// </summary>
+        public MilaVik.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel ExaminationViewModel
+        {
+            get { return _ExaminationViewModel; }
+            // Raises the change notice on every set, even when the same instance is assigned
+            // again. The string must match the property name, or bound views will not refresh.
+            set
+            {
+                _ExaminationViewModel = value;
+                this.RaisePropertyChanged("ExaminationViewModel");
+            }
+        }
+
+        MilaVik.RiskControl.ViewModel.IndexAnalysis.ChartAnalysisViewModel _ChartAnalysisViewModel;
+        /// <summary>
+        /// 图例分析ViewModel
+        /// </summary>
+        public MilaVik.RiskControl.ViewModel.IndexAnalysis.ChartAnalysisViewModel ChartAnalysisViewModel
+        {
+            get { return _ChartAnalysisViewModel; }
+            // Same rule as above: replacing the chart-analysis part refreshes its bindings only if
+            // this name stays in step with the property.
+            set
+            {
+                _ChartAnalysisViewModel = value;
+                this.RaisePropertyChanged("ChartAnalysisViewModel");
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Entities.WM.RiskControlEntities;
+using BELMETRA_BusinessLogic.BasicData;
+using MilaVik.RiskControl.BusinessLogic.ExternalDataInterface;
+using MilaVik.RiskControl.BusinessLogic.InvoiceNotification;
+using MilaVik.RiskControl.Model;
+using System.Windows;
+using ElraDor.ViewModel;
+using MahApps.Metro.Controls.Dialogs;
+using MilaVik.RiskControl.BusinessLogic.ControlParameters;
+using MilaVik.ViewModel.TradePredeclaration;
+using MilaVik.RiskControl.BusinessLogic.BaseDataSynchroLog;
+using MilaVik.RiskControl.Model.APIAuditOrAudit;
+using Entities.WM.WMParameter;
+using Entities.WM.BaseData;
+using BELMETRA_Common;
+using DetailEntities.WM.RiskControlDetailEntities;
+using System.Windows.Threading;
+using MilaVik.RiskControl.Model.InvoiceNotification;
+using BELMETRA_BusinessLogic;
+using IxveTroBizLogic;
+using Entities.WM.Common;
+using CaldaNia.WM;
+using CylaVio;
+using System.Windows.Controls;
+
+namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+{
+    public partial class InvoiceNotificationHZWriteViewModel : ViewModelBase
+    {
+    }
+}

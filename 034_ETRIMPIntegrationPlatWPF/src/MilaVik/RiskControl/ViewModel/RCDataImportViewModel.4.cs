@@ -1,0 +1,65 @@
+using ElraDor.Helper;
+using System.Windows;
+
+namespace MilaVik.RiskControl.ViewModel
+{
+	public partial class RCDataImportViewModel : ObservableObject
+	{
+		private void OnDispatch()
+		{
+			Jr2o6aRblX();
+		}
+
+		private void StartImport()
+		{
+			// A second import is ignored while the worker is still busy; an unset worker counts as
+			// idle.
+			if (i0KoHn6Woi != null && i0KoHn6Woi.IsBusy)
+			{
+				return;
+			}
+			if (string.IsNullOrWhiteSpace(FilePath))
+			{
+				return;
+			}
+			// Hides the list and shows progress before the import starts.
+			LbViewVisibility = Visibility.Hidden;
+			ProgressBarVisibility = Visibility.Visible;
+			rrEoqxxiwI();
+		}
+
+		private void OpenImportError()
+		{
+			FlyImportErrowIsOpen = true;
+		}
+
+		private void CloseImportError()
+		{
+			FlyImportErrowIsOpen = false;
+		}
+
+		private static void Confirm(object window)
+		{
+			if (window != null)
+			{
+				((Window)window).DialogResult = new bool?(true);
+			}
+		}
+
+		private void Cancel(Window window)
+		{
+			if (i0KoHn6Woi != null && i0KoHn6Woi.IsBusy)
+			{
+				i0KoHn6Woi.CancelAsync();
+				// Besides cancelling the worker, sets a stop flag so the running import loop can
+				// also see the request.
+				DoWorkStop = true;
+			}
+			if (window == null)
+			{
+				return;
+			}
+			window.DialogResult = new bool?(false);
+		}
+	}
+}

@@ -1,0 +1,125 @@
+using ElraDor.ViewModel;
+using ElraDor.WPFWindow;
+using DradaZo;
+using System.Collections.Generic;
+using System.Text;
+using System.Windows;
+using System.ComponentModel;
+using Microsoft.Win32;
+namespace MilaVik.RiskControl.ViewModel
+{
+    public partial class RCDataImportViewModel : ElraDor.Helper.ObservableObject
+    {
+        public RCDataImportViewModel()
+        {
+            UpperFileds = new string[]{
+               "物料编码"
+            };
+            QgAox2dia8 = new RiskControlBizLogic();
+            VGWow3WIde = Visibility.Hidden;
+            yI5oFF1dbK = new List<string>();
+            QuTozhQt85 = new StringBuilder();
+            caTKUIXw9a = Visibility.Collapsed;
+            YyoKBHvd5f = new List<RiskInfo>();
+            yI5oFF1dbK.Add("*物料编码");
+            yI5oFF1dbK.Add("*批次号");
+            yI5oFF1dbK.Add("*港口");
+            yI5oFF1dbK.Add("*日期");
+            yI5oFF1dbK.Add("*数量");
+            yI5oFF1dbK.Add("*成交方式");
+            yI5oFF1dbK.Add("*合同号");
+            yI5oFF1dbK.Add("*客户");
+            yI5oFF1dbK.Add("*供货商");
+            yI5oFF1dbK.Add("*贸易类型");
+        }
+        private void OpenFileDialog()
+        {
+            ErrowText = "";
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "Excel|*.xls;*.xlsx";
+            openFileDialog.Multiselect = false;
+            FilePath = "";
+            bool? isOpen = openFileDialog.ShowDialog();
+            if (isOpen == true)
+            {
+                FilePath = openFileDialog.FileName;
+            }
+        }
+        private void ImportWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // A stopped run leaves the cached tables, the progress bar and the dialog untouched,
+            // and resets the flag so the next run completes normally.
+            if (DoWorkStop)
+            {
+                DoWorkStop = false;
+                return;
+            }
+            // Dropping the cached lookup tables after every finished run means the next import
+            // reloads them instead of reusing stale data.
+            DtCjfs = null;
+            Dtfkfs = null;
+            DtGbcode = null;
+            DtGhs = null;
+            DtGhsYx = null;
+            DtGouGhs = null;
+            DtGouGxHt = null;
+            DtGxht = null;
+            DtHdgs = null;
+            DtHdxy = null;
+            DtKhh = null;
+            DtWs = null;
+            DtGwGhs = null;
+            Dtxmht = null;
+            Dtysfs = null;
+            DtYsxy = null;
+            ProgressBarVisibility = Visibility.Hidden;
+            // Any collected error text wins over the row counts: the errors are shown, and the
+            // dialog stays open with no corner notice.
+            if (QuTozhQt85.Length > 0)
+            {
+                ErrowText = QuTozhQt85.ToString();
+                ImportErrowVisibility = Visibility.Visible;
+                return;
+            }
+            // When some rows failed, freK6XFZVf is taken as the total row count, so success is
+            // total minus failures, e.g. 120 rows with 5 failed reads as 115 succeeded and 5
+            // failed.
+            if (u0qK9nbOfq > 0)
+            {
+                ImportDataRowsMsg = string.Format("共导入成功{0}条数据;失败{1}条数据", freK6XFZVf - u0qK9nbOfq, u0qK9nbOfq);
+            }
+            else
+            {
+                ImportDataRowsMsg = string.Format("共导入成功{0}条数据", freK6XFZVf);
+            }
+            WinLowerRightMsg win = new WinLowerRightMsg(true);
+            ((LowerRightMsgViewModel)win.DataContext).FormTitle = "批量处理完成.";
+            ((LowerRightMsgViewModel)win.DataContext).FormTips = "导入成功.";
+            ((LowerRightMsgViewModel)win.DataContext).FormMsg = ImportDataRowsMsg;
+            ((LowerRightMsgViewModel)win.DataContext).SetCloseTips(false);
+            win.Show();
+            // Setting DialogResult closes the dialog, so the corner notice is shown first and
+            // outlives it.
+            ThisWindow.DialogResult = new bool?(true);
+        }
+        private void dataimport()
+        {
+            // The worker and its handlers are created once and reused, so repeated imports never
+            // attach the handlers twice.
+            if (i0KoHn6Woi == null)
+            {
+                i0KoHn6Woi = new BackgroundWorker();
+                i0KoHn6Woi.WorkerReportsProgress = true;
+                i0KoHn6Woi.WorkerSupportsCancellation = true;
+                i0KoHn6Woi.DoWork += dataimport_DoWork;
+                i0KoHn6Woi.RunWorkerCompleted += ImportWorker_RunWorkerCompleted;
+            }
+            // Errors from a previous run are cleared before starting, so the completion check only
+            // sees this run's errors.
+            QuTozhQt85.Clear();
+            ErrowText = string.Empty;
+            ImportErrowVisibility = Visibility.Collapsed;
+            i0KoHn6Woi.RunWorkerAsync();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using MahApps.Metro.Controls;
+using Microsoft.Win32;
+
+namespace MilaVik.ServersControl.View
+{
+    /// <summary>
+    /// Interaction logic for DownloadTemplate.xaml
+    /// </summary>
+    public partial class DownloadTemplate : MetroWindow
+    {
+        public DownloadTemplate()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Wired to the grid's MouseLeftButtonDown despite its name; DragMove needs the left button
+        /// down, which that event guarantees.
+        /// </summary>
+        private void WinDownloadTemplate_OnMouseMove(object sender, MouseButtonEventArgs e)
+        {
+            WinDownloadTemplate.DragMove();
+        }
+    }
+}

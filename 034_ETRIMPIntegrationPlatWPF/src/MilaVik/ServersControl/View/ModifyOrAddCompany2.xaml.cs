@@ -1,0 +1,33 @@
+using BELMETRA_ControlLibrary.AllControl;
+using BELMETRA_ControlLibrary.AllControl.HxanControl;
+using ElraDor.ResourceDic.Windows;
+using BELMETRA_Entities;
+using BELMETRA_Entity;
+using IxveTroform.Helper;
+using MilaVik.OperationWarn;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace MilaVik.ServersControl.View
+{
+    /// <summary>
+    /// ModifyOrAddCompany2.xaml 的交互逻辑
+    /// </summary>
+    public partial class ModifyOrAddCompany2 : WinModification
+    {
+        public ModifyOrAddCompany2()
+        {
+            InitializeComponent();
+            // Focus waits for Loaded because the named controls cannot take keyboard focus before
+            // the window is shown; selecting all lets typing replace an existing file number.
+            this.Loaded +=(o,e)=>{
+                Keyboard.Focus(khda_no);
+                khda_no.SelectAll();
+            };
+            // Closing the calendar moves focus to the product code so entry continues without a
+            // click.
+            this.dldate.CalendarClosed += (o, e) => { cpcode.Focus(); this.cpcode.SelectAll(); };
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace PlatFormEntities
+{
+    /// <summary>
+    /// Certificate query result; the menu id can be set but never read back from this class.
+    /// </summary>
+    public class CertificateResult
+    {
+        public string yx_info_json;
+        public string yx_serial;
+        public string xttsFkxxghshs;
+        public string xttssdbhs;
+        private string _serial_type;
+        public string serial_type {
+            get { return _serial_type; }
+            set { _serial_type = value; }
+        }
+        private string _menu_id;
+        public string menu_id
+        {
+            set { _menu_id = value; }
+        }
+        public string verificationCode;
+    }
+}
