@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Entities;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 
 
 namespace DataAccess_CustomsDeclaration

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using EvmeBex;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using ETRIMP_Common;
 
 

@@ -1,5 +1,5 @@
 using System;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using Entities;
 
 namespace DataAccess_CustomsDeclaration

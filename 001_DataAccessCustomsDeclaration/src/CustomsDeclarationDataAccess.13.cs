@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using System.Data;
 using EvmeBex;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data.OleDb;
 
 namespace DataAccess_CustomsDeclaration

@@ -1,6 +1,6 @@
 using System;
 using Entities;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using EvmeBex;
 using ETRIMP_Common;
 

@@ -4,7 +4,7 @@ using EvmeBex;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 
 
 namespace DataAccess_CustomsDeclaration

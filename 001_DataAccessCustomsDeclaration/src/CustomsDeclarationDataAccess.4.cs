@@ -1,4 +1,4 @@
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using ETRIMP_Common;
 using EvmeBex;
 using System.Collections.Generic;

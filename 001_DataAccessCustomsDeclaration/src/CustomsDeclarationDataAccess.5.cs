@@ -4,7 +4,7 @@ using System.Data;
 using EvmeBex;
 using Entities;
 using ETRIMP_Common;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 
 namespace DataAccess_CustomsDeclaration
 {

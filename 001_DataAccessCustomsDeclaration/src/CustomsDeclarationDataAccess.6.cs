@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;      //需添加引用
 using EvmeBex;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using Entities;
 using ETRIMP_Common;
 

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeBex;
 using Entities;
-using CustomsDeclaration;
-using BELMETRA_Common;
+using Entities.CustomsDeclaration;
+using ETRIMP_Common;
 
 /*
  * FILE  PATH  :  DataAccess_CustomsDeclaration/CustomsDeclarationDataAccess.cs

@@ -1,11 +1,11 @@
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using EvmeBex;
 using Entities;
 
 using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace DataAccess_CustomsDeclaration
 {

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using EvmeBex;
 
 using Entities;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 
 namespace DataAccess_CustomsDeclaration
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeBex;
 using System.Runtime.CompilerServices;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using ETRIMP_Common;
 namespace DataAccess_CustomsDeclaration
 {

@@ -1,4 +1,4 @@
-using Caliper.Share; using System; using System.Collections.Generic; using System.Text; using System.Xml; using Caliper.Share.Entity; using Caliper.Share.Entity.Entities;  namespace Entities.RiskControlEntities
+using System; using System.Collections.Generic; using System.Text; using System.Xml;  namespace Entities.RiskControlEntities
 {
     /// <summary>
     /// Record for one subcontracted project contract. Every setter raises a change notice, so

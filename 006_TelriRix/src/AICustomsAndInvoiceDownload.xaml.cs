@@ -7,7 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Data;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using Entities.CustomsDeclaration;
 using BusinessLogic.LocaleMessageRes;
@@ -17,7 +17,7 @@ using BusinessLogic.Common;
 using DataAccessHelper;
 using Excel;
 using System.Windows.Media.Animation;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using BusinessLogic.CurrencyExchRate;
 using MiroMex;
 using HlPairJoin;
@@ -45,8 +45,8 @@ namespace TelriRix
                 // ToString().
                 return e.GetRow()[CryptoHelper.DecryptPayloadText(33808)].Equals(CryptoHelper.DecryptPayloadText(4828))
                     && e.GetRow()[CryptoHelper.DecryptPayloadText(33824)].ToString().Trim() != ""
-                    && BELMETRA_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString())
-                    && BELMETRA_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString());
+                    && ETRIMP_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString())
+                    && ETRIMP_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString());
             }
 
             private static Dictionary<string, object> GetRecordFromPair(DictRowPair<Dictionary<string, object>, DataRow> e)
@@ -89,11 +89,11 @@ namespace TelriRix
                     // The date checks run only for rows with a non-empty value in this column; a
                     // row left empty returns false without any date parsing.
                     if (!string.IsNullOrEmpty(e.GetRow()[CryptoHelper.DecryptPayloadText(33824)].ToString())
-                        && BELMETRA_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString()))
+                        && ETRIMP_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString()))
                     {
                         // Both bounds are inclusive: a record date equal to either the upper or
                         // the lower row date still counts as in range.
-                        return BELMETRA_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString());
+                        return ETRIMP_Common.CommonFunctions.ToDateTime(e.GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString());
                     }
                 }
                 return false;
@@ -155,9 +155,9 @@ namespace TelriRix
                 return (Convert.ToInt16(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33878)]) == 0 && e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33808)].ToString() != CryptoHelper.DecryptPayloadText(4828)
                         || e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33808)].ToString() == CryptoHelper.DecryptPayloadText(2890))
                     && (!string.IsNullOrEmpty(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33824)].ToString())
-                        && BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString())
-                        && BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString()))
-                    || BELMETRA_Common.CommonFunctions.ToInt(e.GetRow()[CryptoHelper.DecryptPayloadText(33892)].ToString()) == 0;
+                        && ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString())
+                        && ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString()))
+                    || ETRIMP_Common.CommonFunctions.ToInt(e.GetRow()[CryptoHelper.DecryptPayloadText(33892)].ToString()) == 0;
             }
 
             private static Dictionary<string, object> GetNestedRecord(DeclarationRowMatch<DictRowPair<Dictionary<string, object>, DataRow>, DataRow> e)
@@ -207,12 +207,12 @@ namespace TelriRix
                 // This is the complement of the pending case: flag non-zero and status neither of
                 // the two values, plus the outer row's value must be exactly 2.
                 return !string.IsNullOrEmpty(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33824)].ToString())
-                    && BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString())
-                    && BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= BELMETRA_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString())
+                    && ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) <= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33840)].ToString())
+                    && ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetDict()[CryptoHelper.DecryptPayloadText(11916)].ToString()) >= ETRIMP_Common.CommonFunctions.ToDateTime(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33860)].ToString())
                     && Convert.ToInt16(e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33878)]) != 0
                     && e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33808)].ToString() != CryptoHelper.DecryptPayloadText(4828)
                     && e.GetPair().GetRow()[CryptoHelper.DecryptPayloadText(33808)].ToString() != CryptoHelper.DecryptPayloadText(2890)
-                    && BELMETRA_Common.CommonFunctions.ToInt(e.GetRow()[CryptoHelper.DecryptPayloadText(33892)].ToString()) == 2;
+                    && ETRIMP_Common.CommonFunctions.ToInt(e.GetRow()[CryptoHelper.DecryptPayloadText(33892)].ToString()) == 2;
             }
 
             private static Dictionary<string, object> GetFilteredRecord(ChainedRowMatch<DictRowPair<Dictionary<string, object>, DataRow>, DataRow> e)

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Threading;
 using System.Globalization;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows.Forms;
 using MiroMex;
 using System.Windows.Threading;
@@ -47,7 +47,7 @@ namespace TelriRix
 
         void App_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            BELMETRA_MessageBoxWPF.Show(null, "系统异常!"+Environment.NewLine+"错误原因:" + e.Exception.Message , BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show(null, "系统异常!"+Environment.NewLine+"错误原因:" + e.Exception.Message , ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             CommonFunctions.WriteExceptionLog(e.Exception, "使用报关单系统发生异常，请截图将一下信息告知系统管理员或联系客服");
             // Marking it handled keeps the application running after the message and the log
             // entry.

@@ -1,8 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using BELMETRA_ControlLibrary;
-using BELMETRA_Common;
+using ETRIMP_ControlLibrary;
+using ETRIMP_Common;
 using Entities;
 using MiroMex.DocumentChange;
 using MiroMex.DocumentQuery;

@@ -7,8 +7,8 @@ using MiroMex;
 using SolroLix;
 
 using EvmeBex;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using WelveLio;
 using TelriRix;
 using DDIT.OnlineDeclare;

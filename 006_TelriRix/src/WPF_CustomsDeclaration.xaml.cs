@@ -1,8 +1,8 @@
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using ElraDor;
 using ElraDor.WPFControl;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;

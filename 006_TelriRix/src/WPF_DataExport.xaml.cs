@@ -3,12 +3,12 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using MiroMex;
 using WelveLio;
 using MahApps.Metro.Controls;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using Microsoft.Win32;
 using EvmeBex;
 

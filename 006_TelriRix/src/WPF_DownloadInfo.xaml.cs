@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Windows;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using WelveLio;
 using Microsoft.Win32;
 using TelriRix.Control;
@@ -9,7 +9,7 @@ using MahApps.Metro.Controls;
 using TelriRix.ViewModel;
 using TelriRix.Model;
 using MiroMex;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using System.Windows.Controls;
 using interfaceEntities = Newtonsoft.Json.Linq;
 

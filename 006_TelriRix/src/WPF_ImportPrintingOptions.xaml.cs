@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using MahApps.Metro.Controls;
 using System.Windows;

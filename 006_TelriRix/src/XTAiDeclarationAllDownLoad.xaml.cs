@@ -1,6 +1,6 @@
 using DDIT.OnlineDeclare;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor;
 using MiroMex;
 using MahApps.Metro.Controls;

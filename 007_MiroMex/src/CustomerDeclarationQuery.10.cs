@@ -1,5 +1,5 @@
 using EvmeBex;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace MiroMex
 {

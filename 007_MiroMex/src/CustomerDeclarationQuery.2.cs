@@ -1,7 +1,7 @@
-using CustomsDeclaration;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using Entities.CustomsDeclaration;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using WelveLio;
 using CaldaNia;
 using System;

@@ -6,7 +6,7 @@ using System.Text;
 using DataAccess_CustomsDeclaration;
 using ETRIMP_BusinessLogic;
 using EvmeBex;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using DataAccess_MatchingDocuments;
 
 namespace MiroMex

@@ -17,7 +17,7 @@ namespace MiroMex
             StringBuilder cmdsql = new StringBuilder();
 
             cmdsql.Append("insert into tb_CD_SBYSP(id,sb_ym,");
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.AMCOS)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.AMCOS)
             {
                 cmdsql.Append("sb_pc,");
             }
@@ -26,7 +26,7 @@ namespace MiroMex
             cmdsql.Append("'" + Guid.NewGuid() + "',");
             cmdsql.Append("'" + SqlLiteralText(sb_ym) + "',");
 
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.AMCOS)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.AMCOS)
             {
                 cmdsql.Append("'" + SqlLiteralText(sb_pc) + "',");
             }
@@ -158,7 +158,7 @@ namespace MiroMex
         {
             string sql = string.Empty;
 
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.AMCOS)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.AMCOS)
             {
                 if (sb_ym == "广州关区查询年月")
                 {

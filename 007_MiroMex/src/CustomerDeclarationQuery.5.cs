@@ -5,7 +5,7 @@ using System.Text;
 using EvmeBex;
 using System.Data;
 using System.Collections;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data.SqlClient;
 
 namespace MiroMex

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using EvmeBex;
 using System.Data;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace MiroMex
 {
@@ -116,7 +116,7 @@ namespace MiroMex
             {
                 // Exceptions are logged and swallowed, so the caller cannot tell whether the flags
                 // were written.
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(err, "更新报关单标识");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(err, "更新报关单标识");
             }
         }
 

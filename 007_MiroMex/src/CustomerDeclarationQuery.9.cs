@@ -5,14 +5,14 @@ using EvmeBex;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DataAccess_CustomsDeclaration;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using EVBEVELEntities;
+using Entities.EVBEVELEntities;
 
 namespace MiroMex
 {
@@ -244,7 +244,7 @@ namespace MiroMex
         /// </summary>
         /// <param name="bgdNoList"></param>
         /// <returns></returns>
-        public string UpdateWebFPDataInfo(List<EVBEVELEntities.BGDEntity> bgdNoList)
+        public string UpdateWebFPDataInfo(List<Entities.YCSBEntities.BGDEntity> bgdNoList)
         {
             string result = string.Empty;
             try
@@ -306,7 +306,7 @@ namespace MiroMex
         public Dictionary<string, object> UpdateWebBgdInfo(List<string> yshBgdList, List<string> detectBgdList)
         {
             Dictionary<string, object> result = new Dictionary<string, object>();
-            List<EVBEVELEntities.BGDEntity> bgdEntity = new List<EVBEVELEntities.BGDEntity>();
+            List<Entities.YCSBEntities.BGDEntity> bgdEntity = new List<Entities.YCSBEntities.BGDEntity>();
             try
             {
                 // Tells the platform which fields of each body entry to update; ysFlag and
@@ -317,7 +317,7 @@ namespace MiroMex
                     // Reviewed declarations are sent as given, with sbFlag "1" and no ts flag.
                     yshBgdList.ForEach(curr =>
                     {
-                        EVBEVELEntities.BGDEntity bgdIO1 = new EVBEVELEntities.BGDEntity();
+                        Entities.YCSBEntities.BGDEntity bgdIO1 = new Entities.YCSBEntities.BGDEntity();
                         bgdIO1.bgdNo = curr;
                         bgdIO1.ysFlag = "1";
                         bgdIO1.sbFlag = "1";
@@ -341,7 +341,7 @@ namespace MiroMex
                     {
                         foreach(DataRow dt in resultDataSet.Tables[0].Rows)
                         {
-                            EVBEVELEntities.BGDEntity bgdIO1 = new EVBEVELEntities.BGDEntity();
+                            Entities.YCSBEntities.BGDEntity bgdIO1 = new Entities.YCSBEntities.BGDEntity();
                             // For inspection rows the key sent is contract number plus "_" plus
                             // customs number, not the bare declaration number used for reviewed
                             // rows.

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using YCSBEntities;
+using Entities.YCSBEntities;
 namespace MiroMex {
     
     
@@ -102,7 +102,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单状态查询）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单状态查询）时异常：");
                 result["MSG"] = "异常";
             }
             return result;
@@ -146,7 +146,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单结果状态查询）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单结果状态查询）时异常：");
                 result["MSG"] = "异常";
             }
             return result;
@@ -198,7 +198,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单下载）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单下载）时异常：");
                 result["MSG"] = "异常";
             }
             return result;
@@ -246,7 +246,7 @@ namespace MiroMex {
                 result = newFile;
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "将 base64 转为文件保存在指定位置，写文员baase64报错日志出错");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "将 base64 转为文件保存在指定位置，写文员baase64报错日志出错");
                 result = string.Empty;
             }
             return result;
@@ -256,7 +256,7 @@ namespace MiroMex {
         /// 报关单下载记录
         /// </summary>
         public void SaveDownRecord(string uuid, string bgd_no, string startDate, string endDate) {
-            string sql = string.Format(BELMETRA_Common.CommonSqls.BgdDownXz, EscapeSqlValue(uuid), EscapeSqlValue(bgd_no), EscapeSqlValue(startDate), EscapeSqlValue(endDate));
+            string sql = string.Format(ETRIMP_Common.CommonSqls.BgdDownXz, EscapeSqlValue(uuid), EscapeSqlValue(bgd_no), EscapeSqlValue(startDate), EscapeSqlValue(endDate));
             m_DataOperate.ExecuteSql(sql);
         }
         
@@ -264,7 +264,7 @@ namespace MiroMex {
         /// 更新报关单下载记录状态
         /// </summary>
         public void UpdDownRecordZt(string uuid) {
-            string strSql = string.Format(BELMETRA_Common.CommonSqls.UpdateBgdDownXzZt, EscapeSqlValue(uuid));
+            string strSql = string.Format(ETRIMP_Common.CommonSqls.UpdateBgdDownXzZt, EscapeSqlValue(uuid));
             m_DataOperate.ExecuteSql(strSql);
         }
         
@@ -272,7 +272,7 @@ namespace MiroMex {
         /// 获取报关单下载记录
         /// </summary>
         public DataTable GetDownRecord() {
-            string sql = string.Format(BELMETRA_Common.CommonSqls.GetBgdDownXz, new object[0]);
+            string sql = string.Format(ETRIMP_Common.CommonSqls.GetBgdDownXz, new object[0]);
             return m_DataOperate.Query(sql).Tables[0];
         }
         
@@ -341,9 +341,9 @@ namespace MiroMex {
                         }
                     }
                     else {
-                        BELMETRA_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
-                        if ((Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError1) 
-                                    || Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError2))) {
+                        ETRIMP_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
+                        if ((Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError1) 
+                                    || Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError2))) {
                             result["MSG"] = "Response Timeout!";
                         }
                         else {
@@ -358,7 +358,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单存在性校验）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（报关单存在性校验）时异常：");
                 result["MSG"] = "异常";
             }
             return result;
@@ -430,13 +430,13 @@ namespace MiroMex {
         {
             List<string> flagList = new List<string>();
             string sql = "";
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.SC)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.SC)
             {
-                sql = BELMETRA_Common.CommonSqls.GetSCYshBgdByBgdNo;
+                sql = ETRIMP_Common.CommonSqls.GetSCYshBgdByBgdNo;
             }
             else
             {
-                sql = BELMETRA_Common.CommonSqls.GetWMYshBgdByBgdNo;
+                sql = ETRIMP_Common.CommonSqls.GetWMYshBgdByBgdNo;
             }
             using (DataTable dt = n_DataOperationFunctions.QueryDataSqlDt(string.Format(sql, EscapeSqlValue(bgdList))))
             {
@@ -457,7 +457,7 @@ namespace MiroMex {
         public void DLZM_Query(string start_date, string end_date, out string uuid) {
             uuid = "";
             DLZMUploadExpand param = new DLZMUploadExpand();
-            param.CPCODE = BELMETRA_Common.GlobalSystemParam.Cpcode;
+            param.CPCODE = ETRIMP_Common.GlobalSystemParam.Cpcode;
             param.DLZM_NO = "";
             param.START_LJ_DATE = start_date;
             param.END_LJ_DATE = end_date;
@@ -479,7 +479,7 @@ namespace MiroMex {
                     }
                     else {
                         uuid = "";
-                        BELMETRA_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
+                        ETRIMP_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
                     }
                 }
                 else {
@@ -487,7 +487,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单）时异常：");
                 uuid = "";
             }
         }
@@ -497,7 +497,7 @@ namespace MiroMex {
         /// </summary>
         public System.Collections.Generic.Dictionary<string, string> DLZM_SEL(string uuid) {
             DLZMQueryExpand param = new DLZMQueryExpand();
-            param.CPCODE = BELMETRA_Common.GlobalSystemParam.Cpcode;
+            param.CPCODE = ETRIMP_Common.GlobalSystemParam.Cpcode;
             param.UUID = uuid;
             System.Collections.Generic.Dictionary<string, string> result = new System.Collections.Generic.Dictionary<string, string>();
             try {
@@ -518,9 +518,9 @@ namespace MiroMex {
                         }
                     }
                     else {
-                        BELMETRA_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
-                        if ((Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError1) 
-                                    || Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError2))) {
+                        ETRIMP_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
+                        if ((Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError1) 
+                                    || Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError2))) {
                             result["MSG"] = "Response Timeout!";
                         }
                         else {
@@ -535,7 +535,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单）时异常：");
                 result["MSG"] = "异常";
             }
             return result;
@@ -546,7 +546,7 @@ namespace MiroMex {
         /// </summary>
         public System.Collections.Generic.Dictionary<string, string> DLZM_DOWN(string uuid) {
             DLZMQueryExpand param = new DLZMQueryExpand();
-            param.CPCODE = BELMETRA_Common.GlobalSystemParam.Cpcode;
+            param.CPCODE = ETRIMP_Common.GlobalSystemParam.Cpcode;
             param.UUID = uuid;
             System.Collections.Generic.Dictionary<string, string> result = new System.Collections.Generic.Dictionary<string, string>();
             try {
@@ -562,9 +562,9 @@ namespace MiroMex {
                         }
                     }
                     else {
-                        BELMETRA_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
-                        if ((Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError1) 
-                                    || Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError2))) {
+                        ETRIMP_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
+                        if ((Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError1) 
+                                    || Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError2))) {
                             result["MSG"] = "Response Timeout!";
                         }
                         else {
@@ -579,7 +579,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单）时异常：");
                 result["MSG"] = "异常";
             }
             return result;
@@ -616,9 +616,9 @@ namespace MiroMex {
                         }
                     }
                     else {
-                        BELMETRA_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
-                        if ((Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError1) 
-                                    || Rtn.RTN_MSG.Contains(BELMETRA_Common.GlobalSystemParam.YcsbError2))) {
+                        ETRIMP_Common.CommonFunctions.WriterTestLog(("返回值：" + Rtn.RTN_MSG));
+                        if ((Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError1) 
+                                    || Rtn.RTN_MSG.Contains(ETRIMP_Common.GlobalSystemParam.YcsbError2))) {
                             result["MSG"] = "Response Timeout!";
                         }
                         else {
@@ -633,7 +633,7 @@ namespace MiroMex {
                 }
             }
             catch (Exception ex) {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单校验）时异常：");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "调用API接口（批量下载报关单校验）时异常：");
                 result["MSG"] = "异常";
             }
             return result;

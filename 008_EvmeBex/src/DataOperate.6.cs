@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data.Common;
 using System.Runtime.Remoting.Messaging;
 using EvmeBex.BELMETRA_ServiceReference;
@@ -27,7 +27,7 @@ namespace EvmeBex
         /// </summary>
         public static void InitRemoteService()
         {
-            string ip = "http://" + BELMETRA_Common.GlobalSystemParam.serverIP + ":" + BELMETRA_Common.GlobalSystemParam.serverPort;
+            string ip = "http://" + ETRIMP_Common.GlobalSystemParam.serverIP + ":" + ETRIMP_Common.GlobalSystemParam.serverPort;
             var binding = new BasicHttpBinding();
             binding.ReceiveTimeout = new TimeSpan(0, 10, 0);
             binding.SendTimeout = new TimeSpan(0, 10, 0);

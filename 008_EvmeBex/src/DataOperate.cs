@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex.BELMETRA_ServiceReference;
 using System.Data;
 using EvmeBex.SQLHelper;

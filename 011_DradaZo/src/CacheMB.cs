@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows;
 using System.Runtime.Remoting.Messaging;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using DradaZo;
 namespace DradaZo
 {

@@ -1,7 +1,7 @@
 using Aliyun.OpenServices;
 using Aliyun.OpenServices.OpenStorageService;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using EvmeBex;
 using System;
 using System.Collections.Generic;
@@ -249,7 +249,7 @@ namespace DradaZo
                     platformProcessing.UpdateBgd();
                 }
 
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Test_environment)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Test_environment)
                 {
                     platformProcessing.UpdateDeclareData();
                 }
@@ -286,7 +286,7 @@ namespace DradaZo
             ResDataBaseDic.Add(StringEnum.TempData, true);
             ResDataBaseDic.Add(StringEnum.RuleManageData, true);
 
-            if (CommonEnum.DeclareSystemType.Product_environment == BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType)
+            if (CommonEnum.DeclareSystemType.Product_environment == ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType)
             {
                 ResDataBaseDic.Add(StringEnum.HistoryData, false);
             }

@@ -1,7 +1,7 @@
 namespace DradaZo
 {
     using System;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using System.Collections.Generic;
     using System.Data;
     using System.IO;

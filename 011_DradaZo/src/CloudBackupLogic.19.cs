@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using CryptoUtilities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 
 namespace DradaZo;

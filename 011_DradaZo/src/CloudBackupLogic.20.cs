@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 
 namespace DradaZo
@@ -39,12 +39,12 @@ namespace DradaZo
         {
             try
             {
-                List<Entities.flzl_info> cloudfjlist = new List<Entities.flzl_info>(new BELMETRA_BusinessLogic.PlatformProcessing().QuryFlzlData(4, "", "", "", ""));
+                List<Entities.flzl_info> cloudfjlist = new List<Entities.flzl_info>(new ETRIMP_BusinessLogic.PlatformProcessing().QuryFlzlData(4, "", "", "", ""));
 
                 Dictionary<string, string> pathList = DownLoadFlzlList(cloudfjlist);
 
                 //验证oss权限
-                BELMETRA_BusinessLogic.OSSAccessDto ossAccessDto;
+                ETRIMP_BusinessLogic.OSSAccessDto ossAccessDto;
                 List<object> List = CheckCloudAccess(FjType.FLZL, out ossAccessDto);
 
                 // The first element is the service code; CheckCloudAccess returns an empty list
@@ -73,7 +73,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "3002-采集进项发票数据上传OSS发生异常！");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "3002-采集进项发票数据上传OSS发生异常！");
             }
 
         }
@@ -86,14 +86,14 @@ namespace DradaZo
         {
             try
             {
-                List<Entities.flzl_info> cloudfjlist = new List<Entities.flzl_info>(new BELMETRA_BusinessLogic.PlatformProcessing().QuryFlzlData(4, "", "", "", ""));
+                List<Entities.flzl_info> cloudfjlist = new List<Entities.flzl_info>(new ETRIMP_BusinessLogic.PlatformProcessing().QuryFlzlData(4, "", "", "", ""));
 
                 //刷新本地的文件名
                 List<string> updateList = new List<string>();
                 Dictionary<string, string> pathList = new Dictionary<string, string>();
 
                 //验证oss权限
-                BELMETRA_BusinessLogic.OSSAccessDto ossAccessDto;
+                ETRIMP_BusinessLogic.OSSAccessDto ossAccessDto;
                 List<object> List = CheckCloudAccess(FjType.FLZL, out ossAccessDto);
 
                 int iResult = Int32.Parse(List[0].ToString());
@@ -158,7 +158,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "3002-采集进项发票数据上传OSS发生异常！");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "3002-采集进项发票数据上传OSS发生异常！");
             }
         }
 
@@ -257,7 +257,7 @@ namespace DradaZo
                 }
                 catch (Exception ex)
                 {
-                    BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex,"3004-多进多出-将从服务器上下载到的各种进销项软件到本地某文件目录");
+                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex,"3004-多进多出-将从服务器上下载到的各种进销项软件到本地某文件目录");
                 }
 
                 // The entry is added even if decoding or writing failed, so callers may upload a
@@ -270,13 +270,13 @@ namespace DradaZo
         }
         #endregion
 
-        #region 验证账号权限  public List<object> CheckCloudAccess(FjType type, out BELMETRA_BusinessLogic.OSSAccessDto dto)
+        #region 验证账号权限  public List<object> CheckCloudAccess(FjType type, out ETRIMP_BusinessLogic.OSSAccessDto dto)
         /// <summary>
         /// 验证账号权限
         /// </summary>
         /// <param name="type">操作的文件夹类型，参考FjType类型的定义</param>
         /// <returns>验证结果</returns>
-        public List<object> CheckCloudAccess(FjType type, out BELMETRA_BusinessLogic.OSSAccessDto dto)
+        public List<object> CheckCloudAccess(FjType type, out ETRIMP_BusinessLogic.OSSAccessDto dto)
         {
             List<object> returnList = new List<object>();
 
@@ -284,7 +284,7 @@ namespace DradaZo
             // check the returned code before using it.
             dto = null;
 
-            BELMETRA_BusinessLogic.RCUserInfoDto userInfo = new BELMETRA_BusinessLogic.RCUserInfoDto();
+            ETRIMP_BusinessLogic.RCUserInfoDto userInfo = new ETRIMP_BusinessLogic.RCUserInfoDto();
             userInfo.SHXY_NO = SysInformation.SysInfo.Shxy_no;
             userInfo.FOLDER = type.ToString();
 
@@ -303,7 +303,7 @@ namespace DradaZo
                 {
                     if (!string.IsNullOrEmpty(returnResponse))
                     {
-                        dto = JsonDeserialize<BELMETRA_BusinessLogic.OSSAccessDto>(returnResponse);
+                        dto = JsonDeserialize<ETRIMP_BusinessLogic.OSSAccessDto>(returnResponse);
                         returnList.Add(dto.code);
                         returnList.Add(dto.message);
                     }
@@ -318,7 +318,7 @@ namespace DradaZo
             catch (Exception ex)
             {
                 returnList.Add(-89);
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3006-多进多出-验证账号权限发生异常！[{0}]", -89));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3006-多进多出-验证账号权限发生异常！[{0}]", -89));
             }
 
             return returnList;
@@ -333,7 +333,7 @@ namespace DradaZo
         /// <param name="cloudVersion">版本号</param>
         /// <param name="cloudFileName">文件名</param>
         /// <returns></returns>
-        public int UpLoadFileToCloud(BELMETRA_BusinessLogic.OSSAccessDto dto, string filePath, string cloudVersion, string cloudFileName)
+        public int UpLoadFileToCloud(ETRIMP_BusinessLogic.OSSAccessDto dto, string filePath, string cloudVersion, string cloudFileName)
         {
             int iResult = 0;
 
@@ -347,7 +347,7 @@ namespace DradaZo
             catch (Exception ex)
             {
                 iResult = -89;
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3007-多进多出-上传文件到RC发生异常！[{0}]", iResult));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3007-多进多出-上传文件到RC发生异常！[{0}]", iResult));
             }
 
             return iResult;
@@ -361,7 +361,7 @@ namespace DradaZo
         /// <param name="cloudVersion">版本号</param>
         /// <param name="cloudFileName">文件名</param>
         /// <returns></returns>
-        public int DownLoadFileFromCloudFlzl(BELMETRA_BusinessLogic.OSSAccessDto dto, string filePath, string cloudVersion, string cloudFileName)
+        public int DownLoadFileFromCloudFlzl(ETRIMP_BusinessLogic.OSSAccessDto dto, string filePath, string cloudVersion, string cloudFileName)
         {
             int iResult = 0;
 
@@ -375,7 +375,7 @@ namespace DradaZo
             catch (Exception ex)
             {
                 iResult = -89;
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3007-多进多出-上传文件到RC发生异常！[{0}]", iResult));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3007-多进多出-上传文件到RC发生异常！[{0}]", iResult));
             }
 
             return iResult;
@@ -387,7 +387,7 @@ namespace DradaZo
         /// <param name="dto">账号信息</param>
         /// <param name="cloudFileName">文件名</param>
         /// <returns></returns>
-        public int DeleteFileFromCloud(BELMETRA_BusinessLogic.OSSAccessDto dto, string cloudFileName)
+        public int DeleteFileFromCloud(ETRIMP_BusinessLogic.OSSAccessDto dto, string cloudFileName)
         {
             int iResult = 0;
 
@@ -401,7 +401,7 @@ namespace DradaZo
             catch (Exception ex)
             {
                 iResult = -89;
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3009-多进多出-从OSS上删除文件发生异常！[{0}]", iResult));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3009-多进多出-从OSS上删除文件发生异常！[{0}]", iResult));
             }
 
             return iResult;
@@ -412,7 +412,7 @@ namespace DradaZo
         /// </summary>
         /// <param name="dto">账号信息</param>
         /// <returns>销项发票采集软件的信息</returns>
-        public int GetCloudFileListFLZL(BELMETRA_BusinessLogic.OSSAccessDto dto, object[] obj)
+        public int GetCloudFileListFLZL(ETRIMP_BusinessLogic.OSSAccessDto dto, object[] obj)
         {
             int result = 0;
 
@@ -426,7 +426,7 @@ namespace DradaZo
             catch (Exception ex)
             {
                 result = -89;
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3010-多进多出-获取OSS上销项发票采集软件的信息发生异常！[{0}]", result));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, string.Format("3010-多进多出-获取OSS上销项发票采集软件的信息发生异常！[{0}]", result));
             }
 
             return result;
@@ -438,7 +438,7 @@ namespace DradaZo
         public void UpdateOnSystemVersion()
         {
             //yxtzlapp，yxtysapp库都没有bg_cgdjmx、bg_cgdjzb表，调用这个方法无意义
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.PlatformCore)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.PlatformCore)
                 platformProcessing.UpdateFpJhrq();
         }
 

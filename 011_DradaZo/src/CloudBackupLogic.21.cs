@@ -5,7 +5,7 @@ using System.Data;
 using ETRIMP_Common;
 using CaldaNia.Express;
 using CaldaNia.OSSHelper;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using EvmeBex;
 using Entities;
 using Entities.FlzlEntities;

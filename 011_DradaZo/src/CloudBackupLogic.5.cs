@@ -1,6 +1,6 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
-using BELMETRA_Common.Entities;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_Common.Entities;
 using EvmeBex;
 using System;
 using System.Collections.Generic;

@@ -6,9 +6,9 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Runtime.CompilerServices;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace DradaZo
 {
@@ -43,7 +43,7 @@ namespace DradaZo
         {
             // Belt systems read the belt file, and every other system type reads the hand-pack
             // file.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.Belt)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.Belt)
             {
                 return ReadConfigValue("BAFBeltTable", nodeName);
             }
@@ -80,15 +80,15 @@ namespace DradaZo
                         EvmeBex.DataOperationFunctions functions = dataOperationFunctions;
                         string[] nameParts = new string[5];
                         nameParts[0] = "基础信息";
-                        nameParts[1] = BELMETRA_Common.GlobalSystemParam.SeverBaseName;
+                        nameParts[1] = ETRIMP_Common.GlobalSystemParam.SeverBaseName;
                         nameParts[2] = "_";
-                        nameParts[3] = BELMETRA_Common.GlobalSystemParam.SeverBaseName;
+                        nameParts[3] = ETRIMP_Common.GlobalSystemParam.SeverBaseName;
                         nameParts[4] = "_BAF";
                         // The copy must exist before it can be backed up into the BAF folder. It
                         // is detached only after that.
-                        CopyDatabase(functions, String.Concat(nameParts), "基础信息" + BELMETRA_Common.GlobalSystemParam.SeverBaseName + "_BAF", true);
-                        BackupDatabase(dataOperationFunctions, OSSParam.CloudDBPath + "\\AppData\\DB", "基础信息" + BELMETRA_Common.GlobalSystemParam.SeverBaseName + "_BAF");
-                        DetachDatabase(dataOperationFunctions, "基础信息" + BELMETRA_Common.GlobalSystemParam.SeverBaseName + "_BAF");
+                        CopyDatabase(functions, String.Concat(nameParts), "基础信息" + ETRIMP_Common.GlobalSystemParam.SeverBaseName + "_BAF", true);
+                        BackupDatabase(dataOperationFunctions, OSSParam.CloudDBPath + "\\AppData\\DB", "基础信息" + ETRIMP_Common.GlobalSystemParam.SeverBaseName + "_BAF");
+                        DetachDatabase(dataOperationFunctions, "基础信息" + ETRIMP_Common.GlobalSystemParam.SeverBaseName + "_BAF");
                     }
                     else
                     {
@@ -122,7 +122,7 @@ namespace DradaZo
                 string sourcePath = obj[0].ToString();
                 string destPath = obj[1].ToString();
                 bool isConvert = (bool)obj[2];
-                BELMETRA_Common.CommonFunctions.CopyFiles(sourcePath, destPath, isConvert);
+                ETRIMP_Common.CommonFunctions.CopyFiles(sourcePath, destPath, isConvert);
             }
             catch (System.Exception err)
             { CommonFunctions.WriteExceptionLog(err, "通过load方式复制文件不成功" + err.ToString()); }
@@ -141,7 +141,7 @@ namespace DradaZo
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ZipFolder(string sourcePath, string savePath, bool isConvert = false)
         {
-            FolderZip zip = new BELMETRA_Common.FolderZip();
+            FolderZip zip = new ETRIMP_Common.FolderZip();
             zip.ZipFromFolder(sourcePath, savePath, isConvert);
         }
 
@@ -206,7 +206,7 @@ namespace DradaZo
                 builder.Append(")");
                 return helper.ExecuteNonQuery(builder.ToString(), new object[] { });
             }
-            catch (Exception err) { BELMETRA_Common.CommonFunctions.WriteExceptionLog(err, tableName + @"创建保存的DBF文件不成功"); return 0; }
+            catch (Exception err) { ETRIMP_Common.CommonFunctions.WriteExceptionLog(err, tableName + @"创建保存的DBF文件不成功"); return 0; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

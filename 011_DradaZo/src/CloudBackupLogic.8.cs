@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 using Entity.Sys;
 using Entity.InterfacePlatform;
 using DradaZo;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using System.Data.SqlClient;
 using System.Text;
 using Common.LogHelper;

@@ -6,12 +6,12 @@ using System.Data;
 using System.Linq.Expressions;
 
 using EvmeBex;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using Aliyun.OSS;
 using System.Windows;
 using Microsoft.Win32;
-using BELMETRA_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using System.Security.Cryptography;
 
 namespace DradaZo

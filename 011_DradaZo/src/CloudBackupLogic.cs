@@ -6,11 +6,11 @@ using System.Net;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Reflection;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Aliyun.OpenServices.OpenStorageService;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using CryptoUtilities;
 
 namespace DradaZo

@@ -39,7 +39,7 @@ namespace DradaZo
         {
             // Fields are set directly, so construction raises no change notifications.
             this.name = name;
-            this.num = BELMETRA_Common.CommonFunctions.ToDecimal(num);
+            this.num = ETRIMP_Common.CommonFunctions.ToDecimal(num);
         }
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -5,10 +5,10 @@ using System.Linq;
 using Newtonsoft.Json;
 
 using BELMETRA_IntegrationPlatformEntities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace DradaZo
 {

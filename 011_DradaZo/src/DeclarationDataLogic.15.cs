@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using CryptoUtilities;
 
 namespace DradaZo

@@ -5,10 +5,10 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using CaldaNia;
 namespace DradaZo
 {
@@ -117,17 +117,17 @@ namespace DradaZo
                 foreach (Declare d in listDec)
                 {
 
-                    BELMETRA_BusinessLogic.BagTypeWM t = BELMETRA_BusinessLogic.BagTypeWM.PT_ZGRD;
+                    ETRIMP_BusinessLogic.BagTypeWM t = ETRIMP_BusinessLogic.BagTypeWM.PT_ZGRD;
                     switch (SbType)
                     {
                         case CommonEnum.SbType.WM_LW:
-                            t = BELMETRA_BusinessLogic.BagTypeWM.WM_LW;
+                            t = ETRIMP_BusinessLogic.BagTypeWM.WM_LW;
                             break;
                         case CommonEnum.SbType.WM_CJS:
-                            t = BELMETRA_BusinessLogic.BagTypeWM.WM_CJS;
+                            t = ETRIMP_BusinessLogic.BagTypeWM.WM_CJS;
                             break;
                         case CommonEnum.SbType.BZ_LW:
-                            t = BELMETRA_BusinessLogic.BagTypeWM.BZ_LW;
+                            t = ETRIMP_BusinessLogic.BagTypeWM.BZ_LW;
                             break;
                     }
 

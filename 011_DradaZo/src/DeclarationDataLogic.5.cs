@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Runtime.CompilerServices;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 using Entities;
 

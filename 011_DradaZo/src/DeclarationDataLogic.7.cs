@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ namespace DradaZo
     using System.Data;
     using System.Linq;
     using System.Xml;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
 
     public partial class DeclarationDataLogic
     {

@@ -125,7 +125,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "获取换汇结果--from中国银行");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "获取换汇结果--from中国银行");
                 return "";
             }
         }

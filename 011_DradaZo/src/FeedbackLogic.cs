@@ -1,5 +1,5 @@
-using BELMETRA_Common;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_Common;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace DradaZo
 {

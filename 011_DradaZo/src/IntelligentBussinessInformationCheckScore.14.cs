@@ -4,8 +4,8 @@ using System.Linq;
 using System.Data;
 using DradaZo;
 using EvmeBex;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 namespace DradaZo
 {
      public partial class IntelligentBussinessInformationCheckScore

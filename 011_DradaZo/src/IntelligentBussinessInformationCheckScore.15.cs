@@ -10,7 +10,7 @@ using System.Data.Common;
 using System.Windows.Forms;
 using Entities;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
 

@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using CryptoUtilities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 
 namespace DradaZo

@@ -5,7 +5,7 @@ using System.Text;
 using System.Data;
 
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using DradaZo;
 
@@ -34,7 +34,7 @@ namespace DradaZo
                 string Dyear = Get_MaxColumnValue("tshz_sbym", "Dsource", "year(laterdate)=" + sb_ym + "");
                 // Prior year is the first four digits minus one, for example "202403" gives
                 // "2023".
-                string yb_ym = (BELMETRA_Common.CommonFunctions.ToInt(sb_ym.Substring(0, 4)) - 1).ToString();
+                string yb_ym = (ETRIMP_Common.CommonFunctions.ToInt(sb_ym.Substring(0, 4)) - 1).ToString();
                 
                 decimal shengbao_xsed = 0;
                 decimal shengbao_xsse = 0;
@@ -43,15 +43,15 @@ namespace DradaZo
                 string shengbao_ym = Get_MaxColumnValue("tshz_sbym", "Dsource", "year(laterdate)=" + sb_ym + " and laterdate < " + sb_ym.Substring(0, 4) + "");
                 // Month is taken from characters 5 and 6, so "202401" skips this lookup and
                 // "202402" runs it.
-                if (BELMETRA_Common.CommonFunctions.ToInt(sb_ym.Substring(4, 2)) > 1)
+                if (ETRIMP_Common.CommonFunctions.ToInt(sb_ym.Substring(4, 2)) > 1)
                 {
                     DataSet yb_Dss=Get_tshz_fb(shengbao_ym, yb_ym);
                     try
                     {
                         if (yb_Dss != null && yb_Dss.Tables.Count > 0 && yb_Dss.Tables[0].Rows.Count > 0)
                         {
-                            shengbao_xsed = BELMETRA_Common.CommonFunctions.ToDecimal(yb_Dss.Tables[0].Rows[0]["xsed"].ToString());
-                            shengbao_xsse = BELMETRA_Common.CommonFunctions.ToDecimal(yb_Dss.Tables[0].Rows[0]["xsse"].ToString());
+                            shengbao_xsed = ETRIMP_Common.CommonFunctions.ToDecimal(yb_Dss.Tables[0].Rows[0]["xsed"].ToString());
+                            shengbao_xsse = ETRIMP_Common.CommonFunctions.ToDecimal(yb_Dss.Tables[0].Rows[0]["xsse"].ToString());
 
                         }
                     }
@@ -116,9 +116,9 @@ namespace DradaZo
                 {
                     if (hwck1_Dss != null && hwck1_Dss.Tables.Count > 0 && hwck1_Dss.Tables[0].Rows.Count > 0)
                     {
-                        num29 = BELMETRA_Common.CommonFunctions.ToDecimal(hwck1_Dss.Tables[0].Rows[0]["jx"].ToString());
-                        num30 = BELMETRA_Common.CommonFunctions.ToDecimal(hwck1_Dss.Tables[0].Rows[0]["bq"].ToString());
-                        num31 = BELMETRA_Common.CommonFunctions.ToDecimal(hwck1_Dss.Tables[0].Rows[0]["sr"].ToString());
+                        num29 = ETRIMP_Common.CommonFunctions.ToDecimal(hwck1_Dss.Tables[0].Rows[0]["jx"].ToString());
+                        num30 = ETRIMP_Common.CommonFunctions.ToDecimal(hwck1_Dss.Tables[0].Rows[0]["bq"].ToString());
+                        num31 = ETRIMP_Common.CommonFunctions.ToDecimal(hwck1_Dss.Tables[0].Rows[0]["sr"].ToString());
                     }
                 }
                 finally
@@ -137,7 +137,7 @@ namespace DradaZo
                 {
                     if (hwck4_Dss != null && hwck4_Dss.Tables.Count > 0 && hwck4_Dss.Tables[0].Rows.Count > 0)
                     {
-                        num32 = BELMETRA_Common.CommonFunctions.ToDecimal(hwck4_Dss.Tables[0].Rows[0]["sr"].ToString());
+                        num32 = ETRIMP_Common.CommonFunctions.ToDecimal(hwck4_Dss.Tables[0].Rows[0]["sr"].ToString());
                     }
                 }
                 finally
@@ -155,7 +155,7 @@ namespace DradaZo
                     {
                         // The converted value is not stored anywhere. num40 is later capped by
                         // results["TMZS_FB_BNNLNKC"], not by this value.
-                        BELMETRA_Common.CommonFunctions.ToDecimal(sbym_Dss.Tables[0].Rows[0]["TMZS_FB_BNNLNKC"].ToString());
+                        ETRIMP_Common.CommonFunctions.ToDecimal(sbym_Dss.Tables[0].Rows[0]["TMZS_FB_BNNLNKC"].ToString());
                     }
                 }
                 finally
@@ -171,27 +171,27 @@ namespace DradaZo
                     // Gzjj + Zfyj + Zzjsysndf.
                     if (lwzc != null && lwzc.Tables.Count != 0 && lwzc.Tables[0].Rows.Count != 0)
                     {
-                        num33 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Gzjj"].ToString());
-                        num34 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zbjj"].ToString());
-                        num35 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Cbf"].ToString());
-                        num36 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Yfze"].ToString());
-                        num37 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Grsds"].ToString());
-                        num38 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Sjsj"].ToString());
-                        num33 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zfyj"].ToString());
-                        num34 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["zbjjf"].ToString());
-                        num35 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["glryrjgzze"].ToString());
-                        num36 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["sylrjcbl"].ToString());
-                        num37 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["bgclf"].ToString());
-                        num38 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["gkdgdf"].ToString());
-                        num33 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zzjsysndf"].ToString());
-                        num34 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Qtssxmf"].ToString());
-                        num35 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Jcylf"].ToString());
-                        num36 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Syjfeif"].ToString());
-                        num37 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Cyrszhf"].ToString());
-                        num38 += BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Wjdgdf"].ToString());
-                        num46 = BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["zbjjf"].ToString()) + BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Qtssxmf"].ToString());
-                        num47 = BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Qy_lwf"].ToString()) + BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Jc_lwf"].ToString());
-                        num48 = BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["glryrjgzze"].ToString()) + BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Jcylf"].ToString());
+                        num33 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Gzjj"].ToString());
+                        num34 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zbjj"].ToString());
+                        num35 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Cbf"].ToString());
+                        num36 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Yfze"].ToString());
+                        num37 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Grsds"].ToString());
+                        num38 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Sjsj"].ToString());
+                        num33 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zfyj"].ToString());
+                        num34 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["zbjjf"].ToString());
+                        num35 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["glryrjgzze"].ToString());
+                        num36 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["sylrjcbl"].ToString());
+                        num37 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["bgclf"].ToString());
+                        num38 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["gkdgdf"].ToString());
+                        num33 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zzjsysndf"].ToString());
+                        num34 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Qtssxmf"].ToString());
+                        num35 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Jcylf"].ToString());
+                        num36 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Syjfeif"].ToString());
+                        num37 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Cyrszhf"].ToString());
+                        num38 += ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Wjdgdf"].ToString());
+                        num46 = ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["zbjjf"].ToString()) + ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Qtssxmf"].ToString());
+                        num47 = ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Qy_lwf"].ToString()) + ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Jc_lwf"].ToString());
+                        num48 = ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["glryrjgzze"].ToString()) + ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Jcylf"].ToString());
                         // num41 is the surplus of num47 over num48, capped at rldx_shch and
                         // floored at zero. For example, 500 - 200 = 300, with a cap of 250, gives
                         // 250.
@@ -211,7 +211,7 @@ namespace DradaZo
                         num40 = System.Math.Min(num40, results["TMZS_FB_BNNLNKC"]);
                         // This adjustment can make num39 negative again, because only the upper
                         // cap is applied afterward.
-                        num39 = num39 + BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zbjj"].ToString()) - BELMETRA_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Cbf"].ToString());
+                        num39 = num39 + ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Zbjj"].ToString()) - ETRIMP_Common.CommonFunctions.ToDecimal(lwzc.Tables[0].Rows[0]["Cbf"].ToString());
                         // Every results key read in this method must be present. A missing key
                         // throws KeyNotFoundException, and the catch turns that into a false
                         // return.
@@ -234,8 +234,8 @@ namespace DradaZo
                 {
                     if (gzsj_Dss!= null && gzsj_Dss.Tables.Count > 0 && gzsj_Dss.Tables[0].Rows.Count > 0)
                     {
-                        num12 = BELMETRA_Common.CommonFunctions.ToDecimal(gzsj_Dss.Tables[0].Rows[0]["qy_gzsj"].ToString());
-                        num11 = BELMETRA_Common.CommonFunctions.ToDecimal(gzsj_Dss.Tables[0].Rows[0]["xm_gzsk"].ToString());
+                        num12 = ETRIMP_Common.CommonFunctions.ToDecimal(gzsj_Dss.Tables[0].Rows[0]["qy_gzsj"].ToString());
+                        num11 = ETRIMP_Common.CommonFunctions.ToDecimal(gzsj_Dss.Tables[0].Rows[0]["xm_gzsk"].ToString());
                     }
                 }
                 finally
@@ -361,55 +361,55 @@ namespace DradaZo
                         // Each figure is a report value minus the matching stored column. For
                         // example, a results value of 900 with a stored 600 gives 300 for the
                         // current-year row.
-                        num29 = results["xianxinprefix"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xianxinprefix"].ToString());
-                        num33 = results["xianjinprefix"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xianjinprefix"].ToString());
-                        num3 = results["jyyf_wzzc"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_wzzc"].ToString());
-                        num30 = results["jyyf_sy"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_sy"].ToString());
-                        num34 = results["jyyf_clf"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_clf"].ToString());
-                        num35 = results["jyyf_wtgzcb"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_wtgzcb"].ToString());
-                        num4 = results["jyyf_clfb"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_clfb"].ToString());
-                        num25 = results["xsed"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xsed"].ToString());
+                        num29 = results["xianxinprefix"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xianxinprefix"].ToString());
+                        num33 = results["xianjinprefix"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xianjinprefix"].ToString());
+                        num3 = results["jyyf_wzzc"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_wzzc"].ToString());
+                        num30 = results["jyyf_sy"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_sy"].ToString());
+                        num34 = results["jyyf_clf"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_clf"].ToString());
+                        num35 = results["jyyf_wtgzcb"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_wtgzcb"].ToString());
+                        num4 = results["jyyf_clfb"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_clfb"].ToString());
+                        num25 = results["xsed"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xsed"].ToString());
                         // num13 and num14 also take in global parameters before the stored value
                         // is subtracted. The else branch uses the same formula without the
                         // subtraction.
-                        num13 = results["jyyf_clfb"] - BELMETRA_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsxselj + results["jyxj_gdzc"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["zjgfxmje"].ToString());
-                        num8 = results["jyxj_xjchye"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyxj_xjchye"].ToString());
-                        num6 = results["TMZS_FB_BNLJJCY"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNLJJCY"].ToString());
-                        num40 = results["TMZS_FB_BNNLNKC"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNNLNKC"].ToString());
-                        num39 = results["jyyf_bqes"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_bqes"].ToString());
-                        num7 = results["TMZS_FB_BNLJYL"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNLJYL"].ToString());
-                        num41 = results["rldx_shch"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["rldx_shch"].ToString());
-                        num22 = results["jyyf_gzsj_qy"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_gzsj_qy"].ToString());
-                        num9 = results["jyyf_bndgzsj_jcy"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_bndgzsj_jcy"].ToString());
-                        num1 = results["ldwq_kc_ycn"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["ldwq_kc_ycn"].ToString());
-                        num2 = results["aqttsr_srzj"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["aqttsr_srzj"].ToString());
-                        num15 = results["aqttsr_other"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["aqttsr_other"].ToString());
-                        num31 = results["jyyf_gdz_jzb"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_gdz_jzb"].ToString());
-                        num37 = results["jyyf_gdz_jzc"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_gdz_jzc"].ToString());
-                        num5 = results["TMZS_FB_BNLJFJZCKC"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNLJFJZCKC"].ToString());
-                        num16 = results["jybs_tshz_jzhgzc"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jybs_tshz_jzhgzc"].ToString());
-                        num12 = results["jyyf_fwcb"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fwcb"].ToString());
-                        num23 = results["ldwq_tshz_qzblf"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["ldwq_tshz_qzblf"].ToString());
-                        num26 = results["xsse"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xsse"].ToString());
-                        num14 = results["ldwq_tshz_qzblf"] - BELMETRA_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsbddklj + results["jyyf_bnslzj"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jbkl"].ToString());
-                        num18 = results["jyyf_grdk"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_grdk"].ToString());
-                        num32 = results["jyyf_fnjjzj_zb"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fnjjzj_zb"].ToString());
-                        num38 = results["jyyf_fwwz"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fwwz"].ToString());
-                        num10 = results["sgltzje"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["sgltzje"].ToString());
-                        num17 = results["jybs_tshz_fjzhgzc"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jybs_tshz_fjzhgzc"].ToString());
-                        num11 = results["jyyf_tshdk_jg"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_tshdk_jg"].ToString());
-                        num24 = results["jybs_tshz_jbkl"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jybs_tshz_jbkl"].ToString());
-                        num19 = results["jyyf_tshdk_wsbc"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_tshdk_wsbc"].ToString());
+                        num13 = results["jyyf_clfb"] - ETRIMP_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsxselj + results["jyxj_gdzc"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["zjgfxmje"].ToString());
+                        num8 = results["jyxj_xjchye"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyxj_xjchye"].ToString());
+                        num6 = results["TMZS_FB_BNLJJCY"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNLJJCY"].ToString());
+                        num40 = results["TMZS_FB_BNNLNKC"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNNLNKC"].ToString());
+                        num39 = results["jyyf_bqes"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_bqes"].ToString());
+                        num7 = results["TMZS_FB_BNLJYL"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNLJYL"].ToString());
+                        num41 = results["rldx_shch"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["rldx_shch"].ToString());
+                        num22 = results["jyyf_gzsj_qy"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_gzsj_qy"].ToString());
+                        num9 = results["jyyf_bndgzsj_jcy"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_bndgzsj_jcy"].ToString());
+                        num1 = results["ldwq_kc_ycn"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["ldwq_kc_ycn"].ToString());
+                        num2 = results["aqttsr_srzj"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["aqttsr_srzj"].ToString());
+                        num15 = results["aqttsr_other"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["aqttsr_other"].ToString());
+                        num31 = results["jyyf_gdz_jzb"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_gdz_jzb"].ToString());
+                        num37 = results["jyyf_gdz_jzc"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_gdz_jzc"].ToString());
+                        num5 = results["TMZS_FB_BNLJFJZCKC"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["TMZS_FB_BNLJFJZCKC"].ToString());
+                        num16 = results["jybs_tshz_jzhgzc"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jybs_tshz_jzhgzc"].ToString());
+                        num12 = results["jyyf_fwcb"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fwcb"].ToString());
+                        num23 = results["ldwq_tshz_qzblf"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["ldwq_tshz_qzblf"].ToString());
+                        num26 = results["xsse"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["xsse"].ToString());
+                        num14 = results["ldwq_tshz_qzblf"] - ETRIMP_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsbddklj + results["jyyf_bnslzj"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jbkl"].ToString());
+                        num18 = results["jyyf_grdk"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_grdk"].ToString());
+                        num32 = results["jyyf_fnjjzj_zb"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fnjjzj_zb"].ToString());
+                        num38 = results["jyyf_fwwz"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fwwz"].ToString());
+                        num10 = results["sgltzje"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["sgltzje"].ToString());
+                        num17 = results["jybs_tshz_fjzhgzc"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jybs_tshz_fjzhgzc"].ToString());
+                        num11 = results["jyyf_tshdk_jg"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_tshdk_jg"].ToString());
+                        num24 = results["jybs_tshz_jbkl"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jybs_tshz_jbkl"].ToString());
+                        num19 = results["jyyf_tshdk_wsbc"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_tshdk_wsbc"].ToString());
                         // num20 starts from a global parameter, not from results, and subtracts a
                         // column with a different name (jyyf_fwjz_jz).
-                        num20 = BELMETRA_Common.GlobalSystemParam.CommonTshzCalEntiy.qmldse - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fwjz_jz"].ToString());
-                        num21 = results["jyyf_bndrzj"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_bndrzj"].ToString());
-                        num43 = results["tmmlnkc_qyqmgm"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_qyqmgm"].ToString());
-                        num42 = results["tmmlnkc_styqmgm"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_styqmgm"].ToString());
-                        num27 = results["tsdwtshfx_bnnlnkc_xssy"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tsdwtshfx_bnnlnkc_xssy"].ToString());
-                        num45 = results["tmmlnkc_qyqmgeb"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_qyqmgeb"].ToString());
-                        num44 = results["tmmlnkc_styqmgeb"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_styqmgeb"].ToString());
-                        num28 = results["spnzsrsk_xjchye"] - BELMETRA_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["spnzsrsk_xjchye"].ToString());
+                        num20 = ETRIMP_Common.GlobalSystemParam.CommonTshzCalEntiy.qmldse - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_fwjz_jz"].ToString());
+                        num21 = results["jyyf_bndrzj"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["jyyf_bndrzj"].ToString());
+                        num43 = results["tmmlnkc_qyqmgm"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_qyqmgm"].ToString());
+                        num42 = results["tmmlnkc_styqmgm"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_styqmgm"].ToString());
+                        num27 = results["tsdwtshfx_bnnlnkc_xssy"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tsdwtshfx_bnnlnkc_xssy"].ToString());
+                        num45 = results["tmmlnkc_qyqmgeb"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_qyqmgeb"].ToString());
+                        num44 = results["tmmlnkc_styqmgeb"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["tmmlnkc_styqmgeb"].ToString());
+                        num28 = results["spnzsrsk_xjchye"] - ETRIMP_Common.CommonFunctions.ToDecimal(lastfb_Dss.Tables[0].Rows[0]["spnzsrsk_xjchye"].ToString());
 
                     }
                     else
@@ -422,7 +422,7 @@ namespace DradaZo
                         num35 = results["jyyf_wtgzcb"];
                         num4 = results["jyyf_clfb"];
                         num25 = results["xsed"];
-                        num13 = results["jyyf_clfb"] - BELMETRA_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsxselj + results["jyxj_gdzc"];
+                        num13 = results["jyyf_clfb"] - ETRIMP_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsxselj + results["jyxj_gdzc"];
                         num8 = results["jyxj_xjchye"];
                         num6 = results["TMZS_FB_BNLJJCY"];
                         num40 = results["TMZS_FB_BNNLNKC"];
@@ -441,7 +441,7 @@ namespace DradaZo
                         num12 = results["jyyf_fwcb"];
                         num23 = results["ldwq_tshz_qzblf"];
                         num26 = results["xsse"];
-                        num14 = results["ldwq_tshz_qzblf"] - BELMETRA_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsbddklj + results["jyyf_bnslzj"];
+                        num14 = results["ldwq_tshz_qzblf"] - ETRIMP_Common.GlobalSystemParam.CommonTshzCalEntiy.zzsbddklj + results["jyyf_bnslzj"];
                         num18 = results["jyyf_grdk"];
                         num32 = results["jyyf_fnjjzj_zb"];
                         num38 = results["jyyf_fwwz"];
@@ -450,7 +450,7 @@ namespace DradaZo
                         num11 = results["jyyf_tshdk_jg"];
                         num24 = results["jybs_tshz_jbkl"];
                         num19 = results["jyyf_tshdk_wsbc"];
-                        num20 = BELMETRA_Common.GlobalSystemParam.CommonTshzCalEntiy.qmldse;
+                        num20 = ETRIMP_Common.GlobalSystemParam.CommonTshzCalEntiy.qmldse;
                         num21 = results["jyyf_bndrzj"];
                         num43 = results["tmmlnkc_qyqmgm"];
                         num42 = results["tmmlnkc_styqmgm"];

@@ -1,6 +1,6 @@
 namespace DradaZo
 {
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using System.Data;
     using System.Linq;
     using System.Runtime.CompilerServices;

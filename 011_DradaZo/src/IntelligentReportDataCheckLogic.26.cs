@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace DradaZo
 {

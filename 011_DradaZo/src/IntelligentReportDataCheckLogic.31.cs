@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeBex;
 using DetailEntities.WM;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 
 namespace DradaZo

@@ -55,8 +55,8 @@ namespace DradaZo
                 // The out parameter is assigned before anything can throw, so it is always set
                 // when the method returns.
                 uuid = "";
-                YCSBEntities.NSSBVATUPExpand nssbvatupExpand;
-                nssbvatupExpand = new YCSBEntities.NSSBVATUPExpand();
+                Entities.YCSBEntities.NSSBVATUPExpand nssbvatupExpand;
+                nssbvatupExpand = new Entities.YCSBEntities.NSSBVATUPExpand();
                 nssbvatupExpand.UUID = "";
                 // The YCPCPCODE code takes priority over CPCODE whenever it is non-empty.
                 nssbvatupExpand.CPCODE = !string.IsNullOrEmpty(ETRIMP_Common.SysInformation.SysInfo.CurrentLoginSession.YCPCPCODE)
@@ -73,7 +73,7 @@ namespace DradaZo
                     JObject response = JObject.Parse(res["response"].ToString());
                     JObject returnData = JObject.Parse(response["returnData"].ToString());
                     JObject returnStateInfo = JObject.Parse(response["returnStateInfo"].ToString());
-                    YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
+                    Entities.YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
                     // Only the exact code "Y" counts as success. Any other value, including "y",
                     // leaves uuid empty.
                     if (nssbvatInfo.RTN_CODE == "Y")
@@ -116,7 +116,7 @@ namespace DradaZo
             Dictionary<string, string> dicrstrun = new Dictionary<string, string>();
             try
             {
-                YCSBEntities.NSSBVATExpand nssbvatExpand = new YCSBEntities.NSSBVATExpand();
+                Entities.YCSBEntities.NSSBVATExpand nssbvatExpand = new Entities.YCSBEntities.NSSBVATExpand();
                 // The query uses GlobalSystemParam.Cpcode rather than the session code chosen in
                 // NSSBVAT_UP.
                 nssbvatExpand.CPCODE = GlobalSystemParam.Cpcode;
@@ -127,7 +127,7 @@ namespace DradaZo
                     JObject response = JObject.Parse(res["response"].ToString());
                     JObject returnDatas = JObject.Parse(response["returnData"].ToString());
                     JObject returnStateInfo = JObject.Parse(response["returnStateInfo"].ToString());
-                    YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
+                    Entities.YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
 
                     // On success the result may hold two keys, the element's UUID and "RTN_DATA".
                     // On failure it holds only "RTN_MSG", so callers can test for that key.
@@ -177,7 +177,7 @@ namespace DradaZo
             Dictionary<string, string> dicrstrun = new Dictionary<string, string>();
             try
             {
-                YCSBEntities.NSSBVATExpand nssbvatExpand = new YCSBEntities.NSSBVATExpand();
+                Entities.YCSBEntities.NSSBVATExpand nssbvatExpand = new Entities.YCSBEntities.NSSBVATExpand();
                 nssbvatExpand.CPCODE = GlobalSystemParam.Cpcode;
                 nssbvatExpand.UUID = uuid;
                 JObject res = YCSBWebService.Instance.NSSBVAT_XZ(nssbvatExpand);
@@ -186,7 +186,7 @@ namespace DradaZo
                     JObject response = JObject.Parse(res["response"].ToString());
                     JObject returnDatas = JObject.Parse(response["returnData"].ToString());
                     JObject returnStateInfo = JObject.Parse(response["returnStateInfo"].ToString());
-                    YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
+                    Entities.YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
 
                     // A success reply without RTN_DATA yields an empty dictionary, with neither
                     // "RTN_DATA" nor "RTN_MSG".

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading;
 using System.Runtime.InteropServices;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using Newtonsoft.Json;
 
 namespace DradaZo
@@ -28,7 +28,7 @@ namespace DradaZo
         public const string CloudUrl_UserAuth = "{0}/lanrifen/auth/encryt/getUserAuth?param={1}";      //用户权限URL
         public const string CloudUrl_BackAccess = "{0}/lanrifen/auth/encryt/getAuthForUpload?param={1}";      //备份权限URL
         public const string RC_CloudUrl_UserAuth = "{0}/lanrifen/xtts/encryt/getUserAuth?param={1}";      //RC用户权限URL
-        public static BELMETRA_BusinessLogic.OSSAccessDto ossAccessInfo;       //OSS访问信息
+        public static ETRIMP_BusinessLogic.OSSAccessDto ossAccessInfo;       //OSS访问信息
         public const int ConnectTimeOut = 20000;       //连接超时：20s
 
         public const string CloudErrCode_RequestTimeTooSkewed = "RequestTimeTooSkewed";//错误码：请求的时间有误

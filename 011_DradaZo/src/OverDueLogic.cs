@@ -6,7 +6,7 @@ using EvmeBex;
 using Entities.PlatFormEntities;
 using System.Data;
 using System.Collections.ObjectModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace DradaZo
 {
@@ -29,7 +29,7 @@ namespace DradaZo
             strSql.AppendLine("select ");
             strSql.AppendLine("a.id as wuxx_id,a.sb_pc ");
             strSql.AppendLine(",( select TOP 1 t3.ldlp_no from tb_wuxx_dz t2 left join tb_ldlp t3 on t3.id=t2.dz_dj where t2.isactive=1  and t2.sbym=a.sb_ym and t2.sbpc=a.sb_pc  ");
-            strSql.AppendLine("and t2.dzxx_type ='009' and t2.dzxx_value is not null and t2.dzxx_value <>'' and t2.dzxx_value ='" + BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType + "' order by id) as  ldlp_no");//YCSBZT
+            strSql.AppendLine("and t2.dzxx_type ='009' and t2.dzxx_value is not null and t2.dzxx_value <>'' and t2.dzxx_value ='" + ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType + "' order by id) as  ldlp_no");//YCSBZT
             strSql.AppendLine("from tb_wuxx   a    ");
             strSql.AppendLine("where a.isactive=1  and a.wxbz=0");
             return _DataOperate.QueryData<WuXXInfoEntity>(strSql.ToString());
@@ -59,7 +59,7 @@ namespace DradaZo
             //如果存在相同数据，则取当前数据
             obj = _DataOperate.ExecuteScalar(string.Format(sql, sb_ym, sb_pc, ldlp_no, bgd_no, dlzm_no, wtzm_no, zyfp_no, keyValue));
             if (obj != null)
-                return BELMETRA_Common.CommonFunctions.ToInt(obj.ToString());
+                return ETRIMP_Common.CommonFunctions.ToInt(obj.ToString());
 
             return 0;
         }
@@ -75,7 +75,7 @@ namespace DradaZo
             strSql.AppendLine("select ");
             strSql.AppendLine("a.id as wuxx_id, ");
             strSql.AppendLine("( select TOP 1 t3.ldlp_no from tb_xxcx_dz t2 left join tb_ldlp t3 on t3.id=t2.dz_dj where t2.isactive=1  and t2.sbym=a.sb_ym and t2.sbpc=a.sb_pc  ");
-            strSql.AppendLine("and t2.dzxx_type ='009' and t2.dzxx_value is not null and t2.dzxx_value <>'' and t2.dzxx_value ='" + BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType + "' order by id) as  ldlp_no,");
+            strSql.AppendLine("and t2.dzxx_type ='009' and t2.dzxx_value is not null and t2.dzxx_value <>'' and t2.dzxx_value ='" + ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType + "' order by id) as  ldlp_no,");
             strSql.AppendLine("a.bgr,a.bglb,a.xxlb,a.sb_ym,a.sb_pc,a.ly,a.fssj,a.slsj ");
             strSql.AppendLine("from tb_xxcx   a    ");
             strSql.AppendLine("where a.isactive=1  and a.bg_zt=0");
@@ -146,7 +146,7 @@ namespace DradaZo
             }
             catch (Exception exp)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(exp, "修改保单失败");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(exp, "修改保单失败");
                 erroMessg = string.Empty;
                 return false;
             }
@@ -488,7 +488,7 @@ namespace DradaZo
             strSql.AppendLine("select ");
             strSql.AppendLine("a.id,a.sb_ym,c.sbno_code ");
             strSql.AppendLine(",( select TOP 1 t3.ldlp_no from tb_yqsb_dz t2 left join tb_ldlp t3 on t3.id=t2.dz_dj where t2.isactive=1  and t2.sbym=a.sb_ym and t2.yqsbfk_id=a.id  ");
-            strSql.AppendLine("and t2.dzxx_type ='009' and t2.dzxx_value is not null and t2.dzxx_value <>'' and t2.dzxx_value ='" + BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType + "' order by id) as  ldlp_no");//YCSBZT
+            strSql.AppendLine("and t2.dzxx_type ='009' and t2.dzxx_value is not null and t2.dzxx_value <>'' and t2.dzxx_value ='" + ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType + "' order by id) as  ldlp_no");//YCSBZT
             strSql.AppendLine("from tb_yqsb   a    ");
             strSql.AppendLine("inner join tb_yqsb_grjbxx as c on a.id=c.wuxx_id and c.isactive=1 ");
             strSql.AppendLine("where a.isactive=1");
@@ -693,7 +693,7 @@ namespace DradaZo
             switch (flag)
             {
                 case "1":
-                    sqlStr = "select case when count(*)=0 then 0 else 1 end as is_irp_dz from tb_wuxx_dz as a where a.isactive=1 and a.ldlp_no='" + BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType + "'";//YCSBZT
+                    sqlStr = "select case when count(*)=0 then 0 else 1 end as is_irp_dz from tb_wuxx_dz as a where a.isactive=1 and a.ldlp_no='" + ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType + "'";//YCSBZT
                     
                     break;
                 case "2":
@@ -785,7 +785,7 @@ namespace DradaZo
             sbSql.Append(string.Format("bgd_no='{0}' and isactive=1 and bgd_no<>'' and wxbz=0", FormatFieldContent(bgd_no)));
             sbSql.Append(" and ");
             sbSql.Append(string.Format("sb_ym='{0}'", FormatFieldContent(sb_ym)));
-            return BELMETRA_Common.CommonFunctions.ToInt(_DataOperate.ExecuteScalar(sbSql.ToString()).ToString());
+            return ETRIMP_Common.CommonFunctions.ToInt(_DataOperate.ExecuteScalar(sbSql.ToString()).ToString());
 
         }
 
@@ -925,7 +925,7 @@ namespace DradaZo
             sbSql.Append(string.Format("sb_ym='{0}'", FormatFieldContent(sb_ym)));
             sbSql.Append(" and ");
             sbSql.Append("isactive=1  and wxbz=0");
-            return BELMETRA_Common.CommonFunctions.ToInt(_DataOperate.ExecuteScalar(sbSql.ToString()).ToString());
+            return ETRIMP_Common.CommonFunctions.ToInt(_DataOperate.ExecuteScalar(sbSql.ToString()).ToString());
         }
 
 

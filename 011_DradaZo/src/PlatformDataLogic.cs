@@ -17,7 +17,7 @@ namespace DradaZo
     {
         #region 成员变量
         private DataOperate objDataOperate = new DataOperate();
-        private readonly BELMETRA_InterfaceClassLibraryLogic.InterfaceClassLibrary sdWebInterface = new BELMETRA_InterfaceClassLibraryLogic.InterfaceClassLibrary();
+        private readonly ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary sdWebInterface = new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary();
         #endregion
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.GetEntityProperty");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.GetEntityProperty");
                 return null;
             }
         }
@@ -161,7 +161,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.LoadEntitiesDictionary");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.LoadEntitiesDictionary");
             }
             return retFlag;
         }
@@ -219,7 +219,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.LoadEntitiesDictionary");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.LoadEntitiesDictionary");
             }
             return retFlag;
         }
@@ -365,7 +365,7 @@ namespace DradaZo
         {
             DataSet datasetIntegration;
             string sqlStr;
-            pwd = BELMETRA_Common.CommonFunctions.StringToMD5Hash(pwd); //加密
+            pwd = ETRIMP_Common.CommonFunctions.StringToMD5Hash(pwd); //加密
             string[] strArray = new string[5];
             strArray[0] = "Select * from dl_yhda where yhda_lxr_sj_phone='";
             strArray[1] = EscapeSql(name);
@@ -433,7 +433,7 @@ namespace DradaZo
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool DeleteDLDBFile(string cpcode, string nsrdj_no) 
         {
-            objDataOperate.CommonMethod(BELMETRA_Common.GlobalSystemParam.LoginUser.User_ID, "删除切换服务时数据库", "", new object[] { (cpcode + nsrdj_no) });
+            objDataOperate.CommonMethod(ETRIMP_Common.GlobalSystemParam.LoginUser.User_ID, "删除切换服务时数据库", "", new object[] { (cpcode + nsrdj_no) });
             return true;
         }
 
@@ -495,7 +495,7 @@ namespace DradaZo
                     if (port.Length > 5 || Convert.ToInt32(port) > 65535)
                     {
                         bol = false;
-                        BELMETRA_Common.GlobalSystemParam.ErrServersMessage = "端口号超出范围";
+                        ETRIMP_Common.GlobalSystemParam.ErrServersMessage = "端口号超出范围";
                     }
                     #endregion
                     else
@@ -527,9 +527,9 @@ namespace DradaZo
                                 strShowArray[0] = "端口号【";
                                 strShowArray[1] = port;
                                 strShowArray[2] = "】已经被";
-                                strShowArray[3] = BELMETRA_Common.GlobalSystemParam.SysName;
+                                strShowArray[3] = ETRIMP_Common.GlobalSystemParam.SysName;
                                 strShowArray[4] = "占用";
-                                BELMETRA_Common.GlobalSystemParam.ErrServersMessage = string.Concat(strShowArray);
+                                ETRIMP_Common.GlobalSystemParam.ErrServersMessage = string.Concat(strShowArray);
                                 break;
                             }
                             #endregion
@@ -543,14 +543,14 @@ namespace DradaZo
                 {
                     #region 端口号为空直接提示
                     bol = false;
-                    BELMETRA_Common.GlobalSystemParam.ErrServersMessage = "访问端口不能为空";
+                    ETRIMP_Common.GlobalSystemParam.ErrServersMessage = "访问端口不能为空";
                     #endregion
                 }
             }
             catch (Exception ex)
             {
                 bol = false;
-                BELMETRA_Common.GlobalSystemParam.ErrServersMessage = "检查端口【" + port + "】时出现异常【" + ex.Message;
+                ETRIMP_Common.GlobalSystemParam.ErrServersMessage = "检查端口【" + port + "】时出现异常【" + ex.Message;
             }
 
             return bol;
@@ -643,17 +643,17 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "getUserInfoByUserNamePwd";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
-                if (BELMETRA_Common.GlobalSystemParam.CurrentLoginStatus ==BELMETRA_Common.CommonEnum.LoginStatus.ModeLogin)
-                    BELMETRA_Common.GlobalSystemParam.NsrdjNo = new ElraDor.Model.OptionXmlCommon().GetDLClientNsrdj_no();
+                if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus ==ETRIMP_Common.CommonEnum.LoginStatus.ModeLogin)
+                    ETRIMP_Common.GlobalSystemParam.NsrdjNo = new ElraDor.Model.OptionXmlCommon().GetDLClientNsrdj_no();
                 Entities.user_info requestUser = new Entities.user_info()
                  {
                      User_LogName=username,
-                     User_Pwd =BELMETRA_Common.CommonFunctions.StringToMD5Hash(pwd),
-                     XTTS_SD_ID =BELMETRA_Common.GlobalSystemParam.NsrdjNo
+                     User_Pwd =ETRIMP_Common.CommonFunctions.StringToMD5Hash(pwd),
+                     XTTS_SD_ID =ETRIMP_Common.GlobalSystemParam.NsrdjNo
                  };
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(requestUser);
                 string paramData = Newtonsoft.Json.JsonConvert.SerializeObject(requestParam);
@@ -681,7 +681,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDClickTheLogin");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDClickTheLogin");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -703,8 +703,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "addUpdUserInfos";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -732,7 +732,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDAddUserInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDAddUserInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -753,8 +753,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity paramRequest = new Entities.SDWebInterfaceEntity();
                 paramRequest.ywlx = "ETRUserLogin";
                 paramRequest.method = "batchSelectUserInfos";
-                paramRequest.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (paramRequest.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                paramRequest.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (paramRequest.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 paramRequest.key = paramRequest.key.Replace("+", "-");
                 paramRequest.key = paramRequest.key.Replace("/", "_");
                 paramRequest.param = Newtonsoft.Json.JsonConvert.SerializeObject(requestParam);
@@ -783,7 +783,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDQueryUserInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDQueryUserInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -804,8 +804,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "deleteUserInfos";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -833,7 +833,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteUserInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteUserInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -854,8 +854,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "editUserInfos";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -883,7 +883,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteUserInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteUserInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -904,8 +904,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity paramRequest = new Entities.SDWebInterfaceEntity();
                 paramRequest.ywlx = "ETRUserLogin";
                 paramRequest.method = "getClientDownloadInfos";
-                paramRequest.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (paramRequest.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                paramRequest.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (paramRequest.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 paramRequest.key = paramRequest.key.Replace("+", "-");
                 paramRequest.key = paramRequest.key.Replace("/", "_");
                 paramRequest.param = Newtonsoft.Json.JsonConvert.SerializeObject(requestParam);
@@ -934,7 +934,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDQueryKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDQueryKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -955,8 +955,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "batchUpdateUserPwd";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -984,7 +984,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDEditUserInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDEditUserInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1006,8 +1006,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "batchAddClientDownloadInfo";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -1035,7 +1035,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDAddKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDAddKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1057,8 +1057,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "batchAddClientDownloadInfo";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -1086,7 +1086,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDAddKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDAddKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1109,8 +1109,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "batchEditClientDownloadInfo";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -1138,7 +1138,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDEditKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDEditKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1160,8 +1160,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "batchEditClientDownloadInfo";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -1189,7 +1189,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDEditKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDEditKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1211,8 +1211,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "batchDeleteClientDownloadInfo";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -1240,7 +1240,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1261,8 +1261,8 @@ namespace DradaZo
                 Entities.SDWebInterfaceEntity requestParam = new Entities.SDWebInterfaceEntity();
                 requestParam.ywlx = "ETRUserLogin";
                 requestParam.method = "batchDeleteClientDownloadInfo";
-                requestParam.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (requestParam.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                requestParam.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (requestParam.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 requestParam.param = Newtonsoft.Json.JsonConvert.SerializeObject(list);
@@ -1290,7 +1290,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDDeleteKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1310,17 +1310,17 @@ namespace DradaZo
 
             Entities.user_info requestUser = new Entities.user_info()
             {
-                XTTS_SD_ID = BELMETRA_Common.GlobalSystemParam.NsrdjNo,
+                XTTS_SD_ID = ETRIMP_Common.GlobalSystemParam.NsrdjNo,
                 User_LogName = username,
-                User_Pwd = BELMETRA_Common.CommonFunctions.StringToMD5Hash(pwd)
+                User_Pwd = ETRIMP_Common.CommonFunctions.StringToMD5Hash(pwd)
             };
             try
             {
                 Entities.SDWebInterfaceEntity paramRequest = new Entities.SDWebInterfaceEntity();
                 paramRequest.ywlx = "ETRUserLogin";
                 paramRequest.method = "ETRClientSelectKhdaInfo";
-                paramRequest.key = BELMETRA_Common.CommonFunctions.EncodeCBCstr
-                    (paramRequest.method, BELMETRA_Common.GlobalSystemParam.SDWebInterfaceKey);
+                paramRequest.key = ETRIMP_Common.CommonFunctions.EncodeCBCstr
+                    (paramRequest.method, ETRIMP_Common.GlobalSystemParam.SDWebInterfaceKey);
                 paramRequest.param = Newtonsoft.Json.JsonConvert.SerializeObject(requestUser);
                 string paramData = Newtonsoft.Json.JsonConvert.SerializeObject(paramRequest);
                 string strInterface = sdWebInterface.SDWebInerfaceOperate(paramData);
@@ -1347,7 +1347,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SDClientQueryKhdaInfo");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SDClientQueryKhdaInfo");
                 retFlag["ERR"] = "远程访问失败！请检查端口是否关闭或其他远程访问问题";
             }
             return retFlag;
@@ -1366,15 +1366,15 @@ namespace DradaZo
             try
             {
                 Entities.user_info user = new Entities.user_info();
-                user.XTTS_SD_ID = BELMETRA_Common.GlobalSystemParam.NsrdjNo;
-                user.Role_ID = BELMETRA_Common.GlobalSystemParam.UserRoleMB[0].Role_ID;
+                user.XTTS_SD_ID = ETRIMP_Common.GlobalSystemParam.NsrdjNo;
+                user.Role_ID = ETRIMP_Common.GlobalSystemParam.UserRoleMB[0].Role_ID;
                 #region 批量新增修改  
                 List<Entities.user_info> list = new List<Entities.user_info>();
                 user.User_ID = Guid.NewGuid().ToString("D");
                 user.User_Code = "EmailCode";
                 user.User_LogName = username;
                 user.User_Name = "EmailName";
-                user.User_Pwd = BELMETRA_Common.CommonFunctions.StringToMD5Hash(password);
+                user.User_Pwd = ETRIMP_Common.CommonFunctions.StringToMD5Hash(password);
                 list.Add(user);
                 var result = SDAddUserInfo(list);
                 if (result.ContainsKey("data"))
@@ -1388,10 +1388,10 @@ namespace DradaZo
                         #region 修改
                         List<Entities.user_info> listUpd = new List<Entities.user_info>();
                         Entities.user_info userUpd = new Entities.user_info();
-                        userUpd.XTTS_SD_ID = BELMETRA_Common.GlobalSystemParam.NsrdjNo;
+                        userUpd.XTTS_SD_ID = ETRIMP_Common.GlobalSystemParam.NsrdjNo;
                         userUpd.User_LogName = username;
-                        userUpd.User_Pwd = BELMETRA_Common.CommonFunctions.StringToMD5Hash(password);
-                        userUpd.Role_ID = BELMETRA_Common.GlobalSystemParam.UserRoleMB[0].Role_ID;
+                        userUpd.User_Pwd = ETRIMP_Common.CommonFunctions.StringToMD5Hash(password);
+                        userUpd.Role_ID = ETRIMP_Common.GlobalSystemParam.UserRoleMB[0].Role_ID;
                         listUpd.Add(userUpd);
                         var resultUpd = SDUpdUserPwd(listUpd);
                         if (resultUpd.ContainsKey("data"))
@@ -1403,7 +1403,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.SDAddSaUser");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "PlatformDataLogic.SDAddSaUser");
                 IsSuccess = false;
             }
             return IsSuccess;

@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Resources;
 using System.IO;
 using System.Data.SqlClient; 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 using CryptoUtilities;
 namespace DradaZo
@@ -56,7 +56,7 @@ namespace DradaZo
             {
                 if (dc.Caption.IndexOf(CryptoHelpers.DecryptString(123700)) > -1)
                 {
-                    builder.Append(BELMETRA_Common.CommonFunctions.NumToAscii(numberFlag));
+                    builder.Append(ETRIMP_Common.CommonFunctions.NumToAscii(numberFlag));
                     builder.Append(".");
                     builder.Append(dc.ColumnName);
                     builder.Append(",");
@@ -67,7 +67,7 @@ namespace DradaZo
                 if (m_dicMBList.ContainsKey(dc.ColumnName))
                 {
                     numberFlag++;
-                    JoinFlag flag = new JoinFlag(m_dicMBList[dc.ColumnName].keyName, m_dicMBList[dc.ColumnName].tabName, BELMETRA_Common.CommonFunctions.NumToAscii(numberFlag));
+                    JoinFlag flag = new JoinFlag(m_dicMBList[dc.ColumnName].keyName, m_dicMBList[dc.ColumnName].tabName, ETRIMP_Common.CommonFunctions.NumToAscii(numberFlag));
                     joinTables.Add(dc.ColumnName, flag);
                 }
 
@@ -153,7 +153,7 @@ namespace DradaZo
             {
                 if (dc.Caption.IndexOf(CryptoHelpers.DecryptString(123700)) > -1)
                 {
-                    builder.Append(BELMETRA_Common.CommonFunctions.NumToAscii(numberFlag));
+                    builder.Append(ETRIMP_Common.CommonFunctions.NumToAscii(numberFlag));
                     builder.Append(".");
                     builder.Append(dc.ColumnName);
                     builder.Append(",");
@@ -164,7 +164,7 @@ namespace DradaZo
                 if (m_dicMBList.ContainsKey(dc.ColumnName))
                 {
                     numberFlag++;
-                    JoinFlag flag = new JoinFlag(m_dicMBList[dc.ColumnName].keyName, m_dicMBList[dc.ColumnName].tabName, BELMETRA_Common.CommonFunctions.NumToAscii(numberFlag));
+                    JoinFlag flag = new JoinFlag(m_dicMBList[dc.ColumnName].keyName, m_dicMBList[dc.ColumnName].tabName, ETRIMP_Common.CommonFunctions.NumToAscii(numberFlag));
                     joinTables.Add(dc.ColumnName, flag);
                 }
 
@@ -217,11 +217,11 @@ namespace DradaZo
             #region version standard
             string dllName = string.Empty;
 
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.NewRule)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.NewRule)
             {
                 dllName = "新规范版本";
             }
-            else if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.StandardRule)
+            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.StandardRule)
             {
                 dllName = "标准版本";
             }
@@ -262,11 +262,11 @@ namespace DradaZo
                 #region version standard
                 string dllName = string.Empty;
 
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.NewRule)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.NewRule)
                 {
                     dllName = "新规范版本";
                 }
-                else if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.StandardRule)
+                else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.StandardRule)
                 {
                     dllName = "标准版本";
                 }
@@ -295,11 +295,11 @@ namespace DradaZo
            
                 #region version standard
                 string dllName = string.Empty;
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.NewRule)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.NewRule)
                 {
                     dllName = "新规范版本";
                 }
-                else if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.StandardRule)
+                else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.StandardRule)
                 {
                     dllName = "标准版本";
                 }
@@ -434,7 +434,7 @@ namespace DradaZo
 
             resultSql = resultSql + arg + GetSqlSuffix(resultSql);
 
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.StandardRule
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.StandardRule
                 && dsName == CryptoHelpers.DecryptString(132374)
                 && resultSql.Contains("where"))
             {
@@ -723,11 +723,11 @@ namespace DradaZo
             Dictionary<string, MBList> dicList = null;
             string resultContent = string.Empty;
 
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.NewRule)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.NewRule)
             {
                 resultContent = "新规范版本";
             }
-            else if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.StandardRule)
+            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.StandardRule)
             {
                 resultContent = "标准版本";
             }
@@ -753,11 +753,11 @@ namespace DradaZo
         private string GetTableSql(string tabName)
         {
             string folderName = string.Empty;
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.NewRule)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.NewRule)
             {
                 folderName = "新规范版本";
             }
-            else if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.StandardRule)
+            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.StandardRule)
             {
                 folderName = "标准版本";
             }

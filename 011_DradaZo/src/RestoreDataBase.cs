@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 namespace DradaZo
 {
     /// <summary>

@@ -12,7 +12,7 @@ using Entities.BasicInfoModel;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using System.Linq;
 namespace DradaZo
 {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Data;
 
 namespace DradaZo

@@ -1,6 +1,6 @@
 using DetailEntities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 using System;
 using System.Collections;

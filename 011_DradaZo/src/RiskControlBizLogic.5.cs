@@ -9,8 +9,8 @@ using ZXing;
 using ZXing.Common;
 using Entities;
 using System.IO;
-using BELMETRA_BusinessLogic.System;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic.System;
+using ETRIMP_Common;
 using CryptoUtilities;
 
 namespace DradaZo

@@ -1,8 +1,8 @@
 using Entities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -263,7 +263,7 @@ namespace DradaZo
             RCUserInfoDto model = new RCUserInfoDto();
             // The credential lookup is keyed by the company's credit number plus the attachment
             // type, used as the folder name.
-            model.SHXY_NO = BELMETRA_Common.SysInformation.SysInfo.Shxy_no;
+            model.SHXY_NO = ETRIMP_Common.SysInformation.SysInfo.Shxy_no;
             model.FOLDER = type.ToString();
             try
             {

@@ -5,13 +5,13 @@ using System.Data.SqlClient;
 using System.Security.Cryptography;
 using System.Web;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.SYSEntities;
 using Entities.YCSBEntities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Newtonsoft.Json;
 using Entities;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace DradaZo
 {
@@ -268,18 +268,18 @@ namespace DradaZo
                 }
                 string new_code = "13" + nsrdj.Substring(0, 4);
                 new_code = new_code.PadRight(11, '0');
-                if (BELMETRA_Common.GlobalSystemParam.AreaCodeDictionary.ContainsKey(new_code))
+                if (ETRIMP_Common.GlobalSystemParam.AreaCodeDictionary.ContainsKey(new_code))
                 {
                     col.ColumnCode = new_code;
-                    col.ColumnName = BELMETRA_Common.GlobalSystemParam.AreaCodeDictionary[new_code];
+                    col.ColumnName = ETRIMP_Common.GlobalSystemParam.AreaCodeDictionary[new_code];
                     return col;
                 }
                 new_code = "13" + nsrdj.Substring(0, 2);
                 new_code = new_code.PadRight(11, '0');
-                if (BELMETRA_Common.GlobalSystemParam.AreaCodeDictionary.ContainsKey(new_code))
+                if (ETRIMP_Common.GlobalSystemParam.AreaCodeDictionary.ContainsKey(new_code))
                 {
                     col.ColumnCode = new_code;
-                    col.ColumnName = BELMETRA_Common.GlobalSystemParam.AreaCodeDictionary[new_code];
+                    col.ColumnName = ETRIMP_Common.GlobalSystemParam.AreaCodeDictionary[new_code];
                     return col;
                 }
                 return null;

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using System.Xml;
 using System.Data;
 using System.IO;
@@ -356,7 +356,7 @@ ON A.FZRGGuid=B.RowGUID where A.RowGuid IN ( {0})", strBuilder.ToString().TrimEn
             {
                 strBuilder.AppendFormat(" '{0}',", EscapeSqlValue(ListID[i]));
             }
-            if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.DeclareCenter)
+            if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.DeclareCenter)
             {
                 resSql = string.Format(@"Select * from T_RISK_SCJD_YJXDB WHere rowguid in( {0})", strBuilder.ToString().TrimEnd(','));
             }

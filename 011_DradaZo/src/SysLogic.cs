@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Xml;
 using ETRIMP_Common;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using CaldaNia.Parser;
 using EvmeBex;
 using ETRIMP_BusinessLogic;

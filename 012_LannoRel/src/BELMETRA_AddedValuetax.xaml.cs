@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvmeBex;
 using MahApps.Metro.Controls;
-using BELMETRA_Common.Tips;
+using ETRIMP_Common.Tips;
 using MahApps.Metro.Controls.Dialogs;
 
 namespace LannoRel

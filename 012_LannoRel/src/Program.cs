@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using SeldaLix;
 using System;
@@ -27,7 +27,7 @@ namespace LannoRel
                 {
                     GlobalSystemParam.SysName = "悦享退税";
                 }
-                BELMETRA_MessageBoxWPF.Show(null, string.Format("非法操作！请在{0}中打开。", GlobalSystemParam.SysName), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.警告);
+                ETRIMP_MessageBoxWPF.Show(null, string.Format("非法操作！请在{0}中打开。", GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.警告);
             }
         }
     }

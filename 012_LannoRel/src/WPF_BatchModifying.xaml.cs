@@ -1,12 +1,12 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using PlatFormEntities;     
-using InvoiceEntities;
-using BELMETRA_BusinessLogic;    
-using BELMETRA_Common;
+using Entities.PlatFormEntities;     
+using Entities.InvoiceEntities;
+using ETRIMP_BusinessLogic;    
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_BusinessLogic.StaticTableManage;
+using ETRIMP_BusinessLogic.StaticTableManage;
 using MatchingDocuments;
 
 

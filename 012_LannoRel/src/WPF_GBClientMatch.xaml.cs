@@ -1,15 +1,15 @@
-using BELMETRA_ControlLibrary.Class;
+using ETRIMP_ControlLibrary.Class;
 using ElraDor.Control;
 using ElraDor.Helper;
 using SeldaLix.BLL;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using MahApps.Metro.Controls;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 #region 需求变更（新GB信息表）
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Model;
 #endregion
 

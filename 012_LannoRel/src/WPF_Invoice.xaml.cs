@@ -11,8 +11,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor.ResourceDic.Combobox;
 using LannoRel.BizLogic;
 using LannoRel.ViewModel;
@@ -22,8 +22,8 @@ using InvoiceEntities.WPF_Entities;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
 using MatchingDocuments;
-using PlatFormEntities;
-using BELMETRA_BusinessLogic;
+using Entities.PlatFormEntities;
+using ETRIMP_BusinessLogic;
 
 namespace LannoRel
 {

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MahApps.Metro.Controls;
 using ETRIMP_BusinessLogic;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using System.Data.OleDb;

@@ -2,7 +2,7 @@ using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using EvmeBex;
 using MahApps.Metro.Controls;
 

@@ -1,6 +1,6 @@
 namespace LannoRel
 {
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using SeldaLix;
     using LannoRelEntities;
     using System.Runtime.CompilerServices;

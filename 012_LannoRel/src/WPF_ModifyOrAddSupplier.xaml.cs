@@ -1,4 +1,4 @@
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using ElraDor.ResourceDic.Windows;
 using EvmeBex;
 using System.Data.SqlClient;

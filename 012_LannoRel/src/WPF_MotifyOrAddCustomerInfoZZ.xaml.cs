@@ -1,6 +1,6 @@
 namespace LannoRel
 {
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using SeldaLix;
     using System.Windows;
     using System.Windows.Controls;

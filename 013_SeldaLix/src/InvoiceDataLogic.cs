@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeBex;
 using System.Data;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Security.Cryptography;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Entities;
@@ -108,7 +108,7 @@ namespace SeldaLix
             }
             else
             {
-                obj = GetScalarWithParams(dataOperate, path, BELMETRA_Common.GlobalSystemParam.LocalBaseName, strSql);
+                obj = GetScalarWithParams(dataOperate, path, ETRIMP_Common.GlobalSystemParam.LocalBaseName, strSql);
             }
             if (obj == null || obj.ToString() == "")
             {

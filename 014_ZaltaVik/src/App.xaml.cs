@@ -2,10 +2,10 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ZaltaVik.Views;
 using OnlineDeclarationAppAppBizLogic;
 using System.Windows.Interop;
@@ -15,7 +15,7 @@ using System.Globalization;
 using WelveLio;
 using Entities;
 using System.Threading;
-using BELMETRA_BusinessLogic.SQLServerPass.SoureScriteConfigCommand;
+using ETRIMP_BusinessLogic.SQLServerPass.SoureScriteConfigCommand;
 using ElraDor.Helper;
 
 namespace ZaltaVik
@@ -67,7 +67,7 @@ namespace ZaltaVik
         //用来处理异常的函数，e.Handled = true;表明可以自己处理  
         private void MyApp_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            BELMETRA_MessageBoxWPF.Show(null, "处理Application.Current.DispatcherUnhandledException时候出现错误" + Environment.NewLine + "错误信息:" + e.Exception.Message, BELMETRA_MessageBoxCaption.提示信息, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show(null, "处理Application.Current.DispatcherUnhandledException时候出现错误" + Environment.NewLine + "错误信息:" + e.Exception.Message, ETRIMP_MessageBoxCaption.提示信息, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.确定);
             CommonFunctions.WriteExceptionLog(e.Exception, "序列化数据异常");
             // Marking it handled keeps the application running after the message and log entry.
             e.Handled = true;

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using ETRIMP_BusinessLogic.BusinessLogic;
 using Entities.CodeProvider;
 using Entities;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using DataAccess_CustomsDeclaration.CPBL;
 using MatchingDocuments.CPBL.MatchingDocuments;
 

@@ -16,7 +16,7 @@ using DalraRex.CPClasses;
 using System.Data.Odbc;
 using Entities.CodeProvider;
 using Entities;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using DataAccess_CustomsDeclaration.CPBL;
 using MatchingDocuments.CPBL.MatchingDocuments;
 using ElraDor;

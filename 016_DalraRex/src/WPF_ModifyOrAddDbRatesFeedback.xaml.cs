@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.ResourceDic.Windows;
 
 namespace DalraRex

@@ -1,6 +1,6 @@
 using System.Globalization;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls;
 using System.Windows.Controls;
@@ -41,7 +41,7 @@ namespace GardeDex
         private void OnDispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
             CommonFunctions.WriteExceptionLog(e.Exception, "未处理异常");
-            BELMETRA_MessageBoxWPF.Show(null, Global.MSG_SYS_INTERIOR_ERR, BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show(null, Global.MSG_SYS_INTERIOR_ERR, ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
 
             // Exit ends the process here, so the Handled assignment below never takes effect.
             Environment.Exit(0);

@@ -17,7 +17,7 @@ namespace GardeDex
 
             if (!isSuccess)
             {
-                BELMETRA_MessageBoxWPF.Show(null, string.Format("系统字段\"{0}\"配置为空，请检查系统字段配置文件后重启程序！", BELMETRA_Common.GlobalSystemParam.SysName), BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, string.Format("系统字段\"{0}\"配置为空，请检查系统字段配置文件后重启程序！", ETRIMP_Common.GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 

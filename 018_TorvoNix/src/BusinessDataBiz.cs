@@ -18,7 +18,7 @@ using EvmeBex;
 using DetailEntities;
 using BusinessLogic;
 using WelveLio;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 #endregion
 

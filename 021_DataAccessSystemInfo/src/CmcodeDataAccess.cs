@@ -1,6 +1,6 @@
 using EvmeBex;
 using System.Collections.Generic;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 
 namespace DataAccess_SystemInfo
 {

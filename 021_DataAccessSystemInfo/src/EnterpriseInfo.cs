@@ -1,6 +1,6 @@
 using EvmeBex;
-using PlatFormEntities;
-using PlatFormEntities.SystemInfoEntities;
+using Entities.PlatFormEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -6,7 +6,7 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using EvmeBex;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 
 
 namespace DataAccess_SystemInfo

@@ -15,7 +15,7 @@ namespace AlleBex
             {
                 // Any failure is rethrown to the caller, so true is only returned when the helper
                 // call did not throw.
-                declarationSystemHelper.StartDeclartionSystem(BELMETRA_Common.GlobalSystemParam.AppBase, BELMETRA_Common.GlobalSystemParam.SystmeConfig.DeclareLocal.User, BELMETRA_Common.GlobalSystemParam.SystmeConfig.DeclareLocal.Password);
+                declarationSystemHelper.StartDeclartionSystem(ETRIMP_Common.GlobalSystemParam.AppBase, ETRIMP_Common.GlobalSystemParam.SystmeConfig.DeclareLocal.User, ETRIMP_Common.GlobalSystemParam.SystmeConfig.DeclareLocal.Password);
             }
             catch (Exception e)
             {

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 
-namespace CustomsDeclaration
+namespace Entities.CustomsDeclaration
 {
   /// <summary>
   /// One export declaration line, used as a flat data row for editing, viewing, printing and
@@ -360,7 +360,7 @@ namespace CustomsDeclaration
 	/// without any compile error.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	[CustomsDeclaration.Annotations.NotifyPropertyChangedInvocator]
+	[global::CustomsDeclaration.Annotations.NotifyPropertyChangedInvocator]
 	protected virtual void NotifyPropertyChanged(string propertyName)
 	{
 		// The delegate is copied to a local first, so a handler removed on another thread between

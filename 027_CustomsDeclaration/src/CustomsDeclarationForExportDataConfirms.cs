@@ -1,4 +1,4 @@
-namespace CustomsDeclaration
+namespace Entities.CustomsDeclaration
 {
     //导出数据确认
     public class CustomsDeclarationForExportDataConfirms : CustomsDeclarationForExport

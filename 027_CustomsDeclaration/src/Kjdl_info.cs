@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using CustomsDeclaration.Annotations;
 
-namespace CustomsDeclaration
+namespace Entities.CustomsDeclaration
 {
     /// <summary>
     /// Every notifying setter raises PropertyChanged on each assignment, even when the new value

@@ -1,7 +1,7 @@
 using System;
 
 
-namespace CustomsDeclaration
+namespace Entities.CustomsDeclaration
 {
     /// <summary>
     /// 新的匹配表格

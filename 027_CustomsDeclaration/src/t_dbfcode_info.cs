@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 
 
 
-namespace CustomsDeclaration
+namespace Entities.CustomsDeclaration
 {
     /// <summary>
     /// Plain data holder with no validation: every property may be null and accepts any string, so

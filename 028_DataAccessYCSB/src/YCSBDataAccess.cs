@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using EvmeBex;
-using YCSBEntities;
+using Entities.YCSBEntities;
 
 /// 邮船部数据库操作类
 namespace DataAccess_YCSB
@@ -21,7 +21,7 @@ namespace DataAccess_YCSB
         public IList<YcsblshInfo> GetYcsblshInfoOnConditionGroupby(string Condition, string groupby, int pageSize, int currentIndex, out int recordOut,string[] orderby)
         {
             string strsql = @"select distinct GUID,lcID,lcslID,shzt,sb_ym,sb_pc,ywlx,shyy,filename,addTime from ycsb_YSB_Query";
-            return new EvmeBex.DataOperate().QueryAndPagingGroupBy<YCSBEntities.YcsblshInfo>(strsql, Condition, groupby,orderby, pageSize, currentIndex, out recordOut);
+            return new EvmeBex.DataOperate().QueryAndPagingGroupBy<Entities.YCSBEntities.YcsblshInfo>(strsql, Condition, groupby,orderby, pageSize, currentIndex, out recordOut);
         }
         #endregion
 

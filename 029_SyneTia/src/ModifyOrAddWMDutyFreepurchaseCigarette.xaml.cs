@@ -4,8 +4,8 @@ using System.Windows.Input;
 using ElraDor.ResourceDic.Windows;
 using ElraDor.MsgHelper;
 using SyneTia.Helper;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using Entities.CustomsDeclaration;
 
 namespace SyneTia

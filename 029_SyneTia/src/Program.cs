@@ -27,15 +27,15 @@ namespace SyneTia
             {
                 // SysName is replaced only for the Yxts build, so the warning below names that
                 // system instead of the default one.
-                if (BELMETRA_Common.GlobalSystemParam.IsYxtsVersion)
-                    BELMETRA_Common.GlobalSystemParam.SysName = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12168);
+                if (ETRIMP_Common.GlobalSystemParam.IsYxtsVersion)
+                    ETRIMP_Common.GlobalSystemParam.SysName = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12168);
 
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(
                                                                                null,
-                                                                               string.Format(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12180), BELMETRA_Common.GlobalSystemParam.SysName),
-                                                                               global::ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.错误,
-                                                                               global::ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning,
-                                                                               global::ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.确定);
+                                                                               string.Format(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12180), ETRIMP_Common.GlobalSystemParam.SysName),
+                                                                               global::ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.错误,
+                                                                               global::ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning,
+                                                                               global::ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);
                 // Returning here ends Main, and with it the process, once the warning is
                 // dismissed.
                 return;

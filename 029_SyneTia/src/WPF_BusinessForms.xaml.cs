@@ -6,9 +6,9 @@ using System.Data.SqlClient;
 using System.Windows.Media.Animation;
 using MahApps.Metro;
 using MahApps.Metro.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
 
 namespace SyneTia

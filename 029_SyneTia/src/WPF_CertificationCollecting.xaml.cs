@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SyneTia.ViewModel;
 using ElraDor.WPFControl;
 using System;
@@ -61,7 +61,7 @@ namespace SyneTia
         internal System.Windows.Controls.StackPanel ax;
         internal System.Windows.Controls.ListBox ListBoxState;
         internal System.Windows.Controls.DataGrid DataGridShow;
-        internal BELMETRA_PagingControlWPF PagingControl;
+        internal ETRIMP_PagingControlWPF PagingControl;
         private bool _contentLoaded;
         public void InitializeComponent()
         {
@@ -140,7 +140,7 @@ namespace SyneTia
                 this.DataGridShow = ((System.Windows.Controls.DataGrid)(target));
                 return;
                 case 20:
-                this.PagingControl = ((ElraDor.WPFControl.BELMETRA_PagingControlWPF)(target));
+                this.PagingControl = ((ElraDor.WPFControl.ETRIMP_PagingControlWPF)(target));
                 return;
             }
             this._contentLoaded = true;

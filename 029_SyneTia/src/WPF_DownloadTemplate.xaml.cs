@@ -6,7 +6,7 @@ using MahApps.Metro.Controls;
 using MahApps.Metro;
 using MahApps.Metro.Controls.Dialogs;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace SyneTia
 {

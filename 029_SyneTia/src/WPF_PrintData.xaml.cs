@@ -6,9 +6,9 @@ using MahApps.Metro;
 using MahApps.Metro.Controls;
 using System.Data.SqlClient;
 using ThoughtWorks.QRCode.Codec;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
 
 namespace SyneTia

@@ -6,12 +6,12 @@ using System.Windows.Media.Animation;
 using MahApps.Metro;
 using System.Data.SqlClient;
 using MahApps.Metro.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using SyneTiaBizLogic;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using System.Windows.Forms;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace SyneTia
 {

@@ -12,7 +12,7 @@ using NPOI.HPSF;
 using NPOI.POIFS.FileSystem;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using OfficeOpenXml;
 
 namespace WelveLio
@@ -64,7 +64,7 @@ namespace WelveLio
                 foreach (DataTable dt in ds.Tables)
                 {
                     //2003格式行数超出上限
-                    if (dt.Rows.Count > 65535 && OfficeVersion == Defines.OfficeVersion2003)
+                    if (dt.Rows.Count > 65535 && OfficeVersion == NPOIConst.NPOI_OFFICE_VERSION_2003)
                     {
                         // This is thrown as OutOfMemoryException so that the catch below turns it
                         // into the "data too large" message.
@@ -175,7 +175,7 @@ namespace WelveLio
                     {
                         // Column width units are 1/256 of a character, so dividing by 256 gives
                         // characters; for example a width of 2560 gives 10.
-                        int colCount = sheet.GetColumnWidth(i) / 256;
+                        int colCount = (int)sheet.GetColumnWidth(i) / 256;
                         for (int rowNum = 0; rowNum <= sheet.LastRowNum; rowNum++)
                         {
                             IRow currentRow;
@@ -226,7 +226,7 @@ namespace WelveLio
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "DataOutput");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "DataOutput");
                 // Every other failure is logged and then rethrown with the same "data source is
                 // null" message, whatever the real cause was.
                 throw new Exception("数据源为Null!", ex.InnerException);
@@ -407,7 +407,7 @@ namespace WelveLio
             {
                 //主动触发垃圾回收机制
                 GC.Collect();
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "DataOutput");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "DataOutput");
                 // Failures are logged and then rethrown with the same "data source is null"
                 // message, and only the inner exception is kept.
                 throw new Exception("数据源为Null!", ex.InnerException);

@@ -6,7 +6,7 @@ using System.Data;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using OfficeOpenXml;
 using NPOI.XSSF.UserModel;
 using NPOI.HSSF.Util;
@@ -258,7 +258,7 @@ namespace WelveLio
 								// EPPlus reader.
 								if (cell != null && cell.CellType == CellType.Numeric && DateUtil.IsCellDateFormatted(cell))
 								{
-									dataRow[j1 - cellCount] = cell.DateCellValue.ToString("yyyy-MM-dd HH:mm:ss");
+									dataRow[j1 - cellCount] = cell.DateCellValue?.ToString("yyyy-MM-dd HH:mm:ss");
 								}
 								else
 								{

@@ -10,7 +10,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using OfficeOpenXml;
-using BELMETRA_Common;
+using ETRIMP_Common;
 namespace WelveLio
 {
     public partial class ExcelHelper

@@ -8,7 +8,7 @@ using System.Linq.Expressions;
 using System.Text;
 using System.Xml.XPath;
 using System.Runtime.CompilerServices;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -437,7 +437,7 @@ namespace WelveLio
         internal static int GetColumnWidth2(object sheet, int columnIndex)
         {
             // The width is in units of 1/256 of a character width.
-            return ((ISheet)sheet).GetColumnWidth(columnIndex);
+            return (int)((ISheet)sheet).GetColumnWidth(columnIndex);
         }
 
         internal static object GetRow2(object sheet, int rowIndex)

@@ -1,5 +1,5 @@
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using System;
@@ -26,6 +26,10 @@ namespace WelveLio {
         private string officeVersionName;
         //能打开的最大单元格宽度
         private int maxColumnWidth = 65280;
+        /// <summary>
+        /// 导入错误信息
+        /// </summary>
+        public static List<ExcelImportErrorInfo> exceptionInfos = new List<ExcelImportErrorInfo>();
 
         #endregion
 
@@ -38,7 +42,7 @@ namespace WelveLio {
         public ExcelHelper(string exportPath) {
             exportDirectory = exportPath.Trim();
 
-            string commonValue = new CommonXmlManager().GetValue(CommonConst.COMMON_OFFICE_VERSION) ?? "";
+            string commonValue = new CommonXmlManager().GetNodeOfficeValue(CommonConst.COMMON_OFFICE_VERSION) ?? "";
             OfficeVersion = commonValue.Equals(CommonConst.COMMON_OFFICE_VERSION_2013) ? NPOIConst.NPOI_OFFICE_VERSION_2013 : NPOIConst.NPOI_OFFICE_VERSION_2003;
         }
 
@@ -280,7 +284,7 @@ namespace WelveLio {
                 // the data.
                 for (i = 0; i <= dt.Columns.Count; ++i) {
                     // 调整每列宽度  
-                    int columnWidth = sheet.GetColumnWidth(i) / 256;
+                    int columnWidth = (int)sheet.GetColumnWidth(i) / 256;
                     NPOI.SS.UserModel.IRow row;
                     for (j = 0; j <= sheet.LastRowNum; j++) {
                         if (sheet.GetRow(j) == null) {

@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
 using System.Text;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Data;
 using System.IO;
 using System.Net;
 using HtmlAgilityPack;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Text.RegularExpressions;
 
 namespace PrisaTia

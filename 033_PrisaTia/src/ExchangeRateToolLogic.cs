@@ -7,9 +7,9 @@ using System.Net;
 using System.Data;
 using System.IO;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using Entities.ExchangeRateEntities;
 using HtmlAgilityPack;
 

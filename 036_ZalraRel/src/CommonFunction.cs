@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using EvmeBex;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Xml;
 using System.Data;
 

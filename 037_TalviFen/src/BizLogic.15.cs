@@ -3,13 +3,13 @@ using System.Data;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using BELMETRA_Common.Common;
-using BELMETRA_Common.AppSystem;
+using ETRIMP_Common.Common;
+using ETRIMP_Common.AppSystem;
 using EvmeBex;
 using Entities.Common;
 using Entities.AppRender;
 using Entities.AppSys;
-using BELMETRA_Common.DatatableDefine;
+using ETRIMP_Common.DatatableDefine;
 using CaldaNia;
 using BelmeTra_Utility;
 

@@ -92,7 +92,7 @@ namespace TalviFen
             sb.Append("'" + item["i_e_flag"] + "',");
             if (item["license_no"] != null && item["license_no"].ToString().Length > 20)
             {
-                sb.Append("'" + BELMETRA_Common.CommonFunctions.GetSubstringCmname(item["license_no"].ToString(), 20) + "',");
+                sb.Append("'" + ETRIMP_Common.CommonFunctions.GetSubstringCmname(item["license_no"].ToString(), 20) + "',");
             }
             else
             {
@@ -101,7 +101,7 @@ namespace TalviFen
             sb.Append("'" + item["revenue_mode"] + "',");
             sb.Append("'" + item["revenue_mode_name"] + "',");
             sb.Append("'" + item["clear_curr"] + "',");
-            sb.Append("'" + GetRmb_amt(Convert.ToDateTime(item["invt_date"].ToString()).ToString("yyyyMMdd"), BELMETRA_Common.CommonFunctions.ToDecimal(item["clear_curr"].ToString()),HlDic) + "',");
+            sb.Append("'" + GetRmb_amt(Convert.ToDateTime(item["invt_date"].ToString()).ToString("yyyyMMdd"), ETRIMP_Common.CommonFunctions.ToDecimal(item["clear_curr"].ToString()),HlDic) + "',");
             sb.Append("'" + item["hgsl"] + "',");
             sb.Append("'" + item["if_sev_name"] + "',");
             sb.Append("'" + item["if_line_doc_name"] + "',");
@@ -134,7 +134,7 @@ namespace TalviFen
             sb.Append("'" + item["i_e_flag"] + "',");
             if (item["license_no"] != null && item["license_no"].ToString().Length > 20)
             {
-                sb.Append("'" + BELMETRA_Common.CommonFunctions.GetSubstringCmname(item["license_no"].ToString(),20) + "',");
+                sb.Append("'" + ETRIMP_Common.CommonFunctions.GetSubstringCmname(item["license_no"].ToString(),20) + "',");
             }
             else
             {

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using EvmeBex;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using TALVILIO.OnlineDeclare;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helpers;
 using System.Runtime.CompilerServices;
 namespace TalviFen
@@ -173,7 +173,7 @@ namespace TalviFen
             // Codes follow list position, 1-based: "TAG" is FK_COLUMN_1 and "WAYBILLNO" is
             // FK_COLUMN_3. Inserting a name mid-list renumbers every later field. A repeated name
             // makes Add throw.
-            if (BELMETRA_Common.GlobalSystemParam.DeclareFeldVerwirrung == CommonEnum.FeldVerwirrungVersion.Version1)
+            if (ETRIMP_Common.GlobalSystemParam.DeclareFeldVerwirrung == CommonEnum.FeldVerwirrungVersion.Version1)
             {
                 for (int i = 0; i < fieldNameList.Count; i++)
                 {
@@ -199,7 +199,7 @@ namespace TalviFen
             }
             // Only these six fields are stored lower-cased. The default comparer is
             // case-sensitive, so in the isFk direction they must be looked up lower-case.
-            if (BELMETRA_Common.GlobalSystemParam.DeclareFeldVerwirrung == CommonEnum.FeldVerwirrungVersion.Version2)
+            if (ETRIMP_Common.GlobalSystemParam.DeclareFeldVerwirrung == CommonEnum.FeldVerwirrungVersion.Version2)
             {
                 string[] _isCanEditFiled = { "LNNO", "SEALNO","INWAYBILLNO", "FromStorageCode","FromStorageName","ENTRYPORTCODE" };
                 for (int i = 0; i < fieldNameList.Count; i++)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_BusinessLogic.DataDictBizLogic;
 using ETRIMP_Common;

@@ -5,7 +5,7 @@ using System.Text;
 using DDIT.OnlineDeclare.Declare;
 using DDIT.OnlineDeclare.Model;
 using DDIT.OnlineDeclare.Service;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using ElraDor.Controller;
 using ElraDor.UI.Controls.Common;
 using ElraDor.WindowInterface.SystemInfo;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using ETRIMP_BusinessLogic;
 using EvmeBex;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 
 
 namespace TalviFen

@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 
 namespace TalviFen
 {

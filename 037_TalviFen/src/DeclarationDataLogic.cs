@@ -1,7 +1,7 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using System;
 using System.Collections.Generic;
 using System.Data;

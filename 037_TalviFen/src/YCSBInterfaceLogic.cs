@@ -8,7 +8,7 @@ namespace TalviFen
   {
     public static JObject JLJGFK_UP(string cpcode, string sbym)
     {
-      YCSBEntities.YzqJLJGHXFKSQExpand jljgfkupExpand = new YCSBEntities.YzqJLJGHXFKSQExpand();
+      Entities.YCSBEntities.YzqJLJGHXFKSQExpand jljgfkupExpand = new Entities.YCSBEntities.YzqJLJGHXFKSQExpand();
       jljgfkupExpand.CPCODE = cpcode;
       // The same enterprise code fills both CPCODE and FK_CPCODE, so the caller and the feedback
       // subject are always one enterprise.
@@ -21,7 +21,7 @@ namespace TalviFen
     public static JObject JLJGFK_SEL(string cpcode)
     {
       // Query and download share one request type and carry no reporting month.
-      YCSBEntities.YzqFKQueryExpand jljgfkSelExpand = new YCSBEntities.YzqFKQueryExpand();
+      Entities.YCSBEntities.YzqFKQueryExpand jljgfkSelExpand = new Entities.YCSBEntities.YzqFKQueryExpand();
       jljgfkSelExpand.CPCODE = cpcode;
       jljgfkSelExpand.FK_CPCODE = cpcode;
       return (JObject) YCSBWebService.Instance.JLJGFK_SEL(jljgfkSelExpand);
@@ -29,7 +29,7 @@ namespace TalviFen
 
     public static JObject JLJGFK_DOWN(string cpcode)
     {
-      YCSBEntities.YzqFKQueryExpand jljgfkDownExpand = new YCSBEntities.YzqFKQueryExpand();
+      Entities.YCSBEntities.YzqFKQueryExpand jljgfkDownExpand = new Entities.YCSBEntities.YzqFKQueryExpand();
       jljgfkDownExpand.CPCODE = cpcode;
       jljgfkDownExpand.FK_CPCODE = cpcode;
       return (JObject) YCSBWebService.Instance.JLJGFK_DOWN(jljgfkDownExpand);

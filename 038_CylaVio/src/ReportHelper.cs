@@ -7,7 +7,7 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace CylaVio
 {

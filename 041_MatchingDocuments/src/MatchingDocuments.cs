@@ -1,4 +1,4 @@
-namespace MatchingDocuments
+namespace Entities.MatchingDocuments
 {
     using System.Runtime.CompilerServices;
     using System.ComponentModel;

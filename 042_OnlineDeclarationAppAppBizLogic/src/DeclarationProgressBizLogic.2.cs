@@ -9,7 +9,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using CaldaNia;
 using Entities.YCSBEntities;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 
 namespace OnlineDeclarationAppAppBizLogic
 {

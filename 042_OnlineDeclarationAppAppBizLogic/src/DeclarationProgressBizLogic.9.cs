@@ -8,7 +8,7 @@ using ETRIMP_BusinessLogic;
 using System.Data;
 using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 
 namespace OnlineDeclarationAppAppBizLogic
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Data;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using Entities.YCSBEntities;
 
 using System.IO;
@@ -28,7 +28,7 @@ using System.Resources;
 using Entities.CommonModelEntities;
 
 using Entities.SbkzhAppEntities.PubicHandlerHelperEntities;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using Entities.PubicEntities.YcsbEntities;
 using Entities.PubicEntities.InterfaceEntities;
 using ETRIMP_CommonHelper;

@@ -1,5 +1,5 @@
 using TALVILIO.OnlineDeclare;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using WelveLio;
 using System;

@@ -1,4 +1,4 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
     /// Holds the fields of one certificate check; both stay null until assigned.

@@ -1,7 +1,7 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
-    /// Certificate query result; the menu id can be set but never read back from this class.
+    /// Certificate query result.
     /// </summary>
     public class CertificateResult
     {
@@ -17,6 +17,7 @@ namespace PlatFormEntities
         private string _menu_id;
         public string menu_id
         {
+            get { return _menu_id; }
             set { _menu_id = value; }
         }
         public string verificationCode;

@@ -1,8 +1,7 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
-    /// Cloud backup settings; only the user can be read back, while address, password and backup
-    /// flag are write-only.
+    /// Cloud backup settings: user, address, password and backup flag.
     /// </summary>
     public class CloudInfo
     {
@@ -10,6 +9,7 @@ namespace PlatFormEntities
 
         public string Address
         {
+            get { return address; }
             set { address = value; }
         }
         private string user;
@@ -23,6 +23,7 @@ namespace PlatFormEntities
 
         public string Password
         {
+            get { return password; }
             set { password = value; }
         }
         /// <summary>
@@ -32,6 +33,7 @@ namespace PlatFormEntities
 
         public string AutoBackUpFlag
         {
+            get { return autoBackUpFlag; }
             set { autoBackUpFlag = value; }
         }
     }

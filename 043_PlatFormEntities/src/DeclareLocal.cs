@@ -1,7 +1,7 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
-    /// Local filing settings; the path and password can be read, the user name only set.
+    /// Local filing settings: path, password and user name.
     /// </summary>
     public class DeclareLocal
     {
@@ -16,6 +16,7 @@ namespace PlatFormEntities
 
         public string User
         {
+            get { return user; }
             set { user = value; }
         }
         private string password;

@@ -1,8 +1,7 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
-    /// Online filing connection settings; the user name is write-only while the password is
-    /// readable.
+    /// Online filing connection settings: user name and password.
     /// </summary>
     public class DeclareOnline
     {
@@ -17,6 +16,7 @@ namespace PlatFormEntities
 
         public string User
         {
+            get { return user; }
             set { user = value; }
         }
         private string password;

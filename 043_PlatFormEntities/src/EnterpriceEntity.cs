@@ -1,4 +1,4 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     public class EnterpriceEntity
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
     /// This is a plain data holder for one taxpayer registration row, with no constructor,

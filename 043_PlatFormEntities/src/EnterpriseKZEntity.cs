@@ -1,4 +1,4 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
 
     /// <summary>
@@ -69,6 +69,7 @@ namespace PlatFormEntities
         /// </summary>
         public string end_date
         {
+            get { return endDate; }
             set { endDate = value; }
         }
         /// <summary>
@@ -80,6 +81,7 @@ namespace PlatFormEntities
         /// </summary>
         public string note
         {
+            get { return remark; }
             set { remark = value; }
         }
         /// <summary>
@@ -141,6 +143,7 @@ namespace PlatFormEntities
         /// </summary>
         public string AddUserID
         {
+            get { return addUserId; }
             set { addUserId = value; }
         }
         /// <summary>
@@ -152,6 +155,7 @@ namespace PlatFormEntities
         /// </summary>
         public string AddTime
         {
+            get { return addTime; }
             set { addTime = value; }
         }
         /// <summary>
@@ -163,6 +167,7 @@ namespace PlatFormEntities
         /// </summary>
         public string UpdateUserID
         {
+            get { return updateUserId; }
             set { updateUserId = value; }
         }
         /// <summary>
@@ -174,6 +179,7 @@ namespace PlatFormEntities
         /// </summary>
         public string UpdateTime
         {
+            get { return updateTime; }
             set { updateTime = value; }
         }
         /// <summary>
@@ -185,6 +191,7 @@ namespace PlatFormEntities
         /// </summary>
         public string name
         {
+            get { return entityName; }
             set { entityName = value; }
         }
     }

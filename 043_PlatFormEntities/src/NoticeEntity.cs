@@ -1,7 +1,7 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
-    /// One notice shown to the user; only the id and read state can be read back.
+    /// One notice shown to the user.
     /// </summary>
     public class NoticeEntity
     {
@@ -16,12 +16,14 @@ namespace PlatFormEntities
 
         public string NoticeTitle
         {
+            get { return noticeTitle; }
             set { noticeTitle = value; }
         }
         private string noticeText;
 
         public string NoticeText
         {
+            get { return noticeText; }
             set { noticeText = value; }
         }
         /// <summary>
@@ -38,6 +40,7 @@ namespace PlatFormEntities
 
         public string NoticeDate
         {
+            get { return noticeDate; }
             set { noticeDate = value; }
         }
     }

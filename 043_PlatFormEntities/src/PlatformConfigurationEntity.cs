@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
     /// PlatformSkinEntity有关的实体类
@@ -37,13 +37,10 @@ namespace PlatFormEntities
             set { _changeSkin = value; }
         }
 
-        /// <summary>
-        /// This property has only a setter, so the stored images can be replaced but not read
-        /// through this class.
-        /// </summary>
         ActionImages _help = new ActionImages();
         public ActionImages Help
         {
+            get { return _help; }
             set { _help = value; }
         }
 
@@ -54,13 +51,10 @@ namespace PlatFormEntities
             set { _setting = value; }
         }
 
-        /// <summary>
-        /// FormMin, FormMax, FormNormal and FormClose are write-only here, like Help, so outside
-        /// code can assign them but cannot read them back.
-        /// </summary>
         ActionImages _formMin = new ActionImages();
         public ActionImages FormMin
         {
+            get { return _formMin; }
             set { _formMin = value; }
         }
 
@@ -74,33 +68,35 @@ namespace PlatFormEntities
         ActionImages _formMax = new ActionImages();
         public ActionImages FormMax
         {
+            get { return _formMax; }
             set { _formMax = value; }
         }
 
         ActionImages _formNormal = new ActionImages();
         public ActionImages FormNormal
         {
+            get { return _formNormal; }
             set { _formNormal = value; }
         }
 
         ActionImages _formClose = new ActionImages();
         public ActionImages FormClose
         {
+            get { return _formClose; }
             set { _formClose = value; }
         }
 
         ActionImages _enterpriseInfo = new ActionImages();
         public ActionImages EnterpriseInfo
         {
+            get { return _enterpriseInfo; }
             set { _enterpriseInfo = value; }
         }
 
-        /// <summary>
-        /// Write-only: the background image is stored but no getter exposes it.
-        /// </summary>
         Bitmap _enterpriseInfoBackground = null;
         public Bitmap EnterpriseInfoBackground
         {
+            get { return _enterpriseInfoBackground; }
             set { _enterpriseInfoBackground = value; }
         }
 
@@ -114,6 +110,7 @@ namespace PlatFormEntities
         ActionImages _contactUs = new ActionImages();
         public ActionImages ContactUs
         {
+            get { return _contactUs; }
             set { _contactUs = value; }
         }
 
@@ -127,6 +124,7 @@ namespace PlatFormEntities
         ActionImages _tabSetting = new ActionImages();
         public ActionImages TabSetting
         {
+            get { return _tabSetting; }
             set { _tabSetting = value; }
         }
 
@@ -147,16 +145,17 @@ namespace PlatFormEntities
         ActionImages _browseFile = new ActionImages();
         public ActionImages BrowseFile
         {
+            get { return _browseFile; }
             set { _browseFile = value; }
         }
 
         /// <summary>
-        /// Write-only, and the field starts null, so nothing outside this class can read the about
-        /// image.
+        /// The field starts null.
         /// </summary>
         Bitmap _formAbout = null;
         public Bitmap FormAbout
         {
+            get { return _formAbout; }
             set { _formAbout = value; }
         }
 
@@ -265,11 +264,9 @@ namespace PlatFormEntities
             }
         }
 
-        /// <summary>
-        /// Write-only: the date is stored but no getter exposes it.
-        /// </summary>
         public DateTime sq_date
         {
+            get { return _sqDate; }
             set
             {
                 this._sqDate = value;
@@ -288,12 +285,9 @@ namespace PlatFormEntities
             }
         }
 
-        /// <summary>
-        /// field_name, field_mean, field_old and field_new are write-only, so the change details
-        /// can be assigned but not read back through this class.
-        /// </summary>
         public string field_name
         {
+            get { return _fieldName; }
             set
             {
                 this._fieldName = value;
@@ -302,6 +296,7 @@ namespace PlatFormEntities
 
         public string field_mean
         {
+            get { return _fieldMean; }
             set
             {
                 this._fieldMean = value;
@@ -310,6 +305,7 @@ namespace PlatFormEntities
 
         public string field_old
         {
+            get { return _fieldOld; }
             set
             {
                 this._fieldOld = value;
@@ -317,6 +313,7 @@ namespace PlatFormEntities
         }
         public string field_new
         {
+            get { return _fieldNew; }
             set
             {
                 this._fieldNew = value;
@@ -325,6 +322,7 @@ namespace PlatFormEntities
 
         public string fszl
         {
+            get { return _fszl; }
             set
             {
                 this._fszl = value;
@@ -343,11 +341,9 @@ namespace PlatFormEntities
             }
         }
 
-        /// <summary>
-        /// Write-only, while sh_flag below has both a getter and a setter.
-        /// </summary>
         public string sb_flag
         {
+            get { return _sbFlag; }
             set
             {
                 this._sbFlag = value;
@@ -391,17 +387,16 @@ namespace PlatFormEntities
         }
         public string flag
         {
+            get { return _flag; }
             set
             {
                 this._flag = value;
             }
         }
 
-        /// <summary>
-        /// Write-only, while UpdateTime below can also be read.
-        /// </summary>
         public string AddTime
         {
+            get { return _addTime; }
             set
             {
                 this._addTime = value;

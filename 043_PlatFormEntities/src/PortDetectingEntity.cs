@@ -1,7 +1,7 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
-    /// Describes one port check; only the function name can be read back, the rest are write-only.
+    /// Describes one port check.
     /// </summary>
     public class PortDetectingEntity
     {
@@ -16,18 +16,21 @@ namespace PlatFormEntities
 
         public string Address
         {
+            get { return address; }
             set { address = value; }
         }
         private int port;
 
         public int Port
         {
+            get { return port; }
             set { port = value; }
         }
         private bool checkResult;
 
         public bool CheckResult
         {
+            get { return checkResult; }
             set { checkResult = value; }
         }
 

@@ -1,4 +1,4 @@
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
     /// Root of the system settings; the nested online, cloud, local and enterprise objects start
@@ -11,6 +11,7 @@ namespace PlatFormEntities
 
         public bool FollowSystemBoot
         {
+            get { return followSystemBoot; }
             set { followSystemBoot = value; }
         }
         /// <summary>
@@ -56,13 +57,11 @@ namespace PlatFormEntities
             set { onlineServiceOnOff = value; }
         }
 
-        /// <summary>
-        /// Write-only, so the export path cannot be read back through this class.
-        /// </summary>
         private string exportFileAddress;
 
         public string ExportFileAddress
         {
+            get { return exportFileAddress; }
             set { exportFileAddress = value; }
         }
         /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Entities;
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
     /// 平台实体定义
@@ -91,12 +91,9 @@ namespace PlatFormEntities
             private string shxy_no;
             private string ewm;
 
-            /// <summary>
-            /// Write-only. There is no getter, so code outside this class cannot read Yhlx back,
-            /// and doing so is a compile error. Add a getter before any caller needs to read it.
-            /// </summary>
             public string Yhlx
             {
+                get { return yhlx; }
                 set { this.yhlx = value; }
             }
 
@@ -131,7 +128,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Cpname
             {
-                // Write-only. The company name cannot be read back through this class.
+                get { return cpname; }
                 set { this.cpname = value; }
             }
 
@@ -140,7 +137,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Address
             {
-                // Write-only.
+                get { return address; }
                 set { this.address = value; }
             }
 
@@ -167,7 +164,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Bsy
             {
-                // Write-only.
+                get { return bsy; }
                 set { this.bsy = value; }
             }
 
@@ -203,8 +200,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Tsdjz_no
             {
-                // Write-only. Only the issue date Tsdjz_fzrq can be read back; the certificate
-                // number cannot.
+                get { return tsdjz_no; }
                 set { this.tsdjz_no = value; }
             }
 
@@ -222,8 +218,9 @@ namespace PlatFormEntities
             /// </summary>
             public int Bgd_mth
             {
-                // Write-only int. It stays 0 until set, and no range is enforced, so any int is
+                // An int. It stays 0 until set, and no range is enforced, so any int is
                 // accepted, including month values outside 1 to 12.
+                get { return bgd_mth; }
                 set { this.bgd_mth = value; }
             }
 
@@ -269,7 +266,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Jl_mode
             {
-                // Write-only, unlike Js_mode, which has a getter.
+                get { return jl_mode; }
                 set { this.jl_mode = value; }
             }
 
@@ -287,7 +284,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Gsl_set
             {
-                // Write-only.
+                get { return gsl_set; }
                 set { this.gsl_set = value; }
             }
 
@@ -305,7 +302,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Bkname
             {
-                // Write-only. Bkcode and Acc_no can be read, but the bank name cannot.
+                get { return bkname; }
                 set { this.bkname = value; }
             }
 
@@ -323,7 +320,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Fbhs
             {
-                // Write-only.
+                get { return fbhs; }
                 set { this.fbhs = value; }
             }
 
@@ -332,7 +329,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Fbsb
             {
-                // Write-only.
+                get { return fbsb; }
                 set { this.fbsb = value; }
             }
 
@@ -359,7 +356,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Sjcode
             {
-                // Write-only. Sjname can be read back, but the tax office code cannot.
+                get { return sjcode; }
                 set { this.sjcode = value; }
             }
 
@@ -387,7 +384,7 @@ namespace PlatFormEntities
             /// </summary>
             public decimal Zssl
             {
-                // Write-only. The rate set here cannot be read back through this class.
+                get { return zssl; }
                 set { this.zssl = value; }
             }
 
@@ -423,7 +420,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Cm_version
             {
-                // Write-only, unlike Sb_version and Sh_version.
+                get { return cm_version; }
                 set { this.cm_version = value; }
             }
 
@@ -432,8 +429,9 @@ namespace PlatFormEntities
             /// </summary>
             public string Is_regist
             {
-                // Write-only. The summary names Y and N, but the setter accepts any string or null
+                // The summary names Y and N, but the setter accepts any string or null
                 // unchanged.
+                get { return is_regist; }
                 set { this.is_regist = value; }
             }
 
@@ -444,7 +442,8 @@ namespace PlatFormEntities
             {
                 // The property carries a 1 suffix because the private field already uses the name
                 // AddUserID, and a class cannot have two members with the same name. Renaming
-                // either one breaks every caller that uses the other. The property is write-only.
+                // either one breaks every caller that uses the other.
+                get { return AddUserID; }
                 set { this.AddUserID = value; }
             }
 
@@ -464,7 +463,7 @@ namespace PlatFormEntities
             /// </summary>
             public string UpdateUserID1
             {
-                // Write-only.
+                get { return UpdateUserID; }
                 set { this.UpdateUserID = value; }
             }
 
@@ -473,8 +472,9 @@ namespace PlatFormEntities
             /// </summary>
             public string UpdateTime1
             {
-                // Write-only, and a string like AddTime1. The value is stored as given and is
+                // A string like AddTime1. The value is stored as given and is
                 // never parsed.
+                get { return UpdateTime; }
                 set { this.UpdateTime = value; }
             }
 
@@ -483,7 +483,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Sbbz
             {
-                // Write-only.
+                get { return sbbz; }
                 set { this.sbbz = value; }
             }
 
@@ -492,7 +492,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Fqms_flag
             {
-                // Write-only. Its paired date Fqms_date can be read.
+                get { return fqms_flag; }
                 set { this.fqms_flag = value; }
             }
 
@@ -521,7 +521,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Xxbq_mdt
             {
-                // Write-only. Dzbq_mdt can be read, but this one cannot.
+                get { return xxbq_mdt; }
                 set { this.xxbq_mdt = value; }
             }
 
@@ -549,8 +549,7 @@ namespace PlatFormEntities
             /// </summary>
             public DateTime Cksh_end
             {
-                // Write-only. The end of this window can be set but not read back, unlike Cksh_st,
-                // which can.
+                get { return cksh_end; }
                 set { this.cksh_end = value; }
             }
 
@@ -559,6 +558,7 @@ namespace PlatFormEntities
             /// </summary>
             public string Fqlsl_flag
             {
+                get { return fqlsl_flag; }
                 set { this.fqlsl_flag = value; }
             }
 
@@ -567,7 +567,8 @@ namespace PlatFormEntities
             /// </summary>
             public DateTime Fqlsl_st
             {
-                // Write-only. It stays DateTime.MinValue if never set.
+                // It stays DateTime.MinValue if never set.
+                get { return fqlsl_st; }
                 set { this.fqlsl_st = value; }
             }
 
@@ -576,7 +577,8 @@ namespace PlatFormEntities
             /// </summary>
             public DateTime Fqlsl_end
             {
-                // Write-only. Nothing here checks it against Fqlsl_st.
+                // Nothing here checks it against Fqlsl_st.
+                get { return fqlsl_end; }
                 set { this.fqlsl_end = value; }
             }
 

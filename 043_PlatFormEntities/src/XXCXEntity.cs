@@ -1,6 +1,6 @@
 using System;
 
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
     /// Record for an information lookup; the shared base class maps it to storage, and xxcx_ID is
@@ -175,12 +175,13 @@ namespace PlatFormEntities
 		/// </summary>
 		public string rsv_flag
 		{
-			// Write-only: the value is stored but cannot be read back through this class.
+			get { return _rsv_flag; }
 			set { this._rsv_flag = value; }
 		}
 
 		public string bsy
 		{
+			get { return _bsy; }
 			set { this._bsy = value; }
 		}
 
@@ -206,7 +207,7 @@ namespace PlatFormEntities
 		/// </summary>
 		public string qrzt
 		{
-			// Write-only, like rsv_flag and bsy; the confirmation status cannot be read back here.
+			get { return _qrzt; }
 			set { this._qrzt = value; }
 		}
     }

@@ -2,7 +2,7 @@ using System;
 using Entities;
 using System.Data.SqlClient;
 
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     /// <summary>
     /// 实体类：YqsbEntity 申报信息表
@@ -144,8 +144,7 @@ namespace PlatFormEntities
         /// </summary>
         public string cmcode
         {
-            // This property is write-only. A value stored here cannot be read back through the
-            // public surface of this class.
+            get { return _cmcode; }
             set { _cmcode = value; }
         }
 
@@ -164,8 +163,7 @@ namespace PlatFormEntities
         /// </summary>
         public string yqyy
         {
-            // The exception reason is write-only here, so a value set through this property cannot
-            // be read back through it.
+            get { return _yqyy; }
             set { _yqyy = value; }
         }
 
@@ -192,8 +190,7 @@ namespace PlatFormEntities
         /// </summary>
         public string note
         {
-            // The note is write-only, so any display of remarks has to come from somewhere other
-            // than this property.
+            get { return _note; }
             set { _note = value; }
         }
 
@@ -211,8 +208,7 @@ namespace PlatFormEntities
         /// </summary>
         public string flag
         {
-            // The return flag is write-only here, so a value set through it cannot be read back by
-            // callers.
+            get { return _flag; }
             set { _flag = value; }
         }
 

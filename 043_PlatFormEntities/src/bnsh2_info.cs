@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Entities;
 
-namespace PlatFormEntities
+namespace Entities.PlatFormEntities
 {
     namespace SC
     {
@@ -68,12 +68,9 @@ namespace PlatFormEntities
 
             #region	属性
 
-            /// <summary>
-            /// sb_ym exposes only a setter, so the period cannot be read back through this class.
-            /// Readers of the record need another path to it.
-            /// </summary>
             public string sb_ym
             {
+                get { return _sb_ym; }
                 set
                 {
                     this._sb_ym = value;
@@ -94,6 +91,7 @@ namespace PlatFormEntities
 
             public string bgd_no
             {
+                get { return _bgd_no; }
                 set
                 {
                     this._bgd_no = value;
@@ -110,6 +108,7 @@ namespace PlatFormEntities
 
             public DateTime jxs_date
             {
+                get { return _jxs_date; }
                 set
                 {
                     this._jxs_date = value;
@@ -118,6 +117,7 @@ namespace PlatFormEntities
 
             public string bicode_ID
             {
+                get { return _bicode_ID; }
                 set
                 {
                     this._bicode_ID = value;
@@ -158,6 +158,7 @@ namespace PlatFormEntities
 
             public decimal yb_hl
             {
+                get { return _yb_hl; }
                 set
                 {
                     this._yb_hl = value;
@@ -198,6 +199,7 @@ namespace PlatFormEntities
 
             public string sh_biname
             {
+                get { return _sh_biname; }
                 set
                 {
                     this._sh_biname = value;
@@ -306,6 +308,7 @@ namespace PlatFormEntities
 
             public string bsy
             {
+                get { return _bsy; }
                 set
                 {
                     this._bsy = value;
@@ -314,6 +317,7 @@ namespace PlatFormEntities
 
             public string rsv_str
             {
+                get { return _rsv_str; }
                 set
                 {
                     this._rsv_str = value;

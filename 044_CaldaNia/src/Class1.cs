@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ETRIMP_InterfaceClassLibraryLogic;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using ETRIMP_Common;
 using EvmeBex;
 using System.Collections;
@@ -40,7 +41,7 @@ namespace CaldaNia
         {
             YcsbWebServiceService wsYcsb = new YcsbWebServiceService();
             RequestSOAPHeader wsYcsbHeader = new RequestSOAPHeader();
-            wsYcsb.RequestSOAPHeader = wsYcsbHeader;
+            wsYcsb.RequestSOAPHeaderValue = wsYcsbHeader;
             InterfaceClassLibrary wsInterface = new InterfaceClassLibrary();
             channelID = wsInterface.Channel_ID_FXHX;
             yhm = wsInterface.YHM_FXHX;
@@ -118,7 +119,7 @@ namespace CaldaNia
 
                 YcsbWebServiceService webService = new YcsbWebServiceService();
                 RequestSOAPHeader webServiceHader = new RequestSOAPHeader();
-                webService.RequestSOAPHeader = webServiceHader;
+                webService.RequestSOAPHeaderValue = webServiceHader;
                 // A new client needs its own header with the encrypted password; the header set
                 // inside GetYCSB_Crypt does not carry over to this client.
                 webServiceHader.Password = GetYCSB_Crypt(mm, 0);

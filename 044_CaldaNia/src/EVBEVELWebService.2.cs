@@ -8,13 +8,13 @@ using System.Web;
 
 namespace CaldaNia
 {
-    public partial class EVBEVELWebService
+    public partial class YCSBWebService
     {
         /// <summary>
         /// 发送信息
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject UploadTsys(Entities.EVBEVELEntities.TSYSUploadExpand expand)
+        public JObject WZFTSYS_UP(Entities.YCSBEntities.TSYSUploadExpand expand)
         {
             Entities.EVBEVELEntities.Head head;
             Entities.EVBEVELEntities.ServiceBody sb; Entities.EVBEVELEntities.ServiceEntity se;
@@ -90,7 +90,7 @@ namespace CaldaNia
         /// 拉取指令
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject QueryTsys(Entities.EVBEVELEntities.QueryExpand expand)
+        public JObject WZFTSYS_SEL(Entities.YCSBEntities.QueryExpand expand)
         {
             Entities.EVBEVELEntities.Head head;
             Entities.EVBEVELEntities.ServiceBody sb; Entities.EVBEVELEntities.ServiceEntity se;
@@ -113,7 +113,7 @@ namespace CaldaNia
             head1 = new Entities.EVBEVELEntities.Head();
             SetHeadChannelId(head1, serviceCode);
             // This transaction code selects the query operation; the envelope is otherwise the
-            // same as UploadTsys.
+            // same as WZFTSYS_UP.
             SetHeadTranId(head1, LookupString(1596));
             SetHeadTranSwCode(head1, ETRIMP_Common.GlobalSystemParam.TheAreaCode);
             SetHeadToken(head1, userTokenByLogin);
@@ -145,7 +145,7 @@ namespace CaldaNia
         /// 反馈接收结果
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject WZFTSYS_DOWN(Entities.EVBEVELEntities.QueryExpand expand)
+        public JObject WZFTSYS_DOWN(Entities.YCSBEntities.QueryExpand expand)
         {
             Entities.EVBEVELEntities.Head head;
             Entities.EVBEVELEntities.ServiceBody sb; Entities.EVBEVELEntities.ServiceEntity se;
@@ -200,7 +200,7 @@ namespace CaldaNia
         /// 装卸上报
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject UploadTsz(Entities.EVBEVELEntities.TSZSUploadExpand expand)
+        public JObject WZFTSZSSB_UP(Entities.YCSBEntities.TSZSUploadExpand expand)
         {
             Entities.EVBEVELEntities.Head head;
             Entities.EVBEVELEntities.ServiceBody sb; Entities.EVBEVELEntities.ServiceEntity se;
@@ -253,7 +253,7 @@ namespace CaldaNia
         /// 拉取指令
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject QueryTsz(Entities.EVBEVELEntities.QueryExpand expand)
+        public JObject WZFTSZSSB_SEL(Entities.YCSBEntities.QueryExpand expand)
         {
             Entities.EVBEVELEntities.Head head;
             Entities.EVBEVELEntities.ServiceBody sb; Entities.EVBEVELEntities.ServiceEntity se;
@@ -273,7 +273,7 @@ namespace CaldaNia
             SetExpandCpCode(expand, ExpandKey);
             head1 = new Entities.EVBEVELEntities.Head();
             SetHeadChannelId(head1, serviceCode);
-            // This query uses its own transaction code, different from QueryTsys, even though both
+            // This query uses its own transaction code, different from WZFTSYS_SEL, even though both
             // take a QueryExpand.
             SetHeadTranId(head1, LookupString(1678));
             SetHeadTranSwCode(head1, ETRIMP_Common.GlobalSystemParam.TheAreaCode);

@@ -5,7 +5,7 @@ using ETRIMP_Common;
 
 namespace CaldaNia
 {
-    public partial class EVBEVELWebService
+    public partial class YCSBWebService
     {
         #region AutoGenericMethod
         /// <summary>
@@ -15,7 +15,7 @@ namespace CaldaNia
         /// fields are set.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Newtonsoft.Json.Linq.JObject DZFK_DOWN(Entities.EVBEVELEntities.YzqFKQueryExpand expand)
+        public Newtonsoft.Json.Linq.JObject DZFK_DOWN(Entities.YCSBEntities.YzqFKQueryExpand expand)
         {
 
             string GET_TRAN_TOKENResult;
@@ -112,7 +112,7 @@ namespace CaldaNia
         /// has its own customer code field.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Newtonsoft.Json.Linq.JObject JLJGFK_UP(Entities.EVBEVELEntities.YzqJLJGHXFKSQExpand expand)
+        public Newtonsoft.Json.Linq.JObject JLJGFK_UP(Entities.YCSBEntities.YzqJLJGHXFKSQExpand expand)
         {
 
             string GET_TRAN_TOKENResult;
@@ -183,7 +183,7 @@ namespace CaldaNia
         /// apart.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Newtonsoft.Json.Linq.JObject JLJGFK_SEL(Entities.EVBEVELEntities.YzqFKQueryExpand expand)
+        public Newtonsoft.Json.Linq.JObject JLJGFK_SEL(Entities.YCSBEntities.YzqFKQueryExpand expand)
         {
 
             string GET_TRAN_TOKENResult;
@@ -251,7 +251,7 @@ namespace CaldaNia
         /// Same query expand and steps as JLJGFK_SEL; only the transaction id differs.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Newtonsoft.Json.Linq.JObject JLJGFK_DOWN(Entities.EVBEVELEntities.YzqFKQueryExpand expand)
+        public Newtonsoft.Json.Linq.JObject JLJGFK_DOWN(Entities.YCSBEntities.YzqFKQueryExpand expand)
         {
 
             string GET_TRAN_TOKENResult;
@@ -320,7 +320,7 @@ namespace CaldaNia
         /// instead of two.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Newtonsoft.Json.Linq.JObject WZFTSFK_UP(Entities.EVBEVELEntities.YzqWZFFKSQExpand expand)
+        public Newtonsoft.Json.Linq.JObject WZFTSFK_UP(Entities.YCSBEntities.YzqWZFFKSQExpand expand)
         {
 
             string GET_TRAN_TOKENResult;

@@ -3,6 +3,7 @@ using System.Linq;
 using ETRIMP_Common;
 using Entities;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Threading;

@@ -18,7 +18,8 @@ namespace CaldaNia {
     public partial class RequestSOAPHeader : System.Web.Services.Protocols.SoapHeader {
         
         /// <remarks/>
-        public string Namespaces;
+        [System.Xml.Serialization.XmlNamespaceDeclarationsAttribute()]
+        public System.Xml.Serialization.XmlSerializerNamespaces Namespaces = new System.Xml.Serialization.XmlSerializerNamespaces();
         
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute("YHM")]

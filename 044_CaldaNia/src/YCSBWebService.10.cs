@@ -1,6 +1,7 @@
 using Newtonsoft.Json.Linq;
 using System.Runtime.CompilerServices;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 
 namespace CaldaNia
 {
@@ -62,7 +63,7 @@ namespace CaldaNia
             SetBodyHead(bodyOut, header);
             // The body is always an empty Body. All query and upload data travels in the header's
             // expand object.
-            SetServiceBodyBody(bodyOut, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(bodyOut, new Entities.EVBEVELEntities.Body());
             ServiceEntity serviceEntity = new ServiceEntity();
             SetServiceEntityService(serviceEntity, bodyOut);
 
@@ -110,7 +111,7 @@ namespace CaldaNia
 
             ServiceBody bodyOut = new ServiceBody();
             SetBodyHead(bodyOut, header);
-            SetServiceBodyBody(bodyOut, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(bodyOut, new Entities.EVBEVELEntities.Body());
             ServiceEntity serviceEntity = new ServiceEntity();
             SetServiceEntityService(serviceEntity, bodyOut);
 
@@ -158,7 +159,7 @@ namespace CaldaNia
 
             ServiceBody bodyOut = new ServiceBody();
             SetBodyHead(bodyOut, header);
-            SetServiceBodyBody(bodyOut, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(bodyOut, new Entities.EVBEVELEntities.Body());
             ServiceEntity serviceEntity = new ServiceEntity();
             SetServiceEntityService(serviceEntity, bodyOut);
 
@@ -204,7 +205,7 @@ namespace CaldaNia
 
             ServiceBody bodyOut = new ServiceBody();
             SetBodyHead(bodyOut, header);
-            SetServiceBodyBody(bodyOut, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(bodyOut, new Entities.EVBEVELEntities.Body());
             ServiceEntity serviceEntity = new ServiceEntity();
             SetServiceEntityService(serviceEntity, bodyOut);
 
@@ -250,7 +251,7 @@ namespace CaldaNia
 
             ServiceBody bodyOut = new ServiceBody();
             SetBodyHead(bodyOut, header);
-            SetServiceBodyBody(bodyOut, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(bodyOut, new Entities.EVBEVELEntities.Body());
             ServiceEntity serviceEntity = new ServiceEntity();
             SetServiceEntityService(serviceEntity, bodyOut);
 

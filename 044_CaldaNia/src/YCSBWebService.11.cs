@@ -2,6 +2,7 @@ using System.Web;
 using EvmeBex;
 using Newtonsoft.Json.Linq;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using ETRIMP_Common;
 
 /// <summary>
@@ -47,7 +48,7 @@ namespace CaldaNia
             SetExpandCpCode(expand, ExpandKey);
 
             //head
-            Entities.YCSBEntities.Head head = new Entities.YCSBEntities.Head();
+            Entities.EVBEVELEntities.Head head = new Entities.EVBEVELEntities.Head();
             SetHeadChannelId(head, serviceCode);
             SetHeadTranId(head, LookupString(2042));
             // The area code is read from global parameters on every call, so a change to it
@@ -59,33 +60,33 @@ namespace CaldaNia
             // taken at build time, not at send time.
             SetHeadTranDate(head, GetCurrentTime().ToString((string)LookupString(358)));
 
-            Entities.YCSBEntities.RtnStatusInfo statusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+            Entities.EVBEVELEntities.RtnStatusInfo statusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
             // Status and page fields are set to empty strings rather than left null, so every
             // field is present in the serialized request.
             SetRtnStatusCode(statusInfo, "");
             SetRtnStatusMsg(statusInfo, "");
             SetHeadRtnStatusInfo(head, statusInfo);
 
-            Entities.YCSBEntities.RtnDataInfo dataInfo = new Entities.YCSBEntities.RtnDataInfo();
+            Entities.EVBEVELEntities.RtnDataInfo dataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
             SetPageNum(dataInfo, "");
             SetPageTotalNum(dataInfo, "");
             SetHeadRtnDataInfo(head, dataInfo);
 
-            Entities.YCSBEntities.Head requestHead = head;
+            Entities.EVBEVELEntities.Head requestHead = head;
             // The caller's expand object, already stamped with the cp code, rides inside the head.
             // The body sent is always an empty Body.
             SetHeadExpand(requestHead, expand);
 
-            Entities.YCSBEntities.ServiceBody serviceBody_Service = new Entities.YCSBEntities.ServiceBody();
+            Entities.EVBEVELEntities.ServiceBody serviceBody_Service = new Entities.EVBEVELEntities.ServiceBody();
             SetBodyHead(serviceBody_Service, requestHead);
-            SetServiceBodyBody(serviceBody_Service, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(serviceBody_Service, new Entities.EVBEVELEntities.Body());
 
-            Entities.YCSBEntities.ServiceBody requestBody = serviceBody_Service;
-            Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+            Entities.EVBEVELEntities.ServiceBody requestBody = serviceBody_Service;
+            Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
             SetServiceEntityService(serviceEntity, requestBody);
 
             //请求
-            Entities.YCSBEntities.ServiceEntity requestServiceObj = serviceEntity;
+            Entities.EVBEVELEntities.ServiceEntity requestServiceObj = serviceEntity;
 
             // Head, body and service wrapper are all filled before this line. Serializing any
             // earlier would send an incomplete envelope.
@@ -125,7 +126,7 @@ namespace CaldaNia
             SetExpandCpCode(expand, ExpandKey);
 
             //head
-            Entities.YCSBEntities.Head head = new Entities.YCSBEntities.Head();
+            Entities.EVBEVELEntities.Head head = new Entities.EVBEVELEntities.Head();
             SetHeadChannelId(head, serviceCode);
             // The transaction code is the only head field that differs between these methods.
             // Changing it routes the request to another service operation.
@@ -135,29 +136,29 @@ namespace CaldaNia
             SetHeadTranSeq(head, CreateGuid().ToString((string)LookupString(352)));
             SetHeadTranDate(head, GetCurrentTime().ToString((string)LookupString(358)));
 
-            Entities.YCSBEntities.RtnStatusInfo statusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+            Entities.EVBEVELEntities.RtnStatusInfo statusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
             SetRtnStatusCode(statusInfo, "");
             SetRtnStatusMsg(statusInfo, "");
             SetHeadRtnStatusInfo(head, statusInfo);
 
-            Entities.YCSBEntities.RtnDataInfo dataInfo = new Entities.YCSBEntities.RtnDataInfo();
+            Entities.EVBEVELEntities.RtnDataInfo dataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
             SetPageNum(dataInfo, "");
             SetPageTotalNum(dataInfo, "");
             SetHeadRtnDataInfo(head, dataInfo);
 
-            Entities.YCSBEntities.Head requestHead = head;
+            Entities.EVBEVELEntities.Head requestHead = head;
             SetHeadExpand(requestHead, expand);
 
-            Entities.YCSBEntities.ServiceBody serviceBody_Service = new Entities.YCSBEntities.ServiceBody();
+            Entities.EVBEVELEntities.ServiceBody serviceBody_Service = new Entities.EVBEVELEntities.ServiceBody();
             SetBodyHead(serviceBody_Service, requestHead);
-            SetServiceBodyBody(serviceBody_Service, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(serviceBody_Service, new Entities.EVBEVELEntities.Body());
 
-            Entities.YCSBEntities.ServiceBody requestBody = serviceBody_Service;
-            Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+            Entities.EVBEVELEntities.ServiceBody requestBody = serviceBody_Service;
+            Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
             SetServiceEntityService(serviceEntity, requestBody);
 
             //请求
-            Entities.YCSBEntities.ServiceEntity requestServiceObj = serviceEntity;
+            Entities.EVBEVELEntities.ServiceEntity requestServiceObj = serviceEntity;
 
             string requestString = (string)SerializeToJson(requestServiceObj);
 
@@ -193,7 +194,7 @@ namespace CaldaNia
             SetExpandCpCode(expand, ExpandKey);
 
             //head
-            Entities.YCSBEntities.Head head = new Entities.YCSBEntities.Head();
+            Entities.EVBEVELEntities.Head head = new Entities.EVBEVELEntities.Head();
             SetHeadChannelId(head, serviceCode);
             SetHeadTranId(head, LookupString(2110));
             SetHeadTranSwCode(head, GlobalSystemParam.TheAreaCode);
@@ -201,29 +202,29 @@ namespace CaldaNia
             SetHeadTranSeq(head, CreateGuid().ToString((string)LookupString(352)));
             SetHeadTranDate(head, GetCurrentTime().ToString((string)LookupString(358)));
 
-            Entities.YCSBEntities.RtnStatusInfo statusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+            Entities.EVBEVELEntities.RtnStatusInfo statusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
             SetRtnStatusCode(statusInfo, "");
             SetRtnStatusMsg(statusInfo, "");
             SetHeadRtnStatusInfo(head, statusInfo);
 
-            Entities.YCSBEntities.RtnDataInfo dataInfo = new Entities.YCSBEntities.RtnDataInfo();
+            Entities.EVBEVELEntities.RtnDataInfo dataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
             SetPageNum(dataInfo, "");
             SetPageTotalNum(dataInfo, "");
             SetHeadRtnDataInfo(head, dataInfo);
 
-            Entities.YCSBEntities.Head requestHead = head;
+            Entities.EVBEVELEntities.Head requestHead = head;
             SetHeadExpand(requestHead, expand);
 
-            Entities.YCSBEntities.ServiceBody serviceBody_Service = new Entities.YCSBEntities.ServiceBody();
+            Entities.EVBEVELEntities.ServiceBody serviceBody_Service = new Entities.EVBEVELEntities.ServiceBody();
             SetBodyHead(serviceBody_Service, requestHead);
-            SetServiceBodyBody(serviceBody_Service, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(serviceBody_Service, new Entities.EVBEVELEntities.Body());
 
-            Entities.YCSBEntities.ServiceBody requestBody = serviceBody_Service;
-            Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+            Entities.EVBEVELEntities.ServiceBody requestBody = serviceBody_Service;
+            Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
             SetServiceEntityService(serviceEntity, requestBody);
 
             //请求
-            Entities.YCSBEntities.ServiceEntity requestServiceObj = serviceEntity;
+            Entities.EVBEVELEntities.ServiceEntity requestServiceObj = serviceEntity;
 
             string requestString = (string)SerializeToJson(requestServiceObj);
 
@@ -237,7 +238,7 @@ namespace CaldaNia
         /// Approval-document upload. It has the same steps, with transaction LookupString(2144).
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject ZyspUpload(ZYSPUploadExpand expand)
+        public JObject ZYSP_UP(ZYSPUploadExpand expand)
         {
             InitSoapHeader();
 
@@ -258,7 +259,7 @@ namespace CaldaNia
             SetExpandCpCode(expand, ExpandKey);
 
             //head
-            Entities.YCSBEntities.Head head = new Entities.YCSBEntities.Head();
+            Entities.EVBEVELEntities.Head head = new Entities.EVBEVELEntities.Head();
             SetHeadChannelId(head, serviceCode);
             SetHeadTranId(head, LookupString(2144));
             SetHeadTranSwCode(head, GlobalSystemParam.TheAreaCode);
@@ -268,29 +269,29 @@ namespace CaldaNia
             SetHeadTranSeq(head, CreateGuid().ToString((string)LookupString(352)));
             SetHeadTranDate(head, GetCurrentTime().ToString((string)LookupString(358)));
 
-            Entities.YCSBEntities.RtnStatusInfo statusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+            Entities.EVBEVELEntities.RtnStatusInfo statusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
             SetRtnStatusCode(statusInfo, "");
             SetRtnStatusMsg(statusInfo, "");
             SetHeadRtnStatusInfo(head, statusInfo);
 
-            Entities.YCSBEntities.RtnDataInfo dataInfo = new Entities.YCSBEntities.RtnDataInfo();
+            Entities.EVBEVELEntities.RtnDataInfo dataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
             SetPageNum(dataInfo, "");
             SetPageTotalNum(dataInfo, "");
             SetHeadRtnDataInfo(head, dataInfo);
 
-            Entities.YCSBEntities.Head requestHead = head;
+            Entities.EVBEVELEntities.Head requestHead = head;
             SetHeadExpand(requestHead, expand);
 
-            Entities.YCSBEntities.ServiceBody serviceBody_Service = new Entities.YCSBEntities.ServiceBody();
+            Entities.EVBEVELEntities.ServiceBody serviceBody_Service = new Entities.EVBEVELEntities.ServiceBody();
             SetBodyHead(serviceBody_Service, requestHead);
-            SetServiceBodyBody(serviceBody_Service, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(serviceBody_Service, new Entities.EVBEVELEntities.Body());
 
-            Entities.YCSBEntities.ServiceBody requestBody = serviceBody_Service;
-            Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+            Entities.EVBEVELEntities.ServiceBody requestBody = serviceBody_Service;
+            Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
             SetServiceEntityService(serviceEntity, requestBody);
 
             //请求
-            Entities.YCSBEntities.ServiceEntity requestServiceObj = serviceEntity;
+            Entities.EVBEVELEntities.ServiceEntity requestServiceObj = serviceEntity;
 
             string requestString = (string)SerializeToJson(requestServiceObj);
 
@@ -305,7 +306,7 @@ namespace CaldaNia
         /// Keep all five methods in step when the envelope layout changes.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject ZyspSelect(ZYSPQueryExpand expand)
+        public JObject ZYSP_SEL(ZYSPQueryExpand expand)
         {
             InitSoapHeader();
 
@@ -326,7 +327,7 @@ namespace CaldaNia
             SetExpandCpCode(expand, ExpandKey);
 
             //head
-            Entities.YCSBEntities.Head head = new Entities.YCSBEntities.Head();
+            Entities.EVBEVELEntities.Head head = new Entities.EVBEVELEntities.Head();
             SetHeadChannelId(head, serviceCode);
             SetHeadTranId(head, LookupString(2176));
             SetHeadTranSwCode(head, GlobalSystemParam.TheAreaCode);
@@ -334,29 +335,29 @@ namespace CaldaNia
             SetHeadTranSeq(head, CreateGuid().ToString((string)LookupString(352)));
             SetHeadTranDate(head, GetCurrentTime().ToString((string)LookupString(358)));
 
-            Entities.YCSBEntities.RtnStatusInfo statusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+            Entities.EVBEVELEntities.RtnStatusInfo statusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
             SetRtnStatusCode(statusInfo, "");
             SetRtnStatusMsg(statusInfo, "");
             SetHeadRtnStatusInfo(head, statusInfo);
 
-            Entities.YCSBEntities.RtnDataInfo dataInfo = new Entities.YCSBEntities.RtnDataInfo();
+            Entities.EVBEVELEntities.RtnDataInfo dataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
             SetPageNum(dataInfo, "");
             SetPageTotalNum(dataInfo, "");
             SetHeadRtnDataInfo(head, dataInfo);
 
-            Entities.YCSBEntities.Head requestHead = head;
+            Entities.EVBEVELEntities.Head requestHead = head;
             SetHeadExpand(requestHead, expand);
 
-            Entities.YCSBEntities.ServiceBody serviceBody_Service = new Entities.YCSBEntities.ServiceBody();
+            Entities.EVBEVELEntities.ServiceBody serviceBody_Service = new Entities.EVBEVELEntities.ServiceBody();
             SetBodyHead(serviceBody_Service, requestHead);
-            SetServiceBodyBody(serviceBody_Service, new Entities.YCSBEntities.Body());
+            SetServiceBodyBody(serviceBody_Service, new Entities.EVBEVELEntities.Body());
 
-            Entities.YCSBEntities.ServiceBody requestBody = serviceBody_Service;
-            Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+            Entities.EVBEVELEntities.ServiceBody requestBody = serviceBody_Service;
+            Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
             SetServiceEntityService(serviceEntity, requestBody);
 
             //请求
-            Entities.YCSBEntities.ServiceEntity requestServiceObj = serviceEntity;
+            Entities.EVBEVELEntities.ServiceEntity requestServiceObj = serviceEntity;
 
             string requestString = (string)SerializeToJson(requestServiceObj);
 

@@ -14,6 +14,7 @@ using JObject = Newtonsoft.Json.Linq.JObject;
 using Encoding = System.Text.Encoding;
 using Common = ETRIMP_Common;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using Newtonsoft.Json.Linq;
 using Entities;
 using AppDomain = System.AppDomain;
@@ -65,7 +66,7 @@ namespace CaldaNia
                 // The expand object is changed in place before it is attached to the header. A
                 // caller reusing the same instance will see its code already set.
                 SetExpandCpCode(expand, ExpandKey);
-                Entities.YCSBEntities.Head header = new Entities.YCSBEntities.Head();
+                Entities.EVBEVELEntities.Head header = new Entities.EVBEVELEntities.Head();
                 SetHeadChannelId(header, serviceCode);
                 // Only the transaction id differs between the four operations. Every other header
                 // field is filled in the same way, in the same order.
@@ -78,25 +79,25 @@ namespace CaldaNia
                 // The date is taken when the request is built, not when the token was issued. A
                 // slow token call therefore shows up as a gap between the two.
                 SetHeadTranDate(header, GetCurrentTime().ToString((string)LookupString(358)));
-                Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+                Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
                 // The status code and message start as empty strings, not null, so the serialized
                 // header still carries both fields.
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
                 D7QXwoieWvohROkps0(header, rtnStatusInfo);
-                Entities.YCSBEntities.RtnDataInfo rtnDataInfo = new Entities.YCSBEntities.RtnDataInfo();
+                Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 // The paging fields are also set to empty strings. This operation does not page,
                 // but the fields stay present in the JSON.
                 SetPageNum(rtnDataInfo, "");
                 SetPageTotalNum(rtnDataInfo, "");
                 SetHeadRtnDataInfo(header, rtnDataInfo);
                 SetHeadExpand(header, expand);
-                Entities.YCSBEntities.ServiceBody ServiceBodyJson = new Entities.YCSBEntities.ServiceBody();
+                Entities.EVBEVELEntities.ServiceBody ServiceBodyJson = new Entities.EVBEVELEntities.ServiceBody();
                 SetBodyHead(ServiceBodyJson, header);
                 // The body is always an empty Body object. All of the request data travels in the
                 // header's expand field.
-                SetServiceBodyBody(ServiceBodyJson, new Entities.YCSBEntities.Body());
-                Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+                SetServiceBodyBody(ServiceBodyJson, new Entities.EVBEVELEntities.Body());
+                Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
                 SetServiceEntityService(serviceEntity, ServiceBodyJson);
                 string sjxx = (string)SerializeToJson(serviceEntity);
                 // This is the only call to the remote service for this operation. Whatever text
@@ -114,7 +115,7 @@ namespace CaldaNia
         /// <param name="expand"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public JObject UploadFlzl(FlzlUploadExpand expand)
+        public JObject FLZL_UP(FlzlUploadExpand expand)
         {
             InitSoapHeader();
             string responseString = GET_TRAN_TOKEN();
@@ -129,7 +130,7 @@ namespace CaldaNia
             else
             {
                 SetExpandCpCode(expand, ExpandKey);
-                Entities.YCSBEntities.Head header = new Entities.YCSBEntities.Head();
+                Entities.EVBEVELEntities.Head header = new Entities.EVBEVELEntities.Head();
                 SetHeadChannelId(header, serviceCode);
                 // The transaction id for the upload operation. Apart from this id and the expand
                 // type, the method is the same as ZYSP_DOWN.
@@ -138,19 +139,19 @@ namespace CaldaNia
                 BBTw76FACRN98oIDUT(header, responseString);
                 SetHeadTranSeq(header, CreateGuid().ToString((string)LookupString(352)));
                 SetHeadTranDate(header, GetCurrentTime().ToString((string)LookupString(358)));
-                Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+                Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
                 D7QXwoieWvohROkps0(header, rtnStatusInfo);
-                Entities.YCSBEntities.RtnDataInfo rtnDataInfo = new Entities.YCSBEntities.RtnDataInfo();
+                Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 SetPageNum(rtnDataInfo, "");
                 SetPageTotalNum(rtnDataInfo, "");
                 SetHeadRtnDataInfo(header, rtnDataInfo);
                 SetHeadExpand(header, expand);
-                Entities.YCSBEntities.ServiceBody ServiceBodyJson = new Entities.YCSBEntities.ServiceBody();
+                Entities.EVBEVELEntities.ServiceBody ServiceBodyJson = new Entities.EVBEVELEntities.ServiceBody();
                 SetBodyHead(ServiceBodyJson, header);
-                SetServiceBodyBody(ServiceBodyJson, new Entities.YCSBEntities.Body());
-                Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+                SetServiceBodyBody(ServiceBodyJson, new Entities.EVBEVELEntities.Body());
+                Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
                 SetServiceEntityService(serviceEntity, ServiceBodyJson);
                 string sjxx = (string)SerializeToJson(serviceEntity);
                 string responseMsg = InvokeWebService(sjxx);
@@ -166,7 +167,7 @@ namespace CaldaNia
         /// <param name="expand"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public JObject SelectFlzl(FlzlQueryExpand expand)
+        public JObject FLZL_SEL(FlzlQueryExpand expand)
         {
             InitSoapHeader();
             string responseString = GET_TRAN_TOKEN();
@@ -181,7 +182,7 @@ namespace CaldaNia
             else
             {
                 SetExpandCpCode(expand, ExpandKey);
-                Entities.YCSBEntities.Head header = new Entities.YCSBEntities.Head();
+                Entities.EVBEVELEntities.Head header = new Entities.EVBEVELEntities.Head();
                 SetHeadChannelId(header, serviceCode);
                 // The transaction id for the query operation. Everything else matches the other
                 // operations.
@@ -190,19 +191,19 @@ namespace CaldaNia
                 BBTw76FACRN98oIDUT(header, responseString);
                 SetHeadTranSeq(header, CreateGuid().ToString((string)LookupString(352)));
                 SetHeadTranDate(header, GetCurrentTime().ToString((string)LookupString(358)));
-                Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+                Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
                 D7QXwoieWvohROkps0(header, rtnStatusInfo);
-                Entities.YCSBEntities.RtnDataInfo rtnDataInfo = new Entities.YCSBEntities.RtnDataInfo();
+                Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 SetPageNum(rtnDataInfo, "");
                 SetPageTotalNum(rtnDataInfo, "");
                 SetHeadRtnDataInfo(header, rtnDataInfo);
                 SetHeadExpand(header, expand);
-                Entities.YCSBEntities.ServiceBody ServiceBodyJson = new Entities.YCSBEntities.ServiceBody();
+                Entities.EVBEVELEntities.ServiceBody ServiceBodyJson = new Entities.EVBEVELEntities.ServiceBody();
                 SetBodyHead(ServiceBodyJson, header);
-                SetServiceBodyBody(ServiceBodyJson, new Entities.YCSBEntities.Body());
-                Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+                SetServiceBodyBody(ServiceBodyJson, new Entities.EVBEVELEntities.Body());
+                Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
                 SetServiceEntityService(serviceEntity, ServiceBodyJson);
                 string sjxx = (string)SerializeToJson(serviceEntity);
                 string responseMsg = InvokeWebService(sjxx);
@@ -233,7 +234,7 @@ namespace CaldaNia
             else
             {
                 SetExpandCpCode(expand, ExpandKey);
-                Entities.YCSBEntities.Head header = new Entities.YCSBEntities.Head();
+                Entities.EVBEVELEntities.Head header = new Entities.EVBEVELEntities.Head();
                 SetHeadChannelId(header, serviceCode);
                 // The transaction id for the download operation. Everything else matches the other
                 // operations.
@@ -242,19 +243,19 @@ namespace CaldaNia
                 BBTw76FACRN98oIDUT(header, responseString);
                 SetHeadTranSeq(header, CreateGuid().ToString((string)LookupString(352)));
                 SetHeadTranDate(header, GetCurrentTime().ToString((string)LookupString(358)));
-                Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = new Entities.YCSBEntities.RtnStatusInfo();
+                Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
                 D7QXwoieWvohROkps0(header, rtnStatusInfo);
-                Entities.YCSBEntities.RtnDataInfo rtnDataInfo = new Entities.YCSBEntities.RtnDataInfo();
+                Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 SetPageNum(rtnDataInfo, "");
                 SetPageTotalNum(rtnDataInfo, "");
                 SetHeadRtnDataInfo(header, rtnDataInfo);
                 SetHeadExpand(header, expand);
-                Entities.YCSBEntities.ServiceBody ServiceBodyJson = new Entities.YCSBEntities.ServiceBody();
+                Entities.EVBEVELEntities.ServiceBody ServiceBodyJson = new Entities.EVBEVELEntities.ServiceBody();
                 SetBodyHead(ServiceBodyJson, header);
-                SetServiceBodyBody(ServiceBodyJson, new Entities.YCSBEntities.Body());
-                Entities.YCSBEntities.ServiceEntity serviceEntity = new Entities.YCSBEntities.ServiceEntity();
+                SetServiceBodyBody(ServiceBodyJson, new Entities.EVBEVELEntities.Body());
+                Entities.EVBEVELEntities.ServiceEntity serviceEntity = new Entities.EVBEVELEntities.ServiceEntity();
                 SetServiceEntityService(serviceEntity, ServiceBodyJson);
                 string sjxx = (string)SerializeToJson(serviceEntity);
                 string responseMsg = InvokeWebService(sjxx);

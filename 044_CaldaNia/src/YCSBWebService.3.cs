@@ -3,6 +3,7 @@
 namespace CaldaNia
 {
     using Entities.YCSBEntities;
+    using Entities.EVBEVELEntities;
     using Newtonsoft.Json.Linq;
     using System.Runtime.CompilerServices;
     using System.Web.Services;

@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ETRIMP_Common;

@@ -4,6 +4,7 @@ using Newtonsoft.Json.Converters;
 using ETRIMP_Common;
 using EvmeBex;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 
 namespace CaldaNia
 {

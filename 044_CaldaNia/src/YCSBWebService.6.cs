@@ -7,6 +7,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using ETRIMP_InterfaceClassLibraryLogic;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 

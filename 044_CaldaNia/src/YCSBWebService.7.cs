@@ -5,6 +5,7 @@ namespace CaldaNia
     using EvmeBex;
     using ETRIMP_Common;
     using Entities.YCSBEntities;
+    using Entities.EVBEVELEntities;
     using EvmeBex.Linq.LinqToSql;
     using System.Linq.Expressions;
     using Newtonsoft.Json.Linq;

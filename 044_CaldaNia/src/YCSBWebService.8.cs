@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using ETRIMP_Common;
 
 namespace CaldaNia

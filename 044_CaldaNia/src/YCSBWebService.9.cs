@@ -1,4 +1,5 @@
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using ETRIMP_Common;
 using Newtonsoft.Json.Linq;
 using System;

@@ -9,13 +9,14 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 
 namespace CaldaNia
 {
     /// <summary>
     /// ycsb webservice info
     /// </summary>
-    public class YCSBWebService
+    public partial class YCSBWebService
     {
         #region 变量
 
@@ -90,9 +91,9 @@ namespace CaldaNia
             this.serviceCode = interfaceLibrary.YCSBChannelId;
 
             RequestSOAPHeader headers = new RequestSOAPHeader();
-            headers.xmlns.Add("UNREADABLE_NS_PREFIX", "UNREADABLE_NS_URI");
-            headers.yhm = interfaceLibrary.YCSBYhm;
-            headers.mm = interfaceLibrary.YCSBMm;
+            headers.Namespaces.Add("UNREADABLE_NS_PREFIX", "UNREADABLE_NS_URI");
+            headers.UserName = interfaceLibrary.YCSBYhm;
+            headers.Password = interfaceLibrary.YCSBMm;
 
             // client is static and shared, so this header replaces the one used by every later
             // call on it.
@@ -110,9 +111,9 @@ namespace CaldaNia
             this.serviceCode = interfaceLibrary.YCSBChannelId2;
 
             RequestSOAPHeader headers = new RequestSOAPHeader();
-            headers.xmlns.Add("UNREADABLE_NS_PREFIX", "UNREADABLE_NS_URI");
-            headers.yhm = interfaceLibrary.YCSBYhmValue;
-            headers.mm = interfaceLibrary.YCSBMmValue;
+            headers.Namespaces.Add("UNREADABLE_NS_PREFIX", "UNREADABLE_NS_URI");
+            headers.UserName = interfaceLibrary.YCSBYhmValue;
+            headers.Password = interfaceLibrary.YCSBMmValue;
 
             client.RequestSOAPHeaderValue = headers;
         }
@@ -168,38 +169,38 @@ namespace CaldaNia
             ExpandKey = dataOperate.ExecuteScalar("UNREADABLE_SQL").ToString();
 
             Expand ep = new Expand();
-            ep.CpCode = ExpandKey;
+            ep.CPCODE = ExpandKey;
 
             //head
             Head head = new Head();
-            head.ChannelId = serviceCode;
+            head.CHANNEL_ID = serviceCode;
             // The token request and the reachability check send the same TranId.
-            head.TranId = "004002";
-            head.TranSwCode = GlobalSystemParam.TheAreaCode;
-            head.Token = "";
-            head.TranSeq = Guid.NewGuid().ToString();
-            head.TranDate = DateTime.Now.ToString("UNREADABLE_DATE_FORMAT");
-            head.RtnStatusInfo = new RtnStatusInfo() { Code = "", Msg = "" };
-            head.RtnDataInfo = new RtnDataInfo() { PageNum = "", PageTotalNum = "" };
+            head.TRAN_ID = "004002";
+            head.TRAN_SWCODE = GlobalSystemParam.TheAreaCode;
+            head.TRAN_TOKEN = "";
+            head.TRAN_SEQ = Guid.NewGuid().ToString();
+            head.TRAN_DATE = DateTime.Now.ToString("UNREADABLE_DATE_FORMAT");
+            head.RTN_STATUS_INFO = new RtnStatusInfo() { RTN_CODE = "", RTN_MSG = "" };
+            head.RTN_DATA_INFO = new RtnDataInfo() { PAGE_NUM = "", PAGE_TOTAL_NUM = "" };
 
             Head h = head;
-            h.Expand = ep;
+            h.EXPAND = ep;
 
             //body
             ServiceBody body = new ServiceBody();
-            body.Head = h;
+            body.HEAD = h;
 
-            body.Body = new Body();
+            body.BODY = new Body();
 
             ServiceBody b = body;
 
             //soap
             ServiceEntity s = new ServiceEntity();
-            s.Service = b;
+            s.SERVICE = b;
 
             ServiceEntity se = s;
 
-            string s1 = se.ObjToString();
+            string s1 = (string)SerializeToJson(se);
 
             string s2 = InvokeWebService(s1);
 
@@ -214,7 +215,7 @@ namespace CaldaNia
 
             // "0000" is the success code. The token is taken from the first PublicArray element.
             // If the array is empty, "" is returned, and RZFP_UP treats that the same as null.
-            if (rs.Code == "0000")
+            if (rs.RTN_CODE == "0000")
             {
                 j = (JObject)JsonConvert.DeserializeObject(j["Body"].ToString());
                 JArray j2 = (JArray)JsonConvert.DeserializeObject(j["PublicArray"].ToString());
@@ -252,39 +253,39 @@ namespace CaldaNia
                 }
 
                 Expand e = new Expand();
-                e.CpCode = ExpandKey;
+                e.CPCODE = ExpandKey;
 
                 //head
                 Head head = new Head();
-                head.ChannelId = serviceCode;
-                head.TranId = "004002";
+                head.CHANNEL_ID = serviceCode;
+                head.TRAN_ID = "004002";
                 // The region being checked is passed in rather than taken from
                 // GlobalSystemParam.TheAreaCode.
-                head.TranSwCode = areaCode;
-                head.Token = "";
-                head.TranSeq = Guid.NewGuid().ToString();
-                head.TranDate = DateTime.Now.ToString("UNREADABLE_DATE_FORMAT");
-                head.RtnStatusInfo = new RtnStatusInfo() { Code = "", Msg = "" };
-                head.RtnDataInfo = new RtnDataInfo() { PageNum = "", PageTotalNum = "" };
+                head.TRAN_SWCODE = areaCode;
+                head.TRAN_TOKEN = "";
+                head.TRAN_SEQ = Guid.NewGuid().ToString();
+                head.TRAN_DATE = DateTime.Now.ToString("UNREADABLE_DATE_FORMAT");
+                head.RTN_STATUS_INFO = new RtnStatusInfo() { RTN_CODE = "", RTN_MSG = "" };
+                head.RTN_DATA_INFO = new RtnDataInfo() { PAGE_NUM = "", PAGE_TOTAL_NUM = "" };
 
                 Head h = head;
-                h.Expand = e;
+                h.EXPAND = e;
 
                 //body
                 ServiceBody body = new ServiceBody();
-                body.Head = h;
+                body.HEAD = h;
 
-                body.Body = new Body();
+                body.BODY = new Body();
 
                 ServiceBody b = body;
 
                 //soap
                 ServiceEntity s = new ServiceEntity();
-                s.Service = b;
+                s.SERVICE = b;
 
                 ServiceEntity se = s;
 
-                string s1 = se.ObjToString();
+                string s1 = (string)SerializeToJson(se);
 
                 string s2 = InvokeWebService(s1);
 
@@ -335,39 +336,39 @@ namespace CaldaNia
 
             // ExpandKey is the value that GET_TRAN_TOKEN just stored in the field, so this must
             // come after the token call.
-            expand.CpCode = ExpandKey;
-            expand.FkCpCode = ExpandKey;
+            expand.CPCODE = ExpandKey;
+            expand.FK_CPCODE = ExpandKey;
 
             //head
             Head head = new Head();
-            head.ChannelId = serviceCode;
-            head.TranId = "005001";
-            head.TranSwCode = GlobalSystemParam.TheAreaCode;
+            head.CHANNEL_ID = serviceCode;
+            head.TRAN_ID = "005001";
+            head.TRAN_SWCODE = GlobalSystemParam.TheAreaCode;
             // The token from GET_TRAN_TOKEN authorizes this upload.
-            head.Token = s1;
-            head.TranSeq = Guid.NewGuid().ToString();
-            head.TranDate = DateTime.Now.ToString("UNREADABLE_DATE_FORMAT");
-            head.RtnStatusInfo = new RtnStatusInfo() { Code = "", Msg = "" };
-            head.RtnDataInfo = new RtnDataInfo() { PageNum = "", PageTotalNum = "" };
+            head.TRAN_TOKEN = s1;
+            head.TRAN_SEQ = Guid.NewGuid().ToString();
+            head.TRAN_DATE = DateTime.Now.ToString("UNREADABLE_DATE_FORMAT");
+            head.RTN_STATUS_INFO = new RtnStatusInfo() { RTN_CODE = "", RTN_MSG = "" };
+            head.RTN_DATA_INFO = new RtnDataInfo() { PAGE_NUM = "", PAGE_TOTAL_NUM = "" };
 
             Head h = head;
-            h.Expand = expand;
+            h.EXPAND = expand;
 
             //body
             ServiceBody body = new ServiceBody();
-            body.Head = h;
+            body.HEAD = h;
 
-            body.Body = new Body();
+            body.BODY = new Body();
 
             ServiceBody b = body;
 
             //soap
             ServiceEntity s = new ServiceEntity();
-            s.Service = b;
+            s.SERVICE = b;
 
             ServiceEntity se = s;
 
-            string s2 = se.ObjToString();
+            string s2 = (string)SerializeToJson(se);
 
             string s3 = InvokeWebService(s2);
 

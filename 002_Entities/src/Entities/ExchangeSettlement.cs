@@ -32,6 +32,9 @@ namespace Entities
             set { this._xy_flag = value; }
         }
         private string _yx_flag;
+
+        /// <summary>Called by the constructor; nothing in the code says what it sets, so the fields keep their defaults.</summary>
+        private static void Initialize(object target) { }
         public string yx_flag
         {
             get { return this._yx_flag; }

@@ -1,4 +1,5 @@
 using System;
+using static Entities.InterfaceResultEntity;
 
 namespace Entities
 {
@@ -15,6 +16,20 @@ namespace Entities
         /// at runtime.
         /// </summary>
         public object body { get; set; }
+
+        /// <summary>
+        /// Puts every writable property of the target back to its type's default (null, 0, false).
+        /// </summary>
+        internal static void ClearProperties(object target)
+        {
+            foreach (System.Reflection.PropertyInfo property in target.GetType().GetProperties())
+            {
+                if (property.CanWrite && property.GetIndexParameters().Length == 0)
+                {
+                    property.SetValue(target, property.PropertyType.IsValueType ? System.Activator.CreateInstance(property.PropertyType) : null, null);
+                }
+            }
+        }
 
         public InterfaceResultEntity()
         {

@@ -65,9 +65,9 @@ namespace Entities
 
                 if (attrs.Length > 0)
                 {
-                    // A Property attribute with Value "-1" marks the primary key; the first such
+                    // A Property attribute with Value "Key" marks the primary key; the first such
                     // property found wins.
-                    if ((attrs[0] as Property).Value == "-1") //数值为-1，则为主键
+                    if ((attrs[0] as Property).Value == "Key") //数值为Key，则为主键
                     {
                         PKValue = (string)property.Name;
                         break;

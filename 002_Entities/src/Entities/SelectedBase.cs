@@ -32,7 +32,7 @@ namespace Entities
         public event PropertyChangedEventHandler PropertyChanged;
 
         [NotifyPropertyChangedInvocator]
-        protected virtual void NotifyPropertyChanged(string propertyName)
+        protected internal virtual void NotifyPropertyChanged(string propertyName)
         {
             // Copying the delegate first keeps a handler removed by another thread between the
             // check and the call from turning it null.

@@ -3,16 +3,6 @@
 namespace Entities {
 	using System.ComponentModel;
 	using System.Runtime.CompilerServices;
-	using Sahara.Core.Common.Methodology.DataSource.Bean;
-	using Sahara.Core.Common.Methodology.DataSource.Bean.SelectedCollection;
-	using Sahara.Core.Common.Methodology.DataSource.Bean.AssociationedView;
-	using Sahara.Core.Common.Methodology.DataSource.Bean.AssociationedView.SingleBean;
-	using Sahara.Core.Common.Methodology.DataSource.IDAL;
-	using Sahara.Core.Common.Methodology.Parameter.Where;
-	using Sahara.Core.Common.Methodology.Unitility.Convert;
-	using Sahara.Core.Common.Methodology.Unitility.Convert.Linq;
-	using Sahara.Core.Common.Methodology.Unitility.SerializationAssistant.ExpressionJsonConvert;
-	using Sahara.Core.Common.Methodology.Unitility.SerializationAssistant;
 
 	/// <summary>
 	/// There are no comments for scnlqk_info in the schema.

@@ -1,6 +1,6 @@
-using YCSBEntities;
+using Entities.YCSBEntities;
 using DetailEntities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using ETRIMP_Common;
 using ETRIMP_DataAccess_Helper;
 

@@ -18,7 +18,7 @@ using Newtonsoft.Json.Linq;
 using DetailEntities;
 using Entities;
 using MatchingDocuments;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 
 namespace ETRIMP_BusinessLogic
 {

@@ -53,7 +53,7 @@ namespace ETRIMP_BusinessLogic
         {
             string resultstr = "";
 
-            YCSBEntities.JaldazaBasicInputEntity basicentity = new YCSBEntities.JaldazaBasicInputEntity();
+            Entities.YCSBEntities.JaldazaBasicInputEntity basicentity = new Entities.YCSBEntities.JaldazaBasicInputEntity();
             Dictionary<string, string> DicParam=new Dictionary<string, string>(); 
 
             basicentity.qyId = ETRIMP_Common.GlobalSystemParam.XTTSAISettings.qyId;
@@ -68,7 +68,7 @@ namespace ETRIMP_BusinessLogic
 
             Newtonsoft.Json.Linq.JObject joHeader = (Newtonsoft.Json.Linq.JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(result);
 
-            YCSBEntities.JaldazaStatusEntity entity = Newtonsoft.Json.JsonConvert.DeserializeObject<YCSBEntities.JaldazaStatusEntity>(joHeader["status"].ToString());
+            Entities.YCSBEntities.JaldazaStatusEntity entity = Newtonsoft.Json.JsonConvert.DeserializeObject<Entities.YCSBEntities.JaldazaStatusEntity>(joHeader["status"].ToString());
             if (entity.code == "1")
             {
                 Newtonsoft.Json.Linq.JObject joBody = (Newtonsoft.Json.Linq.JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(joHeader["body"].ToString());
@@ -99,7 +99,7 @@ namespace ETRIMP_BusinessLogic
         /// <param name="eventName"></param>
         /// <param name="entity"></param>
         /// <returns></returns>
-        public Newtonsoft.Json.Linq.JObject InterfaceOperate(JaldazaTranEvent eventName, YCSBEntities.JaldazaBasicInputEntity entity)
+        public Newtonsoft.Json.Linq.JObject InterfaceOperate(JaldazaTranEvent eventName, Entities.YCSBEntities.JaldazaBasicInputEntity entity)
         {
             string token = GET_TRAN_TOKEN();
             Dictionary<string, string> DicParam;

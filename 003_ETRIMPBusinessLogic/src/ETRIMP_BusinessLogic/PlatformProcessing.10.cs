@@ -3,11 +3,11 @@ using ETRIMP_Common;
 using EvmeBex;
 using System.Linq;
 using System.Collections.Generic;
-using PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using System.Data;
 using Entities;
 using ETRIMP_InterfaceClassLibraryLogic;
-using YCSBEntities;
+using Entities.YCSBEntities;
 
 namespace ETRIMP_BusinessLogic
 {

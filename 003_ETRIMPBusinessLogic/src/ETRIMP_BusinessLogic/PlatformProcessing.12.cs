@@ -20,16 +20,16 @@ using ThoughtWorks.QRCode.Codec;
 using ZXing.Common;
 using WelveLio;
 using ETRIMP_Common.Business;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using MatchingDocuments;
 using ExchangeRateEntities;
 using EvmeBex;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using DetailEntities;
 using ETRIMP_Common.DataHelper;
 using DataAccess_SystemInfo;
 using System.Data.Common;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace ETRIMP_BusinessLogic

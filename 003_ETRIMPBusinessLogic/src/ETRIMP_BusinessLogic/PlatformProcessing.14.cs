@@ -4,7 +4,7 @@ using EvmeBex;
 using MatchingDocuments;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +17,7 @@ namespace ETRIMP_BusinessLogic
         /// <summary>
         /// 更新发票池关联的可申报对应发票的预计金额及归类申报金额
         /// </summary>
-        public List<string> GetDzfpDownLoadUpdate(List<InvoiceEntities.VatInvoice> invoiceDz)
+        public List<string> GetDzfpDownLoadUpdate(List<Entities.InvoiceEntities.VatInvoice> invoiceDz)
         {
             // Returns null, not an empty list, when the electronic invoice check is switched off
             // or there is no input. Callers must tell that apart from an empty result.
@@ -28,11 +28,11 @@ namespace ETRIMP_BusinessLogic
             List<string> returnList = new List<string>();
             StringBuilder zyfps = new StringBuilder();
             StringBuilder dzfps = new StringBuilder();
-            List<InvoiceEntities.VatInvoice> listVat = new List<InvoiceEntities.VatInvoice>();
+            List<Entities.InvoiceEntities.VatInvoice> listVat = new List<Entities.InvoiceEntities.VatInvoice>();
             bool flag = false;
             try
             {
-                invoiceDz.ForEach(delegate(InvoiceEntities.VatInvoice item)
+                invoiceDz.ForEach(delegate(Entities.InvoiceEntities.VatInvoice item)
                 {
                     // Single quotes are doubled because the code is pasted as a literal into SQL
                     // text through string.Format.
@@ -266,7 +266,7 @@ namespace ETRIMP_BusinessLogic
                 // the result is an empty list.
                 if (flag)
                 {
-                    foreach (InvoiceEntities.VatInvoice item in invoiceDz)
+                    foreach (Entities.InvoiceEntities.VatInvoice item in invoiceDz)
                     {
                         // The final match rule on each input invoice: declared plus undeclared
                         // quantity reaches qnt, or the combined amount is positive and reaches je.

@@ -6,7 +6,7 @@ using System.Data;//1、引用DataTable相关类库文件，该类库位于Syste
 using ETRIMP_Common;
 
 using Entities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using ETRIMP_Server.BusinessLogic;
 using Platform.BusinessLogic;
 using DataAccess_SystemInfo;

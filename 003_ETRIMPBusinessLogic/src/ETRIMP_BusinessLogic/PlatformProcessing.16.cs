@@ -11,13 +11,13 @@ using Entities;
 using DetailEntities;
 using MatchingDocuments;
 using Newtonsoft.Json;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using HtmlAgilityPack;
 using WelveLio;
 using System.Security.Cryptography;
-using CustomsDeclaration;
-using PlatFormEntities;
-using InvoiceEntities;
+using Entities.CustomsDeclaration;
+using Entities.PlatFormEntities;
+using Entities.InvoiceEntities;
 using ExchangeRateEntities;
 
 namespace ETRIMP_BusinessLogic

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Data;
 using System.IO;
 using System.Threading;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using System.Xml;
 using ETRIMP_Common;
 using EvmeBex;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using DetailEntities.SC;
 using DetailEntities.WM;
 using Entities;

@@ -10,11 +10,11 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using Cryp_Ctl;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using DetailEntities.SC;
 using DetailEntities.WM;
 using MatchingDocuments;
-using PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 namespace ETRIMP_BusinessLogic
 {
 	public partial class PlatformProcessing

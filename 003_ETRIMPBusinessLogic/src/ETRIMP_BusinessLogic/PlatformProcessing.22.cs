@@ -1,7 +1,7 @@
 using DataAccess;
 using ETRIMP_Common;
 using MatchingDocuments;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Entities;
 
 namespace ETRIMP_BusinessLogic

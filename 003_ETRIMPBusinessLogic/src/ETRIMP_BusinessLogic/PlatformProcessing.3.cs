@@ -5,10 +5,10 @@ using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System.Data;
 using ETRIMP_Common.Util;
-using YCSBEntities;
+using Entities.YCSBEntities;
 
 
 namespace ETRIMP_BusinessLogic

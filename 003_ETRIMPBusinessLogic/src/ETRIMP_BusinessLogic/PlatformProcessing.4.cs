@@ -11,7 +11,7 @@ using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
 using EvmeBex;
 using ETRIMP_Common; 
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using DetailEntities; 
 using MatchingDocuments;
 using System.IO;

@@ -1,7 +1,7 @@
 using DetailEntities.SC;
 using DetailEntities.WM;
 using ETRIMP_Common;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using EvmeBex;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;

@@ -9,7 +9,7 @@ using ExchangeRateEntities;
 using ManifestEntities;
 using CustomsBermudaEntities;
 using CustomsEntities;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using MemorandumOfTransactionEntities;
 using CommonHelper;
 

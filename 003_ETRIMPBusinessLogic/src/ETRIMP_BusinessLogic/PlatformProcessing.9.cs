@@ -10,12 +10,12 @@ using WelveLio;
 using MatchingDocuments;
 using Entities;
 using System.Collections;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using HtmlAgilityPack;
 using Newtonsoft.Json;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using ExchangeRateEntities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 
 namespace ETRIMP_BusinessLogic
 {

@@ -1,5 +1,5 @@
 using Business.DataDeclaration;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using DetailEntities.SC;
 using DetailEntities.WM;
 using Entities;
@@ -16,17 +16,17 @@ using System.Web;
 using HtmlAgilityPack;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using ETRIMP_BusinessLogic.ProcessingBusiness;
 using ETRIMP_BusinessLogic.BllJsonBusiness;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Xml.XPath;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System.Xml.Serialization;
 using DataAccess_SystemInfo;
 using System.Net.Mime;
 using ETRIMP_Common.ImportConfig;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Aliyun.OSS;
 using Cryp_Ctl;
 

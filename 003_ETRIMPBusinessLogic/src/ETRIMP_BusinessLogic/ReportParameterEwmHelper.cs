@@ -10,7 +10,7 @@ using System.Data;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Drawing.Imaging;
 using System.Drawing;
-using PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using ZXing;
 using ZXing.Common;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using PlatFormEntities;
-using PlatFormEntities.SystemInfoEntities;
+using Entities.PlatFormEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using DataAccess_SystemInfo;
 using System.Data;
 using System.Collections;

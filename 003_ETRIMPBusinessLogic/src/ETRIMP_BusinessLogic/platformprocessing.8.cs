@@ -6,7 +6,7 @@ using EvmeBex;
 using Entities;
 using System.Runtime.CompilerServices;
 using System.Data;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using MatchingDocuments;
 using DetailEntities;
 namespace ETRIMP_BusinessLogic

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 
 using EvmeBex;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 

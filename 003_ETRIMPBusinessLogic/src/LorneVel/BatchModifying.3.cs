@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using EvmeBex;
 using LorneVel.Log;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using System.Reflection;
 using System.Collections;
@@ -52,7 +52,7 @@ namespace LorneVel
                 }
                 #region
 
-                if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.XN_H2000)
+                if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.XN_H2000)
                 {
                     switch (entityname)
                     {
@@ -113,7 +113,7 @@ namespace LorneVel
 
                 }
 
-                if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.XN_H2010)
+                if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.XN_H2010)
                 {
                     switch (entityname)
                     {

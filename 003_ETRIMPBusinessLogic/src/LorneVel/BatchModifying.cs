@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities;
 using Entities;
 using EvmeBex;

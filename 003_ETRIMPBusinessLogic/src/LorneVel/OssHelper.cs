@@ -3,9 +3,9 @@ using System.Linq;
 using System.Text;
 using Aliyun.OpenServices.OpenStorageService;
 using System.IO;
-using BELMETRA_InterfaceClassLibraryLogic;
-using BELMETRA_Common;
-using PlatFormEntities.SystemInfoEntities;
+using ETRIMP_InterfaceClassLibraryLogic;
+using ETRIMP_Common;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 
 namespace LorneVel
 {
@@ -17,14 +17,14 @@ namespace LorneVel
     {
         private static Aliyun.OpenServices.OpenStorageService.OssClient ossClient = null;
         System.Net.WebProxy proxy;
-        private BELMETRA_InterfaceClassLibraryLogic.InterfaceClassLibrary _InterfaceClassLibrary;
+        private ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary _InterfaceClassLibrary;
         private static readonly Uri endPoint = new Uri("http://oss-cn-shanghai.aliyuncs.com/");
         /// <summary>
         /// 构造函数
         /// </summary>
         public OssHelper()
         {
-            _InterfaceClassLibrary = new BELMETRA_InterfaceClassLibraryLogic.InterfaceClassLibrary();
+            _InterfaceClassLibrary = new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary();
             {
                 System.Net.IWebProxy iproxy = System.Net.WebRequest.DefaultWebProxy;
                 // Reads the non-public WebProxy property of the default proxy by reflection. If

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using MatchingDocuments;
 using EvmeBex;
 using DetailEntities.WM;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace LorneVel
 {

@@ -3,7 +3,7 @@ using EvmeBex;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Microsoft.Win32;
 using System.IO;
 

@@ -17,7 +17,8 @@ namespace ETRIMP_Common
             /// <summary>
             /// 错误单证ID临时表
             /// </summary>
-            FpErrorData
+            FpErrorData,
+            SubTotalTemp
         }
 
         /// <summary>
@@ -48,7 +49,54 @@ namespace ETRIMP_Common
             /// <summary>
             /// 远程监控员模式
             /// </summary>
-            DLClient = 4
+            DLClient = 4,
+            AppLogin,
+            OnlineLogin,
+            OfflineLogin,
+            RestoreData,
+            登录成功,
+            用户离线登陆状态,
+            Cloud,
+            ModeLogin,
+            未登录,
+            Successfully,
+            Servernet,
+            _ONLINE,
+            LocalLogin,
+            ServerLogin,
+            DatabaseInformationErrorLogin,
+            组织模式,
+            Logined,
+            LOGIN_ON_USER,
+            Online,
+            TempLogin,
+            Running,
+            已注销,
+            Obtained,
+            BaseLoad,
+            Default,
+            Upgraded,
+            Register,
+            Authentication,
+            Single,
+            Multiple,
+            Offline,
+            Connected,
+            SeverConnected,
+            网络连接异常,
+            Sys_Operator,
+            申报单位登录,
+            Standard,
+            Local,
+            BackStage,
+            Login,
+            Continue,
+            AgentUser,
+            WAN,
+            LAN,
+            Manual,
+            Statistician,
+            Agent
         }
 
         /// <summary>
@@ -61,7 +109,18 @@ namespace ETRIMP_Common
             MDT = 1,
             MTS = 2,
             DZ = 3,
-            WZF = 4
+            WZF = 4,
+            YZQFK,
+            出口退单,
+            对照单,
+            TSFK,
+            DZFK,
+            WZFTSFK,
+            BussinessInfomation,
+            RYCHZQ,
+            放行指令,
+            示范风格,
+            松花江码头
         }
 
         #region 易企申报扩展判断属性
@@ -94,7 +153,11 @@ namespace ETRIMP_Common
             [Description("出口卷烟免税核销申报")]
             JYHX = 6,
             [Description("准予免税购进出口卷烟证明申请")]
-            ZYJY = 7
+            ZYJY = 7,
+            All,
+            Declare,
+            Payment,
+            Refund
         }
         /// <summary>
         /// 业务类型编码
@@ -228,7 +291,37 @@ namespace ETRIMP_Common
             RZFP = 9,
             DBTS_SB = 10,
             WZFZSSB = 11,
-            ZGRD = 12
+            ZGRD = 12,
+            出口,
+            进出口,
+            DLYB,
+            消费税申报,
+            文化事业建设费申报,
+            小规模申报,
+            文化小规模申报,
+            申报表表头信息,
+            增值税一般纳税人申报,
+            _0,
+            _1,
+            _10,
+            YcsbYwlx0,
+            YcsbYwlx10,
+            YcsbYwlx1,
+            附加税,
+            增值税包采,
+            车船税包采,
+            附加税包采,
+            AfterApprovalApply,
+            YcsbOnline,
+            YcsbSWRS,
+            YcsbTaxpayer,
+            YcsbWXNSR,
+            YcsbSWRWZXNSR,
+            YCSB001,
+            特色优惠,
+            抵免优惠,
+            文体费特色,
+            DZZSSB_UP
         }
         #endregion
 
@@ -252,8 +345,25 @@ namespace ETRIMP_Common
             代理进口货物证明申请,
             出口备案撤回, //9
             出口备案,
-            出口备案变更
-
+            出口备案变更,
+            YCSB003_Concentrate_Data,
+            YCSB007_baggage_Info,
+            YCSB004_Post_Detail_Info,
+            YCSB001_General_Toward_Info,
+            YCSB002_Anti_Dumping_Info,
+            YCSB009_maintain_Info,
+            YCSB006_Ecommerce_Info,
+            SBB,
+            JMSBB,
+            ZHSBB,
+            TZWFSBB,
+            ZJSBB,
+            QLRSBB,
+            EXP,
+            COM,
+            JK,
+            SMJCBG,
+            FLZLMX
         }
 
         public enum SysinfoKzlx
@@ -262,7 +372,14 @@ namespace ETRIMP_Common
             /// This is the only member, at 0, so a default-initialised value of this type equals
             /// it.
             /// </summary>
-            YBRZXGMNSRRD = 0
+            YBRZXGMNSRRD = 0,
+            一般,
+            一进一出,
+            DetailControlParam,
+            Number0,
+            不控制,
+            储运管委会,
+            申报子表
         }
 
         public enum SbType
@@ -324,7 +441,109 @@ namespace ETRIMP_Common
 
             DBTS_SB = 53,
             CK2NX = 54,
-            FPWGX = 55
+            FPWGX = 55,
+            电子税务局,
+            SP,
+            Sbsumm_macao,
+            Sbsumm_macao_exp,
+            MDT,
+            wmsb,
+            企业权限代理登陆,
+            大商登录,
+            舟山传统报关模式,
+            补充,
+            简化申报,
+            ZJDISCLOSE,
+            SSZ,
+            SB,
+            qykjj,
+            WM_LW,
+            WM_CJS,
+            BZ_LW,
+            ZGRD_CBZG,
+            ZGRD_CBZGJZ,
+            ZGRD_CBZGJZQDGR,
+            ZGRD_CBZGJZBG,
+            ZGRD_CBDWBG,
+            ZGRD_YCBZGZXQD,
+            ZGRD_YCBZGZX,
+            ZGRD_CBZGQD,
+            ZGRD_YCBZGZXBG,
+            YCSXS_CZ,
+            ZZS_XGM,
+            YHS_NSR,
+            QYS_NSR,
+            QYS,
+            CJS_XZ_YBNSR,
+            CJS_XZ_XGM,
+            QYSDS,
+            YHS,
+            SYFDC,
+            TDZZS,
+            DLSY,
+            ZZS_XGM_NBSB,
+            YCSXS_CZ_NBSB,
+            CJS_NSR_NBSB,
+            CJS_XGM_NBSB,
+            QYS_NBSB,
+            QYS_NSR_NBSB,
+            QYSDS_NBSB,
+            YHS_NSR_NBSB,
+            YHS_NBSB,
+            TDZZS_NBSB,
+            辐射检测报告,
+            卫生,
+            录单,
+            辐射检测,
+            报关,
+            查验,
+            查验处置,
+            录入单,
+            出境,
+            其他类,
+            辐射检测重量,
+            陆运出境快速放行直通车,
+            SH_WQRSB,
+            XXCXSB,
+            WUXXSB,
+            FPHTSJSB,
+            SH_WQRYSB,
+            CustomsStatusReKp,
+            DataPurchaseNotification,
+            BulkCargoSBD,
+            CgdEportQD,
+            CgdEportCxd,
+            UsdDeclare,
+            电子签章,
+            xml,
+            WLSB,
+            WLSP,
+            XDSB,
+            BGSB,
+            QYBA,
+            HXSB,
+            MedicalElectroniRecord,
+            Sb_ZhongXi,
+            FORMAL,
+            FormalReplenishEntry,
+            FormalSuppleBill,
+            Report,
+            LogDoc,
+            Normal,
+            count,
+            HZJC,
+            BAHZJC,
+            ProHZJC,
+            YSB_WMQD,
+            YSB_JH,
+            YSB_WMCK,
+            DGJK,
+            CD_QUD,
+            XT_AI,
+            SB64First,
+            申报全流程,
+            HGJK,
+            金关电子申报
         }
 
         public enum KzlxType
@@ -362,7 +581,16 @@ namespace ETRIMP_Common
             /// This member has no summary, unlike the two before it. Its value of 2 continues the
             /// explicit numbering.
             /// </summary>
-            BGDJHPZ = 2
+            BGDJHPZ = 2,
+            ByAssociationNumber,
+            AssociationNumber,
+            Auto_Continuous,
+            Auto_NoBtlFlag,
+            WMXX_Tb_WmjySjsbd,
+            出口,
+            进口,
+            保税仓,
+            UseWeight
         }
 
         public enum SCSerialNumber
@@ -374,7 +602,11 @@ namespace ETRIMP_Common
             WL = 0,
             RQ = 1,
             FPH = 2,
-            SCH = 3
+            SCH = 3,
+            不拆分,
+            只按申报年月,
+            只按数据序号,
+            申报年月加数据序号
         }
 
         public enum InvoiceDownLoadSource
@@ -387,8 +619,13 @@ namespace ETRIMP_Common
             /// <summary>
             /// 消费发票
             /// </summary>
-            ConsumptionTaxInvoice = 1
-
+            ConsumptionTaxInvoice = 1,
+            电子发票服务平台,
+            国家税务总局密钥服务,
+            FPKJ,
+            WebService,
+            Netinv,
+            ZZS
         }
         /// <summary>
         /// 小图专属die业务处理枚举,需要和zf枚举保持一致
@@ -477,6 +714,21 @@ namespace ETRIMP_Common
             APP2001 = 17,
 
             XTJL2001= 18,
+            QueryDeclare,
+            SignDeclare,
+            AddDeclareWithBgd,
+            AddDeclare,
+            XtaiBgdFirst,
+            SendXtaiBgdData,
+            kjgsqdcx,
+            Msg15,
+            Msg14,
+            Msg13,
+            BGD_XSBLX,
+            系统处理失败_重新申报,
+            系统处理中_重新申报,
+            belvovo_政务平台响应异常,
+            账册变更推送
         }
         /// <summary>
         /// 小图专属die业务处理类型枚举,和Sv中的保持一致
@@ -510,7 +762,16 @@ namespace ETRIMP_Common
             /// <summary>
             /// 加工贸易电子申报数据核对
             /// </summary>
-            Processing = 6
+            Processing = 6,
+            特色类型,
+            wm,
+            TableName,
+            Table,
+            ST,
+            Entity,
+            WMCertification,
+            AllOperate,
+            Export
         }
 
         /// <summary>
@@ -520,7 +781,13 @@ namespace ETRIMP_Common
         {
             SDPD,
             ZDPD_SD,
-            ZDPD_ZD
+            ZDPD_ZD,
+            Default,
+            Manual,
+            Automatic,
+            MTS_ZD,
+            MTS_SBJS,
+            MTS
         }
         /// <summary>
         /// 申报系统的数据源
@@ -535,7 +802,268 @@ namespace ETRIMP_Common
             /// <summary>
             /// 外贸企业
             /// </summary>
-            ForeignTrade
+            ForeignTrade,
+            jsp_Factory,
+            HZ,
+            SHEN_BAO_PAGE,
+            SHEN_BAO_CHECK_PAGE,
+            金二,
+            FTZ,
+            JSION,
+            EDI,
+            SC,
+            AMCOS,
+            WsbDeclare,
+            城市,
+            区县,
+            YB,
+            WithInner,
+            New,
+            DeclareCenter,
+            ZQSB,
+            V3,
+            以企业为单位,
+            嘉兴国际贸易电子口岸版本,
+            Standalone,
+            HT,
+            销售,
+            Test_environment,
+            Product_environment,
+            NewRule,
+            StandardRule,
+            Belt,
+            GDBA,
+            NOT_COMPANY_VERSION,
+            Sea,
+            Land,
+            场地维护票据核销监管,
+            Ccc,
+            JG,
+            PlatformCore,
+            WangLuo,
+            DeclareSwjg,
+            AppDeclare,
+            单机版,
+            GeneralTrade,
+            SX,
+            etax,
+            Report_Version,
+            MailDeclaration,
+            Dec,
+            单一窗口,
+            MT,
+            OnlineDeclare,
+            SW,
+            称重,
+            保税,
+            ELKPRT,
+            H2010,
+            电子口岸,
+            AICustoms,
+            DDIT,
+            用户,
+            BBD_V,
+            CustomsOffice,
+            CIQ2000MODE,
+            NWLD,
+            SingleWindow,
+            网运版,
+            SuHangSystemVersion,
+            在线申报,
+            纳税大厅申报,
+            Sc,
+            Wms,
+            生产企业,
+            外贸企业,
+            TZ,
+            ZHGGHY,
+            FROOM,
+            Nspecial,
+            WM,
+            淘帐,
+            江海关申报,
+            DeclareSystemType_TAX,
+            HN,
+            BJ,
+            CustomsDeclaration,
+            MatchingDocumentDeclaration,
+            NewSystem,
+            报关,
+            普通报关,
+            委托企业版,
+            RUNSystem,
+            TB_CXSJSBSystem,
+            Portal,
+            保税系统,
+            YSSB,
+            Spec2012,
+            JGSB,
+            GDSB,
+            ForPaper,
+            起征点监控版,
+            Company_Jituan_WMS,
+            GSTVersion,
+            SBMigration,
+            Standard,
+            test,
+            CXXZQGC,
+            WJHYSP,
+            ContractType,
+            Manufacture,
+            Foreignttrade,
+            SimpleSystem,
+            BJTB,
+            SHZY,
+            Inside,
+            Outside,
+            JDCN,
+            SCBSSystem,
+            YJCB,
+            GoodsBase,
+            出口申报版,
+            跨关切换版,
+            Online,
+            PC,
+            IMPORTER,
+            CK,
+            YCSB,
+            BD,
+            WebPlat,
+            LeasingVersion,
+            ProxyVersion,
+            中通,
+            FPTJ,
+            外贸商品版,
+            单一窗口增值税,
+            Ninety,
+            Default,
+            Site,
+            Production,
+            KjPax,
+            MergeSubstation,
+            上海版,
+            StandAlone,
+            GUANGZHOUGUANQU,
+            Basic_TALVILIO,
+            BelongToJJSimpleDeclareVersion,
+            BelongToAccountVersion,
+            ZYBG,
+            YZBG,
+            电子审批,
+            CEP,
+            E7,
+            QP,
+            ZJ,
+            Export,
+            Domestic,
+            Custom,
+            FormalSB,
+            GJXWZ,
+            Simplified,
+            CaiLiaoIsMaterials,
+            ZuZhiPoto,
+            ETCIP,
+            ETCCH,
+            SBT,
+            ZZ,
+            E2000,
+            个税,
+            OldSystem,
+            UpdateDeclareFormat,
+            OneSystem,
+            JYJK,
+            DataConverter,
+            DataLogger,
+            税,
+            NewAS,
+            ELE,
+            Import,
+            Zz,
+            DF,
+            CommbinedEx,
+            CN,
+            Cd,
+            DZKW,
+            居民企业年报,
+            PostStatisticsAndAudit,
+            NoDefine,
+            ElectronicsSystemVersion,
+            Qdlz,
+            TfsFormsOn,
+            ExportDeclare,
+            shangbao,
+            出口企业申报系统,
+            ETRIMP_TS,
+            ETRIMP,
+            PublicVersion,
+            DelegateDeclare,
+            zhgcydzyz,
+            QuarterDeclare,
+            工地版04,
+            SBold,
+            ExternalTradeDeclare,
+            Note,
+            HighSpeedRail,
+            Local,
+            MatchingDeclaration,
+            ProcessingImportedMaterials,
+            SelfSBSystem,
+            业务现场版,
+            ForeignTradeNoProductSystem,
+            SelfLoadingSystem,
+            Product,
+            Foreign,
+            G_KS,
+            YcSum,
+            HZJKT,
+            Plane,
+            外网版,
+            CD,
+            BondedDeclare,
+            DJ,
+            GoodsAndArticle,
+            独立版,
+            EntPersion,
+            Consignor,
+            HBBaoBiao,
+            社保五费分平台,
+            国地税,
+            BeiaSB,
+            SB2003,
+            提交申报,
+            批量申报,
+            XN_H2000,
+            XN_H2010,
+            商品金额申报,
+            商品价值申报,
+            自用物资申报,
+            zycksbsystem,
+            BITStudy,
+            BITReality,
+            STand2017,
+            NoT24,
+            Independent_sB,
+            Old,
+            I,
+            CJ,
+            ZS,
+            容缺系统,
+            DECLARE_CITY,
+            CIQ_SystemType,
+            DTG,
+            SZ,
+            PT,
+            Ems,
+            JD,
+            ShippingSpace,
+            AM,
+            ZLPT,
+            ShenZhen,
+            V2020,
+            NewWindow,
+            OldWindow,
+            HadAccount,
+            BusinessSurtax
         }
 
         public enum EnterpriseExportType
@@ -548,21 +1076,95 @@ namespace ETRIMP_Common
             ProduceAgency = 1,
             ProduceAgencyDelegation = 2,
             ForeignTradeAutotrophy = 3,
-            ForeignTradeAgency = 4
+            ForeignTradeAgency = 4,
+            meldavo,
+            日照,
+            UsePDF文件导出,
+            A_INFORMATION_TECHNOLOGY_CO_LTD_EXPORT,
+            A_TECHNOLOGY_CO_LTD_EXPORT,
+            M32li,
+            DBTS,
+            All,
+            正常企业,
+            difang,
+            online,
+            ExportSC,
+            ExportWM,
+            ExportWMDL,
+            申报简单,
+            GeneralEnterprise,
+            FavoredEnterprise,
+            CommissionedExport,
+            GMPandCPPorECP,
+            ExportorAgentSBLR,
+            ExportorPickedupGoods,
+            ExportorAutoYield,
+            ForeignTradeEnterpriseOne,
+            PromotionSystem,
+            GXYSystem,
+            Default,
+            gryk,
+            YNBHFC,
+            SC,
+            PRODUCE_AUTOTROPHY,
+            PRODUCE_AGENCY,
+            UNKNOW,
+            FOREIGNTRADE_AUTOTROPHY,
+            FOREIGNTRADE_AGENCY,
+            Title,
+            Normal,
+            Autotrophy,
+            ForeignTrade,
+            进料加工,
+            自营转口,
+            专为出口,
+            内销转加工,
+            国贸,
+            ManHuaSB,
+            HaixinSB,
+            单证无账册,
+            单证有账册,
+            QUARATOR,
+            PRINOLIX,
+            ZENLETOR,
+            Cross_bonded_sea,
+            Cross_bonded_terrestrial,
+            Ordinarily_sea,
+            garladex,
+            海珠
         }
 
         public enum ExchangeRateType
         {
             HgRateDay = 0,
             LjdateRateDay = 1,
-            FocusDay = 2
+            FocusDay = 2,
+            XX,
+            LL,
+            ZX,
+            原币报关时实时折算,
+            MODE_EXCH,
+            MODE_CAP,
+            Sina,
+            QuanQuan,
+            Custom,
+            BID,
+            OA,
+            MIDDLE,
+            CBC,
+            CBC2,
+            DEF
         }
 
         public enum EmailType
         {
             PRO_KPTZS = 0,
             A_KPTZS = 1,
-            WZF_DBTS = 2
+            WZF_DBTS = 2,
+            进口随附单据通知,
+            RZGLEmail,
+            WZFEmail,
+            Normal
         }
 
         /// <summary>
@@ -583,7 +1185,14 @@ namespace ETRIMP_Common
             /// <summary>
             /// 审核状态异常流程信息
             /// </summary>
-            SHZTYYLCXX = 2
+            SHZTYYLCXX = 2,
+            YcsblshInfoshztshyy,
+            BySBPCH,
+            UpdateAll,
+            在线申报,
+            OnlineSB,
+            UPDATE_ZJ,
+            UPDATE_CIR_CODE
         }
         /// <summary>
         /// 申报方式 或者数据的流向
@@ -594,7 +1203,48 @@ namespace ETRIMP_Common
             /// Local is 0 and is also the default value of this type.
             /// </summary>
             Local,
-            Online
+            Online,
+            Way_2,
+            掌上通,
+            Turkey,
+            在线申报,
+            InputMatchingDocuments,
+            FromPort,
+            国际贸易,
+            WebBrowser,
+            DirectXmh,
+            DirectCopNo,
+            Auto,
+            BeiAn,
+            系统在线版,
+            EntOrSingle,
+            线上申报,
+            BadzmlWay,
+            Wsdl,
+            国检,
+            单证申报,
+            Single,
+            电子报关,
+            Offline,
+            EncryCert,
+            WebApi,
+            YWShipping,
+            SingleWindow,
+            Singlecode,
+            Agent,
+            Enterprise,
+            广州南沙保税申报,
+            TwoWay,
+            Manual,
+            FiddlerReport,
+            Self_Print,
+            Cloud,
+            Client,
+            SinglePackage,
+            IAA,
+            国际贸易单一窗口,
+            商检,
+            Web
         }
         public enum XtVersionType
         { 
@@ -606,7 +1256,9 @@ namespace ETRIMP_Common
              A,
              PLUS,
              PRO,
-             NULL
+             NULL,
+            备案专用版,
+            标准版
         }
         public enum UserRights
         {
@@ -620,7 +1272,40 @@ namespace ETRIMP_Common
             xttsAVersion,
             xttsWZFVersion,
             xttsAENHVersion,
-            xttsWZFENHVersion
+            xttsWZFENHVersion,
+            Admin,
+            外部管理人员,
+            开发小组,
+            普通管理人员,
+            检验检疫机构登录,
+            公司版,
+            Agency,
+            SuperAdministrators,
+            Administrators,
+            SuperAdmin,
+            Administrator,
+            SuperAdministrator,
+            十分类加核销用户,
+            三分类加核销用户,
+            核销用户,
+            查询全部,
+            Company,
+            zhdyw,
+            Quality,
+            Declare,
+            Chief,
+            Stower,
+            S_User,
+            Client,
+            User,
+            HYZX,
+            YT,
+            CJ,
+            Guest,
+            DepartmentLeader,
+            insp_agency,
+            Dispatcher,
+            海关端
         }
 
 
@@ -641,7 +1326,16 @@ namespace ETRIMP_Common
             /// <summary>
             /// LS has no summary. Its value of 2 follows ZS = 0 and SY = 1.
             /// </summary>
-            LS = 2
+            LS = 2,
+            Zero,
+            不限,
+            SuperRoleNumber,
+            No,
+            None,
+            zero,
+            不限制,
+            Formal,
+            OnlyView
         }
 
         /// <summary>
@@ -656,7 +1350,10 @@ namespace ETRIMP_Common
             /// <summary>
             /// 小图退税
             /// </summary>
-            小图退税 = 1
+            小图退税 = 1,
+            UserID,
+            国税,
+            YXTSMain
         }
         /// <summary>
         /// 返回状态码
@@ -675,7 +1372,23 @@ namespace ETRIMP_Common
             接口操作异常 = 300,
             接口异常 = 400,
             失败 = 0,
-            
+            Success,
+            FailCode,
+            DownloadFail,
+            Error,
+            Normal,
+            调用云接口失败,
+            退单反馈XML文件解析失败,
+            Failure,
+            Fail,
+            SUCCESS,
+            FAILURE,
+            SEND_ERROR,
+            KQ_FK,
+            ERROR,
+            DLData_ALLExist,
+            FPData_NotExist,
+            Failed
         }
 
         /// <summary>
@@ -741,7 +1454,9 @@ namespace ETRIMP_Common
             ZSINDEX6 = 7,
             ZSINDEX7 = 8,
             ZSINDEX8 = 9,
-            ZSINDEXJMFK = 10
+            ZSINDEXJMFK = 10,
+            FileFK,
+            PPLXTYXG
         }
 
         public enum FeedBackLXType
@@ -767,7 +1482,9 @@ namespace ETRIMP_Common
             FKLXGSCU = 5,
             FKDRSB = 6,
             WFKXX = 7, //无反馈信息
-            BZC = 8
+            BZC = 8,
+            ERROR_NONE,
+            ERROR_XML_DATA
         }
         #endregion
         #region 出口备案接口相关枚举
@@ -781,7 +1498,9 @@ namespace ETRIMP_Common
             /// The values are explicit, with DEL at 0.
             /// </summary>
             DEL = 0,
-            ZR2ZS = 1
+            ZR2ZS = 1,
+            FromZr,
+            Delete
         }
 
         /// <summary>
@@ -793,7 +1512,17 @@ namespace ETRIMP_Common
             /// There are no explicit values, so ZS is 0 and ZR is 1.
             /// </summary>
             ZS,
-            ZR
+            ZR,
+            GetRiskInfo,
+            GetHtml,
+            Gn,
+            责任,
+            落实,
+            WEST,
+            EAST,
+            GHS,
+            非GHS,
+            Normal
         }
 
         /// <summary>
@@ -841,6 +1570,15 @@ namespace ETRIMP_Common
             /// 表单编号缩写：J；对应SBpEnum 中枚举,外贸委托代办退税
             /// </summary>
             WTDB,
+            ZGSJ_CB,
+            CB_JZ,
+            CBZGJZ_QD,
+            CBZGJZ_BG,
+            CBDW_BG,
+            YCB_ZX_QD,
+            YCB_ZX,
+            CBZG_QD,
+            YCB_ZX_BG
         }
         #endregion
         #region 功能演示类型(SimVideoEnum)
@@ -861,8 +1599,161 @@ namespace ETRIMP_Common
             /// <summary>
             /// 正探正常
             /// </summary>
-            ZTZO
+            ZTZO,
+            无,
+            Version1,
+            Version2,
+            version1,
+            version2,
+            变换0,
+            V1,
+            V2,
+            Simple,
+            Hard,
+            None,
+            V0,
+            WM,
+            TWM,
+            b2库,
+            zhengchang,
+            ZheJiang_Three,
+            _0008,
+            _0101,
+            苏州
         }
         #endregion
+
+        public enum AECommonInfo
+        {
+            ExecuteScalarSuccess
+        }
+
+        public enum DownLoadBackupFile
+        {
+            BackUpList
+        }
+
+        public enum TheAreaCode
+        {
+            HAIKOU,
+            LINGAO
+        }
+
+        public enum YcssExcelType
+        {
+            Excel
+        }
+
+        public enum Area
+        {
+            XSUpLoadZQ
+        }
+
+        public enum YZQFeedBackFlag
+        {
+            Success,
+            Failed
+        }
+
+        public enum UploadEnum
+        {
+            changluSp,
+            MDTQuery
+        }
+
+        public enum MessageType
+        {
+            Error
+        }
+
+        public enum CertificationType
+        {
+            ProcessingOfMaterialsExemptionCertificate,
+            DelegateExportCertificate,
+            EntrustExportCertificate,
+            ExportGoodsToDomesticSalesCertificate,
+            ReturnShipmentBackTaxesCertificate,
+            ProcessingOfMaterialsExemptionCertificateToWriteOff,
+            DeclarationOfTaxExemptionForExportCigarettes,
+            DutyFreePurchaseCigarettes,
+            WTCK,
+            JYHX,
+            ZYJY,
+            LLLJFWMYMSQ,
+            WMQYJL,
+            KJDL,
+            TGBS
+        }
+
+        public enum AddOrModify
+        {
+            Add,
+            Modify,
+            Browse
+        }
+
+        public enum OperatingStatus
+        {
+            Save
+        }
+
+        public enum RPSaveStatus
+        {
+            未保存
+        }
+
+        public enum XTHPStatus
+        {
+            未盘点
+        }
+
+        public enum GhsResultCommonEnum
+        {
+            Error,
+            Data
+        }
+
+        public enum SystemNodeName
+        {
+            LoginStatus
+        }
+
+        public enum TaskType
+        {
+            Task_Receive,
+            Task_Send
+        }
+
+        public enum CaSignBillLevel
+        {
+            单证企业账页一致标记
+        }
+
+        public enum XtImpOrExp
+        {
+            进口,
+            出口
+        }
+
+        public enum JkbwType
+        {
+            wmsb
+        }
+
+        public enum InterfaceSendType
+        {
+            Risk_Platform
+        }
+
+        public enum DateFormat
+        {
+            YearAndMonthFormat
+        }
+
+        public enum CreateEle
+        {
+            BeginDate,
+            EndDate
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using System.Data;
-using ETRIMP_Entities;
 using System.Windows;
 using System.IO;
 using ICSharpCode.SharpZipLib;

@@ -1,4 +1,3 @@
-using ETRIMP_Common.Tolerant;
 using System;
 using System.Data;
 using System.Management;
@@ -79,6 +78,21 @@ namespace ETRIMP_Common
 
         [DllImport("kernel32")]
         public static extern void GlobalMemoryStatus(ref MEMORY_INFO meminfo);
+
+        /// <summary>
+        /// Field order and uint sizes must match the native layout that GlobalMemoryStatus writes.
+        /// </summary>
+        public struct MEMORY_INFO
+        {
+            public uint dwLength;
+            public uint dwMemoryLoad;
+            public uint dwTotalPhys;
+            public uint dwAvailPhys;
+            public uint dwTotalPageFile;
+            public uint dwAvailPageFile;
+            public uint dwTotalVirtual;
+            public uint dwAvailVirtual;
+        }
 
         #region 類型轉換
 

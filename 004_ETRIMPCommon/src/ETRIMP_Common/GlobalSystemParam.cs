@@ -1023,6 +1023,292 @@ namespace ETRIMP_Common
         public static int GhsQueryRemainCount = 0;
 
         public static bool IsHaveEnhancePermission = false;
-        
+
+        #region 调用方使用的参数
+
+        public static string NsrdjNo = string.Empty;
+        public static string skpShxy_no = string.Empty;
+        public static string skpPwd = string.Empty;
+        public static string ShxyNo = string.Empty;
+        public static string USER_NSRSBH = string.Empty;
+        public static string Token = string.Empty;
+        public static string CurrentLoginCode = string.Empty;
+        public static string TheLoginName = string.Empty;
+        public static string DownBGDUserID = string.Empty;
+        public static string SharePath = string.Empty;
+        public static bool IsUseSharePath = false;
+        public static string IP = string.Empty;
+        public static string PortNumber = string.Empty;
+        public static string CPAPortNumber = string.Empty;
+        public static string CPAPortNumberTest = string.Empty;
+        public static string LocalCustomID = string.Empty;
+        public static string urm_declaretype = string.Empty;
+        public static string CurrentVersion = string.Empty;
+        public static string[] ServiceParam;
+        public static DataSet SysinfDs;
+        public static int MxBgd_ShsthFlag = 0;
+
+        public static bool CAGJCompanyUsing = false;
+        public static bool ExistYcsbMessage = false;
+        public static bool IsAIStart = false;
+        public static bool IsManageProject = false;
+        public static bool IsBeldatecVersion = false;
+        public static bool IsAutoCheck = false;
+        public static bool isY = false;
+        public static bool backupToDatabaseFLT = false;
+        public static bool IsXTTSAI = false;
+        public static bool IsRateManager = false;
+        public static bool IsNeedTaxNoCheck = false;
+        public static bool IsCloudVersion = false;
+        public static bool IsAutoUpload = false;
+        public static bool ISHzcSb = false;
+        public static bool AgentOpenFunciion = false;
+        public static Visibility InvoiceMatchVisibility { get; set; } = Visibility.Collapsed;
+
+        /// <summary>
+        /// 异常日志文件名
+        /// </summary>
+        public const string ExceptionLogFile = "IETRIMPExceptionLog.txt";
+
+        /// <summary>
+        /// 选项配置文件
+        /// </summary>
+        public static string OptionXmlFileName
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory + "Option.xml"; }
+        }
+
+        public static string SetupDirectory
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        public static string StorTempFilePath
+        {
+            get { return Path.GetTempPath(); }
+        }
+
+        public static string SystemDiskLocalPath
+        {
+            get { return Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)); }
+        }
+
+        public static string YcsbError = string.Empty;
+        public static string YcsbNoMoreServer = string.Empty;
+        public static string YcsbServerErr = string.Empty;
+        public static string YcsbMessage = string.Empty;
+        public static string YcsbNetMessage = string.Empty;
+        public static string ErrorMsgE24 = string.Empty;
+        public static string Actualnumberofexport = string.Empty;
+        public static string pgSaveSubmitText = string.Empty;
+        public static string Look = string.Empty;
+        public static string STR_ExportSucceed = string.Empty;
+        public static string ExportColumnSelectionTipContent = string.Empty;
+        public static string ExportOutOfMemoryException = typeof(OutOfMemoryException).Name;
+        public static string FileExportWriteLogStr = string.Empty;
+        public static string commonDateTimeFormat = "yyyyMMddHHmmss";
+        public static string ImportXml = string.Empty;
+        public static string ReadInFeedbackFileName = string.Empty;
+        public static string ConfigForMonitoring = string.Empty;
+        public static string ConfigOverdueMonitoring = string.Empty;
+        public static string DeclareMode_New = string.Empty;
+        public static string DataCollecetBase = string.Empty;
+        public static string STR_DCY_STATE = string.Empty;
+        public static string Null = "NULL";
+        public static string OperateOr = ",";
+
+        public static string LoginHttp = string.Empty;
+        public static string YCSBQSearchHttp = string.Empty;
+        public static string LoginYCSBDataPageHttpHead = string.Empty;
+        public static string DownBGDUrl = string.Empty;
+        public static string GDPrintUrl = string.Empty;
+        public static string GDPrintServer = string.Empty;
+        public static string SdEeportDownFlowStrURL = string.Empty;
+        public static string ShouyingDeclare_CommonPageDownLoadSite = string.Empty;
+
+        public const string SOAP_URL = "SOAP_URL";
+        public const string SOAP_PARAM = "SOAP_PARAM";
+        public const string SOAP_SERVICE_PARAM_INTERFACECODE = "interfaceCode";
+        public const string SOAP_SERVICE_PARAM_OPERATIONCODE = "operationCode";
+        public const string SOAP_SERVICE_PARAM_ISREFRESHMENU = "isRefreshMenu";
+        public const string SOAP_SERVICE_PARAM_TICKET = "ticket";
+
+        public static string DEFAULT_USEBM = string.Empty;
+        public static string DEFAULT_USEAREACODE = string.Empty;
+        public static string DEFAULT_USEYEAR = DateTime.Now.Year.ToString();
+        public static string DM_THSJLX_CONTENT_NDST = string.Empty;
+        public static string DM_THSJLX_CODE_YEAR = string.Empty;
+        public static string DM_SBFL_CONTENT_PUBDYDW = string.Empty;
+        public static string DM_SBFL_CODE_PUBSB = string.Empty;
+        public static Dictionary<string, string> DB_VALUE_LIST = new Dictionary<string, string>();
+
+        #region 明细采集表名及字段名
+        public const string NAME_ExportDetailDeclaration = "Export_Detail_Declaration";
+        public const string NAME_ExportDetail = "export_detail";
+        public const string NAME_ExportDeclaration = "export_declaration";
+        public const string NAME_DpcodeInfo = "dpcode_info";
+        public const string NAME_CmcodeInfoMonths = "cmcode_info_months";
+        public const string NAME_CmcodeLmits = "cmcode_limits";
+        public const string COLUMN_NAME__DETAIL_ID = "detail_id";
+        public const string COLUMN_NAME__DATETIME = "datetime";
+        public const string COLUMN_NAME__IS_DELETE = "is_delete";
+        public const string FIELD_NAME__QTY_PERCENT = "qty_percent";
+        public const string FIELD_NAME__E_QTY_PERCENT = "e_qty_percent";
+        public const string field_is_qty_change = "is_qty_change";
+        public const string field_is_change = "is_change";
+        public const string FIELD_NAME_e_code_ts = "e_code_ts";
+        public const string FIELD_NAME_e_g_no = "e_g_no";
+        public const string FIELD_NAME_e_dclqty = "e_dclqty";
+        public const string FIELD_NAME_e_de_qty = "e_de_qty";
+        public const string FIELD_NAME_e_gqty = "e_gqty";
+        public const string FIELD_NAME_e_cmcode_edi = "e_cmcode_edi";
+        public const string FIELD_NAME_e_qty = "e_qty";
+        public const string FIELD_NAME_e_cmcode = "e_cmcode";
+        public const string FIELD_NAME_e_sb_cmcode = "e_sb_cmcode";
+        public const string FIELD_NAME_e_boxqty = "e_boxqty";
+        public const string FIELD_NAME_e_jzqty = "e_jzqty";
+        public const string FIELD_NAME_e_sumqty = "e_sumqty";
+        public const string FIELD_NAME_e_qty_percent = "e_qty_percent";
+        public const string FIELD_NAME_ljdate = "ljdate";
+        public const string FIELD_NAME_c_seqid = "c_seqid";
+        #endregion
+
+        /// <summary>
+        /// 删除数据的表类型
+        /// </summary>
+        public enum DelEntryType
+        {
+            HWCKSB,
+            CYSM,
+            CKSB,
+            BNSH,
+            CJSB,
+            CKBA,
+            HDQK,
+            HWCKBA,
+            JLJG,
+            NSB,
+            QKSM,
+            SHYDFK,
+            SHYD_FK,
+            TSHZ,
+            TSZL
+        }
+
+        public enum BaseType
+        {
+            GoodsDetail_Base,
+            TSHZ_Base,
+            TSHZ_FB
+        }
+
+        public enum PlateFormEnum
+        {
+            RENLEBEX
+        }
+
+        public static PlateFormEnum PlateForm = PlateFormEnum.RENLEBEX;
+
+        /// <summary>
+        /// 查询框提示
+        /// </summary>
+        public static class SearchUI
+        {
+            public static string Qksm = string.Empty;
+        }
+
+        public static class VersionFileName
+        {
+            public static string CO_FILE_NAME = string.Empty;
+        }
+
+        public class CheckParam
+        {
+            public int BeginYear { get; set; }
+            public int BeginMonth { get; set; }
+            public int CurrentSelectedItemYear { get; set; }
+            public int CurrentSelectedItemMonth { get; set; }
+        }
+
+        public static CheckParam CheckParamInstance = new CheckParam();
+
+        public class RCtaxDeal
+        {
+            public DataTable Resource_Table_DataControlDataSet_recaclulate_droplisttype { get; set; }
+        }
+
+        /// <summary>
+        /// Null until the risk-control data is loaded; readers check for null.
+        /// </summary>
+        public static RCtaxDeal RCtaxDealData;
+
+        public class RiskControlSetting
+        {
+            public bool RiskControlFlt { get; set; }
+        }
+
+        public static RiskControlSetting setting = new RiskControlSetting();
+
+        public class SysCfg
+        {
+            public string BackCloudDataTimes { get; set; }
+        }
+
+        public static SysCfg SysCfgInfo = new SysCfg();
+
+        public class FeedbackRecord
+        {
+            public string djxh { get; set; } = string.Empty;
+            public string sbbh { get; set; } = string.Empty;
+        }
+
+        public static FeedbackRecord CurRecord = new FeedbackRecord();
+
+        public class DeptInfo
+        {
+            public string sname { get; set; } = string.Empty;
+        }
+
+        public class MachineInfo
+        {
+            public DeptInfo deptinfo { get; set; } = new DeptInfo();
+        }
+
+        public static MachineInfo LocalMachineInfo = new MachineInfo();
+
+        public class SysVersionInfo
+        {
+            public string SysInfo { get; set; }
+        }
+
+        /// <summary>
+        /// Null until the version information is loaded; readers check for null.
+        /// </summary>
+        public static SysVersionInfo SysInformation;
+
+        public class UserInfo
+        {
+            public string Userzh { get; set; }
+        }
+
+        /// <summary>
+        /// 当前登录用户的账号
+        /// </summary>
+        public static UserInfo GetUserInfo()
+        {
+            return new UserInfo() { Userzh = LoginUser == null ? string.Empty : LoginUser.User_LogName };
+        }
+
+        /// <summary>
+        /// 是否隐藏单证备案(DBTS)功能
+        /// </summary>
+        public static bool IsDBTSHidden()
+        {
+            return false;
+        }
+
+        public static System.ServiceModel.Channels.Binding ConnectServicesBindingMethod = new System.ServiceModel.NetTcpBinding();
+
+        #endregion
     }
 }

@@ -1,6 +1,6 @@
 namespace ETRIMP_Common
 {
-    using Entities.PlatFormEntities.SystemInfoEntities;
+    using static Entities.PlatFormEntities.SystemInfoEntities;
     using System.Collections.Generic;
     using System.Data;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-namespace GalleVio
+namespace ETRIMP_Common
 {
     /// <summary>
     /// Builds a WHERE-clause body from list-box texts shaped like "Caption op value". Each caption

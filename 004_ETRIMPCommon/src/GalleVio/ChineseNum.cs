@@ -1,7 +1,6 @@
 using System;
-using GalleVio;
 
-namespace GalleVio
+namespace ETRIMP_Common
 {
 	/// <summary>
 	/// 中文数字转换类

@@ -4,13 +4,12 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using BELMETRA_Entity.DBEntity;
 using System.Web.Script.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 
-namespace GalleVio
+namespace ETRIMP_Common
 {
     public static partial class CommonFunctions
     {

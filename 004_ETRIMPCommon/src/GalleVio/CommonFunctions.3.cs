@@ -16,24 +16,13 @@ using System.Net.NetworkInformation;
 using System.IO;
 using System.Windows.Forms;
 
-namespace GalleVio
+namespace ETRIMP_Common
 {
     /// <summary>
     /// 通用公共方法类
     /// </summary>
     public static partial class CommonFunctions
     {
-        #region DLLImport
-        /// <summary>
-        /// 系统api，获取网络连接状态
-        /// </summary>
-        /// <param name="id"></param>
-        /// <param name="n"></param>
-        /// <returns></returns>
-        [DllImport("winInet.dll")]
-        private static extern bool InternetGetConnectedState(int id, int n);
-        #endregion
-
         #region 资源包/通用资源密钥
 
         /// <summary>

@@ -13,7 +13,7 @@ using Entities;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 
-namespace GalleVio
+namespace ETRIMP_Common
 {
     /// <summary>
     /// 公共功能类

@@ -10,7 +10,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Linq.Expressions;
 
-namespace GalleVio
+namespace ETRIMP_Common
 {
     public static partial class CommonFunctions
     {

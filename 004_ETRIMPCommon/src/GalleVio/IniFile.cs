@@ -3,7 +3,7 @@ using System.Text;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace GalleVio
+namespace ETRIMP_Common
 {
     /// <summary>
     /// Create a New INI file to store or load data

@@ -1,4 +1,4 @@
-namespace GalleVio
+namespace ETRIMP_Common
 {
     /// <summary>
     /// Pairs a key name with the table it belongs to; the constructor takes the key first, then the

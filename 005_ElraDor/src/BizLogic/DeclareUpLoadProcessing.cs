@@ -7,7 +7,7 @@ using System.Data;
 using Entities.YCSBEntities;
 using CaldaNia;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ETRIMP_InterfaceClassLibraryLogic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Xml; 
 using System.IO;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using EvmeBex;
 
 namespace ElraDor.Model

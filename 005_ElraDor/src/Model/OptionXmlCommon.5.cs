@@ -25,7 +25,7 @@ namespace ElraDor.Model
                 // When login finished with the database-information error status, the settings XML
                 // comes from the data layer as a string instead of from the local file; otherwise
                 // the file is read with comments skipped.
-                if (BELMETRA_Common.GlobalSystemParam.CurrentLoginStatus == BELMETRA_Common.CommonEnum.LoginStatus.DatabaseInformationErrorLogin)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus == ETRIMP_Common.CommonEnum.LoginStatus.DatabaseInformationErrorLogin)
                 {
                     string xmlStr = _dataOperate.GetOptionXmlStringByVersion();
                     doc.LoadXml(xmlStr);
@@ -46,7 +46,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
                 // A bool-style caller gets a parsable "false" instead of "".
                 if (isBool)
                 {
@@ -64,7 +64,7 @@ namespace ElraDor.Model
             try
             {
                 XmlDocument doc = new XmlDocument();
-                if (BELMETRA_Common.GlobalSystemParam.CurrentLoginStatus == BELMETRA_Common.CommonEnum.LoginStatus.DatabaseInformationErrorLogin)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus == ETRIMP_Common.CommonEnum.LoginStatus.DatabaseInformationErrorLogin)
                 {
                     string xmlStr = _dataOperate.GetOptionXmlStringByVersion();
                     doc.LoadXml(xmlStr);
@@ -84,7 +84,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
                 return "";
             }
         }
@@ -109,7 +109,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
                 return "";
             }
         }
@@ -140,7 +140,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
                 return true;
             }
         }
@@ -178,7 +178,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetOnlineDeclarationOption" + key);
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetOnlineDeclarationOption" + key);
                 return keyValue;
             }
         }
@@ -240,7 +240,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.SaveYcsbFKPathValue");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.SaveYcsbFKPathValue");
                 return false;
             }
         }
@@ -274,7 +274,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
                 // On failure the list may already hold some entries.
                 return values;
             }
@@ -296,7 +296,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetRemoteDeclarationPath");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetRemoteDeclarationPath");
                 // Returns null on failure, not "", so callers must check for null.
                 return null;
             }
@@ -329,7 +329,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetKaPwdErrorCount");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetKaPwdErrorCount");
                 return keyValue;
             }
         }
@@ -390,7 +390,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon");
             }
         }
 
@@ -440,7 +440,7 @@ namespace ElraDor.Model
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.EmailSettingSaveNode");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.EmailSettingSaveNode");
 
             }
         }
@@ -479,7 +479,7 @@ namespace ElraDor.Model
             {
                 // The log tag names another method, so log entries from here appear under
                 // GetKaPwdErrorCount.
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetKaPwdErrorCount");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OptionXmlCommon.GetKaPwdErrorCount");
                 return DetailCollection;
             }
         }

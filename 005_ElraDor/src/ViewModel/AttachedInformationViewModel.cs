@@ -13,7 +13,7 @@ using System.Threading;
 using ElraDor.Helper;
 using System.Windows.Input;
 using System.Threading.Tasks;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.WPFWindow;
 using ElraDor.WPFCommonWindow;
 using ETRIMP_BusinessLogic;

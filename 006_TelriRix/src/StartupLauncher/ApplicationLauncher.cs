@@ -18,11 +18,11 @@ namespace StartupLauncher
 			}
 			// When IsYxtsVersion is set, the message names "welvevia" instead of the configured
 			// SysName.
-			if (BELMETRA_Common.GlobalSystemParam.IsYxtsVersion)
+			if (ETRIMP_Common.GlobalSystemParam.IsYxtsVersion)
 			{
-				BELMETRA_Common.GlobalSystemParam.SysName = "welvevia";
+				ETRIMP_Common.GlobalSystemParam.SysName = "welvevia";
 			}
-			ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, string.Format("无权限使用{0}!", BELMETRA_Common.GlobalSystemParam.SysName), ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Information, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Information, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+			ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, string.Format("无权限使用{0}!", ETRIMP_Common.GlobalSystemParam.SysName), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
 		}
 	}
 }

@@ -6,14 +6,14 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Data;
 using System.Collections;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using Entities.CustomsDeclaration;
 
 using MiroMex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities;
 
 namespace TelriRix.ViewModel

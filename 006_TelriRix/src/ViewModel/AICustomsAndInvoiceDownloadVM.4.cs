@@ -1,7 +1,7 @@
 using Entities;
 using Entities.YCSBEntities;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Command;
 using ElraDor.Model;
 using MiroMex;

@@ -6,7 +6,7 @@ using Entities.CustomsDeclaration;
 using System.Collections.Generic;
 using System.Threading;
 using System.Linq;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows.Input;
 using ElraDor.Helper;
 

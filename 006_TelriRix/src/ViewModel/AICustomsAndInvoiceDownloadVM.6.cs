@@ -3,7 +3,7 @@ using Entities;
 using MiroMex;
 using ElraDor.Command;
 using DetailEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.YCSBEntities;
 using ElraDor.Helper;
 using ElraDor.Model;
@@ -13,7 +13,7 @@ using HtmlAgilityPack;
 using TelriRix.View;
 using System.Data.Common;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace TelriRix.ViewModel
 {

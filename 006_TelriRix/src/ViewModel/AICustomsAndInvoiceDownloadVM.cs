@@ -9,7 +9,7 @@ using MiroMex;
 using Entities;
 using Entities.CustomsDeclaration;
 using DetailEntities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 using WelveLio;
 

@@ -546,7 +546,7 @@ namespace TelriRix.ViewModel
                 Application.Current.Dispatcher.Invoke((Action)(() => new CustomsDeclarationVM().CargoOrProductQuery()));
                 return true;
             }
-            Application.Current.Dispatcher.Invoke((Action)(() => BELMETRA_MessageBoxWPF.Show(null, "请选择要修改的项")));
+            Application.Current.Dispatcher.Invoke((Action)(() => ETRIMP_MessageBoxWPF.Show(null, "请选择要修改的项")));
             return false;
         }
 

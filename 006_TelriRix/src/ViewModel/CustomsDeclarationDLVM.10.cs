@@ -5,7 +5,7 @@ using Entities;
 using ElraDor.Helper;
 using EvmeBex;
 using System.Xml;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.IO;
 using System.Text;
 

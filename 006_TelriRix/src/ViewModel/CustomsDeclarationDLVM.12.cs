@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
 using System.IO;

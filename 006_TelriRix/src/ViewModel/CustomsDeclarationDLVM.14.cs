@@ -10,11 +10,11 @@ namespace TelriRix.ViewModel
     using System.Windows.Forms;
     using DataRowNamespace;
     using Entities;
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using ElraDor.Helper;
     using MiroMex;
     using TelriRix.Helper;
-    using BELMETRA_Common.Helper;
+    using ETRIMP_Common.Helper;
     using Pairs2;
     using UnitTypeAggregateNamespace;
     using UnitTypeCheckNamespace;

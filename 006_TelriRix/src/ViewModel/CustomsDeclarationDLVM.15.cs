@@ -7,7 +7,7 @@ using System.Threading;
 using TelriRix.Helper;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Newtonsoft.Json.Linq;
 using System.Windows;
 using System.Windows.Threading;
@@ -15,9 +15,9 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using Entities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace TelriRix.ViewModel
 {
@@ -39,7 +39,7 @@ namespace TelriRix.ViewModel
             {
                 // With a null owner the message box is not tied to any window. The user sees the
                 // error box first, then the exception is logged.
-                BELMETRA_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, (string)LookupText(10692), BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, (string)LookupText(10692), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 LogException(ex, LookupText(10824));
             }
         }
@@ -388,7 +388,7 @@ namespace TelriRix.ViewModel
 
         internal static Visibility GetForeignServiceVisibility()
         {
-            return BELMETRA_Common.GlobalSystemParam.ForeignServiceVisibility;
+            return ETRIMP_Common.GlobalSystemParam.ForeignServiceVisibility;
         }
 
         internal static object ClearBuilder(object builder)

@@ -1,13 +1,13 @@
 using DDIT.OnlineDeclare;
 using DDIT.OnlineDeclare.Entities.ETAX;
 using Entities;
-using Entities.PlatFormEntities.SystemInfoEntities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using static Entities.PlatFormEntities.SystemInfoEntities;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using MiroMex;
 using TelriRix.Helper;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using mshtml;
 using System;
 using System.Diagnostics;

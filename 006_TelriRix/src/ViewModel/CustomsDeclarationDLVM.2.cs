@@ -1,10 +1,10 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Command;
 using MiroMex;
 using TelriRix.Helper;
 using TelriRix.Model;
 using WelveLio;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Newtonsoft.Json.Linq;

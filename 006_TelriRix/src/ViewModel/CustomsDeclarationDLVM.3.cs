@@ -10,7 +10,7 @@ using TelriRix.FacadeProxy;
 using System.Threading;
 using System.Threading.Tasks;
 using TelriRix.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using Newtonsoft.Json.Linq;
 

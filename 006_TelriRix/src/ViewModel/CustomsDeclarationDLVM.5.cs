@@ -226,7 +226,7 @@ namespace TelriRix.ViewModel
                 // tick still get different values. The random value and the timestamp both go into
                 // the query string.
                 Random random = new Random(g.GetHashCode());
-                using (HttpWebResponse expiresInResult = Helper.HttpHelpers.CreateGetHttpResponse(string.Format("https://esbsvc.diitsz.gov.cn/jk-common?url=BGDSearchDetail&cc_no={1}&rd={0}&time={2}", random.NextDouble(), id, ConvertTimeToInt(DateTime.Now)), BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null))
+                using (HttpWebResponse expiresInResult = Helper.HttpHelpers.CreateGetHttpResponse(string.Format("https://esbsvc.diitsz.gov.cn/jk-common?url=BGDSearchDetail&cc_no={1}&rd={0}&time={2}", random.NextDouble(), id, ConvertTimeToInt(DateTime.Now)), ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null))
                 {
                     response = (string)GetResponseText(expiresInResult, Encoding.UTF8);
                 }

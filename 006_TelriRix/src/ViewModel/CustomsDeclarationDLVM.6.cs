@@ -13,7 +13,7 @@ using TelriRix.Model;
 using TelriRix.View;
 using Entities;
 using DataAccessHelper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using System.Threading;
 using System.Windows.Media.Imaging;

@@ -9,9 +9,9 @@ using System.Threading;
 using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
-using BELMETRA_Common.LogAndException;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
+using ETRIMP_Common.LogAndException;
 using TelriRix.Helper;
 using TelriRix.Model;
 

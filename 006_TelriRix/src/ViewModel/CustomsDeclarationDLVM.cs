@@ -1,8 +1,8 @@
 using ElraDor.Helper;
 using MiroMex;
 using TelriRix.Helper;
-using BELMETRA_BusinessLogic;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_BusinessLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -10,7 +10,7 @@ using Entities;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_ControlLibrary.Style;
+using ETRIMP_ControlLibrary.Style;
 using TelriRix.Model;
 using WelveLio.Export;
 using Microsoft.Win32;
@@ -72,7 +72,7 @@ namespace TelriRix.ViewModel
         /// never replaced, because they are readonly.
         /// </summary>
         private readonly MiroMex.CustomsDeclarationDownload downloader = new MiroMex.CustomsDeclarationDownload();
-        private readonly BELMETRA_BusinessLogic.PlatformProcessing platformProcessor = new BELMETRA_BusinessLogic.PlatformProcessing();
+        private readonly ETRIMP_BusinessLogic.PlatformProcessing platformProcessor = new ETRIMP_BusinessLogic.PlatformProcessing();
 
         private readonly InterfaceClassLibrary interfaceLibrary = new InterfaceClassLibrary();
 

@@ -1,6 +1,6 @@
-using BELMETRA_BusinessLogic.BizEntity;
-using BELMETRA_BusinessLogic.BizLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic.BizEntity;
+using ETRIMP_BusinessLogic.BizLogic;
+using ETRIMP_Common;
 using ElraDor.ViewModel;
 using TelriRix.Model;
 using TelriRix.UserControls;

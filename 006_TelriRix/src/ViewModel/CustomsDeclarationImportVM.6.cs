@@ -1,4 +1,4 @@
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
@@ -31,11 +31,11 @@ namespace TelriRix.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择申报对象！", BELMETRA_MessageBoxCaption.信息提示, BELMETRA_MessageBoxIcon.Message, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择申报对象！", ETRIMP_MessageBoxCaption.信息提示, ETRIMP_MessageBoxIcon.Message, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 msg = "你选择了" + SelectedDC.Count() + "个对象，是否进行单个修改？点击“否”按照默认修改下一个对象，点击“取消”返回列表。";
-                var result = BELMETRA_MessageBoxWPF.Show(null, msg, BELMETRA_MessageBoxCaption.信息提示, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+                var result = ETRIMP_MessageBoxWPF.Show(null, msg, ETRIMP_MessageBoxCaption.信息提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                 // Only an explicit "yes" starts the refresh; "no" or closing the box (false or
                 // null) leaves the list unchanged.
                 if (result == true)

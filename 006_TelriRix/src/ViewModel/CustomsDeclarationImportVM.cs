@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Entities.CustomsDeclaration;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using TelriRix.Model;
@@ -539,7 +539,7 @@ namespace TelriRix.ViewModel
             this.listBoxStateSelectedIndex = 1;
             // The matching-document area is collapsed only when the declare system type equals the
             // enum's default value; for any other type the field keeps its own default.
-            if (GlobalSystemParam.CurrentSBVersionType == default(BELMETRA_Common.CommonEnum.DeclareSystemType))
+            if (GlobalSystemParam.CurrentSBVersionType == default(ETRIMP_Common.CommonEnum.DeclareSystemType))
             {
                 // This assignment goes through the property, so it raises a change notification,
                 // unlike the field assignments above.

@@ -12,10 +12,10 @@ using System.Windows.Data;
 using MiroMex;
 using ElraDor.WPFControl;
 using ElraDor.Helper;
-using BELMETRA_Common.CommandHelper;
+using ETRIMP_Common.CommandHelper;
 using System.Threading.Tasks;
 using System.Windows.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace TelriRix.ViewModel
 {

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Input;
 using Entities;
 using Entities.CustomsDeclaration;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
@@ -20,9 +20,9 @@ using System.Collections;
 using TelriRix.Model;
 using TelriRix.View;
 using EvmeBex;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using DetailEntities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using MahApps.Metro.Controls;
 using WelveLio;
 using Resources2;
@@ -116,8 +116,8 @@ namespace TelriRix.ViewModel
             // With nothing selected, the user is warned and no dialog is opened.
             if (SelectedDC == null || SelectedDC.Count() == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请选择左边的平台 再点击数据审核；目前左边的选中公司是0个", BELMETRA_MessageBoxCaption.Warning,
-                           BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请选择左边的平台 再点击数据审核；目前左边的选中公司是0个", ETRIMP_MessageBoxCaption.Warning,
+                           ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             // The dialog gets a snapshot list of the selected values. Changes made later to
@@ -276,8 +276,8 @@ namespace TelriRix.ViewModel
                 // shows a warning and stops here, before the date check or the dialog.
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, CryptoHelper.DecryptPayloadText(2842), BELMETRA_MessageBoxCaption.Warning,
-                               BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, CryptoHelper.DecryptPayloadText(2842), ETRIMP_MessageBoxCaption.Warning,
+                               ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 
@@ -292,8 +292,8 @@ namespace TelriRix.ViewModel
                 var overdueItems = SelectedDC.Values.Where(dateFilter.IsOverdue);
                 if (overdueItems.ToList().Count > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, CryptoHelper.DecryptPayloadText(31672), BELMETRA_MessageBoxCaption.Warning,
-                               BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, CryptoHelper.DecryptPayloadText(31672), ETRIMP_MessageBoxCaption.Warning,
+                               ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 

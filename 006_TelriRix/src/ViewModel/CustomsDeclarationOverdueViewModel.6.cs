@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Entities.CustomsDeclaration;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.Interactivity;
@@ -351,7 +351,7 @@ namespace TelriRix.ViewModel
                 // export window, although already created, is never opened.
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择有效的单证!", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择有效的单证!", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 

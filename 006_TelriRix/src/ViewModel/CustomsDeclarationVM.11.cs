@@ -267,7 +267,7 @@ namespace TelriRix.ViewModel
 
             if (SelectedDC == null)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请选择需要批量处理的数据！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请选择需要批量处理的数据！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             else
@@ -275,7 +275,7 @@ namespace TelriRix.ViewModel
                 // Both the null case and the empty case show the same warning and open no dialog.
                 if (SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择需要批量处理的数据！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择需要批量处理的数据！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 else

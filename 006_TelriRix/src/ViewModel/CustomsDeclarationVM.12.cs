@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Interactivity;
 using ElraDor.Model;
 using ElraDor.ViewModel;
@@ -125,12 +125,12 @@ namespace TelriRix.ViewModel
                 // items.
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, Properties.Resources.CustomsDeclarationVMTip14, BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Properties.Resources.CustomsDeclarationVMTip14, ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 
                 string message = "您选择的" + SelectedDC.Count().ToString() + Properties.Resources.CustomsDeclarationVMTip3;
-                bool? result = BELMETRA_MessageBoxWPF.Show(null, message, isSuccess ? BELMETRA_MessageBoxCaption.Tip : BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+                bool? result = ETRIMP_MessageBoxWPF.Show(null, message, isSuccess ? ETRIMP_MessageBoxCaption.Tip : ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
                 if (result == true)
                 {
                     // The delete and the reload run off the UI thread. Every change to bound
@@ -271,7 +271,7 @@ namespace TelriRix.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, Properties.Resources.CustomsDeclarationVMTip14, BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Properties.Resources.CustomsDeclarationVMTip14, ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 

@@ -12,8 +12,8 @@ using ElraDor.WPFControl;
 using Entities.CustomsDeclaration;
 using ElraDor.Model;
 using TelriRix.Model;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 namespace TelriRix.ViewModel
 {
 	public partial class CustomsDeclarationVM : ScreenViewModel

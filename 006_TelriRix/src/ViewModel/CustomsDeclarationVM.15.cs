@@ -1,6 +1,6 @@
 using DDIT.OnlineDeclare;
 using Entities.CustomsDeclaration;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using TelriRix.Message;
 using TelriRix.Model;
 using TelriRix.MyHelper;
@@ -8,7 +8,7 @@ using TelriRix.QueryForm;
 using TelriRix.WPFWindow;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using BELMETRA_InterfaceClassLibraryLogic.CustomsDeclarationInterfaceClass;
+using ETRIMP_InterfaceClassLibraryLogic.CustomsDeclarationInterfaceClass;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.ObjectModel;
@@ -16,7 +16,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace TelriRix.ViewModel
 {

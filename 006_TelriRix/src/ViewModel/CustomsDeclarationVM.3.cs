@@ -12,10 +12,10 @@ using ElraDor.Helper;
 using TelriRix.Model;
 using System.Reflection;
 using System.Collections.ObjectModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Threading.Tasks;
-using BELMETRA_BusinessLogic;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_BusinessLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace TelriRix.ViewModel
 {
@@ -79,32 +79,32 @@ namespace TelriRix.ViewModel
             CopyRight = string.Concat(GetLocalizedText(37172), GetCopyRight(), GetLocalizedText(37186));
 
             #region 获取有权限的菜单
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.单一窗口)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.单一窗口)
             {
                 MatchingDocumentVisibily = Visibility.Collapsed;
                 VisibilityPPFlag = Visibility.Collapsed;
                 // ModulePermissions is split on commas and matched as whole entries here, whereas
                 // the checks further down use substring Contains, which also matches a name that
                 // is part of a longer entry.
-                string[] permissions = BELMETRA_Common.GlobalSystemParam.ModulePermissions.Split(',');
+                string[] permissions = ETRIMP_Common.GlobalSystemParam.ModulePermissions.Split(',');
                 if (permissions.Contains((string)GetLocalizedText(37202)))
                 {
                     SetExportBCVisibility(ExportBrokerViewModel, Visibility.Visible);
                 }
             }
 
-            BELMETRA_Common.CommonEnum.UserRights userRight = BELMETRA_Common.GlobalSystemParam.UserRight;
-            if (userRight == BELMETRA_Common.CommonEnum.UserRights.外部管理人员
-                || userRight == BELMETRA_Common.CommonEnum.UserRights.开发小组
-                || userRight == BELMETRA_Common.CommonEnum.UserRights.普通管理人员
-                || userRight == BELMETRA_Common.CommonEnum.UserRights.检验检疫机构登录)
+            ETRIMP_Common.CommonEnum.UserRights userRight = ETRIMP_Common.GlobalSystemParam.UserRight;
+            if (userRight == ETRIMP_Common.CommonEnum.UserRights.外部管理人员
+                || userRight == ETRIMP_Common.CommonEnum.UserRights.开发小组
+                || userRight == ETRIMP_Common.CommonEnum.UserRights.普通管理人员
+                || userRight == ETRIMP_Common.CommonEnum.UserRights.检验检疫机构登录)
             {
                 IsASCVisibility = Visibility.Visible;
             }
             #endregion
 
             #region 出境货物产地证接口界面
-            if (BELMETRA_Common.GlobalSystemParam.FENTALIXCompanyUsing)
+            if (ETRIMP_Common.GlobalSystemParam.FENTALIXCompanyUsing)
             {
                 SetYcustomsDeclarationVisibility(YcustomsDeclarationVM, Visibility.Visible);
             }
@@ -120,8 +120,8 @@ namespace TelriRix.ViewModel
             SetGlobalAreaInfo(new PlatformProcessing());
 
             #region 水质监测地表水接口界面
-            if (BELMETRA_Common.GlobalSystemParam.DeclarationWays == BELMETRA_Common.CommonEnum.DeclarationWays.系统在线版
-                && BELMETRA_Common.GlobalSystemParam.TheAreaCode != (string)GetLocalizedText(37222))
+            if (ETRIMP_Common.GlobalSystemParam.DeclarationWays == ETRIMP_Common.CommonEnum.DeclarationWays.系统在线版
+                && ETRIMP_Common.GlobalSystemParam.TheAreaCode != (string)GetLocalizedText(37222))
             {
                 InfoDetectVisibility = Visibility.Visible;
             }
@@ -177,7 +177,7 @@ namespace TelriRix.ViewModel
             // completed.
             Task.Factory.StartNew(ApplyQtbFilter);
 
-            if (BELMETRA_Common.GlobalSystemParam.TheAreaCode == (string)GetLocalizedText(24022))
+            if (ETRIMP_Common.GlobalSystemParam.TheAreaCode == (string)GetLocalizedText(24022))
             {
                 LtTextShow = Visibility.Collapsed;
             }
@@ -194,10 +194,10 @@ namespace TelriRix.ViewModel
 
             // Server panels are set only for a logged-in user who is not in any-company mode;
             // otherwise they keep their defaults.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentLoginStatus != BELMETRA_Common.CommonEnum.LoginStatus.未登录
-                && !BELMETRA_Common.GlobalSystemParam.IsAnyCompanyLogin)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus != ETRIMP_Common.CommonEnum.LoginStatus.未登录
+                && !ETRIMP_Common.GlobalSystemParam.IsAnyCompanyLogin)
             {
-                string modulePermissions = BELMETRA_Common.GlobalSystemParam.ModulePermissions;
+                string modulePermissions = ETRIMP_Common.GlobalSystemParam.ModulePermissions;
                 bool hasInvoiceServer = modulePermissions.Contains(FunctionModule.系统EDI数据服务器.ToString());
                 bool hasMatchingServer = modulePermissions.Contains(FunctionModule.系统在线版清单核放服务器.ToString());
                 bool hasDetailServer = modulePermissions.Contains(FunctionModule.系统在线版清单核放认证服务器.ToString());

@@ -9,7 +9,7 @@ using TelriRix.Model;
 using DDIT.OnlineDeclare;
 using System.Data.SqlClient;
 using EvmeBex;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Threading.Tasks;
 
 

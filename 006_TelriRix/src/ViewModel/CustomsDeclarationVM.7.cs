@@ -4,11 +4,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using MiroMex;
 using TelriRix.Model;
 using Entities.CustomsDeclaration;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.ViewModel;
 using Resources2;
 

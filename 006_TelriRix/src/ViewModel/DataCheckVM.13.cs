@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using Entities.CustomsDeclaration;
 using Entities.ExchangeRateEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using TelriRix.Model;

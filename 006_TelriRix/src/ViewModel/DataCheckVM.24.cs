@@ -3,7 +3,7 @@ using ElraDor.Interactivity;
 using MiroMex;
 using TelriRix.BizDataAction;
 using TelriRix.Utility;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor;
 using System;
 using System.Collections.Generic;

@@ -167,7 +167,7 @@ namespace TelriRix.ViewModel
                                 // text at index 1.
                                 item.cmcode_EffectiveSelected = item.cmcode_Effective.First().Key;
                                 item.cmname_EffectiveSelected = item.cmcode_Effective.First().Value[0];
-                                item.tsl_EffectiveSelected = BELMETRA_Common.CommonFunctions.ToDecimal(item.cmcode_Effective.First().Value[1]);
+                                item.tsl_EffectiveSelected = ETRIMP_Common.CommonFunctions.ToDecimal(item.cmcode_Effective.First().Value[1]);
                             }
                         }
 
@@ -180,7 +180,7 @@ namespace TelriRix.ViewModel
 
                     customsDeclarationForCheckCmcode.cmcode_EffectiveSelected = cmcode;
                     customsDeclarationForCheckCmcode.cmname_EffectiveSelected = customsDeclarationForCheckCmcode.cmcode_Effective[cmcode][0];
-                    customsDeclarationForCheckCmcode.tsl_EffectiveSelected = BELMETRA_Common.CommonFunctions.ToDecimal(customsDeclarationForCheckCmcode.cmcode_Effective[cmcode][1]);
+                    customsDeclarationForCheckCmcode.tsl_EffectiveSelected = ETRIMP_Common.CommonFunctions.ToDecimal(customsDeclarationForCheckCmcode.cmcode_Effective[cmcode][1]);
                 }
                 catch (Exception)
                 {

@@ -142,10 +142,10 @@ namespace TelriRix.ViewModel
 
             public void ShowMessage()
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, Message,
-                    BELMETRA_MessageBoxCaption.Warning,
-                    BELMETRA_MessageBoxIcon.Warning,
-                    BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Message,
+                    ETRIMP_MessageBoxCaption.Warning,
+                    ETRIMP_MessageBoxIcon.Warning,
+                    ETRIMP_MessageBoxButtons.OK);
             }
         }
 

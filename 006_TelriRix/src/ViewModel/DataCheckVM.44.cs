@@ -1,6 +1,6 @@
 using MiroMex;
 using DDIT.OnlineDeclare.Data.Tables;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using TelriRix.Common;
 using TelriRix.Model;

@@ -8,7 +8,7 @@ using ElraDor.ResourceDic.Helper;
 using TelriRix.Model;
 using Entities.CustomsDeclaration;
 using System.Collections.ObjectModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities.SC;
 using Entities;
 

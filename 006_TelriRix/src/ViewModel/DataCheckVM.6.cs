@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
 using TelriRix.Request;
 using Entities.User;
 using Entities.CustomsDeclaration;
@@ -23,7 +23,7 @@ using SolroLix.BLL;
 using ElraDor.Infrastructure;
 using MahApps.Metro.Controls;
 using TelriRix.Helper;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using Application = System.Windows.Application;
 
 namespace TelriRix.ViewModel

@@ -1,7 +1,7 @@
 using DDIT.OnlineDeclare.DataSets;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
-using BELMETRA_ControlLibrary.WpfMessageBox;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
+using ETRIMP_ControlLibrary.WpfMessageBox;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Converter;
 using ElraDor.ResourceDic.Helper;

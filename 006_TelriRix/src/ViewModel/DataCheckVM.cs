@@ -1,6 +1,6 @@
 using DetailEntities.SC;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using MiroMex;
 using TelriRix.Model;
 using Entities.CustomsDeclaration;

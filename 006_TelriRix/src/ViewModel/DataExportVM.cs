@@ -14,8 +14,8 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Xml;
 using System.Security;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
@@ -1413,7 +1413,7 @@ namespace TelriRix.ViewModel
             // would be empty.
             if (EPCollectionNew != null && EPCollectionNew.Count() > 0 && EPCollectionNew.Count(o => o.Selected) < 1)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, GlobalSystemParam.ExportColumnSelectionTipContent, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, GlobalSystemParam.ExportColumnSelectionTipContent, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             // SelectedDc is brought in line with the checkboxes before the choice is saved to

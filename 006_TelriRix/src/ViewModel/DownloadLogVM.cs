@@ -7,7 +7,7 @@ using TelriRix.Helper;
 using System.Windows;
 using System.Windows.Input;
 using System.IO;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using DDIT.OnlineDeclare;
 using System.Windows.Forms;
 

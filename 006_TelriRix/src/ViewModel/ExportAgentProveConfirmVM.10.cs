@@ -2,8 +2,8 @@ using ElraDor.Helper;
 using MiroMex;
 using Entities;
 using Entities.CustomsDeclaration;
-using BELMETRA_Common.Utility;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common.Utility;
+using ETRIMP_BusinessLogic;
 
 namespace TelriRix.ViewModel
 {

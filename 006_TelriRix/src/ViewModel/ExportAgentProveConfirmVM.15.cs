@@ -1,8 +1,8 @@
 using System;
 using System.Windows;
 using TelriRix.Helper;
-using BELMETRA_ControlLibrary.ViewModel;
-using BELMETRA_ControlLibrary.Model;
+using ETRIMP_ControlLibrary.ViewModel;
+using ETRIMP_ControlLibrary.Model;
 using TelriRix.Model;
 using TelriRix.View;
 using ElraDor.View;
@@ -14,7 +14,7 @@ using System.Linq;
 using ElraDor.Helper;
 
 using Microsoft.Reporting.WinForms;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using MiroMex.Contract;
 using TelriRix.View.IInspectionAgent;
 using System.Collections.Concurrent;

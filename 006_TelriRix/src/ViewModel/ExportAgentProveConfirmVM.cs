@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 using System.Collections.Generic;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities;
 using MiroMex;
 using System.Collections.ObjectModel;
@@ -10,7 +10,7 @@ using ElraDor.ResourceDic.Helper;
 using System.Data;
 using Entities.CustomsDeclaration;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.ComponentModel;
 using System.Windows.Threading;
 using Entities.ExchangeRateEntities;
@@ -28,7 +28,7 @@ namespace TelriRix.ViewModel
         /// this view model.
         /// </summary>
         private readonly CustomerDeclarationQuery customerDeclarationQuery;
-        private readonly BELMETRA_BusinessLogic.PlatformProcessing platformProcessing;
+        private readonly ETRIMP_BusinessLogic.PlatformProcessing platformProcessing;
         /// <summary>
         /// WPF objects bound to the screen may only be changed on their owning thread, so work done
         /// elsewhere must go through this dispatcher.
@@ -61,7 +61,7 @@ namespace TelriRix.ViewModel
         private ObservableCollection<Model.HLModelEntity> _CheckedHLJsonResults;
         private System.Data.DataTable declarationTable;
 
-        private readonly BELMETRA_Common.CommonXmlManager xm;
+        private readonly ETRIMP_Common.CommonXmlManager xm;
         private string filterPeriod;
         private string hlCheckErrorText;
         private bool isFlyCommodityCodeOpen;

@@ -14,8 +14,8 @@ using Entities;
 using Entities.CustomsDeclaration;
 using System.Xml;
 using System.Data;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 
 namespace TelriRix.ViewModel
@@ -1111,7 +1111,7 @@ namespace TelriRix.ViewModel
         {
             if (string.IsNullOrEmpty(SDateText) || string.IsNullOrEmpty(EDateText))
             {
-                BELMETRA_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "请选择查询起止日期", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "请选择查询起止日期", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             uuid = "";

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;

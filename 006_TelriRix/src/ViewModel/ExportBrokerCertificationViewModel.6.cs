@@ -10,13 +10,13 @@ using TelriRix.WPFUserControl;
 using ElraDor.WPFWindow;
 using Entities.CustomsDeclaration;
 using System.Threading.Tasks;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using MahApps.Metro.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using ElraDor.Model;
 using System.Data;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Collections.ObjectModel;
 using Microsoft.Win32;
 using System.ComponentModel;
@@ -46,8 +46,8 @@ namespace TelriRix.ViewModel
                 {
                     if (SelectedDC.Count == 0) //1、选择报关单
                     {
-                       ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectDeclaration, BELMETRA_MessageBoxCaption.Information,
-                            BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                       ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectDeclaration, ETRIMP_MessageBoxCaption.Information,
+                            ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
                     else
@@ -57,14 +57,14 @@ namespace TelriRix.ViewModel
                 }
                 else  //1、选择报关单
                 {
-                   ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectDeclaration, BELMETRA_MessageBoxCaption.Information,
-                        BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                   ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectDeclaration, ETRIMP_MessageBoxCaption.Information,
+                        ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // Nothing is processed unless the user answers Yes; the prompt includes the number
                 // of selected declarations.
-                if (ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, AlertMsg, BELMETRA_MessageBoxCaption.Information,
-                      BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo) == true)
+                if (ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, AlertMsg, ETRIMP_MessageBoxCaption.Information,
+                      ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo) == true)
                 {
                     // The run happens on a pool thread so the UI stays responsive; anything that
                     // touches bound properties or UI state is sent back through the dispatcher.
@@ -120,8 +120,8 @@ namespace TelriRix.ViewModel
                 CargoOrProductQuery();
             }
             else
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectOne, BELMETRA_MessageBoxCaption.Information,
-                    BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectOne, ETRIMP_MessageBoxCaption.Information,
+                    ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
         }
         #endregion
 
@@ -168,8 +168,8 @@ namespace TelriRix.ViewModel
                 // selection still costs that setup but never shows the dialog.
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectDeclaration, BELMETRA_MessageBoxCaption.Information,
-                        BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, GlobalMessage.CUST_WarnSelectDeclaration, ETRIMP_MessageBoxCaption.Information,
+                        ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 ((DataExportVM)wpfDE.DataContext).ExportBrokerCertificationDataExport(SelectedDC.Values.ToList<INotifyPropertyChanged>(), dt);

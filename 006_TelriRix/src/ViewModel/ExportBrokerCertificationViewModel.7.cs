@@ -4,7 +4,7 @@ using System;
 using System.Threading;
 
 using System.Linq;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;

@@ -45,7 +45,7 @@ namespace TelriRix.ViewModel
                 string result = "";
                 // Every response in this method is closed in a finally block, even when reading
                 // its body throws.
-                HttpWebResponse response = HttpHelpers.CreatePostHttpResponse(url, loginMap, (int)BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
+                HttpWebResponse response = HttpHelpers.CreatePostHttpResponse(url, loginMap, (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
                 try
                 {
                     result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -74,7 +74,7 @@ namespace TelriRix.ViewModel
 
                         loginMap.Clear();
                         loginMap.Add((string)GetResourceString(5502), cpcodeLookup[(string)GetResourceString(5502)].Replace((string)GetResourceString(5528), ""));
-                        response = HttpHelpers.CreatePostHttpResponse(url1, loginMap, (int)BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
+                        response = HttpHelpers.CreatePostHttpResponse(url1, loginMap, (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
                         try
                         {
                             result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -171,7 +171,7 @@ namespace TelriRix.ViewModel
                         int endIndex = result.IndexOf((string)GetResourceString(5794), startIndex + 1);
                         if (endIndex >= 0)
                         {
-                            response = HttpHelpers.CreateGetHttpResponse(result.Substring(startIndex + 1, endIndex - startIndex - 1), (int)BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                            response = HttpHelpers.CreateGetHttpResponse(result.Substring(startIndex + 1, endIndex - startIndex - 1), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                             try
                             {
                                 result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -185,7 +185,7 @@ namespace TelriRix.ViewModel
                             }
 
                             url = (string)GetResourceString(5800);
-                            response = HttpHelpers.CreateGetHttpResponse(url, (int)BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                            response = HttpHelpers.CreateGetHttpResponse(url, (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                             try
                             {
                                 result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -203,7 +203,7 @@ namespace TelriRix.ViewModel
                             if (!isDownloadEnabled)
                             {
                                 isDownloadEnabled = true;
-                                response = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(5882), random_str(), Get_Rdtime(DateTime.Now)), (int)BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                                response = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(5882), random_str(), Get_Rdtime(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                                 try
                                 {
                                     result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -233,7 +233,7 @@ namespace TelriRix.ViewModel
                                             cpcode = HgCpcodeSelected;
                                         }
 
-                                        HttpWebResponse codeResponse = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(6068), random_str(), cpcode, Get_Rdtime(DateTime.Now)), (int)BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                                        HttpWebResponse codeResponse = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(6068), random_str(), cpcode, Get_Rdtime(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                                         try
                                         {
                                             result = HttpHelpers.GetResponseString(codeResponse, Encoding.UTF8);

@@ -5,7 +5,7 @@ using System;
 using System.Windows;
 using TelriRix.Model;
 using TelriRix.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Net;
 using SolroLix;
 using System.Security.Cryptography;

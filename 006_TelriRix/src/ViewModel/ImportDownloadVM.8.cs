@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using DataAccess_CustomsDeclaration;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using MiroMex;
 using TelriRix.Helper;
 using TelriRix.Model;

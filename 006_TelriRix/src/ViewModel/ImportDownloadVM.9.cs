@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
@@ -209,11 +209,11 @@ namespace TelriRix.ViewModel
             catch (System.Exception ex)
             {
                 // A failed start is shown as a hint to the user and also logged.
-                BELMETRA_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null
+                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null
                     , (string)GetResourceString(10692)
-                    , BELMETRA_MessageBoxCaption.Hint
-                    , BELMETRA_MessageBoxIcon.Exclamation
-                    , BELMETRA_MessageBoxButtons.OK);
+                    , ETRIMP_MessageBoxCaption.Hint
+                    , ETRIMP_MessageBoxIcon.Exclamation
+                    , ETRIMP_MessageBoxButtons.OK);
                 LogException(ex, GetResourceString(10824));
             }   
         }
@@ -233,11 +233,11 @@ namespace TelriRix.ViewModel
             }
             catch (System.Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null
+                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null
                     , (string)GetResourceString(10934)
-                    , BELMETRA_MessageBoxCaption.Hint
-                    , BELMETRA_MessageBoxIcon.Exclamation
-                    , BELMETRA_MessageBoxButtons.OK);
+                    , ETRIMP_MessageBoxCaption.Hint
+                    , ETRIMP_MessageBoxIcon.Exclamation
+                    , ETRIMP_MessageBoxButtons.OK);
                 LogException(ex, GetResourceString(11132));
             }   
         }

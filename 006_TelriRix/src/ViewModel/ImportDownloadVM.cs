@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.Model;
@@ -564,7 +564,7 @@ namespace TelriRix.ViewModel
             CardPassword = string.Empty;
             cpcodeLookup = new System.Collections.Generic.Dictionary<string, string>();
             Commands = new System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, string>>();
-            platformProcessing = new BELMETRA_BusinessLogic.PlatformProcessing();
+            platformProcessing = new ETRIMP_BusinessLogic.PlatformProcessing();
             CustomsDeclarationDownloader = new MiroMex.CustomsDeclarationDownload();
             CurrentRequest = new System.Collections.Generic.Dictionary<string, string>();
             noDataDownCover = true;

@@ -10,8 +10,8 @@ using Microsoft.Reporting.WinForms;
 
 
 using MiroMex;
-using BELMETRA_ControlLibrary;
-using BELMETRA_Common;
+using ETRIMP_ControlLibrary;
+using ETRIMP_Common;
 using MahApps.Metro.Controls;
 using Entities.CustomsDeclaration;
 using System.Text.RegularExpressions;
@@ -185,13 +185,13 @@ namespace TelriRix.ViewModel
                 }
                 else
                 {//勾选了使用时间段
-                    long llDateStart = BELMETRA_Common.CommonFunctions.ConvertDateTimeToInt(this.dtm_Date_Start);
-                    long llDateEnd = BELMETRA_Common.CommonFunctions.ConvertDateTimeToInt(this.dtm_Date_End);
+                    long llDateStart = ETRIMP_Common.CommonFunctions.ConvertDateTimeToInt(this.dtm_Date_Start);
+                    long llDateEnd = ETRIMP_Common.CommonFunctions.ConvertDateTimeToInt(this.dtm_Date_End);
                     // The date difference is divided by 24*3600*1000, so a difference of
                     // 86,400,000 gives 1. Integer division truncates toward zero, so an end only
                     // hours before the start gives 0, not a negative value.
                     long f = (llDateEnd - llDateStart) / 24 / 3600 / 1000;//查询时间范围
-                    long nowDate = BELMETRA_Common.CommonFunctions.ConvertDateTimeToInt(DateTime.Now);
+                    long nowDate = ETRIMP_Common.CommonFunctions.ConvertDateTimeToInt(DateTime.Now);
                     // A range that starts or ends later than the current time is rejected. This
                     // returns false without setting any message flag, so nothing is shown to the
                     // user.
@@ -454,10 +454,10 @@ namespace TelriRix.ViewModel
                                     if (!string.IsNullOrEmpty(result) && !result.Equals(WindowMessage.AppMsgBoxStr.sPrintSuccessMsg2))
                                     {
                                         //打印失败则弹出信息提示框
-                                        ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(win, result,
-                                            ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Titles,
-                                            ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.None,
-                                            ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(win, result,
+                                            ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Titles,
+                                            ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.None,
+                                            ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                                     }
                                 }));
                             });
@@ -468,12 +468,12 @@ namespace TelriRix.ViewModel
                         // task are handled by Print.
                         IsPrinting = false;//解除控件锁定
                         ProgressBarVisibility = Visibility.Collapsed;//隐藏进度条
-                        BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "打印命令：");
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(win,
-                            BELMETRA_Common.WindowMessage.AppMsgBoxStr.sPrintFailMsg,
-                            ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Titles,
-                            ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.None,
-                            ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "打印命令：");
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(win,
+                            ETRIMP_Common.WindowMessage.AppMsgBoxStr.sPrintFailMsg,
+                            ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Titles,
+                            ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.None,
+                            ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                     }
                     #endregion
 

@@ -9,8 +9,8 @@ using System.Windows;
 using System.Windows.Input;
 using DataAccess_CustomsDeclaration;
 using ElraDor.Helper;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using WelveLio;
 using MiroMex;
 
@@ -531,7 +531,7 @@ namespace TelriRix.ViewModel
             {
                 // A query failure is logged in full and reported to the user only as a short
                 // message.
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(err2, "查询订仓号和仓库代码是否存在出错 | ");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(err2, "查询订仓号和仓库代码是否存在出错 | ");
                 err.AppendLine(string.Format("查询订仓号和仓库代码是否存在出错"));
                 return false;
             }
@@ -542,7 +542,7 @@ namespace TelriRix.ViewModel
         /// </summary>
         private void LoadEntitiesDictionary()
         {
-            BELMETRA_BusinessLogic.BatchModifying batchModifying = new BELMETRA_BusinessLogic.BatchModifying();
+            ETRIMP_BusinessLogic.BatchModifying batchModifying = new ETRIMP_BusinessLogic.BatchModifying();
             // The dictionary holds the field settings for "导入报关申报单" keyed by 列名, and OrganiseData
             // reads its 字段类型, 列名 and 是否必填 entries.
             _ExcelColumnToFiled = batchModifying.LoadEntitiesDictionary("导入报关申报单", "列名");

@@ -10,10 +10,10 @@ using System.Windows;
 using System.Windows.Input;
 using System.Xml;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using MiroMex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 using Entities.CustomsDeclaration;
 #endregion

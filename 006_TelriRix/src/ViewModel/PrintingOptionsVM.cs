@@ -2,7 +2,7 @@ namespace TelriRix.ViewModel
 {
     #region Using
     using Entities.CustomsDeclaration;
-    using BELMETRA_ControlLibrary;
+    using ETRIMP_ControlLibrary;
     using ElraDor.Helper;
     using ElraDor.WPFWindow;
     using MiroMex;
@@ -17,7 +17,7 @@ namespace TelriRix.ViewModel
     using System.Windows;
     using System.Windows.Input;
     using ElraDor.WPFControl;
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using System.Text.RegularExpressions;
     #endregion
 
@@ -137,7 +137,7 @@ namespace TelriRix.ViewModel
         {
             declarationQuery = new MiroMex.CustomerDeclarationQuery();
             InitData();
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.称重)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.称重)
             {
                 SbpcVisibility = Visibility.Visible;
                 SbymName = LookupText(50546);
@@ -512,11 +512,11 @@ namespace TelriRix.ViewModel
                 {
                     // The division by 86400000 implies these values are in milliseconds, so a
                     // one-day span gives 86400000 / 86400000 = 1.
-                    long start = BELMETRA_Common.CommonFunctions.ConvertDateTimeToInt(ljDateStart);
-                    long end = BELMETRA_Common.CommonFunctions.ConvertDateTimeToInt(ljDateEnd);
+                    long start = ETRIMP_Common.CommonFunctions.ConvertDateTimeToInt(ljDateStart);
+                    long end = ETRIMP_Common.CommonFunctions.ConvertDateTimeToInt(ljDateEnd);
                     long date = (end - start) / 86400000L; // 开始结束时间相差天数
                     long nowdate =
-                        BELMETRA_Common.CommonFunctions.ConvertDateTimeToInt(
+                        ETRIMP_Common.CommonFunctions.ConvertDateTimeToInt(
                             System.DateTime.Now);
                     // Either end of the range being later than now fails validation. Only the wait
                     // message is shown, with no detail text.
@@ -538,7 +538,7 @@ namespace TelriRix.ViewModel
                     string name = string.Empty;
                     // The bonded system type filters by handler only. Every other type also needs
                     // a batch, so the table and filter differ.
-                    if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.保税)
+                    if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.保税)
                     {
                         // A handler value under 6 characters is rejected without setting any
                         // message flag, so the user sees no prompt.
@@ -621,7 +621,7 @@ namespace TelriRix.ViewModel
                 {
                     string tableName = string.Empty;
                     string where = string.Empty;
-                    if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.保税)
+                    if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.保税)
                     {
                         tableName = LookupText(46456);
                         where = string.Format(LookupText(50772), EscapeSql(invoiceNoFrom));
@@ -674,7 +674,7 @@ namespace TelriRix.ViewModel
 
                 // 生成报关单号条码
                 declarations.ToList().ForEach(d =>
-                    d.BarCode = Convert.ToBase64String(new BELMETRA_BusinessLogic.ReportParameterEwmHelper().Create1D(d.bgd_no)));
+                    d.BarCode = Convert.ToBase64String(new ETRIMP_BusinessLogic.ReportParameterEwmHelper().Create1D(d.bgd_no)));
 
                 // Batch mode keeps its own ordering, so the sort options are skipped there. This
                 // matches BgdNoChecked disabling and clearing them in mode 1.
@@ -731,10 +731,10 @@ namespace TelriRix.ViewModel
                     // finish raised during Show.
                     Action print = () =>
                     {
-                        BELMETRA_ControlLibrary.Frm_PrintDialog pform = new Frm_PrintDialog();
+                        ETRIMP_ControlLibrary.Frm_PrintDialog pform = new Frm_PrintDialog();
                         pform.PrintReport<CustomsDeclarationForExport>(reportName, declarations,
                             LookupText(22390),
-                                list.ToArray(), BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString(), null);
+                                list.ToArray(), ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString(), null);
                         pform.Show();
                         pform.OnPrintFinish += new Frm_PrintDialog.PrintFinish(UpdatePrintCount);
                     };
@@ -752,7 +752,7 @@ namespace TelriRix.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, LookupText(34564));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, LookupText(34564));
                 return LookupText(34468);
             }
         }
@@ -795,7 +795,7 @@ namespace TelriRix.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, LookupText(34580));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, LookupText(34580));
             }
         }
 
@@ -877,17 +877,17 @@ namespace TelriRix.ViewModel
                                 {
                                     return;
                                 }
-                                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(p, result, ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.提示, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.确定);
+                                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(p, result, ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.提示, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);
                             }), new object[0]));
                         }
                         catch (Exception e)
                         {
                             IsPrinting = false;
                             ProgressBarVisibility = Visibility.Collapsed;
-                            BELMETRA_Common.CommonFunctions.WriteExceptionLog(e, LookupText(3448));
-                            ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(
-                                p, LookupText(22500), ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.提示,
-                                    ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.确定);
+                            ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, LookupText(3448));
+                            ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(
+                                p, LookupText(22500), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.提示,
+                                    ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);
 
                         }
 

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -240,7 +240,7 @@ namespace TelriRix.ViewModel
                     // The quantity must be above zero only for this one transport type. Equals is
                     // called on the stored object, so it matches only when that object equals the
                     // decrypted text.
-                    if ((rowItem[Resources2.CryptoHelper.DecryptPayloadText(27616)].Equals(Resources2.CryptoHelper.DecryptPayloadText(4828))) && (BELMETRA_Common.CommonFunctions.ToDecimal(rowItem[Resources2.CryptoHelper.DecryptPayloadText(27760)].ToString()) <= new decimal(0)))
+                    if ((rowItem[Resources2.CryptoHelper.DecryptPayloadText(27616)].Equals(Resources2.CryptoHelper.DecryptPayloadText(4828))) && (ETRIMP_Common.CommonFunctions.ToDecimal(rowItem[Resources2.CryptoHelper.DecryptPayloadText(27760)].ToString()) <= new decimal(0)))
                     {
                         errorLog.AppendLine(string.Format(Resources2.CryptoHelper.DecryptPayloadText(27776), row));
                     }
@@ -352,11 +352,11 @@ namespace TelriRix.ViewModel
                     }
                     // A value that ToDecimal turns into zero is logged. Negative values are not
                     // checked here.
-                    if ((BELMETRA_Common.CommonFunctions.ToDecimal(rowItem[Resources2.CryptoHelper.DecryptPayloadText(12138)].ToString()) == new decimal(0)))
+                    if ((ETRIMP_Common.CommonFunctions.ToDecimal(rowItem[Resources2.CryptoHelper.DecryptPayloadText(12138)].ToString()) == new decimal(0)))
                     {
                         errorLog.AppendLine(string.Format(Resources2.CryptoHelper.DecryptPayloadText(28026), row));
                     }
-                    if ((BELMETRA_Common.CommonFunctions.ToDecimal(rowItem[Resources2.CryptoHelper.DecryptPayloadText(28062)].ToString()) == new decimal(0)))
+                    if ((ETRIMP_Common.CommonFunctions.ToDecimal(rowItem[Resources2.CryptoHelper.DecryptPayloadText(28062)].ToString()) == new decimal(0)))
                     {
                         errorLog.AppendLine(string.Format(Resources2.CryptoHelper.DecryptPayloadText(28078), row));
                     }

@@ -8,7 +8,7 @@ using ElraDor.AppWindow;
 using ElraDor.WPFControl;
 using ElraDor.ViewModel;
 using ElraDor.Interactivity;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace TelriRix.ViewModel
 {

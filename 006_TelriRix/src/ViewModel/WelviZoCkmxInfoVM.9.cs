@@ -13,7 +13,7 @@ using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace TelriRix.ViewModel
 {
@@ -135,7 +135,7 @@ namespace TelriRix.ViewModel
                 // a message and stops.
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择报关单");
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择报关单");
                     return;
                 }
 

@@ -1,5 +1,5 @@
 using DataProcessingBLL;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Interactivity;
 using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.ViewModel;

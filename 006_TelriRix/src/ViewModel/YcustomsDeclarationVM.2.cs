@@ -5,7 +5,7 @@ using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.View;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using MiroMex;
 using TelriRix.Model;
 using TelriRix.View;

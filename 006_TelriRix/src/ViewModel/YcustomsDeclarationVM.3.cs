@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using TelriRix.Model;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows.Controls;
 using System.Windows;
 using ElraDor.WPFControl;

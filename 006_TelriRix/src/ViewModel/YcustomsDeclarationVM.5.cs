@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Entities.CustomsDeclaration;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Model;
@@ -156,7 +156,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand<BELMETRA_PagingControlWPF>(SetProductMode);
+                return new RelayCommand<ETRIMP_PagingControlWPF>(SetProductMode);
             }
         }
         /// <summary>
@@ -166,7 +166,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand<BELMETRA_PagingControlWPF>(SetCargoMode);
+                return new RelayCommand<ETRIMP_PagingControlWPF>(SetCargoMode);
             }
         }
 
@@ -240,8 +240,8 @@ namespace TelriRix.ViewModel
             {
                 LogException(ex, appName + "打开超时，或者路径不存在");
                 // A null owner is passed, so the message box is not tied to any window.
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "打开程序失败：请核实文件是否存在或者后台管理方案路径配置是否正确！",
-                   BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "打开程序失败：请核实文件是否存在或者后台管理方案路径配置是否正确！",
+                   ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -492,7 +492,7 @@ namespace TelriRix.ViewModel
             }
         }
 
-        private void SetProductMode(BELMETRA_PagingControlWPF e)
+        private void SetProductMode(ETRIMP_PagingControlWPF e)
         {
             // The paging control goes back to page 1 before the mode changes, so the reload
             // triggered by the mode switch does not use a page number from the other view.
@@ -500,13 +500,13 @@ namespace TelriRix.ViewModel
             CargoOrProduct = Inquire.Product;
         }
 
-        private void SetCargoMode(BELMETRA_PagingControlWPF e)
+        private void SetCargoMode(ETRIMP_PagingControlWPF e)
         {
             SetPageCurrent(e, 1);
             CargoOrProduct = Inquire.Cargo;
             // Any declare system other than DDIT always sorts by registration date and skips the
             // option lookup below.
-            if (GlobalSystemParam.CurrentSBVersionType != BELMETRA_Common.CommonEnum.DeclareSystemType.DDIT)
+            if (GlobalSystemParam.CurrentSBVersionType != ETRIMP_Common.CommonEnum.DeclareSystemType.DDIT)
             {
                 DeclarationSorting = "DIEBS.REG_DATE";
                 return;

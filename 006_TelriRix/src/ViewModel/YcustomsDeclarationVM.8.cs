@@ -258,7 +258,7 @@ namespace TelriRix.ViewModel
             // but never shown.
             if (SelectedDC == null || 0 == SelectedDC.Count)
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请选择对应的报关单。");
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请选择对应的报关单。");
                 return;
             }
             (dialog5d.DataContext as BatchModifyingVM).WPF_BatchModifying(new ObservableCollection<CustomsDeclarationForExport>(SelectedDC.Values.ToList()), CargoOrProduct);

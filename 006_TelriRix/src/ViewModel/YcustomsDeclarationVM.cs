@@ -1,5 +1,5 @@
 #region NameSpance
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,12 +13,12 @@ using Entities.CustomsDeclaration;
 using ElraDor.WPFControl;
 using TelriRix.Model;
 using MiroMex;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows.Forms;
 using System.Timers;
 using ElraDor.WPFAttachedProperty;
-using BELMETRA_InterfaceClassLibraryLogic.Unpackage;
-using BELMETRA_InterfaceClassLibraryLogic.QGOutServer;
+using ETRIMP_InterfaceClassLibraryLogic.Unpackage;
+using ETRIMP_InterfaceClassLibraryLogic.QGOutServer;
 using DDIT.OnlineDeclare;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;

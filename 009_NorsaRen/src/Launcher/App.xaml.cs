@@ -5,7 +5,7 @@ using System.Windows.Documents;
 using System.Windows.Media.Animation;
 
 using DradaZo;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using NorsaRen;
 using ElraDor.WPFWindow;
 
@@ -24,7 +24,7 @@ namespace Launcher
             // launch from the platform main screen and the process exits without starting the app.
             if (!new SysLogic().CheckGlobleParam(args))
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请从功能平台主界面启动" + GlobalSystemParam.SysName + "！", BELMETRA_MessageBoxCaption.正式消息, BELMETRA_MessageBoxIcon.信息, BELMETRA_MessageBoxButtons.确定);
+                ETRIMP_MessageBoxWPF.Show(null, "请从功能平台主界面启动" + GlobalSystemParam.SysName + "！", ETRIMP_MessageBoxCaption.正式消息, ETRIMP_MessageBoxIcon.信息, ETRIMP_MessageBoxButtons.确定);
                 return;
             }
 

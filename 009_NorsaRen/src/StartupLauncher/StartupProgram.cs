@@ -1,7 +1,7 @@
 using System;
 using DradaZo;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ResourceHost;
 namespace StartupLauncher
 {
@@ -12,7 +12,7 @@ namespace StartupLauncher
         {
             if (!new SysLogic().CheckGlobleParam(args))
             {
-                BELMETRA_MessageBoxWPF.Show(null, string.Format(ResourceStrings.GetString(480), GlobalSystemParam.SysName), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.确定);
+                ETRIMP_MessageBoxWPF.Show(null, string.Format(ResourceStrings.GetString(480), GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.确定);
                 return;
             }
             NorsaRen.App app = new NorsaRen.App();
@@ -30,9 +30,9 @@ namespace NorsaRen.ViewModel
     using ElraDor;
     using ElraDor.Helper;
     using ElraDor.WPFWindow;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using Entities;
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using DradaZo;
     using NorsaRen.Model;
     using ResourceHost;

@@ -16,7 +16,7 @@ namespace AxqElm4Tq8LJjFLcVK
         /// </summary>
         private bool ValidateImportTable(DataTable table, Dictionary<string, Dictionary<string, object>> importRows)
         {
-            if (this.J6l8ijJpMu == null) this.J6l8ijJpMu = new BELMETRA_BusinessLogic.BatchModifying();
+            if (this.J6l8ijJpMu == null) this.J6l8ijJpMu = new ETRIMP_BusinessLogic.BatchModifying();
 
             string closeYear = (string)this.wMx8sGpWID;
 
@@ -124,7 +124,7 @@ namespace AxqElm4Tq8LJjFLcVK
 
                         if (!skipCheck && !column.ColumnName.Equals("HJTG_CD") && !dataType.Contains("[FIXSTR]") && (!((IEnumerable<string>)this.QMw8BAlFuY).Contains(column.ColumnName) || !string.IsNullOrWhiteSpace(dic[column.ColumnName].ToString())))
                         {
-                            if (!((BELMETRA_BusinessLogic.BatchModifying)this.J6l8ijJpMu).CheckInputData(this.KWYgmoxqtv(), column.ColumnName, dic[column.ColumnName].ToString(), ref checkTip, true, closeYear))
+                            if (!((ETRIMP_BusinessLogic.BatchModifying)this.J6l8ijJpMu).CheckInputData(this.KWYgmoxqtv(), column.ColumnName, dic[column.ColumnName].ToString(), ref checkTip, true, closeYear))
                             {
                                 ((StringBuilder)this.EJs8aifyMi).AppendLine(string.Format("[{0}]행의 [{1}] {2}", sb, this.KWYgmoxqtv()[column.ColumnName]["ENTY_COL_NM"], checkTip));
                                 // After an error, the empty-date default is not applied, but the

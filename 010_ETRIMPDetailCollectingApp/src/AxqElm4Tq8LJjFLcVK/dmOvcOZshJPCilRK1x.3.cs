@@ -1,9 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using ElraDor.Helper;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using TorvoNix;
 using System.Windows.Input;
 using Microsoft.Win32;

@@ -8,9 +8,9 @@ using System.Windows.Threading;
 
 using System.Globalization;
 using System.Threading;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using TorvoNix;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using Entities;
 
@@ -64,7 +64,7 @@ namespace ObraRen
 
         void App_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
         {
-            BELMETRA_MessageBoxWPF.Show(null, "ERROR_CONTENT_001" + Environment.NewLine + "ERROR_CONTENT_002" + e.Exception.Message, BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show(null, "ERROR_CONTENT_001" + Environment.NewLine + "ERROR_CONTENT_002" + e.Exception.Message, ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
             
             CommonFunctions.WriteExceptionLog(e.Exception, " 主窗体DataContext异常处理");
 

@@ -8,7 +8,7 @@ using ElraDor.ResourceDic.Windows;
 using System.Windows;
 using DetailEntities;
 using MahApps.Metro.Controls.Dialogs;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 
 
 namespace ObraRen

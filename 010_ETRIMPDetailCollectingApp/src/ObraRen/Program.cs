@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using TorvoNix;
 using System;
@@ -26,7 +26,7 @@ namespace ObraRen
                 {
                     GlobalSystemParam.SysName = "SYSTEM_NAME";
                 }
-                BELMETRA_MessageBoxWPF.Show(null, string.Format("请从（{0}）系统重新登录进入", GlobalSystemParam.SysName), BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, string.Format("请从（{0}）系统重新登录进入", GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
             }
         }
     }

@@ -1,11 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities;
-using BELMETRA_Common;
-using BELMETRA_InterfaceClassLibraryLogic;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_InterfaceClassLibraryLogic;
+using ETRIMP_ControlLibrary;
 
 
 namespace ObraRen

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
 using EvmeBex;
 using System.IO.Compression;
 using System.Web;
 using System.Net;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Runtime.InteropServices;
 using CryptoUtilities;
 

@@ -1,7 +1,7 @@
-using BELMETRA_Common.LisInterface;
+using ETRIMP_Common.LisInterface;
 using System;
 using System.Collections.Generic;
-using BELMETRA_Common.Class;
+using ETRIMP_Common.Class;
 /// <summary>
 /// BGD专用数据下载helper
 /// </summary>

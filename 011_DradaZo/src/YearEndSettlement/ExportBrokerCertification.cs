@@ -6,14 +6,14 @@ using System.Data;
 using System.IO;
 using System.Xml;
 using System.Xml.XPath;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Collections;
 using Entities;
 using System.Xml.Serialization;
 using Entities.CustomsDeclaration;
 using Newtonsoft.Json;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using CryptoUtilities;
 
 namespace DradaZo.YearEndSettlement
@@ -366,10 +366,10 @@ namespace DradaZo.YearEndSettlement
                 // The cached global lists are used when they are filled. Only an empty or null
                 // cache falls back to the database query, and that query is then bounded by the
                 // same date range.
-                IList<CommodityCode> ltemp_CommCommodityCode = BELMETRA_Common.GlobalSystemParam.CmCodeList;
+                IList<CommodityCode> ltemp_CommCommodityCode = ETRIMP_Common.GlobalSystemParam.CmCodeList;
                 if (ltemp_CommCommodityCode == null || ltemp_CommCommodityCode.Count <= 0)
                     ltemp_CommCommodityCode = dataOperation.QueryDataSqlIList<CommodityCode>(CryptoHelpers.DecryptString(227490) + EscapeSqlText(endTime) + CryptoHelpers.DecryptString(96462) + EscapeSqlText(startTime) + "'");
-                IList<TradeMode> lTradeMode = BELMETRA_Common.GlobalSystemParam.TdCodeList;
+                IList<TradeMode> lTradeMode = ETRIMP_Common.GlobalSystemParam.TdCodeList;
                 if (lTradeMode == null || lTradeMode.Count <= 0)
                     lTradeMode = dataOperation.QueryDataSqlIList<TradeMode>("select * from LG_SYSTEM_TDCODE");
                 Dictionary<string, string> dicUpdate = new Dictionary<string, string>();
@@ -460,7 +460,7 @@ namespace DradaZo.YearEndSettlement
                                    where c.tdcode.Trim() != ""
                                    join sy in ltemp_CommCommodityCode on c.cmcode.Trim() equals sy.cmcode.Trim()
                                    join ac in lTradeMode on c.tdcode.Trim() equals ac.tdcode.Trim()
-                                   where sy.bcflag.Trim() != "" && c.lj_date <= sy.end_date && c.lj_date >= sy.st_date && sy.tsflag != CryptoHelpers.DecryptString(28600) && sy.tsflag != CryptoHelpers.DecryptString(28696) && BELMETRA_Common.CommonFunctions.ToInt(sy.cmtsl.ToString()) != 0 && ac.ts_flag == 2
+                                   where sy.bcflag.Trim() != "" && c.lj_date <= sy.end_date && c.lj_date >= sy.st_date && sy.tsflag != CryptoHelpers.DecryptString(28600) && sy.tsflag != CryptoHelpers.DecryptString(28696) && ETRIMP_Common.CommonFunctions.ToInt(sy.cmtsl.ToString()) != 0 && ac.ts_flag == 2
                                    select new
                                    {
                                        kjdl_ID = c.kjdl_ID,

@@ -5,7 +5,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using Entities.CustomsDeclaration;
 using System.Runtime.CompilerServices;

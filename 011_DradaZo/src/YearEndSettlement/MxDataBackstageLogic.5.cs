@@ -7,7 +7,7 @@ using ETRIMP_Common.CommonUtils;
 using Entities;
 using EvmeBex;
 using ETRIMP_ResourceHelper;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 
 namespace DradaZo.YearEndSettlement
 {

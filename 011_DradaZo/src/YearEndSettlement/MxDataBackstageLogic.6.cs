@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 
 

@@ -1,5 +1,5 @@
 using System.Linq;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 namespace LannoRel.Model
 {

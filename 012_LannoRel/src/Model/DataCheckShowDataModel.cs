@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using ElraDor.Helper;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Collections.ObjectModel;
 
 namespace LannoRel.Model

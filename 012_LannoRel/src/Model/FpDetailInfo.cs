@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ElraDor.Helper;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
 using Entities;
 

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using InvoiceEntities.Annotations;
 using System.Collections.Generic;
 using System.Text;

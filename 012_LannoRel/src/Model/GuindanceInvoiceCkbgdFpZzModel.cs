@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using InvoiceEntities.Annotations;
 
 namespace LannoRel.Model

@@ -7,11 +7,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.CommonBaseBusiness;
 using LannoRel.WindowsView;
-using BELMETRA_BusinessLogic;
-using InvoiceEntities;
+using ETRIMP_BusinessLogic;
+using Entities.InvoiceEntities;
 using Entities.AOS.Basic;
 using Entities.AOS.KeHu;
 using Entities;
@@ -21,7 +21,7 @@ using System.Windows.Threading;
 using SolriRix;
 using CylaVio;
 using Newtonsoft.Json;
-using BELMETRA_ControlLibrary.Controls.CustomControl;
+using ETRIMP_ControlLibrary.Controls.CustomControl;
 using LannoRel.ViewModel.InvoiceManagerCenter;
 
 namespace LannoRel.ViewModel

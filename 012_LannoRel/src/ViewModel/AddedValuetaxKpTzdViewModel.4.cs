@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using BELMETRA_Common.Utils;
+using ETRIMP_Common.Utils;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Windows;
@@ -16,10 +16,10 @@ using ElraDor.UserControlPages;
 using ElraDor.WPFDataGrid;
 using ElraDor.Helper;
 using SeldaLix;
-using BELMETRA_ControlLibrary.ConverterClasses;
-using BELMETRA_ControlLibrary.TimePicker;
-using BELMETRA_ControlLibrary.Windows;
-using BELMETRA_ControlLibrary.Common;
+using ETRIMP_ControlLibrary.ConverterClasses;
+using ETRIMP_ControlLibrary.TimePicker;
+using ETRIMP_ControlLibrary.Windows;
+using ETRIMP_ControlLibrary.Common;
 using LannoRel.ViewModel;
 using ElraDor.WPFWindow;
 using Entities.QP;
@@ -131,7 +131,7 @@ namespace LannoRel.ViewModel
                     // The message is built from resource keys with the selected count placed
                     // between them.
                     string Message = "ShowMessageA1" + SelectedDC.Count().ToString() + "ShowMessageA2";
-                    if (BELMETRA_MessageBoxWPF.Show(null, Message, BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo) == true)
+                    if (ETRIMP_MessageBoxWPF.Show(null, Message, ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo) == true)
                     {
                         //主页面红冲，并返回刷新最新的界面
                         if (BtnModifyVisibility == Visibility.Visible)
@@ -182,7 +182,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择要红冲的数据!", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择要红冲的数据!", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
@@ -257,13 +257,13 @@ namespace LannoRel.ViewModel
                     }
                     else
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "只能选择单条进行修改!", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "只能选择单条进行修改!", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择要红冲的数据!", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择要红冲的数据!", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)

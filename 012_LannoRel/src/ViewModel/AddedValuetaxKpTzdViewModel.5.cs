@@ -8,7 +8,7 @@ using ElraDor.WPFWindow;
 using SeldaLix;
 using CylaVio;
 using Entities.WM.RiskControlEntities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
 

@@ -1,5 +1,5 @@
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor.WPFWindow;
 using WelveLio;
 using WelveLio.BaseClass;
@@ -19,15 +19,15 @@ using LannoRel.Layout.HintWindowForm;
 using LannoRel.Window;
 using System.Windows.Forms;
 using System.Windows.Resources;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using LannoRel.Common.Export_Model;
 
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
 using EvmeBex;
 using EvmeBex.EnumOperator;
 using Entities.WM;
-using BELMETRA_BusinessLogic.XML;
+using ETRIMP_BusinessLogic.XML;
 using LannoRel.Tools.CustomerInvoice;
 using LannoRel.Common.ExportModel;
 using ExchangeRateEntities;

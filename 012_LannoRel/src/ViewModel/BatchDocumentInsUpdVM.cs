@@ -7,15 +7,15 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.ViewModel;
 using EvmeBex;
 using SeldaLix;
 using ElraDor.WPFWindow;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.TextBoxs;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Entities;
 
 
@@ -65,9 +65,9 @@ namespace LannoRel.ViewModel
         //表名
         private string _tableName = BatchDocumentsInvoice.E_batch_documen_invoice.TABLE_NAME;
         //实体
-        private InvoiceEntities.BatchDocumentsInvoice _dataEntity;
+        private Entities.InvoiceEntities.BatchDocumentsInvoice _dataEntity;
         //私有范形属性
-        private PropertyInfo[] _properties = typeof(InvoiceEntities.BatchDocumentsInvoice).GetProperties();
+        private PropertyInfo[] _properties = typeof(Entities.InvoiceEntities.BatchDocumentsInvoice).GetProperties();
         //计数器
         int count = 0;
         //是否可以进行下一个包 窗体控制按钮
@@ -301,7 +301,7 @@ namespace LannoRel.ViewModel
         /// <summary>
         /// 当前窗体实体属性
         /// </summary>
-        public InvoiceEntities.BatchDocumentsInvoice DataEntity
+        public Entities.InvoiceEntities.BatchDocumentsInvoice DataEntity
         {
             get
             {
@@ -371,7 +371,7 @@ namespace LannoRel.ViewModel
         public BatchDocumentInsUpdVM() : base()
         {
             //继续下一条时保留的项目
-            continueFields = new string[] { InvoiceEntities.CommonInvoice.E_cm_invt_all.cmcode, InvoiceEntities.CommonInvoice.E_cm_invt_all.hscode, BatchDocumentsInvoice.E_batch_documen_invoice.sz, InvoiceEntities.CommonInvoice.E_cm_invt_all.gds_spec, InvoiceEntities.CommonInvoice.E_cm_invt_all.cmunit, InvoiceEntities.CommonInvoice.E_cm_invt_all.destination, InvoiceEntities.CommonInvoice.E_cm_invt_all.amt, BatchDocumentsInvoice.E_batch_documen_invoice.zyfp_no, BatchDocumentsInvoice.E_batch_documen_invoice.kpdate };
+            continueFields = new string[] { Entities.InvoiceEntities.CommonInvoice.E_cm_invt_all.cmcode, Entities.InvoiceEntities.CommonInvoice.E_cm_invt_all.hscode, BatchDocumentsInvoice.E_batch_documen_invoice.sz, Entities.InvoiceEntities.CommonInvoice.E_cm_invt_all.gds_spec, Entities.InvoiceEntities.CommonInvoice.E_cm_invt_all.cmunit, Entities.InvoiceEntities.CommonInvoice.E_cm_invt_all.destination, Entities.InvoiceEntities.CommonInvoice.E_cm_invt_all.amt, BatchDocumentsInvoice.E_batch_documen_invoice.zyfp_no, BatchDocumentsInvoice.E_batch_documen_invoice.kpdate };
         }
         /// <summary>
         /// 初始化
@@ -405,7 +405,7 @@ namespace LannoRel.ViewModel
                 //当前数据源为空且存在上一条数据的情况，以上一条数据为基础
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    IList<InvoiceEntities.BatchDocumentsInvoice> lastList = _dataLogic.Query<InvoiceEntities.BatchDocumentsInvoice>(
+                    IList<Entities.InvoiceEntities.BatchDocumentsInvoice> lastList = _dataLogic.Query<Entities.InvoiceEntities.BatchDocumentsInvoice>(
                         new Tuple<string, QueryCondition, object>[] { new Tuple<string, QueryCondition, object>("jhfpd_ID", QueryCondition.Equal, LastKeyValue) },
                         _tableName);
                     if (lastList != null && lastList.Count > 0)
@@ -416,7 +416,7 @@ namespace LannoRel.ViewModel
                 if (DataEntity == null)
                 {
                     //新增数据
-                    DataEntity = new InvoiceEntities.BatchDocumentsInvoice();
+                    DataEntity = new Entities.InvoiceEntities.BatchDocumentsInvoice();
                     DataEntity.sz = "1";
                     //开票日期设置
                     DataEntity.kpdate = DateTime.Now.Date;
@@ -431,7 +431,7 @@ namespace LannoRel.ViewModel
             }
             else
             {
-                IList<InvoiceEntities.BatchDocumentsInvoice> list = _dataLogic.Query<InvoiceEntities.BatchDocumentsInvoice>(
+                IList<Entities.InvoiceEntities.BatchDocumentsInvoice> list = _dataLogic.Query<Entities.InvoiceEntities.BatchDocumentsInvoice>(
                     new Tuple<string, QueryCondition, object>[] { new Tuple<string, QueryCondition, object>("jhfpd_ID", QueryCondition.Equal, this.KeyValue) },
                     _tableName);
                 if (list != null && list.Count > 0)

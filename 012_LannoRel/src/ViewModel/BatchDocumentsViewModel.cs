@@ -9,17 +9,17 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 using WelveLio;
 using LannoRel.Window;
 using SeldaLix;
 using CylaVio;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using MahApps.Metro.Controls;
 using System.Windows.Data;
 
@@ -511,7 +511,7 @@ namespace LannoRel.ViewModel
                                                                                                      DeclarationSorting));
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                BELMETRA_BusinessLogic.DataGridQuickUpdate.CopyCollection(FpdCollection, tempCollection);
+                ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection(FpdCollection, tempCollection);
                 if (FpdCollection.Count > 0)
                 {
                     SelectedItem = FpdCollection.First();
@@ -610,7 +610,7 @@ namespace LannoRel.ViewModel
                 }
             }
 
-            string strWhere = BELMETRA_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(
+            string strWhere = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(
                     itemList_array4,
                 ColumnsCollection,
                 new string[] { "in" },
@@ -632,11 +632,11 @@ namespace LannoRel.ViewModel
             BatchDocumentsInvoice baseEntity;
             bool isFind;
 
-            BELMETRA_Common.CommonFunctions.SetDefultTimeToNull(dataEntity);
+            ETRIMP_Common.CommonFunctions.SetDefultTimeToNull(dataEntity);
 
             if (string.IsNullOrEmpty(keyValue))
             {
-                baseEntity = BELMETRA_Common.CommonFunctions.GetCopyObject(dataEntity);
+                baseEntity = ETRIMP_Common.CommonFunctions.GetCopyObject(dataEntity);
                 FpdCollection.Add(baseEntity);
                 SelectedItem = baseEntity;
                 NMax += 1;
@@ -741,7 +741,7 @@ namespace LannoRel.ViewModel
                         object selected = c.SelectedItem;
                         if (selected == null)
                         {
-                            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "必须选择一条记录", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "必须选择一条记录", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                             return;
                         }
 
@@ -752,7 +752,7 @@ namespace LannoRel.ViewModel
                         if (fpFlag != null &&
                             CommonFunctions.ToDecimal(document.fp_flag.ToString()) < CommonFunctions.ToDecimal(fpFlag))
                         {
-                            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "当前单据已有更新版本，请刷新后再修改", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "当前单据已有更新版本，请刷新后再修改", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                             return;
                         }
 
@@ -860,7 +860,7 @@ namespace LannoRel.ViewModel
 
             if (args.OriginalSource.GetType().Equals(typeof(CheckBox)))
             {
-                InvoiceEntities.BatchDocumentsInvoice entity = (args.OriginalSource as CheckBox).DataContext as InvoiceEntities.BatchDocumentsInvoice;
+                Entities.InvoiceEntities.BatchDocumentsInvoice entity = (args.OriginalSource as CheckBox).DataContext as Entities.InvoiceEntities.BatchDocumentsInvoice;
                 if (entity.Selected)
                 {
                     if (!SelectedDC.ContainsKey(entity.jhfpd_ID))

@@ -15,11 +15,11 @@ using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using SeldaLix;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using MahApps.Metro.Controls;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 
 namespace LannoRel.ViewModel

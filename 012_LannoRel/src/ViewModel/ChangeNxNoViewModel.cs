@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections;

@@ -1,8 +1,8 @@
-using BELMETRA_ControlLibrary.Enums;
+using ETRIMP_ControlLibrary.Enums;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using WelveLio;
 using LannoRel.Model;
 using Microsoft.Win32;

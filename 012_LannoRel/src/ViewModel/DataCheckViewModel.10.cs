@@ -6,9 +6,9 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Windows;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.IO;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Net;
 using SeldaLix;
 using Entities;
@@ -382,7 +382,7 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static decimal GetCmcodeQuantity(object cmcode)
         {
-            return ((InvoiceEntities.cmcode_fp)cmcode).sl;
+            return ((Entities.InvoiceEntities.cmcode_fp)cmcode).sl;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCkbgdId(object info)
@@ -401,12 +401,12 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCmcode(object cmcode)
         {
-            return ((InvoiceEntities.cmcode_fp)cmcode).cmcode;
+            return ((Entities.InvoiceEntities.cmcode_fp)cmcode).cmcode;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCmunit(object cmcode)
         {
-            return ((InvoiceEntities.cmcode_fp)cmcode).cmunit;
+            return ((Entities.InvoiceEntities.cmcode_fp)cmcode).cmunit;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCmnameLs(object info)
@@ -646,7 +646,7 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetExportPath(object xmlManager)
         {
-            return ((BELMETRA_Common.CommonXmlManager)xmlManager).GetExportPath();
+            return ((ETRIMP_Common.CommonXmlManager)xmlManager).GetExportPath();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static System.DateTime GetNow()
@@ -692,7 +692,7 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetFlag(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).flag;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).flag;
         }
         /// <summary>
         /// Ordinal, case-sensitive comparison, where null and "" count as different.
@@ -705,37 +705,37 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetUpdateTime(object cmcode)
         {
-            return ((InvoiceEntities.cmcode_fp)cmcode).UpdateTime;
+            return ((Entities.InvoiceEntities.cmcode_fp)cmcode).UpdateTime;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetSyyhzcbz(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).syyhzcbz;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).syyhzcbz;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetNxNo(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).nx_no;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).nx_no;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetBgdNo(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).bgd_no;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).bgd_no;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetLslbz(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).lslbz;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).lslbz;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static decimal GetYbAmt(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).yb_amt;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).yb_amt;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetYbBz(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).yb_bz;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).yb_bz;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCurrencyCode(object currency)
@@ -750,12 +750,12 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCkbgdCmcode(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).cmcode;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).cmcode;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetCkbgdCmname(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).cmname;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).cmname;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void ClearHLList(object list)
@@ -765,7 +765,7 @@ namespace LannoRel.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetKhname(object ckbgd)
         {
-            return ((InvoiceEntities.ckbgd_fp)ckbgd).khname;
+            return ((Entities.InvoiceEntities.ckbgd_fp)ckbgd).khname;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetFpCFCountStr(object logic)

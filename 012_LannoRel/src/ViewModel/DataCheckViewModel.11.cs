@@ -4,7 +4,7 @@ using ElraDor.WPFWindow;
 using WelveLio;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -4,15 +4,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using BELMETRA_BusinessLogic.Helper;
+using ETRIMP_BusinessLogic.Helper;
 using SeldaLix.Helper;
 using System.Text;
 using LannoRel.Model;
 using System.Data.Entity;
-using InvoiceEntities;
-using BELMETRA_Common.Helper;
-using BELMETRA_BusinessLogic.BaseData;
-using BELMETRA_Common.Constant;
+using Entities.InvoiceEntities;
+using ETRIMP_Common.Helper;
+using ETRIMP_BusinessLogic.BaseData;
+using ETRIMP_Common.Constant;
 
 namespace LannoRel.ViewModel
 {
@@ -88,7 +88,7 @@ namespace LannoRel.ViewModel
 	                                    AND (a.spbm is null or a.spbm = '')
 										and (c.spbm is not null and c.spbm <> '')";
                     // {0} is passed to SqlQuery as a parameter, not spliced into the SQL text.
-                    List<InvoiceEntities.cmcode_fp> wzSPBMs= entity.Database.SqlQuery<InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
+                    List<Entities.InvoiceEntities.cmcode_fp> wzSPBMs= entity.Database.SqlQuery<Entities.InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
                     foreach(cmcode_fp i in wzSPBMs)
                     {
                         // Convert.ToDateTime returns DateTime.MinValue for a null UpdateTime, so
@@ -142,7 +142,7 @@ namespace LannoRel.ViewModel
 	                            AND LENGTH( AND_OR ) = 3 
 	                            AND (a.spbm is null or a.spbm = '')
 								and (c.spbm is not null and c.spbm <> '')";
-                    wzSPBMs =  entity.Database.SqlQuery<InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
+                    wzSPBMs =  entity.Database.SqlQuery<Entities.InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
                     foreach (cmcode_fp i in wzSPBMs)
                     {
                         if (Convert.ToDateTime(i.UpdateTime) < maxUpdate) continue;
@@ -190,7 +190,7 @@ namespace LannoRel.ViewModel
 	                                AND fp_id = {0}";
                     // Reports from here on take the document number from nxd_no, while the AND_OR
                     // checks above and the currency checks below use bgd_no.
-                    List<cmcode_fp> yh1cmcodes =  entity.Database.SqlQuery<InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
+                    List<cmcode_fp> yh1cmcodes =  entity.Database.SqlQuery<Entities.InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
                     foreach (cmcode_fp i in yh1cmcodes)
                     {
                         if (Convert.ToDateTime(i.UpdateTime) < maxUpdate) continue;
@@ -240,7 +240,7 @@ namespace LannoRel.ViewModel
 	                                AND (qyspbm = '') and (spbm <> '' and spbm is not null)
 	                                AND fp_id = {0}";
 
-                    List<cmcode_fp> lsh1cmcodes = entity.Database.SqlQuery<InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
+                    List<cmcode_fp> lsh1cmcodes = entity.Database.SqlQuery<Entities.InvoiceEntities.cmcode_fp>(sql, fp_id).ToList();
                     foreach (cmcode_fp i in lsh1cmcodes)
                     {
                         if (Convert.ToDateTime(i.UpdateTime) < maxUpdate) continue;
@@ -289,7 +289,7 @@ namespace LannoRel.ViewModel
 	                            fp_id = {0} and (je1 = o_je1 or o_je1 is null or o_je1 = '')";
                     // ckbgd_fp rows are read as plain query results, not tracked entities; only
                     // the report list changes here.
-                    List<ckbgd_fp> _ckbgds = entity.Database.SqlQuery<InvoiceEntities.ckbgd_fp>(sql, fp_id).ToList();
+                    List<ckbgd_fp> _ckbgds = entity.Database.SqlQuery<Entities.InvoiceEntities.ckbgd_fp>(sql, fp_id).ToList();
                     foreach (ckbgd_fp i in _ckbgds)
                     {
                         ObservableCollection<LannoRel.Model.DataCheckShowDataModel> InfoCollections = this.InfoCollections;
@@ -321,7 +321,7 @@ namespace LannoRel.ViewModel
 	                            ckbgd_fp 
                             WHERE
 	                            fp_id = {0} and (o_bz = '' or o_bz is null)";
-                    _ckbgds = entity.Database.SqlQuery<InvoiceEntities.ckbgd_fp>(sql, fp_id).ToList();
+                    _ckbgds = entity.Database.SqlQuery<Entities.InvoiceEntities.ckbgd_fp>(sql, fp_id).ToList();
                     foreach (ckbgd_fp i in _ckbgds)
                     {
                         ObservableCollection<LannoRel.Model.DataCheckShowDataModel> InfoCollections = this.InfoCollections;

@@ -6,11 +6,11 @@ namespace LannoRel.ViewModel
     using System.Threading;
     using System.Windows;
     using System.Windows.Threading;
-    using BELMETRA_Common.Common;
-    using BELMETRA_Common.Enum;
-    using BELMETRA_Common.Model;
-    using BELMETRA_Common.Model.CommonModel;
-    using BELMETRA_Common.Util;
+    using ETRIMP_Common.Common;
+    using ETRIMP_Common.Enum;
+    using ETRIMP_Common.Model;
+    using ETRIMP_Common.Model.CommonModel;
+    using ETRIMP_Common.Util;
     using ElraDor.IService;
     using ElraDor.Model;
     using ElraDor.Util;
@@ -18,7 +18,7 @@ namespace LannoRel.ViewModel
     using LannoRel.Service;
     using SeldaLix;
     using BELMETRA_Upload;
-    using InvoiceEntities;
+    using Entities.InvoiceEntities;
     using Model.WindowInterModel;
     using ControlLibraryWPF = ElraDor.Helper;
     using ElraDor.Helper;

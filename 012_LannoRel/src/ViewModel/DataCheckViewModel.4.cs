@@ -9,18 +9,18 @@ using System.Windows.Threading;
 
 using Newtonsoft.Json;
 
-using BELMETRA_Common.Helper;
+using ETRIMP_Common.Helper;
 
-using BELMETRA_ControlLibrary.DataGridColumn;
+using ETRIMP_ControlLibrary.DataGridColumn;
 
 using LannoRel.Model;
 using SeldaLix;
 
 using BELMETRA_ReportForm;
 
-using InvoiceEntities;
-using BELMETRA_ControlLibrary;
-using PlatFormEntities;
+using Entities.InvoiceEntities;
+using ETRIMP_ControlLibrary;
+using Entities.PlatFormEntities;
 
 namespace LannoRel.ViewModel
 {

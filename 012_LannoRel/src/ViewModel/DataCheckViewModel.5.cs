@@ -14,8 +14,8 @@ namespace LannoRel.ViewModel
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
     using ElraDor.Helper;
-    using BELMETRA_Common.Util;
-    using BELMETRA_ControlLibrary;
+    using ETRIMP_Common.Util;
+    using ETRIMP_ControlLibrary;
     using SolriRix;
     using LannoRel.Model;
     using SeldaLix;

@@ -1,14 +1,14 @@
 using Common;
 using ElraDor.Helper;
 using DataAccessHelper;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using WelveLio;
 using ExchangeRateEntities;
 using LannoRel.Command;
 using LannoRel.Model;
 using HtmlAgilityPack;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using InvoiceEntities.Views;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -92,12 +92,12 @@ namespace LannoRel.ViewModel
                     }
                     else
                     {
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "还有数据没有检测正确，不能执行保存！");
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "还有数据没有检测正确，不能执行保存！");
                     }
                 }
                 else
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "保存失败，请检查数据库连接！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "保存失败，请检查数据库连接！");
                 }
             }
             catch (Exception)

@@ -6,12 +6,12 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ElraDor.ViewModel;
 using WelveLio;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
 using SeldaLix;
 using System.Windows;
 using LannoRel.Model;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace LannoRel.ViewModel
 {
@@ -154,7 +154,7 @@ namespace LannoRel.ViewModel
                 var errorlist = this._infoCollections.Where(b => b.已获取.ToString() == InfoErrorStatus.客户尚未匹配.ToString());
                 if (errorlist.Count() > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "商品客户编码未匹配,请先匹配。", BELMETRA_MessageBoxCaption.警告, BELMETRA_MessageBoxIcon.确定取消, BELMETRA_MessageBoxButtons.正常);
+                    ETRIMP_MessageBoxWPF.Show(null, "商品客户编码未匹配,请先匹配。", ETRIMP_MessageBoxCaption.警告, ETRIMP_MessageBoxIcon.确定取消, ETRIMP_MessageBoxButtons.正常);
                     IcZYOs7Zhg = false;
                     return;
                 }
@@ -180,7 +180,7 @@ namespace LannoRel.ViewModel
                                 b.KHGoodsNO = item.客户商品编号;
                             });
                         }
-                        BELMETRA_MessageBoxWPF.Show(null, "保存成功。", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.确定, BELMETRA_MessageBoxButtons.正常);
+                        ETRIMP_MessageBoxWPF.Show(null, "保存成功。", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.确定, ETRIMP_MessageBoxButtons.正常);
                     }
                     zLvYj8p4Qx.RunWorkerAsync();
                 }

@@ -5,7 +5,7 @@ using WelveLio;
 using LannoRel.Model;
 using SeldaLix;
 using CylaVio;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,7 +1,7 @@
 using LannoRel.Model;
 using System.Runtime.CompilerServices;
 using Entities;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ElraDor.Helper;
 
 namespace LannoRel.ViewModel

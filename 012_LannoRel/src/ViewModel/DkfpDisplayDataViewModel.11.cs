@@ -2,7 +2,7 @@ using ElraDor.Helper;
 using LannoRel.Model;
 using LannoRel.Service;
 using LannoRellication.BiZLogic;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,7 +13,7 @@ using System.Windows.Input;
 using ElraDor.WPFControl;
 using SeldaLix;
 using Entities.PlatForm.AuthCode;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using ETRIMP_Common.AESEncryptionHelper;
 namespace LannoRel.ViewModel
 {

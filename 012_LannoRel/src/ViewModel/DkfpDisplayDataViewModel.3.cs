@@ -27,7 +27,7 @@ using LannoRel.Util;
 using LannoRel.View;
 using SeldaLix;
 using HtmlAgilityPack;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ETRIMP_ControlLibrary;
 using Microsoft.Reporting.WinForms;
 using System.Windows.Controls.Primitives;

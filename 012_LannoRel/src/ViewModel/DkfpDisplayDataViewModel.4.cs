@@ -9,8 +9,8 @@ using System.Windows.Data;
 using System.Windows.Threading;
 using ElraDor.Helper;
 using LannoRel.Model;
-using InvoiceEntities;
-using BELMETRA_Common.CommonDiscern;
+using Entities.InvoiceEntities;
+using ETRIMP_Common.CommonDiscern;
 
 namespace LannoRel.ViewModel
 {

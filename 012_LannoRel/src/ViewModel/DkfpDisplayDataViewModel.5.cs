@@ -4,14 +4,14 @@ using System.Linq;
 using ElraDor.WPFWindow;
 using ElraDor.WPFControl;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Collections.Generic;
 using SeldaLix;
 using System.Data;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 using ElraDor.Helper;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Entities;
 
 namespace LannoRel.ViewModel
@@ -36,7 +36,7 @@ namespace LannoRel.ViewModel
                         // operation before the dialog opens.
                         if (SelectedDC.Values.Count(b => ((GuidanceInvoiceCkbgdFpModel)b).Fpzt == "已作废") > 0)
                         {
-                            BELMETRA_MessageBoxWPF.Show(null, "不能同时选中多种发票类型的记录，作废失败！");
+                            ETRIMP_MessageBoxWPF.Show(null, "不能同时选中多种发票类型的记录，作废失败！");
                             return;
                         }
                         // Counts distinct ckbgd_dzfplx values among the selected rows, e.g. three
@@ -69,7 +69,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "没有选择单据！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "没有选择单据！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 }
 
             }
@@ -88,7 +88,7 @@ namespace LannoRel.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "没有选择单据！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "没有选择单据！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 WPF_Export export = new WPF_Export();
@@ -166,7 +166,7 @@ namespace LannoRel.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "没有选择单据！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "没有选择单据！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // The tab name is passed unchanged and also with the BatchModifyingEntity suffix

@@ -7,10 +7,10 @@ using LannoRel.Model;
 using LannoRel.View;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 namespace LannoRel.ViewModel
 {
@@ -34,12 +34,12 @@ namespace LannoRel.ViewModel
           }
           else
           {
-            BELMETRA_MessageBoxWPF.Show(null, "请先选择发票!");
+            ETRIMP_MessageBoxWPF.Show(null, "请先选择发票!");
           }
         }
         else
         {
-					BELMETRA_MessageBoxWPF.Show( null, "请先选择发票!" );
+					ETRIMP_MessageBoxWPF.Show( null, "请先选择发票!" );
         }
       }
       catch (Exception ex)
@@ -63,7 +63,7 @@ namespace LannoRel.ViewModel
           // the dialog opens.
           if (GuidanceOfInvoiceViewModel.instance.IsPtFp && SelectedDC.Values.Count(b => ((GuidanceInvoiceCkbgdFpModel)b).BgdNoShow == "") > 0)
           {
-            BELMETRA_MessageBoxWPF.Show(null, "红字发票不能打印");
+            ETRIMP_MessageBoxWPF.Show(null, "红字发票不能打印");
             return;
           }
           win = new WPF_Revocation();
@@ -88,7 +88,7 @@ namespace LannoRel.ViewModel
         }
         else
         {
-          BELMETRA_MessageBoxWPF.Show(null, "请先显示数据!");
+          ETRIMP_MessageBoxWPF.Show(null, "请先显示数据!");
         }
       }
       catch (Exception ex)

@@ -16,7 +16,7 @@ using LannoRel.Util;
 using ETRIMP_Common;
 using GalviLor;
 using SolriRix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Entities;
 using ElraDor.Helper;
 using ElraDor.WPFControl;

@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ElraDor.Controls;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 #endregion
 

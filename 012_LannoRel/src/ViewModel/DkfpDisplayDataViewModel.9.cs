@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using LannoRel.Model;
 using LannoRel.Validation;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ElraDor.Helper;
 using System.Collections.ObjectModel;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using SeldaLix;
 using System.Windows.Controls;
 using System.Data;

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using ElraDor.Helper;
 using LannoRel.Model;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 namespace LannoRel.ViewModel
 {

@@ -12,7 +12,7 @@ using LannoRel.Views;
 using System.Windows.Controls.Primitives;
 using System.Windows;
 using System.Text;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Windows.Controls;
 using ETRIMP_ControlLibrary;
 using Microsoft.Reporting.WinForms;

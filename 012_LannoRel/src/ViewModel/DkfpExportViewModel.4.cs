@@ -5,13 +5,13 @@ using System.Windows.Data;
 using System.Windows.Input;
 using ElraDor.Helper;
 using ElraDor.Control;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ElraDor.Model;
-using BELMETRA_Common.Function;
+using ETRIMP_Common.Function;
 using ElraDor;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using LannoRel.Model;
-using BELMETRA_ControlLibrary.Model;
+using ETRIMP_ControlLibrary.Model;
 
 namespace LannoRel.ViewModel
 {

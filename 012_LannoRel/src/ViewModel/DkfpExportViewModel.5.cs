@@ -1,5 +1,5 @@
 using Entities;
-using BELMETRA_ControlLibrary.UserControls;
+using ETRIMP_ControlLibrary.UserControls;
 using ElraDor.WPFWindow;
 using LannoRel.ViewModel.BusinessLogic;
 using CylaVio;
@@ -12,7 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Threading.Tasks;
 using LannoRel.Model;
 namespace LannoRel.ViewModel
@@ -53,7 +53,7 @@ namespace LannoRel.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "请选择需要导出的发票！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择需要导出的发票！");
                     return;
                 }
                 List<CkbgdFpzzModel> checkList = new List<CkbgdFpzzModel>();
@@ -96,7 +96,7 @@ namespace LannoRel.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "请选择需要批量修改的发票！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择需要批量修改的发票！");
                     return;
                 }
 
@@ -137,7 +137,7 @@ namespace LannoRel.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "请选择需要导出的发票！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择需要导出的发票！");
                     return;
                 }
                 List<GuidanceInvoiceCkbgdFpModel> Collection = new List<GuidanceInvoiceCkbgdFpModel>();
@@ -179,14 +179,14 @@ namespace LannoRel.ViewModel
         {
             if (SelectedDC == null || SelectedDC.Count == 0)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "请选择需要归档的发票！");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择需要归档的发票！");
                 return;
             }
 
             // The count shown is the number of selected entries in SelectedDC, so the user
             // confirms exactly what will be archived.
-            bool? result = ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "是否确认归档选中的[" + SelectedDC.Count().ToString() + "]条记录?",
-                ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.YesNo);
+            bool? result = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "是否确认归档选中的[" + SelectedDC.Count().ToString() + "]条记录?",
+                ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.YesNo);
 
             if (result == true)
             {

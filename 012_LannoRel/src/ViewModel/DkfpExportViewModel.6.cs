@@ -6,7 +6,7 @@ using ElraDor.WPFWindow;
 using LannoRel.Model;
 
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 using LannoRel.Model;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -48,7 +48,7 @@ namespace LannoRel.ViewModel
                         ckbgdListShow.Fp_mwText = data.First().fp_mw;
                         ckbgdListShow.KhNameShow = data.First().khname;
                         // The check mark is shown only when the flag equals status C.
-                        ckbgdListShow.CheckFlagShow = data.First().flag == InvoiceEntities.plat_cfm_status.C.ToString() ? "√" : "";
+                        ckbgdListShow.CheckFlagShow = data.First().flag == Entities.InvoiceEntities.plat_cfm_status.C.ToString() ? "√" : "";
                         // Placeholder text is shown when the invoice code or number is not yet
                         // assigned.
                         ckbgdListShow.Fp_DwShow = string.IsNullOrEmpty(data.First().fp_dm) ? "【代码】" : data.First().fp_dm;
@@ -62,7 +62,7 @@ namespace LannoRel.ViewModel
                         ckbgdListShow.KprShow = string.IsNullOrEmpty(data.First().kpr) ? ZdkpSysinf.First().kpr : data.First().kpr;
                         ckbgdListShow.SpbmShow = data.First().spbm;
                         ckbgdListShow.Qyspbm = data.First().qyspbm;
-                        ckbgdListShow.Syyhzcbz = data.First().syyhzcbz == InvoiceEntities.funAssMark.Y.ToString() ? "优惠政策" : "非优惠政策";
+                        ckbgdListShow.Syyhzcbz = data.First().syyhzcbz == Entities.InvoiceEntities.funAssMark.Y.ToString() ? "优惠政策" : "非优惠政策";
                         ckbgdListShow.Lslbz = data.First().lslbz;
                         ckbgdListShow.Yhzcsm = data.First().yhzcsm;
                         ckbgdListShow.Kce = data.First().kce;
@@ -196,7 +196,7 @@ namespace LannoRel.ViewModel
                 {
                     Entities.ReturnInfo returnInfo = new Entities.ReturnInfo();
                     returnInfo.RetCode = Entities.ReturnCode.NoData.GetHashCode();
-                    returnInfo.RetMsg = InvoiceEntities.MessageInfo.NoData.GetDescription();
+                    returnInfo.RetMsg = Entities.InvoiceEntities.MessageInfo.NoData.GetDescription();
                     ReturnInfoDeal(returnInfo);
                 }
 

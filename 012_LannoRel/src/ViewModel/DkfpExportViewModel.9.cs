@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ElraDor.Helper;
 using System.Data;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using LannoRel.Model;
 using Entities;
 using LannoRel.HelperClass;

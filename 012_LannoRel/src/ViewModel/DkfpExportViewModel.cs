@@ -7,7 +7,7 @@ using LannoRel.Model;
 using LannoRel.View;
 using ElraDor.WPFControl;
 using ElraDor.Helper;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ETRIMP_Common;
 using System.Windows;
 using System.Linq;

@@ -1,7 +1,7 @@
 using Entities;
 using Entities.InvoiceEntities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using LannoRel.Model;
 using LannoRel.View;
 using SeldaLix;

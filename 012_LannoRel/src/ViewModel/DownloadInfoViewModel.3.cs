@@ -11,7 +11,7 @@ using SeldaLix;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Forms;
 using System.Net;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using HtmlAgilityPack;
 using System.Linq;
 using System.Threading;

@@ -10,7 +10,7 @@ using System.Windows;
 using LannoRel.View;
 using LannoRel.Model;
 using System.Threading;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace LannoRel.ViewModel
 {

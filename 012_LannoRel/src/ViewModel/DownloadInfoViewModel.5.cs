@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using LannoRel.Helper;
 using LannoRel.View;
 using SeldaLix;

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using LannoRel.Helper;
 using SeldaLix;

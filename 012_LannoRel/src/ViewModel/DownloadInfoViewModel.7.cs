@@ -1,6 +1,6 @@
-using BELMETRA_Common;
-using BELMETRA_Common.Agreement;
-using BELMETRA_Common.LogHandler;
+using ETRIMP_Common;
+using ETRIMP_Common.Agreement;
+using ETRIMP_Common.LogHandler;
 using ElraDor.Helper;
 using LannoRel.Helper;
 using SeldaLix;

@@ -4,7 +4,7 @@ namespace LannoRel.ViewModel
     using ElraDor.MessageDialog;
     using LannoRel.Helper;
     using SeldaLix;
-    using PlatFormEntities;
+    using Entities.PlatFormEntities;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Forms;

@@ -1,8 +1,8 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using SeldaLix;
 using WelveLio;
 using Entities;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -51,8 +51,8 @@ namespace LannoRel.ViewModel
         //供货商
         public ObservableCollection<Entities.ParentClass> GhsCollection { get; set; }
         //发票查询
-        public ObservableCollection<InvoiceEntities.Selected> ImportTazCollection { get; set; }
-        public List<InvoiceEntities.Selected> CkbgdFpCollection { get; set; }
+        public ObservableCollection<Entities.InvoiceEntities.Selected> ImportTazCollection { get; set; }
+        public List<Entities.InvoiceEntities.Selected> CkbgdFpCollection { get; set; }
         //临时列
         public DataTable TempTable { get; set; }
         private Dictionary<string, Dictionary<string, string>> _xml;
@@ -207,7 +207,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                string StrDataExportPath = (new BELMETRA_Common.CommonXmlManager()).GetExportPath();//默认导出路径
+                string StrDataExportPath = (new ETRIMP_Common.CommonXmlManager()).GetExportPath();//默认导出路径
                 string DateTimeNow = null;
                 string DataExportFilePath = null;//目标文件导出路径
 
@@ -340,7 +340,7 @@ namespace LannoRel.ViewModel
                         // ToDesignateTable is given TempTable, which presumably shapes the output
                         // columns. The collection matching CurrentEntityType must be set before
                         // export starts.
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.VatInvoice>(VatInvoiceCollection.ToList(), TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.VatInvoice>(VatInvoiceCollection.ToList(), TempTable);
                         #region 改变发票类型
                         // Rewrites the displayed invoice type into an export code. "特殊发票" becomes
                         // "SHTB" and every other value, including DBNull, becomes "VAT". The
@@ -362,31 +362,31 @@ namespace LannoRel.ViewModel
                         #endregion
                         break;
                     case TheCurrentEntityType.消费税票:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.ConsumptionTaxInvoice>(ConsumptionTaxInvoicCollection.ToList(), TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.ConsumptionTaxInvoice>(ConsumptionTaxInvoicCollection.ToList(), TempTable);
                         break;
                     case TheCurrentEntityType.出口发票:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.OutwardInvoice>(OutwardInvoiceCollection.ToList(), TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.OutwardInvoice>(OutwardInvoiceCollection.ToList(), TempTable);
                         break;
                     case TheCurrentEntityType.进货分批单:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.BatchDocumentsInvoice>(BatchDocumentsCollection.ToList(), TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.BatchDocumentsInvoice>(BatchDocumentsCollection.ToList(), TempTable);
                         break;
                     case TheCurrentEntityType.商品信息:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.cmcode_fp>(CmcodeCollection.ToList(), TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.cmcode_fp>(CmcodeCollection.ToList(), TempTable);
                         break;
                     case TheCurrentEntityType.客户信息:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.fkdw_fp>(FkdwCollection.ToList(), TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.fkdw_fp>(FkdwCollection.ToList(), TempTable);
                         break;
                     case TheCurrentEntityType.发票查询:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.Selected>(CkbgdFpCollection, TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.Selected>(CkbgdFpCollection, TempTable);
                         break;
                     case TheCurrentEntityType.自制发票:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.Selected>(CkbgdFpCollection, TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.Selected>(CkbgdFpCollection, TempTable);
                         break;
                     case TheCurrentEntityType.供货商信息:
                         exportData = new InvoiceBizLogic().ToDesignateTable<Entities.ParentClass>(GhsCollection.ToList(), TempTable);
                         break;
                     case TheCurrentEntityType.进口税单:
-                        exportData = new InvoiceBizLogic().ToDesignateTable<InvoiceEntities.Selected>(ImportTazCollection, TempTable);
+                        exportData = new InvoiceBizLogic().ToDesignateTable<Entities.InvoiceEntities.Selected>(ImportTazCollection, TempTable);
                         break;
                     default:
                         // An entity type with no case here produces null. RunWorkerCompleted
@@ -419,9 +419,9 @@ namespace LannoRel.ViewModel
                 // path.
                 if (ex.Message.Contains("out of memory"))//导出出现内存溢出时会被执行
                 {
-                    return BELMETRA_Common.GlobalSystemParam.ExportOutOfMemoryTest;
+                    return ETRIMP_Common.GlobalSystemParam.ExportOutOfMemoryTest;
                 }
-                return BELMETRA_Common.GlobalSystemParam.ErrTipsText;
+                return ETRIMP_Common.GlobalSystemParam.ErrTipsText;
             }
         }
 
@@ -513,7 +513,7 @@ namespace LannoRel.ViewModel
             // Builds a per-run folder named date plus time with no separator, for example root
             // "D:\Out" gives "D:\Out\yyyyMMddHHmmss". Two exports in the same second share one
             // folder.
-            string StrDataExportPath = (new BELMETRA_Common.CommonXmlManager()).GetExportPath();//默认导出路径
+            string StrDataExportPath = (new ETRIMP_Common.CommonXmlManager()).GetExportPath();//默认导出路径
             string separator;
             if (StrDataExportPath.Substring(StrDataExportPath.Length - 1, 1) == "\\")
             {

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using System.Windows;
 using System.Windows.Data;

@@ -117,14 +117,14 @@ namespace LannoRel.ViewModel
                     {
                         switch (_theCurrentEntityType)
                         {
-                            case TheCurrentEntityType.自制发票: lMSA6Im74N = DataImport<InvoiceEntities.ckbgd_fpzz>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
-                            case TheCurrentEntityType.出口发票: lMSA6Im74N = DataImport<InvoiceEntities.OutwardInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.增值税发票: lMSA6Im74N = DataImport<InvoiceEntities.VatInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.消费税票: lMSA6Im74N = DataImport<InvoiceEntities.ConsumptionTaxInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.进货分批单: lMSA6Im74N = DataImport<InvoiceEntities.BatchDocumentsInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.客户信息: lMSA6Im74N = DataImport<InvoiceEntities.fkdw_fp>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
+                            case TheCurrentEntityType.自制发票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.ckbgd_fpzz>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
+                            case TheCurrentEntityType.出口发票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.OutwardInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.增值税发票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.VatInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.消费税票: lMSA6Im74N = DataImport<Entities.InvoiceEntities.ConsumptionTaxInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.进货分批单: lMSA6Im74N = DataImport<Entities.InvoiceEntities.BatchDocumentsInvoice>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
+                            case TheCurrentEntityType.客户信息: lMSA6Im74N = DataImport<Entities.InvoiceEntities.fkdw_fp>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
                             case TheCurrentEntityType.供货商信息: lMSA6Im74N = DataImport<Entities.WM.RiskControlEntities.ghs>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, true), ref errorMessageList); break;
-                            case TheCurrentEntityType.商品信息: lMSA6Im74N = DataImport<InvoiceEntities.cmcode_fp>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
+                            case TheCurrentEntityType.商品信息: lMSA6Im74N = DataImport<Entities.InvoiceEntities.cmcode_fp>(sheetData, z8NAk2hqO2.GetEntityColums(InvoiceViewModel.instance.FpEntityAttribute, LoginViewModel.GetLoginViewModel().CurrUser.usercode, GuidanceOfInvoiceViewModel.instance.IsClientOrSupplier), ref errorMessageList); break;
                             // These entity types have no import here; they fall through with no
                             // data and no error.
                             case TheCurrentEntityType.进口税单: break;
@@ -170,7 +170,7 @@ namespace LannoRel.ViewModel
                     // collections.
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        Messenger.Default.Send<ObservableCollection<InvoiceEntities.ckbgd_fpzz>>(vOeATob5qH);
+                        Messenger.Default.Send<ObservableCollection<Entities.InvoiceEntities.ckbgd_fpzz>>(vOeATob5qH);
                     }), new object[] { });
                 }
 

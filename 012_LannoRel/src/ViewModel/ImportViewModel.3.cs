@@ -10,7 +10,7 @@ using WelveLio;
 using ElraDor.Properties;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace LannoRel.ViewModel
 {
@@ -338,7 +338,7 @@ namespace LannoRel.ViewModel
                                 {
                                     // An unconvertible value is reported as not a valid number and
                                     // leaves the _temp cell empty.
-                                    oleDsExcle.Tables[0].Rows[i][name + "_temp"] = BELMETRA_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[i][name].ToString());
+                                    oleDsExcle.Tables[0].Rows[i][name + "_temp"] = ETRIMP_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[i][name].ToString());
                                 }
                                 catch (Exception)
                                 {
@@ -597,7 +597,7 @@ namespace LannoRel.ViewModel
                         // The inspected amount must be positive and InvoiceInAmount must be
                         // strictly greater than it. Otherwise the row is reported and
                         // InvoiceDecQuantity stays empty.
-                        if (BELMETRA_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()) <= 0 ||BELMETRA_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) <= BELMETRA_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()))
+                        if (ETRIMP_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()) <= 0 ||ETRIMP_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) <= ETRIMP_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()))
                         {
                             errItems.Add(new ExcelImportErrorInfo
                             {
@@ -611,7 +611,7 @@ namespace LannoRel.ViewModel
                             // InvoiceDecQuantity is the inspected amount as a whole percentage of
                             // InvoiceInAmount, with halves rounded away from zero. For example, 30
                             // / 120 × 100 = 25.
-                            row["InvoiceDecQuantity"] = Math.Round((BELMETRA_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()) / BELMETRA_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) * 100), 0, MidpointRounding.AwayFromZero);
+                            row["InvoiceDecQuantity"] = Math.Round((ETRIMP_Common.CommonFunctions.ToDecimal(row[GlobalConstants.InvoiceAmountInspected].ToString()) / ETRIMP_Common.CommonFunctions.ToDecimal(row["InvoiceInAmount"].ToString()) * 100), 0, MidpointRounding.AwayFromZero);
                         }
                     }
                 }

@@ -1,5 +1,5 @@
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using LannoRel.View;
 using SeldaLix;
 using CylaVio;
@@ -21,27 +21,27 @@ namespace LannoRel.ViewModel
             switch (_theCurrentEntityType)
             {
                 case TheCurrentEntityType.进货分批单:
-                    ImportData<InvoiceEntities.BatchDocumentsInvoice>();
+                    ImportData<Entities.InvoiceEntities.BatchDocumentsInvoice>();
                     break;
 
                 case TheCurrentEntityType.增值税发票:
-                    ImportData<InvoiceEntities.VatInvoice>();
+                    ImportData<Entities.InvoiceEntities.VatInvoice>();
                     break;
 
                 case TheCurrentEntityType.出口发票:
-                    ImportData<InvoiceEntities.OutwardInvoice>();
+                    ImportData<Entities.InvoiceEntities.OutwardInvoice>();
                     break;
 
                 case TheCurrentEntityType.消费税票:
-                    ImportData<InvoiceEntities.ConsumptionTaxInvoice>();
+                    ImportData<Entities.InvoiceEntities.ConsumptionTaxInvoice>();
                     break;
 
                 case TheCurrentEntityType.自制发票:
-                    ImportData<InvoiceEntities.ckbgd_fpzz>();
+                    ImportData<Entities.InvoiceEntities.ckbgd_fpzz>();
                     break;
 
                 case TheCurrentEntityType.客户信息:
-                    ImportData<InvoiceEntities.fkdw_fp>();
+                    ImportData<Entities.InvoiceEntities.fkdw_fp>();
                     break;
 
                 case TheCurrentEntityType.供货商信息:
@@ -49,7 +49,7 @@ namespace LannoRel.ViewModel
                     break;
 
                 case TheCurrentEntityType.商品信息:
-                    ImportData<InvoiceEntities.cmcode_fp>();
+                    ImportData<Entities.InvoiceEntities.cmcode_fp>();
                     break;
 
                 default:
@@ -117,7 +117,7 @@ namespace LannoRel.ViewModel
                         var firstRow = item.First();
                         // Rewrites the Idrvanwyan cell in place as an int parsed from its string
                         // form.
-                        row[CommonStaticString.Idrvanwyan] = BELMETRA_Common.CommonFunctions.ToInt(row[CommonStaticString.Idrvanwyan].ToString());
+                        row[CommonStaticString.Idrvanwyan] = ETRIMP_Common.CommonFunctions.ToInt(row[CommonStaticString.Idrvanwyan].ToString());
                     }
                 }
             }
@@ -133,8 +133,8 @@ namespace LannoRel.ViewModel
             for (int m = 0; m < updateitems.Count; m++)
             {
                 DataRow row = updateitems[m];
-                int iRV = BELMETRA_Common.CommonFunctions.ToInt(row[CommonStaticString.Idrvanwyan].ToString());
-                int opDocNo = BELMETRA_Common.CommonFunctions.ToInt(minFpdRow[CommonStaticString.Idrvanwyan].ToString());
+                int iRV = ETRIMP_Common.CommonFunctions.ToInt(row[CommonStaticString.Idrvanwyan].ToString());
+                int opDocNo = ETRIMP_Common.CommonFunctions.ToInt(minFpdRow[CommonStaticString.Idrvanwyan].ToString());
             }
         }
 
@@ -148,7 +148,7 @@ namespace LannoRel.ViewModel
             {
                 // When no entry matches, FirstOrDefault gives null. That null is cached too, so
                 // the missing code is never looked up again.
-                Entities.CommodityCode _tmpCommodityCode = BELMETRA_Common.GlobalSystemParam.CollectionCmcodeInfo.Where(t => t.CmCode == cmcode).OrderByDescending(t => t.BeginEffDate).FirstOrDefault();
+                Entities.CommodityCode _tmpCommodityCode = ETRIMP_Common.GlobalSystemParam.CollectionCmcodeInfo.Where(t => t.CmCode == cmcode).OrderByDescending(t => t.BeginEffDate).FirstOrDefault();
                 //添加到词典里面
                 FAiAQgilO9.Add(cmcode, _tmpCommodityCode);
             }

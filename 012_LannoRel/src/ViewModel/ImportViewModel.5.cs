@@ -5,8 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 
 namespace LannoRel.ViewModel
@@ -159,7 +159,7 @@ namespace LannoRel.ViewModel
                     {
                         // Only the first extracted entry is used; any failure, including an empty
                         // result, is reported as the source file missing.
-                        ibYAMrXucM = BELMETRA_Common.FolderZip.unZipFile(X5JAOfqcu7, uTCAltEviw, false)[0];
+                        ibYAMrXucM = ETRIMP_Common.FolderZip.unZipFile(X5JAOfqcu7, uTCAltEviw, false)[0];
                     }
                     catch (Exception)
                     {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using ElraDor.Helper;
 using LannoRel.Entities;
 using LannoRel.Command;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using LannoRel.Service;
 using HtmlAgilityPack;
 

@@ -11,7 +11,7 @@ using EvmeBex;
 using WelveLio;
 using ETRIMP_ControlLibrary;
 using Entities;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Data;
 using SeldaLix;
 using ExchangeRateEntities;

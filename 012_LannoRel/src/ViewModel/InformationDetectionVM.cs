@@ -5,11 +5,11 @@ using System.Windows.Input;
 using ElraDor.Helper;
 using SeldaLix;
 using Newtonsoft.Json;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using ElraDor.ViewModel;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Linq;
 using System.Threading.Tasks;
 using LannoRel.Model;
@@ -153,7 +153,7 @@ namespace LannoRel.ViewModel
                                 () =>
                                 {
                                     WaitImg = false;
-                                    BELMETRA_MessageBoxWPF.Show(null, "加载发票夹失败", BELMETRA_MessageBoxCaption.信息, BELMETRA_MessageBoxIcon.滴答信息, BELMETRA_MessageBoxButtons.OK);
+                                    ETRIMP_MessageBoxWPF.Show(null, "加载发票夹失败", ETRIMP_MessageBoxCaption.信息, ETRIMP_MessageBoxIcon.滴答信息, ETRIMP_MessageBoxButtons.OK);
                                 }));
                     }
                 });
@@ -169,7 +169,7 @@ namespace LannoRel.ViewModel
                 // With nothing loaded, no server call is made and only a message is shown.
                 if (DataCollection.Count == 0)
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(() => BELMETRA_MessageBoxWPF.Show(null, "未识别到符合条件的发票", BELMETRA_MessageBoxCaption.信息, BELMETRA_MessageBoxIcon.滴答信息, BELMETRA_MessageBoxButtons.OK)));
+                    Application.Current.Dispatcher.Invoke(new Action(() => ETRIMP_MessageBoxWPF.Show(null, "未识别到符合条件的发票", ETRIMP_MessageBoxCaption.信息, ETRIMP_MessageBoxIcon.滴答信息, ETRIMP_MessageBoxButtons.OK)));
                     IsRuning = false;
                     return;
                 }
@@ -184,9 +184,9 @@ namespace LannoRel.ViewModel
                 // remainder (1 to the max, since DataCollection is non-empty) always goes in the
                 // final call below. Example: max 100 and 250 invoices gives batches of 100, 100,
                 // then 50.
-                while (fpNoList.Count > BELMETRA_Common.GlobalSystemParam.FpInfoDetectMaxCount)
+                while (fpNoList.Count > ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount)
                 {
-                    var ret = _invoiceBizLogic.FpExistQuery(fpNoList.GetRange(0, BELMETRA_Common.GlobalSystemParam.FpInfoDetectMaxCount));
+                    var ret = _invoiceBizLogic.FpExistQuery(fpNoList.GetRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount));
                     // An "error" key ends the run at once; batches already sent keep their
                     // database updates, and the progress popup is not shown.
                     if (ret.ContainsKey("error"))
@@ -201,7 +201,7 @@ namespace LannoRel.ViewModel
                     _invoiceDataLogic.ExcuteSql(sqlList);
                     // Remove the batch only after its results are written, so an error return
                     // leaves no batch counted as checked without its update.
-                    fpNoList.RemoveRange(0, BELMETRA_Common.GlobalSystemParam.FpInfoDetectMaxCount);
+                    fpNoList.RemoveRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
                 }
 
                 var retMthz = _invoiceBizLogic.FpExistQuery(fpNoList);
@@ -241,7 +241,7 @@ namespace LannoRel.ViewModel
         {
             // In "Y" mode only RZ_FLAG decides the result; otherwise both RZ_FLAG and XF_FLAG must
             // be "W" for the invoice to stay.
-            if ("Y".Contains(BELMETRA_Common.GlobalSystemParam.FlglCode))
+            if ("Y".Contains(ETRIMP_Common.GlobalSystemParam.FlglCode))
             {
                 if ("W".Equals(p.RZ_FLAG))
                 {

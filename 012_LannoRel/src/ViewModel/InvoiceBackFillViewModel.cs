@@ -15,7 +15,7 @@ using System.Linq;
 using System.Xml;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace LannoRel.ViewModel
 {

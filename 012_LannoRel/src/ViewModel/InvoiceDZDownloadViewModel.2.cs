@@ -1,12 +1,12 @@
-using BELMETRA_Common.Json;
-using BELMETRA_Common.LogHelper;
+using ETRIMP_Common.Json;
+using ETRIMP_Common.LogHelper;
 using ElraDor.ControlVM;
 using ElraDor.Helper;
 using ElraDor.Message;
 using LannoRel.Helper;
 using LannoRel.Resource;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Linq;
 

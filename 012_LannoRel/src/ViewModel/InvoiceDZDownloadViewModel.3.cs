@@ -14,18 +14,18 @@ using System.Windows.Threading;
 using SeldaLix;
 using ElraDor.Helper;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using MatchingDocuments;
 using Microsoft.Win32;
 using CylaVio;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using LannoRel.Model;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using LannoRel.Popuwindow.ShowMessage;
 using LannoRel.Popuwindow;
 using CylaVio.ReportHelper;
 using MahApps.Metro.Controls;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 
 namespace LannoRel.ViewModel
 {
@@ -55,7 +55,7 @@ namespace LannoRel.ViewModel
                     try
                     {
                         //解压zip文件
-                        filename = BELMETRA_Common.FolderZip.unZipFile(wjdzlj, unzipFile, false)[0];
+                        filename = ETRIMP_Common.FolderZip.unZipFile(wjdzlj, unzipFile, false)[0];
                     }
                     catch (Exception)
                     {
@@ -90,7 +90,7 @@ namespace LannoRel.ViewModel
                 catch (XmlException)
                 {
                     //非UTF-8编码格式导致的
-                    string be = BELMETRA_Common.FileHelper.ConvertToUTF8(wjdzlj);
+                    string be = ETRIMP_Common.FileHelper.ConvertToUTF8(wjdzlj);
                     byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(be);
                     MemoryStream stream = new MemoryStream(byteArray);
 
@@ -272,7 +272,7 @@ namespace LannoRel.ViewModel
                                        select row;
                             if (val1.Count() > 0)
                             {
-                                InvoiceEntities.VatInvoice vatinvoice = new InvoiceEntities.VatInvoice();
+                                Entities.InvoiceEntities.VatInvoice vatinvoice = new Entities.InvoiceEntities.VatInvoice();
                                 vatinvoice.Fpdm = localRow["FPDM"].ToString();
                                 vatinvoice.Fphm = localRow["FPHM"].ToString();
                                 FpRepeatCollection.Add(vatinvoice);
@@ -334,7 +334,7 @@ namespace LannoRel.ViewModel
                                     item["Zfbz"] = "N";
                                 }
                                 string state = string.Empty;
-                                if ("" == BELMETRA_Common.GlobalSystemParam.FlglCode)
+                                if ("" == ETRIMP_Common.GlobalSystemParam.FlglCode)
                                 {
                                     if ("Y" == item["Zxbspmxjmpwyqyf"].ToString().Trim())
                                     {
@@ -390,7 +390,7 @@ namespace LannoRel.ViewModel
                         {
                         }
                     }
-                    InvoiceEntities.VatInvoice invoice = new InvoiceEntities.VatInvoice();
+                    Entities.InvoiceEntities.VatInvoice invoice = new Entities.InvoiceEntities.VatInvoice();
                     invoice.ID = Guid.NewGuid().ToString();
                     invoice.Fpdm = row["FPDM"].ToString().Trim();
                     invoice.Fphm = row["FPHM"].ToString().Trim();
@@ -419,7 +419,7 @@ namespace LannoRel.ViewModel
                     {
                         invoice.Reserve = string.Empty;
                     }
-                    if ("" == BELMETRA_Common.GlobalSystemParam.FlglCode)
+                    if ("" == ETRIMP_Common.GlobalSystemParam.FlglCode)
                     {
                         if ("Y" == row["Zxbspmxjmpwyqyf"].ToString().Trim())
                         {
@@ -451,7 +451,7 @@ namespace LannoRel.ViewModel
                 if (FpReadInCollection.Count > 0)
                 {
                     List<string> fpcodeList = new List<string>();
-                    foreach (InvoiceEntities.VatInvoice readIn in FpReadInCollection)
+                    foreach (Entities.InvoiceEntities.VatInvoice readIn in FpReadInCollection)
                     {
                         sbInsert.Append(invoiceDataLogic.GetInsertInvoiceSql(readIn));
                         fpcodeList.Add(readIn.Fpdm + readIn.Fphm);

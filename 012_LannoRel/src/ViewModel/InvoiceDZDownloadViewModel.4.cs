@@ -6,12 +6,12 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

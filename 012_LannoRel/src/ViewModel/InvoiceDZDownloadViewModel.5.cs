@@ -4,16 +4,16 @@ using System.Timers;
 using System.Windows;
 using System.Threading;
 using System.Linq;
-using BELMETRA_ControlLibrary.Helper;
+using ETRIMP_ControlLibrary.Helper;
 using ElraDor.Helper;
 using EvmeBex;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
-using BELMETRA_Common;
+using Entities.InvoiceEntities;
+using ETRIMP_Common;
 using Entities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_ControlLibrary.BELMETRAReportViewer;
+using ETRIMP_BusinessLogic;
+using ETRIMP_ControlLibrary.BELMETRAReportViewer;
 using WelveLio.Helper;
 using WelveLio.Base;
 using ElraDor.WPFWindow;
@@ -81,7 +81,7 @@ namespace LannoRel.ViewModel
                 // off the UI thread.
                 Application.Current.Dispatcher.Invoke(new Action(()=>
                 {
-                    BELMETRA_MessageBoxWPF.Show(null,errmsg);
+                    ETRIMP_MessageBoxWPF.Show(null,errmsg);
                 }));
                 // On a failed password check no timers are created.
                 return;
@@ -118,13 +118,13 @@ namespace LannoRel.ViewModel
         }
         private static void ShowTipMessage()
         {
-            BELMETRA_MessageBoxWPF.Show(null, "TIP_MESSAGE");
+            ETRIMP_MessageBoxWPF.Show(null, "TIP_MESSAGE");
         }
         private void RunDispatcherAction()
         {
             dUCfJLXxBi();
         }
-        private string PostInvoiceInformation(InvoiceEntities.VatInvoice f)
+        private string PostInvoiceInformation(Entities.InvoiceEntities.VatInvoice f)
         {
 
             string responseFromServer = GcIykRyF7u.QuerysuceseReportView(f);

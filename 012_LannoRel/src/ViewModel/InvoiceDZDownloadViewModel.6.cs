@@ -1,10 +1,10 @@
 #region 命名空间...
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -147,7 +147,7 @@ namespace LannoRel.ViewModel
 
         internal static decimal ToDecimal(string text)
         {
-            return BELMETRA_Common.CommonFunctions.ToDecimal(text);
+            return ETRIMP_Common.CommonFunctions.ToDecimal(text);
         }
 
         internal static void SetAmount(VatInvoice invoice, decimal value)
@@ -458,12 +458,12 @@ namespace LannoRel.ViewModel
 
         internal static DateTime FirstDayOfMonth(DateTime date)
         {
-            return BELMETRA_Common.CommonFunctions.FirstDayOfMonth(date);
+            return ETRIMP_Common.CommonFunctions.FirstDayOfMonth(date);
         }
 
         internal static DateTime LastDayOfMonth(DateTime date)
         {
-            return BELMETRA_Common.CommonFunctions.LastDayOfMonth(date);
+            return ETRIMP_Common.CommonFunctions.LastDayOfMonth(date);
         }
 
         /// <summary>

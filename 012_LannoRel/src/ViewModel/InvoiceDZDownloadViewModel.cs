@@ -1,10 +1,10 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using LannoRel.Model;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ using System.Windows.Input;
 using SeldaLix;
 using System.Windows.Threading;
 using MahApps.Metro.Controls;
-using BELMETRA_Common.DataEntity;
+using ETRIMP_Common.DataEntity;
 
 namespace LannoRel.ViewModel
 {
@@ -411,7 +411,7 @@ namespace LannoRel.ViewModel
                 CheckStatus = CheckStatus.Proceed;
 
                 #region 通用
-                BELMETRA_Common.GlobalSystemParam.TheAreaCode = new OptionXMLManager().GetRegionAbbreviation("tax.AreaCode");
+                ETRIMP_Common.GlobalSystemParam.TheAreaCode = new OptionXMLManager().GetRegionAbbreviation("tax.AreaCode");
                 ssiDataBll.InitDataBase();
                 _loginPwd = ssiDataBll.GetLoginPwd();
                 #endregion
@@ -441,12 +441,12 @@ namespace LannoRel.ViewModel
         {
             if (_sDateText == "" || _eDateText == "")
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "查询时间不能为空！", ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Prompt, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "查询时间不能为空！", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Prompt, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
             if (Convert.ToInt32(_sDateText) > Convert.ToInt32(_eDateText))
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "查询开始时间不能大于查询结束时间！", ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Prompt, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "查询开始时间不能大于查询结束时间！", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Prompt, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
             return true;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SeldaLix;
 using ElraDor.Helper;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Windows.Input;
 using ETRIMP_Common;
 using ETRIMP_Common.UserData;

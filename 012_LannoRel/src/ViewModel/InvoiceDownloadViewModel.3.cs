@@ -1,10 +1,10 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
 using SolriRix;
 using LannoRel.Common;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Data;

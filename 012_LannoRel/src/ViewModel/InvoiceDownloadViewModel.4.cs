@@ -1,7 +1,7 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using LannoRel.Model;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -48,10 +48,10 @@ namespace LannoRel.ViewModel
                #region
                switch (GlobalSystemParam.InvoiceDWType)
                {
-                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
+                   case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
                        xmlResult = igl3aKm2Gb.DownLoad_YSB(F7630DBWAe, ref yxdetOxSbV, ref QVleAlYphn);
                        break;
-                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
+                   case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        xmlResult = XFSFP_XZ();
                        break;
                }
@@ -73,10 +73,10 @@ namespace LannoRel.ViewModel
 
                switch (GlobalSystemParam.InvoiceDWType)
                {
-                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
+                   case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
                        cfFeCkwLkZ(ref xmlResult);
                        break;
-                   case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
+                   case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        if (!string.IsNullOrEmpty(xmlResult))
                        {
                            xfsfp = igl3aKm2Gb.xfsDzXmlToList(xmlResult, null);
@@ -117,10 +117,10 @@ namespace LannoRel.ViewModel
                    FkxxText = "下载完成且入库成功！";
                    switch (GlobalSystemParam.InvoiceDWType)
                    {
-                       case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
+                       case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
                            ZtText = String.Format("下载完成！共新下载发票总数 {0}张  合计下载发票总数 {1}张", bT43Q0QRYi == 0 ? KN33jHVLBU.ToString() : (KN33jHVLBU + bT43Q0QRYi).ToString(), pCj3dQufFH);
                            break;
-                       case BELMETRA_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
+                       case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                            ZtText = String.Format("下载完成！本次发票总数 {0}张", KN33jHVLBU);
                            break;
                    }
@@ -299,7 +299,7 @@ namespace LannoRel.ViewModel
                 EndDateText = Uxder6YStD;
                 Task.Factory.StartNew(new Action(OcyeLiAZqt));
 
-                InvoiceEntities.t_fpcz_record med = new InvoiceEntities.t_fpcz_record();
+                Entities.InvoiceEntities.t_fpcz_record med = new Entities.InvoiceEntities.t_fpcz_record();
                 med.RECORDID = DateTime.Now.ToString("yyyyMMddHHmmss");
                 gkd3WrLIY2 = med.RECORDID;
                 med.STARTDATE = YDPe2jAp1P;

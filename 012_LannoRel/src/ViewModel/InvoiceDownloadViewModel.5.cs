@@ -2,11 +2,11 @@ using System;
 using System.Linq;
 using LannoRel.Model;
 using ElraDor.WPFWindow;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SeldaLix;
 using System.Windows;
-using InvoiceEntities;
-using BELMETRA_Common;
+using Entities.InvoiceEntities;
+using ETRIMP_Common;
 using System.Timers;
 using System.Windows.Threading;
 using Timer = System.Timers.Timer;
@@ -41,7 +41,7 @@ namespace LannoRel.ViewModel
             // The pad width is the digit count of the row count, with a minimum of two. For
             // example, 7 rows give width 2 and 120 rows give width 3.
             int padLeftLength = FpBQCollection.Count().ToString().Length < 2 ? 2 : FpBQCollection.Count().ToString().Length;
-            FpBQCollection.ToList().ForEach(u => u.gfsbh = BELMETRA_Common.CommonFunctions.Padleft(u.gfname, padLeftLength, 0));
+            FpBQCollection.ToList().ForEach(u => u.gfsbh = ETRIMP_Common.CommonFunctions.Padleft(u.gfname, padLeftLength, 0));
             IsFlyDetail = true;
         }
         #endregion

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using LannoRel.Model;
 

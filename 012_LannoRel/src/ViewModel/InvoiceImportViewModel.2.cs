@@ -1,11 +1,11 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_ControlLibrary.MessageEventArgs;
-using BELMETRA_ControlLibrary.WpfMessageWindow;
+using ETRIMP_BusinessLogic;
+using ETRIMP_ControlLibrary.MessageEventArgs;
+using ETRIMP_ControlLibrary.WpfMessageWindow;
 using ElraDor.Helper;
 using WelveLio;
 using SeldaLix;
 using SeldaLix.ConstString;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ElraDor.Helper;
 
 namespace LannoRel.ViewModel

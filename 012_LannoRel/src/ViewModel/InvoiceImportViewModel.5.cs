@@ -9,7 +9,7 @@ using System.Windows;
 
 using ElraDor.Helper;
 using EvmeBex;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 using System.Windows.Controls;
 using Newtonsoft.Json;

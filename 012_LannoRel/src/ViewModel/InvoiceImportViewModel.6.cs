@@ -7,14 +7,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using BELMETRA_Common;
-using BELMETRA_Common.Helper;
+using ETRIMP_Common;
+using ETRIMP_Common.Helper;
 using ElraDor.Helper;
 using LannoRel.Model;
 using LannoRel.View;
 using SeldaLix;
 using SeldaLix.SingleDownLoad_zx;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Newtonsoft.Json;
 
 namespace LannoRel.ViewModel
@@ -200,9 +200,9 @@ namespace LannoRel.ViewModel
                 if (this.fh3aDymGVW.Count > 0)
                 {
                     //超量飞票分批检测
-                    while (this.fh3aDymGVW.Count > BELMETRA_Common.GlobalSystemParam.FpInfoDetectMaxCount)
+                    while (this.fh3aDymGVW.Count > ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount)
                     {
-                        var slice_fpmsList = this.fh3aDymGVW.GetRange(0, BELMETRA_Common.GlobalSystemParam.FpInfoDetectMaxCount);
+                        var slice_fpmsList = this.fh3aDymGVW.GetRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
 
                         Dictionary<string, string> js_dic = RixaSpSFXN.FpExistQuery(slice_fpmsList);
                         if (js_dic.ContainsKey("error"))
@@ -227,7 +227,7 @@ namespace LannoRel.ViewModel
                         RHcap9mqVp.ExcuteSql(sqlList);
 
                         //检验过的数据将其移除
-                        this.fh3aDymGVW.RemoveRange(0, BELMETRA_Common.GlobalSystemParam.FpInfoDetectMaxCount);
+                        this.fh3aDymGVW.RemoveRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
                     }
 
                     // The remainder is always sent, even when the loop has just emptied the list

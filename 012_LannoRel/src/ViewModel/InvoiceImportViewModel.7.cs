@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ElraDor.Helper;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Xml;
 using System.Windows;
 using Microsoft.Win32;

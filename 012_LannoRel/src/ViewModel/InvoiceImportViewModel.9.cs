@@ -1,12 +1,12 @@
 #region Using
 
-using InvoiceEntities;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using Entities.InvoiceEntities;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using SeldaLix;
 using WelveLio;
 using ElraDor.Helper;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 
 using System;
 using System.IO;
@@ -81,7 +81,7 @@ namespace LannoRel.ViewModel
         public void ToExportModuleEvent()
         {
             string sfilename = "";
-            BELMETRA_ControlLibrary.WinfrmSaveSheetSelect winfrmSaveSheet = new BELMETRA_ControlLibrary.WinfrmSaveSheetSelect();
+            ETRIMP_ControlLibrary.WinfrmSaveSheetSelect winfrmSaveSheet = new ETRIMP_ControlLibrary.WinfrmSaveSheetSelect();
             winfrmSaveSheet.csfilename = "ver.1.17.exportInvoice";
             winfrmSaveSheet.ShowDialog();
             sfilename = winfrmSaveSheet.file_save;
@@ -159,7 +159,7 @@ namespace LannoRel.ViewModel
             catch (Exception ex)
             {
                 LoadingMessage = "See«Проверять错误»";
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, this.ToString());
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, this.ToString());
                 return;
             }
         }
@@ -181,7 +181,7 @@ namespace LannoRel.ViewModel
         /// </summary>
         public void ToShowModuleEvent()
         {
-            BELMETRA_ControlLibrary.winShowKindOfInvoice.winSupportInvoiceKind winshow = new BELMETRA_ControlLibrary.winShowKindOfInvoice.winSupportInvoiceKind();
+            ETRIMP_ControlLibrary.winShowKindOfInvoice.winSupportInvoiceKind winshow = new ETRIMP_ControlLibrary.winShowKindOfInvoice.winSupportInvoiceKind();
             winshow.ShowDialog();
         }
 
@@ -1473,7 +1473,7 @@ namespace LannoRel.ViewModel
             catch (Exception ex)
             {
                 vatInvoiceList = null;
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, this.ToString());
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, this.ToString());
                 MessageBox.Show(string.Format("Файл обнаружения не удался！"));
                 return;
 

@@ -8,16 +8,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using BELMETRA_ControlLibrary.CoustomControl.MyWindow;
-using BELMETRA_ControlLibrary.CoustomControl.Notification;
+using ETRIMP_ControlLibrary.CoustomControl.MyWindow;
+using ETRIMP_ControlLibrary.CoustomControl.Notification;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using WelveLio;
 using LannoRel.Model;
 using LannoRel.View;
 using SeldaLix;
 using LannoRel.ViewModel.CheckInvoice;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ML.DataBase.DBInterface;
 using CommonBase;//通用的方法
 

@@ -1,6 +1,6 @@
 using Entities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using System;
 using System.Collections.Generic;
@@ -54,10 +54,10 @@ namespace LannoRel.ViewModel
                         {
                             App.Current.Dispatcher.Invoke(new Action(() =>
                             {
-                                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, strError.ToString(),
-                                    ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Tip,
-                                    ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning,
-                                    ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, strError.ToString(),
+                                    ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Tip,
+                                    ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning,
+                                    ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                             }));
                         }
                         else
@@ -160,7 +160,7 @@ namespace LannoRel.ViewModel
                 {
                     App.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, strError.ToString());
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, strError.ToString());
                     }));
 
                     // Returning here skips the worker entirely, so nothing is deleted when any

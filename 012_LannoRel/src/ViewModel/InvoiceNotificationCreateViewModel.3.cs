@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 
 namespace LannoRel.ViewModel
@@ -24,7 +24,7 @@ namespace LannoRel.ViewModel
             ObservableCollection<ParentClass> tempCollection = GfICBFwNHL(InputCollection(), PageSize, PageCurrent, out nMax);
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                BELMETRA_BusinessLogic.DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
+                ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
                 if (DeclarationsCollection.Count > 0)
                 {
                     SelectItem = DeclarationsCollection.First();
@@ -62,7 +62,7 @@ namespace LannoRel.ViewModel
                 // thread; the query itself runs off it.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    BELMETRA_BusinessLogic.DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
+                    ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
                     if (DeclarationsCollection.Count > 0)
                     {
                         SelectItem = DeclarationsCollection.First();

@@ -1,6 +1,6 @@
-using BELMETRA_ControlLibrary.DataNavigator;
-using BELMETRA_ControlLibrary.QueryPanel;
-using BELMETRA_ControlLibrary.QueryPanel.Bean;
+using ETRIMP_ControlLibrary.DataNavigator;
+using ETRIMP_ControlLibrary.QueryPanel;
+using ETRIMP_ControlLibrary.QueryPanel.Bean;
 using ElraDor.WPFControl;
 using Entities;
 using Entities.WM.RiskControlEntities;
@@ -38,14 +38,14 @@ namespace LannoRel.ViewModel
 
             if (SelectedDC == null || SelectedDC.Count <= 0)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "请选择报关单！");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择报关单！");
                 return;
             }
 
             // 判断选择的单子是否已经在通知单里生成过了
-            var result = ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null,
-                "选取的报关单有已经开具通知单生成数据的，点击是升级为通知单开具理赔发票，点击否维持之前的通知单，若有投资指标不符的刷新指标再开具理赔发票？", ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.信息,
-                ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Question, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.YesNo);
+            var result = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null,
+                "选取的报关单有已经开具通知单生成数据的，点击是升级为通知单开具理赔发票，点击否维持之前的通知单，若有投资指标不符的刷新指标再开具理赔发票？", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.信息,
+                ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Question, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.YesNo);
 
             // The Yes/No answer is checked only on the "2" path; on "1" the work runs whatever the
             // user picked.
@@ -305,7 +305,7 @@ namespace LannoRel.ViewModel
 
                 if (BottomCollectionSelectedItemGhs == null)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "请选中一行商品数据！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选中一行商品数据！");
                     return;
                 }
 
@@ -313,7 +313,7 @@ namespace LannoRel.ViewModel
                 // first message.
                 if (KpTzdData.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "没有需要开票的数据！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "没有需要开票的数据！");
                     return;
                 }
 

@@ -12,10 +12,10 @@ using ElraDor.Helper;
 using System.Windows.Data;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor;
 using ElraDor.WPFControl;
-using BELMETRA_ControlLibrary.Form;
+using ETRIMP_ControlLibrary.Form;
 using LannoRel.Helper;
 using SeldaLix;
 using MatchingDocuments;
@@ -119,7 +119,7 @@ namespace LannoRel.ViewModel
                         continue;
                     }
                     //计划开票期限
-                    DateTime deadline = notification.kptzdrq.Value.AddDays(BELMETRA_Common.GlobalSystemParam.KpRevortDeadLine);
+                    DateTime deadline = notification.kptzdrq.Value.AddDays(ETRIMP_Common.GlobalSystemParam.KpRevortDeadLine);
                     // The deadline is the notification date plus KpRevortDeadLine days. With a
                     // date on the 1st and a parameter of 15, the deadline is the 16th at the same
                     // time of day.
@@ -147,7 +147,7 @@ namespace LannoRel.ViewModel
                         continue;
                     }
                     //计划开票期限
-                    notification.hzjz_date = notification.kptzdrq.Value.AddDays(BELMETRA_Common.GlobalSystemParam.KpRevortDeadLine);
+                    notification.hzjz_date = notification.kptzdrq.Value.AddDays(ETRIMP_Common.GlobalSystemParam.KpRevortDeadLine);
                 }
 
                 // The first row becomes the selection after every kp_zx query, and an empty list

@@ -14,8 +14,8 @@ using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using System.Windows.Media;
 using LannoRel.WPFWindow;
-using BELMETRA_ControlLibrary.Helper;
-using BELMETRA_ControlLibrary.WPFWindow;
+using ETRIMP_ControlLibrary.Helper;
+using ETRIMP_ControlLibrary.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using MahApps.Metro.Controls;
 using MatchingDocuments;
@@ -177,11 +177,11 @@ namespace LannoRel.ViewModel
                 // moment Delete is pressed.
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "至少选中一条记录");
+                    ETRIMP_MessageBoxWPF.Show(null, "至少选中一条记录");
                     return;
                 }
                 string message = "请问确定要删除选中 " + SelectedDC.Count().ToString() + " 条报关单吗？";
-                bool? isTrue = BELMETRA_MessageBoxWPF.Show(null, message, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OkCancel);
+                bool? isTrue = ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OkCancel);
                 // The delete runs off the UI thread so the window stays responsive while the busy
                 // indicator shows.
                 if (isTrue == true)
@@ -237,7 +237,7 @@ namespace LannoRel.ViewModel
         void EndLoadDataError()
         {
             WaitImg = false;
-            BELMETRA_MessageBoxWPF.Show(null, "删除失败");
+            ETRIMP_MessageBoxWPF.Show(null, "删除失败");
         }
 
         /// <summary>

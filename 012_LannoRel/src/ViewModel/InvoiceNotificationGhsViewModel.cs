@@ -5,21 +5,21 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 
-using BELMETRA_Common.Utility;
+using ETRIMP_Common.Utility;
 using ElraDor.Helper;
-using BELMETRA_ControlLibrary.Interface;
+using ETRIMP_ControlLibrary.Interface;
 using ElraDor.WPFControl;
 using CylaVio;
 using Microsoft.Win32;
 using MahApps.Metro.Controls;
-using BELMETRA_ControlLibrary.Controls;
+using ETRIMP_ControlLibrary.Controls;
 using SeldaLix;
 using Entities;
 using MatchingDocuments;
 using LannoRel.Helper;
 using CylaVio.Window;
 using Entities.WM.RiskControlEntities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using Newtonsoft.Json;
 
 namespace LannoRel.ViewModel{

@@ -8,7 +8,7 @@ using Entities.WM.RiskControlEntities;
 using Entities;
 using System.Text;
 using System.Collections.Generic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using LannoRel.Model;
 using System.Linq;
 using ElraDor.WPFWindow;
@@ -24,7 +24,7 @@ namespace LannoRel.ViewModel
                 SelectedCustomsCollection();
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择对应的企业单证!");
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择对应的企业单证!");
                     return;
                 }
                 // Old lines are cleared first so a new search replaces the previous result rather
@@ -87,7 +87,7 @@ namespace LannoRel.ViewModel
                 // lines in place.
                 if (nsrManual.Count() > 1)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择相同纳税人的单证!", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Yes);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择相同纳税人的单证!", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Yes);
                     return;
                 }
 
@@ -132,7 +132,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "当前选择的货物没有供货商信息!", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Yes);
+                    ETRIMP_MessageBoxWPF.Show(null, "当前选择的货物没有供货商信息!", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Yes);
                     return;
                 }
             }
@@ -171,10 +171,10 @@ namespace LannoRel.ViewModel
             string whereSql = "";
             if (SelectedDC == null || SelectedDC.Count() <= 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请选择对应的企业单证!");
+                ETRIMP_MessageBoxWPF.Show(null, "请选择对应的企业单证!");
                 return;
             }
-            var message = BELMETRA_MessageBoxWPF.Show(null, "是否确定开取货通知单！", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+            var message = ETRIMP_MessageBoxWPF.Show(null, "是否确定开取货通知单！", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
             if (message == true)
             {
                 if (SelectTag.ToString().Equals(Const.HS_BIANM))

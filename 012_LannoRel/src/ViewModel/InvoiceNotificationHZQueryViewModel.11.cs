@@ -8,8 +8,8 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Data;
 using Entities;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
@@ -19,7 +19,7 @@ using Microsoft.Reporting.WinForms;
 using System.Windows.Interactivity;
 using MatchingDocuments;
 using Entities.WM.RiskControlEntities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System.Threading;
 
 namespace LannoRel.ViewModel
@@ -148,7 +148,7 @@ namespace LannoRel.ViewModel
                 {
                     if (string.IsNullOrEmpty(Ghs_Name))
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "请先选择供货商", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.错误, BELMETRA_MessageBoxButtons.确认);
+                        ETRIMP_MessageBoxWPF.Show(null, "请先选择供货商", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.错误, ETRIMP_MessageBoxButtons.确认);
                     }
                     else
                     {
@@ -176,7 +176,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "您没有选择相关的发票不允许进行附加相关文件", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.错误, BELMETRA_MessageBoxButtons.确认);
+                    ETRIMP_MessageBoxWPF.Show(null, "您没有选择相关的发票不允许进行附加相关文件", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.错误, ETRIMP_MessageBoxButtons.确认);
                 }
 
             }

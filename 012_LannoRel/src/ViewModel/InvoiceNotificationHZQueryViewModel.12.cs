@@ -14,7 +14,7 @@ using Entities;
 using Entities.WM.RiskControlEntities;
 using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.WPFWindow;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using SeldaLix;
 using SeldaLix.InvoiceNotificationReceipt;
 

@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using Entities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using LannoRel.ViewModel;
 using SeldaLix;
 using ElraDor.Model;
@@ -14,7 +14,7 @@ using System.Windows.Controls;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
 using System.Text;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.WM;
 using ElraDor.Helper;
 

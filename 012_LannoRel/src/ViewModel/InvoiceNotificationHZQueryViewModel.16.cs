@@ -7,12 +7,12 @@ using System.Windows.Controls;
 using ElraDor;
 using ElraDor.Helper;
 using BELMETRA_PlatformEntities.BizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using BraroRexEntities.Entities;
 using CylaVio;
-using InvoiceEntities;
-using BELMETRA_BusinessLogic;
+using Entities.InvoiceEntities;
+using ETRIMP_BusinessLogic;
 
 namespace LannoRel.ViewModel
 {

@@ -7,7 +7,7 @@ namespace LannoRel.ViewModel
     using System.Text;
     using System.Threading.Tasks;
     using System.Windows.Data;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using ElraDor.ResourceDic.DataGridColumns;
     using SeldaLix;

@@ -5,7 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using Entities.WM;
 using Entities.WM.RiskControlEntities;
@@ -139,7 +139,7 @@ namespace LannoRel.ViewModel
                 if (kptzdrqList.Count > 0)
                 {
                     //发票十位与商品编号拼接---注释,海关商品编码
-                    IList<AdjustmentCommodityCode> commodityCodes = _bizDataLogic.GetTableInfo<AdjustmentCommodityCode>(BELMETRA_BusinessLogic.TSQLCommand.base_codeadjustcc.TableName);
+                    IList<AdjustmentCommodityCode> commodityCodes = _bizDataLogic.GetTableInfo<AdjustmentCommodityCode>(ETRIMP_BusinessLogic.TSQLCommand.base_codeadjustcc.TableName);
 
                     // This is an inner join on fp_dm, so declarations with no adjustment row are
                     // left unchanged. A declaration matching several rows is processed once per

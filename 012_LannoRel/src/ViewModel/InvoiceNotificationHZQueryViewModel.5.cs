@@ -277,7 +277,7 @@ namespace LannoRel.ViewModel
             // one of them.
             if (SelectedDC.Count == 0 && SelectItem == null)
             {
-                BELMETRA_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "请先选择要修改的表单数据!");
+                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "请先选择要修改的表单数据!");
                 return;
             }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SeldaLix;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
 using Microsoft.Reporting.WinForms;
 using System.Windows;

@@ -7,8 +7,8 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using LannoRel.Common;
 using CylaVio;
@@ -178,7 +178,7 @@ namespace LannoRel.ViewModel
                             // rows, so their order must match the report definition.
                             LocalReport localReport = _reportHelper.GetReportObj(Global.ReportForm2,
                                 ojbList,
-                                ojbList2, rps, BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString(),
+                                ojbList2, rps, ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString(),
                                  null);
 
                             // The file name is built by plain concatenation of the folder path, a
@@ -331,7 +331,7 @@ namespace LannoRel.ViewModel
 
                             LocalReport localReport = _reportHelper.GetReportObj(Global.ReportForm5,
                                 ojbList,
-                                ojbList2, rps, BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString(),
+                                ojbList2, rps, ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString(),
                                 null);
 
                             string fd = _reportHelper.ToExcel(localReport,

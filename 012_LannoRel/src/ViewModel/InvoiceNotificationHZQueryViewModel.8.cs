@@ -27,7 +27,7 @@ using SeldaLix;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using LannoRel.WPF_Pages;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 
 namespace LannoRel.ViewModel
 {
@@ -196,7 +196,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -214,7 +214,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -294,7 +294,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -334,7 +334,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -358,12 +358,12 @@ namespace LannoRel.ViewModel
 
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, AP.请选择要操作的数据, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, AP.请选择要操作的数据, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 string promptString = AP.确定要删除选中的张行业汇总数据吗 + SelectedDC.Count() + AP.张数据;
 
-                bool? result = BELMETRA_MessageBoxWPF.Show(null, promptString, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+                bool? result = ETRIMP_MessageBoxWPF.Show(null, promptString, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
                 if (result != null && result == true)
                 {
                     Action executeAction = delegate()
@@ -385,12 +385,12 @@ namespace LannoRel.ViewModel
                         }
                         catch (Exception ex)
                         {
-                            BELMETRA_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                            ETRIMP_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                             Application.Current.Dispatcher.Invoke(new Action(() =>
                             {
                                 //等待图片
                                 WaitImg = false;
-                                BELMETRA_MessageBoxWPF.Show(null, AP.修改舱单失败, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                                ETRIMP_MessageBoxWPF.Show(null, AP.修改舱单失败, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                             }), new object[0]);
                         }
                     };
@@ -400,7 +400,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(ex.Message, DeclaresResource.系统异常提示, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
         #endregion

@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using EvmeBex;
@@ -10,8 +10,8 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic.WSService;
-using BELMETRA_Common.IOHelper;
+using ETRIMP_BusinessLogic.WSService;
+using ETRIMP_Common.IOHelper;
 using Entities.WM.RiskControlEntities.Visitor;
 using System.IO;
 using System.Threading;
@@ -51,7 +51,7 @@ namespace LannoRel.ViewModel
                 // stays 0 and the user always gets the "select content" prompt for that tag.
                 if (inner == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择打印内容！", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择打印内容！", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
             }
@@ -120,11 +120,11 @@ namespace LannoRel.ViewModel
 
             if (t == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请选择打印内容！", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请选择打印内容！", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
-            bool? confirm = BELMETRA_MessageBoxWPF.Show(null, "确定发送邮件吗？", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+            bool? confirm = ETRIMP_MessageBoxWPF.Show(null, "确定发送邮件吗？", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
             // Only an explicit Cancel stops here; a null result from the dialog still goes on to
             // send.
             if (confirm.HasValue && !confirm.Value)
@@ -139,7 +139,7 @@ namespace LannoRel.ViewModel
             // starts.
             if (string.IsNullOrEmpty(_sendEmail.SmtpHost) || string.IsNullOrEmpty(_sendEmail.UserName) || string.IsNullOrEmpty(_sendEmail.Password) || string.IsNullOrEmpty(_sendEmail.SenderAddress))
             {
-                BELMETRA_MessageBoxWPF.Show(null, "邮箱配置不完整！", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "邮箱配置不完整！", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
@@ -376,11 +376,11 @@ namespace LannoRel.ViewModel
                 {
                     if (Msg.Length == 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "发送成功！", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "发送成功！", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     }
                     else
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, Msg.ToString(), BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, Msg.ToString(), ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     }
                 }));
                 // The attachment folder is removed after the result box closes, since Invoke

@@ -10,21 +10,21 @@ using Microsoft.Win32;
 using SeldaLix;
 
 using Entities;
-using BELMETRA_ControlLibrary.ControlWindow;
-using BELMETRA_ControlLibrary.DataGridHelper;
+using ETRIMP_ControlLibrary.ControlWindow;
+using ETRIMP_ControlLibrary.DataGridHelper;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
 using ElraDor.FileExchange;
-using BELMETRA_ControlLibrary.WindowControl;
+using ETRIMP_ControlLibrary.WindowControl;
 using Newtonsoft.Json;
 using CylaVio;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
 using SolriRix;
 using Entities.WM.MasterDataEntities;
 using MatchingDocuments;
-using PlatFormEntities;
-using BELMETRA_BusinessLogic;
+using Entities.PlatFormEntities;
+using ETRIMP_BusinessLogic;
 using ElraDor.Converter;
 
 

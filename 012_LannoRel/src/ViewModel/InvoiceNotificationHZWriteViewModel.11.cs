@@ -11,7 +11,7 @@ using ElraDor.WPFWindow;
 
 using SeldaLix;
 using LannoRel.Model;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using Entities.WM.RiskControlEntities;
 

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using ElraDor.Helper;
 using System.Collections.ObjectModel;
 using Entities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SeldaLix;
 using ElraDor.SearchControls;
 using System.Windows.Controls;
@@ -127,7 +127,7 @@ namespace LannoRel.ViewModel
                     {
                         WaitImg = false;
                     }));
-                    BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "InvoiceNotificationHZWriteViewModel.GetPageCollectionChecked-InvoiceNotificationHZ");
+                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "InvoiceNotificationHZWriteViewModel.GetPageCollectionChecked-InvoiceNotificationHZ");
                 }
             });
 

@@ -9,14 +9,14 @@ using LannoRel.Services;
 using Entities;
 using ElraDor.CustomControl;
 using Entities.WM.RiskControlEntities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System.Windows.Threading;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Win32;
 using ElraDor;
 using LannoRel.Model;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace LannoRel.ViewModel
 {

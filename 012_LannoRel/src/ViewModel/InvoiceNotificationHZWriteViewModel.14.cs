@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using LannoRel.Model;
 using Entities.WM.RiskControlEntities;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System.Windows.Controls;
 using ElraDor.Models;
 using Newtonsoft.Json;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Windows;
 
 namespace LannoRel.ViewModel
@@ -110,7 +110,7 @@ namespace LannoRel.ViewModel
             foreach (var i in p.glxxList)
             {
                 //发票关联表数据
-                sqlList.Add(_bizDataLogic.Gethzd_GlxxData( kptzs_id, i, EnumDesc.GetEnumDescription(BELMETRA_BusinessLogic.BGdyTypeEnumInfo.BGdyTypeCode.HP)));
+                sqlList.Add(_bizDataLogic.Gethzd_GlxxData( kptzs_id, i, EnumDesc.GetEnumDescription(ETRIMP_BusinessLogic.BGdyTypeEnumInfo.BGdyTypeCode.HP)));
             }
 
             // Groups keep first-seen order, so contract numbers A, A, B become "A/B" after the
@@ -138,7 +138,7 @@ namespace LannoRel.ViewModel
 
             //汇总单数据
             sqlList.Add(_bizDataLogic.GetInsertHzdData(p.fp_no, p.fp_dm, Convert.ToDateTime(p.kp_date), kptzs_id,
-            RdxxEntity, GhsEntity, Kptzs_no, kpjeTotal, kpseTotal, jshjTotal, Kphzd_no, Kptzs_id, EnumDesc.GetEnumDescription(BELMETRA_BusinessLogic.FpzlEnumInfo.FpZlCode.BlueInvoice), gxht_no));
+            RdxxEntity, GhsEntity, Kptzs_no, kpjeTotal, kpseTotal, jshjTotal, Kphzd_no, Kptzs_id, EnumDesc.GetEnumDescription(ETRIMP_BusinessLogic.FpzlEnumInfo.FpZlCode.BlueInvoice), gxht_no));
 
         }
         #endregion

@@ -15,15 +15,15 @@ using System.Data;
 using System.Windows.Input;
 using CylaVio;
 using System.Windows.Data;
-using BELMETRA_Common.Constant;
+using ETRIMP_Common.Constant;
 using ElraDor.ResourceDic.Windows;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_BusinessLogic.WM.RiskControl;
+using ETRIMP_BusinessLogic.WM.RiskControl;
 using Entities.Basis1;
 using WelveLio;
 using System.Reflection;
 using Microsoft.Reporting.WinForms;
-using BELMETRA_Common.ContextMenuStripHelp;
+using ETRIMP_Common.ContextMenuStripHelp;
 
 namespace LannoRel.ViewModel
 {
@@ -231,7 +231,7 @@ namespace LannoRel.ViewModel
             // AsEntity is null, nothing opens and no message is shown.
             if (SelectItem == null && SelectedDC.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请至少选择一行在进行此操作");
+                ETRIMP_MessageBoxWPF.Show(null, "请至少选择一行在进行此操作");
             }
             else if (AsEntity != null)
             {

@@ -1,10 +1,10 @@
 using Entities.WM.RiskControlEntities;
-using BELMETRA_BusinessLogic.CommonMethod;
-using BELMETRA_BusinessLogic.WorkMng.RiskControlMng;
+using ETRIMP_BusinessLogic.CommonMethod;
+using ETRIMP_BusinessLogic.WorkMng.RiskControlMng;
 using ElraDor.Helper;
-using BELMETRA_Common;
-using BELMETRA_Common.ShowMessage;
-using BELMETRA_Common.VisitDB;
+using ETRIMP_Common;
+using ETRIMP_Common.ShowMessage;
+using ETRIMP_Common.VisitDB;
 using LannoRel.Model;
 using SeldaLix;
 using SeldaLix.Extensions;

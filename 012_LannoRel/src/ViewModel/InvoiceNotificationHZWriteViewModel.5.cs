@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Common.Log;
 using CommonEntities;
 using MahApps.Metro.Controls;
@@ -210,13 +210,13 @@ namespace LannoRel.ViewModel
                 SelectedCustomsCollection();
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "没有选中条目，不需要导出数据。", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "没有选中条目，不需要导出数据。", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 
                 string Prompt = "共" + SelectedDC.Count() + "条记录导出。确定吗？";
 
-                bool? flag = BELMETRA_MessageBoxWPF.Show(null, Prompt, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Attention, BELMETRA_MessageBoxButtons.OKCancel);
+                bool? flag = ETRIMP_MessageBoxWPF.Show(null, Prompt, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Attention, ETRIMP_MessageBoxButtons.OKCancel);
 
                 // Everything after the user's confirmation runs on a worker thread; UI-bound state
                 // such as WaitImg and the collection is only touched through the Dispatcher.
@@ -254,7 +254,7 @@ namespace LannoRel.ViewModel
                             Application.Current.Dispatcher.Invoke(new Action(delegate ()
                             {
                                 WaitImg = false;
-                                BELMETRA_MessageBoxWPF.Show(null, "操作失败！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                                ETRIMP_MessageBoxWPF.Show(null, "操作失败！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                             }));
                         }
                     });
@@ -296,11 +296,11 @@ namespace LannoRel.ViewModel
 
             if (SelectedDC == null || SelectedDC.Count <= 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "没有选中条目，不需要导出数据。", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "没有选中条目，不需要导出数据。", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
-            bool? flag = BELMETRA_MessageBoxWPF.Show(null, "确定删除选中的记录吗？", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Attention, BELMETRA_MessageBoxButtons.OKCancel);
+            bool? flag = ETRIMP_MessageBoxWPF.Show(null, "确定删除选中的记录吗？", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Attention, ETRIMP_MessageBoxButtons.OKCancel);
 
             // The keys of the selected entries are gathered as the ids passed to the delete call.
             Action DeleteAction = delegate ()

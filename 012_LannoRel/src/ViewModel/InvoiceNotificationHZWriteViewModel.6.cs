@@ -11,9 +11,9 @@ using Entities.WM.RiskControlEntities;
 
 using ElraDor.WPFWindow;
 using LannoRel.View.WPFWindow.Invoice;
-using BELMETRA_Common.Enums;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic.Dal;
+using ETRIMP_Common.Enums;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic.Dal;
 using ElraDor.UserControls;
 using LannoRel.Model;
 using Entities.WM.TwoWayVoucherEntities;
@@ -41,13 +41,13 @@ namespace LannoRel.ViewModel
                             AddSelectedHzd();
                         }
                         else
-                            BELMETRA_MessageBoxWPF.Show(null,"选择项错误!");
+                            ETRIMP_MessageBoxWPF.Show(null,"选择项错误!");
                     }
                     else
-                        BELMETRA_MessageBoxWPF.Show(null, "数据错误!");
+                        ETRIMP_MessageBoxWPF.Show(null, "数据错误!");
                 }
                 else
-                    BELMETRA_MessageBoxWPF.Show(null, "数据错误!");
+                    ETRIMP_MessageBoxWPF.Show(null, "数据错误!");
                 
             }
             catch (Exception ex)
@@ -246,7 +246,7 @@ namespace LannoRel.ViewModel
                 // line.
                 if (TomE68qJYY && DeclarationsHzdCollection.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择红字抵扣的税额！");
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择红字抵扣的税额！");
                     return;
                 }
 

@@ -22,7 +22,7 @@ using Entities.WM.RiskControlEntities;
 using MatchingDocuments;
 using Entities.WM.InvoicePrintEntities;
 using ETRIMP_BusinessLogic;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using ETRIMP_Common.ReportEntities;
 using EvmeBex.Common;
 using ETRIMP_Common.CommonSql;

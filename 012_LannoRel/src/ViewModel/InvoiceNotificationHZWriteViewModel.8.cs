@@ -10,13 +10,13 @@ namespace LannoRel.ViewModel
     using System.Windows.Controls;
     using System.Windows.Threading;
 
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.ResourceDic.DataGridColumns;
     using ElraDor.WPFControl;
     using LannoRel.Model;
     using SeldaLix;
 
-    using PlatFormEntities;
+    using Entities.PlatFormEntities;
 
     using ElraDor.Helper;
 
@@ -286,7 +286,7 @@ namespace LannoRel.ViewModel
             catch (System.Exception e)
             {
                 Application.Current.Dispatcher.Invoke((Action)delegate { WaitImgWriteHzd = false; });
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(e, "上写成功提交回抵扣联系ok时报错");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, "上写成功提交回抵扣联系ok时报错");
             }
         }
         #endregion

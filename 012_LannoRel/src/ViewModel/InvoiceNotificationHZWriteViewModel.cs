@@ -13,21 +13,21 @@ using LannoRel.UserControls;
 using MahApps.Metro;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using ElraDor.Helper;
 using SeldaLix;
 using Entities.WM.RiskControlEntities;
 using System.Collections;
-using BELMETRA_BusinessLogic;
-using BELMETRA_BusinessLogic.ViewModel;
+using ETRIMP_BusinessLogic;
+using ETRIMP_BusinessLogic.ViewModel;
 using System.Windows.Controls.Primitives;
 using WelveLio;
-using BELMETRA_Common.Windows;
+using ETRIMP_Common.Windows;
 using ElraDor.WPFControl;
 using Entities;
 using MatchingDocuments;
-using BELMETRA_Common.DetailConfig;
+using ETRIMP_Common.DetailConfig;
 
 #endregion
 
@@ -178,7 +178,7 @@ namespace LannoRel.ViewModel
                     codes.Append(string.Format("'{0}',", res.tz_cmcode));
                 }
                 //查询商品信息
-                IList<CommodityCode> commodityCodes = _bizDataLogic.GetTableCmdyInfo<CommodityCode>("ckbgd", dates.Max().ToString(BELMETRA_Common.CommonFormat.CommonDateCompareConstDefine), dates.Min().ToString(BELMETRA_Common.CommonFormat.CommonDateCompareConstDefine), codes.Remove(codes.Length - 1, 1).ToString());
+                IList<CommodityCode> commodityCodes = _bizDataLogic.GetTableCmdyInfo<CommodityCode>("ckbgd", dates.Max().ToString(ETRIMP_Common.CommonFormat.CommonDateCompareConstDefine), dates.Min().ToString(ETRIMP_Common.CommonFormat.CommonDateCompareConstDefine), codes.Remove(codes.Length - 1, 1).ToString());
                 var matches = (from data in DeclarationsCollection.ToList()
                                join cmdy in commodityCodes
                                on ((ckbgd)data).spbm equals cmdy.spbm

@@ -7,7 +7,7 @@ using Entities;
 using Entities.WM.RiskControlEntities;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace LannoRel.ViewModel
 {

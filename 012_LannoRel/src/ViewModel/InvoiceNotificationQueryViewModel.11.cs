@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using System;
 using System.Collections.Generic;
@@ -59,7 +59,7 @@ namespace LannoRel.ViewModel
                 // Clears the busy indicator on failure too, so it never stays visible after an
                 // error.
                 Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));
-                CommonFunctions.WriteExceptionLog(e, BELMETRA_Common.MessageHint.GetMsg(64940));
+                CommonFunctions.WriteExceptionLog(e, ETRIMP_Common.MessageHint.GetMsg(64940));
             }
         }
 
@@ -93,7 +93,7 @@ namespace LannoRel.ViewModel
             catch (Exception e)
             {
                 Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));
-                CommonFunctions.WriteExceptionLog(e, BELMETRA_Common.MessageHint.GetMsg(64940));
+                CommonFunctions.WriteExceptionLog(e, ETRIMP_Common.MessageHint.GetMsg(64940));
             }
         }
     }

@@ -18,7 +18,7 @@ using WelveLio;
 using LannoRel.UserWindow;
 using LannoRel;
 using LannoRel.ViewModel;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Collections;
 using LannoRel.ResourceDic.UserControls;
 using MahApps.Metro.Controls;
@@ -203,7 +203,7 @@ namespace LannoRel.ViewModel
             // Opening requires either a focused row or at least one ticked row.
             if (SelectItem == null && SelectedDC.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6340), BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6340), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             if (AsEntity != null)

@@ -1,10 +1,10 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
-using BELMETRA_Common.Common;
-using BELMETRA_Common.Resources;
-using BELMETRA_Common.UnitSettingAndCommLib;
-using BELMETRA_Common.Export;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
+using ETRIMP_Common.Common;
+using ETRIMP_Common.Resources;
+using ETRIMP_Common.UnitSettingAndCommLib;
+using ETRIMP_Common.Export;
 using SeldaLix;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
@@ -69,7 +69,7 @@ namespace LannoRel.ViewModel
 
                 if (TableID == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, NoSelectionMessage, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, NoSelectionMessage, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
             }
@@ -137,11 +137,11 @@ namespace LannoRel.ViewModel
 
             if (count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, NoSelectionMessage, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, NoSelectionMessage, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
-            bool? result = BELMETRA_MessageBoxWPF.Show((MetroWindow)null, SendEmailConfirmMessage, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+            bool? result = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, SendEmailConfirmMessage, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
             // Only an explicit Cancel (false) stops here; a null result, such as closing the box
             // without choosing, goes on to send.
             if (result.HasValue && !result.Value)
@@ -157,7 +157,7 @@ namespace LannoRel.ViewModel
                 || string.IsNullOrEmpty(context._sendEmail.SenderPassword)
                 || string.IsNullOrEmpty(context._sendEmail.ReceiverAddress))
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, EmailSettingMessage, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, EmailSettingMessage, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 

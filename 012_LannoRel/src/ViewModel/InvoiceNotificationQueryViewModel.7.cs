@@ -9,7 +9,7 @@ using System.Windows.Data;
 using LannoRel.View;
 using ElraDor.Helper;
 using SeldaLix;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using LannoRel.Model;
@@ -107,7 +107,7 @@ namespace LannoRel.ViewModel
                     // details are passed in as the new notice's lines.
                     if (string.IsNullOrEmpty(this.Ghs_Name))
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "供货商名称为空", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Hand, BELMETRA_MessageBoxButtons.确定);
+                        ETRIMP_MessageBoxWPF.Show(null, "供货商名称为空", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Hand, ETRIMP_MessageBoxButtons.确定);
                     }
                     else
                     {
@@ -134,7 +134,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "没有筛选到账单明细数据", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Hand, BELMETRA_MessageBoxButtons.确定);
+                    ETRIMP_MessageBoxWPF.Show(null, "没有筛选到账单明细数据", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Hand, ETRIMP_MessageBoxButtons.确定);
                 }
             }
             catch (Exception e)

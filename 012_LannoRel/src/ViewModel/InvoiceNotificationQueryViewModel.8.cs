@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
 using SeldaLix;
 using MahApps.Metro.Controls;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities;
 using System.Linq;
 using Entities.WM.RiskControlEntities;
@@ -126,12 +126,12 @@ namespace LannoRel.ViewModel
                     }
                     else
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "请选择相关备案单", BELMETRA_MessageBoxCaption.信息提示, BELMETRA_MessageBoxIcon.提示, BELMETRA_MessageBoxButtons.确定);
+                        ETRIMP_MessageBoxWPF.Show(null, "请选择相关备案单", ETRIMP_MessageBoxCaption.信息提示, ETRIMP_MessageBoxIcon.提示, ETRIMP_MessageBoxButtons.确定);
                     }
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择相关通知单进行操作", BELMETRA_MessageBoxCaption.信息提示, BELMETRA_MessageBoxIcon.提示, BELMETRA_MessageBoxButtons.确定);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择相关通知单进行操作", ETRIMP_MessageBoxCaption.信息提示, ETRIMP_MessageBoxIcon.提示, ETRIMP_MessageBoxButtons.确定);
                 }
             }
             catch (Exception ex)

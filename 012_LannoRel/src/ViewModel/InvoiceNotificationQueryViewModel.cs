@@ -5,7 +5,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Control;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
@@ -64,7 +64,7 @@ namespace LannoRel.ViewModel
                 }
             }
             // Built from what is left in the list after the "gjz" entries are removed.
-            filterWhere = BELMETRA_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(l1EwydtO7E, QueryColumns);
+            filterWhere = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(l1EwydtO7E, QueryColumns);
 
             // The generic part is appended right after "where " and any "and ..." clauses, so the
             // result starts with whatever the first step appended.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using Entities;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using LannoRel.Model;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Linq;
 using SeldaLix;
 using ETRIMP_Common;

@@ -14,7 +14,7 @@ using MahApps.Metro.Controls;
 using LannoRel.Resources;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System.Windows.Controls;
 
 namespace LannoRel.ViewModel

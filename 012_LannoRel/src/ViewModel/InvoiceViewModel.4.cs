@@ -1,22 +1,22 @@
 using System.Linq;
 using ElraDor.Helper;
-using BELMETRA_Common.Helper;
+using ETRIMP_Common.Helper;
 using ElraDor.WPFWindow;
-using PlatFormEntities;
-using InvoiceEntities;
+using Entities.PlatFormEntities;
+using Entities.InvoiceEntities;
 using SeldaLix.Concrete;
 using SeldaLix.Interface;
-using BELMETRA_BusinessLogic.CommonJson;
-using BELMETRA_BusinessLogic.CommonJson.Json;
+using ETRIMP_BusinessLogic.CommonJson;
+using ETRIMP_BusinessLogic.CommonJson.Json;
 using System.Windows;
 using MatchingDocuments.ViewModel;
 using Entities.Bank;
-using BELMETRA_BusinessLogic.Interface;
-using BELMETRA_BusinessLogic.Concrete;
+using ETRIMP_BusinessLogic.Interface;
+using ETRIMP_BusinessLogic.Concrete;
 using CylaVio;
-using BELMETRA_BusinessLogic.Interface.Report;
-using BELMETRA_BusinessLogic.Concrete.Report;
-using BELMETRA_ControlLibrary.WindowsForms;
+using ETRIMP_BusinessLogic.Interface.Report;
+using ETRIMP_BusinessLogic.Concrete.Report;
+using ETRIMP_ControlLibrary.WindowsForms;
 using ExchangeRateEntities;
 using System.Windows.Forms;
 
@@ -54,7 +54,7 @@ namespace LannoRel.ViewModel
                     }
                     else
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "请选择发票！", BELMETRA_MessageBoxCaption.信息, BELMETRA_MessageBoxIcon.信息, BELMETRA_MessageBoxButtons.确认);
+                        ETRIMP_MessageBoxWPF.Show(null, "请选择发票！", ETRIMP_MessageBoxCaption.信息, ETRIMP_MessageBoxIcon.信息, ETRIMP_MessageBoxButtons.确认);
 
                         return;
                     }
@@ -79,7 +79,7 @@ namespace LannoRel.ViewModel
                     }
                     else
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "请选择发票！", BELMETRA_MessageBoxCaption.信息, BELMETRA_MessageBoxIcon.信息, BELMETRA_MessageBoxButtons.确认);
+                        ETRIMP_MessageBoxWPF.Show(null, "请选择发票！", ETRIMP_MessageBoxCaption.信息, ETRIMP_MessageBoxIcon.信息, ETRIMP_MessageBoxButtons.确认);
 
                         return;
                     }

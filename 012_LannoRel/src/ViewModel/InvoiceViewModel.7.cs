@@ -1,12 +1,12 @@
 using ElraDor.Helper;
 using SeldaLix.BLL;
 using CylaVio;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using Entities;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Model;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 
 namespace LannoRel.ViewModel

@@ -8,7 +8,7 @@ using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ETRIMP_Entities;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ElraDor.Helper.HomeWindowSwitcher;
 using ETRIMP_Common;
 using ETRIMP_Entities.KPFP;

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using ElraDor.Helper;
 using System.Windows.Controls;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Timers;
 using SeldaLix;
 using LannoRel.Helper;
@@ -26,7 +26,7 @@ using System.Web;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities.InvoiceEntities;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
@@ -1487,7 +1487,7 @@ namespace LannoRel.ViewModel
                                     url = string.Format("http://www.easipay.net/taps/history/taxfee/list.do?dutyFormId={0}&billNo=&contrNo=&dutyCreateDateStart=&dutyCreateDateEnd=&state=&customsDistrict=&payStates=&start={1}&limit=10", map["bgd"], m_currentPage * 10);
                                 }
                             }
-                            System.Net.HttpWebResponse resp2 = HttpHelper.CreateGetHttpResponse(url, global::BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                            System.Net.HttpWebResponse resp2 = HttpHelper.CreateGetHttpResponse(url, global::ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                             try
                             {
                                 content = HttpHelper.GetResponseString(resp2, Encoding.UTF8);
@@ -1509,7 +1509,7 @@ namespace LannoRel.ViewModel
                             }
                             catch (Exception ex)
                             {
-                                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "缴款书下载");
+                                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "缴款书下载");
                                 return;
                             }
                             isLogin = true;
@@ -1645,7 +1645,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "发票助手");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "发票助手");
             }
             return false;
         }
@@ -1669,7 +1669,7 @@ namespace LannoRel.ViewModel
                         //这时才能获取下载的内容
                         string cpage2 = "";
                         string url = detail_url + dr["memo"].ToString();
-                        HttpWebResponse resp2 = HttpHelper.CreateGetHttpResponse(url, global::BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                        HttpWebResponse resp2 = HttpHelper.CreateGetHttpResponse(url, global::ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                         try
                         {
                             cpage2 = HttpHelper.GetResponseString(resp2, Encoding.UTF8);
@@ -1679,24 +1679,24 @@ namespace LannoRel.ViewModel
                             if (resp2 != null)
                                 ((IDisposable)resp2).Dispose();
                         }
-                        string[] arry = BELMETRA_BusinessLogic.HtmlProcess.GetElementsByTagName(cpage2, "table");
-                        string[] arry2 = BELMETRA_BusinessLogic.HtmlProcess.GetElementsByTagAndClass(cpage2, "td", "content1");
-                        string[] text = BELMETRA_BusinessLogic.HtmlProcess.GetElementsByTagAndClass(cpage2, "tr", "cargo_content");
-                        string[] td = BELMETRA_BusinessLogic.HtmlProcess.GetElementsByTagName(text[0], "td");
+                        string[] arry = ETRIMP_BusinessLogic.HtmlProcess.GetElementsByTagName(cpage2, "table");
+                        string[] arry2 = ETRIMP_BusinessLogic.HtmlProcess.GetElementsByTagAndClass(cpage2, "td", "content1");
+                        string[] text = ETRIMP_BusinessLogic.HtmlProcess.GetElementsByTagAndClass(cpage2, "tr", "cargo_content");
+                        string[] td = ETRIMP_BusinessLogic.HtmlProcess.GetElementsByTagName(text[0], "td");
                         string s = string.Empty;
                         DataTable dtImport = new DataTable();
                         DataTable dtDetail = new DataTable();
                         for (int i = 0; i < arry.Length; i++)
                         {
-                            string[] s1 = BELMETRA_BusinessLogic.HtmlProcess.GetElementsByTagName(arry[i], "div");
+                            string[] s1 = ETRIMP_BusinessLogic.HtmlProcess.GetElementsByTagName(arry[i], "div");
                             if (s1.Length == arry2.Length)
                             {
                                 dtImport.Rows.Add();
                                 for (int j = 0; j < s1.Length; j++)
                                 {
-                                    s = s + BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]) + BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(arry2[j]) + "\r\n";
-                                    string dtCol = BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]).Replace(":", "").Replace("：", "");
-                                    string dtVal = BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(arry2[j]);
+                                    s = s + ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]) + ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(arry2[j]) + "\r\n";
+                                    string dtCol = ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]).Replace(":", "").Replace("：", "");
+                                    string dtVal = ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(arry2[j]);
                                     if (!dtImport.Columns.Contains(dtCol))
                                     {
                                         dtImport.Columns.Add(dtCol);
@@ -1761,9 +1761,9 @@ namespace LannoRel.ViewModel
                                 {
                                     for (int j = 0; j < s1.Length; j++)
                                     {
-                                        s = s + BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(td[j % td.Length]) + BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]) + "\r\n";
-                                        string dtCol = BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(td[j % td.Length]).Replace(":", "").Replace("：", "");
-                                        string dtVal = BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]);
+                                        s = s + ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(td[j % td.Length]) + ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]) + "\r\n";
+                                        string dtCol = ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(td[j % td.Length]).Replace(":", "").Replace("：", "");
+                                        string dtVal = ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(s1[j]);
                                         if (j % td.Length == 0)
                                         {
                                             dtDetail.Rows.Add();
@@ -1779,7 +1779,7 @@ namespace LannoRel.ViewModel
                                 {
                                     for (int j = 0; j < td.Length; j++)
                                     {
-                                        string dtCol = BELMETRA_BusinessLogic.HtmlProcess.RemoveHTMLTags(td[j]).Replace(":", "").Replace("：", "");
+                                        string dtCol = ETRIMP_BusinessLogic.HtmlProcess.RemoveHTMLTags(td[j]).Replace(":", "").Replace("：", "");
                                         if (!dtDetail.Columns.Contains(dtCol))
                                         {
                                             dtDetail.Columns.Add(dtCol);
@@ -1898,7 +1898,7 @@ namespace LannoRel.ViewModel
                     Guid requestGuid = Guid.NewGuid();
                     Random rnd = new Random(requestGuid.GetHashCode());
                     string url = string.Format("http://web.chinaport.gov.cn/vat/getbillcommondetail.c?type=1&r={0:F17}&seqNo={1}&_={2}", rnd.NextDouble(), id, ConvertDateTimeToInt(DateTime.Now));
-                    HttpWebResponse resp = HttpHelper.CreateGetHttpResponse(url, global::BELMETRA_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                    HttpWebResponse resp = HttpHelper.CreateGetHttpResponse(url, global::ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                     try
                     {
                         cpage = HttpHelper.GetResponseString(resp, Encoding.UTF8);

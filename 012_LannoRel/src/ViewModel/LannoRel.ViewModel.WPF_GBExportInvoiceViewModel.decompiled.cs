@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using ElraDor.Helper;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 namespace LannoRel.ViewModel;
 

@@ -5,13 +5,13 @@ using System.Windows;
 using System.Windows.Input;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using LannoRel.Model;
 using LannoRel.View;
 using SeldaLix;
 using System.Linq;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Text;
 using ElraDor;
 using Entities;
@@ -244,7 +244,7 @@ namespace LannoRel.ViewModel
                 string year = DateTime.Now.Year.ToString();
                 string month = DateTime.Now.Month >= 10 ? DateTime.Now.Month.ToString() : "0" + DateTime.Now.Month.ToString();
 
-                string sql = BELMETRA_Common.CommonSqls.HzdMaxNoSql + year + month + "%'";
+                string sql = ETRIMP_Common.CommonSqls.HzdMaxNoSql + year + month + "%'";
 
                 var result = _bizLogic.GetSclareData(sql);
 
@@ -271,7 +271,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
             }
         }
 
@@ -339,7 +339,7 @@ namespace LannoRel.ViewModel
             if (DataGridOneItemsSource.Count == 0)
             {
                 string sql;
-                sql = BELMETRA_Common.CommonSqls.CheckfpNoAndfpDmForAddedValueTaxInvoicSql + (addedValueTaxInvoiceVM.DataEntity.fp_dm + addedValueTaxInvoiceVM.DataEntity.fp_no).Replace("'", "''") + "'";
+                sql = ETRIMP_Common.CommonSqls.CheckfpNoAndfpDmForAddedValueTaxInvoicSql + (addedValueTaxInvoiceVM.DataEntity.fp_dm + addedValueTaxInvoiceVM.DataEntity.fp_no).Replace("'", "''") + "'";
 
                 var results = _bizLogic.GetSclareData(sql);
                 if (results != null && Convert.ToInt32(results.ToString()) > 0)
@@ -375,7 +375,7 @@ namespace LannoRel.ViewModel
 
             uuids = sb.Remove(sb.Length - 1, 1).ToString();
 
-            string sql = BELMETRA_Common.CommonSqls.SelectCreateInvoiceDataSql + " d where 1=1 and a.uuid in (" + uuids + ")";
+            string sql = ETRIMP_Common.CommonSqls.SelectCreateInvoiceDataSql + " d where 1=1 and a.uuid in (" + uuids + ")";
 
             list = new ObservableCollection<RiskControlEntities.kp_tzd_glxx>(_bizLogic.QueryData<RiskControlEntities.kp_tzd_glxx>("", sql));
 
@@ -428,7 +428,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
             }
         }
 
@@ -453,8 +453,8 @@ namespace LannoRel.ViewModel
                 if (SelectItem != null)
                 {
                     Nullable<bool> result =
-                        BELMETRA_MessageBoxWPF.Show(null, "是否确定删除记录？",
-                        BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+                        ETRIMP_MessageBoxWPF.Show(null, "是否确定删除记录？",
+                        ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
 
                     if (result.Value == false)
                         return;
@@ -475,13 +475,13 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择要删除的数据行！",
-                        BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择要删除的数据行！",
+                        ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
             }
         }
 
@@ -496,7 +496,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "发生有错误");
             }
         }
 

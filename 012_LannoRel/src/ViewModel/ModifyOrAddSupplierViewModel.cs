@@ -6,7 +6,7 @@ using ElraDor.WPFWindow;
 using ElraDor.Command;
 using ElraDor.WPFControls;
 using LannoRel.Model;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 
 namespace LannoRel.ViewModel

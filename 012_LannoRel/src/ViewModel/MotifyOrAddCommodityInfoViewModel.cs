@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElraDor.WPFWindow;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using LannoRel;
 using LannoRel.Model;
 using System.Windows;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using SeldaLix;
 using ElraDor.WPFControl.CustomDataGrid.CheckBoxColumn;
 using ElraDor.WPFControl.CustomDataGrid.ButtonColumn;
@@ -56,7 +56,7 @@ namespace LannoRel.ViewModel
             _dataLogic = new InvoiceDataLogic();
 
             TableName = "cmcode_fp";
-            EntityName = "InvoiceEntities.cmcode_fp";
+            EntityName = "Entities.InvoiceEntities.cmcode_fp";
             KeyFiled = "cmcode_ID";
 
             _filedsInfo = _bizLogic.LoadEntitiesDictionary(EntityName, "Default");

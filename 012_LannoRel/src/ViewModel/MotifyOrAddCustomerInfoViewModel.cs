@@ -7,7 +7,7 @@ using LannoRel.Model;
 using LannoRel.View;
 using SeldaLix;
 using CylaVio.Model;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

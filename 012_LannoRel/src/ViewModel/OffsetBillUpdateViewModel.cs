@@ -1,12 +1,12 @@
 namespace LannoRel.ViewModel
 {
     using Entities;
-    using BELMETRA_BusinessLogic;
-    using BELMETRA_Common;
+    using ETRIMP_BusinessLogic;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using ElraDor.WPFWindow;
     using SeldaLix;
-    using InvoiceEntities;
+    using Entities.InvoiceEntities;
     using MahApps.Metro.Controls;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
@@ -229,7 +229,7 @@ namespace LannoRel.ViewModel
                 {
                     // Each row is a copy, so ticking Selected in the grid leaves the caller's list
                     // untouched.
-                    var t = BELMETRA_Common.CommonFunctions.GetCopyObject<VatInvoice>(c);
+                    var t = ETRIMP_Common.CommonFunctions.GetCopyObject<VatInvoice>(c);
                     t.Selected = true;
                     // Rows are added to the bound collection one at a time on the UI thread,
                     // because ObservableCollection must be changed on its dispatcher thread.
@@ -511,7 +511,7 @@ namespace LannoRel.ViewModel
             }
             else
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请选择要更新的发票！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请选择要更新的发票！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
 

@@ -5,7 +5,7 @@ using ElraDor.Helper;
 using ElraDor.WPFControl;
 using ElraDor.WPFControl.Convert;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
 using System;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ElraDor.Helper;
 
 namespace LannoRel.ViewModel

@@ -1,6 +1,6 @@
 namespace LannoRel.ViewModel
 {
-    using BELMETRA_BusinessLogic.VariableConfig;
+    using ETRIMP_BusinessLogic.VariableConfig;
     using ElraDor.Helper;
     using System;
 

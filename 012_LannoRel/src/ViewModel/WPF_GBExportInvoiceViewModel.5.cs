@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using SeldaLix;
 using System;
 using System.Linq;
@@ -6,7 +6,7 @@ using System.Windows;
 using System.IO;
 using LannoRel.Model;
 using ElraDor.Helper;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 
 
 namespace LannoRel.ViewModel

@@ -7,14 +7,14 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Threading;
 using Entities;
 using ElraDor.Helper;
 using WelveLio;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 

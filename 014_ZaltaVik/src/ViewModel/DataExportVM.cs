@@ -12,10 +12,10 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-using BELMETRA_BusinessLogic;
-using BELMETRA_BusinessLogic.WebControlImage;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_BusinessLogic;
+using ETRIMP_BusinessLogic.WebControlImage;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;

@@ -172,7 +172,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (System.Exception ex)
             {
-                BELMETRA_BusinessLogic.DebugShow.MessageDebugException(ex, "ComprehensiveScoreAppRules.CheckLogic.AutoCheckViewModel.Print");
+                ETRIMP_BusinessLogic.DebugShow.MessageDebugException(ex, "ComprehensiveScoreAppRules.CheckLogic.AutoCheckViewModel.Print");
                 return "(GetDoubtfulPointInfo)获取意见打印数据异常";
             }
         }

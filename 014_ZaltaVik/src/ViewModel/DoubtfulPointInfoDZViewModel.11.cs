@@ -12,9 +12,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Reporting.WinForms;
 using ElraDor.WPFWindow;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace ZaltaVik.ViewModel
 {
@@ -35,7 +35,7 @@ namespace ZaltaVik.ViewModel
                 {
                     if (OmI22B9G7d.GetShyj() == "survey")
                     {
-                        if ( (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.YJCB))
+                        if ( (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.YJCB))
                         {
                             var tit = OmI22B9G7d.GetTime();
                             ReportParameters.Add(new ReportParameter("sj", tit));
@@ -77,8 +77,8 @@ namespace ZaltaVik.ViewModel
                 }
 
                 List<string> subName = new List<string> { };
-                BELMETRA_ControlLibrary.Frm_PrintDialog frm = new BELMETRA_ControlLibrary.Frm_PrintDialog();
-                frm.PrintReport("TextPrintSuplement", col, subName, ReportParameters, BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString());
+                ETRIMP_ControlLibrary.Frm_PrintDialog frm = new ETRIMP_ControlLibrary.Frm_PrintDialog();
+                frm.PrintReport("TextPrintSuplement", col, subName, ReportParameters, ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString());
                 return "打印成功";
 
             }
@@ -113,7 +113,7 @@ namespace ZaltaVik.ViewModel
             {
                 if (shfkList == null || shfkList.Count() == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "无数据！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "无数据！");
                 }
 
                 else
@@ -153,7 +153,7 @@ namespace ZaltaVik.ViewModel
                     if (shfkList.Count() == 0)
                     {
 
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "无数据！");
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "无数据！");
                         return;
                     }
                     // The status text returned by Print is discarded here; its own empty-list
@@ -162,7 +162,7 @@ namespace ZaltaVik.ViewModel
                 }
                 else
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "无数据！");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "无数据！");
                 }
             }
             catch (Exception ex)

@@ -6,7 +6,7 @@ using System.Data;
 using System.Text;
 using System.Collections.Generic;
 using ElraDor.Helper;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 public partial class DoubtfulPointInfoDZViewModel : ObservableObject
 {

@@ -7,8 +7,8 @@ namespace ZaltaVik.ViewModel
     using System.Data;
     using System.Linq;
     using System.Threading.Tasks;
-    using BELMETRA_BusinessLogic;
-    using BELMETRA_Common;
+    using ETRIMP_BusinessLogic;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using Microsoft.Reporting.WinForms;
     using OnlineDeclarationAppAppBizLogic;
@@ -51,7 +51,7 @@ namespace ZaltaVik.ViewModel
             this.reportParameters = new object[7];
             this.errflag = true;
             this.declarationProgressBizLogic = new DeclarationProgressBizLogic();
-            this.ycsblshInfo = new YCSBEntities.YcsblshInfo();
+            this.ycsblshInfo = new Entities.YCSBEntities.YcsblshInfo();
             this.commonXmlManager = new CommonXmlManager();
             this.fkColumns = new Dictionary<string, string>();
             // Runs synchronously, so the feedback list is loaded and the first entry selected
@@ -330,7 +330,7 @@ namespace ZaltaVik.ViewModel
         }
 
         // Fields
-        public YCSBEntities.YcsblshInfo ycsblshInfo;
+        public Entities.YCSBEntities.YcsblshInfo ycsblshInfo;
         public string ycsb_id;
         private static readonly IntelligentBussinessInformationCheckScore businessInfoCheckScore;
         private DeclarationProgressBizLogic declarationProgressBizLogic;

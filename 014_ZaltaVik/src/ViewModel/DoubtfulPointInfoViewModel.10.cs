@@ -4,12 +4,12 @@ using System.Linq;
 using System.Data;
 using System.Runtime.CompilerServices;
 
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using OnlineDeclarationAppAppBizLogic;
 using ElraDor.Helper;
 using System.Windows;
-using BELMETRA_ControlLibrary.Controls.WPF;
+using ETRIMP_ControlLibrary.Controls.WPF;
 using WelveLio;
 using System.Xml;
 using System.Web;
@@ -17,7 +17,7 @@ using System.IO.Compression;
 
 
 using Microsoft.Reporting.WinForms;
-using BELMETRA_ControlLibrary.Report;
+using ETRIMP_ControlLibrary.Report;
 
 namespace ZaltaVik.ViewModel
 {

@@ -1,8 +1,8 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.CustomerControl.DataImport;
 using ElraDor.Helper;
-using BELMETRA_InterfaceClassLibraryLogic.Helper;
+using ETRIMP_InterfaceClassLibraryLogic.Helper;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ using System.Data;
 using System.Text;
 using System.Windows;
 using DetailEntities.SC;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ZaltaVik.CustomerControl.Public;
 using OnlineDeclarationAppAppBizLogic;
 

@@ -1,7 +1,7 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using DetailEntities.Helpers;
-using BELMETRA_ControlLibrary.Helpers;
+using ETRIMP_ControlLibrary.Helpers;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using OnlineDeclarationAppAppBizLogic;
@@ -12,7 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_Common.Helpers;
+using ETRIMP_Common.Helpers;
 
 namespace ZaltaVik.ViewModel
 {
@@ -64,30 +64,30 @@ namespace ZaltaVik.ViewModel
                         // The record is saved only when at least one of the three customs code
                         // columns exists and is blank; a filled code skips the whole save and
                         // returns false.
-                        if (modelrow.Table.Columns.Contains(BELMETRA_Common.Constants.DECLCUSTOMSCODE_VALUE) && Convert.ToString(modelrow[BELMETRA_Common.Constants.DECLCUSTOMSCODE_VALUE]).Trim().Equals("")
-                            || modelrow.Table.Columns.Contains(BELMETRA_Common.Constants.DECLCUSTOMSCODE_VALUE_EN) && Convert.ToString(modelrow[BELMETRA_Common.Constants.DECLCUSTOMSCODE_VALUE_EN]).Trim().Equals("")
-                            || modelrow.Table.Columns.Contains(BELMETRA_Common.Constants.DECLCUSTOMSCODE_VALUE_TW) && Convert.ToString(modelrow[BELMETRA_Common.Constants.DECLCUSTOMSCODE_VALUE_TW]).Trim().Equals(""))
+                        if (modelrow.Table.Columns.Contains(ETRIMP_Common.Constants.DECLCUSTOMSCODE_VALUE) && Convert.ToString(modelrow[ETRIMP_Common.Constants.DECLCUSTOMSCODE_VALUE]).Trim().Equals("")
+                            || modelrow.Table.Columns.Contains(ETRIMP_Common.Constants.DECLCUSTOMSCODE_VALUE_EN) && Convert.ToString(modelrow[ETRIMP_Common.Constants.DECLCUSTOMSCODE_VALUE_EN]).Trim().Equals("")
+                            || modelrow.Table.Columns.Contains(ETRIMP_Common.Constants.DECLCUSTOMSCODE_VALUE_TW) && Convert.ToString(modelrow[ETRIMP_Common.Constants.DECLCUSTOMSCODE_VALUE_TW]).Trim().Equals(""))
                         {
 
                             // Both columns must exist after the rename step, or the indexer
                             // returns null and the NullReferenceException is caught as a failure.
-                            modelrow.Table.Columns[BELMETRA_Common.Constants.PUTONG_DATASET_PUTONG_BGDH].ColumnName = BELMETRA_Common.Constants.PUTONG_DATASET_PUTONG_BGDH + BELMETRA_Common.Constants.DOUBTFULPOINTBGSUFFIX;
-                            modelrow.Table.Columns[BELMETRA_Common.Constants.NDAN_DATASET_NDAN_BLBGBH].ColumnName = BELMETRA_Common.Constants.NDAN_DATASET_NDAN_BLBGBH + BELMETRA_Common.Constants.DOUBTFULPOINTBGSUFFIX;
-                            if (!modelrow.Table.Columns.Contains(BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNNAME))
+                            modelrow.Table.Columns[ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH].ColumnName = ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH + ETRIMP_Common.Constants.DOUBTFULPOINTBGSUFFIX;
+                            modelrow.Table.Columns[ETRIMP_Common.Constants.NDAN_DATASET_NDAN_BLBGBH].ColumnName = ETRIMP_Common.Constants.NDAN_DATASET_NDAN_BLBGBH + ETRIMP_Common.Constants.DOUBTFULPOINTBGSUFFIX;
+                            if (!modelrow.Table.Columns.Contains(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME))
                             {
                                 //添加报关单疑点标识列
-                                modelrow.Table.Columns.Add(new DataColumn(BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNNAME));
+                                modelrow.Table.Columns.Add(new DataColumn(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME));
                             }
-                            if (!modelrow.Table.Columns.Contains(BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME))
+                            if (!modelrow.Table.Columns.Contains(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME))
                             {
                                 //添加报关单疑点操作时间列
-                                modelrow.Table.Columns.Add(new DataColumn(BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME, typeof(DateTime)));
+                                modelrow.Table.Columns.Add(new DataColumn(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME, typeof(DateTime)));
                             }
 
                             this.DataColumn_Trim(datasn1000header.Tables[0]);
                             // An empty parameter gives the stored record to update; if it has no
                             // rows, a new row is made so the header can be written into Rows[0].
-                            DataSet dt = AyAlIVDquE.GetDoubtfulPointInfoByParam(BELMETRA_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, "");
+                            DataSet dt = AyAlIVDquE.GetDoubtfulPointInfoByParam(ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, "");
                             try
                             {
                                 if (dt != null && dt.Tables.Count != 0)
@@ -105,7 +105,7 @@ namespace ZaltaVik.ViewModel
                                         DataRow newRow = tableRdxx.NewRow();
                                         // The create time is set only on a new row, so
                                         // re-importing keeps the first create time.
-                                        newRow[BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNCREATETIME] = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                                        newRow[ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNCREATETIME] = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                         tableRdxx.Rows.Add(newRow);
                                     }
 
@@ -115,7 +115,7 @@ namespace ZaltaVik.ViewModel
                                     //表头字段赋值
                                     foreach (DataColumn dc in datasn1000header.Tables[0].Columns)
                                     {
-                                        if (dc.ColumnName.Equals(BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNNAME))
+                                        if (dc.ColumnName.Equals(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME))
                                         {
                                             // The stored value wins: the flag is filled only when
                                             // the stored row has none.
@@ -137,11 +137,11 @@ namespace ZaltaVik.ViewModel
                                                     // every other system reads the delivery setting.
                                                     if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.SCBSSystem)
                                                     {
-                                                        doubtfulpointno = AyAlIVDquE.GetDoubtfulPointSettingByTypeAndKey(BELMETRA_Common.Constants.DOUBTFUL_POINT_SET_TYPE_DELIVERY, BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
+                                                        doubtfulpointno = AyAlIVDquE.GetDoubtfulPointSettingByTypeAndKey(ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE_DELIVERY, ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
                                                     }
                                                     else
                                                     {
-                                                        doubtfulpointno = AyAlIVDquE.GetDoubtfulPointSettingByTypeAndKey(BELMETRA_Common.Constants.DOUBTFUL_POINT_SET_TYPE_INTERVENED, BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
+                                                        doubtfulpointno = AyAlIVDquE.GetDoubtfulPointSettingByTypeAndKey(ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE_INTERVENED, ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNNAME, "");
                                                     }
                                                     if (doubtfulpointno.Length != 6)
                                                     {
@@ -153,7 +153,7 @@ namespace ZaltaVik.ViewModel
                                             }
                                         }
 
-                                        else if (dc.ColumnName.Equals(BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME))
+                                        else if (dc.ColumnName.Equals(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME))
                                         {
                                             if (Convert.ToString(tableRdxx.Rows[0][dc.ColumnName]) == "")
                                             {
@@ -163,7 +163,7 @@ namespace ZaltaVik.ViewModel
                                                 }
                                                 else
                                                 {
-                                                    operatetime = AyAlIVDquE.GetDoubtfulPointSBSetByKeyAndVersion(BELMETRA_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME, BELMETRA_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, new string[] { BELMETRA_Common.Constants.DOUBTFUL_POINT_SET_TYPE });
+                                                    operatetime = AyAlIVDquE.GetDoubtfulPointSBSetByKeyAndVersion(ETRIMP_Common.Constants.DOUBTFULPOINTCOLUMNOPERATETIME, ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, new string[] { ETRIMP_Common.Constants.DOUBTFUL_POINT_SET_TYPE });
                                                     // Falls back to today's date only, as "yyyy-MM-dd",
                                                     // with no time part.
                                                     if (operatetime.Length <= 0)
@@ -210,11 +210,11 @@ namespace ZaltaVik.ViewModel
                                     // Both marks are forced to "0" after the copy loop,
                                     // overwriting any value copied from the file. They must exist
                                     // in tableRdxx, or the indexer throws.
-                                    tableRdxx.Rows[0][BELMETRA_Common.Constants.WEBSERVICEPARAMIEEXMARK] = "0";
-                                    tableRdxx.Rows[0][BELMETRA_Common.Constants.DECLCUSTOMSCODE] = "0";
+                                    tableRdxx.Rows[0][ETRIMP_Common.Constants.WEBSERVICEPARAMIEEXMARK] = "0";
+                                    tableRdxx.Rows[0][ETRIMP_Common.Constants.DECLCUSTOMSCODE] = "0";
                                     // result is set only through this ref argument; the success
                                     // log below runs even if Update leaves result false.
-                                    Update(tableRdxx, BELMETRA_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, ref result);
+                                    Update(tableRdxx, ETRIMP_Common.Constants.PUTONG_DATASET_PUTONG_BGDH, ref result);
                                     Log4NetHelper.Info("保存报关单疑点数据成功");
                                 }
                             }
@@ -235,7 +235,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception ex)
             {
-                BaseAppClass.WriteLogFile(ex, BELMETRA_Common.Constants.MAIN_FORM);
+                BaseAppClass.WriteLogFile(ex, ETRIMP_Common.Constants.MAIN_FORM);
                 result = false;
             }
             return result;

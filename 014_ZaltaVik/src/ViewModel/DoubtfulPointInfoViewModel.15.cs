@@ -6,7 +6,7 @@ using ZaltaVik.View;
 namespace ZaltaVik.ViewModel
 {
     using ElraDor.WPFControls;
-    using global::BELMETRA_BusinessLogic;
+    using global::ETRIMP_BusinessLogic;
     using Microsoft.Reporting.WinForms;
     using OnlineDeclarationAppAppBizLogic;
     using System;
@@ -14,8 +14,8 @@ namespace ZaltaVik.ViewModel
     using System.Collections.ObjectModel;
     using System.Data;
     using System.Linq;
-    using BELMETRA_ControlLibrary;
-    using BELMETRA_ControlLibrary.Resource;
+    using ETRIMP_ControlLibrary;
+    using ETRIMP_ControlLibrary.Resource;
     using Entities;
     using Newtonsoft.Json;
 
@@ -44,7 +44,7 @@ namespace ZaltaVik.ViewModel
                 var codeinput = this.chtlvuFRio.GetXxbqFkInfo();
                 string paramname = this.chtlvuFRio.GetBgdno();
                 List<string> pathList = new List<string>();
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.GoodsBase)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                 {
                     // The sub-report file names and the AInfo/BInfo/UnitName/Count texts switch on
                     // the same version type; GoodsBase puts the label before the value, the other
@@ -56,7 +56,7 @@ namespace ZaltaVik.ViewModel
                     pathList.Add("YDcode_ter.rdlc");
                 }
 
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.GoodsBase)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                 {
                     pathList.Add("SHYD_FK.rdlc");
                 }
@@ -72,7 +72,7 @@ namespace ZaltaVik.ViewModel
 
             
 
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.GoodsBase)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                 {
                     pathList.Add("XXBQ_FK.rdlc");
                 }
@@ -84,15 +84,15 @@ namespace ZaltaVik.ViewModel
                 datasource.Add(codeinput);               
                 Frm_PrintDialog reportViewTest = new Frm_PrintDialog();
 
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.GoodsBase)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                 {
-                    operation = "操作员：" + BELMETRA_Common.SysInformation.SysInfo.编码;
-                    adress = "地址：" + BELMETRA_Common.SysInformation.SysInfo.名称;
+                    operation = "操作员：" + ETRIMP_Common.SysInformation.SysInfo.编码;
+                    adress = "地址：" + ETRIMP_Common.SysInformation.SysInfo.名称;
                 }
                 else
                 {
-                    operation = BELMETRA_Common.SysInformation.SysInfo.编码 + "：操作员";
-                    adress = BELMETRA_Common.SysInformation.SysInfo.名称 + "：地址";
+                    operation = ETRIMP_Common.SysInformation.SysInfo.编码 + "：操作员";
+                    adress = ETRIMP_Common.SysInformation.SysInfo.名称 + "：地址";
                 }               
                 listParameters.Add(new ReportParameter("AInfo", operation));
                 listParameters.Add(new ReportParameter("BInfo",adress));
@@ -101,7 +101,7 @@ namespace ZaltaVik.ViewModel
                 if (shfkList != null && shfkList.Count() > 0)
                 {
                     title = shfkList[0].编号;
-                    if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.GoodsBase)
+                    if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                     {
                         unitName = "质疑报关企业：" + shfkList[0].报关企业名称;
                     }
@@ -116,7 +116,7 @@ namespace ZaltaVik.ViewModel
                     //报关企业名称
                     listParameters.Add(new ReportParameter("UnitName", unitName));
 
-                    if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.GoodsBase)
+                    if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                     {
                         listParameters.Add(new ReportParameter("Count", "数量：" + shfkList.Count()));
                     }
@@ -270,13 +270,13 @@ namespace ZaltaVik.ViewModel
                 }
                 else
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "查询不到相关数据。", ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Default, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Default, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.Default);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "查询不到相关数据。", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Default, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Default, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Default);
                     // Sets the flag that makes the next non-empty print add CountInfo.
                     this.IsShowMessageText = true;
                 }
 
                 //报表按钮
-                reportViewTest.PrintReport(reportPath, datasource, pathList, listParameters, BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString(), null);
+                reportViewTest.PrintReport(reportPath, datasource, pathList, listParameters, ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString(), null);
                 // Returns the path the print dialog produced; on failure the info object's error
                 // message is returned in its place, so callers cannot tell the two apart by type.
                 return reportViewTest.ReportFilePath;
@@ -354,7 +354,7 @@ namespace ZaltaVik.ViewModel
             {
                 if (shfkList == null || shfkList.Count() == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "没有生成列表，不能导出。", ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Default, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Default, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.Default);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "没有生成列表，不能导出。", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Default, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Default, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Default);
                     return;
                 }
 
@@ -391,7 +391,7 @@ namespace ZaltaVik.ViewModel
             {
                 if (shfkList == null || shfkList.Count() == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "没有生成列表，不能导出。", ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Default, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Default, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.Default);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "没有生成列表，不能导出。", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Default, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Default, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Default);
                     return;
                 }
 

@@ -1,13 +1,13 @@
 using DetailEntities.SC;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using ElraDor.UserControls;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using WelveLio;
-using BELMETRA_InterfaceClassLibraryLogic;
-using BELMETRA_InterfaceClassLibraryLogic.WebService;
+using ETRIMP_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic.WebService;
 using Entities;
 using Entities.YCSBEntities;
 using MahApps.Metro.Controls;
@@ -53,7 +53,7 @@ namespace ZaltaVik.ViewModel
 				SelectedCollection();
 				if (SelectedDC == null || SelectedDC.Count == 0)
 				{
-					BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请选择需要回复的风险点！", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+					ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请选择需要回复的风险点！", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 					return;
 				}
 				// With empty text, nothing is inserted and no message is shown.
@@ -90,14 +90,14 @@ namespace ZaltaVik.ViewModel
 					{
 						// Removing the last character strips the trailing "\n" of the final entry,
 						// so the list text ends with "\r" before the suffix.
-						BELMETRA_MessageBoxWPF.Show((MetroWindow)null, stringBuilder.Remove(stringBuilder.Length - 1, 1).ToString() + "未生成成功编号，请应用程序生成成功('同步数据-生成稽查编号')后再试！", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+						ETRIMP_MessageBoxWPF.Show((MetroWindow)null, stringBuilder.Remove(stringBuilder.Length - 1, 1).ToString() + "未生成成功编号，请应用程序生成成功('同步数据-生成稽查编号')后再试！", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 						return;
 					}
 					InsertQksmData();
 				}
 				else
 				{
-					BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请选择需要回复的风险点！", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+					ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请选择需要回复的风险点！", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 				}
 			}
 			catch (Exception ex)
@@ -117,7 +117,7 @@ namespace ZaltaVik.ViewModel
 			// a background task.
 			if (shfkList == null)
 			{
-				BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "抱歉，暂无需要回复的问题！", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "抱歉，暂无需要回复的问题！", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
 			}
 			else
 			{
@@ -127,7 +127,7 @@ namespace ZaltaVik.ViewModel
 				}
 				else
 				{
-					BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "抱歉，暂无需要回复的问题！", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.OK);
+					ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "抱歉，暂无需要回复的问题！", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
 				}
 			}
 		}
@@ -178,7 +178,7 @@ namespace ZaltaVik.ViewModel
 								ThreadUtil.runInUIThread((Action)delegate
 								{
 									WaitImg = false;
-									BELMETRA_MessageBoxWPF.Show((MetroWindow)null, text, BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+									ETRIMP_MessageBoxWPF.Show((MetroWindow)null, text, ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 								});
 								// This return leaves only the delegate for the current item.
 								// ForEach still goes on to the remaining items in the list.
@@ -198,7 +198,7 @@ namespace ZaltaVik.ViewModel
 					Application.Current.Dispatcher.Invoke(new Action(delegate
 					{
 						WaitImg = false;
-						BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "抱歉，暂无需要回复的问题！", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.OK);
+						ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "抱歉，暂无需要回复的问题！", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
 					}));
 				}
 			}
@@ -231,7 +231,7 @@ namespace ZaltaVik.ViewModel
 					{
 						if (shfkList != null && shfkList.Count == 0)
 						{
-							BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "暂无反馈信息！", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+							ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "暂无反馈信息！", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
 						}
 					}));
 					string feedbackFile = (string)new OptionXmlCommon().GetXmlOptionValue("ycfkpath");

@@ -9,7 +9,7 @@ using System.Windows.Media.Animation;
 
 using DetailEntities.SC;
 using DetailEntities.WM;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
@@ -92,7 +92,7 @@ namespace ZaltaVik.ViewModel
                 { 
                     // The prompt shows the row count of table 0 as the number of doubtful points
                     // and asks whether to view them.
-                    bsk = BELMETRA_MessageBoxWPF.Show(null, "抛单前存在" + ResultDataSet.Tables[0].Rows.Count + "条疑点信息，是否查看疑点信息？", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OKCancel);
+                    bsk = ETRIMP_MessageBoxWPF.Show(null, "抛单前存在" + ResultDataSet.Tables[0].Rows.Count + "条疑点信息，是否查看疑点信息？", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OKCancel);
             
                 }
 
@@ -167,7 +167,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception c1)
             {
-                BELMETRA_MessageBoxWPF.Show(null, c1.ToString()+"#= (Base64|)x8iA7ApVkio+XxgKxKt1eQ== =#", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, c1.ToString()+"#= (Base64|)x8iA7ApVkio+XxgKxKt1eQ== =#", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
             finally
             {

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using ElraDor.Helper;
 using Entities.YCSBEntities;
 using OnlineDeclarationAppAppBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
 using System.Windows.Input;
 using DetailEntities.SC;
@@ -146,7 +146,7 @@ namespace ZaltaVik.ViewModel
         private void CancelQksm()
         {
             // drzt is reset before the reload is started.
-            BELMETRA_Common.SysInformation.drzt = false;
+            ETRIMP_Common.SysInformation.drzt = false;
             Task.Factory.StartNew(() =>
             {
                 ReadAuditFeedBackQksm();

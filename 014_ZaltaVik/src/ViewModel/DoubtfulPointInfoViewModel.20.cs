@@ -1,6 +1,6 @@
-using BELMETRA_BusinessLogic.Biz;
-using BELMETRA_BusinessLogic.Entity;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic.Biz;
+using ETRIMP_BusinessLogic.Entity;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Service;
 using EvmeBex.ExcuteSqls;

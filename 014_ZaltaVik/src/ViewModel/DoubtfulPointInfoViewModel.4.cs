@@ -4,13 +4,13 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Windows;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using System.Windows.Controls;
 using System.Xml;
 using System.Data.SqlClient;
 using MahApps.Metro.Controls.Dialogs;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using OnlineDeclarationAppAppBizLogic;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -179,7 +179,7 @@ namespace ZaltaVik.ViewModel
                     if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("EnterpriseOperatorLegalCertificateType") && OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("EnterpriseOperatorLegalCertificateNumber"))
                     {
                         EjWGXPjeUv = OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["EnterpriseOperatorLegalCertificateType"].ToString().Trim();
-                        yA2GW29Lf2 = BELMETRA_Common.CommonFunctions.ToDecimal(OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["EnterpriseOperatorLegalCertificateNumber"].ToString().Trim());
+                        yA2GW29Lf2 = ETRIMP_Common.CommonFunctions.ToDecimal(OZ5GCFq1An.Tables["XmlCheckResult"].Rows[0]["EnterpriseOperatorLegalCertificateNumber"].ToString().Trim());
                     }
                     if (OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("manualNo") && OZ5GCFq1An.Tables["XmlCheckResult"].Columns.Contains("declareCustomsCode"))
                     {
@@ -367,7 +367,7 @@ namespace ZaltaVik.ViewModel
                 catch (Exception ex1)
                 {
                     // Errors are only logged; the user gets no message for them.
-                    BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex1, "FK_NewRead");
+                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex1, "FK_NewRead");
                 }
                 finally
                 {

@@ -32,8 +32,8 @@ namespace ZaltaVik.ViewModel
                 if (ds == null || ds.Tables.Count <= 0 || ds.Tables[0].Rows.Count <= 0
                     || !ds.Tables.Contains("DOUBTFULPOINT") || ds.Tables["DOUBTFULPOINT"].Rows.Count <= 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "数据异常，请明天再使用！",
-                        BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "数据异常，请明天再使用！",
+                        ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
 
@@ -54,9 +54,9 @@ namespace ZaltaVik.ViewModel
                     && !string.IsNullOrEmpty(sysRow["NONE"].ToString().Trim())
                     && lastBtnT != sysRow["NONE"].ToString().Trim())
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "标记位置\"" + lastBtnT + "\"与系统配置的标记位置\"" +
+                    ETRIMP_MessageBoxWPF.Show(null, "标记位置\"" + lastBtnT + "\"与系统配置的标记位置\"" +
                         (sysRow["NONE"].ToString() == "" ? "空" : sysRow["NONE"].ToString()) + "\"不一致，请检查！",
-                        BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
 
@@ -80,9 +80,9 @@ namespace ZaltaVik.ViewModel
                     && table.Columns.Contains("NEXTCAPTION")
                     && lastBtnC != sysRow["DSNEXTCAPTION"].ToString().Trim())
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "下一部分\"" + lastBtnC + "\"与系统配置的下一部分\"" +
+                    ETRIMP_MessageBoxWPF.Show(null, "下一部分\"" + lastBtnC + "\"与系统配置的下一部分\"" +
                         (sysRow["DSNEXTCAPTION"].ToString() == "" ? "空" : sysRow["DSNEXTCAPTION"].ToString()) + "\"不一致，请检查！",
-                        BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
 
@@ -91,10 +91,10 @@ namespace ZaltaVik.ViewModel
                 if (table.Columns.Contains("NEXTNAME")
                     && lastBtnN != sysRow["DSNEXTNAME"].ToString().Trim())
                 {
-                    bool? answer = BELMETRA_MessageBoxWPF.Show(null, "下一部分名称\"" + lastBtnN + "\"，系统配置为 " +
+                    bool? answer = ETRIMP_MessageBoxWPF.Show(null, "下一部分名称\"" + lastBtnN + "\"，系统配置为 " +
                         (sysRow["DSNEXTNAME"].ToString() == "" ? "空" : sysRow["DSNEXTNAME"].ToString()) +
                         "\n请问你是否要新建组合税?是则点击[是]，否则点击[否]！",
-                        BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+                        ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                     // A closed dialog returns neither true nor false, so it is treated like No and
                     // stops here.
                     if (answer == true)
@@ -115,10 +115,10 @@ namespace ZaltaVik.ViewModel
                 if (table.Columns.Contains("API_SEQ_NO")
                     && row["API_SEQ_NO"].ToString().Trim() != lastBtnD)
                 {
-                    bool? answer = BELMETRA_MessageBoxWPF.Show(null, "报关单API编号\"" + row["API_SEQ_NO"].ToString().Trim() + "\"的报关单：\n申报地海关为 " +
+                    bool? answer = ETRIMP_MessageBoxWPF.Show(null, "报关单API编号\"" + row["API_SEQ_NO"].ToString().Trim() + "\"的报关单：\n申报地海关为 " +
                         (lastBtnD == "" ? "空" : lastBtnD) +
                         "\n请问你是否要新建组合税?是则点击[是]，否则点击[否]！",
-                        BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+                        ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                     // Here only an explicit No stops; a closed dialog lets the check continue.
                     if (answer == false)
                     {

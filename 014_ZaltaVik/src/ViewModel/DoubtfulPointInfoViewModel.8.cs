@@ -7,14 +7,14 @@ using System.Xml;
 using System.Text;
 using System.IO;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor;
 using ZaltaVik;
 using ZaltaVik.Common;
 using OnlineDeclarationAppAppBizLogic;
 using ElraDor.Helper;
 using MahApps.Metro.Controls.Dialogs;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace ZaltaVik.ViewModel
 {

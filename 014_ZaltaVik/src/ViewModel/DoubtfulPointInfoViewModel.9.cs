@@ -1,6 +1,6 @@
 namespace ZaltaVik.ViewModel
 {
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using EvmeBex;
     using OnlineDeclarationAppAppBizLogic;

@@ -59,7 +59,7 @@ namespace ZaltaVik.ViewModel
         private void parameterset()
         {
             // Only YCSB sets MTSSbymText; other system types leave it unchanged.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.YCSB)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.YCSB)
             {
                 MTSSbymText = "香港离境旅客分流";
                 TabTZName = "离境口岸清关";
@@ -90,7 +90,7 @@ namespace ZaltaVik.ViewModel
             // against the header text, not the key.
             foreach (var item in DeclarationProgressColumns)
             {
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.YCSB)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.YCSB)
                     if (item.Value == "TJRGH")
                     {
                         continue;
@@ -131,17 +131,17 @@ namespace ZaltaVik.ViewModel
             if (this.IsPreDeclarationCheck)
             {
                 this.StatusDic = new Dictionary<string, string>();
-                this.StatusDic.Add(BELMETRA_Common.YcsbSHStatusEnum.WaitDeal.ToString(), "待审核");
+                this.StatusDic.Add(ETRIMP_Common.YcsbSHStatusEnum.WaitDeal.ToString(), "待审核");
             }
             else
             {
                 this.StatusDic = new Dictionary<string, string>();
-                this.StatusDic.Add(BELMETRA_Common.YcsbSHStatusEnum.WaitDeal.ToString(), "待审核");
-                this.StatusDic.Add(BELMETRA_Common.YcsbSHStatusEnum.ReturnEdit.ToString(), "退回修改");
-                this.StatusDic.Add(BELMETRA_Common.YcsbSHStatusEnum.WaitFlow.ToString(), "待流程发起");
-                this.StatusDic.Add(BELMETRA_Common.YcsbSHStatusEnum.BackFlow.ToString(), "流程驳回/否决");
-                this.StatusDic.Add(BELMETRA_Common.YcsbSHStatusEnum.ApprovalDone.ToString(), "已审批");
-                this.StatusDic.Add(BELMETRA_Common.YcsbSHStatusEnum.CompletePassage.ToString(), "放行完结");
+                this.StatusDic.Add(ETRIMP_Common.YcsbSHStatusEnum.WaitDeal.ToString(), "待审核");
+                this.StatusDic.Add(ETRIMP_Common.YcsbSHStatusEnum.ReturnEdit.ToString(), "退回修改");
+                this.StatusDic.Add(ETRIMP_Common.YcsbSHStatusEnum.WaitFlow.ToString(), "待流程发起");
+                this.StatusDic.Add(ETRIMP_Common.YcsbSHStatusEnum.BackFlow.ToString(), "流程驳回/否决");
+                this.StatusDic.Add(ETRIMP_Common.YcsbSHStatusEnum.ApprovalDone.ToString(), "已审批");
+                this.StatusDic.Add(ETRIMP_Common.YcsbSHStatusEnum.CompletePassage.ToString(), "放行完结");
             }
         }
 

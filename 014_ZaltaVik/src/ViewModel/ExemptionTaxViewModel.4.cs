@@ -7,7 +7,7 @@ using ElraDor.Helper;
 using Entities.YCSBEntities;
 using OnlineDeclarationAppAppBizLogic;
 using ElraDor;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using System.Windows.Threading;
 
@@ -117,7 +117,7 @@ namespace ZaltaVik.ViewModel
 		public void QueryCustomsDeclarationExecute(string condition, int pageSize, int currentPage, out int displayCount)
         {
             string passWord = "";
-			BELMETRA_BusinessLogic.PlatformProcessing platformProcessing = new BELMETRA_BusinessLogic.PlatformProcessing();
+			ETRIMP_BusinessLogic.PlatformProcessing platformProcessing = new ETRIMP_BusinessLogic.PlatformProcessing();
 			// The certificate password is checked offline before any data is loaded. On failure
 			// the count is set to 0, the progress display is cleared and the search button is
 			// restored, so the caller still gets a valid out value.
@@ -217,7 +217,7 @@ namespace ZaltaVik.ViewModel
 		public void QueryOnlineExecute(string condition, int pageSize, int currentPage, out int displayCount)
         {
             string passWord = "";
-			BELMETRA_BusinessLogic.PlatformProcessing platformProcessing = new BELMETRA_BusinessLogic.PlatformProcessing();
+			ETRIMP_BusinessLogic.PlatformProcessing platformProcessing = new ETRIMP_BusinessLogic.PlatformProcessing();
 			if (!platformProcessing.BizCheckCaPwd(
 					isValidatePwdOffline: true, 
 					caPassWord: ref passWord))

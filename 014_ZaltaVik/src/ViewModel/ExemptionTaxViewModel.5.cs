@@ -13,9 +13,9 @@ using ElraDor.Dialog;
 using ElraDor.Utility;
 using System.Data;
 using System.Threading;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor.ReportBase;
 using Newtonsoft.Json;
 
@@ -59,7 +59,7 @@ namespace ZaltaVik.ViewModel
 
                         // The payload dictionary is extended with Add, so a key already returned
                         // by XtaiUpdataLoadingAmt would throw and land in the catch.
-                        System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(SelectedDataItem.skssqy_nsrsbh, "", BELMETRA_Common.CommonEnum.EnterpriseExportType.正常企业);
+                        System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(SelectedDataItem.skssqy_nsrsbh, "", ETRIMP_Common.CommonEnum.EnterpriseExportType.正常企业);
                         resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
                         resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1332), SelectedDataItem.skssqy_nsrsbh);
 
@@ -76,7 +76,7 @@ namespace ZaltaVik.ViewModel
                         webCommAddEntity.taxPeriod = SelectedDataItem.sbym;
                         // Msg15 marks the message sent after a successful declaration, as opposed
                         // to the Msg13 and Msg14 messages used by the push.
-                        webCommAddEntity.reqFormIndex = BELMETRA_Common.CommonEnum.SelnoLixAIMsgCode.Msg15.ToString();
+                        webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg15.ToString();
                         webCommAddEntity.dataMsg = webCommAddDataMsgEntity;
                         webCommAddEntity.wfTitle = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42144);
                         // The response is ignored, so a messaging failure does not stop the
@@ -100,7 +100,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(35828));
+                ETRIMP_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(35828));
                 Application.Current.Dispatcher.BeginInvoke(new Action(ShowDeclareErrorTip)).Wait();
             }
             Application.Current.Dispatcher.Invoke(new Action(EndDeclareLoading));
@@ -156,7 +156,7 @@ namespace ZaltaVik.ViewModel
                     }
 
                     Dictionary<string, object> resultApiSelnoLix = null;
-                    System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(kJ6ND3K0MW.skssqy_nsrsbh, "", BELMETRA_Common.CommonEnum.EnterpriseExportType.正常企业);
+                    System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(kJ6ND3K0MW.skssqy_nsrsbh, "", ETRIMP_Common.CommonEnum.EnterpriseExportType.正常企业);
                     resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
                     resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1332), kJ6ND3K0MW.skssqy_nsrsbh);
 
@@ -215,7 +215,7 @@ namespace ZaltaVik.ViewModel
                             webCommAddEntity.taxpayerId = kJ6ND3K0MW.skssqy_nsrsbh;
                             webCommAddEntity.reqFormId = kJ6ND3K0MW.ycsb_id;
                             webCommAddEntity.taxPeriod = kJ6ND3K0MW.sbym;
-                            webCommAddEntity.reqFormIndex = BELMETRA_Common.CommonEnum.SelnoLixAIMsgCode.Msg14.ToString();
+                            webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg14.ToString();
                             webCommAddEntity.custProp = fjInfo;
                             webCommAddEntity.dataMsg = webCommAddDataMsg;
                             webCommAddEntity.wfTitle = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42144);
@@ -235,7 +235,7 @@ namespace ZaltaVik.ViewModel
                         webCommAddEntity.taxpayerId = kJ6ND3K0MW.skssqy_nsrsbh;
                         webCommAddEntity.reqFormId = kJ6ND3K0MW.ycsb_id;
                         webCommAddEntity.taxPeriod = kJ6ND3K0MW.sbym;
-                        webCommAddEntity.reqFormIndex = BELMETRA_Common.CommonEnum.SelnoLixAIMsgCode.Msg13.ToString();
+                        webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg13.ToString();
                         webCommAddEntity.dataMsg = webCommAddDataMsg;
                         webCommAddEntity.wfTitle = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42144);
                         resultApiSelnoLix = _platformProcessing.XtaiInstantMessaging(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42164), webCommAddEntity);
@@ -265,7 +265,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(35854));
+                ETRIMP_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(35854));
                 Application.Current.Dispatcher.BeginInvoke(new Action(ShowPushErrorTip)).Wait();
                 Application.Current.Dispatcher.Invoke(new Action(EndPushLoadingOnError));
             }

@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
 using System;
@@ -10,11 +10,11 @@ using System.Windows;
 using OnlineDeclarationApp_ViewModel;
 using TaskManageWin.View;
 using ElraDor.WPFWindow;
-using BELMETRA_Common.Helper;
+using ETRIMP_Common.Helper;
 using System.Threading;
 using System.Threading.Tasks;
 using Entities.YCSBEntities;
-using BELMETRA_BusinessLogic.OtherBusiness;
+using ETRIMP_BusinessLogic.OtherBusiness;
 
 
 namespace ZaltaVik.ViewModel
@@ -205,8 +205,8 @@ namespace ZaltaVik.ViewModel
             else
             {
                 // A null owner means the box is not tied to any window.
-                bool? result = BELMETRA_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "确定继续吗？",
-                    BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+                bool? result = ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "确定继续吗？",
+                    ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
                 if (result == true)
                 {
                     // The work runs on the thread pool, so this handler returns at once.

@@ -1,5 +1,5 @@
 using Entities.YCSBEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFCommonWindow;
@@ -64,7 +64,7 @@ namespace ZaltaVik.ViewModel
             // caller stays open. An unknown tabName makes the dictionary lookup throw, which is
             // logged, and the caller is not closed. The caller closes only after the dialog
             // returns.
-            get { return new RelayCommand<Window>(e => { try { if (ycsblshInfo != null) { AttachedInformationWindow window = new AttachedInformationWindow(); window.Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(a => a.IsActive); ((AttachedInformationViewModel)window.DataContext).Index = 2; ((AttachedInformationViewModel)window.DataContext).tableEnum = BELMETRA_Common.GlobalSystemParam.FlzlTableNameDic[ycsblshInfo.tabName]; ((AttachedInformationViewModel)window.DataContext).InitCheck(ycsblshInfo.sb_ym, ycsblshInfo.sb_pc, ycsblshInfo.GUID, null); window.ShowDialog(); e.Close(); } } catch (Exception ex) { CommonFunctions.WriteExceptionLog(ex, "OpenFlzlCommand出错"); } }); }
+            get { return new RelayCommand<Window>(e => { try { if (ycsblshInfo != null) { AttachedInformationWindow window = new AttachedInformationWindow(); window.Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(a => a.IsActive); ((AttachedInformationViewModel)window.DataContext).Index = 2; ((AttachedInformationViewModel)window.DataContext).tableEnum = ETRIMP_Common.GlobalSystemParam.FlzlTableNameDic[ycsblshInfo.tabName]; ((AttachedInformationViewModel)window.DataContext).InitCheck(ycsblshInfo.sb_ym, ycsblshInfo.sb_pc, ycsblshInfo.GUID, null); window.ShowDialog(); e.Close(); } } catch (Exception ex) { CommonFunctions.WriteExceptionLog(ex, "OpenFlzlCommand出错"); } }); }
         }
 
    }

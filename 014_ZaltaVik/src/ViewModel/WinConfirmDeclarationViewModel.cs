@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common.CommonEnum;
+using ETRIMP_BusinessLogic;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 
 

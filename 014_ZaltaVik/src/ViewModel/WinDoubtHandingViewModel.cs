@@ -1,6 +1,6 @@
 using DetailEntities.SC;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ElraDor.ViewModel;
@@ -280,7 +280,7 @@ namespace ZaltaVik.ViewModel
                     // background work starts.
                     if (this._SelectedShfkList == null || this._SelectedShfkList.Values.Count == 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "请先选择要导出的数据！", BELMETRA_MessageBoxCaption.None, BELMETRA_MessageBoxIcon.Exclamation);
+                        ETRIMP_MessageBoxWPF.Show(null, "请先选择要导出的数据！", ETRIMP_MessageBoxCaption.None, ETRIMP_MessageBoxIcon.Exclamation);
                         return;
                     }
 

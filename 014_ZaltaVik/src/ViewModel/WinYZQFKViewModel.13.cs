@@ -62,12 +62,12 @@ namespace ZaltaVik.ViewModel
             }
             catch (System.UnauthorizedAccessException)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "没有访问权限，请使用管理员权限运行跳工具");
+                ETRIMP_MessageBoxWPF.Show(null, "没有访问权限，请使用管理员权限运行跳工具");
                 return false;
             }
             catch (Exception)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "登陆海关业务系统发生错误，请登陆系统管理员处理");
+                ETRIMP_MessageBoxWPF.Show(null, "登陆海关业务系统发生错误，请登陆系统管理员处理");
                 return false;
             }
         }

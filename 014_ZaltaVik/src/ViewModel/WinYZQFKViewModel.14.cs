@@ -4,8 +4,8 @@ using System.Data;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 
 

@@ -5,13 +5,13 @@ using EvmeBex;
 
 using Entities;
 using System.Data.SqlClient;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 using ElraDor.Helper;
 using ElraDor;
 using System.Windows;
-using BELMETRA_ControlLibrary.Helper;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary.Helper;
+using ETRIMP_ControlLibrary;
 using System.Text.RegularExpressions;
 using System.Linq.Expressions;
 
@@ -24,7 +24,7 @@ namespace ZaltaVik.ViewModel
             string sql = string.Empty;
             if (tabName == "hymc_mdt" || tabName == "hymc_mdt_fj")
             {
-                sql = BELMETRA_Common.GlobalSystemParam.DB_VALUE_LIST["年_hymc_mdt_fj"];
+                sql = ETRIMP_Common.GlobalSystemParam.DB_VALUE_LIST["年_hymc_mdt_fj"];
                 if (sb_ym.Length == 6)
                 {
                     sql = sql + " bb_ritem_tabname = '" + tabName + "' and (bb_ritem_cond ='" + col_sb_ym + "=" + sb_ym + "' or bb_ritem_cond ='" + col_sb_ym + "=' || substring('" + sb_ym + "',1,4)) and bb_ritem_dm_tabname = '" + fkTabName + "'";
@@ -36,7 +36,7 @@ namespace ZaltaVik.ViewModel
             }
             else
             {
-                sql = BELMETRA_Common.GlobalSystemParam.DB_VALUE_LIST["年_hymc_mdt"];
+                sql = ETRIMP_Common.GlobalSystemParam.DB_VALUE_LIST["年_hymc_mdt"];
                 if (sb_ym.Length == 6)
                 {
                     sql = sql + " bb_ritem_tabname = '" + tabName + "' and (bb_ritem_cond ='" + col_sb_ym + "=" + sb_ym + "' or bb_ritem_cond ='" + col_sb_ym + "=' || substring('" + sb_ym + "',1,4)) and bb_ritem_dm_tabname = '" + fkTabName + "'";
@@ -86,12 +86,12 @@ namespace ZaltaVik.ViewModel
             string sql = string.Empty;
             if (tabName == "hymc_mdt" || tabName == "hymc_mdt_fj")
             {
-                sql = BELMETRA_Common.GlobalSystemParam.DB_VALUE_LIST["WmFk_hymc_mdt_fj"];
+                sql = ETRIMP_Common.GlobalSystemParam.DB_VALUE_LIST["WmFk_hymc_mdt_fj"];
                 sql = sql + " bb_ritem_tabname = '" + tabName + "' and bb_ritem_dm_tabname = '" + fkTabName + "'";
             }
             else
             {
-                sql = BELMETRA_Common.GlobalSystemParam.DB_VALUE_LIST["WmFk_hymc_mdt"];
+                sql = ETRIMP_Common.GlobalSystemParam.DB_VALUE_LIST["WmFk_hymc_mdt"];
                 sql = sql + " bb_ritem_tabname = '" + tabName + "' and bb_ritem_dm_tabname = '" + fkTabName + "'";
             }
             if (!String.IsNullOrEmpty(sql))
@@ -221,21 +221,21 @@ namespace ZaltaVik.ViewModel
                             case "dlzssbqk_dlwssb_wslxgl_gdbm":
                                 sql = "SELECT a.gc_bm AS tab_key,a.gc_bm || '   ' || a.gc_mc AS tab_value,a.gc_bm AS tab_ext_value FROM slgc_sb_jbxx_fj a ";
                                 sql = sql + " inner join dlzssbqk_fj b on a.gc_nb_dwbm = b.dlzssbqk_dw_nb_bm ";
-                                sql = sql + " left join public.slgc_dw_tjdc_data c on a.gc_bm = c.gc_code and c.sj_tjsj = @thsj_nd and c.gc_tjdc_state = '" + BELMETRA_Common.GlobalSystemParam.STR_DCY_STATE + "'";
+                                sql = sql + " left join public.slgc_dw_tjdc_data c on a.gc_bm = c.gc_code and c.sj_tjsj = @thsj_nd and c.gc_tjdc_state = '" + ETRIMP_Common.GlobalSystemParam.STR_DCY_STATE + "'";
                                 sql = sql + " WHERE a.gc_nb_dwbm = @dw_nb_bm and a.gc_sblb_bm='1' ";
                                 sql = sql + " and not exists(select 1 from public.slgc_dw_tjdc_data ff where a.gc_bm = ff.gc_code and ff.sj_tjsj <= @thsj_nd and ff.gc_tjdc_state = '90' and ff.sj_tj_sbsj < @tb_sj_date)";
                                 return sql;
                             case "dlzssbqk_dlwssb_lnwsclss_sclxbm":
                                 sql = "SELECT a.gc_bm AS tab_key,a.gc_bm || '   ' || a.gc_mc AS tab_value,'' AS tab_ext_value FROM slgc_sb_jbxx_fj a ";
                                 sql = sql + " inner join dlzssbqk_fj b on a.gc_nb_dwbm = b.dlzssbqk_dw_nb_bm ";
-                                sql = sql + " left join public.slgc_dw_tjdc_data c on a.gc_bm = c.gc_code and c.sj_tjsj = @thsj_nd and c.gc_tjdc_state = '" + BELMETRA_Common.GlobalSystemParam.STR_DCY_STATE + "'";
+                                sql = sql + " left join public.slgc_dw_tjdc_data c on a.gc_bm = c.gc_code and c.sj_tjsj = @thsj_nd and c.gc_tjdc_state = '" + ETRIMP_Common.GlobalSystemParam.STR_DCY_STATE + "'";
                                 sql = sql + " WHERE a.gc_nb_dwbm = @dw_nb_bm and a.gc_sblb_bm='2' ";
                                 sql = sql + " and not exists(select 1 from public.slgc_dw_tjdc_data ff where a.gc_bm = ff.gc_code and ff.sj_tjsj <= @thsj_nd and ff.gc_tjdc_state = '90' and ff.sj_tj_sbsj < @tb_sj_date)";
                                 return sql;
                             case "dlzssbqk_ss_qyxn_xqbm":
                                 sql = "SELECT a.gc_bm AS tab_key,a.gc_bm || '   ' || a.gc_mc  AS tab_value,'' AS tab_ext_value FROM slgc_sb_jbxx_fj a ";
                                 sql = sql + " inner join dlzssbqk_fj b on a.gc_nb_dwbm = b.dlzssbqk_dw_nb_bm ";
-                                sql = sql + " left join public.slgc_dw_tjdc_data c on a.gc_bm = c.gc_code and c.sj_tjsj = @thsj_nd and c.gc_tjdc_state = '" + BELMETRA_Common.GlobalSystemParam.STR_DCY_STATE + "'";
+                                sql = sql + " left join public.slgc_dw_tjdc_data c on a.gc_bm = c.gc_code and c.sj_tjsj = @thsj_nd and c.gc_tjdc_state = '" + ETRIMP_Common.GlobalSystemParam.STR_DCY_STATE + "'";
                                 sql = sql + " WHERE a.gc_nb_dwbm = @dw_nb_bm and a.gc_sblb_bm='3' ";
                                 sql = sql + " and not exists(select 1 from public.slgc_dw_tjdc_data ff where a.gc_bm = ff.gc_code and ff.sj_tjsj <= @thsj_nd and ff.gc_tjdc_state = '90' and ff.sj_tj_sbsj < @tb_sj_date)";
                                 return sql;
@@ -255,28 +255,28 @@ namespace ZaltaVik.ViewModel
                 }
                 else if (tabName == "sbgl_sbbl" && fkTabName == "dm_xzqh")
                 {
-                    sql = @"SELECT dm_id AS tab_key,dm_id ||'-'||dm_dm_mc AS tab_value,dm_xzqhbmzl AS tab_ext_value FROM public.dm_xzqh where dm_id ='" + BELMETRA_Common.GlobalSystemParam.DEFAULT_USEAREACODE.Substring(0, BELMETRA_Common.GlobalSystemParam.DEFAULT_USEAREACODE.Length - 2) + "'";
+                    sql = @"SELECT dm_id AS tab_key,dm_id ||'-'||dm_dm_mc AS tab_value,dm_xzqhbmzl AS tab_ext_value FROM public.dm_xzqh where dm_id ='" + ETRIMP_Common.GlobalSystemParam.DEFAULT_USEAREACODE.Substring(0, ETRIMP_Common.GlobalSystemParam.DEFAULT_USEAREACODE.Length - 2) + "'";
                     return sql;
                 }
                 else if (tabName == "sbgl_sbbl" && fkTabName == "xx_dw_info")
                 {
-                    sql = "SELECT dw_nb_bm AS tab_key,dw_nb_bm ||'.'||dw_mc AS tab_value,dw_mc AS tab_ext_value FROM public.xx_dw_info  where dw_nb_bm ='" + BELMETRA_Common.GlobalSystemParam.DEFAULT_USEBM + "'";
+                    sql = "SELECT dw_nb_bm AS tab_key,dw_nb_bm ||'.'||dw_mc AS tab_value,dw_mc AS tab_ext_value FROM public.xx_dw_info  where dw_nb_bm ='" + ETRIMP_Common.GlobalSystemParam.DEFAULT_USEBM + "'";
                     return sql;
                 }
                 else if (tabName == "sbgl_sbbl" && fkTabName == "dm_sbfl")
                 {
-                    sql = "SELECT sbfl_id AS tab_key,sbfl_mc AS tab_value,sbfl_bm AS tab_ext_value FROM public.dm_sbfl  where sbfl_bm='" + BELMETRA_Common.GlobalSystemParam.DM_SBFL_CONTENT_PUBDYDW + "'";
+                    sql = "SELECT sbfl_id AS tab_key,sbfl_mc AS tab_value,sbfl_bm AS tab_ext_value FROM public.dm_sbfl  where sbfl_bm='" + ETRIMP_Common.GlobalSystemParam.DM_SBFL_CONTENT_PUBDYDW + "'";
                     return sql;
                 }
                 else if (tabName == "sbgl_sbbl" && fkTabName == "dm_thsjlx")
                 {
-                    sql = "SELECT thsjlx_bm AS tab_key,thsjlx_mc AS tab_value,thsjlx_bm AS tab_ext_value FROM public.dm_thsjlx  where thsjlx_bm='" + BELMETRA_Common.GlobalSystemParam.DM_THSJLX_CONTENT_NDST + "'";
+                    sql = "SELECT thsjlx_bm AS tab_key,thsjlx_mc AS tab_value,thsjlx_bm AS tab_ext_value FROM public.dm_thsjlx  where thsjlx_bm='" + ETRIMP_Common.GlobalSystemParam.DM_THSJLX_CONTENT_NDST + "'";
                     return sql;
                 }
                 else if (tabName == "sbgl_sbbl" && fkTabName == "hzt_zzt_data")
                 {
-                    sql = "SELECT dw_nb_bm AS tab_key,dw_nb_bm || '.' || dw_mc AS tab_value,dw_nb_bm AS tab_ext_value FROM public.hzt_zzt_data  where zzt_tjnd ='" + BELMETRA_Common.GlobalSystemParam.DEFAULT_USEYEAR;
-                    sql = sql + "' and zzt_sbbh ='" + BELMETRA_Common.GlobalSystemParam.DM_SBFL_CODE_PUBSB + "' and zzt_bb='" + BELMETRA_Common.GlobalSystemParam.DM_THSJLX_CODE_YEAR + "' and zzt_dw_shxydm='" + BELMETRA_Common.GlobalSystemParam.DEFAULT_USEBM + "'";
+                    sql = "SELECT dw_nb_bm AS tab_key,dw_nb_bm || '.' || dw_mc AS tab_value,dw_nb_bm AS tab_ext_value FROM public.hzt_zzt_data  where zzt_tjnd ='" + ETRIMP_Common.GlobalSystemParam.DEFAULT_USEYEAR;
+                    sql = sql + "' and zzt_sbbh ='" + ETRIMP_Common.GlobalSystemParam.DM_SBFL_CODE_PUBSB + "' and zzt_bb='" + ETRIMP_Common.GlobalSystemParam.DM_THSJLX_CODE_YEAR + "' and zzt_dw_shxydm='" + ETRIMP_Common.GlobalSystemParam.DEFAULT_USEBM + "'";
                     return sql;
                 }
                 else if (tabName == "sbgl_sbbl" && fkTabName == "zdwr_sbda_jbxx_fj")

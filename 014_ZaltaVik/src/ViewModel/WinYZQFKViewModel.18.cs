@@ -2,7 +2,7 @@ using ElraDor.Helper;
 using ElraDor.Command;
 using System.Windows;
 using System.Data;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ZaltaVik.Common;
 using System.Data.SqlClient;
 using System.Windows.Controls;
@@ -119,7 +119,7 @@ namespace ZaltaVik.ViewModel
                                                 else
                                                 {
                                                     string ptr_str = "";
-                                                    if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.Standard)
+                                                    if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.Standard)
                                                     {
                                                         ptr_str = Fwgz7ue05.GetPtrOdsNumber(CommonGlobal.Table_Name_filter_odsnumber, CommonGlobal.DECLARE_STATUS, "");
                                                     }

@@ -11,7 +11,7 @@ using System.Windows.Input;
 using ZaltaVik.DataModel;
 using ElraDor;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using OnlineDeclarationAppAppBizLogic;
 using ZaltaVik.View;
@@ -32,20 +32,20 @@ namespace ZaltaVik.ViewModel {
         private bool DataStatusChangedCommandExecute() {
             // A template type is required unless IsTS is set; the month is required in both modes.
             if (IsTS == false && DzTypeSelectedItem.Key == null) {
-                BELMETRA_MessageBoxWPF.Show(null,
+                ETRIMP_MessageBoxWPF.Show(null,
                     Msg.Warning_YouNeedSelectTwo,
-                    BELMETRA_MessageBoxCaption.Warning,
-                    BELMETRA_MessageBoxIcon.Warning,
-                    BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxCaption.Warning,
+                    ETRIMP_MessageBoxIcon.Warning,
+                    ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
             if (string.IsNullOrEmpty(a5Pd2haNRY)) {
-                BELMETRA_MessageBoxWPF.Show(null,
+                ETRIMP_MessageBoxWPF.Show(null,
                     Msg.Warning_YouNeedSelectTwo,
-                    BELMETRA_MessageBoxCaption.Warning,
-                    BELMETRA_MessageBoxIcon.Warning,
-                    BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxCaption.Warning,
+                    ETRIMP_MessageBoxIcon.Warning,
+                    ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
@@ -53,11 +53,11 @@ namespace ZaltaVik.ViewModel {
             if (IsTS == false) {
                 if (DateTime.TryParseExact(SbYm, CommonKeyData.DateFormatStr,
                     null, DateTimeStyles.None, out temp) == false) {
-                    BELMETRA_MessageBoxWPF.Show(null,
+                    ETRIMP_MessageBoxWPF.Show(null,
                         Msg.Warning_InputRightYm,
-                        BELMETRA_MessageBoxCaption.Warning,
-                        BELMETRA_MessageBoxIcon.Warning,
-                        BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxCaption.Warning,
+                        ETRIMP_MessageBoxIcon.Warning,
+                        ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
             }
@@ -68,11 +68,11 @@ namespace ZaltaVik.ViewModel {
                     null, DateTimeStyles.None, out temp) == false
                     && DateTime.TryParseExact(SbYm, CommonKeyData.DateFormatStrTwo,
                     null, DateTimeStyles.None, out temp) == false) {
-                    BELMETRA_MessageBoxWPF.Show(null,
+                    ETRIMP_MessageBoxWPF.Show(null,
                         Msg.Warning_InputRightYm,
-                        BELMETRA_MessageBoxCaption.Warning,
-                        BELMETRA_MessageBoxIcon.Warning,
-                        BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxCaption.Warning,
+                        ETRIMP_MessageBoxIcon.Warning,
+                        ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
             }
@@ -163,7 +163,7 @@ namespace ZaltaVik.ViewModel {
                         {
                             ProgressBarVisibility = Visibility.Hidden;
                             ZtVisibility = Visibility.Hidden;
-                            BELMETRA_MessageBoxWPF.Show(null, Msg.Warning_OperationFailure, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                            ETRIMP_MessageBoxWPF.Show(null, Msg.Warning_OperationFailure, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         }));
                     }
                     return;
@@ -222,7 +222,7 @@ namespace ZaltaVik.ViewModel {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
                     ZtVisibility = Visibility.Hidden;
-                    BELMETRA_MessageBoxWPF.Show(null, ex.Message, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, ex.Message, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 }));
             }
         }
@@ -296,7 +296,7 @@ namespace ZaltaVik.ViewModel {
                 }
                 catch {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
-                        BELMETRA_MessageBoxWPF.Show(null, Msg.Warning_OperationFailure, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK)));
+                        ETRIMP_MessageBoxWPF.Show(null, Msg.Warning_OperationFailure, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK)));
                     deleteFolder = false;
                 }
             }

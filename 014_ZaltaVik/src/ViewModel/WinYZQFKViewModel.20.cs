@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ZaltaVik.Model;
@@ -73,29 +73,29 @@ namespace ZaltaVik.ViewModel
 
         private static void ShowUpLoadOKTip()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "该条记录已经上传成功！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "该条记录已经上传成功！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void DownFinish()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "核注结果反馈文件下载完毕！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "核注结果反馈文件下载完毕！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void DownError()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "核注结果反馈文件下载异常！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "核注结果反馈文件下载异常！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void DownNotice()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private void DownwardServer()
         {
             // The message is cut off after the opening bracket; the text from the helper call on
             // FaSdHecSpK is appended directly, so any closing text must come from that helper.
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, string.Concat("未能下载金二平台回传核注结果反馈文件，ు请核实系统参数设置界面下载文件目录（", pLdl59VsY4AGaw9OxgU(new BatchModifying(), this.FaSdHecSpK)), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, string.Concat("未能下载金二平台回传核注结果反馈文件，ు请核实系统参数设置界面下载文件目录（", pLdl59VsY4AGaw9OxgU(new BatchModifying(), this.FaSdHecSpK)), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         /// <summary>
@@ -110,32 +110,32 @@ namespace ZaltaVik.ViewModel
 
         private static void EmptyValidAlert()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请输入要查询的单证编号！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请输入要查询的单证编号！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void ErrorConn()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "系统登陆信息不可用！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "系统登陆信息不可用！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void ErrorConnAgain()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "系统登陆信息不可用！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "系统登陆信息不可用！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void EmptyValidAlertAgain()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请输入要查询的单证编号！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请输入要查询的单证编号！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void DataDifferenceAlert()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "所搜索的数据不存在！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "所搜索的数据不存在！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void DataDifferenceAlertAgain()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "所搜索的数据不存在！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "所搜索的数据不存在！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace ZaltaVik.ViewModel
 
         private static void showDataChangeAlert()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "当次生成的有效记录已经在客户端进行了查看！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.确定);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "当次生成的有效记录已经在客户端进行了查看！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.确定);
         }
 
         /// <summary>

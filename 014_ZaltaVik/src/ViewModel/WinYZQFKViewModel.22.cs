@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ZaltaVik.Model;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using OnlineDeclarationAppAppBizLogic;
 using Entities.YCSBEntities;

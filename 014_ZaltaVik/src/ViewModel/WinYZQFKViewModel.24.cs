@@ -1,5 +1,5 @@
 using System.Text;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ZaltaVik.Model;
@@ -39,7 +39,7 @@ namespace ZaltaVik.ViewModel
         private static void ShowFeedBackMessage(StringBuilder message)
         {
             // A null owner means the box has no parent window.
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, message.ToString(), BELMETRA_MessageBoxCaption.Report, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, message.ToString(), ETRIMP_MessageBoxCaption.Report, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using Entities.PlatFormEntities;
 using MahApps.Metro.Controls;
@@ -198,7 +198,7 @@ namespace ZaltaVik.ViewModel
                 // A missing, empty or Sysinf-less dataset is rejected before any column is read.
                 if (ds == null || ds.Tables.Count <= 0 || ds.Tables[0].Rows.Count <= 0 || !ds.Tables.Contains("Sysinf") || ds.Tables["Sysinf"].Rows.Count <= 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "《海关许可证》非ETRIMP监控备案的上传环节用户名不为检验端用户名或海关密码，《海关许可证》非ETRIMP监控备案的上传环节用户名不为检验端用户名或海关密码。", BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "《海关许可证》非ETRIMP监控备案的上传环节用户名不为检验端用户名或海关密码，《海关许可证》非ETRIMP监控备案的上传环节用户名不为检验端用户名或海关密码。", ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
 
@@ -215,7 +215,7 @@ namespace ZaltaVik.ViewModel
                     // side is empty, isUpdate is set so the registered values can be refreshed.
                     if (!string.IsNullOrEmpty(dsNo) && !string.IsNullOrEmpty(sysNo) && dsNo != sysNo)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "申报机设备编号不一致，本机：" + dsNo + "，系统登记：" + (sysRow["DeviceId"].ToString() == "" ? "空" : sysRow["DeviceId"].ToString()) + "。", BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "申报机设备编号不一致，本机：" + dsNo + "，系统登记：" + (sysRow["DeviceId"].ToString() == "" ? "空" : sysRow["DeviceId"].ToString()) + "。", ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                         return false;
                     }
                     if (string.IsNullOrEmpty(dsNo) != string.IsNullOrEmpty(sysNo))
@@ -229,7 +229,7 @@ namespace ZaltaVik.ViewModel
                 // carries a Ver column.
                 if (!string.IsNullOrEmpty(sysVer.Trim()) && ds.Tables["Sysinf"].Columns.Contains("Ver") && dsVer != sysVer.Trim())
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "申报机版本不一致，本机：" + dsVer + "，系统登记：" + (sysVer == "" ? "空" : sysVer) + "。", BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "申报机版本不一致，本机：" + dsVer + "，系统登记：" + (sysVer == "" ? "空" : sysVer) + "。", ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
 
@@ -238,7 +238,7 @@ namespace ZaltaVik.ViewModel
                 // dialog (null) rejects the file.
                 if (ds.Tables["Sysinf"].Columns.Contains("服务器标识") && card != sysCard.Trim())
                 {
-                    bool? confirm = BELMETRA_MessageBoxWPF.Show(null, "    软件检测到筛查单位卡标识标识不一致，可能导致审图数据无法回传给人工审单模块，确认是否继续申报。\n\n识别请对比以下卡号是否一致" + card + " / " + (sysCard == "" ? "空" : sysCard) + "。", BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.YesNo);
+                    bool? confirm = ETRIMP_MessageBoxWPF.Show(null, "    软件检测到筛查单位卡标识标识不一致，可能导致审图数据无法回传给人工审单模块，确认是否继续申报。\n\n识别请对比以下卡号是否一致" + card + " / " + (sysCard == "" ? "空" : sysCard) + "。", ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.YesNo);
                     if (confirm == true)
                     {
                         isUpdate = true;

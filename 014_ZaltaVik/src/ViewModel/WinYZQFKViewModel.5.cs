@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ZaltaVik.View;
 using System.Data;
 using ElraDor.Helper;
 using System.Windows.Threading;
-using BELMETRA_Common;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_Common;
+using ETRIMP_InterfaceClassLibraryLogic;
 using OnlineDeclarationAppAppBizLogic;
 using System.Xml;
 using System.IO;
@@ -30,7 +30,7 @@ namespace ZaltaVik.ViewModel
             {
                 string sw_datapath = obj[0].ToString();
                 XmlDocument xDoc = (XmlDocument)obj[1];
-                Dictionary<string, BELMETRA_BusinessLogic.Declare> DicDeclare = (Dictionary<string, BELMETRA_BusinessLogic.Declare>)obj[2];
+                Dictionary<string, ETRIMP_BusinessLogic.Declare> DicDeclare = (Dictionary<string, ETRIMP_BusinessLogic.Declare>)obj[2];
                 Boolean saveflag = (Boolean)obj[3];
                 StringBuilder sb_xml = (StringBuilder)obj[4];
                 string djlx = (string)obj[5];

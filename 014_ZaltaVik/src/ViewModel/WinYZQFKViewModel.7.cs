@@ -1,6 +1,6 @@
 using System;
 using ElraDor.Helper;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using OnlineDeclarationAppAppBizLogic;
 using System.IO;
 using System.Linq;

@@ -5,18 +5,18 @@ using System.Text;
 using System.Data;
 using System.Xml.Linq;
 using ZaltaVik.AppBizLogic;
-using BELMETRA_ControlLibrary.Control.AdvDataGrid;
+using ETRIMP_ControlLibrary.Control.AdvDataGrid;
 using System.Security.Cryptography;
 using ElraDor.Control.MessageBoxEx;
 using ElraDor.Helper;
 using System.Windows;
-using BELMETRA_ControlLibrary.Control.MessageBoxEx;
-using BELMETRA_ControlLibrary.Control;
-using BELMETRA_BusinessLogic.ViewUIBinding;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common.TreeOperation;
+using ETRIMP_ControlLibrary.Control.MessageBoxEx;
+using ETRIMP_ControlLibrary.Control;
+using ETRIMP_BusinessLogic.ViewUIBinding;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common.TreeOperation;
 using EvmeBex;
-using BELMETRA_BusinessLogic.CommonBLL;
+using ETRIMP_BusinessLogic.CommonBLL;
 
 namespace ZaltaVik.ViewModel
 {

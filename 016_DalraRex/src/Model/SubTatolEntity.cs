@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic.Model;
+using ETRIMP_BusinessLogic.Model;
 using ElraDor.Helper;
 
 namespace DalraRex.Model

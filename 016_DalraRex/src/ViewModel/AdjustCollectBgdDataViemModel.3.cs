@@ -11,7 +11,7 @@ using ElraDor.Model;
 using DalraRex.Model;
 using DalraRex.Views;
 using ExchangeRateEntities;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using CustomsDeclaration.Service;
 using CommonFun = DalraRex.Helper.CommonFun;
 using ETRIMP_Common;

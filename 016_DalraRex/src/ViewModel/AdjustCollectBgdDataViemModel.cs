@@ -9,10 +9,10 @@ using System.Text;
 using System.Windows;
 using DataAccess_CustomsDeclaration;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using MatchingDocuments;
 using ExchangeRateEntities;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using System.Runtime.InteropServices;
 
 namespace DalraRex.ViewModel

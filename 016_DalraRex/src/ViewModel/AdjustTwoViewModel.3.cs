@@ -13,13 +13,13 @@ using MahApps.Metro.Controls;
 using System.Windows.Documents;
 using MahApps.Metro.Controls.Dialogs;
 using MatchingDocuments.BLL;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
 using ExchangeRateEntities;
 using Entities;
 using System.Collections.ObjectModel;
 using WelveLio.EploldExcel;
-using CommonFunctions = BELMETRA_Common.CommonFunctions;
+using CommonFunctions = ETRIMP_Common.CommonFunctions;
 
 namespace DalraRex.ViewModel
 {
@@ -275,7 +275,7 @@ namespace DalraRex.ViewModel
             strBuilder2.Append("'" + SqlText(item.cmcode) + "',");
             if (Encoding.Default.GetByteCount(item.cmname.Replace("'", "‘").ToString()) > 20)
             {
-                strBuilder2.Append("'" + BELMETRA_Common.CommonFunctions.GetSubstringCmname(item.cmname.Replace("'", "‘").ToString(),20) + "',");
+                strBuilder2.Append("'" + ETRIMP_Common.CommonFunctions.GetSubstringCmname(item.cmname.Replace("'", "‘").ToString(),20) + "',");
             }
             else
             {

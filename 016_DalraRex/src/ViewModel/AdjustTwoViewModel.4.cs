@@ -6,11 +6,11 @@ using WelveLio;
 using ExchangeRateEntities;
 using System.Collections.ObjectModel;
 using DataAccess_CustomsDeclaration;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using DataAccess_CustomsDeclaration.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using DalraRex.Model;
 using System.Windows;
 using ElraDor.WPFWindow;
@@ -121,7 +121,7 @@ namespace DalraRex.ViewModel
                     item.AllgodRelatedCount = exportData.Where(t => t.cmname == item.cmname && t.cj_Amt == exportData.Where(r => r.cmname == item.cmname).Sum(r => r.cj_Amt)).GroupBy(c => c.cmname).Count();
                 }
                 // DataCollection is bound to the grid, so it is filled on the UI thread.
-                action = () => { BELMETRA_BusinessLogic.DataGridQuickUpdate.CopyCollection(DataCollection, DataCollectionOne); };
+                action = () => { ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection(DataCollection, DataCollectionOne); };
                 Application.Current.Dispatcher.Invoke(action, new object[0]);
                 action = () => { WaitImg = false; };
                 Application.Current.Dispatcher.Invoke(action, new object[0]);

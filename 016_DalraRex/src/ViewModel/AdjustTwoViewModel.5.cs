@@ -7,12 +7,12 @@ using ETRIMP_Common;
 using WelveLio;
 using System.Windows.Threading;
 
-using YCSBEntities;
+using Entities.YCSBEntities;
 using BusinessLogic;
 using InterfaceClassLibraryLogic;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using DalraRex.Model;
 using ProcessingIMAppBizLogic;
 using ETRIMP_Common.EntityBase;

@@ -8,7 +8,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using WelveLio;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using ElraDor.ViewModel;
 using System.Windows.Controls;

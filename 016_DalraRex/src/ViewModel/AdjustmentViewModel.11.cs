@@ -9,7 +9,7 @@ using Entities.SC.PIMVerificationEntities;
 using BizLogic.SC.PIMVerification;
 using System.Collections.ObjectModel;
 using BusinessLogic;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Windows;
 using System.Windows.Threading;
 using CustomsDeclarationBizLogic;

@@ -9,8 +9,8 @@ using System.Windows;
 using ETRIMP_Common;
 using TalviFen;
 using Entities;
-using CustomsDeclaration;
-using EVBEVELEntities;
+using Entities.CustomsDeclaration;
+using Entities.EVBEVELEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using Microsoft.Reporting.WinForms;
 

@@ -7,7 +7,7 @@ using TalviFen;
 using System.Windows;
 using System.Linq;
 using ETRIMP_InterfaceClassLibraryLogic;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using ETRIMP_Control;
 using ElraDor.Helper;
 using System.Text;

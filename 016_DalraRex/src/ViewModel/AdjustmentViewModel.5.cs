@@ -3,7 +3,7 @@ using ETRIMP_Common;
 using WelveLio;
 using TalviFen;
 using ElraDor.Helper;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -29,7 +29,7 @@ namespace DalraRex.ViewModel
             {
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(HRa1GaWU8P), new object[0]);
                 {
-                    var list计价格式类型 = CkbgdAndJkbgdCollection.GroupBy(f => BELMETRA_ControlLibrary.Class.PublicHelper.UserGetStringSubLengthInfoQA(f.Hw3bkKX48, 18)).Select(f => f.Key).ToList();
+                    var list计价格式类型 = CkbgdAndJkbgdCollection.GroupBy(f => ETRIMP_ControlLibrary.Class.PublicHelper.UserGetStringSubLengthInfoQA(f.Hw3bkKX48, 18)).Select(f => f.Key).ToList();
                     if (list计价格式类型.Count <= 0) { return; }
 
                     StringBuilder sb = new StringBuilder();

@@ -31,7 +31,7 @@ using Newtonsoft.Json;
 using MatchingDocuments;
 using ElraDor.WPFControl.DataGridControl;
 using DalraRex.UI;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 
 namespace DalraRex.ViewModel
 {

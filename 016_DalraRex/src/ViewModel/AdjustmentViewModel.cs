@@ -15,8 +15,8 @@ using System.Windows.Threading;
 using Entities;
 using ETRIMP_Common;
 using DataAccess_CustomsDeclaration;
-using YCSBEntities;
-using CustomsDeclaration;
+using Entities.YCSBEntities;
+using Entities.CustomsDeclaration;
 
 namespace DalraRex.ViewModel
 {

@@ -9,18 +9,18 @@ using YCSBAppBizLogic;
 using YCSBAppEntity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using PlatformAppBizLogic;
 using PlatformAppEntityForIM;
 using BusinessFacade;
 using Entities;
 using DataAccess;
 using System.Threading;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using TalviFen;
 using System.Linq;
 using DataAccess_CustomsDeclaration;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 
 namespace DalraRex.ViewModel
 {
@@ -129,7 +129,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "下载表体信息");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "下载表体信息");
                 GdDownInfoItems.First().GdDownStatus = "失败";
                 GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(FIdIRumB7i, "");
 
@@ -217,7 +217,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "下载表体信息");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "下载表体信息");
                 GdDownInfoItems.First().GdDownStatus = "失败";
                 GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(FIdIRumB7i, "");
 
@@ -286,7 +286,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "下载保存体表头错误");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "下载保存体表头错误");
                 GdDownInfoItems.First().GdDownStatus = "失败";
                 GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(FIdIRumB7i, "");
                 // Unlike the body-level handler, this records the bare declaration number with no

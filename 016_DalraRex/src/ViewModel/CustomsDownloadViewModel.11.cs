@@ -14,7 +14,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using DataAccess_CustomsDeclaration;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Xml;
 using DalraRex.Helper;
 using ElraDor.Helper;

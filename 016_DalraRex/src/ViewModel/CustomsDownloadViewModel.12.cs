@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using DalraRex.Helper;
 using DalraRex.Model;
@@ -76,7 +76,7 @@ namespace DalraRex.ViewModel
                     HGCodeWin.ShowDialog();
                 }
             }
-            catch (Exception exp) { CommonFunctions.WriterTestLog(exp.Message + BELMETRA_Common.ResourceHelper.FindStringResourceByKey("MUserControl_Column136")); }
+            catch (Exception exp) { CommonFunctions.WriterTestLog(exp.Message + ETRIMP_Common.ResourceHelper.FindStringResourceByKey("MUserControl_Column136")); }
         }
         #endregion
 

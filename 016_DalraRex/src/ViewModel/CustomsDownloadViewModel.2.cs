@@ -5,7 +5,7 @@ using System.Net;
 using System.Threading;
 using System.Windows;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 
 using DalraRex.Helper;

@@ -16,7 +16,7 @@ using TalviFen;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ElraDor.Helper;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_Common;
 using System.Windows.Threading;

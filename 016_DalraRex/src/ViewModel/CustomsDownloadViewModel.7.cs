@@ -6,7 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Runtime.CompilerServices;
 using DataAccess_CustomsDeclaration;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using DalraRex.Helper;

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using DalraRex.HLBiz;
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using System.Linq;
 using ETRIMP_ProcessingMasterialsForUnitYG.Model.Base;
 using DbEntity;

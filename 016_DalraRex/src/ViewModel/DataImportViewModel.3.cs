@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
 using System.Data;

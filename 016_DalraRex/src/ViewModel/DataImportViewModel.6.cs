@@ -1,6 +1,6 @@
 using Entities;
-using BELMETRA_BusinessLogic.ClassForCCC;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic.ClassForCCC;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using WelveLio;
 using TalviFen.BaoSongDan;

@@ -16,14 +16,14 @@ using System.Reflection.Emit;
 using DataAccess.SC;
 using Common.SC;
 using Entities.SC;
-using BELMETRA_Common.BELMETRACommon;
-using StringUtils = BELMETRA_Common.BELMETRACommon.StringUtils;
+using ETRIMP_Common.BELMETRACommon;
+using StringUtils = ETRIMP_Common.BELMETRACommon.StringUtils;
 using System.Data.SqlClient;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Common.SC.PIM;
 using Entities.SC.PIMVerificationEntities.Entity;
 using DicDataRow = System.Collections.Generic.Dictionary<string, System.Data.DataRow>;
-using BELMETRA_Common;
+using ETRIMP_Common;
 namespace DalraRex.ViewModel
 {
     public partial class DataImportViewModel : ElraDor.Helper.ObservableObject

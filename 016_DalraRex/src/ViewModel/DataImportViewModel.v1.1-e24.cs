@@ -5,7 +5,7 @@ using System.Text;
 using System.Data;
 using System.Windows;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using WelveLio;
 using ElraDor.Helper;
 using DalraRex.Model;

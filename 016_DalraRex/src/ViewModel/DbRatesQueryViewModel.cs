@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using TalviFen;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using System;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Collections.ObjectModel;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using Entities;
 using System.Reflection;

@@ -11,11 +11,11 @@ using System.Windows.Media;
 using MahApps.Metro;
 using MahApps.Metro.Controls;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls.Dialogs;
-using BELMETRA_Common.Expression;
-using BELMETRA_BusinessLogic.SC_PIMVerification;
+using ETRIMP_Common.Expression;
+using ETRIMP_BusinessLogic.SC_PIMVerification;
 using Newtonsoft.Json.Linq;
 using Entities;
 using Entities.SC.PIMVerificationEntities;
@@ -139,42 +139,42 @@ namespace DalraRex.ViewModel
                 if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
                     && Sk2YbNhyuJ.GetDataCount("FPLBA", m7uYwMhF1o.ToString(), true, "", "", "") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", BELMETRA_MessageBoxCaption.Information,
-                       BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
+                       ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
                     && Sk2YbNhyuJ.GetDataCount("FPLBG", bd4YQlJo5R.ToString(), true, "", "", "") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", BELMETRA_MessageBoxCaption.Information,
-                       BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
+                       ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
                     && Sk2YbNhyuJ.GetDataCount("FPLBA", m7uYwMhF1o.ToString(), false, "", "", "") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", BELMETRA_MessageBoxCaption.Information,
-                       BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
+                       ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
                     && Sk2YbNhyuJ.GetDataCount("FPLBG", bd4YQlJo5R.ToString(), false, "", "", "") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", BELMETRA_MessageBoxCaption.Information,
-                       BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
+                       ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // Removal needs at least one checked row; the confirmation text shows the checked
                 // count, e.g. three checked rows give ['3'].
                 if (WnNYEL2ckb == null || WnNYEL2ckb.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请勾选需要删除的项", BELMETRA_MessageBoxCaption.Information,
-                    BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请勾选需要删除的项", ETRIMP_MessageBoxCaption.Information,
+                    ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 strDelete = "确定要删除勾选的['" + WnNYEL2ckb.Count().ToString() + "']单";
-                blnFlagComfirm = BELMETRA_MessageBoxWPF.Show(null, strDelete, BELMETRA_MessageBoxCaption.Information,
-                   BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+                blnFlagComfirm = ETRIMP_MessageBoxWPF.Show(null, strDelete, ETRIMP_MessageBoxCaption.Information,
+                   ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                 // A closed dialog returns null, which GetValueOrDefault treats as No, so nothing
                 // is deleted.
                 if (blnFlagComfirm.GetValueOrDefault() == true)

@@ -1,4 +1,4 @@
-using CustomsDeclaration;
+using Entities.CustomsDeclaration;
 using CustomsDeclaration.ManagementArchiveSystem.Business;
 using CustomsDeclaration.ManagementArchiveSystem.Model;
 using ETRIMP_Common;

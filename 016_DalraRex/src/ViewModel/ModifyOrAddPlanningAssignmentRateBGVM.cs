@@ -4,14 +4,14 @@ using System.Data;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using System.Windows;
-using BELMETRA_BusinessLogic;
-using BELMETRA_ControlLibrary;
+using ETRIMP_BusinessLogic;
+using ETRIMP_ControlLibrary;
 using System.Windows.Controls;
 using System.Windows.Input;
 using TalviFen;
 using Entities.SC.PIMVerificationEntities;
 using DalraRex.Model;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using MahApps.Metro.Controls.Dialogs;
 namespace DalraRex.ViewModel
 {

@@ -17,7 +17,7 @@ using Newtonsoft.Json;
 using DataGridHelper = ElraDor.DataGridHelper;
 using Entities.SC.PIMVerificationEntities;
 using ETRIMP_BusinessLogic.Paging;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using DalraRex.Model;
 using ETRIMP_InterfaceClassLibraryLogic.SC;
 using TalviFen.SC;

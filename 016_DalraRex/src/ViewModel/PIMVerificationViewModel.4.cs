@@ -37,7 +37,7 @@ namespace DalraRex.ViewModel
                 {
                     if (FVhOpLlfZf == null || FVhOpLlfZf.Count == 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "报表中无数据！");
+                        ETRIMP_MessageBoxWPF.Show(null, "报表中无数据！");
                         return;
                     }
                 }
@@ -58,7 +58,7 @@ namespace DalraRex.ViewModel
                     }
                     if (exportValuesCollection == null || exportValuesCollection.Count == 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "报表中无数据！");
+                        ETRIMP_MessageBoxWPF.Show(null, "报表中无数据！");
                         return;
                     }
                 }
@@ -186,7 +186,7 @@ namespace DalraRex.ViewModel
             ParentClass entity = null;
             if (SelectItem == null && FVhOpLlfZf.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请先选择需要修改的数据！");
+                ETRIMP_MessageBoxWPF.Show(null, "请先选择需要修改的数据！");
                 return;
             }
             if (SelectItem == null)
@@ -205,7 +205,7 @@ namespace DalraRex.ViewModel
             {
                 if (cHLOAgSETr.QueryReusltCount("QueryIsSameRegApply", AuGOsh3PSH.GetQueryParameter(), true, "", "", "") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "您选择的台账都不相同,不能进行新增！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "您选择的台账都不相同,不能进行新增！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 WPF_ModifyOrAddVerificationApply cart = new WPF_ModifyOrAddVerificationApply();
@@ -224,7 +224,7 @@ namespace DalraRex.ViewModel
             {
                 if (cHLOAgSETr.QueryReusltCount("QueryIsSameApply", ((Entities.SC.PIMVerificationEntities.jlck_info)entity).GetQueryParameter(), true, "", "", "") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "您选择的台账都不相同,不能进行新增！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "您选择的台账都不相同,不能进行新增！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 WPF_ModifyOrAddVerificationExportAdjust cart = new WPF_ModifyOrAddVerificationExportAdjust();
@@ -243,7 +243,7 @@ namespace DalraRex.ViewModel
             {
                 if (cHLOAgSETr.QueryReusltCount("QueryIsSameImportApply", ((Entities.SC.PIMVerificationEntities.jljk_info)entity).GetQueryParameter(), true, "", "", "") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "您选择的台账都不相同,不能进行新增！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "您选择的台账都不相同,不能进行新增！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 WPF_ModifyOrAddVerificationImportAdjust cart = new WPF_ModifyOrAddVerificationImportAdjust();

@@ -1,6 +1,6 @@
 #region CustomerNamespace
 //1. 系统命名空间
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using WelveLio;
@@ -43,10 +43,10 @@ namespace DalraRex.ViewModel
                 // user is told and nothing opens.
                 if (FVhOpLlfZf.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "",
-                      ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Prompt,
-                      ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Information,
-                      ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "",
+                      ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Prompt,
+                      ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Information,
+                      ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 var kp = FVhOpLlfZf.First();
@@ -60,11 +60,11 @@ namespace DalraRex.ViewModel
             // must be updated before the FPL excess and final parts are registered.
             if (cHLOAgSETr.ExecuteNonQuery(TCQuery.BizLogicSQL.getSystemQuotaDef, jlfk_Info.GetPrimaryKeyValue(), true, "", "", "") > 0)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null,
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null,
                   "当天汇率还未更新，请先更新当天的汇率再登记FPL中超额部分和最终部分！",
-                  ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Prompt,
-                  ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning,
-                  ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                  ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Prompt,
+                  ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning,
+                  ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 

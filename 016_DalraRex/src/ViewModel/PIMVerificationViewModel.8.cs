@@ -5,11 +5,11 @@ using Entities;
 using Entities.FirstInstanceEntities.LogEntities;
 using Entities.FirstInstanceEntities.UserEntities;
 using Entities.SC.PIMVerificationEntities;
-using BELMETRA_BusinessLogic.Common;
-using BELMETRA_BusinessLogic.FirstInstance;
-using BELMETRA_BusinessLogic.ViewModelMember;
-using BELMETRA_ControlLibrary.Controls.Component;
-using BELMETRA_ControlLibrary.Controls.WPFControls.Functions;
+using ETRIMP_BusinessLogic.Common;
+using ETRIMP_BusinessLogic.FirstInstance;
+using ETRIMP_BusinessLogic.ViewModelMember;
+using ETRIMP_ControlLibrary.Controls.Component;
+using ETRIMP_ControlLibrary.Controls.WPFControls.Functions;
 using ElraDor.Helper;
 using ElraDor.WPFControls.WPFComboBox;
 using ElraDor.WPFControls.WPFMultiComboBox;
@@ -27,7 +27,7 @@ using System.Windows.Controls;
 using System.Windows.Interactivity;
 using MahApps.Metro.Controls;
 using Entities.SC.PlatformManagement;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using BELMETRA;
 
 namespace DalraRex.ViewModel
@@ -136,8 +136,8 @@ namespace DalraRex.ViewModel
                       AuGOsh3PSH.HeBaoNo, true, "", "", "");
                     if (count > 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(c, GetString(15674),
-                            BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Info, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(c, GetString(15674),
+                            ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Info, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
                 }
@@ -145,8 +145,8 @@ namespace DalraRex.ViewModel
                 // here, so nothing below runs without at least one checked row.
                 if (FVhOpLlfZf == null || FVhOpLlfZf.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, GetString(15584),
-                        BELMETRA_MessageBoxCaption.Warning);
+                    ETRIMP_MessageBoxWPF.Show(null, GetString(15584),
+                        ETRIMP_MessageBoxCaption.Warning);
                     return;
                 }
                 if (AsEntity.GetType().Name == GetString(20118))
@@ -172,8 +172,8 @@ namespace DalraRex.ViewModel
                            xt.Key, true, "", "", "");
                             if (count > 0)
                             {
-                                BELMETRA_MessageBoxWPF.Show(c, GetString(15674),
-                                    BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Info, BELMETRA_MessageBoxButtons.OK);
+                                ETRIMP_MessageBoxWPF.Show(c, GetString(15674),
+                                    ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Info, ETRIMP_MessageBoxButtons.OK);
                                 return;
                             }
                         }
@@ -199,8 +199,8 @@ namespace DalraRex.ViewModel
                            xt.Key, true, "", "", "");
                             if (count > 0)
                             {
-                                BELMETRA_MessageBoxWPF.Show(c, GetString(15674),
-                                    BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Info, BELMETRA_MessageBoxButtons.OK);
+                                ETRIMP_MessageBoxWPF.Show(c, GetString(15674),
+                                    ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Info, ETRIMP_MessageBoxButtons.OK);
                                 return;
                             }
                         }
@@ -210,8 +210,8 @@ namespace DalraRex.ViewModel
                 // rows checked the count inserted between the two strings is "3".
                 var str = GetString(15754) + (FVhOpLlfZf.Count()).ToString() +
                  GetString(15772);
-                if (BELMETRA_MessageBoxWPF.Show(null,
-                    str, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel) == true)
+                if (ETRIMP_MessageBoxWPF.Show(null,
+                    str, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel) == true)
                 {
                     // Cancelling runs off the UI thread. WaitImg is set through the dispatcher
                     // because it drives a bound wait indicator; the short sleep gives the

@@ -240,14 +240,14 @@ namespace DalraRex.ViewModel
             // user is asked to choose the matching account book.
             if (cHLOAgSETr.QueryAccountBook("SB_YM", AuGOsh3PSH.Name, true, "", "", "") > 0)
             {
-                BELMETRA_MessageBoxWPF.Show(mainView, "请选择与成本，含未审定报关单同公司对应的账本进行分摊试算", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(mainView, "请选择与成本，含未审定报关单同公司对应的账本进行分摊试算", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
             // Both null and an empty selection count as unset cost items.
             if (FVhOpLlfZf == null || FVhOpLlfZf.Count() == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请先设置 成本项目 条件", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请先设置 成本项目 条件", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
@@ -297,7 +297,7 @@ namespace DalraRex.ViewModel
                 // message is shown.
                 if (cHLOAgSETr.CountInventory<InventoryCollectionData>() <= 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "暂无可调整的数据", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "暂无可调整的数据", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 

@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using TalviFen;
 using DalraRex.Windows;

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using TalviFen;
 using System;
@@ -99,7 +99,7 @@ namespace DalraRex.ViewModel
                     {
                         backfalg = Upd_fk_rdxx_xml(SBPath, false);
 
-                        new BELMETRA_BusinessLogic.PlatformProcessing().LogOff();
+                        new ETRIMP_BusinessLogic.PlatformProcessing().LogOff();
 
                     }
                     catch

@@ -1,6 +1,6 @@
-using BELMETRA_ControlLibrary.Document;
+using ETRIMP_ControlLibrary.Document;
 using WelveLio;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using TalviFen;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
-using YCSBEntities;
+using Entities.YCSBEntities;
 
 namespace DalraRex.ViewModel
 {

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using System.Xml;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using TalviFen;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;

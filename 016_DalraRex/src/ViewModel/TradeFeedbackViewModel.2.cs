@@ -9,7 +9,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using YCSBEntities;
+using Entities.YCSBEntities;
 
 namespace DalraRex.ViewModel
 {
@@ -28,7 +28,7 @@ namespace DalraRex.ViewModel
         {
             if (string.IsNullOrWhiteSpace(KNqhqBuFbJ))
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请填写申报月.", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请填写申报月.", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
             DateTime dateresult;
@@ -36,7 +36,7 @@ namespace DalraRex.ViewModel
             // format provider means the current culture is used.
             if (!DateTime.TryParseExact(SbYm, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out dateresult))
             {
-                BELMETRA_MessageBoxWPF.Show(null, "申报月格式不正确，正确格式为：10位数字（例如：2017-01-13）.", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "申报月格式不正确，正确格式为：10位数字（例如：2017-01-13）.", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
             return true;

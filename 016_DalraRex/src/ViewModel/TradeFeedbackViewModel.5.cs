@@ -7,7 +7,7 @@ using Entities.SC.PIMVerificationEntities;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,5 +1,5 @@
 using System.Windows;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Data;
 using System;
 using System.Collections.Generic;

@@ -302,14 +302,14 @@ namespace DalraRex.ViewModel
             }
             catch (UnauthorizedAccessException)
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "跨境取得统一社会信用代码异常", BELMETRA_MessageBoxCaption.Information,
-                                   BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "跨境取得统一社会信用代码异常", ETRIMP_MessageBoxCaption.Information,
+                                   ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
             catch (Exception)
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "跨境取得统一社会信用代码异常", BELMETRA_MessageBoxCaption.Information,
-                                   BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "跨境取得统一社会信用代码异常", ETRIMP_MessageBoxCaption.Information,
+                                   ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 

@@ -13,7 +13,7 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using TalviFen;
 using DalraRex.Model;
 using DalraRex.Views.TradeFeedbackWin;
-using YCSBEntities;
+using Entities.YCSBEntities;
 using System.Windows.Forms;
 using System.Windows.Controls;
 using DalraRex.Views;

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.AppWindow;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
@@ -145,8 +145,8 @@ namespace DalraRex.ViewModels
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, apName + "登录失败");
-                BELMETRA_MessageBoxWPF.Show(null, "抱歉，暂时还未开放该功能！", BELMETRA_MessageBoxCaption.Message,
-                    BELMETRA_MessageBoxIcon.Information);
+                ETRIMP_MessageBoxWPF.Show(null, "抱歉，暂时还未开放该功能！", ETRIMP_MessageBoxCaption.Message,
+                    ETRIMP_MessageBoxIcon.Information);
             }
         }
 

@@ -9,7 +9,7 @@ using ElraDor.ResourceDic.Windows;
 using Belmetra.Core.Entities.BusinessEntity;
 using Belmetra.BusinessLogic.BusinessModelManger;
 using BackupAndRecovery.PublicMethod;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace GardeDex.View
 {

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
@@ -147,7 +147,7 @@ namespace GardeDex.ViewModel
                     // errors from another field are replaced.
                     string errorText = null;
 
-                    new BELMETRA_BusinessLogic.BatchModifying().CheckInputData(batchModifyXmlDic, value.SortMemberPath, ChangeToText, out errorText, "");
+                    new ETRIMP_BusinessLogic.BatchModifying().CheckInputData(batchModifyXmlDic, value.SortMemberPath, ChangeToText, out errorText, "");
 
                     ErrowText = errorText;
                 }
@@ -168,7 +168,7 @@ namespace GardeDex.ViewModel
                 // No check runs before a field is selected, for example during construction.
                 if (value != null && SelectItem != null)
                 {
-                    new BELMETRA_BusinessLogic.BatchModifying().CheckInputData(batchModifyXmlDic, SelectItem.SortMemberPath, value, out errorText, "");
+                    new ETRIMP_BusinessLogic.BatchModifying().CheckInputData(batchModifyXmlDic, SelectItem.SortMemberPath, value, out errorText, "");
 
                     ErrowText = errorText;
                 }
@@ -353,7 +353,7 @@ namespace GardeDex.ViewModel
 
                         string errorText = null;
 
-                        if (!new BELMETRA_BusinessLogic.BatchModifying().CheckInputData(batchModifyXmlDic, sortMemberPath, ChangeToText, out errorText, ""))
+                        if (!new ETRIMP_BusinessLogic.BatchModifying().CheckInputData(batchModifyXmlDic, sortMemberPath, ChangeToText, out errorText, ""))
                         {
                             ErrowText = errorText;
 

@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using EvmeBex;
 using System;
 using System.Collections.Generic;
@@ -99,37 +99,37 @@ namespace GardeDex.ViewModel
             {
                 if (string.IsNullOrEmpty(LoginUserPwd))
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请输入当前用户的密码！",
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                    BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请输入当前用户的密码！",
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                    ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 else if (!QueryUserCheck())
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "输入当前用户的密码有误，请重新输入密码！",
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                    BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "输入当前用户的密码有误，请重新输入密码！",
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                    ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (string.IsNullOrEmpty(LoginUserNewPwd))
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请输入新密码！",
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                    BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请输入新密码！",
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                    ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 else if (LoginUserNewPwd.Equals(LoginUserPwd))
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "新密码与当前密码相同，请重新输入！",
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                    BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "新密码与当前密码相同，请重新输入！",
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                    ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 else if (!LoginUserNewPwd.Equals(LoginUserConfirmPwd))
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请确认密码！",
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                    BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请确认密码！",
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                    ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 Task taTemp = Task.Factory.StartNew(() => TaskStart());
@@ -137,9 +137,9 @@ namespace GardeDex.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "ChangePasswordViewModel.cs-ModifyNetPeopleProfile");
-                BELMETRA_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
-                ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
+                ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
         }
@@ -213,9 +213,9 @@ namespace GardeDex.ViewModel
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             ProgressBarVisibility = Visibility.Hidden;
-                            BELMETRA_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
-                            ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                            BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                            ETRIMP_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
+                            ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                            ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         }));
                     }
                 }
@@ -245,9 +245,9 @@ namespace GardeDex.ViewModel
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             ProgressBarVisibility = Visibility.Hidden;
-                            BELMETRA_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
-                            ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                            BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                            ETRIMP_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
+                            ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                            ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         }));
                     }
                 }
@@ -257,9 +257,9 @@ namespace GardeDex.ViewModel
                 CommonFunctions.WriteExceptionLog(ex, "ChangePasswordViewModel.cs-TaskStart");
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.System, 
-                    BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "修改密码失败，请重试或联系开发人员！",
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.System, 
+                    ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 }));
                 return;
             }

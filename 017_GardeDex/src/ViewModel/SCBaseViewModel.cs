@@ -11,11 +11,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 using GardeDex.View;
 using Entities;
@@ -920,7 +920,7 @@ namespace GardeDex.ViewModel
             }
             else
             {
-                BELMETRA_MessageBoxWPF.Show(null, "您没有选择任何数据，请选择！", BELMETRA_MessageBoxCaption.Empty, BELMETRA_MessageBoxIcon.Empty, BELMETRA_MessageBoxButtons.Empty);
+                ETRIMP_MessageBoxWPF.Show(null, "您没有选择任何数据，请选择！", ETRIMP_MessageBoxCaption.Empty, ETRIMP_MessageBoxIcon.Empty, ETRIMP_MessageBoxButtons.Empty);
             }
         }
 
@@ -931,7 +931,7 @@ namespace GardeDex.ViewModel
         {
             if (SelectItem == null && SelectedDC.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "您没有选择任何数据，请选择！", BELMETRA_MessageBoxCaption.Empty, BELMETRA_MessageBoxIcon.Empty, BELMETRA_MessageBoxButtons.Empty);
+                ETRIMP_MessageBoxWPF.Show(null, "您没有选择任何数据，请选择！", ETRIMP_MessageBoxCaption.Empty, ETRIMP_MessageBoxIcon.Empty, ETRIMP_MessageBoxButtons.Empty);
                 return;
             }
 
@@ -939,7 +939,7 @@ namespace GardeDex.ViewModel
             // SelectItem is set.
             if (SelectedDC.Count > 1)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "您当前选择不是唯一数据，请更改！", BELMETRA_MessageBoxCaption.Empty, BELMETRA_MessageBoxIcon.Empty, BELMETRA_MessageBoxButtons.Empty);
+                ETRIMP_MessageBoxWPF.Show(null, "您当前选择不是唯一数据，请更改！", ETRIMP_MessageBoxCaption.Empty, ETRIMP_MessageBoxIcon.Empty, ETRIMP_MessageBoxButtons.Empty);
                 return;
             }
 
@@ -1249,13 +1249,13 @@ namespace GardeDex.ViewModel
                         }
                         else
                         {
-                            BELMETRA_MessageBoxWPF.Show(null, "没有数据要删除", BELMETRA_MessageBoxCaption.Empty, BELMETRA_MessageBoxIcon.Empty, BELMETRA_MessageBoxButtons.Empty);
+                            ETRIMP_MessageBoxWPF.Show(null, "没有数据要删除", ETRIMP_MessageBoxCaption.Empty, ETRIMP_MessageBoxIcon.Empty, ETRIMP_MessageBoxButtons.Empty);
                             return;
                         }
 
                         if (!string.IsNullOrEmpty(msg))
                         {
-                            BELMETRA_MessageBoxWPF.Show(null, msg, BELMETRA_MessageBoxCaption.Empty, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Empty);
+                            ETRIMP_MessageBoxWPF.Show(null, msg, ETRIMP_MessageBoxCaption.Empty, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Empty);
                             return;
                         }
 
@@ -1267,7 +1267,7 @@ namespace GardeDex.ViewModel
                             msg = "删除后不可恢复，确定要删除选择的" + SelectedDC.Count() + "条配置数据吗？";
                         }
 
-                        var bu = BELMETRA_MessageBoxWPF.Show(null, msg, BELMETRA_MessageBoxCaption.Empty, BELMETRA_MessageBoxIcon.Hand, BELMETRA_MessageBoxButtons.YesNo);
+                        var bu = ETRIMP_MessageBoxWPF.Show(null, msg, ETRIMP_MessageBoxCaption.Empty, ETRIMP_MessageBoxIcon.Hand, ETRIMP_MessageBoxButtons.YesNo);
                         // The message box returns a nullable bool, so only an explicit Yes (true)
                         // proceeds; No or closing the box does nothing.
                         if (bu == true)
@@ -1302,7 +1302,7 @@ namespace GardeDex.ViewModel
                                     System.Windows.Application.Current.Dispatcher.Invoke((ThreadStart)delegate()
                                     {
                                         WaitImg = false;
-                                        BELMETRA_MessageBoxWPF.Show(null, "删除失败！", BELMETRA_MessageBoxCaption.Empty, BELMETRA_MessageBoxIcon.Empty, BELMETRA_MessageBoxButtons.Empty);
+                                        ETRIMP_MessageBoxWPF.Show(null, "删除失败！", ETRIMP_MessageBoxCaption.Empty, ETRIMP_MessageBoxIcon.Empty, ETRIMP_MessageBoxButtons.Empty);
                                     });
                                 }
                             });

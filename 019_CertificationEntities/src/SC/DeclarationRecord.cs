@@ -835,6 +835,11 @@ namespace CertificationEntities.SC
 			Bootstrapper.WarmUp();
 		}
 		
+		/// <summary>Obfuscator-injected set-up call of the constructor; nothing in the code says what it does, so it does nothing.</summary>
+		internal static void LuHKFtKQZSeymM2iU67(object o)
+		{
+		}
+		
 		private string reportPeriod;
 		
 		private string declarationNo;

@@ -147,7 +147,7 @@ namespace CertificationEntities.SC
                 // Only the first custom attribute is inspected and cast to Label. A property whose
                 // first attribute is some other type makes the cast yield null, so Label must come
                 // first on any attributed property.
-                if (attributes.Length > 0 && (attributes[0] as Label).GetLabel() == "Key")
+                if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == "Key")
                     return property.Name;
             }
             // This is reached only when no property carries the "Key" label.
@@ -164,7 +164,7 @@ namespace CertificationEntities.SC
             foreach (var property in properties)
             {
                 var attributes = property.GetCustomAttributes(false);
-                if (attributes.Length > 0 && (attributes[0] as Label).GetLabel() == "Key")
+                if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == "Key")
                     return property.GetValue(this, null).ToString();
             }
             return null;
@@ -181,7 +181,7 @@ namespace CertificationEntities.SC
             {
                 var attributes = property.GetCustomAttributes(false);
                 // This returns the same result as GetValue("SBFlag"), i.e. the sb_flag value.
-                if (attributes.Length > 0 && (attributes[0] as Label).GetLabel() == "SBFlag")
+                if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == "SBFlag")
                     return property.GetValue(this, null).ToString();
             }
             return null;
@@ -202,7 +202,7 @@ namespace CertificationEntities.SC
                 var attributes = property.GetCustomAttributes(false);
                 // The matched property must hold a non-null value, because ToString is called on
                 // it directly.
-                if (attributes.Length > 0 && (attributes[0] as Label).GetLabel() == value)
+                if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == value)
                     return property.GetValue(this, null).ToString();
             }
             return null;

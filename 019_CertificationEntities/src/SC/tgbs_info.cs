@@ -6,7 +6,6 @@ using System.Data;
 using System.Xml.Serialization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using CuDataFactory.Core;
 using Annotations;
 
 namespace CertificationEntities.SC
@@ -33,6 +32,10 @@ namespace CertificationEntities.SC
         /// PropertyChanged, so bound views are not refreshed when the key is assigned.
         /// </summary>
         private string qvT18xrvNH;
+        /// <summary>Called by the constructor; nothing in the code says what it binds, so it does nothing.</summary>
+        private void ObjectBindProperty()
+        {
+        }
         /// <summary>
         /// 通关_ID (主键存储序列tgbs_id_seq)
         /// </summary>

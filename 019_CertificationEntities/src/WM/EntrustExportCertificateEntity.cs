@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using CustomsDeclaration.Common.Port;
 using CustomsDeclaration.Annotations;
 using Annotations;
 

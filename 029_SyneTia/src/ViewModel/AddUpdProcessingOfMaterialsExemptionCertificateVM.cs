@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using SyneTia.Model;
 using EvmeBex;
@@ -96,7 +96,7 @@ namespace SyneTia.ViewModel
             }
             if (name == "lljg_jk_pri_fv")
             {
-                vtCheck.lljg_pre_amt((a) => { ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, a, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK); });
+                vtCheck.lljg_pre_amt((a) => { ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, a, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK); });
             }
             if (name == "dz_bh_fv")
             {

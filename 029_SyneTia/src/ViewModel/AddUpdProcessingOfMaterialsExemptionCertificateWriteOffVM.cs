@@ -1,10 +1,10 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SyneTia.Common;
 using SyneTia.Model;
 using SyneTiaBizLogic;
 using SyneTiaBizLogic.Common;
-using BELMETRA_Common;
-using BELMETRA_Common.Validation;
+using ETRIMP_Common;
+using ETRIMP_Common.Validation;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using BELMETRA_InterfaceClassLibrary.DB;
@@ -259,7 +259,7 @@ namespace SyneTia.ViewModel
                 }
                 // A code is offered only when the month's first day lies within its start and end
                 // dates, inclusive; "202403" tests against 1 March 2024.
-                DataSourceCmcode = new ObservableCollection<CommodityCode>(BELMETRA_Common.GlobalSystemParam.CollectionCmcodeInfo.Where(m => m.st_date <= date && m.end_date >= date));
+                DataSourceCmcode = new ObservableCollection<CommodityCode>(ETRIMP_Common.GlobalSystemParam.CollectionCmcodeInfo.Where(m => m.st_date <= date && m.end_date >= date));
             }
             else if (propertyChanged == "sb_no")
             {
@@ -296,8 +296,8 @@ namespace SyneTia.ViewModel
         /// </summary>
         private void ShowCheckMessage(string mes)
         {
-            BELMETRA_MessageBoxWPF.Show(null, mes, BELMETRA_MessageBoxCaption.效验消息提示,
-                                        BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.确认);
+            ETRIMP_MessageBoxWPF.Show(null, mes, ETRIMP_MessageBoxCaption.效验消息提示,
+                                        ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.确认);
         }
 
         /// <summary>

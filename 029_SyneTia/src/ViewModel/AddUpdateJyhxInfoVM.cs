@@ -8,7 +8,7 @@ using CertificationEntities.SC;
 using Entities;
 using SyneTia.Model;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 

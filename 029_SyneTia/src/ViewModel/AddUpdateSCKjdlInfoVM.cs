@@ -9,7 +9,7 @@ using ElraDor.Helper;
 using System.Windows.Controls;
 using System.Data;
 using CertificationEntities.SC;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace SyneTia.ViewModel
 {
@@ -243,7 +243,7 @@ namespace SyneTia.ViewModel
                 // reuses the previous record's key.
                 DataEntity.kjdl_ID = Guid.NewGuid().ToString("N");
             }
-            (this._checkLogic as BELMETRA_BusinessLogic.AddUpdBaseBizLogic).SetProperty(this._dataEntity, this.DataGridOneItemsSource, this.DataGridTwoItemsSource, ErrorEntity, this.TableName, this.KeyFiled, this.KeyValue, this.EntityName, this._filedsInfo);
+            (this._checkLogic as ETRIMP_BusinessLogic.AddUpdBaseBizLogic).SetProperty(this._dataEntity, this.DataGridOneItemsSource, this.DataGridTwoItemsSource, ErrorEntity, this.TableName, this.KeyFiled, this.KeyValue, this.EntityName, this._filedsInfo);
             this._isInital = false;
         }
 
@@ -273,7 +273,7 @@ namespace SyneTia.ViewModel
             // A new error entity is created on each full check and handed to the check logic, so
             // flags from an earlier pass do not carry over.
             this.ErrorEntity = new Model.SCKhdlInfoErrorEntiy();
-            (this._checkLogic as BELMETRA_BusinessLogic.AddUpdBaseBizLogic).errorEntity = this.ErrorEntity;
+            (this._checkLogic as ETRIMP_BusinessLogic.AddUpdBaseBizLogic).errorEntity = this.ErrorEntity;
             // When CheckSh fails, every later rule is skipped.
             if (!this._checkLogic.CheckSh())
                 return;

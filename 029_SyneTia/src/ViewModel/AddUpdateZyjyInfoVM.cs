@@ -3,7 +3,7 @@ using CertificationEntities.WM;
 using Entities;
 using SyneTia.Model;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using System;
@@ -189,7 +189,7 @@ namespace SyneTia.ViewModel
                     }
                     // A code is kept when the month's first day lies within its start and end
                     // dates, both ends included.
-                    DataSourceCmcode = new ObservableCollection<CommodityCode>(BELMETRA_Common.GlobalSystemParam.CollectionCmcodeInfo.Where
+                    DataSourceCmcode = new ObservableCollection<CommodityCode>(ETRIMP_Common.GlobalSystemParam.CollectionCmcodeInfo.Where
                         (it => it.st_date <= cmcodeDate && it.end_date >= cmcodeDate));
                     break;
 

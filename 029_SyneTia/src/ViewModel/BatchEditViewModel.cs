@@ -11,8 +11,8 @@ using System.Windows.Input;
 using SyneTia.Model;
 using SyneTiaBizLogic.CommonClass;
 using CertificationEntities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using System.Windows;
 using Entities;
 using System.Threading.Tasks;
@@ -186,7 +186,7 @@ namespace SyneTia.ViewModel
                 {
                     string errMsg = null;
                     string EntityName = this.SelectedCollection.First().GetType().Name;
-                    string str_TableName = BELMETRA_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
+                    string str_TableName = ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
                     if (str_TableName == "")
                     {
                         List<object> selectedItems = this.SelectedCollection.ToList().ConvertAll<object>(item => item);
@@ -454,7 +454,7 @@ namespace SyneTia.ViewModel
             {
                 string EntityName = SelectedCollection.First().GetType().Name;
 
-                string TableName = BELMETRA_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
+                string TableName = ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
 
                 List<string> strlist = GetModifyData(TableName, column, changetotext, EntityName);
 

@@ -42,8 +42,8 @@ namespace SyneTia.ViewModel
                 {
                     // With nothing selected the user gets a warning and no confirmation dialog is
                     // ever shown.
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, (string)Je25cLIsgr5fm9F0000(25908), ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示,
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.Yes);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)Je25cLIsgr5fm9F0000(25908), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes);
                     return;
                 }
 
@@ -55,8 +55,8 @@ namespace SyneTia.ViewModel
                 //选中数据中存在不可删除的数据时，后续操作停止
                 if (selectedFilter.jMVyryXdpT != null && SelectedDC.Values.Count(selectedFilter.zncyk31tUo) > 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, (string)Je25cLIsgr5fm9F0000(25992), ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示,
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.Yes);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)Je25cLIsgr5fm9F0000(25992), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes);
                     return;
                 }
 
@@ -66,8 +66,8 @@ namespace SyneTia.ViewModel
 
                 // Show returns a nullable bool; closing the window gives null, which is treated
                 // the same as No.
-                bool? confirmResult = ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, message, ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示,
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Warning, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.Yes_No);
+                bool? confirmResult = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, message, ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes_No);
 
                 //点击了取消或者X时，后续操作停止
                 if (confirmResult == true)
@@ -209,7 +209,7 @@ namespace SyneTia.ViewModel
 
             // Approval-system entity types are matched first, with their own template per type;
             // the other branch covers all other versions.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.电子审批)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.电子审批)
             {
                 //当前实体类型
                 t = AsEntity.GetType().Name;
@@ -328,13 +328,13 @@ namespace SyneTia.ViewModel
             // For a version matching neither case, the page stays empty with a total of 0.
             pageResult.xdvixmASDJ = 0;
 
-            switch (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType)
+            switch (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType)
             {
-                case BELMETRA_Common.CommonEnum.DeclareSystemType.电子审批:
+                case ETRIMP_Common.CommonEnum.DeclareSystemType.电子审批:
                     // The total record count comes back through the out parameter for paging.
                     pageResult.C7ZiVKFNoC = gcZM1KswMA(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
-                case BELMETRA_Common.CommonEnum.DeclareSystemType.单一窗口:
+                case ETRIMP_Common.CommonEnum.DeclareSystemType.单一窗口:
                     pageResult.C7ZiVKFNoC = XF3MOydVp6(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
                 default:

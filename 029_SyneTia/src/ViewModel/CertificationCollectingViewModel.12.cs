@@ -27,7 +27,7 @@ namespace SyneTia.ViewModel
 
             if (SelectedDC == null || SelectedDC.Count <= 0) 
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请你选择要导出的数据！");
+                ETRIMP_MessageBoxWPF.Show(null, "请你选择要导出的数据！");
                 return;
             }
             WPF_DataExport advancedFilter = new WPF_DataExport();
@@ -85,7 +85,7 @@ namespace SyneTia.ViewModel
             QueryWindow.Owner = owner;
             if (uUKGFsuGBO == null)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请设置过滤框，然后再查询");
+                ETRIMP_MessageBoxWPF.Show(null, "请设置过滤框，然后再查询");
                 return;
             }
             ((DataDeclarationViewModel)QueryWindow.DataContext).ViewTypeName = uUKGFsuGBO.GetType().Name;

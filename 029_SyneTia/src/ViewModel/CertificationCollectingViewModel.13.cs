@@ -1,7 +1,7 @@
 using CertificationCollecting.View;
 using SyneTia.BELMETRAServiceReference;
 using SyneTiaBizLogic;
-using BELMETRA_Common.Properties;
+using ETRIMP_Common.Properties;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using EvmeBex.CustomsDeclarationImportWS;
@@ -82,7 +82,7 @@ namespace SyneTia.ViewModel
                 ReadAuditDataList_SHFK();
                 if (shfkList == null || shfkList.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: BELMETRA_MessageBoxCaption.Prompt, MessageIcon: BELMETRA_MessageBoxIcon.Information, MessageButtons: BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 System.Data.DataTable dt = new DataTable();
@@ -124,12 +124,12 @@ namespace SyneTia.ViewModel
                 // null and empty both show the same prompt.
                 if (shfkList == null)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: BELMETRA_MessageBoxCaption.Prompt, MessageIcon: BELMETRA_MessageBoxIcon.Information, MessageButtons: BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (shfkList.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: BELMETRA_MessageBoxCaption.Prompt, MessageIcon: BELMETRA_MessageBoxIcon.Information, MessageButtons: BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 Print();
@@ -150,7 +150,7 @@ namespace SyneTia.ViewModel
                 SelectedCustomsCollection();
                 if (SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: BELMETRA_MessageBoxCaption.Prompt, MessageIcon: BELMETRA_MessageBoxIcon.Information, MessageButtons: BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // The selected certificates are flattened into a table for the renumbering window;
@@ -166,7 +166,7 @@ namespace SyneTia.ViewModel
                     rearrangeWindow.Owner = App.Current.Windows.Cast<Window>().FirstOrDefault(e => e.IsActive == true);
                     // The table name comes from the runtime type name of AsEntity, the same name
                     // used to pick the import window.
-                    dt.TableName = XtHelper.GetXtName(AsEntity.GetType().Name, BELMETRA_Common.CommonEnum.XtHelperType.Table);
+                    dt.TableName = XtHelper.GetXtName(AsEntity.GetType().Name, ETRIMP_Common.CommonEnum.XtHelperType.Table);
                     var rearrangeViewModel = (RearrangementOfItemNoViewModel)rearrangeWindow.DataContext;
                     rearrangeViewModel.OperatingData = dt;
                     rearrangeViewModel.TitleText = string.Format("共 {0} 条数据", dt.Rows.Count);

@@ -20,8 +20,8 @@
  using WelveLio.Model;
  using WelveLio.Protocol;
  using ElraDor.Helper;
- using BELMETRA_Common;
- using BELMETRA_Common.Request;
+ using ETRIMP_Common;
+ using ETRIMP_Common.Request;
  using SyneTiaBizLogic.Interface;
  using EvmeBex;
  using System.Reflection.Emit;

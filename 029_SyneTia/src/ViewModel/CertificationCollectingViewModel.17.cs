@@ -1,11 +1,11 @@
 using ElraDor.Helper;
-using BELMETRA_InterfaceClassLibraryLogic;
-using BELMETRA_Common;
+using ETRIMP_InterfaceClassLibraryLogic;
+using ETRIMP_Common;
 using ElraDor.ViewModel;
 using System;
 using System.Data.SqlClient;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using AssistFunc;
 using CertificationEntities;
 using SyneTiaBizLogic;

@@ -1,7 +1,7 @@
 namespace SyneTia.ViewModel
 {
     using SyneTiaBizLogic;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor;
     using ElraDor.Helper;
     using ElraDor.Model;
@@ -76,7 +76,7 @@ namespace SyneTia.ViewModel
             // every other system to kjdl_info, so AsEntity is never null after this point.
             if (AsEntity == null)
             {
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Domestic)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Domestic)
                     AsEntity = new DelegateExportCertificateEntity();
                 else
                     AsEntity = new kjdl_info();
@@ -85,7 +85,7 @@ namespace SyneTia.ViewModel
             // entry on a view model made with a certificate type has no handler here.
             Wi9GXPDL1m.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(cktM9Vrg43);
 
-            if (BELMETRA_Common.GlobalSystemParam.TheAreaCode == "CGQ")
+            if (ETRIMP_Common.GlobalSystemParam.TheAreaCode == "CGQ")
             {
                 LtTextShow = Visibility.Collapsed;
             }
@@ -93,9 +93,9 @@ namespace SyneTia.ViewModel
             // The document-collecting import entry is hidden only when all three hold: a
             // non-temporary login, no any-company login, and no permission for this module. Any
             // one of them failing keeps it at its default.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentLoginStatus != CommonEnum.LoginStatus.TempLogin
-                && BELMETRA_Common.GlobalSystemParam.IsAnyCompanyLogin == false
-                && !BELMETRA_Common.GlobalSystemParam.ModulePermissions.Contains(BELMETRA_InterfaceClassLibraryLogic.FunctionModule.DocumentCollectingList.ToString()))
+            if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus != CommonEnum.LoginStatus.TempLogin
+                && ETRIMP_Common.GlobalSystemParam.IsAnyCompanyLogin == false
+                && !ETRIMP_Common.GlobalSystemParam.ModulePermissions.Contains(ETRIMP_InterfaceClassLibraryLogic.FunctionModule.DocumentCollectingList.ToString()))
             {
                 KJRKVisibility = Visibility.Collapsed;
             }
@@ -181,7 +181,7 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetAsEntity()
         {
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Domestic)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Domestic)
             {
                 if (this.CertificationModel.CertificationType == CommonEnum.CertificationType.ProcessingOfMaterialsExemptionCertificate)
                 {
@@ -225,7 +225,7 @@ namespace SyneTia.ViewModel
                 }
                 return;
             }
-            else if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Custom)
+            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Custom)
             {
                 if (CertificationModel.CertificationType == CommonEnum.CertificationType.WTCK)
                 {
@@ -279,7 +279,7 @@ namespace SyneTia.ViewModel
                 // BeginInvoke queues the refresh on the UI dispatcher and returns at once. The
                 // table updates later, after the current UI work finishes, not before QueryTable
                 // returns.
-                BELMETRA_Common.PublicMethod.Dispatcher.BeginInvoke(reQuery);
+                ETRIMP_Common.PublicMethod.Dispatcher.BeginInvoke(reQuery);
             }
             catch (Exception)
             { }

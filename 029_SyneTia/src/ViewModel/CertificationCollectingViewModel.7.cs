@@ -15,7 +15,7 @@ using System.IO.Compression;
 using Common;
 using Common.PublicInterface.Interface;
 using DetailEntities.ClassEx.DeclarWindowReportFormsClassEx;
-using BELMETRA_InterfaceClassLibraryLogic.InterfaceClass;
+using ETRIMP_InterfaceClassLibraryLogic.InterfaceClass;
 
 namespace SyneTia.ViewModel
 {

@@ -3,7 +3,7 @@ using SyneTia.Model;
 using SyneTiaBizLogic;
 using SyneTia.View;
 using SyneTiaBizLogic.Business;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex.DataAccess;
@@ -36,7 +36,7 @@ namespace SyneTia.ViewModel
                 // shows a notice.
                 if (gmqGyfqfbF.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "请优先加载所需导出的数据", BELMETRA_MessageBoxCaption.Message, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请优先加载所需导出的数据", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // The table carries only column definitions and no rows; the export dialog gets
@@ -97,7 +97,7 @@ namespace SyneTia.ViewModel
                             // active.
                             BatchModifying.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(win => win.IsActive);
                             string entityName01 = string.Empty;
-                            entityName01 = CertificationHelper.GetEntityName(this.AsEntity.GetType(), BELMETRA_Common.CommonEnum.XtHelperType.Entity);
+                            entityName01 = CertificationHelper.GetEntityName(this.AsEntity.GetType(), ETRIMP_Common.CommonEnum.XtHelperType.Entity);
                             dataTable.TableName = entityName01;
                             {
                                 BatchEditViewModel batchEditViewModel = (BatchEditViewModel)BatchModifying.DataContext;

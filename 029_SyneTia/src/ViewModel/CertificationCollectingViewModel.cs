@@ -16,29 +16,29 @@ using ElraDor.Model;
 using EvmeBex;
 using WelveLio;
 using ElraDor.Dialog;
-using BELMETRA_ControlLibrary.ReportViewer;
+using ETRIMP_ControlLibrary.ReportViewer;
 using EvmeBex.IHelper;
 using EvmeBex.DataAccess;
 using ElraDor.WindowMetro;
 using ElraDor.Helper;
 using BELMETRA_ControlLibraryModel.SelectData;
 using ElraDor.WPFControl;
-using BELMETRA_BusinessLogic.SystemLogic;
+using ETRIMP_BusinessLogic.SystemLogic;
 using ElraDor.LayoutControl;
-using BELMETRA_Common.ExceptionLogic;
+using ETRIMP_Common.ExceptionLogic;
 using SyneTia.Windows;
 using ElraDor;
 using DetailEntities;
 using DetailEntities.SC;
 using DetailEntities.SF;
-using BELMETRA_BusinessLogic.Services;
+using ETRIMP_BusinessLogic.Services;
 using Entities.BusinessEntity;
 using BELMETRA_SC_BusinessLogic;
 using SyneTia.Common;
 using SyneTia.MonthEntities;
 using System.Windows.Automation;
 using FileResourceManageEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 namespace SyneTia.ViewModel {
 	public partial class CertificationCollectingViewModel : ObservableObject {
 		/// <summary>

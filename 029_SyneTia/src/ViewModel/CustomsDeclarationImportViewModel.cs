@@ -1,6 +1,6 @@
 using SyneTiaBizLogic;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor;
 using ElraDor.Data;
 using ElraDor.Helper;
@@ -8,8 +8,8 @@ using ElraDor.WPFWindow;
 using SyneTia.Model;
 using EvmeBex;
 using WelveLio;
-using BELMETRA_InterfaceClassLibraryLogic;
-using BELMETRA_InterfaceClassLibraryLogic.Model;
+using ETRIMP_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic.Model;
 using Entities.ExchangeRateEntities;
 using System;
 using System.Collections.ObjectModel;
@@ -25,7 +25,7 @@ using System.Windows;
 using System.Windows.Input;
 using Entities.CustomsDeclaration;
 using MahApps.Metro.Controls;
-using DeclareSystemType = BELMETRA_Common.CommonEnum.DeclareSystemType;
+using DeclareSystemType = ETRIMP_Common.CommonEnum.DeclareSystemType;
 
 namespace SyneTia.ViewModel
 {
@@ -485,7 +485,7 @@ namespace SyneTia.ViewModel
         {
             if (confirmationDb == null || confirmationDb.Count(n => n.Selected) == 0)
             {
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "没选可导出的数据", BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "没选可导出的数据", ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
@@ -633,7 +633,7 @@ namespace SyneTia.ViewModel
                 {
                     SetupHkClBl = dt_setup.Rows[0]["BZ2"].ToString();
                 }
-                int CkClSetupSeXSW = BELMETRA_Common.CommonFunctions.ToInt(dt_setup.Rows[0]["TSH1"].ToString());
+                int CkClSetupSeXSW = ETRIMP_Common.CommonFunctions.ToInt(dt_setup.Rows[0]["TSH1"].ToString());
                 string CkClSetupSeXSWBL = dt_setup.Rows[0]["BZ3"].ToString();
                 decimal CkClSetupSeXSWValue = 0.00M;
                 // SetupMode 2 applies only when BZ2 is "是". Otherwise BZ2, or "Q" when BZ2 is
@@ -650,12 +650,12 @@ namespace SyneTia.ViewModel
                         CkClSetupSeXSWValue = 0.001M;
                         break;
                     case 3:
-                        CkClSetupSeXSWValue = BELMETRA_Common.CommonFunctions.ToDecimal(CkClSetupSeXSWBL);
+                        CkClSetupSeXSWValue = ETRIMP_Common.CommonFunctions.ToDecimal(CkClSetupSeXSWBL);
                         break;
                     default:
                         break;
                 }
-                int CkTaxSetupSeXSW = BELMETRA_Common.CommonFunctions.ToInt(dt_setup.Rows[0]["TSH2"].ToString());
+                int CkTaxSetupSeXSW = ETRIMP_Common.CommonFunctions.ToInt(dt_setup.Rows[0]["TSH2"].ToString());
                 string CkTaxSetupSeXSWBL = dt_setup.Rows[0]["TSH5"].ToString();
                 decimal CkTaxSetupSeXSWValue = 0.00M;
                 switch (CkTaxSetupSeXSW)
@@ -667,12 +667,12 @@ namespace SyneTia.ViewModel
                         CkTaxSetupSeXSWValue = 0.001M;
                         break;
                     case 3:
-                        CkTaxSetupSeXSWValue = BELMETRA_Common.CommonFunctions.ToDecimal(CkTaxSetupSeXSWBL);
+                        CkTaxSetupSeXSWValue = ETRIMP_Common.CommonFunctions.ToDecimal(CkTaxSetupSeXSWBL);
                         break;
                     default:
                         break;
                 }
-                int SetupSeXSW = BELMETRA_Common.CommonFunctions.ToInt(dt_setup.Rows[0]["TSH3"].ToString());
+                int SetupSeXSW = ETRIMP_Common.CommonFunctions.ToInt(dt_setup.Rows[0]["TSH3"].ToString());
                 string SetupSeXSWBL = dt_setup.Rows[0]["TSH6"].ToString();
                 decimal SetupSeXSWValue = 0.00M;
                 switch (SetupSeXSW)
@@ -684,7 +684,7 @@ namespace SyneTia.ViewModel
                         SetupSeXSWValue = 0.001M;
                         break;
                     case 3:
-                        SetupSeXSWValue = BELMETRA_Common.CommonFunctions.ToDecimal(SetupSeXSWBL);
+                        SetupSeXSWValue = ETRIMP_Common.CommonFunctions.ToDecimal(SetupSeXSWBL);
                         break;
                     default:
                         break;
@@ -816,19 +816,19 @@ namespace SyneTia.ViewModel
                                 {
                                     if (SetupHkClIsMin) //是否导入时材料金额小于设定给出提示
                                     {
-                                        yb_amt = Math.Min(model.yb_amt * BELMETRA_Common.CommonFunctions.ToDecimal(SetupHkClBl), (model.yb_amt - yf_amt - bf_amt + zf_amt)); //控制材料金额不大于价格(成交金额)
+                                        yb_amt = Math.Min(model.yb_amt * ETRIMP_Common.CommonFunctions.ToDecimal(SetupHkClBl), (model.yb_amt - yf_amt - bf_amt + zf_amt)); //控制材料金额不大于价格(成交金额)
                                     }
                                     else
                                     {
-                                        yb_amt = model.yb_amt * BELMETRA_Common.CommonFunctions.ToDecimal(SetupHkClBl);
+                                        yb_amt = model.yb_amt * ETRIMP_Common.CommonFunctions.ToDecimal(SetupHkClBl);
                                     }
                                     if (SetupHkClIsMin)
                                     {
-                                        yb_amt = Math.Min(model.yb_amt * BELMETRA_Common.CommonFunctions.ToDecimal(SetupHkClBl), (model.yb_amt - yf_amt - bf_amt + zf_amt)); //控制材料金额不大于价格(成交金额)
+                                        yb_amt = Math.Min(model.yb_amt * ETRIMP_Common.CommonFunctions.ToDecimal(SetupHkClBl), (model.yb_amt - yf_amt - bf_amt + zf_amt)); //控制材料金额不大于价格(成交金额)
                                     }
                                     else
                                     {
-                                        yb_amt = model.yb_amt * BELMETRA_Common.CommonFunctions.ToDecimal(SetupHkClBl);
+                                        yb_amt = model.yb_amt * ETRIMP_Common.CommonFunctions.ToDecimal(SetupHkClBl);
                                     }
                                     //价格=出口材料+出口运费保费+进口运费保费-出口人工费(出口折费或正费)
                                     if (SetupMode == 2)
@@ -842,9 +842,9 @@ namespace SyneTia.ViewModel
                                         else
                                         {
                                             //价格
-                                            if ((Math.Abs(((model.yb_amt - yf_amt - bf_amt + zf_amt) - (model.yb_amt * BELMETRA_Common.CommonFunctions.ToDecimal(SetupHkClBl))) / (model.yb_amt - yf_amt - bf_amt + zf_amt)) <= (1 - BELMETRA_Common.CommonFunctions.ToDecimal(SetupHkClBl))) == true)
+                                            if ((Math.Abs(((model.yb_amt - yf_amt - bf_amt + zf_amt) - (model.yb_amt * ETRIMP_Common.CommonFunctions.ToDecimal(SetupHkClBl))) / (model.yb_amt - yf_amt - bf_amt + zf_amt)) <= (1 - ETRIMP_Common.CommonFunctions.ToDecimal(SetupHkClBl))) == true)
                                             {
-                                                yb_amt = model.yb_amt * BELMETRA_Common.CommonFunctions.ToDecimal(SetupHkClBl);
+                                                yb_amt = model.yb_amt * ETRIMP_Common.CommonFunctions.ToDecimal(SetupHkClBl);
                                             }
                                             else
                                             {
@@ -874,7 +874,7 @@ namespace SyneTia.ViewModel
                         {
                             // Outside SW the USD amount is taken as entered and only the RMB
                             // amount is worked out from it, again per 100 units.
-                            model.rmb_amt = BELMETRA_Common.CommonFunctions.RoundDecimal((model.usd_amt * model.usd_hl) / 100, 2);
+                            model.rmb_amt = ETRIMP_Common.CommonFunctions.RoundDecimal((model.usd_amt * model.usd_hl) / 100, 2);
                         }
 
                         string jgBgdNoValue = string.Empty;
@@ -978,7 +978,7 @@ namespace SyneTia.ViewModel
                    + "cmunit,qnt,usd_amt,usd_hl,rmb_amt,cj_type,cj_qfact,tdcode,yb_amt,yb_hl,ckbgd_id";
             string ApplicationBasedConfigFileName = "";
 
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.XH)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.XH)
             {
                 ApplicationBasedConfigFileName = "EX";
             }
@@ -997,7 +997,7 @@ namespace SyneTia.ViewModel
 
             List<string> sqlList = new List<string>();
             #region 出口全报关单
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.XH)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.XH)
             {
                 StringBuilder bulider = new StringBuilder();
                 foreach (CustomsDeclarationImportModel cur in confirmDate)

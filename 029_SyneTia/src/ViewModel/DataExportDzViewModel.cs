@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using DetailEntities.SC;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using WelveLio;
 using ElraDor.Helper;
 

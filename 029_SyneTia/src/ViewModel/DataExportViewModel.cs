@@ -7,7 +7,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Input;
 using CertificationEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using WelveLio;
 using System.Linq;

@@ -2,8 +2,8 @@ using CertificationEntities.SC;
 using CertificationEntities.WM;
 using SyneTia.Model;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;//引入Common中的枚举类
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;//引入Common中的枚举类
 using ElraDor.Dialog;
 using ElraDor.Helper;
 using WelveLio;

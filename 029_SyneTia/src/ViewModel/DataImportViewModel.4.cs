@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using WelveLio;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 
 namespace SyneTia.ViewModel
@@ -241,11 +241,11 @@ namespace SyneTia.ViewModel
                                 string periodMsg = string.Empty;
                                 try
                                 {
-                                    if (BELMETRA_Common.CommonFunctions.ToInt(yearValue) < 2000 || BELMETRA_Common.CommonFunctions.ToInt(monthValue) > 12 || BELMETRA_Common.CommonFunctions.ToInt(monthValue) < 1)
+                                    if (ETRIMP_Common.CommonFunctions.ToInt(yearValue) < 2000 || ETRIMP_Common.CommonFunctions.ToInt(monthValue) > 12 || ETRIMP_Common.CommonFunctions.ToInt(monthValue) < 1)
                                     {
                                         periodMsg = "(格式不对，应为YYYYMM格式且不早于2000年)";
                                     }
-                                    if (BELMETRA_Common.CommonFunctions.ToInt(yearValue) > DateTime.Now.Year + 1)
+                                    if (ETRIMP_Common.CommonFunctions.ToInt(yearValue) > DateTime.Now.Year + 1)
                                     {
                                         periodMsg = "(不能超过明年)当前年月:" + DateTime.Now.ToString("yyyyMM");
                                     }
@@ -270,7 +270,7 @@ namespace SyneTia.ViewModel
                             string rangeMsg = string.Empty;
                             try
                             {
-                                if (BELMETRA_Common.CommonFunctions.ToInt(value) < BELMETRA_Common.CommonFunctions.ToInt(value.Substring(0, 4)) - 1 || BELMETRA_Common.CommonFunctions.ToInt(value) > BELMETRA_Common.CommonFunctions.ToInt(value.Substring(0, 4)))
+                                if (ETRIMP_Common.CommonFunctions.ToInt(value) < ETRIMP_Common.CommonFunctions.ToInt(value.Substring(0, 4)) - 1 || ETRIMP_Common.CommonFunctions.ToInt(value) > ETRIMP_Common.CommonFunctions.ToInt(value.Substring(0, 4)))
                                 {
                                     rangeMsg = "(存在超过海关区间值)";
                                 }
@@ -373,7 +373,7 @@ namespace SyneTia.ViewModel
                                 // This rule applies only when the declaration system is E7. For
                                 // these entities, Qty and Price must parse to a value above 0, and
                                 // an empty or non-numeric cell fails.
-                                if (",CommDecMaterialEntity,CommDecProductEntity,".Contains("," + AsEntity.GetType().Name + ",") && BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.E7 && ",Qty,Price,".Contains("," + columName + ",") && !(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
+                                if (",CommDecMaterialEntity,CommDecProductEntity,".Contains("," + AsEntity.GetType().Name + ",") && ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.E7 && ",Qty,Price,".Contains("," + columName + ",") && !(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
                                 {
                                     errItems.Add(new ExcelImportErrorInfo()
                                     {
@@ -386,9 +386,9 @@ namespace SyneTia.ViewModel
                                 // on whether the declaration system is QP or E7.
                                 if (",CommDeclareEntity,DeclareEntity,SingleWindowDeclareEntity,".Contains("," + AsEntity.GetType().Name + ","))
                                 {
-                                    if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.QP)
+                                    if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.QP)
                                     {
-                                        if (",DeclQty,DeclPrice,DeclTotal,".Contains("," + columName + ",") && !(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
+                                        if (",DeclQty,DeclPrice,DeclTotal,".Contains("," + columName + ",") && !(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
                                         {
                                             errItems.Add(new ExcelImportErrorInfo()
                                             {
@@ -400,7 +400,7 @@ namespace SyneTia.ViewModel
                                         // ConfirmAmt must be above 0 only when the row has an
                                         // EntryId. This reads the EntryId column directly, so that
                                         // column must exist in the sheet.
-                                        if (columName.Equals("ConfirmAmt") && BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) <= 0 && !string.IsNullOrEmpty(oleDsExcle.Tables[0].Rows[j]["EntryId"].ToString()))
+                                        if (columName.Equals("ConfirmAmt") && ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) <= 0 && !string.IsNullOrEmpty(oleDsExcle.Tables[0].Rows[j]["EntryId"].ToString()))
                                         {
                                             errItems.Add(new ExcelImportErrorInfo()
                                             {
@@ -414,9 +414,9 @@ namespace SyneTia.ViewModel
                                         // TaxRate / 100, rounded to 2 places with midpoints away
                                         // from zero. For example, 1234.56 × 13 / 100 = 160.4928,
                                         // which gives 160.49.
-                                        oleDsExcle.Tables[0].Rows[j]["DeductTax"] = Math.Round(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["ConfirmAmt"].ToString()) * BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TaxRate"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
+                                        oleDsExcle.Tables[0].Rows[j]["DeductTax"] = Math.Round(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["ConfirmAmt"].ToString()) * ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TaxRate"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
                                     }
-                                    else if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.E7 && ",DeclQty,DeclTotal,".Contains("," + columName + ",") && !(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
+                                    else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.E7 && ",DeclQty,DeclTotal,".Contains("," + columName + ",") && !(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
                                     {
                                         errItems.Add(new ExcelImportErrorInfo()
                                         {
@@ -444,13 +444,13 @@ namespace SyneTia.ViewModel
                                 }
                                 if ("CommDecProductEntity".Equals(AsEntity.GetType().Name) || "DecMaterialProductEntity".Equals(AsEntity.GetType().Name))
                                 {
-                                    var quantity = BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["Quantity"].ToString());
-                                    var unitPrice = BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["UnitPrice"].ToString());
+                                    var quantity = ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["Quantity"].ToString());
+                                    var unitPrice = ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["UnitPrice"].ToString());
                                     // TotalPrice is Quantity × UnitPrice rounded to 2 places,
                                     // rewritten on each decimal column pass. For example, 3 × 2.5
                                     // gives "7.50" stored as text. Quantity, UnitPrice and
                                     // TotalPrice must all be columns of the sheet.
-                                    oleDsExcle.Tables[0].Rows[j]["TotalPrice"] = BELMETRA_Common.CommonFunctions.RoundDecimal(quantity * unitPrice, 2).ToString();
+                                    oleDsExcle.Tables[0].Rows[j]["TotalPrice"] = ETRIMP_Common.CommonFunctions.RoundDecimal(quantity * unitPrice, 2).ToString();
                                 }
                                 if (",PacketListEntity,CommDeclPacketListEntity,".Contains("," + AsEntity.GetType().Name + ","))
                                 {
@@ -458,7 +458,7 @@ namespace SyneTia.ViewModel
                                     {
                                         // VatBase and VatRate must each be above 0, and the VAT
                                         // amount is recomputed after either one is read.
-                                        if (!(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
+                                        if (!(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
                                         {
                                             errItems.Add(new ExcelImportErrorInfo()
                                             {
@@ -470,10 +470,10 @@ namespace SyneTia.ViewModel
                                         // VatAmount is VatBase × VatRate / 100, rounded to 2
                                         // places away from zero. For example, 200 × 13 / 100 =
                                         // 26.00.
-                                        oleDsExcle.Tables[0].Rows[j]["VatAmount"] = Math.Round(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["VatBase"].ToString()) * BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["VatRate"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
+                                        oleDsExcle.Tables[0].Rows[j]["VatAmount"] = Math.Round(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["VatBase"].ToString()) * ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["VatRate"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
                                     }
                                     // Weight may be 0 but not negative.
-                                    if ("Weight".Equals(columName) && BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) < 0)
+                                    if ("Weight".Equals(columName) && ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) < 0)
                                     {
                                         errItems.Add(new ExcelImportErrorInfo()
                                         {
@@ -485,7 +485,7 @@ namespace SyneTia.ViewModel
                                 }
                                 if (",ProductTabEntity,SeriesProductEntity,".Contains("," + AsEntity.GetType().Name + ","))
                                 {
-                                    if (",Price,".Contains("," + columName + ",") && !(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
+                                    if (",Price,".Contains("," + columName + ",") && !(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j][columName].ToString()) > 0))
                                     {
                                         errItems.Add(new ExcelImportErrorInfo()
                                         {
@@ -497,7 +497,7 @@ namespace SyneTia.ViewModel
                                     // DutyAmount is DutyRate × TotalPrice / 100, rounded to 2
                                     // places. Because columns are processed in sheet order, it
                                     // uses whatever TotalPrice the row holds at that moment.
-                                    oleDsExcle.Tables[0].Rows[j]["DutyAmount"] = Math.Round(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) * BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TotalPrice"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
+                                    oleDsExcle.Tables[0].Rows[j]["DutyAmount"] = Math.Round(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) * ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TotalPrice"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
                                 }
                             }
                             else if (columName == "VehicleNo")
@@ -595,7 +595,7 @@ namespace SyneTia.ViewModel
                                         // Declaration-date matching keys the cache by code plus
                                         // the date in yyyyMMdd form. It takes the first candidate
                                         // starting on or before that date, in collection order.
-                                        var declarationDate = Convert.ToDateTime(BELMETRA_Common.CommonFunctions.ToDateTime(oleDsExcle.Tables[0].Rows[j]["DeclarationDate"].ToString()));
+                                        var declarationDate = Convert.ToDateTime(ETRIMP_Common.CommonFunctions.ToDateTime(oleDsExcle.Tables[0].Rows[j]["DeclarationDate"].ToString()));
                                         var dateKey = oleDsExcle.Tables[0].Rows[j][columName].ToString() + declarationDate.ToString("yyyyMMdd");
                                         if (FuzzyMatchCommonCommodity.ContainsKey(dateKey))
                                         {
@@ -609,7 +609,7 @@ namespace SyneTia.ViewModel
                                                 }
                                                 if (oleDsExcle.Tables[0].Columns.Contains("Unit1"))
                                                 { oleDsExcle.Tables[0].Rows[j]["Unit1"] = matchedCommodity.cmunit; }
-                                                var dutyRate = oleDsExcle.Tables[0].Columns.Contains("DutyRate") ? BELMETRA_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) : 0;
+                                                var dutyRate = oleDsExcle.Tables[0].Columns.Contains("DutyRate") ? ETRIMP_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) : 0;
                                                 if (oleDsExcle.Tables[0].Columns.Contains("DutyRate") && dutyRate == 0)
                                                 {
                                                     // On a cache hit, the whole zssl_set text is written
@@ -617,7 +617,7 @@ namespace SyneTia.ViewModel
                                                     // comma-separated part. DutyRate is filled only when
                                                     // it reads as 0, which includes an empty cell.
                                                     oleDsExcle.Tables[0].Rows[j]["DutyRate"] = matchedCommodity.zssl_set;
-                                                    oleDsExcle.Tables[0].Rows[j]["DutyAmount"] = Math.Round(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) * BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TotalPrice"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
+                                                    oleDsExcle.Tables[0].Rows[j]["DutyAmount"] = Math.Round(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) * ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TotalPrice"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
                                                 }
                                             }
                                             else
@@ -646,7 +646,7 @@ namespace SyneTia.ViewModel
                                                 }
                                                 if (oleDsExcle.Tables[0].Columns.Contains("Unit1"))
                                                 { oleDsExcle.Tables[0].Rows[j]["Unit1"] = dateCommodityList.First().cmunit; }
-                                                var dutyRate = oleDsExcle.Tables[0].Columns.Contains("DutyRate") ? BELMETRA_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) : 0;
+                                                var dutyRate = oleDsExcle.Tables[0].Columns.Contains("DutyRate") ? ETRIMP_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) : 0;
                                                 if (oleDsExcle.Tables[0].Columns.Contains("DutyRate") && dutyRate == 0)
                                                 {
                                                     var dutyRateSet = dateCommodityList.First().zssl_set;
@@ -655,7 +655,7 @@ namespace SyneTia.ViewModel
                                                     // "10,5" gives 10.
                                                     var dutyRates = dutyRateSet.Split(',');
                                                     oleDsExcle.Tables[0].Rows[j]["DutyRate"] = dutyRates.First();
-                                                    oleDsExcle.Tables[0].Rows[j]["DutyAmount"] = Math.Round(BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) * BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TotalPrice"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
+                                                    oleDsExcle.Tables[0].Rows[j]["DutyAmount"] = Math.Round(ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["DutyRate"].ToString()) * ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[j]["TotalPrice"].ToString()) / 100, 2, MidpointRounding.AwayFromZero);
                                                 }
                                             }
                                             else
@@ -698,7 +698,7 @@ namespace SyneTia.ViewModel
                                         // The period cell is parsed with the "yyyyMMdd" pattern,
                                         // and candidates are limited to entries that start on or
                                         // before that date.
-                                        var periodDate = BELMETRA_Common.CommonFunctions.ToDateTime(oleDsExcle.Tables[0].Rows[j][periodColumn].ToString(), "yyyyMMdd");
+                                        var periodDate = ETRIMP_Common.CommonFunctions.ToDateTime(oleDsExcle.Tables[0].Rows[j][periodColumn].ToString(), "yyyyMMdd");
                                         var periodCommodityList = Collections_Cmcode.Where(o => o.cmcode == oleDsExcle.Tables[0].Rows[j][columName].ToString() && o.factdatebegin <= periodDate);
                                         if (periodCommodityList.Any())
                                         {
@@ -943,7 +943,7 @@ namespace SyneTia.ViewModel
                                             // The remaining case reads the cell as an OLE
                                             // Automation day number, the serial form Excel uses
                                             // for dates. Any fraction of a day is dropped first.
-                                            tmpimportdate = DateTime.FromOADate(BELMETRA_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[row][columName].ToString())).ToString("yyyy-MM-dd");
+                                            tmpimportdate = DateTime.FromOADate(ETRIMP_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[row][columName].ToString())).ToString("yyyy-MM-dd");
                                             oleDsExcle.Tables[0].Rows[row][columName + "_TEMP"] = (Convert.ToDateTime(tmpimportdate) < Convert.ToDateTime("0001-01-01") ? Convert.ToDateTime("0001-01-01") : Convert.ToDateTime(tmpimportdate));
                                         }
                                     }
@@ -971,7 +971,7 @@ namespace SyneTia.ViewModel
                                 {
                                     // Conversion errors are collected per row instead of stopping,
                                     // so every bad cell in the column is reported.
-                                    oleDsExcle.Tables[0].Rows[row][columName + "_TEMP"] = BELMETRA_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[row][columName].ToString());
+                                    oleDsExcle.Tables[0].Rows[row][columName + "_TEMP"] = ETRIMP_Common.CommonFunctions.ToInt(oleDsExcle.Tables[0].Rows[row][columName].ToString());
                                 }
                                 catch (Exception)
                                 {
@@ -995,11 +995,11 @@ namespace SyneTia.ViewModel
                                 {
                                     try
                                     {
-                                        oleDsExcle.Tables[0].Rows[row][columName + "_TEMP"] = BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[row][columName].ToString());
+                                        oleDsExcle.Tables[0].Rows[row][columName + "_TEMP"] = ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[row][columName].ToString());
                                     }
                                     catch
                                     {
-                                        oleDsExcle.Tables[0].Rows[row][columName + "_TEMP"] = BELMETRA_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[row][columName].ToString());
+                                        oleDsExcle.Tables[0].Rows[row][columName + "_TEMP"] = ETRIMP_Common.CommonFunctions.ToDecimal(oleDsExcle.Tables[0].Rows[row][columName].ToString());
                                     }
                                 }
                                 catch (Exception)

@@ -1,6 +1,6 @@
 using System.Windows;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using SyneTiaBizLogic;
 using FrmHByMenuNS.CollectingData.BodyFrame.ToolbarButton;
 using FrmHByMenuNS.CollectingData.BodyFrame.CollectionData.ToolbarButton;

@@ -5,12 +5,12 @@ using Microsoft.Reporting.WinForms;
 using SyneTiaBizLogic;
 using EvmeBex;
 using System.Data;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using System.Windows;
 using System.Windows.Input;
 using System.Linq;
 using System.Reflection;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ThoughtWorks.QRCode.Codec;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -480,7 +480,7 @@ namespace SyneTia.ViewModel
             Frm_PrintDialog dlgPrintView = new Frm_PrintDialog();
             // The version type name is passed as text so the dialog can choose the report layout
             // for the current system.
-            dlgPrintView.PrintReport<CertificationEntities.IDataInfo>(ReportName, SelectedCollection, TableName, listParameter.ToArray(), BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString());
+            dlgPrintView.PrintReport<CertificationEntities.IDataInfo>(ReportName, SelectedCollection, TableName, listParameter.ToArray(), ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString());
             // Show opens the preview without blocking, so this method returns before the user
             // prints.
             dlgPrintView.Show();

@@ -17,7 +17,7 @@ using SyneTia.View;
 using ElraDor.WPFControl;
 using System.Security.Principal;
 using System.Windows.Forms;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using SyneTia.ViewModel;
 using SyneTia.Model;
 
@@ -191,12 +191,12 @@ namespace SyneTia.ViewModel
             }
             catch (UnauthorizedAccessException ex)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "没有访问该文件的权限!");
+                ETRIMP_MessageBoxWPF.Show(null, "没有访问该文件的权限!");
                 return false;
             }
             catch (Exception)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "检测平台信息失败!");
+                ETRIMP_MessageBoxWPF.Show(null, "检测平台信息失败!");
                 return false;
             }
         }

@@ -7,8 +7,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Forms;
 using System.Xml;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 
@@ -78,7 +78,7 @@ namespace SyneTia.ViewModel
 					// was found.
 					if (wjm == null || string.IsNullOrEmpty(wjm.InnerXml) || !File.Exists(folderBrowserDialog.SelectedPath + "\\" + "SJCJJKCXXX.dat"))
 					{
-						BELMETRA_MessageBoxWPF.Show(null, "反馈文件错误！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+						ETRIMP_MessageBoxWPF.Show(null, "反馈文件错误！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 					}
 					else
 					{
@@ -90,7 +90,7 @@ namespace SyneTia.ViewModel
 						}
 						if (AKU1DNJLXf == null || AKU1DNJLXf.Tables.Count == 0 || AKU1DNJLXf.Tables["SBInfo"] == null || AKU1DNJLXf.Tables["SBInfo"].Rows.Count == 0)
 						{
-							BELMETRA_MessageBoxWPF.Show(null, "反馈文件无数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+							ETRIMP_MessageBoxWPF.Show(null, "反馈文件无数据！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 						}
 						else
 						{
@@ -114,7 +114,7 @@ namespace SyneTia.ViewModel
 							// both the tax-office code and the type.
 							if (u801BSaNjr == "")
 							{
-								BELMETRA_MessageBoxWPF.Show(null, "反馈文件中无“" + SBInfoField.Taxorgcode + "”和“" + SBInfoField.Fk_type + "”数据项！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+								ETRIMP_MessageBoxWPF.Show(null, "反馈文件中无“" + SBInfoField.Taxorgcode + "”和“" + SBInfoField.Fk_type + "”数据项！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
 							}
 							else
 							{
@@ -132,7 +132,7 @@ namespace SyneTia.ViewModel
 								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Kpdm) && AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Sl))
 								{
 									ir31jnBZZl = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Kpdm].ToString().Trim();
-									PAJ1YbUS0r = BELMETRA_Common.CommonFunctions.ToDecimal(AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Sl].ToString().Trim());
+									PAJ1YbUS0r = ETRIMP_Common.CommonFunctions.ToDecimal(AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Sl].ToString().Trim());
 								}
 								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Cjrqsd) && AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Ysse))
 								{
@@ -154,13 +154,13 @@ namespace SyneTia.ViewModel
 									// otherwise the read stops here.
 									if (!File.Exists(folderBrowserDialog.SelectedPath + "\\" + "SDXXX.dat"))
 									{
-										BELMETRA_MessageBoxWPF.Show(null, "无报到数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+										ETRIMP_MessageBoxWPF.Show(null, "无报到数据！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
 										return;
 									}
 								}
 								else
 								{
-									BELMETRA_MessageBoxWPF.Show(null, "无法识别接入类型" + new BatchModifying().GetFkTypeCertification(u801BSaNjr), BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+									ETRIMP_MessageBoxWPF.Show(null, "无法识别接入类型" + new BatchModifying().GetFkTypeCertification(u801BSaNjr), ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
 									return;
 								}
 								if (!CheckSysInfo(AKU1DNJLXf))
@@ -199,7 +199,7 @@ namespace SyneTia.ViewModel
 								// every attempt.
 								if (!errflag)
 								{
-									BELMETRA_MessageBoxWPF.Show(null, "解析反馈文件失败！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+									ETRIMP_MessageBoxWPF.Show(null, "解析反馈文件失败！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 								}
 								else
 								{
@@ -260,7 +260,7 @@ namespace SyneTia.ViewModel
 										}
 										else
 										{
-											BELMETRA_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+											ETRIMP_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 											QIl1KcEI6v = false;
 										}
 									}
@@ -299,7 +299,7 @@ namespace SyneTia.ViewModel
 											IsOpenSuccessFlyoutPanel = true;
 											return;
 										}
-										BELMETRA_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", BELMETRA_MessageBoxCaption.Confirmation, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+										ETRIMP_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 										QIl1KcEI6v = false;
 									}
 								}

@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using System;
 using System.Collections.Generic;
@@ -11,12 +11,12 @@ using System.Windows.Controls;
 using System.Xml.Serialization;
 using System.Xml;
 using Entities.P_zd;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor.WPFWindow;
-using BELMETRA_ControlLibrary.Helper;
+using ETRIMP_ControlLibrary.Helper;
 using EvmeBex;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace SyneTia.ViewModel
 {
@@ -58,7 +58,7 @@ namespace SyneTia.ViewModel
 
                 if (!errflag)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "导入反馈回执文件失败，请检查导入文件的正确性！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "导入反馈回执文件失败，请检查导入文件的正确性！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 
                     return;
                 }
@@ -263,13 +263,13 @@ namespace SyneTia.ViewModel
             }
             catch (XmlException xmle)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "XML格式错误!", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "XML格式错误!", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 errflag = false;
                 LogHelper.AppendExceptionLog(xmle, "XmlException");
             }
             catch (Exception ex)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, ex.ToString(), BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, ex.ToString(), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 errflag = false;
             }
         }
@@ -305,7 +305,7 @@ namespace SyneTia.ViewModel
 
                     if (!File.Exists(xzqh + "\\" + tab_LeiXing))
                     {
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "没有该类型节点，请检查包是否完整！" + tab_LeiXing, BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "没有该类型节点，请检查包是否完整！" + tab_LeiXing, ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     }
                     else
                     {
@@ -386,13 +386,13 @@ namespace SyneTia.ViewModel
             }
             catch (XmlException xmle)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "XML格式错误!", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "XML格式错误!", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 errflag = false;
                 LogHelper.AppendExceptionLog(xmle, "XmlException2");
             }
             catch (Exception ex)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, ex.ToString(), BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, ex.ToString(), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 errflag = false;
             }
         }

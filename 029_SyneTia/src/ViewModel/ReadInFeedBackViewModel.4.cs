@@ -15,7 +15,7 @@ using MahApps.Metro.Controls.Dialogs;
 
 
 
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 using SyneTiaBizLogic;
 
@@ -150,7 +150,7 @@ namespace SyneTia.ViewModel
 
             // Rows are deleted only when the user confirms; Cancel or closing leaves them in
             // place.
-            bool? result = BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "共有" + ds.Tables[0].Rows.Count + "条新的回执信息，是否读入？", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+            bool? result = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "共有" + ds.Tables[0].Rows.Count + "条新的回执信息，是否读入？", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
             if (result == true)
             {
                 _certificationCollectingQuery.DeleteRedundance(ds.Tables[0]);

@@ -1,7 +1,7 @@
 using DetailEntities;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;

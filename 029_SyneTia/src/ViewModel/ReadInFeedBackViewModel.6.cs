@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
 using SyneTia.View;
 using System;

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using System.Xml;
 using ElraDor.Helper.MahAppsMetroHelper;
@@ -17,8 +17,8 @@ using System.Data.SqlClient;
 using System.IO;
 using Microsoft.Win32;
 using System.Net.NetworkInformation;
-using BELMETRA_ControlLibrary;
-using BELMETRA_Common.IntPtrMethods;
+using ETRIMP_ControlLibrary;
+using ETRIMP_Common.IntPtrMethods;
 
 namespace SyneTia.ViewModel
 {

@@ -5,7 +5,7 @@ using System.Windows;
 
 using SyneTiaBizLogic;
 using SyneTia.CommonClass;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using WelveLio;
 using System.Data;
 using System.Data.OleDb;

@@ -1,5 +1,5 @@
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
 using System;

@@ -10,10 +10,10 @@ namespace SyneTia.ViewModel
     using CertificationEntities;
     using System.Text.RegularExpressions;
 
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using SyneTia.Model;
     using SyneTiaBizLogic;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using ElraDor.ViewModel;
     using ElraDor.WPFWindow;

@@ -10,9 +10,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Xml;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.IO;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace SyneTia.ViewModel
 {

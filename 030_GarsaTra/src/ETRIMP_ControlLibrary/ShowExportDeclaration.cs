@@ -19,14 +19,14 @@ namespace ETRIMP_ControlLibrary
         private string materialDescription;
         /// <summary>
         /// These amounts are decimal so money totals avoid binary rounding. Nothing here ties
-        /// TotalAmount to yb_price or the weight.
+        /// yb_amt to yb_price or the weight.
         /// </summary>
         private decimal unitPrice;
         private decimal totalAmount;
         private string biCode;
         private string zmName;
 
-        public string ShipmentReference
+        public string mddm
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -65,7 +65,7 @@ namespace ETRIMP_ControlLibrary
             }
         }
 
-        public string SoldWeight
+        public string sldw
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -78,7 +78,7 @@ namespace ETRIMP_ControlLibrary
             }
         }
 
-        public string MaterialDescription
+        public string spxh
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -108,7 +108,7 @@ namespace ETRIMP_ControlLibrary
             }
         }
 
-        public decimal TotalAmount
+        public decimal yb_amt
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get

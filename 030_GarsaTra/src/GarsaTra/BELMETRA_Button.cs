@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace GarsaTra
+namespace ETRIMP_ControlLibrary
 {
     public class BELMETRA_Button : Button
     {
@@ -104,10 +104,10 @@ namespace GarsaTra
         public BELMETRA_Button()
             : base()
         {
-            _normalImg = global::GarsaTra.Properties.Resources.LoadBitmap5624();
-            _highlightImg = global::GarsaTra.Properties.Resources.LoadBitmap5600();
-            _focusImg = global::GarsaTra.Properties.Resources.belmetra_red;
-            _DownImg = global::GarsaTra.Properties.Resources.LoadBitmap5522();
+            _normalImg = global::ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap5624();
+            _highlightImg = global::ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap5600();
+            _focusImg = global::ETRIMP_ControlLibrary.Properties.Resources.belmetra_red;
+            _DownImg = global::ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap5522();
             this.fontColor = Color.White;
             this.defaultFontColor = Color.White;
 

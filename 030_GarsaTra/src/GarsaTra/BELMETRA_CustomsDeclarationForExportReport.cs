@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Data;
 
-namespace GarsaTra
+namespace ETRIMP_ControlLibrary
 {
     public partial class BELMETRA_CustomsDeclarationForExportReport : UserControl
     {

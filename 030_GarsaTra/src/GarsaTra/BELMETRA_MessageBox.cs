@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 
-namespace GarsaTra
+namespace ETRIMP_ControlLibrary
 {
     public partial class BELMETRA_MessageBox : SkinMain
     {
@@ -70,16 +70,24 @@ namespace GarsaTra
 
         #region 共用方法      
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        public BELMETRA_MessageBox(string msgText, ETRIMP_MessageBoxCaption caption, ETRIMP_MessageBoxIcon msgBoxIcon, ETRIMP_MessageBoxButtons msgBoxButtons)
+        {
+            InitializeComponent();
+            MsgTxTInit(msgText, caption, msgBoxIcon, msgBoxButtons);
+        }
+        /// <summary>
         /// 初始化控件
         /// </summary>
         /// <param name="a">MessageBox显示词</param>       
         /// <param name="b">窗体标题</param>        
         /// <param name="e">指示MessageBox上显示的图标</param>
         /// <param name="g">渲染MessageBox上显示的Button</param>
-        private void MsgTxTInit(string a, BELMETRA_MessageBoxCaption b, BELMETRA_MessageBoxIcon e, BELMETRA_MessageBoxButtons g)
+        private void MsgTxTInit(string a, ETRIMP_MessageBoxCaption b, ETRIMP_MessageBoxIcon e, ETRIMP_MessageBoxButtons g)
         {
             // The enum member name itself becomes the title text, so renaming a
-            // BELMETRA_MessageBoxCaption member changes what the user sees.
+            // ETRIMP_MessageBoxCaption member changes what the user sees.
             this.lbCaption.Text = b.ToString();
             this.lbMsgText.Text = a;
             //设置按钮
@@ -96,7 +104,7 @@ namespace GarsaTra
         /// <param name="msgBoxIcon">要显示的图标</param>
         /// <param name="msgBoxButtons">要显示的按钮</param>
         /// <returns></returns>
-        public static DialogResult Show(System.Windows.Forms.Form owner = null, string msgText = "请输入提示信息", BELMETRA_MessageBoxCaption caption = BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon msgBoxIcon = BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons msgBoxButtons = BELMETRA_MessageBoxButtons.OK)
+        public static DialogResult Show(System.Windows.Forms.Form owner = null, string msgText = "请输入提示信息", ETRIMP_MessageBoxCaption caption = ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon msgBoxIcon = ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons msgBoxButtons = ETRIMP_MessageBoxButtons.OK)
         {
             // The constructor builds the whole dialog, including buttons and icon, before Show
             // sets its start position.
@@ -120,33 +128,33 @@ namespace GarsaTra
         /// 设置图片样式.
         /// </summary>
         /// <param name="a">指示MessageBox上显示的图标</param>
-        private void SetMsgBoxIcon(BELMETRA_MessageBoxIcon a)
+        private void SetMsgBoxIcon(ETRIMP_MessageBoxIcon a)
         {
             // The image comes from the resource loader on each call and is kept by the PictureBox
             // for the dialog's lifetime.
             Image image = null;
             //信息
-            BELMETRA_MessageBoxIcon messageBoxIcon = a;
+            ETRIMP_MessageBoxIcon messageBoxIcon = a;
             switch (messageBoxIcon)
             {
-                case BELMETRA_MessageBoxIcon.Warning:
-                    image = GarsaTra.Properties.Resources.LoadBitmap6916();
+                case ETRIMP_MessageBoxIcon.Warning:
+                    image = ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap6916();
                     break;
-                case BELMETRA_MessageBoxIcon.OK:
-                    image = GarsaTra.Properties.Resources.LoadBitmap6876();
+                case ETRIMP_MessageBoxIcon.OK:
+                    image = ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap6876();
                     break;
-                case BELMETRA_MessageBoxIcon.Question:
-                    image = GarsaTra.Properties.Resources.LoadBitmap6834();
+                case ETRIMP_MessageBoxIcon.Question:
+                    image = ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap6834();
                     break;
-                case BELMETRA_MessageBoxIcon.Error:
-                    image = GarsaTra.Properties.Resources.LoadBitmap6798();
+                case ETRIMP_MessageBoxIcon.Error:
+                    image = ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap6798();
                     break;
-                case BELMETRA_MessageBoxIcon.Information:
-                    image = GarsaTra.Properties.Resources.LoadBitmap6916();
+                case ETRIMP_MessageBoxIcon.Information:
+                    image = ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap6916();
                     break;
                 // Icon values not listed above get the same bitmap as OK.
                 default:
-                    image = GarsaTra.Properties.Resources.LoadBitmap6876();
+                    image = ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap6876();
                     break;
             }
             // Assigning null would clear the picture, but every branch above assigns a bitmap.
@@ -156,20 +164,20 @@ namespace GarsaTra
         /// 设置显示按钮
         /// </summary>
         /// <param name="a">渲染MessageBox上显示的Button</param>
-        private void SetMsgBoxButton(BELMETRA_MessageBoxButtons a)
+        private void SetMsgBoxButton(ETRIMP_MessageBoxButtons a)
         {
             switch (a)
             {
-                case BELMETRA_MessageBoxButtons.OK:
+                case ETRIMP_MessageBoxButtons.OK:
                     this.OkBtnInit();
                     break;
-                case BELMETRA_MessageBoxButtons.OKCancel:
+                case ETRIMP_MessageBoxButtons.OKCancel:
                     this.OkCancelBtnInit();
                     break;
-                case BELMETRA_MessageBoxButtons.YesNo:
+                case ETRIMP_MessageBoxButtons.YesNo:
                     this.YesNoBtnInit();
                     break;
-                case BELMETRA_MessageBoxButtons.RetryCancel:
+                case ETRIMP_MessageBoxButtons.RetryCancel:
                     this.RetryCancelBtnInit();
                     break;
                 // Values outside the four listed layouts fall back to a single OK button, so the
@@ -396,7 +404,7 @@ namespace GarsaTra
         private System.Windows.Forms.Label lbCaption;
         private System.Windows.Forms.Label lbMsgText;
         private System.Windows.Forms.PictureBox msbBoxImg;
-        private GarsaTra.BELMETRA_PictureBox closeMsgBox1;
+        private ETRIMP_ControlLibrary.BELMETRA_PictureBox closeMsgBox1;
 
         /// <summary>
         /// 设计器支持所需的方法 - 不要
@@ -409,7 +417,7 @@ namespace GarsaTra
             this.lbCaption = new System.Windows.Forms.Label();
             this.msbBoxImg = new System.Windows.Forms.PictureBox();
             this.lbMsgText = new System.Windows.Forms.Label();
-            this.closeMsgBox1 = new GarsaTra.BELMETRA_PictureBox(this.components);
+            this.closeMsgBox1 = new ETRIMP_ControlLibrary.BELMETRA_PictureBox(this.components);
             this.pnl.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.closeMsgBox1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.msbBoxImg)).BeginInit();
@@ -461,11 +469,11 @@ namespace GarsaTra
             // 
             // closeMsgBox1
             // 
-            this.closeMsgBox1.Image = global::GarsaTra.Properties.Resources.LoadBitmap5738();
+            this.closeMsgBox1.Image = global::ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap5738();
             this.closeMsgBox1.Location = new System.Drawing.Point(370, 0);
-            this.closeMsgBox1.MouseMoveImg = global::GarsaTra.Properties.Resources.LoadBitmap7228();
+            this.closeMsgBox1.MouseMoveImg = global::ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap7228();
             this.closeMsgBox1.Name = "closeMsgBox1";
-            this.closeMsgBox1.NormalImg = global::GarsaTra.Properties.Resources.LoadBitmap5738();
+            this.closeMsgBox1.NormalImg = global::ETRIMP_ControlLibrary.Properties.Resources.LoadBitmap5738();
             this.closeMsgBox1.Size = new System.Drawing.Size(30, 30);
             this.closeMsgBox1.TabIndex = 1;
             this.closeMsgBox1.TabStop = false;

@@ -4,12 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
 
-namespace GarsaTra
+namespace ETRIMP_ControlLibrary
 {
     /// <summary>
-    /// Summary description for BELMETRA_TextBox.
+    /// Summary description for ETRIMP_TextBox.
     /// </summary>
-    public partial class BELMETRA_TextBox : System.Windows.Forms.TextBox
+    public partial class ETRIMP_TextBox : System.Windows.Forms.TextBox
     {
 
         #region 声明
@@ -48,7 +48,7 @@ namespace GarsaTra
 
         #region 构造函数
 
-        public BELMETRA_TextBox()
+        public ETRIMP_TextBox()
         {
             #region 初始化
 
@@ -63,7 +63,7 @@ namespace GarsaTra
 
             #endregion
 
-            InitializeControl(this);
+            InitializeComponent();
             this.SupportsTransparentBackColors();
             this.Font = controlFont;
             this.BorderStyle = BorderStyle.FixedSingle;
@@ -502,7 +502,7 @@ namespace GarsaTra
                 // RightToLeft, so it lines up with where typed text would appear.
                 TextRenderer.DrawText(g, this.EmptyTextTip,
                    this.Font, this.ClientRectangle, this.EmptyTextTipColor,
-                   BELMETRA_TextBox.ConvertStringFormats(this.TextAlign, this.RightToLeft == RightToLeft.Yes));
+                   ETRIMP_TextBox.ConvertStringFormats(this.TextAlign, this.RightToLeft == RightToLeft.Yes));
             }
         }
 

@@ -7,9 +7,9 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Microsoft.Reporting.WinForms;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
-namespace GarsaTra
+namespace ETRIMP_ControlLibrary
 {
     public class Frm_PrintDialog : Form
     {
@@ -153,7 +153,7 @@ namespace GarsaTra
             }
             catch (Exception ee) {
 
-                BELMETRA_MessageBox.Show(null, ee.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, ee.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 
             }
         }
@@ -231,7 +231,7 @@ namespace GarsaTra
                 }
             }
             catch (Exception ex) {
-                BELMETRA_MessageBox.Show(null, ex.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, ex.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -501,10 +501,10 @@ namespace GarsaTra
 
             }
             catch (System.Runtime.InteropServices.COMException) {
-                BELMETRA_MessageBox.Show(null, "导出Excel文件出错,请检查本机是否已经安装Office及以上版本软件", BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, "导出Excel文件出错,请检查本机是否已经安装Office及以上版本软件", ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
             catch (Exception ee) {
-                BELMETRA_MessageBox.Show(null, ee.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, ee.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
             finally {
                 try {
@@ -580,11 +580,11 @@ namespace GarsaTra
                         fs.Write(bytes, 0, bytes.Length);
                     }
                     // This message says IMAGE for PDF exports as well.
-                    BELMETRA_MessageBox.Show(null, "保存IMAGE格式信息至" + outputpath, BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    BELMETRA_MessageBox.Show(null, "保存IMAGE格式信息至" + outputpath, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex) {
-                BELMETRA_MessageBox.Show(null, ex.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, ex.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
         #endregion
@@ -605,7 +605,7 @@ namespace GarsaTra
             }
             catch (Exception)
             {
-                BELMETRA_MessageBox.Show(null, "打印机设置错误检测:请确认是否已经安装打印机等设备，并通过电脑系统DOS命令: print 打印测试页显示打印机能否打印出测试页", BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, "打印机设置错误检测:请确认是否已经安装打印机等设备，并通过电脑系统DOS命令: print 打印测试页显示打印机能否打印出测试页", ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -650,7 +650,7 @@ namespace GarsaTra
             }
             catch (Exception ee)
             {
-                BELMETRA_MessageBox.Show(null, ee.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, ee.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
         #endregion
@@ -752,13 +752,13 @@ namespace GarsaTra
                 }
             }
             catch (System.Drawing.Printing.InvalidPrinterException) {
-                BELMETRA_MessageBox.Show(null, "打印机设置错误检测:请确认是否已经安装打印机等设备，并通过电脑系统DOS命令: print 打印测试页显示打印机能否打印出测试页", BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, "打印机设置错误检测:请确认是否已经安装打印机等设备，并通过电脑系统DOS命令: print 打印测试页显示打印机能否打印出测试页", ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
             catch (System.ComponentModel.Win32Exception) {
-                BELMETRA_MessageBox.Show(null, "打印机设置错误检测:请确认是否已经安装打印机等设备，并通过电脑系统DOS命令: print 打印测试页显示打印机能否打印出测试页", BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, "打印机设置错误检测:请确认是否已经安装打印机等设备，并通过电脑系统DOS命令: print 打印测试页显示打印机能否打印出测试页", ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
             catch (Exception EE) {
-                BELMETRA_MessageBox.Show(null, EE.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, EE.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -784,7 +784,7 @@ namespace GarsaTra
                 e.HasMorePages = m_currentPageIndex < ToPage;
             }
             catch (Exception ex) {
-                BELMETRA_MessageBox.Show(null, ex.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, ex.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -820,7 +820,7 @@ namespace GarsaTra
                 return stream;
             }
             catch (Exception ee) {
-                BELMETRA_MessageBox.Show(null, ee.ToString(), BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                BELMETRA_MessageBox.Show(null, ee.ToString(), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 // Returning null here hands the render a null stream after the error has been
                 // shown.
                 return null;

@@ -1,6 +1,6 @@
 using Microsoft.Reporting.WinForms;
 
-namespace GarsaTra
+namespace ETRIMP_ControlLibrary
 {
     /// <summary>
     /// Every member is an explicit interface implementation, so none of this text can be reached

@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using SkinnedForms;
 #endregion
-namespace GarsaTra
+namespace ETRIMP_ControlLibrary
 {
     public class SkinMain : Form
 	{

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using GarsaTra;
-using GarsaTra.Properties;
+using ETRIMP_ControlLibrary;
+using ETRIMP_ControlLibrary.Properties;
 using Localization;
 
 namespace SkinnedForms

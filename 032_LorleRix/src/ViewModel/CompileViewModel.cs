@@ -232,7 +232,7 @@ namespace LorleRix.ViewModel
                         // month can trigger this message.
                         if (string.IsNullOrEmpty(Compile.BiCode) || string.IsNullOrEmpty(hl.ToString()) || string.IsNullOrEmpty(Compile.Sbym))
                         {
-                            BELMETRA_MessageBoxWPF.Show(null, Message.ERROR_MSG_2026, BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information);
+                            ETRIMP_MessageBoxWPF.Show(null, Message.ERROR_MSG_2026, ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information);
                             return;
                         }
                         // A message left by a change command blocks saving silently, with no

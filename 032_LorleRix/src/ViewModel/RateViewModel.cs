@@ -10,8 +10,8 @@ using System.Runtime.InteropServices;
 using LorleRix.Model;
 using ElraDor.Helper;
 using PrisaTia;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using ElraDor.Model;
 using ElraDor.ViewModel;
@@ -185,7 +185,7 @@ namespace LorleRix.ViewModel
                 {
                     LtTextShow = Visibility.Collapsed;
                 }
-                CopyRight = BELMETRA_Common.GlobalSystemParam.CopyRight;
+                CopyRight = ETRIMP_Common.GlobalSystemParam.CopyRight;
             }
             catch (Exception ex)
             {
@@ -408,20 +408,20 @@ namespace LorleRix.ViewModel
                 int DaysTemp2 = _ExchangeRateLogic.DaysBetween(RangeModel.DateEnd.ToString("yyyy-MM-dd"), DateTime.Now.ToString("yyyy-MM-dd"));
                 if (DaysRange < 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "开始日期不能晚于结束日期！", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "开始日期不能晚于结束日期！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // The range is capped at 90 days by difference. For example, 1 Jan to 1 Apr of a
                 // non-leap year is 90 and is allowed, while one day more is rejected.
                 if (DaysRange > 90)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "查询区间不能超过90天！", BELMETRA_MessageBoxCaption.警告, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "查询区间不能超过90天！", ETRIMP_MessageBoxCaption.警告, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // Either end falling after today is treated as data not yet imported.
                 if (DaysTemp1 < 0 || DaysTemp2 < 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "还没有导入相应的数据，请导入并重试！", BELMETRA_MessageBoxCaption.警告, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "还没有导入相应的数据，请导入并重试！", ETRIMP_MessageBoxCaption.警告, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 Task.Factory.StartNew(() =>
@@ -515,7 +515,7 @@ namespace LorleRix.ViewModel
                 int DaysTemp2 = _ExchangeRateLogic.DaysBetween(ContractModel.DateSecond.ToString("yyyy-MM-dd"), DateTime.Now.ToString("yyyy-MM-dd"));
                 if (DaysTemp1 < 0 || DaysTemp2 < 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "还没有导入相应的数据，请导入并重试！", BELMETRA_MessageBoxCaption.警告, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "还没有导入相应的数据，请导入并重试！", ETRIMP_MessageBoxCaption.警告, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // Both contract-date tables are filled on one task, and the UI thread waits at
@@ -581,7 +581,7 @@ namespace LorleRix.ViewModel
                 int DaysTemp = _ExchangeRateLogic.DaysBetween(DayModel.DateInput.ToString("yyyy-MM-dd"), DateTime.Now.ToString("yyyy-MM-dd"));
                 if (DaysTemp < 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "还没有导入相应的数据，请导入并重试！", BELMETRA_MessageBoxCaption.警告, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "还没有导入相应的数据，请导入并重试！", ETRIMP_MessageBoxCaption.警告, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 Task.Factory.StartNew(() =>
@@ -628,7 +628,7 @@ namespace LorleRix.ViewModel
                 // runtime value is that string.
                 if (model.Rate.Equals("-"))
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)Application.Current.MainWindow, "没有选择币种!", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)Application.Current.MainWindow, "没有选择币种!", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 
@@ -730,7 +730,7 @@ namespace LorleRix.ViewModel
         {
             try
             {
-                var SelectResoutMes = BELMETRA_MessageBoxWPF.Show(null, "确定删除吗？", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+                var SelectResoutMes = ETRIMP_MessageBoxWPF.Show(null, "确定删除吗？", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                 if (SelectResoutMes == true)
                 {
                     // The row is deleted by hlcode_ID, and the list is reloaded only when at least

@@ -3,7 +3,7 @@ using System.Windows;
 
 using Entities;
 using Entities.PlatFormEntities;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using ETRIMP_Common;
 using ElraDor.Model;
 using EvmeBex;

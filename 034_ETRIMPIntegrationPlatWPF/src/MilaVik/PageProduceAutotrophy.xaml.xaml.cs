@@ -2,9 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
-using BELMETRA_ControlLibrary.BELMETRA_Dialog;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic.ReportBizLogic;
+using ETRIMP_ControlLibrary.BELMETRA_Dialog;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic.ReportBizLogic;
 
 using MilaVik.Utils;
 using ElraDor.WPFWindow;

@@ -51,7 +51,7 @@ namespace MilaVik
             // Passing a null owner means the prompt is not tied to this window. Only an explicit
             // OK (true) closes; Cancel or dismissal returns false or null and keeps the window
             // open.
-            bool? result = BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+            bool? result = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
             if (result == true)
             {
                 this.Close();

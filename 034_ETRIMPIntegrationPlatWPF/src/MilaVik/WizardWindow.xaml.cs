@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using MilaVik.BizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace MilaVik
 {

@@ -4,16 +4,16 @@ namespace RDHmbVH6IIATiMqtSS
     using System.Data;
     using System.Runtime.CompilerServices;
     using Microsoft.Reporting.WinForms;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using DradaZo;
     using IxveTroWPF.Model;
-    using BELMETRA_ControlLibrary;
+    using ETRIMP_ControlLibrary;
     using IxveTroWPF.ViewModel;
     using System.IO;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using Entities.PlatFormEntities.SystemInfoEntities;
+    using static Entities.PlatFormEntities.SystemInfoEntities;
     using System.Threading;
     using System.Threading.Tasks;
 

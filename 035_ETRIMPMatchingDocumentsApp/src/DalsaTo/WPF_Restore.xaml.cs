@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Entities;
 using DetailEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using BizLogic;
 
 namespace DalsaTo

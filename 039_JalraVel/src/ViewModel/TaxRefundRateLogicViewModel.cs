@@ -9,9 +9,9 @@ using System.Windows.Input;
 using ElraDor.Helper;
 using Microsoft.Win32;
 using System.Collections.ObjectModel;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Data;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using ElraDor.WPFControl;
 using System.Windows.Controls;
@@ -53,7 +53,7 @@ namespace JalraVel.ViewModel
                 {
                     LtTextShow = System.Windows.Visibility.Collapsed;
                 }
-                this.CopyRight = BELMETRA_Common.GlobalSystemParam.CopyRight;
+                this.CopyRight = ETRIMP_Common.GlobalSystemParam.CopyRight;
                 WindowSwitcher.Add(ControlPanuleKey.WindowOne, new HomeWindowSwitcher.WindowSwitcherObj(SetControlBackGround));
             }
             catch (Exception ex)
@@ -819,7 +819,7 @@ namespace JalraVel.ViewModel
                     // The update button is shown only when the current version is strictly older
                     // by CompareStr. Equal or newer versions hide it, including a local table
                     // newer than the published one.
-                    if (BELMETRA_Common.CommonFunctions.CompareStr(GlobalSystemParam.CurrCmCodeVesion, GlobalSystemParam.NewCmCodeVesion) < 0)
+                    if (ETRIMP_Common.CommonFunctions.CompareStr(GlobalSystemParam.CurrCmCodeVesion, GlobalSystemParam.NewCmCodeVesion) < 0)
                     {
                         this.AutoUpdateVisibility = System.Windows.Visibility.Visible;
                     }

@@ -1,5 +1,5 @@
 using System;
-namespace PlatFormEntities.SC
+namespace Entities.PlatFormEntities.SC
 {
     /// <summary>
     /// 出口明细信息
@@ -19,11 +19,13 @@ namespace PlatFormEntities.SC
         [Entities.Property("Key")]        
         public string cksh_ID  //CKSH_ID
         {
+            get { return _cksh_ID; }
             set { _cksh_ID =  value;}
         }
         private string _sb_ym; //上报年月
         public string sb_ym  //上报年月
         {
+            get { return _sb_ym; }
             set { _sb_ym =  value;}
         }
         private string _sb_no; //上报编号
@@ -46,17 +48,20 @@ namespace PlatFormEntities.SC
         private System.DateTime _jxs_date; //JXS_DATE
         public System.DateTime jxs_date  //JXS_DATE
         {
+            get { return _jxs_date; }
             set { _jxs_date =  value;}
         }
         private string _bicode_ID; //BICODE_ID
         public string bicode_ID  //BICODE_ID
         {
+            get { return _bicode_ID; }
             set { _bicode_ID =  value;}
         }
         private string _bicode; //BICODE
         private string _biname; //BINAME
         public string biname  //BINAME
         {
+            get { return _biname; }
             set { _biname =  value;}
         }
         /// <summary>
@@ -66,6 +71,7 @@ namespace PlatFormEntities.SC
         private decimal _yb_amt; //YB_AMT
         public decimal yb_amt  //YB_AMT
         {
+            get { return _yb_amt; }
             set { _yb_amt =  value;}
         }
         /// <summary>
@@ -75,6 +81,7 @@ namespace PlatFormEntities.SC
         private decimal _yb_hl; //YB_HL
         public decimal yb_hl  //YB_HL
         {
+            get { return _yb_hl; }
             set { _yb_hl =  value;}
         }
         private decimal _rmb_amt; //RMB_AMT
@@ -120,6 +127,7 @@ namespace PlatFormEntities.SC
         private string _sh_bicode; //SH_BICODE
         public string sh_bicode  //SH_BICODE
         {
+            get { return _sh_bicode; }
             set { _sh_bicode =  value;}
         }
         private string _sh_biname; //SH_BINAME
@@ -136,11 +144,13 @@ namespace PlatFormEntities.SC
         private decimal _sh_yb_hl; //SH_YB_HL
         public decimal sh_yb_hl  //SH_YB_HL
         {
+            get { return _sh_yb_hl; }
             set { _sh_yb_hl =  value;}
         }
         private decimal _sh_rmb_amt; //SH_RMB_AMT
         public decimal sh_rmb_amt  //SH_RMB_AMT
         {
+            get { return _sh_rmb_amt; }
             set { _sh_rmb_amt =  value;}
         }
         private string _fh_user; //FH_USER
@@ -159,6 +169,7 @@ namespace PlatFormEntities.SC
         private string _note; //NOTEVARCHAR
         public string note  //NOTEVARCHAR
         {
+            get { return _note; }
             set { _note =  value;}
         }
         /// <summary>
@@ -191,6 +202,7 @@ namespace PlatFormEntities.SC
         private string _flag; //FLAG
         public string flag  //FLAG
         {
+            get { return _flag; }
             set { _flag =  value;}
         }
         private string _UpdateTime; //UPDATETIME

@@ -1,6 +1,6 @@
 using System;
 
-namespace PlatFormEntities.WM
+namespace Entities.PlatFormEntities.WM
 {
     /// <summary>
     /// Record for one declaration line of export proceeds that went uncollected; the base class and
@@ -61,27 +61,31 @@ namespace PlatFormEntities.WM
             get { return _bnsh_ID; }
         }
         /// <summary>
-        /// Many properties here are write-only or read-only; a value set through one of them cannot
-        /// be read back through the same property.
+        /// Some properties here are read-only.
         /// </summary>
         public string sb_ym
         {
+            get { return _sb_ym; }
             set { _sb_ym = value; }
         }
         public string sb_pc
         {
+            get { return _sb_pc; }
             set { _sb_pc = value; }
         }
         public string sb_no
         {
+            get { return _sb_no; }
             set { _sb_no = value; }
         }
         public string inv_no
         {
+            get { return _inv_no; }
             set { _inv_no = value; }
         }
         public string bgd_no
         {
+            get { return _bgd_no; }
             set { _bgd_no = value; }
         }
         public DateTime jxs_date
@@ -96,14 +100,17 @@ namespace PlatFormEntities.WM
         }
         public string bicode
         {
+            get { return _bicode; }
             set { _bicode = value; }
         }
         public string biname
         {
+            get { return _biname; }
             set { _biname = value; }
         }
         public decimal yb_amt
         {
+            get { return _yb_amt; }
             set { _yb_amt = value; }
         }
         public string sh_bicode_ID
@@ -117,6 +124,7 @@ namespace PlatFormEntities.WM
         }
         public string sh_biname
         {
+            get { return _sh_biname; }
             set { _sh_biname = value; }
         }
         public decimal ysh_yb_amt
@@ -125,6 +133,7 @@ namespace PlatFormEntities.WM
         }
         public decimal wsh_yb_amt
         {
+            get { return _wsh_yb_amt; }
             set { _wsh_yb_amt = value; }
         }
         public string bnsh_yycd
@@ -155,6 +164,7 @@ namespace PlatFormEntities.WM
         }
         public string sh_flag
         {
+            get { return _sh_flag; }
             set { _sh_flag = value; }
         }
         public string bsy
@@ -164,6 +174,7 @@ namespace PlatFormEntities.WM
         }
         public string rsv_str
         {
+            get { return _rsv_str; }
             set { _rsv_str = value; }
         }
         public string flag

@@ -1,7 +1,7 @@
 using System;
 using Entities;
 
-namespace PlatFormEntities.WM
+namespace Entities.PlatFormEntities.WM
 {
     ///<summary>
     ///V_SELL_INFO_1

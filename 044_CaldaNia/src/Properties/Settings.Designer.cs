@@ -15,7 +15,7 @@ namespace CaldaNia.Properties
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://203.0.113.25:8003/cktsfw/ycsbQyWss/YscbCktsQyFwService")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8003/cktsfw/ycsbQyWss/YscbCktsQyFwService")]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
         public string CaldaNia_WebReference_YcsbWebServiceService {
             get {

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using CertificationEntities.IEC;
 using Entities;
 using Entities.Annotations;
 

@@ -97,4 +97,7 @@ namespace Entities.Annotations
 
       [NotNull] public string Name { get; private set; }
     }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute { }
 }

@@ -1,4 +1,5 @@
 using Entities.InvoiceEntities;
+using Entities.YCSBEntities;
 using System.Collections.Generic;
 
 namespace Entities.EVBEVELEntities

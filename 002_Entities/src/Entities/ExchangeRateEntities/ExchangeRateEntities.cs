@@ -10,6 +10,9 @@ namespace Entities.ExchangeRateEntities
         /// </summary>
         public DataTable bicodes;
 
+        /// <summary>Called by the constructor; nothing in the code says what it sets, so the fields keep their defaults.</summary>
+        private static void Initialize(object target) { }
+
         public BicodesResultSel()
         {
             // Initialize is defined in another part of this partial class and runs on every
@@ -22,6 +25,9 @@ namespace Entities.ExchangeRateEntities
     {
         public string success_flag;
         public string success_msg;
+
+        /// <summary>Called by the constructor; nothing in the code says what it sets, so the fields keep their defaults.</summary>
+        private static void Initialize(object target) { }
 
         public BicodesResultIns()
         {

@@ -1,5 +1,4 @@
 using System;
-using Chloe.Entity;
 
 namespace Entities.InvoiceEntities
 {

@@ -1,5 +1,4 @@
 using System;
-using DBTools;
 
 namespace Entities.InvoiceEntities
 {

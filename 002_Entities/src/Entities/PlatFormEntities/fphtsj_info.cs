@@ -1,7 +1,5 @@
 using System;
 
-using Chloe.Entity;
-using Chloe.Utility;
 namespace Entities.PlatFormEntities
 {
     public class fphtsj_info : ParentClass

@@ -21,7 +21,7 @@ namespace Entities.RiskControlEntities
         /// <summary>
         /// 购销合同产品清单ID
         /// </summary>
-        [Entities.Service.DataAccess.Attribute.Property("Key")]
+        [Property("Key")]
         public string ContractProductId
         {
             get { return this._gxht_cpqd_id; }

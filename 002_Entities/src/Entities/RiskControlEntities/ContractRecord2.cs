@@ -1,5 +1,4 @@
 using System;
-using BelvoLor;
 
 namespace Entities.RiskControlEntities
 {

@@ -1,6 +1,5 @@
 using System;
 using Entities;
-using DataFactory.NHibernate.Attribder;
 
 namespace Entities.RiskControlEntities
 {

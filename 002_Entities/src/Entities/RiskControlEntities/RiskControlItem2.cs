@@ -1,4 +1,3 @@
-using Flobbo;
 using System;
 
 namespace Entities.RiskControlEntities

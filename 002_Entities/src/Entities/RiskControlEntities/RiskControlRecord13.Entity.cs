@@ -1,6 +1,5 @@
 namespace Entities.RiskControlEntities
 {
-    using RenveTix.Common;
     using System;
     
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Wolfy.ORM;
 
 namespace Entities.RiskControlEntities
 {

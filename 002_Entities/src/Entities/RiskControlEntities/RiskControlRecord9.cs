@@ -1,10 +1,4 @@
 using System;
-using Core;
-using Core.Data;
-using Core.EntityObject;
-using Core.EntityObject.Library;
-using Core.Library;
-using Core.Library.SQLServerEOA;
 using System.ComponentModel;
 
 namespace Entities.RiskControlEntities

@@ -1,5 +1,4 @@
 using Entities;
-using DataFactory.NHibernate.Attribder;
 
 namespace Entities.RiskControlEntities
 {

@@ -1,5 +1,4 @@
 using System;
-using Entities.BDExtend;
 
 namespace Entities.RiskControlEntities
 {
@@ -23,7 +22,7 @@ namespace Entities.RiskControlEntities
         /// Record key for the data access layer. Its setter raises no notification, so views bound
         /// to it will not refresh when it is reassigned.
         /// </summary>
-        [Entities.Service.DataAccess.Attribute.Property("Key")]
+        [Property("Key")]
         public string NsbId
         {
             get { return this._nsb_id; }

@@ -1,4 +1,3 @@
-using BelvoLor;
 
 namespace Entities.SC
 {

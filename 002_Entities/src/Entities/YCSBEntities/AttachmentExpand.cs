@@ -1,6 +1,3 @@
-using System.DataSvr.Interface;
-using System.DataSvr.Root;
-using System.DataSvr.Util;
 
 namespace Entities.YCSBEntities
 {

@@ -1,5 +1,3 @@
-using System.DataSvr.Root;
-using System.DataSvr.Util;
 
 namespace Entities.YCSBEntities
 {

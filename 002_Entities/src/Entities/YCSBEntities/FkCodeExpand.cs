@@ -6,7 +6,7 @@ namespace Entities.YCSBEntities
     /// Query carrier for a code and a declaration period; plain fields with no change notification,
     /// so bound views are not told when these are set.
     /// </summary>
-    public class FkCodeExpand : Entities.Expand
+    public class FkCodeExpand : Expand
     {
       
         

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BelvoLor;
 
 namespace Entities.YCSBEntities
 {

@@ -28,10 +28,16 @@ namespace Entities.YCSBEntities
             get { return this._FLAG; }
             set { this._FLAG = value;}
         }
-        public string TaxpayerId
+        public string NSRSBH
         {
             get { return this._TaxpayerId; }
             set { this._TaxpayerId = value;}
+        }
+        private string _ghs_id;
+        public string ghs_id
+        {
+            get { return this._ghs_id; }
+            set { this._ghs_id = value;}
         }
      }
 }

@@ -5,7 +5,7 @@ namespace Entities.YCSBEntities
     /// <summary>
     /// Query carrier for period, account and paging; setters never raise change notifications.
     /// </summary>
-    public class TSJDQueryExpand : Entities.Expand
+    public class TSJDQueryExpand : Expand
     {
       
         

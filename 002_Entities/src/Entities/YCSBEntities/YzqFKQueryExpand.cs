@@ -1,6 +1,4 @@
 using Entities.WM.WZFEntities;
-using Mivevia.BRFramework.Framework.BObjects;
-using Mivevia.BRFramework.Framework.Entities;
 using System;
 
 namespace Entities.YCSBEntities

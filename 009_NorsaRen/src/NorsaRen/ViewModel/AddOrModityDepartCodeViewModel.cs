@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using NorsaRen.Model;
@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace NorsaRen.ViewModel
 {

@@ -13,9 +13,9 @@ namespace DetailCollecting.ViewModel
 
     using DetailCollecting.Util;
 
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
 
-    using BELMETRA_Common;
+    using ETRIMP_Common;
 
     using ElraDor.Helper;
 
@@ -198,8 +198,8 @@ namespace DetailCollecting.ViewModel
                                     new
                                         {
                                             ht_no = m.Key,
-                                            usd_total = BELMETRA_Common.CommonFunctions.ToDecimal(m.First().Value["usd_total"].ToString()),
-                                            usd_amt = m.Sum(n => BELMETRA_Common.CommonFunctions.ToDecimal(n.Value["usd_amt"].ToString()))
+                                            usd_total = ETRIMP_Common.CommonFunctions.ToDecimal(m.First().Value["usd_total"].ToString()),
+                                            usd_amt = m.Sum(n => ETRIMP_Common.CommonFunctions.ToDecimal(n.Value["usd_amt"].ToString()))
                                         });
                         foreach (var ht in resultAmt)
                         {
@@ -212,7 +212,7 @@ namespace DetailCollecting.ViewModel
                             {
                                 // If no recorded sum exists for the contract, bicodeHl stays 0 and
                                 // only the imported amounts are compared with the total.
-                                bicodeHl = BELMETRA_Common.CommonFunctions.ToDecimal(reAmt.First()["Re_usd_amt"].ToString());
+                                bicodeHl = ETRIMP_Common.CommonFunctions.ToDecimal(reAmt.First()["Re_usd_amt"].ToString());
                             }
 
                             // The already recorded amount is added to the amounts in the file. For

@@ -1,6 +1,6 @@
 using DetailEntities;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Dialog;
 using ElraDor.Helper;
 using ETRIMP_DetailCollectingApp.AppBizLogic.Interface;

@@ -21,7 +21,7 @@ using DetailEntities.WMIMP;
 using Entities;
 using DetailEntities.WF;
 using ETRIMP_Common.StaticClass;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using DetailEntities.Temp;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

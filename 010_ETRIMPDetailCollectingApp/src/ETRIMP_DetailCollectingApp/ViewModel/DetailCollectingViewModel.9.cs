@@ -1,5 +1,5 @@
 using System;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;

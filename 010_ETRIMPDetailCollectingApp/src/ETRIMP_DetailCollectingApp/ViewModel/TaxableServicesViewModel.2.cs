@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ETRIMP_ControlLibrary;
 using Entities;

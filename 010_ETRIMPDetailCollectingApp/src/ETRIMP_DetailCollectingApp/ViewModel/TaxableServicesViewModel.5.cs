@@ -12,7 +12,7 @@ using DetailEntities;
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.ResourceDic.Windows;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

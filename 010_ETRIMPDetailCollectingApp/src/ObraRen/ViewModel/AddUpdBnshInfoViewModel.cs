@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.WPFWindow;

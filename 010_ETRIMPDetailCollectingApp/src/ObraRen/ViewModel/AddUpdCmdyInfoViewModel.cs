@@ -2,7 +2,7 @@ using ObraRen.Utility;
 using TorvoNix;
 using ObraRen.Model;
 using System.Data;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using ElraDor.WPFWindow;
 using DetailEntities.WM;

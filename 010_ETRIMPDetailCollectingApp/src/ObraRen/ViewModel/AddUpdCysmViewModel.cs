@@ -8,7 +8,7 @@ using System.Reflection;
 using ObraRen.Model;
 using TorvoNix;
 using DetailEntities.SC;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows.Controls;
 using System.Data;
 using System.Windows;

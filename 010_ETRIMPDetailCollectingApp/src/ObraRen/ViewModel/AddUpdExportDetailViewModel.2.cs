@@ -2,7 +2,7 @@ using DetailEntities;
 using DetailEntities.WM;
 using ObraRen.Model;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using TorvoNix;
 using System;

@@ -4,7 +4,7 @@ using TorvoNix;
 using Entities;
 using ObraRen.Common;
 using ElraDor.WPFWindow;
-using BELMETRA_BusinessLogic.RuleModel;
+using ETRIMP_BusinessLogic.RuleModel;
 using System;
 using System.Data;
 using System.Linq;

@@ -14,8 +14,8 @@ using ElraDor.Helper;
 using DetailEntities;
 using Entities;
 using System.Windows;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
 using ObraRen.View;
 
@@ -462,7 +462,7 @@ namespace ObraRen.ViewModel
             catch (Exception ex)
             {
 
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "执行 添加清单单证信息-提交数据到本地数据库 内部错误");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "执行 添加清单单证信息-提交数据到本地数据库 内部错误");
             }
         }
 
@@ -594,7 +594,7 @@ namespace ObraRen.ViewModel
             catch (Exception ex)
             {
 
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "执行监听文本框值改变时，内部执行异常");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "执行监听文本框值改变时，内部执行异常");
             }
 
         }

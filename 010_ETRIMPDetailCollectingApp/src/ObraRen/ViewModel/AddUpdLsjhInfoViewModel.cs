@@ -9,7 +9,7 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ObraRen.Model;
 using TorvoNix;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities;
 
 namespace ObraRen.ViewModel
@@ -440,7 +440,7 @@ namespace ObraRen.ViewModel
             }
             if (count == 0)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "系统中已存在次落实减免税信息，请检查减免流水编号！", ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Information, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Information, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "系统中已存在次落实减免税信息，请检查减免流水编号！", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
             }
         }
 

@@ -4,16 +4,16 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using DetailEntities.WM;
-using BELMETRA_ControlLibrary;
-using BELMETRA_Common;
+using ETRIMP_ControlLibrary;
+using ETRIMP_Common;
 using TorvoNix;
 using ObraRen.BindingModel;
 using ObraRen.ControlExtension;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ObraRen.Model;
 using System.Runtime.CompilerServices;
 using ElraDor.WPFWindow;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities;
 
 namespace ObraRen.ViewModel

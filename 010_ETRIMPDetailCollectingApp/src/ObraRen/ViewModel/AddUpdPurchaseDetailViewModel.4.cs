@@ -1,6 +1,6 @@
 using DetailEntities.WM;
 using TorvoNix;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ObraRen.Model;
 using ElraDor.WPFWindow;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DetailEntities.WM;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Commands;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;

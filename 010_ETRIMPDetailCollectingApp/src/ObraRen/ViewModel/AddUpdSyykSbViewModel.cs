@@ -9,7 +9,7 @@ using System.Windows.Input;
 using ElraDor.WPFWindow;
 using ElraDor.ResourceDic.Combobox;
 using System.Collections.ObjectModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ObraRen.Model;
 using TorvoNix;
@@ -246,9 +246,9 @@ namespace ObraRen.ViewModel
                 conditions.Add("bicode", DataEntity.bicode);
                 DataTable rateTable = dataContext.SelectFromTableName("Z_CURRENCY_RATE", conditions);
                 if (rateTable.Rows.Count > 0)
-                    DataEntity.yb_hl = BELMETRA_Common.CommonFunctions.ToDecimal(rateTable.Rows[0]["hl"].ToString());
+                    DataEntity.yb_hl = ETRIMP_Common.CommonFunctions.ToDecimal(rateTable.Rows[0]["hl"].ToString());
                 else
-                    DataEntity.yb_hl = BELMETRA_Common.CommonFunctions.ToDecimal(rows.First()["default_hl"].ToString());
+                    DataEntity.yb_hl = ETRIMP_Common.CommonFunctions.ToDecimal(rows.First()["default_hl"].ToString());
             }
             // The USD rate is looked up by sb_ym, not sk_date, and only when it is still zero.
             if (DataEntity.usd_hl == 0)

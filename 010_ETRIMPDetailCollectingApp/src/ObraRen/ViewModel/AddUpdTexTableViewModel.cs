@@ -14,7 +14,7 @@ using ObraRen.Model;
 using System.Data;
 using TorvoNix.source;
 using System.Globalization;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace ObraRen.ViewModel
 {

@@ -227,7 +227,7 @@ namespace ObraRen.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "提交数据时出错!");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "提交数据时出错!");
             }
         }
 
@@ -273,7 +273,7 @@ namespace ObraRen.ViewModel
                         }
                         catch (Exception ex)
                         {
-                            BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "处理输入数据时出错!");
+                            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "处理输入数据时出错!");
                         }
                     });
             }

@@ -1,7 +1,7 @@
 using DetailEntities.SC;
 using TorvoNix;
 using ObraRen.Util;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ObraRen.Model;
 using TorvoNix;

@@ -12,7 +12,7 @@ using TorvoNix;
 using System.Windows;
 using ObraRen;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data.OleDb;
 using ElraDor.WPFControl;
 using ElraDor.Helper;
@@ -254,7 +254,7 @@ namespace ObraRen.ViewModel
             // used instead.
             if (d2noLWxQeF.Count > 0)
             {
-                str = BELMETRA_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(d2noLWxQeF, this.DeclarationColumns, new string[] { "CUSTOMS_CODE" }, null);
+                str = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(d2noLWxQeF, this.DeclarationColumns, new string[] { "CUSTOMS_CODE" }, null);
                 // In declaration mode for the feedback types the builder can still be empty here,
                 // so the filter is added without a leading "and".
                 if (strBuilder.Length > 0)

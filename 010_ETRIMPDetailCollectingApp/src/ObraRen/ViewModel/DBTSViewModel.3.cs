@@ -8,7 +8,7 @@ using System.Windows;
 
 using DetailEntities;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 
@@ -323,7 +323,7 @@ namespace ObraRen.ViewModel
             SelectedCustomsCollection();
             if (R8coxsE9LB == null || R8coxsE9LB.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请至少选择一条申报数据！", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请至少选择一条申报数据！", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             // Only the first selected record is checked before the confirmation is shown.
@@ -332,7 +332,7 @@ namespace ObraRen.ViewModel
                 return;
             }
             string message = string.Format("您已选择" + R8coxsE9LB.Count.ToString() + "条数据，{0}", DetailCollectingViewModel.instance.EntityName);
-            bool? result = BELMETRA_MessageBoxWPF.Show(null, message, BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.YesNo);
+            bool? result = ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.YesNo);
             if (result == true)
             {
                 WaitImg = true;

@@ -7,7 +7,7 @@ using System.Windows;
 
 using TorvoNix;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 
 using ElraDor.WPFWindow;
@@ -136,13 +136,13 @@ namespace ObraRen.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ShowPromptMessage()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ShowResultMessage()
         {
-            BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
         }
 
         /// <summary>

@@ -1,8 +1,8 @@
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities;
 using System;
 using System.Collections.Generic;
@@ -251,14 +251,14 @@ namespace ObraRen.ViewModel
                         || string.IsNullOrEmpty(ImportanceCommanCollectionItem.ClassName)
                         || DeclarationsCollection.Count == 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, ConstantCommon.BackUpNotEffective, BELMETRA_MessageBoxCaption.RENLEVIKPlatForm, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, ConstantCommon.BackUpNotEffective, ETRIMP_MessageBoxCaption.RENLEVIKPlatForm, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
                     // A nonzero backup count for the class stops the rollback with a notice
                     // instead.
                     if (BxXF1raFo2.GetCurrentBackUpCount(ImportanceCommanCollectionItem.ClassName, ImportanceCommanCollectionItem.ClassCode) > 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, ConstantCommon.BackUpCheck, BELMETRA_MessageBoxCaption.RENLEVIKPlatForm, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, ConstantCommon.BackUpCheck, ETRIMP_MessageBoxCaption.RENLEVIKPlatForm, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
                     // Clearing runs on a worker thread so the wait indicator can show while

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using System.Text;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
@@ -106,7 +106,7 @@ namespace ObraRen.ViewModel
         /// <summary>
         /// 判断窗口是预审还是归档
         /// </summary>
-        public bool CurrentType = (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.YSSB ? true : false);
+        public bool CurrentType = (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.YSSB ? true : false);
 
         /// <summary>
         /// 表格填充数据集合
@@ -220,7 +220,7 @@ namespace ObraRen.ViewModel
             IsAllSelected = false;
             SelectDeductIndex = 1;
             DeductPageIsEnable = true;
-            CurrentType = (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.YSSB ? true : false);
+            CurrentType = (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.YSSB ? true : false);
             ColumnsDeductData = new ObservableCollection<hwcksb_info>();
             ProgressBarVisibility = Visibility.Collapsed;
             SelectedDC = new Dictionary<string, hwcksb_info>();
@@ -602,7 +602,7 @@ namespace ObraRen.ViewModel
                 SelectedCollection();
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请勾选想要提取的信息!");
+                    ETRIMP_MessageBoxWPF.Show(null, "请勾选想要提取的信息!");
                     return;
                 }
                 // An empty change code never passes through the setter check, so it is caught here

@@ -1,7 +1,7 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using Entities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -162,7 +162,7 @@ namespace ObraRen.ViewModel
                 {
                     // These platform statements are appended after the per-row balance updates, so
                     // they run later in the same batch.
-                    List<string> selectColumnNames = new BELMETRA_BusinessLogic.PlatformProcessing().GetDzfpUpdateAddForJH(true, false, dtableName, "t_Invoice", selectIds, true, "", "");
+                    List<string> selectColumnNames = new ETRIMP_BusinessLogic.PlatformProcessing().GetDzfpUpdateAddForJH(true, false, dtableName, "t_Invoice", selectIds, true, "", "");
                     if (selectColumnNames != null && selectColumnNames.Count > 0)
                     {
                         dataLines.AddRange(selectColumnNames);
@@ -266,7 +266,7 @@ namespace ObraRen.ViewModel
                 if (GlobalSystemParam.IsHaveDZPDFunction)
                 {
                     // In card mode no table names are passed, only the selected IDs.
-                    List<string> dwInvoiceSelectColumnNames = new BELMETRA_BusinessLogic.PlatformProcessing().GetDzfpUpdateAddForJH(false, false, "", "", selectIds, true, "", "");
+                    List<string> dwInvoiceSelectColumnNames = new ETRIMP_BusinessLogic.PlatformProcessing().GetDzfpUpdateAddForJH(false, false, "", "", selectIds, true, "", "");
                     if (dwInvoiceSelectColumnNames != null && dwInvoiceSelectColumnNames.Count > 0)
                     {
                         dataLines.AddRange(dwInvoiceSelectColumnNames);

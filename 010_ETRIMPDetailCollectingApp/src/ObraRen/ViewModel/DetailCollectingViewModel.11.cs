@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ControlLibrary.Helper;
 using System;
@@ -9,11 +9,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using ObraRen.View.Window;
-using BELMETRA_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using System.Collections.ObjectModel;
 using Entities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common.Helper;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common.Helper;
 using System.Data;
 using EvmeBex;
 using ElraDor.WPFControl;
@@ -134,7 +134,7 @@ namespace ObraRen.ViewModel
                 List<ColumnTemp> viewExportDta = new List<ColumnTemp>();
                 if (SelectedDCLeftShow.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "没有选择需要导出的数据！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.YesNo);
+                    ETRIMP_MessageBoxWPF.Show(null, "没有选择需要导出的数据！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.YesNo);
                     return;
                 }
                 else
@@ -147,13 +147,13 @@ namespace ObraRen.ViewModel
                 // stops here.
                 if (businessTypes.Distinct().Count() > 1)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择相同业务类型的集文件合并导出！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.YesNo);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择相同业务类型的集文件合并导出！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.YesNo);
                     return;
                 }
 
                 if (!oiTxhwKkBF && IsExportDataInvalid(viewExportDta))
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择数据集合！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.YesNo);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择数据集合！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.YesNo);
                     return;
                 }
                 DataMerging dataMerging = new DataMerging();
@@ -174,7 +174,7 @@ namespace ObraRen.ViewModel
             }
             else
             {
-                BELMETRA_MessageBoxWPF.Show(null, "没有选择需要导出的数据！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.YesNo);
+                ETRIMP_MessageBoxWPF.Show(null, "没有选择需要导出的数据！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.YesNo);
             }
         }
 

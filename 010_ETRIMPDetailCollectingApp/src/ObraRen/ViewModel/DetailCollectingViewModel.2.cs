@@ -6,12 +6,12 @@ using DetailEntities;
 using DetailEntities.WM;
 using ElraDor.WPFControl;
 using System.Windows;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Data;
 using System.Data.SqlClient;
-using BELMETRA_BusinessLogic.Service;
+using ETRIMP_BusinessLogic.Service;
 using System.Windows.Threading;
-using BELMETRA_BusinessLogic.View;
+using ETRIMP_BusinessLogic.View;
 using System.Windows.Controls;
 
 namespace ObraRen.ViewModel
@@ -117,7 +117,7 @@ namespace ObraRen.ViewModel
             // The SC and WM record classes are different types with the same date field names, so
             // the cast has to match the declare system in use or every item throws
             // InvalidCastException.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.SC)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.SC)
             {
                 if (Name == DetailEntities.Constants.Entity_Return)
                 {

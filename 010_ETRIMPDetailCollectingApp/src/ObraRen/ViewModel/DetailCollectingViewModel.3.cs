@@ -3,13 +3,13 @@ using System.Linq;
 using ElraDor.Helper;
 using System.Windows;
 using System.Data;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using TorvoNix;
 using System.Collections.ObjectModel;
 using DetailEntities;
-using BELMETRA_Common.Helper;
+using ETRIMP_Common.Helper;
 using DetailEntities.SC;
 
 namespace ObraRen.ViewModel

@@ -13,13 +13,13 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DetailCollectingApp.Common;
 using EvmeBex.DBHelper;
 using EvmeBex.GeneralClass;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace ObraRen.ViewModel
 {
@@ -325,7 +325,7 @@ namespace ObraRen.ViewModel
                 LogHelper.WriteError(ex, appName + "单案测算程序启动失败!");
                 // Any launch failure is logged together with the application name and reported to
                 // the user; the exception is not rethrown.
-                BELMETRA_MessageBoxWPF.Show(null, Properties.Resources.錯誤_單案測算程序啟動失敗, BELMETRA_MessageBoxCaption.错误, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.YesNo);
+                ETRIMP_MessageBoxWPF.Show(null, Properties.Resources.錯誤_單案測算程序啟動失敗, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.YesNo);
             }
         }
 

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using Entities;
@@ -31,7 +31,7 @@ namespace ObraRen.ViewModel
                 if (Du5YJKCoHw.GetCountBySqlStr("DataBizLogicDataHelper1.发货人备案表", string.Format("十位代码='{0}'", codeValue)) > 0)
                 {
                     // 提示用户该代码已备案
-                    BELMETRA_MessageBoxWPF.Show(null, "该十位代码已备案", BELMETRA_MessageBoxCaption.系统操作提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "该十位代码已备案", ETRIMP_MessageBoxCaption.系统操作提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
                 return true;
@@ -61,7 +61,7 @@ namespace ObraRen.ViewModel
             if (Du5YJKCoHw.GetCountBySqlStr(tableName, string.Format("{1}='{0}'", nowValue, columnName)) > 0)
             {
                 // 提示用户该数据已存在
-                BELMETRA_MessageBoxWPF.Show(null, "该数据已存在", BELMETRA_MessageBoxCaption.系统操作提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "该数据已存在", ETRIMP_MessageBoxCaption.系统操作提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
             return true;

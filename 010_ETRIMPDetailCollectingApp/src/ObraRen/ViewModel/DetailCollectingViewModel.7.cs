@@ -8,13 +8,13 @@ namespace ObraRen.ViewModel
     using System.Windows.Threading;
     using DetailEntities;
     using Entities;
-    using BELMETRA_Common;
-    using BELMETRA_BusinessLogic;
-    using BELMETRA_BusinessLogic.DEBLL;
+    using ETRIMP_Common;
+    using ETRIMP_BusinessLogic;
+    using ETRIMP_BusinessLogic.DEBLL;
     using ElraDor.Helper;
     using TorvoNix;
     using ElraDor.WPFWindow;
-    using BELMETRA_Common.CommonEnum;
+    using static ETRIMP_Common.CommonEnum;
     using System.Runtime.CompilerServices;
     using System.Runtime.Versioning;
     using System.Security;
@@ -161,9 +161,9 @@ namespace ObraRen.ViewModel
             SelectedCustomsCollection();
             if (this.SelectedDC == null || this.SelectedDC.Count() == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请先选择要打印的报关单"
-                    , ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示框, BELMETRA_MessageBoxIcon.Information,
-                    BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请先选择要打印的报关单"
+                    , ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示框, ETRIMP_MessageBoxIcon.Information,
+                    ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             string meesage = "打印";
@@ -175,7 +175,7 @@ namespace ObraRen.ViewModel
                 return;
             }
 
-            flag = BELMETRA_MessageBoxWPF.Show(null, meesage, ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.提示框, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OKCancel);
+            flag = ETRIMP_MessageBoxWPF.Show(null, meesage, ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示框, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OKCancel);
             // The dialog returns a nullable bool, so a closed dialog (null) is treated the same as
             // Cancel.
             if (flag == true)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Runtime.CompilerServices;
 using DetailEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using TorvoNix;
@@ -93,7 +93,7 @@ namespace ObraRen.ViewModel
                         // Only Auto_Continuous numbering is finished here. The return inside the
                         // try still runs the finally, so the DataSet is disposed before the method
                         // returns true.
-                        if (serialType == BELMETRA_Common.CommonEnum.SerialTypeEnum.Auto_Continuous.ToString())
+                        if (serialType == ETRIMP_Common.CommonEnum.SerialTypeEnum.Auto_Continuous.ToString())
                         {
                             // FqixLSHaUT was cleared at entry, so it holds only the statements
                             // built in this call.
@@ -117,7 +117,7 @@ namespace ObraRen.ViewModel
                     headerDS = (DataSet)Du5YJKCoHw.ReflectReturnValueByName(serialId, reportHeaderStr, "_fecshy");
                     try
                     {
-                        if (serialType == BELMETRA_Common.CommonEnum.SerialTypeEnum.Auto_Continuous.ToString())
+                        if (serialType == ETRIMP_Common.CommonEnum.SerialTypeEnum.Auto_Continuous.ToString())
                         {
                             FqixLSHaUT.AddRange(Du5YJKCoHw.Order_sbno_ldlpno(serialId, serialNum, headerDS));
                             if (FqixLSHaUT.Count > 0)
@@ -145,9 +145,9 @@ namespace ObraRen.ViewModel
                     // The special sb_no path below is used only when the area code is exactly
                     // "75723" and serialId is "zljsdMain". Every other combination goes through
                     // the row-filter numbering.
-                    if ((BELMETRA_Common.GlobalSystemParam.TheAreaCode == "75723"
+                    if ((ETRIMP_Common.GlobalSystemParam.TheAreaCode == "75723"
                         && serialId != "zljsdMain")
-                        || BELMETRA_Common.GlobalSystemParam.TheAreaCode != "75723")
+                        || ETRIMP_Common.GlobalSystemParam.TheAreaCode != "75723")
                     {
                         // Each RowFilter picks the rows that receive a new number. ToTable copies
                         // them in DefaultView order, and that order is the order the serial
@@ -160,11 +160,11 @@ namespace ObraRen.ViewModel
                         {
                             headerDS.Tables[0].DefaultView.RowFilter = "btljsfreeflag1";
                         }
-                        else if (serialType == BELMETRA_Common.CommonEnum.SerialTypeEnum.Auto_NoBtlFlag.ToString() && serialId == "ldlpno")
+                        else if (serialType == ETRIMP_Common.CommonEnum.SerialTypeEnum.Auto_NoBtlFlag.ToString() && serialId == "ldlpno")
                         {
                             headerDS.Tables[0].DefaultView.RowFilter = "btljsfreeflag";
                         }
-                        else if (serialType == BELMETRA_Common.CommonEnum.SerialTypeEnum.Auto_NoBtlFlag.ToString() && serialId == "ldlpno_zl_fecshy")
+                        else if (serialType == ETRIMP_Common.CommonEnum.SerialTypeEnum.Auto_NoBtlFlag.ToString() && serialId == "ldlpno_zl_fecshy")
                         {
                             headerDS.Tables[0].DefaultView.RowFilter = "flowidfreeflag";
                         }

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Collections.Generic;
 using LS = ObraRen.Common.Language.LanguageControlCollection;
 using DetailEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFControl;
 using ElraDor.Helper;
 using EvmeBex.Attribute.Entity;
@@ -205,7 +205,7 @@ namespace ObraRen.ViewModel
 
             // In GST-version mode, the heavy-oil entity's columns come from its input variant
             // instead.
-            if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.GSTVersion)
+            if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GSTVersion)
             {
                 if (e == "InitialHeavilyOilEntity")
                 {

@@ -6,8 +6,8 @@ using System.Data;
 using System.Text.RegularExpressions;
 using System.Windows;
 using Entities;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using TorvoNix;
 using ElraDor.WPFWindow;
 using ElraDor.Model;
@@ -70,7 +70,7 @@ namespace ObraRen.ViewModel
         /// <summary>
         /// 是否纸质申报
         /// </summary>
-        bool isPaperDec = GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.ForPaper;
+        bool isPaperDec = GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.ForPaper;
         /// <summary>
         /// 是否广西地区报关
         /// </summary>
@@ -99,7 +99,7 @@ namespace ObraRen.ViewModel
         {
             // For paper declarations, the user is warned that existing data with the same
             // conditions is deleted before import.
-            if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.ForPaper)
+            if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.ForPaper)
             {
                 imp.ClearMesage = "导入前将删除相同条件的已有数据";
             }
@@ -470,7 +470,7 @@ namespace ObraRen.ViewModel
                         {
                             Application.Current.Dispatcher.Invoke(aa = () =>
                             {
-                                re = ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, string.Format(DetailCollecting.ResourcesUI.UIText.UIText_1040), BELMETRA_MessageBoxCaption.一般提示, BELMETRA_MessageBoxIcon.询问, BELMETRA_MessageBoxButtons.是否);
+                                re = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, string.Format(DetailCollecting.ResourcesUI.UIText.UIText_1040), ETRIMP_MessageBoxCaption.一般提示, ETRIMP_MessageBoxIcon.询问, ETRIMP_MessageBoxButtons.是否);
                             });
                             // A dialog closed without a choice returns null, and that counts as a
                             // refusal just like "No". Either one stops the whole import.
@@ -488,7 +488,7 @@ namespace ObraRen.ViewModel
                         {
                             Application.Current.Dispatcher.Invoke(bb = () =>
                             {
-                                re = ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, string.Format(DetailCollecting.ResourcesUI.UIText.UIText_1040), BELMETRA_MessageBoxCaption.一般提示, BELMETRA_MessageBoxIcon.询问, BELMETRA_MessageBoxButtons.是否);
+                                re = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, string.Format(DetailCollecting.ResourcesUI.UIText.UIText_1040), ETRIMP_MessageBoxCaption.一般提示, ETRIMP_MessageBoxIcon.询问, ETRIMP_MessageBoxButtons.是否);
                             });
                             if (!re ?? true)
                             {

@@ -6,7 +6,7 @@ using System.Windows;
 using ElraDor;
 using Microsoft.Win32;
 using System.Windows.Forms;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
 using System.Xml.Linq;
 using System.Collections;
@@ -20,7 +20,7 @@ using System.Windows.Controls;
 using ElraDor.Helper;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
-using BELMETRA_Common.Helpers;
+using ETRIMP_Common.Helpers;
 
 namespace ObraRen.ViewModel
 {

@@ -1,6 +1,6 @@
-using BELMETRA_ControlLibrary.WaitingBar;
+using ETRIMP_ControlLibrary.WaitingBar;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using EvmeBex;
 using ObraRen.View;
 using MahApps.Metro.Controls.Dialogs;
@@ -16,7 +16,7 @@ using System.Windows.Forms;
 using Application = System.Windows.Application;
 using Brushes = System.Windows.Media.Brushes;
 using Color = System.Windows.Media.Color;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace ObraRen.ViewModel
 {

@@ -1,7 +1,7 @@
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary.MessageBox;
-using BELMETRA_ControlLibrary.Utility;
-using BELMETRA_ControlLibrary.View;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary.MessageBox;
+using ETRIMP_ControlLibrary.Utility;
+using ETRIMP_ControlLibrary.View;
 using ElraDor.Helper;
 using TorvoNix;
 using WelveLio;

@@ -5,8 +5,8 @@ using System.Data;
 using System.Text;
 using System.Windows;
 using Entities;
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ElraDor.Model;
 using TorvoNix;
@@ -27,7 +27,7 @@ namespace ObraRen.ViewModel
         /// <summary>
         /// 批量编辑
         /// </summary>
-        private BELMETRA_BusinessLogic.BatchModifying _batchModifying;
+        private ETRIMP_BusinessLogic.BatchModifying _batchModifying;
 
         /// <summary>
         /// 清空消息
@@ -527,7 +527,7 @@ namespace ObraRen.ViewModel
         {
             xmlskin = new CommonXmlManager();
 
-            _batchModifying = new BELMETRA_BusinessLogic.BatchModifying();
+            _batchModifying = new ETRIMP_BusinessLogic.BatchModifying();
 
             // Assigned to the field, so no change notification is raised. The Domestic branch
             // below goes through the property instead.
@@ -596,7 +596,7 @@ namespace ObraRen.ViewModel
         {
             xmlskin = new CommonXmlManager();
 
-            _batchModifying = new BELMETRA_BusinessLogic.BatchModifying();
+            _batchModifying = new ETRIMP_BusinessLogic.BatchModifying();
 
             _clearMessage = string.Empty;
 

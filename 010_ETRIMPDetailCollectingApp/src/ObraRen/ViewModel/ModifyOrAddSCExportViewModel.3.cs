@@ -1,7 +1,7 @@
 namespace ObraRen.ViewModel
 {
-    using BELMETRA_Common;
-    using BELMETRA_Common.Common;
+    using ETRIMP_Common;
+    using ETRIMP_Common.Common;
     using ElraDor.WPFWindow;
     using System;
     using System.Collections.Generic;

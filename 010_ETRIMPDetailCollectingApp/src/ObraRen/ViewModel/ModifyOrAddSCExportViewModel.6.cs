@@ -3,7 +3,7 @@ using DetailEntities.SC ;
 using ObraRen.Model;
 using TorvoNix;
 using DetailEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using ObraRen.View;
 using ObraRen.Model.SC;

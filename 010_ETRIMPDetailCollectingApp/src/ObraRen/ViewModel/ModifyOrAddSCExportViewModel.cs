@@ -7,7 +7,7 @@ using System.Windows.Input;
 using System.Data;
 using ElraDor.Helper;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ObraRen.Model;
 using DetailEntities.SC;
 
@@ -544,7 +544,7 @@ namespace ObraRen.ViewModel
 
             // Copied from the global ywlx collection, so the collection here is a new one, but its
             // items are shared; ticking an item also changes the global entries.
-            this.BusinessTypeCodes = new System.Collections.ObjectModel.ObservableCollection<Entities.BusinessTypeCode>(BELMETRA_Common.GlobalSystemParam.CollectionYwlx);
+            this.BusinessTypeCodes = new System.Collections.ObjectModel.ObservableCollection<Entities.BusinessTypeCode>(ETRIMP_Common.GlobalSystemParam.CollectionYwlx);
         }
 
         #region 失去焦点命令

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using System.Linq;
 using System.Threading.Tasks;
 using DetailEntities.WM;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
 using TorvoNix;
 using ElraDor.Helper;
@@ -15,7 +15,7 @@ using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using EvmeBex;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using System.Xml;
 
 namespace ObraRen.ViewModel
@@ -775,8 +775,8 @@ namespace ObraRen.ViewModel
             }
             try
             {
-                BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString();
-                XmlElement root = xmlDoc.DocumentElement[BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType.ToString()];
+                ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString();
+                XmlElement root = xmlDoc.DocumentElement[ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString()];
 
                 foreach (XmlElement element in root.ChildNodes)
                 {

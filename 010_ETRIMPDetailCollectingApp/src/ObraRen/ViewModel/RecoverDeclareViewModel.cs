@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using TorvoNix;
 using System;
@@ -238,14 +238,14 @@ namespace ObraRen.ViewModel
                     sqlList.Add(_DataBizLogic.RUpd_cxsb_tabnameflag(Sb_ym, item.Key));
                 }
                 sqlList.Add(_DataBizLogic.RUpd_cxsb_mxsb(Sb_ym));
-                sqlList.Add(_DataBizLogic.SetBgd_sbztBybgdListStr_Sc(string.Format(BELMETRA_Common.Sql.GetBgd_sbztBybgdListStr_1, EscapeSql(Sb_ym))));
-                sqlList.Add(_DataBizLogic.CancelSbDlzmBySbymListStr(string.Format(BELMETRA_Common.Sql.GetBgd_sbztBybgdListStr_1, EscapeSql(Sb_ym))));
+                sqlList.Add(_DataBizLogic.SetBgd_sbztBybgdListStr_Sc(string.Format(ETRIMP_Common.Sql.GetBgd_sbztBybgdListStr_1, EscapeSql(Sb_ym))));
+                sqlList.Add(_DataBizLogic.CancelSbDlzmBySbymListStr(string.Format(ETRIMP_Common.Sql.GetBgd_sbztBybgdListStr_1, EscapeSql(Sb_ym))));
 
                 isSuccess = _DataBizLogic.ExcuteSql(sqlList) > 0;
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "恢复");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "恢复");
             }
             // The result window is created on the UI thread because this method runs on a
             // background task.
@@ -294,29 +294,29 @@ namespace ObraRen.ViewModel
                 // loop below.
                 if (_IsFSZC)
                 {
-                    sqlList.Add(_DataBizLogic.SetBgd_sbztBybgdListStr_Wm(BELMETRA_Common.Tn.ZC_SBB_BG_ZZS, Sb_ym, Sb_pc));
+                    sqlList.Add(_DataBizLogic.SetBgd_sbztBybgdListStr_Wm(ETRIMP_Common.Tn.ZC_SBB_BG_ZZS, Sb_ym, Sb_pc));
 
-                    dataTable = _DataBizLogic.QueryTableDataSet(BELMETRA_Common.Tn.ZC_SBB_BG_ZZS, string.Format(BELMETRA_Common.Sql.ZC_BBXX_REVERT, EscapeSql(Sb_ym), EscapeSql(Sb_pc)), "").Tables[0];
+                    dataTable = _DataBizLogic.QueryTableDataSet(ETRIMP_Common.Tn.ZC_SBB_BG_ZZS, string.Format(ETRIMP_Common.Sql.ZC_BBXX_REVERT, EscapeSql(Sb_ym), EscapeSql(Sb_pc)), "").Tables[0];
                 }
                 else
                 {
-                    sqlList.Add(_DataBizLogic.SetBgd_sbztBybgdListStr_Wm(BELMETRA_Common.Tn.ZC_SBB_BG_JBXX, Sb_ym, Sb_pc));
+                    sqlList.Add(_DataBizLogic.SetBgd_sbztBybgdListStr_Wm(ETRIMP_Common.Tn.ZC_SBB_BG_JBXX, Sb_ym, Sb_pc));
 
-                    dataTable = _DataBizLogic.QueryTableDataSet(BELMETRA_Common.Tn.ZC_SBB_BG_XFS, string.Format(BELMETRA_Common.Sql.ZC_BBXX_REVERT, EscapeSql(Sb_ym), EscapeSql(Sb_pc)), "").Tables[0];
+                    dataTable = _DataBizLogic.QueryTableDataSet(ETRIMP_Common.Tn.ZC_SBB_BG_XFS, string.Format(ETRIMP_Common.Sql.ZC_BBXX_REVERT, EscapeSql(Sb_ym), EscapeSql(Sb_pc)), "").Tables[0];
                 }
                 foreach (DataRow item in dataTable.Rows)
                 {
                     // The value is split after its tenth character: a fifteen-character value
                     // gives its first 10 characters and its last 5. Values of ten characters or
                     // fewer are not split and skip this update.
-                    string _nsrsbh = item[BELMETRA_Common.Sql.Bg1].ToString();
+                    string _nsrsbh = item[ETRIMP_Common.Sql.Bg1].ToString();
                     if (_nsrsbh != null && _nsrsbh.Length > 10)
                     {
                         sqlList.Add(_DataBizLogic.CancleSbUpdateFp(_nsrsbh.Substring(0, 10), _nsrsbh.Substring(10), item["bg_1"].ToString()));
                     }
-                    if (GlobalSystemParam.IsHaveDZPDFunction && !string.IsNullOrEmpty(item[BELMETRA_Common.Sql.DzfpBg].ToString()))
+                    if (GlobalSystemParam.IsHaveDZPDFunction && !string.IsNullOrEmpty(item[ETRIMP_Common.Sql.DzfpBg].ToString()))
                     {
-                        sqlList.Add(_DataBizLogic.CancleSbUpdateFpDz(item[BELMETRA_Common.Sql.DzfpBg].ToString(), item["bg_1"].ToString(), item["bg_16"].ToString()));
+                        sqlList.Add(_DataBizLogic.CancleSbUpdateFpDz(item[ETRIMP_Common.Sql.DzfpBg].ToString(), item["bg_1"].ToString(), item["bg_16"].ToString()));
                     }
                     // Here the whole unsplit value is passed, unlike the split above.
                     if (GlobalSystemParam.FENTALIXCompanyUsing)
@@ -328,7 +328,7 @@ namespace ObraRen.ViewModel
                 {
                     // The period key here is Sb_ym and Sb_pc joined together, e.g. "202403" plus
                     // "01" gives "20240301".
-                    List<string> dzfpList = new BELMETRA_BusinessLogic.PlatformProcessing().GetDzfpUpdateAddForJH(true, false, BELMETRA_Common.Tn.ZC_SBB_BG_JBXX, BELMETRA_Common.Tn.ZC_SBB_BG_XFS, string.Format(BELMETRA_Common.Sql.GetBgd_sbztBybgdListStr_1, EscapeSql(Sb_ym + Sb_pc)), false, "", "");
+                    List<string> dzfpList = new ETRIMP_BusinessLogic.PlatformProcessing().GetDzfpUpdateAddForJH(true, false, ETRIMP_Common.Tn.ZC_SBB_BG_JBXX, ETRIMP_Common.Tn.ZC_SBB_BG_XFS, string.Format(ETRIMP_Common.Sql.GetBgd_sbztBybgdListStr_1, EscapeSql(Sb_ym + Sb_pc)), false, "", "");
                     if (dzfpList != null)
                     {
                         sqlList.AddRange(dzfpList);
@@ -339,11 +339,11 @@ namespace ObraRen.ViewModel
                 // reset through CancleSbWm.
                 foreach (var item in sbztbg1Data)
                 {
-                    if (BELMETRA_Common.Tn.ZC_SBB_BG_JBXX.Equals(item.Key)
-                        || BELMETRA_Common.Tn.ZC_SBB_BG_XFS.Equals(item.Key)
-                        || BELMETRA_Common.Tn.SB_SBB_BG_ZZS.Equals(item.Key)
-                        || BELMETRA_Common.Tn.SB_SBB_BG_ZZSFB.Equals(item.Key)
-                        || BELMETRA_Common.Tn.ZC_SBB_BG_ZZS.Equals(item.Key))
+                    if (ETRIMP_Common.Tn.ZC_SBB_BG_JBXX.Equals(item.Key)
+                        || ETRIMP_Common.Tn.ZC_SBB_BG_XFS.Equals(item.Key)
+                        || ETRIMP_Common.Tn.SB_SBB_BG_ZZS.Equals(item.Key)
+                        || ETRIMP_Common.Tn.SB_SBB_BG_ZZSFB.Equals(item.Key)
+                        || ETRIMP_Common.Tn.ZC_SBB_BG_ZZS.Equals(item.Key))
                     {
                         sqlList.Add(_DataBizLogic.Ckjh_cxData(item.Key.Replace("_bg", "_cx"), item.Key, Sb_ym, Sb_pc));
                     }
@@ -356,7 +356,7 @@ namespace ObraRen.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "恢复");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "恢复");
             }
             // Like CancelSbSC, the result is shown on the UI thread and the dialog result is set
             // only if the window was not cancelled.
@@ -394,7 +394,7 @@ namespace ObraRen.ViewModel
         private void CheckCxData()
         {
             errmsglist.Clear();
-            if (_DataBizLogic.Get_tab_count(BELMETRA_Common.Tn.SB_BD02015_BG, string.Format(BELMETRA_Common.Sql.Get_tab_count_Sbym, EscapeSql(Sb_ym))) > 0)
+            if (_DataBizLogic.Get_tab_count(ETRIMP_Common.Tn.SB_BD02015_BG, string.Format(ETRIMP_Common.Sql.Get_tab_count_Sbym, EscapeSql(Sb_ym))) > 0)
             {
                 errmsglist.Add(string.Empty);
             }
@@ -503,24 +503,24 @@ namespace ObraRen.ViewModel
         {
             if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.TB_CXSJSBSystem)
             {
-                cxData.Add(BELMETRA_Common.Tn.SB_BD01_BG, "企业所得税月(季)度预缴纳税申报表(A类)");
-                cxData.Add(BELMETRA_Common.Tn.SB_BD02_BG, "企业所得税月(季)度预缴纳税申报表(B类)");
-                cxData.Add(BELMETRA_Common.Tn.SB_BD02015_BG, "企业所得税月(季)度预缴纳税申报");
-                cxData.Add(BELMETRA_Common.Tn.SB_BD03_BG, "企业所得税汇总纳税分支机构分配表");
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_FSB_BG_QYSDS, "附列资料企业所得税");
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_YHSNSFSZ_BG, "税收减免情况明细表");
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_FSB_BG_CBFYMXB, "附列资料成本费用明细表");
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_JCZBCWZY_BG, "基础指标财务总揽");
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_BD04_BG, string.Empty);
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_BD05_BG, string.Empty);
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_BD06_BG, string.Empty);
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_BD07_BG, string.Empty);
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_BD08_BG, string.Empty);
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_BD09_BG, string.Empty);
+                cxData.Add(ETRIMP_Common.Tn.SB_BD01_BG, "企业所得税月(季)度预缴纳税申报表(A类)");
+                cxData.Add(ETRIMP_Common.Tn.SB_BD02_BG, "企业所得税月(季)度预缴纳税申报表(B类)");
+                cxData.Add(ETRIMP_Common.Tn.SB_BD02015_BG, "企业所得税月(季)度预缴纳税申报");
+                cxData.Add(ETRIMP_Common.Tn.SB_BD03_BG, "企业所得税汇总纳税分支机构分配表");
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_FSB_BG_QYSDS, "附列资料企业所得税");
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_YHSNSFSZ_BG, "税收减免情况明细表");
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_FSB_BG_CBFYMXB, "附列资料成本费用明细表");
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_JCZBCWZY_BG, "基础指标财务总揽");
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_BD04_BG, string.Empty);
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_BD05_BG, string.Empty);
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_BD06_BG, string.Empty);
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_BD07_BG, string.Empty);
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_BD08_BG, string.Empty);
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_BD09_BG, string.Empty);
                 sbztbg1Data.Add("cx_fpxx", "电子发票信息");
                 sbztbg1Data.Add("wztsfe_sbsjbg", "未足投资额分配表数据表");
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_BD10_BG, string.Empty);
-                sbztbg1Data.Add(BELMETRA_Common.Tn.SB_FSB_BG_GXSLCCB, "扣缴税款登记表");
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_BD10_BG, string.Empty);
+                sbztbg1Data.Add(ETRIMP_Common.Tn.SB_FSB_BG_GXSLCCB, "扣缴税款登记表");
                 // In this branch cxData also holds the tables checked by CheckCxData. CancelSbSC
                 // then resets flags for both maps.
                 CheckCxData();
@@ -533,21 +533,21 @@ namespace ObraRen.ViewModel
             {
                 if (_IsFSZC)
                 {
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.ZC_SBB_BG_ZZS, "综合申报附列资料");
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.SB_FSB_BG_GXSLCCB, "扣缴税款登记表");
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.ZC_SBB_BG_ZZS, "综合申报附列资料");
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.SB_FSB_BG_GXSLCCB, "扣缴税款登记表");
                     sbztbg1Data.Add("cx_fpxx", "电子发票信息");
                     sbztbg1Data.Add("wztsfe_sbsjbg", "未足投资额分配表数据表");
                 }
                 else
                 {
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.ZC_SBB_BG_JBXX, "申报表及附列资料(增值税)");
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.ZC_SBB_BG_XFS, "申报表附列资料(消费税)");
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.SB_SBB_BG_ZZS, string.Empty);
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.SB_SBB_BG_FB01, string.Empty);
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.SB_SBB_BG_FB02, string.Empty);
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.SB_SBB_BG_FB03, string.Empty);
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.SB_SBB_BG_FB04, string.Empty);
-                    sbztbg1Data.Add(BELMETRA_Common.Tn.SB_FSB_BG_GXSLCCB, "扣缴税款登记表");
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.ZC_SBB_BG_JBXX, "申报表及附列资料(增值税)");
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.ZC_SBB_BG_XFS, "申报表附列资料(消费税)");
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.SB_SBB_BG_ZZS, string.Empty);
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.SB_SBB_BG_FB01, string.Empty);
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.SB_SBB_BG_FB02, string.Empty);
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.SB_SBB_BG_FB03, string.Empty);
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.SB_SBB_BG_FB04, string.Empty);
+                    sbztbg1Data.Add(ETRIMP_Common.Tn.SB_FSB_BG_GXSLCCB, "扣缴税款登记表");
                     sbztbg1Data.Add("cx_fpxx", "电子发票信息");
                     sbztbg1Data.Add("wztsfe_sbsjbg", "未足投资额分配表数据表");
                 }
@@ -668,7 +668,7 @@ namespace ObraRen.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "区间文本框获得焦点");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "区间文本框获得焦点");
             }
         }
 

@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using System.Data;
 using System.Windows;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor.Model;
 using TorvoNix;
 using ObraRen.Model;
@@ -42,7 +42,7 @@ namespace ObraRen.ViewModel
                         {
                             GetPrintTableList(prt1);
                         }
-                        var frm = new BELMETRA_ControlLibrary.Frm_PrintDialog();
+                        var frm = new ETRIMP_ControlLibrary.Frm_PrintDialog();
                         // "DetailGroupMembers" uses the list and nameList overload; every other
                         // table prints the first table of MainDataSetList.
                         if (tableName == "DetailGroupMembers")

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
 using WelveLio;
@@ -46,8 +46,8 @@ namespace ObraRen.ViewModel
 						// Two totals are computed over the first table of ds, each filtered by the
 						// period. They are converted from their string form, so a sum over no rows
 						// goes through ToString of a DBNull.
-						num4 = BELMETRA_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.ny4l5DgUEA(57396), StringTable.ny4l5DgUEA(57424) + declarePeriod + StringTable.ny4l5DgUEA(7456)).ToString());
-						val2 = BELMETRA_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.ny4l5DgUEA(57396), StringTable.ny4l5DgUEA(57448) + declarePeriod + StringTable.ny4l5DgUEA(7456)).ToString());
+						num4 = ETRIMP_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.ny4l5DgUEA(57396), StringTable.ny4l5DgUEA(57424) + declarePeriod + StringTable.ny4l5DgUEA(7456)).ToString());
+						val2 = ETRIMP_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.ny4l5DgUEA(57396), StringTable.ny4l5DgUEA(57448) + declarePeriod + StringTable.ny4l5DgUEA(7456)).ToString());
 						List_Parameter(result, dsSysInfo);
 						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57502), num4.ToString()));

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 
 using Microsoft.Reporting.WinForms;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using CylaVio;
 using TorvoNix;
 using ObraRen.Model;

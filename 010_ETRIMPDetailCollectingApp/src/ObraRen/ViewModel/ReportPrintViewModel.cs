@@ -7,8 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using BELMETRA_Common;
-using BELMETRA_Common.MathCalc;
+using ETRIMP_Common;
+using ETRIMP_Common.MathCalc;
 using ElraDor.Helper;
 using EvmeBex;
 using ObraRen.Model;
@@ -400,7 +400,7 @@ namespace ObraRen.ViewModel
                     // hides any shown error text.
                     if (string.IsNullOrEmpty(this.Sbym))
                     {
-                        this.Sbym = BELMETRA_ControlLibrary.CommonControlFunc.Instance.GetRuleValue("申报备案编码");
+                        this.Sbym = ETRIMP_ControlLibrary.CommonControlFunc.Instance.GetRuleValue("申报备案编码");
                     }
                 });
             }

@@ -1,5 +1,5 @@
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ObraRen.Model;
 using TorvoNix;

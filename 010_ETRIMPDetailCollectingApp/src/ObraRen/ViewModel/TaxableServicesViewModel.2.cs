@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using TorvoNix;
 using DetailEntities;
 
@@ -24,7 +24,7 @@ namespace ObraRen.ViewModel
             dataEntity.Refresh();
             if (string.IsNullOrEmpty(keyValue))
             {
-                previousDataEntityTemp = BELMETRA_Common.CommonFunctions.GetCopyObject(dataEntity);
+                previousDataEntityTemp = ETRIMP_Common.CommonFunctions.GetCopyObject(dataEntity);
                 DeclarationsCollection.Add(previousDataEntityTemp);
                 SelectItem = previousDataEntityTemp;
                 NMax += 1;

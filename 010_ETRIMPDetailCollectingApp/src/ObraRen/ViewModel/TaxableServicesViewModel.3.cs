@@ -6,8 +6,8 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using ElraDor.AttachedProperty;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
@@ -244,8 +244,8 @@ namespace ObraRen.ViewModel
                 if (this.VgabotJ25E.Get_tab_count("KYQSHJLB_MB",
                         "XJ = '" + EscapeSqlValue(e.GetType().GetProperty("Xj").GetValue(e, null)) + "'") > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "该明细数据已存在！", BELMETRA_MessageBoxCaption.Prompt,
-                        BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "该明细数据已存在！", ETRIMP_MessageBoxCaption.Prompt,
+                        ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
             }
@@ -272,8 +272,8 @@ namespace ObraRen.ViewModel
                             EscapeSqlValue(e.GetType().GetProperty("Xj").GetValue(e, null)),
                             EscapeSqlValue(e.GetType().GetProperty("Xh").GetValue(e, null)))) > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "该序号数据已存在！", BELMETRA_MessageBoxCaption.Prompt,
-                        BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "该序号数据已存在！", ETRIMP_MessageBoxCaption.Prompt,
+                        ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return false;
                 }
             }

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using System.Data;
 using DetailEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFControl;
 using SxuSJoZZI4TCidj5AGO;
 
@@ -198,7 +198,7 @@ namespace ObraRen.ViewModel
             yf7I5A2mTEICetqlu1a(SelectedDCLeftShow);
             // Systems other than SC take one loader; SC picks the declared or undeclared loader
             // from isDec.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.SC)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.SC)
             {
                 ColumnsDecalre = new ObservableCollection<ColumnTemp>(VgabotJ25E.GetLsDeclare_WM<ColumnTemp>(isDec));
             }

@@ -13,8 +13,8 @@ using MahApps.Metro.Controls;
 
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using TorvoNix;
 using WelsaBexApp.Model;
 using WelsaBexApp.ViewModel;
@@ -1086,7 +1086,7 @@ namespace WelsaBex.Collecting
                     {
                         if (TableType == TableHwcksbInfo || TableType == TableDateRange)
                         {
-                            bool? messageBoxResult = BELMETRA_MessageBoxWPF.Show(window, MessageConfirmDate, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OKCancel);
+                            bool? messageBoxResult = ETRIMP_MessageBoxWPF.Show(window, MessageConfirmDate, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OKCancel);
                             if (!messageBoxResult.Value)
                             {
                                 return;
@@ -1094,7 +1094,7 @@ namespace WelsaBex.Collecting
                         }
                         if (TableType == TableConfirmFirst || TableType == TableConfirmSecond || TableType == TableConfirmThird)
                         {
-                            bool? messageBoxResult = BELMETRA_MessageBoxWPF.Show(window, MessageConfirmTable, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OKCancel);
+                            bool? messageBoxResult = ETRIMP_MessageBoxWPF.Show(window, MessageConfirmTable, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OKCancel);
                             if (!messageBoxResult.Value)
                             {
                                 return;

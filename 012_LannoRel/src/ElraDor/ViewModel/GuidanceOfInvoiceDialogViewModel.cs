@@ -2,7 +2,7 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using LannoRel.Model;
 using SeldaLix;
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using MahApps.Metro.Controls;
 using LannoRel.ViewModel;
-using static BELMETRA_Common.CommonFunctions;
+using static ETRIMP_Common.CommonFunctions;
 
 namespace ElraDor.ViewModel
 {
@@ -216,7 +216,7 @@ namespace ElraDor.ViewModel
             {
                 // This catch only covers starting the task. Errors thrown inside the background
                 // work never reach it.
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "SaveCommand");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "SaveCommand");
                 _isRunning = false;
             }
         }

@@ -6,7 +6,7 @@ using Entities.WM.RiskControlEntities;
 using ElraDor.Helper;
 using LannoRel.Model;
 using LannoRel.UserControls.InvoiceDialogService;
-using PlatFormEntities;
+using Entities.PlatFormEntities;
 using Newtonsoft.Json;
 using SolriRix;
 using Entities;
@@ -14,7 +14,7 @@ using kp_sfhz_glxx = Entities.WM.RiskControlEntities.kp_sfhz_glxx;
 using kp_sfhz_glxxEntity = Entities.WM.RiskControlEntities.kp_sfhz_glxx;
 using kp_sfhz_glxxDao = Dao.WM.RiskControlEntities.kp_sfhz_glxxDao;
 using 发票数据监控_发票关联 = Entities.WM.RiskControlEntities.kp_tzd_glxx;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 namespace LannoRel.View.UserControls
 {
     /// <summary>

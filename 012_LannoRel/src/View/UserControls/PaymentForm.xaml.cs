@@ -1,12 +1,12 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
-using PlatFormEntities;     
+using Entities.PlatFormEntities;     
 using Entities;        
-using InvoiceEntities;
+using Entities.InvoiceEntities;
 using ExchangeRateEntities;
-using BELMETRA_BusinessLogic;    
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;    
+using ETRIMP_Common;
 using EvmeBex;
 using MahApps.Metro.Controls.Dialogs;
 using MahApps.Metro.Controls;

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using SyneTiaBizLogic;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using BJJCvIE1wZ7KcPGWnh;
 using App.Bootstrap;
@@ -19,7 +19,7 @@ namespace App.Launcher
             if (!new CertificationCollectingQuery().CheckGlobleParam(args))
             {
                 // The owner is null because no window exists yet at this point.
-                BELMETRA_MessageBoxWPF.Show(null, String.Format(StringResources.pCQ95xCIM7(28134), GlobalSystemParam.SysName), BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, String.Format(StringResources.pCQ95xCIM7(28134), GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 

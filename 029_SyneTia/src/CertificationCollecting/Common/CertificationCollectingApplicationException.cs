@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using CertificationEntities.SC;
 using CertificationEntities.WM;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using Entities.PlatFormEntities.UserInformationEntities;
 using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic.CertificationCollectingBizLogicProxys;

@@ -23,7 +23,7 @@ namespace ETRIMP_ControlLibrary.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ETRIMP_ControlLibrary.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new PlaceholderResourceManager("ETRIMP_ControlLibrary.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -834,6 +834,16 @@ namespace ETRIMP_ControlLibrary.Properties {
         internal static System.Drawing.Bitmap SkinForm {
             get {
                 object obj = ResourceManager.GetObject("SkinForm", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap belmetra_red {
+            get {
+                object obj = ResourceManager.GetObject("belmetra_red", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -97,7 +97,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 Dictionary<string, string> functionModuleTypeString = CommonFunctions.GetEnumItemValue(typeof(FunctionModule));
                 // A null result sends setup to the branch that reads area code and declaration
                 // mode from the stored options.
-                YCSBEntities.YcsbYZInfo com = (YCSBEntities.YcsbYZInfo)xiaoyananqtkCom.QueryQYXX_ByEnterpriseID(tempEnterpriseID);
+                Entities.YCSBEntities.YcsbYZInfo com = (Entities.YCSBEntities.YcsbYZInfo)xiaoyananqtkCom.QueryQYXX_ByEnterpriseID(tempEnterpriseID);
 
                 if (com != null)
                 {
@@ -459,7 +459,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     }
                     #region 小图机器人是否存在新申报需求
 
-                    YCSBEntities.WebCommQueryEntity xCommEntity = new YCSBEntities.WebCommQueryEntity();
+                    Entities.YCSBEntities.WebCommQueryEntity xCommEntity = new Entities.YCSBEntities.WebCommQueryEntity();
                     xCommEntity.user_token = GlobalSystemParam.XTTSAISettings.Token;
                     xCommEntity.EnterpriseCode = GlobalSystemParam.XTTSAISettings.DataChanel;
                     xCommEntity.MsgCode = CommonEnum.SelnoLixAIMsgCode.BGD_XSBLX.ToString();

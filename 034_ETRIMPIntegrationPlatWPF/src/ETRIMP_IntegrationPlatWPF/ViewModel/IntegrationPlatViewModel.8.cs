@@ -21,7 +21,7 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Model;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel

@@ -12,7 +12,7 @@ using CaldaNia;
 using DDIT.OnlineDeclare;
 using DDIT.OnlineDeclare.Entities.ETAX;
 using Entities.PlatFormEntities;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Windows.Resources;
 using System.Resources;

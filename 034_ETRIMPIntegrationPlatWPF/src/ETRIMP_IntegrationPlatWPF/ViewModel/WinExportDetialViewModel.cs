@@ -3,7 +3,7 @@ using Entities.InvoiceEntities;
 using ETRIMP_Common;
 using ETRIMP_Common.BaseData;
 using ETRIMP_Common.CommonEntity.DeclareInformation;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using WelveLio;
 using ETRIMP_IntegrationPlatWPF.Class;

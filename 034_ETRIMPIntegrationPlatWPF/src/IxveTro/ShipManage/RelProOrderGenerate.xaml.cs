@@ -1,5 +1,5 @@
 using DradaZo;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using System;

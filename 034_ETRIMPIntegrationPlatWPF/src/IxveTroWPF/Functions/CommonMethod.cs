@@ -7,7 +7,7 @@ namespace IxveTroWPF.Functions {
     using System.ServiceModel;
     using System.Windows;
     using System.Windows.Threading;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using DradaZo;
     using IxveTroWPF.Model;
     using IxveTroWPF.ViewModels;

@@ -1,6 +1,6 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
@@ -515,7 +515,7 @@ namespace IxveTroWPF.ViewModel
                 Task.Factory.StartNew(RunBackup);
                 return;
             }
-            BELMETRA_MessageBoxWPF.Show(null, GetString(1634), BELMETRA_MessageBoxCaption.Inform, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show(null, GetString(1634), ETRIMP_MessageBoxCaption.Inform, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
         }
 
         /// <summary>
@@ -1225,7 +1225,7 @@ namespace IxveTroWPF.ViewModel
             }
             else
             {
-                BELMETRA_MessageBoxWPF.Show(null, GetString(2324), BELMETRA_MessageBoxCaption.Inform, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, GetString(2324), ETRIMP_MessageBoxCaption.Inform, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
         }

@@ -1,7 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls;
@@ -42,7 +42,7 @@ namespace IxveTroWPF.ViewModel
 
 			public void Run()
 			{
-				BELMETRA_MessageBoxWPF.Show((MetroWindow)null, Message, default(BELMETRA_MessageBoxCaption), default(BELMETRA_MessageBoxIcon), default(BELMETRA_MessageBoxButtons));
+				ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Message, default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
 				// The shared submit flag and progress bar go back to zero before the file submit
 				// controls are set up again.
 				IntegrationPlatViewModel.instance.IsDeclareDataSuccess = false;
@@ -67,7 +67,7 @@ namespace IxveTroWPF.ViewModel
 				public void Run()
 				{
 					DeclareContext context = (DeclareContext)Context;
-					BELMETRA_MessageBoxWPF.Show((MetroWindow)null, (string)Message, default(BELMETRA_MessageBoxCaption), default(BELMETRA_MessageBoxIcon), default(BELMETRA_MessageBoxButtons));
+					ETRIMP_MessageBoxWPF.Show((MetroWindow)null, (string)Message, default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
 					IntegrationPlatViewModel.instance.IsDeclareDataSuccess = false;
 					IntegrationPlatViewModel.instance.ProgressBarTag = 0d;
 					context.Owner.DelareVisibility = Visibility.Collapsed;
@@ -112,7 +112,7 @@ namespace IxveTroWPF.ViewModel
 					context.Owner.ShowStatus("");
 					// Result[4] is read only for this submission mode, so other modes never need
 					// that slot to be a bool.
-					if (GlobalSystemParam.DeclarationWays == BELMETRA_Common.CommonEnum.DeclarationWays.FiddlerReport)
+					if (GlobalSystemParam.DeclarationWays == ETRIMP_Common.CommonEnum.DeclarationWays.FiddlerReport)
 					{
 						if ((bool)context.Result[4])
 						{

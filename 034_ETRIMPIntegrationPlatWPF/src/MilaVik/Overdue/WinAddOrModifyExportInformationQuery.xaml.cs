@@ -1,9 +1,9 @@
 using ElraDor.ResourceDic.Windows;
 using System.Windows;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic.Overdue;
+using ETRIMP_BusinessLogic.Overdue;
 using System.Windows.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using CaldaNia;
 using IxveTroBizLogic;
 using Entities;

@@ -1,6 +1,6 @@
 using DetailEntities.Operation;
-using BELMETRA_BusinessLogic.Busi_OPer_LOGIC;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic.Busi_OPer_LOGIC;
+using ETRIMP_Common;
 using ElraDor.MetroDataGrid;
 using ElraDor.Helper;
 using DradaZo;

@@ -5,7 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 
 namespace MilaVik.ViewModel

@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using DradaZo;
@@ -400,7 +400,7 @@ namespace MilaVik.ViewModel
             }
             catch (XmlException xe)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "Xml加载出错!请检查文件格式!", BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "Xml加载出错!请检查文件格式!", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 // Both handlers set errflag to false and clear is_shyd_fk. A failed run therefore
                 // never carries the pending status update into the next call.
                 errflag = false;
@@ -409,7 +409,7 @@ namespace MilaVik.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show(null, ex.ToString(), BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, ex.ToString(), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 errflag = false;
                 is_shyd_fk = false;
             }

@@ -14,7 +14,7 @@ namespace MilaVik.ViewModel
     using System.Windows.Threading;
     using System.Data.OleDb;
 
-    using BELMETRA_BusinessLogic;
+    using ETRIMP_BusinessLogic;
     using IxveTroName;
     using IxveTroName.InformationType;
     using ElraDor.Helper;
@@ -146,7 +146,7 @@ namespace MilaVik.ViewModel
                                                     识别标志 = "";
                                                     // The default month comes from a different settings
                                                     // key depending on the declare system type.
-                                                    if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.DJ)
+                                                    if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.DJ)
                                                     {
                                                         识别标志 = (string)LICSzjNSqt.Get_szzd_value("rdxx_szzd_dj_xml", "RDYZSJ", "");
                                                     }
@@ -239,7 +239,7 @@ namespace MilaVik.ViewModel
             catch (Exception ex)
             {
                 // Any failure is logged under err.031, and the method then returns false.
-                BELMETRA_BusinessLogic.ExceptionHelper.HandleException(ex, "err.031");
+                ETRIMP_BusinessLogic.ExceptionHelper.HandleException(ex, "err.031");
             }
 
             return false;

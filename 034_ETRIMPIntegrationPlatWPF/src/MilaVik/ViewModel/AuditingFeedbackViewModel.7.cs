@@ -14,10 +14,10 @@ using ElraDor.Interactivity;
 
 using DetailEntities;
 using DetailEntities.SC;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 using CylaVio;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using MahApps.Metro.Controls;
 using DDIT.OnlineDeclare;
 using System.Windows.Controls;

@@ -10,8 +10,8 @@ using MilaVik.Views;
 using MahApps.Metro.Controls;
 using DradaZo;
 using ElraDor.Helper;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using System.Reflection;
 using LiveCharts.Wpf;
 using Newtonsoft.Json;
@@ -250,7 +250,7 @@ namespace MilaVik.ViewModel
             // shows the function buttons through QksmCommandVisibility instead. The two branches
             // never set the same properties, so whatever a branch leaves untouched keeps its
             // default value.
-            if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.Default)
+            if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.Default)
             {
                 // These setters raise change notifications even though no view is bound yet; that
                 // is harmless and keeps the backing fields in step.

@@ -10,7 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 using MilaVik.Helper;

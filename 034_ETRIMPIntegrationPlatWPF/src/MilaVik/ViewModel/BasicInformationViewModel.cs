@@ -6,7 +6,7 @@ using System.Data;
 using ElraDor.Helper;
 using MilaVik.Model;
 using DradaZo;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 
 namespace MilaVik.ViewModel
@@ -73,7 +73,7 @@ namespace MilaVik.ViewModel
                         // it is higher than 1.0.0.0.
                         if ((serverQuery < minimumVersion && partCount == minimumPartCount) || partCount < minimumPartCount)
                         {
-                            BELMETRA_MessageBoxWPF.Show(null, "报关行未备案！ ", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                            ETRIMP_MessageBoxWPF.Show(null, "报关行未备案！ ", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                             return;
                         }
 

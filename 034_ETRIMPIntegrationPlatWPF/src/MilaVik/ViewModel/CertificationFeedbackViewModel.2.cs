@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using DradaZo;
 using ElraDor.Helper;
 using System;
@@ -20,7 +20,7 @@ namespace MilaVik.ViewModel
             {
                 // Picks which report set is built: the regional variant gets its own list of seven
                 // reports, every other variant gets eight.
-                bool IsHeBeiSB = GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.HBBaoBiao;
+                bool IsHeBeiSB = GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.HBBaoBiao;
                 string m_cp_gxsj = string.Empty;
                 string m_CpcpKzzd02 = string.Empty, m_cpkzzd1 = string.Empty, m_CpcpKzzd04 = string.Empty;
                 // The "CP" query supplies the product code and its last update time, which are

@@ -1,5 +1,5 @@
 using ControlLibraryHelper.DealSql;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using EvmeBex;
 using DradaZo;

@@ -1,8 +1,8 @@
 using System.ServiceModel;
 
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common.ExceptionExtention;
-using BELMETRA_Common.LogHelper;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common.ExceptionExtention;
+using ETRIMP_Common.LogHelper;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;

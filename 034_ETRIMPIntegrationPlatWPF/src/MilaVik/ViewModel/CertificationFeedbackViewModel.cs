@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DradaZo;
@@ -239,7 +239,7 @@ namespace MilaVik.ViewModel
                 Chk_fk(list, strText, temp, msg, dic);
                 if (!string.IsNullOrEmpty(msg.ToString()))
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, msg.ToString(), BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, msg.ToString(), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // The rewritten text from Chk_fk is adopted only when the length check passed and
@@ -261,7 +261,7 @@ namespace MilaVik.ViewModel
                 // is state C02, which may continue with zero rows in every table.
                 if (intC2Result == 0 && DJZT != "C02")
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "证照中无验收申请表，请检查！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "证照中无验收申请表，请检查！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 

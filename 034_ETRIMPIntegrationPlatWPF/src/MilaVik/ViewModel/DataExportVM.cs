@@ -10,7 +10,7 @@ using System.Windows;
 using System.Windows.Input;
 using DetailEntities.SC;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
@@ -414,23 +414,23 @@ namespace MilaVik.ViewModel
 				string exportFileName = "黑名单导出";
 				if (MDTExportFKCollection != null)
 				{
-					temp = BELMETRA_Common.CommonFunctions.ToDesignateTable(MDTExportFKCollection.ToList(), TempTable);
+					temp = ETRIMP_Common.CommonFunctions.ToDesignateTable(MDTExportFKCollection.ToList(), TempTable);
 				}
 				else if (DZExportFKCollection != null)
 				{
-					temp = BELMETRA_Common.CommonFunctions.ToDesignateTable(DZExportFKCollection.ToList(), TempTable);
+					temp = ETRIMP_Common.CommonFunctions.ToDesignateTable(DZExportFKCollection.ToList(), TempTable);
 				}
 				else if (DeclareOverviewExportCollection != null)
 				{
 					// Rows whose bgd_no is "暂无" are left out of the file. NumDoubtfulPoint was set
 					// from the unfiltered count, so the displayed number can be larger than the
 					// number of rows written.
-					temp = BELMETRA_Common.CommonFunctions.ToDesignateTable(DeclareOverviewExportCollection.Where(re => re.bgd_no != "暂无").ToList(), TempTable);
+					temp = ETRIMP_Common.CommonFunctions.ToDesignateTable(DeclareOverviewExportCollection.Where(re => re.bgd_no != "暂无").ToList(), TempTable);
 					exportFileName = "中小型企业申请表";
 				}
 				else if (ExportCollection != null)
 				{
-					temp = BELMETRA_Common.CommonFunctions.ToDesignateTable(ExportCollection, TempTable);
+					temp = ETRIMP_Common.CommonFunctions.ToDesignateTable(ExportCollection, TempTable);
 					exportFileName = sheetName;
 				}
 				return ExcelHelper.DataOutput(temp, exportFileName, true, entityXml, listNotRed, mustField, dicComment);
@@ -681,7 +681,7 @@ namespace MilaVik.ViewModel
 						var version = ishelper.QuerySysInfo().Tables[0].Rows[0]["csz_value"];
 						WordDataReplace version1 = new WordDataReplace("*Year*", version.ToString());
 						WordDataReplace date1 = new WordDataReplace("*YearReportDate*", DateTime.Now.ToString("yyyyMMdd"));
-						if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.BondedDeclare)
+						if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.BondedDeclare)
 						{
 							// Data keys are the previous year plus a fixed suffix; for example, a
 							// current year of 2025 gives "2024CBEU" and "2024ZPTR". The first

@@ -53,7 +53,7 @@ namespace MilaVik.ViewModel
             try
              {
 				 // The label is shown even if the query below returns null or throws.
-				 if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.Consignor)
+				 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.Consignor)
 				 {
 					 wzfqyChineseVisibility = Visibility.Visible;
 				 }
@@ -75,7 +75,7 @@ namespace MilaVik.ViewModel
 						 EnterpriseRDXXInfo.gsdjz_fzrq = Convert.ToDateTime(EnterpriseRDXXInfo.gsdjz_fzrq).ToString("yyyy-MM-dd");
 					 }
 
-					 if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.Consignor)
+					 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.Consignor)
 					 {
 						 // Any value other than the two matched strings, including null, yields an
 						 // empty label.
@@ -98,7 +98,7 @@ namespace MilaVik.ViewModel
              {
                  // Failures are only logged; the view model keeps whatever state was set before
                  // the exception.
-                 BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "载入加载企业备案信息");
+                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "载入加载企业备案信息");
              }
          }
 

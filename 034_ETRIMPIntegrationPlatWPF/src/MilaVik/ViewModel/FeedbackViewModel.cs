@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
@@ -65,7 +65,7 @@ namespace MilaVik.ViewModel
             //获取反馈类型数据
             GetCheckListData();
             //企业版  
-            if (GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.EntPersion)
+            if (GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.EntPersion)
             {
                 // The SC area is hidden only for the enterprise version type; otherwise it keeps
                 // its default value.
@@ -239,7 +239,7 @@ namespace MilaVik.ViewModel
             }
             catch (Exception)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "很抱歉，历史数据获取失败", BELMETRA_MessageBoxCaption.消息, BELMETRA_MessageBoxIcon.Stop, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "很抱歉，历史数据获取失败", ETRIMP_MessageBoxCaption.消息, ETRIMP_MessageBoxIcon.Stop, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -465,7 +465,7 @@ namespace MilaVik.ViewModel
                     #region 出错
                     catch (Exception)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "数据异常", BELMETRA_MessageBoxCaption.消息, BELMETRA_MessageBoxIcon.Stop, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "数据异常", ETRIMP_MessageBoxCaption.消息, ETRIMP_MessageBoxIcon.Stop, ETRIMP_MessageBoxButtons.OK);
                     }
                     #endregion
                     #endregion

@@ -7,13 +7,13 @@ using System.Windows;
 using MilaVik.Views;
 using MilaVik.Overdue;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Diagnostics;
 using IxveTroform.com.evlerix.imp.ql;
 using IxveTroBizLogic;
 using System.IO;
-using BELMETRA_ControlLibrary;
-using BELMETRA_BusinessLogic;
+using ETRIMP_ControlLibrary;
+using ETRIMP_BusinessLogic;
 using MilaVik.Cloud.Backup;
 using MilaVik.Cloud.ReNew;
 using YJ8aCD76Q83UNYYVm5;
@@ -35,7 +35,7 @@ namespace MilaVik.ViewModel
             // everyone else gets a message and no window.
             if (!GlobalSystemParam.IsAnyCompanyLogin && GlobalSystemParam.LoginUser != GlobalSystemParam.UserRoleMBAnyUser[0])
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show("非企业用户无通知公告");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("非企业用户无通知公告");
                 return;
             }
             CloudBackup cloudBackup = new CloudBackup();
@@ -113,7 +113,7 @@ namespace MilaVik.ViewModel
         /// </summary>
         private static void ShowYearEndSettlement()
         {
-            if (BELMETRA_Common.GlobalSystemParam.CAGJCompanyUsing || !new ElraDor.Model.OptionXmlCommon().ReadBoolValue("OPTION_SECTION", "OPTION_KEY"))
+            if (ETRIMP_Common.GlobalSystemParam.CAGJCompanyUsing || !new ElraDor.Model.OptionXmlCommon().ReadBoolValue("OPTION_SECTION", "OPTION_KEY"))
             {
                 YearEndSettlementView sw2 = new YearEndSettlementView();
                 // YearEndSettlementViewModel.instance is shared, so a visibility change made here
@@ -122,7 +122,7 @@ namespace MilaVik.ViewModel
                 // CAGJCompanyUsing users reach this window without the download step, so
                 // WindowVisibility is set to Collapsed for them; the other path leaves it as the
                 // shared instance already has it.
-                if (BELMETRA_Common.GlobalSystemParam.CAGJCompanyUsing)
+                if (ETRIMP_Common.GlobalSystemParam.CAGJCompanyUsing)
                 {
                     ((YearEndSettlementViewModel)sw2.DataContext).WindowVisibility = Visibility.Collapsed;
                 }
@@ -233,19 +233,19 @@ namespace MilaVik.ViewModel
                 // data sync is not offered to them.
                 if (GlobalSystemParam.CAGJCompanyUsing)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "关务电商平台以外管理的客户不支持申报数据同步！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "关务电商平台以外管理的客户不支持申报数据同步！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // The install folder comes from an environment variable keyed by the declaration
                 // system name, with an empty string as the fallback; an empty folder makes the
                 // launcher path relative to the working directory.
-                string filename = (string)EvnVarHelper.GetEnvironmentVariable<string>(LogIdEnvVars.Item, "", BELMETRA_Common.SysInformation.DeclarationSysName);
-                StartInstance(BELMETRA_Common.SysInformation.DeclarationSysName);
+                string filename = (string)EvnVarHelper.GetEnvironmentVariable<string>(LogIdEnvVars.Item, "", ETRIMP_Common.SysInformation.DeclarationSysName);
+                StartInstance(ETRIMP_Common.SysInformation.DeclarationSysName);
                 // Process.Start can return null without throwing; both that case and any exception
                 // give the same "not installed" message.
                 if (Process.Start(Path.Combine(filename, "报关系统启动器.exe")) == null)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "未安装报关系统！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "未安装报关系统！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
@@ -253,7 +253,7 @@ namespace MilaVik.ViewModel
                 // Exceptions are logged and turned into the message box, so a launch failure never
                 // leaves this handler.
                 LogHelper.WriteLog(ex, "IntegrationPlatView > lab7_MouseDown");
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "未安装报关系统！", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "未安装报关系统！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
             }
         }
         private static void OpenAppendixUpdater()

@@ -1,5 +1,5 @@
 using DeclareSystem;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using IxveTroBizLogic.IO;
 using MilaVik.ViewModel.CheckData;

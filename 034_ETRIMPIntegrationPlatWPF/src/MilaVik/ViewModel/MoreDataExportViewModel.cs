@@ -1,6 +1,6 @@
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 using System;
 using System.Collections.Generic;
@@ -137,7 +137,7 @@ namespace MilaVik.ViewModel
             // The table set is fixed per installation edition when the view model is built. The
             // standalone edition also hides the batch selector.
             ExportWayTables.Clear();
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.独立版)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.独立版)
             {
                 ScVisibily = Visibility.Collapsed;
                 ExportWayTables.Add(new String[6] { "项目基本信息", "ZHD_XMXXGLB_XMXX_XMJBXX", "ZHD_Sys_Model_ByID_XMJBXX", "ZHD_GT_XMJBXX", "ZHD_XMXX_XMJBXX", "ZHD_XMXX_XMSBINFO" });
@@ -237,7 +237,7 @@ namespace MilaVik.ViewModel
             // timestamp. Example: "SBJ-X01-2403151030". The standalone format drops {0} and
             // prefixes "A-" instead.
             string fileName = "{0}{1}-{2}", cpcode = "SBJ-";
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.独立版)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.独立版)
             {
                 fileName = "A-{1}-{2}";
             }
@@ -471,7 +471,7 @@ namespace MilaVik.ViewModel
             try
             {
                 string DBFpath = _exportPath;
-                bool standardExport = GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.独立版;
+                bool standardExport = GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.独立版;
 
                 foreach (string[] arrExportTables in ExportWayTables)
                 {

@@ -1,5 +1,5 @@
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;

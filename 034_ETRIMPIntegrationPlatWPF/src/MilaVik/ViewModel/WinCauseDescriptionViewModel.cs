@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using DetailEntities.WM;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 

@@ -135,7 +135,7 @@ namespace MilaVik.ViewModel
             }
             catch (Exception e)
             {
-                BELMETRA_Common.ErrorLogTxt.ExecptionLog.WriteLog(e);
+                ETRIMP_Common.ErrorLogTxt.ExecptionLog.WriteLog(e);
                 L5m8xh8mYQ = "导出失败!";
                 // On failure the caller gets the result of ExceptionExport instead of a file path,
                 // and the error text is set for display.
@@ -166,7 +166,7 @@ namespace MilaVik.ViewModel
             catch (Exception ex)
             {
                 ProgressBarVisibility = Visibility.Collapsed;
-                BELMETRA_Common.ErrorLogTxt.ExecptionLog.WriteLog(ex, "进口导入报错");
+                ETRIMP_Common.ErrorLogTxt.ExecptionLog.WriteLog(ex, "进口导入报错");
             }
         }
 
@@ -262,7 +262,7 @@ namespace MilaVik.ViewModel
                     M4s82M8leO.Append("\n");
                 }
                 M4s82M8leO.Append("导入过程发生异常，导入终止");
-                BELMETRA_Common.ErrorLogTxt.ExecptionLog.WriteLog(ex, "导入读取数据异常");
+                ETRIMP_Common.ErrorLogTxt.ExecptionLog.WriteLog(ex, "导入读取数据异常");
             }
         }
         #endregion

@@ -1,10 +1,10 @@
-using BELMETRA_Common;//公共方法
+using ETRIMP_Common;//公共方法
 using ElraDor.Helper;
 using EvmeBex;//Tables引用
 using WelveLio;
 using CylaVio;
-using BELMETRA_BusinessLogic;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_BusinessLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
 using Entities.InvoiceEntities;
 using LiveCharts;

@@ -1,7 +1,7 @@
 using DataAccess.DataClass;
 using DetailEntities.WM;
-using BELMETRA_BusinessLogic.WinFXXXManageDeclaration;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic.WinFXXXManageDeclaration;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;

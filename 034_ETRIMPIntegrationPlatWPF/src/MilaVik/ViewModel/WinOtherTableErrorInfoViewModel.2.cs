@@ -7,8 +7,8 @@ using System.Windows.Data;
 using ElraDor.Helper;
 using WelveLio;
 using Microsoft.Win32;
-using BELMETRA_Common;
-using BELMETRA_InterfaceClassLibraryLogic.Utility;
+using ETRIMP_Common;
+using ETRIMP_InterfaceClassLibraryLogic.Utility;
 using MilaVik.Helper;
 
 namespace MilaVik.ViewModel

@@ -9,7 +9,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities.SC;
 
 namespace MilaVik.ViewModel

@@ -38,7 +38,7 @@ namespace MilaVik.ViewModel
         {
             ProgressValue = 0;
             ProgressVisibility = Visibility.Collapsed;
-            ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, Lu7wjvKtuK, ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.客户端提示, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Error, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.确定);
+            ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, Lu7wjvKtuK, ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.客户端提示, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Error, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);
         }
 
         private static void OutsideDataDownloadAction(object parameter)

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.ResourceDic.Helper;
 using ElraDor.ViewModel;
 using MilaVik.Model;

@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities;
 using ElraDor.Helper;
 

@@ -13,18 +13,18 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using MahApps.Metro.Controls;
 using Entities.MatchingDocuments;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using BELMETRA_InterfaceClassLibraryLogic.ImportAndExport.Restore;
-using BELMETRA_InterfaceClassLibraryLogic.ImportAndExport.Revocation;
-using BELMETRA_InterfaceClassLibraryLogic.ImportAndExport.SubTotal;
-using BELMETRA_InterfaceClassLibraryLogic.ImportAndExport.Details;
+using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.Restore;
+using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.Revocation;
+using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.SubTotal;
+using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.Details;
 using ZalraRel;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace DalsaTo.ViewModel
 {

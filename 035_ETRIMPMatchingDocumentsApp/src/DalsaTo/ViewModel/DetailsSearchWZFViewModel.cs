@@ -12,7 +12,7 @@ using System.Windows.Markup;
 using DetailEntities.WM;
 using ElraDor.Helper;
 using ZalraRel;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using ElraDor.WPFControl;
 using ElraDor.ViewModel;
@@ -427,7 +427,7 @@ namespace DalsaTo.ViewModel
             try
             {
                 //获取高级查询的语句
-                SearchWhere = BELMETRA_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(ListBoxItems.Select(s => s.ShowText).ToList(), DbtsDetailsColumns, null, null);
+                SearchWhere = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(ListBoxItems.Select(s => s.ShowText).ToList(), DbtsDetailsColumns, null, null);
                 // A filter string of zero or one character is treated as no filter at all.
                 if (SearchWhere.Length <= 1)
                 {
@@ -444,7 +444,7 @@ namespace DalsaTo.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, LookupText(3238));
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, LookupText(3238));
             }
         }
 
@@ -607,7 +607,7 @@ namespace DalsaTo.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "GetDecalreList");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "GetDecalreList");
             }
         }
 
@@ -678,7 +678,7 @@ namespace DalsaTo.ViewModel
                     // The copy into the existing collection runs on the UI thread because
                     // DbtsDataCollection is bound to the grid and its change notifications must be
                     // raised there.
-                    BELMETRA_BusinessLogic.DataGridQuickUpdate.CopyCollection<dbts_info>(DbtsDataCollection, result);
+                    ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection<dbts_info>(DbtsDataCollection, result);
                 }));
             }
             // The counts and totals are read after the copy has finished, because the Invoke above
@@ -744,7 +744,7 @@ namespace DalsaTo.ViewModel
             SelectedCustomsCollection();
             if (SelectedDC == null || SelectedDC.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, LookupText(3522), BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, LookupText(3522), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             WPF_Restore restoreWindow = new WPF_Restore();
@@ -827,7 +827,7 @@ namespace DalsaTo.ViewModel
             SelectedCustomsCollection();
             if (SelectedDC == null || SelectedDC.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, LookupText(3522), BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, LookupText(3522), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             WPF_Revocation revocationWindow = new WPF_Revocation();

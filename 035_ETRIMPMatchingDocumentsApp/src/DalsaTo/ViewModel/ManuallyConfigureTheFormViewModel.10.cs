@@ -66,10 +66,10 @@ namespace DalsaTo.ViewModel
         {
             // With no owner window, the warning is not tied to the form. It offers a single OK
             // button, so there is no choice to act on afterwards.
-            BELMETRA_MessageBoxWPF.Show(null,
+            ETRIMP_MessageBoxWPF.Show(null,
                 (string)GetResourceString(15308),
-                BELMETRA_MessageBoxCaption._Warning,
-                BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxCaption._Warning,
+                ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
         }
 
         private static string ReadReference(object e)

@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities.CustomsDeclaration;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

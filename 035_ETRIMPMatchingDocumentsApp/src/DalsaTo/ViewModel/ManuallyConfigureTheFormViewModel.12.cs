@@ -8,7 +8,7 @@ using ZalraRel;
 using ElraDor.Model;
 using ElraDor.ResourceDic.Windows;
 using WelveLio;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.MatchingDocuments;
 using DetailEntities;
 using Entities;

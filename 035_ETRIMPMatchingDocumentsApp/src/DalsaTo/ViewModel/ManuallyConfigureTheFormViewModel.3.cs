@@ -4,9 +4,9 @@ using System.Linq;
 using System.Text;
 using ElraDor.Helper;
 using Entities.MatchingDocuments;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor.WPFWindow;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities.CustomsDeclaration;
 using ZalraRel;
 using System.Windows;
@@ -142,7 +142,7 @@ namespace DalsaTo.ViewModel
 					exportDeclarationList.Clear();
 					invoiceList.Clear();
 
-					BELMETRA_MessageBoxWPF.Show(null, "保存失败", BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warining, BELMETRA_MessageBoxButtons.OK);
+					ETRIMP_MessageBoxWPF.Show(null, "保存失败", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warining, ETRIMP_MessageBoxButtons.OK);
 				}
 			}
 			catch (Exception ex)

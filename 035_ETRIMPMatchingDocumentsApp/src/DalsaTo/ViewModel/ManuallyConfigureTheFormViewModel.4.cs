@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities.WM;
 using DetailEntities.BUSINESS;
 using System.Text;
@@ -75,7 +75,7 @@ namespace DalsaTo.ViewModel
                 fpMatchList.Clear();
                 exportDeclarationList.Clear();
                 invoiceList.Clear();
-                BELMETRA_MessageBoxWPF.Show((MetroWindow)null, (string)GetResourceString(13214), BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, (string)GetResourceString(13214), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             // Saved items leave the new-item lists only when HasImportDetails is set; otherwise

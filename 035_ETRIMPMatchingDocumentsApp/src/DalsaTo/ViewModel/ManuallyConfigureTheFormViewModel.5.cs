@@ -1,5 +1,5 @@
 namespace DalsaTo.ViewModel {
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using Entities.CustomsDeclaration;
     using Entities.MatchingDocuments;

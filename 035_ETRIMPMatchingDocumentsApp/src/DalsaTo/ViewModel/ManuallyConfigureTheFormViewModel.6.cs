@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using Entities;
 using Entities.PlatFormEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DalsaTo.Model;
@@ -29,13 +29,13 @@ namespace DalsaTo.ViewModel
 
             if (matchingModels.Count == 0)
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(14480), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(14480), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
             if (NormalizeText(CompanyCodeText).Length < 10)
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(13548), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13548), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
@@ -50,7 +50,7 @@ namespace DalsaTo.ViewModel
                 {
                     // Yes/No prompts test for false explicitly, so a null result (dialog closed
                     // without an answer) lets validation continue.
-                    bool? dpcodeResult = BELMETRA_MessageBoxWPF.Show(null, string.Format(GetResourceString(13576), dpcodeScope.dpcode), BELMETRA_MessageBoxCaption.确认, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesOrNo);
+                    bool? dpcodeResult = ETRIMP_MessageBoxWPF.Show(null, string.Format(GetResourceString(13576), dpcodeScope.dpcode), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                     if (dpcodeResult == false)
                     {
                         return false;
@@ -65,14 +65,14 @@ namespace DalsaTo.ViewModel
             IEnumerable<MatchingModifyNewModel> yearMismatches = matchingModels.Where(configState.IsYearMismatch);
             if (yearMismatches.Any())
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(13630), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13630), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
             IEnumerable<MatchingModifyNewModel> afterPeriod = matchingModels.Where(IsAfterPeriod);
             if (afterPeriod.Any())
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(13684), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13684), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
@@ -130,13 +130,13 @@ namespace DalsaTo.ViewModel
             // scanned, so all flags are fully collected before they are reported.
             if (hasEmptyGroup)
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(14616), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(14616), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
             if (missingFp)
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(14660), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(14660), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
@@ -151,13 +151,13 @@ namespace DalsaTo.ViewModel
             // HasMatchingRows.
             if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.国际贸易 && !configState.HasMatchingRows)
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(14736), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(14736), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
             if (configState.HasPendingFlag)
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(14782), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(14782), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
@@ -167,7 +167,7 @@ namespace DalsaTo.ViewModel
                 int olderCount = matchingModels.Count(IsOlderThanTwoMonths);
                 if (olderCount > 0)
                 {
-                    bool? olderResult = BELMETRA_MessageBoxWPF.Show(null, GetResourceString(14832), BELMETRA_MessageBoxCaption.确认, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesOrNo);
+                    bool? olderResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(14832), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                     if (olderResult == false)
                     {
                         return false;
@@ -195,7 +195,7 @@ namespace DalsaTo.ViewModel
                         // longer entry in the list.
                         if (!GetResourceString(15086).Contains(string.Concat(GetResourceString(10560), rowValue, GetResourceString(10560))))
                         {
-                            bool? dataResult = BELMETRA_MessageBoxWPF.Show(null, GetResourceString(15118), BELMETRA_MessageBoxCaption.确认, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesOrNo);
+                            bool? dataResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15118), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                             if (dataResult == false)
                             {
                                 return false;
@@ -218,13 +218,13 @@ namespace DalsaTo.ViewModel
             // group means mixed kinds in one configuration, which is rejected.
             if (matchingModels.Where(IsNotBlank).Select(IsSecondaryTypeMatchAlt).GroupBy(IdentityPredicate).Count() > 1)
             {
-                BELMETRA_MessageBoxWPF.Show(e, GetResourceString(15214), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.Sure);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(15214), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.Sure);
                 return false;
             }
 
             if (!GetForeignServiceVisibility() && configState.HasFpItems)
             {
-                bool? fpResult = BELMETRA_MessageBoxWPF.Show(e, confirmText, BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.SureOrCancel);
+                bool? fpResult = ETRIMP_MessageBoxWPF.Show(e, confirmText, ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.SureOrCancel);
                 // Sure/Cancel prompts read .Value directly, so the result is expected to be
                 // non-null here.
                 if (!fpResult.Value)
@@ -237,7 +237,7 @@ namespace DalsaTo.ViewModel
             // further below.
             if (amountMismatch && MatchingDocumentsViewModel.instance.CurrentEntityType != TheCurrentEntityType.自动配单)
             {
-                bool? amountResult = BELMETRA_MessageBoxWPF.Show(e, GetResourceString(15244), BELMETRA_MessageBoxCaption.提示, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.SureOrCancel);
+                bool? amountResult = ETRIMP_MessageBoxWPF.Show(e, GetResourceString(15244), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.SureOrCancel);
                 if (!amountResult.Value)
                 {
                     return false;
@@ -247,7 +247,7 @@ namespace DalsaTo.ViewModel
             IEnumerable<MatchingModifyNewModel> defaultCodeModels = matchingModels.Where(IsDefaultCodeMatch);
             if (defaultCodeModels.Any() && defaultCodeModels.Count(HasUnexcludedThreePartCode) > 0)
             {
-                bool? codeResult = BELMETRA_MessageBoxWPF.Show(null, GetResourceString(15308), BELMETRA_MessageBoxCaption.确认, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesOrNo);
+                bool? codeResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15308), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                 if (codeResult == false)
                 {
                     return false;
@@ -256,7 +256,7 @@ namespace DalsaTo.ViewModel
 
             if (MatchingDocumentsViewModel.instance.CurrentEntityType == TheCurrentEntityType.自动配单 && matchingModels.Count(IsNewModifyFlagged) > 0)
             {
-                bool? autoResult = BELMETRA_MessageBoxWPF.Show(null, GetResourceString(15392), BELMETRA_MessageBoxCaption.确认, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesOrNo);
+                bool? autoResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15392), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                 if (autoResult == false)
                 {
                     return false;
@@ -265,8 +265,8 @@ namespace DalsaTo.ViewModel
 
             // With no system info list, or no eligible entries in it, the date-range check is
             // skipped and validation succeeds.
-            IEnumerable<EnterpriseKZEntity> sysInf = BELMETRA_Common.GlobalSystemParam.SysinfKZList != null
-                ? BELMETRA_Common.GlobalSystemParam.SysinfKZList.Where(IsSysinfoEligible)
+            IEnumerable<EnterpriseKZEntity> sysInf = ETRIMP_Common.GlobalSystemParam.SysinfKZList != null
+                ? ETRIMP_Common.GlobalSystemParam.SysinfKZList.Where(IsSysinfoEligible)
                 : null;
             if (sysInf == null)
             {
@@ -298,7 +298,7 @@ namespace DalsaTo.ViewModel
             IEnumerable<MatchingModifyNewModel> inRange = matchingModels.Where(dateRange.IsInDateRange);
             if (inRange.Any())
             {
-                bool? rangeResult = BELMETRA_MessageBoxWPF.Show(null, GetResourceString(13802), BELMETRA_MessageBoxCaption.确认, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesOrNo);
+                bool? rangeResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(13802), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                 if (rangeResult == false)
                 {
                     return false;

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.MatchingDocuments;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 namespace DalsaTo.ViewModel
 {
     using DetailEntities.WM;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using ElraDor.ViewModel;
     using ElraDor.WPFWindow;

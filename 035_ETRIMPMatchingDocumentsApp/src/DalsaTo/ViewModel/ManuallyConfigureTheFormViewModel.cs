@@ -9,16 +9,16 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_BusinessLogic;
-using BELMETRA_BusinessLogic.Bll.CustomsDeclaration;
-using BELMETRA_BusinessLogic.Bll.MatchingDocuments;
-using BELMETRA_BusinessLogic.Bll.MatchingDocuments.MatchingTypeEntities;
+using ETRIMP_BusinessLogic;
+using ETRIMP_BusinessLogic.Bll.CustomsDeclaration;
+using ETRIMP_BusinessLogic.Bll.MatchingDocuments;
+using ETRIMP_BusinessLogic.Bll.MatchingDocuments.MatchingTypeEntities;
 using ElraDor;
 using ElraDor.CommonSkin;
 using ElraDor.Model;
 using ElraDor.SearchBox;
-using BELMETRA_Common;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_Common;
+using ETRIMP_InterfaceClassLibraryLogic;
 using DalsaTo.Model;
 using DalsaTo.View;
 using Entities;
@@ -27,7 +27,7 @@ using Entities.ExportsCustomsDeclaration;
 using Entities.FormCommodityForecast;
 using Entities.MatchingDocuments;
 using Microsoft.Win32;
-using LIB = BELMETRA_Common.BELMETRASyncFunctionLib;
+using LIB = ETRIMP_Common.BELMETRASyncFunctionLib;
 #endregion
 
 namespace DalsaTo.ViewModel

@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Entities.MatchingDocuments;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls;
@@ -351,7 +351,7 @@ namespace DalsaTo.ViewModel
                     // shown and the dialog stays open.
                     if (SelectedDc.Count < 1)
                     {
-                        BELMETRA_MessageBoxWPF.Show(e, "您选中了" + SelectedDc.Count + "行跨境贸易单据");
+                        ETRIMP_MessageBoxWPF.Show(e, "您选中了" + SelectedDc.Count + "行跨境贸易单据");
                         return;
                     }
 
@@ -388,7 +388,7 @@ namespace DalsaTo.ViewModel
 
                     // The match is exact decimal equality, and trailing zeros do not matter:
                     // "12.50" matches a je of 12.5, but "12.5" does not match 12.49.
-                    decimal a = BELMETRA_Common.CommonFunctions.ToDecimal(QueryText);
+                    decimal a = ETRIMP_Common.CommonFunctions.ToDecimal(QueryText);
                     if (SelectedValue.Equals("金额"))
                     {
                         FpCollectionNew = new ObservableCollection<NewMatchingFpModel>(FpCollectionNewTemp.Where(exp => exp.je.Equals(a)));

@@ -1,13 +1,13 @@
 using System;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
 using System.Windows;
 using ElraDor;
 using WelveLio;
 using System.Windows.Input;
 using Microsoft.Win32;
-using BELMETRA_Common.Language;
+using ETRIMP_Common.Language;
 using System.Windows.Controls;
 using Entities;
 using MatchingConditionEntity = ZalraRel.MatchingConditionEntity;

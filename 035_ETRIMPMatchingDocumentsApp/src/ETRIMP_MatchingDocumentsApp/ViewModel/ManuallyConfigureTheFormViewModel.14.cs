@@ -1,5 +1,5 @@
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ETRIMP_MatchingDocumentsApp.Model;

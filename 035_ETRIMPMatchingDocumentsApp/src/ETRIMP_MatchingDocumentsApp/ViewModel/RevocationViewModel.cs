@@ -12,7 +12,7 @@ using Entities;
 using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ETRIMP_Common.Log;
 using System.ComponentModel;
 using ElraDor.Model;

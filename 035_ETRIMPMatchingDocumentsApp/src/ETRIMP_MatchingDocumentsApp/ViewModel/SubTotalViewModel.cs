@@ -2,7 +2,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     using ETRIMP_BusinessLogic;
     using ETRIMP_Common;
-    using ETRIMP_Common.CommonEnum;
+    using static ETRIMP_Common.CommonEnum;
     using ElraDor.Helper;
     using ElraDor.ViewModel;
     using ElraDor.WPFWindow;

@@ -1,4 +1,3 @@
-using Mivevia.BRFramework.Framework.Entities;
 
 namespace Entities.WM.WZFEntities
 {

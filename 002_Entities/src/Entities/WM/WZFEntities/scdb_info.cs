@@ -1,5 +1,4 @@
 using System;
-using System.DataSvr.Util;
 
 namespace Entities.WM.WZFEntities
 {

@@ -1,4 +1,4 @@
-namespace GarsaTra.UserControls.CustomsDeclarationForExport
+namespace ETRIMP_ControlLibrary.UserControls.CustomsDeclarationForExport
 {
     partial class BELMETRA_CustomsDeclarationOnCargoForExportReport
     {

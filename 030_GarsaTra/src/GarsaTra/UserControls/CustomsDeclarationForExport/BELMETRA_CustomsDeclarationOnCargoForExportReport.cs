@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace GarsaTra.UserControls.CustomsDeclarationForExport
+namespace ETRIMP_ControlLibrary.UserControls.CustomsDeclarationForExport
 {
     /// <summary>
 	/// 进出口案件控制模块-申报报关单打印报表

@@ -14,7 +14,7 @@ using MahApps.Metro.Controls;
 using ElraDor.Helper;
 using ElraDor.View.Other;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public partial class FTCSDataDeclareViewModel : ObservableObject

@@ -8,7 +8,7 @@ using ETRIMP_BusinessLogic;
 using DradaZo;
 using ElraDor.WPFWindow;
 using ETRIMP_IntegrationPlatWPF.Model;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using ETRIMP_Common;
 
 using ElraDor.Helper;

@@ -6,7 +6,7 @@ using System.Windows;
 using Entities;
 using Entities.PlatFormEntities;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Common;

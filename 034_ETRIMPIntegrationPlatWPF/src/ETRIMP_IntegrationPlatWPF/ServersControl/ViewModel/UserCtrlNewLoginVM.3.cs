@@ -1,6 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ElraDor.Model;
 using EvmeBex;

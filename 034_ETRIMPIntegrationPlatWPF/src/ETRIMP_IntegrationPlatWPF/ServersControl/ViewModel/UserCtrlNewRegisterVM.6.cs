@@ -9,7 +9,7 @@ using System.Windows;
 using ETRIMP_BusinessLogic;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Windows.Threading;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using Newtonsoft.Json;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ElraDor.Helper;

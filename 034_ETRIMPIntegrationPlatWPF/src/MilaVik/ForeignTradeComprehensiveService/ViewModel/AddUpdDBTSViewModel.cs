@@ -2,8 +2,8 @@
 
 namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
 {
-    using BELMETRA_BusinessLogic;
-    using BELMETRA_Common;
+    using ETRIMP_BusinessLogic;
+    using ETRIMP_Common;
     using DradaZo;
     using Entities;
     using Entities.WM.WZFEntities;

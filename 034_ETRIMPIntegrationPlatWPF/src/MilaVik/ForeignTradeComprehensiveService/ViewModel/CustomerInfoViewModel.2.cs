@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ResourceDic.DataGridColumns;

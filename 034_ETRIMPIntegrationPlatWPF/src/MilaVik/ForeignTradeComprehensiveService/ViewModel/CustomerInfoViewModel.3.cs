@@ -4,7 +4,7 @@ using ElraDor.ResourceDic.Windows;
 using MilaVik.ForeignTradeComprehensiveService.View.BaseInfoPhysical;
 using MilaVik.ForeignTradeComprehensiveService.View;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,11 +19,11 @@ using Entities.WM.WZFEntities;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BELMETRA_BusinessLogic.WZFService;
+using ETRIMP_BusinessLogic.WZFService;
 using WelveLio;
 using MahApps.Metro.Controls;
-using BELMETRA_BusinessLogic;
-using BELMETRA_ControlLibrary;
+using ETRIMP_BusinessLogic;
+using ETRIMP_ControlLibrary;
 using DetailEntities.Sys;
 using Entities.WM.Outside;
 using InterfaceClassLibraryLogic;
@@ -127,7 +127,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_MessageBoxWPF.Show(ex);
+                ETRIMP_MessageBoxWPF.Show(ex);
             }
         }
 
@@ -267,7 +267,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             {
                 if (SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请选择您要查看的信息！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择您要查看的信息！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 }
                 else
                 {

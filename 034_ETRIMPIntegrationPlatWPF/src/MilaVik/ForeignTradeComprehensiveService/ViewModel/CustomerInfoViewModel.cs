@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFControl;
@@ -57,7 +57,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
         /// </summary>
         public static CustomerInfoViewModel instance;//指向自己实例的静态引用 
         private ParentClass _selectItem;//选中的客户全部信息或某一条客户的基本信息
-        protected readonly BELMETRA_BusinessLogic.PlatformProcessing _platformLogic = new BELMETRA_BusinessLogic.PlatformProcessing();
+        protected readonly ETRIMP_BusinessLogic.PlatformProcessing _platformLogic = new ETRIMP_BusinessLogic.PlatformProcessing();
 
         protected readonly IntelligentBussinessInformationCheckScore _bizCheckScoreLogic = new IntelligentBussinessInformationCheckScore();
         protected readonly WZFBizLogic _bizLogic = new WZFBizLogic();

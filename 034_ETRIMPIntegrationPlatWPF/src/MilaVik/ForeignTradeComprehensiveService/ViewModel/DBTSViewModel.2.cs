@@ -42,7 +42,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             var exitSp = SelectedDC.Values.Where((check) => check.Extension("businessType").Equals("0")).Count();
             if (exitSp > 0)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "拆票申报数据无法批量修改！");
+                ETRIMP_MessageBoxWPF.Show(null, "拆票申报数据无法批量修改！");
                 return;
             }
             SelectedCustomsCollection();
@@ -74,19 +74,19 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count().Equals(0))
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "请先选中至少一条数据");
+                    ETRIMP_MessageBoxWPF.Show(null, "请先选中至少一条数据");
                     return;
                 }
                 var sumTip = "";
                 sumTip = "SELECT_OPT_MSG4" + SelectedDC.Count() + "SELECT_OPT_MSG5";
-                var result = BELMETRA_MessageBoxWPF.Show(null, sumTip, BELMETRA_MessageBoxCaption.Question, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+                var result = ETRIMP_MessageBoxWPF.Show(null, sumTip, ETRIMP_MessageBoxCaption.Question, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
                 // A null result (dialog closed without a choice) is treated the same as Cancel.
                 if (result == null || (bool)result == false) return;
                 // This check runs after confirmation: if any selected record has operationType
                 // "1", nothing is deleted, even though the user already agreed.
                 if (SelectedDC.Values.Where(s => s.Extension("operationType").Equals("1")).Count() > 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "SELECT_OPT_MSG8");
+                    ETRIMP_MessageBoxWPF.Show(null, "SELECT_OPT_MSG8");
                     return;
                 }
                 DeleteData();

@@ -1,5 +1,5 @@
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using MilaVik.BizLogic;
 using MilaVik.DataAccess;

@@ -11,8 +11,8 @@ using MilaVik.ForeignTradeComprehensiveService.View;
 using DradaZo;
 using ElraDor.Helper;
 
-using BELMETRA_Common;
-using BELMETRA_Common.CommonEnum;
+using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
 using ElraDor.WPFWindow;
 using Entities.WM.WZFEntities;
 
@@ -144,7 +144,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                 {
                     // The message has no owner window and stops the method before any form is
                     // built.
-                    BELMETRA_MessageBoxWPF.Show(null, "请先选择一条记录！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "请先选择一条记录！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 curItem = this.SelectItem;
@@ -294,7 +294,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
 
             // The hint is recomputed only under a limiting rule. Under 不限制 the previous text stays
             // as it was.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentAccessRulesType != BELMETRA_Common.CommonEnum.XTAccessRulesNumber.不限制)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentAccessRulesType != ETRIMP_Common.CommonEnum.XTAccessRulesNumber.不限制)
             {
                 int MaxRow = _bizLogic.GetSysParamEntitysMaxNum("5.9.2", "");
                 // Any limit of 5 or more counts as the advanced tier and shows the hint. Smaller
@@ -313,7 +313,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             // form do not change the list row.
             if (string.IsNullOrEmpty(keyValue))
             {
-                itemCopy = BELMETRA_Common.CommonFunctions.GetCopyObject<Entities.ParentClass>(dataEntity);
+                itemCopy = ETRIMP_Common.CommonFunctions.GetCopyObject<Entities.ParentClass>(dataEntity);
                 DeclarationsCollection.Add(itemCopy);
                 GetDataSumCountAdd((wtdb_info)itemCopy);
                 SelectItem = itemCopy;

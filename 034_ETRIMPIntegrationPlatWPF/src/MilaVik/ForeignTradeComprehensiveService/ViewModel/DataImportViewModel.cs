@@ -1,8 +1,8 @@
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using WelveLio;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -100,7 +100,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
         /// <summary>
         /// 平台业务层
         /// </summary>
-        protected readonly BELMETRA_BusinessLogic.PlatformProcessing _platformLogic;
+        protected readonly ETRIMP_BusinessLogic.PlatformProcessing _platformLogic;
         /// <summary>
         /// 已存在数据表
         /// </summary>
@@ -272,7 +272,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
         /// </summary>
         public DataImportViewModel()
         {
-            _platformLogic = new BELMETRA_BusinessLogic.PlatformProcessing();
+            _platformLogic = new ETRIMP_BusinessLogic.PlatformProcessing();
             //不参与校验的字段
             errColumns.Add("field_x1");
             errColumns.Add("field_x2");
@@ -524,7 +524,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                             {
                                 if (EntiyName.Equals("entity_b"))
                                 {
-                                    string nsrdjNo = record.Record["field_no"] + BELMETRA_Common.GlobalSystemParam.NsrdjNo;
+                                    string nsrdjNo = record.Record["field_no"] + ETRIMP_Common.GlobalSystemParam.NsrdjNo;
                                     nsrdjNo = dataTool.SetCryptHttpStr(nsrdjNo);
                                     record.Record["TJRQ"] = nsrdjNo;
                                 }
@@ -557,7 +557,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                                 {
                                     if (string.IsNullOrEmpty(record.Id))
                                     {
-                                        string nsrdjNo = record.Record["field_no"] + BELMETRA_Common.GlobalSystemParam.NsrdjNo;
+                                        string nsrdjNo = record.Record["field_no"] + ETRIMP_Common.GlobalSystemParam.NsrdjNo;
                                         nsrdjNo = dataTool.SetCryptHttpStr(nsrdjNo);
                                         record.Record["TJRQ"] = nsrdjNo;
                                         lstSQLAry.Add(this.m_WZFBizLogic.InsertSql(m_TableName, record.Record));
@@ -630,8 +630,8 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             string errMsg = null;
             try
             {
-                BELMETRA_BusinessLogic.BatchModifying batchModifying = new BELMETRA_BusinessLogic.BatchModifying();
-                BELMETRA_Common.CommonFunctions.RemoveEmpty(dtSource);
+                ETRIMP_BusinessLogic.BatchModifying batchModifying = new ETRIMP_BusinessLogic.BatchModifying();
+                ETRIMP_Common.CommonFunctions.RemoveEmpty(dtSource);
                 if (dtSource.Rows.Count == 0)
                 {
                     sb_ErrFlag.AppendLine("文档无数据");
@@ -724,7 +724,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             catch (Exception ex)
             {
                 sb_ErrFlag.Append("Excel表头数据已到达末尾。");
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "报关单导入外理数据方法");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "报关单导入外理数据方法");
                 return false;
             }
             return true;
@@ -735,7 +735,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
         /// </summary>
         private void AttachedColumnBinDataProcess(StringBuilder sb_ErrFlag, Dictionary<string, Dictionary<string, string>> recordColums)
         {
-            Dictionary<string, string> dicArea = BELMETRA_Common.GlobalSystemParam.AreaCodeDictionary;
+            Dictionary<string, string> dicArea = ETRIMP_Common.GlobalSystemParam.AreaCodeDictionary;
             if (this.m_KeyColumns != null && this.m_KeyColumns.Length == 1)
             {
 
@@ -782,7 +782,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                 }
                 if (strEntiyName.Equals("entity_a"))
                 {
-                    if (BELMETRA_Common.CommonFunctions.ToInt(record["field_a7"]) == 0)
+                    if (ETRIMP_Common.CommonFunctions.ToInt(record["field_a7"]) == 0)
                     {
                         sb_ErrFlag.AppendLine(string.Format("第{0}行数据不正确", iRow));
                     }
@@ -808,7 +808,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                 }
                 else if (strEntiyName.Equals("entity_b"))
                 {
-                    if (!BELMETRA_Common.CommonFunctions.IsEmail(record["field_email"]))
+                    if (!ETRIMP_Common.CommonFunctions.IsEmail(record["field_email"]))
                     {
                         sb_ErrFlag.AppendLine(string.Format("第{0}行{1}不是有效的邮箱地址", iRow, this.EntityColums["field_email"]["FiledHeader"]));
                     }
@@ -941,10 +941,10 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                 }
                 sbNo.Remove(sbNo.Length - 1, 1);
                 string strNo = sbNo.ToString();
-                Dictionary<string, object> queryResult = m_WZFBizLogic.QueryWzfWtdbInfo(BELMETRA_Common.GlobalSystemParam.Cpcode, strNo);
+                Dictionary<string, object> queryResult = m_WZFBizLogic.QueryWzfWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, strNo);
                 if (queryResult.ContainsKey("error"))
                 {
-                    BELMETRA_Common.CommonFunctions.WriteExceptionLog(new Exception(queryResult["error"].ToString()), "查询备案信息失败");
+                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(new Exception(queryResult["error"].ToString()), "查询备案信息失败");
                     return false;
                 }
                 Dictionary<string, Entities.WM.WZFEntities.wtdb_info> wtdbInfos = (Dictionary<string, Entities.WM.WZFEntities.wtdb_info>)queryResult["data"];
@@ -973,10 +973,10 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                     }
                     sbNo.Remove(sbNo.Length - 1, 1);
                     strNo = sbNo.ToString();
-                    queryResult = m_WZFBizLogic.QueryScWtdbInfo(BELMETRA_Common.GlobalSystemParam.Cpcode, strNo);
+                    queryResult = m_WZFBizLogic.QueryScWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, strNo);
                     if (queryResult.ContainsKey("error"))
                     {
-                        BELMETRA_Common.CommonFunctions.WriteExceptionLog(new Exception(queryResult["error"].ToString()), "查询备案信息失败");
+                        ETRIMP_Common.CommonFunctions.WriteExceptionLog(new Exception(queryResult["error"].ToString()), "查询备案信息失败");
                         return false;
                     }
                     Dictionary<string, Entities.WM.WZFEntities.scdb_info> scdbInfos = (Dictionary<string, Entities.WM.WZFEntities.scdb_info>)queryResult["data"];
@@ -1001,7 +1001,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                         foreach (Dictionary<string, string> record in rdxxRecords)
                         {
                             queryResult.Clear();
-                            if (BELMETRA_Common.GlobalSystemParam.OnlineAreaCodeList.Contains(record["field_area"]))
+                            if (ETRIMP_Common.GlobalSystemParam.OnlineAreaCodeList.Contains(record["field_area"]))
                             {
                                 string queryNo = record["field_no"];
                                 if (string.IsNullOrEmpty(queryNo))
@@ -1078,7 +1078,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "导入数据校验");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "导入数据校验");
                 result = false;
             }
             return result;

@@ -1,6 +1,6 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using DradaZo;
 using Microsoft.Reporting.WinForms;

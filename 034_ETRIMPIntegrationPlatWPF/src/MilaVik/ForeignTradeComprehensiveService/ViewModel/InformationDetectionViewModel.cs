@@ -8,7 +8,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Threading;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using ElraDor.ViewModel;
     using ElraDor.WPFWindow;

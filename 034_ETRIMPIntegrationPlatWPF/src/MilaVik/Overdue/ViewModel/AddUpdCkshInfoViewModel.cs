@@ -8,14 +8,14 @@ using System.Windows.Input;
 using Entities;
 using Entities.PlatFormEntities;
 using Entities.PlatFormEntities.WM;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.WPFWindow;
 using DradaZo;
 using MilaVik.Model;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 
 namespace MilaVik.Overdue.ViewModel

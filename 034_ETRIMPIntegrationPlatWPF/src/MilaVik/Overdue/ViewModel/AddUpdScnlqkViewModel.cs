@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ElraDor.WPFWindow;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Interactivity;
 
 namespace MilaVik.Overdue.ViewModel

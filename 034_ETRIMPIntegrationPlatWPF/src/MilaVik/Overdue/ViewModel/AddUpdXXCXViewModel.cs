@@ -7,7 +7,7 @@ using System.Windows;
 using Entities.PlatFormEntities;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -11,7 +11,7 @@ using System.Windows;
 using DradaZo;
 using ElraDor.ResourceDic.TextBoxs;
 using ElraDor.ViewModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using System.Windows.Input;
 using ElraDor.Interactivity;

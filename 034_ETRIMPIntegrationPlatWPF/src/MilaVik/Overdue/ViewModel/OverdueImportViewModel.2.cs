@@ -1,9 +1,9 @@
 using Microsoft.Win32;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 using System;
 using System.Collections.Generic;

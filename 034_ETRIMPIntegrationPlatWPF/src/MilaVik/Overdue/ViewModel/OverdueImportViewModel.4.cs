@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using WelveLio;
 using DataTable = System.Data.DataTable;
 

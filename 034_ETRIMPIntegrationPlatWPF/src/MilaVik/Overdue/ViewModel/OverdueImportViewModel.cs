@@ -16,7 +16,7 @@ using Newtonsoft.Json;
 using IxveTroformDataAccessHelper.Helper;
 using MilaVik.WorkFlow.View;
 using OnlineDeclare;
-using BELMETRA_Common.Transfer;
+using ETRIMP_Common.Transfer;
 using IxveTroformDataAccessHelper.Estimate;
 using System.Windows.Media.Animation;
 using IxveTroformDataAccessHelper.HWWArchive;
@@ -67,7 +67,7 @@ namespace MilaVik.Overdue.ViewModel
         /// <summary>
         /// Also null at construction and must be assigned before use.
         /// </summary>
-        private BELMETRA_BusinessLogic.BatchModifying batchs = null;
+        private ETRIMP_BusinessLogic.BatchModifying batchs = null;
 
         /// <summary>
         /// Null until assigned, so it must be created before any background run is started.

@@ -8,7 +8,7 @@ using Entities;
 using Entities.PlatFormEntities;
 using Entities.PlatFormEntities.SC;
 using Entities.PlatFormEntities.WM;
-using BELMETRA_Common;
+using ETRIMP_Common;
 namespace MilaVik.Overdue.ViewModel
 {
     public partial class OverdueViewModel : ObservableObject

@@ -7,7 +7,7 @@ using ElraDor.Helper;
 using DradaZo;
 using MilaVik.ViewModel;
 using WelveLio.Excel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Data;
 using Entities.PlatFormEntities;
 using ElraDor.WPFWindow;
@@ -27,7 +27,7 @@ namespace MilaVik.Overdue.ViewModel
                 // one, and no dialog is created.
                 if (SelectedDC == null || SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show("请选择要打印的香烟");
+                    ETRIMP_MessageBoxWPF.Show("请选择要打印的香烟");
                     return;
                 }
                 WinDataExport winDataExport = new WinDataExport()
@@ -270,12 +270,12 @@ namespace MilaVik.Overdue.ViewModel
                     {
                         // There are records in the list, but none of them has a non-empty logid,
                         // so there is nothing to process.
-                        BELMETRA_MessageBoxWPF.Show(null, "请选择需要处理的数据", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "请选择需要处理的数据", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     }
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "检查集合为空", BELMETRA_MessageBoxCaption.Tips, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "检查集合为空", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)

@@ -4,12 +4,12 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 
-using BELMETRA_BusinessLogic;
-using BELMETRA_ControlLibrary;
+using ETRIMP_BusinessLogic;
+using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using Entities;
 using CylaVio;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 using Newtonsoft.Json.Linq;
 using DDIT.YCSB.CommomEntity.ProjectRelated;
@@ -245,7 +245,7 @@ namespace MilaVik.Overdue.ViewModel
                 // select-all is cleared because the new row starts unselected.
                 if (string.IsNullOrEmpty(keyValue))
                 {
-                    cacheObj = BELMETRA_Common.CommonFunctions.GetCopyObject<ParentClass>(dataEntity);
+                    cacheObj = ETRIMP_Common.CommonFunctions.GetCopyObject<ParentClass>(dataEntity);
                     fqq6FvKZ9n1(cacheObj);
                     WuxxInfoRightList.Add(cacheObj);
                     SelectItem = cacheObj;

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
@@ -20,7 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Threading;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using MilaVik.Basis.ViewModel;
 using WelveLio;
 using WelveLio.EntityClass;
@@ -169,7 +169,7 @@ namespace MilaVik.Overdue.ViewModel
                     case BaseCommon.FormType3:
                         // The CD declare system type uses the WM windows and view models; every
                         // other type uses the SC ones.
-                        if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.CD)
+                        if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.CD)
                         {
                             ModifyOrAddWMCantExchange modifyOrAddWMCantExchange = new ModifyOrAddWMCantExchange();
                             AddUpdBnshInfoViewModel addUpdBnshInfoViewModel = new AddUpdBnshInfoViewModel();
@@ -194,7 +194,7 @@ namespace MilaVik.Overdue.ViewModel
                         break;
                     //出口外币换证报关信息
                     case BaseCommon.FormType4:
-                        if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.CD)
+                        if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.CD)
                         {
                             ModifyOrAddWMExportForeignExchange modifyOrAddWMExportForeignExchange = new ModifyOrAddWMExportForeignExchange();
                             AddUpdCkshInfoViewModel addUpdCkshInfoViewModel = new AddUpdCkshInfoViewModel();
@@ -233,7 +233,7 @@ namespace MilaVik.Overdue.ViewModel
                     case BaseCommon.FormType6:
                         // Both branches open the same Fktxjs window and view model, so the declare
                         // system type makes no difference for this form type.
-                        if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.CD)
+                        if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.CD)
                         {
                             WinAddOrMotifyFktxjs winAddOrMotifyFktxjs = new WinAddOrMotifyFktxjs();
                             AddUpdFktxjsViewModel addUpdFktxjsViewModel = new AddUpdFktxjsViewModel();
@@ -302,7 +302,7 @@ namespace MilaVik.Overdue.ViewModel
                     // when this check passes.
                     if (eG562MPhsmF.QueryCount(dxx62Sap3BI, iWr62QGdXx9.WY_XM, true, iWr62QGdXx9.KZ_32) > 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(b, BaseCommon.BwHasDcl, BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Information);
+                        ETRIMP_MessageBoxWPF.Show(b, BaseCommon.BwHasDcl, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Information);
                         return;
                     }
                     // The key is the plain concatenation of WY_XM and KZ_32 with no separator, so

@@ -149,7 +149,7 @@ namespace MilaVik.Overdue.ViewModel
                 ""));
                 // The name line is added in this branch only when the current declare system type
                 // is SingleWindow.
-                if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == BELMETRA_Common.CommonEnum.DeclareSystemType.SingleWindow)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.SingleWindow)
                 {
                     builder.AppendLine(
                     string.Concat(

@@ -1,6 +1,6 @@
 using DetailEntities.WM;
 using Entities.PlatFormEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.ViewModel;

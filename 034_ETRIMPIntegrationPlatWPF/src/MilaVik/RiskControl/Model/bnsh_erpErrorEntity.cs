@@ -286,7 +286,7 @@ namespace MilaVik.RiskControl.Model
             // Loads the field permission settings for "bnsh_erp_error" before any flag is set,
             // because the IsuseCollectionAuthority calls below read from this collection; moving
             // them above this line would read stale or empty settings.
-            WZ_AllBuildWayCollection = BELMETRA_BusinessLogic.Helper.FielAuthorityHelper.GetFiledAuthorityEntity("bnsh_erp_error");
+            WZ_AllBuildWayCollection = ETRIMP_BusinessLogic.Helper.FielAuthorityHelper.GetFiledAuthorityEntity("bnsh_erp_error");
 
             // The identifying and document-number flags are fixed to true and do not depend on the
             // permission settings.

@@ -1,9 +1,9 @@
 using MahApps.Metro.Controls;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex.SqlHelper;
 using System.Windows;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFControl;
 using System.Windows.Controls;
 using MilaVik.RiskControl.Model;

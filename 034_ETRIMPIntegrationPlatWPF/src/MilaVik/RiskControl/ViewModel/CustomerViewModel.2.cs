@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using MilaVik.RiskControl.Control;
 using System;
 using IxveTroBizLogic.RiskControl;
-using BELMETRA_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using DetailEntities.RiskControl;
 using System.Windows;
 using MahApps.Metro.Controls;

@@ -1,7 +1,7 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Web;
 using DradaZo;
 using System;

@@ -1,7 +1,7 @@
 using Entities;
 using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using MilaVik.RiskControl.View.Customer;
 using MilaVik.RiskControl.ViewModel.Customer;
@@ -34,7 +34,7 @@ namespace MilaVik.RiskControl.ViewModel
                     // checked records stay checked.
                     if (ret is not null && ret.Tables is not null && ret.Tables[0].Rows.Count != 0)
                     {
-                        bool? result = BELMETRA_MessageBoxWPF.Show(b, "", BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNoCancel);
+                        bool? result = ETRIMP_MessageBoxWPF.Show(b, "", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNoCancel);
                         if (result == true)
                         {
                             InformationDetection detectInfo = new();
@@ -58,7 +58,7 @@ namespace MilaVik.RiskControl.ViewModel
                     }
                     else
                     {
-                        BELMETRA_MessageBoxWPF.Show(b, "", BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(b, "", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
 
@@ -69,7 +69,7 @@ namespace MilaVik.RiskControl.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(b, "T006328", BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(b, "T006328", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception er)
@@ -140,7 +140,7 @@ namespace MilaVik.RiskControl.ViewModel
                     // selected values of other types are not checked here.
                     if (SelectedDC.Values.Cast<ParentClass>().Count(a => (a as wtdb_info) is not null && (a as wtdb_info).sq_type == "") > 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "T006329", BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "T006329", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
                     var ss1 = new FTCSDeclare();
@@ -156,7 +156,7 @@ namespace MilaVik.RiskControl.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "T006328", BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "T006328", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
@@ -190,7 +190,7 @@ namespace MilaVik.RiskControl.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "T006252", BELMETRA_MessageBoxCaption.Error, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "T006252", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)

@@ -10,8 +10,8 @@ using Entities;
 using ElraDor.WPFControl;
 using Entities.WM.WZFEntities;
 using DradaZo;
-using BELMETRA_Common.CommonEnum;
-using BELMETRA_Common.CommonMethod;
+using static ETRIMP_Common.CommonEnum;
+using ETRIMP_Common.CommonMethod;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
 namespace MilaVik.RiskControl.ViewModel
@@ -25,7 +25,7 @@ namespace MilaVik.RiskControl.ViewModel
 			{
 				if (SelectedDC == null || SelectedDC.Count() == 0)
 				{
-					BELMETRA_MessageBoxWPF.Show(null, "请选择要重新请款的DC数据！", BELMETRA_MessageBoxCaption.温馨提示);
+					ETRIMP_MessageBoxWPF.Show(null, "请选择要重新请款的DC数据！", ETRIMP_MessageBoxCaption.温馨提示);
 					return;
 				}
 				// Any selected form that already carries a cxqk_no blocks the whole request. Items
@@ -36,7 +36,7 @@ namespace MilaVik.RiskControl.ViewModel
 					return info != null && info.cxqk_no != "";
 				}) > 0)
 				{
-					BELMETRA_MessageBoxWPF.Show(null, "选中的DC数据已重新请款，请重新选择！", BELMETRA_MessageBoxCaption.温馨提示);
+					ETRIMP_MessageBoxWPF.Show(null, "选中的DC数据已重新请款，请重新选择！", ETRIMP_MessageBoxCaption.温馨提示);
 					return;
 				}
 				// Only forms with an sbqk_no can be re-requested. An empty sbqk_no means no
@@ -47,7 +47,7 @@ namespace MilaVik.RiskControl.ViewModel
 					return info != null && info.sbqk_no == "";
 				}) > 0)
 				{
-					BELMETRA_MessageBoxWPF.Show(null, "选中的DC数据并未进行申报请款，请重新选择！", BELMETRA_MessageBoxCaption.温馨提示);
+					ETRIMP_MessageBoxWPF.Show(null, "选中的DC数据并未进行申报请款，请重新选择！", ETRIMP_MessageBoxCaption.温馨提示);
 					return;
 				}
 				string c = string.Empty;
@@ -60,7 +60,7 @@ namespace MilaVik.RiskControl.ViewModel
 					// only one date.
 					if (source.Count() > 1)
 					{
-						BELMETRA_MessageBoxWPF.Show(null, "申请单关联的DC请求单的给进口日期不一致！请返回DC选择' 给进口 '日期相同的DC请求单！", BELMETRA_MessageBoxCaption.温馨提示);
+						ETRIMP_MessageBoxWPF.Show(null, "申请单关联的DC请求单的给进口日期不一致！请返回DC选择' 给进口 '日期相同的DC请求单！", ETRIMP_MessageBoxCaption.温馨提示);
 						return;
 					}
 					var s = source.First();
@@ -71,7 +71,7 @@ namespace MilaVik.RiskControl.ViewModel
 					c = t.ToString("yyyy-MM-dd");
 				}
 				string e = string.Concat("真的要对选中的 '", c, "' 的数据进行重新请款吗？");
-				bool? confirmed = BELMETRA_MessageBoxWPF.Show(null, e, BELMETRA_MessageBoxCaption.温馨提示, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+				bool? confirmed = ETRIMP_MessageBoxWPF.Show(null, e, ETRIMP_MessageBoxCaption.温馨提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
 				if (confirmed == true)
 				{
 					// Writes first, then clears the checkboxes, then reloads, so the grid shows
@@ -83,7 +83,7 @@ namespace MilaVik.RiskControl.ViewModel
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_MessageBoxWPF.ShowException(ex, "数据保存失败！");
+				ETRIMP_MessageBoxWPF.ShowException(ex, "数据保存失败！");
 			}
 		}
 
@@ -96,13 +96,13 @@ namespace MilaVik.RiskControl.ViewModel
 				{
 					if (SelectedDC.Count() == 0)
 					{
-						BELMETRA_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", BELMETRA_MessageBoxCaption.温馨提示);
+						ETRIMP_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", ETRIMP_MessageBoxCaption.温馨提示);
 					}
 					else
 					{
 						string message = string.Empty;
 						message = "真的要修改选中的 '" + SelectedDC.Count().ToString() + "' 条数据的H2007关系吗？";
-						bool? flag = BELMETRA_MessageBoxWPF.Show(null, message, BELMETRA_MessageBoxCaption.温馨提示, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+						bool? flag = ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.温馨提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
 						if (flag.HasValue)
 						{
 							if (flag.GetValueOrDefault())
@@ -116,12 +116,12 @@ namespace MilaVik.RiskControl.ViewModel
 				}
 				else
 				{
-					BELMETRA_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", BELMETRA_MessageBoxCaption.温馨提示);
+					ETRIMP_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", ETRIMP_MessageBoxCaption.温馨提示);
 				}
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_MessageBoxWPF.ShowException(ex, "数据保存失败！");
+				ETRIMP_MessageBoxWPF.ShowException(ex, "数据保存失败！");
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace MilaVik.RiskControl.ViewModel
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_MessageBoxWPF.ShowException(ex, "数据保存失败！");
+				ETRIMP_MessageBoxWPF.ShowException(ex, "数据保存失败！");
 				// Clears the busy indicator when an exception is thrown. On success,
 				// ShowRelationResult receives the outcome.
 				Application.Current.Dispatcher.Invoke(new Action(OnRelationUpdateFailed));
@@ -158,7 +158,7 @@ namespace MilaVik.RiskControl.ViewModel
 		private void OnRelationUpdateFailed()
 		{
 			WaitImg = (false);
-			BELMETRA_MessageBoxWPF.Show(null, "关系修改失败，请联系信息中心排查问题！", BELMETRA_MessageBoxCaption.温馨提示);
+			ETRIMP_MessageBoxWPF.Show(null, "关系修改失败，请联系信息中心排查问题！", ETRIMP_MessageBoxCaption.温馨提示);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -170,7 +170,7 @@ namespace MilaVik.RiskControl.ViewModel
 				{
 					if (SelectedDC.Count() == 0)
 					{
-						BELMETRA_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", BELMETRA_MessageBoxCaption.温馨提示);
+						ETRIMP_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", ETRIMP_MessageBoxCaption.温馨提示);
 					}
 					else
 					{
@@ -181,12 +181,12 @@ namespace MilaVik.RiskControl.ViewModel
 				}
 				else
 				{
-					BELMETRA_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", BELMETRA_MessageBoxCaption.温馨提示);
+					ETRIMP_MessageBoxWPF.Show(null, "请至少选择一条要修改的数据！", ETRIMP_MessageBoxCaption.温馨提示);
 				}
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_MessageBoxWPF.ShowException(ex, "数据保存失败！");
+				ETRIMP_MessageBoxWPF.ShowException(ex, "数据保存失败！");
 			}
 		}
 
@@ -214,7 +214,7 @@ namespace MilaVik.RiskControl.ViewModel
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_MessageBoxWPF.ShowException(ex, "数据保存失败！");
+				ETRIMP_MessageBoxWPF.ShowException(ex, "数据保存失败！");
 				Application.Current.Dispatcher.Invoke(new Action(OnGhsUpdateFailed));
 			}
 		}
@@ -227,7 +227,7 @@ namespace MilaVik.RiskControl.ViewModel
 		private void OnGhsUpdateFailed()
 		{
 			WaitImg = (false);
-			BELMETRA_MessageBoxWPF.Show(null, "数据处理失败，请联系信息中心排查问题！", BELMETRA_MessageBoxCaption.温馨提示);
+			ETRIMP_MessageBoxWPF.Show(null, "数据处理失败，请联系信息中心排查问题！", ETRIMP_MessageBoxCaption.温馨提示);
 		}
 
 		private void AddRiskyCount(RiskInfo info)

@@ -1,6 +1,6 @@
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using System;
 using System.Windows;
@@ -148,7 +148,7 @@ namespace MilaVik.RiskControl.ViewModel
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
                     WaitImg = false;
-                    BELMETRA_MessageBoxWPF.Show(null, "查询异常！");
+                    ETRIMP_MessageBoxWPF.Show(null, "查询异常！");
                 }), null);
 
                 #endregion

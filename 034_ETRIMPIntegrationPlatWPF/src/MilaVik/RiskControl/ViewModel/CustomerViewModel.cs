@@ -188,7 +188,7 @@ namespace MilaVik.RiskControl.ViewModel
                     }
                 }
             }
-            string filterWhere = BELMETRA_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(showTexts, DeclarationColumns, null, null);
+            string filterWhere = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(showTexts, DeclarationColumns, null, null);
             // The advanced filter condition is appended only when it is longer than one character.
             if (filterWhere.Length > 1)
                 sb.Append(" and " + filterWhere);

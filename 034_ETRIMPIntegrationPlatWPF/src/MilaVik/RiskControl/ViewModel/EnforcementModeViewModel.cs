@@ -4,7 +4,7 @@ using EvmeBex;
 using EvmeBex.Common;
 using IxveTroBizLogic.BizLogic.TaxSample;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities.TaxSample;
 using ElraDor.Helper;
 using ElraDor.WPFMetroWindow;

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using MilaVik.RiskControl.View.InvoiceNotification;
 using MilaVik.RiskControl.ViewModel.Common;
@@ -131,7 +131,7 @@ namespace MilaVik.RiskControl.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "<text 35256>", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "<text 35256>", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
@@ -152,7 +152,7 @@ namespace MilaVik.RiskControl.ViewModel
                 {
                     if (string.IsNullOrEmpty(GhsName) || string.IsNullOrEmpty(Gxht_no))
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "<text 68990>", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "<text 68990>", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     }
                     else
                     {
@@ -188,7 +188,7 @@ namespace MilaVik.RiskControl.ViewModel
                 }
                 else
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "<text 69012>", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "<text 69012>", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 }
             }
             catch (Exception ex)
@@ -229,11 +229,11 @@ namespace MilaVik.RiskControl.ViewModel
                 {
                     if (SelectItem == null)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "<text 69034>", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "<text 69034>", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     }
                     else if (SelectedhzdDC == null || SelectedhzdDC.Count <= 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "<text 35256>", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "<text 35256>", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     }
                     else
                     {
@@ -247,7 +247,7 @@ namespace MilaVik.RiskControl.ViewModel
                 {
                     if (SelectItem == null)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "<text 69034>", BELMETRA_MessageBoxCaption.Tip, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "<text 69034>", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     }
                     else
                     {

@@ -18,12 +18,12 @@ using Entities.WM;
 using Entities.WM.RiskControlEntities;
 using Entities.Expand;
 using Entities.MatchingDocuments;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 using ElraDor.WPFWindow;
 using DataAccess;
 using DataAccessHelper;
-using BELMETRA_Common.ConstantType;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common.ConstantType;
+using ETRIMP_BusinessLogic;
 using Entities.Caches;
 using DDIT.OnlineDeclare;
 using IxveTroBizLogic;
@@ -58,7 +58,7 @@ namespace MilaVik.RiskControl.ViewModel
 
                 if (count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show("未选定任何数据(请点击选择项左边的空白处)。");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("未选定任何数据(请点击选择项左边的空白处)。");
                     return;
                 }
             }
@@ -122,11 +122,11 @@ namespace MilaVik.RiskControl.ViewModel
                 //如果没有选定项，则弹出提示消息
                 if (count <= 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show("未选定任何数据(请点击选择项左边的空白处)。");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("未选定任何数据(请点击选择项左边的空白处)。");
                     return;
                 }
 
-                bool? result = ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show("确定要发送电子邮件？", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.OKCancel);
+                bool? result = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("确定要发送电子邮件？", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
                 // Only an explicit false cancels; a null result from the dialog goes on to send.
                 if (result == false) return;
 
@@ -136,7 +136,7 @@ namespace MilaVik.RiskControl.ViewModel
                 // its value is not validated here.
                 if (string.IsNullOrEmpty(bizSendEmail.SmtpServer) || string.IsNullOrEmpty(bizSendEmail.SenderAddress) || string.IsNullOrEmpty(bizSendEmail.SenderPassword) || string.IsNullOrEmpty(bizSendEmail.SmtpPort))
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show("未设定发送电邮地址，请先在基础数据-》系统邮箱设定中配置。");
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("未设定发送电邮地址，请先在基础数据-》系统邮箱设定中配置。");
                     return;
                 }
 

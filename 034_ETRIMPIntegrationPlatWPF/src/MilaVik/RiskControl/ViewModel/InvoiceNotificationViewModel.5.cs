@@ -249,7 +249,7 @@ namespace MilaVik.RiskControl.ViewModel
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(
                 delegate
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, ex.ToString(), ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.错误, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Error, ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, ex.ToString(), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.错误, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Error, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                 }));
             }
         }

@@ -1,5 +1,5 @@
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using MilaVik.RiskControl.ViewModel.InvoiceNotification;
 using System;
@@ -78,7 +78,7 @@ namespace MilaVik.RiskControl.ViewModel
         /// </summary>
         private void ShowSearchALineMessage()
         {
-            BELMETRA_MessageBoxWPF.Show(null, IxveTroform.Properties.Resources.SearchALine, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show(null, IxveTroform.Properties.Resources.SearchALine, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
             // The busy indicator is cleared synchronously on the UI thread so it is off when this
             // returns.
             System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));

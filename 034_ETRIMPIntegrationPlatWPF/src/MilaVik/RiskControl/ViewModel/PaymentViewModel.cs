@@ -15,7 +15,7 @@ using Entities.WM.RiskControlEntities;
 using MilaVik.RiskControl.ViewModel.Payment;
 using Entities;
 using MilaVik.RiskControl.View.Payment;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Model;
 using MilaVik.RiskControl.View;
 using System.Windows.Controls;
@@ -819,7 +819,7 @@ namespace MilaVik.RiskControl.ViewModel
                     createTable = "支付";
                     // The export name depends on the global declare-system type. Only G_KS uses
                     // 购销合同支付, and everything else uses 支付.
-                    if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.G_KS)
+                    if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.G_KS)
                     {
                         createTable = "购销合同支付";
                     }
@@ -1075,14 +1075,14 @@ namespace MilaVik.RiskControl.ViewModel
                 // before the confirmation dialog.
                 if (SelectedDC == null)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", BELMETRA_MessageBoxCaption.RoadCondition, BELMETRA_MessageBoxIcon.Information,
-                    BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", ETRIMP_MessageBoxCaption.RoadCondition, ETRIMP_MessageBoxIcon.Information,
+                    ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (SelectedDC.Count() <= 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", BELMETRA_MessageBoxCaption.RoadCondition, BELMETRA_MessageBoxIcon.Information,
-                    BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", ETRIMP_MessageBoxCaption.RoadCondition, ETRIMP_MessageBoxIcon.Information,
+                    ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 else
@@ -1091,8 +1091,8 @@ namespace MilaVik.RiskControl.ViewModel
                     $"你确定要进行转发票操作吗? 当前已选择了 {SelectedDC.Count()} 条数据。";
                 }
                 var result =
-                    BELMETRA_MessageBoxWPF.Show(null, message, BELMETRA_MessageBoxCaption.RoadCondition, BELMETRA_MessageBoxIcon.Question,
-                        BELMETRA_MessageBoxButtons.OKCancel);
+                    ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.RoadCondition, ETRIMP_MessageBoxIcon.Question,
+                        ETRIMP_MessageBoxButtons.OKCancel);
                 if (result == true)
                 {
                     // The update runs on a worker thread. WaitImg is toggled through the
@@ -1131,8 +1131,8 @@ namespace MilaVik.RiskControl.ViewModel
                                 delegate
                                 {
                                     WaitImg = false;
-                                    BELMETRA_MessageBoxWPF.Show(null, "转发票款项失败！", BELMETRA_MessageBoxCaption.RoadCondition,
-                                    BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                                    ETRIMP_MessageBoxWPF.Show(null, "转发票款项失败！", ETRIMP_MessageBoxCaption.RoadCondition,
+                                    ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                                 }));
                         }
                     });
@@ -1154,14 +1154,14 @@ namespace MilaVik.RiskControl.ViewModel
             {
                 if (SelectedDC == null)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", BELMETRA_MessageBoxCaption.RoadCondition, BELMETRA_MessageBoxIcon.Information,
-                    BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", ETRIMP_MessageBoxCaption.RoadCondition, ETRIMP_MessageBoxIcon.Information,
+                    ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (SelectedDC.Count() <= 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", BELMETRA_MessageBoxCaption.RoadCondition, BELMETRA_MessageBoxIcon.Information,
-                    BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "转发票要选择款项，请重新选择！", ETRIMP_MessageBoxCaption.RoadCondition, ETRIMP_MessageBoxIcon.Information,
+                    ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 else
@@ -1171,8 +1171,8 @@ namespace MilaVik.RiskControl.ViewModel
                 }
 
                 var result =
-                    BELMETRA_MessageBoxWPF.Show(null, message, BELMETRA_MessageBoxCaption.RoadCondition, BELMETRA_MessageBoxIcon.Question,
-                        BELMETRA_MessageBoxButtons.OKCancel);
+                    ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.RoadCondition, ETRIMP_MessageBoxIcon.Question,
+                        ETRIMP_MessageBoxButtons.OKCancel);
                 if (result == true)
                 {
                     // This mirrors ZZFP but sets zzfp back to '0' on the checked rows.
@@ -1206,8 +1206,8 @@ namespace MilaVik.RiskControl.ViewModel
                                 delegate
                                 {
                                     WaitImg = false;
-                                    BELMETRA_MessageBoxWPF.Show(null, "回退发票款项失败！", BELMETRA_MessageBoxCaption.RoadCondition,
-                                    BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                                    ETRIMP_MessageBoxWPF.Show(null, "回退发票款项失败！", ETRIMP_MessageBoxCaption.RoadCondition,
+                                    ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                                 }));
                         }
                     });

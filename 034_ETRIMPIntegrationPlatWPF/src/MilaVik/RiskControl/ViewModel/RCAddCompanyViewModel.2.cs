@@ -1,6 +1,6 @@
 using DataAccessHelper.HibernateHelper;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor;
 using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using DradaZo;
 using System.Threading.Tasks;
 using System.Windows;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using Entities.WM.WZFEntities;
 
 namespace MilaVik.RiskControl.ViewModel

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DradaZo;

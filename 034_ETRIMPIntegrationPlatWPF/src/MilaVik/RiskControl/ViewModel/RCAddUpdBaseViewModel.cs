@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Model;
@@ -788,7 +788,7 @@ namespace MilaVik.RiskControl.ViewModel
             {
                 if (SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请选择条目进行操作", BELMETRA_MessageBoxCaption.Info, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请选择条目进行操作", ETRIMP_MessageBoxCaption.Info, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
             }
@@ -830,11 +830,11 @@ namespace MilaVik.RiskControl.ViewModel
             {
                 if (SelectedDC == null || SelectedDC.Count == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "请选择条目进行操作", BELMETRA_MessageBoxCaption.Info, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请选择条目进行操作", ETRIMP_MessageBoxCaption.Info, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 string alartSting = "确定要删除" + SelectedDC.Count.ToString() + "项吗";
-                Nullable<bool> result = BELMETRA_MessageBoxWPF.Show((MetroWindow)null, alartSting, BELMETRA_MessageBoxCaption.Info, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo);
+                Nullable<bool> result = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, alartSting, ETRIMP_MessageBoxCaption.Info, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                 // A null dialog result is treated the same as No.
                 if (result.GetValueOrDefault())
                 {
@@ -1118,7 +1118,7 @@ namespace MilaVik.RiskControl.ViewModel
             Task.Factory.StartNew(() =>
             {
                 int delCount = 0;
-                BELMETRA_BusinessLogic.OSSAccessDto result = null;
+                ETRIMP_BusinessLogic.OSSAccessDto result = null;
                 try
                 {
                     var list = _bizLogic.CheckCloudAccess(type, ref result);
@@ -1156,7 +1156,7 @@ namespace MilaVik.RiskControl.ViewModel
                 RiskControlViewModel.Instence.AddFjOperateInfo(fjData);
                 try
                 {
-                    BELMETRA_BusinessLogic.OSSAccessDto result = null;
+                    ETRIMP_BusinessLogic.OSSAccessDto result = null;
 
                     var list = _bizLogic.CheckCloudAccess(type, ref result);
                     int uploadCount = int.Parse(list[0].ToString());

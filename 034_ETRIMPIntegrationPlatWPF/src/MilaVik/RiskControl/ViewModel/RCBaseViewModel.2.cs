@@ -2,7 +2,7 @@ namespace MilaVik.RiskControl.ViewModel
 {
     using ElraDor.Helper;
     using Entities;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using System;
     using System.Collections.Generic;
     using System.Linq;

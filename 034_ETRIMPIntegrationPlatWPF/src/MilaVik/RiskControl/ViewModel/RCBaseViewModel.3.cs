@@ -156,7 +156,7 @@ namespace MilaVik.RiskControl.ViewModel
             // opened.
             if (SelectItem == null && SelectedDC.Count == 0)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "没有选择一条数据");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "没有选择一条数据");
                 return;
             }
             var result = ElraDor.Model.EditDataResult.Failed;
@@ -331,13 +331,13 @@ namespace MilaVik.RiskControl.ViewModel
             ElraDor.Model.EditDataResult res = null;
             if (SelectItem == null && SelectedDC.Count == 0)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "没有选择一条数据");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "没有选择一条数据");
                 return;
             }
             // Editing is allowed for at most one checked row.
             if (SelectedDC.Count > 1)
             {
-                ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "没有勾选选项");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "没有勾选选项");
                 return;
             }
             if (this.AsEntity != null)

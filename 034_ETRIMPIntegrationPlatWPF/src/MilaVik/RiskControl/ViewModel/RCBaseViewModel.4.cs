@@ -3,7 +3,7 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Model;
 using ElraDor.WPFControl;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using System;
 using System.Collections.Generic;
@@ -132,7 +132,7 @@ namespace MilaVik.RiskControl.ViewModel
             //复制服务端的数据对象
             if (string.IsNullOrEmpty(keyValue))
             {
-                parentClass = BELMETRA_Common.CommonFunctions.GetCopyObject(dataEntity);
+                parentClass = ETRIMP_Common.CommonFunctions.GetCopyObject(dataEntity);
                 DeclarationsCollection.Add(parentClass);
                 SelectItem = parentClass;
                 NMax += 1;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using DradaZo;
 using MilaVik.RiskControl.View;
@@ -15,7 +15,7 @@ using WelveLio;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System.Timers;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor.ResourceDic.DataGridColumns;
 
 namespace MilaVik.RiskControl.ViewModel

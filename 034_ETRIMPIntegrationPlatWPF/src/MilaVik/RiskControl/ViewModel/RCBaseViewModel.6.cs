@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Model;
@@ -8,7 +8,7 @@ using Entities;
 using Entities.SearchEntity;
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows.Threading;
 
 namespace MilaVik.RiskControl.ViewModel

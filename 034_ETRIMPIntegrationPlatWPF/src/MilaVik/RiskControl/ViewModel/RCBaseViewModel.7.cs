@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using BELMETRA_Common;
-using BELMETRA_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using DradaZo;
 using MilaVik.RiskControl.Model;
 using Entities;

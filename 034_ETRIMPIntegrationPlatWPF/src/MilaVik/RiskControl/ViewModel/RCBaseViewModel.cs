@@ -27,7 +27,7 @@ namespace MilaVik.RiskControl.ViewModel
         /// <summary>
         /// 业务逻辑 平台
         /// </summary>
-        protected readonly BELMETRA_BusinessLogic.PlatformProcessing _platformLogic;
+        protected readonly ETRIMP_BusinessLogic.PlatformProcessing _platformLogic;
         /// <summary>
         /// 已选的条目
         /// </summary>
@@ -555,7 +555,7 @@ namespace MilaVik.RiskControl.ViewModel
             _IsAllSelected = false;
             _xVisibility = true;
             _bizLogic = new RiskControlBizLogic();
-            _platformLogic = new BELMETRA_BusinessLogic.PlatformProcessing();
+            _platformLogic = new ETRIMP_BusinessLogic.PlatformProcessing();
             // 200 must be one of the entries in PageSizeList, or a selector bound to both may show
             // no matching size.
             _PageSize = 200;

@@ -1,14 +1,14 @@
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DetailEntities;
 using IxveTroBizLogic.RiskControl;
 using IxveTroBizLogic.RiskControl.Interface;
 using ElraDor.Helper;
 using System.Windows.Threading;
 using System.Data.SqlClient;
-using BELMETRA_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 using BizLogic;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using WelveLio;
 using IxveTroBizLogic.Common;
 using IxveTroBizLogic.GeneralDeclare;
@@ -112,7 +112,7 @@ namespace MilaVik.RiskControl.ViewModel
                 // The role check sits outside the entity test, so inspection-agency users lose the
                 // delete-file-data button for every entity under this menu. For KHD_SBD_HEAD it is
                 // already hidden at 76, so the effect shows mainly for other entities.
-                if (BELMETRA_Common.GlobalSystemParam.UserRight == BELMETRA_Common.CommonEnum.UserRights.insp_agency)
+                if (ETRIMP_Common.GlobalSystemParam.UserRight == ETRIMP_Common.CommonEnum.UserRights.insp_agency)
                 {
                     m_ButtonStateDictionary["btnDelFileData"]["IsVisible"] = "false"; //删除文件数据
                 }
@@ -144,12 +144,12 @@ namespace MilaVik.RiskControl.ViewModel
                 // CurrentTaskType holds the enum's integer value as a string, so the comparison
                 // converts the enum to int and then to text. An empty or non-numeric value matches
                 // neither branch.
-                if (CurrentTaskType == ((int)BELMETRA_Common.CommonEnum.TaskType.Task_Receive).ToString())//生产任务
+                if (CurrentTaskType == ((int)ETRIMP_Common.CommonEnum.TaskType.Task_Receive).ToString())//生产任务
                 {
                     m_ButtonStateDictionary["btnReadCnRW"]["IsVisible"] = "true"; //读取（生产）任务报文
                     m_ButtonStateDictionary["btnParseCnRW"]["IsVisible"] = "true"; //解析（生产）任务报文
                 }
-                else if (CurrentTaskType == ((int)BELMETRA_Common.CommonEnum.TaskType.Task_Send).ToString())//下发任务
+                else if (CurrentTaskType == ((int)ETRIMP_Common.CommonEnum.TaskType.Task_Send).ToString())//下发任务
                 {
                     m_ButtonStateDictionary["btnCreateDecTask"]["IsVisible"] = "true"; //生成任务报文
                 }
@@ -191,7 +191,7 @@ namespace MilaVik.RiskControl.ViewModel
             }
             // For a send-direction task opened from state management, this re-asserts the
             // generate-task-message button after the header rules above.
-            if (MenuName == "STATE_READ_HEAD" && EntiyName == "CN_RW_HEAD" && CurrentTaskType == ((int)BELMETRA_Common.CommonEnum.TaskType.Task_Send).ToString())//StateManage界面则用户自定界面
+            if (MenuName == "STATE_READ_HEAD" && EntiyName == "CN_RW_HEAD" && CurrentTaskType == ((int)ETRIMP_Common.CommonEnum.TaskType.Task_Send).ToString())//StateManage界面则用户自定界面
             {
                 //顺序和 UYTsdxc.xml中一致
                 m_ButtonStateDictionary["btnCreateDecTask"]["IsVisible"] = "true";

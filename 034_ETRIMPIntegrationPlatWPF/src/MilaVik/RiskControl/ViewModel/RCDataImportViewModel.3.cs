@@ -4,7 +4,7 @@ using IxveTroBizLogic;
 using MilaVik.RiskControl.UserControls;
 using MilaVik.RiskControl.Views;
 using Entities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,7 +1,7 @@
 using Entities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using System;

@@ -1,5 +1,5 @@
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 using WelveLio;

@@ -210,7 +210,7 @@ namespace MilaVik.RiskControl.ViewModel
             // before the wait indicator is turned on.
             if (this.XmhtSelectItem == null)
             {
-                BELMETRA_MessageBoxWPF.Show(null, "请关联项目合同。");
+                ETRIMP_MessageBoxWPF.Show(null, "请关联项目合同。");
                 return;
             }
             // WaitImg is set here but never cleared within this method.

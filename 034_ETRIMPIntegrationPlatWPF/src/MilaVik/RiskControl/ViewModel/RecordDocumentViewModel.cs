@@ -2,7 +2,7 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using IxveTro;
 using Entities;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using IxveTroBizLogic.BusinessLogic.Common;
 using IxveTroBizLogic.RiskControl;
 using CylaVio;
@@ -29,7 +29,7 @@ using MahApps.Metro.Controls;
 using CaldaNia;
 using System.ServiceModel;
 using WELTAVEX_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_ControlLibrary;
 
 namespace MilaVik.RiskControl.ViewModel
 {

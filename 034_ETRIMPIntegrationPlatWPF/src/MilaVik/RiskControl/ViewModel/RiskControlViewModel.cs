@@ -1,10 +1,10 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
 using MilaVik.RiskControl.Model;
 using MilaVik.RiskControl.RCUI;
@@ -18,8 +18,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using DeclareSystemType = BELMETRA_Common.CommonEnum.DeclareSystemType;
-using UserRights = BELMETRA_Common.CommonEnum.UserRights;
+using DeclareSystemType = ETRIMP_Common.CommonEnum.DeclareSystemType;
+using UserRights = ETRIMP_Common.CommonEnum.UserRights;
 
 namespace MilaVik.RiskControl.ViewModel
 {

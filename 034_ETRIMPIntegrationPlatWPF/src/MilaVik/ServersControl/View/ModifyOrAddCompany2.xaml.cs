@@ -1,5 +1,5 @@
-using BELMETRA_ControlLibrary.AllControl;
-using BELMETRA_ControlLibrary.AllControl.HxanControl;
+using ETRIMP_ControlLibrary.AllControl;
+using ETRIMP_ControlLibrary.AllControl.HxanControl;
 using ElraDor.ResourceDic.Windows;
 using BELMETRA_Entities;
 using BELMETRA_Entity;

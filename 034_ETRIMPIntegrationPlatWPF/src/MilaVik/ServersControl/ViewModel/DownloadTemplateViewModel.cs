@@ -1,5 +1,5 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using WelveLio;
 using System;
@@ -14,7 +14,7 @@ using System.Windows.Input;
 using Entities;
 using Entities.Tables;
 using Entities.FormEntity;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic;
 
 namespace MilaVik.ServersControl.ViewModel
 {

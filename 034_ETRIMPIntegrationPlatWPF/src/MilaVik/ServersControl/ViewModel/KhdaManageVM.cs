@@ -2,8 +2,8 @@
 /// 客货代企业管理模型
 ///<summary>
 
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ResourceDic.DataGridColumns;
@@ -1011,7 +1011,7 @@ namespace MilaVik.ServersControl.ViewModel
             // prompt and no dialog opens.
             if (SelectedDC.Count == 0 && SelectItem == null)
             {
-                BELMETRA_MessageBoxWPF.Show(null, GetString(40454), BELMETRA_MessageBoxCaption.Caption, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.Yes);
+                ETRIMP_MessageBoxWPF.Show(null, GetString(40454), ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.Yes);
                 return;
             }
             ret = default(bool?);
@@ -1486,12 +1486,12 @@ namespace MilaVik.ServersControl.ViewModel
                 // not deleted.
                 if (this.SelectedDC == null || this.SelectedDC.Count() == 0)
                 {
-                    BELMETRA_MessageBoxWPF.Show(null, GetString(35256), BELMETRA_MessageBoxCaption.Caption, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.Yes);
+                    ETRIMP_MessageBoxWPF.Show(null, GetString(35256), ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.Yes);
                     return;
                 }
                 string msgInfo = GetString(40592) + this.SelectedDC.Count() + GetString(40610);
 
-                bool? showResult = BELMETRA_MessageBoxWPF.Show(null, msgInfo, BELMETRA_MessageBoxCaption.Caption, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.YesNo);
+                bool? showResult = ETRIMP_MessageBoxWPF.Show(null, msgInfo, ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.YesNo);
                 if (showResult.HasValue && showResult.Value)
                 {
                     Task.Factory.StartNew(() =>
@@ -1520,7 +1520,7 @@ namespace MilaVik.ServersControl.ViewModel
                             Application.Current.Dispatcher.Invoke(new Action(() =>
                             {
                                 this.WaitImg = false;
-                                BELMETRA_MessageBoxWPF.Show(null, GetString(43296), BELMETRA_MessageBoxCaption.Caption, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.Yes);
+                                ETRIMP_MessageBoxWPF.Show(null, GetString(43296), ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.Yes);
                             }));
                         }
                     });

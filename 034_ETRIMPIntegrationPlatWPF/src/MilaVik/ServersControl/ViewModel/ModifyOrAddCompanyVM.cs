@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
@@ -219,7 +219,7 @@ namespace MilaVik.ServersControl.ViewModel
                             // The target database name is published globally, and this record's
                             // KHDA_ZYZD task columns are pointed at CompanyConstruction() so
                             // creation can be run again later for the same V_ID.
-                            BELMETRA_Common.GlobalSystemParam.CreateSeverDBName = DataEntity.cpcode + DataEntity.nsrdj_no;
+                            ETRIMP_Common.GlobalSystemParam.CreateSeverDBName = DataEntity.cpcode + DataEntity.nsrdj_no;
                             intelligentReportDataCheckLogic.ExecuteSql("update  KHDA_ZYZD set sql_task_name='=CompanyConstruction()',sql_task_exec='=CompanyConstruction()' where  V_ID='" + KeyValue + "'");
                             this.DataGridOneItemsSource.Add(@"企业数据库创建失败！");
                             return;
@@ -229,11 +229,11 @@ namespace MilaVik.ServersControl.ViewModel
                         // Failure of SQLCreatedb is detected only by this exact global message
                         // text. The message is cleared afterwards so a later submit does not see a
                         // stale failure.
-                        if (BELMETRA_Common.GlobalSystemParam.ErrServersMessage == @"数据库创建失败,请检查中间数据库文件格式是否正确!")
+                        if (ETRIMP_Common.GlobalSystemParam.ErrServersMessage == @"数据库创建失败,请检查中间数据库文件格式是否正确!")
                         {
                             intelligentReportDataCheckLogic.ExecuteSql("update  KHDA_ZYZD set sql_task_name='=CompanyConstruction()',sql_task_exec='=CompanyConstruction()' where  V_ID='" + KeyValue + "'");
                             this.DataGridOneItemsSource.Add(@"企业数据库创建失败！");
-                            BELMETRA_Common.GlobalSystemParam.ErrServersMessage = "";
+                            ETRIMP_Common.GlobalSystemParam.ErrServersMessage = "";
                             return;
                         }
                     }

@@ -13,14 +13,14 @@ using ElraDor.WPFWindow;
 using System.Windows.Controls;
 using DradaZo;
 using MahApps.Metro.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 namespace MilaVik.ServersControl.ViewModel
 {
     public class ModifyOrAddCustomerViewModel : AddUpdBaseVM
     {
         private readonly PlatformDataLogic platformDataLogic = new PlatformDataLogic();
         //脚本执行业务逻辑
-        private BELMETRA_BusinessLogic.PlatformProcessing PlatformProcess = new BELMETRA_BusinessLogic.PlatformProcessing();
+        private ETRIMP_BusinessLogic.PlatformProcessing PlatformProcess = new ETRIMP_BusinessLogic.PlatformProcessing();
         private readonly IntelligentReportDataCheckLogic reportDataCheckLogic = new IntelligentReportDataCheckLogic();
         protected List<string> listColNames;
 
@@ -118,7 +118,7 @@ namespace MilaVik.ServersControl.ViewModel
                     // The list is built lazily, once, from the global area code dictionary. The
                     // key goes to ColumnT and the value to ColumnDate.
                     areaCodeDic = new List<ColumnTemp>();
-                    foreach (KeyValuePair<string, string> item in BELMETRA_Common.GlobalSystemParam.AreaCodeDictionary)
+                    foreach (KeyValuePair<string, string> item in ETRIMP_Common.GlobalSystemParam.AreaCodeDictionary)
                     {
                         areaCodeDic.Add(new ColumnTemp() { ColumnT = item.Key, ColumnDate = item.Value });
                     }
@@ -185,7 +185,7 @@ namespace MilaVik.ServersControl.ViewModel
             if (UserInfoCollection == null)
             {
                 SDQueryRequestEntity QueryEntity = new SDQueryRequestEntity();
-                QueryEntity.XTTS_SD_ID = BELMETRA_Common.GlobalSystemParam.NsrdjNo;
+                QueryEntity.XTTS_SD_ID = ETRIMP_Common.GlobalSystemParam.NsrdjNo;
                 Dictionary<string, object> userInfoDic = platformDataLogic.SDQueryUserInfo(QueryEntity);
                 // The user list is queried only once per view model, while the collection is still
                 // null. Operators holding the first role in UserRoleMB are excluded, and the rest
@@ -225,7 +225,7 @@ namespace MilaVik.ServersControl.ViewModel
                 {
                     // The dictionary is searched by value to get the key. If no entry matches,
                     // FirstOrDefault returns the default pair and the area code becomes null.
-                    var areaCodeCheckItem = BELMETRA_Common.GlobalSystemParam.AreaCodeDictionary.FirstOrDefault<KeyValuePair<string, string>>(b => b.Value == LastKhdaInfo.areacode);
+                    var areaCodeCheckItem = ETRIMP_Common.GlobalSystemParam.AreaCodeDictionary.FirstOrDefault<KeyValuePair<string, string>>(b => b.Value == LastKhdaInfo.areacode);
                     DataEntity.areacode = areaCodeCheckItem.Key;
                 }
             }
@@ -233,7 +233,7 @@ namespace MilaVik.ServersControl.ViewModel
             {
                 //查询客户详细信息
                 SDQueryRequestEntity SDQueryEntity = new SDQueryRequestEntity();
-                SDQueryEntity.XTTS_SD_ID = BELMETRA_Common.GlobalSystemParam.NsrdjNo;
+                SDQueryEntity.XTTS_SD_ID = ETRIMP_Common.GlobalSystemParam.NsrdjNo;
                 SDQueryEntity.khda_ID = KeyValue;
 
                 Dictionary<string, object> returnDic = platformDataLogic.SDQueryKhdaInfo(SDQueryEntity);
@@ -247,7 +247,7 @@ namespace MilaVik.ServersControl.ViewModel
                 else
                 {
                     DataEntity = new Entities.khda_info();
-                    BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "未查询到客户信息！", BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Warning, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "未查询到客户信息！", ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     ((Window)ThisWin).DialogResult = false;
                 }
             }
@@ -278,7 +278,7 @@ namespace MilaVik.ServersControl.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "客户管理-修改客户信息");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "客户管理-修改客户信息");
             }
         }
         protected override void CheckAllValue()
@@ -363,7 +363,7 @@ namespace MilaVik.ServersControl.ViewModel
                                 messageParam[4] = DataEntity.cpcode;
                                 messageParam[5] = DataEntity.nsrdj_no;
                                 messageParam[6] = "khla";
-                                BELMETRA_Common.GlobalSystemParam.LocalBaseName = string.Concat(messageParam);
+                                ETRIMP_Common.GlobalSystemParam.LocalBaseName = string.Concat(messageParam);
                                 platformDataLogic.FirstUpdateIntegrationSysinfo(DataEntity.cpcode, DataEntity.cpname, DataEntity.nsrdj_no, DataEntity.shxy_no);
                                 // The argument is true for a product client (qylx 2) and false for
                                 // an enterprise client.
@@ -371,7 +371,7 @@ namespace MilaVik.ServersControl.ViewModel
                                 // The global name is cleared once the scripts finish so it does
                                 // not outlive this one new client. The catch block clears it too,
                                 // so an exception from the setup or scripts does not leave it set.
-                                BELMETRA_Common.GlobalSystemParam.LocalBaseName = "";
+                                ETRIMP_Common.GlobalSystemParam.LocalBaseName = "";
                             }
                             else
                             {
@@ -407,8 +407,8 @@ namespace MilaVik.ServersControl.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.GlobalSystemParam.LocalBaseName = "";
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "客户管理程序异常!");
+                ETRIMP_Common.GlobalSystemParam.LocalBaseName = "";
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "客户管理程序异常!");
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
                     this.WaitImg = false;
@@ -442,7 +442,7 @@ namespace MilaVik.ServersControl.ViewModel
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "客户域扩展信息模块!");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "客户域扩展信息模块!");
             }
         }
         #endregion

@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 using ElraDor.WPFWindow;
 using EvmeBex;
@@ -14,7 +14,7 @@ using Entities;
 using System.Windows.Input;
 using System.Windows.Controls;
 using ElraDor.Interactivity;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 
 namespace MilaVik.ServersControl.ViewModel
 {
@@ -172,7 +172,7 @@ namespace MilaVik.ServersControl.ViewModel
                 else
                 {
                     DataEntity = new user_info();
-                    BELMETRA_MessageBoxWPF.Show(null, "未查询到该用户信息！", BELMETRA_MessageBoxCaption.Information, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, "未查询到该用户信息！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     ((System.Windows.Window)this.ThisWin).DialogResult = false;
                 }
             }

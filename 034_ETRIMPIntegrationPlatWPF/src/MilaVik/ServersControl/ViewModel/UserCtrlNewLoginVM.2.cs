@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using DDIT.OnlineDeclare;
 using DDIT.OnlineDeclare.Entities.ETAX;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
@@ -329,7 +329,7 @@ namespace MilaVik.ServersControl.ViewModel
         #region 服务器错误提示
         private static void ShowServerErrorMessage()
         {
-            BELMETRA_MessageBoxWPF.Show(null, GlobalSystemParam.ErrServersMessage, BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.None, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show(null, GlobalSystemParam.ErrServersMessage, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
             GlobalSystemParam.ErrServersMessage = "";
         }
         #endregion

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using EvmeBex;
@@ -52,7 +52,7 @@ namespace MilaVik.ServersControl.ViewModel
                 List<string> khda_id_lst = new List<string>();
                 // In DL client mode, only companies whose ids are in the local khda list may log
                 // in. An empty or null list stops the login here, before user validation.
-                if (BELMETRA_Common.GlobalSystemParam.IsDLClientLogin)
+                if (ETRIMP_Common.GlobalSystemParam.IsDLClientLogin)
                 {
                     khda_id_lst = P3Dv5SpsmQ.GetAllKhdaData();
                     if (khda_id_lst == null || khda_id_lst.Count <= 0)
@@ -83,7 +83,7 @@ namespace MilaVik.ServersControl.ViewModel
 
                 //企业信息状态类型
                 if (GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.网络连接异常 ||
-                    BELMETRA_Common.GlobalSystemParam.IsDLClientLogin)
+                    ETRIMP_Common.GlobalSystemParam.IsDLClientLogin)
                 {
                     //验证本机税号是否有效
                     bool isValid = Nsrdj_noCheckFunction();
@@ -97,7 +97,7 @@ namespace MilaVik.ServersControl.ViewModel
                 }
                 //非国地任务企业有权限 需要验证,企业用户信息比较
                 if (GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.网络连接异常 ||
-                    BELMETRA_Common.GlobalSystemParam.IsDLClientLogin)
+                    ETRIMP_Common.GlobalSystemParam.IsDLClientLogin)
                 {
                     // The result is read by its first entry only. Only the key "sql_success" fills
                     // the company lists. Any other first key leaves LoginCompanyList empty, and
@@ -110,21 +110,21 @@ namespace MilaVik.ServersControl.ViewModel
                         if (loginInfo.Keys.First().Equals("sql_success"))
                         {
                             //先清理
-                            BELMETRA_Common.GlobalSystemParam.LoginCompanyList.Clear();
+                            ETRIMP_Common.GlobalSystemParam.LoginCompanyList.Clear();
 
                             // LoginCompanyList and tmplstCompany get separate copies of the same
                             // filtered rows. This way, changes made through the company view do
                             // not touch the global list. A row matches when zl_id joined directly
                             // with khda_id is in the allowed list. For example, "A" + "01" gives
                             // "A01".
-                            if (BELMETRA_Common.GlobalSystemParam.IsDLClientLogin)
+                            if (ETRIMP_Common.GlobalSystemParam.IsDLClientLogin)
                             {
                                 //优先登录本地库数据记录
                                 foreach (var t in (List<khda_info>)loginInfo.Values.First())
                                 {
                                     if (khda_id_lst.Contains(t.zl_id + t.khda_id))
                                     {
-                                        BELMETRA_Common.GlobalSystemParam.LoginCompanyList.Add(CommonFunctions.GetCopyObject(t));
+                                        ETRIMP_Common.GlobalSystemParam.LoginCompanyList.Add(CommonFunctions.GetCopyObject(t));
                                     }
                                 }
                                 //辅助登录本地库数据记录
@@ -144,7 +144,7 @@ namespace MilaVik.ServersControl.ViewModel
                                 {
                                     if (nsrNOArray.Contains(t.zl_id + t.khda_id))
                                     {
-                                        BELMETRA_Common.GlobalSystemParam.LoginCompanyList.Add(CommonFunctions.GetCopyObject(t));
+                                        ETRIMP_Common.GlobalSystemParam.LoginCompanyList.Add(CommonFunctions.GetCopyObject(t));
                                     }
                                 }
                                 //辅助登录公用库数据
@@ -169,7 +169,7 @@ namespace MilaVik.ServersControl.ViewModel
 
                     // An empty list after a successful query means none of the user's companies
                     // are allowed for this machine or number set.
-                    if (BELMETRA_Common.GlobalSystemParam.LoginCompanyList.Count <= 0)
+                    if (ETRIMP_Common.GlobalSystemParam.LoginCompanyList.Count <= 0)
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() => CompanyManageVM.showBusy(false)), new object[0]);
                         CompanyManageVM.ShowMessageBar("获取当前登录企业信息失败，无法验证登陆！");
@@ -185,7 +185,7 @@ namespace MilaVik.ServersControl.ViewModel
                     else
                     {
                         CompanyManageVM.ShowMyDropdown = Visibility.Collapsed;
-                        CompanyManageVM.ZsqyshlNum = BELMETRA_Common.GlobalSystemParam.LoginCompanyList.Count;
+                        CompanyManageVM.ZsqyshlNum = ETRIMP_Common.GlobalSystemParam.LoginCompanyList.Count;
                     }
 
 

@@ -2,12 +2,12 @@ using System.Windows;
 using System.Windows.Controls;
 
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities;
 using ElraDor.Interface;
 using ElraDor.Helper;
 using DradaZo;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 
 namespace MilaVik.ServersControl.ViewModel

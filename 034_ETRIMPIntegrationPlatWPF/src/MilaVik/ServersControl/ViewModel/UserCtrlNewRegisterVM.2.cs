@@ -4,27 +4,27 @@ using Entities;
 using System.Threading;
 using System.Windows;
 using System.Net.Sockets;
-using BELMETRA_Common.LogTxt;
+using ETRIMP_Common.LogTxt;
 using EvmeBex;
-using BELMETRA_Common.ADOClass;
-using BELMETRA_Common.DateHelper;
-using BELMETRA_Common.VoiceHelper;
-using BELMETRA_BusinessLogic.Common;
-using BELMETRA_Common.EncryptionClass;
-using BELMETRA_Common.FileLogHelper;
-using BELMETRA_Common.SecurityHelper;
+using ETRIMP_Common.ADOClass;
+using ETRIMP_Common.DateHelper;
+using ETRIMP_Common.VoiceHelper;
+using ETRIMP_BusinessLogic.Common;
+using ETRIMP_Common.EncryptionClass;
+using ETRIMP_Common.FileLogHelper;
+using ETRIMP_Common.SecurityHelper;
 using ElraDor.Model;
-using BELMETRA_Common.ChannalSenderHelper;
-using BELMETRA_Common.Observer40.FilePath;
-using BELMETRA_Common.Observer40.StrartProcessObs;
+using ETRIMP_Common.ChannalSenderHelper;
+using ETRIMP_Common.Observer40.FilePath;
+using ETRIMP_Common.Observer40.StrartProcessObs;
 using ElraDor.Common.OptionXmlHelper;
-using BELMETRA_Common.Observer35.FilePath;
-using BELMETRA_Common.Observer35.StrartProcessObs;
-using BELMETRA_Common.Excel;
+using ETRIMP_Common.Observer35.FilePath;
+using ETRIMP_Common.Observer35.StrartProcessObs;
+using ETRIMP_Common.Excel;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
-using BELMETRA_InterfaceClassLibraryLogic.SendLogData;
+using ETRIMP_InterfaceClassLibraryLogic.SendLogData;
 using DradaZo.DTO.Common;
 using DradaZo.BIZ.Server;
 using ElraDor.Interface;
@@ -32,7 +32,7 @@ using System.Security.Cryptography;
 using DradaZo.Common;
 using CylaVio;
 using Microsoft.Reporting.WinForms;
-using BELMETRA_Common.EnumHelper;
+using ETRIMP_Common.EnumHelper;
 using DradaZo.DTO.UserManager;
 using DradaZo.BIZ.UserManager;
 using ElraDor.ViewModel;
@@ -47,7 +47,7 @@ using System.Windows.Controls;
 using EvmeBex.DataAccess;
 
 using MilaVik.ServersControl.View;
-using BELMETRA_Common.ObserverPlatform;
+using ETRIMP_Common.ObserverPlatform;
 using BizLogic.WorkTeam;
 
 namespace MilaVik.ServersControl.ViewModel
@@ -176,7 +176,7 @@ namespace MilaVik.ServersControl.ViewModel
                         Irgq49ZQtYT.LoginSettingIsEnabled = false;
                         // The any-company element is collapsed here only when the global flag is
                         // off; nothing in this switch makes it visible again.
-                        if (!BELMETRA_Common.GlobalSystemParam.IsAnyCompanyLogin)
+                        if (!ETRIMP_Common.GlobalSystemParam.IsAnyCompanyLogin)
                         {
                             Irgq49ZQtYT.IsAnyCompanyLoginVisibility = Visibility.Collapsed;
                         }

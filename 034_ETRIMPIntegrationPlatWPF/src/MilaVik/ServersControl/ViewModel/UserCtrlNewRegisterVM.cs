@@ -10,8 +10,8 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using MilaVik.Model;
 using System.Windows.Media;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using MilaVik.View;
 
 namespace MilaVik.ServersControl.ViewModel

@@ -21,7 +21,7 @@ using System.Collections;
 using static ElraDor.Helper.HelperMethod;
 using static DradaZo.IntelligentReportDataCheckLogic;
 using static MilaVik.CommonParamString;
-using BELMETRA_ControlLibrary.DataBridge;
+using ETRIMP_ControlLibrary.DataBridge;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Windows.Shell;

@@ -1,7 +1,7 @@
 using DetailEntities.WM;
 using Entities.SC.RiskControlEnttities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 using MilaVik.Common;

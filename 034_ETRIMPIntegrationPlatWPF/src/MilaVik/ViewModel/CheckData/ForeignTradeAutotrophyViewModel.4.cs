@@ -8,27 +8,27 @@ using ElraDor.WPFWindow;
 using MilaVik.Model;
 using MilaVik.Model.CheckData;
 using MilaVik.Windows.CheckData;
-using BELMETRA_BusinessLogic.MatchingDocuments;
+using ETRIMP_BusinessLogic.MatchingDocuments;
 using DradaZo.CheckData;
 using EvmeBex;
-using BELMETRA_ControlLibrary.UserControl;
+using ETRIMP_ControlLibrary.UserControl;
 using WelveLio;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DataTable = System.Data.DataTable;
 using ElraDor.UserControls;
 using System.Windows.Controls;
 using MilaVik.ViewModel.TaxAuthorityQuery;
 using MilaVik.Windows.Attorn;
 using MilaVik.Windows.MaintainMasterData;
-using BELMETRA_InterfaceClassLibraryLogic.InterfaceModel;
-using BELMETRA_InterfaceClassLibraryLogic;
+using ETRIMP_InterfaceClassLibraryLogic.InterfaceModel;
+using ETRIMP_InterfaceClassLibraryLogic;
 using MilaVik.Model.AssistedDeclare;
-using BELMETRA_InterfaceClassLibraryLogic.InterfaceParam;
+using ETRIMP_InterfaceClassLibraryLogic.InterfaceParam;
 using MilaVik.Model.Common;
 using Entities.Enumerations;
 using MilaVik.Windows.CheckData.ForeignTradeAutotrophy;
 using ElraDor.UserControls.MultiFilterGrid;
-using BELMETRA_BusinessLogic.CheckData;
+using ETRIMP_BusinessLogic.CheckData;
 using Entities.Models;
 using DradaZo.MaintainMasterData;
 using Entities.Enumerations.CheckData;
@@ -64,7 +64,7 @@ namespace MilaVik.ViewModel.CheckData
 		{
 			// Returns true only when the user answers Yes to the warning.
 			bool confirmed = false;
-			bool? result = BELMETRA_MessageBoxWPF.Show(null, "<message>", BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Exclamation, BELMETRA_MessageBoxButtons.YesNo);
+			bool? result = ETRIMP_MessageBoxWPF.Show(null, "<message>", ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.YesNo);
 			// A dialog closed without a choice returns null, which counts as a refusal.
 			if (result.HasValue)
 				confirmed = result.Value;

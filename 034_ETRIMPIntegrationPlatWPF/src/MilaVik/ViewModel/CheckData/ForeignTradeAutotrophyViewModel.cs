@@ -7,7 +7,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using System.Threading;
 using System.Windows; 
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 
 namespace MilaVik.ViewModel.CheckData

@@ -6,7 +6,7 @@ using ElraDor.WPFWindow;
 using MilaVik.Model;
 using System.Windows;
 using MilaVik.Content;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.ExchangeRateEntities;
 using Entities.CustomsDeclaration;
 using DetailEntities.SC;
@@ -99,7 +99,7 @@ namespace MilaVik.ViewModel.CheckData
         {
             // The message box is modal, so the state text is updated only after the user presses
             // OK.
-            BELMETRA_MessageBoxWPF.Show(null, (string)IntegrationPlatWPFCommon.FindText(222790), BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+            ETRIMP_MessageBoxWPF.Show(null, (string)IntegrationPlatWPFCommon.FindText(222790), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             IntegrationPlatViewModel.instance.RapidDeclarationState = (string)IntegrationPlatWPFCommon.FindText(184532);
         }
         /// <summary>

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using Entities.DetailEntities.BELMETRA_Yaxm;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Model;
 using DradaZo;
 using MilaVik.Class;
@@ -120,13 +120,13 @@ namespace MilaVik.ViewModel.CheckData
                 }
 
                 #region 判断演示环境参数表
-                if (BELMETRA_Common.GlobalSystemParam.SysinfKZList != null)
+                if (ETRIMP_Common.GlobalSystemParam.SysinfKZList != null)
                 {
                     // A parameter with ID 91 and answer "0" marks the sample company. Its
                     // problem-data flag is cleared and the cumulative deducted input tax is
                     // zeroed. The ending retained tax is read from the record only when gspz is
                     // not empty.
-                    var temps = BELMETRA_Common.GlobalSystemParam.SysinfKZList.Where(m => m.ID == 91);
+                    var temps = ETRIMP_Common.GlobalSystemParam.SysinfKZList.Where(m => m.ID == 91);
                     if (temps != null && temps.Any())
                     {
                         var temp2 = temps.Where(m => m.CANSWERVALUE == "0");

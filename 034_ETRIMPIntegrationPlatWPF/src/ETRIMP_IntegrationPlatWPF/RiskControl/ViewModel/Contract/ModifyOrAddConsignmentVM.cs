@@ -5,7 +5,7 @@ using ElraDor.WPFWindow;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities;
-using Entities.PlatFormEntities.SystemInfoEntities;
+using static Entities.PlatFormEntities.SystemInfoEntities;
 using Entities.WM.RiskControlEntities;
 using System;
 using System.Collections.Generic;

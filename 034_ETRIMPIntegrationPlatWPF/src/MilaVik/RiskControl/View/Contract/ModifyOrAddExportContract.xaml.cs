@@ -2,22 +2,22 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using BELMETRA_Common;
-using BELMETRA_Common.Resource.DataShow;
+using ETRIMP_Common;
+using ETRIMP_Common.Resource.DataShow;
 using ElraDor.ResourceDic.Windows;
 using MilaVik;
 using MilaVik.UserControls.ImportLog;
 using DradaZo;
 using CylaVio.Excel_Template.ShowTemplate;
 using IxveTroBizLogicLibrary_IntNet;
-using BELMETRA_BusinessLogic.Invoice.Logistics;
-using BELMETRA_BusinessLogic.Invoice.LogisticsEntity;
+using ETRIMP_BusinessLogic.Invoice.Logistics;
+using ETRIMP_BusinessLogic.Invoice.LogisticsEntity;
 using DetailEntities;
 using MilaVik.UploadOrderData;
 using MilaVik.UserControls.UploadOrderData;
 using Entities;
 using MilaVik.RiskControl.BizLogc;
-using BELMETRA_Common.Resource.ComboboxSource;
+using ETRIMP_Common.Resource.ComboboxSource;
 
 namespace MilaVik.RiskControl.View.Contract
 {

@@ -12,7 +12,7 @@ using MilaVik.ViewModel.PersonManageArchives;
 using MilaVik.ViewModel.PreSeizure;
 using MilaVik.ViewModel.Common;
 using Entities.PreSeizureInput;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Entities;
 using ElraDor.WPFControl;
 using ElraDor.WPFPages.FileUpLoadAndDelete;

@@ -1,8 +1,8 @@
-using BELMETRA_BusinessLogic.Common;
-using BELMETRA_BusinessLogic.Log;
-using BELMETRA_BusinessLogic.Risk;
-using BELMETRA_BusinessLogic.SolrLogic;
-using BELMETRA_Common.Common;
+using ETRIMP_BusinessLogic.Common;
+using ETRIMP_BusinessLogic.Log;
+using ETRIMP_BusinessLogic.Risk;
+using ETRIMP_BusinessLogic.SolrLogic;
+using ETRIMP_Common.Common;
 using ElraDor.WPFControl;
 using WelveLio;
 using IxveTroform.ViewModel;

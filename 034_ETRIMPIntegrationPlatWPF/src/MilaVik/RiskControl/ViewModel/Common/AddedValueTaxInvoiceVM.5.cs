@@ -1,7 +1,7 @@
 using DBHelper;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using IxveTroform.BLL.DAO.Common;
 using IxveTroBizLogic.GenerateDocumentQueryCode;

@@ -1,7 +1,7 @@
 using Entities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_BusinessLogic;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
@@ -21,7 +21,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using BELMETRA_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 
 namespace MilaVik.RiskControl.ViewModel.Contract
 {
@@ -826,10 +826,10 @@ namespace MilaVik.RiskControl.ViewModel.Contract
             ErrorEntity = new gxhtIsErrorEntity();
             // Asks whether to add a linked product risk indicator straight after saving. Answering
             // yes opens the sub-item dialog for this record.
-            var result = BELMETRA_MessageBoxWPF.Show(null, "保存成功，是否继续新增产品风控指标？"
-                , BELMETRA_MessageBoxCaption.确定取消
-                , BELMETRA_MessageBoxIcon.Question
-                , BELMETRA_MessageBoxButtons.确定);
+            var result = ETRIMP_MessageBoxWPF.Show(null, "保存成功，是否继续新增产品风控指标？"
+                , ETRIMP_MessageBoxCaption.确定取消
+                , ETRIMP_MessageBoxIcon.Question
+                , ETRIMP_MessageBoxButtons.确定);
             //如果成功
             if (result == true)
             {

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
@@ -333,7 +333,7 @@ namespace MilaVik.RiskControl.ViewModel.Contract
 
             // Under YcSum the supplier list does not load nsrmc_wl, so GhsSelectedItem copies a
             // missing value into it.
-            if (BELMETRA_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.YcSum)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.YcSum)
             {
                 sql = "select ghs_id,nsrmc,nsrdj_no from gou_ghs";
             }
@@ -384,7 +384,7 @@ namespace MilaVik.RiskControl.ViewModel.Contract
 
                 Action action = () =>
                 {
-                    BELMETRA_BusinessLogic.DataGridQuickUpdate.CopyCollection(CpxxCollection, collectionTemp);
+                    ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection(CpxxCollection, collectionTemp);
                     NMax = displayCount;
                 };
                 // The grid collection is updated on the UI thread, because this may run away from
@@ -394,7 +394,7 @@ namespace MilaVik.RiskControl.ViewModel.Contract
             catch (Exception ex)
             {
                 // Failures are only logged. The grid then keeps its previous rows.
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "加载自动带出调价订阅出现异常");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "加载自动带出调价订阅出现异常");
             }
         }
 
@@ -450,13 +450,13 @@ namespace MilaVik.RiskControl.ViewModel.Contract
 
                 // A copy is sent to listeners, so later edits on this form do not change the row
                 // they show.
-                ParentClass pClass = BELMETRA_Common.CommonFunctions.GetCopyObject((ParentClass)DataEntity);
+                ParentClass pClass = ETRIMP_Common.CommonFunctions.GetCopyObject((ParentClass)DataEntity);
                 base.ChangedDatas.Add(pClass);
                 RaiseChangedDatasChangedEvent(new CollectionChangedEventArgs(pClass, srcKeyValue));
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "保存国内销售合同出现异常");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "保存国内销售合同出现异常");
             }
         }
         #endregion
@@ -494,11 +494,11 @@ namespace MilaVik.RiskControl.ViewModel.Contract
                 return;
             }
 
-            if (BELMETRA_Common.CommonFunctions.GetFileSize(DataEntity.fj_name) > BELMETRA_Common.GlobalSystemParam.FjMaxSize)
+            if (ETRIMP_Common.CommonFunctions.GetFileSize(DataEntity.fj_name) > ETRIMP_Common.GlobalSystemParam.FjMaxSize)
             {
                 // The limit is shown in whole megabytes with integer division. For example,
                 // 10485760 bytes shows as 10M, and 15000000 shows as 14M.
-                DataGridOneItemsSource.Add("加載附件大小超過定義的上限,單個附件最大允許為:" + BELMETRA_Common.GlobalSystemParam.FjMaxSize / 1024 / 1024 + "M!");
+                DataGridOneItemsSource.Add("加載附件大小超過定義的上限,單個附件最大允許為:" + ETRIMP_Common.GlobalSystemParam.FjMaxSize / 1024 / 1024 + "M!");
 
                 ErrorEntity.fj_name = true;
             }
@@ -544,7 +544,7 @@ namespace MilaVik.RiskControl.ViewModel.Contract
 
             // After a save the user may go straight on to adding product lines. Answering No
             // closes the dialog, unless the user is saving and continuing.
-            bool? bShowAgain = ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, "要填写产品信息吗?", BELMETRA_MessageBoxCaption.信息提示, BELMETRA_MessageBoxIcon.提问图标, BELMETRA_MessageBoxButtons.Yes_No);
+            bool? bShowAgain = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "要填写产品信息吗?", ETRIMP_MessageBoxCaption.信息提示, ETRIMP_MessageBoxIcon.提问图标, ETRIMP_MessageBoxButtons.Yes_No);
             if (bShowAgain == true)
             {
                 Add(thisWindow);
@@ -693,7 +693,7 @@ namespace MilaVik.RiskControl.ViewModel.Contract
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "查询开户行信息出现异常");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "查询开户行信息出现异常");
             }
         }
 

@@ -124,7 +124,7 @@ namespace MilaVik.RiskControl.ViewModel.Contract
 
         public void InitialCombox()
         {
-            CommodityCollection = new ObservableCollection<CommodityCode>(BELMETRA_Common.GlobalSystemParam.CmCodeList);
+            CommodityCollection = new ObservableCollection<CommodityCode>(ETRIMP_Common.GlobalSystemParam.CmCodeList);
         }
         protected override void Submit()       
         {
@@ -151,14 +151,14 @@ namespace MilaVik.RiskControl.ViewModel.Contract
                 }
                 // Listeners receive a copy, so later edits on this screen do not change the object
                 // they got; the old key lets them tell an insert (null or empty) from an update.
-                CopyObject = BELMETRA_Common.CommonFunctions.GetCopyObject<ParentClass>(DataEntity);
+                CopyObject = ETRIMP_Common.CommonFunctions.GetCopyObject<ParentClass>(DataEntity);
                 this.ChangedDatas.Add(CopyObject);
   
                 RaiseChangedDatasChangedEvent(new CollectionChangedEventArgs(CopyObject, OldKeyValue));
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "子项预警数据提交出错");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "子项预警数据提交出错");
             }
         }
         protected override void CheckAllValue()
@@ -189,7 +189,7 @@ namespace MilaVik.RiskControl.ViewModel.Contract
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "浠454");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "浠454");
 
 
                 Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg1 = false; }));

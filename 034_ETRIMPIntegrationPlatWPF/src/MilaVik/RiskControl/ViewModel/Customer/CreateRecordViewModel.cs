@@ -1,4 +1,4 @@
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using Entities.WM.WZFEntities.InterfaceEntities;
@@ -190,13 +190,13 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 				 }
 				 catch(Exception ex)
 				 {
-					 BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "生成备案-加载数据");
+					 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "生成备案-加载数据");
 
 					 System.Windows.Application.Current.Dispatcher.Invoke(
 						 new Action(() =>
 						 {
 							 WaitImg = false;
-							 BELMETRA_MessageBoxWPF.Show((MetroWindow)null, "加载数据错误", BELMETRA_MessageBoxCaption.Prompt, BELMETRA_MessageBoxIcon.Error, BELMETRA_MessageBoxButtons.OK);
+							 ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "加载数据错误", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
 						 }));
 				 }
 
@@ -249,19 +249,19 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 						values.Add("GHS_ID", customsDeclarations.ghs_id);
 						// UNIT_ID uses the system's Shxy_no, or Nsrdj_no when Shxy_no is null or
 						// empty.
-						if (!string.IsNullOrEmpty(BELMETRA_Common.SysInformation.SysInfo.Shxy_no))
+						if (!string.IsNullOrEmpty(ETRIMP_Common.SysInformation.SysInfo.Shxy_no))
 						{
-							values.Add("UNIT_ID", BELMETRA_Common.SysInformation.SysInfo.Shxy_no);
+							values.Add("UNIT_ID", ETRIMP_Common.SysInformation.SysInfo.Shxy_no);
 						}
 						else
 						{
-							values.Add("UNIT_ID", BELMETRA_Common.SysInformation.SysInfo.Nsrdj_no);
+							values.Add("UNIT_ID", ETRIMP_Common.SysInformation.SysInfo.Nsrdj_no);
 						}
-						values.Add("CP_CODE", BELMETRA_Common.SysInformation.SysInfo.Cpcode);
-						values.Add("CP_NAME", BELMETRA_Common.SysInformation.SysInfo.Cpname);
+						values.Add("CP_CODE", ETRIMP_Common.SysInformation.SysInfo.Cpcode);
+						values.Add("CP_NAME", ETRIMP_Common.SysInformation.SysInfo.Cpname);
 						values.Add("ZFHT_NO", customsDeclarations.zfht_no);
-						values.Add("KHH", BELMETRA_Common.SysInformation.SysInfo.Bkname);
-						values.Add("ACC_NO", BELMETRA_Common.SysInformation.SysInfo.Acc_no);
+						values.Add("KHH", ETRIMP_Common.SysInformation.SysInfo.Bkname);
+						values.Add("ACC_NO", ETRIMP_Common.SysInformation.SysInfo.Acc_no);
 						values.Add("TMS_STATUSTYPE", "");
 						sqlList.Add(_bizLogic.InsertSql("WTDB", values));
 						// CountCreateBA goes up once per record, not once per SQL statement.
@@ -273,19 +273,19 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 						Dictionary<string, string> values = new Dictionary<string, string>();
 						values.Add("WTDB_ID", Guid.NewGuid().ToString());
 						values.Add("GHS_ID", customsDeclarations.ghs_id);
-						if (!string.IsNullOrEmpty(BELMETRA_Common.SysInformation.SysInfo.Shxy_no))
+						if (!string.IsNullOrEmpty(ETRIMP_Common.SysInformation.SysInfo.Shxy_no))
 						{
-							values.Add("UNIT_ID", BELMETRA_Common.SysInformation.SysInfo.Shxy_no);
+							values.Add("UNIT_ID", ETRIMP_Common.SysInformation.SysInfo.Shxy_no);
 						}
 						else
 						{
-							values.Add("UNIT_ID", BELMETRA_Common.SysInformation.SysInfo.Nsrdj_no);
+							values.Add("UNIT_ID", ETRIMP_Common.SysInformation.SysInfo.Nsrdj_no);
 						}
-						values.Add("CP_CODE", BELMETRA_Common.SysInformation.SysInfo.Cpcode);
-						values.Add("CP_NAME", BELMETRA_Common.SysInformation.SysInfo.Cpname);
+						values.Add("CP_CODE", ETRIMP_Common.SysInformation.SysInfo.Cpcode);
+						values.Add("CP_NAME", ETRIMP_Common.SysInformation.SysInfo.Cpname);
 						values.Add("ZFHT_NO", customsDeclarations.zfht_no);
-						values.Add("KHH", BELMETRA_Common.SysInformation.SysInfo.Bkname);
-						values.Add("ACC_NO", BELMETRA_Common.SysInformation.SysInfo.Acc_no);
+						values.Add("KHH", ETRIMP_Common.SysInformation.SysInfo.Bkname);
+						values.Add("ACC_NO", ETRIMP_Common.SysInformation.SysInfo.Acc_no);
 						values.Add("TMS_STATUSTYPE", "");
 						sqlList.Add(_bizLogic.InsertSql("WTDB", values));
 						CountCreateBA += 1;
@@ -298,7 +298,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             catch (Exception ex)
             {
                 //写入Debug信息
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "生成备案数据库Sql加载方式！");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "生成备案数据库Sql加载方式！");
             }
         }
         #endregion
@@ -313,7 +313,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 			List<ghs> customsDeclaration1 = new List<ghs>();
 			try
 			{
-                int maxCount = BELMETRA_Common.GlobalSystemParam.KhxxInterfaceMaxCount;
+                int maxCount = ETRIMP_Common.GlobalSystemParam.KhxxInterfaceMaxCount;
                 int limits = 0;
 
                 //根据单次上传最大承载量分批上传
@@ -336,7 +336,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 			{
 				System.Windows.Application.Current.Dispatcher.Invoke(
 				   new Action(ShowUploadFailLog));
-				BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "生成备案！");
+				ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "生成备案！");
 				isCreatingBA = false;
 			}
 		}
@@ -519,7 +519,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "上传备案信息异常！");
+				ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "上传备案信息异常！");
 			}
 		}
 		#endregion
@@ -585,7 +585,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 			}
 			catch (Exception ex)
 			{
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "本地备案数据存库异常！");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "本地备案数据存库异常！");
                 return false;
 			}
 		}
@@ -609,7 +609,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "updatedrdxxSuccessList");
+				ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "updatedrdxxSuccessList");
 			}
 
 		} 
@@ -714,7 +714,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 			}
 			catch (Exception ex)
 			{
-				BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "updatedrdxxSuccessList");
+				ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "updatedrdxxSuccessList");
 				return false;
 			}
 		}

@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DradaZo;
@@ -14,7 +14,7 @@ using MilaVik.ViewModel;
 
 using System.Windows;
 using System.Windows.Threading;
-using static BELMETRA_Common.CommonEnum;
+using static ETRIMP_Common.CommonEnum;
 
 
 namespace MilaVik.RiskControl.ViewModel.Customer
@@ -300,7 +300,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 
             // Index 1 of the check result is cast to the declaration list. That is valid only when
             // the check passed.
-            _DeclareResult = fTWarehouseInventoryDataLogic.Declare_ZGRD(SbType.金关电子申报, (List<BELMETRA_BusinessLogic.Declare>)_CheckResult[1], "", SqDate.ToString("yyyy-MM-dd"), _CheckResult[2].ToString(), SbPath, _CancelAutoDeclare, _DeclareMsg, "", DeclareDataIdList, IsHaveUpLoad, IsHaveUpLoadMsg);
+            _DeclareResult = fTWarehouseInventoryDataLogic.Declare_ZGRD(SbType.金关电子申报, (List<ETRIMP_BusinessLogic.Declare>)_CheckResult[1], "", SqDate.ToString("yyyy-MM-dd"), _CheckResult[2].ToString(), SbPath, _CancelAutoDeclare, _DeclareMsg, "", DeclareDataIdList, IsHaveUpLoad, IsHaveUpLoadMsg);
 
             // A null result and a result with hasError set get the same UI treatment and both
             // cancel the run.

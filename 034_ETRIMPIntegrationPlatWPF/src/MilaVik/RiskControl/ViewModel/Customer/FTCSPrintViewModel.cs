@@ -7,10 +7,10 @@ using System.Windows.Input;
 using System.Windows;
 using Entities.WM.WZFEntities;
 using DradaZo;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Microsoft.Reporting.WinForms;
-using BELMETRA_Common;
-using BELMETRA_ControlLibrary;
+using ETRIMP_Common;
+using ETRIMP_ControlLibrary;
 using System.Data;
 
 namespace MilaVik.RiskControl.ViewModel.Customer

@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 using DradaZo;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Entities.WM.CommonEntities;
@@ -256,7 +256,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
                     DataCollection.ForEach((b) => { everyContent.Append(b.nsrdj_no + " or ghs_id = "); });
                     everyContent.Remove(everyContent.Length - 1, 1);
                     string value = everyContent.ToString();
-                    var searchResult = _bizLogic.QueryWzfWtdbInfo(BELMETRA_Common.GlobalSystemParam.Cpcode, value);
+                    var searchResult = _bizLogic.QueryWzfWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, value);
                     if (searchResult.ContainsKey("failReason"))
                     {
                         resultMsg = searchResult["failReason"].ToString();
@@ -299,7 +299,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
                         detectData.ForEach((b) => { everyContent.Append(b.nsrdj_no + " or ghs_id = "); });
                         everyContent.Remove(everyContent.Length - 1, 1);
                         value = everyContent.ToString();
-                        searchResult = _bizLogic.QueryScWtdbInfo(BELMETRA_Common.GlobalSystemParam.Cpcode, value);
+                        searchResult = _bizLogic.QueryScWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, value);
                         if (searchResult.ContainsKey("failReason"))
                         {
                             resultMsg = searchResult["failReason"].ToString();
@@ -392,7 +392,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
                             foreach (ghs item in rdxxData)
                             {
                                 searchResult.Clear();
-                                if (BELMETRA_Common.GlobalSystemParam.OnlineAreaCodeList.Contains(item.areacode))
+                                if (ETRIMP_Common.GlobalSystemParam.OnlineAreaCodeList.Contains(item.areacode))
                                 {
                                     detectMsg = item.nsrdj_no;
                                     if (string.IsNullOrEmpty(detectMsg))

@@ -229,7 +229,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             if (isMouseDoubleClick)
             {
                 //鼠标双击
-                var selectItem = BELMETRA_Common.GlobalSystemParam.CmCodeList.Where(p => p.cmcode.Equals(CmcodeText) && p.flag.Equals("1")).FirstOrDefault();
+                var selectItem = ETRIMP_Common.GlobalSystemParam.CmCodeList.Where(p => p.cmcode.Equals(CmcodeText) && p.flag.Equals("1")).FirstOrDefault();
                 
                 if (string.IsNullOrWhiteSpace(DataEntity.cmname) && selectItem != null)
                 {
@@ -328,13 +328,13 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 
                 // The undo copy is taken after the save so it carries the key and values actually
                 // written.
-                var entityForUndo = BELMETRA_Common.CommonFunctions.GetCopyObject<ParentClass>((ParentClass)DataEntity);
+                var entityForUndo = ETRIMP_Common.CommonFunctions.GetCopyObject<ParentClass>((ParentClass)DataEntity);
                 ChangedDatas.Add(entityForUndo);
                 RaiseChangedDatasChangedEvent(new CollectionChangedEventArgs(entityForUndo, oldKeyValue));
             }
             catch(Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddCmInfoVM.Submit");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddCmInfoVM.Submit");
             }
         }    
 
@@ -381,7 +381,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             }
             catch(Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddCmInfoVM.CheckAllValue");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddCmInfoVM.CheckAllValue");
                 Application.Current.Dispatcher.Invoke(new Action(() => WaitImg1 = false), new object[0]);
             }
 
@@ -450,7 +450,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
         {
             // A new collection is built for every keystroke, holding active codes that start with
             // the typed text.
-            BottomCollectionCmcode = new ObservableCollection<CommodityCode>(BELMETRA_Common.GlobalSystemParam.CmCodeList.Where(p => p.cmcode.StartsWith(cmcodePrefix) && p.flag.Equals("1")));
+            BottomCollectionCmcode = new ObservableCollection<CommodityCode>(ETRIMP_Common.GlobalSystemParam.CmCodeList.Where(p => p.cmcode.StartsWith(cmcodePrefix) && p.flag.Equals("1")));
             IsBottomListOpenCmcode = true;
         }
       
@@ -545,7 +545,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             }
             catch (Exception ex)
             {
-                BELMETRA_Common.CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddCmInfoVM.TextBox_LostFocus");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddCmInfoVM.TextBox_LostFocus");
             }
         }
     }

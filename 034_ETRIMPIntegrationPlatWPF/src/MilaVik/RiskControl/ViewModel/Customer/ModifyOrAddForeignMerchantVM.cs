@@ -10,7 +10,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
     using ElraDor.Interactivity;
     using System.Windows.Controls;
     using System.Windows;
-    using BELMETRA_Common;
+    using ETRIMP_Common;
     using ElraDor.WPFWindow;
     using ElraDor.ResourceDic.Windows;
     using System.Windows.Input;
@@ -370,7 +370,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             #region 邮箱校验
             // Format is checked only when yjdz is filled in; emptiness is handled by the
             // required-field rule set in Initial.
-            if (string.IsNullOrEmpty(DataEntity.yjdz) == false && BELMETRA_Common.CommonFunctions.IsEmail(DataEntity.yjdz) == false)
+            if (string.IsNullOrEmpty(DataEntity.yjdz) == false && ETRIMP_Common.CommonFunctions.IsEmail(DataEntity.yjdz) == false)
             {
                 dataGridOneItemsSource.Add("邮件地址格式不正确！");
                 ErrorEntity.yjdz = true;
@@ -523,7 +523,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             ErrorEntity = new ghsIsErrorEntity();
             // Answering Yes opens another add dialog; answering No closes this window with a true
             // result unless the form is in continue mode.
-            if (ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "暂未保存信息是否退出?", BELMETRA_MessageBoxCaption.Warning, BELMETRA_MessageBoxIcon.Question, BELMETRA_MessageBoxButtons.YesNo) == true)
+            if (ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "暂未保存信息是否退出?", ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo) == true)
             {
                 Add(thisWindow);
             }

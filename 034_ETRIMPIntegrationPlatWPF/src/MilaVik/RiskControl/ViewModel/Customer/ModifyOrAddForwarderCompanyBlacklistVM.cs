@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ElraDor.WPFWindow;
 using DradaZo;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
 using MilaVik.RiskControl.Model;
 
@@ -140,7 +140,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 
                 // A copy is reported, so later edits to the bound entity do not change the
                 // reported item.
-                originEntity = BELMETRA_Common.CommonFunctions.GetCopyObject(DataEntity);
+                originEntity = ETRIMP_Common.CommonFunctions.GetCopyObject(DataEntity);
                 base.ChangedDatas.Add(originEntity);
 
                 ///发送已更新数据事件

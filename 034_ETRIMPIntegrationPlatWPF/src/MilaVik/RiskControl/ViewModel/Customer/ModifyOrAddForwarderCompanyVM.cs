@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using ElraDor.Helper;
 using DradaZo;
@@ -202,7 +202,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
 
                 KhhCollection.Clear();
 
-                var o = BELMETRA_Common.CommonFunctions.GetCopyObject<hdgs>(DataEntity);
+                var o = ETRIMP_Common.CommonFunctions.GetCopyObject<hdgs>(DataEntity);
                 ChangedDatas.Add(o);
 
                 this.RaiseChangedDatasChangedEvent(new CollectionChangedEventArgs(o, oldKeyValue));

@@ -6,7 +6,7 @@ using MilaVik.RiskControl.Model;
 using ElraDor.Interactivity;
 using Entities.WM.RiskControlEntities;
 using System.Collections.ObjectModel;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo;
 using System.Windows.Input;
 using ElraDor.Helper;
@@ -522,7 +522,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             ErrorEntity = new ghsIsErrorEntity();
             // Pressing OK opens another add dialog. Otherwise, in continue mode the window stays
             // open, and if not, it closes with a true result.
-            bool? dialogResult = BELMETRA_MessageBoxWPF.Show(null, "操作成功！", BELMETRA_MessageBoxCaption.PrintPreview, BELMETRA_MessageBoxIcon.Information, BELMETRA_MessageBoxButtons.OK);
+            bool? dialogResult = ETRIMP_MessageBoxWPF.Show(null, "操作成功！", ETRIMP_MessageBoxCaption.PrintPreview, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             if (dialogResult == true)
             {
                 Add(thisWindow);

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Entities.WM.RiskControlEntities;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Threading.Tasks;
 using System.Threading;
 using DradaZo;

@@ -6,10 +6,10 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using Entities.WM.RiskControlEntities;
 using System.Text;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Linq;
 using Entities;
 using MilaVik.RiskControl.Model;
@@ -459,7 +459,7 @@ namespace MilaVik.RiskControl.ViewModel.ExchangeEarnings
                     dic.Add("zm_type", DataEntity.zm_type);
 
                     _bizLogic.InsertData(dic, this.TableName);
-                    baseinfoEntityForMethod = BELMETRA_Common.CommonFunctions.GetCopyObject(DataEntity);
+                    baseinfoEntityForMethod = ETRIMP_Common.CommonFunctions.GetCopyObject(DataEntity);
                 }
                 else
                 {
@@ -469,7 +469,7 @@ namespace MilaVik.RiskControl.ViewModel.ExchangeEarnings
                     dic.Add("zm_type", DataEntity.zm_type);
 
                     _bizLogic.UpdateData(dic, this.TableName, this.KeyFiled);
-                    baseinfoEntityForMethod = BELMETRA_Common.CommonFunctions.GetCopyObject(DataEntity);
+                    baseinfoEntityForMethod = ETRIMP_Common.CommonFunctions.GetCopyObject(DataEntity);
                 }
                 base.ChangedDatas.Add(baseinfoEntityForMethod);
                 this.RaiseChangedDatasChangedEvent(new CollectionChangedEventArgs(baseinfoEntityForMethod, isNewRowKeyValue));

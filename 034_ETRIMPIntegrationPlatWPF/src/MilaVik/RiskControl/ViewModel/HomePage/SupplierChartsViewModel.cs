@@ -1,7 +1,7 @@
 namespace MilaVik.RiskControl.ViewModel.HomePage
 {
-    using BELMETRA_BusinessLogic;
-    using BELMETRA_Common;
+    using ETRIMP_BusinessLogic;
+    using ETRIMP_Common;
     using ElraDor.Helper;
     using ElraDor.Model.LiveChartsModel;
     using ElraDor.ViewModel;

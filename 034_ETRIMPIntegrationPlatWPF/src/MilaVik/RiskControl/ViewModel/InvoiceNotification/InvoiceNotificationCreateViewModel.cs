@@ -11,7 +11,7 @@ using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using ElraDor.ViewModel;
 using ElraDor.ResourceDic.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -674,17 +674,17 @@ namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
                 // 明细行不输入合同信息则报错
                 if (BottomCollectionSelectedItemGxht == null)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, Messages.AMSA007,
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Error, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Error,
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, Messages.AMSA007,
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Error, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Error,
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // 表格行数为0则返回
                 if (KpTzdData.Count == 0)
                 {
-                    ElraDor.WPFWindow.BELMETRA_MessageBoxWPF.Show(null, Messages.AMSA010,
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxCaption.Error, ElraDor.WPFWindow.BELMETRA_MessageBoxIcon.Error,
-                        ElraDor.WPFWindow.BELMETRA_MessageBoxButtons.OK);
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, Messages.AMSA010,
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Error, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Error,
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using BELMETRA_Common.EntLib40;
+using ETRIMP_Common.EntLib40;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
 using ElraDor.Interactivity;
@@ -207,7 +207,7 @@ namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
                 {
                     if (DeclarationsHzdCollection.Count == 0)
                     {
-                        BELMETRA_MessageBoxWPF.Show(null, "该发票不存在或者该发票无红字关联", BELMETRA_MessageBoxCaption.系统提示, BELMETRA_MessageBoxIcon.Asterisk, BELMETRA_MessageBoxButtons.OK);
+                        ETRIMP_MessageBoxWPF.Show(null, "该发票不存在或者该发票无红字关联", ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Asterisk, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
 

@@ -1,7 +1,7 @@
 using MilaVik.RiskControl.Model;
 using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.ViewModel;
 using System;
 using System.Collections.Generic;

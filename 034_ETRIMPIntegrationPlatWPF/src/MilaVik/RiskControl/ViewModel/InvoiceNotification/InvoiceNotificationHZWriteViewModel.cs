@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using DradaZo;
 using ElraDor.ViewModel;
 using Entities.PlatFormEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 

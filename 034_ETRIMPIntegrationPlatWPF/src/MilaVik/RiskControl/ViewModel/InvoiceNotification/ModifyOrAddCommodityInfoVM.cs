@@ -4,7 +4,7 @@ using ElraDor.WPFWindow;
 using MilaVik.RiskControl.Model;
 using DradaZo;
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -3,7 +3,7 @@ using Entities.WM.RiskControlEntities;
 using System.Collections.ObjectModel;
 using MilaVik.RiskControl.ViewModel.Common;
 using ElraDor.WPFWindow;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 
 namespace MilaVik.RiskControl.ViewModel.InvoiceNotification

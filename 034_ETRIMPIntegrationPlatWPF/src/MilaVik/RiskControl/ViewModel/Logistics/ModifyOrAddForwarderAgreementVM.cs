@@ -8,7 +8,7 @@ using System.Windows.Input;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using DradaZo;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace MilaVik.RiskControl.ViewModel.Logistics
 {

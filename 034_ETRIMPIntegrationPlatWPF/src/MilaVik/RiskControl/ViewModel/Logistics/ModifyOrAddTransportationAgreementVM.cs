@@ -1,4 +1,4 @@
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
@@ -474,7 +474,7 @@ namespace MilaVik.RiskControl.ViewModel.Logistics
 
                 // The object passed to ChangedDatas and to the event comes from GetCopyObject, not
                 // DataEntity itself.
-                ysxy obj = BELMETRA_Common.CommonFunctions.GetCopyObject<ysxy>(DataEntity);
+                ysxy obj = ETRIMP_Common.CommonFunctions.GetCopyObject<ysxy>(DataEntity);
                 base.ChangedDatas.Add(obj);
 
                 // The parent list is notified only after the insert or update returned without an

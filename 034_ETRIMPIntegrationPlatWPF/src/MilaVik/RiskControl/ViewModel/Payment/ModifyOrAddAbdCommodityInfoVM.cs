@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using Entities.SC.RiskControlEnttities;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
 
 namespace MilaVik.RiskControl.ViewModel.Payment

@@ -1,5 +1,5 @@
 using Entities.WM.RiskControlEntities;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using MilaVik.RiskControl.ViewModel.Common;
 using MahApps.Metro.Controls.Dialogs;

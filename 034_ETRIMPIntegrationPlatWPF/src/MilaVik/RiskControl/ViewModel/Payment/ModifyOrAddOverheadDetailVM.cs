@@ -7,7 +7,7 @@ using System.Windows.Input;
 using ElraDor.WPFWindow;
 using MilaVik.RiskControl.Model;
 using DradaZo;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.PopWindow;
 using ElraDor.Interactivity;
 using ElraDor.CommonControl;
@@ -127,7 +127,7 @@ namespace MilaVik.RiskControl.ViewModel.Payment
 
                 // The parent gets a copy, so later edits to DataEntity (for example after
                 // save-and-continue) do not change the row it already holds.
-                zzf_fymx copyEntity = BELMETRA_Common.CommonFunctions.GetCopyObject<zzf_fymx>(DataEntity);
+                zzf_fymx copyEntity = ETRIMP_Common.CommonFunctions.GetCopyObject<zzf_fymx>(DataEntity);
 
                 base.ChangedDatas.Add(copyEntity);
 
@@ -157,14 +157,14 @@ namespace MilaVik.RiskControl.ViewModel.Payment
             {
                 // Amount is quantity times unit price, rounded to 2 places. Example: qnt 3 × pri
                 // 41.155 = 123.465 becomes 123.47 (or 123.46 if RoundDecimal rounds half to even).
-                DataEntity.je = BELMETRA_Common.CommonFunctions.RoundDecimal((DataEntity.qnt * DataEntity.pri), 2);
+                DataEntity.je = ETRIMP_Common.CommonFunctions.RoundDecimal((DataEntity.qnt * DataEntity.pri), 2);
             }
             if (fieldName.Equals("txbje") || fieldName.Equals("txbsl"))
             {
                 // Tax comes from the rounded amount, not from qnt*pri directly. Editing txbpri or
                 // txbqnt therefore updates je but not se. Example: je 123.45 at sl 13 gives
                 // 16.0485, stored as 16.05.
-                DataEntity.se = BELMETRA_Common.CommonFunctions.RoundDecimal((DataEntity.je * DataEntity.sl / 100m), 2);
+                DataEntity.se = ETRIMP_Common.CommonFunctions.RoundDecimal((DataEntity.je * DataEntity.sl / 100m), 2);
             }
         }
 

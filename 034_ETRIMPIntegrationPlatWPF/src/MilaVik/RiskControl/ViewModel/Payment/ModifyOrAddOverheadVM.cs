@@ -9,7 +9,7 @@ using Entities;
 using Entities.WM.RiskControlEntities;
 using ElraDor.Helper;
 using System.Windows.Input;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using System.Windows;
 using Entities.CommonEntities;
 
@@ -177,7 +177,7 @@ namespace MilaVik.RiskControl.ViewModel.Payment
             SetBtnEnable();
             ErrorEntity = new RiskControl.Model.zzfIsErrorEntity();
 
-            bool? showDialog = BELMETRA_MessageBoxWPF.Show(null, Resource.ResourceLisTypeInfo.Instance.AddNullTextError, BELMETRA_MessageBoxCaption.Tip_Information, BELMETRA_MessageBoxIcon.Help, BELMETRA_MessageBoxButtons.YesNoCancel);
+            bool? showDialog = ETRIMP_MessageBoxWPF.Show(null, Resource.ResourceLisTypeInfo.Instance.AddNullTextError, ETRIMP_MessageBoxCaption.Tip_Information, ETRIMP_MessageBoxIcon.Help, ETRIMP_MessageBoxButtons.YesNoCancel);
             if (showDialog == true)
             {
                 Add(thisWindow);

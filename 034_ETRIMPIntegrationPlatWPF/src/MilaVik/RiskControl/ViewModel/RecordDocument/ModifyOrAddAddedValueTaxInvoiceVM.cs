@@ -1,7 +1,7 @@
 using System.Windows;
 using Entities;
 using Entities.PreSeizureInput;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using DradaZo.PreSeizureInputBizLogic;
 using MilaVik.RiskControl.ViewModel.Common;
 using ElraDor.Entities;
@@ -9,7 +9,7 @@ using ElraDor.WPFPages.FileUpLoadAndDelete;
 using DradaZo.DataSetDownloadBizLogic;
 using CylaVio;
 using Entities.DeclareInfo;
-using BELMETRA_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ElraDor.ResourceDic.User;
 using ElraDor.Helper;
 using DradaZo;

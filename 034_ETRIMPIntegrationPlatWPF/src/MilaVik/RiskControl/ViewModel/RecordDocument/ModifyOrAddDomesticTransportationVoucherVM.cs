@@ -1,5 +1,5 @@
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
@@ -181,7 +181,7 @@ namespace MilaVik.RiskControl.ViewModel.RecordDocument
                WriteFjData();
 
                // Listeners get a copy rather than DataEntity itself.
-               Entities.ParentClass  copyEntity = BELMETRA_Common.CommonFunctions.GetCopyObject<gnysdz>(DataEntity);
+               Entities.ParentClass  copyEntity = ETRIMP_Common.CommonFunctions.GetCopyObject<gnysdz>(DataEntity);
 
                base.ChangedDatas.Add(copyEntity);
                this.RaiseChangedDatasChangedEvent(new CollectionChangedEventArgs (copyEntity, changedType));

@@ -9,7 +9,7 @@ using DradaZo;
 using ElraDor.Interactivity;
 using System.Windows.Controls;
 using ElraDor.Helper;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace MilaVik.RiskControl.ViewModel.RecordDocument
 {

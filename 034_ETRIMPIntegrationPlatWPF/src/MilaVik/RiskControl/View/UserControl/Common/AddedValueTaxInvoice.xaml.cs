@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_ControlLibrary.SCPublicClass;
+using ETRIMP_ControlLibrary.SCPublicClass;
 using DradaZo;
 using EvmeBex.DataFactory;
 using DetailEntities;

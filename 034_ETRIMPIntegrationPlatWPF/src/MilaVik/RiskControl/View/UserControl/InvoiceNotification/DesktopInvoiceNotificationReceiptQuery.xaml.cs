@@ -1,5 +1,5 @@
 using ElraDor.WPFControl;
-using BELMETRA_Common.WpfInvokerUi;
+using ETRIMP_Common.WpfInvokerUi;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

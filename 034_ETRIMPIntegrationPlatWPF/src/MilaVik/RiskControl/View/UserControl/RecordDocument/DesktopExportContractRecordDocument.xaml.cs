@@ -1,6 +1,6 @@
-using BELMETRA_BusinessLogic;
-using BELMETRA_BusinessLogic.Model;
-using BELMETRA_Common;
+using ETRIMP_BusinessLogic;
+using ETRIMP_BusinessLogic.Model;
+using ETRIMP_Common;
 using ElraDor.WPFControl;
 using EvmeBex.SqlHelper;
 using WelveLio;

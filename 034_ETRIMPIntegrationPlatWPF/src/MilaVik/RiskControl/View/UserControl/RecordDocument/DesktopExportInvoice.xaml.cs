@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using ElraDor.ControlLibrary;
 using Entities;
 using ElraDor.WPFControl;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace MilaVik.RiskControl.View.UserControl.RecordDocument
 {

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using BELMETRA_Common;
+using ETRIMP_Common;
 
 namespace MilaVik.RiskControl.View.UserControl.RecordDocument
 {

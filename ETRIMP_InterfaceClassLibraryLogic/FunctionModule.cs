@@ -1,0 +1,42 @@
+namespace ETRIMP_InterfaceClassLibraryLogic
+{
+    /// <summary>
+    /// Modules of the platform a company may be granted (the module permission string from the
+    /// vendor's platform names them). Initiative is the "not mapped" value.
+    /// </summary>
+    public enum FunctionModule
+    {
+        Initiative,
+        ADMINISTRATIVE_SETTING,
+        ApplyForReviewR,
+        CertificateFunction,
+        CreateFastDeclare,
+        CustomDeclarationModule,
+        DeclareSystem,
+        DocumentCollectingList,
+        EInvoiceQuery,
+        ElectronicAccount,
+        EnterRiskMonitoringModule,
+        ExamineContrastR,
+        ForeignServiceR,
+        GuideBillingR,
+        InvoiceRequest,
+        MatchingDeclaration,
+        MergeInterface,
+        Mobile,
+        OnlineService,
+        PlatformServices,
+        PrintDeclarationProgress,
+        ProcessingImportedMaterials,
+        Recording,
+        RiskControlR,
+        SCIQuery,
+        SHFKPZ,
+        ShareProfitApportionment,
+        TariffComparisonR,
+        TradeDeclarationModule,
+        TransferCertificate,
+        WechatService,
+        YangCX
+    }
+}
