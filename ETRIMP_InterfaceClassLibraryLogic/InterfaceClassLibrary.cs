@@ -71,24 +71,24 @@ namespace ETRIMP_InterfaceClassLibraryLogic
         }
 
         /// <summary>
-        /// 平台地址
+        /// 平台接口地址
         /// </summary>
-        public string PlatformUrl => GetSetting("PlatformUrl", DefaultPlatformUrl);
+        public string Interface_URL => GetSetting("Interface_URL", DefaultPlatformUrl);
 
         /// <summary>
         /// 渠道代码
         /// </summary>
-        public string ChannelId => GetSetting("PlatformChannelId", string.Empty);
+        public string Channel_ID => GetSetting("Channel_ID", string.Empty);
 
         /// <summary>
         /// 用户名
         /// </summary>
-        public string UserName => GetSetting("PlatformUser", string.Empty);
+        public string YHM => GetSetting("YHM", string.Empty);
 
         /// <summary>
         /// 密码
         /// </summary>
-        public string Password => GetSetting("PlatformPassword", string.Empty);
+        public string MM => GetSetting("MM", string.Empty);
 
         /// <summary>
         /// 电子税务局接口地址
@@ -116,9 +116,6 @@ namespace ETRIMP_InterfaceClassLibraryLogic
         public string YCSBChannelId2 => GetSetting("YCSBChannelId2", string.Empty);
         public string YCSBYhmValue => GetSetting("YCSBYhmValue", string.Empty);
         public string YCSBMmValue => GetSetting("YCSBMmValue", string.Empty);
-        public string Channel_ID_FXHX => GetSetting("Channel_ID_FXHX", string.Empty);
-        public string YHM_FXHX => GetSetting("YHM_FXHX", string.Empty);
-        public string MM_FXHX => GetSetting("MM_FXHX", string.Empty);
 
         #endregion
 
@@ -131,7 +128,7 @@ namespace ETRIMP_InterfaceClassLibraryLogic
         private string Post(string operation, string content)
         {
             string responseBody;
-            return Send(PlatformUrl.TrimEnd('/') + "/" + operation, content, out responseBody) == 0 ? responseBody : string.Empty;
+            return Send(Interface_URL.TrimEnd('/') + "/" + operation, content, out responseBody) == 0 ? responseBody : string.Empty;
         }
 
         /// <summary>
@@ -145,9 +142,9 @@ namespace ETRIMP_InterfaceClassLibraryLogic
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 request.Timeout = timeout;
-                request.Headers["channel"] = ChannelId;
-                request.Headers["user"] = UserName;
-                request.Headers["password"] = Password;
+                request.Headers["channel"] = Channel_ID;
+                request.Headers["user"] = YHM;
+                request.Headers["password"] = MM;
                 if (content == null)
                 {
                     request.Method = "GET";
@@ -320,11 +317,6 @@ namespace ETRIMP_InterfaceClassLibraryLogic
             {
                 return DecodeErrorText;
             }
-        }
-
-        public string GetYcsb_Crypt(string text, int mode)
-        {
-            return Decode(text, mode);
         }
 
         #endregion

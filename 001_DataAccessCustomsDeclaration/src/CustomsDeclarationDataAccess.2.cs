@@ -459,7 +459,7 @@ namespace DataAccess_CustomsDeclaration
         /// <returns></returns>
         public DataSet GetTable(string sqlString)
         {
-            return (DataSet) this.dataOperate.GetTable(sqlString);
+            return (DataSet) this.dataOperate.QueryData(sqlString);
         }
         /// <summary>
         /// 返回存取的证书文件
@@ -469,12 +469,12 @@ namespace DataAccess_CustomsDeclaration
         {
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.KjPax)
             {
-                return this.dataOperate.GetSingle(CommonConstants.sQuartzSettings,
+                return this.dataOperate.GetDataScalar(CommonConstants.sQuartzSettings,
                     CommonConstants.sKjPaxPassword_QuartzSettings, CommonConstants.sSettingID_168).ToString();
             }
             else
             {
-                return this.dataOperate.GetSingle(CommonConstants.sQuartzSettings,
+                return this.dataOperate.GetDataScalar(CommonConstants.sQuartzSettings,
                     CommonConstants.sFgLawPassword_QuartzSettings, CommonConstants.sSettingID_168).ToString();
             }
         }
@@ -508,7 +508,7 @@ namespace DataAccess_CustomsDeclaration
 
         public int GetImportBgdCountByBgdnoAndSpxh(string bgd_no, string spxh)
         {
-            return Convert.ToInt32(this.dataOperate.GetSingle(CommonConstants.sCkbgdSxCKBGD, "ID" + @" = '" + EscapeSqlText(bgd_no) + "'" + @" and spxh = '" + EscapeSqlText(spxh) + "'"));
+            return Convert.ToInt32(this.dataOperate.GetDataAmount(CommonConstants.sCkbgdSxCKBGD, "ID" + @" = '" + EscapeSqlText(bgd_no) + "'" + @" and spxh = '" + EscapeSqlText(spxh) + "'"));
         }
 
         #region 运抵回执上传到报关数据库表

@@ -6,7 +6,6 @@ namespace DataAccess_CustomsDeclaration
 {
     public partial class CustomsDeclarationDataAccess
     {
-        private readonly DataOperate dataOperate;
         /// <summary>
         /// 修改报关单表体对应金额
         /// </summary>

@@ -8,7 +8,6 @@ namespace DataAccess_CustomsDeclaration
 {
     public partial class CustomsDeclarationDataAccess
     {
-        private readonly DataOperate dataOperate;
 
         /// <summary>
         /// 导出进口报关单数据

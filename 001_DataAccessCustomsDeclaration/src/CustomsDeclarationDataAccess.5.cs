@@ -10,7 +10,6 @@ namespace DataAccess_CustomsDeclaration
 {
     public partial class CustomsDeclarationDataAccess
     {
-        private readonly DataOperate dataOperate;
 
         /// <summary>
         /// 查找原始申报的出口报关明细单、报关单对应关系

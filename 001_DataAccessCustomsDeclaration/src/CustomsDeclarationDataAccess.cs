@@ -9,7 +9,6 @@ namespace DataAccess_CustomsDeclaration
 {
     public partial class CustomsDeclarationDataAccess
     {
-        private readonly DataOperate dataOperate;
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetBgdNo()
         {

@@ -316,7 +316,7 @@ namespace MiroMex
 
         public DataSet GetTableInfo(string sql)
         {
-            return (DataSet)new CustomsDeclarationDataAccess().GetTableInfo(sql);
+            return (DataSet)new CustomsDeclarationDataAccess().GetTable(sql);
         }
 
         /// <summary>

@@ -227,7 +227,7 @@ namespace MiroMex
         /// </summary>
         /// <param name="startDate">开始日期</param>
         /// <param name="endDate">结束日期</param>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByDatePrint(DateTime startDate, DateTime endDate)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByDatePrint(DateTime startDate, DateTime endDate)
         {
 
             StringBuilder sql = new StringBuilder();
@@ -250,7 +250,7 @@ CUSTOM_CK_BGD.CKBGD_ID KEY_ID " );
             sql.AppendLine(@" AND CUSTOM_CK_BGD.CKBGD_DATE <= '" + endDate.ToString("yyyy-MM-dd") + "'");
             sql.AppendLine(@" GROUP BY CUSTOM_CK_BGD.BGD_INNER_NO, CUSTOM_CK_BGD.CONSIGNOR_NAME, CUSTOM_CK_BGD.OWNER_TAX_NO, CUSTOM_CK_BGD.I_E_PORT, CUSTOM_CK_BGD.FEE_MARK, CUSTOM_CK_BGD.DEL_TAX_NO, CUSTOM_CK_BGD.CKBGD_DATE,DAT_BI.BI_NAME,CUSTOM_CK_BGD.CKBGD_ID");
             EvmeBex.DataOperate dao = new EvmeBex.DataOperate();
-            IList<CustomsDeclaration.CustomsDeclarationForExport> LIST = dao.UserDefineQuery<CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
+            IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> LIST = dao.UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
             return LIST;
         }
 

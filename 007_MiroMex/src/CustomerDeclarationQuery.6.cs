@@ -44,7 +44,7 @@ namespace MiroMex
         /// <param name="currentIndex"></param>
         /// <param name="recordOut"></param>
         /// <returns></returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataOnCondition(string condition,
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataOnCondition(string condition,
                                                                                             string groupby,
                                                                                             int pageSize,
                                                                                             int currentIndex,
@@ -59,7 +59,7 @@ namespace MiroMex
         /// </summary>
         /// <param name="bgdNo"></param>
         /// <returns></returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataByBgdnoPrint(string bgdNo)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataByBgdnoPrint(string bgdNo)
         {
             StringBuilder strBuilder = new StringBuilder();
             strBuilder.AppendLine("SELECT");
@@ -90,8 +90,8 @@ namespace MiroMex
             strBuilder.AppendLine("		FROM");
             strBuilder.AppendLine("			CD_BgdSBRecord cus");
             strBuilder.AppendLine("		WHERE bgd_sthh='" + EscapeSqlValue(bgdNo) + "'");
-            IList<CustomsDeclaration.CustomsDeclarationForImport> bgdList;
-            bgdList = new DataOperate().UserDefineQuery<CustomsDeclaration.CustomsDeclarationForImport>(strBuilder.ToString());
+            IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> bgdList;
+            bgdList = new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForImport>(strBuilder.ToString());
             return bgdList;
         }
 
@@ -100,7 +100,7 @@ namespace MiroMex
         /// </summary>
         /// <param name="bgdNoList"></param>
         /// <returns></returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataByBgdnoListPrint(string bgdNoList)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataByBgdnoListPrint(string bgdNoList)
         {
             StringBuilder strBuilder = new StringBuilder();
             strBuilder.AppendLine("SELECT");
@@ -131,8 +131,8 @@ namespace MiroMex
             strBuilder.AppendLine("		FROM");
             strBuilder.AppendLine("			CD_BgdSBRecord cus");
             strBuilder.AppendLine("		WHERE bgd_sthh in (" + BuildInList(bgdNoList) + ")");
-            IList<CustomsDeclaration.CustomsDeclarationForImport> bgdList;
-            bgdList = new DataOperate().UserDefineQuery<CustomsDeclaration.CustomsDeclarationForImport>(strBuilder.ToString());
+            IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> bgdList;
+            bgdList = new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForImport>(strBuilder.ToString());
             return bgdList;
         }
 
@@ -142,7 +142,7 @@ namespace MiroMex
         /// <param name="startDate"></param>
         /// <param name="endDate"></param>
         /// <returns></returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataByDatePrint(DateTime startDate,DateTime endDate)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> GetImportBgdDataByDatePrint(DateTime startDate,DateTime endDate)
         {
             StringBuilder strBuilder = new StringBuilder();
             strBuilder.AppendLine("SELECT");
@@ -176,8 +176,8 @@ namespace MiroMex
             strBuilder.AppendLine("	    WHERE bgd_rqsj>='" + startDate.ToString("yyyy-MM-dd") + "'");
             strBuilder.AppendLine("	    and bgd_rqsj<='" + endDate.ToString("yyyy-MM-dd") + "'");
             strBuilder.AppendLine("	) a");
-            IList<CustomsDeclaration.CustomsDeclarationForImport> bgdList;
-            bgdList = new DataOperate().UserDefineQuery<CustomsDeclaration.CustomsDeclarationForImport>(strBuilder.ToString());
+            IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> bgdList;
+            bgdList = new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForImport>(strBuilder.ToString());
             return bgdList;
         } 
 
@@ -377,11 +377,6 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
             return dataOperate.ExecSqlStr(s);
         }
         #endregion
-
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         private static string BuildInList(string valueList)
         {

@@ -86,11 +86,6 @@ namespace MiroMex
             return comStr;
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         /// <summary>
         /// 功能：判断是不是双货物
         /// </summary>

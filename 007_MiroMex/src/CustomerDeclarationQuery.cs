@@ -93,7 +93,7 @@ namespace MiroMex
             string sql = "select * from sys_system_info t";
             DataSet ds = (DataSet)dataOperate.GetValueByHQL(sql);
 
-            PlatFormEntities.SystemInfoEntities.SystemInfoEntity sys = new PlatFormEntities.SystemInfoEntities.SystemInfoEntity();
+            Entities.PlatFormEntities.SystemInfoEntities.SystemInfoEntity sys = new Entities.PlatFormEntities.SystemInfoEntities.SystemInfoEntity();
 
 
             if (ds.Tables[0].Rows.Count>0)
@@ -212,7 +212,7 @@ namespace MiroMex
         /// 获取报关单内容
         /// </summary>
         /// <returns>CustomsDeclarationForExport</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetCustomsDeclaration()
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetCustomsDeclaration()
         {
             MatchingDocumentsDataAccess mda = new MatchingDocumentsDataAccess();
             return mda.GetCustomsDeclaration();
@@ -243,9 +243,9 @@ namespace MiroMex
         /// <param name="errItems">错误信息  item.Value  key:excel里的列名(已过滤的)  value:step里的形式如（列名（小写）_excel表格索引）如hscode_1</param>
         /// <param name="coluMaxLength">excel里的字符串列 最大长度 key:excel里的列名(已过滤的) value:最大长度</param>
         /// <returns>导入成功后返回的报检单对象</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> DataImport(string txtFileName, Dictionary<string, Dictionary<string, string>> ColumItems, ref Dictionary<string, string> colVisible, ref IList<ExcelImportErrorInfo> errItems, ref Dictionary<string, int> coluMaxLength)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> DataImport(string txtFileName, Dictionary<string, Dictionary<string, string>> ColumItems, ref Dictionary<string, string> colVisible, ref IList<ExcelImportErrorInfo> errItems, ref Dictionary<string, int> coluMaxLength)
         {
-            return new ExcelHelper(txtFileName).DataImport<CustomsDeclaration.CustomsDeclarationForExport>(ColumItems, ref colVisible, ref errItems, ref coluMaxLength);
+            return new ExcelHelper(txtFileName).DataImport<Entities.CustomsDeclaration.CustomsDeclarationForExport>(ColumItems, ref colVisible, ref errItems, ref coluMaxLength);
         }
         #endregion
 
@@ -312,7 +312,7 @@ namespace MiroMex
         /// <param name="pageSize">页数大小</param>
         /// <param name="currentIndex">当前页</param>
         /// <returns>出出口报关单列表</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdData(int pageSize, int currentIndex, out int recordOut)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdData(int pageSize, int currentIndex, out int recordOut)
         {
             CustomsDeclarationDataAccess cscdda = new CustomsDeclarationDataAccess();
             return cscdda.GetBgdData(pageSize, currentIndex, out recordOut);
@@ -327,7 +327,7 @@ namespace MiroMex
         /// <param name="currentIndex">当前页</param>
         /// <param name="orderby">Order by 排序字段数组，按数组内字段顺序填入</param>
         /// <returns>交易出口报关单信息列表</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataOnCondition(string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby, string tabName = "t_ckbgd_info")
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataOnCondition(string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby, string tabName = "t_ckbgd_info")
         {
             CustomsDeclarationDataAccess cscdda = new CustomsDeclarationDataAccess();
             return cscdda.GetBgdDataOnConditionGroupby(condition,groupby, pageSize, currentIndex, out recordOut, orderby, tabName);
@@ -340,7 +340,7 @@ namespace MiroMex
         /// </summary>
         /// <param name="bgd_no">报关单号</param>
         /// <returns>出口报关单</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdno(string bgd_no)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdno(string bgd_no)
         {
             CustomsDeclarationDataAccess cscdda = new CustomsDeclarationDataAccess();
             return cscdda.GetBgdDataByBgdno(bgd_no);
@@ -353,7 +353,7 @@ namespace MiroMex
         /// <param name="condition">需要的筛选条件</param>
         /// <param name="field">需要的返回的字段,用逗号隔开</param>
         /// <returns></returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdno(string condition, string field)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdno(string condition, string field)
         {
             CustomsDeclarationDataAccess cscdda = new CustomsDeclarationDataAccess();
             return cscdda.GetBgdDataByBgdno(condition, field);
@@ -367,7 +367,7 @@ namespace MiroMex
         /// <param name="startData">开始日期，yyyy-MM-dd HH:mm:ss</param>
         /// <param name="entData">截至日期，yyyy-MM-dd HH:mm:ss</param>
         /// <returns>导入日期内的出口报关单</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByDate(string condition, object startData, object entData)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByDate(string condition, object startData, object entData)
         {
             CustomsDeclarationDataAccess cscdda = new CustomsDeclarationDataAccess();
             return cscdda.GetBgdDataByDate(condition, startData, entData);
@@ -413,7 +413,7 @@ namespace MiroMex
         /// <param name="field">报关单号</param>
         /// <param name="tabName">报关单表名</param>
         /// <returns>出口报关单</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdnoPrint(string field,string tabName= "t_ckbgd_info")
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdnoPrint(string field,string tabName= "t_ckbgd_info")
         {
             StringBuilder sql = new StringBuilder();
             sql.AppendLine("SELECT");
@@ -437,7 +437,7 @@ namespace MiroMex
             sql.AppendLine("	)");
             sql.AppendLine("AND t.BGD_NO = '" + EscapeSqlValue(field) + "'");
 
-            IList<CustomsDeclaration.CustomsDeclarationForExport> ilcda = new DataOperate().UserDefineQuery<CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
+            IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> ilcda = new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
             return ilcda;
         }
 
@@ -446,7 +446,7 @@ namespace MiroMex
         /// </summary>
         /// <param name="field">报关单号,用逗号隔开</param>
         /// <returns>出口报关单</returns>
-        public IList<CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdnoListPrint(string field)
+        public IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> GetBgdDataByBgdnoListPrint(string field)
         {
             StringBuilder sql = new StringBuilder();
             sql.AppendLine("SELECT");
@@ -470,13 +470,8 @@ namespace MiroMex
             sql.AppendLine("	)");
             sql.AppendLine("AND t.BGD_NO IN (" + BuildQuotedInList(field) + ");");
 
-            IList<CustomsDeclaration.CustomsDeclarationForExport> ilcda = new DataOperate().UserDefineQuery<CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
+            IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> ilcda = new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
             return ilcda;
-        }
-
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         private static string BuildQuotedInList(string csv)

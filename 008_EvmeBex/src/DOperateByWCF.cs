@@ -5,7 +5,7 @@ using System.ServiceModel;
 using System.Runtime;
 using CalteVik;
 using System.ServiceModel.Channels;
-using EvmeBex.BELMETRA_ServiceReference;
+using EvmeBex.ETRIMP_ServiceReference;
 
 
 namespace EvmeBex
@@ -33,7 +33,21 @@ namespace EvmeBex
 
         自定义,
 
-        In
+        In,
+
+        Equal = 等于,
+
+        EqualTo = 等于,
+
+        eq = 等于,
+
+        GreaterThanOrEqual = 大于等于,
+
+        Condition_GreaterEqual = 大于等于,
+
+        LessThanOrEqual = 小于等于,
+
+        Condition_LessEqual = 小于等于
 
     }
 

@@ -129,7 +129,7 @@ namespace EvmeBex
                     session = new MessageHeader<string>(username); ;
 
                     // The header name and namespace must match what the service reads on its side.
-                    forecast = session.GetUntypedHeader("username", "ETRIMP4");
+                    forecast = session.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(forecast);
 
                     //执行远程服务器方法
@@ -176,7 +176,7 @@ namespace EvmeBex
                         username = "guest";
                     }
                     session = new MessageHeader<string>(username);
-                    forecast = session.GetUntypedHeader("username", "ETRIMP4");
+                    forecast = session.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(forecast);
                     //执行远程服务器方法
                     result = InvokeSaveXml(dbOprService, text);

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using ETRIMP_Common;
 using EvmeBex.ETRIMP_ServiceReference;
-using ETRIMP_Entities;
 
 namespace EvmeBex
 {

@@ -73,15 +73,15 @@ namespace EvmeBex
             {
                 using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))
                 {
-                    username = (string)GlobalSystemParam.LoginUser;
+                    username = GlobalSystemParam.LoginUser.User_Name;
                     if (string.IsNullOrEmpty(username))
                     {
                         username = "default_user";
                     }
                     hd = new MessageHeader<string>(username);
-                    header = hd.GetMessageHeader("username", "");
+                    header = hd.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(header);
-                    return dbOprService.DataOperateSchema_Viewsc(GlobalSystemParam.SeverBaseName);
+                    return dbOprService.SQLiteSchema_Viewsc(GlobalSystemParam.SeverBaseName);
                 }
             }
             catch (Exception ex)
@@ -173,7 +173,7 @@ namespace EvmeBex
             {
                 return this.QueryData<T>(tableName);
             }
-            string sql = string.Format(DataOperateSql.QueryCondtion, tableName, FormatFieldContent(condition));
+            string sql = string.Format(DataOperateSql.QueryCondtion, tableName, CombCondition(condition));
             IList<T> value = this.QueryData<T>(sql);
             return value;
         }
@@ -192,7 +192,7 @@ namespace EvmeBex
             {
                 return this.QueryData<T>(tableName);
             }
-            string wheresql = string.Format(DataOperateSql.QueryAsDetails, tableName, FormatFieldContent(condition), sql);
+            string wheresql = string.Format(DataOperateSql.QueryAsDetails, tableName, CombCondition(condition), sql);
             IList<T> value = this.QueryData<T>(wheresql);
             return value;
         }
@@ -219,7 +219,7 @@ namespace EvmeBex
             {
                 return this.Query<T>(tableName, fields);
             }
-            string sql = string.Format(DataOperateSql.QueryFieldCondtion, tableName, JoinStrings(fields), FormatFieldContent(condition));
+            string sql = string.Format(DataOperateSql.QueryFieldCondtion, tableName, JoinStrings(fields), CombCondition(condition));
             IList<T> value = this.QueryData<T>(sql);
             return value;
         }
@@ -297,7 +297,7 @@ namespace EvmeBex
             }
             else
             {
-                string sql = string.Format(DataOperateSql.QueryCondtion, tableName, FormatFieldContent(condition));
+                string sql = string.Format(DataOperateSql.QueryCondtion, tableName, CombCondition(condition));
                 ds = QueryData(sql);
             }
             return ds;
@@ -397,7 +397,7 @@ namespace EvmeBex
             {
                 return this.QueryAndPaging<T>(tableName, pageSize, currentIndex, out recordOut);
             }
-            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, FormatFieldContent(condition), BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
+            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, CombCondition(condition), BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
             return value;
         }
         /// <summary>
@@ -417,7 +417,7 @@ namespace EvmeBex
             {
                 str.Append(" and t.serial_number =v.serial_number");
             }
-            IList<T> value = this.QueryDataAndPagingGroupBy<T>(tableName, str.ToString(), FormatFieldContent(condition), groupby, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
+            IList<T> value = this.QueryDataAndPagingGroupBy<T>(tableName, str.ToString(), CombCondition(condition), groupby, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
             return value;
         }
     }

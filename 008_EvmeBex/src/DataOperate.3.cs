@@ -6,6 +6,7 @@ using Entities;
 using ETRIMP_Common;
 using System.Text;
 using System.Runtime.CompilerServices;
+using SqliteDataAccess;
 
 namespace EvmeBex
 {
@@ -278,7 +279,7 @@ namespace EvmeBex
             }
             else
             {
-                return QueryDataAndPaging<T>(tableName, JoinStrings(fields), FromTupleCondition2SqlCombition(condition), BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
+                return QueryDataAndPaging<T>(tableName, JoinStrings(fields), CombCondition(condition), BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
             }
         }
 
@@ -297,7 +298,7 @@ namespace EvmeBex
             if (GlobalSystemParam.isNotServers)
             {
                 recordOut = 0;
-                objRe = SqlHelper.ExecuteScalar(ConnectionString, strSql, CommandType.Text);
+                objRe = SqliteHelper.ExecuteScalarWithType(_conn, strSql, CommandType.Text);
                 if (objRe != null)
                 {
                     int.TryParse(objRe.ToString(), out recordOut);
@@ -309,17 +310,17 @@ namespace EvmeBex
                 {
                     using (OperationContextScope scopes = new OperationContextScope(dbOprService as IContextChannel))
                     {
-                        username = Convert.ToString(GlobalSystemParam.LoginUser);
+                        username = GlobalSystemParam.LoginUser.User_Name;
                         if (string.IsNullOrEmpty(username))
                         {
                             username = "unknow user!";
                         }
                         //消息头部创建
                         MessageHeader<string> header = new MessageHeader<string>(username);
-                        var body = header.GetUntypedHeader("ReUsername", "123456");
+                        var body = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                         OperationContext.Current.OutgoingMessageHeaders.Add(body);
 
-                        objRe = dbOprService.ExecuteScalarForGet(GlobalSystemParam.SeverBaseName, strSql, CommandType.Text);
+                        objRe = dbOprService.ExecuteScalar(GlobalSystemParam.SeverBaseName, strSql, CommandType.Text);
                         recordOut = 0;
                         if (objRe != null)
                         {

@@ -4,6 +4,7 @@ using System.Text;
 using System.Data;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using SqliteDataAccess;
 
 namespace EvmeBex
 {
@@ -11,7 +12,7 @@ namespace EvmeBex
     {
         public int GetDataAmount(string tableName, string condition)
         {
-            string query = "select count(*) from " + tableName + condition;
+            string query = "select count(*) from " + tableName + " where " + condition;
             object result;
             int num = -1, imageAcountValue;
             if (!ETRIMP_Common.GlobalSystemParam.isNotServers)
@@ -23,21 +24,21 @@ namespace EvmeBex
                     using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))//用于分割上下文  
                     {
                         MessageHeader<string> head = new MessageHeader<string>();
-                        username = ETRIMP_Common.GlobalSystemParam.LoginUser;
+                        username = ETRIMP_Common.GlobalSystemParam.LoginUser.User_Name;
                         MessageHeader someHeader;
                         if (IsIsoCharset(username))
                         {
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }
                         else
                         {
                             username = "CharMustUTF-8";
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }//通过这个消息头，就可以通过中间件访问服务器 
                         OperationContext.Current.OutgoingMessageHeaders.Add(someHeader);//写入消息头
-                        result = dbOprService.SqlScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
+                        result = dbOprService.ExecuteScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
                         if (result != null)
                             int.TryParse(result.ToString(), out imageAcountValue);
                         else
@@ -54,7 +55,7 @@ namespace EvmeBex
             else
             {
                 //本地数据库
-                result = SQLiteHelper.ExecuteScalar(ConnectionString, query, CommandType.Text);
+                result = SqliteHelper.ExecuteScalarWithType(_conn, query, CommandType.Text);
                 if (result != null)
                     int.TryParse(result.ToString(), out imageAcountValue);
                 else
@@ -73,7 +74,7 @@ namespace EvmeBex
         /// <returns></returns>
         public int GetDataAmountOnCondition(string tableName, string condition)
         {
-            string query = "select count(*) from " + tableName + condition;
+            string query = "select count(*) from " + tableName + " where " + condition;
             
             object result;
             int num = -1, imageAcountValue;
@@ -88,21 +89,21 @@ namespace EvmeBex
                     using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))//用于分割上下文  
                     {
                         MessageHeader<string> head = new MessageHeader<string>();
-                        username = ETRIMP_Common.GlobalSystemParam.LoginUser;
+                        username = ETRIMP_Common.GlobalSystemParam.LoginUser.User_Name;
                         MessageHeader someHeader;
                         if (IsIsoCharset(username))
                         {
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }
                         else
                         {
                             username = "CharMustUTF-8";
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }//通过这个消息头，就可以通过中间件访问服务器 
                         OperationContext.Current.OutgoingMessageHeaders.Add(someHeader);//写入消息头
-                        result = dbOprService.SqlScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
+                        result = dbOprService.ExecuteScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
                         if (result != null)
                             int.TryParse(result.ToString(), out imageAcountValue);
                         else
@@ -119,7 +120,7 @@ namespace EvmeBex
             else
             {
                 //执行本地数据库查询
-                result = SQLiteHelper.ExecuteScalar(ConnectionString, query, CommandType.Text);
+                result = SqliteHelper.ExecuteScalarWithType(_conn, query, CommandType.Text);
                 if (result != null)
                     int.TryParse(result.ToString(), out imageAcountValue);
                 else
@@ -132,7 +133,7 @@ namespace EvmeBex
 
         public object GetDataScalar(string tableName, string field, string condition)
         {
-            string query = "select "+ field +" from " + tableName + condition;
+            string query = "select "+ field +" from " + tableName + " where " + condition;
             object result = null;
             if (!ETRIMP_Common.GlobalSystemParam.isNotServers)
             {
@@ -143,21 +144,21 @@ namespace EvmeBex
                     using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))//用于分割上下文  
                     {
                         MessageHeader<string> head = new MessageHeader<string>();
-                        username = ETRIMP_Common.GlobalSystemParam.LoginUser;
+                        username = ETRIMP_Common.GlobalSystemParam.LoginUser.User_Name;
                         MessageHeader someHeader;
                         if (IsIsoCharset(username))
                         {
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }
                         else
                         {
                             username = "CharMustUTF-8";
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }//通过这个消息头，就可以通过中间件访问服务器 
                         OperationContext.Current.OutgoingMessageHeaders.Add(someHeader);//写入消息头
-                        result = dbOprService.SqlScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
+                        result = dbOprService.ExecuteScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
                     }
                 }
                 catch (Exception ex)
@@ -167,7 +168,7 @@ namespace EvmeBex
                 }
             }
             else//本地数据库
-                result = SQLiteHelper.ExecuteScalar(ConnectionString, query, CommandType.Text);
+                result = SqliteHelper.ExecuteScalarWithType(_conn, query, CommandType.Text);
 
             return result;
         }
@@ -189,21 +190,21 @@ namespace EvmeBex
                     using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))//用于分割上下文  
                     {
                         MessageHeader<string> head = new MessageHeader<string>();
-                        username = ETRIMP_Common.GlobalSystemParam.LoginUser;
+                        username = ETRIMP_Common.GlobalSystemParam.LoginUser.User_Name;
                         MessageHeader someHeader;
                         if (IsIsoCharset(username))
                         {
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }
                         else
                         {
                             username = "CharMustUTF-8";
                             head = new MessageHeader<string>(username);
-                            someHeader = head.GetUntypedHeader("Param", "");
+                            someHeader = head.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }//通过这个消息头，就可以通过中间件访问服务器 
                         OperationContext.Current.OutgoingMessageHeaders.Add(someHeader);//写入消息头
-                        result = dbOprService.SqlScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
+                        result = dbOprService.ExecuteScalar(ETRIMP_Common.GlobalSystemParam.SeverBaseName, query, CommandType.Text);
                     }
                 }
                 catch (Exception ex)
@@ -213,7 +214,7 @@ namespace EvmeBex
                 }
             }
             else//本地数据库
-                result = SQLiteHelper.ExecuteScalar(ConnectionString, query, CommandType.Text);
+                result = SqliteHelper.ExecuteScalarWithType(_conn, query, CommandType.Text);
 
             return result;
         }
@@ -261,7 +262,7 @@ namespace EvmeBex
                 sbFields.Append(string.Format(",{0}={1}", pair.Key, FormatFieldContent(pair.Value)));//构造字段的语句:..."，T_JCZ_K010002 = '345654'"
             }
 
-            string strSql = string.Format("UPDATE {0} SET {1} WHERE {2}", tableName, sbFields.Remove(0, 1), FormatCondition(condition));//更新表语句
+            string strSql = string.Format("UPDATE {0} SET {1} WHERE {2}", tableName, sbFields.Remove(0, 1), CombCondition(condition));//更新表语句
             return ExecuteSql(strSql);//调用通用执行接口，在数据库中执行构造好的SQL语句
         }
 
@@ -283,7 +284,7 @@ namespace EvmeBex
                 {
                     sbFields.Append(string.Format(",{0}={1}", pair.Key, FormatFieldContent(pair.Value)));//构造字段的语句:..."，T_JCZ_K010002 = '345654'"
                 }
-                string strSql = string.Format("UPDATE {0} SET {1} WHERE {2}", tabName, sbFields.Remove(0, 1), FormatCondition(condition[key]));//更新表语句
+                string strSql = string.Format("UPDATE {0} SET {1} WHERE {2}", tabName, sbFields.Remove(0, 1), CombCondition(condition[key]));//更新表语句
                 strList.Add(strSql);
             }
 

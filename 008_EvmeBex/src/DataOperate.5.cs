@@ -52,7 +52,7 @@ namespace EvmeBex
             int rowAffected;
             if (condition.Length > 0)
             {
-                sql = string.Format("DELETE FROM {0} WHERE {1}", tableName, FormatCondition(condition));
+                sql = string.Format("DELETE FROM {0} WHERE {1}", tableName, CombCondition(condition));
 
                 rowAffected = ExecuteSql(sql);
             }
@@ -82,7 +82,7 @@ namespace EvmeBex
         {
             if (GlobalSystemParam.isNotServers)
             {
-                return SqliteHelper.ExecuteBatch(ConnectionString, sqlStatements);
+                return SqliteHelper.ExecuteBatch(_conn, sqlStatements);
             }
             else
             {
@@ -97,7 +97,7 @@ namespace EvmeBex
                         if (string.IsNullOrEmpty(username))
                             username = "USER";
                         var header = new System.ServiceModel.MessageHeader<string>(username);
-                        var untyped = header.GetUntypedHeader("User", "http://schemas.service.example/2011/10/Header");
+                        var untyped = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                         OperationContext.Current.OutgoingMessageHeaders.Add(untyped);
                         return dbOprService.ExecuteNonQueryList(GlobalSystemParam.SeverBaseName, sqlStatements.ToArray());
                     }
@@ -120,7 +120,7 @@ namespace EvmeBex
             object returnValue;
             if (GlobalSystemParam.isNotServers)
             {
-                returnValue = SqliteHelper.ExecuteScalar(ConnectionString, sqlStatement, CommandType.Text);
+                returnValue = SqliteHelper.ExecuteScalarWithType(_conn, sqlStatement, CommandType.Text);
             }
             else
             {
@@ -134,7 +134,7 @@ namespace EvmeBex
                             if (string.IsNullOrEmpty(username))
                                 username = "USER";
                             var header = new System.ServiceModel.MessageHeader<string>(username);
-                            var untyped = header.GetUntypedHeader("User", "http://schemas.service.example/2011/10/Header");
+                            var untyped = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                             OperationContext.Current.OutgoingMessageHeaders.Add(untyped);
                             returnValue = dbOprService.ExecuteScalar(GlobalSystemParam.SeverBaseName, sqlStatement, CommandType.Text);
                         }
@@ -172,7 +172,7 @@ namespace EvmeBex
             object returnValue;
             if (GlobalSystemParam.isNotServers)
             {
-                returnValue = SqliteHelper.TryExecuteScalarWithParams(ConnectionString, sqlStatement, new object[0]);
+                returnValue = SqliteHelper.TryExecuteScalarWithParams(_conn, sqlStatement, new object[0]);
             }
             else
             {
@@ -186,9 +186,9 @@ namespace EvmeBex
                             if (string.IsNullOrEmpty(username))
                                 username = "USER";
                             var header = new System.ServiceModel.MessageHeader<string>(username);
-                            var untyped = header.GetUntypedHeader("User", "http://schemas.service.example/2011/10/Header");
+                            var untyped = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                             OperationContext.Current.OutgoingMessageHeaders.Add(untyped);
-                            returnValue = dbOprService.ExecuteScalar(GlobalSystemParam.SeverBaseName, sqlStatement);
+                            returnValue = dbOprService.ExecuteScalar(GlobalSystemParam.SeverBaseName, sqlStatement, CommandType.Text);
                         }
                     }
                     catch (Exception)
@@ -217,7 +217,7 @@ namespace EvmeBex
             string strConn = "Data Source=" + Path.Combine(dbPath, dbName);  //获取连接字符串
             if (GlobalSystemParam.isNotServers)
             {
-                result = SqliteHelper.ExecuteNonQuery(strConn, sqlStr, CommandType.Text);
+                result = SqliteHelper.ExecuteNonQueryWithType(strConn, sqlStr, CommandType.Text);
             }
             else
             {
@@ -233,7 +233,7 @@ namespace EvmeBex
                             if (string.IsNullOrEmpty(username))
                                 username = "USER";
                             var header = new System.ServiceModel.MessageHeader<string>(username);
-                            var untyped = header.GetUntypedHeader("User", "http://schemas.service.example/2011/10/Header");
+                            var untyped = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                             OperationContext.Current.OutgoingMessageHeaders.Add(untyped);
                             result = dbOprService.ExecuteNonQuery(GlobalSystemParam.SeverBaseName, sqlStr, CommandType.Text);
                         }
@@ -275,9 +275,9 @@ namespace EvmeBex
                             if (string.IsNullOrEmpty(username))
                                 username = "USER";
                             var header = new System.ServiceModel.MessageHeader<string>(username);
-                            var untyped = header.GetUntypedHeader("User", "http://schemas.service.example/2011/10/Header");
+                            var untyped = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                             OperationContext.Current.OutgoingMessageHeaders.Add(untyped);
-                            ds = dbOprService.ExecuteDataSet(GlobalSystemParam.SeverBaseName, sqlStr, CommandType.Text, TabName);
+                            ds = dbOprService.ExecuteDataSet_L(GlobalSystemParam.SeverBaseName, sqlStr, CommandType.Text, TabName);
                         }
                     }
                     catch (Exception)
@@ -303,7 +303,7 @@ namespace EvmeBex
             string strConn = "Data Source=" + Path.Combine(dbPath, dbName);  //获取连接字符串
             if (GlobalSystemParam.isNotServers)
             {
-                result = SqliteHelper.ExecuteScalar(strConn, sqlStr, CommandType.Text);
+                result = SqliteHelper.ExecuteScalarWithType(strConn, sqlStr, CommandType.Text);
             }
             else
             {
@@ -319,7 +319,7 @@ namespace EvmeBex
                             if (string.IsNullOrEmpty(username))
                                 username = "USER";
                             var header = new System.ServiceModel.MessageHeader<string>(username);
-                            var untyped = header.GetUntypedHeader("User", "http://schemas.service.example/2011/10/Header");
+                            var untyped = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                             OperationContext.Current.OutgoingMessageHeaders.Add(untyped);
                             result = dbOprService.ExecuteScalar(GlobalSystemParam.SeverBaseName, sqlStr, CommandType.Text);
                         }
@@ -348,7 +348,7 @@ namespace EvmeBex
         public int ExecuteNonQuery_LTSFF(string dbPath, string dbName, string sqlStr)
         {
             string strConn = "Data Source=" + Path.Combine(dbPath, dbName);  //获取连接字符串
-            return SqliteHelper.ExecuteNonQuery(strConn, sqlStr, CommandType.Text);
+            return SqliteHelper.ExecuteNonQueryWithType(strConn, sqlStr, CommandType.Text);
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace EvmeBex
         public object DataScalar_LTSFF(string dbPath, string dbName, string sqlStr)
         {
             string strConn = "Data Source=" + Path.Combine(dbPath, dbName);  //获取连接字符串
-            return SqliteHelper.ExecuteScalar(strConn, sqlStr, CommandType.Text);
+            return SqliteHelper.ExecuteScalarWithType(strConn, sqlStr, CommandType.Text);
         }
 
         /// <summary>

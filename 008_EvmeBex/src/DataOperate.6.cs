@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 using ETRIMP_Common;
 using System.Data.Common;
 using System.Runtime.Remoting.Messaging;
-using EvmeBex.BELMETRA_ServiceReference;
+using EvmeBex.ETRIMP_ServiceReference;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Data.SQLite;
@@ -96,7 +96,7 @@ namespace EvmeBex
             bool flag = false;
             if (GlobalSystemParam.isNotServers)
             {
-                flag = SqliteHelper.ExecuteNonQuery(ConnectionString, sqlStr, tabName);
+                flag = SqliteHelper.ExecuteCachedCommand(_conn, sqlStr, tabName);
                 return flag;
             }
             else
@@ -113,10 +113,10 @@ namespace EvmeBex
                     if (string.IsNullOrEmpty(username))
                         username = "";
                     MessageHeader<string> header = new MessageHeader<string>(username);
-                    var messageHeader = header.GetUntypedHeader("Username", "RemoteService");
+                    var messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
                    
-                    flag = dbOprService.ExecuteNonQuery(GlobalSystemParam.SeverBaseName, sqlStr, tabName);
+                    flag = dbOprService.ExecuteNonQueryTab(GlobalSystemParam.SeverBaseName, sqlStr, tabName);
                 }
             }
             catch (Exception ex)
@@ -133,7 +133,7 @@ namespace EvmeBex
             bool flag = false;
             if (GlobalSystemParam.isNotServers)
             {
-                flag = SqliteHelper.ExecuteNonQuery(ConnectionString, sqlStr);
+                flag = SqliteHelper.ExecuteTransaction(_conn, sqlStr);
                 return flag;
             }
             else
@@ -150,7 +150,7 @@ namespace EvmeBex
                     if (string.IsNullOrEmpty(username))
                         username = "";
                     MessageHeader<string> header = new MessageHeader<string>(username);
-                    var messageHeader = header.GetUntypedHeader("Username", "RemoteService");
+                    var messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
                     flag = dbOprService.ExecuteNonQueryList(GlobalSystemParam.SeverBaseName, sqlStr);
                 }
@@ -193,7 +193,7 @@ namespace EvmeBex
             
             if (GlobalSystemParam.isNotServers)
             {
-                SqliteHelper.Flush(flag);
+                SqliteHelper.EndTransaction(flag);
                 return;
             }
             else
@@ -210,7 +210,7 @@ namespace EvmeBex
                     if (string.IsNullOrEmpty(username))
                         username = "";
                     MessageHeader<string> header = new MessageHeader<string>(username);
-                    var messageHeader = header.GetUntypedHeader("Username", "RemoteService");
+                    var messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
 
                     dbOprService.Flush(flag);
@@ -228,7 +228,7 @@ namespace EvmeBex
             bool flag = false;
             if (GlobalSystemParam.isNotServers)
             {
-                 flag = SqliteHelper.ExecuteBatch(ConnectionString,sql);
+                 flag = SqliteHelper.ExecuteBatch(_conn,sql);
 
             }
             else
@@ -246,7 +246,7 @@ namespace EvmeBex
                         if (string.IsNullOrEmpty(username))
                             username = "";
                         MessageHeader<string> header = new MessageHeader<string>(username);
-                        var messageHeader = header.GetUntypedHeader("Username", "RemoteService");
+                        var messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                         OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
                          flag = dbOprService.ExecuteNonQueryList(GlobalSystemParam.SeverBaseName, sql.ToArray());
                     }
@@ -276,7 +276,7 @@ namespace EvmeBex
             DataSet ds = null;
             if (GlobalSystemParam.isNotServers)
             {
-                ds = SqliteHelper.ExecuteDataSetWithType(ConnectionString, sql, CommandType.Text);
+                ds = SqliteHelper.ExecuteDataSetWithType(_conn, sql, CommandType.Text);
             }
             else
             {
@@ -293,7 +293,7 @@ namespace EvmeBex
                         if (string.IsNullOrEmpty(username))
                             username = "";
                         MessageHeader<string> header = new MessageHeader<string>(username);
-                        var messageHeader = header.GetUntypedHeader("Username", "RemoteService");
+                        var messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                         OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
                         ds = dbOprService.ExecuteDataSet(GlobalSystemParam.SeverBaseName, sql, CommandType.Text);
                     }
@@ -336,7 +336,7 @@ namespace EvmeBex
                     if (string.IsNullOrEmpty(username))
                         username = "";
                     MessageHeader<string> header = new MessageHeader<string>(username);
-                    var messageHeader = header.GetUntypedHeader("Username", "RemoteService");
+                    var messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
 
                     fileStreamLocal = new FileStream(savePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
@@ -345,7 +345,7 @@ namespace EvmeBex
                     bool haveMoreToProc;
                     do
                     {
-                        fileStreamRemote = ((IDBOprService)dbOprService).DownloadFile(serverFile, offset, buffersize, guidStr);
+                        fileStreamRemote = ((IDBOprService)dbOprService).DownloadFileStream(serverFile, offset, buffersize, guidStr);
                         offset = offset + buffersize;
                         haveMoreToProc = CopyStream(fileStreamRemote, fileStreamLocal);
                     } while (haveMoreToProc);
@@ -362,7 +362,6 @@ namespace EvmeBex
             {
                 if (fileStreamLocal != null) fileStreamLocal.Close();
                 if (fileStreamRemote != null) fileStreamRemote.Close();
-                ((IDBOprService)dbOprService).ReleaseExchangeFile();
             }
 
         }

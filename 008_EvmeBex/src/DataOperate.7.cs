@@ -80,7 +80,7 @@ namespace EvmeBex
                     {
                         // The username argument is replaced by the logged-in user, so the value
                         // passed in by the caller is ignored.
-                        username = (string)SYSModel.LoginUser;
+                        username = SYSModel.LoginUser.User_Name;
                         if (string.IsNullOrEmpty(username))
                         {
                             // An empty login still sends a header, using a placeholder name
@@ -118,7 +118,7 @@ namespace EvmeBex
                 {
                     using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))
                     {
-                        username = (string)SYSModel.LoginUser;
+                        username = SYSModel.LoginUser.User_Name;
                         if (string.IsNullOrEmpty(username))
                         {
                             username = "Error User";
@@ -151,7 +151,7 @@ namespace EvmeBex
                 {
                     using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))
                     {
-                        username = (string)SYSModel.LoginUser;
+                        username = SYSModel.LoginUser.User_Name;
                         if (string.IsNullOrEmpty(username))
                         {
                             username = "Error User";
@@ -192,7 +192,7 @@ namespace EvmeBex
             {
                 using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))
                 {
-                    username = (string)SYSModel.LoginUser;
+                    username = SYSModel.LoginUser.User_Name;
                     if (string.IsNullOrEmpty(username)) username = "Error User";
                     MessageHeader<string> header = new MessageHeader<string>(username);
                     MessageHeader messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
@@ -239,7 +239,7 @@ namespace EvmeBex
                             // The offset is advanced before the send, so a rejected chunk is not
                             // retried. The loop simply stops.
                             offset += maxBuffersize;
-                            result = dbOprService.SendFile(csr);
+                            result = dbOprService.ReceiveFile(csr);
                         }
                     } while (result);
                     if (result)
@@ -286,7 +286,7 @@ namespace EvmeBex
                 {
                     using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))
                     {
-                        username = (string)SYSModel.LoginUser;
+                        username = SYSModel.LoginUser.User_Name;
                         if (string.IsNullOrEmpty(username))
                         {
                             username = "Error User";
@@ -327,7 +327,7 @@ namespace EvmeBex
             {
                 using (OperationContextScope scope = new OperationContextScope(dbOprService as IContextChannel))
                 {
-                    username = (string)SYSModel.LoginUser;
+                    username = SYSModel.LoginUser.User_Name;
                     if (string.IsNullOrEmpty(username))
                         username = "Error User";
                     MessageHeader<string> header = new MessageHeader<string>(username);

@@ -30,7 +30,7 @@ namespace EvmeBex
                             username = "wsy"; MessageHeader<string> messageHeader = new MessageHeader<string>(username);
                         MessageHeader header;
                         {
-                            header = messageHeader.GetUntypedHeader("user", "http://tempuri.org/");
+                            header = messageHeader.GetUntypedHeader("CodeSecurity", "http://sep/");
                         }
                         OperationContext.Current.OutgoingMessageHeaders.Add(header);
                         return dbOprService.CommonMethod(methodName, systype, pams);
@@ -91,7 +91,7 @@ namespace EvmeBex
                         username = "wsy"; MessageHeader<string> messageHeader = new MessageHeader<string>(username);
                     MessageHeader header;
                     {
-                        header = messageHeader.GetUntypedHeader("user", "http://tempuri.org/");
+                        header = messageHeader.GetUntypedHeader("CodeSecurity", "http://sep/");
                     }
                     OperationContext.Current.OutgoingMessageHeaders.Add(header);
                     return dbOprService.ChkVersion(type, sb_version, patchVersion);
@@ -148,7 +148,7 @@ namespace EvmeBex
             MessageHeader header;
             {
                 header
-                    = messageHeader.GetUntypedHeader("user", "http://tempuri.org/");
+                    = messageHeader.GetUntypedHeader("CodeSecurity", "http://sep/");
             }
             OperationContext.Current.OutgoingMessageHeaders.Add(header);
             return dbOprService.CopyDLDBFile(qylx, cpcode, nsrdj_no);
@@ -177,7 +177,7 @@ namespace EvmeBex
                     if (string.IsNullOrEmpty(this.username))
                         this.username = "wsy"; MessageHeader<string> messageHeader = new MessageHeader<string>(this.username);
 
-                    MessageHeader header = messageHeader.GetUntypedHeader("user", "http://tempuri.org/");
+                    MessageHeader header = messageHeader.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(header);
                     DataTable dt = new DataTable();
 

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using ETRIMP_Common;
-using EvmeBex.BELMETRA_ServiceReference;
+using EvmeBex.ETRIMP_ServiceReference;
 using System.Data;
-using EvmeBex.SQLHelper;
 using System.Text;
 using SqliteDataAccess;
 
@@ -67,7 +66,7 @@ namespace EvmeBex
             bool isConnected = false;
             if (GlobalSystemParam.isNotServers)
             {
-                return SQLOprService.Instance.ExecuteSql(_conn, sqlStatement, CommandType.Text);
+                return SqliteHelper.ExecuteNonQueryWithType(_conn, sqlStatement, CommandType.Text);
             }
             else
             {
@@ -83,10 +82,10 @@ namespace EvmeBex
                     username = GlobalSystemParam.LoginUser.User_Name;
                     if (string.IsNullOrEmpty(username)) username = "安全备查报警";
                     MessageHeader<string> messageHeader = new MessageHeader<string>(username);
-                    System.ServiceModel.Channels.MessageHeader header = messageHeader.GetUntypedHeader("MyHeader", "MyHeaderNamespace");
+                    System.ServiceModel.Channels.MessageHeader header = messageHeader.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(header);
 
-                    return dbOprService.ExecuteSql(GlobalSystemParam.SeverBaseName, sqlStatement, CommandType.Text);
+                    return dbOprService.ExecuteNonQuery(GlobalSystemParam.SeverBaseName, sqlStatement, CommandType.Text);
                 }
             }
             catch (Exception)
@@ -121,7 +120,7 @@ namespace EvmeBex
                     username = GlobalSystemParam.LoginUser.User_Name;
                     if (string.IsNullOrEmpty(username)) username = "安全备查报警";
                     MessageHeader<string> messageHeader = new MessageHeader<string>(username);
-                    System.ServiceModel.Channels.MessageHeader header = messageHeader.GetUntypedHeader("MyHeader", "MyHeaderNamespace");
+                    System.ServiceModel.Channels.MessageHeader header = messageHeader.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(header);
 
                     return QueryList<T>(GlobalSystemParam.SeverBaseName, queryContent);
@@ -142,7 +141,7 @@ namespace EvmeBex
         {
             if (GlobalSystemParam.isNotServers)
             {
-                return (DataSet)SQLOprService.Instance.QueryData(_conn, queryContent);
+                return SqliteHelper.ExecuteDataSetWithType(_conn, queryContent, CommandType.Text);
             }
             DataSet ds = new DataSet();
             bool isConnected = TryOpenChannel();
@@ -156,10 +155,10 @@ namespace EvmeBex
                     username = GlobalSystemParam.LoginUser.User_Name;
                     if (string.IsNullOrEmpty(username)) username = "安全备查报警";
                     MessageHeader<string> messageHeader = new MessageHeader<string>(username);
-                    System.ServiceModel.Channels.MessageHeader header = messageHeader.GetUntypedHeader("MyHeader", "MyHeaderNamespace");
+                    System.ServiceModel.Channels.MessageHeader header = messageHeader.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(header);
 
-                    return dbOprService.QueryData(GlobalSystemParam.SeverBaseName, queryContent);
+                    return dbOprService.ExecuteToDataSet(GlobalSystemParam.SeverBaseName, queryContent);
                 }
             }
             catch (Exception)
@@ -189,7 +188,7 @@ namespace EvmeBex
                 return SqliteHelper.GetPagedEntities<T>(_conn, tableName, strColumns, strWhere,
                    strOrder, pageSize, currentIndex, out recordOut);
             }
-            return QueryPagedList<T>(_conn, tableName, strColumns, strWhere, strOrder, pageSize, currentIndex, out recordOut);
+            return QueryPagedList<T>(_conn, strColumns, tableName, strWhere, strOrder, pageSize, currentIndex, out recordOut);
         }
         /// <summary>
         /// 执行带分组的分页查询
@@ -214,7 +213,7 @@ namespace EvmeBex
                   strOrder, pageSize, currentIndex, out recordOut);
             }
 
-            return QueryPagedList<T>(_conn, tableName, strColumns, strWhere, strGroupBy, strOrder, pageSize, currentIndex, out recordOut);
+            return QueryPagedList<T>(_conn, strColumns, tableName, strWhere, strGroupBy, strOrder, pageSize, currentIndex, out recordOut);
         }
 
         string JoinStrings(string[] o)

@@ -1,5 +1,4 @@
 using ETRIMP_Common;
-using ETRIMP_Entities;
 using System;
 using System.Collections.Generic;
 using System.IO;

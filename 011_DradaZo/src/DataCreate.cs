@@ -1,4 +1,4 @@
-using DetailEntities.Annotations;
+using Entities.Annotations;
 using System.ComponentModel;
 
 namespace DradaZo

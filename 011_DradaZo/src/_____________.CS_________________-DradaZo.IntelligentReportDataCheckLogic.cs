@@ -12,10 +12,7 @@ using DetailEntities;
 using System.Web;
 using ThoughtWorks.QRCode.Codec;
 using Entities;
-using DetailEntities.ETRIMP_IPBDemo;
-using DetailEntities.MD;
 using DetailEntities.SC;
-using DetailEntities.T2T;
 
 namespace DradaZo
 {

@@ -18,7 +18,6 @@ using LannoRel.BizLogic;
 using LannoRel.ViewModel;
 using SeldaLix;
 using CylaVio;
-using InvoiceEntities.WPF_Entities;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
 using MatchingDocuments;

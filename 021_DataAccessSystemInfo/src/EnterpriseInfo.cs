@@ -119,7 +119,7 @@ namespace DataAccess_SystemInfo
                 {
                     item.Remove("id");
                     item.Add("optTime", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
-                    lx += xd.Update(sql,item,new Tuple<string, QueryCondition, object>("currency", QueryCondition.Equal, item["currency"]),new Tuple<string, QueryCondition, object>("effectiveDate", QueryCondition.Equal, item["effectiveDate"]));
+                    lx += xd.Update(sql,item,new[] {new Tuple<string, QueryCondition, object>("currency", QueryCondition.Equal, item["currency"]),new Tuple<string, QueryCondition, object>("effectiveDate", QueryCondition.Equal, item["effectiveDate"])});
                 }
                 else { item.Add("createTime", userId); lx += xd.Insert(sql, item); }
             }

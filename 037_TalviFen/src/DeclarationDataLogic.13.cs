@@ -9,7 +9,6 @@ using Entities.CIQ2000;
 using Entities.CIQ2013;
 using ETRIMP_InterfaceClassLibraryLogic;
 using CaldaNia;
-using Entities.YCSBEntities.ExportDatas;
 
 namespace TalviFen
 {

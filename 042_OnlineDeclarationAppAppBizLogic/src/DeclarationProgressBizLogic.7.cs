@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DetailEntities.YCSBEntities;
 using EvmeBex;
 using System.Data;
 using DDIT.OnlineDeclare.YCSBufficientFunds;

@@ -34,10 +34,8 @@ using Entities.PubicEntities.InterfaceEntities;
 using ETRIMP_CommonHelper;
 using System.Security.Cryptography;
 using OnlineDeclarationAppAppBizLogic.DictionaryFile;
-using DetailEntities.BaseData;
 using ElraDor.CustomerControls;
 using OnlineDeclarationApp.AppBizLogic.jsonHelper;
-using DetailEntities.GlobalParam;
 using Entities.SbkzhAppEntities.SBjcxxEntities;
 
 namespace OnlineDeclarationAppAppBizLogic

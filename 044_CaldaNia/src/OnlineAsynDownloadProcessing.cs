@@ -146,7 +146,7 @@ namespace CaldaNia
                     fkresult.fileName = jobject["FkFileName"].ToString();
                     // FkFileAtt is read without a presence check. If the name is present but this
                     // key is missing, ToString on null throws and the result becomes code "0".
-                    fkresult.atta = jobject["FkFileAtt"].ToString();
+                    fkresult.Attachment = jobject["FkFileAtt"].ToString();
                     resultEntity.code = entity.RTN_CODE;
                     resultEntity.msg = entity.RTN_MSG;
                     resultEntity.body = fkresult;
@@ -271,7 +271,7 @@ namespace CaldaNia
                 {
                     FkResultEntity fkresult = new FkResultEntity();
                     fkresult.fileName = jobject["FkFileName"].ToString();
-                    fkresult.atta = jobject["FkFileAtt"].ToString();
+                    fkresult.Attachment = jobject["FkFileAtt"].ToString();
                     resultEntity.code = entity.RTN_CODE;
                     resultEntity.msg = entity.RTN_MSG;
                     resultEntity.body = fkresult;
@@ -398,7 +398,7 @@ namespace CaldaNia
                 {
                     FkResultEntity fkresult = new FkResultEntity();
                     fkresult.fileName = jobject["FkFileName"].ToString();
-                    fkresult.atta = jobject["FkFileAtt"].ToString();
+                    fkresult.Attachment = jobject["FkFileAtt"].ToString();
                     resultEntity.code = entity.RTN_CODE;
                     resultEntity.msg = entity.RTN_MSG;
                     resultEntity.body = fkresult;
@@ -548,7 +548,7 @@ namespace CaldaNia
                 {
                     FkResultEntity fkresult = new FkResultEntity();
                     fkresult.fileName = jobject["FkFileName"].ToString();
-                    fkresult.atta = jobject["FkFileAtt"].ToString();
+                    fkresult.Attachment = jobject["FkFileAtt"].ToString();
                     resultEntity.code = entity.RTN_CODE;
                     resultEntity.msg = entity.RTN_MSG;
                     resultEntity.body = fkresult;

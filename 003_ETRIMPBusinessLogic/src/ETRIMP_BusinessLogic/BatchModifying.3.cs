@@ -4,7 +4,7 @@ using Entities;
 using ETRIMP_Common;
 using EvmeBex;
 using ETRIMP_InterfaceClassLibraryLogic;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

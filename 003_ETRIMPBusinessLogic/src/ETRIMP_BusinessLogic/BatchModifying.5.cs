@@ -7,7 +7,6 @@ using System.Text;
 using EvmeBex;
 using DetailEntities;
 using DetailEntities.SC;
-using ETRIMP_Common.Util;
 
 namespace ETRIMP_BusinessLogic
 {

@@ -2,7 +2,6 @@ using Entities.YCSBEntities;
 using DetailEntities;
 using Entities.PlatFormEntities;
 using ETRIMP_Common;
-using ETRIMP_DataAccess_Helper;
 
 namespace ETRIMP_BusinessLogic
 {

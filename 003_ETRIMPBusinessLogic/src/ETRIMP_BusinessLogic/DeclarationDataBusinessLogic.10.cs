@@ -9,9 +9,8 @@ using System.Linq;
 using System.Text;
 using HtmlAgilityPack;
 using System.Xml.XPath;
-using ETRIMP_Common.Model;
 using CommonEnum = ETRIMP_Common.CommonEnum;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using System.Data.SqlClient;
 
 namespace ETRIMP_BusinessLogic

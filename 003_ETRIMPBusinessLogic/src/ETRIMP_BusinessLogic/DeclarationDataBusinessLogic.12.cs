@@ -1,8 +1,6 @@
 using ETRIMP_Common;
 using EvmeBex;
 using WelveLio;
-using ETRIMP_MultiDB;
-using ETRIMP_TemplateBusiness;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -343,13 +341,6 @@ namespace ETRIMP_BusinessLogic
             sql += "   AND SK_STATE = '" + EscapeSqlValue(type) + "'";
             sql += " ORDER BY CONTROL_ID";
             return aJhj1lnTyi.ServiceReturnDataSet(sql);
-        }
-
-        private static string EscapeSqlValue(string value)
-        {
-            // Doubling single quotes lets values sit inside '...' literals. A null value is
-            // returned as null.
-            return value == null ? null : value.Replace("'", "''");
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Runtime.CompilerServices;
 using EvmeBex;
-using Aliyun.OSS;
 using ETRIMP_Common;
 
 namespace ETRIMP_BusinessLogic

@@ -5,13 +5,7 @@ using System.Text;
 using ETRIMP_Common;
 using System.Data;
 using System.IO;
-using ReportEntity = ETRIMP_BusinessLogic.DecRptDataDeclare;
-using ETRIMP_DataAccess;
 using DataAccess_SystemInfo;
-using ETRIMP_DataAccess_InterfaceClassLibraryBLL;
-using ETRIMP_BusinessLogic.DecRptData;
-using DataAccess;
-using DataAccess_CommonData;
 using Entities;
 
 namespace ETRIMP_BusinessLogic

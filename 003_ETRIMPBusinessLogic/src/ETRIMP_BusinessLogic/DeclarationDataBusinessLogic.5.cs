@@ -6,7 +6,6 @@ namespace ETRIMP_BusinessLogic
 
     using ETRIMP_Common;
     using EvmeBex;
-    using ETRIMP_BusinessLogic.BusinessLogicComponents;
 
     using System.Data.SqlClient;
     using System.Web;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using ETRIMP_InterfaceClassLibrary;
-using ETRIMP_InterfaceClassLibrary.DataLogic;
 using System.Linq;
 using System.Xml;
 using ETRIMP_Common;

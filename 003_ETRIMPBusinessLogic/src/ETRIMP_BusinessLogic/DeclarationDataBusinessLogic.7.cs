@@ -8,7 +8,7 @@ using System.Data.OleDb;
 using System.Linq.Expressions;
 using System.Web.Script.Serialization;
 using ThoughtWorks.QRCode.Codec;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Newtonsoft.Json;
 using System.IO.Compression;
 using System.Drawing.Imaging;

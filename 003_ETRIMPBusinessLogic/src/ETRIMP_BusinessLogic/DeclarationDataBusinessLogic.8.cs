@@ -6,7 +6,6 @@ using ETRIMP_Common;
 using EvmeBex;
 using WelveLio;
 using System.Data;
-using Aliyun.OSS.Common;
 
 namespace ETRIMP_BusinessLogic
 {
@@ -344,13 +343,6 @@ namespace ETRIMP_BusinessLogic
                 LogHelper.WriteLog(ex, "");
                 return null;
             }
-        }
-
-        private static string EscapeSqlValue(string value)
-        {
-            // Doubling single quotes lets values be placed inside quoted SQL literals without
-            // ending the literal early; null passes through unchanged.
-            return value == null ? null : value.Replace("'", "''");
         }
     }
 }

@@ -17,7 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using DetailEntities;
 using Entities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities.PlatFormEntities;
 
 namespace ETRIMP_BusinessLogic

@@ -1,6 +1,6 @@
 using EvmeBex;
 using Entities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using System;
 using System.Text;
 using ETRIMP_Common;

@@ -6,6 +6,7 @@ using System.Data;
 using System.Xml;
 using System.Reflection;
 using System.IO;
+using ETRIMP_Common;
 
 namespace ETRIMP_BusinessLogic
 {

@@ -355,11 +355,11 @@ namespace ETRIMP_BusinessLogic
                 // earlier value.
                 if (dt.Rows.Count > 0)
                 {
-                    PlatFormEntities.SystemConfigurationEntity sce = kmKkJlJyli.DataTableToList<PlatFormEntities.SystemConfigurationEntity>(dt).FirstOrDefault();
+                    Entities.PlatFormEntities.SystemConfigurationEntity sce = kmKkJlJyli.DataTableToList<Entities.PlatFormEntities.SystemConfigurationEntity>(dt).FirstOrDefault();
 
                     // These columns are filled by hand from the first row after the generic
                     // mapping, and CheckDiskType is created here before its paths are set.
-                    sce.CheckDiskType = new PlatFormEntities.CloudInfo();
+                    sce.CheckDiskType = new Entities.PlatFormEntities.CloudInfo();
                     sce.CheckDiskType.AllowedPackagesFilePath = dt.Rows[0]["AllowedPackagesFilePath"].ToString();
                     sce.CheckDiskType.AllowedPackagesFilePathOwn = dt.Rows[0]["AllowedPackagesFilePathOwn"].ToString();
                     sce.CheckWithOutExport = dt.Rows[0]["CheckWithOutExport"].ToString();

@@ -21,7 +21,7 @@ namespace ETRIMP_BusinessLogic
         /// spxh, with fp_dm + fp_no as the value.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public Dictionary<string, string> GetDzfpUpdateAddForJHPdCommit(List<MatchingDocuments.ImportDetails> importList)
+        public Dictionary<string, string> GetDzfpUpdateAddForJHPdCommit(List<Entities.MatchingDocuments.ImportDetails> importList)
         {
             if (!ETRIMP_Common.GlobalSystemParam.IsHaveDZPDFunction)
             {
@@ -29,9 +29,9 @@ namespace ETRIMP_BusinessLogic
             }
 
             System.Collections.Generic.IList<DetailEntities.WM.PurchaseDetailDeclarationEntity> purchaseDetaillist = null;
-            System.Collections.Generic.IList<MatchingDocuments.Invoice> invoiceLastestlist = null;
+            System.Collections.Generic.IList<Entities.MatchingDocuments.Invoice> invoiceLastestlist = null;
             System.Collections.Generic.IList<DetailEntities.WM.PurchaseDetailDeclarationEntity> bgdpurchaseDetailList = null;
-            System.Collections.Generic.IList<MatchingDocuments.ImportDetails> cargoPutAwayLogLastestList = null;
+            System.Collections.Generic.IList<Entities.MatchingDocuments.ImportDetails> cargoPutAwayLogLastestList = null;
 
             try
             {
@@ -68,9 +68,9 @@ namespace ETRIMP_BusinessLogic
                     zyfps.Remove(0, 1);
                     purchaseDetaillist = dataOperate.QueryData<DetailEntities.WM.PurchaseDetailDeclarationEntity>(
                         string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhZyfpNoWsb, zyfps));
-                    cargoPutAwayLogLastestList = dataOperate.QueryData<MatchingDocuments.ImportDetails>(
+                    cargoPutAwayLogLastestList = dataOperate.QueryData<Entities.MatchingDocuments.ImportDetails>(
                         string.Format(ETRIMP_Common.CommonSqls.CommonSql_CargoPutAwayLogLastestForJhZyfpNo, zyfps));
-                    invoiceLastestlist = dataOperate.QueryData<MatchingDocuments.Invoice>(
+                    invoiceLastestlist = dataOperate.QueryData<Entities.MatchingDocuments.Invoice>(
                         string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzfpDataForJhZyfpNoWsb, zyfps));
                 }
                 if (bgdNo.Length > 0)

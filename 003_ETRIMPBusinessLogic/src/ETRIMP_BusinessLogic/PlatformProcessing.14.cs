@@ -1,7 +1,6 @@
-using Aliyun.OSS;
 using ETRIMP_Common;
 using EvmeBex;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Entities.PlatFormEntities;
@@ -24,7 +23,7 @@ namespace ETRIMP_BusinessLogic
             if (ETRIMP_Common.GlobalSystemParam.IsHaveDZPDFunction == false) return null;
             if (invoiceDz == null) return null;
             if (invoiceDz.Count < 1) return null;
-            IList<MatchingDocuments.ImportDetails> excuYsbHaveDzfp = null, querySbjeYsbHaveDzfp = null, excuWsbHaveDzfp = null, querySbjeWsbHaveDzfp = null;
+            IList<Entities.MatchingDocuments.ImportDetails> excuYsbHaveDzfp = null, querySbjeYsbHaveDzfp = null, excuWsbHaveDzfp = null, querySbjeWsbHaveDzfp = null;
             List<string> returnList = new List<string>();
             StringBuilder zyfps = new StringBuilder();
             StringBuilder dzfps = new StringBuilder();
@@ -55,14 +54,14 @@ namespace ETRIMP_BusinessLogic
                     // Every entry is written with a leading comma, so only the first character
                     // needs removing to get a valid list.
                     zyfps.Remove(0, 1);
-                    querySbjeYsbHaveDzfp = kmKkJlJyli.QueryData<MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbNoDzfp, zyfps));
-                    querySbjeWsbHaveDzfp = kmKkJlJyli.QueryData<MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbNoDzfp, zyfps));
+                    querySbjeYsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbNoDzfp, zyfps));
+                    querySbjeWsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbNoDzfp, zyfps));
                 }
                 if (dzfps.Length > 0)
                 {
                     dzfps.Remove(0, 1);
-                    excuYsbHaveDzfp = kmKkJlJyli.QueryData<MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbHaveDzfp, dzfps));
-                    excuWsbHaveDzfp = kmKkJlJyli.QueryData<MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbHaveDzfp, dzfps));
+                    excuYsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbHaveDzfp, dzfps));
+                    excuWsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbHaveDzfp, dzfps));
                 }
 
 

@@ -7,8 +7,6 @@ using ETRIMP_Common;
 
 using Entities;
 using Entities.PlatFormEntities;
-using ETRIMP_Server.BusinessLogic;
-using Platform.BusinessLogic;
 using DataAccess_SystemInfo;
 using System.Data.SqlClient;
 

@@ -9,7 +9,7 @@ using EvmeBex;
 using ETRIMP_Common;
 using Entities;
 using DetailEntities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Newtonsoft.Json;
 using Entities.YCSBEntities;
 using HtmlAgilityPack;

@@ -9,7 +9,6 @@ using System.Xml;
 using ETRIMP_Common;
 using EvmeBex;
 using Entities;
-using Aliyun.OSS;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Cryp_Ctl;

@@ -6,7 +6,7 @@ using DetailEntities.SC;
 using DetailEntities.WM;
 using Entities;
 using ExchangeRateEntities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 namespace ETRIMP_BusinessLogic
 {

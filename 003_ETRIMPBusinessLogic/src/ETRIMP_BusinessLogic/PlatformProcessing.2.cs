@@ -1,5 +1,4 @@
 using EvmeBex;
-using ETRIMP_Utility;
 using System;
 using System.Collections.Generic;
 using System.Data;

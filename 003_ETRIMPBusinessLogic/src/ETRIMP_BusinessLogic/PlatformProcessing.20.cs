@@ -38,37 +38,37 @@ namespace ETRIMP_BusinessLogic
         /// Sum over decimals throws OverflowException when a total leaves the decimal range, and it
         /// does not round.
         /// </summary>
-        private static bs<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal> SummarizeGroup1(System.Linq.IGrouping<string, MatchingDocuments.ImportDetails> c)
+        private static bs<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal> SummarizeGroup1(System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails> c)
         {
             // The delegate is created the first time and then reused. Two threads may both see
             // null and each assign one, which does no harm because both delegates wrap the same
             // method.
             if (IElRgQEfKP == null)
             {
-                IElRgQEfKP = new Func<MatchingDocuments.ImportDetails, decimal>(SelectFirstValue1);
+                IElRgQEfKP = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectFirstValue1);
             }
             decimal firstSum = c.Sum(IElRgQEfKP);
             if (DbRRpWlwOO == null)
             {
-                DbRRpWlwOO = new Func<MatchingDocuments.ImportDetails, decimal>(SelectSecondValue1);
+                DbRRpWlwOO = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectSecondValue1);
             }
-            return new bs<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal>(c, firstSum, c.Sum(DbRRpWlwOO));
+            return new bs<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal>(c, firstSum, c.Sum(DbRRpWlwOO));
         }
 
         private static string SelectGroupKey2(object c) { return (string)POEfG1m4LawcHaC7ZS6(c); }
 
-        private static bs<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal> SummarizeGroup2(System.Linq.IGrouping<string, MatchingDocuments.ImportDetails> c)
+        private static bs<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal> SummarizeGroup2(System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails> c)
         {
             if (eDNRINqCGa == null)
             {
-                eDNRINqCGa = new Func<MatchingDocuments.ImportDetails, decimal>(SelectFirstValue2);
+                eDNRINqCGa = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectFirstValue2);
             }
             decimal firstSum = c.Sum(eDNRINqCGa);
             if (so3RyoBQVB == null)
             {
-                so3RyoBQVB = new Func<MatchingDocuments.ImportDetails, decimal>(SelectSecondValue2);
+                so3RyoBQVB = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectSecondValue2);
             }
-            return new bs<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal>(c, firstSum, c.Sum(so3RyoBQVB));
+            return new bs<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal>(c, firstSum, c.Sum(so3RyoBQVB));
         }
 
         /// <summary>
@@ -77,39 +77,39 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         private static string SelectCombinedKey1(object c) { return (string)ConcatStrings(sNJIWmmFERUM8kvQ6Kf(c), EstBLemVmftxxhCx36M(c)); }
 
-        private static bp<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal, string, string> SummarizeGroupWithInfo1(System.Linq.IGrouping<string, MatchingDocuments.ImportDetails> c)
+        private static bp<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal, string, string> SummarizeGroupWithInfo1(System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails> c)
         {
             if (RnWRcJL7J6 == null)
             {
-                RnWRcJL7J6 = new Func<MatchingDocuments.ImportDetails, decimal>(SelectFirstValue3);
+                RnWRcJL7J6 = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectFirstValue3);
             }
             decimal firstSum = c.Sum(RnWRcJL7J6);
             if (sSfRJhmCwa == null)
             {
-                sSfRJhmCwa = new Func<MatchingDocuments.ImportDetails, decimal>(SelectSecondValue3);
+                sSfRJhmCwa = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectSecondValue3);
             }
             // FirstOrDefault is not null here because a LINQ group always holds at least one
             // element, so zyfp_no and cmname come from whichever line of the group is enumerated
             // first. Lines in the same group that differ in these fields are not checked.
-            return new bp<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal, string, string>(c, firstSum, c.Sum(sSfRJhmCwa), c.FirstOrDefault().zyfp_no, c.FirstOrDefault().cmname);
+            return new bp<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal, string, string>(c, firstSum, c.Sum(sSfRJhmCwa), c.FirstOrDefault().zyfp_no, c.FirstOrDefault().cmname);
         }
 
         private static string SelectCombinedKey2(object c) { return (string)ConcatStrings(sNJIWmmFERUM8kvQ6Kf(c), EstBLemVmftxxhCx36M(c)); }
 
-        private static bp<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal, string, string> SummarizeGroupWithInfo2(System.Linq.IGrouping<string, MatchingDocuments.ImportDetails> c)
+        private static bp<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal, string, string> SummarizeGroupWithInfo2(System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails> c)
         {
             if (GWqReaoqfx == null)
             {
-                GWqReaoqfx = new Func<MatchingDocuments.ImportDetails, decimal>(SelectFirstValue4);
+                GWqReaoqfx = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectFirstValue4);
             }
             decimal firstSum = c.Sum(GWqReaoqfx);
             if (JWtRAr5Epa == null)
             {
-                JWtRAr5Epa = new Func<MatchingDocuments.ImportDetails, decimal>(SelectSecondValue4);
+                JWtRAr5Epa = new Func<Entities.MatchingDocuments.ImportDetails, decimal>(SelectSecondValue4);
             }
             // Same rule as in SummarizeGroupWithInfo1: the descriptive fields come from the first
             // line of the group, and the two totals cover every line.
-            return new bp<System.Linq.IGrouping<string, MatchingDocuments.ImportDetails>, decimal, decimal, string, string>(c, firstSum, c.Sum(JWtRAr5Epa), c.FirstOrDefault().zyfp_no, c.FirstOrDefault().cmname);
+            return new bp<System.Linq.IGrouping<string, Entities.MatchingDocuments.ImportDetails>, decimal, decimal, string, string>(c, firstSum, c.Sum(JWtRAr5Epa), c.FirstOrDefault().zyfp_no, c.FirstOrDefault().cmname);
         }
 
         private static decimal SelectFirstValue1(object c) { return iMJLgAmvdH27wqiuQpa(c); }

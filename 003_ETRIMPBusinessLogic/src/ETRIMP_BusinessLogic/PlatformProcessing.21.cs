@@ -13,7 +13,7 @@ using Cryp_Ctl;
 using Entities.CustomsDeclaration;
 using DetailEntities.SC;
 using DetailEntities.WM;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using static Entities.PlatFormEntities.SystemInfoEntities;
 namespace ETRIMP_BusinessLogic
 {

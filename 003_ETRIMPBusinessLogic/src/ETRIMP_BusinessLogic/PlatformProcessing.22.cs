@@ -1,6 +1,5 @@
-using DataAccess;
 using ETRIMP_Common;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities.InvoiceEntities;
 using Entities;
 

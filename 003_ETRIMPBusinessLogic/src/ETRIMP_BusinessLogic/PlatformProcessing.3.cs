@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using Entities.PlatFormEntities;
 using System.Data;
-using ETRIMP_Common.Util;
 using Entities.YCSBEntities;
 
 

@@ -1,4 +1,3 @@
-using InterfaceClassLibraryLogic;
 using System;
 using System.Data;
 using System.Collections;
@@ -6,12 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ExchangeRateEntities;
-using ManifestEntities;
-using CustomsBermudaEntities;
-using CustomsEntities;
 using Entities.CustomsDeclaration;
-using MemorandumOfTransactionEntities;
-using CommonHelper;
 
 namespace ETRIMP_BusinessLogic
 {
@@ -19,17 +13,15 @@ namespace ETRIMP_BusinessLogic
     /// Fills the exchange-rate, US-dollar total and line-count fields on export declarations
     /// already loaded in memory.
     /// </summary>
-    public class PlatformProcessing
+    public partial class PlatformProcessing
     {
-        private readonly static EvmeBex.DataOperate dataOperate = new EvmeBex.DataOperate();
-
 
         /// <summary>
         /// Rates come from the table for platform 16's location, type 2, valid today, newest
         /// modification first. When several rows share a currency code, each later row overwrites
         /// the earlier one, so the least recently modified row is the one kept.
         /// </summary>
-        public void deal_hl(IList<CustomsDeclaration.CustomsDeclarationForExportDataConfirms> _customList)
+        public void deal_hl(IList<Entities.CustomsDeclaration.CustomsDeclarationForExportDataConfirms> _customList)
         {
             //美金汇率
             List<HlCodeEntity> Collections_HL = dataOperate.QueryData<HlCodeEntity>(@" SELECT Hl.[CodeTS],Hl.[HL],Hl.locationCode FROM HlCodeEntity Hl WHERE GETDATE() BETWEEN Hl.beginDate AND Hl.endDate AND Hl.locationCode=(SELECT TP.LocationCode FROM TD_Platform TP WHERE TP.PlatformNum='16') AND hl.QTypeCode=2 ORDER BY Hl.ModifyTime DESC");

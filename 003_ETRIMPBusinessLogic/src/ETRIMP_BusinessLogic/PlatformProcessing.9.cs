@@ -7,7 +7,7 @@ using System.Security.Cryptography;
 using ETRIMP_Common;
 using EvmeBex;
 using WelveLio;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities;
 using System.Collections;
 using Entities.CustomsDeclaration;

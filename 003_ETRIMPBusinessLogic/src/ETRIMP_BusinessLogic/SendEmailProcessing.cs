@@ -4,13 +4,11 @@ using System.Linq;
 using System.Text;
 using System.Net.Mail;
 using ETRIMP_Common;
-using EntDataModel;
 using System.IO;
 using System.Threading;
 using System.Globalization;
 using System.Net;
 using EvmeBex;
-using BaseDataModel;
 
 namespace ETRIMP_BusinessLogic
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Entities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using EvmeBex;
 using System.Data;
 using ETRIMP_Common;

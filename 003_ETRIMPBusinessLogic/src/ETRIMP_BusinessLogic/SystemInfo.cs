@@ -5,7 +5,6 @@ using static Entities.PlatFormEntities.SystemInfoEntities;
 using DataAccess_SystemInfo;
 using System.Data;
 using System.Collections;
-using PlatFormEntities.CodeConventionEntities;
 using ETRIMP_Common;
 
 namespace ETRIMP_BusinessLogic

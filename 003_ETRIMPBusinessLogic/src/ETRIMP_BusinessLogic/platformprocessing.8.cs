@@ -7,7 +7,7 @@ using Entities;
 using System.Runtime.CompilerServices;
 using System.Data;
 using Entities.CustomsDeclaration;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using DetailEntities;
 namespace ETRIMP_BusinessLogic
 {

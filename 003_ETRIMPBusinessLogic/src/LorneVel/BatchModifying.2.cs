@@ -10,7 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 
 
-namespace LorneVel
+namespace ETRIMP_BusinessLogic
 {
     #region 类型：批量修改业务逻辑类 + BatchModifying +
     /// <summary>

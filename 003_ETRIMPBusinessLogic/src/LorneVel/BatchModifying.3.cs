@@ -4,13 +4,12 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using EvmeBex;
-using LorneVel.Log;
 using ETRIMP_Common;
 using Entities;
 using System.Reflection;
 using System.Collections;
 using DetailEntities;
-namespace LorneVel
+namespace ETRIMP_BusinessLogic
 {
     public partial class BatchModifying
     {

@@ -8,7 +8,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-namespace LorneVel
+namespace ETRIMP_BusinessLogic
 {
     /// <summary>
     /// 批量修改

@@ -2,23 +2,13 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Text;
-using BaseData_DataAccess;
 using EvmeBex;
 
-namespace LorneVel
+namespace ETRIMP_BusinessLogic
 {
     public partial class DeclarationDataBusinessLogic
     {
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         #region 查询系统状态信息字段
-
         /// <summary>
         /// 查询系统信息状态
         /// </summary>

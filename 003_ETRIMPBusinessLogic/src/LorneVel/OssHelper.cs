@@ -7,7 +7,7 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_Common;
 using static Entities.PlatFormEntities.SystemInfoEntities;
 
-namespace LorneVel
+namespace ETRIMP_BusinessLogic
 {
     /// <summary>
     /// Wraps cloud object storage access. Downloads report errors as codes, and reads return empty

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Runtime.CompilerServices;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using EvmeBex;
 using DetailEntities.WM;
 using ETRIMP_Common;
 
-namespace LorneVel
+namespace ETRIMP_BusinessLogic
 {
     public partial class PlatformProcessing
     {

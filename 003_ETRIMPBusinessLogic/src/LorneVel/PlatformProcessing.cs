@@ -7,7 +7,7 @@ using ETRIMP_Common;
 using Microsoft.Win32;
 using System.IO;
 
-namespace LorneVel
+namespace ETRIMP_BusinessLogic
 {
     public partial class PlatformProcessing
     {
@@ -102,7 +102,7 @@ namespace LorneVel
             }
             catch (Exception ex)
             {
-                ExceptionLog.ExceptionWrite(ex, "WMS系统启动异常");
+                CommonFunctions.WriteExceptionLog(ex, "WMS系统启动异常");
                 return false;
             }
             return true;
@@ -171,7 +171,7 @@ namespace LorneVel
             }
             catch (Exception ex)
             {
-                ExceptionLog.ExceptionWrite(ex, "WMS系统启动异常");
+                CommonFunctions.WriteExceptionLog(ex, "WMS系统启动异常");
                 return false;
             }
             return true;

@@ -46,7 +46,7 @@ namespace AlleBex
         {
             try
             {
-                string fileName = path.Substring(path.LastIndexOf("Processflow", StringComparison.Ordinal) + 1, path.Length - path.LastIndexOf("Processflow", StringComparison.Ordinal) - 5);
+                string fileName = path.Substring(path.LastIndexOf(@"\", StringComparison.Ordinal) + 1, path.Length - path.LastIndexOf(@"\", StringComparison.Ordinal) - 5);
 
                 Process[] mProcess = Process.GetProcessesByName(fileName);
                 if (mProcess.Length <= 0) //processflow가 실행중이지 않으면

@@ -452,7 +452,7 @@ namespace ETRIMP_Common
         internal static bool StringEqualsWithComparison(object value, object other, StringComparison comparison) => ((string)value).Equals((string)other, comparison);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedText(int id)
+        internal static string GetLocalizedText(int id)
         {
             return ResourceStrings.StringTable.Bpkyhbdp2t(id);
         }
@@ -523,6 +523,108 @@ namespace ETRIMP_Common
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object DecodeBytes(object encoding, object bytes) => ((Encoding)encoding).GetString((byte[])bytes);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object bb9j57IQPTnTcSXBFwa(object value, object other) => string.Concat((string)value, (string)other);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object ww5WAKI2A6KxwXWCWPC(object value, object second, object third) => string.Concat((string)value, (string)second, (string)third);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object oqgl4kLrnoTWhwikI3C(object info) => ((Entities.khda_info)info).file_name;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object aBZIDmLyQKBvZsXgWIa(object info) => ((Entities.khda_info)info).file_ext;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object j0cRXCI7UatNgOlPDgl(object value, int startIndex) => ((string)value).Substring(startIndex);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object p8eNygIc8Koy7R8c19f(object value, int startIndex, int length) => ((string)value).Substring(startIndex, length);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static int KpURopQ1XIb1UiCSynl(object value, object part) => ((string)value).LastIndexOf((string)part);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static int HOIZwaIs7HiNdncsTrm(object value) => ((string)value).Length;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static char MEjDheIHuRburb5maqY(object value, int index) => ((string)value)[index];
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool e3Q6jGILUNLdJqfAMKU(object value) => string.IsNullOrEmpty((string)value);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object CYROwwLdYd1LbHGGGZf(object path) => Directory.GetFileSystemEntries((string)path);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static int u9NwcULIDAGANv7CQJl(object list) => ((List<string>)list).Count;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool hLeaPwiWhvrR8lphHZG(object path) => Directory.Exists((string)path);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool VoYp0SQdFZc4NQCc2vf(object path) => File.Exists((string)path);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object wQ4ogrQ7GcgKYWAN2oy(object path) => Directory.CreateDirectory((string)path);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void TOgEfpLQ78o6qvWSusE(object[] args) => CopyRestoreDirectory(args);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void PjhevsQmCwx6fcHnUns(object source, object destination, bool overwrite) => File.Copy((string)source, (string)destination, overwrite);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object leOFAjIf2iIOMMEPQIc() => AppDomain.CurrentDomain;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object r0SIt0Q2suIByv0P6CL(object domain) => ((AppDomain)domain).BaseDirectory;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void zLbT15LLOlksg19va23(object unrar, object destinationPath) => ((UnRAR)unrar).DestinationPath = (string)destinationPath;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void hk7FkHLstoi0V6eDbWs(object unrar, object archivePath, UnRAR.OpenMode openMode) => ((UnRAR)unrar).Open((string)archivePath, openMode);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool Tt0eirLpEjxjOXKHpUV(object unrar) => ((UnRAR)unrar).ReadHeader();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void tHXayiLHnA8uCiF3PJs(object unrar) => ((UnRAR)unrar).Extract();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void wIXwWZLJvP6fDrlUXIc(object unrar) => ((UnRAR)unrar).Close();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void aOsV7LLEWxNpYDqkvbb(object unrar) => ((UnRAR)unrar).Dispose();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void Wj1mIOIYNX0NIGuCvJw(Exception ex, object appName) => WriteExceptionLog(ex, (string)appName);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void HO4gguix4t3TSyB8jq5(object log) => WriterTestLog((string)log);
+
+        /// <summary>
+        /// Hidden string of the obfuscator's table (id unknown); the table is absent, so it is empty.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object HRrbrULnwkDiHMMla0Q() => string.Empty;
+
+        /// <summary>
+        /// Hidden string of the obfuscator's table (id unknown); the table is absent, so it is empty.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object ANnuCOLcHEure4YJoAn() => string.Empty;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object nGg6SULtP3CjjMMLWpw() => IPGlobalProperties.GetIPGlobalProperties();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object z7yeaMLjDLavk0wjh5n(object properties) => ((IPGlobalProperties)properties).GetActiveTcpListeners();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static int WXvVqELK8oHa0wZTk7a(object endPoint) => ((IPEndPoint)endPoint).Port;
         #endregion
     }
 }

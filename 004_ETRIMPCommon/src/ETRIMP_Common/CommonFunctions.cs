@@ -14,6 +14,7 @@ namespace ETRIMP_Common
     public static partial class CommonFunctions
     {
         private static object logLock = new object();
+        private static int initState;
 
         #region 加密解密相關的API
 

@@ -658,5 +658,52 @@ namespace ETRIMP_Common
             // an empty literal instead of an exception.
             return Convert.ToString(value).Replace("'", "''");
         }
+
+        #region 调用方使用的sql语句
+
+        /// <summary>
+        /// 结束引号(拼接在单值条件之后)
+        /// </summary>
+        public static string Selectfpsql2 = "'";
+        public static string SelectClauseInAllDataSql = "'";
+
+        /// <summary>
+        /// 按开票通知书ID取得开票汇总单
+        /// </summary>
+        public static string SelectCreateInvoiceKphzdDatainfosql = "select * from kp_hzd where kptzs_id='";
+
+        public static string GETYxDbInstance = "";
+        public static string GETTotalBfDecl_sB = "";
+        public static string GETDataBaseName = "";
+        public static string UpdateKptzderSql = "";
+        public static string UpdateKptzder1Sql = "";
+        public static string UpdateBgdDownXzZt = "";
+        public static string Selectcreatehzfpsql = "";
+        public static string SelectEnterpriceRdxxSql = "";
+        public static string SelectCreatehzfp_Ghs_Bgdinfosql = "";
+        public static string SelectCreateInvoiceDataSql = "";
+        public static string InsertRecord2p2051 = "";
+        public static string InsertAndCheckGhsCpxxTZ = "";
+        public static string INSERT_KPHZD_ITEMINFOSQL = "";
+        public static string HzdMaxNoSql = "";
+        public static string GetLocalArisingVersion = "";
+        public static string GetDefaultDlBBZD = "";
+        public static string GetDefaultDlBBAll = "";
+        public static string GetCmcodeSlpzSqlFormat = "";
+        public static string GetCmcodeInfoSqlFormat = "";
+        public static string GetBgdInfoShow = "";
+        public static string GetBgdInfo = "";
+        public static string GetBgdDownXz = "";
+        public static string GetBgdByBgd = "";
+        public static string DelGhsTZ = "";
+        public static string CreateOverdueLicensingSearchSql = "";
+        public static string CreateInvoiceWriteHzdListSql = "";
+        public static string CreateCheckGroupSearchSql = "";
+        public static string CommonSql_DzpdUpdateDzfpForJhBgdNoWsb = "";
+        public static string CommonSql_CargoPutAwayLogLastestForJhZyfpNo = "";
+        public static string CheckfpNoAndfpDmForAddedValueTaxInvoicSql = "";
+        public static string BgdDownXz = "";
+
+        #endregion
     }
 }

@@ -227,6 +227,14 @@ namespace ETRIMP_Common
         }
 
         /// <summary>
+        /// 获取配置文件中指定名称节点的值(未找到返回null)
+        /// </summary>
+        public string GetValue(string nodeName)
+        {
+            return GetNodeOfficeValue("//" + nodeName);
+        }
+
+        /// <summary>
         /// 根据节点的xPath路径来获取配置文件中节点的值
         /// </summary>
         /// <param name="nodePath"></param>

@@ -387,21 +387,21 @@ namespace ETRIMP_Common
             while ((entry = inputStream.GetNextEntry()) != null)
             {
                 //跳过文件夹
-                if ($"{46}".Equals(entry.Name)) continue;
+                if (".".Equals(entry.Name)) continue;
                 if (LeavesTargetFolder(entry.Name)) continue;
                 root = Path.GetDirectoryName(entry.Name);
-                if (root.IndexOf($"{92}") >= 0)
+                if (root.IndexOf("\\") >= 0)
                 {
-                    root = root.Substring(0, root.IndexOf($"{92}") + 1);
+                    root = root.Substring(0, root.IndexOf("\\") + 1);
                 }
                 string directoryName = Path.GetDirectoryName(entry.Name);
                 string fileName = Path.GetFileName(entry.Name);
 
                 if (directoryName != "")
                 {
-                    if (!Directory.Exists(fileDir + $"{92}" + directoryName))
+                    if (!Directory.Exists(fileDir + "\\" + directoryName))
                     {
-                        outSubDir = fileDir + $"{92}" + directoryName;
+                        outSubDir = fileDir + "\\" + directoryName;
                         Directory.CreateDirectory(outSubDir);
                     }
                 }
@@ -412,23 +412,23 @@ namespace ETRIMP_Common
                 }
                 else if (directoryName != "" && fileName != "")
                 {
-                    if (directoryName.IndexOf($"{92}") > 0)
+                    if (directoryName.IndexOf("\\") > 0)
                     {
-                        outSubDir = fileDir + $"{92}" + directoryName;
+                        outSubDir = fileDir + "\\" + directoryName;
                     }
                 }
 
 
                 if (directoryName == root)
                 {
-                    outSubDir = fileDir + $"{92}" + root;
+                    outSubDir = fileDir + "\\" + root;
                 }
 
                 // Only entries with a file name get data written. Folder-only entries just create
                 // the directory above.
                 if (fileName != String.Empty)
                 {
-                    FileStream fs = File.Create(outSubDir + $"{92}" + fileName);
+                    FileStream fs = File.Create(outSubDir + "\\" + fileName);
                     int size = 2048;
                     byte[] data = new byte[2048];
                     while (true)
@@ -471,21 +471,21 @@ namespace ETRIMP_Common
                 while ((entry = inputStream.GetNextEntry()) != null)
                 {
                     //跳过文件夹
-                    if ($"{46}".Equals(entry.Name)) continue;
+                    if (".".Equals(entry.Name)) continue;
                     if (LeavesTargetFolder(entry.Name)) continue;
                     root = Path.GetDirectoryName(entry.Name);
-                    if (root.IndexOf($"{92}") >= 0)
+                    if (root.IndexOf("\\") >= 0)
                     {
-                        root = root.Substring(0, root.IndexOf($"{92}") + 1);
+                        root = root.Substring(0, root.IndexOf("\\") + 1);
                     }
                     string directoryName = Path.GetDirectoryName(entry.Name);
                     string fileName = Path.GetFileName(entry.Name);
 
                     if (directoryName != "")
                     {
-                        if (!Directory.Exists(fileDir + $"{92}" + directoryName))
+                        if (!Directory.Exists(fileDir + "\\" + directoryName))
                         {
-                            outSubDir = fileDir + $"{92}" + directoryName;
+                            outSubDir = fileDir + "\\" + directoryName;
                             Directory.CreateDirectory(outSubDir);
                         }
                     }
@@ -496,21 +496,21 @@ namespace ETRIMP_Common
                     }
                     else if (directoryName != "" && fileName != "")
                     {
-                        if (directoryName.IndexOf($"{92}") > 0)
+                        if (directoryName.IndexOf("\\") > 0)
                         {
-                            outSubDir = fileDir + $"{92}" + directoryName;
+                            outSubDir = fileDir + "\\" + directoryName;
                         }
                     }
 
 
                     if (directoryName == root)
                     {
-                        outSubDir = fileDir + $"{92}" + root;
+                        outSubDir = fileDir + "\\" + root;
                     }
 
                     if (fileName != String.Empty)
                     {
-                        FileStream fs = File.Create(outSubDir + $"{92}" + fileName);
+                        FileStream fs = File.Create(outSubDir + "\\" + fileName);
                         int size = 2048;
                         byte[] data = new byte[2048];
                         while (true)

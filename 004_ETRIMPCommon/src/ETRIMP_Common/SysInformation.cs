@@ -32,6 +32,35 @@ namespace ETRIMP_Common
         public static DataTable dsSysData;
 
         /// <summary>
+        /// 导入状态
+        /// </summary>
+        public static bool drzt = false;
+
+        /// <summary>
+        /// 是否外贸版
+        /// </summary>
+        public static bool IsWM
+        {
+            get { return GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade; }
+        }
+
+        /// <summary>
+        /// 报表标题：企业名称
+        /// </summary>
+        public static string GetSysTitle(SystemInfoEntity sysInfo)
+        {
+            return sysInfo == null ? string.Empty : sysInfo.Cpname;
+        }
+
+        /// <summary>
+        /// 缺省的报表标题：系统标题
+        /// </summary>
+        public static string GetDefaultSysTitle(SystemInfoEntity sysInfo)
+        {
+            return GlobalSystemParam.SysTitle;
+        }
+
+        /// <summary>
         /// The constructor runs once, before the class is first used. It gives the paths empty
         /// strings rather than null and creates the lists empty. UserName, SysInfo, SysCfgInfo,
         /// dsMainMenu and dsSysData are left null until they are assigned.

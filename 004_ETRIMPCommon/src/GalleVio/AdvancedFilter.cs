@@ -241,9 +241,9 @@ namespace ETRIMP_Common
 								AppendCondition(andPara, " like ", columns, sb, fieldAndTable, " and ");
 							}
 						}
-						if (((StringBuilder)sb).Length > 3)
+						if (((StringBuilder)sb).Length > 5)
 						{
-							sb = ((StringBuilder)sb).Remove(((StringBuilder)sb).Length - 3, 3);
+							sb = ((StringBuilder)sb).Remove(((StringBuilder)sb).Length - 5, 5);
 						}
 					}
 					((StringBuilder)sb).Append(")  or");

@@ -113,7 +113,7 @@ namespace ETRIMP_Common
                 // If anything throws, the fallback cuts by character count, not bytes, so the
                 // result may be longer than len bytes. A null value throws again in this handler,
                 // so null input is not covered.
-                CommonFunctions.WriterLog(ex, "SubstringGetByteValue(string:" + value + ",int:" + len);
+                CommonFunctions.WriteExceptionLog(ex, "SubstringGetByteValue(string:" + value + ",int:" + len);
                 return value.Length > len ? value.Substring(0, len) : value;
             }
         }
@@ -287,7 +287,7 @@ namespace ETRIMP_Common
             }
             catch (Exception ex)
             {
-                CommonFunctions.WriterLog(ex, "ERROR:");
+                CommonFunctions.WriteExceptionLog(ex, "ERROR:");
                 return string.Empty;
             }
         }
@@ -376,7 +376,7 @@ namespace ETRIMP_Common
             }
             catch (System.Exception ex)
             {
-                CommonFunctions.WriterLog(ex, "DecodeSbFile：");
+                CommonFunctions.WriteExceptionLog(ex, "DecodeSbFile：");
             }
 
             return status;

@@ -156,7 +156,7 @@ namespace SolriRix
             string key = "";
             DateTime dt = DateTime.Now;
             string catcheKey = dt.ToString("") + key;
-            param[2] = "key=" + EncodeCbCstr(key, catcheKey);
+            param[2] = "key=" + ETRIMP_Common.CommonFunctions.EncodeCBCstr(key, catcheKey);
             bool flag = StartProcess(path + "\\doctorstation.exe", param);
             if (!flag)
             {

@@ -10,5 +10,15 @@ namespace ElraDor.Converters
         Top = 2,
         Right = 4,
         Bottom = 8,
+        LeftTop = Left | Top,
+        LeftRight = Left | Right,
+        LeftBottom = Left | Bottom,
+        TopRight = Top | Right,
+        TopBottom = Top | Bottom,
+        RightBottom = Right | Bottom,
+        LeftTopRight = Left | Top | Right,
+        LeftTopBottom = Left | Top | Bottom,
+        LeftRightBottom = Left | Right | Bottom,
+        TopRightBottom = Top | Right | Bottom,
     }
 }

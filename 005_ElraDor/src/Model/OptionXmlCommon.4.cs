@@ -11,11 +11,6 @@ namespace ElraDor.Model
 {
     public partial class OptionXmlCommon
     {
-        /// <summary>
-        /// 引用DataOperate MEMBER
-        /// </summary>
-        public static DataOperate _dataOperate;
-
         #region public List<string> GetAllCurrencyList()
         /// <summary>
         ///取得页面的列表列表可显示配置项

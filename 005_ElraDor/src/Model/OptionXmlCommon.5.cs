@@ -9,13 +9,6 @@ namespace ElraDor.Model
 {
     public partial class OptionXmlCommon
     {
-        /// <summary>
-        /// Static and shared by every instance; it must be assigned before any read runs under the
-        /// database-information error login status, or the read falls into the catch and returns
-        /// the default.
-        /// </summary>
-        public static EvmeBex.DataOperate _dataOperate;
-
         public String GetOneNodeInnertext(String node, bool isBool = false)
         {
             try

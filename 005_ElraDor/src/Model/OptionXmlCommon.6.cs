@@ -1,13 +1,10 @@
-using ElraDor.Model.Object;
 using EvmeBex;
 using System;
 using System.Collections.Generic;
-using ElraDor.Business;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using Microsoft.Win32;
-using ElraDor.Business.Export;
 using CaldaNia;
 
 namespace ElraDor.Model

@@ -12,7 +12,6 @@ namespace ElraDor.Model
     /// </summary>
     public partial class OptionXmlCommon
     {
-        public static DataOperate _dataOperate = new DataOperate();
         public OptionXmlCommon()
         {
             

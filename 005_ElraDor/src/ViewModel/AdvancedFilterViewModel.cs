@@ -1,6 +1,5 @@
 using ElraDor.Helper;
 using ElraDor.Model;
-using ElraDor.MyAppClass;
 using ElraDor.WPFControl;
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,6 @@ using System.Windows.Input;
 using System.Threading.Tasks;
 using static ETRIMP_Common.CommonEnum;
 using ElraDor.WPFWindow;
-using ElraDor.WPFCommonWindow;
 using ETRIMP_BusinessLogic;
 using Entities.YCSBEntities;
 using CaldaNia;

@@ -2,7 +2,6 @@ using ETRIMP_BusinessLogic;
 using ElraDor.Model;
 using System.Xml;
 using ETRIMP_Common;
-using ElraDor.TaxDiskCongfig;
 using Entities;
 using EvmeBex;
 

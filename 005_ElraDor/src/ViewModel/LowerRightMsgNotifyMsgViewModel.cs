@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Input;
 using ElraDor.Helper;
+using ElraDor.Model;
 
 namespace ElraDor.ViewModel
 {

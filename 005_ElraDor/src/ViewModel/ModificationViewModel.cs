@@ -1,4 +1,5 @@
 using ElraDor.Helper;
+using ElraDor.ResourceDic.Windows;
 using ElraDor.ResourceDic.TextBoxs;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -1,8 +1,5 @@
 using ETRIMP_Common;
-using ElraDor.Command;
-using ElraDor.FanQie;
 using ElraDor.UserControls;
-using ElraDor.View;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using WelveLio;

@@ -1,7 +1,6 @@
 using ElraDor.Model;
 using ElraDor.UserControls;
 using ElraDor.ViewModel;
-using Interface_DataAccessHelper;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -36,7 +35,7 @@ namespace ElraDor.WPFControl
                 CustomsDeclarationGridModel listSelectedItem = (CustomsDeclarationGridModel)gri.SelectedItem;
                 // This is the same view model instance the DockPanel uses as its DataContext, so
                 // the header follows it.
-                this.viewModel.ConvertModel(listSelectedItem);
+                ((CustomsDeclarationViewModel)this.Resources["viewModel"]).ConvertModel(listSelectedItem);
             }
             catch (Exception ex)
             {

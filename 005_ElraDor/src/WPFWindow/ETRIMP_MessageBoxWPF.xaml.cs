@@ -16,6 +16,11 @@ namespace ElraDor.WPFWindow
         /// </summary>
         public string WainingText { get; set; }
 
+        /// <summary>
+        /// YesNoCancel 的取消按钮被点击
+        /// </summary>
+        private bool cancelChosen;
+
         #region 构造函数
         public ETRIMP_MessageBoxWPF()
         {
@@ -61,10 +66,10 @@ namespace ElraDor.WPFWindow
             }
             else
             {
-                // Any other caption value shows its enum member name as both the window title and
-                // the header text.
-                this.Title = caption.ToString();
-                TitalText.Text = caption.ToString();
+                // Any other caption shows its caption text as both the window title and the header
+                // text (a Chinese member's name is its text).
+                this.Title = GetCaptionText(caption);
+                TitalText.Text = GetCaptionText(caption);
             }
             // Icon and buttons are set after the caption branch and do not depend on it, so a
             // warning caption can still show any icon or button set.
@@ -73,25 +78,98 @@ namespace ElraDor.WPFWindow
         }
 
         /// <summary>
+        /// 标题文字
+        /// </summary>
+        /// <param name="caption"></param>
+        /// <returns></returns>
+        private static string GetCaptionText(ETRIMP_MessageBoxCaption caption)
+        {
+            switch (caption)
+            {
+                case ETRIMP_MessageBoxCaption.Prompt:
+                case ETRIMP_MessageBoxCaption.Tip:
+                case ETRIMP_MessageBoxCaption.Tips:
+                case ETRIMP_MessageBoxCaption.Hint:
+                case ETRIMP_MessageBoxCaption.Notice:
+                case ETRIMP_MessageBoxCaption.Query:
+                case ETRIMP_MessageBoxCaption.RoadCondition:
+                    return "提示";
+                case ETRIMP_MessageBoxCaption.Information:
+                case ETRIMP_MessageBoxCaption.Infomation:
+                case ETRIMP_MessageBoxCaption.Info:
+                case ETRIMP_MessageBoxCaption.Inform:
+                case ETRIMP_MessageBoxCaption.Tip_Information:
+                    return "提示信息";
+                case ETRIMP_MessageBoxCaption.Warning:
+                case ETRIMP_MessageBoxCaption._Warning:
+                    return "警告";
+                case ETRIMP_MessageBoxCaption.Error:
+                case ETRIMP_MessageBoxCaption.ErrorMessage:
+                case ETRIMP_MessageBoxCaption.ReportErrorWord:
+                    return "错误";
+                case ETRIMP_MessageBoxCaption.Message:
+                case ETRIMP_MessageBoxCaption.Report:
+                case ETRIMP_MessageBoxCaption.PrintPreview:
+                    return "消息";
+                case ETRIMP_MessageBoxCaption.Confirmation:
+                case ETRIMP_MessageBoxCaption.ConfimationWord:
+                case ETRIMP_MessageBoxCaption.Question:
+                    return "确认";
+                case ETRIMP_MessageBoxCaption.System:
+                case ETRIMP_MessageBoxCaption.SystemTip:
+                case ETRIMP_MessageBoxCaption.Caption:
+                case ETRIMP_MessageBoxCaption.Default:
+                case ETRIMP_MessageBoxCaption.Normal:
+                case ETRIMP_MessageBoxCaption.Titles:
+                case ETRIMP_MessageBoxCaption.Administrator:
+                case ETRIMP_MessageBoxCaption.RENLEVIKPlatForm:
+                case ETRIMP_MessageBoxCaption.APP_Name:
+                    return "系统提示";
+                case ETRIMP_MessageBoxCaption.Empty:
+                case ETRIMP_MessageBoxCaption.None:
+                    return string.Empty;
+                default:
+                    return caption.ToString();
+            }
+        }
+
+        /// <summary>
         /// 根据按钮类型初始化其控件
         /// </summary>
         /// <param name="msgBoxButtons"></param>
         private void InitButtons(ETRIMP_MessageBoxButtons msgBoxButtons)
         {
-            // RetryCancel has no buttons of its own and reuses the OK/Cancel labels. Unknown
-            // values fall back to a single OK button.
+            // RetryCancel has no buttons of its own and reuses the OK/Cancel labels. The other
+            // OK names (确定, Sure, Empty, X...) fall back to a single OK button.
             switch (msgBoxButtons)
             {
                 case ETRIMP_MessageBoxButtons.OK:
                     InitOKButton();
                     break;
                 case ETRIMP_MessageBoxButtons.YesNo:
+                case ETRIMP_MessageBoxButtons.YesOrNo:
+                case ETRIMP_MessageBoxButtons.Yes_No:
+                case ETRIMP_MessageBoxButtons.yesNo:
+                case ETRIMP_MessageBoxButtons.YesAndNo:
+                case ETRIMP_MessageBoxButtons.是否:
+                case ETRIMP_MessageBoxButtons.是或否:
                     InitYesNoButton();
+                    break;
+                case ETRIMP_MessageBoxButtons.YesNoCancel:
+                    InitYesNoCancelButton();
+                    break;
+                case ETRIMP_MessageBoxButtons.Continue_Cancel:
+                    InitOkCancelButton();
+                    BtnOk.Content = "继续";
                     break;
                 case ETRIMP_MessageBoxButtons.RetryCancel:
                     InitOkCancelButton();
                     break;
                 case ETRIMP_MessageBoxButtons.OKCancel:
+                case ETRIMP_MessageBoxButtons.OkCancel:
+                case ETRIMP_MessageBoxButtons.确定取消:
+                case ETRIMP_MessageBoxButtons.SureOrCancel:
+                case ETRIMP_MessageBoxButtons.AcceptAndCancel:
                     InitOkCancelButton();
                     break;
                 default: InitOKButton();
@@ -102,23 +180,56 @@ namespace ElraDor.WPFWindow
         //根据图标类型初始化其控件
         private void InitIcon(ETRIMP_MessageBoxIcon msgBoxIcon)
         {
-            // Warning and Information share the same image. Unknown values fall back to the OK
-            // image.
+            // Warning and Information share the same image. None and Empty show no image;
+            // unknown values fall back to the OK image.
             switch (msgBoxIcon)
             {
+                case ETRIMP_MessageBoxIcon.None:
+                case ETRIMP_MessageBoxIcon.Empty:
+                    PctIcon.Source = null;
+                    break;
                 case ETRIMP_MessageBoxIcon.Error:
+                case ETRIMP_MessageBoxIcon.ERROR:
+                case ETRIMP_MessageBoxIcon.错误:
+                case ETRIMP_MessageBoxIcon.Stop:
+                case ETRIMP_MessageBoxIcon.Hand:
                     PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/error.png"));
                     break;
                 case ETRIMP_MessageBoxIcon.OK:
                     PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/right.png"));
                     break;
                 case ETRIMP_MessageBoxIcon.Warning:
+                case ETRIMP_MessageBoxIcon.Warn:
+                case ETRIMP_MessageBoxIcon.Warining:
+                case ETRIMP_MessageBoxIcon.警告:
+                case ETRIMP_MessageBoxIcon.警示:
+                case ETRIMP_MessageBoxIcon.Exclamation:
+                case ETRIMP_MessageBoxIcon.粗体感叹号:
+                case ETRIMP_MessageBoxIcon.Attention:
                     PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/infor.png"));
                     break;
                 case ETRIMP_MessageBoxIcon.Information:
+                case ETRIMP_MessageBoxIcon.info:
+                case ETRIMP_MessageBoxIcon.Info:
+                case ETRIMP_MessageBoxIcon.INFO:
+                case ETRIMP_MessageBoxIcon.Inform:
+                case ETRIMP_MessageBoxIcon.信息:
+                case ETRIMP_MessageBoxIcon.提示:
+                case ETRIMP_MessageBoxIcon.提醒:
+                case ETRIMP_MessageBoxIcon.Asterisk:
+                case ETRIMP_MessageBoxIcon.Message:
+                case ETRIMP_MessageBoxIcon.Hint:
+                case ETRIMP_MessageBoxIcon.Prompt:
+                case ETRIMP_MessageBoxIcon.Ordinary:
                     PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/infor.png"));
                     break;
                 case ETRIMP_MessageBoxIcon.Question:
+                case ETRIMP_MessageBoxIcon.询问:
+                case ETRIMP_MessageBoxIcon.问号:
+                case ETRIMP_MessageBoxIcon.提问图标:
+                case ETRIMP_MessageBoxIcon.Help:
+                case ETRIMP_MessageBoxIcon.infoYesNo:
+                case ETRIMP_MessageBoxIcon.确定取消:
                     PctIcon.Source = new BitmapImage(new Uri("pack://application:,,,/ElraDor;component/Assets/question.png"));
                     break;
                 default:
@@ -152,6 +263,17 @@ namespace ElraDor.WPFWindow
             BtnCancel.Visibility = System.Windows.Visibility.Visible;
             BtnCancel.Click += CancelClick;
             BtnCancel.Content = "否";
+        }
+
+        /// <summary>
+        /// 初始化YesNoCancel按钮：取消时结果为空
+        /// </summary>
+        private void InitYesNoCancelButton()
+        {
+            InitYesNoButton();
+            Button btnCancel3 = new Button { Width = BtnCancel.Width, Height = BtnCancel.Height, Margin = BtnCancel.Margin, Content = "取消" };
+            btnCancel3.Click += (sender, e) => { cancelChosen = true; this.Close(); };
+            ((Panel)BtnOk.Parent).Children.Add(btnCancel3);
         }
 
         /// <summary>
@@ -238,9 +360,38 @@ namespace ElraDor.WPFWindow
                 WindowStartupLocation = owner != null ? WindowStartupLocation.CenterOwner : WindowStartupLocation.CenterScreen
             };
             msgBoxWPFWindow.ShowDialog();
-            // The result is read after ShowDialog returns: true for OK or Yes, and false for
-            // Cancel, No or the close button.
-            return msgBoxWPFWindow.DialogResult;
+            // The result is read after ShowDialog returns: true for OK or Yes, false for Cancel,
+            // No or the close button, and null for the Cancel of YesNoCancel.
+            return msgBoxWPFWindow.cancelChosen ? null : msgBoxWPFWindow.DialogResult;
+        }
+
+        /// <summary>
+        /// 显示异常信息（可在后台线程调用）
+        /// </summary>
+        /// <param name="ex"></param>
+        /// <param name="msgText"></param>
+        public static void ShowException(Exception ex, string msgText)
+        {
+            ShowError(msgText + Environment.NewLine + ex.Message);
+        }
+
+        /// <summary>
+        /// 显示带错误代码的异常信息（可在后台线程调用）
+        /// </summary>
+        /// <param name="ex"></param>
+        /// <param name="errorCode"></param>
+        public static void ShowErrorMessage(Exception ex, string errorCode)
+        {
+            ShowError("错误代码：" + errorCode + Environment.NewLine + ex.Message);
+        }
+
+        private static void ShowError(string msgText)
+        {
+            var dispatcher = Application.Current != null ? Application.Current.Dispatcher : null;
+            if (dispatcher != null && !dispatcher.CheckAccess())
+                dispatcher.Invoke(new Action(() => Show(null, msgText, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK)));
+            else
+                Show(null, msgText, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
         }
         #endregion
 

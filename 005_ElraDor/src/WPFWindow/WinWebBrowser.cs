@@ -187,6 +187,12 @@ namespace ElraDor.WPFWindow
     {
         private System.ComponentModel.CancelEventArgs _eventArgs;
 
+        public CancelEventArgs(RoutedEvent routedEvent, object source, System.ComponentModel.CancelEventArgs eventArgs)
+            : base(routedEvent, source)
+        {
+            _eventArgs = eventArgs;
+        }
+
         public System.ComponentModel.CancelEventArgs EventArgs
         {
             get { return _eventArgs; }

@@ -8,7 +8,6 @@ using ElraDor.WPFWindow;
 using WelveLio;
 using DataAccessHelper.DBTools.ORM;
 using Enum;
-using DetailEntities.HQ;
 using Entities.CustomsDeclaration;
 using System;
 using System.Windows;

@@ -25,7 +25,6 @@ using ETRIMP_Common.BizViewModel;
 using WelveLio;
 using System.Threading.Tasks;
 using DetailEntities;
-using DetailEntities.CustomsRegistration;
 using TelriRix.Model;
 using TelriRix.Model.CustomsDeclaration;
 using TelriRix.Model.InquireDataHelper;

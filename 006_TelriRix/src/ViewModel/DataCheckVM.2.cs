@@ -14,7 +14,6 @@ using TelriRix.Code;
 using TelriRix.Code.Export;
 using WelveLio;
 using System.Windows.Controls;
-using DetailEntities.CustomsDetailTable;
 using Newtonsoft.Json;
 using TelriRix.Code.Common;
 using HtmlAgilityPack;

@@ -24,7 +24,6 @@ using ETRIMP_Common;
 using Microsoft.Reporting.WinForms;
 using BusinessLogic;
 
-using DetailEntities.Import_Declaration;
 
 namespace TelriRix.ViewModel
 {

@@ -1,5 +1,5 @@
-namespace EvmeBex.BELMETRA_ServiceReference {
-    [global::System.ServiceModel.ServiceContractAttribute(ConfigurationName="BELMETRA_ServiceReference.IDBOprService")]
+namespace EvmeBex.ETRIMP_ServiceReference {
+    [global::System.ServiceModel.ServiceContractAttribute(ConfigurationName="ETRIMP_ServiceReference.IDBOprService")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public interface IDBOprService {
         

@@ -11,7 +11,6 @@ using Microsoft.Reporting.WinForms;
 using BELMETRA_InterfaceClassLibraryApp;
 using BELMETRA_BusinessLogicApp;
 using BELMETRA_CommonApp;
-using DetailEntitiesApp;
 using Entities;
 using Common;
 namespace ObraRen

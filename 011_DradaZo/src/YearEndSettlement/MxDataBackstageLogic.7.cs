@@ -9,7 +9,6 @@ using Entities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_BusinessLogic.BasicDataBesinessLogic;
 using ETRIMP_BusinessLogic.ETCore_BusinessLogic;
-using DetailEntities.Logistics;
 using Entities.Logistics;
 using Entities.SystemCenter;
 

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Entities.InvoiceEntities;
-using InvoiceEntities.Annotations;
+using Entities.Annotations;
 using System.Collections.Generic;
 using System.Text;
 

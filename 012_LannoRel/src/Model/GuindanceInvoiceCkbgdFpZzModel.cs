@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Entities.InvoiceEntities;
-using InvoiceEntities.Annotations;
+using Entities.Annotations;
 
 namespace LannoRel.Model
 {

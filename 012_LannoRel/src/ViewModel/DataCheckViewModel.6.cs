@@ -9,7 +9,6 @@ using LannoRel.Command;
 using LannoRel.Model;
 using HtmlAgilityPack;
 using Entities.InvoiceEntities;
-using InvoiceEntities.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Input;
 using ETRIMP_BusinessLogic.WSService;
 using ETRIMP_Common.IOHelper;
-using Entities.WM.RiskControlEntities.Visitor;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;

@@ -10,7 +10,6 @@ using SeldaLix;
 using ElraDor.SearchControls;
 using System.Windows.Controls;
 using Entities.WM.RiskControlEntities;
-using InvoiceEntities.EnumType;
 namespace LannoRel.ViewModel
 {
     public partial class InvoiceNotificationHZWriteViewModel : ObservableObject

@@ -28,10 +28,8 @@ using EvmeBex;
 using CylaVio;
 using ETRIMP_Common.Tools;
 using ETRIMP_Common.HttpProvider;
-using InvoiceEntities.Entities;
 using SolriRix.DataBll;
 using MatchingEntities;
-using InvoiceEntities.TablesInDatabase;
 using MatchingDocuments.TablesInDatabase;
 namespace LannoRel.ViewModel
 {

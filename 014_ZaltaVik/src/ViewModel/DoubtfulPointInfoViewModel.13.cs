@@ -1,6 +1,5 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
-using DetailEntities.Helpers;
 using ETRIMP_ControlLibrary.Helpers;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;

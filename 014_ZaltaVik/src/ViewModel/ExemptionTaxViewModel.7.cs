@@ -16,7 +16,6 @@ using Entities.SysManager.SlotEntities;
 using WelveLio.Excels;
 using ETRIMP_Common.Helper;
 using WelveLio.ExcelCommon.CommonExportExcel;
-using DetailEntities.YCSBDetailEntities;
 using Entities.OnlineDeclarationAppEntities.SlotEntities;
 using InterfaceClassLibraryLogic;
 using System.Web;

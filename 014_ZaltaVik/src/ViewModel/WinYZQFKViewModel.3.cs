@@ -11,8 +11,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Windows;
 using ETRIMP_BusinessLogic;
-using BELMETRA_DetailEntities;
-using BELMETRA_Entities;
 using RalroTia.LogicClass;
 using System.Xml;
 using BELMETRA_OnlineDecleration_AppAppBizLogic;

@@ -27,7 +27,6 @@ using ExchangeRateEntities;
 using Application = System.Windows.Application;
 using Window = System.Windows.Window;
 using Keys = System.Windows.Forms.Keys;
-using YCSBEntities.Entities;
 
 namespace DalraRex.ViewModel
 {

@@ -1,7 +1,6 @@
 using ElraDor.BaseModels;
 using Entities.CustomsDeclaration;
 using ElraDor.ResourceDic.Combobox;
-using DetailEntities.CustomsDeclaration;
 using DetailEntities;
 
 namespace SyneTia.Model

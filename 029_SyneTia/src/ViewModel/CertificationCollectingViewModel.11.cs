@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using CertificationEntities;
 using CertificationEntities.ImportAndExportEntities;
-using DetailEntities.GZ;
 using DetailEntities.SC;
 using ETRIMP_BusinessLogic;
 using SyneTia.View;

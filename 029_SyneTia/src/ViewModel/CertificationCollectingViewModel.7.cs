@@ -14,7 +14,6 @@ using System.Data;
 using System.IO.Compression;
 using Common;
 using Common.PublicInterface.Interface;
-using DetailEntities.ClassEx.DeclarWindowReportFormsClassEx;
 using ETRIMP_InterfaceClassLibraryLogic.InterfaceClass;
 
 namespace SyneTia.ViewModel

@@ -30,7 +30,6 @@ using SyneTia.Windows;
 using ElraDor;
 using DetailEntities;
 using DetailEntities.SC;
-using DetailEntities.SF;
 using ETRIMP_BusinessLogic.Services;
 using Entities.BusinessEntity;
 using BELMETRA_SC_BusinessLogic;

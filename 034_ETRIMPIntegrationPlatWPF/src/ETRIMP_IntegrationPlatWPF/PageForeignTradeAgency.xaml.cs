@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_IntegrationPlatWPF.Model;
-using DetailEntities.BusinessEntity;
 
 namespace ETRIMP_IntegrationPlatWPF
 {

@@ -1,7 +1,6 @@
 using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
-using DetailEntities.WM.CheckExcel;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ETRIMP_Common.Helper;

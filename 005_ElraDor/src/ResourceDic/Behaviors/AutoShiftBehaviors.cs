@@ -5,6 +5,8 @@ using System.Windows.Interactivity;
 
 namespace ElraDor.ResourceDic.Behaviors
 {
+    using Panel = System.Windows.Controls.Panel;
+    using TreeView = System.Windows.Controls.TreeView;
     /// <summary>
     /// 说明：通过行为自动识别右边子元素位置
     /// </summary>

@@ -7,6 +7,7 @@ using ElraDor.ResourceDic.Combobox;
 
 namespace ElraDor.ResourceDic.Helper
 {
+    using DatePicker = System.Windows.Controls.DatePicker;
     public class TextBoxHelper
     {
         // 지우기 버튼 표시 여부를 bool값으로 저장한다.

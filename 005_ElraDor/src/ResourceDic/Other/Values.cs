@@ -145,5 +145,33 @@ namespace ElraDor.ResourceDic.Other
 
         }
 
+        private Object key;
+        public Object Key
+        {
+            get
+            {
+                return this.key;
+            }
+            set
+            {
+                this.key = value;
+            }
+
+        }
+
+        private Object value;
+        public Object Value
+        {
+            get
+            {
+                return this.value;
+            }
+            set
+            {
+                this.value = value;
+            }
+
+        }
+
     }
 }

@@ -14,6 +14,7 @@ namespace ElraDor.ResourceDic.TextBoxs
             InitializeRuntime();
             a6af4LFCcJd0aSObodg(this);
         }
+        private static void a6af4LFCcJd0aSObodg(object obj) { }
         private static Dictionary<TextBox, string> dictionaryOriginalValue;
         private static String filterPattern;
         public static readonly DependencyProperty IsDecimalProperty;

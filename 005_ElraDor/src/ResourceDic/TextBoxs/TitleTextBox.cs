@@ -227,7 +227,7 @@ namespace ElraDor.ResourceDic.TextBoxs
                     new Binding(FrameworkElement.ActualWidthProperty.Name)
                     {
                         Source = ParentControl,
-                        Converter = new ElraDor.ViewModel.GetHalfDoubleConverter()
+                        Converter = new ElraDor.Converters.GetHalfDoubleConverter()
                     });
                 }
             }

@@ -17,6 +17,15 @@ namespace ElraDor.ResourceDic.Windows
         private double windowHeight;
         private DispatcherTimer timer;
         private bool allowClose = false;
+        /// <summary>
+        /// This window has no XAML of its own (windows derive from it in XAML): loads the derived
+        /// window's XAML now, so that its Width and Height are set. The derived window's own later
+        /// call does nothing once its content is loaded.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            (this as System.Windows.Markup.IComponentConnector)?.InitializeComponent();
+        }
         public LowerRightMsgWindow(bool isAutoClose = true)
         {
             this.isAutoClose = isAutoClose;

@@ -9,18 +9,12 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Data.Common;
 using ElraDor.Model;
-using ElraDor.DataSelector.ViewModel;
-using ElraDor.WPFWindow.QPPYXMView;
-using ElraDor.WPFPage;
 using ETRIMP_Common;
-using ElraDor.DataSelector.View;
 using MahApps.Metro.Controls;
 using ETRIMP_BusinessLogic;
 using DDIT.OnlineDeclare.Model;
 using ETRIMP_Common.EtrimpConfigFileOpetate;
 using Microsoft.Win32;
-using ElraDor.ServerControls.CollapsiblePanel;
-using ElraDor.Utils;
 
 namespace ElraDor.Server.ViewModels
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 
 using DetailEntities;
-using DetailEntities.Import;
 using DetailEntities.SC;
 using Entities;
 

@@ -12,7 +12,6 @@ using DetailEntities;
 using TorvoNix;
 using Entities;
 using System.Data;
-using DetailEntities.Main;
 using DetailEntities.SC;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

@@ -23,7 +23,6 @@ using ReportManagement;
 using BusniessCommon;
 using DetailEntities;
 using DetailEntities.WM;
-using DetailEntities.Validations;
 using DetailCollectingAppBizLogic.ServiceProvider;
 using ETRIMP_BusinessLogic;
 using ElraDor;

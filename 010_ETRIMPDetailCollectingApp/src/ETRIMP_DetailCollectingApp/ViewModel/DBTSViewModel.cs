@@ -5,7 +5,6 @@ using DetailEntities.WM;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
 using ElraDor.ViewModel;
-using DetailEntities.SB;
 using ElraDor.WPFControl;
 using ETRIMP_BusinessLogic.Models;
 using System.Windows.Controls;

@@ -11,7 +11,6 @@ using Entities.InvoiceEntities;
 using Entities.MatchingDocuments;
 using ETRIMP_BusinessLogic;
 using Cell = ExportToExcel.Constope.Cell;
-using DetailEntities.SB;
 using ExportToExcel.ExportExcel;
 using ElraDor.WPFControl;
 using ETRIMP_DetailCollectingApp.Model;

@@ -7,7 +7,6 @@ using ElraDor.WPFControl;
 using System.Windows;
 using System.Data;
 using System.Windows.Controls;
-using DetailEntities.N;
 using ETRIMP_DetailCollecting.View;
 using Entities;
 

@@ -14,15 +14,10 @@ using ETRIMP_Common;
 using ETRIMP_Common.DevExpressConnect;
 using ETRIMP_Common.CommonEntities;
 using ElraDor.Helper;
-using DetailEntities.GL;
-using DetailEntities.SF;
 using ETRIMP_Common.CommonProgressBar;
-using DetailEntities.WMIMP;
 using Entities;
-using DetailEntities.WF;
 using ETRIMP_Common.StaticClass;
 using static ETRIMP_Common.CommonEnum;
-using DetailEntities.Temp;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

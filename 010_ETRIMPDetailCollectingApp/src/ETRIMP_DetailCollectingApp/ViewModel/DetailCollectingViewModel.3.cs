@@ -8,19 +8,10 @@ using System.Windows;
 using System.Windows.Controls;
 using DetailEntities;
 using DetailEntities.SC;
-using DetailEntities.BL.UI.ETRIMPAPP;
-using DetailEntities.BusinessLogic;
-using DetailEntities.BusinessLogicHelper;
-using DetailEntities.BusinessLogicHelper.ETRIMPApp;
-using DetailEntities.BusinessLogicHelper.HLatest;
-using DetailEntities.ETRIMPApp;
-using DetailEntities.Helper;
 using Entities;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
 using TorvoNix;
-using DetailEntities.BL.Declare.RelatedPeople;
-using DetailEntities.BL.Declare.RelatedPeople.Senders;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -8,7 +8,6 @@ using TorvoNix;
 using Entities.InvoiceEntities;
 using Entities.MatchingDocuments;
 using ETRIMP_BusinessLogic;
-using DetailEntities.SB;
 using Cell = ExportToExcel.Constope.Cell;
 using ETRIMP_Common;
 using ElraDor.WPFControl;

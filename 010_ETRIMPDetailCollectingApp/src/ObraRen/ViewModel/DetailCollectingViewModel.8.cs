@@ -8,7 +8,6 @@ using ElraDor.Helper;
 using ElraDor.Model;
 using TorvoNix;
 using ObraRen.Helper;
-using DetailEntities.GXForm;
 using InterfaceClassLibraryLogic.CommonBillBase;
 using MahApps.Metro.Controls.Dialogs;
 

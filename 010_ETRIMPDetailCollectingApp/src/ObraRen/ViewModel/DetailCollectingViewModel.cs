@@ -12,7 +12,6 @@ using TorvoNix;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Controls.Primitives;
-using DetailEntities.Data;
 using ObraRen.Common.Utils;
 using System.ComponentModel;
 using ElraDor.ResourceDic.DataGridColumns;

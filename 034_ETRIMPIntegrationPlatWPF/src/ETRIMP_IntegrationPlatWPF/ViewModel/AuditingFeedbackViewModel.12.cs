@@ -4,13 +4,11 @@ using System.Linq;
 using System.Text;
 using System.Collections.ObjectModel;
 using DetailEntities.SC;
-using DetailEntities.Query;
 using ElraDor.Helper;
 using System.Data;
 using System.Windows;
 using ElraDor.WPFWindow;
 using System.Windows.Input;
-using DetailEntities.Query.SC;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

@@ -341,7 +341,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             LowerRightMsgRemindViewModel VM1;
             WinLowerRightMsgRemind Win1;
             System.Timers.Timer pollingTime; //到期提示轮询时间
-            if (CommonFunctions.ChkExpirationReminderDays(ref hint))
+            if (CommonFunctions.ChkExpirationReminderDays(out hint))
             {
                 VM1 = new LowerRightMsgRemindViewModel();
                 // The window is shown while collapsed and only then made visible, so the hint text

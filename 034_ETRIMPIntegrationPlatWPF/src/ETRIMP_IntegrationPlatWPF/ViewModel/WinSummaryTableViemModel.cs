@@ -15,7 +15,6 @@ using System.Security.Cryptography;
 using System.Collections;
 using System.Windows.Forms;
 using ETRIMP_BusinessLogic;
-using DetailEntities.Customs;
 using DataEntry;
 using DataEntry.Interfaces;
 using ElraDor.Controls;

@@ -1,4 +1,3 @@
-using DetailEntities.Operation;
 using ETRIMP_BusinessLogic.Busi_OPer_LOGIC;
 using ETRIMP_Common;
 using ElraDor.MetroDataGrid;

@@ -1,5 +1,4 @@
 using ElraDor.Helper;
-using BELMETRA_Entity;
 using DradaZo;
 using MilaVik.BusinessLogic;
 using MilaVik.Control;

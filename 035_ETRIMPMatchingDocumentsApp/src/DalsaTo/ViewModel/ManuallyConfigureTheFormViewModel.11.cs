@@ -7,7 +7,6 @@ using Entities.MatchingDocuments;
 using Entities.Common;
 using System;
 using System.Linq;
-using DetailEntities.MatchingDocuments;
 using System.Windows;
 using DalsaTo.PopUps;
 using ElraDor.Helper;

@@ -10,7 +10,6 @@ using System.Windows;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using DetailEntities.WM;
-using DetailEntities.BUSINESS;
 using System.Text;
 using ElraDor.VirtualizingWorking;
 using MahApps.Metro.Controls;

@@ -13,7 +13,6 @@ using ETRIMP_MatchingDocumentsApp.Model;
 using DetailEntities;
 using ZalraRel.BLL;
 using System.Threading.Tasks;
-using DetailEntities.BillConfig;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

@@ -12,7 +12,6 @@ using Entities.CustomsDeclaration;
 using Entities.System;
 using Entities.Valuation;
 using Entities.MatchingDocuments;
-using DetailEntities.MatchingDocuments;
 using ZalraRel;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel

@@ -4,7 +4,6 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using ETRIMP_Entities;
 using ETRIMP_IntegrationPlatform.Common;
 using DradaZo;
 using MahApps.Metro.Controls;

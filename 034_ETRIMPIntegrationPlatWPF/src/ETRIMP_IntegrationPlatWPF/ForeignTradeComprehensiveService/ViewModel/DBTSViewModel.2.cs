@@ -1,5 +1,4 @@
 using DDIT.OnlineDeclare;
-using DetailEntities.WM.WZFEntities;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;

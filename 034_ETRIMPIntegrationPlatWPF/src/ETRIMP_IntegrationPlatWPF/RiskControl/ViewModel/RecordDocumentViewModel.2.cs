@@ -4,7 +4,6 @@ using Entities;
 using Entities.CustomsDeclaration;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common.Class;
-using DetailEntities.WMSPDetailEntity;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using ElraDor.Helper;

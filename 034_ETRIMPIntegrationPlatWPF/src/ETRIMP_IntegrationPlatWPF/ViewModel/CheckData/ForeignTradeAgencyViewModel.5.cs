@@ -24,7 +24,6 @@ using LiveCharts;
 using CylaVio;
 using System.Security.Cryptography;
 using DataInterface;
-using DetailEntities.QP;
 using System.Xml.Serialization;
 using DDIT.OnlineDeclare;
 

@@ -1,6 +1,5 @@
 using DDIT.OnlineDeclare;
 using ElraDor.Helper;
-using ETRIMP_Entities;
 using WelveLio.Model;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Control;

@@ -16,7 +16,6 @@ using System.Windows.Controls;
 using Entities;
 using ElraDor.ReportControlLibraryWPF;
 using Entities.CustomsDeclaration;
-using DetailEntities.CustomsDeclaration;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.View.CheckViews;
 using System.Data.SqlClient;

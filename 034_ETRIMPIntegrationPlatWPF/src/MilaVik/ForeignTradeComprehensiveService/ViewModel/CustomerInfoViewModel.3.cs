@@ -24,7 +24,6 @@ using WelveLio;
 using MahApps.Metro.Controls;
 using ETRIMP_BusinessLogic;
 using ETRIMP_ControlLibrary;
-using DetailEntities.Sys;
 using Entities.WM.Outside;
 using InterfaceClassLibraryLogic;
 using Entities.WM.Invoice;

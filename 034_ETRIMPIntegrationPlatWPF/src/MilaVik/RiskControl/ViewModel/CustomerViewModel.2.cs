@@ -5,7 +5,6 @@ using MilaVik.RiskControl.Control;
 using System;
 using IxveTroBizLogic.RiskControl;
 using static ETRIMP_Common.CommonEnum;
-using DetailEntities.RiskControl;
 using System.Windows;
 using MahApps.Metro.Controls;
 using IxveTroBizLogic.RiskControl.Interface;

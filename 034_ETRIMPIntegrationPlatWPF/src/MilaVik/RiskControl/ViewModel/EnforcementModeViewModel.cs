@@ -5,7 +5,6 @@ using EvmeBex.Common;
 using IxveTroBizLogic.BizLogic.TaxSample;
 using Entities;
 using ETRIMP_Common;
-using DetailEntities.TaxSample;
 using ElraDor.Helper;
 using ElraDor.WPFMetroWindow;
 using ElraDor.WPFControl;

@@ -22,7 +22,6 @@ namespace MilaVik.RiskControl.ViewModel
     using EvmeBex;
     using Newtonsoft.Json;
     using ETRIMP_InterfaceClassLibraryLogic.VoyageInfo;
-    using DetailEntities.Logistics;
     using ETRIMP_InterfaceClassLibraryLogic.ReportManager;
     using TALVILIO.OnlineDeclare;
     using MilaVik.Join.AttrModelDescription;

@@ -8,7 +8,6 @@ using IxveTroBizLogic.RiskControl;
 using CylaVio;
 using Microsoft.Reporting.WinForms;
 using Entities.WM.RiskControlEntities;
-using DetailEntities.WM.RiskControlEntities;
 using System;
 using System.Collections;
 using System.Collections.Generic;

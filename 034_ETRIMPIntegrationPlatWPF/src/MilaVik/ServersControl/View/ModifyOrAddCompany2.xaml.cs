@@ -1,8 +1,6 @@
 using ETRIMP_ControlLibrary.AllControl;
 using ETRIMP_ControlLibrary.AllControl.HxanControl;
 using ElraDor.ResourceDic.Windows;
-using BELMETRA_Entities;
-using BELMETRA_Entity;
 using IxveTroform.Helper;
 using MilaVik.OperationWarn;
 using System.Windows;

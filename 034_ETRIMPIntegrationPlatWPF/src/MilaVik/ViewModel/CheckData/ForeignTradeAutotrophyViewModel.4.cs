@@ -34,8 +34,6 @@ using DradaZo.MaintainMasterData;
 using Entities.Enumerations.CheckData;
 using MilaVik.ViewModel.CheckData.ForeignTradeAutotrophy;
 using ElraDor.UserControls.UserNotice;
-using DetailEntities.MatchingDocuments;
-using DetailEntities.CheckData;
 using Microsoft.Win32;
 using ElraDor.UserControls.DateControl;
 using Entities.Enumerations.Common;

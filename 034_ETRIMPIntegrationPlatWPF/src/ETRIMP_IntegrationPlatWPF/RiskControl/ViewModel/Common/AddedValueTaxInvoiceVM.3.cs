@@ -17,7 +17,6 @@ using System.Collections.ObjectModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification;
 using Entities.WM;
-using Entities.WM.RiskControlEntities.Customs;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {

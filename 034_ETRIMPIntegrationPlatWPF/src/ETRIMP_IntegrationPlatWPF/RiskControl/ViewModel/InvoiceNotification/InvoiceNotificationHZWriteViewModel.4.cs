@@ -15,7 +15,6 @@ using Entities.COM;
 using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using Entities;
-using DetailEntities.WM.RiskControlEntities;
 using ElraDor.View;
 using ETRIMP_Common;
 using System.Windows.Threading;

@@ -20,7 +20,6 @@ using Entities.ConstantParameter.CriteriaConstantParameters;
 using Entities.RiskControlEntities.Enterprise;
 using Entities.IO.CommonTraderPermission;
 using DradaZo.PublishTools;
-using DetailEntities.DecEntities;
 namespace MilaVik.RiskControl.View.Contract
 {
     /// <summary>

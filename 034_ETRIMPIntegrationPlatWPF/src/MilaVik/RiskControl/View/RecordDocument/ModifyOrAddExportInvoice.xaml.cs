@@ -25,7 +25,6 @@ using MilaVik.RiskControl.View.Examine;
 using MilaVik.RiskControl.View.FileManagement;
 using MilaVik.RiskControl.NewView;
 using IntegrationPlat;
-using DetailEntities.DecEntities;
 using Entities.Common;
 using Entities.ConstantParameter;
 using Entities.EnumEntity;

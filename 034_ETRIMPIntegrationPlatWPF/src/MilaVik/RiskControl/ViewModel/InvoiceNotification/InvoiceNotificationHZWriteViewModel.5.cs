@@ -13,7 +13,6 @@ using MilaVik.RiskControl.Model.APIAuditOrAudit;
 using Entities.WM.WMParameter;
 using Entities.WM.BaseData;
 using ETRIMP_Common;
-using DetailEntities.WM.RiskControlDetailEntities;
 using System.Windows.Threading;
 using MilaVik.RiskControl.Model.InvoiceNotification;
 using ETRIMP_BusinessLogic;

@@ -1,0 +1,46 @@
+using System;
+using Entities;
+
+namespace DetailEntities.SC
+{
+    /// <summary>
+    /// kyqd_info 表的行
+    /// </summary>
+    public class kyqd_info : ParentClass, Selected
+    {
+        #region model
+        private string _bicode;
+        private string _biname;
+        private string _cj_date;
+        private string _kyqd_ID;
+        private string _sb_flag;
+        private string _sb_no;
+        private string _sb_ym;
+        private int _usd_hl;
+        private decimal _yb_hl;
+        private string _ysxmbh;
+        #endregion
+
+        public string bicode { get { return _bicode; } set { _bicode = value; this.NotifyPropertyChanged("bicode"); } }
+        public string biname { get { return _biname; } set { _biname = value; this.NotifyPropertyChanged("biname"); } }
+        public string cj_date { get { return _cj_date; } set { _cj_date = value; this.NotifyPropertyChanged("cj_date"); } }
+        [Property("Key")]
+        public string kyqd_ID { get { return _kyqd_ID; } set { _kyqd_ID = value; this.NotifyPropertyChanged("kyqd_ID"); } }
+        public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }
+        public string sb_no { get { return _sb_no; } set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); } }
+        public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
+        public int usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
+        public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
+        public string ysxmbh { get { return _ysxmbh; } set { _ysxmbh = value; this.NotifyPropertyChanged("ysxmbh"); } }
+    
+
+        /// <summary>
+        /// 复制当前行（浅拷贝），供编辑窗口在副本上修改
+        /// </summary>
+        public kyqd_info Clone()
+        {
+            return (kyqd_info)MemberwiseClone();
+        }
+    
+    }
+}

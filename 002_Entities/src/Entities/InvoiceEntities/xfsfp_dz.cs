@@ -1,0 +1,11 @@
+using System;
+
+namespace Entities.InvoiceEntities
+{
+    /// <summary>
+    /// 销方发票对照
+    /// </summary>
+    public class xfsfp_dz : ParentClass
+    {
+    }
+}

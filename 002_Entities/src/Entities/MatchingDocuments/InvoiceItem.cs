@@ -1,0 +1,30 @@
+using System;
+
+namespace Entities.MatchingDocuments
+{
+    /// <summary>
+    /// InvoiceItem 表的行
+    /// </summary>
+    public class InvoiceItem : ParentClass
+    {
+        #region model
+        private bool _IsSelected;
+        private string _cj_unit;
+        private string _hwmc;
+        private string _inv_no;
+        private bool _iszdpp;
+        private decimal _je;
+        private decimal _qnt;
+        private decimal _se;
+        #endregion
+
+        public bool IsSelected { get { return _IsSelected; } set { _IsSelected = value; this.NotifyPropertyChanged("IsSelected"); } }
+        public string cj_unit { get { return _cj_unit; } set { _cj_unit = value; this.NotifyPropertyChanged("cj_unit"); } }
+        public string hwmc { get { return _hwmc; } set { _hwmc = value; this.NotifyPropertyChanged("hwmc"); } }
+        public string inv_no { get { return _inv_no; } set { _inv_no = value; this.NotifyPropertyChanged("inv_no"); } }
+        public bool iszdpp { get { return _iszdpp; } set { _iszdpp = value; this.NotifyPropertyChanged("iszdpp"); } }
+        public decimal je { get { return _je; } set { _je = value; this.NotifyPropertyChanged("je"); } }
+        public decimal qnt { get { return _qnt; } set { _qnt = value; this.NotifyPropertyChanged("qnt"); } }
+        public decimal se { get { return _se; } set { _se = value; this.NotifyPropertyChanged("se"); } }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace Entities
+{
+    /// <summary>
+    /// 风险信息（接口返回）
+    /// </summary>
+    public class RiskInfo : ParentClass
+    {
+        #region model
+        private string _IsRisky;
+        private string _cmcode;
+        private string _djyy;
+        private string _endDate;
+        private string _gzjb;
+        private string _isFxFlag;
+        private string _nsrdjNo;
+        private string _stDate;
+        #endregion
+
+        public string IsRisky { get { return _IsRisky; } set { _IsRisky = value; this.NotifyPropertyChanged("IsRisky"); } }
+        public string cmcode { get { return _cmcode; } set { _cmcode = value; this.NotifyPropertyChanged("cmcode"); } }
+        public string djyy { get { return _djyy; } set { _djyy = value; this.NotifyPropertyChanged("djyy"); } }
+        public string endDate { get { return _endDate; } set { _endDate = value; this.NotifyPropertyChanged("endDate"); } }
+        public string gzjb { get { return _gzjb; } set { _gzjb = value; this.NotifyPropertyChanged("gzjb"); } }
+        public string isFxFlag { get { return _isFxFlag; } set { _isFxFlag = value; this.NotifyPropertyChanged("isFxFlag"); } }
+        public string nsrdjNo { get { return _nsrdjNo; } set { _nsrdjNo = value; this.NotifyPropertyChanged("nsrdjNo"); } }
+        public string stDate { get { return _stDate; } set { _stDate = value; this.NotifyPropertyChanged("stDate"); } }
+    }
+}

@@ -1,0 +1,31 @@
+namespace ElraDor
+{
+    /// <summary>
+    /// Stand-in for the obfuscator's hidden-string table lookup that the callers name but the
+    /// repository lacks. It holds no strings and no decoder: every lookup returns string.Empty.
+    /// </summary>
+    internal static class pK9Z2TUAKRZTwDxsIcb
+    {
+        internal static class dVC8kTUUZTXnP19ggIr
+        {
+            internal static string O01IoRIxl1(int id)
+            {
+                return string.Empty;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Stand-in for the obfuscator's runtime initialiser that the callers name but the repository
+    /// lacks; it has nothing to initialise.
+    /// </summary>
+    internal static class AdhY24UFFgALOLO7eV2
+    {
+        internal static class DFgFd1UgZ7n625lGGNZ
+        {
+            internal static void qlVboMkzfqxhc()
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+namespace EvmeBex
+{
+    /// <summary>
+    /// 数据操作外部接口函数, 经 DataOperate 访问数据库(本地或服务器)
+    /// </summary>
+    public class DataOperationFunctions
+    {
+        private readonly DataOperate dataOperate = new DataOperate();
+
+        /// <summary>
+        /// 查询表; condition 可为空、条件、where 子句或整条 select 语句
+        /// </summary>
+        public IList<T> QueryData<T>(string tableName, string condition)
+        {
+            string text = (condition ?? string.Empty).Trim();
+            if (text.StartsWith("select", StringComparison.OrdinalIgnoreCase))
+            {
+                return dataOperate.QueryData<T>(text);
+            }
+            if (text.Length > 0 && !text.StartsWith("where", StringComparison.OrdinalIgnoreCase))
+            {
+                text = "where " + text;
+            }
+            return dataOperate.QueryData<T>(string.Format("select * from {0} {1}", tableName, text));
+        }
+
+        /// <summary>
+        /// 按字段值查询实体
+        /// </summary>
+        public IList<T> QueryEntityByColum<T>(string tableName, string column, string value)
+        {
+            return dataOperate.Query<T>(tableName, column, new List<string> { value });
+        }
+
+        /// <summary>
+        /// 查询语句返回实体列表
+        /// </summary>
+        public IList<T> QueryDataSqlIList<T>(string sql)
+        {
+            return dataOperate.QueryData<T>(sql);
+        }
+
+        /// <summary>
+        /// 查询语句返回DataSet
+        /// </summary>
+        public DataSet QueryDataSqlDs(string sql)
+        {
+            return dataOperate.QueryData(sql);
+        }
+
+        /// <summary>
+        /// 查询语句返回DataSet
+        /// </summary>
+        public DataSet GetDataSet(string sql)
+        {
+            return dataOperate.QueryData(sql);
+        }
+
+        /// <summary>
+        /// 查询语句返回DataSet, 表名不用
+        /// </summary>
+        public DataSet QueryDataDs(string sql, string tableName)
+        {
+            return dataOperate.QueryData(sql);
+        }
+
+        /// <summary>
+        /// 查询语句返回第一个表
+        /// </summary>
+        public DataTable QueryDataSqlDt(string sql)
+        {
+            return dataOperate.QueryData(sql).Tables[0];
+        }
+
+        /// <summary>
+        /// 查询语句返回第一个表
+        /// </summary>
+        public DataTable GetDataSetObjects(string sql)
+        {
+            return QueryDataSqlDt(sql);
+        }
+
+        /// <summary>
+        /// 按条件查询表, 返回第一个表
+        /// </summary>
+        public DataTable QueryDataDtWitnTuple(string tableName, Tuple<string, QueryCondition, object>[] condition)
+        {
+            return dataOperate.Query(tableName, condition).Tables[0];
+        }
+
+        /// <summary>
+        /// 查询是否有记录
+        /// </summary>
+        public bool ExecuteSqlCountBool(string sql)
+        {
+            return QueryDataSqlDt(sql).Rows.Count > 0;
+        }
+
+        /// <summary>
+        /// 执行语句, 返回受影响行数
+        /// </summary>
+        public int ExecuteSql(string sql)
+        {
+            return dataOperate.ExecuteSql(sql);
+        }
+
+        /// <summary>
+        /// 执行语句, 返回受影响行数
+        /// </summary>
+        public int ExecuteSqlInt(string sql)
+        {
+            return dataOperate.ExecuteSql(sql);
+        }
+
+        /// <summary>
+        /// 执行语句, 返回是否成功
+        /// </summary>
+        public bool ExecuteSqlBool(string sql)
+        {
+            return dataOperate.ExecuteSql(sql) >= 0;
+        }
+
+        /// <summary>
+        /// 执行过程(语句), 不要结果
+        /// </summary>
+        public void ExcuteProcedureNoResult(string sql)
+        {
+            dataOperate.ExecuteSql(sql);
+        }
+
+        /// <summary>
+        /// 事务执行语句列表, 返回是否成功
+        /// </summary>
+        public bool ExecuteSqlListBool(IEnumerable<string> sqlList)
+        {
+            return dataOperate.UserDefineExecute(sqlList.ToList());
+        }
+
+        /// <summary>
+        /// 事务执行语句列表, 返回执行的语句数(失败为0)
+        /// </summary>
+        public int ExcuteSqlListInt(List<string> sqlList)
+        {
+            return dataOperate.ExcuteSql(sqlList);
+        }
+
+        /// <summary>
+        /// 事务执行语句数组, 返回是否成功
+        /// </summary>
+        public bool ExecuteSqlArrBool(string[] sqlArr)
+        {
+            return dataOperate.ExecuteNonQuery(sqlArr);
+        }
+
+        /// <summary>
+        /// 一行一列
+        /// </summary>
+        public object ExecuteScalar(string sql)
+        {
+            return dataOperate.ExecuteScalar(sql);
+        }
+
+        /// <summary>
+        /// 一行一列, 字符串
+        /// </summary>
+        public string SelectMax(string sql)
+        {
+            return Convert.ToString(dataOperate.ExecuteScalar(sql));
+        }
+
+        /// <summary>
+        /// 一行一列
+        /// </summary>
+        public object GetDataScalar(string sql)
+        {
+            return dataOperate.GetDataScalar(sql);
+        }
+
+        /// <summary>
+        /// 表中某字段的值, condition 为不带 where 的条件(可为空)
+        /// </summary>
+        public object GetDataScalar(string tableName, string field, string condition)
+        {
+            return dataOperate.GetDataScalar(tableName, field, WhereClause(condition));
+        }
+
+        /// <summary>
+        /// 表中某字段的值, condition 为不带 where 的条件(可为空)
+        /// </summary>
+        public static object Get_colValue(string tableName, string field, string condition)
+        {
+            return new DataOperationFunctions().GetDataScalar(tableName, field, condition);
+        }
+
+        /// <summary>
+        /// 记录数, condition 为不带 where 的条件(可为空)
+        /// </summary>
+        public int GetTableCountInt(string tableName, string condition)
+        {
+            return dataOperate.GetDataAmount(tableName, WhereClause(condition));
+        }
+
+        /// <summary>
+        /// 记录数, condition 为不带 where 的条件(可为空)
+        /// </summary>
+        public int GetDataResultInt(string tableName, string condition)
+        {
+            return GetTableCountInt(tableName, condition);
+        }
+
+        /// <summary>
+        /// 插入一条记录
+        /// </summary>
+        public int InsertData(Dictionary<string, object> data, string tableName)
+        {
+            return dataOperate.Insert(tableName, data);
+        }
+
+        /// <summary>
+        /// 插入语句
+        /// </summary>
+        public string GetInsSql(string tableName, Dictionary<string, object> data)
+        {
+            return dataOperate.GetInsSql(tableName, data);
+        }
+
+        /// <summary>
+        /// 按条件更新
+        /// </summary>
+        public int Update(string tableName, Dictionary<string, object> data, params Tuple<string, QueryCondition, object>[] condition)
+        {
+            return dataOperate.Update(tableName, data, condition);
+        }
+
+        /// <summary>
+        /// 按主键更新
+        /// </summary>
+        public bool UpdateData(Dictionary<string, object> data, string tableName, string keyField)
+        {
+            return dataOperate.Update(data, tableName, keyField);
+        }
+
+        /// <summary>
+        /// 按ID列表删除或修改
+        /// </summary>
+        public bool DelOrUpdByIDList(string deleteOrUpdateSql, string fieldID, List<string> listID)
+        {
+            return dataOperate.DelOrUpdByIDList(deleteOrUpdateSql, fieldID, listID);
+        }
+
+        /// <summary>
+        /// 单引号转义
+        /// </summary>
+        public string ChangeSpStrForSql(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// 开始批量操作前, 提交并释放缓存的连接
+        /// </summary>
+        public void BeginTransaction(string name)
+        {
+            dataOperate.Flush(true);
+        }
+
+        /// <summary>
+        /// 批量操作后, 提交并释放缓存的连接
+        /// </summary>
+        public void CloseDatabase(string name)
+        {
+            dataOperate.Flush(true);
+        }
+
+        private static string WhereClause(string condition)
+        {
+            return string.IsNullOrWhiteSpace(condition) ? "1=1" : condition;
+        }
+    }
+}

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using EvmeBex;
+using ETRIMP_Common;
+
+namespace TorvoNix
+{
+    /// <summary>
+    /// 明细采集数据业务逻辑: table reads and writes of the detail-collection screens over
+    /// DataOperate (values go through DataOperate's own condition and insert/update builders).
+    /// </summary>
+    public class DataBizLogic
+    {
+        #region 字段
+
+        /// <summary>
+        /// 数据访问类
+        /// </summary>
+        private readonly DataOperate dataOperate;
+
+        #endregion
+
+        #region 构造函数
+
+        public DataBizLogic()
+        {
+            dataOperate = new DataOperate();
+        }
+
+        public DataBizLogic(DataOperate operate)
+        {
+            dataOperate = operate;
+        }
+
+        #endregion
+
+        #region 查询
+
+        /// <summary>
+        /// 按列值查询表数据
+        /// </summary>
+        public DataTable SelectFromTableName(string tableName, string columnName, string value)
+        {
+            DataSet ds = dataOperate.Query(tableName, new[] { Tuple.Create(columnName, QueryCondition.等于, (object)value) });
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable(tableName);
+        }
+
+        /// <summary>
+        /// 按列值查询实体
+        /// </summary>
+        public IList<T> QueryEntityByColum<T>(string tableName, string columnName, string value)
+        {
+            return dataOperate.Query<T>(tableName, new[] { Tuple.Create(columnName, QueryCondition.等于, (object)value) });
+        }
+
+        /// <summary>
+        /// 按编号集合查询并按指定列去重
+        /// </summary>
+        public DataTable SelectGroupTableByNoList(string tableName, List<string> noList, string noColumn, string[] groupColumns)
+        {
+            DataTable table = dataOperate.QueryWhereIn(tableName, noColumn, noList ?? new List<string>());
+            return table.DefaultView.ToTable(true, groupColumns);
+        }
+
+        public IList<T> DataTableToList<T>(DataTable table)
+        {
+            return dataOperate.DataTableToList<T>(table);
+        }
+
+        public List<string> GetTableColNames(string tableName)
+        {
+            return dataOperate.GetTableColNames(tableName);
+        }
+
+        /// <summary>
+        /// 满足条件的记录数
+        /// </summary>
+        public int Get_tab_count(string tableName, string condition)
+        {
+            return dataOperate.GetDataAmount(tableName, string.IsNullOrEmpty(condition) ? string.Empty : " where " + condition);
+        }
+
+        public IList<T> QueryData<T>(string sql)
+        {
+            return dataOperate.QueryData<T>(sql);
+        }
+
+        public DataSet QueryTableDs(string sql)
+        {
+            return dataOperate.QueryData(sql);
+        }
+
+        public DataTable QueryTable(string sql)
+        {
+            DataSet ds = dataOperate.QueryData(sql);
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+        }
+
+        /// <summary>
+        /// 查询表(条件、排序可空)
+        /// </summary>
+        public DataSet QueryTableDataSet(string tableName, string condition, string orderBy)
+        {
+            string sql = "select * from " + tableName
+                + (string.IsNullOrEmpty(condition) ? string.Empty : " where " + condition)
+                + (string.IsNullOrEmpty(orderBy) ? string.Empty : " order by " + orderBy);
+            return dataOperate.QueryData(sql);
+        }
+
+        public DataSet Sel_DataSet(string tableName, string condition)
+        {
+            return QueryTableDataSet(tableName, condition, string.Empty);
+        }
+
+        /// <summary>
+        /// 单值计数查询
+        /// </summary>
+        public int QueryTableCount(string sql)
+        {
+            object value = dataOperate.ExecuteScalar(sql);
+            return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
+        }
+
+        public int GetTableCount(string sql)
+        {
+            return QueryTableCount(sql);
+        }
+
+        #endregion
+
+        #region 增改
+
+        public int InsertData(Dictionary<string, object> data, string tableName)
+        {
+            return dataOperate.Insert(tableName, data);
+        }
+
+        public bool UpdateData(Dictionary<string, object> data, string tableName, string keyName)
+        {
+            return dataOperate.Update(data, tableName, keyName);
+        }
+
+        /// <summary>
+        /// 插入语句(批量执行用)
+        /// </summary>
+        public string InsertSql(string tableName, Dictionary<string, object> data)
+        {
+            return dataOperate.GetInsSql(tableName, data);
+        }
+
+        public int ExcuteSql(List<string> sqlList)
+        {
+            return dataOperate.ExcuteSql(sqlList);
+        }
+
+        #endregion
+
+        #region 配置
+
+        /// <summary>
+        /// 实体字段属性配置
+        /// </summary>
+        public Dictionary<string, Dictionary<string, string>> LoadEntitiesDictionary(string entityName, string languageName)
+        {
+            return new CommonXmlManager().LoadEntitiesDictionary(entityName, languageName);
+        }
+
+        /// <summary>
+        /// 判断生产企业("0")还是外贸企业("1"); "" when the service code tells neither.
+        /// </summary>
+        public string IsManufacturingOrForeignTrade(string path)
+        {
+            object serviceCode = dataOperate.GetDataScalar("select SERVICECODE from SYSTEM_SERVICE");
+            string code = serviceCode == null ? string.Empty : serviceCode.ToString();
+            if (code.Contains("_SC"))
+                return "0";
+            if (code.Contains("_WM"))
+                return "1";
+            return string.Empty;
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// 数值转换
+    /// </summary>
+    public static class BizFunction
+    {
+        /// <summary>
+        /// 文本转数值; 0 when empty or not a number.
+        /// </summary>
+        public static decimal ToDecimal(object value)
+        {
+            decimal result;
+            return value != null && decimal.TryParse(value.ToString(), out result) ? result : 0m;
+        }
+
+        public static int ToInt(object value)
+        {
+            int result;
+            return value != null && int.TryParse(value.ToString(), out result) ? result : 0;
+        }
+    }
+
+    /// <summary>
+    /// 导入异常
+    /// </summary>
+    public class JSException : Exception
+    {
+        public JSException(string message) : base(message)
+        {
+        }
+    }
+}

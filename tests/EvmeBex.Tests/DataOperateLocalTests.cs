@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace EvmeBex.Tests
+{
+    /// <summary>
+    /// DataOperate in local mode on a temporary encrypted SQLite database, reached through the
+    /// shipped DataConfig.xml connection string.
+    /// </summary>
+    public class DataOperateLocalTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+        private readonly DataOperate dataOperate;
+
+        public DataOperateLocalTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "evmebex-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            // GlobalSystemParam.DBPassword takes EncryptInfo.DBKey only where the installed program
+            // has ScriptAssistant.exe beside it.
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-one" };
+            dataOperate = new DataOperate();
+            dataOperate.ExecuteSql("create table user_info (User_ID text primary key, User_Code text, User_Name text)");
+            dataOperate.Insert("user_info", new Dictionary<string, object> { { "User_ID", "1" }, { "User_Code", "A01" }, { "User_Name", "O'Neil" } });
+            dataOperate.Insert("user_info", new Dictionary<string, object> { { "User_ID", "2" }, { "User_Code", "A02" }, { "User_Name", "Li" } });
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void InsertedRowsComeBackAsEntitiesByCondition()
+        {
+            IList<user_info> users = dataOperate.Query<user_info>("user_info",
+                new[] { Tuple.Create("User_Code", QueryCondition.Equal, (object)"A01") });
+
+            Assert.Single(users);
+            Assert.Equal("O'Neil", users[0].User_Name);
+            Assert.Equal(2, dataOperate.Query<user_info>("user_info").Count);
+        }
+
+        [Fact]
+        public void ScalarsCountAndReadSingleValues()
+        {
+            Assert.Equal(2, dataOperate.GetDataAmount("user_info"));
+            Assert.Equal(1, dataOperate.GetDataAmount("user_info", "User_Code = 'A02'"));
+            Assert.Equal("Li", dataOperate.ExecuteScalar("select User_Name from user_info where User_ID = '2'"));
+        }
+
+        [Fact]
+        public void UpdateWithConditionChangesOnlyMatchingRows()
+        {
+            int changed = dataOperate.Update("user_info", new Dictionary<string, object> { { "User_Name", "Wang" } },
+                new[] { Tuple.Create("User_ID", QueryCondition.等于, (object)"2") });
+
+            Assert.Equal(1, changed);
+            Assert.Equal("Wang", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '2'"));
+            Assert.Equal("O'Neil", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '1'"));
+        }
+
+        [Fact]
+        public void DeleteWithoutConditionIsRefused()
+        {
+            Assert.Equal(0, dataOperate.Delete("user_info", new Tuple<string, QueryCondition, object>[0]));
+            Assert.Equal(1, dataOperate.Delete("user_info", new[] { Tuple.Create("User_ID", QueryCondition.In, (object)"'1'") }));
+            Assert.Equal(1, dataOperate.GetDataAmount("user_info"));
+        }
+
+        [Fact]
+        public void DatabaseIsEncryptedAndWrongPasswordIsRefused()
+        {
+            byte[] head = File.ReadAllBytes(Path.Combine(dir, GlobalSystemParam.LocalBaseName)).Take(15).ToArray();
+            Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(head));
+
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-two" };
+            Assert.ThrowsAny<Exception>(() => dataOperate.QueryData("select count(*) from user_info"));
+        }
+    }
+}
