@@ -12,7 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Entities.EVBEVELEntities;
+using Entities.YCSBEntities;
 
 namespace MiroMex
 {
@@ -75,7 +75,7 @@ namespace MiroMex
                                 bool useHTInHXD = false;
                                 bool isLimitedLengthHTInHXD = false;
                                 OptionXMLManager optionXMLManager = new OptionXMLManager();
-                                optionXMLManager.GetHtNoForInvNo(ref useHTInHXD, ref isLimitedLengthHTInHXD);
+                                optionXMLManager.GetHtNoForInvNo(out useHTInHXD, out isLimitedLengthHTInHXD);
                                 foreach (var arrBody in arrayBody)
                                 {
                                     CustomsDeclarationForExport customsDeclarationForExport = new CustomsDeclarationForExport();

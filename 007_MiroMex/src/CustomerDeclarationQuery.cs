@@ -80,7 +80,7 @@ namespace MiroMex
                 return false;
 
             SystemInfo s = new SystemInfo();
-            return s.CheckGlobleParam(strs);
+            return s.CheckGlobleParamWpf(strs);
         }
         #endregion
 
@@ -100,8 +100,8 @@ namespace MiroMex
             {
                 ETRIMP_Common.GlobalSystemParam.Cpcode = ds.Tables[0].Rows[0]["cpcode"].ToString();
                 sys.Cpcode = ds.Tables[0].Rows[0]["cpcode"].ToString();
-                sys.Nsrdjno = ds.Tables[0].Rows[0]["nsrdjno"].ToString();
-                sys.Shxyno = ds.Tables[0].Rows[0]["shxyno"].ToString();
+                sys.Nsrdj_no = ds.Tables[0].Rows[0]["nsrdjno"].ToString();
+                sys.Shxy_no = ds.Tables[0].Rows[0]["shxyno"].ToString();
                 sys.Baseurl = ds.Tables[0].Rows[0]["baseurl"].ToString();
                 sys.Faurl = ds.Tables[0].Rows[0]["faurl"].ToString();
                 sys.Key = ds.Tables[0].Rows[0]["key"].ToString();
@@ -398,11 +398,11 @@ namespace MiroMex
         {
             if (isCkbgd)
             {
-                return new DataOperate().GetCountByBgdNo("t_ckbgd_info", "BGD_NO = '" + EscapeSqlValue(bgdNo) + "'");
+                return new DataOperate().GetDataAmount("t_ckbgd_info", "BGD_NO = '" + EscapeSqlValue(bgdNo) + "'");
             }
             else
             {
-                return new DataOperate().GetCountByBgdNo("t_jkbgd_info", "BGD_NO = '" + EscapeSqlValue(bgdNo) + "'");
+                return new DataOperate().GetDataAmount("t_jkbgd_info", "BGD_NO = '" + EscapeSqlValue(bgdNo) + "'");
             }
         }
         #endregion

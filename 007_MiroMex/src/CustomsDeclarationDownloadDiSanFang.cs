@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 namespace MiroMex {
     
     

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SQLite;
 using System.Linq;
 using System.ServiceModel;
 using System.Text;
 using ETRIMP_Common;
 using EvmeBex.ETRIMP_ServiceReference;
+using SqliteDataAccess;
 
 namespace EvmeBex
 {
@@ -791,6 +793,103 @@ namespace EvmeBex
         public string GetOptionXmlStringByVersion()
         {
             return ReadXML();
+        }
+
+        /// <summary>
+        /// 查询, 同 QueryData(string)
+        /// </summary>
+        public DataSet ToDataSet(string sql)
+        {
+            return QueryData(sql);
+        }
+
+        /// <summary>
+        /// 一行一列, 同 ExecuteScalar(string)
+        /// </summary>
+        public object ExecReturnSingleObject(string sql)
+        {
+            return ExecuteScalar(sql);
+        }
+
+        /// <summary>
+        /// 一行一列, 同 ExecuteScalar(string)
+        /// </summary>
+        public object DoExecuteScaleByRecord(string sql)
+        {
+            return ExecuteScalar(sql);
+        }
+
+        /// <summary>
+        /// 一行一列, 同 ExecuteScalar(string)
+        /// </summary>
+        public object GetFirstColumnOfFirstRow(string sql)
+        {
+            return ExecuteScalar(sql);
+        }
+
+        /// <summary>
+        /// 一行一列, 同 ExecuteScalar(string)
+        /// </summary>
+        public object ScalarTableRow(string sql)
+        {
+            return ExecuteScalar(sql);
+        }
+
+        /// <summary>
+        /// 执行语句, 同 ExecuteSql(string)
+        /// </summary>
+        public int ExecuteNonQueryBySql(string sql)
+        {
+            return ExecuteSql(sql);
+        }
+
+        /// <summary>
+        /// 事务执行语句数组, 同 ExecuteNonQuery(string[])
+        /// </summary>
+        public bool ExecBatch(string[] sqlStr)
+        {
+            return ExecuteNonQuery(sqlStr);
+        }
+
+        /// <summary>
+        /// 事务执行语句数组, 同 ExecuteNonQuery(string[])
+        /// </summary>
+        public bool ExecuteSqlTran(string[] sqlStr)
+        {
+            return ExecuteNonQuery(sqlStr);
+        }
+
+        /// <summary>
+        /// 记录数, 同 GetDataAmount(string, string)
+        /// </summary>
+        public int GetConditionalDataAmount(string tableName, string condition)
+        {
+            return GetDataAmount(tableName, condition);
+        }
+
+        /// <summary>
+        /// 一行一列(count 语句)
+        /// </summary>
+        public int ReadInt32(string sql)
+        {
+            return Convert.ToInt32(ExecuteScalar(sql));
+        }
+
+        /// <summary>
+        /// 查询结果的行数
+        /// </summary>
+        public int GetCount(string sql)
+        {
+            DataSet ds = QueryData(sql);
+            return ds.Tables.Count > 0 ? ds.Tables[0].Rows.Count : 0;
+        }
+
+        /// <summary>
+        /// 本地库执行带位置参数(?)的语句
+        /// </summary>
+        public int SqlExecuteNonQuery(string sql, string[] param)
+        {
+            return SqliteHelper.ExecuteNonQueryWithParams(_conn, sql, CommandType.Text, param.Select(p => new SQLiteParameter { Value = p }).ToArray());
         }
     }
 }

@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Linq;
-using Common;
-using DataAccessHelper;
 using ETRIMP_Common;
 using EvmeBex;
 using HtmlAgilityPack;

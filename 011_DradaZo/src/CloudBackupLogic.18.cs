@@ -7,8 +7,6 @@ using ETRIMP_Common;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Windows;
-using Aliyun.OSS;
-using Aliyun.OSS.Common;
 using System.Xml;
 using System.Text.RegularExpressions; 
 

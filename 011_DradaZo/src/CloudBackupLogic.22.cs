@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ETRIMP_Common;
 using System.IO;
-using ETRIMP_Common.FileUpInfo_Service;
 using ETRIMP_BusinessLogic;
 using CryptoUtilities;
 namespace DradaZo

@@ -1,4 +1,3 @@
-using Aliyun.OSS;
 
 
 

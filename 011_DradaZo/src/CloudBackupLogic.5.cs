@@ -1,6 +1,5 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_Common.Entities;
 using EvmeBex;
 using System;
 using System.Collections.Generic;

@@ -2,19 +2,11 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Data;
-using DataAccessLogicServiceAgent;
-using DatabaseOperation;
-using Common;
-using BELMETRA_CustomerBizLogic;
 using Newtonsoft.Json;
-using Entity.Sys;
-using Entity.InterfacePlatform;
 using DradaZo;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Data.SqlClient;
 using System.Text;
-using Common.LogHelper;
-using BELMETRA_CommonLogic;
 
 namespace DradaZo
 {

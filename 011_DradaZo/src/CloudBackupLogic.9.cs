@@ -8,7 +8,6 @@ using System.Linq.Expressions;
 using EvmeBex;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
-using Aliyun.OSS;
 using System.Windows;
 using Microsoft.Win32;
 using static ETRIMP_Common.CommonEnum;

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Xml.XPath;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using ETRIMP_BusinessLogic.OilEnergy;
 using DradaZo;
 using DetailEntities;
 

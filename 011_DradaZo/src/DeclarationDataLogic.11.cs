@@ -8,7 +8,6 @@ using HtmlAgilityPack;
 using ETRIMP_BusinessLogic;
 using EvmeBex;
 using ETRIMP_Common;
-using Entities.AEOEntities;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Entities.YCSBEntities;

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using Newtonsoft.Json;
 
-using BELMETRA_IntegrationPlatformEntities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
@@ -204,9 +203,5 @@ namespace DradaZo
             }
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -324,13 +324,5 @@ namespace DradaZo
             return ptcsArr;
         }
 
-        /// <summary>
-        /// Doubles single quotes so that a value can sit inside a quoted SQL literal, for example
-        /// O'B becomes O''B. A null value stays null.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

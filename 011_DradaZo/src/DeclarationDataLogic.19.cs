@@ -173,7 +173,7 @@ namespace DradaZo
             deleteSql.Append("(select GQDM || BAGID || BBH || CPXH from YSB_HD_CKD where sb_ym='0000' and sb_pc='00' and w_jlzt='0') ");
             deleteSql.Append("delete from YSB_HD_CKD where sb_ym='0000' and sb_pc='00' and w_jlzt='0' ");
 
-            dataOperate.ExecuteNonQuery(string.Format(deleteSql.ToString(), sb_ym, sb_pc));
+            dataOperate.ExecuteSql(string.Format(deleteSql.ToString(), sb_ym, sb_pc));
         }
         #endregion
 

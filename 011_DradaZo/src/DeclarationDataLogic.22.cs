@@ -283,7 +283,7 @@ namespace DradaZo
                 updsql = "UPDATE KT60 SET 申报字段1 = '" + (ewm ?? string.Empty).Replace("'", "''") + "'";
             }
             // The statement has no WHERE clause, so it sets 申报字段1 on every row of KT60.
-            dataOperate.ExecuteNonQuery(updsql);
+            dataOperate.ExecuteSql(updsql);
         }
     }
 }

@@ -253,17 +253,5 @@ namespace DradaZo
 
         }
 
-        /// <summary>
-        /// Doubles single quotes so the value can sit inside a '...' SQL literal. It does not
-        /// handle LIKE wildcards such as % or _.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            if (value == null)
-            {
-                return null;
-            }
-            return value.Replace("'", "''");
-        }
     }
 }

@@ -128,9 +128,5 @@ namespace DradaZo
             return sReturn;
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -9,13 +9,6 @@ namespace DradaZo
 
     public partial class DeclarationDataLogic
     {
-        /// <summary>
-        /// Used for the region lookup query below and for any other queries this partial class
-        /// runs.
-        /// </summary>
-        private EvmeBex.DataOperate dataOperate;
-
-        public CommonEnum.SbType SbType;
 
         /// <summary>
         /// Keeps this method from being inlined into its callers.

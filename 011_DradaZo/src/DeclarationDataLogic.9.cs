@@ -310,7 +310,7 @@ namespace DradaZo
             return ds;
         }
 
-        public List<ETRIMP_Common.DataCreate> BuildDataCreateList(string sb_ym)
+        public List<DataCreate> BuildDataCreateList(string sb_ym)
         {
             try
             {

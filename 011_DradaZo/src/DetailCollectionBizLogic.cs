@@ -8,7 +8,6 @@ using EvmeBex;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Xml;
 using ETRIMP_Common;
-using Entities.SBEntities;
 using Entities;
 using System.Globalization;
 using DetailEntities;
@@ -759,7 +758,7 @@ namespace DradaZo
                 string startrq = string.Empty;
                 string endrq = string.Empty;
                 //检查税款有效期
-                DataSet dsok = overDueLogic.Sel_DataSet("tb_sysm_syrqarr", string.Concat(new string[] { "SELECT bgrq,endrq,jkflag FROM tb_sysm_syrqarr where sblx = '", KzlxType.FLGLCD.ToString(),
+                DataSet dsok = overDueLogic.Sel_DataSet("tb_sysm_syrqarr", string.Concat(new string[] { "SELECT bgrq,endrq,jkflag FROM tb_sysm_syrqarr where sblx = '", CommonEnum.KzlxType.FLGLCD.ToString(),
                                                          "' AND   bgrq >= '", Sdate, "' and enddate <= '", Sdate, "' and jkflag = '0001' order by endrq" }));
                 try
                 {
@@ -795,7 +794,7 @@ namespace DradaZo
                 string kzEnd = string.Empty;
                 // Second source: the TGSHZL switch and its start/end dates. If the switch is off,
                 // the result is false regardless of the dates.
-                overDueLogic.Getsys_kz(KzlxType.TGSHZL.ToString(), ref kzFlag, ref kzStart, ref kzEnd);
+                overDueLogic.Getsys_kz(CommonEnum.KzlxType.TGSHZL.ToString(), ref kzFlag, ref kzStart, ref kzEnd);
                 bool isEnable = CommonFunctions.StrToBool(kzFlag);
                 bool result = false;
                 if (isEnable)

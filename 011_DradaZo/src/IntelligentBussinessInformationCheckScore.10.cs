@@ -1,8 +1,5 @@
 using ETRIMP_BusinessLogic;
-using ETRIMP_ControlLibrary;
 using EvmeBex;
-using ETRIMP_IntegrationPlatformEntities;
-using ETRIMP_IntegrationPlatformEntities.ApplicationDetail_Entities.Bllsh;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

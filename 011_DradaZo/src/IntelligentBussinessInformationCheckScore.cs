@@ -1,6 +1,5 @@
 using ETRIMP_BusinessLogic;
 using EvmeBex;
-using DradaZo.PublicNorroNex;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -477,15 +476,6 @@ namespace DradaZo
         #endregion
 
         #region 转义SQL字符串 EscapeSqlValue
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        /// <param name="value">待转义的值</param>
-        /// <returns>转义后的值</returns>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
 
 

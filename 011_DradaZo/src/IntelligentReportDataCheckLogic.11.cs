@@ -10,10 +10,6 @@ namespace DradaZo
 {
     public partial class IntelligentReportDataCheckLogic
     {
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         //申报月份的合计值
         public void FillReportTotals(string sb_ym, Dictionary<string, decimal> tshzLj, Dictionary<string, decimal> results)

@@ -16,7 +16,7 @@ namespace DradaZo
         {
             // Removes every row for the reporting period, whatever the region.
             string sql = Convert.ToString("DELETE a FROM DataReport_TSHZ_FB AS a WHERE a.SBID" + "='" + EscapeSqlValue(sb_ym) + "';");
-            return dataOperate.ExecuteNonQuery(sql);
+            return dataOperate.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -168,12 +168,6 @@ namespace DradaZo
             return true;
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            // Doubling each single quote keeps the value inside the quoted SQL literal it is
-            // placed in. A null input returns null, which string concatenation treats as empty.
-            return value == null ? null : value.Replace("'", "''");
-        }
 
     }
 }

@@ -5,6 +5,7 @@ namespace DradaZo
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Text;
+    using static DradaZo.DeclarationDataLogic;
 
     public partial class IntelligentReportDataCheckLogic
     {
@@ -54,18 +55,18 @@ namespace DradaZo
                 {
                     if (GetCollectionCount(GetRows(GetTableAt(GetTables(numberSet), 0))) > 0)
                     {
-                        value01 = GetColumnPageCount(pageSize, tableName, (string)GetResourceString(24370), numberSet);
-                        value03 = GetColumnPageCount(pageSize, tableName, (string)GetResourceString(46764), numberSet);
-                        value05 = GetColumnPageCount(pageSize, tableName, (string)GetResourceString(24470), numberSet);
-                        value07 = GetColumnPageCount(pageSize, tableName, (string)GetResourceString(24712), numberSet);
-                        value09 = GetColumnPageCount(pageSize, tableName, (string)GetResourceString(24762), numberSet);
-                        value23 = GetColumnPageCount(pageSize, tableName, (string)GetResourceString(410242), numberSet);
-                        value31 = GetColumnPageCount(pageSize, tableName, (string)GetResourceString(136032), numberSet);
-                        GetColumnPageCount(5, tableName, (string)GetResourceString(126942), numberSet);
-                        value14 = GetColumnPageCount(5, tableName, (string)GetResourceString(126942), numberSet) + GetColumnPageCount(5, tableName, (string)GetResourceString(410268), numberSet);
-                        value34 = GetColumnPageCount(5, tableName, (string)GetResourceString(410290), numberSet);
-                        value12 = GetColumnPageCount(0, tableName, (string)GetResourceString(410312), numberSet);
-                        value16 = GetColumnPageCount(0, tableName, (string)GetResourceString(410328), numberSet);
+                        value01 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24370), numberSet);
+                        value03 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(46764), numberSet);
+                        value05 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24470), numberSet);
+                        value07 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24712), numberSet);
+                        value09 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24762), numberSet);
+                        value23 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(410242), numberSet);
+                        value31 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(136032), numberSet);
+                        CalculatePageCount(5, tableName, (string)GetResourceString(126942), numberSet);
+                        value14 = CalculatePageCount(5, tableName, (string)GetResourceString(126942), numberSet) + CalculatePageCount(5, tableName, (string)GetResourceString(410268), numberSet);
+                        value34 = CalculatePageCount(5, tableName, (string)GetResourceString(410290), numberSet);
+                        value12 = CalculatePageCount(0, tableName, (string)GetResourceString(410312), numberSet);
+                        value16 = CalculatePageCount(0, tableName, (string)GetResourceString(410328), numberSet);
                     }
                 }
             }

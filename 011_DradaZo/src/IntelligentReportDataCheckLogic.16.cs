@@ -806,7 +806,7 @@ on s2.skssxz = s3.SKSSXZ_DM_AM_P5
             }
             catch (Exception ex)
             {
-                Helper.LogHelper.WriteExceptionLog(ex, "GetDqNsbInfo");
+                LogHelper.WriteExceptionLog(ex, "GetDqNsbInfo");
                 return null;
             }
         }

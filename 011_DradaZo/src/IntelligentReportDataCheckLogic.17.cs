@@ -181,7 +181,7 @@ namespace DradaZo
             var vCrurTime = System.DateTime.Now.ToString("yyyy-MM-dd");
             if (ywlx == "NWIDETAILSPECIAL_GWLCBLCS")
             {
-                var sel_gdpc_sql = string.Concat("SELECT DISTINCT(ppid) FROM dbo.DTCOMMONHANDLER WHERE basins='", KzlxType.FLGLCD.ToString(), "' AND celseexplain='", vCrurTime, "' AND enclosurepresence<='", vCrurTime, "'");
+                var sel_gdpc_sql = string.Concat("SELECT DISTINCT(ppid) FROM dbo.DTCOMMONHANDLER WHERE basins='", CommonEnum.KzlxType.FLGLCD.ToString(), "' AND celseexplain='", vCrurTime, "' AND enclosurepresence<='", vCrurTime, "'");
                 var gdpcDs = dataOperate.Query(sel_gdpc_sql);
                 try
                 {

@@ -2,8 +2,6 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
 using CylaVio;
-using CylaVio.Common.ConstDefineFromXML;
-using CylaVio.Data;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Reporting.WinForms;
 using Newtonsoft.Json;

@@ -32,7 +32,7 @@ END
    from t_goods tgo left join t_tssb_info tbi on tgo.t_tssb_id = tbi.tssb_ID
 where isnull(tgo.goods_no,'') = '' and isnull(tgo.mark_no,'') <> ''");
             sb.AppendLine("UPDATE LGOODS SET goods_no = T.goods_no FROM dbo.t_ls_goods LGOODS JOIN dbo.t_ls_ws_bgd_info LWBI ON LWBI.lg_bgd_ID = LGOODS.lg_bgd_ID JOIN #tgoods T ON LOWER(T.GNAME) = LOWER(LGOODS.goods_name) AND T.gLevel = LGOODS.goods_level AND T.t_goods_id = LGOODS.t_goods_id where LWBI.lg_bgd_State not in ('已归档','已备案','02')");
-            return count = dataOperate.ExecuteNonQuery(sb.ToString());
+            return count = dataOperate.ExecuteSql(sb.ToString());
         }
 
         /// <summary>
@@ -462,10 +462,6 @@ JOIN t_saleOrder c ON convert(nvarchar(13),c.tssb_ID) =  main.tssb_ID";
             return count;
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         private static string EscapeSqlLiteralList(string value)
         {

@@ -88,14 +88,6 @@ on a.bgd_no=b.bgd_no where b.bgd_no is not null)qrqr", EscapeSqlValue(sb_ym), Es
             return int.Parse(Count.ToString());
         }
 
-        /// <summary>
-        /// Doubles each single quote so the value can sit inside a quoted SQL literal. A null input
-        /// is returned as null.
-        /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         /// <summary>
         /// 查询导入原材料未入库明细

@@ -217,7 +217,7 @@ namespace DradaZo
                 WHERE WM_CONSIGN_CKBGD.SBYM = '{0}'", SBYM);
             sql.AppendFormat(@"
                 UPDATE WM_CONSIGN_CKBGD SET CehckMsg = NULL WHERE ISNULL(WM_CONSIGN_CKBGD.SBYM,'') = '{0}'", SBYM);
-            dataOperate.ExcuteSql(sql.ToString());
+            dataOperate.ExecuteSql(sql.ToString());
         }
 
         public void UpdateWMCkbgdDataSbymEmpty_WZF(string SBYM)
@@ -226,7 +226,7 @@ namespace DradaZo
             SBYM = SBYM == null ? null : SBYM.Replace("'", "''");
             sql.Append(CryptoHelpers.DecryptString(463974) + SBYM + "'");
             sql.Append(CryptoHelpers.DecryptString(464398) + SBYM + "'");
-            dataOperate.ExcuteSql(sql.ToString());
+            dataOperate.ExecuteSql(sql.ToString());
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace DradaZo
         {
             sbym = sbym == null ? null : sbym.Replace("'", "''");
             string sql = string.Format(@"UPDATE SC_CONSIGN_CKBGD SET CehckMsg = NULL WHERE ISNULL(SC_CONSIGN_CKBGD.SBYM,'') = '{0}'", sbym);
-            dataOperate.ExcuteSql(sql);
+            dataOperate.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace DradaZo
         {
             sbym = sbym == null ? null : sbym.Replace("'", "''");
             string sql = string.Format(@"UPDATE IM_SALE_COMM SET CehckMsg = NULL WHERE ISNULL(IM_SALE_COMM.SBYM,'') = '{0}'", sbym);
-            dataOperate.ExcuteSql(sql);
+            dataOperate.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace DradaZo
             {
                 sql.AppendFormat(@"UPDATE WM_Tssb SET CehckMsg = NULL WHERE ISNULL(WM_Tssb.SBYM,'') = '{0}' AND WM_Tssb.SBPC = '{1}'", sbym, sbpc);
             }
-            dataOperate.ExcuteSql(sql.ToString());
+            dataOperate.ExecuteSql(sql.ToString());
         }
 
         public void UpdateWMTssbDataSbym_WZF(string sbym, string sbpc)
@@ -280,7 +280,7 @@ namespace DradaZo
             sbpc = sbpc == null ? null : sbpc.Replace("'", "''");
             sql.Append(CryptoHelpers.DecryptString(466254) + sbym + "' AND WM_Tssb.SBPC = '" + sbpc + "'");
             sql.Append(CryptoHelpers.DecryptString(466322) + sbym + "' AND WM_Tssb.SBPC = '" + sbpc + "'");
-            dataOperate.ExcuteSql(sql.ToString());
+            dataOperate.ExecuteSql(sql.ToString());
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace DradaZo
 
                 audit_str += string.Format(@"exec UP_Audit_JHMX_PO '{0}', '{1}'", sb_ym, sb_pc);
 
-                dataOperate.ExcuteSql(audit_str);
+                dataOperate.ExecuteSql(audit_str);
 
             }
             catch (Exception ex)
@@ -348,7 +348,7 @@ namespace DradaZo
             sb_ym = sb_ym == null ? null : sb_ym.Replace("'", "''");
             sb_pc = sb_pc == null ? null : sb_pc.Replace("'", "''");
             string audit_str = CryptoHelpers.DecryptString(468546) + sb_ym + "','" + sb_pc + "'";
-            dataOperate.ExcuteSql(audit_str);
+            dataOperate.ExecuteSql(audit_str);
         }
 
     }

@@ -130,7 +130,7 @@ namespace DradaZo
             // NULL.
             strArray[4] = " where (h.CE_Piece <> b.CE_Piece or h.CE_PackAmount <> b.CE_PackAmount or h.CE_Weight <> b.CE_Weight or h.CE_QuaAmount <> b.CE_QuaAmount or h.CE_Unit <> b.CE_Unit or h.CE_Unit2 <> b.CE_Unit2)";
             strsql = string.Concat(strArray);
-            dataOperate.ExcuteSql(strsql);
+            dataOperate.ExecuteSql(strsql);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace DradaZo
             strArray[9] = " and sb_ym<='" + sb_ym + "'";
             strArray[10] = " and sb_ym>='"+sb_ym+"' and h.sb_ym>='201709' ";
             strsql = string.Concat(strArray);
-            dataOperate.ExcuteSql(strsql);
+            dataOperate.ExecuteSql(strsql);
         }
         /// <summary>
         /// 读取选项设置
@@ -293,7 +293,7 @@ namespace DradaZo
                 sbsql.Append(string.Concat(" left join (select sum(case when Hs_Gk is null or ltrim(Hs_Gk)='' then 1 else 0 end) HS_cnt_G1,sum(case when HS_Gk is null or ltrim(Hs_Gk)='' or Gds_Qty is null or Gds_Qty = 0 then 0 else Gds_Qty end*case when ", get_where_str("Sumqty_Sku_Qty", sb_ym, sb_pc), " then 1 end) BADZ_CNT_G1 from [WM].sb_jkmx_table where ", get_where_str("", sb_ym, sb_pc), ") q on q.HS_cnt_G1<>cl.HS_cnt_G1 or q.BADZ_CNT_G1<>cl.BADZ_CNT_G1"));
                 sbsql.Append(" where sb_ym = '" + SqlValue(sb_ym) + "' and cl.LDLP_NO like '0%'");
             }
-            dataOperate.ExcuteSql(sbsql.ToString());
+            dataOperate.ExecuteSql(sbsql.ToString());
         }
 
         /// <summary>
@@ -322,7 +322,7 @@ namespace DradaZo
                 sbsql.Append(string.Concat(" left join (select sum(case when Hs_Gk is null or ltrim(Hs_Gk)='' then 1 else 0 end) HS_cnt_G1,sum(case when HS_Gk is null or ltrim(Hs_Gk)='' or Gds_Qty is null or Gds_Qty = 0 then 0 else Gds_Qty end*(case when ", get_where_str("gQty", sb_ym, sb_pc), " then gQty else 1 end)) BADZ_CNT_G1 from [WM].sb_WZFjkmx_table where ", get_where_str("", sb_ym, sb_pc), ") q on q.HS_cnt_G1<>cl.HS_cnt_G1 or q.BADZ_CNT_G1<>cl.BADZ_CNT_G1"));
                 sbsql.Append(" where sb_ym = '" + SqlValue(sb_ym) + "' and cl.LDLP_NO like '0%'");
             }
-            dataOperate.ExcuteSql(sbsql.ToString());
+            dataOperate.ExecuteSql(sbsql.ToString());
         }
 
         /// <summary>

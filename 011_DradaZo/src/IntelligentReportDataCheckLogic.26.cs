@@ -28,7 +28,7 @@ namespace DradaZo
             ss.Append(" ");
             ss.Append(" ");
 
-            dataOperate.UserDefineExecute(ss.ToString());
+            dataOperate.ExecuteSql(ss.ToString());
         }
 
         public void Ins_ldlp_no_lsl(string sb_ym, string sb_pc)
@@ -45,7 +45,7 @@ namespace DradaZo
             ss.Append(" ");
             ss.Append(" ");
 
-            dataOperate.UserDefineExecute(ss.ToString());
+            dataOperate.ExecuteSql(ss.ToString());
         }
 
         public int Chk_qrsb_ldlp_no_tssb()
@@ -60,7 +60,7 @@ namespace DradaZo
         public void Create_qrsb_ldlp_no_tssb()
         {
             string aa = @" ";
-            dataOperate.UserDefineExecute(aa);
+            dataOperate.ExecuteSql(aa);
         }
 
         public int Chk_qrsb_ldlp_no_lsl()
@@ -73,7 +73,7 @@ namespace DradaZo
         public void Create_qrsb_ldlp_no_lsl()
         {
             string aa = @" ";
-            dataOperate.UserDefineExecute(aa);
+            dataOperate.ExecuteSql(aa);
         }
 
         /// <summary>
@@ -118,11 +118,5 @@ namespace DradaZo
             return "";
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            // Doubles every single quote so a value can sit inside a quoted SQL literal; null
-            // passes through as null.
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -8,7 +8,6 @@ namespace DradaZo
 {
     public partial class IntelligentReportDataCheckLogic
     {
-        private static readonly DataOperate dataOperate;
 
         /// <summary>
         /// 统计请款数量

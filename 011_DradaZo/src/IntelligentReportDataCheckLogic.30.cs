@@ -85,12 +85,6 @@ namespace DradaZo
             return result;
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            // Each quote is doubled, so O'Neil becomes O''Neil; null stays null and concatenates
-            // as an empty string.
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
     }
 }

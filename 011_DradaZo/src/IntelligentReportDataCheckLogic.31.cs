@@ -145,12 +145,6 @@ namespace DradaZo
             return true;
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            // Doubling each quote keeps a value such as O'Neil inside the literal as O''Neil; null
-            // passes through unchanged.
-            return value == null ? null : value.Replace("'", "''");
-        }
 
     }
 }

@@ -201,7 +201,7 @@ namespace DradaZo
 
             if (ywlx == "13")
             {
-                string getqy_sqlStr = "select case when '"+ KzlxType.FLGLCD.ToString() + "' = kzlx THEN '' ELSE 'changdu' END from ldkzgl_cdxx  where rfid ='"+ System.DateTime.Now.ToString("yyyyMMdd")+"' and '"+ System.DateTime.Now.ToString("yyyyMMdd") + "' BETWEEN  lx_kssj AND lx_jssj";
+                string getqy_sqlStr = "select case when '"+ CommonEnum.KzlxType.FLGLCD.ToString() + "' = kzlx THEN '' ELSE 'changdu' END from ldkzgl_cdxx  where rfid ='"+ System.DateTime.Now.ToString("yyyyMMdd")+"' and '"+ System.DateTime.Now.ToString("yyyyMMdd") + "' BETWEEN  lx_kssj AND lx_jssj";
                 using (DataSet cDs = dataOperate.Query(getqy_sqlStr))
                 {
                     if (cDs != null && cDs.Tables.Count != 0 && cDs.Tables[0].Rows.Count != 0 && !"''''".Contains("'"+ cDs.Tables[0].Rows[0]["case when 'FLGLCD' = kzlx THEN '' ELSE 'changdu' END"].ToString().ToUpper() + "'"))
@@ -284,9 +284,5 @@ namespace DradaZo
             return dataOperate.QueryData<T>(selectStr);
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? string.Empty : value.Replace("'", "''");
-        }
     }
 }

@@ -8,7 +8,6 @@ using CryptoUtilities;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
-using Wrappers;
 
 #endregion
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using EvmeBex;
 using ETRIMP_Common;
-using ETRIMP_Common.StringDispose;
 using System.Text;
 using ETRIMP_BusinessLogic;
 using CaldaNia;
@@ -509,7 +508,7 @@ namespace DradaZo
             sql.AppendLine("from " + tabsb + "bqflag " + tabsb + "bqflag join (select BGD2_WJZLDM,BGD2_GSXZRQ ");
             sql.AppendLine("from " + tabsb + " bqflag_sheet where bqflag=1 group by BGD2_WJZLDM,BGD2_GSXZRQ) " + tabsb + "bqflagsheet ");
             sql.AppendLine("on " + tabsb + "bqflag.BGD2_WJZLDM =" + tabsb + "bqflagsheet.BGD2_WJZLDM " + tabsb + "bqflag.BGD2_GSXZRQ =" + tabsb + "bqflagsheet.BGD2_GSXZRQ");
-            dataOperate.UserDefineExecute(sql.ToString());
+            dataOperate.ExecuteSql(sql.ToString());
         }
         /// <summary>
         /// 查询文件发送
@@ -631,7 +630,7 @@ namespace DradaZo
         public bool FirstUpdateIntegrationSysinfo(string cpcode, string cpname, string nsrNo, string shxyNo)
         {
             string sqlStr = string.Format(@"merge BusinessApp_integrationSysInfo as t using (select 'C' as TYPE_CODE,'{0}' as Area_Code,'{1}' as sys_nsrsbh,'{2}' as sys_name,'{3}' as sys_shxydm,1 as system_code) as s ON(t.system_code =s.system_code) WHEN MATCHED THEN update set Area_Code = s.Area_Code ,sys_nsrsbh=s.sys_nsrsbh ,sys_shxydm=s.sys_shxydm  WHEN NOT MATCHED  THEN insert values(s.Type_code,s.Area_Code,s.sys_nsrsbh,s.sys_name,s.sys_shxydm,s.system_code); ", EscapeSqlText(cpcode), EscapeSqlText(nsrNo), EscapeSqlText(cpname), EscapeSqlText(shxyNo));
-            if (dataOperate.UserDefineExecute(sqlStr) <= 0)
+            if (dataOperate.ExecuteSql(sqlStr) <= 0)
             {
                 return false;
             }
@@ -655,14 +654,5 @@ namespace DradaZo
                 return false;
         }
 
-        /// <summary>
-        /// 转义SQL字符串常量中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -346,9 +346,5 @@ namespace DradaZo
             return dataOperate.GetTableCount(tabName, where);
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

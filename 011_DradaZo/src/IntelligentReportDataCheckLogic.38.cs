@@ -73,7 +73,7 @@ namespace DradaZo
                     JObject response = JObject.Parse(res["response"].ToString());
                     JObject returnData = JObject.Parse(response["returnData"].ToString());
                     JObject returnStateInfo = JObject.Parse(response["returnStateInfo"].ToString());
-                    Entities.YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
                     // Only the exact code "Y" counts as success. Any other value, including "y",
                     // leaves uuid empty.
                     if (nssbvatInfo.RTN_CODE == "Y")
@@ -127,7 +127,7 @@ namespace DradaZo
                     JObject response = JObject.Parse(res["response"].ToString());
                     JObject returnDatas = JObject.Parse(response["returnData"].ToString());
                     JObject returnStateInfo = JObject.Parse(response["returnStateInfo"].ToString());
-                    Entities.YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
 
                     // On success the result may hold two keys, the element's UUID and "RTN_DATA".
                     // On failure it holds only "RTN_MSG", so callers can test for that key.
@@ -186,7 +186,7 @@ namespace DradaZo
                     JObject response = JObject.Parse(res["response"].ToString());
                     JObject returnDatas = JObject.Parse(response["returnData"].ToString());
                     JObject returnStateInfo = JObject.Parse(response["returnStateInfo"].ToString());
-                    Entities.YCSBEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo nssbvatInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>(returnStateInfo["returnCode"].ToString());
 
                     // A success reply without RTN_DATA yields an empty dictionary, with neither
                     // "RTN_DATA" nor "RTN_MSG".

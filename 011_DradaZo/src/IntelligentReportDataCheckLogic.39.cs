@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Entities;
 using System.Data;
+using static DradaZo.DeclarationDataLogic;
 using System.Runtime.CompilerServices;
 using DetailEntities.WM;
 using Entities.MatchingDocuments;

@@ -5,7 +5,6 @@ using System.Text;
 using Entities;
 using EvmeBex;
 using DetailEntities.SC;
-using CaldaNia.SC;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using System.Data;
@@ -72,7 +71,7 @@ namespace DradaZo
                 // The last column is always written as SQL null.
                 sb.Append(@",null");
                 sb.Append(@")");
-                return dataOperate.ExcuteSql(sb.ToString());
+                return dataOperate.ExecuteSql(sb.ToString());
             }
             catch (Exception ex)
             {

@@ -9,10 +9,6 @@ namespace DradaZo
     public partial class IntelligentReportDataCheckLogic
     {
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         public decimal GetNsbBddkData(string m_sb_ym)
         {

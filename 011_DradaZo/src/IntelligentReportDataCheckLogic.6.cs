@@ -1,4 +1,3 @@
-using ETRIMP_BusinessLogic.DataCheck.Report;
 using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
@@ -6,16 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.Model.InterfaceClass;
-using ETRIMP_DataAccess;
-using DradaZo.Base;
-using ETRIMP_Common.Model.ZFSB;
-using ETRIMP_BusinessLogic.ReportFill;
-using CaldaNia.BizLogic.RevenueManage;
-using CylaVio.Common;
-using ETRIMP_BusinessLogic.ReportBuilder;
 using CylaVio;
-using ETRIMP_BusinessLogic.DataCheck.ExportReport;
 namespace DradaZo
 {
     /// <summary>

@@ -50,7 +50,7 @@ namespace DradaZo
                 // All results for the period are cleared before either pass, so rows inserted
                 // below are the period's full result set.
                 sql = $@"delete from zjg_jljg where sb_ym='{EscapeSqlLiteral(ym)}'";
-                dataOperate.ExcuteSql(sql);
+                dataOperate.ExecuteSql(sql);
 
 
                 string sbno_t = (string)"";
@@ -100,7 +100,7 @@ namespace DradaZo
                                         delete_sql[3] = EscapeSqlLiteral(dataRow["sb_zh"].ToString());
                                         delete_sql[4] = "'";
                                         sql = string.Concat(delete_sql);
-                                        dataOperate.ExcuteSql(sql);
+                                        dataOperate.ExecuteSql(sql);
                                         startCacuate = true;
                                     }
                                 }
@@ -223,19 +223,11 @@ namespace DradaZo
         public int Del_jljgsc_jljg(string sb_ym)
         {
             string ym = $@"delete from zjg_jljg where sb_ym='{EscapeSqlLiteral(sb_ym)}'";
-            return dataOperate.ExcuteSql(ym);
+            return dataOperate.ExecuteSql(ym);
 
 
         }
 
-        /// <summary>
-        /// A null value becomes an empty literal, and single quotes are doubled for SQL string
-        /// embedding.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? string.Empty : value.Replace("'", "''");
-        }
 
         /// <summary>
         /// 数据整理
@@ -269,7 +261,7 @@ namespace DradaZo
                                 // Every history row with that jbjgdm is set active before the
                                 // current data is validated.
                                 string gd_sql_1 = $@"update dwmlurudqyhis set jlzt=1 where jbjgdm='{EscapeSqlLiteral(d_1.Tables[0].Rows[0]["jbjgdm"].ToString())}'";
-                                dataOperate.ExcuteSql(gd_sql_1);
+                                dataOperate.ExecuteSql(gd_sql_1);
                                 his_switch = true;
                             }
                         }

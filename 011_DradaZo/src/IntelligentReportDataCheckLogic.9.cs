@@ -7,7 +7,7 @@ namespace DradaZo
 
     public partial class IntelligentReportDataCheckLogic
     {
-        private static readonly DataOperate dataOperate = (new DataOperate(2));
+        private static readonly DataOperate dataOperate = (new DataOperate());
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private int ValidateReportData(DataSet HaveAboutProcInputOutputDs, string BussID, string StartMonth)

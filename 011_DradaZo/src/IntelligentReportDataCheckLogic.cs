@@ -37,11 +37,11 @@ namespace DradaZo
             {
                 SQL = SQL + CryptoHelpers.DecryptString(97958) + where + CryptoHelpers.DecryptString(157674);
             }
-            return IntelligentReportDataCheckLogic.dataOperate.ExcuteSql_NK(SQL);
+            return IntelligentReportDataCheckLogic.dataOperate.Query(SQL);
         }
         public DataSet QueryTableDs(string sql)
         {
-            return IntelligentReportDataCheckLogic.dataOperate.ExcuteSql_NK(sql);
+            return IntelligentReportDataCheckLogic.dataOperate.Query(sql);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace DradaZo
             {
                 SQL = SQL + CryptoHelpers.DecryptString(351884) + sort;
             }
-            return IntelligentReportDataCheckLogic.dataOperate.ExcuteSql_NK(SQL);
+            return IntelligentReportDataCheckLogic.dataOperate.Query(SQL);
         }
         public IList<T> QueryTable<T>(string tabName, string where = "")
         {
@@ -90,6 +90,5 @@ namespace DradaZo
         private readonly DeclarationDataLogic declarationDataLogic;
         private readonly Query query;
         private readonly ZeroTaxRateDataCheck zeroTaxRateDataCheck;
-        private static readonly DataOperate dataOperate;
     }
 }

@@ -936,24 +936,24 @@ namespace DradaZo
         /// <returns></returns>
         public void Getsys_kz(string kzlx, ref string flag, ref string st_date, ref string end_date)
         {
-            string sqlStr = "isactive=1 and kzlx='" + FormatFieldContent(kzlx) + "' ";
-            if (kzlx == KzlxType.FQTSSXZS.ToString() || kzlx == KzlxType.FQTSSXMS.ToString())
+            string sqlStr = "isactive=1 and kzlx=" + FormatFieldContent(kzlx) + " ";
+            if (kzlx == CommonEnum.KzlxType.FQTSSXZS.ToString() || kzlx == CommonEnum.KzlxType.FQTSSXMS.ToString())
             {
                 string[] kzlxList = new string[5];
                 kzlxList[0] = "isactive=1 and kzlx='";
-                kzlxList[1] = KzlxType.FQTSSXZS.ToString();
+                kzlxList[1] = CommonEnum.KzlxType.FQTSSXZS.ToString();
                 kzlxList[2] = "' or isactive=1 and kzlx='";
-                kzlxList[3] = KzlxType.FQTSSXMS.ToString();
+                kzlxList[3] = CommonEnum.KzlxType.FQTSSXMS.ToString();
                 kzlxList[4] = "' order by  kzlx,flag desc";
                 sqlStr = string.Concat(kzlxList);
             }
-            if (kzlx == KzlxType.TGSHZL.ToString())
+            if (kzlx == CommonEnum.KzlxType.TGSHZL.ToString())
             {
                 DateTime dateTime = DateTime.Now;
                 string today = dateTime.ToString("yyyy-MM-dd");
                 string[] sqlList = new string[7];
                 sqlList[0] = "isactive=1 and kzlx='";
-                sqlList[1] = KzlxType.TGSHZL.ToString();
+                sqlList[1] = CommonEnum.KzlxType.TGSHZL.ToString();
                 sqlList[2] = "' and cast(st_date as datetime)<=cast('";
                 sqlList[3] = today;
                 sqlList[4] = "' as datetime) and cast(end_date as datetime)>=cast('";

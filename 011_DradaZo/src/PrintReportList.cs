@@ -1,4 +1,3 @@
-using DataAccessHelper;
 using DetailEntities;
 using ElraDor.Model;
 using ETRIMP_Common;

@@ -2,22 +2,13 @@ using System;
 using System.Linq;
 using System.Text;
 using EvmeBex;
-using Entities.Agr;
-using Entities.Cmm;
 using Entities.WM.RiskControlEntities;
-using Entities.Sys;
 using Newtonsoft.Json;
-using Entities.Base;
 using System.Web;
 using Entities.PlatFormEntities;
 using System.Data.SqlClient;
-using ETRIMP_Common.Common.CommonOptimize;
 using System.Runtime.CompilerServices;
-using ETRIMP_Common.LogHelper;
-using ETRIMP_Common.EXTENDS;
 using ThoughtWorks.QRCode.Codec;
-using Entities.ConfigEntities;
-using CaldaNia.Calf;
 using Newtonsoft.Json.Linq;
 
 namespace DradaZo

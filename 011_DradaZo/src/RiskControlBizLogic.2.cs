@@ -10,7 +10,6 @@ using Entities.WM.RiskControlEntities;
 
 using ETRIMP_Common;
 
-using DataAccessHelper;
 
 
 

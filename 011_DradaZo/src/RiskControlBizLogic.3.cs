@@ -109,7 +109,7 @@ namespace DradaZo
             }
             catch (Exception E)
             {
-                BELMETRA_CommonLogic.LogHelper.WriteError("Myerr:"+ E.Message);
+                LogHelper.WriteError("Myerr:"+ E.Message);
                 return "";
 
             }

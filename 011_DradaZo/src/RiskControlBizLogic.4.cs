@@ -69,10 +69,6 @@ namespace DradaZo
             return strSql.ToString();
         }
 
-        private static string EscapeSqlLiteral(object value)
-        {
-            return Convert.ToString(value).Replace("'", "''");
-        }
 
         public string GetScTzd_GlxxData(string tzd_id, kp_tzd_glxx kpData)
         {
@@ -214,7 +210,7 @@ namespace DradaZo
         /// <param name="tabName"></param>
         /// <param name="info"></param>
         /// <returns></returns>
-        public string GetUpdateRiskQyInfoSql(string tabName, RiskInfo info)
+        public string GetUpdateRiskQyInfoSql(string tabName, Entities.RiskInfo info)
         {
             string sqlUpdate;
             if (info.GjmZb != null)
@@ -241,7 +237,7 @@ namespace DradaZo
         /// <param name="tabName"></param>
         /// <param name="info"></param>
         /// <returns></returns>
-        public string GetUpdateRiskCmcodeInfoSql(string tabName, RiskInfo info)
+        public string GetUpdateRiskCmcodeInfoSql(string tabName, Entities.RiskInfo info)
         {
             string sqlUpdate;
             

@@ -9,7 +9,6 @@ using ZXing;
 using ZXing.Common;
 using Entities;
 using System.IO;
-using ETRIMP_BusinessLogic.System;
 using ETRIMP_Common;
 using CryptoUtilities;
 
@@ -136,7 +135,7 @@ namespace DradaZo
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DataTable QueryTableWhereIn(string tableName, string column, List<string> listNo)
         {
-            return dataOperate.QueryWhereIn<string>(tableName, column, listNo);
+            return dataOperate.QueryWhereIn(tableName, column, listNo);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -4,6 +4,7 @@ using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
 using CaldaNia;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using Newtonsoft.Json;
 using Entities;
 using Newtonsoft.Json.Linq;

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using Entities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_Common;
-using ETRIMP_Common.SysInformation;
+using static ETRIMP_Common.SysInformation;
 using Entities.WM.RiskControlEntities;
 using Entities.YCSBEntities;
 using CryptoUtilities;

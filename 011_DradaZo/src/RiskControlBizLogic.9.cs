@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using System.Web;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
-using Entities.SYSEntities;
 using Entities.YCSBEntities;
 using ETRIMP_BusinessLogic;
 using Newtonsoft.Json;

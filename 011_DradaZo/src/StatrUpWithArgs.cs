@@ -8,7 +8,7 @@ namespace DradaZo
     public class StatrUpWithArgs
     {
         public static string[] para = null;
-        public static bool IsStartupFlagSet = false;
+        public static bool SJZS = false;
         /// <summary>
         /// Stays null until assigned; readers must check before lookup.
         /// </summary>

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml;
 using ETRIMP_Common;
 using static Entities.PlatFormEntities.SystemInfoEntities;
-using CaldaNia.Parser;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
 

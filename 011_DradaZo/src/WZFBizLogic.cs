@@ -14,6 +14,7 @@ using Newtonsoft.Json.Linq;
 using Entities.WM.WZFEntities.InterfaceEntities;
 using Entities.WM.RiskControlEntities;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using Entities.WM;
 using Entities;
 

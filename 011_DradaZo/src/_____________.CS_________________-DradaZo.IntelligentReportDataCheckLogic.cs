@@ -6,8 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using ETRIMP_Common;
-using Aliyun.OSS;
-using Aliyun.OSS.Util;
 using DetailEntities;
 using System.Web;
 using ThoughtWorks.QRCode.Codec;
@@ -675,15 +673,6 @@ declare_state='报关单录入中' AND declare_type='出口'";
         #endregion
 
         #region 转义SQL文本
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
 
         #endregion

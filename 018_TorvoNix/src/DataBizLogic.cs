@@ -79,7 +79,7 @@ namespace TorvoNix
         /// </summary>
         public int Get_tab_count(string tableName, string condition)
         {
-            return dataOperate.GetDataAmount(tableName, string.IsNullOrEmpty(condition) ? string.Empty : " where " + condition);
+            return dataOperate.GetDataAmount(tableName, condition);
         }
 
         public IList<T> QueryData<T>(string sql)

@@ -383,5 +383,29 @@ namespace Entities.CustomsDeclaration
 	public CustomsDeclarationForExport()
 	{
 	}
+	private string _path;
+	public string path
+	{
+	    get { return _path; }
+	    set { _path = value; NotifyPropertyChanged("path"); }
+	}
+	private string _ylr_no;
+	public string ylr_no
+	{
+	    get { return _ylr_no; }
+	    set { _ylr_no = value; NotifyPropertyChanged("ylr_no"); }
+	}
+	private string _gds_cd;
+	public string gds_cd
+	{
+	    get { return _gds_cd; }
+	    set { _gds_cd = value; NotifyPropertyChanged("gds_cd"); }
+	}
+	private string _trade_mode;
+	public string trade_mode
+	{
+	    get { return _trade_mode; }
+	    set { _trade_mode = value; NotifyPropertyChanged("trade_mode"); }
+	}
   }
 }

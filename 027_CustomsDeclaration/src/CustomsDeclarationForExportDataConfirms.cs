@@ -207,5 +207,16 @@ namespace Entities.CustomsDeclaration
             get { return bgdNo; }
             set { this.bgdNo = value; }
         }
+        public string Currency { get; set; }
+        public decimal TotalPrice { get; set; }
+        public string YUNSHU_SIGN_ID { get; set; }
+        public string bg_cur { get; set; }
+        public string cdate { get; set; }
+        public string cyqwbz { get; set; }
+        public string fee_cur { get; set; }
+        public string gd_cur { get; set; }
+        public string hwid { get; set; }
+        public string szq { get; set; }
+        public string yb_code { get; set; }
     }
 }

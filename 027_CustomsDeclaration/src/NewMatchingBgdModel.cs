@@ -255,5 +255,17 @@ namespace Entities.CustomsDeclaration
             set { this.ky_qnt = value; this.NotifyPropertyChanged("Ky_qnt"); }
         }
          
+        private string _tz_djbh;
+        public string tz_djbh
+        {
+            get { return _tz_djbh; }
+            set { _tz_djbh = value; NotifyPropertyChanged("tz_djbh"); }
+        }
+        private string _tz_ydje;
+        public string tz_ydje
+        {
+            get { return _tz_ydje; }
+            set { _tz_ydje = value; NotifyPropertyChanged("tz_ydje"); }
+        }
     }
 }

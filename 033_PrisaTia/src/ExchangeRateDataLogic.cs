@@ -109,7 +109,7 @@ namespace PrisaTia
             {
                 // Deletes every row in tableName whose BICODE and SB_YM both match, so one call
                 // can remove several currency rows of the same month.
-                ret = new DataOperate().Delete(tableName, new Tuple<string, QueryCondition, object>("BICODE", QueryCondition.Equal, bicode), new Tuple<string, QueryCondition, object>("SB_YM", QueryCondition.Equal, sb_ym));
+                ret = new DataOperate().Delete(tableName, new[] { new Tuple<string, QueryCondition, object>("BICODE", QueryCondition.Equal, bicode), new Tuple<string, QueryCondition, object>("SB_YM", QueryCondition.Equal, sb_ym) });
             }
             catch (Exception ex)
             {

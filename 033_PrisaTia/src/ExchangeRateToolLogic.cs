@@ -10,7 +10,7 @@ using System.IO;
 using ETRIMP_Common;
 
 using ETRIMP_InterfaceClassLibraryLogic;
-using Entities.ExchangeRateEntities;
+using Entity;
 using HtmlAgilityPack;
 
 using Newtonsoft.Json;

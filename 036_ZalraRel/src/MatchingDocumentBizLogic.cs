@@ -209,7 +209,7 @@ namespace ZalraRel
             //bgd_no
             strSql.AppendFormat("'{0}',", SqlValue(g.bgd_no));
             //lj_date
-            strSql.AppendFormat("'{0}',", g.lj_date.ToString("yyyy-MM-dd"));
+            strSql.AppendFormat("'{0}',", g.lj_date?.ToString("yyyy-MM-dd"));
             //usd_amt
             strSql.AppendFormat("'{0}',", g.usd_amt);
             //usd_hl
@@ -296,7 +296,7 @@ namespace ZalraRel
             //ghfns_no
             strSql.AppendFormat("{0},", this.dataOperate.FormatFieldContent(g.ghfns_no));
             //kpdate
-            strSql.AppendFormat("'{0}',", g.kpdate.ToString("yyyy-MM-dd"));
+            strSql.AppendFormat("'{0}',", g.kpdate?.ToString("yyyy-MM-dd"));
             //cmcode
             strSql.AppendFormat("'{0}',", SqlValue(g.cmcode));
             //cmname

@@ -36,5 +36,7 @@ namespace Entities.PlatFormEntities
             get { return autoBackUpFlag; }
             set { autoBackUpFlag = value; }
         }
+        public string AllowedPackagesFilePath { get; set; }
+        public string AllowedPackagesFilePathOwn { get; set; }
     }
 }

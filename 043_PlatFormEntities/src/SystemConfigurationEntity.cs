@@ -94,5 +94,11 @@ namespace Entities.PlatFormEntities
             }
         }
         #endregion
+        public CloudInfo CheckDiskType { get; set; }
+        public string CheckWithOutExport { get; set; }
+        public string Cpcode { get; set; }
+        public string DaszxPath { get; set; }
+        public string FlfgPath { get; set; }
+        public string JyaqyPath { get; set; }
     }
 }

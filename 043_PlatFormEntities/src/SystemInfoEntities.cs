@@ -626,6 +626,34 @@ namespace Entities.PlatFormEntities
                 set { this._uuid = value; }
             }
 
+            public string SkpShxyNo { get; set; }
+            public string SkpShxyNo_3 { get; set; }
+            public string Maxverid { get; set; }
+            public string ComputerName { get; set; }
+            public string DataBasePath { get; set; }
+            public string Swjg_dm { get; set; }
+            public string Swjg_mc { get; set; }
+            public string Version { get; set; }
+            public string Xxwh_rybm { get; set; }
+            public string Xxwh_rymc { get; set; }
+            public string Baseurl { get; set; }
+            public string Faurl { get; set; }
+            public string Key { get; set; }
+            public string HostIP { get; set; }
+            public string HostPort { get; set; }
+
+            /// <summary>
+            /// Value of the property of the given name (callers index the record by column name);
+            /// null when the record has no property of that name.
+            /// </summary>
+            public object this[string name]
+            {
+                get
+                {
+                    System.Reflection.PropertyInfo property = GetType().GetProperty(name);
+                    return property == null ? null : property.GetValue(this, null);
+                }
+            }
         }
         #endregion
     }

@@ -6,7 +6,6 @@ namespace CaldaNia
     using ETRIMP_Common;
     using Entities.YCSBEntities;
     using Entities.EVBEVELEntities;
-    using EvmeBex.Linq.LinqToSql;
     using System.Linq.Expressions;
     using Newtonsoft.Json.Linq;
     using Newtonsoft.Json;
@@ -24,7 +23,7 @@ namespace CaldaNia
         /// <param name="expand"></param>
         /// <returns></returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject SelectExpanded(Expand expand)
+        public JObject WZFTSFK_SEL(Expand expand)
         {
             // The SOAP header is set up before the token fetch, so the token request and the later
             // service call both go out with it.
@@ -95,7 +94,7 @@ namespace CaldaNia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public JObject WZFTSFK_DOWN(Expand expand)
         {
-            // Same flow as SelectExpanded; only the tran id differs.
+            // Same flow as WZFTSFK_SEL; only the tran id differs.
             InitSoapHeader();
             string res_tran_token = GET_TRAN_TOKEN();
             if (IsNullOrEmptyString(res_tran_token))
@@ -146,9 +145,9 @@ namespace CaldaNia
         /// <param name="expand"></param>
         /// <returns></returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject UploadService(QTZSUploadExpand expand)
+        public JObject ZSSB_UP(QTZSUploadExpand expand)
         {
-            // Same flow as SelectExpanded, with an upload expand in place of Expand.
+            // Same flow as WZFTSFK_SEL, with an upload expand in place of Expand.
             InitSoapHeader();
             string res_tran_token = GET_TRAN_TOKEN();
             if (IsNullOrEmptyString(res_tran_token))
@@ -196,9 +195,9 @@ namespace CaldaNia
         /// <param name="expand"></param>
         /// <returns></returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public JObject QueryService(QueryExpand expand)
+        public JObject ZSSB_SEL(QueryExpand expand)
         {
-            // Same flow as SelectExpanded, with a query expand in place of Expand.
+            // Same flow as WZFTSFK_SEL, with a query expand in place of Expand.
             InitSoapHeader();
             string res_tran_token = GET_TRAN_TOKEN();
             if (IsNullOrEmptyString(res_tran_token))

@@ -130,7 +130,7 @@ namespace CaldaNia
             // is returned.
             e = interfaceLibrary.Decode(e, 1);
 
-            if (string.Equals("UNREADABLE_ERROR_TEXT", e))
+            if (string.Equals("error", e))
             {
                 LogHelper.WriteLog(string.Concat(DateTime.Now, "Request data :", e), logCategory);
                 return null;
@@ -140,7 +140,7 @@ namespace CaldaNia
 
             str = interfaceLibrary.Decode(str, 0);
 
-            if (string.Equals("UNREADABLE_ERROR_TEXT", str))
+            if (string.Equals("error", str))
             {
                 LogHelper.WriteLog(string.Concat(DateTime.Now, "Response data :", e), logCategory);
                 return null;

@@ -57,6 +57,7 @@ namespace EvmeBex.Tests
             Assert.Single(users);
             Assert.Equal("O'Neil", users[0].User_Name);
             Assert.Equal(2, dataOperate.Query<user_info>("user_info").Count);
+            Assert.Equal(2, dataOperate.Query<user_info>("user_info", "User_ID", new List<string> { "1", "2", "9" }).Count);
         }
 
         [Fact]

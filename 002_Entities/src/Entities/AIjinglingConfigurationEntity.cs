@@ -75,7 +75,7 @@ namespace Entities
         
         private string lastReportMonth;
         
-        public string EnterpriseId
+        public string qyId
         {
             
             get { return this.enterpriseId; }
@@ -83,7 +83,7 @@ namespace Entities
             set { this.enterpriseId=value; }
         }
         
-        public string UserId
+        public string yhId
         {
             
             get { return this.userId; }
@@ -278,5 +278,14 @@ namespace Entities
             
             set;
         }
+        public string ydwhid { get; set; }
+        public string EntId { get; set; }
+        public string BaseObj { get; set; }
+        public string EnterpriseAuthId { get; set; }
+        public string CFX关区代码 { get; set; }
+        public string CFX汇率 { get; set; }
+        public string CFX申报锁定时间 { get; set; }
+        public string DataChanel { get; set; }
+        public string Token { get; set; }
     }
 }

@@ -86,5 +86,6 @@ namespace Entities
         private string _UpdateUserID;
         private string _UpdateTime;
         #endregion
+        public string Typecode { get; set; }
     }
 }

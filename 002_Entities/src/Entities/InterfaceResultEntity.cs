@@ -38,6 +38,18 @@ namespace Entities
             // new reply.
             ClearProperties(this);
         }
+        public string Code { get; set; }
+        public string Status { get; set; }
+        public object Data { get; set; }
+        public object Entity { get; set; }
+        public string Message { get; set; }
+        public string MessageCode { get; set; }
+        public string RESULT { get; set; }
+        public string MESSAGE { get; set; }
+        public string ResultCode { get; set; }
+        public string ResultMsg { get; set; }
+        public object ResultObj { get; set; }
+        public System.Collections.ObjectModel.ObservableCollection<feedback> fkjl { get; set; }
     }
 
 

@@ -117,5 +117,9 @@ namespace Entities
             set { _tztsl = value; }
             get { return _tztsl; }
         }
+        public string tsl { get; set; }
+        public string tztsl { get; set; }
+        public string tzzssl { get; set; }
+        public string zssl { get; set; }
     }
 }

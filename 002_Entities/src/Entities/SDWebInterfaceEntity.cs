@@ -9,7 +9,7 @@ namespace Entities
         /// <summary>
         /// 业务类型
         /// </summary>
-        public string BusinessType { get; set; }
+        public string ywlx { get; set; }
 
         /// <summary>
         /// 调用方法
@@ -23,7 +23,7 @@ namespace Entities
         /// <summary>
         /// 授权key
         /// </summary>
-        public string ApiKey { get; set; }
+        public string key { get; set; }
 
         /// <summary>
         /// The explicit public parameterless constructor keeps default construction available, for

@@ -13,12 +13,12 @@ namespace Entities
         ///       3 ：未连接税盾服务器
         ///       4 :  发票认证时用到接口返回码
         /// </summary>
-        public string ResultCode { get; set; }
+        public string code { get; set; }
 
         /// <summary>
         /// 解释差错原因
         /// </summary>
-        public string ResultMessage { get; set; }
+        public string msg { get; set; }
 
         /// <summary>
         /// 返回的数据，JSon格式；key=value格式；key=value

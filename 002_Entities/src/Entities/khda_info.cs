@@ -431,6 +431,21 @@ namespace Entities
 			set{ _Max_sb_ym=value; NotifyPropertyChanged(ResolveLabel(8890));}
 			get{return _Max_sb_ym;}
 		}
+		private string _file_name;
+		private string _file_ext;
+		/// <summary>
+		/// File name and extension of a customer's backup file, when the record stands for one entry of a restore list.
+		/// </summary>
+		public string file_name
+		{
+			set{ _file_name=value; NotifyPropertyChanged(nameof(file_name));}
+			get{return _file_name;}
+		}
+		public string file_ext
+		{
+			set{ _file_ext=value; NotifyPropertyChanged(nameof(file_ext));}
+			get{return _file_ext;}
+		}
 		#endregion Model
 
 		/// <summary>

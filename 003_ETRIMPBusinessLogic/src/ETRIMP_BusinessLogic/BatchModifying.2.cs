@@ -16,15 +16,15 @@ namespace ETRIMP_BusinessLogic
         {
             // Every lookup field is set here first, so later code never meets a null member even
             // if the loaders below return nothing.
-            _dataOperate = new DataOperate();
-            _dicFiledValue = new Dictionary<string, Dictionary<string, object>>();
-            _dicFiledMatch = new Dictionary<string, List<string>>();
-            _dicFiledTableName = new Dictionary<string, DataTable>();
+            dataOperate = new DataOperate();
+            dicDefaultValues = new Dictionary<string, Dictionary<string, object>>();
+            dicColumnList = new Dictionary<string, List<string>>();
+            dicBaseData = new Dictionary<string, DataTable>();
 
             // This replaces the empty dictionary made above, so whatever getVirtualField returns,
             // including null, is what the class keeps.
-            _dicFiledValue = getVirtualField();
-            _matchFiledDic = GetMatchFiledDic();
+            dicDefaultValues = getVirtualField();
+            keyPairs = GetMatchFiledDic();
 
             // The three columns are filled by position, so each row array must list its values in
             // the order JoinFiled, OriginalField, ModifyField.
@@ -51,6 +51,15 @@ namespace ETRIMP_BusinessLogic
             DtJoinFiled.Rows.Add(new object[] { "Text23", "Text24", "Text26" });
             DtJoinFiled.Rows.Add(new object[] { "Text27", "Text28", "Text29" });
             DtJoinFiled.Rows.Add(new object[] { "Text27", "Text28", "Text30" });
+        }
+
+        /// <summary>
+        /// Default values of the virtual (computed) fields, by table and field. No such defaults
+        /// are defined in this code, so the map starts empty.
+        /// </summary>
+        private Dictionary<string, Dictionary<string, object>> getVirtualField()
+        {
+            return new Dictionary<string, Dictionary<string, object>>();
         }
 
     }

@@ -18,7 +18,7 @@ namespace ETRIMP_BusinessLogic
         public Dictionary<string, string> GetJoinFiledValueDic(string fromTable, string keyFiled, string tableName, string keyValue)
         {
             Dictionary<string, string> dicvalue = new Dictionary<string, string>();
-            Dictionary<string, string> dicTableMappingName = EBdwPqHjJU.ContainsKey(fromTable) ? EBdwPqHjJU[fromTable] : null;
+            Dictionary<string, string> dicTableMappingName = keyPairs.ContainsKey(fromTable) ? keyPairs[fromTable] : null;
             //查询模板所在数据表
             string[] tableNames = tableName.Split(',');
             foreach (var tab in tableNames)
@@ -61,7 +61,7 @@ namespace ETRIMP_BusinessLogic
                     strBul.AppendFormat("   where {0} = '{1}' ", keyFiledName, EscapeSqlValue(keyValue));
                     #endregion
                     //数据表
-                    DataTable dtValue = dytwrvPqxa.QueryData(strBul.ToString()).Tables[0];
+                    DataTable dtValue = dataOperate.QueryData(strBul.ToString()).Tables[0];
                     if (dtValue.Rows.Count > 0)
                     {
                         foreach (string f in filedList)
@@ -85,7 +85,7 @@ namespace ETRIMP_BusinessLogic
         /// <returns></returns>
         public DataTable SelectTableStruct(string TableName)
         {
-            return dytwrvPqxa.QueryData(string.Format("select * from {0} where 1=2", TableName)).Tables[0];
+            return dataOperate.QueryData(string.Format("select * from {0} where 1=2", TableName)).Tables[0];
         }
         /// <summary>
         /// 查询数据库
@@ -105,7 +105,7 @@ namespace ETRIMP_BusinessLogic
             if (!string.IsNullOrEmpty(TheOrderBy))
                 sb.AppendFormat(" ORDER BY {0}", TheOrderBy);
 
-            DataSet ds = dytwrvPqxa.QueryData(sb.ToString());
+            DataSet ds = dataOperate.QueryData(sb.ToString());
             if (ds != null)
             {
                 if (ds.Tables[0].Rows.Count > 0)
@@ -125,13 +125,13 @@ namespace ETRIMP_BusinessLogic
         {
             string strSelect;
 
-            if (bdow17U7Qm == null || !string.Equals(bdow17U7Qm.TableName, TableName))
+            if (dtColumns == null || !string.Equals(dtColumns.TableName, TableName))
             {
                 strSelect = string.Format("select * from {0} where 1=2", TableName);
-                bdow17U7Qm = dytwrvPqxa.QueryData(strSelect).Tables[0];
-                bdow17U7Qm.TableName = TableName;
+                dtColumns = dataOperate.QueryData(strSelect).Tables[0];
+                dtColumns.TableName = TableName;
             }
-            return bdow17U7Qm.Select(string.Format("ColumnName='{0}'", ColumnName)).Length > 0;
+            return dtColumns.Select(string.Format("ColumnName='{0}'", ColumnName)).Length > 0;
         }
         /// <summary>
         /// 更新表中指定字段的值
@@ -145,7 +145,7 @@ namespace ETRIMP_BusinessLogic
         {
             string[] arrTable = TableName.Split('_');
             string strUpdate = "update " + TableName + " set " + FiledName + "='" + EscapeSqlValue(FiledValue) + "' where " + arrTable[0] + "_id='" + EscapeSqlValue(KeyValue) + "'";
-            return dytwrvPqxa.ExecCmd(strUpdate);
+            return dataOperate.ExecuteSql(strUpdate);
         }
         /// <summary>
         /// 执行查询语句，获取第一个数据表
@@ -154,7 +154,7 @@ namespace ETRIMP_BusinessLogic
         /// <returns></returns>
         private DataTable SelectTab(string strSql)
         {
-            return dytwrvPqxa.QueryData(strSql).Tables[0];
+            return dataOperate.QueryData(strSql).Tables[0];
         }
         /// <summary>
         /// 插入ydbg_nsb_list和ydbg_nsb_sb_sbym表
@@ -286,7 +286,7 @@ namespace ETRIMP_BusinessLogic
                 sb2.Append(nsb_info.cljr_info + ",");
                 sb2.Append("'634'");
                 sb2.Append(")");
-                return dytwrvPqxa.ExecuteNonQuery(sb2.ToString());
+                return dataOperate.ExecuteSql(sb2.ToString());
             }
             catch (Exception)
             {
@@ -303,7 +303,14 @@ namespace ETRIMP_BusinessLogic
         {
             string sql2 = "";
             sql2 = "select * from TSHZSJZ_sbym where tsfyzssycrflj_sbym ='" + EscapeSqlValue(sb_ym) + "'";
-            return dytwrvPqxa.QueryData(sql2);
+            return dataOperate.QueryData(sql2);
+        }
+        /// <summary>
+        /// 查询ydbg_nsb_sb_sbym表中该所属期的数据
+        /// </summary>
+        public DataSet Get_Ydbgsbsj_sbym(string sb_ym)
+        {
+            return dataOperate.QueryData("select * from ydbg_nsb_sb_sbym where sb_ym ='" + EscapeSqlValue(sb_ym) + "'");
         }
         /// <summary>
         /// 转义SQL字符串中的单引号

@@ -22,7 +22,7 @@ namespace ETRIMP_BusinessLogic
             // Single quotes are doubled, so the period stays inside the SQL string literal. A null
             // period becomes an empty one.
             string sql = string.Format(@"select * from nsb_sb where sb_ym='{0}'", (sb_ym ?? string.Empty).Replace("'", "''"));
-            return dytwrvPqxa.QueryData(sql);
+            return dataOperate.QueryData(sql);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace ETRIMP_BusinessLogic
         {
             // Same quote doubling as above; a null ID matches rows with an empty nsb_ID.
             string sql = "select * from nsb_sbcyjg where  nsb_ID='" + (nsb_ID ?? string.Empty).Replace("'", "''") + "'";
-            return dytwrvPqxa.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace ETRIMP_BusinessLogic
         public DataSet Get_tshzsb_sbym(string m_sb_ym)
         {
             string sql = string.Format(@"select * from nsb_sb where sb_ym='{0}'", (m_sb_ym ?? string.Empty).Replace("'", "''"));
-            return dytwrvPqxa.QueryData(sql);
+            return dataOperate.QueryData(sql);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace ETRIMP_BusinessLogic
                 // This matches rows whose sb_ym, read as a number, is one above dyear. For dyear
                 // "202312" only sb_ym "202313" qualifies.
                 QueryStr = "select * from nsb_sb where to_char(to_number(sb_ym)-1) ='" + dyear + "'";
-                DataSet m_sbdatatbl = (DataSet)dytwrvPqxa.QueryData(QueryStr);
+                DataSet m_sbdatatbl = (DataSet)dataOperate.QueryData(QueryStr);
                 try
                 {
                     if (m_sbdatatbl != null && m_sbdatatbl.Tables.Count != 0 && m_sbdatatbl.Tables[0].Rows.Count != 0)
@@ -81,7 +81,7 @@ namespace ETRIMP_BusinessLogic
                             // Clears cq and sets cq_gj to '0' for every row of that period, not
                             // just the row read.
                             string updatesql = "update nsb_sb set cq = '', cq_gj = '0' where sb_ym = '" + row["sb_ym"].ToString() + "'";
-                            dytwrvPqxa.ExecuteSQLScalar(updatesql);
+                            dataOperate.ExecuteSql(updatesql);
                             canRun = true;
                         }
                     }
@@ -105,7 +105,7 @@ namespace ETRIMP_BusinessLogic
             {
                 //构建查询上年12月申报数据的sql语句
                 string sqlSbds = "select * from SbdYjNsbSbds where ym='" + dyear + "'";
-                DataSet sbdsData = (DataSet)dytwrvPqxa.QueryData(sqlSbds);
+                DataSet sbdsData = (DataSet)dataOperate.QueryData(sqlSbds);
                 try
                 {
                     // Without a December row in SbdYjNsbSbds, no new record is written.
@@ -152,7 +152,7 @@ namespace ETRIMP_BusinessLogic
                 + Guid.NewGuid().ToString() + "','" + (sbym ?? string.Empty).Replace("'", "''") + "','" + (lastYm ?? string.Empty).Replace("'", "''") + "','" + nd + "','" + sbds + "','"
                 + qcye + "','" + qmye + "','" + yjse + "','" + ce + "','" + sqyjse + "')";
             // Returns whatever ExecuteSQLScalar reports for the insert.
-            return dytwrvPqxa.ExecuteSQLScalar(insertsql);
+            return dataOperate.ExecuteSql(insertsql);
         }
         # region  配置文件内容
         /// <summary>

@@ -14,10 +14,10 @@ namespace ETRIMP_BusinessLogic
         public Dictionary<string, Dictionary<string, string>> LoadDataBgdColumns()
         {
             //从表结构查出关联表字段属性值
-            Dictionary<string, Dictionary<string, string>> dicT_DATA_SJ = LoadEntitiesDictionary("T_DATA_SJ");
+            Dictionary<string, Dictionary<string, string>> dicT_DATA_SJ = LoadEntitiesDictionary("T_DATA_SJ", "columnText");
             // Both tables are loaded in full before filtering, even though only the listed columns
             // are kept.
-            Dictionary<string, Dictionary<string, string>> dicT_DATA_SJS = LoadEntitiesDictionary("T_DATA_SJS");
+            Dictionary<string, Dictionary<string, string>> dicT_DATA_SJS = LoadEntitiesDictionary("T_DATA_SJS", "columnText");
             //添加到返回值
             Dictionary<string, Dictionary<string, string>> dicReturn = new Dictionary<string, Dictionary<string, string>>();
 

@@ -340,7 +340,7 @@ namespace ETRIMP_BusinessLogic
             sql += " WHERE QUOTE_NAME ='" + EscapeSqlValue(flag) + "'";
             sql += "   AND SK_STATE = '" + EscapeSqlValue(type) + "'";
             sql += " ORDER BY CONTROL_ID";
-            return aJhj1lnTyi.ServiceReturnDataSet(sql);
+            return aJhj1lnTyi.QueryData(sql);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace ETRIMP_BusinessLogic
             // reset to N. Finalised rows keep their flag.
             sb_Sql.Append("  AND BGDZT <> '审结'  ");
             sb_Sql.Append("  AND SBFLAG = 'S'  ");
-            mySqlDatabase.ExecNonQuerySql(sb_Sql.ToString());
+            aJhj1lnTyi.ExecuteSql(sb_Sql.ToString());
         }
 
 
@@ -345,7 +345,7 @@ namespace ETRIMP_BusinessLogic
             // value. Only {0}, {2} and {4} are escaped, so tabName and columnName must be
             // identifiers chosen by the code.
             string sSql = "UPDATE {1} SET SBFLAG ='{2}',SBMESSAGE ='{0}',SB_TIME = getdate() WHERE {3} = '{4}' ";
-            mySqlDatabase.ExecNonQuerySql(string.Format(sSql, EscapeSqlValue(sbzt), tabName, EscapeSqlValue(sbflag), columnName, EscapeSqlValue(sbYm)));
+            aJhj1lnTyi.ExecuteSql(string.Format(sSql, EscapeSqlValue(sbzt), tabName, EscapeSqlValue(sbflag), columnName, EscapeSqlValue(sbYm)));
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace ETRIMP_BusinessLogic
                     };
 
             update_ewm = string.Concat(Tmp_Update);
-            mySqlDatabase.ExecNonQuerySql(update_ewm);
+            aJhj1lnTyi.ExecuteSql(update_ewm);
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace ETRIMP_BusinessLogic
             // TOP 1 picks an arbitrary row when several share the YWLC, because there is no ORDER
             // BY.
             strSql = "SELECT TOP 1 EWMCODE FROM TB_BGD WHERE YWLC = '" + EscapeSqlValue(ywlc) + "' ";
-            ewmcode = mySqlDatabase.CreateTablebyReaderSql(strSql);
+            ewmcode = aJhj1lnTyi.ExecuteScalar(strSql);
 
             // No result is returned as an empty string, never null.
             if (ewmcode == null)
@@ -406,7 +406,7 @@ namespace ETRIMP_BusinessLogic
                 ewm = GetEncryptEwmcode(ewm);
                 // There is no WHERE clause, so every Sys_Info row receives the same EWMCODE.
                 sSql = "update Sys_Info set EWMCODE = '" + EscapeSqlValue(ewm) + "' ";
-                mySqlDatabase.ExecNonQuerySql(sSql);
+                aJhj1lnTyi.ExecuteSql(sSql);
             }
         }
 
@@ -444,6 +444,29 @@ namespace ETRIMP_BusinessLogic
             }
 
             return ewm;
+        }
+
+        /// <summary>
+        /// 生成二维码: the stored form GetEncryptEwmcode reads back, the source text followed by the
+        /// count of leading characters to drop (none).
+        /// </summary>
+        public string ReturnEwmcode(string source)
+        {
+            return (source ?? string.Empty) + "0";
+        }
+
+        /// <summary>
+        /// 替换参数: each mark+"PAR"+n in the SQL becomes the n-th value, with the quote character
+        /// doubled inside it.
+        /// </summary>
+        private string Get_ReplacePar(string sql, char mark, char quote, params string[] values)
+        {
+            for (int i = values.Length; i >= 1; i--)
+            {
+                string value = values[i - 1] ?? string.Empty;
+                sql = sql.Replace(mark + "PAR" + i, value.Replace(quote.ToString(), new string(quote, 2)));
+            }
+            return sql;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace ETRIMP_BusinessLogic
 
             try
             {
-                string ls_Ojjxsoqbl = this.mOjjxsoqbl;
+                string ls_Ojjxsoqbl = this._sbym;
                 string ls_JsrDm = GetDsInfo(DsSysinfInfo, "RECEIVER").ToString();
                 List<Declare> DeclareDataLst = (List<Declare>)obj[1];
                 string strDecType = (string)obj[2];
@@ -346,7 +346,7 @@ namespace ETRIMP_BusinessLogic
         public void ZipFile(string strFile, string strZip, bool type = false)
         {
             FolderZip fz = new FolderZip();
-            fz.CreateZip(strFile, strZip, type);
+            fz.ZipFileDir(strFile, strZip, type);
         }
 
         public object GetDsInfo(DataSet dsInfo, string col)

@@ -55,7 +55,7 @@ namespace ETRIMP_BusinessLogic
             {
                 strSql += "AND ZCBLX = '" + Commonfun.ZCBLX_CK + "' ";
             }
-            return aJhj1lnTyi.Search(strSql);
+            return aJhj1lnTyi.QueryData(strSql);
         }
         #endregion
 
@@ -171,9 +171,9 @@ namespace ETRIMP_BusinessLogic
                    {"ENT_NAME",cpname},
                    {"TIMESTAMP",System.DateTime.Now.ToString("yyyyMMddHHmmss")},//发送时间戳
                  };
-                // mOjjxsoqbl must hold at least six characters in yyyyMM form; it becomes the
+                // _sbym must hold at least six characters in yyyyMM form; it becomes the
                 // first day of that month as "yyyy-MM-01", which Convert.ToDateTime parses.
-                string bzdsDm = mOjjxsoqbl.Substring(0, 4) + "-" + mOjjxsoqbl.Substring(4, 2) + "-" + "01";
+                string bzdsDm = _sbym.Substring(0, 4) + "-" + _sbym.Substring(4, 2) + "-" + "01";
                 dicColumn.Add("START_DATE", bzdsDm);
                 // One month later minus one day gives the last day of the month whatever its
                 // length, including February in leap years. The time part is midnight, so END_DATE
@@ -221,7 +221,7 @@ namespace ETRIMP_BusinessLogic
                         dicTable.Add("ZXH", "ZXH");
                         dicTable.Add("FLBZ", "FLBZ");
                     }
-                    Create_NewtabXml(mOjjxsoqbl, listCol, nsrdj_no, path, xmldoc, DECL_INFO, dt, dic_NewbzdsDm_col, dicTable, ref numCount,tableCode);
+                    Create_NewtabXml(_sbym, listCol, nsrdj_no, path, xmldoc, DECL_INFO, dt, dic_NewbzdsDm_col, dicTable, ref numCount,tableCode);
                 }
                 XmlNode nd = head.SelectSingleNode("DATA_SIZE");
                 nd.InnerText = DECL_INFO.ChildNodes.Count.ToString();
@@ -274,7 +274,7 @@ namespace ETRIMP_BusinessLogic
                 // WHERE clause.
                 sqlText = args != null && args.Count() != 0 ? "SELECT * FROM " + tabName + " WHERE " + args : "SELECT * FROM " + tabName;
             }
-            return aJhj1lnTyi.Search(sqlText);
+            return aJhj1lnTyi.QueryData(sqlText);
         }
 
         /// <summary>

@@ -36,6 +36,15 @@ namespace ETRIMP_BusinessLogic
         private readonly DeclarationDataQuery _bllQuery = new DeclarationDataQuery();
         private readonly PlatformProcessing _socket = new PlatformProcessing();
         private readonly DataOperate _data = new DataOperate();
+        private readonly DataOperate aJhj1lnTyi = new DataOperate();
+        private readonly DeclarationDataQuery BWHjEQFFao = new DeclarationDataQuery();
+        private bool kgSjCMRfKr;
+        private string HDmjZ8aam0;
+        private string BaseFileDbfPath;
+        private string YcsbFileDbfPath;
+        private string sb_SLSJ;
+        private string sb_zdfwq;
+        private string tj_ss_ym;
 
         private string _sbym;
         /// <summary>

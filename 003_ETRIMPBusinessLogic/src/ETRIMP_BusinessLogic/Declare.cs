@@ -45,5 +45,16 @@ namespace ETRIMP_BusinessLogic
         public string[] FrmName { get { return frmNames; } set { frmNames = value; } }
         public BagType BagType { get { return bagType; } set { bagType = value; } }
         public bool ScFlag { get { return scFlag; } set { scFlag = value; } } 
+        public DeclareType DeclareType { get { return type; } }
+        private string formClassName;
+        private string table;
+        private string pkKey;
+        private string werCountKey;
+        private int _priority;
+        public string FormClassName { get { return formClassName; } set { formClassName = value; } }
+        public string Table { get { return table; } set { table = value; } }
+        public string PKKey { get { return pkKey; } set { pkKey = value; } }
+        public string WerCountKey { get { return werCountKey; } set { werCountKey = value; } }
+        public int priority { get { return _priority; } set { _priority = value; } }
     }
 }

@@ -40,7 +40,7 @@ namespace ETRIMP_BusinessLogic
 
             HttpWebResponse webResponse = HttpHelper.CreatePostHttpResponse(GET_TRAN_TOKEN_Url + Url, DicParam, PostParam, ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, Encoding.UTF8);
 
-            string resContent = HttpHelper.GetResponseString(webResponse, Encoding.UTF8);
+            string resContent = ExchangeRateHelperLogic.GetResponseString(webResponse, Encoding.UTF8);
             resContent =  ETRIMP_Common.CommonFunctions.DecodeCBCstr(resContent, ETRIMP_Common.GlobalSystemParam.DES_Crypt_Key);
             return resContent;
         }

@@ -300,7 +300,7 @@ namespace ETRIMP_BusinessLogic
         {
             VFPDBHelper vf = new VFPDBHelper(path);
             string selectCmd = @"Select * From CODEINI where TABNAME='" + tabname + "'";
-            return vf.ExecuteDataset(selectCmd, tabname) as DataSet;
+            return vf.ExecuteDataSet(selectCmd, tabname) as DataSet;
         }
 
         public List<string> RI_SPMDR(DataSet cmcode_ds, string tabname)
@@ -370,10 +370,10 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         public void RefreshCmcodeCache()
         {
-            InitMB("cmcode");
+            InitMB(new string[] { "cmcode" });
             // InitMB runs before the reload. The cached list is then replaced by a new instance,
             // not updated in place.
-            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(kmKkJlJyli.DataTableToList<CommodityCode>(MUake4ai8H.GetDataSetObjects(CommonSqls.GetCmcodeInfoSqlFormat).Tables[0]));
+            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(kmKkJlJyli.DataTableToList<CommodityCode>(MUake4ai8H.GetDataSetObjects(CommonSqls.GetCmcodeInfoSqlFormat)));
         }
 
         public bool BizCheckCaPwd(out string errMsg)
@@ -385,7 +385,7 @@ namespace ETRIMP_BusinessLogic
 
             // The same query runs twice. Here only PARAMTYPE is read; the scalar read below takes
             // the stored password.
-            dataset = kmKkJlJyli.GetDataSetQaptir(SqlConsts.GetCaPwdSql);
+            dataset = kmKkJlJyli.QueryData(SqlConsts.GetCaPwdSql);
             try
             {
                 if (dataset != null && dataset.Tables.Count > 0 && dataset.Tables[0].Rows.Count > 0)
@@ -413,7 +413,7 @@ namespace ETRIMP_BusinessLogic
             try
             {
                 //获取最新CA信息，直接获取经过加密算法的。
-                object _obj = kmKkJlJyli.GetStringQaptir(SqlConsts.GetCaPwdSql);
+                object _obj = kmKkJlJyli.ExecuteScalar(SqlConsts.GetCaPwdSql);
 
                 if (_obj != null)
                 {

@@ -45,5 +45,11 @@ namespace ETRIMP_BusinessLogic
         /// stays null until assigned.
         /// </summary>
         private static CryptCtl HKabc = null;
+        private static DataOperate kmKkJlJyli = new DataOperate();
+        private static DataOperationFunctions MUake4ai8H = new DataOperationFunctions();
+        private static DeclarationDataBusinessLogic VmaGiqSCjX = new DeclarationDataBusinessLogic();
+        private static CryptCtl VHHGdLoogk = null;
+        private string UkVkAjkX7l;
+        private string FedkzfGRyv;
     }
 }

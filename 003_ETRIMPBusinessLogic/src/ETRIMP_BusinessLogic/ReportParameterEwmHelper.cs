@@ -197,6 +197,15 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// Forms the final code from the serial: the form DeclarationDataBusinessLogic.GetEncryptEwmcode
+        /// reads back, the serial followed by the count of leading characters to drop (none).
+        /// </summary>
+        public string ReturnEwmcode(string ewmNo)
+        {
+            return (ewmNo ?? string.Empty) + "0";
+        }
+
+        /// <summary>
         /// 获取业务流程二维码
         /// </summary>
         /// <param name="ywlc">业务流程号</param>

@@ -36,8 +36,8 @@ namespace ETRIMP_BusinessLogic
 
             // With the default empty tableName, no column redirection map is normally found and
             // dic is null.
-            if (this.EBdwPqHjJU.Keys.Contains(tableName))
-                dic = this.EBdwPqHjJU[tableName];
+            if (this.keyPairs.Keys.Contains(tableName))
+                dic = this.keyPairs[tableName];
             else dic = null;
 
             errormsg = string.Empty;
@@ -222,7 +222,7 @@ namespace ETRIMP_BusinessLogic
         {
             // Single quotes are doubled so the code stays inside the SQL string literal.
             string strSql = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26626) + (slCode == null ? null : slCode.Replace("'", "''")) + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1158);
-            return this.dytwrvPqxa.GetDataSet(strSql);
+            return this.dataOperate.GetDataSet(strSql);
         }
 
         /// <summary>
@@ -308,12 +308,12 @@ namespace ETRIMP_BusinessLogic
             // Allowed lists are cached per col_type, so each list is loaded only once for the life
             // of this instance. col_type must be at least two characters long, because its first
             // two are stripped before loading.
-            if (!this.iJBwmq195F.ContainsKey(col_type))
+            if (!this.dicColumnList.ContainsKey(col_type))
             {
-                this.iJBwmq195F.Add(col_type, new List<string>(uWGwRnyCEH(col_type.Substring(2))));
+                this.dicColumnList.Add(col_type, new List<string>(uWGwRnyCEH(col_type.Substring(2))));
             }
 
-            list = this.iJBwmq195F[col_type];
+            list = this.dicColumnList[col_type];
 
             foreach (string dic in list)
             {
@@ -522,6 +522,35 @@ namespace ETRIMP_BusinessLogic
             return a * b / 100;
         }
         #endregion
+
+        /// <summary>
+        /// Runs a query and returns its first table (empty when the query gives none).
+        /// </summary>
+        private DataTable SAiwwdNM2l(string sql)
+        {
+            DataSet ds = this.dataOperate.QueryData(sql);
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+        }
+
+        /// <summary>
+        /// Rows of the code table whose column holds the value; null when there is none.
+        /// </summary>
+        private DataTable WA1dz2rnSZ(string tableName, string columnName, string value)
+        {
+            DataTable dt = SAiwwdNM2l("select * from " + tableName + " where " + columnName + " = '" + (value == null ? null : value.Replace("'", "''")) + "'");
+            return dt.Rows.Count > 0 ? dt : null;
+        }
+
+        /// <summary>
+        /// Allowed values of a list-typed column: the first column of the code table of that name.
+        /// </summary>
+        private IEnumerable<string> uWGwRnyCEH(string listName)
+        {
+            foreach (DataRow row in SAiwwdNM2l("select * from " + listName).Rows)
+            {
+                yield return Convert.ToString(row[0]);
+            }
+        }
     }
     #endregion
 }

@@ -220,7 +220,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 if (UpdateSql.Count > 0)
                 {
-                    dytwrvPqxa.ExcuteSql(UpdateSql);
+                    dataOperate.ExcuteSql(UpdateSql);
                 }
                 #endregion
 

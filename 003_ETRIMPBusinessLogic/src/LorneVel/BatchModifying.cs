@@ -92,7 +92,7 @@ namespace ETRIMP_BusinessLogic
                 string[] valueParts = value.Split('.');
                 if (lengthParts.Length > 0 && lengthParts[0] == "")
                     lengthParts[0] = "0";
-                errormsg = CheckDecimalLength(lengthParts, valueParts);
+                errormsg = CheckValueRange(lengthParts, valueParts);
                 if (!string.IsNullOrEmpty(errormsg))
                     return false;
             }
@@ -239,7 +239,7 @@ namespace ETRIMP_BusinessLogic
                         listYwlx = GlobalSystemParam.CollectionYwlxWzf;
                     foreach (var str in status)
                     {
-                        if (listYwlx.Count(p => p.Code == str) == 0)
+                        if (listYwlx.Count(p => p.ywlxcode == str) == 0)
                         {
                             errormsg = "基础数据录入有问题！";
                             return false;
@@ -251,7 +251,7 @@ namespace ETRIMP_BusinessLogic
                 {
                     // Every other BaseDataList variant is handed to CheckBaseData, which also
                     // supplies the error message.
-                    if (!CheckBaseData(dataType, column, value, out errormsg))
+                    if (!CheckCodeExists(dataType, column, value, out errormsg))
                     {
                         return false;
                     }
@@ -260,7 +260,7 @@ namespace ETRIMP_BusinessLogic
 
             //验证保单
 
-            if (dataType.ToUpper().Contains("CONFORMFORMLIST") && !CheckConformForm(dataType, value))
+            if (dataType.ToUpper().Contains("CONFORMFORMLIST") && !CheckColumnTypeRule(dataType, value))
             {
                 errormsg = "基础数据录入有问题！";
                 return false;
@@ -335,7 +335,7 @@ namespace ETRIMP_BusinessLogic
                 string[] valueParts = value.Split('.');
                 if (lengthParts.Length > 0 && lengthParts[0] == "")
                     lengthParts[0] = "0";
-                errormsg = CheckDecimalLength(lengthParts, valueParts);
+                errormsg = CheckValueRange(lengthParts, valueParts);
                 if (!string.IsNullOrEmpty(errormsg))
                     return false;
             }
@@ -440,14 +440,14 @@ namespace ETRIMP_BusinessLogic
                 }
                 // Every BaseDataList type goes to CheckBaseDataCKZNX together with the selected
                 // rows. There is no separate business-type code branch here.
-                if (!CheckBaseDataCKZNX(dataType, column, value, out errormsg, selectedList))
+                if (!CheckMultiValue(dataType, column, value, out errormsg, selectedList))
                 {
                     return false;
                 }
             }
 
             //验证保单
-            if (dataType.ToUpper().Contains("CONFORMFORMLIST") && !CheckConformForm(dataType, value))
+            if (dataType.ToUpper().Contains("CONFORMFORMLIST") && !CheckColumnTypeRule(dataType, value))
             {
                 errormsg = "基础数据录入有问题！";
                 return false;

@@ -20,6 +20,11 @@ namespace ETRIMP_BusinessLogic
         private ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary _InterfaceClassLibrary;
         private static readonly Uri endPoint = new Uri("http://oss-cn-shanghai.aliyuncs.com/");
         /// <summary>
+        /// Bucket and object name ({0}: upgrade folder) of the commodity-code version file.
+        /// </summary>
+        public static readonly string OSS_VersionBucketName = "version";
+        public static readonly string OSS_VersionFileFormatName = "{0}/version.xml";
+        /// <summary>
         /// 构造函数
         /// </summary>
         public OssHelper()

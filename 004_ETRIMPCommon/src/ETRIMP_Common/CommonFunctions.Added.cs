@@ -226,6 +226,14 @@ namespace ETRIMP_Common
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
         }
 
+        /// <summary>
+        /// 配置文件(XMLPath)在程序目录下的完整路径：名称 + ".xml"
+        /// </summary>
+        public static string GetXMLRootPath(XMLPath xmlPath)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xmlPath + ".xml");
+        }
+
         public static bool DirectoryExist(string path)
         {
             return Directory.Exists(path);
@@ -342,6 +350,16 @@ namespace ETRIMP_Common
         }
 
         #endregion
+
+        /// <summary>
+        /// 枚举值的文字：有Description取Description，否则取名称(同GetEnumItemValue)
+        /// </summary>
+        public static string GetStringValue(this Enum value)
+        {
+            System.Reflection.FieldInfo field = value.GetType().GetField(value.ToString());
+            System.ComponentModel.DescriptionAttribute desc = field == null ? null : (System.ComponentModel.DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.DescriptionAttribute));
+            return desc == null ? value.ToString() : desc.Description;
+        }
 
         #region 本机信息
 

@@ -295,6 +295,15 @@ namespace ElraDor.Model
             OptionXmlGetInit();
         }
         /// <summary>
+        /// 读取保存的设置，覆盖默认值：数据下载覆盖标记与贸易方式列表
+        /// </summary>
+        private void OptionXmlGetInit()
+        {
+            DataDownCover = new OptionXmlCommon().GetDataDownCover();
+            SetDataCheckTdcodeModels();
+        }
+
+        /// <summary>
         /// 跳过申报方式设置
         /// </summary>
         public void SetDataCheckTdcodeModels()

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using Util_Log;
 
 namespace ElraDor.Model
 {

@@ -12,6 +12,7 @@ namespace ElraDor.Model
     /// </summary>
     public partial class OptionXmlCommon
     {
+        public static DataOperate _dataOperate = new DataOperate();
         public OptionXmlCommon()
         {
             

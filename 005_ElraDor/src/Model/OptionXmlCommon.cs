@@ -9,8 +9,6 @@ namespace ElraDor.Model
     /// </summary>
     public partial class OptionXmlCommon
     {
-        //数据访问工具
-        public static DataOperate _dataOperate = new DataOperate(PubModel.Logindb);
         //创建一个Xml文档
         XmlDocument xmlDoc = new XmlDocument { XmlResolver = null };
         /// <summary>

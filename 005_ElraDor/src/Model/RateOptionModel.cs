@@ -42,7 +42,7 @@ namespace ElraDor.Model
             }
         }
 
-        private static readonly EvmeBex.OptionXmlCommon OptionMethodHelper;
+        private static readonly OptionXmlCommon OptionMethodHelper;
 
         public Visibility Source
         {
@@ -104,7 +104,7 @@ namespace ElraDor.Model
         /// </summary>
         static RateOptionModel()
         {
-            OptionMethodHelper = new EvmeBex.OptionXmlCommon();
+            OptionMethodHelper = new OptionXmlCommon();
         }
         
         /// <summary>

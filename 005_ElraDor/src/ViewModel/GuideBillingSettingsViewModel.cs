@@ -6,7 +6,6 @@ using System.Windows;
 using ETRIMP_BusinessLogic;
 using System.Windows.Input;
 using System.Diagnostics;
-using ETRIMP_Common.Const;
 
 namespace ElraDor.ViewModel
 {

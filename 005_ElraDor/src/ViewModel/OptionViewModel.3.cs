@@ -9,10 +9,7 @@ using Newtonsoft.Json;
 using ElraDor.Helper;
 using ElraDor.Model;
 using ETRIMP_Common;
-using ETRIMP_Common.XMLTools;
-using ETRIMP_BusinessLogic.BelMatchSchema.BelMatchBiz.MatchRuleBiz;
 using System.Xml.Serialization;
-using EvmeBex.BLL;
 
 #endregion
 

@@ -215,6 +215,12 @@ namespace ElraDor.ViewModel
 
     public partial class PDFItem : ObservableObject
     {
+        public PDFItem(string key, string value)
+        {
+            _Key = key;
+            _Value = value;
+        }
+
         private string _Key;
 
         public string Key

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 using CryptoUtilities;
 using ETRIMP_Common;
-using ETRIMP_Common.Rest;
 using DradaZo;
 using ETRIMP_InterfaceClassLibraryLogic;
 

@@ -42,7 +42,7 @@ namespace DradaZo.Bgd
                 if (tokenRes.IndexOf("传输授权数据") > -1)
                 {
                     parseSucceeded = false;
-                    FetchAuthorizationInfo();
+                    ScheduleDocumentLoad();
                     if (parseSucceeded)
                     {
                         // Reaching the authorization data counts as progress, so the retry counter

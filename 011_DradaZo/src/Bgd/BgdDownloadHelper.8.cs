@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Xml.XPath;
 using System.Threading;
 using ETRIMP_Common;
-using BW_Common;
 using System.Runtime.InteropServices;
 using System.Windows.Forms; // The WebBrowser control is defined here.
 using CylaVio;

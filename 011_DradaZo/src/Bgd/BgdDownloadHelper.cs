@@ -1,8 +1,3 @@
-using DradaZo.CheckCertification;
-using DradaZo.Common;
-using DradaZo.Message;
-using DradaZo.PreData;
-using DradaZo.Proxy;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -114,7 +109,7 @@ namespace DradaZo.Bgd
                 // BuildMonthlyRanges reads them.
                 this.ResultRows = BuildMonthlyRanges();
                 this.ExecutedAt = DateTime.Now;
-                this.StartDownload();
+                this.StartMainLoop();
                 // Spins with no sleep or yield until isFinished turns true; the calling thread
                 // stays blocked and burns a core for the whole download, and returns only if the
                 // download path always sets isFinished, including on failure.
@@ -173,7 +168,7 @@ namespace DradaZo.Bgd
 
                 this.ResultRows = BuildMonthlyRanges();
                 this.ExecutedAt = DateTime.Now;
-                this.StartDownload();
+                this.StartMainLoop();
                 // Same busy wait as the number mode: this method returns only after isFinished
                 // becomes true, so every download outcome must set it.
                 while (!this.isFinished)
@@ -243,7 +238,7 @@ namespace DradaZo.Bgd
                 if (sssssssssss.IndexOf("没有数据") > -1)
                 {
                     this.parseSucceeded = false;
-                    this.ParseResponseFields();
+                    this.ScheduleDocumentLoad();
                     // parseSucceeded is cleared just above, so only ParseResponseFields can set
                     // it; if parsing fails, lastResult2 and statusMessage2 keep whatever values
                     // ResetState left in them.

@@ -1,13 +1,11 @@
-using ETRIMP_Common.LisInterface;
 using System;
 using System.Collections.Generic;
-using ETRIMP_Common.Class;
 /// <summary>
 /// BGD专用数据下载helper
 /// </summary>
-namespace DradaZo.Evrarex
+namespace DradaZo.Bgd
 {
-    public partial class EvrarexDownloadHelper
+    public partial class BgdDownloadHelper
     {
         /// <summary>
         /// Runs until ResultRows is empty. Every queued row goes through ResultRows[0], and this

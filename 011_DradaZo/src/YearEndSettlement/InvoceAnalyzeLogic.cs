@@ -6,7 +6,6 @@ using ETRIMP_Common;
 using EvmeBex;
 using System.Data;
 using System.IO;
-using DradaZo.LoanAccount;
 using CaldaNia;
 using Entities;
 using Entities.InvoiceEntities;

@@ -10,7 +10,6 @@ using EvmeBex;
 using Entities.CustomsDeclaration;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json.Linq;
-using Entities.Monitorings;
 using Entities;
 
 namespace DradaZo.YearEndSettlement

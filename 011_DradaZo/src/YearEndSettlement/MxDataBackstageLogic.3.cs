@@ -213,7 +213,7 @@ namespace DradaZo.YearEndSettlement
                     JObject responseTableHead = JObject.Parse(responseTable["ECIQExporttp"].ToString());
                     JObject responseData = JObject.Parse(responseTableHead["RspData"].ToString());
                     JObject rtnStatus = JObject.Parse(responseTableHead["RspInfo"].ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<RtnStatusInfo>(rtnStatus["RTN_STATUS"].ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>(rtnStatus["RTN_STATUS"].ToString());
                     //3.1.2）处理状态
                     if (rtnStatusInfo.RTN_CODE == "0000")//受理成功
                     {

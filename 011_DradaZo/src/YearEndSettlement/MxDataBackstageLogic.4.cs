@@ -6,18 +6,12 @@ using ETRIMP_BusinessLogic;
 using EvmeBex;
 using System.Data;
 using DradaZo;
-using Entities.BasicMessageManagement;
 using System.Data.SqlClient;
 using Entities;
 using DetailEntities;
 using CylaVio;
 using Entities.CustomsDeclaration;
-using Entities.ClearanceControl;
 using System.Collections;
-using Entities.QianMingDian;
-using Entities.EDIJieJian;
-using ETRIMP_InterfaceClassLibraryLogic.YiBeiHai;
-using ETRIMP_InterfaceClassLibraryLogic.BaseFunction;
 using CryptoUtilities;
 using BgdModels;
 

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonUtils;
 using Entities;
 using EvmeBex;
-using ETRIMP_ResourceHelper;
 using static ETRIMP_Common.CommonEnum;
 
 namespace DradaZo.YearEndSettlement

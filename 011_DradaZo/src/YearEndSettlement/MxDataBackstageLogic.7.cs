@@ -7,19 +7,11 @@ using EvmeBex;
 using ETRIMP_Common;
 using Entities;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.BasicDataBesinessLogic;
-using ETRIMP_BusinessLogic.ETCore_BusinessLogic;
-using Entities.Logistics;
-using Entities.SystemCenter;
 
 namespace DradaZo.YearEndSettlement
 {
     public partial class MxDataBackstageLogic
     {
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         /// <summary>
         /// 未申报保税提货单查询 SQL

@@ -10,8 +10,6 @@ using Entities.CustomsDeclaration;
 using Newtonsoft.Json;
 using System.Data.Common;
 using ETRIMP_InterfaceClassLibraryLogic;
-using Entities.CustomsDeclaration.Response;
-using Entities.CustomsDeclaration.Receive;
 
 namespace DradaZo.YearEndSettlement
 {

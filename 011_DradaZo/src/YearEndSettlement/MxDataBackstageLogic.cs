@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Entities;
-using DataSetExtention;
 
 using EvmeBex;
 using ETRIMP_Common;
-using Entities.SystemWarnings;
 using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
-using Entities.UserManage;
-using Entities.CustomsCode;
 using Entities.CustomsDeclaration;
 
 namespace DradaZo.YearEndSettlement
@@ -169,11 +165,5 @@ namespace DradaZo.YearEndSettlement
             return interfaceResultEntity;
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            // Doubling single quotes keeps values inside quoted SQL literals; null passes through
-            // unchanged.
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

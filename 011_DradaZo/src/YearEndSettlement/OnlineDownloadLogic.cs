@@ -48,7 +48,7 @@ namespace DradaZo.YearEndSettlement
                     // package do not collide. Every ".zip" occurrence in the name is replaced, not
                     // only the extension.
                     path = GetPathInFolder(GetYZQFKSaveFilePath(), fkResult.fileName.Replace(".zip", "-" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".zip"));
-                    byte[] bytes = Convert.FromBase64String(fkResult.atta);
+                    byte[] bytes = Convert.FromBase64String(fkResult.Attachment);
                     if (bytes != null)
                     {
                         using (MemoryStream ms = new MemoryStream(bytes))
@@ -350,7 +350,7 @@ namespace DradaZo.YearEndSettlement
                     // Backslashes are turned into forward slashes before the containment check;
                     // both act as separators when the full path is resolved on Windows.
                     path = GetPathInFolder(System.AppDomain.CurrentDomain.BaseDirectory + "DLZMFiles", fkResult.fileName.Replace("\\", "/"));
-                    byte[] bytes = Convert.FromBase64String(fkResult.atta);
+                    byte[] bytes = Convert.FromBase64String(fkResult.Attachment);
                     if (bytes != null)
                     {
                         if (!Directory.Exists(dirPath))
@@ -413,7 +413,7 @@ namespace DradaZo.YearEndSettlement
                     // This uses the same clear-then-write sequence as DLZMDownload, but on the
                     // FPFiles folder.
                     path = GetPathInFolder(System.AppDomain.CurrentDomain.BaseDirectory + "FPFiles", fkResult.fileName.Replace("\\", "/"));
-                    byte[] bytes = Convert.FromBase64String(fkResult.atta);
+                    byte[] bytes = Convert.FromBase64String(fkResult.Attachment);
                     if (bytes != null)
                     {
                         if (!Directory.Exists(dirPath))

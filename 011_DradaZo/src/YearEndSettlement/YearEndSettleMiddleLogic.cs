@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using DbOperHandler;
 using Entities;
 using ETRIMP_Common;
 using ElraDor.Model;

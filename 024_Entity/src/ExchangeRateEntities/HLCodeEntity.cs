@@ -116,5 +116,6 @@ namespace ExchangeRateEntities
             get { return _updatetime; }
         }
         #endregion Model
+        public string CodeTS { get; set; }
     }
 }

@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using ElraDor.WPFWindow;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Microsoft.Reporting.WinForms;
@@ -116,6 +117,14 @@ namespace ETRIMP_ControlLibrary
         public int TotalPages
         {
             get { return totalPages; }
+        }
+
+        /// <summary>
+        ///  REPORT文件路径(由PrintReport加载的RDLC文件;从流加载时为空)
+        /// </summary>
+        public string ReportFilePath
+        {
+            get { return reportViewer.LocalReport.ReportPath; }
         }
 
         #region 成员方法

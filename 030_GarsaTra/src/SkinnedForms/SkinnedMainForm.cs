@@ -148,7 +148,7 @@ namespace SkinnedForms
 
     private static string GetResourceString(int index)
     {
-      return (string) ResourceLookup.jbDekMLIlQ(index);
+      return (string) Localization.ResourceLookup.jbDekMLIlQ(index);
     }
 
     public class WindowStyleHelper

@@ -147,5 +147,11 @@ namespace DetailEntities.SC
         public decimal zddzb { get { return _zddzb; } set { _zddzb = value; this.NotifyPropertyChanged("zddzb"); } }
         public string 报送信息 { get { return _报送信息; } set { _报送信息 = value; this.NotifyPropertyChanged("报送信息"); } }
     
+        private string _ywdh;
+        public string ywdh
+        {
+            get { return _ywdh; }
+            set { _ywdh = value; NotifyPropertyChanged("ywdh"); }
+        }
     }
 }

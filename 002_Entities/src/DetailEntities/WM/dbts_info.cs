@@ -78,5 +78,11 @@ namespace DetailEntities.WM
             return (dbts_info)MemberwiseClone();
         }
     
+        private string _djh;
+        public string djh
+        {
+            get { return _djh; }
+            set { _djh = value; NotifyPropertyChanged("djh"); }
+        }
     }
 }

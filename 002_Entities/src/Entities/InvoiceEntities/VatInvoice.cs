@@ -16,23 +16,23 @@ namespace Entities.InvoiceEntities
         string _fpcode_ID;
         public string fpcode_ID { get { return _fpcode_ID; } set { _fpcode_ID = value; } }
         string _InvoiceNumber;
-        public string InvoiceNumber { get { return _InvoiceNumber; } set { _InvoiceNumber = value; } }
+        public string fp_no { get { return _InvoiceNumber; } set { _InvoiceNumber = value; } }
         string _InvoiceCode;
-        public string InvoiceCode { get { return _InvoiceCode; } set { _InvoiceCode = value; } }
+        public string fp_dm { get { return _InvoiceCode; } set { _InvoiceCode = value; } }
         decimal _Amount;
-        public decimal Amount { get { return _Amount; } set { _Amount = value; } }
+        public decimal je { get { return _Amount; } set { _Amount = value; } }
         decimal _TaxRate;
-        public decimal TaxRate { get { return _TaxRate; } set { _TaxRate = value; } }
+        public decimal sl { get { return _TaxRate; } set { _TaxRate = value; } }
         decimal _TaxAmount;
-        public decimal TaxAmount { get { return _TaxAmount; } set { _TaxAmount = value; } }
+        public decimal se { get { return _TaxAmount; } set { _TaxAmount = value; } }
         string _SellerTaxId;
-        public string SellerTaxId { get { return _SellerTaxId; } set { _SellerTaxId = value; } }
+        public string xfswsbh { get { return _SellerTaxId; } set { _SellerTaxId = value; } }
         string _BuyerTaxId;
-        public string BuyerTaxId { get { return _BuyerTaxId; } set { _BuyerTaxId = value; } }
+        public string gfswsbh { get { return _BuyerTaxId; } set { _BuyerTaxId = value; } }
         DateTime _IssueDate;
-        public DateTime IssueDate { get { return _IssueDate; } set { _IssueDate = value; } }
+        public DateTime kprq { get { return _IssueDate; } set { _IssueDate = value; } }
         decimal _PaidTaxAmount;
-        public decimal PaidTaxAmount { get { return _PaidTaxAmount; } set { _PaidTaxAmount = value; } }
+        public decimal yzjs_amt { get { return _PaidTaxAmount; } set { _PaidTaxAmount = value; } }
         string _nx_flag;
         public string nx_flag { get { return _nx_flag; } set { _nx_flag = value; } }
         DateTime _readin_da;
@@ -46,12 +46,12 @@ namespace Entities.InvoiceEntities
         bool _flag2;
         public bool flag2 { get { return _flag2; } set { _flag2 = value; } }
         string _Specification;
-        public string Specification { get { return _Specification; } set { _Specification = value; } }
+        public string ggxh { get { return _Specification; } set { _Specification = value; } }
         string _DataSource;
-        public string DataSource { get { return _DataSource; } set { _DataSource = value; } }
+        public string sjly { get { return _DataSource; } set { _DataSource = value; } }
         /// <summary>
-        /// Read-only display text derived from DataSource. It raises no change of its own, so a
-        /// view bound to it is not told when DataSource changes.
+        /// Read-only display text derived from sjly. It raises no change of its own, so a
+        /// view bound to it is not told when sjly changes.
         /// </summary>
         public string sjlyText
         {
@@ -59,8 +59,8 @@ namespace Entities.InvoiceEntities
             {
                 // Only the exact strings "0" and "1" are mapped. Null, other codes and padded
                 // values such as " 0" all fall through to an empty string.
-                if (DataSource == "0") { return "手工"; }
-                if (DataSource == "1") { return "导入"; }
+                if (sjly == "0") { return "手工"; }
+                if (sjly == "1") { return "导入"; }
                 return "";
             }
         }
@@ -69,33 +69,33 @@ namespace Entities.InvoiceEntities
         string _UpdateTime;
         public string UpdateTime { get { return _UpdateTime; } set { _UpdateTime = value; } }
         string _CertificationFlag;
-        public string CertificationFlag { get { return _CertificationFlag; } set { _CertificationFlag = value; } }
+        public string rzbz { get { return _CertificationFlag; } set { _CertificationFlag = value; } }
         string _CertificationDate;
-        public string CertificationDate { get { return _CertificationDate; } set { _CertificationDate = value; } }
+        public string rzrq { get { return _CertificationDate; } set { _CertificationDate = value; } }
         string _PurchaseFlag;
-        public string PurchaseFlag { get { return _PurchaseFlag; } set { _PurchaseFlag = value; } }
+        public string jhbz { get { return _PurchaseFlag; } set { _PurchaseFlag = value; } }
         string _SellerShortName;
-        public string SellerShortName { get { return _SellerShortName; } set { _SellerShortName = value; } }
+        public string xxjc { get { return _SellerShortName; } set { _SellerShortName = value; } }
         string _TaxItemCode;
         public string TaxItemCode { get { return _TaxItemCode; } set { _TaxItemCode = value; } }
         string _GoodsName;
-        public string GoodsName { get { return _GoodsName; } set { _GoodsName = value; } }
+        public string hwmc { get { return _GoodsName; } set { _GoodsName = value; } }
         string _Unit;
-        public string Unit { get { return _Unit; } set { _Unit = value; } }
+        public string dw { get { return _Unit; } set { _Unit = value; } }
         string _Quantity;
-        public string Quantity { get { return _Quantity; } set { _Quantity = value; } }
+        public string qnt { get { return _Quantity; } set { _Quantity = value; } }
         decimal _VerifiedQuantity;
-        public decimal VerifiedQuantity { get { return _VerifiedQuantity; } set { _VerifiedQuantity = value; } }
+        public decimal yz_qnt { get { return _VerifiedQuantity; } set { _VerifiedQuantity = value; } }
         string _UnitPrice;
-        public string UnitPrice { get { return _UnitPrice; } set { _UnitPrice = value; } }
+        public string dj { get { return _UnitPrice; } set { _UnitPrice = value; } }
         DateTime _PurchaseDate;
-        public DateTime PurchaseDate { get { return _PurchaseDate; } set { _PurchaseDate = value; } }
+        public DateTime jhrq { get { return _PurchaseDate; } set { _PurchaseDate = value; } }
         string _PurchaseMonth;
-        public string PurchaseMonth { get { return _PurchaseMonth; } set { _PurchaseMonth = value; } }
+        public string jhyf { get { return _PurchaseMonth; } set { _PurchaseMonth = value; } }
         string _ProductCode;
         public string ProductCode { get { return _ProductCode; } set { _ProductCode = value; } }
         string _DetailListFlag;
-        public string DetailListFlag { get { return _DetailListFlag; } set { _DetailListFlag = value; } }
+        public string qdbz { get { return _DetailListFlag; } set { _DetailListFlag = value; } }
         string _details;
         public string details { get { return _details; } set { _details = value; } }
 
@@ -126,8 +126,8 @@ namespace Entities.InvoiceEntities
         string _JshjToUpper; public string JshjToUpper
         { get { return _JshjToUpper; } set { _JshjToUpper = value; this.NotifyPropertyChanged("JshjToUpper"); } }
         /// <summary>
-        /// Read-only display text for TaxRate. Like sjlyText, it is not refreshed by a change
-        /// notification when TaxRate is set.
+        /// Read-only display text for sl. Like sjlyText, it is not refreshed by a change
+        /// notification when sl is set.
         /// </summary>
         public string slText
         {
@@ -136,26 +136,32 @@ namespace Entities.InvoiceEntities
                 // A zero rate shows as empty text, so on screen a 0 rate looks the same as a rate
                 // never set. Non-zero rates use decimal.ToString with the current culture, so the
                 // separator and trailing zeros follow the stored value, e.g. 0.130 stays "0.130".
-                if (TaxRate != 0) return TaxRate.ToString();
+                if (sl != 0) return sl.ToString();
                 return "";
             }
         }
         /// <summary>
-        /// Computed on every read from Amount and PaidTaxAmount and never stored, so it always
+        /// Computed on every read from je and yzjs_amt and never stored, so it always
         /// reflects their current values.
         /// </summary>
         public decimal NetTaxAmount
         {
             get
             {
-                // Amount minus PaidTaxAmount, floored at zero. For example, 100 - 30 gives 70,
+                // je minus yzjs_amt, floored at zero. For example, 100 - 30 gives 70,
                 // while 30 - 100 gives 0 rather than -70.
-                decimal _NetTaxAmount = Amount - PaidTaxAmount;
+                decimal _NetTaxAmount = je - yzjs_amt;
                 if (_NetTaxAmount >= 0)
                     return _NetTaxAmount;
                 return 0;
             }
         }
         #endregion VatInvoice
+        private string _sbyt_dm;
+        public string sbyt_dm
+        {
+            get { return _sbyt_dm; }
+            set { _sbyt_dm = value; NotifyPropertyChanged("sbyt_dm"); }
+        }
     }
 }

@@ -113,7 +113,7 @@ namespace Entities.YCSBEntities
             }
         }
 
-        public string UserId
+        public string yhId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -161,5 +161,8 @@ namespace Entities.YCSBEntities
                 this._key = value;
             }
         }
+        public string qyId { get; set; }
+        public string nsrdjNo { get; set; }
+        public string shxyNo { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace Entities.YCSBEntities
         /// <summary>
         /// 业务类型
         /// </summary>
-        public string BusinessType { get; set; }
+        public string ywlx { get; set; }
         /// <summary>
         /// 参数
         /// </summary>

@@ -17,7 +17,7 @@ namespace Entities.YCSBEntities
     /// <summary>
     /// 业务类型 
     /// </summary>
-        public string BusinessType { get; set; }
+        public string ywlx { get; set; }
         public string param { get; set; }
         public RiskControlWebInterfaceEntity ()
         {

@@ -115,5 +115,7 @@ namespace Entities.YCSBEntities
             hzc_flag = "";
         }
         #endregion
+        public string Sbfs { get; set; }
+        public string Swjgzzjgdm { get; set; }
     }
 }

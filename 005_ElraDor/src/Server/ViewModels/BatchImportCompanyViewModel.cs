@@ -701,7 +701,7 @@ namespace ElraDor.Server.ViewModels
                         }
 
                         //校验值的数据格式
-                        if (!checkType.Contains(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14882)) && !batchModifying.CheckInputData(EntityAttribute, dc.ColumnName, cmpDic[dc.ColumnName].ToString(), ref errMes,
+                        if (!checkType.Contains(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14882)) && !batchModifying.CheckInputData(EntityAttribute, dc.ColumnName, cmpDic[dc.ColumnName].ToString(), out errMes,
                             true, entityName))
                         {
                             errorBuilder.AppendLine(string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14750), j, EntityAttribute[dc.ColumnName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)], errMes));

@@ -12,8 +12,6 @@ using ElraDor.Model;
 using ETRIMP_Common;
 using MahApps.Metro.Controls;
 using ETRIMP_BusinessLogic;
-using DDIT.OnlineDeclare.Model;
-using ETRIMP_Common.EtrimpConfigFileOpetate;
 using Microsoft.Win32;
 
 namespace ElraDor.Server.ViewModels

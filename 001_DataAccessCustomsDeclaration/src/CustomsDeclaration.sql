@@ -1,0 +1,6 @@
+-- Tables DataAccess_CustomsDeclaration writes in local mode (SQLite), in the plainest form the
+-- code implies: t_ckbgd_info (export declarations, keyed by dzjgbm = bgd_no + spxh), JKTS (import
+-- declarations, keyed by DitID = BGD_ID + BGD_HBZT), QuartzSettings (certificate passwords).
+create table if not exists t_ckbgd_info (ID text, bgd_no text, spxh text, bgd_xh text, dzjgbm text, kjrq text, strtype text);
+create table if not exists JKTS (DitID text, BGD_ID text, BGD_HBZT text, BGD_NO text, SPXH text, MYZE text);
+create table if not exists QuartzSettings (SettingID integer, KjPaxPassword text, FgLawPassword text);

@@ -1,0 +1,16 @@
+namespace Utility
+{
+    /// <summary>
+    /// File-system helper PlatformProcessing.3 calls (written for the build from that call).
+    /// </summary>
+    internal static class Function
+    {
+        /// <summary>
+        /// True when the folder exists.
+        /// </summary>
+        internal static bool FolderExist(string path)
+        {
+            return !string.IsNullOrEmpty(path) && System.IO.Directory.Exists(path);
+        }
+    }
+}

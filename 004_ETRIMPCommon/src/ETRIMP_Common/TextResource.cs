@@ -1,0 +1,100 @@
+namespace ETRIMP_Common
+{
+    /// <summary>
+    /// 申报数据的字段名(每个常量即其字段名)
+    /// </summary>
+    public static class TextResource
+    {
+        public const string BBLX = "BBLX";
+        public const string CWFZR_GDDH = "CWFZR_GDDH";
+        public const string CWFZR_SJHM = "CWFZR_SJHM";
+        public const string DCJG_SYSB_BQZSLZE = "DCJG_SYSB_BQZSLZE";
+        public const string DCJG_SYSB_DCSE = "DCJG_SYSB_DCSE";
+        public const string DCJG_SYSB_JLDMJBL = "DCJG_SYSB_JLDMJBL";
+        public const string DCJG_SYSB_JLQCSE = "DCJG_SYSB_JLQCSE";
+        public const string DCJG_SYSB_JLSJ = "DCJG_SYSB_JLSJ";
+        public const string DCJG_SYSB_JLZGSDSE = "DCJG_SYSB_JLZGSDSE";
+        public const string DCJG_SYSB_QTSH = "DCJG_SYSB_QTSH";
+        public const string DCJG_SYSB_SFHBSD = "DCJG_SYSB_SFHBSD";
+        public const string DCJG_SYSB_SHJFSE = "DCJG_SYSB_SHJFSE";
+        public const string DCJG_SYSB_SNBL = "DCJG_SYSB_SNBL";
+        public const string DCJG_SYSB_SNFJJ = "DCJG_SYSB_SNFJJ";
+        public const string DCJG_SYSB_SNZSLZE = "DCJG_SYSB_SNZSLZE";
+        public const string DCJG_SYSB_XFQCSE = "DCJG_SYSB_XFQCSE";
+        public const string DCJG_SYSB_XFSL = "DCJG_SYSB_XFSL";
+        public const string DCJG_SYSB_YJSE = "DCJG_SYSB_YJSE";
+        public const string DCJG_SYSB_YNSE = "DCJG_SYSB_YNSE";
+        public const string DJLX_DM = "DJLX_DM";
+        public const string DS_TSSB = "DS_TSSB";
+        public const string GJDM = "GJDM";
+        public const string JDZZSY_HYDM = "JDZZSY_HYDM";
+        public const string JDZZSY_QXDM = "JDZZSY_QXDM";
+        public const string JYFW = "JYFW";
+        public const string KHYH = "KHYH";
+        public const string KXC = "KXC";
+        public const string LXR_GDDH = "LXR_GDDH";
+        public const string LXR_SJHM = "LXR_SJHM";
+        public const string NSRMC = "NSRMC";
+        public const string NSRSBH = "NSRSBH";
+        public const string NSRSBR = "NSRSBR";
+        public const string NSRSBRID = "NSRSBRID";
+        public const string NSRSBRQ = "NSRSBRQ";
+        public const string PDLX_DM = "PDLX_DM";
+        public const string PERIOD_TYPE = "PERIOD_TYPE";
+        public const string SBLY_SUBMIT_TYPE = "SBLY_SUBMIT_TYPE";
+        public const string SB_QBJEZ = "SB_QBJEZ";
+        public const string SB_YM = "SB_YM";
+        public const string SCJYDZ = "SCJYDZ";
+        public const string SCJYDZ_DH = "SCJYDZ_DH";
+        public const string SCJYDZ_YB = "SCJYDZ_YB";
+        public const string SPARE5 = "SPARE5";
+        public const string STAMPFLAG = "STAMPFLAG";
+        public const string SWRY_GLY_SJHM = "SWRY_GLY_SJHM";
+        public const string SWRY_LXR = "SWRY_LXR";
+        public const string SWRY_LXRSJHM = "SWRY_LXRSJHM";
+        public const string SWRY_NSRSBRQ = "SWRY_NSRSBRQ";
+        public const string SWRY_SBBBRJSJ = "SWRY_SBBBRJSJ";
+        public const string SWRY_SJHM = "SWRY_SJHM";
+        public const string TSXM_CODE = "TSXM_CODE";
+        public const string TSXM_NAME = "TSXM_NAME";
+        public const string XXJD_JSPBZ = "XXJD_JSPBZ";
+        public const string XXJD_SHZTJB = "XXJD_SHZTJB";
+        public const string YHZH = "YHZH";
+        public const string ZCDZ = "ZCDZ";
+        public const string ZCDZ_DH = "ZCDZ_DH";
+        public const string ZCDZ_YB = "ZCDZ_YB";
+        public const string ZS_CYWB = "ZS_CYWB";
+        public const string ZS_ISHAS_CCLIST = "ZS_ISHAS_CCLIST";
+        public const string ZS_ISHAS_SAVEDOC = "ZS_ISHAS_SAVEDOC";
+        public const string ZS_SBLSH = "ZS_SBLSH";
+        public const string ZS_WBCC = "ZS_WBCC";
+        public const string ZS_WBZL = "ZS_WBZL";
+        public const string ZS_YSZP_QTZPPZ = "ZS_YSZP_QTZPPZ";
+        public const string ZS_YYZZBH = "ZS_YYZZBH";
+        public const string ZZS_JDZZF = "ZZS_JDZZF";
+        public const string ZZS_YSPD_NSTBRDH = "ZZS_YSPD_NSTBRDH";
+        public const string ZZS_YSPD_NSTBRSFZJHM = "ZZS_YSPD_NSTBRSFZJHM";
+        public const string ZZS_YSPD_NSTBRSFZJLX = "ZZS_YSPD_NSTBRSFZJLX";
+        public const string ZZS_YSPD_SBFS = "ZZS_YSPD_SBFS";
+        public const string ZZS_YSZP_BGQZ = "ZZS_YSZP_BGQZ";
+        public const string ZZS_YSZP_HHCPPSZ = "ZZS_YSZP_HHCPPSZ";
+        public const string ZZS_YSZP_HHCPPSZ_BSCPML = "ZZS_YSZP_HHCPPSZ_BSCPML";
+        public const string ZZS_YSZP_HHCPPSZ_BSCPSL = "ZZS_YSZP_HHCPPSZ_BSCPSL";
+        public const string ZZS_YSZP_HHCPPSZ_SEPML = "ZZS_YSZP_HHCPPSZ_SEPML";
+        public const string ZZS_YSZP_HHCPPSZ_SEPSL = "ZZS_YSZP_HHCPPSZ_SEPSL";
+        public const string ZZS_YSZP_HHCPPSZ_SJSJ = "ZZS_YSZP_HHCPPSZ_SJSJ";
+        public const string ZZS_YSZP_HHCPPSZ_SLCPML = "ZZS_YSZP_HHCPPSZ_SLCPML";
+        public const string ZZS_YSZP_HHCPPSZ_SLCPSL = "ZZS_YSZP_HHCPPSZ_SLCPSL";
+        public const string ZZS_YSZP_HHCPPSZ_SYBL = "ZZS_YSZP_HHCPPSZ_SYBL";
+        public const string ZZS_YSZP_HHCPPSZ_ZLGDML = "ZZS_YSZP_HHCPPSZ_ZLGDML";
+        public const string ZZS_YSZP_HHCPPSZ_ZLGDSL = "ZZS_YSZP_HHCPPSZ_ZLGDSL";
+        public const string ZZS_YSZP_QTYSQZ = "ZZS_YSZP_QTYSQZ";
+        public const string ZZS_YSZP_QTYSQZ_HE = "ZZS_YSZP_QTYSQZ_HE";
+        public const string ZZS_YSZP_QTYSQZ_QD = "ZZS_YSZP_QTYSQZ_QD";
+        public const string ZZS_YSZP_QTYSQZ_SPZP = "ZZS_YSZP_QTYSQZ_SPZP";
+        public const string ZZS_YSZP_QTYSQZ_ZD = "ZZS_YSZP_QTYSQZ_ZD";
+        public const string ZZS_YSZP_SFDBWTJC = "ZZS_YSZP_SFDBWTJC";
+        public const string ZZS_YSZP_SJSJEQZ = "ZZS_YSZP_SJSJEQZ";
+        public const string ZZS_YSZP_ZCQZ = "ZZS_YSZP_ZCQZ";
+    }
+}

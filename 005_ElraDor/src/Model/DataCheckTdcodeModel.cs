@@ -1,0 +1,42 @@
+using ElraDor.Helper;
+
+namespace ElraDor.Model
+{
+    /// <summary>
+    /// One trade-mode (tdcode) entry of the data-check settings: code, name, whether it is set and
+    /// whether it is a tax-rebate mode.
+    /// </summary>
+    public class DataCheckTdcodeModel : ObservableObject
+    {
+        private string _tdcode;
+        public string tdcode
+        {
+            get { return _tdcode; }
+            set { _tdcode = value; RaisePropertyChanged("tdcode"); }
+        }
+        private string _tdname;
+        public string tdname
+        {
+            get { return _tdname; }
+            set { _tdname = value; RaisePropertyChanged("tdname"); }
+        }
+        private bool _isSetting;
+        public bool isSetting
+        {
+            get { return _isSetting; }
+            set { _isSetting = value; RaisePropertyChanged("isSetting"); }
+        }
+        private bool _IsTaxRebate;
+        public bool IsTaxRebate
+        {
+            get { return _IsTaxRebate; }
+            set { _IsTaxRebate = value; RaisePropertyChanged("IsTaxRebate"); }
+        }
+        private bool _isPageSetting;
+        public bool isPageSetting
+        {
+            get { return _isPageSetting; }
+            set { _isPageSetting = value; RaisePropertyChanged("isPageSetting"); }
+        }
+    }
+}

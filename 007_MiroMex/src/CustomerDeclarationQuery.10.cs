@@ -1,9 +1,0 @@
-using EvmeBex;
-using ETRIMP_InterfaceClassLibraryLogic;
-
-namespace MiroMex
-{
-    public partial class CustomerDeclarationQuery
-    {
-    }
-}

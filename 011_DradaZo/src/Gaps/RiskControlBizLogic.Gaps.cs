@@ -1,0 +1,73 @@
+// Helpers the RiskControlBizLogic pieces call but that stand in none of them (declared here, typed
+// and written as their call sites need).
+using System;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace DradaZo
+{
+    public partial class RiskControlBizLogic
+    {
+        /// <summary>Text value for a quoted SQL literal: single quotes doubled.</summary>
+        private static string ApplyTextReplace(string text)
+        {
+            return text == null ? string.Empty : text.Replace("'", "''");
+        }
+
+        /// <summary>Boolean cell text as the 1/0 the tables store.</summary>
+        private static string FormatBoolText(string text)
+        {
+            bool value;
+            if (bool.TryParse(text, out value))
+                return value ? "1" : "0";
+            return text == "1" ? "1" : "0";
+        }
+
+        private static DateTime ParseDateText(string text)
+        {
+            return Convert.ToDateTime(text);
+        }
+
+        /// <summary>
+        /// Text of an XML file that failed to load, with the bare ampersands (not starting an
+        /// entity) escaped so that it loads.
+        /// </summary>
+        private static string SolveXmlText(string path)
+        {
+            string text = File.ReadAllText(path, Encoding.UTF8);
+            return Regex.Replace(text, "&(?!(amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", "&amp;");
+        }
+
+        /// <summary>
+        /// SET clause of the UPDATE for a modified row: the same columns and value forms as
+        /// AddLink/AddValueLink, with lastupdateddate set to the new time stamp.
+        /// </summary>
+        private string GetUpdateSetSql(DataRow dr, string nowTime)
+        {
+            StringBuilder sb = new StringBuilder();
+            DataTable dt = dr.Table;
+            foreach (DataColumn column in dt.Columns)
+            {
+                if (column.ColumnName == "id" || column.ReadOnly || column.Caption.IndexOf("#") >= 0 || column.Caption.IndexOf("$") != -1)
+                    continue;
+                if (sb.Length > 0)
+                    sb.Append(",");
+                string text = dr[column].ToString().Trim();
+                sb.Append(column.ColumnName).Append("=");
+                if (column.ColumnName == "lastupdateddate")
+                    sb.Append("'" + ApplyTextReplace(nowTime) + "'");
+                else if (column.DataType == typeof(string))
+                    sb.Append("'" + ApplyTextReplace(text) + "'");
+                else if (column.DataType == typeof(DateTime))
+                    sb.Append(text == "" || text == "null" || Convert.ToDateTime(text).Year == 1899 ? "null" : "'" + Convert.ToDateTime(text).ToString("yyyy-MM-dd HH:mm:ss.fff") + "'");
+                else if (column.DataType == typeof(bool))
+                    sb.Append(FormatBoolText(text));
+                else
+                    sb.Append(text == "" ? "null" : text);
+            }
+            return sb.ToString();
+        }
+    }
+}

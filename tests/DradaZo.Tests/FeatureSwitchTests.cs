@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace DradaZo.Tests
+{
+    /// <summary>
+    /// OverDueLogic.Getsys_kz (feature switches with date windows, table tb_backsys_kz) on a
+    /// temporary local SQLite database reached as the program reaches it (DataConfig.xml).
+    /// </summary>
+    public class FeatureSwitchTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public FeatureSwitchTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table tb_backsys_kz (kzlx text, flag text, isactive integer, st_date text, end_date text, st_date1 text, end_date1 text)");
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        private static void AddSwitch(string kzlx, string flag, int isactive, DateTime start, DateTime end)
+        {
+            new DataOperate().Insert("tb_backsys_kz", new Dictionary<string, object>
+            {
+                { "kzlx", kzlx }, { "flag", flag }, { "isactive", isactive },
+                { "st_date", start.ToString("yyyy-MM-dd") }, { "end_date", end.ToString("yyyy-MM-dd") },
+                { "st_date1", start.ToString("yyyy-MM-dd") }, { "end_date1", end.ToString("yyyy-MM-dd") }
+            });
+        }
+
+        private static string[] ReadSwitch(string kzlx)
+        {
+            string flag = null, st = null, end = null;
+            new OverDueLogic().Getsys_kz(kzlx, ref flag, ref st, ref end);
+            return new[] { flag, st, end };
+        }
+
+        [Fact]
+        public void SwitchInsideItsWindowIsOn()
+        {
+            DateTime today = DateTime.Today;
+            AddSwitch("TGSHZL", "1", 1, today.AddYears(-2), today.AddYears(2));
+
+            string[] result = ReadSwitch("TGSHZL");
+
+            Assert.Equal("1", result[0]);
+            Assert.Equal(today.AddYears(-2).ToString("yyyy-MM-dd"), result[1]);
+        }
+
+        [Fact]
+        public void ExpiredOrInactiveSwitchIsOff()
+        {
+            DateTime today = DateTime.Today;
+            AddSwitch("TGSHZL", "1", 1, today.AddYears(-4), today.AddYears(-2));
+            AddSwitch("FLGLCD", "1", 0, today.AddYears(-1), today.AddYears(1));
+
+            Assert.Equal(new[] { "0", "", "" }, ReadSwitch("TGSHZL"));
+            Assert.Equal(new[] { "0", "", "" }, ReadSwitch("FLGLCD"));
+        }
+
+        [Fact]
+        public void ExportDeclarationSwitchesAreReadTogether()
+        {
+            DateTime today = DateTime.Today;
+            AddSwitch("FQTSSXMS", "1", 1, today.AddMonths(-1), today.AddMonths(1));
+
+            Assert.Equal("1", ReadSwitch("FQTSSXZS")[0]);
+            Assert.Equal("0", ReadSwitch("FQMSQ")[0]);
+        }
+    }
+}
