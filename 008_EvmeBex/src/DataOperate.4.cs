@@ -339,7 +339,7 @@ namespace EvmeBex
                 {
                     strSql.AppendFormat(" {0}={1}, ", childPair.Key, FormatFieldContent(childPair.Value));
                 }
-                strSql.Remove(strSql.Length - 1, 1);
+                strSql.Remove(strSql.Length - 2, 2);
                 strSql.AppendFormat(" where {0}={1} ", keyName, FormatFieldContent(pair.Key));
                 strArray.Add(strSql.ToString());
             }
@@ -376,7 +376,7 @@ namespace EvmeBex
             {
                 strSql.AppendFormat(" {0}={1}, ", pair.Key, FormatFieldContent(pair.Value));
             }
-            strSql.Remove(strSql.Length - 1, 1);
+            strSql.Remove(strSql.Length - 2, 2);
             strSql.AppendFormat(" where {0}={1} ", keyName, FormatFieldContent(dicUpdateData[keyName]));
             return strSql.ToString();
         }

@@ -119,11 +119,6 @@ namespace SeldaLix
         }
         #endregion
 
-        private static string EscapeSqlValue(object value)
-        {
-            return value == null ? string.Empty : value.ToString().Replace("'", "''");
-        }
-
     }
     #endregion
 

@@ -127,7 +127,7 @@ namespace SeldaLix
         public int GetYXDeleteSql(string hsValue)
         {
             string sql = "delete from SP_YX where ZJHM='" + EscapeSqlLiteral(hsValue) + "'";
-            return dataOperate.ExecuteNonQuery(sql);
+            return dataOperate.ExecuteSql(sql);
         }
 
         public string GetYXUpdateSql(Dictionary<string, object> _dicData, string hsKey)
@@ -157,11 +157,6 @@ namespace SeldaLix
         public IList<T> QueryAndPagingGroupBy<T>(string tablename, string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby)
         {
             return dataOperate.QueryAndPagingGroupBy<T>(tablename, condition, groupby, orderby, pageSize, currentIndex, out recordOut);
-        }
-
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
     }
 }

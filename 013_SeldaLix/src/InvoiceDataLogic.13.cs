@@ -1,4 +1,3 @@
-using ElraDor.InterfaceHelper;
 using EvmeBex;
 using Newtonsoft.Json;
 using ReflectionHelpers;
@@ -266,7 +265,7 @@ namespace SeldaLix
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object SelectSfdh(object o)
             {
-                return ((Entities.InvoiceEntities.jksfd_info)o).sfdh;
+                return ((Entities.InvoiceEntities.jksfd_info)o).ReceiptNo;
             }
         }
     }

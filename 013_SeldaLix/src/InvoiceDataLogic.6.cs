@@ -90,7 +90,7 @@ namespace SeldaLix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetNow()
         {
-            return dataOperate.Sel_TableField("select cast(now() as date)").ToString(); 
+            return dataOperate.ExecuteScalar("select cast(now() as date)").ToString(); 
         }
 
         /**
@@ -148,7 +148,7 @@ namespace SeldaLix
                     sql.Add(sql_s);
                 }
             }
-            bTran = dataOperate.UserDefineExecute(sql.ToArray());
+            bTran = dataOperate.UserDefineExecute(sql);
             if (bTran)
             {
                 dt.AcceptChanges();

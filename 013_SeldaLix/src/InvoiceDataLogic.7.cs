@@ -225,7 +225,7 @@ namespace SeldaLix
         public bool DeleteDate(string swhere,string tabName)
         {
             string sql = "delete from " + tabName +" " + swhere;
-            return dataOperate.ExecCommand(sql) > 0 ? true : false;
+            return dataOperate.ExecuteSql(sql) > 0 ? true : false;
         }
 
         public int GetBgdCount(string inWhere)

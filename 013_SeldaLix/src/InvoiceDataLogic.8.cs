@@ -80,7 +80,7 @@ namespace SeldaLix
         /// </summary>
         public DataTable SelectInBgdFpzz(string bgd)
         {
-            DataSet ds = dataOperate.Select("select  zyspmc,jshj from DLCKBGD_FP where ywlsh ='" + EscapeSql(bgd) + "'");
+            DataSet ds = dataOperate.ExecuteDataset("select  zyspmc,jshj from DLCKBGD_FP where ywlsh ='" + EscapeSql(bgd) + "'");
             if (ds == null || ds.Tables[0].Rows.Count <= 0)
             {
                 return new DataTable();
@@ -97,7 +97,7 @@ namespace SeldaLix
         /// </summary>
         public DataTable SelectInCmcodeFpzz(string bgd)
         {
-            DataSet ds = dataOperate.Select("select jmspmc,jshj,jmbbh from CKBGD_FP_CMCODE where ywlsh ='" + EscapeSql(bgd) + "' and zyspsm='222222222222'");
+            DataSet ds = dataOperate.ExecuteDataset("select jmspmc,jshj,jmbbh from CKBGD_FP_CMCODE where ywlsh ='" + EscapeSql(bgd) + "' and zyspsm='222222222222'");
             if (ds == null || ds.Tables[0].Rows.Count <= 0)
             {
                 return new DataTable();
@@ -122,7 +122,7 @@ namespace SeldaLix
             {
                 strSql = "select jmspmc,jshj,jmbbh from CKBGD_FP_CMCODE where ywlsh ='" + EscapeSql(bgd) + "' and ZYSPSL not in('0','0%','免税')";
          }
-            DataSet ds = dataOperate.Select(strSql);
+            DataSet ds = dataOperate.ExecuteDataset(strSql);
             if (ds == null || ds.Tables[0].Rows.Count <= 0)
             {
                 return new DataTable();
@@ -138,7 +138,7 @@ namespace SeldaLix
         /// </summary>
         public DataTable SelectInKhFpzz(string bgd)
         {
-            DataSet ds = dataOperate.Select("select jmspmc,jshj,jmbbh from DLCKBGD_FP_CYCLEZZ where ywlsh ='" + EscapeSql(bgd) + "'");
+            DataSet ds = dataOperate.ExecuteDataset("select jmspmc,jshj,jmbbh from DLCKBGD_FP_CYCLEZZ where ywlsh ='" + EscapeSql(bgd) + "'");
             if (ds == null || ds.Tables[0].Rows.Count <= 0)
             {
                 return new DataTable();
@@ -154,7 +154,7 @@ namespace SeldaLix
         /// </summary>
         public DataTable SelectInKhFp(string bgd)
         {
-            DataSet ds = dataOperate.Select("select jmspmc,jshj,jmbbh from CKBGD_FP_CYCLE where ywlsh ='" + EscapeSql(bgd) + "'");
+            DataSet ds = dataOperate.ExecuteDataset("select jmspmc,jshj,jmbbh from CKBGD_FP_CYCLE where ywlsh ='" + EscapeSql(bgd) + "'");
             if (ds == null || ds.Tables[0].Rows.Count <= 0)
             {
                 return new DataTable();
@@ -171,7 +171,7 @@ namespace SeldaLix
         /// </summary>
         public DataTable SelectInBgdFpzz()
         {
-            DataSet ds = dataOperate.Select("select jmspmc,jshj,jmbbh from CKBGD_FP_CMCODE");
+            DataSet ds = dataOperate.ExecuteDataset("select jmspmc,jshj,jmbbh from CKBGD_FP_CMCODE");
             if (ds == null || ds.Tables[0].Rows.Count <= 0)
             {
                 return new DataTable();

@@ -148,7 +148,7 @@ namespace SeldaLix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int ExecuteSql(string strSql)
         {
-            return dataOperate.ExecuteNonQuery(strSql);
+            return dataOperate.ExecuteSql(strSql);
         }
 
         /// <summary>

@@ -383,29 +383,9 @@ namespace Entities.CustomsDeclaration
 	public CustomsDeclarationForExport()
 	{
 	}
-	private string _path;
-	public string path
-	{
-	    get { return _path; }
-	    set { _path = value; NotifyPropertyChanged("path"); }
-	}
-	private string _ylr_no;
-	public string ylr_no
-	{
-	    get { return _ylr_no; }
-	    set { _ylr_no = value; NotifyPropertyChanged("ylr_no"); }
-	}
-	private string _gds_cd;
-	public string gds_cd
-	{
-	    get { return _gds_cd; }
-	    set { _gds_cd = value; NotifyPropertyChanged("gds_cd"); }
-	}
-	private string _trade_mode;
-	public string trade_mode
-	{
-	    get { return _trade_mode; }
-	    set { _trade_mode = value; NotifyPropertyChanged("trade_mode"); }
-	}
+	public string path { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	public string ylr_no { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	public string gds_cd { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	public string trade_mode { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
   }
 }

@@ -1,3 +1,6 @@
+// Members ExcelHelper uses and no file declares: the row filters of GhqyExportExcelByMicrosoft, a
+// stand-in for the hidden-string table (GetResourceString: no strings, no decoder, returns
+// string.Empty) and the small file helper CommonFun.
 using System;
 using System.Data;
 using System.IO;

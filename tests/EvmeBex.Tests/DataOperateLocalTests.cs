@@ -80,6 +80,15 @@ namespace EvmeBex.Tests
         }
 
         [Fact]
+        public void DictionaryUpdateByKeyChangesTheRow()
+        {
+            Assert.True(dataOperate.Update(new Dictionary<string, object> { { "User_ID", "2" }, { "User_Name", "Zhao" } }, "user_info", "User_ID"));
+
+            Assert.Equal("Zhao", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '2'"));
+            Assert.Equal("O'Neil", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '1'"));
+        }
+
+        [Fact]
         public void DeleteWithoutConditionIsRefused()
         {
             Assert.Equal(0, dataOperate.Delete("user_info", new Tuple<string, QueryCondition, object>[0]));

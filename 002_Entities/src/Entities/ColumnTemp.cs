@@ -48,5 +48,17 @@ namespace Entities
                 handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+        private string _ColumnCode;
+        public string ColumnCode
+        {
+            get { return _ColumnCode; }
+            set { _ColumnCode = value; NotifyPropertyChanged("ColumnCode"); }
+        }
+        private string _ColumnName;
+        public string ColumnName
+        {
+            get { return _ColumnName; }
+            set { _ColumnName = value; NotifyPropertyChanged("ColumnName"); }
+        }
     }
 }

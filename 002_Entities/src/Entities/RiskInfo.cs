@@ -26,5 +26,47 @@ namespace Entities
         public string isFxFlag { get { return _isFxFlag; } set { _isFxFlag = value; this.NotifyPropertyChanged("isFxFlag"); } }
         public string nsrdjNo { get { return _nsrdjNo; } set { _nsrdjNo = value; this.NotifyPropertyChanged("nsrdjNo"); } }
         public string stDate { get { return _stDate; } set { _stDate = value; this.NotifyPropertyChanged("stDate"); } }
+        private string _ChjgZb;
+        public string ChjgZb
+        {
+            get { return _ChjgZb; }
+            set { _ChjgZb = value; NotifyPropertyChanged("ChjgZb"); }
+        }
+        private string _CpxhZb;
+        public string CpxhZb
+        {
+            get { return _CpxhZb; }
+            set { _CpxhZb = value; NotifyPropertyChanged("CpxhZb"); }
+        }
+        private string _GjmZb;
+        public string GjmZb
+        {
+            get { return _GjmZb; }
+            set { _GjmZb = value; NotifyPropertyChanged("GjmZb"); }
+        }
+        private string _HtId;
+        public string HtId
+        {
+            get { return _HtId; }
+            set { _HtId = value; NotifyPropertyChanged("HtId"); }
+        }
+        private string _MbHid;
+        public string MbHid
+        {
+            get { return _MbHid; }
+            set { _MbHid = value; NotifyPropertyChanged("MbHid"); }
+        }
+        private string _MjxhZb;
+        public string MjxhZb
+        {
+            get { return _MjxhZb; }
+            set { _MjxhZb = value; NotifyPropertyChanged("MjxhZb"); }
+        }
+        private string _Qzdj;
+        public string Qzdj
+        {
+            get { return _Qzdj; }
+            set { _Qzdj = value; NotifyPropertyChanged("Qzdj"); }
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace Entities
         public string TabMeanText { get; set; }//标题说明
         public string CountText { get; set; }//数量
         public string OtherText { get; set; }
-        public string FeedbackType;
+        public string fklx;
         public string DeclarationMonth;
         public string m_cpcode;
         public string SocialCreditNo;

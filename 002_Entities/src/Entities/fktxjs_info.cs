@@ -9,27 +9,23 @@ namespace Entities
 		#region Model
 		private string _id;
 		/// <summary>
-		/// Id
+		/// fktxjs_ID
 		/// </summary>
 		[Property("Key")]
-		public string Id
+		public string fktxjs_ID
 		{
-			// Id carries the Property("Key") marker, so code that reads that attribute treats this
+			// fktxjs_ID carries the Property("Key") marker, so code that reads that attribute treats this
 			// value as the record key.
 			get { return _id; }
-			// The name raised here is "fktxjs_ID", not "Id". Listeners must match this string, or
-			// they will miss the change.
 			set { _id=value; NotifyPropertyChanged("fktxjs_ID"); }
 		}    		
 		private string _yearMonth;
 		/// <summary>
-		/// YearMonth
+		/// sb_ym
 		/// </summary>
-		public string YearMonth
+		public string sb_ym
 		{
 			get { return _yearMonth; }
-			// This raises "sb_ym", not "YearMonth". Renaming either string breaks any listener
-			// keyed on it.
 			set { _yearMonth=value; NotifyPropertyChanged("sb_ym"); }
 		}    		
 		private string _progressStatus;

@@ -10,11 +10,10 @@ namespace Entities
 
        private string flzl_ID_;              //主键分类资料ID
        /// <summary>
-       /// Marked as the key through the Property attribute; the change notice for it is raised as
-       /// "flzl_ID", not "ClassificationId".
+       /// Marked as the key through the Property attribute.
        /// </summary>
        [Property("Key")]
-       public string ClassificationId
+       public string flzl_ID
        {
            get { return flzl_ID_; }
            // Renaming the notice string here would silently stop bindings that watch "flzl_ID"
@@ -23,21 +22,21 @@ namespace Entities
        }
 
        private string sb_ym_;                //申报年月
-       public string InsuranceYearMonth
+       public string sb_ym
        {
            get { return sb_ym_; }
            set { sb_ym_ = value; NotifyPropertyChanged("sb_ym"); }
        }
 
        private string sb_pc_;                //申报批次
-       public string InsuranceBatch
+       public string sb_pc
        {
            get { return sb_pc_; }
            set { sb_pc_ = value; NotifyPropertyChanged("sb_pc"); }
        }
 
        private string sb_id_;                //申报ID
-       public string InsuranceId
+       public string sb_id
        {
            get { return sb_id_; }
            set { sb_id_ = value; NotifyPropertyChanged("sb_id"); }
@@ -50,7 +49,7 @@ namespace Entities
        }
 
        private string lc_id_;                //流程ID
-       public string ListCodeId
+       public string lc_id
        {
            get { return lc_id_; }
            set { lc_id_ = value; NotifyPropertyChanged("lc_id"); }
@@ -131,7 +130,7 @@ namespace Entities
        }
 
        private string sl_yy_;             //申领原因
-       public string QuantityUsage
+       public string sl_yy
        {
            get { return sl_yy_; }
            set { sl_yy_ = value; NotifyPropertyChanged("sl_yy"); }
@@ -145,7 +144,7 @@ namespace Entities
        }
 
        private string zf_yy_;             //作废原因
-       public string VoidReason
+       public string zf_yy
        {
            get { return zf_yy_; }
            set { zf_yy_ = value; NotifyPropertyChanged("zf_yy"); }
@@ -159,7 +158,7 @@ namespace Entities
        }
 
        private string bz_yy_;             //备注原因
-       public string RemarkText
+       public string bz_yy
        {
            get { return bz_yy_; }
            set { bz_yy_ = value; NotifyPropertyChanged("bz_yy"); }
@@ -227,7 +226,7 @@ namespace Entities
 
 
        private string slzl_ID_;
-       public string SubClassificationId
+       public string slzl_ID
        {
            get { return slzl_ID_; }
            set { slzl_ID_ = value; NotifyPropertyChanged("slzl_ID"); }

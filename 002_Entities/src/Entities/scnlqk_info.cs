@@ -34,7 +34,7 @@ namespace Entities {
 		/// There are no comments for Property scnlqk_ID_prop in the schema.
 		/// </summary>
 		[Property("Key")]
-		public string RecordId {
+		public string scnlqk_ID {
 			// This value is the record key, so changing it on a stored record makes the entry
 			// refer to a different row.
 			get {
@@ -45,7 +45,7 @@ namespace Entities {
 				// are kept as given and still raise a notification each time.
 				scnlqk_ID_prop = value;
 				// The notification name is the stored column name, not the property name;
-				// listeners keyed on "RecordId" never fire. Keep this string equal to the schema
+				// listeners keyed on "scnlqk_ID" never fire. Keep this string equal to the schema
 				// column when renaming the property.
 				this.NotifyPropertyChanged("scnlqk_ID");
 			}
@@ -54,13 +54,13 @@ namespace Entities {
 		/// <summary>
 		/// There are no comments for Property sb_ym_prop in the schema.
 		/// </summary>
-		public string SbYearMonth {
+		public string sb_ym {
 			get {
 				return sb_ym_prop;
 			}
 			set {
 				sb_ym_prop = value;
-				// Raises "sb_ym" rather than "SbYearMonth", so bindings and storage that track
+				// Raises "sb_ym" rather than "sb_ym", so bindings and storage that track
 				// changes by column name stay in step with the renamed property.
 				this.NotifyPropertyChanged("sb_ym");
 			}

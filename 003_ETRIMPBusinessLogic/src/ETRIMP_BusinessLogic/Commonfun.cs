@@ -32,3 +32,15 @@ namespace ETRIMP_BusinessLogic
         }
     }
 }
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// Table names DeclarationDataBusinessLogic.12 (Get_SQL) reads (written for the build; plain value:
+    /// the constant is its table name).
+    /// </summary>
+    internal static class SbTableName
+    {
+        internal const string SYS_CONTROLS = "SYS_CONTROLS";
+    }
+}

@@ -293,6 +293,22 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// 查询统计信息: the batch's row of YHSB_HZW_ZL (as 011's DeclarationDataLogic.SelectTtshzb).
+        /// </summary>
+        public DataSet SelectTtshzb(string sb_ym, string sb_pc)
+        {
+            return aJhj1lnTyi.Query("YHSB_HZW_ZL", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym), Tuple.Create("sb_pc", QueryCondition.等于, (object)sb_pc) });
+        }
+
+        /// <summary>
+        /// 查询统计信息A4: the batch's row of YHSB_HZW_DBTS (as 011's DeclarationDataLogic.SelectDbts).
+        /// </summary>
+        public DataSet SelectDbts(string sb_ym, string sb_pc)
+        {
+            return aJhj1lnTyi.Query("YHSB_HZW_DBTS", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym), Tuple.Create("sb_pc", QueryCondition.等于, (object)sb_pc) });
+        }
+
+        /// <summary>
         /// 获取申报统计数据
         /// </summary>
         /// <param name="sb_ym">申报年月</param>

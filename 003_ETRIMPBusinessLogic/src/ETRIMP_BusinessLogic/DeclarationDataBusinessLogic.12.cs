@@ -178,15 +178,15 @@ namespace ETRIMP_BusinessLogic
                     dicdata.Add(DX_element_CompanyName, cpname);
 
                     dicdata.Add(DX_element_SendingTime, DateTime.Now.ToString(datetime));
-                    string sState = (string.IsNullOrEmpty(sb_ym) ? DateTime.Now.ToString(CommonEnum.DateFormat.YearAndMonthFormat) : sb_ym);
+                    string sState = (string.IsNullOrEmpty(sb_ym) ? DateTime.Now.ToString(CommonEnum.DateFormat.YearAndMonthFormat.ToString()) : sb_ym);
                     // Assumes the period is "yyyyMM" with at least six characters; a shorter sb_ym
                     // throws here. A value such as "202403" becomes "2024" + line + "03" + line,
                     // and that string is also parsed as the begin date for EndDate.
                     sState = sState.Substring(0, 4) + CommonConstant.Criterion_Line + sState.Substring(4, 2) + CommonConstant.Criterion_Line;
-                    dicdata.Add(CommonEnum.CreateEle.BeginDate, sState);
+                    dicdata.Add(CommonEnum.CreateEle.BeginDate.ToString(), sState);
                     // The end date is the begin date plus one month minus one day, so a period
                     // beginning on the first of March ends on the last day of March.
-                    dicdata.Add(CommonEnum.CreateEle.EndDate, DateTimeHelper.Trim_ToDateString(DateTimeHelper.GetDateTime(sState).AddMonths(1).AddDays(-1)));
+                    dicdata.Add(CommonEnum.CreateEle.EndDate.ToString(), DateTimeHelper.Trim_ToDateString(DateTimeHelper.GetDateTime(sState).AddMonths(1).AddDays(-1)));
                     dicdata.Add(DX_element_DeclarationBatchNumber, sb_pc);
                     dicdata.Add(DX_element_DeclarationOrderID, "");
 
@@ -316,6 +316,15 @@ namespace ETRIMP_BusinessLogic
                 }
             }
             return dic;
+        }
+
+        /// <summary>
+        /// The file/mark name of a declaration file: the name pattern filled with the file's name (as 011's
+        /// copy of CreateNewXMLWM builds it with string.Format(XmlName, fbName)).
+        /// </summary>
+        private string SplitBz(string xmlName, string fbName)
+        {
+            return string.Format(xmlName, fbName);
         }
 
         private DataSet Get_SQL(string flag, string type, string zcbType)

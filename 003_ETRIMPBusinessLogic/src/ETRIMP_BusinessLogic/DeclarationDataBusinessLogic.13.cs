@@ -527,5 +527,90 @@ namespace ETRIMP_BusinessLogic
         }
 
 
-    }
+    
+
+        /// <summary>
+        /// 增量开戳-发票: sends one amount record per invoice row of the statistics page (as 011's
+        /// DeclarationDataLogic.ExportInvoices, which its Create_NewtabXmlWM calls at the same place).
+        /// </summary>
+        public void zlkz_je(DataTable dt, string flag)
+        {
+            if (dt.Rows.Count > 0)
+            {
+                List<string> list = new List<string>();
+                for (int i = 0; i < dt.Rows.Count; i++)
+                {
+                    list.Add(BuildInvoiceRecord(Convert.ToString(dt.Rows[i]["gfsbh"]), Convert.ToString(dt.Rows[i]["fphm"]),
+                        Convert.ToString(dt.Rows[i]["je"]), Convert.ToString(dt.Rows[i]["sl"]), flag, Convert.ToString(dt.Rows[i]["dzfp_no"])));
+                }
+                if (GlobalSystemParam.IsHaveDZPDFunction && dt.Select("dzfp_no <> ''").Any())
+                {
+                    List<string> datatopt = _socket.GetDzfpUpdateAddForJH(true, true, "0077", "1", string.Format("method=Web.Sbhz.wmhz_pro&nsrsbh={0}", string.Concat(SbYm, SbPc)), false, "", "");
+                    if (datatopt != null)
+                    {
+                        list.AddRange(datatopt);
+                    }
+                }
+                aJhj1lnTyi.ExcuteSql(list);
+            }
+        }
+
+        /// <summary>
+        /// 增量开戳 jhfpd地方特色 (as 011's DeclarationDataLogic.ExportDbtsInvoices).
+        /// </summary>
+        public void zlkz_je_DBTS(DataTable dt, string flag)
+        {
+            if (dt.Rows.Count > 0)
+            {
+                List<string> list = new List<string>();
+                for (int i = 0; i < dt.Rows.Count; i++)
+                {
+                    list.Add(BuildInvoiceRecord(string.Empty, Convert.ToString(dt.Rows[i]["fphm"]), Convert.ToString(dt.Rows[i]["je"]),
+                        Convert.ToString(dt.Rows[i]["sl"]), flag, ""));
+                }
+                aJhj1lnTyi.ExcuteSql(list);
+            }
+        }
+
+        /// <summary>
+        /// 增量开戳-发票 record of one invoice (as 011's DeclarationDataLogic.BuildInvoiceRecord).
+        /// </summary>
+        private string BuildInvoiceRecord(string fpcode_ID, string zyfp_no, string amt, string qnt, string flag, string dzfp_no)
+        {
+            string result = fpcode_ID == string.Empty
+                ? string.Concat("method=odis.zy.fpzlcfsb_je&flag=", flag, "&je=", amt, "&fphm=", zyfp_no, "&")
+                : string.Concat("method=odis.zy.fpzlcfsb_je&flag=", flag, "&je=", amt, "&fpdm=", fpcode_ID, "&kprdm=(null)&");
+            if (GlobalSystemParam.CAGJCompanyUsing)
+            {
+                result = string.Concat(result, "jmbbh=4.0&flag=", flag, "&je=", amt, "&zyfphm=", zyfp_no, "&");
+            }
+            if (GlobalSystemParam.IsHaveDZPDFunction && !string.IsNullOrEmpty(dzfp_no))
+            {
+                result = string.Concat(result, "method=odis.zy.dzzy_je&flag=", flag, "&je=", amt, "&dzfpid=", dzfp_no, "&");
+                result = string.Concat(result, "jmbbh=1.1&flag=", flag, "&je=", qnt, "&dzfpid=", dzfp_no, "&");
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 取汇总表里数据: the batch's je_total of YHSB_HZW_ZL rounded to two places, "0.00" when there is
+        /// none (as 011's DeclarationDataLogic.GetCkAmt).
+        /// </summary>
+        public string GetCkAmt(string sb_ym, string sb_pc)
+        {
+            string tempje = string.Empty;
+            using (DataSet ds = SelectTtshzb(sb_ym, sb_pc))
+            {
+                if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+                {
+                    tempje = ds.Tables[0].Rows[0]["je_total"].ToString();
+                }
+            }
+            if (!string.IsNullOrEmpty(tempje))
+            {
+                return decimal.Round(Convert.ToDecimal(tempje.Trim()), 2, MidpointRounding.AwayFromZero).ToString("0.00");
+            }
+            return "0.00";
+        }
+}
 }

@@ -192,7 +192,7 @@ namespace ETRIMP_BusinessLogic
                 IList<CommodityCode> list_code = aJhj1lnTyi.Query<CommodityCode>("SELECT * FROM CommodityCode");
                 var list_upd = from code in list_code.AsEnumerable()
                                join dr in item.Ds.Tables[0].AsEnumerable().Where(r => r.GetString("Bgzd") == "HSBM")
-                               on code.hscode equals dr.GetString("BGHZ")
+                               on code.cmcode equals dr.GetString("BGHZ")
                                where !string.IsNullOrEmpty(code.cmname)
                                select new { hgdjc_no = dr.GetString("hgdjc_no"), cmname = code.cmname };
                 // Name updates are appended after the change updates, so they run later and win if

@@ -38,6 +38,19 @@ namespace ETRIMP_BusinessLogic
         private readonly DataOperate _data = new DataOperate();
         private readonly DataOperate aJhj1lnTyi = new DataOperate();
         private readonly DeclarationDataQuery BWHjEQFFao = new DeclarationDataQuery();
+        // The declaration data queries of .11 (Get_ds_sbWM) run on the declaration database, as 011's copy runs them on its DataOperate.
+        private readonly DataOperate DbOledb = new DataOperate();
+        // .13 (Create_NewtabXmlWM) counts and pages the statistics tables on the declaration database.
+        private readonly DataOperate tools = new DataOperate();
+        // Element and attribute names and the date form CreateNewXMLWM (.12) writes: hidden texts (011's
+        // copy, DeclarationDataLogic.15, reads them through CryptoHelpers.DecryptString); each is string.Empty.
+        private static readonly string DX_element = string.Empty, DX_element_end = string.Empty, DX_element_reject = string.Empty,
+            DX_element_Reject = string.Empty, DX_element_Tl = string.Empty, DX_element_Type = string.Empty,
+            DX_element_schemaxml = string.Empty, DX_element_MessageClass = string.Empty, DX_element_MessageReference = string.Empty,
+            DX_element_HighPersonId = string.Empty, DX_element_CompanyName = string.Empty, DX_element_SendingTime = string.Empty,
+            DX_element_DeclarationBatchNumber = string.Empty, DX_element_DeclarationOrderID = string.Empty,
+            DX_element_detail = string.Empty, DX_element_Details = string.Empty, elementname = string.Empty, elementbz = string.Empty,
+            datetime = string.Empty, defaultNodeValue = string.Empty;
         private bool kgSjCMRfKr;
         private string HDmjZ8aam0;
         private string BaseFileDbfPath;

@@ -228,3 +228,44 @@ internal static class DeclarationBasicInfo
         internal static string BGD_BH { get { return string.Empty; } }
     }
 }
+
+namespace ETRIMP_BusinessLogic
+{
+    // Names DeclarationDataBusinessLogic.12 (CreateNewXMLWM, Get_SQL) reads: 011's copy of the same
+    // writer (DeclarationDataLogic.15 CreateNewXMLWM) reads the same texts through
+    // CryptoHelpers.DecryptString. Hidden texts: each returns string.Empty.
+
+    internal static class CommonConstant
+    {
+        internal static string CMDYName { get { return string.Empty; } }
+        internal static string Criterion_Line { get { return string.Empty; } }
+        internal static string FarmatName { get { return string.Empty; } }
+    }
+
+    internal static class DXET_CONST
+    {
+        internal static string FQcdmDeclarationColl { get { return string.Empty; } }
+        internal static string FQcdmServiceLinkList { get { return string.Empty; } }
+        internal static string FXwzsb { get { return string.Empty; } }
+        internal static string FxwzsbTable { get { return string.Empty; } }
+    }
+}
+
+namespace ETRIMP_BusinessLogic
+{
+    // Constant managers PlatformProcessing.10 reads (GetAreaCode: the office-code query; SetFlglCodeInfo:
+    // the TXXGFL message constant). They stand nowhere in the repository; the texts they hold are the
+    // product's hidden constants: no strings here, each returns string.Empty.
+
+    internal sealed class SysConstManager
+    {
+        internal static readonly SysConstManager Instance = new SysConstManager();
+        internal string CONST_RILDY { get { return string.Empty; } }
+    }
+
+    internal sealed class MsgConstManager
+    {
+        internal static readonly MsgConstManager Instance = new MsgConstManager();
+        internal string GetConstContentByName(string name) { return string.Empty; }
+    }
+}

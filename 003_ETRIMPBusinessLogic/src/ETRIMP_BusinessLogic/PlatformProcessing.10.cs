@@ -74,7 +74,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // Any failure is logged and an empty string is returned, which callers read as "no
                 // office code".
-                OptionXMLManager.Instance.LogMsg(ex, "获取理货区域-GetAreaCode");
+                CommonFunctions.WriteExceptionLog(ex, "获取理货区域-GetAreaCode");
             }
 
             return returnvalue;
@@ -101,8 +101,8 @@ namespace ETRIMP_BusinessLogic
 
                 var swcode = GetAreaCode();
 
-                var areaCode = optionXMlManager.GetOptionNode("TheAreaCode");
-                var DeclarationWays = optionXMlManager.GetOptionNode("DeclarationWays");
+                var areaCode = optionXMlManager.GetYcsbYZOption("areaCode");
+                var DeclarationWays = optionXMlManager.GetYcsbYZOption("YZ");
 
                 // With no office code in the database there is nothing to check against, so the
                 // locally saved area code and channel are used as they are.
@@ -165,11 +165,11 @@ namespace ETRIMP_BusinessLogic
 
                 // Persist the remotely derived channel and area code so later runs can match them
                 // locally and skip the lookup.
-                optionXMlManager.SaveOption(GlobalSystemParam.DeclarationWays.ToString(), GlobalSystemParam.TheAreaCode);
+                optionXMlManager.SaveYcsbYZValue(GlobalSystemParam.DeclarationWays.ToString(), GlobalSystemParam.TheAreaCode);
             }
             catch (Exception ex)
             {
-                OptionXMLManager.Instance.LogMsg(ex, "设置理货区域信息-SetGloabalAreaInfo");
+                CommonFunctions.WriteExceptionLog(ex, "设置理货区域信息-SetGloabalAreaInfo");
 
                 
             }
@@ -202,7 +202,7 @@ namespace ETRIMP_BusinessLogic
             }
             catch (Exception ex)
             {
-                OptionXMLManager.Instance.LogMsg(ex, "设置通讯海关分关局信息-SetFlglCodeInfo");
+                CommonFunctions.WriteExceptionLog(ex, "设置通讯海关分关局信息-SetFlglCodeInfo");
             }
         }
 
@@ -282,7 +282,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // One failing table stops the loop, so the tables after it in the array stay
                 // unloaded.
-                OptionXMLManager.Instance.LogMsg(ex, "加载码表-InitMB");
+                CommonFunctions.WriteExceptionLog(ex, "加载码表-InitMB");
             }
         }
 
@@ -336,7 +336,7 @@ namespace ETRIMP_BusinessLogic
             }
             catch (Exception ex)
             {
-                OptionXMLManager.Instance.LogMsg(ex, "系统参数-SetCommonSysinfo");
+                CommonFunctions.WriteExceptionLog(ex, "系统参数-SetCommonSysinfo");
             }
         }
 
@@ -369,7 +369,7 @@ namespace ETRIMP_BusinessLogic
             }
             catch (Exception ex)
             {
-                OptionXMLManager.Instance.LogMsg(ex, "系统参数-SetCommonSysCfgInfo");
+                CommonFunctions.WriteExceptionLog(ex, "系统参数-SetCommonSysCfgInfo");
             }
         }
         #endregion

@@ -96,7 +96,7 @@ namespace ETRIMP_BusinessLogic
                     // one matching code entry are kept. As a result, item.p is never null here.
                     var cmcodeJoinList = from r1 in CmcodeListBgd
                                          join r2 in CmcodeListFp
-                                         on r1.tz_cmcode equals r2.Code1 into ps
+                                         on r1.tz_cmcode equals r2.cmcode into ps
                                          from p in ps
                                          select new { r1, p };
 

@@ -211,7 +211,7 @@ namespace ETRIMP_BusinessLogic
 
             //首先匹配国家编码和关境编码是否一致，如果不一致采用关境编码。
             var matchingRow1 = from DataRow dr1 in tmp_fyjs.AsEnumerable()//采用linq to dataset 类似于etlmp 里面的 linq to sql语法
-                               join Entities.CommodityCode cmcode2 in collections_Cmcode.AsEnumerable() on Convert.ToString(dr1["cm_code"]) equals cmcode2.EntCode//2, 钢带，钢板（含钢带钢板）这张报表的一般贸易表头(hwck_list)字段“commodityCode”里面存的是关境编码，“cd_commodity_code”里面存的是国家执行代码， 进项代码中存储的是关境编码，需要和商品编码库对照，获取实际的商品（附件155）。进行商品匹配
+                               join Entities.CommodityCode cmcode2 in collections_Cmcode.AsEnumerable() on Convert.ToString(dr1["cm_code"]) equals cmcode2.cmcode//2, 钢带，钢板（含钢带钢板）这张报表的一般贸易表头(hwck_list)字段“commodityCode”里面存的是关境编码，“cd_commodity_code”里面存的是国家执行代码， 进项代码中存储的是关境编码，需要和商品编码库对照，获取实际的商品（附件155）。进行商品匹配
                                where Convert.ToString(dr1["sl"]) != "" && CommonFunctions.ToDecimal(dr1["sl"].ToString()) > new decimal(0) && Convert.ToInt16(cmcode2.EntState) > 0
                                select new
                                {

@@ -14,6 +14,15 @@ namespace ReflectionHelpers
         /// </summary>
         internal static object CurrentModule;
 
+        /// <summary>
+        /// The constructor chain the instance constructor calls; like object's constructor it does
+        /// nothing.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void uI8ySZflo0i7ZfjGKT5(object o)
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ReflectionMemberBinder()
         {

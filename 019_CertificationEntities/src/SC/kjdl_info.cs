@@ -65,7 +65,7 @@ namespace CertificationEntities.SC
         /// no lookup can match two properties.
         /// </summary>
         [Label("ss_ym")]
-        public string PeriodYearMonth { get { return _periodYearMonth; } set { _periodYearMonth = value; NotifyPropertyChanged("ss_ym"); } }
+        public string ss_ym { get { return _periodYearMonth; } set { _periodYearMonth = value; NotifyPropertyChanged("ss_ym"); } }
         public string DeclarationNo { get { return _declarationNo; } set { _declarationNo = value; NotifyPropertyChanged("sb_no"); } }
         public string SerialNo { get { return _serialNo; } set { _serialNo = value; NotifyPropertyChanged("no"); } }
         public string TaxpayerName { get { return _taxpayerName; } set { _taxpayerName = value; NotifyPropertyChanged("nsrzgswjgmc"); } }
@@ -88,11 +88,11 @@ namespace CertificationEntities.SC
         public string cmname { get { return _cmname; } set { _cmname = value; NotifyPropertyChanged("cmname"); } }
         public string CustomsGoodsName { get { return _customsGoodsName; } set { _customsGoodsName = value; NotifyPropertyChanged("hgcmname"); } }
         public string cmunit { get { return _cmunit; } set { _cmunit = value; NotifyPropertyChanged("cmunit"); } }
-        public decimal DeclaredQuantity { get { return _declaredQuantity; } set { _declaredQuantity = value; NotifyPropertyChanged("bg_qnt"); } }
+        public decimal bg_qnt { get { return _declaredQuantity; } set { _declaredQuantity = value; NotifyPropertyChanged("bg_qnt"); } }
         public string bicode_ID { get { return _bicodeId; } set { _bicodeId = value; NotifyPropertyChanged("bicode_ID"); } }
         public string bicode { get { return _bicode; } set { _bicode = value; NotifyPropertyChanged("bicode"); } }
         public string biname { get { return _biname; } set { _biname = value; NotifyPropertyChanged("biname"); } }
-        public decimal TotalValue { get { return _totalValue; } set { _totalValue = value; NotifyPropertyChanged("cjzj"); } }
+        public decimal cjzj { get { return _totalValue; } set { _totalValue = value; NotifyPropertyChanged("cjzj"); } }
         public decimal UsdAmount { get { return _usdAmount; } set { _usdAmount = value; NotifyPropertyChanged("usd_amt"); } }
         public decimal UsdExchangeRate { get { return _usdExchangeRate; } set { _usdExchangeRate = value; NotifyPropertyChanged("usd_hl"); } }
         public decimal RmbAmount { get { return _rmbAmount; } set { _rmbAmount = value; NotifyPropertyChanged("rmb_amt"); } }
@@ -193,7 +193,7 @@ namespace CertificationEntities.SC
         public string GetValue(string value)
         {
             // The argument is a label value, not a property name. For example, GetValue("BgdNo")
-            // returns ReportFormNo and GetValue("ss_ym") returns PeriodYearMonth. It returns null
+            // returns ReportFormNo and GetValue("ss_ym") returns ss_ym. It returns null
             // when no label matches, such as for "sb_no", which only appears as a notification
             // name.
             var properties = this.GetType().GetProperties();

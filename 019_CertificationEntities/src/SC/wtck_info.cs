@@ -27,19 +27,16 @@ namespace CertificationEntities.SC
         /// ss_ym
         /// </summary>
         [Label("ss_ym")]
-        public string YearMonth
+        public string ss_ym
         {
             get { return ss_ym2Id; }
-            // The change is raised as "ss_ym", the column name, not as YearMonth. Listeners that
-            // filter on PropertyName must use the column names. Most setters below follow the same
-            // rule, for example DeclarationNo raises "sb_no" and Status raises "flag".
             set { ss_ym2Id = value; NotifyPropertyChanged("ss_ym"); }
         }
         /// <summary>
         /// sb_no
         /// </summary>	
         private string sb_no2Id;
-        public string DeclarationNo
+        public string sb_no
         {
             get
             {
@@ -575,7 +572,7 @@ namespace CertificationEntities.SC
 
         /// <summary>
         /// Looks up a property by its Label text, not by its name. For example, GetValue("SHFlag")
-        /// returns sh_flag, GetValue("ss_ym") returns YearMonth, and GetValue("YearMonth") returns
+        /// returns sh_flag, GetValue("ss_ym") returns ss_ym, and GetValue("ss_ym") returns
         /// null.
         /// </summary>
         public string GetValue(string value)

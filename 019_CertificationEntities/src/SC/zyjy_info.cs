@@ -54,10 +54,10 @@ namespace CertificationEntities.SC
         /// 申请书编码
         /// </summary>
         [Label("ss_ym")]
-        public string PeriodMonth
+        public string ss_ym
         {
             get { return _ss_ym; }
-            // Raises "ss_ym" rather than "PeriodMonth", matching the label on this property.
+            // Raises "ss_ym" rather than "ss_ym", matching the label on this property.
             set { _ss_ym = value; NotifyPropertyChanged("ss_ym"); }
         }
         /// <summary>
@@ -371,7 +371,7 @@ namespace CertificationEntities.SC
         {
             // The argument is a label, not a property name. Here "Key", "ss_ym", "SBFlag" and
             // "SHFlag" match. For example, GetValue("SHFlag") returns sh_flag, and
-            // GetValue("PeriodMonth") returns null.
+            // GetValue("ss_ym") returns null.
             PropertyInfo[] propertys = this.GetType().GetProperties();
             object[] objs;
             string pk = null;

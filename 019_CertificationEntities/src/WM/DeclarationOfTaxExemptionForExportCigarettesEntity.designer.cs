@@ -13,13 +13,13 @@ namespace CertificationEntities.WM
 
         private string settlementYearMonth;
         [Label("ss_ym")]
-        public string SettlementYearMonth { get { return settlementYearMonth; }
+        public string ss_ym { get { return settlementYearMonth; }
             set { settlementYearMonth = value;
                 this.NotifyPropertyChanged("ss_ym"); }
         }
 
         private string shippingBillNo;
-        public string ShippingBillNo { get { return shippingBillNo; }
+        public string sb_no { get { return shippingBillNo; }
             set { shippingBillNo = value;
                 this.NotifyPropertyChanged("sb_no"); }
         }

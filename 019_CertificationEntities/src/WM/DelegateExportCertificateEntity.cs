@@ -34,7 +34,7 @@ namespace CertificationEntities.WM
 
         private string _sb_no;
 
-        public string InsuranceNumber
+        public string sb_no
         {
             get { return _sb_no; }
             set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); }
@@ -58,7 +58,7 @@ namespace CertificationEntities.WM
 
         private string _nsrdj_no;
 
-        public string TaxpayerRegistrationNumber
+        public string nsrdj_no
         {
             get { return _nsrdj_no; }
             set { _nsrdj_no = value; this.NotifyPropertyChanged("nsrdj_no"); }
@@ -214,7 +214,7 @@ namespace CertificationEntities.WM
 
         private decimal _cjzj;
 
-        public decimal TransactionTotal
+        public decimal cjzj
         {
             get { return _cjzj; }
             set { _cjzj = value; this.NotifyPropertyChanged("cjzj"); }
@@ -230,7 +230,7 @@ namespace CertificationEntities.WM
 
         private decimal _usd_hl;
 
-        public decimal UsdExchangeRate
+        public decimal usd_hl
         {
             get { return _usd_hl; }
             set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); }
@@ -246,7 +246,7 @@ namespace CertificationEntities.WM
 
         private string _ht_no;
 
-        public string ContractNumber
+        public string ht_no
         {
             get { return _ht_no; }
             set { _ht_no = value; this.NotifyPropertyChanged("ht_no"); }

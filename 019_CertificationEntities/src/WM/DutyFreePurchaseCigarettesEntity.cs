@@ -44,7 +44,7 @@ namespace CertificationEntities.WM
         /// 所属年月
         /// </summary>
         [Label("ss_ym")]
-        public string BelongingMonth
+        public string ss_ym
         {
             get
             {
@@ -60,7 +60,7 @@ namespace CertificationEntities.WM
             }
         }
         private string _insuranceNo;
-        public string InsuranceNo
+        public string sb_no
         {
             get
             {
@@ -512,8 +512,8 @@ namespace CertificationEntities.WM
         /// <summary>
         /// The argument is matched against Label values, not property names or notification
         /// strings. In this class the labels are "Key", "ss_ym", "SBFlag" and "SHFlag".
-        /// GetValue("ss_ym") returns BelongingMonth, while GetValue("sb_no") returns null because
-        /// InsuranceNo has no label.
+        /// GetValue("ss_ym") returns ss_ym, while GetValue("sb_no") returns null because
+        /// sb_no has no label.
         /// </summary>
         public string GetValue(string value)
         {

@@ -46,7 +46,7 @@ namespace CertificationEntities.WM
         /// the change event.
         /// </summary>
         [Label("ss_ym")]
-        public string PeriodMonth
+        public string ss_ym
         {
             get { return ss_ym9; }
             set
@@ -60,7 +60,7 @@ namespace CertificationEntities.WM
         /// </summary>
         private string sb_no9;
 
-        public string DeclarationNo
+        public string sb_no
         {
             get { return sb_no9; }
             set

@@ -119,7 +119,7 @@ namespace CertificationEntities.WM
         }
 
         [Label("ss_ym")]
-        public string YearMonth
+        public string ss_ym
         {
             get
             {
@@ -134,7 +134,7 @@ namespace CertificationEntities.WM
             }
         }
 
-        public string BillNo
+        public string sb_no
         {
             get
             {
@@ -143,9 +143,6 @@ namespace CertificationEntities.WM
             set
             {
                 this._billNo = value;
-                // Listeners receive "sb_no", not "BillNo", so a handler comparing against the
-                // property name never matches. The same holds for each setter here whose raised
-                // name differs from its property.
                 this.NotifyPropertyChanged("sb_no");
             }
         }
@@ -271,7 +268,7 @@ namespace CertificationEntities.WM
         /// Non-nullable, so an unset filing date reads as DateTime.MinValue, while kpdate uses null
         /// for absent.
         /// </summary>
-        public DateTime FilingDate
+        public DateTime ghfprq
         {
             get
             {
@@ -670,7 +667,7 @@ namespace CertificationEntities.WM
         }
 
         /// <summary>
-        /// A new record has null strings, zero in every decimal, DateTime.MinValue in FilingDate
+        /// A new record has null strings, zero in every decimal, DateTime.MinValue in ghfprq
         /// and null in kpdate until set.
         /// </summary>
         public ExportGoodsToDomesticSalesCertificateEntity()

@@ -68,7 +68,7 @@ namespace CertificationEntities.WM
         /// This tag makes the value reachable through GetValue("ss_ym").
         /// </summary>
         [Label("ss_ym")]
-        public string DeclarationPeriod
+        public string ss_ym
         {
             get
             {
@@ -77,13 +77,10 @@ namespace CertificationEntities.WM
             set
             {
                 _ss_ym = value;
-                // Listeners receive "ss_ym" here, not "DeclarationPeriod". The other setters raise
-                // their field names in the same way, so a listener that filters on a name must use
-                // these strings.
                 NotifyPropertyChanged("ss_ym");
             }
         }
-        public string DeclarationNo
+        public string sb_no
         {
             get
             {

@@ -80,20 +80,17 @@ namespace CertificationEntities.WM
         /// 所属月
         /// </summary>
         [Label("ss_ym")]
-        public string SsYm 
+        public string ss_ym 
         {
 
             get { return _ssYm; }
-            // The name raised is the column-style label "ss_ym", not the property name "SsYm".
-            // Many setters below follow the same pattern, so listeners must match on these
-            // strings, and renaming one changes what they receive.
             set { _ssYm = value; NotifyPropertyChanged("ss_ym"); }
         }
 
         /// <summary>
         /// 单位编码
         /// </summary>
-        public string SbNo
+        public string sb_no
         {
             get { return _sbNo; }
             set { _sbNo = value; NotifyPropertyChanged("sb_no"); }
@@ -226,7 +223,7 @@ namespace CertificationEntities.WM
 
         }
 
-        public string TsYm
+        public string ts_ym
         {
             get { return _tsYm; }
             set { _tsYm = value; NotifyPropertyChanged("ts_ym"); }
@@ -382,7 +379,7 @@ namespace CertificationEntities.WM
         /// <summary>
         /// 业务类型
         /// </summary>
-        public string Ywlx
+        public string ywlx
         {
             get { return _ywlx; }
             set { _ywlx = value; NotifyPropertyChanged("ywlx"); }
@@ -568,7 +565,7 @@ namespace CertificationEntities.WM
         /// <summary>
         /// This looks a property up by its Label text rather than its name. The labels on this
         /// class are "Key", "ss_ym", "SBFlag" and "SHFlag", so GetValue("SHFlag") returns the
-        /// sh_flag text and GetValue("SsYm") returns null. The first matching property wins, and a
+        /// sh_flag text and GetValue("ss_ym") returns null. The first matching property wins, and a
         /// matched property whose value is null throws.
         /// </summary>
         public string GetValue(string value)

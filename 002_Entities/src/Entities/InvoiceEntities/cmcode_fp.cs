@@ -88,12 +88,8 @@ namespace Entities.InvoiceEntities
         /// ggxh
         ///<summary>
         private string ggxh_field;
-        /// <summary>
-        /// The attribute and the notice both use ggxh, while the property is named Specification.
-        /// Lookups by column name must use ggxh.
-        /// </summary>
         [Property("ggxh")]
-        public string Specification
+        public string ggxh
         {
             get
             {
@@ -130,7 +126,7 @@ namespace Entities.InvoiceEntities
         /// <summary>
         /// The quantity is a decimal that defaults to 0 when unset, and its notice name is sl.
         /// </summary>
-        public decimal Quantity
+        public decimal sl
         {
             get
             {
@@ -147,10 +143,7 @@ namespace Entities.InvoiceEntities
         /// spbm
         ///<summary>
         private string spbm_field;
-        /// <summary>
-        /// The notice name is spbm, not TaxCode.
-        /// </summary>
-        public string TaxCode
+        public string spbm
         {
             get
             {
@@ -168,10 +161,10 @@ namespace Entities.InvoiceEntities
         ///<summary>
         private string qyspbm_field;
         /// <summary>
-        /// The notice name is qyspbm, not EnterpriseTaxCode. It is kept apart from spbm, and
+        /// It is kept apart from spbm, and
         /// setting one leaves the other unchanged.
         /// </summary>
-        public string EnterpriseTaxCode
+        public string qyspbm
         {
             get
             {

@@ -43,19 +43,16 @@ namespace Entities.PlatFormEntities
         /// <summary>
         /// 申报年月
         /// </summary>        
-        public string DeclarationYearMonth
+        public string sb_ym
         {
             get { return this.sb_ymField; }
-            // The notification uses the stored column name "sb_ym", not the property name, so a
-            // binding on DeclarationYearMonth hears nothing; renaming either side breaks listeners
-            // keyed on the string.
             set { this.sb_ymField = value; this.NotifyPropertyChanged("sb_ym"); }
         }
 
         /// <summary>
         /// 申报批次
         /// </summary>        
-        public string DeclarationBatch
+        public string sb_pc
         {
             get { return this.sb_pcField; }
             // Notifies as "sb_pc", the column name; keep the string in step with whatever listens
@@ -66,29 +63,25 @@ namespace Entities.PlatFormEntities
         /// <summary>
         /// 关税缴款书/代征增值税完税凭证起始号码
         /// </summary>        
-        public string BuyerTaxNo
+        public string ghfns_no
         {
             get { return this.ghfns_noField; }
-            // Raises "ghfns_no" rather than "BuyerTaxNo", so listeners must subscribe by the
-            // column name.
             set { this.ghfns_noField = value; this.NotifyPropertyChanged("ghfns_no"); }
         }
 
         /// <summary>
         /// 关税缴款书/代征增值税完税凭证终止号码
         /// </summary>        
-        public string SellerTaxNo
+        public string xhfns_no
         {
             get { return this.xhfns_noField; }
-            // Raises "xhfns_no" rather than "SellerTaxNo"; the field and the notified name must be
-            // changed together.
             set { this.xhfns_noField = value; this.NotifyPropertyChanged("xhfns_no"); }
         }
 
         /// <summary>
         /// 发票号码
         /// </summary>        
-        public string InvoiceNo
+        public string fp_no
         {
             get { return this.fp_noField; }
             set { this.fp_noField = value; this.NotifyPropertyChanged("fp_no"); }
@@ -97,7 +90,7 @@ namespace Entities.PlatFormEntities
         /// <summary>
         /// 发票代码
         /// </summary>        
-        public string InvoiceCode
+        public string fp_dm
         {
             get { return this.fp_dmField; }
             set { this.fp_dmField = value; this.NotifyPropertyChanged("fp_dm"); }
@@ -106,11 +99,9 @@ namespace Entities.PlatFormEntities
         /// <summary>
         /// 进口货物报关单号码
         /// </summary>        
-        public string PaymentNo
+        public string jks_no
         {
             get { return this.jks_noField; }
-            // Raises "jks_no" rather than "PaymentNo", so listeners must subscribe by the column
-            // name.
             set { this.jks_noField = value; this.NotifyPropertyChanged("jks_no"); }
         }
 

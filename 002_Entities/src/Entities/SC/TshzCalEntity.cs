@@ -2,8 +2,7 @@
 namespace Entities.SC
 {
     /// <summary>
-    /// Calculation result; each setter raises the field name (TaxAmount raises "zzsxselj"), not the
-    /// property name.
+    /// Calculation result; each setter raises its own name.
     /// </summary>
     public class TshzCalEntity:ParentClass
     {
@@ -11,19 +10,19 @@ namespace Entities.SC
         /// <summary>
         /// Decimal, so it starts at 0 rather than null; 0 cannot be told apart from never set.
         /// </summary>
-        public decimal TaxAmount { 
+        public decimal zzsxselj { 
             get { return _zzsxselj; }
             set { _zzsxselj = value; NotifyPropertyChanged("zzsxselj"); } }
 
         private decimal _zzsbddklj;
-        public decimal BaseAmount
+        public decimal zzsbddklj
         {
             get { return _zzsbddklj; }
             set { _zzsbddklj = value; NotifyPropertyChanged("zzsbddklj"); }
         }
 
         private decimal _qmldse;
-        public decimal Balance
+        public decimal qmldse
         {
             get { return _qmldse; }
             set { _qmldse = value; NotifyPropertyChanged("qmldse"); }
@@ -33,14 +32,14 @@ namespace Entities.SC
         /// <summary>
         /// Free string; nothing here checks its format.
         /// </summary>
-        public string PeriodMonth
+        public string sq_ym
         {
             get { return _sq_ym; }
             set { _sq_ym = value; NotifyPropertyChanged("sq_ym"); }
         }
 
         private string _note;
-        public string Note
+        public string note
         {
             get { return _note; }
             set { _note = value; NotifyPropertyChanged("note"); }

@@ -23,7 +23,7 @@ namespace Entities.SC
         }
 
         private bool _qmldse;
-        public bool BalanceError
+        public bool qmldse
         {
             get { return _qmldse; }
             set { _qmldse = value; NotifyPropertyChanged("qmldse"); }

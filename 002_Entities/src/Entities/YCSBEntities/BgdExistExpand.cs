@@ -31,7 +31,7 @@ namespace Entities.YCSBEntities
         /// <summary>
         /// Carries the table primary key, exposed under a different name than the reply field.
         /// </summary>
-        public string Code
+        public string XH
         {
             get { return _XH; }
             set { _XH = value; }
@@ -46,7 +46,7 @@ namespace Entities.YCSBEntities
         /// One declaration may list several attached document categories; the list may be null or
         /// empty.
         /// </summary>
-        public List<BgdNo> BgdNumbers
+        public List<BgdNo> BGD_NOS
         {
             get { return _BGD_NO; }
             set { _BGD_NO = value; }
@@ -63,7 +63,7 @@ namespace Entities.YCSBEntities
         /// </summary>
         private string _BGD_NO;
 
-        public string Number
+        public string BGD_NO
         {
             get { return _BGD_NO; }
             set { _BGD_NO = value; }

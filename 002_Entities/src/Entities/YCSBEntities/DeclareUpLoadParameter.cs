@@ -25,7 +25,7 @@ namespace Entities.YCSBEntities
         /// </summary>
         private String _sbym;
 
-        public String BillingMonth
+        public String _Sbym
         {
             get { return _sbym; }
             set { _sbym = value; }
@@ -33,7 +33,7 @@ namespace Entities.YCSBEntities
 
         private String _sbpc;
 
-        public String BillingPeriodCode
+        public String _Sbpc
         {
             get { return _sbpc; }
             set { _sbpc = value; }
@@ -54,12 +54,12 @@ namespace Entities.YCSBEntities
             set { _cpcode = value; }
         }
 
-        private String _YSBDZYSB;
+        private String _ysbdzysb;
 
-        public String TargetDbName
+        public String _YSBDZYSB
         {
-            get { return _YSBDZYSB; }
-            set { _YSBDZYSB = value; }
+            get { return _ysbdzysb; }
+            set { _ysbdzysb = value; }
         }
 
         /// <summary>

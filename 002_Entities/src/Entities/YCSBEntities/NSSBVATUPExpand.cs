@@ -23,7 +23,7 @@ namespace Entities.YCSBEntities
         /// <summary>
         /// 纳税识别号
         /// </summary>
-        public string UploadPrimary
+        public string UUID
         {
             get
             {
@@ -38,7 +38,7 @@ namespace Entities.YCSBEntities
         /// <summary>
         /// 税款所属期起
         /// </summary>
-        public string UploadSecondary
+        public string S_SBYM
         {
             get
             {
@@ -53,7 +53,7 @@ namespace Entities.YCSBEntities
         /// <summary>
         /// 税款所属期止
         /// </summary>
-        public string UploadTertiary
+        public string E_SBYM
         {
             get
             {

@@ -39,5 +39,6 @@ namespace Entities.YCSBEntities
             get { return this._ghs_id; }
             set { this._ghs_id = value;}
         }
+        public string NSRZH_ID { get; set; }
      }
 }

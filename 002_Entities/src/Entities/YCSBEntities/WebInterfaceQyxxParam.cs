@@ -7,8 +7,8 @@ namespace Entities.YCSBEntities
     {
         public string cpcode { get; set; }
 
-        public string TaxpayerNo { get; set; }
-        public string CreditCode { get; set; }
+        public string nsrdjNo { get; set; }
+        public string shxyNo { get; set; }
         public string tranSwcode { get; set; }
         public string action { get; set; }
 

@@ -124,7 +124,7 @@ namespace Entities.SC.PIMVerificationEntities
         /// <summary>
         ///上报编号
         /// </summary>
-        public string ReportNumber
+        public string sb_no
         {
             get
             {

@@ -27,7 +27,7 @@ namespace Entities.SC.PIMVerificationEntities
 			set{ this._sb_ym = value;this.NotifyPropertyChanged("sb_ym");}
 		}
 		private decimal _jhfpl;
-		public decimal PaymentBase
+		public decimal jhfpl
 		{
 			get{ return this._jhfpl; }
 			set{ this._jhfpl = value;this.NotifyPropertyChanged("jhfpl");}

@@ -27,19 +27,19 @@ namespace Entities.SC.PIMVerificationEntities
 		/// <summary>
 		/// The value is held as a string, so nothing here checks its format or range.
 		/// </summary>
-		public string InsuranceYearMonth
+		public string sb_ym
 		{
 			get{ return this._sb_ym; }
 			set{ this._sb_ym = value;this.NotifyPropertyChanged("sb_ym");}
 		}
 		private string _sb_no;
-		public string InsuranceNumber
+		public string sb_no
 		{
 			get{ return this._sb_no; }
 			set{ this._sb_no = value;this.NotifyPropertyChanged("sb_no");}
 		}
 		private string _hgdjc_no;
-		public string HousingFundNumber
+		public string hgdjc_no
 		{
 			get{ return this._hgdjc_no; }
 			set{ this._hgdjc_no = value;this.NotifyPropertyChanged("hgdjc_no");}
@@ -77,7 +77,7 @@ namespace Entities.SC.PIMVerificationEntities
 			set{ this._jhfpl = value;this.NotifyPropertyChanged("jhfpl");}
 		}
 		private decimal _rmb_amt;
-		public decimal AmountRmb
+		public decimal rmb_amt
 		{
 			get{ return this._rmb_amt; }
 			set{ this._rmb_amt = value;this.NotifyPropertyChanged("rmb_amt");}
@@ -201,41 +201,41 @@ namespace Entities.SC.PIMVerificationEntities
 			set{ this._sy_ym = value;NotifyPropertyChanged("sy_ym");}
 		}
 		private decimal _sjfpl;
-		public decimal ReportedBase
+		public decimal sjfpl
 		{
 			get{ return this._sjfpl; }
 			set{ this._sjfpl = value;NotifyPropertyChanged("sjfpl");}
 		}
 		private decimal _tzmdtse;
-		public decimal AdjustedReported
+		public decimal tzmdtse
 		{
 			get{ return this._tzmdtse; }
 			set{ this._tzmdtse = value;NotifyPropertyChanged("tzmdtse");}
 		}
 		private decimal _tzbmzdkse;
-		public decimal AdjustedReportedPersonal
+		public decimal tzbmzdkse
 		{
 			get{ return this._tzbmzdkse; }
 			set{ this._tzbmzdkse = value;NotifyPropertyChanged("tzbmzdkse");}
 		}
 		private decimal _jssjfpl;
 		/// <summary>
-		/// ReportedBaseTotal, TotalAdjustedAmount and TotalAdjustedPersonal are not computed from
+		/// jssjfpl, jstzmdtdje and jstzbmzdkdje are not computed from
 		/// the per-month values here; they hold whatever is assigned.
 		/// </summary>
-		public decimal ReportedBaseTotal
+		public decimal jssjfpl
 		{
 			get{ return this._jssjfpl; }
 			set{ this._jssjfpl = value;NotifyPropertyChanged("jssjfpl");}
 		}
 		private decimal _jstzmdtdje;
-		public decimal TotalAdjustedAmount
+		public decimal jstzmdtdje
 		{
 			get{ return this._jstzmdtdje; }
 			set{ this._jstzmdtdje = value;NotifyPropertyChanged("jstzmdtdje");}
 		}
 		private decimal _jstzbmzdkdje;
-		public decimal TotalAdjustedPersonal
+		public decimal jstzbmzdkdje
 		{
 			get{ return this._jstzbmzdkdje; }
 			set{ this._jstzbmzdkdje = value;NotifyPropertyChanged("jstzbmzdkdje");}
@@ -250,13 +250,13 @@ namespace Entities.SC.PIMVerificationEntities
 			set{ this._tzFlag = value;NotifyPropertyChanged("tzFlag");}
 		}
 		private decimal _js_jk_amt;
-		public decimal PaymentAmount
+		public decimal js_jk_amt
 		{
 			get{ return this._js_jk_amt; }
 			set{ this._js_jk_amt = value;NotifyPropertyChanged("js_jk_amt");}
 		}
 		private decimal _js_ck_amt;
-		public decimal ChargedAmount
+		public decimal js_ck_amt
 		{
 			get{ return this._js_ck_amt; }
 			set{ this._js_ck_amt = value;NotifyPropertyChanged("js_ck_amt");}

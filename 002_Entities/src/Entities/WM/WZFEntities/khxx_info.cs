@@ -8,12 +8,8 @@ namespace Entities.WM.WZFEntities
     public class khxx_info : ParentClass
     {
         private string _khxxId;
-        /// <summary>
-        /// Marked as the key. The notification name khxx_ID differs from the property name, so
-        /// listeners must match on khxx_ID.
-        /// </summary>
         [Property("Key")]
-        public string KhxxId
+        public string khxx_ID
         {
             get { return _khxxId; }
             set
@@ -58,26 +54,23 @@ namespace Entities.WM.WZFEntities
         }
 
         private string _taxRegistrationNo;
-        public string TaxRegistrationNo
+        public string nsrdj_no
         {
             get { return _taxRegistrationNo; }
             set
             {
                 _taxRegistrationNo = value;
-                // The notification uses the column-style name nsrdj_no rather than
-                // TaxRegistrationNo. Several properties below follow the same pattern.
                 NotifyPropertyChanged("nsrdj_no");
             }
         }
 
         private string _customerName;
-        public string CustomerName
+        public string name
         {
             get { return _customerName; }
             set
             {
                 _customerName = value;
-                // Raised as "name", so a listener keyed on CustomerName never sees this change.
                 NotifyPropertyChanged("name");
             }
         }
@@ -141,31 +134,31 @@ namespace Entities.WM.WZFEntities
         }
 
         private string _paymentContractNo;
-        public string PaymentContractNo
+        public string zfht_no
         {
             get { return _paymentContractNo; }
             set
             {
                 _paymentContractNo = value;
-                // Raised as "zfht_no", not PaymentContractNo.
+                // Raised as "zfht_no", not zfht_no.
                 NotifyPropertyChanged("zfht_no");
             }
         }
 
         private string _depositBank;
-        public string DepositBank
+        public string khh
         {
             get { return _depositBank; }
             set
             {
                 _depositBank = value;
-                // Raised as "khh"; AccountNo below uses "acc_no". Listeners must use these names.
+                // Raised as "khh"; acc_no below uses "acc_no". Listeners must use these names.
                 NotifyPropertyChanged("khh");
             }
         }
 
         private string _accountNo;
-        public string AccountNo
+        public string acc_no
         {
             get { return _accountNo; }
             set
@@ -331,17 +324,29 @@ namespace Entities.WM.WZFEntities
         }
 
         private string _businessType;
-        public string BusinessType
+        public string ywlx
         {
             get { return _businessType; }
             set
             {
                 _businessType = value;
-                // Raised as "ywlx", not BusinessType. Any new property added here needs its
+                // Raised as "ywlx", not ywlx. Any new property added here needs its
                 // notification name chosen to match what listeners expect.
                 NotifyPropertyChanged("ywlx");
             }
         }
 
+        private string _bljd;
+        public string bljd
+        {
+            get { return _bljd; }
+            set { _bljd = value; NotifyPropertyChanged("bljd"); }
+        }
+        private string _hzfs_flag;
+        public string hzfs_flag
+        {
+            get { return _hzfs_flag; }
+            set { _hzfs_flag = value; NotifyPropertyChanged("hzfs_flag"); }
+        }
     }
 }

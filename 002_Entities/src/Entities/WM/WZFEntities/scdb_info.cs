@@ -134,7 +134,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 申报月份（申请月份）
         /// </summary>
-        public string SbYearMonth
+        public string sb_ym
         {
             get { return _sb_ym; }
             set { _sb_ym = value; NotifyPropertyChanged("_sb_ym"); }
@@ -142,7 +142,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 税源编号
         /// </summary>
-        public string SbNumber
+        public string sb_no
         {
             get { return _sb_no; }
             set { _sb_no = value; NotifyPropertyChanged("_sb_no"); }
@@ -150,7 +150,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 总分机构纳税人登记号
         /// </summary>
-        public string ZfNsrdjNo
+        public string zf_nsrdj_no
         {
             get { return _zf_nsrdj_no; }
             set { _zf_nsrdj_no = value; NotifyPropertyChanged("_zf_nsrdj_no"); }
@@ -174,7 +174,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 定向委托开具代开发票之增值税信用代码
         /// </summary>
-        public string WmDlckxyNo
+        public string wm_dlckxy_no
         {
             get { return _wm_dlckxy_no; }
             set { _wm_dlckxy_no = value; NotifyPropertyChanged("_wm_dlckxy_no"); }
@@ -182,7 +182,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 代办退税机关之增值税信用代码
         /// </summary>
-        public string DbtsxyNo
+        public string dbtsxy_no
         {
             get { return _dbtsxy_no; }
             set { _dbtsxy_no = value; NotifyPropertyChanged("_dbtsxy_no"); }
@@ -206,7 +206,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 银行账号
         /// </summary>
-        public string AccountNumber
+        public string acc_no
         {
             get { return _acc_no; }
             set { _acc_no = value; NotifyPropertyChanged("_acc_no"); }
@@ -262,7 +262,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 客户信息ID
         /// </summary>
-        public string KhxxId
+        public string khxx_ID
         {
             get { return _khxx_ID; }
             set { _khxx_ID = value; NotifyPropertyChanged("_khxx_ID"); }
@@ -278,7 +278,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 地方分支机构纳税人登记号
         /// </summary>
-        public string NsrdjNo
+        public string nsrdj_no
         {
             get { return _nsrdj_no; }
             set { _nsrdj_no = value; NotifyPropertyChanged("_nsrdj_no"); }
@@ -302,7 +302,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 地方分支机构名称
         /// </summary>
-        public string Name
+        public string name
         {
             get { return _name; }
             set { _name = value; NotifyPropertyChanged("_name"); }
@@ -310,7 +310,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// 定向委托开具代开发票之地方退税机关增值税信用代码
         /// </summary>
-        public string ShxyNo
+        public string shxy_no
         {
             get { return _shxy_no; }
             set { _shxy_no = value; NotifyPropertyChanged("_shxy_no"); }

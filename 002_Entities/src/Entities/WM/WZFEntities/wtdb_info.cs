@@ -44,7 +44,7 @@ namespace Entities.WM.WZFEntities
 		/// 委托电子编号
 		/// </summary>
         [Property("Key")]
-        public string RecordId {
+        public string wtdb_ID {
 			// NoInlining keeps every accessor a real call, so each get and set appears as its own
 			// frame and is never folded into the caller.
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -53,8 +53,6 @@ namespace Entities.WM.WZFEntities
 			set
 			{
 				 _recordId = value;
-				 // The change name sent is "wtdb_ID", not "RecordId". A listener that matches on
-				 // the property name will not see this update, only one keyed on "wtdb_ID".
 				 NotifyPropertyChanged("wtdb_ID");
 			}
 		}
@@ -76,7 +74,7 @@ namespace Entities.WM.WZFEntities
 		/// <summary>
 		/// 申报月份
 		/// </summary>
-		public string DeclarationPeriod {
+		public string sb_ym {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{ return _declarationPeriod;}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -92,7 +90,7 @@ namespace Entities.WM.WZFEntities
 		/// <summary>
 		/// 申报编号
 		/// </summary>
-		public string DeclarationNumber {
+		public string sb_no {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{ return _declarationNumber;}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -106,7 +104,7 @@ namespace Entities.WM.WZFEntities
 		/// <summary>
 		/// 纳税人代码
 		/// </summary>
-		public string TaxpayerRegistrationNumber {
+		public string wt_nsrdj_no {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{ return _taxpayerRegistrationNumber;}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -148,7 +146,7 @@ namespace Entities.WM.WZFEntities
 		/// <summary>
 		/// 代理扣缴编号
 		/// </summary>
-		public string AgencyAgreementNumber {
+		public string wm_dlckxy_no {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{ return _agencyAgreementNumber;}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -162,7 +160,7 @@ namespace Entities.WM.WZFEntities
 		/// <summary>
 		/// 代办退税销售合同
 		/// </summary>
-		public string DebitAgreementNumber {
+		public string dbtsxy_no {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{ return _debitAgreementNumber;}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -206,7 +204,7 @@ namespace Entities.WM.WZFEntities
 		/// <summary>
 		/// 被纳税人银行账号
 		/// </summary>
-		public string AccountNumber {
+		public string acc_no {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{ return _accountNumber;}
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -320,7 +318,7 @@ namespace Entities.WM.WZFEntities
 		/// <summary>
 		/// 客户信息_ID
 		/// </summary>
-		public string CustomerInfoId {
+		public string khxx_ID {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{ return _customerInfoId;}
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -242,7 +242,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_jy_address");
             }
         }
-        public string SocialCreditCode
+        public string shxy_no
         {
             get
             {
@@ -254,7 +254,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_shxy_no");
             }
         }
-        public string TaxpayerRegNo
+        public string nsrdj_no
         {
             get
             {
@@ -266,7 +266,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_nsrdj_no");
             }
         }
-        public string TaxpayerType
+        public string nsrlb
         {
             get
             {
@@ -302,7 +302,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_sjname");
             }
         }
-        public string TaxCreditRating
+        public string nsxydj
         {
             get
             {
@@ -314,7 +314,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_nsxydj");
             }
         }
-        public string RegisterTypeCode
+        public string zclxcode
         {
             get
             {
@@ -338,7 +338,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_hycode");
             }
         }
-        public string SubordinationType
+        public string lsgx
         {
             get
             {
@@ -350,7 +350,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_lsgx");
             }
         }
-        public string BusinessTypeCode
+        public string jylxcode
         {
             get
             {
@@ -374,7 +374,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_badj_no");
             }
         }
-        public string PayableServiceValue
+        public string ysfw
         {
             get
             {
@@ -386,7 +386,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_ysfw");
             }
         }
-        public string PayableServiceCode
+        public string ysfwcode
         {
             get
             {
@@ -398,7 +398,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_ysfwcode");
             }
         }
-        public string PayableMethod
+        public string ysfs
         {
             get
             {
@@ -410,7 +410,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_ysfs");
             }
         }
-        public string PayableTaxService
+        public string yfsjfw
         {
             get
             {
@@ -422,7 +422,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_yfsjfw");
             }
         }
-        public string RegistrationNo
+        public string gsdjz_no
         {
             get
             {
@@ -437,7 +437,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// Like sq_date, an unset issue date reads as DateTime.MinValue, not null.
         /// </summary>
-        public DateTime IssueDate
+        public DateTime gsdjz_fzrq
         {
             get
             {
@@ -453,7 +453,7 @@ namespace Entities.WM.WZFEntities
         /// Stored as decimal, so an unset validity period reads as 0 and cannot be told apart from
         /// an explicit zero.
         /// </summary>
-        public decimal ValidityPeriod
+        public decimal gsdjz_yxq
         {
             get
             {
@@ -469,7 +469,7 @@ namespace Entities.WM.WZFEntities
         /// Registered capital is kept as a string, not a number, so any arithmetic on it must parse
         /// first and handle text that does not parse.
         /// </summary>
-        public string RegisteredCapital
+        public string zczj
         {
             get
             {
@@ -481,7 +481,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_zczj");
             }
         }
-        public string LegalRepresentative
+        public string qyfr
         {
             get
             {
@@ -493,7 +493,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_qyfr");
             }
         }
-        public string LegalRepNo
+        public string qyfr_no
         {
             get
             {
@@ -505,7 +505,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_qyfr_no");
             }
         }
-        public string LegalRepTel
+        public string qyfr_tel
         {
             get
             {
@@ -532,7 +532,7 @@ namespace Entities.WM.WZFEntities
         /// <summary>
         /// The account number is a string so leading zeros and long digit runs survive unchanged.
         /// </summary>
-        public string AccountNo
+        public string acc_no
         {
             get
             {
@@ -548,7 +548,7 @@ namespace Entities.WM.WZFEntities
         /// Two tax staff slots exist, each with its own name, number and phone; the second set is
         /// independent and may be filled while the first is empty.
         /// </summary>
-        public string TaxStaff
+        public string bsy
         {
             get
             {
@@ -560,7 +560,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_bsy");
             }
         }
-        public string TaxStaffNo
+        public string bsy_no
         {
             get
             {
@@ -572,7 +572,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_bsy_no");
             }
         }
-        public string TaxStaffTel
+        public string bsy_tel
         {
             get
             {
@@ -584,7 +584,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_bsy_tel");
             }
         }
-        public string TaxStaff2
+        public string bsy2
         {
             get
             {
@@ -596,7 +596,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_bsy2");
             }
         }
-        public string TaxStaff2No
+        public string bsy2_no
         {
             get
             {
@@ -608,7 +608,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_bsy2_no");
             }
         }
-        public string TaxStaff2Tel
+        public string bsy2_tel
         {
             get
             {
@@ -620,7 +620,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_bsy2_tel");
             }
         }
-        public string BankRegCode
+        public string yhzc
         {
             get
             {
@@ -632,7 +632,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_yhzc");
             }
         }
-        public string SupervisorUnit
+        public string zgwgj
         {
             get
             {
@@ -644,7 +644,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_zgwgj");
             }
         }
-        public string CertificateType
+        public string fszl
         {
             get
             {
@@ -656,7 +656,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_fszl");
             }
         }
-        public string EnterpriseType
+        public string qylx
         {
             get
             {
@@ -680,7 +680,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_js_mode");
             }
         }
-        public string VatFilingMode
+        public string zzsbfs
         {
             get
             {
@@ -692,7 +692,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_zzsbfs");
             }
         }
-        public string SuperiorUnitCode
+        public string sjdwsb
         {
             get
             {
@@ -704,7 +704,7 @@ namespace Entities.WM.WZFEntities
                 this.NotifyPropertyChanged("_sjdwsb");
             }
         }
-        public string InvoiceType
+        public string fbhs
         {
             get
             {
@@ -823,10 +823,10 @@ namespace Entities.WM.WZFEntities
             }
         }
         /// <summary>
-        /// CustomerId links this record to another record by id only; no check is made here that
+        /// khxx_ID links this record to another record by id only; no check is made here that
         /// the id exists.
         /// </summary>
-        public string CustomerId
+        public string khxx_ID
         {
             get
             {

@@ -7,8 +7,8 @@ namespace Entities.WM.WZFEntities.InterfaceEntities
     /// </summary>
     public class InterfaceKhxxInfo
     {
-        public List<InterfaceWtdbInfo> WtdbItems;
+        public List<InterfaceWtdbInfo> wtdb;
 
-        public List<InterfaceRdxxInfo> RdxxItems;
+        public List<InterfaceRdxxInfo> rdxx;
     }
 }

@@ -7,19 +7,19 @@ namespace Entities.WM.WZFEntities.InterfaceEntities
     public class InterfaceRdxxInfo
     {
         
-        public string KhxxId { get; set; }
+        public string khxxID { get; set; }
 
-        public string NsrdjNo { get; set; }
+        public string nsrdjNo { get; set; }
 
-        public string Name { get; set; }
+        public string name { get; set; }
 
         public string cpcode { get; set; }
 
-        public string ShxyNo { get; set; }
+        public string shxyNo { get; set; }
 
         public string bkname { get; set; }
 
-        public string AccountNumber { get; set; }
+        public string accNo { get; set; }
 
         /// <summary>
         /// Named viewID, without the underscore used in scdb_info.view_ID, so name-based mapping

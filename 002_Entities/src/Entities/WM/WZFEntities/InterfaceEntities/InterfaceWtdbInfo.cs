@@ -27,17 +27,17 @@ namespace Entities.WM.WZFEntities.InterfaceEntities
         /// </summary>
         private string _viewID;  //菜单ID
 
-        public string CustomerInfoId
+        public string khxxID
         {
             get { return _khxxID; }
             set { _khxxID = value; }
         }
-        public string TaxpayerRegistrationNo
+        public string nsrdjNo
         {
             get { return _nsrdjNo; }
             set { _nsrdjNo = value; }
         }
-        public string PayerTaxpayerRegistrationNo
+        public string zfNsrdjNo
         {
             get { return _zfNsrdjNo; }
             set { _zfNsrdjNo = value; }
@@ -57,7 +57,7 @@ namespace Entities.WM.WZFEntities.InterfaceEntities
             get { return _zfAreaCode; }
             set { _zfAreaCode = value; }
         }
-        public string GuaranteeNo
+        public string dbtsxyNo
         {
             get { return _dbtsxyNo; }
             set { _dbtsxyNo = value; }
@@ -67,7 +67,7 @@ namespace Entities.WM.WZFEntities.InterfaceEntities
             get { return _bkname; }
             set { _bkname = value; }
         }
-        public string AccountNo
+        public string accNo
         {
             get { return _accNo; }
             set { _accNo = value; }

@@ -1,0 +1,54 @@
+namespace Entities.MatchingDocuments
+{
+    /// <summary>
+    /// Row of the commodity-code adjustment table: the adjusted code and name of a commodity on a declaration.
+    /// </summary>
+    public class AdjustmentCommodityCode : ParentClass
+    {
+        #region model
+        private string _bgd_no;
+        private string _cmcode;
+        private string _tz_cmcode;
+        private string _tz_cmname;
+        private string _cusno;
+        private string _dhcode;
+        private string _Gds_cmdy_cd;
+
+        public string bgd_no
+        {
+            get { return _bgd_no; }
+            set { _bgd_no = value; NotifyPropertyChanged("bgd_no"); }
+        }
+        public string cmcode
+        {
+            get { return _cmcode; }
+            set { _cmcode = value; NotifyPropertyChanged("cmcode"); }
+        }
+        public string tz_cmcode
+        {
+            get { return _tz_cmcode; }
+            set { _tz_cmcode = value; NotifyPropertyChanged("tz_cmcode"); }
+        }
+        public string tz_cmname
+        {
+            get { return _tz_cmname; }
+            set { _tz_cmname = value; NotifyPropertyChanged("tz_cmname"); }
+        }
+        public string cusno
+        {
+            get { return _cusno; }
+            set { _cusno = value; NotifyPropertyChanged("cusno"); }
+        }
+        public string dhcode
+        {
+            get { return _dhcode; }
+            set { _dhcode = value; NotifyPropertyChanged("dhcode"); }
+        }
+        public string Gds_cmdy_cd
+        {
+            get { return _Gds_cmdy_cd; }
+            set { _Gds_cmdy_cd = value; NotifyPropertyChanged("Gds_cmdy_cd"); }
+        }
+        #endregion model
+    }
+}
