@@ -42,4 +42,15 @@ namespace MiroMex
         /// </summary>
         internal const string T_QUERY_BGD_INFO = "T_QUERY_BGD_INFO";
     }
+
+    /// <summary>
+    /// 业务常量
+    /// </summary>
+    internal static class CommonConstBizLogic
+    {
+        /// <summary>
+        /// 本地库(或 Oracle 库)对象名前缀；本地库不加前缀
+        /// </summary>
+        internal const string LocalOrOracle = "";
+    }
 }

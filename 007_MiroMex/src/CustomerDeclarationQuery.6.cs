@@ -250,7 +250,7 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
                     s = CommonConstBizLogic.LocalOrOracle + "Get_Bgd_CkWareHouse_SumUsdAmt_GroupBy " + TableName + "," + where + ",'bgd_state'";
                 }
             #endregion
-            object o = new DataOperate().QuerySingleData(s);
+            object o = new DataOperate().ExecuteScalar(s);
             if (o != null)
                 return Convert.ToDecimal(o.ToString());
             else

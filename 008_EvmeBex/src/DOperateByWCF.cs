@@ -205,7 +205,7 @@ namespace EvmeBex
         /// <param name="data">要更新的数据 Dictionary<列名,值>类型</param>
         /// <param name="condition">查询条件Tuple表示一列，第一个为列名，第二个查询操作运算符，第三个查询值</param>
         /// <returns>返回执行成功的行数</returns>
-        int Update(string tableName, Dictionary<string, object> data, Tuple<string, QueryCondition, object>[] condition);
+        int Update(string tableName, Dictionary<string, object> data, params Tuple<string, QueryCondition, object>[] condition);
 
         /// <summary>
         /// 添加数据
@@ -221,7 +221,7 @@ namespace EvmeBex
         /// <param name="tableName">表名</param>
         /// <param name="condition">查询条件Tuple表示一列，第一个为列名，第二个查询操作运算符，第三个查询值</param>
         /// <returns>返回执行成功的行数</returns>
-        int Delete(string tableName, Tuple<string, QueryCondition, object>[] condition);
+        int Delete(string tableName, params Tuple<string, QueryCondition, object>[] condition);
 
         #endregion
 

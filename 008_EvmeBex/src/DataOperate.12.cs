@@ -891,5 +891,75 @@ namespace EvmeBex
         {
             return SqliteHelper.ExecuteNonQueryWithParams(_conn, sql, CommandType.Text, param.Select(p => new SQLiteParameter { Value = p }).ToArray());
         }
+    
+
+        /// <summary>
+        /// 执行语句, 同 ExecuteSql(string)
+        /// </summary>
+        public int ExecuteNonQuery(string sql)
+        {
+            return ExecuteSql(sql);
+        }
+
+        /// <summary>
+        /// 执行语句(指定数据库), 同 ExecuteNonQuery_L
+        /// </summary>
+        public int ExecuteNonQuery(string dbPath, string dbName, string sql, params object[] pam)
+        {
+            return ExecuteNonQuery_L(dbPath, dbName, sql, pam);
+        }
+
+        /// <summary>
+        /// 一行一列(指定数据库), 同 DataScalar_L
+        /// </summary>
+        public object ExecuteScalar(string dbPath, string dbName, string sql)
+        {
+            return DataScalar_L(dbPath, dbName, sql);
+        }
+
+        /// <summary>
+        /// 查询结果的行数, 同 GetCount(string)
+        /// </summary>
+        public int ExecuteByStringYbsb(string sql)
+        {
+            return GetCount(sql);
+        }
+
+        /// <summary>
+        /// 查询结果(表名 tabName)的行数, 同 ExecDataSet(string, string)
+        /// </summary>
+        public int GetRecordCountByRefresh(string sql, string tabName)
+        {
+            DataSet ds = ExecDataSet(sql, tabName);
+            return ds.Tables.Count > 0 ? ds.Tables[0].Rows.Count : 0;
+        }
+
+        /// <summary>
+        /// 在子查询 sql 上取一行一列: select selectColumns from (sql) aliasName
+        /// </summary>
+        public object Select_Max(string sql, string aliasName, string selectColumns)
+        {
+            return ExecuteScalar(string.Format("select {0} from ({1}) {2}", selectColumns, sql, aliasName));
+        }
+
+        /// <summary>
+        /// 后台登录时客户端的选项配置 XML(服务器下发), 同 ReadXML
+        /// </summary>
+        public object GetClientNsrdj_noParam()
+        {
+            return ReadXML();
+        }
+    
+
+        /// <summary>
+        /// 一行一列, 在程序配置(connectionStrings)中名为 connectionName 的连接上执行
+        /// </summary>
+        public object ExecuteScalar(string sql, string connectionName)
+        {
+            System.Configuration.ConnectionStringSettings setting = System.Configuration.ConfigurationManager.ConnectionStrings[connectionName];
+            if (setting == null)
+                throw new ArgumentException("connectionStrings: " + connectionName);
+            return new DataOperate(setting.ConnectionString).ExecuteScalar(sql);
+        }
     }
 }

@@ -249,7 +249,7 @@ namespace EvmeBex
         /// <param name="data">要更新的数据{{列名1，列值1}，{列名2，列值2}，...，{列名n，列值n}}</param>
         /// <param name="condition">查询更新条件{{列名1，'查询类型'，列值1}，{列名2，'查询类型'，列值2}，...，{列名n，'查询类型'，列值n}}</param>
         /// <returns></returns>
-        public int Update(string tableName, Dictionary<string, object> data, Tuple<string, QueryCondition, object>[] condition)
+        public int Update(string tableName, Dictionary<string, object> data, params Tuple<string, QueryCondition, object>[] condition)
         {
             //检查数据的正确性
             if (data == null || data.Count == 0)

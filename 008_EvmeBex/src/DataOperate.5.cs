@@ -46,7 +46,7 @@ namespace EvmeBex
         /// <param name="tableName">表名</param>
         /// <param name="condition">组合条件</param>
         /// <returns>影响行数</returns>
-        public int Delete(string tableName, Tuple<string, QueryCondition, object>[] condition)
+        public int Delete(string tableName, params Tuple<string, QueryCondition, object>[] condition)
         {
             string sql = null;
             int rowAffected;

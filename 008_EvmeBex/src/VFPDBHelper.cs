@@ -150,6 +150,11 @@ namespace EvmeBex
             }
         }
 
+        public DataSet ExecuteUserDefinedQueryString(string sqlStr, string tabName, params object[] pam)
+        {
+            return ExecuteDataSet(sqlStr, tabName, pam);
+        }
+
         private void ConnectDB()
         {
             try

@@ -30,6 +30,46 @@ namespace SeldaLix
         /// <summary>
         /// 查看发票开具通知单
         /// </summary>
-        ViewKp_tzd=5
+        ViewKp_tzd=5,
+        /// <summary>
+        /// 已增加
+        /// </summary>
+        Added=6,
+        /// <summary>
+        /// 审核
+        /// </summary>
+        Audit=7,
+        /// <summary>
+        /// 复制
+        /// </summary>
+        Copy=8,
+        /// <summary>
+        /// 开具纸质发票
+        /// </summary>
+        CreatePaperFormInvoice=9,
+        /// <summary>
+        /// 编辑发票
+        /// </summary>
+        EditInvoice=10,
+        /// <summary>
+        /// 查看
+        /// </summary>
+        Look=11,
+        /// <summary>
+        /// 修改
+        /// </summary>
+        Modify=12,
+        /// <summary>
+        /// 发起新增
+        /// </summary>
+        SponsorAdd=13,
+        /// <summary>
+        /// 更新
+        /// </summary>
+        Update=14,
+        已开票=15,
+        开票申请=16,
+        重新发送=17,
+        预审查=18
     }
 }

@@ -13,6 +13,7 @@ using EvmeBex;
 using CaldaNia;
 using Entities.InvoiceEntities;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor.CEF;
 
@@ -386,7 +387,7 @@ namespace SeldaLix
                     // the catch reports the generic error.
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response2 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
                     // Only "S00000001" counts as success. Any other code takes the error branch.
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
@@ -538,7 +539,7 @@ namespace SeldaLix
             }
             JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
             JObject response2 = JObject.Parse((response1["MSG_INFO"]).ToString());
-            Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
+            Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
             if ((rtnStatusInfo.RTN_CODE == "S00000001"))
             {
                 JObject response3 = JObject.Parse((response1["RTN_DATA"]).ToString());
@@ -770,7 +771,7 @@ namespace SeldaLix
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response4 = JObject.Parse((response1["RTN_DATA"]).ToString());
                     JObject response2 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
                         if (response4["TABLE"] != null)
@@ -843,7 +844,7 @@ namespace SeldaLix
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response2 = JObject.Parse((response1["RTN_DATA"]).ToString());
                     JObject response3 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
                         if (response2["TABLE"] != null)
@@ -908,7 +909,7 @@ namespace SeldaLix
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response2 = JObject.Parse((response1["RTN_DATA"]).ToString());
                     JObject response3 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
                         if (response2["TABLE"] != null)
@@ -1119,7 +1120,7 @@ namespace SeldaLix
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response2 = JObject.Parse((response1["RTN_DATA"]).ToString());
                     JObject response3 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
                         if (response2["TABLE"] != null)
@@ -1261,7 +1262,7 @@ namespace SeldaLix
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response4 = JObject.Parse((response1["RTN_DATA"]).ToString());
                     JObject response2 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response2["RTN_STATUS"]).ToString());
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
                         if (response4["TABLE"] != null)
@@ -1328,7 +1329,7 @@ namespace SeldaLix
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response2 = JObject.Parse((response1["RTN_DATA"]).ToString());
                     JObject response3 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
                         if (response2["TABLE"] != null)
@@ -1390,7 +1391,7 @@ namespace SeldaLix
                     JObject response1 = JObject.Parse((response["YCSB_MSG"]).ToString());
                     JObject response2 = JObject.Parse((response1["RTN_DATA"]).ToString());
                     JObject response3 = JObject.Parse((response1["MSG_INFO"]).ToString());
-                    Entities.YCSBEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.YCSBEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
+                    Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>((response3["RTN_STATUS"]).ToString());
                     if (rtnStatusInfo.RTN_CODE == "S00000001")
                     {
                         if (response2["TABLE"] != null)

@@ -21,7 +21,7 @@ namespace SeldaLix
         public InvoiceDataLogic()
         {
             SystemInfo _systeminfo = new SystemInfo();
-            if (!_systeminfo.CheckGlobleParamWpf(GlobalSystemParam.ServiceParam))
+            if (GlobalSystemParam.ServiceParam != null && !_systeminfo.CheckGlobleParamWpf(GlobalSystemParam.ServiceParam))
             {
                 GlobalSystemParam.SetGlobalParams(GlobalSystemParam.ServiceParam);
             }

@@ -265,7 +265,7 @@ namespace SeldaLix
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object SelectSfdh(object o)
             {
-                return ((Entities.InvoiceEntities.jksfd_info)o).ReceiptNo;
+                return ((Entities.InvoiceEntities.jksfd_info)o).sfdh;
             }
         }
     }

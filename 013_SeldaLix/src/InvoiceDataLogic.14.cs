@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using Entities.ExamineModel;
 using Entities.InvoiceEntities;
 using Entities.PlatFormEntities;
 using ETRIMP_BusinessLogic;
@@ -105,6 +106,18 @@ namespace SeldaLix
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool IsNumericChar(char c)
+        {
+            return char.IsDigit(c);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static int ToInt32Value(string value)
+        {
+            return Convert.ToInt32(value);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsDateAfter(DateTime first, DateTime second)
         {
             return first > second;
@@ -171,6 +184,17 @@ namespace SeldaLix
         private static string GetInvoiceJhyf(VatInvoice x) { return x.jhyf; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetInvoiceQdbz(VatInvoice x) { return x.qdbz; }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string GetInvoiceSpxh(VatInvoice x) { return x.spxh; }
+        #endregion
+
+        #region 风险发票(RiskInvoice)
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string GetRiskFpDm(RiskInvoice x) { return x.fp_dm; }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string GetRiskFpNo(RiskInvoice x) { return x.fp_no; }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static DateTime GetRiskKprq(RiskInvoice x) { return x.kprq; }
         #endregion
 
         #region 发票查重记录(t_fpcz_record)

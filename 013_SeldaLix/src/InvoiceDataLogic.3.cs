@@ -9,7 +9,6 @@ using System.Data;
 using System.Globalization;
 using Entities.InvoiceEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
-using DDIT.OnlineDeclare;
 using ETRIMP_Common;
 
 namespace SeldaLix
@@ -25,7 +24,7 @@ namespace SeldaLix
         public int UpdateXfsNxNo(string nxFlag, string fpcode_ID)
         {
             string sql = string.Format("update FPCODE_DA set XFS_NX_NO={0} where id ={1}", ToSqlNumber(nxFlag), ToSqlNumber(fpcode_ID));
-            return dataOperate.ExcuteSql(sql);
+            return dataOperate.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -37,7 +36,7 @@ namespace SeldaLix
         public int UpdateZzsNxNo(string nxFlag, string fpcode_ID)
         {
             string sql = string.Format("update FPCODE_DA set ZZS_NX_NO={0} where id ={1}", ToSqlNumber(nxFlag), ToSqlNumber(fpcode_ID));
-            return dataOperate.ExcuteSql(sql);
+            return dataOperate.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -414,7 +413,7 @@ namespace SeldaLix
             // "where 1=1" updates every row of t_fpcz_record; the table is treated as a
             // single-record store, matching QueryFpcz reading rownum=1.
             string strSql = string.Concat("update t_fpcz_record set CZ_CPCODE=", GetValue(entity), ",CZ_FYLKH=", GetQyl(entity), ",CZ_SHLKH=", GetShl(entity), " where 1=1");
-            return dataOperate.ExcuteSql(strSql) > 0;
+            return dataOperate.ExecuteSql(strSql) > 0;
         }
 
         /// <summary>
@@ -454,7 +453,7 @@ namespace SeldaLix
                 {
                     // The stored Cpcode is the first column of the first row plus one; when there
                     // is no data set or no rows, Cpcode keeps its earlier value.
-                    ETRIMP_Common.GlobalSystemParam.Cpcode = (SEC.ToInt32(ds.Tables[0].Rows[0][0]) + 1).ToString();
+                    ETRIMP_Common.GlobalSystemParam.Cpcode = (Convert.ToInt32(ds.Tables[0].Rows[0][0]) + 1).ToString();
                     return;
                 }
             }

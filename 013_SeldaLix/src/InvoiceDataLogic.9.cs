@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using TALVILIO.OnlineDeclare;
 using ETRIMP_BusinessLogic;
 using EvmeBex;
 using Entities.WM.RiskControlEntities;

@@ -207,7 +207,7 @@ namespace WelriVel
 
                 // Construction fails here, not on the first query, when the data source doesn't
                 // check out.
-                if (!IsDataSourceValid(this.connectionString))
+                if (!FileExists(this.connectionString))
                 {
                     throw new CheckException((string)GetResourceString(2306));
                 }

@@ -1,5 +1,4 @@
 using Aliyun.OpenServices.OpenStorageService;
-using WelriVel.Properties;
 using Resources;
 using System;
 using System.Data;

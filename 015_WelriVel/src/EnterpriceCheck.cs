@@ -19,9 +19,9 @@ namespace WelriVel
         public static void CheckNeedUpdate()
         {
             FrameworkInfomation.AppBase = AppDomain.CurrentDomain.BaseDirectory;
-            CheckVersion();
-            InitializeUpdater();
-            ShutdownUpdater();
+            TryInitVersions();
+            SetUpdateFlag();
+            ApplyPendingUpdate();
         }
         /// <summary>
         /// 获取更新版本信息
@@ -31,9 +31,9 @@ namespace WelriVel
         {
             try
             {
-                string Ver = InstallUpdates.NewVersion;
-                string xml = InvokeSelectVersionXml(Ver);
-                InvokeUpdSoftwareVersioning(xml);
+                string Ver = FrameworkInfomation.NewSysVersion;
+                string xml = SelectVersionXml(Ver);
+                UpdSoftwareVersioning(xml);
                 return true;
             }
             catch (Exception)
@@ -50,7 +50,7 @@ namespace WelriVel
         {
             try
             {
-                FrameworkInfomation.CurrSysVersion = InvokeGetSoftwareVersioning();
+                FrameworkInfomation.CurrSysVersion = GetSoftwareVersioning();
                 return true;
             }
             catch (Exception)
@@ -198,7 +198,7 @@ namespace WelriVel
         {
             try
             {
-                if (IsInternetConnected())
+                if (BusinessDataBiz.IsConnectedInternet())
                 {
                     try
                     {
@@ -211,7 +211,7 @@ namespace WelriVel
                     FrameworkInfomation.sysDownloadPath = dr[0]["sysDownloadP"].ToString();
                     DefaultText = dr[0]["VerMd5"].ToString();
                     FrameworkInfomation.NewSysVerUrl = dr[0]["NewSysVerUrl"].ToString();
-                    GetSysVersionInfo(FrameworkInfomation.NewSysVerFol).Replace(LookupString(1506), LookupString(1514)).TrimStart(new char[] { });
+                    SysBusinessLogic.GetSysVerInfo(FrameworkInfomation.NewSysVerFol).Replace(LookupString(1506), LookupString(1514)).TrimStart(new char[] { });
                 }
                 else
                 {
@@ -227,7 +227,7 @@ namespace WelriVel
             try
             {
                 EnterpriceCheck.SharedDataSet = ds_temp;
-                if (IsInternetConnected())
+                if (BusinessDataBiz.IsConnectedInternet())
                 {
                     try
                     {
@@ -240,7 +240,7 @@ namespace WelriVel
                     FrameworkInfomation.sysDownloadPath = dr[0]["sysDownloadP"].ToString();
                     DefaultText = dr[0]["VerMd5"].ToString();
                     FrameworkInfomation.NewSysVerUrl = dr[0]["NewSysVerUrl"].ToString();
-                    GetSysVersionInfo(FrameworkInfomation.NewSysVerFol).Replace(LookupString(1506), LookupString(1514)).TrimStart(new char[] { });
+                    SysBusinessLogic.GetSysVerInfo(FrameworkInfomation.NewSysVerFol).Replace(LookupString(1506), LookupString(1514)).TrimStart(new char[] { });
                 }
                 else
                 {
@@ -293,12 +293,12 @@ namespace WelriVel
             try
             {
                 BufferedStream bfs = new BufferedStream(fs);
-                int times = CalculatePartCount(fileLength, 10240L);
+                int times = SysBusinessLogic.CalPartCount(fileLength, 10240L);
                 for (int i = 0; i < times; i++)
                 {
                     int startBytes = 10240 * i;
                     long endBytes = 10240 * i + (10240L < fileLength - startBytes ? 10240L : fileLength - startBytes) - 1;
-                    DownloadPart(bfs, startBytes, endBytes, localFilePath, bucketName, key);
+                    SysBusinessLogic.Download(bfs, startBytes, endBytes, localFilePath, bucketName, key);
                 }
                 bfs.Flush();
             }

@@ -101,11 +101,6 @@ namespace WelriVel
         public partial class SysBusinessLogic
         {
             /// <summary>
-            /// The client is taken once, when the class first initialises. Later changes to
-            /// FrameworkInfomation.client are not seen here.
-            /// </summary>
-            private static OssClient ossClient = FrameworkInfomation.client;
-            /// <summary>
             /// 在线获取文件
             /// </summary>
             public static void GetObject(string bucketName, string key, string fileToDownload) //业务专用

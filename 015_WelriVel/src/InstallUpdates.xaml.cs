@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows;
-using EnterpriceCheck;
+using static WelriVel.EnterpriceCheck;
 using IWshRuntimeLibrary;
 using Microsoft.Win32;
 using System.IO;
@@ -20,7 +20,7 @@ namespace WelriVel
     /// </summary>
     public partial class InstallUpdates : Window
     {
-        public static string NewVersion = "";
+        public static string NewVersion { get { return FrameworkInfomation.NewSysVersion; } set { FrameworkInfomation.NewSysVersion = value; } }
         private string InstallPath;
         private RegistryKey regInstallPath;
 

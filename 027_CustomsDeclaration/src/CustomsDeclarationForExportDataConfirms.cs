@@ -211,12 +211,19 @@ namespace Entities.CustomsDeclaration
         public decimal TotalPrice { get; set; }
         public string YUNSHU_SIGN_ID { get; set; }
         public string bg_cur { get; set; }
-        public string cdate { get; set; }
+        public System.DateTime cdate { get; set; }
         public string cyqwbz { get; set; }
         public string fee_cur { get; set; }
         public string gd_cur { get; set; }
         public string hwid { get; set; }
         public string szq { get; set; }
         public string yb_code { get; set; }
+        public decimal jd_yb_amt { get; set; }
+        public string Base_OrgCode { get; set; }
+        public System.DateTime ckbgd_date { get; set; }
+        public string yb_curr { get; set; }
+        public string yf_curr { get; set; }
+        public string bf_curr { get; set; }
+        public string zf_curr { get; set; }
     }
 }

@@ -267,5 +267,29 @@ namespace Entities.CustomsDeclaration
             get { return _tz_ydje; }
             set { _tz_ydje = value; NotifyPropertyChanged("tz_ydje"); }
         }
+        private string _tz_bgdh;
+        public string tz_bgdh
+        {
+            get { return _tz_bgdh; }
+            set { _tz_bgdh = value; NotifyPropertyChanged("tz_bgdh"); }
+        }
+        private string _tz_cmcode_mc;
+        public string tz_cmcode_mc
+        {
+            get { return _tz_cmcode_mc; }
+            set { _tz_cmcode_mc = value; NotifyPropertyChanged("tz_cmcode_mc"); }
+        }
+        private string _tz_cmcode_num;
+        public string tz_cmcode_num
+        {
+            get { return _tz_cmcode_num; }
+            set { _tz_cmcode_num = value; NotifyPropertyChanged("tz_cmcode_num"); }
+        }
+        private string _tz_cmcode_Unit;
+        public string tz_cmcode_Unit
+        {
+            get { return _tz_cmcode_Unit; }
+            set { _tz_cmcode_Unit = value; NotifyPropertyChanged("tz_cmcode_Unit"); }
+        }
     }
 }

@@ -3,10 +3,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Entities;
 using LorleRix.Model;
-using ETRIMP_ExchangeRateApp.BizLogic;
 using System.IO.Ports;
 using MahApps.Metro.Controls;
-using ETRIMP_ExchangeRateApp;
 using System.Windows.Controls.Primitives;
 using MahApps.Metro.Controls.Dialogs;
 using ElraDor.Helper;
@@ -17,6 +15,7 @@ namespace LorleRix
 
         public WPF_Compile() {
             InitializeComponent(); 
+            DataContext = new LorleRix.ViewModel.CompileViewModel();
         }
 
         #region ExitEvent

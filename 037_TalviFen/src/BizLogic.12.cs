@@ -5,7 +5,6 @@ using System.Linq;
 
 using DataOper = EvmeBex.DataOperate;
 using EvmeBex;
-using BELMETRA.ReceiveInstitutionAppBizLogic;
 
 namespace TalviFen
 {

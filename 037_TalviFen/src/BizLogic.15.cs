@@ -3,15 +3,8 @@ using System.Data;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using ETRIMP_Common.Common;
-using ETRIMP_Common.AppSystem;
 using EvmeBex;
-using Entities.Common;
-using Entities.AppRender;
-using Entities.AppSys;
-using ETRIMP_Common.DatatableDefine;
 using CaldaNia;
-using BelmeTra_Utility;
 
 namespace TalviFen
 {

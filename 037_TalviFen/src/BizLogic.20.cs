@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ETRIMP_BusinessLogic.ServiceHelper;
 using ETRIMP_Common;
 using Entities;
 using CaldaNia;

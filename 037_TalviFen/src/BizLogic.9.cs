@@ -4,7 +4,6 @@ using System.Data;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 
-using EvmeBex.OleDb;
 
 namespace TalviFen
 {

@@ -68,9 +68,9 @@ namespace TalviFen
             {
                 return false;
             }
-            GlobalSystemParam.SetGlobleParam(strs);
+            GlobalSystemParam.SetGlobalParams(strs);
             SystemInfo systemInfo = new SystemInfo();
-            return systemInfo.CheckGlobleParam(strs);
+            return systemInfo.CheckGlobleParamWpf(strs);
         }
 
         public int ExecuteData(string sql)

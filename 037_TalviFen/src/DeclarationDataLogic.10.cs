@@ -6,9 +6,8 @@ using EvmeBex;
 using ETRIMP_Common;
 using Entities;
 using ETRIMP_InterfaceClassLibraryLogic;
-using TALVILIO.OnlineDeclare;
+using DDIT.OnlineDeclare;
 using ETRIMP_BusinessLogic;
-using ElraDor.Helpers;
 using System.Runtime.CompilerServices;
 namespace TalviFen
 {

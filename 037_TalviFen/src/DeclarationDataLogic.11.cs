@@ -5,14 +5,9 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.Log;
 using ETRIMP_Common;
 using Entities;
 using System.Xml.XPath;
-using DeclareServicelogic;
-using ETRIMP_Common.InterfaceConfig;
-using ETRIMP_BusinessLogic.Model;
-using InterfaceClassLibraryLogic;
 using Cryp_Ctl;
 
 namespace TalviFen

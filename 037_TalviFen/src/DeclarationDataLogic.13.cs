@@ -1,12 +1,9 @@
 using System.Security.Cryptography;
 using ETRIMP_BusinessLogic;
 using Entities;
-using TalviFen.Interface;
 using EvmeBex;
 using ETRIMP_Common;
 using Entities.YCSBEntities;
-using Entities.CIQ2000;
-using Entities.CIQ2013;
 using ETRIMP_InterfaceClassLibraryLogic;
 using CaldaNia;
 

@@ -7,7 +7,6 @@ using static Entities.PlatFormEntities.SystemInfoEntities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
-using ElraDor.ETRIMPWindow;
 
 using CaldaNia;
 using System.Data.Common;

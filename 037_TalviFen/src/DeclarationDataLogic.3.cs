@@ -4,18 +4,11 @@ using System.Linq;
 using System.Text;
 using static Entities.PlatFormEntities.SystemInfoEntities;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.DataDictBizLogic;
 using ETRIMP_Common;
-using ElraDor.ControlHelper;
 using EvmeBex;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_InterfaceClassLibraryLogic.DataDictBizLogic;
-using ETRIMP_InterfaceClassLibraryLogic.DeclareBizLogic;
-using TalviFen.DeclareBizLogic;
-using CaldaNia.Common;
-using TALVILIO.OnlineDeclare;
+using DDIT.OnlineDeclare;
 using System.Data;
-using ETRIMP_BusinessLogic.BaseBizLogic;
 
 namespace TalviFen
 {

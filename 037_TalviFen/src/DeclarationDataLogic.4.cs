@@ -2,36 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DDIT.OnlineDeclare.Declare;
-using DDIT.OnlineDeclare.Model;
-using DDIT.OnlineDeclare.Service;
 using static Entities.PlatFormEntities.SystemInfoEntities;
-using ElraDor.Controller;
-using ElraDor.UI.Controls.Common;
-using ElraDor.WindowInterface.SystemInfo;
-using Entities.PlatFormEntities.RoleMenuEntities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
-using ElraDor.WindowInterface.HouseTicket;
-using ElraDor.WindowInterface.Save;
-using ElraDor.UI.Controls.Extensions;
 using System.Data;
-using ElraDor.WindowInterface.Message;
-using ElraDor.UI.Controls;
-using ElraDor.UI;
 using System.IO;
 using System.Threading;
 using System.Xml.Serialization;
 using System.Data.OleDb;
-using Entities.PlatFormEntities.YCSBEntities;
 using Entities.YCSBEntities;
-using ElraDor.Yycsb;
 using ElraDor.BizLogic;
 using Newtonsoft.Json;
 using Microsoft.Win32;
-using CaldaNia.Common;
-using CaldaNia.Yycsb;
 
 namespace TalviFen
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using EvmeBex;
-using ETRIMP_Common.Common;
 using System.Runtime.CompilerServices;
 
 namespace TalviFen

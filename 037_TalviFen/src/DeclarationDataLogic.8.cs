@@ -4,11 +4,9 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using ETRIMP_BusinessLogic.CommonEnum;
 using System.Text.RegularExpressions;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using CaldaNia.ZipService;
 
 namespace TalviFen
 {

@@ -8,27 +8,13 @@ using ETRIMP_Common.Log4Net;
 using ETRIMP_BusinessLogic;
 using EvmeBex;
 using DDIT.OnlineDeclare;
-using DDIT.OnlineDeclare.Entities;
-using OnlineDeclarationApp.Helps;
 using System.IO;
 using DDIT.OnlineDeclare.Entities.ETAX;
-using DDIT.OnlineDeclare.Entities.Request.ETAX;
 using Newtonsoft.Json.Linq;
-using ETRIMP_BusinessLogic.DICBizLogic;
-using DDIT.OnlineDeclare.Entities.Result;
 using CaldaNia;
 using Entities.YCSBEntities;
-using CaldaNia.YCXXBizLogic;
 
-using DDIT.OnlineDeclare.Entities.new_ETAX;
-using DDIT.OnlineDeclare.Entities.new_ETAX.Header;
-using DDIT.OnlineDeclare.Entities.new_ETAX.Body.request;
-using DDIT.OnlineDeclare.Entities.new_ETAX.Body.response;
-using DDIT.OnlineDeclare.Entities.new_ETAX.CommonBody;
 using DetailEntities;
-using ETRIMP_BusinessLogic.Entities;
-using OnlineDeclarationApp.Models;
-using DDIT.OnlineDeclares;
 
 namespace OnlineDeclarationAppAppBizLogic
 {

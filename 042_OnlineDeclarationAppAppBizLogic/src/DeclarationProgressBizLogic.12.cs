@@ -4,18 +4,13 @@ using System.Linq;
 using System.Collections.Generic;
 using ETRIMP_Common;
 
-using Entities.ETIMPLib.CustomsTTCEntities;
-using Entities.ETIMPLib.CustomsTTCEntities.DataEntities;
-using Entities.ETIMPLib.SysEntities.StatusEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_OnlineCommonLogic;
-using ETRIMP_OnlineCommonLogic.YCSBLogic;
 
 using Newtonsoft.Json;
 using DDIT.OnlineDeclare;
 using DDIT.OnlineDeclare.Entities.ETAX;
 
-using ETAXSqls = ETRIMP_Common.FormatClass<DDIT.OnlineDeclare.Sqls.ETAXSqls>;
+using ETAXSqls = DDIT.OnlineDeclare.Sqls.ETAXSqls;
 using CommonSqls = ETRIMP_Common.CommonSqls;
 
 using YcsblshInfo = Entities.YCSBEntities.YcsblshInfo;

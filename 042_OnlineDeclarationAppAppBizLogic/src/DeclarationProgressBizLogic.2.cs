@@ -1,4 +1,3 @@
-using TALVILIO.OnlineDeclare.OnlineDeclareBizLogic;
 using ETRIMP_Common;
 using EvmeBex;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using Entities.YCSBEntities;
 using ETRIMP_Common;
 using Newtonsoft.Json.Linq;
 using DDIT.OnlineDeclare.Entities.ETAX;
-using DDIT.OnlineDeclare.Entities;
 using EvmeBex;
 using DetailEntities;
 

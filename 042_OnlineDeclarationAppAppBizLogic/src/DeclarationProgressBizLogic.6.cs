@@ -540,14 +540,6 @@ namespace OnlineDeclarationAppAppBizLogic
             }
             return ZSSBSql;
         }
-
-        private static string EscapeSqlValue(string value)
-        {
-            // Single quotes are doubled so that values can sit inside quoted SQL literals; for
-            // example O'Brien becomes O''Brien. Null passes through as null, which turns into an
-            // empty literal when concatenated.
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
     }
 }

@@ -4,21 +4,15 @@ using System.Linq;
 using System.Text;
 using EvmeBex;
 using System.Data;
-using DDIT.OnlineDeclare.YCSBufficientFunds;
 using Entities.YCSBEntities;
-using Entities.YCSBService;
 using ETRIMP_Common;
-using EvmeBex.Logic;
-using OnlineDeclarationAppUIExecution.BusinessLogic;
 using System.IO;
-using YCSBusinessLogic.YCSBufficientFunds;
 
 using ETRIMP_BusinessLogic;
 using Newtonsoft.Json;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Xml;
 using System.Security.Cryptography;
-using OnlineDeclarationAppUIExecution.Properties;
 
 namespace OnlineDeclarationAppAppBizLogic
 {
@@ -485,17 +479,6 @@ namespace OnlineDeclarationAppAppBizLogic
             }
             return result;
         }
-
-        /// <summary>
-        /// 转义SQL字符串值中的单引号
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         #endregion
     }
 }

@@ -14,10 +14,6 @@ using System.Data.OleDb;
 using System.Runtime.CompilerServices;
 using ETRIMP_Common;
 
-using Entities.SbkzhAppEntities;
-using Entities.PubicEntities;
-using Entities.SbkzhAppEntities.YmglEntities;
-using Entities.SbkzhAppEntities.SwidEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using WelveLio;
 using Newtonsoft.Json.Linq;
@@ -25,18 +21,9 @@ using CaldaNia;
 using DetailEntities;
 using System.Resources;
 
-using Entities.CommonModelEntities;
 
-using Entities.SbkzhAppEntities.PubicHandlerHelperEntities;
 using static ETRIMP_Common.CommonEnum;
-using Entities.PubicEntities.YcsbEntities;
-using Entities.PubicEntities.InterfaceEntities;
-using ETRIMP_CommonHelper;
 using System.Security.Cryptography;
-using OnlineDeclarationAppAppBizLogic.DictionaryFile;
-using ElraDor.CustomerControls;
-using OnlineDeclarationApp.AppBizLogic.jsonHelper;
-using Entities.SbkzhAppEntities.SBjcxxEntities;
 
 namespace OnlineDeclarationAppAppBizLogic
 {
@@ -50,7 +37,7 @@ namespace OnlineDeclarationAppAppBizLogic
         private DataOperationFunctions dataOperationFunctions = null;
         private readonly InterfaceClassLibrary interfaceClassLibrary;
         public readonly PlatformProcessing _platformProcessing;
-        private FlzlLogic flzlLogic;
+        private FlzlLogic flzlLogic = new FlzlLogic();
         /// <summary>
         /// 返回保税文件名
         /// </summary>
@@ -172,12 +159,10 @@ namespace OnlineDeclarationAppAppBizLogic
             {
                 return false;
             }
-            // The asynchronous check is started and not awaited. Its outcome does not affect the
-            // result, which comes only from SendEmailMsg.
-            CheckGlobleParamAsync(strs);
+            GlobalSystemParam.SetGlobalParams(strs);
 
             sysInfo = new SystemInfo();
-            return sysInfo.SendEmailMsg(strs);
+            return sysInfo.CheckGlobleParamWpf(strs);
         }
         /// <summary>
         /// 初始化系统信息

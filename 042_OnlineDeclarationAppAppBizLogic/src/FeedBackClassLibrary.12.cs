@@ -1,11 +1,4 @@
-using TALVILIO.OnlineDeclare.BizLogic.declareEntity;
 using ETRIMP_Common;
-using ETRIMP_Common.Logger;
-using ETRIMP_Control;
-using ETRIMP_InterfaceClass;
-using ETRIMP_InterfaceClass.Logic;
-using ETRIMP_InterfaceClass.ServiceClient;
-using OnlineDeclareEntities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

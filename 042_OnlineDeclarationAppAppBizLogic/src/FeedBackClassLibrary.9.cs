@@ -1,4 +1,4 @@
-using TALVILIO.OnlineDeclare;
+using DDIT.OnlineDeclare;
 using ETRIMP_Common;
 using EvmeBex;
 using WelveLio;

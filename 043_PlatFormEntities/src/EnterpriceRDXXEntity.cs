@@ -324,5 +324,16 @@ namespace Entities.PlatFormEntities
             // validate or create the value itself before assigning it.
             set { _uuid = value; }
         }
+        public string BGQDM { get; set; }
+        public string BSZXJGDM { get; set; }
+        public string BSZXJGMC { get; set; }
+        public string GD_XM { get; set; }
+        public string KP_PERSON { get; set; }
+        public string REQUEST_INVOICE_ADDRESS { get; set; }
+        public string REQUEST_INVOICE_BANKACCOUNT { get; set; }
+        public string REQUEST_INVOICE_BANKNAME { get; set; }
+        public string REQUEST_INVOICE_NSRSBH { get; set; }
+        public string REQUEST_INVOICE_PERSON { get; set; }
+        public string ysmj { get; set; }
     }
 }

@@ -210,6 +210,36 @@ namespace Entities.PlatFormEntities
 			get { return _qrzt; }
 			set { this._qrzt = value; }
 		}
+
+		public DateTime dzxx_date
+		{
+		    get { return this._dzxx_date; }
+		    set { this._dzxx_date = value; }
+		}
+
+		public string dzxx_name
+		{
+		    get { return this._dzxx_name; }
+		    set { this._dzxx_name = value; }
+		}
+
+		public string sb_no
+		{
+		    get { return this._sb_no; }
+		    set { this._sb_no = value; }
+		}
+
+		public string sb_pc
+		{
+		    get { return this._sb_pc; }
+		    set { this._sb_pc = value; }
+		}
+
+		public string sb_ym
+		{
+		    get { return this._sb_ym; }
+		    set { this._sb_ym = value; }
+		}
     }
 
 }

@@ -225,5 +225,23 @@ namespace Entities.PlatFormEntities
         }
 
         #endregion
+
+        public string dlzm_no
+        {
+            get { return this._dlzm_no; }
+            set { this._dlzm_no = value; }
+        }
+
+        public DateTime lj_date
+        {
+            get { return this._lj_date; }
+            set { this._lj_date = value; }
+        }
+
+        public string yqyy_name
+        {
+            get { return this._yqyy_name; }
+            set { this._yqyy_name = value; }
+        }
     }
 }

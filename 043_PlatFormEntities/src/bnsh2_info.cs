@@ -68,6 +68,25 @@ namespace Entities.PlatFormEntities
 
             #region	属性
 
+            [Property("Key")]
+            public string bnsh_ID
+            {
+                get { return _bnsh_ID; }
+                set
+                {
+                    this._bnsh_ID = value;
+                }
+            }
+
+            public string bnsh_yycd
+            {
+                get { return _bnsh_yycd; }
+                set
+                {
+                    this._bnsh_yycd = value;
+                }
+            }
+
             public string sb_ym
             {
                 get { return _sb_ym; }

@@ -98,5 +98,18 @@ namespace DataAccess_CustomsDeclaration.Tests
                 GlobalSystemParam.CurrentSBVersionType = saved;
             }
         }
+
+        [Fact]
+        public void OnlyUndeclaredGoodsGetTheMonthAndBatch()
+        {
+            db.Insert("商品自编号", new Dictionary<string, object> { { "商品编号", "G1" }, { "申报月份", "000000" }, { "申报批次", "" } });
+            db.Insert("商品自编号", new Dictionary<string, object> { { "商品编号", "G2" }, { "申报月份", "202312" }, { "申报批次", "01" } });
+
+            new CustomsDeclarationDataAccess().UpdSbFlag_WuXXInfo("202401", "02");
+
+            Assert.Equal("202401", db.GetDataScalar("商品自编号", "申报月份", "商品编号 = 'G1'"));
+            Assert.Equal("02", db.GetDataScalar("商品自编号", "申报批次", "商品编号 = 'G1'"));
+            Assert.Equal("202312", db.GetDataScalar("商品自编号", "申报月份", "商品编号 = 'G2'"));
+        }
     }
 }

@@ -266,5 +266,15 @@ namespace Entities
                 _dwflag = value;
             }
         }
+        public string EntState { get; set; }
+        public string zssl { get; set; }
+        public string tsl { get; set; }
+        public string Code1 { get; set; }
+        public string MRN { get; set; }
+        public string Name { get; set; }
+        public string HsUnit { get; set; }
+        public string HsUnitNm { get; set; }
+        public string commoditycode { get; set; }
+        public string EntCode { get; set; }
     }
 }

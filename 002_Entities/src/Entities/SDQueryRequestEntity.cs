@@ -8,7 +8,7 @@ namespace Entities
         /// <summary>
         /// 稅盾授權ID
         /// </summary>
-        public string SdId { get; set; }
+        public string XTTS_SD_ID { get; set; }
 
         /// <summary>
         /// 用戶ID
@@ -19,7 +19,7 @@ namespace Entities
         /// <summary>
         /// 客戶ID
         /// </summary>
-        public string RecordId { get; set; }
+        public string khda_ID { get; set; }
 
         /// <summary>
         /// 查询有效勾选发票开始日期

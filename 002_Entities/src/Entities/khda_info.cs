@@ -75,16 +75,16 @@ namespace Entities
 		private string _XTTS_SD_ID;
 		private string _Max_sb_ym;
         /// <summary>
-        /// Marks CustomerId as the record's key for whatever reads the Property attribute. It is a
+        /// Marks khda_ID as the record's key for whatever reads the Property attribute. It is a
         /// plain string with no check, so null, empty or duplicate ids are accepted here.
         /// </summary>
         [Property("Key")]
-		public string CustomerId
+		public string khda_ID
 		{
 			set{ _khda_id=value; NotifyPropertyChanged(ResolveLabel(8064));}
 			get{return _khda_id;}
 		}
-		public string CustomerNo
+		public string khda_no
 		{
 			set{ _khda_no=value; NotifyPropertyChanged(ResolveLabel(8082));}
 			get{return _khda_no;}
@@ -94,7 +94,7 @@ namespace Entities
 			set{ _yhlx=value; NotifyPropertyChanged(ResolveLabel(8100));}
 			get{return _yhlx;}
 		}
-		public string EnterpriseType
+		public string qylx
 		{
 			set{ _qylx=value; NotifyPropertyChanged(ResolveLabel(8112));}
 			get{return _qylx;}
@@ -112,12 +112,12 @@ namespace Entities
 			set{ _dldate=value; NotifyPropertyChanged(ResolveLabel(8124));}
 			get{return _dldate;}
 		}
-		public string SocialCreditNo
+		public string shxy_no
 		{
 			set{ _shxy_no=value; NotifyPropertyChanged(ResolveLabel(976));}
 			get{return _shxy_no;}
 		}
-		public string TaxpayerRegNo
+		public string nsrdj_no
 		{
 			set{ _nsrdj_no=value; NotifyPropertyChanged(ResolveLabel(46));}
 			get{return _nsrdj_no;}
@@ -358,7 +358,7 @@ namespace Entities
 			set{ _areacode=value; NotifyPropertyChanged(ResolveLabel(5434));}
 			get{return _areacode;}
 		}
-		public string Agent
+		public string dlr
 		{
 			set{ _dlr=value; NotifyPropertyChanged(ResolveLabel(8770));}
 			get{return _dlr;}
@@ -410,15 +410,15 @@ namespace Entities
 			get{return _AddUserID;}
 		}
 		/// <summary>
-		/// EnterpriseTypeName is stored apart from EnterpriseType, and setting one never updates
+		/// qylxName is stored apart from qylx, and setting one never updates
 		/// the other, so they can disagree if only one is assigned.
 		/// </summary>
-		public string EnterpriseTypeName
+		public string qylxName
 		{
 			set{ _qylxName=value; NotifyPropertyChanged(ResolveLabel(8846));}
 			get{return _qylxName;}
 		}
-		public string SyncTaskId
+		public string XTTS_SD_ID
 		{
 			set{ _XTTS_SD_ID=value; NotifyPropertyChanged(ResolveLabel(8866));}
 			get{return _XTTS_SD_ID;}
@@ -459,5 +459,11 @@ namespace Entities
 			return (string)ResourceLookup.StringTable.ntMm1eHLu6X(id);
 		}
 
+		private string _zl_id;
+		public string zl_id
+		{
+		    get { return _zl_id; }
+		    set { _zl_id = value; NotifyPropertyChanged("zl_id"); }
+		}
     }
 }

@@ -170,7 +170,7 @@ namespace ETRIMP_BusinessLogic
 
                 CommonXmlManager c = new CommonXmlManager();
                 //生成xml
-                string n = (string)c;
+                string n = c.GetExportPath();
 
                 // Six slots are allocated but only five are filled; slot 5 is left null. The
                 // timestamp uses a 24-hour format, for example 2024-03-05 14:07:09.

@@ -8,9 +8,9 @@ namespace ETRIMP_BusinessLogic
     /// table/column/element name holds its own name; the file-name pieces (PATH, XML, XML0000, JIN, BD06XML)
     /// are plain values that make the file name the code puts together (folder + BD01 + table + "_" + nnnn + ".xml").
     /// </summary>
-    public static class FileEnum
+    internal static class FileEnum
     {
-        public static class FileEnum229
+        internal static class FileEnum229
         {
             public const string AOS = "AOS";
             public const string AUTH = "AUTH";
@@ -74,7 +74,7 @@ namespace ETRIMP_BusinessLogic
     }
 
     /// <summary>Formats DeclarationDataBusinessLogic.7 writes dates with (stands nowhere; the date-time form 011's sibling writer uses).</summary>
-    public static class StringEnum
+    internal static class StringEnum
     {
         public const string TypeString = "yyyy-MM-dd HH:mm:ss";
     }

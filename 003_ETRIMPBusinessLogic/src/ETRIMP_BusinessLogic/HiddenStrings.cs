@@ -205,6 +205,9 @@ namespace ETRIMP_BusinessLogic
         internal static string KcsbybNYJh { get { return string.Empty; } }
         internal static string KcsbybNYLh { get { return string.Empty; } }
         internal static string UpdateSBZBNY { get { return string.Empty; } }
+        // PlatformProcessing.3 UpdateSbxt171101: the declaration-system update that follows the 171101
+        // script; like every statement of that piece (Utility.PlatformService.GetString) a hidden text.
+        internal static string Sbxt171101 { get { return string.Empty; } }
     }
 }
 
@@ -267,5 +270,77 @@ namespace ETRIMP_BusinessLogic
     {
         internal static readonly MsgConstManager Instance = new MsgConstManager();
         internal string GetConstContentByName(string name) { return string.Empty; }
+    }
+}
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// SQL texts PlatformProcessing.12 reads by name (matching-document lists, system-info switches). They
+    /// stand nowhere in the repository and are the product's hidden texts (the neighbouring pieces read
+    /// their statements through Utility.PlatformService.GetString): each returns string.Empty.
+    /// </summary>
+    internal class BaseSqlText
+    {
+        internal static string BGD_LIST { get { return string.Empty; } }
+        internal static string FP_LIST { get { return string.Empty; } }
+        internal static string VATINVOICE_LIST_Dz { get { return string.Empty; } }
+        internal string lSql_SysInfo_Kz { get { return string.Empty; } }
+        internal string RdxxFkUpdInfo { get { return string.Empty; } }
+    }
+}
+
+namespace ETRIMP_BusinessLogic.Properties
+{
+    /// <summary>
+    /// The assembly's string resources PlatformProcessing.19 reads (the reason text of a matching result).
+    /// The resource file is not in the repository: lookup provider with the called member only, returns
+    /// string.Empty.
+    /// </summary>
+    internal static class Resources
+    {
+        internal static string SMatchingDocumentsProcessingBLLReason { get { return string.Empty; } }
+    }
+}
+
+namespace ETRIMP_BusinessLogic
+{
+    // Texts SendEmailProcessing reads by name: the e-mail setting tags and the error/prompt messages
+    // (stand nowhere in the repository; the product's own texts, not decoded here): each returns
+    // string.Empty. ConstWordManager's two marks are plain by their names (a blank, a question mark).
+
+    internal static class CommonConstWords
+    {
+        internal static string XML_TAG_EMAILSERVER { get { return string.Empty; } }
+        internal static string XML_TAG_EMAILFROM { get { return string.Empty; } }
+        internal static string XML_TAG_EMAILUSER { get { return string.Empty; } }
+        internal static string XML_TAG_EMAILPASSWORD { get { return string.Empty; } }
+    }
+
+    internal static class Message
+    {
+        internal static string error_SendEmail { get { return string.Empty; } }
+        internal static string error_SendEmailSMTP { get { return string.Empty; } }
+        internal static string error_SendEmailIncorrectBox { get { return string.Empty; } }
+        internal static string msg_SendEmailSMTP { get { return string.Empty; } }
+        internal static string msg_IncorrectBox { get { return string.Empty; } }
+    }
+
+    internal static class ConstWordManager
+    {
+        internal const string BlankSpace = " ";
+        internal const string Quest = "?";
+    }
+}
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// Hidden-string provider PlatformProcessing.9 reads its SQL texts from by number
+    /// (getSqlByGlf1(n)). It stands nowhere in the repository: no strings, no decoder; returns string.Empty.
+    /// </summary>
+    internal static class SqlDatas
+    {
+        internal static string getSqlByGlf1(int id) { return string.Empty; }
     }
 }

@@ -329,7 +329,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // The newest row by row_Create_Time becomes the current system info; with no rows
                 // SysInfo is set to null and the code table version is left unchanged.
-                SysInformation.SysInfo = kmKkJlJyli.Query<SystemInfoEntity>("1=1 order by row_Create_Time desc").FirstOrDefault();
+                SysInformation.SysInfo = kmKkJlJyli.Query<SystemInfoEntity>("systeminfo", "1=1 order by row_Create_Time desc").FirstOrDefault();
 
                 if (SysInformation.SysInfo != null)
                     GlobalSystemParam.CurrCmCodeVesion = SysInformation.SysInfo.Maxverid;
@@ -341,6 +341,24 @@ namespace ETRIMP_BusinessLogic
         }
 
 
+
+        /// <summary>
+        /// 更新企业的UUID: stores the enterprise GUID a portal login returned in the system-info table
+        /// (systeminfo, the table SetCommonSysinfo loads SysInformation.SysInfo from) and in the loaded SysInfo.
+        /// </summary>
+        public void UpdateQyUuid(string uuid)
+        {
+            try
+            {
+                kmKkJlJyli.Update("systeminfo", new Dictionary<string, object> { { "uuid", uuid } });
+                if (SysInformation.SysInfo != null)
+                    SysInformation.SysInfo.uuid = uuid;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, "系统参数-UpdateQyUuid");
+            }
+        }
 
         #region 设置系统第五个参数里的通用配置信息
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

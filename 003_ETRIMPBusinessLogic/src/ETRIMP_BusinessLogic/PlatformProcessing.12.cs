@@ -57,7 +57,7 @@ namespace ETRIMP_BusinessLogic
                     {
                         // This resets every row's matched value to its commodity code before the
                         // overrides below run. A row with no setting therefore keeps tz_cmcode.
-                        item.tz_ydje = item.tz_cmcode;
+                        item.tz_ydje = item.TzCmcode;
                     }
 
                     //报关单号匹配输入单证
@@ -72,7 +72,7 @@ namespace ETRIMP_BusinessLogic
                             // settings rows match the same code, the last one enumerated wins.
                             var listBgdkd = from r1 in bgdcoll
                                             join r2 in SysInfoCollection
-                                            on r1.tz_cmcode equals r2.Field<string>("mainzdbh")
+                                            on r1.TzCmcode equals r2.Field<string>("mainzdbh")
                                             where r2.Field<string>("matchingzdbh") == "kdje"
                                             select new { r1, zdlx = r2.Field<string>("zdlx") };
                             foreach (var item in listBgdkd)
@@ -96,7 +96,7 @@ namespace ETRIMP_BusinessLogic
                     // one matching code entry are kept. As a result, item.p is never null here.
                     var cmcodeJoinList = from r1 in CmcodeListBgd
                                          join r2 in CmcodeListFp
-                                         on r1.tz_cmcode equals r2.cmcode into ps
+                                         on r1.TzCmcode equals r2.Code1 into ps
                                          from p in ps
                                          select new { r1, p };
 
@@ -282,7 +282,7 @@ namespace ETRIMP_BusinessLogic
 
             // kzlx is placed straight into the SQL text format.
             sql = string.Format(new BaseSqlText().RdxxFkUpdInfo, kzlx);
-            sqlHelper.ExecuteNonQuery(sql);
+            sqlHelper.ExecuteSql(sql);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -40,7 +40,7 @@ namespace ETRIMP_BusinessLogic
                     // (code, qnt, je) tuples for the "HaveDzfp" queries. All others go into a
                     // plain list of quoted codes for the "NoDzfp" queries. Example: qnt 5, je 100
                     // becomes ,('X',5,100).
-                    if (item.qnt > 0 && item.je > 0)
+                    if (CommonFunctions.ToDecimal(item.qnt) > 0 && item.je > 0)
                     {
                         dzfps.Append("," + string.Format("('{0}',{1},{2})", fpcode, item.qnt, item.je));
                     }

@@ -61,7 +61,7 @@ namespace ETRIMP_BusinessLogic
 
                 // Single quotes in Sb_ym are doubled before it goes into the SQL text. Numbering
                 // continues from the highest sbno already stored for this month.
-                string maxsbno = df.SelectMaxField("sbno", "hwck_sb_kjdl", "select sbno from hwck_sb_kjdl where sb_ym='" + Sb_ym.Replace("'", "''") + "'");
+                string maxsbno = SelectMaxField("sbno", "hwck_sb_kjdl", "select sbno from hwck_sb_kjdl where sb_ym='" + Sb_ym.Replace("'", "''") + "'");
                 // TOP 0 returns just the table's column layout, so new rows can be built against
                 // it and saved.
                 DataTable sb_no = dataoper.QueryData("SELECT TOP 0 [fid],[sb_ym],[sbno],[tz_date],[tz_cmcode],[tz_cmname],[tz_dw],[ex_sl],[ex_se],[ex_slv],[tz_sl],[tz_se],[ex_tfse],[kj_se],[kj_date],[ex_sc],[tzlx],[tfsl],[sl],[hs],[se],[gj_bh],[year_xxkj],[unit_no]  FROM hwck_sb_kjdl").Tables[0];
@@ -71,7 +71,7 @@ namespace ETRIMP_BusinessLogic
                 {
                     // Each saved row advances sbno one step from the previous value, so the
                     // numbers stay in row order within the month.
-                    maxsbno = df.Calculation_sbno(maxsbno);
+                    maxsbno = CommonFunctions.Calculation_sbno(maxsbno);
                     DataRow sb_no_row = sb_no.NewRow();
                     sb_no_row["fid"] = Guid.NewGuid().ToString();
                     sb_no_row["sb_ym"] = Sb_ym;
@@ -151,6 +151,18 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// The greatest value of a field among the rows a query of the table returns ("" when there is
+        /// none); declaration numbers are fixed-width codes, so they are compared as text.
+        /// </summary>
+        private string SelectMaxField(string field, string tableName, string sql)
+        {
+            DataSet ds = dataoper.QueryData(sql);
+            if (ds == null || ds.Tables.Count == 0)
+                return "";
+            return ds.Tables[0].AsEnumerable().Select(r => Convert.ToString(r[field])).DefaultIfEmpty("").OrderBy(v => v, StringComparer.Ordinal).Last();
+        }
+
+        /// <summary>
         /// Normalises codes, applies the special-code overrides, then takes names, units, rates and
         /// amounts from the commodity catalogue.
         /// </summary>
@@ -211,7 +223,7 @@ namespace ETRIMP_BusinessLogic
 
             //首先匹配国家编码和关境编码是否一致，如果不一致采用关境编码。
             var matchingRow1 = from DataRow dr1 in tmp_fyjs.AsEnumerable()//采用linq to dataset 类似于etlmp 里面的 linq to sql语法
-                               join Entities.CommodityCode cmcode2 in collections_Cmcode.AsEnumerable() on Convert.ToString(dr1["cm_code"]) equals cmcode2.cmcode//2, 钢带，钢板（含钢带钢板）这张报表的一般贸易表头(hwck_list)字段“commodityCode”里面存的是关境编码，“cd_commodity_code”里面存的是国家执行代码， 进项代码中存储的是关境编码，需要和商品编码库对照，获取实际的商品（附件155）。进行商品匹配
+                               join Entities.CommodityCode cmcode2 in collections_Cmcode.AsEnumerable() on Convert.ToString(dr1["cm_code"]) equals cmcode2.EntCode//2, 钢带，钢板（含钢带钢板）这张报表的一般贸易表头(hwck_list)字段“commodityCode”里面存的是关境编码，“cd_commodity_code”里面存的是国家执行代码， 进项代码中存储的是关境编码，需要和商品编码库对照，获取实际的商品（附件155）。进行商品匹配
                                where Convert.ToString(dr1["sl"]) != "" && CommonFunctions.ToDecimal(dr1["sl"].ToString()) > new decimal(0) && Convert.ToInt16(cmcode2.EntState) > 0
                                select new
                                {

@@ -82,6 +82,23 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// Column list of one insert of Update_vfp: the table's column names in order, comma-separated.
+        /// </summary>
+        private static string Save_ColExcStr(DataTable dt)
+        {
+            return string.Join(",", dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+        }
+
+        /// <summary>
+        /// Value list of one row for Update_vfp's insert, in column order, each value as the data layer
+        /// writes a literal (FormatFieldContent); an empty cell is NULL.
+        /// </summary>
+        private static string Save_ColvalueStr(DataRow dr)
+        {
+            return string.Join(",", dr.ItemArray.Select(v => v == null || v == DBNull.Value ? "NULL" : kmKkJlJyli.FormatFieldContent(v)));
+        }
+
+        /// <summary>
         ///  单表格执行操作
         /// </summary>
         /// <param name="Field">查询的字段</param>

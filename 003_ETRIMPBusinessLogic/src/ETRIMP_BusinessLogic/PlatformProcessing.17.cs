@@ -153,6 +153,22 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// The folder data exports go to: the configured export path (CommonXmlManager.GetExportPath) with a
+        /// folder of today's date (yyyyMMdd) under it, created when missing (as the matching screens build
+        /// it); empty when no export path is configured.
+        /// </summary>
+        private string GetDataExportPath()
+        {
+            string path = new CommonXmlManager().GetExportPath();
+            if (string.IsNullOrEmpty(path))
+                return "";
+            string exportPath = System.IO.Path.Combine(path, DateTime.Now.ToString("yyyyMMdd"));
+            if (!System.IO.Directory.Exists(exportPath))
+                System.IO.Directory.CreateDirectory(exportPath);
+            return exportPath;
+        }
+
+        /// <summary>
         /// 导出查缉布控单清表
         /// </summary>
         /// <param name="_dataCollection">单据数据实体集合</param>

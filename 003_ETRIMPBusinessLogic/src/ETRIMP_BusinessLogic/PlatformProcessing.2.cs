@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using TelvaLin.Common.Public;
+using ETRIMP_Common;
 
 namespace ETRIMP_BusinessLogic
 {
@@ -13,6 +15,15 @@ namespace ETRIMP_BusinessLogic
     /// </summary>
     public partial class PlatformProcessing
     {
+        /// <summary>
+        /// True when a numbered upgrade script has nothing to run for this database kind (its text is
+        /// empty), so the script is skipped and counted as 0 rows.
+        /// </summary>
+        private bool BreakForVersion(string sql)
+        {
+            return string.IsNullOrWhiteSpace(sql);
+        }
+
         /// <summary>
         /// 检查表名及字段名信息
         /// </summary>
@@ -190,7 +201,7 @@ namespace ETRIMP_BusinessLogic
 
             // True means at least one row was copied; an empty source view yields false, as does a
             // rerun of the guarded insert once the company row exists.
-            if (kmKkJlJyli.ExecuteNonQuery(sql) > 0)
+            if (kmKkJlJyli.ExecuteSql(sql) > 0)
             {
                 return true;
             }
@@ -221,13 +232,13 @@ namespace ETRIMP_BusinessLogic
 
                 // The result is the count from ExecuteNonQuery, or -1 when the ALTER fails, for
                 // example when the column already exists.
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
                 // The numbered scripts share one error tag, so the logged text does not show which
                 // script failed; callers see -1 in every case.
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 return -1;
             }
@@ -254,11 +265,11 @@ namespace ETRIMP_BusinessLogic
                     sql = "ALTER TABLE T_WL_ACCOUNT_STOCK ADD CURRENCY_IDX VARCHAR(32)";
                 }                
 
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 return -1;
             }
@@ -284,11 +295,11 @@ namespace ETRIMP_BusinessLogic
                     sql = @"ALTER TABLE T_IWM_INVTSTOCK ADD  CO_AMS_NO VARCHAR(32)";
                 }
 
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 return -1;
             }
@@ -316,11 +327,11 @@ namespace ETRIMP_BusinessLogic
                     sql = @"ALTER TABLE T_IWM_INVTDTL ADD  TENDEROFF_QTY NUMERIC(24,4)";
                 }
 
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 return -1;
             }
@@ -349,11 +360,11 @@ namespace ETRIMP_BusinessLogic
                     sql = "";
                 }
 
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 return -1;
             }
@@ -389,12 +400,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 result = -1;
             }
@@ -430,12 +441,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
                 result = -1;
             }
 
@@ -470,12 +481,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }                              
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
                 result = -1;
             }
 
@@ -510,12 +521,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
                 result = -1;
             }
 
@@ -552,12 +563,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
                 result = -1;
             }
 
@@ -592,12 +603,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 result = -1;
             }
@@ -633,12 +644,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 result = -1;
             }
@@ -661,7 +672,7 @@ namespace ETRIMP_BusinessLogic
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 return -1;
             }
@@ -688,12 +699,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sql);
+                    result = kmKkJlJyli.ExecuteSql(sql);
                 }                                            
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 result = -1;
             }
@@ -734,12 +745,12 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteNonQuery(sbSql.ToString());
+                    result = kmKkJlJyli.ExecuteSql(sbSql.ToString());
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 result = -1;
             }
@@ -760,7 +771,7 @@ namespace ETRIMP_BusinessLogic
                 // deleted, which is 0 when the table is already empty.
                 string sql = "DELETE FROM T_IN_INVTSTOCK_MODIFY_BAK";
 
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception)
             {
@@ -782,11 +793,11 @@ namespace ETRIMP_BusinessLogic
                 // none are; existing rows receive the listed default values.
                 string sql = @"ALTER TABLE T_IN_INVMTY ADD(LAST_TRANAF_PRVOIDE NUMBER DEFAULT 0,FEE_SUP_STAUTS VARCHAR(1) DEFAULT '0',HAS_F_VALUE VARCHAR(1) DEFAULT '0')";
 
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
-                Logger.Log.WirteErrorLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
+                CommonFunctions.WriteExceptionLog(ex, "PlatFormProcess/UpgradeDbToEtms/latesttime");
 
                 return -1;
             }
@@ -803,7 +814,7 @@ namespace ETRIMP_BusinessLogic
             {
                 string sql = @"DROP INDEX idx_t_trmif_quota_tmp";
 
-                return kmKkJlJyli.ExecuteNonQuery(sql);
+                return kmKkJlJyli.ExecuteSql(sql);
             }
             catch (Exception)
             {

@@ -32,7 +32,7 @@ namespace ETRIMP_BusinessLogic
                 sqlstr = string.Empty;
             }
 
-            if (PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(sqlstr) > 0)
+            if (PlatformProcessing.kmKkJlJyli.ExecuteSql(sqlstr) > 0)
             {
                 return true;
             }
@@ -48,7 +48,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10117);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
 
@@ -68,7 +68,7 @@ namespace ETRIMP_BusinessLogic
             {
                 strSql = Utility.PlatformService.GetString(10119);
             }
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
 
@@ -87,7 +87,7 @@ namespace ETRIMP_BusinessLogic
             {
                 sqlstr = Utility.PlatformService.GetString(10122);
             }
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(sqlstr);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(sqlstr);
 
         }
 
@@ -99,7 +99,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10124);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
 
@@ -111,7 +111,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10125);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10127);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
 
@@ -141,7 +141,7 @@ namespace ETRIMP_BusinessLogic
                 strSql = String.Format(strSql, Utility.PlatformService.GetString(10128));
             }
 
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
 
         }
 
@@ -151,7 +151,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10166);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
         #endregion
 
@@ -159,21 +159,21 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10167);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
         public int InsertYzqfkrecord()
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10172);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
         public int InsertFpczAddUserID()
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10174);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace ETRIMP_BusinessLogic
                 strSql = Utility.PlatformService.GetString(10111);
             }
 
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
  
@@ -202,7 +202,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(10138);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
         #endregion
 
@@ -212,7 +212,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(10171);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
         #endregion
 
@@ -225,7 +225,7 @@ namespace ETRIMP_BusinessLogic
         public int UpdateWmFpJhrq()
         {
             string strsql = Utility.PlatformService.GetString(10173);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strsql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strsql);
         }
         #endregion
 
@@ -246,7 +246,7 @@ namespace ETRIMP_BusinessLogic
             {
                 strSql = Utility.PlatformService.GetString(10162);
             }
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
 
@@ -258,7 +258,7 @@ namespace ETRIMP_BusinessLogic
         public int UpdateBgdSbztByXxjcAgain()
         {
             var strSql = Utility.PlatformService.GetString(10165);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
 
@@ -270,7 +270,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(10175);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
         /// <summary>
@@ -285,11 +285,11 @@ namespace ETRIMP_BusinessLogic
             {
                 string strSql = string.Empty;
                 strSql = Utility.PlatformService.GetString(10164);
-                return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+                return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
             }
             catch (Exception exp)
             {
-                Trace.WriteException(exp, "修改不需要导入的清单数据[PlatformProcessing]");
+                CommonFunctions.WriteExceptionLog(exp, "修改不需要导入的清单数据[PlatformProcessing]");
                 return -1;
             }
         }
@@ -302,7 +302,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(30200);
-            return PlatformProcessing.kmKkJlJyli.ExecuteNonQuery(strSql);
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
         }
 
 
@@ -323,7 +323,7 @@ namespace ETRIMP_BusinessLogic
             }
             catch (Exception exp)
             {
-                Trace.WriteException(exp, "卫检文件更新检查[PlatformProcessing]");
+                CommonFunctions.WriteExceptionLog(exp, "卫检文件更新检查[PlatformProcessing]");
                 return false;
             }
         }
@@ -354,7 +354,7 @@ namespace ETRIMP_BusinessLogic
 
                 // Logs a progress message through the exception writer; the wrapped Exception is
                 // never thrown.
-                Trace.WriteException(new Exception(Utility.PlatformService.GetString(10182)), Utility.PlatformService.GetString(10178));
+                CommonFunctions.WriteExceptionLog(new Exception(Utility.PlatformService.GetString(10182)), Utility.PlatformService.GetString(10178));
 
                 DirectoryInfo info = new DirectoryInfo(xmlDir);
                 FileInfo[] fileList = info.GetFiles();
@@ -401,7 +401,7 @@ namespace ETRIMP_BusinessLogic
                     UpdateDB(locVer, key, arrFiles[key], ref blFlag);
                     if (!blFlag)
                     {
-                        Trace.WriteException(new Exception(Utility.PlatformService.GetString(10178) + arrFiles[key] + Utility.PlatformService.GetString(10183)), Utility.PlatformService.GetString(10178));
+                        CommonFunctions.WriteExceptionLog(new Exception(Utility.PlatformService.GetString(10178) + arrFiles[key] + Utility.PlatformService.GetString(10183)), Utility.PlatformService.GetString(10178));
                         break;
                     }
                     // This extra step runs only after the script whose key equals the configured
@@ -412,7 +412,7 @@ namespace ETRIMP_BusinessLogic
                     }
                 }
 
-                Trace.WriteException(new Exception(Utility.PlatformService.GetString(10185)), Utility.PlatformService.GetString(10178));
+                CommonFunctions.WriteExceptionLog(new Exception(Utility.PlatformService.GetString(10185)), Utility.PlatformService.GetString(10178));
                 // If the loop breaks, this is false; otherwise it is the flag from the last script
                 // processed.
                 return blFlag;
@@ -420,7 +420,7 @@ namespace ETRIMP_BusinessLogic
             }
             catch (Exception exp)
             {
-                Trace.WriteException(exp, Utility.PlatformService.GetString(10186));
+                CommonFunctions.WriteExceptionLog(exp, Utility.PlatformService.GetString(10186));
                 return false;
             }
         }
@@ -474,7 +474,7 @@ namespace ETRIMP_BusinessLogic
                     UpdateDB(locVer, key, arrFiles[key], ref blFlag);
                     if (!blFlag)
                     {
-                        Trace.WriteException(new Exception(Utility.PlatformService.GetString(10178) + arrFiles[key] + Utility.PlatformService.GetString(10183)), Utility.PlatformService.GetString(10178));
+                        CommonFunctions.WriteExceptionLog(new Exception(Utility.PlatformService.GetString(10178) + arrFiles[key] + Utility.PlatformService.GetString(10183)), Utility.PlatformService.GetString(10178));
                         break;
                     }
                     if (key == Utility.PlatformService.GetString(10184))
@@ -492,6 +492,41 @@ namespace ETRIMP_BusinessLogic
             }
         }
 
+
+        /// <summary>
+        /// The declaration-system (申报系统) update that goes with the 171101 database script; its
+        /// statement is a hidden text of the product, as all the statements of this piece are.
+        /// </summary>
+        private int UpdateSbxt171101()
+        {
+            return PlatformProcessing.kmKkJlJyli.ExecuteSql(UpdateSQL.Sbxt171101);
+        }
+
+        /// <summary>
+        /// 判断 whether an already applied script file may be removed: true when the file exists and is an
+        /// upgrade script in the form UpdateDB_XX reads (DBversion and UpMode elements), and, when a
+        /// version is given, its UpMode equals it (the check UpdateDB_XX makes).
+        /// </summary>
+        private bool UpdateDB_PD(string xmlPath, string version)
+        {
+            try
+            {
+                if (!File.Exists(xmlPath))
+                    return false;
+                System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
+                xmlDoc.Load(xmlPath);
+                System.Xml.XmlNode dbVersion = xmlDoc.DocumentElement.SelectSingleNode("DBversion");
+                System.Xml.XmlNode upMode = xmlDoc.DocumentElement.SelectSingleNode("UpMode");
+                if (dbVersion == null || upMode == null)
+                    return false;
+                return string.IsNullOrEmpty(version) || upMode.InnerText.Equals(version);
+            }
+            catch (Exception exp)
+            {
+                CommonFunctions.WriteExceptionLog(exp, "UpdateDB_PD[PlatformProcessing]");
+                return false;
+            }
+        }
 
         /// <summary>
         /// 升级检查
@@ -513,14 +548,14 @@ namespace ETRIMP_BusinessLogic
                 // with no dots, once cleaned, would throw here and be caught as a failure.
                 Version loc = new Version(locVer);
                 Version db = new Version(ver.Replace(Utility.PlatformService.GetString(10184), "").Replace(Utility.PlatformService.GetString(10187), ""));
-                Trace.WriteException(new Exception(Utility.PlatformService.GetString(10257)), Utility.PlatformService.GetString(10178));
+                CommonFunctions.WriteExceptionLog(new Exception(Utility.PlatformService.GetString(10257)), Utility.PlatformService.GetString(10178));
                 // Only a strictly newer script version is executed; an equal version falls through
                 // as already applied.
                 if (loc.CompareTo(db) < 0)
                 {
                     bool isOK = false;
-                    this.UpdateDB_XX(locVer, ver, xmlPath, ref isOK, ref upComplete);
-                    Trace.WriteException(new Exception(Utility.PlatformService.GetString(10258)), Utility.PlatformService.GetString(10178));
+                    UpdateDB_XX(locVer, ver, xmlPath, ref isOK, ref upComplete);
+                    CommonFunctions.WriteExceptionLog(new Exception(Utility.PlatformService.GetString(10258)), Utility.PlatformService.GetString(10178));
                     return;
                 }
                 // When online, old scripts are left on disk and counted as complete. Only offline
@@ -547,7 +582,7 @@ namespace ETRIMP_BusinessLogic
             catch (Exception exp)
             {
                 upComplete = false;
-                Trace.WriteException(exp, Utility.PlatformService.GetString(10188));;
+                CommonFunctions.WriteExceptionLog(exp, Utility.PlatformService.GetString(10188));;
             }
         }
 

@@ -455,7 +455,7 @@ namespace ETRIMP_BusinessLogic
                 // rate are skipped.
                 var query2 = from dt1 in custom.AsEnumerable()
                              join dt2 in tmq1
-                             on dt1.cmcode equals dt2.cmcode
+                             on dt1.cmcode equals dt2.commoditycode
                              where dt2.zssl != null && dt2.tsl != null
                              select new { dt1, zssl = dt2.zssl, tsl = dt2.tsl };
                 foreach (var row in query2)

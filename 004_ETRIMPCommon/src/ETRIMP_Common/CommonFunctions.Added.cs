@@ -234,6 +234,14 @@ namespace ETRIMP_Common
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xmlPath + ".xml");
         }
 
+        /// <summary>
+        /// 配置文件(ConfigFile)的完整路径
+        /// </summary>
+        public static string GetConfigFilePath(ConfigFile configFile)
+        {
+            return GlobalSystemParam.OptionXmlFileName;
+        }
+
         public static bool DirectoryExist(string path)
         {
             return Directory.Exists(path);

@@ -227,6 +227,76 @@ namespace ETRIMP_Common
         }
 
         /// <summary>
+        /// 获取数据导出目录(即配置的导出路径)
+        /// </summary>
+        public string GetDataExportDirectory()
+        {
+            return GetExportPath();
+        }
+
+        /// <summary>
+        /// 获取数据导出路径(即配置的导出路径)
+        /// </summary>
+        public string GetLongDataExportPath()
+        {
+            return GetExportPath();
+        }
+
+        /// <summary>
+        /// 查询数据导出路径(即配置的导出路径)
+        /// </summary>
+        public string selectDataExportPath()
+        {
+            return GetExportPath();
+        }
+
+        /// <summary>
+        /// 获取数据导出默认路径(即配置的导出路径)
+        /// </summary>
+        public string GetDataExportDefaultPath()
+        {
+            return GetExportPath();
+        }
+
+        /// <summary>
+        /// 获取数据路径(即配置的导出路径)
+        /// </summary>
+        public string GetDataPath()
+        {
+            return GetExportPath();
+        }
+
+        /// <summary>
+        /// 读取配置文件中指定名称的路径
+        /// </summary>
+        public string ReadPath(string nodeName)
+        {
+            return GetValue(nodeName);
+        }
+
+        /// <summary>
+        /// YCSB反馈文件目录(Option.xml 的 SistersValue/YcsbFKPath，OptionXmlCommon.SaveYcsbFKPathValue 写入)
+        /// </summary>
+        public string FKPath
+        {
+            get
+            {
+                try
+                {
+                    XmlDocument doc = new XmlDocument();
+                    doc.Load(GlobalSystemParam.OptionXmlFileName);
+                    XmlNode node = doc.SelectSingleNode(@"//SistersValue/YcsbFKPath");
+                    return node == null ? string.Empty : node.InnerText;
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, "FKPath");
+                    return null;
+                }
+            }
+        }
+
+        /// <summary>
         /// 获取配置文件中指定名称节点的值(未找到返回null)
         /// </summary>
         public string GetValue(string nodeName)

@@ -350,6 +350,17 @@ namespace ETRIMP_Common
         public static string RsaPassword => "QTmss41HK";
 
         /// <summary>
+        /// 创建解压用的工作文件夹(临时目录下的新文件夹)
+        /// </summary>
+        /// <returns>文件夹路径</returns>
+        public static string CreateWorkFolder()
+        {
+            string workFolder = Path.Combine(GlobalSystemParam.StorTempFilePath, Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(workFolder);
+            return workFolder;
+        }
+
+        /// <summary>
         /// 判断压缩包条目名是否为绝对路径或包含上级目录
         /// </summary>
         private static bool LeavesTargetFolder(string entryName)

@@ -944,6 +944,25 @@ namespace ETRIMP_Common
         public static List<Type> AppTypes { get; set; } = new List<Type>();
 
         public static IList<EnterpriseKZEntity> SysinfKZList;
+
+        /// <summary>
+        /// 企业扩展属性中类型(kzlx)为该类型名称的一条，未开通时为null
+        /// </summary>
+        public static EnterpriseKZEntity GetSysinfKZ(Enum kzType)
+        {
+            if (SysinfKZList == null)
+            {
+                return null;
+            }
+            foreach (EnterpriseKZEntity kz in SysinfKZList)
+            {
+                if (kz.kzlx == kzType.ToString())
+                {
+                    return kz;
+                }
+            }
+            return null;
+        }
         public static List<CertificateResult> SerialCertificateList;
 
         public static string ErrTipsText { get; } = "<ERR_TIPS_TEXT>";

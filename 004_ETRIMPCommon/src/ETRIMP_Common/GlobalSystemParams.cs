@@ -20,4 +20,15 @@ namespace ETRIMP_Common
     {
         GlobalConfig
     }
+
+    /// <summary>
+    /// 程序使用的配置文件
+    /// </summary>
+    public enum ConfigFile
+    {
+        /// <summary>
+        /// 选项配置文件 Option.xml
+        /// </summary>
+        OptionXmlFile
+    }
 }

@@ -57,13 +57,13 @@ namespace CertificationEntities.SC
         public string ss_ym
         {
             get { return _ss_ym; }
-            // Raises "ss_ym" rather than "ss_ym", matching the label on this property.
+            // Raises "ss_ym", matching the label on this property.
             set { _ss_ym = value; NotifyPropertyChanged("ss_ym"); }
         }
         /// <summary>
         /// 所属申报编号
         /// </summary>
-        public string DeclarationNo
+        public string sb_no
         {
             get { return _sb_no; }
             set { _sb_no = value; NotifyPropertyChanged("sb_no"); }

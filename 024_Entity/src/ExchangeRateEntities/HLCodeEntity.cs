@@ -117,5 +117,8 @@ namespace ExchangeRateEntities
         }
         #endregion Model
         public string CodeTS { get; set; }
+        public string Base_OrgCode { get; set; }
+        public System.DateTime Dtt_Date { get; set; }
+        public string Base_CurrencyID { get; set; }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Threading; 
 using EvmeBex; 
 using Entities;
-using ETRIMP_ExchangeRateApp.BizLogic; 
 using ElraDor.Helper;
 using Entities.ExchangeRateEntities;
 

@@ -263,7 +263,7 @@ namespace LorleRix.ViewModel
                         string _errText = "";
                         // A non-empty error text from the business layer ends the command with the
                         // dialog still open and the text shown in ErrText.
-                        int _num = _logic.SelectionActions(_listParams, (string)"A1_01_A_0028", ref _errText, IsUpd, Sb_Ym_Old, Bicode_Old);
+                        int _num = _logic.SelectionActions(_listParams, (string)"A1_01_A_0028", out _errText, IsUpd, Sb_Ym_Old, Bicode_Old);
                         ErrText = _errText;
 
                         if (string.IsNullOrEmpty(ErrText) == false)

@@ -360,7 +360,7 @@ namespace LorleRix.ViewModel
             {
                 return new RelayCommand<object>((s) =>
                 {
-                    Window HomeView = new OptionWin();
+                    Window HomeView = new WPF_Options();
                     ((OptionViewModel)HomeView.DataContext).SelectedOptionMenu = null;
                     HomeView.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(i => i.IsActive == true);
                     ((OptionViewModel)HomeView.DataContext).SelectedOptionMenu = (OptionMenu)s;
@@ -668,7 +668,7 @@ namespace LorleRix.ViewModel
                     string returnValue = "";
                     // The insert result in returnValue is not inspected, and exceptions in this
                     // continuation are not observed.
-                    this._ExchangeRateDataLogic.SelectionActions(new List<Dictionary<string, object>>() { parameters }, "Insert", ref returnValue, false, "", "");
+                    this._ExchangeRateDataLogic.SelectionActions(new List<Dictionary<string, object>>() { parameters }, "Insert", out returnValue, false, "", "");
                 });
             }
             catch (Exception ex)
@@ -916,7 +916,7 @@ namespace LorleRix.ViewModel
             conditions.Add("EndDate", endDate.Replace("-", ""));
             conditions.Add("BiCode", rateCode.Replace("-", ""));
             DataTable sourceTable = new DataTable();
-            bool isSelected = _ExchangeRateToolLogic.Serial_SelectBicodes(conditions, ref sourceTable);
+            bool isSelected = _ExchangeRateToolLogic.Serial_SelectBicodes(conditions, out sourceTable);
             if (isSelected)
             {
                 rateDateTable = _ExchangeRateToolLogic.TransDT(sourceTable, startDate, endDate);

@@ -29,6 +29,11 @@ namespace Entities.PlatFormEntities.SC
             set { _sb_ym =  value;}
         }
         private string _sb_no; //上报编号
+        public string sb_no  //上报编号
+        {
+            get { return _sb_no; }
+            set { _sb_no =  value;}
+        }
         private string _bgd_no; //报关单号
         public string bgd_no  //报关单号
         {
@@ -58,6 +63,11 @@ namespace Entities.PlatFormEntities.SC
             set { _bicode_ID =  value;}
         }
         private string _bicode; //BICODE
+        public string bicode  //BICODE
+        {
+            get { return _bicode; }
+            set { _bicode =  value;}
+        }
         private string _biname; //BINAME
         public string biname  //BINAME
         {
@@ -85,6 +95,11 @@ namespace Entities.PlatFormEntities.SC
             set { _yb_hl =  value;}
         }
         private decimal _rmb_amt; //RMB_AMT
+        public decimal rmb_amt  //RMB_AMT
+        {
+            get { return _rmb_amt; }
+            set { _rmb_amt =  value;}
+        }
         private string _srpz_no; //SRPZ_NO
         public string srpz_no  //SRPZ_NO
         {
@@ -131,6 +146,11 @@ namespace Entities.PlatFormEntities.SC
             set { _sh_bicode =  value;}
         }
         private string _sh_biname; //SH_BINAME
+        public string sh_biname  //SH_BINAME
+        {
+            get { return _sh_biname; }
+            set { _sh_biname =  value;}
+        }
         /// <summary>
         /// The review-side amounts and rate mirror yb_amt, yb_hl and rmb_amt field for field,
         /// keeping the reviewed values apart from the declared ones.

@@ -187,5 +187,29 @@ namespace Entities.PlatFormEntities.WM
             set { _UpdateTime = value; }
         }
 
+
+        public decimal rmb_amt
+        {
+            get { return _rmb_amt; }
+            set { _rmb_amt = value; }
+        }
+
+        public decimal wsh_bl
+        {
+            get { return _wsh_bl; }
+            set { _wsh_bl = value; }
+        }
+
+        public decimal yb_hl
+        {
+            get { return _yb_hl; }
+            set { _yb_hl = value; }
+        }
+
+        public string zm_type
+        {
+            get { return _zm_type; }
+            set { _zm_type = value; }
+        }
     }
 }

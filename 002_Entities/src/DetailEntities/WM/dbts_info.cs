@@ -84,5 +84,11 @@ namespace DetailEntities.WM
             get { return _djh; }
             set { _djh = value; NotifyPropertyChanged("djh"); }
         }
+        private string _yewubh;
+        public string yewubh
+        {
+            get { return _yewubh; }
+            set { _yewubh = value; NotifyPropertyChanged("yewubh"); }
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace Entities.ExchangeRateEntities
           set { biname_ = value; }
       }
       private string recordYearMonth_;
-      public string RecordYearMonth
+      public string sb_ym
       {
           get { return recordYearMonth_; }
           set { recordYearMonth_ = value; }
@@ -35,7 +35,7 @@ namespace Entities.ExchangeRateEntities
       /// double, so moving values between the two may round.
       /// </summary>
       private decimal exchangeRate_;
-      public decimal ExchangeRate
+      public decimal hl
       {
           get { return exchangeRate_; }
           set { exchangeRate_ = value; }

@@ -10,7 +10,7 @@ namespace Entities.InvoiceEntities
     {
         
         private string _inv_no;
-        public string InvoiceId { get { return _InvoiceId; } set { _InvoiceId = value; } }
+        public string ckfp_ID { get { return _InvoiceId; } set { _InvoiceId = value; } }
         private string _InvoiceId;
         public DateTime? InvoiceDate { get { return _InvoiceDate; } set { _InvoiceDate = value; } }
         private DateTime? _InvoiceDate;

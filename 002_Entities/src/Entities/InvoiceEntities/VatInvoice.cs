@@ -163,5 +163,11 @@ namespace Entities.InvoiceEntities
             get { return _sbyt_dm; }
             set { _sbyt_dm = value; NotifyPropertyChanged("sbyt_dm"); }
         }
+        private string _spxh;
+        public string spxh
+        {
+            get { return _spxh; }
+            set { _spxh = value; NotifyPropertyChanged("spxh"); }
+        }
     }
 }

@@ -118,48 +118,48 @@ namespace Entities.InvoiceEntities
         /// <summary>
         /// 收费单号
         /// </summary>
-        public string ReceiptNo
+        public string sfdh
         {
             get { return _sfdh; }
             set
             {
                 _sfdh = value;
-                this.NotifyPropertyChanged("ReceiptNo");
+                this.NotifyPropertyChanged("sfdh");
             }
         }
 
         /// <summary>
         /// 顺单序号
         /// </summary>
-        public string SerialNo
+        public string sdxh
         {
             get { return _sdxh; }
             set
             {
                 _sdxh = value;
 
-                this.NotifyPropertyChanged("SerialNo");
+                this.NotifyPropertyChanged("sdxh");
             }
         }
 
         /// <summary>
         /// 收费种类
         /// </summary>
-        public string ChargeType
+        public string sfzl
         {
             get { return _sfzl; }
             set
             {
                 _sfzl = value;
 
-                this.NotifyPropertyChanged("ChargeType");
+                this.NotifyPropertyChanged("sfzl");
             }
         }
 
         /// <summary>
         /// 生成日期
         /// </summary>
-        public DateTime CreatedDate
+        public DateTime scrq
         {
             // This is a non-nullable DateTime, so a record that never had the date set reports
             // DateTime.MinValue rather than null; callers must treat that value as "not set".
@@ -168,14 +168,14 @@ namespace Entities.InvoiceEntities
             {
                 _scrq = value;
 
-                this.NotifyPropertyChanged("CreatedDate");
+                this.NotifyPropertyChanged("scrq");
             }
         }
 
         /// <summary>
         /// 支付金额
         /// </summary>
-        public decimal PaymentAmount
+        public decimal zfje
         {
             // Decimal keeps exact base-10 amounts, so sums of money on this form do not pick up
             // binary rounding errors.
@@ -184,7 +184,7 @@ namespace Entities.InvoiceEntities
             {
                 _zfje = value;
 
-                this.NotifyPropertyChanged("PaymentAmount");
+                this.NotifyPropertyChanged("zfje");
             }
         }
 
@@ -210,7 +210,7 @@ namespace Entities.InvoiceEntities
         /// </summary>
         public DateTime PrintedDate
         {
-            // Like CreatedDate, this defaults to DateTime.MinValue until assigned, since the type
+            // Like scrq, this defaults to DateTime.MinValue until assigned, since the type
             // cannot hold null.
             get { return _sddyrq; }
             set
@@ -238,161 +238,161 @@ namespace Entities.InvoiceEntities
         /// <summary>
         /// 保税货物进出区卡口
         /// </summary>
-        public string ImportCardNo
+        public string jcka
         {
             get { return _jcka; }
             set
             {
                 _jcka = value;
 
-                this.NotifyPropertyChanged("ImportCardNo");
+                this.NotifyPropertyChanged("jcka");
             }
         }
 
         /// <summary>
         /// 是出行境外保税货物申报卡口
         /// </summary>
-        public string DeclarationCardNo
+        public string sbka
         {
             get { return _sbka; }
             set
             {
                 _sbka = value;
 
-                this.NotifyPropertyChanged("DeclarationCardNo");
+                this.NotifyPropertyChanged("sbka");
             }
         }
 
         /// <summary>
         /// 申报单位(收单登记员工作号)
         /// </summary>
-        public string DeclarationUnit
+        public string sbdw
         {
             get { return _sbdw; }
             set
             {
                 _sbdw = value;
 
-                this.NotifyPropertyChanged("DeclarationUnit");
+                this.NotifyPropertyChanged("sbdw");
             }
         }
 
         /// <summary>
         /// 收发货单位
         /// </summary>
-        public string ReceivingUnit
+        public string sfhdw
         {
             get { return _sfhdw; }
             set
             {
                 _sfhdw = value;
 
-                this.NotifyPropertyChanged("ReceivingUnit");
+                this.NotifyPropertyChanged("sfhdw");
             }
         }
 
         /// <summary>
         /// 经营单位(经营企业员工工号)
         /// </summary>
-        public string TradeUnit
+        public string jydw
         {
             get { return _jydw; }
             set
             {
                 _jydw = value;
 
-                this.NotifyPropertyChanged("TradeUnit");
+                this.NotifyPropertyChanged("jydw");
             }
         }
 
         /// <summary>
         /// 提单号
         /// </summary>
-        public string DeliveryNo
+        public string tdh
         {
             get { return _tdh; }
             set
             {
                 _tdh = value;
 
-                this.NotifyPropertyChanged("DeliveryNo");
+                this.NotifyPropertyChanged("tdh");
             }
         }
 
         /// <summary>
         /// 合同号
         /// </summary>
-        public string ContractNo
+        public string hth
         {
             get { return _hth; }
             set
             {
                 _hth = value;
 
-                this.NotifyPropertyChanged("ContractNo");
+                this.NotifyPropertyChanged("hth");
             }
         }
 
         /// <summary>
         /// 运输工具号
         /// </summary>
-        public string ShipperPhone
+        public string ysgjh
         {
             get { return _ysgjh; }
             set
             {
                 _ysgjh = value;
 
-                this.NotifyPropertyChanged("ShipperPhone");
+                this.NotifyPropertyChanged("ysgjh");
             }
         }
 
         /// <summary>
         /// 征免性质
         /// </summary>
-        public string TaxNature
+        public string zmxz
         {
             get { return _zmxz; }
             set
             {
                 _zmxz = value;
 
-                this.NotifyPropertyChanged("TaxNature");
+                this.NotifyPropertyChanged("zmxz");
             }
         }
 
         /// <summary>
         /// 结汇方式
         /// </summary>
-        public string PriceMethod
+        public string jgfs
         {
             get { return _jgfs; }
             set
             {
                 _jgfs = value;
 
-                this.NotifyPropertyChanged("PriceMethod");
+                this.NotifyPropertyChanged("jgfs");
             }
         }
 
         /// <summary>
         /// 税种
         /// </summary>
-        public string Category
+        public string sz
         {
             get { return _sz; }
             set
             {
                 _sz = value;
 
-                this.NotifyPropertyChanged("Category");
+                this.NotifyPropertyChanged("sz");
             }
         }
 
         /// <summary>
         /// 进出口日期
         /// </summary>
-        public DateTime ImportDate
+        public DateTime jckrq
         {
             // Defaults to DateTime.MinValue when not set, the same as the other non-nullable dates
             // in this record.
@@ -401,81 +401,81 @@ namespace Entities.InvoiceEntities
             {
                 _jckrq = value;
 
-                this.NotifyPropertyChanged("ImportDate");
+                this.NotifyPropertyChanged("jckrq");
             }
         }
 
         /// <summary>
         /// 进出(仓)口岸
         /// </summary>
-        public string ImportPortCode
+        public string jckbz
         {
             get { return _jckbz; }
             set
             {
                 _jckbz = value;
 
-                this.NotifyPropertyChanged("ImportPortCode");
+                this.NotifyPropertyChanged("jckbz");
             }
         }
 
         /// <summary>
         /// 投保(费保)单号
         /// </summary>
-        public string ProductCode
+        public string tbsbz
         {
             get { return _tbsbz; }
             set
             {
                 _tbsbz = value;
 
-                this.NotifyPropertyChanged("ProductCode");
+                this.NotifyPropertyChanged("tbsbz");
             }
         }
 
         /// <summary>
         /// 对方账户银行账号
         /// </summary>
-        public string SupplierCode
+        public string zbznbz
         {
             get { return _zbznbz; }
             set
             {
                 _zbznbz = value;
 
-                this.NotifyPropertyChanged("SupplierCode");
+                this.NotifyPropertyChanged("zbznbz");
             }
         }
 
         /// <summary>
         /// 税款金额
         /// </summary>
-        public decimal TaxAmount
+        public decimal skje
         {
             get { return _skje; }
             set
             {
-                // TaxAmount and TaxAmountText are set independently; nothing here keeps the text
+                // skje and skjedx are set independently; nothing here keeps the text
                 // form in step with the number, so whoever changes one must also set the other.
                 _skje = value;
 
-                this.NotifyPropertyChanged("TaxAmount");
+                this.NotifyPropertyChanged("skje");
             }
         }
 
         /// <summary>
         /// 税款金额大写
         /// </summary>
-        public string TaxAmountText
+        public string skjedx
         {
             get { return _skjedx; }
             set
             {
                 // Holds the amount written out in words as a separate string; it is not derived
-                // from TaxAmount by this class.
+                // from skje by this class.
                 _skjedx = value;
 
-                this.NotifyPropertyChanged("TaxAmountText");
+                this.NotifyPropertyChanged("skjedx");
             }
         }
 
@@ -496,21 +496,21 @@ namespace Entities.InvoiceEntities
         /// <summary>
         /// 制单操作员
         /// </summary>
-        public string TaxOperator
+        public string zsczy
         {
             get { return _zsczy; }
             set
             {
                 _zsczy = value;
 
-                this.NotifyPropertyChanged("TaxOperator");
+                this.NotifyPropertyChanged("zsczy");
             }
         }
 
         /// <summary>
         /// 收到开证日期
         /// </summary>
-        public DateTime? ControlDate
+        public DateTime? sdkzrq
         {
             // Unlike the other dates, this one is nullable, so an unset value is null rather than
             // DateTime.MinValue; bindings and queries must handle both forms across the record.
@@ -519,14 +519,14 @@ namespace Entities.InvoiceEntities
             {
                 _sdkzrq = value;
 
-                this.NotifyPropertyChanged("ControlDate");
+                this.NotifyPropertyChanged("sdkzrq");
             }
         }
 
         /// <summary>
         /// 缴款期限
         /// </summary>
-        public string ImportPeriod
+        public string jkqx
         {
             // Stored as a string rather than a date, so no date validation or parsing happens on
             // assignment.
@@ -535,116 +535,116 @@ namespace Entities.InvoiceEntities
             {
                 _jkqx = value;
 
-                this.NotifyPropertyChanged("ImportPeriod");
+                this.NotifyPropertyChanged("jkqx");
             }
         }
 
         /// <summary>
         /// 收入结果
         /// </summary>
-        public string InputPrice
+        public string srjg
         {
             get { return _srjg; }
             set
             {
                 _srjg = value;
-                this.NotifyPropertyChanged("InputPrice");
+                this.NotifyPropertyChanged("srjg");
             }
         }
         /// <summary>
         /// 收入系统
         /// </summary>
-        public string InputTag
+        public string srxt
         {
             get { return _srxt; }
             set
             {
                 _srxt = value;
-                this.NotifyPropertyChanged("InputTag");
+                this.NotifyPropertyChanged("srxt");
             }
         }
         /// <summary>
         /// 款项简称
         /// </summary>
-        public string ShortName
+        public string ysjc
         {
             get { return _ysjc; }
             set
             {
                 _ysjc = value;
-                this.NotifyPropertyChanged("ShortName");
+                this.NotifyPropertyChanged("ysjc");
             }
         }
         /// <summary>
         /// 款项科目名称
         /// </summary>
-        public string AccountName
+        public string yskmmc
         {
             get { return _yskmmc; }
             set
             {
                 _yskmmc = value;
-                this.NotifyPropertyChanged("AccountName");
+                this.NotifyPropertyChanged("yskmmc");
             }
         }
         /// <summary>
         /// 收款国库
         /// </summary>
-        public string TaxRateGroup
+        public string skgk
         {
             get { return _skgk; }
             set
             {
                 _skgk = value;
-                this.NotifyPropertyChanged("TaxRateGroup");
+                this.NotifyPropertyChanged("skgk");
             }
         }
         /// <summary>
         /// 收款单位名称
         /// </summary>
-        public string TaxUnitName
+        public string skdwmc
         {
             get { return _skdwmc; }
             set
             {
                 _skdwmc = value;
-                this.NotifyPropertyChanged("TaxUnitName");
+                this.NotifyPropertyChanged("skdwmc");
             }
         }
         /// <summary>
         /// 收款银行账户
         /// </summary>
-        public string TaxBankAccount
+        public string skyhzh
         {
             get { return _skyhzh; }
             set
             {
                 _skyhzh = value;
-                this.NotifyPropertyChanged("TaxBankAccount");
+                this.NotifyPropertyChanged("skyhzh");
             }
         }
         /// <summary>
         /// 收款银行代码
         /// </summary>
-        public string TaxBankCode
+        public string skyhdm
         {
             get { return _skyhdm; }
             set
             {
                 _skyhdm = value;
-                this.NotifyPropertyChanged("TaxBankCode");
+                this.NotifyPropertyChanged("skyhdm");
             }
         }
         /// <summary>
         /// 收款银行名称
         /// </summary>
-        public string TaxBankName
+        public string skyhmc
         {
             get { return _skyhmc; }
             set
             {
                 _skyhmc = value;
-                this.NotifyPropertyChanged("TaxBankName");
+                this.NotifyPropertyChanged("skyhmc");
             }
         }
         /// <summary>
@@ -841,16 +841,16 @@ namespace Entities.InvoiceEntities
         /// <summary>
         /// 报关单编号(海关回传报文)
         /// </summary>
-        public string ReportNo
+        public string bgd_no
         {
-            // ReportNo and ReportNumberText use separate backing fields, so setting one never
+            // bgd_no and ReportNumberText use separate backing fields, so setting one never
             // changes the other.
             get { return _bgd_no; }
             set
             {
                 _bgd_no = value;
 
-                this.NotifyPropertyChanged("ReportNo");
+                this.NotifyPropertyChanged("bgd_no");
             }
         }
         /// <summary>
@@ -870,98 +870,98 @@ namespace Entities.InvoiceEntities
         /// <summary>
         /// 征免性质名称
         /// </summary>
-        public string TaxNatureName
+        public string zmxzmc
         {
             get { return _zmxzmc; }
             set
             {
                 _zmxzmc = value;
-                this.NotifyPropertyChanged("TaxNatureName");
+                this.NotifyPropertyChanged("zmxzmc");
             }
         }
         /// <summary>
         /// 进出(仓)口岸名称
         /// </summary>
-        public string ImportPortName
+        public string jckbzmc
         {
             get { return _jckbzmc; }
             set
             {
                 _jckbzmc = value;
-                this.NotifyPropertyChanged("ImportPortName");
+                this.NotifyPropertyChanged("jckbzmc");
             }
         }
         /// <summary>
         /// 结汇方式名称
         /// </summary>
-        public string PriceMethodName
+        public string jgfsmc
         {
             get { return _jgfsmc; }
             set
             {
                 _jgfsmc = value;
-                this.NotifyPropertyChanged("PriceMethodName");
+                this.NotifyPropertyChanged("jgfsmc");
             }
         }
         /// <summary>
         /// 进出区卡口名称
         /// </summary>
-        public string ImportCardName
+        public string jckamc
         {
             get { return _jckamc; }
             set
             {
                 _jckamc = value;
-                this.NotifyPropertyChanged("ImportCardName");
+                this.NotifyPropertyChanged("jckamc");
             }
         }
         /// <summary>
         /// 出行境外保税卡口名称
         /// </summary>
-        public string DeclarationCardName
+        public string sbkamc
         {
             get { return _sbkamc; }
             set
             {
                 _sbkamc = value;
-                this.NotifyPropertyChanged("DeclarationCardName");
+                this.NotifyPropertyChanged("sbkamc");
             }
         }
         /// <summary>
         /// 申报单位名称
         /// </summary>
-        public string DeclarationUnitName
+        public string sbdwmc
         {
             get { return _sbdwmc; }
             set
             {
                 _sbdwmc = value;
-                this.NotifyPropertyChanged("DeclarationUnitName");
+                this.NotifyPropertyChanged("sbdwmc");
 
             }
         }
         /// <summary>
         /// 收发货单位名称
         /// </summary>
-        public string ReceivingUnitName
+        public string sfhdwmc
         {
             get { return _sfhdwmc; }
             set
             {
                 _sfhdwmc = value;
-                this.NotifyPropertyChanged("ReceivingUnitName");
+                this.NotifyPropertyChanged("sfhdwmc");
             }
         }
         /// <summary>
         /// 经营单位名称
         /// </summary>
-        public string TradeUnitName
+        public string jydwmc
         {
             get { return _jydwmc; }
             set
             {
                 _jydwmc = value;
-                this.NotifyPropertyChanged("TradeUnitName");
+                this.NotifyPropertyChanged("jydwmc");
             }
         }
 
@@ -1174,7 +1174,7 @@ namespace Entities.InvoiceEntities
             get { return _bgdno; }
             set
             {
-                // Separate from ReportNo's field, so the two report numbers can differ and each
+                // Separate from bgd_no's field, so the two report numbers can differ and each
                 // must be set on its own.
                 _bgdno = value;
                 this.NotifyPropertyChanged("ReportNumberText");

@@ -114,5 +114,8 @@ namespace Entities.InvoiceEntities
                 this._number = value;
             }
         }
+        public string CZ_CPCODE { get; set; }
+        public string CZ_FYLKH { get; set; }
+        public string CZ_SHLKH { get; set; }
     }
 }

@@ -75,18 +75,18 @@ namespace Entities.InvoiceEntities
             set { _gs_no = value; }
             get { return _gs_no; }
         }
-        public string OpeningBank
+        public string khyh
         {
             set { _khyh = value; }
             get { return _khyh; }
         }
-        public string BankName
+        public string bank
         {
             set { _bank = value; }
             get { return _bank; }
         }
         /// <summary>
-        /// Property names mix cases (swift, account, topamt beside SysId, BankName); renaming any
+        /// Property names mix cases (swift, account, topamt beside SysId, bank); renaming any
         /// of them can break binding or mapping that matches on the name.
         /// </summary>
         public string swift
@@ -124,17 +124,17 @@ namespace Entities.InvoiceEntities
             set { _note = value; }
             get { return _note; }
         }
-        public string Issuer
+        public string kpr
         {
             set { _kpr = value; }
             get { return _kpr; }
         }
-        public string Payee
+        public string skr
         {
             set { _skr = value; }
             get { return _skr; }
         }
-        public string Reviewer
+        public string fhr
         {
             set { _fhr = value; }
             get { return _fhr; }
@@ -189,12 +189,12 @@ namespace Entities.InvoiceEntities
             set { _type = value; }
             get { return _type; }
         }
-        public string ProductName
+        public string ywcpname
         {
             set { _ywcpname = value; }
             get { return _ywcpname; }
         }
-        public string HasSpecification
+        public string haveggxh
         {
             set { _haveggxh = value; }
             get { return _haveggxh; }

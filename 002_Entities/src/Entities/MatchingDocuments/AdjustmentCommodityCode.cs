@@ -10,8 +10,11 @@ namespace Entities.MatchingDocuments
         private string _cmcode;
         private string _tz_cmcode;
         private string _tz_cmname;
+        private string _tocmcode;
+        private string _tocmname;
         private string _cusno;
         private string _dhcode;
+        private string _factory_no;
         private string _Gds_cmdy_cd;
 
         public string bgd_no
@@ -34,6 +37,16 @@ namespace Entities.MatchingDocuments
             get { return _tz_cmname; }
             set { _tz_cmname = value; NotifyPropertyChanged("tz_cmname"); }
         }
+        public string tocmcode
+        {
+            get { return _tocmcode; }
+            set { _tocmcode = value; NotifyPropertyChanged("tocmcode"); }
+        }
+        public string tocmname
+        {
+            get { return _tocmname; }
+            set { _tocmname = value; NotifyPropertyChanged("tocmname"); }
+        }
         public string cusno
         {
             get { return _cusno; }
@@ -43,6 +56,11 @@ namespace Entities.MatchingDocuments
         {
             get { return _dhcode; }
             set { _dhcode = value; NotifyPropertyChanged("dhcode"); }
+        }
+        public string factory_no
+        {
+            get { return _factory_no; }
+            set { _factory_no = value; NotifyPropertyChanged("factory_no"); }
         }
         public string Gds_cmdy_cd
         {

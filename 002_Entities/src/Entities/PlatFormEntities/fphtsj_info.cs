@@ -34,7 +34,7 @@ namespace Entities.PlatFormEntities
         /// notification, so views bound to it are not refreshed when it is reassigned.
         /// </summary>
         [Property("Key")]
-        public string PlatformId
+        public string fphtsj_ID
         {
             get { return this.fphtsj_IDField; }
             set { this.fphtsj_IDField = value; }

@@ -90,5 +90,6 @@ namespace Entities.YCSBEntities
                 this._xxqqFlag = value;
             }
         }
+        public string ysFlag { get; set; }
     }
 }

@@ -25,7 +25,7 @@ namespace Entities.YCSBEntities
         /// <summary>
         /// 发票号码
         /// </summary>
-        public string FpNo
+        public string FP_NO
         {
             // A null number is stored and returned as is; the class gives no default.
             get { return _FP_NO; }

@@ -12,12 +12,12 @@ namespace Entities.YCSBEntities
         private string _ElectronicType;
         private string _ATTA;
 
-        public string DeclarationPeriod
+        public string SB_YM
         {
             get { return this._DeclarationPeriod; }
             set { this._DeclarationPeriod = value;}
         }
-        public string ElectronicType
+        public string DZTYPE
         {
             get { return this._ElectronicType; }
             set { this._ElectronicType = value;}

@@ -16,7 +16,7 @@ namespace Entities.YCSBEntities
             get { return this._SB_MODE; }
             set { this._SB_MODE = value;}
         }
-        public string TaxDeclarationId
+        public string YS_SB_ID
         {
             get { return this._TaxDeclarationId; }
             set { this._TaxDeclarationId = value;}

@@ -3,19 +3,19 @@ using System.Collections.Generic;
 namespace Entities.YCSBEntities
 {
     /// <summary>
-    /// One invoice-existence record: a serial number and the ZyfpNoItem entries listed under it.
+    /// One invoice-existence record: a serial number and the ZyfpNo entries listed under it.
     /// </summary>
     public class FpExist:Expand
     {
-        public string SerialNo { get; set; }
+        public string XH { get; set; }
         /// <summary>
         /// May be null or empty; nothing in this class creates the list.
         /// </summary>
-        public List<ZyfpNoItem> ZyfpNos { get; set; }
+        public List<ZyfpNo> ZYFP_NOS { get; set; }
     }
 
-    public class ZyfpNoItem
+    public class ZyfpNo
     {
-        public string ZyfpNumber { get; set; }
+        public string ZYFP_NO { get; set; }
     }
 }

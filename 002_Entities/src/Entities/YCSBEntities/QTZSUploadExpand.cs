@@ -5,6 +5,6 @@ namespace Entities.YCSBEntities
     /// </summary>
     public class QTZSUploadExpand : TSYSUploadExpand
     {
-        public string LcId { get; set; }
+        public string LC_ID { get; set; }
     }
 }

@@ -15,7 +15,7 @@ namespace Entities.YCSBEntities
         {
 
         }
-        public string SbYm
+        public string SB_YM
         {
             get
             {
@@ -29,7 +29,7 @@ namespace Entities.YCSBEntities
 		
 		private string ACC_NO_;
       
-        public string AccNo
+        public string ACC_NO
         {
             get
             {

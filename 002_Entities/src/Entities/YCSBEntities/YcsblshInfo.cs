@@ -43,7 +43,7 @@ namespace Entities.YCSBEntities
 		private string _certificateDeclareId;
 		private string _recordId;
 
-		public string ReviewId
+		public string ycsblsh_ID
 		{
 			get
 			{
@@ -74,7 +74,7 @@ namespace Entities.YCSBEntities
 		/// The month is kept as text. Comparing or sorting it is ordinal unless the caller parses
 		/// it first.
 		/// </summary>
-		public string DeclareMonth
+		public string sb_ym
 		{
 			get
 			{
@@ -86,7 +86,7 @@ namespace Entities.YCSBEntities
 			}
 		}
 		
-		public string DeclareBatch
+		public string sb_pc
 		{
 			get
 			{
@@ -98,7 +98,7 @@ namespace Entities.YCSBEntities
 			}
 		}
 		
-		public string BusinessType
+		public string ywlx
 		{
 			get
 			{
@@ -110,7 +110,7 @@ namespace Entities.YCSBEntities
 			}
 		}
 		
-		public string AuditStatus
+		public string shzt
 		{
 			get
 			{
@@ -134,7 +134,7 @@ namespace Entities.YCSBEntities
 			}
 		}
 		
-		public string AuditOpinion
+		public string shyy
 		{
 			get
 			{
@@ -257,7 +257,7 @@ namespace Entities.YCSBEntities
 			}
 		}
 		
-		public string WorkflowInfo
+		public string lcxx
 		{
 			get
 			{
@@ -285,7 +285,7 @@ namespace Entities.YCSBEntities
 			}
 		}
 		
-		public string WorkflowId
+		public string lcID
 		{
 			get
 			{
@@ -297,7 +297,7 @@ namespace Entities.YCSBEntities
 			}
 		}
 		
-		public string WorkflowInstanceId
+		public string lcslID
 		{
 			get
 			{

@@ -23,7 +23,7 @@ namespace Entities.YCSBEntities
             set { this.command=value; }
         }
         
-        public string EnterpriseType
+        public string QYLX
         {
             
             get { return this.enterpriseType; }

@@ -86,7 +86,7 @@ namespace Entities.SC.PIMVerificationEntities
         ///建立备案ID
         /// </summary>
         [Property("Key")]
-        public string VerificationId
+        public string jlba_ID
         {
             get
             {
@@ -97,7 +97,7 @@ namespace Entities.SC.PIMVerificationEntities
             }
             set
             {
-                // This setter alone raises no change notice, so a view bound to VerificationId
+                // This setter alone raises no change notice, so a view bound to jlba_ID
                 // keeps showing the old value after it is reassigned; every other property on this
                 // class does notify.
                 _jlba_ID = value;

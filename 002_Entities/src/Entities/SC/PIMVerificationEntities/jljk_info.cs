@@ -19,7 +19,7 @@ namespace Entities.SC.PIMVerificationEntities
         private string _CustomsRegistrationNumber;
         /// <summary>
         /// Not nullable: a record whose lj_date was never assigned reads DateTime.MinValue, whereas
-        /// DeclarationDate below reads null when unset.
+        /// sbrq below reads null when unset.
         /// </summary>
         private DateTime _lj_date;
         private DateTime? _DeclarationDate;
@@ -60,12 +60,12 @@ namespace Entities.SC.PIMVerificationEntities
         private string _hgname;
 
         /// <summary>
-        /// RecordId is the only auto-property in this class and has no backing field, so assigning
+        /// jljk_ID is the only auto-property in this class and has no backing field, so assigning
         /// it raises no change notification, unlike every other member.
         /// </summary>
         [Property("Key")]
-        public string RecordId { get; set; }
-        public string DeclarationYearMonth
+        public string jljk_ID { get; set; }
+        public string sb_ym
         {
             get
             {
@@ -78,10 +78,10 @@ namespace Entities.SC.PIMVerificationEntities
                 _DeclarationYearMonth = value;
                 // No equality check guards this call, so assigning the value the property already
                 // holds still raises the notification.
-                NotifyPropertyChanged("DeclarationYearMonth");
+                NotifyPropertyChanged("sb_ym");
             }
         }
-        public string DeclarationNumber
+        public string sb_no
         {
             get
             {
@@ -90,10 +90,10 @@ namespace Entities.SC.PIMVerificationEntities
             set
             {
                 _DeclarationNumber = value;
-                NotifyPropertyChanged("DeclarationNumber");
+                NotifyPropertyChanged("sb_no");
             }
         }
-        public string CustomsRegistrationNumber
+        public string hgdjc_no
         {
             get
             {
@@ -102,7 +102,7 @@ namespace Entities.SC.PIMVerificationEntities
             set
             {
                 _CustomsRegistrationNumber = value;
-                NotifyPropertyChanged("CustomsRegistrationNumber");
+                NotifyPropertyChanged("hgdjc_no");
             }
         }
         public DateTime lj_date
@@ -117,7 +117,7 @@ namespace Entities.SC.PIMVerificationEntities
                 NotifyPropertyChanged("lj_date");
             }
         }
-        public DateTime? DeclarationDate
+        public DateTime? sbrq
         {
             get
             {
@@ -126,7 +126,7 @@ namespace Entities.SC.PIMVerificationEntities
             set
             {
                 _DeclarationDate = value;
-                NotifyPropertyChanged("DeclarationDate");
+                NotifyPropertyChanged("sbrq");
             }
         }
         public string ChangeOrderNumber

@@ -18,7 +18,7 @@ namespace Entities.SC.PIMVerificationEntities
         /// refresh the screen.
         /// </summary>
         [Property("Key")]
-		public string RecordId
+		public string jlsb_ID
 		{
 			get{ return this._jlsb_id; }
 			set{ this._jlsb_id = value;}

@@ -122,7 +122,7 @@ namespace MilaVik.ServersControl.ViewModel
                                 //优先登录本地库数据记录
                                 foreach (var t in (List<khda_info>)loginInfo.Values.First())
                                 {
-                                    if (khda_id_lst.Contains(t.zl_id + t.khda_id))
+                                    if (khda_id_lst.Contains(t.zl_id + t.khda_ID))
                                     {
                                         ETRIMP_Common.GlobalSystemParam.LoginCompanyList.Add(CommonFunctions.GetCopyObject(t));
                                     }
@@ -130,7 +130,7 @@ namespace MilaVik.ServersControl.ViewModel
                                 //辅助登录本地库数据记录
                                 foreach (var t in (List<khda_info>)loginInfo.Values.First())
                                 {
-                                    if (khda_id_lst.Contains(t.zl_id + t.khda_id))
+                                    if (khda_id_lst.Contains(t.zl_id + t.khda_ID))
                                     {
                                         tmplstCompany.Add(CommonFunctions.GetCopyObject(t));
                                     }
@@ -142,7 +142,7 @@ namespace MilaVik.ServersControl.ViewModel
                                 string[] nsrNOArray = P3Dv5SpsmQ.GetLoginNsrNOArray(this.UserName, "");
                                 foreach (var t in (List<khda_info>)loginInfo.Values.First())
                                 {
-                                    if (nsrNOArray.Contains(t.zl_id + t.khda_id))
+                                    if (nsrNOArray.Contains(t.zl_id + t.khda_ID))
                                     {
                                         ETRIMP_Common.GlobalSystemParam.LoginCompanyList.Add(CommonFunctions.GetCopyObject(t));
                                     }
@@ -150,7 +150,7 @@ namespace MilaVik.ServersControl.ViewModel
                                 //辅助登录公用库数据
                                 foreach (var t in (List<khda_info>)loginInfo.Values.First())
                                 {
-                                    if (nsrNOArray.Contains(t.zl_id + t.khda_id))
+                                    if (nsrNOArray.Contains(t.zl_id + t.khda_ID))
                                     {
                                         tmplstCompany.Add(CommonFunctions.GetCopyObject(t));
                                     }

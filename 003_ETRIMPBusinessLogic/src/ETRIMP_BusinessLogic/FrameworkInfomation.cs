@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using ETRIMP_InterfaceClassLibraryLogic;
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// The program's switch table of function modules (module -> available), written for the build from its
+    /// callers: 034 IntegrationPlatViewModel.4 fills it from the licensed modules, PlatformProcessing.11
+    /// (SetRoleFunction) switches off the modules the user's role lacks. It stands nowhere else (015's
+    /// EnterpriceCheck.FrameworkInfomation is another class: update paths and names).
+    /// </summary>
+    public static class FrameworkInfomation
+    {
+        public static Dictionary<FunctionModule, bool> FunctionModuleSettings = new Dictionary<FunctionModule, bool>();
+    }
+}

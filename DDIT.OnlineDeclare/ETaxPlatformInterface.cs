@@ -1,0 +1,175 @@
+// Client of the tax bureau's e-tax platform (电子税务局), written from its callers: the library and
+// its server cannot be had. Each call posts one JSON request (operation, business type, company,
+// area code and the call's arguments) to "<address>/<operation>" and reads the JSON answer into the
+// result entity. The address comes from the caller (InterfaceClassLibrary.ETaxInterface_URL or
+// WebReportInterfaceAddress, settings that point at this machine); with nothing listening a call
+// reports CODE "-7777" and the failure text in MSG, which the callers already handle as the
+// platform's error answer. The login callback is kept for the platform's sign-in page, which is not
+// here: it is never called.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using DDIT.OnlineDeclare.Entities.ETAX;
+using Newtonsoft.Json;
+
+namespace DDIT.OnlineDeclare
+{
+    /// <summary>
+    /// 电子税务局接口
+    /// </summary>
+    public class ETaxPlatformInterface
+    {
+        /// <summary>
+        /// Code of an answer that reports an error (the failure code the callers test for).
+        /// </summary>
+        public const string ErrorCode = "-7777";
+
+        /// <summary>
+        /// 登录回调
+        /// </summary>
+        public delegate Dictionary<bool, bool> GetLoginDic(string loginType);
+
+        public event GetLoginDic onGetLoginDic;
+
+        private readonly string url;
+        private readonly CompanyInfo company;
+        private readonly string areaCode;
+        private readonly bool isFactory;
+        private readonly string token;
+
+        public ETaxPlatformInterface(string url, CompanyInfo company, string areaCode, bool isFactory, string token)
+        {
+            this.url = url ?? string.Empty;
+            this.company = company ?? new CompanyInfo();
+            this.areaCode = areaCode ?? string.Empty;
+            this.isFactory = isFactory;
+            this.token = token ?? string.Empty;
+        }
+
+        public ETaxPlatformInterface(string url, CompanyInfo company, string areaCode, bool isFactory, string token, GetLoginDic login)
+            : this(url, company, areaCode, isFactory, token)
+        {
+            if (login != null)
+            {
+                onGetLoginDic += login;
+            }
+        }
+
+        #region 接口
+
+        /// <summary>反馈申请</summary>
+        public ETaxResultEntity FK_UP(string sbym, ETaxYwlx ywlx, ETaxYcsbDzType dzType)
+        {
+            return Call<ETaxResultEntity>("FK_UP", ywlx, new Dictionary<string, object> { { "sbym", sbym }, { "dzType", dzType.ToString() } });
+        }
+
+        /// <summary>反馈状态查询</summary>
+        public ETaxFkStatuseEntity FK_SEL(ETaxYwlx ywlx)
+        {
+            return Call<ETaxFkStatuseEntity>("FK_SEL", ywlx, null);
+        }
+
+        /// <summary>反馈下载</summary>
+        public ETaxResultEntity FK_DOWN(ETaxYwlx ywlx)
+        {
+            return Call<ETaxFkResultEntity>("FK_DOWN", ywlx, null);
+        }
+
+        /// <summary>已申报数据列表</summary>
+        public ETaxZSSBListResultEntity ZSSB_LIST(string ksrq, string jsrq, ETaxYwlx ywlx, string ywlxCode, string tabType)
+        {
+            return Call<ETaxZSSBListResultEntity>("ZSSB_LIST", ywlx, new Dictionary<string, object> { { "ksrq", ksrq }, { "jsrq", jsrq }, { "ywlxCode", ywlxCode }, { "tabType", tabType } });
+        }
+
+        /// <summary>税费数据查询</summary>
+        public ETaxResultEntity GetTaxData(string ksrq, string jsrq, ETaxYwlx ywlx, string ywlxCode, string tabType)
+        {
+            return Call<ETaxZSSBListResultEntity>("GetTaxData", ywlx, new Dictionary<string, object> { { "ksrq", ksrq }, { "jsrq", jsrq }, { "ywlxCode", ywlxCode }, { "tabType", tabType } });
+        }
+
+        /// <summary>预申报表单列表</summary>
+        public ETaxYsbListResultEntity YSB_LIST(string ysblsh, ETaxYwlx ywlx)
+        {
+            return Call<ETaxYsbListResultEntity>("YSB_LIST", ywlx, new Dictionary<string, object> { { "ysblsh", ysblsh } });
+        }
+
+        /// <summary>申报结果</summary>
+        public ETaxSbResultEntity YSB_RESULT(ETaxYsbResultEntity ysb, ETaxYwlx ywlx)
+        {
+            return Call<ETaxSbResultEntity>("YSB_RESULT", ywlx, new Dictionary<string, object> { { "ysb", ysb } });
+        }
+
+        /// <summary>附列资料查询</summary>
+        public ETaxFlzlQueryResultEntity FLZL_SEL(string guid, ETaxYwlx ywlx, string lcId)
+        {
+            return Call<ETaxFlzlQueryResultEntity>("FLZL_SEL", ywlx, new Dictionary<string, object> { { "guid", guid }, { "lcID", lcId } });
+        }
+
+        #endregion
+
+        #region 通讯
+
+        /// <summary>
+        /// Posts one request and reads the answer; any failure (no server, bad answer) becomes a
+        /// result with CODE "-7777" and the failure text.
+        /// </summary>
+        private T Call<T>(string operation, ETaxYwlx ywlx, Dictionary<string, object> args) where T : ETaxResultEntity, new()
+        {
+            try
+            {
+                Dictionary<string, object> body = new Dictionary<string, object>();
+                body["operation"] = operation;
+                body["ywlx"] = ywlx.ToString();
+                body["areaCode"] = areaCode;
+                body["isFactory"] = isFactory;
+                body["token"] = token;
+                body["company"] = company;
+                if (args != null)
+                {
+                    foreach (KeyValuePair<string, object> pair in args)
+                    {
+                        body[pair.Key] = pair.Value;
+                    }
+                }
+                byte[] data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(body));
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url.TrimEnd('/') + "/" + operation);
+                request.Method = "POST";
+                request.ContentType = "application/json;charset=utf-8";
+                request.ContentLength = data.Length;
+                request.Timeout = 30000;
+                using (Stream stream = request.GetRequestStream())
+                {
+                    stream.Write(data, 0, data.Length);
+                }
+                string text;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    text = reader.ReadToEnd();
+                }
+                T result = JsonConvert.DeserializeObject<T>(text);
+                if (result == null)
+                {
+                    return Failure<T>("empty answer from " + operation);
+                }
+                return result;
+            }
+            catch (Exception ex)
+            {
+                return Failure<T>(ex.Message);
+            }
+        }
+
+        private static T Failure<T>(string message) where T : ETaxResultEntity, new()
+        {
+            T result = new T();
+            result.CODE = ErrorCode;
+            result.MSG = message;
+            return result;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace ETRIMP_BusinessLogic.Tests
+{
+    // Declaration figures DeclarationDataBusinessLogic reads from a small local (SQLite) database,
+    // reached the way the installed program reaches it (DataConfig.xml, local mode).
+    public class DeclarationDataTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public DeclarationDataTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "bizlogic-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new Entities.EncryptEntity { DBKey = "bizlogic" };
+            var db = new DataOperate();
+            db.ExecuteSql("create table sb_mx_xz_weekDeclare (sb_ym text, usd_amt text)");
+            db.ExecuteSql("insert into sb_mx_xz_weekDeclare values ('202401', '12.345')");
+            db.ExecuteSql("create table YHSB_HZW_ZL (sb_ym text, sb_pc text, 统计数量 text, 申报金额 text, 申报毛重 text)");
+            db.ExecuteSql("insert into YHSB_HZW_ZL values ('202401', '01', '3', '1500.5', '20')");
+            db.ExecuteSql("insert into YHSB_HZW_ZL values ('202401', '02', '7', '99', '1')");
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void UsdAmountOfTheMonthIsRoundedHalfAwayFromZero()
+        {
+            var logic = new DeclarationDataBusinessLogic();
+            Assert.Equal("12.35", logic.GetUsdAmt("202401"));
+            Assert.Equal("0.00", logic.GetUsdAmt("202402"));
+            Assert.Equal("0.00", logic.GetUsdAmt("2024'01"));
+        }
+
+        [Fact]
+        public void BatchStatisticsFollowTheEnterpriseType()
+        {
+            var logic = new DeclarationDataBusinessLogic();
+            GlobalSystemParam.TheEnterpriseExportType = CommonEnum.EnterpriseExportType.QUARATOR;
+            Dictionary<string, object> amt = logic.GetUpdataAmt("202401", "02");
+            Assert.Equal("7", amt["统计数量"]);
+            Assert.Equal("99", amt["申报金额"]);
+            Assert.Empty(logic.GetUpdataAmt("202403", "01"));
+
+            GlobalSystemParam.TheEnterpriseExportType = CommonEnum.EnterpriseExportType.ProduceAutotrophy;
+            Assert.Empty(logic.GetUpdataAmt("202401", "02"));
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using SeldaLix;
+using Xunit;
+
+namespace SeldaLix.Tests
+{
+    /// <summary>
+    /// InvoiceDataLogic's start check, and its invoice read-in SQL on a temporary encrypted local
+    /// database.
+    /// </summary>
+    public class InvoiceDataLogicTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+        private readonly DataOperate db;
+
+        public InvoiceDataLogicTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "seldalix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "invoice-key" };
+            db = new DataOperate();
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        private static string StartString(string mark)
+        {
+            return string.Join(";", new[] { mark, "Test Co", "null", "91330000TEST", "/tmp/app", "/tmp/export", "user", "null",
+                "http://127.0.0.1/", "false", "true", "/tmp/dl", "file.zip", "Manufacturing", "1.0.0", "/update", "false", "", "", "blue" });
+        }
+
+        [Fact]
+        public void StartCheckAcceptsTheMarkedStringAndRefusesOthers()
+        {
+            Assert.True(new InvoiceDataLogic().CheckGlobleParam(new[] { StartString(GlobalSystemParam.CheckMark) }));
+            Assert.Equal("Test Co", GlobalSystemParam.SysInfoCpcode);
+            Assert.False(new InvoiceDataLogic().CheckGlobleParam(new[] { StartString("X") }));
+            Assert.False(new InvoiceDataLogic().CheckGlobleParam(new string[0]));
+            Assert.False(new InvoiceDataLogic().CheckGlobleParam(null));
+        }
+
+        [Fact]
+        public void ImportedSellerDocumentNumbersAreCounted()
+        {
+            db.ExecuteSql("create table JK_SFD (sd_no varchar(50))");
+            db.Insert("JK_SFD", new Dictionary<string, object> { { "sd_no", "SD-1" } });
+            db.Insert("JK_SFD", new Dictionary<string, object> { { "sd_no", "SD-1" } });
+            db.Insert("JK_SFD", new Dictionary<string, object> { { "sd_no", "O'Neil" } });
+
+            var logic = new InvoiceDataLogic();
+            Assert.Equal(2, logic.GetImportSdNoInt("SD-1"));
+            Assert.Equal(1, logic.GetImportSdNoInt("O'Neil"));
+            Assert.Equal(0, logic.GetImportSdNoInt(null));
+        }
+
+        [Fact]
+        public void ElectronicInvoiceDetailsUpdateTheirOtherInvoiceRow()
+        {
+            db.ExecuteSql("create table otherinvoice (fks_no varchar(20), fks_date varchar(20), fjh varchar(20), fpcode_id varchar(40), guid varchar(40), qrypath varchar(200))");
+            db.Insert("otherinvoice", new Dictionary<string, object> { { "fks_no", "K1" }, { "fks_date", "01" }, { "fjh", "F1" } });
+            db.Insert("otherinvoice", new Dictionary<string, object> { { "fks_no", "K1" }, { "fks_date", "01" }, { "fjh", "F2" } });
+            var rows = new DataTable();
+            foreach (string c in new[] { "fpcode_id", "guid", "qrypath", "fks_no", "fp_type", "fp_no" }) rows.Columns.Add(c);
+            rows.Rows.Add("P9", "G9", "/q/it's", "K1", "01", "F2");
+
+            var logic = new InvoiceDataLogic();
+            List<string> sql = logic.UpdateFpmx(rows);
+            Assert.Single(sql);
+            logic.ExcuteSql(sql);
+
+            DataTable after = db.ExecuteDataset("select fjh, fpcode_id, guid, qrypath from otherinvoice order by fjh").Tables[0];
+            Assert.Equal("", after.Rows[0]["fpcode_id"].ToString());
+            Assert.Equal("P9", after.Rows[1]["fpcode_id"]);
+            Assert.Equal("G9", after.Rows[1]["guid"]);
+            Assert.Equal("/q/it's", after.Rows[1]["qrypath"]);
+        }
+    }
+}
