@@ -961,5 +961,32 @@ namespace EvmeBex
                 throw new ArgumentException("connectionStrings: " + connectionName);
             return new DataOperate(setting.ConnectionString).ExecuteScalar(sql);
         }
+    
+
+        /// <summary>
+        /// 数据库类型
+        /// </summary>
+        public enum DataBaseTypeEnum
+        {
+            SqlServer,
+            MySql,
+            Sqlite
+        }
+
+        /// <summary>
+        /// 所连接数据库的类型: 本地库与服务端(WCFImplementService)都是 SQLite
+        /// </summary>
+        public DataBaseTypeEnum DataBaseType
+        {
+            get { return DataBaseTypeEnum.Sqlite; }
+        }
+
+        /// <summary>
+        /// 逗号分隔的值串转为 in (...) 所用的列表: 各项转为 T 后同 FormatFieldContent 格式化
+        /// </summary>
+        public string ConvertIntList<T>(string values)
+        {
+            return string.Join(",", values.Split(',').Select(v => FormatFieldContent(Convert.ChangeType(v, typeof(T)))));
+        }
     }
 }

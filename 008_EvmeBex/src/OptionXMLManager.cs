@@ -377,6 +377,28 @@ namespace EvmeBex  //导出模块得数据访问层
             }
         }
         #endregion
+        #region 取指定节点的值
+        /// <summary>
+        /// 取option.xml中第一个名为nodeName的节点的值, 没有该节点时返回null
+        /// </summary>
+        /// <param name="nodeName">节点名称</param>
+        /// <returns></returns>
+        public string FindNodeInnerText(string nodeName)
+        {
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(this.GetOptionXMLPath());
+                XmlNodeList nodes = doc.GetElementsByTagName(nodeName);
+                return nodes.Count == 0 ? null : nodes[0].InnerText;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, this.GetOptionXMLPath());
+                return null;
+            }
+        }
+        #endregion
         #region 取EMAIL参数
         /// <summary>
         /// 取Email参数

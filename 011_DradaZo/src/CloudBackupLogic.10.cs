@@ -89,11 +89,11 @@ namespace DradaZo
                     var config = new ClientConfiguration();
                     config.ProxyHost = webProxy.Address.AbsoluteUri;
                     config.ProxyPort = webProxy.Address.Port;
-                    ossClient = new OssClient(new Uri(dto.endpoint), dto.accessKeyId, dto.accessKeySecret, dto.bucketName, config);
+                    ossClient = new OssClient(new Uri(dto.credentials.endPoint), dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.bucketName, config);
                 }
                 else
                 {
-                    ossClient = new OssClient(dto.endpoint, dto.accessKeyId, dto.accessKeySecret, dto.bucketName);
+                    ossClient = new OssClient(dto.credentials.endPoint, dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.bucketName);
                 }
                 // OpenOrCreate reuses an existing file rather than replacing it, which is why the
                 // range writes seek to absolute offsets.
@@ -102,7 +102,7 @@ namespace DradaZo
                 {
                     BufferedStream bufferedOutputStream = new BufferedStream(fs);
 
-                    objectMeta = ossClient.GetObjectMetadata(BucketKey(dto.bucketName), fileKey);
+                    objectMeta = ossClient.GetObjectMetadata(BucketKey(dto.credentials.bucketName), fileKey);
                     fileLength = objectMeta.ContentLength;
                     // A zero-length object gives zero parts, so the loop never runs and only an
                     // empty local file is left behind.
@@ -121,7 +121,7 @@ namespace DradaZo
                             endPos = fileLength - 1;
                         }
                         
-                        DownloadRange(bufferedOutputStream, beginPos, endPos, BucketKey(dto.bucketName), fileKey);
+                        DownloadRange(bufferedOutputStream, beginPos, endPos, BucketKey(dto.credentials.bucketName), fileKey);
                     }
                     // Closing the buffered stream flushes its last buffered bytes to the file
                     // before the using block releases the FileStream.

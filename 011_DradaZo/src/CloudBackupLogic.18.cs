@@ -109,7 +109,7 @@ namespace DradaZo
             {
                 // string.Equals(object) is true only when the cell is a string with the same text,
                 // so a DBNull cell never matches.
-                if (!SysInformation.SysInfo.CompanyCode.Equals(dr["JIN_CK_DW_CODE"]))
+                if (!SysInformation.SysInfo.Cpcode.Equals(dr["JIN_CK_DW_CODE"]))
                     continue;
                 DateTime dtNow = DateTime.Now;
                 // Dates are compared as yyyyMMdd text, e.g. 20240305, so the time of day has no

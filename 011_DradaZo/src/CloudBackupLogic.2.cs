@@ -60,14 +60,14 @@ namespace DradaZo
                     ClientConfiguration conf = new ClientConfiguration();
                     conf.ProxyHost = webProxy.Address.Host;
                     conf.ProxyPort = webProxy.Address.Port;
-                    ossClient = new OssClient(new Uri(dto.OSSEndpoint), dto.AccessId, dto.AccessSecretKey, dto.SecurityToken, conf);
+                    ossClient = new OssClient(new Uri(dto.credentials.endPoint), dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.securityToken, conf);
                     
                 }
                 else{            
-                    ossClient = new OssClient(dto.OSSEndpoint, dto.AccessId, dto.AccessSecretKey, dto.SecurityToken);
+                    ossClient = new OssClient(dto.credentials.endPoint, dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.securityToken);
                 }
                 // Create the object of ListObjectsRequest class.
-                var listObjectsRequest = new ListObjectsRequest(dto.BucketName);
+                var listObjectsRequest = new ListObjectsRequest(dto.credentials.bucketName);
                 // Set parameters for ListObjectsRequest.
                 listObjectsRequest.Prefix = fileKey;
                 // With "/" as the delimiter, keys in deeper subfolders come back as common

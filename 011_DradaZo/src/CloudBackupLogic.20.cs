@@ -439,7 +439,7 @@ namespace DradaZo
         {
             //yxtzlapp，yxtysapp库都没有bg_cgdjmx、bg_cgdjzb表，调用这个方法无意义
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.PlatformCore)
-                platformProcessing.UpdateFpJhrq();
+                platformProcessing.UpdateWmFpJhrq();
         }
 
         /// <summary>

@@ -140,13 +140,13 @@ namespace DradaZo
                 conf = new ClientConfiguration();
                 conf.ProxyHost = webProxy.Address.Host;
                 conf.ProxyPort = webProxy.Address.Port;
-                ossClient = new OssClient(new Uri(dto.EndPoint), dto.AccessKeyId, dto.AccessKeySecret
-                    , dto.StsToken, conf);
+                ossClient = new OssClient(new Uri(dto.credentials.endPoint), dto.credentials.accessKeyId, dto.credentials.accessKeySecret
+                    , dto.credentials.securityToken, conf);
             }
             else
             {
-                ossClient = new OssClient(dto.EndPoint, dto.AccessKeyId, dto.AccessKeySecret
-                    , dto.StsToken);
+                ossClient = new OssClient(dto.credentials.endPoint, dto.credentials.accessKeyId, dto.credentials.accessKeySecret
+                    , dto.credentials.securityToken);
             }
             #endregion
             try
@@ -162,7 +162,7 @@ namespace DradaZo
 
                     // The stream is closed in the finally block whether the upload succeeds or
                     // throws, so the local file is never left locked.
-                    ossClient.ResumablePutObject(dto.BucketName, fileKey, fs, objectMeta);
+                    ossClient.ResumablePutObject(dto.credentials.bucketName, fileKey, fs, objectMeta);
                 }
                 finally
                 {
@@ -214,18 +214,18 @@ namespace DradaZo
                 conf = new ClientConfiguration();
                 conf.ProxyHost = webProxy.Address.Host;
                 conf.ProxyPort = webProxy.Address.Port;
-                ossClient = new OssClient(new Uri(dto.EndPoint), dto.AccessKeyId, dto.AccessKeySecret, dto.StsToken, conf);
+                ossClient = new OssClient(new Uri(dto.credentials.endPoint), dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.securityToken, conf);
             }
             else
             {
-                ossClient = new OssClient(dto.EndPoint, dto.AccessKeyId, dto.AccessKeySecret, dto.StsToken);
+                ossClient = new OssClient(dto.credentials.endPoint, dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.securityToken);
             }
             #endregion
             try
             {
                 // A single object is deleted under fileKey. When the cleanup passes a folder key,
                 // only the object with exactly that key is removed.
-                ossClient.DeleteObject(dto.BucketName, fileKey);
+                ossClient.DeleteObject(dto.credentials.bucketName, fileKey);
             }
             catch (OssException ex)
             {

@@ -253,14 +253,5 @@ namespace DradaZo
             // All collected statements are passed to the database together in a single call.
             dataOperate.ExcuteSql(sqlList);
         }
-
-        /// <summary>
-        /// Doubles each single quote so the value can sit inside a quoted SQL literal. For example,
-        /// O'Neil becomes O''Neil. A null input is returned as null.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

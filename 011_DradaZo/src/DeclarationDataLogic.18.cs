@@ -324,5 +324,13 @@ namespace DradaZo
             return ptcsArr;
         }
 
+        /// <summary>
+        /// Doubles each single quote so the value can sit inside a quoted SQL literal. For example,
+        /// O'Neil becomes O''Neil. A null input is returned as null.
+        /// </summary>
+        private static string EscapeSqlLiteral(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
     }
 }

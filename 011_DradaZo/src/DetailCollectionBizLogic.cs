@@ -15,7 +15,7 @@ using System.Collections.ObjectModel;
 
 namespace DradaZo
 {
-    public class DetailCollectionBizLogic : AddUpdBaseBizLogic
+    public partial class DetailCollectionBizLogic : AddUpdBaseBizLogic
     {
 
         #region 表单模板配置

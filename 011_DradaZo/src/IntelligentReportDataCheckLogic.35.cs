@@ -567,7 +567,7 @@ namespace DradaZo
             }
             else
             {
-                obj = dataOperate.QueryResult(path, "sp_Get_tableCount", ETRIMP_Common.GlobalSystemParam.LocalBaseName, typesqlstr);
+                obj = dataOperate.DataScalar_L(path, ETRIMP_Common.GlobalSystemParam.LocalBaseName, typesqlstr);
             }
 
             if (string.IsNullOrWhiteSpace(obj.ToString()) == false)
@@ -616,7 +616,7 @@ namespace DradaZo
             }
             else
             {
-                infoDatas = (DataSet)dataOperate.QueryDataSet(path, "sp_Get_Single_tableData", ETRIMP_Common.GlobalSystemParam.LocalBaseName, sqlstr);
+                infoDatas = dataOperate.ExecuteDataSet_L(path, ETRIMP_Common.GlobalSystemParam.LocalBaseName, sqlstr, "BusinessApp_integrationSysInfo");
             }
 
             return infoDatas;

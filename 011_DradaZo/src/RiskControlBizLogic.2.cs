@@ -273,7 +273,7 @@ namespace DradaZo
 
             }
 
-            sqlstr.Append(Utility.SqlSafe(rdxx.NSRMC + ","));
+            sqlstr.Append(Utility.SqlSafe(rdxx.name + ","));
 
             sqlstr.Append(Utility.SqlSafe(rdxx.GD_XM + ","));
 
@@ -534,7 +534,7 @@ namespace DradaZo
 
             sqlstr.Append(Utility.SqlSafe((string.IsNullOrEmpty(kp_tzd_id) == true ? "" : kp_tzd_id) + ","));
 
-            sqlstr.Append(Utility.SqlSafe(rdxx.NSRSBH + ","));
+            sqlstr.Append(Utility.SqlSafe(rdxx.nsrdj_no + ","));
 
             sqlstr.Append(Utility.SqlSafe(rdxx.GD_XM + ","));
 

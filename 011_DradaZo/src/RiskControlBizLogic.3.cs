@@ -46,22 +46,22 @@ namespace DradaZo
                 SqlInsert.Append("'" + EscapeSqlLiteral(ghsData.fpDz) + "',");// G地址电话
                 SqlInsert.Append("'" + EscapeSqlLiteral(ghsData.fpKhyh) + "',");// G开户银行账号               
                 SqlInsert.Append("'" + EscapeSqlLiteral(ghsData.fpSh) + "',");//--开票人  S企业名称
-                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.NSRSBH) + "',");
+                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.nsrdj_no) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.KP_PERSON) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.REQUEST_INVOICE_ADDRESS) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.REQUEST_INVOICE_BANKNAME) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.REQUEST_INVOICE_BANKACCOUNT) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.REQUEST_INVOICE_NSRSBH) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.REQUEST_INVOICE_PERSON) + "',");
-                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.QYMC) + "',");//--企业名称
-                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.YYDZ) + "',");//企业地址
-                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.YHZH) + "',");//企业开户银行账号                               
+                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.name) + "',");//--企业名称
+                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.jy_address) + "',");//企业地址
+                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.acc_no) + "',");//企业开户银行账号                               
                 SqlInsert.Append("'" + EscapeSqlLiteral(fp_no) + "',");
                 SqlInsert.Append("'A1',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(kp_hzd_no) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(kp_tzd_id) + "',"); //-- kp_tzd_id 对应数据库的 PRICINGDOCUMENT_SEQ  常量或者变量 类型应该是String  
-                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.NSRSBH) + "',");
-                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.QYMC) + "',");
+                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.nsrdj_no) + "',");
+                SqlInsert.Append("'" + EscapeSqlLiteral(rdxx.name) + "',");
                 SqlInsert.Append("'开票通知书系统导入【冲红记录】',"); //--备注
                 SqlInsert.Append("to_date('" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss')" + ","); //--输入日期 
                 SqlInsert.Append("(select nvl(max(ORDER_NUM),0)+1 from "+Tabname+"),");

@@ -9,6 +9,7 @@ namespace DradaZo
     public class WZFCheckBizLogic : AddUpdBaseBizLogic
     {
         WZFBizLogic wzfBiz = new WZFBizLogic();
+        private const string TbField = "sq_date";
  
         public void check_sq_date()
         {

@@ -12,6 +12,7 @@ using DDIT.OnlineDeclare;
 using EvmeBex;
 using CaldaNia;
 using Entities.InvoiceEntities;
+using Entities.MatchingDocuments;
 using Entities.YCSBEntities;
 using Entities.EVBEVELEntities;
 using ETRIMP_InterfaceClassLibraryLogic;

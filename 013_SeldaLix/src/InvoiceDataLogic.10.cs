@@ -21,7 +21,7 @@ namespace SeldaLix
         /// </summary>
         /// <param name="gxht_no">供销合同编号（20160628）</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetInsertHzdData(string fp_no, string fp_dm, DateTime kprq, string hzd_id, EnterpriceRDXXEntity rdxx, TaxpayerInfo ghsData,
+        public string GetInsertHzdData(string fp_no, string fp_dm, DateTime kprq, string hzd_id, EnterpriceRDXXEntity rdxx, ghs ghsData,
              string kptzs, decimal Sum_je, decimal Sum_se, decimal jshjXx, string kp_hzd_no, string kp_tzd_id, string Tabname, string gxht_no)
         {
 
@@ -64,7 +64,7 @@ namespace SeldaLix
         /// 格式化通知单相关发票数据
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetInserttzdData(string tzd_id, EnterpriceRDXXEntity rdxx, TaxpayerInfo ghsData, string kptzs, decimal Sum_je, decimal Sum_se, decimal jshjXx)
+        public string GetInserttzdData(string tzd_id, EnterpriceRDXXEntity rdxx, ghs ghsData, string kptzs, decimal Sum_je, decimal Sum_se, decimal jshjXx)
         {
 
             StringBuilder strbuilder = new StringBuilder();

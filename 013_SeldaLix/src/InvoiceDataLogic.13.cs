@@ -15,21 +15,21 @@ namespace SeldaLix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object SelectLxdh(object o)
         {
-            // The cast throws InvalidCastException for anything but a TaxpayerInfo, and a null
+            // The cast throws InvalidCastException for anything but a ghs row, and a null
             // argument throws NullReferenceException.
-            return ((Entities.WM.RiskControlEntities.TaxpayerInfo)o).lxdh;
+            return ((Entities.WM.RiskControlEntities.ghs)o).lxdh;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object SelectKhh(object o)
         {
-            return ((Entities.WM.RiskControlEntities.TaxpayerInfo)o).khh;
+            return ((Entities.WM.RiskControlEntities.ghs)o).khh;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object SelectAccNo(object o)
         {
-            return ((Entities.WM.RiskControlEntities.TaxpayerInfo)o).acc_no;
+            return ((Entities.WM.RiskControlEntities.ghs)o).acc_no;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -43,7 +43,7 @@ namespace SeldaLix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object SelectCmname(object o)
         {
-            // The accessors from here on expect a kp_tzd_glxx row; passing a TaxpayerInfo fails at
+            // The accessors from here on expect a kp_tzd_glxx row; passing a ghs row fails at
             // the cast.
             return ((Entities.WM.RiskControlEntities.kp_tzd_glxx)o).cmname;
         }
@@ -121,7 +121,7 @@ namespace SeldaLix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object SelectGhsId(object o)
         {
-            return ((Entities.WM.RiskControlEntities.TaxpayerInfo)o).ghs_id;
+            return ((Entities.WM.RiskControlEntities.ghs)o).ghs_id;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

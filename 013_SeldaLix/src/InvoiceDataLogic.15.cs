@@ -1,13 +1,13 @@
 using System;
 using System.Runtime.CompilerServices;
-using Entities.InvoiceEntities;
+using Entities.MatchingDocuments;
 using Entities.WM.RiskControlEntities;
 
 namespace SeldaLix
 {
     /// <summary>
     /// One-line accessors over the seller-invoice item (xfsfp_dz row) and the supplier
-    /// (TaxpayerInfo): each returns one property of its argument.
+    /// (ghs): each returns one property of its argument.
     /// </summary>
     public partial class InvoiceDataLogic
     {
@@ -40,13 +40,13 @@ namespace SeldaLix
         private static decimal GetItemSe(InvoiceItem x) { return x.se; }
         #endregion
 
-        #region 供货商(TaxpayerInfo)
+        #region 供货商(ghs)
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string GetTaxpayerNsrdjNo(TaxpayerInfo x) { return x.nsrdj_no; }
+        private static string GetTaxpayerNsrdjNo(ghs x) { return x.nsrdj_no; }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string GetTaxpayerNsrmc(TaxpayerInfo x) { return x.nsrmc; }
+        private static string GetTaxpayerNsrmc(ghs x) { return x.nsrmc; }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static string GetTaxpayerScjydz(TaxpayerInfo x) { return x.scjydz; }
+        private static string GetTaxpayerScjydz(ghs x) { return x.scjydz; }
         #endregion
     }
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Entities.InvoiceEntities;
+using Entities.MatchingDocuments;
 
 namespace SeldaLix
 {

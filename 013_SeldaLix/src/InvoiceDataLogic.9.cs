@@ -181,7 +181,7 @@ namespace SeldaLix
         /// <summary>
         /// 组织申请表单预汇总单数据
         /// </summary>
-        public string GetInserthzdData(RiskInvoice Data, string hzd_id, EnterpriceRDXXEntity rdxx, TaxpayerInfo ghsData, string kptzs, decimal Sum_je, decimal Sum_se, decimal jshjXx, string kp_hzd_no, string kp_tzd_id, string Tabname, string gxht_no)
+        public string GetInserthzdData(RiskInvoice Data, string hzd_id, EnterpriceRDXXEntity rdxx, ghs ghsData, string kptzs, decimal Sum_je, decimal Sum_se, decimal jshjXx, string kp_hzd_no, string kp_tzd_id, string Tabname, string gxht_no)
         {
             StringBuilder builder = new StringBuilder();
             builder.Append(LookupString(54692));

@@ -23,7 +23,7 @@ namespace TalviFen
             string sql = @"select *," + "'" + EscapeSqlLiteral(tabname) + "'" + " as tabname from VIEW_" + fk_tab +
                          " where (SB_YM='" + EscapeSqlLiteral(sb_ym) + "') and sb_no in (select sb_no from Djxx_bg_" + sb_tab + ")";
 
-            return Fb3Si7Wv7.GetDataSet(sql);
+            return dataOperate.GetDataSet(sql);
         }
 
         /// <summary>
@@ -119,13 +119,9 @@ namespace TalviFen
                          " from " + relationtab + " where (SB_YM = '" + EscapeSqlLiteral(sb_ym) + "')" +
                          " and SB_NO in (select SB_NO from DJXX_BG_" + maintab + ")";
 
-            return Fb3Si7Wv7.GetDataSet(sql);
+            return dataOperate.GetDataSet(sql);
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         private static string EscapeSqlIdentifier(string value)
         {

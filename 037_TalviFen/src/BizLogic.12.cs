@@ -125,7 +125,7 @@ namespace TalviFen
                 + " where " + cols_str + " in (select " + cols_str + " from " + sb_tab + " where ym = '" + SqlText(ss_ym)
                 + "')";
 
-            return Fb3Si7Wv7.ExecuteDataSet(sql);
+            return dataOperate.ExecuteDataSet(sql);
         }
 
         /// <summary>

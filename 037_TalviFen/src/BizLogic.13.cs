@@ -79,7 +79,7 @@ namespace TalviFen
             sql_arr[7] = maintab;
 
             string mysql = String.Concat(sql_arr);
-            return Fb3Si7Wv7.ExecDataSet(mysql);
+            return dataOperate.ExecDataSet(mysql);
         }
         #endregion
 
@@ -167,7 +167,7 @@ namespace TalviFen
             {
                 sql = sql + " and gwcheck_zb.zb_type='NID_GW'";
             }
-            return Fb3Si7Wv7.ExecDataSet(sql);
+            return dataOperate.ExecDataSet(sql);
         }
         #endregion
 
@@ -226,9 +226,5 @@ namespace TalviFen
         } 
         #endregion
 
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -140,13 +140,13 @@ namespace TalviFen
                     });
                     break;
             }
-            return (DataSet)Fb3Si7Wv7.ExecuteDataSet(sql);
+            return (DataSet)dataOperate.ExecuteDataSet(sql);
         }
 
         public void Upd_ms_ysbno()
         {
             string sqlText = "UPDATE  sb_shouruku set control9=substr(sb_ym,1,4)||mstm_sy_ysbno,control6='' where sb_yzpz_xh in (select sb_yzpz_xh from ( select a.sb_yzpz_xh ,row_number() over (PARTITION by a.mstm_sy_ysbno order by a.sb_yzpz_xh ) r from sb_shouruku a  where substr(a.sb_ym,1,4)=substr(sysdate,1,4) and a.control9 is null) where r>1)";
-            Fb3Si7Wv7.ExecuteNonQuery(sqlText);
+            dataOperate.ExecuteNonQuery(sqlText);
         }
 
         /// <summary>
@@ -208,10 +208,6 @@ namespace TalviFen
             });
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
     }
 }

@@ -23,7 +23,7 @@ namespace TalviFen
                     "on a.SB_NO = t.H_CKSBBH where a.SB_YM = '{2}' ",
                     sbtab, hxtab, SqlLiteral(sb_ym));
 
-            return Fb3Si7Wv7.Query(sql);
+            return dataOperate.Query(sql);
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace TalviFen
                     xgmsb_modify++;
                 }
             }
-            Fb3Si7Wv7.Update(sqlist.ToArray());
+            dataOperate.Update(sqlist.ToArray());
             return xgmsb_modify;
         }
 
@@ -80,38 +80,38 @@ namespace TalviFen
             // in the given month, whatever month those rows carry themselves.
             string sql = string.Format("delete {0} where SB_NO in (select SB_NO from {1} where SB_YM ='{2}')", hxtab, sbtab, SqlLiteral(sb_ym));
 
-            return Fb3Si7Wv7.Delete(sql);
+            return dataOperate.Delete(sql);
         }
 
         public void Upd_flag_fk()
         {
             string sql = Pragma_cache_size() + "update fkxq set flag='0'";
-            Fb3Si7Wv7.Update(sql);
+            dataOperate.Update(sql);
         }
 
         public void Upd_xxcx_xx_flag()
         {
             string sql = "update dj_swrxz set flagxxcx='0'";
-            Fb3Si7Wv7.Update(sql);
+            dataOperate.Update(sql);
         }
 
         public void Upd_wuxx_err_flag()
         {
             string sql = "update dj_swrxz set LNTZJE_flag='0'";
-            Fb3Si7Wv7.Update(sql);
+            dataOperate.Update(sql);
         }
 
         //获取所有税局申报年月
         public DataSet Get_distSbym()
         {
             string sql = "select distinct sb_ym from fkxq";
-            return Fb3Si7Wv7.Query(sql);
+            return dataOperate.Query(sql);
         }
 
         public DataSet Sel_msck_fk_ymno()
         {
             string sql = "select distinct tableID from msck_fk_ymno where tableId in (select mc from t_sbtab where tltype in (1,3))";
-            return Fb3Si7Wv7.Query(sql);
+            return dataOperate.Query(sql);
         }
 
         public DataSet Get_all_ds_by_ym(Dictionary<string, string> dic) 
@@ -129,7 +129,7 @@ namespace TalviFen
             }
             sql += " order by too";
 
-            return Fb3Si7Wv7.Query(sql);
+            return dataOperate.Query(sql);
         }
 
         public string Upd_msck_fk_no(string sb_no, string tabID)
@@ -157,13 +157,13 @@ namespace TalviFen
         {
             string sql = "";
 
-            Fb3Si7Wv7.Update(sql);
+            dataOperate.Update(sql);
         }
 
         public void fpl_cfg_cl()
         {
             string sql = "delete from fpl_cfg;";
-            Fb3Si7Wv7.Update(sql);
+            dataOperate.Update(sql);
         }
 
        /// <summary>
@@ -192,7 +192,7 @@ namespace TalviFen
                     sql = sql + "update fkxq set flag_out_demo ='0',cs='0' where sb_ym ='" + SqlLiteral(m_sb_ym) + "' ;";
                 }
             }
-            Fb3Si7Wv7.Update(sql);
+            dataOperate.Update(sql);
         }
 
         /// <summary>
@@ -204,26 +204,26 @@ namespace TalviFen
             sql = "update fkxq set flag_out ='0',flag_xaj='0' where sb_ym ='" + SqlLiteral(m_sb_ym) + "' ;";
             // The demo flag is cleared in a second statement, and cs is not touched here.
             sql = sql + "update fkxq set flag_out_demo ='0' where sb_ym ='" + SqlLiteral(m_sb_ym) + "' ;";
-            Fb3Si7Wv7.Update(sql);
+            dataOperate.Update(sql);
         }
 
         public int TsCount(string sql)
         {
             // The text form of the single value must parse as an Int32, such as "12".
-            return Convert.ToInt32(Fb3Si7Wv7.GetSingle(sql).ToString());
+            return Convert.ToInt32(dataOperate.GetSingle(sql).ToString());
         }
 
         public string Get_SBYM_HWCKMax()
         {
             string sql = "select max(SBYM_HWCK) as SBYM_HWCK from SBHWCKCS";
-            return Fb3Si7Wv7.GetSingle(sql).ToString();
+            return dataOperate.GetSingle(sql).ToString();
         }
 
         public string GetSsqFeildData(string fkNAME, string sb_ym)
         {
             // fkNAME goes in as is, so only a column name of fkxq belongs here.
             string sql = "select " + fkNAME + " from fkxq where sb_ym = '" + SqlLiteral(sb_ym) +"'";
-            return Fb3Si7Wv7.GetSingle(sql).ToString();
+            return dataOperate.GetSingle(sql).ToString();
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace TalviFen
         {
             //修改文件表数据
             string sql = "UPDATE USD_HL_DATA set TABLENAME='" + SqlLiteral(TabNmae) +"',TYPENMAE='资源'";
-            Fb3Si7Wv7.Update(sql);        
+            dataOperate.Update(sql);        
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace TalviFen
         public DataSet Get_Cmcode_Data()
         {
             String Sql = "select * from s_etripmp_hrdl_info";
-            return (DataSet)Fb3Si7Wv7.ReadData(Sql);
+            return (DataSet)dataOperate.ReadData(Sql);
         }
 
 
@@ -28,7 +28,7 @@ namespace TalviFen
             // With nvl, an empty table yields 0 instead of a null maximum.
             Sql = "select nvl(max(a.rat_amt), 0) as rat_amt from s_etripmp_bswj_info a ";
 
-            Object result = Fb3Si7Wv7.ReadOneResult(Sql);
+            Object result = dataOperate.ReadOneResult(Sql);
             if (result != null)
             {
                 // Decimal.Parse uses the current culture to read the database value's text form.
@@ -44,7 +44,7 @@ namespace TalviFen
             String Sql = "";
             // The column is aliased rat_amt even though it holds the byts_amt maximum.
             Sql = "select nvl(max(a.byts_amt), 0) as rat_amt from s_etripmp_bswj_info a ";
-            Object result = Fb3Si7Wv7.ReadOneResult(Sql);
+            Object result = dataOperate.ReadOneResult(Sql);
 
             if (result != null)
             {
@@ -57,13 +57,13 @@ namespace TalviFen
         public DataSet Get_hx_fk_ds()
         {
             String Sql = "select * from s_etripmp_hxhd_fk";
-            return (DataSet)Fb3Si7Wv7.ReadData(Sql);
+            return (DataSet)dataOperate.ReadData(Sql);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataSet Check_hgdjc_no()
         {
             String Sql = "select * from t_etripmp_hxhd_fk ";
-            return (DataSet)Fb3Si7Wv7.ReadData(Sql);
+            return (DataSet)dataOperate.ReadData(Sql);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Upd_hxInfo(DataTable dt)
@@ -91,7 +91,7 @@ namespace TalviFen
                      "' where t.decl_no =(select decl_no from t_etripmp_hxhd_fk t where t.cbp_no='"+ EscapeSql(row["cbp_no"]) +"')");
              }   
              // All updates are sent in one batch call. An empty table sends an empty array.
-             Fb3Si7Wv7.ExecBatch(list.ToArray());
+             dataOperate.ExecBatch(list.ToArray());
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Ins_scdj_by_hx()
@@ -123,7 +123,7 @@ namespace TalviFen
         "t.trade_co, t.trade_coscc, t.tradinf, 'CHN', " +
         "'中国', t.trade_co, t.trade_coscc, '', " +
         "'', '', '', t.waybil_no from t_etripmp_hx_cbp_info t";
-            Fb3Si7Wv7.ExecSQL(Sql);
+            dataOperate.ExecSQL(Sql);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Del_schx_fk(String max_sb_ym)
@@ -143,7 +143,7 @@ namespace TalviFen
             // This condition is appended to both branches, so the leading "and" depends on one of
             // them having already added a predicate.
             Sql = Sql + " and (select max(y.bc_dec_id) from t_etripmp_hxhd_fk y where y.ebp_dec_no=t.ebp_dec_no) not in (select bc_dec_id from t_etripmp_hxhd_fk order by bc_dec_id desc)";
-            Fb3Si7Wv7.ExecSQL(Sql);
+            dataOperate.ExecSQL(Sql);
            
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -158,7 +158,7 @@ namespace TalviFen
                  // literal.
                  Sql = "select * from t_etripmp_hxhd_fk t where t.sb_ym= "+EscapeSql(max_sb_ym)+"";
             }
-             return (DataSet)Fb3Si7Wv7.ReadData(Sql);
+             return (DataSet)dataOperate.ReadData(Sql);
         }
 
         #endregion

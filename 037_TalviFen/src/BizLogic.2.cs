@@ -13,33 +13,33 @@ namespace TalviFen
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public int InsertData(Dictionary<string, object> dicData, string tableName)
         {
-            return Fb3Si7Wv7.Insert(tableName, dicData);
+            return dataOperate.Insert(tableName, dicData);
         }
 
         //通过列属性查询实体集合数据
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public IList<T> QueryDataByColum<T>(string tableName, string column, string colValue)
         {
-            return Fb3Si7Wv7.Query<T>(tableName, string.Format("{0}='{1}'", column, EscapeSqlValue(colValue)));
+            return dataOperate.Query<T>(tableName, string.Format("{0}='{1}'", column, EscapeSqlValue(colValue)));
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public IList<T> QueryEntityByColum<T>(string tableName, string column, string colValue)
         {
-            return Fb3Si7Wv7.QueryEntityList<T>(tableName, string.Format("{0}='{1}'", column, EscapeSqlValue(colValue)));
+            return dataOperate.QueryEntityList<T>(tableName, string.Format("{0}='{1}'", column, EscapeSqlValue(colValue)));
         }
 
         //查询实体集合数据
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public IList<T> QueryData<T>(string tableName)
         {
-            return Fb3Si7Wv7.Query<T>(tableName);
+            return dataOperate.Query<T>(tableName);
         }
 
         //更新数据
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool UpateData(Dictionary<string, object> dicData, string tableName, string keyName)
         {
-            return Fb3Si7Wv7.Update(dicData, tableName, keyName);
+            return dataOperate.Update(dicData, tableName, keyName);
         }
 
         //通过表面查询datatable
@@ -56,7 +56,7 @@ namespace TalviFen
                 sb.Append(" like '%" + EscapeSqlValue(value) + "%'");
             }
             sb.Append(" ");
-            return Fb3Si7Wv7.Query(sb.ToString()).Tables[0];
+            return dataOperate.Query(sb.ToString()).Tables[0];
         }
 
         //检查重复申报
@@ -65,7 +65,7 @@ namespace TalviFen
         {
             string sql = "select count(*) from d1_qyjbqk where jcsjkid="
                        + "(select jcsjkid from jk_hgdjc_no t where t.hdjc_no='" + EscapeSqlValue(hdjc_no) + "' and t.sb_ym='" + EscapeSqlValue(sb_ym) + "')";
-            return int.Parse(Fb3Si7Wv7.Query(sql).ToString());
+            return int.Parse(dataOperate.Query(sql).ToString());
         }
 
         ///传入生成的海关单证编号
@@ -121,7 +121,7 @@ namespace TalviFen
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public DataSet ExcuteData(string sql)
         {
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
         //查询最大批次的数据
@@ -130,7 +130,7 @@ namespace TalviFen
         {
 
             string sql = "select * from d1_qpch_table where fpl_no=(select max(fpl_no) from d1_qpch_table t) ";
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
         //查询截留企业数据
@@ -139,7 +139,7 @@ namespace TalviFen
         {
             string sql = @"select t.skglcode,t.sryhid,t.jljg from (select distinct t.skglcode,t.sryhid,t.jljg from kc_skgl t where t.jljg is not null
 and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c where a.rownum=1 and a.jcsjkid=b.jcsjkid and b.sb_ym='" + EscapeSqlValue(sb_ym.Substring(0, 4)) + "' and c.skglcode=a.skglcode))t where  t.jljg!='-1' and t.jljg is not null;";
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
         //查询最新申报年月
@@ -147,7 +147,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         public string SelectMaxHzSb_ym()
         {
             string sql = "select max(t.x_sb_ym) from t_hxbgdhz_table t";
-            object sb_ym = Fb3Si7Wv7.ExcuteScalar(sql);
+            object sb_ym = dataOperate.ExcuteScalar(sql);
             if (sb_ym != null)
             {
                 return sb_ym.ToString();
@@ -163,7 +163,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         public int SelectSb_ymData(string sb_ym)
         {
             string sql = "select t.jlts from t_hxbgdhz_table t where t.x_sb_ym='" + EscapeSqlValue(sb_ym) + "'";
-            return int.Parse(Fb3Si7Wv7.ExcuteScalar(sql).ToString());
+            return int.Parse(dataOperate.ExcuteScalar(sql).ToString());
         }
 
         //查询最新申报年月已审核的数据
@@ -171,7 +171,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         public object SelectSb_ymYshData()
         {
             string sql = "select x_sb_ym from t_ccsj_table  where r1='" + ((int)EM_BIZSTAT.BIZ_EX).ToString() + "'";
-            return Fb3Si7Wv7.ExcuteScalar(sql);
+            return dataOperate.ExcuteScalar(sql);
         }
 
         //一般贸易差错数据
@@ -179,7 +179,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         public IList<T> GetHxbgdAdjustData<T>()
         {
             string sqlWhere = "T_BGDJSHDYDJC";
-            return Fb3Si7Wv7.QueryData<T>(sqlWhere);
+            return dataOperate.QueryData<T>(sqlWhere);
         }
 
         //一般贸易差错数据
@@ -187,7 +187,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         public IList<T> GetHxbgdAdjustData<T>(string bgd_no)
         {
             string sqlWhere = "T_BGDJSHDYDJC_BGD_NO" + bgd_no + "T_BGDJSHDYDJC_BGD_NO2";
-            return Fb3Si7Wv7.QueryData<T>(sqlWhere);
+            return dataOperate.QueryData<T>(sqlWhere);
         }
 
         //深圳差错数据
@@ -195,7 +195,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         public IList<T> GetSzchxAdjustData<T>()
         {
             string sqlWhere = "T_BGDJSHDYDJC_SZ";
-            return Fb3Si7Wv7.QueryData<T>(sqlWhere);
+            return dataOperate.QueryData<T>(sqlWhere);
         }
 
         //深圳差错数据
@@ -203,7 +203,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         public IList<T> GetSzchxAdjustData<T>(string bgd_no)
         {
             string sqlWhere = "T_BGDJSHDYDJC_BGD_NO" + bgd_no + "T_BGDJSHDYDJC_BGD_NO2SZ";
-            return Fb3Si7Wv7.QueryData<T>(sqlWhere);
+            return dataOperate.QueryData<T>(sqlWhere);
         }
 
         //已上传海关报关单-出口查询
@@ -214,7 +214,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
             sql = "select * from " + tabName + " where x_ccrq between " + maxDate + " and " + minDate + " and " + sqlWhere + "";
 
 
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
         //已上传海关报关单-查询文件上传情况
@@ -243,7 +243,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
                 + " where a.periodmark = c.periodmark and a.sb_type = c.sb_type and a.i_e_flag = c.i_e_flag and a.ent_id =c.ent_id and a.source_name=c.source_name and a.source_name='" + EscapeSqlValue(sqlbgdWhere) + "' and a.primitive_file='" + EscapeSqlValue(sqlbgdxhWhere) + "'";
 
 
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         //已上传海关报关单-查询文件上传情况
@@ -255,7 +255,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
             sql = "select * from " + tabName + " where exists " + " ("
                 + " select t.value_code from sys_grid_retrieve t where t.sql_key='" + EscapeSqlValue(sqlWhere) + "' and t.key_id=ent_id)" + sqlWhere + "";
 
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
 
@@ -265,7 +265,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         {
 
             string sql = "select * from sys_grid_retrieve t WHERE  t.sql_key = 'QUERY_MONTH_BGDRELATION_ENT'";
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
         //未知贸易方式出口查询报关单和原始文件上传情况
@@ -275,7 +275,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
 
             string sql;
             sql = "select log_sb_ym,t.ent_name,t.jy_dw,quyu,zzms_name,ssqy_name, bgd_no, bgdzke, bgd_gxrq from KC_BGD_TEST t WHERE  t.VALUE_CODE = 'QUERY_MONTH_BGDRELATION_QY' AND  bgd_gxrq between " + maxDate + " AND  " + minDate + "  AND  " + sqlWhere + "";
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
         //未知贸易方式进口查询报关单和原始文件上传情况
@@ -285,7 +285,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
 
             string sql;
             sql = "select log_sb_ym,t.ent_name,t.jy_dw,quyu,zzms_name,ssqy_name, bgd_no, bgdzke, bgd_gxrq from KC_BGD_TEST_CHANNEL t WHERE t.VALUE_CODE = 'QUERY_MONTH_BGDRELATION_QY' AND  bgd_gxrq between " + maxDate + " AND  " + minDate + " AND  " + sqlWhere + "";
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
 
@@ -295,7 +295,7 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
         {
             string sql;
             sql = "select '' from " + tabName + " where " + sqlWhere + "";
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
 
         //按条件查询表的指定字段
@@ -308,14 +308,9 @@ and t.skglcode in (select distinct c.skglcode from d_gsxxk a,d_jcsjk b,kc_skgl c
             else
                 sql = "select ''," + field + " from " + tabName + " where " + sqlWhere + "";
 
-            return Fb3Si7Wv7.ExcuteData(sql);
+            return dataOperate.ExcuteData(sql);
         }
         #endregion
 
-        //转义SQL字符串值中的单引号
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -15,10 +15,6 @@ namespace TalviFen
         /// </summary>
         /// <param name="value">字符串值</param>
         /// <returns>转义后的值</returns>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         /// <summary>
         /// 按字段值列表查询记录
@@ -33,7 +29,7 @@ namespace TalviFen
             {
                 return new DataTable();
             }
-            return Fb3Si7Wv7.QueryWhereIn(tableName, fieldName, ListValue);
+            return dataOperate.QueryWhereIn(tableName, fieldName, ListValue);
         }
 
 
@@ -53,7 +49,7 @@ namespace TalviFen
             foreach (KeyValuePair<string, string> strdata in data)
             {
                 columnNameString.Append(string.Format(",{0}", strdata.Key));
-                columnContentString.Append(string.Format(",{0}", Fb3Si7Wv7.FormatFieldContent(strdata.Value)));
+                columnContentString.Append(string.Format(",{0}", dataOperate.FormatFieldContent(strdata.Value)));
             }
             string sql = string.Format("insert into {0} ({1}) select {2}", tableName, columnNameString.Remove(0,1), columnContentString.Remove(0,1));
             return sql;
@@ -67,7 +63,7 @@ namespace TalviFen
         /// <returns>返回一个DataSet</returns>
         public DataSet QueryTable(string sql)
         {
-            return Fb3Si7Wv7.QueryTable(sql); ;
+            return dataOperate.QueryTable(sql); ;
         }
 
         /// <summary>
@@ -84,7 +80,7 @@ namespace TalviFen
             sbsql.AppendFormat("{0} set ", tabName);
             foreach (KeyValuePair<string, string> dicdata in dicUpdateData)
             {
-                sbsql.AppendFormat("{0}={1},", dicdata.Key, Fb3Si7Wv7.FormatFieldContent(dicdata.Value));
+                sbsql.AppendFormat("{0}={1},", dicdata.Key, dataOperate.FormatFieldContent(dicdata.Value));
             }
             sbsql.Remove(sbsql.Length - 1, 1);
             sbsql.AppendFormat(" where {0}='{1}'", keyName, EscapeSqlValue(dicUpdateData[keyName]));
@@ -111,7 +107,7 @@ namespace TalviFen
                 "')   AND a.hg_bgd_bh='", EscapeSqlValue(m_bgd_no),
                 "'   AND a.sb_ym='", EscapeSqlValue(sb_ym), "'");
 
-            return Convert.ToInt32(Fb3Si7Wv7.ScalarValue(sSqlString).ToString());
+            return Convert.ToInt32(dataOperate.ScalarValue(sSqlString).ToString());
 
         }
 
@@ -126,7 +122,7 @@ namespace TalviFen
             string sSqlString = "SELECT COUNT(*) FROM gszx_ljjk_jl WHERE sb_ym='" + EscapeSqlValue(sb_ym) + "'" +
                                " and hg_bgd_bh='" + EscapeSqlValue(m_bgd_no) + "'" +
                                " and xh='" + EscapeSqlValue(keyvlaue) + "'";
-            return Convert.ToInt32(Fb3Si7Wv7.ScalarValue(sSqlString).ToString());
+            return Convert.ToInt32(dataOperate.ScalarValue(sSqlString).ToString());
         }
 
         /// <summary>
@@ -147,18 +143,18 @@ namespace TalviFen
             sbsql.Append(" ");
             sbsql.Append(jlTable);
             sbsql.Append(" ");
-            sbsql.Append("where sb_ym=" + Fb3Si7Wv7.FormatSQL(sbym));
+            sbsql.Append("where sb_ym=" + dataOperate.FormatSQL(sbym));
             sbsql.Append(") t where exists (");
             sbsql.Append("select * from");
             sbsql.Append(" ");
             sbsql.Append(jcTable);
             sbsql.Append(" ");
-            sbsql.Append("where sb_ym=" + Fb3Si7Wv7.FormatSQL(sbym));
+            sbsql.Append("where sb_ym=" + dataOperate.FormatSQL(sbym));
             sbsql.Append(" and xh=t.xh)");
             sbsql.Append(" ");
-            sbsql.Append("and hg_djc_no =" + Fb3Si7Wv7.FormatSQL(hgdjcno));
+            sbsql.Append("and hg_djc_no =" + dataOperate.FormatSQL(hgdjcno));
 
-            return Convert.ToInt32(Fb3Si7Wv7.ScalarValue(sbsql.ToString()).ToString());
+            return Convert.ToInt32(dataOperate.ScalarValue(sbsql.ToString()).ToString());
         }
 
 
@@ -224,7 +220,7 @@ namespace TalviFen
         {
             string strSql = "select count(*) from " + tabName + " where sb_flag='1'";
 
-            return Convert.ToInt32(Fb3Si7Wv7.ScalarValue(strSql).ToString());
+            return Convert.ToInt32(dataOperate.ScalarValue(strSql).ToString());
         }
 
 
@@ -244,7 +240,7 @@ namespace TalviFen
                 " WHERE ", "sb_ym='", EscapeSqlValue(sbym), "'",
                 "   AND ", colName, "='", EscapeSqlValue(colValue), "'");
 
-            return Convert.ToInt32(Fb3Si7Wv7.ScalarValue(sSqlString).ToString());
+            return Convert.ToInt32(dataOperate.ScalarValue(sSqlString).ToString());
         }
         /// <summary>
         /// 修改编辑列的名称

@@ -16,8 +16,8 @@ namespace TalviFen
     {
         public BizLogic()
         {
-            Fb3Si7Wv7 = new DataOperate();
-            fXhenO1Bf = new PageQuery();
+            dataOperate = new DataOperate();
+            pageQuery = new PageQuery();
 
             jhOldField = new List<string>();
             jhSbFieldDic = new Dictionary<string, string>();
@@ -56,7 +56,7 @@ namespace TalviFen
             sb.Append("b.fjm='" + EscapeSqlValue(bicode) + "'");
             sb.Append(" and ");
             sb.Append(colName + "='" + EscapeSqlValue(colValue) + "'");
-            return CommonFunctions.ToInt(Fb3Si7Wv7.ExecuteScalar(sb.ToString()).ToString());
+            return CommonFunctions.ToInt(dataOperate.ExecuteScalar(sb.ToString()).ToString());
         }
 
 
@@ -68,7 +68,7 @@ namespace TalviFen
         public DataSet Get_jhfpl_ds(string sb_ym)
         {
             string sql = "select fjm from dt_sys_jlba where sbym='" + EscapeSqlValue(sb_ym) + "' order by fjm";
-            return (DataSet)Fb3Si7Wv7.Query(sql);
+            return (DataSet)dataOperate.Query(sql);
         }
 
         private static string EscapeSqlValue(string value)

@@ -18,7 +18,7 @@ namespace TalviFen
             string sbym = "";
             object maxSbym = null;
             sbym = "select max(sb_ym) from ys_tj_im_ckbgd_js_mx_hz_jk";  //月度
-            maxSbym = Fb3Si7Wv7.ExecuteScalar(sbym);
+            maxSbym = dataOperate.ExecuteScalar(sbym);
             if (maxSbym != null)
             {
                 return (maxSbym.ToString());
@@ -36,7 +36,7 @@ namespace TalviFen
             string sbym = "";
             object maxSbym = null;
             sbym = "select max(sb_ym) from ys_tj_im_ckbgd_js_mx_hz_jk_jssb";  //月度
-            maxSbym = Fb3Si7Wv7.ExecuteScalar(sbym);
+            maxSbym = dataOperate.ExecuteScalar(sbym);
             if (maxSbym != null)
             {
                 return (maxSbym.ToString());
@@ -59,7 +59,7 @@ namespace TalviFen
                 sbno = sbno + " where " + where;
             }
 
-            maxSbno = Fb3Si7Wv7.ExecuteScalar(sbno); 
+            maxSbno = dataOperate.ExecuteScalar(sbno); 
             if (maxSbno != null)
             {
                 if (string.IsNullOrEmpty(maxSbno.ToString()))

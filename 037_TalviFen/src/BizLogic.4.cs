@@ -81,7 +81,7 @@ namespace TalviFen
                 }
                 if (list.Count > 0)
                 {
-                    Fb3Si7Wv7.ExcuteSql(list);
+                    dataOperate.ExcuteSql(list);
                 }
                 erroMessg = string.Empty;
                 return true;
@@ -98,7 +98,7 @@ namespace TalviFen
         {
             string changetomiddle = string.Empty;
             string sql = " select sys_date,Data_source,Self_File_Name,Self_File_File_Path,guid,Department,Declare_Type from Data_OutCustomsFile where Declare_Type='" + changetotext + "' ";
-            IList<CommodityCode> filemodel = Fb3Si7Wv7.QueryData<CommodityCode>(sql);
+            IList<CommodityCode> filemodel = dataOperate.QueryData<CommodityCode>(sql);
             switch (tableName)
             {
                 case YCSDKCommon.SBSQLJLCK:
@@ -250,7 +250,7 @@ namespace TalviFen
         {
             string t_date = DateTime.ToString("yyyy-MM-dd").Substring(0, 4).ToString() + DateTime.ToString("yyyy-MM-dd").Substring(5, 2);
             string sqlbgd = "select * from data_HL_code where year_month =" + "'" + t_date + "'" + "";
-            return Fb3Si7Wv7.QueryData<T>(sqlbgd);
+            return dataOperate.QueryData<T>(sqlbgd);
         }
         public IList<T> SelectBgdFromInfoTable<T>(string sqlWhere)
         {
@@ -259,39 +259,39 @@ namespace TalviFen
                                and not exists
                                           (select 1 from jlsb_info info inner join jljk_info jk on jk.jljk_id=info.jlsb_id where jk.bgdh=tb.data_number and march_num is not null) 
                                order by data_number";
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         public IList<T> SelecthgdjcNoFromJlsb<T>()
         {
             string sql = @"select distinct hgdjc_no from jlsb_info";
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         public int SelectJlsbDataCount()
         {
             string sql = "select count(*) from load_j3_data";
-            return int.Parse(Fb3Si7Wv7.ExcuteScalar(sql).ToString());
+            return int.Parse(dataOperate.ExcuteScalar(sql).ToString());
 
         }
 
         public int SelectSzchxDataCount()
         {
             string sqlWildcard = "select count(*) from " + "szchx_info" + " where is_check_outorprot not in ('报关完毕','制作中','审核已通过','报关完毕') or is_check_outorprot is NULL";
-            return int.Parse(Fb3Si7Wv7.ExcuteScalar(sqlWildcard).ToString());
+            return int.Parse(dataOperate.ExcuteScalar(sqlWildcard).ToString());
 
         }
 
         public IList<T> GetJlsbData<T>()
         {
             string sql = "select * from load_j3_data";
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
 
         }
 
         public IList<T> GetAllBgdData<T>(string sql)
         {
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         public string TryCalculate()
@@ -316,13 +316,13 @@ namespace TalviFen
         public DataSet SelectMaxSb_ymJlsbData()
         {
             string sqlWildcard = "select top 5  * from jlsb_info order by sb_ym desc ";
-            return Fb3Si7Wv7.ReturnDataSet(sqlWildcard);
+            return dataOperate.ReturnDataSet(sqlWildcard);
         }
 
         public bool SelectMaxssfplJlsbData()
         {
             string sqlWildcard = "select jljk_id from jljk_info ";
-            object b = Fb3Si7Wv7.ExcuteScalar(sqlWildcard);
+            object b = dataOperate.ExcuteScalar(sqlWildcard);
             if (b != null && b.ToString().Length > 0)
             {
                 return true;
@@ -339,17 +339,17 @@ namespace TalviFen
         public DataSet SelectJlfk_FkData()
         {
             string sqlWildcard = "select top 5  * from Jlfk_Fk order by sb_ym desc ";
-            return Fb3Si7Wv7.ReturnDataSet(sqlWildcard);
+            return dataOperate.ReturnDataSet(sqlWildcard);
         }
 
         public int ExcuteInt(string sql)
         {
-            return Fb3Si7Wv7.ExecuteNonQuery(sql);
+            return dataOperate.ExecuteNonQuery(sql);
         }
 
         public IList<T> SelectTryCalData<T>(string sql)
         {
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         public IList<T> GetTableInfo<T>(string tableName)
@@ -371,25 +371,25 @@ namespace TalviFen
                 + " fb on tb.xh= fb.list_info_id where " + maxDate + " >= tb.sys_date and  "
                 + " tb.sys_date >=" + minDate + " " + sqlbgdWhere + " " + sqlbgdxhWhere + " ";
 
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
         public IList<T> GetTableCmdyInfo<T>(string tableName, string ljdateMAX, string ljdateMin)
         {
             string sql = "select * from " + tableName +
            " where  " + ljdateMAX + " >= sys_date and sys_date >= " + ljdateMin + "";
 
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
         public IList<T> GetSzchxTotalData<T>()
         {
             string sqlWildcard = "select * from " + "szchx_info" + "";
-            return Fb3Si7Wv7.QueryData<T>(sqlWildcard);
+            return dataOperate.QueryData<T>(sqlWildcard);
 
         }
         public Dictionary<string, string> Get_NewbzdsDm_List(string keyName, string valueName)
         {
             Dictionary<string, string> dict = new Dictionary<string, string>();
-            XmlDocument xmldoc = fXhenO1Bf.GetImportList();
+            XmlDocument xmldoc = pageQuery.GetImportList();
             foreach (XmlNode no in xmldoc.DocumentElement["file"].ChildNodes)
             {
                 //不添加表头行信息
@@ -409,7 +409,7 @@ namespace TalviFen
         public DataSet Get_ysTab_Count()
         {
             string sqlWildcard = "select count(*) from YSSheet";
-            return Fb3Si7Wv7.ReturnDataSet(sqlWildcard);
+            return dataOperate.ReturnDataSet(sqlWildcard);
 
         }
 

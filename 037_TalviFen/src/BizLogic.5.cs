@@ -10,10 +10,6 @@ namespace TalviFen
 {
     public partial class BizLogic
     {
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         /// <summary>
         /// 修改标志切换
@@ -26,7 +22,7 @@ namespace TalviFen
             sb.Append("update " + tabsb + " set xxbc_flag ='Y' where xh not in (select xh from " + tabyd + "); ");
             sb.Append("update " + tabsb + " a set xxbc_flag ='Y' where exists (select 1 from " + tabyd + " b where b.xh=a.xh and b.rjbm!=a.rjbm); ");
             sb.Append("update " + tabsb + " a set xxbc_flag ='Y' where exists (select 1 from " + tabyd + " b where b.X_xh=a.xh and b.xh in (select xh from " + tabyd + " where to_number(dj_zh)-to_number(sl_zh)!=to_number(js_dj)-to_number(js_sl))); ");
-            Fb3Si7Wv7.UserDefineExecute(sb.ToString());
+            dataOperate.UserDefineExecute(new List<string> { sb.ToString() });
         }
 
         /// <summary>
@@ -36,7 +32,7 @@ namespace TalviFen
         public IList<T> GetCkbgdData<T>()
         {
             string sql = DBSql.SBSql.GetCkbgdData();
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         /// <summary>
@@ -47,7 +43,7 @@ namespace TalviFen
         public IList<T> GetCkbgdDsbData<T>(string bgdno)
         {
             string sql = "select count(ckbgd_no) from mdt_ckmdt_sbb where ckbgd_no='" + EscapeSqlValue(bgdno) + "'";
-            return Fb3Si7Wv7.QueryData<T>(sql);
+            return dataOperate.QueryData<T>(sql);
         }
 
         /// <summary>
@@ -56,7 +52,7 @@ namespace TalviFen
         /// <param name="list"></param>
         public void UpdateCkbgdSbzt(List<string> list)
         {
-            Fb3Si7Wv7.UserDefineExecute(list);
+            dataOperate.UserDefineExecute(list);
         }
 
         /// <summary>
@@ -67,7 +63,7 @@ namespace TalviFen
         public ObservableCollection<T> ReadSCAuditingFeedbackDataList<T>()
         {
             string sql = ETRIMP_BusinessLogic.SqlStrHelper.Get_GetSCRMBFeedbackList();
-            IList<T> feedbackList = Fb3Si7Wv7.QueryData<T>(sql);
+            IList<T> feedbackList = dataOperate.QueryData<T>(sql);
             ObservableCollection<T> feedbacks = new ObservableCollection<T>(feedbackList);
             return feedbacks;
         }
@@ -79,7 +75,7 @@ namespace TalviFen
         public ObservableCollection<T> ReadWMAuditingFeedbackDataList<T>()
         {
             string sql = ETRIMP_BusinessLogic.SqlStrHelper.Get_GetWMMBFeedbackList();
-            IList<T> feedbackList = Fb3Si7Wv7.QueryData<T>(sql);
+            IList<T> feedbackList = dataOperate.QueryData<T>(sql);
             ObservableCollection<T> feedbacks = new ObservableCollection<T>(feedbackList);
             return feedbacks;
         }
@@ -91,7 +87,7 @@ namespace TalviFen
         public ObservableCollection<T> ReadAuditingFeedbackWMQksmDataList<T>()
         {
             string sql = ETRIMP_BusinessLogic.SqlStrHelper.Get_GetAuditingFeedbackqksmInfo();
-            IList<T> feedbackList = Fb3Si7Wv7.QueryData<T>(sql);
+            IList<T> feedbackList = dataOperate.QueryData<T>(sql);
             ObservableCollection<T> feedbacks = new ObservableCollection<T>(feedbackList);
             return feedbacks;
         }
@@ -101,7 +97,7 @@ namespace TalviFen
         public ObservableCollection<T> YcsbReadSCfk<T>(string glId)
         {
             string sql = ETRIMP_BusinessLogic.SqlStrHelper.Get_GetSCRMBFeedbackList();
-            IList<T> feedbackList = Fb3Si7Wv7.QueryData<T>(sql);
+            IList<T> feedbackList = dataOperate.QueryData<T>(sql);
             ObservableCollection<T> feedbacks = new ObservableCollection<T>(feedbackList);
             return feedbacks;
         }
@@ -109,17 +105,17 @@ namespace TalviFen
         public ObservableCollection<T> YcsbReadWMfk<T>(string glId)
         {
             string sql = ETRIMP_BusinessLogic.SqlStrHelper.Get_GetWMMBFeedbackList();
-            IList<T> feedbackList = Fb3Si7Wv7.QueryData<T>(sql);
+            IList<T> feedbackList = dataOperate.QueryData<T>(sql);
             ObservableCollection<T> feedbacks = new ObservableCollection<T>(feedbackList);
             return feedbacks;
         }
         public bool Get_Sql_Query(List<string> strlist)
         {
-            return Fb3Si7Wv7.UserDefineExecute(strlist);
+            return dataOperate.UserDefineExecute(strlist);
         }
         public DataSet Get_ControlTable_ds(string strsql)
         {
-            return Fb3Si7Wv7.QueryData(strsql);
+            return dataOperate.QueryData(strsql);
         }
 
         /// <summary>
@@ -135,7 +131,7 @@ namespace TalviFen
             {
                 sql += " where " + args;
             }
-            return Fb3Si7Wv7.QueryData(sql);
+            return dataOperate.QueryData(sql);
         }
         /// <summary>
         /// 月度保算
@@ -146,7 +142,7 @@ namespace TalviFen
         public int Upd_bafb_fpl(decimal sjfpl, string sb_ym)
         {
             string sql = "update   MDT_BAFB_YD set   SJFPL="+sjfpl+" where  SB_YM='"+EscapeSqlValue(sb_ym)+"' ";
-            return Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+            return dataOperate.UserDefineExecuteNonQuery(sql);
         }
 
         //处理
@@ -154,33 +150,33 @@ namespace TalviFen
         {
             string sql = "";
             sql = "replace into  MDT_BAFB_YD(XGRY_DM,SB_YM,SJFPL,LRRQ) VALUE('" +
-                  EscapeSqlValue(global::ETRIMP_Common.GlobalVar.ZhdlYhzh) + "','" + EscapeSqlValue(sb_ym) + "','" + sjfpl + "',now())";
-            return Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+                  EscapeSqlValue(global::ETRIMP_Common.GlobalSystemParam.GetUserInfo().Userzh) + "','" + EscapeSqlValue(sb_ym) + "','" + sjfpl + "',now())";
+            return dataOperate.UserDefineExecuteNonQuery(sql);
         }
 
         public int Ins_bafb(decimal sjfpl, string sb_ym, string type = "")
         {
             string sql = "";
             sql = "replace into  MDT_BAFB_YD(XGRY_DM,SB_YM,SJFPL,LRRQ) VALUE('" +
-                  EscapeSqlValue(global::ETRIMP_Common.GlobalVar.ZhdlYhzh) + "','" + EscapeSqlValue(sb_ym) + "','" + sjfpl + "',now())";
+                  EscapeSqlValue(global::ETRIMP_Common.GlobalSystemParam.GetUserInfo().Userzh) + "','" + EscapeSqlValue(sb_ym) + "','" + sjfpl + "',now())";
             if (type == "LR")
             {
                 sql = "delete from MDT_BAFB_YD;" + sql;
             }
 
-            return Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+            return dataOperate.UserDefineExecuteNonQuery(sql);
         }
 
         public void Upd_fk_path(string path)
         {
             string sql = "update mdt_fklx_yd set fkym='" + EscapeSqlValue(path) + "'";
-            Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+            dataOperate.UserDefineExecuteNonQuery(sql);
         }
 
         public DataSet ReadSystemMessageData()
         {
             string sql = "select * from mdt_sysinf_yd";
-            return Fb3Si7Wv7.QueryData(sql);
+            return dataOperate.QueryData(sql);
         }
 
         /// <summary>
@@ -198,7 +194,7 @@ namespace TalviFen
             sqlArr[3] = EscapeSqlValue(m_xxbq_mdt);
             sqlArr[4] = "'";
             sql = String.Concat(sqlArr);
-            Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+            dataOperate.UserDefineExecuteNonQuery(sql);
         }
        
 
@@ -219,7 +215,7 @@ namespace TalviFen
             {
                 sql = "select count(0) from " + tabName;
             }
-            return int.Parse(Fb3Si7Wv7.UserDefineExecuteScalar(sql).ToString());
+            return int.Parse(dataOperate.UserDefineExecuteScalar(sql).ToString());
         }
 
         public void GetRdxxValue(string colName, ref string colValue)
@@ -257,7 +253,7 @@ namespace TalviFen
             relength[5] = EscapeSqlValue(shxy_no);
             relength[6] = "'";
             sql = string.Concat(relength);
-            Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+            dataOperate.UserDefineExecuteNonQuery(sql);
         }
         /// <summary>
         /// 返回表中某列的最小值
@@ -277,7 +273,7 @@ namespace TalviFen
             {
                 sql = "select Min(" + colName + " " + ")from " + tabName;
             }
-            return Fb3Si7Wv7.UserDefineExecuteScalar(sql).ToString();
+            return dataOperate.UserDefineExecuteScalar(sql).ToString();
         }
 
         /// <summary>
@@ -298,7 +294,7 @@ namespace TalviFen
             {
                 sql = "select Max(" + colName + " " + ")from " + tabName;
             }
-            return Fb3Si7Wv7.UserDefineExecuteScalar(sql).ToString();
+            return dataOperate.UserDefineExecuteScalar(sql).ToString();
         }
 
         public void Set_fklx_fkym(string fklx, string fkym)
@@ -311,13 +307,13 @@ namespace TalviFen
             strArr[3] = EscapeSqlValue(fkym);
             strArr[4] = "'";
             sql = String.Concat(strArr);
-            Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+            dataOperate.UserDefineExecuteNonQuery(sql);
         }
 
         public void Fk_UpdateShxy_No(string shxy_no)
         {
             String sql = "update  mdt_user_yd  set  shxy_no='" + EscapeSqlValue(shxy_no) + "'";
-            Fb3Si7Wv7.UserDefineExecuteNonQuery(sql);
+            dataOperate.UserDefineExecuteNonQuery(sql);
         }
       
     }

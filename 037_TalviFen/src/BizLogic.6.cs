@@ -34,11 +34,11 @@ namespace TalviFen
             //可处理且当前时间在处理时段内
             if (StrToBool(sjzt_flag) && nowDate >= DateTime.Parse(sjzt_ksdate) && nowDate <= DateTime.Parse(sjzt_jsdate))
             {
-                Fb3Si7Wv7.RunSqlNew("UPDATE OD_SJZT SET SJZT_FLAG='-5',SJZT_KSDATE=sysdate WHERE SJZT_FLAG='0' and sjzt_bsgs<>'DATA' ");
+                dataOperate.RunSqlNew("UPDATE OD_SJZT SET SJZT_FLAG='-5',SJZT_KSDATE=sysdate WHERE SJZT_FLAG='0' and sjzt_bsgs<>'DATA' ");
             }
             else
             {
-                Fb3Si7Wv7.RunSqlNew("UPDATE OD_SJZT SET SJZT_KSDATE=sjzt_ksdate+1/24 WHERE SJZT_BSGS<>'DATA'");
+                dataOperate.RunSqlNew("UPDATE OD_SJZT SET SJZT_KSDATE=sjzt_ksdate+1/24 WHERE SJZT_BSGS<>'DATA'");
             }
 
             flag = true;
@@ -310,7 +310,7 @@ namespace TalviFen
         public DataSet Sel_shyc_bgd()
         {
             string strSql = "SELECT ID,SORTNUM FROM OD_BGD WHERE SORTNUM=0 ";
-            return Fb3Si7Wv7.Sel_DataSet(strSql);
+            return dataOperate.Sel_DataSet(strSql);
         }
     }
 }

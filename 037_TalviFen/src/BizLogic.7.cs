@@ -9,10 +9,6 @@ namespace TalviFen
 {
     public partial class BizLogic
     {
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         private static string NumericSqlLiteral(string value)
         {
@@ -38,7 +34,7 @@ namespace TalviFen
                 strSQL[i] = @"INSERT INTO shyc_bgd(shyc_bgd_ID, shyc_bgd_No, shyc_bgd_JD, shyc_bgd_KSSJ, shyc_bgd_JSSJ) VALUES("
                     + (i + 1) + ",'" + EscapeSqlLiteral(dt.Rows[i][0].ToString()) + "'," + NumericSqlLiteral(dt.Rows[i][1].ToString()) + ",'" + EscapeSqlLiteral(dt.Rows[i][2].ToString()) + "','" + EscapeSqlLiteral(dt.Rows[i][3].ToString()) + "')";
             }
-            Fb3Si7Wv7.UserDefineExecute(strSQL.ToList());
+            dataOperate.UserDefineExecute(strSQL.ToList());
         }
         public void UpdCbJc(string max, string min)
         {
@@ -47,7 +43,7 @@ namespace TalviFen
                                    + "SET "
                                        + "shyc_bgd_JD = " + NumericSqlLiteral(max) + " WHERE shyc_bgd_No='" + EscapeSqlLiteral(min) + "' AND (shyc_bgd_JD=100)";
 
-            Fb3Si7Wv7.SqlExecute(strSql);
+            dataOperate.SqlExecute(strSql);
         }
         /// <summary>
         /// 查询差异条数
@@ -56,7 +52,7 @@ namespace TalviFen
         public int GetDifferentRows(string sql)
         {
 
-            var result = Fb3Si7Wv7.SqlExecute(sql);
+            var result = dataOperate.SqlExecute(sql);
 
             return result;
         }
@@ -124,7 +120,7 @@ namespace TalviFen
             string strSql = "SELECT MAX(" + colname + ") FROM " + tabname
                                                 + (qual.Length == 0 || qual[0] == null ? "" : " WHERE " + qual[0]);
 
-            return Fb3Si7Wv7.Get_First_Column(strSql).ToString();
+            return dataOperate.Get_First_Column(strSql).ToString();
         }
 
         /// <summary>
@@ -144,7 +140,7 @@ namespace TalviFen
         /// <param name="list"></param>
         public void UpdateNsbData(List<string> list)
         {
-            Fb3Si7Wv7.UserDefineExecute(list);
+            dataOperate.UserDefineExecute(list);
         }      
 
        /// <summary>
@@ -161,11 +157,11 @@ namespace TalviFen
 +"	when len(convert(varchar(20),(select count(*)+1 from dzzs_zs where zs_fklx="+fklx+")))=4 then '0'+ + convert(varchar(20),(select count(*)+1 from dzzs_zs where zs_fklx="+fklx+"))" 
 +"	when len(convert(varchar(20),(select count(*)+1 from dzzs_zs where zs_fklx="+fklx+")))=5 then + convert(varchar(20),(select count(*)+1 from dzzs_zs where zs_fklx="+fklx+"))" 
 +"	else '' end as sql  from rzjg_rzjg";
-Fb3Si7Wv7.SqlExecute(sql);
+dataOperate.SqlExecute(sql);
 }
       public object Get_First_Column(string sql)
       {
-          return Fb3Si7Wv7.Get_First_Column(sql);
+          return dataOperate.Get_First_Column(sql);
       }
      
         /// <summary>
@@ -185,7 +181,7 @@ Fb3Si7Wv7.SqlExecute(sql);
               +   "QX.SB_QX_MC = '衍时法超声' OR QX.SB_QX_MC ='数字射线'OR QX.SB_QX_MC ='CR'OR QX.SB_QX_MC ='超声+超声' OR "
               +   "QX.SB_QX_MC ='射线+射线')AND HH.HWCKSB_LDLP_NO_BH='" + EscapeSqlLiteral(ldlp_no) + "' AND SS.SB_NO='" + EscapeSqlLiteral(sb_no) + "' AND "
               +   "SS.HWCKSB_FK_ID = HH.HWCKSB_FK_ID AND SS.SBGCH_ID_FK_BH = GC.ID";
-              return Fb3Si7Wv7.Exec_Sql_Get_DataSet(sSql);
+              return dataOperate.Exec_Sql_Get_DataSet(sSql);
         }
 
         /// <summary>
@@ -198,7 +194,7 @@ Fb3Si7Wv7.SqlExecute(sql);
             string sql = @"SELECT COUNT(*) FROM "
                 + "tssb where 1=1 and " + keys + ";";
 
-            return Fb3Si7Wv7.Exec_Sql_Get_DataSet(sql);
+            return dataOperate.Exec_Sql_Get_DataSet(sql);
         }
         /// <summary>
         /// 查询相应报告编号是否存在并返回SB_FK_ID
@@ -218,7 +214,7 @@ Fb3Si7Wv7.SqlExecute(sql);
 			 +"QX.SB_QX_MC = '衍时法超声' OR QX.SB_QX_MC ='数字射线'OR QX.SB_QX_MC ='CR'OR QX.SB_QX_MC ='超声+超声' OR "
 			 +"QX.SB_QX_MC ='射线+射线') AND GC.GCH_BGD_XM='" + EscapeSqlLiteral(bgd_no) + "' AND HH.HWCKSB_FK_ID = SS.HWCKSB_FK_ID AND SS.SBGCH_ID_FK_BH = GC.ID " ;
 
-            return Fb3Si7Wv7.Exec_Sql_Get_DataSet(sSql);
+            return dataOperate.Exec_Sql_Get_DataSet(sSql);
          
         }
         /// <summary>
@@ -227,7 +223,7 @@ Fb3Si7Wv7.SqlExecute(sql);
         /// <returns></returns>
         public int SelCount(string sql)
           {
-              return int.Parse(Fb3Si7Wv7.SqlExecute(sql).ToString());
+              return int.Parse(dataOperate.SqlExecute(sql).ToString());
           }
         
     }

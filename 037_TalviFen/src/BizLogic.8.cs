@@ -167,7 +167,7 @@ namespace TalviFen
             }//switch
             #endregion
 
-            return Fb3Si7Wv7.ExecuteQuery(sql);
+            return dataOperate.ExecuteQuery(sql);
         }
 
         public string Get_HZ_sbym()
@@ -176,17 +176,17 @@ namespace TalviFen
             // 202404. If there are no sbzt=1 rows, it falls back to the current two-digit year and
             // month followed by '01'.
             string sql = "select to_char(nvl(max(to_number(sb_ym))+1,to_char(sysdate,'yymm')|| '01')) as sb_ym from ZCYSHZ where sbzt=1";
-            return Fb3Si7Wv7.ExecuteScalar(sql).ToString();
+            return dataOperate.ExecuteScalar(sql).ToString();
         }
 
         public bool ExecuteNonQueryData(string[] list)
         {
-            return Fb3Si7Wv7.ExecuteNonQueryData(list);
+            return dataOperate.ExecuteNonQueryData(list);
         }
 
         public int ExecuteNonQueryDataList(List<string> list)
         {
-            return Fb3Si7Wv7.ExcuteSql(list);
+            return dataOperate.ExcuteSql(list);
         }
         /// <summary>
         /// With m_single true, only rows of sb_ym are deleted. With false, every other month is
@@ -209,7 +209,7 @@ namespace TalviFen
 
             sql = sql + " and sbzt = 1";
 
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
             return;
         }
         /// <summary>
@@ -218,7 +218,7 @@ namespace TalviFen
         public void Upd_jhfpl_All()
         {
             string sql = "update jhfpl set sgbz=1 ,ggmx=cshgf/1" ;
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace TalviFen
             // Rows with sgbz=1 keep their manual ysfpsl. A month with no fpyf_yjzmsj rows gets
             // NULL from the sum.
             string sql = "update fpyf_fwglf set ysfpsl=(select sum(nvl(fpsl,0)) from fpyf_yjzmsj where fpyf_fwglf.sb_ym=fpyf_yjzmsj.sb_ym) where nvl(sgbz,0)<>1 and sbzt=1";
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace TalviFen
 
             sql = string.Concat(tmpArr);
 
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
 
             return;
         }
@@ -303,7 +303,7 @@ namespace TalviFen
 
             sql = string.Concat(tmpArr);
 
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
 
             return;
         }
@@ -334,7 +334,7 @@ namespace TalviFen
             sql = string.Concat(tmpArr);
 
 
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
 
             return;
         }
@@ -348,7 +348,7 @@ namespace TalviFen
             // SUBSTR(fplxdm, 4, LENGTH - 4) drops the first three characters and the last one,
             // e.g. 'abcdefg' (length 7) gives 'def'.
             string sql = "INSERT INTO SQMS_QQSQ( sbxh, splx_mc, sqfpzl, spsl, spfpdm, spfphm, sb_ym)SELECT swry_hw.sbxh, SUBSTR(fplxdm, 4, LENGTH(fplxdm) - 4) splx_mc, b.ywlx, swry_hw.fplxdm, swry_hw.fpdm, b.fphm, b.sb_ym FROM swry_hw INNER JOIN sqms_base b ON b.sbxh = swry_hw.sbxh WHERE b.ywlx = 'QQFP'";
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
 
             return;
         }
@@ -382,7 +382,7 @@ namespace TalviFen
                         " else" +
                         " null" +
                         " end ,(SELECT MIN(fp.kprq) FROM   jhfpl fp WHERE  fp.sbxh = b.sbxh) AS sksssj, b.sb_ym FROM swry_hw INNER JOIN sqms_base b ON b.sbxh = swry_hw.sbxh INNER JOIN log_swryzt ON log_swryzt.SBXH = b.sbxh INNER JOIN log_qyfw ON log_qyfw.KHXH = log_swryzt.KHXH WHERE b.ywlx = 'ZBFP'";
-            Fb3Si7Wv7.ExecuteNonQuery(sql);
+            dataOperate.ExecuteNonQuery(sql);
 
             return;
         }

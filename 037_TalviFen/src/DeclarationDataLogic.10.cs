@@ -55,7 +55,7 @@ namespace TalviFen
                 sql += "  order by ID ";
             }
 
-            return o2m92Nijs.GetDataSet(sql);
+            return _dataOperate.GetDataSet(sql);
         }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
@@ -282,7 +282,7 @@ namespace TalviFen
           // returned set is then read as the total.
           string sql = "update declareheadthree set usdamt=(select sum(usdamt) from DeclareGoods dg where dg.Declareheadthreeid=" + declareHeadId + ")" ;
           string djh = string.Empty;
-         DataSet ds = o2m92Nijs.GetDataSet(sql);
+         DataSet ds = _dataOperate.GetDataSet(sql);
           try
           {
 

@@ -52,7 +52,7 @@ namespace TalviFen
             }
             if (chk)
             {
-                IList<Entities.CommodityCode> actual_amount_origin = o2m92Nijs.Query<Entities.CommodityCode>("select hgdj_spbm,cmname,actual_amount,amount_unit from scdj_spxx");
+                IList<Entities.CommodityCode> actual_amount_origin = _dataOperate.Query<Entities.CommodityCode>("select hgdj_spbm,cmname,actual_amount,amount_unit from scdj_spxx");
                 // Product names are refreshed only for incoming rows that have a product code and
                 // a null yznfl, and that match an existing scdj_spxx code.
                 var scdj_spxxnoCount = from n in actual_amount_origin.AsEnumerable()
@@ -88,7 +88,7 @@ namespace TalviFen
             // leaves the earlier updates applied.
             foreach (string strsql in sqlList)
             {
-                o2m92Nijs.ExcuteBySql(strsql);
+                _dataOperate.ExcuteBySql(strsql);
             }
         }
 
@@ -99,7 +99,7 @@ namespace TalviFen
         /// <returns>0 不存在</returns>
         public int Chk_scdj_bf_hgdjc_no(string hgdjc_no)
         {
-            return o2m92Nijs.Get_Count("scdj", string.Concat("hgdjc_no='", EscapeSqlValue(hgdjc_no), "'"));
+            return _dataOperate.Get_Count("scdj", string.Concat("hgdjc_no='", EscapeSqlValue(hgdjc_no), "'"));
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace TalviFen
             m_sb.Append(tabName2);
             m_sb.Append(" b where a.hgdjc_no=b.hgdjc_no and a.");
             m_sb.Append(string.Concat("hgdjc_no='", EscapeSqlValue(hgdjc_no), "'"));
-            return o2m92Nijs.ExcuteBySql(m_sb.ToString());
+            return _dataOperate.ExcuteBySql(m_sb.ToString());
         }
 
         private static string EscapeSqlValue(string value)
@@ -232,7 +232,7 @@ namespace TalviFen
             string ca_qymc = string.Empty;
             errMsg = "";
             string sqlstr = @"select hgdjc_qymc,ca_qymc,sq_qymc from csqy where hgdjc_id=1";
-            DataSet ds = o2m92Nijs.Query(sqlstr);
+            DataSet ds = _dataOperate.Query(sqlstr);
             try
             {
                 if (ds != null && ds.Tables.Count > 0)

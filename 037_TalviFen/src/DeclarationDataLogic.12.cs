@@ -281,7 +281,7 @@ namespace TalviFen
         public void UpdEwmcode(string ywlc, string ewmcode)
         {
             string sql = "UPDATE HL_KPS_SJ_MAIN SET ewm='" + EscapeSql(ewmcode) + "',tstamp=GetDate() WHERE ywlc='" + EscapeSql(ywlc) + "'";
-            o2m92Nijs.SqlExec(sql);
+            _dataOperate.SqlExec(sql);
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace TalviFen
                     "ewm " +
                     "from HL_KPS_SJ_MAIN " +
                     "WHERE ywlc='" + EscapeSql(ywlc) + "'";
-            return o2m92Nijs.SqlQuery(sql);
+            return _dataOperate.SqlQuery(sql);
         }
 
         /// <summary>
@@ -310,7 +310,7 @@ namespace TalviFen
                 // value.
                 ewm = GetEncryptEwmcode(ewm);
                 string sql = "UPDATE tsys_sys_inf SET usb_ewm='" + EscapeSql(ewm) + "'";
-                o2m92Nijs.SqlExec(sql);
+                _dataOperate.SqlExec(sql);
             }
         }
 
@@ -322,7 +322,7 @@ namespace TalviFen
             string sKP_sj = string.Empty;
             string errCode = string.Empty;
 
-            using (DataSet dsKp_sj = o2m92Nijs.SqlQuery("select * from tsys_sys_inf"))
+            using (DataSet dsKp_sj = _dataOperate.SqlQuery("select * from tsys_sys_inf"))
             {
                 if (dsKp_sj != null && dsKp_sj.Tables.Count > 0 && dsKp_sj.Tables[0].Rows.Count > 0)
                 {
@@ -414,7 +414,7 @@ namespace TalviFen
         public string GetCrypt_ca_pwd()
         {
 
-            object obj = o2m92Nijs.SqlExecScalar("select crypt_ca_pwd from HL_KPS_P_CONFIG where config_id = '101' and property ='加密码'");
+            object obj = _dataOperate.SqlExecScalar("select crypt_ca_pwd from HL_KPS_P_CONFIG where config_id = '101' and property ='加密码'");
             if (obj == null)
                 return "";
             return obj.ToString();
@@ -422,7 +422,7 @@ namespace TalviFen
         //获取当前税务报备业务区域
         public string GetCrypt_wzhqy()
         {
-            object obj = o2m92Nijs.SqlExecScalar("select crypt_wzh from HL_KPS_P_CONFIG where property ='加密码' and crypt_wzhqy !=null");
+            object obj = _dataOperate.SqlExecScalar("select crypt_wzh from HL_KPS_P_CONFIG where property ='加密码' and crypt_wzhqy !=null");
             if (obj == null)
                 return "";
             return obj.ToString();
@@ -430,7 +430,7 @@ namespace TalviFen
         //修改当前登录钥匙密码
         public int UpdateCaPwd(string cwp)
         {
-            return o2m92Nijs.SqlExec(string.Format("UPDATE  HL_KPS_P_CONFIG SET crypt_ca_pwd ='{0}' where 加密码", EscapeSql(cwp)));
+            return _dataOperate.SqlExec(string.Format("UPDATE  HL_KPS_P_CONFIG SET crypt_ca_pwd ='{0}' where 加密码", EscapeSql(cwp)));
         }
 
         /// <summary>
@@ -444,7 +444,7 @@ namespace TalviFen
                 throw new ArgumentException("tabName");
             // The table name cannot be escaped like a value, so it is limited to letters, digits,
             // underscores and dots before being placed in the query.
-            var count = o2m92Nijs.SqlExecScalar(string.Format("SELECT  count(*) from {0} where ss_ym='{1}'", tabName, EscapeSql(ss_ym)));
+            var count = _dataOperate.SqlExecScalar(string.Format("SELECT  count(*) from {0} where ss_ym='{1}'", tabName, EscapeSql(ss_ym)));
             return count == null ? 0 : Convert.ToInt32(count.ToString());
         
         }

@@ -45,7 +45,7 @@ namespace TalviFen
                         break;
                     }
                     //商品备案变更的情况
-                    if (aDeclare.JkCopyTableName == ETRIMPCheckConstants.SB_IsSbjslbgbd && o2m92Nijs.GetValue(aDeclare.JkCopyTableName, ETRIMPCheckConstants.CkNsrsbh) > 0)
+                    if (aDeclare.JkCopyTableName == ETRIMPCheckConstants.SB_IsSbjslbgbd && _dataOperate.GetValue(aDeclare.JkCopyTableName, ETRIMPCheckConstants.CkNsrsbh) > 0)
                     {
                         SB_IsHgspxx = false;
                     }
@@ -56,7 +56,7 @@ namespace TalviFen
                         {
                             BG_isHgbz = false;
                         }
-                        if (o2m92Nijs.GetValue(aDeclare.JkCopyTableName, ETRIMPCheckConstants.CkSbbh) > 0)
+                        if (_dataOperate.GetValue(aDeclare.JkCopyTableName, ETRIMPCheckConstants.CkSbbh) > 0)
                         {
                             BG_isHgspxxTable = false;
                         }
@@ -126,7 +126,7 @@ namespace TalviFen
                  strSql = strSql + " and sb.bjsm ='审核办结SHT'";
              }
 
-            return o2m92Nijs.ExecuteDataSet(strSql);
+            return _dataOperate.ExecuteDataSet(strSql);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace TalviFen
             string[] arry = { "select by_bdye_row_id  from ", tabName, " a where 1=1 and a.declaredate <= ", sb_ym, " and rownum=1 " };
              strSql =string.Concat(arry);
 
-            object obj = o2m92Nijs.ExecuteScalar(strSql);
+            object obj = _dataOperate.ExecuteScalar(strSql);
             return obj != null ? Convert.ToInt32(obj.ToString()) : 0;
 
         }
@@ -159,7 +159,7 @@ namespace TalviFen
             string[] arry = { "select sum(fff) from ( select avg(a.declarenum)*sum(a.hgcs_dj) as fff from ", tabName, " a where 1=1 and a.declaredate <= ", sb_ym, " and 1 = (case when a.hgcs_dj is null then 0 else 1 end)  union all select avg(a.mountnumjf)*sum(a.mountmoneyjf) as fff from ", tabName, " a where 1=1 and a.declaredate <= ", sb_ym, " and 1 = (case when a.mountmoneyjf is null then 0 else 1 end) ) " };
              strSql =string.Concat(arry);
 
-             return o2m92Nijs.ExecuteDataSet(strSql);
+             return _dataOperate.ExecuteDataSet(strSql);
 
 
         }
@@ -181,8 +181,8 @@ namespace TalviFen
             djxh = sbym.Substring(0, 4);
 
             result = Check_jlsb_sby(djxh);
-            bool bjlsbcheck = o2m92Nijs.GetValue(ETRIMPCheckConstants.JLSB_RDBG_TABLE, (ETRIMPCheckConstants.JLSB_SBYM_WHERE + sbym + ETRIMPCheckConstants.JLSB_RDBG_WHERE_END)) > 0 ? Check_jlsbrdbg_sby(djxh) == 0 : false;
-            bool brdzxcheck = o2m92Nijs.GetValue(ETRIMPCheckConstants.JLSB_RDZX_TABLE, (ETRIMPCheckConstants.JLSB_SBYM_WHERE + sbym + ETRIMPCheckConstants.JLSB_RDZX_WHERE_END)) > 0 ? Check_jlsbrdzx_sby(djxh) == 0 : false;
+            bool bjlsbcheck = _dataOperate.GetValue(ETRIMPCheckConstants.JLSB_RDBG_TABLE, (ETRIMPCheckConstants.JLSB_SBYM_WHERE + sbym + ETRIMPCheckConstants.JLSB_RDBG_WHERE_END)) > 0 ? Check_jlsbrdbg_sby(djxh) == 0 : false;
+            bool brdzxcheck = _dataOperate.GetValue(ETRIMPCheckConstants.JLSB_RDZX_TABLE, (ETRIMPCheckConstants.JLSB_SBYM_WHERE + sbym + ETRIMPCheckConstants.JLSB_RDZX_WHERE_END)) > 0 ? Check_jlsbrdzx_sby(djxh) == 0 : false;
             if (result <= 0)
             {
                 return true;
@@ -209,7 +209,7 @@ namespace TalviFen
             string sql;
 
             sql = ETRIMPCheckConstants.JLSB_SBY_SQL + sby;
-            object obj = o2m92Nijs.ExecuteScalar(sql);
+            object obj = _dataOperate.ExecuteScalar(sql);
 
 
             if (obj == null)
@@ -240,7 +240,7 @@ namespace TalviFen
             aa.Append(ETRIMPCheckConstants.JLSB_RDBG_SQL4);
             sql = aa.ToString() + sby;
 
-            object obj = o2m92Nijs.ExecuteScalar(sql);
+            object obj = _dataOperate.ExecuteScalar(sql);
 
             if (obj == null)
             {
@@ -269,7 +269,7 @@ namespace TalviFen
             aa.Append(ETRIMPCheckConstants.JLSB_RDZX_SQL4);
             sql = aa.ToString() + sby;
 
-            object obj = o2m92Nijs.ExecuteScalar(sql);
+            object obj = _dataOperate.ExecuteScalar(sql);
 
 
             if (obj == null)
@@ -290,7 +290,7 @@ namespace TalviFen
             aa.Append(ETRIMPCheckConstants.HGDJC_NO_SB_SQL3);
             aa.Append(ETRIMPCheckConstants.HGDJC_NO_SB_SQL4);
 
-          return o2m92Nijs.ExecuteDataSet(aa.ToString() + sb_ym);
+          return _dataOperate.ExecuteDataSet(aa.ToString() + sb_ym);
         }
 
         #endregion

@@ -31,7 +31,7 @@ namespace TalviFen
         }
         public IList<T> QueryTable<T>(string sql)
         {
-            return o2m92Nijs.QueryData<T>(sql);
+            return _dataOperate.QueryData<T>(sql);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace TalviFen
             sql = string.Concat(sqls);
             // Any matching open declaration whose month starts with the current year, e.g. "2024"
             // matching "202403", makes this return true.
-            if (Convert.ToInt32(o2m92Nijs.ExecuteScalar(sql).ToString()) == 0)
+            if (Convert.ToInt32(_dataOperate.ExecuteScalar(sql).ToString()) == 0)
             {
                 return false;
             }
@@ -69,7 +69,7 @@ namespace TalviFen
                 var sqlLis = new List<string>();
                 // Each declaring unit restarts numbering and batching with an empty number and
                 // counter.
-                foreach (Declare db in N2GcicZyQ)
+                foreach (Declare db in _declareList)
                 {
                     //去除税种
 
@@ -89,7 +89,7 @@ namespace TalviFen
                                   "and tx.hk_zl_dm=d.dm and (d.dmlb ='DM_BDA_SWZSZL_ZL' or d.dmlb = 'DM_GY_ZSZL') ";
 
                     using (var ds =
-                    (DataSet)o2m92Nijs.ExecuteReader(
+                    (DataSet)_dataOperate.ExecuteReader(
                         string.Format(sql2,
                             (db.Hkzlxdm ?? string.Empty).Replace("'", "''"),
                             (SbYm ?? string.Empty).Replace("'", "''")))
@@ -135,7 +135,7 @@ namespace TalviFen
                     if (sqlLis.Count != 0)
                     {
                         // All batches collected so far are run in one call.
-                        o2m92Nijs.ExecuteSql(QueryHelpers.SqlListStringConvert(sqlLis));
+                        _dataOperate.ExecuteSql(QueryHelpers.SqlListStringConvert(sqlLis));
                     }
                 }
 

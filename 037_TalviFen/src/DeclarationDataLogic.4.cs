@@ -114,7 +114,7 @@ namespace TalviFen
                 // ToArray takes a snapshot to iterate over. KeyValue tables and ds_readme are
                 // removed from ds here, so the Tables.Count check below counts only declared
                 // tables.
-                foreach (Declare declare in this.N2GcicZyQ.ToArray())
+                foreach (Declare declare in this._declareList.ToArray())
                 {
                     if (declare.DeclareType == DeclareType.KeyValue ||
                        "ds_readme".Equals(declare.GetModel()))
@@ -199,7 +199,7 @@ namespace TalviFen
                 //保存为新的xml格式
                 //获取分类汇总到新的列表
                 Dictionary<string, DataSet> dataDS = new Dictionary<string, DataSet>();
-                foreach (Declare declare in this.N2GcicZyQ.ToArray())
+                foreach (Declare declare in this._declareList.ToArray())
                 {
                     if ("ds_readme".Equals(declare.GetModel()))
                     {
@@ -415,7 +415,7 @@ namespace TalviFen
                             resultdt.Columns.Add(new DataColumn("TableCode"));
                         }
 
-                        foreach (Declare declare in this.N2GcicZyQ)
+                        foreach (Declare declare in this._declareList)
                         {
                             int RowCount = declare.GetDataSet().Tables[0].Rows.Count;
                             // The key table and non-required tables are left out of the counts

@@ -28,7 +28,7 @@ namespace TalviFen
             {
                 try
                 {
-                    using (DataSet sfyxdqj = o2m92Nijs.GetDataSetBySQLCA("select sfyxdtb+sfyxdqj from zggzsb"))
+                    using (DataSet sfyxdqj = _dataOperate.GetDataSetBySQLCA("select sfyxdtb+sfyxdqj from zggzsb"))
                     {
                         if (((sfyxdqj != null) && (sfyxdqj.Tables.Count > 0)))
                         {
@@ -53,7 +53,7 @@ namespace TalviFen
 
             try
             {
-                foreach (Declare tmpDec in N2GcicZyQ)
+                foreach (Declare tmpDec in _declareList)
                 {
 
                     if (String.Compare(tmpDec.XMDM, "zgrdsb") == 0)
@@ -95,7 +95,7 @@ namespace TalviFen
 
                         // Tables[0] throws if the query returns no table, which aborts the whole
                         // load.
-                        DataTable dt = o2m92Nijs.GetDataSetBySQLCA(sql).Tables[0];
+                        DataTable dt = _dataOperate.GetDataSetBySQLCA(sql).Tables[0];
 
                         dt.TableName = tmpDec.SBXM;
                         tmpDec.Dss.Merge(dt, true, MissingSchemaAction.Ignore);
@@ -119,7 +119,7 @@ namespace TalviFen
                         }
                         // Besides clearing the loaded rows, the same column is also cleared in
                         // storage.
-                        o2m92Nijs.ExecuteNonQuery(Upd_tab_zgrd(tmpDec.SBXM, "yhszz_zp_zzskssfslb", "", ""));
+                        _dataOperate.ExecuteNonQuery(Upd_tab_zgrd(tmpDec.SBXM, "yhszz_zp_zzskssfslb", "", ""));
                     }
 
                     if ((tmpDec.XMDM == "ysjdxx") && (YSB_DZYSB != "ysb_a") && (YSB_DZYSB != "ysb_b"))

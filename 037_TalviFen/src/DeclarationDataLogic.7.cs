@@ -17,7 +17,7 @@ namespace TalviFen
             if (sb_ym != null)
                 sb_ym = sb_ym.Replace("'", "''");
 
-            string strSQL = ha00cAXHg.CreateSql("", tabName.Substring(2), ref ds, "");
+            string strSQL = _query.CreateSql("", tabName.Substring(2), ref ds, "");
             string strReturn = string.Empty;
 
             switch (YSB_DZYSB)
@@ -167,7 +167,7 @@ namespace TalviFen
 
             string strSQL = "update " + tabname + " set xfbj='1' where sbny='" + ss_ym + "'";
 
-            oledbhelper.ExecuteNonQuery(o2m92Nijs, strSQL);
+            oledbhelper.ExecuteNonQuery(_dataOperate, strSQL);
 
         }
 
@@ -175,21 +175,21 @@ namespace TalviFen
         public int set_hwckbb_sb_flag()
         {
             string strSQL = "update a set a.xfbj='1' from DJ_HWCKBB a,DM_NSRZT b where a.nsrzt=b.dm";
-            return oledbhelper.ExecuteNonQuery(o2m92Nijs, strSQL);
+            return oledbhelper.ExecuteNonQuery(_dataOperate, strSQL);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int set_htba_flag()
         {
             string strSQL = "update DJT_CZSB_TZD_FG_4 set XFBJ = '1' WHERE BANoUPDATE = '2' and LRBZ='0' and XXXG='0' ";
-            return oledbhelper.ExecuteNonQuery(o2m92Nijs, strSQL);
+            return oledbhelper.ExecuteNonQuery(_dataOperate, strSQL);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int set_htba_date()
         {
             string strSQL = "update DJ_HFSB set Keep_date_flag = '1'  where Keep_date_flag is Null ";
-            return oledbhelper.ExecuteNonQuery(o2m92Nijs, strSQL);
+            return oledbhelper.ExecuteNonQuery(_dataOperate, strSQL);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -197,7 +197,7 @@ namespace TalviFen
         public Dictionary<string, string> Get_NewbzdsDm_List(string keyName, string valueName)
         {
             Dictionary<string, string> listDm = new Dictionary<string, string>();
-            XmlDocument xmlDoc = ha00cAXHg.GetImportList();
+            XmlDocument xmlDoc = _query.GetImportList();
             foreach (XmlNode nd in xmlDoc.DocumentElement["templatelist"].ChildNodes)
             {
                 //过滤系统字段

@@ -26,7 +26,7 @@ namespace TalviFen
             Dictionary<string, string> dicCurrency = new Dictionary<string, string>();
             if (dic.Keys.Contains("gzbm"))
             {
-                using (DataSet dataSet = o2m92Nijs.Query("SELECT bm, mc FROM view_dbbg_exchanger"))
+                using (DataSet dataSet = _dataOperate.Query("SELECT bm, mc FROM view_dbbg_exchanger"))
                 {
                     if (dataSet != null && dataSet.Tables.Count != 0 && dataSet.Tables[0].Rows.Count != 0)
                     {

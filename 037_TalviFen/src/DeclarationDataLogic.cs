@@ -1,5 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
+using static ETRIMP_Common.CommonEnum;
 using EvmeBex;
 using static Entities.PlatFormEntities.SystemInfoEntities;
 using System;
@@ -65,6 +66,7 @@ namespace TalviFen
         /// 业务类型
         /// </summary>
         private string _ywlc;
+        private string qysGAWstp = string.Empty;
         #endregion
 
         #region Propertys

@@ -279,7 +279,7 @@ namespace OnlineDeclarationAppAppBizLogic
             // The same company code is written to both CPCODE and FK_CPCODE, so the requester and
             // the company the record is filed for always match. FK_SB_PC always goes out as an
             // empty string, so callers cannot pick a batch here.
-            var model = new YzqTSFKSQExpand()
+            var model = new TsfkUpExpand()
             {
                 CPCODE = cpcode,
                 FK_CPCODE = cpcode,
@@ -340,7 +340,7 @@ namespace OnlineDeclarationAppAppBizLogic
         {
             // FK_CPCODE mirrors CPCODE, as in TSFK_UP. Unlike that method, no batch field is set,
             // and DZTYPE is passed through as given.
-            var model = new YzqDZFKSQExpand()
+            var model = new DzfkUpExpand()
             {
                 CPCODE = cpcode,
                 FK_CPCODE = cpcode,
@@ -603,5 +603,35 @@ namespace OnlineDeclarationAppAppBizLogic
             };
             return YCSBWebService.Instance.FLZL_SEL(model);
         }
+            #region 进料加工核销反馈 (joined from 037 TalviFen/YCSBInterfaceLogic.cs)
+        public static JObject JLJGFK_UP(string cpcode, string sbym)
+        {
+            Entities.YCSBEntities.YzqJLJGHXFKSQExpand jljgfkupExpand = new Entities.YCSBEntities.YzqJLJGHXFKSQExpand();
+            jljgfkupExpand.CPCODE = cpcode;
+            // The same enterprise code fills both CPCODE and FK_CPCODE, so the caller and the feedback
+            // subject are always one enterprise.
+            jljgfkupExpand.FK_CPCODE = cpcode;
+            jljgfkupExpand.FK_SB_YM = sbym;
+            // The cast assumes the service returns a JObject and throws InvalidCastException otherwise.
+            return (JObject) YCSBWebService.Instance.JLJGFK_UP(jljgfkupExpand);
+        }
+
+        public static JObject JLJGFK_SEL(string cpcode)
+        {
+            // Query and download share one request type and carry no reporting month.
+            Entities.YCSBEntities.YzqFKQueryExpand jljgfkSelExpand = new Entities.YCSBEntities.YzqFKQueryExpand();
+            jljgfkSelExpand.CPCODE = cpcode;
+            jljgfkSelExpand.FK_CPCODE = cpcode;
+            return (JObject) YCSBWebService.Instance.JLJGFK_SEL(jljgfkSelExpand);
+        }
+
+        public static JObject JLJGFK_DOWN(string cpcode)
+        {
+            Entities.YCSBEntities.YzqFKQueryExpand jljgfkDownExpand = new Entities.YCSBEntities.YzqFKQueryExpand();
+            jljgfkDownExpand.CPCODE = cpcode;
+            jljgfkDownExpand.FK_CPCODE = cpcode;
+            return (JObject) YCSBWebService.Instance.JLJGFK_DOWN(jljgfkDownExpand);
+        }
+        #endregion
     }
 }

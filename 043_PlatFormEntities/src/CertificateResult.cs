@@ -21,5 +21,8 @@ namespace Entities.PlatFormEntities
             set { _menu_id = value; }
         }
         public string verificationCode;
+        public string CALLER { get; set; }
+        public string LIB_TYPE { get; set; }
+        public string UserRight { get; set; }
     }
 }

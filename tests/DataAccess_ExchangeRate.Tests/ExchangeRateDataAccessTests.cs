@@ -53,7 +53,7 @@ namespace DataAccess_ExchangeRate.Tests
         private static List<Dictionary<string, object>> Rate(string id, decimal rate)
         {
             return new List<Dictionary<string, object>> { new Dictionary<string, object>
-                { { "hlcode_ID", id }, { "bicode", "USD" }, { "sb_ym", "202401" }, { "hl_flag", "1" }, { "Rate", rate } } };
+                { { "hlcode_ID", id }, { "bicode", "USD" }, { "sb_ym", "202401" }, { "hl_flag", "1" }, { "hl", rate } } };
         }
 
         [Fact]
@@ -66,7 +66,7 @@ namespace DataAccess_ExchangeRate.Tests
             Assert.Equal("", err);
             Assert.Equal("U7", row.AddUserID);
             Assert.Equal("U7", row.UpdateUserID);
-            Assert.Equal(7.1m, row.Rate);
+            Assert.Equal(7.1m, row.hl);
         }
 
         [Fact]
@@ -78,7 +78,7 @@ namespace DataAccess_ExchangeRate.Tests
 
             List<HlCodeEntity> rows = access.QueryHlCodeInfo<HlCodeEntity>("HlCode");
             Assert.Single(rows);
-            Assert.Equal(7.3m, rows[0].Rate);
+            Assert.Equal(7.3m, rows[0].hl);
             Assert.False(string.IsNullOrEmpty(rows[0].UpdateTime));
         }
 
@@ -90,7 +90,7 @@ namespace DataAccess_ExchangeRate.Tests
 
             Assert.Equal(0, access.SelectionActions(Rate("h2", 7.3m), "li", out err, true, "202312", "EUR"));
             Assert.Contains("已存在", err);
-            Assert.Equal(7.1m, access.QueryHlCodeInfo<HlCodeEntity>("HlCode")[0].Rate);
+            Assert.Equal(7.1m, access.QueryHlCodeInfo<HlCodeEntity>("HlCode")[0].hl);
         }
 
         [Fact]

@@ -12,6 +12,7 @@ namespace DradaZo.Tests
     /// OverDueLogic.Getsys_kz (feature switches with date windows, table tb_backsys_kz) on a
     /// temporary local SQLite database reached as the program reaches it (DataConfig.xml).
     /// </summary>
+    [Collection("LocalDatabase")]
     public class FeatureSwitchTests : IDisposable
     {
         private readonly string dir;

@@ -94,5 +94,37 @@ namespace SeldaLix.Tests
             Assert.Equal("G9", after.Rows[1]["guid"]);
             Assert.Equal("/q/it's", after.Rows[1]["qrypath"]);
         }
+
+        [Fact]
+        public void EnteredInvoiceIsInsertedIntoTheDeclarationInvoiceTable()
+        {
+            db.ExecuteSql("create table ckbgd_fp (fplsh, FP_DM, FP_NO, kprq, fp_mw, JYM, FPLX, KPR, FHR, SKR, GHF_NSRSBH, GHF_SWYYZH, GHF_SWYYYH, GHF_DZ, GHF_DH, "
+                + "XF_NSRSBH, XF_KHYH, XF_ZH, XF_DZ, XF_DH, JSHJ, SE, HJJE, BBH, dbr, BGD_NO, BGD_NX_NO, BGD_ZF_NO, FW, bbzh)");
+            var table = new DataTable();
+            string[] cols = { "FPLSH", "FP_DM", "FP_NO", "KPRQ", "FP_MW", "JYM", "FPLX", "KPR", "FHR", "SKR", "NSRSBH", "SWYYZH", "SWYYYH", "GHF_DZ", "GHF_DH",
+                "XF_NSRSBH", "XF_KHYH", "XF_ZH", "XF_DZ", "XF_DH", "HJJE", "HJSE", "BB_BH", "FW" };
+            foreach (string c in cols) table.Columns.Add(c);
+            DataRow dr = table.NewRow();
+            foreach (string c in cols) dr[c] = c.ToLower();
+            dr["FP_NO"] = "00012345";
+            dr["GHF_DZ"] = "No. 5 King's Road";
+            dr["HJJE"] = "100.00";
+            dr["HJSE"] = "13.00";
+            dr["BB_BH"] = "1";
+
+            var logic = new InvoiceDataLogic();
+            Assert.Equal(1, logic.ExecuteSql(logic.GetUpdSql(dr, "B1", "N1", "C1")));
+
+            DataRow row = db.ExecuteDataset("select * from ckbgd_fp").Tables[0].Rows[0];
+            Assert.Equal("00012345", row["FP_NO"]);
+            Assert.Equal("No. 5 King's Road", row["GHF_DZ"]);
+            Assert.Equal("100.00", row["JSHJ"]);
+            Assert.Equal("13.00", row["SE"]);
+            Assert.Equal("01", row["BBH"]);
+            Assert.Equal("01", row["bbzh"]);
+            Assert.Equal("B1", row["BGD_NO"]);
+            Assert.Equal("C1", row["BGD_ZF_NO"]);
+            Assert.Equal(0L, Convert.ToInt64(row["dbr"]));
+        }
     }
 }

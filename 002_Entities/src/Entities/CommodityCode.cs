@@ -268,7 +268,7 @@ namespace Entities
         }
         public string EntState { get; set; }
         public string zssl { get; set; }
-        public string tsl { get; set; }
+        public decimal tsl { get; set; }
         public string Code1 { get; set; }
         public string MRN { get; set; }
         public string Name { get; set; }
@@ -276,5 +276,10 @@ namespace Entities
         public string HsUnitNm { get; set; }
         public string commoditycode { get; set; }
         public string EntCode { get; set; }
+        public string EntName { get; set; }
+        public string EntUnit { get; set; }
+        public string EntTsl { get; set; }
+        public string EntZssl { get; set; }
+        public int IsInspectionQuarantine { get; set; }
     }
 }

@@ -26,8 +26,8 @@ namespace Entities
         public string isFxFlag { get { return _isFxFlag; } set { _isFxFlag = value; this.NotifyPropertyChanged("isFxFlag"); } }
         public string nsrdjNo { get { return _nsrdjNo; } set { _nsrdjNo = value; this.NotifyPropertyChanged("nsrdjNo"); } }
         public string stDate { get { return _stDate; } set { _stDate = value; this.NotifyPropertyChanged("stDate"); } }
-        private string _ChjgZb;
-        public string ChjgZb
+        private decimal _ChjgZb;
+        public decimal ChjgZb
         {
             get { return _ChjgZb; }
             set { _ChjgZb = value; NotifyPropertyChanged("ChjgZb"); }
@@ -56,14 +56,14 @@ namespace Entities
             get { return _MbHid; }
             set { _MbHid = value; NotifyPropertyChanged("MbHid"); }
         }
-        private string _MjxhZb;
-        public string MjxhZb
+        private decimal _MjxhZb;
+        public decimal MjxhZb
         {
             get { return _MjxhZb; }
             set { _MjxhZb = value; NotifyPropertyChanged("MjxhZb"); }
         }
-        private string _Qzdj;
-        public string Qzdj
+        private decimal _Qzdj;
+        public decimal Qzdj
         {
             get { return _Qzdj; }
             set { _Qzdj = value; NotifyPropertyChanged("Qzdj"); }

@@ -287,6 +287,8 @@ namespace ETRIMP_BusinessLogic
         internal static string VATINVOICE_LIST_Dz { get { return string.Empty; } }
         internal string lSql_SysInfo_Kz { get { return string.Empty; } }
         internal string RdxxFkUpdInfo { get { return string.Empty; } }
+        // PlatformProcessing.10 GetPlatFormBusinessSql: the platform's business query (042 falls back to the option XML).
+        internal static string PlatFormBusinessSql { get { return string.Empty; } }
     }
 }
 

@@ -360,6 +360,28 @@ namespace ETRIMP_BusinessLogic
             }
         }
 
+        /// <summary>
+        /// The first working day of a month given as yyyyMM, as yyyy-MM-dd: the month's first day from
+        /// Monday to Friday (no holiday calendar stands in the repository).
+        /// </summary>
+        public string GetFirstWorkingDay(string yyyyMM)
+        {
+            DateTime day = DateTime.ParseExact(yyyyMM + "01", "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+            while (day.DayOfWeek == DayOfWeek.Saturday || day.DayOfWeek == DayOfWeek.Sunday)
+                day = day.AddDays(1);
+            return day.ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>
+        /// The platform's business query text handed to InterfaceClassLibrary.GetYCSBXX. Like the other SQL
+        /// texts of the platform it is a hidden text of the product: empty, so the caller falls back to the
+        /// option XML (AmbientEnvirManageUnit), as it does when the platform gives none.
+        /// </summary>
+        public string GetPlatFormBusinessSql()
+        {
+            return BaseSqlText.PlatFormBusinessSql;
+        }
+
         #region 设置系统第五个参数里的通用配置信息
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetCommonSysCfgInfo()

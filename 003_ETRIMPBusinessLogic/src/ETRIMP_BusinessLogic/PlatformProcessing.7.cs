@@ -33,31 +33,31 @@ namespace ETRIMP_BusinessLogic
             // Both yb_hl and usd_hl are matched on yb_code, so they end up with the same rate.
             foreach (var item in interMeiYuan)
             {
-                item.bgd.yb_hl = item.hl.Rate;
+                item.bgd.yb_hl = item.hl.hl;
             }
 
             var inter = _customList.SelectMany(xc => Collections_HL, (bgd, hl) => new { bgd, hl }).Where(a => a.bgd.yb_code == a.hl.CodeTS).Select(x => x);
             foreach (var item in inter)
             {
-                item.bgd.usd_hl = item.hl.Rate;
+                item.bgd.usd_hl = item.hl.hl;
             }
             //录入单申报单价格币制--美元
             var interPrice = _customList.SelectMany(xc => Collections_HL, (bgd, hl) => new { bgd, hl }).Where(a => a.bgd.bg_cur == a.hl.CodeTS).Select(x => x);
             foreach (var item in interPrice)
             {
-                item.bgd.yf_hl = item.hl.Rate;
+                item.bgd.yf_hl = item.hl.hl;
             }
             //应征关税币制--美元
             var interTax = _customList.SelectMany(xc => Collections_HL, (bgd, hl) => new { bgd, hl }).Where(a => a.bgd.gd_cur == a.hl.CodeTS).Select(x => x);
             foreach (var item in interTax)
             {
-                item.bgd.bf_hl = item.hl.Rate;
+                item.bgd.bf_hl = item.hl.hl;
             }
             //毛重币制--美元
             var interwgrossweight = _customList.SelectMany(xc => Collections_HL, (bgd, hl) => new { bgd, hl }).Where(a => a.bgd.fee_cur == a.hl.CodeTS).Select(x => x);
             foreach (var item in interwgrossweight)
             {
-                item.bgd.zf_hl = item.hl.Rate;
+                item.bgd.zf_hl = item.hl.hl;
             }
 
             StringBuilder sbbgdWhere = new StringBuilder();

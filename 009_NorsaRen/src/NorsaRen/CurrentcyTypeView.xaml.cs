@@ -2,10 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ElraDor.ResourceDic.Windows;
-using ElraDor.ResourceDic.DataEntry;
-using ElraDor.ResourceDic.PeoPicker;
-using ElraDor.ResourceDic.CorPicker;
-using ElraDor.ResourceDic.Panels;
 using DradaZo;
 using Entities;
 

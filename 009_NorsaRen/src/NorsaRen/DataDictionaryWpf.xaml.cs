@@ -6,6 +6,8 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using ElraDor.ResourceDic.Helper;
 using MahApps.Metro.Controls;
+using NorsaRen.View;
+using NorsaRen.ViewModel;
 
 namespace NorsaRen
 {
@@ -68,6 +70,34 @@ namespace NorsaRen
                     rbtn.IsChecked = true;
                 }
             }
+        }
+
+        /// <summary>
+        /// 币种类型：打开新增编辑窗口
+        /// </summary>
+        private void RbCurrencyType_Click(object sender, RoutedEventArgs e)
+        {
+            CurrentcyTypeView view = new CurrentcyTypeView();
+            ModifyOrAddCurrencyTypeVM vm = new ModifyOrAddCurrencyTypeVM();
+            view.Owner = this;
+            view.DataContext = vm;
+            vm.Initial();
+            vm.ThisWin = view;
+            view.ShowDialog();
+        }
+
+        /// <summary>
+        /// 部门代码：打开新增编辑窗口
+        /// </summary>
+        private void RbDepartmentCode_Click(object sender, RoutedEventArgs e)
+        {
+            AddOrModityDepartCodeView view = new AddOrModityDepartCodeView();
+            AddOrModityDepartCodeViewModel vm = new AddOrModityDepartCodeViewModel();
+            view.Owner = this;
+            view.DataContext = vm;
+            vm.Initial();
+            vm.ThisWin = view;
+            view.ShowDialog();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace StartupLauncher
         {
             if (!new SysLogic().CheckGlobleParam(args))
             {
-                ETRIMP_MessageBoxWPF.Show(null, string.Format(ResourceStrings.GetString(480), GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.确定);
+                ETRIMP_MessageBoxWPF.Show(null, string.Format(ResourceHost.ResourceStrings.GetString(480), GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.确定);
                 return;
             }
             NorsaRen.App app = new NorsaRen.App();

@@ -69,5 +69,27 @@ namespace DradaZo
             }
             return sb.ToString();
         }
+            // Column values of the two GetInserttzdData overloads (RiskControlBizLogic-____.cs), in the
+        // column order 013 InvoiceDataLogic.10 spells out for the same notice row: supplier id,
+        // contract, then the enterprise's name, registration no., address, phone, bank, account.
+        private static string GetGhsValue(Entities.WM.RiskControlEntities.GhsRecord ghs) { return ghs.ghs_id; }
+        private static string GetGxhtValue(Entities.WM.RiskControlEntities.gxht gxht) { return gxht.gxht_id; }
+        private static string GetRdxxValue1(Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx) { return rdxx.name; }
+        private static string GetRdxxValue2(Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx) { return rdxx.nsrdj_no; }
+        private static string GetRdxxValue3(Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx) { return rdxx.address; }
+        private static string GetRdxxValue4(Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx) { return rdxx.qyfr_tel; }
+        private static string GetRdxxValue5(Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx) { return rdxx.bkname; }
+        private static string GetRdxxValue6(Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx) { return rdxx.acc_no; }
+        private static string GetGouGhsValue1(Entities.WM.RiskControlEntities.gou_ghs ghs) { return ghs.ghs_id; }
+        private static string GetGouGxhtValue(Entities.WM.RiskControlEntities.gou_gxht gxht) { return gxht.gxht_id; }
+        private static string GetGouGhsValue2(Entities.WM.RiskControlEntities.gou_ghs ghs) { return ghs.nsrmc; }
+        private static string GetGouGhsValue3(Entities.WM.RiskControlEntities.gou_ghs ghs) { return ghs.nsrdj_no; }
+        private static string GetGouGhsValue4(Entities.WM.RiskControlEntities.gou_ghs ghs) { return ghs.scjydz; }
+        private static string GetGouGhsValue5(Entities.WM.RiskControlEntities.gou_ghs ghs) { return ghs.lxdh; }
+        private static string GetGouGhsValue6(Entities.WM.RiskControlEntities.gou_ghs ghs) { return ghs.khh; }
+        private static string GetGouGhsValue7(Entities.WM.RiskControlEntities.gou_ghs ghs) { return ghs.acc_no; }
+        /// <summary>The notice number of the notice row (the kptzs the other overload takes).</summary>
+        private static object GetTzdValue(Entities.WM.RiskControlEntities.kp_tzd tzd) { return tzd.Kptzs_no; }
+        private static string FormatTzdValue(object value) { return Convert.ToString(value); }
     }
 }

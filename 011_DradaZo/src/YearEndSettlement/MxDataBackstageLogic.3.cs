@@ -196,8 +196,8 @@ namespace DradaZo.YearEndSettlement
             //2）传入参数
             BgdExistExpand bgdExpand = new BgdExistExpand();
             var requesttables = new List<BgdExist>();
-            List<BgdNumber> bgdnos = new List<BgdNumber>();
-            list.ForEach(x => bgdnos.Add(new BgdNumber { BGD_NO = x }));
+            List<BgdNo> bgdnos = new List<BgdNo>();
+            list.ForEach(x => bgdnos.Add(new BgdNo { BGD_NO = x }));
             // All numbers are sent as one request table with sequence "1".
             requesttables.Add(new BgdExist() { XH = "1", BGD_NOS = bgdnos });
             bgdExpand.TABLE = requesttables;

@@ -372,14 +372,5 @@ namespace DradaZo.YearEndSettlement
             return resultEntity;
         }
         #endregion
-
-        /// <summary>
-        /// Doubles single quotes so a value stays inside its SQL string literal. Null passes
-        /// through as null, and concatenating it yields an empty literal.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -10,12 +10,12 @@ namespace DradaZo.YearEndSettlement
         private sealed class BgdNoCollector
         {
             /// <summary>
-            /// Casts throw InvalidCastException unless target is a BgdNumber and value is a string
+            /// Casts throw InvalidCastException unless target is a BgdNo and value is a string
             /// or null.
             /// </summary>
             internal static void SetBgdNo(object target, object value)
             {
-                ((BgdNumber)target).BGD_NO = (string)value;
+                ((BgdNo)target).BGD_NO = (string)value;
             }
         }
 

@@ -13,9 +13,9 @@ namespace DradaZo.YearEndSettlement
 {
     public partial class MxDataBackstageLogic
     {
-        private DataOperate dataOperate;
+        private DataOperate dataOperate = new DataOperate();
 
-        private DataOperationFunctions dataOperationFunctions;
+        private DataOperationFunctions dataOperationFunctions = new DataOperationFunctions();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Entities.InterfaceResultEntity DeclareNotFeedbackDataQuery(bool isWm, string sbym, string startTime, string endTime, string sbpc = "")
@@ -165,5 +165,11 @@ namespace DradaZo.YearEndSettlement
             return interfaceResultEntity;
         }
 
+        private static string EscapeSqlLiteral(string value)
+        {
+            // Doubling single quotes keeps values inside quoted SQL literals; null passes through
+            // unchanged.
+            return value == null ? null : value.Replace("'", "''");
+        }
     }
 }

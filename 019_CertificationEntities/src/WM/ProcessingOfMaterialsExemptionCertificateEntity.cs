@@ -58,7 +58,7 @@ namespace CertificationEntities.WM
         /// ID
         /// </summary>
         [Label("Key")]
-        public string RecordId
+        public string lljg_ID
         {
             get { return _recordId; }
             // This setter raises no PropertyChanged, so a bound view showing the key is not
@@ -70,7 +70,7 @@ namespace CertificationEntities.WM
         /// 年月
         /// </summary>
         [Label("ss_ym")]
-        public string YearMonth
+        public string ss_ym
         {
             get { return _yearMonth; }
             set
@@ -79,20 +79,20 @@ namespace CertificationEntities.WM
                 // assigning the same value again still raises PropertyChanged. Passing nameof
                 // keeps the raised name in step if the property is renamed.
                 _yearMonth = value;
-                NotifyPropertyChanged(nameof(YearMonth));
+                NotifyPropertyChanged(nameof(ss_ym));
             }
         }
 
         /// <summary>
         /// 手册/备案号
         /// </summary>
-        public string DeclarationNo
+        public string sb_no
         {
             get { return _declarationNo; }
             set
             {
                 _declarationNo = value;
-                NotifyPropertyChanged(nameof(DeclarationNo));
+                NotifyPropertyChanged(nameof(sb_no));
             }
         }
 
@@ -596,11 +596,11 @@ namespace CertificationEntities.WM
                 // method throw a NullReferenceException.
                 object[] objArray = proerties[i].GetCustomAttributes(false);
 
-                // Properties with no attributes, such as DeclarationNo, are skipped.
+                // Properties with no attributes, such as sb_no, are skipped.
                 if (objArray.Length > 0)
                 {
                     // The comparison is ordinal and case-sensitive. With the labels in this class
-                    // the result is "RecordId", and null is returned when no property is labelled
+                    // the result is "lljg_ID", and null is returned when no property is labelled
                     // "Key".
                     if ((objArray[0] as LabelAttribute).GetLabel() == "Key")
                     {
@@ -632,7 +632,7 @@ namespace CertificationEntities.WM
                 {
                     if ((objArray[0] as LabelAttribute).GetLabel() == "Key")
                     {
-                        // ToString on the property value throws when RecordId is still null, so
+                        // ToString on the property value throws when lljg_ID is still null, so
                         // the key has to be set before this is called.
                         KeyValue = proerties[i].GetValue(this, null).ToString();
                         break;
@@ -681,8 +681,7 @@ namespace CertificationEntities.WM
         public string GetValue(string value)
         {
 
-            // The argument is a label, not a property name. GetValue("ss_ym") returns YearMonth,
-            // while GetValue("YearMonth") returns null, and properties without a Label cannot be
+            // The argument is a label, not a property name: properties without a Label cannot be
             // reached at all.
             Type type = this.GetType();
             System.Reflection.PropertyInfo[] proerties = type.GetProperties();

@@ -69,7 +69,7 @@ namespace CertificationEntities.WM
         /// 唯一标识/主键
         /// </summary>
          [Label("Key")]
-        public string TgbsId
+        public string tgbs_ID
         {
             // This is an auto-property with no backing field, so assigning the key raises no
             // PropertyChanged event, unlike every other property here.
@@ -534,7 +534,7 @@ namespace CertificationEntities.WM
                 }
                 if ((arr[0] as LabelAttribute).GetLabel() == "Key")
                 {
-                    // The value is converted with ToString, so TgbsId must be set before this is
+                    // The value is converted with ToString, so tgbs_ID must be set before this is
                     // called. A null key throws here instead of returning null.
                     return property.GetValue(this, null).ToString();
                 }

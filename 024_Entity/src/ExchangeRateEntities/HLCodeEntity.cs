@@ -70,7 +70,7 @@ namespace ExchangeRateEntities
         /// <summary>
         /// 汇率
         /// </summary>
-        public decimal Rate
+        public decimal hl
         {
             set { _hl = value; }
             get { return _hl; }

@@ -1,3 +1,5 @@
+// Constants the add/edit rate dialog (CompileViewModel) uses and the first commit lacks; written from
+// those uses (column names as 033 ExchangeRateDataLogic.SelectionActions reads them).
 namespace LorleRix.Model
 {
     /// <summary>

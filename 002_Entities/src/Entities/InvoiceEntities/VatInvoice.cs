@@ -169,5 +169,89 @@ namespace Entities.InvoiceEntities
             get { return _spxh; }
             set { _spxh = value; NotifyPropertyChanged("spxh"); }
         }
+        private string _jym;
+        public string jym
+        {
+            get { return _jym; }
+            set { _jym = value; NotifyPropertyChanged("jym"); }
+        }
+        private int _fpzt;
+        public int fpzt
+        {
+            get { return _fpzt; }
+            set { _fpzt = value; NotifyPropertyChanged("fpzt"); }
+        }
+        private string _gfmc;
+        public string gfmc
+        {
+            get { return _gfmc; }
+            set { _gfmc = value; NotifyPropertyChanged("gfmc"); }
+        }
+        private string _xhfmc;
+        public string xhfmc
+        {
+            get { return _xhfmc; }
+            set { _xhfmc = value; NotifyPropertyChanged("xhfmc"); }
+        }
+        private string _xhfsbh;
+        public string xhfsbh
+        {
+            get { return _xhfsbh; }
+            set { _xhfsbh = value; NotifyPropertyChanged("xhfsbh"); }
+        }
+        private string _gfsbh;
+        public string gfsbh
+        {
+            get { return _gfsbh; }
+            set { _gfsbh = value; NotifyPropertyChanged("gfsbh"); }
+        }
+        private string _gmf_zh;
+        public string gmf_zh
+        {
+            get { return _gmf_zh; }
+            set { _gmf_zh = value; NotifyPropertyChanged("gmf_zh"); }
+        }
+        private string _xsf_zh;
+        public string xsf_zh
+        {
+            get { return _xsf_zh; }
+            set { _xsf_zh = value; NotifyPropertyChanged("xsf_zh"); }
+        }
+        private decimal _hjje;
+        public decimal hjje
+        {
+            get { return _hjje; }
+            set { _hjje = value; NotifyPropertyChanged("hjje"); }
+        }
+        private decimal _hjse;
+        public decimal hjse
+        {
+            get { return _hjse; }
+            set { _hjse = value; NotifyPropertyChanged("hjse"); }
+        }
+        private string _bz;
+        public string bz
+        {
+            get { return _bz; }
+            set { _bz = value; NotifyPropertyChanged("bz"); }
+        }
+        private string _readin_source;
+        public string readin_source
+        {
+            get { return _readin_source; }
+            set { _readin_source = value; NotifyPropertyChanged("readin_source"); }
+        }
+        private string _gxcd;
+        public string gxcd
+        {
+            get { return _gxcd; }
+            set { _gxcd = value; NotifyPropertyChanged("gxcd"); }
+        }
+        private string _txfs;
+        public string txfs
+        {
+            get { return _txfs; }
+            set { _txfs = value; NotifyPropertyChanged("txfs"); }
+        }
     }
 }

@@ -235,5 +235,35 @@ namespace Entities.InvoiceEntities
         }
 
 
+        private string _ckbgd_ID;
+        public string ckbgd_ID
+        {
+            get { return _ckbgd_ID; }
+            set { _ckbgd_ID = value; NotifyPropertyChanged("ckbgd_ID"); }
+        }
+        private string _fp_id;
+        public string fp_id
+        {
+            get { return _fp_id; }
+            set { _fp_id = value; NotifyPropertyChanged("fp_id"); }
+        }
+        private string _bgd_no;
+        public string bgd_no
+        {
+            get { return _bgd_no; }
+            set { _bgd_no = value; NotifyPropertyChanged("bgd_no"); }
+        }
+        private string _nxd_no;
+        public string nxd_no
+        {
+            get { return _nxd_no; }
+            set { _nxd_no = value; NotifyPropertyChanged("nxd_no"); }
+        }
+        private string _spxh;
+        public string spxh
+        {
+            get { return _spxh; }
+            set { _spxh = value; NotifyPropertyChanged("spxh"); }
+        }
     }
 }

@@ -22,5 +22,9 @@ namespace Entities.YCSBEntities
         public TSYSUploadExpand()
             : base()
         { }
+        public string DiBusinessId { get; set; }
+        public string DiDocumentType { get; set; }
+        public string DiFileContent { get; set; }
+        public string DiProcessType { get; set; }
     }
 }

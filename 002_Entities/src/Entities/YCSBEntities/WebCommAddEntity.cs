@@ -39,10 +39,10 @@ namespace Entities.YCSBEntities
         private
             string _ywType;
         /// <summary>
-        /// Property casing is mixed (Subject, qyId, BusinessId, msgId); renaming any of them
+        /// The property names are the message keys; renaming any of them
         /// changes its key if the object is serialised by property name.
         /// </summary>
-        public string Subject
+        public string xxly
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -84,7 +84,7 @@ namespace Entities.YCSBEntities
             }
         }
 
-        public string BusinessId
+        public string ywId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -101,7 +101,7 @@ namespace Entities.YCSBEntities
         /// <summary>
         /// Kept as a string, so this class neither parses the time nor checks its format.
         /// </summary>
-        public string SubmitTime
+        public string sbYm
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -115,7 +115,7 @@ namespace Entities.YCSBEntities
             }
         }
 
-        public string SubmitChannel
+        public string sbPc
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get

@@ -89,6 +89,14 @@ namespace Entities.YCSBEntities
             get { return _sbId; }
             set { _sbId = value; }
         }
+        public string dqid { get; set; }
+        public string p_GetNew { get; set; }
+        public string query_code { get; set; }
+        public string queryer { get; set; }
+        public string sldbz { get; set; }
+        public string ssskq { get; set; }
+        public string xh { get; set; }
+        public string ydID { get; set; }
     }
 
     /// <summary>
@@ -278,6 +286,24 @@ namespace Entities.YCSBEntities
         {
             get { return _sbPc; }
             set { _sbPc = value; }
+        }
+        private string _pc;
+        public string pc
+        {
+            get { return _pc; }
+            set { _pc = value; NotifyPropertyChanged("pc"); }
+        }
+        private string _sldbz;
+        public string sldbz
+        {
+            get { return _sldbz; }
+            set { _sldbz = value; NotifyPropertyChanged("sldbz"); }
+        }
+        private string _zzywlx;
+        public string zzywlx
+        {
+            get { return _zzywlx; }
+            set { _zzywlx = value; NotifyPropertyChanged("zzywlx"); }
         }
     }
 }

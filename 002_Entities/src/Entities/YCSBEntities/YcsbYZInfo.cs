@@ -117,5 +117,10 @@ namespace Entities.YCSBEntities
         #endregion
         public string Sbfs { get; set; }
         public string Swjgzzjgdm { get; set; }
+        public string GATACCTNO { get; set; }
+        public string HXLB { get; set; }
+        public string MKQXPZ { get; set; }
+        public string IsHackerProcess { get; set; }
+        public string SZQYBH { get; set; }
     }
 }

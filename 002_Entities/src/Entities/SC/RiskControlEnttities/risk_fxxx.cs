@@ -32,7 +32,7 @@ namespace Entities.SC.RiskControlEnttities
         /// No documentation comment; the level code is stored as given.
         /// </summary>
         private string _levelCode;
-        public string LevelCode
+        public string gzjb
         {
             get { return _levelCode; }
             set { _levelCode = value; }
@@ -65,7 +65,7 @@ namespace Entities.SC.RiskControlEnttities
         }
 
         private string _reasonCode;
-        public string ReasonCode
+        public string djyy
         {
             get { return _reasonCode; }
             set { _reasonCode = value; }
@@ -75,10 +75,14 @@ namespace Entities.SC.RiskControlEnttities
         /// 纳税人登记
         /// </summary>
         private string _registrationNo;
-        public string RegistrationNo
+        public string nsrdjNo
         {
             get { return _registrationNo; }
             set { _registrationNo = value; }
         }
+        public string ieflag { get; set; }
+        public string ios_cm { get; set; }
+        public string rsflag { get; set; }
+        public string weighted_index { get; set; }
     }
 }

@@ -35,7 +35,7 @@ namespace Entities.WM.RiskControlEntities
         private string _ghmc;
         private string _ghs_id;
         private string _hzfs_flag;
-        private string _jshj;
+        private decimal _jshj;
         private string _jyfw;
         private string _jyycml_sl;
         private string _nsrdj_no;
@@ -58,7 +58,7 @@ namespace Entities.WM.RiskControlEntities
         private string _shxy_no;
         private string _sj_dm;
         private string _sj_mc;
-        private string _spxx;
+        private System.Collections.Generic.List<GhsRecordSpxx> _spxx;
         private string _sxqymd_sl;
         private string _tmsba_flag;
         private string _wtdb_flag;
@@ -96,7 +96,7 @@ namespace Entities.WM.RiskControlEntities
         public string ghmc { get { return _ghmc; } set { _ghmc = value; this.NotifyPropertyChanged("ghmc"); } }
         public string ghs_id { get { return _ghs_id; } set { _ghs_id = value; this.NotifyPropertyChanged("ghs_id"); } }
         public string hzfs_flag { get { return _hzfs_flag; } set { _hzfs_flag = value; this.NotifyPropertyChanged("hzfs_flag"); } }
-        public string jshj { get { return _jshj; } set { _jshj = value; this.NotifyPropertyChanged("jshj"); } }
+        public decimal jshj { get { return _jshj; } set { _jshj = value; this.NotifyPropertyChanged("jshj"); } }
         public string jyfw { get { return _jyfw; } set { _jyfw = value; this.NotifyPropertyChanged("jyfw"); } }
         public string jyycml_sl { get { return _jyycml_sl; } set { _jyycml_sl = value; this.NotifyPropertyChanged("jyycml_sl"); } }
         public string nsrdj_no { get { return _nsrdj_no; } set { _nsrdj_no = value; this.NotifyPropertyChanged("nsrdj_no"); } }
@@ -119,7 +119,7 @@ namespace Entities.WM.RiskControlEntities
         public string shxy_no { get { return _shxy_no; } set { _shxy_no = value; this.NotifyPropertyChanged("shxy_no"); } }
         public string sj_dm { get { return _sj_dm; } set { _sj_dm = value; this.NotifyPropertyChanged("sj_dm"); } }
         public string sj_mc { get { return _sj_mc; } set { _sj_mc = value; this.NotifyPropertyChanged("sj_mc"); } }
-        public string spxx { get { return _spxx; } set { _spxx = value; this.NotifyPropertyChanged("spxx"); } }
+        public System.Collections.Generic.List<GhsRecordSpxx> spxx { get { return _spxx; } set { _spxx = value; this.NotifyPropertyChanged("spxx"); } }
         public string sxqymd_sl { get { return _sxqymd_sl; } set { _sxqymd_sl = value; this.NotifyPropertyChanged("sxqymd_sl"); } }
         public string tmsba_flag { get { return _tmsba_flag; } set { _tmsba_flag = value; this.NotifyPropertyChanged("tmsba_flag"); } }
         public string wtdb_flag { get { return _wtdb_flag; } set { _wtdb_flag = value; this.NotifyPropertyChanged("wtdb_flag"); } }
@@ -128,5 +128,16 @@ namespace Entities.WM.RiskControlEntities
         public string zcdz { get { return _zcdz; } set { _zcdz = value; this.NotifyPropertyChanged("zcdz"); } }
         public string zdsswf_sl { get { return _zdsswf_sl; } set { _zdsswf_sl = value; this.NotifyPropertyChanged("zdsswf_sl"); } }
         public string zfdb_flag { get { return _zfdb_flag; } set { _zfdb_flag = value; this.NotifyPropertyChanged("zfdb_flag"); } }
+    }
+
+    /// <summary>
+    /// One goods line of a supplier record (GhsRecord.spxx): quantity, unit price, amount and invoice line kind.
+    /// </summary>
+    public class GhsRecordSpxx
+    {
+        public decimal shul { get; set; }
+        public decimal dj { get; set; }
+        public decimal je { get; set; }
+        public string fphxz { get; set; }
     }
 }

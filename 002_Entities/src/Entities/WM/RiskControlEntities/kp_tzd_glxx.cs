@@ -733,7 +733,7 @@ namespace Entities.WM.RiskControlEntities
         private string _qycjgly_zjlx_dm;
         private string _qylx;
         private string _qzbz;
-        private string _rzdz;
+        private decimal _rzdz;
         private decimal _sehj;
         private string _seyfb;
         private string _sffkht;
@@ -936,7 +936,7 @@ namespace Entities.WM.RiskControlEntities
         public string qycjgly_zjlx_dm { get { return _qycjgly_zjlx_dm; } set { _qycjgly_zjlx_dm = value; this.NotifyPropertyChanged("qycjgly_zjlx_dm"); } }
         public string qylx { get { return _qylx; } set { _qylx = value; this.NotifyPropertyChanged("qylx"); } }
         public string qzbz { get { return _qzbz; } set { _qzbz = value; this.NotifyPropertyChanged("qzbz"); } }
-        public string rzdz { get { return _rzdz; } set { _rzdz = value; this.NotifyPropertyChanged("rzdz"); } }
+        public decimal rzdz { get { return _rzdz; } set { _rzdz = value; this.NotifyPropertyChanged("rzdz"); } }
         public decimal sehj { get { return _sehj; } set { _sehj = value; this.NotifyPropertyChanged("sehj"); } }
         public string seyfb { get { return _seyfb; } set { _seyfb = value; this.NotifyPropertyChanged("seyfb"); } }
         public string sffkht { get { return _sffkht; } set { _sffkht = value; this.NotifyPropertyChanged("sffkht"); } }

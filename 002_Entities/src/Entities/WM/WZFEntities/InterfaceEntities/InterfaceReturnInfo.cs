@@ -7,8 +7,8 @@ namespace Entities.WM.WZFEntities.InterfaceEntities
     /// </summary>
     public class InterfaceReturnInfo
     {
-        public List<string> WtdbNames;
+        public List<string> wtdb;
 
-        public List<string> RdxxNames;
+        public List<string> rdxx;
     }
 }

@@ -8,15 +8,15 @@ using Xunit;
 
 namespace ETRIMP_BusinessLogic.Tests
 {
-    // Declaration figures DeclarationDataBusinessLogic reads from a small local (SQLite) database,
-    // reached the way the installed program reaches it (DataConfig.xml, local mode).
-    public class DeclarationDataTests : IDisposable
+    // Declaration figures and the CA password check on a small local (SQLite) database, reached the
+    // way the installed program reaches it (DataConfig.xml, local mode).
+    public class LocalDatabaseTests : IDisposable
     {
         private readonly string dir;
         private readonly string marker;
         private readonly bool madeMarker;
 
-        public DeclarationDataTests()
+        public LocalDatabaseTests()
         {
             dir = Path.Combine(Path.GetTempPath(), "bizlogic-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -64,6 +64,20 @@ namespace ETRIMP_BusinessLogic.Tests
 
             GlobalSystemParam.TheEnterpriseExportType = CommonEnum.EnterpriseExportType.ProduceAutotrophy;
             Assert.Empty(logic.GetUpdataAmt("202401", "02"));
+        }
+
+        [Fact]
+        public void CaCheckRequiredWithoutPasswordRefuses()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("create table HL_KPS_P_CONFIG (config_id text, property text, crypt_ca_pwd text, PARAMTYPE text)");
+            db.ExecuteSql("insert into HL_KPS_P_CONFIG values ('101', '加密码', '', '1')");
+            string msg;
+            Assert.True(new PlatformProcessing().BizCheckCaPwd(out msg));
+
+            db.ExecuteSql("update HL_KPS_P_CONFIG set PARAMTYPE = '0'");
+            Assert.False(new PlatformProcessing().BizCheckCaPwd(out msg));
+            Assert.Equal("用户尚未设置CA密码!", msg);
         }
     }
 }

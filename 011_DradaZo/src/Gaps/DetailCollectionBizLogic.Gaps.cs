@@ -1,0 +1,49 @@
+// DetailCollectionBizLogic members 010 (detail collection screens) calls that the class lacks,
+// written from those calls and the class's own look-ups: GetUsdhl reads the monthly rate table
+// tbBihl that 010 reads for the other currencies (AddUpdGjysSbViewModel), CheckCode is the general
+// form of CheckBicode/CheckYwlx reporting through the screen's error list and error entity as
+// CheckScShFlag does. The other members 010 calls are still open (see /work/notes/DradaZo.md).
+using System.Collections.ObjectModel;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using ETRIMP_Common;
+
+namespace DradaZo
+{
+    public partial class DetailCollectionBizLogic
+    {
+        /// <summary>USD rate of a declaration month from tbBihl (bicode "USD"); 0 when the month has none.</summary>
+        public decimal GetUsdhl(string sbym)
+        {
+            Dictionary<string, object> dic = new Dictionary<string, object>();
+            dic.Add("sb_ym", sbym ?? string.Empty);
+            dic.Add("bicode", "USD");
+            DataTable dtHl = overDueLogic.SelectFromTableName("tbBihl", dic);
+            if (dtHl.Rows.Count > 0)
+            {
+                return CommonFunctions.ToDecimal(dtHl.Rows[0]["hl"].ToString());
+            }
+            return 0m;
+        }
+
+        /// <summary>
+        /// Checks that a code stands in the code table. An empty code passes; an unknown one adds
+        /// "caption 无对应代码" to the error list and marks the field on the error entity.
+        /// </summary>
+        public bool CheckCode(DataTable dtCode, string codeColumn, string caption, string value, string fieldName, ObservableCollection<string> ListErrorOne, object errorEntiy)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return true;
+            }
+            if (dtCode != null && dtCode.AsEnumerable().Any(row => value.Equals(row[codeColumn].ToString())))
+            {
+                return true;
+            }
+            ListErrorOne.Add(caption + "无对应代码");
+            SetPValue(errorEntiy, fieldName, true);
+            return false;
+        }
+    }
+}

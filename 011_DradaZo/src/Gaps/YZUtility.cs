@@ -1,0 +1,12 @@
+// String helper MxDataBackstageLogic.8 calls (namespace YZUtility, absent from the repository):
+// written from its calls, a blank test.
+namespace YZUtility
+{
+    public static class YZStringUtility
+    {
+        public static bool StringIsNullOrWhiteSpace(string value)
+        {
+            return string.IsNullOrWhiteSpace(value);
+        }
+    }
+}
