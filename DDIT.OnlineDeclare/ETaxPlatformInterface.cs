@@ -3,9 +3,9 @@
 // area code and the call's arguments) to "<address>/<operation>" and reads the JSON answer into the
 // result entity. The address comes from the caller (InterfaceClassLibrary.ETaxInterface_URL or
 // WebReportInterfaceAddress, settings that point at this machine); with nothing listening a call
-// reports CODE "-7777" and the failure text in MSG, which the callers already handle as the
-// platform's error answer. The login callback is kept for the platform's sign-in page, which is not
-// here: it is never called.
+// reports CODE "-7777" and the failure text in MSG (msgCode/msgInfo too for list answers), which the
+// callers already handle as the platform's error answer. The login callback is kept for the
+// platform's sign-in page, which is not here: it is never called.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -107,9 +107,90 @@ namespace DDIT.OnlineDeclare
             return Call<ETaxFlzlQueryResultEntity>("FLZL_SEL", ywlx, new Dictionary<string, object> { { "guid", guid }, { "lcID", lcId } });
         }
 
+        /// <summary>单证申报文件上传</summary>
+        public ETaxResultEntity DZZSSB_UP(string fileName, string filePath)
+        {
+            return Upload<ETaxResultEntity>("DZZSSB_UP", ETaxYwlx.申报, fileName, filePath, null);
+        }
+
+        /// <summary>单证预审文件上传</summary>
+        public ETaxResultEntity DZYS_UP(string fileName, string filePath)
+        {
+            return Upload<ETaxResultEntity>("DZYS_UP", ETaxYwlx.单证预审, fileName, filePath, null);
+        }
+
+        /// <summary>特殊预审文件上传</summary>
+        public ETaxResultEntity TSYS_UP(string fileName, string filePath, ETaxYwlx ywlx)
+        {
+            return Upload<ETaxResultEntity>("TSYS_UP", ywlx, fileName, filePath, null);
+        }
+
+        /// <summary>正式申报文件上传</summary>
+        public ETaxResultEntity ZSSB_UP(string fileName, string filePath, string lcId)
+        {
+            return Upload<ETaxResultEntity>("ZSSB_UP", ETaxYwlx.申报, fileName, filePath, new Dictionary<string, object> { { "lcID", lcId } });
+        }
+
+        /// <summary>附列资料上传</summary>
+        public ETaxFlzlUpResultEntity FLZL_UP(string fileName, string fileText, ETaxYwlx ywlx, string sbId, string fslx, string slzlCode, string flzlCode, string subId)
+        {
+            return Call<ETaxFlzlUpResultEntity>("FLZL_UP", ywlx, new Dictionary<string, object> { { "filename", fileName }, { "filetext", fileText }, { "sbId", sbId }, { "fslx", fslx }, { "slzlCode", slzlCode }, { "flzlCode", flzlCode }, { "subId", subId } });
+        }
+
+        /// <summary>附列资料确认提交</summary>
+        public ETaxResultEntity FLZL_QRSB(string sbId, ETaxYwlx ywlx, string fslx)
+        {
+            return Call<ETaxResultEntity>("FLZL_QRSB", ywlx, new Dictionary<string, object> { { "sbId", sbId }, { "fslx", fslx } });
+        }
+
+        /// <summary>认证发票申请</summary>
+        public ETaxResultEntity RZFP_UP(string fk_kp_date_b, string fk_kp_date_e)
+        {
+            return Call<ETaxResultEntity>("RZFP_UP", ETaxYwlx.FK, new Dictionary<string, object> { { "fk_kp_date_b", fk_kp_date_b }, { "fk_kp_date_e", fk_kp_date_e } });
+        }
+
+        /// <summary>认证发票状态查询</summary>
+        public ETaxFkStatuseEntity RZFP_SEL()
+        {
+            return Call<ETaxFkStatuseEntity>("RZFP_SEL", ETaxYwlx.FK, null);
+        }
+
+        /// <summary>认证发票下载</summary>
+        public ETaxResultEntity RZFP_DOWN()
+        {
+            return Call<ETaxFkResultEntity>("RZFP_DOWN", ETaxYwlx.FK, null);
+        }
+
+        /// <summary>发票是否已存在</summary>
+        public ETaxResultEntity FP_Exist_Query(object fp, string fpdm, string fphm)
+        {
+            return Call<ETaxResultEntity>("FP_Exist_Query", ETaxYwlx.FK, new Dictionary<string, object> { { "fp", fp }, { "fpdm", fpdm }, { "fphm", fphm } });
+        }
+
         #endregion
 
         #region 通讯
+
+        /// <summary>
+        /// Sends a file (Base64 of its bytes) with its name; a file that cannot be read is reported
+        /// like any other failure.
+        /// </summary>
+        private T Upload<T>(string operation, ETaxYwlx ywlx, string fileName, string filePath, Dictionary<string, object> args) where T : ETaxResultEntity, new()
+        {
+            string content;
+            try
+            {
+                content = Convert.ToBase64String(File.ReadAllBytes(filePath));
+            }
+            catch (Exception ex)
+            {
+                return Failure<T>(ex.Message);
+            }
+            Dictionary<string, object> body = args ?? new Dictionary<string, object>();
+            body["filename"] = fileName;
+            body["fileContent"] = content;
+            return Call<T>(operation, ywlx, body);
+        }
 
         /// <summary>
         /// Posts one request and reads the answer; any failure (no server, bad answer) becomes a
@@ -167,6 +248,12 @@ namespace DDIT.OnlineDeclare
             T result = new T();
             result.CODE = ErrorCode;
             result.MSG = message;
+            ETaxZSSBListResultEntity list = result as ETaxZSSBListResultEntity;
+            if (list != null)
+            {
+                list.msgCode = ErrorCode;
+                list.msgInfo = message;
+            }
             return result;
         }
 

@@ -28,4 +28,17 @@ namespace ElraDor
             }
         }
     }
+
+    /// <summary>
+    /// Stand-in for the decryption of the hidden rule keys stored in the option file
+    /// (ToEncryptDecrypt), which the callers name but the repository lacks. It holds no key and no
+    /// decoder: every value gives string.Empty.
+    /// </summary>
+    internal static class HiddenStringExtensions
+    {
+        internal static string ToEncryptDecrypt(this string value)
+        {
+            return string.Empty;
+        }
+    }
 }

@@ -648,7 +648,7 @@ namespace DradaZo
                 requestParam.key = requestParam.key.Replace("+", "-");
                 requestParam.key = requestParam.key.Replace("/", "_");
                 if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus ==ETRIMP_Common.CommonEnum.LoginStatus.ModeLogin)
-                    ETRIMP_Common.GlobalSystemParam.NsrdjNo = new EvmeBex.OptionXMLManager().GetDLClientNsrdj_no();
+                    ETRIMP_Common.GlobalSystemParam.NsrdjNo = new ElraDor.Model.OptionXmlCommon().GetDLClientNsrdj_no();
                 Entities.user_info requestUser = new Entities.user_info()
                  {
                      User_LogName=username,

@@ -163,7 +163,7 @@ namespace TalviFen
                 }
             }
 
-            return QueryDataSet(dataHelper, sql);
+            return QueryDataSet(dataOperate, sql);
         }
     }
 }

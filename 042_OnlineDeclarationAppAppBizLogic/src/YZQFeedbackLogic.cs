@@ -4,6 +4,7 @@ using System.Linq;
 using EvmeBex;
 using Newtonsoft.Json.Linq;
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using Newtonsoft.Json;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_Common;

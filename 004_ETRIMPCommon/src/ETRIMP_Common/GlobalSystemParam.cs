@@ -948,7 +948,7 @@ namespace ETRIMP_Common
         /// <summary>
         /// 企业扩展属性中类型(kzlx)为该类型名称的一条，未开通时为null
         /// </summary>
-        public static EnterpriseKZEntity GetSysinfKZ(Enum kzType)
+        public static EnterpriseKZEntity GetSysinfKZ(EnterpriseKZEnumType kzType)
         {
             if (SysinfKZList == null)
             {

@@ -100,6 +100,13 @@ namespace ElraDor.CEF
             }
          }
 
+        /// <summary>
+        /// Used by CEFWindow's XAML, which gives the Address afterwards.
+        /// </summary>
+        public UCCEFBrowser() : this(string.Empty)
+        {
+        }
+
         public UCCEFBrowser(string address)
         {
             // The browser has to exist before InitializeComponent, since the Address callback may

@@ -342,5 +342,98 @@ namespace ElraDor.Model
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "报关单设置报错");
             }
         }
+        private string _RuleNameEntity;
+        public string RuleNameEntity
+        {
+            get { return _RuleNameEntity; }
+            set { _RuleNameEntity = value; OnPropertyChanged("RuleNameEntity"); }
+        }
+        private string _RuleKeyEntity;
+        public string RuleKeyEntity
+        {
+            get { return _RuleKeyEntity; }
+            set { _RuleKeyEntity = value; OnPropertyChanged("RuleKeyEntity"); }
+        }
+        private string _RuleNameTrade;
+        public string RuleNameTrade
+        {
+            get { return _RuleNameTrade; }
+            set { _RuleNameTrade = value; OnPropertyChanged("RuleNameTrade"); }
+        }
+        private string _RuleKeyTrade;
+        public string RuleKeyTrade
+        {
+            get { return _RuleKeyTrade; }
+            set { _RuleKeyTrade = value; OnPropertyChanged("RuleKeyTrade"); }
+        }
+        private string _RuleNameSubmission;
+        public string RuleNameSubmission
+        {
+            get { return _RuleNameSubmission; }
+            set { _RuleNameSubmission = value; OnPropertyChanged("RuleNameSubmission"); }
+        }
+        private string _RuleKeySubmission;
+        public string RuleKeySubmission
+        {
+            get { return _RuleKeySubmission; }
+            set { _RuleKeySubmission = value; OnPropertyChanged("RuleKeySubmission"); }
+        }
+        private bool _OpenCustomsBlack;
+        public bool OpenCustomsBlack
+        {
+            get { return _OpenCustomsBlack; }
+            set { _OpenCustomsBlack = value; OnPropertyChanged("OpenCustomsBlack"); }
+        }
+        private CcidPoolModel _CcidPool = new CcidPoolModel();
+        public CcidPoolModel CcidPool
+        {
+            get { return _CcidPool; }
+            set { _CcidPool = value; OnPropertyChanged("CcidPool"); }
+        }
+        private string _CustomsPath;
+        public string CustomsPath
+        {
+            get { return _CustomsPath; }
+            set { _CustomsPath = value; OnPropertyChanged("CustomsPath"); }
+        }
+        private bool _IsCustomsCheck;
+        public bool IsCustomsCheck
+        {
+            get { return _IsCustomsCheck; }
+            set { _IsCustomsCheck = value; OnPropertyChanged("IsCustomsCheck"); }
+        }
+        private bool _IsHhcb;
+        public bool IsHhcb
+        {
+            get { return _IsHhcb; }
+            set { _IsHhcb = value; OnPropertyChanged("IsHhcb"); }
+        }
+        private bool _IsUseCustomsData;
+        public bool IsUseCustomsData
+        {
+            get { return _IsUseCustomsData; }
+            set { _IsUseCustomsData = value; OnPropertyChanged("IsUseCustomsData"); }
+        }
+        private bool _IsWebAPIService;
+        public bool IsWebAPIService
+        {
+            get { return _IsWebAPIService; }
+            set { _IsWebAPIService = value; OnPropertyChanged("IsWebAPIService"); }
+        }
+        private string _SQLCommandTimeOut;
+        public string SQLCommandTimeOut
+        {
+            get { return _SQLCommandTimeOut; }
+            set { _SQLCommandTimeOut = value; OnPropertyChanged("SQLCommandTimeOut"); }
+        }
+    }
+
+    /// <summary>
+    /// 海关设置：CCID 池（Option.xml customsOption/ccidPool 的 serverUrl、minPool）
+    /// </summary>
+    public class CcidPoolModel
+    {
+        public string ServerUrl { get; set; }
+        public int MinPool { get; set; }
     }
 }

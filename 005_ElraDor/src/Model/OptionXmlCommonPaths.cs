@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using ETRIMP_Common;
 
 namespace ElraDor.Model
@@ -38,6 +40,61 @@ namespace ElraDor.Model
         private bool IsCreatedOptions(string path)
         {
             return File.Exists(path);
+        }
+
+        /// <summary>
+        /// 保存汇率列表：汇率设置文件 /Currencys 下各节点依次写入列表中的“币种,汇率,是否勾选”
+        /// </summary>
+        public void SaveRateList(List<string> rateList)
+        {
+            string path = CommonFunctions.FilePathMapping(CommonBase.dgOptionFile);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            XmlNodeList nodes = doc.SelectSingleNode("/Currencys").ChildNodes;
+            for (int i = 0; i < nodes.Count && i < rateList.Count; i++)
+            {
+                nodes[i].InnerText = rateList[i];
+            }
+            doc.Save(path);
+        }
+
+        /// <summary>
+        /// 保存默认汇率（同 SaveRateList）
+        /// </summary>
+        public void SaveRateXml(List<string> defaultRates)
+        {
+            SaveRateList(defaultRates);
+        }
+
+        /// <summary>
+        /// 将选项配置文件中该路径的节点值设为 value（节点不存在时抛出）
+        /// </summary>
+        public void SaveSpecificEleValueByNodePath(string nodePath, string value)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(GetServerXmlPath());
+            doc.SelectSingleNode(nodePath).InnerText = value;
+            doc.Save(GetServerXmlPath());
+        }
+
+        /// <summary>
+        /// 将选项配置文件中该名称的节点值设为 value
+        /// </summary>
+        public void SaveXml(string nodeName, string value)
+        {
+            SaveSpecificEleValueByNodePath("//" + nodeName, value);
+        }
+
+        /// <summary>
+        /// 关闭读取器并置空（释放文件，以便随后写回）
+        /// </summary>
+        private static void MyReader(ref XmlReader reader)
+        {
+            if (reader != null)
+            {
+                reader.Close();
+                reader = null;
+            }
         }
     }
 
@@ -81,6 +138,24 @@ namespace ElraDor.Model
         public static bool ToBool(this string value)
         {
             return value != null && (value.Trim() == "1" || value.Trim().Equals("true", System.StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// "True"/"False"（不区分大小写）；其他文本抛出 FormatException（Convert.ToBoolean）
+        /// </summary>
+        public static bool ConvertToBoolean(this string value)
+        {
+            return System.Convert.ToBoolean(value);
+        }
+
+        /// <summary>
+        /// "True"/"False"（不区分大小写）；其他文本为 false（bool.TryParse）
+        /// </summary>
+        public static bool ToBoolTryParse(this string value)
+        {
+            bool result;
+            bool.TryParse(value, out result);
+            return result;
         }
     }
 }

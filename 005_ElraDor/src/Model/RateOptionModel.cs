@@ -44,6 +44,34 @@ namespace ElraDor.Model
 
         private static readonly OptionXmlCommon OptionMethodHelper;
 
+        private List<string> _rateList;
+        /// <summary>
+        /// 汇率列表（每项“币种,汇率,是否勾选”，与 GetAllCurrencyList 相同），首次读取时从汇率设置文件载入
+        /// </summary>
+        public List<string> RateList
+        {
+            get { return _rateList ?? (_rateList = OptionMethodHelper.GetAllCurrencyList()); }
+            set
+            {
+                _rateList = value;
+                RaisePropertyChanged(nameof(RateList));
+            }
+        }
+
+        private List<string> _defaultRates;
+        /// <summary>
+        /// 默认汇率（单机版汇率管理员保存），形式同 RateList，首次读取时从汇率设置文件载入
+        /// </summary>
+        public List<string> DefaultRates
+        {
+            get { return _defaultRates ?? (_defaultRates = OptionMethodHelper.GetAllCurrencyList()); }
+            set
+            {
+                _defaultRates = value;
+                RaisePropertyChanged(nameof(DefaultRates));
+            }
+        }
+
         public Visibility Source
         {
             get { return _source; }

@@ -241,5 +241,17 @@ namespace ElraDor.Model
         public ZdkpSettingModel()
         {
         }
+        private string _Zdkp_AddUpPrice;
+        public string Zdkp_AddUpPrice
+        {
+            get { return _Zdkp_AddUpPrice; }
+            set { _Zdkp_AddUpPrice = value; RaisePropertyChanged("Zdkp_AddUpPrice"); }
+        }
+        private string _Zdkp_AccountNoAddUpPrice;
+        public string Zdkp_AccountNoAddUpPrice
+        {
+            get { return _Zdkp_AccountNoAddUpPrice; }
+            set { _Zdkp_AccountNoAddUpPrice = value; RaisePropertyChanged("Zdkp_AccountNoAddUpPrice"); }
+        }
     }
 }

@@ -96,6 +96,12 @@ namespace ElraDor.UserControls
         /// </summary>
         public static readonly DependencyProperty SignSizeProperty = DependencyProperty.Register("SignSize", typeof(Point), typeof(PDFViewer), new UIPropertyMetadata(new Point(120, 120), new PropertyChangedCallback(OnSignPointChanged)));
 
+        /// <summary>
+        /// The "TanQian" viewer that OptionViewModel.ViewPdfFile tells apart: no such viewer type
+        /// stands in the repository (PDFViewerFunction always holds this control), so it is null.
+        /// </summary>
+        public const PDFViewer TanQian = null;
+
         public PDFViewer()
         {
             InitializeComponent();

@@ -118,5 +118,65 @@ namespace ElraDor.ViewModel
         }
 
         #endregion
+        private bool _IsTransferMark;
+        public bool IsTransferMark
+        {
+            get { return _IsTransferMark; }
+            set { _IsTransferMark = value; RaisePropertyChanged("IsTransferMark"); }
+        }
+        private bool _IsUploadFTCS;
+        public bool IsUploadFTCS
+        {
+            get { return _IsUploadFTCS; }
+            set { _IsUploadFTCS = value; RaisePropertyChanged("IsUploadFTCS"); }
+        }
+        private bool _IsForwardFTCS;
+        public bool IsForwardFTCS
+        {
+            get { return _IsForwardFTCS; }
+            set { _IsForwardFTCS = value; RaisePropertyChanged("IsForwardFTCS"); }
+        }
+        private bool _IsTransferPriceArgument;
+        public bool IsTransferPriceArgument
+        {
+            get { return _IsTransferPriceArgument; }
+            set { _IsTransferPriceArgument = value; RaisePropertyChanged("IsTransferPriceArgument"); }
+        }
+        private string _fTCSurl;
+        public string fTCSurl
+        {
+            get { return _fTCSurl; }
+            set { _fTCSurl = value; RaisePropertyChanged("fTCSurl"); }
+        }
+        private string _fTCSuserid;
+        public string fTCSuserid
+        {
+            get { return _fTCSuserid; }
+            set { _fTCSuserid = value; RaisePropertyChanged("fTCSuserid"); }
+        }
+        private string _fTCSpwd;
+        public string fTCSpwd
+        {
+            get { return _fTCSpwd; }
+            set { _fTCSpwd = value; RaisePropertyChanged("fTCSpwd"); }
+        }
+        private string _fTCSbase_url;
+        public string fTCSbase_url
+        {
+            get { return _fTCSbase_url; }
+            set { _fTCSbase_url = value; RaisePropertyChanged("fTCSbase_url"); }
+        }
+        private string _fTCSccid_pool;
+        public string fTCSccid_pool
+        {
+            get { return _fTCSccid_pool; }
+            set { _fTCSccid_pool = value; RaisePropertyChanged("fTCSccid_pool"); }
+        }
+        private string _fTCStimer;
+        public string fTCStimer
+        {
+            get { return _fTCStimer; }
+            set { _fTCStimer = value; RaisePropertyChanged("fTCStimer"); }
+        }
     }
 }

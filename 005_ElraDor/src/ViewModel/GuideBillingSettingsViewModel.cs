@@ -721,5 +721,209 @@ namespace ElraDor.ViewModel
                 return res;
             }
         }
+        private string _IsEnableDelegateEntrust;
+        public string IsEnableDelegateEntrust
+        {
+            get { return _IsEnableDelegateEntrust; }
+            set { _IsEnableDelegateEntrust = value; RaisePropertyChanged("IsEnableDelegateEntrust"); }
+        }
+        private bool _IsGuideBillMSFileProcessFlow;
+        public bool IsGuideBillMSFileProcessFlow
+        {
+            get { return _IsGuideBillMSFileProcessFlow; }
+            set { _IsGuideBillMSFileProcessFlow = value; RaisePropertyChanged("IsGuideBillMSFileProcessFlow"); }
+        }
+        private string _DefaultExpLicenceType;
+        public string DefaultExpLicenceType
+        {
+            get { return _DefaultExpLicenceType; }
+            set { _DefaultExpLicenceType = value; RaisePropertyChanged("DefaultExpLicenceType"); }
+        }
+        private bool _IsNotNeedApprovalTime;
+        public bool IsNotNeedApprovalTime
+        {
+            get { return _IsNotNeedApprovalTime; }
+            set { _IsNotNeedApprovalTime = value; RaisePropertyChanged("IsNotNeedApprovalTime"); }
+        }
+        private bool _IsNotNeedContractNo;
+        public bool IsNotNeedContractNo
+        {
+            get { return _IsNotNeedContractNo; }
+            set { _IsNotNeedContractNo = value; RaisePropertyChanged("IsNotNeedContractNo"); }
+        }
+        private string _BlnWithCustomOrder;
+        public string BlnWithCustomOrder
+        {
+            get { return _BlnWithCustomOrder; }
+            set { _BlnWithCustomOrder = value; RaisePropertyChanged("BlnWithCustomOrder"); }
+        }
+        private string _BlnWithForwarderOrder;
+        public string BlnWithForwarderOrder
+        {
+            get { return _BlnWithForwarderOrder; }
+            set { _BlnWithForwarderOrder = value; RaisePropertyChanged("BlnWithForwarderOrder"); }
+        }
+        private string _BlnWithBookingNo;
+        public string BlnWithBookingNo
+        {
+            get { return _BlnWithBookingNo; }
+            set { _BlnWithBookingNo = value; RaisePropertyChanged("BlnWithBookingNo"); }
+        }
+        private string _BlnWithWCKY;
+        public string BlnWithWCKY
+        {
+            get { return _BlnWithWCKY; }
+            set { _BlnWithWCKY = value; RaisePropertyChanged("BlnWithWCKY"); }
+        }
+        private string _NVOCC;
+        public string NVOCC
+        {
+            get { return _NVOCC; }
+            set { _NVOCC = value; RaisePropertyChanged("NVOCC"); }
+        }
+        private string _BlnWithQty;
+        public string BlnWithQty
+        {
+            get { return _BlnWithQty; }
+            set { _BlnWithQty = value; RaisePropertyChanged("BlnWithQty"); }
+        }
+        private string _BlnWithPack;
+        public string BlnWithPack
+        {
+            get { return _BlnWithPack; }
+            set { _BlnWithPack = value; RaisePropertyChanged("BlnWithPack"); }
+        }
+        private string _BlnWithGW;
+        public string BlnWithGW
+        {
+            get { return _BlnWithGW; }
+            set { _BlnWithGW = value; RaisePropertyChanged("BlnWithGW"); }
+        }
+        private string _BlnWithNW;
+        public string BlnWithNW
+        {
+            get { return _BlnWithNW; }
+            set { _BlnWithNW = value; RaisePropertyChanged("BlnWithNW"); }
+        }
+        private string _BlnWithCBM;
+        public string BlnWithCBM
+        {
+            get { return _BlnWithCBM; }
+            set { _BlnWithCBM = value; RaisePropertyChanged("BlnWithCBM"); }
+        }
+        private string _BlnWithGWU;
+        public string BlnWithGWU
+        {
+            get { return _BlnWithGWU; }
+            set { _BlnWithGWU = value; RaisePropertyChanged("BlnWithGWU"); }
+        }
+        private string _BlnWithNWU;
+        public string BlnWithNWU
+        {
+            get { return _BlnWithNWU; }
+            set { _BlnWithNWU = value; RaisePropertyChanged("BlnWithNWU"); }
+        }
+        private string _BlnWithCBMU;
+        public string BlnWithCBMU
+        {
+            get { return _BlnWithCBMU; }
+            set { _BlnWithCBMU = value; RaisePropertyChanged("BlnWithCBMU"); }
+        }
+        private string _BlnWithMOT;
+        public string BlnWithMOT
+        {
+            get { return _BlnWithMOT; }
+            set { _BlnWithMOT = value; RaisePropertyChanged("BlnWithMOT"); }
+        }
+        private GuideBillingOptionModel _GuideBillingModel = new GuideBillingOptionModel();
+        public GuideBillingOptionModel GuideBillingModel
+        {
+            get { return _GuideBillingModel; }
+            set { _GuideBillingModel = value; RaisePropertyChanged("GuideBillingModel"); }
+        }
+        private bool _IsCheckBrand;
+        public bool IsCheckBrand
+        {
+            get { return _IsCheckBrand; }
+            set { _IsCheckBrand = value; RaisePropertyChanged("IsCheckBrand"); }
+        }
+        private bool _IsCheckElement;
+        public bool IsCheckElement
+        {
+            get { return _IsCheckElement; }
+            set { _IsCheckElement = value; RaisePropertyChanged("IsCheckElement"); }
+        }
+        private bool _IsCheckGoodsName;
+        public bool IsCheckGoodsName
+        {
+            get { return _IsCheckGoodsName; }
+            set { _IsCheckGoodsName = value; RaisePropertyChanged("IsCheckGoodsName"); }
+        }
+        private bool _IsCheckModel;
+        public bool IsCheckModel
+        {
+            get { return _IsCheckModel; }
+            set { _IsCheckModel = value; RaisePropertyChanged("IsCheckModel"); }
+        }
+        private bool _IsCheckSpec;
+        public bool IsCheckSpec
+        {
+            get { return _IsCheckSpec; }
+            set { _IsCheckSpec = value; RaisePropertyChanged("IsCheckSpec"); }
+        }
+        private bool _IsCheckUnit;
+        public bool IsCheckUnit
+        {
+            get { return _IsCheckUnit; }
+            set { _IsCheckUnit = value; RaisePropertyChanged("IsCheckUnit"); }
+        }
+        private bool _IsMergeAll;
+        public bool IsMergeAll
+        {
+            get { return _IsMergeAll; }
+            set { _IsMergeAll = value; RaisePropertyChanged("IsMergeAll"); }
+        }
+        private bool _IsNoSeparator;
+        public bool IsNoSeparator
+        {
+            get { return _IsNoSeparator; }
+            set { _IsNoSeparator = value; RaisePropertyChanged("IsNoSeparator"); }
+        }
+        private bool _IsNotCheckGoodsName;
+        public bool IsNotCheckGoodsName
+        {
+            get { return _IsNotCheckGoodsName; }
+            set { _IsNotCheckGoodsName = value; RaisePropertyChanged("IsNotCheckGoodsName"); }
+        }
+        private bool _IsNotMerge;
+        public bool IsNotMerge
+        {
+            get { return _IsNotMerge; }
+            set { _IsNotMerge = value; RaisePropertyChanged("IsNotMerge"); }
+        }
+        private bool _IsTransmitToFirstBase;
+        public bool IsTransmitToFirstBase
+        {
+            get { return _IsTransmitToFirstBase; }
+            set { _IsTransmitToFirstBase = value; RaisePropertyChanged("IsTransmitToFirstBase"); }
+        }
+        private bool _IsTransmitToOtherBase;
+        public bool IsTransmitToOtherBase
+        {
+            get { return _IsTransmitToOtherBase; }
+            set { _IsTransmitToOtherBase = value; RaisePropertyChanged("IsTransmitToOtherBase"); }
+        }
+        private bool _IsTransmitToSecondBase;
+        public bool IsTransmitToSecondBase
+        {
+            get { return _IsTransmitToSecondBase; }
+            set { _IsTransmitToSecondBase = value; RaisePropertyChanged("IsTransmitToSecondBase"); }
+        }
+        private string _SpecSeparator;
+        public string SpecSeparator
+        {
+            get { return _SpecSeparator; }
+            set { _SpecSeparator = value; RaisePropertyChanged("SpecSeparator"); }
+        }
     }
 }

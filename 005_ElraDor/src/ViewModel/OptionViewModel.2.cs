@@ -130,7 +130,7 @@ namespace ElraDor.ViewModel
                 // If a row with ClientServiceId, ClientId and EnterpriseId all 0 exists,
                 // subscription is on. The check below can still turn it on and switch off the
                 // common parameters.
-                if (SCe1qdgKg1.GetRowCount("t_clientservice", "ClientServiceId = 0 AND ClientId = 0 AND EnterpriseId = 0") > 0)
+                if (SCe1qdgKg1.GetDataAmount("t_clientservice", "ClientServiceId = 0 AND ClientId = 0 AND EnterpriseId = 0") > 0)
                 {
                     this.AmFknBGuIi.IsSubscribe = true;
                 }
@@ -141,7 +141,7 @@ namespace ElraDor.ViewModel
 
                 // When this count is 0, the value from line 118 is kept and the common parameters
                 // are used.
-                if (this.SCe1qdgKg1.GetRowCount("t_clientservice",
+                if (this.SCe1qdgKg1.GetDataAmount("t_clientservice",
                         "ClientServiceId = " + DateTime.Now.ToString("yyyy-MM-dd") + " AND ClientId = " + DateTime.Now.ToString("yyyy-MM-dd") + " AND EnterpriseId = ") > 0)
                 {
                     this.AmFknBGuIi.IsSubscribe = true;
@@ -164,7 +164,7 @@ namespace ElraDor.ViewModel
                 {
                     if (zdkpSettingModel != null)
                     {
-                        this.E4C14X8O4p.ZdkpSetting = zdkpSettingModel;
+                        this.E4C14X8O4p.ZdkpSettingModels = zdkpSettingModel;
                         // Initialization records sort first, then the newest currency time, and
                         // LIMIT 0,1 keeps only that one row.
                         var exchangeRateDataSet = (DataSet)this.SCe1qdgKg1.QueryDataSet("SELECT t.* FROM tp_exchangerate t ORDER BY t.E_R_IfInitialization DESC, t.E_R_CurrencyTime DESC LIMIT 0,1");
@@ -175,13 +175,13 @@ namespace ElraDor.ViewModel
                             {
                                 if (exchangeRateDataSet.Tables[0].Rows.Count > 0)
                                 {
-                                    this.E4C14X8O4p.ZdkpSetting.Zdkp_AddUpPrice =
+                                    this.E4C14X8O4p.ZdkpSettingModels.Zdkp_AddUpPrice =
                                         exchangeRateDataSet.Tables[0].Rows[0]["E_R_AddUpPrice"].ToString();
                                     // An account-number price that is already set is kept. It is
                                     // only filled from the exchange-rate row when empty.
-                                    if (string.IsNullOrEmpty(this.E4C14X8O4p.ZdkpSetting.Zdkp_AccountNoAddUpPrice))
+                                    if (string.IsNullOrEmpty(this.E4C14X8O4p.ZdkpSettingModels.Zdkp_AccountNoAddUpPrice))
                                     {
-                                        this.E4C14X8O4p.ZdkpSetting.Zdkp_AccountNoAddUpPrice =
+                                        this.E4C14X8O4p.ZdkpSettingModels.Zdkp_AccountNoAddUpPrice =
                                             exchangeRateDataSet.Tables[0].Rows[0]["E_R_AccountNoAddUnitPrice"].ToString();
                                     }
                                 }

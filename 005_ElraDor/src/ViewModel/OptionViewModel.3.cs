@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
 using ElraDor.Helper;
+using ElraDor.LogTools;
 using ElraDor.Model;
 using ETRIMP_Common;
 using System.Xml.Serialization;

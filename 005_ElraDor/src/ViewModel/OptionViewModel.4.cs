@@ -6,6 +6,7 @@ using System.Xml;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using ElraDor.LogTools;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
 using EvmeBex;
@@ -25,8 +26,8 @@ namespace ElraDor.ViewModel
                 {
                     // Only checked items are written. Unchecked items keep whatever value is
                     // already stored.
-                    if (!dataCheckTdcode.IsCheck) continue;
-                    LEe1GRNmDt.SaveXml(dataCheckTdcode.PopName, dataCheckTdcode.IsCheck.ToString());
+                    if (!dataCheckTdcode.isSetting) continue;
+                    LEe1GRNmDt.SaveXml(dataCheckTdcode.tdcode, dataCheckTdcode.isSetting.ToString());
                 }
 
             }
@@ -121,7 +122,7 @@ namespace ElraDor.ViewModel
             {
                 // Versionsvergleich compares the version LoadApplication read from the chosen
                 // folder and may update Ulq1BbwltT by ref. DealAndChk later passes that value to
-                // UpdPlatformVersionFile, so this call must run before the options are saved.
+                // PlatformPluginProcessing, so this call must run before the options are saved.
                 if (new PlatformProcessing().Versionsvergleich(u2f1RHT8dm, ref Ulq1BbwltT))
                 {
                     AmFknBGuIi.DeclareSystemExportPath = frmFolderBrowser.SelectedPath;
@@ -235,11 +236,11 @@ namespace ElraDor.ViewModel
                 {
                     // Ulq1BbwltT holds the value set during the last successful folder check in
                     // ChooseFtpPath.
-                    new PlatformProcessing().UpdPlatformVersionFile(AmFknBGuIi.DeclareSystemExportPath, Ulq1BbwltT, "");
+                    new PlatformProcessing().PlatformPluginProcessing(AmFknBGuIi.DeclareSystemExportPath, Ulq1BbwltT, "");
                 }
                 else if (!string.IsNullOrWhiteSpace(AmFknBGuIi.CountingPlatformExportPath))
                 {
-                    new PlatformProcessing().UpdPlatformVersionFile(AmFknBGuIi.CountingPlatformExportPath);
+                    new PlatformProcessing().PlatformPluginProcessing(AmFknBGuIi.CountingPlatformExportPath, false);
                 }
             }
             catch (Exception ex)
@@ -260,13 +261,13 @@ namespace ElraDor.ViewModel
             //查找本地版本
             if (!string.IsNullOrWhiteSpace(path))
             {
-                manufacturingOrForeignTrade = SCe1qdgKg1.ReturnExecuteScalar(path,
+                manufacturingOrForeignTrade = SCe1qdgKg1.ExecuteScalar(path,
                     ETRIMP_Common.GlobalSystemParam.LocalBaseName, strSql);
 
             }
             else
             {
-                manufacturingOrForeignTrade = SCe1qdgKg1.ReturnExecuteScalar(strSql);
+                manufacturingOrForeignTrade = SCe1qdgKg1.ExecuteScalar(strSql);
             }
 
             // A null result or an empty string returns "". Otherwise a value containing IntQ
@@ -309,7 +310,7 @@ namespace ElraDor.ViewModel
                 if (GlobalSystemParam.CurrentLoginStatus ==
                     ETRIMP_Common.CommonEnum.LoginStatus.组织模式)
                 {
-                    string xml = SCe1qdgKg1.GetPlatformXmlPath();
+                    string xml = SCe1qdgKg1.ReadXML();
                     xDoc.LoadXml(xml);
                 }
                 else
@@ -349,13 +350,13 @@ namespace ElraDor.ViewModel
                 if (GlobalSystemParam.CurrentLoginStatus ==
                     ETRIMP_Common.CommonEnum.LoginStatus.组织模式)
                 {
-                    string xml = SCe1qdgKg1.GetPlatformXmlPath();
+                    string xml = SCe1qdgKg1.ReadXML();
                     xDoc.LoadXml(xml);
                     // In organization mode the edited xml goes back to the server through
                     // InsertOperationData and the local file is not touched.
                     xDoc.SelectSingleNode("uploadDownload/declareSystemExportPath").Attributes["path"].Value =
                         AmFknBGuIi.DeclareSystemExportPath;
-                    SCe1qdgKg1.InsertOperationData(xDoc.OuterXml);
+                    SCe1qdgKg1.SaveXML(xDoc.OuterXml);
                 }
                 else
                 {
@@ -393,7 +394,7 @@ namespace ElraDor.ViewModel
                 if (GlobalSystemParam.CurrentLoginStatus ==
                     ETRIMP_Common.CommonEnum.LoginStatus.组织模式)
                 {
-                    string xml = SCe1qdgKg1.GetPlatformXmlPath();
+                    string xml = SCe1qdgKg1.ReadXML();
                     xDoc.LoadXml(xml);
                 }
                 else

@@ -29,7 +29,7 @@ namespace ElraDor.ViewModel
             object[] t = {  this.GeneralSettingsModel,this.CustomsModel,
                                 this.CertificationModel, this.MatchingDocumentsModel,
                                 this.DetailCollectionModel, this.RiskControlSettingsViewModels,
-                                toobarControl.UserManagerSettings,
+                                LEe1GRNmDt.ReadOptionXml()[6],
                                 this.GuideBillingSettingsViewModels,this.FTCSSettingsViewModel};
 
             // Any exception past this point skips the rest of the setup. The catch still hides the
@@ -166,20 +166,20 @@ namespace ElraDor.ViewModel
                 }
                 if (GlobalSystemParam.TheAreaCode == "1500985")//山东
                 {
-                    this.generalSettingsModel.ShangDongSettingVisibility = Visibility.Visible;
+                    this.GeneralSettingsModel.ShangDongSettingVisibility = Visibility.Visible;
                 }
                 else
                 {
-                    this.generalSettingsModel.ShangDongSettingVisibility = Visibility.Collapsed;
+                    this.GeneralSettingsModel.ShangDongSettingVisibility = Visibility.Collapsed;
                 }
                 //ERP项目只有超级用户和管理员有权限
                 if (GlobalSystemParam.UserRight == CommonEnum.UserRights.SuperAdministrators || GlobalSystemParam.UserRight == CommonEnum.UserRights.Administrators)
                 {
-                    this.generalSettingsModel.ErpVisibility = Visibility.Visible;
+                    this.GeneralSettingsModel.ErpVisibility = Visibility.Visible;
                 }
                 else
                 {
-                    this.generalSettingsModel.ErpVisibility = Visibility.Collapsed;
+                    this.GeneralSettingsModel.ErpVisibility = Visibility.Collapsed;
                 }
                 GetDeclareSystemExportPath();
                 GetRemoteDeclaration();

@@ -66,18 +66,18 @@ namespace ElraDor.ViewModel
                         // A test email is sent only when all four mailbox fields are filled in and
                         // at least one differs from the value held in this view model. Unchanged
                         // or partly empty details skip the send and add no error.
-                        if (!string.IsNullOrEmpty(RiskControlSettingsViewModels.emailAddress)
-                            && !string.IsNullOrEmpty(RiskControlSettingsViewModels.emailUserName)
-                            && !string.IsNullOrEmpty(RiskControlSettingsViewModels.emailPassword)
-                            && !string.IsNullOrEmpty(RiskControlSettingsViewModels.emailServerName)
-                            && (RiskControlSettingsViewModels.emailAddress != emailAddress
-                                || RiskControlSettingsViewModels.emailUserName != emailUserName
-                                || RiskControlSettingsViewModels.emailPassword != emailPassword
-                                || RiskControlSettingsViewModels.emailServerName != emailServerName))
+                        if (!string.IsNullOrEmpty(RiskControlSettingsViewModels.EMailFromAddress)
+                            && !string.IsNullOrEmpty(RiskControlSettingsViewModels.EMailFromUserName)
+                            && !string.IsNullOrEmpty(RiskControlSettingsViewModels.EMailFromPassword)
+                            && !string.IsNullOrEmpty(RiskControlSettingsViewModels.EMailServerName)
+                            && (RiskControlSettingsViewModels.EMailFromAddress != emailAddress
+                                || RiskControlSettingsViewModels.EMailFromUserName != emailUserName
+                                || RiskControlSettingsViewModels.EMailFromPassword != emailPassword
+                                || RiskControlSettingsViewModels.EMailServerName != emailServerName))
                         {
                             // SendEmil takes the password second and the user name third, not in
                             // the order the condition checks them.
-                            bool success = SendEmil(RiskControlSettingsViewModels.emailAddress, RiskControlSettingsViewModels.emailPassword, RiskControlSettingsViewModels.emailUserName, RiskControlSettingsViewModels.emailServerName, Tips.邮件内容1);
+                            bool success = SendEmil(RiskControlSettingsViewModels.EMailFromAddress, RiskControlSettingsViewModels.EMailFromPassword, RiskControlSettingsViewModels.EMailFromUserName, RiskControlSettingsViewModels.EMailServerName, Tips.邮件内容1);
                             if (!success)
                             {
                                 ETRIMP_MessageBoxWPF.Show(null, Tips.发送邮箱失败, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
@@ -87,16 +87,16 @@ namespace ElraDor.ViewModel
                     }
                     else
                     {
-                        if (!string.IsNullOrEmpty(FTCSSettingsViewModel.emailAddress)
-                            && !string.IsNullOrEmpty(FTCSSettingsViewModel.emailUserName)
-                            && !string.IsNullOrEmpty(FTCSSettingsViewModel.emailPassword)
-                            && !string.IsNullOrEmpty(FTCSSettingsViewModel.emailServerName)
-                            && (FTCSSettingsViewModel.emailAddress != emailAddress
-                                || FTCSSettingsViewModel.emailUserName != emailUserName
-                                || FTCSSettingsViewModel.emailPassword != emailPassword
-                                || FTCSSettingsViewModel.emailServerName != emailServerName))
+                        if (!string.IsNullOrEmpty(FTCSSettingsViewModel.EMailFromAddress)
+                            && !string.IsNullOrEmpty(FTCSSettingsViewModel.EMailFromUserName)
+                            && !string.IsNullOrEmpty(FTCSSettingsViewModel.EMailFromPassword)
+                            && !string.IsNullOrEmpty(FTCSSettingsViewModel.EMailServerName)
+                            && (FTCSSettingsViewModel.EMailFromAddress != emailAddress
+                                || FTCSSettingsViewModel.EMailFromUserName != emailUserName
+                                || FTCSSettingsViewModel.EMailFromPassword != emailPassword
+                                || FTCSSettingsViewModel.EMailServerName != emailServerName))
                         {
-                            bool success4 = SendEmil(FTCSSettingsViewModel.emailAddress, FTCSSettingsViewModel.emailPassword, FTCSSettingsViewModel.emailUserName, FTCSSettingsViewModel.emailServerName, Tips.邮件内容1);
+                            bool success4 = SendEmil(FTCSSettingsViewModel.EMailFromAddress, FTCSSettingsViewModel.EMailFromPassword, FTCSSettingsViewModel.EMailFromUserName, FTCSSettingsViewModel.EMailServerName, Tips.邮件内容1);
                             if (!success4)
                             {
                                 ETRIMP_MessageBoxWPF.Show(null, Tips.发送邮箱失败, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
@@ -111,16 +111,16 @@ namespace ElraDor.ViewModel
                 // also be skipped completely.
                 if (!IsEmailCheckSkipped() && IsGuideBillingEmailUsed())
                 {
-                    if (!string.IsNullOrEmpty(GuideBillingSettingsViewModels.proEmailAddress)
-                        && !string.IsNullOrEmpty(GuideBillingSettingsViewModels.proEmailUserName)
-                        && !string.IsNullOrEmpty(GuideBillingSettingsViewModels.proEmailPassword)
-                        && !string.IsNullOrEmpty(GuideBillingSettingsViewModels.proEmailServerName)
-                        && (GuideBillingSettingsViewModels.proEmailAddress != proEmailAddress
-                            || GuideBillingSettingsViewModels.proEmailUserName != proEmailUserName
-                            || GuideBillingSettingsViewModels.proEmailPassword != proEmailPassword
-                            || GuideBillingSettingsViewModels.proEmailServerName != proEmailServerName))
+                    if (!string.IsNullOrEmpty(GuideBillingSettingsViewModels.EMailFromAddress)
+                        && !string.IsNullOrEmpty(GuideBillingSettingsViewModels.EMailFromUserName)
+                        && !string.IsNullOrEmpty(GuideBillingSettingsViewModels.EMailFromPassword)
+                        && !string.IsNullOrEmpty(GuideBillingSettingsViewModels.EMailServerName)
+                        && (GuideBillingSettingsViewModels.EMailFromAddress != proEmailAddress
+                            || GuideBillingSettingsViewModels.EMailFromUserName != proEmailUserName
+                            || GuideBillingSettingsViewModels.EMailFromPassword != proEmailPassword
+                            || GuideBillingSettingsViewModels.EMailServerName != proEmailServerName))
                     {
-                        var t = SendEmil(GuideBillingSettingsViewModels.proEmailAddress, GuideBillingSettingsViewModels.proEmailPassword, GuideBillingSettingsViewModels.proEmailUserName, GuideBillingSettingsViewModels.proEmailServerName, Tips.邮件内容);
+                        var t = SendEmil(GuideBillingSettingsViewModels.EMailFromAddress, GuideBillingSettingsViewModels.EMailFromPassword, GuideBillingSettingsViewModels.EMailFromUserName, GuideBillingSettingsViewModels.EMailServerName, Tips.邮件内容);
                         if (!t)
                         {
                             ETRIMP_MessageBoxWPF.Show(null, Tips.单一窗口发送邮箱失败, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
@@ -153,7 +153,7 @@ namespace ElraDor.ViewModel
                     hasError = true;
                 }
 
-                // Leaving here keeps the dialog open and skips DealAndChk and SaveOptionXml, so no
+                // Leaving here keeps the dialog open and skips DealAndChk and SaveAllOption, so no
                 // option from this click is saved when any check failed.
                 if (hasError)
                 {
@@ -161,9 +161,9 @@ namespace ElraDor.ViewModel
                 }
 
                 // This order is required: DealAndChk runs before the options are written, and the
-                // dialog closes only after SaveOptionXml returns without throwing.
+                // dialog closes only after SaveAllOption returns without throwing.
                 DealAndChk();
-                SaveOptionXml();
+                SaveAllOption();
                 // When no window is passed in, the options are still saved but no dialog result is
                 // set.
                 if (d != null)
@@ -176,7 +176,7 @@ namespace ElraDor.ViewModel
             {
                 // Any exception, including one thrown by a test email or by saving, ends up here.
                 // The dialog stays open and its result is not set.
-                ETRIMP_Common.CommonHelper.ShowErrorDialog(ex, Tips.保存设置错误);
+                ETRIMP_MessageBoxWPF.ShowException(ex, Tips.保存设置错误);
             }
         }
 
@@ -243,12 +243,12 @@ namespace ElraDor.ViewModel
             }
             catch (COMException ex)
             {
-                ETRIMP_Common.CommonHelper.ShowErrorDialog(ex, Tips.打开pdf文件错误);
+                ETRIMP_MessageBoxWPF.ShowException(ex, Tips.打开pdf文件错误);
                 ETRIMP_MessageBoxWPF.Show(null, Tips.打开pdf文件错误2, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
             catch (Exception ex)
             {
-                ETRIMP_Common.CommonHelper.ShowErrorDialog(ex, Tips.打开pdf文件错误);
+                ETRIMP_MessageBoxWPF.ShowException(ex, Tips.打开pdf文件错误);
                 ETRIMP_MessageBoxWPF.Show(null, Tips.打开pdf文件错误1, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }

@@ -463,6 +463,36 @@ namespace ElraDor.ViewModel
         private Visibility _waitImgVisibility;
 
         /// <summary>
+        /// The settings the save writes back (SaveAllOption, in SaveOptionXml's slot order); they
+        /// are the objects the screen shows (SettingInitialize).
+        /// </summary>
+        private GeneralSettingsOptionModel AmFknBGuIi;
+        private CustomsOptionXmlModel iEukzCI4Y7;
+        private CertificationOptionXmlModel zs41UrWTP1;
+        private MatchingDocumentsOptionModel N6y1AHxV3S;
+        private DetailCollectionOptionModel YgV1867HA3;
+        private RiskControlSettingsViewModel Vo71tVFIPO;
+        private GuideBillingSettingsViewModel E4C14X8O4p;
+        private readonly DataOperate SCe1qdgKg1 = new DataOperate();
+        private static OptionXmlCommon LEe1GRNmDt;
+        /// <summary>
+        /// 导单计费设置是否可见（保存时仅在可见时写入导单计费选项）
+        /// </summary>
+        private Visibility VoK1I1iXQN = Visibility.Collapsed;
+        /// <summary>
+        /// 当前选项菜单
+        /// </summary>
+        private OptionMenu VJ01CTZDH0;
+        /// <summary>
+        /// 所选申报系统数据库的版本（LoadApplication）
+        /// </summary>
+        private string u2f1RHT8dm;
+        /// <summary>
+        /// 是否复制申报插件（Versionsvergleich 给出，UpdPlatformVersionFile 使用）
+        /// </summary>
+        private bool Ulq1BbwltT;
+
+        /// <summary>
         /// These actions are static, so every OptionViewModel shares them. Setting one from one
         /// instance replaces it for all instances. Each stays null until assigned, so callers must
         /// check before invoking.

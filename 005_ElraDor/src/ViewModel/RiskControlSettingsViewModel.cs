@@ -111,5 +111,119 @@ namespace ElraDor.ViewModel
             }
         }
 
+        private bool _IsTransfer;
+        public bool IsTransfer
+        {
+            get { return _IsTransfer; }
+            set { _IsTransfer = value; RaisePropertyChanged("IsTransfer"); }
+        }
+        private string _IsWaitForAction;
+        public string IsWaitForAction
+        {
+            get { return _IsWaitForAction; }
+            set { _IsWaitForAction = value; RaisePropertyChanged("IsWaitForAction"); }
+        }
+        private bool _IsSignForHinaAfterRelease;
+        public bool IsSignForHinaAfterRelease
+        {
+            get { return _IsSignForHinaAfterRelease; }
+            set { _IsSignForHinaAfterRelease = value; RaisePropertyChanged("IsSignForHinaAfterRelease"); }
+        }
+        private bool _IsTransferClearance;
+        public bool IsTransferClearance
+        {
+            get { return _IsTransferClearance; }
+            set { _IsTransferClearance = value; RaisePropertyChanged("IsTransferClearance"); }
+        }
+        private bool _IsQueryLogisticNoFromSP;
+        public bool IsQueryLogisticNoFromSP
+        {
+            get { return _IsQueryLogisticNoFromSP; }
+            set { _IsQueryLogisticNoFromSP = value; RaisePropertyChanged("IsQueryLogisticNoFromSP"); }
+        }
+        private string _HeadLogisticsPlatformTypeFlag;
+        public string HeadLogisticsPlatformTypeFlag
+        {
+            get { return _HeadLogisticsPlatformTypeFlag; }
+            set { _HeadLogisticsPlatformTypeFlag = value; RaisePropertyChanged("HeadLogisticsPlatformTypeFlag"); }
+        }
+        private string _NoHeadLogisticsPlatformTypeFlag;
+        public string NoHeadLogisticsPlatformTypeFlag
+        {
+            get { return _NoHeadLogisticsPlatformTypeFlag; }
+            set { _NoHeadLogisticsPlatformTypeFlag = value; RaisePropertyChanged("NoHeadLogisticsPlatformTypeFlag"); }
+        }
+        private string _LogisticsNoTextSubstr;
+        public string LogisticsNoTextSubstr
+        {
+            get { return _LogisticsNoTextSubstr; }
+            set { _LogisticsNoTextSubstr = value; RaisePropertyChanged("LogisticsNoTextSubstr"); }
+        }
+        private string _DataTransferStatus;
+        public string DataTransferStatus
+        {
+            get { return _DataTransferStatus; }
+            set { _DataTransferStatus = value; RaisePropertyChanged("DataTransferStatus"); }
+        }
+        private string _NumberSetting;
+        public string NumberSetting
+        {
+            get { return _NumberSetting; }
+            set { _NumberSetting = value; RaisePropertyChanged("NumberSetting"); }
+        }
+        private string _NeMatchingEnable;
+        public string NeMatchingEnable
+        {
+            get { return _NeMatchingEnable; }
+            set { _NeMatchingEnable = value; RaisePropertyChanged("NeMatchingEnable"); }
+        }
+        private string _SHMatchingEnable;
+        public string SHMatchingEnable
+        {
+            get { return _SHMatchingEnable; }
+            set { _SHMatchingEnable = value; RaisePropertyChanged("SHMatchingEnable"); }
+        }
+        private string _Sh0;
+        public string Sh0
+        {
+            get { return _Sh0; }
+            set { _Sh0 = value; RaisePropertyChanged("Sh0"); }
+        }
+        private string _Sh1;
+        public string Sh1
+        {
+            get { return _Sh1; }
+            set { _Sh1 = value; RaisePropertyChanged("Sh1"); }
+        }
+        private string _DutyLimit;
+        public string DutyLimit
+        {
+            get { return _DutyLimit; }
+            set { _DutyLimit = value; RaisePropertyChanged("DutyLimit"); }
+        }
+        private string _CustomsRiskThreshold;
+        public string CustomsRiskThreshold
+        {
+            get { return _CustomsRiskThreshold; }
+            set { _CustomsRiskThreshold = value; RaisePropertyChanged("CustomsRiskThreshold"); }
+        }
+        private string _DataNumberLimit;
+        public string DataNumberLimit
+        {
+            get { return _DataNumberLimit; }
+            set { _DataNumberLimit = value; RaisePropertyChanged("DataNumberLimit"); }
+        }
+        private string _PaymentLimitType;
+        public string PaymentLimitType
+        {
+            get { return _PaymentLimitType; }
+            set { _PaymentLimitType = value; RaisePropertyChanged("PaymentLimitType"); }
+        }
+        private string _PaymentLimit;
+        public string PaymentLimit
+        {
+            get { return _PaymentLimit; }
+            set { _PaymentLimit = value; RaisePropertyChanged("PaymentLimit"); }
+        }
     }
 }

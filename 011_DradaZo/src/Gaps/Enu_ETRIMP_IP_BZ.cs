@@ -3,7 +3,7 @@
 // spells out as a literal; the two income-tax codes are plain values (nothing in the code shows them).
 namespace DradaZo
 {
-    public static class Enu_ETRIMP_IP_BZ
+    internal static class Enu_ETRIMP_IP_BZ
     {
         public static class 增值性
         {

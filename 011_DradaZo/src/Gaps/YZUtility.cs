@@ -2,7 +2,7 @@
 // written from its calls, a blank test.
 namespace YZUtility
 {
-    public static class YZStringUtility
+    internal static class YZStringUtility
     {
         public static bool StringIsNullOrWhiteSpace(string value)
         {

@@ -46,7 +46,7 @@ namespace DradaZo.YearEndSettlement
                 while (GlobalSystemParam.TdCodeList == null) { }
                 //获取报关单数据
                 var queryBgIds = from bgd in data
-                                 join cmcode in GlobalSystemParam.CmCodeList on bgd.gds_cd equals cmcode.cmcode
+                                 join cmcode in GlobalSystemParam.CmCodeList on bgd.cmcode equals cmcode.cmcode
                                  where cmcode.IsInspectionQuarantine != 0
                                  select new
                                  {
@@ -65,8 +65,8 @@ namespace DradaZo.YearEndSettlement
 
                 //之前的监管方式
                 var queryBgIds1 = from bgd in data
-                                  where bgd.trade_mode == "0110"
-                                  join cmcode in GlobalSystemParam.CmCodeList on bgd.gds_cd equals cmcode.cmcode
+                                  where bgd.tdcode == "0110"
+                                  join cmcode in GlobalSystemParam.CmCodeList on bgd.cmcode equals cmcode.cmcode
                                   where cmcode.IsInspectionQuarantine == 0
                                   select new
                                   {
@@ -87,9 +87,9 @@ namespace DradaZo.YearEndSettlement
                 // The extra join on TdCodeList drops any declaration whose trade mode is not in
                 // that list.
                 var queryBgIds2 = from bgd in data
-                                  where bgd.trade_mode == "0110"
-                                  join cmcode in GlobalSystemParam.CmCodeList on bgd.gds_cd equals cmcode.cmcode
-                                  join tm in GlobalSystemParam.TdCodeList on bgd.trade_mode equals tm.tdcode
+                                  where bgd.tdcode == "0110"
+                                  join cmcode in GlobalSystemParam.CmCodeList on bgd.cmcode equals cmcode.cmcode
+                                  join tm in GlobalSystemParam.TdCodeList on bgd.tdcode equals tm.tdcode
                                   where cmcode.IsInspectionQuarantine == 0
                                   && tm.tdcode != "0110"
                                   select new
@@ -111,8 +111,8 @@ namespace DradaZo.YearEndSettlement
                 // Only goods not needing inspection whose trade mode is listed in TdCodeList reach
                 // the builder. This covers every trade mode, not just the one filtered above.
                 var queryBgIds3 = from bgd in data
-                                  join cmcode in GlobalSystemParam.CmCodeList on bgd.gds_cd equals cmcode.cmcode
-                                  join tm in GlobalSystemParam.TdCodeList on bgd.trade_mode equals tm.tdcode
+                                  join cmcode in GlobalSystemParam.CmCodeList on bgd.cmcode equals cmcode.cmcode
+                                  join tm in GlobalSystemParam.TdCodeList on bgd.tdcode equals tm.tdcode
                                   where 
                                   cmcode.IsInspectionQuarantine == 0
                                   select new BgdRecord<string, string, string, string>(bgd.ckbgd_ID, bgd.bgd_no, bgd.i_e_type, bgd.amount);

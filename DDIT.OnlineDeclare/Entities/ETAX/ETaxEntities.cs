@@ -49,24 +49,42 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
     /// <summary>Answer of FK_DOWN: the feedback file.</summary>
     public class ETaxFkResultEntity : ETaxResultEntity
     {
-        public string fileContent { get; set; }
+        /// <summary>The file, sent Base64-encoded in the JSON answer.</summary>
+        public byte[] fileContent { get; set; }
     }
 
     /// <summary>One declared form (已申报) of ZSSB_LIST / GetTaxData.</summary>
     public class ETaxZSSBResultEntity
     {
+        public string id { get; set; }
+        public string filename { get; set; }
         public string zsindNo { get; set; }
         public string sssqQ { get; set; }
+        public string zsxm { get; set; }
+        public string sbxh { get; set; }
+        public string shFlag { get; set; }
+        public string body { get; set; }
     }
 
     public class ETaxZSSBListResultEntity : ETaxResultEntity
     {
+        /// <summary>Code and text of the tax-data query answer (GetTaxData).</summary>
+        public string msgCode { get; set; }
+        public string msgInfo { get; set; }
         public List<ETaxZSSBResultEntity> ysbList { get; set; }
     }
 
     /// <summary>One pre-declaration form (预申报) of YSB_LIST.</summary>
     public class ETaxYsbResultEntity
     {
+        public string id { get; set; }
+        public string sbId { get; set; }
+        public string filename { get; set; }
+        public string sbYm { get; set; }
+        public string sbPc { get; set; }
+        public string shFlag { get; set; }
+        public string body { get; set; }
+        public string maildate { get; set; }
     }
 
     public class ETaxYsbListResultEntity : ETaxResultEntity
@@ -86,6 +104,13 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
     /// <summary>One attached document (附列资料) of FLZL_SEL.</summary>
     public class ETaxFlzlInfo
     {
+    }
+
+    /// <summary>Answer of FLZL_UP: the platform's ids of the sent document.</summary>
+    public class ETaxFlzlUpResultEntity : ETaxResultEntity
+    {
+        public string slzlId { get; set; }
+        public string subId { get; set; }
     }
 
     public class ETaxFlzlQueryResultEntity : ETaxResultEntity

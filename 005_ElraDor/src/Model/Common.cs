@@ -1,0 +1,28 @@
+namespace ElraDor.Model
+{
+    /// <summary>
+    /// 公共数据：选项配置文件路径与提示信息
+    /// </summary>
+    public static class Common
+    {
+        /// <summary>
+        /// 选项配置文件（Option.xml）
+        /// </summary>
+        public static string OptionConfigPath
+        {
+            get { return Helper.PathHelper.OptionXmlPath; }
+        }
+
+        /// <summary>
+        /// Stand-in for the message table looked up by key (the keys come from the hidden
+        /// OperationControler constants). It holds no texts: every lookup returns string.Empty.
+        /// </summary>
+        public static class StaticDataHelper
+        {
+            public static string GetMessage(string key)
+            {
+                return string.Empty;
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Obfuscator call helper that BizLogic.14.cs uses but that stands nowhere in the repository: runs the
+// query through the given data layer.
+using System.Data;
+using EvmeBex;
+
+namespace TalviFen
+{
+    public partial class BizLogic
+    {
+        private static DataSet QueryDataSet(DataOperate dao, string sql)
+        {
+            return dao.ExecuteDataSet(sql);
+        }
+    }
+}
