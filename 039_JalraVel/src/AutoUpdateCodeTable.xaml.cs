@@ -16,6 +16,7 @@ namespace JalraVel
         public AutoUpdateCodeTable()
         {
             InitializeComponent();
+            DataContext = new ViewModel.AutoUpdateCodeTableViewModel();
            
         }
 

@@ -10,6 +10,7 @@ namespace JalraVel
         public TaxRefundRate()
         {
             InitializeComponent();
+            DataContext = new ViewModel.TaxRefundRateLogicViewModel();
         }
 
         #region 버튼 이벤트

@@ -5,6 +5,7 @@ using Xunit;
 namespace JalraVelBizLogic.Tests
 {
     // The start check 039 runs first (GlobalSettingLogic.CheckGlobleParam).
+    [Collection("GlobalSystemParam")]
     public class StartCheckTests
     {
         private static string StartString(string mark)

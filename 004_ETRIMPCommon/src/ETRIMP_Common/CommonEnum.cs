@@ -1625,6 +1625,10 @@ namespace ETRIMP_Common
 
         public enum AECommonInfo
         {
+            /// <summary>
+            /// 平台接口成功时结果字典的键(PlatformProcessing.SDUserLogin / SDEditUserInfo)
+            /// </summary>
+            [Description("user")]
             ExecuteScalarSuccess
         }
 

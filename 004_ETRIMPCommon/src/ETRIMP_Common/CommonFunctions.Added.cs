@@ -369,6 +369,14 @@ namespace ETRIMP_Common
             return desc == null ? value.ToString() : desc.Description;
         }
 
+        /// <summary>
+        /// 枚举值的描述文字(同GetStringValue)
+        /// </summary>
+        public static string GetEnumDescription(this Enum value)
+        {
+            return GetStringValue(value);
+        }
+
         #region 本机信息
 
         public static string GetLocalUserName()

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Data;
 
 using Entities.YCSBEntities;
+using Entities.EVBEVELEntities;
 using CaldaNia;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;

@@ -78,7 +78,7 @@ namespace ElraDor.ViewModel
                 }
                 // The guide-billing set is filled and saved only while its panel is visible, so
                 // hidden options keep their stored values.
-                if (VoK1I1iXQN == Visibility.Visible)
+                if (GuideBillingSettingsVisibility == Visibility.Visible)
                 {
                     var guideBilling = E4C14X8O4p.GuideBillingModel;
                     dicGuideBilling.Add("TradeMode", guideBilling.TradeMode);
@@ -146,7 +146,7 @@ namespace ElraDor.ViewModel
                 // without a shared transaction.
                 SCe1qdgKg1.Update("BaseData_SetOption", dicOption);
                 SCe1qdgKg1.Update("BaseData_SetAppInfo", appInfo);
-                if (VoK1I1iXQN == Visibility.Visible)
+                if (GuideBillingSettingsVisibility == Visibility.Visible)
                     SCe1qdgKg1.Update("BaseData_SetGuideBillingOption", dicGuideBilling);
             }
             catch (Exception ex)

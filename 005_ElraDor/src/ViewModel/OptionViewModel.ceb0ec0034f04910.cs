@@ -140,7 +140,7 @@ namespace ElraDor.ViewModel
                 // The forwarding base check applies only while that panel is visible, forwarding
                 // is turned on and the guide billing menu is selected. At least one of the two
                 // bases must then be chosen.
-                if (VoK1I1iXQN == Visibility.Visible && E4C14X8O4p.IsTransmitToOtherBase && VJ01CTZDH0 == OptionMenu.GuideBilling
+                if (GuideBillingSettingsVisibility == Visibility.Visible && E4C14X8O4p.IsTransmitToOtherBase && SelectedOptionMenu == OptionMenu.GuideBilling
                     && !E4C14X8O4p.IsTransmitToFirstBase && !E4C14X8O4p.IsTransmitToSecondBase)
                 {
                     ETRIMP_MessageBoxWPF.Show(null, Tips.请选择转发基地, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);

@@ -476,14 +476,6 @@ namespace ElraDor.ViewModel
         private readonly DataOperate SCe1qdgKg1 = new DataOperate();
         private static OptionXmlCommon LEe1GRNmDt;
         /// <summary>
-        /// 导单计费设置是否可见（保存时仅在可见时写入导单计费选项）
-        /// </summary>
-        private Visibility VoK1I1iXQN = Visibility.Collapsed;
-        /// <summary>
-        /// 当前选项菜单
-        /// </summary>
-        private OptionMenu VJ01CTZDH0;
-        /// <summary>
         /// 所选申报系统数据库的版本（LoadApplication）
         /// </summary>
         private string u2f1RHT8dm;

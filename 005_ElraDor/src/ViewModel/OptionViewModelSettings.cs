@@ -33,7 +33,6 @@ namespace ElraDor.ViewModel
             FTCSSettingsViewModel = (FTCSSettingsViewModel)options[8];
             RateModel = new RateOptionModel();
             UserManagerViewModels = new UserManagerViewModel();
-            GetClientServiceParam();
             InitOption();
         }
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ElraDor.ResourceDic.Windows;
-using BELMETRA_DecisionManage;
 
 namespace GardeDex.UserControls
 {

@@ -4,11 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using ElraDor.ResourceDic.Combobox;
-using ElraDor.ResourceDic.Tree;
 using ElraDor.ResourceDic.Windows;
-using Belmetra.Core.Entities.BusinessEntity;
-using Belmetra.BusinessLogic.BusinessModelManger;
-using BackupAndRecovery.PublicMethod;
 using ETRIMP_Common;
 
 namespace GardeDex.View

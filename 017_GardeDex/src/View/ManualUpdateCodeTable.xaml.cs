@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ETRIMP_BusinessLogic;
-using ElraDor.SWMessageBox;
 namespace GardeDex.View
 {
     /// <summary>

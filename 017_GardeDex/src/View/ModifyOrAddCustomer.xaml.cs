@@ -2,11 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ETRIMP_BusinessLogic;
-using ElraDor.DataGridHelper;
 using ElraDor.ResourceDic.Windows;
 using ElraDor;
 using MahApps.Metro.Controls.Dialogs;
-using ElraDor.SWMessageBox;
 using System.Data.SqlClient;
 using System.Windows.Interop;
 

@@ -13,6 +13,13 @@ namespace GardeDex.View
     /// </summary>
     public partial class ModifyOrAddDepartment : WinModification
     {
+        /// <summary>
+        /// Obfuscator hook run before InitializeComponent; declared nowhere in the repository: no work of its own here.
+        /// </summary>
+        private static void staySamelanguage(object window)
+        {
+        }
+
         public ModifyOrAddDepartment()
         {
             // staySamelanguage runs before InitializeComponent, so it is called before the

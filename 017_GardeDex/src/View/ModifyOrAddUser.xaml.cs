@@ -1,11 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
-using ElraDor.ResourceDic.Tree;
 using ElraDor.ResourceDic.Windows;
-using EvmeBex.WarehouseDBHelper;
-using Belmetra.Core.Entities.BusinessEntity;
-using Belmetra.BusinessLogic.BusinessModelManger;
-using Belmetra.Common.Enums;
 
 namespace GardeDex.View
 {

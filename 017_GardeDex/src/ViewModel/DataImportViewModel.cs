@@ -304,7 +304,7 @@ namespace GardeDex.ViewModel
                             // all others are always checked.
                             if (!ListCanEmptyFileds.Contains(c.ColumnName) || !string.IsNullOrWhiteSpace(dicHav[c.ColumnName].ToString()))
                             {
-                                if (!batch.CheckInputData(EntityAttribute, c.ColumnName, dicHav[c.ColumnName].ToString(), ref tempStr, true, TableName))
+                                if (!batch.CheckInputData(EntityAttribute, c.ColumnName, dicHav[c.ColumnName].ToString(), out tempStr, true, TableName))
                                 {
                                     _tempErroText.AppendLine(string.Format("[第{0}行] {1}:{2}", i, EntityAttribute[c.ColumnName]["name"], tempStr));
                                     // The continue skips only the blank-date default for this

@@ -142,7 +142,7 @@ namespace GardeDex.ViewModel
                 errMsg = "";
                 // Runs on the thread-pool thread. errMsg is passed by ref so any failure text set
                 // by the import is available to the UI callback below.
-                flag = _PlatFormProcessing.UP_SysCmcode(FilePath, ref errMsg, CodeTableIDList);
+                flag = _PlatFormProcessing.UP_SysCmcode(FilePath, out errMsg, CodeTableIDList);
                 //提示是否导入成功
                 Application.Current.Dispatcher.Invoke(new Action(delegate
                 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
 using DradaZo;

@@ -1,6 +1,7 @@
 using Entities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.Model;
 using ElraDor.WPFWindow;

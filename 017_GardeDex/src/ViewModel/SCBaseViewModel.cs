@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using ETRIMP_BusinessLogic;
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.WPFWindow;

@@ -13,12 +13,10 @@ using System.Windows.Input;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
-using ElraDor.TreeView;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using DradaZo;
-using GardeDex.Properties;
 using GardeDex.View;
 using Entities;
 using Entities.Server;
@@ -450,7 +448,7 @@ namespace GardeDex.ViewModel
                     else
                     {
                         queryData = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<user_info>("v_user_info" + AsEntity.GetType().Name, condition,
-                      null, pageSize, currentPage, ref displayCount, "USER_ID"));
+                      null, pageSize, currentPage, out displayCount, new[] { "USER_ID" }));
 
                         if (departComboxList == null || departComboxList.Count == 0)
                         {
@@ -475,12 +473,12 @@ namespace GardeDex.ViewModel
                     else
                     {
                         queryData = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<khda_info>("v_user_info"+AsEntity.GetType().Name, condition,
-                      null, pageSize, currentPage, ref displayCount, null));
+                      null, pageSize, currentPage, out displayCount, null));
                     }
                     break;
                 case "depart_info":
                     departComboxList = new List<depart_info>(_bizLogic.QueryAndPagingGroupBy<depart_info>("v_user_info"+AsEntity.GetType().Name, condition,
-                        null, pageSize, currentPage, ref displayCount,"dp_index"));
+                        null, pageSize, currentPage, out displayCount, new[] { "dp_index" }));
                     queryData = new ObservableCollection<ParentClass>(departComboxList);
                     break;
             }

@@ -308,7 +308,7 @@ namespace JalraVel.ViewModel
                 string dq = ""; //UP_SysCmcode返回的提示信息
                 // dq receives the import's message text. It is shown to the user only when the
                 // import fails and the text is not empty.
-                bool bRet = ysbe.UP_SysCmcode(CurrentDir + "\\" + downFileName, ref dq, null);
+                bool bRet = ysbe.UP_SysCmcode(CurrentDir + "\\" + downFileName, out dq, null);
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
                     isLoading = false;

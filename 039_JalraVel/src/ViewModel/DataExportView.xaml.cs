@@ -300,7 +300,7 @@ namespace JalraVel.ViewModel
             TaxRefundRateLogic taxRefundRateLogic = new TaxRefundRateLogic();
             // The row limit is ExportCnt with page 1, so only as many rows as the dialog announced
             // are fetched; the total count comes back through the ref argument and is unused.
-            resCmCodeInfoDl = taxRefundRateLogic.QueryCmcodeInfo(whereCMcode, null, this.ExportCnt, 1, ref sumCmcodeInfoDl, columsName);
+            resCmCodeInfoDl = taxRefundRateLogic.QueryCmcodeInfo(whereCMcode, null, this.ExportCnt, 1, out sumCmcodeInfoDl, columsName);
 
             foreach (CommodityCode ai in resCmCodeInfoDl)
             {

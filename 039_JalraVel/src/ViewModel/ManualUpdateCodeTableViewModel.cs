@@ -157,7 +157,7 @@ namespace JalraVel.ViewModel
                             // The update runs on a thread-pool thread so the dialog stays
                             // responsive. UpdateResult is filled through ref with the message that
                             // is shown when the update fails.
-                            bool IsUpdateSuccessful = mPlatformProcessing.UP_SysCmcode(FilePath, ref UpdateResult, null);
+                            bool IsUpdateSuccessful = mPlatformProcessing.UP_SysCmcode(FilePath, out UpdateResult, null);
 
                             // Dispatcher.Invoke runs this block on the UI thread, which is
                             // required to set DialogResult and to create windows. The background

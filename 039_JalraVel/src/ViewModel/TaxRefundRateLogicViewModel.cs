@@ -26,6 +26,7 @@ namespace JalraVel.ViewModel
     public partial class TaxRefundRateLogicViewModel : ObservableObject
     {
         private readonly TaxRefundRateLogic _cmCodeLogic;
+        private static readonly HomeWindowSwitcher WindowSwitcher = new HomeWindowSwitcher();
         public TaxRefundRateLogicViewModel()
         {
             // The initial filter is "all". A newly constructed view model holds no rows until the
@@ -726,7 +727,7 @@ namespace JalraVel.ViewModel
             DeclarationSorting = "";
             // count is filled in by the logic layer through ref; it is the total number of
             // matching rows, not the size of this page. The sort key is always empty here.
-            ObservableCollection<CommodityCode> pageItems = new ObservableCollection<CommodityCode>(this._cmCodeLogic.QueryCmcodeInfo(strHook, null, getNMax, pageCurrent, ref count, new string[] { DeclarationSorting }));
+            ObservableCollection<CommodityCode> pageItems = new ObservableCollection<CommodityCode>(this._cmCodeLogic.QueryCmcodeInfo(strHook, null, getNMax, pageCurrent, out count, new string[] { DeclarationSorting }));
 
             // Raw flags are mapped to display keys in place. An empty tsflag with a non-zero rate
             // becomes the rate label. A zero rate with an unrecognised flag becomes the B text.
@@ -838,6 +839,16 @@ namespace JalraVel.ViewModel
                 CommonFunctions.WriteExceptionLog(ex, global::JalraVel.Properties.Resources.SQL_17);
             }
             
+        }
+
+        /// <summary>
+        /// 打开选项窗口 (005's options window, owned by the window passed as command parameter)
+        /// </summary>
+        private void OpenOption(object o)
+        {
+            ElraDor.WPFWindow.WPF_Options win = new ElraDor.WPFWindow.WPF_Options();
+            win.Owner = o as Window;
+            win.ShowDialog();
         }
 
         private void SetControlBackGround(object o)

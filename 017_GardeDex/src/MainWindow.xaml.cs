@@ -1,0 +1,17 @@
+using MahApps.Metro.Controls;
+using GardeDex.ViewModel;
+
+namespace GardeDex
+{
+    /// <summary>
+    /// The main window App.xaml's StartupUri names: hosts ServerManagerViewModel (users, customers, departments).
+    /// </summary>
+    public partial class MainWindow : MetroWindow
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+            DataContext = new ServerManagerViewModel();
+        }
+    }
+}
