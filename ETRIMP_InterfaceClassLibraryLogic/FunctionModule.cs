@@ -37,6 +37,9 @@ namespace ETRIMP_InterfaceClassLibraryLogic
         TradeDeclarationModule,
         TransferCertificate,
         WechatService,
-        YangCX
+        YangCX,
+        选项面板,
+        总经理,
+        统计分析
     }
 }

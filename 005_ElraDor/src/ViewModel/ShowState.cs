@@ -11,5 +11,11 @@ namespace ElraDor.ViewModel
         Information = 3,
         Question = 4,
         Warning = 5,
+        True = 6,
+        False = 7,
+        NoneClick = 8,
+        Normal = 9,
+        已隐藏 = 10,
+        Wait = 11,
     }
 }
