@@ -162,9 +162,9 @@ namespace DDIT.OnlineDeclare
         }
 
         /// <summary>发票是否已存在</summary>
-        public ETaxResultEntity FP_Exist_Query(object fp, string fpdm, string fphm)
+        public ETaxFpExistResultEntity FP_Exist_Query(object fp, string fpdm, string fphm)
         {
-            return Call<ETaxResultEntity>("FP_Exist_Query", ETaxYwlx.FK, new Dictionary<string, object> { { "fp", fp }, { "fpdm", fpdm }, { "fphm", fphm } });
+            return Call<ETaxFpExistResultEntity>("FP_Exist_Query", ETaxYwlx.FK, new Dictionary<string, object> { { "fp", fp }, { "fpdm", fpdm }, { "fphm", fphm } });
         }
 
         #endregion

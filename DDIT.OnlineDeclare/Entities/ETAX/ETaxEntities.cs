@@ -44,6 +44,31 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
         public string fk_flag { get; set; }
         public string fk_msg { get; set; }
         public string filename { get; set; }
+        /// <summary>State of the authenticated-invoice request (RZFP_SEL).</summary>
+        public ETaxFpSelEntity FpSel { get; set; }
+    }
+
+    /// <summary>Flag and message of an authenticated-invoice request.</summary>
+    public class ETaxFpSelEntity
+    {
+        public string flag { get; set; }
+        public string msg { get; set; }
+    }
+
+    /// <summary>Answer of FP_Exist_Query: the invoices found with their authentication states.</summary>
+    public class ETaxFpExistResultEntity : ETaxResultEntity
+    {
+        public List<ETaxFpExistItem> fpList { get; set; }
+    }
+
+    /// <summary>One invoice of FP_Exist_Query: code, number, date and the two authentication states.</summary>
+    public class ETaxFpExistItem
+    {
+        public string fpDm { get; set; }
+        public string invNo { get; set; }
+        public string kprq { get; set; }
+        public string rzfpcx { get; set; }
+        public string xffpcx { get; set; }
     }
 
     /// <summary>Answer of FK_DOWN: the feedback file.</summary>
