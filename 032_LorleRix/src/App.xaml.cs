@@ -68,7 +68,7 @@ namespace StartupLauncher
 			{
 				app=new LorleRix.App();
 				app.InitializeComponent();
-				app.Run();
+				app.Run(new LorleRix.WPF_ExchangeRate());
 			}
 			else
 			{

@@ -339,7 +339,7 @@ namespace ElraDor.ViewModel
         /// Holds the chosen menu entry. It is null until set, because OptionMenu has no initializer
         /// here.
         /// </summary>
-        public OptionMenu SelectedOptionMenu
+        public OptionMenu? SelectedOptionMenu
         {
             get { return _optionMenu; }
             set
@@ -449,7 +449,7 @@ namespace ElraDor.ViewModel
         private string _optionText;
         private Visibility _guideBillingSettingsVisibility = Visibility.Collapsed;
         private Visibility _riskControlSettingsVisibility = Visibility.Collapsed;
-        private OptionMenu _optionMenu;
+        private OptionMenu? _optionMenu;
         private Visibility _userManagerVisibility = Visibility.Collapsed;
         private Visibility _companyManagerVisibility = Visibility.Collapsed;
         private UserManagerViewModel _usermanger;
