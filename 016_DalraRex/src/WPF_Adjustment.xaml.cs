@@ -3,12 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using ETRIMP_BusinessLogic.BusinessLogic;
-using Entities.CodeProvider;
 using Entities;
 using Entities.YCSBEntities;
-using DataAccess_CustomsDeclaration.CPBL;
-using MatchingDocuments.CPBL.MatchingDocuments;
 
 
 namespace DalraRex

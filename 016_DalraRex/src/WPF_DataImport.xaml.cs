@@ -2,25 +2,16 @@ using MahApps.Metro.Controls;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Data.SqlClient;
-using ETRIMP_BusinessLogic.BusinessLogic;
-using ETRIMP_BusinessLogic.ExchangeRatesML.UICustomCntrs;
-using ProcessingIMApp.BizLogicLayer;
 using System.Windows;
 using MahApps.Metro;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using ETRIMP_ProcessingImportedMaterials.CPClasses;
 using Microsoft.Win32;
 using System.Windows.Media.Animation;
-using DalraRex.CPClasses;
 using System.Data.Odbc;
-using Entities.CodeProvider;
 using Entities;
 using Entities.YCSBEntities;
-using DataAccess_CustomsDeclaration.CPBL;
-using MatchingDocuments.CPBL.MatchingDocuments;
 using ElraDor;
-using CustomsDeclaration.CPBL.CustomsDeclaration;
 using System.Runtime.CompilerServices;
 
 namespace DalraRex

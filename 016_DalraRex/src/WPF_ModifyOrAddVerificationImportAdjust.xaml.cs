@@ -1,20 +1,10 @@
-using BasicMethods.BasicMethods;
-using BasicMethods.BasicMethods.HandleDecimal;
-using DataItem;
 using ElraDor.ResourceDic.Windows;
-using ETRIMP_CommonBiz;
-using ETRIMP_Common.Method;
-using TalviFen.Code;
-using TalviFen.ProcessingIMAppDataInterface;
-using ProcessingImportedMaterialsEntities;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using WPF;
-using ETRIMP_ExcelOperation.BasicMethods.Excel;
 using ETRIMP_Common;
 
 namespace DalraRex

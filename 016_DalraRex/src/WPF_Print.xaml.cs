@@ -1,4 +1,3 @@
-using ElraDor.Common;
 using DalraRex.Model;
 using MahApps.Metro.Controls;
 using System.Windows;

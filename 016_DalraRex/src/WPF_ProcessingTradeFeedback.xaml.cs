@@ -1,20 +1,12 @@
-using ETRIMP_BusinessLogic.Model;
-using ETRIMP_ControlLibrary.Model;
-using ElraDor.Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using ETRIMP_Common;
-using ETRIMP_InterfaceClassLibraryLogic.Handler;
-using BELMETRA_Management.Model;
 using System.Windows;
 using System.Windows.Controls;
 using System.Linq.Expressions;
 using System.Windows.Input;
-using ExcelControl;
 using System.Windows.Threading;
 using MahApps.Metro.Controls;
-using ETRIMP_BusinessLogic.Handler;
-using BELMETRA_Management;
 using HtmlAgilityPack;
 using DalraRex.Model;
 

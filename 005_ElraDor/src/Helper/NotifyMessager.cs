@@ -17,7 +17,7 @@ namespace ElraDor.Helper
 
         //Token based message passing
         //T, specifies the type of object that will be sent.
-        Dictionary<string, List<TokenizedMessage>> message;
+        Dictionary<string, List<TokenizedMessage>> message = new Dictionary<string, List<TokenizedMessage>>();
 
         /// <summary>
         /// Register Message Mechanism.

@@ -12,6 +12,11 @@ namespace ElraDor.Helper
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// The messenger windows use to switch one another's tabs (Register / Publish by token).
+        /// </summary>
+        public static NotifyMessager WindowSwitcher = new NotifyMessager();
+
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -1,7 +1,8 @@
-using MatchingDocuments.Annotations;
 using System;
 using System.ComponentModel;
 using System.Reflection;
+using Entities;
+using Entities.MatchingDocuments.Annotations;
 
 namespace DalraRex.Model
 {

@@ -1,4 +1,3 @@
-using ETRIMP_BusinessLogic.Model;
 using ElraDor.Helper;
 
 namespace DalraRex.Model

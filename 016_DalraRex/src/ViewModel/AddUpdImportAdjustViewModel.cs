@@ -1,6 +1,6 @@
+using ElraDor.Interactivity;
 using Entities;
 using ElraDor.Helper;
-using ElraDor.WindowsDialogBehavior;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

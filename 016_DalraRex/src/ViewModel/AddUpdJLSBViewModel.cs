@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;

@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using DataAccess_CustomsDeclaration;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities;
 using MahApps.Metro.Controls;
 using System.Windows.Controls;

@@ -12,10 +12,8 @@ using DalraRex.Model;
 using DalraRex.Views;
 using ExchangeRateEntities;
 using Entities.CustomsDeclaration;
-using CustomsDeclaration.Service;
 using CommonFun = DalraRex.Helper.CommonFun;
 using ETRIMP_Common;
-using DataAccess_CustomsDeclaration.CustomsDeclarationDataAccess;
 
 namespace DalraRex.ViewModel
 {

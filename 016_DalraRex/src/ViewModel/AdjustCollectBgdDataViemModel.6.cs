@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using DalraRex.Model;
 using System;
 using System.Collections.Generic;
@@ -7,16 +8,9 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Entities;
 using Entities.CustomsDeclaration;
-using BELMETRA_ProcessingExgImpIMApp.View;
-using CustomsDeclaration.Method;
 using System.Data;
-using CustomsDeclarationWebHelper;
-using ETRIMP_Common.AttachmentHelper;
-using DalraRex.BusinessLogic.LsJgsBLL;
-using CommonClassLibrary;
 using DalraRex.ViewModel;
 using ElraDor.Helper;
-using ElraDor.HelperWindow;
 using System.Collections.Concurrent;
 
 namespace DalraRex.ViewModel

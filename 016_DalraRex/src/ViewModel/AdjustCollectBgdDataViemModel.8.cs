@@ -16,7 +16,7 @@ using Entities.CustomsDeclaration;
 using HtmlAgilityPack;
 using WelveLio;
 using System.Data.OleDb;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 namespace DalraRex.ViewModel
 {

@@ -10,7 +10,7 @@ using System.Windows;
 using DataAccess_CustomsDeclaration;
 using Entities;
 using ETRIMP_Common;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using ExchangeRateEntities;
 using Entities.CustomsDeclaration;
 using System.Runtime.InteropServices;

@@ -12,13 +12,11 @@ using System.Text;
 using MahApps.Metro.Controls;
 using System.Windows.Documents;
 using MahApps.Metro.Controls.Dialogs;
-using MatchingDocuments.BLL;
 using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
 using ExchangeRateEntities;
 using Entities;
 using System.Collections.ObjectModel;
-using WelveLio.EploldExcel;
 using CommonFunctions = ETRIMP_Common.CommonFunctions;
 
 namespace DalraRex.ViewModel

@@ -7,14 +7,13 @@ using ExchangeRateEntities;
 using System.Collections.ObjectModel;
 using DataAccess_CustomsDeclaration;
 using Entities.CustomsDeclaration;
-using DataAccess_CustomsDeclaration.Helper;
 using ETRIMP_Common;
 using System.Data;
 using ETRIMP_BusinessLogic;
 using DalraRex.Model;
 using System.Windows;
 using ElraDor.WPFWindow;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 namespace DalraRex.ViewModel
 {

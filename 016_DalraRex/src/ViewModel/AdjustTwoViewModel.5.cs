@@ -8,22 +8,16 @@ using WelveLio;
 using System.Windows.Threading;
 
 using Entities.YCSBEntities;
-using BusinessLogic;
-using InterfaceClassLibraryLogic;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using Entities.CustomsDeclaration;
 using DalraRex.Model;
-using ProcessingIMAppBizLogic;
-using ETRIMP_Common.EntityBase;
 using ElraDor.Helper;
-using ETRIMP_ControlLibrary.Helper;
-using ElraDor.Helper.CustomControls;
 using Newtonsoft.Json.Linq;
 using System.Collections.Concurrent;
 using System.Xml.XPath;
 using System.Web.Script.Serialization;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using HtmlAgilityPack;
 using ElraDor;
 

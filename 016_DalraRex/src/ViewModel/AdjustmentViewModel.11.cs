@@ -6,14 +6,10 @@ using Entities;
 using ElraDor;
 using ElraDor.Helper;
 using Entities.SC.PIMVerificationEntities;
-using BizLogic.SC.PIMVerification;
 using System.Collections.ObjectModel;
-using BusinessLogic;
 using ETRIMP_BusinessLogic;
 using System.Windows;
 using System.Windows.Threading;
-using CustomsDeclarationBizLogic;
-using Entities.SC.PlatFormEntities;
 using System.Windows.Controls;
 
 namespace DalraRex.ViewModel

@@ -15,12 +15,8 @@ using Interfaces=Entities;
 using ElraDor.Helper;
 using DalraRex.Common;
 using DalraRex.Model;
-using DalraRex.BusinessLogicLayer;
 using TalviFen;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Bean;
-using DalraRex.ViewModel.Grid;
-using ETRIMP.MessageTip.UserControls;
 
 
 namespace DalraRex.ViewModel

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Linq;
 using ETRIMP_InterfaceClassLibraryLogic;
 using Entities.CustomsDeclaration;
-using ETRIMP_Control;
 using ElraDor.Helper;
 using System.Text;
 using Entities;

@@ -1,9 +1,7 @@
+using ElraDor.Interactivity;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.Helper;
-using ETRIMP_ControlLibrary.ViewModelBase;
 using ElraDor.Helper;
-using ElraDor.ViewModelBase.DataGridViewModelBase;
 using ElraDor.WPFWindow;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
@@ -25,12 +23,9 @@ using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using ETRIMP_ControlLibrary;
 using Entities;
-using DalraRex.Resources.Command;
 using System.Windows.Interactivity;
 using Newtonsoft.Json;
-using MatchingDocuments;
-using ElraDor.WPFControl.DataGridControl;
-using DalraRex.UI;
+using Entities.MatchingDocuments;
 using Entities.PlatFormEntities;
 
 namespace DalraRex.ViewModel

@@ -7,7 +7,7 @@ using System.Windows.Controls.Primitives;
 using DalraRex;
 using DalraRex.Model;
 using System.Data;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities.CustomsDeclaration;
 using Entities.YCSBEntities;
 using TalviFen;
@@ -16,11 +16,8 @@ using System.Windows.Controls;
 using Newtonsoft.Json;
 using ExchangeRateEntities;
 using Microsoft.Win32;
-using DalraRex.Analysis;
 using DataAccess_CustomsDeclaration;
 using System.Threading.Tasks;
-using ETRIMP_CustomsDownload.ViewModel;
-using ETRIMP_ProcessingImportedMaterials.View.化学品调节子页面;
 
 namespace DalraRex.ViewModel
 {

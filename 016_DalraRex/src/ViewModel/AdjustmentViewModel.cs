@@ -1,6 +1,6 @@
 using ExchangeRateEntities;
 using MahApps.Metro.Controls;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using ElraDor.Helper;
 using WelveLio;
 using TalviFen;

@@ -1,9 +1,5 @@
-using ETRIMP_BusinessLogic.CustomsDeclarationNegotiation;
-using ETRIMP_BusinessLogic.ProcessingImportedMaterials;
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.Helper;
 using ElraDor.Helper;
-using ElraDor.View;
 using DalraRex.Model;
 using DalraRex.View;
 using TalviFen;

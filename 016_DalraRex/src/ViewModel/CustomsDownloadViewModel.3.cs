@@ -21,7 +21,6 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_Common;
 using System.Windows.Threading;
 using MahApps.Metro.Controls.Dialogs;
-using TalviFen.Helper;
 namespace DalraRex.ViewModel
 {
     public partial class CustomsDownloadViewModel : ObservableObject

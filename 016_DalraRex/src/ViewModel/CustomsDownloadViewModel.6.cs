@@ -18,9 +18,8 @@ using ElraDor;
 using System.Text;
 using System.Security.Cryptography;
 using Entities;
-using YCSB.Entities;
 using DataAccess_CustomsDeclaration;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 namespace DalraRex.ViewModel
 {

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Windows;
 using System.Windows.Input;
-using YCSBBrowse.SC.PIMVerificationViewModel;
 using System.Text;
 
 namespace DalraRex.ViewModel

@@ -1,15 +1,7 @@
 using Entities;
-using ETRIMP_BusinessLogic.ClassForCCC;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using WelveLio;
-using TalviFen.BaoSongDan;
-using TalviFen.GangongManage;
-using TalviFen.HeTongKaiShi;
-using TalviFen.SuiBianDaZhao;
-using TalviFen.SuiBianDaZhao.SuiBianDaZhao_Entities;
-using TalviFen.ZhengDanJieGuan;
-using TalviFen.ZhengDanJieGuan.ZhengDanInfo;
 using System;
 using System.Collections.Generic;
 using System.Data;

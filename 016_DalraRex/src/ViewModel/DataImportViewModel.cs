@@ -4,7 +4,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Windows;
 using Microsoft.Win32;
-using BLL;
 using System.Windows.Controls;
 
 using Entities.SC.PIMVerificationEntities;
@@ -13,15 +12,9 @@ using System.Collections.ObjectModel;
 using RelayCommand = ElraDor.Helper.RelayCommand;
 using TalviFen;
 using System.Reflection.Emit;
-using DataAccess.SC;
-using Common.SC;
 using Entities.SC;
-using ETRIMP_Common.BELMETRACommon;
-using StringUtils = ETRIMP_Common.BELMETRACommon.StringUtils;
 using System.Data.SqlClient;
 using ETRIMP_BusinessLogic;
-using Common.SC.PIM;
-using Entities.SC.PIMVerificationEntities.Entity;
 using DicDataRow = System.Collections.Generic.Dictionary<string, System.Data.DataRow>;
 using ETRIMP_Common;
 namespace DalraRex.ViewModel

@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -14,8 +15,6 @@ using ElraDor.Helper;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls.Dialogs;
-using ETRIMP_Common.Expression;
-using ETRIMP_BusinessLogic.SC_PIMVerification;
 using Newtonsoft.Json.Linq;
 using Entities;
 using Entities.SC.PIMVerificationEntities;

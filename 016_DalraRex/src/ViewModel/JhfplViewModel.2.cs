@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using System;
 using System.Linq;
 using System.Windows;
@@ -16,7 +17,6 @@ using Entities;
 using Newtonsoft.Json.Linq;
 using System.Dynamic;
 using Microsoft.Reporting.WinForms;
-using Common.OtherEntities;
 using System.Windows.Forms;
 
 namespace DalraRex.ViewModel

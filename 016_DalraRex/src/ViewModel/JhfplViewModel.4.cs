@@ -1,11 +1,10 @@
-using ETRIMP_Common.Common;
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.ResourceDic;
 using ElraDor.ResourceDic.Windows;
 using ElraDor.WPFWindow;
 using TalviFen;
 using DalraRex.Model;
-using DalraRex.View;
 using Entities.SC.PIMVerificationEntities;
 using MahApps.Metro.Controls;
 using System;

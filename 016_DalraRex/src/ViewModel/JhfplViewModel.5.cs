@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,6 @@ using Entities;
 
 
 using System.Windows.Controls;
-using ElraDor.WPFControls.DataPager;
 using Entities.SC.PIMVerificationEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 
@@ -181,7 +181,7 @@ namespace DalraRex.ViewModel
             GetTableData();
         }
 
-        private void CheckAll(ExCommandParameter parameter)
+        private void DataGridDeclarationSourceUpdated(ExCommandParameter parameter)
         {
             var obj = parameter.Parameter as System.Windows.Data.DataTransferEventArgs;
             // Events from anything other than a CheckBox skip the dictionary update but still run

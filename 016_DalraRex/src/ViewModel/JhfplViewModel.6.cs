@@ -1,15 +1,12 @@
 using Entities.CustomsDeclaration;
-using CustomsDeclaration.ManagementArchiveSystem.Business;
-using CustomsDeclaration.ManagementArchiveSystem.Model;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.DataGridColumns;
 using TalviFen;
 using DalraRex.Model;
-using DalraRex.View;
 using Newtonsoft.Json;
 using HtmlAgilityPack;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -7,16 +7,14 @@ using ElraDor.Helper;
 using ETRIMP_ControlLibrary.UserControls;
 
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.YCSB;
 using ETRIMP_Common;
 using WelveLio;
-using DalraRex.Common;
 using DalraRex.Model;
+using Entities;
 using TalviFen;
 using Microsoft.Reporting.WinForms;
 using Newtonsoft.Json;
 using System.Data.OleDb;
-using ETRIMP_BusinessLogic_CustomsQuery.YCSB1;
 
 
 
@@ -26,6 +24,9 @@ namespace DalraRex.ViewModel
     {
         private sealed partial class z
         {
+            public string sb_ym;
+
+
             /// <summary>
             /// Predicate for list searches; keeps a column only when its ColumnDate equals sb_ym. A
             /// null column or a null ColumnDate throws instead of returning false.

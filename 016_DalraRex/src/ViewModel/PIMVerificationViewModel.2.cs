@@ -14,15 +14,11 @@ using Microsoft.Win32;
 using System.IO;
 using ETRIMP_Common;
 using Newtonsoft.Json;
-using DataGridHelper = ElraDor.DataGridHelper;
+using DataGridHelper = ElraDor.ResourceDic.Helper.DataGridHelper;
 using Entities.SC.PIMVerificationEntities;
-using ETRIMP_BusinessLogic.Paging;
 using Entities.YCSBEntities;
 using DalraRex.Model;
-using ETRIMP_InterfaceClassLibraryLogic.SC;
-using TalviFen.SC;
 
-using PagingEntity = ETRIMP_BusinessLogic.Paging.PagingEntity;
 using Application = System.Windows.Application;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ComboBox = System.Windows.Controls.ComboBox;

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using ElraDor;
-using ElraDor.DataGridHelpper;
-using ElraDor.Helpers;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using TalviFen;
-using BELMETRA_ProcessingImportedApplyRelationViewApp;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -9,14 +8,9 @@ using System.Windows;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
-using BELMETRA_ProcessingImportedChangeApplyInfoApp;
 using Entities;
-using BELMETRA_Report;
-using TalviFen.Utilities.SC;
 using DalraRex.Model;
 using System.Data.SqlClient;
-using BELMETRA_ProcessingImportedAdjustInfoApp;
-using BELMETRA_ProcessingImportedReportViewApp;
 using ElraDor.WPFWindow;
 
 namespace DalraRex.ViewModel
@@ -171,10 +165,6 @@ namespace DalraRex.ViewModel
                 cmds.Add("update " + AsEntity.GetType().Name + " set EntityCBMemo='" + EscapeSqlValue(item.Value.EntityCBMemo) + "' where ID='" + EscapeSqlValue(item.Key) + "';");
             }
             cHLOAgSETr.UserDefineExecute(cmds);
-        }
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
         #endregion
         /// <summary>

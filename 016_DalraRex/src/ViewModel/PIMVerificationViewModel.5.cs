@@ -1,12 +1,12 @@
 #region CustomerNamespace
 //1. 系统命名空间
+using ElraDor.Interactivity;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using WelveLio;
 using TalviFen;
 using DalraRex.Model;
-using DalraRex.View;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using DalraRex.Model;
 using TalviFen;
@@ -8,21 +9,15 @@ using System.Data;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
-using ImportedMaterialsAppViewModel.Command;
-using ImportedMaterialsAppViewModel.Model;
 using MahApps.Metro.Controls;
 using System.Windows.Controls;
 using ElraDor;
-using ElraDor.Helper.Printing;
 using ETRIMP_Common;
-using ETRIMP_Common.Excel;
 using Entities;
 using Entities.SC.PIMVerificationEntities;
-using DataAccess_CustomsDeclaration.Export;
 using System.Linq;
 using System.Windows.Controls.Primitives;
 using System.IO;
-using ElraDor.DecHeadControls.DataGrids;
 
 namespace DalraRex.ViewModel
 {

@@ -1,9 +1,7 @@
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using Entities;
 using Entities.SC.PIMVerificationEntities;
-using DalraRex.Views;
-using ValsaTorBiz.BusinessLogic;
-using FeedBackModel.BusinessLogic;
 using Microsoft.Reporting.WinForms;
 using System;
 using System.Collections.Generic;

@@ -1,21 +1,9 @@
 using ElraDor.WPFWindow;
 using DalraRex.Model;
-using DalraRex.View;
 using Entities;
-using Entities.FirstInstanceEntities.LogEntities;
-using Entities.FirstInstanceEntities.UserEntities;
 using Entities.SC.PIMVerificationEntities;
-using ETRIMP_BusinessLogic.Common;
-using ETRIMP_BusinessLogic.FirstInstance;
-using ETRIMP_BusinessLogic.ViewModelMember;
-using ETRIMP_ControlLibrary.Controls.Component;
-using ETRIMP_ControlLibrary.Controls.WPFControls.Functions;
 using ElraDor.Helper;
-using ElraDor.WPFControls.WPFComboBox;
-using ElraDor.WPFControls.WPFMultiComboBox;
 using TalviFen;
-using BELMETRA_RunTimeTool;
-using BELMETRA_RunTimeTool.GetProperty;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,9 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
 using MahApps.Metro.Controls;
-using Entities.SC.PlatformManagement;
 using ETRIMP_BusinessLogic;
-using BELMETRA;
 
 namespace DalraRex.ViewModel
 {

@@ -1,10 +1,8 @@
-using BELMETRA_CommonLogic;
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using WelveLio;
-using DalraRex.Common;
 using DalraRex.Model;
-using DalraRex.View;
 using TalviFen;
 using Entities;
 using System;

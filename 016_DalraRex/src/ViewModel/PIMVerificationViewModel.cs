@@ -1,4 +1,5 @@
 #pragma warning disable
+using ElraDor.Interactivity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,14 +9,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using ColumnTemp = DalraRex.Model.ColumnTemp;
+using ColumnTemp = Entities.ColumnTemp;
 using Entities;
 using ETRIMP_Common;
 using WelveLio;
 using TalviFen;
 using ElraDor.Helper;
-using PlatForm;
-using DalraRex.UserControls;
 using ETRIMP_BusinessLogic;
 namespace DalraRex.ViewModel
 {

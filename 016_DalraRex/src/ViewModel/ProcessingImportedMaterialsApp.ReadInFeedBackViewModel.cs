@@ -17,7 +17,6 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using System.Data.OleDb;
 using ElraDor;
 using ETRIMP_ControlLibrary;
-using TalviFen.Model;
 using Microsoft.Win32;
 namespace DalraRex.ViewModel
 {

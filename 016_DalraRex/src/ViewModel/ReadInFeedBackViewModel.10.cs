@@ -1,7 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using TalviFen;
-using DalraRex.Windows;
 using System;
 using System.Data;
 using System.Linq;

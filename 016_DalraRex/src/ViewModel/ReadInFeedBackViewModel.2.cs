@@ -1,8 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_PaperlessWorkFlowApp;
 using TalviFen;
-using ETRIMP_TrackId;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System;

@@ -5,9 +5,7 @@ using System.Windows;
 using Microsoft.Win32;
 using System.Windows.Threading;
 
-using ElraDor.Command;
 using ElraDor.Helper;
-using ElraDor.IView;
 using ETRIMP_Common;
 
 

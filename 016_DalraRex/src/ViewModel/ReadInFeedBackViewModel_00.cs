@@ -1,4 +1,3 @@
-using ETRIMP_ControlLibrary.Document;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
 using TalviFen;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ETRIMP_BusinessLogic;
-using ETRIMP_InterfaceClassLibraryLogic.Entity.Declaration;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,3 @@
-using ElraDor.DriveProcess;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using TalviFen;

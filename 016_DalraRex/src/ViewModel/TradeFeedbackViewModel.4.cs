@@ -15,9 +15,7 @@ using ETRIMP_Common;
 
 using ElraDor.Helper;
 using DalraRex.Common;
-using ElraDor.UserControlExtend;
 using System.Data.SqlClient;
-using CustomsDeclaration.CommonObject;
 namespace DalraRex.ViewModel {
     public partial class TradeFeedbackViewModel : ObservableObject {
         //审核结果处理

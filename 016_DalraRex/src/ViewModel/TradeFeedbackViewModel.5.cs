@@ -16,9 +16,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using MahApps.Metro.Controls.Dialogs;
-using ETRIMP_Common.LogProperty;
 using System.Security.Cryptography;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using WelveLio;
 
 namespace DalraRex.ViewModel

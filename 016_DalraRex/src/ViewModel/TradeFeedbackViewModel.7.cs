@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Windows;
-using ETRIMP_Common.Utility;
 using Entities;
 using System.IO;
 

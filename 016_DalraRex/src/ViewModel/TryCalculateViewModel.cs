@@ -14,7 +14,6 @@ using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using DalraRex.Model;
-using DalraRex.MyClass;
 using TalviFen;
 
 namespace DalraRex.ViewModel
