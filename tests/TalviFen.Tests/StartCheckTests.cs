@@ -5,6 +5,7 @@ using Xunit;
 namespace TalviFen.Tests
 {
     // The start check 016 runs first (BizLogic.CheckGlobleParam).
+    [Collection("LocalDatabase")]
     public class StartCheckTests
     {
         private static string StartString(string mark)

@@ -281,5 +281,10 @@ namespace Entities
         public string EntTsl { get; set; }
         public string EntZssl { get; set; }
         public int IsInspectionQuarantine { get; set; }
+        public string Department { get; set; }
+        public string Self_File_Name { get; set; }
+        public string Self_File_File_Path { get; set; }
+        public string Data_source { get; set; }
+        public string sys_date { get; set; }
     }
 }

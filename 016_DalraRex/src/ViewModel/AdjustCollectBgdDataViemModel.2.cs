@@ -2,7 +2,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using TalviFen;
 using DalraRex.Model;
-using DalraRex.View;
 using HtmlAgilityPack;
 using Newtonsoft.Json;
 using System;

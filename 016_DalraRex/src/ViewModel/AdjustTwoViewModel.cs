@@ -1,7 +1,6 @@
 using DalraRex.Model;
 using ElraDor.Helper;
 using TalviFen;
-using DalraRex.View;
 using Microsoft.Reporting.WinForms;
 using Newtonsoft.Json;
 using System;

@@ -13,7 +13,6 @@ using Microsoft.Win32;
 using Interfaces=Entities;
 
 using ElraDor.Helper;
-using DalraRex.Common;
 using DalraRex.Model;
 using TalviFen;
 using ETRIMP_BusinessLogic;

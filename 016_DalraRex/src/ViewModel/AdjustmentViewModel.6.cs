@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using TalviFen;
 using ElraDor.Helper;
-using DalraRex.Common;
 using DataAccess_CustomsDeclaration;
 using System.Collections.ObjectModel;
 using DalraRex.Model;

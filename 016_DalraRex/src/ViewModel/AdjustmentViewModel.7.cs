@@ -18,7 +18,6 @@ using ElraDor.Helper;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using WelveLio;
-using DalraRex.View;
 using System.Windows.Controls;
 using MahApps.Metro;
 using TalviFen;

@@ -7,7 +7,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using DalraRex.Helper;
 using DalraRex.Model;
-using DalraRex.View;
 
 namespace DalraRex.ViewModel
 {

@@ -1,7 +1,6 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DalraRex.Model;
-using DalraRex.View;
 using TalviFen;
 using Newtonsoft.Json;
 using System;

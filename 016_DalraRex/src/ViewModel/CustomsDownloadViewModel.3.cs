@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using DalraRex.View;
 using ETRIMP_BusinessLogic;
 using TalviFen;
 using Newtonsoft.Json;

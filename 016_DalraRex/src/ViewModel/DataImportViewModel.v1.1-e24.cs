@@ -9,7 +9,6 @@ using ETRIMP_Common;
 using WelveLio;
 using ElraDor.Helper;
 using DalraRex.Model;
-using DalraRex.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Runtime.CompilerServices;

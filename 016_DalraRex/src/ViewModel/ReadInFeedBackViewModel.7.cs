@@ -10,7 +10,6 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Entities;
 using TalviFen;
-using DalraRex.View;
 
 
 

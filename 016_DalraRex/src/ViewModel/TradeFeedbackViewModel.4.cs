@@ -14,7 +14,6 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 
 using ElraDor.Helper;
-using DalraRex.Common;
 using System.Data.SqlClient;
 namespace DalraRex.ViewModel {
     public partial class TradeFeedbackViewModel : ObservableObject {

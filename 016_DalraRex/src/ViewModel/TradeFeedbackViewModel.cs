@@ -14,7 +14,6 @@ using DalraRex.Model;
 using Entities.YCSBEntities;
 using System.Windows.Forms;
 using System.Windows.Controls;
-using DalraRex.Views;
 using System.Windows.Threading;
 
 namespace DalraRex.ViewModel

@@ -34,6 +34,22 @@ namespace Entities.ExchangeRateEntities
       /// Held as decimal so rates keep exact digits; ExchangeRateInfoInsEntity holds its rate as
       /// double, so moving values between the two may round.
       /// </summary>
+      /// <summary>
+      /// The currency name under the rate-table column name (biname).
+      /// </summary>
+      public string hlmc
+      {
+          get { return biname_; }
+          set { biname_ = value; }
+      }
+      /// <summary>
+      /// The record month under the rate-table column name (sb_ym).
+      /// </summary>
+      public string year_month
+      {
+          get { return recordYearMonth_; }
+          set { recordYearMonth_ = value; }
+      }
       private decimal exchangeRate_;
       public decimal hl
       {

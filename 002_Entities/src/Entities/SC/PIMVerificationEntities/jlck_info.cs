@@ -680,6 +680,9 @@ namespace Entities.SC.PIMVerificationEntities
             }
         }
 
-
+        /// <summary>
+        /// The import batch the row came from.
+        /// </summary>
+        public string Impid { get; set; }
     }
 }

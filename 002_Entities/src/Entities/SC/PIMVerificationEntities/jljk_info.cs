@@ -431,6 +431,10 @@ namespace Entities.SC.PIMVerificationEntities
                 NotifyPropertyChanged("hgname");
             }
         }
+        /// <summary>
+        /// The import batch the row came from.
+        /// </summary>
+        public string Impid { get; set; }
         #endregion Model
     }
 }
