@@ -16,5 +16,6 @@ namespace ElraDor.ViewModel
         UserManager = 8,
         CompanyManager = 9,
         FTCS = 10,
+        系统参数 = General,
     }
 }

@@ -122,7 +122,7 @@ namespace DalraRex.ViewModel
             count = 0;
             ObservableCollection<ParentClass> dt = new ObservableCollection<ParentClass>();
             dt = new ObservableCollection<ParentClass>
-                (_BizLogic.QueryAndPagingGroupBy<jlba_fb>("", string.Empty, null, pageSize, startPageIndex, ref count, null));
+                (_BizLogic.QueryAndPagingGroupBy<jlba_fb>("", string.Empty, null, pageSize, startPageIndex, out count, null));
             return dt;
         }
         
