@@ -346,7 +346,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<object>(this.SQnDKONd3N);
+                return new RelayCommand<object>(this.TradeImport);
             }
         }
         // 返回按钮
@@ -354,7 +354,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(this.CRVDWfENdi);
+                return new RelayCommand(this.ChangeTagBack);
             }
         }
         // 下一步按钮
@@ -362,14 +362,14 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(this.y92DJAN30r);
+                return new RelayCommand(this.ChangeTag);
             }
         }
         public ICommand CheckTableCommand
         {
             get
             {
-                return new RelayCommand<RadioButton>(this.d7ED4RD324);
+                return new RelayCommand<RadioButton>(this.CheckRadioClick);
             }
         }
         // 增加
@@ -400,7 +400,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<object>(this.mPyDmN2nkj);
+                return new RelayCommand<object>(this.DataImports);
             }
         }
         // 导出当前界面
@@ -412,40 +412,40 @@ namespace DalraRex.ViewModel
         // 生成
         public ICommand BtnGenerateCommand
         {
-            get { return new RelayCommand(this.ydoDV0yca4); }
+            get { return new RelayCommand(this.GenerateDeclarationMethod); }
         }
         // 打印
         public ICommand BtnPrintCommand
         {
-            get { return new RelayCommand(pIPDwt4W55); }
+            get { return new RelayCommand(PrintDeclarationForm); }
         }
         // 价格调整
         public ICommand BtnAdjustCommand
         {
-            get { return new RelayCommand(this.OgvDQxnLIj); }
+            get { return new RelayCommand(this.AdjustmentMethod); }
         }
         // 下载数据模板
         public ICommand BtnDownloadTemplateCommand
         {
-            get { return new RelayCommand(this.CEJDxiXeya); }
+            get { return new RelayCommand(this.ExportExcelTemplateMethod); }
         }
         // 底部单选框
         public RelayCommand IsBottomClickCommand
         {
-            get { return new RelayCommand(this.d6iDjFaNfL); }
+            get { return new RelayCommand(this.RefreshDataMethod); }
         }
 
         // 底部单选框
         public RelayCommand IsBottomTab2ClickCommand
         {
-            get { return new RelayCommand(this.Nv0DPuGSJq); }
+            get { return new RelayCommand(this.RefreshDataTab2Method); }
         }
         // 全选
         public RelayCommand CheckAll
         {
             get
             {
-                return new RelayCommand(this.zEhDRie1qU);
+                return new RelayCommand(this.FormulateAllocationPlanMethod);
             }
         }
         // 选中列表数据
@@ -453,7 +453,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(this.m7YDy0LPow);
+                return new RelayCommand<ExCommandParameter>(this.ProcessCollectionMethod);
             }
         }
         // 选中列表数据
@@ -461,7 +461,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(this.vkADrFTdVK);
+                return new RelayCommand<ExCommandParameter>(this.ProcessCollectionTab2Method);
             }
         }
 
@@ -470,7 +470,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<MetroWindow>(this.zIQDMGm66F);
+                return new RelayCommand<MetroWindow>(this.TryCalculateMethod);
             }
         }
         #endregion
@@ -479,18 +479,18 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(TTUD3DMQJw);
+                return new RelayCommand(PrintInventoryDetailsMethod);
             }
         }
         //搜索键
         public ICommand BtnSearchCommand
         {
-            get { return new RelayCommand(this.tiVDSPERf9); }
+            get { return new RelayCommand(this.QueryDataMethod); }
         }
         // 单证价格调整
         public ICommand BtnAdjustCommand2
         {
-            get { return new RelayCommand(this.EfZDiHluVT); }
+            get { return new RelayCommand(this.AdjustCollectDataMethod); }
         }
         // 无编号排序
         public RelayCommand BtnSb_noSortCommand
@@ -500,7 +500,7 @@ namespace DalraRex.ViewModel
         // 刷新按钮
         public RelayCommand BtnRefreshCommand
         {
-            get { return new RelayCommand(this.SMdOeoamJa); }
+            get { return new RelayCommand(this.Refresh); }
         }
     }
 }

@@ -291,7 +291,7 @@ namespace DalraRex.ViewModel
             }
         }
         #endregion
-        private void RLknzwXTQZ(ExCommandParameter c)
+        private void TabSelect(ExCommandParameter c)
         {
             // SelectionChanged events bubble up from inner selectors such as grids and combo
             // boxes, so only changes raised by the TabControl itself are handled here.
