@@ -52,7 +52,7 @@ namespace DalraRex.ViewModel
                     KeyValuePair<string, ParentClass> firstItem = WnNYEL2ckb.First();
                     p = firstItem.Value;
                 }
-                else if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                else if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     p = SelectItem;
                 }
@@ -265,13 +265,13 @@ namespace DalraRex.ViewModel
         {
             WPF_ReadIn readInWindow = new WPF_ReadIn();
             readInWindow.Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
-            if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+            if (SelectTag.Equals(FplType.FPLBA.ToString()))
             {
                 // Tells the shared import dialog which feedback list to use: 3 for the FPLBA tab,
                 // 4 for FPLBG; any other tab leaves the previous index in place.
                 ReadInFeedBackViewModel.instance.IndexOfFeedBack = 3;
             }
-            else if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()))
+            else if (SelectTag.Equals(FplType.FPLBG.ToString()))
             {
                 ReadInFeedBackViewModel.instance.IndexOfFeedBack = 4;
             }

@@ -263,7 +263,7 @@ namespace DalraRex.ViewModel
                 string name = "";
 
                 //数据更新
-                if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                if (SelectTag.Equals(FplType.FPLBA.ToString()))
                     generatedCollection(dataEntity, keyValue, WnNYEL2ckb, DeclarationsCollection);
                 else
                     generatedCollection(dataEntity, keyValue, WnNYEL2ckb, RealAllocationFeedBackCollection);
@@ -348,9 +348,9 @@ namespace DalraRex.ViewModel
                     observableCollection.Add(selectItem_temp);
 
                     // 选中Grid的当前行
-                    if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                    if (SelectTag.Equals(FplType.FPLBA.ToString()))
                         SelectItem = selectItem_temp;
-                    else if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()))
+                    else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                         SelectItemFeedBack = selectItem_temp;
 
                     // NMax counts rows added this way. The header checkbox is cleared because the
@@ -367,12 +367,12 @@ namespace DalraRex.ViewModel
                     if (dicColection.Any())
                     {
                         selectItem_temp = dicColection.Values.First();
-                        if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                        if (SelectTag.Equals(FplType.FPLBA.ToString()))
                         {
                             if (SelectItem == selectItem_temp)
                             { isSelectItemIsFirstDic = true; }
                         }
-                        else if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()) && SelectItemFeedBack == selectItem_temp)
+                        else if (SelectTag.Equals(FplType.FPLBG.ToString()) && SelectItemFeedBack == selectItem_temp)
                         { isSelectItemIsFirstDic = true; }
                     }
                     // 如果独立字典为空那么默认第一行的数值是当前所选记录
@@ -381,9 +381,9 @@ namespace DalraRex.ViewModel
                         // An empty dictionary means the edit came from the current selection
                         // itself, so the selection is always re-pointed afterwards.
                         isSelectItemIsFirstDic = true;
-                        if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                        if (SelectTag.Equals(FplType.FPLBA.ToString()))
                             selectItem_temp = SelectItem;
-                        else if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()))
+                        else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                             selectItem_temp = SelectItemFeedBack;
                     }
 
@@ -394,7 +394,7 @@ namespace DalraRex.ViewModel
                         string selectItem_PRI_value = selectItem_temp.GetPrimaryKeyValue(); // 获取旧的组件主键值
 
                         // 更新Grid中选中的数据
-                        if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                        if (SelectTag.Equals(FplType.FPLBA.ToString()))
                         {
                             // Every row whose key equals the old key is replaced, not only the
                             // first. With duplicate keys, all of them end up referring to the same
@@ -428,9 +428,9 @@ namespace DalraRex.ViewModel
                         // 更新当前选中的记录
                         if (isSelectItemIsFirstDic)
                         {
-                            if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                            if (SelectTag.Equals(FplType.FPLBA.ToString()))
                                 SelectItem = dataEntity;
-                            else if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()))
+                            else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                                 SelectItemFeedBack = dataEntity;
                         }
                     }

@@ -36,7 +36,7 @@ namespace DalraRex.ViewModel
             }
             if (SelectItem != null)
             {
-                if (SelectTag.Equals(TabControlEnum.FPLBA.ToString()))
+                if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     asEntity = SelectItem;
                 }
@@ -230,11 +230,11 @@ namespace DalraRex.ViewModel
             SelectionChangedEventArgs e = (SelectionChangedEventArgs)param.DataEvent;
             if (e.OriginalSource.GetType() == typeof(TabControl))
             {
-                if (SelectTag.Equals(TabControlEnum.FPLBA.ToString()))
+                if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     GetEntityName(Constant.EntFPLBA);
                 }
-                else if (SelectTag.Equals(TabControlEnum.FPLBG.ToString()))
+                else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                 {
                     GetEntityName(Constant.EntFPLBG);
                 }

@@ -80,8 +80,8 @@ namespace DalraRex.ViewModel
                 string tips = string.Empty;
                 // && binds tighter than ||, so each line is one complete tab-and-selection test;
                 // the FPLBA condition is never combined with the FPLBG one.
-                if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()) && SelectItem == null
-                    || SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()) && SelectItemFeedBack == null)
+                if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem == null
+                    || SelectTag.Equals(FplType.FPLBG.ToString()) && SelectItemFeedBack == null)
                 {
                     tips = Constant.Choose_one_data_FPLBA_FPLBG_FPLBFO;
                 }
@@ -90,14 +90,14 @@ namespace DalraRex.ViewModel
                 // from the last one that matches: an existing declaration outranks the
                 // filing-status check, which outranks the archive check and the empty-selection
                 // check.
-                if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()) && SelectItem != null && ((jlba_info)SelectItem).archive_status == Constant.filing_status_0
-                    || SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()) && SelectItemFeedBack != null && ((jlbg_info)SelectItemFeedBack).archive_status == Constant.filing_status_0)
+                if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null && ((jlba_info)SelectItem).archive_status == Constant.filing_status_0
+                    || SelectTag.Equals(FplType.FPLBG.ToString()) && SelectItemFeedBack != null && ((jlbg_info)SelectItemFeedBack).archive_status == Constant.filing_status_0)
                 {
                     tips = "已归档清单不允许再次申报";
                 }
 
-                if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()) && SelectItem != null && CRgXHBP3AU(((jlba_info)SelectItem)) != Constant.filing_status_0
-                    || SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()) && SelectItemFeedBack != null && ssVbLCFypm(((jlbg_info)SelectItemFeedBack)) != Constant.filing_status_0)
+                if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null && CRgXHBP3AU(((jlba_info)SelectItem)) != Constant.filing_status_0
+                    || SelectTag.Equals(FplType.FPLBG.ToString()) && SelectItemFeedBack != null && ssVbLCFypm(((jlbg_info)SelectItemFeedBack)) != Constant.filing_status_0)
                 {
                     tips = Constant.Can_only_be_revoked_when_the_filing_status;
                 }
@@ -105,7 +105,7 @@ namespace DalraRex.ViewModel
                 // Only the FPLBA branch is checked against existing declarations; single quotes in
                 // the id are doubled so the value stays inside the SQL string literal, and a null
                 // id becomes an empty string before Replace is called.
-                if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()) && SelectItem != null
+                if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null
                     && Sk2YbNhyuJ.GetCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
                 {
                     tips = Constant.Generated_declaration_cannot_be_revoked;
@@ -119,12 +119,12 @@ namespace DalraRex.ViewModel
                 {
                     WPF_Revocation c1 = new WPF_Revocation();
                     c1.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
-                    if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBA.ToString()))
+                    if (SelectTag.Equals(FplType.FPLBA.ToString()))
                     {
                         ((RevocationViewModel)c1.DataContext).Tag = 1;
                         ((RevocationViewModel)c1.DataContext).FillInitData(c0DAaxfL7r(((jlba_info)SelectItem)));
                     }
-                    else if (SelectTag.Equals(PGot5PAWtmQHi4MpNK.FPLBG.ToString()))
+                    else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                     {
                         ((RevocationViewModel)c1.DataContext).Tag = 2;
                         ((RevocationViewModel)c1.DataContext).FillInitData(((jlbg_info)SelectItemFeedBack).Id);

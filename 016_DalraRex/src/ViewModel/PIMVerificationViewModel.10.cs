@@ -25,7 +25,7 @@ namespace DalraRex.ViewModel
     {
         private void RestoreSelection(int nMax, ObservableCollection<ParentClass> tempCollection)
         {
-            if (SelectTag.Equals(VerTag.HXSB.ToString()))
+            if (SelectTag.Equals(VerificationOperation.HXSB.ToString()))
             {
                 DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
                 if (DeclarationsCollection.Count > 0)
@@ -33,7 +33,7 @@ namespace DalraRex.ViewModel
                     SelectItem = DeclarationsCollection.First();
                 }
             }
-            else if (SelectTag.Equals(VerTag.FPL.ToString()))
+            else if (SelectTag.Equals(VerificationOperation.FPL.ToString()))
             {
                 DataGridQuickUpdate.CopyCollection(RealAllocationFeedBackCollection, tempCollection);
                 if (RealAllocationFeedBackCollection.Count > 0)
@@ -41,7 +41,7 @@ namespace DalraRex.ViewModel
                     SelectItemFeedBack = RealAllocationFeedBackCollection.First();
                 }
             }
-            else if (SelectTag.Equals(VerTag.HXCX.ToString()))
+            else if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
             {
                 DataGridQuickUpdate.CopyCollection(SelectCollection, tempCollection);
             }

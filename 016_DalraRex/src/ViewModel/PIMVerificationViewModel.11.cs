@@ -11,7 +11,8 @@ namespace DalraRex.ViewModel
         {
             HXSB,
             FPL,
-            HXCX
+            HXCX,
+            CD
         }
     }
 }

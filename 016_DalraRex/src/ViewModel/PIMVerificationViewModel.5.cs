@@ -101,7 +101,7 @@ namespace DalraRex.ViewModel
 
             // The HXSB tab also keeps its column lists in step: the entity supplies the field name
             // and title of a column to add.
-            if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+            if (SelectTag.Equals(nameof(VerificationOperation.HXSB).ToString()))
             {
                 AddOrReplaceEntity(dataEntity, keyValue, FVhOpLlfZf, DeclarationsCollection);
                 var sb_ym = entityType.GetProperty("").GetValue(dataEntity, null).ToString();
@@ -147,7 +147,7 @@ namespace DalraRex.ViewModel
                     }
                 }
             }
-            else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+            else if (SelectTag.Equals(nameof(VerificationOperation.FPL).ToString()))
             {
                 AddOrReplaceEntity(dataEntity, keyValue, FVhOpLlfZf, RealAllocationFeedBackCollection);
             }
@@ -164,11 +164,11 @@ namespace DalraRex.ViewModel
             {
                 pc = CommonFunctions.GetCopyObject<Entities.ParentClass>(dataEntity);
                 dataPar.Add(pc);
-                if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                if (SelectTag.Equals(nameof(VerificationOperation.HXSB).ToString()))
                 {
                     SelectItem = pc;
                 }
-                else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                else if (SelectTag.Equals(nameof(VerificationOperation.FPL).ToString()))
                 {
                     SelectItemFeedBack = pc;
                 }
@@ -184,18 +184,18 @@ namespace DalraRex.ViewModel
                 var isJump = false;
                 // With no current selection on the active tab, the target becomes the first entry
                 // of showDic, which throws if showDic is empty.
-                if ((SelectTag.Equals(nameof(Tags.HXSB).ToString()) && SelectItem == null) ||
-                    (SelectTag.Equals(nameof(Tags.FPL).ToString()) && SelectItemFeedBack == null))
+                if ((SelectTag.Equals(nameof(VerificationOperation.HXSB).ToString()) && SelectItem == null) ||
+                    (SelectTag.Equals(nameof(VerificationOperation.FPL).ToString()) && SelectItemFeedBack == null))
                 {
                     pc = showDic.Values.First();
-                    if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                    if (SelectTag.Equals(nameof(VerificationOperation.HXSB).ToString()))
                     {
                         if (SelectItem == pc)
                         {
                             isJump = true;
                         }
                     }
-                    else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                    else if (SelectTag.Equals(nameof(VerificationOperation.FPL).ToString()))
                     {
                         if (SelectItemFeedBack == pc)
                         {
@@ -208,11 +208,11 @@ namespace DalraRex.ViewModel
                     // A selected row exists, so it is the one being replaced and the selection is
                     // moved onto the new object afterwards.
                     isJump = true;
-                    if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                    if (SelectTag.Equals(nameof(VerificationOperation.HXSB).ToString()))
                     {
                        pc = SelectItem;
                     }
-                    else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                    else if (SelectTag.Equals(nameof(VerificationOperation.FPL).ToString()))
                     {
                        pc = SelectItemFeedBack;
                     }
@@ -242,11 +242,11 @@ namespace DalraRex.ViewModel
                     }
                     if (isJump)
                     {
-                        if (SelectTag.Equals(nameof(Tags.HXSB).ToString()))
+                        if (SelectTag.Equals(nameof(VerificationOperation.HXSB).ToString()))
                         {
                             SelectItem = dataEntity;
                         }
-                        else if (SelectTag.Equals(nameof(Tags.FPL).ToString()))
+                        else if (SelectTag.Equals(nameof(VerificationOperation.FPL).ToString()))
                         {
                             SelectItemFeedBack = dataEntity;
                         }

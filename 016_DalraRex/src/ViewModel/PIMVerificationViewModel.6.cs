@@ -296,9 +296,9 @@ namespace DalraRex.ViewModel
             // SelectionChanged events bubble up from inner selectors such as grids and combo
             // boxes, so only changes raised by the TabControl itself are handled here.
             if (((SelectionChangedEventArgs)c.EventArgs).OriginalSource.GetType() != typeof(TabControl)) return;
-            if (SelectTag.Equals(Rs6HJm9XjkOaHxZh80.CD.ToString()))
+            if (SelectTag.Equals(VerificationOperation.CD.ToString()))
                 CheckRadioBtn = "无";
-            else if (SelectTag.Equals(Rs6HJm9XjkOaHxZh80.FPL.ToString()))
+            else if (SelectTag.Equals(VerificationOperation.FPL.ToString()))
             {
                 // Both the FPL tab and the HXSB tab use dz_jlsb_info_b by default. They switch to
                 // dz_jlsb_info_bb only when the DZ-Table config value is exactly "1".
@@ -307,15 +307,15 @@ namespace DalraRex.ViewModel
                     TableName = "dz_jlsb_info_bb";
                 }
             }
-            else if (SelectTag.Equals(Rs6HJm9XjkOaHxZh80.HXSB.ToString()))
+            else if (SelectTag.Equals(VerificationOperation.HXSB.ToString()))
             {
                 TableName = "dz_jlsb_info_b";
                 if(cHLOAgSETr.GetConfigValue("DZ-Table", "") == "1") {
                     TableName = "dz_jlsb_info_bb";
                 }
             }
-            else if (SelectTag.Equals(Rs6HJm9XjkOaHxZh80.HXCX.ToString()))             
-                CheckRadioBtn = Rs6HJm9XjkOaHxZh80.HXSB.ToString();
+            else if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))             
+                CheckRadioBtn = VerificationOperation.HXSB.ToString();
 
             // The table is reloaded after every tab change, including a change to the CD tab and
             // the HXCX tab, which only set CheckRadioBtn.
@@ -331,13 +331,13 @@ namespace DalraRex.ViewModel
         /// </summary>
         private void fTbDeW74I2()
         {
-            if (SelectTag.Equals(Rs6HJm9XjkOaHxZh80.HXCX.ToString()))
+            if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
             {                                 
                 if (DeclarationsCollection == null) return;
                 DeclarationsCollection.Clear();                 
                 return;
             }
-            if (SelectTag.Equals(Rs6HJm9XjkOaHxZh80.HXSB.ToString()))
+            if (SelectTag.Equals(VerificationOperation.HXSB.ToString()))
             {
                 if (SelectSb_ymCollection != null)
                 { SelectSb_ymCollection.Clear();}                
@@ -347,9 +347,9 @@ namespace DalraRex.ViewModel
             // Nothing is done when there is no entity, or when the entity's type name equals the
             // HXSB tag.
             if (AsEntity == null) return;        
-            else if (AsEntity.GetType().ToString() == Rs6HJm9XjkOaHxZh80.HXSB.ToString())
+            else if (AsEntity.GetType().ToString() == VerificationOperation.HXSB.ToString())
                 return;
-            if (SelectTag.Equals(Rs6HJm9XjkOaHxZh80.FPL.ToString()))
+            if (SelectTag.Equals(VerificationOperation.FPL.ToString()))
             {
                 // The code returns early on a null or empty column list, since the first item is
                 // selected at the end.

@@ -65,7 +65,7 @@ namespace DalraRex.ViewModel
                     });
                 }
 
-                if (SelectTag.Equals(VerificationTag.HXSB.ToString())) // 验证模式被选择
+                if (SelectTag.Equals(VerificationOperation.HXSB.ToString())) // 验证模式被选择
                 {
                     List<ParentClass> list1 = DeclarationsCollection.ToList<ParentClass>();
                     if (FVhOpLlfZf.Count > 0)
@@ -84,7 +84,7 @@ namespace DalraRex.ViewModel
                         }
                     }
                 }
-                else if (SelectTag.Equals(VerificationTag.FPL.ToString())) // 分配模式
+                else if (SelectTag.Equals(VerificationOperation.FPL.ToString())) // 分配模式
                 {
                     List<ParentClass> list = RealAllocationFeedBackCollection.ToList<ParentClass>();
                     if (FVhOpLlfZf.Count > 0)

@@ -126,7 +126,7 @@ namespace DalraRex.ViewModel
         /// <summary>
         /// 当前选中的Tag
         /// </summary>
-        private object _SelectTag = CustomsDeclarationEnum.HXSB.ToString();
+        private object _SelectTag = VerificationOperation.HXSB.ToString();
         public object SelectTag
         {
             get
@@ -182,7 +182,7 @@ namespace DalraRex.ViewModel
                 }
                 // Resets the tag to the same default as its field, in case the platform setup
                 // above changed it.
-                this.SelectTag = CustomsDeclarationEnum.HXSB.ToString();
+                this.SelectTag = VerificationOperation.HXSB.ToString();
                 this.InitToolBar();
                 // Two count queries with an empty condition. The secondary table is chosen only
                 // when both check tables are empty. If either table has at least one row, the

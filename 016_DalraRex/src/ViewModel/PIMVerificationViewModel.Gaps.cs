@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using Entities;
+using TalviFen;
+using ColumnTemp = Entities.ColumnTemp;
+
+namespace DalraRex.ViewModel
+{
+    /// <summary>
+    /// Fields the other pieces use under their obfuscated names (backing fields of the properties,
+    /// cached command delegates, the business objects) and the hidden-string lookup.
+    /// </summary>
+    public partial class PIMVerificationViewModel
+    {
+        private object bDaO0Y7xJj;
+        private ObservableCollection<DataGridColumn> LWqOQX2fc2;
+        private ObservableCollection<ParentClass> O41OX8X0n1;
+        private ObservableCollection<ColumnTemp> kqmOcjybdH;
+        private ColumnTemp AuGOsh3PSH;
+        private ObservableCollection<ColumnTemp> kLMOxnW7CZ;
+        private ColumnTemp RRXOjhgiG8;
+        private bool tQlOPM53m7;
+        private bool WAfORvRnEp;
+        private string UfcOytdaO5;
+        private Dictionary<string, string> yRSOrupgiH;
+        private Dictionary<string, Dictionary<string, object>> CahOM5M5Lf;
+        private Dictionary<string, Dictionary<string, string>> HFjOlpleFI;
+        private string z8qdnv7tuS;
+        private int wG7OSwdPI1;
+        private ComboBoxItem ijXOupYm0d;
+        private string b6SONGijlK;
+        private Visibility M0qOqQxLgu;
+        private int cT6OkOevSy;
+        private int Lh3O3wL4vo;
+        private Visibility J6ZOo65qVu;
+        private Visibility w8DOm7AnRG;
+        private Visibility IakOvNCbyB;
+        private Visibility ffbO9dZCna;
+        private Visibility HMSOVXN5xA;
+        private Visibility cVIOLTddmU;
+        private ObservableCollection<ColumnTemp> TGxOzr6h81;
+        private ObservableCollection<ParentClass> SdvdeFs2Dv;
+        private ColumnTemp BJKdhwW9ns;
+        private ObservableCollection<DataGridColumn> Oc6dtcSst0;
+        private ObservableCollection<ParentClass> aBUOadLvb8;
+        private ParentClass DfdOBnDNKr;
+        private bool jNcOfLffVB;
+        private object mYAOw2orWs;
+        private IList<int> pMbOiC9hV1 = new List<int>();
+        private Dictionary<string, ParentClass> FVhOpLlfZf = new Dictionary<string, ParentClass>();
+        private Dictionary<string, ParentClass> _primaryKeyItems = new Dictionary<string, ParentClass>();
+        private Dictionary<string, string> U28xqrD7GI = new Dictionary<string, string>();
+        private Action<Window> OPtdmbkOJu;
+        private Action HS1d9U6KGg;
+        private Action W58dLnSqDy;
+        private readonly BizLogic cHLOAgSETr = new BizLogic();
+        private readonly BizXMLLogic R7oOKyx2ee = new BizXMLLogic();
+
+        /// <summary>
+        /// Hidden-string lookup (a string table read by number, not in the repository): holds no
+        /// strings and no decoder, and returns string.Empty.
+        /// </summary>
+        private static string GetString(int id)
+        {
+            return string.Empty;
+        }
+    }
+}
