@@ -101,7 +101,7 @@ namespace DalraRex.ViewModel
         {
             // Each getter builds a new RelayCommand, so bindings do not share one command instance
             // and any CanExecute state is not kept between reads.
-            get { return new RelayCommand(IsBottomTab2Click); }
+            get { return new RelayCommand(ClearDGFPLDataFuncs); }
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace DalraRex.ViewModel
         /// </summary>
         public RelayCommand CheckAllbg
         {
-            get { return new RelayCommand(CheckAllbgMethod); }
+            get { return new RelayCommand(ChooseCbFPLDataFuncs); }
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<MetroWindow>(DeleteImportedMaterials);
+                return new RelayCommand<MetroWindow>(ClearJHFP);
             }
         }
 
@@ -151,7 +151,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(DataGridSB_MouseDoubleClick);
+                return new RelayCommand<ExCommandParameter>(GetMouseClick);
             }
         }
 
@@ -162,7 +162,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(PrintImportedMaterials);
+                return new RelayCommand(Print);
             }
         }
 
@@ -171,7 +171,7 @@ namespace DalraRex.ViewModel
         /// </summary>
         public ICommand BtnFKReadInCommand
         {
-            get { return new RelayCommand<Window>(ReadInCacheAllPre); }
+            get { return new RelayCommand<Window>(ReadIn); }
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(GenerateImportedMaterials);
+                return new RelayCommand(CreateDecalreREbyREBg);
             }
         }
 
@@ -192,7 +192,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(RevokedGenerateImportedMaterials);
+                return new RelayCommand<Window>(CreateRevocationREbyREBg);
             }
         }
 
@@ -203,7 +203,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(ImportImportedMaterials);
+                return new RelayCommand(ReplenishInformation);
             }
         }
 
@@ -214,7 +214,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(ExportImportedMaterials);
+                return new RelayCommand(FPLDaoChuFunc);
             }
         }
 
@@ -225,7 +225,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(DownloadTemplate);
+                return new RelayCommand(FPLDaoBanFunc);
             }
         }
 
@@ -236,7 +236,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(BtnRefreshClick);
+                return new RelayCommand(ResetEvent);
             }
         }
 
@@ -305,7 +305,7 @@ namespace DalraRex.ViewModel
         {
             // SelectTag is compared with the enum's string name, so it must hold that string and
             // not the enum value. If SelectTag is null, this throws a NullReferenceException.
-            if (SelectTag.Equals(ProcessingImportedMaterials.FPLBA.ToString()))
+            if (SelectTag.Equals(FplType.FPLBA.ToString()))
             {
                 IsAllSelected = false;
             }
@@ -323,7 +323,7 @@ namespace DalraRex.ViewModel
         /// </summary>
         private void IsAllSelect()
         {
-            if (SelectTag.Equals(ProcessingImportedMaterials.FPLBA.ToString()))
+            if (SelectTag.Equals(FplType.FPLBA.ToString()))
             {
                 // An empty collection leaves IsAllSelected unchanged, because neither branch
                 // matches when Count is 0.
@@ -336,7 +336,7 @@ namespace DalraRex.ViewModel
                     IsAllSelected = false;
                 }
             }
-            else if (SelectTag.Equals(ProcessingImportedMaterials.FPLBG.ToString()))
+            else if (SelectTag.Equals(FplType.FPLBG.ToString()))
             {
                 // The same rule applies to the allocation rows: select-all is set only when the
                 // list is non-empty and every row is checked, and an empty list leaves the flag
@@ -370,7 +370,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(DataGridDeclarationSourceUpdated2);
+                return new RelayCommand<ExCommandParameter>(CheckEvent);
             }
         }
 
@@ -384,7 +384,7 @@ namespace DalraRex.ViewModel
                 // Only the collection matching the active tab is synced into the shared
                 // dictionary, which is keyed by ID. Entries from the other tab stay unless
                 // ClearCheckBox has reset it first.
-                if (DeclarationsCollection.Count > 0 && SelectTag.Equals(ProcessingImportedMaterials.FPLBA.ToString()))
+                if (DeclarationsCollection.Count > 0 && SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     foreach (ParentClass item in DeclarationsCollection)
                     {
@@ -416,7 +416,7 @@ namespace DalraRex.ViewModel
                         }
                     }
                 }
-                else if (RealAllocationFeedBackCollection.Count > 0 && SelectTag.Equals(ProcessingImportedMaterials.FPLBG.ToString()))
+                else if (RealAllocationFeedBackCollection.Count > 0 && SelectTag.Equals(FplType.FPLBG.ToString()))
                 {
                     foreach (ParentClass item in RealAllocationFeedBackCollection)
                     {

@@ -125,7 +125,7 @@ namespace DalraRex.ViewModel
                 // already hold the new page.
                 Application.Current.Dispatcher.Invoke(new Action(() => ShowPageResult(tempCollection, nmax)), new Object[0]);
 
-                if (SelectTag.Equals(TabTag.FPLBA.ToString()))
+                if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     var d = DeclarationsCollection.ToList();
                     // Records whose primary key is in WnNYEL2ckb were chosen earlier, and they are
@@ -145,7 +145,7 @@ namespace DalraRex.ViewModel
                 }
                 else
                 {
-                    if (SelectTag.Equals(TabTag.FPLBG.ToString()))
+                    if (SelectTag.Equals(FplType.FPLBG.ToString()))
                     {
                         var d = RealAllocationFeedBackCollection.ToList();
                         if (WnNYEL2ckb.Count > 0)

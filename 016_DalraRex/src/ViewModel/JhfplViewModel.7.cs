@@ -35,12 +35,12 @@ namespace DalraRex.ViewModel
 
                 // Only the FPLBA and FPLBG tabs have their visible rows flagged; any other tab
                 // leaves rows untouched but still rebuilds SelectedDic.
-                if (SelectTag.ToString() == FplbTab.FPLBA.ToString())
+                if (SelectTag.ToString() == FplType.FPLBA.ToString())
                 {
                     List<ParentClass> list = DeclarationsCollection.ToList();
                     list.ForEach(p => { p.Selected = isSelected; });
                 }
-                else if (SelectTag.ToString() == FplbTab.FPLBG.ToString())
+                else if (SelectTag.ToString() == FplType.FPLBG.ToString())
                 {
                     List<ParentClass> list = RealAllocationFeedBackCollection.ToList();
                     list.ForEach(p => p.Selected = isSelected);
@@ -80,7 +80,7 @@ namespace DalraRex.ViewModel
             // Collections bound to the grids are changed only on the UI thread.
             App.Current.Dispatcher.Invoke(new Action(() =>
             {
-                if (SelectTag.Equals(FplbTab.FPLBA.ToString()))
+                if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
                     // Picks the first row as current only when there is one; an empty result keeps
@@ -88,7 +88,7 @@ namespace DalraRex.ViewModel
                     if (DeclarationsCollection.Count > 0)
                         SelectItem = DeclarationsCollection.First();
                 }
-                else if (SelectTag.Equals(FplbTab.FPLBG.ToString()))
+                else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                 {
                     DataGridQuickUpdate.CopyCollection(RealAllocationFeedBackCollection, tempCollection);
                     if (RealAllocationFeedBackCollection.Count > 0)

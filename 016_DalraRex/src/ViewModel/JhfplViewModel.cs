@@ -59,11 +59,11 @@ namespace DalraRex.ViewModel
             pageSize = 200;
             // The starting tag is set before Init runs and is assigned again through SelectTag
             // once Init has finished.
-            currentTag = JhfplViewModel.Messages.FPLBA.ToString();
+            currentTag = FplType.FPLBA.ToString();
             try
             {
                 Init();
-                SelectTag = JhfplViewModel.Messages.FPLBA.ToString();
+                SelectTag = FplType.FPLBA.ToString();
                 UpdateActionBar("新规则发票");
                 CreateColumnUiData();
                 GetTableData();

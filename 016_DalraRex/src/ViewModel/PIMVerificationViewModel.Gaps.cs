@@ -60,6 +60,23 @@ namespace DalraRex.ViewModel
         private readonly BizXMLLogic R7oOKyx2ee = new BizXMLLogic();
 
         /// <summary>
+        /// Drops the recorded selection and the select-all mark (as JhfplViewModel.ClearCheckBox does).
+        /// </summary>
+        public void ClearCheckBox()
+        {
+            IsAllSelected = false;
+            FVhOpLlfZf = new Dictionary<string, ParentClass>();
+        }
+
+        /// <summary>
+        /// Ticks or unticks every row (SetDeclarationsChecked) off the UI thread, as that method waits on the dispatcher.
+        /// </summary>
+        public void IfAllSelectMethod(bool bl)
+        {
+            System.Threading.Tasks.Task.Factory.StartNew(() => SetDeclarationsChecked(bl));
+        }
+
+        /// <summary>
         /// Hidden-string lookup (a string table read by number, not in the repository): holds no
         /// strings and no decoder, and returns string.Empty.
         /// </summary>

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using Entities;
+using ETRIMP_BusinessLogic;
+using TalviFen;
+using DalraRex.Model;
+
+namespace DalraRex.ViewModel
+{
+    /// <summary>
+    /// Fields the other pieces use under their obfuscated names.
+    /// </summary>
+    public partial class JhfplViewModel
+    {
+        private readonly BizLogic Sk2YbNhyuJ = new BizLogic();
+        private readonly BizXMLLogic z0cY2cJeFL = new BizXMLLogic();
+        private Dictionary<string, Dictionary<string, object>> rftYsVIbCL;
+        private Dictionary<string, Dictionary<string, string>> dJ6YxDKMiI;
+        private Dictionary<string, string> P30Ycm4otK;
+        private System.Collections.ObjectModel.ObservableCollection<ParentClass> LSYYrY4RbX;
+        private bool CTIYMI74Ea;
+        private ParentClass pTJYlAWjQ3;
+        private object dWdY3Bh6sp;
+        private Dictionary<string, ParentClass> WnNYEL2ckb = new Dictionary<string, ParentClass>();
+    }
+}
