@@ -120,7 +120,7 @@ namespace DalraRex.ViewModel
                 Thread.Sleep(80);
                 int nmax = 0;
                 var tempCollection = new ObservableCollection<ParentClass>();
-                tempCollection = QueryPageResult(InputCollection(), PageSize, PageCurrent, out nmax);
+                tempCollection = ToQuery(InputCollection(), PageSize, PageCurrent, out nmax);
                 // Invoke blocks until ShowPageResult has run, so the collections read below
                 // already hold the new page.
                 Application.Current.Dispatcher.Invoke(new Action(() => ShowPageResult(tempCollection, nmax)), new Object[0]);

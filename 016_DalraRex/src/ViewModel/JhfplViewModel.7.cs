@@ -18,7 +18,7 @@ namespace DalraRex.ViewModel
         /// 全选/取消全选
         /// </summary>
         /// <param name="isSelected"></param>
-        public void SelectPro(bool isSelected)
+        public void IfAllSelectMethod(bool isSelected)
         {
             // Runs on a worker thread so the UI stays responsive; only WaitImg changes and
             // collection replacement go back through the dispatcher.
@@ -34,7 +34,7 @@ namespace DalraRex.ViewModel
                 Thread.Sleep(80);
 
                 // Only the FPLBA and FPLBG tabs have their visible rows flagged; any other tab
-                // leaves rows untouched but still rebuilds SelectedDic.
+                // leaves rows untouched but still rebuilds WnNYEL2ckb.
                 if (SelectTag.ToString() == FplType.FPLBA.ToString())
                 {
                     List<ParentClass> list = DeclarationsCollection.ToList();
@@ -52,15 +52,15 @@ namespace DalraRex.ViewModel
                     int recordCount;
                     // Selecting all re-queries page 1 with NMax rows, so records beyond the loaded
                     // grid are remembered too, keyed by primary key.
-                    pc = QueryPageData(InputCollection(), NMax, 1, out recordCount);
-                    SelectedDic.Clear();
+                    pc = ToQuery(InputCollection(), NMax, 1, out recordCount);
+                    WnNYEL2ckb.Clear();
                     // Add throws on a duplicate key, so the query must return unique primary keys.
                     foreach (ParentClass item in pc)
-                        SelectedDic.Add(item.GetPrimaryKeyValue().ToString(), item);
+                        WnNYEL2ckb.Add(item.GetPrimaryKeyValue().ToString(), item);
                 }
                 else
                 {
-                    SelectedDic.Clear();
+                    WnNYEL2ckb.Clear();
                 }
 
                 // Synchronous Invoke so the indicator is cleared before the thread ends.
