@@ -18,6 +18,7 @@ namespace DalraRex
         {
             // btnExport, btnCancel and btnOk are only set once this call has run.
             InitializeComponent();
+            DataContext = new ViewModel.AdjustmentViewModel();
 
         }
 

@@ -22,6 +22,7 @@ namespace DalraRex
             // Title bar is hidden and resizing is off, so moving and closing depend on the
             // handlers below.
             InitializeComponent();
+            DataContext = new ViewModel.DataExportViewModel();
 
         }
         #endregion

@@ -26,6 +26,7 @@ namespace DalraRex
             // The named elements such as flyPanel and btnOpenFile stay null until this call has
             // run.
             InitializeComponent();
+            DataContext = new ViewModel.DataImportViewModel();
         }
 
         /// <summary>

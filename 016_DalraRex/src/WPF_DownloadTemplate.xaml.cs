@@ -15,6 +15,7 @@ namespace DalraRex
         public WPF_DownloadTemplate()
         {
             InitializeComponent();
+            DataContext = new ViewModel.DownloadTemplateViewModel();
         }
 
         /// <summary>

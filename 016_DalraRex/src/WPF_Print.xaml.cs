@@ -17,6 +17,7 @@ namespace DalraRex
         public WPF_Print()
         {
             this.InitializeComponent();
+            DataContext = new ViewModel.PrintingOptionsVM();
         }
 
         /// <summary>

@@ -20,6 +20,7 @@ namespace DalraRex
         public WPF_ProcessingTradeFeedback()
         {
             this.InitializeComponent();
+            DataContext = new ViewModel.TradeFeedbackViewModel();
         }
 
         /// <summary>

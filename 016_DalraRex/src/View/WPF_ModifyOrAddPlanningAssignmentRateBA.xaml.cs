@@ -1,0 +1,27 @@
+using System.Windows;
+using DalraRex.ViewModel;
+
+namespace DalraRex
+{
+    /// <summary>
+    /// The window its callers open with ModifyOrAddPlanningAssignmentRateBAVM as its DataContext.
+    /// </summary>
+    public partial class WPF_ModifyOrAddPlanningAssignmentRateBA : MahApps.Metro.Controls.MetroWindow
+    {
+        public WPF_ModifyOrAddPlanningAssignmentRateBA()
+        {
+            InitializeComponent();
+            DataContext = new ModifyOrAddPlanningAssignmentRateBAVM();
+        }
+
+        /// <summary>
+        /// Shown state of the save buttons, set by the opener.
+        /// </summary>
+        public Visibility ButtonVisibility { get; set; }
+
+        /// <summary>
+        /// Whether the window adds or modifies a record, set by the opener.
+        /// </summary>
+        public ElraDor.ViewModel.WinModificationState ModificationState { get; set; }
+    }
+}
