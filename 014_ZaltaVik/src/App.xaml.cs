@@ -6,7 +6,6 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ZaltaVik.Views;
 using OnlineDeclarationAppAppBizLogic;
 using System.Windows.Interop;
 using ElraDor;
@@ -15,7 +14,6 @@ using System.Globalization;
 using WelveLio;
 using Entities;
 using System.Threading;
-using ETRIMP_BusinessLogic.SQLServerPass.SoureScriteConfigCommand;
 using ElraDor.Helper;
 
 namespace ZaltaVik

@@ -1,10 +1,7 @@
 using MahApps.Metro.Controls;
-using Entities.SystemEntity;
 using Entities.YCSBEntities;
-using BusinessLogic.SystemBP;
 using System.Windows;
 using System.Windows.Input;
-using ElraDor.WPFCommonWindow;
 using ElraDor.ViewModel;
 using ZaltaVik.ViewModel;
 namespace ZaltaVik

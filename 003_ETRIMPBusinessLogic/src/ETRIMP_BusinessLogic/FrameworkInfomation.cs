@@ -12,5 +12,9 @@ namespace ETRIMP_BusinessLogic
     public static class FrameworkInfomation
     {
         public static Dictionary<FunctionModule, bool> FunctionModuleSettings = new Dictionary<FunctionModule, bool>();
+
+        /// <summary>3DES keys the programs copy into GlobalSystemParam at start (014, 029 App); no value stands in the code.</summary>
+        public static string Three_DES_Crypt_Key;
+        public static string[] Three_DES_Crypt_Keys;
     }
 }

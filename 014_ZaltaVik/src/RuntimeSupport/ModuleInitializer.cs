@@ -6,6 +6,12 @@ namespace RuntimeSupport
 	{
 		private static bool initialized;
 
+		// Obfuscator runtime hook the constructor calls, declared nowhere: a plain stand-in that does nothing.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void hdbGgxrvf3VugZRORmW(object instance)
+		{
+		}
+
 		/// <summary>
 		/// NoInlining keeps this empty method a real call rather than letting the JIT fold it away.
 		/// </summary>

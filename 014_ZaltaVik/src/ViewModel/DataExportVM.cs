@@ -13,7 +13,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.WebControlImage;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor.Helper;

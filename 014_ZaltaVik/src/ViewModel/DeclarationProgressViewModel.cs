@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using ETRIMP_InterfaceClassLibraryLogic;

@@ -158,23 +158,5 @@ namespace ZaltaVik.ViewModel
             tableForGrid = tfi2wXBUYY.SelectAllRuleCheckResult();
         }
 
-        //获取结果打印数据
-        public string Print()
-        {
-            try
-            {
-                //判断是否找出符合条件的打印对象
-                IsShowMessageText = false;
-
-                string strSql = GetPrintData();
-
-                return strSql;
-            }
-            catch (System.Exception ex)
-            {
-                ETRIMP_BusinessLogic.DebugShow.MessageDebugException(ex, "ComprehensiveScoreAppRules.CheckLogic.AutoCheckViewModel.Print");
-                return "(GetDoubtfulPointInfo)获取意见打印数据异常";
-            }
-        }
     }
 }

@@ -1,6 +1,6 @@
+using ElraDor.Interactivity;
 using DetailEntities.SC;
 using ElraDor.Helper;
-using ZaltaVik.ViewModel.AppHelper;
 using Entities.YCSBEntities;
 using OnlineDeclarationAppAppBizLogic;
 using System;

@@ -1,3 +1,4 @@
+using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using ElraDor.Helper;
 using OnlineDeclarationAppAppBizLogic;
 

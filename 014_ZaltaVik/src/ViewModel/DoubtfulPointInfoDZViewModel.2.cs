@@ -9,7 +9,6 @@ using ElraDor.Helper;
 using System.Text;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
-using ZaltaVik.Helper;
 using OnlineDeclarationAppAppBizLogic;
 using Microsoft.Win32;
 using MahApps.Metro;

@@ -8,7 +8,6 @@ using System.Xml;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ZaltaVik.Util;
 using OnlineDeclarationAppAppBizLogic;
 namespace ZaltaVik.ViewModel
 {

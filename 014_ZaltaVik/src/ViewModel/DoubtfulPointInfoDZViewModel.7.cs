@@ -9,10 +9,7 @@ using System.Xml;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using ETRIMP_Enum;
 using WelveLio;
-using ZaltaVik.Common;
-using ZaltaVik.View;
 using OnlineDeclarationAppAppBizLogic;
 
 namespace ZaltaVik.ViewModel

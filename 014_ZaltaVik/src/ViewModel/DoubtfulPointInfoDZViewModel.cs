@@ -12,13 +12,13 @@ namespace ZaltaVik.ViewModel
     using ElraDor.Helper;
     using Microsoft.Reporting.WinForms;
     using OnlineDeclarationAppAppBizLogic;
+    using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
     using System.Windows;
     using EvmeBex;
     using System.Windows.Controls;
     using ElraDor;
     using System.Resources;
     using Entities;
-    using ElraDor.DialogHelper;
     using DetailEntities;
     using DetailEntities.SC;
 

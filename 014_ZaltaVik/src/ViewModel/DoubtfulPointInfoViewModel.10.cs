@@ -9,7 +9,6 @@ using ETRIMP_Common;
 using OnlineDeclarationAppAppBizLogic;
 using ElraDor.Helper;
 using System.Windows;
-using ETRIMP_ControlLibrary.Controls.WPF;
 using WelveLio;
 using System.Xml;
 using System.Web;
@@ -17,7 +16,6 @@ using System.IO.Compression;
 
 
 using Microsoft.Reporting.WinForms;
-using ETRIMP_ControlLibrary.Report;
 
 namespace ZaltaVik.ViewModel
 {

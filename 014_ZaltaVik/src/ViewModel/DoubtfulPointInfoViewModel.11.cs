@@ -1,8 +1,7 @@
+using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ElraDor.CustomerControl.DataImport;
 using ElraDor.Helper;
-using ETRIMP_InterfaceClassLibraryLogic.Helper;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using System.Text;
 using System.Windows;
 using DetailEntities.SC;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ZaltaVik.CustomerControl.Public;
 using OnlineDeclarationAppAppBizLogic;
 
 namespace ZaltaVik.ViewModel

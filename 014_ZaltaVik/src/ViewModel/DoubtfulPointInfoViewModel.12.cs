@@ -1,6 +1,5 @@
 namespace ZaltaVik.ViewModel
 {
-    using ETRIMP_Common.Helper;
     using ElraDor.Helper;
     using System;
     using System.Text;

@@ -1,6 +1,5 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ETRIMP_ControlLibrary.Helpers;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using OnlineDeclarationAppAppBizLogic;
@@ -11,7 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_Common.Helpers;
 
 namespace ZaltaVik.ViewModel
 {

@@ -114,18 +114,6 @@ namespace ZaltaVik.ViewModel
             }
         }
 
-        public string Print()
-        {
-            try
-            {
-                IsShowMessageText = false;
-                return HqR2rbimox();
-            }
-            catch (Exception)
-            {
-                return (string)kbqgQ4EaVwQX27bCUea(35090);
-            }
-        }
         private static string ToCsv(object row, object suffix)
         {
             string msg = "";

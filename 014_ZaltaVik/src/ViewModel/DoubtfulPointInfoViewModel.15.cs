@@ -1,11 +1,10 @@
+using ElraDor.Interactivity;
 using System.Windows;
 using ElraDor.WPFWindow;
-using ZaltaVik.View;
 
 
 namespace ZaltaVik.ViewModel
 {
-    using ElraDor.WPFControls;
     using global::ETRIMP_BusinessLogic;
     using Microsoft.Reporting.WinForms;
     using OnlineDeclarationAppAppBizLogic;
@@ -15,7 +14,6 @@ namespace ZaltaVik.ViewModel
     using System.Data;
     using System.Linq;
     using ETRIMP_ControlLibrary;
-    using ETRIMP_ControlLibrary.Resource;
     using Entities;
     using Newtonsoft.Json;
 

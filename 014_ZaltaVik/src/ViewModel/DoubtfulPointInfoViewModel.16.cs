@@ -7,7 +7,6 @@ using ElraDor.WPFWindow;
 using EvmeBex;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_InterfaceClassLibraryLogic.WebService;
 using Entities;
 using Entities.YCSBEntities;
 using MahApps.Metro.Controls;

@@ -1,3 +1,5 @@
+using ElraDor.Interactivity;
+using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using DetailEntities.SC;
 using DetailEntities.WM;
 using ETRIMP_BusinessLogic;
@@ -5,7 +7,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
-using ETRIMP_InterfaceClassLibraryLogic.Interface;
 using OnlineDeclarationAppAppBizLogic;
 using System;
 using System.Collections.Generic;

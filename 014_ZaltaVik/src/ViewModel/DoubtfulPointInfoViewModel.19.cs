@@ -13,7 +13,6 @@ using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
-using ZaltaVik.Repositories;
 using Microsoft.Win32;
 
 using OnlineDeclarationAppAppBizLogic;

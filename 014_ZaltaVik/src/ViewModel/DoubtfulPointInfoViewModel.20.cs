@@ -1,15 +1,5 @@
-using ETRIMP_BusinessLogic.Biz;
-using ETRIMP_BusinessLogic.Entity;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ElraDor.Service;
-using EvmeBex.ExcuteSqls;
-using BELMETRA_Model.Common;
-using BELMETRA_Model.DataAccess;
-using RalroTia.AppBizLogic;
-using RalroTia.AppLogic;
-using RalroTia.AppLogic.ViewModelService;
-using RalroTia.Common;
 using MahApps.Metro;
 using System;
 using System.Data;

@@ -4,15 +4,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_BusinessLogic;
-using ElraDor.CommandWpf;
 using ElraDor.Helper;
 using EvmeBex;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_InterfaceClassLibraryLogic.ObjectCatalog.EntityCatalog;
-using ZaltaVik.Helper;
-using ZaltaVik.OnlineDeclarationWebService;
-using ZaltaVik.View;
-using ElraDor.Alert;
 using ETRIMP_ControlLibrary;
 using System.Windows.Interactivity;
 using System.Xml;
@@ -21,20 +15,13 @@ using System.IO;
 using System.Linq;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
-using ElraDor.Alert;
-using ElraDor.CommandWpf;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_InterfaceClassLibraryLogic.ObjectCatalog.EntityCatalog;
 using ETRIMP_BusinessLogic;
 using ZaltaVik.Properties;
-using ZaltaVik.View;
 using OnlineDeclarationAppAppBizLogic;
 using DetailEntities;
 using Entities;
 using Microsoft.Win32;
-using ZaltaVik.Helper;
-using ZaltaVik.Control;
-using ETRIMP_ControlLibrary.Tree;
 
 namespace ZaltaVik.ViewModel
 {

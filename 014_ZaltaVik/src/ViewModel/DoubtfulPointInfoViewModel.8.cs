@@ -10,7 +10,6 @@ using Entities;
 using ETRIMP_Common;
 using ElraDor;
 using ZaltaVik;
-using ZaltaVik.Common;
 using OnlineDeclarationAppAppBizLogic;
 using ElraDor.Helper;
 using MahApps.Metro.Controls.Dialogs;

@@ -1,3 +1,5 @@
+using ElraDor.Interactivity;
+using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -12,8 +14,6 @@ using System.Windows.Controls;
 using System.Data;
 using ETRIMP_BusinessLogic;
 using ZaltaVik.Model;
-using ETRIMP_BusinessLogic.MessageLogic.MessageManager;
-using ETRIMP_BusinessLogic.MessageLogic.Message_XmlManager;
 
 using ETRIMP_Common;
 

@@ -1,6 +1,5 @@
 using ElraDor.Helper;
 using ZaltaVik.Model;
-using ZaltaVik.View;
 using OnlineDeclarationAppAppBizLogic;
 using System;
 using System.Collections.Generic;
@@ -9,14 +8,11 @@ using System.Windows;
 using System.Windows.Input;
 using System.Linq;
 using Entities.YCSBEntities;
-using ElraDor.Dialog;
-using ElraDor.Utility;
 using System.Data;
 using System.Threading;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ElraDor.ReportBase;
 using Newtonsoft.Json;
 
 namespace ZaltaVik.ViewModel

@@ -7,14 +7,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Windows;
-using OnlineDeclarationApp_ViewModel;
-using TaskManageWin.View;
 using ElraDor.WPFWindow;
-using ETRIMP_Common.Helper;
 using System.Threading;
 using System.Threading.Tasks;
 using Entities.YCSBEntities;
-using ETRIMP_BusinessLogic.OtherBusiness;
 
 
 namespace ZaltaVik.ViewModel

@@ -1,26 +1,15 @@
 #region using
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using ZaltaVik.Helper;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using ElraDor.ViewModel;
-using EvmeBex.DBHelper;
-using ETRIMP_BusinessLogic.Interface;
 using OnlineDeclarationAppAppBizLogic;
 using Entities.YCSBEntities;
-using Entities.FlowEntities.SlotEntities;
-using Entities.SysManager.SlotEntities;
-using WelveLio.Excels;
-using ETRIMP_Common.Helper;
-using WelveLio.ExcelCommon.CommonExportExcel;
-using Entities.OnlineDeclarationAppEntities.SlotEntities;
-using InterfaceClassLibraryLogic;
 using System.Web;
 using System.Threading.Tasks;
-using Entities.SysManager.EnumHelper;
 #endregion
 namespace ZaltaVik.ViewModel
 {

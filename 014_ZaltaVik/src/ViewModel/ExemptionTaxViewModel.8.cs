@@ -1,13 +1,10 @@
 using ETRIMP_BusinessLogic;
 using ElraDor.Behaviors;
 using ElraDor.Helper;
-using ElraDor.SeachItem;
 using ElraDor.ViewModel;
 using ElraDor.UserControls;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
-using ETRIMP_Common.Model;
-using ETRIMP_Common.Model.Print_YC.YC_Model;
 using Entities;
 using Entities.YCSBEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
@@ -18,14 +15,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using ZaltaVik.WinForm;
 using EvmeBex;
 using System.Windows;
-using ETRIMP_BusinessLogic.ConfigHanler;
 using System.Web;
-using ETRIMP_ControlLibrary.Component;
 using System.Collections.ObjectModel;
-using ElraDor.DataGrid_CRUD;
 
 namespace ZaltaVik.ViewModel
 {

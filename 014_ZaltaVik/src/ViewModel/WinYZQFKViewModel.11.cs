@@ -1,3 +1,4 @@
+using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using System;
 using System.Collections.Generic;
 using System.Data;

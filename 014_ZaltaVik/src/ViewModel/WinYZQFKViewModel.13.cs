@@ -1,3 +1,4 @@
+using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using System;
 using System.Collections.ObjectModel;
 using System.Text;
@@ -7,11 +8,10 @@ using DetailEntities.SC;
 using OnlineDeclarationAppAppBizLogic;
 using System.Linq;
 using ElraDor.Helper;
-using ZaltaVik.BELMETRAControllerAPI;
 
 namespace ZaltaVik.ViewModel
 {
-    public class WinYZQFKViewModel : ObservableObject
+    public partial class WinYZQFKViewModel : ObservableObject
     {
         private IntelligentReportDataCheckLogic uhuddlyWoD;
         

@@ -1,8 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ZaltaVik.View;
-using ZaltaVik.XXDS;
 using OnlineDeclarationAppAppBizLogic;
 using System;
 using System.Collections.Generic;

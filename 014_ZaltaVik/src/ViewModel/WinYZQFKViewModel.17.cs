@@ -10,7 +10,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor;
 using System.Windows;
-using ETRIMP_ControlLibrary.Helper;
 using ETRIMP_ControlLibrary;
 using System.Text.RegularExpressions;
 using System.Linq.Expressions;

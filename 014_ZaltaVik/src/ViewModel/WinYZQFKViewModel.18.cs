@@ -1,19 +1,14 @@
 using ElraDor.Helper;
-using ElraDor.Command;
 using System.Windows;
 using System.Data;
 using ETRIMP_Common;
-using ZaltaVik.Common;
 using System.Data.SqlClient;
 using System.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using OnlineDeclarationAppAppBizLogic;
-using ZaltaVik.View;
 using System.IO;
 using System.Data.Odbc;
-using BELMETRA;
-using BELMETRA.Common;
 using Entities;
 using System.Runtime.CompilerServices;
 

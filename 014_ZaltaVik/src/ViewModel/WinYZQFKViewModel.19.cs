@@ -5,12 +5,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using ElraDor.Helper;
-using ElraDor.Resources.UserControls;
 using ETRIMP_BusinessLogic;
 using System.Timers;
 using Entities.YCSBEntities;
 using OnlineDeclarationAppAppBizLogic;
-using OnlineDeclarationAppAppBizLogic.Common;
 using ETRIMP_Common;
 
 namespace ZaltaVik.ViewModel

@@ -8,13 +8,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ZaltaVik.DataModel;
 using ElraDor;
 using ElraDor.Helper;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using OnlineDeclarationAppAppBizLogic;
-using ZaltaVik.View;
 using Entities.YCSBEntities;
 
 #endregion

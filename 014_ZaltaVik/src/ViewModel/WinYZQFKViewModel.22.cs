@@ -8,7 +8,6 @@ using ETRIMP_Common;
 using System.Windows;
 using OnlineDeclarationAppAppBizLogic;
 using Entities.YCSBEntities;
-using ZaltaVik.Common;
 using System.Timers;
 namespace ZaltaVik.ViewModel
 {

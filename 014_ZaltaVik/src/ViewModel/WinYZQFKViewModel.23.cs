@@ -1,14 +1,10 @@
 using Entities;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Report;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using WelveLio;
-using ETRIMP_OnlineDeclaration.WinUI;
-using ZaltaVik.View;
-using ZaltaVikAppBizLogic;
 using Microsoft.Reporting.WinForms;
 using System;
 using System.Data;

@@ -4,16 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using ETRIMP_Common;
-using ElraDor.Dialog;
-using BELMETRA_FactoryMethod;
 using ElraDor.Helper;
 using System.Data.SqlClient;
 using System.Data;
 using System.Windows;
 using ETRIMP_BusinessLogic;
-using RalroTia.LogicClass;
 using System.Xml;
-using BELMETRA_OnlineDecleration_AppAppBizLogic;
 
 namespace ZaltaVik.ViewModel
 {

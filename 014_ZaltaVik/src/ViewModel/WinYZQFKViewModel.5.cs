@@ -1,9 +1,9 @@
+using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ETRIMP_BusinessLogic;
-using ZaltaVik.View;
 using System.Data;
 using ElraDor.Helper;
 using System.Windows.Threading;
@@ -18,7 +18,6 @@ namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel : ObservableObject
     {
-        public Boolean IsTS { get; set; }
         /// <summary>
         /// 解析文件
         /// </summary>
@@ -316,7 +315,6 @@ namespace ZaltaVik.ViewModel
         OnlineDeclarationAppAppBizLogic.IntelligentBussinessInformationCheckScore fcApiLogicMgmt = new IntelligentBussinessInformationCheckScore();
         OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary fdback = new FeedBackClassLibrary();
         IntelligentReportDataCheckLogic checkLogic = new IntelligentReportDataCheckLogic();
-        public bool errflag;
 
     }
 }

@@ -1,9 +1,6 @@
-using ETRIMP_ControlLibrary.AccountAssistant;
 using ElraDor;
 using ElraDor.Helper;
 using EvmeBex;
-using ZaltaVik.trans_dec;
-using ZaltaVik.View;
 using ZaltaVik.ViewModel;
 using OnlineDeclarationAppAppBizLogic;
 using System;
@@ -16,26 +13,16 @@ using System.Windows.Controls;
 using System.Xml;
 using ETRIMP_Common;
 using MahApps.Metro.Controls.Dialogs;
-using ElraDor.Helper.SQLite;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Common;
-using ZaltaVik.AnalyzeBill;
-using ElraDor.Controls;
-using ZaltaVik.Helper;
 using System.IO;
 using Entities;
-using ZaltaVik.Service;
 using System.Windows.Threading;
 using Newtonsoft.Json.Linq;
-using Entities.DataSource;
 using Newtonsoft.Json;
-using ZaltaVik.ConfigClicent;
 using DetailEntities;
 using MahApps.Metro.Controls;
 using System.Windows.Media.Animation;
 using System.Diagnostics.Eventing.Reader;
-using ZaltaVik.Cell;
-using ElraDor.Controls.BindScan;
 using System.Runtime.CompilerServices;
 namespace ZaltaVik.ViewModel
 {

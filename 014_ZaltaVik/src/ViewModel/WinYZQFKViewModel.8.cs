@@ -4,19 +4,11 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Xml.Linq;
-using ZaltaVik.AppBizLogic;
-using ETRIMP_ControlLibrary.Control.AdvDataGrid;
 using System.Security.Cryptography;
-using ElraDor.Control.MessageBoxEx;
 using ElraDor.Helper;
 using System.Windows;
-using ETRIMP_ControlLibrary.Control.MessageBoxEx;
-using ETRIMP_ControlLibrary.Control;
-using ETRIMP_BusinessLogic.ViewUIBinding;
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.TreeOperation;
 using EvmeBex;
-using ETRIMP_BusinessLogic.CommonBLL;
 
 namespace ZaltaVik.ViewModel
 {

@@ -9,7 +9,6 @@ using OnlineDeclarationAppAppBizLogic;
 
 using System.Windows.Controls;
 using System.IO;
-using ZaltaVik.Helper;
 
 namespace ZaltaVik.ViewModel
 {
