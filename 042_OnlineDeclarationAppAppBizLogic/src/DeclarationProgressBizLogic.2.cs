@@ -1,3 +1,4 @@
+using Entities.EVBEVELEntities;
 using ETRIMP_Common;
 using EvmeBex;
 using Newtonsoft.Json;

@@ -1,3 +1,4 @@
+using Entities.EVBEVELEntities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Entities.EVBEVELEntities;
 using DetailEntities.SC;
 using Entities.YCSBEntities;
 using ETRIMP_BusinessLogic;
