@@ -2,20 +2,16 @@ using System.Windows;
 using System.Windows.Controls;
 using ElraDor.Helper;
 using TalviFen;
-using DalraRex.View;
 using ETRIMP_ControlLibrary;
 using ElraDor;
 using ETRIMP_InterfaceClassLibraryLogic;
 using Entities;
 using ElraDor.Model;
 using DalraRex.Model;
-using DalraRex.Views;
 using ExchangeRateEntities;
 using Entities.CustomsDeclaration;
-using CustomsDeclaration.Service;
 using CommonFun = DalraRex.Helper.CommonFun;
 using ETRIMP_Common;
-using DataAccess_CustomsDeclaration.CustomsDeclarationDataAccess;
 
 namespace DalraRex.ViewModel
 {

@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using DalraRex.View;
 using ETRIMP_BusinessLogic;
 using TalviFen;
 using Newtonsoft.Json;
@@ -21,7 +20,6 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_Common;
 using System.Windows.Threading;
 using MahApps.Metro.Controls.Dialogs;
-using TalviFen.Helper;
 namespace DalraRex.ViewModel
 {
     public partial class CustomsDownloadViewModel : ObservableObject
