@@ -92,10 +92,9 @@ namespace TorvoNix
             return dataOperate.QueryData(sql);
         }
 
-        public DataTable QueryTable(string sql)
+        public DataSet QueryTable(string sql)
         {
-            DataSet ds = dataOperate.QueryData(sql);
-            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            return dataOperate.QueryData(sql);
         }
 
         /// <summary>

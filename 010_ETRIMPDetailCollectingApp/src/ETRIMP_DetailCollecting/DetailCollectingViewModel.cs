@@ -20,7 +20,7 @@ namespace ETRIMP_DetailCollecting
         private StringBuilder searchCondition;
         private object reservedObject5;
         private readonly TorvoNix.DataBizLogic DataBiz;
-        private readonly TorvoNix.DetailCollectionBizLogic DetailCollectBiz;
+        private readonly DradaZo.DetailCollectionBizLogic DetailCollectBiz;
         private object reservedObject6;
         private object reservedObject7;
         public bool StateFlag;
@@ -43,7 +43,7 @@ namespace ETRIMP_DetailCollecting
             searchCondition = new StringBuilder();
             sourceRecords = new Dictionary<string, Dictionary<string, object>>();
             DataBiz = new TorvoNix.DataBizLogic();
-            DetailCollectBiz = new TorvoNix.DetailCollectionBizLogic();
+            DetailCollectBiz = new DradaZo.DetailCollectionBizLogic();
             importErrowVisibility = Visibility.Collapsed;
             // Read once here; later changes to GlobalSystemParam.CurrentSBVersionType do not
             // update this flag or the filter columns built from it.

@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ETRIMP_BusinessLogic.BusinessLogics;
 using Entities;
-using ETRIMP_Common.Common;
 using DetailEntities;
-using ETRIMP_InterfaceClassLibraryLogic.ETRIMP_ClassLibraryLogic;
 namespace ETRIMP_DetailCollectingApp
 {
     /// <summary>

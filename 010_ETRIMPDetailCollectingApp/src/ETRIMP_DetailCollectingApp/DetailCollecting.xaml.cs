@@ -4,7 +4,6 @@ using EvmeBex;
 using ETRIMP_DetailCollectingApp.ViewModel;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_InterfaceClassLibraryLogic.Common;
-using ETRIMP_InterfaceClassLibraryLogic.DetailCollecting;
 using MahApps.Metro.Controls;
 using Microsoft.Reporting.WinForms;
 using System;

@@ -4,10 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using ETRIMP_BusinessLogic.BusinessClassBrokerNameSpace;//添加
-using ETRIMP_BusinessLogic.BusinessClass;//添加
-using ETRIMP_BusinessLogic.BusinessClass.AssistantClass;//添加
-using ElraDor.UIControl;
 using ETRIMP_Common;
 using Entities;
 using DetailEntities;

@@ -11,7 +11,6 @@ using ElraDor.ResourceDic.Combobox;
 using TorvoNix;
 using DetailEntities;
 using ETRIMP_BusinessLogic;
-using ETRIMP_DetailCollectingApp.Controller;
 using ETRIMP_DetailCollectingApp.Model;
 using ElraDor.ResourceDic.Windows;
 

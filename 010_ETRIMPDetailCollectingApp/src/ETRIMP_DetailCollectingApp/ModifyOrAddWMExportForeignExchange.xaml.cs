@@ -1,5 +1,4 @@
 using ETRIMP_ControlLibrary;
-using ElraDor.ControlLib;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,11 +7,8 @@ using System.Windows.Media;
 using EvmeBex;
 using Entities;
 using ETRIMP_Common;
-using ElraDor.Windows;
-using ElraDor.EditHelper;
 using ElraDor.ResourceDic;
 using DetailEntities;
-using DetailCollectingAppBizLogic;
 
 namespace ETRIMP_DetailCollectingApp
 {

@@ -4,11 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
-using ElraDor.ResourceDic.CommMethod;
 using ElraDor.ResourceDic.Combobox;
-using BizManager = ETRIMP_BusinessLogic.BizManager;
-using DetailDeclaretDetailManager = EvmeBex.DataAccessHelper.DetailCollecting.DetailDeclaretDetail;
-using Entities.BasicDataEntities;
 using DetailEntities;
 namespace ETRIMP_DetailCollectingApp
 {

@@ -1,15 +1,8 @@
-using ETRIMP_ControlLibruray;
-using ETRIMP_ControlLibrary.ControlHelper;
 using ElraDor;
 using ElraDor.ResourceDic;
 using ElraDor.ResourceDic.Windows;
 using TorvoNix;
-using ETRIMP_InterfaceClassLibraryLogic.Common.CommonHandler;
 using Entities;
-using Entities.BaseInfo;
-using Entities.Detail;
-using Entities.Detail.Common;
-using Entities.Excel;
 using System;
 using System.Windows;
 using System.Windows.Controls;

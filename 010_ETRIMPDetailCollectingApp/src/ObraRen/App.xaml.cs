@@ -14,7 +14,7 @@ using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using Entities;
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     /// <summary>
     /// App.xaml 的交互逻辑

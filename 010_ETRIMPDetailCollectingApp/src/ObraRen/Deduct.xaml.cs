@@ -1,7 +1,7 @@
 using MahApps.Metro.Controls;
 using System.Windows.Input;
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
 	public partial class Deduct : MetroWindow
 	{

@@ -8,12 +8,8 @@ using System.Windows.Threading;
 using System.Windows.Resources;
 using ThoughtWorks.QRCode.Codec;
 using Microsoft.Reporting.WinForms;
-using BELMETRA_InterfaceClassLibraryApp;
-using BELMETRA_BusinessLogicApp;
-using BELMETRA_CommonApp;
 using Entities;
-using Common;
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     /// <summary>
     /// Export.xaml の相互作用ロジック

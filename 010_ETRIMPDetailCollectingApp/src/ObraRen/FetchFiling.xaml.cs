@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MahApps.Metro.Controls;
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     /// <summary>
     /// FetchFiling.xaml 的交互逻辑

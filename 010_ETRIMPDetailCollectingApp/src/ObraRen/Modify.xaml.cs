@@ -6,8 +6,7 @@ using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using System.Rule;
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     /// <summary>
     /// Modify.xaml 的交互逻辑

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using ElraDor.ResourceDic.Windows;
 using System.Windows.Input;
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     // 修改页面
     public partial class ModifyOrAdd : WinModification

@@ -1,4 +1,4 @@
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     using ElraDor;
     using ElraDor.ResourceDic.Combobox;
@@ -64,7 +64,7 @@ namespace ObraRen
                 return;
             }
             this._contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/ObraRen;component/documents/modifyoradddocumentconfirmati" +
+            System.Uri resourceLocater = new System.Uri("/ETRIMP_DetailCollectingApp;component/documents/modifyoradddocumentconfirmati" +
                     "on.xaml", System.UriKind.Relative);
 
             #line 1 "..\..\..\Documents\ModifyOrAddDocumentConfirmation.xaml"
@@ -91,7 +91,7 @@ namespace ObraRen
             case 1:
 
                 #line 448 "..\..\..\Documents\ModifyOrAddDocumentConfirmation.xaml"
-                ((ObraRen.ModifyOrAddDocumentConfirmation)(target)).Loaded += new System.Windows.RoutedEventHandler(this.ModifyOrAddDocumentConfirmation_Loaded);
+                ((ETRIMP_DetailCollectingApp.ModifyOrAddDocumentConfirmation)(target)).Loaded += new System.Windows.RoutedEventHandler(this.ModifyOrAddDocumentConfirmation_Loaded);
 
                 #line default
                 #line hidden

@@ -1,9 +1,7 @@
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Rule;
 using MahApps.Metro.Controls;
 using ElraDor;
-using ElraDor.ControlHelper;
 using ElraDor.ResourceDic.Windows;
 using System.Windows;
 using DetailEntities;
@@ -11,7 +9,7 @@ using MahApps.Metro.Controls.Dialogs;
 using ETRIMP_ControlLibrary;
 
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     public partial class ModityOrAddSCDeclareSummary : WinModification
     {

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
 	public partial class NoneFilingInformation : MetroWindow
 	{

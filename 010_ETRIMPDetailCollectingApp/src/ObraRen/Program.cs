@@ -3,19 +3,19 @@ using ElraDor.WPFWindow;
 using TorvoNix;
 using System;
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     class Program
     {
         [STAThread]
         private static void Main(string[] args)
         {
-            ObraRen.App app=null;
+            ETRIMP_DetailCollectingApp.App app=null;
             BusinessDataBiz businessDataBiz = new BusinessDataBiz();
             // The application is created and run only when the launch arguments pass the check.
             if (businessDataBiz.CheckGlobleParam(args))
             {
-                app = new ObraRen.App();
+                app = new ETRIMP_DetailCollectingApp.App();
                 app.InitializeComponent();
                 app.Run();
             }

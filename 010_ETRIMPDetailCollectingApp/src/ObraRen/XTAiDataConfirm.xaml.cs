@@ -8,7 +8,7 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_ControlLibrary;
 
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
     /// <summary>
     /// XTAiDataConfirm.xaml에 대한 상호 작용 논리

@@ -144,6 +144,11 @@ namespace ElraDor.ResourceDic.Combobox
         /// <summary>
         /// Occurs when text is changed.
         /// </summary>
+        /// <summary>
+        /// Occurs when the drop-down closes.
+        /// </summary>
+        public event EventHandler DropDownClosed;
+
         public event TextChangedEventHandler TextChanged
         {
             add { AddHandler(TextChangedEvent, value); }
@@ -421,6 +426,8 @@ namespace ElraDor.ResourceDic.Combobox
             this._dropDownToggle = this.GetTemplateChild("PART_PopupToggleButton") as ToggleButton;
             this._popup = this.GetTemplateChild("PART_Popup") as Popup;
             this._dataGrid = this.GetTemplateChild("PART_DataGrid") as DataGrid;
+            if (this._popup != null)
+                this._popup.Closed += (s, e) => DropDownClosed?.Invoke(this, e);
 
             // Every template part is dereferenced without a null check, so the template must
             // supply all of them.

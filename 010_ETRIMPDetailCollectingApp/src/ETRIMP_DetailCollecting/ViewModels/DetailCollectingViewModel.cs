@@ -10,7 +10,7 @@ using System;
         {
             // The result is kept in a field. When it is null, the column fields set below keep
             // their earlier values.
-            PGS8050SiN = ((TorvoNix.DetailCollectionBizLogic)pvl8ot05MA).GetEntityProperty();
+            PGS8050SiN = ((DradaZo.DetailCollectionBizLogic)pvl8ot05MA).GetEntityProperty();
             if (PGS8050SiN != null)
             {
             // The entity-name indexer throws if entityName is not among the loaded properties.
@@ -18,7 +18,7 @@ using System;
             wMx8sGpWID = PGS8050SiN[entityName][(string)FUjTETFdyYE5IMnYltQ(28800)].ToString();
             // Column definitions are fetched for the same entityName that was used for the lookup
             // above.
-            ALF8QFEZti = ((TorvoNix.DetailCollectionBizLogic)pvl8ot05MA).GetEntityColums(PGS8050SiN, entityName);
+            ALF8QFEZti = ((DradaZo.DetailCollectionBizLogic)pvl8ot05MA).GetEntityColums(PGS8050SiN, entityName);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.StaticConstant;
-using ElraDor.WPFControl.Validation;
 using ETRIMP_DetailCollectingApp.ViewModel;
 
 namespace ETRIMP_DetailCollectingApp.DataGridPart

@@ -1,9 +1,7 @@
 using System.Windows.Controls;
 using System.Windows;
-using ETRIMP_Common.StaticConstant;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
-using ElraDor.WPFControl.Validation;
 
 namespace ETRIMP_DetailCollectingApp.DataGridPart
 {

@@ -1,8 +1,6 @@
 using Entities;
 using ETRIMP_Common;
 using ETRIMP_DetailCollectingApp.ViewModel;
-using ETRIMP_DetailCollectingApp.Views;
-using ETRIMP_DetailEntities;
 using Microsoft.Reporting.WinForms;
 using System;
 using System.Collections.Generic;

@@ -1,12 +1,9 @@
 using Entities;
-using ETRIMP_DetailCollectingApp.Business;
 using DetailEntities;
-using ETRIMP_DetailCollectingApp.Helper;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
 using System.Windows;
 using ETRIMP_Common;
-using EvmeBex.AccessSqlDataBase;
 
 
 using System.Windows.Media.Animation;

@@ -1,5 +1,4 @@
 using ElraDor.Helper;
-using ETRIMP_DetailCollectingApp.Const;
 
 namespace ETRIMP_DetailCollectingApp.Model
 {

@@ -1,11 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ExportToExcel.Constope;
-using ExportToExcel.ExportExcel;
-using ETRIMP_BusinessLogic.Models;
 using ETRIMP_Common;
-using ETRIMP_Common.StaticConstant;
-using ElraDor.Models;
 using ETRIMP_DetailCollectingApp.Model;
 using ETRIMP_DetailCollectingApp.ViewModel;
 using TorvoNix;

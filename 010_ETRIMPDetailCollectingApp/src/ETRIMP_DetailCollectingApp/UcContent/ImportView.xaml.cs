@@ -2,15 +2,10 @@ using System.Data.Common;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_BusinessLogic.NoHibernateReport;
 using ETRIMP_Common;
-using ETRIMP_DetailCollectingApp.Helper;
 using ETRIMP_DetailCollectingApp.ViewModel;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
-using ElraDor.Models;
-using ElraDor.Resources.Language;
-using ElraDor.View;
 
 namespace ETRIMP_DetailCollectingApp.UcContent
 {

@@ -1,21 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
-using ETRimp_Bizlogic;
-using ETRIMP_BusinessLogic.Models;
 using ETRIMP_Common;
 using DetailEntities;
-using ETRIMP_Common.StaticConstant;
-using ETRIMP_DetailCollectingApp.Common;
 using ETRIMP_DetailCollectingApp.ViewModel;
 using TorvoNix;
-using ETRIMP_Common.LogHelper;
 using ElraDor.ViewModel;
-using ElraDor.Resources.Language;
-using ElraDor.Models;
 using ElraDor.WPFControl;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;
-using ETRIMP_Common.Utility;
 
 namespace ETRIMP_DetailCollectingApp.UcContent
 {

@@ -1,3 +1,5 @@
+using ElraDor.Interactivity;
+using DradaZo;
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     using global::TorvoNix;

@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using DetailEntities;
 using DetailEntities.WM;
 using System.Globalization;
+using DradaZo;
 
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

@@ -6,7 +6,6 @@ using System.Data;
 
 using ETRIMP_Common;
 
-using ElraDor.Controls;
 
 using TorvoNix;
 using ETRIMP_DetailCollectingApp.Model;

@@ -10,6 +10,7 @@ using System.Data;
 using ETRIMP_ControlLibrary;
 using System.Linq;
 using TorvoNix;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -15,6 +15,8 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using SC = DetailEntities.SC;
+using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -1,3 +1,5 @@
+using ElraDor.Interactivity;
+using DradaZo;
 #pragma warning disable 1591
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

@@ -15,6 +15,8 @@ using System.Collections.ObjectModel;
 using ElraDor.ResourceDic.Combobox;
 using System.Windows.Controls;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -9,13 +9,12 @@ using Entities;
 
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.Messager;
-using ETRIMP_ControlLibrary.ReportExport;
 using ElraDor.Helper;
-using ElraDor.WPFSourceGridCommon;
 using ElraDor.WPFWindow;
 using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
+using ElraDor.Interactivity;
+using DradaZo;
 
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

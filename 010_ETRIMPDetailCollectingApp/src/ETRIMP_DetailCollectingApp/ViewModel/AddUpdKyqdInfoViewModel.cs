@@ -13,6 +13,8 @@ using TorvoNix;
 using Entities;
 using System.Data;
 using DetailEntities.SC;
+using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

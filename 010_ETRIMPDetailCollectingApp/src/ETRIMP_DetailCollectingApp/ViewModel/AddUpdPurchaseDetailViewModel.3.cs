@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Threading;
 using System.Windows;
-using DetailCollectingApp.Model;
 using System.Linq;
 using Entities;
 using ElraDor.WPFWindow;

@@ -10,9 +10,7 @@ using System.Collections.ObjectModel;
 using System.Reflection;
 using Entities;
 using System.Windows;
-using ETRIMP_DetailCollectingApp.Enums;
 using System.Threading.Tasks;
-using TorvoNix.Bean;
 using ETRIMP_DetailCollectingApp.Model;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

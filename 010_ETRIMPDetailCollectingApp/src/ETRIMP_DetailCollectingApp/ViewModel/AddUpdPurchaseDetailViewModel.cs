@@ -10,7 +10,6 @@ using ETRIMP_Common;
 using System.Data;
 using TorvoNix;
 using System.Collections.ObjectModel;
-using ElraDor.ViewModels;
 using System.Reflection;
 using System.Threading.Tasks;
 using DetailEntities;

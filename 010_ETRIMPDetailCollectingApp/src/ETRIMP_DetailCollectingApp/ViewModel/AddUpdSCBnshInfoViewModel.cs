@@ -15,6 +15,8 @@ using DetailEntities.SC;
 using Entities;
 using System.Collections.ObjectModel;
 using EvmeBex;
+using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

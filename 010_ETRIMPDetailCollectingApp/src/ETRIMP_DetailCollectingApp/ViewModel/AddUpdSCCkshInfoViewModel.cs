@@ -7,13 +7,13 @@ using ElraDor.Helper;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.WPFWindow;
 using Entities;
-using EvmeBex.Views;
 using TorvoNix;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ETRIMP_DetailCollectingApp.Model;
 using ETRIMP_Common;
 using DetailEntities.SC;
+using DradaZo;
 
 
 
@@ -23,7 +23,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     {
         List<string> _fileds;
         TorvoNix.DataBizLogic _dataBizLogic = null;
-        TorvoNix.DetailCollectionBizLogic _collectionBizLogic = null;
+        DradaZo.DetailCollectionBizLogic _collectionBizLogic = null;
         cksh_info _dataEntity;
         WMCkshInfoIsErrorEntity _wMCkshISError;
         DataTable _bicodeTable;
@@ -186,7 +186,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public AddUpdSCCkshInfoViewModel()
         {
             _dataBizLogic = new TorvoNix.DataBizLogic();
-            _collectionBizLogic = new TorvoNix.DetailCollectionBizLogic();
+            _collectionBizLogic = new DradaZo.DetailCollectionBizLogic();
             _bizLogic = new DetailCollectionBizLogic();
             TableName = WMCkshInfoIsErrorEntity.C_tableName;
             EntityName = WMCkshInfoIsErrorEntity.C_entityName;

@@ -12,6 +12,8 @@ using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using DetailEntities.SC;
 using DetailEntities;
+using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

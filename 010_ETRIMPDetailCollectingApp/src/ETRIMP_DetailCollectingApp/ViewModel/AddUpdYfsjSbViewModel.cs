@@ -13,6 +13,8 @@ using System.Data;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -15,6 +15,9 @@ using TorvoNix;
 using ETRIMP_BusinessLogic;
 using Entities;
 using DetailEntities.WM;
+using ElraDor.Interactivity;
+using DradaZo;
+using TalviFen;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -12,6 +12,7 @@ using Entities;
 using ElraDor.WPFControl;
 
 using ElraDor.Helper;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -8,28 +8,18 @@ using System.Linq;
 using System.Text;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
-using DetailCollectingBusinessLogic;
-using ETRIMP_BusinessLogicHelper;
 using ETRIMP_InterfaceClassLibraryLogic;
 using EvmeBex;
 using ETRIMP_Common;
-using ElraDor.Extension;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
 using WelveLio;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using ReportManagement;
-using BusniessCommon;
 using DetailEntities;
 using DetailEntities.WM;
-using DetailCollectingAppBizLogic.ServiceProvider;
 using ETRIMP_BusinessLogic;
 using ElraDor;
-using DataEntryHelper;
-using sumdata;
-using ElraDor.WPFPageObject;
-using Common;
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DBTSViewModel : ObservableObject

@@ -11,12 +11,10 @@ using ElraDor;
 using System.Linq;
 using CylaVio;
 using System.Security.Principal;
-using SchemaEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Windows.Input;
 using System.Runtime.Serialization.Json;
 using System.Resources;
-using DetailCollectingCustomsReport;
 using WelveLio;
 using System.Data;
 using System.Windows;
@@ -24,10 +22,8 @@ using System.Windows.Controls;
 using Microsoft.Reporting.WinForms;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using ETRIMP_DetailCollectingApp.Views.DBTS;
-using ETRIMP_DetailCollectingApp.Views.Reports;
-using ETRIMP_DetailCollectingApp.Views.BaseData;
 using TorvoNix;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

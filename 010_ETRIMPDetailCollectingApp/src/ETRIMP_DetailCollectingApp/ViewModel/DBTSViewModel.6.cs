@@ -6,26 +6,15 @@ using System.Windows.Controls;
 using ElraDor.WPFWindow;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using ElraDor.Command;
 using DetailEntities;
-using DataEntities;
 using System.Windows.Threading;
 using Entities;
-using ETRIMP_Common.Common;
-using EvmeBex.DataAccess;
 using System.Threading.Tasks;
-using Entities.Logic;
-using TorvoNix.Logic;
-using ETRIMP_ControlLibrary.Controls;
 using CylaVio;
 using DetailEntities.WM;
-using WelveLio.Export;
 using ThoughtWorks.QRCode.Codec.Data;
 using System.Drawing.Imaging;
 using ElraDor.Helper;
-using ElraDor.Common;
-using ElraDor.UserConfig;
-using EvmeBex.DataAccessHelper;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

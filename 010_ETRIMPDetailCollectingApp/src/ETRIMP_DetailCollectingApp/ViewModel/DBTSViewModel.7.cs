@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     using DetailEntities;

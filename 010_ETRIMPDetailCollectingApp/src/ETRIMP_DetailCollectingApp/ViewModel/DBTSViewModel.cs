@@ -6,7 +6,6 @@ using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
-using ETRIMP_BusinessLogic.Models;
 using System.Windows.Controls;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
@@ -14,7 +13,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     /// <summary>
     /// 大表格所对应ViewModel
     /// </summary>
-    public class DBTSViewModel : ObservableObject
+    public partial class DBTSViewModel : ObservableObject
     {
         /// <summary>
         /// 当前导入数据的条数

@@ -11,19 +11,11 @@ using Entities.InvoiceEntities;
 using Entities.MatchingDocuments;
 using ETRIMP_BusinessLogic;
 using Cell = ExportToExcel.Constope.Cell;
-using ExportToExcel.ExportExcel;
 using ElraDor.WPFControl;
 using ETRIMP_DetailCollectingApp.Model;
 using ETRIMP_Common;
-using ETRIMP_InterfaceClassLibraryLogic.AccountBizLogic;
 using System.Windows.Controls;
-using ETRIMP_Common.StaticConstant;
 using System.Windows;
-using ETRIMP_BusinessLogic.NoHibernateReport;
-using ETRIMP_DetailCollectingApp.UcContent;
-using ElraDor.Models;
-using ElraDor.Resources.Language;
-using ElraDor.View;
 using WelveLio;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

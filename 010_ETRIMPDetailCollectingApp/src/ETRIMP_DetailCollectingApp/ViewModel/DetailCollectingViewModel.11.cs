@@ -10,9 +10,9 @@ using System.Windows.Media;
 using ElraDor.Helper;
 using Entities;
 using ElraDor.WPFWindow;
-using ETRIMP_ControlLibrary.Helper;
 using DetailEntities;
 using ETRIMP_Common;
+using ElraDor.Interactivity;
 
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

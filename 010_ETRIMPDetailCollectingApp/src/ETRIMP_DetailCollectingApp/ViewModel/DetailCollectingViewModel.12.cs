@@ -6,13 +6,12 @@ using System.Windows.Controls;
 using ElraDor.ResourceDic.Helper;
 using System.Data;
 using System.Windows.Data;
-using ETRIMP_DetailCollectingApp.View;
 using ElraDor.Helper;
 using ETRIMP_Common;
 using Entities;
 using ETRIMP_ControlLibrary;
 using DetailEntities;
-using ETRIMP_DetailCollectingApp.View.UCResource;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

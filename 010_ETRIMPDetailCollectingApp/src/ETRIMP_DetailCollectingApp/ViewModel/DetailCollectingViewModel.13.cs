@@ -7,8 +7,8 @@ using ElraDor.WPFControl;
 using System.Windows;
 using System.Data;
 using System.Windows.Controls;
-using ETRIMP_DetailCollecting.View;
 using Entities;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

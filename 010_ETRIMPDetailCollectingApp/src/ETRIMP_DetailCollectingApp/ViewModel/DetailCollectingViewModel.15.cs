@@ -9,15 +9,11 @@ using System.Windows;
 using DetailEntities;
 using ElraDor.WPFWindow;
 using System.Windows.Controls;
-using ETRIMP_DetailCollectingApp.TorvoNix;
 using ETRIMP_Common;
-using ETRIMP_Common.DevExpressConnect;
-using ETRIMP_Common.CommonEntities;
 using ElraDor.Helper;
-using ETRIMP_Common.CommonProgressBar;
 using Entities;
-using ETRIMP_Common.StaticClass;
 using static ETRIMP_Common.CommonEnum;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

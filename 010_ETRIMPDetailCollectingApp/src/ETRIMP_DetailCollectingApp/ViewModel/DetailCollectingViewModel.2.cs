@@ -62,7 +62,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             };
             _firstTabItemName = (string)GetString(5066);
             _dataBizLogic = new TorvoNix.DataBizLogic();
-            _detailCollectionBizLogic = new TorvoNix.DetailCollectionBizLogic();
+            _detailCollectionBizLogic = new DradaZo.DetailCollectionBizLogic();
             _xmlManager = new ETRIMP_Common.CommonXmlManager();
             _entityXml = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, object>>();
             _selectedItems = new System.Collections.ObjectModel.ObservableCollection<DetailEntities.Selected>();

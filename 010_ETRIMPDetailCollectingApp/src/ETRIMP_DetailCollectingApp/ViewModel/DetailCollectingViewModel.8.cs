@@ -11,6 +11,7 @@ using WelveLio;
 using DetailEntities;
 using Entities;
 using EvmeBex;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -7,12 +7,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ElraDor.Helper;
 using System.Linq;
-using ETRIMP_ControlLibrary.Helpers;
-using DataAccess;
 
 #region
 
 using ETRIMP_Common;
+using ElraDor.Interactivity;
 
 #endregion
 

@@ -9,22 +9,9 @@ using ElraDor.Model;
 using Entities;
 using DetailEntities;
 
-using CommoncnMessage = ETRIMP_Common.Constants.Constants.cnMessage;
-using CommoncnErrorMessages = ETRIMP_Common.Constants.Constants.cnErrorMessages;
-using CommoncnInfoMessages = ETRIMP_Common.Constants.Constants.cnInfoMessages;
-using CommoncnDialogMessage = ETRIMP_Common.Constants.Constants.cnDialogMessage;
-using CommoncnTransaction = ETRIMP_Common.Constants.Constants.cnTransaction;
-using cnMessage = ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnMessage;
-using cnErrorMessages = ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnErrorMessages;
-using cnInfoMessages = ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnInfoMessages;
-using cnDialogMessage = ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnDialogMessage;
-using cnTransaction = ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnTransaction;
 using cnWebMessages = ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnWebMessages;
-using cnCmdParams = ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnCmdParams;
 using System.Windows.Forms;
 using ElraDor.WPFControl;
-using ETRIMP_ControlLibrary.CustomsControl;
-using ElraDor.Functional;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using System.Windows;
 using System.Windows.Forms;
 using ETRIMP_ControlLibrary;
-using ElraDor.Views;
 using DataTable = System.Data.DataTable;
 using System.Collections.Generic;
 using ElraDor;

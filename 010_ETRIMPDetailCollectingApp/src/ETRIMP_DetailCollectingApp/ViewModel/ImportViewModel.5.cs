@@ -1,5 +1,4 @@
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.Helper;
 using ElraDor.Helper;
 using EvmeBex;
 using System;
@@ -12,21 +11,13 @@ using System.Windows;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using ETRIMP_BusinessLogic;
-using ElraDor.Window;
-using ETRIMP_Excel.Export;
-using ETRIMP_Excel.Import;
 using TorvoNix;
-using ETRIMP_DetailCollectingApp.ControlHelper;
 using CylaVio;
 using System.Data.SqlClient;
-using DetailHelper;
-using ETRIMP_DetailCollectingApp.AppHelper;
 using System.Windows.Controls;
 using System.Text;
 using System.Text.RegularExpressions;
-using ETRIMP_DetailCollectingApp.Window;
 using WelveLio;
-using WelveLio.Export;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel {
     public partial class ImportViewModel: ObservableObject {

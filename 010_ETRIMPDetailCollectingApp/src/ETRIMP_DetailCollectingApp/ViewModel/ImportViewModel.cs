@@ -1,22 +1,11 @@
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Models;
 using ETRIMP_Common;
-using ETRIMP_Common.StaticConstant;
 using ElraDor.Helper;
-using ElraDor.Models;
-using ElraDor.Resources.Language;
 using ElraDor.WPFControl;
-using ETRIMP_DetailCollectingApp.Helper;
 using TorvoNix;
-using ETRIMP_DetailCollectingApp.UcContent;
-using ETRIMP_DetailCollectingApp.UcContent.ImportSub;
-using ExportToExcel.ExportExcel;
-using ExportToExcel.OriginalEntity.ImportExtensionTable;
-using ExportToExcel.Constope;
 using System.Data.Common;
 using System.Windows;
 using System.Windows.Controls;
-using WelveLio.InvoiceRead;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -1,8 +1,4 @@
 using ETRIMP_BusinessLogic;
-using ElraDor.CheckBoxWPF;
-using ElraDor.ComboBoxWPF;
-using ElraDor.DataGridWPF;
-using ElraDor.RadioButtonWPF;
 using ElraDor.WPFWindow;
 using System;
 using System.Collections.Generic;

@@ -7,11 +7,8 @@ using Entities.MatchingDocuments;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using System.Windows.Controls;
-using ETRIMP_Common.StaticConstant;
 using System.Data.Common;
-using ElraDor.Resources.Language;
 using ElraDor.WPFControl;
-using ElraDor.Models;
 using System.Runtime.CompilerServices;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

@@ -20,6 +20,7 @@ using Entities;
 using System.Collections;
 using ElraDor.WPFWindow;
 using ElraDor.ViewModel;
+using DradaZo;
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     internal partial class TableETJE_YM_FrmWorkdayStampViewModel : ObservableObject
@@ -849,11 +850,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// When a column checkbox changes, the deploy map is kept in step with it and the
         /// select-all box is updated. Sources other than a CheckBox update only the select-all box.
         /// </summary>
-        public RelayCommand<ETRIMP_DetailCollectingApp.ViewModel.ExCommandParameter> DataGridDeclaration_SourceUpdated
+        public RelayCommand<ElraDor.Interactivity.ExCommandParameter> DataGridDeclaration_SourceUpdated
         {
             get
             {
-                return new RelayCommand<ETRIMP_DetailCollectingApp.ViewModel.ExCommandParameter>((e) =>
+                return new RelayCommand<ElraDor.Interactivity.ExCommandParameter>((e) =>
                 {
                     DataTransferEventArgs args = e.EventArgs as DataTransferEventArgs;
                     ExportColumnEntity entity;

@@ -19,7 +19,6 @@ using ETRIMP_BusinessLogic;
 using System.Windows.Controls.Primitives;
 using System.Data.OleDb;
 using ETRIMP_InterfaceClassLibraryLogic;
-using SxuSJoZZI4TCidj5AGO;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
@@ -116,7 +115,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private string checkTable;
         private bool isAllSelectedLeftShow;
         private readonly TorvoNix.DataBizLogic dataBizLogic;
-        private readonly TorvoNix.DetailCollectionBizLogic detailCollectionBizLogic;
+        private readonly DradaZo.DetailCollectionBizLogic detailCollectionBizLogic;
         private readonly ETRIMP_Common.CommonXmlManager commonXmlManager;
         private DetailEntities.Selected selectItem;
         private string groupByCurrentNum;

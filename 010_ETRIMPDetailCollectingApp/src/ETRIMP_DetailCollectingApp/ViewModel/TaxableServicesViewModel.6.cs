@@ -1,21 +1,15 @@
 using ElraDor.Helper;
 using TorvoNix;
-using ETRIMP_BusinessLogic.DataHandle;
 using ETRIMP_Common;
-using ETRIMP_DetailCollectingApp.Common;
-using ETRIMP_DetailCollectingApp.CommonCol;
-using ETRIMP_DetailCollectingApp.SharedViewManager;
-using ETRIMP_DetailCollectingApp.UserContro.TaxableSvs;
-using ETRIMP_DetailCollectingApp.View;
 using WelveLio;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using ElraDor.ViewCommon.ViewManager;
 using DetailEntities;
 using DetailEntities.SC;
 using DetailEntities.WM;
 using CylaVio;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

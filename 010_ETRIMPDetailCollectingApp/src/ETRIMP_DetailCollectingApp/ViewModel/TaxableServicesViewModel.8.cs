@@ -3,7 +3,6 @@ using Entities;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using ETRIMP_DetailCollectingApp.Controls;
 using TorvoNix;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     /// <summary>
     /// 服务类界面的ViewModel
     /// </summary>
-    public class TaxableServicesViewModel : ObservableObject
+    public partial class TaxableServicesViewModel : ObservableObject
     {
         
     }

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
    
-   namespace ObraRen.Command {  
+   namespace ETRIMP_DetailCollectingApp.Command {  
 	public class DataGridColumnsBehavior {
 	    /// <summary>
 	    /// Attached property holding the column collection. Setting a new collection rebuilds the

@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// One error flag per field of an export detail record, each exposed as a bool property that

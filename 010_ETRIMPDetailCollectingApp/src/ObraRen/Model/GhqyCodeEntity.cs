@@ -1,7 +1,7 @@
 using Entities.CodeTable;
 using ElraDor.Helper;
 
-namespace ObraRen.Model {
+namespace ETRIMP_DetailCollectingApp.Model {
     public class GhqyCodeEntity : ObservableObject {
         #region 企业代码项
         private GhqyCode _GhqyCode;

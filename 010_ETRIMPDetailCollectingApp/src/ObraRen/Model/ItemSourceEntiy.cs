@@ -1,4 +1,4 @@
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// One form entry: display label, entered text, target data field and length limit. No

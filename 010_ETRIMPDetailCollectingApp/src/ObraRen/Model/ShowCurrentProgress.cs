@@ -1,4 +1,4 @@
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// 显示当前视图是否等待状态

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 
 
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// Each method builds a fresh DataSet holding one ID/TABLENAME/NAME table. Only the captions,

@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// 无目商品详细验证实体类

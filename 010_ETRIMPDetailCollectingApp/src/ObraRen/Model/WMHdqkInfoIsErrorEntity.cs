@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// Holds one flag per field of a supplier payment record. True means the field failed

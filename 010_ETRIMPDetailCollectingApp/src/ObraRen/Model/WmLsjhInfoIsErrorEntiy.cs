@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// Holds one flag per field of a goods-receipt record. A flag set to true marks that field as

@@ -1,4 +1,4 @@
-namespace ObraRen.Model
+namespace ETRIMP_DetailCollectingApp.Model
 {
     /// <summary>
     /// 二维码类型

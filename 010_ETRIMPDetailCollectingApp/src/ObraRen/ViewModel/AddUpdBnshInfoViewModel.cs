@@ -11,12 +11,13 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.WPFWindow;
-using ObraRen.Model;
-using ObraRen.ViewModel.RightMenusViewModel;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using DetailEntities.WM;
+using ElraDor.Interactivity;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 	public class AddUpdBnshInfoViewModel : AddUpdBaseVM
 	{

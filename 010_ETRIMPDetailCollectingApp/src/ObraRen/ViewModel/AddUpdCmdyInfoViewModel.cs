@@ -1,6 +1,5 @@
-using ObraRen.Utility;
 using TorvoNix;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using System.Data;
 using ETRIMP_Common;
 using System;
@@ -13,8 +12,10 @@ using System.Windows.Controls;
 using System.Reflection;
 using System.Collections.Generic;
 using DetailEntities;
+using ElraDor.Interactivity;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class AddUpdCmdyInfoViewModel : AddUpdBaseVM
     {

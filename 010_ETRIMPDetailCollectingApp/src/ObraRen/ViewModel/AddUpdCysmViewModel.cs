@@ -5,16 +5,17 @@ using ElraDor.WPFWindow;
 using ElraDor.Helper;
 using System.Windows.Input;
 using System.Reflection;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using DetailEntities.SC;
 using ETRIMP_Common;
 using System.Windows.Controls;
 using System.Data;
 using System.Windows;
-using ObraRen.ViewModel;
+using ETRIMP_DetailCollectingApp.ViewModel;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class AddUpdCysmViewModel : AddUpdBaseVM
     {
@@ -28,11 +29,11 @@ namespace ObraRen.ViewModel
         /// </summary>
         private bool isCheckSB;
         DataBizLogic thisbiz = new DataBizLogic();
-        TorvoNix.DetailCollectionBizLogic biz = new DetailCollectionBizLogic();
+        DradaZo.DetailCollectionBizLogic biz = new DetailCollectionBizLogic();
 
         private DetailEntities.SC.cysm_info bgdEntity;
 
-        private ObraRen.Model.SCCysmInfoIsErrorEntity erroEntity;
+        private ETRIMP_DetailCollectingApp.Model.SCCysmInfoIsErrorEntity erroEntity;
 
         /// <summary>
         /// 是否第一次加载
@@ -58,7 +59,7 @@ namespace ObraRen.ViewModel
         /// <summary>
         /// 错误信息实体
         /// </summary>
-        public ObraRen.Model.SCCysmInfoIsErrorEntity ErroEntity
+        public ETRIMP_DetailCollectingApp.Model.SCCysmInfoIsErrorEntity ErroEntity
         {
             get { return erroEntity; }
             set { erroEntity = value; this.RaisePropertyChanged("ErroEntity"); }
@@ -67,7 +68,7 @@ namespace ObraRen.ViewModel
         /// <summary>
         /// 报关单或备案的bizlogic
         /// </summary>
-        TorvoNix.DetailCollectionBizLogic sbBizLogic = new DetailCollectionBizLogic();
+        DradaZo.DetailCollectionBizLogic sbBizLogic = new DetailCollectionBizLogic();
 
         public AddUpdCysmViewModel()
         {

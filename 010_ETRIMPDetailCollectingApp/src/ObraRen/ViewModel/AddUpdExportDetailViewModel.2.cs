@@ -1,6 +1,6 @@
 using DetailEntities;
 using DetailEntities.WM;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using Entities;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
@@ -11,7 +11,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class AddUpdExportDetailViewModel : AddUpdBaseVM
     {

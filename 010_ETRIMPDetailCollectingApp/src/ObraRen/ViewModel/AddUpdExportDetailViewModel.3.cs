@@ -1,12 +1,8 @@
 using ElraDor.WPFWindow;
-using ETLibrary;
-using ETLibrary.ChannelApi;
-using DataAccessHelper;
 using Entities;
-using Common;
 using System.Windows;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class AddUpdExportDetailViewModel : AddUpdBaseVM
     {

@@ -1,10 +1,8 @@
 using DetailEntities.WM;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using Entities;
-using ObraRen.Common;
 using ElraDor.WPFWindow;
-using ETRIMP_BusinessLogic.RuleModel;
 using System;
 using System.Data;
 using System.Linq;
@@ -12,7 +10,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
-namespace ObraRen.ViewModel
+using DradaZo;
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class AddUpdExportDetailViewModel : AddUpdBaseVM
     {

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using ElraDor.WPFWindow;
 using DetailEntities.WM;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using System.Security.Cryptography;
 using ElraDor.Helper;
 using DetailEntities;
@@ -17,11 +17,12 @@ using System.Windows;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
-using ObraRen.View;
+using ElraDor.Interactivity;
+using DradaZo;
 
 
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class AddUpdLsckInfoViewModel : AddUpdBaseVM
     {

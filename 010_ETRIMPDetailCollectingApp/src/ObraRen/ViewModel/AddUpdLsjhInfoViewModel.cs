@@ -7,12 +7,14 @@ using System.Windows.Controls;
 using System.Linq;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using ETRIMP_Common;
 using DetailEntities;
+using ElraDor.Interactivity;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 落实减免税信息的新增修改界面

@@ -7,16 +7,14 @@ using DetailEntities.WM;
 using ETRIMP_ControlLibrary;
 using ETRIMP_Common;
 using TorvoNix;
-using ObraRen.BindingModel;
-using ObraRen.ControlExtension;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using System.Runtime.CompilerServices;
 using ElraDor.WPFWindow;
 using ETRIMP_BusinessLogic;
 using Entities;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class AddUpdPurchaseDetailViewModel : AddUpdBaseVM
     {

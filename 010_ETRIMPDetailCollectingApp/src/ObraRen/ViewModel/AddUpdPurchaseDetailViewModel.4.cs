@@ -1,10 +1,10 @@
 using DetailEntities.WM;
 using TorvoNix;
 using ETRIMP_BusinessLogic;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using ElraDor.WPFWindow;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class AddUpdPurchaseDetailViewModel : AddUpdBaseVM
   {

@@ -5,15 +5,15 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DetailEntities.WM;
 using ETRIMP_Common;
-using ElraDor.Commands;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using TorvoNix;
 using CylaVio;
 using Entities;
 using System.Windows;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// PurchaseDetailDeclarationEntity的维护界面VM

@@ -7,10 +7,11 @@ using DetailEntities.WM;
 using Entities;
 using ElraDor.WPFWindow;
 using EvmeBex;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class AddUpdPurchaseDetailViewModel : AddUpdBaseVM
     {

@@ -11,13 +11,14 @@ using ElraDor.ResourceDic.Combobox;
 using System.Collections.ObjectModel;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using Entities;
 using DetailEntities;
 using syyk_sb = DetailEntities.SC.syyk_sb;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class AddUpdSyykSbViewModel : AddUpdBaseVM
     {
@@ -149,7 +150,7 @@ namespace ObraRen.ViewModel
             detailCollectionBiz = new DetailCollectionBizLogic();
 
             TableName = "Z_YSYK_SB";
-            EntityName = "ObraRen.Model.sc.Z_YSYK_SB";
+            EntityName = "ETRIMP_DetailCollectingApp.Model.sc.Z_YSYK_SB";
             KeyFiled = "syyksb_ID";
 
             //当前表字段名

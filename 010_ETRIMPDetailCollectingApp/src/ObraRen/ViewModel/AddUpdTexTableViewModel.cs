@@ -10,13 +10,13 @@ using TorvoNix;
 using DetailEntities.SC;
 using System.Windows.Controls;
 using System.Windows;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using System.Data;
-using TorvoNix.source;
 using System.Globalization;
 using ETRIMP_Common;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 新增、修改申报数据的类（派生结构父类）

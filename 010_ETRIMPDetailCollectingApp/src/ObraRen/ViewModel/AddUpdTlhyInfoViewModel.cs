@@ -1,6 +1,6 @@
 using DetailEntities;
 using DetailEntities.SC;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using System;
@@ -9,15 +9,16 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Controls;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class AddUpdTlhyInfoViewModel : AddUpdBaseVM
     {
         List<string> tableColNames = null;
 
         TorvoNix.DataBizLogic dataBiz = null;
-        TorvoNix.DetailCollectionBizLogic detailBiz = null;
+        DradaZo.DetailCollectionBizLogic detailBiz = null;
         SpecialCodeTable _LDxzqhTable;
 
         //声明顶部的数据库实体，要与这里声明的类型要一致
@@ -28,7 +29,7 @@ namespace ObraRen.ViewModel
         private System.Data.DataTable tb_yslb;
         ObservableCollection<Entities.ExemptionMode> _BottomCollectionYslb;
         Entities.ExemptionMode _BottomCollectionSelectedItemYslb;
-        TorvoNix.DetailCollectionBizLogic T_Dal;
+        DradaZo.DetailCollectionBizLogic T_Dal;
         /// <summary>
         /// 是否正在初始化
         /// </summary>
@@ -87,16 +88,16 @@ namespace ObraRen.ViewModel
         public AddUpdTlhyInfoViewModel()
         {
             dataBiz = new TorvoNix.DataBizLogic();
-            detailBiz = new TorvoNix.DetailCollectionBizLogic();
+            detailBiz = new DradaZo.DetailCollectionBizLogic();
             _LDxzqhTable = new SpecialCodeTable();
-            T_Dal = new TorvoNix.DetailCollectionBizLogic();
+            T_Dal = new DradaZo.DetailCollectionBizLogic();
 
             this.TableName = SCInfoConfigInfo.TD_SC_TLHY_INFO_TABLENAME;
             this.EntityName = "DetailEntities.SC.tlhy_info";
             this.KeyFiled = "tlhy_ID";
 
             tableColNames = dataBiz.GetTableColNames(TableName);
-            TorvoNix.DetailCollectionBizLogic fieldsBiz = new TorvoNix.DetailCollectionBizLogic();
+            DradaZo.DetailCollectionBizLogic fieldsBiz = new DradaZo.DetailCollectionBizLogic();
             _filedsInfo = fieldsBiz.LoadEntitiesDictionary(EntityName, SCInfoConfigInfo.TNTlhyCodingtbl);
             jmsCodingTable =
                 (DataTable)dataBiz.SelectFromTableName(SCInfoConfigInfo.TNJmsCodingtbl, "", "");
@@ -114,7 +115,7 @@ namespace ObraRen.ViewModel
             // Marks initialization so handlers can tell loading from user edits; it is cleared
             // only at the end, so an exception leaves it set.
             _isInital = true;
-            ErroEntity = new ObraRen.Model.SCthly_infoIsErroEntity();
+            ErroEntity = new ETRIMP_DetailCollectingApp.Model.SCthly_infoIsErroEntity();
             if (!string.IsNullOrWhiteSpace(KeyValue))
             {
                 // Indexing [0] assumes the key still matches a row; a deleted record makes this
@@ -174,7 +175,7 @@ namespace ObraRen.ViewModel
         /// </summary>
         protected override void CheckAllValue()
         {
-            ErroEntity = new ObraRen.Model.SCthly_infoIsErroEntity();
+            ErroEntity = new ETRIMP_DetailCollectingApp.Model.SCthly_infoIsErroEntity();
             base.BaseAllFiledCheck(DataEntity, true, ErroEntity, true, null);
 
             // The month check and the code check both go through CheckSbym, named by field key.

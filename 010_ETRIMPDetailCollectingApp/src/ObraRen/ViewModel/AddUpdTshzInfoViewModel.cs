@@ -1,6 +1,5 @@
 using DetailEntities.SC;
 using TorvoNix;
-using ObraRen.Util;
 using ETRIMP_Common;
 using System;
 using System.Collections.Generic;
@@ -8,9 +7,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// View model for adding or editing one tshz_info record. It loads by key, reuses the previous
@@ -23,15 +23,15 @@ namespace ObraRen.ViewModel
         bool _isSBCM;
         TorvoNix.DataBizLogic _dataBizLogic = new DataBizLogic();
         System.Collections.Generic.List<string> _colNames;
-        TorvoNix.DetailCollectionBizLogic _dcBiz = new DetailCollectionBizLogic();
-        ObraRen.Model.WMCmdyInfoIsErrorEntity _errorEntity;
+        DradaZo.DetailCollectionBizLogic _dcBiz = new DetailCollectionBizLogic();
+        ETRIMP_DetailCollectingApp.Model.WMCmdyInfoIsErrorEntity _errorEntity;
         DetailEntities.SC.tshz_info _dataEntity;
         public DetailEntities.SC.tshz_info DataEntity
         {
             get { return _dataEntity; }
             set { _dataEntity = value; RaisePropertyChanged("DataEntity"); }
         }
-        public ObraRen.Model.WMCmdyInfoIsErrorEntity ErroEntity
+        public ETRIMP_DetailCollectingApp.Model.WMCmdyInfoIsErrorEntity ErroEntity
         {
             get { return _errorEntity; }
             set { _errorEntity = value; RaisePropertyChanged("ErroEntity"); }
@@ -51,7 +51,7 @@ namespace ObraRen.ViewModel
             }
         }
 
-        TorvoNix.DetailCollectionBizLogic _dcBiz1 = new DetailCollectionBizLogic();
+        DradaZo.DetailCollectionBizLogic _dcBiz1 = new DetailCollectionBizLogic();
         bool _isDeclare;
         public bool isDeclare
         {
@@ -72,12 +72,12 @@ namespace ObraRen.ViewModel
         public AddUpdTshzInfoViewModel()
         {
             TableName = "tshz_info";
-            EntityName = "ObraRen.Model.WMCmdyInfoIsErrorEntity";
+            EntityName = "ETRIMP_DetailCollectingApp.Model.WMCmdyInfoIsErrorEntity";
             KeyFiled = new DetailEntities.SC.tshz_info().GetPrimaryKeyName();
             // These field names are handed to ResetDataEntiyValue when the last record is reused.
             continueFields = new string[] { "sb_ym", "sb_ymmc", "dj_bh", "sbmc_mc", "sb_mc", "zzc_mc", "mcs_mc", "lostfouces1", "ccbh" };
             IsAllEnabled = true;
-            ErroEntity = new ObraRen.Model.WMCmdyInfoIsErrorEntity();
+            ErroEntity = new ETRIMP_DetailCollectingApp.Model.WMCmdyInfoIsErrorEntity();
             _isSBCM = _dataBizLogic.GetSBcmcodeFlag();
             _colNames = _dataBizLogic.GetTableColNames(TableName);
             DetailCollectionBizLogic dcBiz = new DetailCollectionBizLogic();
@@ -147,7 +147,7 @@ namespace ObraRen.ViewModel
             this.DataGridTwoItemsSource.Clear();
             // A fresh error entity is created for each full check, so flags from an earlier check
             // do not carry over.
-            ErroEntity = new ObraRen.Model.WMCmdyInfoIsErrorEntity();
+            ErroEntity = new ETRIMP_DetailCollectingApp.Model.WMCmdyInfoIsErrorEntity();
             base.BaseAllFiledCheck(DataEntity, true, ErroEntity);
 
         }

@@ -5,12 +5,14 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using DetailEntities.WM;
 using ElraDor.WPFWindow;
+using ElraDor.Interactivity;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// Form view model for adding or editing one tshzb_info record; the key field, entity name and

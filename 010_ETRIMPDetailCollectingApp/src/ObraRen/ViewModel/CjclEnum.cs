@@ -1,4 +1,4 @@
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 计价处理设置枚举

@@ -10,14 +10,14 @@ using System.Runtime.CompilerServices;
 using TorvoNix;
 
 using System.Windows;
-using ObraRen;
+using ETRIMP_DetailCollectingApp;
 using Entities;
 using ETRIMP_Common;
 using System.Data.OleDb;
 using ElraDor.WPFControl;
 using ElraDor.Helper;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 保税核注清单查询及统计筛选画面视图ViewModel类

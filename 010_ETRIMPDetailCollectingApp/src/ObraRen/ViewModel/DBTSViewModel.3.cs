@@ -12,7 +12,7 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DBTSViewModel : ObservableObject
     {

@@ -11,13 +11,11 @@ using ETRIMP_Common;
 using Entities;
 
 using ElraDor.WPFWindow;
-using ElraDor.Dock;
-using ElraDor.SearchProvider;
 using ElraDor.Helper;
 
 using MahApps.Metro.Controls;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// DeclarationTypeSettingUserControl 的ViewModel
@@ -131,12 +129,6 @@ namespace ObraRen.ViewModel
                 // The column search statement is added last, after every invoice update.
                 UeZoeSCQT1.Add(BxXF1raFo2.GetSearchSqlByColumns(str));
             }
-        }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void ShowPromptMessage()
-        {
-            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -14,7 +14,7 @@ using ElraDor.WPFControl;
 using DetailEntities;
 using TorvoNix;
 using Entities;
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 统计表申报

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Controls;
 using System.Globalization;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// Accepts a partially typed YYYYMM value so checking can run while it is being entered: the

@@ -16,8 +16,9 @@ using System.Windows.Data;
 using DetailEntities.SC;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 特殊信息提取ViewModel类

@@ -9,7 +9,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {

@@ -1,6 +1,5 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ControlLibrary.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,20 +7,18 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using ObraRen.View.Window;
 using static ETRIMP_Common.CommonEnum;
 using System.Collections.ObjectModel;
 using Entities;
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.Helper;
 using System.Data;
 using EvmeBex;
 using ElraDor.WPFControl;
 using ElraDor.ViewModel;
-using ControlLibrary.ViewModel;
 using ElraDor.WPFWindow;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {

@@ -9,12 +9,10 @@ using System.Windows;
 using ETRIMP_BusinessLogic;
 using System.Data;
 using System.Data.SqlClient;
-using ETRIMP_BusinessLogic.Service;
 using System.Windows.Threading;
-using ETRIMP_BusinessLogic.View;
 using System.Windows.Controls;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {

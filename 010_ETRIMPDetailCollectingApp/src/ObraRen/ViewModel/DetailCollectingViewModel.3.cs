@@ -9,10 +9,9 @@ using ETRIMP_BusinessLogic;
 using TorvoNix;
 using System.Collections.ObjectModel;
 using DetailEntities;
-using ETRIMP_Common.Helper;
 using DetailEntities.SC;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {

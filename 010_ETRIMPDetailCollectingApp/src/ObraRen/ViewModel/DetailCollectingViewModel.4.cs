@@ -16,12 +16,9 @@ using System.Windows.Controls;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using DetailCollectingApp.Common;
-using EvmeBex.DBHelper;
-using EvmeBex.GeneralClass;
 using ETRIMP_InterfaceClassLibraryLogic;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 数据管理视图模型类

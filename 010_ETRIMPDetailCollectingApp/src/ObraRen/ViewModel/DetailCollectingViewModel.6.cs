@@ -11,7 +11,7 @@ using ElraDor.WPFWindow;
 using Entities;
 using DetailEntities;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 详情录入ViewModel 按照表加载 常用

@@ -1,4 +1,4 @@
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     using System;
     using System.Collections.Generic;
@@ -10,7 +10,6 @@ namespace ObraRen.ViewModel
     using Entities;
     using ETRIMP_Common;
     using ETRIMP_BusinessLogic;
-    using ETRIMP_BusinessLogic.DEBLL;
     using ElraDor.Helper;
     using TorvoNix;
     using ElraDor.WPFWindow;

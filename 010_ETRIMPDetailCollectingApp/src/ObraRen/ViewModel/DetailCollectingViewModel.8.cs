@@ -7,11 +7,9 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using TorvoNix;
-using ObraRen.Helper;
-using InterfaceClassLibraryLogic.CommonBillBase;
 using MahApps.Metro.Controls.Dialogs;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {
@@ -290,11 +288,5 @@ namespace ObraRen.ViewModel
             return flag;
         }
 
-        private static string EscapeSqlValue(object value)
-        {
-            // Single quotes are doubled so a value cannot end the quoted SQL literal early. A null
-            // value becomes an empty string through Convert.ToString.
-            return Convert.ToString(value).Replace("'", "''");
-        }
     }
 }

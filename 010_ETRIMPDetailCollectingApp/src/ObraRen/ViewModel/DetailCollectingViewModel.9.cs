@@ -1,13 +1,7 @@
-using DataAccessHelper;
-using DetailCollectingAppBizLogic;
 using DetailEntities;
 using ElraDor.Helper;
-using ElraDor.Views;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using CylaVio;
-using ExcelHelper;
-using ExcelHelper.ExportHelper;
-using Interface;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -15,10 +9,9 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using ThoughtWorks.QRCode.Codec;
-using adCarProject = ObraRen.Model.adCarProject;
 #region DetailCollecting
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {

@@ -2,21 +2,18 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Collections.Generic;
-using LS = ObraRen.Common.Language.LanguageControlCollection;
 using DetailEntities;
 using ETRIMP_Common;
 using ElraDor.WPFControl;
 using ElraDor.Helper;
-using EvmeBex.Attribute.Entity;
 using TorvoNix;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Controls.Primitives;
-using ObraRen.Common.Utils;
 using System.ComponentModel;
 using ElraDor.ResourceDic.DataGridColumns;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {

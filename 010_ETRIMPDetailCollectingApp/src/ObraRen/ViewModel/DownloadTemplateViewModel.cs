@@ -11,9 +11,9 @@ using System.Windows;
 using System.Windows.Input;
 using System.ComponentModel;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-    public class DownloadTemplateViewModel : ObservableObject
+    public partial class DownloadTemplateViewModel : ObservableObject
     {
         public DownloadTemplateViewModel()
         {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 	/// <summary>
 	/// Value handed to CanExecute and Execute; Sender is the control the action is attached to.

@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Windows.Interactivity;
 using System.Reflection;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 	/// <summary>
 	/// Trigger action that runs a command with the control, the event args and CommandParameter

@@ -12,7 +12,7 @@ using TorvoNix;
 using ElraDor.WPFWindow;
 using ElraDor.Model;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class ImportDBTSViewModel : ElraDor.Helper.ObservableObject
     {
@@ -61,7 +61,7 @@ namespace ObraRen.ViewModel
 
         readonly DataBizLogic boDeclaration = new DataBizLogic();
 
-        private readonly TorvoNix.DetailCollectionBizLogic detailCollectionBiz = new DetailCollectionBizLogic();
+        private readonly DradaZo.DetailCollectionBizLogic detailCollectionBiz = new DetailCollectionBizLogic();
 
         /// <summary>
         /// 检验输入的数据是否正确
@@ -453,7 +453,7 @@ namespace ObraRen.ViewModel
         {
             string _cmcode = null;
             Entities.CommodityCode cmcode = null;
-            TorvoNix.DetailCollectionBizLogic preBankNoDeclare = new TorvoNix.DetailCollectionBizLogic();
+            DradaZo.DetailCollectionBizLogic preBankNoDeclare = new DradaZo.DetailCollectionBizLogic();
             try
             {
                 if (imp.SelectedEntityName.Equals("CommonlyUsedEntityDBTS"))

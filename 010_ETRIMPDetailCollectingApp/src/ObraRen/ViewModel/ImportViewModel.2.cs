@@ -6,14 +6,13 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using ETRIMP_BusinessLogic;
-using ElraDor.Class;
 using ElraDor.Helper;
 using ETRIMP_Common;
-using ObraRen;
+using ETRIMP_DetailCollectingApp;
 using TorvoNix;
 using WelveLio;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ImportViewModel : ObservableObject
     {
@@ -200,11 +199,11 @@ namespace ObraRen.ViewModel
                 {
                     if (dk8SEmPSns == Hyrs_RecoveryUnitInfo)
                     {
-                        tableName = ObraRen.ViewModel.ViewModel.Hyrs_Dismantle;
+                        tableName = ETRIMP_DetailCollectingApp.ViewModel.ViewModel.Hyrs_Dismantle;
                     }
                     else if (dk8SEmPSns == Cyrs_CPSIn)
                     {
-                        tableName = ObraRen.ViewModel.ViewModel.Cyrs_Dismantle;
+                        tableName = ETRIMP_DetailCollectingApp.ViewModel.ViewModel.Cyrs_Dismantle;
                     }
                 }
 

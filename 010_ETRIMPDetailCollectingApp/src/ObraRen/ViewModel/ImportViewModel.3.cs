@@ -1,7 +1,7 @@
 using System;
 using ElraDor.Helper;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 	public partial class ImportViewModel : ObservableObject
 	{

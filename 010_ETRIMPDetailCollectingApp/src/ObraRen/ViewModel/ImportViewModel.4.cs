@@ -10,19 +10,16 @@ using ETRIMP_Common;
 using System.Data;
 using System.Xml.Linq;
 using System.Collections;
-using ObraRen.Resource;
 using CylaVio;
 using System.Reflection.Emit;
-using ElraDor.Dialog;
 using TorvoNix;
 using System.IO.Packaging;
 using System.Windows.Controls;
 using ElraDor.Helper;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
-using ETRIMP_Common.Helpers;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ImportViewModel: ElraDor.Helper.ObservableObject
     {

@@ -1,8 +1,6 @@
-using ETRIMP_ControlLibrary.WaitingBar;
 using ElraDor.Helper;
 using ETRIMP_Common;
 using EvmeBex;
-using ObraRen.View;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using System;
@@ -18,7 +16,7 @@ using Brushes = System.Windows.Media.Brushes;
 using Color = System.Windows.Media.Color;
 using ETRIMP_BusinessLogic;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ImportViewModel : ObservableObject
     {

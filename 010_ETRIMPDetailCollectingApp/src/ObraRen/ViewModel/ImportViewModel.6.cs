@@ -1,7 +1,4 @@
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.MessageBox;
-using ETRIMP_ControlLibrary.Utility;
-using ETRIMP_ControlLibrary.View;
 using ElraDor.Helper;
 using TorvoNix;
 using WelveLio;
@@ -13,7 +10,7 @@ using System.Windows;
 using System.Windows.Input;
 using ElraDor.Model;
 using Entities;
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ImportViewModel : ObservableObject
     {

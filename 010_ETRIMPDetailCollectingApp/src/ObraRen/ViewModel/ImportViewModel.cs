@@ -10,8 +10,9 @@ using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using ElraDor.Model;
 using TorvoNix;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ImportViewModel : ObservableObject
     {

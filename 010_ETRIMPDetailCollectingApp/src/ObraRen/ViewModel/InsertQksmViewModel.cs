@@ -12,8 +12,10 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using TorvoNix;
 using DetailEntities.WM;
+using ElraDor.Interactivity;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class InsertQksmViewModel : AddUpdBaseVM
     {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Data;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ModifyOrAddSCExportViewModel : ElraDor.WPFWindow.AddUpdBaseVM
     {

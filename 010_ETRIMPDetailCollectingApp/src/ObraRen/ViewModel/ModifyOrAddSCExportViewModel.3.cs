@@ -1,7 +1,6 @@
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     using ETRIMP_Common;
-    using ETRIMP_Common.Common;
     using ElraDor.WPFWindow;
     using System;
     using System.Collections.Generic;

@@ -8,14 +8,11 @@ using System.Windows;
 using System.Data;
 using Entities;
 using TorvoNix;
-using ETRIMP_InterfaceClassLibraryLogic.BusinessLogic;
-using ElraDor.TextBox;
-using ElraDor.Button;
 using ETRIMP_InterfaceClassLibraryLogic;
 using WelveLio;
 using CylaVio;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ModifyOrAddSCExportViewModel : AddUpdBaseVM
     {

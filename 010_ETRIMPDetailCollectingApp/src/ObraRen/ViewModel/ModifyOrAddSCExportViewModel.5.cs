@@ -5,26 +5,20 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BELMETRA_CommonLibrary.ClassLibrary.Common;
 using ElraDor.ResourceDic.Combobox;
-using ObraRen.Model;
-using ObraRen.Resources.Entities;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using Entities;
 using DetailEntities.SC;
-using ElraDor.Helpers;
 using ElraDor.WPFWindow;
 using System.Windows.Controls.Primitives;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 	public partial class ModifyOrAddSCExportViewModel : AddUpdBaseVM
 	{
 		#region 变量
-		/// <summary>
-		/// 界面显示的已选业务类型
-		/// </summary>
-		public string BusinessType { get; set; }
 		#endregion
 
 		#region 方法

@@ -1,18 +1,15 @@
 using ElraDor.WPFWindow;
 using DetailEntities.SC ;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using DetailEntities;
 using ETRIMP_Common;
 using System.Windows;
-using ObraRen.View;
-using ObraRen.Model.SC;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Forms;
 using Entities;
-using ObraRen.Helper;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ModifyOrAddSCExportViewModel : AddUpdBaseVM
     {

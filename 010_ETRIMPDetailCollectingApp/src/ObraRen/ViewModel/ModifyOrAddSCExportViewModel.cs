@@ -8,11 +8,11 @@ using System.Data;
 using ElraDor.Helper;
 using Entities;
 using ETRIMP_Common;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using DetailEntities.SC;
 
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ModifyOrAddSCExportViewModel : AddUpdBaseVM
     {
@@ -31,7 +31,7 @@ namespace ObraRen.ViewModel
         /// <summary>
         /// 明细采集业务逻辑
         /// </summary>
-        private TorvoNix.DetailCollectionBizLogic displayData;
+        private DradaZo.DetailCollectionBizLogic displayData;
 
 
         /// <summary>
@@ -517,7 +517,7 @@ namespace ObraRen.ViewModel
         {
             sccode = string.Empty;
             BusinessLogic = new TorvoNix.DataBizLogic();
-            displayData = new TorvoNix.DetailCollectionBizLogic();
+            displayData = new DradaZo.DetailCollectionBizLogic();
             _cmcodeHints = new ObservableCollection<string>();
             _sbCmcodeHints = new ObservableCollection<string>();
             _BottomCollectionCmcode = new DataTable();
@@ -530,7 +530,7 @@ namespace ObraRen.ViewModel
             // binds sees them still empty.
             Initialization(this);
 
-            _filedsInfo = new TorvoNix.DetailCollectionBizLogic().LoadEntitiesDictionary("script", "SCHGsbnew.json");
+            _filedsInfo = new DradaZo.DetailCollectionBizLogic().LoadEntitiesDictionary("script", "SCHGsbnew.json");
 
 
             // Names of detail fields, in the form of the record's field keys.

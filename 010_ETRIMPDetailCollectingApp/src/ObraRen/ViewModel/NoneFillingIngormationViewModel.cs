@@ -18,7 +18,7 @@ using EvmeBex;
 using ETRIMP_BusinessLogic;
 using System.Xml;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class NoneFillingIngormationViewModel : ObservableObject
     {

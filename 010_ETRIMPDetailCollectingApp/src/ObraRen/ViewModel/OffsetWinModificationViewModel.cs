@@ -9,8 +9,9 @@ using ETRIMP_BusinessLogic;
 using TorvoNix;
 using ElraDor.WPFWindow;
 using entity = DetailEntities.WM;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class OffsetWinModificationViewModel : AddUpdBaseVM
     {

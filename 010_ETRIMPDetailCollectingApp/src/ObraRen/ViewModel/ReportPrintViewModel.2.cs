@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using ElraDor.Helper;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ReportPrintViewModel : ObservableObject
     {

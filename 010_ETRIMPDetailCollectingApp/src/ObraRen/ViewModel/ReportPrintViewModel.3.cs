@@ -6,11 +6,11 @@ using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor.Model;
 using TorvoNix;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using ElraDor.Helper;
 using CylaVio;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ReportPrintViewModel : ObservableObject
     {
@@ -160,7 +160,7 @@ namespace ObraRen.ViewModel
                     case "转换卡片":
                         {
                             //诊断列表
-                            using (DataTable lst = new ObraRen.Model.SpecialCodeTable().Get_qszdlb_mb().Tables[0])
+                            using (DataTable lst = new ETRIMP_DetailCollectingApp.Model.SpecialCodeTable().Get_qszdlb_mb().Tables[0])
                             {
                                 for (int i = 0; i < e.Tables[0].Rows.Count; i++)
                                 {
@@ -173,7 +173,7 @@ namespace ObraRen.ViewModel
                                 }
                             }
                             //病理列表
-                            using (DataTable lst2 = new ObraRen.Model.SpecialCodeTable().Get_gjyslb_mb().Tables[0])
+                            using (DataTable lst2 = new ETRIMP_DetailCollectingApp.Model.SpecialCodeTable().Get_gjyslb_mb().Tables[0])
                             {
                                 for (int i = 0; i < e.Tables[0].Rows.Count; i++)
                                 {
@@ -193,7 +193,7 @@ namespace ObraRen.ViewModel
                             // kind.
                             var col = new DataColumn("序号");
                             e.Tables[0].Columns.Add(col);
-                            using (DataTable lst2 = new ObraRen.Model.SpecialCodeTable().Get_kyqshjlb_mb().Tables[0])
+                            using (DataTable lst2 = new ETRIMP_DetailCollectingApp.Model.SpecialCodeTable().Get_kyqshjlb_mb().Tables[0])
                             {
                                 foreach (DataRow di in e.Tables[0].Rows)
                                 {

@@ -15,7 +15,7 @@ using System.Windows.Interop;
 using Entities;
 using DetailEntities;
 using StringTable = SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70;
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 	public partial class ReportPrintViewModel : ObservableObject
 	{
@@ -249,7 +249,7 @@ namespace ObraRen.ViewModel
 				// "sb01_nyj". Tabs found in the list get no scannable code.
 				if (!StringTable.ny4l5DgUEA(58690).Contains("/#/" + tabName + "/#/"))
 				{
-					reportPrint.PrintEwmcode(ObraRen.Model.printEwmcodeFlag.ZSSB.ToString(), result);
+					reportPrint.PrintEwmcode(ETRIMP_DetailCollectingApp.Model.printEwmcodeFlag.ZSSB.ToString(), result);
 				}
 			}
 			else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.GDSB)
@@ -305,7 +305,7 @@ namespace ObraRen.ViewModel
 				// gets one.
 				if (tabName != "sb13")
 				{
-					reportPrint.PrintEwmcode(ObraRen.Model.printEwmcodeFlag.ZSSB.ToString(), result);
+					reportPrint.PrintEwmcode(ETRIMP_DetailCollectingApp.Model.printEwmcodeFlag.ZSSB.ToString(), result);
 				}
 			}
 			return result;

@@ -1,7 +1,7 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using CylaVio;
 using Microsoft.Reporting.WinForms;
@@ -15,7 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ReportPrintViewModel : ObservableObject
     {

@@ -8,9 +8,9 @@ using Microsoft.Reporting.WinForms;
 using ETRIMP_Common;
 using CylaVio;
 using TorvoNix;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 报表打印ViewModel

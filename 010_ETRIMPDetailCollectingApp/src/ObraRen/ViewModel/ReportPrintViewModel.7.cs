@@ -1,6 +1,6 @@
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ReportPrintViewModel : ElraDor.Helper.ObservableObject
     {

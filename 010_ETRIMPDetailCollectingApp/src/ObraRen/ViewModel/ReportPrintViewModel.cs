@@ -8,14 +8,13 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ETRIMP_Common;
-using ETRIMP_Common.MathCalc;
 using ElraDor.Helper;
 using EvmeBex;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using CylaVio;
 using MahApps.Metro.Controls.Dialogs;
 using TorvoNix;
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class ReportPrintViewModel : ObservableObject
     {
@@ -408,27 +407,6 @@ namespace ObraRen.ViewModel
        
         #endregion
         #region method
-
-        private void StartPrint()
-        {
-            try
-            {
-                // Invoke runs PrintExcel synchronously on the main window's dispatcher, so an
-                // exception it throws comes back through Invoke and is caught below rather than
-                // being lost on another thread.
-                WPFHelper.Instance.MainWindow.Dispatcher.Invoke(new Action(() =>
-                {
-                    this.PrintExcel();
-                }));
-            }
-            catch (Exception ex)
-            {
-                // Only this path marks the run as unsuccessful; StartPrintWithBorder logs a
-                // failure but leaves _IsSuccessful unchanged.
-                this._IsSuccessful = false;
-                PostPrintLogAndFileToServer(ex, "打印方法");
-            }
-        }
 
         private void StartPrintWithBorder()
         {

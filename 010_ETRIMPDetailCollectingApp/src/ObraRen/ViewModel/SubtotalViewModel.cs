@@ -1,7 +1,7 @@
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using TorvoNix;
 using Entities;
 using System;
@@ -14,7 +14,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class SubtotalViewModel : ObservableObject
     {

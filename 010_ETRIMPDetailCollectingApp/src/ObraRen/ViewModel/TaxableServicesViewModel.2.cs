@@ -8,7 +8,7 @@ using ETRIMP_Common;
 using TorvoNix;
 using DetailEntities;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class TaxableServicesViewModel : ObservableObject
     {
@@ -306,10 +306,6 @@ namespace ObraRen.ViewModel
             }
         }
 
-        private static string EscapeSqlValue(object value)
-        {
-            return value == null ? null : value.ToString().Replace("'", "''");
-        }
 
     }
 }

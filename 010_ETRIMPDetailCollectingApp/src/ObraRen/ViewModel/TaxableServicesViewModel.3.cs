@@ -8,15 +8,15 @@ using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
-using ElraDor.AttachedProperty;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using TorvoNix;
 using Entities;
 using EvmeBex;
 using MahApps.Metro.Controls;
+using ElraDor.Interactivity;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 
     /// <summary>

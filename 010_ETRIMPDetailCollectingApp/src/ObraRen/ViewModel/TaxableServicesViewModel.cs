@@ -11,9 +11,8 @@ using System.Data;
 using DetailEntities;
 using ETRIMP_Common;
 using ElraDor.WPFControl;
-using SxuSJoZZI4TCidj5AGO;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class TaxableServicesViewModel : ElraDor.Helper.ObservableObject
     {

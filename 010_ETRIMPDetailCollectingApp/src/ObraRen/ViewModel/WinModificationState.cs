@@ -1,4 +1,4 @@
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 新增窗口的修改状态的枚举

@@ -1,13 +1,10 @@
 using System.Windows.Controls;
 using ETRIMP_DetailCollectingApp.ViewModel;
-using ETRIMP_BusinessLogic.NoHibernateReport;
 using ETRIMP_BusinessLogic;
 using TorvoNix;
 using ETRIMP_Common;
-using ETRIMP_Common.StaticConstant;
 using System.Drawing.Imaging;
 using System.Windows;
-using ETRIMP_DetailCollectingApp.Helper;
 using System.Runtime.CompilerServices;
 using MahApps.Metro.Controls;
 using Microsoft.Reporting.WinForms;
