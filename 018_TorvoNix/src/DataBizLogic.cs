@@ -156,6 +156,32 @@ namespace TorvoNix
 
         #endregion
 
+        #region 删除
+
+        /// <summary>
+        /// 删除语句: the row of a detail table by its key, the key column being the table's name
+        /// with "_info" replaced by "_ID" (hwcksb_info -> hwcksb_ID), as the detail entities name
+        /// them. For the batch callers run through ExcuteSql / DeleteDataListEntityName.
+        /// </summary>
+        public string DeleteListFromTableEntityName(string tableName, string keyValue)
+        {
+            string keyName = tableName.EndsWith("_info", StringComparison.OrdinalIgnoreCase)
+                ? tableName.Substring(0, tableName.Length - "_info".Length) + "_ID"
+                : tableName + "_ID";
+            return string.Format("delete from {0} where {1}='{2}'", tableName, keyName, (keyValue ?? string.Empty).Replace("'", "''"));
+        }
+
+        /// <summary>
+        /// 批量删除: runs the gathered delete statements as one batch (all or none); the number of
+        /// statements run, 0 when the batch failed.
+        /// </summary>
+        public int DeleteDataListEntityName(List<string> deleteSqlList)
+        {
+            return dataOperate.ExcuteSql(deleteSqlList);
+        }
+
+        #endregion
+
         #region 配置
 
         /// <summary>
