@@ -127,6 +127,58 @@ namespace TorvoNix
             return QueryTableCount(sql);
         }
 
+        /// <summary>
+        /// 报关单号重复数: rows of the table with the same bgd_no in the same declaration month,
+        /// the record being edited (keyValue in keyFiled) not counted.
+        /// </summary>
+        public int CheckBgdnoCount(string tableName, string bgdNo, string sbYm, string keyValue, string keyFiled)
+        {
+            DataSet ds = dataOperate.Query(tableName, new[]
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)),
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty))
+            });
+            if (ds == null || ds.Tables.Count == 0)
+                return 0;
+            return ds.Tables[0].Rows.Cast<DataRow>().Count(row => !string.Equals(row[keyFiled].ToString(), keyValue ?? string.Empty));
+        }
+
+        /// <summary>
+        /// 是否检查申报商品码(报关单对应的备案): the sfz_y flag of bgbm_info, as
+        /// IntelligentReportDataCheckLogic.SelectSbCmcode reads it; false when unset.
+        /// </summary>
+        public bool GetSBcmcodeFlag()
+        {
+            bool res = false;
+            object sfz_y = dataOperate.GetResultSingleRow(@" SELECT sfz_y FROM bgbm_info ");
+            if (sfz_y != null)
+            {
+                bool.TryParse(sfz_y.ToString(), out res);
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// 转为指定表: the records as rows of a table with the columns of the given table, each
+        /// column filled from the record's property of the same name (DBNull where it has none).
+        /// </summary>
+        public DataTable ToDesignateTable<T>(IList<T> list, DataTable designateTable)
+        {
+            DataTable table = designateTable.Clone();
+            foreach (T item in list)
+            {
+                DataRow row = table.NewRow();
+                foreach (DataColumn column in table.Columns)
+                {
+                    System.Reflection.PropertyInfo property = item.GetType().GetProperty(column.ColumnName);
+                    object value = property == null ? null : property.GetValue(item, null);
+                    row[column] = value ?? DBNull.Value;
+                }
+                table.Rows.Add(row);
+            }
+            return table;
+        }
+
         #endregion
 
         #region 增改

@@ -27,5 +27,28 @@ namespace ElraDor.Helper
             var member = propertyExpression.Body as MemberExpression;
             OnPropertyChanged(member != null ? member.Member.Name : null);
         }
+
+        /// <summary>
+        /// Clears the model's flags: every public writable bool property becomes false (the error
+        /// entities of the detail-collection screens call it from their constructors).
+        /// </summary>
+        public void ClearIsError()
+        {
+            foreach (var property in GetType().GetProperties())
+            {
+                if (property.PropertyType == typeof(bool) && property.CanWrite && property.GetIndexParameters().Length == 0)
+                {
+                    property.SetValue(this, false, null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets every edit flag of the model to its start state, false (see ClearIsError).
+        /// </summary>
+        public void SetAllIsEditFlag()
+        {
+            ClearIsError();
+        }
     }
 }

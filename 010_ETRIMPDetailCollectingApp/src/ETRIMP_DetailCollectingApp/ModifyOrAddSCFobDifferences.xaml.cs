@@ -15,6 +15,14 @@ namespace ETRIMP_DetailCollectingApp
 		}
 
 		/// <summary>
+		/// The obfuscated build's start hook for this window; its body stands nowhere in the
+		/// repository, so it does nothing here.
+		/// </summary>
+		private static void PrepareWindow(Window window)
+		{
+		}
+
+		/// <summary>
 		/// Focuses the first field and selects its text on load, so typing replaces the existing
 		/// value when editing.
 		/// </summary>

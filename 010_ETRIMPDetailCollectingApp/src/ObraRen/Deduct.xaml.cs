@@ -1,4 +1,5 @@
 using MahApps.Metro.Controls;
+using System.Windows;
 using System.Windows.Input;
 
 namespace ETRIMP_DetailCollectingApp
@@ -9,6 +10,14 @@ namespace ETRIMP_DetailCollectingApp
 		{
 			Deduct.InitializeWindow(this);
 			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// The obfuscated build's start hook for this window; its body stands nowhere in the
+		/// repository, so it does nothing here.
+		/// </summary>
+		private static void InitializeWindow(Window window)
+		{
 		}
 
 		private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -17,6 +17,14 @@ namespace ETRIMP_DetailCollectingApp
 			this.InitializeComponent();
 		}
 
+		/// <summary>
+		/// The obfuscated build's start hook for this window; its body stands nowhere in the
+		/// repository, so it does nothing here.
+		/// </summary>
+		private static void InitializeWindow(Window window)
+		{
+		}
+
 		private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
 			this.DragMove();

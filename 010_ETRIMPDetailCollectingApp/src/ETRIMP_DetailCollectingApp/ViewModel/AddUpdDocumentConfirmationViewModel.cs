@@ -13,6 +13,7 @@ using DetailEntities;
 using DetailEntities.WM;
 using System.Globalization;
 using DradaZo;
+using ElraDor.Interactivity;
 
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

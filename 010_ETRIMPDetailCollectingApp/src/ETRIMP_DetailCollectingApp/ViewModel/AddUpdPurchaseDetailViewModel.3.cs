@@ -14,6 +14,7 @@ using ElraDor.Helper;
 using ElraDor;
 using DetailEntities.WM;
 using TorvoNix;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -14,6 +14,7 @@ using ETRIMP_DetailCollectingApp.Model;
 using ETRIMP_Common;
 using DetailEntities.SC;
 using DradaZo;
+using ElraDor.Interactivity;
 
 
 

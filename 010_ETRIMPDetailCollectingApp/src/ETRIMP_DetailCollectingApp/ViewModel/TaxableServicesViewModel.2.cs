@@ -19,6 +19,7 @@ using ETRIMP_BusinessLogic;
 using System.Windows.Controls.Primitives;
 using System.Data.OleDb;
 using ETRIMP_InterfaceClassLibraryLogic;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

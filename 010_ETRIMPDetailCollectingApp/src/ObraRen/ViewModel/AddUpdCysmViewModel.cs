@@ -14,6 +14,7 @@ using System.Data;
 using System.Windows;
 using ETRIMP_DetailCollectingApp.ViewModel;
 using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -17,6 +17,7 @@ using Entities;
 using DetailEntities;
 using syyk_sb = DetailEntities.SC.syyk_sb;
 using DradaZo;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

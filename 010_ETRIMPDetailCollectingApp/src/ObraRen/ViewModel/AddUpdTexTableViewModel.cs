@@ -15,6 +15,7 @@ using System.Data;
 using System.Globalization;
 using ETRIMP_Common;
 using DradaZo;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

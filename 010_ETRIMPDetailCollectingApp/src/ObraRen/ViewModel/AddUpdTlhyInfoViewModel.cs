@@ -10,6 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Controls;
 using DradaZo;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -9,6 +9,7 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ETRIMP_DetailCollectingApp.Model;
 using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

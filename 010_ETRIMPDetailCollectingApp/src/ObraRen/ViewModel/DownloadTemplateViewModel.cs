@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.ComponentModel;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

@@ -11,6 +11,7 @@ using ETRIMP_BusinessLogic;
 using TorvoNix;
 using ElraDor.WPFWindow;
 using ElraDor.Model;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

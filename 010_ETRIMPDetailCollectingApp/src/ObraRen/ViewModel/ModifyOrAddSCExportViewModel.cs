@@ -10,6 +10,7 @@ using Entities;
 using ETRIMP_Common;
 using ETRIMP_DetailCollectingApp.Model;
 using DetailEntities.SC;
+using ElraDor.Interactivity;
 
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

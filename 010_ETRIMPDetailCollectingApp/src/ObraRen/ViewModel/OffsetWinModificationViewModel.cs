@@ -10,6 +10,7 @@ using TorvoNix;
 using ElraDor.WPFWindow;
 using entity = DetailEntities.WM;
 using ElraDor.Interactivity;
+using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
