@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Threading;
 using System.Windows;
-using DetailCollectingApp.Model;
 using System.Linq;
 using Entities;
 using ElraDor.WPFWindow;
@@ -15,6 +14,7 @@ using ElraDor.Helper;
 using ElraDor;
 using DetailEntities.WM;
 using TorvoNix;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

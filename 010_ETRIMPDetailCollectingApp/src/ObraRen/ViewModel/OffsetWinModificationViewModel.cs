@@ -9,8 +9,10 @@ using ETRIMP_BusinessLogic;
 using TorvoNix;
 using ElraDor.WPFWindow;
 using entity = DetailEntities.WM;
+using ElraDor.Interactivity;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public class OffsetWinModificationViewModel : AddUpdBaseVM
     {
