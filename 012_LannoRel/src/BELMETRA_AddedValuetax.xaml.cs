@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvmeBex;
 using MahApps.Metro.Controls;
-using ETRIMP_Common.Tips;
 using MahApps.Metro.Controls.Dialogs;
 
 namespace LannoRel

@@ -6,8 +6,7 @@ using Entities.InvoiceEntities;
 using ETRIMP_BusinessLogic;    
 using ETRIMP_Common;
 using EvmeBex;
-using ETRIMP_BusinessLogic.StaticTableManage;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 
 using MahApps.Metro.Controls;

@@ -1,7 +1,4 @@
-using ETRIMP_ControlLibrary.Class;
-using ElraDor.Control;
 using ElraDor.Helper;
-using SeldaLix.BLL;
 using Entities.InvoiceEntities;
 using MahApps.Metro.Controls;
 using System;

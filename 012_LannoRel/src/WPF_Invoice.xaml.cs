@@ -1,5 +1,3 @@
-using LannoRel.WPF_BIZ;
-using LannoRel.WPF_View;
 using MahApps.Metro.Controls.Dialogs;
 using Newtonsoft.Json;
 using System;
@@ -14,13 +12,12 @@ using System.Windows.Threading;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor.ResourceDic.Combobox;
-using LannoRel.BizLogic;
 using LannoRel.ViewModel;
 using SeldaLix;
 using CylaVio;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities.PlatFormEntities;
 using ETRIMP_BusinessLogic;
 

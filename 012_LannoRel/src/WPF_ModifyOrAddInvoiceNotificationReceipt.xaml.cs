@@ -2,7 +2,6 @@ namespace LannoRel
 {
     using ETRIMP_BusinessLogic;
     using SeldaLix;
-    using LannoRelEntities;
     using System.Runtime.CompilerServices;
     using System.Windows;
     using System.Windows.Controls;

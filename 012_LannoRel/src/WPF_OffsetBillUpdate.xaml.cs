@@ -4,13 +4,9 @@ using System.Windows.Input;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Threading;
 using Entities.InvoiceEntities;
-using ETRIMP_ControlLibrary.EventArguments;
 using ETRIMP_BusinessLogic;
 using MahApps.Metro.Controls;
-using ElraDor.Common;
 using ElraDor.UserControls;
-using ElraDor.EventArguments;
-using ElraDor.Validations;
 
 namespace LannoRel
 {

@@ -1,7 +1,6 @@
 namespace LannoRel
 {
     using SeldaLix;
-    using LannoRelEntities;
     using MahApps.Metro.Controls;
     using System.Runtime.CompilerServices;
     using System.Windows;

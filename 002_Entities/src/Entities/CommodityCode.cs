@@ -281,5 +281,6 @@ namespace Entities
         public string EntTsl { get; set; }
         public string EntZssl { get; set; }
         public int IsInspectionQuarantine { get; set; }
+        public string Status { get; set; }
     }
 }

@@ -1,5 +1,3 @@
-using ETRIMP_Common.Model;
-using LannoRel.Globals;
 using LannoRel.Model;
 
 namespace LannoRel.View

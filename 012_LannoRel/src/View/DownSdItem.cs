@@ -1,4 +1,3 @@
-using ETRIMP_Common.Model;
 
 namespace LannoRel.View
 {

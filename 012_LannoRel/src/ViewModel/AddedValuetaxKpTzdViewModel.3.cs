@@ -1,6 +1,5 @@
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using LannoRel.Helpers;
 using LannoRel.Model;
 using SeldaLix;
 using System;
@@ -8,12 +7,8 @@ using System.Collections.Generic;
 using System.Windows;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
-using ElraDor.CommonBaseBusiness;
-using LannoRel.WindowsView;
 using ETRIMP_BusinessLogic;
 using Entities.InvoiceEntities;
-using Entities.AOS.Basic;
-using Entities.AOS.KeHu;
 using Entities;
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls;
@@ -21,8 +16,6 @@ using System.Windows.Threading;
 using SolriRix;
 using CylaVio;
 using Newtonsoft.Json;
-using ETRIMP_ControlLibrary.Controls.CustomControl;
-using LannoRel.ViewModel.InvoiceManagerCenter;
 
 namespace LannoRel.ViewModel
 {

@@ -2,28 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ETRIMP_Common.Utils;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using Entities;
 using CylaVio;
-using LannoRel.Common;
-using LannoRel.CommonUserControl;
-using LannoRel.ExampleSingleInvoice;
-using ElraDor.UserControlPages;
-using ElraDor.WPFDataGrid;
 using ElraDor.Helper;
 using SeldaLix;
-using ETRIMP_ControlLibrary.ConverterClasses;
-using ETRIMP_ControlLibrary.TimePicker;
-using ETRIMP_ControlLibrary.Windows;
-using ETRIMP_ControlLibrary.Common;
 using LannoRel.ViewModel;
 using ElraDor.WPFWindow;
-using Entities.QP;
 using Entities.WM.RiskControlEntities;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

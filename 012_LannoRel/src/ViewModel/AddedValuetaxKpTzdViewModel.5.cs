@@ -11,6 +11,7 @@ using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

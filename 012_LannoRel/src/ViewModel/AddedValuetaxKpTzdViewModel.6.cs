@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.IService;
 using ETRIMP_Common;
 using ElraDor;
 using ElraDor.WPFWindow;
@@ -18,9 +17,7 @@ using LannoRel.View;
 using SeldaLix;
 using CylaVio;
 using Entities;
-using Entities.WM.CustomEntities;
 using Entities.WM.RiskControlEntities;
-using ETRIMP_BusinessLogic.Model;
 using ListSelectionType = CylaVio.ListSelectionType;
 
 namespace LannoRel.ViewModel

@@ -1,6 +1,5 @@
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using LannoRel.Helper;
 using LannoRel.Model;
 using SeldaLix;
 using Entities;

@@ -1,16 +1,9 @@
-using Entities.Platform;
 using Entities.WM.RiskControlEntities;
-using ETRIMP_BusinessLogic.PlatForm.SystemManager.EnterpriceRDXXManagement;
-using ETRIMP_BusinessLogic.WM.CBRiskControl.ISSHComManager;
-using ETRIMP_BusinessLogic.WM.CBRiskControl.TrdbkpTzdComManager;
-using ETRIMP_BusinessLogic.WM.CBRiskControl.ZzsfpComManager;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using LannoRel.Common;
 using LannoRel.Model;
 using SeldaLix;
-using CylaVio.ConfigDirConstData;
 using Entities.PlatFormEntities;
 using System;
 using System.Collections.Generic;

@@ -2,41 +2,26 @@ using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor.WPFWindow;
 using WelveLio;
-using WelveLio.BaseClass;
-using LannoRel.Common;
 using LannoRel.Model;
-using LannoRel.Model.FilterWhere;
-using LannoRel.Tools;
 using CylaVio;
-using LannoRel.Tools.Js_Hzd;
 using SeldaLix;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using LannoRel.Layout.HintWindowForm;
-using LannoRel.Window;
 using System.Windows.Forms;
 using System.Windows.Resources;
 using ETRIMP_BusinessLogic;
-using LannoRel.Common.Export_Model;
 
 using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
 using EvmeBex;
-using EvmeBex.EnumOperator;
 using Entities.WM;
-using ETRIMP_BusinessLogic.XML;
-using LannoRel.Tools.CustomerInvoice;
-using LannoRel.Common.ExportModel;
 using ExchangeRateEntities;
-using LannoRel.ViewModel.FilterWhere;
 using HtmlAgilityPack;
-using LannoRel.Pages.PagesModel;
-using Entities.KC;
 using Newtonsoft.Json.Linq;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 
 namespace LannoRel.ViewModel

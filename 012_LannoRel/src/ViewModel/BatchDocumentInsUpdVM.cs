@@ -17,6 +17,7 @@ using ElraDor.Helper;
 using ElraDor.ResourceDic.TextBoxs;
 using Entities.InvoiceEntities;
 using Entities;
+using ElraDor.Interactivity;
 
 
 namespace LannoRel.ViewModel

@@ -16,12 +16,12 @@ using ElraDor.WPFWindow;
 using ETRIMP_BusinessLogic;
 using EvmeBex;
 using WelveLio;
-using LannoRel.Window;
 using SeldaLix;
 using CylaVio;
 using Entities.InvoiceEntities;
 using MahApps.Metro.Controls;
 using System.Windows.Data;
+using ElraDor.Interactivity;
 
 
 namespace LannoRel.ViewModel

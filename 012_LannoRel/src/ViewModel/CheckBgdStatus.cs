@@ -1,8 +1,4 @@
-using LannoRel.BLL.TaskTaxManServ;
-using LannoRel.BLL.InvoiceAppServ;
 using LannoRel.Model;
-using LannoRel.Events;
-using ETRIMP_Common.Model;
 
 namespace LannoRel.ViewModel
 {

@@ -1,4 +1,3 @@
-using ETRIMP_ControlLibrary.Enums;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;

@@ -4,15 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using ETRIMP_BusinessLogic.Helper;
-using SeldaLix.Helper;
 using System.Text;
 using LannoRel.Model;
-using System.Data.Entity;
 using Entities.InvoiceEntities;
-using ETRIMP_Common.Helper;
-using ETRIMP_BusinessLogic.BaseData;
-using ETRIMP_Common.Constant;
 
 namespace LannoRel.ViewModel
 {

@@ -6,14 +6,11 @@ using System.Collections.ObjectModel;
 using LannoRel.Model;
 using SeldaLix;
 using Entities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using ETRIMP_Common;
 using System.Windows.Interactivity;
 using System.Linq;
 using System.Data;
-using SeldaLix.DataCheck;
-using MatchingDocuments.Helper;
-using LannoRel.UserControlSet;
 
 namespace LannoRel.ViewModel
 {

@@ -6,20 +6,10 @@ namespace LannoRel.ViewModel
     using System.Threading;
     using System.Windows;
     using System.Windows.Threading;
-    using ETRIMP_Common.Common;
-    using ETRIMP_Common.Enum;
-    using ETRIMP_Common.Model;
-    using ETRIMP_Common.Model.CommonModel;
-    using ETRIMP_Common.Util;
-    using ElraDor.IService;
     using ElraDor.Model;
-    using ElraDor.Util;
     using LannoRel.Model;
-    using LannoRel.Service;
     using SeldaLix;
-    using BELMETRA_Upload;
     using Entities.InvoiceEntities;
-    using Model.WindowInterModel;
     using ControlLibraryWPF = ElraDor.Helper;
     using ElraDor.Helper;
     /// <summary>

@@ -9,14 +9,11 @@ using System.Windows.Threading;
 
 using Newtonsoft.Json;
 
-using ETRIMP_Common.Helper;
 
-using ETRIMP_ControlLibrary.DataGridColumn;
 
 using LannoRel.Model;
 using SeldaLix;
 
-using BELMETRA_ReportForm;
 
 using Entities.InvoiceEntities;
 using ETRIMP_ControlLibrary;

@@ -14,14 +14,13 @@ namespace LannoRel.ViewModel
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
     using ElraDor.Helper;
-    using ETRIMP_Common.Util;
     using ETRIMP_ControlLibrary;
     using SolriRix;
     using LannoRel.Model;
     using SeldaLix;
-    using BraroRexEntities;
     using MahApps.Metro.Controls;
     using EvmeBex;
+    using ElraDor.Interactivity;
 
     #endregion
 

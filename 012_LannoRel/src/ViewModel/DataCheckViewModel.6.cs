@@ -1,11 +1,8 @@
-using Common;
 using ElraDor.Helper;
-using DataAccessHelper;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using WelveLio;
 using ExchangeRateEntities;
-using LannoRel.Command;
 using LannoRel.Model;
 using HtmlAgilityPack;
 using Entities.InvoiceEntities;

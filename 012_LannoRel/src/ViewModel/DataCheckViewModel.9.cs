@@ -1,5 +1,4 @@
 using ETRIMP_Common;
-using ElraDor.Controls;
 using ElraDor.Helper;
 using WelveLio;
 using LannoRel.Model;

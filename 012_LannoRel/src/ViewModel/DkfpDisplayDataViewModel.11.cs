@@ -1,7 +1,5 @@
 using ElraDor.Helper;
 using LannoRel.Model;
-using LannoRel.Service;
-using LannoRellication.BiZLogic;
 using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
@@ -12,9 +10,7 @@ using System.Windows;
 using System.Windows.Input;
 using ElraDor.WPFControl;
 using SeldaLix;
-using Entities.PlatForm.AuthCode;
 using Entities.PlatFormEntities;
-using ETRIMP_Common.AESEncryptionHelper;
 namespace LannoRel.ViewModel
 {
     public partial class DkfpDisplayDataViewModel : ObservableObject

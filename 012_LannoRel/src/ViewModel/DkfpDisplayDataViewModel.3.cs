@@ -5,25 +5,15 @@ using System.Data;
 using System.Linq;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ETRIMP_ControlMaster;
 using LannoRel.Model;
 using System.Windows.Input;
 using Entities;
 using ElraDor.WPFControl;
 using System.Text;
-using ElraDor.WPFControl.PopupButton;
 using CylaVio;
 using System.Windows;
-using Calvalin.PEMF.CommonKnowledge.BusinessLogicHelper;
-using LannoRel.ReportViewer;
-using ElraDor.WPFControl.ChildWindow;
 using System.Windows.Controls;
-using EntityCollections;
 using SolriRix;
-using SolriRix.Http;
-using SolriRix.Http.Readmodel;
-using SolriRix.Http.Submodel;
-using LannoRel.Util;
 using LannoRel.View;
 using SeldaLix;
 using HtmlAgilityPack;
@@ -31,7 +21,7 @@ using Entities.InvoiceEntities;
 using ETRIMP_ControlLibrary;
 using Microsoft.Reporting.WinForms;
 using System.Windows.Controls.Primitives;
-using ETRIMP_Common.ReleaseVersionConfig;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -10,7 +10,7 @@ using System.Windows.Threading;
 using ElraDor.Helper;
 using LannoRel.Model;
 using Entities.InvoiceEntities;
-using ETRIMP_Common.CommonDiscern;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -13,6 +13,7 @@ using EvmeBex;
 using ElraDor.Helper;
 using Entities.InvoiceEntities;
 using Entities;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -11,6 +11,7 @@ using ETRIMP_Common;
 using Entities;
 using SeldaLix;
 using Entities.InvoiceEntities;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

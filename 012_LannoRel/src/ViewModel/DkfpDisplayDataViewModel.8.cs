@@ -6,7 +6,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ElraDor.Controls;
 using ElraDor.Helper;
 using ETRIMP_Common;
 

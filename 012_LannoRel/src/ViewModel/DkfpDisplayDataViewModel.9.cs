@@ -1,6 +1,5 @@
 using ElraDor.Helper;
 using LannoRel.Model;
-using LannoRel.Validation;
 using Entities.InvoiceEntities;
 using System;
 using System.Collections.Generic;
@@ -10,17 +9,9 @@ using ETRIMP_Common;
 using BusinessLogicEntity = LannoRel.BusinessLogicEntity;
 using System.Windows;
 using ETRIMP_ControlLibrary;
-using ETRIMP_ControlLibrary.Helper;
-using ETRIMP_ControlLibrary.Controller;
 using System.Linq;
-using EvmeBex.SqlSugarHelper;
-using LannoRel.BusinessLogicEntity;
 using System.Windows.Input;
 using ETRIMP_ControlLibrary.UserControls;
-using SeldaLix.BCGuidanceInvoicesNew;
-using SeldaLix.BCGuidanceInvoices;
-using Common;
-using ETRIMP_ControlLibrary.UserControlsWindow;
 using ETRIMP_BusinessLogic;
 
 namespace LannoRel.ViewModel

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LannoRel.Model;
-using LannoRel.AppBizLogic;
 using ETRIMP_Common;
 using System.Data;
 using Entities.InvoiceEntities;
@@ -10,7 +9,6 @@ using System.Windows;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using WelveLio;
-using NewtonsoftHelper;
 using Newtonsoft.Json;
 
 namespace LannoRel.ViewModel

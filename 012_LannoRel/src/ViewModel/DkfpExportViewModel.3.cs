@@ -8,7 +8,6 @@ using LannoRel.Model;
 using SeldaLix;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
-using LannoRel.Views;
 using System.Windows.Controls.Primitives;
 using System.Windows;
 using System.Text;
@@ -16,6 +15,7 @@ using Entities.InvoiceEntities;
 using System.Windows.Controls;
 using ETRIMP_ControlLibrary;
 using Microsoft.Reporting.WinForms;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -4,14 +4,12 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using ElraDor.Helper;
-using ElraDor.Control;
 using Entities.InvoiceEntities;
 using ElraDor.Model;
-using ETRIMP_Common.Function;
 using ElraDor;
 using ETRIMP_ControlLibrary;
 using LannoRel.Model;
-using ETRIMP_ControlLibrary.Model;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -1,7 +1,6 @@
 using Entities;
 using ETRIMP_ControlLibrary.UserControls;
 using ElraDor.WPFWindow;
-using LannoRel.ViewModel.BusinessLogic;
 using CylaVio;
 using System;
 using System.Collections.Generic;

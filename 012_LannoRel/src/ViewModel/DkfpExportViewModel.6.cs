@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 
 using System.Windows.Input;
+using ElraDor.Interactivity;
 
 
 namespace LannoRel.ViewModel

@@ -6,7 +6,6 @@ using System.Data;
 using Entities.InvoiceEntities;
 using LannoRel.Model;
 using Entities;
-using LannoRel.HelperClass;
 using System.Windows;
 
 namespace LannoRel.ViewModel

@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using LannoRel.View;
 using System.IO;
-using LannoRel.Helper;
 using System.Windows.Controls;
 
 namespace LannoRel.ViewModel

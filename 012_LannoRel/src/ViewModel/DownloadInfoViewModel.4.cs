@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ElraDor.Helper;
-using LannoRel.Helper;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using System.Windows;

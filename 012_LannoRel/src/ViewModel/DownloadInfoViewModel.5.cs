@@ -5,7 +5,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using ETRIMP_Common;
-using LannoRel.Helper;
 using LannoRel.View;
 using SeldaLix;
 using Newtonsoft.Json;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using LannoRel.Helper;
 using SeldaLix;
 
 namespace LannoRel.ViewModel

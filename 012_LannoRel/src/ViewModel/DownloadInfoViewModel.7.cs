@@ -1,8 +1,5 @@
 using ETRIMP_Common;
-using ETRIMP_Common.Agreement;
-using ETRIMP_Common.LogHandler;
 using ElraDor.Helper;
-using LannoRel.Helper;
 using SeldaLix;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

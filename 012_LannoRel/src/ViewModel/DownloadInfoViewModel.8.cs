@@ -1,8 +1,6 @@
 namespace LannoRel.ViewModel
 {
     using ElraDor.Helper;
-    using ElraDor.MessageDialog;
-    using LannoRel.Helper;
     using SeldaLix;
     using Entities.PlatFormEntities;
     using System.Windows;

@@ -1,6 +1,4 @@
-using ElraDor.DialogControl;
 using ElraDor.Helper;
-using LannoRel.Helper;
 using LannoRel.View;
 using SeldaLix;
 using Newtonsoft.Json;

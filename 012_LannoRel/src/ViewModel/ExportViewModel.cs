@@ -2,7 +2,6 @@ using ElraDor.Helper;
 using SeldaLix;
 using System.Windows;
 using System.Windows.Controls;
-using LannoRel.Helper;
 using System.Data;
 
 namespace LannoRel.ViewModel

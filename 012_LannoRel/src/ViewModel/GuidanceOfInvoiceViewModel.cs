@@ -3,6 +3,7 @@ using LannoRel.ViewModel;
 using System;
 using System.Windows;
 using System.Windows.Input;
+using ElraDor.Interactivity;
 
 
 namespace LannoRel.ViewModel

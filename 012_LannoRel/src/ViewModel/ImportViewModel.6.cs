@@ -20,7 +20,6 @@ using System.Diagnostics.CodeAnalysis;
 using Entities.PlatFormEntities;
 using WelveLio;
 using System.Windows.Automation.Peers;
-using PlatFormEntities.Enum;
 
 namespace LannoRel.ViewModel
 {

@@ -4,10 +4,7 @@ using System.Windows;
 using System.Windows.Forms;
 
 using ElraDor.Helper;
-using LannoRel.Entities;
-using LannoRel.Command;
 using Entities.InvoiceEntities;
-using LannoRel.Service;
 using HtmlAgilityPack;
 
 namespace LannoRel.ViewModel

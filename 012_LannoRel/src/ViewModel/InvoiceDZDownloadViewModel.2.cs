@@ -1,10 +1,4 @@
-using ETRIMP_Common.Json;
-using ETRIMP_Common.LogHelper;
-using ElraDor.ControlVM;
 using ElraDor.Helper;
-using ElraDor.Message;
-using LannoRel.Helper;
-using LannoRel.Resource;
 using SeldaLix;
 using Entities.InvoiceEntities;
 using System;

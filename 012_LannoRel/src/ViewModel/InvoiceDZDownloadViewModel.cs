@@ -16,7 +16,6 @@ using System.Windows.Input;
 using SeldaLix;
 using System.Windows.Threading;
 using MahApps.Metro.Controls;
-using ETRIMP_Common.DataEntity;
 
 namespace LannoRel.ViewModel
 {

@@ -2,7 +2,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using EvmeBex;
 using SolriRix;
-using LannoRel.Common;
 using SeldaLix;
 using Entities.InvoiceEntities;
 using System;

@@ -1,10 +1,7 @@
 using ETRIMP_BusinessLogic;
-using ETRIMP_ControlLibrary.MessageEventArgs;
-using ETRIMP_ControlLibrary.WpfMessageWindow;
 using ElraDor.Helper;
 using WelveLio;
 using SeldaLix;
-using SeldaLix.ConstString;
 using Entities.InvoiceEntities;
 using Microsoft.Win32;
 using System;

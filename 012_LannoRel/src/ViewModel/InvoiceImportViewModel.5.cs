@@ -13,8 +13,6 @@ using Entities.InvoiceEntities;
 
 using System.Windows.Controls;
 using Newtonsoft.Json;
-using ElraDor.Controls;
-using ElraDor.Controls.MessageBox.WPF;
 using System.Windows.Documents;
 using ExchangeRateEntities;
 using ETRIMP_Common;

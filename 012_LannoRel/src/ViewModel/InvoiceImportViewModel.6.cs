@@ -8,12 +8,10 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using ETRIMP_Common;
-using ETRIMP_Common.Helper;
 using ElraDor.Helper;
 using LannoRel.Model;
 using LannoRel.View;
 using SeldaLix;
-using SeldaLix.SingleDownLoad_zx;
 using Entities.InvoiceEntities;
 using Newtonsoft.Json;
 

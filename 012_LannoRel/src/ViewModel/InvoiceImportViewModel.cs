@@ -8,18 +8,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using ETRIMP_ControlLibrary.CoustomControl.MyWindow;
-using ETRIMP_ControlLibrary.CoustomControl.Notification;
 using ElraDor.Helper;
 using ETRIMP_Common;
 using WelveLio;
 using LannoRel.Model;
 using LannoRel.View;
 using SeldaLix;
-using LannoRel.ViewModel.CheckInvoice;
 using Entities.InvoiceEntities;
-using ML.DataBase.DBInterface;
-using CommonBase;//通用的方法
 
 namespace LannoRel.ViewModel
 {

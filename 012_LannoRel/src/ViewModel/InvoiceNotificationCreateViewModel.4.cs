@@ -4,23 +4,15 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
-using ControlLibrary;
 using ETRIMP_ControlLibrary;
-using LannoRel.Tools;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using System.Windows.Threading;
 using System.Windows;
-using LannoRel.Views;
-using ETRIMP_BusinessLogic.Declaration;
 using LannoRel.Model;
-using WMDeclaration;
 using ElraDor.Helper;
-using ElraDor.Controls.MessageBox;
 using ETRIMP_Common;
-using BusinessLogic.WM;
-using BusinessLogic;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 namespace LannoRel.ViewModel
 {

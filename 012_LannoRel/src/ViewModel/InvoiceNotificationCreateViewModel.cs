@@ -1,12 +1,8 @@
-using ETRIMP_ControlLibrary.DataNavigator;
-using ETRIMP_ControlLibrary.QueryPanel;
-using ETRIMP_ControlLibrary.QueryPanel.Bean;
 using ElraDor.WPFControl;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using LannoRel.Model;
-using MatchingDocuments;
-using WorkFlowInvoiceAppBizLogic;
+using Entities.MatchingDocuments;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -20,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Threading;
+using ElraDor.Interactivity;
 using WfControl=ElraDor.ResourceDic.TextBoxs;
 
 namespace LannoRel.ViewModel

@@ -5,7 +5,6 @@ using System.Text;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using ElraDor.Extensions;
 using System.Windows.Input;
 using System.Threading.Tasks;
 using ElraDor.Helper;
@@ -15,10 +14,8 @@ using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using ElraDor;
 using ElraDor.WPFControl;
-using ETRIMP_ControlLibrary.Form;
-using LannoRel.Helper;
 using SeldaLix;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 namespace LannoRel.ViewModel
 {

@@ -19,6 +19,7 @@ namespace LannoRel.ViewModel
     using System.Text;
     using CylaVio;
     using MahApps.Metro.Controls;
+    using ElraDor.Interactivity;
 
     public partial class InvoiceNotificationGhsViewModel : ObservableObject
     {

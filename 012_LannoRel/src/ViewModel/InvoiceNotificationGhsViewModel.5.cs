@@ -8,17 +8,14 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using ElraDor.Helper;
-using BraroRex.BizLogic;
 using Entities;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using System.Windows.Media;
-using LannoRel.WPFWindow;
-using ETRIMP_ControlLibrary.Helper;
-using ETRIMP_ControlLibrary.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using MahApps.Metro.Controls;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

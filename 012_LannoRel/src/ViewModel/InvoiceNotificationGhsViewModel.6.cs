@@ -9,8 +9,6 @@ using System.Windows;
 using SeldaLix;
 using ElraDor.Helper;
 using CylaVio;
-using BELMETRA_Report.BizLogic;
-using ETRIMP_ControlLibrary.Control;
 using System.Windows.Interactivity;
 using ElraDor.ResourceDic.Windows;
 using System.Windows.Data;
@@ -19,18 +17,11 @@ using ElraDor.WPFWindow;
 using ElraDor.ResourceDic.DataGridColumns;
 using System.Windows.Controls;
 using System.Data.OleDb;
-using BELMETRA_ProcessElementsEntities;
-using BELMETRA_ReportList.BizLogic;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using MahApps.Metro.Controls;
-using BELMETRA_Log.BizLogic;
 using ElraDor.WPFControl;
-using BELMETRA_ReadAnalysis.BizLogic;
-using SeldaLix.Interface;
-using SeldaLix.Impl;
-using SeldaLix.Quartz;
-using LannoRel.ViewModel.NotificationHanding;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

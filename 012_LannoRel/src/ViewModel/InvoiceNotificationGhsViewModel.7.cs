@@ -12,15 +12,8 @@ using ElraDor.WPFControl;
 using SeldaLix;
 using Entities;
 using Entities.InvoiceEntities;
-using LannoRel.Resources.String;
-using ElraDor.BusinessLogic;
-using ETRIMP_Common.ExceptionHandler;
-using ETRIMP_Common.ExportXml;
-using SeldaLix.ServicesAppBzLogic;
 using WelveLio;
-using ElraDor.ExportXmlDialog;
-using MatchingDocuments;
-using ETRIMP_BusinessLogic.ExportExcelHelper;
+using Entities.MatchingDocuments;
 using Newtonsoft.Json;
 namespace LannoRel.ViewModel
 {

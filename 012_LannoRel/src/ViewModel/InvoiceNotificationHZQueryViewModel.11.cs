@@ -17,10 +17,11 @@ using WelveLio;
 using LannoRel.ViewModel;
 using Microsoft.Reporting.WinForms;
 using System.Windows.Interactivity;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using System.Threading;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -5,8 +5,6 @@ using System.Text;
 using System.Windows;
 using ElraDor.Helper;
 using System.Windows.Controls;
-using ETRIMP_Invoice.Common;
-using ETRIMP_Invoice.ViewModel.AddedValuetaxWarehousing;
 using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using ETRIMP_Common;
@@ -16,7 +14,7 @@ using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.WPFWindow;
 using Entities.InvoiceEntities;
 using SeldaLix;
-using SeldaLix.InvoiceNotificationReceipt;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -9,7 +9,7 @@ using ETRIMP_Common;
 using Entities;
 using Entities.WM;
 using Entities.WM.RiskControlEntities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 
 
 namespace LannoRel.ViewModel

@@ -6,11 +6,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using ElraDor.Helper;
-using ElraDor.Window;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using Entities;
+using ElraDor.Interactivity;
 
 
 namespace LannoRel.ViewModel

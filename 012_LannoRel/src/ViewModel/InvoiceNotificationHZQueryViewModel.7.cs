@@ -10,7 +10,6 @@ using System.Text;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using LannoRel.Common;
 using CylaVio;
 using Entities;
 using Entities.WM.RiskControlEntities;

@@ -11,23 +11,19 @@ using System.Windows.Media;
 using ElraDor.WPFWindow;
 using WelveLio;
 using SolriRix;
-using EvmeBex.MultiHelpers;
-using BELMETRA_CommonHelper;
 using MahApps.Metro.Controls;
 using System.Xml.Linq;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
 using LannoRel.ViewModel;
-using BELMETRA_CommonHelper.Function;
 using EvmeBex;
 using Microsoft.Reporting.WinForms;
 using CylaVio;
-using ElraDor.WPFControl.WPFDataPager;
 using SeldaLix;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using LannoRel.WPF_Pages;
 using ETRIMP_ControlLibrary;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

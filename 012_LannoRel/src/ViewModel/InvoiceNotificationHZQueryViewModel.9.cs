@@ -10,8 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
-using ETRIMP_BusinessLogic.WSService;
-using ETRIMP_Common.IOHelper;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;

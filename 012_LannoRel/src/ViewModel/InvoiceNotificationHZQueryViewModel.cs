@@ -4,28 +4,21 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections;
-using LannoRel.Helper;
 using WelveLio;
 using Microsoft.Win32;
 using SeldaLix;
 
 using Entities;
-using ETRIMP_ControlLibrary.ControlWindow;
-using ETRIMP_ControlLibrary.DataGridHelper;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
-using ElraDor.FileExchange;
-using ETRIMP_ControlLibrary.WindowControl;
 using Newtonsoft.Json;
 using CylaVio;
 using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
 using SolriRix;
-using Entities.WM.MasterDataEntities;
-using MatchingDocuments;
+using Entities.MatchingDocuments;
 using Entities.PlatFormEntities;
 using ETRIMP_BusinessLogic;
-using ElraDor.Converter;
 
 
 

@@ -6,7 +6,6 @@ using System.Windows;
 
 using ElraDor.Helper;
 using ElraDor.ViewModel;
-using ElraDor.Function;
 using ElraDor.WPFWindow;
 
 using SeldaLix;

@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using Entities;
 using ETRIMP_BusinessLogic;
 using SeldaLix;
-using ElraDor.SearchControls;
 using System.Windows.Controls;
 using Entities.WM.RiskControlEntities;
 namespace LannoRel.ViewModel

@@ -1,13 +1,10 @@
 using ElraDor.Helper;
-using LannoRel.CommandWpf;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Windows;
-using LannoRel.Services;
 using Entities;
-using ElraDor.CustomControl;
 using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using System.Windows.Threading;

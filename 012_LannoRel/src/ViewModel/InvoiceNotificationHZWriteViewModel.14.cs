@@ -8,7 +8,6 @@ using LannoRel.Model;
 using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using System.Windows.Controls;
-using ElraDor.Models;
 using Newtonsoft.Json;
 using ETRIMP_BusinessLogic;
 using System.Windows;

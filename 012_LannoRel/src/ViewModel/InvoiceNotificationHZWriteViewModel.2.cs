@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using ElraDor.Helper;
-using LannoRel.ModifyOrAddView;
 using Entities;
 using SeldaLix;
 using ElraDor.WPFWindow;
@@ -15,15 +14,12 @@ using System.Data;
 using System.Windows.Input;
 using CylaVio;
 using System.Windows.Data;
-using ETRIMP_Common.Constant;
 using ElraDor.ResourceDic.Windows;
 using Entities.WM.RiskControlEntities;
-using ETRIMP_BusinessLogic.WM.RiskControl;
-using Entities.Basis1;
 using WelveLio;
 using System.Reflection;
 using Microsoft.Reporting.WinForms;
-using ETRIMP_Common.ContextMenuStripHelp;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -13,24 +13,15 @@ using LannoRel.View;
 
 using ETRIMP_Common;
 using LannoRel.Model;
-using EvmeBex.PlatformFramework;
 using System.Data.SqlClient;
-using SolriRix.Model;
 using WelveLio;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using Entities.TablesInDatabase;
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.Log;
 using System.Windows.Interop;
-using ETRIMP_Common.Helper;
 using EvmeBex;
 using CylaVio;
-using ETRIMP_Common.Tools;
-using ETRIMP_Common.HttpProvider;
-using SolriRix.DataBll;
-using MatchingEntities;
-using MatchingDocuments.TablesInDatabase;
+using ElraDor.Interactivity;
 namespace LannoRel.ViewModel
 {
     public partial class InvoiceNotificationHZWriteViewModel : ObservableObject

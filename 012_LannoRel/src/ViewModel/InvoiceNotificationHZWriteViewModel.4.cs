@@ -1,13 +1,8 @@
 using Entities.WM.RiskControlEntities;
-using ETRIMP_BusinessLogic.CommonMethod;
-using ETRIMP_BusinessLogic.WorkMng.RiskControlMng;
 using ElraDor.Helper;
 using ETRIMP_Common;
-using ETRIMP_Common.ShowMessage;
-using ETRIMP_Common.VisitDB;
 using LannoRel.Model;
 using SeldaLix;
-using SeldaLix.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,6 +11,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -7,19 +7,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ETRIMP_Common;
-using Common.Log;
-using CommonEntities;
 using MahApps.Metro.Controls;
-using BusinessLogicFacade;
-using WpfControlLibrary;
 using System.Text;
-using LannoRel.ViewModel.Common;
-using EntityHelper;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Threading;
 using System.Threading.Tasks;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

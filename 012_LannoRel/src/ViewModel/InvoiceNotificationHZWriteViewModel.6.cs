@@ -5,18 +5,13 @@ using System.Windows.Controls;
 using System.Windows;
 
 using ElraDor.Helper;
-using LannoRel.BizLogic;
-using LannoRel.BizLogic.Sale;
 using Entities.WM.RiskControlEntities;
 
 using ElraDor.WPFWindow;
-using LannoRel.View.WPFWindow.Invoice;
-using ETRIMP_Common.Enums;
 using ETRIMP_Common;
-using ETRIMP_BusinessLogic.Dal;
 using ElraDor.UserControls;
 using LannoRel.Model;
-using Entities.WM.TwoWayVoucherEntities;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -1,7 +1,6 @@
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Entities;
-using Entities.Navigations;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
@@ -17,15 +16,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
-using Entities.WM.BasicEntities;
 using Entities.WM.RiskControlEntities;
-using MatchingDocuments;
-using Entities.WM.InvoicePrintEntities;
+using Entities.MatchingDocuments;
 using ETRIMP_BusinessLogic;
 using Entities.PlatFormEntities;
-using ETRIMP_Common.ReportEntities;
-using EvmeBex.Common;
-using ETRIMP_Common.CommonSql;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

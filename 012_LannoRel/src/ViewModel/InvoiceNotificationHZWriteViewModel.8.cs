@@ -19,6 +19,7 @@ namespace LannoRel.ViewModel
     using Entities.PlatFormEntities;
 
     using ElraDor.Helper;
+    using ElraDor.Interactivity;
 
     public partial class InvoiceNotificationHZWriteViewModel:ObservableObject
     {

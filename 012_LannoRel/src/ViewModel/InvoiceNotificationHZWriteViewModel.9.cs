@@ -10,10 +10,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using ElraDor.Enum;
 using ElraDor.Helper;
 using ETRIMP_ControlLibrary;
-using LannoRel.Common;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using SeldaLix;
@@ -22,6 +20,7 @@ using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using ElraDor.WPFControl;
 using ElraDor.ResourceDic.Windows;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -9,7 +9,6 @@ using System.Data;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using LannoRel.UserControls;
 using MahApps.Metro;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
@@ -20,14 +19,11 @@ using SeldaLix;
 using Entities.WM.RiskControlEntities;
 using System.Collections;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.ViewModel;
 using System.Windows.Controls.Primitives;
 using WelveLio;
-using ETRIMP_Common.Windows;
 using ElraDor.WPFControl;
 using Entities;
-using MatchingDocuments;
-using ETRIMP_Common.DetailConfig;
+using Entities.MatchingDocuments;
 
 #endregion
 

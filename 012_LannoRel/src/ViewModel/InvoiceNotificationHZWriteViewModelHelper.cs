@@ -4,10 +4,8 @@ using System.Linq;
 using LannoRel.Model;
 using Entities.WM.RiskControlEntities;
 using System.Collections.ObjectModel;
-using ETRIMP_Common.Helper;
 using Entities.PlatFormEntities;
 using System.Windows;
-using LannoRel.Services;
 using Entities;
 using System.Windows.Threading;
 

@@ -2,22 +2,11 @@
 
 using System.Management.Instrumentation;
 using System.Windows.Threading;
-using ETRIMP_Common.Entities;
 using ElraDor.Helper;
 using EvmeBex;
-using ETRIMP_Invoice.BizLogic;
-using System.Linq.Dynamic;
 using System.Windows;
-using LannoRel.UI.Invoice.issue;
-using LannoRel.UI.Invoice.notification;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Invoice;
-using ETRIMP_BusinessLogic.ControllerLogic.InvoiceBaseDataMaintenanceMgmt;
-using Entities.WM.SpecificInvoiceInterfaceEntities;
-using ETRIMP_BusinessLogic.ControllerLogic.BasicInformationMgmtLogic;
-using Entities.WM.InterfaceEntities;
-using ETRIMP_BusinessLogic.ControllerLogic.InvoiceApplyMgmt;
-using ETRIMP_ControlLibrary.Resources;
 
 #endregion
 

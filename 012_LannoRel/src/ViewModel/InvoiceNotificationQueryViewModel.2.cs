@@ -13,15 +13,13 @@ using ElraDor.WPFWindow;
 using SeldaLix;
 using Entities;
 using System.Collections.ObjectModel;
-using ElraDor.CustomControl;
 using WelveLio;
-using LannoRel.UserWindow;
 using LannoRel;
 using LannoRel.ViewModel;
 using ETRIMP_BusinessLogic;
 using System.Collections;
-using LannoRel.ResourceDic.UserControls;
 using MahApps.Metro.Controls;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

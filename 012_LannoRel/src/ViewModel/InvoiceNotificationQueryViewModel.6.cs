@@ -8,19 +8,15 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Customs_CR.Model;
 using ETRIMP_Common;
 using System.Data;
 using System.Data.SqlClient;
 using ElraDor.WPFControl;
-using ElraDor.CommonFunction;
 using ETRIMP_BusinessLogic;
 using MahApps.Metro.Controls;
 using SolriRix;
 using EvmeBex;
-using LannoRel.Common;
 using Entities;
-using Entities.WL.MainClient;
 using Entities.WM.RiskControlEntities;
 
 

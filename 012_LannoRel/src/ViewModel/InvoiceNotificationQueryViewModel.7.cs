@@ -14,6 +14,7 @@ using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using LannoRel.Model;
 using Entities;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -13,9 +13,9 @@ using Entities;
 using System.Linq;
 using Entities.WM.RiskControlEntities;
 using ElraDor.ResourceDic.DataGridColumns;
-using BraroRex.View.CommonQuery;
 using System.Windows.Data;
 using ElraDor.WPFWindow;
+using ElraDor.Interactivity;
 
 
 namespace LannoRel.ViewModel

@@ -3,16 +3,12 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
-using LannoRel.Control;
-using BELMETRA_PlatForm.ViewModel;
 using ElraDor.Helper;
 using LannoRel.Model;
 using System.Windows.Controls;
 using ElraDor;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using ETRIMP_Common.Helper;
-using SolriRix.DeclarationSystemCls;
 using ETRIMP_Common;
 using CylaVio;
 using ETRIMP_BusinessLogic;
@@ -20,7 +16,6 @@ using Entities;
 using System.Data.SqlClient;
 using System.Data.Common;
 using EvmeBex;
-using LannoRelBiz.OptLogic;
 namespace LannoRel.ViewModel
 {
     public partial class InvoiceNotificationQueryViewModel : ObservableObject

@@ -7,15 +7,14 @@ using System.Windows.Input;
 using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using ETRIMP_Invoice.UserControls;
 using ETRIMP_Common;
 using System.Windows;
 using MahApps.Metro.Controls;
-using LannoRel.Resources;
 using LannoRel.Model;
 using SeldaLix;
 using Entities.InvoiceEntities;
 using System.Windows.Controls;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

@@ -12,7 +12,6 @@ using ElraDor.WPFWindow;
 using HtmlAgilityPack;
 using Entities.InvoiceEntities;
 using System.Data;
-using LannoRel.WPFWindow;
 using System.Windows.Controls;
 using System.Xml.Schema;
 using ETRIMP_BusinessLogic;

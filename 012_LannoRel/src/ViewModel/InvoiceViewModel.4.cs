@@ -1,22 +1,10 @@
 using System.Linq;
 using ElraDor.Helper;
-using ETRIMP_Common.Helper;
 using ElraDor.WPFWindow;
 using Entities.PlatFormEntities;
 using Entities.InvoiceEntities;
-using SeldaLix.Concrete;
-using SeldaLix.Interface;
-using ETRIMP_BusinessLogic.CommonJson;
-using ETRIMP_BusinessLogic.CommonJson.Json;
 using System.Windows;
-using MatchingDocuments.ViewModel;
-using Entities.Bank;
-using ETRIMP_BusinessLogic.Interface;
-using ETRIMP_BusinessLogic.Concrete;
 using CylaVio;
-using ETRIMP_BusinessLogic.Interface.Report;
-using ETRIMP_BusinessLogic.Concrete.Report;
-using ETRIMP_ControlLibrary.WindowsForms;
 using ExchangeRateEntities;
 using System.Windows.Forms;
 

@@ -12,8 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using ElraDor.WPFControl;
 using System.Collections.ObjectModel;
-using ElraDor.CustomerControl;
-using ElraDor.MahAppsControls;
 using ElraDor.WPFWindow;
 namespace LannoRel.ViewModel
 {

@@ -1,5 +1,4 @@
 using ElraDor.Helper;
-using SeldaLix.BLL;
 using CylaVio;
 using Entities.InvoiceEntities;
 using Entities;

@@ -9,7 +9,6 @@ using System.Windows;
 using ETRIMP_Common;
 using System.Timers;
 using SeldaLix;
-using LannoRel.Helper;
 using LannoRel.View;
 using System.IO;
 using System.Xml.Serialization;

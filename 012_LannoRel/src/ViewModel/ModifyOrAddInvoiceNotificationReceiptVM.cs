@@ -7,7 +7,6 @@ using Entities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_BusinessLogic;
 using System.Windows.Controls.Primitives;
-using LannoRel.Helper;
 using ElraDor.Helper;
 using System.Windows.Threading;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using SeldaLix;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
-using ElraDor.Command;
-using ElraDor.WPFControls;
 using LannoRel.Model;
 using ETRIMP_Common;
 using Entities;

@@ -9,8 +9,6 @@ using System.Windows;
 using ElraDor.Helper;
 using ETRIMP_Common;
 using SeldaLix;
-using ElraDor.WPFControl.CustomDataGrid.CheckBoxColumn;
-using ElraDor.WPFControl.CustomDataGrid.ButtonColumn;
 
 namespace LannoRel.ViewModel
 {

@@ -20,6 +20,7 @@ namespace LannoRel.ViewModel
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
+    using ElraDor.Interactivity;
 
     /// <summary>
     /// Screen model for picking VAT invoices and running the download in the background. Invoices

@@ -1,9 +1,7 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.UControl;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
-using ElraDor.WPFControl.Convert;
 using SeldaLix;
 using Entities.InvoiceEntities;
 using System;
@@ -15,6 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {

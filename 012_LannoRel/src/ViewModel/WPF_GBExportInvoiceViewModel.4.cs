@@ -1,6 +1,5 @@
 namespace LannoRel.ViewModel
 {
-    using ETRIMP_BusinessLogic.VariableConfig;
     using ElraDor.Helper;
     using System;
 

@@ -1,11 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using ElraDor.DataGridUtil;
 using ElraDor.WPFControl;
 using Entities.WM.RiskControlEntities;
 using ElraDor.Helper;
 using LannoRel.Model;
-using LannoRel.UserControls.InvoiceDialogService;
 using Entities.PlatFormEntities;
 using Newtonsoft.Json;
 using SolriRix;

@@ -1,7 +1,6 @@
 using ElraDor.WPFControl;
 using System.Windows;
 using System.Windows.Controls;
-using LannoRel.ViewModel.UserControls;
 using System.Windows.Threading;
 
 namespace LannoRel.View.UserControls
