@@ -14,6 +14,7 @@ namespace SeldaLix.Tests
     /// InvoiceDataLogic's start check, and its invoice read-in SQL on a temporary encrypted local
     /// database.
     /// </summary>
+    [Collection("local database")]
     public class InvoiceDataLogicTests : IDisposable
     {
         private readonly string dir;
