@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using ETRIMP_Common;
-using BusinessLogicEntity = LannoRel.BusinessLogicEntity;
 using System.Windows;
 using ETRIMP_ControlLibrary;
 using System.Linq;

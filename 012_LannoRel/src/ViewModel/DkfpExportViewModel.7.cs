@@ -13,10 +13,7 @@ using MahApps.Metro.Controls;
 using HtmlAgilityPack;
 using Newtonsoft.Json;
 using Application = System.Windows.Application;
-using ADMANENTPARAMS = Entities.InvoiceEntities.ADMANENTPARAMS;
-using CommonSchema = ETRIMP_Common.CommonSchema;
 using DataTable = System.Data.DataTable;
-using CommonService = LannoRel.Common.CommonService;
 using WelveLio;
 namespace LannoRel.ViewModel
 {

@@ -11,7 +11,6 @@ using ElraDor.WPFWindow;
 using LannoRel.Model;
 using Newtonsoft.Json;
 using HtmlAgilityPack;
-using EntitiesMB = MatchingDocuments.Entities;
 
 namespace LannoRel.ViewModel
 {

@@ -8,7 +8,7 @@ using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using SeldaLix;
 using Entities.InvoiceEntities;
-using ElraDor.Helper.HomeWindowSwitcher;
+using static ElraDor.Helper.HomeWindowSwitcher;
 using ETRIMP_Common;
 using System.Windows.Resources;
 using System.Windows.Threading;

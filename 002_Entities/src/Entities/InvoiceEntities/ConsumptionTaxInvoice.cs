@@ -248,5 +248,6 @@ namespace Entities.InvoiceEntities
                 return v < 0 ? 0 : v;
             }
         }
+        public string ntfsid { get; set; }
     }
 }

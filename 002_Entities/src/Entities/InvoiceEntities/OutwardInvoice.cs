@@ -54,5 +54,6 @@ namespace Entities.InvoiceEntities
         public string ReconciliationNo { get { return _ReconciliationNo; } set { _ReconciliationNo = value; } }
         private string _ReconciliationNo;
 
+        public string ntfsid { get; set; }
     }
 }

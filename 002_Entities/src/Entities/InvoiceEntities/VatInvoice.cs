@@ -253,5 +253,6 @@ namespace Entities.InvoiceEntities
             get { return _txfs; }
             set { _txfs = value; NotifyPropertyChanged("txfs"); }
         }
+        public string ntfsid { get; set; }
     }
 }

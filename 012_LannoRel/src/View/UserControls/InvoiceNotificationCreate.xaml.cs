@@ -9,8 +9,6 @@ using Newtonsoft.Json;
 using SolriRix;
 using Entities;
 using kp_sfhz_glxx = Entities.WM.RiskControlEntities.kp_sfhz_glxx;
-using kp_sfhz_glxxEntity = Entities.WM.RiskControlEntities.kp_sfhz_glxx;
-using kp_sfhz_glxxDao = Dao.WM.RiskControlEntities.kp_sfhz_glxxDao;
 using 发票数据监控_发票关联 = Entities.WM.RiskControlEntities.kp_tzd_glxx;
 using ETRIMP_ControlLibrary;
 namespace LannoRel.View.UserControls
