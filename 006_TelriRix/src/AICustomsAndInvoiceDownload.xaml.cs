@@ -10,22 +10,14 @@ using System.Data;
 using ETRIMP_Common;
 using Entities;
 using Entities.CustomsDeclaration;
-using BusinessLogic.LocaleMessageRes;
-using BusinessLogic.WarhouseMaster;
-using BusinessLogic.CustomDeclaration;
-using BusinessLogic.Common;
-using DataAccessHelper;
-using Excel;
 using System.Windows.Media.Animation;
 using ETRIMP_ControlLibrary;
-using BusinessLogic.CurrencyExchRate;
 using MiroMex;
 using HlPairJoin;
 using Resources2;
 
 namespace TelriRix
 {
-    using ElraDor.Common;
     using ElraDor.Helper;
     using MessageBox = System.Windows.MessageBox;
     using MahApps.Metro.Controls;

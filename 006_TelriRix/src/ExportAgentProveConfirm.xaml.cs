@@ -4,10 +4,6 @@ using System.Windows.Controls;
 using ETRIMP_ControlLibrary;
 using ETRIMP_Common;
 using Entities;
-using MiroMex.DocumentChange;
-using MiroMex.DocumentQuery;
-using MiroMex.DocumentAudit;
-using MiroMex.DocumentAdjust;
 using ElraDor;
 using MahApps.Metro.Controls;
 

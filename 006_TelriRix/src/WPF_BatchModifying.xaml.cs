@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using ElraDor;
 using MiroMex;
-using SolroLix;
 
 using EvmeBex;
 using ETRIMP_Common;

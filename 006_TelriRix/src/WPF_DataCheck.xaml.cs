@@ -4,7 +4,6 @@ using System.Windows.Threading;
 using MahApps.Metro.Controls.Dialogs;
 using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
-using DataAccessHelper;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using TelriRix.ViewModel;

@@ -4,7 +4,6 @@ using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using WelveLio;
 using Microsoft.Win32;
-using TelriRix.Control;
 using MahApps.Metro.Controls;
 using TelriRix.ViewModel;
 using TelriRix.Model;

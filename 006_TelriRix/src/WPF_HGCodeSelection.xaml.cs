@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Data.SqlClient;
-using DataAccessHelper;
 using ETRIMP_BusinessLogic;
 using Entities;
 

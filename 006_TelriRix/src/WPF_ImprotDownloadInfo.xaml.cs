@@ -3,12 +3,9 @@ using System.Windows.Controls;
 using Entities;
 using TelriRix.ViewModel;
 using MahApps.Metro.Controls;
-using BusinessLogic;
 using MiroMex;
-using Common;
 using System.Windows.Threading;
 using MahApps.Metro.Controls.Dialogs;
-using BELMETRA5_ClientLinkCustoms.ViewModel;
 
 namespace TelriRix
 {

@@ -17,8 +17,8 @@ namespace EvmeBex
         /// <summary>{0} 表名 {1} 字段 {2} 条件</summary>
         internal const string QueryFieldCondtion = "select {1} from {0} where {2}";
 
-        /// <summary>{0} 表名 {1} 条件 {2} 附加语句</summary>
-        internal const string QueryAsDetails = "select * from {0} where {1} {2}";
+        /// <summary>{0} 别名 {1} 条件 {2} 表或视图 (callers pass the view first and its alias second, e.g. ("vw_BgdXBx", ""), ("CbBoInfoHB", "BbNo"))</summary>
+        internal const string QueryAsDetails = "select * from {2} {0} where {1}";
 
         /// <summary>in 列表中的一项, 前导逗号由调用处去掉</summary>
         internal const string OperateOr = ",{0}";

@@ -2,7 +2,6 @@ using Entities;
 using Entities.YCSBEntities;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
-using ElraDor.Command;
 using ElraDor.Model;
 using MiroMex;
 using System;

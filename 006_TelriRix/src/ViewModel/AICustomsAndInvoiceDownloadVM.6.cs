@@ -1,16 +1,13 @@
 using System.Windows;
 using Entities;
 using MiroMex;
-using ElraDor.Command;
 using DetailEntities;
 using ETRIMP_Common;
 using Entities.YCSBEntities;
 using ElraDor.Helper;
 using ElraDor.Model;
 using WelveLio;
-using ElraDor.Control;
 using HtmlAgilityPack;
-using TelriRix.View;
 using System.Data.Common;
 using EvmeBex;
 using ETRIMP_BusinessLogic;

@@ -6,21 +6,12 @@ using System.Windows.Controls;
 using ETRIMP_InterfaceClassLibraryLogic;
 using MiroMex;
 using TelriRix.Helper;
-using ElraDor.Windows;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
-using TelriRix.Windows;
-using TelriRix.Common;
 using DDIT.OnlineDeclare;
 using ElraDor.CEF;
-using DDIT.OnlineDeclare.Loader;
-using DDIT.OnlineDeclare.Utility;
 using ElraDor.UserControls;
 using DDIT.OnlineDeclare.Entities.ETAX;
-using ETRIMP_BusinessLogic.DataEntity.Dto;
-using EvmeBex.Common;
-using EvmeBex.FilterConverter;
-using ElraDor.ExportLCELDialog;
 
 
 namespace TelriRix.ViewModel

@@ -11,16 +11,9 @@ using System.Data;
 using ETRIMP_BusinessLogic;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using TelriRix.Common;
 using TelriRix.Helper;
 using Newtonsoft.Json;
-using ETRIMP_CustomsDeclaration.Common;
 using DataAccess_CustomsDeclaration;
-using ETRIMP_CustomsDeclaration.Model.CK_WLJG;
-using ETRIMP_CustomsDeclaration.Model.CK_Decl.Request;
-using ETRIMP_CustomsDeclaration.Model.CK_Decl.Request.List;
-using ETRIMP_CustomsDeclarationAPIImportExportCKS.Declaration;
-using ETRIMP_ControlLibrary.Common;
 
 namespace TelriRix.ViewModel
 {

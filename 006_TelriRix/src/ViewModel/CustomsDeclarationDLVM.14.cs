@@ -14,14 +14,6 @@ namespace TelriRix.ViewModel
     using ElraDor.Helper;
     using MiroMex;
     using TelriRix.Helper;
-    using ETRIMP_Common.Helper;
-    using Pairs2;
-    using UnitTypeAggregateNamespace;
-    using UnitTypeCheckNamespace;
-    using UnitTypeCollectionNamespace;
-    using UnitTypeProjectionNamespace;
-    using UnitTypeResultNamespace;
-    using VisualControl.WindowsAndUserControl;
 
     #endregion
 

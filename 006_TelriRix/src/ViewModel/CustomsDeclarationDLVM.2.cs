@@ -1,5 +1,4 @@
 using ETRIMP_Common;
-using ElraDor.Command;
 using MiroMex;
 using TelriRix.Helper;
 using TelriRix.Model;

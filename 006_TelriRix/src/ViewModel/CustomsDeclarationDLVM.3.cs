@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using ElraDor.Helper;
-using TelriRix.FacadeProxy;
 using System.Threading;
 using System.Threading.Tasks;
 using TelriRix.Helper;

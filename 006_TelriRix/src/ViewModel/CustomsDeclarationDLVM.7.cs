@@ -11,7 +11,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
-using ETRIMP_Common.LogAndException;
 using TelriRix.Helper;
 using TelriRix.Model;
 

@@ -10,9 +10,7 @@ using Entities;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_ControlLibrary.Style;
 using TelriRix.Model;
-using WelveLio.Export;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using DDIT.OnlineDeclare;
@@ -22,7 +20,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
-using Common;
 
 namespace TelriRix.ViewModel
 {

@@ -1,9 +1,6 @@
-using ETRIMP_BusinessLogic.BizEntity;
-using ETRIMP_BusinessLogic.BizLogic;
 using ETRIMP_Common;
 using ElraDor.ViewModel;
 using TelriRix.Model;
-using TelriRix.UserControls;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections;

@@ -11,7 +11,6 @@ using TelriRix.Model;
 using System;
 using System.Collections.ObjectModel;
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.Values;
 using System.Linq;
 using Entities.CustomsDeclaration;
 using SolriRix;

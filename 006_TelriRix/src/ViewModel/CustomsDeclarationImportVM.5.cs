@@ -13,10 +13,7 @@ using ElraDor.Interactivity;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using Entities.CustomsDeclaration;
-using Entities.QP_BusinessDefault;
-using Entities.Query;
 using System.Windows.Media.Imaging;
-using ETRIMP_Common.FilterHelp;
 
 namespace TelriRix.ViewModel
 {

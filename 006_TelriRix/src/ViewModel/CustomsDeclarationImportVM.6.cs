@@ -6,16 +6,12 @@ using ElraDor.WPFControl;
 using MiroMex;
 using ElraDor.WPFWindow;
 using WelveLio;
-using DataAccessHelper.DBTools.ORM;
-using Enum;
 using Entities.CustomsDeclaration;
 using System;
 using System.Windows;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using ElraDor.Others.OA;
-using ElraDor.WPFWindow.BaseInfo;
 using System.Threading.Tasks;
 using System.Windows.Markup;
 

@@ -18,7 +18,6 @@ using ElraDor.WPFWindow;
 using MiroMex;
 using System.Collections;
 using TelriRix.Model;
-using TelriRix.View;
 using EvmeBex;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DetailEntities;

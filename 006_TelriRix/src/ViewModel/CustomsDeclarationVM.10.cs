@@ -5,18 +5,12 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using ETRIMP_BusinessLogic;
-using ETRIMP_CommonLogic.Configuration;
 using ETRIMP_ControlLibrary;
-using ETRIMP_ControlLibrary.WinFormControl;
-using ETRIMP_ControlLibrary.WinFormWindow;
 using ElraDor.ViewModel;
-using ElraDor.WPFAttribute;
 using ElraDor.WPFControl;
-using ElraDor.WPFEventArgs;
 using ElraDor.WPFWindow;
 using MiroMex;
 using TelriRix.Model;
-using TelriRix.WPFWindow;
 using Entities.CustomsDeclaration;
 
 namespace TelriRix.ViewModel

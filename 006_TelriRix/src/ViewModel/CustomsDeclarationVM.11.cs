@@ -1,5 +1,4 @@
 using ElraDor.Interactivity;
-using ElraDor.OnlineDeclaration;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
@@ -13,19 +12,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Entities.CustomsDeclaration;
-using Entities.Commod;
-using DDIT.OnlineDeclare.Model;
-using MiroMex.CustomsDeclaration;
-using Entities.WaybillBatch;
 using Entities;
 using TelriRix;
 using TelriRix.Model;
-using TelriRix.View.UserControl.CustomsDeclarationWPF.View;
-using TelriRix.Common;
-using TelriRix.View.UserControl.CustomsDeclarationWPF.View.B2B;
-using TelriRix.View.UserControl.CustomsDeclarationWPF.View.UpLoad;
-using TelriRix.View.UserControl.CustomsDeclarationWPF.View.Pushcrowd;
-using TelriRix.View.UserControl.CustomsDeclarationWPF.View.AddToBatch;
 
 namespace TelriRix.ViewModel
 {

@@ -5,7 +5,6 @@ using ElraDor.Model;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using TelriRix.Model;
-using TelriRix.WPFWindow;
 using Entities.CustomsDeclaration;
 using System;
 using System.Collections.ObjectModel;

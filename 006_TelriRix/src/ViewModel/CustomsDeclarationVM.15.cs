@@ -1,14 +1,9 @@
 using DDIT.OnlineDeclare;
 using Entities.CustomsDeclaration;
 using ETRIMP_BusinessLogic;
-using TelriRix.Message;
 using TelriRix.Model;
-using TelriRix.MyHelper;
-using TelriRix.QueryForm;
-using TelriRix.WPFWindow;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using ETRIMP_InterfaceClassLibraryLogic.CustomsDeclarationInterfaceClass;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.ObjectModel;

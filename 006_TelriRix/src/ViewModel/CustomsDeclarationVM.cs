@@ -27,12 +27,9 @@ namespace TelriRix.ViewModel
 
     private Visibility ltTextVisibility;
 
-    /// <summary>
-    /// 是否选择货物或产品
-    /// </summary>
-    public bool IsEnabledCargo { get; set; } = false;
 
     private bool isLoaded;
+    private bool isEnabledCargo;
 
     public Visibility LtTextShow
     {

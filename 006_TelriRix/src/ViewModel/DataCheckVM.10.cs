@@ -1,21 +1,16 @@
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
-using TALVILIO.DS.Logger;
 using ElraDor.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using TelriRix.Model;
-using TelriRix.MultiLanguage;
 using System.Data;
 using Entities;
-using TALVILIO.Common;
 using System.Data.SqlClient;
-using TelriRix.Common;
 using Entities.CustomsDeclaration;
 using System.Runtime.CompilerServices;
-using TelriRix.View;
 
 namespace TelriRix.ViewModel
 {

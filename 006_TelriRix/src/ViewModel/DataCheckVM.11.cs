@@ -1,10 +1,8 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_CommonHelper;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using MiroMex;
-using TelriRix.UserControls;
 using TelriRix.Model;
 using Newtonsoft.Json;
 using System;

@@ -1,15 +1,9 @@
-using TelriRix.Service;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
-using ElraDor.Service;
 
-using TelriRix.Service.Interface;
-using ETRIMP_BusinessLogic.NoticeOption;
 
 using MiroMex;
 using Entities.CustomsDeclaration;
-using DataBaseAccessHelper.DbAccessUtils;
-using ElraDor.Messengers;
 using TelriRix.Model;
 using TelriRix.Helper;
 using HtmlAgilityPack;
@@ -24,8 +18,6 @@ using System.Runtime.CompilerServices;
 using System.Data;
 using ElraDor.Model;
 using ETRIMP_Common;
-using AccessDataType.WebBgdInfo;
-using ETRIMP_BusinessLogic.CommonBizLogic;
 
 namespace TelriRix.ViewModel
 {

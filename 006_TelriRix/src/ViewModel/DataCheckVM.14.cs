@@ -1,7 +1,4 @@
 using ElraDor.Helper;
-using ElraDor.WpfUtility;
-using MiroMex.API;
-using MiroMex.Common;
 using TelriRix.Model;
 using System;
 using System.Collections.Generic;
@@ -18,7 +15,6 @@ using System.Windows;
 using MessageBox = System.Windows.MessageBox;
 
 using Newtonsoft.Json;
-using MiroMex.BLL.CustomsDeclarationInfo;
 
 namespace TelriRix.ViewModel
 {

@@ -8,7 +8,6 @@ using System.Data;
 using Entities;
 using MiroMex;
 using TelriRix.Model;
-using TelriRix.CustomsXMLEntity;
 using Entities.ExchangeRateEntities;
 using MahApps.Metro;
 using System.Windows;

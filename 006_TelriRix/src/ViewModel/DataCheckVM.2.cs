@@ -3,24 +3,17 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ElraDor.Helper;
 using Entities.CustomsDeclaration;
-using TelriRix.Code.InterfaceClassLibraryLogic;
 using TelriRix.Model;
 using Entities;
-using TelriRix.Code.Helper;
 using Entities.MatchingDocuments;
 using MiroMex;
-using ETRIMP_CommonBLL;
-using TelriRix.Code;
-using TelriRix.Code.Export;
 using WelveLio;
 using System.Windows.Controls;
 using Newtonsoft.Json;
-using TelriRix.Code.Common;
 using HtmlAgilityPack;
 
 using ETRIMP_Common;
 using System.Windows;
-using ETRIMP_BusinessLogic.Export;
 
 namespace TelriRix.ViewModel
 {

@@ -6,7 +6,6 @@ using TelriRix.Model;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using System.Collections;
-using ETRIMP_CustomsDeclaration.DAL;
 using System.Windows.Threading;
 using ElraDor.ResourceDic.Helper;
 using System.Windows.Controls;

@@ -1,16 +1,11 @@
-using ETRIMP_BusinessLogic.Depot;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ElraDor.HelperWindow.Message;
 using TelriRix.Model;
-using TelriRix.UILogic;
-using Entities.Depot;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using ElraDor.HelperWindow.AttachFileFrm;
 using System.Data;
 using System.Windows.Forms;
 using MessageBox = System.Windows.MessageBox;

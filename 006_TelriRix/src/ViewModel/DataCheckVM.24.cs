@@ -1,8 +1,6 @@
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using MiroMex;
-using TelriRix.BizDataAction;
-using TelriRix.Utility;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor;
 using System;

@@ -2,21 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using ElraDor.Controls;
-using ElraDor.Controls.Commands;
 using ElraDor.Helper;
 using System.Windows;
-using TelriRix.Service;
 using System.Windows.Automation;
-using TelriRix.Data;
 using Entities.CustomsDeclaration;
-using TelriRix.View;
-using DataProvider;
 using DetailEntities.SC;
-using Entities.Finance.BaoGuan;
 using TelriRix.Model;
 using Entities.ExchangeRateEntities;
-using TelriRix.Common;
 
 namespace TelriRix.ViewModel
 {

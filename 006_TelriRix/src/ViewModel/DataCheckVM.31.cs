@@ -1,25 +1,12 @@
-using TALVILIO.Utilities;
-using TALVILIO.Utilities.Data;
 using MahApps.Metro.Controls.Dialogs;
 using ElraDor;
-using ElraDor.Hepler;
 using ElraDor.Helper;
-using ElraDor.Model.ControlModel;
-using ElraDor.Model.ParameterModel;
-using ETRIMP_CustomsDeclarationBusinessLogic.DataOperation;
-using ETRIMP_CustomsDeclarationBusinessLogic.OnlineDeclareOperation;
-using ETRIMP_CustomsDeclarationBusinessLogic.XMLOperation;
-using TelriRix.Common;
-using TelriRix.DataService;
 using TelriRix.Model;
 using Entities;
 using Entities.CustomsDeclaration;
 using Entities.ExchangeRateEntities;
-using TelriRix.Service;
-using TelriRix.View;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
-using FileUploadDownload;
 using MahApps.Metro;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -30,8 +17,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Aggregation;
 using HlPairJoin;
-using LlTg5Ze5vHNhY9TiLv2;
-using MHLEuLekJ07GIOYPLM6;
 using Resources2;
 
 namespace TelriRix.ViewModel

@@ -10,8 +10,6 @@ using System.Windows;
 using System.Data;
 using WelveLio;
 using System.Windows.Forms;
-using ElraDor.Control;
-using TelriRix.View;
 using HlPairJoin;
 
 namespace TelriRix.ViewModel

@@ -1,12 +1,9 @@
 using TelriRix.Model;
-using TelriRix.View;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using System.Collections.Generic;
 using MiroMex;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.PriceManage.PriceRate;
-using Entities.CustomsDeclarationEntities;
 using DetailEntities;
 using Entities.ExchangeRateEntities;
 using HlPairJoin;

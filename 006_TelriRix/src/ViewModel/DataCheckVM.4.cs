@@ -10,10 +10,8 @@ using MiroMex;
 using ElraDor.ResourceDic.Helper;
 using TelriRix.Model;
 using ElraDor.Helper;
-using TelriRix.Controls;
 using System.Threading;
 using System.Windows;
-using ElraDor.Controls;
 
 namespace TelriRix.ViewModel
 {

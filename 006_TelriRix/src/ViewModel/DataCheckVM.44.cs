@@ -1,8 +1,6 @@
 using MiroMex;
-using DDIT.OnlineDeclare.Data.Tables;
 using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
-using TelriRix.Common;
 using TelriRix.Model;
 using Resources2;
 using System.Collections.Generic;

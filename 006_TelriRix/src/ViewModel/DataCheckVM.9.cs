@@ -1,16 +1,11 @@
-using DDIT.OnlineDeclare.DataSets;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
-using ETRIMP_ControlLibrary.WpfMessageBox;
 using ElraDor.Helper;
-using ElraDor.ResourceDic.Converter;
 using ElraDor.ResourceDic.Helper;
 using MiroMex;
 using TelriRix.Model;
-using TelriRix.View.CustomsDeclarationReport.EDeclaration;
 using Entities;
 using Entities.CustomsDeclaration;
-using Entities.Logs;
 using HtmlAgilityPack;
 using MahApps.Metro.Controls.Dialogs;
 using Newtonsoft.Json;

@@ -2,7 +2,6 @@ using ElraDor.Helper;
 using MiroMex;
 using Entities;
 using Entities.CustomsDeclaration;
-using ETRIMP_Common.Utility;
 using ETRIMP_BusinessLogic;
 
 namespace TelriRix.ViewModel

@@ -1,6 +1,4 @@
-using TelriRix.Common;
 using TelriRix.Model;
-using TelriRix.View;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ResourceDic.Helper;

@@ -9,7 +9,6 @@ using ElraDor.Helper;
 using Entities;
 using System.Collections;
 using System.Windows;
-using ETRIMP_CustomsDeclaration;
 using ETRIMP_Common;
 using Entities.CustomsDeclaration;
 using ETRIMP_BusinessLogic;

@@ -4,25 +4,17 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using ElraDor.Helper;
 using ETRIMP_ControlLibrary;
-using ElraDor.Controls;
-using TelriRix.Common;
 using TelriRix.Model;
-using TelriRix.View;
 using WelveLio;
 using Microsoft.Win32;
 using Entities;
 using Entities.CustomsDeclaration;
-using DataAccessHelper;
 
 using Newtonsoft.Json;
 using System.Windows.Controls;
-using ElraDor.Report;
 
-using ExcelHelper;
-using TelriRix.UserControls;
 using ETRIMP_Common;
 using Microsoft.Reporting.WinForms;
-using BusinessLogic;
 
 
 namespace TelriRix.ViewModel

@@ -1,13 +1,8 @@
 using System;
 using System.Windows;
 using TelriRix.Helper;
-using ETRIMP_ControlLibrary.ViewModel;
-using ETRIMP_ControlLibrary.Model;
 using TelriRix.Model;
-using TelriRix.View;
-using ElraDor.View;
 using System.Collections.Generic;
-using TelriRix.Entity;
 using Entities;
 using MiroMex;
 using System.Linq;
@@ -15,11 +10,7 @@ using ElraDor.Helper;
 
 using Microsoft.Reporting.WinForms;
 using ETRIMP_Common;
-using MiroMex.Contract;
-using TelriRix.View.IInspectionAgent;
 using System.Collections.Concurrent;
-using MiroMex.Entity;
-using TelriRix.Util;
 
 namespace TelriRix.ViewModel
 {

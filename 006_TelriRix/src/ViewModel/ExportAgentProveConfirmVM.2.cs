@@ -14,7 +14,6 @@ using System.Windows.Controls;
 using ElraDor.Model;
 using Entities.MatchingDocuments;
 using TelriRix.Model;
-using TelriRix.View;
 
 
 namespace TelriRix.ViewModel

@@ -6,7 +6,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using MiroMex;
-using TelriRix.Common;
 using TelriRix.Model;
 
 using System.Text;

@@ -8,7 +8,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using MiroMex;
 using System.Collections.ObjectModel;
-using TelriRix.Common;
 using TelriRix.Model;
 using Entities;
 

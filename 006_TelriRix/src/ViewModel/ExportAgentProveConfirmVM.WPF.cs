@@ -5,12 +5,8 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using Entities.CustomsDeclaration;
 using ETRIMP_Common;
-using ElraDor.Command;
 using ElraDor.ResourceDic;
 using ElraDor.ResourceDic.Helper;
-using ElraDor.ResourceDic.ModularizationObject;
-using ETRIMP_CustomsDeclaration.ViewModel.ExportAgentProveViewModelPart.ExportAgentProveConfirm;
-using TelriRix.ViewModel.ExportAgentProveViewModelPart.ExportAgentProveConfirm;
 using CommodityCode = Entities.CommodityCode;
 using Detail = Entities.Declaration.Detail;
 

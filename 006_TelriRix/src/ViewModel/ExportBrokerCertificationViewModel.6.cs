@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
-using TelriRix.WPFUserControl;
 using ElraDor.WPFWindow;
 using Entities.CustomsDeclaration;
 using System.Threading.Tasks;
@@ -24,7 +23,6 @@ using System.Data.SqlClient;
 using Entities;
 using System.Windows.Controls;
 using ElraDor.WPFControl;
-using ElraDor.Style;
 
 #endregion
 

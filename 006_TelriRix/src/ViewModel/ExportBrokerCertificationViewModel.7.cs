@@ -12,15 +12,12 @@ using System.Data.SqlTypes;
 
 using ElraDor.Interactivity;
 using ElraDor.Model;
-using ElraDor.Object;
 using ElraDor.ViewModel;
 
 using MiroMex;
 
 using Entities;
-using Entities.BusinessLogic;
 using Entities.CustomsDeclaration;
-using TelriRix.View;
 using ElraDor;
 using System.Windows;
 using System.Windows.Controls;

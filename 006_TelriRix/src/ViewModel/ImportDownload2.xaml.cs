@@ -4,16 +4,13 @@ using System;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
-using WPFMsgBox;
 using MahApps.Metro.Controls;
-using BELMETRA_BusinessEntities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using EvmeBex;
 using TelriRix.Helper;
-using SolroLix.Util;
 using MiroMex;
 using System.Windows.Controls.Primitives;
 #endregion

@@ -16,7 +16,6 @@ using TelriRix.Helper;
 using MiroMex;
 using System.Globalization;
 using System.Data;
-using DdiHelper;
 using HtmlAgilityPack;
 using WelveLio;
 using DataTable = System.Data.DataTable;

@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ElraDor.Helper;
-using TelriRix.EventMessages;
 using TelriRix.Helper;
 using TelriRix.Model;
 using DDIT.OnlineDeclare;

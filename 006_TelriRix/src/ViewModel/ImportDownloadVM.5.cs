@@ -1,6 +1,5 @@
 using TelriRix.Helper;
 using TelriRix.Model;
-using TelriRix.View.FrameView;
 using EvmeBex;
 using HtmlAgilityPack;
 using Newtonsoft.Json;

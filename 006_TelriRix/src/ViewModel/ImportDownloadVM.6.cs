@@ -7,7 +7,6 @@ using TelriRix.Model;
 using TelriRix.Helper;
 using ETRIMP_Common;
 using System.Net;
-using SolroLix;
 using System.Security.Cryptography;
 using mshtml;
 using System.Windows.Forms;

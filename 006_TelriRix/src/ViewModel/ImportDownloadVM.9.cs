@@ -17,7 +17,6 @@ using ElraDor.Helper;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
 using MiroMex;
-using TelriRix.Core;
 using TelriRix.Helper;
 
 namespace TelriRix.ViewModel

@@ -1,10 +1,7 @@
-using DDIT.OnlineDeclare.Windows.Model;
-using DDIT.OnlineDeclare.Windows.Model.Entities;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using MiroMex;
 using TelriRix.Model;
-using TelriRix.View;
 using EvmeBex;
 using WelveLio;
 using HtmlAgilityPack;

@@ -8,12 +8,8 @@ using System.Windows;
 using System.Xml;
 using DDIT.OnlineDeclare;
 using DDIT.OnlineDeclare.Entities;
-using ETRIMP_Common.Log;
 using ElraDor.Helper;
 using MiroMex;
-using MiroMex.ViewModel.CustomsDeclarationRequest;
-using MiroMex.ViewModel.FromCustoms;
-using TelriRix.BusinessLogic;
 using WelveLio;
 using Microsoft.Win32;
 

@@ -10,7 +10,6 @@ using EvmeBex;
 using ETRIMP_Common;
 using Entities.CustomsDeclaration;
 using ElraDor.ViewModel;
-using ElraDor.CustomControlSource;
 using TelriRix.Model;
 using MiroMex;
 using Resources2;

@@ -6,14 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Shapes;
-using DDIT.DCCBE_UI.Shell.Interface;
-using ElraDor.DataBindHelper;
 using MiroMex;
 using ElraDor.ViewModel;
-using MiroMex.ListQuery;
-using EvmeBex.IO;
 using Entities.CustomsDeclaration;
-using ElraDor.Helper.RelayCommandInfra;
 using TelriRix.Model;
 namespace TelriRix.ViewModel
 {

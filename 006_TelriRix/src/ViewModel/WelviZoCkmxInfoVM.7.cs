@@ -3,7 +3,6 @@ using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using TelriRix.Model;
-using TelriRix.WPFWindow;
 using System;
 using System.Collections;
 using System.Collections.Generic;

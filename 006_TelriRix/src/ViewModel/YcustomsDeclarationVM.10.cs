@@ -1,12 +1,9 @@
-using DataProcessingBLL;
 using ETRIMP_Common;
 using ElraDor.Interactivity;
 using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
-using SolroLix;
 using MiroMex;
-using BELMETRA_Helper;
 using System;
 using System.Linq;
 using System.Windows;

@@ -7,22 +7,16 @@ using System.Windows;
 using TelriRix.Model;
 using System.Collections.ObjectModel;
 using ETRIMP_BusinessLogic;
-using TelriRix.View;
 using Microsoft.Win32;
 using WelveLio;
 using ElraDor;
 using ElraDor.WPFControl;
 using DDIT.OnlineDeclare;
-using ElraDor.Unit;
 using Newtonsoft.Json;
 using EvmeBex;
-using CustomsTransactionHelper;
-using ETRIMP_Common.Utility;
 using System.Windows.Forms;
-using ElraDor.Interactivity.Behavior;
 using Microsoft.Reporting.WinForms;
 using ETRIMP_InterfaceClassLibraryLogic;
-using Entities.InterfaceClass.TelvaLin;
 using Entities.CustomsDeclaration;
 
 namespace TelriRix.ViewModel

@@ -1,14 +1,10 @@
 using ElraDor.Helper;
-using ElraDor.Helper.HomeWindowSwitcher;
-using ElraDor.Helper.Operation;
 using ElraDor.ResourceDic.DataGridColumns;
-using ElraDor.View;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using ETRIMP_Common;
 using MiroMex;
 using TelriRix.Model;
-using TelriRix.View;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

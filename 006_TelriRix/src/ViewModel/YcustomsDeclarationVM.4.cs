@@ -9,15 +9,11 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_ControlLibrary;
 using Entities;
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.Common;
 using Entities.CustomsDeclaration;
-using BaseForm;
 using System.Collections.ObjectModel;
 using TelriRix.Model;
 using MiroMex;
-using DataCheck;
 using ElraDor.ViewModel;
-using ElraDor.Common;
 using MahApps.Metro.Controls;
 using ElraDor.WPFWindow;
 

@@ -12,9 +12,7 @@ using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using Entities.CustomsDeclaration;
 using TelriRix.Model;
-using TelriRix.View;
 using MahApps.Metro.Controls;
-using TelriRix.ViewModel.Inquire;
 
 namespace TelriRix.ViewModel
 {
