@@ -131,6 +131,20 @@ namespace MiroMex
         }
 
         /// <summary>
+        /// 生成link的字段: the column names AddValueLink writes values for (every column but the
+        /// last), each led by a comma as AddValueLink leads its values.
+        /// </summary>
+        public string AddLink(DataTable dt)
+        {
+            System.Text.StringBuilder links = new System.Text.StringBuilder();
+            for (int i = 0; i < dt.Columns.Count - 1; i++)
+            {
+                links.Append("," + dt.Columns[i].ColumnName);
+            }
+            return links.ToString();
+        }
+
+        /// <summary>
         /// 生成link的值
         /// </summary>
         /// <param name="dr">行数据</param>

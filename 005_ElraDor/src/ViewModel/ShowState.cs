@@ -17,5 +17,8 @@ namespace ElraDor.ViewModel
         Normal = 9,
         已隐藏 = 10,
         Wait = 11,
+        Declaration = 12,
+        ByTimeStayOpen = 13,
+        Shutdown = 14,
     }
 }

@@ -247,6 +247,14 @@ namespace TelriRix.Helper
         private SynchronizationContext _synchronizationContext;
 
         /// <summary>
+        /// 构造函数 (empty collection)
+        /// </summary>
+        public AsyncObservableCollection()
+            : this(new T[0])
+        {
+        }
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         public AsyncObservableCollection(IEnumerable<T> list)

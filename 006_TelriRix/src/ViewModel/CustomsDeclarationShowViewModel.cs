@@ -65,5 +65,17 @@ namespace TelriRix.ViewModel
         public CustomsDeclarationShowViewModel()
         {
         }
+
+        /// <summary>
+        /// 打印: prints the bound grid through the print dialog (to a PDF printer or paper).
+        /// </summary>
+        private void ReportPDF(Grid grid)
+        {
+            PrintDialog dialog = new PrintDialog();
+            if (grid != null && dialog.ShowDialog() == true)
+            {
+                dialog.PrintVisual(grid, string.Empty);
+            }
+        }
     }
 }

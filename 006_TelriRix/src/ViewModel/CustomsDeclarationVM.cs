@@ -29,7 +29,6 @@ namespace TelriRix.ViewModel
 
 
     private bool isLoaded;
-    private bool isEnabledCargo;
 
     public Visibility LtTextShow
     {

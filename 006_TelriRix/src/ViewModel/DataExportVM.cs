@@ -977,7 +977,7 @@ namespace TelriRix.ViewModel
                 {
                     foreach (var source in allSource)
                     {
-                        EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, no = (i++).ToString(), Selected = true });
+                        EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, ColumnNumber = (i++).ToString(), Selected = true });
                     }
                 }
                 else
@@ -986,7 +986,7 @@ namespace TelriRix.ViewModel
                     {
                         if (!EntityAttribute.Keys.Contains(source.Key))
                         {
-                            EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, no = (i++).ToString(), Selected = true });
+                            EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, ColumnNumber = (i++).ToString(), Selected = true });
                             continue;
                         }
 
@@ -994,11 +994,11 @@ namespace TelriRix.ViewModel
                         // here. That aborts the whole read, and the catch only logs it.
                         if (!bool.Parse(EntityAttribute[source.Key]["issame"].ToString()))
                         {
-                            EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, no = (i++).ToString(), Selected = false });
+                            EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, ColumnNumber = (i++).ToString(), Selected = false });
                             continue;
                         }
 
-                        EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, no = (i++).ToString(), Selected = true });
+                        EPCollectionNew.Add(new ExportColumnEntity() { ColumnKey = source.Key, ColumnName = source.Value, ColumnNumber = (i++).ToString(), Selected = true });
                     }
                 }
 

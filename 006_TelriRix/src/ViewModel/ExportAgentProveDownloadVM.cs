@@ -1132,7 +1132,7 @@ namespace TelriRix.ViewModel
             string err = "";
             Thread.Sleep(80);
             //检查CA密码是否配置
-            if (!new PlatformProcessing().BizCheckCaPwd(true, ref err))
+            if (!new PlatformProcessing().BizCheckCaPwd(out err))
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {

@@ -350,7 +350,7 @@ namespace TelriRix.ViewModel
             string t_promptMessage = string.Empty;
             // The first check's message is cleared here when it passes, and the batch check reuses
             // t_promptMessage, so a failure message always belongs to the field that failed.
-            if (!(new BatchModifying().CheckInputData(m_FieldsDictionary, "sb_ym", newSbymStr, ref t_promptMessage, "")))//验证申报年月格式是否合法
+            if (!(new BatchModifying().CheckInputData(m_FieldsDictionary, "sb_ym", newSbymStr, out t_promptMessage, "")))//验证申报年月格式是否合法
             {
                 DataGridOneItemsSource = "申报年月:" + t_promptMessage;
                 return false;
@@ -359,7 +359,7 @@ namespace TelriRix.ViewModel
             {
                 DataGridOneItemsSource = "";
             }
-            if (!(new BatchModifying().CheckInputData(m_FieldsDictionary, "sb_pc", newSbpcStr, ref t_promptMessage, "")))//验证批次号格式是否合法
+            if (!(new BatchModifying().CheckInputData(m_FieldsDictionary, "sb_pc", newSbpcStr, out t_promptMessage, "")))//验证批次号格式是否合法
             {
                 DataGridOneItemsSource = "批次号:" + t_promptMessage;
                 return false;
