@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using ElraDor.ViewModel;
+
 namespace ElraDor.Model
 {
     /// <summary>
@@ -9,5 +12,20 @@ namespace ElraDor.Model
         /// The tab (left menu tag) to switch to.
         /// </summary>
         public string TabName { get; set; }
+
+        /// <summary>
+        /// Quick filters to set on the target tab: view-model property suffix and its value.
+        /// </summary>
+        public Dictionary<string, string> QuickFilters { get; set; }
+
+        /// <summary>
+        /// Filter conditions to apply on the target tab.
+        /// </summary>
+        public List<Filter> Conditions { get; set; }
+
+        /// <summary>
+        /// Whether the target tab selects all rows after the query.
+        /// </summary>
+        public bool IsAllSelected { get; set; }
     }
 }

@@ -19,5 +19,8 @@ namespace ElraDor.ViewModel
         Wait = 11,
         StopAsync = 12,
         STATE_SUCCESS = 13,
+        Declaration = 14,
+        ByTimeStayOpen = 15,
+        Shutdown = 16,
     }
 }
