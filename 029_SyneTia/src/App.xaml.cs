@@ -14,7 +14,6 @@ using Entities;
 
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Interface;
 using ETRIMP_InterfaceClassLibraryLogic;
 
 #endregion
@@ -23,7 +22,6 @@ using System.Windows;
 using MahApps.Metro.Controls;
 using ElraDor.WPFWindow;
 using SyneTiaBizLogic;
-using ETRIMP_BusinessLogic.BusinessModel;
 using Entities.YCSBEntities;
 using EvmeBex;
 using System.Data.SqlClient;
@@ -146,7 +144,7 @@ namespace SyneTia
 
             // A class handler applies to every DatePicker in the app, including ones created
             // later, so no single control has to subscribe.
-            EventManager.RegisterClassHandler(typeof(DatePicker), PreviewKeyDownEvent,
+            EventManager.RegisterClassHandler(typeof(DatePicker), UIElement.PreviewKeyDownEvent,
                 new KeyEventHandler(OnKeyDownHandler));
         }
 

@@ -52,6 +52,9 @@ namespace SyneTia
         {
             vMDyYVlmFHGgP7IiIJF.EdL8pSlo1jL9bUWrK3K.QsyktULzxwbx6();
         }
+
+        // Obfuscator runtime hook the constructor calls: a plain no-op stand-in.
+        static void hGNfIFG0CghAKbAU6j3(object o) { }
     }
 
 }

@@ -12,5 +12,9 @@ namespace ETRIMP_BusinessLogic
     public static class FrameworkInfomation
     {
         public static Dictionary<FunctionModule, bool> FunctionModuleSettings = new Dictionary<FunctionModule, bool>();
+        // The 3DES keys the programs copy into GlobalSystemParam at start (029 App, 006): their values stand
+        // nowhere in the repository, so they stay unset.
+        public static string Three_DES_Crypt_Key;
+        public static string[] Three_DES_Crypt_Keys;
     }
 }

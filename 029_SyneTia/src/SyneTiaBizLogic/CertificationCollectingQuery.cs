@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using EvmeBex;
+
+namespace SyneTiaBizLogic
+{
+    /// <summary>
+    /// 证明单证采集 数据查询与存取 (over EvmeBex.DataOperate, local database or server as the suite is set up).
+    /// </summary>
+    public class CertificationCollectingQuery
+    {
+        private readonly DataOperate dataOperate = new DataOperate();
+
+        /// <summary>
+        /// 检查启动参数 (the same check as every program of the suite: SystemInfo.CheckGlobleParamWpf)
+        /// </summary>
+        public bool CheckGlobleParam(string[] strs)
+        {
+            // No argument fails the check at once and leaves the global parameters untouched.
+            if (strs == null || strs.Length == 0)
+                return false;
+
+            GlobalSystemParam.SetGlobalParams(strs);
+
+            return new SystemInfo().CheckGlobleParamWpf(strs);
+        }
+
+        /// <summary>
+        /// 按SQL查询实体集合
+        /// </summary>
+        public List<T> QueryData<T>(string sql)
+        {
+            return dataOperate.QueryData<T>(sql).ToList();
+        }
+
+        /// <summary>
+        /// 通过列值查询实体集合
+        /// </summary>
+        public IList<T> QueryEntityByColum<T>(string tableName, string column, string colValue)
+        {
+            return dataOperate.Query<T>(tableName, new[] { Tuple.Create(column, QueryCondition.等于, (object)colValue) });
+        }
+
+        /// <summary>
+        /// 取表的列名
+        /// </summary>
+        public List<string> GetTableColNames(string tableName)
+        {
+            return dataOperate.GetTableColNames(tableName);
+        }
+
+        /// <summary>
+        /// 插入数据
+        /// </summary>
+        public int InsertData(Dictionary<string, object> dicData, string tableName)
+        {
+            return dataOperate.Insert(tableName, dicData);
+        }
+
+        /// <summary>
+        /// 按主键更新数据
+        /// </summary>
+        public bool UpdateData(Dictionary<string, object> dicData, string tableName, string keyName)
+        {
+            return dataOperate.Update(dicData, tableName, keyName);
+        }
+
+        /// <summary>
+        /// 取所属期某币种的汇率 (ls_sl: biaoshi_1 币种代码, fl 汇率), 列名 hl
+        /// </summary>
+        public DataTable GetHlBySbymAndBicode(string sb_ym, string bicode)
+        {
+            DataSet ds = dataOperate.Query("ls_sl", new[]
+            {
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym),
+                Tuple.Create("biaoshi_1", QueryCondition.等于, (object)bicode)
+            });
+            DataTable dt = ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            if (dt.Columns.Contains("fl") && !dt.Columns.Contains("hl"))
+                dt.Columns["fl"].ColumnName = "hl";
+            return dt;
+        }
+
+        /// <summary>
+        /// 以事务执行SQL语句列表
+        /// </summary>
+        public bool Get_Sql_Query(List<string> strlist)
+        {
+            return dataOperate.UserDefineExecute(strlist);
+        }
+
+        /// <summary>
+        /// 查询表记录数
+        /// </summary>
+        public int Sel_TabCount(string tabName, string args = "")
+        {
+            return string.IsNullOrEmpty(args) ? dataOperate.GetDataAmount(tabName) : dataOperate.GetDataAmount(tabName, args);
+        }
+
+        /// <summary>
+        /// 取认定信息(yd_rdxx)某列的值
+        /// </summary>
+        public void GetRdxxValue(string colName, ref string colValue)
+        {
+            DataSet ds = dataOperate.QueryData("select * from yd_rdxx");
+            if (ds != null && ds.Tables.Count != 0 && ds.Tables[0].Rows.Count != 0 && ds.Tables[0].Columns.Contains(colName))
+            {
+                colValue = ds.Tables[0].Rows[0][colName].ToString();
+            }
+        }
+
+        /// <summary>
+        /// 按表名查询(可按列模糊过滤)
+        /// </summary>
+        public DataTable SelectFromTableName(string tableName, string column = "", string value = "")
+        {
+            DataSet ds = string.IsNullOrWhiteSpace(column)
+                ? dataOperate.QueryData("select * from " + tableName)
+                : dataOperate.Query(tableName, new[] { Tuple.Create(column, QueryCondition.Like, (object)value) });
+            return ds.Tables[0];
+        }
+
+        /// <summary>
+        /// 按SQL查询DataTable
+        /// </summary>
+        public DataTable SelectFromSQLContent(string sql)
+        {
+            return dataOperate.QueryData(sql).Tables[0];
+        }
+    }
+}
