@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using CertificationEntities.SC;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using SyneTiaBizLogic;
+using Xunit;
+
+namespace SyneTiaBizLogic.Tests
+{
+    /// <summary>
+    /// The certificate edit dialogs' save and uniqueness check (SC 跨境代理 kjdl_info, as AddUpdateSCKjdlInfoVM
+    /// calls them) on a temporary local SQLite database.
+    /// </summary>
+    public class CertificateCollectingTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+        private readonly CertificationCollectingQuery query;
+
+        public class KjdlErrors
+        {
+            public bool wt_cpcode { get; set; }
+        }
+
+        public CertificateCollectingTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "synetia-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-one" };
+            new DataOperate().ExecuteSql("create table kjdl_info (kjdl_ID text primary key, ss_ym text, sb_no text, wt_cpcode text, wt_cpname text)");
+            query = new CertificationCollectingQuery();
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        private CheckBizLogic Check(kjdl_info entity, string keyValue, ObservableCollection<string> errors, ObservableCollection<string> warnings, KjdlErrors flags)
+        {
+            var check = new CheckBizLogic();
+            var fields = new Dictionary<string, Dictionary<string, string>>
+            {
+                { "wt_cpcode", new Dictionary<string, string> { { "FieldChsName", "委托方代码" } } }
+            };
+            check.SetProperty(entity, errors, warnings, flags, "kjdl_info", "kjdl_ID", keyValue, "SC_KJDL_INFO", fields);
+            return check;
+        }
+
+        [Fact]
+        public void InsertedCertificateIsReadBackAndASecondOneWithTheSameCodeIsRefused()
+        {
+            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "ss_ym", "202401" }, { "sb_no", "0001" }, { "wt_cpcode", "9131000012345678XA" } }, "kjdl_info");
+
+            Assert.Equal(1, query.Sel_TabCount("kjdl_info"));
+            Assert.Equal("0001", query.SelectFromSQLContent("select sb_no from kjdl_info where kjdl_ID = 'k1'").Rows[0][0]);
+
+            var errors = new ObservableCollection<string>();
+            var warnings = new ObservableCollection<string>();
+            var flags = new KjdlErrors();
+            var second = new kjdl_info { wt_cpcode = "9131000012345678XA" };
+
+            Check(second, "", errors, warnings, flags).CheckUniqueByNo("wt_cpcode", true);
+
+            Assert.Single(errors);
+            Assert.Contains("委托方代码", errors[0]);
+            Assert.True(flags.wt_cpcode);
+        }
+
+        [Fact]
+        public void TheRowBeingEditedDoesNotCountAsARepeat()
+        {
+            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "wt_cpcode", "A1" } }, "kjdl_info");
+            var errors = new ObservableCollection<string>();
+            var warnings = new ObservableCollection<string>();
+
+            Check(new kjdl_info { wt_cpcode = "A1" }, "k1", errors, warnings, new KjdlErrors()).CheckUniqueByNo("wt_cpcode", true);
+
+            Assert.Empty(errors);
+            Assert.Empty(warnings);
+        }
+
+        [Fact]
+        public void ARepeatNotMarkedAsErrorIsOnlyAWarning()
+        {
+            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "wt_cpcode", "A1" } }, "kjdl_info");
+            var errors = new ObservableCollection<string>();
+            var warnings = new ObservableCollection<string>();
+            var flags = new KjdlErrors();
+
+            Check(new kjdl_info { wt_cpcode = "A1" }, "", errors, warnings, flags).CheckUniqueByNo("wt_cpcode", false);
+
+            Assert.Empty(errors);
+            Assert.Single(warnings);
+            Assert.False(flags.wt_cpcode);
+        }
+
+        [Fact]
+        public void StartRefusesMissingOrForeignLaunchArguments()
+        {
+            Assert.False(query.CheckGlobleParam(new string[0]));
+            Assert.False(query.CheckGlobleParam(new[] { "not-the-mark;x" }));
+        }
+    }
+}
