@@ -11,8 +11,6 @@ using System.Windows.Media.Animation;
 using System.Net.Sockets;
 using MahApps.Metro.Controls.Dialogs;
 using System.Data.SqlClient;
-using SyneTiaBizLogic.Common;
-using SyneTiaBizLogic.ComprehensiveQuery;
 using System.Drawing.Imaging;
 using System.Windows.Threading;
 using DetailEntities;

@@ -12,7 +12,6 @@ using System.Runtime.CompilerServices;
 using System.Resources;
 using System.Media;
 using System.Windows.Forms;
-using ElraDor.WPFExtensions;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor;
 

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ElraDor.ResourceDic.Windows;
-using ElraDor.MsgHelper;
-using SyneTia.Helper;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using Entities.CustomsDeclaration;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Entities;
 using ETRIMP_ControlLibrary;
 using SyneTiaBizLogic;
-using SyneTia.BizLogic;
 using ETRIMP_BusinessLogic;
 using ETRIMP_InterfaceClassLibraryLogic;
 using MahApps.Metro.Controls.Dialogs;

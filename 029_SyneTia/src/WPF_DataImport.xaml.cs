@@ -9,7 +9,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
-using SyneTia.BLL;
 
 namespace SyneTia
 {

@@ -7,8 +7,6 @@ using Microsoft.Reporting.WinForms;
 using System.Windows.Threading;
 using SyneTiaBizLogic;
 using System.Windows.Media.Animation;
-using SyneTiaBizLogic.Common;
-using SyneTiaBizLogic.ComprehensiveQuery;
 using System.Resources;
 using DetailEntities;
 using System.Drawing.Imaging;
@@ -17,7 +15,6 @@ using MahApps.Metro.Controls;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 
-using SyneTiaBizLogic.Systematic_Management;
 
 
 namespace SyneTia

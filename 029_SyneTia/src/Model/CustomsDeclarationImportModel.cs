@@ -1,4 +1,3 @@
-using ElraDor.BaseModels;
 using Entities.CustomsDeclaration;
 using ElraDor.ResourceDic.Combobox;
 using DetailEntities;

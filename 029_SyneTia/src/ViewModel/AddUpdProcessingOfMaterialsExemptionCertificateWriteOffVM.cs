@@ -1,15 +1,9 @@
 using ETRIMP_BusinessLogic;
-using SyneTia.Common;
 using SyneTia.Model;
 using SyneTiaBizLogic;
-using SyneTiaBizLogic.Common;
 using ETRIMP_Common;
-using ETRIMP_Common.Validation;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using BELMETRA_InterfaceClassLibrary.DB;
-using BELMETRA_InterfaceClassLibrary.WPFWindow;
-using BELMETRA_WpfControlLibrary.UserControlEx;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -10,18 +10,14 @@ using SyneTia.Model;
 using SyneTiaBizLogic;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_DataAccess;
 using ETRIMP_ControlLibrary;
-using ETRIMP_BusinessLogic.MailMessage;
 
 using CertificationEntities.WM;
 using CertificationEntities;
 using Entities;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using ETRIMP_InterfaceClassLibrary;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_ControlLibrary.ClassDataDeclareTable;
 
 using Microsoft.Win32;
 using System.Windows.Interactivity;

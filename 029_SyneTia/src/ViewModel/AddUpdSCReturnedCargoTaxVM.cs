@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Input;
-using CertificationEntities.Common;
 using CertificationEntities.SC;
 using EvmeBex;
 using ETRIMP_BusinessLogic;

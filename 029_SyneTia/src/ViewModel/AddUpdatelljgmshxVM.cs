@@ -2,7 +2,6 @@ using WelveLio;
 using CertificationEntities;
 using CertificationEntities.SC;
 using Entities;
-using ETRIMP_BusinessLogic.Interface;
 using SyneTia.Model;
 using SyneTiaBizLogic;
 using ETRIMP_Common;

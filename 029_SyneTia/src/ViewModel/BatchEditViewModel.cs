@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using SyneTia.Model;
-using SyneTiaBizLogic.CommonClass;
 using CertificationEntities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;

@@ -1,5 +1,6 @@
 #region
 
+using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,26 +8,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using CertificationEntities;
-using CertificationEntities.ImportAndExportEntities;
 using DetailEntities.SC;
 using ETRIMP_BusinessLogic;
 using SyneTia.View;
-using SyneTiaBizLogic.BusinessLogicClass.Query;
-using SyneTiaBizLogic.BusinessLogicClass.Query.Pagenation;
-using SyneTiaBizLogic.BusinessLogicClass.Query.PersonalInformation;
-using SyneTiaBizLogic.ManuallyInput;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls;
-using WPF_Collection = Customs_Collection.WPF_CollectionData;
-using WPF_Exemption = Exemption_Collection.WPF_ExemptionData;
-using WPF_Reduction = Reduction_Collection.WPF_ReductionData;
-using WPF_Revocation = Revocation_Collection.WPF_RevocationData;
-using WPF_Supervision = Supervision_Collection.WPF_SupervisionData;
-using WPF_Bonded = Bonded_Collection.WPF_BondedData;
-using WPF_BonNonBonded = BonNonBonded_Collection.WPF_BonNonBondedData;
-using WPF_PrintData = ETRIMP_CertificationPrint.View.WPF_PrintData;
 
 #endregion
 

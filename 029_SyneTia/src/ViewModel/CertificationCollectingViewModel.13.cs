@@ -1,10 +1,6 @@
-using CertificationCollecting.View;
-using SyneTia.BELMETRAServiceReference;
 using SyneTiaBizLogic;
-using ETRIMP_Common.Properties;
 using ElraDor.WPFWindow;
 using EvmeBex;
-using EvmeBex.CustomsDeclarationImportWS;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;

@@ -5,27 +5,12 @@
  using System.Linq;
  using System.Windows;
  using System.Windows.Controls;
- using Com.Belmetra.ControlLibrary.WPF;
- using BELMETRA_BLLFactory;
  using SyneTiaBizLogic;
- using SyneTia.View.HSC;
- using SyneTia.View.HWM;
- using SyneTia.HelpClass;
- using SyneTia.ViewModel.HSC;
- using SyneTia.ViewModel.HWM;
- using ElraDor.Command;
- using BELMETRA_DAOFactory;
- using EvmeBex.Response;
  using WelveLio;
- using WelveLio.Model;
- using WelveLio.Protocol;
  using ElraDor.Helper;
  using ETRIMP_Common;
- using ETRIMP_Common.Request;
- using SyneTiaBizLogic.Interface;
  using EvmeBex;
  using System.Reflection.Emit;
- using SyneTia.Lib.Statistic;
  using System.Windows.Threading;
 
  #endregion

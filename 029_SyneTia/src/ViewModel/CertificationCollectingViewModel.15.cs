@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using SyneTiaBizLogic;
 using SyneTia.View;
 using ElraDor.Helper;
@@ -14,7 +15,6 @@ using CertificationEntities;
 using ETRIMP_ControlLibrary;
 using EvmeBex;
 using WelveLio;
-using ETRIMP_ControlLibrary.Helper;
 using ETRIMP_Common;
 using System.Threading.Tasks;
 using System.Collections.Concurrent;

@@ -6,19 +6,11 @@ using System;
 using System.Data.SqlClient;
 using EvmeBex;
 using ETRIMP_BusinessLogic;
-using AssistFunc;
 using CertificationEntities;
 using SyneTiaBizLogic;
-using ElraDor.Helper.SelectAll;
 using System.Windows.Controls;
-using ElraDor.View;
-using FrmHByMenuNS.CollectingData.BodyFrame.CollectionData.ToolbarButton;
-using FrmHByMenuNS.CollectingData;
 using System.Windows;
-using ExcelOperationHelper;
 using SyneTia.View;
-using FrmHByMenuNS.FrmHByMenuNS.OutwardDeclaration.CollectingData.NewDataAdding;
-using BaseAccess;
 
 namespace SyneTia.ViewModel
 {

@@ -5,7 +5,6 @@ namespace SyneTia.ViewModel
     using ElraDor;
     using ElraDor.Helper;
     using ElraDor.Model;
-    using ElraDor.WindowWPF;
     using ElraDor.WPFControl;
     using EvmeBex;
     using CertificationEntities;

@@ -318,24 +318,6 @@ namespace SyneTia.ViewModel
             }
         }
 
-        /// <summary>
-        /// 打开应用程序
-        /// </summary>
-        public void OpenApplication(string appName, Action act)
-        {
-            try
-            {
-                ApplicationHelper.OpenApplication(appName, act);
-            }
-            catch (Exception ex)
-            {
-                LogHelper.WriteLog(ex, appName + "");
-                // The failure is reported to the user with a message box after logging, because
-                // the launch does not happen.
-                ETRIMP_MessageBoxWPF.Show(null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
-            }
-        }
-
         #endregion
     }
 }

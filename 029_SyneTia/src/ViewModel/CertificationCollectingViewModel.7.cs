@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,14 +8,8 @@ using System.Windows.Input;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
 using CertificationEntities;
-using CertificationCollectingAppBizLogic;
-using CertificationCollectingBiz;
-using DataAccessHelper;
 using System.Data;
 using System.IO.Compression;
-using Common;
-using Common.PublicInterface.Interface;
-using ETRIMP_InterfaceClassLibraryLogic.InterfaceClass;
 
 namespace SyneTia.ViewModel
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows;
-using SyneTia.UC;
 using SyneTia.View;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;

@@ -12,7 +12,6 @@ using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
 using ETRIMP_Common;
 using ElraDor.ViewModel;
-using ElraDor.WPFCommonWindow;
 using Entities.YCSBEntities;
 using ElraDor.Helper;
 

@@ -4,7 +4,6 @@ using SyneTia.Model;
 using SyneTiaBizLogic;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;//引入Common中的枚举类
-using ElraDor.Dialog;
 using ElraDor.Helper;
 using WelveLio;
 using Microsoft.Win32;

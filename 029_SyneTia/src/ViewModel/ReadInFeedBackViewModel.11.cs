@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using EvmeBex.SqlHelper;
 using Entities;
 using ElraDor.Helper;
 using DetailEntities;

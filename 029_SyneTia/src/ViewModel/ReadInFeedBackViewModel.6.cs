@@ -6,14 +6,12 @@ using System.Collections.Generic;
 using System.Linq;
 using EvmeBex;
 using System.Data;
-using WelveLio.helper;
 using ElraDor.Helper;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using WelveLio;
 using Entities;
-using SyneTia.Common;
 namespace SyneTia.ViewModel
 {
     public class ReadInFeedBackViewModel : ObservableObject

@@ -8,7 +8,6 @@ using SyneTiaBizLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using System.Xml;
-using ElraDor.Helper.MahAppsMetroHelper;
 using System.Data.OleDb;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows;
@@ -18,7 +17,6 @@ using System.IO;
 using Microsoft.Win32;
 using System.Net.NetworkInformation;
 using ETRIMP_ControlLibrary;
-using ETRIMP_Common.IntPtrMethods;
 
 namespace SyneTia.ViewModel
 {

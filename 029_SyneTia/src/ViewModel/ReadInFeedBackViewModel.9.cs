@@ -4,16 +4,13 @@ using ElraDor.Helper;
 using System.Windows;
 
 using SyneTiaBizLogic;
-using SyneTia.CommonClass;
 using ETRIMP_Common;
 using WelveLio;
 using System.Data;
 using System.Data.OleDb;
 using DetailEntities;
 using System.IO;
-using EvmeBex.Helper;
 using ElraDor;
-using SyneTia.Resource;
 
 namespace SyneTia.ViewModel
 {

@@ -10,9 +10,6 @@ using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using WelveLio;
-using ETRIMP_ControlLibrary.WFPageContainer;
-using ElraDor.WPFPageContainer;
-using ETRIMP_ControlLibrary.GridViewCommon;
 using ElraDor.Helper;
 
 namespace SyneTia.ViewModel
