@@ -858,6 +858,7 @@ namespace ETRIMP_Common
             保税,
             ELKPRT,
             H2010,
+            XH,
             电子口岸,
             AICustoms,
             DDIT,

@@ -131,5 +131,23 @@ namespace SyneTiaBizLogic
         {
             return dataOperate.QueryData(sql).Tables[0];
         }
+        /// <summary>
+        /// 取待导入的报关单数据: a query, or the name of the table to read whole
+        /// </summary>
+        public List<T> GetCkbgdImportData<T>(string sqlOrTableName)
+        {
+            string sql = sqlOrTableName.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase)
+                ? sqlOrTableName : "select * from " + sqlOrTableName;
+            return dataOperate.QueryData<T>(sql).ToList();
+        }
+
+        /// <summary>
+        /// 取表中所属期的最大申报序号
+        /// </summary>
+        public string GetMaxSbNoImp(string tableName, string sb_ym)
+        {
+            DataSet ds = dataOperate.Query(tableName, new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym) });
+            return ds.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToString(r["sb_no"])).DefaultIfEmpty("").Max();
+        }
     }
 }

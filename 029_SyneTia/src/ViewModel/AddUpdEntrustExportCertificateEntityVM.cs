@@ -1,5 +1,6 @@
 #region
 
+using ElraDor.Interactivity;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using ETRIMP_BusinessLogic;
 using SyneTia.Model;
 using SyneTiaBizLogic;

@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using CertificationEntities.WM;
 
 using ETRIMP_BusinessLogic;

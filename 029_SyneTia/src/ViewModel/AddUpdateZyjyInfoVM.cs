@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using CertificationEntities;
 using CertificationEntities.WM;
 using Entities;

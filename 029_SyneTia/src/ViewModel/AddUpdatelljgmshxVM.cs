@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using WelveLio;
 using CertificationEntities;
 using CertificationEntities.SC;

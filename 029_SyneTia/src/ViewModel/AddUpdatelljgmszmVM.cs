@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using System;

@@ -1,3 +1,4 @@
+using ElraDor.Interactivity;
 using SyneTiaBizLogic;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
