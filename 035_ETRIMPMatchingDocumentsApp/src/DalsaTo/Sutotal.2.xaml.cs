@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace DalsaTo
+namespace ETRIMP_MatchingDocumentsApp
 {
     /// <summary>
     /// Interaction logic for Sutotal.xaml

@@ -1,12 +1,10 @@
-using ElraDor.Helper.DialogHelper;
-using ElraDor.Helper.TextInputAccessories;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace DalsaTo
+namespace ETRIMP_MatchingDocumentsApp
 {
     /// <summary>
     /// Interaction logic for Sutotal.xaml

@@ -4,7 +4,7 @@ using System.IO.Packaging;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-namespace DalsaTo
+namespace ETRIMP_MatchingDocumentsApp
 {
     /// <summary>
     /// WPF_DownloadTemplate.xaml 的互動邏輯

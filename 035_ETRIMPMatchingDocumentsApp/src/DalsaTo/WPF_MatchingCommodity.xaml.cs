@@ -2,7 +2,7 @@ using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Input;
 
-namespace DalsaTo
+namespace ETRIMP_MatchingDocumentsApp
 {
     public partial class WPF_MatchingCommodity : MetroWindow
     {

@@ -11,7 +11,7 @@ using System.Timers;
 using ElraDor.ResourceDic.Combobox;
 using System.Windows.Threading;
 
-namespace DalsaTo
+namespace ETRIMP_MatchingDocumentsApp
 {
     /// <summary>
     /// WPF_MatchingDocuments.xaml 的交互逻辑

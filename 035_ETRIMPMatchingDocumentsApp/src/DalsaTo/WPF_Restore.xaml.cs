@@ -6,9 +6,8 @@ using System.Windows.Input;
 using Entities;
 using DetailEntities;
 using ETRIMP_Common;
-using BizLogic;
 
-namespace DalsaTo
+namespace ETRIMP_MatchingDocumentsApp
 {
     /// <summary>
     /// WPF_Restore.xaml 的交互逻辑

@@ -1,4 +1,4 @@
-namespace DalsaTo.Annotations
+namespace ETRIMP_MatchingDocumentsApp.Annotations
 {
     using System;
 

@@ -2,7 +2,7 @@ using ETRIMP_BusinessLogic;
 using Entities;
 using ElraDor.Helper;
 
-namespace DalsaTo.Model
+namespace ETRIMP_MatchingDocumentsApp.Model
 {
     public class SubTotolEntity : ObservableObject
     {

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 
-namespace DalsaTo.TemplateSelector
+namespace ETRIMP_MatchingDocumentsApp.TemplateSelector
 {
     public partial class MD_ArrowTemplateSelector : DataTemplateSelector
     {

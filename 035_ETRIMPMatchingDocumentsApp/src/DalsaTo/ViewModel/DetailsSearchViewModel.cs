@@ -19,14 +19,10 @@ using ElraDor.ResourceDic.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.Restore;
-using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.Revocation;
-using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.SubTotal;
-using ETRIMP_InterfaceClassLibraryLogic.ImportAndExport.Details;
 using ZalraRel;
 using ETRIMP_BusinessLogic;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     /// <summary>
     /// 明细检索

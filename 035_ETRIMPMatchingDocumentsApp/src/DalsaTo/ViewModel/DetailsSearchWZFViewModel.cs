@@ -11,13 +11,14 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using DetailEntities.WM;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using ZalraRel;
 using ETRIMP_BusinessLogic;
 using ElraDor.WPFWindow;
 using ElraDor.WPFControl;
 using ElraDor.ViewModel;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public class DetailsSearchWZFViewModel : ObservableObject
     {

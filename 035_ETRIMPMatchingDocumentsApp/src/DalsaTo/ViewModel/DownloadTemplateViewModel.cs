@@ -7,7 +7,7 @@ using DetailEntities;
 using Entities;
 using System.Diagnostics.CodeAnalysis;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public class DownloadTemplateViewModel: DownloadTemplateViewModelBase
     {

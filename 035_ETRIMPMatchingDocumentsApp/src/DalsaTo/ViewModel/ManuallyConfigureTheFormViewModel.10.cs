@@ -3,13 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElraDor.WPFWindow;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using Formatting;
 using Invoicing;
-using lv5is7Rgx9o3Odwc2D2;
 using Records;
+using KeyModels;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel : ObservableObject
     {

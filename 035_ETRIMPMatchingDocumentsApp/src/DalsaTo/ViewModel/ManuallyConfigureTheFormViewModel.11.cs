@@ -2,18 +2,15 @@ using ETRIMP_BusinessLogic;
 using Entities.CustomsDeclaration;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using Entities.MatchingDocuments;
-using Entities.Common;
 using System;
 using System.Linq;
 using System.Windows;
-using DalsaTo.PopUps;
 using ElraDor.Helper;
-using ZalraRel.Action.MatchingDocuments;
 using ExportTuples;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     /// <summary>
     /// MTS源单匹配报关单VM

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using ZalraRel;
 using ElraDor.Model;
 using ElraDor.ResourceDic.Windows;
@@ -13,9 +13,8 @@ using Entities.MatchingDocuments;
 using DetailEntities;
 using Entities;
 using Entities.CustomsDeclaration;
-using Entities.Excel;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel : ElraDor.Helper.ObservableObject
     {

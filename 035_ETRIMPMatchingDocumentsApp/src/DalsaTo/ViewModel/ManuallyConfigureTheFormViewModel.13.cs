@@ -6,30 +6,16 @@ using System.Linq;
 using System.Windows;
 using Entities.MatchingDocuments;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.BLL.DeclHeadStorage;
-using ETRIMP_BusinessLogic.BLL.Matching.Common;
-using ETRIMP_BusinessLogic.BLL.Matching.MatchingDocuments;
-using ETRIMP_BusinessLogic.BLL.Matching.SpecialRelation;
-using ETRIMP_BusinessLogic.BLL.TSS;
-using ETRIMP_BusinessLogic.BLL.TSSCarryForward;
-using ETRIMP_BusinessLogic.BLL.Warehouse;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
-using ElraDor.CommonDialog;
 using ElraDor.Helper;
-using DalsaTo.Model;
-using DalsaTo.MyFlyout;
-using DalsaTo.MyFlyout.MemberManage;
-using DalsaTo.Views;
-using DalsaTo.Wins;
-using ZalraRel.BLL.MatchingDocuments;
-using ZalraRel.BLL.SpecialRelation;
+using ETRIMP_MatchingDocumentsApp.Model;
+using ETRIMP_MatchingDocumentsApp.Views;
 
 
 using Entities.CustomsDeclaration;
-using ElraDor.MyDataGrid;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel : ObservableObject
     {

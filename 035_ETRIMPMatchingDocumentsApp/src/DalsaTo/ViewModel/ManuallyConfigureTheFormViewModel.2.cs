@@ -1,6 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using Entities.InvoiceEntities;
 using Formatting;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ using DetailEntities.WM;
 using Entities.MatchingDocuments;
 using Entities.CustomsDeclaration;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     // ReSharper disable once CheckNamespace
     public partial class ManuallyConfigureTheFormViewModel : ElraDor.Helper.ObservableObject

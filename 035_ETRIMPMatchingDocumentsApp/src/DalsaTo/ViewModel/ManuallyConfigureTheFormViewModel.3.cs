@@ -12,7 +12,7 @@ using ZalraRel;
 using System.Windows;
 using System.Windows.Input;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
 	public partial class ManuallyConfigureTheFormViewModel : ObservableObject
 	{

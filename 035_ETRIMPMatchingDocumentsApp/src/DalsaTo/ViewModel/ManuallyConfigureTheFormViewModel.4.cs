@@ -11,12 +11,11 @@ using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using DetailEntities.WM;
 using System.Text;
-using ElraDor.VirtualizingWorking;
 using MahApps.Metro.Controls;
 using SingleKeys;
 using PairHolders;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel : ObservableObject
     {

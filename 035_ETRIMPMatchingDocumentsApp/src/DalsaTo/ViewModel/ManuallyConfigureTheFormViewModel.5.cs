@@ -1,4 +1,4 @@
-namespace DalsaTo.ViewModel {
+namespace ETRIMP_MatchingDocumentsApp.ViewModel {
     using ETRIMP_Common;
     using ElraDor.Helper;
     using Entities.CustomsDeclaration;

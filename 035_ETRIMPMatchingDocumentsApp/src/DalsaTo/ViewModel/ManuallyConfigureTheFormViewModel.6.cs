@@ -7,10 +7,10 @@ using Entities.PlatFormEntities;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using MahApps.Metro.Controls;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     /// <summary>
     /// 手动配单弹窗展示数据

@@ -5,12 +5,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using Entities;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using Entities.InvoiceEntities;
 using System.Windows;
 using Entities.CustomsDeclaration;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel : ElraDor.Helper.ObservableObject
     {

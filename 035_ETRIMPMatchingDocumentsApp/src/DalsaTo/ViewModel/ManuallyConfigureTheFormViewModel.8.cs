@@ -5,10 +5,10 @@ using Entities.CustomsDeclaration;
 using Entities.InvoiceEntities;
 using Entities.MatchingDocuments;
 using ElraDor.Helper;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using Formatting;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel : ObservableObject
     {

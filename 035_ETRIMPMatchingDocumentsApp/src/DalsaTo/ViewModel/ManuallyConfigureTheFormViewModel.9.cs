@@ -1,11 +1,11 @@
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     using DetailEntities.WM;
     using ETRIMP_Common;
     using ElraDor.Helper;
     using ElraDor.ViewModel;
     using ElraDor.WPFWindow;
-    using DalsaTo.Model;
+    using ETRIMP_MatchingDocumentsApp.Model;
     using System.Collections.Generic;
     using System.Linq;
     using Entities;
@@ -14,10 +14,9 @@ namespace DalsaTo.ViewModel
     using global::App.Holders;
     using global::App.Triples;
     using global::App.Wrappers;
-    using IYVOhNRCwkdDLKjvIOd;
-    using lv5is7Rgx9o3Odwc2D2;
     using PairHolders;
     using SingleKeys;
+    using KeyModels;
 
     public partial class ManuallyConfigureTheFormViewModel : ObservableObject
     {

@@ -10,27 +10,18 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Bll.CustomsDeclaration;
-using ETRIMP_BusinessLogic.Bll.MatchingDocuments;
-using ETRIMP_BusinessLogic.Bll.MatchingDocuments.MatchingTypeEntities;
 using ElraDor;
-using ElraDor.CommonSkin;
 using ElraDor.Model;
-using ElraDor.SearchBox;
 using ETRIMP_Common;
 using ETRIMP_InterfaceClassLibraryLogic;
-using DalsaTo.Model;
-using DalsaTo.View;
+using ETRIMP_MatchingDocumentsApp.Model;
 using Entities;
 using Entities.CustomsDeclaration;
-using Entities.ExportsCustomsDeclaration;
-using Entities.FormCommodityForecast;
 using Entities.MatchingDocuments;
 using Microsoft.Win32;
-using LIB = ETRIMP_Common.BELMETRASyncFunctionLib;
 #endregion
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel : ElraDor.Helper.ObservableObject
     {

@@ -9,7 +9,7 @@ using ZalraRel;
 using System.Windows;
 using System.Windows.Input;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public class MatchViewModel : ObservableObject
     {

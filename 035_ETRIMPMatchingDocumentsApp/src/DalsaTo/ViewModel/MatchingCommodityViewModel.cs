@@ -11,10 +11,11 @@ using System.Windows.Input;
 using Entities.MatchingDocuments;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public class MatchingCommodityViewModel : ObservableObject
     {

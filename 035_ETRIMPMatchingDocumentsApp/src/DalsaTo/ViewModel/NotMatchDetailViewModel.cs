@@ -7,13 +7,11 @@ using ElraDor;
 using WelveLio;
 using System.Windows.Input;
 using Microsoft.Win32;
-using ETRIMP_Common.Language;
 using System.Windows.Controls;
 using Entities;
-using MatchingConditionEntity = ZalraRel.MatchingConditionEntity;
 using System.IO;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     /// <summary>
     /// 不一致明細画面ViewModel

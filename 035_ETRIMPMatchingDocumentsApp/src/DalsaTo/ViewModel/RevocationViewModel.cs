@@ -10,11 +10,11 @@ using System.Windows.Media;
 using System.Windows;
 using MbEntity = Entities.MatchingDocuments;
 using System.Windows.Controls;
-using DalsaTo.Model;
+using ETRIMP_MatchingDocumentsApp.Model;
 using System.Data;
 using System.Collections;
 
-namespace DalsaTo.ViewModel
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class RevocationViewModel : ObservableObject
     {

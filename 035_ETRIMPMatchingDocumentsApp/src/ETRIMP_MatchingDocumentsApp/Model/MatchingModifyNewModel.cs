@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using ETRIMP_MatchingDocumentsApp.Annotations;
+using ElraDor.Annotations;
 using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
 using Entities.InvoiceEntities;

@@ -1,10 +1,7 @@
 using ETRIMP_Common;
-using ETRIMP_Common.Excel;
-using ElraDor.Csv;
 using ElraDor.Helper;
-using ElraDor.UI.ChildWindowHeader;
+using ElraDor.Interactivity;
 using ElraDor.ViewModel;
-using WelveLio.InvoiceDzHelper;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System;
 using System.Collections.Generic;
@@ -14,12 +11,10 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using ETRIMP_MatchingDocumentsApp.Common;
 using Entities.MatchingDocuments;
 using ETRIMP_MatchingDocumentsApp.Model;
 using MahApps.Metro.Controls;
 using Entities.InvoiceEntities;
-using ZalraRel.InvoiceBizLogic;
 using ElraDor.Model;
 using ElraDor;
 

@@ -1,9 +1,7 @@
 using Entities.CustomsDeclaration;
 using Entities.InvoiceEntities;
 using Entities.MatchingDocuments;
-using ElraDor.Controls;
 using ElraDor.Helper;
-using ETRIMP_InterfaceClassLibraryLogic.MatchingDocuments;
 using ETRIMP_MatchingDocumentsApp.Model;
 using ZalraRel;
 using MahApps.Metro.Controls.Dialogs;

@@ -8,9 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
-using DBHelper;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.BaseInfo;
 using ETRIMP_Common;
 using ElraDor;
 using ElraDor.Helper;
@@ -21,7 +19,6 @@ using Microsoft.Win32;
 using MahApps.Metro.Controls;
 using Entities;
 using Entities.MatchingDocuments;
-using ETRIMP_InterfaceClassLibraryLogic.DeclarationBaseInfo;
 using ZalraRel;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel

@@ -9,7 +9,6 @@ using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_Common.BasicData;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ETRIMP_MatchingDocumentsApp.Model;

@@ -1,5 +1,4 @@
 using ElraDor.Helper;
-using ETRIMP_MatchingDocumentsApp.Helper;
 using Entities;
 using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
@@ -9,8 +8,6 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using System.Windows;
 using DetailEntities;
-using ETRIMP_BusinessLogic.Helper;
-using ETRIMP_MatchingDocumentsApp.View;
 
 
 

@@ -1,5 +1,4 @@
 using ElraDor.Helper;
-using WelveLio.Export;
 using MahApps.Metro.Controls;
 using System.Linq;
 using System;
@@ -7,11 +6,9 @@ using ETRIMP_Common;
 using System.Windows;
 using Entities;
 using Entities.CustomsDeclaration;
-using Entities.Enum;
 using Entities.MatchingDocuments;
 using ETRIMP_MatchingDocumentsApp.Model;
 using DetailEntities;
-using ZalraRel.BLL;
 using System.Threading.Tasks;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using Entities.MatchingDocuments;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using ETRIMP_MatchingDocumentsApp.Model;
 using MahApps.Metro.Controls;

@@ -5,10 +5,10 @@ using System.Linq;
 using Entities.MatchingDocuments;
 using Entities.CustomsDeclaration;
 using WelveLio;
-using ElraDor.Context;
 using ETRIMP_MatchingDocumentsApp.Model;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

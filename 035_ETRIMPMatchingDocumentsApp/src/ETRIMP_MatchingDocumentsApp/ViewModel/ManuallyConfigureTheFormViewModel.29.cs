@@ -12,22 +12,6 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
     public partial class ManuallyConfigureTheFormViewModel: ElraDor.Helper.ObservableObject
     {
-        private ObservableCollection<MatchingModifyNewModel> matchingModels;
-        private MatchingModifyNewModel ReferenceModel;
-        private string bgdInput;
-        private string fpInput;
-        private static Func<MatchingModifyNewModel, bool> isNewModifyActive;
-        private static Func<MatchingModifyNewModel, bool> isNewModifyMatched;
-        private static Func<MatchingModifyNewModel, bool> isNewModifySelected;
-
-        public ObservableCollection<MatchingModifyNewModel> CollectionNew { get; set; }
-        public ObservableCollection<NewMatchingFpModel> FpCollectionNewZdpd { get; set; } 
-
-        public String InvNo { get; set; }
-        public Boolean WzfIsMatchingType { get; set; }
-        public string WzfBusinessType { get; set; }
-        public string WzfBusinessTypeName { get; set; }
-
         private static GroupingTypes.BgdCommodityGroup<NewMatchingBgdModel, IEnumerable<CommodityCode>> CreateModelCodesPair(object model, IEnumerable<CommodityCode> codes)
         {
             return new GroupingTypes.BgdCommodityGroup<NewMatchingBgdModel, IEnumerable<CommodityCode>>((NewMatchingBgdModel)model, codes);

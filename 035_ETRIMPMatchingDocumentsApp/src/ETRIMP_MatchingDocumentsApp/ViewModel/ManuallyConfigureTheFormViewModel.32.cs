@@ -6,10 +6,8 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using Entities.MatchingDocuments;
 using ElraDor.Helper;
-using ETRIMP_InterfaceClassLibraryLogic.Help;
-using ETRIMP_InterfaceClassLibraryLogic.MatchingDocuments;
+using ElraDor.Interactivity;
 using ETRIMP_MatchingDocumentsApp.Model;
-using ETRIMP_MatchingDocumentsApp.MyCommand;
 using ElraDor.ResourceDic.TextBoxs;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel

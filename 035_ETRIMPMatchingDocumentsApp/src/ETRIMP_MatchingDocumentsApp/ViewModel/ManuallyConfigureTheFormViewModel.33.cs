@@ -1,4 +1,5 @@
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
 using ETRIMP_MatchingDocumentsApp.Model;

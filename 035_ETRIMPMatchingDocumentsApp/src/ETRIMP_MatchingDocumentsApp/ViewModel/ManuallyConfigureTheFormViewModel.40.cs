@@ -1,7 +1,6 @@
 using DetailEntities.WM;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ElraDor.EventArg;
 using ElraDor.Helper;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_MatchingDocumentsApp.Model;

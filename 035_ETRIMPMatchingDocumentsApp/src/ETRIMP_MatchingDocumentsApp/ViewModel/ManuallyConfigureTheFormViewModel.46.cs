@@ -2,7 +2,6 @@ using Entities;
 using ElraDor.Helper;
 using ETRIMP_Common;
 using ETRIMP_MatchingDocumentsApp.Model;
-using ETRIMP_MatchingDocumentsApp.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;

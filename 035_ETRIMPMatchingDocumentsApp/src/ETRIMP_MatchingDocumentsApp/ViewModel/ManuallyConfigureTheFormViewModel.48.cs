@@ -14,7 +14,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 /// 根据发票信息生成进货明细
                 /// </summary>
                 /// <param name="e"></param>
-                public void MapInvoiceToImport(Entities.InvoiceEntities.InvoiceItem e)
+                public void MapInvoiceToImport(Entities.MatchingDocuments.InvoiceItem e)
                 {
                     var scope = (BindingHelpers)OuterScope;
                     var adder = new ImportDetailAdder();
@@ -233,7 +233,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 internal static object GetJkshm(object e)
                 {
-                    return ((Entities.InvoiceEntities.InvoiceItem)e).jkshm;
+                    return ((Entities.MatchingDocuments.InvoiceItem)e).jkshm;
                 }
 
                 internal static void SetZyfpNo(object e, object o)
@@ -243,7 +243,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 internal static object GetInvNo(object e)
                 {
-                    return ((Entities.InvoiceEntities.InvoiceItem)e).inv_no;
+                    return ((Entities.MatchingDocuments.InvoiceItem)e).inv_no;
                 }
 
                 /// <summary>
@@ -262,7 +262,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 internal static object GetXfsfpId(object e)
                 {
-                    return ((Entities.InvoiceEntities.InvoiceItem)e).xfsfp_ID;
+                    return ((Entities.MatchingDocuments.InvoiceItem)e).xfsfp_ID;
                 }
 
                 internal static void SetFpcodeId(object e, object o)
@@ -272,7 +272,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 internal static object GetXfswsbh(object e)
                 {
-                    return ((Entities.InvoiceEntities.InvoiceItem)e).xfswsbh;
+                    return ((Entities.MatchingDocuments.InvoiceItem)e).xfswsbh;
                 }
 
                 internal static void SetGhfnsNo(object e, object o)
@@ -282,7 +282,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 internal static DateTime GetKprq(object e)
                 {
-                    return ((Entities.InvoiceEntities.InvoiceItem)e).kprq;
+                    return ((Entities.MatchingDocuments.InvoiceItem)e).kprq;
                 }
 
                 internal static DateTime ParseDate(object e)
@@ -329,7 +329,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 internal static decimal GetQnt(object e)
                 {
-                    return ((Entities.InvoiceEntities.InvoiceItem)e).qnt;
+                    return ((Entities.MatchingDocuments.InvoiceItem)e).qnt;
                 }
 
                 internal static void SetQnt(object e, decimal o)
@@ -339,7 +339,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 internal static decimal GetJe(object e)
                 {
-                    return ((Entities.InvoiceEntities.InvoiceItem)e).je;
+                    return ((Entities.MatchingDocuments.InvoiceItem)e).je;
                 }
             }
         }

@@ -13,7 +13,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using WelveLio;
 using ZalraRel;
-using ETRIMP_MatchingDocumentsApp.View;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;

@@ -6,11 +6,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
-using Entities.Context;
 using System.Collections.ObjectModel;
 using Entities.CustomsDeclaration;
-using Entities.System;
-using Entities.Valuation;
 using Entities.MatchingDocuments;
 using ZalraRel;
 

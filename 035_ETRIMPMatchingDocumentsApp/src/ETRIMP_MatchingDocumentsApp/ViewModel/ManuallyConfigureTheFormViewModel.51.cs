@@ -2,24 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using ETRIMP_BusinessLogic.IDAO.BaseData;
-using ETRIMP_BusinessLogic.IDAO.MatchingDocuments;
-using ETRIMP_Common.Helper;
-using ElraDor.Command.Command;
 using ElraDor.Helper;
 using WelveLio;
 using ETRIMP_MatchingDocumentsApp.Model;
-using ZalraRel.IBiz.MatchingDocuments;
 using System.Runtime;
 using ETRIMP_Common;
 using System.Windows.Controls;
 using Entities.MatchingDocuments;
 using Entities.CustomsDeclaration;
 using Entities;
-using ETRIMP_Common.Constant;
 using ETRIMP_InterfaceClassLibraryLogic;
-using Entities.Sys.Pagination;
-using ETRIMP_Common.Command;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

@@ -5,19 +5,13 @@ using System.Linq;
 using ElraDor.Helper;
 using Entities.MatchingDocuments;
 using Entities.CustomsDeclaration;
-using ETRIMP_Common.FileHelper;
 using ETRIMP_Common;
 using System.Windows;
 using ETRIMP_MatchingDocumentsApp.ViewModel;
 using ETRIMP_MatchingDocumentsApp.Model;
 using ETRIMP_BusinessLogic;
-using ZalraRel.ViewOpenShiftModel;
-using ETRIMP_Common.TransformationInterface;
 using System.Windows.Controls;
-using ETRIMP_Common.EventArguments;
-using Entities.BasicImport;
 using System.Windows.Threading;
-using ZalraRel.MatchingBusinessLogic;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

@@ -13,8 +13,6 @@ using System.Collections;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_Common;
 using Entities.CustomsDeclaration;
-using Entities.OperationRecord;
-using ElraDor.wpfTipAssistant;
 using System.Windows.Controls.Primitives;
 using System.Data.SqlClient;
 
@@ -23,9 +21,7 @@ using ETRIMP_MatchingDocumentsApp.Model;
 using ZalraRel;
 using DetailEntities;
 using System.ComponentModel.Design;
-using Entities.ExcelTemp;
 using System.Dynamic;
-using Entities.BackModel;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

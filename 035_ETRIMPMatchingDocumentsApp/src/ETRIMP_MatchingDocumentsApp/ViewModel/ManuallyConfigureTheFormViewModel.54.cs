@@ -1,4 +1,3 @@
-using ETRIMP_MatchingDocumentsApp.Commands;
 using ElraDor.Helper;
 using System;
 using System.Collections.Generic;
@@ -21,10 +20,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class ManuallyConfigureTheFormViewModel : ObservableObject
     {
-        private sealed class GroupEntryFilter
+        private sealed partial class GroupEntryFilter
         {
-            public KeyValuePair<string, ObservableCollection<NewMatchingBgdModel>> GroupEntry;
-
             /// <summary>
             /// Matches when the cleaned note contains the group key anywhere, so a short key can
             /// also match inside a longer one.

@@ -8,16 +8,11 @@ using Entities;
 using Entities.CustomsDeclaration;
 using Entities.InvoiceEntities;
 using Entities.MatchingDocuments;
-using ETRIMP_BusinessLogic.PlatformAccessors;
 using ElraDor.Helper;
 using GalviLor;
-using ETRIMP_Helper.Function;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_MatchingDocumentsApp.AppBizLogic;
 using ETRIMP_MatchingDocumentsApp.Model;
-using ETRIMP_MatchingDocumentsApp.View;
 using Microsoft.Win32;
-using MessageBox = ElraDor.Basic.MessageBox;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

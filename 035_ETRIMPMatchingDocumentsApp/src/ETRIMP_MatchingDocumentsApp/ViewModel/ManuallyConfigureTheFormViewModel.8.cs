@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
 using ETRIMP_MatchingDocumentsApp.Model;
@@ -9,10 +10,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using ETRIMP_MatchingDocumentsApp.ViewModel.Matching;
 using ETRIMP_BusinessLogic;
-using ElraDor.Controls.MessageBox;
-using ElraDor.Enumeration;
 using MahApps.Metro.Controls;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel

@@ -1,7 +1,4 @@
-using ETRIMP_MatchingDocumentsApp.Base;
 using System.Collections.ObjectModel;
-using ETRIMP_MatchingDocumentsApp.Helper;
-using ETRIMP_MatchingDocumentsApp.View;
 using ZalraRel;
 using Entities;
 using Entities.MatchingDocuments;
@@ -10,7 +7,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using ETRIMP_BusinessLogic;
-using Entities.Systematic;
 using WelveLio;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel

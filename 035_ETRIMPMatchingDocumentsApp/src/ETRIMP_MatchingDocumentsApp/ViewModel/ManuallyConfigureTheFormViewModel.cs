@@ -25,6 +25,9 @@ using App.Wrappers;
 using Records;
 using Invoicing;
 using ExportTuples;
+using KeyModels;
+using DatePairModels;
+using ColumnMapModels;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

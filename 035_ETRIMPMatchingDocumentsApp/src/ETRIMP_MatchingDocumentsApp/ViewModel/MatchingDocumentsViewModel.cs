@@ -3,6 +3,7 @@ using ZalraRel;
 using ElraDor;
 using ElraDor.AppWindow;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using ETRIMP_InterfaceClassLibraryLogic;

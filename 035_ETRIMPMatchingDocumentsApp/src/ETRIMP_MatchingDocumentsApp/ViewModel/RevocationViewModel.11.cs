@@ -5,10 +5,8 @@ using System.Linq;
 using DetailEntities.WM;
 using ElraDor.Helper;
 using ETRIMP_MatchingDocumentsApp.Model;
-using MatchingDocumentsAppAppBizLogic;
 using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
-using ETRIMP_MatchingDocumentsAppAppBizLogic;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {

@@ -8,7 +8,6 @@ using WelveLio;
 using ZalraRel;
 using DetailEntities;
 using Entities.CustomsDeclaration;
-using ZalraRel.CustomsDeclaration;
 using ETRIMP_MatchingDocumentsApp.Model;
 using ETRIMP_MatchingDocumentsApp.Views;
 

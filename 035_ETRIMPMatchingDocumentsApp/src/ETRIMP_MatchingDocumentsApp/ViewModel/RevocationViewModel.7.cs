@@ -2,15 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using ETRIMP_MatchingDocumentsApp.Control;
 using ElraDor.Helper;
-using ETRIMP_MatchingDocumentsApp.Common;
 using ETRIMP_MatchingDocumentsApp.Model;
-using ZalraRel.Common;
-using ETRIMP_MatchingDocumentsApp.Implement;
-using ETRIMP_MatchingDocumentsApp.Interface;
-using ZalraRel.Implement;
-using ZalraRel.Interface;
 using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
 

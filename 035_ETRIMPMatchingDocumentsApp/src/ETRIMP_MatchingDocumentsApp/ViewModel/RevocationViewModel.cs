@@ -1,6 +1,4 @@
-using ElraDor.Command;
 using ElraDor.Helper;
-using ETRIMP_MatchingDocumentsApp.View;
 using System;
 using ZalraRel;
 using System.Collections.Generic;
@@ -13,7 +11,6 @@ using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
-using ETRIMP_Common.Log;
 using System.ComponentModel;
 using ElraDor.Model;
 using System.Windows.Controls;

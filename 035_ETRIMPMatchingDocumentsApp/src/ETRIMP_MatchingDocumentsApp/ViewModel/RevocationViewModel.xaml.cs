@@ -2,7 +2,6 @@ using ETRIMP_Common;
 using ZalraRel;
 using Entities.MatchingDocuments;
 using ElraDor.Model;
-using ETRIMP_InterfaceClassLibraryLogic.MatchingDocuments;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

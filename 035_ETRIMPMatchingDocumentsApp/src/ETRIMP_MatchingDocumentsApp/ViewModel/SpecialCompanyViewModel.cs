@@ -30,7 +30,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         /// </summary>
         public SpecialCompanyViewModel()
         {
-            _khhCollection = new ObservableCollection<CompanyRecord>();
+            _khhCollection = new ObservableCollection<khh>();
             //加载下拉框
             OptionXmlCommon op = new OptionXmlCommon();
             List<string> temp;
@@ -44,7 +44,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     // Each name read from the file becomes one editable row; duplicates are kept
                     // as they are.
-                    KhhCollection.Add(new CompanyRecord() { khh_mc = k });
+                    KhhCollection.Add(new khh() { khh_mc = k });
                 }
             }
             else
@@ -59,11 +59,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         #endregion
 
         #region 属性
-        private ObservableCollection<CompanyRecord> _khhCollection;
+        private ObservableCollection<khh> _khhCollection;
         /// <summary>
         /// 供应商下拉框
         /// </summary>
-        public ObservableCollection<CompanyRecord> KhhCollection
+        public ObservableCollection<khh> KhhCollection
         {
             get
             {
@@ -89,7 +89,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     try
                     {
-                        CompanyRecord khh = new CompanyRecord();
+                        khh khh = new khh();
                         // A new row has no name yet; on confirm its khh_mc is saved as it stands.
                         KhhCollection.Add(khh);
                     }
@@ -148,7 +148,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             get
             {
-                return new RelayCommand<CompanyRecord>((e) =>
+                return new RelayCommand<khh>((e) =>
                 {
                     try
                     {
