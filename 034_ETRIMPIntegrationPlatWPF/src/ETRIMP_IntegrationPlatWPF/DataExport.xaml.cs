@@ -1,4 +1,3 @@
-using ExcelHelper;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
@@ -6,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Forms;
 using MahApps.Metro.Controls;
 using Entities;
-using BusinessLogic;
 
 namespace ETRIMP_IntegrationPlatWPF
 {

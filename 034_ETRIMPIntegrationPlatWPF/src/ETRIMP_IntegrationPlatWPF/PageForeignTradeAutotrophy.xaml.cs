@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ElraDor.CustomControl;
 
 namespace ETRIMP_IntegrationPlatWPF
 {

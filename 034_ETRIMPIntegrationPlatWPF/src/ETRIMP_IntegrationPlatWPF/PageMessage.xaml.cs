@@ -1,6 +1,4 @@
 using ETRIMP_BusinessLogic;
-using ETRIMP_ControlLibrary.Helper;
-using ETRIMP_ControlLibrary.Models;
 using MahApps.Metro;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using ElraDor.Controls;
 using System.Windows;
 using System.Windows.Controls;
 

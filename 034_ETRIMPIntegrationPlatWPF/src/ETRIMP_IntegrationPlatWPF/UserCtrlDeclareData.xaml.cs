@@ -3,9 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Entities;
 using ElraDor;
-using ETRIMP_InterfaceClassLibraryLogic.biz;
-using IntegrationPlatformBizLogic.BizLogic;
-using BusinessLogic;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 
 

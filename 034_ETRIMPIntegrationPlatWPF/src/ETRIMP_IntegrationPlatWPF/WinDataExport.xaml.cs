@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_Common;
 
-using ETRIMP_Common.DiagnosticLog;
 using ElraDor.Helper;
 using MahApps.Metro.Controls;
 

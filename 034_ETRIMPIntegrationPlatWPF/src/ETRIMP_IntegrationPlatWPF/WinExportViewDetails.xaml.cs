@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CaldaNia.YCSB;
 
 namespace ETRIMP_IntegrationPlatWPF
 {

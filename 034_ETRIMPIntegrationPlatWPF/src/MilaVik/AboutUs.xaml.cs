@@ -2,7 +2,7 @@ using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Input;
 
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// AboutUs.xaml 的交互逻辑

@@ -2,15 +2,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
-using ETRIMP_ControlLibrary.BELMETRA_Dialog;
 using ETRIMP_Common;
-using ETRIMP_BusinessLogic.ReportBizLogic;
 
-using MilaVik.Utils;
 using ElraDor.WPFWindow;
-using Charts = MilaVik.Model.Charts;
+using Charts = ETRIMP_IntegrationPlatWPF.Model.Charts;
 
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// 企业生产耗用表

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     public partial class ReadIn
     {

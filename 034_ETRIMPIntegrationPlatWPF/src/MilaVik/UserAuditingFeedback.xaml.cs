@@ -1,7 +1,7 @@
 using DradaZo;
 using System.Windows.Controls;
 
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// UserAuditingFeedback.xaml 的交互逻辑

@@ -1,4 +1,4 @@
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// UserCtrlEIFilingChange.xaml 的交互逻辑

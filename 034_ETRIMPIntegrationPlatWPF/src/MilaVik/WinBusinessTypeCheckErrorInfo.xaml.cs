@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Entities;
 using MahApps.Metro.Controls;
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// WinBusinessTypeCheckErrorInfo.xaml 的交互逻辑

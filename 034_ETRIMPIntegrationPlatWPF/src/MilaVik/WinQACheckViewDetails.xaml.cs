@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// WinQACheckViewDetails.xaml 的交互逻辑

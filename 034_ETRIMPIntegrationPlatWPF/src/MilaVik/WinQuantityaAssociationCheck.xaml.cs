@@ -2,7 +2,7 @@ using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// WinQuantityaAssociationCheck.xaml 的交互逻辑

@@ -5,9 +5,9 @@ using System.Windows.Input;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using MahApps.Metro.Controls;
-using MilaVik;
+using ETRIMP_IntegrationPlatWPF;
 
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// WinSummaryTable.xaml 的交互逻辑

@@ -1,4 +1,4 @@
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     using MahApps.Metro.Controls;
     using System.Windows;

@@ -1,9 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using MilaVik.BizLogic;
 using ETRIMP_Common;
 
-namespace MilaVik
+namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
     /// Interaction logic for WizardWindow.xaml

@@ -21,8 +21,6 @@ namespace RDHmbVH6IIATiMqtSS
     using DradaZo;
     using ETRIMP_IntegrationPlatWPF.ViewModel;
     using CylaVio;
-    using Rcmrb366lFxCGsWukX5;
-    using sGPVyyUI3dT6VMJObh;
 
     internal partial class IntelligentReportDeclareViewModel : ObservableObject
     {

@@ -7,9 +7,9 @@ namespace RDHmbVH6IIATiMqtSS
     using ETRIMP_Common;
     using ElraDor.Helper;
     using DradaZo;
-    using IxveTroWPF.Model;
+    using ETRIMP_IntegrationPlatWPF.Model;
     using ETRIMP_ControlLibrary;
-    using IxveTroWPF.ViewModel;
+    using ETRIMP_IntegrationPlatWPF.ViewModel;
     using System.IO;
     using System.Collections.Generic;
     using System.Windows.Forms;

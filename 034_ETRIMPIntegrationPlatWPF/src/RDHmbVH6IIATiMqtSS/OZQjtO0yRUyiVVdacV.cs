@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Data;
 using ETRIMP_Common;
-using EvmeBex.ORM;
 using ETRIMP_InterfaceClassLibraryLogic;
 using CaldaNia;
 using DDIT.OnlineDeclare;

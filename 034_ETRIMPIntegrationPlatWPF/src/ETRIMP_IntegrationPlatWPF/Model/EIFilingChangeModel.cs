@@ -1,12 +1,10 @@
 using ElraDor;
 using ElraDor.Helper;
-using ETRIMP_IntegrationPlatWPF.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_BusinessLogic.Common;
 
 namespace ETRIMP_IntegrationPlatWPF.Model
 {

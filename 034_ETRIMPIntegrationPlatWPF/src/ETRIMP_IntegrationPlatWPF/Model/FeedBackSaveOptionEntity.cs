@@ -1,4 +1,3 @@
-using DataAccessHelper;
 using System.Collections.Generic;
 namespace ETRIMP_IntegrationPlatWPF.Model
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using ElraDor.Helper;
-using ETRIMP_IntegrationPlatWPF.View;
 
 namespace ETRIMP_IntegrationPlatWPF.Model
 {

@@ -1,6 +1,5 @@
 using ElraDor.Helper;
 using System.Xml.Serialization;
-using ElraDor.Control;
 
 namespace ETRIMP_IntegrationPlatWPF.Model
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ElraDor.ResourceDic.Windows;
-using Detail;
 using Entities;
 
 namespace ETRIMP_IntegrationPlatWPF.Overdue

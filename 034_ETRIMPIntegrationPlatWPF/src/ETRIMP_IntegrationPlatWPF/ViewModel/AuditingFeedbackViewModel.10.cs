@@ -1,12 +1,7 @@
-using Common;
 using DetailEntities.SC;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Pages;
-using ETRIMP_IntegrationPlatWPF.Pages.FunctionalManagement;
-using ETRIMP_IntegrationPlatWPF.Pages.MessageNotifications_WorkBench;
-using ETRIMP_IntegrationPlatWPF.Pages.WorkbenchManagement;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.Generic;

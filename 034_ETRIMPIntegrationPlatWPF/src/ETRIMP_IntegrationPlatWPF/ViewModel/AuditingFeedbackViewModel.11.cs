@@ -1,5 +1,4 @@
 using DDIT.OnlineDeclare;
-using DDIT.OnlineDeclare.Error;
 using DetailEntities.SC;
 using DetailEntities.WM;
 using ETRIMP_Common;
@@ -8,7 +7,6 @@ using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using WelveLio;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Template;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;

@@ -1,14 +1,10 @@
 using System.Data;
 using System.Windows;
-using DataAccessHelper;
 using DDIT.OnlineDeclare;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.Helper;
-using ETRIMP_ControlLibrary.Model;
 using WelveLio;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Usercontrols;
 using CylaVio;
 using Microsoft.Reporting.WinForms;
 using DetailEntities.SC;

@@ -1,13 +1,9 @@
-using AL.WebFunctionLibrary;
 using ETRIMP_Common;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using ETRIMP_IntegrationPlat;
-using ETRIMP_IntegrationPlat.Entities;
-using ETRIMP_IntegrationPlat.Helper;
-using ETRIMP_IntegrationPlat.Resources.Control.ViewModel.StaticeFor;
 using DradaZo;
 using CylaVio;
 using Newtonsoft.Json;

@@ -21,8 +21,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     using ElraDor.Helper;
     using DradaZo;
     using ETRIMP_InterfaceClassLibraryLogic;
-    using ETRIMP_IntegrationPlatWPF.View.Controls;
-    using ETRIMP_IntegrationPlatWPF.View.Windows.IntellComponent;
     using ETRIMP_IntegrationPlatWPF.ViewModel.DeclareViewModel;
     using System.Windows.Threading;
     using MessageBox = ElraDor.Component.MessageBox;

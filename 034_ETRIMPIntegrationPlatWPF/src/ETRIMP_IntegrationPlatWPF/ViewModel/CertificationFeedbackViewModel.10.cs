@@ -7,10 +7,8 @@ using ETRIMP_BusinessLogic;
 using System.Windows.Threading;
 using Microsoft.Reporting.WinForms;
 using System.Runtime;
-using Common;
 using System.Windows;
 using ElraDor;
-using ElraDor.Windows;
 using DradaZo;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel

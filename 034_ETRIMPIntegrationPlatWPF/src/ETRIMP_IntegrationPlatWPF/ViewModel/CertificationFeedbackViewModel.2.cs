@@ -1,10 +1,8 @@
-using DataAccessHelper;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using DradaZo;
 using System.Windows;
 using DetailEntities.SC;
-using ETRIMP_ControlLibrary.Helper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

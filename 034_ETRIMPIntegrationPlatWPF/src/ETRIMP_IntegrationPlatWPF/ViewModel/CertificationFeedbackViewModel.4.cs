@@ -1,11 +1,6 @@
-using DataAccessHelper;
 using ElraDor.Helper;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Function;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.Service;
-using ETRIMP_IntegrationPlatWPF.View;
-using Excel.Models;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;

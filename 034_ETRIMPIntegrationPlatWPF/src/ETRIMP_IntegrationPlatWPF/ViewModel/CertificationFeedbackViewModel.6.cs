@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using DradaZo.EnterpriceCheck;
 using System.Data;
 using System.Collections.Generic;
 using ETRIMP_IntegrationPlatWPF.Model;

@@ -8,7 +8,6 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
-using DradaZo.EnterpriceCheck;
 using System.Xml.Serialization;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

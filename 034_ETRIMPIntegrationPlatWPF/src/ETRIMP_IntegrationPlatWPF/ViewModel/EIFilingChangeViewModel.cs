@@ -5,16 +5,13 @@ using Entities.PlatFormEntities;
 using System.Windows.Input;
 using ElraDor.Helper;
 using DradaZo;
-using ETRIMP_BusinessLogic.EntityLogic;
 using ETRIMP_BusinessLogic;
 using DetailEntities;
 using System.Data;
 using System.Windows;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.UserControls;
 using System.Windows.Controls;
 using MahApps.Metro.Controls;
-using ETRIMP_IntegrationPlatWPF.Common;
 using Microsoft.Win32;
 
 using Microsoft.Reporting.WinForms;

@@ -1,5 +1,4 @@
 using Entities;
-using ElraDor.WPFControls;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using DradaZo;

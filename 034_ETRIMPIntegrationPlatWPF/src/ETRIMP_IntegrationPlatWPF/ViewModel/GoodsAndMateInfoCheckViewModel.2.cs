@@ -1,5 +1,3 @@
-using ETRIMP_ControlLibrary.Helper;
-using DataAccessHelper;
 using LiveCharts;
 using LiveCharts.Wpf;
 using System.Data;
@@ -12,9 +10,6 @@ using System.Windows.Forms;
 using CylaVio;
 using DetailEntities.SC;
 using DradaZo;
-using System.ComponentModel.Composition;
-using ETRIMP_ControlLibrary.Helper;
-using ETRIMP_IntegrationPlatWPF.Usercontrols;
 using ETRIMP_ControlLibrary.Model;//2016.10.21
 using DDIT.OnlineDeclare;
 using Microsoft.Reporting.WinForms;

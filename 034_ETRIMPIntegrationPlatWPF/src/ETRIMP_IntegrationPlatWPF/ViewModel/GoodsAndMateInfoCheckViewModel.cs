@@ -1,7 +1,4 @@
 using ElraDor.Helper;
-using CommonClassLibrary.DataAccess;
-using DataAccessHelper;
-using ElraDor.HighSpeedTooling;
 using LiveCharts;
 using LiveCharts.Wpf;
 using System.Data;
@@ -15,16 +12,11 @@ using System.Windows.Forms;
 using System.Management;
 using MahApps.Metro.Controls.Dialogs;
 using CylaVio;
-using Common.Util.Extension;
 using DetailEntities.SC;
 using DradaZo;
-using System.ComponentModel.Composition;
-using ETRIMP_ControlLibrary.Helper;
-using ETRIMP_IntegrationPlatWPF.Usercontrols;
 using ElraDor.Model;//2016.10.21
 using System.Net.NetworkInformation;
 using DDIT.OnlineDeclare;
-using DataAccessHelper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

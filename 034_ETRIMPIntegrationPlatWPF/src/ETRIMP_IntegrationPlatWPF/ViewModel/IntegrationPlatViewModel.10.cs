@@ -5,19 +5,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.IO;
 
-using ETRIMP_IntegrationPlatWPF.View.MainMore;
 using ETRIMP_Common;
-using ETRIMP_IntegrationPlatWPF.View;
 using ETRIMP_IntegrationPlatWPF.Model;
 using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
-using ElraDor.View;
-using ETRIMP_Common.Log;
 using MahApps.Metro.Controls.Dialogs;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_IntegrationPlatWPF.HttpHandler;
 using ElraDor.Helper;
 using CaldaNia;
-using ETRIMP_Common.Result;
 using Entities;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel

@@ -40,7 +40,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
     using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
 
-    using PdfPreview;
 
     public partial class IntegrationPlatViewModel : ObservableObject
     {

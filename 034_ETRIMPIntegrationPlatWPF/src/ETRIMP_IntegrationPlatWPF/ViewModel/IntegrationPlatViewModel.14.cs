@@ -19,7 +19,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using DetailEntities.SC;
 using EvmeBex;
-using ETRIMP_IntegrationPlatBizLogic;
 using Entities;
 using WelveLio;
 using System.Windows.Documents;

@@ -11,8 +11,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_InterfaceClassLibraryLogic.InterfaceConfig;
-using ETRIMP_InterfaceClassLibraryLogic.IT_ComImp_CallBizBack;
 using CylaVio;
 using WelveLio;
 using ETRIMP_ControlLibrary;

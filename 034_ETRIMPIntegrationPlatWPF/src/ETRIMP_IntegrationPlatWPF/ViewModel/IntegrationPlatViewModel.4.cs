@@ -15,16 +15,11 @@ using EvmeBex;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_IntegrationPlatWPF.Model;
 using ElraDor.Model;
-using ElraDor.Control;
 using DradaZo;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using CylaVio;
 using CaldaNia;
-using ETRIMP_IntegrationPlatWPF.DVAHelper.Control;
-using CylaVio.Model;
-using ETRIMP_Common.Helper;
-using ETRIMP_IntegrationPlatWPF.FrameworkDataCenter.Control;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

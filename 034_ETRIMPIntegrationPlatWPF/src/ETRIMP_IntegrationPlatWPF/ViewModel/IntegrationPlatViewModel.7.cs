@@ -1,5 +1,4 @@
 using ETRIMP_Common;
-using ElraDor.Converter;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;

@@ -12,7 +12,6 @@ using System.ServiceModel.Description;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.WCF;
 using ElraDor.CEF;
 using ElraDor.WPFWindow;
 using DradaZo;

@@ -7,7 +7,6 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.Views.MenuTabUC;
 using EvmeBex;
 using Entities;
 using MahApps.Metro.Controls;

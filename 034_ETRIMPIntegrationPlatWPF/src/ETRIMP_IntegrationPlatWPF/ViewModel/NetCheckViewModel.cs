@@ -18,9 +18,7 @@ using System.Web.Script.Serialization;
 using DDIT.OnlineDeclare;
 using ETRIMP_Common;
 using CaldaNia;
-using YCSBEOCModel;
 using Newtonsoft.Json;
-using CaldaNia.YtglModel;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel

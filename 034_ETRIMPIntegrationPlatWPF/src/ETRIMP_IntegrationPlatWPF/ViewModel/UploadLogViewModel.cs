@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Xml;
 using System.Linq;
 using System.Windows;
-using DradaZo.EnterpriceCheck;
 using EvmeBex;
 using DradaZo;
 using ETRIMP_Common;

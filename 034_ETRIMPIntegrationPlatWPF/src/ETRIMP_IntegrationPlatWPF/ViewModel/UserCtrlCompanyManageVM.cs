@@ -1,11 +1,8 @@
 using System.Windows;
 
 using Entities;
-using ComboxNameSpace;
 using EvmeBex;
-using ComboxNameSpace.Setting;
 using ElraDor.UserControls;
-using ElraDor.Views;
 using DradaZo;
 using System.Windows.Controls;
 using CaldaNia;

@@ -1,7 +1,6 @@
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.View.UserControl.InfoSearch;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

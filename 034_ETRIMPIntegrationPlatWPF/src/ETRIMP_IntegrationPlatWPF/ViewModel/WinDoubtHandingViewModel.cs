@@ -1,6 +1,5 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ElraDor.DgClass;
 using DradaZo;
 using System;
 using System.Collections.Generic;

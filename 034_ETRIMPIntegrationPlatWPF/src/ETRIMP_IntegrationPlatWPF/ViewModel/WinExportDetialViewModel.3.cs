@@ -1,30 +1,18 @@
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using ETRIMP_BusinessLogicCommonInstance;
-using ElraDor.Api;
 using ElraDor.Helper;
-using ElraDor.CustomControl;
 
 using EvmeBex;
 using ETRIMP_Common;
 using Entities;
-using Entities.MyEntities.Report;
-using Entities.MyEntities.StockStatusReport;
 using WelveLio;
 
 
 using Entities.InvoiceEntities;
 using Newtonsoft.Json;
 using CylaVio;
-using Entities.UserEntities;
-using Entities.ProductEntities;
-using Entities.ReportEntities;
-using ETRIMP_BusinessLogic.Helper;
-using CylaVio.Helper;
 
-using Entities.MyEntities;
 using DradaZo;
-using ETRIMP_BusinessLogic.BLL.LawEnforcement;
 using System.Web;
 using ETRIMP_IntegrationPlatWPF.Views;
 using System.Runtime.CompilerServices;

@@ -1,12 +1,8 @@
-using DbEntity.DetialEntity.AboutOutputInvoice;
 using Entities.InvoiceEntities;
 using ETRIMP_Common;
-using ETRIMP_Common.BaseData;
-using ETRIMP_Common.CommonEntity.DeclareInformation;
 using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using WelveLio;
-using ETRIMP_IntegrationPlatWPF.Class;
 using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
 using System;
 using System.Collections.Generic;

@@ -1,22 +1,14 @@
-using DDIT.OnlineDeclare.Excel.Sql.Common.Entities;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ETRIMP_IntegrationPlatBizLogic.AccessBill;
-using ETRIMP_IntegrationPlatBizLogic.ErrorInfo;
 using ETRIMP_IntegrationPlatWPF.Model;
 using CylaVio;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using CylaVio.ReportMade;
 using System.Reflection;
 using WelveLio;
-using ElraDor.Class;
 using MahApps.Metro.Controls.Dialogs;
-using ElraDor.Class.Stor;
-using ETRIMP_InterfaceClassLibraryLogic.PortWebService;
-using ETRIMP_IntegrationPlatWPF.Control;
 using System.Data;
 using Microsoft.Reporting.WinForms;
 

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using DradaZo.EnterpriceCheck;
 
 #endregion
 

@@ -13,12 +13,9 @@ using System.Windows.Media.Imaging;
 using DradaZo;
 using MahApps.Metro.Controls;
 using System.Xml;
-using AnchorableHelper;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using DetailEntities;
-using ETRIMP_Common.Entity;
-using ETRIMP_IntegrationPlat.AnchorableHelper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

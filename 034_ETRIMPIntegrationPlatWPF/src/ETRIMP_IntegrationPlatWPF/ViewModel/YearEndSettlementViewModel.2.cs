@@ -2,7 +2,6 @@ using Entities;
 using ETRIMP_Common;
 using ElraDor.ResourceDic.Helper;
 using ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel;
-using ETRIMP_IntegrationPlatWPF.View;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,5 +1,3 @@
-using ControlLibrary;
-using ControlLibrary.FlyoutControl;
 using ElraDor.Helper;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;

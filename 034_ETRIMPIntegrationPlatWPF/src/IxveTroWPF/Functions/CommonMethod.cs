@@ -1,4 +1,4 @@
-namespace IxveTroWPF.Functions {
+namespace ETRIMP_IntegrationPlatWPF.Functions {
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -9,8 +9,7 @@ namespace IxveTroWPF.Functions {
     using System.Windows.Threading;
     using ETRIMP_Common;
     using DradaZo;
-    using IxveTroWPF.Model;
-    using IxveTroWPF.ViewModels;
+    using ETRIMP_IntegrationPlatWPF.Model;
 
     /// <summary>
     /// 公共 方法

@@ -5,7 +5,7 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using DradaZo;
-using IxveTroWPF.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,7 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace IxveTroWPF.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
 
     class CloudBackupViewModel : ObservableObject

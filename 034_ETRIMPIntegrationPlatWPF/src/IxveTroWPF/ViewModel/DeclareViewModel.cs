@@ -6,7 +6,7 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using MahApps.Metro.Controls;
 
-namespace IxveTroWPF.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
 	internal partial class DeclareViewModel : ObservableObject
 	{

@@ -6,7 +6,7 @@ using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.Command
+namespace ETRIMP_IntegrationPlatWPF.Command
 {
     /// <summary>
     /// Attached property that keeps a DataGrid's Columns in step with an ObservableCollection of

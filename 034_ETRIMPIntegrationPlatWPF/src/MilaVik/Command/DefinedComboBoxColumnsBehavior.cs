@@ -1,4 +1,4 @@
-namespace MilaVik.Command
+namespace ETRIMP_IntegrationPlatWPF.Command
 {
     using System;
     using System.Collections;

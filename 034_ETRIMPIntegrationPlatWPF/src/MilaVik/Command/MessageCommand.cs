@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 
-namespace MilaVik.Command
+namespace ETRIMP_IntegrationPlatWPF.Command
 {
     /// <summary>
     /// Keeps two XML files, a server file and a client file, each holding message elements. The

@@ -1,9 +1,9 @@
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Linq;
 using System.Xml.Linq;
 
-namespace MilaVik.Command
+namespace ETRIMP_IntegrationPlatWPF.Command
 {
     /// <summary>
     /// 平台配置信息读取和存储

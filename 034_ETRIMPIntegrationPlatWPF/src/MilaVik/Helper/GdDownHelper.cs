@@ -3,7 +3,7 @@ using System.Text;
 
 using System.Net.NetworkInformation;
 
-namespace MilaVik.Helper
+namespace ETRIMP_IntegrationPlatWPF.Helper
 {
     public class GdDownHelper
     {

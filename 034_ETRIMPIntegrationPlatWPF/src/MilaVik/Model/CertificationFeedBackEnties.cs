@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 
 
-namespace MilaVik.Model
+namespace ETRIMP_IntegrationPlatWPF.Model
 {
     /// <summary>
     /// Setters never raise change notification despite the ObservableObject base, so bindings only

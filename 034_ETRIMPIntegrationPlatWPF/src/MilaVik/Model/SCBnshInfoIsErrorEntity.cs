@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace MilaVik.Model
+namespace ETRIMP_IntegrationPlatWPF.Model
 {
     /// <summary>
     /// One flag per field of the tax-refund filing record, named exactly as that field, so a screen

@@ -1,4 +1,4 @@
-namespace MilaVik.Model
+namespace ETRIMP_IntegrationPlatWPF.Model
 {
     public partial class XXCXErrorEntity: ElraDor.Helper.ObservableObject
     {

@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace MilaVik.Model
+namespace ETRIMP_IntegrationPlatWPF.Model
 {
     /// <summary>
     /// Key/value pair for yes/no lists; both setters always raise a change, even when the value is

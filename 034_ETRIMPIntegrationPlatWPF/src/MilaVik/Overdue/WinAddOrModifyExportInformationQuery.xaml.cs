@@ -1,14 +1,12 @@
 using ElraDor.ResourceDic.Windows;
 using System.Windows;
 using System.Windows.Input;
-using ETRIMP_BusinessLogic.Overdue;
 using System.Windows.Controls;
 using ETRIMP_Common;
 using CaldaNia;
-using IxveTroBizLogic;
 using Entities;
 
-namespace MilaVik.Overdue
+namespace ETRIMP_IntegrationPlatWPF.Overdue
 {
     /// <summary>
     /// WinAddOrModifyExportInformationQuery.xaml 的交互逻辑

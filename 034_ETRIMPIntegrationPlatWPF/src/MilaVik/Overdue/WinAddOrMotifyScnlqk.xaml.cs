@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.Overdue
+namespace ETRIMP_IntegrationPlatWPF.Overdue
 {
     /// <summary>
     /// WinAddOrMotifyScnlqk.xaml 的交互逻辑

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Runtime.CompilerServices;
 
-namespace MilaVik.Overdue
+namespace ETRIMP_IntegrationPlatWPF.Overdue
 {
     /// <summary>
     /// WinDataImport.xaml 的交互逻辑

@@ -7,7 +7,7 @@ using System.Data.OleDb;
 using System.Security;
 using EvmeBex;
 
-namespace MilaVik.Overdue
+namespace ETRIMP_IntegrationPlatWPF.Overdue
 {
     /// <summary>
     /// WinDownloadTemplate.xaml 的交互逻辑

@@ -1,13 +1,11 @@
-using ETRIMP_BusinessLogic.Busi_OPer_LOGIC;
 using ETRIMP_Common;
-using ElraDor.MetroDataGrid;
 using ElraDor.Helper;
 using DradaZo;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.Overdue
+namespace ETRIMP_IntegrationPlatWPF.Overdue
 {
     /// <summary>
     /// 补充未归档资料

@@ -4,7 +4,7 @@ using System.Windows.Input;
 using Entities;
 using MahApps.Metro.Controls;
 
-namespace MilaVik.Overdue
+namespace ETRIMP_IntegrationPlatWPF.Overdue
 {
     /// <summary>
     /// WinOverdue.xaml 的交互逻辑

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace MilaVik.Properties {
+namespace ETRIMP_IntegrationPlatWPF.Properties {
     
     
     /// <summary>
@@ -30,7 +30,7 @@ namespace MilaVik.Properties {
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager b = new global::System.Resources.ResourceManager("MilaVik.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager b = new global::System.Resources.ResourceManager("ETRIMP_IntegrationPlatWPF.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = b;
                 }
                 return (global::System.Resources.ResourceManager)resourceMan;

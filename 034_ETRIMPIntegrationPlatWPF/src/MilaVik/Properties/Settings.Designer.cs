@@ -1,4 +1,4 @@
-namespace MilaVik.Properties
+namespace ETRIMP_IntegrationPlatWPF.Properties
 {
 	[global::System.CodeDom.Compiler.GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0.0")]
 	internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase

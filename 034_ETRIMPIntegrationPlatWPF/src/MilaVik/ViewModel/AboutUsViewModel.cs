@@ -8,7 +8,7 @@ using ElraDor.Helper;
 using ETRIMP_Common;
 using DradaZo;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// View model for the About screen. Every value is filled once in the constructor; the setters

@@ -3,8 +3,7 @@ using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using DradaZo;
-using DradaZo.EnterpriceCheck;
-using MilaVik.Helper;
+using ETRIMP_IntegrationPlatWPF.Helper;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
 using System;
@@ -18,9 +17,9 @@ using System.Text;
 using System.Web.Script.Serialization;
 using System.Windows;
 using System.Xml;
-using MilaVik.Properties;
+using ETRIMP_IntegrationPlatWPF.Properties;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 审核反馈函数

@@ -18,7 +18,7 @@ using LiveCharts.Configurations;
 using LiveCharts.Wpf;
 
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 实时审核巡视的方法

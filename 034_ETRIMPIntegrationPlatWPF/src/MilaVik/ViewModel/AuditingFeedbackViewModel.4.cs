@@ -1,8 +1,5 @@
 using ElraDor.Helper;
 using DradaZo;
-using MilaVik.BusinessLogic;
-using MilaVik.Control;
-using MilaVik.Dialogs;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;
@@ -10,7 +7,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class AuditingFeedbackViewModel : ObservableObject
     {

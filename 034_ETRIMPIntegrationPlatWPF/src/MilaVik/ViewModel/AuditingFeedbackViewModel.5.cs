@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using System;
 using System.Data;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 稽核异常反馈

@@ -4,19 +4,16 @@ using System.Data;
 using DradaZo;
 using MECTypes = IxveTroName.CommonEnum;
 using GBLType = IxveTroform.GloablParameter;
-using IxveTroform;
 using Entities;
 using System.IO;
 using System.Xml;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     using System.Windows.Threading;
     using System.Data.OleDb;
 
     using ETRIMP_BusinessLogic;
-    using IxveTroName;
-    using IxveTroName.InformationType;
     using ElraDor.Helper;
 
     using System.Data.SqlClient;

@@ -24,7 +24,7 @@ using System.Windows.Controls;
 using System.Data.OleDb;
 using Microsoft.Reporting.WinForms;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class AuditingFeedbackViewModel : ObservableObject
     {

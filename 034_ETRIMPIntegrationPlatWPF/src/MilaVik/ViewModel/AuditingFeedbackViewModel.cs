@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.IO;
 using System.Windows;
-using MilaVik.Views;
+using ETRIMP_IntegrationPlatWPF.Views;
 using MahApps.Metro.Controls;
 using DradaZo;
 using ElraDor.Helper;
@@ -15,9 +15,8 @@ using ETRIMP_Common;
 using System.Reflection;
 using LiveCharts.Wpf;
 using Newtonsoft.Json;
-using MilaVik.BaseConfiguration;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 审核反馈

@@ -13,11 +13,11 @@ using System.Xml.Serialization;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
-using MilaVik.Helper;
+using ETRIMP_IntegrationPlatWPF.Helper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
  
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public class AutoMaticDownloadBgd: ObservableObject
     {

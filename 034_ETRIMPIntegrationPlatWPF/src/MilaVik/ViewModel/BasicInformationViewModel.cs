@@ -4,12 +4,12 @@ using System.Windows;
 using System.Data;
 
 using ElraDor.Helper;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using DradaZo;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// Loads the broker details once, at construction, and shows a warning instead when the

@@ -9,7 +9,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class CertificationFeedbackViewModel : ObservableObject
     {

@@ -1,16 +1,15 @@
-using ControlLibraryHelper.DealSql;
 using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using EvmeBex;
 using DradaZo;
-using MilaVik.Helper;
+using ETRIMP_IntegrationPlatWPF.Helper;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class CertificationFeedbackViewModel : ObservableObject
     {

@@ -1,27 +1,21 @@
 using System.ServiceModel;
 
 using ETRIMP_BusinessLogic;
-using ETRIMP_Common.ExceptionExtention;
-using ETRIMP_Common.LogHelper;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using DradaZo;
-using MilaVik.AccountReceive.Control;
-using MilaVik.Helper;
-using MilaVik.IDeclaration.ViewModel;
-using MilaVik.Model;
-using MilaVik.Overdue.ViewModel;
-using MilaVik.SystemSetting.Control;
-using MilaVik.View;
+using ETRIMP_IntegrationPlatWPF.Helper;
+using ETRIMP_IntegrationPlatWPF.Model;
+using ETRIMP_IntegrationPlatWPF.Overdue.ViewModel;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class CertificationFeedbackViewModel : ObservableObject
     {

@@ -10,7 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class CertificationFeedbackViewModel : ObservableObject
     {

@@ -17,13 +17,13 @@ using ElraDor.WPFWindow;
 using WelveLio;
 using DradaZo;
 using DradaZo.YearEndSettlement;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 /****************************************************************************
  * 名  称：DataExportVM
  * 功  能：将业务表中相应的表导出到excel 并将“重要”字段置红
  * 说  明：ParentClass为Entities中的基类 需要导出的业务表均集成自ParentClass
  ***************************************************************************/
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
 	public class DataExportVM : ObservableObject
 	{
@@ -171,7 +171,7 @@ namespace MilaVik.ViewModel
 		/// <summary>
 		/// 申报概览导出
 		/// </summary>
-		public ObservableCollection<MilaVik.Model.DetailsModel> DeclareOverviewExportCollection { get; set; }
+		public ObservableCollection<ETRIMP_IntegrationPlatWPF.Model.DetailsModel> DeclareOverviewExportCollection { get; set; }
 
 		/// <summary>
 		/// 需要导出的业务表集合

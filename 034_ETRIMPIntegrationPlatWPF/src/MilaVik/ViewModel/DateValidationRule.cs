@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Controls;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
    public class DateValidationRule:ValidationRule
     {

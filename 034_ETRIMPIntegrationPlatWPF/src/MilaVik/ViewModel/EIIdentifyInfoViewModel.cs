@@ -4,7 +4,7 @@ using Entities.PlatFormEntities;
 using ElraDor.Helper;
 using System.Windows;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public class EIIdentifyInfoViewModel : ObservableObject
      {

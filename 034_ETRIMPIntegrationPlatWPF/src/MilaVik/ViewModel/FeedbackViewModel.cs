@@ -3,8 +3,8 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.Helper;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Helper;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,7 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// View model for the feedback dialog: a choice page that collects the contact channel and

@@ -1,24 +1,18 @@
 using ElraDor.Helper;
-using MilaVik.Autopage.Update;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Linq;
 using System.Windows;
-using MilaVik.Views;
-using MilaVik.Overdue;
+using ETRIMP_IntegrationPlatWPF.Views;
+using ETRIMP_IntegrationPlatWPF.Overdue;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using System.Diagnostics;
-using IxveTroform.com.evlerix.imp.ql;
-using IxveTroBizLogic;
 using System.IO;
 using ETRIMP_ControlLibrary;
 using ETRIMP_BusinessLogic;
-using MilaVik.Cloud.Backup;
-using MilaVik.Cloud.ReNew;
-using YJ8aCD76Q83UNYYVm5;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel : ObservableObject
     {

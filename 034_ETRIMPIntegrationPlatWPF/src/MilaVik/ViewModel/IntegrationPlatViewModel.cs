@@ -1,11 +1,9 @@
-using DeclareSystem;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using IxveTroBizLogic.IO;
-using MilaVik.ViewModel.CheckData;
+using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
 using System.Windows.Input;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel : ObservableObject
     {
@@ -394,12 +392,12 @@ namespace MilaVik.ViewModel
                     break;
 
                 case CommonEnum.EnterpriseExportType.专为出口:
-                    QuickDeclarationChild = MilaVik.ViewModel.CheckData.ProduceAutotrophyViewModel.instance;
+                    QuickDeclarationChild = ETRIMP_IntegrationPlatWPF.ViewModel.CheckData.ProduceAutotrophyViewModel.instance;
                     FileDelareSet();
                     break;
                  
                 case CommonEnum.EnterpriseExportType.内销转加工:
-                    QuickDeclarationChild = MilaVik.ViewModel.CheckData.ForeignTradeAgencyViewModel.instance;
+                    QuickDeclarationChild = ETRIMP_IntegrationPlatWPF.ViewModel.CheckData.ForeignTradeAgencyViewModel.instance;
                     FileDelareSet();
                     break;
             }

@@ -17,9 +17,8 @@ using System.Windows.Input;
 using ElraDor.WPFWindow;
 using ElraDor.ViewModel;
 using System.Windows.Threading;
-using ElraDor.WPFTool;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public class MoreDataExportViewModel:ObservableObject
     {

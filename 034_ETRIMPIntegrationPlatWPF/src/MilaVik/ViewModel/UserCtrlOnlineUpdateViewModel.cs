@@ -14,7 +14,7 @@ using System.Windows.Media.Imaging;
 using EnterpriceCheck = DradaZo.EnterpriceCheck;
 using FrameworkInfomation = DradaZo.EnterpriceCheck.FrameworkInfomation;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 在线升级控件的业务处理类

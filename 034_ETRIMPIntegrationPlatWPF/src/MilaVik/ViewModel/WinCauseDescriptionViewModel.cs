@@ -10,7 +10,7 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public class WinCauseDescriptionViewModel : ObservableObject
     {

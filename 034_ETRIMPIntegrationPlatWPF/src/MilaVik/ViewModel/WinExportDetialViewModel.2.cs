@@ -1,5 +1,4 @@
 using Entities.InvoiceEntities;
-using ElraDor.Common;
 using ElraDor.Helper;
 using WelveLio;
 using DradaZo;
@@ -10,7 +9,7 @@ using System.Data;
 using System.Threading;
 using System.Windows;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class WinExportDetialViewModel : ObservableObject
     {

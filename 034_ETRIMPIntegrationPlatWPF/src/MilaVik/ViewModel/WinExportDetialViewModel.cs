@@ -24,14 +24,12 @@ using System.Windows;
 using Button = System.Windows.Controls.Button;
 using Image = System.Windows.Controls.Image;
 using ToolTip = System.Windows.Controls.ToolTip;
-using ElraDor.Windows;
-using ElraDor.UserControl.UC;
 using DDIT.OnlineDeclare;
 using System.Collections.ObjectModel;
 using System.Data.OleDb;
 using DataColumn = System.Data.DataColumn;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class WinExportDetialViewModel : ObservableObject
     {

@@ -1,15 +1,9 @@
-using DataAccess.DataClass;
 using DetailEntities.WM;
-using ETRIMP_BusinessLogic.WinFXXXManageDeclaration;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
-using EvmeBex.DbManager.DbManagerFactory;
-using EvmeBex.MappingInfo;
 using WelveLio;
-using DradaZo.HQContractManagement;
-using DradaZo.PagingQueryManagement;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -23,10 +17,8 @@ using System.Collections;
 using System.Windows.Controls;
 using System.Data.SqlClient;
 using System.Data.Sql;
-using EvmeBex.DbUtilities.DbUtilitiesFactory;
-using DradaZo.SampleVerificationPlatform;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public class WinFXXXExplainViewModel : ObservableObject
     {

@@ -1,5 +1,4 @@
-using MilaVik.Model;
-using MilaVik.View;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,10 +7,9 @@ using ElraDor.Helper;
 using WelveLio;
 using Microsoft.Win32;
 using ETRIMP_Common;
-using ETRIMP_InterfaceClassLibraryLogic.Utility;
-using MilaVik.Helper;
+using ETRIMP_IntegrationPlatWPF.Helper;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 非申报作业错误信息ViewModel

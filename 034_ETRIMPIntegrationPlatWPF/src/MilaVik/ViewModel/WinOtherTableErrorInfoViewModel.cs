@@ -1,8 +1,8 @@
 using System.Collections.ObjectModel;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using ElraDor.Helper;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class WinOtherTableErrorInfoViewModel : ObservableObject
     {

@@ -12,7 +12,7 @@ using System.Windows.Input;
 using ETRIMP_Common;
 using DetailEntities.SC;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public class WinSubmitViewModel : ObservableObject
     {

@@ -11,13 +11,11 @@ using System.Windows.Threading;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using ElraDor.ViewModel;
-using MilaVik.Model.CheckYearEndSettlementModel;
-using MilaVik.View.IntegrationPlatWin;
+using ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel;
 using Entities;
-using IxveTroBLL.CheckYearEndSettlementData;
 using System.Windows.Input;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 年末申报

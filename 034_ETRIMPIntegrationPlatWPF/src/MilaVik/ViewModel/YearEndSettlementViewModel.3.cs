@@ -2,13 +2,12 @@ using ElraDor.Helper;
 using ElraDor.Model;
 using ElraDor.ResourceDic.Helper;
 using ElraDor.ViewModel;
-using MilaVik.Model.CheckYearEndSettlementModel;
-using MilaVik.Model.IntegrationPlatModel;
+using ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class YearEndSettlementViewModel : ViewModelBase
     {

@@ -1,18 +1,15 @@
 using ETRIMP_Common;
 using ElraDor.ResourceDic.Helper;
 using ElraDor.ViewModel;
-using MilaVik.Model;
-using MilaVik.Model.CheckYearEndSettlementModel;
-using MilaVik.Report;
-using MilaVik.UControl;
-using CylaVio.PrintDeclareTable;
+using ETRIMP_IntegrationPlatWPF.Model;
+using ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class YearEndSettlementViewModel : ViewModelBase
     {

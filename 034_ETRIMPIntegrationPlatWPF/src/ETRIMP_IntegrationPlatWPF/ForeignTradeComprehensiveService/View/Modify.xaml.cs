@@ -1,13 +1,6 @@
-using ETRIMP_BusinessLogic.Model;
-using ElraDor.CommonClass;
-using ElraDor.ExcelHelper;
 using ElraDor.ResourceDic;
 using ElraDor.ResourceDic.Combobox;
-using ETRIMP_IntegrationPlatBizLogic.BusinessLogic.ApprovalDirectoryMaintenance;
-using ETRIMP_IntegrationPlatBizLogic.BusinessLogic.ETBasicDataBusinessLogic;
-using ETRIMP_IntegrationPlatBizLogic.BusinessLogic.ETInterfaceClassLibraryBusinessLogic;
 using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel;
-using ETRIMP_IntegrationPlatWPF.LogService.ViewModel;
 using MahApps.Metro.Controls;
 using Newtonsoft.Json;
 using System.Windows;

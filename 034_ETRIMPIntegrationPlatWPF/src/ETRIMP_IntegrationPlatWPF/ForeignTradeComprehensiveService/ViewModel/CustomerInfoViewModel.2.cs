@@ -2,7 +2,6 @@ using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.ExcelTemplet;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,7 +14,6 @@ using Entities.WM.WZFEntities;
 using EvmeBex;
 using Entities;
 using ETRIMP_Common;
-using ElraDor.Entities;
 namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public partial class CustomerInfoViewModel : ElraDor.Helper.ObservableObject

@@ -1,10 +1,7 @@
-using Entities.CUS;
-using Entities.Sys;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using ETRIMP_IntegrationPlatform.Common;
 using DradaZo;
 using MahApps.Metro.Controls;
 using System;

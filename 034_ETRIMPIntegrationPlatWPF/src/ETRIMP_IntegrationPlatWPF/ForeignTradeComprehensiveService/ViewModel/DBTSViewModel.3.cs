@@ -1,6 +1,5 @@
 #region
 using Entities.WM.WZFEntities;
-using ElraDor.Control.Awesomium;
 using ElraDor.WPFWindow;
 using DradaZo;
 using MahApps.Metro.Controls;
@@ -12,14 +11,10 @@ using System.Text;
 using System.Runtime.CompilerServices;
 using Entities;
 using ETRIMP_Common;
-using ElraDor.Control.DataGridControl;
 using ElraDor.Helper;
 using Entities.WM;
-using DradaZo.WM;
 using DDIT.OnlineDeclare;
 using System.Windows;
-using ETRIMP_IntegrationPlat.Model;
-using ETRIMP_IntegrationPlat.PublicMethod;
 using Newtonsoft.Json;
 using System.Windows.Media.Animation;
 #endregion

@@ -1,33 +1,17 @@
-using DotNet.Utilities;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogicHelper;
 using ETRIMP_Common;
-using ETRIMP_Common.CommonClass;
-using ETRIMP_Common.SqlHelper;
-using ETRIMP_ControlLibrary.QueryConditionDefine;
-using ElraDor.BarWPF.ColoumnDefinition;
-using ElraDor.CollectionHelper;
-using ElraDor.GridHelper;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
-using ElraDor.WPFUserControl;
 using ElraDor.WPFWindow;
-using ElraDor.XMLHelper;
 using WelveLio.ExcelHelper;
 using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using Newtonsoft.Json;
-using ReportDefinition;
 using Entities;
-using Entities.ClassDefine;
-using Entities.FTCSEntities;
 using Entities.WM.WZFEntities;
-using Entities.WM.WZFEntities.ADCE;
-using Entities.WM.WZFEntities.DCE;
-using Entities.CommonTableEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -38,8 +22,6 @@ using System.Windows;
 using Microsoft.Win32;
 using MahApps.Metro.Controls;
 using MahApps.Metro;
-using Entities.WM.WZFEntities.GCE;
-using ElraDor.Page;
 
 namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {

@@ -14,14 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ElraDor.WPFWindow;
 using System.Windows.Threading;
-using TALVILIO.OnlineDeclare;
-using TALVILIO.OnlineDeclare.DataAccessHelper;
-using Entities.ans;
-using Entities.GZHGXT.PublicEntity;
 using ElraDor.ViewModel;
-using ETRIMP_IntegrationPlatWPF.ManageService.View;
-using ETRIMP_IntegrationPlatWPF.ForeignTradeService.ViewModel;
-using ETRIMP_IntegrationPlat.ExtendWMService;
 
 namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {

@@ -7,7 +7,6 @@ using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using WelveLio;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.ExamineAndApprove.Form;
 using Microsoft.Win32;
 using System;
 using System.Collections;

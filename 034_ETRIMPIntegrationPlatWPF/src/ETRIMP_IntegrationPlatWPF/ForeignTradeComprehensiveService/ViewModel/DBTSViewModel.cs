@@ -12,8 +12,6 @@ using ElraDor.Helper;
 using ElraDor.WPFControl;
 using DradaZo;
 using Entities;
-using Entities.Common;
-using Entities.DetailImportSituation;
 using Entities.WM.WZFEntities;
 using MahApps.Metro.Controls;
 using static ETRIMP_Common.CommonEnum;

@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using System.Windows.Input;
 using MahApps.Metro.Controls;
 using ElraDor.Helper;
-using ElraDor.View.Other;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
 namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel

@@ -1,5 +1,4 @@
 using EvmeBex;
-using ETRIMP_IntegrationPlatWPF.BussinessLogic;
 using Microsoft.Win32;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;

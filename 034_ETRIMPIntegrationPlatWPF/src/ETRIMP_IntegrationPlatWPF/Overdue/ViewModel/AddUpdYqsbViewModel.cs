@@ -1,4 +1,3 @@
-using DataAccessHelper;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;

@@ -1,5 +1,3 @@
-using ETRIMP_IntegrationPlatWPF.Common;
-using ETRIMP.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -4,8 +4,6 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
 using ElraDor.WPFWindow;
-using ETRIMP_IntegrationPlatWPF.Overdue.Windows;
-using ETRIMP_IntegrationPlatWPF.Windows.ExchangeListManagement;
 using MahApps.Metro.Controls;
 using System;
 using System.Linq;

@@ -9,7 +9,6 @@ using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Common;
 using SC = Entities.PlatFormEntities.SC;
 using WM = Entities.PlatFormEntities.WM;
 

@@ -11,15 +11,12 @@ using Entities;
 using Entities.PlatFormEntities;
 using DradaZo;
 using DDIT.OnlineDeclare;
-using CaldaNia.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
-using ETRIMP_BusinessLogic.CommonMethod;
 using ETRIMP_BusinessLogic;
 using MahApps.Metro.Controls;
-using DradaZo.CommonMethod;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 
 namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel

@@ -3,17 +3,12 @@ using System;
 using System.Linq;
 using System.Windows;
 using ElraDor.WPFWindow;
-using ETRIMP_ControlLibrary.Helper;
-using DataAccessHelper;
-using DataAccessHelper.OnlineAllocationService;
 using Entities.PlatFormEntities;
 using Entities;
 using System.Data;
 using WelveLio;
 using ElraDor.ViewModel;
-using EvmeBex.OnlineDeclareService;
 using EvmeBex;
-using ETRIMP_IntegrationPlatWPF.Wu.View;
 using ElraDor.ResourceDic.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel

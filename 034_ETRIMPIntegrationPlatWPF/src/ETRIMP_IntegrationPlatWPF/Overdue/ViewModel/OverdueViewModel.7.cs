@@ -10,7 +10,6 @@ using ETRIMP_BusinessLogic;
 using System.Collections;
 using System.Windows.Input;
 using System.Windows.Media;
-using ETRIMP_Common.Enum;
 using System.Windows.Controls;
 using System.Security.Cryptography;
 using ETRIMP_Common;

@@ -1,9 +1,5 @@
 using ETRIMP_BusinessLogic;
-using ElraDor.Control;
 using ElraDor.Helper;
-using ETRIMP_IntegrationPlatWPF.iService;
-using ETRIMP_IntegrationPlatWPF.View;
-using ETRIMP_IntegrationPlatWPF.View.DeclareXml;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using Entities;
 using Entities.PlatFormEntities;

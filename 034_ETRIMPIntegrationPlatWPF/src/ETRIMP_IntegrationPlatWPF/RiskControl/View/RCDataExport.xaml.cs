@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Common;
-using TALVILIO.Common.LogMessage;
-using TALVILIO.WCF.Areas.BackUp.Model;
-using DataAccessHelper;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
 {

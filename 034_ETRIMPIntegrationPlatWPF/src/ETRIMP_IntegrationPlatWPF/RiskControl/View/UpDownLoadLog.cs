@@ -9,10 +9,8 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using CaldaNia;
 using ElraDor.ResourceDic.Windows;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Impl;
 using System.Data.SqlClient;
 using WelveLio;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Impl.Logistics;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
 {

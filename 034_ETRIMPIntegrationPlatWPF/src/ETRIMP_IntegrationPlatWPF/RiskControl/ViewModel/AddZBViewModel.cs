@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Threading;
-using ElraDor.ExtDbGrid;
 using System.Security.Permissions;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel

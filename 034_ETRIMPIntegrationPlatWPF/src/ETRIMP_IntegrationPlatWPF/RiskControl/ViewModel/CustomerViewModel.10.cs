@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using ElraDor.WPFControl;
 using Entities.WM.WZFEntities;
 using Entities.WM.RiskControlEntities;
-using BaseFunction.WM.RiskControlBaseClass;
 using ETRIMP_Common;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel

@@ -5,15 +5,8 @@ using System.Linq;
 using System.Windows;
 using DradaZo;
 using Entities;
-using Entities.Common;
 using Entities.WM.RiskControlEntities;
-using Entities.WM.WfEntities.CO;
 using Entities.WM.WZFEntities;
-using Entities.WM.WfEntities.CD;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Manager;
-using ETRIMP_IntegrationPlatWPFClassLibrary.BIP;
-using Entities.ModelEntities.CNEntities;
-using Entities.ModelEntities.EREntitites;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class CustomerViewModel : RCBaseViewModel

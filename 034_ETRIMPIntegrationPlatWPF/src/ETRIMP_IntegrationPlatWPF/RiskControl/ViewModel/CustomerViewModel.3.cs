@@ -9,7 +9,6 @@ using System.Windows;
 using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
 using ETRIMP_Common;
-using ElraDor.EntityDataHandle;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

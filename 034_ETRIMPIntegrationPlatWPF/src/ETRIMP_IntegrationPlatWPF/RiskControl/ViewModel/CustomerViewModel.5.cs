@@ -15,7 +15,6 @@ using ETRIMP_BusinessLogic;
 using ElraDor.ResourceDic.Windows;
 using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
-using ETRIMP_IntegrationPlatWPF.RiskControl.BaseClasses;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.Task;
 using ETRIMP_Common;

@@ -8,9 +8,6 @@ using Entities.WM.RiskControlEntities;
 using Entities.WM;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using System.Text;
-using ETRIMP_IntegrationPlatWPF.RiskControl.DecBLL;
-using ETRIMP_IntegrationPlatWPF.RiskControlTypeDec.View;
-using ETRIMP_IntegrationPlatWPF.RiskControlTypeDec.ViewModel;
 using Entities;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ETRIMP_IntegrationPlatWPF.Common.UIHelper;
-using ETRIMP_IntegrationPlatWPF.Common.Models;
-using ETRIMP_IntegrationPlatWPF.DeclareWaybillS.ViewModel;
 using ETRIMP_Common;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel

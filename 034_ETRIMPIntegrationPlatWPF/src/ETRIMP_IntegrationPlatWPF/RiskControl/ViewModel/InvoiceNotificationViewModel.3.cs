@@ -8,7 +8,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using Entities.WM.DeclareEntities;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

@@ -2,7 +2,6 @@ using DDIT.OnlineDeclare;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
-using DradaZo.Common;
 using CylaVio;
 using Microsoft.Reporting.WinForms;
 using System;

@@ -11,13 +11,11 @@ using CylaVio;
 using System.Text;
 using EvmeBex;
 using Entities;
-using Entities.ResultEntities;
 using System.IO;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.RiskControl.eMail;
 using Entities.WM.RiskControlEntities;
 using DradaZo;
-using Entities.WM.HTReportEntities;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

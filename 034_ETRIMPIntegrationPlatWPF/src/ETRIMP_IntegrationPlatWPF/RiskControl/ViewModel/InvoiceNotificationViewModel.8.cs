@@ -9,7 +9,6 @@ using System.Threading;
 
 using Entities;
 using Entities.WM.RiskControlEntities;
-using Common;
 using ElraDor.Interactivity;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification;
 

@@ -1,7 +1,5 @@
 using ElraDor.Helper;
 using DradaZo;
-using Excel;
-using Excel.Util.Collection;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;

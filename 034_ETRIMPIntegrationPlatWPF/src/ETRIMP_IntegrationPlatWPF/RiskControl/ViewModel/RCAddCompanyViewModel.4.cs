@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Entities.WM.RiskControlEntities;
 using ElraDor.ViewModel;
-using Common;
 using Entities;
 using ElraDor.WPFWindow;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ElraDor.Form.PublicUserControl;
 using DradaZo;
 using ElraDor.Helper;
 using ETRIMP_Common;
@@ -9,7 +8,6 @@ using System.Windows;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
-using ElraDor.Form.ModelDialog;
 using CaldaNia;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
-using ElraDor.WPFWindow.Interface;
 using ETRIMP_Common;
 using DradaZo;
 using Newtonsoft.Json.Linq;

@@ -1,11 +1,7 @@
 using Entity;
-using Entity.APP;
 using ElraDor.Helper;
 using WelveLio;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Common.Helper;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Entitys;
-using LightModels;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,6 @@
-using DataAccess;
 using ElraDor;
 using ElraDor.Helper;
-using ETRIMP_IntegrationPlatform.Access;
-using ETRIMP_IntegrationPlatform.Common;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Common;
-using ETRIMP_IntegrationPlatWPF.WinForm.Common;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -1,8 +1,5 @@
 using ElraDor.Helper;
-using ElraDor.PagerControl;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.ErrorLogsViewModel;
-using Excel;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Data;

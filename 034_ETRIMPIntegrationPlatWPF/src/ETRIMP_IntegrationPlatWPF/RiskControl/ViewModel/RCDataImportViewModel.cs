@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Threading;
-using ETRIMP_ControlLibrary.Helper;
-using ElraDor.Control;
 using ElraDor.Helper;
 using DradaZo;
-using CylaVio.ViewModel;
 using Microsoft.Reporting.WinForms;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel

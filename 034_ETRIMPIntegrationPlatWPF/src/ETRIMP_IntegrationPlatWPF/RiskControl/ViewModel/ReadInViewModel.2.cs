@@ -7,7 +7,6 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 using System.Windows;
-using ElraDor.Controller;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

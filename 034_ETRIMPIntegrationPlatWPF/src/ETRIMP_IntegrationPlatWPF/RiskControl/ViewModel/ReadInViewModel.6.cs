@@ -11,24 +11,15 @@ using ElraDor.Model;
 using ETRIMP_Common;
 using WinForms = System.Windows.Forms;
 using MahAppsCtrl = MahApps.Metro.Controls;
-using ElraDor.Controls;
-using ETRIMP_IntegrationPlatWPF.Login.ViewModel;
 using static ElraDor.Model.LogSaveModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using CylaVio;
 using System.Reflection.Emit;
-using ETRIMP_IntegrationPlatWPF.Login.View;
 using Newtonsoft.Json;
 using ETRIMP_BusinessLogic;
-using CaldaNia.ProcDataCenterBLL;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View;
-using ETRIMP_IntegrationPlatBizLogic.RiskBusiness;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
-using ETRIMP_Common.Model;
-using ETRIMP_IntegrationPlatWPF.Desktop.View;
-using ETRIMP_IntegrationPlatWPF.GoodsControlManager;
-using ETRIMP_IntegrationPlatBizLogic.AutoGoodsBusiness;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

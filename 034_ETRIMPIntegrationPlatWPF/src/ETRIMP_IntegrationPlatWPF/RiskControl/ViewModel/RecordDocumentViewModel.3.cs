@@ -1,17 +1,8 @@
 using ETRIMP_Common;
 using Entities;
-using ETRIMP_Iquery;
 using ETRIMP_IntegrationPlat;
-using ETRIMP_IntegrationPlat.Option;
-using ETRIMP_IntegrationPlatBizLogic;
 using ETRIMP_IntegrationPlatWPF;
-using ETRIMP_IntegrationPlatWPF.Main.ViewModel;
-using ETRIMP_IntegrationPlatWPF.QuickQuery.View;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Info;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View;
-using ETRIMP_IntegrationPlatWPF.StatisticAnalysis.ViewModule;
-using ETRIMP_IntegrationPlatWPF.Utility;
-using CylaVio.Print;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.Generic;

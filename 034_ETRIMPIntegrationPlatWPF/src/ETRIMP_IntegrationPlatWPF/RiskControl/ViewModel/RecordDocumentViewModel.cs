@@ -1,6 +1,5 @@
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument;
-using ETRIMP_Common.Constant;
 using ETRIMP_Common;
 using ElraDor.Model;
 using ElraDor.WPFWindow;

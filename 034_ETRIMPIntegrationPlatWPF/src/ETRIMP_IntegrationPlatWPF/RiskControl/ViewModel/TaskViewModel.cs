@@ -1,12 +1,6 @@
-using ElraDor.Core;
-using ElraDor.CustomControl;
 using ElraDor.Helper;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View;
-using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.DataDock;
-using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.OAProject;
-using Microsoft.ReportingServices.Diagnostics.Internal;
-using RiskControlSystem;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,3 @@
-using TALVILIO.OnlineDeclare.Model;
-using ETRIMP_IntegrationPlatWPF.AppUI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

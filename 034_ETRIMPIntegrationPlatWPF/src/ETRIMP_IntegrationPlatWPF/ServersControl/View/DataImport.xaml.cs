@@ -3,7 +3,6 @@ using ETRIMP_BusinessLogic;
 using System.Windows.Controls;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using ETRIMP_IntegrationPlatform.Helper;
 using MahApps.Metro.Controls;
 using ETRIMP_ControlLibrary;
 

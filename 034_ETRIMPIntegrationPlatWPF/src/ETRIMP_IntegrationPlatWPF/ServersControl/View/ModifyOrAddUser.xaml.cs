@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ETRIMP_BusinessLogic;
 using ElraDor.ResourceDic.Windows;
-using ElraDor.ResourceDic.Messages;
 using ETRIMP_ControlLibrary;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.View

@@ -4,8 +4,6 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media.Animation;
-    using ETRIMP_IntegrationPlatWPF.Controls;
-    using ETRIMP_IntegrationPlatWPF.Resources;
     using ETRIMP_IntegrationPlatWPF.Model;
     using Entities;
     public partial class ServerManager : MahApps.Metro.Controls.MetroWindow

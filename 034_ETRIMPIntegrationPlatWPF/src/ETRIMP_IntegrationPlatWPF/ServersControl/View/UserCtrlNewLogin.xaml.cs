@@ -6,7 +6,6 @@ using ETRIMP_IntegrationPlatWPF.ViewModel;
 using EvmeBex;
 using DradaZo;
 using ETRIMP_BusinessLogic;
-using ComboxNameSpace;
 using Entities.PlatFormEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using WelveLio;
@@ -14,7 +13,6 @@ using CaldaNia;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DDIT.OnlineDeclare;
-using ETRIMP_IntegrationPlatWPF.WaitingClass;
 using ElraDor.UserControls;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.View

@@ -14,7 +14,6 @@ using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using DradaZo;
 using Entities;
-using odhfId6bTnXywlA2FQ8;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {

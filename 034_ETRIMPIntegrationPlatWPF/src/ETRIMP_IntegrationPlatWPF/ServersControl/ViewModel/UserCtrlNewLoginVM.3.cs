@@ -6,7 +6,6 @@ using ElraDor.Model;
 using EvmeBex;
 using WelveLio;
 using DradaZo;
-using DradaZo.EnterpriceCheck;
 using Entities;
 using MahApps.Metro;
 using MahApps.Metro.Controls.Dialogs;
@@ -19,10 +18,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using ETRIMP_IntegrationPlatWPF.Helper;
-using DradaZo.Help;
-using DradaZo.Model;
-using ETRIMP_IntegrationPlatWPF.Agent;
-using ETRIMP_IntegrationPlatWPF.csFrm;
 using ETRIMP_IntegrationPlatWPF.Views;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 

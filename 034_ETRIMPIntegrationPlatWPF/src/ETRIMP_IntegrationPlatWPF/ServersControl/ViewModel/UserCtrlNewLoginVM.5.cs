@@ -5,7 +5,6 @@ using ETRIMP_IntegrationPlatWPF.ViewModel;
 using EvmeBex;
 using DradaZo;
 using ETRIMP_BusinessLogic;
-using ComboxNameSpace;
 using Entities.PlatFormEntities;
 using ETRIMP_InterfaceClassLibraryLogic;
 using WelveLio;

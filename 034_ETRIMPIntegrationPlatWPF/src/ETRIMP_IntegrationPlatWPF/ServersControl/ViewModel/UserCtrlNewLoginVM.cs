@@ -1,17 +1,14 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using Entities.PlatFormEntities.BaseModel;
 using Entities.PlatFormEntities;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Common;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
 using ElraDor.Helper;
 using System.Windows.Media;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_IntegrationPlatWPF.Common;
 using EvmeBex;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel

@@ -13,8 +13,6 @@ using static Entities.PlatFormEntities.SystemInfoEntities;
 using Newtonsoft.Json;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ElraDor.Helper;
-using ETRIMP_IntegrationPlatWPF.Views.ServersControl;
-using ElraDor.SelectControl;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {

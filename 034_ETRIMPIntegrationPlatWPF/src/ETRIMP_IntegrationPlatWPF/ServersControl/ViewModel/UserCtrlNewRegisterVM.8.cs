@@ -7,8 +7,6 @@ using ElraDor.Model;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
 using LiveCharts;
-using ETRIMP_IntegrationPlatWPF.ServersControl.Entities;
-using ElraDor.Controls;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {

@@ -4,25 +4,17 @@ using System.Windows;
 using DDIT.OnlineDeclare;
 using ETRIMP_IntegrationPlatWPF.Model;
 using ETRIMP_BusinessLogic;
-using ETRIMP_IntegrationPlatWPF.XMLObject;
-using ETRIMP_IntegrationPlatWPF.XMLProcess;
-using ElraDor.CoreUI;
 using MahApps.Metro.Controls;
 using System.Net.Sockets;
 using System.Threading;
-using ETRIMP_IntegrationPlatWPF.Utilities;
 using System.Data.SqlClient;
 using EvmeBex;
 using System.Windows.Media;
-using ETRIMP_IntegrationPlatWPF.Json;
 using System.Web.Script.Serialization;
-using ETRIMP_IntegrationPlatWPF.Json.RequestEntity;
-using ETRIMP_IntegrationPlatWPF.Json.ResponseEntity;
 using ETRIMP_Common;
 using Entities;
 using System.Timers;
 using Newtonsoft.Json;
-using ETRIMP_IntegrationPlatWPF.ServersMonitoring.ShowError.ViewModel;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {

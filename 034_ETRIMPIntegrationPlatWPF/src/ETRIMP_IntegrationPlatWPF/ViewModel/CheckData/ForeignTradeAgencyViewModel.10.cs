@@ -1,43 +1,15 @@
 using System.Windows;
-using ETRIMP_IntegrationPlatWPF.Helper.Util;
-using ETRIMP_IntegrationPlatWPF.LogPrint;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ElraDor.WinWPF;
 using DetailEntities.WM;
-using ETRIMP_IntegrationPlatWPF.View.WinWPF;
-using CaldaNia.API;
-using DDIT.OnlineDeclare.API;
-using CaldaNia.JsonEntity.D3Upload_泰国代购;
-using ETRIMP_IntegrationPlatWPF.WinForm;
-using ETRIMP_BusinessLogic.API;
-using CaldaNia.JsonEntity.D3Upload_海关;
-using ETRIMP_BusinessLogic.JsonEntity;
 using Newtonsoft.Json;
-using CaldaNia.JsonEntity.关联报文;
-using CaldaNia.JsonEntity.D3Upload_海关.Request;
-using CaldaNia.JsonEntity.D3Upload_海关.Response;
 using DetailEntities;
-using ETRIMP_BusinessInterface.WM;
 using ETRIMP_BusinessLogic;
 using System.Xml.Serialization;
-using CaldaNia.XMLEntity;
 using DDIT.OnlineDeclare;
-using DDIT.OnlineDeclare.JsonEntity;
 using ETRIMP_IntegrationPlatWPF.Helper;
-using CaldaNia.JsonEntity.下载报文相关.N1104查询展示Json;
-using ETRIMP_IntegrationPlatWPF.Helper.Qrcode;
-using CaldaNia.JsonEntity.D1报文下载;
-using ANNLab.Core.Utility;
-using CaldaNia.JsonEntity.D3Upload_海关.DataBody;
-using ETRIMP_IntegrationPlatWPF.API;
-using ETRIMP_IntegrationPlatWPF.Model.ReportForms;
-using ETRIMP_IntegrationPlatWPF.Helper.Convert;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ElraDor;
-using ETRIMP_IntegrationPlatWPF.View.CheckDocument;
 using ExportDetailDeclarationEntity = DetailEntities.WM.ExportDetailDeclarationEntity;
-using ETRIMP_IntegrationPlatWPF.Controller;
-using ETRIMP_IntegrationPlatWPF.JsonEntity.关联报文;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {

@@ -1,15 +1,8 @@
-using Ets.Model.ParameterModel.Delent;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ElraDor.UI.Control.DataGrid;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Code;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.UI;
-using ETRIMP_IntegrationPlatWPF.UI.CheckData;
-using ETRIMP_IntegrationPlatWPF.UI.CheckData.ForeignTradeAgency;
 using CylaVio;
-using Excel.Model.WFAJ;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Reporting.WinForms;

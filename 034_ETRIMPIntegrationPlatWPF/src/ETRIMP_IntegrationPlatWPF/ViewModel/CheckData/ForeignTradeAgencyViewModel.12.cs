@@ -1,23 +1,9 @@
-using BizApplication.Common.CommonClass;
-using BizApplication.Common.URLAccess;
-using TALVILIO.Logic.CustomsDeclaration;
-using TALVILIO.Logic.DataExchange;
-using TALVILIO.Logic.DeclareTrade;
-using TALVILIO.Logic.EnterpriseMg;
-using TALVILIO.Logic.General;
-using TALVILIO.Logic.Inspection;
-using TALVILIO.Logic.ProDeclare;
-using TALVILIO.Logic.WM;
 using DetailEntities.WM;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Charging;
 using ETRIMP_Common;
-using ElraDor.Common;
 using WelveLio;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Common;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.View.CheckData.NewWinForm;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -30,7 +16,6 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using CaldaNia.HWC;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ForeignTradeAgencyViewModel : CheckDataBase

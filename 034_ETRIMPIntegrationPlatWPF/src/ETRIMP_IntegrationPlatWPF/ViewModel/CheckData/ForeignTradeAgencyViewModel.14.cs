@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using Xwl02LbCHop2DdTjFuj;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {

@@ -1,12 +1,9 @@
-using DataAccessHelper;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using DetailEntities.WM;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.ViewModel.Report;
 using CylaVio;
-using ExcelHelper;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,21 +1,8 @@
-using CommonHandler;
-using Entities.AFRInfo;
-using Entities.FormMXInfo;
-using Entities.HZYXKInfo;
-using Entities.ImportAndExport;
-using Entities.LimitAndBilateralPrice;
 using Entities.MatchingDocuments;
-using Entities.MaterialInfo;
-using Entities.ReportModel;
-using Entities.SCBA;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.Model.CheckData;
-using ETRIMP_IntegrationPlatWPF.View;
-using ETRIMP_IntegrationPlatWPF.View.Window;
-using HcbFacade;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.ObjectModel;
@@ -24,10 +11,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using TALVILIO;
 using ETRIMP_BusinessLogic;
 using Newtonsoft.Json;
-using Entities.TALVILIO.ImportAndExport;
 using System.Windows.Threading;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData

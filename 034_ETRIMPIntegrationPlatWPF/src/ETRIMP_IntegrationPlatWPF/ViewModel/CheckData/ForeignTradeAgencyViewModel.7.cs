@@ -1,8 +1,6 @@
 using DetailEntities;
 using DetailEntities.WM;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.View.WM2018;
-using ETRIMP_IntegrationPlatWPF.ViewModel.WM2018;
 using DradaZo;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,6 @@
 using DDIT.OnlineDeclare;
 using ElraDor.Helper;
-using WelveLio.Model;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Control;
-using ETRIMP_IntegrationPlatWPF.Control.PreImportFrame;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,11 +1,9 @@
 using DetailEntities.WM;
 using ETRIMP_Common;
-using ETRIMP_ControlLibrary.Helper;
 using EvmeBex;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.ViewModel.ForeignTradeCheckData;
 using ETRIMP_InterfaceClassLibraryLogic;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;

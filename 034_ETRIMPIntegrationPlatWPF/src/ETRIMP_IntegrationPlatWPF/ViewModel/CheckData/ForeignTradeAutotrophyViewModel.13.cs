@@ -8,7 +8,6 @@ using ETRIMP_IntegrationPlatWPF.Model;
 using EvmeBex;
 using DradaZo;
 using Entities;
-using Entities.Filters;
 using Entities.MatchingDocuments;
 using Entities.PlatFormEntities;
 using Entities.SC.RiskControlEnttities;
@@ -16,11 +15,6 @@ using DetailEntities.WM;
 using ETRIMP_Common;
 using Microsoft.Win32;
 using System.IO.Compression;
-using ETRIMP_IntegrationPlatWPF.Common;
-using ETRIMP_IntegrationPlatWPF.Front.RuleManage;
-using ETRIMP_IntegrationPlatWPF.View.QuickCheck;
-using ETRIMP_IntegrationPlatWPF.View.YCSB;
-using ElraDor.Controls;
 using ElraDor.Helper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData

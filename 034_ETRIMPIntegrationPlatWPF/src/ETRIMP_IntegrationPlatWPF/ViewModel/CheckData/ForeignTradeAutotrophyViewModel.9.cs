@@ -1,10 +1,8 @@
 #region using namespace
 using System;
-using Entities.VariableDeclaration;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using Entities;
 using Entities.MatchingDocuments;
-using Entities.SystemManagement;
 using System.Windows;
 using ElraDor.WPFWindow;
 using System.Threading;
@@ -13,11 +11,7 @@ using System.Windows.Controls;
 using System.Data.SqlTypes;
 using System.Xml.Serialization;
 using Entities.CustomsDeclaration;
-using ElraDor.WPFUserControl;
-using ElraDor.Utility;
 using System.Runtime.CompilerServices;
-using ETRIMP_IntegrationPlatWPF.WPFWindow;
-using Entities.Logistics;
 #endregion
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {

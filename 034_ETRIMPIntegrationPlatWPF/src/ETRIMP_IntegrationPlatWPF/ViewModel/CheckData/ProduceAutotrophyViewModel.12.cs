@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using ETRIMP_IntegrationPlatWPF.Common;
 using System.Windows.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows;

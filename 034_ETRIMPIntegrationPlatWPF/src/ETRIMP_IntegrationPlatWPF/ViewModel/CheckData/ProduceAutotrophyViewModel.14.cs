@@ -1,7 +1,4 @@
 using ETRIMP_Common;
-using ETRIMP_InterfaceClassLibrary;
-using ETRIMP_IntegrationPlatBizLogic;
-using ETRIMP_IntegrationPlatWPF.Common;
 using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Collections.Generic;

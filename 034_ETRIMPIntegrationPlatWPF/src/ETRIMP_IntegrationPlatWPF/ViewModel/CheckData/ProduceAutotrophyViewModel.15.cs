@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
-using ElraDor.Controls;
 using ETRIMP_IntegrationPlatWPF.Model;
 using Entities.InvoiceEntities;
 using System.IO;
@@ -16,7 +15,6 @@ using DradaZo;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Threading;
-using ETRIMP_BusinessLogic.YsqShareFiscalBizLogic;
 using System.Xml;
 
 

@@ -1,10 +1,8 @@
-using TALVILIO.OnlineDeclare.BusinessLogic.SCFoundationBusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.UI.CheckData;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,7 +11,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using CaldaNia.DataAccess.Entities.MonthlyDecYCSB;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {

@@ -3,33 +3,22 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using GalaSoft.MvvmLight.Command;
 using System.Collections.ObjectModel;
 using DradaZo;
 using System.Data;
 using System.Windows;
 using DetailEntities.SC;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.Common;
-using ETRIMP_IntegrationPlatWPF.Model.TempData;
 using System.Windows.Controls;
 using Entities;
-using ElraDor.ReportControlLibraryWPF;
 using Entities.CustomsDeclaration;
 using ETRIMP_Common;
-using ETRIMP_IntegrationPlatWPF.View.CheckViews;
 using System.Data.SqlClient;
 using Entities.InvoiceEntities;
 using System.Data.OleDb;
-using DradaZo.ExcelTemPlate;
 using EvmeBex;
-using DDIT.OnlineDeclare.Business;
-using DradaZo.TaxRebateCenter.Command;
-using DradaZo.TaxRebateCenter;
-using ETRIMP_IntegrationPlatWPF.ViewModel.TaxRebateCenter;
 using static ETRIMP_IntegrationPlatWPF.Model.CustomsDeclarationForExportDataConfirm;
 using static ETRIMP_IntegrationPlatWPF.Model.CheckDataBase;
-using ETRIMP_IntegrationPlatWPF.Model.Tax;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     /// 产品自养

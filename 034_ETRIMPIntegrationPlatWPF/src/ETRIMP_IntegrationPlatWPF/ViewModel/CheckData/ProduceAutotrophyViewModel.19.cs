@@ -1,8 +1,6 @@
 using DetailEntities.SC;
-using ETRIMP_ControlLibrary.Helper;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.Model.Chart;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -4,31 +4,16 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Collections.ObjectModel;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.View.Dialog;
 using ElraDor.WPFWindow;
-using LANVOVO.Model;
-using TLQDAL;
 using System.Threading;
-using LANVOVO.WebServiceCallClass;
-using ETRIMP_CommonClassLibrary;
 using ElraDor.Resources;
 using System.Data;
 using DradaZo;
 using System.Windows;
-using Enum;
 using System.ServiceModel;
-using ETRIMP.SV;
-using ETRIMP_IntegrationPlatWPF.PublishService;
-using ETRIMP_IntegrationPlatWPF.BusinessService;
-using DradaZo.Model;
-using TALVILIO.OnlineDeclare.ETRIMP;
-using CylaVio.Common;
-using ETRIMP_IntegrationPlatWPF.NWPDeclareService;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using DradaZo.FJDeclareService;
-using TALVILIO.OnlineDeclare.ETRIMP.WT;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {

@@ -1,17 +1,13 @@
-using DataAccessHelper;
 using Entities;
 using ETRIMP_Common;
 using ElraDor.Model;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Common;
 using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Entities.ConfigEntities;
-using Entities.CustomsDeclarationEntities;
 using Entities.ExchangeRateEntities;
 using System.Runtime.CompilerServices;
 

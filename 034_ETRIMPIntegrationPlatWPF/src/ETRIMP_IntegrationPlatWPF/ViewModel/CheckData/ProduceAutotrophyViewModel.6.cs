@@ -12,10 +12,7 @@ using Entities.MatchingDocuments;
 using DetailEntities.SC;
 using ETRIMP_Common;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Common;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.Model.Common;
-using ETRIMP_IntegrationPlatWPF.View.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {

@@ -12,14 +12,10 @@ using Entities.CustomsDeclaration;
 using DetailEntities.SC;
 using Entities.InvoiceEntities;
 using System.Windows;
-using ETRIMP_IntegrationPlatWPF.Control;
 using Newtonsoft.Json;
-using Entities.AutomaticAdvance;
 using System.Xml.Serialization;
-using ETRIMP_ConstValues;
 using CaldaNia;
 using Newtonsoft.Json.Linq;
-using TH.ICBC.Entities.Response;
 using ElraDor;
 using System.Web;
 

@@ -1,14 +1,10 @@
 using CertificationEntities.SC;
 using DetailEntities;
 using DetailEntities.SC;
-using ETRIMP_BusinessLogic.SC;
-using ETRIMP_Common.Helper;
 using ElraDor.Helper;
 using EvmeBex;
-using ETRIMP_IntegrationPlatWPF.Control;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_InterfaceClassLibraryLogic.SC;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,16 +1,11 @@
-using BELMETRA_ControlLibraryBLL.YearMonthHelper;
-using ElraDor.CustomMessageBox;
 using ElraDor.Helper;
-using MilaVik.Model;
-using MilaVik.Services;
-using MilaVik.Utils.Common;
-using MilaVik.Utils.CustomShowMsgHelperWPF;
+using ETRIMP_IntegrationPlatWPF.Model;
 using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.ForeignTradeComprehensiveService.View
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View
 {
     /// <summary>
     /// FTCSCreateRecord.xaml 的交互逻辑

@@ -2,7 +2,7 @@ using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Input;
 
-namespace MilaVik.ForeignTradeComprehensiveService.View
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View
 {
     /// <summary>
     /// FTCSDownloadTemplate.xaml 的交互逻辑

@@ -10,7 +10,7 @@ using System.Security;
 using ElraDor.WPFControl;
 using EvmeBex;
 
-namespace MilaVik.ForeignTradeComprehensiveService.View
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View
 {
     /// <summary>
     /// FTCSView.xaml 的交互逻辑

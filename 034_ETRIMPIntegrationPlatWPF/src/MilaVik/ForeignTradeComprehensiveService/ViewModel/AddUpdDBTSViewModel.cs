@@ -1,13 +1,13 @@
 #pragma warning disable 1591
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     using ETRIMP_BusinessLogic;
     using ETRIMP_Common;
     using DradaZo;
     using Entities;
     using Entities.WM.WZFEntities;
-    using MilaVik.ForeignTradeComprehensiveService.Model;
+    using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.Model;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

@@ -15,7 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     /// <summary>
     /// 客户信息视图模型

@@ -1,8 +1,7 @@
 using DradaZo;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
-using MilaVik.ForeignTradeComprehensiveService.View.BaseInfoPhysical;
-using MilaVik.ForeignTradeComprehensiveService.View;
+using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using System;
@@ -12,25 +11,19 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ElraDor.WPFControl;
-using DataAccessHelper;
 using Entities;
-using DataAccessHelper.Database.Entity;
 using Entities.WM.WZFEntities;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using ETRIMP_BusinessLogic.WZFService;
 using WelveLio;
 using MahApps.Metro.Controls;
 using ETRIMP_BusinessLogic;
 using ETRIMP_ControlLibrary;
-using Entities.WM.Outside;
-using InterfaceClassLibraryLogic;
-using Entities.WM.Invoice;
 using System.ServiceModel;
 using System.Xml.Linq;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public partial class CustomerInfoViewModel : ObservableObject
     {

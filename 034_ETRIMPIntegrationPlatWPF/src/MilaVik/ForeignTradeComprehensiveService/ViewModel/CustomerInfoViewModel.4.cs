@@ -12,11 +12,11 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFControl;
-using MilaVik.ForeignTradeComprehensiveService.View;
+using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
 using Entities;
 using Entities.WM.WZFEntities;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public partial class CustomerInfoViewModel : ObservableObject
     {
@@ -52,7 +52,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                         dataTable.Columns.Add(dtColumns);
                     }
 
-                    MilaVik.ForeignTradeComprehensiveService.View.FTCSDataExport dataExportForm = new MilaVik.ForeignTradeComprehensiveService.View.FTCSDataExport();
+                    ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSDataExport dataExportForm = new ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSDataExport();
                     dataExportForm.Owner = window;
                     var windowView = dataExportForm;
 
@@ -95,7 +95,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
         /// <param name="parentWindow"></param>
         protected void ImportData(object parentWindow)
         {
-            MilaVik.ForeignTradeComprehensiveService.View.FTCSDataImport freightView = new MilaVik.ForeignTradeComprehensiveService.View.FTCSDataImport();
+            ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSDataImport freightView = new ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSDataImport();
             DataImportViewModel viewModel = freightView.DataContext as DataImportViewModel;
             freightView.Owner = parentWindow as System.Windows.Window;
             viewModel.GetDictionaryParameter("khxx_info");

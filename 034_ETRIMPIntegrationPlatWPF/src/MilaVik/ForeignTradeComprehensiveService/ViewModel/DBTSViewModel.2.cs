@@ -6,20 +6,18 @@ using System.Threading;
 using System.Threading.Tasks;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
-using MilaVik.ForeignTradeComprehensiveService.View;
+using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
 using ElraDor.Interactivity;
-using ElraDor.LangChange;
 using System.Windows.Controls;
 using Entities;
 using ElraDor.WPFWindow;
-using IxveTroBizLogic.ForeignTradeComprehensiveService.BLL;
 using System.Data;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public partial class DBTSViewModel : ObservableObject
     {

@@ -1,14 +1,12 @@
 using Entities;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using MilaVik.BizLogic;
-using MilaVik.DataAccess;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public partial class DBTSViewModel : ObservableObject
     {

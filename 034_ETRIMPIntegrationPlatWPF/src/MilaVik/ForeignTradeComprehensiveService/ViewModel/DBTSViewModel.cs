@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 
 using System.Windows;
-using MilaVik.ForeignTradeComprehensiveService.View;
+using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
 using DradaZo;
 using ElraDor.Helper;
 
@@ -16,7 +16,7 @@ using static ETRIMP_Common.CommonEnum;
 using ElraDor.WPFWindow;
 using Entities.WM.WZFEntities;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public partial class DBTSViewModel : ObservableObject
     {
@@ -159,7 +159,7 @@ namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
                 curItem = null;
             }
 
-            MilaVik.ForeignTradeComprehensiveService.View.ModifyOrAddDBTS tmpOpertForm = new MilaVik.ForeignTradeComprehensiveService.View.ModifyOrAddDBTS();
+            ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.ModifyOrAddDBTS tmpOpertForm = new ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.ModifyOrAddDBTS();
             tmpOpertForm.Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(p => p.IsActive);
             var aURMViewModel = (AddUpdDBTSViewModel)tmpOpertForm.DataContext;
             tmpOpertForm.IsAddIcoVisibility = System.Windows.Visibility.Collapsed;

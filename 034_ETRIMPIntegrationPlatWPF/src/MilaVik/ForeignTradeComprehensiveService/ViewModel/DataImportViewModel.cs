@@ -15,7 +15,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public class DataImportViewModel : ObservableObject
     {

@@ -13,7 +13,7 @@ using System.Windows.Input;
 using System.Threading.Tasks;
 using Entities.WM.WZFEntities;
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public class FTCSPrintViewModel : ObservableObject
     {

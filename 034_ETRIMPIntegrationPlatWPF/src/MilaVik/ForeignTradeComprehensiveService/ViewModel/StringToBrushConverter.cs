@@ -6,7 +6,7 @@ using System.Windows.Media;
 
 
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public class StringToBrushConverter : IValueConverter
     {

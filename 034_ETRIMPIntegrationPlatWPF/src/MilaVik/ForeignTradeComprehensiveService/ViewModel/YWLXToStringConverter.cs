@@ -5,7 +5,7 @@ using System.Windows.Data;
 
 
 
-namespace MilaVik.ForeignTradeComprehensiveService.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
     public class YWLXToStringConverter : IValueConverter
     {

@@ -14,11 +14,11 @@ using ElraDor.Interactivity;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using ETRIMP_BusinessLogic;
 
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class AddUpdCkshInfoViewModel : AddUpdBaseVM
     {

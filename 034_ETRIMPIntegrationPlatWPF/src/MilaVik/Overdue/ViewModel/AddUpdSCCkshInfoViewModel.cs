@@ -12,11 +12,11 @@ using ElraDor.Interactivity;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using Entities;
 using Entities.PlatFormEntities.SC;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public class AddUpdSCCkshInfoViewModel : AddUpdBaseVM
     {

@@ -1,6 +1,6 @@
 using Entities;
 using DradaZo;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -11,7 +11,7 @@ using ElraDor.Helper;
 using ETRIMP_Common;
 using ElraDor.Interactivity;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public class AddUpdScnlqkViewModel : AddUpdBaseVM
     {

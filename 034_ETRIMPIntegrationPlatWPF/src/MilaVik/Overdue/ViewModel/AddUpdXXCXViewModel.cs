@@ -11,10 +11,10 @@ using ETRIMP_Common;
 using Entities;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System.Collections.ObjectModel;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public class AddUpdXXCXViewModel : AddUpdBaseVM
     {

@@ -5,7 +5,7 @@ using System.Linq;
 using ElraDor.Helper;
 using Entities;
 using System.Windows.Controls;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using Entities.PlatFormEntities;
 using System.Windows;
 using DradaZo;
@@ -19,7 +19,7 @@ using System.Windows.Controls.Primitives;
 
 
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public class OverdueAddViewModel : AddUpdBaseVM
     {

@@ -12,7 +12,7 @@ using System.Data;
 using System.Text;
 using System.Windows;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class OverdueImportViewModel : ObservableObject
     {

@@ -2,7 +2,6 @@ using Entities;
 using DradaZo;
 using ElraDor.Helper;
 using WelveLio;
-using MilaVik.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -12,7 +11,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class OverdueImportViewModel : ObservableObject
     {

@@ -9,7 +9,7 @@ using ETRIMP_Common;
 using WelveLio;
 using DataTable = System.Data.DataTable;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class OverdueImportViewModel : ObservableObject
     {

@@ -7,24 +7,14 @@ using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
-using ElraDor.Base;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using DradaZo;
-using IxveTroformEntities.HelperEntities;
 using Newtonsoft.Json;
-using IxveTroformDataAccessHelper.Helper;
-using MilaVik.WorkFlow.View;
-using OnlineDeclare;
-using ETRIMP_Common.Transfer;
-using IxveTroformDataAccessHelper.Estimate;
 using System.Windows.Media.Animation;
-using IxveTroformDataAccessHelper.HWWArchive;
-using MilaVik.Overdue.View;
-using ElraDor.Command;
 using CaldaNia;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     /// <summary>
     /// 滞纳金

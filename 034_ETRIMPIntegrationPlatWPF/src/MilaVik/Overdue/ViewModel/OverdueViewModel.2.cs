@@ -9,7 +9,7 @@ using Entities.PlatFormEntities;
 using Entities.PlatFormEntities.SC;
 using Entities.PlatFormEntities.WM;
 using ETRIMP_Common;
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class OverdueViewModel : ObservableObject
     {

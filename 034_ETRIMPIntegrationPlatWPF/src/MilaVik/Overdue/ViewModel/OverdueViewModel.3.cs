@@ -5,14 +5,13 @@ using System.Text;
 using System.Reflection;
 using ElraDor.Helper;
 using DradaZo;
-using MilaVik.ViewModel;
-using WelveLio.Excel;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ETRIMP_Common;
 using System.Data;
 using Entities.PlatFormEntities;
 using ElraDor.WPFWindow;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class OverdueViewModel : ObservableObject
     {

@@ -12,10 +12,9 @@ using CylaVio;
 using ETRIMP_Common;
 using DradaZo;
 using Newtonsoft.Json.Linq;
-using DDIT.YCSB.CommomEntity.ProjectRelated;
 using Entities.PlatFormEntities;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
    public partial class OverdueViewModel:ObservableObject
     {

@@ -3,8 +3,6 @@ using ElraDor;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
-using EvmeBex.Query;
-using WelveLio.ETAutoAlert;
 using DradaZo;
 using Entities;
 using Entities.PlatFormEntities;
@@ -21,11 +19,9 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Threading;
 using ETRIMP_InterfaceClassLibraryLogic;
-using MilaVik.Basis.ViewModel;
 using WelveLio;
-using WelveLio.EntityClass;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     /// <summary>
     /// 逾期报关管理ViewModel类

@@ -1,4 +1,4 @@
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     public partial class OverdueViewModel : ElraDor.Helper.ObservableObject
     {

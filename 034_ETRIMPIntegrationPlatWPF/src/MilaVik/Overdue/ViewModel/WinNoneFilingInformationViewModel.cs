@@ -22,7 +22,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.Overdue.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     /// <summary>
     /// 间续逾期不办事业务VIEWMODEL

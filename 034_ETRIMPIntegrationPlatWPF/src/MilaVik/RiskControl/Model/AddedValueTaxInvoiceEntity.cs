@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// 增值税发票实体

@@ -6,7 +6,7 @@ using DradaZo;
 using ElraDor;
 using ElraDor.ResourceDic.Helper;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// 单一窗口审核视图

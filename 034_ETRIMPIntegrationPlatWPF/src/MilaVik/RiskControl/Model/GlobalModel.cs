@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// 全局model

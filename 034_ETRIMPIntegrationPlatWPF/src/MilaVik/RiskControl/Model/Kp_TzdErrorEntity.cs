@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// Holds error flags for an invoicing notice. It raises change notifications the same way as

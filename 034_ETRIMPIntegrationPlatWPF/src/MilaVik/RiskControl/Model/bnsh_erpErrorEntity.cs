@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// Each bool is a per-field flag for a record of the "bnsh_erp_error" kind; every setter raises

@@ -1,8 +1,7 @@
 using ElraDor.Helper;
-using odhfId6bTnXywlA2FQ8;
 using System.Runtime.CompilerServices;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// Holds one error mark per subcontract field. Every mark starts false, so a new instance

@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// Holds one error flag per imported column. True marks that column as failed for the row, and

@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using System.Runtime.CompilerServices;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// Holds one error flag per field of a contract payment request; a true flag marks that field's

@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using System.Runtime.CompilerServices;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// Holds one error flag per field of a product line item on a contract payment request; each

@@ -1,5 +1,5 @@
 using ElraDor.Helper;
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// One true/false error flag per agreement field, and each property name matches that field's

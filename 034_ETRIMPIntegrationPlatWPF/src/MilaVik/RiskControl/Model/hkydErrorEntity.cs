@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// One bool per field of the bound record, each named exactly as that field so the view can

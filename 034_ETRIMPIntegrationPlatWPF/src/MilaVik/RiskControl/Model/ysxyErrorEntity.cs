@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace MilaVik.RiskControl.Model
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 {
     /// <summary>
     /// One flag per field of the agreement record; true marks that field as failing validation. All

@@ -1,9 +1,9 @@
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.TemplateSelector
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.TemplateSelector
 {
     public class UpDownLoadCellTemplateSelector : DataTemplateSelector
     {

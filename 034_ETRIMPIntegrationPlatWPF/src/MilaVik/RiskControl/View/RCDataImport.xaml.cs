@@ -1,11 +1,8 @@
 using MahApps.Metro.Controls;
 using System.Windows;
-using MilaVik.RiskControl.Controller;
-using MilaVik.RiskControl.Business;
-using MilaVik.RiskControl.Business.RiskEventHistory;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
 {
     /// <summary>
     /// RCDataImport.xaml 的交互逻辑

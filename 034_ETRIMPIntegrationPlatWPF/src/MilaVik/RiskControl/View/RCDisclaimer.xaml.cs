@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using MahApps.Metro.Controls;
 using System.Windows.Controls.Primitives;
 
-namespace MilaVik.RiskControl.View
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
 {
     /// <summary>
     /// RCDisclaimer.xaml 的交互逻辑

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
 {
     /// <summary>
     /// RCInitializationNew.xaml 的交互逻辑

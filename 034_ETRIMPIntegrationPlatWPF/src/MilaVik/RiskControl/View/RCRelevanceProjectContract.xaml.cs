@@ -1,18 +1,14 @@
 using MahApps.Metro.Controls;
 using ETRIMP_BusinessLogic;
-using EvmeBex.SqlHelper;
 using System.Windows;
 using System.Windows.Input;
 using ETRIMP_Common;
 using ElraDor.WPFControl;
 using System.Windows.Controls;
-using MilaVik.RiskControl.Model;
-using IntegrationPlat.BizLogic.RiskControl;
-using CylaVio.Helper;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Data.SqlClient;
-using CylaVio.Forms;
 
-namespace MilaVik.RiskControl.View
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
 {
     /// <summary>
     /// RCRelevanceProjectContract.xaml 的交互逻辑

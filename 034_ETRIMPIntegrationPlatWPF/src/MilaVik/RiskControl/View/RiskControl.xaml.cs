@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 
-namespace MilaVik.RiskControl.View
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
 {
     /// <summary>
     /// RiskControl.xaml 的交互逻辑

@@ -1,7 +1,7 @@
 using DradaZo;
-using MilaVik.RiskControl.View;
-using MilaVik.RiskControl.View.Contract;
-using MilaVik.RiskControl.ViewModel.Contract;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract;
 using Entities.WM.RiskControlEntities;
 using Entities;
 using System;
@@ -15,9 +15,9 @@ using ElraDor.WPFWindow;
 using System.Linq;
 using ElraDor.ResourceDic.Windows;
 using ElraDor.Model;
-using ModifyOrAddContractInfoVM = MilaVik.RiskControl.ViewModel.Contract.ModifyOrAddContractInfoVM;
+using ModifyOrAddContractInfoVM = ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract.ModifyOrAddContractInfoVM;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
 	/// <summary>
 	/// 合同维护ViewModel

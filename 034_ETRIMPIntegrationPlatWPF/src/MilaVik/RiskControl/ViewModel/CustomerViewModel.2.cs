@@ -1,18 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using MilaVik.RiskControl.Control;
 using System;
-using IxveTroBizLogic.RiskControl;
 using static ETRIMP_Common.CommonEnum;
 using System.Windows;
 using MahApps.Metro.Controls;
-using IxveTroBizLogic.RiskControl.Interface;
 using Entities;
-using ElraDor.BplFramework.ViewModels;
 using System.Text;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class CustomerViewModel : RCBaseViewModel
     {

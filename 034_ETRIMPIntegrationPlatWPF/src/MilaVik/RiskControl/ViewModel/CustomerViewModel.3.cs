@@ -2,7 +2,6 @@ using ETRIMP_BusinessLogic;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
-using ElraDor.Web;
 using DradaZo;
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     //客户管理
     public partial class CustomerViewModel : RCBaseViewModel

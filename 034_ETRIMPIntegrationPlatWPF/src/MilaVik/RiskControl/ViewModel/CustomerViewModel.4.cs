@@ -3,9 +3,9 @@ using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.View.Customer;
-using MilaVik.RiskControl.ViewModel.Customer;
-using MilaVik.ViewModel;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.ObjectModel;
@@ -15,7 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class CustomerViewModel : RCBaseViewModel
     {

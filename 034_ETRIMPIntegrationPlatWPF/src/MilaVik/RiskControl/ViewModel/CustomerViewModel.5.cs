@@ -11,10 +11,9 @@ using ElraDor.WPFControl;
 using Entities.WM.WZFEntities;
 using DradaZo;
 using static ETRIMP_Common.CommonEnum;
-using ETRIMP_Common.CommonMethod;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
 	public partial class CustomerViewModel : RCBaseViewModel
 	{

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Threading;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 风控管理-监管客户档案管理

@@ -9,7 +9,7 @@ using System.Windows.Shapes;
 using MahApps.Metro.Controls;
 using ElraDor.WPFControl;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class CustomerViewModel : RCBaseViewModel
     {

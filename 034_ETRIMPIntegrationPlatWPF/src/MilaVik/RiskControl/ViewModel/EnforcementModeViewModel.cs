@@ -1,15 +1,12 @@
 using System.Windows.Forms;
 using System.Windows.Controls;
 using EvmeBex;
-using EvmeBex.Common;
-using IxveTroBizLogic.BizLogic.TaxSample;
 using Entities;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ElraDor.WPFMetroWindow;
 using ElraDor.WPFControl;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// Adds no members of its own, so this screen gets its list, selection and filter behaviour

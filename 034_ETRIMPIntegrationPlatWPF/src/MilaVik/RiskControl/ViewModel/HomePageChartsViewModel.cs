@@ -2,14 +2,14 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using WelveLio;
 using DradaZo;
-using MilaVik.RiskControl.ViewModel.HomePage;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.HomePage;
 using CylaVio;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// Home page that alternates between supplier and commodity charts and refreshes the risk

@@ -1,6 +1,6 @@
 using ElraDor.Helper;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// Holds the examination part and the chart-analysis part of an indicator analysis, so one view
@@ -9,11 +9,11 @@ namespace MilaVik.RiskControl.ViewModel
     public class IndexAnalysisViewModel : RCBaseViewModel
     {
 
-        MilaVik.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel _ExaminationViewModel;
+        ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel _ExaminationViewModel;
         /// <summary>
         /// 考试理论详情ViewModel
         /// </summary>
-        public MilaVik.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel ExaminationViewModel
+        public ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel ExaminationViewModel
         {
             get { return _ExaminationViewModel; }
             // Raises the change notice on every set, even when the same instance is assigned
@@ -25,11 +25,11 @@ namespace MilaVik.RiskControl.ViewModel
             }
         }
 
-        MilaVik.RiskControl.ViewModel.IndexAnalysis.ChartAnalysisViewModel _ChartAnalysisViewModel;
+        ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis.ChartAnalysisViewModel _ChartAnalysisViewModel;
         /// <summary>
         /// 图例分析ViewModel
         /// </summary>
-        public MilaVik.RiskControl.ViewModel.IndexAnalysis.ChartAnalysisViewModel ChartAnalysisViewModel
+        public ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis.ChartAnalysisViewModel ChartAnalysisViewModel
         {
             get { return _ChartAnalysisViewModel; }
             // Same rule as above: replacing the chart-analysis part refreshes its bindings only if

@@ -1,8 +1,8 @@
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.View.InvoiceNotification;
-using MilaVik.RiskControl.ViewModel.Common;
-using MilaVik.RiskControl.ViewModel.InvoiceNotification;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using System;
@@ -11,7 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class InvoiceNotificationViewModel : RCBaseViewModel
     {

@@ -1,6 +1,5 @@
 using ElraDor.Interactivity;
-using IxveTroBizLogic;
-using MilaVik.RiskControl.eMail;
+using ETRIMP_IntegrationPlatWPF.RiskControl.eMail;
 using Entities.WM.RiskControlEntities;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
@@ -17,7 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 提示单任务保存ViewModel

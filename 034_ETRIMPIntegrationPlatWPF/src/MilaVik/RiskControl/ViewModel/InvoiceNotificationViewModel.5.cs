@@ -2,11 +2,11 @@ using System;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using MilaVik.RiskControl.eMail;
+using ETRIMP_IntegrationPlatWPF.RiskControl.eMail;
 using ElraDor.ViewModel;
 using System.Collections.Generic;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
 
     /// <summary>

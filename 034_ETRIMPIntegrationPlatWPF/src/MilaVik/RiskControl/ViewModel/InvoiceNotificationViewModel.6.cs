@@ -1,14 +1,14 @@
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.ViewModel.InvoiceNotification;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 开票通知单

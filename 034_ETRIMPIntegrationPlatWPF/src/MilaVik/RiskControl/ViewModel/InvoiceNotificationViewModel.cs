@@ -4,16 +4,13 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Controls;
 using Entities;
-using Entities.ComplexModel;
-using Entities.Query;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.RiskControl;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using Newtonsoft.Json;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class InvoiceNotificationViewModel : RCBaseViewModel
     {

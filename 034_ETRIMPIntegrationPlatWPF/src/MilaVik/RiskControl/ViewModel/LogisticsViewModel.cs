@@ -4,19 +4,17 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 
-using MilaVik.RiskControl.View.Logistics;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Logistics;
 using System.Windows;
 using System.Windows.Controls;
-using MilaVik.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using DetailEntities;
-using MilaVik.RiskControl.ViewModel.Logistics;
-using MilaVik.RiskControl.View.Inventory;
-using MilaVik.RiskControl.ViewModel.Inventory;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
 using Model = ElraDor.Model;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 物流协议视图模型

@@ -12,18 +12,18 @@ using ElraDor.ResourceDic.Windows;
 using ElraDor.WPFWindow;
 using DradaZo;
 using Entities.WM.RiskControlEntities;
-using MilaVik.RiskControl.ViewModel.Payment;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment;
 using Entities;
-using MilaVik.RiskControl.View.Payment;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment;
 using ETRIMP_Common;
 using ElraDor.Model;
-using MilaVik.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using System.Windows.Controls;
 using Entities.SC.RiskControlEnttities;
 using MahApps.Metro.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public class PaymentViewModel : RCBaseViewModel
     {

@@ -1,4 +1,3 @@
-using DataAccessHelper.HibernateHelper;
 using Entities;
 using ETRIMP_Common;
 using ElraDor;
@@ -12,7 +11,7 @@ using System.Windows;
 using ETRIMP_InterfaceClassLibraryLogic;
 using Entities.WM.WZFEntities;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCAddCompanyViewModel : AddUpdBaseVM
     {

@@ -1,13 +1,12 @@
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 添加/编辑企业材料ViewModel

@@ -6,7 +6,7 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Entities;
@@ -15,7 +15,7 @@ using System.Windows.Threading;
 using System.Windows;
 using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCAddCompanyViewModel : AddUpdBaseVM
     {
@@ -138,7 +138,7 @@ namespace MilaVik.RiskControl.ViewModel
             {
                 this.Title = "新增自然人";
             }
-            ErrorEntity = new MilaVik.RiskControl.Model.ghsIsErrorEntity();
+            ErrorEntity = new ETRIMP_IntegrationPlatWPF.RiskControl.Model.ghsIsErrorEntity();
 
             // 判断是否修改
             if (string.IsNullOrEmpty(ID))
@@ -308,11 +308,11 @@ namespace MilaVik.RiskControl.ViewModel
             }
         }
 
-        private MilaVik.RiskControl.Model.ghsIsErrorEntity _errorEntity;
+        private ETRIMP_IntegrationPlatWPF.RiskControl.Model.ghsIsErrorEntity _errorEntity;
         /// <summary>
         /// 校验是否通过
         /// </summary>
-        public MilaVik.RiskControl.Model.ghsIsErrorEntity ErrorEntity
+        public ETRIMP_IntegrationPlatWPF.RiskControl.Model.ghsIsErrorEntity ErrorEntity
         {
             get => this._errorEntity;
             set

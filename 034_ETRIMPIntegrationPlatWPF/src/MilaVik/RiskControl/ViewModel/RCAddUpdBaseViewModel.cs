@@ -4,7 +4,7 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities;
 using Microsoft.Win32;
 using System;
@@ -25,7 +25,7 @@ using System.Threading.Tasks;
 using System.Windows.Media;
 using MahApps.Metro.Controls;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public class RCAddUpdBaseViewModel : AddUpdBaseVM
     {

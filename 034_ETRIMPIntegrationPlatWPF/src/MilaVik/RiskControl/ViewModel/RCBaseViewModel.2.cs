@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     using ElraDor.Helper;
     using Entities;

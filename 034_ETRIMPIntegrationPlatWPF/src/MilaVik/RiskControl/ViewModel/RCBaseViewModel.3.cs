@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     #region 基本VM
     public partial class RCBaseViewModel : ObservableObject
@@ -71,7 +71,7 @@ namespace MilaVik.RiskControl.ViewModel
             catch (Exception ex)
             {
 
-                MilaVik.Common.ExceptionHandel.WriteToLog(ex, "基础编辑界面获取checkbox数据异常");
+                ETRIMP_IntegrationPlatWPF.Common.ExceptionHandel.WriteToLog(ex, "基础编辑界面获取checkbox数据异常");
 
             }
 

@@ -1,4 +1,3 @@
-using ElraDor.Controller;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Model;
@@ -15,7 +14,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 风险管理通用ViewModel基类

@@ -8,7 +8,7 @@ using ElraDor.Helper;
 using ETRIMP_Common;
 using Entities;
 using DradaZo;
-using MilaVik.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using ElraDor.Model;
 using ElraDor.ViewModel;
 using WelveLio;
@@ -18,7 +18,7 @@ using System.Timers;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor.ResourceDic.DataGridColumns;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCBaseViewModel : ObservableObject
     {

@@ -3,15 +3,13 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
-using MilaVik.SRC.MRS.ViewModel;
 using Entities;
-using Entities.SearchEntity;
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_Common;
 using System.Windows.Threading;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCBaseViewModel : ObservableObject
     {

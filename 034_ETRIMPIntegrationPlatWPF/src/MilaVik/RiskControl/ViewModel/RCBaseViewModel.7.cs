@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using DradaZo;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities;
-using ElraDor.DatagridWithCheckBox;
 using WelveLio;
 using ElraDor.Helper;
 using MahApps.Metro.Controls.Dialogs;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCBaseViewModel : ObservableObject
     {

@@ -12,9 +12,9 @@ using DradaZo;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using ElraDor.ViewModel;
-using MilaVik.RiskControl.ViewModel.InvoiceNotification;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCBaseViewModel:ObservableObject
     {

@@ -1,20 +1,15 @@
 using System.Windows;
 using ETRIMP_Common;
 using DetailEntities;
-using IxveTroBizLogic.RiskControl;
-using IxveTroBizLogic.RiskControl.Interface;
 using ElraDor.Helper;
 using System.Windows.Threading;
 using System.Data.SqlClient;
 using static ETRIMP_Common.CommonEnum;
-using BizLogic;
 using ETRIMP_BusinessLogic;
 using WelveLio;
-using IxveTroBizLogic.Common;
-using IxveTroBizLogic.GeneralDeclare;
 
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 风险布控Base-ViewModel

@@ -1,8 +1,5 @@
 using ElraDor;
 using ElraDor.Helper;
-using IxveTroBizLogic;
-using MilaVik.RiskControl.UserControls;
-using MilaVik.RiskControl.Views;
 using Entities;
 using ETRIMP_Common;
 using System;
@@ -14,7 +11,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCDataImportViewModel : ObservableObject
     {

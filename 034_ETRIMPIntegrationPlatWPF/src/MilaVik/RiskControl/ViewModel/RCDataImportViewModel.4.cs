@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
 	public partial class RCDataImportViewModel : ObservableObject
 	{

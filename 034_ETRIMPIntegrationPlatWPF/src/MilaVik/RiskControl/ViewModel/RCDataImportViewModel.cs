@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows;
 using System.ComponentModel;
 using Microsoft.Win32;
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCDataImportViewModel : ElraDor.Helper.ObservableObject
     {

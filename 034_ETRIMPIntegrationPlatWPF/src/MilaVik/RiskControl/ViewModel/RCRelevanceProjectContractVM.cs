@@ -4,7 +4,7 @@ using Entities.WM.RiskControlEntities;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// Backs the contract-picking dialog: the window binds to XmhtCollection and XmhtSelectedItem

@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     using System;
     using System.Collections.Generic;
@@ -6,32 +6,17 @@ namespace MilaVik.RiskControl.ViewModel
     using ElraDor.Helper;
     using System.Data;
     using WelveLio;
-    using ETRIMP_InterfaceClassLibraryLogic.InventoryApplicationHeader;
     using System.Windows.Input;
-    using ElraDor.Command;
     using ElraDor.Model;
     using ETRIMP_Common;
     using ETRIMP_ControlLibrary;
-    using ETRIMP_Common.Constant;
     using System.Windows;
     using MahApps.Metro.Controls.Dialogs;
-    using ETRIMP_InterfaceClassLibraryLogic.MarkApplicationForm;
     using System.Windows.Forms.Integration;
     using System.Windows.Forms;
-    using ETRIMP_BusinessLogic.LogisticsApplicationBizMng;
     using EvmeBex;
     using Newtonsoft.Json;
-    using ETRIMP_InterfaceClassLibraryLogic.VoyageInfo;
-    using ETRIMP_InterfaceClassLibraryLogic.ReportManager;
-    using TALVILIO.OnlineDeclare;
-    using MilaVik.Join.AttrModelDescription;
-    using ETRIMP_BusinessLogic.Join.AttrModelDescription;
-    using ETRIMP_BusinessLogic.Galvoto;
-    using ETRIMP_InterfaceClassLibraryLogic.CustomsHousekeeping;
-    using CaldaNia.Openeye;
-    using MilaVik.Openeye;
     using System.Windows.Threading;
-    using DradaZo.StoreHouse;
 	using Newtonsoft.Json.Converters;
 
 

@@ -7,7 +7,7 @@ using Microsoft.Win32;
 using LiveCharts;
 using LiveCharts.Wpf;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class ReadInViewModel : ObservableObject
     {

@@ -2,13 +2,12 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
-using IxveTroBizLogic;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class ReadInViewModel : ObservableObject
     {

@@ -1,20 +1,18 @@
-using DataAccessHelper;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using EvmeBex;
 using DradaZo;
-using MilaVik.RiskControl.ViewModel;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
 using CylaVio;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using 四大目标;
 using WelveLio;
 using DetailEntities;
 
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RecordDocumentViewModel : RCBaseViewModel
     {

@@ -1,9 +1,9 @@
 using ElraDor.Model;
 using ElraDor.ResourceDic.Windows;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.View.RecordDocument;
-using MilaVik.RiskControl.ViewModel.Common;
-using MilaVik.RiskControl.ViewModel.RecordDocument;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument;
 using Entities.WM.RiskControlEntities;
 using Entities;
 using System;
@@ -14,7 +14,7 @@ using System.Linq;
 using System.Windows;
 using Entities.CustomsDeclaration;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RecordDocumentViewModel : RCBaseViewModel
     {
@@ -189,7 +189,7 @@ namespace MilaVik.RiskControl.ViewModel
                     viewModel = addValueTaxVM;
                     // CurrentStatus is set before KeyValue and LoadData so the invoice loads in
                     // the ViewZzsfp state. The isView flag is not passed to this view model.
-                    addValueTaxVM.InvoiceVM.CurrentStatus = MilaVik.RiskControl.ViewModel.Common.CurrentStatus.ViewZzsfp;
+                    addValueTaxVM.InvoiceVM.CurrentStatus = ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common.CurrentStatus.ViewZzsfp;
                     addValueTaxVM.InvoiceVM.KeyValue = ((zzsfp)selectedRecord).fphm;
                     addValueTaxVM.InvoiceVM.LoadData();
                     addValueTaxVM.InvoiceVM.ChangedDatasChanged += new EventHandler<CollectionChangedEventArgs>(OnChangedDatasChanged);

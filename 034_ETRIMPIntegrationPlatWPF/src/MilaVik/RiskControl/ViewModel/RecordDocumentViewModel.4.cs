@@ -1,5 +1,5 @@
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
@@ -10,9 +10,8 @@ using System.Linq;
 using System.Windows;
 using System.Data;
 using DetailEntities;
-using MilaVik.ToolForWPF;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 工程阶段汇总表

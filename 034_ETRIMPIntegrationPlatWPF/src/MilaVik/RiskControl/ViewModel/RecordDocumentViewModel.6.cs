@@ -1,19 +1,17 @@
 using ElraDor.Helper;
 using System.Windows;
 using System.Windows.Controls;
-using MilaVik.RiskControl.View.RecordDocument;
-using MilaVik.RiskControl.View.RecordDocument.dataUserControl;
-using MilaVik.RiskControl.ViewModel.RecordDocument;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument;
 using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using Entities.CustomsDeclaration;
-using DataAccess;
 using System.Linq;
-using MilaVik.RiskControl.ViewModel.Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;
 using ElraDor.ViewModel;
 using Entities;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RecordDocumentViewModel : RCBaseViewModel
     {

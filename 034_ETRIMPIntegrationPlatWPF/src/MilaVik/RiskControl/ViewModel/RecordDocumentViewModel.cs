@@ -3,8 +3,6 @@ using ElraDor.Interactivity;
 using IxveTro;
 using Entities;
 using ETRIMP_BusinessLogic;
-using IxveTroBizLogic.BusinessLogic.Common;
-using IxveTroBizLogic.RiskControl;
 using CylaVio;
 using Microsoft.Reporting.WinForms;
 using Entities.WM.RiskControlEntities;
@@ -20,17 +18,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using TALVILIO.OnlineDeclare.YCSBTask;
-using TALVILIO.OnlineDeclare.SocketClient;
-using DataAccess;
-using DataAccess.WM.RiskControl;
 using MahApps.Metro.Controls;
 using CaldaNia;
 using System.ServiceModel;
-using WELTAVEX_Common;
 using ETRIMP_ControlLibrary;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RecordDocumentViewModel : RCBaseViewModel
     {

@@ -6,9 +6,9 @@ using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.RCUI;
-using MilaVik.RiskControl.ViewModel.Customer;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.RCUI;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer;
 using Entities.WM.RiskControlEntities;
 using Newtonsoft.Json.Linq;
 using System;
@@ -21,7 +21,7 @@ using System.Windows.Input;
 using DeclareSystemType = ETRIMP_Common.CommonEnum.DeclareSystemType;
 using UserRights = ETRIMP_Common.CommonEnum.UserRights;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
 
     /// <summary>
@@ -516,7 +516,7 @@ namespace MilaVik.RiskControl.ViewModel
                 {
                     try
                     {
-                        MilaVik.RiskControl.View.UpDownLoadLog updateLog = new MilaVik.RiskControl.View.UpDownLoadLog();
+                        ETRIMP_IntegrationPlatWPF.RiskControl.View.UpDownLoadLog updateLog = new ETRIMP_IntegrationPlatWPF.RiskControl.View.UpDownLoadLog();
                         updateLog.Owner = b as Window;
                         ((UpDownLoadLogViewModel)updateLog.DataContext).LoadLogData();
 
@@ -541,7 +541,7 @@ namespace MilaVik.RiskControl.ViewModel
                 {
                     try
                     {
-                        MilaVik.RiskControl.View.UpDownLoadLog updateLog = new MilaVik.RiskControl.View.UpDownLoadLog();
+                        ETRIMP_IntegrationPlatWPF.RiskControl.View.UpDownLoadLog updateLog = new ETRIMP_IntegrationPlatWPF.RiskControl.View.UpDownLoadLog();
                         updateLog.Owner = b as Window;
                         ((UpDownLoadLogViewModel)updateLog.DataContext).LoadLogData();
 
@@ -592,7 +592,7 @@ namespace MilaVik.RiskControl.ViewModel
             {
                 return new RelayCommand<Window>(b =>
                 {
-                    MilaVik.RiskControl.View.Customer.UpDownLoadLog updateLog = new MilaVik.RiskControl.View.Customer.UpDownLoadLog();
+                    ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer.UpDownLoadLog updateLog = new ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer.UpDownLoadLog();
                     updateLog.Owner = b;
                     UpdownLoadLogViewModel.instance.TabSelectIndex = 0;
                     // The list state is preselected before the dialog opens. In-progress logs take

@@ -1,11 +1,11 @@
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Controls;
 using System.Windows.Data;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// Like the search converter, but if the mapped type cannot be created it retries with the

@@ -1,11 +1,11 @@
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Controls;
 using System.Windows.Data;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// Builds a view for an entity from a two-element string array by creating a UserControl type

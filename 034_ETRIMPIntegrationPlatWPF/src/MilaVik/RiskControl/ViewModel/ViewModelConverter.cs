@@ -2,12 +2,12 @@ using System;
 using System.Linq;
 using System.Windows.Data;
 using System.Windows;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Windows.Media;
 using System.Reflection;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public class StringToStatisticsUIConverter : IValueConverter
     {
@@ -32,11 +32,11 @@ namespace MilaVik.RiskControl.ViewModel
                 {
                     Assembly asm = Assembly.GetExecutingAssembly();
 
-                    // The type name is built as "MilaVik.RiskControl.View." + vv[0] without its
+                    // The type name is built as "ETRIMP_IntegrationPlatWPF.RiskControl.View." + vv[0] without its
                     // last 9 characters + "StatisticsUI" + the mapped UI name. For example, a
                     // 14-character vv[0] keeps only its first 5 characters, so the view class must
                     // be named to match that pattern.
-                    string uiName = "MilaVik.RiskControl.View." + vv[0].Substring(0, vv[0].Length - 9) + "StatisticsUI" + kv.First().Value;
+                    string uiName = "ETRIMP_IntegrationPlatWPF.RiskControl.View." + vv[0].Substring(0, vv[0].Length - 9) + "StatisticsUI" + kv.First().Value;
 
                     // The type is looked up only in the executing assembly. If no such type
                     // exists, or it is not a UserControl, uc stays null and the binding receives

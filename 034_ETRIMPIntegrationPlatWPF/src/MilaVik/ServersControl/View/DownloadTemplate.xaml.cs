@@ -4,7 +4,7 @@ using System.Windows.Input;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
 
-namespace MilaVik.ServersControl.View
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
 {
     /// <summary>
     /// Interaction logic for DownloadTemplate.xaml

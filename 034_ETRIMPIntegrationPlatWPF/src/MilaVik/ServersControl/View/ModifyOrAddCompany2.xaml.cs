@@ -1,13 +1,9 @@
-using ETRIMP_ControlLibrary.AllControl;
-using ETRIMP_ControlLibrary.AllControl.HxanControl;
 using ElraDor.ResourceDic.Windows;
-using IxveTroform.Helper;
-using MilaVik.OperationWarn;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.ServersControl.View
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
 {
     /// <summary>
     /// ModifyOrAddCompany2.xaml 的交互逻辑

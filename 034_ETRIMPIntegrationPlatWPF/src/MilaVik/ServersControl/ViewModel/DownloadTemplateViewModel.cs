@@ -12,11 +12,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Entities;
-using Entities.Tables;
-using Entities.FormEntity;
 using ETRIMP_InterfaceClassLibraryLogic;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public partial class DownloadTemplateViewModel : ObservableObject
     {

@@ -10,7 +10,7 @@ using ElraDor.ResourceDic.DataGridColumns;
 using ElraDor.ResourceDic.Windows;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.ServersControl.View;
+using ETRIMP_IntegrationPlatWPF.ServersControl.View;
 using CylaVio;
 using Entities;
 using MahApps.Metro.Controls;
@@ -30,7 +30,7 @@ using System.Threading.Tasks;
 using WelveLio;
 using System.Text;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public class KhdaManageVM : ObservableObject
     {

@@ -8,12 +8,11 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.ServersControl.Model;
 using Entities;
 using System.Windows.Controls;
 using System.Data;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 企业服务器新增和修改界面

@@ -7,14 +7,13 @@ using System.Windows.Input;
 
 using ElraDor.Helper;
 using ElraDor.Interactivity;
-using MilaVik.ServersControl.Model;
 using Entities;
 using ElraDor.WPFWindow;
 using System.Windows.Controls;
 using DradaZo;
 using MahApps.Metro.Controls;
 using ETRIMP_Common;
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public class ModifyOrAddCustomerViewModel : AddUpdBaseVM
     {
@@ -49,8 +48,8 @@ namespace MilaVik.ServersControl.ViewModel
         }
 
         //客户信息错误检查实体
-        private MilaVik.ServersControl.Model.khda_infoErrorEntity errorEntity;
-        public MilaVik.ServersControl.Model.khda_infoErrorEntity ErrorEntity
+        private ETRIMP_IntegrationPlatWPF.ServersControl.Model.khda_infoErrorEntity errorEntity;
+        public ETRIMP_IntegrationPlatWPF.ServersControl.Model.khda_infoErrorEntity ErrorEntity
         {
             get { return errorEntity; }
             set

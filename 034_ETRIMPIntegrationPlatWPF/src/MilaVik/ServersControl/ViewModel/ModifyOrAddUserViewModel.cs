@@ -16,7 +16,7 @@ using System.Windows.Controls;
 using ElraDor.Interactivity;
 using ETRIMP_BusinessLogic;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 创建或修改 用户信息 

@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
    /// <summary>
    /// Holds no state or commands yet, so any view bound to it gets no data from it.

@@ -7,10 +7,9 @@ using ElraDor.Server.ViewModels;
 using ElraDor.Server.Views;
 using ElraDor.WPFWindow;
 using DradaZo;
-using DradaZo.EnterpriceCheck;
-using MilaVik.Model;
-using MilaVik.ServersControl.View;
-using MilaVik.ViewModel;
+using ETRIMP_IntegrationPlatWPF.Model;
+using ETRIMP_IntegrationPlatWPF.ServersControl.View;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,7 +21,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 企业注册页面的ViewModel视图模型类

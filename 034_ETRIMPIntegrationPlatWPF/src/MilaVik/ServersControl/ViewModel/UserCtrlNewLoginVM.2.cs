@@ -13,9 +13,9 @@ using ElraDor.WPFWindow;
 using EvmeBex;
 using WelveLio;
 using DradaZo;
-using MilaVik.ViewModel;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 工作台登录ViewModel（工作台程序启动时最先出现的界面）

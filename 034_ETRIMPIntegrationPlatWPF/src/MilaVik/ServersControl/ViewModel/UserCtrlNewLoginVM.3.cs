@@ -8,11 +8,11 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Model;
 using EvmeBex;
-using MilaVik.ViewModel;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
 using Entities;
 using Entities.PlatFormEntities;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 登录ViewModel

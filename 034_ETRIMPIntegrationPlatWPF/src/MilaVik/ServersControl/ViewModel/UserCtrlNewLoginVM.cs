@@ -4,13 +4,12 @@ using System.Windows.Controls;
 
 using ETRIMP_Common;
 using Entities;
-using ElraDor.Interface;
 using ElraDor.Helper;
 using DradaZo;
 using ETRIMP_BusinessLogic;
 using EvmeBex;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 系统登录模块

@@ -4,53 +4,21 @@ using Entities;
 using System.Threading;
 using System.Windows;
 using System.Net.Sockets;
-using ETRIMP_Common.LogTxt;
 using EvmeBex;
-using ETRIMP_Common.ADOClass;
-using ETRIMP_Common.DateHelper;
-using ETRIMP_Common.VoiceHelper;
-using ETRIMP_BusinessLogic.Common;
-using ETRIMP_Common.EncryptionClass;
-using ETRIMP_Common.FileLogHelper;
-using ETRIMP_Common.SecurityHelper;
 using ElraDor.Model;
-using ETRIMP_Common.ChannalSenderHelper;
-using ETRIMP_Common.Observer40.FilePath;
-using ETRIMP_Common.Observer40.StrartProcessObs;
-using ElraDor.Common.OptionXmlHelper;
-using ETRIMP_Common.Observer35.FilePath;
-using ETRIMP_Common.Observer35.StrartProcessObs;
-using ETRIMP_Common.Excel;
 using ElraDor.Helper;
 using ETRIMP_Common;
 
-using ETRIMP_InterfaceClassLibraryLogic.SendLogData;
-using DradaZo.DTO.Common;
-using DradaZo.BIZ.Server;
-using ElraDor.Interface;
 using System.Security.Cryptography;
-using DradaZo.Common;
 using CylaVio;
 using Microsoft.Reporting.WinForms;
-using ETRIMP_Common.EnumHelper;
-using DradaZo.DTO.UserManager;
-using DradaZo.BIZ.UserManager;
 using ElraDor.ViewModel;
 
-using BizLogic.ReportManager;
-using DradaZo.BIZ.ReportManager;
-using BizLogic.OnlineDeclare;
-using DradaZo.DTO.ReportManager;
-using DradaZo.BIZ.OnlineDeclare;
-using DradaZo.BIZ.CustomEntities;
 using System.Windows.Controls;
-using EvmeBex.DataAccess;
 
-using MilaVik.ServersControl.View;
-using ETRIMP_Common.ObserverPlatform;
-using BizLogic.WorkTeam;
+using ETRIMP_IntegrationPlatWPF.ServersControl.View;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 新用户注册ViewModel

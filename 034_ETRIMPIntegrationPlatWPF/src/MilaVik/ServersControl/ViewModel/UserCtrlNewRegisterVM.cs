@@ -1,20 +1,18 @@
 using ElraDor.Helper;
 using EvmeBex;
 using DradaZo;
-using MilaVik.Common;
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System.Windows.Media;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using MilaVik.View;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public partial class UserCtrlNewRegisterVM: ObservableObject
     {

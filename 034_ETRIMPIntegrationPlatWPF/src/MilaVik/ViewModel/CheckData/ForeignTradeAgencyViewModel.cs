@@ -14,14 +14,12 @@ using System.Windows.Media.Animation;
 using System.Windows.Documents;
 using ElraDor.Helper;
 using DradaZo;
-using MilaVik.Model;
-using TP_TransferWPF;
+using ETRIMP_IntegrationPlatWPF.Model;
 using static System.Collections.Specialized.BitVector32;
 using System.Collections;
 using static ElraDor.Helper.HelperMethod;
 using static DradaZo.IntelligentReportDataCheckLogic;
-using static MilaVik.CommonParamString;
-using ETRIMP_ControlLibrary.DataBridge;
+using static ETRIMP_IntegrationPlatWPF.CommonParamString;
 using System.Data.SqlClient;
 using System.Threading;
 using System.Windows.Shell;
@@ -34,7 +32,7 @@ using System.Timers;
 using System.Windows.Media.Effects;
 using System.Linq.Expressions;
 
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ForeignTradeAgencyViewModel : CheckDataBase
     {

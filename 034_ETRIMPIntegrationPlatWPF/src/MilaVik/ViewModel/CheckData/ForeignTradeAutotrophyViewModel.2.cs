@@ -4,9 +4,8 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DradaZo;
-using MilaVik.Common;
-using MilaVik.Helper;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Helper;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,7 +16,7 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     /// <summary>
     /// 外贸自养比列

@@ -1,15 +1,14 @@
 using DetailEntities.WM;
-using MilaVik.Model;
-using MilaVik.View.CheckData;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
-    public partial class ForeignTradeAutotrophyViewModel : MilaVik.Model.CheckDataBase
+    public partial class ForeignTradeAutotrophyViewModel : ETRIMP_IntegrationPlatWPF.Model.CheckDataBase
     {
         /// <summary>
         /// 点击1

@@ -1,5 +1,5 @@
 using DradaZo;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using ElraDor.Helper;
 using System;
 using System.Data;
@@ -10,7 +10,7 @@ using System.Windows;
 using ETRIMP_Common;
 
 
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ForeignTradeAutotrophyViewModel: CheckDataBase
     {

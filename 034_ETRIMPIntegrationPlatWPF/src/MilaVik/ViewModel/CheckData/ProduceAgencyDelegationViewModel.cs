@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public class ProduceAgencyDelegationViewModel : Model.CheckDataBase
     {

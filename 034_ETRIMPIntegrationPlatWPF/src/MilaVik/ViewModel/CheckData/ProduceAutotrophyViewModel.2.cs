@@ -1,16 +1,14 @@
-using MilaVik.WPFWindow;
 using System;
 using System.Threading.Tasks;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using MilaVik.Model;
+using ETRIMP_IntegrationPlatWPF.Model;
 using System.Windows;
-using MilaVik.Content;
 using ETRIMP_Common;
 using Entities.ExchangeRateEntities;
 using Entities.CustomsDeclaration;
 using DetailEntities.SC;
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {

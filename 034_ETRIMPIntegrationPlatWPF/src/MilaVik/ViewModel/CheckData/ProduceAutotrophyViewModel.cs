@@ -6,15 +6,12 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using Entities.DetailEntities.BELMETRA_Yaxm;
 using ETRIMP_Common;
 using ElraDor.Model;
 using DradaZo;
-using MilaVik.Class;
-using MilaVik.Model;
-using MilaVik.View;
+using ETRIMP_IntegrationPlatWPF.Model;
 
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {

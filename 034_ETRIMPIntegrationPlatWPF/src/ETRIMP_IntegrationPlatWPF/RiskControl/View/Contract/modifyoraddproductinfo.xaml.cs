@@ -2,16 +2,8 @@ using System.Windows;
 using System.Windows.Input;
 using ElraDor.ResourceDic.Windows;
 using EvmeBex;
-using DradaZo.Control;
 using ElraDor.ResourceDic.Combobox;
-using ETRIMP_IntegrationPlatform.Entities.RiskControl.ContractDeclareInfo;
-using ElraDor.Tool.DataPersistence;
 using System.Windows.Controls;
-using ElraDor.Tool.MenuConfiguration;
-using ElraDor.Tool.Messagebox;
-using ETRIMP_IntegrationPlatform.Entities.RiskControl.externalinterface;
-using ETRIMP_IntegrationPlatform.BizLogic.ControlInterface.RiskControl;
-using DradaZo.Enum;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
 {

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MahApps.Metro;
-using DataAccess;
-using BusinessLogic;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer
 {

@@ -1,22 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_Business.RiskControl.Bizlogic;
-using ETRIMP_Business.SpecialOperation.BizLogic;
-using ETRIMP_ControlLibrary.ResourceDic.ETRIMP_ControlRequire.MassageBox;
-using ElraDor.ResourceDic.ETRIMP_ControlRequire.MassageBox;
 using ElraDor.ResourceDic.Windows;
-using ETRIMP_IntegrationPlatform_DataAccess.Common;
-using ETRIMP_Parameter.Attachment;
-using ETRIMP_IntegrationPlatWPF.BasicData.Modle;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Modle;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Work;
-using ETRIMP_IntegrationPlatWPF.SpecialOperations.Work;
-using ETRIMP_IntegrationPlatWPF.WorkPlat.View.SpecialOperations.DisposableMaterial;
-using ETRIMP_log4netnet4_Common;
-using ETRIMP_IntegrationPlatBizlogic.RiskControl.Bizlogic;
-using ys_user_db.BizLogic;
-using ETRIMP_WorkFlowEngine;
-using ETRIMP_Parameter.WorkFlow;
 /**
  * 文件名：      ETRIMP_IntegrationPlatform/ETRIMP_IntegrationPlatWPF/RiskControl/View/InvoiceNotification/ModifyOrAddSCInvoiceNotificationJS.xaml.cs
  *

@@ -9,7 +9,6 @@ using ElraDor;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Impl.Logistics;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Logistics
 {

@@ -1,19 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ElraDor.ResourceDic.DataGrid;
 using ElraDor.ResourceDic.Windows;
-using ETRIMP_IntegrationPlatBizLogic.PITReportLibraryBizLogic;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Controller.RecordReceivingNote;
-using Entities.EntityFramework;
 using Microsoft.Win32;
-using ElraDor.ResourceDic.OpenFileToImageShow;
-using ETRIMP_IntegrationPlatBizLogic.DECLARATION;
 using ElraDor.ResourceDic.DatePicker;
 using System.Timers;
-using DECLARATION;
-using Entities.BaseEntity;
-using Entities.BaseEntity.KaoHeTongJi;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
 {

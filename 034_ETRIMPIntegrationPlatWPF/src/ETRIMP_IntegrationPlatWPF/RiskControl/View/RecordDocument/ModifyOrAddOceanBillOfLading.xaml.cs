@@ -1,8 +1,3 @@
-using ETRIMP_IntegrationPlatBLL.BLL;
-using ETRIMP_IntegrationPlatCommon;
-using ETRIMP_IntegrationPlatDataAccessHelper;
-using ETRIMP_IntegrationPlatEntities;
-using ETRIMP_IntegrationPlatWPF.WPFCtrl.UserControlEX.imPortationControl.Common;
 using ElraDor.ResourceDic.Windows;
 using System.Windows;
 using System.Windows.Controls;

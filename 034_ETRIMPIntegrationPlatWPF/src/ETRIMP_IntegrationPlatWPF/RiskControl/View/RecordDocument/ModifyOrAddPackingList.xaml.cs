@@ -1,12 +1,5 @@
-using ETIMP_IntegrationPlatformBizLogic.RiskControl.BizLogic;
-using ETIMP_IntegrationPlatformBizLogic.RiskControl.BizLogic.UserManagment;
-using Entities.IntegrationPlatform;
-using Entities.IntegrationPlatform.RecordDocument;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.ResourceDic.Windows;
-using ETRIMP_IntegrationPlat.Windows;
-using ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument.CommonForm;
-using Model.TALVILIO.Common;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

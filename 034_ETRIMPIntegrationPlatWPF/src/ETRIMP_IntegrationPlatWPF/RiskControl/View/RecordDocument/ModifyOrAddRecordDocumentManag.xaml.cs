@@ -2,14 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ElraDor.ResourceDic.Windows;
-using ETRIMP_IntegrationPlatBizLogic.ContainerBusiness;
-using ETRIMP_IntegrationPlatBizLogic.DECLARATION;
-using ETRIMP_IntegrationPlatBizLogic.PITReportLibraryBizLogic;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Controller.RecordDocument;
 using ElraDor.ResourceDic.Combobox;
-using Entities.BaseEntity;
-using Entities.BaseEntity.KaoHeTongJi;
-using Entities.EntityFramework;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
 {

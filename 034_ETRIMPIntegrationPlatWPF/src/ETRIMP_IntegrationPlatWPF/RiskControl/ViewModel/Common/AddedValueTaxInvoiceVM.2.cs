@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
-using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Base;
 using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
-using ETRIMP_IntegrationPlatWPF.Common.ViewModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using ElraDor.Helper;
 

@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using ElraDor.WPFWindow;
 using ElraDor.Interactivity;
 using Entities.WM.RiskControlEntities;
-using Entities.WA.Common;
 using ElraDor.Helper;
-using ETRIMP_BusinessLogic.AutoCodeServiceInterface;
-using DradaZo.Function;
 using ETRIMP_Common;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Newtonsoft.Json;
-using ETRIMP_Common.ClassInfo;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {

@@ -1,5 +1,4 @@
 using ElraDor.Helper;
-using ElraDor.WPFConverter;
 using ElraDor.WPFWindow;
 using EvmeBex;
 using DradaZo;
@@ -9,14 +8,10 @@ using Entities.WM.RiskControlEntities;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using ETRIMP_IntegrationPlatWPF.MainPage.Window;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using System.Windows.Input;
-using ETRIMP_IntegrationPlatWPF.PersonalCenter.View;
-using ElraDor.Converter;
 using ElraDor.Interactivity;
-using ETRIMP_IntegrationPlatWPF.RiskControl.View.Common;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {

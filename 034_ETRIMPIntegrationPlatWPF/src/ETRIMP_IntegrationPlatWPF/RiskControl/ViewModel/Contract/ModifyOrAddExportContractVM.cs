@@ -3,7 +3,6 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
-using ElraDor.ValidationRule;
 using ElraDor.WPFWindow;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;

@@ -19,7 +19,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 using System.IO;
-using ElraDor.WPFWindow.FileCabinet;
 using ETRIMP_BusinessLogic;
 using System.Collections.ObjectModel;
 using Entities;

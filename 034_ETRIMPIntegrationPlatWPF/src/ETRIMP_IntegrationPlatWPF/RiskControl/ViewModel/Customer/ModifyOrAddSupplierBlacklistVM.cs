@@ -10,7 +10,6 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ETRIMP_Common;
 using System.Windows.Controls;
-using ETRIMP_IntegrationPlatWPF.RiskControl.CommonResource;
 using Entities;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using ElraDor.WPFWindow;

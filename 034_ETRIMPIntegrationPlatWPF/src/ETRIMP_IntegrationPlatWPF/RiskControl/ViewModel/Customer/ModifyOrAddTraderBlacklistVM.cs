@@ -5,7 +5,6 @@ using ETRIMP_Common;
 using DradaZo;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using ETRIMP_IntegrationPlatWPF.RiskControl.ViewData.Customer;
 
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using ETRIMP_Common;
-using ElraDor.CustomControl;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.UserControls;
@@ -7,12 +6,10 @@ using ElraDor.WPFWindow;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer;
-using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.BlackNameModel;
 using CylaVio;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using MahApps.Metro.Controls;
-using MahApps.Metro.SimpleChildWindow;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,7 +5,6 @@ using DradaZo;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using MahApps.Metro.Controls.Dialogs;
-using ETRIMP_IntegrationPlatWPF.RiskControl.View.IndexAnalysis;
 using ETRIMP_Common;
 using System;
 using System.Collections.Generic;

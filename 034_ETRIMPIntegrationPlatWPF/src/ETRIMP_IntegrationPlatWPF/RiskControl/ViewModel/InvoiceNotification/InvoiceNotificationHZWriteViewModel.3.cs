@@ -1,21 +1,16 @@
 using System.Windows.Controls;
 using System.Windows;
 
-using ElraDor.BasicControl.OperationControl;
-using ETRIMP_Common.CommonQueryBuilder;
 using WelveLio;
 using Entities.WM.RiskControlEntities;
 
 using ETRIMP_BusinessLogic;
 using DradaZo;
-using ElraDor.Common;
 using ElraDor.ViewModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
-using ETRIMP_IntegrationPlatWPF.BasicControl;
 using Entities.PlatFormEntities;
 using DetailEntities;
 using ElraDor.Model;
-using ETRIMP_BusinessLogic.YCSB;
 using CylaVio;
 using ETRIMP_Common;
 using System.Data.SqlClient;

@@ -4,29 +4,17 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using ETRIMP_IntegrationPlatform.BusinessLogic;
 using DradaZo;
 using ElraDor.ViewModel;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities.WM;
-using Entities.OnlineDeclare;
-using Entities.COM;
 using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using Entities;
-using ElraDor.View;
 using ETRIMP_Common;
 using System.Windows.Threading;
-using DDIT.OnlineDeclare.CustomsWebReference;
-using Entities.ParameterEntities;
-using ETRIMP_EnterpriceManage.BusinessLogic;
 using DetailEntities;
-using Entities.CommonEntities;
-using Entities.SecretEntities;
-using DDIT.OnlineDeclare.Request;
-using BizLogicHelper;
-using DDIT.OnlineDeclare.Wsdl;
 
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification

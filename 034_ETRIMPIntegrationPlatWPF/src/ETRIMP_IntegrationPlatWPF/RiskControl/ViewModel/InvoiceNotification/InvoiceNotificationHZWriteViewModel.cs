@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
-using ElraDor.Tools;
 using ElraDor.WPFWindow;
 using ElraDor.Interactivity;
 using Entities.WM.RiskControlEntities;

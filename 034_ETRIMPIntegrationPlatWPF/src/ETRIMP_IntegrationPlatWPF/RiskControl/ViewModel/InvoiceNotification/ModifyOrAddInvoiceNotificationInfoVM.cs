@@ -7,7 +7,6 @@ using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using System.Windows.Controls;
 using DradaZo;
-using ETRIMP_Common.CommonFunctionOperate;
 using Entities;
 using Entities.PlatFormEntities;
 

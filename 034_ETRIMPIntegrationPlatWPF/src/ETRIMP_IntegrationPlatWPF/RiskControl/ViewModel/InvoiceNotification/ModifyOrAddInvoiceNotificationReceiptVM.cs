@@ -1,6 +1,5 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ElraDor.WPFUserControl;
 using ElraDor.WPFWindow;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;

@@ -7,14 +7,12 @@ using System.Windows;
 using ElraDor.WPFWindow;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using ElraDor.View;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification;
 using DradaZo;
 using System.Windows.Controls;
 using ElraDor.ResourceDic.Windows;
-using ElraDor.DataGridExtLib;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Windows.Media;
 

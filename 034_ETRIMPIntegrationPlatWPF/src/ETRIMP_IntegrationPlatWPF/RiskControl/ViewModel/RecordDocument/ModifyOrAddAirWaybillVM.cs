@@ -3,7 +3,6 @@ using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Common;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using System.Windows;
 using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
-using ETRIMP_IntegrationPlatWPF.RiskControl.Helper;
 using System.Windows.Controls;
 using Entities.WM.RiskControlEntities;
 using System.Windows.Input;
@@ -13,7 +12,6 @@ using ElraDor.WPFWindow;
 using DradaZo;
 using System.Windows.Interop;
 using ETRIMP_Common;
-using ElraDor.WPFMSGBox;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 {
     /// <summary>

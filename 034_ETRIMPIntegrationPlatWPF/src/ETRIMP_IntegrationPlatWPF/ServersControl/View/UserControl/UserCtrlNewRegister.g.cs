@@ -10,7 +10,6 @@
 //------------------------------------------------------------------------------
 
 using DDIT.OnlineDeclare;
-using ETRIMP_ControlLibrary.DataGridControl;
 using ElraDor.ResourceDic.TextBoxs;
 using MahApps.Metro.Controls;
 using System;

@@ -7,20 +7,11 @@ using System.Windows.Threading;
 using ETRIMP_BusinessLogic;
 using ETRIMP_BusinessLogic.Message;
 using ETRIMP_Common;
-using ETRIMP_Common.Entity;
-using ETRIMP_Common.Type_Conversion;
-using Entities.ConstantParameter;
-using Entities.EnumEntity;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.ResourceDic.Windows;
 using IntegrationPlat;
-using Entities.IO.User;
-using Entities.ConstantParameter.CriteriaConstantParameters;
-using Entities.RiskControlEntities.Enterprise;
-using Entities.IO.CommonTraderPermission;
-using DradaZo.PublishTools;
-namespace MilaVik.RiskControl.View.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
 {
     /// <summary>
     /// ModifyOrAddContractInfo.xaml 的交互逻辑

@@ -3,23 +3,13 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using ETRIMP_Common;
-using ETRIMP_Common.Resource.DataShow;
 using ElraDor.ResourceDic.Windows;
-using MilaVik;
-using MilaVik.UserControls.ImportLog;
+using ETRIMP_IntegrationPlatWPF;
 using DradaZo;
-using CylaVio.Excel_Template.ShowTemplate;
-using IxveTroBizLogicLibrary_IntNet;
-using ETRIMP_BusinessLogic.Invoice.Logistics;
-using ETRIMP_BusinessLogic.Invoice.LogisticsEntity;
 using DetailEntities;
-using MilaVik.UploadOrderData;
-using MilaVik.UserControls.UploadOrderData;
 using Entities;
-using MilaVik.RiskControl.BizLogc;
-using ETRIMP_Common.Resource.ComboboxSource;
 
-namespace MilaVik.RiskControl.View.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
 {
     /// <summary>
     /// ModifyOrAddExportContract.xaml 的交互逻辑

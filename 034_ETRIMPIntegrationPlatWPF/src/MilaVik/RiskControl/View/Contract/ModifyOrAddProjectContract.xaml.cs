@@ -2,32 +2,16 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using TALVILIO.OnlineDeclare.AppSource;
 using ElraDor.Helper;
-using ElraDor.ResourceDic.User;
 using ElraDor.ResourceDic.Windows;
-using DradaZo.ViewModelBizLogic.HistoricalFacilityService;
-using MilaVik.View.ManageArchives;
-using MilaVik.ViewModel.PersonManageArchives;
-using MilaVik.ViewModel.PreSeizure;
-using MilaVik.ViewModel.Common;
-using Entities.PreSeizureInput;
 using ETRIMP_Common;
-using ElraDor.Entities;
 using ElraDor.WPFControl;
-using ElraDor.WPFPages.FileUpLoadAndDelete;
-using DradaZo.DataSetDownloadBizLogic;
-using MilaVik.WPFControl;
 using LiveCharts.Wpf;
-using MilaVik.ViewModel.PCard;
-using Entities.PCardInput;
-using DradaZo.PCardInputBizLogic;
 using ElraDor.ResourceDic;
-using ElraDor.WPF.ExpenseCalculatorPWF;
 using System.Web.UI.WebControls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
 {
     /// <summary>
     /// ModifyOrAddProjectContract.xaml 的交互逻辑

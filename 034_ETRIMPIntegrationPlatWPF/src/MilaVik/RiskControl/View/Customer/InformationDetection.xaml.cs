@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer
 {
     /// <summary>
     /// InformationDetection.xaml 的交互逻辑

@@ -2,15 +2,13 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.ResourceDic.Windows;
 using DradaZo;
-using Entities.RequestParam;
-using MilaVik.CommonDeclare;
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.ViewModel;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer
 {
     /// <summary>
     /// ModifyOrAddForwarderCompany.xaml 的交互逻辑

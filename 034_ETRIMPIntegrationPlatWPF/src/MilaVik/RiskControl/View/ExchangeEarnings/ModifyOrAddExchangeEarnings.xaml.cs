@@ -9,7 +9,7 @@ using System.Windows.Input;
 using ElraDor.ResourceDic.Combobox;
 using System.Windows.Controls.Primitives;
 
-namespace MilaVik.RiskControl.View.ExchangeEarnings
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.ExchangeEarnings
 {
     /// <summary>
     /// ModifyOrAddExchangeEarnings.xaml 的交互逻辑

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification
 {
     /// <summary>
     /// ModifyOrAddInvoiceNotificationReceipt.xaml 的交互逻辑

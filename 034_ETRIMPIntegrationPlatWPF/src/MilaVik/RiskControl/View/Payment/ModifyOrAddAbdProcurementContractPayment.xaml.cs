@@ -5,7 +5,7 @@ using ElraDor;
 using ElraDor.ResourceDic.Windows;
 using DetailEntities;
 
-namespace MilaVik.RiskControl.View.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
 {
     /// <summary>
     /// ModifyOrAddAbdProcurementContractPayment.xaml 的交互逻辑

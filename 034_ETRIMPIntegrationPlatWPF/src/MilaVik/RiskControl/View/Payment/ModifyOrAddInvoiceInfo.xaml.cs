@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
 {
     /// <summary>
     /// ModifyOrAddInvoiceInfo.xaml 的交互逻辑

@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.View.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
 {
     /// <summary>
     /// ModifyOrAddOverheadDetail.xaml 的交互逻辑

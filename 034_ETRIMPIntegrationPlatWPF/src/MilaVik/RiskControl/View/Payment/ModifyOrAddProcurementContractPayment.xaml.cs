@@ -1,6 +1,5 @@
-namespace MilaVik.RiskControl.View.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
 {
-    using IxveTroBizLogic;
     using ElraDor.ResourceDic.Windows;
     using System.Windows;
     using ElraDor.ResourceDic.Combobox;

@@ -1,8 +1,7 @@
-namespace MilaVik.RiskControl.View.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
 {
     using ElraDor.ResourceDic.Combobox;
     using ElraDor.ResourceDic.Windows;
-    using IxveTroBizLogic;
     using Microsoft.Win32;
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.CompilerServices;

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
 {
     /// <summary>
     /// ModifyOrAddPostReceipt.xaml 的交互逻辑

@@ -3,7 +3,7 @@ using ElraDor.ResourceDic.Windows;
 using System.Windows;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
 {
     /// <summary>
     /// ModifyOrAddRailwayBill.xaml 的交互逻辑

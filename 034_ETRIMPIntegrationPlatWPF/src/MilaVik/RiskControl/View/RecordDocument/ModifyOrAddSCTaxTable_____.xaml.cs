@@ -1,11 +1,10 @@
 using ETRIMP_Common;
 using ElraDor.ResourceDic.Windows;
-using IntegrationPlatformBizLogic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
 {
     /// <summary>
     /// ModifyOrAddSCTaxTable.xaml 的交互逻辑

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.UserControl
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl
 {
     /// <summary>
     /// ExchangeEarningsLayout.xaml 的交互逻辑

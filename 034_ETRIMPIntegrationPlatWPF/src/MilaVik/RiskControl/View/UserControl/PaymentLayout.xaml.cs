@@ -1,23 +1,13 @@
-using ETRIMP_BusinessLogic.Common;
-using ETRIMP_BusinessLogic.Log;
-using ETRIMP_BusinessLogic.Risk;
-using ETRIMP_BusinessLogic.SolrLogic;
-using ETRIMP_Common.Common;
 using ElraDor.WPFControl;
 using WelveLio;
-using IxveTroform.ViewModel;
-using MilaVik.BusinessDelegate;
-using MilaVik.RiskControl.View;
-using MilaVik.RiskControl.View.UserControl;
-using MilaVik.ServersControl.View;
-using BELMETRA_SolrHelper.SolrForRisk;
-using BELMETRA_ValueObject.Log;
-using BELMETRA_ValueObject.Risk;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl;
+using ETRIMP_IntegrationPlatWPF.ServersControl.View;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.UserControl
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl
 {
     /// <summary>
     /// PaymentLayout.xaml 的交互逻辑

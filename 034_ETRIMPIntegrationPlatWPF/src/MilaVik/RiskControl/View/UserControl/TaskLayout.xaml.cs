@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.View.UserControl
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl
 {
     /// <summary>
     /// TaskLayout.xaml 的交互逻辑

@@ -7,19 +7,14 @@ using Entities;
 using DradaZo;
 using Microsoft.Win32;
 using Entities.PlatFormEntities;
-using Common;
 using Entities.WM.RiskControlEntities;
-using APP.Common;
-using Entities.WJJL;
 using System.Collections;
 using System.Windows;
 using System.Collections.Generic;
-using DataAccess;
-using BusinessLogic;
 using System.Security.Cryptography;
 using System.Windows.Interop;
 
-namespace MilaVik.RiskControl.ViewModel.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {
     /// <summary>
     /// AddedValueTaxInvoiceView.xaml 增值税发票开具视图逻辑
@@ -187,7 +182,7 @@ namespace MilaVik.RiskControl.ViewModel.Common
                         jshjXx = DeclarationsCollection.Sum(i => i.tzd_je.Value);
                         // The total is converted to double before the capital-numeral text is
                         // built, so the wording follows the double value of the sum.
-                        jshjDx = MilaVik.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
+                        jshjDx = ETRIMP_IntegrationPlatWPF.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
                     }
                 }
                 else if (CurrentStatus == CurrentStatus.ViewZzsfp)
@@ -233,7 +228,7 @@ namespace MilaVik.RiskControl.ViewModel.Common
                             {
                                 Sum_amt_je = DeclarationsCollection.Sum(i => i.tzd_zje.Value);
                                 jshjXx = DeclarationsCollection.Sum(i => i.tzd_je.Value);
-                                jshjDx = MilaVik.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
+                                jshjDx = ETRIMP_IntegrationPlatWPF.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
                             }
                         }
                     }
@@ -287,7 +282,7 @@ namespace MilaVik.RiskControl.ViewModel.Common
                     {
                         Sum_amt_je = DeclarationsCollection.Sum(i => i.tzd_zje.Value);
                         jshjXx = DeclarationsCollection.Sum(i => i.tzd_je.Value);
-                        jshjDx = MilaVik.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
+                        jshjDx = ETRIMP_IntegrationPlatWPF.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
                     }
                     #endregion
                 }
@@ -298,7 +293,7 @@ namespace MilaVik.RiskControl.ViewModel.Common
                 {
                     Sum_amt_je = DeclarationsCollection.Sum(i => i.tzd_zje.Value);
                     jshjXx = DeclarationsCollection.Sum(i => i.tzd_je.Value);
-                    jshjDx = MilaVik.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
+                    jshjDx = ETRIMP_IntegrationPlatWPF.RiskControl.Model.RmbChangeClass.CmycurD(Convert.ToDouble(jshjXx));
                 }
                 // CalcAmt runs after the totals and the entities have been set for the current
                 // mode.

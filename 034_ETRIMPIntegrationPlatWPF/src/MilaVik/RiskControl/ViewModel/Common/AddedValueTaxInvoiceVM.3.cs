@@ -1,17 +1,16 @@
-using ElraDor.Common;
 using ElraDor.WPFWindow;
 using Entities;
 using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
 using DradaZo;
-using MilaVik.RiskControl.ViewModel.Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {
     public partial class AddedValueTaxInvoiceVM : AddUpdBaseVM
     {

@@ -2,7 +2,7 @@ using ETRIMP_Common;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using CylaVio;
 using Entities.WM.RiskControlEntities;
 using DetailEntities;
@@ -13,7 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 
-namespace MilaVik.RiskControl.ViewModel.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {
     public partial class AddedValueTaxInvoiceVM : AddUpdBaseVM
     {

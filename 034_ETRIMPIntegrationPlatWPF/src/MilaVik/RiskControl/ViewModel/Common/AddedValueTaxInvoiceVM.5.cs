@@ -1,21 +1,13 @@
-using DBHelper;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
-using IxveTroform.BLL.DAO.Common;
-using IxveTroBizLogic.GenerateDocumentQueryCode;
-using IxveTroBizLogic.RiskControl;
-using MilaVik.NotifyMessage.ViewModel;
-using MilaVik.RiskControl.View.Common;
 using System;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using ElraDor.WPFWindowHelper;
-using DBHelper.Helper;
 
-namespace MilaVik.RiskControl.ViewModel.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {
     public partial class AddedValueTaxInvoiceVM : AddUpdBaseVM
     {

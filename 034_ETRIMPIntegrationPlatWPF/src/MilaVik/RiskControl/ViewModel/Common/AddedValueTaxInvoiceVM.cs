@@ -1,7 +1,6 @@
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.ViewModel.Assistant;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
@@ -11,15 +10,13 @@ using System.Windows;
 using System.Windows.Media.Animation;
 using EvmeBex;
 using Entities;
-using ETRIMP_Common.SystemParameterHelper;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using MilaVik.RiskControl.View.Common;
 using CylaVio;
 
-namespace MilaVik.RiskControl.ViewModel.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 {
     /// <summary>
     /// 增值税发票

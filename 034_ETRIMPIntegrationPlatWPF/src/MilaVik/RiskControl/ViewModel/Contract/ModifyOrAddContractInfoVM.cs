@@ -9,8 +9,8 @@ using ElraDor.ResourceDic.Windows;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.View.Contract;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -23,7 +23,7 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using static ETRIMP_Common.CommonEnum;
 
-namespace MilaVik.RiskControl.ViewModel.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 {
     /// <summary>
     /// 修改或新增合同通知书信息

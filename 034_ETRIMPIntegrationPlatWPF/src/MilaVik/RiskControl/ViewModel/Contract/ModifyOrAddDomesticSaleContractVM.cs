@@ -12,10 +12,10 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.View.Contract;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract;
 
-namespace MilaVik.RiskControl.ViewModel.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 {
     public partial class ModifyOrAddDomesticSaleContractVM : RCAddUpdBaseViewModel
     {

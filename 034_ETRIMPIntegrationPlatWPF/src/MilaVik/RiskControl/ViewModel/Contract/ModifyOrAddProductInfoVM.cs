@@ -4,8 +4,8 @@ using ElraDor;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
-using MilaVik;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -14,7 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 
-namespace MilaVik.RiskControl.ViewModel.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 {
     /// <summary>
     /// 商品资料新增修改简单的Demo介绍

@@ -6,14 +6,14 @@ using ElraDor.WPFWindow;
 using Entities.WM.RiskControlEntities;
 using System.Collections.ObjectModel;
 using DradaZo;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;
 using System.Threading;
 
-namespace MilaVik.RiskControl.ViewModel.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 {
     public class ModifyOrAddPurchasingProductInfoVM : RCAddUpdBaseViewModel
     {

@@ -2,8 +2,7 @@ using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using Entities.WM.WZFEntities.InterfaceEntities;
-using MilaVik.RiskControl.eMail;
-using MilaVik.RiskControl.ViewModel.Upload;
+using ETRIMP_IntegrationPlatWPF.RiskControl.eMail;
 using DradaZo;
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,7 @@ using System.Text;
 using MahApps.Metro.Controls;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     /// <summary>
     /// 生成记录版本

@@ -10,14 +10,14 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.ViewModel;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
 
 using System.Windows;
 using System.Windows.Threading;
 using static ETRIMP_Common.CommonEnum;
 
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     public partial class FTCSDataDeclareViewModel : ObservableObject
     {
@@ -172,7 +172,7 @@ namespace MilaVik.RiskControl.ViewModel.Customer
             {
                 return new RelayCommand(() =>
                 {
-                    MilaVik.ViewModel.IntegrationPlatViewModel.instance.OpenApplication(ResultMenu.AppInfo.AppName, new Action(CloseResultWindow));
+                    ETRIMP_IntegrationPlatWPF.ViewModel.IntegrationPlatViewModel.instance.OpenApplication(ResultMenu.AppInfo.AppName, new Action(CloseResultWindow));
                 });
             }
         }

@@ -13,7 +13,7 @@ using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using System.Data;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     public class FTCSPrintViewModel: ObservableObject
     {

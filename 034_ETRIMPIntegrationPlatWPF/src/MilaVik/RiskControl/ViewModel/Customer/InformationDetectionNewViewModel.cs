@@ -3,7 +3,6 @@ using DradaZo;
 using ETRIMP_Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Entities.WM.CommonEntities;
 using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
 using System;
@@ -18,7 +17,7 @@ using System.Windows;
 using ElraDor.WPFWindow;
 using ElraDor.ViewModel;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     /// <summary>
     /// 事前智能预审新界面之信息检测界面

@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -14,7 +14,7 @@ using System.Windows.Controls;
 using Entities;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     public class ModifyOrAddCmInfoVM:AddUpdBaseVM
     {   

@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     using System;
     using System.Collections.Generic;
@@ -14,8 +14,8 @@ namespace MilaVik.RiskControl.ViewModel.Customer
     using ElraDor.WPFWindow;
     using ElraDor.ResourceDic.Windows;
     using System.Windows.Input;
-    using MilaVik.RiskControl.View.Customer;
-    using MilaVik.RiskControl.Model;
+    using ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer;
+    using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
     using DradaZo;
     public class ModifyOrAddForeignMerchantVM : RCAddUpdBaseViewModel
     {

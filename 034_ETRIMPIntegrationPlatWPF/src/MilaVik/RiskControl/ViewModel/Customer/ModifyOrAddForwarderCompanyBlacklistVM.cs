@@ -5,9 +5,9 @@ using ElraDor.WPFWindow;
 using DradaZo;
 using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     /// <summary>
     /// 物流企业黑名单添加/更新VM类

@@ -11,10 +11,8 @@ using ElraDor.WPFWindow;
 using ElraDor.Helper;
 using DradaZo;
 using Entities.WM.RiskControlEntities;
-using IxveTro.RiskControl.Model;
-using Entities.Operation;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     /// <summary>
     /// 货代公司增加或者修改的ViewModel

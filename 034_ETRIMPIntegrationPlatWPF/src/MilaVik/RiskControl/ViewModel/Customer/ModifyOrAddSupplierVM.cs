@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using ElraDor.Interactivity;
 using Entities.WM.RiskControlEntities;
 using System.Collections.ObjectModel;
@@ -12,14 +12,13 @@ using System.Windows.Input;
 using ElraDor.Helper;
 using System.Windows.Threading;
 using System.Threading;
-using Entities.WM.ConfigAndRight;
 using Entities;
 using System.Windows;
 using System.Windows.Controls;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.View.Customer;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     /// <summary>
     /// 供应客户新增

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using DradaZo;
 
-namespace MilaVik.RiskControl.ViewModel.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 {
     public class UpdownLoadLogViewModel : ObservableObject
     {

@@ -12,9 +12,9 @@ using System.Text;
 using ETRIMP_Common;
 using System.Linq;
 using Entities;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Windows.Controls;
-namespace MilaVik.RiskControl.ViewModel.ExchangeEarnings
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
 {
     /// <summary>
     /// 外汇收入申报录入功能界面[全部]双击弹出编辑界面对应的ViewModel类

@@ -19,9 +19,9 @@ using Entities;
 using ETRIMP_BusinessLogic;
 using ElraDor.Model.LiveChartsModel;
 using DradaZo;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 
-namespace MilaVik.RiskControl.ViewModel.HomePage
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.HomePage
 {
     public partial class CommodityChartsViewModel : ObservableObject
     {

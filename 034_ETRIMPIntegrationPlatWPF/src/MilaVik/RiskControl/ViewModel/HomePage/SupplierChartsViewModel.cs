@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.ViewModel.HomePage
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.HomePage
 {
     using ETRIMP_BusinessLogic;
     using ETRIMP_Common;
@@ -7,8 +7,8 @@ namespace MilaVik.RiskControl.ViewModel.HomePage
     using ElraDor.ViewModel;
     using ElraDor.WPFWindow;
     using DradaZo;
-    using MilaVik.RiskControl.Model;
-    using MilaVik.RiskControl.View.UserControl.Common;
+    using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+    using ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common;
     using Entities;
     using Entities.WM.RiskControlEntities;
     using LiveCharts;

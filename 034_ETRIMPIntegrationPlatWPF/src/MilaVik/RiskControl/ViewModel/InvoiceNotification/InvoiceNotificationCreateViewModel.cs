@@ -15,7 +15,7 @@ using ETRIMP_Common;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
     /// <summary>
     /// 进销存-开票通知单 画面

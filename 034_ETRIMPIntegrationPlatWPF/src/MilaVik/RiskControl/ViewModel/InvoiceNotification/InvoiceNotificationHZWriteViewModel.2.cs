@@ -1,13 +1,12 @@
 using Entities.WM.RiskControlEntities;
 using ElraDor.ViewModel;
 using DradaZo;
-using MilaVik.ImportExport.Model;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
     public partial class InvoiceNotificationHZWriteViewModel : ViewModelBase
     {

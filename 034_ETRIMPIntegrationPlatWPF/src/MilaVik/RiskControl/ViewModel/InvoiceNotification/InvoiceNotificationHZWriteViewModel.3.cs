@@ -1,14 +1,13 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using ETRIMP_Common.EntLib40;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 
-namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
     public partial class InvoiceNotificationHZWriteViewModel : ViewModelBase
     {

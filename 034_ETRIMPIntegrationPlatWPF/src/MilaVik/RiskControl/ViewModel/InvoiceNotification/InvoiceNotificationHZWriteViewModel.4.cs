@@ -1,4 +1,4 @@
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
@@ -10,7 +10,7 @@ using System.Threading;
 using System.Windows;
 
 
-namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
     public partial class InvoiceNotificationHZWriteViewModel: ViewModelBase
     {

@@ -11,7 +11,7 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 
-namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
     public partial class InvoiceNotificationHZWriteViewModel : ViewModelBase
     {
@@ -43,14 +43,14 @@ namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
         /// ClearData.
         /// </summary>
         private zzsfp mDataEntity = new zzsfp();
-        private MilaVik.RiskControl.Model.AddedValueTaxInvoiceEntity _errorEntity = new MilaVik.RiskControl.Model.AddedValueTaxInvoiceEntity();
+        private ETRIMP_IntegrationPlatWPF.RiskControl.Model.AddedValueTaxInvoiceEntity _errorEntity = new ETRIMP_IntegrationPlatWPF.RiskControl.Model.AddedValueTaxInvoiceEntity();
         private Decimal _sum_je;
         private Decimal _sum_se;
         private Decimal _jshjXx;
         private string _jshjDx;
         private string _noteText;
-        private ObservableCollection<MilaVik.RiskControl.Model.FpDetailInfo> _declarationsFpDetailCollection = new ObservableCollection<MilaVik.RiskControl.Model.FpDetailInfo>();
-        private MilaVik.RiskControl.Model.FpDetailInfo _fpDetailInfo;
+        private ObservableCollection<ETRIMP_IntegrationPlatWPF.RiskControl.Model.FpDetailInfo> _declarationsFpDetailCollection = new ObservableCollection<ETRIMP_IntegrationPlatWPF.RiskControl.Model.FpDetailInfo>();
+        private ETRIMP_IntegrationPlatWPF.RiskControl.Model.FpDetailInfo _fpDetailInfo;
         private string kpZsbhPrefix = string.Empty;
         private bool _isLoading;
         private Dictionary<string, decimal> _amountDict = new Dictionary<string, decimal>();
@@ -349,7 +349,7 @@ namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
             }
         }
 
-        public MilaVik.RiskControl.Model.AddedValueTaxInvoiceEntity ErrorEntity
+        public ETRIMP_IntegrationPlatWPF.RiskControl.Model.AddedValueTaxInvoiceEntity ErrorEntity
         {
             get
             {
@@ -416,7 +416,7 @@ namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
             }
         }
 
-        public ObservableCollection<MilaVik.RiskControl.Model.FpDetailInfo> DeclarationsFpDetailCollection
+        public ObservableCollection<ETRIMP_IntegrationPlatWPF.RiskControl.Model.FpDetailInfo> DeclarationsFpDetailCollection
         {
             get { return _declarationsFpDetailCollection; }
             set
@@ -430,7 +430,7 @@ namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
         /// This starts as null until the grid selects a row, so handlers reading it must allow for
         /// no selection.
         /// </summary>
-        public MilaVik.RiskControl.Model.FpDetailInfo SelectFpDetailItem
+        public ETRIMP_IntegrationPlatWPF.RiskControl.Model.FpDetailInfo SelectFpDetailItem
         {
             get
             {
@@ -553,8 +553,8 @@ namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
             // place. The setters raise PropertyChanged, so bound grids switch to the empty lists;
             // code still holding the old collections keeps the old rows.
             DeclarationsHzdCollection = new ObservableCollection<kp_tzd_glxx>();
-            DeclarationsFpDetailCollection = new ObservableCollection<MilaVik.RiskControl.Model.FpDetailInfo>();
-            ErrorEntity = new MilaVik.RiskControl.Model.AddedValueTaxInvoiceEntity();
+            DeclarationsFpDetailCollection = new ObservableCollection<ETRIMP_IntegrationPlatWPF.RiskControl.Model.FpDetailInfo>();
+            ErrorEntity = new ETRIMP_IntegrationPlatWPF.RiskControl.Model.AddedValueTaxInvoiceEntity();
             DataEntity = new zzsfp();
             // The prefix is reset to an empty string, not null, so later string concatenation or
             // comparison against it stays valid after a clear.

@@ -1,7 +1,7 @@
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using DradaZo;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
@@ -11,7 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
     /// <summary>
     /// View model for the dialog that enters or edits one goods or service line of an invoice

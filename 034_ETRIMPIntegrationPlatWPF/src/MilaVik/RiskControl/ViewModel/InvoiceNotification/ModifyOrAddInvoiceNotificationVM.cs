@@ -1,12 +1,12 @@
 using System;
 using Entities.WM.RiskControlEntities;
 using System.Collections.ObjectModel;
-using MilaVik.RiskControl.ViewModel.Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using System.Windows;
 
-namespace MilaVik.RiskControl.ViewModel.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
     /// <summary>
     /// Form model for adding or editing an invoice notice; the linked VAT invoice form model does

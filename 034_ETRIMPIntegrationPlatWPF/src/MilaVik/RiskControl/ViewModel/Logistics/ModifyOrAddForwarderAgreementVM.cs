@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Entities.WM.RiskControlEntities;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Windows.Input;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using DradaZo;
 using ETRIMP_Common;
 
-namespace MilaVik.RiskControl.ViewModel.Logistics
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics
 {
     /// <summary>
     /// 代理报关协议新增页
@@ -36,7 +36,7 @@ namespace MilaVik.RiskControl.ViewModel.Logistics
         /// <summary>
         /// 错误实体信息
         /// </summary>
-        private MilaVik.RiskControl.Model.hdxyErrorEntity _errorEntity;
+        private ETRIMP_IntegrationPlatWPF.RiskControl.Model.hdxyErrorEntity _errorEntity;
 
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace MilaVik.RiskControl.ViewModel.Logistics
         /// <summary>
         /// 错误实体信息
         /// </summary>
-        public MilaVik.RiskControl.Model.hdxyErrorEntity ErrorEntity
+        public ETRIMP_IntegrationPlatWPF.RiskControl.Model.hdxyErrorEntity ErrorEntity
         {
             get { return _errorEntity; }
             set
@@ -306,7 +306,7 @@ namespace MilaVik.RiskControl.ViewModel.Logistics
             // Stays true only while the entity is loaded, so code that checks it can tell loading
             // from user edits.
             _isInital = true;
-            ErrorEntity = new MilaVik.RiskControl.Model.hdxyErrorEntity();
+            ErrorEntity = new ETRIMP_IntegrationPlatWPF.RiskControl.Model.hdxyErrorEntity();
             // An empty key means a new agreement; an existing entity is reset with the continued
             // fields rather than replaced.
             if (string.IsNullOrWhiteSpace(this.KeyValue))
@@ -401,7 +401,7 @@ namespace MilaVik.RiskControl.ViewModel.Logistics
         protected override void CheckAllValue()
         {
             // A fresh error entity each time clears flags left by the previous check.
-            ErrorEntity = new MilaVik.RiskControl.Model.hdxyErrorEntity();
+            ErrorEntity = new ETRIMP_IntegrationPlatWPF.RiskControl.Model.hdxyErrorEntity();
             base.BaseAllFiledCheck(DataEntity, true, ErrorEntity, false, null);
             // Agreement numbers must be unique: a match is an error only when it belongs to a
             // different record, so editing an agreement doesn't conflict with itself.

@@ -5,11 +5,9 @@ using ElraDor.Interactivity;
 using ElraDor.UserControls;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.View.Logistics;
-using MilaVik.RiskControl.View.RiskAssess;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Logistics;
 using Entities;
-using Entities.Utility;
 using Entities.WM.RiskControlEntities;
 using System;
 using System.Collections.Generic;
@@ -20,9 +18,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ElraDor.PopWindows;
 
-namespace MilaVik.RiskControl.ViewModel.Logistics
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics
 {
     /// <summary>
     /// 运输协议维护

@@ -11,7 +11,7 @@ using ElraDor.Interactivity;
 using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
 
-namespace MilaVik.RiskControl.ViewModel.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
 {
     /// <summary>
     /// Form model for one goods line of a payment request. The line's name, specification, unit and
@@ -41,8 +41,8 @@ namespace MilaVik.RiskControl.ViewModel.Payment
             set { _dataEntity = value; RaisePropertyChanged("DataEntity"); }
         }
 
-        private MilaVik.RiskControl.Model.gw_gxht_fkd_cpqdIsErrorEntity _errorEntity;
-        public MilaVik.RiskControl.Model.gw_gxht_fkd_cpqdIsErrorEntity ErrorEntity
+        private ETRIMP_IntegrationPlatWPF.RiskControl.Model.gw_gxht_fkd_cpqdIsErrorEntity _errorEntity;
+        public ETRIMP_IntegrationPlatWPF.RiskControl.Model.gw_gxht_fkd_cpqdIsErrorEntity ErrorEntity
         {
             get { return _errorEntity; }
 

@@ -1,19 +1,19 @@
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.ViewModel.Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.SqlTypes;
 using System.Windows;
-using MilaVik.RiskControl.ViewModel.Payment;
-using MilaVik.RiskControl.View.Payment;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment;
 using ElraDor.Helper;
 
 
-namespace MilaVik.RiskControl.ViewModel.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
 {
     public class ModifyOrAddInvoiceInfoVM : RCAddUpdBaseViewModel
     {
@@ -108,7 +108,7 @@ namespace MilaVik.RiskControl.ViewModel.Payment
                 kphzs = _kphzdInfo.kp_hzd_no;
                 // The child view must be put in View status and given the notice number before its
                 // Initial runs, so it loads in read-only form.
-                addedValueTaxInvoiceVM.CurrentStatus = MilaVik.RiskControl.ViewModel.Common.CurrentStatus.View;
+                addedValueTaxInvoiceVM.CurrentStatus = ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common.CurrentStatus.View;
                 addedValueTaxInvoiceVM.kptzs = kptzs;
 
                 addedValueTaxInvoiceVM.Initial();

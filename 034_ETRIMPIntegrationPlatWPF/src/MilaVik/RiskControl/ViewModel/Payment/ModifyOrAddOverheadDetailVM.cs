@@ -5,14 +5,12 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using DradaZo;
 using ETRIMP_Common;
-using ElraDor.PopWindow;
 using ElraDor.Interactivity;
-using ElraDor.CommonControl;
 
-namespace MilaVik.RiskControl.ViewModel.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
 {
     public class ModifyOrAddOverheadDetailVM : AddUpdBaseVM
     {

@@ -11,9 +11,8 @@ using ElraDor.Helper;
 using System.Windows.Input;
 using ETRIMP_Common;
 using System.Windows;
-using Entities.CommonEntities;
 
-namespace MilaVik.RiskControl.ViewModel.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
 {
     public class ModifyOrAddOverheadVM : RCAddUpdBaseViewModel
     {

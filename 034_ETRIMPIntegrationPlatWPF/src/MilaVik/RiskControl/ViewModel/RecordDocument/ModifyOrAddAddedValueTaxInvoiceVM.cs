@@ -1,20 +1,13 @@
 using System.Windows;
 using Entities;
-using Entities.PreSeizureInput;
 using ETRIMP_Common;
-using DradaZo.PreSeizureInputBizLogic;
-using MilaVik.RiskControl.ViewModel.Common;
-using ElraDor.Entities;
-using ElraDor.WPFPages.FileUpLoadAndDelete;
-using DradaZo.DataSetDownloadBizLogic;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;
 using CylaVio;
-using Entities.DeclareInfo;
 using ETRIMP_BusinessLogic;
-using ElraDor.ResourceDic.User;
 using ElraDor.Helper;
 using DradaZo;
 
-namespace MilaVik.RiskControl.ViewModel.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 {
     /// <summary>
     /// Backs the add/edit VAT invoice dialog; AddFpVm holds the invoice being entered.

@@ -3,7 +3,6 @@ using ETRIMP_Common;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.ViewModels;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using System;
@@ -11,10 +10,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using System.IO;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.ViewModel.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 {
    public class ModifyOrAddDomesticTransportationVoucherVM : RCAddUpdBaseViewModel
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using ElraDor.WPFWindow;
 using System.Collections.ObjectModel;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System.Windows.Input;
 using DradaZo;
 using ElraDor.Interactivity;
@@ -11,7 +11,7 @@ using System.Windows.Controls;
 using ElraDor.Helper;
 using ETRIMP_Common;
 
-namespace MilaVik.RiskControl.ViewModel.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 {
     public class ModifyOrAddOceanBillOfLadingVM : RCAddUpdBaseViewModel
     {

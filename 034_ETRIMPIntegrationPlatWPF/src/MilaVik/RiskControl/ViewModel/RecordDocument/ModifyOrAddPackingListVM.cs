@@ -13,10 +13,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using E = MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.Model;
+using E = ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 
-namespace MilaVik.RiskControl.ViewModel.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 {
     /// <summary>
     /// 装箱单修改或添加VM
@@ -167,7 +167,7 @@ namespace MilaVik.RiskControl.ViewModel.RecordDocument
         {
             listColNames = _bizLogic.GetTableColNames(TableName);
             _isInital = true;
-            ErrorEntity = new MilaVik.RiskControl.Model.zhdErrorEntity();
+            ErrorEntity = new ETRIMP_IntegrationPlatWPF.RiskControl.Model.zhdErrorEntity();
             // Editing loads the first row whose key column matches KeyValue; a new record reuses
             // the existing DataEntity with continueFields reset, or creates a fresh one.
             if (string.IsNullOrWhiteSpace(KeyValue) == false)

@@ -2,7 +2,7 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using System;
@@ -10,7 +10,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using System.Windows.Input;
-namespace MilaVik.RiskControl.ViewModel.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 {
     /// <summary>
     /// View model for the form that adds or edits one nsb_info record; a saved copy is handed back

@@ -15,17 +15,14 @@ using ETRIMP_ControlLibrary;
 using ElraDor;
 using ElraDor.Helper;
 using ElraDor.Interactivity;
-using ElraDor.WPFDialog;
-using ElraDor.Validate;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.WM.VIewModel;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 
 
-namespace MilaVik.RiskControl.ViewModel.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 {
     /// <summary>
     /// 装船清单新增或修改ViewModel

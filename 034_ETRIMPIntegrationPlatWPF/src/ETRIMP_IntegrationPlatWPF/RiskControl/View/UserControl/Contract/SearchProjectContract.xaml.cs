@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_IntegrationPlatCommon;
-using ETRIMP_IntegrationPlatDataAccessHelper;
-using ETRIMP_IntegrationPlatEntities;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Contract
 {

@@ -1,5 +1,3 @@
-using ETRIMP_BusinessLogic.LogicFactory.Interface;
-using ETRIMP_BusinessLogic.LogicFactory.Service;
 using Entities;
 using System.Windows;
 using System.Windows.Controls;

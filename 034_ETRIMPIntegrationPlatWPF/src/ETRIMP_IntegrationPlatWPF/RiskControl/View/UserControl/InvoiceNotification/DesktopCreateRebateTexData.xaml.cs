@@ -1,18 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using Entities.IntegrationPlatform.InvoiceNotification;
-using ETIMP_IntegrationPlatformBizLogic.RiskControl.BizLogic.InvoiceNotification;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.ResourceDic.Windows;
-using ETRIMP_IntegrationPlat.Windows;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification;
-using ETRIMP_IntegrationPlatWPF.RiskControl.View.Custome.JianZhu;
-using ETIMP_IntegrationPlatformBizLogic.RiskControl.BizLogic;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using ElraDor.Public.HelperClass;
-using ElraDor.CustomControl.ComboBoxSearchCondition;
-using Model.TALVILIO.Common;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.InvoiceNotification
 {
     /// <summary>

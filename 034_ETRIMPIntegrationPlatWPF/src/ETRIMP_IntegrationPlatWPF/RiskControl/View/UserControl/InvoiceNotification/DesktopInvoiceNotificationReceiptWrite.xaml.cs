@@ -1,14 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_IntegrationPlatWPF.Common;
 using ElraDor.WPFControl;
 using ElraDor;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
-using EvmeBex.XML;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_Common.Model.XMLModel.DC_DMSEntryDetail;
-using ETRIMP_BusinessLogic.DC_DMSEntryDetail_BLL;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.InvoiceNotification
 {

@@ -1,11 +1,6 @@
-using Model.TALVILIO.Common;
 using System.Windows;
 using System.Windows.Controls;
-using ETIMP_IntegrationPlatformBizLogic.RiskControl.BizLogic.InvoiceNotification;
 using ElraDor.ResourceDic.Windows;
-using Entities.IntegrationPlatform.InvoiceNotification;
-using ETIMP_IntegrationPlatformBizLogic.RiskControl.BizLogic;
-using ETRIMP_IntegrationPlat.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.InvoiceNotification
 {

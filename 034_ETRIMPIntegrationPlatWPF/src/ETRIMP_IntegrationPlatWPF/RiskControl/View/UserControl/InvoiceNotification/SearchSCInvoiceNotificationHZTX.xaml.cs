@@ -6,7 +6,6 @@ using System.Web.Script.Serialization;
 using Microsoft.Win32.SafeHandles;
 using MahApps.Metro.Controls;
 using Newtonsoft.Json;
-using Common;
 using Entities;
 using ETRIMP_ControlLibrary;
 using ETRIMP_InterfaceClassLibraryLogic;

@@ -1,8 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_IntegrationPlatWPF.CommonDataModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
-using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Decide;
 using System.Windows.Controls;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Payment

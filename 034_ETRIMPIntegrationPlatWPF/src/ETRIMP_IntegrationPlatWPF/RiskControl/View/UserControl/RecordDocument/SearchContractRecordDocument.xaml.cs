@@ -6,11 +6,8 @@ using ETRIMP_IntegrationPlatWPF.Model;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
-using ETRIMP_IntegrationPlat_WPF.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using ETRIMP_IntegrationPlatWPF.Helper;
-using ElraDor.Windows;
-using ElraDor.Excel;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.RecordDocument
 {

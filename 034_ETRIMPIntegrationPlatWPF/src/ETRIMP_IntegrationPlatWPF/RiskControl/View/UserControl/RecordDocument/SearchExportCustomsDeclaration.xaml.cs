@@ -1,5 +1,3 @@
-using ETRIMP_IntegrationPlatWPF.View.UserControl;
-using ETRIMP_IntegrationPlatWPF.View.UserControl.InfoSearch;
 using System.Windows;
 using System.Windows.Controls;
 

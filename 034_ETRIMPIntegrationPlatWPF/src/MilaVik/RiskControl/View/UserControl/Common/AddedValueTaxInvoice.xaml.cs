@@ -1,12 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using ETRIMP_ControlLibrary.SCPublicClass;
 using DradaZo;
-using EvmeBex.DataFactory;
 using DetailEntities;
-using MilaVik.RiskControl.View.UserControl.SupervisionEditControl;
-using MilaVik.RiskControl.View.UserControl.SupervisionViewControl;
-namespace MilaVik.RiskControl.View.UserControl.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common
 {
     /// <summary>
     /// AddedValueTaxInvoice.xaml 的交互逻辑

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace MilaVik.RiskControl.View.UserControl.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common
 {
     /// <summary>
     /// AddedValueTaxInvoice3.xaml 的交互逻辑

@@ -7,9 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Input;
-using MilaVik.RiskControl.Model;
-using MilaVik.RiskControl.Model.Common;
-namespace MilaVik.RiskControl.View.UserControl.Common
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common
 {
     public partial class ChinaMap : System.Windows.Controls.UserControl
     {

@@ -1,6 +1,6 @@
 using System.Windows.Media;
 
-namespace MilaVik.RiskControl.View.UserControl.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common
 {
     /// <summary>
     /// 热力图刻度

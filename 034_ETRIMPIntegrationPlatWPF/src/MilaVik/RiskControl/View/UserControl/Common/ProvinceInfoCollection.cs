@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
-using MilaVik.RiskControl.Model;
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 
-namespace MilaVik.RiskControl.View.UserControl.Common
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common
 {
     /// <summary>
     /// 省份集合

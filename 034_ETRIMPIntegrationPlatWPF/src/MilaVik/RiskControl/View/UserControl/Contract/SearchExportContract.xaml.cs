@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.UserControl.Contract
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Contract
 {
     /// <summary>
     /// SearchExportContract.xaml 的交互逻辑

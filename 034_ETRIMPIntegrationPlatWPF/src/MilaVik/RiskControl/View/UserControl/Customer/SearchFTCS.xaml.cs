@@ -4,9 +4,9 @@ using System.Windows.Threading;
 using MahApps.Metro.Controls;
 using ElraDor.Model;
 using MahApps.Metro;
-using MilaVik.RiskControl.ViewModel;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
 
-namespace MilaVik.RiskControl.View.UserControl.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Customer
 {
     public partial class SearchFTCS : System.Windows.Controls.UserControl
     {

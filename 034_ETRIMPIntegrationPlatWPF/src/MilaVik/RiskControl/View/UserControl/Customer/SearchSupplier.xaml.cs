@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.View.UserControl.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Customer
 {
     /// <summary>
     /// SearchSupplier.xaml 的交互逻辑

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 
-namespace MilaVik.RiskControl.View.UserControl.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Customer
 {
     /// <summary>
     /// SearchTrader.xaml 的交互逻辑

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.UserControl.Customer
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Customer
 {
     /// <summary>
     /// 供应商统计UserControl类

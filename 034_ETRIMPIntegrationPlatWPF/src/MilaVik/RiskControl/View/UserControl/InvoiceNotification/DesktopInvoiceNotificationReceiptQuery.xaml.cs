@@ -1,13 +1,11 @@
 using ElraDor.WPFControl;
-using ETRIMP_Common.WpfInvokerUi;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using MilaVik.RiskControl.Model.InvoiceNotification;
 using System.Windows.Forms.Integration;
 
 
-namespace MilaVik.RiskControl.View.UserControl.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.InvoiceNotification
 {
     /// <summary>
     /// DesktopInvoiceNotificationReceiptQuery.xaml 的交互逻辑

@@ -1,10 +1,8 @@
 using ElraDor.WPFControl;
-using ETRIMP_Common.WpfInvokerUi;
 using System.Windows;
 using System.Windows.Controls;
-using MilaVik.RiskControl.Model.InvoiceNotification;
 
-namespace MilaVik.RiskControl.View.UserControl.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.InvoiceNotification
 {
     /// <summary>
     /// DesktopSCInvoiceNotificationHZCX.xaml 的交互逻辑

@@ -1,9 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using MilaVik.RiskControl.View.UserControl.Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common;
 
-namespace MilaVik.RiskControl.View.UserControl.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.InvoiceNotification
 {
     /// <summary>
     /// FlyoutInvoiceNotificationHZWrite.xaml 的交互逻辑

@@ -1,4 +1,4 @@
-namespace MilaVik.RiskControl.View.UserControl.InvoiceNotification
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.InvoiceNotification
 {
     /// <summary>
     /// SearchCreateRebateTexData.xaml 的交互逻辑

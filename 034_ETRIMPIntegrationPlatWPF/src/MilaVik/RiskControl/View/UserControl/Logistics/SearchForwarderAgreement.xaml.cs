@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.UserControl.Logistics
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Logistics
 {
     /// <summary>
     /// SearchForwarderAgreement.xaml 的交互逻辑

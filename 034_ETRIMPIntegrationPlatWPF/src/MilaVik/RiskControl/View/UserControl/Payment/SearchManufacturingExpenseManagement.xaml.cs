@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.UserControl.Payment
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Payment
 {
     /// <summary>
     /// SearchManufacturingExpenseManagement.xaml 的交互逻辑

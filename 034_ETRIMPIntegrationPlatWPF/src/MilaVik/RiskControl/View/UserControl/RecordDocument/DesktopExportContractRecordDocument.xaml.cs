@@ -1,13 +1,8 @@
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Model;
 using ETRIMP_Common;
 using ElraDor.WPFControl;
-using EvmeBex.SqlHelper;
 using WelveLio;
-using MilaVik.RiskControl.View.RecordDocument;
-using MilaVik.UserControlWPF;
-using IntegrationPlat.BizLogic.RiskControl;
-using IntegrationPlatformBizLogic;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
@@ -18,7 +13,7 @@ using DataTable = System.Data.DataTable;
 using MessageBox = System.Windows.MessageBox;
 using UserControl = System.Windows.Controls.UserControl;
 
-namespace MilaVik.RiskControl.View.UserControl.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.RecordDocument
 {
     /// <summary>
     /// DesktopExportContractRecordDocument.xaml 的交互逻辑

@@ -2,12 +2,11 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Newtonsoft.Json;
-using ElraDor.ControlLibrary;
 using Entities;
 using ElraDor.WPFControl;
 using ETRIMP_Common;
 
-namespace MilaVik.RiskControl.View.UserControl.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.RecordDocument
 {
     /// <summary>
     /// DesktopExportInvoice.xaml 的交互逻辑

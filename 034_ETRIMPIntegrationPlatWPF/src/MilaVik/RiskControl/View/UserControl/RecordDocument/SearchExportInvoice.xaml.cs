@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_Common;
 
-namespace MilaVik.RiskControl.View.UserControl.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.RecordDocument
 {
     /// <summary>
     /// SearchExportInvoice.xaml 的交互逻辑

@@ -2,15 +2,12 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.WPFControl;
 using WelveLio;
-using MilaVik.Login;
-using IntegrationPlat.BizLogic.RiskControl;
-using IntegrationPlatformBizLogic;
 using System.Web.UI;
 using System.Windows;
 using System.Windows.Controls;
 using UserControl = System.Windows.Controls.UserControl;
 
-namespace MilaVik.RiskControl.View.UserControl.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.RecordDocument
 {
     /// <summary>
     /// SearchPackingList.xaml 的交互逻辑

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace MilaVik.RiskControl.View.UserControl.RecordDocument
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.RecordDocument
 {
     /// <summary>
     /// SearchRailwayBill.xaml 的交互逻辑

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using ElraDor.Model.LiveChartsModel;
 using LiveCharts;
 
-namespace MilaVik.RiskControl.View.UserControl.Common.Charts
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common.Charts
 {
     /// <summary>
     /// Interaction logic for PieTooltip1.xaml
@@ -161,7 +161,7 @@ namespace MilaVik.RiskControl.View.UserControl.Common.Charts
             if ((this.initialized == false))
             {
                 this.initialized = true;
-                System.Uri resourceLocater = new System.Uri("/MilaVik;component/RiskControl/View/UserControl/Common/Charts" +
+                System.Uri resourceLocater = new System.Uri("/ETRIMP_IntegrationPlatWPF;component/RiskControl/View/UserControl/Common/Charts" +
                         "/PieTooltip1.xaml", System.UriKind.Relative);
                 System.Windows.Application.LoadComponent(this, resourceLocater);
             }
