@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 using ETRIMP_Common;
 
 using ElraDor.WPFWindow;
-using Charts = ETRIMP_IntegrationPlatWPF.Model.Charts;
 
 namespace ETRIMP_IntegrationPlatWPF
 {

@@ -35,7 +35,7 @@ namespace ETRIMP_IntegrationPlatWPF
         /// <summary>
         /// Shuts down the embedded browser engine before the window closes.
         /// </summary>
-        protected override void OnClosing(CancelEventArgs e)
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             // Runs before base.OnClosing, so the engine is shut down even if a Closing handler
             // later sets e.Cancel; a cancelled close still leaves the engine stopped.

@@ -216,6 +216,35 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             _ballEntity12 = new BallSpinEntity();
         }
         /// <summary>
+        /// Steps each check page may replace: the initial state, loading its data, the constraint
+        /// switch and the actions of the ball buttons. The base does nothing and loads nothing.
+        /// </summary>
+        protected virtual void Inital()
+        {
+        }
+
+        protected virtual Task<Tuple<bool, List<BallInformationDataBase>>> GetDataAsync()
+        {
+            return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
+        }
+
+        public virtual void SwitchConstraint()
+        {
+        }
+
+        public virtual void BtnForwardMessageFeedBackAction()
+        {
+        }
+
+        public virtual void QuantityAction()
+        {
+        }
+
+        public virtual void BusinessTypeCheckAction()
+        {
+        }
+
+        /// <summary>
         /// 查詢最新申報年月
         /// </summary>
         public string QueryMaxSbym()

@@ -47,13 +47,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             return Convert.ToDateTime(text);
         }
 
-        /// <summary>
-        /// This is local time, not UTC.
-        /// </summary>
-        internal static DateTime GetNow()
-        {
-            return DateTime.Now;
-        }
 
         internal static void SetRowValue(DataRow row, DataColumn column, object value)
         {

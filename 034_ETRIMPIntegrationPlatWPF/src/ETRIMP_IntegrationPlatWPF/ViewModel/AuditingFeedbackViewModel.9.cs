@@ -3,7 +3,6 @@ using ElraDor;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using EvmeBex;
-using ETRIMP_IntegrationPlat;
 using DradaZo;
 using CylaVio;
 using Newtonsoft.Json;

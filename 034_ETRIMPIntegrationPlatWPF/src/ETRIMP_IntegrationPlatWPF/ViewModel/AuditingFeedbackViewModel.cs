@@ -21,9 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     using ElraDor.Helper;
     using DradaZo;
     using ETRIMP_InterfaceClassLibraryLogic;
-    using ETRIMP_IntegrationPlatWPF.ViewModel.DeclareViewModel;
     using System.Windows.Threading;
-    using MessageBox = ElraDor.Component.MessageBox;
     using UserControl = System.Windows.Controls.UserControl;
 
 

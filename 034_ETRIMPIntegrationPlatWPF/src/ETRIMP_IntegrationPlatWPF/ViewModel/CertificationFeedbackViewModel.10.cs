@@ -73,14 +73,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// 报关单摘要表的数据
         /// </summary>
         public ObservableCollection<CertificationFeedBackEnties> fkDataTableText;
-        public ObservableCollection<CertificationFeedBackEnties> FkDataTableText
-        {
-            get
-            {
-                return fkDataTableText;
-            }
-            set { fkDataTableText = value; OnPropertyChanged("FkDataTableText"); }
-        }
 
         /// <summary>
         /// 报关单摘要表的数据
@@ -93,22 +85,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 return fkDataTableDateText;
             }
             set { fkDataTableDateText = value; OnPropertyChanged("FkDataTableDateText"); }
-        }
-        /// <summary>
-        /// 电子口岸企业检测
-        /// </summary>
-        public string QyhgCodeText
-        {
-            get;
-            set;
-        }
-        /// <summary>
-        /// 商品名称及编码协调制度检测
-        /// </summary>
-        public string SbymText
-        {
-            get;
-            set;
         }
         /// <summary>
         /// 记载最后选择的路径

@@ -55,10 +55,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         #endregion
 
         #region 静态变量
-        /// <summary>
-        /// 实例
-        /// </summary>
-        public static CertificationFeedbackViewModel instance;
 
         /// <summary>
         /// 定义为静态变量
@@ -79,54 +75,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         }
 
-        /// <summary>
-        /// 构造函数
-        /// </summary>
-        public CertificationFeedbackViewModel()
-        {
-
-        }
-
         #region 绑定属性
 
-        /// <summary>
-        /// 企业代码信息
-        /// </summary>
-        public string QyhgCodeText
-        {
-            get { return _qyhgCodeText; }
-            set
-            {
-                _qyhgCodeText = value;
-                RaisePropertyChangedEvent("QyhgCodeText");
-            }
-        }
 
-        /// <summary>
-        /// 企业名称信息
-        /// </summary>
-        public string SbymText
-        {
-            get { return _sbymText; }
-            set
-            {
-                _sbymText = value;
-                RaisePropertyChangedEvent("SbymText");
-            }
-        }
 
-        /// <summary>
-        /// 表体信息
-        /// </summary>
-        public ObservableCollection<CertificationFeedBackEnties> FkDataTableText
-        {
-            get { return _fkDataTableText; }
-            set
-            {
-                _fkDataTableText = value;
-                RaisePropertyChangedEvent("FkDataTableText");
-            }
-        }
 
         /// <summary>
         /// 验证总数

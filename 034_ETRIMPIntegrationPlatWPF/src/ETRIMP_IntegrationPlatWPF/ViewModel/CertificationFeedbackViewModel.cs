@@ -12,7 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// 核放单证审核结果反馈ViewModel
     /// </summary>
-    public class CertificationFeedbackViewModel : ObservableObject
+    public partial class CertificationFeedbackViewModel : ObservableObject
     {
     }
 }

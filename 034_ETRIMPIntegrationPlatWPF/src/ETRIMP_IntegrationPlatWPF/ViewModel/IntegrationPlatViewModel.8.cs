@@ -12,6 +12,7 @@ using System.ServiceModel.Description;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
+using ETRIMP_BusinessLogic.WCF;
 using ElraDor.CEF;
 using ElraDor.WPFWindow;
 using DradaZo;

@@ -1,3 +1,4 @@
+using PlatFormEntity = Entities.PlatFormEntities;
 using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Forms;
@@ -20,17 +21,10 @@ using EvmeBex;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ETRIMP_IntegrationPlatWPF.ServersControl.View;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
-using ExtensionTaxViewModel = ETRIMP_IntegrationPlatWPF.PlatformManagement.ExtensionTax.ViewModel;
 using System.Web.Script.Serialization;
-using ReportViewModel = ETRIMP_IntegrationPlatWPF.PlatformManagement.Report.ViewModel;
-using ExporterType = CaldaNia.Exporters.ExporterType;
 using static ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary;
-using ConfigHelper = CaldaNia.Exporters.ConfigHelper;
-using ReportQueryService = ETRIMP_InterfaceClassLibraryLogic.ReportQueryService;
 using ElraDor.Helper;
-using PlatFormEntity = Entities.PlatFormEntities;
 using WelveLio;
-using ConvertFileTool = ETRIMP_BusinessLogic.ConvertFileTool;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

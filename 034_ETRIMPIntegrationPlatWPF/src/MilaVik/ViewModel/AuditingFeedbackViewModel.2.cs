@@ -29,11 +29,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         static readonly IntelligentBussinessInformationCheckScore ibics = new IntelligentBussinessInformationCheckScore();
         static readonly IntelligentReportDataCheckLogic _IntelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
         //标志
-        public bool is_shyd_fk = false;
 
-        public int IndexOfFeedBack;
 
-        public bool errflag = false;
 
         /// <summary>
         /// 对审核反馈的XML文件进行读取并入库

@@ -1,10 +1,8 @@
+using Entities;
 using System;
 using System.Linq;
 using System.Data;
 using DradaZo;
-using MECTypes = IxveTroName.CommonEnum;
-using GBLType = IxveTroform.GloablParameter;
-using Entities;
 using System.IO;
 using System.Xml;
 

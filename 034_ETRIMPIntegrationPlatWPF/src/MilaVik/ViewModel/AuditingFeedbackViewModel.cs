@@ -225,15 +225,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private DataSet fourthPartData;
 
-        /// <summary>
-        /// 舱单反馈按钮的可见性（进/出口）
-        /// </summary>
-        public Visibility BgdVisibility { get; set; }
 
-        /// <summary>
-        /// QKSM_Command的时候 功能按钮都放到 第二环节去
-        /// </summary>
-        public Visibility QksmCommandVisibility { get; set; }
 
         /// <summary>
         /// Private, so instances come only from code inside this class; the static instance field

@@ -1,3 +1,4 @@
+using DradaZo.Bgd;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -13,6 +13,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class CertificationFeedbackViewModel : ObservableObject
     {
+        /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string DecryptString(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
         public void Zs_fk_cl(object[] obj)
         {
             // obj is a positional bundle: [0] declarations, [1] XML path, [2] log builder written

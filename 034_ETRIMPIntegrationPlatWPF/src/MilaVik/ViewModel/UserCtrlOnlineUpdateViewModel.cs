@@ -11,8 +11,8 @@ using System.Windows.Input;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using EnterpriceCheck = DradaZo.EnterpriceCheck;
-using FrameworkInfomation = DradaZo.EnterpriceCheck.FrameworkInfomation;
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
+using FrameworkInfomation = WelriVel.EnterpriceCheck.FrameworkInfomation;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {

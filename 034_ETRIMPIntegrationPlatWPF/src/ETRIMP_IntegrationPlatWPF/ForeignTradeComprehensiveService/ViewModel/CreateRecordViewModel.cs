@@ -1,6 +1,6 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using ETRIMP_Common.SysInformation;
+using static ETRIMP_Common.SysInformation;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;

@@ -271,25 +271,6 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 GridColumnsCollection.Add(obj);
             }
         }
-        public void QueryData()
-        {
-            string condition = string.Empty;
-            // The filter chips are read on the UI thread before the background task starts,
-            // because ListBoxItems is bound to the view and InputCollection reads it.
-            Application.Current.Dispatcher.Invoke(new Action(() => { condition = InputCollection(); }), new object[0]);
-            Action SF1W8E = new Action(() =>
-            {
-                int displayCount = 0;
-                CurrentRow = null;
-                ObservableCollection<Entities.ParentClass> displayCollection = QueryExecuteData(condition, PageSize, PageCurrent, out displayCount);
-                // The results are handed back through the dispatcher so that SetResult updates the
-                // bound collections on the UI thread; the query itself runs off the UI thread.
-                Application.Current.Dispatcher.Invoke(new Action(() => { SetResult(displayCollection, displayCount); }), new object[0]);
-            });
-            // This is fire-and-forget. Overlapping calls can finish in any order, so the last
-            // SetResult to run decides what the grid shows.
-            Task.Factory.StartNew(SF1W8E);
-        }
 
 
         protected ObservableCollection<ParentClass> QueryExecuteData(string condition, int pageSize, int currentPage, out int displayCount)

@@ -5,7 +5,7 @@ using ElraDor.Interactivity;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using ElraDor.WPFWindow;
-using WelveLio.ExcelHelper;
+using static WelveLio.ExcelHelper;
 using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using ETRIMP_IntegrationPlatWPF.ViewModel;

@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         /// <summary>
         /// 查询
         /// </summary>
-        private void QueryData()
+        public void QueryData()
         {
             string wheres = InputCollection();
             try

@@ -1,3 +1,4 @@
+using ElraDor.Model;
 using System;
 using ElraDor.Helper;
 using ElraDor.ViewModel;

@@ -20,37 +20,6 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
     /// </summary>
     public partial class OverdueViewModel : ObservableObject
     {
-        /// <summary>
-        /// 查询商检数据
-        /// </summary>
-        public void ThreadQuery()
-        {
-            // The count from the query is received here and never read afterwards.
-            int historyCount;
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    // With an empty WuXXNo no query runs, but WaitImg is still cleared below.
-                    if (!string.IsNullOrEmpty(this.WuXXNo))
-                    {
-                        this.QueryByDatabase(this.WuXXNo, this.PageSize, this.PageCurrent, out historyCount);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    // Exceptions are only logged, so the wait indicator is still turned off
-                    // afterwards.
-                    CommonFunctions.WriteExceptionLog(ex, "商检数据查询异常");
-                }
-                //Dispatcher.Invoke()是同步行为，Dispatcher.BeginInvoke()才是异步
-                Application.Current.Dispatcher.Invoke(new Action(() =>
-                {
-                    this.WaitImg = false;
-                }));
-            });
-            thread.Start();
-        }
 
         /// <summary>
         /// 和单一窗口对接

@@ -234,45 +234,5 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
         }
 
-        /// <summary>
-        /// 监测
-        /// </summary>
-        /// <param name="b"></param>
-        private void Detection(MahApps.Metro.Controls.MetroWindow b)
-        {
-            try
-            {
-                // With nothing selected, the monitoring check takes the current query, rebuilt by
-                // GetMsgNotClear, reads the first page of up to NMax rows, and adds each row to
-                // SelectedDC keyed by GetID.
-                if (SelectedDC == null || SelectedDC.Count() == 0)
-                {
-                    string msgStr = (this as CustomerViewModel).GetMsgNotClear;
-                    ObservableCollection<ParentClass> ghses = new ObservableCollection<ParentClass>();
-                    int pageCount;
-                    ghses = QueryExecuteData(msgStr, NMax, 1, out pageCount);
-                    foreach (var item in ghses)
-                    {
-                        SelectedDC.Add(item.GetID(), item);
-                    }
-                }
-
-                InformationDetection Win = new InformationDetection();
-                Win.InitWindow(b, Win);
-
-                ((InformationDetectionNewViewModel)Win.DataContext).DetectData(new ObservableCollection<ghs>(SelectedDC.Values.Cast<ghs>()));
-                Win.ShowDialog();
-
-                // The selection and the list are cleared and reloaded whatever the dialog returns.
-                ClearCheckBox();
-                DeclarationsCollection.Clear();
-
-                QueryData();
-            }
-            catch (Exception ex)
-            {
-                App.ShowExceptions(ex, "监测时出错！");
-            }
-        }
     }
 }

@@ -15,7 +15,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// <summary>
     /// <para>描述：客户基础信息管理视图模型                       </para>
     /// </summary>
-    public class CustomerViewModel: RCBaseViewModel
+    public partial class CustomerViewModel: RCBaseViewModel
     {
         /// <summary>
         /// 根据类型显示添加对象的界面

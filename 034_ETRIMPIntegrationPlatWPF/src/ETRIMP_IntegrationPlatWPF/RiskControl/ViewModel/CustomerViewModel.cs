@@ -12,7 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// <summary>
     /// 企业概览模块
     /// </summary>
-    public partial class CustomerViewModel : RiskControl.RCBaseViewModel
+    public partial class CustomerViewModel : RCBaseViewModel
     {
         /// <summary>
         /// Static slot for one instance of this view model. Nothing in this part of the class
@@ -20,7 +20,6 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// </summary>
         public static CustomerViewModel instance = null;
         protected readonly IntelligentBussinessInformationCheckScore _bizCheckScoreLogic; //检测评分的处理层
-        protected readonly WZFBizLogic _bizWZFLogic;//风控的处理层
 
         #region 按钮控制
         /// <summary>

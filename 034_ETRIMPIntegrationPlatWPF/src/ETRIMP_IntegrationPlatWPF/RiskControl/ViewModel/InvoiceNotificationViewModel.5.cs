@@ -251,11 +251,5 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return tBooleanSet;
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            // Single quotes are doubled so a value stays inside its quoted SQL literal. A null
-            // value stays null.
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

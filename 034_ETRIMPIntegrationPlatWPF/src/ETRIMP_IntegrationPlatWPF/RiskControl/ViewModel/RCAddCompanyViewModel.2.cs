@@ -10,7 +10,6 @@ using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
 using ElraDor.ViewModel;
 using System.Windows;
-using StringExtension = ElraDor.Helper.StringExtension;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

@@ -13,6 +13,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class RCDataImportViewModel : ObservableObject
     {
         /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string DecodeString(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
+        /// <summary>
         /// 实体名称
         /// </summary>
         public string EntiyName

@@ -83,7 +83,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>
         /// Risk points to import; this list stays null until it is filled.
         /// </summary>
-        public List<DradaZo.RiskInfo> RiskData; //风控风险点
+        public List<Entities.RiskInfo> RiskData; //风控风险点
         #endregion
         #region DataS
         private System.Data.DataTable _A;

@@ -37,10 +37,6 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         private bool _isConver;
         private string _importDataRowsMsg;
         private BackgroundWorker _bgWorkerImportData = null;
-        /// <summary>
-        /// Set to make the next completion end without showing results; DoWorkCompleted clears it.
-        /// </summary>
-        public bool DoWorkStop = false;
 
         //定义属性
         //错误信息

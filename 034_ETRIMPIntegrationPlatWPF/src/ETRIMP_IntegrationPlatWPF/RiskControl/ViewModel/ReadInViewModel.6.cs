@@ -11,7 +11,6 @@ using ElraDor.Model;
 using ETRIMP_Common;
 using WinForms = System.Windows.Forms;
 using MahAppsCtrl = MahApps.Metro.Controls;
-using static ElraDor.Model.LogSaveModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using CylaVio;

@@ -1,6 +1,5 @@
 using ETRIMP_Common;
 using Entities;
-using ETRIMP_IntegrationPlat;
 using ETRIMP_IntegrationPlatWPF;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using MahApps.Metro.Controls.Dialogs;
@@ -16,6 +15,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RecordDocumentViewModel : RCBaseViewModel
     {
+        /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string GetString(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
         private void LoadData()
         {
             // Text boxes and user info are read here on the UI thread and captured, because the

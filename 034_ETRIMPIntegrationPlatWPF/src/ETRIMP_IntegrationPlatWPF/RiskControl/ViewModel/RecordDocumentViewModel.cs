@@ -11,7 +11,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// Opens the add dialog for the document kind chosen by MenuTag and returns the newly entered
     /// items to the calling list.
     /// </summary>
-    public class RecordDocumentViewModel : RCBaseViewModel
+    public partial class RecordDocumentViewModel : RCBaseViewModel
     {
         /// <summary>
         /// 显示添加界面

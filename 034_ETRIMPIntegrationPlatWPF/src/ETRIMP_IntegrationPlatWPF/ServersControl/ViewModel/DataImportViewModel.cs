@@ -1,3 +1,4 @@
+using odhfId6bTnXywlA2FQ8;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -16,6 +16,14 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
     public partial class UserCtrlNewLoginVM : ObservableObject
     {
         /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string DecodeString(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
+        /// <summary>
         /// Each get builds a new command object, so callers should not rely on getting the same
         /// instance back.
         /// </summary>

@@ -22,10 +22,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     /// </summary>
     public partial class ForeignTradeAgencyViewModel : CheckDataBase
     {
-        /// <summary>
-        /// Single shared instance reached through this static field.
-        /// </summary>
-        public static readonly ForeignTradeAgencyViewModel instance = new ForeignTradeAgencyViewModel();
 
         private IList<object> hhList;
 

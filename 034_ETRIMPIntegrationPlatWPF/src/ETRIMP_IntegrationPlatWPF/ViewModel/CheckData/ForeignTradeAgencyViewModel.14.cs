@@ -210,6 +210,30 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
         }
 
+        /// <summary>
+        /// A ledger grouped with its export declarations and invoices; G0Hq3J0VRwJ gives the ledger
+        /// (the group key).
+        /// </summary>
+        private sealed class GyGUT4bHK5YupggAi3B<TKey, TDeclaration, TInvoice>
+        {
+            public TKey Key;
+            public IList<TDeclaration> Declarations;
+            public IList<TInvoice> Invoices;
+
+            public TKey G0Hq3J0VRwJ()
+            {
+                return Key;
+            }
+        }
+
+        /// <summary>
+        /// The declaration number of a ledger.
+        /// </summary>
+        private static object DUbbOZAimD8B8vlQgV2l(Ledger ledger)
+        {
+            return ledger.bgd_no;
+        }
+
         private sealed partial class NO7cnMfK1PQKFsiqZoR
         {
             public ExportDocumentLists documentLists;

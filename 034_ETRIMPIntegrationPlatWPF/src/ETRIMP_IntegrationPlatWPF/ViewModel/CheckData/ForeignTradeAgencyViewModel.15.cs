@@ -201,10 +201,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
 
 
-        public ForeignTradeAgencyViewModel()
-        {
-
-        }
 
         /// <summary>
         /// 发送方备案比对

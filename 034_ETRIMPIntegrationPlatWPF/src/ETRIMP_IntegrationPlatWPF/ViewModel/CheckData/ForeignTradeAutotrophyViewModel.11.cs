@@ -9,7 +9,6 @@ using ETRIMP_IntegrationPlatWPF.Model;
 using Entities;
 using EvmeBex;
 using WelveLio;
-using GalviLor;
 using ETRIMP_Common;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData

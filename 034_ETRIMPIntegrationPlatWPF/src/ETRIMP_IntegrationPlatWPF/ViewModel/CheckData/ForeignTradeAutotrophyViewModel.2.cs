@@ -104,7 +104,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
         }
 
-        private bool isHaveZeroTaxRate;
 
         public bool IsHaveZeroTaxRate
         {

@@ -12,15 +12,12 @@ using Entities;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
-    public class ProduceAutotrophyViewModel : CheckDataBase
+    public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
-        public static readonly ProduceAutotrophyViewModel instance = new ProduceAutotrophyViewModel();
 
         readonly IntelligentReportDataCheckLogic iDataCheckLogic = new IntelligentReportDataCheckLogic();
 
-        public BallColorEnum _ballColorEnum;
 
-        public string Captions { get; set; }
 
         /// <summary>
         /// 一致性检查

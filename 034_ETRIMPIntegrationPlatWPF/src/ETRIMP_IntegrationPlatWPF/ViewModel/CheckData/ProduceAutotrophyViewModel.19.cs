@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading;
 using System.Threading.Tasks;
-using ValueType = ETRIMP_IntegrationPlatWPF.Model.ValueType;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {

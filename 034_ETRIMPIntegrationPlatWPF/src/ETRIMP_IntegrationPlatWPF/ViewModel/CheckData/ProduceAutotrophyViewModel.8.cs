@@ -28,6 +28,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
         /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string DecryptString(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
+        /// <summary>
         /// 生成出口核注清单回执关联关系表
         /// </summary>
         public void ExportInvoiceCheck(CancellationTokenSource CancellationTokenNew)

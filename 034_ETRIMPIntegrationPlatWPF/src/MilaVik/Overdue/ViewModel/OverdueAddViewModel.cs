@@ -1,3 +1,4 @@
+using ElraDor.ResourceDic.Windows;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

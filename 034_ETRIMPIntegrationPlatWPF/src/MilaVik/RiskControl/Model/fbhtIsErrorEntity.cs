@@ -1,3 +1,4 @@
+using odhfId6bTnXywlA2FQ8;
 using ElraDor.Helper;
 using System.Runtime.CompilerServices;
 

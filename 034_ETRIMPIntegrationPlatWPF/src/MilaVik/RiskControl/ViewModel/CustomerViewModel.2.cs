@@ -13,6 +13,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class CustomerViewModel : RCBaseViewModel
     {
         /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string LookupText(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
+        /// <summary>
         /// Returns a count that adds the base delete result and the declaration-list resets; an
         /// early return on a failed web notice yields 0.
         /// </summary>

@@ -316,7 +316,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
         #region 查询组件
 
-        protected override Model.EditDataResult ShowAddView(object parentWindow)
+        protected override ElraDor.Model.EditDataResult ShowAddView(object parentWindow)
         {
             object viewModel=null;
             switch (MenuTag)
@@ -371,7 +371,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return Model.EditDataResult.Failed;
         }
 
-        protected override Model.EditDataResult ShowUpdateView(object parentWindow, bool isView)
+        protected override ElraDor.Model.EditDataResult ShowUpdateView(object parentWindow, bool isView)
         {
             Entities.ParentClass model = null;
             // When records are checked, the first entry of SelectedDC is edited and SelectItem is

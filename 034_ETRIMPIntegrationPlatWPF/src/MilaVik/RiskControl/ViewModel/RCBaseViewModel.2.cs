@@ -18,6 +18,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class RCBaseViewModel : ObservableObject
     {
         /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        protected static string DecodeString(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
+        /// <summary>
         /// 根据当前表头列表配置各个实体属性长度
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -186,23 +194,6 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
         }
 
-        /// <summary>
-        /// 查询页面数据。
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void QueryData()
-        {
-            if (AsEntity != null)
-            {
-                // 开启线程启动查询
-                Action _action = ExecuteQuery;
-
-                // ExecuteQuery runs on a thread-pool thread, so anything it touches that is bound
-                // to the view must be marshalled back to the UI thread; QueryData returns before
-                // the query finishes.
-                Task.Factory.StartNew(_action);
-            }
-        }
         /// <summary>
         /// 执行数据查询。
         /// </summary>

@@ -145,6 +145,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
 
+        /// <summary>
+        /// Opens the project-contract link dialog of a list that has one (the record documents);
+        /// the base list has none and returns no dialog result.
+        /// </summary>
+        protected virtual bool? GlXmht(object parentWindow)
+        {
+            return null;
+        }
+
         protected virtual void DoubleClickOpenChildForm(object parentWindow)
         {
             OpenUpdateForm(parentWindow, true);

@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>
         /// 查询数据
         /// </summary>
-        private void QueryData()
+        public void QueryData()
         {
             // Runs off the UI thread, so every bound property is set through Dispatcher.Invoke;
             // Invoke blocks until the UI thread has applied the value.

@@ -13,10 +13,5 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCBaseViewModel : ObservableObject
     {
-        /// <summary>
-        /// Views bind to this flag to show or hide an element. As an auto-property, assigning it
-        /// raises no property-changed notification here.
-        /// </summary>
-        public bool XVisibility { get; set; }
     }
 }

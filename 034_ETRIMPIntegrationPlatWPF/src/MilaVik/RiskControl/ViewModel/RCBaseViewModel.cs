@@ -61,10 +61,6 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// </summary>
         private string[] _searchContent;
         private string[] _statisticsContent;
-        /// <summary>
-        /// Left null here; derived pages set the column names to hide.
-        /// </summary>
-        protected string[] NotVisibleColNames;
         private bool _xVisibility;
         private object _workContent;
         private Visibility _BtnAddVisibility;

@@ -1,6 +1,5 @@
 using ElraDor.Helper;
 using ElraDor.Interactivity;
-using IxveTro;
 using Entities;
 using ETRIMP_BusinessLogic;
 using CylaVio;

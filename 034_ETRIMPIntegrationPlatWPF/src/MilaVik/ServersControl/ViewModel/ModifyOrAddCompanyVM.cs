@@ -1,3 +1,4 @@
+using ETRIMP_IntegrationPlatWPF.ServersControl.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

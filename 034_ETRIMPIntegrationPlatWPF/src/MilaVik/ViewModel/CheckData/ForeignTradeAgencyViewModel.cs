@@ -1,3 +1,4 @@
+using System.Data.SqlClient;
 using DetailEntities.WM;
 using Entities;
 using System;
@@ -17,10 +18,7 @@ using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
 using static System.Collections.Specialized.BitVector32;
 using System.Collections;
-using static ElraDor.Helper.HelperMethod;
 using static DradaZo.IntelligentReportDataCheckLogic;
-using static ETRIMP_IntegrationPlatWPF.CommonParamString;
-using System.Data.SqlClient;
 using System.Threading;
 using System.Windows.Shell;
 using System.Windows.Markup;

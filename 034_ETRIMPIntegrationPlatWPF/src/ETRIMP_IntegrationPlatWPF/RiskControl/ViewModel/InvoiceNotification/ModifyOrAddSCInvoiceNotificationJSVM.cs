@@ -1,3 +1,4 @@
+using Kp_TzdErrorEntity = ETRIMP_IntegrationPlatWPF.RiskControl.Model.Kp_TzdErrorEntity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,12 +5,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Message;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.ResourceDic.Windows;
-using IntegrationPlat;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
 {
     /// <summary>

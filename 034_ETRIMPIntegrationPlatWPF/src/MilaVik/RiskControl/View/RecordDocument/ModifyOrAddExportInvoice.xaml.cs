@@ -4,14 +4,12 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using DDIT.OnlineDeclare;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Message;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Combobox;
 using ElraDor.ResourceDic.Windows;
 using DradaZo;
-using IntegrationPlat;
 using EvmeBex;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
 {

@@ -1,3 +1,4 @@
+using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

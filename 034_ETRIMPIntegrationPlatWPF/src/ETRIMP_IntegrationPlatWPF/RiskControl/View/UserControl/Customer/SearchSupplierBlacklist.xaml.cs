@@ -7,7 +7,6 @@ using Entities;
 using System.Windows.Media.Animation;
 using MahApps.Metro;
 using System.Windows.Shell;
-using static ETRIMP_IntegrationPlatWPF.BasicInformation.View.UserControl.BlackAndWhite.SearchSupplierBlacklist;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Customer
 {

@@ -1,0 +1,14 @@
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
+{
+    /// <summary>
+    /// The user list of the registration screen (UserCtrlNewRegisterVM.UserManageVm): ElraDor's user
+    /// manager (its QueryData reloads the users) with the menu tag and the user being edited that
+    /// the registration sets before reloading.
+    /// </summary>
+    public class UserManageVM : ElraDor.ViewModel.UserManagerViewModel
+    {
+        public string MenuTag { get; set; }
+
+        public Entities.user_info AsEntity { get; set; }
+    }
+}
