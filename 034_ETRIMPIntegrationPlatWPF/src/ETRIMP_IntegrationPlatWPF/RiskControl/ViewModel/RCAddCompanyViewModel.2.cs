@@ -1,7 +1,5 @@
 using ElraDor.Helper;
 using DradaZo;
-using Excel;
-using Excel.Util.Collection;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -12,7 +10,6 @@ using Entities.WM.RiskControlEntities;
 using Entities.WM.WZFEntities;
 using ElraDor.ViewModel;
 using System.Windows;
-using StringExtension = ElraDor.Helper.StringExtension;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

@@ -1,21 +1,25 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using MilaVik.RiskControl.Control;
 using System;
-using IxveTroBizLogic.RiskControl;
 using static ETRIMP_Common.CommonEnum;
 using System.Windows;
 using MahApps.Metro.Controls;
-using IxveTroBizLogic.RiskControl.Interface;
 using Entities;
-using ElraDor.BplFramework.ViewModels;
 using System.Text;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class CustomerViewModel : RCBaseViewModel
     {
+        /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string LookupText(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
         /// <summary>
         /// Returns a count that adds the base delete result and the declaration-list resets; an
         /// early return on a failed web notice yields 0.

@@ -1,3 +1,4 @@
+using ETRIMP_IntegrationPlatWPF.ServersControl.Model;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,12 +9,11 @@ using ElraDor.Helper;
 using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using DradaZo;
-using MilaVik.ServersControl.Model;
 using Entities;
 using System.Windows.Controls;
 using System.Data;
 
-namespace MilaVik.ServersControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     /// <summary>
     /// 企业服务器新增和修改界面
