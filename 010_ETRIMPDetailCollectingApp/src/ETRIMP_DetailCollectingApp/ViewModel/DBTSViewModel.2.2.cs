@@ -54,7 +54,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.dcbts)
                 {
                     ModifyOrAddWaitDealDeclaretDetail modifyOrAddWaitDealDeclaretDetail = new ModifyOrAddWaitDealDeclaretDetail();
-                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var dcAddUpdateDC = (AddUpdateDBTSViewModel)modifyOrAddWaitDealDeclaretDetail.DataContext;
                     modifyOrAddWaitDealDeclaretDetail.Visibility = Visibility.Visible;
                     // If nothing is checked and SelectItem is null, the dialog still opens, but
@@ -76,7 +76,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cmdy_Info)
                 {
                     ModifyOrAddWMCmCdAdjust modifyOrAddWMCmCdAdjust = new ModifyOrAddWMCmCdAdjust();
-                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCmdyInfoViewModel = (AddUpdCmdyInfoViewModel)modifyOrAddWMCmCdAdjust.DataContext;
                     modifyOrAddWMCmCdAdjust.Visibility = Visibility.Visible;
                     if (select != null)
@@ -94,7 +94,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cksh)
                 {
                     ModifyOrAddWMExportForeignExchange modifyOrAddWMExportForeignExchange = new ModifyOrAddWMExportForeignExchange();
-                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCkshInfoViewModel = (AddUpdCkshInfoViewModel)modifyOrAddWMExportForeignExchange.DataContext;
                     modifyOrAddWMExportForeignExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -111,7 +111,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.bnsh)
                 {
                     ModifyOrAddWMCantExchange modifyOrAddWMCantExchange = new ModifyOrAddWMCantExchange();
-                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdBnshInfoViewModel = (AddUpdBnshInfoViewModel)modifyOrAddWMCantExchange.DataContext;
                     modifyOrAddWMCantExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -159,7 +159,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 // ShowDialog returns bool?, so both true and null refresh the list; only an
                 // explicit false skips it.
@@ -179,7 +179,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 if (modify.ShowDialog() != false)
                 {

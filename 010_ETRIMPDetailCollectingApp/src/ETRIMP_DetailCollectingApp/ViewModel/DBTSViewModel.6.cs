@@ -52,7 +52,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.dcbts)
                 {
                     ModifyOrAddWaitDealDeclaretDetail modifyOrAddWaitDealDeclaretDetail = new ModifyOrAddWaitDealDeclaretDetail();
-                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var dcAddUpdateDC = (AddUpdateDBTSViewModel)modifyOrAddWaitDealDeclaretDetail.DataContext;
                     modifyOrAddWaitDealDeclaretDetail.Visibility = Visibility.Visible;
                     // If nothing is checked and SelectItem is null, the dialog still opens, but
@@ -74,7 +74,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cmdy_Info)
                 {
                     ModifyOrAddWMCmCdAdjust modifyOrAddWMCmCdAdjust = new ModifyOrAddWMCmCdAdjust();
-                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCmdyInfoViewModel = (AddUpdCmdyInfoViewModel)modifyOrAddWMCmCdAdjust.DataContext;
                     modifyOrAddWMCmCdAdjust.Visibility = Visibility.Visible;
                     if (select != null)
@@ -92,7 +92,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cksh)
                 {
                     ModifyOrAddWMExportForeignExchange modifyOrAddWMExportForeignExchange = new ModifyOrAddWMExportForeignExchange();
-                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCkshInfoViewModel = (AddUpdCkshInfoViewModel)modifyOrAddWMExportForeignExchange.DataContext;
                     modifyOrAddWMExportForeignExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -109,7 +109,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.bnsh)
                 {
                     ModifyOrAddWMCantExchange modifyOrAddWMCantExchange = new ModifyOrAddWMCantExchange();
-                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdBnshInfoViewModel = (AddUpdBnshInfoViewModel)modifyOrAddWMCantExchange.DataContext;
                     modifyOrAddWMCantExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -157,7 +157,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 // ShowDialog returns bool?, so both true and null refresh the list; only an
                 // explicit false skips it.
@@ -177,7 +177,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 if (modify.ShowDialog() != false)
                 {

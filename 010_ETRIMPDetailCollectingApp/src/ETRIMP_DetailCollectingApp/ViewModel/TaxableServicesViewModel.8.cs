@@ -44,9 +44,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         _ShowDeclareColumns,EntityName.ToTemplateCode(XtHelperType.Export),ConfigType.AddCopy);
                 Modify modify = new Modify();
                 modify.DataContext = sModifyDatas;
-                // The dialog is owned by the first open MainWindow; if none is open the owner
+                // The dialog is owned by the first open DetailCollecting (main) window; if none is open the owner
                 // stays null.
-                modify.Owner = App.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow);
+                modify.Owner = App.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
                 dResult = modify.ShowDialog();
             }
             else
@@ -79,7 +79,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ImportBack import_back = new ImportBack();
             import_back.IsDeclare = IsDeclare;
             import.DataContext = import_back;
-            Window mainWindow = App.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow);
+            Window mainWindow = App.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
             import.Owner = mainWindow;
             import_back.EntityName = EntityName;
             dResult = import.ShowDialog();
@@ -135,7 +135,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             EtrimpInit eTrimpInit = new EtrimpInit(TableName, dt, _SelectedDCRightModify == null ? null : _SelectedDCRightModify.Values.ToList(), IsDeclare, str, EntityAttribute, DetailCollectingViewModel.instance.GetAutoCalculationField(TCode), DetailCollectingViewModel.instance.GetMustField(TCode), DetailCollectingViewModel.instance.GetDicComment(TCode), SelectedDCLeftShow.Values.ToList(), false, EntityName);
             Export export = new Export();
             export.DataContext = eTrimpInit;
-            export.Owner = App.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow);
+            export.Owner = App.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
             export.ShowDialog();
         }
         /// <summary>

@@ -384,7 +384,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Owner null otherwise.
                 var ff = new FetchFiling
                 {
-                    Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(mWin => mWin is MainWindow)
+                    Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(mWin => mWin is DetailCollecting)
                 };
 
 
