@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows;
 using System.Windows.Input;
 using ETRIMP_ControlLibrary;
-using ETRIMP_ControlLibrary.upControls;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
@@ -12,11 +11,9 @@ using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
 using TalviFen;
 using DalraRex.Model;
-using DalraRex.Views.TradeFeedbackWin;
 using Entities.YCSBEntities;
 using System.Windows.Forms;
 using System.Windows.Controls;
-using DalraRex.Views;
 using System.Windows.Threading;
 
 namespace DalraRex.ViewModel

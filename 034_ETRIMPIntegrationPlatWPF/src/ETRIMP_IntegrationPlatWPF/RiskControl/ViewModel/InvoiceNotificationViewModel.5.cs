@@ -4,9 +4,7 @@ using Entities.MatchingDocuments;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using DradaZo;
-using CylaVio.BaseReports;
 using MahApps.Metro.Controls;
-using MatchingDocuments.BizLogic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -253,11 +251,5 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return tBooleanSet;
         }
 
-        private static string EscapeSqlValue(string value)
-        {
-            // Single quotes are doubled so a value stays inside its quoted SQL literal. A null
-            // value stays null.
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -4,25 +4,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using ETRIMP_IntegrationPlatWPF.View;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
-using ETRIMP_IntegrationPlatWPF.CustomControl;
-using ETRIMP_IntegrationPlatBizLogic;
 using ETRIMP_IntegrationPlatWPF.Model;
-using BaseData;
-using BaseEntities;
-using DeclareData;
-using DeclareEntities;
 using Entities;
 using EvmeBex;
-using ETRIMP_ExcelModle;
 using WelveLio;
-using ETRIMP_RequestDataOperation;
-using ETRIMP_IntegrationPlatWPF.Model.DataInformation.InformationCheck;
-using ETRIMP_IntegrationPlatWPF.Model.DataInformation;
-using ETRIMP_IntegrationPlatBizLogic.BaseDataBizLogic;
-using ETRIMP_IntegrationPlatBizLogic.BaseData;
-using GalviLor;
 using ETRIMP_Common;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData

@@ -7,7 +7,6 @@ using System.Transactions;
 using System.Runtime.CompilerServices;
 using Entities;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
-using ETRIMP_IntegrationPlatWPF.View;
 using ETRIMP_Common;
 using DradaZo;
 using DetailEntities.WM;
@@ -15,7 +14,6 @@ using Entities.MatchingDocuments;
 using ETRIMP_InterfaceClassLibraryLogic;
 using System.Threading;
 using Entities.CustomsDeclaration;
-using Entities.SghgpDeclaration;
 using System.Xml.Linq;
 using System.Windows.Input;
 using System.Windows;
@@ -32,6 +30,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ForeignTradeAutotrophyViewModel : CheckDataBase
     {
+        /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string GetResourceText(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
         #region 账册核对
 
         /// <summary>
