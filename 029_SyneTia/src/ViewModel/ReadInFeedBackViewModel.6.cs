@@ -1,6 +1,5 @@
 using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
-using SyneTia.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,11 +13,10 @@ using WelveLio;
 using Entities;
 namespace SyneTia.ViewModel
 {
-    public class ReadInFeedBackViewModel : ObservableObject
+    public partial class ReadInFeedBackViewModel : ObservableObject
     {
         #region 定义
 
-        public static CertificationCollectingQuery _certificationCollectingQuery;//初始化业务逻辑层对象
         #endregion
 
         #region 向文档填值

@@ -13,8 +13,6 @@ namespace SyneTia.ViewModel
 
     public partial class ReadInFeedBackViewModel : ObservableObject
     {
-        public static CertificationCollectingQuery _certificationCollectingQuery;
-
         /// <summary>
         /// Reads the field names of the first record under gridNode and tests them against column
         /// pairs in dt; only the checks run, so dic and dt are left unchanged.
