@@ -7,7 +7,6 @@ using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using WelveLio;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.ExamineAndApprove.Form;
 using Microsoft.Win32;
 using System;
 using System.Collections;
@@ -26,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         /// <summary>
         /// 查询
         /// </summary>
-        private void QueryData()
+        public void QueryData()
         {
             string wheres = InputCollection();
             try

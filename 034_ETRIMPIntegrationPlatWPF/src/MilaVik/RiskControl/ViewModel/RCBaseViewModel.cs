@@ -12,9 +12,9 @@ using DradaZo;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using ElraDor.ViewModel;
-using MilaVik.RiskControl.ViewModel.InvoiceNotification;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     public partial class RCBaseViewModel:ObservableObject
     {
@@ -61,10 +61,6 @@ namespace MilaVik.RiskControl.ViewModel
         /// </summary>
         private string[] _searchContent;
         private string[] _statisticsContent;
-        /// <summary>
-        /// Left null here; derived pages set the column names to hide.
-        /// </summary>
-        protected string[] NotVisibleColNames;
         private bool _xVisibility;
         private object _workContent;
         private Visibility _BtnAddVisibility;
