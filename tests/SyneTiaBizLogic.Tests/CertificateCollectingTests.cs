@@ -110,6 +110,16 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
+        public void ImportNumberingContinuesFromTheMonthsHighestNumber()
+        {
+            new DataOperate().ExecuteSql("create table table_wg_31_3 (sb_ym text, sb_no text)");
+            new DataOperate().ExecuteSql("insert into table_wg_31_3 values ('202401','00002'), ('202401','00010'), ('202402','00099')");
+
+            Assert.Equal("00010", query.GetMaxSbNoImp("table_wg_31_3", "202401"));
+            Assert.Equal("", query.GetMaxSbNoImp("table_wg_31_3", "202403"));
+        }
+
+        [Fact]
         public void StartRefusesMissingOrForeignLaunchArguments()
         {
             Assert.False(query.CheckGlobleParam(new string[0]));
