@@ -92,10 +92,9 @@ namespace TorvoNix
             return dataOperate.QueryData(sql);
         }
 
-        public DataTable QueryTable(string sql)
+        public DataSet QueryTable(string sql)
         {
-            DataSet ds = dataOperate.QueryData(sql);
-            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            return dataOperate.QueryData(sql);
         }
 
         /// <summary>
@@ -128,6 +127,58 @@ namespace TorvoNix
             return QueryTableCount(sql);
         }
 
+        /// <summary>
+        /// 报关单号重复数: rows of the table with the same bgd_no in the same declaration month,
+        /// the record being edited (keyValue in keyFiled) not counted.
+        /// </summary>
+        public int CheckBgdnoCount(string tableName, string bgdNo, string sbYm, string keyValue, string keyFiled)
+        {
+            DataSet ds = dataOperate.Query(tableName, new[]
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)),
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty))
+            });
+            if (ds == null || ds.Tables.Count == 0)
+                return 0;
+            return ds.Tables[0].Rows.Cast<DataRow>().Count(row => !string.Equals(row[keyFiled].ToString(), keyValue ?? string.Empty));
+        }
+
+        /// <summary>
+        /// 是否检查申报商品码(报关单对应的备案): the sfz_y flag of bgbm_info, as
+        /// IntelligentReportDataCheckLogic.SelectSbCmcode reads it; false when unset.
+        /// </summary>
+        public bool GetSBcmcodeFlag()
+        {
+            bool res = false;
+            object sfz_y = dataOperate.GetResultSingleRow(@" SELECT sfz_y FROM bgbm_info ");
+            if (sfz_y != null)
+            {
+                bool.TryParse(sfz_y.ToString(), out res);
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// 转为指定表: the records as rows of a table with the columns of the given table, each
+        /// column filled from the record's property of the same name (DBNull where it has none).
+        /// </summary>
+        public DataTable ToDesignateTable<T>(IList<T> list, DataTable designateTable)
+        {
+            DataTable table = designateTable.Clone();
+            foreach (T item in list)
+            {
+                DataRow row = table.NewRow();
+                foreach (DataColumn column in table.Columns)
+                {
+                    System.Reflection.PropertyInfo property = item.GetType().GetProperty(column.ColumnName);
+                    object value = property == null ? null : property.GetValue(item, null);
+                    row[column] = value ?? DBNull.Value;
+                }
+                table.Rows.Add(row);
+            }
+            return table;
+        }
+
         #endregion
 
         #region 增改
@@ -153,6 +204,32 @@ namespace TorvoNix
         public int ExcuteSql(List<string> sqlList)
         {
             return dataOperate.ExcuteSql(sqlList);
+        }
+
+        #endregion
+
+        #region 删除
+
+        /// <summary>
+        /// 删除语句: the row of a detail table by its key, the key column being the table's name
+        /// with "_info" replaced by "_ID" (hwcksb_info -> hwcksb_ID), as the detail entities name
+        /// them. For the batch callers run through ExcuteSql / DeleteDataListEntityName.
+        /// </summary>
+        public string DeleteListFromTableEntityName(string tableName, string keyValue)
+        {
+            string keyName = tableName.EndsWith("_info", StringComparison.OrdinalIgnoreCase)
+                ? tableName.Substring(0, tableName.Length - "_info".Length) + "_ID"
+                : tableName + "_ID";
+            return string.Format("delete from {0} where {1}='{2}'", tableName, keyName, (keyValue ?? string.Empty).Replace("'", "''"));
+        }
+
+        /// <summary>
+        /// 批量删除: runs the gathered delete statements as one batch (all or none); the number of
+        /// statements run, 0 when the batch failed.
+        /// </summary>
+        public int DeleteDataListEntityName(List<string> deleteSqlList)
+        {
+            return dataOperate.ExcuteSql(deleteSqlList);
         }
 
         #endregion

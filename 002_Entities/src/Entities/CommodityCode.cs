@@ -286,5 +286,6 @@ namespace Entities
         public string Self_File_File_Path { get; set; }
         public string Data_source { get; set; }
         public string sys_date { get; set; }
+        public string Status { get; set; }
     }
 }

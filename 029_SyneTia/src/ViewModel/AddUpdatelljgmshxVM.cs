@@ -1,8 +1,8 @@
+using ElraDor.Interactivity;
 using WelveLio;
 using CertificationEntities;
 using CertificationEntities.SC;
 using Entities;
-using ETRIMP_BusinessLogic.Interface;
 using SyneTia.Model;
 using SyneTiaBizLogic;
 using ETRIMP_Common;

@@ -1,26 +1,22 @@
 using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
-using SyneTia.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvmeBex;
 using System.Data;
-using WelveLio.helper;
 using ElraDor.Helper;
 using MahApps.Metro.Controls.Dialogs;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using WelveLio;
 using Entities;
-using SyneTia.Common;
 namespace SyneTia.ViewModel
 {
-    public class ReadInFeedBackViewModel : ObservableObject
+    public partial class ReadInFeedBackViewModel : ObservableObject
     {
         #region 定义
 
-        public static CertificationCollectingQuery _certificationCollectingQuery;//初始化业务逻辑层对象
         #endregion
 
         #region 向文档填值

@@ -6,25 +6,15 @@ using System.Windows.Controls;
 using ElraDor.WPFWindow;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using ElraDor.Command;
 using DetailEntities;
-using DataEntities;
 using System.Windows.Threading;
 using Entities;
-using ETRIMP_Common.Common;
-using EvmeBex.DataAccess;
 using System.Threading.Tasks;
-using Entities.Logic;
-using TorvoNix.Logic;
-using ETRIMP_ControlLibrary.Controls;
 using CylaVio;
 using DetailEntities.WM;
-using WelveLio.Export;
 using ThoughtWorks.QRCode.Codec.Data;
 using System.Drawing.Imaging;
 using ElraDor.Helper;
-using ElraDor.Common;
-using ElraDor.UserConfig;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
@@ -64,7 +54,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.dcbts)
                 {
                     ModifyOrAddWaitDealDeclaretDetail modifyOrAddWaitDealDeclaretDetail = new ModifyOrAddWaitDealDeclaretDetail();
-                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var dcAddUpdateDC = (AddUpdateDBTSViewModel)modifyOrAddWaitDealDeclaretDetail.DataContext;
                     modifyOrAddWaitDealDeclaretDetail.Visibility = Visibility.Visible;
                     // If nothing is checked and SelectItem is null, the dialog still opens, but
@@ -86,7 +76,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cmdy_Info)
                 {
                     ModifyOrAddWMCmCdAdjust modifyOrAddWMCmCdAdjust = new ModifyOrAddWMCmCdAdjust();
-                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCmdyInfoViewModel = (AddUpdCmdyInfoViewModel)modifyOrAddWMCmCdAdjust.DataContext;
                     modifyOrAddWMCmCdAdjust.Visibility = Visibility.Visible;
                     if (select != null)
@@ -104,7 +94,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cksh)
                 {
                     ModifyOrAddWMExportForeignExchange modifyOrAddWMExportForeignExchange = new ModifyOrAddWMExportForeignExchange();
-                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCkshInfoViewModel = (AddUpdCkshInfoViewModel)modifyOrAddWMExportForeignExchange.DataContext;
                     modifyOrAddWMExportForeignExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -121,7 +111,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.bnsh)
                 {
                     ModifyOrAddWMCantExchange modifyOrAddWMCantExchange = new ModifyOrAddWMCantExchange();
-                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdBnshInfoViewModel = (AddUpdBnshInfoViewModel)modifyOrAddWMCantExchange.DataContext;
                     modifyOrAddWMCantExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -169,7 +159,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 // ShowDialog returns bool?, so both true and null refresh the list; only an
                 // explicit false skips it.
@@ -189,7 +179,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 if (modify.ShowDialog() != false)
                 {

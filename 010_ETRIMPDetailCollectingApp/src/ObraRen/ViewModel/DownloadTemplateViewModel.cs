@@ -10,10 +10,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.ComponentModel;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-    public class DownloadTemplateViewModel : ObservableObject
+    public partial class DownloadTemplateViewModel : ObservableObject
     {
         public DownloadTemplateViewModel()
         {

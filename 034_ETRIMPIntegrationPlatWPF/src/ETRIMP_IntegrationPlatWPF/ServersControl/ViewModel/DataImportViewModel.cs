@@ -1,3 +1,4 @@
+using odhfId6bTnXywlA2FQ8;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,7 +15,6 @@ using ETRIMP_Common;
 using ElraDor.WPFWindow;
 using DradaZo;
 using Entities;
-using odhfId6bTnXywlA2FQ8;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {

@@ -1,14 +1,11 @@
 using DetailEntities.SC;
-using ETRIMP_ControlLibrary.Helper;
 using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.Model.Chart;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading;
 using System.Threading.Tasks;
-using ValueType = ETRIMP_IntegrationPlatWPF.Model.ValueType;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
