@@ -22,6 +22,6 @@ namespace DalraRex
         /// <summary>
         /// Whether the window adds or modifies a record, set by the opener.
         /// </summary>
-        public ElraDor.ViewModel.WinModificationState ModificationState { get; set; }
+        public ElraDor.ResourceDic.Windows.WinModificationState ModificationState { get; set; }
     }
 }

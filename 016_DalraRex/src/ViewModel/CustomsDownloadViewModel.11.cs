@@ -430,7 +430,7 @@ namespace DalraRex.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetResponseString(object response, object encoding)
         {
-            return DalraRex.Helper.HttpHelper.GetResponseString((HttpWebResponse)response, (Encoding)encoding);
+            return DradaZo.HttpHelpers.GetResponseString((HttpWebResponse)response, (Encoding)encoding);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -109,7 +109,7 @@ namespace DalraRex.ViewModel
             parameterT.Add("list", "1");
 
             string html = "";
-            System.Net.HttpWebResponse loginResponse = DalraRex.Helper.HttpHelper.CreatePostHttpResponse(url, parameterT, GlobalSystemParam.DownBGDTimeout, null, null, CGlobalVar.GB2312);
+            System.Net.HttpWebResponse loginResponse = DradaZo.HttpHelpers.CreatePostHttpResponse(url, parameterT, GlobalSystemParam.DownBGDTimeout, null, null, CGlobalVar.GB2312);
             using (loginResponse)
             {
                 html = loginResponse.GetResponseString(CGlobalVar.GB2312);
@@ -155,7 +155,7 @@ namespace DalraRex.ViewModel
                 string path = html.Substring(startIndex + 1, endIndex - startIndex - 1);
                 url = url + path;
 
-                using (System.Net.HttpWebResponse flyLoginResponse = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                using (System.Net.HttpWebResponse flyLoginResponse = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                 {
                     html = flyLoginResponse.GetResponseString(CGlobalVar.GB2312);
                 }

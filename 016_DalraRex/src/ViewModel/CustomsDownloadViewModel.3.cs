@@ -46,9 +46,9 @@ namespace DalraRex.ViewModel
 
                 string html = "";
                 // The response is disposed as soon as its body has been read into html.
-                using (var m_Response = DalraRex.Helper.HttpHelper.CreatePostHttpResponse(url, parameters, GlobalSystemParam.DownBGDTimeout, null, null, System.Text.Encoding.UTF8))
+                using (var m_Response = DradaZo.HttpHelpers.CreatePostHttpResponse(url, parameters, GlobalSystemParam.DownBGDTimeout, null, null, System.Text.Encoding.UTF8))
                 {
-                    html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                    html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                 }
                 // This text in the reply means the session lacks the needed permission. A fresh
                 // login through cmd_login is attempted, and HasFlyLogin is read after it returns.
@@ -65,9 +65,9 @@ namespace DalraRex.ViewModel
                         url = StaticSourceFile.URL + "FlyProxy.jsp?url=" + Uri.EscapeDataString(dicFlyLoginUrl["login_url"]);
                         parameters.Clear();
                         parameters.Add("params_comsume_type", Uri.EscapeDataString(dicFlyLoginUrl["params_comsume_type"]));
-                        using (var m_Response = DalraRex.Helper.HttpHelper.CreatePostHttpResponse(url, parameters, GlobalSystemParam.DownBGDTimeout, null, null, System.Text.Encoding.UTF8))
+                        using (var m_Response = DradaZo.HttpHelpers.CreatePostHttpResponse(url, parameters, GlobalSystemParam.DownBGDTimeout, null, null, System.Text.Encoding.UTF8))
                         {
-                            html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                            html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                         }
                         Response r1 = JsonHelper.DeserializeJsonToObject<Response>(html);
                         this.Result = r1.result;
@@ -152,9 +152,9 @@ namespace DalraRex.ViewModel
                         int separatorIndex = html.IndexOf("共有 <span class=\"blue\">", totalIndex + 1);
                         if (separatorIndex >= 0)
                         {
-                            using (var m_Response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(html.Substring(totalIndex + 1, separatorIndex - totalIndex - 1), GlobalSystemParam.DownBGDTimeout, null, null))
+                            using (var m_Response = DradaZo.HttpHelpers.CreateGetHttpResponse(html.Substring(totalIndex + 1, separatorIndex - totalIndex - 1), GlobalSystemParam.DownBGDTimeout, null, null))
                             {
-                                html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                                html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                             }
 
                             // ImportType "1" uses the newer list query, which is paged by pageNo
@@ -162,9 +162,9 @@ namespace DalraRex.ViewModel
                             if (StringHelper.Equals(map["ImportType"], "1"))
                             {
                                 url = StaticSourceFile.URL + "invengtoryCustdecAction.do?method=loadHgCodo";
-                                using (var m_Response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                using (var m_Response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                 {
-                                    html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                                    html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                                 }
                                 // Choosing the customs unit is done once per run while
                                 // HasEmapssave stays true. The flag is cleared when the next
@@ -174,9 +174,9 @@ namespace DalraRex.ViewModel
                                 {
                                     HasEmapssave = true;
 
-                                    using (var m_Response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(StaticSourceFile.customLogInURL + "?ts=" + random_str() + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null))
+                                    using (var m_Response = DradaZo.HttpHelpers.CreateGetHttpResponse(StaticSourceFile.customLogInURL + "?ts=" + random_str() + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null))
                                     {
-                                        html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                                        html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                                         Dictionary<string, Object> dic_json = JsonConvert.DeserializeObject<Dictionary<string, Object>>(html);
 
                                         string baoguanStatus = dic_json["baoguanStatus"].ToString();
@@ -201,9 +201,9 @@ namespace DalraRex.ViewModel
                                             {
                                                 haiGuanDanWei = HgCpcodeSelected;
                                             }
-                                            using (var m_Response1 = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(StaticSourceFile.custompostInURL + "?ts=" + random_str() + "&chooseCode=" + haiGuanDanWei + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null))
+                                            using (var m_Response1 = DradaZo.HttpHelpers.CreateGetHttpResponse(StaticSourceFile.custompostInURL + "?ts=" + random_str() + "&chooseCode=" + haiGuanDanWei + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null))
                                             {
-                                                html = CommonClass.GetResponseString(m_Response1, System.Text.Encoding.UTF8);
+                                                html = DradaZo.HttpHelpers.GetResponseString(m_Response1, System.Text.Encoding.UTF8);
                                             }
                                         }                                        
                                     }
@@ -228,9 +228,9 @@ namespace DalraRex.ViewModel
                                     gdDownInfo.DateTimeDisplay = DateTime.Now.ToLongTimeString() + "    【开始查询第" + map["ContractNo"] + "份关单】" + DownloadingMark;
                                     gdDownInfo.DownMessageSuplement = "";
                                     AddGdDownInfo(gdDownInfo);
-                                    using (var m_Response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(StaticSourceFile.flyNewQueryGdInfoUrl + "?action=" + cardType + "&_tm=" + ran.NextDouble() + "&pageNo=" + pageNums + "&sortOrder=0&serialno=" + map["ContractNo"] + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null))
+                                    using (var m_Response = DradaZo.HttpHelpers.CreateGetHttpResponse(StaticSourceFile.flyNewQueryGdInfoUrl + "?action=" + cardType + "&_tm=" + ran.NextDouble() + "&pageNo=" + pageNums + "&sortOrder=0&serialno=" + map["ContractNo"] + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null))
                                     {
-                                        html = CommonClass.GetResponseString(m_Response,Encoding.UTF8);
+                                        html = DradaZo.HttpHelpers.GetResponseString(m_Response,Encoding.UTF8);
                                     }
                                     JObject jo = null;
                                     try
@@ -387,17 +387,17 @@ namespace DalraRex.ViewModel
                             else
                             {
                                 url = StaticSourceFile.URL + "flylogAction.do?method=hp12TwoLogin";
-                                using (var m_Response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                using (var m_Response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                 {
-                                    html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                                    html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                                 }
                                 if (!HasEmapssave)
                                 {
                                     HasEmapssave = true;
                                     url = StaticSourceFile.customLogInURL + "?ts=" + random_str() + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now);
-                                    using (var m_Response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                    using (var m_Response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                     {
-                                        html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                                        html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                                         Dictionary<string, Object> dic_json = JsonConvert.DeserializeObject<Dictionary<string, Object>>(html);
 
                                         string baoguanStatus = dic_json["baoguanStatus"].ToString();
@@ -416,9 +416,9 @@ namespace DalraRex.ViewModel
                                                 haiGuanDanWei = HgCpcodeSelected;
                                             }
                                             url = StaticSourceFile.custompostInURL + "?ts=" + random_str() + "&chooseCode=" + haiGuanDanWei + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now);
-                                            using (var m_Response1 = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                            using (var m_Response1 = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                             {
-                                                html = CommonClass.GetResponseString(m_Response1, System.Text.Encoding.UTF8);
+                                                html = DradaZo.HttpHelpers.GetResponseString(m_Response1, System.Text.Encoding.UTF8);
                                             }
                                         }
                                     } 
@@ -437,9 +437,9 @@ namespace DalraRex.ViewModel
                                     // This older query asks for 50 rows per page and takes each
                                     // row's entrynum2 as the key for the detail request.
                                     url = StaticSourceFile.flyQueryGdInfoUrl + "?param=" + ran.NextDouble() + "&page=" + pageNums + "&pageSize=50&orderNo=" + map["ContractNo"] + "&timestamp=" + ConvertDateTimeToInt(DateTime.Now);
-                                    using (var m_Response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                    using (var m_Response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                     {
-                                        html = CommonClass.GetResponseString(m_Response, System.Text.Encoding.UTF8);
+                                        html = DradaZo.HttpHelpers.GetResponseString(m_Response, System.Text.Encoding.UTF8);
                                     }
                                     JObject jo = null;
                                     try

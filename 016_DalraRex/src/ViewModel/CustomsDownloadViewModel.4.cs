@@ -31,7 +31,7 @@ namespace DalraRex.ViewModel
 
                 // The random value r and the timestamp t make every request URL unique, so no
                 // intermediate cache can return an earlier response for the same declaration id.
-                HttpWebResponse httpWebResponse = HttpHelper.CreateGetHttpResponse(ETRIMP_Common.GlobalSystemParam.DownBGDUrl
+                HttpWebResponse httpWebResponse = DradaZo.HttpHelpers.CreateGetHttpResponse(ETRIMP_Common.GlobalSystemParam.DownBGDUrl
                     + "UserID=" + ETRIMP_Common.GlobalSystemParam.DownBGDUserID + "&r=" + random.Next()
                     + "&deid=" + id + "&dec_type=" + decType + "&t=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null);
                 try
@@ -88,7 +88,7 @@ namespace DalraRex.ViewModel
                 Random random = new Random(Guid.NewGuid().GetHashCode());
 
                 // Unlike the current version, this URL has no dec_type parameter.
-                HttpWebResponse httpWebResponse = HttpHelper.CreateGetHttpResponse(ETRIMP_Common.GlobalSystemParam.DownBGDUrl
+                HttpWebResponse httpWebResponse = DradaZo.HttpHelpers.CreateGetHttpResponse(ETRIMP_Common.GlobalSystemParam.DownBGDUrl
                     + "UserID=" + ETRIMP_Common.GlobalSystemParam.DownBGDUserID + "&r=" + random.Next()
                     + "&deid=" + id + "&t=" + ConvertDateTimeToInt(DateTime.Now), GlobalSystemParam.DownBGDTimeout, null, null);
                 try

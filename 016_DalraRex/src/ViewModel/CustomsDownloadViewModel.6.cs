@@ -49,9 +49,9 @@ namespace DalraRex.ViewModel
                 values.Add("riqi2", "");
 
                 string responseString = "";
-                using (var response = HttpHelper.CreatePostHttpResponse(url, values, GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8))
+                using (var response = DradaZo.HttpHelpers.CreatePostHttpResponse(url, values, GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8))
                 {
-                    responseString = HttpHelper.GetResponseString(response, Encoding.UTF8);
+                    responseString = DradaZo.HttpHelpers.GetResponseString(response, Encoding.UTF8);
                 }
                 #endregion
 
@@ -75,9 +75,9 @@ namespace DalraRex.ViewModel
                         values.Clear();
                         values.Add("isExport", loginFormValues["isExport"].Replace(" ", ""));
 
-                        using (var response2 = HttpHelper.CreatePostHttpResponse(urlAction, values, GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8))
+                        using (var response2 = DradaZo.HttpHelpers.CreatePostHttpResponse(urlAction, values, GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8))
                         {
-                            responseString = HttpHelper.GetResponseString(response2, Encoding.UTF8);
+                            responseString = DradaZo.HttpHelpers.GetResponseString(response2, Encoding.UTF8);
                         }
                         DalraRex.Helper.Response dataJObj = JsonHelper.DeserializeJsonToObject<Response>(responseString);
                         countPage = dataJObj.data.countPage;
@@ -169,23 +169,23 @@ namespace DalraRex.ViewModel
                         {
                             string retCode = responseString.Substring(start + 1, end - start - 1);
 
-                            using (var response = HttpHelper.CreateGetHttpResponse(retCode, GlobalSystemParam.DownBGDTimeout, null, null))
+                            using (var response = DradaZo.HttpHelpers.CreateGetHttpResponse(retCode, GlobalSystemParam.DownBGDTimeout, null, null))
                             {
-                                responseString = HttpHelper.GetResponseString(response, Encoding.UTF8);
+                                responseString = DradaZo.HttpHelpers.GetResponseString(response, Encoding.UTF8);
                             }
 
                             url = @"http://www.hzpc.customs.gov.cn/dzsword_check.html";
-                            using (var response = HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                            using (var response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                             {
-                                responseString = HttpHelper.GetResponseString(response, Encoding.UTF8);
+                                responseString = DradaZo.HttpHelpers.GetResponseString(response, Encoding.UTF8);
                             }
 
                             // The random path segment and the current timestamp make each request
                             // URL different from the last.
                             url = string.Format(GlobalSystemParam.LoginHttp + "index.jsp/{0}/?timestamp={1}", random_str(), ConvertDateTimeToInt(DateTime.Now));
-                            using (var response = HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                            using (var response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                             {
-                                responseString = HttpHelper.GetResponseString(response, Encoding.UTF8);
+                                responseString = DradaZo.HttpHelpers.GetResponseString(response, Encoding.UTF8);
                             }
 
                             // The company customs-code list is loaded only once per view-model
@@ -195,9 +195,9 @@ namespace DalraRex.ViewModel
                             {
                                 this.runOnceTime_Reg = true;
                                 url = string.Format(GlobalSystemParam.LoginHttp + "index.jsp/{0}/?timestamp={1}", random_str(), ConvertDateTimeToInt(DateTime.Now));
-                                using (var response = HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                using (var response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                 {
-                                    responseString = HttpHelper.GetResponseString(response, Encoding.UTF8);
+                                    responseString = DradaZo.HttpHelpers.GetResponseString(response, Encoding.UTF8);
                                     LogHelper.Debug(responseString);
 
                                     Dictionary<string, object> result = JsonConvert.DeserializeObject<Dictionary<string, object>>(responseString);
@@ -227,9 +227,9 @@ namespace DalraRex.ViewModel
                                         }
                                         url = string.Format(GlobalSystemParam.LoginYCSBDataPageHttpHead, random_str(), hgCpcode, ConvertDateTimeToInt(DateTime.Now));
 
-                                        using (var response2 = HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                        using (var response2 = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                         {
-                                            responseString = HttpHelper.GetResponseString(response2, Encoding.UTF8);
+                                            responseString = DradaZo.HttpHelpers.GetResponseString(response2, Encoding.UTF8);
                                             LogHelper.Debug(responseString);
                                         }
                                     }
@@ -260,9 +260,9 @@ namespace DalraRex.ViewModel
                                 // map, the page number starting at 1, and a timestamp.
                                 url = String.Format(GlobalSystemParam.YCSBQSearchHttp, randomBGD.Next(), map["yiwucode"], i + 1, ConvertDateTimeToInt(DateTime.Now));
 
-                                using (var response = HttpHelper.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
+                                using (var response = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                                 {
-                                    responseString = HttpHelper.GetResponseString(response, Encoding.UTF8);
+                                    responseString = DradaZo.HttpHelpers.GetResponseString(response, Encoding.UTF8);
                                 }
                                 JObject jsonObj = null;
                                 try

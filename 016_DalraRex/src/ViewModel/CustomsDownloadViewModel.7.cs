@@ -32,7 +32,7 @@ namespace DalraRex.ViewModel
                 // producing the same sequence. The random value and the timestamp make each
                 // request URL unique.
                 Random ran = new Random(Guid.NewGuid().GetHashCode());
-                using (HttpWebResponse requestApi1 = HttpHelper.CreateGetHttpResponse(string.Format("https://platform.example/DownloadBgd?r={0}&id={1}&t={2}", ran.Next(), id, ConvertDateTimeToInt(DateTime.Now)), GlobalSystemParam.DownBGDTimeout, null, null))
+                using (HttpWebResponse requestApi1 = DradaZo.HttpHelpers.CreateGetHttpResponse(string.Format("https://platform.example/DownloadBgd?r={0}&id={1}&t={2}", ran.Next(), id, ConvertDateTimeToInt(DateTime.Now)), GlobalSystemParam.DownBGDTimeout, null, null))
                 using (StreamReader reader1 = new StreamReader(requestApi1.GetResponseStream()))
                 {
                     result = reader1.ReadToEnd();

@@ -166,11 +166,11 @@ namespace DalraRex.ViewModel
             AddDownloadInfo(loginInfo);
             string loginUrl = GetString(30044);
             // The response is closed in finally even if reading the body throws.
-            HttpWebResponse response = DalraRex.Helper.HttpHelper.CreateGetHttpResponse(loginUrl, GlobalSystemParam.DownBGDTimeout, null, null);
+            HttpWebResponse response = DradaZo.HttpHelpers.CreateGetHttpResponse(loginUrl, GlobalSystemParam.DownBGDTimeout, null, null);
             string html;
             try
             {
-                html = DalraRex.Helper.HttpHelper.GetResponseString(response, Encoding.UTF8);
+                html = DradaZo.HttpHelpers.GetResponseString(response, Encoding.UTF8);
             }
             finally
             {
