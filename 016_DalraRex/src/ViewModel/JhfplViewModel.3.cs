@@ -163,7 +163,7 @@ namespace DalraRex.ViewModel
                 return;
 
             // The query runs on a thread pool thread, so Refresh returns before the data arrives.
-            Task.Factory.StartNew(new Action(QHQYWwdlsu));
+            Task.Factory.StartNew(new Action(LoadPageData));
         }
 
         /// <summary>

@@ -123,7 +123,7 @@ namespace DalraRex.ViewModel
                 tempCollection = ToQuery(InputCollection(), PageSize, PageCurrent, out nmax);
                 // Invoke blocks until ShowPageResult has run, so the collections read below
                 // already hold the new page.
-                Application.Current.Dispatcher.Invoke(new Action(() => ShowPageResult(tempCollection, nmax)), new Object[0]);
+                Application.Current.Dispatcher.Invoke(new Action(() => SelectProNew(tempCollection, nmax)), new Object[0]);
 
                 if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {

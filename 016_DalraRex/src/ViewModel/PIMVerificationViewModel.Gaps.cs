@@ -60,6 +60,16 @@ namespace DalraRex.ViewModel
         private readonly BizXMLLogic R7oOKyx2ee = new BizXMLLogic();
 
         /// <summary>
+        /// Loads the current page off the UI thread (as JhfplViewModel.QueryData does).
+        /// </summary>
+        public void QueryData()
+        {
+            if (AsEntity == null)
+                return;
+            System.Threading.Tasks.Task.Factory.StartNew(new Action(LoadPageData));
+        }
+
+        /// <summary>
         /// Drops the recorded selection and the select-all mark (as JhfplViewModel.ClearCheckBox does).
         /// </summary>
         public void ClearCheckBox()
