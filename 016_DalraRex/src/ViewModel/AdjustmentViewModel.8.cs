@@ -120,16 +120,16 @@ namespace DalraRex.ViewModel
 
                 if (!CommonFunctions.FrameworkElementIsNull(item))
                 {
-                    if (rAebHOpaH4.ContainsKey(item.ID))
+                    if (rAebHOpaH4.ContainsKey(item.GetPrimaryKeyValue()))
                     {
-                        rAebHOpaH4.Remove(item.ID);
+                        rAebHOpaH4.Remove(item.GetPrimaryKeyValue());
                     }
                 }
                 else
                 {
-                    if (rAebHOpaH4.ContainsKey(item.ID) == false)
+                    if (rAebHOpaH4.ContainsKey(item.GetPrimaryKeyValue()) == false)
                     {
-                        rAebHOpaH4.Add(item.ID, item);
+                        rAebHOpaH4.Add(item.GetPrimaryKeyValue(), item);
                     }
                 }
             }

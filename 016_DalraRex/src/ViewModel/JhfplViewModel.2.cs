@@ -327,11 +327,11 @@ namespace DalraRex.ViewModel
             {
                 // An empty collection leaves IsAllSelected unchanged, because neither branch
                 // matches when Count is 0.
-                if (DeclarationsCollection.Count(p => !p.IsChecked) == 0 && DeclarationsCollection.Count > 0)
+                if (DeclarationsCollection.Count(p => !p.Selected) == 0 && DeclarationsCollection.Count > 0)
                 {
                     IsAllSelected = true;
                 }
-                else if (DeclarationsCollection.Count(p => !p.IsChecked) > 0)
+                else if (DeclarationsCollection.Count(p => !p.Selected) > 0)
                 {
                     IsAllSelected = false;
                 }
@@ -341,11 +341,11 @@ namespace DalraRex.ViewModel
                 // The same rule applies to the allocation rows: select-all is set only when the
                 // list is non-empty and every row is checked, and an empty list leaves the flag
                 // unchanged.
-                if (RealAllocationFeedBackCollection.Count(p => !p.IsChecked) == 0 && RealAllocationFeedBackCollection.Count > 0)
+                if (RealAllocationFeedBackCollection.Count(p => !p.Selected) == 0 && RealAllocationFeedBackCollection.Count > 0)
                 {
                     IsAllbgSelected = true;
                 }
-                else if (RealAllocationFeedBackCollection.Count(p => !p.IsChecked) > 0)
+                else if (RealAllocationFeedBackCollection.Count(p => !p.Selected) > 0)
                 {
                     IsAllbgSelected = false;
                 }
@@ -392,27 +392,27 @@ namespace DalraRex.ViewModel
                         // null ID makes the dictionary lookup throw ArgumentNullException. Either
                         // exception stops the sync part-way and is then silently ignored by the
                         // catch below.
-                        bool exists = WnNYEL2ckb.Keys.Contains((string)item.ID);
+                        bool exists = WnNYEL2ckb.Keys.Contains((string)item.GetPrimaryKeyValue());
                         if (exists)
                         {
-                            if (item.IsChecked)
+                            if (item.Selected)
                             {
                                 // Overwriting the entry keeps the dictionary pointing at the
                                 // current row object when the collection has been reloaded with
                                 // new instances.
-                                WnNYEL2ckb[(string)item.ID] = item;
+                                WnNYEL2ckb[(string)item.GetPrimaryKeyValue()] = item;
                             }
                             else
                             {
-                                WnNYEL2ckb.Remove((string)item.ID);
+                                WnNYEL2ckb.Remove((string)item.GetPrimaryKeyValue());
                             }
                         }
-                        else if (item.IsChecked)
+                        else if (item.Selected)
                         {
                             // Add throws on a duplicate key, so two checked rows with the same ID
                             // end the loop early; the empty catch swallows the exception and
                             // leaves a partial selection.
-                            WnNYEL2ckb.Add((string)item.ID, item);
+                            WnNYEL2ckb.Add((string)item.GetPrimaryKeyValue(), item);
                         }
                     }
                 }
@@ -420,21 +420,21 @@ namespace DalraRex.ViewModel
                 {
                     foreach (ParentClass item in RealAllocationFeedBackCollection)
                     {
-                        bool exists = WnNYEL2ckb.Keys.Contains((string)item.ID);
+                        bool exists = WnNYEL2ckb.Keys.Contains((string)item.GetPrimaryKeyValue());
                         if (exists)
                         {
-                            if (item.IsChecked)
+                            if (item.Selected)
                             {
-                                WnNYEL2ckb[(string)item.ID] = item;
+                                WnNYEL2ckb[(string)item.GetPrimaryKeyValue()] = item;
                             }
                             else
                             {
-                                WnNYEL2ckb.Remove((string)item.ID);
+                                WnNYEL2ckb.Remove((string)item.GetPrimaryKeyValue());
                             }
                         }
-                        else if (item.IsChecked)
+                        else if (item.Selected)
                         {
-                            WnNYEL2ckb.Add((string)item.ID, item);
+                            WnNYEL2ckb.Add((string)item.GetPrimaryKeyValue(), item);
                         }
                     }
                 }

@@ -194,18 +194,18 @@ namespace DalraRex.ViewModel
             ParentClass check = ((CheckBox)obj.TargetObject).DataContext as ParentClass;
             // The dictionary is keyed by Id and never holds duplicates; ticking twice or unticking
             // an absent row leaves it unchanged.
-            if (check.IsChecked)
+            if (check.Selected)
             {
-                if (!WnNYEL2ckb.ContainsKey(check.Id))
+                if (!WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Add(check.Id, check);
+                    WnNYEL2ckb.Add(check.GetPrimaryKeyValue(), check);
                 }
             }
             else
             {
-                if (WnNYEL2ckb.ContainsKey(check.Id))
+                if (WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Remove(check.Id);
+                    WnNYEL2ckb.Remove(check.GetPrimaryKeyValue());
                 }
             }
             l0xtmfelvv();
@@ -219,18 +219,18 @@ namespace DalraRex.ViewModel
                 return;
             }
             ParentClass check = ((CheckBox)obj.TargetObject).DataContext as ParentClass;
-            if (check.IsChecked)
+            if (check.Selected)
             {
-                if (!WnNYEL2ckb.ContainsKey(check.Id))
+                if (!WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Add(check.Id, check);
+                    WnNYEL2ckb.Add(check.GetPrimaryKeyValue(), check);
                 }
             }
             else
             {
-                if (WnNYEL2ckb.ContainsKey(check.Id))
+                if (WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Remove(check.Id);
+                    WnNYEL2ckb.Remove(check.GetPrimaryKeyValue());
                 }
             }
             l0xtmfelvv();

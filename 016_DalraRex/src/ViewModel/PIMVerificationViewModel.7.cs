@@ -173,7 +173,7 @@ namespace DalraRex.ViewModel
             if (e.Source.GetType() == typeof(CheckBox))
             {
                 _c = ((CheckBox)e.Source).DataContext as ParentClass;
-                if (_c.IsChecked)
+                if (_c.Selected)
                 {
                     // FVhOpLlfZf is keyed by contract id, so checking a second row of the same
                     // contract leaves the first stored row in place; unchecking any row of that
