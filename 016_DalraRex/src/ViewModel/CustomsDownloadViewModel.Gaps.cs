@@ -21,5 +21,12 @@ namespace DalraRex.ViewModel
         {
             return string.Empty;
         }
+        private bool oXNI9BVx9h;
+        private int tJmI8VB17x;
+        private bool CvvILrDnx9;
+        private int NZAI58jq64;
+        private int Ay6I1QLm4n;
+        private int l2UIg6PHoE;
+        private string gIYA1TE6R1;
     }
 }

@@ -1,3 +1,4 @@
+using System.Data;
 using System;
 using System.Collections.Generic;
 using Entities;
@@ -14,5 +15,15 @@ namespace DalraRex.ViewModel
     {
         private readonly BizLogic SQohgGMpIH = new BizLogic();
         private Dictionary<string, Declare> Ca8tt0lKM7;
+        private System.Action O8etbj3wLk;
+        private System.Action A0qt2irWAS;
+        private System.Action EcKtEaG7P4;
+        private System.Action kjZt73i7Ei;
+        private System.Timers.Timer tMKhbN2FNt;
+        private DataSet piGthxlOqG;
+        private string cbthzsVjQT;
+        private string QE4ter4ci8;
+        private object[] HxetnPNKtl;
+        private bool IkXtDGhrHm;
     }
 }
