@@ -22,5 +22,14 @@ namespace DalraRex.ViewModel
         {
             return string.Empty;
         }
+        private Dictionary<string, ParentClass> rAebHOpaH4 = new Dictionary<string, ParentClass>();
+        private readonly BizLogic Ys5bspuVa3 = new BizLogic();
+        private IList<Entities.ExchangeRateEntities.HlCodeEntity> BZxbMKG6Sv;
+        private IList<CurrencyType> vK0blTAI8O;
+        private string wIqbr5imXQ;
+        private System.Data.DataTable femb3FWP1j;
+        private List<string> CJcb4y0pJ2 = new List<string>();
+        private List<string> CxDb8caMOC = new List<string>();
+        private List<string> AqRbFe8yyw = new List<string>();
     }
 }

@@ -31,5 +31,15 @@ namespace DalraRex.ViewModel
         private bool IuN9bXUaoV;
         private System.Windows.Visibility hfs97imO3I;
         private ObservableCollection<jltz_info> EVc9qlIw4y;
+        private string p4G9GwK143;
+        private string s5p96WuRqQ;
+        private System.ComponentModel.BackgroundWorker eRcvaj8nqQ;
+        private int Kci9OcitH9;
+        private string HEd9CGZ0pR;
+        private Dictionary<string, Dictionary<string, string>> WFR9JEEaQr;
+        private List<string> Ls39hqKrgQ = new List<string>();
+        private DataTable Iag9Tsut2L;
+        private DataTable HHu9HcVDi9;
+        private DataTable jUx9UGOhxb;
     }
 }

@@ -22,5 +22,11 @@ namespace DalraRex.ViewModel
         {
             return string.Empty;
         }
+        private string MNA7XHqJiQ = string.Empty;
+        private string HOp7cwZg4o = string.Empty;
+        private string xlN7Q43rMy = string.Empty;
+        private string fac70ihypJ = string.Empty;
+        private bool[] P237PZDs0r = new bool[4];
+        private bool Xlb7RRteBi;
     }
 }

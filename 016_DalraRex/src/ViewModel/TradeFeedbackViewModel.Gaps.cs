@@ -25,5 +25,12 @@ namespace DalraRex.ViewModel
         private string QE4ter4ci8;
         private object[] HxetnPNKtl;
         private bool IkXtDGhrHm;
+        private string YO9hiSetsc;
+        private string p1nhuBtUMH;
+        private string jL0hNX2SDM;
+        private string OmohSHSyw8;
+        private string dGchfC5T2Q;
+        private decimal Ip5hBTGvPU;
+        private int dr7h1ZGUxf;
     }
 }
