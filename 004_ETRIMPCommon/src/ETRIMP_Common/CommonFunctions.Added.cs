@@ -108,7 +108,7 @@ namespace ETRIMP_Common
 
         #region 日志/提示
 
-        public static void ExceptionProcess(Exception ex, string appName)
+        public static void ExceptionProcess(Exception ex, string appName = "")
         {
             WriteExceptionLog(ex, appName);
         }

@@ -1,3 +1,4 @@
+using static ElraDor.WPFWindow.ETRIMP_MessageBoxWPF;
 using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;

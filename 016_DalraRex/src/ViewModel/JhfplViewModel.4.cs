@@ -1,3 +1,4 @@
+using static ETRIMP_Common.CommonFunctions;
 using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.ResourceDic;

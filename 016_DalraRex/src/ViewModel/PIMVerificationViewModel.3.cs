@@ -1,3 +1,4 @@
+using static ElraDor.WPFWindow.ETRIMP_MessageBoxWPF;
 using System;
 using System.Windows;
 using System.Windows.Controls;
