@@ -50,7 +50,7 @@ namespace ZalraRel
             return sysinfo.CheckGlobleParamWpf(strs);
         }
 
-        public IList<Ledger> GetLedgerDataOnConditionGroupby(Dictionary<string, string> Condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby)
+        public IList<Ledger> GetLedgerDataOnConditionGroupby(Dictionary<string, string> Condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby = null)
         {
             string year = DateTime.Now.Year.ToString();
             List<Tuple<string, QueryCondition, object>> tList = new List<Tuple<string, QueryCondition, object>>();
@@ -71,7 +71,7 @@ namespace ZalraRel
             return dataOperate.QueryData<Ledger>(string.Format("SELECT * FROM Ledger_Y" + DateTime.Now.Year + " where bgd_no='{0}'", SqlValue(bgdNo)));
         }
 
-        public IList<T> QueryAndPagingGroupBy<T>(string tablename, string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby)
+        public IList<T> QueryAndPagingGroupBy<T>(string tablename, string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby = null)
         {
             return dataOperate.QueryAndPagingGroupBy<T>(tablename, condition, groupby, orderby, pageSize, currentIndex, out recordOut);
         }
@@ -144,7 +144,7 @@ namespace ZalraRel
 
         #region 查询勾稽单证
 
-        public IList<T> GetDataOnConditionGroupby<T>(string tabName, string Condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby)
+        public IList<T> GetDataOnConditionGroupby<T>(string tabName, string Condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby = null)
         {
             //单表分页查询
             return dataOperate.QueryAndPagingGroupBy<T>(tabName, Condition, groupby, orderby, pageSize, currentIndex, out recordOut);

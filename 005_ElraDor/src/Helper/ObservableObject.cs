@@ -12,6 +12,11 @@ namespace ElraDor.Helper
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// Callbacks by key through which one screen switches another's tab (the matching screen registers "Pp").
+        /// </summary>
+        public static readonly HomeWindowSwitcher WindowSwitcher = new HomeWindowSwitcher();
+
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -17,5 +17,7 @@ namespace ElraDor.ViewModel
         Normal = 9,
         已隐藏 = 10,
         Wait = 11,
+        ShowUp = 12,
+        Info = 13,
     }
 }

@@ -15,6 +15,7 @@ namespace ETRIMP_MatchingDocumentsApp
         public WPF_DownloadTemplate()
         {
             InitializeComponent();
+            DataContext = new ViewModel.DownloadTemplateViewModel();
         }
 
         # region EventHandler

@@ -20,6 +20,7 @@ namespace ETRIMP_MatchingDocumentsApp
         public WPF_Restore()
         {
             InitializeComponent();
+            DataContext = new ViewModel.RestoreViewModel();
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ namespace ETRIMP_MatchingDocumentsApp
         public WPF_Revocation()
         {
             InitializeComponent();
+            DataContext = new ViewModel.RevocationViewModel();
          
 
         }

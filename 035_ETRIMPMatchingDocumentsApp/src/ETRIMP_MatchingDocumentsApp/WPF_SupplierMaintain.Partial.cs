@@ -15,6 +15,7 @@ namespace ETRIMP_MatchingDocumentsApp
         public WPF_SupplierMaintain()
         {
             InitializeComponent();
+            DataContext = new ViewModel.SpecialCompanyViewModel();
         }
 
         #endregion

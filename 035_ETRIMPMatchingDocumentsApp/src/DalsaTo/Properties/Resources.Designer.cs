@@ -46,5 +46,23 @@ namespace ETRIMP_MatchingDocumentsApp.Properties {
                 resourceCulture = value;
             }
         }
+        
+        internal static string String_dateFormat {
+            get {
+                return ResourceManager.GetString("String_dateFormat", resourceCulture);
+            }
+        }
+        
+        internal static string Strin_MatchDetailTable_Excel {
+            get {
+                return ResourceManager.GetString("Strin_MatchDetailTable_Excel", resourceCulture);
+            }
+        }
+        
+        internal static string String_Exception_Load {
+            get {
+                return ResourceManager.GetString("String_Exception_Load", resourceCulture);
+            }
+        }
     }
 }

@@ -85,6 +85,14 @@ namespace ETRIMP_MatchingDocumentsApp.TemplateSelector
             return first.Equals(second);
         }
 
+        /// <summary>
+        /// The obfuscator's per-instance set-up call; there is nothing to set up.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeInstance(MD_ArrowTemplateSelector instance)
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeStaticData()
         {

@@ -617,6 +617,14 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
+        /// 刷新单据数: bindings on the document list's count read it again
+        /// </summary>
+        private void RefreshDataCount()
+        {
+            RaisePropertyChanged("ImportanceCommanCollection");
+        }
+
+        /// <summary>
         /// 选中第一条数据，无数据时清空进出口数据
         /// </summary>
         private void SelectFirstItem()

@@ -24,12 +24,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 			{
 				FpAllocator allocator = new FpAllocator();
 				allocator.Owner = this;
-				allocator.Builder = new StringBuilder();
+				allocator.FlagResults = new StringBuilder();
 				allocator.AllocatedAmount = 0m;
 
 				foreach (ImportDetails importDetailse in importDetails)
 				{
-					allocator.Builder.Append(InsertImportDetails(matchingDocumentBizLogic, importDetailse));
+					allocator.FlagResults.Append(InsertImportDetails(matchingDocumentBizLogic, importDetailse));
 				}
 
                 var innerImDetails = importDetails.GroupBy(CreateZyfpNoKey).Select(BuildImportGroupSummary);
@@ -79,7 +79,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             }
                         }
 
-                        allocator.Builder.Append(UpdateFpFlagByCode(matchingDocumentBizLogic, sb2.Remove(0, 1).ToString()));
+                        allocator.FlagResults.Append(UpdateFpFlagByCode(matchingDocumentBizLogic, sb2.Remove(0, 1).ToString()));
                     }
                 }
 
@@ -89,8 +89,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 				foreach (ExportDetails exportDetail in exportDetails)
 				{
 					declarationScope.Export = exportDetail;
-					allocator.Builder.Append(InsertExportDetails(matchingDocumentBizLogic, exportDetail));
-					allocator.Builder.Append(UpdateBgdFlag(matchingDocumentBizLogic, GetExportBgdNo(exportDetail)));
+					allocator.FlagResults.Append(InsertExportDetails(matchingDocumentBizLogic, exportDetail));
+					allocator.FlagResults.Append(UpdateBgdFlag(matchingDocumentBizLogic, GetExportBgdNo(exportDetail)));
 
 					if (HasImportDetails || GetCurrentEntityType(MatchingDocumentsViewModel.instance) == TheCurrentEntityType.自动配单)
 					{
@@ -112,9 +112,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
 				///提交配单数据
 				int returnValueReviewIj = 0;
-				if (allocator.Builder.Length > 0)
+				if (allocator.FlagResults.Length > 0)
 				{
-					returnValueReviewIj = ExecuteSqlCommand(matchingDocumentBizLogic, allocator.Builder.ToString());
+					returnValueReviewIj = ExecuteSqlCommand(matchingDocumentBizLogic, allocator.FlagResults.ToString());
 				}
 
 				if (returnValueReviewIj > 0)

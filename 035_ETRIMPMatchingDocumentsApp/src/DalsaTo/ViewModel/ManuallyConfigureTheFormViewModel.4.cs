@@ -108,7 +108,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         public void ClearStatus(bool isThis)
         {
             FlyoutResetState state = new FlyoutResetState();
-            state.isThis = isThis;
+            state.clearData = isThis;
             state.owner = this;
             Action MatchingeStates = new Action(state.RunStateMachine);
             Application.Current.Dispatcher.Invoke(MatchingeStates, new object[0]);

@@ -58,6 +58,9 @@ namespace PairHolders
             v2 = a2;
         }
 
+        public T1 GetFirst() { return v1; }
+        public T2 Second { get { return v2; } }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -94,6 +97,10 @@ namespace App.Triples
             v3 = a3;
         }
 
+        public T1 GetFirst() { return v1; }
+        public T2 GetSecond() { return v2; }
+        public T3 GetThird() { return v3; }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3 }; } }
     }
 }
@@ -125,6 +132,9 @@ namespace App.Holders
             v1 = a1;
             v2 = a2;
         }
+
+        public T1 GetFirst() { return v1; }
+        public T2 GetSecond() { return v2; }
 
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
@@ -168,6 +178,12 @@ namespace App.Records
             v5 = a5;
         }
 
+        public T1 GetKey() { return v1; }
+        public T2 GetValue() { return v2; }
+        public T3 Owner { get { return v3; } }
+        public T4 Source { get { return v4; } }
+        public T5 cmcode { get { return v5; } }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5 }; } }
     }
 }
@@ -207,6 +223,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             v5 = a5;
             v6 = a6;
         }
+
+        public T1 FirstAmount { get { return v1; } }
+        public T2 SecondAmount { get { return v2; } }
+        public T3 FirstCount { get { return v3; } }
+        public T4 SecondCount { get { return v4; } }
+        public T5 Items { get { return v5; } }
+        public T6 Date { get { return v6; } }
 
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5, v6 }; } }
     }
@@ -357,6 +380,10 @@ namespace GroupingTypes
             v2 = a2;
         }
 
+        public T1 GetModel() { return v1; }
+        public T2 GetCodes() { return v2; }
+        public T2 GetCommodities() { return v2; }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -391,6 +418,9 @@ namespace PairModels
             v2 = a2;
         }
 
+        public T1 GetModel() { return v1; }
+        public T2 GetAdjustment() { return v2; }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -407,6 +437,9 @@ namespace CommodityResults
             v1 = a1;
             v2 = a2;
         }
+
+        public T1 Model { get { return v1; } }
+        public T2 TzCmcode { get { return v2; } }
 
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
@@ -425,6 +458,9 @@ namespace ColumnMapModels
             v2 = a2;
         }
 
+        public T1 Model { get { return v1; } }
+        public T2 Columns { get { return v2; } }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -439,6 +475,8 @@ namespace MatchingHelpers
         {
             v1 = a1;
         }
+
+        public T Group { get { return v1; } }
 
         protected override object[] Values { get { return new object[] { v1 }; } }
     }

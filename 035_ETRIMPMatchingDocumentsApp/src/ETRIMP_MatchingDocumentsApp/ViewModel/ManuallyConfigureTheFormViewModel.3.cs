@@ -275,7 +275,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // The year and batch parts are re-read from the resolved number only when both
                 // year and sequence are set and the declare system is 金二; otherwise the cached
                 // value is returned unchanged.
-                string[] str = FetchOptLdlpNo(platformProcessing);
+                string[] str = (string[])FetchOptLdlpNo(platformProcessing);
                 // A null result resets the value to 0. Otherwise the first field must parse as an
                 // int, or int.Parse throws.
                 if (str != null)

@@ -43,7 +43,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     // The status update is added to the shared batch and not run here, so nothing
                     // changes until the collected updates are executed.
-                    NSsvyAURiA.Append(matchingDocumentBizLogic.UpdateFpPpflag(iimpot.First().fpcode_ID));
+                    FlagResults.Append(matchingDocumentBizLogic.UpdateFpPpflag(iimpot.First().fpcode_ID));
                     Owner.invoiceList.Add(iimpot.First());
                 }
             }
@@ -92,14 +92,14 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         //金额优先
                         if (AllocatedAmount >= newMatchingFpModels.First().je - newMatchingFpModels.First().yzjs_amt)
                         {
-                            NSsvyAURiA.Append(matchingDocumentBizLogic.UpdateFpPpflagDZ(newMatchingFpModels.First().fpcode_ID));
+                            FlagResults.Append(matchingDocumentBizLogic.UpdateFpPpflagDZ(newMatchingFpModels.First().fpcode_ID));
                             // The in-memory line gets the same match flag, so later checks in this
                             // session see it as used.
                             newMatchingFpModels.First().pp_flag = ((int)MappingTypeEnum.MatchingResultEnum.Report_Rule3).ToString();
                         }
                         else if (Tatolqnt >= newMatchingFpModels.First().qnt - newMatchingFpModels.First().yz_qnt)
                         {
-                            NSsvyAURiA.Append(matchingDocumentBizLogic.UpdateFpPpflagDZ(newMatchingFpModels.First().fpcode_ID));
+                            FlagResults.Append(matchingDocumentBizLogic.UpdateFpPpflagDZ(newMatchingFpModels.First().fpcode_ID));
                             newMatchingFpModels.First().pp_flag = ((int)MappingTypeEnum.MatchingResultEnum.Report_Rule3).ToString();
                         }
 

@@ -119,6 +119,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private bool isYearChanged;
         private ObservableCollection<string> bgdFilterItems;
         private string bgdCurrentText;
+        private string bgdSelectedText;
+        private string eTSEdhEeed;
+        private bool umLyhKMIG0;
+        private string CkpWabtrTW;
+        private static Func<CustomsDeclarationForExport, string> SBSHSYAryl;
+        private static Func<MatchingModifyModel, string> MdNHifa1M4;
+        private static Func<MatchingModifyModel, string> DaZHP5Nian;
         private string bgdKeywordText;
         private bool IsFpRefreshNeeded;
         private bool fpInitialized;

@@ -316,6 +316,14 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
+        /// 打开选项窗口 (005's options window)
+        /// </summary>
+        private void OpenOptionView()
+        {
+            new WPF_Options().ShowDialog();
+        }
+
+        /// <summary>
         /// A failure to open a companion application is logged with its name, and the user sees a
         /// generic message box instead of an exception.
         /// </summary>

@@ -302,8 +302,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 }
 
                 var declarationsCollection = new List<ExportDetails>(_matchingDocumentBizLogic.GetExportDataQuick<ExportDetails>(ldlpNoSbymSbpc));
-                var minDateTime = declarationsCollection.Min(e => e.lj_date).ToString("yyyy-MM-dd");
-                var maxDateTime = declarationsCollection.Max(e => e.lj_date).ToString("yyyy-MM-dd");
+                var minDateTime = declarationsCollection.Min(e => e.lj_date).Value.ToString("yyyy-MM-dd");
+                var maxDateTime = declarationsCollection.Max(e => e.lj_date).Value.ToString("yyyy-MM-dd");
                 var ckbgdCollection = new List<ExportDetails>(_matchingDocumentBizLogic.GetCkbgdDataDsQuick<ExportDetails>(minDateTime, maxDateTime));
 
                 var updateBgdList = from exportDeclarations in declarationsCollection
