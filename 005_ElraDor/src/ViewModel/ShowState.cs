@@ -17,7 +17,12 @@ namespace ElraDor.ViewModel
         Normal = 9,
         已隐藏 = 10,
         Wait = 11,
-        ShowUp = 12,
-        Info = 13,
+        StopAsync = 12,
+        STATE_SUCCESS = 13,
+        Declaration = 14,
+        ByTimeStayOpen = 15,
+        Shutdown = 16,
+        ShowUp = 17,
+        Info = 18,
     }
 }

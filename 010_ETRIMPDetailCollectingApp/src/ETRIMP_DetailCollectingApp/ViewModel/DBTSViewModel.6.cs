@@ -6,26 +6,15 @@ using System.Windows.Controls;
 using ElraDor.WPFWindow;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using ElraDor.Command;
 using DetailEntities;
-using DataEntities;
 using System.Windows.Threading;
 using Entities;
-using ETRIMP_Common.Common;
-using EvmeBex.DataAccess;
 using System.Threading.Tasks;
-using Entities.Logic;
-using TorvoNix.Logic;
-using ETRIMP_ControlLibrary.Controls;
 using CylaVio;
 using DetailEntities.WM;
-using WelveLio.Export;
 using ThoughtWorks.QRCode.Codec.Data;
 using System.Drawing.Imaging;
 using ElraDor.Helper;
-using ElraDor.Common;
-using ElraDor.UserConfig;
-using EvmeBex.DataAccessHelper;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
@@ -63,7 +52,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.dcbts)
                 {
                     ModifyOrAddWaitDealDeclaretDetail modifyOrAddWaitDealDeclaretDetail = new ModifyOrAddWaitDealDeclaretDetail();
-                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWaitDealDeclaretDetail as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var dcAddUpdateDC = (AddUpdateDBTSViewModel)modifyOrAddWaitDealDeclaretDetail.DataContext;
                     modifyOrAddWaitDealDeclaretDetail.Visibility = Visibility.Visible;
                     // If nothing is checked and SelectItem is null, the dialog still opens, but
@@ -85,7 +74,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cmdy_Info)
                 {
                     ModifyOrAddWMCmCdAdjust modifyOrAddWMCmCdAdjust = new ModifyOrAddWMCmCdAdjust();
-                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCmCdAdjust as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCmdyInfoViewModel = (AddUpdCmdyInfoViewModel)modifyOrAddWMCmCdAdjust.DataContext;
                     modifyOrAddWMCmCdAdjust.Visibility = Visibility.Visible;
                     if (select != null)
@@ -103,7 +92,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.cksh)
                 {
                     ModifyOrAddWMExportForeignExchange modifyOrAddWMExportForeignExchange = new ModifyOrAddWMExportForeignExchange();
-                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMExportForeignExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdCkshInfoViewModel = (AddUpdCkshInfoViewModel)modifyOrAddWMExportForeignExchange.DataContext;
                     modifyOrAddWMExportForeignExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -120,7 +109,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (EntityName == CommonEntityName.wm + CommonEntityName.bnsh)
                 {
                     ModifyOrAddWMCantExchange modifyOrAddWMCantExchange = new ModifyOrAddWMCantExchange();
-                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                    (modifyOrAddWMCantExchange as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
                     var addUpdBnshInfoViewModel = (AddUpdBnshInfoViewModel)modifyOrAddWMCantExchange.DataContext;
                     modifyOrAddWMCantExchange.Visibility = Visibility.Visible;
                     if (select != null)
@@ -168,7 +157,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 // ShowDialog returns bool?, so both true and null refresh the list; only an
                 // explicit false skips it.
@@ -188,7 +177,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 Modify modify = new Modify();
                 modify.DataContext = s;
-                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is MainWindow));
+                (modify as Window).Owner = (Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting));
 
                 if (modify.ShowDialog() != false)
                 {

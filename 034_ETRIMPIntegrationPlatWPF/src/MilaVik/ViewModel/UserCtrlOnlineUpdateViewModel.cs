@@ -11,10 +11,10 @@ using System.Windows.Input;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using EnterpriceCheck = DradaZo.EnterpriceCheck;
-using FrameworkInfomation = DradaZo.EnterpriceCheck.FrameworkInfomation;
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
+using FrameworkInfomation = WelriVel.EnterpriceCheck.FrameworkInfomation;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 在线升级控件的业务处理类

@@ -1,6 +1,5 @@
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument;
-using ETRIMP_Common.Constant;
 using ETRIMP_Common;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
@@ -12,7 +11,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// Opens the add dialog for the document kind chosen by MenuTag and returns the newly entered
     /// items to the calling list.
     /// </summary>
-    public class RecordDocumentViewModel : RCBaseViewModel
+    public partial class RecordDocumentViewModel : RCBaseViewModel
     {
         /// <summary>
         /// 显示添加界面

@@ -1,3 +1,4 @@
+using System.Data.SqlClient;
 using DetailEntities.WM;
 using Entities;
 using System;
@@ -14,15 +15,10 @@ using System.Windows.Media.Animation;
 using System.Windows.Documents;
 using ElraDor.Helper;
 using DradaZo;
-using MilaVik.Model;
-using TP_TransferWPF;
+using ETRIMP_IntegrationPlatWPF.Model;
 using static System.Collections.Specialized.BitVector32;
 using System.Collections;
-using static ElraDor.Helper.HelperMethod;
 using static DradaZo.IntelligentReportDataCheckLogic;
-using static MilaVik.CommonParamString;
-using ETRIMP_ControlLibrary.DataBridge;
-using System.Data.SqlClient;
 using System.Threading;
 using System.Windows.Shell;
 using System.Windows.Markup;
@@ -34,7 +30,7 @@ using System.Timers;
 using System.Windows.Media.Effects;
 using System.Linq.Expressions;
 
-namespace MilaVik.ViewModel.CheckData
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ForeignTradeAgencyViewModel : CheckDataBase
     {
