@@ -125,6 +125,13 @@ namespace ZalraRel
         {
             return (DataSet)this.dataOperate.Query(string.Format("SELECT * FROM {0}   {1}", tabName, sqlWhere));
         }
+        /// <summary>
+        /// 执行查询语句返回结果集
+        /// </summary>
+        public DataSet GetTableResult(string sql, string sqlWhere)
+        {
+            return (DataSet)this.dataOperate.Query(sql + sqlWhere);
+        }
         public IList<T> QueryData<T>(string tabName, string sqlWhere = "")
         {
             return dataOperate.QueryData<T>(string.Format("SELECT * FROM {0}   {1}", tabName, sqlWhere));

@@ -90,8 +90,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     str = string.Format("DeclarationType='14' and YearOfDeclaration='{0}' and PcOfDeclaration='{1}'", EscapeSqlLiteral(this.YearOfDeclaration), EscapeSqlLiteral(this.PcOfDeclaration));
                 }
-                bindingHelpers.ImportNumber = this.matchingDocumentBizLogic.GetMaxSbNo("ExportDetails", str).PadLeft(4, '0');
-                bindingHelpers.CurrencyCode = this.matchingDocumentBizLogic.GetMaxSbNo("ImportDetails", str).PadLeft(4, '0');
+                bindingHelpers.ImportNumber = this.matchingDocumentBizLogic.Get_maxsbno("ExportDetails", " and " + str).PadLeft(4, '0');
+                bindingHelpers.CurrencyCode = this.matchingDocumentBizLogic.Get_maxsbno("ImportDetails", " and " + str).PadLeft(4, '0');
                 this.matchingDocumentBizLogic.GetTableInfo<AdjustmentCommodityCode>(null);
                 bindingHelpers.CustomerName = this.AssociationNumber;
                 bindingHelpers.CompanyCheckFlag = false;

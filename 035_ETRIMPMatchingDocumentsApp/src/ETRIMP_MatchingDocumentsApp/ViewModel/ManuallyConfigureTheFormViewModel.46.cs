@@ -151,7 +151,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 SetCmCode(export, GetCmCode(bgd));
                 SetCmName(export, GetTzCmName(bgd));
                 SetHgCmName(export, GetHgCmName(bgd));
-                if (UseDeclaredCommodity)
+                if (CompanyCheckFlag)
                 {
                     SetSbCmCode(export, GetTzCmCode(bgd));
                     SetSbCmName(export, GetTzCmName(bgd));

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Data;
 using System.Text;
 using ETRIMP_MatchingDocumentsApp.Model;
 
@@ -19,6 +21,30 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 ViewModel.ApplyBusinessType(e, BusinessTypeBuilder, BusinessTypeNameBuilder);
             }
+        }
+
+        /// <summary>
+        /// State of one submit of the new-edition matching (set up in .15, read by the row builders
+        /// in .13 and .46-.48): the running export/import numbers, the association number, lookups
+        /// and the checking flag read from declaration_general.
+        /// </summary>
+        private sealed partial class BindingHelpers
+        {
+            public ManuallyConfigureTheFormViewModel Owner;
+            public string ExportNumber;
+            public string ImportNumber;
+            public string CurrencyCode;
+            public string CustomerName;
+            public bool CompanyCheckFlag;
+            public string DeclarationNumber;
+            public string ContractNumber;
+            public string ReferenceCode;
+            public bool IsMatched;
+            public Dictionary<string, string> ExportLookup;
+            public Dictionary<string, string> ImportLookup;
+            public string SelectedStatus;
+            public List<string> SelectedIds;
+            public DataTable ResultTable;
         }
     }
 }
