@@ -310,6 +310,23 @@ namespace Invoicing
             v15 = a15;
         }
 
+        public T1 inv_no { get { return v1; } }
+        public T2 lj_date { get { return v2; } }
+        public T3 bgd_no { get { return v3; } }
+        public T4 cmcode { get { return v4; } }
+        public T5 cmname { get { return v5; } }
+        public T6 hgcmname { get { return v6; } }
+        public T7 sbcmcode { get { return v7; } }
+        public T8 sbcmname { get { return v8; } }
+        public T9 cmunit { get { return v9; } }
+        public T10 qnt { get { return v10; } }
+        public T11 usd_amt { get { return v11; } }
+        public T12 usd_hl { get { return v12; } }
+        public T13 hgdjc_no { get { return v13; } }
+        public T14 ywlx { get { return v14; } }
+        public T15 ldlp_no { get { return v15; } }
+        public T14 RJZmlxFsr7() { return v14; }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5, v6, v7, v8, v9, v10, v11, v12, v13, v14, v15 }; } }
     }
 }
@@ -363,6 +380,27 @@ namespace Records
             v20 = a20;
         }
 
+        public T1 sz { get { return v1; } }
+        public T2 fpcode_id { get { return v2; } }
+        public T3 fp_dm { get { return v3; } }
+        public T4 zyfp_no { get { return v4; } }
+        public T5 ghfns_no { get { return v5; } }
+        public T6 kpdate { get { return v6; } }
+        public T7 cmcode { get { return v7; } }
+        public T8 cmname { get { return v8; } }
+        public T9 hgcmname { get { return v9; } }
+        public T10 cmunit { get { return v10; } }
+        public T11 sl { get { return v11; } }
+        public T12 note { get { return v12; } }
+        public T13 tsl { get { return v13; } }
+        public T14 qnt { get { return v14; } }
+        public T15 amt { get { return v15; } }
+        public T16 se { get { return v16; } }
+        public T17 ts_amt { get { return v17; } }
+        public T18 ywlx { get { return v18; } }
+        public T19 bgd_no { get { return v19; } }
+        public T20 ldlp_no { get { return v20; } }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5, v6, v7, v8, v9, v10, v11, v12, v13, v14, v15, v16, v17, v18, v19, v20 }; } }
     }
 }
@@ -400,6 +438,9 @@ namespace Shared
             v1 = a1;
             v2 = a2;
         }
+
+        public T1 Model { get { return v1; } }
+        public T2 Commodity { get { return v2; } }
 
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }

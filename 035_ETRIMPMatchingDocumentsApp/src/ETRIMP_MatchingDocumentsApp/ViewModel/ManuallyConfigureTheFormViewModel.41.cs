@@ -17,13 +17,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             /// </summary>
             public void PopulateDocumentDetails()
             {
-                foreach (var exportGroup in exportGroups)
+                foreach (var exportGroup in DateGroupSummaries)
                 {
                     DpCodeFilter exportFilter = new DpCodeFilter();
                     exportFilter.Source = this;
                     // The sb_no sequence is advanced before each row is built, so every export row
                     // gets the next number rather than sharing one.
-                    exportSbNo = viewModel.Calculation_sbno(exportSbNo);
+                    MaxSbNo = Owner.Calculation_sbno(MaxSbNo);
                     exportFilter.TargetCode = new ExportDetails();
 
                     ExportDetails export_detail = exportFilter.TargetCode;
@@ -32,13 +32,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // Grouped fields are read as the first value in the group; an empty sequence
                     // yields null or the type's default instead of throwing.
                     export_detail.ldlp_no = exportGroup.ldlp_no.FirstOrDefault();
-                    export_detail.sb_ym = viewModel.DifferenceThreshold;
-                    export_detail.sb_no = exportSbNo;
-                    export_detail.sb_pc = viewModel.associationNoValue;
+                    export_detail.sb_ym = Owner.DifferenceThreshold;
+                    export_detail.sb_no = MaxSbNo;
+                    export_detail.sb_pc = Owner.associationNoValue;
 
                     string inv_no = exportGroup.inv_no.FirstOrDefault();
                     export_detail.inv_no = inv_no;
-                    viewModel.InvNo = inv_no;
+                    Owner.InvNo = inv_no;
 
                     export_detail.lj_date = exportGroup.lj_date.FirstOrDefault();
                     export_detail.bgd_no = exportGroup.bgd_no.FirstOrDefault();
@@ -47,9 +47,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     export_detail.cmcode = exportGroup.cmcode.FirstOrDefault();
                     export_detail.cmname = exportGroup.cmname.FirstOrDefault();
                     export_detail.hgcmname = exportGroup.hgcmname.FirstOrDefault();
-                    // Declared commodity code and name are copied only when includeSbCommodity is
+                    // Declared commodity code and name are copied only when ConfigFlag is
                     // set; otherwise they stay unset.
-                    if (includeSbCommodity)
+                    if (ConfigFlag)
                     {
                         export_detail.sbcmcode = exportGroup.sbcmcode.FirstOrDefault();
                         export_detail.sbcmname = exportGroup.sbcmname.FirstOrDefault();
@@ -59,7 +59,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // above.
                     export_detail.qnt = exportGroup.qnt;
 
-                    string codes = viewModel.businessTypeCodes;
+                    string codes = Owner.businessTypeCodes;
                     string marker = (string)BoxInt(10552);
                     // When the group's first ywlx equals this value, the business type code, name
                     // and note depend on the configured codes. Only one or two comma-separated
@@ -70,13 +70,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         if (!string.IsNullOrEmpty(codes) && codes.Split(',').Length > 0 && codes.Split(',').Length < 3 && !codes.Contains(marker))
                         {
                             export_detail.ywlxcode = codes + (string)BoxInt(18196);
-                            export_detail.ywlx = viewModel._businessTypeName + (string)BoxInt(18206);
+                            export_detail.ywlx = Owner._businessTypeName + (string)BoxInt(18206);
                             export_detail.note = marker;
                         }
                         else if (codes.Contains(marker))
                         {
                             export_detail.ywlxcode = codes;
-                            export_detail.ywlx = viewModel._businessTypeName;
+                            export_detail.ywlx = Owner._businessTypeName;
                             export_detail.note = marker;
                         }
                         else if (string.IsNullOrEmpty(codes))
@@ -89,17 +89,17 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     else
                     {
                         export_detail.ywlxcode = codes;
-                        export_detail.ywlx = viewModel._businessTypeName;
+                        export_detail.ywlx = Owner._businessTypeName;
                     }
 
                     // The customs-office code and name are filled only on page 6. Substring(4, 2)
-                    // needs customsCode to have at least 6 characters, or it throws
+                    // needs DocumentNo to have at least 6 characters, or it throws
                     // ArgumentOutOfRangeException.
-                    if (viewModel.pageIndex == 6)
+                    if (Owner.pageIndex == 6)
                     {
-                        export_detail.dpcode = customsCode.Substring(4, 2);
+                        export_detail.dpcode = DocumentNo.Substring(4, 2);
                         // dpname is taken from the first match; with no match it stays unset.
-                        var listMatchBasisByFp = viewModel.DpcodeCollection.Where(exportFilter.MatchesDpCode);
+                        var listMatchBasisByFp = Owner.DpcodeCollection.Where(exportFilter.MatchesDpCode);
                         if (listMatchBasisByFp.Any())
                         {
                             export_detail.dpname = listMatchBasisByFp.First().dpname;
@@ -111,23 +111,23 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // decimals.
                     export_detail.rmb_amt = Math.Round(export_detail.usd_amt * export_detail.usd_hl / 100, 2, MidpointRounding.AwayFromZero);
                     export_detail.hgdjc_no = exportGroup.hgdjc_no.FirstOrDefault();
-                    viewModel.ExportDetailss.Add(export_detail);
+                    Owner.ExportDetailss.Add(export_detail);
                 }
 
-                foreach (var importGroup in importGroups)
+                foreach (var importGroup in TripleGroupSummaries)
                 {
                     ImportDpCodeFilter importFilter = new ImportDpCodeFilter();
                     importFilter.Source = this;
                     // The import rows keep their own sb_no sequence, separate from the export one.
-                    importSbNo = viewModel.Calculation_sbno(importSbNo);
+                    MaxSerialNo = Owner.Calculation_sbno(MaxSerialNo);
                     importFilter.TargetCode = new ImportDetails();
 
                     ImportDetails import_detail = importFilter.TargetCode;
                     import_detail.tsjh_id = Guid.NewGuid().ToString((string)BoxInt(18586));
                     import_detail.ldlp_no = importGroup.ldlp_no.FirstOrDefault();
-                    import_detail.sb_ym = viewModel.DifferenceThreshold;
-                    import_detail.sb_no = importSbNo;
-                    import_detail.sb_pc = viewModel.associationNoValue;
+                    import_detail.sb_ym = Owner.DifferenceThreshold;
+                    import_detail.sb_no = MaxSerialNo;
+                    import_detail.sb_pc = Owner.associationNoValue;
                     import_detail.sz = importGroup.sz.FirstOrDefault();
                     import_detail.zyfp_no = importGroup.zyfp_no.FirstOrDefault();
                     import_detail.fp_dm = importGroup.fp_dm.FirstOrDefault();
@@ -145,8 +145,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     import_detail.note = importGroup.note.FirstOrDefault();
                     // ywlxcode and ywlx must be copied here first, because the block below tests
                     // and extends these copied values in place.
-                    import_detail.ywlxcode = viewModel.businessTypeCodes;
-                    import_detail.ywlx = viewModel._businessTypeName;
+                    import_detail.ywlxcode = Owner.businessTypeCodes;
+                    import_detail.ywlx = Owner._businessTypeName;
                     import_detail.tsl = importGroup.tsl.FirstOrDefault();
                     import_detail.bgd_no = importGroup.bgd_no.FirstOrDefault();
 
@@ -155,7 +155,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // note, because the code and name were already copied above.
                     if (importGroup.ywlx.FirstOrDefault() == (string)BoxInt(18220))
                     {
-                        if (!string.IsNullOrEmpty(viewModel.businessTypeCodes) && import_detail.ywlxcode.Split(',').Length > 0 && import_detail.ywlxcode.Split(',').Length < 3 && !import_detail.ywlxcode.Contains(marker))
+                        if (!string.IsNullOrEmpty(Owner.businessTypeCodes) && import_detail.ywlxcode.Split(',').Length > 0 && import_detail.ywlxcode.Split(',').Length < 3 && !import_detail.ywlxcode.Contains(marker))
                         {
                             import_detail.ywlxcode = import_detail.ywlxcode + (string)BoxInt(18196);
                             import_detail.ywlx = import_detail.ywlx + (string)BoxInt(18206);
@@ -173,36 +173,36 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         }
                     }
 
-                    if (viewModel.pageIndex == 6)
+                    if (Owner.pageIndex == 6)
                     {
-                        // Same page-6 rule and 6-character requirement on customsCode as for
+                        // Same page-6 rule and 6-character requirement on DocumentNo as for
                         // export rows.
-                        import_detail.dpcode = customsCode.Substring(4, 2);
-                        var listMatchBasisByFp = viewModel.DpcodeCollection.Where(importFilter.MatchesImportDpCode);
+                        import_detail.dpcode = DocumentNo.Substring(4, 2);
+                        var listMatchBasisByFp = Owner.DpcodeCollection.Where(importFilter.MatchesImportDpCode);
                         if (listMatchBasisByFp.Any())
                         {
                             import_detail.dpname = listMatchBasisByFp.First().dpname;
                         }
                     }
 
-                    viewModel.ImportDetailss.Add(import_detail);
+                    Owner.ImportDetailss.Add(import_detail);
                 }
 
                 // Totals are taken after both loops so they include every row just added, as well
                 // as any rows that were already in the collections.
                 object[] parms = new object[]
                 {
-                    viewModel.ExportDetailss.Sum(detail => ReadExportQuantity(detail)),
-                    viewModel.ImportDetailss.Sum(detail => ReadImportQuantity(detail)),
-                    viewModel.ImportDetailss.Sum(detail => ReadImportAmount(detail)),
-                    viewModel.ImportDetailss.Sum(detail => ReadImportTsAmount(detail))
+                    Owner.ExportDetailss.Sum(detail => ReadExportQuantity(detail)),
+                    Owner.ImportDetailss.Sum(detail => ReadImportQuantity(detail)),
+                    Owner.ImportDetailss.Sum(detail => ReadImportAmount(detail)),
+                    Owner.ImportDetailss.Sum(detail => ReadImportTsAmount(detail))
                 };
-                viewModel.SumValues = string.Format("进口成交总额：{0:0.00}\n进口折美元总额：{1:0.00}\n进口数量之和：{2:0.00}\n进口总金额之和：{3:0.00}", parms);
+                Owner.SumValues = string.Format("进口成交总额：{0:0.00}\n进口折美元总额：{1:0.00}\n进口数量之和：{2:0.00}\n进口总金额之和：{3:0.00}", parms);
                 // The wait indicator is cleared before the submit panel opens, so the panel shows
                 // only once the lists and totals are complete.
-                viewModel.WaitImg = false;
+                Owner.WaitImg = false;
 
-                viewModel.IsOpenFlyoutsSubmit = true;
+                Owner.IsOpenFlyoutsSubmit = true;
             }
         }
     }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using Invoicing;
+using Records;
 using System.Data;
 using System.Text;
 using ETRIMP_MatchingDocumentsApp.Model;
@@ -45,6 +48,22 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             public string SelectedStatus;
             public List<string> SelectedIds;
             public DataTable ResultTable;
+        }
+
+        /// <summary>
+        /// State of one build of the matching rows (set up in .25, read by PopulateDocumentDetails
+        /// in .41): the next export and import numbers, the association number, the flag for copying
+        /// the declared commodity, and the export/import groups.
+        /// </summary>
+        private sealed partial class DetailAccessors
+        {
+            public ManuallyConfigureTheFormViewModel Owner;
+            public string MaxSbNo;
+            public string MaxSerialNo;
+            public string DocumentNo;
+            public bool ConfigFlag;
+            public IEnumerable<InvoiceRecord<IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, decimal, IEnumerable<decimal>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> DateGroupSummaries;
+            public IEnumerable<ModifyTripleGroupSummary<IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<decimal>, decimal, decimal, decimal, decimal, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> TripleGroupSummaries;
         }
     }
 }
