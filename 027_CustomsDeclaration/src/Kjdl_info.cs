@@ -827,6 +827,23 @@ namespace Entities.CustomsDeclaration
         /// <summary>
         /// 选择状态
         /// </summary>
+        private string _dlzmno;
+
+        /// <summary>
+        /// 代理出口证明编号
+        /// </summary>
+        public string dlzmno
+        {
+            get
+            {
+                return _dlzmno;
+            }
+            set
+            {
+                _dlzmno = value;
+            }
+        }
+
         public bool Selected
         {
             get

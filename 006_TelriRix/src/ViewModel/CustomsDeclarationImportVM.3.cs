@@ -23,6 +23,14 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class CustomsDeclarationImportVM : ScreenViewModel
     {
+        /// <summary>
+        /// Every UI and query string of this class comes through this lookup by number (hidden strings).
+        /// </summary>
+        internal static object GetMessageText(int id)
+        {
+            return Resources2.CryptoHelper.DecryptPayloadText(id);
+        }
+
         #region 选中处理
 
         /// <summary>

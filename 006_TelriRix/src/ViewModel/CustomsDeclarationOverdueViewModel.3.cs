@@ -13,6 +13,14 @@ namespace TelriRix.ViewModel
 {
     public partial class CustomsDeclarationOverdueViewModel : ScreenViewModel
     {
+        /// <summary>
+        /// Every UI and query string of this class comes through this lookup by number (hidden strings).
+        /// </summary>
+        internal static object GetLocalizedText(int id)
+        {
+            return Resources2.CryptoHelper.DecryptPayloadText(id);
+        }
+
         #region 查询或过滤
         /// <summary>
         /// 过滤条件点击

@@ -24,6 +24,14 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class CustomsDeclarationVM : ScreenViewModel
     {
+        /// <summary>
+        /// Every UI and query string of this class comes through this lookup by number (hidden strings).
+        /// </summary>
+        internal static object GetLocalizedText(int id)
+        {
+            return Resources2.CryptoHelper.DecryptPayloadText(id);
+        }
+
         #region 本界面实例方法(公共)
         public CustomsDeclarationVM()
         {

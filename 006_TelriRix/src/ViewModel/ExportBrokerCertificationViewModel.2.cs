@@ -60,13 +60,13 @@ namespace TelriRix.ViewModel
                 QrZtListBoxVisibility = Visibility.Visible;
             }
             // 查询条件移除事件
-            ShipmentStatusItem.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
-            PendingStatusItem.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
-            ClearedStatusItem.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
-            RejectedStatusItem.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
-            DeclarationNoItem.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
-            QueryTextItem.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
-            ExpiredStatusItem.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+            ShipmentStatusItem.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+            PendingStatusItem.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+            ClearedStatusItem.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+            RejectedStatusItem.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+            DeclarationNoItem.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+            QueryTextItem.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
+            ExpiredStatusItem.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OnRemoveClick);
             // Date choices must exist before any date filter tag can be built from them.
             InitializeCheckDates();
             // 默认查询条件

@@ -15,6 +15,14 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class ExportBrokerCertificationViewModel : ScreenViewModel
     {
+        /// <summary>
+        /// Every UI and query string of this class comes through this lookup by number (hidden strings).
+        /// </summary>
+        internal static object GetLocalizedText(int id)
+        {
+            return Resources2.CryptoHelper.DecryptPayloadText(id);
+        }
+
         #region 外贸经营者备案登记证明备案查询
 
         /// <summary>
@@ -74,46 +82,46 @@ namespace TelriRix.ViewModel
                         {
                             aioic = new ListBoxItemClickWPF();
                             aioic.ConditionList = new List<ListBoxCondition>();
-                            if (filter.LogicalCondition.Contains("like"))
+                            if (filter.FLogicalCondition.Contains("like"))
                             {
-                                aioic.ShowText = filter.ConditionText + "包含" + filter.Value;
+                                aioic.ShowText = filter.FConditionStr + "包含" + filter.FValue;
                             }
-                            else if (filter.LogicalCondition == "=")
+                            else if (filter.FLogicalCondition == "=")
                             {
                                 // Only "=" conditions use "/" between label and value, because
                                 // InputCollection splits chip text on "/" to find the field and
                                 // the chosen item. A "like" condition shows "包含", so it has no
                                 // second part.
-                                aioic.ShowText = filter.ConditionText + "/" + filter.Value;
+                                aioic.ShowText = filter.FConditionStr + "/" + filter.FValue;
                             }
                             else
                             {
-                                aioic.ShowText = filter.ConditionText + filter.LogicalCondition + filter.Value;
+                                aioic.ShowText = filter.FConditionStr + filter.FLogicalCondition + filter.FValue;
                             }
-                            aioic.ConditionList.Add(new ListBoxCondition(filter.ConditionText, filter.LogicalCondition, filter.Value, ""));
+                            aioic.ConditionList.Add(new ListBoxCondition(filter.FConditionStr, filter.FLogicalCondition, filter.FValue, ""));
                             lbic.Add(aioic);
                         }
                         else if (lbic.Contains(aioic))
                         {
-                            if (filter.LogicalCondition.Contains("like"))
+                            if (filter.FLogicalCondition.Contains("like"))
                             {
-                                aioic.ShowText = aioic.ShowText + "," + filter.ConditionText + "包含" + filter.Value;
+                                aioic.ShowText = aioic.ShowText + "," + filter.FConditionStr + "包含" + filter.FValue;
                             }
-                            else if (filter.LogicalCondition == "=")
+                            else if (filter.FLogicalCondition == "=")
                             {
-                                aioic.ShowText = aioic.ShowText + "," + filter.ConditionText + "/" + filter.Value;
+                                aioic.ShowText = aioic.ShowText + "," + filter.FConditionStr + "/" + filter.FValue;
                             }
                             else
                             {
-                                aioic.ShowText = aioic.ShowText + "," + filter.ConditionText + filter.LogicalCondition + filter.Value;
+                                aioic.ShowText = aioic.ShowText + "," + filter.FConditionStr + filter.FLogicalCondition + filter.FValue;
                             }
-                            aioic.ConditionList.Add(new ListBoxCondition(filter.ConditionText, filter.LogicalCondition, filter.Value, ""));
+                            aioic.ConditionList.Add(new ListBoxCondition(filter.FConditionStr, filter.FLogicalCondition, filter.FValue, ""));
                         }
 
                         // Record whether this filter's relation is "and". The next filter opens a
                         // new chip only when this one was joined by "and"; otherwise it is
                         // appended to the current chip as part of the same group.
-                        b = filter.LogicalRelation.Contains("and");
+                        b = filter.FLogicalRelation.Contains("and");
                     }
                 }
             }

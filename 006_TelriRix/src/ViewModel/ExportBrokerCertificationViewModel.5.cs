@@ -186,11 +186,11 @@ namespace TelriRix.ViewModel
             {
                 // Clicking an already selected chip source can leave SelectedItem null; nothing is
                 // filtered in that case.
-                if (((ListBox)e.CommandParameter).SelectedItem != null)
+                if (((ListBox)e.Parameter).SelectedItem != null)
                 {
                     // Status items must be ListBoxItems wrapping a TextBlock; other content makes
                     // textBlock null and the Text read throws, which the catch absorbs.
-                    textBlock = ((ListBoxItem)((ListBox)e.CommandParameter).SelectedItem).Content as TextBlock;
+                    textBlock = ((ListBoxItem)((ListBox)e.Parameter).SelectedItem).Content as TextBlock;
 
                     // Only the first matching branch runs, so one click sets at most one status
                     // chip; text matching none of them adds nothing but still refreshes.
@@ -252,9 +252,9 @@ namespace TelriRix.ViewModel
             string cont;
             try
             {
-                if (((ListBox)e.CommandParameter).SelectedItem != null)
+                if (((ListBox)e.Parameter).SelectedItem != null)
                 {
-                    cont = ((ListBox)e.CommandParameter).SelectedItem.ToString();
+                    cont = ((ListBox)e.Parameter).SelectedItem.ToString();
 
                     // A type choice reuses the shipment-status chip, so it replaces any status set
                     // through that chip rather than adding a second one.

@@ -95,20 +95,20 @@ namespace TelriRix.ViewModel
                         username = RstResult.Data.djddh;
                         if (username == (string)GetResourceString(2278))
                         {
-                            GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "读取报关单登录信息 成功");
+                            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 成功");
                             GdDownloadInfo gdDownInfo3 = new GdDownloadInfo()
                             {
-                                DownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(5556) + DownloadTag,
+                                GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(5556) + DownloadTag,
                             };
-                            gdDownInfo3.DownMessage = "检测（转入报关单中心）报关单页面";
+                            gdDownInfo3.GdDownStatus = "检测（转入报关单中心）报关单页面";
                             RecordDownloadInfo(gdDownInfo3);
                             // doLoginPost failing ends the whole pass. It shows the same
                             // end-of-download state as the branch below.
                             if (!doLoginPost())
                             {
                                 login_fail = true;
-                                GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
-                                GdDownInfoItems.First().DownMessage = (string)GetResourceString(5580);
+                                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
+                                GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
                                 Commands.Clear();
                                 System.Threading.Thread.Sleep(1000);
                                 DownResult = (string)GetResourceString(5588);
@@ -129,8 +129,8 @@ namespace TelriRix.ViewModel
                         else
                         {
                             login_fail = true;
-                            GdDownInfoItems.First().DownMessage = (string)GetResourceString(5580);
-                            GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
+                            GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
                             Commands.Clear();
                             System.Threading.Thread.Sleep(1000);
                             DownResult = (string)GetResourceString(5588);
@@ -149,12 +149,12 @@ namespace TelriRix.ViewModel
                     else
                     {
                         Commands.Clear();
-                        GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
+                        GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
                         GdDownloadInfo gdDownInfo5 = new GdDownloadInfo()
                         {
-                            DownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(5754) + DownloadTag,
+                            GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(5754) + DownloadTag,
                         };
-                        gdDownInfo5.DownMessage = "登录失败";
+                        gdDownInfo5.GdDownStatus = "登录失败";
                         RecordDownloadInfo(gdDownInfo5);
                     }
                 }
@@ -289,13 +289,13 @@ namespace TelriRix.ViewModel
                                                 Commands.Clear();
                                                 isLogin = false;
                                                 login_fail = true;
-                                                GdDownInfoItems.First().DownMessage = (string)GetResourceString(5580);
-                                                GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "");
+                                                GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                                 GdDownloadInfo loginWaitInfo = new GdDownloadInfo()
                                                 {
-                                                    DownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206)
+                                                    GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206)
                                                 };
-                                                loginWaitInfo.DownMessage = "";
+                                                loginWaitInfo.GdDownStatus = "";
                                                 RecordDownloadInfo(loginWaitInfo);
 
                                                 Commands.Clear();
@@ -339,13 +339,13 @@ namespace TelriRix.ViewModel
                                             Commands.Clear();
                                             isLogin = false;
                                             login_fail = true;
-                                            GdDownInfoItems.First().DownMessage = (string)GetResourceString(5580);
-                                            GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "");
+                                            GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                             GdDownloadInfo tokenWaitInfo = new GdDownloadInfo()
                                             {
-                                                DownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206)
+                                                GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206)
                                             };
-                                            tokenWaitInfo.DownMessage = "";
+                                            tokenWaitInfo.GdDownStatus = "";
                                             RecordDownloadInfo(tokenWaitInfo);
 
                                             Commands.Clear();
@@ -477,12 +477,12 @@ namespace TelriRix.ViewModel
                             // the paging loop ends normally.
                             if (Commands.Count <= 0)
                             {
-                                GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "中.下载结束：");
+                                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "中.下载结束：");
                                 GdDownloadInfo gdDownInfo1 = new GdDownloadInfo()
                                 {
-                                    DownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6932) + downCount + GetResourceString(6966),
+                                    GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6932) + downCount + GetResourceString(6966),
                                 };
-                                gdDownInfo1.DownMessage = "";
+                                gdDownInfo1.GdDownStatus = "";
                                 RecordDownloadInfo(gdDownInfo1);
                                 Thread.Sleep(1000);
                                 DownResult = (string)GetResourceString(6984);
@@ -529,26 +529,26 @@ namespace TelriRix.ViewModel
                 // the 7th consecutive failure. A good login reply resets the count to 0.
                 if (RetryCount <= 5)
                 {
-                    GdDownInfoItems.First().DownMessage = (string)GetResourceString(5580);
-                    GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
+                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
                     GdDownloadInfo gdDownInfo4 = new GdDownloadInfo()
                     {
-                        DownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(7168) + DownloadTag
+                        GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(7168) + DownloadTag
                     };
-                    gdDownInfo4.DownMessage = "";
+                    gdDownInfo4.GdDownStatus = "";
                     RecordDownloadInfo(gdDownInfo4);
 
                     RetryCount++;
                 }
                 else
                 {
-                    GdDownInfoItems.First().DownMessage = (string)GetResourceString(5580);
-                    GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
+                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
                     GdDownloadInfo gdDownInfo5 = new GdDownloadInfo()
                     {
-                        DownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206)
+                        GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206)
                     };
-                    gdDownInfo5.DownMessage = "读取报关单登录信息 失败";
+                    gdDownInfo5.GdDownStatus = "读取报关单登录信息 失败";
                     RecordDownloadInfo(gdDownInfo5);
 
                     Commands.Clear();

@@ -58,11 +58,11 @@ namespace TelriRix.ViewModel
                                 {
                                     Commands.RemoveAt(0);
                                     isLogin = false; login_fail = true;
-                                    GdDownInfoItems.First().DownUrl = (string)GetResourceString(5580);
-                                    GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "");
+                                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                     GdDownloadInfo gdLogin = new GdDownloadInfo();
-                                    gdLogin.DownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
-                                    gdLogin.DownUrl = "";
+                                    gdLogin.GdDownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
+                                    gdLogin.GdDownStatus = "";
                                     RecordDownloadInfo(gdLogin);
                                     Commands.Clear();
                                     Thread.Sleep(1000);
@@ -110,11 +110,11 @@ namespace TelriRix.ViewModel
                                 {
                                     Commands.RemoveAt(0);
                                     isLogin = false; login_fail = true;
-                                    GdDownInfoItems.First().DownUrl = (string)GetResourceString(5580);
-                                    GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "");
+                                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                     GdDownloadInfo gdTime = new GdDownloadInfo();
-                                    gdTime.DownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
-                                    gdTime.DownUrl = "";
+                                    gdTime.GdDownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
+                                    gdTime.GdDownStatus = "";
                                     RecordDownloadInfo(gdTime);
                                     Commands.Clear();
                                     Thread.Sleep(1000);
@@ -232,12 +232,12 @@ namespace TelriRix.ViewModel
                 // the next command keeps the progress display going.
                 if (Commands.Count <= 0)
                 {
-                    GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "");
+                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                     GdDownloadInfo gd54 = new GdDownloadInfo();
                     // downCount and downBgdCount are accumulated elsewhere, presumably by the
                     // per-declaration downloads, and are read here only for the summary.
-                    gd54.DownInfo = DateTime.Now.ToLongTimeString() + "******下载完成。共" + downCount + "条。";
-                    gd54.DownUrl = "";
+                    gd54.GdDownInfo = DateTime.Now.ToLongTimeString() + "******下载完成。共" + downCount + "条。";
+                    gd54.GdDownStatus = "";
                     RecordDownloadInfo(gd54);
                     Thread.Sleep(1000);
                     DownResult = "下载完成。";
@@ -287,21 +287,21 @@ namespace TelriRix.ViewModel
                 // a saved log.
                 if (RetryCount <= 5)
                 {
-                    GdDownInfoItems.First().DownUrl = (string)GetResourceString(5580);
-                    GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "");
+                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                     GdDownloadInfo gd55 = new GdDownloadInfo();
-                    gd55.DownInfo = DateTime.Now.ToLongTimeString() + (string)GetResourceString(7168) + DownloadTag;
-                    gd55.DownUrl = "";
+                    gd55.GdDownInfo = DateTime.Now.ToLongTimeString() + (string)GetResourceString(7168) + DownloadTag;
+                    gd55.GdDownStatus = "";
                     RecordDownloadInfo(gd55);
                     RetryCount++;
                 }
                 else
                 {
-                    GdDownInfoItems.First().DownUrl = (string)GetResourceString(5580);
-                    GdDownInfoItems.First().DownInfo = GdDownInfoItems.First().DownInfo.Replace(DownloadTag, "");
+                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                     GdDownloadInfo gd66 = new GdDownloadInfo();
-                    gd66.DownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
-                    gd66.DownUrl = "";
+                    gd66.GdDownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
+                    gd66.GdDownStatus = "";
                     RecordDownloadInfo(gd66);
 
                     // Clearing the queue stops any remaining commands from running after this

@@ -29,7 +29,7 @@ namespace TelriRix.ViewModel
         {
             // Strips the in-progress tag from the newest log line before a new line is added. The
             // same order is kept in cmd_login and doLoginPost.
-            GdDownInfoItems.First().Date = GdDownInfoItems.First().Date.Replace(DownloadTag, "");
+            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
             switch (index)
             {
                 // Cases 0 and 2 both end a successful run and differ only in the log text. Case 1
@@ -39,13 +39,13 @@ namespace TelriRix.ViewModel
                     GdDownloadInfo downLoadInfo1 = new GdDownloadInfo();
                     if (index == 0)
                     {
-                        downLoadInfo1.Date = DateTime.Now.ToLongTimeString() + GetResourceString(6932) + downCount + GetResourceString(6966);
+                        downLoadInfo1.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6932) + downCount + GetResourceString(6966);
                     }
                     else
                     {
-                        downLoadInfo1.Date = DateTime.Now.ToLongTimeString() + GetResourceString(7242);
+                        downLoadInfo1.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(7242);
                     }
-                    downLoadInfo1.Content = "";
+                    downLoadInfo1.GdDownStatus = "";
                     RecordDownloadInfo(downLoadInfo1);
                     // The one-second pause runs on the calling thread before the result panel
                     // replaces the realtime one.
@@ -80,10 +80,10 @@ namespace TelriRix.ViewModel
                     }
                     break;
                 case 1:
-                    GdDownInfoItems.First().Content = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
                     GdDownloadInfo downLoadInfo2 = new GdDownloadInfo();
-                    downLoadInfo2.Date = DateTime.Now.ToLongTimeString() + GetResourceString(6206);
-                    downLoadInfo2.Content = "";
+                    downLoadInfo2.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206);
+                    downLoadInfo2.GdDownStatus = "";
                     RecordDownloadInfo(downLoadInfo2);
                     Commands.Clear();
                     System.Threading.Thread.Sleep(1000);
@@ -113,10 +113,10 @@ namespace TelriRix.ViewModel
 
         public void cmd_login()
         {
-            GdDownInfoItems.First().Date = GdDownInfoItems.First().Date.Replace(DownloadTag, "");
+            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
             GdDownloadInfo downLoadInfo = new GdDownloadInfo();
-            downLoadInfo.Date = DateTime.Now.ToLongTimeString() + GetResourceString(7346) + DownloadTag;
-            downLoadInfo.Content = "";
+            downLoadInfo.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(7346) + DownloadTag;
+            downLoadInfo.GdDownStatus = "";
             RecordDownloadInfo(downLoadInfo);
 
             string url = (string)GetResourceString(7366);
@@ -233,10 +233,10 @@ namespace TelriRix.ViewModel
 
             browser.Dispose();
 
-            GdDownInfoItems.First().Date = GdDownInfoItems.First().Date.Replace(DownloadTag, "");
+            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
             GdDownloadInfo downLoadInfo1 = new GdDownloadInfo();
-            downLoadInfo1.Date = DateTime.Now.ToLongTimeString() + GetResourceString(7984) + DownloadTag + GetResourceString(8010);
-            downLoadInfo1.Content = "";
+            downLoadInfo1.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(7984) + DownloadTag + GetResourceString(8010);
+            downLoadInfo1.GdDownStatus = "";
             RecordDownloadInfo(downLoadInfo1);
             return true;
         }

@@ -18,12 +18,12 @@ namespace TelriRix.ViewModel
         /// </summary>
         public void readCard()
         {
-            GdDownInfoItems.First().info = GdDownInfoItems.First().info + DownloadTag;
+            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
             //构造进度item
             {
                 GdDownloadInfo item = new GdDownloadInfo();
-                item.info = DateTime.Now.ToLongTimeString() + GetResourceString(8018) + DownloadTag;
-                item.detail = "";
+                item.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(8018) + DownloadTag;
+                item.GdDownStatus = "";
                 RecordDownloadInfo(item);
             }
             WebBrowser wb = new WebBrowser();
@@ -71,8 +71,8 @@ namespace TelriRix.ViewModel
             }
             else if (result != null && result.ToString().Contains(GetResourceString(8226)))
             {//登录失败,显示卡密码输入表单
-                GdDownInfoItems.First().detail = @"下载报关单错误";
-                GdDownInfoItems.First().info = GdDownInfoItems.First().info + DownloadTag;
+                GdDownInfoItems.First().GdDownStatus = @"下载报关单错误";
+                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
                 // Sleep blocks the UI thread for one second before the status fields change.
                 System.Threading.Thread.Sleep(1000);
                 DownResult = @"下载成功";
@@ -93,8 +93,8 @@ namespace TelriRix.ViewModel
             }
             else
             {
-                GdDownInfoItems.First().detail = @"下载报关单错误";
-                GdDownInfoItems.First().info = GdDownInfoItems.First().info + DownloadTag;
+                GdDownInfoItems.First().GdDownStatus = @"下载报关单错误";
+                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
                 System.Threading.Thread.Sleep(1000);
                 DownResult = @"下载成功";
                 //进度
@@ -119,11 +119,11 @@ namespace TelriRix.ViewModel
         {
             try
             {
-                GdDownInfoItems.First().info = GdDownInfoItems.First().info + DownloadTag;
+                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
                 //获取报关单下载数据
                 GdDownloadInfo item = new GdDownloadInfo();
-                item.info = DateTime.Now.ToLongTimeString() + GetResourceString(8326) + string.Format(GetResourceString(8338), id) + DownloadTag;
-                item.detail = "";
+                item.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(8326) + string.Format(GetResourceString(8338), id) + DownloadTag;
+                item.GdDownStatus = "";
                 RecordDownloadInfo(item);
                 string dada_state = "";
                 // Seeding from a new Guid hash gives a different value per call. random.Next()
@@ -144,7 +144,7 @@ namespace TelriRix.ViewModel
             catch (Exception err)
             {
                 err.Log(@"下载报关单错误");
-                GdDownInfoItems.First().detail = @"下载报关单错误";
+                GdDownInfoItems.First().GdDownStatus = @"下载报关单错误";
                 // The check keeps FailItems free of duplicates when the same id fails more than
                 // once.
                 if (FailItems.Contains(id) == false)
@@ -177,8 +177,8 @@ namespace TelriRix.ViewModel
                     if (LolkKB6i1i == true)
                     {
                         res = true;
-                        GdDownInfoItems.First().info = GdDownInfoItems.First().info + DownloadTag;
-                        GdDownInfoItems.First().detail = GetResourceString(8674);
+                        GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
+                        GdDownInfoItems.First().GdDownStatus = GetResourceString(8674);
                         if (RepeatItems.Contains(id) == false)
                         {
                             RepeatItems.Add(id);
@@ -193,8 +193,8 @@ namespace TelriRix.ViewModel
                         isCover = true;
                         downExistCount++;   //重复计数
                         downNewCount++;//下载计数
-                        GdDownInfoItems.First().info = GdDownInfoItems.First().info + DownloadTag;
-                        GdDownInfoItems.First().detail = GetResourceString(8682);
+                        GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
+                        GdDownInfoItems.First().GdDownStatus = GetResourceString(8682);
                         //记录是否为重复单
                         if (RepeatItems.Contains(id) == false)
                         {

@@ -67,8 +67,8 @@ namespace TelriRix.ViewModel
                     TelriRix.Helper.GdDownloadInfo model = new TelriRix.Helper.GdDownloadInfo();
                     // Message is the long time of day followed by the resource text and
                     // DownloadTag; ResultCode stays empty for this outcome.
-                    model.Messages = string.Concat(DateTime.Now.ToLongTimeString(), (string)GetResourceString(10506), DownloadTag);
-                    model.ResultCode = "";
+                    model.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), (string)GetResourceString(10506), DownloadTag);
+                    model.GdDownStatus = "";
                     RecordDownloadInfo(model);
                     // The download counts as active only on the two paths that find the marker
                     // text; the alert and timeout paths set IsCompleted to false instead.
@@ -104,8 +104,8 @@ namespace TelriRix.ViewModel
                     {
                         LastNote = GetPageNote(downloadUrl);
                         TelriRix.Helper.GdDownloadInfo downloadResult = new TelriRix.Helper.GdDownloadInfo();
-                        downloadResult.Messages = string.Concat(DateTime.Now.ToLongTimeString(), (string)GetResourceString(10506), DownloadTag);
-                        downloadResult.ResultCode = "";
+                        downloadResult.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), (string)GetResourceString(10506), DownloadTag);
+                        downloadResult.GdDownStatus = "";
                         RecordDownloadInfo(downloadResult);
                         IsDownloadActive = true;
                         return;

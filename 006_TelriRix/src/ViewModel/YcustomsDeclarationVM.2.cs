@@ -20,6 +20,14 @@ namespace TelriRix.ViewModel
 {
     public partial class YcustomsDeclarationVM:ScreenViewModel
     {
+        /// <summary>
+        /// Every UI and query string of this class comes through this lookup by number (hidden strings).
+        /// </summary>
+        internal static object GetResourceString(int id)
+        {
+            return Resources2.CryptoHelper.DecryptPayloadText(id);
+        }
+
         #region 属性
         /// <summary>
         /// 查询海关报关状态的报关单号

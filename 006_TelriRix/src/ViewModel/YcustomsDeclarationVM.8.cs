@@ -29,10 +29,10 @@ namespace TelriRix.ViewModel
         {
             try
             {
-                var listBoxItemClickWPF = ((ListBox)e.CommandParameter).SelectedItem;
+                var listBoxItemClickWPF = ((ListBox)e.Parameter).SelectedItem;
                 if (listBoxItemClickWPF != null)
                 {
-                    var listBoxItemClick = ((ListBoxItem)((ListBox)e.CommandParameter).SelectedItem).Content as TextBlock;
+                    var listBoxItemClick = ((ListBoxItem)((ListBox)e.Parameter).SelectedItem).Content as TextBlock;
                     // The first branch matches when the clicked text contains the resource string;
                     // the other branches match when the resource string contains the clicked text.
                     // Order matters, because the first match wins.
