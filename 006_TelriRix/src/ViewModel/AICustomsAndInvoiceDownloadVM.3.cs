@@ -15,7 +15,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
 using TelriRix;
-using Resources = TelriRix.Properties.Resources;
 using HtmlAgilityPack;
 using System.Windows.Controls;
 

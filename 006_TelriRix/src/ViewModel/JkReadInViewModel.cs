@@ -452,7 +452,7 @@ namespace TelriRix.ViewModel
                         // The dictionary check runs only for columns not marked 否 for required.
                         // Any column that passes it, or skips it, is still rejected when its value
                         // is blank.
-                        if (!mustInput.Contains("否") && !batchModifying.CheckInputData(_ExcelColumnToFiled, col.ColumnName, row[col.ColumnName].ToString(), ref errorMsg, true, ""))//检验数据
+                        if (!mustInput.Contains("否") && !batchModifying.CheckInputData(_ExcelColumnToFiled, col.ColumnName, row[col.ColumnName].ToString(), out errorMsg, true, ""))//检验数据
                         {
                             // Errors are collected for all rows and columns instead of stopping at
                             // the first, so one run lists every problem.
