@@ -338,7 +338,7 @@ namespace TelriRix.ViewModel
                 // dispatcher.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                             {
-                                new SolroLixForExportReportWPF();
+                                new ElraDor.WPFControl.ETRIMP_CustomsDeclarationForExportReportWPF();
                             }), null);
 
                 List<ReportParameter> reports = new List<ReportParameter>();

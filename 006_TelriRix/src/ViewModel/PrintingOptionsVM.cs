@@ -764,7 +764,7 @@ namespace TelriRix.ViewModel
         {
             // The report control is created only to assign its view model's collection. It is
             // never shown here.
-            SolroLixForExportReportWPF report = new SolroLixForExportReportWPF();
+            ElraDor.WPFControl.ETRIMP_CustomsDeclarationForExportReportWPF report = new ElraDor.WPFControl.ETRIMP_CustomsDeclarationForExportReportWPF();
             ((ElraDor.ViewModel.CustomsDeclarationViewModel)report.DataContext).CustomscCollection =
                 new ObservableCollection<CustomsDeclarationForExport>(declarations);
         }
