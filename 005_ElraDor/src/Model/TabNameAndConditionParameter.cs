@@ -27,5 +27,10 @@ namespace ElraDor.Model
         /// Whether the target tab selects all rows after the query.
         /// </summary>
         public bool IsAllSelected { get; set; }
+
+        /// <summary>
+        /// The entity type (business form) the target screen is to show (029's collection screen).
+        /// </summary>
+        public string AsEntityType { get; set; }
     }
 }

@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.IO;
 using System.Windows;
-using MilaVik.Views;
+using ETRIMP_IntegrationPlatWPF.Views;
 using MahApps.Metro.Controls;
 using DradaZo;
 using ElraDor.Helper;
@@ -15,9 +15,8 @@ using ETRIMP_Common;
 using System.Reflection;
 using LiveCharts.Wpf;
 using Newtonsoft.Json;
-using MilaVik.BaseConfiguration;
 
-namespace MilaVik.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// 审核反馈
@@ -226,15 +225,7 @@ namespace MilaVik.ViewModel
         /// </summary>
         private DataSet fourthPartData;
 
-        /// <summary>
-        /// 舱单反馈按钮的可见性（进/出口）
-        /// </summary>
-        public Visibility BgdVisibility { get; set; }
 
-        /// <summary>
-        /// QKSM_Command的时候 功能按钮都放到 第二环节去
-        /// </summary>
-        public Visibility QksmCommandVisibility { get; set; }
 
         /// <summary>
         /// Private, so instances come only from code inside this class; the static instance field

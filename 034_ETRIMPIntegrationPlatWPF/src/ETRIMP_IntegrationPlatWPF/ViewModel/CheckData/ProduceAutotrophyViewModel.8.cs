@@ -12,14 +12,10 @@ using Entities.CustomsDeclaration;
 using DetailEntities.SC;
 using Entities.InvoiceEntities;
 using System.Windows;
-using ETRIMP_IntegrationPlatWPF.Control;
 using Newtonsoft.Json;
-using Entities.AutomaticAdvance;
 using System.Xml.Serialization;
-using ETRIMP_ConstValues;
 using CaldaNia;
 using Newtonsoft.Json.Linq;
-using TH.ICBC.Entities.Response;
 using ElraDor;
 using System.Web;
 
@@ -31,6 +27,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     /// </summary>
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
+        /// <summary>
+        /// Hidden-string lookup by number, through the provider that returns string.Empty.
+        /// </summary>
+        private static string DecryptString(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
         /// <summary>
         /// 生成出口核注清单回执关联关系表
         /// </summary>

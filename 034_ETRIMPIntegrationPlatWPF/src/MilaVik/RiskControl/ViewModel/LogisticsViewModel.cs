@@ -4,19 +4,17 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 
-using MilaVik.RiskControl.View.Logistics;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View.Logistics;
 using System.Windows;
 using System.Windows.Controls;
-using MilaVik.RiskControl.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 using DetailEntities;
-using MilaVik.RiskControl.ViewModel.Logistics;
-using MilaVik.RiskControl.View.Inventory;
-using MilaVik.RiskControl.ViewModel.Inventory;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
 using Model = ElraDor.Model;
 
-namespace MilaVik.RiskControl.ViewModel
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
     /// 物流协议视图模型
@@ -318,7 +316,7 @@ namespace MilaVik.RiskControl.ViewModel
 
         #region 查询组件
 
-        protected override Model.EditDataResult ShowAddView(object parentWindow)
+        protected override ElraDor.Model.EditDataResult ShowAddView(object parentWindow)
         {
             object viewModel=null;
             switch (MenuTag)
@@ -373,7 +371,7 @@ namespace MilaVik.RiskControl.ViewModel
             return Model.EditDataResult.Failed;
         }
 
-        protected override Model.EditDataResult ShowUpdateView(object parentWindow, bool isView)
+        protected override ElraDor.Model.EditDataResult ShowUpdateView(object parentWindow, bool isView)
         {
             Entities.ParentClass model = null;
             // When records are checked, the first entry of SelectedDC is edited and SelectItem is
