@@ -47,7 +47,6 @@ namespace TelriRix.ViewModel
             }
         }
 
-        public delegate Object GreetingDelegate(Object obj);
     	public delegate void  WBReadCard();
     }
 }

@@ -14,23 +14,6 @@ namespace TelriRix.ViewModel
 {
     public partial class DataCheckVM : ObservableObject
     {
-        public Dispatcher newDispatcher;
-        private IList<CustomsDeclarationForExportDataConfirm> confirmExports;
-        /// <summary>
-        /// 导出数据集合
-        /// </summary>
-        private IList<CustomsDeclarationForExportDataConfirm> confirmFilteredExports;
-        private bool isBusy;
-
-        /// <summary>
-        /// 核对状态
-        /// </summary>
-        public CheckBgdStatus CheckBgdStatus { get; set; }
-        /// <summary>
-        /// 重复导出数据集合
-        /// </summary>
-        public ObservableCollection<CustomsDeclarationForInsertDbfTable> DuplicateData { get; set; }
-        public bool IsOpen_FlyOperationAchieve { get; set; }
 
         public void DataProcessing()
         {

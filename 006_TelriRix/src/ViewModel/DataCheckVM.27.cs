@@ -79,11 +79,6 @@ namespace TelriRix.ViewModel
             return (string)NormalizeValue(GetKeyField(e));
         }
 
-        private static JoinPairs.DeclarationHlPair<CustomsDeclarationForExport, HlCodeEntity> CreateDeclarationHlPair(object e, object o)
-        {
-            return new JoinPairs.DeclarationHlPair<CustomsDeclarationForExport, HlCodeEntity>((CustomsDeclarationForExport)e, (HlCodeEntity)o);
-        }
-
         /// <summary>
         /// This has the same rule as MatchesDeclarationMonth: a zero hl is rejected, and otherwise
         /// the full formatted lj_date must equal sb_ym. Keep the two in step if either one changes.

@@ -114,7 +114,6 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 数据比对消息提示窗的显示隐藏
         /// </summary>
-        private bool isInsertDone;
         public bool IsOpen_FlyDataChecked
         {
             get
@@ -148,7 +147,6 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 审核信息
         /// </summary>
-        private string dbfPath;
         public string Count_BelongYearMonth
         {
             get
@@ -165,7 +163,6 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 海关复核显示隐藏
         /// </summary>
-        private Visibility summaryVisibility;
         public Visibility PcVisibility
         {
             get
@@ -182,7 +179,6 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 数据处理
         /// </summary>
-        private bool isSaving;
         public bool IsOpen_FlyDataProcessing
         {
             get
@@ -199,7 +195,6 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 业务完成
         /// </summary>
-        private bool isCancelled;
         public bool IsOpen_FlyOperationAchieve
         {
             get
@@ -213,7 +208,6 @@ namespace TelriRix.ViewModel
             }
         }
 
-        private ObservableCollection<string> messageLog;
         public ObservableCollection<string> MenuCollection
         {
             get
@@ -229,7 +223,6 @@ namespace TelriRix.ViewModel
         }
 
         //选项卡 用于绑定
-        private int pageIndex;
         public int SelectedIndex
         {
             get
@@ -246,7 +239,6 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 状态，用于UI页面绑定
         /// </summary>
-        private ElraDor.ResourceDic.Helper.ItemState itemState;
         public ElraDor.ResourceDic.Helper.ItemState SelectItemState
         {
             get

@@ -156,15 +156,5 @@ namespace TelriRix.ViewModel
 
 
 
-        #region 网络链接检测方法
-        /// <summary>
-        /// 网络链接检测
-        /// </summary>
-        /// <param name="p0"></param>
-        /// <param name="p1"></param>
-        /// <returns></returns>
-        [System.Runtime.InteropServices.DllImport("wininet.dll")]
-        private extern static bool InternetGetConnectedState(int p0, int p1);
-        #endregion
     }
 }
