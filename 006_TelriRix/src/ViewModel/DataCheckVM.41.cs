@@ -193,7 +193,7 @@ namespace TelriRix.ViewModel
 
         private sealed partial class CheckResultHolder
         {
-            public List<App.Quartets.Quartet<string, string, string, string>> Items;
+            public List<global::App.Quartets.Quartet<string, string, string, string>> Items;
         }
     }
 }
