@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using ElraDor.Helper;
 using Entities.CustomsDeclaration;
 using TelriRix.Model;
+using ElraDor.Model;
 using Entities;
 using Entities.MatchingDocuments;
 using MiroMex;

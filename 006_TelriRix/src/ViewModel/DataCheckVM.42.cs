@@ -8,6 +8,7 @@ using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using Entities.CustomsDeclaration;
 using TelriRix.Model;
+using ElraDor.Model;
 
 
 namespace TelriRix.ViewModel

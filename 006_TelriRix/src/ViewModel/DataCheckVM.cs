@@ -3,6 +3,7 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using MiroMex;
 using TelriRix.Model;
+using ElraDor.Model;
 using Entities.CustomsDeclaration;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
