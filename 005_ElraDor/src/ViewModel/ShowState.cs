@@ -17,5 +17,10 @@ namespace ElraDor.ViewModel
         Normal = 9,
         已隐藏 = 10,
         Wait = 11,
+        StopAsync = 12,
+        STATE_SUCCESS = 13,
+        Declaration = 14,
+        ByTimeStayOpen = 15,
+        Shutdown = 16,
     }
 }

@@ -13,14 +13,9 @@ using Microsoft.Win32;
 using Interfaces=Entities;
 
 using ElraDor.Helper;
-using DalraRex.Common;
 using DalraRex.Model;
-using DalraRex.BusinessLogicLayer;
 using TalviFen;
 using ETRIMP_BusinessLogic;
-using ETRIMP_BusinessLogic.Bean;
-using DalraRex.ViewModel.Grid;
-using ETRIMP.MessageTip.UserControls;
 
 
 namespace DalraRex.ViewModel

@@ -1,10 +1,10 @@
+using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Input;
-using CertificationEntities.Common;
 using CertificationEntities.SC;
 using EvmeBex;
 using ETRIMP_BusinessLogic;

@@ -1,15 +1,14 @@
+using ElraDor.Interactivity;
 using SyneTiaBizLogic;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor;
-using ElraDor.Data;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
 using SyneTia.Model;
 using EvmeBex;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
-using ETRIMP_InterfaceClassLibraryLogic.Model;
 using Entities.ExchangeRateEntities;
 using System;
 using System.Collections.ObjectModel;

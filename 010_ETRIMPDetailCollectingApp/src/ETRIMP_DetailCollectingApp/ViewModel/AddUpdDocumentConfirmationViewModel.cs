@@ -12,6 +12,8 @@ using System.Windows.Controls;
 using DetailEntities;
 using DetailEntities.WM;
 using System.Globalization;
+using DradaZo;
+using ElraDor.Interactivity;
 
 
 namespace ETRIMP_DetailCollectingApp.ViewModel

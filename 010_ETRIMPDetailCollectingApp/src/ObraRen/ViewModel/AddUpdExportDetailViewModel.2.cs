@@ -1,6 +1,6 @@
 using DetailEntities;
 using DetailEntities.WM;
-using ObraRen.Model;
+using ETRIMP_DetailCollectingApp.Model;
 using Entities;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
@@ -10,8 +10,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
+using DradaZo;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class AddUpdExportDetailViewModel : AddUpdBaseVM
     {
