@@ -8,5 +8,7 @@ namespace ElraDor.WPFWindow
         None = 0,
         Ring = 1,
         PenWrite = 2,
+        radialGradient = 3,
+        这一条 = 4,
     }
 }

@@ -12,5 +12,6 @@ namespace ElraDor.ResourceDic.Helper
         NomalItem = 16,
         DisabledItem = 32,
         ErrorItem = 64,
+        OrdinaryState = 128,
     }
 }

@@ -121,7 +121,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     
     public enum BgdErrorType
     {
-        信息不齐数据, 未申报数据
+        信息不齐数据, 未申报数据, UnKnow
     }
     
     public enum SCSerialNumber
