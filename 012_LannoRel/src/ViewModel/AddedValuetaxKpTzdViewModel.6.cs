@@ -18,7 +18,6 @@ using SeldaLix;
 using CylaVio;
 using Entities;
 using Entities.WM.RiskControlEntities;
-using ListSelectionType = CylaVio.ListSelectionType;
 
 namespace LannoRel.ViewModel
 {

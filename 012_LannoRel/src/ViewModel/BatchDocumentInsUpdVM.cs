@@ -13,6 +13,7 @@ using ElraDor.ViewModel;
 using EvmeBex;
 using SeldaLix;
 using ElraDor.WPFWindow;
+using ElraDor.ResourceDic.Windows;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.TextBoxs;
 using Entities.InvoiceEntities;

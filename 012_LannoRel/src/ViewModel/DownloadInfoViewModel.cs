@@ -13,6 +13,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Threading;
 using SolriRix;
 using EvmeBex;
+using LannoRel.Model;
 
 namespace LannoRel.ViewModel
 {

@@ -15,7 +15,6 @@ using Entities.InvoiceEntities;
 using System.Data;
 using SeldaLix;
 using ExchangeRateEntities;
-using MessageBox = ElraDor.MessageBox;
 
 namespace LannoRel.ViewModel
 {

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace LannoRel.ViewModel
 {
-    public class InvoiceDZDownloadViewModel : ObservableObject
+    public partial class InvoiceDZDownloadViewModel : ObservableObject
     {
         /// <summary>
         /// 识别码

@@ -21,7 +21,6 @@ using CylaVio;
 using ETRIMP_Common;
 using LannoRel.Model;
 using Entities.InvoiceEntities;
-using CylaVio.ReportHelper;
 using MahApps.Metro.Controls;
 using ETRIMP_ControlLibrary;
 

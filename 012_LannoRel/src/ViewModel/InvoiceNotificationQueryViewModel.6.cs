@@ -160,11 +160,6 @@ namespace LannoRel.ViewModel
             }
         }
 
-        private static string EscapeSqlText(string value)
-        {
-            // Null passes through unchanged; string.Format then writes it as an empty literal ''.
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
         #region 导入
         private void Import()
