@@ -1,3 +1,4 @@
+using System.Windows;
 using MahApps.Metro.Controls;
 
 namespace LannoRel
@@ -11,5 +12,10 @@ namespace LannoRel
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// whether the window shows its "add" icon (set by the batch-document list before showing it)
+        /// </summary>
+        public Visibility IsAddIcoVisibility { get; set; }
     }
 }

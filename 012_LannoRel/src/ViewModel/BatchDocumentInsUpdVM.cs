@@ -478,7 +478,7 @@ namespace LannoRel.ViewModel
         bool CheckChange(string Name, string value)
         {
             string Msg = null;
-            return _batchModifying.CheckInputData(CheckCondition, Name, value, ref Msg, false, _tableName);
+            return _batchModifying.CheckInputData(CheckCondition, Name, value, out Msg, false, _tableName);
         }
         /// <summary>
         /// 实时验证方法（整体规则）
@@ -490,7 +490,7 @@ namespace LannoRel.ViewModel
         {
             string Msg = null;
             //设置提示框的文字
-            if (!_batchModifying.CheckInputData(CheckCondition, Name, value, ref Msg, false, MSG))
+            if (!_batchModifying.CheckInputData(CheckCondition, Name, value, out Msg, false, MSG))
             {
                 RedList.Add(string.Format("{0}{1}", CheckCondition[Name]["SHOWNAME"], Msg));
                 ThisIsErro.GetType().GetProperty(Name).SetValue(ThisIsErro, true, null);

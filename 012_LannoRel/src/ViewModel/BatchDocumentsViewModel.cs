@@ -508,7 +508,7 @@ namespace LannoRel.ViewModel
                                                                                                      pageSize,
                                                                                                      currentPage,
                                                                                                      out displayCount,
-                                                                                                     DeclarationSorting));
+                                                                                                     new string[] { DeclarationSorting }));
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 ETRIMP_BusinessLogic.DataGridQuickUpdate.CopyCollection(FpdCollection, tempCollection);
@@ -542,7 +542,7 @@ namespace LannoRel.ViewModel
                                                                                                                                          pageSize,
                                                                                                                                          currentPage,
                                                                                                                                          out displayCount,
-                                                                                                                                         DeclarationSorting));
+                                                                                                                                         new string[] { DeclarationSorting }));
             return collection;
         }
 

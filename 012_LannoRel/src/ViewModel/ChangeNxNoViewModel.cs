@@ -122,7 +122,7 @@ namespace LannoRel.ViewModel
                     {
                         foreach (ConsumptionTaxInvoice item in (List<ConsumptionTaxInvoice>)this.dataSource)
                         {
-                            xfsNxNoStr1.Append(ToSqlListItem(item.xfsfp_ID));
+                            xfsNxNoStr1.Append(ToSqlListItem(item.SellerInvoiceId));
                         }
                         xfsNxNoStr1.Remove(xfsNxNoStr1.Length - 1, 1);
                         new InvoiceDataLogic().UpdateXfsNxNo(this.ChangeToSelectedValue, xfsNxNoStr1.ToString());

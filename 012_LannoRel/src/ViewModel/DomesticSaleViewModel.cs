@@ -76,7 +76,7 @@ namespace LannoRel.ViewModel
                     {
                         // Each ID is quoted with inner single quotes doubled, giving a list such
                         // as 'A1','B''2', for an SQL IN clause.
-                        consumptionTaxInvoice_sb.Append(string.Format("'{0}',", (taxInvoice.xfsfp_ID + "").Replace("'", "''")));
+                        consumptionTaxInvoice_sb.Append(string.Format("'{0}',", (taxInvoice.SellerInvoiceId + "").Replace("'", "''")));
                     }
                     // Drops the trailing comma. With no selected rows the builder is empty, and
                     // Remove(-1, 1) throws.

@@ -558,7 +558,7 @@ namespace LannoRel.ViewModel
                 string s = string.Empty;
                 // The certificate password is checked first, and its message becomes FailedMsg
                 // when the check fails.
-                if (!this.cB.BizCheckCaPwd(ref s))
+                if (!this.cB.BizCheckCaPwd(out s))
                 {
                     this.FailedMsg = s;
                     return false;
@@ -568,7 +568,7 @@ namespace LannoRel.ViewModel
                 // yyyyMMdd.
                 string eff_date = this.SelectedDC.Values.Select(cc => cc.kprq).Max().ToString("yyyyMMdd");
                 string re = string.Empty;
-                this.vB.DZDZ_UP(loginName, eff_date, "", ref re);
+                this.vB.DZDZ_UP(loginName, eff_date, "", out re);
                 // re is the request handle used by the status poll and the download; an empty
                 // result or "error" ends the run as a failure.
                 if (string.IsNullOrEmpty(re) || re.Equals("error"))
