@@ -17,5 +17,8 @@ namespace ElraDor.ViewModel
         Normal = 9,
         已隐藏 = 10,
         Wait = 11,
+        Yes = 12,
+        No = 13,
+        Failure = 14,
     }
 }

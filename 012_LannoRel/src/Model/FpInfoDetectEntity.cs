@@ -7,5 +7,11 @@ namespace LannoRel.Model
     /// </summary>
     public class FpInfoDetectEntity
     {
+        /// <summary>
+        /// 发票代码+发票号码
+        /// </summary>
+        public string zyfp_no { get; set; }
+
+        public string no { get; set; }
     }
 }

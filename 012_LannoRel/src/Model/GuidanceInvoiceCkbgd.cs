@@ -8,5 +8,22 @@ namespace LannoRel.Model
     /// </summary>
     public class GuidanceInvoiceCkbgd
     {
+        public string ckbgd_ID { get; set; }
+
+        public string cmname { get; set; }
+
+        public string ggxh { get; set; }
+
+        public string cmunit { get; set; }
+
+        public string fd_qnt { get; set; }
+
+        public string yb_price { get; set; }
+
+        public decimal rmb_amt { get; set; }
+
+        public string sl { get; set; }
+
+        public decimal se { get; set; }
     }
 }

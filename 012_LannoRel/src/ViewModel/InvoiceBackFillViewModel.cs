@@ -977,7 +977,7 @@ namespace LannoRel.ViewModel
                             HtSuccessRows++;
 
                             strSqls.Add(
-                                invoiceDataLogic.Up_ckbgd_fp(
+                                invoiceDataLogic.UpdateDeclarationInvoice(
                                 drdt["lsh"].ToString(),
                                 drdt["fp_dm"].ToString(),
                                 drdt["fp_no"].ToString(),

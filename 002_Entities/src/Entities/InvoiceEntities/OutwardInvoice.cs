@@ -55,5 +55,6 @@ namespace Entities.InvoiceEntities
         private string _ReconciliationNo;
 
         public string ntfsid { get; set; }
+        public decimal yb_amt { get; set; }
     }
 }
