@@ -678,9 +678,9 @@ namespace LannoRel.ViewModel
                 #region 保存发票读入记录
                 t_fpcz_record fprecord = new t_fpcz_record();
                 fprecord.fp_type = 0;
-                fprecord.sjly_flg = 0;
-                fprecord.flg = 2;
-                fprecord.num = zgSl + zgSe;
+                fprecord.SourceFlag = 0;
+                fprecord.Flag = 2;
+                fprecord.Number = zgSl + zgSe;
                 _systemDataLogic.InsertfpczRecordSql(fprecord);
                 #endregion
             }
