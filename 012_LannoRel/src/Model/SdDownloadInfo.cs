@@ -7,5 +7,11 @@ namespace LannoRel.Model
     /// </summary>
     public class SdDownloadInfo
     {
+        /// <summary>
+        /// 一行下载进度：说明和状态
+        /// </summary>
+        public string SdDownInfo { get; set; }
+
+        public string SdDownStatus { get; set; }
     }
 }

@@ -7,5 +7,13 @@ namespace LannoRel.Model
     /// </summary>
     public class SdDownloadResultItem
     {
+        /// <summary>
+        /// 下载结果的一行：序号、失败项、重复项
+        /// </summary>
+        public string SdDownRecNo { get; set; }
+
+        public string SdFailItem { get; set; }
+
+        public string SdRepeatItem { get; set; }
     }
 }
