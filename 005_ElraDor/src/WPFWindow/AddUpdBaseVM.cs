@@ -488,6 +488,11 @@ namespace ElraDor.WPFWindow
         protected virtual void CheckAllValue() { }
 
         /// <summary>
+        /// 窗口按钮点击（参数为命令参数）
+        /// </summary>
+        protected virtual void OnButtonClicked(object parameter) { }
+
+        /// <summary>
         /// 确定按钮的方法实现
         /// </summary>
         private void OkCommandMethod()

@@ -183,27 +183,6 @@ namespace LannoRel.ViewModel
                 BottomDoubleSelectItem.bgd_bz = Item1.Value.bgd_bz;
             }
         }
-        public void CalcAllFieldData()
-        {
-            foreach (var item in DeclarationsCollection)
-            {
-                if (CurrentStatus == CurrentStatus.EditInvoice)
-                {
-                    // When editing, the amount comes from the adjusted quantity, not the declared
-                    // one.
-                    item.bgd_je = Decimal.Round(item.bgd_tzsl * item.bgd_zdjg, 2);
-                }
-                else
-                {
-                    item.bgd_je = Decimal.Round(item.bgd_dzsl * item.bgd_zdjg, 2);
-                }
-                item.bgd_ybse = Decimal.Round(item.bgd_je * item.bgd_zdsl / 100, 2);
-                item.bgd_ybtse = Decimal.Round(item.bgd_je + item.bgd_ybse, 2);
-                item.bgd_se = Decimal.Round(item.bgd_je * item.bgd_sl / 100, 2);
-            }
-            // The overall sum runs once, after every row has its own amount and taxes.
-            CalcAmt();
-        }
         public Dictionary<string, string> DeclarationColumns
         {
             get

@@ -14,16 +14,12 @@ namespace LannoRel.ViewModel
     /// <summary>
     /// 用于关联增值税发票
     /// </summary>
-    public class AddedValuetaxKpTzdViewModel : AddUpdBaseVM
+    public partial class AddedValuetaxKpTzdViewModel : AddUpdBaseVM
     {
         /// <summary>
         /// 窗口状态
         /// </summary>
         public TheCurrentEntityType TheCurrentEntityType { get; set; }
 
-        /// <summary>
-        /// 平台ID
-        /// </summary>
-        public string ghs_id { get; set; }
     }
 }
