@@ -17,8 +17,13 @@ namespace ElraDor.ViewModel
         Normal = 9,
         已隐藏 = 10,
         Wait = 11,
-        Yes = 12,
-        No = 13,
-        Failure = 14,
+        StopAsync = 12,
+        STATE_SUCCESS = 13,
+        Declaration = 14,
+        ByTimeStayOpen = 15,
+        Shutdown = 16,
+        Yes = 17,
+        No = 18,
+        Failure = 19,
     }
 }

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace ObraRen
+namespace ETRIMP_DetailCollectingApp
 {
 	public partial class NoneFilingInformation : MetroWindow
 	{
@@ -15,6 +15,14 @@ namespace ObraRen
 		{
 			NoneFilingInformation.InitializeWindow(this);
 			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// The obfuscated build's start hook for this window; its body stands nowhere in the
+		/// repository, so it does nothing here.
+		/// </summary>
+		private static void InitializeWindow(Window window)
+		{
 		}
 
 		private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

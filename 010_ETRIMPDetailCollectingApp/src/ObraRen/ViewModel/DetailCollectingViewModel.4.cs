@@ -16,12 +16,9 @@ using System.Windows.Controls;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
-using DetailCollectingApp.Common;
-using EvmeBex.DBHelper;
-using EvmeBex.GeneralClass;
 using ETRIMP_InterfaceClassLibraryLogic;
 
-namespace ObraRen.ViewModel
+namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 数据管理视图模型类
@@ -387,7 +384,7 @@ namespace ObraRen.ViewModel
                 // Owner null otherwise.
                 var ff = new FetchFiling
                 {
-                    Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(mWin => mWin is MainWindow)
+                    Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(mWin => mWin is DetailCollecting)
                 };
 
 

@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Threading;
-using ETRIMP_ControlLibrary.Helper;
-using ElraDor.Control;
 using ElraDor.Helper;
 using DradaZo;
-using CylaVio.ViewModel;
 using Microsoft.Reporting.WinForms;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
@@ -86,7 +83,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>
         /// Risk points to import; this list stays null until it is filled.
         /// </summary>
-        public List<DradaZo.RiskInfo> RiskData; //风控风险点
+        public List<Entities.RiskInfo> RiskData; //风控风险点
         #endregion
         #region DataS
         private System.Data.DataTable _A;

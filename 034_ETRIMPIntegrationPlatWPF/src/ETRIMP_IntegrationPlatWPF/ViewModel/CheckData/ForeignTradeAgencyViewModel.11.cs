@@ -1,15 +1,8 @@
-using Ets.Model.ParameterModel.Delent;
 using ETRIMP_Common;
 using ElraDor.Helper;
-using ElraDor.UI.Control.DataGrid;
 using DradaZo;
-using ETRIMP_IntegrationPlatWPF.Code;
 using ETRIMP_IntegrationPlatWPF.Model;
-using ETRIMP_IntegrationPlatWPF.UI;
-using ETRIMP_IntegrationPlatWPF.UI.CheckData;
-using ETRIMP_IntegrationPlatWPF.UI.CheckData.ForeignTradeAgency;
 using CylaVio;
-using Excel.Model.WFAJ;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Reporting.WinForms;
@@ -29,10 +22,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     /// </summary>
     public partial class ForeignTradeAgencyViewModel : CheckDataBase
     {
-        /// <summary>
-        /// Single shared instance reached through this static field.
-        /// </summary>
-        public static readonly ForeignTradeAgencyViewModel instance = new ForeignTradeAgencyViewModel();
 
         private IList<object> hhList;
 
