@@ -156,7 +156,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        public void ClearSelectedDC()
+        public virtual void ClearSelectedDC()
         {
             SelectedDC.Clear();
         }
@@ -237,7 +237,16 @@ namespace LannoRel.ViewModel
         {
         }
 
+        /// <summary>
+        /// the ticked tax bills, as the export takes them
+        /// </summary>
         public new Dictionary<string, Selected> SelectedDC { get; set; } = new Dictionary<string, Selected>();
+
+        public override void ClearSelectedDC()
+        {
+            base.ClearSelectedDC();
+            SelectedDC.Clear();
+        }
     }
 
     /// <summary>
