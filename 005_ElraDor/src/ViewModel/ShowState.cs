@@ -53,5 +53,7 @@ namespace ElraDor.ViewModel
         导出失败 = 45,
         ShowUp = 46,
         Info = 47,
+        Yes = 48,
+        No = 49,
     }
 }
