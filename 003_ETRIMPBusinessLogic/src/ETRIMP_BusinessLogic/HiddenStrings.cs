@@ -346,3 +346,18 @@ namespace ETRIMP_BusinessLogic
         internal static string getSqlByGlf1(int id) { return string.Empty; }
     }
 }
+
+namespace ETRIMP_BusinessLogic
+{
+    public partial class PlatformProcessing
+    {
+        /// <summary>
+        /// Table, column, index and trigger names looked up by number (PlatformProcessing.5 ExecuteScript).
+        /// Returns string.Empty.
+        /// </summary>
+        private static string GetSchemaName(int id)
+        {
+            return string.Empty;
+        }
+    }
+}
