@@ -341,14 +341,5 @@ namespace DradaZo
             string sql = "UPDATE			tblHTSJWH	 SET stzt='0' WHERE   sb_ym = '" + sbYm + "' AND cpgsbpc = '" + sbPc + "'";
             return dataOperate.DoCommand(sql);
         }
-        /// <summary>
-        /// Doubles each single quote so a value can sit inside a quoted SQL literal, e.g. O'Neil
-        /// becomes O''Neil. A null input is returned as null and then concatenates as an empty
-        /// string, so the filter becomes sb_ym=''.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -35,7 +35,7 @@ namespace DradaZo
                 valueSql.Append(string.Format(",'{0}'", EscapeSqlLiteralValue(pdd.fp_dm)));
                 valueSql.Append(string.Format(",'{0}'", pdd.zyfp_no == null ? "" : pdd.zyfp_no.Replace("'", "''")));// 专用发票号码
                 valueSql.Append(string.Format(",'{0}'", pdd.ghfns_no == null ? "" : pdd.ghfns_no.Replace("'", "''"))); // 供货方纳税人识别号
-                valueSql.Append(string.Format(",'{0}'", pdd.kpdate.ToString("yyyy-MM-dd")));
+                valueSql.Append(string.Format(",'{0}'", pdd.kpdate?.ToString("yyyy-MM-dd")));
                 valueSql.Append(string.Format(",'{0}'", EscapeSqlLiteralValue(pdd.cmcode)));
                 valueSql.Append(string.Format(",'{0}'", pdd.cmname == null ? "" : pdd.cmname.Replace("'", "''")));
                 valueSql.Append(string.Format(",'{0}'", pdd.cmunit == null ? "" : pdd.cmunit.Replace("'", "''")));

@@ -25,8 +25,8 @@ namespace DradaZo
             // gives an empty list; callers must handle both.
             if (dataDetailExports.Count < 1) return null;
             //获取清单明细数据的时间段
-            string endDate = dataDetailExports.Max(c => c.bgd_date).ToString("yyyy-MM-dd");
-            string startDate = dataDetailExports.Min(c => c.bgd_date).ToString("yyyy-MM-dd");
+            string endDate = Convert.ToDateTime(dataDetailExports.Max(c => c.bgd_date)).ToString("yyyy-MM-dd");
+            string startDate = Convert.ToDateTime(dataDetailExports.Min(c => c.bgd_date)).ToString("yyyy-MM-dd");
 
             // Only tariff rows whose setDate lies between the earliest and latest bgd_date, for
             // example 2020-01-03 to 2020-02-10, are loaded.
@@ -85,6 +85,12 @@ namespace DradaZo
             return result;
         }
 
+        private static string EscapeSqlLiteral(string value)
+        {
+            // Each quote is doubled, so O'Neil becomes O''Neil; null stays null and concatenates
+            // as an empty string.
+            return value == null ? null : value.Replace("'", "''");
+        }
         #endregion
     }
 }

@@ -287,5 +287,7 @@ namespace Entities
         public string Data_source { get; set; }
         public string sys_date { get; set; }
         public string Status { get; set; }
+        /// <summary>商品描述名称 (t_base_tariff.cmdyname, read by 011 IntelligentReportDataCheckLogic.30)</summary>
+        public string cmdyname { get; set; }
     }
 }

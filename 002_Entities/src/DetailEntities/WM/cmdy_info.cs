@@ -80,5 +80,14 @@ namespace DetailEntities.WM
         public string sbcmcode { get { return _sbcmcode; } set { _sbcmcode = value; this.NotifyPropertyChanged("sbcmcode"); } }
         #endregion
     
+        #region 调用方使用的列 (t_report_five_cmdy_info, 011 IntelligentReportDataCheckLogic.30)
+        private string _sbdh;
+        public string sbdh { get { return _sbdh; } set { _sbdh = value; this.NotifyPropertyChanged("sbdh"); } }
+        private string _cmdh;
+        public string cmdh { get { return _cmdh; } set { _cmdh = value; this.NotifyPropertyChanged("cmdh"); } }
+        private string _cmdyname;
+        public string cmdyname { get { return _cmdyname; } set { _cmdyname = value; this.NotifyPropertyChanged("cmdyname"); } }
+        #endregion
+    
     }
 }
