@@ -19,6 +19,30 @@ namespace DradaZo
             return Guid.NewGuid();
         }
 
+        /// <summary>Number of rows of the table that meet the condition (a where clause without "where").</summary>
+        private static int GetTableCountWhere(DataOperate operate, string tableName, string where)
+        {
+            return operate.GetDataAmount(tableName, where);
+        }
+
+        /// <summary>The count a select count(*) statement returns.</summary>
+        private static int GetCountInSql(DataOperate operate, string sql)
+        {
+            return Convert.ToInt32(operate.ExecuteScalar(sql));
+        }
+
+        /// <summary>Checks the database (server, or local when not on a server) through DataOperate.</summary>
+        private static bool Schema_View(DataOperate operate, string dbPath)
+        {
+            return operate.DataOperateSchema_Viewsc(dbPath);
+        }
+
+        /// <summary>Checks the local database file through DataOperate.</summary>
+        private static bool SchemaLocal_View(DataOperate operate, string dbPath)
+        {
+            return operate.DataOperateSchemaLocal_Viewsc(dbPath);
+        }
+
         /// <summary>Runs one statement; the number of rows it changed.</summary>
         private static int ExecuteSqlCommand(DataOperate operate, string sql)
         {

@@ -1,0 +1,17 @@
+// String extension calls the IntelligentReportDataCheckLogic piece `_____________.CS_..._IntelligentReportDataCheckLogic.cs`
+// makes (`where.IsNullOrWhiteSpace()`, `"...{0}...".FormatString(bgdNo)`) and that stand nowhere: written from those calls.
+namespace DradaZo
+{
+    internal static class StringExtensions
+    {
+        public static bool IsNullOrWhiteSpace(this string value)
+        {
+            return string.IsNullOrWhiteSpace(value);
+        }
+
+        public static string FormatString(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+    }
+}
