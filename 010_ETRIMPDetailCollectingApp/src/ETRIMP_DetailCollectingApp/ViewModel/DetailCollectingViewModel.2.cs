@@ -25,7 +25,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // A collection initializer calls Add for each pair and throws ArgumentException on a
             // repeated key, so the keys must stay distinct. Values may repeat: 460 and 1850 both
             // map to 4302.
-            _tableNameMap = new System.Collections.Generic.Dictionary<string, string>
+            ykUYPw1tI9 = new System.Collections.Generic.Dictionary<string, string>
             {
                 { (string)GetString(2002), (string)GetString(4154) },
                 { (string)GetString(4174), (string)GetString(4192) },
@@ -61,15 +61,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 { (string)GetString(5022), (string)GetString(5040) }
             };
             _firstTabItemName = (string)GetString(5066);
-            _dataBizLogic = new TorvoNix.DataBizLogic();
+            Du5YJKCoHw = new TorvoNix.DataBizLogic();
             _detailCollectionBizLogic = new DradaZo.DetailCollectionBizLogic();
             _xmlManager = new ETRIMP_Common.CommonXmlManager();
             _entityXml = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, object>>();
-            _selectedItems = new System.Collections.ObjectModel.ObservableCollection<DetailEntities.Selected>();
+            lntxWn3GsV = new System.Collections.ObjectModel.ObservableCollection<DetailEntities.Selected>();
             // SelectedDC and SelectedDCLeftShow are set through their properties, not fields, so
             // any logic in those setters runs during construction.
             SelectedDC = new System.Collections.Generic.Dictionary<string, DetailEntities.Selected>();
-            _dataGridColumns = new System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn>();
+            SVLYKSnIst = new System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn>();
             _columnNameMap = new System.Collections.Generic.Dictionary<string, string>();
             _columnTemp = new Entities.ColumnTemp();
             _columnTemps = new System.Collections.ObjectModel.ObservableCollection<Entities.ColumnTemp>();
@@ -79,8 +79,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             _groupByField = (string)GetString(5078);
             _groupByItems = new System.Collections.ObjectModel.ObservableCollection<string>();
             _sortField = (string)GetString(5094);
-            _removeItem = new ElraDor.WPFControl.ListBoxItemClickWPF((string)GetString(5112));
-            _listBoxItems = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
+            qSbxu9tDda = new ElraDor.WPFControl.ListBoxItemClickWPF((string)GetString(5112));
+            JwaxXVIb63 = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
             // Hidden rather than Collapsed, so this part keeps its layout space while invisible,
             // unlike the other parts.
             _partVisibility9 = System.Windows.Visibility.Hidden;
@@ -88,8 +88,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             _selectedColumns = new System.Collections.Generic.List<string>();
             // Paging starts at index 1 with 200 rows per page. For example, index 3 covers rows
             // 401 to 600 if the index counts from 1.
-            _pageIndex = 1;
-            _pageSize = 200;
+            kJkxgPpuTs = 1;
+            L6Ux89C78k = 200;
             _selectedIndexes = new System.Collections.Generic.List<int>();
             _partVisibility11 = System.Windows.Visibility.Collapsed;
             _fieldNames = new System.Collections.Generic.List<string>();
@@ -110,9 +110,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Commands are created before the remove handler is attached, and both happen before
             // the early return, so they exist in every case.
             InitializeCommands(this);
-            // _removeItem is created earlier in this constructor with label 5112. Clicking its
+            // qSbxu9tDda is created earlier in this constructor with label 5112. Clicking its
             // remove action routes to OnRemoveItemClick.
-            AddRemoveClickHandler(_removeItem, new ElraDor.WPFControl.ListBoxItemClickWPF.RemoveClickHandle(OnRemoveItemClick));
+            AddRemoveClickHandler(qSbxu9tDda, new ElraDor.WPFControl.ListBoxItemClickWPF.RemoveClickHandle(OnRemoveItemClick));
 
             // Every field above is set before this check, so the view model is usable even without
             // the platform. Returning here also skips the feature switches, the assignment to
@@ -138,7 +138,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 ColumnIntVisibility = System.Windows.Visibility.Collapsed;
                 CheckTable = (string)GetString(460);
                 LoadColumns((string)GetString(460));
-                // Matches the _tableNameMap value for key 460, which was just loaded into
+                // Matches the ykUYPw1tI9 value for key 460, which was just loaded into
                 // CheckTable and LoadColumns.
                 TableName = (string)GetString(4302);
                 YMWidth = 180;
@@ -155,7 +155,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 ColumnIntVisibility = System.Windows.Visibility.Visible;
                 CheckTable = (string)GetString(1850);
                 LoadColumns((string)GetString(1850));
-                // Matches the _tableNameMap value for key 1850, so TableName agrees with
+                // Matches the ykUYPw1tI9 value for key 1850, so TableName agrees with
                 // CheckTable in this branch too.
                 TableName = (string)GetString(4302);
                 YMWidth = 260;
@@ -178,7 +178,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             // When no tab has been set up yet, the first tab and the DBTS view model default to
-            // the table pair 2002/4154 from _tableNameMap.
+            // the table pair 2002/4154 from ykUYPw1tI9.
             if (!IsTabInitialized())
             {
                 FirstTabItemName = (string)GetString(5158);

@@ -1,0 +1,159 @@
+// Fields and small obfuscator helpers of DetailCollectingViewModel that its pieces use and that are
+// declared in no piece. Each is typed as its uses need; a helper has a body only where its uses show
+// its job (a property get/set, a string comparison, a dispatcher call). The numbered text accessors
+// GetString / mbsYeL09GGLPFnpJwd go to the empty hidden-string provider (string.Empty).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using DetailEntities;
+using ElraDor.Helper;
+using ElraDor.WPFControl;
+using Entities;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    public partial class DetailCollectingViewModel : ObservableObject
+    {
+        // fields set by the constructor (piece .2) and read by the property pieces
+        private string _defaultTag;
+        private Visibility _partVisibility1, _partVisibility2, _partVisibility3, _partVisibility4, _partVisibility5,
+            _partVisibility6, _partVisibility7, _partVisibility8, _partVisibility9, _partVisibility10,
+            _partVisibility11, _partVisibility12, _partVisibility13, _partVisibility14;
+        private DBTSViewModel _dbtsViewModel;
+        private string _statusText;
+        private string _firstTabItemName;
+        private DradaZo.DetailCollectionBizLogic _detailCollectionBizLogic;
+        private ETRIMP_Common.CommonXmlManager _xmlManager;
+        private Dictionary<string, Dictionary<string, object>> _entityXml;
+        private Dictionary<string, Dictionary<string, string>> _entityAttribute;
+        private Dictionary<string, string> _columnNameMap;
+        private ColumnTemp _columnTemp;
+        private ObservableCollection<ColumnTemp> _columnTemps;
+        private bool _isLoading;
+        private string _groupByField;
+        private ObservableCollection<string> _groupByItems;
+        private string _sortField;
+        private List<string> _selectedColumns;
+        private List<int> _selectedIndexes;
+        private List<string> _fieldNames;
+        private StringBuilder _textBuilder1, _textBuilder2, _textBuilder3, _textBuilder4;
+        private DataGridLength _leftColumnWidth;
+        private string _lastCondition;
+        private object _asEntity;
+        private object _lastEntity;
+        private string _checkTable;
+        private string _groupByCurrentNum;
+        private string _showDataCurrentNum;
+        private Visibility _ltTextShow;
+
+        // obfuscated fields (backing fields of the properties in ObraRen .3 and others)
+        private TorvoNix.DataBizLogic Du5YJKCoHw;
+        private Dictionary<string, string> ykUYPw1tI9;
+        private ObservableCollection<ListBoxItemClickWPF> JwaxXVIb63;
+        private ObservableCollection<DataGridColumn> SVLYKSnIst;
+        private ObservableCollection<Selected> lntxWn3GsV;
+        private ListBoxItemClickWPF qSbxu9tDda;
+        private int L6Ux89C78k;
+        private int kJkxgPpuTs;
+        private List<string> FqixLSHaUT = new List<string>();
+        private Visibility AAPxNp7pjQ, AfvxAliSNn, Lh0xHHWVCa, Nq6xSlEuHw, Phbx49itqk, oDcxbbQybq, ynZxd9o3Ai;
+        private DataGridLength KuixMua6Cf;
+        private string LOXxfFJ9FP, Nh5xOS8DyY, TPqxve2JKW, eBMx2ilcq2, oXjxxIwEKL, yeuxpMCTHH;
+        private ObservableCollection<string> Mr6xD3NjnO;
+        private int Tr9xj6429y;
+        private ColumnTemp fMYYELmrjs;
+        private Dictionary<string, string> n25Yru1cXe;
+        private IList<int> oSdxU8bE4K;
+        private int oXiYzksXl4;
+        private bool yiexV4fesK;
+        private bool oiTxhwKkBF;
+        private TalviFen.BizXMLLogic ttsY1ImhF2 = new TalviFen.BizXMLLogic();
+        private Dictionary<string, Dictionary<string, object>> KVcYnrbZZ6;
+        private Dictionary<string, Dictionary<string, string>> vpCYl0Z7xT;
+        private StringBuilder zC1x3yHC7v = new StringBuilder(), jrTxZxKLbv = new StringBuilder(),
+            PTdxqK1tg8 = new StringBuilder(), Sx1xRySXKQ = new StringBuilder();
+        private object ECXYmNDb6M;
+        private string tduYZQcmIU;
+
+        // numbered hidden-string accessors: the empty lookup provider
+        private static string GetString(int index)
+        {
+            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+        }
+
+        private static string mbsYeL09GGLPFnpJwd(int index)
+        {
+            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+        }
+
+        // obfuscator wrappers whose uses show the job
+        private static void NotifyPropertyChanged(ObservableObject sender, string propertyName)
+        {
+            sender.RaisePropertyChanged(propertyName);
+        }
+
+        private static Application GetCurrentApplication()
+        {
+            return Application.Current;
+        }
+
+        private static Dispatcher GetDispatcher(Application application)
+        {
+            return application.Dispatcher;
+        }
+
+        private static void InvokeOnDispatcher(Dispatcher dispatcher, Delegate method, object[] args)
+        {
+            dispatcher.BeginInvoke(method, args);
+        }
+
+        private static object ConcatText(string first, string second, string third)
+        {
+            return string.Concat(first, second, third);
+        }
+
+        private static string GetCopyRightYear()
+        {
+            return DateTime.Now.Year.ToString();
+        }
+
+        private static DataGridLength ToGridLength(double value)
+        {
+            return new DataGridLength(value);
+        }
+
+        private static NotifyMessager GetNotifyManager()
+        {
+            return ObservableObject.WindowSwitcher;
+        }
+
+        private static void RegisterNotify(NotifyMessager manager, string key, HomeWindowSwitcher.WindowSwitcher handler)
+        {
+            manager.Add(key, handler);
+        }
+
+        private static void AddRemoveClickHandler(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler)
+        {
+            item.RemoveClick += handler;
+        }
+
+        private static string gKK9mYgbIobpnqTenr0(Type type)
+        {
+            return type.Name;
+        }
+
+        private static bool utmmeTg1XKYIfdZEJNM(string first, string second)
+        {
+            return first == second;
+        }
+
+        private static bool fWPpWwgTI5PXIlsYwy8(string first, string second)
+        {
+            return first == second;
+        }
+    }
+}
