@@ -50,6 +50,14 @@ namespace ElraDor.Model
         }
 
         /// <summary>
+        /// The option value stored under the given key (read as GetOneNodeInnertext reads a node; "false" when absent).
+        /// </summary>
+        public String GetValueByEntityID(String entityID)
+        {
+            return GetOneNodeInnertext(entityID, true);
+        }
+
+        /// <summary>
         ///读取获取报关单 单证版本号
         /// </summary>
         public String GetDLClientVersions()
