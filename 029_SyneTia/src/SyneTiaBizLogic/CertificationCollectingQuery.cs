@@ -62,6 +62,14 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
+        /// 按主键删除数据 (作废删除: one record of the table, by its key)
+        /// </summary>
+        public int DeleteData(string tableName, string keyName, string keyValue)
+        {
+            return dataOperate.Delete(tableName, Tuple.Create(keyName, QueryCondition.等于, (object)keyValue));
+        }
+
+        /// <summary>
         /// 按主键更新数据
         /// </summary>
         public bool UpdateData(Dictionary<string, object> dicData, string tableName, string keyName)

@@ -7,7 +7,6 @@ using CertificationEntities.SC;
 using CertificationEntities.WM;
 using static Entities.PlatFormEntities.SystemInfoEntities;
 using static ETRIMP_Common.CommonEnum;
-using SyneTia.CertificationCollecting.Common;
 using SyneTiaBizLogic;
 using ElraDor.AppWindow;
 

@@ -74,7 +74,7 @@ namespace SyneTia.ViewModel
                 {
                     // The deletion runs on a worker task; the continuation is attached with no
                     // options, so it also runs when the deletion task faults.
-                    Task.Factory.StartNew(new Action(Q2X6UQmOsB)).ContinueWith(new Action<Task>(Du96wTAKBc));
+                    Task.Factory.StartNew(new Action(Q2X6UQmOsB)).ContinueWith(new Action<Task>(QueryTaskCompleted));
                 }
             }
             catch (Exception ex)
@@ -322,7 +322,7 @@ namespace SyneTia.ViewModel
             // the fetch never races the clear.
             Application.Current.Dispatcher.BeginInvoke(new Action(BeginLoading), new object[0]).Wait();
 
-            Delay(100);
+            SleepThread(100);
 
             pageResult.C7ZiVKFNoC = new ObservableCollection<CertificationEntities.IDataInfo>();
             // For a version matching neither case, the page stays empty with a total of 0.
@@ -332,10 +332,10 @@ namespace SyneTia.ViewModel
             {
                 case ETRIMP_Common.CommonEnum.DeclareSystemType.电子审批:
                     // The total record count comes back through the out parameter for paging.
-                    pageResult.C7ZiVKFNoC = gcZM1KswMA(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
+                    pageResult.C7ZiVKFNoC = QueryWMCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
                 case ETRIMP_Common.CommonEnum.DeclareSystemType.单一窗口:
-                    pageResult.C7ZiVKFNoC = XF3MOydVp6(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
+                    pageResult.C7ZiVKFNoC = QuerySCCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
                 default:
                     break;
@@ -354,11 +354,11 @@ namespace SyneTia.ViewModel
                 foreach (CertificationEntities.IDataInfo item in currentPage)
                 {
                     //若已选择数据包含此KEY
-                    if (SelectedDC.Keys.Contains(item.BUSINESSCORE))
+                    if (SelectedDC.Keys.Contains(item.GetPrimaryKeyValue()))
                     {
                         // Selections are keyed by BUSINESSCORE, so checks made on earlier pages
                         // survive paging and reloads.
-                        item.IsCheckSelectedThis = true;
+                        item.Selected = true;
                     }
                 }
             }
@@ -388,7 +388,7 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EndLoading()
         {
-            k0hM679YVH();
+            RefreshIsAllSelected();
             WaitImg = false;
         }
 

@@ -147,7 +147,7 @@ namespace SyneTia.ViewModel
             ReadInVisibily = ReadInVisibily == Visibility.Collapsed ? Visibility.Visible : Visibility.Collapsed;
 
             // Audit data is read only when that panel is visible, not on every toggle.
-            if (nB7G6gcZuT == Visibility.Visible)
+            if (_ReadInVisibily == Visibility.Visible)
                 ReadAuditDataList();
         }
 
@@ -288,16 +288,16 @@ namespace SyneTia.ViewModel
             {
                 IDataInfo child = ((CheckBox) obj.Source).DataContext as IDataInfo;
 
-                if (child.IsSelected)
+                if (child.Selected)
                 {
                     // SelectedDC is keyed by DataID, so ticking the same record again adds
                     // nothing, and unticking a record that isn't held is skipped.
-                    if (!SelectedDC.ContainsKey(child.DataID))
-                        SelectedDC.Add(child.DataID, child);
+                    if (!SelectedDC.ContainsKey(child.GetPrimaryKeyValue()))
+                        SelectedDC.Add(child.GetPrimaryKeyValue(), child);
                 }
-                else if (SelectedDC.ContainsKey(child.DataID))
+                else if (SelectedDC.ContainsKey(child.GetPrimaryKeyValue()))
                 {
-                    SelectedDC.Remove(child.DataID);
+                    SelectedDC.Remove(child.GetPrimaryKeyValue());
                 }
             }
 

@@ -114,7 +114,7 @@ namespace SyneTia.ViewModel
                 {
                     // Name querying is turned on only when the records hold more than one distinct
                     // GD_OBTEVO value.
-                    bool IsMultDec = vv0GuUN0cH.Select(d => d.Value.GetValue("GD_OBTEVO")).Distinct().Count() > 1;
+                    bool IsMultDec = _selectedDC.Select(d => d.Value.GetValue("GD_OBTEVO")).Distinct().Count() > 1;
                     ((DataDeclarationViewModel)QueryWindow.DataContext).IsQueryName = IsMultDec;
 
                     // The first selected record supplies the declaration number, so with several
@@ -129,7 +129,7 @@ namespace SyneTia.ViewModel
             QueryWindow.ShowDialog();
             // These run after the modal window closes, so the view reloads whatever the query
             // window changed.
-            ApTMSUsOct();
+            ClearSelection();
             QueryTable();
         }
 
@@ -137,7 +137,7 @@ namespace SyneTia.ViewModel
         {
             WPF_AdvancedFilter filterWindow = new WPF_AdvancedFilter();
             filterWindow.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(d => d is WPFWindow_Main);
-            ((AdvancedFilterViewModel)filterWindow.DataContext).DicFilter = SSIGRykOQX;
+            ((AdvancedFilterViewModel)filterWindow.DataContext).DicFilter = _entityColumns;
 
             if (ListBoxItems != null && ListBoxItems.Count > 0)
             {
@@ -169,7 +169,7 @@ namespace SyneTia.ViewModel
                 {
                     // Each returned item gets the remove handler here because the items come from
                     // the dialog's own collection.
-                    item.RemoveClick += cktM9Vrg43;
+                    item.RemoveClick += RemoveListBoxItem;
                     ListBoxItems.Add(item);
                 }
                 // Shows the clear-filter control only while any item remains.

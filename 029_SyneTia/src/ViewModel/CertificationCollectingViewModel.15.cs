@@ -51,7 +51,7 @@ namespace SyneTia.ViewModel
                 else if (focusedEle is DataGridRow)
                 {
                     // A click elsewhere on a row is handled here with true.
-                    G0IMmCnZLD(true);
+                    Print(true);
                     return;
                 }
 
@@ -75,7 +75,7 @@ namespace SyneTia.ViewModel
         {
             IsAllSelected = false;
 
-            ApTMSUsOct();
+            ClearSelection();
 
             // ClearShowCollection touches the bound ShowCollection, so it is marshalled to the UI
             // thread; this method is a task continuation and may run off it.
@@ -95,7 +95,7 @@ namespace SyneTia.ViewModel
 
             try
             {
-                O3vjvFtInmjdOj3IwXl(vm0k6xt4imijfSN4coV(dt), LookupString(25934));
+                RemoveDataColumn(GetTableColumns(dt), LookupString(25934));
 
                 if (dt == null)
                     return;
@@ -103,7 +103,7 @@ namespace SyneTia.ViewModel
                 if (dt.Rows.Count <= 0)
                     return;
 
-                Vr0JPHthB7YtIQdXg96(dt, s6Ixrwt0I4q0SMsm0dg(AsEntity.GetType().Name, CommonEnum.XtHelperType.ST));
+                SetTableName(dt, GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.ST));
 
                 if (new CertificationCollectingQuery().ExecuteProcedureSaveQueryModule(dt, SelectedDC.First().Value.ToString()) == false)
                     return;
@@ -124,12 +124,12 @@ namespace SyneTia.ViewModel
                 // here, because First() above would have thrown otherwise.
                 sb.Remove(sb.Length - 1, 1);
 
-                var sql = (string)PUeGYJmhL5.GetSQL(true, sb.ToString());
+                var sql = (string)csQuery.GetSQL(true, sb.ToString());
 
                 if (sql.Length <= 0)
                     return;
 
-                r0OGjNPmcw.ExcuteProcedureNoResult(sql);
+                dataOperation.ExcuteProcedureNoResult(sql);
             }
             finally
             {

@@ -14,7 +14,6 @@ using CertificationEntities.SC;
 using CertificationEntities.WM;
 using static Entities.PlatFormEntities.SystemInfoEntities;
 using ETRIMP_BusinessLogic;
-using SyneTia.CertificationCollecting.Common;
 using ETRIMP_Common;
 using ETRIMP_ControlLibrary;
 using ElraDor.Helper;
@@ -793,5 +792,97 @@ namespace SyneTia.ViewModel
             // Returns null when nothing is selected.
             return ((System.Windows.Controls.Primitives.Selector)selector).SelectedItem;
         }
-    }
+    
+        // Obfuscated helpers the other pieces call, written from their uses.
+
+        // Numbered hidden strings: the empty lookup provider (no strings, no decoder).
+        internal static object Je25cLIsgr5fm9F0000(int id)
+        {
+            return LookupString(id);
+        }
+
+        private static bool IsEmpty(object e)
+        {
+            return e == null || string.IsNullOrEmpty(e.ToString());
+        }
+
+        private static string GetItemText(ListBoxItemClickWPF item)
+        {
+            return (string)GetShowText(item);
+        }
+
+        private static string MKVMHnsS9j(XmlAttribute attribute)
+        {
+            return (string)GetNodeName(attribute);
+        }
+
+        private static string mmBMZxKsHv(XmlAttribute attribute)
+        {
+            return (string)GetNodeValue(attribute);
+        }
+
+        // the entities that carry both keys LoadXMLSetting reads
+        private static bool hcpMCkOkA3(Dictionary<string, string> properties)
+        {
+            return properties.ContainsKey((string)Je25cLIsgr5fm9F0000(20402)) && properties.ContainsKey((string)Je25cLIsgr5fm9F0000(3360));
+        }
+
+        // of those, the ones whose foreign-key text is set
+        private static bool wipM3HENBe(Dictionary<string, string> properties)
+        {
+            return !string.IsNullOrEmpty(properties[(string)Je25cLIsgr5fm9F0000(3360)]);
+        }
+
+        // a row not ticked (select-all holds only while there is none)
+        private static bool WmlMRjE00n(IDataInfo dataInfo)
+        {
+            return !dataInfo.Selected;
+        }
+
+        private static bool EabMEGuwDV(IDataInfo dataInfo)
+        {
+            return !dataInfo.Selected;
+        }
+
+        // QueryTable's refresh: LoadData waits on the dispatcher, so it runs on a worker task
+        private void t5AM89Kc8B()
+        {
+            Task.Factory.StartNew(LoadData);
+        }
+
+        // DeleteSelected's worker: each selected record deleted from the entity's table by its key
+        private void Q2X6UQmOsB()
+        {
+            string tableName = SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification);
+            foreach (IDataInfo dataInfo in SelectedDC.Values.ToList())
+            {
+                csQuery.DeleteData(tableName, dataInfo.GetPrimaryKeyName(), dataInfo.GetPrimaryKeyValue());
+            }
+        }
+
+        // LoadData's page (the decompiler's closure class)
+        private sealed class xpdJo1HzWQOyYwaqvjU
+        {
+            public CertificationCollectingViewModel IRAiwxLk9f;
+            public ObservableCollection<IDataInfo> C7ZiVKFNoC;
+            public int xdvixmASDJ;
+
+            public void EBKiL02nfl()
+            {
+                IRAiwxLk9f.ShowCollection = C7ZiVKFNoC;
+                IRAiwxLk9f.NMax = xdvixmASDJ;
+            }
+        }
+
+        // DeleteSelected's filter (the decompiler's closure class): records whose marked property is set may not be deleted
+        private sealed class aViEg7SlwIdQI71t7CY
+        {
+            public PropertyInfo jMVyryXdpT;
+
+            public bool zncyk31tUo(IDataInfo dataInfo)
+            {
+                return IsNotEmpty(jMVyryXdpT.GetValue(dataInfo, null));
+            }
+        }
+}
 }

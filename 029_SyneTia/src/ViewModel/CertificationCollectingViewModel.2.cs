@@ -101,7 +101,7 @@ namespace SyneTia.ViewModel
                 }
             }
 
-            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, SSIGRykOQX, new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20) }, null);
+            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, _entityColumns, new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20) }, null);
 
             if (whereBuilder.Length > 0)
             {
@@ -126,49 +126,49 @@ namespace SyneTia.ViewModel
             //免税品核销
             if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(28))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(29);
             }
             //免税品核销冲红
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(30))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(31);
             }
             //退货冲回完税证明
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(32))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ReturnShipmentBackTaxesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ReturnShipmentBackTaxesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(33);
             }
             //委托出口货物证明
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(34))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<EntrustExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<EntrustExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(35);
             }
             //代理出口货物证明
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(36))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<DelegateExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<DelegateExportCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));  
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(37);
             }
             //出口货物转内销证明
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(38))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ExportGoodsToDomesticSalesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ExportGoodsToDomesticSalesCertificateEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(39);
             }
             //出口卷烟退运税额抵扣证明
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(40))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<DeclarationOfTaxExemptionForExportCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<DeclarationOfTaxExemptionForExportCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(41);
             }
             //商业经营免税烟草制品证明
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(42))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<DutyFreePurchaseCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<DutyFreePurchaseCigarettesEntity>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(43);
             }
             #endregion
@@ -208,7 +208,7 @@ namespace SyneTia.ViewModel
                 }
             }
 
-            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, SSIGRykOQX, new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20) }, null);
+            string WhereStr = AdvancedFilter.GetStrWhereByShowTextAndCols(TDRGSoaTiC, _entityColumns, new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(20) }, null);
 
             if (whereBuilder.Length > 0)
             {
@@ -232,37 +232,37 @@ namespace SyneTia.ViewModel
             string entityName = AsEntity.GetType().Name;
             if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(296))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ckts_sb_wmqyjljgmymszmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ckts_sb_wmqyjljgmymszmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(29);
             }
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(350))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<ckts_sb_lljgmymshxzmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<ckts_sb_lljgmymshxzmsqb>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(31);
             }
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(400))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<tgbs_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<tgbs_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(33);
             }
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(448))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<wtck_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<wtck_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(35);
             }
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(496))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<kjdl_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<kjdl_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(37);
             }
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(688))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<jyhx_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<jyhx_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(41);
             }
             else if (entityName == YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(592))
             {
-                dataList = new ObservableCollection<IDataInfo>(PUeGYJmhL5.QueryAndPagingGroupBy<zyjy_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
+                dataList = new ObservableCollection<IDataInfo>(csQuery.QueryAndPagingGroupBy<zyjy_info>(SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification), WhereStr, null, pageSize, pageIndex, ref totalCount, DeclarationSorting));
                 TableNmaeText = YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(43);
             }
             #endregion

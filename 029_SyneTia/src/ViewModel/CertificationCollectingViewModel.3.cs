@@ -30,32 +30,32 @@ namespace SyneTia.ViewModel
             instance = this;
 
             CertificationModel = new CertificationOptionXmlModel();
-            r0OGjNPmcw = new DataOperationFunctions();
+            dataOperation = new DataOperationFunctions();
             RR6GKqdEG8 = "";
-            tERGilu3kG = new ObservableCollection<DataGridColumn>();
-            CntGNH2roH = new ObservableCollection<IDataInfo>();
-            vv0GuUN0cH = new Dictionary<string, IDataInfo>();
+            _ShowGridColumn = new ObservableCollection<DataGridColumn>();
+            _ShowCollection = new ObservableCollection<IDataInfo>();
+            _selectedDC = new Dictionary<string, IDataInfo>();
             csTGdNkHWC = new List<string>();
-            hJ9GQAuYWq = new ObservableCollection<ListBoxItemClickWPF>();
-            qiYGBfiy6N = new List<int>();
+            _ListBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
+            _PageSizeList = new List<int>();
             zFVGCMoTlb = string.Empty;
-            cbhGvaLtb7 = 200;
+            _pageSize = 200;
             BKyG49bi6j = new Dictionary<string, string>();
             QwuGpElSDN = "单证汇总表列表";
-            DpJGruVcty = new List<TextBlock>();
-            gmqGyfqfbF = new ObservableCollection<IDataInfo>();
-            E73G9wPIWf = -1;
-            PUeGYJmhL5 = new CertificationCollectingQuery();
+            _checkBoxs = new List<TextBlock>();
+            _dataCollection = new ObservableCollection<IDataInfo>();
+            _ListBoxStateItemIndex = -1;
+            csQuery = new CertificationCollectingQuery();
             Wi9GXPDL1m = new ListBoxItemClickWPF("保存为过滤方案");
             P5MGIScKRV = new ListBoxItemClickWPF("条件过滤");
             H5NGALsufA = new ListBoxItemClickWPF("重新排序字段");
             dgNGfdSx0u = new ListBoxItemClickWPF("导出单证汇总表");
-            gXVGPuQqE5 = 1;
+            _pageCurrent = 1;
             S5FGG6E2Cu = Visibility.Collapsed;
-            nB7G6gcZuT = Visibility.Collapsed;
+            _ReadInVisibily = Visibility.Collapsed;
 
-            K2kMQA0usU();
-            pupMdNnb7f();
+            LoadEntityProperty();
+            LoadXMLSetting();
             // The contains check keeps the save-as-filter entry from being added twice if the
             // earlier setup calls have already put it in the list.
             if (!ListBoxItems.Contains(Wi9GXPDL1m))
@@ -82,7 +82,7 @@ namespace SyneTia.ViewModel
             }
             // The handler is attached only in the parameterless constructor, so removing this
             // entry on a view model made with a certificate type has no handler here.
-            Wi9GXPDL1m.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(cktM9Vrg43);
+            Wi9GXPDL1m.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(RemoveListBoxItem);
 
             if (ETRIMP_Common.GlobalSystemParam.TheAreaCode == "CGQ")
             {
@@ -136,8 +136,8 @@ namespace SyneTia.ViewModel
                 // columns are rebuilt and the query runs.
                 this.IsAllSelected = false;
                 this.SelectedDC = new Dictionary<string, IDataInfo>();
-                u5mMPy2mte(this.AsEntity.GetType().Name);
-                Is3MGq97j7();
+                LoadEntityColumns(this.AsEntity.GetType().Name);
+                CreateGridColumns();
                 Query();
             }
             catch (Exception)
@@ -152,29 +152,29 @@ namespace SyneTia.ViewModel
         public CertificationCollectingViewModel(string certificationType)
         {
             this.CertificationModel = new CertificationOptionXmlModel();
-            this.r0OGjNPmcw = new DataOperationFunctions();
+            this.dataOperation = new DataOperationFunctions();
             this.RR6GKqdEG8 = "";
-            this.tERGilu3kG = new ObservableCollection<DataGridColumn>();
-            this.CntGNH2roH = new ObservableCollection<IDataInfo>();
-            this.vv0GuUN0cH = new Dictionary<string, IDataInfo>();
+            this._ShowGridColumn = new ObservableCollection<DataGridColumn>();
+            this._ShowCollection = new ObservableCollection<IDataInfo>();
+            this._selectedDC = new Dictionary<string, IDataInfo>();
             this.csTGdNkHWC = new List<string>();
-            this.hJ9GQAuYWq = new ObservableCollection<ListBoxItemClickWPF>();
-            this.qiYGBfiy6N = new List<int>();
+            this._ListBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
+            this._PageSizeList = new List<int>();
             this.zFVGCMoTlb = string.Empty;
-            this.cbhGvaLtb7 = 200;
+            this._pageSize = 200;
             this.BKyG49bi6j = new Dictionary<string, string>();
             this.QwuGpElSDN = "单证汇总表列表";
-            this.DpJGruVcty = new List<TextBlock>();
-            this.gmqGyfqfbF = new ObservableCollection<IDataInfo>();
-            this.E73G9wPIWf = -1;
-            this.PUeGYJmhL5 = new CertificationCollectingQuery();
+            this._checkBoxs = new List<TextBlock>();
+            this._dataCollection = new ObservableCollection<IDataInfo>();
+            this._ListBoxStateItemIndex = -1;
+            this.csQuery = new CertificationCollectingQuery();
             this.Wi9GXPDL1m = new ListBoxItemClickWPF("保存为过滤方案");
             this.P5MGIScKRV = new ListBoxItemClickWPF("条件过滤");
             this.H5NGALsufA = new ListBoxItemClickWPF("重新排序字段");
             this.dgNGfdSx0u = new ListBoxItemClickWPF("导出单证汇总表");
-            this.gXVGPuQqE5 = 1;
+            this._pageCurrent = 1;
             this.S5FGG6E2Cu = Visibility.Collapsed;
-            this.nB7G6gcZuT = Visibility.Collapsed;
+            this._ReadInVisibily = Visibility.Collapsed;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -163,15 +163,15 @@ namespace SyneTia.ViewModel
         /// </summary>
         public void GetMonthValue()
         {
-            if (uGQGeXjoqu == null)
+            if (_monthes == null)
             {
-                uGQGeXjoqu = new ObservableCollection<string>();
+                _monthes = new ObservableCollection<string>();
             }
             else
             {
                 // The existing collection is cleared instead of replaced, so bindings that already
                 // hold this instance see the new months.
-                uGQGeXjoqu.Clear();
+                _monthes.Clear();
             }
             int month = DateTime.Now.Month;
             // The loop runs from the current month down to 0 inclusive, giving month + 1 entries.
@@ -182,15 +182,15 @@ namespace SyneTia.ViewModel
                 // text, so the list opens with one and ends with the other.
                 if (i == month)
                 {
-                    uGQGeXjoqu.Add("");
+                    _monthes.Add("");
                 }
                 else if (i == 0)
                 {
-                    uGQGeXjoqu.Add("");
+                    _monthes.Add("");
                 }
                 else
                 {
-                    uGQGeXjoqu.Add(i + "");
+                    _monthes.Add(i + "");
                 }
             }
         }
@@ -262,10 +262,10 @@ namespace SyneTia.ViewModel
         /// </summary>
         private bool LoadEntityProperty()
         {
-            uGPGaXeTm8 = new CertificationCollectingBizLogic().GetEntityProperty();
+            _entityXml = new CertificationCollectingBizLogic().GetEntityProperty();
             // A null result means no entity metadata is available, and false tells the caller not
             // to build columns.
-            if (uGPGaXeTm8 == null)
+            if (_entityXml == null)
             {
                 return false;
             }
@@ -280,22 +280,22 @@ namespace SyneTia.ViewModel
         {
             // The existing dictionary is reused when present, so anything holding a reference to
             // it sees the reloaded columns.
-            if (SSIGRykOQX != null)
+            if (_entityColumns != null)
             {
-                SSIGRykOQX.Clear();
+                _entityColumns.Clear();
             }
             else
             {
-                SSIGRykOQX = new Dictionary<string, string>();
+                _entityColumns = new Dictionary<string, string>();
             }
-            Vd1GWgKN2U = new CertificationCollectingBizLogic().GetEntityColums(uGPGaXeTm8, tableName);
-            foreach (string key in Vd1GWgKN2U.Keys)
+            _entityAttribute = new CertificationCollectingBizLogic().GetEntityColums(_entityXml, tableName);
+            foreach (string key in _entityAttribute.Keys)
             {
                 // Only the entries whose flag matches become grid columns, and a duplicate key
                 // would make Add throw.
-                if (Vd1GWgKN2U[key][""] == "")
+                if (_entityAttribute[key][""] == "")
                 {
-                    SSIGRykOQX.Add(Vd1GWgKN2U[key][""].ToString(), Vd1GWgKN2U[key][""]);
+                    _entityColumns.Add(_entityAttribute[key][""].ToString(), _entityAttribute[key][""]);
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace SyneTia.ViewModel
             {
                 // The filter texts are taken as a snapshot before QueryTable runs, so changes made
                 // to the items later do not affect this query.
-                TDRGSoaTiC = hJ9GQAuYWq.Select<ListBoxItemClickWPF, string>(GetItemText).ToList();
+                TDRGSoaTiC = _ListBoxItems.Select<ListBoxItemClickWPF, string>(GetItemText).ToList();
                 QueryTable();
             }
             catch (Exception ex)

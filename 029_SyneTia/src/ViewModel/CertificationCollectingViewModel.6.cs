@@ -280,10 +280,10 @@ namespace SyneTia.ViewModel
             // Rows are matched by the DataKey of e (the first checked entry, or the current row),
             // not by keyValue. The loop does not stop at the first hit, so every row with that key
             // is replaced by dataEntity.
-            string selectKeyValue = e.DataKey;
+            string selectKeyValue = e.GetPrimaryKeyValue();
             for( int i = 0 ; i < ShowCollection.Count ; i++ )
             {
-                string collectionKeyValue = ShowCollection [ i ].DataKey;
+                string collectionKeyValue = ShowCollection [ i ].GetPrimaryKeyValue();
                 if( collectionKeyValue == selectKeyValue )
                 {
                     ShowCollection [ i ] = dataEntity;
@@ -296,7 +296,7 @@ namespace SyneTia.ViewModel
             if( SelectedDC.ContainsKey( keyValue ) )
             {
                 SelectedDC [ keyValue ] = dataEntity;
-                dataEntity.IsSelected = true;
+                dataEntity.Selected = true;
             }
 
             if( isSelectItem )

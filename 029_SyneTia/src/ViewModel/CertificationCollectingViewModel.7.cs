@@ -178,7 +178,7 @@ namespace SyneTia.ViewModel
             get
             {
                 // No canExecute delegate is passed here.
-                return new RelayCommand(OnPageCurrentChanged);
+                return new RelayCommand(QueryTable);
             }
         }
 
@@ -230,7 +230,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnDataExport);
+                return new RelayCommand<Window>(DataExport);
             }
         }
 
@@ -241,7 +241,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnDataPrint);
+                return new RelayCommand(OnPrintClick);
             }
         }
         /// <summary>
@@ -253,7 +253,7 @@ namespace SyneTia.ViewModel
             {
                 // The canExecute delegate always returns true, so the bound button is never
                 // disabled by this command.
-                return new RelayCommand(OnDataBatch, () => true);
+                return new RelayCommand(BatchEdit, () => true);
             }
         }
         /// <summary>
@@ -263,7 +263,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnDataDelete, () => true);
+                return new RelayCommand(DeleteSelected, () => true);
             }
         }
         /// <summary>
@@ -273,7 +273,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(SourceUpdated, () => true);
+                return new RelayCommand(Modify, () => true);
             }
         }
         /// <summary>
@@ -293,7 +293,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<TextBlock>(OnQueryCondition);
+                return new RelayCommand<TextBlock>(AddFilterItem);
             }
         }
         /// <summary>
@@ -303,7 +303,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnTextBlockMouseLeftButtonDown);
+                return new RelayCommand<ExCommandParameter>(OnLeftItemsClicked);
             }
         }
 
@@ -324,7 +324,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnEmptyFilter);
+                return new RelayCommand(OnClearCmd);
             }
         }
         /// <summary>
@@ -334,7 +334,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnReadinFeedback);
+                return new RelayCommand(OnReadInClick);
             }
         }
         /// <summary>
@@ -344,7 +344,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnSelectionChanged);
+                return new RelayCommand<ExCommandParameter>(OnSelectionChange);
             }
         }
         /// <summary>
@@ -354,7 +354,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnReadInZipData);
+                return new RelayCommand(OnInputClick);
             }
         }
         /// <summary>
@@ -364,7 +364,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnDataGridDeclarationSourceUpdated);
+                return new RelayCommand<ExCommandParameter>(OnCheckChanged);
             }
         }
         /// <summary>
@@ -374,7 +374,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnDataRepeal);
+                return new RelayCommand(OnRevocationClick);
             }
         }
         /// <summary>
@@ -384,7 +384,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnExport);
+                return new RelayCommand(ExportData);
             }
         }
         /// <summary>
@@ -394,7 +394,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnDataDeclaration);
+                return new RelayCommand<Window>(QueryDeclarations);
             }
         }
         /// <summary>
@@ -404,7 +404,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnAdvancedFilter);
+                return new RelayCommand(ShowAdvancedFilter);
             }
         }
         /// <summary>
@@ -434,7 +434,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnCustomsDeclarationImport);
+                return new RelayCommand(ImportCustomDeclaration);
             }
         }
         /// <summary>
@@ -444,7 +444,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnCheckAll);
+                return new RelayCommand(AllSelectChanged);
             }
         }
         /// <summary>
@@ -454,7 +454,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnBtnExport);
+                return new RelayCommand<Window>(ExportToXml);
             }
         }
         /// <summary>
@@ -464,7 +464,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnBtnPrint);
+                return new RelayCommand<Window>(Print);
             }
         }
         /// <summary>
@@ -474,7 +474,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnRearrangementOfItemNo);
+                return new RelayCommand(RearrangeItemNo);
             }
         }
         /// <summary>
@@ -484,7 +484,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnBtnAdd);
+                return new RelayCommand(OpenCertificationBody);
             }
         }
         /// <summary>
@@ -494,7 +494,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnDataGridSBDoubleClick);
+                return new RelayCommand<ExCommandParameter>(CheckClickCommand);
             }
         }
         #endregion

@@ -31,7 +31,7 @@ namespace SyneTia.ViewModel
             {
                 // Nothing is exported until the list has been loaded; an empty collection only
                 // shows a notice.
-                if (gmqGyfqfbF.Count == 0)
+                if (_dataCollection.Count == 0)
                 {
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请优先加载所需导出的数据", ETRIMP_MessageBoxCaption.Message, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
@@ -98,7 +98,7 @@ namespace SyneTia.ViewModel
                             dataTable.TableName = entityName01;
                             {
                                 BatchEditViewModel batchEditViewModel = (BatchEditViewModel)BatchModifying.DataContext;
-                                batchEditViewModel.EntityAttribute = Vd1GWgKN2U;
+                                batchEditViewModel.EntityAttribute = _entityAttribute;
                                 batchEditViewModel.OperatingData = dataTable;
                                 batchEditViewModel.Title = string.Format("批量编辑（共{0}条）", dataTable.Rows.Count);
                                 // Data is loaded before the selected records and their type are
@@ -117,7 +117,7 @@ namespace SyneTia.ViewModel
                             {
                                 // The select-all flag is cleared before the list is reloaded.
                                 IsAllSelected = false;
-                                ApTMSUsOct();
+                                ClearSelection();
                                 Application.Current.Dispatcher.Invoke(new Action(() => { QueryTable(); }));
                                 QueryTable();
                             }

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -175,13 +175,13 @@ namespace SyneTia.ViewModel {
 
 				// The check compares references, so an equal but separate object still counts as a
 				// change. AsEntity raises no PropertyChanged itself; the screen learns of a change
-				// only through RefreshAsEntity.
+				// only through RefreshButtonVisibility.
 				if (_asEntity != _tempAsEntity)
 				{
-					// Dispatcher.Invoke blocks until RefreshAsEntity has run on the UI thread, so
+					// Dispatcher.Invoke blocks until RefreshButtonVisibility has run on the UI thread, so
 					// the setter can be called from a worker thread. It throws if no WPF
 					// Application is running, because Application.Current is then null.
-					System.Windows.Application.Current.Dispatcher.Invoke(new Action(RefreshAsEntity), new object[0]);
+					System.Windows.Application.Current.Dispatcher.Invoke(new Action(RefreshButtonVisibility), new object[0]);
 				}
 			}
 
@@ -422,5 +422,20 @@ namespace SyneTia.ViewModel {
 		private bool _IsDataEmpty;
 		private bool _IsExportAllToExcels;
 		private string _filterTextMsg;
+		// obfuscated fields the pieces use, typed as used
+		private string RR6GKqdEG8;
+		private string zFVGCMoTlb;
+		private string QwuGpElSDN;
+		private List<string> csTGdNkHWC;
+		private List<string> TDRGSoaTiC;
+		private Visibility S5FGG6E2Cu;
+		private bool Mv5GElI8ss;
+		private bool mJ3G3Wn7lS;
+		private Dictionary<string, string> BKyG49bi6j;
+		private DetailEntities.SC.dzydfk_info BGQGoiaFsN;
+		private ListBoxItemClickWPF Wi9GXPDL1m;
+		private ListBoxItemClickWPF P5MGIScKRV;
+		private ListBoxItemClickWPF H5NGALsufA;
+		private ListBoxItemClickWPF dgNGfdSx0u;
 	}
 }

@@ -37,19 +37,19 @@ namespace SyneTia.ViewModel
             if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.FormalSB)
             {
                 //获取海关查询结果数据
-                shfkList = new ObservableCollection<DetailEntities.SC.dzydfk_info>(PUeGYJmhL5.ReadWMAuditingFeedbackDataList<DetailEntities.SC.dzydfk_info>());
+                shfkList = new ObservableCollection<DetailEntities.SC.dzydfk_info>(csQuery.ReadWMAuditingFeedbackDataList<DetailEntities.SC.dzydfk_info>());
             }
             else
             {
                 //获取本地反馈单数据库数据
-                shfkList = new ObservableCollection<DetailEntities.SC.dzydfk_info>(PUeGYJmhL5.ReadAuditingFeedbackDataList<DetailEntities.SC.dzydfk_info>());
+                shfkList = new ObservableCollection<DetailEntities.SC.dzydfk_info>(csQuery.ReadAuditingFeedbackDataList<DetailEntities.SC.dzydfk_info>());
             }
 
             if (shfkList != null)
             {
                 // The count is formatted into display text before statuses are translated. An
                 // empty list still shows a count of zero.
-                FontSize = (string)lpAkSVjpuGswkkws4Cp(Je25cLIsgr5fm9F0000(25248), shfkList.Count);
+                FontSize = (string)FormatText(Je25cLIsgr5fm9F0000(25248), shfkList.Count);
                 //更改翻译
                 ChangeMean();
             }
@@ -79,7 +79,7 @@ namespace SyneTia.ViewModel
             {
                 string caozuozt = null;
                 // Entities with no status are left unchanged.
-                if ((caozuozt = AwcCqfj1BXiaywtKRbr(entity) as string) != null)
+                if ((caozuozt = GetDetailMean(entity) as string) != null)
                 {
                     int c = 0;
                     // Lazy initialisation without locking. This is acceptable only while
@@ -104,25 +104,25 @@ namespace SyneTia.ViewModel
                         switch (c)
                         {
                             case 0:
-                                TsmK4wj3AmxeJy3Oj4r(entity, Je25cLIsgr5fm9F0000(25382));
+                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25382));
                                 break;
                             case 1:
-                                TsmK4wj3AmxeJy3Oj4r(entity, Je25cLIsgr5fm9F0000(25394));
+                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25394));
                                 break;
                             case 2:
-                                TsmK4wj3AmxeJy3Oj4r(entity, Je25cLIsgr5fm9F0000(25406));
+                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25406));
                                 break;
                             case 3:
-                                TsmK4wj3AmxeJy3Oj4r(entity, Je25cLIsgr5fm9F0000(25418));
+                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25418));
                                 break;
                             case 4:
-                                TsmK4wj3AmxeJy3Oj4r(entity, Je25cLIsgr5fm9F0000(25430));
+                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25430));
                                 break;
                             case 5:
-                                TsmK4wj3AmxeJy3Oj4r(entity, Je25cLIsgr5fm9F0000(25442));
+                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25442));
                                 break;
                             case 6:
-                                TsmK4wj3AmxeJy3Oj4r(entity, Je25cLIsgr5fm9F0000(25456));
+                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25456));
                                 break;
                         }
                     }
@@ -151,27 +151,27 @@ namespace SyneTia.ViewModel
 
                         // The row key is the dictionary key, and a row with a duplicate key
                         // overwrites the earlier entry with the latest item.
-                        if (SelectedDC.Keys.Contains((string)DRcIhwjXlEVD7hcjTXW(item)))
+                        if (SelectedDC.Keys.Contains((string)GetPrimaryKeyValue(item)))
                         {
                             isContained = true;
                         }
 
                         if (isContained)
                         {
-                            if (zBncZxjrrLwLxVYigmc(item))//选中
+                            if (IsDataInfoSelected(item))//选中
                             {
                                 // The stored item is replaced rather than kept, so SelectedDC
                                 // holds the current row object.
-                                SelectedDC[(string)DRcIhwjXlEVD7hcjTXW(item)] = item;
+                                SelectedDC[(string)GetPrimaryKeyValue(item)] = item;
                             }
                             else//未选中
                             {
-                                SelectedDC.Remove((string)DRcIhwjXlEVD7hcjTXW(item));
+                                SelectedDC.Remove((string)GetPrimaryKeyValue(item));
                             }
                         }
-                        else if (zBncZxjrrLwLxVYigmc(item))
+                        else if (IsDataInfoSelected(item))
                         {
-                            SelectedDC.Add((string)DRcIhwjXlEVD7hcjTXW(item), item);
+                            SelectedDC.Add((string)GetPrimaryKeyValue(item), item);
                         }
                     }
                 }
@@ -201,7 +201,7 @@ namespace SyneTia.ViewModel
 
             foreach (KeyValuePair<string, IDataInfo> kvlOne in collection)
             {
-                if ((string)l8fjcmjAthawFRNYKkH(kvlOne.Value) != (string)Je25cLIsgr5fm9F0000(17330))
+                if ((string)GetSBFlagValue(kvlOne.Value) != (string)Je25cLIsgr5fm9F0000(17330))
                 {
                     isJustOne = true;
                     break;
