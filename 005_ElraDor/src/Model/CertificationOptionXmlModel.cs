@@ -55,6 +55,12 @@ namespace ElraDor.Model
             get { return _ApiHost; }
             set { _ApiHost = value; RaisePropertyChanged("ApiHost"); }
         }
+        private ETRIMP_Common.CommonEnum.CertificationType _CertificationType;
+        public ETRIMP_Common.CommonEnum.CertificationType CertificationType
+        {
+            get { return _CertificationType; }
+            set { _CertificationType = value; RaisePropertyChanged("CertificationType"); }
+        }
         private bool _Login;
         public bool Login
         {

@@ -641,6 +641,16 @@ namespace CertificationEntities.SC
             set { Q1y1JEVlpP = value; NotifyPropertyChanged("flag"); }
         }
 
+        /// <summary>
+        /// 状态 (zt: 0-未领 1-已领 2-作废), its name (ztmc) and the state shown in the list (state), as the collection screen reads them
+        /// </summary>
+        private string _zt;
+        public string zt { get { return _zt; } set { _zt = value; NotifyPropertyChanged("zt"); } }
+        private string _ztmc;
+        public string ztmc { get { return _ztmc; } set { _ztmc = value; NotifyPropertyChanged("ztmc"); } }
+        private string _state;
+        public string state { get { return _state; } set { _state = value; NotifyPropertyChanged("state"); } }
+
         private string CWq1TJNBJP;
         /// <summary>
         /// [dzsbh] 电子申报号 yymmdd7

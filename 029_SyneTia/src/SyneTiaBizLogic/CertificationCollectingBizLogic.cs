@@ -1,13 +1,66 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Entities;
+using OnlineDeclarationAppAppBizLogic;
 using TalviFen;
 
 namespace SyneTiaBizLogic
 {
     /// <summary>
     /// 证明单证采集 业务逻辑: the entity descriptions of XMLInfo/EntityInfo.xml (GetEntityProperty,
-    /// GetEntityColums, LoadEntitiesDictionary) stand in TalviFen.BizXMLLogic and are taken from there.
+    /// GetEntityColums, LoadEntitiesDictionary) stand in TalviFen.BizXMLLogic and are taken from there;
+    /// the audit-feedback readers stand in TalviFen.BizLogic, the system information in
+    /// OnlineDeclarationAppAppBizLogic.DeclarationProgressBizLogic: the members below hand over to them.
     /// </summary>
     public class CertificationCollectingBizLogic : BizXMLLogic
     {
+        /// <summary>读取审核生产企业反馈信息</summary>
+        public ObservableCollection<T> ReadSCAuditingFeedbackDataList<T>()
+        {
+            return new BizLogic().ReadSCAuditingFeedbackDataList<T>();
+        }
+
+        /// <summary>读取审核外贸企业反馈信息</summary>
+        public ObservableCollection<T> ReadWMAuditingFeedbackDataList<T>()
+        {
+            return new BizLogic().ReadWMAuditingFeedbackDataList<T>();
+        }
+
+        /// <summary>系统信息 (SysInformation.SysInfo)</summary>
+        public void InitSysInfo()
+        {
+            new DeclarationProgressBizLogic().InitSysInfo();
+        }
+
+        // The declaration settings below are read as 042 DeclarationProgressBizLogic.5 (not built there) reads them.
+        private readonly EvmeBex.DataOperate dataOperate = new EvmeBex.DataOperate();
+
+        private string CodeValue(string sql, string current)
+        {
+            object obj = dataOperate.QueryValue(sql);
+            return obj != null ? obj.ToString() : current;
+        }
+
+        public string GetJsMode()
+        {
+            string jsMode = CodeValue("select v from t_tycode where dic_id='WM_DM132' AND D='Y' AND  code='0YS'", "");
+            return CodeValue("select v from t_tycode where dic_id='WM_DM118' AND D='Y' AND  code='301'", jsMode);
+        }
+
+        public string GetFlglcd()
+        {
+            string flglcd = CodeValue("select v from t_tycode where dic_id='WM_DM130' AND D='Y' AND  code='3'", "");
+            return CodeValue("select v from t_tycode where dic_id='WM_DM044' AND D='Y' AND  code='02'", flglcd);
+        }
+
+        public string GetJlMode()
+        {
+            return CodeValue("select v from t_tycode where dic_id='DZSWJBXX_DM021' AND D='Y' AND  code='0'", null);
+        }
+
+        public IList<YdCode> GetDZcodeShydfk()
+        {
+            return dataOperate.QueryData<YdCode>("SELECT [code] as ydcode, name as ytcode from [t_tycode] where dic_id = 'DZSWJBXX_DM002' and D='Y' and code='6' order by ydcode ");
+        }
     }
 }

@@ -62,6 +62,22 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
+        /// 分页查询 (条件, 分组, 排序字段)
+        /// </summary>
+        public IList<T> QueryAndPagingGroupBy<T>(string tablename, string condition, string groupby, int pageSize, int currentIndex, ref int recordOut, string orderby)
+        {
+            return dataOperate.QueryAndPagingGroupBy<T>(tablename, condition, groupby, string.IsNullOrEmpty(orderby) ? null : new[] { orderby }, pageSize, currentIndex, out recordOut);
+        }
+
+        /// <summary>
+        /// 读取审核外贸企业反馈信息 (TalviFen.BizLogic)
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<T> ReadWMAuditingFeedbackDataList<T>()
+        {
+            return new TalviFen.BizLogic().ReadWMAuditingFeedbackDataList<T>();
+        }
+
+        /// <summary>
         /// 按主键删除数据 (作废删除: one record of the table, by its key)
         /// </summary>
         public int DeleteData(string tableName, string keyName, string keyValue)

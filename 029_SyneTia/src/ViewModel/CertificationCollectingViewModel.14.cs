@@ -64,7 +64,7 @@
 								// The hard cast assumes the selected record has the same type that
 								// AsEntity names. A mismatch throws InvalidCastException, which
 								// the catch below reports through DoError, and no dialog opens.
-								AddUpdSCReturnedCargoTaxViewModel.LastKeyValue = ((CertificationEntities.SC.tgbs_info)dataInfo).PROJECT_ID;
+								AddUpdSCReturnedCargoTaxViewModel.LastKeyValue = ((CertificationEntities.SC.tgbs_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							// LastKeyValue is set before Init, so Init can load that record. With
@@ -91,7 +91,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdReturnedCargoTaxForZzViewModel.LastKeyValue = ((CertificationEntities.WM.ReturnShipmentBackTaxesCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdReturnedCargoTaxForZzViewModel.LastKeyValue = ((CertificationEntities.WM.ReturnShipmentBackTaxesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdReturnedCargoTaxForZzViewModel.Init();
@@ -110,7 +110,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdWtckInfoViewModel.LastKeyValue = ((CertificationEntities.SC.wtck_info)dataInfo).PROJECT_ID;
+								AddUpdWtckInfoViewModel.LastKeyValue = ((CertificationEntities.SC.wtck_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdWtckInfoViewModel.Init();
@@ -127,7 +127,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdKjdlInfoViewModel.LastKeyValue = ((CertificationEntities.SC.kjdl_info)dataInfo).PROJECT_ID;
+								AddUpdKjdlInfoViewModel.LastKeyValue = ((CertificationEntities.SC.kjdl_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdKjdlInfoViewModel.Init();
@@ -144,7 +144,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmszmViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_wmqyjljgmymszmsqb)dataInfo).PROJECT_ID;
+								AddUpdlljgmszmViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_wmqyjljgmymszmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdlljgmszmViewModel.Init();
@@ -161,7 +161,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmshxViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_lljgmymshxzmsqb)dataInfo).PROJECT_ID;
+								AddUpdlljgmshxViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_lljgmymshxzmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdlljgmshxViewModel.Init();
@@ -176,7 +176,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdCkznxInfoViewModel.LastKeyValue = ((CertificationEntities.WM.ExportGoodsToDomesticSalesCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdCkznxInfoViewModel.LastKeyValue = ((CertificationEntities.WM.ExportGoodsToDomesticSalesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdCkznxInfoViewModel.Init();
@@ -197,7 +197,7 @@
 							{
 								// Here the cast is to a WM entity, not an SC one, even though the
 								// window is the SC agency export form.
-								AddUpdateExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.DelegateExportCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdateExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.DelegateExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateExportCertificateViewModel.Init();
@@ -218,7 +218,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmszmoftvViewModel.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdlljgmszmoftvViewModel.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdlljgmszmoftvViewModel.Init();
@@ -237,7 +237,7 @@
 
 							if (dataInfo != null)
 							{
-								proExemCert.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)dataInfo).PROJECT_ID;
+								proExemCert.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							proExemCert.Init();
@@ -257,7 +257,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateEntrustExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.EntrustExportCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdateEntrustExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.EntrustExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateEntrustExportCertificateViewModel.Init();
@@ -274,7 +274,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateJyhxInfoViewModel.LastKeyValue = ((CertificationEntities.SC.jyhx_info)dataInfo).PROJECT_ID;
+								AddUpdateJyhxInfoViewModel.LastKeyValue = ((CertificationEntities.SC.jyhx_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateJyhxInfoViewModel.Init();
@@ -292,7 +292,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateZyjyInfoSCViewModel.LastKeyValue = ((CertificationEntities.SC.zyjy_info)dataInfo).PROJECT_ID;
+								AddUpdateZyjyInfoSCViewModel.LastKeyValue = ((CertificationEntities.SC.zyjy_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateZyjyInfoSCViewModel.Init();
@@ -312,7 +312,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateJyhxInfoWmViewModel.LastKeyValue = ((CertificationEntities.WM.DeclarationOfTaxExemptionForExportCigarettesEntity)dataInfo).PROJECT_ID;
+								AddUpdateJyhxInfoWmViewModel.LastKeyValue = ((CertificationEntities.WM.DeclarationOfTaxExemptionForExportCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateJyhxInfoWmViewModel.Init();
@@ -332,7 +332,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateZyjyInfoViewModel.LastKeyValue = ((CertificationEntities.WM.DutyFreePurchaseCigarettesEntity)dataInfo).PROJECT_ID;
+								AddUpdateZyjyInfoViewModel.LastKeyValue = ((CertificationEntities.WM.DutyFreePurchaseCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateZyjyInfoViewModel.Init();

@@ -599,13 +599,13 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetWtckId(object entity)
         {
-            return ((wtck_info)entity).wtck_ID;
+            return ((wtck_info)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetKjdlId(object entity)
         {
-            return ((kjdl_info)entity).kjdl_ID;
+            return ((kjdl_info)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -623,13 +623,13 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCkznxId(object entity)
         {
-            return ((ExportGoodsToDomesticSalesCertificateEntity)entity).ckznx_ID;
+            return ((ExportGoodsToDomesticSalesCertificateEntity)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetKjdlzmId(object entity)
         {
-            return ((DelegateExportCertificateEntity)entity).kjdlzm_ID;
+            return ((DelegateExportCertificateEntity)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -641,37 +641,37 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetLljghxId(object entity)
         {
-            return ((ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)entity).lljghx_ID;
+            return ((ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEntrustWtckId(object entity)
         {
-            return ((EntrustExportCertificateEntity)entity).wtck_ID;
+            return ((EntrustExportCertificateEntity)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetJyhxId(object entity)
         {
-            return ((jyhx_info)entity).jyhx_ID;
+            return ((jyhx_info)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetZyjyId(object entity)
         {
-            return ((zyjy_info)entity).zyjy_ID;
+            return ((zyjy_info)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCigaretteJyhxId(object entity)
         {
-            return ((DeclarationOfTaxExemptionForExportCigarettesEntity)entity).jyhx_ID;
+            return ((DeclarationOfTaxExemptionForExportCigarettesEntity)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCigaretteZyjyId(object entity)
         {
-            return ((DutyFreePurchaseCigarettesEntity)entity).zyjy_ID;
+            return ((DutyFreePurchaseCigarettesEntity)entity).GetPrimaryKeyValue();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
