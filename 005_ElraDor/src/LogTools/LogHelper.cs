@@ -23,6 +23,11 @@ namespace ElraDor.LogTools
             CommonFunctions.WriteExceptionLog(ex, message);
         }
 
+        public static void ErrorLog(Exception ex, string message)
+        {
+            Error(ex, message);
+        }
+
         public static void Fatal(Exception ex)
         {
             CommonFunctions.WriteExceptionLog(ex, string.Empty);

@@ -106,7 +106,7 @@ namespace SyneTia.ViewModel
                 {
                     // Each tag owns one reused filter object. Clicking again only renames it, so
                     // the list holds at most one filter per category and the newest text wins.
-                    H5NGALsufA.DisplayName = (string)Je25cLIsgr5fm9F0000(26074) + e.Text;
+                    H5NGALsufA.ShowText = (string)Je25cLIsgr5fm9F0000(26074) + e.Text;
                     if (!ListBoxItems.Contains(H5NGALsufA))
                     {
                         ListBoxItems.Add(H5NGALsufA);
@@ -114,7 +114,7 @@ namespace SyneTia.ViewModel
                 }
                 else if (tag == (string)Je25cLIsgr5fm9F0000(26088))
                 {
-                    P5MGIScKRV.DisplayName = (string)Je25cLIsgr5fm9F0000(26114) + e.Text;
+                    P5MGIScKRV.ShowText = (string)Je25cLIsgr5fm9F0000(26114) + e.Text;
                     if (!ListBoxItems.Contains(P5MGIScKRV))
                     {
                         ListBoxItems.Add(P5MGIScKRV);
@@ -122,7 +122,7 @@ namespace SyneTia.ViewModel
                 }
                 else if (tag == (string)Je25cLIsgr5fm9F0000(26128))
                 {
-                    Wi9GXPDL1m.DisplayName = (string)Je25cLIsgr5fm9F0000(26156) + e.Text;
+                    Wi9GXPDL1m.ShowText = (string)Je25cLIsgr5fm9F0000(26156) + e.Text;
                     if (!ListBoxItems.Contains(Wi9GXPDL1m))
                     {
                         ListBoxItems.Add(Wi9GXPDL1m);

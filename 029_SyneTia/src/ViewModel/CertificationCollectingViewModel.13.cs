@@ -1,3 +1,4 @@
+using ElraDor.LogTools;
 using SyneTiaBizLogic;
 using ElraDor.WPFWindow;
 using EvmeBex;
@@ -151,7 +152,7 @@ namespace SyneTia.ViewModel
                 }
                 // The selected certificates are flattened into a table for the renumbering window;
                 // the IsSelected column is dropped so only certificate data reaches it.
-                using (DataTable dt = DataTableExtension.ToDataTable<CertificationEntities.IDataInfo>(SelectedDC.Values.ToList()))
+                using (DataTable dt = CommonFunctions.ToDataTable<CertificationEntities.IDataInfo>(SelectedDC.Values.ToList()))
                 {
                     dt.Columns.Remove("IsSelected");
                     if (dt == null || dt.Rows.Count <= 0)

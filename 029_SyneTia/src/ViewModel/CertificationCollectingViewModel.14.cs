@@ -69,8 +69,8 @@
 
 							// LastKeyValue is set before Init, so Init can load that record. With
 							// no selection it stays unset and Init runs without a key.
-							AddUpdSCReturnedCargoTaxViewModel.Init();
-							AddUpdSCReturnedCargoTaxViewModel.CurrentWindow = ReturnedCargoTaxWin;
+							AddUpdSCReturnedCargoTaxViewModel.Initial();
+							AddUpdSCReturnedCargoTaxViewModel.ThisWin = ReturnedCargoTaxWin;
 							// Owner is whichever open window is named
 							// "CertificationColloectingWindow", with the spelling exactly as
 							// written. If none matches, FirstOrDefault gives null and the dialog
@@ -94,8 +94,8 @@
 								AddUpdReturnedCargoTaxForZzViewModel.LastKeyValue = ((CertificationEntities.WM.ReturnShipmentBackTaxesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdReturnedCargoTaxForZzViewModel.Init();
-							AddUpdReturnedCargoTaxForZzViewModel.CurrentWindow = WMReturnedCargoTaxWin;
+							AddUpdReturnedCargoTaxForZzViewModel.Initial();
+							AddUpdReturnedCargoTaxForZzViewModel.ThisWin = WMReturnedCargoTaxWin;
 							WMReturnedCargoTaxWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							WMReturnedCargoTaxWin.ShowDialog();
 							break;
@@ -113,8 +113,8 @@
 								AddUpdWtckInfoViewModel.LastKeyValue = ((CertificationEntities.SC.wtck_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdWtckInfoViewModel.Init();
-							AddUpdWtckInfoViewModel.CurrentWindow = AuthorizeExportCargoWin;
+							AddUpdWtckInfoViewModel.Initial();
+							AddUpdWtckInfoViewModel.ThisWin = AuthorizeExportCargoWin;
 							AuthorizeExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							AuthorizeExportCargoWin.ShowDialog();
 							break;
@@ -130,8 +130,8 @@
 								AddUpdKjdlInfoViewModel.LastKeyValue = ((CertificationEntities.SC.kjdl_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdKjdlInfoViewModel.Init();
-							AddUpdKjdlInfoViewModel.CurrentWindow = AgencyExportCargoWin;
+							AddUpdKjdlInfoViewModel.Initial();
+							AddUpdKjdlInfoViewModel.ThisWin = AgencyExportCargoWin;
 							AgencyExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							AgencyExportCargoWin.ShowDialog();
 							break;
@@ -147,8 +147,8 @@
 								AddUpdlljgmszmViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_wmqyjljgmymszmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdlljgmszmViewModel.Init();
-							AddUpdlljgmszmViewModel.CurrentWindow = MaterialsProcessingWin;
+							AddUpdlljgmszmViewModel.Initial();
+							AddUpdlljgmszmViewModel.ThisWin = MaterialsProcessingWin;
 							MaterialsProcessingWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							MaterialsProcessingWin.ShowDialog();
 							break;
@@ -164,8 +164,8 @@
 								AddUpdlljgmshxViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_lljgmymshxzmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdlljgmshxViewModel.Init();
-							AddUpdlljgmshxViewModel.CurrentWindow = MaterialsProcessingVerificationWin;
+							AddUpdlljgmshxViewModel.Initial();
+							AddUpdlljgmshxViewModel.ThisWin = MaterialsProcessingVerificationWin;
 							MaterialsProcessingVerificationWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							MaterialsProcessingVerificationWin.ShowDialog();
 							break;
@@ -179,8 +179,8 @@
 								AddUpdCkznxInfoViewModel.LastKeyValue = ((CertificationEntities.WM.ExportGoodsToDomesticSalesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdCkznxInfoViewModel.Init();
-							AddUpdCkznxInfoViewModel.CurrentWindow = ExportCargoToDomesticWin;
+							AddUpdCkznxInfoViewModel.Initial();
+							AddUpdCkznxInfoViewModel.ThisWin = ExportCargoToDomesticWin;
 							ExportCargoToDomesticWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExportCargoToDomesticWin.ShowDialog();
 							break;
@@ -200,11 +200,11 @@
 								AddUpdateExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.DelegateExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateExportCertificateViewModel.Init();
+							AddUpdateExportCertificateViewModel.Initial();
 							// Owner is set before CurrentWindow here. Unlike the other cases,
 							// either order works, because ShowDialog comes last.
 							DelegateExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
-							AddUpdateExportCertificateViewModel.CurrentWindow = DelegateExportCargoWin;
+							AddUpdateExportCertificateViewModel.ThisWin = DelegateExportCargoWin;
 							DelegateExportCargoWin.ShowDialog();
 							break;
 						case "lljgmszmfw_info":
@@ -221,8 +221,8 @@
 								AddUpdlljgmszmoftvViewModel.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdlljgmszmoftvViewModel.Init();
-							AddUpdlljgmszmoftvViewModel.CurrentWindow = ExemptionCertificateWin;
+							AddUpdlljgmszmoftvViewModel.Initial();
+							AddUpdlljgmszmoftvViewModel.ThisWin = ExemptionCertificateWin;
 							ExemptionCertificateWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExemptionCertificateWin.ShowDialog();
 							break;
@@ -240,8 +240,8 @@
 								proExemCert.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							proExemCert.Init();
-							proExemCert.CurrentWindow = ExemptionWriteOffWin;
+							proExemCert.Initial();
+							proExemCert.ThisWin = ExemptionWriteOffWin;
 							ExemptionWriteOffWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExemptionWriteOffWin.ShowDialog();
 
@@ -260,8 +260,8 @@
 								AddUpdateEntrustExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.EntrustExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateEntrustExportCertificateViewModel.Init();
-							AddUpdateEntrustExportCertificateViewModel.CurrentWindow = EntrustExportCargoWin;
+							AddUpdateEntrustExportCertificateViewModel.Initial();
+							AddUpdateEntrustExportCertificateViewModel.ThisWin = EntrustExportCargoWin;
 							EntrustExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							EntrustExportCargoWin.ShowDialog();
 							break;
@@ -277,8 +277,8 @@
 								AddUpdateJyhxInfoViewModel.LastKeyValue = ((CertificationEntities.SC.jyhx_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateJyhxInfoViewModel.Init();
-							AddUpdateJyhxInfoViewModel.CurrentWindow = CigaretteTaxFreeWin;
+							AddUpdateJyhxInfoViewModel.Initial();
+							AddUpdateJyhxInfoViewModel.ThisWin = CigaretteTaxFreeWin;
 							CigaretteTaxFreeWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							CigaretteTaxFreeWin.ShowDialog();
 
@@ -295,8 +295,8 @@
 								AddUpdateZyjyInfoSCViewModel.LastKeyValue = ((CertificationEntities.SC.zyjy_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateZyjyInfoSCViewModel.Init();
-							AddUpdateZyjyInfoSCViewModel.CurrentWindow = ZyjyInfoSCWin;
+							AddUpdateZyjyInfoSCViewModel.Initial();
+							AddUpdateZyjyInfoSCViewModel.ThisWin = ZyjyInfoSCWin;
 							ZyjyInfoSCWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ZyjyInfoSCWin.ShowDialog();
 
@@ -315,8 +315,8 @@
 								AddUpdateJyhxInfoWmViewModel.LastKeyValue = ((CertificationEntities.WM.DeclarationOfTaxExemptionForExportCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateJyhxInfoWmViewModel.Init();
-							AddUpdateJyhxInfoWmViewModel.CurrentWindow = JyhxInfoWmWin;
+							AddUpdateJyhxInfoWmViewModel.Initial();
+							AddUpdateJyhxInfoWmViewModel.ThisWin = JyhxInfoWmWin;
 							JyhxInfoWmWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							JyhxInfoWmWin.ShowDialog();
 
@@ -335,8 +335,8 @@
 								AddUpdateZyjyInfoViewModel.LastKeyValue = ((CertificationEntities.WM.DutyFreePurchaseCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateZyjyInfoViewModel.Init();
-							AddUpdateZyjyInfoViewModel.CurrentWindow = DutyFreepurchaseCigaretteWin;
+							AddUpdateZyjyInfoViewModel.Initial();
+							AddUpdateZyjyInfoViewModel.ThisWin = DutyFreepurchaseCigaretteWin;
 							DutyFreepurchaseCigaretteWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							DutyFreepurchaseCigaretteWin.ShowDialog();
 

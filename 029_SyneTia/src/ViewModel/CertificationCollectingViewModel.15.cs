@@ -31,7 +31,7 @@ namespace SyneTia.ViewModel
         /// <param name="e">参数</param>
         private void CheckClickCommand(ExCommandParameter e)
         {
-            var m = (MouseButtonEventArgs)e.FParameter;
+            var m = (MouseButtonEventArgs)e.EventArgs;
 
             if (m.ChangedButton != MouseButton.Left)
             {
@@ -51,7 +51,7 @@ namespace SyneTia.ViewModel
                 else if (focusedEle is DataGridRow)
                 {
                     // A click elsewhere on a row is handled here with true.
-                    Print(true);
+                    G0IMmCnZLD(true);
                     return;
                 }
 
@@ -91,7 +91,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         private void SaveQueryModule()
         {
-            var dt = SelectedDC.Values.ToList().ToDataTable();
+            var dt = CommonFunctions.ToDataTable(SelectedDC.Values.ToList());
 
             try
             {

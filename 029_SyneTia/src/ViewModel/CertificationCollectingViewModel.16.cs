@@ -860,6 +860,12 @@ namespace SyneTia.ViewModel
             }
         }
 
+        // the row double-click (CheckClickCommand): the record opens in its edit dialog
+        private void G0IMmCnZLD(bool isRowClick)
+        {
+            Modify();
+        }
+
         // LoadData's page (the decompiler's closure class)
         private sealed class xpdJo1HzWQOyYwaqvjU
         {

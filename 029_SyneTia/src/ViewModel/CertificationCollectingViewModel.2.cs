@@ -287,7 +287,7 @@ namespace SyneTia.ViewModel
         public Dictionary<string, string> InputCollection()
         {
 
-            return ListBoxItems.Select(a => a.ContentNum.Split(new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(978) }, StringSplitOptions.None)).ToDictionary(s => s[0],
+            return ListBoxItems.Select(a => a.ShowText.Split(new string[] { YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax(978) }, StringSplitOptions.None)).ToDictionary(s => s[0],
                         s => s[1]);
         }
         #endregion

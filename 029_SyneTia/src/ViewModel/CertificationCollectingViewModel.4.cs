@@ -1,3 +1,4 @@
+using ElraDor.LogTools;
 using CertificationEntities;
 using CertificationEntities.SC;
 using CertificationEntities.WM;

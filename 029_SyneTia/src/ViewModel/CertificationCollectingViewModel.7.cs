@@ -1,3 +1,4 @@
+using ElraDor.LogTools;
 using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;

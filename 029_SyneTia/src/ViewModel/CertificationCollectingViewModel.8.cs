@@ -80,7 +80,7 @@ namespace SyneTia.ViewModel
             {
                 // Every selected record becomes one row; with nothing selected the table has no
                 // rows and no dialog opens.
-                DataTable dataTable = DataTableExtension.ToDataTable(SelectedDC.Values.ToList());
+                DataTable dataTable = CommonFunctions.ToDataTable(SelectedDC.Values.ToList());
                 try
                 {
                     // The extra column is added to every table, even an empty one.
