@@ -31,7 +31,7 @@ namespace SyneTia.ViewModel
         /// <param name="e">参数</param>
         private void CheckClickCommand(ExCommandParameter e)
         {
-            var m = (MouseButtonEventArgs)e.FParameter;
+            var m = (MouseButtonEventArgs)e.EventArgs;
 
             if (m.ChangedButton != MouseButton.Left)
             {
@@ -75,7 +75,7 @@ namespace SyneTia.ViewModel
         {
             IsAllSelected = false;
 
-            ApTMSUsOct();
+            ClearSelection();
 
             // ClearShowCollection touches the bound ShowCollection, so it is marshalled to the UI
             // thread; this method is a task continuation and may run off it.
@@ -91,11 +91,11 @@ namespace SyneTia.ViewModel
         /// </summary>
         private void SaveQueryModule()
         {
-            var dt = SelectedDC.Values.ToList().ToDataTable();
+            var dt = CommonFunctions.ToDataTable(SelectedDC.Values.ToList());
 
             try
             {
-                O3vjvFtInmjdOj3IwXl(vm0k6xt4imijfSN4coV(dt), LookupString(25934));
+                RemoveDataColumn(GetTableColumns(dt), LookupString(25934));
 
                 if (dt == null)
                     return;
@@ -103,7 +103,7 @@ namespace SyneTia.ViewModel
                 if (dt.Rows.Count <= 0)
                     return;
 
-                Vr0JPHthB7YtIQdXg96(dt, s6Ixrwt0I4q0SMsm0dg(AsEntity.GetType().Name, CommonEnum.XtHelperType.ST));
+                SetTableName(dt, GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.ST));
 
                 if (new CertificationCollectingQuery().ExecuteProcedureSaveQueryModule(dt, SelectedDC.First().Value.ToString()) == false)
                     return;
@@ -124,12 +124,12 @@ namespace SyneTia.ViewModel
                 // here, because First() above would have thrown otherwise.
                 sb.Remove(sb.Length - 1, 1);
 
-                var sql = (string)PUeGYJmhL5.GetSQL(true, sb.ToString());
+                var sql = (string)csQuery.GetSQL(true, sb.ToString());
 
                 if (sql.Length <= 0)
                     return;
 
-                r0OGjNPmcw.ExcuteProcedureNoResult(sql);
+                dataOperation.ExcuteProcedureNoResult(sql);
             }
             finally
             {
