@@ -64,13 +64,13 @@
 								// The hard cast assumes the selected record has the same type that
 								// AsEntity names. A mismatch throws InvalidCastException, which
 								// the catch below reports through DoError, and no dialog opens.
-								AddUpdSCReturnedCargoTaxViewModel.LastKeyValue = ((CertificationEntities.SC.tgbs_info)dataInfo).PROJECT_ID;
+								AddUpdSCReturnedCargoTaxViewModel.LastKeyValue = ((CertificationEntities.SC.tgbs_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							// LastKeyValue is set before Init, so Init can load that record. With
 							// no selection it stays unset and Init runs without a key.
-							AddUpdSCReturnedCargoTaxViewModel.Init();
-							AddUpdSCReturnedCargoTaxViewModel.CurrentWindow = ReturnedCargoTaxWin;
+							AddUpdSCReturnedCargoTaxViewModel.Initial();
+							AddUpdSCReturnedCargoTaxViewModel.ThisWin = ReturnedCargoTaxWin;
 							// Owner is whichever open window is named
 							// "CertificationColloectingWindow", with the spelling exactly as
 							// written. If none matches, FirstOrDefault gives null and the dialog
@@ -91,11 +91,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdReturnedCargoTaxForZzViewModel.LastKeyValue = ((CertificationEntities.WM.ReturnShipmentBackTaxesCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdReturnedCargoTaxForZzViewModel.LastKeyValue = ((CertificationEntities.WM.ReturnShipmentBackTaxesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdReturnedCargoTaxForZzViewModel.Init();
-							AddUpdReturnedCargoTaxForZzViewModel.CurrentWindow = WMReturnedCargoTaxWin;
+							AddUpdReturnedCargoTaxForZzViewModel.Initial();
+							AddUpdReturnedCargoTaxForZzViewModel.ThisWin = WMReturnedCargoTaxWin;
 							WMReturnedCargoTaxWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							WMReturnedCargoTaxWin.ShowDialog();
 							break;
@@ -110,11 +110,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdWtckInfoViewModel.LastKeyValue = ((CertificationEntities.SC.wtck_info)dataInfo).PROJECT_ID;
+								AddUpdWtckInfoViewModel.LastKeyValue = ((CertificationEntities.SC.wtck_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdWtckInfoViewModel.Init();
-							AddUpdWtckInfoViewModel.CurrentWindow = AuthorizeExportCargoWin;
+							AddUpdWtckInfoViewModel.Initial();
+							AddUpdWtckInfoViewModel.ThisWin = AuthorizeExportCargoWin;
 							AuthorizeExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							AuthorizeExportCargoWin.ShowDialog();
 							break;
@@ -127,11 +127,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdKjdlInfoViewModel.LastKeyValue = ((CertificationEntities.SC.kjdl_info)dataInfo).PROJECT_ID;
+								AddUpdKjdlInfoViewModel.LastKeyValue = ((CertificationEntities.SC.kjdl_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdKjdlInfoViewModel.Init();
-							AddUpdKjdlInfoViewModel.CurrentWindow = AgencyExportCargoWin;
+							AddUpdKjdlInfoViewModel.Initial();
+							AddUpdKjdlInfoViewModel.ThisWin = AgencyExportCargoWin;
 							AgencyExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							AgencyExportCargoWin.ShowDialog();
 							break;
@@ -144,11 +144,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmszmViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_wmqyjljgmymszmsqb)dataInfo).PROJECT_ID;
+								AddUpdlljgmszmViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_wmqyjljgmymszmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdlljgmszmViewModel.Init();
-							AddUpdlljgmszmViewModel.CurrentWindow = MaterialsProcessingWin;
+							AddUpdlljgmszmViewModel.Initial();
+							AddUpdlljgmszmViewModel.ThisWin = MaterialsProcessingWin;
 							MaterialsProcessingWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							MaterialsProcessingWin.ShowDialog();
 							break;
@@ -161,11 +161,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmshxViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_lljgmymshxzmsqb)dataInfo).PROJECT_ID;
+								AddUpdlljgmshxViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_lljgmymshxzmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdlljgmshxViewModel.Init();
-							AddUpdlljgmshxViewModel.CurrentWindow = MaterialsProcessingVerificationWin;
+							AddUpdlljgmshxViewModel.Initial();
+							AddUpdlljgmshxViewModel.ThisWin = MaterialsProcessingVerificationWin;
 							MaterialsProcessingVerificationWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							MaterialsProcessingVerificationWin.ShowDialog();
 							break;
@@ -176,11 +176,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdCkznxInfoViewModel.LastKeyValue = ((CertificationEntities.WM.ExportGoodsToDomesticSalesCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdCkznxInfoViewModel.LastKeyValue = ((CertificationEntities.WM.ExportGoodsToDomesticSalesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdCkznxInfoViewModel.Init();
-							AddUpdCkznxInfoViewModel.CurrentWindow = ExportCargoToDomesticWin;
+							AddUpdCkznxInfoViewModel.Initial();
+							AddUpdCkznxInfoViewModel.ThisWin = ExportCargoToDomesticWin;
 							ExportCargoToDomesticWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExportCargoToDomesticWin.ShowDialog();
 							break;
@@ -197,14 +197,14 @@
 							{
 								// Here the cast is to a WM entity, not an SC one, even though the
 								// window is the SC agency export form.
-								AddUpdateExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.DelegateExportCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdateExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.DelegateExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateExportCertificateViewModel.Init();
+							AddUpdateExportCertificateViewModel.Initial();
 							// Owner is set before CurrentWindow here. Unlike the other cases,
 							// either order works, because ShowDialog comes last.
 							DelegateExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
-							AddUpdateExportCertificateViewModel.CurrentWindow = DelegateExportCargoWin;
+							AddUpdateExportCertificateViewModel.ThisWin = DelegateExportCargoWin;
 							DelegateExportCargoWin.ShowDialog();
 							break;
 						case "lljgmszmfw_info":
@@ -218,11 +218,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmszmoftvViewModel.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdlljgmszmoftvViewModel.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdlljgmszmoftvViewModel.Init();
-							AddUpdlljgmszmoftvViewModel.CurrentWindow = ExemptionCertificateWin;
+							AddUpdlljgmszmoftvViewModel.Initial();
+							AddUpdlljgmszmoftvViewModel.ThisWin = ExemptionCertificateWin;
 							ExemptionCertificateWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExemptionCertificateWin.ShowDialog();
 							break;
@@ -237,11 +237,11 @@
 
 							if (dataInfo != null)
 							{
-								proExemCert.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)dataInfo).PROJECT_ID;
+								proExemCert.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							proExemCert.Init();
-							proExemCert.CurrentWindow = ExemptionWriteOffWin;
+							proExemCert.Initial();
+							proExemCert.ThisWin = ExemptionWriteOffWin;
 							ExemptionWriteOffWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExemptionWriteOffWin.ShowDialog();
 
@@ -257,11 +257,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateEntrustExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.EntrustExportCertificateEntity)dataInfo).PROJECT_ID;
+								AddUpdateEntrustExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.EntrustExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateEntrustExportCertificateViewModel.Init();
-							AddUpdateEntrustExportCertificateViewModel.CurrentWindow = EntrustExportCargoWin;
+							AddUpdateEntrustExportCertificateViewModel.Initial();
+							AddUpdateEntrustExportCertificateViewModel.ThisWin = EntrustExportCargoWin;
 							EntrustExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							EntrustExportCargoWin.ShowDialog();
 							break;
@@ -274,11 +274,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateJyhxInfoViewModel.LastKeyValue = ((CertificationEntities.SC.jyhx_info)dataInfo).PROJECT_ID;
+								AddUpdateJyhxInfoViewModel.LastKeyValue = ((CertificationEntities.SC.jyhx_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateJyhxInfoViewModel.Init();
-							AddUpdateJyhxInfoViewModel.CurrentWindow = CigaretteTaxFreeWin;
+							AddUpdateJyhxInfoViewModel.Initial();
+							AddUpdateJyhxInfoViewModel.ThisWin = CigaretteTaxFreeWin;
 							CigaretteTaxFreeWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							CigaretteTaxFreeWin.ShowDialog();
 
@@ -292,11 +292,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateZyjyInfoSCViewModel.LastKeyValue = ((CertificationEntities.SC.zyjy_info)dataInfo).PROJECT_ID;
+								AddUpdateZyjyInfoSCViewModel.LastKeyValue = ((CertificationEntities.SC.zyjy_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateZyjyInfoSCViewModel.Init();
-							AddUpdateZyjyInfoSCViewModel.CurrentWindow = ZyjyInfoSCWin;
+							AddUpdateZyjyInfoSCViewModel.Initial();
+							AddUpdateZyjyInfoSCViewModel.ThisWin = ZyjyInfoSCWin;
 							ZyjyInfoSCWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ZyjyInfoSCWin.ShowDialog();
 
@@ -312,11 +312,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateJyhxInfoWmViewModel.LastKeyValue = ((CertificationEntities.WM.DeclarationOfTaxExemptionForExportCigarettesEntity)dataInfo).PROJECT_ID;
+								AddUpdateJyhxInfoWmViewModel.LastKeyValue = ((CertificationEntities.WM.DeclarationOfTaxExemptionForExportCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateJyhxInfoWmViewModel.Init();
-							AddUpdateJyhxInfoWmViewModel.CurrentWindow = JyhxInfoWmWin;
+							AddUpdateJyhxInfoWmViewModel.Initial();
+							AddUpdateJyhxInfoWmViewModel.ThisWin = JyhxInfoWmWin;
 							JyhxInfoWmWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							JyhxInfoWmWin.ShowDialog();
 
@@ -332,11 +332,11 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateZyjyInfoViewModel.LastKeyValue = ((CertificationEntities.WM.DutyFreePurchaseCigarettesEntity)dataInfo).PROJECT_ID;
+								AddUpdateZyjyInfoViewModel.LastKeyValue = ((CertificationEntities.WM.DutyFreePurchaseCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
-							AddUpdateZyjyInfoViewModel.Init();
-							AddUpdateZyjyInfoViewModel.CurrentWindow = DutyFreepurchaseCigaretteWin;
+							AddUpdateZyjyInfoViewModel.Initial();
+							AddUpdateZyjyInfoViewModel.ThisWin = DutyFreepurchaseCigaretteWin;
 							DutyFreepurchaseCigaretteWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							DutyFreepurchaseCigaretteWin.ShowDialog();
 
