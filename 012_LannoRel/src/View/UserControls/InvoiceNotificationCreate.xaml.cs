@@ -8,7 +8,6 @@ using Entities.PlatFormEntities;
 using Newtonsoft.Json;
 using SolriRix;
 using Entities;
-using kp_sfhz_glxx = Entities.WM.RiskControlEntities.kp_sfhz_glxx;
 using 发票数据监控_发票关联 = Entities.WM.RiskControlEntities.kp_tzd_glxx;
 using ETRIMP_ControlLibrary;
 namespace LannoRel.View.UserControls
