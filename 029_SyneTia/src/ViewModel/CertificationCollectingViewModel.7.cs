@@ -1,3 +1,4 @@
+using ElraDor.LogTools;
 using ElraDor.Interactivity;
 using System;
 using System.Collections.Generic;
@@ -178,7 +179,7 @@ namespace SyneTia.ViewModel
             get
             {
                 // No canExecute delegate is passed here.
-                return new RelayCommand(OnPageCurrentChanged);
+                return new RelayCommand(QueryTable);
             }
         }
 
@@ -230,7 +231,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnDataExport);
+                return new RelayCommand<Window>(DataExport);
             }
         }
 
@@ -241,7 +242,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnDataPrint);
+                return new RelayCommand(OnPrintClick);
             }
         }
         /// <summary>
@@ -253,7 +254,7 @@ namespace SyneTia.ViewModel
             {
                 // The canExecute delegate always returns true, so the bound button is never
                 // disabled by this command.
-                return new RelayCommand(OnDataBatch, () => true);
+                return new RelayCommand(BatchEdit, () => true);
             }
         }
         /// <summary>
@@ -263,7 +264,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnDataDelete, () => true);
+                return new RelayCommand(DeleteSelected, () => true);
             }
         }
         /// <summary>
@@ -273,7 +274,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(SourceUpdated, () => true);
+                return new RelayCommand(Modify, () => true);
             }
         }
         /// <summary>
@@ -293,7 +294,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<TextBlock>(OnQueryCondition);
+                return new RelayCommand<TextBlock>(AddFilterItem);
             }
         }
         /// <summary>
@@ -303,7 +304,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnTextBlockMouseLeftButtonDown);
+                return new RelayCommand<ExCommandParameter>(OnLeftItemsClicked);
             }
         }
 
@@ -324,7 +325,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnEmptyFilter);
+                return new RelayCommand(OnClearCmd);
             }
         }
         /// <summary>
@@ -334,7 +335,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnReadinFeedback);
+                return new RelayCommand(OnReadInClick);
             }
         }
         /// <summary>
@@ -344,7 +345,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnSelectionChanged);
+                return new RelayCommand<ExCommandParameter>(OnSelectionChange);
             }
         }
         /// <summary>
@@ -354,7 +355,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnReadInZipData);
+                return new RelayCommand(OnInputClick);
             }
         }
         /// <summary>
@@ -364,7 +365,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnDataGridDeclarationSourceUpdated);
+                return new RelayCommand<ExCommandParameter>(OnCheckChanged);
             }
         }
         /// <summary>
@@ -374,7 +375,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnDataRepeal);
+                return new RelayCommand(OnRevocationClick);
             }
         }
         /// <summary>
@@ -384,7 +385,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnExport);
+                return new RelayCommand(ExportData);
             }
         }
         /// <summary>
@@ -394,7 +395,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnDataDeclaration);
+                return new RelayCommand<Window>(QueryDeclarations);
             }
         }
         /// <summary>
@@ -404,7 +405,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnAdvancedFilter);
+                return new RelayCommand(ShowAdvancedFilter);
             }
         }
         /// <summary>
@@ -434,7 +435,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnCustomsDeclarationImport);
+                return new RelayCommand(ImportCustomDeclaration);
             }
         }
         /// <summary>
@@ -444,7 +445,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnCheckAll);
+                return new RelayCommand(AllSelectChanged);
             }
         }
         /// <summary>
@@ -454,7 +455,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnBtnExport);
+                return new RelayCommand<Window>(ExportToXml);
             }
         }
         /// <summary>
@@ -464,7 +465,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(OnBtnPrint);
+                return new RelayCommand<Window>(Print);
             }
         }
         /// <summary>
@@ -474,7 +475,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnRearrangementOfItemNo);
+                return new RelayCommand(RearrangeItemNo);
             }
         }
         /// <summary>
@@ -484,7 +485,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(OnBtnAdd);
+                return new RelayCommand(OpenCertificationBody);
             }
         }
         /// <summary>
@@ -494,7 +495,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnDataGridSBDoubleClick);
+                return new RelayCommand<ExCommandParameter>(CheckClickCommand);
             }
         }
         #endregion
