@@ -273,8 +273,8 @@ namespace DradaZo
 
             // Only the calendar day is kept, and time of day is dropped before the dates are used
             // in the next query.
-            string maxtime = lsb_no.Max(p => p.ddrq).ToString("yyyyMMdd");
-            string mintime = lsb_no.Min(p => p.ddrq).ToString("yyyyMMdd");
+            string maxtime = Convert.ToDateTime(lsb_no.Max(p => p.ddrq)).ToString("yyyyMMdd");
+            string mintime = Convert.ToDateTime(lsb_no.Min(p => p.ddrq)).ToString("yyyyMMdd");
             
             //已归类的
             sql = @"select cmcode from CommodityUsed where convert(varchar(10),lastdate,120) between CONVERT(varchar(10), convert(datetime,'"
@@ -294,7 +294,7 @@ namespace DradaZo
             {
                 // A code counts as unregistered only when it is absent from both the
                 // used-commodity list and this month's cmdy_info codes.
-                var items = lcli.Where(q => q.CMCODE == item.cmcode);
+                var items = lcli.Where(q => q.cmcode == item.cmcode);
                 if (items.Count() == 0)
                 {
                     var listcm = lcmcd.Where(q => q.cm_code == item.cmcode);
@@ -324,8 +324,8 @@ namespace DradaZo
                 return dt;
             }
 
-            string maxtime = lsb_no.Max(p => p.ddrq).ToString("yyyyMMdd");
-            string mintime = lsb_no.Min(p => p.ddrq).ToString("yyyyMMdd");
+            string maxtime = Convert.ToDateTime(lsb_no.Max(p => p.ddrq)).ToString("yyyyMMdd");
+            string mintime = Convert.ToDateTime(lsb_no.Min(p => p.ddrq)).ToString("yyyyMMdd");
 
             //已归类的
             sql = @"select cmcode from CommodityUsed where convert(varchar(10),lastdate,120) between CONVERT(varchar(10), convert(datetime,'"
@@ -341,7 +341,7 @@ namespace DradaZo
             // count matches that method's result for the same month.
             foreach (var item in lsb_no)
             {
-                var items = lcli.Where(q => q.CMCODE == item.cmcode);
+                var items = lcli.Where(q => q.cmcode == item.cmcode);
                 if (items.Count() == 0)
                 {
                     var listcm = lcmcd.Where(q => q.cm_code == item.cmcode);

@@ -183,7 +183,7 @@ on a.bgd_no=b.bgd_no where b.bgd_no is not null)qrqr", EscapeSqlValue(sb_ym), Es
                 sbs.Append(string.Format(",'{0}'", EscapeSqlValue(edd.inv_no ?? "")));
                 // Dates are written as yyyy-MM-dd text, so the result does not depend on the local
                 // culture.
-                sbs.Append(string.Format(",'{0}'", edd.lj_date.ToString("yyyy-MM-dd")));
+                sbs.Append(string.Format(",'{0}'", edd.lj_date?.ToString("yyyy-MM-dd")));
                 sbs.Append(string.Format(",'{0}'", EscapeSqlValue(Convert.ToString(edd.bgd_no))));
                 sbs.Append(string.Format(",{0}", edd.usd_amt));
                 sbs.Append(string.Format(",{0}", edd.usd_hl));

@@ -111,5 +111,14 @@ namespace Entities.MatchingDocuments
         private string _InvoiceNumbe;
         public string InvoiceNumbe { get { return _InvoiceNumbe; } set { _InvoiceNumbe = value; this.NotifyPropertyChanged("InvoiceNumbe"); } }
         #endregion
+    
+        #region 调用方使用的列 (amounts 011 IntelligentReportDataCheckLogic.21 adds onto yzjs_amt)
+        private decimal _jh_amt;
+        private decimal _jhsb_amt;
+        private decimal _ckjh_amt;
+        public decimal jh_amt { get { return _jh_amt; } set { _jh_amt = value; this.NotifyPropertyChanged("jh_amt"); } }
+        public decimal jhsb_amt { get { return _jhsb_amt; } set { _jhsb_amt = value; this.NotifyPropertyChanged("jhsb_amt"); } }
+        public decimal ckjh_amt { get { return _ckjh_amt; } set { _ckjh_amt = value; this.NotifyPropertyChanged("ckjh_amt"); } }
+        #endregion
     }
 }
