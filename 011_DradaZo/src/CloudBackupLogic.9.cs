@@ -12,6 +12,7 @@ using System.Windows;
 using Microsoft.Win32;
 using static ETRIMP_Common.CommonEnum;
 using System.Security.Cryptography;
+using System.Runtime.CompilerServices;
 
 namespace DradaZo
 {
@@ -277,5 +278,47 @@ namespace DradaZo
             return strValues;
         }
         #endregion
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private string EscapeSqlText(string text)
+        {
+            StringBuilder builder = new StringBuilder();
+            string result = "";
+            int chunkCount = 0;
+            int chunkLength = 120;
+            if (text.Length >= chunkLength)
+            {
+                // The text is cut into quoted 120-character pieces. For example, 250 characters
+                // give 2 full pieces plus a 10-character remainder, which makes three quoted
+                // parts.
+                chunkCount = text.Length / chunkLength;
+                for (int i = 0; i < chunkCount; i++)
+                {
+                    builder.Append(@"'" + EscapeQuotes(text.Substring(0, chunkLength)) + @"'");
+                    text = text.Remove(0, chunkLength);
+                }
+            }
+            if (text.Length > 0)
+            {
+                // EscapeQuotes doubles each single quote, so a remainder without quotes is
+                // unchanged either way.
+                if (text.Contains('\''))
+                {
+                    text = EscapeQuotes(text);
+                }
+                builder.Append("'" + text + "'");
+            }
+            result = builder.ToString();
+            // Every "+" is removed first, and then each "---" becomes "+". A trailing "+" is
+            // trimmed from the result.
+            if (result.Contains(@"+") || result.Contains(@"---"))
+            {
+                result = result.Replace(@"+", @"").Replace(@"---", @"+");
+            }
+            return result.TrimEnd('+');
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private string EscapeQuotes(string text) { return text.Replace("'", "''"); }
     }
 }
