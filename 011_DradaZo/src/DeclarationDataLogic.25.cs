@@ -58,7 +58,7 @@ namespace DradaZo
             // A null item is rejected before either field is read. Both the reference name and the
             // name must be non-empty. Whitespace-only text still counts as present, because only
             // null and empty are tested.
-            return item != null && !IsNullOrEmptyText(GetCmnameReference(item)) && !IsNullOrEmptyText(GetCmname(item));
+            return item != null && !IsNullOrEmptyText(GetCmnameReference((DzGhsCmname)item)) && !IsNullOrEmptyText(GetCmname((DzGhsCmname)item));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string BuildTraceKey(object item)
@@ -69,9 +69,9 @@ namespace DradaZo
             object[] args = new object[]
             {
                 (object)NewGuid(),
-                ReplaceText(GetCmnameReference(item), GetString(1654), GetString(85352)),
-                ReplaceText(GetCmname(item), GetString(1654), GetString(85352)),
-                ReplaceText(GetCmnameUnit(item), GetString(1654), GetString(85352))
+                ReplaceText(GetCmnameReference((DzGhsCmname)item), GetString(1654), GetString(85352)),
+                ReplaceText(GetCmname((DzGhsCmname)item), GetString(1654), GetString(85352)),
+                ReplaceText(GetCmnameUnit((DzGhsCmname)item), GetString(1654), GetString(85352))
             };
             return (string)FormatString2(format, args);
         }

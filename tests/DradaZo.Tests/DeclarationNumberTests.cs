@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace DradaZo.Tests
+{
+    /// <summary>
+    /// IntelligentReportDataCheckLogic: the next declaration number (Calculation_sbno) and the count of a
+    /// month's H2K declarations (SelectHwcksbListCount) on a temporary local SQLite database, set up as
+    /// FeatureSwitchTests does.
+    /// </summary>
+    [Collection("LocalDatabase")]
+    public class DeclarationNumberTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public DeclarationNumberTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        [Theory]
+        [InlineData("000123", "000124")]   // digits: next number, zero-padded to the same length
+        [InlineData("999", "100")]         // digits running over their length start again at 1 followed by zeros
+        [InlineData("A123", "A124")]       // a letter prefix is kept, the rest counts on
+        [InlineData("B", "C")]             // a single letter steps to the next letter
+        [InlineData("Z", "000001")]        // after Z the numbering turns to digits
+        [InlineData("1Z0000001", "")]      // the reserved number gives no successor
+        public void NextDeclarationNumber(string current, string next)
+        {
+            Assert.Equal(next, new IntelligentReportDataCheckLogic().Calculation_sbno(current));
+        }
+
+        [Fact]
+        public void MonthlyDeclarationCountTakesOnlyThatMonth()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table hwcksb_info (sb_no text, sb_ym text, sbzt text)");
+            db.Insert("hwcksb_info", new Dictionary<string, object> { { "sb_no", "1" }, { "sb_ym", "202301" }, { "sbzt", "" } });
+            db.Insert("hwcksb_info", new Dictionary<string, object> { { "sb_no", "2" }, { "sb_ym", "202301" }, { "sbzt", "" } });
+            db.Insert("hwcksb_info", new Dictionary<string, object> { { "sb_no", "3" }, { "sb_ym", "202302" }, { "sbzt", "" } });
+
+            IntelligentReportDataCheckLogic logic = new IntelligentReportDataCheckLogic();
+
+            Assert.Equal(2, logic.SelectHwcksbListCount("202301"));
+            Assert.Equal(0, logic.SelectHwcksbListCount("2023'01"));
+        }
+    }
+}
