@@ -74,7 +74,7 @@ namespace SyneTia.ViewModel
                 {
                     // The deletion runs on a worker task; the continuation is attached with no
                     // options, so it also runs when the deletion task faults.
-                    Task.Factory.StartNew(new Action(Q2X6UQmOsB)).ContinueWith(new Action<Task>(Du96wTAKBc));
+                    Task.Factory.StartNew(new Action(Q2X6UQmOsB)).ContinueWith(new Action<Task>(QueryTaskCompleted));
                 }
             }
             catch (Exception ex)
@@ -106,7 +106,7 @@ namespace SyneTia.ViewModel
                 {
                     // Each tag owns one reused filter object. Clicking again only renames it, so
                     // the list holds at most one filter per category and the newest text wins.
-                    H5NGALsufA.DisplayName = (string)Je25cLIsgr5fm9F0000(26074) + e.Text;
+                    H5NGALsufA.ShowText = (string)Je25cLIsgr5fm9F0000(26074) + e.Text;
                     if (!ListBoxItems.Contains(H5NGALsufA))
                     {
                         ListBoxItems.Add(H5NGALsufA);
@@ -114,7 +114,7 @@ namespace SyneTia.ViewModel
                 }
                 else if (tag == (string)Je25cLIsgr5fm9F0000(26088))
                 {
-                    P5MGIScKRV.DisplayName = (string)Je25cLIsgr5fm9F0000(26114) + e.Text;
+                    P5MGIScKRV.ShowText = (string)Je25cLIsgr5fm9F0000(26114) + e.Text;
                     if (!ListBoxItems.Contains(P5MGIScKRV))
                     {
                         ListBoxItems.Add(P5MGIScKRV);
@@ -122,7 +122,7 @@ namespace SyneTia.ViewModel
                 }
                 else if (tag == (string)Je25cLIsgr5fm9F0000(26128))
                 {
-                    Wi9GXPDL1m.DisplayName = (string)Je25cLIsgr5fm9F0000(26156) + e.Text;
+                    Wi9GXPDL1m.ShowText = (string)Je25cLIsgr5fm9F0000(26156) + e.Text;
                     if (!ListBoxItems.Contains(Wi9GXPDL1m))
                     {
                         ListBoxItems.Add(Wi9GXPDL1m);
@@ -322,7 +322,7 @@ namespace SyneTia.ViewModel
             // the fetch never races the clear.
             Application.Current.Dispatcher.BeginInvoke(new Action(BeginLoading), new object[0]).Wait();
 
-            Delay(100);
+            SleepThread(100);
 
             pageResult.C7ZiVKFNoC = new ObservableCollection<CertificationEntities.IDataInfo>();
             // For a version matching neither case, the page stays empty with a total of 0.
@@ -332,10 +332,10 @@ namespace SyneTia.ViewModel
             {
                 case ETRIMP_Common.CommonEnum.DeclareSystemType.电子审批:
                     // The total record count comes back through the out parameter for paging.
-                    pageResult.C7ZiVKFNoC = gcZM1KswMA(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
+                    pageResult.C7ZiVKFNoC = QueryWMCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
                 case ETRIMP_Common.CommonEnum.DeclareSystemType.单一窗口:
-                    pageResult.C7ZiVKFNoC = XF3MOydVp6(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
+                    pageResult.C7ZiVKFNoC = QuerySCCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
                 default:
                     break;
@@ -354,11 +354,11 @@ namespace SyneTia.ViewModel
                 foreach (CertificationEntities.IDataInfo item in currentPage)
                 {
                     //若已选择数据包含此KEY
-                    if (SelectedDC.Keys.Contains(item.BUSINESSCORE))
+                    if (SelectedDC.Keys.Contains(item.GetPrimaryKeyValue()))
                     {
                         // Selections are keyed by BUSINESSCORE, so checks made on earlier pages
                         // survive paging and reloads.
-                        item.IsCheckSelectedThis = true;
+                        item.Selected = true;
                     }
                 }
             }
@@ -388,7 +388,7 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EndLoading()
         {
-            k0hM679YVH();
+            RefreshIsAllSelected();
             WaitImg = false;
         }
 
