@@ -117,27 +117,10 @@ namespace DradaZo
         public string jbrqq { get; set; }
         public string jbrwx { get; set; }
     }
-
-    /// <summary>A commodity-name row of the purchase declaration (name table, type, reference number, unit).</summary>
-    public class DzGhsCmname
-    {
-        public string CMNAME { get; set; }
-        public string CMTYPE { get; set; }
-        public string xfswsbh { get; set; }
-        public string cmname { get; set; }
-        public string cmunit { get; set; }
-    }
 }
 
 namespace DradaZo
 {
-    /// <summary>Settled quantity amount of an imported-invoice line (row of the yzjs query).</summary>
-    public class InvoiceYzjs
-    {
-        public string hg_inv_t_id { get; set; }
-        public decimal yzjs_amt { get; set; }
-    }
-
     /// <summary>
     /// The SQL texts the pre-declaration check reads from its resource file. The resource file is not
     /// in the repository, so the texts are empty here.
