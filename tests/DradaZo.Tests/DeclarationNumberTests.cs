@@ -9,8 +9,8 @@ using Xunit;
 namespace DradaZo.Tests
 {
     /// <summary>
-    /// IntelligentReportDataCheckLogic: the next declaration number (Calculation_sbno) and the count of a
-    /// month's H2K declarations (SelectHwcksbListCount) on a temporary local SQLite database, set up as
+    /// IntelligentReportDataCheckLogic: the next declaration number (Calculation_sbno), the count of a
+    /// month's H2K declarations (SelectHwcksbListCount) and the export check period (IsWithinCheckPeriod) on a temporary local SQLite database, set up as
     /// FeatureSwitchTests does.
     /// </summary>
     [Collection("LocalDatabase")]
@@ -66,6 +66,24 @@ namespace DradaZo.Tests
 
             Assert.Equal(2, logic.SelectHwcksbListCount("202301"));
             Assert.Equal(0, logic.SelectHwcksbListCount("2023'01"));
+        }
+
+        [Theory]
+        [InlineData("1", -1, 1, true)]    // today's report-span row, flag 1, today inside its window (both ends count)
+        [InlineData("1", 0, 0, true)]
+        [InlineData("1", -5, -1, false)]  // the window ended yesterday
+        [InlineData("0", -1, 1, false)]   // flag other than 1: the row does not decide, no export switch allows it
+        public void ExportCheckPeriodFollowsTodaysReportSpan(string flag, int startDays, int endDays, bool within)
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table t_Card_UnCheckReportSpan (sbrq text, DLSB_FSSJ text, ksrq text, jsrq text)");
+            db.Insert("t_Card_UnCheckReportSpan", new Dictionary<string, object>
+            {
+                { "sbrq", DateTime.Now.ToString("yyyyMMdd") }, { "DLSB_FSSJ", flag },
+                { "ksrq", DateTime.Today.AddDays(startDays).ToString("yyyy-MM-dd") }, { "jsrq", DateTime.Today.AddDays(endDays).ToString("yyyy-MM-dd") }
+            });
+
+            Assert.Equal(within, new IntelligentReportDataCheckLogic().IsWithinCheckPeriod());
         }
     }
 }
