@@ -5,6 +5,14 @@ namespace ETRIMP_IntegrationPlatWPF.Model
     public partial class WMBnshInfoIsErrorEntity : ObservableObject
     {
         /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private void RegisterProperties()
+        {
+            ErrorFlags.SetAll(this, false);
+        }
+
+        /// <summary>
         /// Each backing field starts as false, so a fresh row reports no error on any field until a
         /// setter marks one. Every backing field has exactly one public property, and all changes
         /// go through that property's setter. Writing a field directly would skip the change

@@ -2,6 +2,21 @@ namespace ETRIMP_IntegrationPlatWPF.Model
 {
     public partial class XXCXErrorEntity: ElraDor.Helper.ObservableObject
     {
+        /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private void Init()
+        {
+            ErrorFlags.SetAll(this, false);
+        }
+        /// <summary>
+        /// Starts every field flag of the entity cleared, after Init.
+        /// </summary>
+        private static void CheckAllProperty(object entity)
+        {
+            ErrorFlags.SetAll(entity, false);
+        }
+
 
         /// <summary>
         /// Holds one change-notifying flag per record field, each false until validation sets it,

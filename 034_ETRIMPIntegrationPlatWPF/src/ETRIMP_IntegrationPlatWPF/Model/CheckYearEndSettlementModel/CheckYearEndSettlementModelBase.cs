@@ -108,6 +108,13 @@ namespace ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel
         /// Setting Title through the property raises a change notification during construction,
         /// before any binding can exist.
         /// </summary>
+        /// <summary>
+        /// A row whose title is set afterwards (the header and sub rows).
+        /// </summary>
+        public CheckYearEndSettlementModelBase()
+        {
+        }
+
         public CheckYearEndSettlementModelBase(string title)
         {
             Title = title;

@@ -9,6 +9,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
     /// </summary>
     public class zxdErrorEntity : ObservableObject
     {
+        /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private void InitializeBaseProperty()
+        {
+            ErrorFlags.SetAll(this, false);
+        }
+
         private bool _zxd_id;
 
         /// <summary>

@@ -11,6 +11,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
     /// </summary>
     public class ghsIsErrorEntity : ObservableObject
     {
+        /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private static void SetDefaultValue(object entity)
+        {
+            ErrorFlags.SetAll(entity, false);
+        }
+
         private bool _ghs_id = false;
 
         public bool ghs_id

@@ -2,7 +2,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.eMail
 {
     /// <summary>
     /// One e-mail for SendEmailBusiness: recipients, copy recipients and attachments are string
-    /// arrays (the sender casts them so), and khxx_ID ties the mail to the customer record whose
+    /// arrays, and khxx_ID ties the mail to the customer record whose
     /// send status is updated afterwards.
     /// </summary>
     public class SendEmailModel
@@ -11,14 +11,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.eMail
 
         public string EMailToUserName { get; set; }
 
-        public object EMailToAddress { get; set; }
+        public string[] EMailToAddress { get; set; }
 
-        public object EMailToCcAddress { get; set; }
+        public string[] EMailToCcAddress { get; set; }
 
         public string EMailTitle { get; set; }
 
         public string EMailBoby { get; set; }
 
-        public object EMailAttachments { get; set; }
+        public string[] EMailAttachments { get; set; }
     }
 }

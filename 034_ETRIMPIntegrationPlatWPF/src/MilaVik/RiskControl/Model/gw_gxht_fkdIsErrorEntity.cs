@@ -9,6 +9,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
     /// </summary>
     public class gw_gxht_fkdIsErrorEntity : ObservableObject
     {
+        /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private static void RestModelPropertyToFalse(object entity)
+        {
+            ErrorFlags.SetAll(entity, false);
+        }
+
         private bool _gxht_fkd_id;
         private bool _gxht_fkd_no;
         private bool _gxht_id;

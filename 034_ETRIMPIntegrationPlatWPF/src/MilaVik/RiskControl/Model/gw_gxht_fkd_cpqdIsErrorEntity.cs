@@ -10,6 +10,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
     public  class gw_gxht_fkd_cpqdIsErrorEntity : ObservableObject
     {
         /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private static void RestModelPropertyToFalse(object entity)
+        {
+            ErrorFlags.SetAll(entity, false);
+        }
+
+        /// <summary>
         /// The two id flags below name the contract and the payment request the line item belongs
         /// to, apart from the item's own id.
         /// </summary>

@@ -44,7 +44,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.TemplateSelector
                 {
                     case OperateStatus.Doing:
                         // Any direction other than DownLoad is treated as upload.
-                        if (type == OperateType.DownLoad)
+                        if (type == OperateType.Download)
                         {
                             return DownLoadTemplate;
                         }
@@ -53,7 +53,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.TemplateSelector
                             return UpLoadTemplate;
                         }
                     case OperateStatus.Error:
-                        if (type == OperateType.DownLoad)
+                        if (type == OperateType.Download)
                         {
                             return DownLoadFaidTemplate;
                         }
@@ -62,7 +62,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.TemplateSelector
                             return UpLoadFaidTemplate;
                         }
                     case OperateStatus.Success:
-                        if (type == OperateType.DownLoad)
+                        if (type == OperateType.Download)
                         {
                             return DownLoadSucceedTemplate;
                         }
