@@ -104,7 +104,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     
     public enum InfoBallSource
     {
-        出口明细申报, 零税申报
+        出口明细申报, 零税申报, 智能申报
     }
     
     
