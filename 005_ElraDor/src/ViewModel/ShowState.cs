@@ -51,5 +51,9 @@ namespace ElraDor.ViewModel
         关闭 = 43,
         始终 = 44,
         导出失败 = 45,
+        ShowUp = 46,
+        Info = 47,
+        Yes = 48,
+        No = 49,
     }
 }

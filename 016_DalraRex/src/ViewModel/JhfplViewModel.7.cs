@@ -18,7 +18,7 @@ namespace DalraRex.ViewModel
         /// 全选/取消全选
         /// </summary>
         /// <param name="isSelected"></param>
-        public void SelectPro(bool isSelected)
+        public void IfAllSelectMethod(bool isSelected)
         {
             // Runs on a worker thread so the UI stays responsive; only WaitImg changes and
             // collection replacement go back through the dispatcher.
@@ -34,13 +34,13 @@ namespace DalraRex.ViewModel
                 Thread.Sleep(80);
 
                 // Only the FPLBA and FPLBG tabs have their visible rows flagged; any other tab
-                // leaves rows untouched but still rebuilds SelectedDic.
-                if (SelectTag.ToString() == FplbTab.FPLBA.ToString())
+                // leaves rows untouched but still rebuilds WnNYEL2ckb.
+                if (SelectTag.ToString() == FplType.FPLBA.ToString())
                 {
                     List<ParentClass> list = DeclarationsCollection.ToList();
                     list.ForEach(p => { p.Selected = isSelected; });
                 }
-                else if (SelectTag.ToString() == FplbTab.FPLBG.ToString())
+                else if (SelectTag.ToString() == FplType.FPLBG.ToString())
                 {
                     List<ParentClass> list = RealAllocationFeedBackCollection.ToList();
                     list.ForEach(p => p.Selected = isSelected);
@@ -52,15 +52,15 @@ namespace DalraRex.ViewModel
                     int recordCount;
                     // Selecting all re-queries page 1 with NMax rows, so records beyond the loaded
                     // grid are remembered too, keyed by primary key.
-                    pc = QueryPageData(InputCollection(), NMax, 1, out recordCount);
-                    SelectedDic.Clear();
+                    pc = ToQuery(InputCollection(), NMax, 1, out recordCount);
+                    WnNYEL2ckb.Clear();
                     // Add throws on a duplicate key, so the query must return unique primary keys.
                     foreach (ParentClass item in pc)
-                        SelectedDic.Add(item.GetPrimaryKeyValue().ToString(), item);
+                        WnNYEL2ckb.Add(item.GetPrimaryKeyValue().ToString(), item);
                 }
                 else
                 {
-                    SelectedDic.Clear();
+                    WnNYEL2ckb.Clear();
                 }
 
                 // Synchronous Invoke so the indicator is cleared before the thread ends.
@@ -80,7 +80,7 @@ namespace DalraRex.ViewModel
             // Collections bound to the grids are changed only on the UI thread.
             App.Current.Dispatcher.Invoke(new Action(() =>
             {
-                if (SelectTag.Equals(FplbTab.FPLBA.ToString()))
+                if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     DataGridQuickUpdate.CopyCollection(DeclarationsCollection, tempCollection);
                     // Picks the first row as current only when there is one; an empty result keeps
@@ -88,7 +88,7 @@ namespace DalraRex.ViewModel
                     if (DeclarationsCollection.Count > 0)
                         SelectItem = DeclarationsCollection.First();
                 }
-                else if (SelectTag.Equals(FplbTab.FPLBG.ToString()))
+                else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                 {
                     DataGridQuickUpdate.CopyCollection(RealAllocationFeedBackCollection, tempCollection);
                     if (RealAllocationFeedBackCollection.Count > 0)

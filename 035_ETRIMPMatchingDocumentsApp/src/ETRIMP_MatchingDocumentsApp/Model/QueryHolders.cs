@@ -58,6 +58,9 @@ namespace PairHolders
             v2 = a2;
         }
 
+        public T1 GetFirst() { return v1; }
+        public T2 Second { get { return v2; } }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -94,6 +97,10 @@ namespace App.Triples
             v3 = a3;
         }
 
+        public T1 GetFirst() { return v1; }
+        public T2 GetSecond() { return v2; }
+        public T3 GetThird() { return v3; }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3 }; } }
     }
 }
@@ -125,6 +132,9 @@ namespace App.Holders
             v1 = a1;
             v2 = a2;
         }
+
+        public T1 GetFirst() { return v1; }
+        public T2 GetSecond() { return v2; }
 
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
@@ -168,6 +178,12 @@ namespace App.Records
             v5 = a5;
         }
 
+        public T1 GetKey() { return v1; }
+        public T2 GetValue() { return v2; }
+        public T3 Owner { get { return v3; } }
+        public T4 Source { get { return v4; } }
+        public T5 cmcode { get { return v5; } }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5 }; } }
     }
 }
@@ -207,6 +223,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             v5 = a5;
             v6 = a6;
         }
+
+        public T1 FirstAmount { get { return v1; } }
+        public T2 SecondAmount { get { return v2; } }
+        public T3 FirstCount { get { return v3; } }
+        public T4 SecondCount { get { return v4; } }
+        public T5 Items { get { return v5; } }
+        public T6 Date { get { return v6; } }
 
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5, v6 }; } }
     }
@@ -287,6 +310,23 @@ namespace Invoicing
             v15 = a15;
         }
 
+        public T1 inv_no { get { return v1; } }
+        public T2 lj_date { get { return v2; } }
+        public T3 bgd_no { get { return v3; } }
+        public T4 cmcode { get { return v4; } }
+        public T5 cmname { get { return v5; } }
+        public T6 hgcmname { get { return v6; } }
+        public T7 sbcmcode { get { return v7; } }
+        public T8 sbcmname { get { return v8; } }
+        public T9 cmunit { get { return v9; } }
+        public T10 qnt { get { return v10; } }
+        public T11 usd_amt { get { return v11; } }
+        public T12 usd_hl { get { return v12; } }
+        public T13 hgdjc_no { get { return v13; } }
+        public T14 ywlx { get { return v14; } }
+        public T15 ldlp_no { get { return v15; } }
+        public T14 RJZmlxFsr7() { return v14; }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5, v6, v7, v8, v9, v10, v11, v12, v13, v14, v15 }; } }
     }
 }
@@ -340,6 +380,27 @@ namespace Records
             v20 = a20;
         }
 
+        public T1 sz { get { return v1; } }
+        public T2 fpcode_id { get { return v2; } }
+        public T3 fp_dm { get { return v3; } }
+        public T4 zyfp_no { get { return v4; } }
+        public T5 ghfns_no { get { return v5; } }
+        public T6 kpdate { get { return v6; } }
+        public T7 cmcode { get { return v7; } }
+        public T8 cmname { get { return v8; } }
+        public T9 hgcmname { get { return v9; } }
+        public T10 cmunit { get { return v10; } }
+        public T11 sl { get { return v11; } }
+        public T12 note { get { return v12; } }
+        public T13 tsl { get { return v13; } }
+        public T14 qnt { get { return v14; } }
+        public T15 amt { get { return v15; } }
+        public T16 se { get { return v16; } }
+        public T17 ts_amt { get { return v17; } }
+        public T18 ywlx { get { return v18; } }
+        public T19 bgd_no { get { return v19; } }
+        public T20 ldlp_no { get { return v20; } }
+
         protected override object[] Values { get { return new object[] { v1, v2, v3, v4, v5, v6, v7, v8, v9, v10, v11, v12, v13, v14, v15, v16, v17, v18, v19, v20 }; } }
     }
 }
@@ -356,6 +417,10 @@ namespace GroupingTypes
             v1 = a1;
             v2 = a2;
         }
+
+        public T1 GetModel() { return v1; }
+        public T2 GetCodes() { return v2; }
+        public T2 GetCommodities() { return v2; }
 
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
@@ -374,6 +439,9 @@ namespace Shared
             v2 = a2;
         }
 
+        public T1 Model { get { return v1; } }
+        public T2 Commodity { get { return v2; } }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -390,6 +458,9 @@ namespace PairModels
             v1 = a1;
             v2 = a2;
         }
+
+        public T1 GetModel() { return v1; }
+        public T2 GetAdjustment() { return v2; }
 
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
@@ -408,6 +479,9 @@ namespace CommodityResults
             v2 = a2;
         }
 
+        public T1 Model { get { return v1; } }
+        public T2 TzCmcode { get { return v2; } }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -425,6 +499,9 @@ namespace ColumnMapModels
             v2 = a2;
         }
 
+        public T1 Model { get { return v1; } }
+        public T2 Columns { get { return v2; } }
+
         protected override object[] Values { get { return new object[] { v1, v2 }; } }
     }
 }
@@ -439,6 +516,8 @@ namespace MatchingHelpers
         {
             v1 = a1;
         }
+
+        public T Group { get { return v1; } }
 
         protected override object[] Values { get { return new object[] { v1 }; } }
     }
