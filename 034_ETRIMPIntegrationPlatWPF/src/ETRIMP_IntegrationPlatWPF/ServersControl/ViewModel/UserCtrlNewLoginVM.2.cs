@@ -4,6 +4,8 @@ using ElraDor.Helper;
 using ElraDor.Model;
 using EvmeBex;
 using DradaZo;
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
+using static ElraDor.LogTools.LogHelper;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +31,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// </summary>
         public ICommand SignInCommand
         {
-            get { return new RelayCommand<string>(SignIn); }
+            get { return new RelayCommand(SignIn); }
         }
 
         public ICommand UpdateOKCommand

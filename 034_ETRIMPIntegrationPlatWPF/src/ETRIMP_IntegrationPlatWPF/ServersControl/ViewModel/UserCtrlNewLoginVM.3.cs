@@ -6,6 +6,7 @@ using ElraDor.Model;
 using EvmeBex;
 using WelveLio;
 using DradaZo;
+using FrameworkInfomation = WelriVel.EnterpriceCheck.FrameworkInfomation;
 using Entities;
 using MahApps.Metro;
 using MahApps.Metro.Controls.Dialogs;

@@ -42,17 +42,17 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         {
                             // When the schema check fails, the script is not run for this database
                             // and the loop moves on to the next one.
-                            if (!intelligentReportDataCheckLogic.Schema_Viewsc(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GlobalSystemParam.LocalBaseName)))
+                            if (!iDataCheckServer.Schema_Viewsc(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GlobalSystemParam.LocalBaseName)))
                             {
                                 CommonFunctions.WriteExceptionLog(new Exception(@"数据库升级脚本执行失败-[CPMP_v3_DB_Upgrade_BeiJing_ZhengGai.sql]，请查看[DB_Upgrade]日志确定问题点，并重启系统，系统启动过程自动执行数据库升级操作"), GlobalSystemParam.LocalBaseName);
                                 continue;
                             }
 
-                            bool isForeignTrade = platformProcessing.IsManufacturingOrForeignTrade("") == "ForeignTrade";
+                            bool isForeignTrade = PP.IsManufacturingOrForeignTrade("") == "ForeignTrade";
                             CommonFunctions.WriteExceptionLog(new Exception(@"数据库升级脚本开始执行-[CPMP_v3_DB_Upgrade_BeiJing_ZhengGai.sql]"), GlobalSystemParam.LocalBaseName);
                             // XtExecuteScript is given no database path, so it depends on
                             // LocalBaseName having been set above.
-                            enterpriceBusiness.XtExecuteScript(isForeignTrade, false, @"\Training\CPMP_v3_DB_Upgrade_BeiJing_ZhengGai.sql", true, true, false);
+                            enterprice.XtExecuteScript(isForeignTrade, false, @"\Training\CPMP_v3_DB_Upgrade_BeiJing_ZhengGai.sql", true, true, false);
                             CommonFunctions.WriteExceptionLog(new Exception(@"数据库升级脚本执行成功-[CPMP_v3_DB_Upgrade.sql]"), GlobalSystemParam.LocalBaseName);
                         }
                         catch (Exception ex2)
@@ -92,7 +92,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
                 var filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "YCSB");
                 // Single quotes in the path are doubled to keep the SQL literal intact.
-                var ds = platformDataLogic.SetVersionData($@"SELECT * FROM CKW_DATA WHERE cType LIKE '%[{filePath.Replace("'", "''")}]%' ");
+                var ds = PDL.SetVersionData($@"SELECT * FROM CKW_DATA WHERE cType LIKE '%[{filePath.Replace("'", "''")}]%' ");
 
                 // The stored version data comes only from the first matching row.
                 if (ds != null && ds.Tables[0] != null && ds.Tables[0].Rows.Count > 0)

@@ -32,6 +32,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private readonly PlatformDataLogic PDL = new PlatformDataLogic();
         private readonly InterfaceClassLibrary interfaceClassLibrary = new InterfaceClassLibrary();
         private System.Windows.Threading.DispatcherTimer mDispatcherTimer;
+        private readonly System.Windows.Threading.DispatcherTimer k9qv05EDmX = new System.Windows.Threading.DispatcherTimer();
+        private readonly PlatformDataLogic P3Dv5SpsmQ = new PlatformDataLogic();
         private readonly EnterpriceBusiness enterprice = new EnterpriceBusiness();
         #region 定义
 

@@ -7,6 +7,7 @@ using ElraDor.Server.ViewModels;
 using ElraDor.Server.Views;
 using ElraDor.WPFWindow;
 using DradaZo;
+using FrameworkInfomation = WelriVel.EnterpriceCheck.FrameworkInfomation;
 using ETRIMP_IntegrationPlatWPF.Model;
 using ETRIMP_IntegrationPlatWPF.ServersControl.View;
 using ETRIMP_IntegrationPlatWPF.ViewModel;

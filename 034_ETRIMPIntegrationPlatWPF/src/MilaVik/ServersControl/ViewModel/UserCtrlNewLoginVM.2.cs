@@ -13,6 +13,7 @@ using ElraDor.WPFWindow;
 using EvmeBex;
 using WelveLio;
 using DradaZo;
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
