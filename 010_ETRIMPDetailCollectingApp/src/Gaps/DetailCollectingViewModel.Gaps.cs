@@ -70,6 +70,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private IList<int> oSdxU8bE4K;
         private int oXiYzksXl4;
         private bool yiexV4fesK;
+        private ObservableCollection<Selected> CsRYyxOOKv;
+        private ObservableCollection<ColumnTemp> zTXxe2nZlF;
+        private bool fdxxtuJSEB, jwwxYWbU11;
         private bool oiTxhwKkBF;
         private TalviFen.BizXMLLogic ttsY1ImhF2 = new TalviFen.BizXMLLogic();
         private Dictionary<string, Dictionary<string, object>> KVcYnrbZZ6;
