@@ -189,7 +189,7 @@ namespace TelriRix.ViewModel
                 // way the query is rerun from page one.
                 if (this.ComboBoxQueryText != "" && this.TextBoxQueryText != "")
                 {
-                    currentListBoxItem2.ListBoxItemText = this.ComboBoxQueryText + "：" + this.TextBoxQueryText;
+                    currentListBoxItem2.ShowText = this.ComboBoxQueryText + "：" + this.TextBoxQueryText;
                     // The same item instance is reused, so its text is overwritten first and it is
                     // added only once; later searches change the entry already in the list.
                     if (ListBoxItems.Contains(currentListBoxItem2) == false)
@@ -244,7 +244,7 @@ namespace TelriRix.ViewModel
                 {
                     // Only entries with text are passed to the dialog, so blank list items never
                     // appear as conditions there.
-                    if (!string.IsNullOrEmpty(ListBoxItemClickWPF.ListBoxItemText))
+                    if (!string.IsNullOrEmpty(ListBoxItemClickWPF.ShowText))
                     {
                         TemporaryItems.Add(ListBoxItemClickWPF);
                     }
@@ -268,7 +268,7 @@ namespace TelriRix.ViewModel
                     // list.
                     for (int i = ListBoxItems.Count - 1; i >= 0; i--)
                     {
-                        if (!string.IsNullOrEmpty(ListBoxItems[i].ListBoxItemText))
+                        if (!string.IsNullOrEmpty(ListBoxItems[i].ShowText))
                         {
                             ListBoxItems.RemoveAt(i);
                         }
@@ -276,7 +276,7 @@ namespace TelriRix.ViewModel
                 }
                 // The old filter entries are cleared before the dialog's result is applied, so the
                 // chosen conditions replace the current ones instead of adding to them.
-                this.ApplyFilterItems(ListBoxItem);
+                this.AddFilterItems(ListBoxItem);
                 this.f_Refresh();
             }
         }

@@ -178,35 +178,35 @@ namespace TelriRix.ViewModel
                 {
                     // The ContainsKey checks make a repeated tick or untick a no-op instead of a
                     // duplicate-key exception on Add.
-                    if (dcObject.IsChecked && !SelectedDC.ContainsKey(dcObject.BGDNO))
+                    if (dcObject.Selected && !SelectedDC.ContainsKey(dcObject.bgd_no))
                     {
-                        SelectedDC.Add(dcObject.BGDNO, dcObject);
+                        SelectedDC.Add(dcObject.bgd_no, dcObject);
                     }
-                    else if (!dcObject.IsChecked && SelectedDC.ContainsKey(dcObject.BGDNO))
+                    else if (!dcObject.Selected && SelectedDC.ContainsKey(dcObject.bgd_no))
                     {
-                        SelectedDC.Remove(dcObject.BGDNO);
+                        SelectedDC.Remove(dcObject.bgd_no);
                     }
                 }
                 else
                 {
-                    if (dcObject.IsChecked && !SelectedDC.ContainsKey(dcObject.CKBGDID))
+                    if (dcObject.Selected && !SelectedDC.ContainsKey(dcObject.ckbgd_ID))
                     {
-                        SelectedDC.Add(dcObject.CKBGDID, dcObject);
+                        SelectedDC.Add(dcObject.ckbgd_ID, dcObject);
                     }
-                    else if (!dcObject.IsChecked && SelectedDC.ContainsKey(dcObject.CKBGDID))
+                    else if (!dcObject.Selected && SelectedDC.ContainsKey(dcObject.ckbgd_ID))
                     {
-                        SelectedDC.Remove(dcObject.CKBGDID);
+                        SelectedDC.Remove(dcObject.ckbgd_ID);
                     }
                 }
             }
 
             // An empty collection leaves IsAllSelected unchanged, because neither branch matches
             // when Count is 0.
-            if (CustomsDeclarationsCollection.Count(f => !f.IsChecked) == 0 && CustomsDeclarationsCollection.Count > 0)
+            if (CustomsDeclarationsCollection.Count(f => !f.Selected) == 0 && CustomsDeclarationsCollection.Count > 0)
             {
                 IsAllSelected = true;
             }
-            else if (CustomsDeclarationsCollection.Count(f => !f.IsChecked) > 0)
+            else if (CustomsDeclarationsCollection.Count(f => !f.Selected) > 0)
             {
                 IsAllSelected = false;
             }

@@ -121,7 +121,7 @@ namespace TelriRix.ViewModel
                         isClick = ((string)GetFilterLogicalRelation(filter)).Contains((string)GetLocalizedText(30910));
                     }
 
-                    AddFilterListBoxItems(delList);
+                    AddFilterItems(delList);
                 }
             }
 
@@ -176,7 +176,7 @@ namespace TelriRix.ViewModel
 
                     QueryConditions.Add(new QueryCondition()
                     {
-                        Condition = item.Key,
+                        Key = item.Key,
                         Value = item.Value
                     });
                 }

@@ -5,6 +5,7 @@ namespace TelriRix.ViewModel
     using ElraDor.ViewModel;
     using ElraDor.WPFControl;
     using System;
+    using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;

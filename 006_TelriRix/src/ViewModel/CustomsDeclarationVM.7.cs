@@ -43,7 +43,7 @@ namespace TelriRix.ViewModel
                             {
                                 // Each BgdNo is quoted and inner single quotes are doubled, so a
                                 // number like A'1 becomes 'A''1', and a null number becomes ''.
-                                sbEnterPriseCode.Append("'").Append((e.BgdNo ?? string.Empty).Replace("'", "''")).Append("',");
+                                sbEnterPriseCode.Append("'").Append((e.bgd_no ?? string.Empty).Replace("'", "''")).Append("',");
                             });
                         }
                         // With nothing selected no condition is built, so the row count and amount
@@ -66,7 +66,7 @@ namespace TelriRix.ViewModel
                     case Inquire.Cargo:
                         // Cargo mode sums NetWeight from the held selections without a database
                         // query, so the sum covers only what is in SelectedDC.
-                        decNumberSum = SelectedDC.Values.Sum(e => e.NetWeight);
+                        decNumberSum = SelectedDC.Values.Sum(e => e.jz);
                         ShowDataCurrentNum = string.Format(CryptoHelper.DecryptPayloadText(25026), SelectedDC.Values.Count(), decNumberSum, totalAmount);
                         break;
                 }
@@ -106,9 +106,9 @@ namespace TelriRix.ViewModel
             {
                 // Years before 1900 are treated as a missing declaration date and replaced with a
                 // fixed fallback date, so the grid never shows the default DateTime.
-                if (cdfe.SbDate.Year < 1900)
+                if (cdfe.sb_date.Year < 1900)
                 {
-                    cdfe.SbDate = Convert.ToDateTime(CryptoHelper.DecryptPayloadText(2558));
+                    cdfe.sb_date = Convert.ToDateTime(CryptoHelper.DecryptPayloadText(2558));
                 }
             }
 
@@ -129,10 +129,10 @@ namespace TelriRix.ViewModel
                     // Selections are keyed by BgdNo in product mode and by CkbgdId in cargo mode,
                     // so SelectedDC must be filled with the same key for the current mode or
                     // earlier picks are not marked again.
-                    string key = CargoOrProduct == Inquire.Product ? cdfe.BgdNo : cdfe.CkbgdId;
+                    string key = CargoOrProduct == Inquire.Product ? cdfe.bgd_no : cdfe.ckbgd_ID;
                     if (SelectedDC.ContainsKey(key))
                     {
-                        cdfe.IsSelected = true;
+                        cdfe.Selected = true;
                     }
                 }
             }

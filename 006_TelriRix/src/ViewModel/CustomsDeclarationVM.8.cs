@@ -70,7 +70,7 @@ namespace TelriRix.ViewModel
                 // For products, whether the extra check options are shown is decided by a backend
                 // call over the selected entry ids. For cargo it is decided locally by the kind
                 // name of each row.
-                if (this.customerDeclarationQuery.GetCjType(_customsDeclarationsCollection.Select(p => p.P_Entry_Id).ToList()))
+                if (this.customerDeclarationQuery.GetCjType(_customsDeclarationsCollection.Select(p => p.bgd_no).ToList()))
                 {
                     SetCheckVisibility(dataCheckVM, Visibility.Visible);
                 }
@@ -198,7 +198,7 @@ namespace TelriRix.ViewModel
                 // On failure the wait image is cleared rather than hidden, so the screen is not
                 // left stuck on the waiting state.
                 Application.Current.Dispatcher.Invoke(new Action(ClearWaitImage));
-                Logger.Error(ex, "已终止");
+                ElraDor.LogTools.LogHelper.Error(ex, "已终止");
             }
         }
         #endregion
@@ -372,7 +372,7 @@ namespace TelriRix.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Error(ex, appName + "启动失败!");
+                ElraDor.LogTools.LogHelper.Error(ex, appName + "启动失败!");
                 this.ShowMessageBox("应用系统的执行路径错误，请联系系统维护人员");
             }
         }

@@ -1,0 +1,38 @@
+// Written for the build: helpers the view models call under these names, which stand nowhere in the
+// repository. Each does only what its callers need.
+using System;
+using System.Collections.ObjectModel;
+using System.Configuration;
+using ElraDor.WPFWindow;
+using ETRIMP_Common;
+
+namespace TelriRix
+{
+    /// <summary>
+    /// Reads the program's system settings (appSettings of the program's config file).
+    /// </summary>
+    public static class ConfigurationBase
+    {
+        public static string ConfigSystem(string key)
+        {
+            return ConfigurationManager.AppSettings[key];
+        }
+    }
+
+    public static class CommonUtil
+    {
+        /// <summary>
+        /// Logs the failure and shows the message to the user.
+        /// </summary>
+        public static void ShowSaveMessage(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+            ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.Ok);
+        }
+
+        public static void ClearObs<T>(ObservableCollection<T> items)
+        {
+            items.Clear();
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using ElraDor.Helper;
+using ElraDor.Model;
+using ElraDor.ViewModel;
+using ElraDor.WPFControl;
+using ElraDor.WPFWindow;
+using Entities.CustomsDeclaration;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+
+namespace TelriRix.ViewModel
+{
+    /// <summary>
+    /// Obfuscated fields and one-line helpers the pieces use and declare nowhere, typed and written
+    /// as their uses show.
+    /// </summary>
+    public partial class CustomsDeclarationVM
+    {
+        private Visibility AxpODLE0o1;
+        private string KDuO9MAHD4;
+        private WelviZoCkmxInfoVM tBCOPrefFj;
+        private string HONRT9eVCe;
+        private ObservableCollection<DataGridColumn> c0JRM4APDE;
+        private ObservableCollection<DataGridColumn> aciRCtxY9J;
+        private Dictionary<string, string> KBOR21fSgF;
+        private ListBoxItemClickWPF MLoRFghke8;
+        private ObservableCollection<ListBoxItemClickWPF> ueiRAYI8Mo;
+        private Func<ListBoxItemClickWPF, string> itemNameSelector;
+
+        private static void SetShowText(ListBoxItemClickWPF item, object text) { item.ShowText = (string)text; }
+        private static string GetClickedItemText(object item) { return ((ListBoxItemClickWPF)item).ShowText; }
+        private static void AddRemoveClickHandler(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler) { item.RemoveClick += handler; }
+        private static bool ContainsText(object text, object part) { return ((string)text).Contains((string)part); }
+        private static bool AreStringsEqual(object a, object b) { return (string)a == (string)b; }
+        private static bool IsWindowActive(object window) { return ((Window)window).IsActive; }
+        private static void SetWindowState(object window, WindowState state) { ((Window)window).WindowState = state; }
+        private static object GetBgdNo(object declaration) { return ((CustomsDeclarationForExport)declaration).bgd_no; }
+        private static decimal GetUsdAmt(object declaration) { return ((CustomsDeclarationForExport)declaration).usd_amt; }
+        private static object GetYfType(object declaration) { return ((CustomsDeclarationForExport)declaration).yf_type; }
+        private static object GetCjType(object declaration) { return ((CustomsDeclarationForExport)declaration).cj_type; }
+        // The callers count the rows for which this is false to see whether every row is selected.
+        private static bool IsEmptyEntry(object declaration) { return ((CustomsDeclarationForExport)declaration).Selected; }
+        private static void SetExportBarCode(object declaration, string barCode) { ((CustomsDeclarationForExport)declaration).BarCode = barCode; }
+        private static byte[] CreateReportParameter(ReportParameterEwmHelper helper, object bgdNo) { return helper.Create1D((string)bgdNo); }
+        private static string ConvertToBase64(byte[] data) { return Convert.ToBase64String(data); }
+        private static void SetPrintingBgdNo(PrintingOptionsVM vm, string bgdNo) { vm.BgdNo = bgdNo; }
+        private static bool GetIsFirstLoadData(ScreenViewModel vm) { return vm.IsFirstLoadData; }
+        private static void RefreshScreenUI(ScreenViewModel vm) { vm.RefreshUI(); }
+        private static void SetPagingPageCurrent(ETRIMP_PagingControlWPF pager, int page) { pager.PageCurrent = page; }
+        private static object GetXmlNodeValue(OptionXmlCommon option, object node) { return option.GetOneNodeInnertext((string)node); }
+        private static object GetFilterConditionStr(Filter filter) { return filter.FConditionStr; }
+        private static object GetFilterLogicalCondition(Filter filter) { return filter.FLogicalCondition; }
+        private static object GetFilterValue(Filter filter) { return filter.FValue; }
+        private static object GetFilterLogicalRelation(Filter filter) { return filter.FLogicalRelation; }
+        private static bool HasFilter(TabNameAndConditionParameter parameter) { return parameter != null; }
+        private static void WriteExceptionLog(Exception ex, object message) { CommonFunctions.WriteExceptionLog(ex, (string)message); }
+        private static void ClearSelectedDC(Dictionary<string, CustomsDeclarationForExport> selected) { selected.Clear(); }
+        private static TaskFactory GetTaskFactory() { return Task.Factory; }
+        private static Task StartTask(TaskFactory factory, Action action) { return factory.StartNew(action); }
+        private static void MainUITask(Action action) { Application.Current.Dispatcher.Invoke(action); }
+        private static NotifyMessager GetWindowSwitcher() { return WindowSwitcher; }
+        private static void AddWindowSwitcher(NotifyMessager switcher, object key, HomeWindowSwitcher.WindowSwitcher handler) { switcher.Add((string)key, handler); }
+        private static string GetCopyRight() { return GlobalSystemParam.CopyRight; }
+        private static void SetGlobalAreaInfo(PlatformProcessing platform) { platform.SetGloabalAreaInfo(); }
+        private static bool IsWelviZoSwitchOn() { return GlobalSystemParam.IsWelviZoSwitch; }
+        private static bool IsSelnoLixAiOn() { return GlobalSystemParam.IsSelnoLixAI; }
+        private static bool IsInvoiceDateSyncEnabled() { return GlobalSystemParam.IsSynchronizeExportInvoiceDate; }
+        private static void SetExportBCVisibility(ExportBrokerCertificationViewModel vm, Visibility visibility) { vm.ExportBCVisibility = visibility; }
+        private static void SetYcustomsDeclarationVisibility(YcustomsDeclarationVM vm, Visibility visibility) { vm.YcustomsDeclarationVisibily = visibility; }
+        private static void SetWelviZoCkmxInfoVisibility(WelviZoCkmxInfoVM vm, Visibility visibility) { vm.WelviZoCkmxInfoVisibily = visibility; }
+        private static void SetAllSelected(CustomsDeclarationImportVM vm, bool selected) { vm.IsAllSelected = selected; }
+
+        private void ShowMessageBox(string message)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+        }
+    }
+}
