@@ -40,6 +40,9 @@ namespace ETRIMP_InterfaceClassLibraryLogic
         YangCX,
         选项面板,
         总经理,
-        统计分析
+        统计分析,
+        系统EDI数据服务器,
+        系统在线版清单核放服务器,
+        系统在线版清单核放认证服务器
     }
 }

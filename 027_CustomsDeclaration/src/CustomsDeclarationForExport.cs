@@ -352,6 +352,10 @@ namespace Entities.CustomsDeclaration
 	public string BarCode { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 		
 	public bool isPrintKzCmcode { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+
+	public string GLKindName { get; set; }
+
+	public string P_CheckState { get; set; }
 		
 		
 	/// <summary>
