@@ -123,7 +123,7 @@ namespace MiroMex
         /// <summary>
         /// 分页
         /// </summary>
-        public IList<T> QueryAndPagingGroupBy<T>(string tablename, string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby)
+        public IList<T> QueryAndPagingGroupBy<T>(string tablename, string condition, string groupby, int pageSize, int currentIndex, out int recordOut, params string[] orderby)
         {
             // The parameter order differs from the data-layer call, where orderby comes before the
             // paging arguments.

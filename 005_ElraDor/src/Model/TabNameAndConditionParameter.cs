@@ -32,5 +32,10 @@ namespace ElraDor.Model
         /// The entity type (business form) the target screen is to show (029's collection screen).
         /// </summary>
         public string AsEntityType { get; set; }
+
+        /// <summary>
+        /// True when the parameter carries quick filters or conditions to apply.
+        /// </summary>
+        public bool HasFilterCondition { get { return QuickFilters != null || Conditions != null; } }
     }
 }

@@ -44,4 +44,15 @@ namespace TelriRix
     {
         internal static string MsgFailLoadDtm { get { return string.Empty; } }
     }
+
+    /// <summary>
+    /// Written for the build: the warning texts the agent-certificate tab names (their source is not
+    /// in the repository). It holds no texts: every string is string.Empty.
+    /// </summary>
+    internal static class GlobalMessage
+    {
+        internal static string CUST_WarnSelectDeclaration { get { return string.Empty; } }
+
+        internal static string CUST_WarnSelectOne { get { return string.Empty; } }
+    }
 }

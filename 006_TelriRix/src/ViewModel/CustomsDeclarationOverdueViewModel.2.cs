@@ -104,7 +104,7 @@ namespace TelriRix.ViewModel
             {
                 LtTextShow = Visibility.Collapsed;
             }
-            HomeWindowSwitcher.Instance.SetWindowSwitcher((string)GetLocalizedText(30806),
+            WindowSwitcher.Add((string)GetLocalizedText(30806),
                 new ElraDor.Helper.HomeWindowSwitcher.WindowSwitcherObj(SetRefreshAction));
         }
 

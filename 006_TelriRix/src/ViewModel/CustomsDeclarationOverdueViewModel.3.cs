@@ -183,7 +183,7 @@ namespace TelriRix.ViewModel
             sWhere = InputCollection();
             // The query runs on a background task. The context holds the tab condition and this
             // view model for it.
-            Task.Factory.StartNew(new Action(context.QueryData));
+            Task.Factory.StartNew(new Action(context.LoadAndApplySelectAll));
         }
         #endregion
 

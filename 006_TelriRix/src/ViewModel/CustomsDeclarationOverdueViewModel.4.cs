@@ -256,14 +256,14 @@ namespace TelriRix.ViewModel
                     {
                         if (SelectedDC.Keys.Contains((string)GetBgdNo(item)))
                         {
-                            item.IsSelected = true;
+                            item.Selected = true;
                         }
                     }
                     else
                     {
                         if (SelectedDC.Keys.Contains((string)GetCkbgdId(item)))
                         {
-                            item.IsSelected = true;
+                            item.Selected = true;
                         }
                     }
                 }

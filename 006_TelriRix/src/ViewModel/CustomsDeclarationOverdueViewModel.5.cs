@@ -386,13 +386,13 @@ namespace TelriRix.ViewModel
 
         public ICommand PageCurrentChanged
         {
-            get { return new RelayCommand(RunCargoOrProductQuery); }
+            get { return new RelayCommand(CargoOrProductQuery); }
         }
 
         /// <summary>文询文核单</summary>
         public ICommand WxxbaBtnClick
         {
-            get { return new RelayCommand(RunExport); }
+            get { return new RelayCommand(ExportWuxx); }
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 刷新命令
         /// </summary>
-        public ICommand BtnRefreshCommand => new RelayCommand(RefreshAll);
+        public ICommand BtnRefreshCommand => new RelayCommand(f_Refresh);
 
         /// <summary>
         /// 自定义界面刷新
@@ -144,9 +144,9 @@ namespace TelriRix.ViewModel
             // is only written to the console and the filter is left as it was.
             try
             {
-                if ((obj.ExParameter as ListBox).SelectedItem != null)
+                if ((obj.Parameter as ListBox).SelectedItem != null)
                 {
-                    TextBlock tb = ((ListBoxItem)(obj.ExParameter as ListBox).SelectedItem).Content as TextBlock;
+                    TextBlock tb = ((ListBoxItem)(obj.Parameter as ListBox).SelectedItem).Content as TextBlock;
 
                     //单证类型
                     if (StringContains("DCType", tb.Text))

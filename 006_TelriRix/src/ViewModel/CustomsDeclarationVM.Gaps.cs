@@ -57,7 +57,7 @@ namespace TelriRix.ViewModel
         private static object GetFilterLogicalCondition(Filter filter) { return filter.FLogicalCondition; }
         private static object GetFilterValue(Filter filter) { return filter.FValue; }
         private static object GetFilterLogicalRelation(Filter filter) { return filter.FLogicalRelation; }
-        private static bool HasFilter(TabNameAndConditionParameter parameter) { return parameter != null; }
+        private static bool HasFilter(TabNameAndConditionParameter parameter) { return parameter.HasFilterCondition; }
         private static void WriteExceptionLog(Exception ex, object message) { CommonFunctions.WriteExceptionLog(ex, (string)message); }
         private static void ClearSelectedDC(Dictionary<string, CustomsDeclarationForExport> selected) { selected.Clear(); }
         private static TaskFactory GetTaskFactory() { return Task.Factory; }

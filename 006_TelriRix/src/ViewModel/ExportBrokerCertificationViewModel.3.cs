@@ -1,3 +1,4 @@
+using ElraDor.LogTools;
 using ElraDor.Model;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
@@ -291,7 +292,7 @@ namespace TelriRix.ViewModel
             {
                 // This catch only covers creating and starting the loader. The failure handler is
                 // invoked through the dispatcher so it runs on the UI thread.
-                Application.Current.Dispatcher.Invoke(new Action(OnLoadDeclarationsFailed), new object[0]);
+                Application.Current.Dispatcher.Invoke(new Action(ClearWaitState), new object[0]);
                 Console.WriteLine(e);
             }
         }

@@ -244,7 +244,7 @@ namespace TelriRix.ViewModel
             var withKey = entities.Values.Where(columnNameFilter);
             if (columnValueFilter == null)
             {
-                columnValueFilter = HasEntryValue;
+                columnValueFilter = IsPageNumUnset;
             }
             foreach (var column in withKey.Where(columnValueFilter))
             {
