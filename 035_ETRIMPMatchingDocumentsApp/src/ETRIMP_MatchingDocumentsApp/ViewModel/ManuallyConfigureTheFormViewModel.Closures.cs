@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using Invoicing;
+using Records;
+using System.Data;
 using System.Text;
 using ETRIMP_MatchingDocumentsApp.Model;
 
@@ -19,6 +24,46 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 ViewModel.ApplyBusinessType(e, BusinessTypeBuilder, BusinessTypeNameBuilder);
             }
+        }
+
+        /// <summary>
+        /// State of one submit of the new-edition matching (set up in .15, read by the row builders
+        /// in .13 and .46-.48): the running export/import numbers, the association number, lookups
+        /// and the checking flag read from declaration_general.
+        /// </summary>
+        private sealed partial class BindingHelpers
+        {
+            public ManuallyConfigureTheFormViewModel Owner;
+            public string ExportNumber;
+            public string ImportNumber;
+            public string CurrencyCode;
+            public string CustomerName;
+            public bool CompanyCheckFlag;
+            public string DeclarationNumber;
+            public string ContractNumber;
+            public string ReferenceCode;
+            public bool IsMatched;
+            public Dictionary<string, string> ExportLookup;
+            public Dictionary<string, string> ImportLookup;
+            public string SelectedStatus;
+            public List<string> SelectedIds;
+            public DataTable ResultTable;
+        }
+
+        /// <summary>
+        /// State of one build of the matching rows (set up in .25, read by PopulateDocumentDetails
+        /// in .41): the next export and import numbers, the association number, the flag for copying
+        /// the declared commodity, and the export/import groups.
+        /// </summary>
+        private sealed partial class DetailAccessors
+        {
+            public ManuallyConfigureTheFormViewModel Owner;
+            public string MaxSbNo;
+            public string MaxSerialNo;
+            public string DocumentNo;
+            public bool ConfigFlag;
+            public IEnumerable<InvoiceRecord<IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, decimal, IEnumerable<decimal>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> DateGroupSummaries;
+            public IEnumerable<ModifyTripleGroupSummary<IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<decimal>, decimal, decimal, decimal, decimal, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> TripleGroupSummaries;
         }
     }
 }
