@@ -760,6 +760,11 @@ namespace Collections2
 
         public T2 GetSecond() => value2;
 
+        // The join key's two values as the callers read them: month (lj_date as sb_ym) and currency.
+        public T1 sb_ym => value1;
+
+        public T2 bicode => value2;
+
         public override bool Equals(object obj)
         {
             CodePair<T1, T2> other = obj as CodePair<T1, T2>;
