@@ -23,7 +23,7 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// Every UI and query string of this class comes through this lookup by number (hidden strings).
         /// </summary>
-        internal static object GetResourceString(int id)
+        internal static string GetResourceString(int id)
         {
             return Resources2.CryptoHelper.DecryptPayloadText(id);
         }
@@ -176,7 +176,7 @@ namespace TelriRix.ViewModel
                 LtTextShow = Visibility.Collapsed;
             }
             // Registers SetTabIndex so that switching windows can move this screen to a named tab.
-            AddWindowSwitcherEntry(GetWindowSwitcher(), "", new WindowSwitcher(SetTabIndex));
+            AddWindowSwitcherEntry(GetWindowSwitcher(), "", new HomeWindowSwitcher.WindowSwitcher(SetTabIndex));
             // The static instance is set last, after construction has finished.
             instance = this;
         }
@@ -248,8 +248,8 @@ namespace TelriRix.ViewModel
                     }
 
                     QueryCondition vieSub = new QueryCondition();
-                    vieSub.ColumnProhet = n.Key;
-                    vieSub.WidgetCaption = n.Value;
+                    vieSub.Key = n.Key;
+                    vieSub.Value = n.Value;
                     QueryConditions.Add(vieSub);
                 }
             }

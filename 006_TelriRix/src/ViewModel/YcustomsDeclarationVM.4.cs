@@ -123,12 +123,12 @@ namespace TelriRix.ViewModel
                     {
                         if (SelectedDC.Keys.Contains((string)GetBgdNo(item)))
                         {
-                            item.IsChecked = true;
+                            item.Selected = true;
                         }
                     }
                     else if (SelectedDC.Keys.Contains((string)GetCkbgdId(item)))
                     {
-                        item.IsChecked = true;
+                        item.Selected = true;
                     }
                 }
             }

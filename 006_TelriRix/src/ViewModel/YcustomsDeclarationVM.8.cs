@@ -174,26 +174,26 @@ namespace TelriRix.ViewModel
                 {
                     if (pluralrety.Selected)
                     {
-                        if (SelectedDC.ContainsKey(pluralrety.BgdNo) == false)
-                            SelectedDC.Add(pluralrety.BgdNo, pluralrety);
+                        if (SelectedDC.ContainsKey(pluralrety.bgd_no) == false)
+                            SelectedDC.Add(pluralrety.bgd_no, pluralrety);
                     }
                     else
                     {
-                        if (SelectedDC.ContainsKey(pluralrety.BgdNo))
-                            SelectedDC.Remove(pluralrety.BgdNo);
+                        if (SelectedDC.ContainsKey(pluralrety.bgd_no))
+                            SelectedDC.Remove(pluralrety.bgd_no);
                     }
                 }
                 else
                 {
                     if (pluralrety.Selected)
                     {
-                        if (SelectedDC.ContainsKey(pluralrety.CkbgdId) == false)
-                            SelectedDC.Add(pluralrety.CkbgdId, pluralrety);
+                        if (SelectedDC.ContainsKey(pluralrety.ckbgd_ID) == false)
+                            SelectedDC.Add(pluralrety.ckbgd_ID, pluralrety);
                     }
                     else
                     {
-                        if (SelectedDC.ContainsKey(pluralrety.CkbgdId))
-                            SelectedDC.Remove(pluralrety.CkbgdId);
+                        if (SelectedDC.ContainsKey(pluralrety.ckbgd_ID))
+                            SelectedDC.Remove(pluralrety.ckbgd_ID);
                     }
                 }
             }
