@@ -39,7 +39,7 @@ namespace TelriRix.ViewModel
                     totalAmount = CustomsDeclarationsCollection.Sum(a => a.dclTradeTotal ?? 0);
                     //已选数量
                     num = CustomsDeclarationsCollection
-                        .Where(a => a.NetWeight != null)
+                        .Where(a => a.jz != null)
                         .Sum(a => (decimal)a.NetWeight);
                     ShowDataCurrentNum = "全部数量：" + num + " / 总数量[成交数量]：" + (totalAmount);
                 }
@@ -72,11 +72,11 @@ namespace TelriRix.ViewModel
             foreach (var items in queryResult)
             {
                 //如果发送日期小于1900
-                if (items.SendDate.Year < 1900)
+                if (items.sb_date.Year < 1900)
                 {
                     // Send dates before year 1900 are replaced with 1899/12/30 so later display
                     // and storage never see earlier years.
-                    items.SendDate = Convert.ToDateTime("1899/12/30");
+                    items.sb_date = Convert.ToDateTime("1899/12/30");
                 }
             }
             // The collection is bound to the UI, so it is replaced on the dispatcher thread; this

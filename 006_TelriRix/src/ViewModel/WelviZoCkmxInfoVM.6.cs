@@ -57,7 +57,7 @@ namespace TelriRix.ViewModel
                         CustomerDeclarationQuery query = new CustomerDeclarationQuery();
                         // The declaration is reloaded for printing by its bgdno instead of reusing
                         // the grid row, so the report shows freshly queried data.
-                        IList<CustomsDeclarationForExport> data = query.GetBgdDataByBgdnoPrint(row.bgdno, "52170");
+                        IList<CustomsDeclarationForExport> data = query.GetBgdDataByBgdnoPrint(row.bgd_no, "52170");
                         List<CustomsDeclarationForExport> exportList = data.ToList();
                         // Each reloaded declaration gets its barcode set from its own bgdno before
                         // the list is handed to the report. The ToList copy is needed only for
@@ -65,7 +65,7 @@ namespace TelriRix.ViewModel
                         // also appear in the collection built below.
                         exportList.ForEach(item =>
                         {
-                            SetBarCode(item, EncodeBytesToBase64(CreateReportParameter(new ReportParameterEwmHelper(), item.bgdno)));
+                            SetBarCode(item, EncodeBytesToBase64(CreateReportParameter(new ReportParameterEwmHelper(), item.bgd_no)));
                         });
                         ElraDor.WPFControl.ETRIMP_CustomsDeclarationForExportReportWPF customsReport = new ElraDor.WPFControl.ETRIMP_CustomsDeclarationForExportReportWPF();
                         CustomsDeclarationViewModel reportViewModel = (CustomsDeclarationViewModel)customsReport.DataContext;
@@ -207,7 +207,7 @@ namespace TelriRix.ViewModel
                     string bgdnos = "";
                     foreach (KeyValuePair<string, CustomsDeclarationForExport> entry in SelectedDC)
                     {
-                        bgdnos = bgdnos + entry.Value.bgdno + "'";
+                        bgdnos = bgdnos + entry.Value.bgd_no + "'";
                     }
                     if (!string.IsNullOrEmpty(bgdnos))
                         bgdnos = bgdnos.TrimEnd(',');

@@ -201,22 +201,22 @@ namespace TelriRix.ViewModel
                     // Product rows are keyed by GetBgdNo and other rows by GetCkbgdId, and the
                     // ContainsKey checks keep a repeated event from adding or removing a key
                     // twice.
-                    if (DataInfoModel.bSelected && !SelectedDC.ContainsKey((string)GetBgdNo(DataInfoModel)))
+                    if (DataInfoModel.Selected && !SelectedDC.ContainsKey((string)GetBgdNo(DataInfoModel)))
                     {
                         SelectedDC.Add((string)GetBgdNo(DataInfoModel), DataInfoModel);
                     }
-                    else if (!DataInfoModel.bSelected && SelectedDC.ContainsKey((string)GetBgdNo(DataInfoModel)))
+                    else if (!DataInfoModel.Selected && SelectedDC.ContainsKey((string)GetBgdNo(DataInfoModel)))
                     {
                         SelectedDC.Remove((string)GetBgdNo(DataInfoModel));
                     }
                 }
                 else
                 {
-                    if (DataInfoModel.bSelected && !SelectedDC.ContainsKey((string)GetCkbgdId(DataInfoModel)))
+                    if (DataInfoModel.Selected && !SelectedDC.ContainsKey((string)GetCkbgdId(DataInfoModel)))
                     {
                         SelectedDC.Add((string)GetCkbgdId(DataInfoModel), DataInfoModel);
                     }
-                    else if (!DataInfoModel.bSelected && SelectedDC.ContainsKey((string)GetCkbgdId(DataInfoModel)))
+                    else if (!DataInfoModel.Selected && SelectedDC.ContainsKey((string)GetCkbgdId(DataInfoModel)))
                     {
                         SelectedDC.Remove((string)GetCkbgdId(DataInfoModel));
                     }
@@ -224,11 +224,11 @@ namespace TelriRix.ViewModel
             }
             // An empty list leaves IsAllSelected as it was, because neither condition is true when
             // the count is zero.
-            if (CustomsDeclarationsCollection.Count(o => !o.bSelected) == 0 && CustomsDeclarationsCollection.Count > 0)
+            if (CustomsDeclarationsCollection.Count(o => !o.Selected) == 0 && CustomsDeclarationsCollection.Count > 0)
             {
                 this.IsAllSelected = true;
             }
-            else if (CustomsDeclarationsCollection.Count(o => !o.bSelected) > 0)
+            else if (CustomsDeclarationsCollection.Count(o => !o.Selected) > 0)
             {
                 this.IsAllSelected = false;
             }

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using ElraDor.Interactivity;
+using ElraDor.ViewModel;
+using ElraDor.WPFControl;
+using Entities.CustomsDeclaration;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+
+namespace TelriRix.ViewModel
+{
+    /// <summary>
+    /// One-line helpers the pieces use and declare nowhere, written from their uses (the same set as
+    /// CustomsDeclarationVM.Gaps.cs, under the names this class uses).
+    /// </summary>
+    public partial class WelviZoCkmxInfoVM
+    {
+        private static void RaisePropertyChangedByName(ElraDor.Helper.ObservableObject vm, object propertyName) { vm.RaisePropertyChanged((string)propertyName); }
+        private static string ConcatStrings(params object[] parts) { return string.Concat(parts); }
+        private static string FormatText(object format, object value) { return string.Format((string)format, value); }
+        private static bool StringContains(object text, object part) { return ((string)text).Contains((string)part); }
+        private static bool IsStringEqual(object a, object b) { return (string)a == (string)b; }
+        private static bool IsTextNotEqual(string a, string b) { return a != b; }
+        private static bool IsTextEmpty(string text) { return string.IsNullOrEmpty(text); }
+        private static void SetItemShowText(ListBoxItemClickWPF item, object text) { item.ShowText = (string)text; }
+        private static string GetItemShowText(object item) { return ((ListBoxItemClickWPF)item).ShowText; }
+        private static object GetTextBlockText(TextBlock textBlock) { return textBlock.Text; }
+        private static void LogException(Exception ex, object message) { CommonFunctions.WriteExceptionLog(ex, (string)message); }
+        private static void WriteToConsole(Exception ex) { Console.WriteLine(ex); }
+        private static object GetDataContext(object element) { return ((FrameworkElement)element).DataContext; }
+        private static void SetDataContext(FrameworkElement element, object dataContext) { element.DataContext = dataContext; }
+        private static Application GetCurrentApplication() { return Application.Current; }
+        private static object GetApplicationWindows(Application application) { return application.Windows; }
+        private static void SetWindowOwner(Window window, Window owner) { window.Owner = owner; }
+        private static bool IsWindowActive(object window) { return ((Window)window).IsActive; }
+        private static object GetCommandParameter(object parameter) { return ((ExCommandParameter)parameter).Parameter; }
+        private static object GetCommandEventArgs(object parameter) { return ((ExCommandParameter)parameter).EventArgs; }
+        private static object GetCommandSender(object parameter) { return ((ExCommandParameter)parameter).Sender; }
+        private static object GetSelectedItem(System.Windows.Controls.Primitives.Selector selector) { return selector.SelectedItem; }
+        private static object GetContentControlContent(ContentControl control) { return control.Content; }
+        private static DataGridColumn GetEventColumn(DataGridSortingEventArgs e) { return e.Column; }
+        private static object GetSortMemberPath(DataGridColumn column) { return column.SortMemberPath; }
+        private static void SetSortingHandled(DataGridSortingEventArgs e, bool handled) { e.Handled = handled; }
+        private static void SetPagingCurrentPage(ETRIMP_PagingControlWPF pager, int page) { pager.PageCurrent = page; }
+        private static object GetBgdNo(object declaration) { return ((CustomsDeclarationForExport)declaration).bgd_no; }
+        private static object GetCkbgdId(object declaration) { return ((CustomsDeclarationForExport)declaration).ckbgd_ID; }
+        private static decimal GetYbAmount(object declaration) { return ((CustomsDeclarationForExport)declaration).yb_amt; }
+        private static object GetYfType(object declaration) { return ((CustomsDeclarationForExport)declaration).yf_type; }
+        private static object GetCjType(object declaration) { return ((CustomsDeclarationForExport)declaration).cj_type; }
+        private static bool IsDeclarationSelected(object declaration) { return ((CustomsDeclarationForExport)declaration).Selected; }
+        private static void SetDeclarationSelected(CustomsDeclarationForExport declaration, bool selected) { declaration.Selected = selected; }
+        private static void SetBarCode(CustomsDeclarationForExport declaration, string barCode) { declaration.BarCode = barCode; }
+        private static byte[] CreateReportParameter(ReportParameterEwmHelper helper, string bgdNo) { return helper.Create1D(bgdNo); }
+        private static string EncodeBytesToBase64(byte[] data) { return Convert.ToBase64String(data); }
+        private static void SetPrintButtonVisibility(CustomsDeclarationShowViewModel vm, Visibility visibility) { vm.BtnPrintVisibility = visibility; }
+        private static void SetBgdName(CustomsDeclarationShowViewModel vm, object name) { vm.BgdName = (string)name; }
+        private static void SetPrintingBgdNo(object vm, string bgdNo) { ((PrintingOptionsVM)vm).BgdNo = bgdNo; }
+        private static void SetIsAllFields(object vm, bool value) { ((DataExportVM)vm).IsAllFileds = value; }
+        private static int GetValueCount(ICollection<CustomsDeclarationForExport> values) { return values.Count; }
+        private static void ClearSelectedDictionary(Dictionary<string, CustomsDeclarationForExport> selected) { selected.Clear(); }
+        private static void ClearCollection(ObservableCollection<ListBoxItemClickWPF> items) { items.Clear(); }
+        private static TaskFactory GetTaskFactory() { return Task.Factory; }
+        private static Task StartNewTask(TaskFactory factory, Action action) { return factory.StartNew(action); }
+        private static void AddRemoveClickHandler(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler) { item.RemoveClick += handler; }
+    }
+}
