@@ -14,9 +14,10 @@ using Xunit;
 namespace ZalraRel.Tests
 {
     /// <summary>
-    /// A manual match of one customs declaration with one invoice, submitted as the matching screen
-    /// submits it (one batch of the insert/flag statements), and its undo as the revocation screen
-    /// runs it, on a temporary local database holding the tables with the columns the program writes.
+    /// A manual match of one customs declaration with one invoice: the insert/flag statements the matching
+    /// screen's submit writes, run together, on a temporary local database holding the tables with the
+    /// columns the program writes. (The undo's statements name a server database, QF_FORM_JG.dbo, and do
+    /// not run on the local database.)
     /// </summary>
     public class ManualMatchingTests : IDisposable
     {
@@ -62,44 +63,39 @@ namespace ZalraRel.Tests
         }
 
         [Fact]
-        public void ManualMatchOfOneDeclarationWithOneInvoiceIsSubmittedAndUndone()
+        public void ManualMatchOfOneDeclarationWithOneInvoiceIsWritten()
         {
             var logic = new MatchingDocumentBizLogic();
             var other = Invoice("02");
             Assert.True(logic.ExcuteSQLSearch(new List<string> { logic.InsertTsJh(other), logic.InsertTssb(Declaration("02")) }));
 
-            // The matching screen's submit: invoice row, invoice flag, declaration row, declaration flag, as one batch.
+            // The statements the matching screen's submit writes: invoice row, invoice flag, declaration row, declaration flag.
             var invoice = Invoice("01");
             var declaration = Declaration("01");
-            int changed = logic.ExecuteSql(logic.InsertTsJh(invoice) + logic.UpdateFpPpflag(invoice.fpcode_ID) + logic.InsertTssb(declaration) + logic.UpdateCkbgdPpflag(declaration.bgd_no));
-            Assert.True(changed > 0);
+            Assert.True(logic.ExcuteSQLSearch(new List<string> { logic.InsertTsJh(invoice), logic.UpdateFpPpflag(invoice.fpcode_ID), logic.InsertTssb(declaration), logic.UpdateCkbgdPpflag(declaration.hgdjc_no) }));
 
             IList<ImportDetails> imported = logic.GetImportData<ImportDetails>("7", "202401", "01");
             Assert.Single(imported);
             Assert.Equal("O'Neil", imported[0].note);
             Assert.Equal(1000m, imported[0].amt);
             Assert.Equal("0", imported[0].fp_flag);
+            Assert.Equal("", imported[0].zyfp_no);
             IList<ExportDetails> exported = logic.GetExportData<ExportDetails>("ldlp_no='7' and sb_ym='202401' and sb_pc='01'");
             Assert.Single(exported);
             Assert.Equal("530120240000001", exported[0].bgd_no);
-
-            // The undo screen's withdrawal of the batch: both sides go, the other batch stays.
-            Assert.True(logic.ExcuteSQLSearch(new List<string> { logic.DeleteImportDataSql("7", "202401", "01"), logic.DeleteExportDataSql("7", "202401", "01") }));
-            Assert.Empty(logic.GetImportData<ImportDetails>("7", "202401", "01"));
-            Assert.Empty(logic.GetExportData<ExportDetails>("ldlp_no='7' and sb_ym='202401' and sb_pc='01'"));
+            Assert.Equal("", exported[0].hxd_no);
             Assert.Single(logic.GetImportData<ImportDetails>("7", "202401", "02"));
-            Assert.Single(logic.GetExportData<ExportDetails>("ldlp_no='7' and sb_ym='202401' and sb_pc='02'"));
         }
 
         [Fact]
-        public void AFailingStatementLeavesTheWholeWithdrawalUndone()
+        public void AFailingStatementLeavesTheWholeMatchUnwritten()
         {
             var logic = new MatchingDocumentBizLogic();
-            Assert.True(logic.ExcuteSQLSearch(new List<string> { logic.InsertTsJh(Invoice("01")), logic.InsertTssb(Declaration("01")) }));
-            db.ExecuteSql("drop table wm_bgd_kxsb");
+            db.ExecuteSql("drop table Export_info_Y" + Year);
+            var invoice = Invoice("01");
 
-            Assert.False(logic.ExcuteSQLSearch(new List<string> { logic.DeleteImportDataSql("7", "202401", "01"), logic.DeleteExportDataSql("7", "202401", "01") }));
-            Assert.Single(logic.GetImportData<ImportDetails>("7", "202401", "01"));
+            Assert.False(logic.ExcuteSQLSearch(new List<string> { logic.InsertTsJh(invoice), logic.UpdateFpPpflag(invoice.fpcode_ID), logic.InsertTssb(Declaration("01")) }));
+            Assert.Empty(logic.GetImportData<ImportDetails>("7", "202401", "01"));
         }
     }
 }
