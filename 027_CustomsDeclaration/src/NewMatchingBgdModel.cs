@@ -291,5 +291,9 @@ namespace Entities.CustomsDeclaration
             get { return _tz_cmcode_Unit; }
             set { _tz_cmcode_Unit = value; NotifyPropertyChanged("tz_cmcode_Unit"); }
         }
+        /// <summary>企业编码 (035 matching, compared with the supplier tax number of the name mappings)</summary>
+        public string QYBM { get; set; }
+        /// <summary>核定商品编码 (035 matching, joined with the adjustment and commodity codes)</summary>
+        public string cmCodeok { get; set; }
     }
 }

@@ -289,5 +289,7 @@ namespace Entities
         public string Status { get; set; }
         /// <summary>商品描述名称 (t_base_tariff.cmdyname, read by 011 IntelligentReportDataCheckLogic.30)</summary>
         public string cmdyname { get; set; }
+        /// <summary>Schedule B 编码 (035 matching, joined with the declaration code)</summary>
+        public string scheduleB { get; set; }
     }
 }

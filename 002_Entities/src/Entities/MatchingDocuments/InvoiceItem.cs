@@ -80,5 +80,12 @@ namespace Entities.MatchingDocuments
             get { return _fdsl; }
             set { _fdsl = value; NotifyPropertyChanged("fdsl"); }
         }
+        private DateTime _kprq;
+        /// <summary>开票日期</summary>
+        public DateTime kprq
+        {
+            get { return _kprq; }
+            set { _kprq = value; NotifyPropertyChanged("kprq"); }
+        }
     }
 }

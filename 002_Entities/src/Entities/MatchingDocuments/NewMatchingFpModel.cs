@@ -384,5 +384,10 @@ namespace Entities.MatchingDocuments
         public string Unit { get { return _Unit; } set { _Unit = value; this.NotifyPropertyChanged("Unit"); } }
         public System.Collections.Generic.List<NewMatchingFpModel> VatInvoiceDz { get { return _VatInvoiceDz; } set { _VatInvoiceDz = value; this.NotifyPropertyChanged("VatInvoiceDz"); } }
         #endregion
+        /// <summary>单价、是否 STR、成员组合名称、编码 (035 automatic matching compares them between invoice lines)</summary>
+        public decimal Price { get; set; }
+        public bool IsSTR { get; set; }
+        public string Cyzhmc { get; set; }
+        public string CODE { get; set; }
     }
 }

@@ -30,7 +30,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 // True when any code entry has id DeclarationWithoutTax. It is passed unchanged to
                 // every GetNewMatchingFpModel call.
-                bool isExit = JbsCmcodeInfo.Count(j => j.codeid == "DeclarationWithoutTax") > 0;
+                bool isExit = JbsCmcodeInfo.Count(j => j.cmcode_ID == "DeclarationWithoutTax") > 0;
 
                 MatchingModifyNewModel matchingModify = new MatchingModifyNewModel();
                 matchingModify.Bgd = curBgd;

@@ -31,7 +31,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 BgdCount--;
                 // The maximum is clamped so it never goes below zero. For example, a count that
                 // drops from 0 to -1 still sets NMaxBgd to 0.
-                NMaxBgd = BgdCount < 0 ? 0 : BgdCount;
+                MaxBgdCount = BgdCount < 0 ? 0 : BgdCount;
             }
         }
 
@@ -42,7 +42,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 FpCollection.Remove(invoice);
                 FpCount--;
                 // The same clamp applies to invoices, so NMaxFp stays at 0 or above.
-                NMaxFp = FpCount < 0 ? 0 : FpCount;
+                MaxFpCount = FpCount < 0 ? 0 : FpCount;
             }
         }
 

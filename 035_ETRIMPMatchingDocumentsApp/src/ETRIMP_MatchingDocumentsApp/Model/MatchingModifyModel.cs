@@ -561,6 +561,14 @@ namespace ETRIMP_MatchingDocumentsApp.Model
             _sz = new List<string>();//排序集合;
         }
         #endregion
+    
+        /// <summary>行标识、排序、业务类型 (copied between the matching rows by DispatchModelUpdate)</summary>
+        public int HashCode { get; set; }
+        public int Sort { get; set; }
+        public string UniqueId { get; set; }
+        public string BgdUniqueId { get; set; }
+        public string BusinessTypeBgd { get; set; }
+        public string BusinessTypeName { get; set; }
     }
 
 }

@@ -179,7 +179,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         {
                             foreach (MatchingModifyNewModel modifyNewModel in this.matchingModels)
                             {
-                                if (modifyNewModel.Bgd.CustomsExportZnpdFlag == "Y")
+                                if (modifyNewModel.Bgd.znpd_flag == "Y")
                                 {
                                     InvoiceMatchScope3 invoiceScope = new InvoiceMatchScope3();
                                     invoiceScope.NumberFilter = fpScope;

@@ -73,7 +73,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 }
                 foreach (NewMatchingBgdModel item in this.BgdCollectionNew)
                 {
-                    item.IsSelected = false;
+                    item.Selected = false;
                 }
                 this.LoadText = "加载报关单号导入界面...";
                 // Import returns false when the batch import is not confirmed; that, or an empty

@@ -154,13 +154,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // The goods-type picker always starts with exactly these two entries, in this order,
             // and later code indexes into the list in that order.
             BusinessTypeCode firstCode = new BusinessTypeCode();
-            firstCode.Code = GetResourceString(7912);
-            firstCode.Name = GetResourceString(7924);
+            firstCode.ywlxcode = GetResourceString(7912);
+            firstCode.ywlxname = GetResourceString(7924);
             BottomCollectionHwlxcode.Add(firstCode);
 
             BusinessTypeCode secondCode = new BusinessTypeCode();
-            secondCode.Code = GetResourceString(7936);
-            secondCode.Name = GetResourceString(7948);
+            secondCode.ywlxcode = GetResourceString(7936);
+            secondCode.ywlxname = GetResourceString(7948);
             BottomCollectionHwlxcode.Add(secondCode);
 
             // When the foreign-service choice is visible, the matching type is forced on;
@@ -191,7 +191,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // the item is another type, the Hwlxcode assignment throws a
                 // NullReferenceException.
                 if (selectedBusinessType != null)
-                    (this.DgvSelectedItemBgd as CustomsDeclarationForExport).Hwlxcode = this.BottomCollectionSelectedItemHwlxcode.Code;
+                    (this.DgvSelectedItemBgd as CustomsDeclarationForExport).Hwlxcode = this.BottomCollectionSelectedItemHwlxcode.ywlxcode;
                 RaisePropertyChanged(GetResourceString(8176));
             }
         }

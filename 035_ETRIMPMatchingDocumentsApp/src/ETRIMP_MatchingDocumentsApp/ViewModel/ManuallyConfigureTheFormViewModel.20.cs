@@ -255,16 +255,16 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // When a goods item number is present, it is appended to the declaration
                     // number with a hyphen, e.g. "1234-5"; otherwise the declaration number alone
                     // is written.
-                    if (!string.IsNullOrEmpty(entity.Bgd.ExportSpxh))
+                    if (!string.IsNullOrEmpty(entity.Bgd.spxh))
                     {
-                        dataRow[dcDeclarationCode.ColumnName] = entity.Bgd.CustomsExportBgdNo + "-" + entity.Bgd.ExportSpxh;
+                        dataRow[dcDeclarationCode.ColumnName] = entity.Bgd.bgd_no + "-" + entity.Bgd.spxh;
                     }
                     else
                     {
-                        dataRow[dcDeclarationCode.ColumnName] = entity.Bgd.CustomsExportBgdNo;//报关单号
+                        dataRow[dcDeclarationCode.ColumnName] = entity.Bgd.bgd_no;//报关单号
                     }
                     // The column captioned as serial number is filled from ExportHtNo.
-                    dataRow[Column1.ColumnName] = entity.Bgd.ExportHtNo;
+                    dataRow[Column1.ColumnName] = entity.Bgd.ht_no;
                     dataRow[dcCollect.ColumnName] = entity.ErrorReason;
                     dtExport.Rows.Add(dataRow);
                 }
@@ -470,7 +470,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             // A candidate shares the reference declaration number and is not flagged
             // IsLdlpNoSingle.
-            return entity.Bgd.CustomsExportBgdNo == ReferenceModel.Bgd.CustomsExportBgdNo && !entity.Bgd.IsLdlpNoSingle;
+            return entity.Bgd.bgd_no == ReferenceModel.Bgd.bgd_no && !entity.Bgd.IsldlpNoOnlyOne;
         }
         #endregion
         #region 找出当前待匹配且给半一单和半二单数据赋值
@@ -481,8 +481,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             // Copies the goods type code and name from the selected declaration row onto the
             // candidate.
-            entity.Bgd.HwlxCode = DgvSelectedItemBgd.Bgd.HwlxCode;
-            entity.Bgd.Hwlx = DgvSelectedItemBgd.Bgd.Hwlx;
+            entity.Bgd.hwlxcode = DgvSelectedItemBgd.Bgd.hwlxcode;
+            entity.Bgd.hwlx = DgvSelectedItemBgd.Bgd.hwlx;
         }
         #endregion
         #region 找出当前匹配
@@ -492,7 +492,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         /// <returns></returns>
         private bool IsMatchingCandidateForCheck(MatchingModifyNewModel entity)
         {
-            return entity.Bgd.CustomsExportBgdNo == ReferenceModel.Bgd.CustomsExportBgdNo && !entity.Bgd.IsLdlpNoSingle;
+            return entity.Bgd.bgd_no == ReferenceModel.Bgd.bgd_no && !entity.Bgd.IsldlpNoOnlyOne;
         }
         #endregion
         private static bool IsNotNamedRow(object obj)

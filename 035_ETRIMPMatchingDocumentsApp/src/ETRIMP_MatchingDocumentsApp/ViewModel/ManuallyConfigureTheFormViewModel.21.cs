@@ -140,9 +140,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // The total record count from the query is kept in NMaxBgd for paging,
                     // separately from the current page.
                     QueryData_Bgd(InputCollection((string)GetResourceString(7528)),PageSizeBgd,PageCurrentBgd,out TheBgdRecordCount);
-                    NMaxBgd = TheBgdRecordCount;
+                    MaxBgdCount = TheBgdRecordCount;
                     QueryData_Fp(InputCollection((string)GetResourceString(7538)),PageSizeFp,PageCurrentFp,out TheFpRecordCount);
-                    NMaxFp = TheFpRecordCount;
+                    MaxFpCount = TheFpRecordCount;
                     // Runs synchronously on the dispatcher, so the flag is cleared before this
                     // method returns.
                     InvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(HideImgWait), new object[0]);
@@ -203,7 +203,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             WaitForOperation(BeginInvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(SetImgWaitFlag), new object[0]));
             SleepThread(80);
             QueryData_Bgd(InputCollection((string)GetResourceString(7528)),PageSizeBgd,PageCurrentBgd,out TheBgdRecordCount);
-            NMaxBgd = TheBgdRecordCount;
+            MaxBgdCount = TheBgdRecordCount;
             InvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(ClearImgWaitFlagOnDone), new object[0]);
         }
 
@@ -229,7 +229,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             WaitForOperation(BeginInvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(SetImgWaitFlagOnSync), new object[0]));
             SleepThread(80);
             QueryData_Fp(InputCollection((string)GetResourceString(7538)),PageSizeFp,PageCurrentFp,out TheFpRecordCount);
-            NMaxFp = TheFpRecordCount;
+            MaxFpCount = TheFpRecordCount;
             InvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(ClearImgWaitFlagOnRefresh), new object[0]);
         }
 

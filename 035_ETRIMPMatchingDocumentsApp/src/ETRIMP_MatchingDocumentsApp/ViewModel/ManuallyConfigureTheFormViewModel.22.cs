@@ -109,7 +109,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             // The cast throws InvalidCastException for any row that is not a
             // CustomsDeclarationForExport.
-            return ((CustomsDeclarationForExport)e).IsSelectedBjd;
+            return ((CustomsDeclarationForExport)e).Selected;
         }
         /// <summary>
         /// 报关单是否未勾选
@@ -117,7 +117,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         /// <param name="e">报关单</param>
         private static bool IsDeclarationUnselected(object e)
         {
-            return !((CustomsDeclarationForExport)e).IsSelectedBjd;
+            return !((CustomsDeclarationForExport)e).Selected;
         }
         /// <summary>
         /// 根据发票勾选情况更新全选状态

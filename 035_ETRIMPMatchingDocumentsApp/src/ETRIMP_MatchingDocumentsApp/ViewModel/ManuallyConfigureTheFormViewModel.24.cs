@@ -37,7 +37,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     // Contains is a substring test, so a code that is part of a longer code
                     // already present counts as selected and is not added.
-                    if (!ReferenceModel.Bgd.BusinessType.Contains(currentBusinessType.YwlxCode))
+                    if (!ReferenceModel.Bgd.BusinessType.Contains(currentBusinessType.ywlxcode))
                     {
                         if (ReferenceModel.Bgd.BusinessType.IndexOf(',') > 0)
                         {
@@ -51,26 +51,26 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             }
                         }
 
-                        DgvSelectedItemBgd.Bgd.BusinessType = String.IsNullOrEmpty(ReferenceModel.Bgd.BusinessType) ? currentBusinessType.YwlxCode : ReferenceModel.Bgd.BusinessType + "," + currentBusinessType.YwlxCode;
-                        DgvSelectedItemBgd.Bgd.BusinessTypeName = String.IsNullOrEmpty(ReferenceModel.Bgd.BusinessTypeName) ? currentBusinessType.BusinessTypeName : ReferenceModel.Bgd.BusinessTypeName + "," + currentBusinessType.BusinessTypeName;
+                        DgvSelectedItemBgd.Bgd.BusinessType = String.IsNullOrEmpty(ReferenceModel.Bgd.BusinessType) ? currentBusinessType.ywlxcode : ReferenceModel.Bgd.BusinessType + "," + currentBusinessType.ywlxcode;
+                        DgvSelectedItemBgd.Bgd.BusinessTypeName = String.IsNullOrEmpty(ReferenceModel.Bgd.BusinessTypeName) ? currentBusinessType.ywlxname : ReferenceModel.Bgd.BusinessTypeName + "," + currentBusinessType.ywlxname;
                     }
                 }
-                else if (ReferenceModel.Bgd.BusinessType.Contains(currentBusinessType.YwlxCode))
+                else if (ReferenceModel.Bgd.BusinessType.Contains(currentBusinessType.ywlxcode))
                 {
-                    if (ReferenceModel.Bgd.BusinessType == currentBusinessType.YwlxCode)
+                    if (ReferenceModel.Bgd.BusinessType == currentBusinessType.ywlxcode)
                     {
                         DgvSelectedItemBgd.Bgd.BusinessType = "";
                         DgvSelectedItemBgd.Bgd.BusinessTypeName = "";
                     }
-                    else if (ReferenceModel.Bgd.BusinessType.Contains(currentBusinessType.YwlxCode + ","))
+                    else if (ReferenceModel.Bgd.BusinessType.Contains(currentBusinessType.ywlxcode + ","))
                     {
-                        DgvSelectedItemBgd.Bgd.BusinessType = ReferenceModel.Bgd.BusinessType.Replace(currentBusinessType.YwlxCode + ",", "");
-                        DgvSelectedItemBgd.Bgd.BusinessTypeName = ReferenceModel.Bgd.BusinessTypeName.Replace(currentBusinessType.BusinessTypeName + ",", "");
+                        DgvSelectedItemBgd.Bgd.BusinessType = ReferenceModel.Bgd.BusinessType.Replace(currentBusinessType.ywlxcode + ",", "");
+                        DgvSelectedItemBgd.Bgd.BusinessTypeName = ReferenceModel.Bgd.BusinessTypeName.Replace(currentBusinessType.ywlxname + ",", "");
                     }
                     else
                     {
-                        DgvSelectedItemBgd.Bgd.BusinessType = ReferenceModel.Bgd.BusinessType.Replace(currentBusinessType.YwlxCode, "");
-                        DgvSelectedItemBgd.Bgd.BusinessTypeName = ReferenceModel.Bgd.BusinessTypeName.Replace(currentBusinessType.BusinessTypeName, "");
+                        DgvSelectedItemBgd.Bgd.BusinessType = ReferenceModel.Bgd.BusinessType.Replace(currentBusinessType.ywlxcode, "");
+                        DgvSelectedItemBgd.Bgd.BusinessTypeName = ReferenceModel.Bgd.BusinessTypeName.Replace(currentBusinessType.ywlxname, "");
                     }
 
                     // The trailing-comma check reads ReferenceModel again, not the value just
@@ -94,7 +94,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
             if (currentBusinessType.IsSelected)
             {
-                if (businessTypeCodes.Contains(currentBusinessType.YwlxCode))
+                if (businessTypeCodes.Contains(currentBusinessType.ywlxcode))
                     return;
 
                 if (businessTypeCodes.IndexOf(',') > 0)
@@ -112,28 +112,28 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 // Codes and names are appended in the same order so that the two comma lists stay
                 // index-aligned for later removal.
-                BusinessType = String.IsNullOrEmpty(businessTypeCodes) ? currentBusinessType.YwlxCode : businessTypeCodes + "," + currentBusinessType.YwlxCode;
-                _businessTypeName = String.IsNullOrEmpty(_businessTypeName) ? currentBusinessType.BusinessTypeName : _businessTypeName + "," + currentBusinessType.BusinessTypeName;
+                BusinessType = String.IsNullOrEmpty(businessTypeCodes) ? currentBusinessType.ywlxcode : businessTypeCodes + "," + currentBusinessType.ywlxcode;
+                _businessTypeName = String.IsNullOrEmpty(_businessTypeName) ? currentBusinessType.ywlxname : _businessTypeName + "," + currentBusinessType.ywlxname;
                 return;
             }
 
-            if (!businessTypeCodes.Contains(currentBusinessType.YwlxCode))
+            if (!businessTypeCodes.Contains(currentBusinessType.ywlxcode))
                 return;
 
-            if (businessTypeCodes == currentBusinessType.YwlxCode)
+            if (businessTypeCodes == currentBusinessType.ywlxcode)
             {
                 businessTypeCodes = "";
                 _businessTypeName = "";
             }
-            else if (businessTypeCodes.Contains(currentBusinessType.YwlxCode + ","))
+            else if (businessTypeCodes.Contains(currentBusinessType.ywlxcode + ","))
             {
-                businessTypeCodes = businessTypeCodes.Replace(currentBusinessType.YwlxCode + ",", "");
-                _businessTypeName = _businessTypeName.Replace(currentBusinessType.BusinessTypeName + ",", "");
+                businessTypeCodes = businessTypeCodes.Replace(currentBusinessType.ywlxcode + ",", "");
+                _businessTypeName = _businessTypeName.Replace(currentBusinessType.ywlxname + ",", "");
             }
             else
             {
-                businessTypeCodes = businessTypeCodes.Replace(currentBusinessType.YwlxCode, "");
-                _businessTypeName = _businessTypeName.Replace(currentBusinessType.BusinessTypeName, "");
+                businessTypeCodes = businessTypeCodes.Replace(currentBusinessType.ywlxcode, "");
+                _businessTypeName = _businessTypeName.Replace(currentBusinessType.ywlxname, "");
             }
 
             // Removing the last code of a list such as "A,B" leaves "A," behind; the trailing

@@ -279,7 +279,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     // The select state is written through a copied list, so the loop does not run
                     // directly over the bound collection.
-                    BgdCollection.ToList().ForEach(p => p.IsSelected = bl);
+                    BgdCollection.ToList().ForEach(p => p.Selected = bl);
                 }
 
                 // Unticking all also empties the kept declaration selection; ticking all does not
@@ -335,29 +335,29 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     // Declarations are matched by Customs, so the kept list holds at most one
                     // entry for each Customs value.
-                    int count = BgdAllCollection.Count(p => p.Customs== item.Customs);
+                    int count = BgdAllCollection.Count(p => p.ckbgd_ID== item.ckbgd_ID);
 
                     // A declaration that is not kept yet is added only if ticked; a kept one is
                     // dropped only if now unticked. A ticked item that is already kept is left as
                     // it is.
                     if (count <= 0)
                     {
-                        if (item.IsSelected)//判断是否选中
+                        if (item.Selected)//判断是否选中
                         {
                             BgdAllCollection.Add(item);
                         }
                     }
-                    else if (!item.IsSelected)
+                    else if (!item.Selected)
                     {
                         // Only the first kept entry with this Customs is removed; the count check
                         // guarantees that one exists.
-                        BgdAllCollection.Remove(BgdAllCollection.Where(p => p.Customs == item.Customs).ToList().First());
+                        BgdAllCollection.Remove(BgdAllCollection.Where(p => p.ckbgd_ID == item.ckbgd_ID).ToList().First());
                     }
                 }
             }
 
             // 排除掉取消选中的报关单
-            this.BgdAllCollection = new ObservableCollection<Entities.CustomsDeclaration.CustomsDeclarationForExport>(BgdAllCollection.Where(p => p.IsSelected));
+            this.BgdAllCollection = new ObservableCollection<Entities.CustomsDeclaration.CustomsDeclarationForExport>(BgdAllCollection.Where(p => p.Selected));
         }
 
         /// <summary>

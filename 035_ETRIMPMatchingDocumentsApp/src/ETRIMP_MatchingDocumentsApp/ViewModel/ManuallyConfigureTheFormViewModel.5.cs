@@ -48,13 +48,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 foreach (var item in this.exportDeclarations)
                 {
-                    int count = this.BgdAllCollection.Count(p => p.ID == item.ID);
+                    int count = this.BgdAllCollection.Count(p => p.ckbgd_ID == item.ckbgd_ID);
                     if (count > 0 && !IsExportSelected(item))
                     {
                         // Only the first entry with this ID is removed. This relies on the
                         // remembered list holding each ID at most once, which the add branch keeps
                         // true.
-                        this.BgdAllCollection.Remove(this.BgdAllCollection.Where(p => p.ID == item.ID).ToList().First());
+                        this.BgdAllCollection.Remove(this.BgdAllCollection.Where(p => p.ckbgd_ID == item.ckbgd_ID).ToList().First());
                     }
                     else if (count == 0 && IsExportSelected(item))
                     {
@@ -77,8 +77,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 foreach (var item in queryResults)
                 {
                     if (this.exportDeclarations != null
-                        && this.exportDeclarations.Count(p => p.ID == item.ID) == 0
-                        && selectedItems.Count(p => p.ID == item.ID) == 0)
+                        && this.exportDeclarations.Count(p => p.ckbgd_ID == item.ckbgd_ID) == 0
+                        && selectedItems.Count(p => p.ckbgd_ID == item.ckbgd_ID) == 0)
                     {
                         selectedItems.Add(item);
                     }

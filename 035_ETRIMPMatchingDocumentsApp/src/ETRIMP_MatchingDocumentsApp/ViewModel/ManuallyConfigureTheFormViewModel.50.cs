@@ -87,7 +87,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                             // A declaration whose CODE_TS appears in JbsCmcodeInfo is flagged when
                             // its row is built.
-                            var hasJbsCmcode = JbsCmcodeInfo.Count(e => e.cmcode == CurrentBgd.CODE_TS) > 0;
+                            var hasJbsCmcode = JbsCmcodeInfo.Count(e => e.cmcode == CurrentBgd.hgcmcode) > 0;
                             var model = new MatchingModifyNewModel();
                             model.Bgd = CurrentBgd;
                             model.FpZdpd = this.GetNewMatchingFpModel(true, unselectedFps.First(), CurrentBgd, hasJbsCmcode, 0, 0, 0m, true);
@@ -133,7 +133,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                             if (unselectedFps.Count() == 1)
                             {
-                                var hasJbsCmcode = JbsCmcodeInfo.Count(e => e.cmcode == CurrentBgd.CODE_TS) > 0;
+                                var hasJbsCmcode = JbsCmcodeInfo.Count(e => e.cmcode == CurrentBgd.hgcmcode) > 0;
                                 var model = new MatchingModifyNewModel();
                                 model.Bgd = CurrentBgd;
                                 model.FpZdpd = this.GetNewMatchingFpModel(true, unselectedFps.First(), CurrentBgd, hasJbsCmcode, 0, 0, 0m, true);

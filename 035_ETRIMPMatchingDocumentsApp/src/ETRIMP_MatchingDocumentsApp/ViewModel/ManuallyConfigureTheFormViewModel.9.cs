@@ -35,7 +35,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             var pmdy = from sn in BgdCollectionNew
                        join cmdy in CmdyInfo
                        on sn.cmCodeok
-                       equals cmdy.cmCode
+                       equals cmdy.cmcode
                        where sn.bgdState == "在途"
                        select new
                        {

@@ -422,12 +422,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                     ManuallyConfigureTheFormViewModel.instance.QueryData_Bgd((string)ManuallyConfigureTheFormViewModel.instance.GetInputCollection("CheckDeclarationNumber")
                                         , ManuallyConfigureTheFormViewModel.instance.PageSizeBgd
                                         , ManuallyConfigureTheFormViewModel.instance.PageCurrentBgd, out countBgd);
-                                    ManuallyConfigureTheFormViewModel.instance.NMaxBgd = countBgd;
+                                    ManuallyConfigureTheFormViewModel.instance.MaxBgdCount = countBgd;
 
                                     int countFp = default(int);
                                     ManuallyConfigureTheFormViewModel.instance.QueryData_Fp((string)ManuallyConfigureTheFormViewModel.instance.GetInputCollection("InvoiceNum")
                                         , ManuallyConfigureTheFormViewModel.instance.PageSizeFp, ManuallyConfigureTheFormViewModel.instance.PageCurrentFp, out countFp);
-                                    ManuallyConfigureTheFormViewModel.instance.NMaxFp = countFp;
+                                    ManuallyConfigureTheFormViewModel.instance.MaxFpCount = countFp;
 
                                     keyCollector.Labels = new List<string>();
                                     keyCollector.Labels.Add("Label1");

@@ -1,0 +1,425 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
+using DetailEntities.WM;
+using ElraDor.Interactivity;
+using ElraDor.ResourceDic.TextBoxs;
+using Entities;
+using Entities.CustomsDeclaration;
+using Entities.MatchingDocuments;
+using ETRIMP_MatchingDocumentsApp.Model;
+using MahApps.Metro.Controls;
+
+namespace ETRIMP_MatchingDocumentsApp.ViewModel
+{
+    /// <summary>
+    /// Small static accessors the pieces call and that no piece declares (obfuscator proxies of plain
+    /// member reads/writes), written from their uses: the argument types the callers pass and the
+    /// member the name names.
+    /// </summary>
+    public partial class ManuallyConfigureTheFormViewModel
+    {
+        // hidden-string lookup under another name (the same numbers go through IntToObject/ResolveString)
+        internal static object BoxInt(int e)
+        {
+            return Formatting.CryptoHelper.DecryptResourceString(e);
+        }
+
+        internal static void AbortThread(Thread e)
+        {
+            e.Abort();
+        }
+
+        internal static bool IsThreadAlive(Thread e)
+        {
+            return e.IsAlive;
+        }
+
+        internal static void StartThread(Thread e, MetroWindow o)
+        {
+            e.Start(o);
+        }
+
+        internal static bool SignalWaitHandle(AutoResetEvent e)
+        {
+            return e.Set();
+        }
+
+        internal static void ExecuteCommand(ICommand e, object o)
+        {
+            e.Execute(o);
+        }
+
+        internal static object GetCommandEventArgs(ExCommandParameter e)
+        {
+            return e.EventArgs;
+        }
+
+        internal static object GetCommandParameter(ExCommandParameter e)
+        {
+            return e.Parameter;
+        }
+
+        internal static object GetCommandSender(ExCommandParameter e)
+        {
+            return e.Sender;
+        }
+
+        internal static object GetElementName(TipTextBox e)
+        {
+            return e.Name;
+        }
+
+        internal static object GetTextBoxText(TipTextBox e)
+        {
+            return e.Text;
+        }
+
+        internal static int GetTextBoxMaxLength(TipTextBox e)
+        {
+            return e.MaxLength;
+        }
+
+        internal static void SetTextBoxSelectionStart(TipTextBox e, int o)
+        {
+            e.SelectionStart = o;
+        }
+
+        internal static void SetTipPopupText(TipTextBox e, object o)
+        {
+            e.PopupText = (string)o;
+        }
+
+        internal static bool IsWindowActive(object e)
+        {
+            return ((Window)e).IsActive;
+        }
+
+        internal static WindowCollection GetAppWindows(object e)
+        {
+            return ((Application)e).Windows;
+        }
+
+        internal static void SetWindowOwner(Window e, Window o)
+        {
+            e.Owner = o;
+        }
+
+        internal static bool IsRegexMatch(object e, object o)
+        {
+            return Regex.IsMatch((string)e, (string)o);
+        }
+
+        internal static object ConcatFourStrings(object e, object o, object u, object w)
+        {
+            return string.Concat(e, o, u, w);
+        }
+
+        internal static object ConcatText(object e, object o)
+        {
+            return string.Concat(e, o);
+        }
+
+        internal static bool ContainsText(object e, object o)
+        {
+            return ((string)e).Contains((string)o);
+        }
+
+        internal static object SplitText(object e, char[] o)
+        {
+            return ((string)e).Split(o);
+        }
+
+        internal static bool IsEmptyText(object e)
+        {
+            return string.IsNullOrEmpty((string)e);
+        }
+
+        internal static bool IsNullOrEmptyText(object e)
+        {
+            return string.IsNullOrEmpty((string)e);
+        }
+
+        internal static bool StringEquals(object e, object o)
+        {
+            return string.Equals((string)e, (string)o);
+        }
+
+        internal static int GetByteCountOf(object e, object o)
+        {
+            return ((Encoding)e).GetByteCount((string)o);
+        }
+
+        internal static decimal Divide(decimal e, decimal o)
+        {
+            return e / o;
+        }
+
+        internal static bool IsDateBefore(DateTime e, DateTime o)
+        {
+            return e < o;
+        }
+
+        internal static DateTime ParseDate(string e)
+        {
+            return Convert.ToDateTime(e);
+        }
+
+        // 报关单 (NewMatchingBgdModel / CustomsDeclarationForExport)
+        internal static object GetExportYbBz(object e)
+        {
+            return ((CustomsDeclarationForExport)e).yb_bz;
+        }
+
+        internal static decimal GetExportYbPrice(object e)
+        {
+            return ((CustomsDeclarationForExport)e).yb_price;
+        }
+
+        internal static object GetExportRemark(object e)
+        {
+            return ((CustomsDeclarationForExport)e).note;
+        }
+
+        internal static object GetBgdMxNote(object e)
+        {
+            return ((NewMatchingBgdModel)e).MxNote;
+        }
+
+        internal static void SetBgdMxNote(object e, object o)
+        {
+            ((NewMatchingBgdModel)e).MxNote = (string)o;
+        }
+
+        internal static object GetMxNote(object e)
+        {
+            return ((NewMatchingBgdModel)e).MxNote;
+        }
+
+        internal static object GetBusinessType(object e)
+        {
+            return ((NewMatchingBgdModel)e).BusinessType;
+        }
+
+        internal static object GetDeclarationType(object e)
+        {
+            return ((NewMatchingBgdModel)e).hwlx;
+        }
+
+        internal static object GetDeclarationCode(object e)
+        {
+            return ((NewMatchingBgdModel)e).hwlxcode;
+        }
+
+        // 发票 (NewMatchingFpModel)
+        internal static decimal GetFpJeUse(NewMatchingFpModel e)
+        {
+            return e.JeUse;
+        }
+
+        internal static decimal GetFpSeUse(NewMatchingFpModel e)
+        {
+            return e.SeUse;
+        }
+
+        internal static decimal GetFpTsjhSl(NewMatchingFpModel e)
+        {
+            return e.TsjhSl;
+        }
+
+        internal static decimal GetFpTsjhTsl(NewMatchingFpModel e)
+        {
+            return e.TsjhTsl;
+        }
+
+        internal static decimal GetFpTsAmount(NewMatchingFpModel e)
+        {
+            return e.TsAmt;
+        }
+
+        internal static object GetFpBgdInfo(NewMatchingFpModel e)
+        {
+            return e.BgdInfo;
+        }
+
+        internal static DateTime GetInvoiceDate(NewMatchingFpModel e)
+        {
+            return e.kprq;
+        }
+
+        internal static object GetFpJeUseErrorText(object e)
+        {
+            return ((NewMatchingFpModel)e).JeUseErrorText;
+        }
+
+        internal static object GetFpQntUseErrorText(object e)
+        {
+            return ((NewMatchingFpModel)e).QntUseErrorText;
+        }
+
+        internal static object GetFpSeUseErrorText(object e)
+        {
+            return ((NewMatchingFpModel)e).SeUseErrorText;
+        }
+
+        internal static object GetFpTsAmtErrorText(object e)
+        {
+            return ((NewMatchingFpModel)e).TsAmtErrorText;
+        }
+
+        internal static decimal GetFirstFpPrice(KeyValuePair<string, ObservableCollection<NewMatchingFpModel>> e)
+        {
+            return e.Value.First().Price;
+        }
+
+        // 销方发票行 (InvoiceItem)
+        internal static decimal GetInvoiceFdsl(InvoiceItem e)
+        {
+            return e.fdsl;
+        }
+
+        internal static object GetInvoiceNo(InvoiceItem e)
+        {
+            return e.inv_no;
+        }
+
+        internal static object GetJbsCommodityCode(object e)
+        {
+            return ((JbsCmcode)e).cmcode;
+        }
+
+        // 退税申报明细 (dbts_info)
+        internal static object GetDbtsBusinessCode(dbts_info e)
+        {
+            return e.ywlxcode;
+        }
+
+        internal static void SetDbtsBusinessCode(dbts_info e, object o)
+        {
+            e.ywlxcode = (string)o;
+        }
+
+        internal static object GetDbtsBusinessType(dbts_info e)
+        {
+            return e.ywlx;
+        }
+
+        internal static void SetDbtsBusinessType(dbts_info e, object o)
+        {
+            e.ywlx = (string)o;
+        }
+
+        internal static object GetDbtsNote(object e)
+        {
+            return ((dbts_info)e).note;
+        }
+
+        internal static void SetDbtsNote(object e, object o)
+        {
+            ((dbts_info)e).note = (string)o;
+        }
+
+        internal static void SetDbtsDeclarationType(object e, object o)
+        {
+            ((dbts_info)e).hwlx = (string)o;
+        }
+
+        internal static void SetDbtsDeclarationCode(object e, object o)
+        {
+            ((dbts_info)e).hwlxcode = (string)o;
+        }
+
+        internal static void SetDbtsAmount(object e, decimal o)
+        {
+            ((dbts_info)e).amt = o;
+        }
+
+        internal static void SetDbtsSe(object e, decimal o)
+        {
+            ((dbts_info)e).se = o.ToString();
+        }
+
+        internal static void SetDbtsSl(object e, decimal o)
+        {
+            ((dbts_info)e).sl = o.ToString();
+        }
+
+        internal static void SetDbtsTsl(object e, decimal o)
+        {
+            ((dbts_info)e).tsl = o.ToString();
+        }
+
+        internal static void SetDbtsTsAmount(object e, decimal o)
+        {
+            ((dbts_info)e).ts_amt = o.ToString();
+        }
+
+        // 进货/出口明细 (ImportDetails / ExportDetails)
+        internal static object GetImportYwlxCode(ImportDetails e)
+        {
+            return e.ywlxcode;
+        }
+
+        internal static void SetImportYwlxCode(ImportDetails e, object o)
+        {
+            e.ywlxcode = (string)o;
+        }
+
+        internal static void SetImportZyspNo(ImportDetails e, string o)
+        {
+            e.zysp_no = o;
+        }
+
+        internal static decimal ReadImportAmount(ImportDetails e)
+        {
+            return e.amt;
+        }
+
+        internal static decimal ReadImportQuantity(ImportDetails e)
+        {
+            return e.qnt;
+        }
+
+        internal static decimal ReadImportTsAmount(ImportDetails e)
+        {
+            return e.ts_amt;
+        }
+
+        internal static decimal ReadExportQuantity(ExportDetails e)
+        {
+            return e.qnt;
+        }
+
+        internal static object GetExportInvNo(ExportDetails e)
+        {
+            return e.inv_no;
+        }
+
+        internal static void SetExportSbYm(ExportDetails e, string o)
+        {
+            e.sb_ym = o;
+        }
+
+        // 匹配行 (MatchingModifyModel / MatchingModifyNewModel)
+        internal static object GetModifyInvNo(object e)
+        {
+            return ((MatchingModifyModel)e).InvNo;
+        }
+
+        internal static bool IsModifyNewSelected(MatchingModifyNewModel e)
+        {
+            return e.Selected;
+        }
+
+        internal static void SetModifyNewSelected(MatchingModifyNewModel e, bool o)
+        {
+            e.Selected = o;
+        }
+    }
+}
