@@ -152,7 +152,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel {
         /// <param name="bgd">报关单对象</param>
         /// <returns>返回可核注余额</returns>
         public decimal FpSeDataCalculation_ZDPD(NewMatchingFpModel fp,NewMatchingBgdModel bgd) {
-            FpBgdMatchScope matchScope = new FpBgdMatchScope();
+            SelectedPairContext matchScope = new SelectedPairContext();
             matchScope.SelectedFp = fp;
             matchScope.SelectedBgd = bgd;
             matchScope.Owner = this;

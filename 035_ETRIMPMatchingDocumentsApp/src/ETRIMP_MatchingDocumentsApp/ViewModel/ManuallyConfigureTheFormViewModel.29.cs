@@ -64,9 +64,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         private void ApplyBgdModelValues(NewMatchingBgdModel model)
         {
-            BgdRowContext context = new BgdRowContext();
-            context.Declaration = model;
-            var declaration = context.Declaration;
+            GroupMatchState context = new GroupMatchState();
+            context.NewBgd = model;
+            var declaration = context.NewBgd;
             // The new row is built only when no existing row already pairs this declaration with
             // the same item; otherwise only the invoice number step at the end runs.
             int count = matchingModels.Count(context.MatchesBgdAndSpxh);

@@ -87,7 +87,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             try
             {
-                BgdPrefixMatcher matcher = new BgdPrefixMatcher();
+                BgdPrefixFilter matcher = new BgdPrefixFilter();
                 if (ExportDetailssSelected == null)
                 {
                     return;

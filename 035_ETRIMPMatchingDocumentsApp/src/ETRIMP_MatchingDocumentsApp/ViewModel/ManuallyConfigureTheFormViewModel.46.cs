@@ -22,7 +22,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 // The scope object carries state into the delegates passed to LINQ and the
                 // dispatcher. The export record is stored on it before any of them run.
-                var scope = new ExportRowContext();
+                var scope = new InvoiceImportScope();
                 scope.OuterScope = this;
                 scope.SourceModel = e;
                 // Advances the export number once per call.

@@ -116,6 +116,17 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return Regex.IsMatch((string)e, (string)o);
         }
 
+        // the goods name as the same keys are built elsewhere (DalsaTo .7: hgcmname.Trim())
+        internal static object NormalizeGoodsName(object e)
+        {
+            return ((string)e).Trim();
+        }
+
+        internal static string NormalizeText(object e)
+        {
+            return ((string)e).Trim();
+        }
+
         internal static object ConcatFourStrings(object e, object o, object u, object w)
         {
             return string.Concat(e, o, u, w);

@@ -5,6 +5,8 @@ using Records;
 using System.Data;
 using System.Text;
 using ETRIMP_MatchingDocumentsApp.Model;
+using Entities.MatchingDocuments;
+using Entities.CustomsDeclaration;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
@@ -64,6 +66,60 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             public bool ConfigFlag;
             public IEnumerable<InvoiceRecord<IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, decimal, IEnumerable<decimal>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> DateGroupSummaries;
             public IEnumerable<ModifyTripleGroupSummary<IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<decimal>, decimal, decimal, decimal, decimal, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> TripleGroupSummaries;
+        }
+
+        // 出口备注 (reset with the other inputs in .2)
+        private string exportNote;
+
+        /// <summary>
+        /// State of one import row built from an invoice line (set up in .46, read in .48): the
+        /// submit state it belongs to, the matching row it comes from, the export row last written
+        /// and the retry count of the number lookup.
+        /// </summary>
+        private sealed partial class BindingHelpers
+        {
+            private sealed partial class InvoiceImportScope
+            {
+                public object OuterScope;
+                public object SourceModel;
+                public ExportDetails LastError;
+                public int RetryCount;
+
+                public bool IsSourceModel(MatchingModifyNewModel e)
+                {
+                    return e == SourceModel;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The invoice whose used tax is summed (FpSeDataCalculation, DalsaTo .5).
+        /// </summary>
+        private sealed class FpHolder2
+        {
+            public NewMatchingFpModel Fp;
+        }
+
+        private sealed partial class FpAmountAccumulator
+        {
+            public FpHolder2 FpHolder;
+            public decimal Total;
+        }
+
+        private sealed partial class LoadContext
+        {
+            private sealed partial class BgdItemFilter
+            {
+                public NewMatchingBgdModel CurrentBgd;
+            }
+        }
+
+        private sealed partial class DataAccessHelpers
+        {
+            private sealed partial class FieldAccessors
+            {
+                public object HXBc4pachd;
+            }
         }
     }
 }

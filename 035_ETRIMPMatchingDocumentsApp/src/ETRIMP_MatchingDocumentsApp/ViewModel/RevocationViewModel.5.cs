@@ -89,7 +89,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             /// </summary>
             public void ProcessImportRevocation(ExportDetails e)
             {
-                var candidateScope = new BgdCandidateScope();
+                var candidateScope = new ExportBgdClosure();
                 candidateScope.Reference = this;
                 candidateScope.ExportDetail = e;
                 candidateScope.BgdCandidates = ManuallyConfigureTheFormViewModel.instance.BgdCollectionNew.Where(candidateScope.MatchesBgdCandidate);
