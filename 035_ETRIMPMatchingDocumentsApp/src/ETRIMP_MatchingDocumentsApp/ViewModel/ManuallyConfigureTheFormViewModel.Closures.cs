@@ -121,5 +121,125 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 public object HXBc4pachd;
             }
         }
+
+        /// <summary>
+        /// Filters of the declaration / invoice drop-downs (.10) by the typed text.
+        /// </summary>
+        private sealed class BgdNoContainsFilter
+        {
+            public string value;
+
+            public bool MatchesBgdNo(NewMatchingBgdModel e)
+            {
+                return e.bgd_no != null && e.bgd_no.Contains(value);
+            }
+
+            public bool MatchesFpNo(NewMatchingFpModel e)
+            {
+                return e.fp_no != null && e.fp_no.Contains(value);
+            }
+        }
+
+        private sealed class FpNoContainsFilter
+        {
+            public string value;
+
+            public bool MatchesFpNo(NewMatchingFpModel e)
+            {
+                return e.fp_no != null && e.fp_no.Contains(value);
+            }
+        }
+
+        /// <summary>
+        /// The invoice (code and number) whose lines are taken (.11).
+        /// </summary>
+        private sealed class FpFilter
+        {
+            public string fp_dm;
+            public string fp_no;
+
+            public bool MatchesFpDmAndNo(NewMatchingFpModel e)
+            {
+                return e.fp_dm == fp_dm && e.fp_no == fp_no;
+            }
+        }
+
+        /// <summary>
+        /// Quantity sums of the invoice lines of the reference row (.12): the declared quantity less
+        /// the quantity the lines use.
+        /// </summary>
+        private sealed class FpHolder
+        {
+            public NewMatchingFpModel Item;
+        }
+
+        private sealed class QuantityAccumulator
+        {
+            public FpHolder Holder;
+            public decimal Total;
+            public decimal Sum;
+
+            public void AddQuantityExcludingSelf(NewMatchingFpModel e)
+            {
+                if (e != Holder.Item)
+                {
+                    Total = Total + e.QntUse;
+                }
+            }
+
+            public void AddQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
+
+        private sealed class BalanceAccumulator
+        {
+            public decimal Sum;
+
+            public void AddQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
+
+        private sealed class QuantitySumScope
+        {
+            public decimal Sum;
+
+            public void AccumulateQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
+
+        private sealed class FpFilterScope
+        {
+            public NewMatchingFpModel CurrentFp;
+        }
+
+        private sealed class FpSumScope
+        {
+            public FpFilterScope FilterScope;
+            public decimal Total;
+            public decimal Sum;
+
+            // the quantity the rows already use of the same invoice (code and number)
+            public void SumMatchingFp(MatchingModifyNewModel origin)
+            {
+                foreach (var e in origin.Fp)
+                {
+                    if (e.fp_no == FilterScope.CurrentFp.fp_no && e.fp_dm == FilterScope.CurrentFp.fp_dm)
+                    {
+                        Total = Total + e.QntUse;
+                    }
+                }
+            }
+
+            public void AccumulateQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
     }
 }
