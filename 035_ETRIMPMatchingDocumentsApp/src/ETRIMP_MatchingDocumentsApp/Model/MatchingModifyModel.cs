@@ -569,6 +569,12 @@ namespace ETRIMP_MatchingDocumentsApp.Model
         public string BgdUniqueId { get; set; }
         public string BusinessTypeBgd { get; set; }
         public string BusinessTypeName { get; set; }
+        /// <summary>购货方纳税人识别号、海关单据号、关联号、申报序号、退税额 (read and set by the matching screen)</summary>
+        public string GhfnsNo { get; set; }
+        public string HgdjcNo { get; set; }
+        public string LdlpNo { get; set; }
+        public string SbNo { get; set; }
+        public decimal TsAmount { get; set; }
     }
 
 }

@@ -332,7 +332,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return ((AppDomainSetup)e).ApplicationBase;
         }
 
-        internal static object GetResourceString(int e)
+        internal static string GetResourceString(int e)
         {
             return Formatting.CryptoHelper.DecryptResourceString(e);
         }

@@ -423,6 +423,101 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return ((MatchingModifyModel)e).InvNo;
         }
 
+        internal static object GetModifyCmname(object e)
+        {
+            return ((MatchingModifyModel)e).Cmname;
+        }
+
+        internal static object GetModifyHgcmname(object e)
+        {
+            return ((MatchingModifyModel)e).Hgcmname;
+        }
+
+        internal static object GetModifyTzCode(object e)
+        {
+            return ((MatchingModifyModel)e).TzCmcode;
+        }
+
+        internal static object GetModifyCmunit(object e)
+        {
+            return ((MatchingModifyModel)e).Cmunit;
+        }
+
+        internal static decimal GetModifyUsdAmount(object e)
+        {
+            return ((MatchingModifyModel)e).UsdAmount;
+        }
+
+        internal static decimal GetModifyUsdHl(object e)
+        {
+            return ((MatchingModifyModel)e).UsdExchangeRate;
+        }
+
+        internal static object GetModifySzSelected(object e)
+        {
+            return ((MatchingModifyModel)e).SzSelected;
+        }
+
+        internal static object GetModifyFpcodeId(object e)
+        {
+            return ((MatchingModifyModel)e).FpcodeId;
+        }
+
+        internal static object GetModifyFpDm(object e)
+        {
+            return ((MatchingModifyModel)e).InvoiceCode;
+        }
+
+        internal static DateTime GetModifyKpdate(object e)
+        {
+            return ((MatchingModifyModel)e).Kpdate;
+        }
+
+        internal static object GetModifyCommodityCode(object e)
+        {
+            return ((MatchingModifyModel)e).CommodityCode;
+        }
+
+        internal static object GetModifyNoteValue(object e)
+        {
+            return ((MatchingModifyModel)e).Note;
+        }
+
+        internal static decimal GetModifySe(object e)
+        {
+            return ((MatchingModifyModel)e).TaxAmount;
+        }
+
+        internal static object GetModifyGhfnsNo(object e)
+        {
+            return ((MatchingModifyModel)e).GhfnsNo;
+        }
+
+        internal static object GetModifyHgdjcNo(object e)
+        {
+            return ((MatchingModifyModel)e).HgdjcNo;
+        }
+
+        internal static object GetModifyLdlpNo(object e)
+        {
+            return ((MatchingModifyModel)e).LdlpNo;
+        }
+
+        internal static decimal GetModifyTsAmount(object e)
+        {
+            return ((MatchingModifyModel)e).TsAmount;
+        }
+
+        internal static object GetModifySbNo(object e)
+        {
+            return ((MatchingModifyModel)e).SbNo;
+        }
+
+        internal static void SetModifyLdlpNo(MatchingModifyModel e, string o)
+        {
+            e.LdlpNo = o;
+        }
+
         internal static bool IsModifyNewSelected(MatchingModifyNewModel e)
         {
             return e.Selected;
