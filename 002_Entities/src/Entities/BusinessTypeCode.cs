@@ -87,7 +87,5 @@ namespace Entities
         private string _UpdateTime;
         #endregion
         public string Typecode { get; set; }
-        /// <summary>是否选中 (035 matching screen, business-type list)</summary>
-        public bool IsSelected { get; set; }
     }
 }

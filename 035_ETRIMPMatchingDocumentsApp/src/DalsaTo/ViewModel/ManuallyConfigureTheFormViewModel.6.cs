@@ -235,7 +235,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
             // The amount mismatch prompt is skipped in 自动配单 mode. That mode gets its own prompt
             // further below.
-            if (amountMismatch && MatchingDocumentsViewModel.instance.CurrentEntityType != TheCurrentEntityType.自动配单)
+            if (amountMismatch && MatchingDocumentsViewModel.instance.TheCurrentEntityType != TheCurrentEntityType.自动配单)
             {
                 bool? amountResult = ETRIMP_MessageBoxWPF.Show(e, GetResourceString(15244), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.SureOrCancel);
                 if (!amountResult.Value)
@@ -254,7 +254,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 }
             }
 
-            if (MatchingDocumentsViewModel.instance.CurrentEntityType == TheCurrentEntityType.自动配单 && matchingModels.Count(IsNewModifyFlagged) > 0)
+            if (MatchingDocumentsViewModel.instance.TheCurrentEntityType == TheCurrentEntityType.自动配单 && matchingModels.Count(IsNewModifyFlagged) > 0)
             {
                 bool? autoResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15392), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                 if (autoResult == false)

@@ -243,13 +243,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                         }
                                     }
                                     FpKeyFilter fpFilter = new FpKeyFilter();
-                                    fpFilter.Context = context;
+                                    fpFilter.BgdContext = context;
                                     foreach (string key in keyFlags.Keys.ToArray())
                                     {
                                         fpFilter.SuffixText = key;
                                         if (!keyFlags[fpFilter.SuffixText])
                                         {
-                                            IEnumerable<NewMatchingFpModel> matched = invoiceFps.Where(fpFilter.MatchesSuffix);
+                                            IEnumerable<NewMatchingFpModel> matched = invoiceFps.Where(fpFilter.MatchesKeySuffix);
                                             if (matched == null || matched.Count() >= 1)
                                             {
                                                 // More than one invoice for a key is ambiguous: the

@@ -174,7 +174,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             else
             {
                 WzfIsMatchingType = false;
-                IsAssociationNoTdcodeTag = commonOptions.GetOptionNodeValue(GetResourceString(7960));
+                IsAssociationNoTdcodeTag = commonOptions.GetNodeValue(GetResourceString(7960));
             }
         }
 

@@ -22,18 +22,18 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // With import details or in automatic matching, the codes are edited on the selected
             // declaration row and mirrored into WzfBusinessType; otherwise they go into the local
             // businessTypeCodes fields.
-            if (HasImportDetails || MatchingDocumentsViewModel.instance.ViewState == TheCurrentEntityType.自动配单)
+            if (HasImportDetails || MatchingDocumentsViewModel.instance.TheCurrentEntityType == TheCurrentEntityType.自动配单)
             {
                 // Without a declaration to write to, a ticked item is unticked so the checkbox
                 // does not show a code that was never stored.
                 if (currentBusinessType == null || ReferenceModel == null || ReferenceModel.Bgd == null)
                 {
                     if (currentBusinessType != null)
-                        currentBusinessType.IsSelected = false;
+                        currentBusinessType.Selected = false;
                     return;
                 }
 
-                if (currentBusinessType.IsSelected)
+                if (currentBusinessType.Selected)
                 {
                     // Contains is a substring test, so a code that is part of a longer code
                     // already present counts as selected and is not added.
@@ -46,7 +46,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             // present the new selection is undone.
                             if (sp.Length > 2)
                             {
-                                currentBusinessType.IsSelected = false;
+                                currentBusinessType.Selected = false;
                                 return;
                             }
                         }
@@ -92,7 +92,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             if (currentBusinessType == null)
                 return;
 
-            if (currentBusinessType.IsSelected)
+            if (currentBusinessType.Selected)
             {
                 if (businessTypeCodes.Contains(currentBusinessType.ywlxcode))
                     return;
@@ -105,7 +105,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // refused.
                     if (sp.Length > 2)
                     {
-                        currentBusinessType.IsSelected = false;
+                        currentBusinessType.Selected = false;
                         return;
                     }
                 }

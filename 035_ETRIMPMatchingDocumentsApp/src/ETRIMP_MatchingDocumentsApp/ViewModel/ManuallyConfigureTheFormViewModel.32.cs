@@ -55,7 +55,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // The label is the highest stored number for this declaration year and code, padded on
             // the left with zeros to eight characters, so 42 becomes "00000042".
             helper.Label = (string)PadLeftString(GetMaxSbnoDbts(matchingDocumentBizLogic, string.Format(GetResourceString(15990), YearOfDeclaration, PcOfDeclaration)), 8, '0');
-            helper.ParameterFlag = false;
+            helper.IsValid = false;
 
             // The flag defaults to false and stays false when the query gives no table, no rows or
             // a value that does not parse as a boolean.
@@ -64,7 +64,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
                 {
-                    bool.TryParse(dataSet.Tables[0].Rows[0][GetResourceString(16134)].ToString(), out helper.ParameterFlag);
+                    bool.TryParse(dataSet.Tables[0].Rows[0][GetResourceString(16134)].ToString(), out helper.IsValid);
                 }
             }
             finally

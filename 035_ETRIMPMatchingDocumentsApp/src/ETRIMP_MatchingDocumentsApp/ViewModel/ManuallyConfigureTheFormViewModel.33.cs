@@ -145,7 +145,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     BusinessTypeFilterContext filterContext = new BusinessTypeFilterContext();
                     // The business type text is split on commas, and each known code is then
                     // offered to the filter context to be selected.
-                    filterContext.BusinessTypeNames = SplitString(GetBgdBusinessType(GetBgd(ReferenceModel)), new char[] { ',' });
+                    filterContext.SelectedCodes = SplitString(GetBgdBusinessType(GetBgd(ReferenceModel)), new char[] { ',' });
                     BusinessTypeCodes.ToList().ForEach(filterContext.SelectBusinessType);
                 }
             }

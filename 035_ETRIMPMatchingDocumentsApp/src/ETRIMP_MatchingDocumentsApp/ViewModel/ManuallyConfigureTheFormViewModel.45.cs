@@ -48,7 +48,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     SetCmname(wtlistdetail, GetTzCmname(bgd));
                     // The declared code and name are filled only when FillDeclaredNames is set.
                     // Otherwise they are set to empty strings rather than left unset.
-                    if (owner.FillDeclaredNames)
+                    if (owner.IsValid)
                     {
                         SetSbcmcode(wtlistdetail, GetTzCmcode(bgd));
                         SetSbcmname(wtlistdetail, GetTzCmname(bgd));

@@ -36,7 +36,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                        join cmdy in CmdyInfo
                        on sn.cmCodeok
                        equals cmdy.cmcode
-                       where sn.bgdState == "在途"
+                       where sn.sbzt == "在途"
                        select new
                        {
                            sn,

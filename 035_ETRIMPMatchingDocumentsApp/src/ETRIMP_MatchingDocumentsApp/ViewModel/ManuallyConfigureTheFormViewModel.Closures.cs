@@ -241,5 +241,18 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 Sum = Sum + e.QntUse;
             }
         }
+
+        /// <summary>
+        /// The business-type code looked up in the code list (.21).
+        /// </summary>
+        private sealed partial class BusinessTypeCodeLookup
+        {
+            public string TargetCode;
+
+            public bool Matches(Entities.BusinessTypeCode e)
+            {
+                return e.ywlxcode == TargetCode;
+            }
+        }
     }
 }

@@ -398,11 +398,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             case MatchingType.MTS:
                                 // The option is read fresh on each run, so a change to the option
                                 // takes effect the next time a withdrawal runs.
-                                dialogResult = new OptionXmlCommon().IsMatchingDocumentsNewEdition;
+                                dialogResult = new OptionXmlCommon().GetIsMatchingDocumentsNewEdition();
                                 if (dialogResult)
                                 {
-                                    ManuallyConfigureTheFormViewModel.instance.QueryBgdNewData();
-                                    ManuallyConfigureTheFormViewModel.instance.QueryFpNewData();
+                                    ManuallyConfigureTheFormViewModel.instance.QueryData_BgdNew();
+                                    ManuallyConfigureTheFormViewModel.instance.QueryData_FpNew();
                                     // The bound collections belong to the UI thread. Invoke blocks
                                     // this worker until the clear is finished, so processing never
                                     // starts on collections that still hold old rows.
@@ -419,13 +419,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                     // The old edition reloads only the current page, using the
                                     // saved filter, page size and page number. The returned counts
                                     // replace the totals used for paging.
-                                    ManuallyConfigureTheFormViewModel.instance.QueryData_Bgd((string)ManuallyConfigureTheFormViewModel.instance.GetInputCollection("CheckDeclarationNumber")
+                                    ManuallyConfigureTheFormViewModel.instance.QueryData_Bgd((string)ManuallyConfigureTheFormViewModel.instance.InputCollection("CheckDeclarationNumber")
                                         , ManuallyConfigureTheFormViewModel.instance.PageSizeBgd
                                         , ManuallyConfigureTheFormViewModel.instance.PageCurrentBgd, out countBgd);
                                     ManuallyConfigureTheFormViewModel.instance.MaxBgdCount = countBgd;
 
                                     int countFp = default(int);
-                                    ManuallyConfigureTheFormViewModel.instance.QueryData_Fp((string)ManuallyConfigureTheFormViewModel.instance.GetInputCollection("InvoiceNum")
+                                    ManuallyConfigureTheFormViewModel.instance.QueryData_Fp((string)ManuallyConfigureTheFormViewModel.instance.InputCollection("InvoiceNum")
                                         , ManuallyConfigureTheFormViewModel.instance.PageSizeFp, ManuallyConfigureTheFormViewModel.instance.PageCurrentFp, out countFp);
                                     ManuallyConfigureTheFormViewModel.instance.MaxFpCount = countFp;
 
@@ -440,8 +440,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                 }
                                 break;
                             case MatchingType.MTS_ZDPD_SD:
-                                ManuallyConfigureTheFormViewModel.instance.QueryBgdNewData();
-                                ManuallyConfigureTheFormViewModel.instance.QueryFpNewData();
+                                ManuallyConfigureTheFormViewModel.instance.QueryData_BgdNew();
+                                ManuallyConfigureTheFormViewModel.instance.QueryData_FpNew();
 
                                 // The same order holds for each mode: reload both lists, clear on
                                 // the UI thread, process the records on the worker thread, then
@@ -451,8 +451,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                 Application.Current.Dispatcher.Invoke(new Action(workflow.ApplyDeclarationFields));
                                 break;
                             case MatchingType.MTS_ZDPD_ZD:
-                                ManuallyConfigureTheFormViewModel.instance.QueryBgdNewData();
-                                ManuallyConfigureTheFormViewModel.instance.QueryFpNewData();
+                                ManuallyConfigureTheFormViewModel.instance.QueryData_BgdNew();
+                                ManuallyConfigureTheFormViewModel.instance.QueryData_FpNew();
 
                                 Application.Current.Dispatcher.Invoke(new Action(ClearNewCollection3));
                                 listTssbInWhreDone.ForEach(workflow.ProcessImportRevocation);
