@@ -182,6 +182,66 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return Convert.ToDateTime(e);
         }
 
+        internal static object TrimText(object e)
+        {
+            return ((string)e).Trim();
+        }
+
+        internal static void SetExportInvNo(object e, object o)
+        {
+            ((CustomsDeclarationForExport)e).inv_no = (string)o;
+        }
+
+        internal static void SetDetailsInvNo(ExportDetails e, object o)
+        {
+            e.inv_no = (string)o;
+        }
+
+        internal static string GetImportInvoiceNo(ImportDetails e)
+        {
+            return e.zyfp_no;
+        }
+
+        internal static decimal GetImportSe(object e)
+        {
+            return ((ImportDetails)e).se;
+        }
+
+        internal static string ConvertFpToText(NewMatchingFpModel e)
+        {
+            return e.fp_no;
+        }
+
+        internal static void OpenExcelFile(WelveLio.ExcelHelper e, string o)
+        {
+            e.OpenExcelFiles(o);
+        }
+
+        internal static System.Data.DataSet QuerySystemInfo(ZalraRel.MatchingDocumentBizLogic e)
+        {
+            return e.QuerySysInfo();
+        }
+
+        internal static object GetMaxSbnoDbts(object e, object o)
+        {
+            return ((ZalraRel.MatchingDocumentBizLogic)e).Get_maxsbnoDbts((string)o);
+        }
+
+        internal static bool IsCkfpNumConfigured(ElraDor.Model.OptionXmlCommon e)
+        {
+            return e.GetConfigCkfpNum();
+        }
+
+        internal static void SetCommodityAllSelected(object e, bool o)
+        {
+            ((MatchingCommodityViewModel)e).IsAllSelected = o;
+        }
+
+        internal static void SetModifyNote(MatchingModifyModel e, object o)
+        {
+            e.Note = (string)o;
+        }
+
         // 报关单 (NewMatchingBgdModel / CustomsDeclarationForExport)
         internal static object GetExportYbBz(object e)
         {
