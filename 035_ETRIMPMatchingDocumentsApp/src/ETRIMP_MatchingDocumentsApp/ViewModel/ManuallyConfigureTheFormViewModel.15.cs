@@ -90,12 +90,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     str = string.Format("DeclarationType='14' and YearOfDeclaration='{0}' and PcOfDeclaration='{1}'", EscapeSqlLiteral(this.YearOfDeclaration), EscapeSqlLiteral(this.PcOfDeclaration));
                 }
-                bindingHelpers.ImportNumber = this.matchingDocumentBizLogic.Get_maxsbno("ExportDetails", " and " + str).PadLeft(4, '0');
-                bindingHelpers.CurrencyCode = this.matchingDocumentBizLogic.Get_maxsbno("ImportDetails", " and " + str).PadLeft(4, '0');
-                this.matchingDocumentBizLogic.GetTableInfo<AdjustmentCommodityCode>(null);
+                bindingHelpers.ImportNumber = matchingDocumentBizLogic.Get_maxsbno("ExportDetails", " and " + str).PadLeft(4, '0');
+                bindingHelpers.CurrencyCode = matchingDocumentBizLogic.Get_maxsbno("ImportDetails", " and " + str).PadLeft(4, '0');
+                matchingDocumentBizLogic.GetTableInfo<AdjustmentCommodityCode>(null);
                 bindingHelpers.CustomerName = this.AssociationNumber;
                 bindingHelpers.CompanyCheckFlag = false;
-                DataSet tableResult = this.matchingDocumentBizLogic.GetTableResult("select CompanyBusinessCheckingIndicator from declaration_general", "");
+                DataSet tableResult = matchingDocumentBizLogic.GetTableResult("select CompanyBusinessCheckingIndicator from declaration_general", "");
                 try
                 {
                     if ((tableResult != null) && (tableResult.Tables.Count > 0))
@@ -231,13 +231,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     string importSql = "";
                     foreach (ImportDetails details in this.importDetails)
                     {
-                        importSql = importSql + this.matchingDocumentBizLogic.InsertImportDetails(details).Replace("ImportDetails", "ImportDetailsTarget");
+                        importSql = importSql + matchingDocumentBizLogic.InsertImportDetails(details).Replace("ImportDetails", "ImportDetailsTarget");
                     }
                     foreach (ExportDetails details2 in this.exportDetails)
                     {
-                        exportSql = exportSql + this.matchingDocumentBizLogic.InsertExportDetails(details2).Replace("ExportDetails", "ExportDetailsTarget");
+                        exportSql = exportSql + matchingDocumentBizLogic.InsertExportDetails(details2).Replace("ExportDetails", "ExportDetailsTarget");
                     }
-                    buildScope.DataTables = this.matchingDocumentBizLogic.GetHHCBData(this.YearOfDeclaration, this.PcOfDeclaration, exportSql + importSql);
+                    buildScope.DataTables = matchingDocumentBizLogic.GetHHCBData(this.YearOfDeclaration, this.PcOfDeclaration, exportSql + importSql);
                     Application.Current.Dispatcher.Invoke(new Action(buildScope.LoadExportDetails), new object[0]);
                 }
                 Application.Current.Dispatcher.Invoke(new Action(bindingHelpers.RunMatchingWorkflow), new object[0]);

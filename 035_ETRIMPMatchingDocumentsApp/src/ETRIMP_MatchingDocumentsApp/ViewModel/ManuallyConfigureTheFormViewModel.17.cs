@@ -820,7 +820,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             groups[key].Add(bgd);
                         }
                     }
-                    IEnumerable<KeyValuePair<string, ObservableCollection<NewMatchingBgdModel>>> singleGroups = groups.Where(HasSingleBgdEntryAlt);
+                    singleGroups = groups.Where(HasSingleBgdEntryAlt);
                     IEnumerable<NewMatchingFpModel> otherFps = checkFps.Where(IsNotStandardTypeCode);
                     if (otherFps != null && otherFps.Count() > 0)
                     {

@@ -191,7 +191,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // the item is another type, the Hwlxcode assignment throws a
                 // NullReferenceException.
                 if (selectedBusinessType != null)
-                    (this.DgvSelectedItemBgd as CustomsDeclarationForExport).Hwlxcode = this.BottomCollectionSelectedItemHwlxcode.ywlxcode;
+                    this.DgvSelectedItemBgd.Bgd.hwlxcode = this.BottomCollectionSelectedItemHwlxcode.ywlxcode;
                 RaisePropertyChanged(GetResourceString(8176));
             }
         }

@@ -342,7 +342,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return string.Concat((string)e, (string)o);
         }
 
-        internal static object SplitString(object e, object o)
+        internal static string[] SplitString(object e, object o)
         {
             return ((string)e).Split((char[])o);
         }

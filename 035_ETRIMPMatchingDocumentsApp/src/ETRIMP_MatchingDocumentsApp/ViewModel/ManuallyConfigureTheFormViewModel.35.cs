@@ -218,7 +218,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         /// <summary>
         /// The format may reference only {0} and {1}; FormatStringWithOne allows only {0}.
         /// </summary>
-        internal static object FormatStringWithTwo(object e, object o, object u)
+        internal static string FormatStringWithTwo(object e, object o, object u)
         {
             return string.Format((string)e, o, u);
         }
@@ -309,7 +309,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return ((MatchingDocumentBizLogic)e).InsertTssb((ExportDetails)o);
         }
 
-        internal static object GetExportBgdNo(object e)
+        internal static string GetExportBgdNo(object e)
         {
             return ((ExportDetails)e).bgd_no;
         }
@@ -359,7 +359,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return ((Collection<MatchingModifyModel>)e).Count;
         }
 
-        internal static object SubstringRange(object e, int o, int u)
+        internal static string SubstringRange(object e, int o, int u)
         {
             // Start plus count must not exceed the length: "20240115".Substring(0, 4) gives
             // "2024".
@@ -529,7 +529,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return string.Concat((string)e, (string)o, (string)u);
         }
 
-        internal static object GetSumYtsDetailsSql()
+        internal static string GetSumYtsDetailsSql()
         {
             return CommonSqls.CommonSql_SumYtsDetailsData;
         }

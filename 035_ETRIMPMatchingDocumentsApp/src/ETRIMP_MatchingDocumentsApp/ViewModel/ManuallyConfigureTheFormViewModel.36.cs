@@ -467,7 +467,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return string.Concat((string[])parts);
         }
 
-        internal static object QueryMatchingDocumentData(object bizLogic, object first, object second)
+        internal static DataSet QueryMatchingDocumentData(object bizLogic, object first, object second)
         {
             return ((MatchingDocumentBizLogic)bizLogic).QueryData((string)first, (string)second);
         }

@@ -40,7 +40,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                        select new
                        {
                            sn,
-                           CmCodeok = cmdy.cmCode
+                           CmCodeok = cmdy.cmcode
                        };
             foreach (var item in pmdy)
             {

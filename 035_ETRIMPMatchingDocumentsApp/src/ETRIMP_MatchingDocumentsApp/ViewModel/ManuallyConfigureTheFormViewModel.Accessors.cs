@@ -172,6 +172,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return e / o;
         }
 
+        internal static decimal RoundDecimal(decimal value, int decimals, MidpointRounding mode)
+        {
+            return Math.Round(value, decimals, mode);
+        }
+
         internal static bool IsDateBefore(DateTime e, DateTime o)
         {
             return e < o;

@@ -111,6 +111,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             private sealed partial class BgdItemFilter
             {
                 public NewMatchingBgdModel CurrentBgd;
+                public LoadContext ViewModel;
             }
         }
 
