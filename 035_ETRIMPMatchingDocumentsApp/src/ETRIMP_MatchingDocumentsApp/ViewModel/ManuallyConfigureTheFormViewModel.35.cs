@@ -223,7 +223,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return string.Format((string)e, o, u);
         }
 
-        internal static object FormatStringWithOne(object e, object o)
+        internal static string FormatStringWithOne(object e, object o)
         {
             return string.Format((string)e, o);
         }

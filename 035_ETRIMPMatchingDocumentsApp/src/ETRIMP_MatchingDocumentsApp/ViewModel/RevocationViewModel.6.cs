@@ -14,7 +14,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // characters. For example, spxh "7" becomes "07", while "12" and "123" stay
                     // unchanged. PadLeft only lengthens and never truncates, so a three-digit spxh
                     // is kept whole. A null spxh throws inside PadLeftZero.
-                    return StringEquals(ConcatThree(GetCustomsBgdNo(e), GetFixedCode(3660), PadLeftZero(GetCustomsSpxh(e), 2, '0')), GetExportBgdNo(Ooon8oLjym));
+                    return StringEquals(ConcatThree(GetCustomsBgdNo(e), GetFixedCode(3660), PadLeftZero(GetCustomsSpxh(e), 2, '0')), GetExportBgdNo(ExportDetail));
                 }
 
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -22,17 +22,17 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     // Import records match the export record on bgd_no alone, with no fixed code
                     // or spxh suffix, unlike MatchesBgd.
-                    return StringEquals(GetImportBgdNo(e), GetExportBgdNo(Ooon8oLjym));
+                    return StringEquals(GetImportBgdNo(e), GetExportBgdNo(ExportDetail));
                 }
 
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 public bool MatchesModifyModel(ETRIMP_MatchingDocumentsApp.Model.MatchingModifyNewModel e)
                 {
                     // Both the declaration number and spxh must match the first entry of
-                    // atpnAfR4eD. Only that first entry is checked, so any others are ignored. If
-                    // atpnAfR4eD is empty, First throws. GetModelBgd(e) is read twice and must not
+                    // MatchingBgds. Only that first entry is checked, so any others are ignored. If
+                    // MatchingBgds is empty, First throws. GetModelBgd(e) is read twice and must not
                     // change between the two reads.
-                    return StringEquals(GetCustomsBgdNo(GetModelBgd(e)), GetCustomsBgdNo(System.Linq.Enumerable.First<Entities.CustomsDeclaration.NewMatchingBgdModel>(atpnAfR4eD))) && StringEquals(GetCustomsSpxh(GetModelBgd(e)), GetCustomsSpxh(System.Linq.Enumerable.First<Entities.CustomsDeclaration.NewMatchingBgdModel>(atpnAfR4eD)));
+                    return StringEquals(GetCustomsBgdNo(GetModelBgd(e)), GetCustomsBgdNo(System.Linq.Enumerable.First<Entities.CustomsDeclaration.NewMatchingBgdModel>(MatchingBgds))) && StringEquals(GetCustomsSpxh(GetModelBgd(e)), GetCustomsSpxh(System.Linq.Enumerable.First<Entities.CustomsDeclaration.NewMatchingBgdModel>(MatchingBgds)));
                 }
 
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -74,7 +74,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 internal static object GetExportBgdNo(object e)
                 {
-                    // Ooon8oLjym is read through this cast, so it must hold an ExportDetails.
+                    // ExportDetail is read through this cast, so it must hold an ExportDetails.
                     return ((Entities.MatchingDocuments.ExportDetails)e).bgd_no;
                 }
 
@@ -176,10 +176,10 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     System.Collections.ObjectModel.ObservableCollection<ETRIMP_MatchingDocumentsApp.Model.MatchingModifyNewModel> collection = ManuallyConfigureTheFormViewModel.instance.CollectionNew;
                     ETRIMP_MatchingDocumentsApp.Model.MatchingModifyNewModel model = new ETRIMP_MatchingDocumentsApp.Model.MatchingModifyNewModel();
-                    // This takes the first element of the context's atpnAfR4eD, so the method
+                    // This takes the first element of the context's MatchingBgds, so the method
                     // throws if that list is empty. The cast throws if MatchContext is not a
                     // BgdMatchContext.
-                    SetModelBgd(model, System.Linq.Enumerable.First<Entities.CustomsDeclaration.NewMatchingBgdModel>(((RevocationViewModel.RevocationWorkflow.BgdMatchContext)MatchContext).atpnAfR4eD));
+                    SetModelBgd(model, System.Linq.Enumerable.First<Entities.CustomsDeclaration.NewMatchingBgdModel>(((RevocationViewModel.RevocationWorkflow.BgdMatchContext)MatchContext).MatchingBgds));
                     // The model holds the same FpLines instance, not a copy. Lines added to
                     // FpLines later also appear under this model.
                     model.Fp = FpLines;

@@ -303,5 +303,18 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             ((NewMatchingFpModel)e).TsAmt = Convert.ToDecimal(o);
         }
+
+        private sealed partial class RevocationWorkflow
+        {
+            /// <summary>
+            /// The export row being withdrawn and the declarations it matches (set in .4, read in .6).
+            /// </summary>
+            private sealed partial class BgdMatchContext
+            {
+                public RevocationWorkflow ResultValue;
+                public ExportDetails ExportDetail;
+                public System.Collections.Generic.IEnumerable<NewMatchingBgdModel> MatchingBgds;
+            }
+        }
     }
 }
