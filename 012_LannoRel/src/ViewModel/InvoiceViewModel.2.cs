@@ -60,20 +60,20 @@ namespace LannoRel.ViewModel
             {
                 case "增值税发票":
                     TheCurrentEntityType = TheCurrentEntityType.增值税发票;
-                    l2iZpRCDFy.LoadList();
+                    VatInvoiceViewModels.LoadList();
                     break;
                 case "进货分批单":
                     TheCurrentEntityType = TheCurrentEntityType.进货分批单;
                     // This is the only list loaded with the argument true.
-                    zAdZX0B3Me.LoadList(true);
+                    BatchDocumentsViewModels.LoadList(true);
                     break;
                 case "出口发票":
                     TheCurrentEntityType = TheCurrentEntityType.出口发票;
-                    zOHZSh5iGb.LoadList();
+                    OutwardInvoiceViewModels.LoadList();
                     break;
                 case "消费税票":
                     TheCurrentEntityType = TheCurrentEntityType.消费税票;
-                    a6kZZDIjaE.LoadList();
+                    ConsumptionTaxInvoiceViewModels.LoadList();
                     break;
                 case "指导开票":
                     TheCurrentEntityType = TheCurrentEntityType.指导开票;
@@ -183,7 +183,7 @@ namespace LannoRel.ViewModel
                 // shares a single EntryBillNo. So the first selected row's EntryBillNo and
                 // BatchNumber stand for the whole print, and the list is reread from the data
                 // logic rather than taken from the selection.
-                response = this.hyWZvSQKLQ.GetFPDListGroupby(BatchDocumentsViewModels.SelectedDC.Values.ToList()[0].EntryBillNo, BatchDocumentsViewModels.SelectedDC.Values.ToList()[0].BatchNumber);
+                response = this.BizLogic.GetFPDListGroupby(BatchDocumentsViewModels.SelectedDC.Values.ToList()[0].EntryBillNo, BatchDocumentsViewModels.SelectedDC.Values.ToList()[0].BatchNumber);
 
                 if (response != null && response.Count > 0)
                 {
@@ -288,8 +288,8 @@ namespace LannoRel.ViewModel
                 {
                     // NewOrUpdate is set to 1 before the reload, and only when the dialog was
                     // confirmed. Cancel or close leaves the list as it was.
-                    l2iZpRCDFy.NewOrUpdate = 1;
-                    l2iZpRCDFy.LoadList();
+                    VatInvoiceViewModels.NewOrUpdate = 1;
+                    VatInvoiceViewModels.LoadList();
                 }
             }
             else
@@ -300,8 +300,8 @@ namespace LannoRel.ViewModel
 
                 if (dialogResultGood == true)
                 {
-                    l2iZpRCDFy.NewOrUpdate = 1;
-                    l2iZpRCDFy.LoadList();
+                    VatInvoiceViewModels.NewOrUpdate = 1;
+                    VatInvoiceViewModels.LoadList();
                 }
             }
         }

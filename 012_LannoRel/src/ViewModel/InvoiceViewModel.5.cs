@@ -149,7 +149,7 @@ namespace LannoRel.ViewModel
             try
             {
                 //判断报关方式
-                if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.电子报关 && XgBZ7BQCSq == TheCurrentEntityType.增值税发票)
+                if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.电子报关 && TheCurrentEntityType == TheCurrentEntityType.增值税发票)
                 {
                     //进口发票
                     WPF_InvoiceImport invoice = new WPF_InvoiceImport();
@@ -164,13 +164,13 @@ namespace LannoRel.ViewModel
                     CommonFun.CreatePassColumn(invoiceImportViewModel._importPassColumns);
                     // The electronic-declaration path only runs for VAT invoices, so its column
                     // setup matches the VAT case in the switch below.
-                    invoiceImportViewModel._theCurrentEntityType = XgBZ7BQCSq;
+                    invoiceImportViewModel._theCurrentEntityType = TheCurrentEntityType;
                     invoiceImportViewModel._condition.Add("InvoiceAndBlue", "InvoiceAndBlue");
                     invoiceImportViewModel._importPassColumns.Add("DeclarationStatus");
                     invoiceImportViewModel._importPassColumns.Add("OutVat");
                     invoiceImportViewModel._importPassColumns.Add("OutVatCurrency");
                     invoiceImportViewModel._importPassColumns.Add("BuyersTaxNo");
-                    invoiceImportViewModel.tabName = l2iZpRCDFy.tabName;
+                    invoiceImportViewModel.tabName = VatInvoiceViewModels.tabName;
                     invoiceImportViewModel._importCnColumns = VatInvoiceViewModels._cnColumns;
                     // Only an explicit true result from the dialog triggers BrTXHXD5Dl. A null or
                     // false result leaves the list untouched.
@@ -179,7 +179,7 @@ namespace LannoRel.ViewModel
                     {
                         if (isSure != null && isSure.Value == true)
                         {
-                            BrTXHXD5Dl();
+                            InvoiceTypeSelect();
                         }
                     }
                     // Returning here keeps the generic import dialog from opening a second time
@@ -191,11 +191,11 @@ namespace LannoRel.ViewModel
                 ImportViewModel importViewModel = (ImportViewModel)import.DataContext;
                 CommonFun.CreateFilterColumn(importViewModel._condition);
                 CommonFun.CreatePassColumn(importViewModel._importPassColumns);
-                importViewModel._theCurrentEntityType = XgBZ7BQCSq;
+                importViewModel._theCurrentEntityType = TheCurrentEntityType;
                 // InitImportColumns runs after _theCurrentEntityType is set and before the switch
                 // adds its type-specific columns.
                 importViewModel.InitImportColumns();
-                TheCurrentEntityType importType = XgBZ7BQCSq;
+                TheCurrentEntityType importType = TheCurrentEntityType;
                 // Only three types get extra columns and a tabName here. Any other type opens the
                 // dialog with just the shared columns and the default tabName.
                 switch (importType)
@@ -214,7 +214,7 @@ namespace LannoRel.ViewModel
                         importViewModel._importPassColumns.Add("CountOfSellingUnit");
                         importViewModel._importPassColumns.Add("CiqCode");
                         importViewModel._importPassColumns.Add("CiqRecordDesNo");
-                        importViewModel.tabName = zOHZSh5iGb.tabName;
+                        importViewModel.tabName = OutwardInvoiceViewModels.tabName;
                         break;
                     case TheCurrentEntityType.增值税发票:
                         importViewModel._condition.Add("InvoiceAndBlue", "InvoiceAndBlue");
@@ -222,12 +222,12 @@ namespace LannoRel.ViewModel
                         importViewModel._importPassColumns.Add("OutVat");
                         importViewModel._importPassColumns.Add("OutVatCurrency");
                         importViewModel._importPassColumns.Add("BuyersTaxNo");
-                        importViewModel.tabName = l2iZpRCDFy.tabName;
+                        importViewModel.tabName = VatInvoiceViewModels.tabName;
                         break;
                     case TheCurrentEntityType.消费税票:
                         importViewModel._condition.Add("CountOfSellingUnitName", "CountOfSellingUnitName");
                         importViewModel._importPassColumns.Add("DeclarationStatus");
-                        importViewModel.tabName = a6kZZDIjaE.tabName;
+                        importViewModel.tabName = ConsumptionTaxInvoiceViewModels.tabName;
                         break;
                 }
                 var isImportSure = import.ShowDialog();
@@ -235,7 +235,7 @@ namespace LannoRel.ViewModel
                 {
                     if (isImportSure != null && isImportSure.Value == true)
                     {
-                        BrTXHXD5Dl();
+                        InvoiceTypeSelect();
                     }
                 }
             }

@@ -40,14 +40,14 @@ namespace LannoRel.ViewModel
                         return;
                     }
                     List<string> ntfsid1 = VatInvoiceViewModels.SelectedDC.Values.Select(items => items.ntfsid).ToList();
-                    hyWZvSQKLQ.DeleteData("ODS_TB_TYJ_FPXXBGD_DELETE", ntfsid1);
+                    BizLogic.DeleteData("ODS_TB_TYJ_FPXXBGD_DELETE", ntfsid1);
                     // The e-invoice key is the invoice code and invoice number joined with no
                     // separator.
                     List<string> dzfplist = VatInvoiceViewModels.SelectedDC.Values.Select(items => items.fpdm + items.fphm).ToList();
                     // E-invoice records are removed only when IsCheckE is false for the VAT list.
                     if (!IsCheckE(VatInvoiceViewModels))
                     {
-                        hyWZvSQKLQ.DeleteDzfpList(dzfplist);
+                        BizLogic.DeleteDzfpList(dzfplist);
                     }
                     // The sync runs after the local deletes, and the Dispatcher.Invoke marshals it
                     // back to the UI thread because it reads Application.Current.Windows. This
@@ -68,9 +68,9 @@ namespace LannoRel.ViewModel
                     });
                     // The page index is reset before reloading, because the old page may no longer
                     // exist once rows are removed.
-                    l2iZpRCDFy.PageIndex = 1;
-                    l2iZpRCDFy.LoadData();
-                    l2iZpRCDFy.ClearSelected();
+                    VatInvoiceViewModels.PageIndex = 1;
+                    VatInvoiceViewModels.LoadData();
+                    VatInvoiceViewModels.ClearSelected();
                     break;
                 case TheCurrentEntityType.消费税票:
                     if (ConsumptionTaxInvoiceViewModels.SelectedDC == null || ConsumptionTaxInvoiceViewModels.SelectedDC.Count() == 0)
@@ -85,10 +85,10 @@ namespace LannoRel.ViewModel
                         return;
                     }
                     List<string> ntfsid2 = ConsumptionTaxInvoiceViewModels.SelectedDC.Values.Select(items => items.ntfsid).ToList();
-                    hyWZvSQKLQ.DeleteData("ODS_TB_TYJ_XFSFPXXBGD_DELETE", ntfsid2);
-                    a6kZZDIjaE.PageIndex = 1;
-                    a6kZZDIjaE.LoadData();
-                    a6kZZDIjaE.ClearSelected();
+                    BizLogic.DeleteData("ODS_TB_TYJ_XFSFPXXBGD_DELETE", ntfsid2);
+                    ConsumptionTaxInvoiceViewModels.PageIndex = 1;
+                    ConsumptionTaxInvoiceViewModels.LoadData();
+                    ConsumptionTaxInvoiceViewModels.ClearSelected();
                     break;
                 case TheCurrentEntityType.出口发票:
                     if (OutwardInvoiceViewModels.SelectedDC == null || OutwardInvoiceViewModels.SelectedDC.Count() == 0)
@@ -107,17 +107,17 @@ namespace LannoRel.ViewModel
                     // gathered before anything is executed.
                     List<string> zyfplist3 = OutwardInvoiceViewModels.SelectedDC.Values.Select(items => items.zyfp_no).ToList();
                     List<string> delsql3 = new List<string>();
-                    delsql3.AddRange(hyWZvSQKLQ.GetDelOrUptList("ODS_TB_TYJ_CKHCXX_VIEW", "etl_col_out_invoice", zyfplist3));
+                    delsql3.AddRange(BizLogic.GetDelOrUptList("ODS_TB_TYJ_CKHCXX_VIEW", "etl_col_out_invoice", zyfplist3));
                     List<string> ntfsid3 = OutwardInvoiceViewModels.SelectedDC.Values.Select(items => items.ntfsid).ToList();
-                    delsql3.AddRange(hyWZvSQKLQ.GetDelOrUptList("ODS_TB_TYJ_CKFPXX_UPDATE", "etl_col_out_invoice", ntfsid3));
+                    delsql3.AddRange(BizLogic.GetDelOrUptList("ODS_TB_TYJ_CKFPXX_UPDATE", "etl_col_out_invoice", ntfsid3));
                     // The SQL is run only when at least one statement was produced.
                     if (delsql3.Count > 0)
                     {
-                        hyWZvSQKLQ.ExcuteSql(delsql3);
+                        BizLogic.ExcuteSql(delsql3);
                     }
-                    zOHZSh5iGb.PageIndex = 1;
-                    zOHZSh5iGb.LoadData();
-                    zOHZSh5iGb.ClearSelected();
+                    OutwardInvoiceViewModels.PageIndex = 1;
+                    OutwardInvoiceViewModels.LoadData();
+                    OutwardInvoiceViewModels.ClearSelected();
                     break;
                 // Import tax bills take no action here: no prompt and no reload.
                 case TheCurrentEntityType.进口税单:
@@ -135,11 +135,11 @@ namespace LannoRel.ViewModel
                         return;
                     }
                     List<string> ntfsid4 = BatchDocumentsViewModels.SelectedDC.Values.Select(items => items.ntfsid).ToList();
-                    hyWZvSQKLQ.DeleteData("ODS_TB_TYJ_JHFPDXX_DELETE", ntfsid4);
-                    zAdZX0B3Me.PageIndex = 1;
-                    zAdZX0B3Me.LoadData();
+                    BizLogic.DeleteData("ODS_TB_TYJ_JHFPDXX_DELETE", ntfsid4);
+                    BatchDocumentsViewModels.PageIndex = 1;
+                    BatchDocumentsViewModels.LoadData();
                     // Only the batch-document list calls ClearSelected with true.
-                    zAdZX0B3Me.ClearSelected(true);
+                    BatchDocumentsViewModels.ClearSelected(true);
                     break;
                 // Any other entity type leaves without prompting or reloading.
                 default:
