@@ -1,21 +1,15 @@
 using System;
+using Entities.InvoiceEntities;
 
 namespace LannoRel.Model
 {
     /// <summary>
     /// Written for the build: one customs-declaration row of guidance invoicing (指导开票) as the
-    /// guidance screens read it; only the columns they use.
+    /// guidance screens read it: the declaration-invoice row ckbgd_fp (bgd_no, khname, nx_no, flag,
+    /// yb_bz, ...) with the further columns the screens use.
     /// </summary>
-    public class GuidanceInvoiceCkbgd
+    public class GuidanceInvoiceCkbgd : ckbgd_fp
     {
-        public string ckbgd_ID { get; set; }
-
-        public string cmname { get; set; }
-
-        public string ggxh { get; set; }
-
-        public string cmunit { get; set; }
-
         public string fd_qnt { get; set; }
 
         public string yb_price { get; set; }

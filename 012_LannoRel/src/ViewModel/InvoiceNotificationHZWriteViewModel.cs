@@ -34,6 +34,9 @@ namespace LannoRel.ViewModel
     /// </summary>
     public partial class InvoiceNotificationHZWriteViewModel : ObservableObject
     {
+        // hidden-string lookup called by the pieces (tables absent: returns string.Empty, decodes nothing)
+        private static string c4DNFKYjA3UK02JSkug(int index) => string.Empty;
+
         /// <summary>
         /// 查询数据
         /// </summary>

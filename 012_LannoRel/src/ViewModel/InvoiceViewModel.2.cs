@@ -314,7 +314,7 @@ namespace LannoRel.ViewModel
         public ICommand ExportCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return new RelayCommand(ExportCommandExecute); }
+            get { return new RelayCommand(ExportSelected); }
         }
         #endregion
 
@@ -325,7 +325,7 @@ namespace LannoRel.ViewModel
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new RelayCommand<MetroWindow>(DomesticSaleCommandExecute);
+                return new RelayCommand<MetroWindow>(ImportInvoice);
             }
         }
         #endregion
@@ -333,7 +333,7 @@ namespace LannoRel.ViewModel
         public ICommand btnXzmbClick
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return new RelayCommand(BtnXzmbClickExecute); }
+            get { return new RelayCommand(DownloadTemplate); }
         }
 
         #region ==========  高级查询  ==========
@@ -341,7 +341,7 @@ namespace LannoRel.ViewModel
         public ICommand AdvancedFilterCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return new RelayCommand(AdvancedFilterCommandExecute); }
+            get { return new RelayCommand(AdvancedFilter); }
         }
 
         #endregion
@@ -351,7 +351,7 @@ namespace LannoRel.ViewModel
         public ICommand DataImportCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return new RelayCommand(DataImportCommandExecute); }
+            get { return new RelayCommand(BatchImportData); }
         }
 
         #endregion
@@ -361,7 +361,7 @@ namespace LannoRel.ViewModel
         public ICommand DataDeleteCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return new RelayCommand(DataDeleteCommandExecute); }
+            get { return new RelayCommand(DeleteInvoice); }
         }
 
         #endregion
@@ -371,7 +371,7 @@ namespace LannoRel.ViewModel
         public ICommand DataPrintCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return new RelayCommand(DataPrintCommandExecute); }
+            get { return new RelayCommand(BatchDocumentSetPrint); }
         }
 
         #endregion

@@ -422,7 +422,7 @@ namespace LannoRel.ViewModel
         {
             // Each read of the property builds a new command object, so bindings may not get the
             // same instance twice.
-            get { return new RelayCommand<ExCommandParameter>(TabSelectExecute); }
+            get { return new RelayCommand<ExCommandParameter>(InvoiceTypeSelected); }
         }
         /// <summary>
         /// 调用设置密码
