@@ -184,9 +184,9 @@ namespace LannoRel.ViewModel
             // unit.
             var group = result.GroupBy(g => g.zzfpdm).ToList();
 
-            using (DataTable dtSys = fRu8jmghZa.SelectKhInfo<fkdw_fp>() as DataTable)
+            using (DataTable dtSys = _invoiceDataLogic.SelectKhInfo<fkdw_fp>() as DataTable)
             {
-                List<fkdw_fp> khInfoCollection = fRu8jmghZa.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
+                List<fkdw_fp> khInfoCollection = _invoiceDataLogic.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
                 group.ForEach(item => RefreshGridViewInfinite(item, dtSys, khInfoCollection));
             }
 
@@ -226,12 +226,12 @@ namespace LannoRel.ViewModel
             // mw fall into separate groups.
             var group = result.GroupBy(g => new { g.fpzz_dm, g.mw }).ToList();
 
-            using (DataTable dtSys = fRu8jmghZa.SelectKhInfo<fkdw_fp>() as DataTable)
+            using (DataTable dtSys = _invoiceDataLogic.SelectKhInfo<fkdw_fp>() as DataTable)
             {
                 // Only the first row of the table is used. An empty table would throw here and be
                 // caught and logged in LoadData.
                 DataRow drSys = dtSys.Rows[0];
-                fRu8jmghZa.SelectKhInfo<fkdw_fp>();
+                _invoiceDataLogic.SelectKhInfo<fkdw_fp>();
                 group.ForEach(item => RefreshGridViewInfinite(item, drSys));
             }
 

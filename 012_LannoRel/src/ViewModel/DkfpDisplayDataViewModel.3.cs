@@ -43,7 +43,7 @@ namespace LannoRel.ViewModel
 			{
 				orderBy += ", " + DeclarationSorting;
 			}
-			var observableCollection =new ObservableCollection<GuidanceInvoiceCkbgd>( fRu8jmghZa.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("*", condition, "* FROM (SELECT * FROM v_Declaration_Detail)", pageSize, currentPage,out displayCount, orderBy));
+			var observableCollection =new ObservableCollection<GuidanceInvoiceCkbgd>( _invoiceDataLogic.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("*", condition, "* FROM (SELECT * FROM v_Declaration_Detail)", pageSize, currentPage,out displayCount, orderBy));
 			return observableCollection.ToList();
 		}
 
@@ -56,7 +56,7 @@ namespace LannoRel.ViewModel
 			}
 			// SORTNO puts 0 for special invoices (专票) and 1 for the rest. This lets the caller's
 			// sort place special invoices ahead.
-			var observableCollection = new ObservableCollection<ckbgd_fpzz>(fRu8jmghZa.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("*", condition, "*,CASE WHEN FPLX='专票' THEN 0 ELSE 1 END AS SORTNO FROM (SELECT * FROM v_Declaration_Detail) AS a", pageSize, currentPage, out displayCount, orderBy));
+			var observableCollection = new ObservableCollection<ckbgd_fpzz>(_invoiceDataLogic.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("*", condition, "*,CASE WHEN FPLX='专票' THEN 0 ELSE 1 END AS SORTNO FROM (SELECT * FROM v_Declaration_Detail) AS a", pageSize, currentPage, out displayCount, orderBy));
 			return observableCollection.ToList();
 		}
 
@@ -139,11 +139,11 @@ namespace LannoRel.ViewModel
 			// appears once on each page.
 			var list = guidanceInvoiceCkbgd.GroupBy(s => s.FPHM).ToList();
 			//获取系统信息
-			var dtSysinf = fRu8jmghZa.SelectSysinf();
+			var dtSysinf = _invoiceDataLogic.SelectSysinf();
 			try
 			{
 				//khinfo report data
-				var khInfoColleciton = fRu8jmghZa.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
+				var khInfoColleciton = _invoiceDataLogic.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
 				//extract from "guidanceInvoiceCkbgd" data then join into "guidanceInvoiceCkbgdModel"
 				list.ForEach(groupedByMultipleInvoice =>
 				{
@@ -198,7 +198,7 @@ namespace LannoRel.ViewModel
 			// values gives separate models.
 			var list = guidanceInvoiceCkbgd.GroupBy(s => new KC<string, string>(s.FPHM,s.FJH)).ToList();
 			//获取系统信息
-			var dtSysinf = fRu8jmghZa.SelectSysinf();
+			var dtSysinf = _invoiceDataLogic.SelectSysinf();
 			try
 			{
 				var drSys = dtSysinf.Rows[0];
@@ -557,12 +557,12 @@ namespace LannoRel.ViewModel
 				TextBlock tb = (TextBlock)b;
 
 				#region 列表中添加查询条件
-				// aHi8CVi2jK is one shared item that is overwritten each time. So the list holds
+				// _dateFilterItem1 is one shared item that is overwritten each time. So the list holds
 				// at most one entry from this handler, and each click replaces its text.
-				aHi8CVi2jK.SetValue(ListBoxItemClickWPF.ItemTextContentProperty, tb.GetValue(TextBlock.TextProperty));
-				if (!ListBoxItems.Contains(aHi8CVi2jK))
+				_dateFilterItem1.SetValue(ListBoxItemClickWPF.ItemTextContentProperty, tb.GetValue(TextBlock.TextProperty));
+				if (!ListBoxItems.Contains(_dateFilterItem1))
 				{
-					ListBoxItems.Add(aHi8CVi2jK);
+					ListBoxItems.Add(_dateFilterItem1);
 				}
 
 				//过滤信息是否为空

@@ -52,9 +52,9 @@ namespace LannoRel.ViewModel
             // The wait indicator is cleared even when there is no row to select.
             WaitImg = false;
             // First() throws on an empty list, hence the Count check.
-            if (yfT8agiTyu.Count > 0)
+            if (CollectionsDkfp.Count > 0)
             {
-                CollectionsDkfpSelected = yfT8agiTyu.First();
+                CollectionsDkfpSelected = CollectionsDkfp.First();
             }
         }
 
@@ -76,9 +76,9 @@ namespace LannoRel.ViewModel
         private void SelectFirstItemAgain()
         {
             WaitImg = false;
-            if (yfT8agiTyu.Count > 0)
+            if (CollectionsDkfp.Count > 0)
             {
-                CollectionsDkfpSelected = yfT8agiTyu.First();
+                CollectionsDkfpSelected = CollectionsDkfp.First();
             }
         }
 

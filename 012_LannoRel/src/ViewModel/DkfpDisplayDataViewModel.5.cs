@@ -208,26 +208,26 @@ namespace LannoRel.ViewModel
                 // adds nothing but still triggers the query.
                 if (ComBoxFilterText.FilterName == "发票号码")
                 {
-                    kcY8RjDkIY.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
-                    if (!ListBoxItems.Contains(kcY8RjDkIY))
+                    _dateFilterItem2.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
+                    if (!ListBoxItems.Contains(_dateFilterItem2))
                     {
-                        ListBoxItems.Add(kcY8RjDkIY);
+                        ListBoxItems.Add(_dateFilterItem2);
                     }
                 }
                 else if (ComBoxFilterText.FilterName == "购方名称")
                 {
-                    AUG85O833j.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
-                    if (!ListBoxItems.Contains(AUG85O833j))
+                    _dateFilterItem3.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
+                    if (!ListBoxItems.Contains(_dateFilterItem3))
                     {
-                        ListBoxItems.Add(AUG85O833j);
+                        ListBoxItems.Add(_dateFilterItem3);
                     }
                 }
                 else if (ComBoxFilterText.FilterName == "报关单号")
                 {
-                    Mhd8Fi0KrT.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
-                    if (!ListBoxItems.Contains(Mhd8Fi0KrT))
+                    _dateFilterItem4.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
+                    if (!ListBoxItems.Contains(_dateFilterItem4))
                     {
-                        ListBoxItems.Add(Mhd8Fi0KrT);
+                        ListBoxItems.Add(_dateFilterItem4);
                     }
                 }
 

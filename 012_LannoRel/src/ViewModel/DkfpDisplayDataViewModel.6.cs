@@ -116,19 +116,19 @@ namespace LannoRel.ViewModel
           {
             // The label is refreshed even when the item is already listed, so reselecting replaces
             // the shown text.
-            aHi8CVi2jK.ShowText = string.Format("{0}{1}", "渠道商品:", textBlock.Text);
+            _dateFilterItem1.ShowText = string.Format("{0}{1}", "渠道商品:", textBlock.Text);
             // Keeps each filter item in the list at most once.
-            if (!ListBoxItems.Contains(aHi8CVi2jK))
+            if (!ListBoxItems.Contains(_dateFilterItem1))
             {
-              ListBoxItems.Add(aHi8CVi2jK);
+              ListBoxItems.Add(_dateFilterItem1);
             }
           }
           else if ("商品".Contains(textBlock.Text))
           {
-            S5m8J5w9VA.ShowText = string.Format("{0}{1}", "商品:", textBlock.Text);
-            if (!ListBoxItems.Contains(S5m8J5w9VA))
+            _dateFilterItem5.ShowText = string.Format("{0}{1}", "商品:", textBlock.Text);
+            if (!ListBoxItems.Contains(_dateFilterItem5))
             {
-              ListBoxItems.Add(S5m8J5w9VA);
+              ListBoxItems.Add(_dateFilterItem5);
             }
           }
 

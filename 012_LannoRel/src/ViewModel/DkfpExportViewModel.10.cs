@@ -146,7 +146,7 @@ namespace LannoRel.ViewModel
                         // count is looked up per bgd_no plus nx_no.
                         if (!string.IsNullOrEmpty(group.First().cf_no))
                         {
-                            cf_no = Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24280) + BOj0GxCIsK.SelectCfNoCount(group.First().bgd_no + group.First().nx_no, Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27180)) + Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24298) + group.First().cf_no + Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(66214);
+                            cf_no = Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24280) + _invoice.SelectCfNoCount(group.First().bgd_no + group.First().nx_no, Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27180)) + Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24298) + group.First().cf_no + Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(66214);
                         }
 
                         // Lines with a bgd_no get the currency, rate and foreign-amount remark;

@@ -89,7 +89,7 @@ namespace LannoRel.ViewModel
                     int ckbgdCount = default(int);  // 符合条件的的报关单数
                     int ckbgdCountUpAnNum = default(int);   // 需更新按件数的报关单数
                     List<string> listSqlStr = new List<string>();
-                    using (DataSet dataSet = BOj0GxCIsK.GetUnderBargain())
+                    using (DataSet dataSet = _invoice.GetUnderBargain())
                     {
                         // 读取数据
                         if (dataSet != null && dataSet.Tables.Count > 0)
@@ -106,9 +106,9 @@ namespace LannoRel.ViewModel
                     if (ckbgdCount > 0)
                     {
                         // 插入追踪信息
-                        listSqlStr.Add(BOj0GxCIsK.SqlUpGByDate());
+                        listSqlStr.Add(_invoice.SqlUpGByDate());
                         // 更新客户信息
-                        var dataTable = BOj0GxCIsK.SJTq_BgdInsertCmcodefpQ<cmcode_fp>(ZdkpSysinf.First().zzsswdjh);
+                        var dataTable = _invoice.SJTq_BgdInsertCmcodefpQ<cmcode_fp>(ZdkpSysinf.First().zzsswdjh);
                         if (dataTable != null && dataTable.Any())
                         {
                             foreach (var item in dataTable)
@@ -123,11 +123,11 @@ namespace LannoRel.ViewModel
                     }
                     if (ckbgdCountUpAnNum > 0)
                     {
-                        listSqlStr.Add(BOj0GxCIsK.Sql_BgdInsert_UpAnNumQ()); // 更新按件数
+                        listSqlStr.Add(_invoice.Sql_BgdInsert_UpAnNumQ()); // 更新按件数
                     }
                     if (listSqlStr.Count() > 0)
                     {
-                        BOj0GxCIsK.ExcuteSql(listSqlStr);
+                        _invoice.ExcuteSql(listSqlStr);
                     }
                 }
             }
@@ -145,7 +145,7 @@ namespace LannoRel.ViewModel
                     int ckbgdCount = default(int);  // 符合条件的的报关单数
                     int ckbgdCountUpAnNum = default(int);   // 需更新按件数的报关单数
                     List<string> listSqlStr = new List<string>();
-                    using (DataSet dataSet = BOj0GxCIsK.GetUnderBargain())
+                    using (DataSet dataSet = _invoice.GetUnderBargain())
                     {
                         // 读取数据
                         if (dataSet != null && dataSet.Tables.Count > 0)
@@ -160,16 +160,16 @@ namespace LannoRel.ViewModel
                     }
                     if (ckbgdCount > 0)
                     {
-                        listSqlStr.Add(BOj0GxCIsK.Sql_UpZwMc()); // 更新主要成品名称
+                        listSqlStr.Add(_invoice.Sql_UpZwMc()); // 更新主要成品名称
                     }
 
                     if (ckbgdCountUpAnNum > 0)
                     {
-                        listSqlStr.Add(BOj0GxCIsK.Sql_BgdInsert_UpAnNumQ()); // 更新按件数
+                        listSqlStr.Add(_invoice.Sql_BgdInsert_UpAnNumQ()); // 更新按件数
                     }
                     if (listSqlStr.Count() > 0)
                     {
-                        BOj0GxCIsK.ExcuteSql(listSqlStr);
+                        _invoice.ExcuteSql(listSqlStr);
                     }
                 }
             }
@@ -187,7 +187,7 @@ namespace LannoRel.ViewModel
         {
             System.Action action1 = () =>
             {
-                gZj0tchtRv.Clear();
+                CollectionsDkfp.Clear();
                 CheckSelectDc();
             };
             Application.Current.Dispatcher.Invoke(action1);
@@ -199,10 +199,10 @@ namespace LannoRel.ViewModel
             List<GuidanceInvoiceCkbgd> guidanceInvoiceCkbgd = QueryDeclarationExecute(b, PageSize, PageCurrent, out displayCount);
             NMax = displayCount;
             var ckbgdGrnoNo = guidanceInvoiceCkbgd.GroupBy(c1 => c1.ckbg_no).ToList();
-            DataTable dtSysinf = BOj0GxCIsK.GetSysinfTable();
+            DataTable dtSysinf = _invoice.GetSysinfTable();
             try
             {
-                List<fkdw_fp> khInfoColleciton = (object)BOj0GxCIsK.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
+                List<fkdw_fp> khInfoColleciton = (object)_invoice.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
                 ckbgdGrnoNo.ForEach(c1 => AddDeclarationGroup(c1, dtSysinf, khInfoColleciton));
             }
             finally
@@ -216,7 +216,7 @@ namespace LannoRel.ViewModel
             // 回填已选中的数据
             if (SelectedDC.Count > 0)
             {
-                foreach (var i in gZj0tchtRv)
+                foreach (var i in CollectionsDkfp)
                 {
                     GuidanceInvoiceCkbgdFpModel sel = (GuidanceInvoiceCkbgdFpModel)i;
                     if (!SelectedDC.Keys.Contains(string.Concat(sel.ckbg_no, ",", sel.gh_no, ",", sel.fp_hm))) continue;
@@ -232,7 +232,7 @@ namespace LannoRel.ViewModel
         {
             System.Action action1 = () =>
             {
-                gZj0tchtRv.Clear();
+                CollectionsDkfp.Clear();
                 CheckSelectDc();
             };
             Application.Current.Dispatcher.Invoke(action1);
@@ -244,11 +244,11 @@ namespace LannoRel.ViewModel
             List<ckbgd_fpzz> ckbgdFpzz = QueryDeclarationExecuteFpzz(b, PageSize, PageCurrent, out displayCount);
             NMax = displayCount;
             var ckbgdGrnoNo = ckbgdFpzz.GroupBy(c1 => c1.ck_no).ToList();
-            DataTable dtSysinf = BOj0GxCIsK.GetSysinfTable();
+            DataTable dtSysinf = _invoice.GetSysinfTable();
             try
             {
                 DataRow drSys = dtSysinf.Rows[0];//这里取巧，假定报关单导入时就是按单一公司导入的，列表出来的出口报关信息均属于这一上级公司。
-                BOj0GxCIsK.SelectKhInfo<fkdw_fp>();
+                _invoice.SelectKhInfo<fkdw_fp>();
                 ckbgdGrnoNo.ForEach(c1 => AddDeclarationGroupZz(c1, drSys));
             }
             finally
@@ -262,7 +262,7 @@ namespace LannoRel.ViewModel
             // 回填已选中的数据
             if (SelectedDC.Count > 0)
             {
-                foreach (var i in gZj0tchtRv)
+                foreach (var i in CollectionsDkfp)
                 {
                     GuindanceInvoiceCkbgdFpZzModel sel = (GuindanceInvoiceCkbgdFpZzModel)i;
                     if (!SelectedDC.Keys.Contains(string.Concat(sel.ckbg_no, ",", sel.gh_no))) continue;
@@ -288,7 +288,7 @@ namespace LannoRel.ViewModel
             {
                 strSorting = "order by " + DeclarationSorting;
             }
-            System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd> Coll = new System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd>(BOj0GxCIsK.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("select * ", condition, "from ckbgd_fp ", pageSize, currentPage, out displayCount, strSorting));
+            System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd> Coll = new System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd>(_invoice.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("select * ", condition, "from ckbgd_fp ", pageSize, currentPage, out displayCount, strSorting));
             return Coll.ToList<GuidanceInvoiceCkbgd>();
         }
     }

@@ -36,7 +36,7 @@ namespace LannoRel.ViewModel
                 sortstring += " order by " + DeclarationSorting + "";
             }
 
-            var result = new ObservableCollection<ckbgd_fpzz>(BOj0GxCIsK.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("ckbgd_fpzz ", condition, "CGBH", pageSize, currentPage, out displayCount, sortstring));
+            var result = new ObservableCollection<ckbgd_fpzz>(_invoice.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("ckbgd_fpzz ", condition, "CGBH", pageSize, currentPage, out displayCount, sortstring));
             return result.ToList(); ;
         }
 
@@ -53,10 +53,10 @@ namespace LannoRel.ViewModel
             List<GuidanceInvoiceCkbgd> _guidanceInvoiceCkbgd = QueryDeclarationExecute(condition, pageSize, currentPage, out displayCount);
 
             List<IGrouping<string, GuidanceInvoiceCkbgd>> _cpInfo = _guidanceInvoiceCkbgd.GroupBy(p => p.CGBH).ToList();
-            DataTable dtSysinf = BOj0GxCIsK.SelectSysinf();
+            DataTable dtSysinf = _invoice.SelectSysinf();
             try
             {
-                List<fkdw_fp> _khInfoColleciton = BOj0GxCIsK.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
+                List<fkdw_fp> _khInfoColleciton = _invoice.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
                 _cpInfo.ForEach(cp =>
                 {
                     GuidanceInvoiceCkbgdFpModel _guidanceInvoiceCkbgdFp = new GuidanceInvoiceCkbgdFpModel();
@@ -124,7 +124,7 @@ namespace LannoRel.ViewModel
             List<ckbgd_fpzz> data = QueryDeclarationExecuteFpzz(condition, pageSize, currentPage, out displayCount);
             List<IGrouping<kc<string, string>, ckbgd_fpzz>> group = data.GroupBy(p => new kc<string, string> {cgbh=p.CGBH,sqid=p.SQID}).ToList();
 
-            DataTable dtSysinf = BOj0GxCIsK.SelectSysinf();
+            DataTable dtSysinf = _invoice.SelectSysinf();
             try
             {
                 DataRow drSys = dtSysinf.Rows[0];
@@ -352,7 +352,7 @@ namespace LannoRel.ViewModel
                 }
                 if (sbrId.Length > 0)
                 {
-                    return BOj0GxCIsK.UploadFpHM(sbrId.ToString().Substring(1, sbrId.Length - 1), tabName);
+                    return _invoice.UploadFpHM(sbrId.ToString().Substring(1, sbrId.Length - 1), tabName);
                 }
                 return false;
             }
@@ -367,7 +367,7 @@ namespace LannoRel.ViewModel
             try
             {
                 List<ReportParameter> parameters = new List<ReportParameter>();
-                using (DataTable dt = BOj0GxCIsK.QueryTable("select top 1 ywcpname, yhzh from ckbgd where kchbh=", eN80nEOBbc))
+                using (DataTable dt = _invoice.QueryTable("select top 1 ywcpname, yhzh from ckbgd where kchbh=", eN80nEOBbc))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -406,7 +406,7 @@ namespace LannoRel.ViewModel
                     sbr.Append(",'" + (t.CGBH + t.SQID + (string.IsNullOrEmpty(t.KCYWCPCODE) ? "-" : t.KCYWCPCODE)).Replace("'", "''") + "'");
                 });
                 sbrStrSql.Add(string.Format("update cgbid set isdy=1,dyr='admin' where cgbh+sqid+ISNULL(kcywcpcode,'-') in ({0})", sbr.Remove(0, 1)));
-                BOj0GxCIsK.ExcuteSql(sbrStrSql);
+                _invoice.ExcuteSql(sbrStrSql);
             }
             catch (Exception ex)
             {

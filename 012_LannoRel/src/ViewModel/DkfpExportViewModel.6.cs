@@ -167,13 +167,13 @@ namespace LannoRel.ViewModel
                 // untouched.
                 if (!string.IsNullOrEmpty(QueryBgdNo))
                 {
-                    zexbIcLLeE.Content = string.Format("重复报销单：{0}", QueryBgdNo);
+                    _queryBgdItemClickWPF.Content = string.Format("重复报销单：{0}", QueryBgdNo);
 
                     // The same filter item is reused, so repeated filtering updates its text
                     // instead of stacking duplicate entries.
-                    if (!ListBoxItems.Contains(zexbIcLLeE))
+                    if (!ListBoxItems.Contains(_queryBgdItemClickWPF))
                     {
-                        ListBoxItems.Add(zexbIcLLeE);
+                        ListBoxItems.Add(_queryBgdItemClickWPF);
                     }
 
                     this.EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
