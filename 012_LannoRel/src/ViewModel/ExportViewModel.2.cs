@@ -137,6 +137,11 @@ namespace LannoRel.ViewModel
         //当前实体类型
         public TheCurrentEntityType CurrentEntityType { get; set; }
 
+        // the hub sets the selected-count text and the dialog window it opened
+        public string SelectedCountInfo { get; set; }
+
+        public Window ExportWindow { get; set; }
+
         //成功
         private Visibility _ResultPic;
         public Visibility ResultPic

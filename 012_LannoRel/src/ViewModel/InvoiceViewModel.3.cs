@@ -88,14 +88,14 @@ namespace LannoRel.ViewModel
                         // The cast assumes the WPF_Export constructor sets an ExportViewModel as
                         // its DataContext; anything else throws InvalidCastException here.
                         ExportViewModel exportViewModel = (ExportViewModel)wPF_Export.DataContext;
-                        exportViewModel.EntityType = this.TheCurrentEntityType;
+                        exportViewModel.CurrentEntityType = this.TheCurrentEntityType;
                         // The selected records are copied into a new collection, so changes to the
                         // selection after this point do not alter what the dialog exports.
                         exportViewModel.VatInvoiceCollection = new ObservableCollection<VatInvoice>(VatInvoiceViewModels.SelectedDC.Values.ToList());
                         // The count passed to the format is the number of selected records, the
                         // same number copied into the collection above.
                         exportViewModel.SelectedCountInfo = string.Format("STR_6504", VatInvoiceViewModels.SelectedDC.Count);
-                        exportViewModel.ParamsDataTable = dataTable;
+                        exportViewModel.TempTable = dataTable;
                         exportViewModel.ExportWindow = wPF_Export;
                         // The unfiltered definitions are handed over as well, so the dialog still
                         // sees fields that are not export columns or not visible.
@@ -142,10 +142,10 @@ namespace LannoRel.ViewModel
                             dataTable.Columns.Add(dataColumn);
                         }
                         ExportViewModel exportViewModel = (ExportViewModel)wPF_Export.DataContext;
-                        exportViewModel.EntityType = this.TheCurrentEntityType;
+                        exportViewModel.CurrentEntityType = this.TheCurrentEntityType;
                         exportViewModel.OutwardInvoiceCollection = new ObservableCollection<OutwardInvoice>(OutwardInvoiceViewModels.SelectedDC.Values.ToList());
                         exportViewModel.SelectedCountInfo = string.Format("STR_6504", OutwardInvoiceViewModels.SelectedDC.Count);
-                        exportViewModel.ParamsDataTable = dataTable;
+                        exportViewModel.TempTable = dataTable;
                         exportViewModel.ExportWindow = wPF_Export;
                         exportViewModel.EntityXml = naDictionaries;
                         wPF_Export.ShowDialog();
@@ -185,12 +185,12 @@ namespace LannoRel.ViewModel
                             dataTable.Columns.Add(dataColumn);
                         }
                         ExportViewModel exportViewModel = (ExportViewModel)wPF_Export.DataContext;
-                        exportViewModel.EntityType = this.TheCurrentEntityType;
+                        exportViewModel.CurrentEntityType = this.TheCurrentEntityType;
                         // No push type or fixed trailing columns are added for this type; only the
                         // filtered definitions and the paired column make up the layout.
                         exportViewModel.ConsumptionTaxInvoicCollection = new ObservableCollection<ConsumptionTaxInvoice>(ConsumptionTaxInvoiceViewModels.SelectedDC.Values.ToList());
                         exportViewModel.SelectedCountInfo = string.Format("STR_6504", ConsumptionTaxInvoiceViewModels.SelectedDC.Count);
-                        exportViewModel.ParamsDataTable = dataTable;
+                        exportViewModel.TempTable = dataTable;
                         exportViewModel.ExportWindow = wPF_Export;
                         exportViewModel.EntityXml = naDictionaries;
                         wPF_Export.ShowDialog();
@@ -225,13 +225,13 @@ namespace LannoRel.ViewModel
                             dataTable.Columns.Add(dataColumn);
                         }
                         ExportViewModel exportViewModel = (ExportViewModel)wPF_Export.DataContext;
-                        exportViewModel.EntityType = this.TheCurrentEntityType;
+                        exportViewModel.CurrentEntityType = this.TheCurrentEntityType;
                         // Unlike the invoice types, EntityXml is not set for import tax bills, so
                         // the export view model keeps whatever value it already had for that
                         // property.
                         exportViewModel.ImportTazCollection = new ObservableCollection<Selected>(ImportVatViewModels.SelectedDC.Values.ToList());
                         exportViewModel.SelectedCountInfo = string.Format("STR_6504", ImportVatViewModels.SelectedDC.Count);
-                        exportViewModel.ParamsDataTable = dataTable;
+                        exportViewModel.TempTable = dataTable;
                         exportViewModel.ExportWindow = wPF_Export;
                         wPF_Export.ShowDialog();
                     }
@@ -265,10 +265,10 @@ namespace LannoRel.ViewModel
                             dataTable.Columns.Add(dataColumn);
                         }
                         ExportViewModel exportViewModel = (ExportViewModel)wPF_Export.DataContext;
-                        exportViewModel.EntityType = this.TheCurrentEntityType;
+                        exportViewModel.CurrentEntityType = this.TheCurrentEntityType;
                         exportViewModel.BatchDocumentsCollection = new ObservableCollection<BatchDocumentsInvoice>(BatchDocumentsViewModels.SelectedDC.Values.ToList());
                         exportViewModel.SelectedCountInfo = string.Format("STR_6504", BatchDocumentsViewModels.SelectedDC.Count);
-                        exportViewModel.ParamsDataTable = dataTable;
+                        exportViewModel.TempTable = dataTable;
                         exportViewModel.ExportWindow = wPF_Export;
                         wPF_Export.ShowDialog();
                     }

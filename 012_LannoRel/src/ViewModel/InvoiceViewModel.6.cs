@@ -43,7 +43,7 @@ namespace LannoRel.ViewModel
                     BizLogic.DeleteData("ODS_TB_TYJ_FPXXBGD_DELETE", ntfsid1);
                     // The e-invoice key is the invoice code and invoice number joined with no
                     // separator.
-                    List<string> dzfplist = VatInvoiceViewModels.SelectedDC.Values.Select(items => items.fpdm + items.fphm).ToList();
+                    List<string> dzfplist = VatInvoiceViewModels.SelectedDC.Values.Select(items => items.fp_dm + items.fp_no).ToList();
                     // E-invoice records are removed only when IsCheckE is false for the VAT list.
                     if (!IsCheckE(VatInvoiceViewModels))
                     {

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using SeldaLix;
 using Entities.InvoiceEntities;
 using static ElraDor.Helper.HomeWindowSwitcher;
