@@ -65,11 +65,11 @@ namespace LannoRel.ViewModel
                 case "进货分批单":
                     TheCurrentEntityType = TheCurrentEntityType.进货分批单;
                     // This is the only list loaded with the argument true.
-                    BatchDocumentsViewModels.LoadList(true);
+                    BatchDocumentsViewModels.QueryData(true);
                     break;
                 case "出口发票":
                     TheCurrentEntityType = TheCurrentEntityType.出口发票;
-                    OutwardInvoiceViewModels.LoadList();
+                    OutwardInvoiceViewModels.QueryData();
                     break;
                 case "消费税票":
                     TheCurrentEntityType = TheCurrentEntityType.消费税票;

@@ -75,18 +75,18 @@ namespace LannoRel.ViewModel
                         {
                             OutwardInvoiceViewModels.ListBoxItems.Add(item);
                             //点击item上的按钮执行remove方法
-                            item.ItemRemove(new ListBoxItemClickWPF.RemoveClickHandle(OutwardInvoiceViewModels.ItemDateOnRemoveClick));
+                            item.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(OutwardInvoiceViewModels.ItemDateOnRemoveClick);
                         }
                         // A query runs only when the dialog returned at least one condition. An
                         // empty selection keeps the current results.
                         if (listBoxItems.Count != 0)
                         {
-                            OutwardInvoiceViewModels.QueryByCondition();
+                            OutwardInvoiceViewModels.QueryData();
                         }
                         // Visibility is based on every condition in the list, including earlier
                         // ones, not just the ones added in this call. For example, 2 existing
                         // conditions plus 0 new ones still shows the lock condition.
-                        OutwardInvoiceViewModels.IsLockingConditionVisibility = OutwardInvoiceViewModels.ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
+                        OutwardInvoiceViewModels.EmptyFilterVisibility = OutwardInvoiceViewModels.ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
                         // The conditional command is refreshed after the visibility is set,
                         // whether or not a query ran.
                         OutwardInvoiceViewModels.ActiveConditionalCommand();
@@ -98,13 +98,13 @@ namespace LannoRel.ViewModel
                         {
                             BatchDocumentsViewModels.ListBoxItems.Add(item);
                             //点击item上的按钮执行remove方法
-                            item.ItemRemove(new ListBoxItemClickWPF.RemoveClickHandle(BatchDocumentsViewModels.ItemDateOnRemoveClick));
+                            item.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(BatchDocumentsViewModels.ItemDateOnRemoveClick);
                         }
                         if (listBoxItems.Count != 0)
                         {
-                            BatchDocumentsViewModels.QueryByCondition();
+                            BatchDocumentsViewModels.QueryData(false);
                         }
-                        BatchDocumentsViewModels.IsLockingConditionVisibility = BatchDocumentsViewModels.ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
+                        BatchDocumentsViewModels.EmptyFilterVisibility = BatchDocumentsViewModels.ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
                         BatchDocumentsViewModels.ActiveConditionalCommand();
                     }
                     //进口发票
@@ -114,7 +114,7 @@ namespace LannoRel.ViewModel
                         {
                             VatInvoiceViewModels.ListBoxItems.Add(item);
                             //点击item上的按钮执行remove方法
-                            item.ItemRemove(new ListBoxItemClickWPF.RemoveClickHandle(VatInvoiceViewModels.ItemDateOnRemoveClick));
+                            item.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(VatInvoiceViewModels.ItemDateOnRemoveClick);
                         }
                         if (listBoxItems.Count != 0)
                         {
@@ -130,7 +130,7 @@ namespace LannoRel.ViewModel
                         {
                             ConsumptionTaxInvoiceViewModels.ListBoxItems.Add(item);
                             //点击item上的按钮执行remove方法
-                            item.ItemRemove(new ListBoxItemClickWPF.RemoveClickHandle(ConsumptionTaxInvoiceViewModels.ItemDateOnRemoveClick));
+                            item.RemoveClick += new ListBoxItemClickWPF.RemoveClickHandle(ConsumptionTaxInvoiceViewModels.ItemDateOnRemoveClick);
                         }
                         if (listBoxItems.Count != 0)
                         {

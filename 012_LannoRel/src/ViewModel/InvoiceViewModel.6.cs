@@ -115,9 +115,9 @@ namespace LannoRel.ViewModel
                     {
                         BizLogic.ExcuteSql(delsql3);
                     }
-                    OutwardInvoiceViewModels.PageIndex = 1;
-                    OutwardInvoiceViewModels.LoadData();
-                    OutwardInvoiceViewModels.ClearSelected();
+                    OutwardInvoiceViewModels.PageCurrent = 1;
+                    OutwardInvoiceViewModels.QueryData();
+                    OutwardInvoiceViewModels.ClearCheckBox();
                     break;
                 // Import tax bills take no action here: no prompt and no reload.
                 case TheCurrentEntityType.进口税单:
@@ -136,10 +136,10 @@ namespace LannoRel.ViewModel
                     }
                     List<string> ntfsid4 = BatchDocumentsViewModels.SelectedDC.Values.Select(items => items.ntfsid).ToList();
                     BizLogic.DeleteData("ODS_TB_TYJ_JHFPDXX_DELETE", ntfsid4);
-                    BatchDocumentsViewModels.PageIndex = 1;
-                    BatchDocumentsViewModels.LoadData();
+                    BatchDocumentsViewModels.PageCurrent = 1;
+                    BatchDocumentsViewModels.QueryData(false);
                     // Only the batch-document list calls ClearSelected with true.
-                    BatchDocumentsViewModels.ClearSelected(true);
+                    BatchDocumentsViewModels.ClearCheckBox();
                     break;
                 // Any other entity type leaves without prompting or reloading.
                 default:
