@@ -12,6 +12,17 @@ namespace LannoRel
         internal static string ExceptionDetail { get { return string.Empty; } }
     }
 
+    internal static class Window_strings
+    {
+        internal static string OpenApplication { get { return string.Empty; } }
+
+        internal static string NoChoiceBatch { get { return string.Empty; } }
+
+        internal static string GroupsBy { get { return string.Empty; } }
+
+        internal static string PrintInvoice { get { return string.Empty; } }
+    }
+
     internal static class CustomerSystemResource
     {
         internal static string NotQualifiedSoftVersion { get { return string.Empty; } }
