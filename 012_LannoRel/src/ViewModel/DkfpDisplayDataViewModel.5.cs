@@ -31,7 +31,7 @@ namespace LannoRel.ViewModel
                 if (SelectedDC != null && SelectedDC.Count != 0)
                 {
                     int invoiceCount;
-                    if (GuidanceOfInvoiceViewModel.instance)
+                    if (GuidanceOfInvoiceViewModel.instance.IsPtFp)
                     {
                         // In this mode, any already-voided record in the selection stops the whole
                         // operation before the dialog opens.
@@ -96,7 +96,7 @@ namespace LannoRel.ViewModel
                 export.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(b => b.IsActive);
                 // The field dictionary source depends on the mode, and it must match the model
                 // type cast below.
-                var entities = new InvoiceBizLogic().LoadEntitiesDictionary(GuidanceOfInvoiceViewModel.instance ? "指导票开票数据" :
+                var entities = new InvoiceBizLogic().LoadEntitiesDictionary(GuidanceOfInvoiceViewModel.instance.IsPtFp ? "指导票开票数据" :
                "指导票开票数据-电子发票组织", "字段描述");
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
                 if (entities != null)
@@ -123,7 +123,7 @@ namespace LannoRel.ViewModel
                 List<Selected> checkList = new List<Selected>();
                 // One selected row can contribute several invoices, so checkList can be longer
                 // than SelectedDC.
-                if (GuidanceOfInvoiceViewModel.instance)
+                if (GuidanceOfInvoiceViewModel.instance.IsPtFp)
                 {
                     foreach (var item in SelectedDC.Values)
                     {

@@ -62,7 +62,7 @@ namespace LannoRel.ViewModel
             {
                 //显示加载进度条
                 Application.Current.Dispatcher.BeginInvoke(action1).Wait();
-                if (GuidanceOfInvoiceViewModel.instance.IsCkbgdInvoice)
+                if (GuidanceOfInvoiceViewModel.instance.IsPtFp)
                 {
                     ShowDeclarationByOrder(b, c);
                 }

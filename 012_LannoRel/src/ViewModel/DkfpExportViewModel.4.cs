@@ -106,7 +106,7 @@ namespace LannoRel.ViewModel
             var args = b.EventArgs as DataTransferEventArgs;
             if (args.TargetObject.GetType() == typeof(CheckBox))
             {
-                if (GuidanceOfInvoiceViewModel.instance.IsCkbgdFp)
+                if (GuidanceOfInvoiceViewModel.instance.IsPtFp)
                 {
                     var model = ((CheckBox)args.TargetObject).DataContext as GuidanceInvoiceCkbgdFpModel;
                     // The export-invoice layout keys a ticked row by three fields, so one
