@@ -62,37 +62,37 @@ namespace LannoRel.ViewModel
 
 		public ICommand DataGridDeclaration_Sorting
 		{
-			get { return new RelayCommand<ExCommandParameter>(data => PageSortingAction(data)); }
+			get { return new RelayCommand<ExCommandParameter>(data => SortingMethod(data)); }
 		}
 		public RelayCommand<ExCommandParameter> DataGridDeclaration_SourceUpdated
 		{
-			get { return new RelayCommand<ExCommandParameter>(param => GridCustomsDeclarationInfoSourceUpdateAction(param)); }
+			get { return new RelayCommand<ExCommandParameter>(param => CheckedChangedMethod(param)); }
 		}
 
 		public RelayCommand CheckAll
 		{
-			get { return new RelayCommand(() => CheckAllBtnAction()); }
+			get { return new RelayCommand(() => InvokeAllSelect()); }
 		}
 		public RelayCommand InvoiceBackfillCommand
 		{
-			get { return new RelayCommand(() => InvoiceBackfillAction()); }
+			get { return new RelayCommand(() => InvoiceBackfillMethod()); }
 		}
 		public RelayCommand DataToCancelCommand
 		{
-			get { return new RelayCommand(() => DataCancelMarkingAction()); }
+			get { return new RelayCommand(() => InvalidInvoice()); }
 		}
 		public RelayCommand BtnExportCommand
 		{
-			get { return new RelayCommand(() => ExportOnClickAction()); }
+			get { return new RelayCommand(() => ExportCommand()); }
 		}
 		public RelayCommand BatchModifyingCommand
 		{
-			get { return new RelayCommand(() => BatchModifyingAction()); }
+			get { return new RelayCommand(() => BatchOperations()); }
 		}
 
 		public ICommand btnBgdQuery_Click
 		{
-			get { return new RelayCommand<ExCommandParameter>(param => btnBgdQueryOnClick(param)); }
+			get { return new RelayCommand<ExCommandParameter>(param => FilterListChanged(param)); }
 		}
 
 		public ICommand PageCurrentChanged
@@ -107,12 +107,12 @@ namespace LannoRel.ViewModel
 
 		public ICommand EmptyFilter_OnMouseLeftButtonDown
 		{
-			get { return new RelayCommand(() => EmptyFilterOnMouseLeftButtonDown()); }
+			get { return new RelayCommand(() => ClearQuery()); }
 		}
 
 		public RelayCommand PrintCommand
 		{
-			get { return new RelayCommand(() => PrintAction()); }
+			get { return new RelayCommand(() => OnPrint()); }
 		}
 
 		public RelayCommand DataCancellationCommand
@@ -122,7 +122,7 @@ namespace LannoRel.ViewModel
 
 		public ICommand TextBlock_OnMouseLeftButtonDown
 		{
-			get { return new RelayCommand<ExCommandParameter>(param => TextBlockOnMouseLeftButtonDown(param)); }
+			get { return new RelayCommand<ExCommandParameter>(param => ChoiceCondition(param)); }
 		}
 
 		/// <summary>
