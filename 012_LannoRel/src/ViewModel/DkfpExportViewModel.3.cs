@@ -188,9 +188,9 @@ namespace LannoRel.ViewModel
                 if (item != null)
                 {
                     inputInfo.Append("select Cgbh from (");
-                    tmps = item.listBoxItemShowText;
+                    tmps = item.ShowText;
                     strArray = tmps.Split(new string[] { "~" }, StringSplitOptions.None);
-                    if (item.listBoxItemShowText.Contains("上个月"))
+                    if (item.ShowText.Contains("上个月"))
                     {
                         var dt=DateTime.Now.AddMonths(-1);
                         var lastYear = dt.Year;
@@ -261,7 +261,7 @@ namespace LannoRel.ViewModel
                     inputInfo.Append("select * from ckbgd where CGBH like '%" + str + "%')");
                 }
             }
-            string cc = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(jP20Bf7atS.listBoxItemShowText, ColumnsCollection);
+            string cc = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(_declarationCategoryItemClickWPF.ShowText, ColumnsCollection);
             if (inputInfo.ToString().Length > 1)
             {
                 inputInfo.Append(cc);
@@ -282,10 +282,10 @@ namespace LannoRel.ViewModel
             {
                 var textBlock = (TextBlock)sender;
                 //展示筛选条件
-                jP20Bf7atS.listBoxItemShowText = "筛选依据" + textBlock.Text;
-                if (!ListBoxItems.Contains(jP20Bf7atS))
+                _declarationCategoryItemClickWPF.ShowText = "筛选依据" + textBlock.Text;
+                if (!ListBoxItems.Contains(_declarationCategoryItemClickWPF))
                 {
-                    ListBoxItems.Add(jP20Bf7atS);
+                    ListBoxItems.Add(_declarationCategoryItemClickWPF);
                 }
                 EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
                 ClearCheckBox();
@@ -420,18 +420,18 @@ namespace LannoRel.ViewModel
         #region RelayCommand
         public ICommand PageCurrentChanged
         {
-            get { return new RelayCommand(QueryData, AlwaysCanExcute); }
+            get { return new RelayCommand(() => QueryData(), AlwaysCanExcute); }
         }
         public ICommand DataGridDeclaration_Sorting
         {
-            get { return new RelayCommand<ExCommandParameter>(DataGridDeclaration_SortingExecute); }
+            get { return new RelayCommand<ExCommandParameter>(DataGridSorting); }
         }
         /// <summary>
         /// 当数据发生改变时
         /// </summary>
         public RelayCommand<ExCommandParameter> DataGridDeclaration_SourceUpdated
         {
-            get { return new RelayCommand<ExCommandParameter>(DataGridDeclaration_SourceUpdatedExecute); }
+            get { return new RelayCommand<ExCommandParameter>(CheckBoxChanged); }
         }
         /// <summary>
         /// 全选

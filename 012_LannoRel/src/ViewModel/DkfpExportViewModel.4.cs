@@ -32,7 +32,7 @@ namespace LannoRel.ViewModel
                 ex.Log("单击刷新按钮");
             }
         });
-        public RelayCommand UserConfigCommand => new RelayCommand(ShowUserConfig);
+        public RelayCommand UserConfigCommand => new RelayCommand(WxTuiSongClick);
 
         /// <summary>
         /// 单证检测
@@ -42,10 +42,10 @@ namespace LannoRel.ViewModel
         /// <summary>
         /// 单证检测
         /// </summary>
-        public RelayCommand DataCheckZZCommand => new RelayCommand(DataCheckZZ);
-        public RelayCommand BatchModifyingCommand => new RelayCommand(ShowBatchModifying);
+        public RelayCommand DataCheckZZCommand => new RelayCommand(GDremarkRegister);
+        public RelayCommand BatchModifyingCommand => new RelayCommand(PlModify);
 
-        public RelayCommand FpExportCommand => new RelayCommand(FpExport);
+        public RelayCommand FpExportCommand => new RelayCommand(SjExport);
 
         public RelayCommand DataImportCommand => new RelayCommand(ShowDataImport);
 
@@ -55,13 +55,13 @@ namespace LannoRel.ViewModel
         public RelayCommand UserDefinedNoteCommand => new RelayCommand(DoUserDefinedNoteCommand);
         public RelayCommand CmcodeUpdateCommand => new RelayCommand(DoCmcodeUpdateCommand);
 
-        public ICommand EmptyFilter_OnMouseLeftButtonDown => new RelayCommand(EmptyFilter);
+        public ICommand EmptyFilter_OnMouseLeftButtonDown => new RelayCommand(InitSelect);
 
-        public RelayCommand BtnExportCommand => new RelayCommand(ShowExport);
+        public RelayCommand BtnExportCommand => new RelayCommand(ExportExecute);
 
-        public ICommand BtnImportCommand => new RelayCommand(Import);
+        public ICommand BtnImportCommand => new RelayCommand(ImportExecute);
 
-        public ICommand btnBgdQuery_Click => new RelayCommand<ExCommandParameter>(BgdQuery);
+        public ICommand btnBgdQuery_Click => new RelayCommand<ExCommandParameter>(FilterExecute);
 
         public RelayCommand CustomRemarkCommand => new RelayCommand(DoCustomRemarkCommand);
 

@@ -270,7 +270,7 @@ namespace LannoRel.ViewModel
                         var t = new TextBlock() ;
                         // Every month block shares one click handler, which tells them apart by
                         // their text.
-                        t.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(TxtDateClick);
+                        t.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(FilterTextBlock_MouseUp);
                         t.Text = item;
                         _kprqListBox.Add(t);
                     }                    
