@@ -20,13 +20,6 @@ namespace LannoRel.ViewModel
     public partial class InvoiceNotificationHZQueryViewModel : ObservableObject
     {
         /// <summary>
-        /// 构造函数
-        /// </summary>
-        public InvoiceNotificationHZQueryViewModel()
-        {
-        }
-
-        /// <summary>
         /// 查询
         /// </summary>
         /// <param name="type"></param>

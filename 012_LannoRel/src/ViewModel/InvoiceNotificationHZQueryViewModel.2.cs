@@ -223,8 +223,6 @@ namespace LannoRel.ViewModel
         #endregion
 
         #region 常量变量
-        private readonly InvoiceBizLogic _bizLogic; //业务逻辑对象(删除,修改,更新保存等使用)
-        private readonly InvoiceDataLogic _bizDataLogic;//发票数据对象
 
         #endregion       
 
