@@ -323,9 +323,9 @@ namespace LannoRel.ViewModel
         public ObservableCollection<kp_tzd> DeclarationsSelectedyscDC;
         private List<string> _listExcelintest = new List<string>();
 
-        private ObservableCollection<Model.Kp_Tzd_Ghs> _kp_Tzd_Ghs_List_Cojection;
-        private ObservableCollection<Model.Kp_Tzd_Ghs> _kp_Tzd_Ghs_List_S_Correlation;
-        private Model.Kp_Tzd_Ghs _selectItem_Kp_Tzd_Ghs;
+        private ObservableCollection<Kp_Tzd_Ghs> _kp_Tzd_Ghs_List_Cojection;
+        private ObservableCollection<Kp_Tzd_Ghs> _kp_Tzd_Ghs_List_S_Correlation;
+        private Kp_Tzd_Ghs _selectItem_Kp_Tzd_Ghs;
         private string _kp_Tzd_StatusQuery;
 
         private ObservableCollection<kp_tzd_glxx> _declarationsSelectedyscCollection2;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
 using Entities;
 using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;

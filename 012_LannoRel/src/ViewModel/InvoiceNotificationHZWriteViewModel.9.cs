@@ -640,7 +640,7 @@ namespace LannoRel.ViewModel
             return first == second;
         }
 
-        internal static void SetAddIconVisibility(WinModification window, Visibility visibility)
+        internal static void SetAddIconVisibility(ElraDor.ResourceDic.Windows.WinModification window, Visibility visibility)
         {
             window.IsAddIcoVisibility = visibility;
         }
