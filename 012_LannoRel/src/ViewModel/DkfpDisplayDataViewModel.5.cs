@@ -31,7 +31,7 @@ namespace LannoRel.ViewModel
                 if (SelectedDC != null && SelectedDC.Count != 0)
                 {
                     int invoiceCount;
-                    if (GuidanceOfInvoiceViewModel.instance)
+                    if (GuidanceOfInvoiceViewModel.instance.IsPtFp)
                     {
                         // In this mode, any already-voided record in the selection stops the whole
                         // operation before the dialog opens.
@@ -96,7 +96,7 @@ namespace LannoRel.ViewModel
                 export.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(b => b.IsActive);
                 // The field dictionary source depends on the mode, and it must match the model
                 // type cast below.
-                var entities = new InvoiceBizLogic().LoadEntitiesDictionary(GuidanceOfInvoiceViewModel.instance ? "指导票开票数据" :
+                var entities = new InvoiceBizLogic().LoadEntitiesDictionary(GuidanceOfInvoiceViewModel.instance.IsPtFp ? "指导票开票数据" :
                "指导票开票数据-电子发票组织", "字段描述");
                 Dictionary<string, string> dictionary = new Dictionary<string, string>();
                 if (entities != null)
@@ -123,7 +123,7 @@ namespace LannoRel.ViewModel
                 List<Selected> checkList = new List<Selected>();
                 // One selected row can contribute several invoices, so checkList can be longer
                 // than SelectedDC.
-                if (GuidanceOfInvoiceViewModel.instance)
+                if (GuidanceOfInvoiceViewModel.instance.IsPtFp)
                 {
                     foreach (var item in SelectedDC.Values)
                     {
@@ -208,26 +208,26 @@ namespace LannoRel.ViewModel
                 // adds nothing but still triggers the query.
                 if (ComBoxFilterText.FilterName == "发票号码")
                 {
-                    kcY8RjDkIY.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
-                    if (!ListBoxItems.Contains(kcY8RjDkIY))
+                    _dateFilterItem2.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
+                    if (!ListBoxItems.Contains(_dateFilterItem2))
                     {
-                        ListBoxItems.Add(kcY8RjDkIY);
+                        ListBoxItems.Add(_dateFilterItem2);
                     }
                 }
                 else if (ComBoxFilterText.FilterName == "购方名称")
                 {
-                    AUG85O833j.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
-                    if (!ListBoxItems.Contains(AUG85O833j))
+                    _dateFilterItem3.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
+                    if (!ListBoxItems.Contains(_dateFilterItem3))
                     {
-                        ListBoxItems.Add(AUG85O833j);
+                        ListBoxItems.Add(_dateFilterItem3);
                     }
                 }
                 else if (ComBoxFilterText.FilterName == "报关单号")
                 {
-                    Mhd8Fi0KrT.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
-                    if (!ListBoxItems.Contains(Mhd8Fi0KrT))
+                    _dateFilterItem4.Content = ComBoxFilterText.FilterName + ":" + QueryInvoiceNo;
+                    if (!ListBoxItems.Contains(_dateFilterItem4))
                     {
-                        ListBoxItems.Add(Mhd8Fi0KrT);
+                        ListBoxItems.Add(_dateFilterItem4);
                     }
                 }
 

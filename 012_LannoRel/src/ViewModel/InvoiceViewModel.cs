@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ETRIMP_BusinessLogic;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using SeldaLix;
 using Entities.InvoiceEntities;
 using static ElraDor.Helper.HomeWindowSwitcher;
@@ -422,7 +423,7 @@ namespace LannoRel.ViewModel
         {
             // Each read of the property builds a new command object, so bindings may not get the
             // same instance twice.
-            get { return new RelayCommand<ExCommandParameter>(TabSelectExecute); }
+            get { return new RelayCommand<ExCommandParameter>(InvoiceTypeSelected); }
         }
         /// <summary>
         /// 调用设置密码
