@@ -1,0 +1,13 @@
+namespace DalraRex
+{
+    /// <summary>
+    /// The verification window that the feedback read-in (ReadInFeedBackViewModel.10) looks for among the open windows to own its confirm dialog.
+    /// </summary>
+    public partial class PIMVerificationView : MahApps.Metro.Controls.MetroWindow
+    {
+        public PIMVerificationView()
+        {
+            InitializeComponent();
+        }
+    }
+}
