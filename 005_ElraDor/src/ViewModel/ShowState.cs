@@ -19,6 +19,7 @@ namespace ElraDor.ViewModel
         Wait = 11,
         StopAsync = 12,
         STATE_SUCCESS = 13,
+        任务执行成功 = STATE_SUCCESS,
         Declaration = 14,
         ByTimeStayOpen = 15,
         Shutdown = 16,

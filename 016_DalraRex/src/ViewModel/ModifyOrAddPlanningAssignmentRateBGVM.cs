@@ -50,7 +50,7 @@ namespace DalraRex.ViewModel
             checkBizLogic = new CheckBizLogic();
             TableName = "PLACEHOLDER_TABLE_NAME";
             EntityName = "PLACEHOLDER_ENTITY_NAME";
-            KeyFiled = "PLACEHOLDER_KEY_FIELD";
+            KeyFiled = "jlbg_ID";
             _filedsInfo = bizXMLLogic.LoadEntitiesDictionary(EntityName, "PLACEHOLDER_ENTITIES_FILE");
         }
         public ICommand LostFocusCommond { get { return new RelayCommand<ExCommandParameter>(TextBoxLostFocus); } }
@@ -73,7 +73,7 @@ namespace DalraRex.ViewModel
                     // below so a second add never reuses the previous key.
                     ResetDataEntiyValue(DataEntity, continueFields);
                 }
-                DataEntity.jlbg_ID = Guid.NewGuid().ToString();
+                DataEntity.RecordId = Guid.NewGuid().ToString();
             }
             else
             {
