@@ -1,18 +1,17 @@
-using System.Windows;
 using DalraRex.ViewModel;
 
 namespace DalraRex
 {
     /// <summary>
-    /// The window its callers open with AdjustTwoViewModel as its DataContext.
+    /// The collected-data adjustment window: its openers (PIMVerificationViewModel.9) take AdjustCollectBgdDataViemModel from its
+    /// DataContext, and that view model steps its Back/Next/Check/Finish buttons (it names the window AdjustSCBgdDataView).
     /// </summary>
     public partial class WPF_AdjustmentTwo : MahApps.Metro.Controls.MetroWindow
     {
         public WPF_AdjustmentTwo()
         {
             InitializeComponent();
-            DataContext = new AdjustTwoViewModel();
+            DataContext = new AdjustCollectBgdDataViemModel();
         }
-
     }
 }

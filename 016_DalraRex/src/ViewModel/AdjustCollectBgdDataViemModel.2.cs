@@ -437,7 +437,7 @@ SELECT distinct Source,AAA.bgd_no,SUM(CCC.ybbsl*1.0)/SUM(ISNULL(temp.siglecount,
                 {
                     Action d = delegate
                     {
-                        AdjustSCBgdDataView view = (AdjustSCBgdDataView)window;
+                        WPF_AdjustmentTwo view = (WPF_AdjustmentTwo)window;
                         view.NextButton.Visibility = Visibility.Hidden;
                         view.BackButton.Visibility = Visibility.Hidden;
                         view.CheckButton.Visibility = Visibility.Hidden;
