@@ -20,6 +20,19 @@ namespace DalraRex
             Loaded += new RoutedEventHandler(WPF_ModifyOrAddIE_Loaded);
         }
 
+        /// <summary>
+        /// Shown state of the adjustment type field, set by the opener.
+        /// </summary>
+        public Visibility AdjustTypeVisibility { get; set; }
+
+        /// <summary>
+        /// Sets whether the window adds or modifies a record (the window's save/continue buttons follow WinState).
+        /// </summary>
+        public void ModifyState(WinModificationState state)
+        {
+            WinState = state;
+        }
+
         void WPF_ModifyOrAddIE_Loaded(object sender, RoutedEventArgs e)
         {
             // The declaration month is the first field, so its text is selected for overtyping.

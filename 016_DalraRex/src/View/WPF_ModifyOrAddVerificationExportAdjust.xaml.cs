@@ -19,13 +19,11 @@ namespace DalraRex
         public Visibility AdjustTypeVisibility { get; set; }
 
         /// <summary>
-        /// Whether the window adds or modifies a record, set by the opener.
+        /// Sets whether the window adds or modifies a record (the window's save/continue buttons follow WinState).
         /// </summary>
-        public WinModificationState ModificationState { get; private set; }
-
         public void ModifyState(WinModificationState state)
         {
-            ModificationState = state;
+            WinState = state;
         }
     }
 }
