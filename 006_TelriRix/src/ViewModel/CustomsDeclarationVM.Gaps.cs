@@ -73,6 +73,8 @@ namespace TelriRix.ViewModel
         private static void SetExportBCVisibility(ExportBrokerCertificationViewModel vm, Visibility visibility) { vm.ExportBCVisibility = visibility; }
         private static void SetYcustomsDeclarationVisibility(YcustomsDeclarationVM vm, Visibility visibility) { vm.YcustomsDeclarationVisibily = visibility; }
         private static void SetWelviZoCkmxInfoVisibility(WelviZoCkmxInfoVM vm, Visibility visibility) { vm.WelviZoCkmxInfoVisibily = visibility; }
+        // The customs re-check panel (PcVisibility, 海关复核) is the one DataCheckVM visibility nothing inside it sets.
+        private static void SetCheckVisibility(DataCheckVM vm, Visibility visibility) { vm.PcVisibility = visibility; }
         private static void SetAllSelected(CustomsDeclarationImportVM vm, bool selected) { vm.IsAllSelected = selected; }
 
         private void ShowMessageBox(string message)

@@ -63,6 +63,8 @@ namespace TelriRix.ViewModel
         private static int GetValueCount(ICollection<CustomsDeclarationForExport> values) { return values.Count; }
         private static void ClearSelectedDictionary(Dictionary<string, CustomsDeclarationForExport> selected) { selected.Clear(); }
         private static void ClearCollection(ObservableCollection<ListBoxItemClickWPF> items) { items.Clear(); }
+        // The customs re-check panel (PcVisibility, 海关复核) is the one DataCheckVM visibility nothing inside it sets.
+        private static void SetCheckVisibility(DataCheckVM vm, Visibility visibility) { vm.PcVisibility = visibility; }
         private static TaskFactory GetTaskFactory() { return Task.Factory; }
         private static Task StartNewTask(TaskFactory factory, Action action) { return factory.StartNew(action); }
         private static void AddRemoveClickHandler(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler) { item.RemoveClick += handler; }

@@ -76,6 +76,8 @@ namespace TelriRix.ViewModel
         private static bool IsWindowActive(object window) { return ((Window)window).IsActive; }
         private static object GetWindowState(Window window) { return window.WindowState; }
         private static void SetWindowState(object window, WindowState state) { ((Window)window).WindowState = state; }
+        // The customs re-check panel (PcVisibility, 海关复核) is the one DataCheckVM visibility nothing inside it sets.
+        private static void SetCheckVisibility(DataCheckVM vm, Visibility visibility) { vm.PcVisibility = visibility; }
         private static NotifyMessager GetWindowSwitcher() { return WindowSwitcher; }
         private static void AddWindowSwitcherEntry(NotifyMessager switcher, string key, HomeWindowSwitcher.WindowSwitcher handler) { switcher.Add(key, handler); }
     }
