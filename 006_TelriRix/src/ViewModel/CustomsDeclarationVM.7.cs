@@ -32,7 +32,7 @@ namespace TelriRix.ViewModel
                 rowsSum = 0;
                 // The overall total is read with an empty condition, so it covers all
                 // declarations, not only the selected ones.
-                totalAmount = customerDeclarationQuery.GetNumberSum(string.Empty, "");
+                totalAmount = customerDeclarationQuery.SelectSumUsdAmt(string.Empty, "");
                 switch (inquireMode)
                 {
                     case Inquire.Product:
@@ -58,7 +58,7 @@ namespace TelriRix.ViewModel
                             {
                                 sCondition = sCondition + CryptoHelper.DecryptPayloadText(2352) + condition;
                             }
-                            decNumberSum = customerDeclarationQuery.GetNumberSum(sCondition, "");
+                            decNumberSum = customerDeclarationQuery.SelectSumUsdAmt(sCondition, "");
                             rowsSum = CountQueryRows(customerDeclarationQuery, sCondition);
                         }
                         ShowDataCurrentNum = string.Format(Properties.Resources.VM_CY_Y_TIGONG_TXT1, SelectedDC.Values.Count(), rowsSum, decNumberSum, totalAmount);

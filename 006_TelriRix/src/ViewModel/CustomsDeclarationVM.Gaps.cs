@@ -75,6 +75,7 @@ namespace TelriRix.ViewModel
         private static void SetWelviZoCkmxInfoVisibility(WelviZoCkmxInfoVM vm, Visibility visibility) { vm.WelviZoCkmxInfoVisibily = visibility; }
         // The customs re-check panel (PcVisibility, 海关复核) is the one DataCheckVM visibility nothing inside it sets.
         private static void SetCheckVisibility(DataCheckVM vm, Visibility visibility) { vm.PcVisibility = visibility; }
+        private static int CountQueryRows(MiroMex.CustomerDeclarationQuery query, string where) { return query.SelectRowsCount(where); }
         private static void SetAllSelected(CustomsDeclarationImportVM vm, bool selected) { vm.IsAllSelected = selected; }
 
         private void ShowMessageBox(string message)
