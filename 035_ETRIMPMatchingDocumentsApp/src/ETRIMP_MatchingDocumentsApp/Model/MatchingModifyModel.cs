@@ -561,6 +561,20 @@ namespace ETRIMP_MatchingDocumentsApp.Model
             _sz = new List<string>();//排序集合;
         }
         #endregion
+    
+        /// <summary>行标识、排序、业务类型 (copied between the matching rows by DispatchModelUpdate)</summary>
+        public int HashCode { get; set; }
+        public int Sort { get; set; }
+        public string UniqueId { get; set; }
+        public string BgdUniqueId { get; set; }
+        public string BusinessTypeBgd { get; set; }
+        public string BusinessTypeName { get; set; }
+        /// <summary>购货方纳税人识别号、海关单据号、关联号、申报序号、退税额 (read and set by the matching screen)</summary>
+        public string GhfnsNo { get; set; }
+        public string HgdjcNo { get; set; }
+        public string LdlpNo { get; set; }
+        public string SbNo { get; set; }
+        public decimal TsAmount { get; set; }
     }
 
 }

@@ -35,12 +35,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             var pmdy = from sn in BgdCollectionNew
                        join cmdy in CmdyInfo
                        on sn.cmCodeok
-                       equals cmdy.cmCode
-                       where sn.bgdState == "在途"
+                       equals cmdy.cmcode
+                       where sn.sbzt == "在途"
                        select new
                        {
                            sn,
-                           CmCodeok = cmdy.cmCode
+                           CmCodeok = cmdy.cmcode
                        };
             foreach (var item in pmdy)
             {

@@ -5,6 +5,8 @@ using Records;
 using System.Data;
 using System.Text;
 using ETRIMP_MatchingDocumentsApp.Model;
+using Entities.MatchingDocuments;
+using Entities.CustomsDeclaration;
 
 namespace ETRIMP_MatchingDocumentsApp.ViewModel
 {
@@ -64,6 +66,194 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             public bool ConfigFlag;
             public IEnumerable<InvoiceRecord<IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, decimal, IEnumerable<decimal>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> DateGroupSummaries;
             public IEnumerable<ModifyTripleGroupSummary<IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<decimal>, decimal, decimal, decimal, decimal, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> TripleGroupSummaries;
+        }
+
+        // 出口备注 (reset with the other inputs in .2)
+        private string exportNote;
+
+        /// <summary>
+        /// State of one import row built from an invoice line (set up in .46, read in .48): the
+        /// submit state it belongs to, the matching row it comes from, the export row last written
+        /// and the retry count of the number lookup.
+        /// </summary>
+        private sealed partial class BindingHelpers
+        {
+            private sealed partial class InvoiceImportScope
+            {
+                public object OuterScope;
+                public object SourceModel;
+                public ExportDetails LastError;
+                public int RetryCount;
+
+                public bool IsSourceModel(MatchingModifyNewModel e)
+                {
+                    return e == SourceModel;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The invoice whose used tax is summed (FpSeDataCalculation, DalsaTo .5).
+        /// </summary>
+        private sealed class FpHolder2
+        {
+            public NewMatchingFpModel Fp;
+        }
+
+        private sealed partial class FpAmountAccumulator
+        {
+            public FpHolder2 FpHolder;
+            public decimal Total;
+        }
+
+        private sealed partial class LoadContext
+        {
+            private sealed partial class BgdItemFilter
+            {
+                public NewMatchingBgdModel CurrentBgd;
+                public LoadContext ViewModel;
+            }
+        }
+
+        private sealed partial class DataAccessHelpers
+        {
+            private sealed partial class FieldAccessors
+            {
+                public object HXBc4pachd;
+            }
+        }
+
+        /// <summary>
+        /// Filters of the declaration / invoice drop-downs (.10) by the typed text.
+        /// </summary>
+        private sealed class BgdNoContainsFilter
+        {
+            public string value;
+
+            public bool MatchesBgdNo(NewMatchingBgdModel e)
+            {
+                return e.bgd_no != null && e.bgd_no.Contains(value);
+            }
+
+            public bool MatchesFpNo(NewMatchingFpModel e)
+            {
+                return e.fp_no != null && e.fp_no.Contains(value);
+            }
+        }
+
+        private sealed class FpNoContainsFilter
+        {
+            public string value;
+
+            public bool MatchesFpNo(NewMatchingFpModel e)
+            {
+                return e.fp_no != null && e.fp_no.Contains(value);
+            }
+        }
+
+        /// <summary>
+        /// The invoice (code and number) whose lines are taken (.11).
+        /// </summary>
+        private sealed class FpFilter
+        {
+            public string fp_dm;
+            public string fp_no;
+
+            public bool MatchesFpDmAndNo(NewMatchingFpModel e)
+            {
+                return e.fp_dm == fp_dm && e.fp_no == fp_no;
+            }
+        }
+
+        /// <summary>
+        /// Quantity sums of the invoice lines of the reference row (.12): the declared quantity less
+        /// the quantity the lines use.
+        /// </summary>
+        private sealed class FpHolder
+        {
+            public NewMatchingFpModel Item;
+        }
+
+        private sealed class QuantityAccumulator
+        {
+            public FpHolder Holder;
+            public decimal Total;
+            public decimal Sum;
+
+            public void AddQuantityExcludingSelf(NewMatchingFpModel e)
+            {
+                if (e != Holder.Item)
+                {
+                    Total = Total + e.QntUse;
+                }
+            }
+
+            public void AddQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
+
+        private sealed class BalanceAccumulator
+        {
+            public decimal Sum;
+
+            public void AddQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
+
+        private sealed class QuantitySumScope
+        {
+            public decimal Sum;
+
+            public void AccumulateQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
+
+        private sealed class FpFilterScope
+        {
+            public NewMatchingFpModel CurrentFp;
+        }
+
+        private sealed class FpSumScope
+        {
+            public FpFilterScope FilterScope;
+            public decimal Total;
+            public decimal Sum;
+
+            // the quantity the rows already use of the same invoice (code and number)
+            public void SumMatchingFp(MatchingModifyNewModel origin)
+            {
+                foreach (var e in origin.Fp)
+                {
+                    if (e.fp_no == FilterScope.CurrentFp.fp_no && e.fp_dm == FilterScope.CurrentFp.fp_dm)
+                    {
+                        Total = Total + e.QntUse;
+                    }
+                }
+            }
+
+            public void AccumulateQuantity(NewMatchingFpModel e)
+            {
+                Sum = Sum + e.QntUse;
+            }
+        }
+
+        /// <summary>
+        /// The business-type code looked up in the code list (.21).
+        /// </summary>
+        private sealed partial class BusinessTypeCodeLookup
+        {
+            public string TargetCode;
+
+            public bool Matches(Entities.BusinessTypeCode e)
+            {
+                return e.ywlxcode == TargetCode;
+            }
         }
     }
 }
