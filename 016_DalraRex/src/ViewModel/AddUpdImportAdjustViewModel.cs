@@ -502,7 +502,7 @@ namespace DalraRex.ViewModel
         {
             // Total = rmb_amt + hgsz_amt, rounded to two places; for example 100.005 + 20 gives
             // 120.01 when rounding goes away from zero.
-            DataEntity.zcjs_amt = CommonFunctions.RoundDecimal(DataEntity.rmb_amt + DataEntity.hgsz_amt, 2);
+            DataEntity.LevyAmount = CommonFunctions.RoundDecimal(DataEntity.RmbAmount + DataEntity.CustomsValueAmount, 2);
         }
 
         #endregion
@@ -603,9 +603,9 @@ namespace DalraRex.ViewModel
         {
             // With an agency certificate number the purchase batch number is not validated; it is
             // only flagged when it has also been entered.
-            if (!string.IsNullOrWhiteSpace(DataEntity.dlzm_no))
+            if (!string.IsNullOrWhiteSpace(DataEntity.CertificateNumber))
             {
-                if (!string.IsNullOrWhiteSpace(DataEntity.bgd_no))
+                if (!string.IsNullOrWhiteSpace(DataEntity.ChangeOrderNumber))
                 {
                     DataGridTwoItemsSource.Add("有代理证明号时不需要填写采购批号！");
                 }
@@ -613,12 +613,12 @@ namespace DalraRex.ViewModel
             }
             // The position checks below depend on exactly 21 characters. Any other length returns
             // early so that Substring(19, 2) cannot throw.
-            if (DataEntity.bgd_no.Length != 21)
+            if (DataEntity.ChangeOrderNumber.Length != 21)
             {
                 DataGridTwoItemsSource.Add("采购批号必须是21位！");
                 return;
             }
-            string bgdNo = DataEntity.bgd_no;
+            string bgdNo = DataEntity.ChangeOrderNumber;
             for (int i = 0; i < bgdNo.Length; i++)
             {
                 if (!char.IsNumber(bgdNo[i]))
@@ -627,20 +627,20 @@ namespace DalraRex.ViewModel
                     break;
                 }
             }
-            if (DataEntity.bgd_no.Substring(19, 2) == "00")
+            if (DataEntity.ChangeOrderNumber.Substring(19, 2) == "00")
             {
                 DataGridTwoItemsSource.Add("采购批号第20、21位不能为00！");
             }
-            if (DataEntity.bgd_no.Substring(18, 1) != "0")
+            if (DataEntity.ChangeOrderNumber.Substring(18, 1) != "0")
             {
                 DataGridTwoItemsSource.Add("采购批号第19位必须为0！");
             }
             //检查申报编码和申报月是否超过五个
-            if (bizLogic.Check_jljk_bgdno(TableName, DataEntity.bgd_no.Substring(9, 9), DataEntity.sb_ym, KeyFiled, KeyValue) > 0)
+            if (bizLogic.Check_jljk_bgdno(TableName, DataEntity.ChangeOrderNumber.Substring(9, 9), DataEntity.sb_ym, KeyFiled, KeyValue) > 0)
             {
                 DataGridTwoItemsSource.Add("申报月份超过4次！");
             }
-            if (bizLogic.Check_ljjk_bgdno(DataEntity.bgd_no, DataEntity.sb_ym, KeyValue) > 0)
+            if (bizLogic.Check_ljjk_bgdno(DataEntity.ChangeOrderNumber, DataEntity.sb_ym, KeyValue) > 0)
             {
                 DataGridTwoItemsSource.Add("采购批号重复");
             }
@@ -717,7 +717,7 @@ namespace DalraRex.ViewModel
         /// </summary>
         private void CheckHgDm(bool fillValue, bool addMessage)
         {
-            DataTable mHgInfo = bizLogic.SelectFromTableName("hgcode_info", "hgDm", DataEntity.hgDm);
+            DataTable mHgInfo = bizLogic.SelectFromTableName("hgcode_info", "hgDm", DataEntity.CustomsCode);
             if (mHgInfo.Rows.Count != 0)
             {
                 if (fillValue)
