@@ -83,11 +83,11 @@ namespace DalraRex.ViewModel
             Action selectAction = null;
             try
             {
-                // The IsSelect flags are changed on the dispatcher thread because the grid is
+                // The Selected flags are changed on the dispatcher thread because the grid is
                 // bound to these items. The cast assumes every value in FVhOpLlfZf is a jlsb_info.
                 ProcessMaterialsExitBookViewModel.Current.Dispatcher.Invoke(selectAction ?? (selectAction = delegate { 
-                    if (bl == true) foreach (var item in FVhOpLlfZf) (item.Value as jlsb_info).IsSelect = true;
-                    else foreach (var item in FVhOpLlfZf) (item.Value as jlsb_info).IsSelect = false;
+                    if (bl == true) foreach (var item in FVhOpLlfZf) (item.Value as jlsb_info).Selected = true;
+                    else foreach (var item in FVhOpLlfZf) (item.Value as jlsb_info).Selected = false;
                     // After changing the flags, the result collection is emptied.
                     SelectCollection.Clear();
                 }));
@@ -110,7 +110,7 @@ namespace DalraRex.ViewModel
                 var sqlList = new List<string>();
                 var stringBuilder = new StringBuilder();
                 foreach ( var item in FVhOpLlfZf)
-                    if ((item.Value as jlsb_info).IsSelect == true)
+                    if ((item.Value as jlsb_info).Selected == true)
                         stringBuilder.Append("'" + ((item.Value as jlsb_info).gg + "").Replace("'", "''") + "',");
                 string sqlText = (string)cHLOAgSETr.GetSqlText();
                 // The second format argument is the comma-joined gg list with its last comma

@@ -63,7 +63,7 @@ namespace DalraRex.ViewModel
                     // LastKeyValue is set only when editing. It must be assigned before LoadData
                     // so the view model loads that record, not a blank form.
                     if (entity != null)
-                        jlsbVM.LastKeyValue = ((jlsb_info)entity).primarykeyofparentclass;
+                        jlsbVM.LastKeyValue = ((jlsb_info)entity).GetPrimaryKeyValue();
                     jlsbVM.LoadData();
                     addvfy.ShowDialog();
                 }
@@ -76,7 +76,7 @@ namespace DalraRex.ViewModel
                     wmvex.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(c => c.IsActive);
                     ex.CurrentWindow = wmvex;
                     if (entity != null)
-                        ex.LastKeyValue = ((jlck_info)entity).primarykeyofparentclass;
+                        ex.LastKeyValue = ((jlck_info)entity).GetPrimaryKeyValue();
                     ex.LoadData();
                     wmvex.ShowDialog();
                 }
@@ -89,7 +89,7 @@ namespace DalraRex.ViewModel
                     wmvim.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(c => c.IsActive);
                     im.CurrentWindow = wmvim;
                     if (entity != null)
-                        im.LastKeyValue = ((jljk_info)entity).primarykeyofparentclass;
+                        im.LastKeyValue = ((jljk_info)entity).GetPrimaryKeyValue();
                     im.LoadData();
                     wmvim.ShowDialog();
                 }
