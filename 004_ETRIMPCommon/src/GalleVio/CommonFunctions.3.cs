@@ -173,7 +173,7 @@ namespace ETRIMP_Common
         /// </summary>
         /// <param name="ex"></param>
         /// <param name="appName"></param>
-        public static void WriteExceptionLog(Exception ex, string appName)
+        public static void WriteExceptionLog(Exception ex, string appName = "")
         {
             var logFilePath = System.Windows.Forms.Application.StartupPath + "\\" + GlobalSystemParam.ExceptionLogFile;
             try

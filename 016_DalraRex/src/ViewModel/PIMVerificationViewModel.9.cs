@@ -1,6 +1,7 @@
 using ElraDor.Interactivity;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
+using ElraDor.LogTools;
 using WelveLio;
 using DalraRex.Model;
 using TalviFen;

@@ -16,6 +16,7 @@ using WelveLio;
 using TalviFen;
 using ElraDor.Helper;
 using ETRIMP_BusinessLogic;
+using ElraDor.LogTools;
 namespace DalraRex.ViewModel
 {
     /// <summary>
