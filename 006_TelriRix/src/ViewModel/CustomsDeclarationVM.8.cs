@@ -198,7 +198,7 @@ namespace TelriRix.ViewModel
                 // On failure the wait image is cleared rather than hidden, so the screen is not
                 // left stuck on the waiting state.
                 Application.Current.Dispatcher.Invoke(new Action(ClearWaitImage));
-                Logger.Error(ex, "已终止");
+                ElraDor.LogTools.LogHelper.Error(ex, "已终止");
             }
         }
         #endregion
@@ -372,7 +372,7 @@ namespace TelriRix.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.Error(ex, appName + "启动失败!");
+                ElraDor.LogTools.LogHelper.Error(ex, appName + "启动失败!");
                 this.ShowMessageBox("应用系统的执行路径错误，请联系系统维护人员");
             }
         }

@@ -36,7 +36,7 @@ namespace LannoRel.ViewModel
                 sortstring += " order by " + DeclarationSorting + "";
             }
 
-            var result = new ObservableCollection<ckbgd_fpzz>(BOj0GxCIsK.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("ckbgd_fpzz ", condition, "CGBH", pageSize, currentPage, out displayCount, sortstring));
+            var result = new ObservableCollection<ckbgd_fpzz>(_invoice.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("ckbgd_fpzz ", condition, "CGBH", pageSize, currentPage, out displayCount, sortstring));
             return result.ToList(); ;
         }
 
@@ -53,10 +53,10 @@ namespace LannoRel.ViewModel
             List<GuidanceInvoiceCkbgd> _guidanceInvoiceCkbgd = QueryDeclarationExecute(condition, pageSize, currentPage, out displayCount);
 
             List<IGrouping<string, GuidanceInvoiceCkbgd>> _cpInfo = _guidanceInvoiceCkbgd.GroupBy(p => p.CGBH).ToList();
-            DataTable dtSysinf = BOj0GxCIsK.SelectSysinf();
+            DataTable dtSysinf = _invoice.SelectSysinf();
             try
             {
-                List<fkdw_fp> _khInfoColleciton = BOj0GxCIsK.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
+                List<fkdw_fp> _khInfoColleciton = _invoice.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
                 _cpInfo.ForEach(cp =>
                 {
                     GuidanceInvoiceCkbgdFpModel _guidanceInvoiceCkbgdFp = new GuidanceInvoiceCkbgdFpModel();
@@ -124,7 +124,7 @@ namespace LannoRel.ViewModel
             List<ckbgd_fpzz> data = QueryDeclarationExecuteFpzz(condition, pageSize, currentPage, out displayCount);
             List<IGrouping<kc<string, string>, ckbgd_fpzz>> group = data.GroupBy(p => new kc<string, string> {cgbh=p.CGBH,sqid=p.SQID}).ToList();
 
-            DataTable dtSysinf = BOj0GxCIsK.SelectSysinf();
+            DataTable dtSysinf = _invoice.SelectSysinf();
             try
             {
                 DataRow drSys = dtSysinf.Rows[0];
@@ -188,9 +188,9 @@ namespace LannoRel.ViewModel
                 if (item != null)
                 {
                     inputInfo.Append("select Cgbh from (");
-                    tmps = item.listBoxItemShowText;
+                    tmps = item.ShowText;
                     strArray = tmps.Split(new string[] { "~" }, StringSplitOptions.None);
-                    if (item.listBoxItemShowText.Contains("上个月"))
+                    if (item.ShowText.Contains("上个月"))
                     {
                         var dt=DateTime.Now.AddMonths(-1);
                         var lastYear = dt.Year;
@@ -261,7 +261,7 @@ namespace LannoRel.ViewModel
                     inputInfo.Append("select * from ckbgd where CGBH like '%" + str + "%')");
                 }
             }
-            string cc = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(jP20Bf7atS.listBoxItemShowText, ColumnsCollection);
+            string cc = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(_declarationCategoryItemClickWPF.ShowText, ColumnsCollection);
             if (inputInfo.ToString().Length > 1)
             {
                 inputInfo.Append(cc);
@@ -282,10 +282,10 @@ namespace LannoRel.ViewModel
             {
                 var textBlock = (TextBlock)sender;
                 //展示筛选条件
-                jP20Bf7atS.listBoxItemShowText = "筛选依据" + textBlock.Text;
-                if (!ListBoxItems.Contains(jP20Bf7atS))
+                _declarationCategoryItemClickWPF.ShowText = "筛选依据" + textBlock.Text;
+                if (!ListBoxItems.Contains(_declarationCategoryItemClickWPF))
                 {
-                    ListBoxItems.Add(jP20Bf7atS);
+                    ListBoxItems.Add(_declarationCategoryItemClickWPF);
                 }
                 EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
                 ClearCheckBox();
@@ -352,7 +352,7 @@ namespace LannoRel.ViewModel
                 }
                 if (sbrId.Length > 0)
                 {
-                    return BOj0GxCIsK.UploadFpHM(sbrId.ToString().Substring(1, sbrId.Length - 1), tabName);
+                    return _invoice.UploadFpHM(sbrId.ToString().Substring(1, sbrId.Length - 1), tabName);
                 }
                 return false;
             }
@@ -367,7 +367,7 @@ namespace LannoRel.ViewModel
             try
             {
                 List<ReportParameter> parameters = new List<ReportParameter>();
-                using (DataTable dt = BOj0GxCIsK.QueryTable("select top 1 ywcpname, yhzh from ckbgd where kchbh=", eN80nEOBbc))
+                using (DataTable dt = _invoice.QueryTable("select top 1 ywcpname, yhzh from ckbgd where kchbh=", eN80nEOBbc))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -406,7 +406,7 @@ namespace LannoRel.ViewModel
                     sbr.Append(",'" + (t.CGBH + t.SQID + (string.IsNullOrEmpty(t.KCYWCPCODE) ? "-" : t.KCYWCPCODE)).Replace("'", "''") + "'");
                 });
                 sbrStrSql.Add(string.Format("update cgbid set isdy=1,dyr='admin' where cgbh+sqid+ISNULL(kcywcpcode,'-') in ({0})", sbr.Remove(0, 1)));
-                BOj0GxCIsK.ExcuteSql(sbrStrSql);
+                _invoice.ExcuteSql(sbrStrSql);
             }
             catch (Exception ex)
             {
@@ -420,18 +420,18 @@ namespace LannoRel.ViewModel
         #region RelayCommand
         public ICommand PageCurrentChanged
         {
-            get { return new RelayCommand(QueryData, AlwaysCanExcute); }
+            get { return new RelayCommand(() => QueryData(), AlwaysCanExcute); }
         }
         public ICommand DataGridDeclaration_Sorting
         {
-            get { return new RelayCommand<ExCommandParameter>(DataGridDeclaration_SortingExecute); }
+            get { return new RelayCommand<ExCommandParameter>(DataGridSorting); }
         }
         /// <summary>
         /// 当数据发生改变时
         /// </summary>
         public RelayCommand<ExCommandParameter> DataGridDeclaration_SourceUpdated
         {
-            get { return new RelayCommand<ExCommandParameter>(DataGridDeclaration_SourceUpdatedExecute); }
+            get { return new RelayCommand<ExCommandParameter>(CheckBoxChanged); }
         }
         /// <summary>
         /// 全选
