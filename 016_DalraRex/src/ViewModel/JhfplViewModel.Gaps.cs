@@ -22,5 +22,13 @@ namespace DalraRex.ViewModel
         private ParentClass pTJYlAWjQ3;
         private object dWdY3Bh6sp;
         private Dictionary<string, ParentClass> WnNYEL2ckb = new Dictionary<string, ParentClass>();
+
+        /// <summary>
+        /// Writes a caught exception to the program's exception log under the job's name.
+        /// </summary>
+        private static void Alert(System.Exception e, string jobName)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, jobName);
+        }
     }
 }

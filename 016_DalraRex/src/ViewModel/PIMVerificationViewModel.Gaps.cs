@@ -94,5 +94,13 @@ namespace DalraRex.ViewModel
         {
             return string.Empty;
         }
+
+        /// <summary>
+        /// Writes a caught exception to the program's exception log under the job's name.
+        /// </summary>
+        private static void catchException(Exception e, string jobName)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, jobName);
+        }
     }
 }
