@@ -109,7 +109,7 @@ namespace DradaZo
             }
             catch (Exception ex)
             {
-                PublicMethod.Log(ex, "获取报表数据出现异常");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "获取报表数据出现异常");
                 // Callers get null on any failure and must check it before indexing the result.
                 return null;
             }
@@ -164,7 +164,7 @@ namespace DradaZo
             }
             catch (Exception e)
             {
-                PublicMethod.Log(e, "数据处理出现异常");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, "数据处理出现异常");
             }
 
         }
@@ -267,7 +267,7 @@ namespace DradaZo
             }
             catch (System.Exception e)
             {
-                PublicMethod.Log(e, "申报表数据上传时出现异常");
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, "申报表数据上传时出现异常");
                 return null;
             }
         }

@@ -8,6 +8,7 @@ using EvmeBex;
 using System.Data;
 using System.IO;
 using System.Xml.Serialization;
+using Entities.MatchingDocuments;
 using System.Text.RegularExpressions;
 using Entities;
 using Entities.YCSBEntities;

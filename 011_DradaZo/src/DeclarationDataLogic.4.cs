@@ -114,7 +114,7 @@ namespace DradaZo
 
             FolderZip folderZip = new FolderZip();
             
-            folderZip.FileToZip(strFile,strZip,type);
+            folderZip.ZipFileDir(strFile,strZip,type);
         }
 
         /// <summary>

@@ -91,6 +91,8 @@ namespace ETRIMP_BusinessLogic
         BZ_LW,
         PT_ZGRD,
         WM_CJS,
-        WM_LW
+        WM_LW,
+        无需打对象袋,
+        专项袋
     }
 }

@@ -23,6 +23,8 @@ namespace ETRIMP_BusinessLogic
         }
 
         public static InterfaceClassLibrary interfaceOperate;
+        // CA key control shared by the declaration logic's key checks (011/037 DeclarationDataLogic Crypt_CheckKey); the Cryp_Ctl stand-in reports no device.
+        public static Cryp_Ctl.CryptCtl cryptCtl;
         //20171201 加计抵减过渡期截止日期
         public static readonly DateTime TransitionDeadline;
         private static readonly DataOperate dataOperate;

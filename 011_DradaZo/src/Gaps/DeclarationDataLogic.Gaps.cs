@@ -57,5 +57,65 @@ namespace DradaZo
         {
             return ParseToInt(Convert.ToString(operate.ExecuteScalar(sql)));
         }
+
+        /// <summary>Runs one statement on the given DataOperate; the rows it changed.</summary>
+        private static int ExecuteSql(DataOperate operate, string sql)
+        {
+            return operate.ExecuteSql(sql);
+        }
+
+        /// <summary>The name of a declaration table (Set_Flag_Fp_amt compares it with the table captions).</summary>
+        private static object GetDataTableName(System.Data.DataTable table)
+        {
+            return table.TableName;
+        }
+
+        private static string FormatThreeArgs(string format, object first, object second, object third)
+        {
+            return string.Format(format, first, second, third);
+        }
+
+        private static object ConcatFourStrings(object first, object second, object third, object fourth)
+        {
+            return string.Concat(first, second, third, fourth);
+        }
+
+        private static bool FileExists(string path)
+        {
+            return System.IO.File.Exists(path);
+        }
+
+        /// <summary>MD5 values of the files of the last declaration package (Encry_zip fills it; the cloud upload of .11 sends it).</summary>
+        private readonly System.Collections.Generic.Dictionary<string, string> PNpOCVE9G = new System.Collections.Generic.Dictionary<string, string>();
+
+        // PDF_INFO readers CreatePDF (.12) uses: the flag picks the report, the name and the
+        // coordinates go to the seal.
+        private static object GetPdfFlag(PDF_INFO info)
+        {
+            return info.PdfFlag;
+        }
+
+        private static string GetPdfName(PDF_INFO info)
+        {
+            return info.PdfName;
+        }
+
+        private static int[] GetPdfXY(PDF_INFO info)
+        {
+            return info.Coordinates;
+        }
+
+        /// <summary>Report to sealed PDF through 005 DeclareSignaturePDF.ConvertRdlcToPdf (0 done, -2 sealing failed).</summary>
+        private static int ConvertRdlcReportToPdf(ElraDor.ViewModel.DeclareSignaturePDF signature, string sbYm, Microsoft.Reporting.WinForms.ReportViewer viewer,
+            string outputPath, string pathPDFPreview, string pdfName, object xy)
+        {
+            return signature.ConvertRdlcToPdf(sbYm, viewer, outputPath, pathPDFPreview, pdfName, xy);
+        }
+
+        /// <summary>QR-code text of the declaration: the same method of the twin class 003 DeclarationDataBusinessLogic.</summary>
+        private static string ReturnEwmcode(string source)
+        {
+            return new ETRIMP_BusinessLogic.DeclarationDataBusinessLogic().ReturnEwmcode(source);
+        }
     }
 }
