@@ -65,7 +65,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             var selectedItems = new ObservableCollection<CustomsDeclarationForExport>();
             var queryResults = new ObservableCollection<CustomsDeclarationForExport>(
                 matchingDocumentBizLogic.GetDataOnConditionGroupby<CustomsDeclarationForExport>(
-                   LoadSortingLabel(), condition, null, pageSize, currentPage, out displayCount, DeclarationSortingBgd));
+                   LoadSortingLabel(), condition, null, pageSize, currentPage, out displayCount, new[] { DeclarationSortingBgd }));
             // When selections are remembered, the page shows every remembered row first. Then come
             // the query rows that were neither on the page just left nor already listed.
             if (this.BgdAllCollection.Count > 0)
@@ -141,7 +141,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             var selectedItems = new ObservableCollection<Invoice>();
             var queryResults = new ObservableCollection<Invoice>(
                 matchingDocumentBizLogic.GetDataOnConditionGroupby<Invoice>(
-                   GetDisplayText(), condition, null, pageSize, currentPage, out displayCount, DeclarationSortingFp));
+                   GetDisplayText(), condition, null, pageSize, currentPage, out displayCount, new[] { DeclarationSortingFp }));
             if (this.invoices2.Count > 0)
             {
                 foreach (var item in this.invoices2)
@@ -179,7 +179,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // selections.
             AllSelectedCollectionBgd = new ObservableCollection<CustomsDeclarationForExport>(
                 matchingDocumentBizLogic.GetDataOnConditionGroupby<CustomsDeclarationForExport>(
-                LoadSortingLabel(), condition, null, pageSize, currentPage, out displayCount, DeclarationSortingBgd));
+                LoadSortingLabel(), condition, null, pageSize, currentPage, out displayCount, new[] { DeclarationSortingBgd }));
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // Loads the invoice page as is, with no merge of remembered selections.
             AllSelectedCollectionFp = new ObservableCollection<Invoice>(
                 matchingDocumentBizLogic.GetDataOnConditionGroupby<Invoice>(
-                GetDisplayText(), condition, null, pageSize, currentPage, out displayCount, DeclarationSortingFp));
+                GetDisplayText(), condition, null, pageSize, currentPage, out displayCount, new[] { DeclarationSortingFp }));
         }
         #endregion
     }

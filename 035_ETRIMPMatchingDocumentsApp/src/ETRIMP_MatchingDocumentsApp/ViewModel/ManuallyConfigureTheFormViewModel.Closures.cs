@@ -255,5 +255,31 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 return e.ywlxcode == TargetCode;
             }
         }
+
+        /// <summary>
+        /// The invoice whose used amount is summed over the matching rows (FpJeDataCalculation,
+        /// DalsaTo .5), as FpAmountAccumulator sums the used tax for FpSeDataCalculation.
+        /// </summary>
+        private sealed class FpCalcState
+        {
+            public NewMatchingFpModel Fp;
+        }
+
+        private sealed class FilteredJeSumScope
+        {
+            public FpCalcState FpFilterHolder;
+            public decimal Total;
+
+            public void SumFilteredJe(MatchingModifyNewModel origin)
+            {
+                foreach (var e in origin.Fp)
+                {
+                    if (e.fp_no == FpFilterHolder.Fp.fp_no && e.fp_dm == FpFilterHolder.Fp.fp_dm)
+                    {
+                        Total = Total + e.JeUse;
+                    }
+                }
+            }
+        }
     }
 }
