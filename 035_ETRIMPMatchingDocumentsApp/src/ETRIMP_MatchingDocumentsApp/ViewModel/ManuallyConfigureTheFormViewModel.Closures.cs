@@ -281,5 +281,31 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 }
             }
         }
+
+        /// <summary>
+        /// The customs-office row of the export / import row being built (.41): its name is taken
+        /// from the office list entry with the row's code.
+        /// </summary>
+        private sealed class DpCodeFilter
+        {
+            public DetailAccessors Source;
+            public ExportDetails TargetCode;
+
+            public bool MatchesDpCode(Entities.dpcode_info e)
+            {
+                return e.dpcode == TargetCode.dpcode;
+            }
+        }
+
+        private sealed class ImportDpCodeFilter
+        {
+            public DetailAccessors Source;
+            public ImportDetails TargetCode;
+
+            public bool MatchesImportDpCode(Entities.dpcode_info e)
+            {
+                return e.dpcode == TargetCode.dpcode;
+            }
+        }
     }
 }
