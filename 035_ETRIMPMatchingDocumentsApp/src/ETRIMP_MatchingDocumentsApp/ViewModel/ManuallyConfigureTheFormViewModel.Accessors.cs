@@ -583,6 +583,22 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             e.LdlpNo = o;
         }
 
+        // join keys of the commodity-code adjustment (.26)
+        internal static object ConvertToDisplayValue(object e)
+        {
+            return Convert.ToString(e);
+        }
+
+        internal static object GetAdjustmentCommodityCode(object e)
+        {
+            return ((AdjustmentCommodityCode)e).cmcode;
+        }
+
+        internal static object GetCommodityCodeValue(object e)
+        {
+            return ((CommodityCode)e).cmcode;
+        }
+
         internal static bool IsModifyNewSelected(MatchingModifyNewModel e)
         {
             return e.Selected;
