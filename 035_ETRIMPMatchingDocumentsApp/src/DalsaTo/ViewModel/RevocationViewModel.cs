@@ -95,7 +95,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     public object Context;
                     public object Source;
                     public object Target;
-                    public object Import;
+                    public ImportDetails Import;
 
                     public bool MatchesFpNumber(NewMatchingFpModel fp)
                     {
@@ -141,7 +141,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 public object Reference;
                 public IEnumerable<NewMatchingBgdModel> BgdCandidates;
-                public object ExportDetail;
+                public ExportDetails ExportDetail;
 
                 public bool MatchesBgdCandidate(NewMatchingBgdModel candidate)
                 {

@@ -17,7 +17,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 public object PendingBgdNo;
                 public IEnumerable<NewMatchingBgdModel> BgdModels;
-                public object SelectedBgdNo;
+                public ExportDetails SelectedBgdNo;
 
                 public bool MatchesBgdModel(NewMatchingBgdModel bgdModel)
                 {

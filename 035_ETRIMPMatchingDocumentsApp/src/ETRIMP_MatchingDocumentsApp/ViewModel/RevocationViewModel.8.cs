@@ -220,8 +220,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 ExportFilterScope filter = new ExportFilterScope();
                 filter.ExportSourceKey = this;
-                filter.Workflow = Workflow;
-                filter.Export = inv;
+                filter.TypeCodeKey = Workflow;
+                filter.ExportDetail = inv;
 
                 // Where is deferred, so Any re-runs the filter over the export list; the list
                 // should not change between building this query and testing it.
