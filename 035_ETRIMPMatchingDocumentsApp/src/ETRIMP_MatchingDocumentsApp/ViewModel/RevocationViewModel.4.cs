@@ -39,7 +39,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel {
                 FpLineBuilder builder = new FpLineBuilder();
                 builder.MatchContext = context;
                 builder.FpKey = this;
-                builder.FpModels = new ObservableCollection<NewMatchingFpModel>();
+                builder.FpLines = new ObservableCollection<NewMatchingFpModel>();
                 List<ImportDetails> listImportDetails = ImportDetailsList;
                 // ToList is taken before ForEach so the import list is filtered once into a
                 // snapshot; every matching import row adds its invoice lines to the same FpModels
@@ -67,7 +67,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel {
 
                 // The built lines are applied through the application dispatcher because they
                 // change collections bound to the UI, and this method may run off the UI thread.
-                Action action = new Action(builder.ApplyFpModels);
+                Action action = new Action(builder.AddModifyModel);
                 Application.Current.Dispatcher.Invoke(action, new object[0]);
             }
 
