@@ -14,6 +14,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class RevocationViewModel
     {
+        // obfuscated field the constructor clears (.3), declared nowhere
+        private string lE7tVisaQH;
+
         internal static object BoxInt(int e)
         {
             return Formatting.CryptoHelper.DecryptResourceString(e);
