@@ -255,5 +255,57 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 return e.ywlxcode == TargetCode;
             }
         }
+
+        /// <summary>
+        /// The invoice whose used amount is summed over the matching rows (FpJeDataCalculation,
+        /// DalsaTo .5), as FpAmountAccumulator sums the used tax for FpSeDataCalculation.
+        /// </summary>
+        private sealed class FpCalcState
+        {
+            public NewMatchingFpModel Fp;
+        }
+
+        private sealed class FilteredJeSumScope
+        {
+            public FpCalcState FpFilterHolder;
+            public decimal Total;
+
+            public void SumFilteredJe(MatchingModifyNewModel origin)
+            {
+                foreach (var e in origin.Fp)
+                {
+                    if (e.fp_no == FpFilterHolder.Fp.fp_no && e.fp_dm == FpFilterHolder.Fp.fp_dm)
+                    {
+                        Total = Total + e.JeUse;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The customs-office row of the export / import row being built (.41): its name is taken
+        /// from the office list entry with the row's code.
+        /// </summary>
+        private sealed class DpCodeFilter
+        {
+            public DetailAccessors Source;
+            public ExportDetails TargetCode;
+
+            public bool MatchesDpCode(Entities.dpcode_info e)
+            {
+                return e.dpcode == TargetCode.dpcode;
+            }
+        }
+
+        private sealed class ImportDpCodeFilter
+        {
+            public DetailAccessors Source;
+            public ImportDetails TargetCode;
+
+            public bool MatchesImportDpCode(Entities.dpcode_info e)
+            {
+                return e.dpcode == TargetCode.dpcode;
+            }
+        }
     }
 }
