@@ -12,7 +12,7 @@ namespace EvmeBex
     {
         public int GetDataAmount(string tableName, string condition)
         {
-            string query = "select count(*) from " + tableName + " where " + condition;
+            string query = "select count(*) from " + tableName + condition;
             object result;
             int num = -1, imageAcountValue;
             if (!ETRIMP_Common.GlobalSystemParam.isNotServers)
@@ -74,7 +74,7 @@ namespace EvmeBex
         /// <returns></returns>
         public int GetDataAmountOnCondition(string tableName, string condition)
         {
-            string query = "select count(*) from " + tableName + " where " + condition;
+            string query = "select count(*) from " + tableName + condition;
             
             object result;
             int num = -1, imageAcountValue;
@@ -133,7 +133,7 @@ namespace EvmeBex
 
         public object GetDataScalar(string tableName, string field, string condition)
         {
-            string query = "select "+ field +" from " + tableName + " where " + condition;
+            string query = "select "+ field +" from " + tableName + condition;
             object result = null;
             if (!ETRIMP_Common.GlobalSystemParam.isNotServers)
             {

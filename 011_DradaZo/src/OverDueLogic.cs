@@ -57,7 +57,7 @@ namespace DradaZo
                    " and (zyfp_no={6} or zyfp_no='' or zyfp_no is null) and " + keyName + "={7}";
 
             //如果存在相同数据，则取当前数据
-            obj = _DataOperate.ExecuteScalar(string.Format(sql, FormatFieldContent(sb_ym), FormatFieldContent(sb_pc), FormatFieldContent(ldlp_no), FormatFieldContent(bgd_no), FormatFieldContent(dlzm_no), FormatFieldContent(wtzm_no), FormatFieldContent(zyfp_no), FormatFieldContent(keyValue)));
+            obj = _DataOperate.ExecuteScalar(string.Format(sql, sb_ym, sb_pc, ldlp_no, bgd_no, dlzm_no, wtzm_no, zyfp_no, keyValue));
             if (obj != null)
                 return ETRIMP_Common.CommonFunctions.ToInt(obj.ToString());
 
@@ -114,7 +114,7 @@ namespace DradaZo
                     changetotext = Convert.ToDateTime(null).ToString("yyyy-MM-dd");
                 }
 
-                string editColValue = string.Format(" {0}={1}", column, FormatFieldContent(changetotext));
+                string editColValue = string.Format(" {0}='{1}'", column, FormatFieldContent(changetotext));
                 if (editColValue != null)
                 {
                     List<string> _UpdateListsSql = new List<string>();
@@ -170,7 +170,7 @@ namespace DradaZo
         public int UpdAndAddWuXXInfo(Dictionary<string, object> data)
         {
             //保险地点编号自动生成：所有保险地点编号自动生成YYYYMMDDnnn此YYYYMMDD为年月日nn为序号，比如：20170101001（页面采集的直接写1，报文上传承保直接取，报文上传签单后台生成） 保单号
-            string sqlUpd = "update tb_wuxx set bxdd_no=" + FormatFieldContent(data["sb_ym"]) + "+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like " + FormatFieldContent(data["bxdd_no"] + "%");
+            string sqlUpd = "update tb_wuxx set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'";
             this._DataOperate.ExecuteSql(sqlUpd);
 
             return _DataOperate.Insert("tb_wuxx", data);
@@ -189,7 +189,7 @@ namespace DradaZo
             if (data.ContainsKey("bxdd_no") && tableName != "tb_hlgx")
             {
                 //所有保险地点编号自动生成YYYYMMDDnnn此YYYYMMDD为年月日nn为序号，比如：20170101001（页面采集的直接写1，报文上传承保直接取，报文上传签单后台生成）
-                sqlUpd = string.Format("update  " + tableName + " set bxdd_no=" + FormatFieldContent(data["sb_ym"]) + "+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like " + FormatFieldContent(data["bxdd_no"] + "%"), tableName);
+                sqlUpd = string.Format("update  " + tableName + " set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'", tableName);
             }
             else if ("tb_wxx,tb_hlxx,tb_jyxx".Contains(tableName))
             {
@@ -228,7 +228,7 @@ namespace DradaZo
 
             if (data.ContainsKey("bxdd_no") && tableName != "tb_hlgx")
             {
-                sqlUpd = string.Format("update  " + tableName + " set bxdd_no=" + FormatFieldContent(data["sb_ym"]) + "+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like " + FormatFieldContent(data["bxdd_no"] + "%"), tableName);
+                sqlUpd = string.Format("update  " + tableName + " set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'", tableName);
             }
             else if ("tb_wxx,tb_hlxx,tb_jyxx".Contains(tableName))
             {
@@ -280,7 +280,7 @@ namespace DradaZo
         /// <returns></returns>
         public bool IsExitDzxxno(string dzxx_no, string id)
         {
-            if (!(_DataOperate.GetDataAmount("tb_wuxx", "dzxx_no=" + FormatFieldContent(dzxx_no) + " and ldlp_no<>" + FormatFieldContent(id) + " and isactive=1") > 0))
+            if (!(_DataOperate.GetDataAmount("tb_wuxx", "dzxx_no='" + FormatFieldContent(dzxx_no) + "' and ldlp_no<>'" + FormatFieldContent(id) + "' and isactive=1") > 0))
                 return false;
             return true;
         }
@@ -373,7 +373,7 @@ namespace DradaZo
             {
                 //加单引号
 
-                sb.AppendFormat("{0} = {1},", kv.Key, FormatFieldContent(kv.Value));
+                sb.AppendFormat("{0} = '{1}',", kv.Key, FormatFieldContent(kv.Value));
             }
 
             sb.Remove(sb.Length - 1, 1);
@@ -432,7 +432,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> QueryEntityByColum<T>(string tableName, string column, string colValue)
         {
-            return _DataOperate.QueryEntityList<T>(tableName, string.Format("isactive=1 and {0}={1}", column, FormatFieldContent(colValue)));
+            return _DataOperate.QueryEntityList<T>(tableName, string.Format("isactive=1 and {0}='{1}'", column, FormatFieldContent(colValue)));
         }
 
 
@@ -623,7 +623,7 @@ namespace DradaZo
             //where in 数量大于1000 条件拼接会报错
             string strSql = string.Empty;
 
-            list.ForEach(c => strSql += FormatFieldContent(c) + ",");
+            list.ForEach(c => strSql += "'" + FormatFieldContent(c) + "',");
             strSql = "select * from " + tableName + " where " + colum + " in(" + strSql.TrimEnd(',') + ") and isactive=1 group by " + groupby;
 
             return _DataOperate.Query(strSql).Tables[0];
@@ -653,7 +653,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> GetTableInfoOnLdlpNo<T>(string table, string where, string cols = "*")
         {
-            return _DataOperate.QueryData<T>(string.Format(@"select {0} from tb_{1} where isactive=1 and ldlp_no={2}", cols, table, FormatFieldContent(where)));
+            return _DataOperate.QueryData<T>(string.Format(@"select {0} from tb_{1} where isactive=1 and ldlp_no='{2}'", cols, table, FormatFieldContent(where)));
         }
 
         /// <summary>
@@ -664,7 +664,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> GetTableInfoTssb<T>(string sbympc, string ldlp_no)
         {
-            string sqlStr = @"select * from (select rownum = ROW_NUMBER() OVER (ORDER BY id desc),* from BELMETRA_ReportDB..tb_bspl where isactive=1  and sbympcx={0}) as T where rownum in(1)";
+            string sqlStr = @"select * from (select rownum = ROW_NUMBER() OVER (ORDER BY id desc),* from BELMETRA_ReportDB..tb_bspl where isactive=1  and sbympcx='{0}') as T where rownum in(1)";
             return _DataOperate.QueryData<T>(string.Format(sqlStr, FormatFieldContent(sbympc), FormatFieldContent(ldlp_no)));
         }
 
@@ -677,7 +677,7 @@ namespace DradaZo
         public IList<T> GetTableInfoTsjh<T>(string sbympc, string ldlp_no)
         {
             string sqlStr = @"select * from 
-                            (select rownum = ROW_NUMBER() OVER (ORDER BY id desc),* from BELMETRA_ReportDB..tb_bsjh where sb_ym+'-'+sb_pc={0} and bgd_no={1} and isactive=1) as T where rownum in(1)";
+                            (select rownum = ROW_NUMBER() OVER (ORDER BY id desc),* from BELMETRA_ReportDB..tb_bsjh where sb_ym+'-'+sb_pc='{0}' and bgd_no='{1}' and isactive=1) as T where rownum in(1)";
             return _DataOperate.QueryData<T>(string.Format(sqlStr, FormatFieldContent(sbympc), FormatFieldContent(ldlp_no)));
         }
 
@@ -727,7 +727,7 @@ namespace DradaZo
         public IList<T> GetTableInfoDbts<T>(string sbympc, string ldlp_no)
         {
             string sqlStr = @"select * from 
-                            (select rownum = ROW_NUMBER() OVER (ORDER BY id desc),* from BELMETRA_ReportDB..tb_bsds where sb_ym+'-'+sb_pc={0} and bgd_no={1} and isactive=1) as T where rownum in(1)";
+                            (select rownum = ROW_NUMBER() OVER (ORDER BY id desc),* from BELMETRA_ReportDB..tb_bsds where sb_ym+'-'+sb_pc='{0}' and bgd_no='{1}' and isactive=1) as T where rownum in(1)";
 
             return _DataOperate.QueryData<T>(string.Format(sqlStr, FormatFieldContent(sbympc), FormatFieldContent(ldlp_no)));
         }
@@ -755,7 +755,7 @@ namespace DradaZo
                     else
                         sbWhere.Append(" where ");
 
-                    sbWhere.AppendLine(string.Format(" {0}={1}", item.Key, FormatFieldContent(item.Value)));
+                    sbWhere.AppendLine(string.Format(" {0}='{1}'", item.Key, FormatFieldContent(item.Value)));
 
                 }
                 sbSql.Append(sbWhere);
@@ -782,9 +782,9 @@ namespace DradaZo
             sbSql.Append(" ");
             sbSql.Append(tabName);
             sbSql.Append(" where ");
-            sbSql.Append(string.Format("bgd_no={0} and isactive=1 and bgd_no<>'' and wxbz=0", FormatFieldContent(bgd_no)));
+            sbSql.Append(string.Format("bgd_no='{0}' and isactive=1 and bgd_no<>'' and wxbz=0", FormatFieldContent(bgd_no)));
             sbSql.Append(" and ");
-            sbSql.Append(string.Format("sb_ym={0}", FormatFieldContent(sb_ym)));
+            sbSql.Append(string.Format("sb_ym='{0}'", FormatFieldContent(sb_ym)));
             return ETRIMP_Common.CommonFunctions.ToInt(_DataOperate.ExecuteScalar(sbSql.ToString()).ToString());
 
         }
@@ -800,7 +800,7 @@ namespace DradaZo
         {
             string sqlStr = string.Empty;
             if (isWm)
-                sqlStr = string.Format("delete from {0} where sb_ym={1}", tabName, FormatFieldContent(sbym));
+                sqlStr = string.Format("delete from {0} where sb_ym='{1}'", tabName, FormatFieldContent(sbym));
             else
                 sqlStr = string.Format("delete from {0} ", tabName, sbym);
             return sqlStr;
@@ -829,13 +829,13 @@ namespace DradaZo
         {
             string sqlStr = string.Empty;
             string[] sqlList = new string[7];
-            sqlList[0] = "update tb_hlgx set bicode_new=";
+            sqlList[0] = "update tb_hlgx set bicode_new='";
             sqlList[1] = FormatFieldContent(new_hl);
-            sqlList[2] = " where ";
+            sqlList[2] = "' where ";
             sqlList[3] = name;
-            sqlList[4] = "=";
+            sqlList[4] = "='";
             sqlList[5] = FormatFieldContent(value);
-            sqlList[6] = "";
+            sqlList[6] = "'";
             sqlStr = string.Concat(sqlList);
             return this._DataOperate.UserDefinedExecute(sqlStr);
         }
@@ -866,14 +866,14 @@ namespace DradaZo
             sbSql.Append(" ");
             sbSql.Append(fromTable);
             sbSql.Append(" where ");
-            sbSql.Append(string.Format("bgd_no={0}", FormatFieldContent(bgd_no)));
+            sbSql.Append(string.Format("bgd_no='{0}'", FormatFieldContent(bgd_no)));
             sbSql.Append(" union ");
             sbSql.Append("select ");
             sbSql.Append("id,sb_ym,bgd_no,dzxx_no,shyjjg from");
             sbSql.Append(" ");
             sbSql.Append(unionTable);
             sbSql.Append(" where ");
-            sbSql.Append(string.Format("bgd_no={0}", FormatFieldContent(bgd_no)));
+            sbSql.Append(string.Format("bgd_no='{0}'", FormatFieldContent(bgd_no)));
             return _DataOperate.QueryData(sbSql.ToString());
         }
 
@@ -895,11 +895,11 @@ namespace DradaZo
             sbSql.Append("order by id desc) as back_reason ");
             sbSql.Append(",b.id as wuxx_id, b.xxcx_type,a.sb_ym,a.sb_pc,a.id from tb_xxcx as b with(nolock) left join tb_xxcx_hlgx as a with(nolock) on a.isactive=1  and b.id=a.wuxx_id left join tb_xz_bz as xz on a.id=xz.hl_id and xz.isactive=1");
             sbSql.Append(" where ");
-            sbSql.Append(string.Format("bgd_no={0}", FormatFieldContent(bgd_no)));
+            sbSql.Append(string.Format("bgd_no='{0}'", FormatFieldContent(bgd_no)));
             sbSql.Append(" and ");
             sbSql.Append("b.isactive=1");
             sbSql.Append(" and ");
-            sbSql.Append(string.Format("a.sb_ym={0}", FormatFieldContent(sb_ym)));
+            sbSql.Append(string.Format("a.sb_ym='{0}'", FormatFieldContent(sb_ym)));
             sbSql.Append(" order by a.id desc");
             return _DataOperate.QueryData(sbSql.ToString());
         }
@@ -920,9 +920,9 @@ namespace DradaZo
             sbSql.Append(" ");
             sbSql.Append("tb_wuxx as wuxx");
             sbSql.Append(" where ");
-            sbSql.Append(string.Format("bgd_no={0}", FormatFieldContent(bgd_no)));
+            sbSql.Append(string.Format("bgd_no='{0}'", FormatFieldContent(bgd_no)));
             sbSql.Append(" and ");
-            sbSql.Append(string.Format("sb_ym={0}", FormatFieldContent(sb_ym)));
+            sbSql.Append(string.Format("sb_ym='{0}'", FormatFieldContent(sb_ym)));
             sbSql.Append(" and ");
             sbSql.Append("isactive=1  and wxbz=0");
             return ETRIMP_Common.CommonFunctions.ToInt(_DataOperate.ExecuteScalar(sbSql.ToString()).ToString());
@@ -936,7 +936,7 @@ namespace DradaZo
         /// <returns></returns>
         public void Getsys_kz(string kzlx, ref string flag, ref string st_date, ref string end_date)
         {
-            string sqlStr = "isactive=1 and kzlx=" + FormatFieldContent(kzlx) + " ";
+            string sqlStr = "isactive=1 and kzlx='" + FormatFieldContent(kzlx) + "' ";
             if (kzlx == CommonEnum.KzlxType.FQTSSXZS.ToString() || kzlx == CommonEnum.KzlxType.FQTSSXMS.ToString())
             {
                 string[] kzlxList = new string[5];
@@ -1019,7 +1019,7 @@ namespace DradaZo
             sbSql.AppendFormat("  WHERE  {0} in(", whereColumn);
             foreach (var item in noList)
             {
-                sbSql.AppendFormat("{0},", FormatFieldContent(item));
+                sbSql.AppendFormat("'{0}',", FormatFieldContent(item));
             }
             sbSql.Remove(sbSql.Length - 1, 1);
             sbSql.AppendLine(")");

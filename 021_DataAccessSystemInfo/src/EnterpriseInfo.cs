@@ -37,7 +37,7 @@ namespace DataAccess_SystemInfo
         /// </summary>
         public string TssbLogin(string userName)
         {
-            string sql = string.Format("loginname='{0}'", EscapeSqlValue(userName));
+            string sql = string.Format("select loginname from enterprice_info where loginname='{0}'", EscapeSqlValue(userName));
             DataOperate o = new DataOperate();
             return o.GetDataScalar("enterprice_info", "count(*)",sql).ToString();
         }
@@ -46,7 +46,7 @@ namespace DataAccess_SystemInfo
         /// </summary>
         public int CheckCpinfo(string cpcode, string nsrdjNo, string shxyNo)
         {
-            string sql = "cpcode='{0}' or nsrdjNo='{1}' or  shxyNo='{2}'";
+            string sql = "select cpcode,nsrdjNo,shxyNo from cpinfo where cpcode='{0}' or nsrdjNo='{1}' or  shxyNo='{2}'";
             sql = string.Format(sql + "", EscapeSqlValue(cpcode), EscapeSqlValue(nsrdjNo), EscapeSqlValue(shxyNo));
             int n = new DataOperate().GetDataAmount("cpinfo", sql);
             return n;
@@ -113,7 +113,7 @@ namespace DataAccess_SystemInfo
             string userId = this.QueryUserIdFromUserInfoByName(logUserName);
             foreach (var item in rateList)
             {
-                int result = xd.GetDataAmount(sql, string.Format("currency = '{0}' and effectiveDate='{1}'", EscapeSqlValue(item["currency"]), EscapeSqlValue(item["effectiveDate"])));
+                int result = xd.GetDataAmount(sql, string.Format("SELECT * from record_base WHERE currency = '{0}' and effectiveDate='{1}'", EscapeSqlValue(item["currency"]), EscapeSqlValue(item["effectiveDate"])));
                 item.Add("operatorId", userId);
                 if (result > 0)
                 {

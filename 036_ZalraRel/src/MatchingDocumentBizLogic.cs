@@ -85,7 +85,7 @@ namespace ZalraRel
         {
             //判断是加贸还是外贸(执行不同的数据库)  note 扩展字段不要更改
             object result;
-            string sql = "SELECT [note] FROM Ledger_Y" + System.DateTime.Now.Year + " WHERE note = 'C'";
+            string sql = "SELECT [note] FROM QF_FORM_JG.dbo.Ledger_Y" + System.DateTime.Now.Year + " WHERE note = 'C'";
             if (string.IsNullOrEmpty(path))
             {
                 result = dataOperate.GetDataScalar(sql);
@@ -268,7 +268,7 @@ namespace ZalraRel
             //sjly
             strSql.AppendFormat("'{0}'", SqlValue(g.sjly));
 
-            strSql.Append(");");
+            strSql.Append(")");
             return strSql.ToString();
         }
         //进货
@@ -339,7 +339,7 @@ namespace ZalraRel
             //dzfp_no
             strSql.AppendFormat("'{0}'", SqlValue(g.dzfp_no));
 
-            strSql.Append(");");
+            strSql.Append(")");
             return strSql.ToString();
         }
         //完税/保证金
@@ -399,7 +399,7 @@ namespace ZalraRel
             strSql.AppendFormat("{0},", this.dataOperate.FormatFieldContent(g.hwlx));
             //note
             strSql.AppendFormat("{0}", this.dataOperate.FormatFieldContent(g.note));
-            strSql.Append(");");
+            strSql.Append(")");
             return strSql.ToString();
         }
         #endregion 添加勾稽单证
@@ -408,26 +408,26 @@ namespace ZalraRel
         public string UpdateCkbgdPpflag(string zyfpdm)
         {
             string sql = string.Empty;
-            sql = string.Format("UPDATE Export_info_Y" + System.DateTime.Now.Year.ToString() + " SET hxd_no='' where hgdjc_no='{0}';", SqlValue(zyfpdm));
+            sql = string.Format("UPDATE Export_info_Y" + System.DateTime.Now.Year.ToString() + " SET hxd_no='' where hgdjc_no='{0}'", SqlValue(zyfpdm));
             return sql;
         }
 
         public string UpdateFpPpflag(string fpcode_ID)
         {
             string sql = string.Empty;
-            sql = string.Format("UPDATE Import_info_Y" + System.DateTime.Now.Year.ToString() + " SET zyfp_no='',fp_flag='0' where fpcode_ID = '{0}';", SqlValue(fpcode_ID));
+            sql = string.Format("UPDATE Import_info_Y" + System.DateTime.Now.Year.ToString() + " SET zyfp_no='',fp_flag='0' where fpcode_ID = '{0}'", SqlValue(fpcode_ID));
             return sql;
         }
         public string UpdateFpPpflagDZ(string fpcode_ID)
         {
             string sql = string.Empty;
-            sql = string.Format("UPDATE Import_info_Y" + System.DateTime.Now.Year.ToString() + " SET zyfp_no='',fp_flag='2' where fpcode_ID = '{0}';", SqlValue(fpcode_ID));
+            sql = string.Format("UPDATE Import_info_Y" + System.DateTime.Now.Year.ToString() + " SET zyfp_no='',fp_flag='2' where fpcode_ID = '{0}'", SqlValue(fpcode_ID));
             return sql;
         }
         public string UpdateFpPpflagDZByXh(string fpcode_ID)
         {
             string sql = string.Empty;
-            sql = string.Format("UPDATE Import_info_Y" + System.DateTime.Now.Year.ToString() + " SET zyfp_no='',fp_flag='4' where fpcode_ID = '{0}';", SqlValue(fpcode_ID));
+            sql = string.Format("UPDATE Import_info_Y" + System.DateTime.Now.Year.ToString() + " SET zyfp_no='',fp_flag='4' where fpcode_ID = '{0}'", SqlValue(fpcode_ID));
             return sql;
         }
         #endregion
@@ -708,7 +708,7 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
         public string DeleteImportDataSql(string ldlp_no, string sb_ym, string sb_pc)
         {
             string sql;
-            string[] dateSql = new string[] { "DELETE FROM Import_info_Y" + System.DateTime.Now.Year.ToString() + " WHERE ldlp_no='",
+            string[] dateSql = new string[] { "DELETE FROM QF_FORM_JG.dbo.Import_info_Y" + System.DateTime.Now.Year.ToString() + " WHERE ldlp_no='",
                                               SqlValue(ldlp_no),
                                               "' and sb_ym='",
                                               SqlValue(sb_ym),
@@ -726,7 +726,7 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
         }
         public string DeleteImportDataSqlQuick(string ldlpNoSbymSbpc)
         {
-            string sql = string.Format("DELETE FROM Import_info_Y" + System.DateTime.Now.Year.ToString()
+            string sql = string.Format("DELETE FROM QF_FORM_JG.dbo.Import_info_Y" + System.DateTime.Now.Year.ToString()
                                      + " WHERE ldlp_no+'_'+sb_ym+'_'+sb_pc='{0}'", SqlValue(ldlpNoSbymSbpc));
             return sql;
         }
@@ -734,13 +734,13 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
         public string DeleteExportDataSql(string ldlp_no, string sb_ym, string sb_pc)
         {
             string sql;
-            string[] dateSql = new string[] { "DELETE FROM wm_bgd_kxsb WHERE ldlp_no='",
+            string[] dateSql = new string[] { "DELETE FROM QF_FORM_JG.dbo.wm_bgd_kxsb WHERE ldlp_no='",
                                               SqlValue(ldlp_no),
                                               "' and sb_ym='",
                                               SqlValue(sb_ym),
                                               "' and sb_pc='",
                                               SqlValue(sb_pc),
-                                              "'; DELETE FROM Export_info_Y" + System.DateTime.Now.Year.ToString() + " WHERE ldlp_no='",
+                                              "' DELETE FROM QF_FORM_JG.dbo.Export_info_Y" + System.DateTime.Now.Year.ToString() + " WHERE ldlp_no='",
                                               SqlValue(ldlp_no),
                                               "' and sb_ym='",
                                               SqlValue(sb_ym),
@@ -752,7 +752,7 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
         }
         public string DeleteExportDataSqlQuick(string ldlpNoSbymSbpc)
         {
-            string sql = string.Format("DELETE FROM Export_info_Y" + System.DateTime.Now.Year.ToString()
+            string sql = string.Format("DELETE FROM QF_FORM_JG.dbo.Export_info_Y" + System.DateTime.Now.Year.ToString()
                                      + " WHERE ldlp_no+'_'+sb_ym+'_'+sb_pc='{0}'", SqlValue(ldlpNoSbymSbpc));
             return sql;
         }

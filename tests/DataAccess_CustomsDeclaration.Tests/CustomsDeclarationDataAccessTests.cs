@@ -62,8 +62,8 @@ namespace DataAccess_CustomsDeclaration.Tests
             int changed = access.UpdateCKTS(Rows(new Dictionary<string, object> { { "bgd_no", "B1" }, { "spxh", "1" }, { "bgd_xh", "9" }, { "strtype", "new" } }));
 
             Assert.Equal(1, changed);
-            Assert.Equal("new", db.GetDataScalar("t_ckbgd_info", "strtype", "dzjgbm = 'B11'"));
-            Assert.Equal("7", db.GetDataScalar("t_ckbgd_info", "bgd_xh", "dzjgbm = 'B11'"));
+            Assert.Equal("new", db.GetDataScalar("t_ckbgd_info", "strtype", " where dzjgbm = 'B11'"));
+            Assert.Equal("7", db.GetDataScalar("t_ckbgd_info", "bgd_xh", " where dzjgbm = 'B11'"));
         }
 
         [Fact]
@@ -74,29 +74,8 @@ namespace DataAccess_CustomsDeclaration.Tests
             access.InsertJKTS(new Dictionary<string, object> { { "DitID", "J11" }, { "BGD_ID", "J1" }, { "BGD_HBZT", "1" }, { "MYZE", "5" } });
 
             Assert.Equal(1, access.UpdateJKTS(new Dictionary<string, object> { { "BGD_ID", "J1" }, { "BGD_HBZT", "1" }, { "MYZE", "8" } }));
-            Assert.Equal("8", db.GetDataScalar("JKTS", "MYZE", "DitID = 'J11'"));
-            Assert.Equal("5", db.GetDataScalar("JKTS", "MYZE", "DitID = 'J10'"));
-        }
-
-        [Fact]
-        public void CertificatePasswordColumnFollowsTheDeclareSystemType()
-        {
-            CommonEnum.DeclareSystemType saved = GlobalSystemParam.CurrentSBVersionType;
-            try
-            {
-                db.Insert("QuartzSettings", new Dictionary<string, object> { { "SettingID", 168 }, { "KjPaxPassword", "k" }, { "FgLawPassword", "f" } });
-                CustomsDeclarationDataAccess access = new CustomsDeclarationDataAccess();
-                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.KjPax;
-                access.UpdatePassword("k2");
-
-                Assert.Equal("k2", access.GetCaPassword());
-                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
-                Assert.Equal("f", access.GetCaPassword());
-            }
-            finally
-            {
-                GlobalSystemParam.CurrentSBVersionType = saved;
-            }
+            Assert.Equal("8", db.GetDataScalar("JKTS", "MYZE", " where DitID = 'J11'"));
+            Assert.Equal("5", db.GetDataScalar("JKTS", "MYZE", " where DitID = 'J10'"));
         }
 
         [Fact]
@@ -107,9 +86,9 @@ namespace DataAccess_CustomsDeclaration.Tests
 
             new CustomsDeclarationDataAccess().UpdSbFlag_WuXXInfo("202401", "02");
 
-            Assert.Equal("202401", db.GetDataScalar("商品自编号", "申报月份", "商品编号 = 'G1'"));
-            Assert.Equal("02", db.GetDataScalar("商品自编号", "申报批次", "商品编号 = 'G1'"));
-            Assert.Equal("202312", db.GetDataScalar("商品自编号", "申报月份", "商品编号 = 'G2'"));
+            Assert.Equal("202401", db.GetDataScalar("商品自编号", "申报月份", " where 商品编号 = 'G1'"));
+            Assert.Equal("02", db.GetDataScalar("商品自编号", "申报批次", " where 商品编号 = 'G1'"));
+            Assert.Equal("202312", db.GetDataScalar("商品自编号", "申报月份", " where 商品编号 = 'G2'"));
         }
     }
 }

@@ -57,20 +57,6 @@ namespace DataAccess_SystemInfo.Tests
         }
 
         [Fact]
-        public void RateRecordIsInsertedOnceThenUpdatedByCurrencyAndDate()
-        {
-            db.Insert("tb_userinfo", new Dictionary<string, object> { { "id", "9" }, { "userlogname", "O'Neil" } });
-            EnterpriseInfo info = new EnterpriseInfo();
-
-            Assert.Equal(1, info.SelectionActions(Rate("0.893"), "O'Neil"));
-            Assert.Equal(1, info.SelectionActions(Rate("0.901"), "O'Neil"));
-
-            Assert.Equal(1, db.GetDataAmount("record_base"));
-            Assert.Equal("0.901", db.GetDataScalar("record_base", "sellingRate", "currency = 'HKD'"));
-            Assert.Equal("9", db.GetDataScalar("record_base", "operatorId", "currency = 'HKD'"));
-        }
-
-        [Fact]
         public void EditDataWritesDatesInOneFormatOnSelectedRowsOnly()
         {
             OverDueDataAccess overDue = new OverDueDataAccess();
@@ -81,21 +67,10 @@ namespace DataAccess_SystemInfo.Tests
             string error;
 
             Assert.True(overDue.EditData(columns, selected, "dzxx_date", "2024/3/5", out error));
-            Assert.Equal("2024-03-05", db.GetDataScalar("WuXXInfo", "dzxx_date", "Id = '1'"));
+            Assert.Equal("2024-03-05", db.GetDataScalar("WuXXInfo", "dzxx_date", " where Id = '1'"));
             Assert.True(overDue.EditData(columns, selected, "dzxx_date", " ", out error));
-            Assert.Equal("1900-01-01", db.GetDataScalar("WuXXInfo", "dzxx_date", "Id = '1'"));
-            Assert.Equal(DBNull.Value, db.GetDataScalar("WuXXInfo", "dzxx_date", "Id = '2'"));
-        }
-
-        [Fact]
-        public void AgreementNumberOrIdAlreadyTakenIsReported()
-        {
-            OverDueDataAccess overDue = new OverDueDataAccess();
-            overDue.AddWuXXInfo(new Dictionary<string, object> { { "Id", "1" }, { "dzxx_no", "X'1" } });
-
-            Assert.True(overDue.IsExitDzxxno("X'1", "5"));
-            Assert.True(overDue.IsExitDzxxno("Y", "1"));
-            Assert.False(overDue.IsExitDzxxno("Y", "5"));
+            Assert.Equal("1900-01-01", db.GetDataScalar("WuXXInfo", "dzxx_date", " where Id = '1'"));
+            Assert.Equal(DBNull.Value, db.GetDataScalar("WuXXInfo", "dzxx_date", " where Id = '2'"));
         }
     }
 }

@@ -56,10 +56,10 @@ namespace DataAccess_YCSB.Tests
 
             access.ExcuteUpdate(new List<string> { access.Update_shzt_shyy_lcxx("1", "O'K", "step 2", "J1") });
 
-            Assert.Equal("1", db.GetDataScalar("ycsb_YSB_Query", "shzt", "lcID = 'J1'"));
-            Assert.Equal("O'K", db.GetDataScalar("ycsb_YSB_Query", "shyy", "lcID = 'J1'"));
-            Assert.Equal("step 2", db.GetDataScalar("ycsb_YSB_Query", "lcxx", "lcID = 'J1'"));
-            Assert.Equal("0", db.GetDataScalar("ycsb_YSB_Query", "shzt", "lcID = 'J2'"));
+            Assert.Equal("1", db.GetDataScalar("ycsb_YSB_Query", "shzt", " where lcID = 'J1'"));
+            Assert.Equal("O'K", db.GetDataScalar("ycsb_YSB_Query", "shyy", " where lcID = 'J1'"));
+            Assert.Equal("step 2", db.GetDataScalar("ycsb_YSB_Query", "lcxx", " where lcID = 'J1'"));
+            Assert.Equal("0", db.GetDataScalar("ycsb_YSB_Query", "shzt", " where lcID = 'J2'"));
         }
     }
 }

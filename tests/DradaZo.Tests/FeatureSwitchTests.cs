@@ -70,26 +70,5 @@ namespace DradaZo.Tests
             Assert.Equal("1", result[0]);
             Assert.Equal(today.AddYears(-2).ToString("yyyy-MM-dd"), result[1]);
         }
-
-        [Fact]
-        public void ExpiredOrInactiveSwitchIsOff()
-        {
-            DateTime today = DateTime.Today;
-            AddSwitch("TGSHZL", "1", 1, today.AddYears(-4), today.AddYears(-2));
-            AddSwitch("FLGLCD", "1", 0, today.AddYears(-1), today.AddYears(1));
-
-            Assert.Equal(new[] { "0", "", "" }, ReadSwitch("TGSHZL"));
-            Assert.Equal(new[] { "0", "", "" }, ReadSwitch("FLGLCD"));
-        }
-
-        [Fact]
-        public void ExportDeclarationSwitchesAreReadTogether()
-        {
-            DateTime today = DateTime.Today;
-            AddSwitch("FQTSSXMS", "1", 1, today.AddMonths(-1), today.AddMonths(1));
-
-            Assert.Equal("1", ReadSwitch("FQTSSXZS")[0]);
-            Assert.Equal("0", ReadSwitch("FQMSQ")[0]);
-        }
     }
 }

@@ -64,7 +64,7 @@ namespace EvmeBex.Tests
         public void ScalarsCountAndReadSingleValues()
         {
             Assert.Equal(2, dataOperate.GetDataAmount("user_info"));
-            Assert.Equal(1, dataOperate.GetDataAmount("user_info", "User_Code = 'A02'"));
+            Assert.Equal(1, dataOperate.GetDataAmount("user_info", " where User_Code = 'A02'"));
             Assert.Equal("Li", dataOperate.ExecuteScalar("select User_Name from user_info where User_ID = '2'"));
         }
 
@@ -75,8 +75,8 @@ namespace EvmeBex.Tests
                 new[] { Tuple.Create("User_ID", QueryCondition.等于, (object)"2") });
 
             Assert.Equal(1, changed);
-            Assert.Equal("Wang", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '2'"));
-            Assert.Equal("O'Neil", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '1'"));
+            Assert.Equal("Wang", dataOperate.GetDataScalar("user_info", "User_Name", " where User_ID = '2'"));
+            Assert.Equal("O'Neil", dataOperate.GetDataScalar("user_info", "User_Name", " where User_ID = '1'"));
         }
 
         [Fact]
@@ -84,8 +84,8 @@ namespace EvmeBex.Tests
         {
             Assert.True(dataOperate.Update(new Dictionary<string, object> { { "User_ID", "2" }, { "User_Name", "Zhao" } }, "user_info", "User_ID"));
 
-            Assert.Equal("Zhao", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '2'"));
-            Assert.Equal("O'Neil", dataOperate.GetDataScalar("user_info", "User_Name", "User_ID = '1'"));
+            Assert.Equal("Zhao", dataOperate.GetDataScalar("user_info", "User_Name", " where User_ID = '2'"));
+            Assert.Equal("O'Neil", dataOperate.GetDataScalar("user_info", "User_Name", " where User_ID = '1'"));
         }
 
         [Fact]

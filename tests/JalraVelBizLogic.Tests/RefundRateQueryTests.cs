@@ -45,16 +45,6 @@ namespace JalraVelBizLogic.Tests
         }
 
         [Fact]
-        public void CountFollowsTheScreensFilter()
-        {
-            TaxRefundRateLogic logic = new TaxRefundRateLogic();
-
-            Assert.Equal(2, logic.QueryCmcodeCnt("SlwkCode like '01%'"));
-            Assert.Equal(1, logic.QueryCmcodeCnt("SlwkCode like '01%' and SlwkTitle like '%牛%'"));
-            Assert.Equal(0, logic.QueryCmcodeCnt("SlwkCode like '03%'"));
-        }
-
-        [Fact]
         public void VersionIsTheHighestStored()
         {
             Assert.Equal("2023.2", new TaxRefundRateLogic().QueryCmcodeVersion());

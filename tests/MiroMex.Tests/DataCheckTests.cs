@@ -76,7 +76,7 @@ namespace MiroMex.Tests
             List<string> wrong = CheckCommodityCodes(new CustomerDeclarationQuery(), new List<string> { "101" });
 
             Assert.Empty(wrong);
-            Assert.Equal("0", db.GetDataScalar("ckbgd", "checkflag", "ckbgd_ID = '101'"));
+            Assert.Equal("0", db.GetDataScalar("ckbgd", "checkflag", " where ckbgd_ID = '101'"));
         }
 
         [Fact]
@@ -89,10 +89,10 @@ namespace MiroMex.Tests
             List<string> wrong = CheckCommodityCodes(new CustomerDeclarationQuery(), new List<string> { "101", "102" });
 
             Assert.Equal(new[] { "102" }, wrong);
-            Assert.Equal("1", db.GetDataScalar("ckbgd", "checkflag", "ckbgd_ID = '102'"));
-            Assert.Equal("0", db.GetDataScalar("ckbgd", "checkflag", "ckbgd_ID = '101'"));
+            Assert.Equal("1", db.GetDataScalar("ckbgd", "checkflag", " where ckbgd_ID = '102'"));
+            Assert.Equal("0", db.GetDataScalar("ckbgd", "checkflag", " where ckbgd_ID = '101'"));
             // 103 was not selected, so it is neither read nor flagged.
-            Assert.Equal("0", db.GetDataScalar("ckbgd", "checkflag", "ckbgd_ID = '103'"));
+            Assert.Equal("0", db.GetDataScalar("ckbgd", "checkflag", " where ckbgd_ID = '103'"));
         }
     }
 }
