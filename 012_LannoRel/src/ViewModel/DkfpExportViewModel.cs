@@ -34,6 +34,9 @@ namespace LannoRel.ViewModel
 
         private readonly InvoiceDataLogic _invoice;
 
+        // hidden-string lookup called by the pieces (tables absent: returns string.Empty, decodes nothing)
+        private static string FNWs8ByZTGTK2fZPpAS(int index) => string.Empty;
+
         private IList<zdkpsysinf_info> _zdkpsysinf = null;
 
         public IList<zdkpsysinf_info> ZdkpSysinf
@@ -267,7 +270,7 @@ namespace LannoRel.ViewModel
                         var t = new TextBlock() ;
                         // Every month block shares one click handler, which tells them apart by
                         // their text.
-                        t.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(TxtDateClick);
+                        t.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(FilterTextBlock_MouseUp);
                         t.Text = item;
                         _kprqListBox.Add(t);
                     }                    
