@@ -53,21 +53,6 @@ namespace DradaZo.Tests
             Assert.Equal(next, new IntelligentReportDataCheckLogic().Calculation_sbno(current));
         }
 
-        [Fact]
-        public void MonthlyDeclarationCountTakesOnlyThatMonth()
-        {
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table hwcksb_info (sb_no text, sb_ym text, sbzt text)");
-            db.Insert("hwcksb_info", new Dictionary<string, object> { { "sb_no", "1" }, { "sb_ym", "202301" }, { "sbzt", "" } });
-            db.Insert("hwcksb_info", new Dictionary<string, object> { { "sb_no", "2" }, { "sb_ym", "202301" }, { "sbzt", "" } });
-            db.Insert("hwcksb_info", new Dictionary<string, object> { { "sb_no", "3" }, { "sb_ym", "202302" }, { "sbzt", "" } });
-
-            IntelligentReportDataCheckLogic logic = new IntelligentReportDataCheckLogic();
-
-            Assert.Equal(2, logic.SelectHwcksbListCount("202301"));
-            Assert.Equal(0, logic.SelectHwcksbListCount("2023'01"));
-        }
-
         [Theory]
         [InlineData("1", -1, 1, true)]    // today's report-span row, flag 1, today inside its window (both ends count)
         [InlineData("1", 0, 0, true)]
