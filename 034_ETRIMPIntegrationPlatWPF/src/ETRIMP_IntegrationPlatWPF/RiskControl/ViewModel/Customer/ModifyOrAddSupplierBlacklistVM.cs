@@ -71,6 +71,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             _filedsInfo = _bizLogic.LoadEntitiesDictionary(EntityName, "SBMP_CustomSuppHmd");
         }
 
+        /// <summary>
+        /// The page's commands are AddUpdBaseVM's command properties and LostFocusCommond, each built
+        /// when first read, so there is nothing to set up here.
+        /// </summary>
+        private void InitialCommond()
+        {
+        }
+
         public override void Initial()
         {
             //获取要修改的表列名

@@ -1,0 +1,26 @@
+using System.Windows;
+using System.Windows.Input;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer;
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer
+{
+    /// <summary>
+    /// Supplier blacklist entry (供应商黑名单): the fields of the blacklist row (DataEntity, ghs_hmd) and the save/cancel commands of its
+    /// view model (AddUpdBaseVM), which is this window's DataContext; the caller sets KeyValue and calls Initial.
+    /// </summary>
+    public partial class ModifyOrAddSupplierBlacklist : ElraDor.ResourceDic.Windows.WinModification
+    {
+        public ModifyOrAddSupplierBlacklist()
+        {
+            InitializeComponent();
+            DataContext = new ModifyOrAddSupplierBlacklistVM();
+        }
+
+        private void ModifyOrAddSupplierBlacklist_Loaded(object sender, RoutedEventArgs e)
+        {
+            // As ModifyOrAddForwarderCompanyBlacklist: the first field gets the focus once shown.
+            Keyboard.Focus(nsrmc);
+            nsrmc.SelectAll();
+        }
+    }
+}
