@@ -1,6 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using ElraDor.Interactivity;
 using ElraDor.Model;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
@@ -40,6 +44,116 @@ namespace TelriRix.ViewModel
         private static object GetCkbgdId(CustomsDeclarationForExport declaration) { return declaration.ckbgd_ID; }
         private static object GetId(CustomsDeclarationForExport declaration) { return declaration.ckbgd_ID; }
         private static bool IsEligibleItem(Window window) { return window.IsActive; }
+
+        /// <summary>
+        /// 全选/全不选 (CheckAll): as the checklist tab's ApplyAllSelection and the Broker tab's select-all.
+        /// </summary>
+        private void SelectAllItems()
+        {
+            IfAllSelectMethod(IsAllSelected);
+        }
+
+        /// <summary>
+        /// 报关单号查询 (btnBgdQuery_Click): as the main view model's SearchByBgdNo; allFilterItem2 is the
+        /// number chip (made from the same text as the main view model's currentListBoxItem, and kept out of the
+        /// column filters by IsNotAllItem), filterText the comma list InputCollection reads.
+        /// </summary>
+        private void ApplyQuery(ExCommandParameter e)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(QueryBgdNo)) return;
+                if (IsRemind && ListBoxItems.Contains(allFilterItem2))
+                {
+                    filterText = filterText + string.Format(",{0}", QueryBgdNo);
+                    if (!GetShowText(allFilterItem2).Contains("..."))
+                    {
+                        SetShowText(allFilterItem2, GetShowText(allFilterItem2) + "...");
+                    }
+                }
+                else
+                {
+                    filterText = QueryBgdNo;
+                    SetShowText(allFilterItem2, "报关单号:" + QueryBgdNo);
+                }
+                if (!ListBoxItems.Contains(allFilterItem2))
+                {
+                    ListBoxItems.Add(allFilterItem2);
+                }
+                DeclarationSorting = (string)GetLocalizedText(25594);
+                EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Hidden;
+                ClearSelection();
+                f_Refresh();
+                QueryBgdNo = "";
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
+
+        /// <summary>
+        /// 报关单列表-双击: opens the print preview of the clicked declaration, as the Y-declaration and checklist
+        /// tabs do, through this class's own helpers (GetChangedMouseButton, GetOriginalSource, GetVisualParent,
+        /// ConvertCollectionAndSetDetail, SetPrintButtonVisibility, SetBgdName, GetPanelChildren, AddUIElementChild).
+        /// </summary>
+        private static void OnDataGridDoubleClick(ExCommandParameter e)
+        {
+            try
+            {
+                object args = GetCommandEventArgs(e);
+                if (GetChangedMouseButton(args) != MouseButton.Left)
+                {
+                    return;
+                }
+                DependencyObject dpo = GetOriginalSource(args) as DependencyObject;
+                while (dpo != null)
+                {
+                    if (dpo is CheckBox)
+                    {
+                        return;
+                    }
+                    if (dpo is DataGridRow)
+                    {
+                        CustomsDeclarationForExport row = (CustomsDeclarationForExport)GetSelectedItem(e.Sender);
+                        if (row == null)
+                        {
+                            return;
+                        }
+                        var data = new CustomerDeclarationQuery().GetBgdDataByBgdnoPrint((string)GetBgdNo(row), (string)GetLocalizedText(24834));
+                        var report = new ETRIMP_CustomsDeclarationForExportReportWPF();
+                        ((CustomsDeclarationViewModel)GetDataContext(report)).CustomscCollection = new ObservableCollection<CustomsDeclarationForExport>(data);
+                        ConvertCollectionAndSetDetail(GetDataContext(report));
+                        WPF_CustomsDeclarationShow show = new WPF_CustomsDeclarationShow();
+                        SetPrintButtonVisibility(GetDataContext(show), Visibility.Visible);
+                        SetBgdName(GetDataContext(show), GetLocalizedText(22252));
+                        AddUIElementChild(GetPanelChildren(show.gri), report);
+                        SetWindowOwner(show, Application.Current.Windows.Cast<Window>().FirstOrDefault(IsEligibleItem));
+                        show.ShowDialog();
+                        return;
+                    }
+                    dpo = (DependencyObject)GetVisualParent(dpo);
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
+
+        /// <summary>
+        /// Cut-off check of the unfiled export (ExportWuxx): a selected declaration declared before the cut-off
+        /// (the first day of last year) is overdue.
+        /// </summary>
+        private sealed class DateFilter
+        {
+            public DateTime cutoffDate;
+
+            public bool IsOverdue(CustomsDeclarationForExport e)
+            {
+                return GetSbDate(e) < cutoffDate;
+            }
+        }
 
         /// <summary>
         /// Puts the queried page into the bound collection on the UI thread.
