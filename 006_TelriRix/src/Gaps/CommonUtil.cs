@@ -35,4 +35,26 @@ namespace TelriRix
             items.Clear();
         }
     }
+
+    /// <summary>
+    /// Log of the tab view models (GlobalSetting.AddLogMessage(text, ex)): writes the exception log.
+    /// </summary>
+    public static class GlobalSetting
+    {
+        public static void AddLogMessage(string message, Exception ex)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
+    /// <summary>
+    /// ex.WriteToTXT(text): writes the exception log, as GlobalSetting.AddLogMessage.
+    /// </summary>
+    public static class ExceptionLogExtensions
+    {
+        public static void WriteToTXT(this Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
 }

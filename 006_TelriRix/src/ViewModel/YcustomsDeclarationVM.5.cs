@@ -308,7 +308,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand(ShowRelation);
+                return new RelayCommand(ShowAllocationRelations);
             }
         }
         public ICommand BtnDown_Click
@@ -325,7 +325,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand(ExportDeclarations);
+                return new RelayCommand(YbgDataExport);
             }
         }
         /// <summary>
@@ -364,7 +364,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnTextBlockMouseLeftButtonDown);
+                return new RelayCommand<ExCommandParameter>(ListBoxItemClickChecked);
             }
         }
 
@@ -372,7 +372,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnDeclarationSorting);
+                return new RelayCommand<ExCommandParameter>(ListViewColumnHeaderSort);
             }
         }
 
@@ -383,7 +383,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand(ClearFilters);
+                return new RelayCommand(RefreshOnInquire);
             }
         }
 
@@ -394,7 +394,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(OnDeclarationSourceUpdated);
+                return new RelayCommand<ExCommandParameter>(SelectedDecM);
             }
         }
         /// <summary>
@@ -404,7 +404,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand(BatchModifyDeclarations);
+                return new RelayCommand(BlockMethod);
             }
         }
         /// <summary>
@@ -414,7 +414,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand(CheckAllItems);
+                return new RelayCommand(CheckBoxIsAllSelect);
             }
         }
         /// <summary>

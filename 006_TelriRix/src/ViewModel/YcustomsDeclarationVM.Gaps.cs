@@ -80,5 +80,15 @@ namespace TelriRix.ViewModel
         private static void SetCheckVisibility(DataCheckVM vm, Visibility visibility) { vm.PcVisibility = visibility; }
         private static NotifyMessager GetWindowSwitcher() { return WindowSwitcher; }
         private static void AddWindowSwitcherEntry(NotifyMessager switcher, string key, HomeWindowSwitcher.WindowSwitcher handler) { switcher.Add(key, handler); }
+        // The filter chips' remove handler (cached delegate field of the obfuscator): the class's ButtonClickFilter_Click.
+        private ListBoxItemClickWPF.RemoveClickHandle UeZLchre0R => ButtonClickFilter_Click;
+        // Whether a number chip is present (as the main view model's MatchesLookupValue, same chip text 958).
+        private static bool IsShowTextMatch(ListBoxItemClickWPF item) { return GetListBoxItemShowText(item).Contains(GetResourceString(958)); }
+        private static bool IsMatchingDocumentsNewEdition(OptionXmlCommon option) { return option.GetIsMatchingDocumentsNewEdition(); }
+        private static void RefreshMatchingDocuments(PlatformProcessing processing, bool refresh) { processing.RefreshMatchingDocumentsData(refresh); }
+        private static bool IsSelnoLixEnabled() { return GlobalSystemParam.IsSelnoLixAI; }
+        private static void CallConvertAndSetDetail(CustomsDeclarationViewModel vm) { vm.CollectionConvertAndSetDetail(); }
+        private static void OpenApplicationWindow(string appName, Action onError) { ElraDor.AppWindow.AppWindowLogic.OpenApplicationWindow(appName, onError); }
+        private static void InitUploadBgdInfo(XtaiUploadBgdInfoViewModel vm) { vm.InitLoad(); }
     }
 }

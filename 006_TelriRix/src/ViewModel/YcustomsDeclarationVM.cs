@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ElraDor.Interactivity;
 using ElraDor.ViewModel;
+using ElraDor.ResourceDic.Helper;
 using Microsoft.Reporting.WinForms;
 using Entities.CustomsDeclaration;
 using ElraDor.WPFControl;
