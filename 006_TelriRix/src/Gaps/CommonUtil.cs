@@ -57,4 +57,15 @@ namespace TelriRix
             CommonFunctions.WriteExceptionLog(ex, message);
         }
     }
+
+    /// <summary>
+    /// Warning tip of the checklist tab (MetroMessageHelper.ShowWarnningTip(text)): the warning box.
+    /// </summary>
+    public static class MetroMessageHelper
+    {
+        public static void ShowWarnningTip(string message)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+        }
+    }
 }

@@ -149,7 +149,7 @@ namespace TelriRix.ViewModel
             }
             // Register under this key so the home window can switch this screen's tab through
             // SetTabIndex.
-            CommonViewModel.Instance.HomeWindowSwitcher.Add("WelviZoCkmxInfoVM", new ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher(SetTabIndex));
+            WindowSwitcher.Add("WelviZoCkmxInfoVM", new ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher(SetTabIndex));
             instance = this;
             #endregion
         }
@@ -167,7 +167,7 @@ namespace TelriRix.ViewModel
             }
             catch (System.Exception ex)
             {
-                Log4NetHelper.Error("设置QtbInquireVM[子类tabControlIndex]错误信息列表！", ex);
+                ElraDor.LogTools.LogHelper.Error(ex, "设置QtbInquireVM[子类tabControlIndex]错误信息列表！");
             }
         }
 
@@ -199,7 +199,7 @@ namespace TelriRix.ViewModel
                     // grid columns.
                     if (item.Key.Equals("CUSTOMS_DATE") || item.Key.Equals("CUSTOMS_CODE") || item.Key.Equals("TRADE_CO"))
                         continue;
-                    QueryConditions.Add(new QueryCondition() { ConditionName = item.Key, ConditionType = item.Value });
+                    QueryConditions.Add(new QueryCondition() { Key = item.Key, Value = item.Value });
                 }
             }
             catch (Exception ex)

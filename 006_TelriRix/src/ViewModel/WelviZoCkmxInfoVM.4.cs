@@ -40,7 +40,7 @@ namespace TelriRix.ViewModel
                     //已选数量
                     num = CustomsDeclarationsCollection
                         .Where(a => a.jz != null)
-                        .Sum(a => (decimal)a.NetWeight);
+                        .Sum(a => (decimal)a.jz);
                     ShowDataCurrentNum = "全部数量：" + num + " / 总数量[成交数量]：" + (totalAmount);
                 }
             }
@@ -228,7 +228,7 @@ namespace TelriRix.ViewModel
                 sWhere = InputCollection();
                 // The query runs on a background task; the catch here only covers building the
                 // condition and starting the task, not errors inside the query.
-                Task.Factory.StartNew(new Action(RunQuery));
+                Task.Factory.StartNew(new Action(StartQuery));
             }
             catch (Exception er)
             {

@@ -78,7 +78,7 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 报关报检单打印
         /// </summary>
-        public ICommand BgdPrintBtnClick => new RelayCommand(PrintDeclaration);
+        public ICommand BgdPrintBtnClick => new RelayCommand(OpenFormat);
 
         /// <summary>
         /// 设置透明度
@@ -118,7 +118,7 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 调用应用程序 开始海关申报
         /// </summary>
-        public ICommand BtnExport_OnClick => new RelayCommand(StartCustomsDeclare);
+        public ICommand BtnExport_OnClick => new RelayCommand(DataExport);
 
         /// <summary>
         /// 调用进出口代理申报软件
@@ -249,7 +249,7 @@ namespace TelriRix.ViewModel
             // filterActive is only overwritten when the saved option has text. If the text is not
             // a valid boolean, TryParse sets it to false. If the option is empty, the value left
             // by an earlier call stays in use.
-            var isCargoFilterDefaultPage = xml.Query("IsCargoFilterDefaultPage");//程序默认设置默认筛和保留筛选条件
+            var isCargoFilterDefaultPage = xml.GetOneNodeInnertext("IsCargoFilterDefaultPage");//程序默认设置默认筛和保留筛选条件
             if (!IsTextEmpty(isCargoFilterDefaultPage))
             {
                 bool.TryParse(isCargoFilterDefaultPage, out filterActive);

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ElraDor.Interactivity;
+using ElraDor.Model;
 using ElraDor.ViewModel;
 using ElraDor.WPFControl;
 using Entities.CustomsDeclaration;
@@ -68,5 +69,27 @@ namespace TelriRix.ViewModel
         private static TaskFactory GetTaskFactory() { return Task.Factory; }
         private static Task StartNewTask(TaskFactory factory, Action action) { return factory.StartNew(action); }
         private static void AddRemoveClickHandler(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler) { item.RemoveClick += handler; }
+        private static bool IsMatchingDocumentsNewEdition(OptionXmlCommon option) { return option.GetIsMatchingDocumentsNewEdition(); }
+        private static void RefreshMatchingDocuments(PlatformProcessing processing, bool refresh) { processing.RefreshMatchingDocumentsData(refresh); }
+        private static void ApplyCollectionDetail(CustomsDeclarationViewModel vm) { vm.CollectionConvertAndSetDetail(); }
+        private static void RunInitialLoad(XtaiUploadBgdInfoViewModel vm) { vm.InitLoad(); }
+        // The AI download button's switch (the Y-declaration tab's IsSelnoLixEnabled, the main view model's IsSelnoLixAiOn at the same place).
+        private static bool IsSystemFeatureEnabled() { return GlobalSystemParam.IsSelnoLixAI; }
+
+        /// <summary>
+        /// Closure of IfAllSelectMethod: the select-all query on a worker thread, through the class's
+        /// QueryManyCustomsDeclarationsAsync(Filter, IsPending) (its parameters carry these names).
+        /// </summary>
+        private sealed class DisplayState
+        {
+            public bool IsPending;
+            public WelviZoCkmxInfoVM Owner;
+            public string Filter;
+
+            public void LoadData2()
+            {
+                Owner.QueryManyCustomsDeclarationsAsync(Filter, IsPending);
+            }
+        }
     }
 }
