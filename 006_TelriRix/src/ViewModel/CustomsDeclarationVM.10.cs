@@ -250,7 +250,7 @@ namespace TelriRix.ViewModel
                     }
                 }
                 (Wpf_AdvancedFilter.DataContext as ElraDor.ViewModel.AdvancedFilterViewModel).ListBoxItems = TemporaryItems;
-                ((AdvancedFilterViewModel)Wpf_AdvancedFilter.DataContext).Initialization();
+                RunSearchFilter(Wpf_AdvancedFilter.DataContext);
             }
 
             bool? dr = Wpf_AdvancedFilter.ShowDialog();

@@ -177,7 +177,7 @@ namespace TelriRix.ViewModel
             // Column maps are built between the two grid-column builds; keep this order when
             // changing either builder.
             BuildGridColumns();
-            InitializeColumnMaps();
+            LoadAllStatus();
             BuildGridColumns2();
             InitializePaging();
             // The filter runs on a worker thread while construction continues, so it may finish

@@ -57,7 +57,7 @@ namespace TelriRix.ViewModel
             {
                 // Each get returns a new command instance, so bindings that re-read the property
                 // get a fresh object.
-                return new RelayCommand(DeleteRowData);
+                return new RelayCommand(SetSelectionDataDC);
             }
         }
 

@@ -82,5 +82,63 @@ namespace TelriRix.ViewModel
         {
             ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
         }
+
+        // The sort-keeping test of the H2010 branch: the same chip test as MatchesLookupValue (the Y-declaration
+        // tab's copy of this branch and the filter-item removal use that one).
+        private static bool MatchesContainingText(object item) { return MatchesLookupValue(item); }
+
+        /// <summary>
+        /// 双击进入产品窗体: print preview of the double-clicked declaration, as the Y-declaration and checklist
+        /// tabs do; the barcode through PrintReportParameters (CustomsDeclarationVM.9, 设置报表的二维码参数).
+        /// </summary>
+        private static void OnProductDoubleClick(ElraDor.Interactivity.ExCommandParameter e)
+        {
+            try
+            {
+                System.Windows.Input.MouseButtonEventArgs args = (System.Windows.Input.MouseButtonEventArgs)e.EventArgs;
+                if (args.ChangedButton != System.Windows.Input.MouseButton.Left)
+                {
+                    return;
+                }
+                DependencyObject dpo = args.OriginalSource as DependencyObject;
+                while (dpo != null)
+                {
+                    if (dpo is CheckBox)
+                    {
+                        return;
+                    }
+                    if (dpo is DataGridRow)
+                    {
+                        CustomsDeclarationForExport row = (CustomsDeclarationForExport)((DataGrid)e.Sender).SelectedItem;
+                        if (row == null)
+                        {
+                            return;
+                        }
+                        IList<CustomsDeclarationForExport> data = new MiroMex.CustomerDeclarationQuery().GetBgdDataByBgdnoPrint(row.bgd_no, (string)GetLocalizedText(24834));
+                        foreach (CustomsDeclarationForExport item in data)
+                        {
+                            PrintReportParameters(item);
+                        }
+                        ETRIMP_CustomsDeclarationForExportReportWPF report = new ETRIMP_CustomsDeclarationForExportReportWPF();
+                        CustomsDeclarationViewModel reportViewModel = (CustomsDeclarationViewModel)report.DataContext;
+                        reportViewModel.CustomscCollection = new ObservableCollection<CustomsDeclarationForExport>(data);
+                        reportViewModel.CollectionConvertAndSetDetail();
+                        WPF_CustomsDeclarationShow show = new WPF_CustomsDeclarationShow();
+                        CustomsDeclarationShowViewModel showViewModel = (CustomsDeclarationShowViewModel)show.DataContext;
+                        showViewModel.BtnPrintVisibility = Visibility.Visible;
+                        showViewModel.BgdName = (string)GetLocalizedText(22252);
+                        show.gri.Children.Add(report);
+                        show.Owner = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Cast<Window>(Application.Current.Windows), w => w.IsActive);
+                        show.ShowDialog();
+                        return;
+                    }
+                    dpo = System.Windows.Media.VisualTreeHelper.GetParent(dpo);
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+        }
     }
 }
