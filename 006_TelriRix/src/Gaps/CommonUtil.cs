@@ -35,4 +35,37 @@ namespace TelriRix
             items.Clear();
         }
     }
+
+    /// <summary>
+    /// Log of the tab view models (GlobalSetting.AddLogMessage(text, ex)): writes the exception log.
+    /// </summary>
+    public static class GlobalSetting
+    {
+        public static void AddLogMessage(string message, Exception ex)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
+    /// <summary>
+    /// ex.WriteToTXT(text): writes the exception log, as GlobalSetting.AddLogMessage.
+    /// </summary>
+    public static class ExceptionLogExtensions
+    {
+        public static void WriteToTXT(this Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
+    /// <summary>
+    /// Warning tip of the checklist tab (MetroMessageHelper.ShowWarnningTip(text)): the warning box.
+    /// </summary>
+    public static class MetroMessageHelper
+    {
+        public static void ShowWarnningTip(string message)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+        }
+    }
 }
