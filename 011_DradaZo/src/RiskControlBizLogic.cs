@@ -22,7 +22,7 @@ namespace DradaZo
 
         #region 私有变量
 
-        private readonly DataOperate dataOperate;
+        private readonly DataOperate dataOperate = new DataOperate();
 
         private readonly InterfaceClassLibrary interfaceClassLibrary;
 

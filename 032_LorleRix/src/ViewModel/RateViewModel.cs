@@ -912,9 +912,9 @@ namespace LorleRix.ViewModel
             // Dates are passed as "yyyyMMdd". An empty end date or code becomes an empty
             // condition, which single-date queries use. If selection fails, an empty DataTable is
             // returned, not null.
-            conditions.Add("StartDate", startDate.Replace("-", ""));
-            conditions.Add("EndDate", endDate.Replace("-", ""));
-            conditions.Add("BiCode", rateCode.Replace("-", ""));
+            conditions.Add("hl_date", startDate.Replace("-", ""));
+            conditions.Add("hl_date_end", endDate.Replace("-", ""));
+            conditions.Add("bicode", rateCode.Replace("-", ""));
             DataTable sourceTable = new DataTable();
             bool isSelected = _ExchangeRateToolLogic.Serial_SelectBicodes(conditions, out sourceTable);
             if (isSelected)
