@@ -602,7 +602,7 @@ namespace LorleRix.ViewModel
                     }
                     RateDayEntity rateDayEntity = new RateDayEntity()
                     {
-                        RateTime = DayModel.RateDayTable.Rows[0]["COL_BINAME"].ToString(),
+                        RateTime = DayModel.RateDayTable.Rows[0]["hl_date"].ToString(),
                         BiCode = bicodeBiname[0],
                         BiName = bicodeBiname[1],
                         Rate = CommonFunctions.ToDecimal(DayModel.RateDayTable.Rows[0][i].ToString())
