@@ -130,6 +130,7 @@ namespace JalraVel.ViewModel
             this.IsCancelEnable = false;
             if (!isLoading)
             {
+                isLoading = true;
                 Task.Factory.StartNew(() =>
                 {
                     AutoUpdate();

@@ -147,6 +147,7 @@ namespace JalraVel.ViewModel
                     // while the update is running.
                     IsCancelEnable = false;
                     UpdateFlyout = true;
+                    mIsUpdating = true;
                     // The task captures FilePath when it runs, so it uses the path chosen before
                     // OK was pressed.
                     Task.Factory.StartNew(() =>

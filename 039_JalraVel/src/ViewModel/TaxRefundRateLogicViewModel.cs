@@ -632,7 +632,7 @@ namespace JalraVel.ViewModel
                 this.entityCols = new Dictionary<string, string>();
             }
 
-            this.entityAttr = new TaxRefundRateLogic().GetEntityColums(this.entityXml, groupCol);
+            this.entityAttr = new TaxRefundRateLogic().GetEntityColums(this.entityXml, "SETTING");
 
             // Only attributes whose COL_GROUP equals the requested group become columns. Add
             // throws if two attributes share a COL_NAME, and the constructor's catch would then
