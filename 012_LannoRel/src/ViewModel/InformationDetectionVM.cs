@@ -187,15 +187,15 @@ namespace LannoRel.ViewModel
                 while (fpNoList.Count > ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount)
                 {
                     var ret = _invoiceBizLogic.FpExistQuery(fpNoList.GetRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount));
-                    // An "error" key ends the run at once; batches already sent keep their
+                    // An "ERROR" key ends the run at once; batches already sent keep their
                     // database updates, and the progress popup is not shown.
-                    if (ret.ContainsKey("error"))
+                    if (ret.ContainsKey("ERROR"))
                     {
-                        Application.Current.Dispatcher.Invoke(new Action(() => ShowFalseMsg(ret["error"])));
+                        Application.Current.Dispatcher.Invoke(new Action(() => ShowFalseMsg(ret["ERROR"])));
                         IsRuning = false;
                         return;
                     }
-                    var checkList = JsonConvert.DeserializeObject<List<FpExistCheckEntity>>(ret["ret"]);
+                    var checkList = JsonConvert.DeserializeObject<List<FpExistCheckEntity>>(ret["TABLE"]);
                     var sqlList = new List<string>();
                     checkList.ForEach(p => AddCheckSql(sqlList, p, ref countB));
                     _invoiceDataLogic.ExcuteSql(sqlList);
@@ -205,13 +205,13 @@ namespace LannoRel.ViewModel
                 }
 
                 var retMthz = _invoiceBizLogic.FpExistQuery(fpNoList);
-                if (retMthz.ContainsKey("error"))
+                if (retMthz.ContainsKey("ERROR"))
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(() => ShowFalseMsg(retMthz["error"])));
+                    Application.Current.Dispatcher.Invoke(new Action(() => ShowFalseMsg(retMthz["ERROR"])));
                     IsRuning = false;
                     return;
                 }
-                var fpmthzV = JsonConvert.DeserializeObject<List<FpExistCheckEntity>>(retMthz["ret"]);
+                var fpmthzV = JsonConvert.DeserializeObject<List<FpExistCheckEntity>>(retMthz["TABLE"]);
                 var lastSqlList = new List<string>();
                 fpmthzV.ForEach(p => AddCheckSql(lastSqlList, p, ref countB));
                 _invoiceDataLogic.ExcuteSql(lastSqlList);
