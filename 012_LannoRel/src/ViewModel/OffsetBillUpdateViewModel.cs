@@ -638,8 +638,8 @@ namespace LannoRel.ViewModel
                             {
                                 var temp = downloadResult.First();
                                 // Only the first entry of the download result is read, and only
-                                // when its key is 0000.
-                                if (temp.Key.Equals("0000"))
+                                // when it is the downloaded table (DZDZ_XZ stores it under XZ_TABLE).
+                                if (temp.Key.Equals("XZ_TABLE"))
                                 {//正确
                                     jarr = JArray.Parse(temp.Value);
                                     if (jarr.Count > 0)
