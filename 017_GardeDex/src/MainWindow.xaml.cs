@@ -11,7 +11,7 @@ namespace GardeDex
         public MainWindow()
         {
             InitializeComponent();
-            DataContext = new ServerManagerViewModel();
+            DataContext = ServerManagerViewModel.instance = new ServerManagerViewModel();
         }
     }
 }

@@ -496,14 +496,14 @@ namespace GardeDex.ViewModel
                 if (_platformDatas.Count > 0)
                 {
                     Dictionary<string, object> retPlaCompInfoVal = platformDataLogic.SDAddKhdaInfo(_platformDatas);
-                    if (retPlaCompInfoVal.ContainsKey("error"))
+                    if (retPlaCompInfoVal.ContainsKey("ERR"))
                     {
 
                         // A duplicate-record reply is parsed as comma-separated messages, each
                         // with the client number and taxpayer ID between fixed marker texts.
-                        if (retPlaCompInfoVal["error"].ToString().Contains("重复记录"))
+                        if (retPlaCompInfoVal["ERR"].ToString().Contains("重复记录"))
                         {
-                            string[] retErrorDatas = retPlaCompInfoVal["error"].ToString().Split(',');
+                            string[] retErrorDatas = retPlaCompInfoVal["ERR"].ToString().Split(',');
 
                             foreach (string retErrorData in retErrorDatas)
                             {
@@ -531,7 +531,7 @@ namespace GardeDex.ViewModel
                         {
                             // Any other server error stops the run with no local database files
                             // created; it is shown through ErrorText when the worker completes.
-                            _errorBuilder.AppendLine(string.Concat("服务端错误信息：", retPlaCompInfoVal["error"]));
+                            _errorBuilder.AppendLine(string.Concat("服务端错误信息：", retPlaCompInfoVal["ERR"]));
                         }
                     }
                     else {

@@ -485,11 +485,11 @@ namespace GardeDex.ViewModel
                         this.DataEntity.AddUserID = (GlobalSystemParam.LoginUser as user_info).User_ID;
                         ListEntities.Add(this.DataEntity);
                         Dictionary<string, object> dicData = this.platformDataLogic.SDAddKhdaInfo(ListEntities);
-                        if (dicData.ContainsKey("error"))
+                        if (dicData.ContainsKey("ERR"))
                         {
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                this.dataGridOneItemsSource.Add("添加失败：" + dicData["error"]);
+                                this.dataGridOneItemsSource.Add("添加失败：" + dicData["ERR"]);
                             }));
                         }
                         else if (this.platformDataLogic.CopyDLDBFile(int.Parse(this.DataEntity.qylx), this.DataEntity.cpcode, this.DataEntity.nsrdj_no))
@@ -520,11 +520,11 @@ namespace GardeDex.ViewModel
                     {
                         ListEntities.Add(this.DataEntity);
                         Dictionary<string, object> dicData = this.platformDataLogic.SDEditKhdaInfo(ListEntities);
-                        if (dicData.ContainsKey("error"))
+                        if (dicData.ContainsKey("ERR"))
                         {
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                this.dataGridOneItemsSource.Add("修改失败：" + dicData["error"]);
+                                this.dataGridOneItemsSource.Add("修改失败：" + dicData["ERR"]);
                             }));
                         }
                     }

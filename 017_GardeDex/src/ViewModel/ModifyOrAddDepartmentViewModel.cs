@@ -71,7 +71,7 @@ namespace GardeDex.ViewModel
         {
             this.TableName = "depart_info";
             this.EntityName = "depart_info";
-            this.KeyFiled = "DP_no";
+            this.KeyFiled = "depart_ID";
             _filedsInfo = new PlatformProcessing().LoadEntitiesDictionary(this.EntityName, string.Empty, "DP");//加载字段
         }
 
@@ -90,7 +90,7 @@ namespace GardeDex.ViewModel
         {
             // This flag stays true while the form is being populated and is cleared at the end.
             _isInital = true;
-            listColNames = new List<string>() { "DP_no", "DP_name", "DP_manager", "DP_contactInfo1" };
+            listColNames = new List<string>() { "dp_no", "dpname", "DP_manager", "DP_contactInfo1" };
             // The option list is filled only once. Later calls to Initial reuse the same items and
             // only change their Selected flags.
             if (DepartInfoCollection == null || DepartInfoCollection.Count == 0)

@@ -244,7 +244,7 @@ namespace GardeDex.ViewModel
                 {
                     "User_ID",
                     "User_Code",  //用户编码
-                    "Sys_User_Name",        //真实姓名
+                    "User_Name",        //真实姓名
                     "depart_ID",
                     "User_LogName",//登录名
                     "User_Pwd",    //登录密码
@@ -263,7 +263,7 @@ namespace GardeDex.ViewModel
                 {
                     "User_ID",
                     "User_Code",  //用户编码
-                    "Sys_User_Name",        //真实姓名
+                    "User_Name",        //真实姓名
                     "User_LogName",//登录名
                     "User_Pwd",    //登录密码
                     "Role_ID",      //所属角色
@@ -323,9 +323,9 @@ namespace GardeDex.ViewModel
                 request.XTTS_SD_ID = GlobalSystemParam.NsrdjNo;
                 request.User_ID = KeyValue;
                 Dictionary<string, object> result = _bizLogic.SDQueryUserInfo(request);
-                if (result.ContainsKey("user_info"))
+                if (result.ContainsKey("data"))
                 {
-                    DataEntity = ((List<user_info>)result["user_info"])[0];
+                    DataEntity = ((List<user_info>)result["data"])[0];
                     if (DataEntity.Role_ID == GlobalSystemParam.UserRoleMB[0].Role_ID)//服务器管理员权限，无法变更操作员角色
                     {
                         User_LogNameEnable = false;
@@ -441,12 +441,12 @@ namespace GardeDex.ViewModel
                             List<user_info> list = new List<user_info>();
                             list.Add(DataEntity);
                             Dictionary<string, object> dicData = _bizLogic.SDAddUserInfo(list);
-                            if (dicData.ContainsKey("error"))
+                            if (dicData.ContainsKey("ERR"))
                             {
                                 DataEntity.User_Pwd = userPwdRecord;
                                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    dataGridOneItemsSource.Add("添加失败：" + dicData["error"]);
+                                    dataGridOneItemsSource.Add("添加失败：" + dicData["ERR"]);
                                 }));
                             }
                         }
@@ -455,7 +455,7 @@ namespace GardeDex.ViewModel
                             List<user_info> list = new List<user_info>();
                             list.Add(DataEntity);
                             Dictionary<string, object> dicData = _bizLogic.SDEditUserInfo(list);
-                            if (dicData.ContainsKey("error"))
+                            if (dicData.ContainsKey("ERR"))
                             {
                                 if (_originalPwd != DataEntity.User_Pwd)
                                 {
@@ -463,7 +463,7 @@ namespace GardeDex.ViewModel
                                 }
                                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    dataGridOneItemsSource.Add("修改失败：" + dicData["error"]);
+                                    dataGridOneItemsSource.Add("修改失败：" + dicData["ERR"]);
                                 }));
                             }
                         }

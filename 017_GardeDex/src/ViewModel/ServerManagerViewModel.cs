@@ -436,9 +436,9 @@ namespace GardeDex.ViewModel
                     if (GlobalSystemParam.IsAnyCompanyLogin)
                     {
                         retParam = _bizLogic.SDQueryUserInfo(reqData);
-                        if (retParam.ContainsKey("sUser"))
+                        if (retParam.ContainsKey("data"))
                         {
-                            queryData = new ObservableCollection<ParentClass>((List<user_info>)retParam["sUser"]);
+                            queryData = new ObservableCollection<ParentClass>((List<user_info>)retParam["data"]);
                         }
                         else
                         {
@@ -461,9 +461,9 @@ namespace GardeDex.ViewModel
                     if (GlobalSystemParam.IsAnyCompanyLogin)
                     {
                         retParam = _bizLogic.SDQueryKhdaInfo(reqData);
-                        if (retParam.ContainsKey("sUser"))
+                        if (retParam.ContainsKey("data"))
                         {
-                            queryData = new ObservableCollection<ParentClass>((List<khda_info>)retParam["sUser"]);
+                            queryData = new ObservableCollection<ParentClass>((List<khda_info>)retParam["data"]);
                         }
                         else 
                         {
@@ -773,7 +773,7 @@ namespace GardeDex.ViewModel
 
                         if (dataOperationFunctions.DelOrUpdByIDList("ETR_U_INFO", "USER_PWD", userIds))
                         {
-                            retParam.Add("sUser", "");
+                            retParam.Add("data", "");
                         }
                     }
                     break;
@@ -791,7 +791,7 @@ namespace GardeDex.ViewModel
                         lKhdaInfos.Add(khdainfos);
                     }
                     retParam = _bizLogic.SDDeleteKhdaInfo(lKhdaInfos);
-                    if (retParam.ContainsKey("sUser"))
+                    if (retParam.ContainsKey("data"))
                     {
                         foreach (KeyValuePair<string, ParentClass> khdadata in SelectedDC)
                         {
@@ -814,14 +814,14 @@ namespace GardeDex.ViewModel
 
                     if (dataOperationFunctions.DelOrUpdByIDList("ETR_CP_DEPART", "DP_INDEX", departIds))
                     {
-                        retParam.Add("sUser", "");
+                        retParam.Add("data", "");
                     }
                     break;
 
                     #endregion
             }
 
-            if (retParam.ContainsKey("sUser"))
+            if (retParam.ContainsKey("data"))
             {
                 retRows = 1;
             }
@@ -977,9 +977,9 @@ namespace GardeDex.ViewModel
                 List<user_info> lUsers = SelectedDC.Values.Cast<user_info>().ToList();
                 lUsers.ForEach(c => c.User_Pwd = ETRIMP_Common.CommonFunctions.StringToMD5Hash(GlobalSystemParam.UserDefaultPwd, 0));
                 Dictionary<string, object> retParam = _platformProcessing.SDEditUserInfo(lUsers);
-                if (retParam.ContainsKey("errMsg"))
+                if (retParam.ContainsKey("errorInfo"))
                 {
-                    errMsg = retParam["errMsg"].ToString();
+                    errMsg = retParam["errorInfo"].ToString();
                     return false;
                 }
 
