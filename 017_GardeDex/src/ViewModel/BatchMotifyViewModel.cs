@@ -383,7 +383,7 @@ namespace GardeDex.ViewModel
 
                             // Only the "学生管理" tag is handled. For any other tag, isUpdSuccess
                             // stays false and the continuation reports a failure.
-                            if (GlobalSystemParam.IsAnyCompanyLogin && CurrentTag == "学生管理")
+                            if (GlobalSystemParam.IsAnyCompanyLogin && CurrentTag == "user_info")
                             {
                                 List<Entities.user_info> userList = new List<Entities.user_info>();
 
@@ -402,20 +402,20 @@ namespace GardeDex.ViewModel
 
                                 Dictionary<string, object> returnValues = _bizLogic.SDEditUserInfo(userList);
 
-                                // The business layer reports failure through an "ErrorMessage" key
+                                // The business layer reports failure through an "ERR" key
                                 // rather than an exception. That text is shown to the operator.
-                                if (returnValues.ContainsKey("ErrorMessage"))
+                                if (returnValues.ContainsKey("ERR"))
                                 {
                                     isUpdSuccess = false;
 
-                                    ErrowText = "修改失败：" + returnValues["ErrorMessage"];
+                                    ErrowText = "修改失败：" + returnValues["ERR"];
                                 }
                                 else
                                 {
                                     isUpdSuccess = true;
                                 }
                             }
-                            else if (!GlobalSystemParam.IsAnyCompanyLogin && CurrentTag == "学生管理")
+                            else if (!GlobalSystemParam.IsAnyCompanyLogin && CurrentTag == "user_info")
                             {
                                 //修改所属单位
                                 string tmp = ServerManagerViewModel.instance.departComboxList.Where(i => i.dpname == ChangeToText).Select(i => i.depart_ID).First();
@@ -521,7 +521,7 @@ namespace GardeDex.ViewModel
         {
             batchModifyXmlDic = entityXml;
 
-            if (CurrentTag == "学生管理")
+            if (CurrentTag == "user_info")
             {
                 if (GlobalSystemParam.IsAnyCompanyLogin)
                 {

@@ -50,15 +50,15 @@ namespace GardeDex.ViewModel
         {
             _users = QueryUserInfoUrl(enterpriseSD);
             Dictionary<string, object> result = platformDataLogic.SDQueryKhdaInfo(enterpriseSD);
-            // A missing "result" key is treated as no existing customers, so every row becomes an
+            // A missing "data" key is treated as no existing customers, so every row becomes an
             // insert; the list is never left null on this path.
-            if (!result.ContainsKey("result"))
+            if (!result.ContainsKey("data"))
             {
                 _khdas = new List<khda_info>();
             }
             else
             {
-                _khdas = (List<khda_info>)result["result"];
+                _khdas = (List<khda_info>)result["data"];
             }
         }
 
@@ -142,9 +142,9 @@ namespace GardeDex.ViewModel
                     if (insertRecords.Count > 0)
                     {
                         Dictionary<string, object> messageInsert = platformDataLogic.SDAddKhdaInfo(insertRecords);
-                        if (messageInsert.ContainsKey("result"))
+                        if (messageInsert.ContainsKey("ERR"))
                         {
-                            _tempErroText.AppendLine("新增错误:" + messageInsert["result"]);
+                            _tempErroText.AppendLine("新增错误:" + messageInsert["ERR"]);
                         }
                         else
                         {
@@ -192,9 +192,9 @@ namespace GardeDex.ViewModel
                     if (updateRecords.Count > 0)
                     {
                         Dictionary<string, object> messageUpdate = platformDataLogic.SDEditKhdaInfo(updateRecords);
-                        if (messageUpdate.ContainsKey("result"))
+                        if (messageUpdate.ContainsKey("ERR"))
                         {
-                            _tempErroText.AppendLine(string.Format("更新错误:{0}", messageUpdate["result"]));
+                            _tempErroText.AppendLine(string.Format("更新错误:{0}", messageUpdate["ERR"]));
                         }
                     }
                     // Disposed only on the success path after validation; a failed check or
@@ -489,11 +489,11 @@ namespace GardeDex.ViewModel
         {
             Dictionary<string, object> resUser = platformDataLogic.SDQueryUserInfo(enterpriseSD);
             List<user_info> list = new List<user_info>();
-            if (resUser.ContainsKey("result"))
+            if (resUser.ContainsKey("data"))
             {
-                List<user_info> result = ((List<user_info>)resUser["result"]);
+                List<user_info> result = ((List<user_info>)resUser["data"]);
                 result.ForEach(p => list.Add(p));
-                // Users are ordered by Role_ID descending; an absent "result" key yields an empty
+                // Users are ordered by Role_ID descending; an absent "data" key yields an empty
                 // list rather than null, which also ends the wait loop.
                 list = list.OrderByDescending(p => p.Role_ID).ToList();
             }

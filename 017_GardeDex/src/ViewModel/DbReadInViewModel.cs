@@ -359,11 +359,11 @@ namespace GardeDex.ViewModel
                 Entities.SDQueryRequestEntity sdQueryEntity = new Entities.SDQueryRequestEntity();
                 sdQueryEntity.XTTS_SD_ID = GlobalSystemParam.NsrdjNo;//当前纳税人
                 Dictionary<string, object> retVal = platformDataLogic.SDQueryKhdaInfo(sdQueryEntity);
-                // Without a "retval" entry the platform is treated as having no records, and
+                // Without a "data" entry the platform is treated as having no records, and
                 // numbering starts from "00000".
-                if (retVal.ContainsKey("retval"))
+                if (retVal.ContainsKey("data"))
                 {
-                    khda_info_List = (List<khda_info>)retVal["retval"];
+                    khda_info_List = (List<khda_info>)retVal["data"];
                     // Max compares khda_no as strings, so the order is by characters, not by
                     // number; fixed-width numbers such as "00000" keep both orders the same.
                     khdaSDQueryCnt = khda_info_List.Max(a => a.khda_no);
