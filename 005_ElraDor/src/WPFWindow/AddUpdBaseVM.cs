@@ -204,7 +204,7 @@ namespace ElraDor.WPFWindow
             set { _DrawerButtonVisibility = value; RaisePropertyChanged("DrawerButtonVisibility"); }
         }
 
-        protected ObservableCollection<string> dataGridOneItemsSource;
+        protected ObservableCollection<string> dataGridOneItemsSource = new ObservableCollection<string>();
         /// <summary>
         /// datagrid控件数据源
         /// </summary>
@@ -281,7 +281,7 @@ namespace ElraDor.WPFWindow
             }
         }
 
-        protected ObservableCollection<string> dataGridTwoItemsSource;
+        protected ObservableCollection<string> dataGridTwoItemsSource = new ObservableCollection<string>();
         /// <summary>
         /// datagrid控件数据源
         /// </summary>
