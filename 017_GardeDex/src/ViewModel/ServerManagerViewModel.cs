@@ -1057,8 +1057,8 @@ namespace GardeDex.ViewModel
             {
                 dlt = new DownloadTemplate{Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive)};
                 var vmodel = (DownloadTemplateViewModel)dlt.DataContext;
-                vmodel.DownloadTemplate();
                 vmodel.customDictionary = EntityAttribute;
+                vmodel.DownloadTemplate();
                 dlt.ShowDialog();
             }
             catch (Exception ex)
