@@ -4,7 +4,8 @@ using GardeDex.ViewModel;
 namespace GardeDex
 {
     /// <summary>
-    /// The main window App.xaml's StartupUri names: hosts ServerManagerViewModel (users, customers, departments).
+    /// The main window App.xaml's StartupUri names: hosts ServerManagerViewModel (users, customers, departments)
+    /// and hands it on as ServerManagerViewModel.instance (the dialogs refresh it there); starts its tray icon.
     /// </summary>
     public partial class MainWindow : MetroWindow
     {
@@ -12,6 +13,7 @@ namespace GardeDex
         {
             InitializeComponent();
             DataContext = ServerManagerViewModel.instance = new ServerManagerViewModel();
+            new NotifyIconServer(ServerManagerViewModel.instance, System.Drawing.Icon.ExtractAssociatedIcon(System.Reflection.Assembly.GetEntryAssembly().Location), ETRIMP_Common.GlobalSystemParam.SysName).Start();
         }
     }
 }
