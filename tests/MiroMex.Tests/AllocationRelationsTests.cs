@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Entities;
+using Entities.CustomsDeclaration;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+// The test classes share the process-wide database settings (DataDirectory, key): run them one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MiroMex.Tests
+{
+    /// <summary>
+    /// 006's allocation-relations dialog (AllocationRelationsVM) on a temporary encrypted local
+    /// database, through the CustomerDeclarationQuery calls it makes: the code list is read from
+    /// t_cuscw_pub_dbfcode, and on OK the chosen code is written to xgdm of the selected
+    /// declarations, keyed by bgd_no (product view).
+    /// </summary>
+    public class AllocationRelationsTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+        private readonly DataOperate db;
+
+        public AllocationRelationsTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "bgdglgx-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "bgdglgx-key" };
+            db = new DataOperate();
+            db.ExecuteSql("create table t_cuscw_pub_dbfcode (dbfcode_ID text, dbfcode text, dbfname text, dbftable text)");
+            db.ExecuteSql("create table t_cuscw_ckbgd_jbxx (ckbgd_ID text, bgd_no text, xgdm text)");
+            db.Insert("t_cuscw_pub_dbfcode", new Dictionary<string, object> { { "dbfcode_ID", "1" }, { "dbfcode", "GPT|1" }, { "dbfname", "a" }, { "dbftable", "t1" } });
+            db.Insert("t_cuscw_pub_dbfcode", new Dictionary<string, object> { { "dbfcode_ID", "2" }, { "dbfcode", "5" }, { "dbfname", "b" }, { "dbftable", "t2" } });
+            foreach (string no in new[] { "530120231000000001", "530120231000000002", "530120231000000003" })
+            {
+                db.Insert("t_cuscw_ckbgd_jbxx", new Dictionary<string, object> { { "ckbgd_ID", no.Substring(17) }, { "bgd_no", no }, { "xgdm", "" } });
+            }
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void TheChosenCodeIsWrittenToTheSelectedDeclarationsOnly()
+        {
+            CustomerDeclarationQuery business = new CustomerDeclarationQuery();
+            List<t_dbfcode_info> codes = business.GetTableInfo<t_dbfcode_info>("t_cuscw_pub_dbfcode")
+                .Where(e => e.dbfcode != "GPT|1" && e.dbfcode != "GPT|2").ToList();
+            Assert.Equal(new[] { "5" }, codes.Select(e => e.dbfcode).ToArray());
+
+            business.UpdateTableInfo("t_cuscw_ckbgd_jbxx", new Dictionary<string, object> { { "xgdm", codes[0].dbfcode } },
+                "bgd_no", new List<string> { "530120231000000001", "530120231000000003" });
+
+            Assert.Equal("5", db.GetDataScalar("t_cuscw_ckbgd_jbxx", "xgdm", " where bgd_no = '530120231000000001'"));
+            Assert.Equal("", db.GetDataScalar("t_cuscw_ckbgd_jbxx", "xgdm", " where bgd_no = '530120231000000002'"));
+            Assert.Equal("5", db.GetDataScalar("t_cuscw_ckbgd_jbxx", "xgdm", " where bgd_no = '530120231000000003'"));
+        }
+    }
+}
