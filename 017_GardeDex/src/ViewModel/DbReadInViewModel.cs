@@ -359,11 +359,11 @@ namespace GardeDex.ViewModel
                 Entities.SDQueryRequestEntity sdQueryEntity = new Entities.SDQueryRequestEntity();
                 sdQueryEntity.XTTS_SD_ID = GlobalSystemParam.NsrdjNo;//当前纳税人
                 Dictionary<string, object> retVal = platformDataLogic.SDQueryKhdaInfo(sdQueryEntity);
-                // Without a "retval" entry the platform is treated as having no records, and
+                // Without a "data" entry the platform is treated as having no records, and
                 // numbering starts from "00000".
-                if (retVal.ContainsKey("retval"))
+                if (retVal.ContainsKey("data"))
                 {
-                    khda_info_List = (List<khda_info>)retVal["retval"];
+                    khda_info_List = (List<khda_info>)retVal["data"];
                     // Max compares khda_no as strings, so the order is by characters, not by
                     // number; fixed-width numbers such as "00000" keep both orders the same.
                     khdaSDQueryCnt = khda_info_List.Max(a => a.khda_no);
@@ -496,14 +496,14 @@ namespace GardeDex.ViewModel
                 if (_platformDatas.Count > 0)
                 {
                     Dictionary<string, object> retPlaCompInfoVal = platformDataLogic.SDAddKhdaInfo(_platformDatas);
-                    if (retPlaCompInfoVal.ContainsKey("error"))
+                    if (retPlaCompInfoVal.ContainsKey("ERR"))
                     {
 
                         // A duplicate-record reply is parsed as comma-separated messages, each
                         // with the client number and taxpayer ID between fixed marker texts.
-                        if (retPlaCompInfoVal["error"].ToString().Contains("重复记录"))
+                        if (retPlaCompInfoVal["ERR"].ToString().Contains("重复记录"))
                         {
-                            string[] retErrorDatas = retPlaCompInfoVal["error"].ToString().Split(',');
+                            string[] retErrorDatas = retPlaCompInfoVal["ERR"].ToString().Split(',');
 
                             foreach (string retErrorData in retErrorDatas)
                             {
@@ -531,7 +531,7 @@ namespace GardeDex.ViewModel
                         {
                             // Any other server error stops the run with no local database files
                             // created; it is shown through ErrorText when the worker completes.
-                            _errorBuilder.AppendLine(string.Concat("服务端错误信息：", retPlaCompInfoVal["error"]));
+                            _errorBuilder.AppendLine(string.Concat("服务端错误信息：", retPlaCompInfoVal["ERR"]));
                         }
                     }
                     else {
