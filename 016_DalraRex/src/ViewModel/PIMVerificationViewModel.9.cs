@@ -270,7 +270,7 @@ namespace DalraRex.ViewModel
             SubTotalViewModel context = (SubTotalViewModel)WPF_Subtotal.DataContext;
             // Details are prepared before the dialog is shown, because ShowDialog blocks until it
             // closes.
-            context.PrintInventoryDetails2();
+            context.SelectData();
             WPF_Subtotal.ShowDialog();
         }
 
