@@ -258,7 +258,7 @@ namespace DalraRex.ViewModel
                         {
                             if (LsDataset.Tables[0].Rows.Count > 0)
                             {
-                                GoodCode = LsDataset.Tables[0].Rows[0]["g_code"].ToString();
+                                GoodCode = LsDataset.Tables[0].Rows[0]["fjm"].ToString();
                             }
                         }
                     }
