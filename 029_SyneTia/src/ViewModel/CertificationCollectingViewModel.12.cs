@@ -64,9 +64,9 @@ namespace SyneTia.ViewModel
 
             // The count text is set before the records so the export view shows the number of
             // selected entries.
-            DataExportViewModel.instance.OverrideCountChangedEvent("您当前选中了" + SelectedDC.Count());
+            DataExportViewModel.instance.TipsText = "您当前选中了" + SelectedDC.Count();
             DataExportViewModel.instance.SelectedCustomsDeclarationsCollection = new ObservableCollection<IDataInfo>(SelectedDC.Values.ToList());
-            DataExportViewModel.instance.ExportTable = dt;
+            DataExportViewModel.instance.TempTable = dt;
             DataExportViewModel.instance.EntityXml = filterResult;
 
             DataExportViewModel.instance.NotMustFields = GetNotMustFields(AsEntity.GetType().Name);

@@ -166,7 +166,7 @@ namespace SyneTia.ViewModel
                     dt.TableName = XtHelper.GetXtName(AsEntity.GetType().Name, ETRIMP_Common.CommonEnum.XtHelperType.Table);
                     var rearrangeViewModel = (RearrangementOfItemNoViewModel)rearrangeWindow.DataContext;
                     rearrangeViewModel.OperatingData = dt;
-                    rearrangeViewModel.TitleText = string.Format("共 {0} 条数据", dt.Rows.Count);
+                    rearrangeViewModel.SelectRowsText = string.Format("共 {0} 条数据", dt.Rows.Count);
                     // The certificate number is taken from the first selected entry only; the
                     // count check above ensures at least one exists.
                     rearrangeViewModel.CertificateNo = SelectedDC.Values.First().CertificateNo;
