@@ -120,6 +120,20 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
+        public void CustomsDeclarationImportListsOnlyProductRowsWithoutDeclarationNumber()
+        {
+            new DataOperate().ExecuteSql("create table SbCkbgd_Product (EX_ID text, ckbgd_ID text, bgd_no text, jygs_no text, hgcmname text)");
+            new DataOperate().ExecuteSql("insert into SbCkbgd_Product values ('e1','c1','','','free'), ('e2','c2','0123','','declared')");
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.XH;
+
+            var screen = new SyneTia.ViewModel.CustomsDeclarationImportViewModel();
+
+            Assert.Single(screen.ConfirmationDb);
+            Assert.Equal("c1", screen.ConfirmationDb[0].ckbgd_ID);
+            Assert.Equal("free", screen.ConfirmationDb[0].hgcmname);
+        }
+
+        [Fact]
         public void StartRefusesMissingOrForeignLaunchArguments()
         {
             Assert.False(query.CheckGlobleParam(new string[0]));
