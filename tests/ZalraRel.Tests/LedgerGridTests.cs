@@ -85,5 +85,15 @@ namespace ZalraRel.Tests
             Assert.Single(export);
             Assert.Equal("E3", export[0].bgd_no);
         }
+            [Fact]
+        public void DetailSearchCountsTheRowsOfEachSidesTable()
+        {
+            db.ExecuteSql("create table ZX_INTERFACEPORTITEM_1V (id varchar(10))");
+            db.ExecuteSql("insert into ZX_INTERFACEPORTITEM_1V values ('1')");
+            db.ExecuteSql("insert into ZX_INTERFACEPORTITEM_1V values ('2')");
+
+            // As DetailsSearchViewModel.GetTssbDataCurrentCount.
+            Assert.Equal(2, new MatchingDocumentBizLogic().QueryDataAmount("ZX_INTERFACEPORTITEM_1V"));
+        }
     }
 }
