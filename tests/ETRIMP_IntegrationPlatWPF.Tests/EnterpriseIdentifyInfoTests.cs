@@ -34,6 +34,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-test" };
             new DataOperate().ExecuteSql("create table EnterpriceRDXX (nsrdj_no text, sq_date text, ysmj text, ysfw text, wzfqy text)");
+            new DataOperate().ExecuteSql("create table EnterpriceRDBG (rdbg_ID text, sq_date datetime, field_mean text, field_old text, field_new text, fszl text, note text, sh_flag text)");
         }
 
         public void Dispose()
@@ -57,6 +58,31 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             Assert.Equal("2024-03-05", vm.EnterpriseRDXXInfo.sq_date);
             Assert.Equal("Y", vm.EnterpriseRDXXInfo.ysmj);
             Assert.Equal("P", vm.EnterpriseRDXXInfo.ysfw);
+        }
+    
+        private static void AddChange(string id, string date, string field, string fszl, string shFlag)
+        {
+            new DataOperate().Insert("EnterpriceRDBG", new Dictionary<string, object>
+            {
+                { "rdbg_ID", id }, { "sq_date", date }, { "field_mean", field }, { "field_old", "old" },
+                { "field_new", "new" }, { "fszl", fszl }, { "note", "n" + id }, { "sh_flag", shFlag }
+            });
+        }
+
+        [Fact]
+        public void Filing_changes_are_grouped_by_month()
+        {
+            AddChange("1", "2024-03-05 00:00:00", "nsrmc", "A", "0");
+            AddChange("2", "2024-03-20 00:00:00", "dz", "B", "1");
+            AddChange("3", "2024-04-02 00:00:00", "fr", "C", "0");
+
+            EIFilingChangeViewModel vm = new EIFilingChangeViewModel();
+
+            Assert.Equal(2, vm.EIFilingChangeCollection.Count);
+            Assert.Equal("A,B", vm.EIFilingChangeCollection[0].Fsj);
+            Assert.Equal("1", vm.EIFilingChangeCollection[0].ShFlag);
+            Assert.Equal(2, vm.EIFilingChangeCollection[0].ContentOfChangeCollection.Count);
+            Assert.Same(vm.EIFilingChangeCollection[0], vm.CurrentEIFilingChange);
         }
     }
 }
