@@ -12,6 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     /// The repeated-invoice explanation dialog (WinFXXXExplain): in declaration mode the flagged
     /// and unflagged purchase lines are listed together, and the list is exported to a workbook.
     /// </summary>
+    [Collection("platform files")]
     public class WinFXXXExplainTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "jt034-fxxx-" + Guid.NewGuid().ToString("N"));
