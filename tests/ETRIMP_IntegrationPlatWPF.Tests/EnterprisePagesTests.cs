@@ -10,17 +10,17 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The enterprise identification page: its view model reads the filing record from the
-    /// local EnterpriceRDXX table (temporary SQLite database) when it is created.
+    /// The enterprise information pages (basic information, identification, filing changes): each
+    /// view model reads its records from the local tables (temporary SQLite database) when created.
     /// </summary>
     [Collection("platform files")]
-    public class EnterpriseIdentifyInfoTests : IDisposable
+    public class EnterprisePagesTests : IDisposable
     {
         private readonly string dir;
         private readonly string marker;
         private readonly bool madeMarker;
 
-        public EnterpriseIdentifyInfoTests()
+        public EnterprisePagesTests()
         {
             dir = Path.Combine(Path.GetTempPath(), "jt034-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -34,6 +34,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-test" };
             new DataOperate().ExecuteSql("create table EnterpriceRDXX (nsrdj_no text, sq_date text, ysmj text, ysfw text, wzfqy text)");
+            new DataOperate().ExecuteSql("create table systeminfo (cpcode text, cpname text, nsrdj_no text, shxy_no text, row_Create_Time text)");
+            new DataOperate().ExecuteSql("create table TabOpcneDescriptionListBaseData (ACC_NO text, ENGLISH_NAME text)");
             new DataOperate().ExecuteSql("create table EnterpriceRDBG (rdbg_ID text, sq_date datetime, field_mean text, field_old text, field_new text, fszl text, note text, sh_flag text)");
         }
 
@@ -83,6 +85,26 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             Assert.Equal("1", vm.EIFilingChangeCollection[0].ShFlag);
             Assert.Equal(2, vm.EIFilingChangeCollection[0].ContentOfChangeCollection.Count);
             Assert.Same(vm.EIFilingChangeCollection[0], vm.CurrentEIFilingChange);
+        }
+    
+        [Fact]
+        public void Basic_information_comes_from_the_newest_system_record()
+        {
+            new DataOperate().Insert("systeminfo", new Dictionary<string, object>
+            {
+                { "cpcode", "3100000001" }, { "cpname", "Old Name" }, { "nsrdj_no", "N1" }, { "shxy_no", "S1" }, { "row_Create_Time", "2023-01-01 00:00:00" }
+            });
+            new DataOperate().Insert("systeminfo", new Dictionary<string, object>
+            {
+                { "cpcode", "3100000002" }, { "cpname", "Test Trading Co" }, { "nsrdj_no", "N2" }, { "shxy_no", "S2" }, { "row_Create_Time", "2024-01-01 00:00:00" }
+            });
+
+            EIBasicInfoViewModel vm = new EIBasicInfoViewModel();
+
+            Assert.Equal("3100000002", vm.EnterpriseInfo.CustomsCode);
+            Assert.Equal("Test Trading Co", vm.EnterpriseInfo.EnterpriseName);
+            Assert.Equal("N2", vm.EnterpriseInfo.DutyParagraph);
+            Assert.Equal("S2", vm.EnterpriseInfo.SocialCreditCode);
         }
     }
 }
