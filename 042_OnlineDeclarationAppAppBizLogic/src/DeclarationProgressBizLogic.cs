@@ -32,7 +32,7 @@ namespace OnlineDeclarationAppAppBizLogic
     /// </summary>
     public partial class DeclarationProgressBizLogic
     {
-        private DataOperate dataOperate = null;
+        private DataOperate dataOperate = new DataOperate();
         readonly OssHelper ossHelper = null;
         private DataOperationFunctions dataOperationFunctions = null;
         private readonly InterfaceClassLibrary interfaceClassLibrary;

@@ -77,6 +77,14 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         }
 
         [Fact]
+        public void StartReadsTheTradeTypeFromTheLocalDatabase()
+        {
+            // App's first step (DeclarationProgressBizLogic.IsManufacturingOrForeignTrade) on a local
+            // database without the ZSYDB declaration schema: no processing-trade mark, so "".
+            Assert.Equal(string.Empty, new DeclarationProgressBizLogic().IsManufacturingOrForeignTrade(""));
+        }
+
+        [Fact]
         public void NextFeedbackNumberCarriesIntoLetters()
         {
             FeedBackClassLibrary logic = new FeedBackClassLibrary();
