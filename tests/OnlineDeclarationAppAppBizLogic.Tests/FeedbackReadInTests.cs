@@ -85,6 +85,20 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         }
 
         [Fact]
+        public void FeedbackRequestRecordIsKeptAndFoundByType()
+        {
+            new DataOperate().ExecuteSql("create table YCSB_YZQ_RECORD (yzqfk_record_ID text, ywlx text, sb_ym text, flag text, filename text, fkzt text, fkxx text, TabType text)");
+            OnlineDeclarationAppAppBizLogic.YZQFeedbackLogic logic = new OnlineDeclarationAppAppBizLogic.YZQFeedbackLogic();
+
+            Assert.True(logic.InsertRecord(new Entities.YCSBEntities.YZQRecordInfo { yzqfk_record_ID = "R1", sb_ym = "202611", flag = "0", fkzt = "SUCC", tabType = "DZFK" }));
+
+            Entities.YCSBEntities.YZQRecordInfo found = logic.QueryLatestYzqRecord("DZFK");
+            Assert.Equal("R1", found.yzqfk_record_ID);
+            Assert.Equal("202611", found.sb_ym);
+            Assert.Null(logic.QueryLatestYzqRecord("TSFK"));
+        }
+
+        [Fact]
         public void NextFeedbackNumberCarriesIntoLetters()
         {
             FeedBackClassLibrary logic = new FeedBackClassLibrary();
