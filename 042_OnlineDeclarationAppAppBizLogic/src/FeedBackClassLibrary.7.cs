@@ -118,7 +118,7 @@ namespace OnlineDeclarationAppAppBizLogic
                             dicResult.Add(dr["LMC"].ToString(), dr["LMC"].ToString());
                         }
                     }
-                    if ((bool)dr["SFXYQYZ"])
+                    if (dr["SFXYQYZ"].ToString() == "是")
                     {
                         listKey.Add(dr["LMC"].ToString());
                     }
