@@ -99,6 +99,17 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         }
 
         [Fact]
+        public void ProjectFeedbackColumnsMapBetweenFileAndTableNames()
+        {
+            FeedBackClassLibrary logic = new FeedBackClassLibrary();
+
+            Assert.Equal("F_23", logic.ReturnField("f_23", true, "项目申报反馈数据"));
+            Assert.Equal("f_1", logic.ReturnField("F_1", false, "项目申报反馈数据"));
+            Assert.Equal("F_2", logic.ReturnField("F_2", false, "项目申报反馈数据"));
+            Assert.Equal("f_23", logic.ReturnField("f_23", true, "其他表"));
+        }
+
+        [Fact]
         public void NextFeedbackNumberCarriesIntoLetters()
         {
             FeedBackClassLibrary logic = new FeedBackClassLibrary();
