@@ -79,5 +79,24 @@ namespace ETRIMP_BusinessLogic.Tests
             Assert.False(new PlatformProcessing().BizCheckCaPwd(out msg));
             Assert.Equal("用户尚未设置CA密码!", msg);
         }
+
+        [Fact]
+        public void BusinessTypesAndCodeTablesLoadFromTheLocalDatabase()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
+            foreach (var c in new[] { "A", "1", "6", "K", "B" })
+                db.ExecuteSql("insert into BusinessTypecode values ('" + c + "', 'x')");
+            db.ExecuteSql("create table TradeMode (tdcode text, tdname text)");
+            db.ExecuteSql("insert into TradeMode values ('0110', 'general')");
+
+            var logic = new PlatformProcessing();
+            logic.GetCollectionYwlx();
+            Assert.Equal(new[] { "A", "B" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(GlobalSystemParam.CollectionYwlx, m => m.Typecode)));
+            Assert.Equal(new[] { "1", "A", "B", "K" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(GlobalSystemParam.CollectionYwlxWzf, m => m.Typecode)));
+
+            logic.InitMB(new[] { "Select * From TradeMode" });
+            Assert.Equal("0110", Assert.Single(GlobalSystemParam.TdCodeList).tdcode);
+        }
     }
 }
