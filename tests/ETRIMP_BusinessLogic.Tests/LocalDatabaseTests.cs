@@ -98,5 +98,15 @@ namespace ETRIMP_BusinessLogic.Tests
             logic.InitMB(new[] { "Select * From TradeMode" });
             Assert.Equal("0110", Assert.Single(GlobalSystemParam.TdCodeList).tdcode);
         }
+
+        [Fact]
+        public void EnterpriseInfoIsReadFromTheLocalDatabase()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("create table enterprice_info (cpcode text, cpname text)");
+            db.ExecuteSql("insert into enterprice_info values ('C001', 'Test Co')");
+            var list = new SystemInfo().GetEnterpriceInfo();
+            Assert.Equal("C001", Assert.Single(list).cpcode);
+        }
     }
 }

@@ -269,7 +269,7 @@ namespace ETRIMP_BusinessLogic
                             break;
                         case "Select * From Registration":
                             // Unlike the other cases, this one passes the array entry itself to
-                            // Query.
+                            // QueryData.
                             GlobalSystemParam.BiCodeList = kmKkJlJyli.QueryData<Entities.CurrencyType>(findSqLstr);
                             break;
                         default:
