@@ -10,6 +10,7 @@ namespace ETRIMP_BusinessLogic.Tests
 {
     // Declaration figures and the CA password check on a small local (SQLite) database, reached the
     // way the installed program reaches it (DataConfig.xml, local mode).
+    [Collection("GlobalSystemParam")]
     public class LocalDatabaseTests : IDisposable
     {
         private readonly string dir;
@@ -107,6 +108,17 @@ namespace ETRIMP_BusinessLogic.Tests
             db.ExecuteSql("insert into enterprice_info values ('C001', 'Test Co')");
             var list = new SystemInfo().GetEnterpriceInfo();
             Assert.Equal("C001", Assert.Single(list).cpcode);
+        }
+
+        [Fact]
+        public void RestoreClearsTheBufferRowsOfTheOtherDeclarationKinds()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("create table t_sys_buffer (STR5 text)");
+            db.ExecuteSql("insert into t_sys_buffer values ('0'); insert into t_sys_buffer values ('1'); insert into t_sys_buffer values ('2')");
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.BITStudy;
+            Assert.True(new PlatformProcessing().BackupRestoreUpdateBgd());
+            Assert.Equal("2", db.ExecuteScalar("select group_concat(STR5) from t_sys_buffer").ToString());
         }
     }
 }

@@ -6,6 +6,7 @@ using Xunit;
 namespace ETRIMP_BusinessLogic.Tests
 {
     // The start-argument checks every program runs first (SystemInfo.CheckGlobleParamWpf / CheckGlobleParam).
+    [Collection("GlobalSystemParam")]
     public class StartArgumentTests
     {
         private static string StartString(string mark)
