@@ -27,7 +27,7 @@ namespace DataAccess_SystemInfo
         {
             string sql = @"select * from systeminfo";
             DataOperate o = new DataOperate();
-            var systeminfos = o.Query<SystemInfoEntity>(sql).ToList();
+            var systeminfos = o.QueryData<SystemInfoEntity>(sql).ToList();
 
             return systeminfos[0];    
         }

@@ -108,6 +108,10 @@ namespace ETRIMP_BusinessLogic.Tests
             db.ExecuteSql("insert into enterprice_info values ('C001', 'Test Co')");
             var list = new SystemInfo().GetEnterpriceInfo();
             Assert.Equal("C001", Assert.Single(list).cpcode);
+
+            db.ExecuteSql("create table systeminfo (sb_version text)");
+            db.ExecuteSql("insert into systeminfo values ('2.5')");
+            Assert.Equal("2.5", new SystemInfo().GetSbVersion());
         }
 
         [Fact]
