@@ -10,6 +10,7 @@ namespace ETRIMP_BusinessLogic.Tests
 {
     // Declaration figures and the CA password check on a small local (SQLite) database, reached the
     // way the installed program reaches it (DataConfig.xml, local mode).
+    [Collection("GlobalSystemParam")]
     public class LocalDatabaseTests : IDisposable
     {
         private readonly string dir;
@@ -78,6 +79,50 @@ namespace ETRIMP_BusinessLogic.Tests
             db.ExecuteSql("update HL_KPS_P_CONFIG set PARAMTYPE = '0'");
             Assert.False(new PlatformProcessing().BizCheckCaPwd(out msg));
             Assert.Equal("用户尚未设置CA密码!", msg);
+        }
+
+        [Fact]
+        public void BusinessTypesAndCodeTablesLoadFromTheLocalDatabase()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
+            foreach (var c in new[] { "A", "1", "6", "K", "B" })
+                db.ExecuteSql("insert into BusinessTypecode values ('" + c + "', 'x')");
+            db.ExecuteSql("create table TradeMode (tdcode text, tdname text)");
+            db.ExecuteSql("insert into TradeMode values ('0110', 'general')");
+
+            var logic = new PlatformProcessing();
+            logic.GetCollectionYwlx();
+            Assert.Equal(new[] { "A", "B" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(GlobalSystemParam.CollectionYwlx, m => m.Typecode)));
+            Assert.Equal(new[] { "1", "A", "B", "K" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(GlobalSystemParam.CollectionYwlxWzf, m => m.Typecode)));
+
+            logic.InitMB(new[] { "Select * From TradeMode" });
+            Assert.Equal("0110", Assert.Single(GlobalSystemParam.TdCodeList).tdcode);
+        }
+
+        [Fact]
+        public void EnterpriseInfoIsReadFromTheLocalDatabase()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("create table enterprice_info (cpcode text, cpname text)");
+            db.ExecuteSql("insert into enterprice_info values ('C001', 'Test Co')");
+            var list = new SystemInfo().GetEnterpriceInfo();
+            Assert.Equal("C001", Assert.Single(list).cpcode);
+
+            db.ExecuteSql("create table systeminfo (sb_version text)");
+            db.ExecuteSql("insert into systeminfo values ('2.5')");
+            Assert.Equal("2.5", new SystemInfo().GetSbVersion());
+        }
+
+        [Fact]
+        public void RestoreClearsTheBufferRowsOfTheOtherDeclarationKinds()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("create table t_sys_buffer (STR5 text)");
+            db.ExecuteSql("insert into t_sys_buffer values ('0'); insert into t_sys_buffer values ('1'); insert into t_sys_buffer values ('2')");
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.BITStudy;
+            Assert.True(new PlatformProcessing().BackupRestoreUpdateBgd());
+            Assert.Equal("2", db.ExecuteScalar("select group_concat(STR5) from t_sys_buffer").ToString());
         }
     }
 }
