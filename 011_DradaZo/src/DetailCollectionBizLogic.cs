@@ -839,13 +839,13 @@ namespace DradaZo
         /// <param name="errorEntiy"></param>
         public void CheckScShFlag(Entities.ParentClass dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy)
         {
-            string sbym = GetPStrValue(dataEntity, "sbym", null);
+            string sbym = GetPStrValue(dataEntity, "sb_ym", null);
             // Status '13' in yw_slsqzt marks the record locked for this sbym. Single quotes are
             // doubled because sbym is placed inside a SQL string literal.
             if (overDueLogic.Get_tab_count("yw_slsqzt", string.Format(@"slsqzt ='13' and bak='{0}'", (sbym ?? string.Empty).Replace("'", "''"))) > 0)
             {
                 ListErrorOne.Add("报关单已两化审核通过，不可修改！");
-                SetPValue(errorEntiy, "sbym", true);
+                SetPValue(errorEntiy, "sb_ym", true);
             }
         }
         #endregion
