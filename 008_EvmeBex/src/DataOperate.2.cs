@@ -153,7 +153,7 @@ namespace EvmeBex
         {
             if (fields.Length == 0)
             {
-                return this.QueryData<T>(tableName);
+                return this.Query<T>(tableName);
             }
             string sql = string.Format(DataOperateSql.QueryField, tableName, JoinStrings(fields));
             IList<T> value = this.QueryData<T>(sql);
@@ -171,7 +171,7 @@ namespace EvmeBex
         {
             if (condition.Length == 0)
             {
-                return this.QueryData<T>(tableName);
+                return this.Query<T>(tableName);
             }
             string sql = string.Format(DataOperateSql.QueryCondtion, tableName, CombCondition(condition));
             IList<T> value = this.QueryData<T>(sql);
@@ -190,7 +190,7 @@ namespace EvmeBex
         {
             if (condition.Length == 0)
             {
-                return this.QueryData<T>(tableName);
+                return this.Query<T>(tableName);
             }
             string wheresql = string.Format(DataOperateSql.QueryAsDetails, tableName, CombCondition(condition), sql);
             IList<T> value = this.QueryData<T>(wheresql);
@@ -236,7 +236,7 @@ namespace EvmeBex
         {
             if (list.Count == 0)
             {
-                return this.QueryData<T>(tableName);
+                return this.Query<T>(tableName);
             }
             StringBuilder strwhere = new StringBuilder();
             foreach (string s in list)
@@ -260,7 +260,7 @@ namespace EvmeBex
         {
             if (list.Count == 0)
             {
-                return QueryData(tableName).Tables[0];
+                return QueryData(string.Format(DataOperateSql.Query, tableName)).Tables[0];
             }
             StringBuilder strwhere = new StringBuilder();
             foreach (string s in list)
@@ -293,7 +293,7 @@ namespace EvmeBex
             DataSet ds = null;
             if (condition.Length == 0)
             {
-                ds = QueryData(tableName);
+                ds = QueryData(string.Format(DataOperateSql.Query, tableName));
             }
             else
             {

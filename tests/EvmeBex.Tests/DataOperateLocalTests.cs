@@ -97,6 +97,24 @@ namespace EvmeBex.Tests
         }
 
         [Fact]
+        public void EmptyConditionQueriesTheWholeTable()
+        {
+            Assert.Equal(2, dataOperate.Query<user_info>("user_info", new Tuple<string, QueryCondition, object>[0]).Count);
+            Assert.Equal(2, dataOperate.Query("user_info", new Tuple<string, QueryCondition, object>[0]).Tables[0].Rows.Count);
+        }
+
+        [Fact]
+        public void NullColumnOfAnotherTypeMapsToTheDefault()
+        {
+            dataOperate.ExecuteSql("alter table user_info add column birthday text");
+
+            IList<user_info> users = dataOperate.Query<user_info>("user_info");
+
+            Assert.Equal(2, users.Count);
+            Assert.Equal(default(DateTime), users[0].birthday);
+        }
+
+        [Fact]
         public void DatabaseIsEncryptedAndWrongPasswordIsRefused()
         {
             byte[] head = File.ReadAllBytes(Path.Combine(dir, GlobalSystemParam.LocalBaseName)).Take(15).ToArray();

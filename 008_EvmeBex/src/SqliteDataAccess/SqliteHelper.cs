@@ -1090,7 +1090,7 @@ namespace SqliteDataAccess
                             }
                             else
                             {
-                                object value = dr[oProperty_Name] == null ? null : Convert.ChangeType(dr[oProperty_Name], oproperty.PropertyType);
+                                object value = dr[oProperty_Name] == DBNull.Value ? null : Convert.ChangeType(dr[oProperty_Name], oproperty.PropertyType);
                                 oproperty.SetValue(ot, value, null);
                             }
                         }
