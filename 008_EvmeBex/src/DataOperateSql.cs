@@ -5,14 +5,14 @@ namespace EvmeBex
     /// </summary>
     internal static class DataOperateSql
     {
-        /// <summary>{0} 表名</summary>
-        internal const string Query = "select * from {0}";
+        /// <summary>{0} 表名, 或整条查询语句 (callers pass both, e.g. "t_ckbgd_info", "Select * From TradeMode")</summary>
+        internal const string Query = "select * from ({0})";
 
         /// <summary>{0} 表名 {1} 条件</summary>
         internal const string QueryCondtion = "select * from {0} where {1}";
 
-        /// <summary>{0} 表名 {1} 字段</summary>
-        internal const string QueryField = "select {1} from {0}";
+        /// <summary>{0} 表名或查询语句 {1} 字段</summary>
+        internal const string QueryField = "select {1} from ({0})";
 
         /// <summary>{0} 表名 {1} 字段 {2} 条件</summary>
         internal const string QueryFieldCondtion = "select {1} from {0} where {2}";

@@ -97,6 +97,16 @@ namespace EvmeBex.Tests
         }
 
         [Fact]
+        public void QueryTakesATableNameOrAWholeSelect()
+        {
+            IList<user_info> users = dataOperate.Query<user_info>("select * from user_info where User_Code = 'A02'");
+
+            Assert.Single(users);
+            Assert.Equal("Li", users[0].User_Name);
+            Assert.Equal("A01", dataOperate.Query<user_info>("select User_Code from user_info order by User_ID", new[] { "User_Code" })[0].User_Code);
+        }
+
+        [Fact]
         public void EmptyConditionQueriesTheWholeTable()
         {
             Assert.Equal(2, dataOperate.Query<user_info>("user_info", new Tuple<string, QueryCondition, object>[0]).Count);
