@@ -588,15 +588,11 @@ namespace EvmeBex  //导出模块得数据访问层
                 doc = new XmlDocument();
                 doc.Load(node);
                 XmlNode objParent = doc.SelectSingleNode("GlobalData");
-                // Key is inserted into the XPath as is; characters that are not valid in an XPath
-                // step make this throw and the method returns false.
-                XmlNode LoginModAddDOM = doc.SelectSingleNode("GlobalData/LoginModAdd/" + Key + "");
+                XmlNode LoginModAddDOM = doc.SelectSingleNode("GlobalData/LoginModAdd[@Key='" + Key + "']");
                 if (objParent == null)
                 {
                     return false;
                 }
-                // Each call with a lookup miss appends another LoginModAdd element, so repeated
-                // calls add duplicates rather than updating one.
                 if (LoginModAddDOM == null)
                 {
                     root = doc.CreateElement("LoginModAdd");
@@ -645,9 +641,7 @@ namespace EvmeBex  //导出模块得数据访问层
                 {
                     string strValue = string.Empty;
                     doc.Load(xmlReader);
-                    // Looks for a child element named Key under LoginModAdd and reads its Value
-                    // attribute; missing node or attribute gives false.
-                    XmlNode xnNode = doc.SelectSingleNode("GlobalData/LoginModAdd/" + Key + "");
+                    XmlNode xnNode = doc.SelectSingleNode("GlobalData/LoginModAdd[@Key='" + Key + "']");
                     if (xnNode != null && xnNode.Attributes["Value"] != null)
                     {
                         strValue = xnNode.Attributes["Value"].Value;
