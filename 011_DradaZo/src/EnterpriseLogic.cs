@@ -17,7 +17,7 @@ namespace DradaZo
              // null, so callers must check for it.
              IList<EnterpriceRDXXEntity> rdxxList = null;
              string sql = "select * from EnterpriceRDXX";
-             rdxxList = _dataOperate.QueryData<EnterpriceRDXXEntity>(sql);
+             rdxxList = _dataOperate.Query<EnterpriceRDXXEntity>(sql);
              if (rdxxList.Count > 0)
              {
                  // Only the exact texts 是 and 否 become Y and N; any other value, including null,
@@ -67,7 +67,7 @@ namespace DradaZo
         /// </summary>
         public IList<EnterpriceRDBGEntity> QueryEnterpriceRDBG()
         {
-            return _dataOperate.QueryData<EnterpriceRDBGEntity>("select * from EnterpriceRDBG");
+            return _dataOperate.Query<EnterpriceRDBGEntity>("select * from EnterpriceRDBG");
         }
 
     }

@@ -16,7 +16,7 @@ namespace DataAccess_SystemInfo
         public IList<EnterpriceEntity> GetEnterpriceInfo()
         {
             DataOperate o = new DataOperate();
-            var o_N0 = o.QueryData<EnterpriceEntity>("select * from enterprice_info");
+            var o_N0 = o.Query<EnterpriceEntity>("select * from enterprice_info");
             return o_N0;
         }
 
@@ -27,7 +27,7 @@ namespace DataAccess_SystemInfo
         {
             string sql = @"select * from systeminfo";
             DataOperate o = new DataOperate();
-            var systeminfos = o.QueryData<SystemInfoEntity>(sql).ToList();
+            var systeminfos = o.Query<SystemInfoEntity>(sql).ToList();
 
             return systeminfos[0];    
         }

@@ -30,7 +30,7 @@ namespace OnlineDeclarationAppAppBizLogic
            // The query has no ORDER BY, so "latest" is whatever row the database returns first;
            // the type value is quoted by EscapeSql before it goes into the SQL text. Returns null
            // when no row matches.
-           return (from record in dataOperate.QueryData<YZQRecordInfo>(string.Format("Select * from YCSB_YZQ_RECORD t where t.TabType='{0}' ", EscapeSql(thisYzqfkType))).ToList()
+           return (from record in dataOperate.Query<YZQRecordInfo>(string.Format("Select * from YCSB_YZQ_RECORD t where t.TabType='{0}' ", EscapeSql(thisYzqfkType))).ToList()
                    select record).FirstOrDefault();
        }
 

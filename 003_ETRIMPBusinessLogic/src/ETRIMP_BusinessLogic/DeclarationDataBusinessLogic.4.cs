@@ -189,7 +189,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // Loads the whole code table and joins on the new code value, so only changed
                 // codes with a nonempty name add a name update.
-                IList<CommodityCode> list_code = aJhj1lnTyi.QueryData<CommodityCode>("SELECT * FROM CommodityCode");
+                IList<CommodityCode> list_code = aJhj1lnTyi.Query<CommodityCode>("SELECT * FROM CommodityCode");
                 var list_upd = from code in list_code.AsEnumerable()
                                join dr in item.Ds.Tables[0].AsEnumerable().Where(r => r.GetString("Bgzd") == "HSBM")
                                on code.cmcode equals dr.GetString("BGHZ")

@@ -229,48 +229,48 @@ namespace ETRIMP_BusinessLogic
                     switch (findSqLstr)
                     {
                         case "Select * From TradeMode":
-                            GlobalSystemParam.TdCodeList = kmKkJlJyli.QueryData<TradeMode>("Select * From TradeMode");
+                            GlobalSystemParam.TdCodeList = kmKkJlJyli.Query<TradeMode>("Select * From TradeMode");
                             break;
                         case "Select * From DeparturePort":
-                            GlobalSystemParam.KaCodeList = kmKkJlJyli.QueryData<DeparturePort>("Select * From DeparturePort");
+                            GlobalSystemParam.KaCodeList = kmKkJlJyli.Query<DeparturePort>("Select * From DeparturePort");
                             break;
                         case "Select * From ExternalCurrencyType":
-                            GlobalSystemParam.ZhbiCodeList = kmKkJlJyli.QueryData<ExternalCurrencyType>("Select * From ExternalCurrencyType");
+                            GlobalSystemParam.ZhbiCodeList = kmKkJlJyli.Query<ExternalCurrencyType>("Select * From ExternalCurrencyType");
                             break;
                         case "Select * From MeansOfTransportation":
-                            GlobalSystemParam.YsfsCodeList = kmKkJlJyli.QueryData<MeansOfTransportation>("Select * From MeansOfTransportation");
+                            GlobalSystemParam.YsfsCodeList = kmKkJlJyli.Query<MeansOfTransportation>("Select * From MeansOfTransportation");
                             break;
                         case "Select * From ExchangeSettlement":
-                            GlobalSystemParam.JhfsCodeList = kmKkJlJyli.QueryData<ExchangeSettlement>("Select * From ExchangeSettlement");
+                            GlobalSystemParam.JhfsCodeList = kmKkJlJyli.Query<ExchangeSettlement>("Select * From ExchangeSettlement");
                             break;
                         case "Select * From DomesticSources":
-                            GlobalSystemParam.GndqdmCodeList = kmKkJlJyli.QueryData<DomesticSources>("Select * From DomesticSources");
+                            GlobalSystemParam.GndqdmCodeList = kmKkJlJyli.Query<DomesticSources>("Select * From DomesticSources");
                             break;
                         case "Select * From Countries":
-                            GlobalSystemParam.GbCodeList = kmKkJlJyli.QueryData<Countries>("Select * From Countries");
+                            GlobalSystemParam.GbCodeList = kmKkJlJyli.Query<Countries>("Select * From Countries");
                             break;
                         case "Select * From TaxKinds":
-                            GlobalSystemParam.ZmxzCodeList = kmKkJlJyli.QueryData<TaxKinds>("Select * From TaxKinds");
+                            GlobalSystemParam.ZmxzCodeList = kmKkJlJyli.Query<TaxKinds>("Select * From TaxKinds");
                             break;
                         case "Select * From PackageType":
-                            GlobalSystemParam.BzzlCodeList = kmKkJlJyli.QueryData<PackageType>("Select * From PackageType");
+                            GlobalSystemParam.BzzlCodeList = kmKkJlJyli.Query<PackageType>("Select * From PackageType");
                             break;
                         case "Select * From ExemptionMode":
-                            GlobalSystemParam.ZmfsCodeList = kmKkJlJyli.QueryData<ExemptionMode>("Select * From ExemptionMode");
+                            GlobalSystemParam.ZmfsCodeList = kmKkJlJyli.Query<ExemptionMode>("Select * From ExemptionMode");
                             break;
                         case "Select * From DestinationPort":
-                            GlobalSystemParam.GkhxCodeList = kmKkJlJyli.QueryData<DestinationPort>("Select * From DestinationPort");
+                            GlobalSystemParam.GkhxCodeList = kmKkJlJyli.Query<DestinationPort>("Select * From DestinationPort");
                             break;
                         case "Select * From UnitType":
-                            GlobalSystemParam.UnitCodeList = kmKkJlJyli.QueryData<Entities.UnitType>("Select * From UnitType");
+                            GlobalSystemParam.UnitCodeList = kmKkJlJyli.Query<Entities.UnitType>("Select * From UnitType");
                             break;
                         case "Select * From CommodityCode":
-                            GlobalSystemParam.CmCodeList = kmKkJlJyli.QueryData<Entities.CommodityCode>("Select * From CommodityCode");
+                            GlobalSystemParam.CmCodeList = kmKkJlJyli.Query<Entities.CommodityCode>("Select * From CommodityCode");
                             break;
                         case "Select * From Registration":
                             // Unlike the other cases, this one passes the array entry itself to
-                            // QueryData.
-                            GlobalSystemParam.BiCodeList = kmKkJlJyli.QueryData<Entities.CurrencyType>(findSqLstr);
+                            // Query.
+                            GlobalSystemParam.BiCodeList = kmKkJlJyli.Query<Entities.CurrencyType>(findSqLstr);
                             break;
                         default:
                             break;
@@ -295,7 +295,7 @@ namespace ETRIMP_BusinessLogic
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<BusinessTypeCode> GetCollectionYwlx()
         {
-            var YWLXDTResult = kmKkJlJyli.QueryData<BusinessTypeCode>("select typecode, typecodedesc from BusinessTypecode order by typecode");
+            var YWLXDTResult = kmKkJlJyli.Query<BusinessTypeCode>("select typecode, typecodedesc from BusinessTypecode order by typecode");
 
             var CONSTYWLXEXCLUDE_ZYCK = string.Empty;
 
