@@ -454,7 +454,7 @@ namespace TelriRix.ViewModel
                                     if (!string.IsNullOrEmpty(result) && !result.Equals(WindowMessage.AppMsgBoxStr.sPrintSuccessMsg2))
                                     {
                                         //打印失败则弹出信息提示框
-                                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(win, result,
+                                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(win as MahApps.Metro.Controls.MetroWindow, result,
                                             ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Titles,
                                             ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.None,
                                             ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
@@ -469,7 +469,7 @@ namespace TelriRix.ViewModel
                         IsPrinting = false;//解除控件锁定
                         ProgressBarVisibility = Visibility.Collapsed;//隐藏进度条
                         ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "打印命令：");
-                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(win,
+                        ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(win as MahApps.Metro.Controls.MetroWindow,
                             ETRIMP_Common.WindowMessage.AppMsgBoxStr.sPrintFailMsg,
                             ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Titles,
                             ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.None,
