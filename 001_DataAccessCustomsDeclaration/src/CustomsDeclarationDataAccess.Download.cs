@@ -26,6 +26,15 @@ namespace DataAccess_CustomsDeclaration
             return isC ? UpdateJKTS(JKDataTableToDic(nrTable)) : InsertJKTS(JKDataTableToDic(nrTable));
         }
 
+        /// <summary>
+        /// The AI download's declaration records (already keyed by declaration number and item), inserted
+        /// as the download's other records are.
+        /// </summary>
+        public int InsertCKTSAI(Dictionary<string, Dictionary<string, object>> dicBgdSQL)
+        {
+            return InsertCKTS(dicBgdSQL);
+        }
+
         public Dictionary<string, Dictionary<string, object>> CKDataTableToDic(DataTable nrTable)
         {
             return DataTableToDic(nrTable, false);

@@ -353,6 +353,17 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
             }
             return null;
         }
+        /// <summary>
+        /// A code table read by a whole select (the AI download's code tables), then filtered and sorted
+        /// through the table's view when a filter or sort is given.
+        /// </summary>
+        public DataTable GetTableDtData(string sql, string filter, string sort)
+        {
+            DataSet ds = dataOperate.QueryData(sql) as DataSet;
+            if (ds == null || ds.Tables.Count == 0) return null;
+            if (string.IsNullOrEmpty(filter) && string.IsNullOrEmpty(sort)) return ds.Tables[0];
+            return new DataView(ds.Tables[0], filter, sort, DataViewRowState.CurrentRows).ToTable();
+        }
         #endregion
 
         #region 写月poh文件

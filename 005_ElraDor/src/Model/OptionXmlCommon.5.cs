@@ -9,6 +9,15 @@ namespace ElraDor.Model
 {
     public partial class OptionXmlCommon
     {
+        /// <summary>
+        /// Whether the option file's ProductMode node holds the given product code (the AI download
+        /// shows its declaration check only in one product mode).
+        /// </summary>
+        public bool IsProductMode(string productCode)
+        {
+            return string.Equals(GetOneNodeInnertext("ProductMode"), productCode, StringComparison.OrdinalIgnoreCase);
+        }
+
         public String GetOneNodeInnertext(String node, bool isBool = false)
         {
             try

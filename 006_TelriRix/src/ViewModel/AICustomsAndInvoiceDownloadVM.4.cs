@@ -21,19 +21,19 @@ namespace TelriRix.ViewModel
         /// </summary>
         private DataRow FindCustomsRow(string code)
         {
-            if (!Oy1DObabXI.ContainsKey(code))
+            if (!patas.ContainsKey(code))
             {
                 DataRow[] rows = cmcode.Select("" + code, "");
                 if (rows.Length > 0)
                 {
-                    Oy1DObabXI[code] = rows[0];
+                    patas[code] = rows[0];
                 }
                 else
                 {
-                    Oy1DObabXI[code] = null;
+                    patas[code] = null;
                 }
             }
-            return Oy1DObabXI[code];
+            return patas[code];
         }
 
         /// <summary>

@@ -293,7 +293,7 @@ namespace TelriRix.ViewModel
                 downloadWorker.WorkerReportsProgress = true;
                 downloadWorker.WorkerSupportsCancellation = true;
                 downloadWorker.DoWork += new DoWorkEventHandler(OnDownloadDoWork);
-                downloadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnDownloadCompleted);
+                downloadWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(OnBgdDownloadCompleted);
             }
             // The log is cleared before each run so one result does not carry text from the run
             // before it.

@@ -13,5 +13,8 @@ namespace ElraDor.ResourceDic.Helper
         DisabledItem = 32,
         ErrorItem = 64,
         OrdinaryState = 128,
+        Waiting = 256,
+        Error = 512,
+        Complete = 1024,
     }
 }
