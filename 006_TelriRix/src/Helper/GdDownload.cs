@@ -26,6 +26,17 @@ namespace TelriRix.Helper
     public class Response
     {
         public ResContent response { get; set; }
+
+        /// <summary>The login reply's data (read by ImportDownloadVM.cmd_downloadReports).</summary>
+        public ResData Data { get; set; }
+    }
+
+    /// <summary>Data of the login reply: the fields the import download reads.</summary>
+    public class ResData
+    {
+        public string month { get; set; }
+        public string year { get; set; }
+        public string djddh { get; set; }
     }
 
     /// <summary>

@@ -110,7 +110,7 @@ namespace TelriRix.ViewModel
                     return;
                 }
 
-                if (!MatchesBgdPattern(Bgd, (string)GetResourceString(4786)))
+                if (!RegexIsMatch(Bgd, (string)GetResourceString(4786)))
                 {
                     ErrorMessage = (string)GetResourceString(4758);
                     return;
@@ -162,7 +162,7 @@ namespace TelriRix.ViewModel
                     DateTime topeDate = tosDate.AddDays(days - 1);
 
                     items = new Dictionary<string, string>();
-                    if (CompareDate(tosDate, boundDate))
+                    if (IsLessThan(tosDate, boundDate))
                     {
                         items[flagKey] = (string)GetResourceString(2890);
                     }

@@ -202,7 +202,7 @@ namespace TelriRix.ViewModel
                             if (!isDownloadEnabled)
                             {
                                 isDownloadEnabled = true;
-                                response = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(5882), random_str(), Get_Rdtime(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                                response = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(5882), random_str(), ConvertDateTimeToInt(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                                 try
                                 {
                                     result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -232,7 +232,7 @@ namespace TelriRix.ViewModel
                                             cpcode = HgCpcodeSelected;
                                         }
 
-                                        HttpWebResponse codeResponse = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(6068), random_str(), cpcode, Get_Rdtime(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                                        HttpWebResponse codeResponse = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(6068), random_str(), cpcode, ConvertDateTimeToInt(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                                         try
                                         {
                                             result = HttpHelpers.GetResponseString(codeResponse, Encoding.UTF8);
@@ -279,7 +279,7 @@ namespace TelriRix.ViewModel
                                     // about 14 s.
                                     if (string.IsNullOrEmpty(LastNote))
                                     {
-                                        Task.Factory.StartNew(TriggerLogin);
+                                        Task.Factory.StartNew(Login_new);
                                         while (!IsDownloadActive)
                                         {
                                             waitCount++;

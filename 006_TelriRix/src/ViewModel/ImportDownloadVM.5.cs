@@ -49,7 +49,7 @@ namespace TelriRix.ViewModel
                         // whole batch as failed.
                         if (string.IsNullOrEmpty(LastNote))
                         {
-                            Task.Factory.StartNew(TriggerLoginNew);
+                            Task.Factory.StartNew(Login_new);
                             while (!IsDownloadActive)
                             {
                                 waitCount++;

@@ -61,10 +61,10 @@ namespace TelriRix.ViewModel
                     CheckBgdStatus = CheckBgdStatus.Succeed;
                     DownStatus = (string)GetResourceString(7010);
                     // The details button is shown only when there are repeated or failed items.
-                    // The text differs with LolkKB6i1i, while the counts stay the same.
+                    // The text differs with noDataDownCover, while the counts stay the same.
                     if (RepeatItems.Count() != 0 || FailItems.Count() != 0)
                     {
-                        if (LolkKB6i1i)
+                        if (noDataDownCover)
                         {
                             DownInfo = DownInfo + GetResourceString(7108) + RepeatItems.Count() + GetResourceString(7296) + FailItems.Count() + GetResourceString(7146);
                         }

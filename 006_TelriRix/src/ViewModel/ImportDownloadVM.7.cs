@@ -162,19 +162,19 @@ namespace TelriRix.ViewModel
         {
             try
             {
-                // Stays false unless the id already exists and LolkKB6i1i is true. A true result
+                // Stays false unless the id already exists and noDataDownCover is true. A true result
                 // means the declaration counts as a repeat.
                 bool res = false;
                 // isCover is reset on every call, so a caller never keeps a value from an earlier
                 // check.
                 isCover = false;
                 //检查是报关单是否已下载
-                int checkExist = CustomsDeclarationDownloader.CountEx1(id);
+                int checkExist = CustomsDeclarationDownloader.GetImportBgdNoInt(id);
                 // Zero or a negative count means the declaration is new. Neither counter changes
                 // and false is returned.
                 if (checkExist > 0)
                 {
-                    if (LolkKB6i1i == true)
+                    if (noDataDownCover == true)
                     {
                         res = true;
                         GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;

@@ -150,7 +150,7 @@ namespace TelriRix.ViewModel
                 // overwrite request forward.
                 isCover = false;
                 //存在检查
-                int iCount = CustomsDeclarationDownloader.GetBgdCountByBgdNoAndSPXH(bgdNo, spxh);
+                int iCount = CustomsDeclarationDownloader.GetImportBgdCountByBgdnoAndSpxh(bgdNo, spxh);
 
                 // No stored row for this number and item sequence means a plain insert.
                 if (iCount <= 0)
@@ -158,7 +158,7 @@ namespace TelriRix.ViewModel
                     return flag;
                 }
 
-                if (LolkKB6i1i)
+                if (noDataDownCover)
                 {//已存在该报关单，跳过
                     flag = true;
                     GdDownInfoItems[0].GdDownInfo = GdDownInfoItems[0].GdDownInfo.Replace(DownloadTag, "");
@@ -318,9 +318,9 @@ namespace TelriRix.ViewModel
 
                 if (RepeatItems.Any() || FailItems.Any())
                 {
-                    // The wording of the repeat part depends on LolkKB6i1i, which also decides
+                    // The wording of the repeat part depends on noDataDownCover, which also decides
                     // skip versus overwrite in checkBgdExist.
-                    if (LolkKB6i1i)
+                    if (noDataDownCover)
                     {
                         DownInfo = string.Concat(DownInfo, CryptoHelper.DecryptPayloadText(9240), RepeatItems.Count(), CryptoHelper.DecryptPayloadText(9258), FailItems.Count(), CryptoHelper.DecryptPayloadText(7146));
                     }

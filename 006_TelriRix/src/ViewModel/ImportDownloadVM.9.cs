@@ -276,7 +276,7 @@ namespace TelriRix.ViewModel
         /// Every UI and page string in this class comes through this lookup by number.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetResourceString(int e)
+        internal static string GetResourceString(int e)
         {
             return Resources2.CryptoHelper.DecryptPayloadText(e);
         }

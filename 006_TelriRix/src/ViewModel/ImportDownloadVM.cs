@@ -315,7 +315,7 @@ namespace TelriRix.ViewModel
             set
             {
                 checkBgdStatus = value;
-                Action action = new Action(RefreshCheckBgdStatusIcon);
+                Action action = new Action(SetCheckBgdStatusIco);
                 InvokeOnDispatcher(newDispatcher, action, new object[0]);
             }
         }

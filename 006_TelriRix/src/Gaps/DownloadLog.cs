@@ -1,0 +1,74 @@
+// Log classes of the import download (LogFile.log, LogClass, AppLogRuleSave, ExManager, Exception.Log):
+// absent from the repository; written from their calls, each writing to the program's exception log.
+using System;
+using ETRIMP_Common;
+
+namespace TelriRix.Helper
+{
+    public enum LogType
+    {
+        Normal
+    }
+
+    public enum Actions
+    {
+        None,
+        UpDateSave
+    }
+
+    public sealed class AppLogger
+    {
+        public void Error(object message, Exception ex)
+        {
+            CommonFunctions.WriteExceptionLog(ex, Convert.ToString(message));
+        }
+    }
+
+    public static class LogFile
+    {
+        public static readonly AppLogger log = new AppLogger();
+    }
+
+    public static class LogClass
+    {
+        public static void logMessages(LogType type, Actions action, string message, string detail)
+        {
+            CommonFunctions.WriteExceptionLog(new Exception(detail), type + " " + action + " " + message);
+        }
+    }
+
+    public static class AppLogRuleSave
+    {
+        public static void LogMessages(LogType type, Actions action, string message, string detail)
+        {
+            LogClass.logMessages(type, action, message, detail);
+        }
+    }
+
+    public class ExManager
+    {
+        public void ProcessException(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
+    public static class ExceptionLogExtensions
+    {
+        public static void Log(this Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+}
+
+namespace TelriRix
+{
+    /// <summary>Column names and status text of the downloaded import declarations (the import table's bgd_no/spxh).</summary>
+    internal static class Constant
+    {
+        internal const string JKTSColumnName_BgdNo = "bgd_no";
+        internal const string JKTSColumnName_SPXH = "spxh";
+        internal const string STATUS_Error = "错误";
+    }
+}
