@@ -1311,6 +1311,10 @@ namespace GroupPairJoin
 
         public T2 GetItem() => value2;
 
+        public T1 JBJplSYAM8() => value1;
+
+        public T2 FXEpy9CBgw() => value2;
+
         public override bool Equals(object obj)
         {
             ValuePair<T1, T2> other = obj as ValuePair<T1, T2>;
@@ -1347,6 +1351,10 @@ namespace TelriRix.ViewModel
 
         public T2 GetCommodities() => value2;
 
+        public T1 eANqN7dipn() => value1;
+
+        public T2 Nukqq8Q4VZ() => value2;
+
         public override bool Equals(object obj)
         {
             DeclarationWithCommodities<T1, T2> other = obj as DeclarationWithCommodities<T1, T2>;
@@ -1379,6 +1387,10 @@ namespace TelriRix.ViewModel
         public T1 GetDeclaration() => value1;
 
         public T2 GetCommodity() => value2;
+
+        public T1 DL7qfR3vvw() => value1;
+
+        public T2 CLsqU4S0MA() => value2;
 
         public override bool Equals(object obj)
         {
@@ -1414,6 +1426,10 @@ namespace TelriRix.ViewModel
         public T2 GetItems() => value2;
 
         public T2 GetIds() => value2;
+
+        public T1 lKXqZ0lvHC() => value1;
+
+        public T2 zTmq7wZR2i() => value2;
 
         public override bool Equals(object obj)
         {
@@ -1602,6 +1618,14 @@ namespace DateRangeFilters
         public T6 GetAmount() => value6;
 
         public T7 tsflag => value7;
+
+        public T1 E2Xpe7cbq9() => value1;
+
+        public T2 YFSpCAbOul() => value2;
+
+        public T3 N5Pp2qo6rK() => value3;
+
+        public T6 cPepbQoShJ() => value6;
 
         public override bool Equals(object obj)
         {

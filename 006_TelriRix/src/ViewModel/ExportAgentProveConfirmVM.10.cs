@@ -3,6 +3,7 @@ using MiroMex;
 using Entities;
 using Entities.CustomsDeclaration;
 using ETRIMP_BusinessLogic;
+using MU63XMP0Fd0fcivAvqD;
 
 namespace TelriRix.ViewModel
 {

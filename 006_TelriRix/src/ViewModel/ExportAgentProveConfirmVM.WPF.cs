@@ -8,7 +8,6 @@ using ETRIMP_Common;
 using ElraDor.ResourceDic;
 using ElraDor.ResourceDic.Helper;
 using CommodityCode = Entities.CommodityCode;
-using Detail = Entities.Declaration.Detail;
 
 namespace TelriRix.ViewModel
 {

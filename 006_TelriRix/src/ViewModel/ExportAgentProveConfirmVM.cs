@@ -15,6 +15,7 @@ using System.ComponentModel;
 using System.Windows.Threading;
 using Entities.ExchangeRateEntities;
 using Entities.MatchingDocuments;
+using ElraDor.Model;
 namespace TelriRix.ViewModel
 {
     /// <summary>
