@@ -68,6 +68,15 @@ namespace MiroMex
             return Dataserver.DeleteBgdDrTable(bgd_no, spxh);
         }
 
+        /// <summary>
+        /// The enterprise's ten-digit customs code (the read-in decrypts the customs files with it);
+        /// empty when the business parameters are not set.
+        /// </summary>
+        public string GetCustomerWorkNoTen()
+        {
+            return ETRIMP_Common.GlobalSystemParam.Cpcode ?? string.Empty;
+        }
+
         public string GetCaPassword()
         {
             return Dataserver.GetCaPassword();

@@ -582,6 +582,8 @@ namespace DataRowNamespace
 
         public T GetOrderNo() => value1;
 
+        public T ycj_no => value1;
+
         public override bool Equals(object obj)
         {
             CodeKey<T> other = obj as CodeKey<T>;

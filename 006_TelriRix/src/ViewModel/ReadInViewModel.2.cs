@@ -103,8 +103,8 @@ namespace TelriRix.ViewModel
                     {
                         columnDefinitions.Remove("HolidayVerify");//移除带分隔符的表
                     }
-                    excelhelper = new WelveLio.ExcelHelper(uUri7K8gHb);
-                    data = excelhelper.ExeclToDataSet("");
+                    excelhelper = new WelveLio.ExcelHelper(FilePath);
+                    data = excelhelper.ExcelImport("");
                 }
                 catch (Exception readException)
                 {

@@ -118,7 +118,7 @@ namespace TelriRix.ViewModel
                         // the row and skips adding that field to the record.
                         if (!CryptoHelper.DecryptPayloadText(26968).Contains(string.Format("|{0}|,", item.ColumnName))
                             && !fieldType.Contains("|d|")
-                            && !batchModifyingBusinessLogic.CheckInputData(this.columnDefinitions, item.ColumnName, row[item.ColumnName].ToString().ToUpper(), ref message, true, ""))
+                            && !batchModifyingBusinessLogic.CheckInputData(this.columnDefinitions, item.ColumnName, row[item.ColumnName].ToString().ToUpper(), out message, true, ""))
                         {
                             errorLog.AppendLine(string.Format(CryptoHelper.DecryptPayloadText(19360), index, this.columnDefinitions[item.ColumnName]["CustomFeild"], message));
                         }
@@ -300,7 +300,7 @@ namespace TelriRix.ViewModel
                         // a number.
                         if (!CryptoHelper.DecryptPayloadText(27188).Contains(string.Format("|{0}|,", item.ColumnName))
                             && !fieldType.Contains("|d|")
-                            && !batchModifyingBusinessLogic.CheckInputData(this.columnDefinitions, item.ColumnName, row[item.ColumnName].ToString().ToUpper(), ref message, true, ""))
+                            && !batchModifyingBusinessLogic.CheckInputData(this.columnDefinitions, item.ColumnName, row[item.ColumnName].ToString().ToUpper(), out message, true, ""))
                         {
                             errorLog.AppendLine(string.Format(CryptoHelper.DecryptPayloadText(19360), index, this.columnDefinitions[item.ColumnName]["CustomFeild"], message));
                         }

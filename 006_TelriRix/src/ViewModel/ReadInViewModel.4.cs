@@ -407,19 +407,19 @@ namespace TelriRix.ViewModel
         private System.Data.DataRow FindTdCodeRow(string code)
         {
             System.Data.DataRow[] dataRows;
-            if ((this.VgHiFwonV1.ContainsKey(code) == false))
+            if ((this.DedPartDt.ContainsKey(code) == false))
             {
                 dataRows = ((System.Data.DataRow[])(SelectRows(this.tdcode, FormatWithArg(LookupText(28176), code))));
                 if ((dataRows.Length > 0))
                 {
-                    this.VgHiFwonV1[code] = dataRows[0];
+                    this.DedPartDt[code] = dataRows[0];
                 }
                 else
                 {
-                    this.VgHiFwonV1[code] = ((System.Data.DataRow)(null));
+                    this.DedPartDt[code] = ((System.Data.DataRow)(null));
                 }
             }
-            return this.VgHiFwonV1[code];
+            return this.DedPartDt[code];
         }
         
         /// <summary>

@@ -84,7 +84,7 @@ namespace TelriRix.ViewModel
                 for (int i = 0; i < FilePaths.Length; i++)
                 {
                     string[] FilePathExtension = new string[FilePaths.Length];
-                    fileContents[i] = DecryptData(workno, ReadFileText(FilePaths[i]));
+                    fileContents[i] = (string)DecryptData(workno, ReadFileText(FilePaths[i]));
                     string fileRead = fileContents[i];
                     // The decrypted content is compared whole against known names. A match means a
                     // format this system does not accept, and the whole import stops at the first
@@ -162,7 +162,7 @@ namespace TelriRix.ViewModel
                         // If the decrypted text is not valid XML, the file is resolved again from
                         // its path and parsed from ASCII bytes. Encoding.ASCII turns any character
                         // outside ASCII into '?'.
-                        var file = ResolveXml(FilePaths[i]);
+                        var file = (string)ResolveXml(FilePaths[i]);
                         using (var ms = new MemoryStream(Encoding.ASCII.GetBytes(file)))
                         {
                             xmlds.ReadXml(XmlReader.Create(ms, xmlSettings));

@@ -90,7 +90,7 @@ namespace TelriRix.ViewModel
                     }
                     if (groupRowSelect == null)
                     {
-                        groupRowSelect = CreateNestedRow;
+                        groupRowSelect = CreateNestedJoinedRow;
                     }
                     var joinedRows = rowSets.SelectMany(groupedRowsMapper, groupRowSelect);
 
@@ -110,7 +110,7 @@ namespace TelriRix.ViewModel
 
                     if (groupRowsProjection == null)
                     {
-                        groupRowsProjection = GetNestedDefaultRows;
+                        groupRowsProjection = GetNestedJoinDefaultRows;
                     }
                     if (groupWithRowsPair == null)
                     {
