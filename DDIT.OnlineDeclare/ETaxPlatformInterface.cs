@@ -83,6 +83,12 @@ namespace DDIT.OnlineDeclare
             return Call<ETaxZSSBListResultEntity>("ZSSB_LIST", ywlx, new Dictionary<string, object> { { "ksrq", ksrq }, { "jsrq", jsrq }, { "ywlxCode", ywlxCode }, { "tabType", tabType } });
         }
 
+        /// <summary>代理出口证明查询: by certificate number, or by the date range when no number is given.</summary>
+        public ETaxDlzmListResultEntity DLZM_QUERY(string dlzmNo, string ksrq, string jsrq)
+        {
+            return Call<ETaxDlzmListResultEntity>("DLZM_QUERY", ETaxYwlx.Main, new Dictionary<string, object> { { "dlzmNo", dlzmNo }, { "ksrq", ksrq }, { "jsrq", jsrq } });
+        }
+
         /// <summary>税费数据查询</summary>
         public ETaxResultEntity GetTaxData(string ksrq, string jsrq, ETaxYwlx ywlx, string ywlxCode, string tabType)
         {

@@ -587,6 +587,29 @@ namespace MiroMex {
         }
         
         /// <summary>
+        /// 代理出口证明查询(电子税务局): the certificates of one number, or of a date range when no number is
+        /// given, through the e-tax platform client. The answer is keyed as the other web queries of this
+        /// program answer ("errormessage" on failure, "dataForExport" with the result list). The table is
+        /// the caller's target table, which it fills from the list itself.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, object> DLZM_QueryETax(DataTable table, string dlzmNo, string startDate, string endDate) {
+            System.Collections.Generic.Dictionary<string, object> result = new System.Collections.Generic.Dictionary<string, object>();
+            DDIT.OnlineDeclare.Entities.ETAX.CompanyInfo company = new DDIT.OnlineDeclare.Entities.ETAX.CompanyInfo();
+            company.SetCompanyinfoBySysInfo(ETRIMP_Common.SysInformation.SysInfo);
+            DDIT.OnlineDeclare.ETaxPlatformInterface client = new DDIT.OnlineDeclare.ETaxPlatformInterface(
+                new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary().ETaxInterface_URL, company, ETRIMP_Common.GlobalSystemParam.TheAreaCode,
+                ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.jsp_Factory, "");
+            DDIT.OnlineDeclare.Entities.ETAX.ETaxDlzmListResultEntity answer = client.DLZM_QUERY(dlzmNo, startDate, endDate);
+            if (answer.CODE == DDIT.OnlineDeclare.ETaxPlatformInterface.ErrorCode) {
+                result["errormessage"] = answer.MSG;
+            }
+            else {
+                result["dataForExport"] = answer.dlzmList ?? new System.Collections.Generic.List<DDIT.OnlineDeclare.Entities.ETAX.ETaxDlzmResultEntity>();
+            }
+            return result;
+        }
+        
+        /// <summary>
         /// 报关单存在性查询
         /// </summary>
         public System.Collections.Generic.Dictionary<string, string> DlzmExistQuery(System.Collections.Generic.List<string> list) {

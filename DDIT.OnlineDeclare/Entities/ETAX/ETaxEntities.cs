@@ -91,6 +91,60 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
         public string body { get; set; }
     }
 
+    /// <summary>Answer of DLZM_QUERY: the agent-export certificates (代理出口证明) found.</summary>
+    public class ETaxDlzmListResultEntity : ETaxResultEntity
+    {
+        public List<ETaxDlzmResultEntity> dlzmList { get; set; }
+    }
+
+    /// <summary>One agent-export certificate line of DLZM_QUERY, with the fields TelriRix's DlzmDownloadVM stores.</summary>
+    public class ETaxDlzmResultEntity
+    {
+        public string uuid { get; set; }
+        public string dlzmNo { get; set; }
+        public string baNo { get; set; }
+        public string bgdNo { get; set; }
+        public string hxdNo { get; set; }
+        public string htNo { get; set; }
+        public string ljDate { get; set; }
+        public string ym { get; set; }
+        public string cpcode { get; set; }
+        public string cpname { get; set; }
+        public string wtCpcode { get; set; }
+        public string wtCpname { get; set; }
+        public string nsrdjNo { get; set; }
+        public string nsrsbh { get; set; }
+        public string shxyDm { get; set; }
+        public string hgcode { get; set; }
+        public string kacode { get; set; }
+        public string gbcode { get; set; }
+        public string tdcode { get; set; }
+        public string cmcode { get; set; }
+        public string cmname { get; set; }
+        public string cmunit { get; set; }
+        public string dwcode { get; set; }
+        public string dwcode2 { get; set; }
+        public string bgQnt { get; set; }
+        public string bgQnt2 { get; set; }
+        public string bicode { get; set; }
+        public string cjfs { get; set; }
+        public string cjbz { get; set; }
+        public string cjzj { get; set; }
+        public string ybAmt { get; set; }
+        public string usdAmt { get; set; }
+        public string rmbAmt { get; set; }
+        public string yfFlag { get; set; }
+        public string yfbz { get; set; }
+        public string yfl { get; set; }
+        public string bfFlag { get; set; }
+        public string bfbz { get; set; }
+        public string bfl { get; set; }
+        public string zfFlag { get; set; }
+        public string zfbz { get; set; }
+        public string zfl { get; set; }
+        public string note { get; set; }
+    }
+
     public class ETaxZSSBListResultEntity : ETaxResultEntity
     {
         /// <summary>Code and text of the tax-data query answer (GetTaxData).</summary>
