@@ -52,4 +52,13 @@ namespace DDIT.OnlineDeclare
         WZFTSFK,
         TEMP_SEND
     }
+
+    /// <summary>
+    /// Kind of customs document the e-tax platform's BGD_UP applies to download (TelriRix's customs
+    /// message download asks for 报关单).
+    /// </summary>
+    public enum BgdType
+    {
+        报关单
+    }
 }

@@ -83,6 +83,30 @@ namespace DDIT.OnlineDeclare
             return Call<ETaxZSSBListResultEntity>("ZSSB_LIST", ywlx, new Dictionary<string, object> { { "ksrq", ksrq }, { "jsrq", jsrq }, { "ywlxCode", ywlxCode }, { "tabType", tabType } });
         }
 
+        /// <summary>Sets the login callback the platform's sign-in asks (as the constructor taking one).</summary>
+        public void SetLogin(GetLoginDic login)
+        {
+            onGetLoginDic += login;
+        }
+
+        /// <summary>报关单下载申请: by declaration number, or by the date range when no number is given.</summary>
+        public ETaxBgdSQResultEntity BGD_UP(BgdType type, string bgdNo, string ksrq, string jsrq)
+        {
+            return Call<ETaxBgdSQResultEntity>("BGD_UP", ETaxYwlx.Main, new Dictionary<string, object> { { "bgdType", type.ToString() }, { "bgdNo", bgdNo }, { "ksrq", ksrq }, { "jsrq", jsrq } });
+        }
+
+        /// <summary>报关单下载申请状态查询</summary>
+        public ETaxBgdStatuseEntity BGD_SEL(string uuid)
+        {
+            return Call<ETaxBgdStatuseEntity>("BGD_SEL", ETaxYwlx.Main, new Dictionary<string, object> { { "uuid", uuid } });
+        }
+
+        /// <summary>报关单文件下载</summary>
+        public ETaxBgdDownResultEntity BGD_Down(string uuid)
+        {
+            return Call<ETaxBgdDownResultEntity>("BGD_DOWN", ETaxYwlx.Main, new Dictionary<string, object> { { "uuid", uuid } });
+        }
+
         /// <summary>代理出口证明查询: by certificate number, or by the date range when no number is given.</summary>
         public ETaxDlzmListResultEntity DLZM_QUERY(string dlzmNo, string ksrq, string jsrq)
         {

@@ -132,6 +132,11 @@ namespace Entities.PlatFormEntities
                 set { this.cpname = value; }
             }
 
+            /// <summary>Carrier business code and name (read by TelriRix's customs message download).</summary>
+            public string CarrierBusinessCode { get; set; }
+
+            public string CarrierBusinessName { get; set; }
+
             /// <summary>
             /// 详细地址
             /// </summary>

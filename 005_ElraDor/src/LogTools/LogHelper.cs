@@ -18,6 +18,12 @@ namespace ElraDor.LogTools
             CommonFunctions.WriteExceptionLog(ex, message);
         }
 
+        /// <summary>Logs an exception under the type that caught it.</summary>
+        public static void WriteError(Type source, Exception ex)
+        {
+            Error(ex, source == null ? string.Empty : source.FullName);
+        }
+
         public static void Error(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);

@@ -69,3 +69,17 @@ namespace TelriRix
         }
     }
 }
+
+namespace TelriRix
+{
+    /// <summary>Fits a window into the screen's working area (WPF_DownloadInfo calls it when loaded).</summary>
+    internal static class AutoFitWindow
+    {
+        internal static void AutoFitOperation(System.Windows.Window window)
+        {
+            System.Windows.Rect area = System.Windows.SystemParameters.WorkArea;
+            if (window.Width > area.Width) window.Width = area.Width;
+            if (window.Height > area.Height) window.Height = area.Height;
+        }
+    }
+}

@@ -74,6 +74,52 @@ namespace TelriRix.Helper
             return text;
         }
 
+        /// <summary>
+        /// POST of a request body with the session cookie: content 1 is a form body, any other value
+        /// an XML/JSON body (the customs message download's two request kinds).
+        /// </summary>
+        public static HttpWebResponse CreatePostHttpResponseDL(string url, string body, string cookie, Encoding encoding, int content)
+        {
+            return CreatePostHttpResponseDLRdTime(url, body, cookie, null, null, null, encoding, content);
+        }
+
+        /// <summary>As CreatePostHttpResponseDL, also sending the session token, the page signature and the referring page.</summary>
+        public static HttpWebResponse CreatePostHttpResponseDLRdTime(string url, string body, string cookie, string token, string sign, string referer, Encoding encoding, int content)
+        {
+            HttpWebRequest request = CreateRequest(url, "POST", (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+            request.ContentType = content == 1 ? "application/x-www-form-urlencoded" : "application/json;charset=utf-8";
+            if (!string.IsNullOrEmpty(cookie)) request.Headers[HttpRequestHeader.Cookie] = cookie;
+            if (!string.IsNullOrEmpty(token)) request.Headers["token"] = token;
+            if (!string.IsNullOrEmpty(sign)) request.Headers["sign"] = sign;
+            if (!string.IsNullOrEmpty(referer)) request.Referer = referer;
+            byte[] data = (encoding ?? Encoding.UTF8).GetBytes(body ?? string.Empty);
+            request.ContentLength = data.Length;
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            return (HttpWebResponse)request.GetResponse();
+        }
+
+        /// <summary>The cookies the system browser holds for the address (WinINet), as a cookie header; empty when none.</summary>
+        public static string GetCookies(string url)
+        {
+            int size = 4096;
+            StringBuilder data = new StringBuilder(size);
+            if (!InternetGetCookieEx(url, null, data, ref size, InternetCookieHttpOnly, IntPtr.Zero))
+            {
+                if (size <= 0) return string.Empty;
+                data = new StringBuilder(size);
+                if (!InternetGetCookieEx(url, null, data, ref size, InternetCookieHttpOnly, IntPtr.Zero)) return string.Empty;
+            }
+            return data.ToString();
+        }
+
+        private const int InternetCookieHttpOnly = 0x2000;
+
+        [System.Runtime.InteropServices.DllImport("wininet.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern bool InternetGetCookieEx(string url, string cookieName, StringBuilder cookieData, ref int size, int flags, IntPtr reserved);
+
         private static HttpWebRequest CreateRequest(string url, string method, int? timeout, string userAgent, CookieCollection cookies)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);

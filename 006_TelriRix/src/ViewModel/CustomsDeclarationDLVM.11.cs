@@ -48,16 +48,16 @@ namespace TelriRix.ViewModel
                 isCover = false;
 
                 //是否有已下载的
-                int count = this.thirdPartyDownloader.GetBgdNo(bgd_no, spxh);
+                int count = this.thirdPartyDownloader.GetBgdNoInt(bgd_no, spxh);
                 //是否有下载历史
-                int infoCount = this.thirdPartyDownloader.GetBgdNoInfo(bgd_no, spxh);
+                int infoCount = this.thirdPartyDownloader.GetBgdNoInfoInt(bgd_no, spxh);
 
                 // Rows already downloaded but with no download history are treated as stale: the
                 // declaration's table rows are deleted and the item is downloaded fresh, reported
                 // as neither a repeat nor an overwrite.
                 if (count > 0 && infoCount <= 0)
                 {
-                    this.downloader.DeleteBgdTableRows(bgd_no);
+                    this.downloader.DelBgdByNo(bgd_no);
                     return result;
                 }
 
@@ -77,14 +77,14 @@ namespace TelriRix.ViewModel
                     // Only the first item in GdDownInfoItems is updated, so it must contain at
                     // least one item; otherwise First throws, the catch logs it, and the method
                     // returns false.
-                    GdDownInfoItems.First().Info = GdDownInfoItems.First().Info.Replace(this.SaveDirectory, "");
-                    GdDownInfoItems.First().Status = "正在检索，请稍等...";
+                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(this.SaveDirectory, "");
+                    GdDownInfoItems.First().GdDownStatus = "正在检索，请稍等...";
                 }
                 else
                 {
                     isCover = true;
-                    GdDownInfoItems.First().Info = GdDownInfoItems.First().Info.Replace(this.SaveDirectory, "");
-                    GdDownInfoItems.First().Status = "正在检索，请稍等...";
+                    GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(this.SaveDirectory, "");
+                    GdDownInfoItems.First().GdDownStatus = "正在检索，请稍等...";
                 }
 
                 // Each declaration number is recorded at most once, however many of its items are

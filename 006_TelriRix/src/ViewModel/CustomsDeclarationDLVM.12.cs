@@ -43,7 +43,7 @@ namespace TelriRix.ViewModel
                     OptionXMLManager opxmlmanager = new OptionXMLManager();
                     // The flags are filled by reference from the options file. Only HtNoFlag is
                     // read below.
-                    opxmlmanager.GetHtNoForInvNo(ref HtNoFlag, ref InvNoFlag);
+                    opxmlmanager.GetHtNoForInvNo(out HtNoFlag, out InvNoFlag);
 
                     #region 临时增加的逻辑，如果表头里面没有这一列，先增加一列。
 
@@ -68,15 +68,15 @@ namespace TelriRix.ViewModel
                     var QueryList = from od in ds.Tables["Body"].AsEnumerable()
                                     from hd in ds.Tables["Head"].AsEnumerable()
                                     join u in GlobalSystemParam.UnitCodeList.AsEnumerable()
-                                    on od.Field<string>("fd_unit") equals u.UnitCode
+                                    on od.Field<string>("fd_unit") equals u.unitcode
                                     into gj
                                     from fdUnit in gj.DefaultIfEmpty()
                                     join u1 in GlobalSystemParam.UnitCodeList.AsEnumerable()
-                                    on od.Field<string>("no2_fd_unit") equals u1.UnitCode
+                                    on od.Field<string>("no2_fd_unit") equals u1.unitcode
                                     into gj1
                                     from no2Unit in gj1.DefaultIfEmpty()
                                     join u2 in GlobalSystemParam.UnitCodeList.AsEnumerable()
-                                    on od.Field<string>("cj_unit") equals u2.UnitCode
+                                    on od.Field<string>("cj_unit") equals u2.unitcode
                                     into gj2
                                     from cjUnit in gj2.DefaultIfEmpty()
                                     where hd.Field<string>("bgd_no") == od.Field<string>("bgd_no")
@@ -103,11 +103,11 @@ namespace TelriRix.ViewModel
                                         cm_name = od.Field<string>("cm_name"),
                                         yb_bz = od.Field<string>("yb_bz"),
                                         yb_amt = od.Field<string>("yb_amt"),
-                                        fd_unit = fdUnit == null ? "" : fdUnit.UnitCode,
+                                        fd_unit = fdUnit == null ? "" : fdUnit.unitcode,
                                         fd_qnt = od.Field<string>("fd_qnt"),
-                                        no2_fd_unit = no2Unit == null ? "" : no2Unit.UnitCode,
+                                        no2_fd_unit = no2Unit == null ? "" : no2Unit.unitcode,
                                         no2_fd_qnt = od.Field<string>("no2_fd_qnt"),
-                                        cj_unit = cjUnit == null ? "" : cjUnit.UnitCode,
+                                        cj_unit = cjUnit == null ? "" : cjUnit.unitcode,
                                         cj_qnt = od.Field<string>("cj_qnt"),
                                         traf_name = od.Field<string>("traf_name")
                                     };

@@ -203,7 +203,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand<PasswordBox>(Login);
+                return new RelayCommand<PasswordBox>(StartDownloadWithPassword);
             }
         }
         /// <summary>
@@ -320,7 +320,7 @@ namespace TelriRix.ViewModel
                 GdDownloadInfo info = new GdDownloadInfo();
                 info.GdDownInfo = DateTime.Now.ToLongTimeString() + Resources2.CryptoHelper.DecryptPayloadText(10506) + SaveDirectory;
                 info.GdDownStatus = "";
-                AddGdDownInfo(info);
+                AddDownloadInfo(info);
                 IsReady = true;
             }
             catch (Exception ex)

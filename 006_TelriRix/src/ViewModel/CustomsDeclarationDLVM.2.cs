@@ -200,22 +200,22 @@ namespace TelriRix.ViewModel
             {
                 // An empty number and one with anything but ASCII letters and digits give the same
                 // message.
-                if (DeclarationId.Length == 0)
+                if (Bgd.Length == 0)
                 {
                     ErrorMessage = "请输入报关单号!";
                     return;
                 }
-                if (!Regex.IsMatch(DeclarationId, @"^[0-9a-zA-Z]+$"))
+                if (!Regex.IsMatch(Bgd, @"^[0-9a-zA-Z]+$"))
                 {
                     ErrorMessage = "请输入报关单号!";
                     return;
                 }
                 // This overwrites the mode value set just above for the date-range case.
                 formData[(string)LookupText(4716)] = (string)LookupText(4812);
-                formData[(string)LookupText(4818)] = DeclarationId;
+                formData[(string)LookupText(4818)] = Bgd;
                 // Both item lists are fetched for the same number under two different lookup keys.
-                bgdSpxhDrList = downloader.GetBgdSpxhByBgdno((string)LookupText(26630), DeclarationId);
-                bgdSpxhInfoList = downloader.GetBgdSpxhByBgdno((string)LookupText(26682), DeclarationId);
+                bgdSpxhDrList = downloader.GetBgdSpxhByBgdno((string)LookupText(26630), Bgd);
+                bgdSpxhInfoList = downloader.GetBgdSpxhByBgdno((string)LookupText(26682), Bgd);
             }
             else
             {

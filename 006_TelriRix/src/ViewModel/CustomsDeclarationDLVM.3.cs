@@ -33,7 +33,7 @@ namespace TelriRix.ViewModel
             Helper.GdDownloadInfo gdStartInfo = new Helper.GdDownloadInfo();
             SetGdDownInfo(gdStartInfo, ConcatThreeStrings(DateTime.Now.ToLongTimeString(), Resources2.CryptoHelper.DecryptPayloadText(5092), SaveDirectory));
             SetGdDownStatus(gdStartInfo, "");
-            KJ0u7pU0Es(gdStartInfo);
+            AddDownloadInfo(gdStartInfo);
             #endregion
             DateTime dtStartTime = DateTime.Now;
             try
@@ -71,7 +71,7 @@ namespace TelriRix.ViewModel
                 Helper.GdDownloadInfo gdDownloadInfo = new Helper.GdDownloadInfo();
                 SetGdDownInfo(gdDownloadInfo, ConcatThreeStrings(DateTime.Now.ToLongTimeString(), Resources2.CryptoHelper.DecryptPayloadText(52768), SaveDirectory));
                 SetGdDownStatus(gdDownloadInfo, "");
-                KJ0u7pU0Es(gdDownloadInfo);
+                AddDownloadInfo(gdDownloadInfo);
                 #endregion
 
                 Thread.Sleep(10000);

@@ -13,6 +13,7 @@ using TelriRix.Model;
 using Entities;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using ElraDor.LogTools;
 using System.Threading;
 using System.Windows.Media.Imaging;
 
@@ -50,15 +51,15 @@ namespace TelriRix.ViewModel
                         blExist = true;
                         // Only the first download item is updated here. GdDownInfoItems must hold
                         // at least one entry, or First() throws and the catch returns false.
-                        GdDownInfoItems.First().Message = GdDownInfoItems.First().Message.Replace(SaveDirectory, "");
-                        GdDownInfoItems.First().Percent = (string)LookupText(8674);
+                        GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(SaveDirectory, "");
+                        GdDownInfoItems.First().GdDownStatus = (string)LookupText(8674);
                     }
                     else
                     {
                         isCover = true;
                         blExist = false;
-                        GdDownInfoItems.First().Message = GdDownInfoItems.First().Message.Replace(SaveDirectory, "");
-                        GdDownInfoItems.First().Percent = (string)LookupText(8682);
+                        GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(SaveDirectory, "");
+                        GdDownInfoItems.First().GdDownStatus = (string)LookupText(8682);
                     }
                     // The id is recorded once, however many times the same report is checked.
                     if (!RepeatItems.Contains(id))
@@ -163,8 +164,8 @@ namespace TelriRix.ViewModel
             catch(Exception ex)
             {
                 LogHelper.WriteError(this.GetType(),ex);
-                GdDownInfoItems.First().Percent = (string)LookupText(5580);
-                GdDownInfoItems.First().Message = GdDownInfoItems.First().Message.Replace(SaveDirectory, "");
+                GdDownInfoItems.First().GdDownStatus = (string)LookupText(5580);
+                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(SaveDirectory, "");
                 // The body is parsed again to find the failure key. If the body itself was invalid
                 // JSON, this throws out of the catch block and the failure is not recorded.
                 JObject jHead = (JObject)JsonConvert.DeserializeObject(body);
@@ -255,8 +256,8 @@ namespace TelriRix.ViewModel
             catch (Exception ex)
             {
                 LogHelper.WriteError(this.GetType(), ex);
-                GdDownInfoItems.First().Percent = (string)LookupText(5580);
-                GdDownInfoItems.First().Message = GdDownInfoItems.First().Message.Replace(SaveDirectory, "");
+                GdDownInfoItems.First().GdDownStatus = (string)LookupText(5580);
+                GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(SaveDirectory, "");
                 JObject jHead = (JObject)JsonConvert.DeserializeObject(body);
                 // The failure key is read from "fileStu" because the old format has no "head"
                 // object.

@@ -185,9 +185,9 @@ namespace TelriRix.ViewModel
                     (
                         new GdDownloadResultItem()
                         {
-                            RecNo = (i + 1).ToString(),
-                            FailItem = FailItems[i],
-                            RepeatItem = RepeatItems[i]
+                            GdDownRecNo = (i + 1).ToString(),
+                            GdFailItem = FailItems[i],
+                            GdRepeatItem = RepeatItems[i]
                         }
                     );
                 }
@@ -202,9 +202,9 @@ namespace TelriRix.ViewModel
                         (
                             new GdDownloadResultItem()
                             {
-                                RecNo = (i + 1).ToString(),
-                                FailItem = FailItems[i],
-                                RepeatItem = ""
+                                GdDownRecNo = (i + 1).ToString(),
+                                GdFailItem = FailItems[i],
+                                GdRepeatItem = ""
                             }
                         );
                     }
@@ -214,9 +214,9 @@ namespace TelriRix.ViewModel
                         (
                             new GdDownloadResultItem()
                             {
-                                RecNo = (i + 1).ToString(),
-                                FailItem = FailItems[i],
-                                RepeatItem = RepeatItems[i]
+                                GdDownRecNo = (i + 1).ToString(),
+                                GdFailItem = FailItems[i],
+                                GdRepeatItem = RepeatItems[i]
                             }
                         );
                     }
@@ -232,9 +232,9 @@ namespace TelriRix.ViewModel
                         (
                             new GdDownloadResultItem()
                             {
-                                RecNo = (i + 1).ToString(),
-                                FailItem = "",
-                                RepeatItem = RepeatItems[i]
+                                GdDownRecNo = (i + 1).ToString(),
+                                GdFailItem = "",
+                                GdRepeatItem = RepeatItems[i]
                             }
                         );
                     }
@@ -244,9 +244,9 @@ namespace TelriRix.ViewModel
                         (
                             new GdDownloadResultItem()
                             {
-                                RecNo = (i + 1).ToString(),
-                                FailItem = FailItems[i],
-                                RepeatItem = RepeatItems[i]
+                                GdDownRecNo = (i + 1).ToString(),
+                                GdFailItem = FailItems[i],
+                                GdRepeatItem = RepeatItems[i]
                             }
                         );
                     }
@@ -326,7 +326,7 @@ namespace TelriRix.ViewModel
                 // In declaration-number mode the number itself is logged; otherwise the date range
                 // is logged in its place.
                 if (IsBgd)
-                    xe5.InnerText = DeclarationId;
+                    xe5.InnerText = Bgd;
                 else
                     xe5.InnerText = SDate.ToString("yyyy-MM-dd HH:mm:ss") + " 到 " + EDate.ToString("yyyy-MM-dd HH:mm:ss");
                 xe1.AppendChild(xe5);
@@ -357,7 +357,7 @@ namespace TelriRix.ViewModel
             SetCheckBgdStatusIco();
             DBgdItem = DownBgdItem.设置条件;
             CheckBgdStatus = CheckBgdStatus.Proceed;
-            DeclarationId = string.Empty;
+            Bgd = string.Empty;
             ErrorMessage = string.Empty;
         }
 
@@ -375,7 +375,7 @@ namespace TelriRix.ViewModel
             downBgdCount = 0;
             if (IsBgd)
             {
-                if (DeclarationId.Length == 0)
+                if (Bgd.Length == 0)
                 {
                     ErrorMessage = "报关单号为空";
                     return;
@@ -383,7 +383,7 @@ namespace TelriRix.ViewModel
                 // A declaration number must be exactly 18 digits; both the empty case and a format
                 // mismatch set the same message.
                 string pattern = "^\\d{18}$";
-                if (!Regex.IsMatch(DeclarationId, pattern))
+                if (!Regex.IsMatch(Bgd, pattern))
                 {
                     ErrorMessage = "报关单号为空";
                     return;

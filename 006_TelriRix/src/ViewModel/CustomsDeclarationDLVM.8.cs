@@ -31,9 +31,9 @@ namespace TelriRix.ViewModel
             string guid = string.Empty;
             string lastMessage = null;
             var startInfo = new GdDownloadInfo();
-            startInfo.GdDownInfo1 = DateTime.Now.ToLongTimeString() + (string)LookupText(57382) + SaveDirectory;
-            startInfo.GdDownInfo2 = "";
-            AddDownloadInfoItem(startInfo);
+            startInfo.GdDownInfo = DateTime.Now.ToLongTimeString() + (string)LookupText(57382) + SaveDirectory;
+            startInfo.GdDownStatus = "";
+            AddDownloadInfo(startInfo);
 
             // If the request reply carries the error key, no polling happens. Control falls
             // through to the summary block with the counters unchanged.
@@ -89,8 +89,8 @@ namespace TelriRix.ViewModel
                         // This branch returns directly. The summary block below is skipped, so
                         // counts and status flags are not updated on this path.
                         keepPolling = false;
-                        GdDownInfoItems.First().GdDownInfo2 = (string)LookupText(5580);
-                        GdDownInfoItems.First().GdDownInfo1 = GdDownInfoItems.First().GdDownInfo1.Replace(SaveDirectory, "");
+                        GdDownInfoItems.First().GdDownStatus = (string)LookupText(5580);
+                        GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(SaveDirectory, "");
                         if (rstBgdQuerry[(string)LookupText(16252)].Contains((string)LookupText(57512)))
                         {
                             UpdateDownloadSummary();
@@ -189,11 +189,11 @@ namespace TelriRix.ViewModel
 
             // SaveDirectory is stripped from the first progress line on every path that reaches
             // here, including the early error path.
-            GdDownInfoItems.First().GdDownInfo1 = GdDownInfoItems.First().GdDownInfo1.Replace(SaveDirectory, "");
+            GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(SaveDirectory, "");
             var resultInfo = new GdDownloadInfo();
-            resultInfo.GdDownInfo1 = string.Concat(DateTime.Now.ToLongTimeString(), LookupText(6932), downCount, LookupText(6966));
-            resultInfo.GdDownInfo2 = "";
-            AddDownloadInfoItem(resultInfo);
+            resultInfo.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), LookupText(6932), downCount, LookupText(6966));
+            resultInfo.GdDownStatus = "";
+            AddDownloadInfo(resultInfo);
             // A one-second pause on the calling thread before the result flags are set.
             Thread.Sleep(1000);
             DownResult = (string)LookupText(6984);

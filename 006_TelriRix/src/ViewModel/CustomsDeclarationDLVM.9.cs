@@ -27,7 +27,7 @@ namespace TelriRix.ViewModel
             TelriRix.Helper.GdDownloadInfo gdDownloadInfo = new TelriRix.Helper.GdDownloadInfo();
             SetGdDownInfo(gdDownloadInfo, string.Concat(DateTime.Now.ToLongTimeString(), LookupText(57382), SaveDirectory));
             SetGdDownStatus(gdDownloadInfo, "");
-            AddGdDownInfoItem(gdDownloadInfo);
+            AddDownloadInfo(gdDownloadInfo);
 
             ETaxPlatformInterface eTaxInterface = CreateETaxPlatform();
             //申请下载
@@ -150,7 +150,7 @@ namespace TelriRix.ViewModel
             TelriRix.Helper.GdDownloadInfo gdDownloadInfo1 = new TelriRix.Helper.GdDownloadInfo();
             SetGdDownInfo(gdDownloadInfo1, string.Concat(DateTime.Now.ToLongTimeString(), LookupText(6932), downCount, LookupText(6966)));
             SetGdDownStatus(gdDownloadInfo1, "");
-            AddGdDownInfoItem(gdDownloadInfo1);
+            AddDownloadInfo(gdDownloadInfo1);
             // The worker thread waits one second after the count line is added and before the
             // result properties change.
             Thread.Sleep(1000);

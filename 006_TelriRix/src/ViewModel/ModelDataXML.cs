@@ -34,5 +34,16 @@ namespace TelriRix.ViewModel
         /// 企业编号
         /// </summary>
         public string certno { get; set; }
+
+        // Request fields the customs message download sets (CustomsDeclarationDLVM.cmd_downloadReportsByXml).
+        public string appId { get; set; }
+        public string requestCode { get; set; }
+        public string cardNumber { get; set; }
+        public string pw { get; set; }
+        public string ckm { get; set; }
+        public string userPass { get; set; }
+        public string yzm { get; set; }
+        public string note { get; set; }
+        public string requestId { get; set; }
     }
 }

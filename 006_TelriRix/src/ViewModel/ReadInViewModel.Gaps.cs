@@ -147,6 +147,12 @@ namespace TelriRix
     /// <summary>Exception log the read-in writes to (Log.WriteLog(exception, text)).</summary>
     internal static class Log
     {
+        /// <summary>Index file of the customs message downloads (CustomsDeclarationDLVM.SaveDownloadLog).</summary>
+        internal static string XmlPath
+        {
+            get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DownloadLog.xml"); }
+        }
+
         internal static void WriteLog(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);

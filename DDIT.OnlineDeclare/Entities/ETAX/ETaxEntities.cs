@@ -15,6 +15,10 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
         public string nsrdj { get; set; }
         public string sfzddl { get; set; }
         public string DJZCLX { get; set; }
+        /// <summary>Carrier code, company number and name the customs message download sends.</summary>
+        public string SCAC { get; set; }
+        public string COMPNO { get; set; }
+        public string COMPNAME { get; set; }
 
         /// <summary>Takes the company's numbers and name from the system info.</summary>
         public void SetCompanyinfoBySysInfo(SystemInfoEntities.SystemInfoEntity sysInfo)
@@ -89,6 +93,26 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
         public string sbxh { get; set; }
         public string shFlag { get; set; }
         public string body { get; set; }
+    }
+
+    /// <summary>Answer of BGD_UP: the request's id.</summary>
+    public class ETaxBgdSQResultEntity : ETaxResultEntity
+    {
+        public string UUID { get; set; }
+    }
+
+    /// <summary>Answer of BGD_SEL: the request's state flag and message.</summary>
+    public class ETaxBgdStatuseEntity : ETaxResultEntity
+    {
+        public string COM_FLAG { get; set; }
+        public string BODY { get; set; }
+    }
+
+    /// <summary>Answer of BGD_DOWN: the declaration file (content and name).</summary>
+    public class ETaxBgdDownResultEntity : ETaxResultEntity
+    {
+        public string ATTACHMENT { get; set; }
+        public string FILENAME { get; set; }
     }
 
     /// <summary>Answer of DLZM_QUERY: the agent-export certificates (代理出口证明) found.</summary>
