@@ -167,6 +167,18 @@ namespace DDIT.OnlineDeclare
             return Call<ETaxFpExistResultEntity>("FP_Exist_Query", ETaxYwlx.FK, new Dictionary<string, object> { { "fp", fp }, { "fpdm", fpdm }, { "fphm", fphm } });
         }
 
+        /// <summary>反馈查询</summary>
+        public ETaxFkInquiryResultEntity FkInquriy(string yscbh, ETaxYwlx ywlx)
+        {
+            return Call<ETaxFkInquiryResultEntity>("FkInquriy", ywlx, new Dictionary<string, object> { { "yscbh", yscbh } });
+        }
+
+        /// <summary>完税费证明查询</summary>
+        public ETaxZSSBListResultEntity TaxInquery(string sbxh, string zsxm, ETaxYwlx ywlx)
+        {
+            return Call<ETaxZSSBListResultEntity>("TaxInquery", ywlx, new Dictionary<string, object> { { "sbxh", sbxh }, { "zsxm", zsxm } });
+        }
+
         #endregion
 
         #region 通讯

@@ -468,6 +468,14 @@ namespace EvmeBex
         }
 
         /// <summary>
+        /// 保存一条数据（insert/update/delete 语句）, 同 ExecuteSql(string)
+        /// </summary>
+        public int SaveOneData(string action, string sql)
+        {
+            return ExecuteSql(sql);
+        }
+
+        /// <summary>
         /// 执行语句, 同 ExecuteSql(string)
         /// </summary>
         public int ExecuteNonQueryData(string sql)

@@ -17,6 +17,9 @@ namespace OnlineDeclarationAppAppBizLogic
         /// </summary>
         private sealed partial class SbQueryContext
         {
+            public string ExpectedYm;
+            public string ExpectedPc;
+
             public bool Matches(WebCommQueryRetEntity o)
             {
                 // Both period and batch must match exactly; string comparison is ordinal and
@@ -42,6 +45,7 @@ namespace OnlineDeclarationAppAppBizLogic
         private sealed class ProgressState
         {
             public ClosureContext Parent;
+            public string ReportFlagDefault;
             public List<string> SqlStatements;
             public string TabType;
             public string TabNameDefault;

@@ -42,7 +42,7 @@ public partial class DeclarationProgressBizLogic
         JObject jsonnew = null;
         string ErrorMsg = string.Empty;
 
-        if (CaldaNia.CommonFunctions.JudgeSignleWindow())
+        if (CommonFunctions.JudgeSignleWindow())
         {
             // Single-window mode takes a separate download path keyed by id; guid and filename are
             // not used there.

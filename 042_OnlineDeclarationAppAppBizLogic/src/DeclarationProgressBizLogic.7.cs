@@ -441,7 +441,7 @@ namespace OnlineDeclarationAppAppBizLogic
                         fStream = new FileStream(filePath, FileMode.Open, FileAccess.ReadWrite);
                         byte[] bytes = new byte[fStream.Length];
                         fStream.Read(bytes, 0, (int)fStream.Length);
-                        result = CommonFunctions.GetMD5Str(bytes, ref md5Str, ref md5FilePath);
+                        result = CommonFunctions.GetMD5Str(bytes, out md5Str, out md5FilePath);
                     }
                     //根据MD5值拼接为待加签源数据
                     if (result == 0)

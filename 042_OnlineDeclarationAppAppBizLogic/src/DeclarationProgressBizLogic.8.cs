@@ -307,7 +307,7 @@ namespace OnlineDeclarationAppAppBizLogic
                 // Outside the debug build nothing is run and the method returns false.
                 if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.NJCK_调试版)
                 {
-                    result = dataOperationFunctions.ExecuteSql(SyncYDSql());
+                    result = dataOperationFunctions.ExecuteSqlBool(SyncYDSql());
                 }
                 return result;
             }
@@ -324,7 +324,7 @@ namespace OnlineDeclarationAppAppBizLogic
             try
             {
                 string sql = UpdSbtzztSql(key);
-                return dataOperationFunctions.ExecuteSql(sql);
+                return dataOperationFunctions.ExecuteSqlBool(sql);
             }
             catch (Exception ex)
             {
@@ -339,7 +339,7 @@ namespace OnlineDeclarationAppAppBizLogic
             try
             {
                 string sql = UpdYcshlshShztSql(key, value);
-                return dataOperationFunctions.ExecuteSql(sql);
+                return dataOperationFunctions.ExecuteSqlBool(sql);
             }
             catch (Exception ex)
             {

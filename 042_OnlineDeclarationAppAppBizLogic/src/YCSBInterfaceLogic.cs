@@ -435,6 +435,31 @@ namespace OnlineDeclarationAppAppBizLogic
         }
         #endregion
 
+        /// <summary>
+        /// 征（缴）：按申报编号查询已生成的申报表
+        /// </summary>
+        public static JObject ZSSB_LIST_SEL(string cpcode, string sbYM, string sbPC, string atta, string excelType, string sbID)
+        {
+            return ZSSB_SEL(cpcode, sbID);
+        }
+
+        /// <summary>
+        /// 征（缴）：转申报
+        /// </summary>
+        public static JObject ZSSB_ZHUAN(string cpcode, string sbYM, string sbPC, string atta, string excelType, string ysSbID)
+        {
+            var model = new QTZSUploadExpand()
+            {
+                CPCODE = cpcode,
+                SB_YM = sbYM,
+                SB_PC = sbPC,
+                ATTA = atta,
+                LC_ID = ysSbID,
+            };
+
+            return YCSBWebService.Instance.ZSSB_UP(model);
+        }
+
         #region 外资金融类企业城镇土地使用税
 
         #region 申报

@@ -14,6 +14,12 @@ namespace CaldaNia
     /// </summary>
     public partial class YCSBWebService
     {
+        /// <summary>单笔业务文件上传：与 TSYS 上传同一报文</summary>
+        public object SingleBusinessUpload(TSYSUploadExpand expand)
+        {
+            return TSYS_UP(expand);
+        }
+
         #region 报文头
 
         internal static void SetHeadChannelId(object head, object value) { ((Head)head).CHANNEL_ID = (string)value; }

@@ -24,6 +24,8 @@ namespace ETRIMP_BusinessLogic
         public string message { get { return _message; } set { _message = value; } }
         public string password { get { return _password; } set { _password = value; } }
         public bool updatePwd { get { return _updatePwd; } set { _updatePwd = value; } }
+        public string folder { get; set; }
+        public string filePath { get; set; }
 
     }
 }

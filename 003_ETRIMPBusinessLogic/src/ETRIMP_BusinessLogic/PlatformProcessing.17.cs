@@ -91,6 +91,14 @@ namespace ETRIMP_BusinessLogic
             }
             return resultDic;
         }
+
+        /// <summary>
+        /// 异常报告：写入异常日志，附消息代码
+        /// </summary>
+        public void AICrashReport(Exception ex, string msgCode)
+        {
+            CommonFunctions.WriteExceptionLog(ex, msgCode);
+        }
         #endregion
 
         #region 互联互通接口相关

@@ -164,6 +164,14 @@ namespace ETRIMP_BusinessLogic
 
         }
         /// <summary>
+        /// 下载（断点下载）
+        /// </summary>
+        public int HttpDownLoad(OSSAccessDto dto, string localFilePath, string fileKey)
+        {
+            return GetObjectPartly(dto, localFilePath, fileKey);
+        }
+
+        /// <summary>
         /// 计算拆分次数
         /// </summary>
         /// <param name="fileLength">文件大小</param>

@@ -1064,7 +1064,8 @@ namespace ETRIMP_Common
             NewWindow,
             OldWindow,
             HadAccount,
-            BusinessSurtax
+            BusinessSurtax,
+            NJCK_调试版
         }
 
         public enum EnterpriseExportType

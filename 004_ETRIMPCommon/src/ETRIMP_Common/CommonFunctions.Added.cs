@@ -415,5 +415,13 @@ namespace ETRIMP_Common
         }
 
         #endregion
+
+        /// <summary>
+        /// 当前申报系统是否为单一窗口
+        /// </summary>
+        public static bool JudgeSignleWindow()
+        {
+            return GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.单一窗口;
+        }
     }
 }

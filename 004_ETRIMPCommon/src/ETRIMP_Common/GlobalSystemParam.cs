@@ -1062,6 +1062,14 @@ namespace ETRIMP_Common
         public static string CPAPortNumberTest = string.Empty;
         public static string LocalCustomID = string.Empty;
         public static string urm_declaretype = string.Empty;
+
+        /// <summary>
+        /// 按业务大类取申报小类（urm_declaretype）的表信息；明细表名为小类名加 "_mx"
+        /// </summary>
+        public static DeclareSmallType GetSmallTypeByBigType(BigType bigType, string smallType)
+        {
+            return new DeclareSmallType { Mx_tab = smallType + "_mx" };
+        }
         public static string CurrentVersion = string.Empty;
         public static string[] ServiceParam;
         public static DataSet SysinfDs;

@@ -89,6 +89,12 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
         public string sbxh { get; set; }
         public string shFlag { get; set; }
         public string body { get; set; }
+        public string sbYm { get; set; }
+        public string sbPc { get; set; }
+        public string maildate { get; set; }
+        public string lcId { get; set; }
+        public string lcName { get; set; }
+        public string lcslid { get; set; }
     }
 
     public class ETaxZSSBListResultEntity : ETaxResultEntity
@@ -127,8 +133,24 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
     }
 
     /// <summary>One attached document (附列资料) of FLZL_SEL.</summary>
+    /// <summary>Answer of the feedback inquiry: the feedback document's bytes.</summary>
+    public class ETaxFkInquiryResultEntity : ETaxZSSBListResultEntity
+    {
+        public byte[] pdf416MessageBody { get; set; }
+    }
+
     public class ETaxFlzlInfo
     {
+        public string lcId { get; set; }
+        public string subId { get; set; }
+        public string slzlId { get; set; }
+        public string slzlCode { get; set; }
+        public string slzlName { get; set; }
+        public string flzlCode { get; set; }
+        public string flzlName { get; set; }
+        public string slFlag { get; set; }
+        public string bzFlag { get; set; }
+        public string zfFlag { get; set; }
     }
 
     /// <summary>Answer of FLZL_UP: the platform's ids of the sent document.</summary>

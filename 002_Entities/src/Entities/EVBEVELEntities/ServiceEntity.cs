@@ -36,6 +36,8 @@ namespace Entities.EVBEVELEntities
     {
         public string RTN_CODE { get; set; }
         public string RTN_MSG { get; set; }
+        public string code { get; set; }
+        public string msg { get; set; }
     }
     public class RtnDataInfo
     {

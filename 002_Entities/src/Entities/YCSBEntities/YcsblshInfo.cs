@@ -434,6 +434,36 @@ namespace Entities.YCSBEntities
 				this._recordId = value;
 			}
 		}
+		private string _T_SHBH;
+		public string T_SHBH
+		{
+		    get { return _T_SHBH; }
+		    set { _T_SHBH = value; NotifyPropertyChanged("T_SHBH"); }
+		}
+		private string _YCSBLSH_ID;
+		public string YCSBLSH_ID
+		{
+		    get { return _YCSBLSH_ID; }
+		    set { _YCSBLSH_ID = value; NotifyPropertyChanged("YCSBLSH_ID"); }
+		}
+		private string _YWLX;
+		public string YWLX
+		{
+		    get { return _YWLX; }
+		    set { _YWLX = value; NotifyPropertyChanged("YWLX"); }
+		}
+		private string _ID;
+		public string ID
+		{
+		    get { return _ID; }
+		    set { _ID = value; NotifyPropertyChanged("ID"); }
+		}
+		private string _NSRSBH;
+		public string NSRSBH
+		{
+		    get { return _NSRSBH; }
+		    set { _NSRSBH = value; NotifyPropertyChanged("NSRSBH"); }
+		}
 		private string _CJR_ID;
 		public string CJR_ID
 		{

@@ -1,0 +1,250 @@
+// Members and helpers the DeclarationProgressBizLogic pieces call but that stand nowhere in the
+// repository, written from their callers. The SQL texts here are the plainest ones their names and
+// callers imply (table and column names from the pieces' own SQL and YcsblshInfo); the callers hand
+// them on as whole statements, so values are quoted with the pieces' own escaping.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using DDIT.OnlineDeclare.Entities.ETAX;
+using Entities.YCSBEntities;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace OnlineDeclarationAppAppBizLogic
+{
+    public partial class DeclarationProgressBizLogic
+    {
+        /// <summary>单引号转义</summary>
+        private static string SQLSpecialCharHandle(string value)
+        {
+            return value == null ? string.Empty : value.Replace("'", "''");
+        }
+
+        /// <summary>拼接SQL片段</summary>
+        private static string SQLActionHandle(string[] parts)
+        {
+            return string.Concat(parts);
+        }
+
+        /// <summary>更新语句的开头：申报状态</summary>
+        private static string SQLFieldValueFilter(string sbzt)
+        {
+            return "update ycsblshInfo set SBZT='" + SQLSpecialCharHandle(sbzt) + "'";
+        }
+
+        /// <summary>按流水号查询申报流水信息的语句（uid 条件由 Format 填入企业代码）</summary>
+        private string GetYcsblshInfo(YcsblshInfo item, string readid, string condition)
+        {
+            string sql = "select * from ycsblshInfo where GUID='" + SQLSpecialCharHandle(item.GUID) + "' and ywlx='" + SQLSpecialCharHandle(item.ywlx) + "'";
+            if (!string.IsNullOrEmpty(readid))
+            {
+                sql += " and read_ym='" + SQLSpecialCharHandle(readid) + "'";
+            }
+            return sql + condition;
+        }
+
+        private static string Format(string sql, YcsblshInfo item, string cpcode)
+        {
+            return sql.Replace("uid=''", "uid='" + SQLSpecialCharHandle(cpcode) + "'");
+        }
+
+        private static void AddWebCommQueryEntityProp(WebCommQueryEntity entity, string msgCode)
+        {
+            entity.msgId = msgCode;
+        }
+
+        private static void PrintExceptionLogForET17002(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        /// <summary>按编号下载反馈（读取电子税务局反馈并保存）</summary>
+        private string DownLoadFKByID(string id, string ywlx, out string errMsg)
+        {
+            return ReadTaxFk(id, ywlx, out errMsg);
+        }
+
+        private ETaxYsbResultEntity GenerateETaxYsbResultEntity(YcsblshInfo info)
+        {
+            return new ETaxYsbResultEntity
+            {
+                id = info.ID,
+                sbId = info.GUID,
+                filename = info.filename,
+                sbYm = info.sb_ym,
+                sbPc = info.sb_pc,
+                shFlag = info.shzt,
+                body = info.shyy,
+                maildate = info.AddTime
+            };
+        }
+
+        /// <summary>同步已读取的运单月份</summary>
+        private static string SyncYDSql()
+        {
+            return "insert into SBYDSJ(sbym) select distinct da from shyd_fk where da not in (select sbym from SBYDSJ)";
+        }
+
+        private static string UpdSbtzztSql(string key)
+        {
+            return "update sbtz set zt='1' where id='" + SQLSpecialCharHandle(key) + "'";
+        }
+
+        private static string UpdYcshlshShztSql(string key, string value)
+        {
+            return "update ycsblshInfo set shzt='" + SQLSpecialCharHandle(value) + "' where ycsblsh_ID='" + SQLSpecialCharHandle(key) + "'";
+        }
+
+        private static string GetStartupMethodWebSingedFinishSql(string ywId)
+        {
+            return "update YCSB_BKTGYDGL set ZLZT='1' where YCSBLSH_ID='" + SQLSpecialCharHandle(ywId) + "'";
+        }
+    }
+
+    /// <summary>接口返回的JSON键</summary>
+    internal static class YCSBInterface
+    {
+        internal const string PARAM_STR = "PARAM_STR";
+        internal const string RETURN_EXCELPARAMETER = "RETURN_EXCELPARAMETER";
+        internal const string RETURN_PARAMETER = "RETURN_PARAMETER";
+        internal const string RTN_STATUS = "RTN_STATUS";
+        internal const string RTN_STATUS_CONTENT = "rtn_status_content";
+        internal const string DS1 = "DS1";
+    }
+
+    /// <summary>XtaiInstantMessaging 结果字典的键 (the data key PlatformProcessing writes)</summary>
+    internal static class RetJsonPathKey
+    {
+        internal const string ret_data = "data";
+    }
+
+    internal enum YCSBQueryType
+    {
+        ZSSB_QUERY_YCSBLSHINFO
+    }
+
+    internal static class SBZXDataBaseField
+    {
+        internal const string FIELD_BASEINFO_009 = "baseInfo009";
+        internal const string FIELD_BASEINFO_010 = "baseInfo010";
+    }
+
+    internal enum sqlconfig
+    {
+        insert,
+        update,
+        delete
+    }
+
+    internal static class modDebug
+    {
+        internal static void ExceptionHandle(Exception ex, string source)
+        {
+            CommonFunctions.WriteExceptionLog(ex, source);
+        }
+    }
+
+    internal static class modString
+    {
+        /// <summary>接口传来的文件内容（Base64）转为字节</summary>
+        internal static byte[] StringToByte(string text)
+        {
+            return string.IsNullOrEmpty(text) ? null : Convert.FromBase64String(text);
+        }
+    }
+
+    internal static class modDateTime
+    {
+        internal static DateTime Now
+        {
+            get { return DateTime.Now; }
+        }
+    }
+
+    internal static class SLogHelper
+    {
+        internal static void Info(string message)
+        {
+            CommonFunctions.WriteLog(message);
+        }
+    }
+
+    internal static class LogHelper
+    {
+        /// <summary>清空文件夹下的文件</summary>
+        internal static void ClearAllLogFile(string path)
+        {
+            if (!Directory.Exists(path))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(path))
+            {
+                File.Delete(file);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 业务申报的流水语句 (the serial-number rows a single-business upload leaves behind).
+    /// </summary>
+    internal sealed class YCSBBusinessWebService
+    {
+        internal static readonly YCSBBusinessWebService Instance = new YCSBBusinessWebService();
+
+        internal string InsertYSB_YCLSHByPC(string lsh, string pc)
+        {
+            return "insert into YCSBLSH(YCSBLSH_ID,A0_287_1) values('" + lsh.Replace("'", "''") + "','" + (pc ?? "").Replace("'", "''") + "')";
+        }
+
+        internal string InsertYBDataLSHByPC(string ywId, string ywType)
+        {
+            return "insert into YCSB_BKTGYDGL(YCSBLSH_ID,ZLZT) values('" + (ywId ?? "").Replace("'", "''") + "','" + (ywType ?? "").Replace("'", "''") + "')";
+        }
+    }
+
+    /// <summary>
+    /// Client of the declaration download service (预申报表、业务回执、结算回执). Its server cannot be
+    /// had: each call posts {operation, cpcode, guid} to the e-tax interface address of the settings
+    /// (this machine); with nothing listening it answers null, which the caller reports as "not found".
+    /// </summary>
+    internal static class YSBDownload
+    {
+        internal static object ysbdownload(string cpcode, string guid) { return Call("ysbdownload", cpcode, guid); }
+
+        internal static object ywhzdown(string cpcode, string guid) { return Call("ywhzdown", cpcode, guid); }
+
+        internal static object jshzdownload(string cpcode, string guid) { return Call("jshzdownload", cpcode, guid); }
+
+        private static JObject Call(string operation, string cpcode, string guid)
+        {
+            try
+            {
+                string url = new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary().ETaxInterface_URL.TrimEnd('/') + "/" + operation;
+                byte[] data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new Dictionary<string, string> { { "cpcode", cpcode }, { "guid", guid } }));
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+                request.Method = "POST";
+                request.ContentType = "application/json;charset=utf-8";
+                request.Timeout = 30000;
+                using (Stream stream = request.GetRequestStream())
+                {
+                    stream.Write(data, 0, data.Length);
+                }
+                using (WebResponse response = request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    return JObject.Parse(reader.ReadToEnd());
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, "YSBDownload." + operation);
+                return null;
+            }
+        }
+    }
+}
