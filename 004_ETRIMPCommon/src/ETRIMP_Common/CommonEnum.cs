@@ -628,6 +628,14 @@ namespace ETRIMP_Common
             ZZS
         }
         /// <summary>
+        /// 小图消息来源
+        /// </summary>
+        public enum SelnoLixAIMsgSourceType
+        {
+            海关数据
+        }
+
+        /// <summary>
         /// 小图专属die业务处理枚举,需要和zf枚举保持一致
         /// </summary>
         public enum SelnoLixAIMsgCode

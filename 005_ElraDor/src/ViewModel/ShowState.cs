@@ -56,5 +56,8 @@ namespace ElraDor.ViewModel
         Info = 47,
         Yes = 48,
         No = 49,
+        NonClick = NoneClick,
+        Opened = Open,
+        Fail = Failed,
     }
 }

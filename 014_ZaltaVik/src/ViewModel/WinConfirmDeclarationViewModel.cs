@@ -169,7 +169,7 @@ namespace ZaltaVik.ViewModel
                     // On failure errorMsg may carry the reason, which is put before the fixed
                     // failure text shown to the user.
                     flag = declarationProgressBizLogic.Zhuan_ZSSB(SelectedDataItem.GUID, SelectedDataItem.ycsblsh_ID, SelectedDataItem.ywlx,
-                        SelectedDataItem.tabType, SelectedDataItem.sb_ym, SelectedDataItem.sb_pc, ref errorMsg, ref returnMsg);
+                        SelectedDataItem.tabType, SelectedDataItem.sb_ym, SelectedDataItem.sb_pc, out errorMsg, out returnMsg);
                 }
                 else
                 {

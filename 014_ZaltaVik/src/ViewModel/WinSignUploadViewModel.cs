@@ -209,7 +209,7 @@ namespace ZaltaVik.ViewModel
                     string file = "";
                     // file is filled in by the download call and is then used as the path for
                     // signing and declaring.
-                    bool result = _DeclarationProgressBizLogic.DownloadFileFromOss(this.SelectItem.fileName, ref file);
+                    bool result = _DeclarationProgressBizLogic.DownloadFileFromOss(this.SelectItem.fileName, out file);
                     if (result)//下载成功
                     {
                         // The signing parameters come from the item's md5Sign JSON text.
