@@ -16,6 +16,7 @@ namespace ZaltaVik
         public WinConfirmDeclaration()
         {
             InitializeComponent();
+            DataContext = new WinConfirmDeclarationViewModel();
         }
 
         #endregion
