@@ -11,6 +11,7 @@ namespace DalraRex
         public WPF_Generate()
         {
             InitializeComponent();
+            DataContext = new ViewModel.GenerateDeclarationViewModel();
         }
 
         #region 关闭窗体

@@ -20,7 +20,7 @@ namespace DalraRex.ViewModel
     /// <summary>
     /// Status报表打印参数配置
     /// </summary>
-    public class PrintingOptionsVM : ObservableObject
+    public partial class PrintingOptionsVM : ObservableObject
     {
         private readonly BizLogic _biz;
         private readonly ReportParameterEwmHelper _reportParameterEwmHelper;
