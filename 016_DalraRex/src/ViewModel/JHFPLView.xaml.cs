@@ -78,14 +78,14 @@ namespace DalraRex.ViewModel
                     // Owner is whichever application window is active at the moment, or null if
                     // none is, in which case the dialog has no owner.
                     baWindow.Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
-                    baViewModel.CurrentWindow = baWindow;
+                    baViewModel.ThisWin = baWindow;
                     if (p != null)
                     {
                         // LastKeyValue is set before LoadData so the dialog loads the chosen
                         // record; without a key it loads with no record chosen.
-                        baViewModel.LastKeyValue = ((jlba_info)p).KeyValue;
+                        baViewModel.LastKeyValue = ((jlba_info)p).GetPrimaryKeyValue();
                     }
-                    baViewModel.LoadData();
+                    baViewModel.Initial();
                     baWindow.ShowDialog();
                 }
                 else if (typeName.Contains("jlbg_info"))
@@ -95,12 +95,12 @@ namespace DalraRex.ViewModel
                     bgWindow.DataContext = bgViewModel;
                     bgWindow.ButtonVisibility = System.Windows.Visibility.Visible;
                     bgWindow.Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
-                    bgViewModel.CurrentWindow = bgWindow;
+                    bgViewModel.ThisWin = bgWindow;
                     if (p != null)
                     {
-                        bgViewModel.LastKeyValue = ((jlbg_info)p).KeyValue;
+                        bgViewModel.LastKeyValue = ((jlbg_info)p).GetPrimaryKeyValue();
                     }
-                    bgViewModel.LoadData();
+                    bgViewModel.Initial();
                     bgWindow.ShowDialog();
                 }
             }

@@ -74,9 +74,9 @@ namespace DalraRex.ViewModel
                         ModifyOrAddPlanningAssignmentRateBAWindow.ButtonVisibility = Visibility.Visible;
                         ModifyOrAddPlanningAssignmentRateBAWindow.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                         ModifyOrAddPlanningAssignmentRateBAWindow.ModificationState = WinModificationState.Add;
-                        modifyOrAddPlanningAssignmentRateBAVM.CurrentWindow = ModifyOrAddPlanningAssignmentRateBAWindow;
-                        modifyOrAddPlanningAssignmentRateBAVM.CurrentEntity = ((jlba_info)asEntity).Clone();
-                        modifyOrAddPlanningAssignmentRateBAVM.InitData();
+                        modifyOrAddPlanningAssignmentRateBAVM.ThisWin = ModifyOrAddPlanningAssignmentRateBAWindow;
+                        modifyOrAddPlanningAssignmentRateBAVM.DataEntity = ((jlba_info)asEntity).Clone();
+                        modifyOrAddPlanningAssignmentRateBAVM.Initial();
                         modifyOrAddPlanningAssignmentRateBAVM.IsAdd = obj;
                         ModifyOrAddPlanningAssignmentRateBAWindow.ShowDialog();
                     }
@@ -101,9 +101,9 @@ namespace DalraRex.ViewModel
                         modifyOrAddPlanningAssignmentRateBGWindow.ButtonVisibility = Visibility.Visible;
                         modifyOrAddPlanningAssignmentRateBGWindow.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                         modifyOrAddPlanningAssignmentRateBGWindow.ModificationState = WinModificationState.Add;
-                        modifyOrAddPlanningAssignmentRateBGVM.CurrentWindow = modifyOrAddPlanningAssignmentRateBGWindow;
-                        modifyOrAddPlanningAssignmentRateBGVM.CurrentEntity = ((jlbg_info)asEntity).Clone();
-                        modifyOrAddPlanningAssignmentRateBGVM.InitData();
+                        modifyOrAddPlanningAssignmentRateBGVM.ThisWin = modifyOrAddPlanningAssignmentRateBGWindow;
+                        modifyOrAddPlanningAssignmentRateBGVM.DataEntity = ((jlbg_info)asEntity).Clone();
+                        modifyOrAddPlanningAssignmentRateBGVM.Initial();
                         modifyOrAddPlanningAssignmentRateBGVM.IsAdd = obj;
                         modifyOrAddPlanningAssignmentRateBGWindow.ShowDialog();
                     }

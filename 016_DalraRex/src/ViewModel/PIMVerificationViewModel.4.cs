@@ -204,9 +204,9 @@ namespace DalraRex.ViewModel
                 cart.AdjustTypeVisibility = Visibility.Visible;
                 cart.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                 cart.ModifyState(WinModificationState.Add);
-                addUpd.ParentWindow = cart;
-                addUpd.SelectItem = ((Entities.SC.PIMVerificationEntities.jlsb_info)entity).Clone();
-                addUpd.LoadData();
+                addUpd.ThisWin = cart;
+                addUpd.DataEntity = ((Entities.SC.PIMVerificationEntities.jlsb_info)entity).Clone();
+                addUpd.Initial();
                 addUpd.IsAdd = isNotModify;
                 ((Window)cart).ShowDialog();
             }
@@ -223,9 +223,9 @@ namespace DalraRex.ViewModel
                 cart.AdjustTypeVisibility = Visibility.Visible;
                 cart.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                 cart.ModifyState(WinModificationState.Add);
-                addUpd.ParentWindow = cart;
-                addUpd.SelectItem = ((Entities.SC.PIMVerificationEntities.jlck_info)entity).Clone();
-                addUpd.LoadData();
+                addUpd.ThisWin = cart;
+                addUpd.DataEntity = ((Entities.SC.PIMVerificationEntities.jlck_info)entity).Clone();
+                addUpd.Initial();
                 addUpd.IsAdd = isNotModify;
                 ((Window)cart).ShowDialog();
             }
@@ -242,9 +242,9 @@ namespace DalraRex.ViewModel
                 cart.AdjustTypeVisibility = Visibility.Visible;
                 cart.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                 cart.ModifyState(WinModificationState.Add);
-                addUpd.ParentWindow = cart;
-                addUpd.SelectItem = ((Entities.SC.PIMVerificationEntities.jljk_info)entity).Clone();
-                addUpd.LoadData();
+                addUpd.ThisWin = cart;
+                addUpd.DataEntity = ((Entities.SC.PIMVerificationEntities.jljk_info)entity).Clone();
+                addUpd.Initial();
                 addUpd.IsAdd = isNotModify;
                 ((Window)cart).ShowDialog();
             }

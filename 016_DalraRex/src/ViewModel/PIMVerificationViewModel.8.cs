@@ -59,12 +59,12 @@ namespace DalraRex.ViewModel
                     // The owner is whichever window is currently active. If none is active,
                     // FirstOrDefault yields null and the dialog opens unowned.
                     addvfy.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(c => c.IsActive);
-                    jlsbVM.CurrentWindow = addvfy;
+                    jlsbVM.ThisWin = addvfy;
                     // LastKeyValue is set only when editing. It must be assigned before LoadData
                     // so the view model loads that record, not a blank form.
                     if (entity != null)
                         jlsbVM.LastKeyValue = ((jlsb_info)entity).GetPrimaryKeyValue();
-                    jlsbVM.LoadData();
+                    jlsbVM.Initial();
                     addvfy.ShowDialog();
                 }
                 else if (AsEntity.GetType().Name == GetString(20118))
@@ -74,10 +74,10 @@ namespace DalraRex.ViewModel
                     wmvex.DataContext = ex;
                     wmvex.Visibility = Visibility.Visible;
                     wmvex.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(c => c.IsActive);
-                    ex.CurrentWindow = wmvex;
+                    ex.ThisWin = wmvex;
                     if (entity != null)
                         ex.LastKeyValue = ((jlck_info)entity).GetPrimaryKeyValue();
-                    ex.LoadData();
+                    ex.Initial();
                     wmvex.ShowDialog();
                 }
                 else if (AsEntity.GetType().Name == GetString(20140))
@@ -87,10 +87,10 @@ namespace DalraRex.ViewModel
                     wmvim.DataContext = im;
                     wmvim.Visibility = Visibility.Visible;
                     wmvim.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(c => c.IsActive);
-                    im.CurrentWindow = wmvim;
+                    im.ThisWin = wmvim;
                     if (entity != null)
                         im.LastKeyValue = ((jljk_info)entity).GetPrimaryKeyValue();
-                    im.LoadData();
+                    im.Initial();
                     wmvim.ShowDialog();
                 }
             }
@@ -228,7 +228,7 @@ namespace DalraRex.ViewModel
             WPF_DataImport import = new WPF_DataImport();
             DataImportViewModel im = (DataImportViewModel)import.DataContext;
             im.LForigin = AsEntity.GetType().Name;
-            im.CurrentWindow = import;
+            im.ThisWin = import;
             // The import section is shown only when the command parameter equals this string. For
             // any other parameter it keeps the visibility the view model already has.
             if (GetString(21554).Equals(c))

@@ -384,5 +384,10 @@ namespace Entities.SC.PIMVerificationEntities
         {
         }
         #endregion
+        /// <summary>A copy of the row for an add dialog to start from (the verification screens' add with template).</summary>
+        public jlba_info Clone()
+        {
+            return (jlba_info)MemberwiseClone();
+        }
     }
 }

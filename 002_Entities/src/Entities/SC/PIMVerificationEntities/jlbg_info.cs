@@ -78,5 +78,10 @@ namespace Entities.SC.PIMVerificationEntities
 			set{ this._updatetime = value;NotifyPropertyChanged("UpdateTime");}
 		}
 		#endregion
+		/// <summary>A copy of the row for an add dialog to start from (the verification screens' add with template).</summary>
+		public jlbg_info Clone()
+		{
+			return (jlbg_info)MemberwiseClone();
+		}
 	}
 }

@@ -684,5 +684,10 @@ namespace Entities.SC.PIMVerificationEntities
         /// The import batch the row came from.
         /// </summary>
         public string Impid { get; set; }
+        /// <summary>A copy of the row for an add dialog to start from (the verification screens' add with template).</summary>
+        public jlck_info Clone()
+        {
+            return (jlck_info)MemberwiseClone();
+        }
     }
 }

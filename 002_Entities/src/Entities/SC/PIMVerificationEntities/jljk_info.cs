@@ -436,5 +436,10 @@ namespace Entities.SC.PIMVerificationEntities
         /// </summary>
         public string Impid { get; set; }
         #endregion Model
+        /// <summary>A copy of the row for an add dialog to start from (the verification screens' add with template).</summary>
+        public jljk_info Clone()
+        {
+            return (jljk_info)MemberwiseClone();
+        }
     }
 }

@@ -262,5 +262,10 @@ namespace Entities.SC.PIMVerificationEntities
 			set{ this._js_ck_amt = value;NotifyPropertyChanged("js_ck_amt");}
 		}
 		#endregion
+		/// <summary>A copy of the row for an add dialog to start from (the verification screens' add with template).</summary>
+		public jlsb_info Clone()
+		{
+			return (jlsb_info)MemberwiseClone();
+		}
 	}
 }
