@@ -55,12 +55,12 @@ namespace DalraRex.ViewModel
             switch (AsEntity.GetType().ToString())
             {
                 case Constant.EntFPLBA:
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), true, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
@@ -82,12 +82,12 @@ namespace DalraRex.ViewModel
                     }
                     break;
                 case Constant.EntFPLBG:
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSqlBG, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSqlBG, GetPropertyValue(bd4YQlJo5R), true, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(bd4YQlJo5R), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;

@@ -70,6 +70,14 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
+        /// Reloads the current page of the chosen table (the screens call it after a save, a tab change or a dialog).
+        /// </summary>
+        public void GetTableData()
+        {
+            QueryData();
+        }
+
+        /// <summary>
         /// Drops the recorded selection and the select-all mark (as JhfplViewModel.ClearCheckBox does).
         /// </summary>
         public void ClearCheckBox()
