@@ -36,6 +36,8 @@ namespace ElraDor.WPFControl
 
 
         public string ID { get; set; }
+        /// <summary>过滤条件的字段名 (029's advanced filter keeps only chips that carry one)</summary>
+        public string FieldName { get; set; }
         public List<ListBoxCondition> ConditionList { get; set; }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using ETRIMP_Common;
 using System.Collections.ObjectModel;
 using Entities;
 using OnlineDeclarationAppAppBizLogic;
@@ -61,6 +63,44 @@ namespace SyneTiaBizLogic
         public IList<YdCode> GetDZcodeShydfk()
         {
             return dataOperate.QueryData<YdCode>("SELECT [code] as ydcode, name as ytcode from [t_tycode] where dic_id = 'DZSWJBXX_DM002' and D='Y' and code='6' order by ydcode ");
+        }
+
+        /// <summary>读取审核生产企业反馈信息(打印): the same records as the screen lists</summary>
+        public ObservableCollection<T> ReadSCAuditingFeedbackDataListPrint<T>()
+        {
+            return ReadSCAuditingFeedbackDataList<T>();
+        }
+
+        /// <summary>读取审核外贸企业反馈信息(打印)</summary>
+        public ObservableCollection<T> ReadWMAuditingFeedbackDataListPrint<T>()
+        {
+            return ReadWMAuditingFeedbackDataList<T>();
+        }
+
+        /// <summary>读取反馈前: the system information the feedback print shows (SysInformation.SysInfo) is loaded</summary>
+        public void ExcutSCByCore()
+        {
+            InitSysInfo();
+        }
+
+        /// <summary>单证领取联系方式: the competent tax office (SysInformation.SysInfo.Swjg_mc)</summary>
+        public string GetContactInfo()
+        {
+            return SysInformation.SysInfo == null ? string.Empty : SysInformation.SysInfo.Swjg_mc ?? string.Empty;
+        }
+
+        /// <summary>反馈预警日期: the latest feedback date (dzydfk_info.fkrq)</summary>
+        public string GetYJDate()
+        {
+            System.Data.DataSet ds = dataOperate.Query("dzydfk_info", new System.Tuple<string, EvmeBex.QueryCondition, object>[0]);
+            return ds.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r["fkrq"].ToString()).DefaultIfEmpty(string.Empty).Max();
+        }
+
+        /// <summary>最大总包版本 (SysInformation.SysInfo.Maxverid); "N" when none is known</summary>
+        public string GetMaxZBVersion()
+        {
+            string version = SysInformation.SysInfo == null ? null : SysInformation.SysInfo.Maxverid;
+            return string.IsNullOrEmpty(version) ? "N" : version;
         }
     }
 }

@@ -173,5 +173,54 @@ namespace SyneTiaBizLogic
             DataSet ds = dataOperate.Query(tableName, new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym) });
             return ds.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToString(r["sb_no"])).DefaultIfEmpty("").Max();
         }
+
+        /// <summary>读取审核反馈信息 (the SC feedback list, as TalviFen.BizLogic reads it)</summary>
+        public System.Collections.ObjectModel.ObservableCollection<T> ReadAuditingFeedbackDataList<T>()
+        {
+            return new TalviFen.BizLogic().ReadSCAuditingFeedbackDataList<T>();
+        }
+
+        /// <summary>保存查询模块: the rows of the table stored in the table it names</summary>
+        public bool ExecuteProcedureSaveQueryModule(DataTable dt, string key)
+        {
+            if (dt == null || string.IsNullOrEmpty(dt.TableName))
+                return false;
+            foreach (DataRow row in dt.Rows)
+            {
+                Dictionary<string, object> data = dt.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => row[c]);
+                dataOperate.Insert(dt.TableName, data);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 查询模块的后续过程: the procedure the saved module hands on to is named by hidden strings (the entity list
+        /// guarding the call is one); none is known, so there is no follow-up.
+        /// </summary>
+        public string GetSQL(bool isSave, string keys)
+        {
+            return string.Empty;
+        }
+
+        /// <summary>打印二维码: the stored code of the print kind (as ETRIMP_BusinessLogic.ReportParameterEwmHelper keeps them)</summary>
+        public string GetEwmcode(string printFlag)
+        {
+            using (DataSet ds = new ReportParameterEwmHelper().GetEwmcode(printFlag))
+            {
+                return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : string.Empty;
+            }
+        }
+
+        /// <summary>新二维码</summary>
+        public string ReturnEwmcode(string source)
+        {
+            return new ReportParameterEwmHelper().ReturnEwmcode(source);
+        }
+
+        /// <summary>保存二维码</summary>
+        public void UpdEwmcode(string printFlag, string ewmcode)
+        {
+            new ReportParameterEwmHelper().UpdEwmcode(printFlag, ewmcode);
+        }
     }
 }

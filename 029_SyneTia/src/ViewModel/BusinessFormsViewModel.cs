@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ElraDor.Helper;
 using System.Windows;
 using System.Windows.Input;
@@ -264,5 +265,32 @@ namespace SyneTia.ViewModel
         /// through it.
         /// </summary>
         public WPF_BusinessForms BusinessForm;
+
+        private System.Collections.ObjectModel.ObservableCollection<TextBlock> _businessShow;
+
+        /// <summary>
+        /// 显示的单据: a form shown by its entity type name (the text of the block, as the collection screen's
+        /// SetTabNameAndCondition hands it) becomes the chosen AsEntity, an empty record of that certificate type.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<TextBlock> BusinessShow
+        {
+            get
+            {
+                if (_businessShow == null)
+                {
+                    _businessShow = new System.Collections.ObjectModel.ObservableCollection<TextBlock>();
+                    _businessShow.CollectionChanged += (sender, args) =>
+                    {
+                        if (args.NewItems == null) return;
+                        foreach (TextBlock block in args.NewItems)
+                        {
+                            Type type = typeof(CertificationEntities.SC.tgbs_info).Assembly.GetTypes().FirstOrDefault(t => t.Name == block.Text);
+                            if (type != null) AsEntity = Activator.CreateInstance(type);
+                        }
+                    };
+                }
+                return _businessShow;
+            }
+        }
     }
 }

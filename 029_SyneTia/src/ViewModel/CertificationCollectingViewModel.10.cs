@@ -138,7 +138,7 @@ namespace SyneTia.ViewModel
             }
             catch (Exception ex)
             {
-                ElraDor.Helper.BELMETRA_MessageBoxEx.ShowDialog(ex);
+                ElraDor.Helper.ETRIMP_MessageBoxEx.ShowDialog(ex);
             }
         }
 
@@ -190,7 +190,7 @@ namespace SyneTia.ViewModel
             }
             catch (Exception ex)
             {
-                ElraDor.Helper.BELMETRA_MessageBoxEx.ShowDialog(ex.Message, ex);
+                ElraDor.Helper.ETRIMP_MessageBoxEx.ShowDialog(ex.Message, ex);
             }
         }
 

@@ -60,7 +60,7 @@ namespace SyneTia.ViewModel
 
                 // Selection is gathered before Query so the query runs with the current filter
                 // set.
-                GetSelectedItems(); //获取选择的条目
+                SelectedCustomsCollection(); //获取选择的条目
 
                 Query();
             }
@@ -110,7 +110,7 @@ namespace SyneTia.ViewModel
             PrintDataViewModel obj1 = (PrintDataViewModel) win.DataContext;
             // PersonCategoryPrint gets the window's view model before the shared instance is reset
             // and filled, so both must refer to the same print window.
-            Print.PersonCategoryPrint(obj1, AsEntity);
+            SetPrintAsEntity(obj1, AsEntity);
 
             PrintDataViewModel.instance.InitData();
             PrintDataViewModel.instance.SelectedCollection = SelectedDC.Values.ToList();
@@ -189,7 +189,7 @@ namespace SyneTia.ViewModel
             // uploaded-status check below, leaving that case to DeleteData.
             if (SelectedDC.Count <= 1)
             {
-                DeleteData(false);
+                DeleteSelected();
                 return;
             }
 
@@ -205,7 +205,7 @@ namespace SyneTia.ViewModel
                 return;
             }
 
-            DeleteSelectedData();
+            DeleteSelected();
         }
 
         #endregion
@@ -301,7 +301,7 @@ namespace SyneTia.ViewModel
                 }
             }
 
-            GetSelectItem();
+            SelectedCustomsCollection();
         }
 
         #endregion

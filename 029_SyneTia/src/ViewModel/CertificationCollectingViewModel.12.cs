@@ -83,12 +83,12 @@ namespace SyneTia.ViewModel
         {
             WPF_DataDeclaration QueryWindow = new WPF_DataDeclaration();
             QueryWindow.Owner = owner;
-            if (uUKGFsuGBO == null)
+            if (AsEntity == null)
             {
                 ETRIMP_MessageBoxWPF.Show(null, "请设置过滤框，然后再查询");
                 return;
             }
-            ((DataDeclarationViewModel)QueryWindow.DataContext).ViewTypeName = uUKGFsuGBO.GetType().Name;
+            ((DataDeclarationViewModel)QueryWindow.DataContext).ViewTypeName = AsEntity.GetType().Name;
 
             // With no selection the query window opens unfiltered: an empty id list and no title
             // or name query.
@@ -106,7 +106,7 @@ namespace SyneTia.ViewModel
 
                 // The comma-wrapped list matches whole type names only, so a name that merely
                 // contains "CertificationBody" does not match.
-                if (",CertificationBody,".Contains("," + uUKGFsuGBO.GetType().Name + ","))
+                if (",CertificationBody,".Contains("," + AsEntity.GetType().Name + ","))
                 {
                     ((DataDeclarationViewModel)QueryWindow.DataContext).IsQueryName = false;
                 }

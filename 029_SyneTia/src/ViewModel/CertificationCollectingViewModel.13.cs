@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
+using ETRIMP_Common;
 
 namespace SyneTia.ViewModel
 {
@@ -169,7 +170,7 @@ namespace SyneTia.ViewModel
                     rearrangeViewModel.SelectRowsText = string.Format("共 {0} 条数据", dt.Rows.Count);
                     // The certificate number is taken from the first selected entry only; the
                     // count check above ensures at least one exists.
-                    rearrangeViewModel.CertificateNo = SelectedDC.Values.First().CertificateNo;
+                    rearrangeViewModel.CertificateNo = SelectedDC.Values.First().GetPrimaryKeyValue();
                     var result = rearrangeWindow.ShowDialog();//打开重排项号界面
                     // ShowDialog returns a nullable bool; the list is refreshed only when the
                     // renumbering window closes with true, so cancelling or closing it leaves
@@ -180,7 +181,7 @@ namespace SyneTia.ViewModel
                     }
                     // Selection state is reset before the list is cleared and queried again.
                     this.IsAllSelected = false;
-                    RefreshSelectedState();
+                    ClearSelection();
                     // ShowCollection is cleared through the application dispatcher before
                     // QueryTable reloads it, so the cleared list is the one the reload refills.
                     Application.Current.Dispatcher.Invoke(new Action(() =>

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -853,7 +854,7 @@ namespace SyneTia.ViewModel
         // DeleteSelected's worker: each selected record deleted from the entity's table by its key
         private void Q2X6UQmOsB()
         {
-            string tableName = SimplifyMergeTax.GetTableNameFromEntity(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification);
+            string tableName = XtHelper.GetXtName(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification);
             foreach (IDataInfo dataInfo in SelectedDC.Values.ToList())
             {
                 csQuery.DeleteData(tableName, dataInfo.GetPrimaryKeyName(), dataInfo.GetPrimaryKeyValue());

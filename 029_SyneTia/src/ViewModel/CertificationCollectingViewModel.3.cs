@@ -98,7 +98,7 @@ namespace SyneTia.ViewModel
             {
                 KJRKVisibility = Visibility.Collapsed;
             }
-            ((NotifyMessager)(Messager)).Register<TabNameAndConditionParameter>(CommonConstString.SetTabNameAndCondition, SetTabNameAndCondition);
+            ((NotifyMessager)(WindowSwitcher)).Register<TabNameAndConditionParameter>(CommonConstString.SetTabNameAndCondition, SetTabNameAndCondition);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -40,7 +40,7 @@ namespace SyneTia.ViewModel
 
                 List<ReportParameter> paramList = new List<ReportParameter>( );
                 //系统信息
-                paramList.Add( new ReportParameter( "SysInfo" , SysInformation.SysInfo ) );
+                paramList.Add( new ReportParameter( "SysInfo" , Convert.ToString( SysInformation.SysInfo ) ) );
                 paramList.Add( new ReportParameter( "SysInfo_QR" , QRHelper.GetQRCodeInfo( SysInformation.SysInfo ) ) );
                 // Falls back to the default title when the system title is null or empty.
                 if( string.IsNullOrEmpty( SysInformation.GetSysTitle( SysInformation.SysInfo ) ) )

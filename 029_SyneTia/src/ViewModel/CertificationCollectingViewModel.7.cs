@@ -106,7 +106,7 @@ namespace SyneTia.ViewModel
                         WPF_BusinessForms businessFormsDialog = new WPF_BusinessForms();
                         // This is the first DialogWindow among the main window's children. If
                         // there is none, Owner is null and the dialog opens without an owner.
-                        businessFormsDialog.Owner = MainWindow.ActiveMw.Children.Cast<Window>().FirstOrDefault(win => win is DialogWindow);
+                        businessFormsDialog.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(win => win.IsActive);
                         ((BusinessFormsViewModel)businessFormsDialog.DataContext).BusinessForm = businessFormsDialog;
                         var dialogResult = businessFormsDialog.ShowDialog();
                         // ShowDialog returns bool?. A cancel or close gives false or null, and in
@@ -161,7 +161,7 @@ namespace SyneTia.ViewModel
                         WPF_DownloadTemplate downloadTemplateReportOne = new WPF_DownloadTemplate();
                         // TableName must be set before ShowDialog, because ShowDialog blocks until
                         // the window closes.
-                        downloadTemplateReportOne.Owner = MainWindow.ActiveMw.Children.Cast<Window>().FirstOrDefault(win => win is DialogWindow); ((DownloadTemplateViewModel)downloadTemplateReportOne.DataContext).TableName = this.TableNmaeText;
+                        downloadTemplateReportOne.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(win => win.IsActive); ((DownloadTemplateViewModel)downloadTemplateReportOne.DataContext).TableName = this.TableNmaeText;
                         downloadTemplateReportOne.ShowDialog();
                     }
                     catch (Exception ex)

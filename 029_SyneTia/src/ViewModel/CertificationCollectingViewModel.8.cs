@@ -54,7 +54,7 @@ namespace SyneTia.ViewModel
                     {
                         Owner = e
                     };
-                    ((DataExportViewModel)wPF_DataExport.DataContext).OperatingData = expdataTable01;
+                    ((DataExportViewModel)wPF_DataExport.DataContext).TempTable = expdataTable01;
                     ((DataExportViewModel)wPF_DataExport.DataContext).EntityXml = this.EntityAttribute;
                     // The dialog is modal, so the table is disposed only after it closes.
                     wPF_DataExport.ShowDialog();

@@ -390,7 +390,7 @@ namespace SyneTia.ViewModel
                 // or after the print.
                 IsShowMessageText = false;
 
-                return yXYMBkhZSO();
+                return DZYD_Print();
             }
             catch (Exception)
             {
