@@ -342,6 +342,23 @@ namespace ZalraRel
             strSql.Append(")");
             return strSql.ToString();
         }
+        // 配单明细 (the submit's rows, ExportDetails / ImportDetails): the row InsertTssb / InsertTsJh
+        // write, into the table named after the entity, columns named. The callers rename the
+        // table (Replace) and join the statements into one batch, so each one stands apart by spaces.
+        public string InsertExportDetails(ExportDetails g)
+        {
+            string row = InsertTssb(g);
+            return " INSERT INTO ExportDetails (tssb_ID,ldlp_no,dpcode_ID,dpcode,sb_ym,sb_pc,sb_no,hgdjc_no,inv_no,bgd_no,lj_date,usd_amt,usd_hl,rmb_amt,hxd_no,cmcode,cmname,hgcmname,cmunit,sbcmcode,sbcmname,qnt,ts_qnt,ts_pri,ckjh_amt,tsl,zzs_ts_amt,xfs_ts_amt,ywlxcode,ywlx,dlzm_no,yqshzm_no,dzbq_flag,xxbq_flag,note,sjly) "
+                + row.Substring(row.IndexOf("VALUES(")) + " ";
+        }
+
+        public string InsertImportDetails(ImportDetails g)
+        {
+            string row = InsertTsJh(g);
+            return " INSERT INTO ImportDetails (tsjh_ID,ldlp_no,sz,dpcode_ID,dpcode,sb_ym,sb_pc,sb_no,fpcode_ID,fp_dm,zyfp_no,fp_flag,ghfns_no,kpdate,cmcode,cmname,cmunit,qnt,amt,sl,zsl,se,tsl,ts_amt,zysp_no,ywlxcode,ywlx,note,bgd_no,sjly,dzfp_no) "
+                + row.Substring(row.IndexOf("VALUES(")) + " ";
+        }
+
         //完税/保证金
         public string InsertDbts(dbts_info g)
         {
@@ -866,6 +883,37 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
             string sql = string.Format("UPDATE Ledger_Y" + System.DateTime.Now.Year.ToString()
                       + " SET ledger_ID='{0}'", SqlValue(ledger_ID));
             return sql;
+        }
+
+        // 撤销匹配 (undo, RevocationViewModel.UpdateFpcodeAndCkbgd): the rows the matching marked
+        // are set back to unmatched. The caller hands each statement to one ExcuteSQLSearch list.
+        // The invoice rows UpdateFpcodeImport names, flag back to unmatched ('0', as UpdateFpPpflag)
+        public string UpdateFpcodeImport3(string zyfpdm, string zyfpno)
+        {
+            return "update Import_info_Y" + System.DateTime.Now.Year.ToString() +
+                      " set fp_flag='0' where zyfp_no ='" + SqlValue(zyfpdm) + "' AND fp_dm ='" + SqlValue(zyfpno) + "'";
+        }
+
+        // The invoice-detail rows whose dzfp_no is in the comma-wrapped list (",no1,no2,")
+        public string UpdateFpcodeImportQuickDz3(string dzfpNos)
+        {
+            return "update Import_info_Y" + System.DateTime.Now.Year.ToString() +
+                      " set fp_flag='0' where '" + SqlValue(dzfpNos) + "' LIKE '%,' + dzfp_no + ',%'";
+        }
+
+        // The declaration row, its match mark cleared (hxd_no, as UpdateCkbgdPpflag)
+        public string UpdateFpcodeExport3(string bgdNo)
+        {
+            return "update Export_info_Y" + System.DateTime.Now.Year.ToString() +
+                      " set hxd_no='' where bgd_no ='" + SqlValue(bgdNo) + "'";
+        }
+
+        // The ledger rows of the quoted, comma-separated id list the caller builds ('id1','id2'),
+        // back to unmatched (pp_flag other than 'A', Ledger.PpStr)
+        public string UpdateLedgerExport3(string ledgerIds)
+        {
+            return "update Ledger_Y" + System.DateTime.Now.Year.ToString() +
+                      " set pp_flag='' where ledger_ID in (" + ledgerIds + ")";
         }
 
         public DataTable GetTempBgdNo()

@@ -55,5 +55,13 @@ namespace ElraDor.Helper
         {
             ClearIsError();
         }
+
+        /// <summary>
+        /// Writes an exception of a view-model step to the exception log, with the step's name.
+        /// </summary>
+        protected void ExceptionHandling(Exception ex, string methodName)
+        {
+            ElraDor.LogTools.LogHelper.WriteExceptionLog(ex, methodName);
+        }
     }
 }

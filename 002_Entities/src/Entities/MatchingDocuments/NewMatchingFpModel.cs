@@ -357,7 +357,7 @@ namespace Entities.MatchingDocuments
         }
     
         #region 调用方使用的列
-        private string _BgdInfo;
+        private object _BgdInfo;
         private string _FpDm;
         private string _FpNo;
         private bool _IsSelected;
@@ -370,7 +370,7 @@ namespace Entities.MatchingDocuments
         private decimal _TsjhTsl;
         private string _Unit;
         private System.Collections.Generic.List<NewMatchingFpModel> _VatInvoiceDz;
-        public string BgdInfo { get { return _BgdInfo; } set { _BgdInfo = value; this.NotifyPropertyChanged("BgdInfo"); } }
+        public object BgdInfo { get { return _BgdInfo; } set { _BgdInfo = value; this.NotifyPropertyChanged("BgdInfo"); } }
         public string FpDm { get { return _FpDm; } set { _FpDm = value; this.NotifyPropertyChanged("FpDm"); } }
         public string FpNo { get { return _FpNo; } set { _FpNo = value; this.NotifyPropertyChanged("FpNo"); } }
         public bool IsSelected { get { return _IsSelected; } set { _IsSelected = value; this.NotifyPropertyChanged("IsSelected"); } }

@@ -44,7 +44,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 if (GetCurrentEntityType(MatchingDocumentsViewModel.instance) == TheCurrentEntityType.自动配单)
                 {
-                    var innerImDetails2 = importDetails.GroupBy(CreateDetailKey).Select(BuildImportGroupTotals);
+                    var innerImDetails2 = importDetails.GroupBy(CreateDzfpNoKey).Select(BuildImportGroupTotals);
                     innerImDetails2.ToList().ForEach(allocator.MatchImportDetails);
                 }
                 else
@@ -61,7 +61,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                         foreach (var item1 in Ext)
                         {
-                            scope.Entry = item1;
+                            scope.Pair = item1;
                             sb2.AppendFormat((string)GetResourceString(13198), item1.Key);
 
                             var query1 = newFpModels.Where(scope.MatchesKeyValueValue);

@@ -222,7 +222,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 return false;
             }
 
-            if (!GetForeignServiceVisibility() && configState.HasFpItems)
+            if (GetForeignServiceVisibility() != System.Windows.Visibility.Visible && configState.HasFpItems)
             {
                 bool? fpResult = ETRIMP_MessageBoxWPF.Show(e, confirmText, ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.SureOrCancel);
                 // Sure/Cancel prompts read .Value directly, so the result is expected to be
@@ -289,7 +289,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
 
             DateRangeFilter dateRange = new DateRangeFilter();
-            dateRange.Helpers = helpers;
+            dateRange.Comparison = helpers;
             dateRange.Outer = configState;
             // Only the first entry with the latest end date supplies the range. Rows that fall
             // inside it require confirmation.

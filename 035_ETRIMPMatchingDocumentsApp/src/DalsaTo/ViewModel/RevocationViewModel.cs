@@ -244,7 +244,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // filter over FpCollectionNew again. The first match in collection order
                     // supplies all the invoice-side fields, so reordering that collection changes
                     // which invoice line is copied.
-                    IEnumerable<NewMatchingFpModel> matches = ManuallyConfigureTheFormViewModel.instance.FpCollectionNew.Where(state.MatchesImportFp);
+                    IEnumerable<NewMatchingFpModel> matches = ManuallyConfigureTheFormViewModel.instance.FpCollectionNew.Where(state.MatchesImport);
                     // With no matching invoice line, nothing is added and FpResults stays as it
                     // was. AddModifyModel later relies on FpResults being non-empty.
                     if (!matches.Any())

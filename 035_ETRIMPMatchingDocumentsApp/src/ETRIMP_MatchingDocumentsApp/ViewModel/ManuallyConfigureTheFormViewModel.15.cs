@@ -55,7 +55,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         public ICommand DataGridDeclaration_SortingBgdNew => new RelayCommand<ExCommandParameter>(delegate (ExCommandParameter parameterEx)
         {
-            this.Declaration_Sorting(parameterEx);
+            this.DataGridBgdSorting(parameterEx);
         });
 
         public ICommand BgdDeleteNewCommand => new RelayCommand(() => this.RemovePreviousEntryAndSelectFirst());

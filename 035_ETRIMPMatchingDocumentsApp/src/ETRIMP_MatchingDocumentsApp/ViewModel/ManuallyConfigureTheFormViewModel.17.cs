@@ -294,7 +294,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         IEnumerable<NewMatchingBgdModel> batchBgds = zdpdBgds.Where(IsNotNullPayload);
                         if (batchBgds != null && batchBgds.Count() > 0)
                         {
-                            BatchMatchByGroup(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(zdpdFps.ToList()), groups, (string)GetResourceString(16524));
+                            FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(zdpdFps.ToList()), groups, (string)GetResourceString(16524));
                         }
                         foreach (NewMatchingFpModel fpItem in zdpdFps)
                         {
@@ -484,7 +484,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     IEnumerable<NewMatchingBgdModel> batchBgds = documentBgds.Where(IsNotNullItem);
                     if (batchBgds != null && batchBgds.Count() > 0)
                     {
-                        BatchMatchByGroup(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(documentFps.ToList()), groups, (string)GetResourceString(16618));
+                        FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(documentFps.ToList()), groups, (string)GetResourceString(16618));
                     }
                     foreach (NewMatchingFpModel fpItem in documentFps)
                     {
@@ -619,7 +619,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     IEnumerable<NewMatchingBgdModel> batchBgds = codeBgds.Where(IsNotNullCandidate);
                     if (batchBgds != null && batchBgds.Count() > 0)
                     {
-                        BatchMatchByGroup(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(pendingFps.ToList()), groups, (string)GetResourceString(16738));
+                        FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(pendingFps.ToList()), groups, (string)GetResourceString(16738));
                     }
                     foreach (MatchingModifyNewModel modify in CollectionNew)
                     {

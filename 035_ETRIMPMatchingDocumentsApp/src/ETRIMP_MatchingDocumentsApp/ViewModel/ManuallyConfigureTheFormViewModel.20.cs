@@ -196,7 +196,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         /// </summary>
         public ICommand ExportDriectoryOpenExport
         {
-            get { return new RelayCommand<Window>(ExportDriectoryOpenExportImpl); }
+            get { return new RelayCommand<Window>(WatchTheFile); }
         }
 
         public ExcelHelper ExcelHelper
@@ -439,7 +439,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 // Only the first sheet is read, and rows whose dcBgdCode cell is empty are
                 // skipped; duplicate numbers are kept as they are.
-                using (DataSet set = (DataSet)ExcelHelpers.GetTableOrColumnCollectionOrDataWithParam(""))
+                using (DataSet set = (DataSet)ExcelHelpers.ExcelImport(""))
                 {
                     foreach (DataRow row in set.Tables[0].Rows)
                     {

@@ -169,7 +169,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             details.TripleGroupSummaries = allModifyModels.AsEnumerable().GroupBy(m => CreateSzZyspCmcodeKey(m)).Select(g => ProjectGroupColumns(g));
             // The warning is shown only when the business type list has exactly three
             // comma-separated entries and none of them is the excluded code.
-            if (details.DateGroupSummaries.Any(s => IsValidDateGroup(s))
+            if (details.DateGroupSummaries.Any(s => IsMarkedRecord(s))
                 && businessTypeCodes.Split(',').Length == 3
                 && !businessTypeCodes.Contains((string)GetResourceString(10552)))
             {

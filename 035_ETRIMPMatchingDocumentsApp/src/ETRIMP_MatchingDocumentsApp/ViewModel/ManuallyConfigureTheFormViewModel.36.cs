@@ -308,7 +308,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         internal static void SetMatchingFpBgdInfo(object fp, object value)
         {
-            ((NewMatchingFpModel)fp).BgdInfo = (string)value;
+            ((NewMatchingFpModel)fp).BgdInfo = value;
         }
 
         internal static object GetInvoiceHwmc(object invoice)

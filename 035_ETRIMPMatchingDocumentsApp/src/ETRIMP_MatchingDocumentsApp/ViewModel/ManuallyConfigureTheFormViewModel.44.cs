@@ -129,7 +129,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // Totals are taken over ImportDetailssWzf after every document has been processed,
                 // so any details the per-document pass adds are included in the summary.
                 ViewModel.SumValues =
-                    $"数量:{ViewModel.ImportDetailssWzf.Sum(it => it.qnt)},USD金额:{ViewModel.ImportDetailssWzf.Sum(it => it.usd_amt)},RMB金额:{ViewModel.ImportDetailssWzf.Sum(it => it.amt)},TL金额:{ViewModel.ImportDetailssWzf.Sum(it => it.ts_amt)}";
+                    $"数量:{ViewModel.ImportDetailssWzf.Sum(it => it.qnt)},USD金额:{ViewModel.ImportDetailssWzf.Sum(it => it.usd_amt)},RMB金额:{ViewModel.ImportDetailssWzf.Sum(it => it.amt)},TL金额:{ViewModel.ImportDetailssWzf.Sum(it => Convert.ToDecimal(it.ts_amt))}";
                 // The summary text is set before the wait indicator is cleared and the submit
                 // flyout opens, so the flyout opens with the totals already filled in.
                 ViewModel.WaitNewImg = false;

@@ -85,7 +85,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         SetUsdAmt(wtlistdetail, Subtract(GetUsdAmt(bgd), PendingAmount));
                     }
 
-                    wtlistdetail.kpdate = IsEarlierThan(GetInvoiceDate(e), minDate) ? minDate : GetInvoiceDate(e);
+                    wtlistdetail.kpdate = (IsEarlierThan(GetInvoiceDate(e), minDate) ? minDate : GetInvoiceDate(e)).ToString("yyyy-MM-dd");
                     SetDbtsAmount(wtlistdetail, GetFpJeUse(e));
                     SetDbtsSl(wtlistdetail, GetFpTsjhSl(e));
                     SetDbtsSe(wtlistdetail, GetFpSeUse(e));

@@ -27,6 +27,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private sealed class FpGroupScope3
         {
             public List<string> Codes;
+            public BindingHelpers Scope;
 
             public bool ContainsInvoiceNo(InvoiceItem e)
             {

@@ -104,7 +104,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
 
             var nonPositiveGroups = allModifyModels.AsEnumerable()
-                .GroupBy(CreateModifyCmcKey)
+                .GroupBy(CreateBgdCmcKey2)
                 .Select(SumModifyGroupSummary)
                 .Where(IsZeroOrNegativeTotal)
                 .Select(WrapSummaryFirst);

@@ -153,7 +153,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // First on an empty sequence.
                 if (ManuallyConfigureTheFormViewModel.instance.CollectionNew.Count > 0)
                 {
-                    SetDgvSelectedItem(ManuallyConfigureTheFormViewModel.instance, ManuallyConfigureTheFormViewModel.instance.CollectionNew.First());
+                    SetDgvSelectedItemBgd(ManuallyConfigureTheFormViewModel.instance, ManuallyConfigureTheFormViewModel.instance.CollectionNew.First());
                 }
             }
         }
