@@ -55,12 +55,12 @@ namespace DalraRex.ViewModel
             switch (AsEntity.GetType().ToString())
             {
                 case Constant.EntFPLBA:
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), true, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
@@ -74,20 +74,20 @@ namespace DalraRex.ViewModel
                         ModifyOrAddPlanningAssignmentRateBAWindow.ButtonVisibility = Visibility.Visible;
                         ModifyOrAddPlanningAssignmentRateBAWindow.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                         ModifyOrAddPlanningAssignmentRateBAWindow.ModificationState = WinModificationState.Add;
-                        modifyOrAddPlanningAssignmentRateBAVM.CurrentWindow = ModifyOrAddPlanningAssignmentRateBAWindow;
-                        modifyOrAddPlanningAssignmentRateBAVM.CurrentEntity = ((jlba_info)asEntity).Clone();
-                        modifyOrAddPlanningAssignmentRateBAVM.InitData();
+                        modifyOrAddPlanningAssignmentRateBAVM.ThisWin = ModifyOrAddPlanningAssignmentRateBAWindow;
+                        modifyOrAddPlanningAssignmentRateBAVM.DataEntity = ((jlba_info)asEntity).Clone();
+                        modifyOrAddPlanningAssignmentRateBAVM.Initial();
                         modifyOrAddPlanningAssignmentRateBAVM.IsAdd = obj;
                         ModifyOrAddPlanningAssignmentRateBAWindow.ShowDialog();
                     }
                     break;
                 case Constant.EntFPLBG:
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSqlBG, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (Sk2YbNhyuJ.ExecuteSql(Constant.CheckPermissionSqlBG, GetPropertyValue(bd4YQlJo5R), true, "", "", "") > 0)
+                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(bd4YQlJo5R), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
@@ -101,9 +101,9 @@ namespace DalraRex.ViewModel
                         modifyOrAddPlanningAssignmentRateBGWindow.ButtonVisibility = Visibility.Visible;
                         modifyOrAddPlanningAssignmentRateBGWindow.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                         modifyOrAddPlanningAssignmentRateBGWindow.ModificationState = WinModificationState.Add;
-                        modifyOrAddPlanningAssignmentRateBGVM.CurrentWindow = modifyOrAddPlanningAssignmentRateBGWindow;
-                        modifyOrAddPlanningAssignmentRateBGVM.CurrentEntity = ((jlbg_info)asEntity).Clone();
-                        modifyOrAddPlanningAssignmentRateBGVM.InitData();
+                        modifyOrAddPlanningAssignmentRateBGVM.ThisWin = modifyOrAddPlanningAssignmentRateBGWindow;
+                        modifyOrAddPlanningAssignmentRateBGVM.DataEntity = ((jlbg_info)asEntity).Clone();
+                        modifyOrAddPlanningAssignmentRateBGVM.Initial();
                         modifyOrAddPlanningAssignmentRateBGVM.IsAdd = obj;
                         modifyOrAddPlanningAssignmentRateBGWindow.ShowDialog();
                     }
