@@ -30,6 +30,15 @@ namespace TelriRix.ViewModel
         /// <summary>Set false when a pass ends (nothing reads it).</summary>
         private bool NvBSgecTyH;
 
+        /// <summary>
+        /// Called by the openers before the window shows: loads the code table the download reads
+        /// (the unit table, GlobalSystemParam.UnitCodeList) on a worker through PlatformProcessing.InitMB.
+        /// </summary>
+        public void InitDeclarationDL()
+        {
+            System.Threading.Tasks.Task.Factory.StartNew(() => InitializeProcessing(platformProcessor, new string[] { "Select * From UnitType" }));
+        }
+
         /// <summary>The close/back/details buttons work while no download thread runs.</summary>
         private bool CanQD()
         {

@@ -92,7 +92,7 @@ namespace TelriRix.ViewModel
                     WPF_ImprotDownloadInfo ImprotDownloadInfo = new WPF_ImprotDownloadInfo();
                     ImprotDownloadInfo.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e.IsActive == true);
                     (ImprotDownloadInfo.DataContext as ImportDownloadVM)
-                        .ImportDownload();
+                        .InitMB();
                     ImprotDownloadInfo.ShowDialog();
                     this.f_Refresh();
                 }

@@ -21,6 +21,18 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class CustomsDeclarationVM
     {
+        /// <summary>Prepares the read-in after its tag is set (ReadInViewModel.ReadInViewModelTo: prompt and code tables).</summary>
+        private static void InvokeReadInViewModelTo(ReadInViewModel readInViewModel)
+        {
+            readInViewModel.ReadInViewModelTo();
+        }
+
+        /// <summary>Loads the code table (码表) of the message download before its window shows.</summary>
+        private static void InitDeclarationMb(CustomsDeclarationDLVM downloadViewModel)
+        {
+            downloadViewModel.InitDeclarationDL();
+        }
+
         private Visibility AxpODLE0o1;
         private string KDuO9MAHD4;
         private WelviZoCkmxInfoVM tBCOPrefFj;

@@ -19,6 +19,17 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class ExportBrokerCertificationViewModel
     {
+        private static void SetSelectTag(ReadInViewModel readInViewModel, object tag)
+        {
+            readInViewModel.SelectTag = tag;
+        }
+
+        /// <summary>Prepares the read-in after its tag is set (ReadInViewModel.ReadInViewModelTo).</summary>
+        private static void CallReadInViewModelTo(ReadInViewModel readInViewModel)
+        {
+            readInViewModel.ReadInViewModelTo();
+        }
+
         private Action<ExCommandParameter> commandExecuteAction;
         private Func<Dictionary<string, string>, bool> columnNameFilter;
         private Func<Dictionary<string, string>, bool> columnValueFilter;

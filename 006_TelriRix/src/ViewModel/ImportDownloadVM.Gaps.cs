@@ -85,10 +85,13 @@ namespace TelriRix.ViewModel
             CheckBgdStatus = CheckBgdStatus.Proceed;
         }
 
-        /// <summary>Run by InitMB on a worker: back to the first step (nothing calls InitMB).</summary>
+        /// <summary>
+        /// Run by InitMB on a worker: loads the code table (码表) the download screens read, the unit
+        /// table, through PlatformProcessing.InitMB (as the export download's InitializeProcessing).
+        /// </summary>
         private void InitMBTask()
         {
-            ResetBgdState();
+            platformProcessing.InitMB(new string[] { "Select * From UnitType" });
         }
 
         /// <summary>Obfuscator runtime hook of the constructor: plain stand-in.</summary>

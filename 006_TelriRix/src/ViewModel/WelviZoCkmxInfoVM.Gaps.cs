@@ -20,6 +20,29 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class WelviZoCkmxInfoVM
     {
+        private static void SetReadInSelectTag(ReadInViewModel readInViewModel, object tag)
+        {
+            readInViewModel.SelectTag = tag;
+        }
+
+        /// <summary>Prepares the read-in after its tag is set (ReadInViewModel.ReadInViewModelTo).</summary>
+        private static void ExecuteReadInLoad(ReadInViewModel readInViewModel)
+        {
+            readInViewModel.ReadInViewModelTo();
+        }
+
+        /// <summary>Loads the import download's code table before its window shows (ImportDownloadVM.InitMB).</summary>
+        private static void InitializeImportDownload(object dataContext)
+        {
+            ((ImportDownloadVM)dataContext).InitMB();
+        }
+
+        /// <summary>Loads the message download's code table before its window shows.</summary>
+        private static void InitializeDeclarationLoad(object dataContext)
+        {
+            ((CustomsDeclarationDLVM)dataContext).InitDeclarationDL();
+        }
+
         private static void RaisePropertyChangedByName(ElraDor.Helper.ObservableObject vm, object propertyName) { vm.RaisePropertyChanged((string)propertyName); }
         private static string ConcatStrings(params object[] parts) { return string.Concat(parts); }
         private static string FormatText(object format, object value) { return string.Format((string)format, value); }

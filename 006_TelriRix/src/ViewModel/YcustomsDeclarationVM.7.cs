@@ -75,7 +75,7 @@ namespace TelriRix.ViewModel
                         {
                             Owner = System.Windows.Application.Current.Windows.Cast<Window>().FirstOrDefault(a => a.IsActive)
                         };
-                        ((ImportDownloadVM)wPF_ImprotDownloadInfo.DataContext).InitImportDownload();
+                        ((ImportDownloadVM)wPF_ImprotDownloadInfo.DataContext).InitMB();
                         wPF_ImprotDownloadInfo.ShowDialog();
                         f_Refresh();
                         break;
@@ -239,8 +239,8 @@ namespace TelriRix.ViewModel
             // A fresh view model replaces the window's DataContext; the tag must be set before
             // ReloadReadIn, since the reload runs with the tag already in place.
             ReadInViewModel readInViewModel = new ReadInViewModel();
-            readInViewModel.tagid = "海关申报页面";
-            readInViewModel.ReloadReadIn();
+            readInViewModel.SelectTag = "海关申报页面";
+            readInViewModel.ReadInViewModelTo();
             wPF_ReadIn.DataContext = readInViewModel;
             bool? showDialog = wPF_ReadIn.ShowDialog();
             #endregion
