@@ -111,7 +111,7 @@ namespace TelriRix.ViewModel
                 WPF_DataExport.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e.IsActive == true);
                 (WPF_DataExport.DataContext as DataExportVM).CargoOrProduct = this.CargoOrProduct;
                 (WPF_DataExport.DataContext as DataExportVM).strWhere = this.sWhere;
-                (WPF_DataExport.DataContext as DataExportVM).IGoodsColumns = true;
+                (WPF_DataExport.DataContext as DataExportVM).IsAllFileds = true;
                 (WPF_DataExport.DataContext as DataExportVM).EntityXml = (new BatchModifying()).LoadDataBgdColumns();
                 DataTable dt = new DataTable();
                 // Builds an empty table whose columns carry the key as name and the display text

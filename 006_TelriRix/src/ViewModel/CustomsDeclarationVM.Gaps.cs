@@ -21,6 +21,20 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class CustomsDeclarationVM
     {
+        /// <summary>The program options (ElraDor's shared options window), owned by the active window.</summary>
+        private void OpenOptionWindow()
+        {
+            ElraDor.WPFWindow.WPF_Options options = new ElraDor.WPFWindow.WPF_Options();
+            options.Owner = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Cast<Window>(Application.Current.Windows), w => w.IsActive);
+            options.ShowDialog();
+        }
+
+        /// <summary>The check-state filter item (tag "CheckStateFilter", as the filter-removal handler names it).</summary>
+        private static bool IsNamedItem(ListBoxItemClickWPF item)
+        {
+            return item.Tag != null && item.Tag.ToString() == "CheckStateFilter";
+        }
+
         /// <summary>Prepares the read-in after its tag is set (ReadInViewModel.ReadInViewModelTo: prompt and code tables).</summary>
         private static void InvokeReadInViewModelTo(ReadInViewModel readInViewModel)
         {

@@ -19,6 +19,16 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class ExportBrokerCertificationViewModel
     {
+        // ChangeField's accessors: kjdl_info keeps the declaration status in sbzt with its display text in
+        // sbztChinese (申报状态中文), and the flag in flag with its display text in flag_Chinese.
+        private static object GetDeclarationStatus(kjdl_info item) { return item.sbzt; }
+
+        private static void SetDeclarationStatusText(kjdl_info item, string text) { item.sbztChinese = text; }
+
+        private static object GetDeclarationFlag(kjdl_info item) { return item.flag; }
+
+        private static void SetDeclarationFlagText(kjdl_info item, string text) { item.flag_Chinese = text; }
+
         private static void SetSelectTag(ReadInViewModel readInViewModel, object tag)
         {
             readInViewModel.SelectTag = tag;

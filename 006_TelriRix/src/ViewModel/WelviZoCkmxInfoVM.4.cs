@@ -99,13 +99,13 @@ namespace TelriRix.ViewModel
                         // In product mode the selection is matched on pricessType; otherwise on
                         // asgBndType. The continue keeps product rows from also being matched by
                         // asgBndType.
-                        if (SelectedDC.Keys.Contains(list.pricessType))
+                        if (SelectedDC.Keys.Contains(list.bgd_no))
                         {
                             SetDeclarationSelected(list, true);
                         }
                         continue;
                     }
-                    if (SelectedDC.Keys.Contains(list.asgBndType))
+                    if (SelectedDC.Keys.Contains(list.ckbgd_ID))
                     {
                         SetDeclarationSelected(list, true);
                     }

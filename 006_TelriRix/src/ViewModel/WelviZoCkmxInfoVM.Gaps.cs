@@ -20,6 +20,20 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class WelviZoCkmxInfoVM
     {
+        /// <summary>The program options (ElraDor's shared options window), owned by the active window.</summary>
+        private void OpenOptionSettings()
+        {
+            ElraDor.WPFWindow.WPF_Options options = new ElraDor.WPFWindow.WPF_Options();
+            options.Owner = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Cast<Window>(Application.Current.Windows), w => w.IsActive);
+            options.ShowDialog();
+        }
+
+        /// <summary>Logs the exception and shows it (as the program's other error boxes).</summary>
+        private void ShowError(Exception ex)
+        {
+            CommonUtil.ShowSaveMessage(ex, ex.Message);
+        }
+
         private static void SetReadInSelectTag(ReadInViewModel readInViewModel, object tag)
         {
             readInViewModel.SelectTag = tag;

@@ -216,7 +216,7 @@ namespace TelriRix.ViewModel
 
         public void GetCheckData(bool isDataCheck)
         {
-            DataCheck.WPF_DataCheck window = null;
+            WPF_DataCheck window = null;
             IList<CustomsDeclarationForExport> _cList = null;
 
             if (SelectedDC != null && SelectedDC.Count() > 0)

@@ -101,7 +101,7 @@ namespace TelriRix.ViewModel
                 DataExportVM vm = (DataExportVM)wPF_DataExport.DataContext;
                 vm.CargoOrProduct = CargoOrProduct;
                 vm.strWhere = sWhere;
-                vm.IsYbgjk = true;
+                vm.IsAllFileds = true;
                 vm.EntityXml = new BatchModifying().LoadDataBgdColumns();
                 DataTable customsDeclarationColumns = new DataTable();
                 // Product mode exports the declaration columns and cargo mode exports the cargo

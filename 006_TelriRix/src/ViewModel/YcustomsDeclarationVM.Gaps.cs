@@ -23,6 +23,14 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class YcustomsDeclarationVM
     {
+        /// <summary>The program options (ElraDor's shared options window), owned by the active window.</summary>
+        private void OpenOptionTree()
+        {
+            ElraDor.WPFWindow.WPF_Options options = new ElraDor.WPFWindow.WPF_Options();
+            options.Owner = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Cast<Window>(Application.Current.Windows), w => w.IsActive);
+            options.ShowDialog();
+        }
+
         private int selectedRowIndex;
         private static Action<CustomsDeclarationForExport> declarationAction;
         private static Func<Window, bool> showWindowFilter;
