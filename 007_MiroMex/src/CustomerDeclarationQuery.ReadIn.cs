@@ -10,6 +10,15 @@ namespace MiroMex
     /// </summary>
     public partial class CustomerDeclarationQuery
     {
+        /// <summary>
+        /// The import tab's confirmation (CustomsDeclarationImportVM.QueryBySelectedKeys): marks the
+        /// selected import declarations (quoted, comma-joined numbers) in the import header table.
+        /// </summary>
+        public int UpdateImpHeadForEdlBygbdnos(string bgdNos)
+        {
+            return dataOperate.ExecSqlStr("update t_jkbgd_info set edl_flag = '1' where bgd_no in (" + bgdNos + ")");
+        }
+
         /// <summary>A code table read whole (cmcode, bicode), filtered and sorted through its view when given.</summary>
         public DataTable GetTableStructure(string tableName, string filter, string sort)
         {

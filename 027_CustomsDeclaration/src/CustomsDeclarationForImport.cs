@@ -50,5 +50,11 @@ namespace Entities.CustomsDeclaration
 	public decimal zf { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 	public string ylr_no { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 	public string note { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+
+	/// <summary>Row id of the import declaration (the import tab lists the selected ones by it; 001 reads it too).</summary>
+	public string jkbgd_ID { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+
+	/// <summary>Ticked in the import tab's list (not stored).</summary>
+	public bool Selected { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
   }
 }

@@ -77,7 +77,7 @@ namespace TelriRix.ViewModel
                     //将过滤条件添加到快速过滤的过滤条件集合中
                     QueryConditions.Add(new QueryCondition()
                     {
-                        Text = item.Key,
+                        Key = item.Key,
                         Value = item.Value
                     });
                 }

@@ -43,7 +43,7 @@ namespace TelriRix.ViewModel
             {
                 // Only the rows on the current page are ticked here; the selection across all
                 // pages lives in SelectedDC.
-                CustomsDeclarationsImportCollection.ToList().ForEach(p => p.IsSelected = bl);
+                CustomsDeclarationsImportCollection.ToList().ForEach(p => p.Selected = bl);
                 ObservableCollection<CustomsDeclarationForImport> resultImports = new ObservableCollection<CustomsDeclarationForImport>();
                 if (bl)
                 {
@@ -88,7 +88,7 @@ namespace TelriRix.ViewModel
 
                 // Builds a semicolon-separated list of the selected IDs, e.g. 3, 7, 12 gives
                 // "3;7;12" once the trailing separator is removed.
-                SelectedDC.Values.ToList().ForEach(item => diclist.Append(item.DCID + ";"));
+                SelectedDC.Values.ToList().ForEach(item => diclist.Append(item.jkbgd_ID + ";"));
 
                 // With nothing selected no count query runs and the total stays 0.
                 if (diclist.Length > 0)
@@ -125,7 +125,7 @@ namespace TelriRix.ViewModel
         /// <param name="displayCount">显示记录数</param>
         public void QueryCustomsDeclarationExecute(string condition, int pageSize, int currentPage, out int displayCount)
         {
-            var resultImports = new ObservableCollection<CustomsDeclarationForImport>(new CustomerDeclarationQuery().GetImportBgdDataOnCondition(condition, CargoOrProduct == Inquire.Product ? InquireStr.Product : null, pageSize, currentPage, out displayCount, DeclarationSorting));
+            var resultImports = new ObservableCollection<CustomsDeclarationForImport>(new CustomerDeclarationQuery().GetImportBgdDataOnCondition(condition, CargoOrProduct == Inquire.Product ? InquireStr.Product : null, pageSize, currentPage, out displayCount, new string[] { DeclarationSorting }));
             foreach (var item in resultImports)
             {
                 DateTime enterTime = GetSbDate(item);
@@ -143,7 +143,7 @@ namespace TelriRix.ViewModel
             {
                 foreach (var ei in customsDeclarations)
                 {
-                    if (SelectedDC.ContainsKey((string)GetBgdNo(ei))) ei.IsSelected = true;
+                    if (SelectedDC.ContainsKey((string)GetBgdNo(ei))) ei.Selected = true;
                 }
             }
             UpdateAllSelectedState();
@@ -158,7 +158,7 @@ namespace TelriRix.ViewModel
         /// <param name="displayCount">显示记录数</param>
         public ObservableCollection<CustomsDeclarationForImport> QueryAll(string condition, int pageSize, int currentPage, out int displayCount)
         {
-            var resultImports = new CustomerDeclarationQuery().GetImportBgdDataOnCondition(condition, CargoOrProduct == Inquire.Product ? InquireStr.Product : null, pageSize, currentPage, out displayCount, DeclarationSorting);
+            var resultImports = new CustomerDeclarationQuery().GetImportBgdDataOnCondition(condition, CargoOrProduct == Inquire.Product ? InquireStr.Product : null, pageSize, currentPage, out displayCount, new string[] { DeclarationSorting });
             return new ObservableCollection<CustomsDeclarationForImport>(resultImports);
         }
 
@@ -264,11 +264,11 @@ namespace TelriRix.ViewModel
         {
             // Select-all is ticked only when the page is non-empty and every row is selected; with
             // no row selected the state is left as it was.
-            if (CustomsDeclarationsImportCollection.Count(c => c.IsSelected == false) == 0 && CustomsDeclarationsImportCollection.Count > 0)
+            if (CustomsDeclarationsImportCollection.Count(c => c.Selected == false) == 0 && CustomsDeclarationsImportCollection.Count > 0)
             {
                 IsAllSelected = true;
             }
-            else if (CustomsDeclarationsImportCollection.Count(c => c.IsSelected) > 0)
+            else if (CustomsDeclarationsImportCollection.Count(c => c.Selected) > 0)
             {
                 IsAllSelected = false;
             }

@@ -338,14 +338,14 @@ namespace TelriRix.ViewModel
 
                 // Detail data is loaded again by the declaration number instead of reusing the
                 // grid row, and it is passed to a new report view model inside a new show window.
-                var dataSource = new CustomerDeclarationQuery().GetImportBgdDataByBgdnoPrint(declStr.BgdNo);
+                var dataSource = new CustomerDeclarationQuery().GetImportBgdDataByBgdnoPrint(declStr.bgd_no);
                 var _temp_ContentPaste = new ETRIMP_CustomsDeclarationForImportReportWPF();
                 ((CustomsDeclarationImportViewModel)_temp_ContentPaste.DataContext).CustomscCollection =
                     new ObservableCollection<CustomsDeclarationForImport>(dataSource);
                 RefreshDetail((CustomsDeclarationImportViewModel)_temp_ContentPaste.DataContext);
 
                 var _temp_CusDeWinShow = new WPF_CustomsDeclarationShow();
-                ((CustomsDeclarationShowViewModel)_temp_CusDeWinShow.DataContext).Visibility = Visibility.Visible;
+                ((CustomsDeclarationShowViewModel)_temp_CusDeWinShow.DataContext).BtnPrintVisibility = Visibility.Visible;
                 SetBgdName((CustomsDeclarationShowViewModel)_temp_CusDeWinShow.DataContext, Resources2.CryptoHelper.DecryptPayloadText(2962));
                 // The report control must be added to the window's grid before ShowDialog, because
                 // the dialog blocks until it is closed.
@@ -462,7 +462,7 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                return new RelayCommand(ReadInDeclaration);
+                return new RelayCommand(OpenReadInDialog);
             }
         }
 
@@ -471,15 +471,15 @@ namespace TelriRix.ViewModel
             string productName = "DDITOfCustomsDeclaration.exe";
             // The second argument is one string made of the company code and the area code joined
             // by a single space, so a value that holds spaces would be split into extra arguments.
-            OpenApplication(productName, ETRIMP_Common.GlobalSystemParam.SysInfoCpcode + " " +
-                                        ETRIMP_Common.GlobalSystemParam.TheAreaCode);
+            OpenApplication(productName, new object[] { ETRIMP_Common.GlobalSystemParam.SysInfoCpcode + " " +
+                                        ETRIMP_Common.GlobalSystemParam.TheAreaCode });
         }
 
         private void OpenAreaApp()
         {
             string productName = Resources2.CryptoHelper.DecryptPayloadText(3042);
-            OpenApplication(productName, Resources2.CryptoHelper.DecryptPayloadText(3082) +
-                                        ETRIMP_Common.GlobalSystemParam.TheAreaCode);
+            OpenApplication(productName, new object[] { Resources2.CryptoHelper.DecryptPayloadText(3082) +
+                                        ETRIMP_Common.GlobalSystemParam.TheAreaCode });
         }
     }
 }

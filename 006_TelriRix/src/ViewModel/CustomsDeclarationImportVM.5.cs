@@ -35,7 +35,7 @@ namespace TelriRix.ViewModel
                     string printing = "";
                     foreach (var dc in SelectedDC)
                     {
-                        printing = printing + $"{dc.Value.CustomsDeclarationID},";
+                        printing = printing + $"{dc.Value.bgd_no},";
                     }
                     if (!string.IsNullOrEmpty(printing))
                     {
@@ -43,7 +43,7 @@ namespace TelriRix.ViewModel
                         // 15 give "12,15," and then "12,15".
                         printing = printing.TrimEnd(',');
                     }
-                    (childForm.DataContext as ImportPrintingOptionsVM).CustomsDeclarationIDTextBox = printing;
+                    (childForm.DataContext as ImportPrintingOptionsVM).Bgd_no = printing;
                 }
                 // ShowDialog blocks until the dialog closes, so the refresh only runs after
                 // printing options are done.
@@ -156,13 +156,13 @@ namespace TelriRix.ViewModel
                     // Entries with no Id are the quick-search and date conditions. They are not
                     // handed to the advanced filter dialog, so it only sees and edits its own
                     // conditions.
-                    if (string.IsNullOrEmpty(item.Id))
+                    if (string.IsNullOrEmpty(item.ID))
                         continue;
 
                     selectItme.Add(item);
                 }
                 (childForm.DataContext as AdvancedFilterViewModel).ListBoxItems = selectItme; //已选
-                (childForm.DataContext as AdvancedFilterViewModel).ApplySearchFilter();
+                (childForm.DataContext as AdvancedFilterViewModel).SearchFilter();
             }
             // The filter list is only rebuilt when the dialog returns true. Cancelling or closing
             // leaves the current conditions untouched.
@@ -175,7 +175,7 @@ namespace TelriRix.ViewModel
                 // entries without an Id stay and sit ahead of the new ones.
                 for (int i = ListBoxItemsImport.Count - 1; i >= 0; i--)
                 {
-                    if (!string.IsNullOrEmpty(ListBoxItemsImport[i].Id))
+                    if (!string.IsNullOrEmpty(ListBoxItemsImport[i].ID))
                     {
                         ListBoxItemsImport.RemoveAt(i);
                     }
@@ -282,22 +282,22 @@ namespace TelriRix.ViewModel
             if (e.OriginalSource.GetType() == typeof(CheckBox))
             {
                 CustomsDeclarationForImport customsDeclarationForImport = (e.OriginalSource as CheckBox).DataContext as CustomsDeclarationForImport;
-                if (customsDeclarationForImport.IsSelected)
+                if (customsDeclarationForImport.Selected)
                 {
                     // The key check keeps Dictionary.Add from throwing when the same declaration
                     // is reported as ticked twice.
-                    if (!SelectedDC.ContainsKey(customsDeclarationForImport.CustomsDeclarationID))
+                    if (!SelectedDC.ContainsKey(customsDeclarationForImport.bgd_no))
                     {
-                        SelectedDC.Add(customsDeclarationForImport.CustomsDeclarationID, customsDeclarationForImport);
+                        SelectedDC.Add(customsDeclarationForImport.bgd_no, customsDeclarationForImport);
                     }
                 }
                 else
                 {
                     // The key check keeps unticking idempotent for declarations that were never
                     // recorded.
-                    if (SelectedDC.ContainsKey(customsDeclarationForImport.CustomsDeclarationID))
+                    if (SelectedDC.ContainsKey(customsDeclarationForImport.bgd_no))
                     {
-                        SelectedDC.Remove(customsDeclarationForImport.CustomsDeclarationID);
+                        SelectedDC.Remove(customsDeclarationForImport.bgd_no);
                     }
                 }
             }
