@@ -57,6 +57,33 @@ namespace DDIT.OnlineDeclare
             }
         }
 
+        #region 登录
+
+        /// <summary>
+        /// The platform's login mode, asked of the platform (its answer's MSG).
+        /// </summary>
+        public string GetLoginMode()
+        {
+            ETaxResultEntity result = Call<ETaxResultEntity>("GetLoginMode", ETaxYwlx.Main, null);
+            return result.CODE == ErrorCode ? string.Empty : result.MSG;
+        }
+
+        /// <summary>
+        /// Login check for one tax type: asks the login callback (the platform's sign-in page);
+        /// with no callback, or an answer without a true entry, the login is not confirmed.
+        /// </summary>
+        public bool LoginCheck(bool showMsg, bool isServer, string loginType, bool checkCompany, bool checkUser, bool checkArea)
+        {
+            if (onGetLoginDic == null)
+            {
+                return false;
+            }
+            Dictionary<bool, bool> answer = onGetLoginDic(loginType);
+            return answer != null && answer.ContainsKey(true) && answer[true];
+        }
+
+        #endregion
+
         #region 接口
 
         /// <summary>反馈申请</summary>

@@ -12,7 +12,7 @@ namespace EvmeBex  //导出模块得数据访问层
     /// one node and rewrites the entire file, so two saves in a row each see the other's result
     /// only after it has been written.
     /// </summary>
-    public class OptionXMLManager
+    public partial class OptionXMLManager
     {
 
         /// <summary>

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 
 namespace DradaZo
 {
-    public class PlatformDataLogic
+    public partial class PlatformDataLogic
     {
         #region 成员变量
         private DataOperate objDataOperate = new DataOperate();

@@ -127,7 +127,7 @@ namespace WelriVel
         }
 
         #region 更新主程序
-        public class FrameworkInfomation
+        public partial class FrameworkInfomation
         {
             private static bool remoteMode = false;
             public static bool IsUpdateCall = false;//班组在线更新调用

@@ -297,5 +297,11 @@ namespace Entities
         }
         #endregion Model
 
+        /// <summary>
+        /// Company-link id and tax flag of the signed-in user, read from the login answer; not
+        /// columns of user_info (plain properties, no statement update).
+        /// </summary>
+        public string cpygxid { get; set; }
+        public string swbs { get; set; }
     }
 }

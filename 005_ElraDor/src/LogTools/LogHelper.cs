@@ -28,6 +28,21 @@ namespace ElraDor.LogTools
             Error(ex, message);
         }
 
+        public static void WriteLog(string message)
+        {
+            CommonFunctions.WriteLog(message);
+        }
+
+        public static void WriteLog(string message, string path)
+        {
+            CommonFunctions.WriterLog(message, path);
+        }
+
+        public static void WriteErrorLog(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
         public static void Fatal(Exception ex)
         {
             CommonFunctions.WriteExceptionLog(ex, string.Empty);

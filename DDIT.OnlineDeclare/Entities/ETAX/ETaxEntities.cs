@@ -15,6 +15,7 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
         public string nsrdj { get; set; }
         public string sfzddl { get; set; }
         public string DJZCLX { get; set; }
+        public string LoginName { get; set; }
 
         /// <summary>Takes the company's numbers and name from the system info.</summary>
         public void SetCompanyinfoBySysInfo(SystemInfoEntities.SystemInfoEntity sysInfo)

@@ -21,7 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
     /// <summary>
     /// 服务器管理(金三)
     /// </summary>
-    public class DataImportViewModel : DataImportBaseVM
+    public partial class DataImportViewModel : DataImportBaseVM
     {
         #region 字段
         /// <summary>
@@ -382,7 +382,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                             // values are checked.
                             if (!ListCanEmptyFileds.Contains(b.ColumnName) || !string.IsNullOrWhiteSpace(rowValues[b.ColumnName].ToString()))
                             {
-                                if (!batch.CheckInputData(EntityAttribute, b.ColumnName, rowValues[b.ColumnName].ToString(), ref checkMessage, true, TableName))
+                                if (!batch.CheckInputData(EntityAttribute, b.ColumnName, rowValues[b.ColumnName].ToString(), out checkMessage, true, TableName))
                                 {
                                     _tempErroText.AppendLine(string.Format(HeciA96vl6Zybd49vbb.b1uqHlraF03(83710),
                                         i, EntityAttribute[b.ColumnName][HeciA96vl6Zybd49vbb.b1uqHlraF03(36660)], checkMessage));

@@ -72,7 +72,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
             if (IsETaxPlatformEnabled())
             {
-                ETaxPlatformInterface eTaxPlatform = CreateETaxPlatformInterface();
+                ETaxPlatformInterface eTaxPlatform = GetinreeceInitData();
                 this.OperateText = eTaxPlatform.GetLoginMode();
             }
             if (swcode == DecodeString(59506) && ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.Default)

@@ -92,17 +92,17 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // 如果已登录，展示该登录账户
             if (GlobalSystemParam.CurrentLoginStatus == LoginStatus.Offline && GlobalSystemParam.LoginUser != null)
             {
-                UserName = GlobalSystemParam.LoginUser.username;
+                UserName = GlobalSystemParam.LoginUser.User_LogName;
                 HideLoginModel();
             }
             else if (GlobalSystemParam.CurrentLoginStatus == LoginStatus.Manual && GlobalSystemParam.LoginUser != null)
             {
-                UserName = GlobalSystemParam.LoginUser.username;
+                UserName = GlobalSystemParam.LoginUser.User_LogName;
                 HideLoginModel();
             }
             else if (GlobalSystemParam.CurrentLoginStatus == LoginStatus.DLClient && GlobalSystemParam.LoginUser != null)
             {
-                UserName = GlobalSystemParam.LoginUser.username;
+                UserName = GlobalSystemParam.LoginUser.User_LogName;
                 HideLoginModel();
             }
         }
@@ -123,9 +123,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         {
             if (ETRIMP_Common.SysInformation.SysInfo != null)
             {
-                ETRIMP_Common.GlobalSystemParam.ShxyNo = Convert.ToString(ETRIMP_Common.SysInformation.SysInfo.czch);
-                ETRIMP_Common.GlobalSystemParam.NsrdjNo = Convert.ToString(ETRIMP_Common.SysInformation.SysInfo.swdjzh);
-                ETRIMP_Common.GlobalSystemParam.SysInfoCpcode = Convert.ToString(ETRIMP_Common.SysInformation.SysInfo.dzdabh);
+                ETRIMP_Common.GlobalSystemParam.ShxyNo = Convert.ToString(ETRIMP_Common.SysInformation.SysInfo.Shxy_no);
+                ETRIMP_Common.GlobalSystemParam.NsrdjNo = Convert.ToString(ETRIMP_Common.SysInformation.SysInfo.Nsrdj_no);
+                ETRIMP_Common.GlobalSystemParam.SysInfoCpcode = Convert.ToString(ETRIMP_Common.SysInformation.SysInfo.Cpcode);
             }
             else
             {
@@ -150,7 +150,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     IntegrationPlatViewModel.instance.SetTaxSetting();
                     new EnterpriceData().GetEnterpriceInfo();
                     GetServerConectionSettingList();
-                    IntegrationPlatViewModel.instance.ChangeCompanyText(ETRIMP_Common.SysInformation.SysInfo != null ? ETRIMP_Common.SysInformation.SysInfo.nsrmc : "");
+                    IntegrationPlatViewModel.instance.ChangeCompanyText(ETRIMP_Common.SysInformation.SysInfo != null ? ETRIMP_Common.SysInformation.SysInfo.Cpname : "");
                     IntegrationPlatViewModel.instance.ChangeFrameText(FrameworkInfomation.CurrSysVersion);
                     IntegrationPlatViewModel.instance.PromptWindow();
                     //切换公司 控制显隐
@@ -283,7 +283,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         GlobalSystemParam.LoginUser = (user_info)result.First().Value;
                         if (GlobalSystemParam.CurrentLoginStatus == LoginStatus.Manual && GlobalSystemParam.IsDLClientLogin == false)
                         {
-                            if (GlobalSystemParam.LoginUser != null && GlobalSystemParam.LoginUser.usertype != null && GlobalSystemParam.LoginUser.usertype.Contains(GlobalSystemParam.UserRoleMB[0]))
+                            if (GlobalSystemParam.LoginUser != null && GlobalSystemParam.LoginUser.Role_ID != null && GlobalSystemParam.LoginUser.Role_ID.Contains(GlobalSystemParam.UserRoleMB[0].Role_ID))
                             {
                                 return true;
                             }
@@ -337,8 +337,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                             {
                                 GlobalSystemParam.LoginUser = new user_info();
                             }
-                            GlobalSystemParam.LoginUser.username = ds.Tables[0].Rows[0]["username"].ToString();
-                            GlobalSystemParam.LoginUser.usertype = ds.Tables[0].Rows[0]["usertype"].ToString();
+                            GlobalSystemParam.LoginUser.User_LogName = ds.Tables[0].Rows[0]["username"].ToString();
+                            GlobalSystemParam.LoginUser.Role_ID = ds.Tables[0].Rows[0]["usertype"].ToString();
                             GlobalSystemParam.LoginUser.cpygxid = ds.Tables[0].Rows[0]["cpygxid"].ToString();
                             GlobalSystemParam.LoginUser.swbs = ds.Tables[0].Rows[0]["swbs"].ToString();
                             return true;
@@ -372,7 +372,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 ETRIMP_Common.GlobalSystemParam.ErrServersMessage = "";
                 string connectServicesString = "net.tcp://" + GlobalSystemParam.IP + ":" + port + "/ETRIMPWCFImplementService";
                 ServiceHost serviceHost = new ServiceHost(typeof(WCFImplementService));
-                serviceHost.AddServiceEndpoint(typeof(IWCFImplementService), ETRIMP_Common.GlobalSystemParam.ConnectServicesBindingMethod, connectServicesString);
+                serviceHost.AddServiceEndpoint(typeof(CalteVik.IDBOprService), ETRIMP_Common.GlobalSystemParam.ConnectServicesBindingMethod, connectServicesString);
                 PlatformProcessing processing = new PlatformProcessing();
                 //开启服务
                 processing.WriteLog("开启 NET.TCP 服务", port.ToString());
@@ -385,7 +385,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
             if (!string.IsNullOrEmpty(ETRIMP_Common.GlobalSystemParam.ErrServersMessage))
             {
-                Application.Current.Dispatcher.BeginInvoke(new Action(NjovELwMVy));
+                Application.Current.Dispatcher.BeginInvoke(new Action(ShowServerErrorMessage));
             }
         }
 

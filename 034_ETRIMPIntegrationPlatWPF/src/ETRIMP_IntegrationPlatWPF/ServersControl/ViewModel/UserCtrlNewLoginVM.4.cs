@@ -30,7 +30,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 // twice.
                 SerialCertificateCollection.Clear();
                 //初始化
-                GlobalSystemParam.SerialCertificateList.ForEach(AddSerialCertificate);
+                GlobalSystemParam.SerialCertificateList.ForEach(Excute_CollectSerialCertificateCmd);
 
                 // The serial picker is hidden when there is exactly one serial, since there is
                 // nothing for the user to choose.
@@ -66,7 +66,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 }
                 catch (Exception e)
                 {
-                    LogTools.LogHelpers.Error(e, "下拉框没有找到对应用户权限的序列号！");
+                    ElraDor.LogTools.LogHelper.Error(e, "下拉框没有找到对应用户权限的序列号！");
                 }
 
                 if (SelectSerialCertificate == null)

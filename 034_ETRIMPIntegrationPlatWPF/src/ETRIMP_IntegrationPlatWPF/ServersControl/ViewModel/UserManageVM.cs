@@ -10,5 +10,23 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         public string MenuTag { get; set; }
 
         public Entities.user_info AsEntity { get; set; }
+
+        /// <summary>
+        /// The user list last created; the user dialog (ModifyOrAddUserViewModel) refreshes it after a save.
+        /// </summary>
+        public static UserManageVM instance;
+
+        public UserManageVM()
+        {
+            instance = this;
+        }
+
+        /// <summary>
+        /// After the user dialog saved an entity: the list is read again.
+        /// </summary>
+        public void RefreshCollection(Entities.user_info entity, string keyValue)
+        {
+            QueryData();
+        }
     }
 }

@@ -13,6 +13,7 @@ using System.Windows.Controls;
 using DradaZo;
 using MahApps.Metro.Controls;
 using ETRIMP_Common;
+using ETRIMP_IntegrationPlatWPF.ServersControl.Model;
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public class ModifyOrAddCustomerViewModel : AddUpdBaseVM

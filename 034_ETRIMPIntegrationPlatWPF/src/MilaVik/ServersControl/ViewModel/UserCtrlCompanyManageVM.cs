@@ -27,7 +27,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
     /// <summary>
     /// 企业注册页面的ViewModel视图模型类
     /// </summary>
-    public class UserCtrlCompanyManageVM : AddUpdBaseVM
+    public partial class UserCtrlCompanyManageVM : AddUpdBaseVM
     {
         /// <summary>
         /// 智能报表数据校验逻辑类

@@ -15,6 +15,7 @@ using WelveLio;
 using DradaZo;
 using EnterpriceCheck = WelriVel.EnterpriceCheck;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
+using LogHelper = ElraDor.LogTools.LogHelper;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
@@ -27,9 +28,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private ETaxPlatformInterface GetinreeceInitData()
         {
             CompanyInfo companyInfo = new CompanyInfo();
-            companyInfo.LoginName = SysInformation.SysInfo.LoginName;
-            companyInfo.CompanyName = SysInformation.SysInfo.CompanyName;
-            companyInfo.CreditCode = SysInformation.SysInfo.CreditCode;
+            companyInfo.LoginName = SysInformation.UserName;
+            companyInfo.cpname = SysInformation.SysInfo.Cpname;
+            companyInfo.shxy_no = SysInformation.SysInfo.Shxy_no;
 
             return new ETaxPlatformInterface(sEYvP8ROOb.ToString(), companyInfo, GlobalSystemParam.TheAreaCode, GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.社保五费分平台, "");
         }
@@ -176,13 +177,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         string comapName = string.Empty;
                         string comapCode = string.Empty;
 
-                        SysInformation.LoadSysInfo();
+                        ETRIMP_BusinessLogic.PlatformProcessing.SetCommonSysinfo();
 
                         if (SysInformation.SysInfo != null)
                         {
-                            loginName = SysInformation.SysInfo.LoginName;
-                            comapName = SysInformation.SysInfo.CompanyName;
-                            comapCode = SysInformation.SysInfo.CreditCode;
+                            loginName = SysInformation.UserName;
+                            comapName = SysInformation.SysInfo.Cpname;
+                            comapCode = SysInformation.SysInfo.Shxy_no;
                         }
                         if (loginName != StatrUpWithArgs.SysStartPam["LoginName"])
                         {

@@ -176,7 +176,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         return;
                     }
                     //账号类型
-                    if (string.Equals(GlobalSystemParam.LoginUser.UserType, GlobalSystemParam.UserRoleMB[0].ToString()))
+                    if (string.Equals(GlobalSystemParam.LoginUser.Role_ID, GlobalSystemParam.UserRoleMB[0].Role_ID))
                     {
                         CompanyManageVM.ShowMyDropdown = Visibility.Visible;
                         CompanyManageVM.ZsqyshlNum2 = ((List<khda_info>)loginInfo.Values.First()).Count;

@@ -1,0 +1,52 @@
+using ETRIMP_Common;
+using EvmeBex;
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// Members the platform login (034 UserCtrlNewLoginVM) calls and the first commit declares nowhere:
+    /// the software code, the declaration-system version kept in option.xml, and the login log line.
+    /// </summary>
+    public partial class PlatformProcessing
+    {
+        /// <summary>
+        /// The software (area) code of the registered company: rdxx.swcode.
+        /// </summary>
+        public string GetSoftwareCode()
+        {
+            return GetRdxxSwcode();
+        }
+
+        /// <summary>
+        /// Version of the declaration system saved under SBVersion+name ("1.0", "2.0"); empty when unset.
+        /// </summary>
+        public string GetVersion(string name)
+        {
+            return new OptionXMLManager().GetValue("SBVersion" + name) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The declaration-window type chosen last (a DeclareSystemType name, e.g. NewWindow).
+        /// </summary>
+        public string GetLastVersionType(string name)
+        {
+            return new OptionXMLManager().GetValue("LastVersionType" + name) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Keeps the current declaration-window type for the next start.
+        /// </summary>
+        public void SetCurrentVersion()
+        {
+            new OptionXMLManager().SetOptionValue("LastVersionType", GlobalSystemParam.CurrentSBVersionType.ToString());
+        }
+
+        /// <summary>
+        /// One line of the platform's text log: what was done and with which value.
+        /// </summary>
+        public void WriteLog(string operation, string value)
+        {
+            CommonFunctions.WriteLog(operation + " " + value);
+        }
+    }
+}
