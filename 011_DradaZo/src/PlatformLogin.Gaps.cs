@@ -43,3 +43,19 @@ namespace DradaZo
         }
     }
 }
+
+namespace DradaZo
+{
+    public partial class IntelligentReportDataCheckLogic
+    {
+        /// <summary>
+        /// The balance-sheet statement table of that name exists in the company database (the
+        /// main window checks it after a login; the version is that of the table's layout).
+        /// </summary>
+        public bool IsExistStatementOfBalanceSheet(string tableName, string version)
+        {
+            System.Data.DataSet ds = new DataOperate().Query("sqlite_master", new[] { Tuple.Create("name", QueryCondition.等于, (object)tableName) });
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0;
+        }
+    }
+}

@@ -42,6 +42,30 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// E-tax declaration is on for the value "1" (or "true") of the setting the main window reads.
+        /// </summary>
+        public void SetIsETaxDeclare(string value)
+        {
+            GlobalSystemParam.IsETaxDeclare = value == "1" || string.Equals(value, "true", System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Overdue declarations of the company: rows of the overdue table tb_yqsb.
+        /// </summary>
+        public int QueryOverdueCount()
+        {
+            return System.Convert.ToInt32(kmKkJlJyli.ExecuteScalar("select count(1) from tb_yqsb") ?? 0);
+        }
+
+        /// <summary>
+        /// Declarations soon overdue: rows of the overdue-warning table tb_yqsb_dz.
+        /// </summary>
+        public int GetSoonOverdueBgdCount()
+        {
+            return System.Convert.ToInt32(kmKkJlJyli.ExecuteScalar("select count(1) from tb_yqsb_dz") ?? 0);
+        }
+
+        /// <summary>
         /// One line of the platform's text log: what was done and with which value.
         /// </summary>
         public void WriteLog(string operation, string value)

@@ -66,7 +66,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // The phone and company list are cleared so the next login starts with no data from
             // the previous session.
             UserCtrlNewLoginVM.instance.Phone = "";
-            ((UserCtrlCompanyManageVM)UserCtrlNewLoginVM.instance).QyxxItemsSource = new ObservableCollection<khda_info>();
+            UserCtrlNewLoginVM.instance.CompanyManageVM.QyxxItemsSource = new ObservableCollection<khda_info>();
             k2mvCW40RGiluf4bcq3y(UserCtrlNewLoginVM.instance, 0);
             fLj6sT4013N2jR0CZKko(UserCtrlNewLoginVM.instance, 0);
             // The login view model is a single shared instance, so the fields reset above stay

@@ -34,6 +34,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     using ETRIMP_InterfaceClassLibraryLogic;
 
     using DradaZo;
+    using EnterpriceCheck = WelriVel.EnterpriceCheck;
 
     using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel;
     using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;

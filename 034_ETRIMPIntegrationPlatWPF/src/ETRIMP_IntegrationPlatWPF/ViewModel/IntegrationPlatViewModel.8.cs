@@ -170,7 +170,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             bool showUpdateRemind = Fg26RPspka3();
             // A pending framework update takes priority when no update reminder is shown. The
             // update view replaces login and the rest of startup is skipped.
-            if (!showUpdateRemind && DradaZo.EnterpriceCheck.FrameworkInfomation.FlagIsUpdate)
+            if (!showUpdateRemind && WelriVel.EnterpriceCheck.FrameworkInfomation.FlagIsUpdate)
             {
                 LoginViewModel = new UserCtrlOnlineUpdateViewModel();
                 return;
@@ -195,7 +195,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 this.WCFServiceStart();
             }
 
-            if (DradaZo.EnterpriceCheck.FrameworkInfomation.LowVarsion)
+            if (WelriVel.EnterpriceCheck.FrameworkInfomation.LowVarsion)
             {
                 // The ThreadStart delegate is created once and cached, so repeated initialisation
                 // reuses it while still starting a new thread each time.

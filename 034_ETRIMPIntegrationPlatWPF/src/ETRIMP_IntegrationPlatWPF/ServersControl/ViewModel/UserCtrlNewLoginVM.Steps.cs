@@ -47,6 +47,28 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             get { return GetinreeceInitData(); }
         }
 
+        private Visibility framVisibility = Visibility.Visible;
+
+        /// <summary>
+        /// The login frame (the main window shows it again on a change of company).
+        /// </summary>
+        public Visibility FramVisibility
+        {
+            get { return framVisibility; }
+            set { framVisibility = value; RaisePropertyChanged("FramVisibility"); }
+        }
+
+        private string phone = string.Empty;
+
+        /// <summary>
+        /// Phone number of a tax-bureau account login (cleared on a change of company).
+        /// </summary>
+        public string Phone
+        {
+            get { return phone; }
+            set { phone = value; RaisePropertyChanged("Phone"); }
+        }
+
         private static DispatcherObject LC
         {
             get { return Application.Current; }

@@ -1,0 +1,558 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.ServiceModel;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using DetailEntities.SC;
+using DradaZo;
+using ElraDor.CEF;
+using ElraDor.Helper;
+using ElraDor.Model;
+using ElraDor.WPFWindow;
+using Entities;
+using ETRIMP_BusinessLogic;
+using ETRIMP_BusinessLogic.WCF;
+using ETRIMP_Common;
+using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
+using ETRIMP_InterfaceClassLibraryLogic;
+using EvmeBex;
+using static Entities.PlatFormEntities.SystemInfoEntities;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    /// <summary>
+    /// Members of the main window's view model that its pieces use and the first commit declares
+    /// nowhere, written from their uses. The obfuscator's one-line proxies (the long names) call
+    /// the helper of IntegrationPlatViewModel.13 or the library member that their arguments and
+    /// their use show; fields are typed as their uses need. Commands whose action carries another
+    /// name than the method that does the work (IntegrationPlatViewModel.2/.9) call that method.
+    /// </summary>
+    public partial class IntegrationPlatViewModel : ObservableObject
+    {
+        #region fields
+
+        private ObservableCollection<shyd_fk> _currentObject;
+        private Dictionary<string, string> _currFKColumns;
+        private Action WizardShowAction;
+        private Action UploadLogAction;
+        private Action HelpAction;
+        private Action FeedbackAction;
+        private Action MsgAction;
+        private Action ReturnAction;
+        private Action EnterpriseInformationAction;
+        private LocalhostServiceHost Fc26La1sCH8;
+        private ThreadStart q8l6OpoT3t4;
+        private Visibility zR86dgfsAVK;
+        private bool fFs6LvGhxaP;
+        private string KsM6Lgy763Q;
+        private Action HBC6Ocic9y0;
+        private Dictionary<string, string> zJn6L2IE9ct;
+        private readonly PlatformProcessing jMh6LcM46EN = new PlatformProcessing();
+        private readonly IntelligentReportDataCheckLogic c2l6LOjAqb6 = new IntelligentReportDataCheckLogic();
+
+        /// <summary>
+        /// Option flags read at the start whose global the code does not show; kept here.
+        /// </summary>
+        private static bool xrE37Flag, qW5hFlag, oCt1Flag;
+
+        private Visibility _loadingVisibility = Visibility.Collapsed;
+        private Visibility _historyZBVisibility = Visibility.Collapsed;
+
+        #endregion
+
+        #region start
+
+        /// <summary>
+        /// Set-up of a new main window: the platform settings, then the login (or registration) view.
+        /// </summary>
+        private void InitializeViewModel()
+        {
+            InitializePlatform();
+        }
+
+        private void cfU6RdACQsD()
+        {
+            CreateDefaultOption();
+        }
+
+        private void uks6ROpH5BD()
+        {
+            WriteDefaultSetting();
+        }
+
+        private bool Fg26RPspka3()
+        {
+            return LoadeNeedToUpdateStatus();
+        }
+
+        private void wBU6LSDcuPp()
+        {
+            CheckNewVersion();
+        }
+
+        /// <summary>
+        /// The local WCF service is started once per main window.
+        /// </summary>
+        private bool A0K1sr4nnftRAyx5nSE2()
+        {
+            return Fc26La1sCH8 == null;
+        }
+
+        private static string BJVRr247p1g0OxhFtlE8(int id)
+        {
+            return (string)GetString(id);
+        }
+
+        private static bool N4NMig4nDxeZqE7R6wTU(OptionXmlCommon option, string nodePath)
+        {
+            return option.GetContainsBool(nodePath);
+        }
+
+        private static object VXKDPs4n87ERETA2MWl1(OptionXmlCommon option, string nodeName)
+        {
+            return GetOptionNodeValue(option, nodeName);
+        }
+
+        private static bool KwUgt34nNlQSBUSbdkYe(object value)
+        {
+            bool.TryParse(Convert.ToString(value), out bool result);
+            return result;
+        }
+
+        private static void wIp44Q4nHakl6tFCKTef(bool value)
+        {
+            SetIsStartInvoiceInherit(value);
+        }
+
+        private static void xrE37S4nul5wsdAVLrMQ(bool value)
+        {
+            xrE37Flag = value;
+        }
+
+        private static void QW5hFV4npaY3pZmR30ZZ(bool value)
+        {
+            qW5hFlag = value;
+        }
+
+        private static void OCt1UA4nfJLPSfI56pZg(bool value)
+        {
+            oCt1Flag = value;
+        }
+
+        private static void D8a2LV4nTdcalrSODGpK(string value)
+        {
+            SetSysName(value);
+        }
+
+        private static void Ccix5N4nbheTT6brsn95(string value)
+        {
+            SetCopyRight(value);
+        }
+
+        private static string BT44lE4nsE5JdpJJ78xC()
+        {
+            return GetCopyRight();
+        }
+
+        private static void QyTGiH4ngJAT8Kh1MBTZ()
+        {
+            InitInfomation();
+        }
+
+        private static string yy3kRf4nBYelVhMSgASv()
+        {
+            return GetSysName();
+        }
+
+        private static void BU1db04ne6X1bqNmLxR9(int exitCode)
+        {
+            ExitApplication(exitCode);
+        }
+
+        private static object CJf8yI4nj5yOZfTrustu(InterfaceClassLibrary library, string code)
+        {
+            return GetYcsbYZInfo(library, code);
+        }
+
+        private static bool bjCJij4nmFetY8wG88Rw(OptionXMLManager manager, string key)
+        {
+            return GetTheFirstValidation(manager, key);
+        }
+
+        private static void xnb9FQ4nv60a7Req35hG()
+        {
+            CheckVersion();
+        }
+
+        private static void EypKWx4nYo68UHKOAl8d(UserCtrlNewRegisterVM register)
+        {
+            DirectRegister(register);
+        }
+
+        private static void QC3xow4nQE4GvQEvTLWy(UserCtrlNewRegisterVM register, bool value)
+        {
+            SetHistoricalDataImport(register, value);
+        }
+
+        private static void RSx8cR4nL296qSh5GyIr(UserCtrlNewRegisterVM register, Visibility value)
+        {
+            SetRegisterNetState(register, value);
+        }
+
+        private static void hNAIS54d8p21xET7Nk5j(OptionXmlCommon option, string parentNode, string nodeName, string nodeValue)
+        {
+            CreateOptionNode(option, parentNode, nodeName, nodeValue);
+        }
+
+        private static object I2IKPx47jB9BqELdIobY()
+        {
+            return AppDomain.CurrentDomain;
+        }
+
+        private static string bPDD0B47mNtP8ycm225p(object domain)
+        {
+            return ((AppDomain)domain).BaseDirectory;
+        }
+
+        private static string Ry4GRN47vkXtww7mHQgN(string directory, string fileName)
+        {
+            return Path.Combine(directory, fileName);
+        }
+
+        private static bool LBrT8V47YeqCeNikZyo6(string path)
+        {
+            return File.Exists(path);
+        }
+
+        private static bool RlZcwP4nVIYKkrbw9PYF(IntelligentReportDataCheckLogic logic, string schemaName)
+        {
+            return ViewSchema(logic, schemaName);
+        }
+
+        /// <summary>
+        /// The system information of the company (newest systeminfo row) before the serial checks read it.
+        /// </summary>
+        private static void i24SjG4cdEDwaNQKk6u6()
+        {
+            PlatformProcessing.SetCommonSysinfo();
+        }
+
+        private static void Y5Eewq4nCklwwQDiND4m(string message)
+        {
+            WriteTestLog(message);
+        }
+
+        private static string ArZ6pC4nZyKkkwVal09g(SystemInfoEntity sysInfo)
+        {
+            return GlobalSystemParam.TheAreaCode;
+        }
+
+        private static string zLo3ST4ntGSA92RZTCY9(SystemInfoEntity sysInfo)
+        {
+            return sysInfo.Nsrdj_no;
+        }
+
+        private static string UhMKDK4nX9BG2VTf0exN(SystemInfoEntity sysInfo)
+        {
+            return sysInfo.Nsrdj_no;
+        }
+
+        private static object LMD44J4cGE6kbMwhapgJ(PlatformProcessing processing)
+        {
+            return processing.GetSoftwareCode();
+        }
+
+        private static bool EF6u0M4cPMGaqqeeXYJ3(string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        private static object kilTqm4cq2uFE1CfgNGS(OptionXMLManager manager, string name)
+        {
+            return manager.GetValue(name);
+        }
+
+        private static void Dg2jMf4nhl9InOTdfLTA(PlatformProcessing processing, string value)
+        {
+            SetIsETaxDeclare(processing, value);
+        }
+
+        private static void F0pyBC4nFcusEWM362IB(CEFManger manager)
+        {
+            InitCef(manager);
+        }
+
+        private static void N18gjo4nUtqud5U2V53U(Thread thread)
+        {
+            StartThread(thread);
+        }
+
+        private static void ziKHq54dlqqEXGTalovR(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        private static void ShowServiceStartFailure(string endpoints)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, "本地服务启动失败：" + endpoints, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+        }
+
+        private static TaskFactory rZ0jE84c84bNpmX4A8Y9()
+        {
+            return Task.Factory;
+        }
+
+        private static void s5wgxZ4ckKu1L3DkK0Sx(TaskFactory factory, Action action)
+        {
+            factory.StartNew(action);
+        }
+
+        private static void RunRiskControl(RiskControlBizLogic riskControl)
+        {
+            riskControl.CheckRisk();
+        }
+
+        private static object SGGlB346n7flMlYMs9bg(IntelligentReportDataCheckLogic logic, string nodeName)
+        {
+            return IsManufacturingOrForeignTrade(logic, nodeName);
+        }
+
+        private static bool Ah0Qd64c1ByTBCiV445Z(object value, string text)
+        {
+            return string.Equals(Convert.ToString(value), text);
+        }
+
+        private static void Js6mLa4661pO0JejfiJi(PlatformProcessing processing, bool value)
+        {
+            UpdateTssbSqlBgdDown(processing, value);
+        }
+
+        #endregion
+
+        #region login hand-over (UserCtrlNewLoginVM)
+
+        private static void k2mvCW40RGiluf4bcq3y(UserCtrlNewLoginVM login, int value)
+        {
+            login.ProgressValue = value;
+        }
+
+        private static void fLj6sT4013N2jR0CZKko(UserCtrlNewLoginVM login, int value)
+        {
+            if (login.CompanyManageVM != null)
+            {
+                login.CompanyManageVM.ZsqyshlNum = value;
+            }
+        }
+
+        private static void UTpTsA40ktKAQTEunixM(UserCtrlNewLoginVM login)
+        {
+            login.GetServerIPAndPost();
+        }
+
+        private static OptionXmlCommon i7OTig46DWZwS0uu3QlP()
+        {
+            return new OptionXmlCommon();
+        }
+
+        private static void RwplOW40GELsLV99PYZH(OptionXmlCommon option, object nodeName, object value)
+        {
+            option.SaveXml(Convert.ToString(nodeName), Convert.ToString(value));
+        }
+
+        /// <summary>
+        /// Change of company: back to the login of a company.
+        /// </summary>
+        public void ChangeEnterprice()
+        {
+            InitConfigFile();
+        }
+
+        private void Hfv6LANv8nh()
+        {
+            ChangeEnterprice();
+        }
+
+        public Visibility LoadingVisibility
+        {
+            get { return _loadingVisibility; }
+            set { _loadingVisibility = value; RaisePropertyChanged("LoadingVisibility"); }
+        }
+
+        public Visibility HistoryZBVisibility
+        {
+            get { return _historyZBVisibility; }
+            set { _historyZBVisibility = value; RaisePropertyChanged("HistoryZBVisibility"); }
+        }
+
+        /// <summary>
+        /// The login is done: the login frame goes, the main page shows.
+        /// </summary>
+        public void ShowMainPage()
+        {
+            FramVisibility = Visibility.Collapsed;
+            LoadingVisibility = Visibility.Collapsed;
+            Mainstate = ETRIMP_IntegrationPlatWPF.Model.MainState.Default;
+            SetMainWindow();
+            ContinueLogin();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Settings of the tax declaration after a login: the area code the options hold.
+        /// </summary>
+        public void SetTaxSetting()
+        {
+            string areaCode = new OptionXMLManager().GetOptionValue("TheAreaCode");
+            if (!string.IsNullOrEmpty(areaCode))
+            {
+                GlobalSystemParam.TheAreaCode = areaCode;
+            }
+        }
+
+        public void ChangeCompanyText(string companyName)
+        {
+            Cpname = companyName;
+        }
+
+        public void ChangeFrameText(string version)
+        {
+            PlatVersion = version;
+        }
+
+        /// <summary>
+        /// Reminders shown after a login (the expiry reminder).
+        /// </summary>
+        public void PromptWindow()
+        {
+            ExpirationReminder();
+        }
+
+        /// <summary>
+        /// The company number and the change of company show for a company login only.
+        /// </summary>
+        public void CompanyDisplayControl()
+        {
+            QyxxNsrdj_noVisibility = GlobalSystemParam.IsAnyCompanyLogin ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// The network settings button of the offline login.
+        /// </summary>
+        public bool ShowNetworkConfigBtn { get; set; }
+
+        /// <summary>
+        /// The local WCF service is open.
+        /// </summary>
+        public bool IsServiceStarted
+        {
+            get { return Fc26La1sCH8 != null && Fc26La1sCH8.State == CommunicationState.Opened; }
+        }
+
+        #region commands whose action has another name
+
+        private static void WizardShow()
+        {
+            WizardDirectoryWiznrd();
+        }
+
+        private static void UploadLog()
+        {
+            OpenWinUpdateLog();
+        }
+
+        private void ClickBtnMessage(ContentControl content)
+        {
+            MessageRemind(content);
+        }
+
+        private static void Help()
+        {
+            ShowUserNotice();
+        }
+
+        private static void Setting()
+        {
+            ShowEnterpriseInfo();
+        }
+
+        private static void Feedback()
+        {
+            ShowFeedback();
+        }
+
+        private void FeedBack()
+        {
+            ShowAuditFeedback();
+        }
+
+        private static void CloudBackup()
+        {
+            ShowCloudBackup();
+        }
+
+        private static void Msg()
+        {
+            ShowNotifyMessage();
+        }
+
+        private void Return()
+        {
+            ChangeEnterprice();
+        }
+
+        private static void EnterpriseInformation()
+        {
+            ShowEnterpriseInfo();
+        }
+
+        private static void OpenWorkRegion()
+        {
+            OpenServicePortal();
+        }
+
+        private void QuickDeclarationMouseOver()
+        {
+            FramVisibility2 = Visibility.Visible;
+        }
+
+        private void QuickDeclarationMouseLeave()
+        {
+            FramVisibility2 = Visibility.Collapsed;
+        }
+
+        #endregion
+    }
+}
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    /// <summary>
+    /// Sources of the platform's own messages (the WCF start reports WCFPoint2 when no endpoint opened).
+    /// </summary>
+    public enum ResourceSource
+    {
+        WCFPoint2
+    }
+
+    public static class GlobalEnumHelp
+    {
+        public static class EnumHelper
+        {
+            /// <summary>
+            /// The Description attribute of an enum value, or its name when it has none.
+            /// </summary>
+            public static string GetDescription(Enum value)
+            {
+                System.Reflection.FieldInfo field = value.GetType().GetField(value.ToString());
+                System.ComponentModel.DescriptionAttribute attribute = field == null ? null
+                    : (System.ComponentModel.DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.DescriptionAttribute));
+                return attribute == null ? value.ToString() : attribute.Description;
+            }
+        }
+    }
+}
