@@ -14,7 +14,7 @@ using System.Windows;
 
 namespace ETRIMP_Common
 {
-    public class GlobalSystemParam
+    public partial class GlobalSystemParam
     {
         public const string CPInfoXML = "CKTSCpinfo.xml";
         public const string CloudErrCode_RequestTimeTooSkewed = "RequestTimeTooSkewed";

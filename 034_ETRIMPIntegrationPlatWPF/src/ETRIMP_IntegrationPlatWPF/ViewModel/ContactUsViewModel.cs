@@ -6,7 +6,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// 联系维护人员
     /// </summary>
-    public class ContactUsViewModel : ObservableObject
+    public partial class ContactUsViewModel : ObservableObject
     {
         /// <summary>
         /// Defaults to Visibility.Visible, the enum's zero value, so the function shows everywhere

@@ -11,7 +11,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// 综合应用
     /// </summary>
-    public class EvenMoreViewModel : ElraDor.Helper.ObservableObject
+    public partial class EvenMoreViewModel : ElraDor.Helper.ObservableObject
     {
         /// <summary>
         /// Has no initializer, so it starts as Visible (the enum's zero value); the constructor

@@ -59,6 +59,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         private static bool xrE37Flag, qW5hFlag, oCt1Flag;
 
+        /// <summary>
+        /// Backing fields of Sbym, Sbpc, TextMessage, ProcessNum and PcTextMessage (IntegrationPlatViewModel.7).
+        /// </summary>
+        private string lUM6LmeHV1Q;
+        private string UMO6L7JRUGJ;
+        private string JpH6dksGhMe;
+        private string auk6LsB9FZ6;
+        private string bJr6dvKJPiG;
+
         private Visibility _loadingVisibility = Visibility.Collapsed;
         private Visibility _historyZBVisibility = Visibility.Collapsed;
 

@@ -13,7 +13,7 @@ using System.Web.Script.Serialization;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
-    public class OnlineServiceViewModel : ObservableObject
+    public partial class OnlineServiceViewModel : ObservableObject
     {
         private DataSet _ds;
         private string cpCode_ = string.Empty;

@@ -14,7 +14,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// View model for the About screen. Every value is filled once in the constructor; the setters
     /// raise change notifications so bindings refresh if a value is reset later.
     /// </summary>
-    public class AboutUsViewModel : ObservableObject
+    public partial class AboutUsViewModel : ObservableObject
     {
         //到期日期
         private string _EndDate = string.Empty;

@@ -1,6 +1,7 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
+using ETRIMP_IntegrationPlatWPF.Overdue.ViewModel;
 using System.Windows.Input;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
