@@ -38,6 +38,14 @@ namespace ElraDor.LogTools
             CommonFunctions.WriterLog(message, path);
         }
 
+        /// <summary>
+        /// One line of an operation log: kind, where, what, how it ended, detail.
+        /// </summary>
+        public static void WriteLog(LogType type, string source, string operation, LogResult result, string detail)
+        {
+            CommonFunctions.WriteLog(type + " " + source + " " + operation + " " + result + " " + detail);
+        }
+
         public static void WriteErrorLog(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);
@@ -47,5 +55,17 @@ namespace ElraDor.LogTools
         {
             CommonFunctions.WriteExceptionLog(ex, string.Empty);
         }
+    }
+
+    public enum LogType
+    {
+        OperateLog,
+        ExceptionLog
+    }
+
+    public enum LogResult
+    {
+        Start,
+        End
     }
 }

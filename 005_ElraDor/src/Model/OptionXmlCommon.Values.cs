@@ -53,6 +53,95 @@ namespace ElraDor.Model
             UpdateNode(nodeName, keyName, value);
         }
 
+        /// <summary>
+        /// Value of the element nodeName under the element parentNode of the configuration file
+        /// (null when either is unnamed or absent).
+        /// </summary>
+        public string GetNodeValue(string parentNode, string nodeName)
+        {
+            if (string.IsNullOrEmpty(parentNode) || string.IsNullOrEmpty(nodeName))
+            {
+                return null;
+            }
+            return GetXmlValue("//" + parentNode + "/" + nodeName);
+        }
+
+        #region default configuration file, built in memory and saved once
+
+        private XmlDocument _newDocument;
+
+        public void CreateXmlDocument()
+        {
+            _newDocument = new XmlDocument();
+        }
+
+        public void AddDeclaration()
+        {
+            _newDocument.AppendChild(_newDocument.CreateXmlDeclaration("1.0", "utf-8", null));
+        }
+
+        public void AddRootNode()
+        {
+            _newDocument.AppendChild(_newDocument.CreateElement("GlobalData"));
+        }
+
+        /// <summary>
+        /// Element nodeName with the value under parentNode (the root when unnamed); an unnamed
+        /// element is not written.
+        /// </summary>
+        public void SetNodeValue(string parentNode, string nodeName, string value)
+        {
+            if (string.IsNullOrEmpty(nodeName))
+            {
+                return;
+            }
+            XmlNode parent = string.IsNullOrEmpty(parentNode) ? _newDocument.DocumentElement : _newDocument.DocumentElement.SelectSingleNode("//" + parentNode);
+            if (parent == null)
+            {
+                parent = _newDocument.DocumentElement.AppendChild(_newDocument.CreateElement(parentNode));
+            }
+            XmlElement element = _newDocument.CreateElement(nodeName);
+            element.InnerText = value;
+            parent.AppendChild(element);
+        }
+
+        public void SetAttribute(string name, string value)
+        {
+            if (!string.IsNullOrEmpty(name))
+            {
+                _newDocument.DocumentElement.SetAttribute(name, value);
+            }
+        }
+
+        public void AddGroupNodes()
+        {
+            _newDocument.DocumentElement.AppendChild(_newDocument.CreateElement("Group"));
+        }
+
+        public void AddDataNodes()
+        {
+            _newDocument.DocumentElement.AppendChild(_newDocument.CreateElement("Data"));
+        }
+
+        public void AddPathNodes()
+        {
+            _newDocument.DocumentElement.AppendChild(_newDocument.CreateElement("Path"));
+        }
+
+        /// <summary>
+        /// Writes the built file only where no configuration file is yet: a default never replaces settings.
+        /// </summary>
+        public void Save()
+        {
+            string path = GetConfigXmlPath();
+            if (!File.Exists(path))
+            {
+                _newDocument.Save(path);
+            }
+        }
+
+        #endregion
+
         private string ReadKeyValue(string nodeName, string keyName)
         {
             string path = _dataOperate.GetPath();

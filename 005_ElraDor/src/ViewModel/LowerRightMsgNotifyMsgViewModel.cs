@@ -9,6 +9,14 @@ namespace ElraDor.ViewModel
     {
         public event EventHandler ClickEvent;
 
+        /// <summary>
+        /// Icon of the notice and where the notice window stands (the main window's message
+        /// notice sets them; "Top"/"Bottom", "Left"/"Right").
+        /// </summary>
+        public IconType IconStatus { get; set; }
+        public string VerticalPosition { get; set; }
+        public string HorizontalPosition { get; set; }
+
         private string _title;
         public string Title
         {
@@ -86,5 +94,15 @@ namespace ElraDor.ViewModel
         }
 
         protected virtual void DoClick(object obj) { }
+    }
+
+    /// <summary>
+    /// Icon of a lower-right notice.
+    /// </summary>
+    public enum IconType
+    {
+        Information,
+        Warning,
+        Error
     }
 }

@@ -60,6 +60,11 @@ namespace ElraDor.ViewModel
         /// Changing this does not raise a change for ExplainCommand. Bindings already read keep
         /// their old command until ExplainCommand is set or re-read.
         /// </summary>
+        /// <summary>
+        /// The notice closes by itself (set by the main window's update notices).
+        /// </summary>
+        public bool IsAutoClose { get; set; }
+
         private bool _IsEnableClick;
         public bool IsEnableClick
         {

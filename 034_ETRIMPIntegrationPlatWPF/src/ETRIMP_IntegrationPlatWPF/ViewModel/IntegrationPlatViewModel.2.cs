@@ -6,6 +6,7 @@ using ElraDor.Model;
 using ElraDor.ViewModel;
 using EvmeBex;
 using DradaZo;
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
 using ETRIMP_IntegrationPlatWPF.Model;
 using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
 using ETRIMP_InterfaceClassLibraryLogic;

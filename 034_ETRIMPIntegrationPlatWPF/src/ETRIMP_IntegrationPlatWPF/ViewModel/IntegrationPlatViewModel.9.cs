@@ -5,6 +5,8 @@ using ElraDor.ViewModel;
 using ETRIMP_Common;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
+using ElraDor.LogTools;
+using LogHelper = ElraDor.LogTools.LogHelper;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using ETRIMP_IntegrationPlatWPF.Model;
 using EvmeBex;
@@ -146,10 +148,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             WinLowerRightMsg win = new WinLowerRightMsg(true);
             LowerRightMsgViewModel viewModel = new LowerRightMsgViewModel
             {
-                Txt_Title = "检测到系统正在准备更新！",
-                Txt_Tips = "",
-                Txt_Msg = "系统更新会自动停止您正在使用的您使用的系统模块",
-                IconStatus = ShowState.Warning,
+                Title = "检测到系统正在准备更新！",
+                ExplainText = "",
+                Text = "系统更新会自动停止您正在使用的您使用的系统模块",
+                ShowState = ShowState.Warning,
                 IsAutoClose = false
             };
             win.DataContext = viewModel;
@@ -169,10 +171,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             WinLowerRightMsg win = new WinLowerRightMsg(false);
             LowerRightMsgViewModel viewModel = new LowerRightMsgViewModel
             {
-                Txt_Title = "检测到系统正在准备更新！",
-                Txt_Tips = "",
-                Txt_Msg = "系统更新会自动停止您正在使用的您使用的系统模块",
-                IconStatus = ShowState.Information,
+                Title = "检测到系统正在准备更新！",
+                ExplainText = "",
+                Text = "系统更新会自动停止您正在使用的您使用的系统模块",
+                ShowState = ShowState.Information,
                 IsAutoClose = false
             };
             win.DataContext = viewModel;
@@ -187,17 +189,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             LowerRightMsgNotifyMsgViewModel viewModel = new LowerRightMsgNotifyMsgViewModel
             {
                 IconStatus = IconType.Information,
-                Txt_Title = "系统消息",
+                Title = "系统消息",
             };
             // MsgCount is capped at 99 by QueryMessageList, so the notice never shows more than
             // 99; a null count makes the text end with nothing.
-            viewModel.Txt_Msg = "您目前有" + MsgCount;
+            viewModel.FirstText = "您目前有" + MsgCount;
             WinLowerRightMsgNotifyMsg win = new WinLowerRightMsgNotifyMsg(true);
             viewModel.VerticalPosition = "Top";
             viewModel.HorizontalPosition = "Right";
             // Clicking the notice routes to OpenNotifyMsg; each call subscribes on a fresh view
             // model, so handlers do not pile up.
-            viewModel.LowerRightMsgNotifyMsgCommand += new EventHandler(OpenNotifyMsg);
+            viewModel.ClickEvent += new EventHandler(OpenNotifyMsg);
             win.DataContext = viewModel;
             win.Show();
         }

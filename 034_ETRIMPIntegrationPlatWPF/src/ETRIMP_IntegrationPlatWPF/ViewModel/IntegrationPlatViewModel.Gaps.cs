@@ -11,6 +11,7 @@ using DetailEntities.SC;
 using DradaZo;
 using ElraDor.CEF;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
 using Entities;
@@ -53,6 +54,31 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private Dictionary<string, string> zJn6L2IE9ct;
         private readonly PlatformProcessing jMh6LcM46EN = new PlatformProcessing();
         private readonly IntelligentReportDataCheckLogic c2l6LOjAqb6 = new IntelligentReportDataCheckLogic();
+        private readonly OptionXmlCommon g786LUyuNZx = new OptionXmlCommon();
+        private Func<Entities.PlatFormEntities.PortDetectingEntity, bool> gYA6dRWkyPq;
+
+        /// <summary>
+        /// A port that could not be reached is reminded of.
+        /// </summary>
+        private static bool hR46RbCANDi(Entities.PlatFormEntities.PortDetectingEntity entity)
+        {
+            return !entity.CheckResult;
+        }
+
+        /// <summary>
+        /// The port reminder shown on the UI thread (IntegrationPlatViewModel.2 CheckPortAndRemind).
+        /// </summary>
+        private sealed class YUj2MpvRJSybpHQnLlI
+        {
+            public LowerRightMsgRemindViewModel yiSq36dOj1g;
+
+            public void zGvq39ckHpg()
+            {
+                WinLowerRightMsgRemind window = new WinLowerRightMsgRemind();
+                window.DataContext = yiSq36dOj1g;
+                window.Show();
+            }
+        }
 
         /// <summary>
         /// Option flags read at the start whose global the code does not show; kept here.
@@ -83,9 +109,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             InitializePlatform();
         }
 
+        /// <summary>
+        /// The automatic-check setting is read first of all options.
+        /// </summary>
         private void cfU6RdACQsD()
         {
-            CreateDefaultOption();
+            LoadAutoCheckSetting();
         }
 
         private void uks6ROpH5BD()
@@ -464,6 +493,66 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         #region commands whose action has another name
 
+        private void Redetect()
+        {
+            RetryAction();
+        }
+
+        private void TextChanged()
+        {
+            RapidDeclareDateOfIssue();
+        }
+
+        private void BatchTextChanged()
+        {
+            RapidPrintDateOfIssue();
+        }
+
+        private void BatchLostFocus()
+        {
+            RapidPrintDeclareDateOfIssue();
+        }
+
+        private void Table_SelectionChanged(ExCommandParameter parameter)
+        {
+            TGridSelectionChanged(parameter);
+        }
+
+        private void PrintExcels(Window window)
+        {
+            GetEXCelData(window);
+        }
+
+        private void ExpertPrint(Window window)
+        {
+            PrintTable(window);
+        }
+
+        private void NetWork_Detection()
+        {
+            ShowNetCheck();
+        }
+
+        private void StatisticAnalysis()
+        {
+            openMonthly();
+        }
+
+        private void Back()
+        {
+            backToProduce();
+        }
+
+        private void BackTwo()
+        {
+            cancelDeclare();
+        }
+
+        private void ResetScoreAction()
+        {
+            StartMonitoringScore();
+        }
+
         private static void WizardShow()
         {
             WizardDirectoryWiznrd();
@@ -540,6 +629,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
+    /// <summary>
+    /// Exception log of the main window's program starts (IntegrationPlatViewModel.7 OpenApplication).
+    /// </summary>
+    public static class LogHandle
+    {
+        public static void WriteException(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
     /// <summary>
     /// Sources of the platform's own messages (the WCF start reports WCFPoint2 when no endpoint opened).
     /// </summary>
