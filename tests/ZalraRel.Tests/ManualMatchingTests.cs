@@ -33,16 +33,26 @@ namespace ZalraRel.Tests
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "match-key" };
             db = new DataOperate();
-            db.ExecuteSql("create table Import_info_Y" + Year + " (tsjh_ID varchar(40), ldlp_no varchar(20), sz varchar(10), dpcode_ID varchar(40), dpcode varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20),"
+            db.ExecuteSql(ImportTable("Import_info_Y" + Year));
+            db.ExecuteSql(ExportTable("Export_info_Y" + Year));
+            db.ExecuteSql("create table wm_bgd_kxsb (ldlp_no varchar(20), sb_ym varchar(6), sb_pc varchar(4), bgd_no varchar(30))");
+        }
+
+        private static string ImportTable(string name)
+        {
+            return "create table " + name + " (tsjh_ID varchar(40), ldlp_no varchar(20), sz varchar(10), dpcode_ID varchar(40), dpcode varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20),"
                 + " fpcode_ID varchar(40), fp_dm varchar(20), zyfp_no varchar(30), fp_flag varchar(2), ghfns_no varchar(30), kpdate datetime, cmcode varchar(20), cmname varchar(100), cmunit varchar(10),"
                 + " qnt decimal(18,4), amt decimal(18,2), sl decimal(18,4), zsl varchar(10), se decimal(18,2), tsl decimal(18,4), ts_amt decimal(18,2), zysp_no varchar(30), ywlxcode varchar(10), ywlx varchar(20),"
-                + " note varchar(200), bgd_no varchar(30), sjly varchar(10), dzfp_no varchar(30))");
-            db.ExecuteSql("create table Export_info_Y" + Year + " (tssb_ID varchar(40), ldlp_no varchar(20), dpcode_ID varchar(40), dpcode varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20),"
+                + " note varchar(200), bgd_no varchar(30), sjly varchar(10), dzfp_no varchar(30))";
+        }
+
+        private static string ExportTable(string name)
+        {
+            return "create table " + name + " (tssb_ID varchar(40), ldlp_no varchar(20), dpcode_ID varchar(40), dpcode varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20),"
                 + " hgdjc_no varchar(30), inv_no varchar(30), bgd_no varchar(30), lj_date datetime, usd_amt decimal(18,2), usd_hl decimal(18,4), rmb_amt decimal(18,2), hxd_no varchar(30), cmcode varchar(20),"
                 + " cmname varchar(100), hgcmname varchar(100), cmunit varchar(10), sbcmcode varchar(20), sbcmname varchar(100), qnt decimal(18,4), ts_qnt varchar(20), ts_pri varchar(20), ckjh_amt varchar(20),"
                 + " tsl varchar(10), zzs_ts_amt varchar(20), xfs_ts_amt varchar(20), ywlxcode varchar(10), ywlx varchar(20), dlzm_no varchar(30), yqshzm_no varchar(30), dzbq_flag varchar(2), xxbq_flag varchar(2),"
-                + " note varchar(200), sjly varchar(10))");
-            db.ExecuteSql("create table wm_bgd_kxsb (ldlp_no varchar(20), sb_ym varchar(6), sb_pc varchar(4), bgd_no varchar(30))");
+                + " note varchar(200), sjly varchar(10))";
         }
 
         public void Dispose()
@@ -85,6 +95,33 @@ namespace ZalraRel.Tests
             Assert.Equal("530120240000001", exported[0].bgd_no);
             Assert.Equal("", exported[0].hxd_no);
             Assert.Single(logic.GetImportData<ImportDetails>("7", "202401", "02"));
+        }
+
+        [Fact]
+        public void NewEditionSubmitWritesThePairIntoTheTablesTheScreenRenamesItsRowsTo()
+        {
+            // The new-edition submit (ManuallyConfigureTheFormViewModel.15) renames ExportDetails/ImportDetails
+            // in the statements it builds and hands them on; here they run on the local database.
+            var logic = new MatchingDocumentBizLogic();
+            db.ExecuteSql(ImportTable("ImportDetailsTarget"));
+            db.ExecuteSql(ExportTable("ExportDetailsTarget"));
+            var invoice = Invoice("01");
+            var declaration = Declaration("01");
+
+            Assert.True(logic.ExcuteSQLSearch(new List<string> {
+                logic.InsertExportDetails(declaration).Replace("ExportDetails", "ExportDetailsTarget"),
+                logic.InsertImportDetails(invoice).Replace("ImportDetails", "ImportDetailsTarget") }));
+
+            ImportDetails imported = logic.QueryDataList<ImportDetails>("select * from ImportDetailsTarget").Single();
+            Assert.Equal("O'Neil", imported.note);
+            Assert.Equal(1000m, imported.amt);
+            Assert.Equal("3300-0001", imported.zyfp_no);
+            Assert.Equal(new DateTime(2024, 1, 5), imported.kpdate);
+            ExportDetails exported = logic.QueryDataList<ExportDetails>("select * from ExportDetailsTarget").Single();
+            Assert.Equal("530120240000001", exported.bgd_no);
+            Assert.Equal(1420m, exported.rmb_amt);
+            Assert.Equal("H1", exported.hxd_no);
+            Assert.Empty(logic.GetImportData<ImportDetails>("7", "202401", "01"));
         }
 
         [Fact]
