@@ -128,8 +128,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 					}
 					else
 					{
-						exportDeclarationList.ForEach(RemoveExportDeclaration);
-						invoiceList.ForEach(RemoveInvoice);
+						exportDeclarationList.ForEach(DelBgdOutOfCollection);
+						invoiceList.ForEach(DelFpOutOfCollection);
 						exportDeclarationList.Clear();
 						invoiceList.Clear();
 					}

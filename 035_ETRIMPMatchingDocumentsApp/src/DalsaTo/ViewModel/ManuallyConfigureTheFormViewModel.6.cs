@@ -254,7 +254,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 }
             }
 
-            if (MatchingDocumentsViewModel.instance.TheCurrentEntityType == TheCurrentEntityType.自动配单 && matchingModels.Count(IsNewModifyFlagged) > 0)
+            if (MatchingDocumentsViewModel.instance.TheCurrentEntityType == TheCurrentEntityType.自动配单 && matchingModels.Count(HasQuantityMismatch) > 0)
             {
                 bool? autoResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15392), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                 if (autoResult == false)

@@ -283,7 +283,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             if (ItemAmountSelector == null)
             {
-                ItemAmountSelector = ReadItemAmount;
+                ItemAmountSelector = ReadDecimalTotal;
             }
             return new AmountGroup<decimal, MatchingModifyModel>(group.Sum(ItemAmountSelector), group.First());
         }

@@ -83,7 +83,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 				return false;
 			}
 
-			if (matchingModels.Count(IsMismatchedItem) > 0)
+			if (matchingModels.Count(HasAmountMismatch) > 0)
 			{
 				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(15558), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
@@ -175,7 +175,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 				return false;
 			}
 
-			if (matchingModels.Where(RequiresConfirmation).Any())
+			if (matchingModels.Where(IsAfterPeriodBoundary).Any())
 			{
 				Application.Current.Dispatcher.Invoke(new Action(dialogs.ShowThirdNotice), new object[0]);
 				return false;

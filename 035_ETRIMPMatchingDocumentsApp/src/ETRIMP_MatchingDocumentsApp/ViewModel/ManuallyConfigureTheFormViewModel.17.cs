@@ -550,7 +550,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             groups[bgdNo].Add(bgd);
                         }
                     }
-                    IEnumerable<NewMatchingFpModel> pendingFps = fpItems.Where(IsPendingInvoiceSource);
+                    IEnumerable<NewMatchingFpModel> pendingFps = fpItems.Where(IsNonStandardZdpdInvoice);
                     List<NewMatchingFpModel> pendingInvoices = new List<NewMatchingFpModel>();
                     foreach (NewMatchingFpModel fpItem in pendingFps)
                     {

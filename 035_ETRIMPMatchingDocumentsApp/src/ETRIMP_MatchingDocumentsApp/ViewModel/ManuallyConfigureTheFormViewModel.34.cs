@@ -103,7 +103,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                 // Runs for every input length, including empty and short input, after the list
                 // state above is settled.
-                TheBottomDateGridFilterBgd(bgdInput);
+                ApplyBgdChangeText(bgdInput);
             }
             catch (Exception exception)
             {
@@ -134,7 +134,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     IsBottomListOpenFp = false;
                 }
-                TheBottomDateGridFilter(fpInput);
+                FpChangeTextComb(fpInput);
             }
             catch (Exception exception)
             {

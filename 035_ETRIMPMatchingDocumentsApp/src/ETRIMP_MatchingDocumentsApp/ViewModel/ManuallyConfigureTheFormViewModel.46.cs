@@ -140,7 +140,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 Owner.InvNo = (string)invNo;
 
                 DateTime minimumDate = ParseDate(GetLocalizedText(25316));
-                DateTime bgdDate = GetBgdDate(bgd);
+                DateTime bgdDate = GetExportLjDate(bgd);
                 // Dates earlier than the configured minimum are raised to that minimum.
                 SetLjDate(export, IsDateBefore(bgdDate, minimumDate) ? minimumDate : bgdDate);
                 // Declaration number, then a separator, then the item number left-padded with

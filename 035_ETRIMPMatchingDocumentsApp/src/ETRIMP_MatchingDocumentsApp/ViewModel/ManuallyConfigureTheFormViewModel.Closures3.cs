@@ -523,16 +523,6 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             LoadText = string.Format(Formatting.CryptoHelper.DecryptResourceString(16362), ypdCount, ddpdCount);
         }
 
-        private void RemoveExportDeclaration(CustomsDeclarationForExport e)
-        {
-            BgdCollection.Remove(e);
-        }
-
-        private void RemoveInvoice(Invoice e)
-        {
-            FpCollection.Remove(e);
-        }
-
         private static decimal GetXfsfpQnt(object e)
         {
             return ((InvoiceItem)e).qnt;
@@ -541,17 +531,6 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private static object GetFpQntZsErrorText(object e)
         {
             return ((NewMatchingFpModel)e).QntUseErrorText;
-        }
-
-        private static decimal ReadItemAmount(object e)
-        {
-            return GetJe(e);
-        }
-
-        // the declaration's export date (lj_date)
-        private static DateTime GetBgdDate(object e)
-        {
-            return ((CustomsDeclarationForExport)e).lj_date;
         }
 
         private static void SetMatchingAmount(object e, decimal value)
@@ -563,49 +542,6 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private static IEnumerable<CommodityCode> SelectCommodityItems(GroupingTypes.BgdCommodityGroup<MatchingModifyModel, IEnumerable<CommodityCode>> e)
         {
             return e.GetCodes().DefaultIfEmpty();
-        }
-
-        // a row is matched in the automatic match when its declaration was flagged by the match
-        private static bool IsNewModifyFlagged(MatchingModifyNewModel e)
-        {
-            return e.Bgd != null && e.Bgd.iszdpp;
-        }
-
-        // the invoice's first detail line is not taken yet
-        private static bool IsPendingInvoiceSource(NewMatchingFpModel e)
-        {
-            return e.VatInvoiceDz != null && e.VatInvoiceDz.Count > 0 && !e.VatInvoiceDz.First().iszdpp;
-        }
-
-        // the used quantity of a row's invoice lines differs from the declaration's quantity
-        private static bool IsMismatchedItem(MatchingModifyNewModel e)
-        {
-            return e.Fp.Sum(fp => fp.QntUse) != e.Bgd.cj_qnt;
-        }
-
-        // a row whose declaration is the only one of its batch number asks for confirmation
-        private static bool RequiresConfirmation(MatchingModifyNewModel e)
-        {
-            return e.Bgd != null && e.Bgd.IsldlpNoOnlyOne;
-        }
-
-        // the bottom grids show the rows whose number holds the typed text
-        private void TheBottomDateGridFilterBgd(string text)
-        {
-            ICollectionView view = CollectionViewSource.GetDefaultView(BgdCollectionNew);
-            if (view != null)
-            {
-                view.Filter = o => string.IsNullOrEmpty(text) || (((NewMatchingBgdModel)o).bgd_no ?? "").Contains(text);
-            }
-        }
-
-        private void TheBottomDateGridFilter(string text)
-        {
-            ICollectionView view = CollectionViewSource.GetDefaultView(FpCollectionNew);
-            if (view != null)
-            {
-                view.Filter = o => string.IsNullOrEmpty(text) || (((NewMatchingFpModel)o).fp_no ?? "").Contains(text);
-            }
         }
 
         #endregion
