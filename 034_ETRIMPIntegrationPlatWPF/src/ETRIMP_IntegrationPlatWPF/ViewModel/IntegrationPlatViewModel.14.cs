@@ -22,6 +22,7 @@ using System.Windows.Documents;
 using System.Security.Policy;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel : ObservableObject

@@ -19,6 +19,7 @@ using System.ServiceModel;
 using System.Web.UI;
 using System.Threading;
 
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel : ObservableObject

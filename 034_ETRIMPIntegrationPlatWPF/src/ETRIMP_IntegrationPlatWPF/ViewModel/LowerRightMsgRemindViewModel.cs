@@ -19,6 +19,33 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 RaisePropertyChanged("DiffDate"); 
             }
         }
+        private Visibility msgRemindVis = Visibility.Collapsed;
+        /// <summary>
+        /// The update reminder, its close button, the hint line and its text (set by the main window).
+        /// </summary>
+        public Visibility MsgRemindVis
+        {
+            get { return msgRemindVis; }
+            set { msgRemindVis = value; RaisePropertyChanged("MsgRemindVis"); }
+        }
+        private Visibility msgCloseVis = Visibility.Visible;
+        public Visibility MsgCloseVis
+        {
+            get { return msgCloseVis; }
+            set { msgCloseVis = value; RaisePropertyChanged("MsgCloseVis"); }
+        }
+        private Visibility visibilityFlag = Visibility.Visible;
+        public Visibility VisibilityFlag
+        {
+            get { return visibilityFlag; }
+            set { visibilityFlag = value; RaisePropertyChanged("VisibilityFlag"); }
+        }
+        private string hintText;
+        public string HintText
+        {
+            get { return hintText; }
+            set { hintText = value; RaisePropertyChanged("HintText"); }
+        }
         private Visibility isShowLowVarsion = Visibility.Collapsed;
         public Visibility IsShowLowVarsion
         {
