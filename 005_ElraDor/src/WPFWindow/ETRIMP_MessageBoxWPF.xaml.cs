@@ -370,6 +370,14 @@ namespace ElraDor.WPFWindow
         /// </summary>
         /// <param name="ex"></param>
         /// <param name="msgText"></param>
+        /// <summary>
+        /// A message alone (system caption, information icon, OK), as the platform's menu shows it.
+        /// </summary>
+        public static bool? Show(string msgText)
+        {
+            return Show(null, msgText);
+        }
+
         public static void ShowException(Exception ex, string msgText)
         {
             ShowError(msgText + Environment.NewLine + ex.Message);

@@ -94,6 +94,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private string auk6LsB9FZ6;
         private string bJr6dvKJPiG;
 
+        /// <summary>
+        /// Risk-control start under way; the risk-control and foreign-trade service windows once opened;
+        /// the declare state before the last change (IntegrationPlatViewModel.10/.11).
+        /// </summary>
+        private bool oAK6dDMnBrL;
+        private Window IKr6dBqMOha;
+        private Window dMJ6dElAMhP;
+        private string GFV6L5vV3UZ;
+
         private Visibility _loadingVisibility = Visibility.Collapsed;
         private Visibility _historyZBVisibility = Visibility.Collapsed;
 
@@ -491,6 +500,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             get { return Fc26La1sCH8 != null && Fc26La1sCH8.State == CommunicationState.Opened; }
         }
 
+        private static void WarningException(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        /// <summary>
+        /// Declaring system of the company (the customs declaration launcher) started by name.
+        /// </summary>
+        private static void StartInstance(string name)
+        {
+            CommonFunctions.WriteLog("start " + name);
+        }
+
         #region commands whose action has another name
 
         private void Redetect()
@@ -637,6 +659,56 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public static void WriteException(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
+    public static class DataLogHelp
+    {
+        public static void Error(string message)
+        {
+            CommonFunctions.WriteLog(message);
+        }
+    }
+
+    /// <summary>
+    /// Programs of the suite closed by name before an update package runs, then the follow-up.
+    /// </summary>
+    public static class StartupHelper
+    {
+        public static void KillProcess(string processName, Action next)
+        {
+            foreach (System.Diagnostics.Process process in System.Diagnostics.Process.GetProcessesByName(processName))
+            {
+                try
+                {
+                    process.Kill();
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, processName);
+                }
+            }
+            if (next != null)
+            {
+                next();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Where a program of the declaring system is installed: an environment variable named after it.
+    /// </summary>
+    public enum LogIdEnvVars
+    {
+        Item
+    }
+
+    public static class EvnVarHelper
+    {
+        public static object GetEnvironmentVariable<T>(LogIdEnvVars kind, T defaultValue, string name)
+        {
+            string value = string.IsNullOrEmpty(name) ? null : Environment.GetEnvironmentVariable(name);
+            return value == null ? (object)defaultValue : value;
         }
     }
 

@@ -27,7 +27,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 	/// View model for the network check screen: four independent checks, each shown as Error,
 	/// Succeed or Checking, plus one advice text.
 	/// </summary>
-	public class NetCheckViewModel : ObservableObject
+	public partial class NetCheckViewModel : ObservableObject
 	{
 		public enum NetCheckedState
 		{

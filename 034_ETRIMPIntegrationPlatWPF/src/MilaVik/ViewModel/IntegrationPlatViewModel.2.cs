@@ -11,6 +11,7 @@ using System.Diagnostics;
 using System.IO;
 using ETRIMP_ControlLibrary;
 using ETRIMP_BusinessLogic;
+using LogHelper = ElraDor.LogTools.LogHelper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
@@ -27,14 +28,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Only company logins and the first entry of UserRoleMBAnyUser may open cloud backup;
             // everyone else gets a message and no window.
-            if (!GlobalSystemParam.IsAnyCompanyLogin && GlobalSystemParam.LoginUser != GlobalSystemParam.UserRoleMBAnyUser[0])
+            if (!GlobalSystemParam.IsAnyCompanyLogin && GlobalSystemParam.LoginUser?.Role_ID != GlobalSystemParam.UserRoleMBAnyUser[0].Role_ID)
             {
                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("非企业用户无通知公告");
                 return;
             }
             CloudBackup cloudBackup = new CloudBackup();
             cloudBackup.Owner = Application.Current.MainWindow;
-            cloudBackup.DataContext = new toJtibDDiuXIjKiZ4U();
+            cloudBackup.DataContext = new CloudBackupViewModel();
             cloudBackup.ShowDialog();
         }
         private void ShowAuditFeedback()
