@@ -522,5 +522,83 @@ namespace DradaZo
 
             return ls;
         }
+            /// <summary>
+        /// 风控附件在云盘上的文件名：目录/用户密钥/文件名
+        /// </summary>
+        public static string GenCloudFileName(string userAccessKey, string fileName, string folder)
+        {
+            return folder + "/" + userAccessKey + "/" + fileName;
+        }
+
+        private OssClient CreateClient(OSSAccessDto dto)
+        {
+            if (webProxy != null && webProxy.Address != null)
+            {
+                Aliyun.OpenServices.ClientConfiguration conf = new Aliyun.OpenServices.ClientConfiguration();
+                conf.ProxyHost = webProxy.Address.Host;
+                conf.ProxyPort = webProxy.Address.Port;
+                return new OssClient(new Uri(dto.credentials.endPoint), dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.securityToken, conf);
+            }
+            return new OssClient(dto.credentials.endPoint, dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.securityToken);
+        }
+
+        /// <summary>
+        /// 上传本地文件（0成功、-89失败）
+        /// </summary>
+        public int PutObjectFromFile(OSSAccessDto dto, string filePath, string fileKey)
+        {
+            try
+            {
+                using (System.IO.FileStream fs = System.IO.File.OpenRead(filePath))
+                {
+                    CreateClient(dto).ResumablePutObject(dto.credentials.bucketName, fileKey, fs, new ObjectMetadata());
+                }
+                return 0;
+            }
+            catch (OssException ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, ex.ErrorCode);
+                return -89;
+            }
+        }
+
+        /// <summary>
+        /// 下载到本地文件（0成功、-89失败）
+        /// </summary>
+        public int GetObjectToFile(OSSAccessDto dto, string filePath, string fileKey)
+        {
+            try
+            {
+                OssObject obj = CreateClient(dto).GetObject(dto.credentials.bucketName, fileKey);
+                using (System.IO.Stream content = obj.Content)
+                using (System.IO.FileStream fs = System.IO.File.Create(filePath))
+                {
+                    content.CopyTo(fs);
+                }
+                return 0;
+            }
+            catch (OssException ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, ex.ErrorCode);
+                return -89;
+            }
+        }
+
+        /// <summary>
+        /// 删除云盘文件（0成功、-89失败）
+        /// </summary>
+        public int DeleteObject(OSSAccessDto dto, string fileKey)
+        {
+            try
+            {
+                CreateClient(dto).DeleteObject(dto.credentials.bucketName, fileKey);
+                return 0;
+            }
+            catch (OssException ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, ex.ErrorCode);
+                return -89;
+            }
+        }
     }
 }

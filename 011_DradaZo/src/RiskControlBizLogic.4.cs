@@ -168,6 +168,23 @@ namespace DradaZo
         /// <param name="key"></param>
         /// <param name="sqlWhere"></param>
         /// <returns></returns>
+        public int DeleteData(string tabName, string key, IList<string> keyValues)
+        {
+            // 按主键删除所选记录，主键值作参数
+            if (keyValues == null || keyValues.Count == 0)
+                return 0;
+            string sql = "DELETE FROM " + tabName + " WHERE " + key + " IN (" + string.Join(",", keyValues.Select(v => "?")) + ")";
+            return dataOperate.SqlExecuteNonQuery(sql, keyValues.ToArray());
+        }
+
+        /// <summary>
+        /// 附件文件的完整路径（去掉首尾空白与引号）
+        /// </summary>
+        public string GetReportFormatFilePath(string filePath)
+        {
+            return System.IO.Path.GetFullPath(filePath.Trim().Trim('"'));
+        }
+
         public string DeleteData(string tabName, string key, string sqlWhere)
         {
             string returnSalsql;

@@ -3,6 +3,7 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
 using ETRIMP_InterfaceClassLibraryLogic;
+using Common = ElraDor.Model.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

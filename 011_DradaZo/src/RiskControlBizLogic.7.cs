@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ETRIMP_Common;
 using Entities.WM.RiskControlEntities;
 using CaldaNia;
@@ -209,6 +210,22 @@ namespace DradaZo
             }
 
             return returnDic;
+        }
+
+        /// <summary>
+        /// 开票通知单表头（供货商记录只取其编号）
+        /// </summary>
+        public string GetInserttzdData(string tzd_id, Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx, ghs ghsData, gxht gxhtData, string kptzs, decimal Sum_je, decimal Sum_se, decimal jshjXx)
+        {
+            return GetInserttzdData(tzd_id, rdxx, new GhsRecord() { ghs_id = ghsData.ghs_id }, gxhtData, kptzs, Sum_je, Sum_se, jshjXx);
+        }
+
+        /// <summary>
+        /// 调用税电共享接口查询企业风险页面地址集合（供货商记录：信用代码优先，其次税号）
+        /// </summary>
+        public Dictionary<string, object> QueryWebRiskInfoShowUrl(List<ghs> ghsList, CommonEnum.GhsType type)
+        {
+            return QueryWebRiskInfoShowUrl(ghsList.Select(g => new GhsRecord() { nsrzh_id = string.IsNullOrEmpty(g.shxy_no) ? g.nsrdj_no : g.shxy_no }).ToList(), type);
         }
 
         /// <summary>

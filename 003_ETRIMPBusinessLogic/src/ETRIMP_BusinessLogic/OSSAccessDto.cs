@@ -24,6 +24,18 @@ namespace ETRIMP_BusinessLogic
         public string message { get { return _message; } set { _message = value; } }
         public string password { get { return _password; } set { _password = value; } }
         public bool updatePwd { get { return _updatePwd; } set { _updatePwd = value; } }
+        /// <summary>
+        /// 风控附件凭证的用户部分（userAccessKey 为云盘上的用户目录）
+        /// </summary>
+        public OSSUserDto dto { get; set; }
 
+    }
+
+    /// <summary>
+    /// The user part of a storage-access reply (field name as in the reply).
+    /// </summary>
+    public class OSSUserDto
+    {
+        public string userAccessKey { get; set; }
     }
 }

@@ -1064,7 +1064,8 @@ namespace ETRIMP_Common
             NewWindow,
             OldWindow,
             HadAccount,
-            BusinessSurtax
+            BusinessSurtax,
+            金仓版
         }
 
         public enum EnterpriseExportType
@@ -1306,7 +1307,9 @@ namespace ETRIMP_Common
             DepartmentLeader,
             insp_agency,
             Dispatcher,
-            海关端
+            海关端,
+            物流企业,
+            企业联络员
         }
 
 

@@ -14,6 +14,11 @@ namespace ElraDor.Model
         }
 
         /// <summary>
+        /// 风控附件在云盘上的默认目录
+        /// </summary>
+        public const string Defaultfolder = "RiskControl";
+
+        /// <summary>
         /// Stand-in for the message table looked up by key (the keys come from the hidden
         /// OperationControler constants). It holds no texts: every lookup returns string.Empty.
         /// </summary>

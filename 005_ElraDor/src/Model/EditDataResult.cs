@@ -14,6 +14,8 @@ namespace ElraDor.Model
         /// </summary>
         public static EditDataResult Failed = new EditDataResult(false);
 
+        public static EditDataResult Succeed = new EditDataResult(true);
+
         /// <summary>
         /// 编辑动作
         /// </summary>

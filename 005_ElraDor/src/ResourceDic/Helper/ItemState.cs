@@ -13,5 +13,7 @@ namespace ElraDor.ResourceDic.Helper
         DisabledItem = 32,
         ErrorItem = 64,
         OrdinaryState = 128,
+        Waiting = 256,
+        Checking = 512,
     }
 }

@@ -317,23 +317,23 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // Backing fields are written directly here, so no PropertyChanged is raised
                     // from the worker thread. The public setters further down run on the UI thread
                     // and push the values to the bindings.
-                    _countRiskCustomer = _bizLogic.GetTotalNumer(TotolType.风险商品客户);
-                    _countSafeCustomer = _bizLogic.GetTotalNumer(TotolType.安全客户);
-                    _countRiskCm = _bizLogic.GetTotalNumer(TotolType.风险商品款号);
-                    _countSafeCm = _bizLogic.GetTotalNumer(TotolType.安全商品款号);
-                    _countWs = _bizLogic.GetTotalNumer(TotolType.W式);
-                    _countGhs = _bizLogic.GetTotalNumer(TotolType.归类式);
-                    _countHdgs = _bizLogic.GetTotalNumer(TotolType.函到归类);
-                    _countXmht = _bizLogic.GetTotalNumer(TotolType.行李自用物品);
-                    _countCkht = _bizLogic.GetTotalNumer(TotolType.现有合同);
-                    _countGxht = _bizLogic.GetTotalNumer(TotolType.归类合同);
+                    _countRiskCustomer = _bizLogic.GetTotalNumer(TotolType.RiskCustomer);
+                    _countSafeCustomer = _bizLogic.GetTotalNumer(TotolType.SafeCustomer);
+                    _countRiskCm = _bizLogic.GetTotalNumer(TotolType.RiskCm);
+                    _countSafeCm = _bizLogic.GetTotalNumer(TotolType.SafeCm);
+                    _countWs = _bizLogic.GetTotalNumer(TotolType.Ws);
+                    _countGhs = _bizLogic.GetTotalNumer(TotolType.Ghs);
+                    _countHdgs = _bizLogic.GetTotalNumer(TotolType.Hdgs);
+                    _countXmht = _bizLogic.GetTotalNumer(TotolType.Xmht);
+                    _countCkht = _bizLogic.GetTotalNumer(TotolType.Ckht);
+                    _countGxht = _bizLogic.GetTotalNumer(TotolType.Gxht);
 
                     // Unlike the fields above, these go through the property setters, so
                     // PropertyChanged is raised from the worker thread. They are not reassigned in
                     // the Dispatcher block.
-                    CountGhshmd = _bizLogic.GetTotalNumer(TotolType.Gh归类式);
+                    CountGhshmd = _bizLogic.GetTotalNumer(TotolType.Ghshmd);
 
-                    CountHdgshmd = _bizLogic.GetTotalNumer(TotolType.Hdgl函到归类);
+                    CountHdgshmd = _bizLogic.GetTotalNumer(TotolType.Hdgshmd);
 
                     // 够换式, 牛仔合同 and the Wu counts are loaded only for the NewAS declaration
                     // system. For other systems, _countGouhs and _countNxht keep their earlier
@@ -341,15 +341,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // below.
                     if (CommonEnum.DeclareSystemType.NewAS == GlobalSystemParam.CurrentSBVersionType)
                     {
-                        _countGouhs = _bizLogic.GetTotalNumer(TotolType.够换式);
-                        _countNxht = _bizLogic.GetTotalNumer(TotolType.牛仔合同);
+                        _countGouhs = _bizLogic.GetTotalNumer(TotolType.Gouhs);
+                        _countNxht = _bizLogic.GetTotalNumer(TotolType.Nxht);
 
-                        CountGouhshmd = _bizLogic.GetTotalNumer(TotolType.Gouh够换货);
+                        CountGouhshmd = _bizLogic.GetTotalNumer(TotolType.Gouhshmd);
 
-                        CountGwgouhs = _bizLogic.GetTotalNumer(TotolType.Wu国外够换式当前);
-                        CountGwghs = _bizLogic.GetTotalNumer(TotolType.Wu国外归类式当前);
-                        CountGngouhs = _bizLogic.GetTotalNumer(TotolType.Wu国内够换式当前);
-                        CountGnghs = _bizLogic.GetTotalNumer(TotolType.Wu国内归类式当前);
+                        CountGwgouhs = _bizLogic.GetTotalNumer(TotolType.Gwgouhs);
+                        CountGwghs = _bizLogic.GetTotalNumer(TotolType.Gwghs);
+                        CountGngouhs = _bizLogic.GetTotalNumer(TotolType.Gngouhs);
+                        CountGnghs = _bizLogic.GetTotalNumer(TotolType.Gnghs);
                     }
 
                     // These reassign the captured locals. The placeholder tables are already held

@@ -85,7 +85,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // call starts.
                 System.Threading.Thread.Sleep(80);
 
-                CheckFurther();
+                DeleteData();
 
                 action = () =>
                 {
@@ -145,7 +145,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// </summary>
         private void QueryHistoryEntryInfoByPolling(System.Windows.Controls.TreeViewItem b)
         {
-            this.PollingPassCustomsDateByTreeViewItem(b);
+            OpenMenuItem(b);
         }
         /// <summary>
         /// 移除模式
@@ -160,7 +160,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // matches the list when CurrentModel is set.
                 lock (snycObject)
                 {
-                    if (RiskControlViewModel.Instence.CurrentModel == b)
+                    if (RiskControlViewModel.Instence.SelectedWorkSpaceItem == b)
                     {
                         int index = RiskControlViewModel.Instence.WorkSpaceItemsSource.IndexOf((RCBaseViewModel)b);
 
@@ -171,7 +171,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         // current at index 2, C is removed and index becomes min(2,1)=1, selecting
                         // B.
                         index = Math.Min(index, RiskControlViewModel.Instence.WorkSpaceItemsSource.Count - 1);
-                        RiskControlViewModel.Instence.CurrentModel = RiskControlViewModel.Instence.WorkSpaceItemsSource[index];
+                        RiskControlViewModel.Instence.SelectedWorkSpaceItem = RiskControlViewModel.Instence.WorkSpaceItemsSource[index];
                     }
                     else
                     {
@@ -203,7 +203,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 }
 
                 // Focus moves to the last remaining tab, not to the one passed in.
-                RiskControlViewModel.Instence.CurrentModel = RiskControlViewModel.Instence.WorkSpaceItemsSource.LastOrDefault();
+                RiskControlViewModel.Instence.SelectedWorkSpaceItem = RiskControlViewModel.Instence.WorkSpaceItemsSource.LastOrDefault();
             }
         }
         /// <summary>
@@ -228,7 +228,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                 // When every tab was flagged deleted the list ends empty and LastOrDefault sets
                 // CurrentModel to null.
-                RiskControlViewModel.Instence.CurrentModel = RiskControlViewModel.Instence.WorkSpaceItemsSource.LastOrDefault();
+                RiskControlViewModel.Instence.SelectedWorkSpaceItem = RiskControlViewModel.Instence.WorkSpaceItemsSource.LastOrDefault();
             }
         }
         /// <summary>
@@ -348,7 +348,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     ETRIMP_MessageBoxWPF.Show(null, (String)UIHelper.GetResource("_SToneVerifyCheckUnSuccessMessage"), ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
-                result = VerifyCheckUnSuccess(b);
+                result = GlXmht(b);
                 // Any answer from the dialog, yes or no, refreshes the list; only a null result
                 // skips the reload.
                 if (result.HasValue)

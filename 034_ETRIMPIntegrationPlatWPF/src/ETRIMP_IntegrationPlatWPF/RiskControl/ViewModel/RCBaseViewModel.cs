@@ -28,7 +28,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand(JlVpaLXv6c);
+        return new RelayCommand(Reset);
       }
     }
 
@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<MetroWindow>(GtZpchSuog);
+        return new RelayCommand<MetroWindow>(CheckFurtherAction);
       }
     }
 
@@ -72,7 +72,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(AwHpQ3UFkZ);
+        return new RelayCommand<object>(DoProcessImportData);
       }
     }
 
@@ -80,7 +80,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(WUvp1iPS57);
+        return new RelayCommand<object>(DoProcessExportData);
       }
     }
 
@@ -88,7 +88,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(y1vpBpmjTS);
+        return new RelayCommand<object>(QueryHistoryEntryInfo);
       }
     }
 
@@ -99,7 +99,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<TreeViewItem>(ysApDClhBB);
+        return new RelayCommand<TreeViewItem>(QueryHistoryEntryInfoByPolling);
       }
     }
 
@@ -165,7 +165,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(AxcpE7fm6J);
+        return new RelayCommand<object>(RemoveOrFrozon);
       }
     }
 
@@ -176,7 +176,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(n6cpk4FyJK);
+        return new RelayCommand<object>(RemoveOrFrozonViewModels);
       }
     }
 
@@ -187,7 +187,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(gAcpvhfRU0);
+        return new RelayCommand<object>(DeleteViewModels);
       }
     }
 
@@ -198,7 +198,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand(F9qpgB260O);
+        return new RelayCommand(DownloadAttachments);
       }
     }
 
@@ -206,7 +206,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<object>(gLZpRYHKJx);
+        return new RelayCommand<object>(EditVerifyCheckUnSuccess);
       }
     }
 
@@ -214,7 +214,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand<ExCommandParameter>(IKfpthpTeg);
+        return new RelayCommand<ExCommandParameter>(AddToQuerry);
       }
     }
 
@@ -225,7 +225,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand(yHZpLTph8P);
+        return new RelayCommand(ModifyQueryCondition);
       }
     }
 
@@ -236,7 +236,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
       get
       {
-        return new RelayCommand(wB0pdXcJOi);
+        return new RelayCommand(AdvancedConditionSet);
       }
     }
 

@@ -85,11 +85,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // Replacing the whole collection (not clearing it) raises DateList change so the
                 // bound list rebinds; FjLogCollection keeps its previous entries when no date is
                 // returned.
-                DateList = new ObservableCollection<string>(RCFjLogBizLog.GetLogList());
+                DateList = new ObservableCollection<string>(OperationLog.GetLogList());
                 // Only the first date is loaded at start; with no dates, the entry list stays as
                 // it was.
                 if (DateList.Count > 0)
-                    FjLogCollection = new ObservableCollection<FjLogEntity>(RCFjLogBizLog.GetLogDetail(DateList[0]));
+                    FjLogCollection = new ObservableCollection<FjLogEntity>(OperationLog.GetLogDetail(DateList[0]));
             }
             catch(Exception ex)
             {
@@ -110,7 +110,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 if (selectValue == null)
                     return;
                 string date = selectValue;
-                FjLogCollection = new ObservableCollection<FjLogEntity>(RCFjLogBizLog.GetLogDetail(date));
+                FjLogCollection = new ObservableCollection<FjLogEntity>(OperationLog.GetLogDetail(date));
             }
             catch(Exception ex)
             {

@@ -16,7 +16,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
         public ExaminationModel()
         {
             // Starts selected and enabled, the pair the two setters keep in step.
-            itemState = ItemState.Selected;
+            itemState = ItemState.SelectedItem;
             isEnabled = true;
         }
 
@@ -58,7 +58,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
 
                 // Disable is the only state that turns IsEnabled off; every other state turns it
                 // on.
-                if (value == ItemState.Disable)
+                if (value == ItemState.DisabledItem)
                 {
                     IsEnabled = false;
                 }
@@ -98,11 +98,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
                 {
                     // Turning on always selects, so an earlier state other than Selected or
                     // Disable is lost.
-                    ItemState = ItemState.Selected;
+                    ItemState = ItemState.SelectedItem;
                 }
                 else
                 {
-                    ItemState = ItemState.Disable;
+                    ItemState = ItemState.DisabledItem;
                 }
                 RaisePropertyChanged("IsEnabled");
 

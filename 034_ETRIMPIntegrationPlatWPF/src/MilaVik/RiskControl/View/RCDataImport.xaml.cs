@@ -23,5 +23,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
             // MouseLeftButtonDown handler.
             this.DragMove();
         }
+
+        /// <summary>
+        /// 导入窗口的 ViewModel（打开者从 DataContext 取得并初始化）
+        /// </summary>
+        private void ElementInit()
+        {
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RCDataImportViewModel();
+        }
     }
 }

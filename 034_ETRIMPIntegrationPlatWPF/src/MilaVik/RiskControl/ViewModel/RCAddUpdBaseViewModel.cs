@@ -904,7 +904,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         RefreshCollection(item, string.Empty);
                     }
                     break;
-                case EditAction.Update:
+                case EditAction.Modify:
                     if (result.OldEditDatas.Count != result.NewEditDatas.Count)
                     {
                         foreach (var item in result.NewEditDatas)
@@ -1121,7 +1121,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 ETRIMP_BusinessLogic.OSSAccessDto result = null;
                 try
                 {
-                    var list = _bizLogic.CheckCloudAccess(type, ref result);
+                    var list = _bizLogic.CheckCloudAccess(type, out result);
                     // A first element of 0 means cloud access was granted. Only then is the
                     // deletion attempted.
                     delCount = int.Parse(list[0].ToString());
@@ -1158,7 +1158,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     ETRIMP_BusinessLogic.OSSAccessDto result = null;
 
-                    var list = _bizLogic.CheckCloudAccess(type, ref result);
+                    var list = _bizLogic.CheckCloudAccess(type, out result);
                     int uploadCount = int.Parse(list[0].ToString());
 
                     // A non-zero first element means the access check failed, so nothing is
@@ -1168,7 +1168,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             fjData.OptStatus = OperateStatus.Error;
-                            RCFjLogBizLog.WriteLog(path, "上传失败", DateTime.Now);
+                            OperationLog.WriteLog(path, "上传失败", DateTime.Now);
                         }));
                     }
                     else
@@ -1193,7 +1193,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                                     fjEntity.IsHaveFj = true;
                                 }
                                 fjData.OptStatus = OperateStatus.Success;
-                                RCFjLogBizLog.WriteLog(path, "上传成功", DateTime.Now);
+                                OperationLog.WriteLog(path, "上传成功", DateTime.Now);
                             }));
                         }
                     }
@@ -1202,7 +1202,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     CommonFunctions.WriteExceptionLog(ex, "附件上传异常");
                     fjData.OptStatus = OperateStatus.Error;
-                    RCFjLogBizLog.WriteLog(path, "上传失败", DateTime.Now);
+                    OperationLog.WriteLog(path, "上传失败", DateTime.Now);
                 }
                 // The finished count is incremented after both success and failure, so progress
                 // totals include failed uploads.

@@ -128,7 +128,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 // Any failure during initialisation is logged and swallowed, so the screen stays
                 // open with whatever columns had been built so far.
-                ex.LogException(DecodeString(40374));
+                ETRIMP_Utility.Log(ex, DecodeString(40374));
             }
         }
 
@@ -223,7 +223,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // never empty even when the map has no entries.
             sb_InputCol.Append(DecodeString(40398));
 
-            foreach (var _keyvalue in zA7prNQHeR)
+            foreach (var _keyvalue in QueryDic)
             {
                 // Each map entry is written through the same format string, with the key as
                 // argument 0 and the value as argument 1, in the map's enumeration order.
@@ -268,14 +268,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         private void CheckAllSelected()
         {
             // 数据源有数据且没有未选中的数据，则全选状态开启。
-            if (DeclarationsCollection.Count(e => e.IsSelected != true) == 0 && DeclarationsCollection.Count > 0)
+            if (DeclarationsCollection.Count(e => e.Selected != true) == 0 && DeclarationsCollection.Count > 0)
             {
                 IsAllSelected = true;
                 return;
             }
 
             // 如果数据源中有未选中的数据，则全选状态关闭。
-            if (DeclarationsCollection.Count(e => e.IsSelected != true) > 0)
+            if (DeclarationsCollection.Count(e => e.Selected != true) > 0)
             {
                 IsAllSelected = false;
             }

@@ -34,9 +34,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // no longer in DeclarationsCollection stay in SelectedDC.
                     foreach (Entities.ParentClass item in DeclarationsCollection)
                     {
-                        if (item.IsChecked)
+                        if (item.Selected)
                         {
-                            if (SelectedDC.Keys.Contains(item.GetDataKey().ToString()))
+                            if (SelectedDC.Keys.Contains(item.GetPrimaryKeyValue().ToString()))
                             {
                                 isexit = true;
                             }
@@ -47,19 +47,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             if (isexit)
                             {
                                 //覆盖原值
-                                SelectedDC[item.GetDataKey().ToString()] = item;
+                                SelectedDC[item.GetPrimaryKeyValue().ToString()] = item;
                             }
                             else
                             {
                                 //新增
-                                SelectedDC.Add(item.GetDataKey().ToString(), item);
+                                SelectedDC.Add(item.GetPrimaryKeyValue().ToString(), item);
                             }
 
                         }
                         else
                         {
                             //取消当前项
-                            SelectedDC.Remove(item.GetDataKey().ToString());
+                            SelectedDC.Remove(item.GetPrimaryKeyValue().ToString());
                         }
                     }
 
@@ -125,15 +125,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
         private void FjDownloadShowLogTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            // Counts down once per second from the value hMlcpVSZKr holds; when it reaches zero
+            // Counts down once per second from the value x holds; when it reaches zero
             // the timer stops, the counter is reset to 2 and the busy indicator is cleared. With
             // the counter at 2, the indicator stays up about two seconds after the timer starts,
             // whether or not the download task has finished.
-            hMlcpVSZKr--;
-            if (hMlcpVSZKr == 0)
+            x--;
+            if (x == 0)
             {
                 fjDownloadShowLogTimer.Stop();
-                hMlcpVSZKr = 2;
+                x = 2;
                 RiskControlViewModel.Instence.FJDownloadLoading = false;
             }
         }
@@ -193,7 +193,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // Builds one string: the entity type name, the key column name of the first selected
             // record, then every selected key. SelectedDC must hold at least one entry, otherwise
             // FirstOrDefault yields a default pair whose Value is null and this throws.
-            ids.Append(string.Concat("", AsEntity.GetType().Name, "", SelectedDC.FirstOrDefault().Value.GetDataKeyName(), ""));
+            ids.Append(string.Concat("", AsEntity.GetType().Name, "", SelectedDC.FirstOrDefault().Value.GetPrimaryKeyName(), ""));
             foreach (KeyValuePair<string, Entities.ParentClass> item in SelectedDC)
             {
                 ids.Append(string.Concat("", item.Key, ""));
@@ -202,7 +202,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // the whole string is passed to the business layer.
             ids.Remove(ids.Length - 1, 1);
             ids.Append("");
-            return _bizLogic.DeleteData(ids.ToString());
+            return _bizLogic.DeleteData(AsEntity.GetType().Name, SelectedDC.FirstOrDefault().Value.GetPrimaryKeyName(), SelectedDC.Keys.ToList());
         }
 
         #region 导出
@@ -390,7 +390,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             // Each added or changed item from the collection event is passed on as an edit result,
             // the same way UpdateData passes on a successful dialog result.
-            UpdateEditData(new ElraDor.Model.EditDataResult((Entities.ParentClass)e.NewItem, e.IsAdd, true));
+            UpdateEditData(new ElraDor.Model.EditDataResult(e.Entity, e.EditAction, true));
         }
         #endregion
     }

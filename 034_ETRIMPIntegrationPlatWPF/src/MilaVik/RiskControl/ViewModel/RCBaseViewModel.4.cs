@@ -33,7 +33,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // Keeps the first record per ID, so an ID returned twice is added or removed only
             // once.
             var distinctItems = from pa in result.NewEditDatas
-                                group pa by pa.ID into g
+                                group pa by pa.GetPrimaryKeyValue() into g
                                 select g.FirstOrDefault();
 
             switch (result.EditAction)
@@ -42,18 +42,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     foreach (var item in distinctItems)
                         RefreshCollection(item, string.Empty);
                     break;
-                case EditAction.Edit:
+                case EditAction.Modify:
                     // Equal counts pair old and new records by position, so a changed ID still
                     // finds its old row. Otherwise each record is matched by its own ID.
                     if (result.OldEditDatas.Count == result.NewEditDatas.Count)
                     {
                         for (int i = 0; i < result.OldEditDatas.Count; i++)
-                            RefreshCollection(result.NewEditDatas[i], (String)result.OldEditDatas[i].ID);
+                            RefreshCollection(result.NewEditDatas[i], (String)result.OldEditDatas[i].GetPrimaryKeyValue());
                     }
                     else
                     {
                         foreach (var item in result.NewEditDatas)
-                            RefreshCollection(item, (String)item.ID);
+                            RefreshCollection(item, (String)item.GetPrimaryKeyValue());
                     }
                     break;
                 case EditAction.Delete:
@@ -64,7 +64,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         // not the instance on screen, the row with the same ID is removed instead.
                         if (DeclarationsCollection.Remove(item) == false)
                         {
-                            ParentClass parentClass = DeclarationsCollection.FirstOrDefault(p => p.ID == item.ID);
+                            ParentClass parentClass = DeclarationsCollection.FirstOrDefault(p => p.GetPrimaryKeyValue() == item.GetPrimaryKeyValue());
                             if (parentClass != null)
                                 DeclarationsCollection.Remove(parentClass);
                         }
@@ -125,8 +125,6 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             ParentClass parentClass;
             var isSelect = false;
 
-            // Marks the incoming record as unchanged before it is copied or placed in the list.
-            dataEntity.AcceptChanges();
 
             //复制服务端的数据对象
             if (string.IsNullOrEmpty(keyValue))
@@ -158,13 +156,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
             if (parentClass != null)
             {
-                string oldKey = (String)parentClass.ID;
+                string oldKey = (String)parentClass.GetPrimaryKeyValue();
 
                 //取得当前修改行显示的索引
                 for (int m = 0; m < DeclarationsCollection.Count; m++)
                 {
                     // Every row whose ID matches is replaced, not just the first one.
-                    if (DeclarationsCollection[m].ID == oldKey)
+                    if (DeclarationsCollection[m].GetPrimaryKeyValue() == oldKey)
                     {
                         DeclarationsCollection[m] = dataEntity;
                     }
@@ -175,7 +173,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 if (SelectedDC.ContainsKey(keyValue))
                 {
                     SelectedDC[keyValue] = dataEntity;
-                    dataEntity.IsSelected = true;
+                    dataEntity.Selected = true;
                 }
 
                 if (isSelect)
@@ -272,14 +270,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                 // Throws if the checkbox's DataContext is not a ParentClass. The exception is not
                 // caught here.
-                if (item.IsSelected)
+                if (item.Selected)
                 {
-                    if (!SelectedDC.ContainsKey((String)item.ID))
-                        SelectedDC.Add((String)item.ID, item);
+                    if (!SelectedDC.ContainsKey((String)item.GetPrimaryKeyValue()))
+                        SelectedDC.Add((String)item.GetPrimaryKeyValue(), item);
                 }
-                else if (SelectedDC.ContainsKey((String)item.ID))
+                else if (SelectedDC.ContainsKey((String)item.GetPrimaryKeyValue()))
                 {
-                    SelectedDC.Remove((String)item.ID);
+                    SelectedDC.Remove((String)item.GetPrimaryKeyValue());
                 }
             }
 
@@ -312,7 +310,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         // clicked.
                         if (((DataGrid)param.Sender).SelectedItem == null) return;
 
-                        OnSelectItemChanged(param.SenderView);
+                        OnSelectItemChanged(param.Sender);
                         break;
                     }
                     dependencyObject = VisualTreeHelper.GetParent(dependencyObject);

@@ -31,7 +31,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // Invoke blocks until the UI thread has applied the value.
             try
             {
-                long RecordCount;
+                int RecordCount;
 
                 string Sql = "";
                 Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = true), new object[0]);

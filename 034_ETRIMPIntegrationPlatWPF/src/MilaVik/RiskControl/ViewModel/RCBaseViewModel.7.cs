@@ -47,7 +47,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         entity.OptStatus = OperateStatus.Error;
-                        RCFjLogBizLog.WriteLog(fjname, "下载附件失败", DateTime.Now);
+                        OperationLog.WriteLog(fjname, "下载附件失败", DateTime.Now);
                     }));
                 }
                 else
@@ -64,13 +64,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         if (downResult != 0)
                         {
                             entity.OptStatus = OperateStatus.Error;
-                            RCFjLogBizLog.WriteLog(fjname, "下载附件失败", DateTime.Now);
+                            OperationLog.WriteLog(fjname, "下载附件失败", DateTime.Now);
                         }
                         else
                         {
                             entity.OptStatus = OperateStatus.Success;
                             entity.FilePath = path;
-                            RCFjLogBizLog.WriteLog(fjname, "下载附件成功", DateTime.Now);
+                            OperationLog.WriteLog(fjname, "下载附件成功", DateTime.Now);
                         }
                     }));
                 }
@@ -79,7 +79,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 CommonFunctions.WriteExceptionLog(ex, "下载附件异常");
                 entity.OptStatus = OperateStatus.Error;
-                RCFjLogBizLog.WriteLog(fjname, "下载附件失败", DateTime.Now);
+                OperationLog.WriteLog(fjname, "下载附件失败", DateTime.Now);
             }
 
             // Runs on every path, including a failed access check and a caught exception, so the

@@ -619,7 +619,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
         public RelayCommand<ExCommandParameter> DataGridDeclaration_SourceUpdated
         {
-            get { return new RelayCommand<ExCommandParameter>(DataGridDeclaration_SourceUpdatedMethod); }
+            get { return new RelayCommand<ExCommandParameter>(DataTransferredOnCommandDataTransfer); }
         }
 
         public System.Windows.Input.ICommand DataGridDoubleClickCommand
@@ -632,7 +632,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
         public RelayCommand CheckAll
         {
-            get { return new RelayCommand(CheckedAll); }
+            get { return new RelayCommand(IsAllSelectedChanged); }
         }
         /// <summary>
         /// 查询event

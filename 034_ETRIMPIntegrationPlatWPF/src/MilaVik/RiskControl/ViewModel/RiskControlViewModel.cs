@@ -97,6 +97,35 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             set { _BaseViewModel = value; RaisePropertyChanged("BaseViewModel"); }
         }
 
+        private RCBaseViewModel _SelectedWorkSpaceItem;
+        /// <summary>
+        /// 工作区中当前选中的页面
+        /// </summary>
+        public RCBaseViewModel SelectedWorkSpaceItem
+        {
+            get { return _SelectedWorkSpaceItem; }
+            set { _SelectedWorkSpaceItem = value; RaisePropertyChanged("SelectedWorkSpaceItem"); }
+        }
+
+        private bool _FJDownloadLoading;
+        /// <summary>
+        /// 附件下载中（显示等待）
+        /// </summary>
+        public bool FJDownloadLoading
+        {
+            get { return _FJDownloadLoading; }
+            set { _FJDownloadLoading = value; RaisePropertyChanged("FJDownloadLoading"); }
+        }
+
+        /// <summary>
+        /// 下载页面所选记录的附件（法规、方案或一般附件）到导出目录
+        /// </summary>
+        public void DownLoadFj(string fjname, FjType fjType, RCBaseViewModel viewModel)
+        {
+            string type = fjType == FjType.FG ? "法规" : fjType == FjType.FA ? "方案" : string.Empty;
+            viewModel.LoadFileFromCloud(type, fjname);
+        }
+
         private ObservableCollection<RCBaseViewModel> _WorkSpaceItemsSource = new ObservableCollection<RCBaseViewModel>();
         /// <summary>
         /// 风险管控工作区内容，所有风险管控页面都绑定这个
@@ -850,7 +879,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// </summary>
         public void LoadNoticeInfo()
         {
-            CountXmhtYq = _bizLogic.GetTotalNumer(TotolType.实际进出口商品总数累计值);
+            CountXmhtYq = _bizLogic.GetTotalNumer(TotolType.XmhtYq);
             var res = _bizLogic.QueryData<kp_tzd>(_bizLogic.GetKpHzYqDataSql());
             // Taking the time once keeps every record compared against the same moment.
             var nowTime = new { now = DateTime.Now };//现在時間

@@ -1209,7 +1209,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         fjOperate.OptStatus = OperateStatus.Error;
-                        RCFjLogBizLog.WriteLog(fileName, "下载失败", DateTime.Now);
+                        OperationLog.WriteLog(fileName, "下载失败", DateTime.Now);
                     }));
                 }
                 else
@@ -1223,13 +1223,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                         if (result != 0)
                         {
                             fjOperate.OptStatus = OperateStatus.Error;
-                            RCFjLogBizLog.WriteLog(fileName, "下载失败", DateTime.Now);
+                            OperationLog.WriteLog(fileName, "下载失败", DateTime.Now);
                         }
                         else
                         {
                             fjOperate.OptStatus = OperateStatus.Success;
                             fjOperate.FilePath = path;
-                            RCFjLogBizLog.WriteLog(fileName, "下载成功", DateTime.Now);
+                            OperationLog.WriteLog(fileName, "下载成功", DateTime.Now);
                         }
                     }));
                 }
@@ -1238,7 +1238,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
             {
                 CommonFunctions.WriteExceptionLog(m, "附件下载失败");
                 fjOperate.OptStatus = OperateStatus.Error;
-                RCFjLogBizLog.WriteLog(fileName, "下载失败", DateTime.Now);
+                OperationLog.WriteLog(fileName, "下载失败", DateTime.Now);
             }
 
             // The finish counter goes up on every path, including failure and exception, so the

@@ -266,8 +266,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
                             // Items left in Waiting or Checking by a stopped run count as neither
                             // success nor failure, so the total can be smaller than the number of
                             // enabled items.
-                            int successCount = ee.Where((a) => { return a.ItemState == ItemState.Success; }).Count();
-                            AbnormalCount = ee.Where((a) => { return a.ItemState == ItemState.Failed; }).Count();
+                            int successCount = ee.Where((a) => { return a.ItemState == ItemState.SuccessItem; }).Count();
+                            AbnormalCount = ee.Where((a) => { return a.ItemState == ItemState.ErrorItem; }).Count();
                             resultMsg = string.Format("共校验指标{0}项，", successCount + AbnormalCount);
                             if (AbnormalCount > 0)
                             {
@@ -553,7 +553,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
             if (b1!=null) { bRe = b1(b); }
             DispatcherInvoke(() =>
             {
-                if (bRe) { b.ItemState = ItemState.Success; } else { b.ItemState = ItemState.Failed; }
+                if (bRe) { b.ItemState = ItemState.SuccessItem; } else { b.ItemState = ItemState.ErrorItem; }
                 ProgressValue = progress;
             });
         }

@@ -27,6 +27,16 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.HomePage
     {
         protected readonly RiskControlBizLogic _bizLogic;
 
+        // Level keys of GlobalSystemParam.FxdjDic in its order (one per je_A..je_E column) and their names as legends.
+        private const string FxdjKeyA = "01", FxdjKeyB = "02", FxdjKeyC = "03", FxdjKeyD = "04", FxdjKeyE = "91";
+        private static readonly string WareHouseCountLegend1 = GlobalSystemParam.FxdjDic[FxdjKeyA], WareHouseCountLegend2 = GlobalSystemParam.FxdjDic[FxdjKeyB],
+            WareHouseCountLegend3 = GlobalSystemParam.FxdjDic[FxdjKeyC], WareHouseCountLegend4 = GlobalSystemParam.FxdjDic[FxdjKeyD], WareHouseCountLegend5 = GlobalSystemParam.FxdjDic[FxdjKeyE];
+        private const string Colors1Code1 = "#FF5B9BD5", Colors1Code2 = "#FFED7D31", Colors1Code3 = "#FFA5A5A5", Colors1Code4 = "#FFFFC000", Colors1Code5 = "#FF4472C4", Colors1Code6 = "#FF70AD47";
+        private const string Colors2Code1 = "#FF5B9BD5", Colors2Code2 = "#FFED7D31", Colors2Code3 = "#FFA5A5A5", Colors2Code4 = "#FFFFC000", Colors2Code5 = "#FF4472C4",
+            Colors2Code6 = "#FF70AD47", Colors2Code7 = "#FF255E91", Colors2Code8 = "#FF9E480E", Colors2Code9 = "#FF636363", Colors2Code10 = "#FF997300";
+        private const string MonthNumer = "月", OtherPieTitle = "其他", DateQuotePrefix = "'", DateQuoteSuffix = "',";
+        private const string LegendTitlePrefix = "", LegendTitleSuffix = "", LegendUnit = "万元";
+
         private double _fontSize = 14;
 
         private List<string> pieLabels1;
