@@ -280,7 +280,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             #region
             // displayCount is filled by the paged query with the total count used for paging, not
             // the size of this page.
-            IList<wtdb_info> hdwzfList = _bizLogic.QueryAndPagingGroupBy<wtdb_info>(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(15350), condition, (string)null, pageSize, currentPage, ref displayCount, (string[])null);
+            IList<wtdb_info> hdwzfList = _bizLogic.QueryAndPagingGroupBy<wtdb_info>(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(15350), condition, (string)null, pageSize, currentPage, out displayCount, (string[])null);
             if (kV8CkJQrWW == null)
             {
                 kV8CkJQrWW = new Action<wtdb_info>(IsnHdkWkbk);

@@ -282,7 +282,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     int totalCount = 0;
                     // The two zeros paging arguments are passed as given; totalCount is filled by
                     // reference and is not used afterwards.
-                    List<khxx_info> khxxInfoList = new List<khxx_info>(_bizLogic.QueryAndPagingGroupBy<khxx_info>(" 1=1 ", " nsrdj_no", null, 0, 0, ref totalCount, null));
+                    List<khxx_info> khxxInfoList = new List<khxx_info>(_bizLogic.QueryAndPagingGroupBy<khxx_info>(" 1=1 ", " nsrdj_no", null, 0, 0, out totalCount, null));
                     QueryCustomerInfoByBatch(khxxInfoList);
                     // The bound properties change on the UI thread through the dispatcher. If an
                     // exception occurs before this point, the init message stays visible.

@@ -112,35 +112,35 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // ke_hu_jdgs for every other menu.
                     if ("TSGS".Equals(MenuTag))
                     { 
-                        data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ghs>("tsgs", condition, null, pageSize, currentPage, ref displayCount, new string[] { "group_by_column" }));
+                        data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ghs>("tsgs", condition, null, pageSize, currentPage, out displayCount, new string[] { "group_by_column" }));
                         break;
                     }
                     else
                     { 
                         // The source name is "ke_hu_" plus the entity type name, so renaming an
                         // entity class changes which source is queried.
-                        data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ghs>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, new string[] { "group_by_column" }));
+                        data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ghs>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, new string[] { "group_by_column" }));
                         break;
                     }                    
                 case "hdgs":
-                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hdgs>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hdgs>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 case "jdgs_hmd":
-                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ghs_hmd>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ghs_hmd>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 case "hdgs_hmd":
-                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hdgs_hmd>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hdgs_hmd>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 case "gou_jdgs":
-                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gou_ghs>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, new string[] { "gou_group_by_column" }));
+                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gou_ghs>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, new string[] { "gou_group_by_column" }));
                     break;
                 case "gou_jdgs_hmd":
-                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gou_ghs_hmd>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    data = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gou_ghs_hmd>("ke_hu_" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 case "wtdb_info":
                     // Entrusted-member rows come from peo_menc and are mapped to wtdb_info, then
                     // passed one at a time to bind before they are wrapped for display.
-                    IList<wtdb_info> list = _bizLogic.QueryAndPagingGroupBy<wtdb_info>("peo_menc", condition, null, pageSize, currentPage, ref displayCount, null);
+                    IList<wtdb_info> list = _bizLogic.QueryAndPagingGroupBy<wtdb_info>("peo_menc", condition, null, pageSize, currentPage, out displayCount, null);
                     list.ToList().ForEach(i => { bind(i); });
                     data = new ObservableCollection<ParentClass>(list);
                     break;

@@ -152,10 +152,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 case "bnsh_erp":
                     // The sort string is built as "create_time desc," followed by the entity type
                     // name; the base query method receives both parts in that one string.
-                    queryResult = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<bnsh_erp>("create_time desc," + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount));
+                    queryResult = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<bnsh_erp>("create_time desc," + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount));
                     break;
                 case "cksh_erp":
-                    queryResult = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<cksh_erp>("create_time desc," + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount));
+                    queryResult = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<cksh_erp>("create_time desc," + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount));
                     break;
                 default:
                     break;

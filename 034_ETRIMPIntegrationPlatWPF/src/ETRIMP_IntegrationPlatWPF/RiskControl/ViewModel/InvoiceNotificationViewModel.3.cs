@@ -27,7 +27,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 case "RCJSCKD": //生产出库单-----未开票
                      // Lists outbound records with sfrz=0, sfkp=0 and sssg=1. The caller's
                      // condition is applied together with this fixed filter.
-                     result =new  ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ckbgd>(" sfrz=0 and sfkp=0 and sssg = 1 ",condition,null, pageSize, currentPage, ref displayCount));
+                     result =new  ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ckbgd>(" sfrz=0 and sfkp=0 and sssg = 1 ",condition,null, pageSize, currentPage, out displayCount));
                     // Reloads the full kp_tzd list for YscKpData, so it is rebuilt on every page
                     // change.
                     DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizLogic.QueryAllData<kp_tzd>(YscKpData, "(PreCusDeclNo+ '' +[PreCusEntNo])"));
@@ -37,10 +37,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     IfAllYscHzdSelectMethod(false);
                     break;
                 case "RCJSCKDTZD": //生产开票通知单 
-                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, ref displayCount));
+                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, out displayCount));
                     break;
                 case "RCJSCKBQD": //保全开票通知单 
-                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, ref displayCount));
+                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, out displayCount));
                     if (result != null && result.Count > 0)
                     {                       
                         // Only the first notice on the page drives the detail grid. Single quotes
@@ -60,13 +60,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     }
                     break;
                 case "RCJSCHZD": //生产汇总单 
-                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_hzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, ref displayCount));
+                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_hzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, out displayCount));
                     break;
                 case "RCJSCKDGL": //生产开票通知单与出库单关联
-                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>("kp_tzd", condition, null, pageSize, currentPage, ref displayCount));
+                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>("kp_tzd", condition, null, pageSize, currentPage, out displayCount));
                     break;
                 case "RCJSCKDGL_HZD": //生产开票通知单与出库单关联
-                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>("kp_tzd", condition, null, pageSize, currentPage, ref displayCount));
+                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_tzd>("kp_tzd", condition, null, pageSize, currentPage, out displayCount));
                     // Loads every summary sheet in YscKpHzdData, the set the loop below checks
                     // each page row against.
                     DeclarationsCollectionYscHzd= new ObservableCollection<kp_hzd>(_bizLogic.QueryAllData<kp_hzd>(YscKpHzdData, "Declave_ID"));
@@ -95,7 +95,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     }));
                     break;
                 case "RCJSCHZDBQ": //生产开票通知单与入库单关联
-                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_hzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, ref displayCount));
+                    result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<kp_hzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, out displayCount));
                     break;
                 default:
                     break;
@@ -147,7 +147,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 case "RCJSCKD": //生产出库单
                     // This runs only under the outbound-record tab. For any other tag it returns
                     // an empty collection.
-                    result = new ObservableCollection<kp_hzd>(_bizLogic.QueryAndPagingGroupBy<kp_hzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, ref displayCount));
+                    result = new ObservableCollection<kp_hzd>(_bizLogic.QueryAndPagingGroupBy<kp_hzd>(string.Format("{0}", this.AsEntity.GetType().Name), condition, null, pageSize, currentPage, out displayCount));
                     break;
                 default:
                     break;

@@ -202,7 +202,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             ObservableCollection<khxx_info> collection = new ObservableCollection<khxx_info>();
             // Rows are grouped by KHXH and limited to page 1 of 50000 rows. The total row count
             // comes back through displayCount by ref.
-            collection = new ObservableCollection<khxx_info>(_bizLogic.QueryAndPagingGroupBy<khxx_info>("KHXH", condition, null, pageSize, currentPage, ref displayCount, null));
+            collection = new ObservableCollection<khxx_info>(_bizLogic.QueryAndPagingGroupBy<khxx_info>("KHXH", condition, null, pageSize, currentPage, out displayCount, null));
 
 
             return collection;

@@ -302,7 +302,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 					// The query name is "Q" plus the entity type name, so the entity class set in
 					// CreateMenu decides which stored query runs. displayCount is passed by ref
 					// and holds the total count the pager uses.
-					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<xmht>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<xmht>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
 					// have_fj is derived on the client: a row counts as having an attachment only
 					// when fj_name is not null or empty.
 					contractInfos.ToList().ForEach(item =>
@@ -312,7 +312,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 					});
 					break;
 				case "gxht"://供销合同
-					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<gxht>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<gxht>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
 					contractInfos.ToList().ForEach(item =>
 					{
 						if (!string.IsNullOrEmpty(((gxht)item).fj_name))
@@ -320,7 +320,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 					});
 					break;
 				case "gou_gxht"://国内合同
-					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<gou_gxht>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<gou_gxht>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
 					contractInfos.ToList().ForEach(item =>
 					{
 						if (!string.IsNullOrEmpty(((gou_gxht)item).fj_name))
@@ -328,7 +328,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 					});
 					break;
 				case "wtxy":
-					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<wtxy>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+					contractInfos = new ObservableCollection<ParentClass>(this._bizLogic.QueryAndPagingGroupBy<wtxy>("Q" + this.AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
 					contractInfos.ToList().ForEach(item =>
 					{
 						if (!string.IsNullOrEmpty(((wtxy)item).fj_name))

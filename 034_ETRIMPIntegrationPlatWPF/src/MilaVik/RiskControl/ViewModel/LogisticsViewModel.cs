@@ -365,10 +365,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 // An add counts as a change only when the dialog's view model collected at least
                 // one changed record. The dialog result is not consulted here.
-                return new Model.EditDataResult(((dynamic)viewModel).ChangedDatas, Model.EditAction.None, ((dynamic)viewModel).ChangedDatas.Count != 0);
+                return new ElraDor.Model.EditDataResult(((dynamic)viewModel).ChangedDatas, ElraDor.Model.EditAction.Add, ((dynamic)viewModel).ChangedDatas.Count != 0);
             }
 
-            return Model.EditDataResult.Failed;
+            return ElraDor.Model.EditDataResult.Failed;
         }
 
         protected override ElraDor.Model.EditDataResult ShowUpdateView(object parentWindow, bool isView)
@@ -450,10 +450,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 // The edit counts as successful only when DialogResult is true. A null or false
                 // result counts as not changed.
-                return new Model.EditDataResult(((dynamic)viewModel).ChangedDatas, model, dialog.GetValueOrDefault() && dialog.HasValue);
+                return new ElraDor.Model.EditDataResult(((dynamic)viewModel).ChangedDatas, model, dialog.GetValueOrDefault() && dialog.HasValue);
             }
 
-            return Model.EditDataResult.Failed;
+            return ElraDor.Model.EditDataResult.Failed;
 
         }
         #endregion

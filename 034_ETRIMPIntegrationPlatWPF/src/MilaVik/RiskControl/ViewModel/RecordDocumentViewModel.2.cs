@@ -186,52 +186,52 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 // 信用等级
                 case "ckfp":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ckfp>("xy_no", condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ckfp>("xy_no", condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 case "zxd":
                     // Here the grouping argument is the schema-qualified table name, unlike ckfp,
                     // ckbgd, zzsfp and nsb_info, which pass a column.
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zxd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zxd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     // ToList gives a snapshot whose elements are the same objects, so setting
                     // IndexTemp changes the items held in source.
                     source.ToList().ForEach(p => p.IndexTemp = "X");
                     break;
                 case "zhd":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zhd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zhd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     source.ToList().ForEach(p => p.IndexTemp = "X");
                     break;
                 case "gnysdz":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gnysdz>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gnysdz>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     source.ToList().ForEach(p => p.IndexTemp = "X");
                     break;
                 case "hytd":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hytd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hytd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     // hytd, hkyd and yzsj get an empty IndexTemp while zxd, zhd, gnysdz and tlyd
                     // get "X".
                     source.ToList().ForEach(p => p.IndexTemp = "");
                     break;
                 case "hkyd":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hkyd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<hkyd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     source.ToList().ForEach(p => p.IndexTemp = "");
                     break;
                 case "tlyd":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<tlyd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<tlyd>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     source.ToList().ForEach(p => p.IndexTemp = "X");
                     break;
                 case "yzsj":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<yzsj>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<yzsj>("IntePlat." + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
                     source.ToList().ForEach(p => p.IndexTemp = "");
                     break;
                 case "ckbgd":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ckbgd>("sjfadw_code", condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ckbgd>("sjfadw_code", condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 //文件服务造假组织单位考核   
                 case "zzsfp":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zzsfp>("xy_no", condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zzsfp>("xy_no", condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 //内审
                 case "nsb_info":
-                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<nsb_info>("subpcode", condition, null, pageSize, currentPage, ref displayCount, null));
+                    source = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<nsb_info>("subpcode", condition, null, pageSize, currentPage, out displayCount, null));
                     break;
                 default:
                     break;

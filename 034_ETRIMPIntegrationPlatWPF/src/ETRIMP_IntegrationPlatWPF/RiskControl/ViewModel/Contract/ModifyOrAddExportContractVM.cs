@@ -520,7 +520,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
             displayCount = 0;
             ObservableCollection<ParentClass> Datas = new ObservableCollection<ParentClass>();
 
-            Datas = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<xmht_bgb>(GetText(42216), condition, null, pageSize, currentPage, ref displayCount, new string[] { GetText(50834) }));
+            Datas = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<xmht_bgb>(GetText(42216), condition, null, pageSize, currentPage, out displayCount, new string[] { GetText(50834) }));
 
             return Datas;
         }

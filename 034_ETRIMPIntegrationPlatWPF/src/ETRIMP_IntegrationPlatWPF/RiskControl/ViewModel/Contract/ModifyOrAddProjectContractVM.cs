@@ -1016,7 +1016,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 
             ObservableCollection<ParentClass> thisCollection = new ObservableCollection<ParentClass>();
 
-            thisCollection = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<xmht_bgb>("xmht_bgb", condition, null, pageSize, currentPage, ref displayCount, new string[] { "created_at" }));
+            thisCollection = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<xmht_bgb>("xmht_bgb", condition, null, pageSize, currentPage, out displayCount, new string[] { "created_at" }));
             return thisCollection;
         }
 
@@ -1165,7 +1165,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 
             ObservableCollection<ParentClass> thisCollection = new ObservableCollection<ParentClass>();
 
-            thisCollection = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<fbht>("xmht_fhb", condition, null, pageSize, currentPage, ref displayCount, null));
+            thisCollection = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<fbht>("xmht_fhb", condition, null, pageSize, currentPage, out displayCount, null));
 
             List<ParentClass> showAndLackDescList = thisCollection.ToList();
 

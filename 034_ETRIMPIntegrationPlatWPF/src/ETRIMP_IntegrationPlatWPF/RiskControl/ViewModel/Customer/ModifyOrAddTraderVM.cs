@@ -433,7 +433,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             displayCount = 0;
             ObservableCollection<ParentClass> dataSource = new ObservableCollection<ParentClass>();
             // Results are paged and grouped by ghs_id; displayCount receives the total.
-            dataSource = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gou_ghs_cpxx>("gou_ghs_cpxx", condition, null, pageSize, currentPage, ref displayCount, "ghs_id"));
+            dataSource = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gou_ghs_cpxx>("gou_ghs_cpxx", condition, null, pageSize, currentPage, out displayCount, "ghs_id"));
             return dataSource;
         }
         #endregion

@@ -388,7 +388,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
                             xmht_DataEntity.bi_dm = "USD";
                         }
                         childCollection = new ObservableCollection<ParentClass>(
-                            _bizLogic.QueryAndPagingGroupBy<xmht_bgb>("xmht_bgb", InputCollection(), null, PageSize, PageCurrent, ref totalPage, null));
+                            _bizLogic.QueryAndPagingGroupBy<xmht_bgb>("xmht_bgb", InputCollection(), null, PageSize, PageCurrent, out totalPage, null));
                         // Collections bound to the view are refilled on the UI thread. NMax is
                         // shared by all tabs and holds the page count of the tab loaded last.
                         Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -400,7 +400,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
                         break;
                     case 2:
                         childCollection = new ObservableCollection<ParentClass>(
-                            _bizLogic.QueryAndPagingGroupBy<fbht>("fbht", InputCollection(), null, PageSize, PageCurrent, ref totalPage, null));
+                            _bizLogic.QueryAndPagingGroupBy<fbht>("fbht", InputCollection(), null, PageSize, PageCurrent, out totalPage, null));
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             DataGridQuickUpdate.CopyCollection(DeclarationsCollection, childCollection);
@@ -410,7 +410,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
                         break;
                     case 3:
                         childCollection = new ObservableCollection<ParentClass>(
-                            _bizLogic.QueryAndPagingGroupBy<xmht_yqb>("xmht_yqb", InputCollection(), null, PageSize, PageCurrent, ref totalPage, null));
+                            _bizLogic.QueryAndPagingGroupBy<xmht_yqb>("xmht_yqb", InputCollection(), null, PageSize, PageCurrent, out totalPage, null));
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             DataGridQuickUpdate.CopyCollection(YqCollection, childCollection);

@@ -919,7 +919,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
             displayCount = 0;
 
             ObservableCollection<ParentClass> gxhtCpqd = new ObservableCollection<ParentClass>();
-            gxhtCpqd = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gxht_cpqd>(SqlHelper.CpqdTableName, condition, null, pageSize, currentPage, ref displayCount, new string[] { SqlHelper.Cpqd_CPMC }));
+            gxhtCpqd = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gxht_cpqd>(SqlHelper.CpqdTableName, condition, null, pageSize, currentPage, out displayCount, new string[] { SqlHelper.Cpqd_CPMC }));
             return gxhtCpqd;
         }
         /// <summary>
@@ -1109,7 +1109,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                     // The guard checks ghs_DataEntity.ghs_id, but the filter uses
                     // DataEntity.ghs_id. Results are grouped by cpmc, and count receives the total
                     // that drives NCpxxMax.
-                    cpqdList = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gxht_cpqd>("gxht_cpqd", " where ghs_id='" + SqlValue(DataEntity.ghs_id) + "'", null, PageCpxxSize, PageCpxxCurrent, ref count, new string[] { "cpmc" }));
+                    cpqdList = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gxht_cpqd>("gxht_cpqd", " where ghs_id='" + SqlValue(DataEntity.ghs_id) + "'", null, PageCpxxSize, PageCpxxCurrent, out count, new string[] { "cpmc" }));
                 }
                 // CpxxCollection is bound to the view, so it is refilled on the UI thread with
                 // Invoke. The instance is kept and only its items are copied, so existing bindings
@@ -1145,7 +1145,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                 {
                     // Pages this contract's records by the current Gxht page settings, grouped by
                     // gxht_no, so repeated notice numbers appear once.
-                    gxhtList = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gxht>("gxht", " where ghs_id='" + SqlValue(DataEntity.ghs_id) + "'", null, PageGxhtSize, PageGxhtCurrent, ref count, new string[] { "gxht_no" }));
+                    gxhtList = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gxht>("gxht", " where ghs_id='" + SqlValue(DataEntity.ghs_id) + "'", null, PageGxhtSize, PageGxhtCurrent, out count, new string[] { "gxht_no" }));
                 }
                 // Same rule as the product list: the bound GxhtCollection instance is kept and
                 // refilled on the UI thread.

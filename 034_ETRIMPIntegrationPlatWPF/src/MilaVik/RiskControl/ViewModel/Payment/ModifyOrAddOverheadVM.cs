@@ -253,7 +253,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
             ObservableCollection<ParentClass> ObC = new ObservableCollection<ParentClass>();
 
            
-            ObC = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zzf_fymx>(zzf_fymx.TableName, condition, null, pageSize, currentPage, ref displayCount, null));
+            ObC = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<zzf_fymx>(zzf_fymx.TableName, condition, null, pageSize, currentPage, out displayCount, null));
             return ObC;
 
 
