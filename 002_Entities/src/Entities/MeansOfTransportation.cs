@@ -22,6 +22,11 @@ namespace Entities
         /// <summary>
         /// 运输工具ID
         /// </summary>
+        /// <summary>
+        /// 运输方式名称
+        /// </summary>
+        public string ysfsname { get; set; }
+
         public string ysfscode_ID
         {
             get

@@ -27,6 +27,27 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics
         /// </summary>
         protected List<string> listColNames;
 
+        /// <summary>
+        /// 字段描述所在的配置结点（attributesforbiu.xml 中 Column 下的描述名）
+        /// </summary>
+        private const string ModuleCode = "WM";
+
+        /// <summary>
+        /// 货代公司编号的列名前缀：列名为 EntityType + "Id"，即 hdgs_id（SQLite 列名不分大小写）
+        /// </summary>
+        private string EntityType
+        {
+            get { return "hdgs_"; }
+        }
+
+        /// <summary>
+        /// 列表实体名（即表名）
+        /// </summary>
+        private string GetListEntityNameBase()
+        {
+            return this.TableName;
+        }
+
         #region 私有成员    
         /// <summary>
         /// 绑定的实体
