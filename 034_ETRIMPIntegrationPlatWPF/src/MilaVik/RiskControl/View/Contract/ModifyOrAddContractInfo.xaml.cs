@@ -46,5 +46,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
             yfk.Focus();
             yfk.SelectAll();
         }
+    
+
+        /// <summary>
+        /// 窗口的 ViewModel（打开者从 DataContext 取得并初始化）
+        /// </summary>
+        private void Init()
+        {
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract.ModifyOrAddContractInfoVM();
+        }
     }
 }

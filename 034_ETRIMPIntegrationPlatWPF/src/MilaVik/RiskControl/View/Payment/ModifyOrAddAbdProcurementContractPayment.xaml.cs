@@ -27,5 +27,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
             Keyboard.Focus(this.gxht_no);
             this.gxht_no.SelectAll();
         }
+    
+
+        /// <summary>
+        /// 窗口的 ViewModel（打开者从 DataContext 取得并初始化）
+        /// </summary>
+        private void Init()
+        {
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddAbdProcurementContractPaymentVM();
+        }
     }
 }

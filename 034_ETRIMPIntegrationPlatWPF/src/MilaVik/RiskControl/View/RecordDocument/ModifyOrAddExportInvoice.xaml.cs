@@ -47,5 +47,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
             gf_mc.Focus();
             gf_mc.SelectAll();
         }
+    
+
+        /// <summary>
+        /// 窗口的 ViewModel（打开者从 DataContext 取得并初始化）
+        /// </summary>
+        private void Init()
+        {
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument.ModifyOrAddExportInvoiceVM();
+        }
     }
 }
