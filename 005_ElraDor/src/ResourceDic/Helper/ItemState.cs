@@ -14,6 +14,8 @@ namespace ElraDor.ResourceDic.Helper
         ErrorItem = 64,
         OrdinaryState = 128,
         Waiting = 256,
-        Checking = 512,
+        Error = 512,
+        Complete = 1024,
+        Checking = 2048,
     }
 }

@@ -222,7 +222,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 return false;
             }
 
-            if (!GetForeignServiceVisibility() && configState.HasFpItems)
+            if (GetForeignServiceVisibility() != System.Windows.Visibility.Visible && configState.HasFpItems)
             {
                 bool? fpResult = ETRIMP_MessageBoxWPF.Show(e, confirmText, ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.SureOrCancel);
                 // Sure/Cancel prompts read .Value directly, so the result is expected to be
@@ -254,7 +254,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 }
             }
 
-            if (MatchingDocumentsViewModel.instance.TheCurrentEntityType == TheCurrentEntityType.自动配单 && matchingModels.Count(IsNewModifyFlagged) > 0)
+            if (MatchingDocumentsViewModel.instance.TheCurrentEntityType == TheCurrentEntityType.自动配单 && matchingModels.Count(HasQuantityMismatch) > 0)
             {
                 bool? autoResult = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15392), ETRIMP_MessageBoxCaption.确认, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesOrNo);
                 if (autoResult == false)
@@ -289,7 +289,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
 
             DateRangeFilter dateRange = new DateRangeFilter();
-            dateRange.Helpers = helpers;
+            dateRange.Comparison = helpers;
             dateRange.Outer = configState;
             // Only the first entry with the latest end date supplies the range. Rows that fall
             // inside it require confirmation.
