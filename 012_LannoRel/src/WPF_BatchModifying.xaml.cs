@@ -33,6 +33,12 @@ namespace LannoRel
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
+        // the invoice display hands the dialog its view model
+        public void SetData(object viewModel)
+        {
+            DataContext = viewModel;
+        }
+
         private void Gri_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // DragMove must run while the left button is still held; called after release it

@@ -442,7 +442,7 @@ namespace SeldaLix
 
         }
 
-        public IList<T> SJTq_BgdInsertCmcodefpQ<T>(string haveggxh, bool isHaveDlzm,bool isFdCmunit)
+        public IList<T> SJTq_BgdInsertCmcodefpQ<T>(string haveggxh, bool isHaveDlzm = false, bool isFdCmunit = false)
         {
             string sql = string.Empty;
 

@@ -60,5 +60,12 @@ namespace Entities
             get { return _ColumnName; }
             set { _ColumnName = value; NotifyPropertyChanged("ColumnName"); }
         }
+
+        /// <summary>The column's name under the names the filter lists use (Columnname, FilterName) and its code (ColumnnameEn).</summary>
+        public string Columnname { get { return ColumnName; } set { ColumnName = value; } }
+
+        public string FilterName { get { return ColumnName; } set { ColumnName = value; } }
+
+        public string ColumnnameEn { get { return ColumnCode; } set { ColumnCode = value; } }
     }
 }

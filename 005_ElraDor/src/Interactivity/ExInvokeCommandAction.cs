@@ -157,6 +157,11 @@ namespace ElraDor.Interactivity
         public EventArgs EventArgs { get; set; }
         public object Parameter { get; set; }
 
+        /// <summary>The command's parameter, or the element that raised the event when none is given.</summary>
+        public object FirstValue { get { return Parameter ?? Sender; } }
 
+        /// <summary>Tab switchers that windows register by page name.</summary>
+        public static System.Collections.Generic.Dictionary<string, ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher> SwitcherDictionary =
+            new System.Collections.Generic.Dictionary<string, ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher>();
     }
 }

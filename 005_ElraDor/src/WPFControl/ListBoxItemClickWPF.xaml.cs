@@ -36,6 +36,19 @@ namespace ElraDor.WPFControl
 
 
         public string ID { get; set; }
+
+        /// <summary>The condition's key (e.g. IssueDate, Period3) the lists look the item up by.</summary>
+        public string Param1 { get; set; }
+
+        /// <summary>The item's text, as ShowText.</summary>
+        public string ItemShowText
+        {
+            get { return Convert.ToString(LabelShowText.Content); }
+            set { ShowText = value; }
+        }
+
+        public static readonly DependencyProperty ItemTextContentProperty = DependencyProperty.Register("ItemTextContent", typeof(string), typeof(ListBoxItemClickWPF),
+            new PropertyMetadata(null, (d, e) => ((ListBoxItemClickWPF)d).ShowText = (string)e.NewValue));
         public List<ListBoxCondition> ConditionList { get; set; }
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace LannoRel.Model
     /// <summary>
     /// ckbgd_fpzz Model
     /// </summary>
-    public class CkbgdFpzzModel
+    public partial class CkbgdFpzzModel
     {
         /// <summary>
         /// The formatting properties below read through this field without a null check. Replacing

@@ -8,7 +8,7 @@ namespace LannoRel.Model
     /// guidance screens read it: the declaration-invoice row ckbgd_fp (bgd_no, khname, nx_no, flag,
     /// yb_bz, ...) with the further columns the screens use.
     /// </summary>
-    public class GuidanceInvoiceCkbgd : ckbgd_fp
+    public class GuidanceInvoiceCkbgd : ckbgd_fp, Selected
     {
         public string fd_qnt { get; set; }
 
@@ -19,5 +19,21 @@ namespace LannoRel.Model
         public string sl { get; set; }
 
         public decimal se { get; set; }
+
+        public string CGBH { get; set; }
+
+        public string KCHBH { get; set; }
+
+        public string FPHM { get; set; }
+
+        public string FJH { get; set; }
+
+        public string GMFID { get; set; }
+
+        public string XFSH { get; set; }
+
+        public string ckbg_no { get; set; }
+
+        public string zzfpdm { get; set; }
     }
 }

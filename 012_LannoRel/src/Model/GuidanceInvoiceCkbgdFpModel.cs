@@ -12,7 +12,7 @@ namespace LannoRel.Model
     /// property's own name, even when the new value equals the old one, so bound controls refresh
     /// on every assignment.
     /// </summary>
-    public sealed class GuidanceInvoiceCkbgdFpModel : INotifyPropertyChanged, Selected
+    public sealed partial class GuidanceInvoiceCkbgdFpModel : INotifyPropertyChanged, Selected
     {
         private bool _selected;
         public bool Selected

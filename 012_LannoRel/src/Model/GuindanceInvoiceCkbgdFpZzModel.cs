@@ -10,7 +10,7 @@ namespace LannoRel.Model
     /// Each setter raises PropertyChanged on every assignment, even when the value is the same, so
     /// bound screens refresh each time.
     /// </summary>
-    public class GuindanceInvoiceCkbgdFpZzModel : INotifyPropertyChanged, Selected
+    public partial class GuindanceInvoiceCkbgdFpZzModel : INotifyPropertyChanged, Selected
     {
         #region 属性字段
         private List<CkbgdFpzzModel> guidanceZzInvoiceList;

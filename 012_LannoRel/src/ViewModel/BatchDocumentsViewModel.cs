@@ -981,5 +981,11 @@ namespace LannoRel.ViewModel
         }
 
         #endregion
+
+        /// <summary>The condition list changed from outside: its binding is told so.</summary>
+        public void ActiveConditionalCommand()
+        {
+            RaisePropertyChanged("ListBoxItems");
+        }
     }
 }

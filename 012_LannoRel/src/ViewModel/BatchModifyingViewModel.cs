@@ -293,7 +293,7 @@ namespace LannoRel.ViewModel
                 }
                 else
                 {
-                    batchModifyingBiz.CheckInputData(entityColumns, this.SelectItem.ColumnT, value, ref error, TableName);
+                    batchModifyingBiz.CheckInputData(entityColumns, this.SelectItem.ColumnT, value, out error, TableName);
                 }
 
                 this.ErrowText = error;
@@ -572,7 +572,7 @@ namespace LannoRel.ViewModel
                         }
                         else
                         {
-                            bool isValid = batchModifyingBiz.CheckInputData(entityColumns, this.SelectItem.ColumnT, this.ChangeToText, ref error, TableName);
+                            bool isValid = batchModifyingBiz.CheckInputData(entityColumns, this.SelectItem.ColumnT, this.ChangeToText, out error, TableName);
                             if (!isValid)
                             {
                                 this.ErrowText = error;

@@ -43,7 +43,7 @@ namespace LannoRel.ViewModel
 			{
 				orderBy += ", " + DeclarationSorting;
 			}
-			var observableCollection =new ObservableCollection<GuidanceInvoiceCkbgd>( _invoiceDataLogic.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("*", condition, "* FROM (SELECT * FROM v_Declaration_Detail)", pageSize, currentPage,out displayCount, orderBy));
+			var observableCollection =new ObservableCollection<GuidanceInvoiceCkbgd>( _invoiceDataLogic.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("*", condition, "* FROM (SELECT * FROM v_Declaration_Detail)", pageSize, currentPage,out displayCount, new string[] { orderBy }));
 			return observableCollection.ToList();
 		}
 
@@ -56,7 +56,7 @@ namespace LannoRel.ViewModel
 			}
 			// SORTNO puts 0 for special invoices (专票) and 1 for the rest. This lets the caller's
 			// sort place special invoices ahead.
-			var observableCollection = new ObservableCollection<ckbgd_fpzz>(_invoiceDataLogic.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("*", condition, "*,CASE WHEN FPLX='专票' THEN 0 ELSE 1 END AS SORTNO FROM (SELECT * FROM v_Declaration_Detail) AS a", pageSize, currentPage, out displayCount, orderBy));
+			var observableCollection = new ObservableCollection<ckbgd_fpzz>(_invoiceDataLogic.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("*", condition, "*,CASE WHEN FPLX='专票' THEN 0 ELSE 1 END AS SORTNO FROM (SELECT * FROM v_Declaration_Detail) AS a", pageSize, currentPage, out displayCount, new string[] { orderBy }));
 			return observableCollection.ToList();
 		}
 
@@ -117,7 +117,7 @@ namespace LannoRel.ViewModel
 
 		public RelayCommand DataCancellationCommand
 		{
-			get { return new RelayCommand(() => DataCancellationAction()); }
+			get { return new RelayCommand(() => InvalidInvoice()); }
 		}
 
 		public ICommand TextBlock_OnMouseLeftButtonDown

@@ -363,7 +363,7 @@ namespace LannoRel.ViewModel
                     foreach (var item in Monthes)
                     {
                         TextBlock tb = new TextBlock();
-                        tb.MouseLeftButtonDown += OnDateItemSelected;
+                        tb.MouseLeftButtonDown += TextBlockMouseLeftButtonDownAction;
                         tb.Text = item;
                         _kprqListBox.Add(tb);
                     }

@@ -288,7 +288,7 @@ namespace LannoRel.ViewModel
             {
                 strSorting = "order by " + DeclarationSorting;
             }
-            System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd> Coll = new System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd>(_invoice.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("select * ", condition, "from ckbgd_fp ", pageSize, currentPage, out displayCount, strSorting));
+            System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd> Coll = new System.Collections.ObjectModel.ObservableCollection<GuidanceInvoiceCkbgd>(_invoice.GetBgdDataOnConditionGroupby<GuidanceInvoiceCkbgd>("select * ", condition, "from ckbgd_fp ", pageSize, currentPage, out displayCount, new string[] { strSorting }));
             return Coll.ToList<GuidanceInvoiceCkbgd>();
         }
     }

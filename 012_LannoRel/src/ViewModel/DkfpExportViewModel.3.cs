@@ -36,7 +36,7 @@ namespace LannoRel.ViewModel
                 sortstring += " order by " + DeclarationSorting + "";
             }
 
-            var result = new ObservableCollection<ckbgd_fpzz>(_invoice.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("ckbgd_fpzz ", condition, "CGBH", pageSize, currentPage, out displayCount, sortstring));
+            var result = new ObservableCollection<ckbgd_fpzz>(_invoice.GetBgdDataOnConditionGroupby<ckbgd_fpzz>("ckbgd_fpzz ", condition, "CGBH", pageSize, currentPage, out displayCount, new string[] { sortstring }));
             return result.ToList(); ;
         }
 
@@ -261,7 +261,7 @@ namespace LannoRel.ViewModel
                     inputInfo.Append("select * from ckbgd where CGBH like '%" + str + "%')");
                 }
             }
-            string cc = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(_declarationCategoryItemClickWPF.ShowText, ColumnsCollection);
+            string cc = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(new List<string> { _declarationCategoryItemClickWPF.ShowText }, ColumnsCollection);
             if (inputInfo.ToString().Length > 1)
             {
                 inputInfo.Append(cc);

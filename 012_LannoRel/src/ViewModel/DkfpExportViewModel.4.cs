@@ -37,7 +37,7 @@ namespace LannoRel.ViewModel
         /// <summary>
         /// 单证检测
         /// </summary>
-        public RelayCommand DataCheckCommand => new RelayCommand(DataCheck);
+        public RelayCommand DataCheckCommand => new RelayCommand(GDremarkRegister);
 
         /// <summary>
         /// 单证检测
@@ -47,7 +47,7 @@ namespace LannoRel.ViewModel
 
         public RelayCommand FpExportCommand => new RelayCommand(SjExport);
 
-        public RelayCommand DataImportCommand => new RelayCommand(ShowDataImport);
+        public RelayCommand DataImportCommand => new RelayCommand(ImportExecute);
 
         public RelayCommand DeleteCommand => new RelayCommand(() => {
             DeleteData();

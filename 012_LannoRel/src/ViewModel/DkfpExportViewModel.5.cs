@@ -185,7 +185,7 @@ namespace LannoRel.ViewModel
             // The count shown is the number of selected entries in SelectedDC, so the user
             // confirms exactly what will be archived.
             bool? result = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "是否确认归档选中的[" + SelectedDC.Count().ToString() + "]条记录?",
-                ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.YesNo);
+                msgBoxButtons: ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.YesNo);
 
             if (result == true)
             {

@@ -142,6 +142,29 @@ namespace LannoRel.ViewModel
 
         public Window ExportWindow { get; set; }
 
+        // the guidance lists set them under these names
+        public TheCurrentEntityType TheCurrentEntityType { get { return CurrentEntityType; } set { CurrentEntityType = value; } }
+
+        public string Title { get { return SelectedCountInfo; } set { SelectedCountInfo = value; } }
+
+        public string TitleCount { get { return SelectedCountInfo; } set { SelectedCountInfo = value; } }
+
+        public DataTable exportDataTable { get { return TempTable; } set { TempTable = value; } }
+
+        public Window CurrentWindow { get { return ExportWindow; } set { ExportWindow = value; } }
+
+        public Window Owner { get { return ExportWindow; } set { ExportWindow = value; } }
+
+        public void Init(TheCurrentEntityType entityType)
+        {
+            CurrentEntityType = entityType;
+        }
+
+        public void SetExportColumn(DataTable columns)
+        {
+            TempTable = columns;
+        }
+
         //成功
         private Visibility _ResultPic;
         public Visibility ResultPic

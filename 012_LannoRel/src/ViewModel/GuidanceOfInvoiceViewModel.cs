@@ -8,7 +8,7 @@ using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel
 {
-    public class GuidanceOfInvoiceViewModel: ObservableObject
+    public partial class GuidanceOfInvoiceViewModel: ObservableObject
     {
 
         /// <summary>

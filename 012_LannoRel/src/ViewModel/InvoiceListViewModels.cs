@@ -130,6 +130,12 @@ namespace LannoRel.ViewModel
             return ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(showTexts, ColumnsCollection, new string[0], new Dictionary<string, string>());
         }
 
+        /// <summary>After a row was added or changed in its dialog: the page is read again.</summary>
+        public void RefreshCollection(object dataEntity, string keyValue)
+        {
+            LoadList();
+        }
+
         public void ActiveConditionalCommand()
         {
             RaisePropertyChanged("ListBoxItems");
@@ -254,8 +260,11 @@ namespace LannoRel.ViewModel
     /// </summary>
     public class CustomerInformationViewModel : InvoiceListViewModel<khda_info>
     {
+        public static CustomerInformationViewModel instance;
+
         public CustomerInformationViewModel() : base("khda_info", "khda_info", b => b.khda_ID)
         {
+            instance = this;
         }
     }
 
@@ -264,8 +273,11 @@ namespace LannoRel.ViewModel
     /// </summary>
     public class CommodityInfoViewModel : InvoiceListViewModel<CommodityCode>
     {
+        public static CommodityInfoViewModel instance;
+
         public CommodityInfoViewModel() : base("cmcode", "CommodityCode", b => b.cmcode_ID)
         {
+            instance = this;
         }
     }
 }

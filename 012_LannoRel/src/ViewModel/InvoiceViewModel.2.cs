@@ -280,7 +280,7 @@ namespace LannoRel.ViewModel
                 // The active window becomes the owner, so the dialog stays on top of it. With no
                 // active window the owner is null and the dialog has no owner.
                 wpfReadIn.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(a => a.IsActive) ?? null;
-                ((InvoiceReadInViewModel)wpfReadIn.DataContext).VatInvoiceViewModels = VatInvoiceViewModels.VatInvoiceViewModels;
+                ((ReadInViewModel)wpfReadIn.DataContext).VatInvoiceViewModels = VatInvoiceViewModels.VatInvoiceViewModels;
 
                 var dialogResult = wpfReadIn.ShowDialog();
 

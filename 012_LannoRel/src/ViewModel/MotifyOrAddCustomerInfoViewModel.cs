@@ -25,6 +25,11 @@ namespace LannoRel.ViewModel
         /// </summary>
         protected List<string> listColNames;
 
+        /// <summary>
+        /// the entity-field set the dialog's fields are read from (as the commodity dialog's)
+        /// </summary>
+        protected const string FiledIdentify = "Default";
+
         private fkdw_fp data;
         /// <summary>
         ///数据实体

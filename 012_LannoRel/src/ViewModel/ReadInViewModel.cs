@@ -79,6 +79,10 @@ namespace LannoRel.ViewModel
             set { _fpReadInCollection = value; }
         }
         /// <summary>
+        /// the hub's VAT invoice list the read-in goes into
+        /// </summary>
+        public VatInvoiceViewModel VatInvoiceViewModels { get; set; }
+        /// <summary>
         /// 系统中已存在的发票
         /// </summary>
         public ObservableCollection<VatInvoice> FpRepeatCollection

@@ -93,6 +93,31 @@ namespace LannoRel.ViewModel
             SelectedCollection = _s.ToList();
             BgdCount = _b;
         }
+
+        // the guidance lists open this dialog under these names: title (ShowTitle), confirm text
+        // (ShowTrimTitle), the reason label, and the rows with the prompt (SetMessage)
+        public string Title { get { return ShowTitle; } set { ShowTitle = value; } }
+
+        public string TitleText { get { return ShowTitle; } set { ShowTitle = value; } }
+
+        public string ConfirmText { get { return ShowTrimTitle; } set { ShowTrimTitle = value; } }
+
+        private string _reasonTitle;
+        public string ReasonTitle
+        {
+            get { return _reasonTitle; }
+            set { _reasonTitle = value; this.RaisePropertyChanged("ReasonTitle"); }
+        }
+
+        public void SetData(string _m, IEnumerable<Entities.InvoiceEntities.Selected> _s, int _b)
+        {
+            SetMessage(_m, _s.Cast<IParentClass>(), _b);
+        }
+
+        public void ReloadData(string _m, IEnumerable<Entities.InvoiceEntities.Selected> _s, int _b)
+        {
+            SetMessage(_m, _s.Cast<IParentClass>(), _b);
+        }
         #endregion
 
         #region 方法
@@ -262,7 +287,7 @@ namespace LannoRel.ViewModel
                             else
                             {
                                 msgViewModel.Text = _showTitle + "失败!";
-                                msgViewModel.ShowState = ShowState.Fail;
+                                msgViewModel.ShowState = ShowState.Failure;
                             }
                             // Closes the dialog before showing the toast, then releases the Save
                             // guard.

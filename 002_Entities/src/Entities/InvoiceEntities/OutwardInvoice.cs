@@ -56,5 +56,6 @@ namespace Entities.InvoiceEntities
 
         public string ntfsid { get; set; }
         public decimal yb_amt { get; set; }
+        public string zyfp_no { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Entities.InvoiceEntities
     /// <summary>
     /// 出口报关单与发票关联（折扣）
     /// </summary>
-    public class ckbgd_fpzz : ParentClass
+    public class ckbgd_fpzz : ParentClass, Selected
     {
         #region model
         private string _CGBH;

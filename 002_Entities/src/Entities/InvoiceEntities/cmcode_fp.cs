@@ -265,5 +265,23 @@ namespace Entities.InvoiceEntities
             get { return _spxh; }
             set { _spxh = value; NotifyPropertyChanged("spxh"); }
         }
+        private string _khsh;
+        public string khsh
+        {
+            get { return _khsh; }
+            set { _khsh = value; NotifyPropertyChanged("khsh"); }
+        }
+        private string _khyhzh;
+        public string khyhzh
+        {
+            get { return _khyhzh; }
+            set { _khyhzh = value; NotifyPropertyChanged("khyhzh"); }
+        }
+        private string _khyhmc;
+        public string khyhmc
+        {
+            get { return _khyhmc; }
+            set { _khyhmc = value; NotifyPropertyChanged("khyhmc"); }
+        }
     }
 }

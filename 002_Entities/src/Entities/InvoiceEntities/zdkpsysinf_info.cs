@@ -229,6 +229,10 @@ namespace Entities.InvoiceEntities
             set { _qyxx_flag = value; }
             get { return _qyxx_flag; }
         }
+        /// <summary>增值税税务登记号、开票系统信息 id、税控设备编号</summary>
+        public string zzsswdjh { get; set; }
+        public string zdkpsysinf_id { get; set; }
+        public string DeviceCode { get; set; }
         #endregion Model
     }
 }
