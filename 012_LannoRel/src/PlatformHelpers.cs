@@ -27,3 +27,33 @@ namespace LannoRel.ViewModel
         }
     }
 }
+
+namespace LannoRel
+{
+    /// <summary>
+    /// Written for the build: the one place the client-match window asks whether the matching
+    /// document is the new edition (the option file) and has the platform refresh its matching data.
+    /// </summary>
+    internal static class PlatformProcessingFactory
+    {
+        private static readonly PlatformProcessingFacade instance = new PlatformProcessingFacade();
+
+        internal static PlatformProcessingFacade GetInstance()
+        {
+            return instance;
+        }
+    }
+
+    internal sealed class PlatformProcessingFacade
+    {
+        internal bool GetIsMatchingDocumentsNewEdition()
+        {
+            return new ElraDor.Model.OptionXmlCommon().GetIsMatchingDocumentsNewEdition();
+        }
+
+        internal void RefreshMatchingDocumentsData(bool isBgd)
+        {
+            new ETRIMP_BusinessLogic.PlatformProcessing().RefreshMatchingDocumentsData(isBgd);
+        }
+    }
+}
