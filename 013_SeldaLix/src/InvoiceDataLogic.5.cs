@@ -44,7 +44,7 @@ namespace SeldaLix
 
 
 
-        public DataTable GetTemplateDownloadBgdInfo(bool isCheckPass, bool isDlzm)
+        public DataTable GetTemplateDownloadBgdInfo(bool isCheckPass, bool isDlzm = false)
         {
             string sql;
             if (isCheckPass)

@@ -91,5 +91,14 @@ namespace SeldaLix
             if (ckbgdIds.Count == 0) return 0;
             return dataOperate.SqlExecuteNonQuery("update ckbgd_fp set flag = '2' where ckbgd_ID in (" + string.Join(",", ckbgdIds.Select(s => "?")) + ")", ckbgdIds.ToArray());
         }
+
+        /// <summary>
+        /// 未开票的折扣(证书申报)报关单行，供模板下载
+        /// </summary>
+        public DataTable GetTempBgdNoCkbgdFpzz()
+        {
+            var ds = dataOperate.GetDataSetString("select * from ckbgd_fpzz where fp_no is null or fp_no = ''");
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+        }
     }
 }

@@ -46,6 +46,21 @@ namespace LannoRel.ViewModel
             }
         }
 
+        /// <summary>
+        /// the hub opens the dialog for its current invoice type; the template of that type is
+        /// chosen when the list offers it
+        /// </summary>
+        public void Init(string entityType, string templateType)
+        {
+            EntityType = entityType;
+            if (CbxDbfcodeSource.Contains(templateType))
+            {
+                CbxDbfcodeValue = templateType;
+            }
+        }
+
+        public string EntityType { get; private set; }
+
         #region property
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace LannoRel.ViewModel
     /// <summary>The guidance tab's hint holder the hub calls MceZ6X09OD.</summary>
     internal sealed class GuidanceInvoiceHints
     {
-        internal TheCurrentEntityType TemplateType { get { return TheCurrentEntityType.指导开票; } }
+        internal string TemplateType { get { return DownloadTemplateVMRes.guidanceFP; } }
 
         internal void GetMainHintsList()
         {
