@@ -100,5 +100,57 @@ namespace SeldaLix
             var ds = dataOperate.GetDataSetString("select * from ckbgd_fpzz where fp_no is null or fp_no = ''");
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
         }
+
+        /// <summary>
+        /// 国标导出：给出的报关单号、内销单号(逗号分隔)的报关单发票行
+        /// </summary>
+        public DataSet GetGBExportData(string bgdNos, string nxdNos)
+        {
+            List<string> bgd = (bgdNos ?? "").Split(',').Where(s => s.Length > 0).ToList();
+            List<string> nxd = (nxdNos ?? "").Split(',').Where(s => s.Length > 0).ToList();
+            var ds = new DataSet();
+            if (bgd.Count == 0 && nxd.Count == 0) return ds;
+            DataTable table = bgd.Count > 0 ? dataOperate.QueryWhereIn("ckbgd_fp", "bgd_no", bgd) : dataOperate.QueryWhereIn("ckbgd_fp", "nx_no", nxd);
+            if (bgd.Count > 0 && nxd.Count > 0)
+            {
+                table.Merge(dataOperate.QueryWhereIn("ckbgd_fp", "nx_no", nxd));
+            }
+            ds.Tables.Add(table.DefaultView.ToTable(true));
+            return ds;
+        }
+
+        /// <summary>
+        /// 国标导出的企业信息(开票系统信息)
+        /// </summary>
+        public DataTable GetExportInfo()
+        {
+            return GetSysinfTable();
+        }
+
+        /// <summary>
+        /// 按类别读取配置表(如代理机构 AGENT_LOAD)
+        /// </summary>
+        public DataSet ExecuteDataSet(string tabName, string kind)
+        {
+            var ds = new DataSet();
+            ds.Tables.Add(dataOperate.QueryWhereIn(tabName, "type", new List<string> { kind }));
+            return ds;
+        }
+
+        /// <summary>
+        /// 可导出的报关单数
+        /// </summary>
+        public int GetCkdendWxdShuju()
+        {
+            return GetSclareDataInt("select count(distinct bgd_no) from ckbgd_fp");
+        }
+
+        /// <summary>
+        /// 指导开票数据(报关单发票行)
+        /// </summary>
+        public DataSet GetGuidanceInvoiceData()
+        {
+            return dataOperate.GetDataSetString("select * from ckbgd_fp");
+        }
     }
 }

@@ -51,6 +51,11 @@ namespace LannoRel.Model
 
         public string ckbgd_dzfplx { get; set; }
 
+        /// <summary>内销单号、出口发票检查结果("1" 通过)</summary>
+        public string nxd_no { get; set; }
+
+        public string CkFpChkJyjg { get; set; }
+
         public string KEYUF { get; set; }
 
         public string DevName { get; set; }

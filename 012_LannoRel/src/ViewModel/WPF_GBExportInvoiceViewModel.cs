@@ -346,7 +346,7 @@ namespace LannoRel.ViewModel
 
                 // The save path is stored in both modes, even when no rows were exported. It is
                 // skipped only when an exception is thrown above.
-                _invoiceDataLogic.UpdateSavePath(ExportPath);
+                _invoiceDataLogic.UpdateFpExportPath(ExportPath);
 
             }
             catch (Exception e)

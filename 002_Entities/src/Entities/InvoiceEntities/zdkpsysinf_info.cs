@@ -233,6 +233,10 @@ namespace Entities.InvoiceEntities
         public string zzsswdjh { get; set; }
         public string zdkpsysinf_id { get; set; }
         public string DeviceCode { get; set; }
+        /// <summary>国标导出：经营类型、校验码、是否使用默认字段(N 否)</summary>
+        public string psy_operationtype { get; set; }
+        public string sys_check { get; set; }
+        public string sys_defaultfield { get; set; }
         #endregion Model
     }
 }
