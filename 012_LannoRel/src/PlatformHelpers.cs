@@ -16,6 +16,18 @@ namespace LannoRel.ViewModel
             return value == "1" || string.Equals(value, "true", System.StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>The IsAutoUploadPurchaseInvoice option of the online-declaration settings ("1"/"true" = on).</summary>
+        internal static bool IsAutoUploadPurchaseInvoice(this OptionXmlCommon option)
+        {
+            string value = option.GetOnlineDeclarationOption("IsAutoUploadPurchaseInvoice");
+            return value == "1" || string.Equals(value, "true", System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>Stand-in: the integration platform is not here, nothing is uploaded.</summary>
+        internal static void UploadPurchaseInvoice(this PlatformProcessing platform, bool showMessage)
+        {
+        }
+
         /// <summary>Stand-in: the integration platform is not here, nothing is set up.</summary>
         internal static void InitPlatform(this PlatformProcessing platform)
         {

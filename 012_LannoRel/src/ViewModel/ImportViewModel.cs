@@ -333,7 +333,7 @@ namespace LannoRel.ViewModel
             if (_theCurrentEntityType == TheCurrentEntityType.消费税票)
                 this.CoverVisibility = Visibility.Collapsed;
 
-            if (_theCurrentEntityType == TheCurrentEntityType.增值税票)
+            if (_theCurrentEntityType == TheCurrentEntityType.增值税发票)
                 this.VisibilityPrompt = System.Windows.Visibility.Visible;
         }
 
@@ -382,7 +382,7 @@ namespace LannoRel.ViewModel
             // The passed prompt is shown only for the 增值税票 type, and only when the builder is
             // empty. This runs on the worker thread, so the builder is read here before
             // RunWorkerCompleted runs.
-            if (_errorBuilder.Length < 1 && _theCurrentEntityType == TheCurrentEntityType.增值税票)
+            if (_errorBuilder.Length < 1 && _theCurrentEntityType == TheCurrentEntityType.增值税发票)
             {
                 onViewLoaded = ShowCheckPassedPrompt;
 

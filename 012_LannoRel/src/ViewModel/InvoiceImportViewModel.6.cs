@@ -203,15 +203,15 @@ namespace LannoRel.ViewModel
                         var slice_fpmsList = this.fh3aDymGVW.GetRange(0, ETRIMP_Common.GlobalSystemParam.FpInfoDetectMaxCount);
 
                         Dictionary<string, string> js_dic = RixaSpSFXN.FpExistQuery(slice_fpmsList);
-                        if (js_dic.ContainsKey("error"))
+                        if (js_dic.ContainsKey("ERROR"))
                         {
-                            ygdPgDojhc = js_dic["error"];
+                            ygdPgDojhc = js_dic["ERROR"];
                             // On a service error the loop is left with the unsent invoices still
                             // in the list; slices already stored stay in the database.
                             return;
                         }
 
-                        var json = js_dic["data"];
+                        var json = js_dic["TABLE"];
                         var js_fpdm_List = JsonConvert.DeserializeObject<List<FpExistCheckEntity>>(json);
 
                         var sqlList = new List<string>();
@@ -231,13 +231,13 @@ namespace LannoRel.ViewModel
                     // The remainder is always sent, even when the loop has just emptied the list
                     // to exactly zero.
                     var fp_dic = RixaSpSFXN.FpExistQuery(this.fh3aDymGVW);
-                    if (fp_dic.ContainsKey("error"))
+                    if (fp_dic.ContainsKey("ERROR"))
                     {
-                        ygdPgDojhc = fp_dic["error"];
+                        ygdPgDojhc = fp_dic["ERROR"];
                     }
                     else
                     {
-                        var fp_json = fp_dic["data"];
+                        var fp_json = fp_dic["TABLE"];
                         var fp_list = JsonConvert.DeserializeObject<List<FpExistCheckEntity>>(fp_json);
 
                         var sqlList = new List<string>();

@@ -446,7 +446,7 @@ namespace LannoRel.ViewModel
                 // CheckStatus from a worker thread blocks until RefreshCheckStatus has run on that
                 // dispatcher's thread. This setter raises no PropertyChanged of its own, so
                 // RefreshCheckStatus is the only way the view learns of the change.
-                newDispatcher.Invoke(new Action(RefreshCheckStatus), new object[0]);
+                newDispatcher.Invoke(new Action(RefreshCheckStatusIco), new object[0]);
             }
         }
 
