@@ -44,7 +44,7 @@ namespace SeldaLix
 
 
 
-        public DataTable GetTemplateDownloadBgdInfo(bool isCheckPass, bool isDlzm)
+        public DataTable GetTemplateDownloadBgdInfo(bool isCheckPass, bool isDlzm = false)
         {
             string sql;
             if (isCheckPass)
@@ -442,7 +442,7 @@ namespace SeldaLix
 
         }
 
-        public IList<T> SJTq_BgdInsertCmcodefpQ<T>(string haveggxh, bool isHaveDlzm,bool isFdCmunit)
+        public IList<T> SJTq_BgdInsertCmcodefpQ<T>(string haveggxh, bool isHaveDlzm = false, bool isFdCmunit = false)
         {
             string sql = string.Empty;
 
