@@ -179,6 +179,101 @@ namespace TorvoNix
             return table;
         }
 
+        /// <summary>
+        /// 分页分组查询: one page (pages count from 1) of the rows of a table or view meeting the
+        /// condition (as the caller built it; empty for all), grouped by the given columns and
+        /// ordered as asked; displayCount is the number of rows (groups) over all pages.
+        /// </summary>
+        public IList<T> QueryAndPagingGroupBy<T>(string tableName, string condition, string orderByString, int pageSize, int currentPageIndex, out int displayCount, params string[] columnNames)
+        {
+            string[] groupColumns = (columnNames ?? new string[0]).Where(c => !string.IsNullOrEmpty(c)).ToArray();
+            string sql = "select * from " + tableName
+                + (string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition)
+                + (groupColumns.Length == 0 ? string.Empty : " group by " + string.Join(",", groupColumns));
+            displayCount = QueryTableCount("select count(*) from (" + sql + ") t");
+            if (!string.IsNullOrWhiteSpace(orderByString))
+                sql += " order by " + orderByString;
+            if (pageSize > 0)
+                sql += string.Format(" limit {0} offset {1}", pageSize, (Math.Max(currentPageIndex, 1) - 1) * pageSize);
+            return dataOperate.QueryData<T>(sql);
+        }
+
+        /// <summary>
+        /// 按任意条件查询表(条件、排序可空)
+        /// </summary>
+        public DataSet GetTableInfoByAnyWhere(string tableName, string where, string orderBy)
+        {
+            return QueryTableDataSet(tableName, where, orderBy);
+        }
+
+        /// <summary>
+        /// 下一个序号: the number after the given one, as wide as it (zeros in front): "0009" -> "0010".
+        /// </summary>
+        public string GetNextSerialNo(string serialNo)
+        {
+            long number;
+            long.TryParse(serialNo, out number);
+            return (number + 1).ToString().PadLeft((serialNo ?? string.Empty).Length, '0');
+        }
+
+        /// <summary>
+        /// 写申报序号(sb_no)的语句: the row whose keyColumn holds keyValue gets the serial; for the
+        /// batch run through ExcuteSql.
+        /// </summary>
+        public string GetSqlStatementForDeclaration(string tableName, string serialNo, string keyColumn, string keyValue)
+        {
+            return string.Format("update {0} set sb_no='{1}' where {2}='{3}'", tableName, SqlText(serialNo), keyColumn, SqlText(keyValue));
+        }
+
+        /// <summary>
+        /// 删除语句: the rows of the table whose column holds the value, for the delete batch
+        /// (DeleteDataListEntityName) the callers gather them into.
+        /// </summary>
+        public string GetValue(string tableName, string columnName, string value)
+        {
+            return string.Format("delete from {0} where {1}='{2}'", tableName, columnName, SqlText(value));
+        }
+
+        /// <summary>
+        /// 申报期的申报状态: the declaration_state of the period's rows in Export_Detail_Declaration
+        /// ("" when the period has none).
+        /// </summary>
+        public string GetDeclareStatus(string sbYm, string sbPc)
+        {
+            DataSet ds = dataOperate.Query("Export_Detail_Declaration", new[]
+            {
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty)),
+                Tuple.Create("sb_pc", QueryCondition.等于, (object)(sbPc ?? string.Empty))
+            });
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                return string.Empty;
+            return ds.Tables[0].Rows[0]["declaration_state"].ToString();
+        }
+
+        /// <summary>
+        /// 生产企业的申报期列表: the declaration months of cmdy_info, declared (sb_flag '1') or not yet.
+        /// </summary>
+        public IList<T> GetDeclare_SC<T>(bool isDec)
+        {
+            return dataOperate.QueryData<T>("select distinct sb_ym as ColumnDate from cmdy_info where "
+                + (isDec ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'") + " order by sb_ym");
+        }
+
+        /// <summary>
+        /// 外贸企业的申报期列表: the declaration months and batches of cmdy_info, declared (sb_flag
+        /// '1') or not yet.
+        /// </summary>
+        public IList<T> GetDeclare_WM<T>(bool isDec)
+        {
+            return dataOperate.QueryData<T>("select distinct sb_ym as ColumnDate, sb_pc as ColumnInt from cmdy_info where "
+                + (isDec ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'") + " order by sb_ym, sb_pc");
+        }
+
+        private static string SqlText(string value)
+        {
+            return (value ?? string.Empty).Replace("'", "''");
+        }
+
         #endregion
 
         #region 增改

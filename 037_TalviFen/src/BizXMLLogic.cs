@@ -9,6 +9,14 @@ namespace TalviFen
 {
     public class BizXMLLogic
     {
+        /// <summary>
+        /// 是否数据库(服务器)版: true when the data lives on the server database, not in the local SQLite file
+        /// </summary>
+        public bool GetBySqlVer
+        {
+            get { return !ETRIMP_Common.GlobalSystemParam.isNotServers; }
+        }
+
         public Dictionary<string, Dictionary<string, string>> GetEntityColums(Dictionary<string, Dictionary<string, object>> entityAttribute,
                                                                               string entityName)
         {

@@ -13,5 +13,22 @@ namespace DetailEntities
         /// 主键
         /// </summary>
         string GetPrimaryKeyValue();
+
+        // 勾选与行键 (the detail-collection screen's selection map is keyed by these)
+        bool IsSelected { get; set; }
+        bool IsChecked { get; set; }
+        bool Checked { get; set; }
+        void SetKey();
+        string GetKey();
+        string GetUniqueKey();
+        string RelevancyCodeKey { get; }
+
+        // 申报单勾选键的组成部分 (DetailCollectingViewModel.QueryDeclarations joins them)
+        string SelectedType { get; set; }
+        string PageNO { get; set; }
+        string ItemNO { get; set; }
+        string DetailNO { get; set; }
+        string DeclarationFormNO { get; set; }
+        int SelectedStatus { get; set; }
     }
 }

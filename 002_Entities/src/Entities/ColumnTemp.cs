@@ -19,6 +19,17 @@ namespace Entities
         public string ColumnInt { get; set; }
         public string ColumnState { get; set; }
 
+        /// <summary>
+        /// 申报期条件: the rows of this declaration period (sb_ym, and sb_pc when the period has a batch)
+        /// </summary>
+        public string ToFilterString()
+        {
+            string filter = string.Format("sb_ym='{0}'", (ColumnDate ?? string.Empty).Replace("'", "''"));
+            if (!string.IsNullOrEmpty(ColumnInt))
+                filter += string.Format(" and sb_pc='{0}'", ColumnInt.Replace("'", "''"));
+            return filter;
+        }
+
         private bool _isSelected;
         public bool Selected
         {

@@ -103,5 +103,52 @@ namespace Entities
             // The key property must accept a string value, or SetValue throws.
             GetType().GetProperty(PKValue).SetValue(this, value, null);
         }
+
+        #region 勾选与行键 (members of DetailEntities.Selected the detail-collection screen reads)
+        /// <summary>
+        /// 行键: the primary key value, taken when SetKey is called
+        /// </summary>
+        private string rowKey;
+
+        /// <summary>
+        /// 是否勾选 (the same flag as Selected, under the names the screens read)
+        /// </summary>
+        public bool IsSelected { get { return Selected; } set { Selected = value; } }
+        public bool IsChecked { get { return Selected; } set { Selected = value; } }
+        public bool Checked { get { return Selected; } set { Selected = value; } }
+
+        /// <summary>
+        /// 记下行键(主键值)
+        /// </summary>
+        public void SetKey()
+        {
+            rowKey = GetPrimaryKeyValue();
+        }
+
+        /// <summary>
+        /// 行键: the key last set, else the primary key value
+        /// </summary>
+        public string GetKey()
+        {
+            return string.IsNullOrEmpty(rowKey) ? GetPrimaryKeyValue() : rowKey;
+        }
+
+        /// <summary>
+        /// 唯一键: the row's type and key, so rows of two tables with the same key stay apart
+        /// </summary>
+        public string GetUniqueKey()
+        {
+            return GetType().Name + GetKey();
+        }
+
+        public string RelevancyCodeKey { get { return GetUniqueKey(); } }
+
+        public string SelectedType { get; set; }
+        public string PageNO { get; set; }
+        public string ItemNO { get; set; }
+        public string DetailNO { get; set; }
+        public string DeclarationFormNO { get; set; }
+        public int SelectedStatus { get; set; }
+        #endregion
     }
 }

@@ -58,6 +58,14 @@ namespace ElraDor.Model
         }
 
         /// <summary>
+        /// The option text stored under the given key ("" when absent).
+        /// </summary>
+        public String GetValue(String key)
+        {
+            return GetOneNodeInnertext(key);
+        }
+
+        /// <summary>
         ///读取获取报关单 单证版本号
         /// </summary>
         public String GetDLClientVersions()

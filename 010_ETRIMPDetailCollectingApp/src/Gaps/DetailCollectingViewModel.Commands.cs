@@ -1,0 +1,652 @@
+// Piece of DetailCollectingViewModel written for the pieces brought in with it:
+// - the properties of the constructor piece ETRIMP .2 that the other pieces read (.2 stays out:
+//   its table map is keyed by hidden strings, all empty here, so its initializer would throw on
+//   the second key and the shell could not open);
+// - the command handlers the command properties of ETRIMP .8/.9 name and no piece declares,
+//   each doing the job its name and command tell, through the pieces' own methods;
+// - the obfuscated helpers the ObraRen pieces call, typed and done as their uses show.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using DetailEntities;
+using ElraDor.Helper;
+using ElraDor.Interactivity;
+using ElraDor.WPFControl;
+using ETRIMP_Common;
+using Entities;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    public partial class DetailCollectingViewModel : ObservableObject
+    {
+        #region properties of the constructor piece (.2)
+        public string FirstTabItemName
+        {
+            get { return _firstTabItemName; }
+            set { _firstTabItemName = value; NotifyPropertyChanged(this, "FirstTabItemName"); }
+        }
+
+        public string GroupByCurrentNum
+        {
+            get { return _groupByCurrentNum; }
+            set { _groupByCurrentNum = value; NotifyPropertyChanged(this, "GroupByCurrentNum"); }
+        }
+
+        public string ShowDataCurrentNum
+        {
+            get { return _showDataCurrentNum; }
+            set { _showDataCurrentNum = value; NotifyPropertyChanged(this, "ShowDataCurrentNum"); }
+        }
+
+        public Visibility LtTextShow
+        {
+            get { return _ltTextShow; }
+            set { _ltTextShow = value; NotifyPropertyChanged(this, "LtTextShow"); }
+        }
+
+        /// <summary>
+        /// 当前采集的实体 (its type chooses the table the screen queries)
+        /// </summary>
+        public object AsEntity
+        {
+            get { return _asEntity; }
+            set { _asEntity = value; NotifyPropertyChanged(this, "AsEntity"); }
+        }
+
+        public Dictionary<string, Dictionary<string, object>> EntityXml
+        {
+            get { return _entityXml; }
+            set { _entityXml = value; }
+        }
+
+        public Dictionary<string, Dictionary<string, string>> EntityAttribute
+        {
+            get { return _entityAttribute; }
+            set { _entityAttribute = value; }
+        }
+        #endregion
+
+        #region command handlers (ETRIMP .8/.9)
+        private void SearchItemSelectionChanged()
+        {
+            QueryData();
+        }
+
+        /// <summary>
+        /// 申报/未申报切换: the grids are reloaded only when the mode really changed
+        /// </summary>
+        private void IsDeclareChanged()
+        {
+            if (LastState != IsDeclare)
+            {
+                FillDataGridState();
+            }
+        }
+
+        private void BtnRefresh()
+        {
+            ClearCheckBox();
+            QueryData();
+        }
+
+        private void BtnModify()
+        {
+            ModifyChosenRow();
+        }
+
+        private void DataGridSBDoubleClick(ExCommandParameter e)
+        {
+            ModifyChosenRow();
+        }
+
+        /// <summary>
+        /// 删除: the ticked rows are deleted (DeleteData) and the page reloaded
+        /// </summary>
+        private void BtnDelete()
+        {
+            if (SelectedDC.Count == 0)
+            {
+                MessageBox.Show("请选择要删除的数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                return;
+            }
+            if (MessageBox.Show("确定删除选中的数据吗？", ETRIMP_DetailCollecting.Properties.Resources.CaptionText, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
+                return;
+            DeleteData();
+            ClearCheckBox();
+            QueryData();
+        }
+
+        private void BtnImport()
+        {
+            ImportRows();
+        }
+
+        private void DataImport()
+        {
+            ImportRows();
+        }
+
+        private void BtnExport()
+        {
+            ExportRows(InputCollection());
+        }
+
+        /// <summary>
+        /// 购货企业导出: the rows of the income table of the chosen period, to Excel
+        /// </summary>
+        private void GhqyExport()
+        {
+            ExportRows(InputCollection());
+        }
+
+        // the three program buttons start the programs ETRIMP .12 names (OpenFirst/Second/ThirdApplication)
+        private void MatchingDocument()
+        {
+            StartApplication(mbsYeL09GGLPFnpJwd(18528));
+        }
+
+        private void CustomsDeclaration()
+        {
+            StartApplication(mbsYeL09GGLPFnpJwd(18588));
+        }
+
+        private void Invoice()
+        {
+            StartApplication(mbsYeL09GGLPFnpJwd(18650));
+        }
+
+        /// <summary>
+        /// 报关单号查询: the rows whose bgd_no holds the number typed (QueryBgdNo); empty: all rows
+        /// </summary>
+        private void BgdQuery(ExCommandParameter e)
+        {
+            string bgdNo = (QueryBgdNo ?? string.Empty).Trim();
+            IsKssbFlag = bgdNo.Length > 0;
+            KssbWhere = IsKssbFlag ? string.Format("bgd_no like '%{0}%'", bgdNo.Replace("'", "''")) : string.Empty;
+            PageCurrent = 1;
+            QueryData();
+        }
+
+        /// <summary>
+        /// 选择申报表: the radio button's text names the table, its Tag the tab
+        /// </summary>
+        private void CheckTable(RadioButton e)
+        {
+            if (e == null)
+                return;
+            ClearCheckBox();
+            TableName = Convert.ToString(e.Content);
+            SelectTag = e.Tag;
+            PageCurrent = 1;
+            QueryData();
+        }
+
+        /// <summary>
+        /// 行勾选变化: the selection map and the select-all box follow the ticks
+        /// </summary>
+        private void DataGridDeclarationSourceUpdatedBgd(ExCommandParameter e)
+        {
+            AllSelected();
+        }
+
+        private void CheckAllItems()
+        {
+            IfAllSelectMethod(IsAllSelected);
+        }
+
+        private void DownLoadTemplate()
+        {
+            ShowOwnedDialog(new DownloadTemplate());
+        }
+
+        private void DeductOrders()
+        {
+            ShowOwnedDialog(new Deduct());
+        }
+
+        private void XtaiGetData()
+        {
+            ShowOwnedDialog(new XTAiDataConfirm());
+        }
+
+        /// <summary>
+        /// 打印: the screen is printed through the printer the user picks
+        /// </summary>
+        private void PrintTheReport()
+        {
+            Window shell = Owner();
+            PrintDialog dialog = new PrintDialog();
+            if (shell != null && dialog.ShowDialog() == true)
+            {
+                dialog.PrintVisual(shell, ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+            }
+        }
+
+        /// <summary>
+        /// 高级筛选: shows or hides the filter panel
+        /// </summary>
+        private void AdvancedFilter()
+        {
+            SearchVis = SearchVis == Visibility.Visible ? Visibility.Collapsed : Visibility.Visible;
+        }
+
+        /// <summary>
+        /// 清空筛选: the filter items and the number filter go, all rows of the period come back
+        /// </summary>
+        private void EmptyFilter()
+        {
+            ListBoxItems.Clear();
+            IsKssbFlag = false;
+            KssbWhere = string.Empty;
+            QueryBgdNo = string.Empty;
+            EmptyFilterVisibility = Visibility.Collapsed;
+            PageCurrent = 1;
+            QueryData();
+        }
+
+        /// <summary>
+        /// 申报期全选: every declaration period of the left list is ticked or unticked
+        /// </summary>
+        private void CheckAllLeftShowItems()
+        {
+            foreach (ColumnTemp column in ColumnsDecalre)
+            {
+                column.Selected = IsAllSelectedLeftShow;
+            }
+            SyncSelectedLeftShow();
+        }
+
+        private void DataGridDeclarationSourceUpdatedLeftShow(ExCommandParameter e)
+        {
+            SyncSelectedLeftShow();
+            IsAllSelectedLeftShow = ColumnsDecalre.Count > 0 && ColumnsDecalre.All(c => c.Selected);
+        }
+
+        /// <summary>
+        /// 数据合并: the rows of all ticked declaration periods, exported together
+        /// </summary>
+        private void DataMerge()
+        {
+            if (SelectedDCLeftShow.Count == 0)
+            {
+                MessageBox.Show("请选择要合并的申报期", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                return;
+            }
+            ExportRows("(" + string.Join(") or (", SelectedDCLeftShow.Values.Select(c => c.ToFilterString())) + ")");
+        }
+
+        /// <summary>
+        /// 切换Tab: the chosen tab's Tag becomes the screen's SelectTag
+        /// </summary>
+        private void TabSelect(ExCommandParameter e)
+        {
+            SelectionChangedEventArgs args = e == null ? null : e.EventArgs as SelectionChangedEventArgs;
+            if (args == null || !(args.OriginalSource is TabControl))
+                return;
+            TabItem tab = args.AddedItems.OfType<TabItem>().FirstOrDefault();
+            if (tab != null)
+            {
+                SelectTag = tab.Tag;
+            }
+        }
+
+        /// <summary>
+        /// 序号整理: the serials of the period's rows are renumbered and the page reloaded
+        /// </summary>
+        private void NOSort()
+        {
+            if (SCNOSort())
+            {
+                QueryData();
+            }
+        }
+
+        /// <summary>
+        /// 撤回明细单号 (as ETRIMP .15 ExCutRevokeBtn does): serials renumbered, ticks cleared,
+        /// periods reloaded
+        /// </summary>
+        private void DataCancellation()
+        {
+            if (ImportanceCommanCollectionItem == null || DeclarationsCollection.Count == 0)
+            {
+                MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                return;
+            }
+            SCNOSort();
+            ClearCheckBox();
+            DeclarationsCollection.Clear();
+            GetDacalreList(IsDeclare);
+        }
+
+        /// <summary>
+        /// 提取: the ticked rows are taken into the chosen declaration period (sb_flag '1')
+        /// </summary>
+        private void ExtractDeclarations()
+        {
+            MarkSelectedRows(true);
+        }
+
+        /// <summary>
+        /// 撤销申报: the ticked rows leave their declaration (sb_flag '0')
+        /// </summary>
+        private void CancelSb()
+        {
+            MarkSelectedRows(false);
+        }
+
+        /// <summary>
+        /// 预计算: the number of rows the current filter finds
+        /// </summary>
+        private void DoCalculation()
+        {
+            if (AsEntity == null)
+                return;
+            ShowDataCurrentNum = Du5YJKCoHw.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), FilterClause(InputCollection())).ToString();
+        }
+
+        /// <summary>
+        /// 滚到底: the next page is loaded while there is one
+        /// </summary>
+        private void IsBottomClick(ExCommandParameter e)
+        {
+            if (PageSize > 0 && PageCurrent * PageSize < NMax)
+            {
+                PageCurrent++;
+                QueryData();
+            }
+        }
+
+        /// <summary>
+        /// 选项: the screen's option (GHQY export) is read again and applied
+        /// </summary>
+        private void BtnOption()
+        {
+            bool ghqyExport;
+            bool.TryParse(new ElraDor.Model.OptionXmlCommon().GetValueByEntityID(ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnWebMessages.OptionIsDetailGhqyExport), out ghqyExport);
+            IsDetailGhqyExport = ghqyExport;
+            BtnGhqyExporteVisibility = ghqyExport && CommonConst.FilePath_IncomeSituationTable == TableName ? Visibility.Visible : Visibility.Collapsed;
+        }
+        #endregion
+
+        #region work of the handlers
+        private static Window Owner()
+        {
+            return Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w is DetailCollecting);
+        }
+
+        private static void ShowOwnedDialog(Window window)
+        {
+            window.Owner = Owner();
+            window.ShowDialog();
+        }
+
+        private static string FilterClause(string condition)
+        {
+            return string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition;
+        }
+
+        private static void StartApplication(string appName)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(appName);
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, appName + "程序启动失败!");
+            }
+        }
+
+        /// <summary>
+        /// 查询条件 (ObraRen .4 builds it from resource texts that stand nowhere): the chosen
+        /// declaration period, then the number filter
+        /// </summary>
+        public string InputCollection()
+        {
+            List<string> parts = new List<string>();
+            if (ImportanceCommanCollectionItem != null && !string.IsNullOrEmpty(ImportanceCommanCollectionItem.ColumnDate))
+            {
+                parts.Add(ImportanceCommanCollectionItem.ToFilterString());
+            }
+            if (IsKssbFlag && !string.IsNullOrEmpty(KssbWhere))
+            {
+                parts.Add(KssbWhere);
+            }
+            return string.Join(" and ", parts);
+        }
+
+        private void SyncSelectedLeftShow()
+        {
+            SelectedDCLeftShow.Clear();
+            foreach (ColumnTemp column in ColumnsDecalre.Where(c => c.Selected))
+            {
+                SelectedDCLeftShow[column.ColumnDate + column.ColumnInt] = column;
+            }
+        }
+
+        /// <summary>
+        /// the chosen row (first ticked, else the current one) is edited in the modify window and
+        /// written back by its key
+        /// </summary>
+        private void ModifyChosenRow()
+        {
+            Selected row = SelectedDC.Count > 0 ? SelectedDC.Values.First() : SelectItem;
+            if (row == null)
+            {
+                MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                return;
+            }
+            Selected copy = CommonFunctions.GetCopyObject(row);
+            ModifyOrAdd window = new ModifyOrAdd();
+            window.DataContext = copy;
+            window.Owner = Owner();
+            if (window.ShowDialog() != true)
+                return;
+            string keyName = copy.GetPrimaryKeyName();
+            Du5YJKCoHw.UpdateData(RowValues(copy), GetEntityTableName(copy.GetType().Name), keyName);
+            RefreshCollection(copy, copy.GetPrimaryKeyValue());
+        }
+
+        /// <summary>
+        /// the columns of the row's table, each with the row's value of the same name
+        /// </summary>
+        private Dictionary<string, object> RowValues(object row)
+        {
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            foreach (string column in Du5YJKCoHw.GetTableColNames(GetEntityTableName(row.GetType().Name)))
+            {
+                System.Reflection.PropertyInfo property = row.GetType().GetProperty(column);
+                if (property != null)
+                    values[column] = property.GetValue(row, null);
+            }
+            return values;
+        }
+
+        private void MarkSelectedRows(bool declared)
+        {
+            if (SelectedDC.Count == 0)
+            {
+                MessageBox.Show("请选择数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                return;
+            }
+            foreach (Selected row in SelectedDC.Values.ToList())
+            {
+                Dictionary<string, object> values = new Dictionary<string, object>
+                {
+                    { row.GetPrimaryKeyName(), row.GetPrimaryKeyValue() },
+                    { "sb_flag", declared ? "1" : "0" }
+                };
+                if (declared && ImportanceCommanCollectionItem != null && !string.IsNullOrEmpty(ImportanceCommanCollectionItem.ColumnDate))
+                    values[CommonConst.F_SBYM] = ImportanceCommanCollectionItem.ColumnDate;
+                Du5YJKCoHw.UpdateData(values, GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName());
+            }
+            ClearCheckBox();
+            GetDacalreList(IsDeclare);
+            QueryData();
+        }
+
+        /// <summary>
+        /// 导入: the rows of an Excel sheet into the current table (the columns the table has;
+        /// a new key where the sheet gives none)
+        /// </summary>
+        private void ImportRows()
+        {
+            if (AsEntity == null)
+                return;
+            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Excel|*.xls;*.xlsx" };
+            if (dialog.ShowDialog() != true)
+                return;
+            try
+            {
+                string table = GetEntityTableName(AsEntity.GetType().Name);
+                string keyName = ((Selected)AsEntity).GetPrimaryKeyName();
+                List<string> columns = Du5YJKCoHw.GetTableColNames(table);
+                System.Data.DataSet sheet = new WelveLio.ExcelHelper(dialog.FileName).ExcelImport();
+                int count = 0;
+                foreach (System.Data.DataRow sheetRow in sheet.Tables[0].Rows)
+                {
+                    Dictionary<string, object> values = new Dictionary<string, object>();
+                    foreach (System.Data.DataColumn column in sheet.Tables[0].Columns)
+                    {
+                        if (columns.Contains(column.ColumnName) && sheetRow[column] != DBNull.Value)
+                            values[column.ColumnName] = sheetRow[column];
+                    }
+                    if (!values.ContainsKey(keyName) || string.IsNullOrEmpty(Convert.ToString(values[keyName])))
+                        values[keyName] = Guid.NewGuid().ToString();
+                    count += Du5YJKCoHw.InsertData(values, table);
+                }
+                MessageBox.Show(string.Format("导入{0}条数据", count), ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                GetDacalreList(IsDeclare);
+                QueryData();
+            }
+            catch (Exception ex)
+            {
+                MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
+            }
+        }
+
+        /// <summary>
+        /// 导出: the rows of the current table meeting the condition, to an Excel file
+        /// </summary>
+        private void ExportRows(string condition)
+        {
+            if (AsEntity == null)
+                return;
+            string table = GetEntityTableName(AsEntity.GetType().Name);
+            Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel|*.xls", FileName = table };
+            if (dialog.ShowDialog() != true)
+                return;
+            try
+            {
+                System.Data.DataSet rows = Du5YJKCoHw.GetTableInfoByAnyWhere(table, condition, string.Empty);
+                using (System.IO.FileStream fs = new System.IO.FileStream(dialog.FileName, System.IO.FileMode.Create))
+                {
+                    new WelveLio.ExcelHelper().DataOutputNpoi(fs, rows, dialog.FileName);
+                }
+            }
+            catch (Exception ex)
+            {
+                MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
+            }
+        }
+
+        // ObraRen .3 DeleteData: the delete statements of the ticked rows, gathered on the UI thread
+        private void lrRhbxoLo2()
+        {
+            foreach (Selected row in SelectedDC.Values)
+            {
+                FqixLSHaUT.Add(Du5YJKCoHw.GetValue(GetEntityTableName(row.GetType().Name), row.GetPrimaryKeyName(), row.GetPrimaryKeyValue()));
+            }
+        }
+        #endregion
+
+        #region helpers the pieces call
+        private void LogException(Exception ex, string caption)
+        {
+            CommonFunctions.WriteExceptionLog(ex, caption);
+        }
+
+        private void ExceptionMethod(Exception ex)
+        {
+            CommonFunctions.WriteExceptionLog(ex, CommonConst.ExceptionMessageKindUserOperHandler);
+        }
+
+        /// <summary>
+        /// 清空全选集合
+        /// </summary>
+        private void ClearAllSelected()
+        {
+            AllSelectedCollection.Clear();
+        }
+
+        /// <summary>
+        /// 勾选状态同步: the rows of the page are ticked as the selection map holds them
+        /// </summary>
+        private void RefreshSelectedState()
+        {
+            foreach (Selected row in DeclarationsCollection)
+            {
+                row.IsSelected = SelectedDC.ContainsKey(row.RelevancyCodeKey);
+            }
+        }
+
+        /// <summary>
+        /// 重新加载表格 (from the first page when asked)
+        /// </summary>
+        private void LoadGridData(bool fromFirstPage)
+        {
+            if (fromFirstPage)
+            {
+                PageCurrent = 1;
+            }
+            QueryData();
+        }
+
+        // ObraRen .2 QueryData: the filter items' texts, taken before the background query
+        private List<string> MbQx6b9SYb;
+
+        private static string lt0hXKWl9F(ListBoxItemClickWPF item)
+        {
+            return item.ShowText;
+        }
+
+        // ObraRen .2 QueryData: the query run in the background (QueryDeclarations)
+        private void JmLhS9dY3v()
+        {
+            QueryDeclarations();
+        }
+
+        private static BackgroundWorker AsyncBaceWork()
+        {
+            return new BackgroundWorker();
+        }
+
+        private static void DataAsyncBaceWork(BackgroundWorker worker, Action work)
+        {
+            worker.DoWork += (sender, args) => work();
+            worker.RunWorkerCompleted += (sender, args) => worker.Dispose();
+            worker.RunWorkerAsync();
+        }
+
+        // ObraRen .2 AllSelected: the selection map follows the ticked rows
+        private void qWFEFDUSE()
+        {
+            SelectedCustomsCollection();
+        }
+
+        // ObraRen .2 Query: the buttons of the chosen entity, then (t7M1jw8Af) its first page
+        private void KsLchPg6Q(string name)
+        {
+            SetButtonVisibility(name);
+        }
+
+        private void t7M1jw8Af()
+        {
+            PageCurrent = 1;
+        }
+        #endregion
+    }
+}

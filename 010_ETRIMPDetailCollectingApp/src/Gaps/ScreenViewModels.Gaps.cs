@@ -1,0 +1,70 @@
+// Members of the DBTS and taxable-services tab view models that DetailCollectingViewModel
+// (ETRIMP .8 FillDataGridState) calls when the declare mode is switched, while the pieces of
+// those view models that hold their grids (ObraRen DBTSViewModel.cs, ETRIMP DBTSViewModel.2,
+// ObraRen/ETRIMP TaxableServicesViewModel.cs/.2) are not built yet: the selection is cleared
+// and the declare mode handed on. When those pieces come in, the members they hold go from here.
+using System.Collections.Generic;
+using System.Windows;
+using DetailEntities;
+using ElraDor.Helper;
+using Entities;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    public partial class DBTSViewModel : ObservableObject
+    {
+        private bool isAllSelectedLeftShow;
+        private Visibility gridDataProgressBar;
+
+        public Dictionary<string, ColumnTemp> SelectedDCLeftShow = new Dictionary<string, ColumnTemp>();
+
+        /// <summary>勾选的行</summary>
+        public Dictionary<string, Selected> SelectedRows = new Dictionary<string, Selected>();
+
+        public bool IsDeclare { get; private set; }
+
+        public bool IsAllSelectedLeftShow
+        {
+            get { return isAllSelectedLeftShow; }
+            set { isAllSelectedLeftShow = value; RaisePropertyChanged("IsAllSelectedLeftShow"); }
+        }
+
+        public Visibility GridDataProgressBar
+        {
+            get { return gridDataProgressBar; }
+            set { gridDataProgressBar = value; RaisePropertyChanged("GridDataProgressBar"); }
+        }
+
+        /// <summary>清除勾选</summary>
+        public void ClearCheckBox()
+        {
+            SelectedRows = new Dictionary<string, Selected>();
+        }
+
+        /// <summary>申报/未申报状态</summary>
+        public void DeclareViewState(bool isDeclare)
+        {
+            IsDeclare = isDeclare;
+        }
+    }
+
+    public partial class TaxableServicesViewModel : ObservableObject
+    {
+        /// <summary>勾选的行</summary>
+        public Dictionary<string, Selected> SelectedRows = new Dictionary<string, Selected>();
+
+        public bool IsDeclare { get; private set; }
+
+        /// <summary>清除勾选</summary>
+        public void ClearCheckBox()
+        {
+            SelectedRows = new Dictionary<string, Selected>();
+        }
+
+        /// <summary>申报/未申报状态</summary>
+        public void GriViewState(bool isDeclare)
+        {
+            IsDeclare = isDeclare;
+        }
+    }
+}
