@@ -32,8 +32,8 @@ namespace DetailEntities.SC
         private string Cmdy_ID;
         private string Cmname;
         private string Dlzm_no;
-        private DateTime? Lj_date;
-        private DateTime? Sb_date;
+        private DateTime Lj_date;
+        private DateTime Sb_date;
         private string Sb_flag;
         private string Sb_no;
         private string Sb_ym;
@@ -53,8 +53,8 @@ namespace DetailEntities.SC
         public string cmdy_ID { get { return Cmdy_ID; } set { Cmdy_ID = value; this.NotifyPropertyChanged("cmdy_ID"); } }
         public string cmname { get { return Cmname; } set { Cmname = value; this.NotifyPropertyChanged("cmname"); } }
         public string dlzm_no { get { return Dlzm_no; } set { Dlzm_no = value; this.NotifyPropertyChanged("dlzm_no"); } }
-        public DateTime? lj_date { get { return Lj_date; } set { Lj_date = value; this.NotifyPropertyChanged("lj_date"); } }
-        public DateTime? sb_date { get { return Sb_date; } set { Sb_date = value; this.NotifyPropertyChanged("sb_date"); } }
+        public DateTime lj_date { get { return Lj_date; } set { Lj_date = value; this.NotifyPropertyChanged("lj_date"); } }
+        public DateTime sb_date { get { return Sb_date; } set { Sb_date = value; this.NotifyPropertyChanged("sb_date"); } }
         public string sb_flag { get { return Sb_flag; } set { Sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }
         public string sb_no { get { return Sb_no; } set { Sb_no = value; this.NotifyPropertyChanged("sb_no"); } }
         public string sb_ym { get { return Sb_ym; } set { Sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
