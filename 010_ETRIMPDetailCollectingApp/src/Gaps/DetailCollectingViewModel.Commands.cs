@@ -477,6 +477,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void ModifyChosenRow()
         {
             Selected row = SelectedDC.Count > 0 ? SelectedDC.Values.First() : SelectItem;
+            // the SC sampling-note table has its own add/modify dialog (a new row when none is chosen)
+            if (AsEntity is DetailEntities.SC.cysm_info)
+            {
+                ModifyOrAddSCFobDifferences dialog = new ModifyOrAddSCFobDifferences();
+                AddUpdCysmViewModel cysmViewModel = new AddUpdCysmViewModel();
+                cysmViewModel.KeyValue = row == null ? string.Empty : row.GetPrimaryKeyValue();
+                cysmViewModel.ThisWin = dialog;
+                dialog.DataContext = cysmViewModel;
+                cysmViewModel.Initial();
+                ShowOwnedDialog(dialog);
+                return;
+            }
             if (row == null)
             {
                 MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
