@@ -477,16 +477,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void ModifyChosenRow()
         {
             Selected row = SelectedDC.Count > 0 ? SelectedDC.Values.First() : SelectItem;
-            // the SC sampling-note table has its own add/modify dialog (a new row when none is chosen)
+            // the SC tables with their own add/modify dialogs (a new row when none is chosen)
             if (AsEntity is DetailEntities.SC.cysm_info)
             {
-                ModifyOrAddSCFobDifferences dialog = new ModifyOrAddSCFobDifferences();
-                AddUpdCysmViewModel cysmViewModel = new AddUpdCysmViewModel();
-                cysmViewModel.KeyValue = row == null ? string.Empty : row.GetPrimaryKeyValue();
-                cysmViewModel.ThisWin = dialog;
-                dialog.DataContext = cysmViewModel;
-                cysmViewModel.Initial();
-                ShowOwnedDialog(dialog);
+                OpenDialog(new ModifyOrAddSCFobDifferences(), new AddUpdCysmViewModel(), row);
+                return;
+            }
+            if (AsEntity is DetailEntities.SC.cmdy_info)
+            {
+                OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
                 return;
             }
             if (row == null)
@@ -503,6 +502,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             string keyName = copy.GetPrimaryKeyName();
             Du5YJKCoHw.UpdateData(RowValues(copy), GetEntityTableName(copy.GetType().Name), keyName);
             RefreshCollection(copy, copy.GetPrimaryKeyValue());
+        }
+
+        /// <summary>
+        /// the dialog shows the row of the key (none: a new row); saving refreshes the screen
+        /// through instance.RefreshCollection
+        /// </summary>
+        private static void OpenDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, Selected row)
+        {
+            viewModel.KeyValue = row == null ? string.Empty : row.GetPrimaryKeyValue();
+            viewModel.ThisWin = dialog;
+            dialog.DataContext = viewModel;
+            viewModel.Initial();
+            ShowOwnedDialog(dialog);
         }
 
         /// <summary>

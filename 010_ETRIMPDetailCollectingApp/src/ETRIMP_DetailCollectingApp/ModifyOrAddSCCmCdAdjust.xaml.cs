@@ -1,0 +1,16 @@
+using ElraDor.ResourceDic.Windows;
+
+namespace ETRIMP_DetailCollectingApp
+{
+    /// <summary>
+    /// SC commodity-code adjustment add/modify window (its XAML stands nowhere; the detail-collection
+    /// screen opens it with an AddUpdSCCmdyInfoViewModel as DataContext).
+    /// </summary>
+    public partial class ModifyOrAddSCCmCdAdjust : WinModification
+    {
+        public ModifyOrAddSCCmCdAdjust()
+        {
+            InitializeComponent();
+        }
+    }
+}
