@@ -48,6 +48,23 @@ namespace TorvoNix
         }
 
         /// <summary>
+        /// 按多列值查询表数据: the rows whose columns hold all the given values
+        /// </summary>
+        public DataTable SelectFromTableName(string tableName, Dictionary<string, object> columnValues)
+        {
+            DataSet ds = dataOperate.Query(tableName, columnValues.Select(p => Tuple.Create(p.Key, QueryCondition.等于, p.Value)).ToArray());
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable(tableName);
+        }
+
+        /// <summary>
+        /// 报关单号重复: the number of rows of the table with the same bgd_no in the same declaration month
+        /// </summary>
+        public int Chk_bgd_no_rep(string tableName, string bgdNo, string sbYm)
+        {
+            return SelectFromTableName(tableName, new Dictionary<string, object> { { "bgd_no", bgdNo ?? string.Empty }, { "sb_ym", sbYm ?? string.Empty } }).Rows.Count;
+        }
+
+        /// <summary>
         /// 按列值查询实体
         /// </summary>
         public IList<T> QueryEntityByColum<T>(string tableName, string columnName, string value)
