@@ -214,7 +214,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 选择申报表: the radio button's text names the table, its Tag the tab
+        /// 选择申报表: the radio button's text names the table, its Tag the detail entity (SC or WM
+        /// family by the declare system) whose rows the screen then lists
         /// </summary>
         private void CheckTable(RadioButton e)
         {
@@ -222,9 +223,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             ClearCheckBox();
             TableName = Convert.ToString(e.Content);
-            SelectTag = e.Tag;
+            string entityName = Convert.ToString(e.Tag);
+            bool sc = GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SC || GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SZ;
+            System.Reflection.Assembly entities = typeof(Selected).Assembly;
+            Type entityType = entities.GetType((sc ? "DetailEntities.SC." : "DetailEntities.WM.") + entityName)
+                ?? entities.GetType((sc ? "DetailEntities.WM." : "DetailEntities.SC.") + entityName);
+            if (entityType == null)
+                return;
+            AsEntity = Activator.CreateInstance(entityType);
             PageCurrent = 1;
-            QueryData();
+            // GetDacalreList queries by itself when the table has no declaration period
+            GetDacalreList(IsDeclare);
+            if (ColumnsDecalre.Count > 0)
+            {
+                QueryData();
+            }
         }
 
         /// <summary>
