@@ -438,6 +438,22 @@ namespace EvmeBex
         /// <summary>
         /// 执行语句, 同 ExecuteSql(string)
         /// </summary>
+        public int Update(string sql)
+        {
+            return ExecuteSql(sql);
+        }
+
+        /// <summary>
+        /// 事务执行语句数组, 同 ExecuteNonQuery(string[])
+        /// </summary>
+        public bool Update(string[] sqlStr)
+        {
+            return ExecuteNonQuery(sqlStr);
+        }
+
+        /// <summary>
+        /// 执行语句, 同 ExecuteSql(string)
+        /// </summary>
         public int ExecSqlStr(string sql)
         {
             return ExecuteSql(sql);

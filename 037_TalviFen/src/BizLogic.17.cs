@@ -146,9 +146,9 @@ namespace TalviFen
         /// </summary>
         public string Pragma_cache_size()
         {
-            if (CacheSize.MSSHAT > 0)
+            if (GetPragmaCacheSize() > 0)
             {
-                return " PRAGMA cache_size = " + CacheSize.MSSHAT + ";";
+                return " PRAGMA cache_size = " + GetPragmaCacheSize() + ";";
             }
             return "";
         }
