@@ -280,20 +280,20 @@ namespace DalraRex.ViewModel
                 {
                     // Only one tab is added per sb_ym header, so saving a second record for a
                     // month that already has a tab changes nothing here.
-                    if (ColumnsTab2Decalre.Where(a => a.Header == sb_ym).Count() == 0)
+                    if (ColumnsTab2Decalre.Where(a => a.ColumnCode == sb_ym).Count() == 0)
                     {
                         col = new ColumnTemp();
-                        col.Header = sb_ym;
-                        col.Body = name;
+                        col.ColumnCode = sb_ym;
+                        col.ColumnName = name;
                         // Tag "1" marks a month whose bzcl_id is empty, and "0" one that has a
                         // value.
                         if ("".Equals(name))
                         {
-                            col.Tag = "1";
+                            col.ColumnState = "1";
                         }
                         else
                         {
-                            col.Tag = "0";
+                            col.ColumnState = "0";
                         }
                         ColumnsTab2Decalre.Add(col);
                     }
@@ -301,18 +301,18 @@ namespace DalraRex.ViewModel
                 //料件分析（进口）
                 else
                 {
-                    if (ColumnsDecalre.Where(a => a.Header == sb_ym).Count() == 0)
+                    if (ColumnsDecalre.Where(a => a.ColumnCode == sb_ym).Count() == 0)
                     {
                         col = new ColumnTemp();
-                        col.Header = sb_ym;
-                        col.Body = name;
+                        col.ColumnCode = sb_ym;
+                        col.ColumnName = name;
                         if ("".Equals(name))
                         {
-                            col.Tag = "1";
+                            col.ColumnState = "1";
                         }
                         else
                         {
-                            col.Tag = "0";
+                            col.ColumnState = "0";
                         }
                         ColumnsDecalre.Add(col);
                     }

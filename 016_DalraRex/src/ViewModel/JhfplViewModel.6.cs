@@ -50,13 +50,13 @@ namespace DalraRex.ViewModel
                     {
                         // The match is case-sensitive and exact, so a foreign name differing only
                         // in case keeps its configured heading.
-                        if (columnTemp.ColumnForeagianName == "EXPORTCODE")
+                        if (columnTemp.ColumnCode == "EXPORTCODE")
                         {
-                            columnTemp.ColumnChineseName = "保税工厂代码";
+                            columnTemp.ColumnName = "保税工厂代码";
                         }
-                        else if (columnTemp.ColumnForeagianName == "EXPORT_NO")
+                        else if (columnTemp.ColumnCode == "EXPORT_NO")
                         {
-                            columnTemp.ColumnChineseName = "保税工厂编号";
+                            columnTemp.ColumnName = "保税工厂编号";
                         }
                         
                     }
@@ -83,13 +83,13 @@ namespace DalraRex.ViewModel
 
                         // Equals is called on the column name itself, so a column whose
                         // ColumnForeagianName is null throws here.
-                        if (column.ColumnForeagianName.Equals("CUST_BOOMS"))
+                        if (column.ColumnCode.Equals("CUST_BOOMS"))
                         {
-                            column.ColumnChineseName = "备案号";
+                            column.ColumnName = "备案号";
                         }
-                        else if (column.ColumnForeagianName.Equals("KIND"))
+                        else if (column.ColumnCode.Equals("KIND"))
                         {
-                            column.ColumnChineseName = "报文类型";
+                            column.ColumnName = "报文类型";
                         }
                     }
 

@@ -24,6 +24,14 @@ namespace DalraRex.ViewModel
         private Dictionary<string, ParentClass> WnNYEL2ckb = new Dictionary<string, ParentClass>();
 
         /// <summary>
+        /// The filter of a month column (ColumnCode holds the month, as the columns are built in JhfplViewModel.3).
+        /// </summary>
+        private static string WhereCase(ColumnTemp item)
+        {
+            return "sb_ym = '" + (item.ColumnCode ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>
         /// Writes a caught exception to the program's exception log under the job's name.
         /// </summary>
         private static void Alert(System.Exception e, string jobName)

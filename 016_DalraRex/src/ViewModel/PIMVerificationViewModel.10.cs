@@ -114,7 +114,7 @@ namespace DalraRex.ViewModel
             ObservableCollection<ParentClass> _new = new ObservableCollection<ParentClass>();
             if (isChecked)
             {
-                _new = GetPageCollection(InputCollection(), NMax, 1, out int totalCount);
+                _new = GetCollectionPage(InputCollection(), NMax, 1, out int totalCount);
             }
 
             _primaryKeyItems.Clear();

@@ -112,10 +112,10 @@ namespace DalraRex.ViewModel
                 {
                     // A column is added only once per field name; later refreshes of the same
                     // field leave the existing column alone.
-                    if (ColumnsTab2Decalre.Count(p => p.FieldEN.Equals(sb_ym)) == 0)
+                    if (ColumnsTab2Decalre.Count(p => p.ColumnCode.Equals(sb_ym)) == 0)
                     {
                         var cd = new ColumnTemp();
-                        cd.FieldEN = sb_ym;
+                        cd.ColumnCode = sb_ym;
                         cd.Title = title;
                         if (title.Equals(""))
                         {
@@ -130,10 +130,10 @@ namespace DalraRex.ViewModel
                 }
                 else
                 {
-                    if (ColumnsDecalre.Count(p => p.FieldEN.Equals(sb_ym)) == 0)
+                    if (ColumnsDecalre.Count(p => p.ColumnCode.Equals(sb_ym)) == 0)
                     {
                         var cd = new ColumnTemp();
-                        cd.FieldEN = sb_ym;
+                        cd.ColumnCode = sb_ym;
                         cd.Title = title;
                         if (title.Equals(""))
                         {
@@ -275,7 +275,7 @@ namespace DalraRex.ViewModel
                 // built and the method still returns true.
                 if (string.Equals(TCEntity.DbEntitySQL.jle_info, mvalue))
                 {
-                    using (var ds = cHLOAgSETr.GetQueryResult(string.Format(TCQuery.BizLogicSQL.sbNoSort, mvalue, ColumnsDecalreItem.FieldEN)))
+                    using (var ds = cHLOAgSETr.GetQueryResult(string.Format(TCQuery.BizLogicSQL.sbNoSort, mvalue, ColumnsDecalreItem.ColumnCode)))
                     {
                         if (ds != null)
                         {

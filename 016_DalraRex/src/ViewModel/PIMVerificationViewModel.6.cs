@@ -114,15 +114,15 @@ namespace DalraRex.ViewModel
                         stringBuilder.Append("'" + ((item.Value as jlsb_info).gg + "").Replace("'", "''") + "',");
                 string sqlText = (string)cHLOAgSETr.GetSqlText();
                 // The second format argument is the comma-joined gg list with its last comma
-                // removed, and the third is AuGOsh3PSH.zt with quotes doubled. With no record
+                // removed, and the third is AuGOsh3PSH.ColumnState with quotes doubled. With no record
                 // selected the builder is empty and Substring(0, -1) throws, which ends up in the
                 // catch below.
                 var dataSetMember = (DataSet)cHLOAgSETr.DataSetQuery(string.Format(sqlText
                     , stringBuilder.ToString().Substring(0, stringBuilder.ToString().Length - 1)
-                    , (AuGOsh3PSH.zt + "").Replace("'", "''"))
+                    , (AuGOsh3PSH.ColumnState + "").Replace("'", "''"))
                 );
                 // Rows are processed only when the first table has data and AuGOsh3PSH is set,
-                // because AuGOsh3PSH.zt is written into every update statement.
+                // because AuGOsh3PSH.ColumnState is written into every update statement.
                 if (dataSetMember != null && dataSetMember.Tables[0].Rows.Count > 0 && AuGOsh3PSH != null)
                 {
                     foreach (DataRow item in dataSetMember.Tables[0].Rows)
@@ -139,7 +139,7 @@ namespace DalraRex.ViewModel
                                            + " , ZXGSJ =getdate()"
                                            + " , ZSPSJ ='" + item["SPSJ"].ToString
                                            ().Replace("'", "''")
-                                           + "' , ZBGDYSJ ='" + (AuGOsh3PSH.zt + "").Replace("'", "''")
+                                           + "' , ZBGDYSJ ='" + (AuGOsh3PSH.ColumnState + "").Replace("'", "''")
                                            + "'  where ID=" + item["Sys_Id"]);
                     }
                 }
@@ -361,12 +361,12 @@ namespace DalraRex.ViewModel
                     // Jsysj and Lshdqxh are unchecked by default, and their display names are
                     // taken from U28xqrD7GI, which must contain both keys or the indexer may
                     // throw.
-                    if (item.ColumnsId.Equals("Jsysj"))                    {
-                        item.IsCheckSelect = false;
+                    if (item.ColumnCode.Equals("Jsysj"))                    {
+                        item.Selected = false;
                         item.ColumnName = U28xqrD7GI["Jsysj"];                       
                     }
-                    else if (item.ColumnsId.Equals("Lshdqxh"))                    {
-                        item.IsCheckSelect = false;
+                    else if (item.ColumnCode.Equals("Lshdqxh"))                    {
+                        item.Selected = false;
                         item.ColumnName = U28xqrD7GI["Lshdqxh"];                        
                     }
                 }

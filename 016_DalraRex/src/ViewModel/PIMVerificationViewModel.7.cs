@@ -76,7 +76,7 @@ namespace DalraRex.ViewModel
                             // MatchingDocumentHelper.Is_FC_or_DL with true; the check runs over
                             // the whole collection, not only the current page, and is skipped when
                             // the dictionary is empty.
-                            if (FVhOpLlfZf.Keys.Contains(c.qy_contract_id)) //排除合同号中存在的数据
+                            if (FVhOpLlfZf.Keys.Contains(c.GetPrimaryKeyValue())) //排除合同号中存在的数据
                             {
                                 MatchingDocumentHelper.Is_FC_or_DL(c, true);
                                 continue;
@@ -91,7 +91,7 @@ namespace DalraRex.ViewModel
                     {
                         foreach (var c in list)
                         {
-                            if (FVhOpLlfZf.Keys.Contains(c.qy_contract_id)) //排除合同号中存在的数据
+                            if (FVhOpLlfZf.Keys.Contains(c.GetPrimaryKeyValue())) //排除合同号中存在的数据
                             {
                                 MatchingDocumentHelper.Is_FC_or_DL(c, true);
                                 continue;
@@ -175,17 +175,15 @@ namespace DalraRex.ViewModel
                 _c = ((CheckBox)e.Source).DataContext as ParentClass;
                 if (_c.Selected)
                 {
-                    // FVhOpLlfZf is keyed by contract id, so checking a second row of the same
-                    // contract leaves the first stored row in place; unchecking any row of that
-                    // contract removes the entry for all of them.
-                    if (!FVhOpLlfZf.ContainsKey(_c.qy_contract_id))
+                    // FVhOpLlfZf is keyed by the row's primary key (as the other selections of this class).
+                    if (!FVhOpLlfZf.ContainsKey(_c.GetPrimaryKeyValue()))
                     {
-                        FVhOpLlfZf.Add(_c.qy_contract_id, _c);
+                        FVhOpLlfZf.Add(_c.GetPrimaryKeyValue(), _c);
                     }
                 }
-                else if (FVhOpLlfZf.ContainsKey(_c.qy_contract_id))
+                else if (FVhOpLlfZf.ContainsKey(_c.GetPrimaryKeyValue()))
                 {
-                    FVhOpLlfZf.Remove(_c.qy_contract_id);
+                    FVhOpLlfZf.Remove(_c.GetPrimaryKeyValue());
                 }
             }
             ReloadGridList();
@@ -290,7 +288,7 @@ namespace DalraRex.ViewModel
             // not carried into the new table's data.
             ClearCheckBox();
             TableName = p.Name.ToString();
-            ChangeCheckRadio(p.Content.ToString());
+            IsCheckedChange(p.Content.ToString());
             //重新获取新的数据
             GetTableData();
         }

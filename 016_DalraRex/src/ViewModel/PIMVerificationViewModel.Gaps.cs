@@ -70,6 +70,36 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
+        /// Moves the screen to the verification stage named (the stage radio buttons bind CheckRadioBtn).
+        /// </summary>
+        private void IsCheckedChange(string stage)
+        {
+            CheckRadioBtn = stage;
+        }
+
+        /// <summary>
+        /// The query condition of the screen: the month of the chosen column (as JhfplViewModel.InputCollection).
+        /// </summary>
+        public string InputCollection()
+        {
+            if (ColumnsDecalreItem == null || string.IsNullOrEmpty(ColumnsDecalreItem.ColumnCode))
+                return string.Empty;
+            return " where sb_ym = '" + ColumnsDecalreItem.ColumnCode.Replace("'", "''") + "'";
+        }
+
+        /// <summary>
+        /// One page of the chosen table (TableName) read as the current record type (AsEntity), with the total count.
+        /// </summary>
+        private ObservableCollection<ParentClass> GetCollectionPage(string condition, int pageSize, int pageCurrent, out int total)
+        {
+            var query = typeof(BizLogic).GetMethod("QueryAndPagingGroupBy").MakeGenericMethod(AsEntity.GetType());
+            object[] args = { TableName, condition, null, pageSize, pageCurrent, 0, null };
+            var rows = (System.Collections.IEnumerable)query.Invoke(cHLOAgSETr, args);
+            total = (int)args[5];
+            return new ObservableCollection<ParentClass>(System.Linq.Enumerable.Cast<ParentClass>(rows));
+        }
+
+        /// <summary>
         /// Reloads the current page of the chosen table (the screens call it after a save, a tab change or a dialog).
         /// </summary>
         public void GetTableData()
