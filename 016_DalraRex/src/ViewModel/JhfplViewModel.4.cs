@@ -228,7 +228,7 @@ namespace DalraRex.ViewModel
         /// <param name="param"></param>
         void ChangeTabSelectFuncs(ExCommandParameter param)
         {
-            SelectionChangedEventArgs e = (SelectionChangedEventArgs)param.DataEvent;
+            SelectionChangedEventArgs e = (SelectionChangedEventArgs)param.EventArgs;
             if (e.OriginalSource.GetType() == typeof(TabControl))
             {
                 if (SelectTag.Equals(FplType.FPLBA.ToString()))

@@ -127,7 +127,7 @@ namespace DalraRex.ViewModel
                     else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                     {
                         ((RevocationViewModel)c1.DataContext).Tag = 2;
-                        ((RevocationViewModel)c1.DataContext).FillInitData(((jlbg_info)SelectItemFeedBack).Id);
+                        ((RevocationViewModel)c1.DataContext).FillInitData(((jlbg_info)SelectItemFeedBack).GetPrimaryKeyValue());
                     }
 
                     c1.ShowDialog();

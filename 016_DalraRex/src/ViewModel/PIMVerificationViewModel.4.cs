@@ -42,13 +42,13 @@ namespace DalraRex.ViewModel
                     {
                         exportValuesCollection = new ObservableCollection<ParentClass>(cHLOAgSETr.QueryAndPagingGroupBy<
                            Entities.SC.PIMVerificationEntities.szchx_fk>(
-                           "QueryExportAdjust", InputCollection(), null, 0, 0, ref total, null));
+                           "QueryExportAdjust", InputCollection(), null, 0, 0, out total, null));
                     }
                     else
                     {
                         exportValuesCollection = new ObservableCollection<ParentClass>(cHLOAgSETr.QueryAndPagingGroupBy<
                             Entities.SC.PIMVerificationEntities.hxbgd_fk>(
-                            "QueryImportAdjust", InputCollection(), null, 0, 0, ref total, null));
+                            "QueryImportAdjust", InputCollection(), null, 0, 0, out total, null));
                     }
                     if (exportValuesCollection == null || exportValuesCollection.Count == 0)
                     {

@@ -100,6 +100,23 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
+        /// Redraws the rows of the active tab's list (the lists RestoreSelection fills), so changed ticks and values show.
+        /// </summary>
+        private void ReloadGridList()
+        {
+            ObservableCollection<ParentClass> list = null;
+            if (SelectTag.Equals(VerificationOperation.HXSB.ToString()))
+                list = DeclarationsCollection;
+            else if (SelectTag.Equals(VerificationOperation.FPL.ToString()))
+                list = RealAllocationFeedBackCollection;
+            else if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
+                list = SelectCollection;
+            if (list == null)
+                return;
+            Application.Current.Dispatcher.Invoke(new Action(() => System.Windows.Data.CollectionViewSource.GetDefaultView(list).Refresh()));
+        }
+
+        /// <summary>
         /// Reloads the current page of the chosen table (the screens call it after a save, a tab change or a dialog).
         /// </summary>
         public void GetTableData()
