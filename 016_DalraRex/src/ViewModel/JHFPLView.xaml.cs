@@ -137,28 +137,28 @@ namespace DalraRex.ViewModel
                 // before the checked-row test, so they can block deletion even when nothing is
                 // checked.
                 if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
-                    && Sk2YbNhyuJ.GetDataCount("FPLBA", m7uYwMhF1o.ToString(), true, "", "", "") > 0)
+                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), true, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
-                    && Sk2YbNhyuJ.GetDataCount("FPLBG", bd4YQlJo5R.ToString(), true, "", "", "") > 0)
+                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), true, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
-                    && Sk2YbNhyuJ.GetDataCount("FPLBA", m7uYwMhF1o.ToString(), false, "", "", "") > 0)
+                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), false, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
-                    && Sk2YbNhyuJ.GetDataCount("FPLBG", bd4YQlJo5R.ToString(), false, "", "", "") > 0)
+                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), false, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);

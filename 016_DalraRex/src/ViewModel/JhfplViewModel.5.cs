@@ -106,7 +106,7 @@ namespace DalraRex.ViewModel
                 // the id are doubled so the value stays inside the SQL string literal, and a null
                 // id becomes an empty string before Replace is called.
                 if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null
-                    && Sk2YbNhyuJ.GetCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
+                    && Sk2YbNhyuJ.GetDataCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
                 {
                     tips = Constant.Generated_declaration_cannot_be_revoked;
                 }

@@ -22,6 +22,9 @@ namespace DalraRex.ViewModel
         private ParentClass pTJYlAWjQ3;
         private object dWdY3Bh6sp;
         private Dictionary<string, ParentClass> WnNYEL2ckb = new Dictionary<string, ParentClass>();
+        /// <summary>The declaration month of the chosen BA / BG record (the delete and save checks count that month's rows).</summary>
+        private string m7uYwMhF1o;
+        private string bd4YQlJo5R;
 
         /// <summary>
         /// The filter of a month column (ColumnCode holds the month, as the columns are built in JhfplViewModel.3).
