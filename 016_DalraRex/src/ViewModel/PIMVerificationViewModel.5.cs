@@ -377,7 +377,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(this.s0DD85hgrd);
+                return new RelayCommand(this.AddOrUpdate);
             }
         }
         // 编辑
@@ -385,7 +385,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<MetroWindow>(this.PlqD1ACMIp);
+                return new RelayCommand<MetroWindow>(c => this.OpenModifyOrAddWindow(false));
             }
         }
         // 删除
@@ -406,7 +406,7 @@ namespace DalraRex.ViewModel
         // 导出当前界面
         public ICommand BtnExportCommand
         {
-            get { return new RelayCommand(this.Fy1D9qW3pH); }
+            get { return new RelayCommand(this.ExportReport); }
         }
 
         // 生成
@@ -495,7 +495,7 @@ namespace DalraRex.ViewModel
         // 无编号排序
         public RelayCommand BtnSb_noSortCommand
         {
-            get { return new RelayCommand(this.zkHDNtMxPQ); }
+            get { return new RelayCommand(() => this.SCNOSort()); }
         }
         // 刷新按钮
         public RelayCommand BtnRefreshCommand
