@@ -151,7 +151,7 @@ namespace DalraRex.ViewModel
         {
             WPF_DataImport c1 = new WPF_DataImport();
             ((DataImportViewModel)c1.DataContext).GetIMImportType(((string)AsEntity.GetType().GetProperty("Tag").GetValue(AsEntity, null)));
-            ((DataImportViewModel)c1.DataContext).CurrentWindow = c1;
+            ((DataImportViewModel)c1.DataContext).ThisWindow = c1;
             c1.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
             c1.ShowDialog();
             // Ticked rows are cleared and paging goes back to page 1 because imported data can

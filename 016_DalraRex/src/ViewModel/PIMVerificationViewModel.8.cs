@@ -228,7 +228,7 @@ namespace DalraRex.ViewModel
             WPF_DataImport import = new WPF_DataImport();
             DataImportViewModel im = (DataImportViewModel)import.DataContext;
             im.LForigin = AsEntity.GetType().Name;
-            im.ThisWin = import;
+            im.ThisWindow = import;
             // The import section is shown only when the command parameter equals this string. For
             // any other parameter it keeps the visibility the view model already has.
             if (GetString(21554).Equals(c))

@@ -83,7 +83,7 @@ namespace DalraRex.ViewModel
                         adjustmentWindow.SetOwner(mainView);
 
                         AdjustCollectBgdDataViemModel context = (AdjustCollectBgdDataViemModel)adjustmentWindow.DataContext;
-                        context.LoadData(adjustmentWindow);
+                        context.Load(adjustmentWindow);
 
                         adjustmentWindow.ShowDialog();
                     }
@@ -308,7 +308,7 @@ namespace DalraRex.ViewModel
                 // The start index is set before LoadData, which is the order in which the loaded
                 // data can depend on it.
                 context.AdjustFromIndex = 1;
-                context.LoadData(adjustmentWindow);
+                context.Load(adjustmentWindow);
 
                 adjustmentWindow.ShowDialog();
             }
