@@ -10,7 +10,6 @@ using ElraDor.Model;
 using DalraRex.Model;
 using ExchangeRateEntities;
 using Entities.CustomsDeclaration;
-using CommonFun = DalraRex.Helper.CommonFun;
 using ETRIMP_Common;
 
 namespace DalraRex.ViewModel
