@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using DalraRex.Helper;
 using Entities;
 using ETRIMP_BusinessLogic;
 using TalviFen;
@@ -45,5 +48,87 @@ namespace DalraRex.ViewModel
         private int bYCI4MnlvX;
         private System.Data.DataTable VOUA8APn9p;
         private List<HLModelEntity> RctA5UUROB = new List<HLModelEntity>();
+            /// <summary>Appended to the line being worked on; removed from it when that step ends.</summary>
+        private const string DownloadingMark = "……";
+        private const string loadingTip = "……";
+
+        private ObservableCollection<GdDownloadInfo> _gdDownInfoItems = new ObservableCollection<GdDownloadInfo>();
+        /// <summary>The download progress list, newest line first.</summary>
+        public ObservableCollection<GdDownloadInfo> GdDownInfoItems
+        {
+            get { return _gdDownInfoItems; }
+            set { _gdDownInfoItems = value; RaisePropertyChanged("GdDownInfoItems"); }
+        }
+
+        /// <summary>Puts a new progress line at the top of the list (on the UI thread, the list is bound).</summary>
+        private void AddGdDownInfo(GdDownloadInfo info)
+        {
+            Application.Current.Dispatcher.Invoke(new Action(() => GdDownInfoItems.Insert(0, info)));
+        }
+
+        /// <summary>The download queue: one entry (ImportType, ContractNo ...) per declaration to fetch.</summary>
+        public List<Dictionary<string, string>> GdDownList = new List<Dictionary<string, string>>();
+
+        /// <summary>Declarations that failed or were already there, by direction (shown after the download).</summary>
+        public List<string> FailImportItems = new List<string>();
+        public List<string> RepeatImportItems = new List<string>();
+        public List<string> FailExportItems = new List<string>();
+        public List<string> RepeatExportItems = new List<string>();
+
+        /// <summary>Customs codes of the enterprise (code -> name) and the one chosen.</summary>
+        public Dictionary<string, string> HgCpcodeDic { get; set; }
+        private string _hgCpcodeSelected;
+        public string HgCpcodeSelected
+        {
+            get { return _hgCpcodeSelected; }
+            set { _hgCpcodeSelected = value; RaisePropertyChanged("HgCpcodeSelected"); }
+        }
+
+        /// <summary>Which declarations are downloaded and how the last check ended.</summary>
+        public DownBgdItem DBgdItem { get; set; }
+        public CheckBgdStatus CheckBgdStatus { get; set; }
+
+        private string _downInfo, _downResult, _downStatus;
+        public string DownInfo
+        {
+            get { return _downInfo; }
+            set { _downInfo = value; RaisePropertyChanged("DownInfo"); }
+        }
+        public string DownResult
+        {
+            get { return _downResult; }
+            set { _downResult = value; RaisePropertyChanged("DownResult"); }
+        }
+        public string DownStatus
+        {
+            get { return _downStatus; }
+            set { _downStatus = value; RaisePropertyChanged("DownStatus"); }
+        }
+
+        private bool _isFlyDownloadResult;
+        public bool IsFlyDownloadResult
+        {
+            get { return _isFlyDownloadResult; }
+            set { _isFlyDownloadResult = value; RaisePropertyChanged("IsFlyDownloadResult"); }
+        }
+
+        private Visibility _isDisplayDetailsButton = Visibility.Hidden, _retryVisibility = Visibility.Collapsed;
+        public Visibility IsDisplayDetailsButton
+        {
+            get { return _isDisplayDetailsButton; }
+            set { _isDisplayDetailsButton = value; RaisePropertyChanged("IsDisplayDetailsButton"); }
+        }
+        public Visibility RetryVisibility
+        {
+            get { return _retryVisibility; }
+            set { _retryVisibility = value; RaisePropertyChanged("RetryVisibility"); }
+        }
+
+        /// <summary>Whether the login / the certificate wallet step has been done in this session.</summary>
+        private bool HasFlyLogin;
+        private bool HasEmapssave;
+        /// <summary>Counts of the declarations downloaded and failed.</summary>
+        private int failCount;
+        private int successCount;
     }
 }
