@@ -1,3 +1,4 @@
+using DalraRex.Helper;
 using ElraDor.Helper;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using DalraRex.Helper;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using DalraRex.Model;

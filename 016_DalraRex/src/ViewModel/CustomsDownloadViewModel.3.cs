@@ -1,3 +1,4 @@
+using static ETRIMP_Common.CommonFunctions;
 using DalraRex.Helper;
 using DalraRex.Model;
 using WelveLio;

@@ -1,3 +1,4 @@
+using static ETRIMP_Common.CommonFunctions;
 using System;
 using System.Linq;
 using DalraRex.Helper;

@@ -1,3 +1,4 @@
+using DalraRex.Helper;
 using DalraRex.Model;
 using System;
 using System.Net;

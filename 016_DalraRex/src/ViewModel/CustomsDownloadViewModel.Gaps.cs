@@ -130,5 +130,16 @@ namespace DalraRex.ViewModel
         /// <summary>Counts of the declarations downloaded and failed.</summary>
         private int failCount;
         private int successCount;
+            /// <summary>A random number text of at least 16 characters (the ts parameter of the service addresses).</summary>
+        private string random_str()
+        {
+            Random ran = new Random();
+            string str = ran.NextDouble().ToString();
+            while (str.Length < 16)
+            {
+                str += ran.Next(9).ToString();
+            }
+            return str;
+        }
     }
 }
