@@ -15,6 +15,7 @@ using MahApps.Metro.Controls.Dialogs;
 using ETRIMP_BusinessLogic;
 using System.Data.SqlClient;
 using ExchangeRateEntities;
+using HlCodeEntity = Entities.ExchangeRateEntities.HlCodeEntity;
 using Entities;
 using System.Collections.ObjectModel;
 using CommonFunctions = ETRIMP_Common.CommonFunctions;

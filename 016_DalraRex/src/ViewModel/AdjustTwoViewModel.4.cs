@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading;
 using WelveLio;
 using ExchangeRateEntities;
+using HlCodeEntity = Entities.ExchangeRateEntities.HlCodeEntity;
 using System.Collections.ObjectModel;
 using DataAccess_CustomsDeclaration;
 using Entities.CustomsDeclaration;

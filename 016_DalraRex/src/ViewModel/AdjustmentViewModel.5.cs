@@ -11,6 +11,7 @@ using System.Data;
 using System.Windows;
 using ETRIMP_BusinessLogic;
 using ExchangeRateEntities;
+using HlCodeEntity = Entities.ExchangeRateEntities.HlCodeEntity;
 namespace DalraRex.ViewModel
 {
     #region Adjustment

@@ -22,6 +22,7 @@ using System.Windows.Controls;
 using MahApps.Metro;
 using TalviFen;
 using ExchangeRateEntities;
+using HlCodeEntity = Entities.ExchangeRateEntities.HlCodeEntity;
 namespace DalraRex.ViewModel
 {
     /// <summary>

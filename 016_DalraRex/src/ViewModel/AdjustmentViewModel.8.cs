@@ -8,6 +8,7 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using TalviFen;
 using DalraRex.Model;
 using ExchangeRateEntities;
+using HlCodeEntity = Entities.ExchangeRateEntities.HlCodeEntity;
 using DataAccess_CustomsDeclaration;
 using HtmlAgilityPack;
 using MahApps.Metro.Controls;
