@@ -12,5 +12,11 @@ namespace ElraDor.Helper
         {
             return ETRIMP_MessageBoxWPF.Show(null, ex == null ? string.Empty : ex.Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error);
         }
+
+        /// <summary>异常提示: the given text in an error box (the exception is the one it tells of)</summary>
+        public static bool? ShowDialog(string message, Exception ex)
+        {
+            return ETRIMP_MessageBoxWPF.Show(null, message ?? (ex == null ? string.Empty : ex.Message), ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error);
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace SyneTiaBizLogic
     /// <summary>
     /// 证明单证采集 录入校验 (field checks of the certificate edit dialogs) over the base checks of AddUpdBaseBizLogic.
     /// </summary>
-    public class CheckBizLogic : AddUpdBaseBizLogic
+    public partial class CheckBizLogic : AddUpdBaseBizLogic
     {
         private readonly DataOperate dataOperate = new DataOperate();
 

@@ -80,7 +80,7 @@ namespace SyneTia.ViewModel
                 ReadAuditDataList_SHFK();
                 if (shfkList == null || shfkList.Count == 0)
                 {
-                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, caption: ETRIMP_MessageBoxCaption.Prompt, msgBoxIcon: ETRIMP_MessageBoxIcon.Information, msgBoxButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 System.Data.DataTable dt = new DataTable();
@@ -122,12 +122,12 @@ namespace SyneTia.ViewModel
                 // null and empty both show the same prompt.
                 if (shfkList == null)
                 {
-                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, caption: ETRIMP_MessageBoxCaption.Prompt, msgBoxIcon: ETRIMP_MessageBoxIcon.Information, msgBoxButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (shfkList.Count == 0)
                 {
-                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, caption: ETRIMP_MessageBoxCaption.Prompt, msgBoxIcon: ETRIMP_MessageBoxIcon.Information, msgBoxButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 Print();
@@ -148,7 +148,7 @@ namespace SyneTia.ViewModel
                 SelectedCustomsCollection();
                 if (SelectedDC.Count == 0)
                 {
-                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, MessageCaption: ETRIMP_MessageBoxCaption.Prompt, MessageIcon: ETRIMP_MessageBoxIcon.Information, MessageButtons: ETRIMP_MessageBoxButtons.OK);
+                    ETRIMP_MessageBoxWPF.Show(null, Resources.NoSelect, caption: ETRIMP_MessageBoxCaption.Prompt, msgBoxIcon: ETRIMP_MessageBoxIcon.Information, msgBoxButtons: ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 // The selected certificates are flattened into a table for the renumbering window;

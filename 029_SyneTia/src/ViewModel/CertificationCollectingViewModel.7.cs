@@ -161,7 +161,7 @@ namespace SyneTia.ViewModel
                         WPF_DownloadTemplate downloadTemplateReportOne = new WPF_DownloadTemplate();
                         // TableName must be set before ShowDialog, because ShowDialog blocks until
                         // the window closes.
-                        downloadTemplateReportOne.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(win => win.IsActive); ((DownloadTemplateViewModel)downloadTemplateReportOne.DataContext).TableName = this.TableNmaeText;
+                        downloadTemplateReportOne.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(win => win.IsActive); ((DownloadTemplateViewModel)downloadTemplateReportOne.DataContext).CbxDbfcodeValue = this.TableNmaeText;
                         downloadTemplateReportOne.ShowDialog();
                     }
                     catch (Exception ex)

@@ -46,6 +46,12 @@ namespace SyneTia.ViewModel
             set { thisWindow = value; }
         }
 
+        /// <summary>the window this view model closes (ThisWindow), as its opener hands it</summary>
+        public void SetWindow(Window window)
+        {
+            ThisWindow = window;
+        }
+
         public bool IsSucesseOpen
         {
             get { return isSucessOpen; }

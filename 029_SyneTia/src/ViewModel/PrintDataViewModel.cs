@@ -486,6 +486,22 @@ namespace SyneTia.ViewModel
             dlgPrintView.Show();
         }
 
+
+        /// <summary>打印前复位: the parameters and tips of the last print cleared (the collection screen calls it before each print)</summary>
+        public void InitData()
+        {
+            listParameter = new List<ReportParameter>();
+            TipText = string.Empty;
+            EgTextCommand = DateTime.Now.ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>打印提示: the confirmation text shown, and the table of the current entity looked up</summary>
+        public void Instance(string tipText)
+        {
+            TipText = tipText;
+            if (AsEntity != null)
+                CheckCurrentTable();
+        }
         #endregion
 
     }

@@ -26,6 +26,9 @@ namespace SyneTia.ViewModel
         private DataOperationFunctions myDataOperationFunctions = new DataOperationFunctions();
 
         public DataTable OperatingData;
+
+        /// <summary>证明编号 of the first record (the collection screen hands it over)</summary>
+        public string CertificateNo { get; set; }
         private string labelData;
         private Visibility errorAndBackgroundVisibility = Visibility.Collapsed;
         private bool isOpenBorder;
