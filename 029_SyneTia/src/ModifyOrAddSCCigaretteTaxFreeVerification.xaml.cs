@@ -41,6 +41,11 @@ namespace SyneTia
 
 		private bool _contentLoaded;
 		
+		// the obfuscator's runtime hook, declared nowhere (as Program.hGNfIFG0CghAKbAU6j3): nothing to run
+		private static void QKMf2BGyunW32fs9m4f(object window)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ModifyOrAddSCCigaretteTaxFreeVerification()
 		{

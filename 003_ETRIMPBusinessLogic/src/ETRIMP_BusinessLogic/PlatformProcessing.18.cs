@@ -376,6 +376,18 @@ namespace ETRIMP_BusinessLogic
             GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(kmKkJlJyli.DataTableToList<CommodityCode>(MUake4ai8H.GetDataSetObjects(CommonSqls.GetCmcodeInfoSqlFormat)));
         }
 
+        /// <summary>
+        /// The CA password check as 029's declaration screen calls it (a flag, the message by ref): the same check as
+        /// BizCheckCaPwd(out); the flag (外综服区域 signing) selects nothing more here.
+        /// </summary>
+        public bool BizCheckCaPwd(bool isWzhqy, ref string errMsg)
+        {
+            string msg;
+            bool result = BizCheckCaPwd(out msg);
+            errMsg = msg;
+            return result;
+        }
+
         public bool BizCheckCaPwd(out string errMsg)
         {
             bool ReValue = false;

@@ -87,6 +87,12 @@ namespace SyneTia
 
     public static class ExceptionExtensions
     {
+        /// <summary>异常日志 (ETRIMP_Common.CommonFunctions.WriteExceptionLog)</summary>
+        public static void WriteExceptionLog(this Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
         /// <summary>界面错误: logged, the given text shown</summary>
         public static void HandlerWPFError(this Exception ex, string message)
         {

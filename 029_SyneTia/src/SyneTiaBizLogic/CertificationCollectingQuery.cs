@@ -30,10 +30,13 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
-        /// 按SQL查询实体集合
+        /// 按SQL (or a table name) 查询实体集合
         /// </summary>
         public List<T> QueryData<T>(string sql)
         {
+            // the edit dialogs hand a code table's name (bi_currency, bi_trademode): all its rows
+            if (!sql.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase))
+                return dataOperate.Query<T>(sql.Trim()).ToList();
             return dataOperate.QueryData<T>(sql).ToList();
         }
 
@@ -221,6 +224,44 @@ namespace SyneTiaBizLogic
         public void UpdEwmcode(string printFlag, string ewmcode)
         {
             new ReportParameterEwmHelper().UpdEwmcode(printFlag, ewmcode);
+        }
+
+        /// <summary>表结构: one row per column of the table (column "name")</summary>
+        public DataTable SelectTableStruct(string tableName)
+        {
+            DataTable dt = new DataTable(tableName);
+            dt.Columns.Add("name", typeof(string));
+            foreach (string col in GetTableColNames(tableName))
+                dt.Rows.Add(col);
+            return dt;
+        }
+
+        /// <summary>
+        /// 批量修改的 Update 语句 (without WHERE: AppendUpdateWhere adds it): values quoted, expressions as given.
+        /// As the batch-edit caller builds its statements as text, the values are written in, quotes doubled.
+        /// </summary>
+        public string GetUpdateSql(string tableName, Dictionary<string, string> values, Dictionary<string, string> expressions)
+        {
+            List<string> sets = new List<string>();
+            foreach (KeyValuePair<string, string> v in values ?? new Dictionary<string, string>())
+                if (!string.IsNullOrEmpty(v.Key)) sets.Add(v.Key + " = '" + (v.Value ?? string.Empty).Replace("'", "''") + "'");
+            foreach (KeyValuePair<string, string> e in expressions ?? new Dictionary<string, string>())
+                if (!string.IsNullOrEmpty(e.Key)) sets.Add(e.Key + " = " + e.Value);
+            return sets.Count == 0 ? string.Empty : "update " + tableName + " set " + string.Join(", ", sets);
+        }
+
+        /// <summary>the record's WHERE on its key (quotes doubled)</summary>
+        public string AppendUpdateWhere(string sql, string keyName, string keyValue)
+        {
+            if (string.IsNullOrEmpty(sql))
+                return sql;
+            return sql + " where " + keyName + " = '" + (keyValue ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>批量执行 (one transaction, as DataOperationFunctions runs statement lists); empty statements skipped</summary>
+        public bool UpdateDataFromTableNameList(List<string> sqlList)
+        {
+            return new DataOperationFunctions().ExecuteSqlListBool(sqlList.Where(s => !string.IsNullOrEmpty(s)).ToList());
         }
     }
 }

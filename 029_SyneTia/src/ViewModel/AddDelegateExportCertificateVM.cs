@@ -223,7 +223,7 @@ namespace SyneTia.ViewModel
                 }
                 // Each new-record form gets a fresh kjdlzm_ID; Submit replaces it again just
                 // before the insert.
-                this.DataEntity.kjdlzm_ID = Guid.NewGuid().ToString();
+                this.DataEntity.RecordKey = Guid.NewGuid().ToString();
             }
 
             //业务层参数赋值
@@ -283,7 +283,7 @@ namespace SyneTia.ViewModel
             ((ETRIMP_BusinessLogic.AddUpdBaseBizLogic)_checkBizLogic).errorEntity = ErrorEntity;
 
             // When CheckSh fails, all the field checks below are skipped.
-            if (!((ETRIMP_BusinessLogic.AddUpdBaseBizLogic)_checkBizLogic).CheckSh())
+            if (!_checkBizLogic.CheckSh())
                 return;
 
             //执行所有属性逐一校验
@@ -340,8 +340,8 @@ namespace SyneTia.ViewModel
                 // the same value is written back to the entity for the refresh below.
                 if (string.IsNullOrWhiteSpace(this.KeyValue))
                 {
-                    DataEntity.kjdlzm_ID = Guid.NewGuid().ToString();
-                    dic.Add(this.KeyFiled, DataEntity.kjdlzm_ID);
+                    DataEntity.RecordKey = Guid.NewGuid().ToString();
+                    dic.Add(this.KeyFiled, DataEntity.RecordKey);
                     _query.InsertData(dic, this.TableName);
                 }
                 else

@@ -276,7 +276,7 @@ namespace SyneTia.ViewModel
 
                 // Both copied and new records get a fresh key, so saving inserts rather than
                 // overwriting the source row.
-                DataEntity.ckznx_ID = Guid.NewGuid().ToString();
+                DataEntity.RecordId = Guid.NewGuid().ToString();
             }
 
             // The check logic receives the current entity and error holders. It must run after
@@ -376,7 +376,7 @@ namespace SyneTia.ViewModel
             BaseAllFiledCheck(DataEntity, true, ErrorEntity, true, null);
 
             // Zero and negative amounts are both rejected.
-            if (DataEntity.amt <= 0)
+            if (DataEntity.Amount <= 0)
             {
                 this.DataGridOneItemsSource.Add("报关单的金额应大于0");
 
@@ -503,5 +503,14 @@ namespace SyneTia.ViewModel
             }
         }
 
+
+        /// <summary>窗口标题: add or modify, by whether a record key is given (the window, once handed over)</summary>
+        private void OpenWindowTitle()
+        {
+            if (ThisWin != null)
+            {
+                ThisWin.Title = string.IsNullOrWhiteSpace(KeyValue) ? "新增出口转内销证明" : "修改出口转内销证明";
+            }
+        }
     }
 }

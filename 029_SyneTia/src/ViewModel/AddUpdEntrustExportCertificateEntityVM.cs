@@ -176,7 +176,7 @@ namespace SyneTia.ViewModel
                 }
                 // A fresh key is assigned on every add path so a copied record never reuses the
                 // previous record's wtck_ID.
-                DataEntity.wtck_ID = Guid.NewGuid().ToString("D");
+                DataEntity.WtckId = Guid.NewGuid().ToString("D");
             }
             // The business logic holds references to this entity, the error entity and both grid
             // sources, so it must be bound after DataEntity is final and before any check runs.
@@ -269,8 +269,8 @@ namespace SyneTia.ViewModel
                 {
                     // A new record gets yet another key at insert time, so the key set in Initial
                     // is not the one stored.
-                    DataEntity.wtck_ID = Guid.NewGuid().ToString("D");
-                    result.Add(KeyFiled, DataEntity.wtck_ID);
+                    DataEntity.WtckId = Guid.NewGuid().ToString("D");
+                    result.Add(KeyFiled, DataEntity.WtckId);
                     collectingQuery.InsertData(result, TableName);
                 }
                 else

@@ -153,7 +153,7 @@ namespace SyneTia.ViewModel
                 }
                 // Every record added gets a fresh key here, even when its values were copied from
                 // the last one, so the copy never keeps the earlier record's ID.
-                DataEntity.wtck_ID = Guid.NewGuid().ToString();
+                DataEntity.Id = Guid.NewGuid().ToString();
             }
             (checkBizLogic as AddUpdBaseBizLogic).SetProperty(dataEntity, this.DataGridOneItemsSource, this.DataGridTwoItemsSource, this.ErrorEntity, this.TableName, this.KeyFiled, this.KeyValue, this.EntityName, _filedsInfo);
 
@@ -220,8 +220,8 @@ namespace SyneTia.ViewModel
                 else
                 {
                     // The ID set in Initial is replaced with a new GUID just before insert.
-                    DataEntity.wtck_ID = Guid.NewGuid().ToString();
-                    dic.Add(KeyFiled, DataEntity.wtck_ID);
+                    DataEntity.Id = Guid.NewGuid().ToString();
+                    dic.Add(KeyFiled, DataEntity.Id);
                     iQuery.InsertData(dic, this.TableName);
                 }
                 ((CertificationCollectingViewModel)CertificationCollectingViewModel.instance).RefreshCollection(DataEntity, this.KeyValue);
@@ -320,6 +320,12 @@ namespace SyneTia.ViewModel
                     DataEntity.biname = BottomCollectionSelectedItemBicode.biname;
                 }
             }
+        }
+
+        /// <summary>下拉框数据: the currencies (bi_currency), as the agency-export dialog binds them</summary>
+        private void InitalBindingCollection()
+        {
+            DataSourceBicode = iQuery.QueryData<CurrencyType>("bi_currency");
         }
     }
 }

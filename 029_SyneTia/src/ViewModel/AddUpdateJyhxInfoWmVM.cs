@@ -230,7 +230,7 @@ namespace SyneTia.ViewModel
 
                 // Every non-edit path gets a fresh ID, so a copied record is inserted as a new row
                 // and never overwrites its source.
-                DataEntity.jyhx_ID = Guid.NewGuid().ToString("N");
+                DataEntity.JyhxId = Guid.NewGuid().ToString("N");
             }
 
             //设置检查业务类的属性
@@ -317,7 +317,7 @@ namespace SyneTia.ViewModel
                 }
                 else
                 {
-                    submitData.Add(KeyFiled, DataEntity.jyhx_ID);
+                    submitData.Add(KeyFiled, DataEntity.JyhxId);
                     queryOperation.InsertData(submitData, TableName);
                 }
 

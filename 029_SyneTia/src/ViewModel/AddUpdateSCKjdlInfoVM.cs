@@ -51,7 +51,7 @@ namespace SyneTia.ViewModel
                {
                    DataEntity.biname = _bottomCollectionSelectedItemBicode.biname;
                    //获取汇率
-                   if (DataEntity.usd_hl == 0)
+                   if (DataEntity.UsdExchangeRate == 0)
                    {
                        // The rate is always looked up for the dollar code against the record's
                        // month (ss_ym), whichever currency was picked; the selected item only
@@ -59,7 +59,7 @@ namespace SyneTia.ViewModel
                        var ht = _lvBiz.GetHlBySbymAndBicode(DataEntity.ss_ym, UsdBicode);
                        if (ht.Rows.Count > 0)
                        {
-                           DataEntity.usd_hl = CommonFunctions.ToDecimal(ht.Rows[0]["hl"].ToString());
+                           DataEntity.UsdExchangeRate = CommonFunctions.ToDecimal(ht.Rows[0]["hl"].ToString());
                        }
                        else
                        {
@@ -72,7 +72,7 @@ namespace SyneTia.ViewModel
                                    c => c.bicode.Equals(UsdBicode)).ToList();
                            if (lstByName.Count > 0)
                            {
-                               DataEntity.usd_hl = lstByName[0].new_hl;
+                               DataEntity.UsdExchangeRate = lstByName[0].new_hl;
                            }
                        }
                    }
@@ -242,7 +242,7 @@ namespace SyneTia.ViewModel
                 }
                 // Every non-edit path gets a fresh 32-digit hex id, so a continued record never
                 // reuses the previous record's key.
-                DataEntity.kjdl_ID = Guid.NewGuid().ToString("N");
+                DataEntity.RecordId = Guid.NewGuid().ToString("N");
             }
             (this._checkLogic as ETRIMP_BusinessLogic.AddUpdBaseBizLogic).SetProperty(this._dataEntity, this.DataGridOneItemsSource, this.DataGridTwoItemsSource, ErrorEntity, this.TableName, this.KeyFiled, this.KeyValue, this.EntityName, this._filedsInfo);
             this._isInital = false;
@@ -337,7 +337,7 @@ namespace SyneTia.ViewModel
                     {
                         // The CiqNo text is left-padded to four digits before it is checked, e.g.
                         // "7" becomes "0007".
-                        DataEntity.sb_no = txtBox.Text.PadLeft(4, '0');
+                        DataEntity.DeclarationNo = txtBox.Text.PadLeft(4, '0');
                     }
                     // The custom per-field rules run only after the base check for that field
                     // passes.
@@ -393,6 +393,13 @@ namespace SyneTia.ViewModel
             {
                 CommonFunctions.WriteExceptionLog( ex, this.GetType().Name + ".Submit");
             }
+        }
+
+        /// <summary>默认值: a new dialog starts with no record and no previous record to continue from</summary>
+        private void InitialDefaultValue()
+        {
+            DataEntity = null;
+            LastKeyValue = null;
         }
            #endregion
     }

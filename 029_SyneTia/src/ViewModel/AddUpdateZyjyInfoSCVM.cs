@@ -177,7 +177,7 @@ namespace SyneTia.ViewModel
                 }
                 // Every new record gets a fresh GUID in zyjy_ID, and CheckAllValue later checks it
                 // for uniqueness.
-                DataEntity.zyjy_ID = Guid.NewGuid().ToString("D");
+                DataEntity.ItemId = Guid.NewGuid().ToString("D");
             }
 
             // checkbiz is handed the current entity and error entity, so it must be called again

@@ -163,7 +163,7 @@ namespace SyneTia.ViewModel
 
                 // A fresh key is set now so the record has an ID while being edited; Submit
                 // replaces it with another new Guid when inserting.
-                this.DataEntity.zyjy_ID = Guid.NewGuid().ToString();
+                this.DataEntity.RecordId = Guid.NewGuid().ToString();
             }
 
             // The check logic holds the current entity and error entity, so it must be handed them
@@ -264,8 +264,8 @@ namespace SyneTia.ViewModel
                 // original key, whatever zyjy_ID holds.
                 if (string.IsNullOrWhiteSpace(this.KeyValue))
                 {
-                    this.DataEntity.zyjy_ID = Guid.NewGuid().ToString();
-                    dic.Add(this.KeyFiled, this.DataEntity.zyjy_ID);
+                    this.DataEntity.RecordId = Guid.NewGuid().ToString();
+                    dic.Add(this.KeyFiled, this.DataEntity.RecordId);
                     queryDo.InsertData(dic, this.TableName);
                 }
                 else

@@ -32,6 +32,9 @@ namespace SyneTia.ViewModel
         private DataOperationFunctions Ds = null;
 
         public string Key { set; get; }
+
+        /// <summary>所选数据的实体类型 (the collection screen hands it over)</summary>
+        public Type EntityType { get; set; }
         public ObservableCollection<IDataInfo> SelectedCollection = null;
 
         /// <summary>
@@ -165,7 +168,7 @@ namespace SyneTia.ViewModel
 
                     //重新构造一个对象
                     string errMsg = null;
-                    new BatchModifying().CheckInputData(this.EntityAttribute, m_SelectItem.key, this.UpdataTextValue, ref errMsg, "");
+                    new BatchModifying().CheckInputData(this.EntityAttribute, m_SelectItem.key, this.UpdataTextValue, out errMsg, "");
                     this.ErrowText = errMsg;
                 }
                 this.RaisePropertyChanged("SelectItem");
@@ -185,15 +188,15 @@ namespace SyneTia.ViewModel
                 {
                     string errMsg = null;
                     string EntityName = this.SelectedCollection.First().GetType().Name;
-                    string str_TableName = ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
+                    string str_TableName = XtHelper.GetXtName(EntityName, CommonEnum.XtHelperType.Table);
                     if (str_TableName == "")
                     {
                         List<object> selectedItems = this.SelectedCollection.ToList().ConvertAll<object>(item => item);
-                        new BatchModifying().CheckInputDataCKZNX(this.EntityAttribute, m_SelectItem.key, value, ref errMsg, selectedItems);
+                        new BatchModifying().CheckInputDataCKZNX(this.EntityAttribute, m_SelectItem.key, value, out errMsg, selectedItems);
                     }
                     else
                     {
-                        new BatchModifying().CheckInputData(this.EntityAttribute, m_SelectItem.key, value, ref errMsg, "");
+                        new BatchModifying().CheckInputData(this.EntityAttribute, m_SelectItem.key, value, out errMsg, "");
                     }
                     this.ErrowText = errMsg;
                 }
@@ -453,7 +456,7 @@ namespace SyneTia.ViewModel
             {
                 string EntityName = SelectedCollection.First().GetType().Name;
 
-                string TableName = ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
+                string TableName = XtHelper.GetXtName(EntityName, CommonEnum.XtHelperType.Table);
 
                 List<string> strlist = GetModifyData(TableName, column, changetotext, EntityName);
 
@@ -939,7 +942,7 @@ namespace SyneTia.ViewModel
                     return;
                 }
 
-                batchModifying.CheckInputData(this.EntityAttribute, this.SelectItem.key, this.UpdataTextValue, ref s2, true, "");
+                batchModifying.CheckInputData(this.EntityAttribute, this.SelectItem.key, this.UpdataTextValue, out s2, true, "");
 
                 this.ErrowText = s2;
 

@@ -100,10 +100,10 @@ namespace SyneTia.ViewModel
                                 BatchEditViewModel batchEditViewModel = (BatchEditViewModel)BatchModifying.DataContext;
                                 batchEditViewModel.EntityAttribute = _entityAttribute;
                                 batchEditViewModel.OperatingData = dataTable;
-                                batchEditViewModel.Title = string.Format("批量编辑（共{0}条）", dataTable.Rows.Count);
+                                batchEditViewModel.SelCntText = string.Format("批量编辑（共{0}条）", dataTable.Rows.Count);
                                 // Data is loaded before the selected records and their type are
                                 // set on the view model.
-                                batchEditViewModel.LoadData();
+                                batchEditViewModel.SetComboxColunms();
                                 batchEditViewModel.SelectedCollection = new ObservableCollection<IDataInfo>(SelectedDC.Values.ToList());
                                 // This call needs at least one selection, which the row check
                                 // above ensures.

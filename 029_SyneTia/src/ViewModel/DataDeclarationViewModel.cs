@@ -1364,5 +1364,31 @@ namespace SyneTia.ViewModel
             }
         }
         #endregion
+
+        #region 采集界面传入 (set by the collection screen before the window opens)
+        /// <summary>采集界面的数据类型名</summary>
+        public string ViewTypeName { get; set; }
+        /// <summary>按所选数据申报 (the title shows the selection)</summary>
+        public bool IsQueryTitle { get; set; }
+        /// <summary>所选数据含多个报关单号</summary>
+        public bool IsQueryName { get; set; }
+        /// <summary>所选的第一条数据</summary>
+        public CertificationEntities.IDataInfo SelectedDataInfo { get; set; }
+        /// <summary>报关单号 of the first selected record</summary>
+        public string DeclarationNo { get; set; }
+        /// <summary>查询关键字</summary>
+        public string QueryKeyword { get; set; }
+        /// <summary>从采集界面打开</summary>
+        public bool IsFromCollecting { get; set; }
+        #endregion
+
+        /// <summary>预览报文: the run's preview folder opened in the shell</summary>
+        private void PdfPreviewMethod()
+        {
+            if (Directory.Exists(_PdfFolderPath))
+            {
+                Process.Start(_PdfFolderPath);
+            }
+        }
     }
 }
