@@ -77,6 +77,12 @@ namespace DDIT.OnlineDeclare
             return Call<ETaxFkResultEntity>("FK_DOWN", ywlx, null);
         }
 
+        /// <summary>附列资料下载 (the attachment of the given sub-declaration)</summary>
+        public ETaxResultEntity FLZL_DOWN(ETaxYwlx ywlx, string subId)
+        {
+            return Call<ETaxFkResultEntity>("FLZL_DOWN", ywlx, new Dictionary<string, object> { { "subId", subId } });
+        }
+
         /// <summary>已申报数据列表</summary>
         public ETaxZSSBListResultEntity ZSSB_LIST(string ksrq, string jsrq, ETaxYwlx ywlx, string ywlxCode, string tabType)
         {

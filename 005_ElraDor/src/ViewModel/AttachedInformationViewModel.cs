@@ -32,8 +32,8 @@ namespace ElraDor.ViewModel
     public class AttachedInformationViewModel : ObservableObject
     {
         public readonly CryptFileAndEncodeSbFile Crypt = new CryptFileAndEncodeSbFile();
-        public readonly PlatformProcessing Platform;
-        public readonly FlzlLogic Logic;
+        public readonly PlatformProcessing Platform = new PlatformProcessing();
+        public readonly FlzlLogic Logic = new FlzlLogic();
         private readonly InterfaceClassLibrary m_InterFace = new InterfaceClassLibrary();
 
         private YcsblshInfo m_YcsbInfo;//当前操作的业务申报流程
@@ -1055,7 +1055,7 @@ namespace ElraDor.ViewModel
             // and datafile.files for the content. A missing key throws a NullReferenceException.
             var rtnobj = JObject.Parse(flzlresultrsobj["RTN_MSG"].ToString());
             var returndata = JObject.Parse(rtnobj["returndata"].ToString());
-            var status = JsonConvert.DeserializeObject<RtnStatusInfo>(returndata["returnbody"].ToString());
+            var status = JsonConvert.DeserializeObject<Entities.EVBEVELEntities.RtnStatusInfo>(returndata["returnbody"].ToString());
             if (status.RTN_CODE == "CheckOK")
             {
                 var datafile = JObject.Parse(rtnobj["datafile"].ToString());

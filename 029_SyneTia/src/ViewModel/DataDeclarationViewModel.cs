@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Input;
 using ETRIMP_BusinessLogic;
 using SyneTiaBizLogic;
-using OnlineDeclarationAppAppBizLogic;
 using ETRIMP_Common;
 using ElraDor.ViewModel;
 using Entities.YCSBEntities;
