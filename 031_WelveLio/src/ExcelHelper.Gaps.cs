@@ -31,6 +31,12 @@ namespace WelveLio
         {
             return string.Empty;
         }
+
+        /// <summary>读取Excel (029's import): the workbook of this helper's path, as ExcelImport reads it</summary>
+        public DataSet ReadExcelToDataTable(string excelType)
+        {
+            return ExcelImport(excelType);
+        }
     }
 
     /// <summary>

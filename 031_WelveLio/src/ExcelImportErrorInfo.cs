@@ -17,5 +17,10 @@ namespace WelveLio
         /// 错误信息所在列
         /// </summary>
         public string ExcelErrColumn { get; set; }
+        /// <summary>029's import reads and writes its error rows under these names (row number, result, text)</summary>
+        public string Remark { get; set; }
+        public int ImportRowNum { get; set; }
+        public string ImportDataResult { get; set; }
+        public string ImportResultInfo { get; set; }
     }
 }

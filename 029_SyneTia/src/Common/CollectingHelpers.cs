@@ -85,6 +85,26 @@ namespace SyneTia
         }
     }
 
+    /// <summary>导入信息校验的辅助</summary>
+    public static class CommInInfoCheckHelper
+    {
+        /// <summary>the collected messages cleared</summary>
+        public static void ClearString(StringBuilder builder)
+        {
+            if (builder != null)
+                builder.Clear();
+        }
+    }
+
+    /// <summary>异常写入日志</summary>
+    public static class FileWrite
+    {
+        public static void MessageWrite(Exception ex, string message)
+        {
+            LogHelper.ErrorLog(ex, message);
+        }
+    }
+
     public static class ExceptionExtensions
     {
         /// <summary>异常日志 (ETRIMP_Common.CommonFunctions.WriteExceptionLog)</summary>

@@ -102,5 +102,12 @@ namespace SyneTiaBizLogic
             string version = SysInformation.SysInfo == null ? null : SysInformation.SysInfo.Maxverid;
             return string.IsNullOrEmpty(version) ? "N" : version;
         }
+
+        /// <summary>字段的取值范围: the codes of the code table (t_tycode) kept under the field's name</summary>
+        public IEnumerable<string> GetEntityProperty(string fieldName)
+        {
+            System.Data.DataSet ds = dataOperate.Query("t_tycode", new[] { System.Tuple.Create("dic_id", EvmeBex.QueryCondition.等于, (object)fieldName) });
+            return ds.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r["code"].ToString()).ToList();
+        }
     }
 }

@@ -263,5 +263,54 @@ namespace SyneTiaBizLogic
         {
             return new DataOperationFunctions().ExecuteSqlListBool(sqlList.Where(s => !string.IsNullOrEmpty(s)).ToList());
         }
+
+        /// <summary>实体对应的表名: the certificate entities are named after their tables</summary>
+        public string GetTableNameByEntityName(string entityName)
+        {
+            return entityName;
+        }
+
+        /// <summary>批量删除: the rows whose column holds one of the values</summary>
+        public int BatchDeleteExecute(string tableName, string column, List<string> values)
+        {
+            int deleted = 0;
+            foreach (string value in values.Distinct())
+                deleted += dataOperate.Delete(tableName, Tuple.Create(column, QueryCondition.等于, (object)value));
+            return deleted;
+        }
+
+        /// <summary>批量插入: one row per entry (column -> value)</summary>
+        public int InsertData(Dictionary<string, Dictionary<string, object>> rows, string tableName)
+        {
+            return dataOperate.Insert(rows, tableName);
+        }
+
+        /// <summary>表中的行数</summary>
+        public int FindByCount(string tableName)
+        {
+            return dataOperate.GetDataAmount(tableName);
+        }
+
+        /// <summary>导入错误信息 (NoteExcelImportErrorInfo): the rows of the last import cleared</summary>
+        public bool DeleteErrorInfoByKEY()
+        {
+            return new DataOperationFunctions().ExecuteSqlListBool(new List<string> { "delete from NoteExcelImportErrorInfo" });
+        }
+
+        /// <summary>
+        /// 导入错误信息的插入语句 (the sheet row, its code, name, error and time). The import collects these statements as
+        /// text and runs them together, so the values are written in, quotes doubled.
+        /// </summary>
+        public string InsertImportErrorInfo(int rowNum, string code, string name, string dataError, string time)
+        {
+            Func<string, string> q = v => "'" + (v ?? string.Empty).Replace("'", "''") + "'";
+            return "insert into NoteExcelImportErrorInfo (ROWNUM, CODE, NAME, DATAERROR, C_CODE) values (" + rowNum + ", " + q(code) + ", " + q(name) + ", " + q(dataError) + ", " + q(time) + ")";
+        }
+
+        /// <summary>导入错误信息</summary>
+        public DataSet GetNoteExcelImportErrorInfo()
+        {
+            return dataOperate.QueryData("select * from NoteExcelImportErrorInfo order by ROWNUM");
+        }
     }
 }

@@ -202,7 +202,7 @@ namespace SyneTia.ViewModel
                         WPF_DataImport businessFormsDatagirDialog = new WPF_DataImport();
                         businessFormsDatagirDialog.Owner = e;
                         ((DataImportViewModel)businessFormsDatagirDialog.DataContext).ComboxCollectionItemName = this.TableNmaeText;
-                        ((DataImportViewModel)businessFormsDatagirDialog.DataContext).QueryTable();
+                        ((DataImportViewModel)businessFormsDatagirDialog.DataContext).ComboxCollectionItemNameFirst();
                         ((DataImportViewModel)businessFormsDatagirDialog.DataContext).DataImportForm = businessFormsDatagirDialog;
                         var importDialog = businessFormsDatagirDialog.ShowDialog();
                         if (importDialog.HasValue && importDialog.Value)

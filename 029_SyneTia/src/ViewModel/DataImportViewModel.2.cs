@@ -201,7 +201,7 @@ namespace SyneTia.ViewModel
                 VBXUJktYR = true;
             }
 
-            aXWPeVkD0();
+            StartImport();
         }
 
         private void ImportExcelData()
@@ -337,7 +337,7 @@ namespace SyneTia.ViewModel
                 }
                 else
                 {
-                    MbMS4738T();
+                    ImportByEntityType();
                 }
             }
             catch (Exception ex)

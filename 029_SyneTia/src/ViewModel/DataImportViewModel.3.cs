@@ -106,7 +106,7 @@ namespace SyneTia.ViewModel
                 IList<T> dataItemLists = (IList<T>)t5tq9t972M;
                 //主键字段名
                 string ColumnName = new CertificationCollectingBizLogic().GetEntityColums(kh3qlfKydd, AsEntity.GetType().Name).First().Key;
-                using (DataTable data = dataItemLists.ToDataTable())
+                using (DataTable data = CommonFunctions.ToDataTable(dataItemLists))
                 {
                     List<Tuple<string, QueryCondition, object>> whereList = new List<Tuple<string, QueryCondition, object>>();
                     //区间重新查询已存在DB的数据
@@ -322,7 +322,7 @@ namespace SyneTia.ViewModel
             // The entity properties are loaded on the worker thread because Getct reads kh3qlfKydd
             // to find the key column.
             this.kh3qlfKydd = new CertificationCollectingBizLogic().GetEntityProperty();
-            TZMd5B7Nd();
+            ImportExcelData();
         }
         /// <summary>
         /// 任务完成后
@@ -372,7 +372,7 @@ namespace SyneTia.ViewModel
                 {
                     // Every item whose name matches is selected in turn, so with duplicate names
                     // the last match wins.
-                    if (item.ComboxCollectionName == ComboxCollectionItemName)
+                    if (item.Name == ComboxCollectionItemName)
                     {
                         //下拉框中的实体
                         ComboxCollectionItem = item;

@@ -563,21 +563,21 @@ namespace SyneTia.ViewModel
                                         // factdatebegin wins, whatever the period. TaxRate is
                                         // filled only when empty, and only on a cache miss, so
                                         // later rows with the same key do not get it.
-                                        var latestDate = commodityList.Max(c => c.factdatebegin); //最新数据
+                                        var latestDate = commodityList.Max(c => c.st_date); //最新数据
                                         if (oleDsExcle.Tables[0].Columns.Contains("Name"))
                                         {
                                             if (!"ProductTabEntity".Equals(AsEntity.GetType().Name) && !"SeriesProductEntity".Equals(AsEntity.GetType().Name) || string.IsNullOrEmpty(oleDsExcle.Tables[0].Rows[j]["Name"].ToString()))
-                                                oleDsExcle.Tables[0].Rows[j]["Name"] = commodityList.Where(c => c.factdatebegin == latestDate).First().cmname;
+                                                oleDsExcle.Tables[0].Rows[j]["Name"] = commodityList.Where(c => c.st_date == latestDate).First().cmname;
                                         }
                                         if (oleDsExcle.Tables[0].Columns.Contains("Unit1"))
-                                        { oleDsExcle.Tables[0].Rows[j]["Unit1"] = commodityList.Where(c => c.factdatebegin == latestDate).First().cmunit; }
+                                        { oleDsExcle.Tables[0].Rows[j]["Unit1"] = commodityList.Where(c => c.st_date == latestDate).First().cmunit; }
                                         if (oleDsExcle.Tables[0].Columns.Contains("TaxRate"))
                                         {
-                                            oleDsExcle.Tables[0].Rows[j]["TaxRate"] = string.IsNullOrEmpty(string.Concat(oleDsExcle.Tables[0].Rows[j]["TaxRate"])) ? (object)commodityList.Where(c => c.factdatebegin == latestDate).First().cmtsl : oleDsExcle.Tables[0].Rows[j]["TaxRate"];
+                                            oleDsExcle.Tables[0].Rows[j]["TaxRate"] = string.IsNullOrEmpty(string.Concat(oleDsExcle.Tables[0].Rows[j]["TaxRate"])) ? (object)commodityList.Where(c => c.st_date == latestDate).First().cmtsl : oleDsExcle.Tables[0].Rows[j]["TaxRate"];
                                         }
                                         // Only the newest entry is cached, so later rows with the
                                         // same code and period reuse it.
-                                        FuzzyMatchCommonCommodity[commodityKey] = commodityList.Where(c => c.factdatebegin == latestDate).First();
+                                        FuzzyMatchCommonCommodity[commodityKey] = commodityList.Where(c => c.st_date == latestDate).First();
                                     }
                                     else
                                     {
@@ -632,7 +632,7 @@ namespace SyneTia.ViewModel
                                         }
                                         else
                                         {
-                                            var dateCommodityList = Collections_Cmcode.Where(o => o.cmcode == oleDsExcle.Tables[0].Rows[j][columName].ToString() && o.factdatebegin <= declarationDate);
+                                            var dateCommodityList = Collections_Cmcode.Where(o => o.cmcode == oleDsExcle.Tables[0].Rows[j][columName].ToString() && o.st_date <= declarationDate);
                                             if (dateCommodityList.Any())
                                             {
                                                 // Add is safe because this branch runs only when the
@@ -699,7 +699,7 @@ namespace SyneTia.ViewModel
                                         // and candidates are limited to entries that start on or
                                         // before that date.
                                         var periodDate = ETRIMP_Common.CommonFunctions.ToDateTime(oleDsExcle.Tables[0].Rows[j][periodColumn].ToString(), "yyyyMMdd");
-                                        var periodCommodityList = Collections_Cmcode.Where(o => o.cmcode == oleDsExcle.Tables[0].Rows[j][columName].ToString() && o.factdatebegin <= periodDate);
+                                        var periodCommodityList = Collections_Cmcode.Where(o => o.cmcode == oleDsExcle.Tables[0].Rows[j][columName].ToString() && o.st_date <= periodDate);
                                         if (periodCommodityList.Any())
                                         {
                                             if (oleDsExcle.Tables[0].Columns.Contains("Name"))

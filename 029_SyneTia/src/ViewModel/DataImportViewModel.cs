@@ -34,6 +34,36 @@ namespace SyneTia.ViewModel
         private Dictionary<string, List<string>> tableExcelCellCol;
         private List<string> tableExcelHead;
         private List<string> filedNameLst;
+        // obfuscated fields the pieces use, typed as used (declared nowhere)
+        private List<string> zcIqXdchXw;
+        private BackgroundWorker RVkqPw2DLc;
+        private string hrGq66UiUh;
+        private bool VBXUJktYR;
+        private StringBuilder chvquv8UI2;
+        private object t5tq9t972M;
+        private List<string> ueQqf6wOUX = new List<string>();
+        private Dictionary<string, Dictionary<string, object>> kh3qlfKydd;
+        private Dictionary<string, string> Yb8qd6Of5Q;
+        private int LRiqQISGdu;
+        private int Gk8qSlWgt2;
+        private DataOperationFunctions RDfqAFDwWw;
+        private CertificationCollectingQuery krBqrfyHbQ;
+        private Visibility HolqiufAx7;
+        private Visibility NpMqywVjCZ;
+        private Dictionary<string, CommodityCode> FWGzWvkoP;
+        private CertificationCollectingBizLogic braqqXX6C8;
+        private CertificationCollectingQuery Ig2q5AAXDL;
+        private Dictionary<string, List<string>> dcdqIbGjJY;
+        private string t53qNH9hNW;
+        private string zg2qYVsiI9;
+        private ObservableCollection<ComboxModel> Xw8qv8ELD4;
+        private StringBuilder checkResultMsgSB = new StringBuilder();
+        /// <summary>date fields not demanded by the import (none named)</summary>
+        private List<string> dateTime = new List<string>();
+        /// <summary>commodity matched per code (the latest of its versions)</summary>
+        private Dictionary<string, CommodityCode> FuzzyMatchCommonCommodity = new Dictionary<string, CommodityCode>();
+        /// <summary>import succeeded: the window closed as confirmed</summary>
+        private Action<object> CurrentWindowAsDialog = BtnImportData_Click;
         public string ImportDataRowsMsg
         {
             get { return _importDataRowsMsg; }
@@ -370,7 +400,7 @@ namespace SyneTia.ViewModel
             {
                 // Each command getter returns a new RelayCommand on every read, so bindings that
                 // read it again get a different instance; the commands hold no state of their own.
-                return new RelayCommand<Window>(WindowCancelExecute);
+                return new RelayCommand<Window>(Close);
             }
         }
         public ICommand SelectionChangedCommand
@@ -384,7 +414,7 @@ namespace SyneTia.ViewModel
         {
             // CanExecuteOpenFileCommand always returns true, so this command and the two
             // mouse-click commands that share it are always enabled.
-            get { return new RelayCommand(GetOpenFilePath, CanExecuteOpenFileCommand); }
+            get { return new RelayCommand(ResearchClickCommand, CanExecuteOpenFileCommand); }
         }
         private bool CanExecuteOpenFileCommand()
         {
@@ -394,7 +424,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand(ImportExcelFileData);
+                return new RelayCommand(DataConvertCommand);
             }
         }
         public ICommand ImportResultsSuccessCommand
@@ -418,7 +448,7 @@ namespace SyneTia.ViewModel
             {
                 // Assigning the method to an Action first selects the parameterless RelayCommand
                 // overload.
-                Action executeMethod = ExecutionExceptionDetails;
+                Action executeMethod = OpenFlyImportDataErrow;
                 return new RelayCommand(executeMethod, CanExecuteOpenFileCommand);
             }
         }
@@ -436,7 +466,7 @@ namespace SyneTia.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(BtnOKClick);
+                return new RelayCommand<Window>(BtnSaveData_Click);
             }
         }
     }
