@@ -109,6 +109,29 @@ namespace SyneTiaBizLogic.Tests
             Assert.False(flags.wt_cpcode);
         }
 
+        public class TgbsErrors
+        {
+            public bool no { get; set; }
+        }
+
+        [Fact]
+        public void ReturnedGoodsSaveRefusesASecondRowWithTheSameItemNumberInOneDeclaration()
+        {
+            new DataOperate().ExecuteSql("create table tgbs (tgbs_ID text primary key, ss_ym text, sb_no text, no text)");
+            query.InsertData(new Dictionary<string, object> { { "tgbs_ID", "t1" }, { "ss_ym", "202401" }, { "sb_no", "0001" }, { "no", "1" } }, "tgbs");
+            var errors = new ObservableCollection<string>();
+            var flags = new TgbsErrors();
+            var check = new CheckBizLogic();
+            check.SetProperty(null, errors, new ObservableCollection<string>(), null, null, "tgbs_ID", null, "SCReturnedCargoTax", null);
+
+            // as AddUpdSCReturnedCargoTaxVM checks before saving: another declaration's row is no repeat, the same one is
+            check.CheckOnlyOn("tgbs", new tgbs_info { ss_ym = "202402", sb_no = "0001", no = "1" }, errors, flags, "tgbs_ID", "");
+            Assert.Empty(errors);
+            check.CheckOnlyOn("tgbs", new tgbs_info { ss_ym = "202401", sb_no = "0001", no = "1" }, errors, flags, "tgbs_ID", "");
+            Assert.Single(errors);
+            Assert.True(flags.no);
+        }
+
         [Fact]
         public void ImportNumberingContinuesFromTheMonthsHighestNumber()
         {
