@@ -536,14 +536,5 @@ namespace DradaZo
                 CommonFunctions.WriteExceptionLog(exception, "XxsbDeclareSetData");
             }
         }
-
-        /// <summary>
-        /// Doubles each single quote so the value can sit inside a quoted SQL literal. For example,
-        /// a'b becomes a''b. A null value is returned as null.
-        /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

@@ -95,7 +95,7 @@ namespace DradaZo
             ZipFile(srcPath, tarPath);
             // The zip is encoded in place after it is written; it depends on the zip already
             // existing at tarPath.
-            EncodeSbFileWithType(tarPath, string.Empty, SbType);
+            CommonFunctions.EncodeSbFile(tarPath, string.Empty, SbType);
             retvalues[0] = true;
             retvalues[1] = msg;
             return retvalues;

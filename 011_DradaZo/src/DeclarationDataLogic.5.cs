@@ -80,7 +80,7 @@ namespace DradaZo
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CountDeclarationsByNo(string hgdjc_no)
         {
-            return dataOperate.ExecuteScalar("tab_scdj_bf", " hgdjc_no = " + "'" + EscapeSqlValue(hgdjc_no) + "'");
+            return dataOperate.GetDataAmount("tab_scdj_bf", " hgdjc_no = " + "'" + EscapeSqlValue(hgdjc_no) + "'");
         }
 
         /// <summary>
@@ -128,5 +128,13 @@ namespace DradaZo
             return sReturn;
         }
 
+        /// <summary>
+        /// Doubles each single quote so the value can sit inside a quoted SQL literal. For example,
+        /// a'b becomes a''b. A null value is returned as null.
+        /// </summary>
+        private static string EscapeSqlValue(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
     }
 }

@@ -250,18 +250,18 @@ namespace DradaZo
         {
             // The helper tables must exist before the inserts below run, so each one is created
             // when its check returns 0.
-            if (CheckQrsbNoTssb() == 0)
+            if (Chk_qrsb_ldlp_no_tssb() == 0)
             {
                 Create_qrsb_ldlp_no_tssb();
             }
-            if (CheckQrsbNoLsl() == 0)
+            if (Chk_qrsb_ldlp_no_lsl() == 0)
             {
                 Create_qrsb_ldlp_no_lsl();
             }
             // The insert order follows the creation order above. Each insert depends only on its
             // own table.
-            InsertRecordWithoutTssb(sb_ym, sb_pc);
-            InsertRecordWithoutLsl(sb_ym, sb_pc);
+            Ins_ldlp_no_tssb(sb_ym, sb_pc);
+            Ins_ldlp_no_lsl(sb_ym, sb_pc);
         }
 
         /// <summary>

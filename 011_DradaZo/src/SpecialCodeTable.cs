@@ -164,5 +164,21 @@ namespace DradaZo
 
             return dsData;
         }
-    }
+    
+        /// <summary>
+        /// Code table A (declaration names by code) that PrintReportList reads for basic table 1: the table
+        /// with its columns; no codes are listed anywhere in the repository, so it holds no rows.
+        /// </summary>
+        public DataSet BuildCodeDataSetA()
+        {
+            DataSet dsData = new DataSet();
+            DataTable dtData = new DataTable("codeA");
+            dtData.Columns.Add("Id", typeof(String));
+            dtData.Columns.Add("Code", typeof(String));
+            dtData.Columns.Add("Name", typeof(String));
+            dtData.PrimaryKey = new DataColumn[] { dtData.Columns["Id"] };
+            dsData.Tables.Add(dtData);
+            return dsData;
+        }
+}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 
 namespace ETRIMP_BusinessLogic
 {
@@ -56,5 +57,17 @@ namespace ETRIMP_BusinessLogic
         public string PKKey { get { return pkKey; } set { pkKey = value; } }
         public string WerCountKey { get { return werCountKey; } set { werCountKey = value; } }
         public int priority { get { return _priority; } set { _priority = value; } }
+        // The names 011's DeclarationDataLogic reads the same description under: the view/table (dbf name),
+        // the field (tab name), the note or flag text (tab mean), the kind, and the rows of the data set.
+        public string Header { get { return dbfName; } }
+        public string FormItemName { get { return tabName; } }
+        public string NoteID { get { return tabMean; } }
+        public DeclareType DataType { get { return type; } }
+        public DeclareItemData itemData { get { return new DeclareItemData { dataTable = ds == null ? new DataTable[0] : ds.Tables.Cast<DataTable>().ToArray() }; } }
+
+        public class DeclareItemData
+        {
+            public DataTable[] dataTable;
+        }
     }
 }

@@ -117,5 +117,31 @@ namespace DradaZo
         {
             return new ETRIMP_BusinessLogic.DeclarationDataBusinessLogic().ReturnEwmcode(source);
         }
-    }
+    
+        // Set nowhere in the first commit: SetDataDealWithWM (.10) hands them to UpdateBgdSbzt as they are.
+        private string tb_bgd_pch;
+        private string tb_bgd_je;
+
+        /// <summary>Text the CA key check (.24) puts before the configured value when the key does not open.</summary>
+        private const string ErrMsg_CheckCa_Normal = "CA锁校验失败：";
+
+        /// <summary>
+        /// After each declaration XML is saved (.15): records the file's MD5 (GetMD5Str of .24) in the package
+        /// digests the cloud upload (.11) sends.
+        /// </summary>
+        private void LoadEncryptCodeKey(string filePath)
+        {
+            if (!System.IO.File.Exists(filePath)) return;
+            string md5;
+            string errMsg;
+            if (GetMD5Str(System.IO.File.ReadAllBytes(filePath), out md5, out errMsg) == 0 && !string.IsNullOrEmpty(md5))
+                PNpOCVE9G[md5] = string.Empty;
+        }
+
+        /// <summary>The table a declaration query (.6) reads: the name as given.</summary>
+        private static object GetTableName(string tabName, int kind)
+        {
+            return tabName;
+        }
+}
 }
