@@ -57,6 +57,33 @@ namespace DDIT.OnlineDeclare
             }
         }
 
+        #region 登录
+
+        /// <summary>
+        /// The platform's login mode, asked of the platform (its answer's MSG).
+        /// </summary>
+        public string GetLoginMode()
+        {
+            ETaxResultEntity result = Call<ETaxResultEntity>("GetLoginMode", ETaxYwlx.Main, null);
+            return result.CODE == ErrorCode ? string.Empty : result.MSG;
+        }
+
+        /// <summary>
+        /// Login check for one tax type: asks the login callback (the platform's sign-in page);
+        /// with no callback, or an answer without a true entry, the login is not confirmed.
+        /// </summary>
+        public bool LoginCheck(bool showMsg, bool isServer, string loginType, bool checkCompany, bool checkUser, bool checkArea)
+        {
+            if (onGetLoginDic == null)
+            {
+                return false;
+            }
+            Dictionary<bool, bool> answer = onGetLoginDic(loginType);
+            return answer != null && answer.ContainsKey(true) && answer[true];
+        }
+
+        #endregion
+
         #region 接口
 
         /// <summary>反馈申请</summary>
@@ -75,6 +102,12 @@ namespace DDIT.OnlineDeclare
         public ETaxResultEntity FK_DOWN(ETaxYwlx ywlx)
         {
             return Call<ETaxFkResultEntity>("FK_DOWN", ywlx, null);
+        }
+
+        /// <summary>附列资料下载 (the attachment of the given sub-declaration)</summary>
+        public ETaxResultEntity FLZL_DOWN(ETaxYwlx ywlx, string subId)
+        {
+            return Call<ETaxFkResultEntity>("FLZL_DOWN", ywlx, new Dictionary<string, object> { { "subId", subId } });
         }
 
         /// <summary>已申报数据列表</summary>

@@ -19,6 +19,17 @@ namespace Entities
         public string ColumnInt { get; set; }
         public string ColumnState { get; set; }
 
+        /// <summary>
+        /// 申报期条件: the rows of this declaration period (sb_ym, and sb_pc when the period has a batch)
+        /// </summary>
+        public string ToFilterString()
+        {
+            string filter = string.Format("sb_ym='{0}'", (ColumnDate ?? string.Empty).Replace("'", "''"));
+            if (!string.IsNullOrEmpty(ColumnInt))
+                filter += string.Format(" and sb_pc='{0}'", ColumnInt.Replace("'", "''"));
+            return filter;
+        }
+
         private bool _isSelected;
         public bool Selected
         {
@@ -60,5 +71,12 @@ namespace Entities
             get { return _ColumnName; }
             set { _ColumnName = value; NotifyPropertyChanged("ColumnName"); }
         }
+
+        /// <summary>The column's name under the names the filter lists use (Columnname, FilterName) and its code (ColumnnameEn).</summary>
+        public string Columnname { get { return ColumnName; } set { ColumnName = value; } }
+
+        public string FilterName { get { return ColumnName; } set { ColumnName = value; } }
+
+        public string ColumnnameEn { get { return ColumnCode; } set { ColumnCode = value; } }
     }
 }

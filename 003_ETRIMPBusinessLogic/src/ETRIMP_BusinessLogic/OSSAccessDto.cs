@@ -26,6 +26,18 @@ namespace ETRIMP_BusinessLogic
         public bool updatePwd { get { return _updatePwd; } set { _updatePwd = value; } }
         public string folder { get; set; }
         public string filePath { get; set; }
+        /// <summary>
+        /// 风控附件凭证的用户部分（userAccessKey 为云盘上的用户目录）
+        /// </summary>
+        public OSSUserDto dto { get; set; }
 
+    }
+
+    /// <summary>
+    /// The user part of a storage-access reply (field name as in the reply).
+    /// </summary>
+    public class OSSUserDto
+    {
+        public string userAccessKey { get; set; }
     }
 }

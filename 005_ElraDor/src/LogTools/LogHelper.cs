@@ -34,9 +34,44 @@ namespace ElraDor.LogTools
             Error(ex, message);
         }
 
+        public static void WriteLog(string message)
+        {
+            CommonFunctions.WriteLog(message);
+        }
+
+        public static void WriteLog(string message, string path)
+        {
+            CommonFunctions.WriterLog(message, path);
+        }
+
+        /// <summary>
+        /// One line of an operation log: kind, where, what, how it ended, detail.
+        /// </summary>
+        public static void WriteLog(LogType type, string source, string operation, LogResult result, string detail)
+        {
+            CommonFunctions.WriteLog(type + " " + source + " " + operation + " " + result + " " + detail);
+        }
+
+        public static void WriteErrorLog(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
         public static void Fatal(Exception ex)
         {
             CommonFunctions.WriteExceptionLog(ex, string.Empty);
         }
+    }
+
+    public enum LogType
+    {
+        OperateLog,
+        ExceptionLog
+    }
+
+    public enum LogResult
+    {
+        Start,
+        End
     }
 }

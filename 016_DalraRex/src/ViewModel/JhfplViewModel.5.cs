@@ -106,7 +106,7 @@ namespace DalraRex.ViewModel
                 // the id are doubled so the value stays inside the SQL string literal, and a null
                 // id becomes an empty string before Replace is called.
                 if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null
-                    && Sk2YbNhyuJ.GetCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
+                    && Sk2YbNhyuJ.GetDataCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
                 {
                     tips = Constant.Generated_declaration_cannot_be_revoked;
                 }
@@ -127,7 +127,7 @@ namespace DalraRex.ViewModel
                     else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                     {
                         ((RevocationViewModel)c1.DataContext).Tag = 2;
-                        ((RevocationViewModel)c1.DataContext).FillInitData(((jlbg_info)SelectItemFeedBack).Id);
+                        ((RevocationViewModel)c1.DataContext).FillInitData(((jlbg_info)SelectItemFeedBack).GetPrimaryKeyValue());
                     }
 
                     c1.ShowDialog();
@@ -151,7 +151,7 @@ namespace DalraRex.ViewModel
         {
             WPF_DataImport c1 = new WPF_DataImport();
             ((DataImportViewModel)c1.DataContext).GetIMImportType(((string)AsEntity.GetType().GetProperty("Tag").GetValue(AsEntity, null)));
-            ((DataImportViewModel)c1.DataContext).CurrentWindow = c1;
+            ((DataImportViewModel)c1.DataContext).ThisWindow = c1;
             c1.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
             c1.ShowDialog();
             // Ticked rows are cleared and paging goes back to page 1 because imported data can

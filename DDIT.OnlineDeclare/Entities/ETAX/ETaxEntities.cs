@@ -15,6 +15,7 @@ namespace DDIT.OnlineDeclare.Entities.ETAX
         public string nsrdj { get; set; }
         public string sfzddl { get; set; }
         public string DJZCLX { get; set; }
+        public string LoginName { get; set; }
         /// <summary>Carrier code, company number and name the customs message download sends.</summary>
         public string SCAC { get; set; }
         public string COMPNO { get; set; }

@@ -229,6 +229,14 @@ namespace Entities.InvoiceEntities
             set { _qyxx_flag = value; }
             get { return _qyxx_flag; }
         }
+        /// <summary>增值税税务登记号、开票系统信息 id、税控设备编号</summary>
+        public string zzsswdjh { get; set; }
+        public string zdkpsysinf_id { get; set; }
+        public string DeviceCode { get; set; }
+        /// <summary>国标导出：经营类型、校验码、是否使用默认字段(N 否)</summary>
+        public string psy_operationtype { get; set; }
+        public string sys_check { get; set; }
+        public string sys_defaultfield { get; set; }
         #endregion Model
     }
 }
