@@ -70,5 +70,17 @@ namespace TelriRix
         internal const string JKTSColumnName_BgdNo = "bgd_no";
         internal const string JKTSColumnName_SPXH = "spxh";
         internal const string STATUS_Error = "错误";
+
+        /// <summary>Query parameters: product queries read the customs state from the in/out table ("APP"), as the main view model passes.</summary>
+        internal static class PARAMETER
+        {
+            internal const string Query_PIntnlRelaGoods_Product = "APP";
+        }
+    }
+
+    /// <summary>The Y-declaration tab's product query parameter (the same "APP" as the main view model's).</summary>
+    internal static class CommonSearchCodition
+    {
+        internal const string IntnlRelaGoods_Product = "APP";
     }
 }

@@ -70,7 +70,7 @@ namespace TelriRix.ViewModel
                 // For products, whether the extra check options are shown is decided by a backend
                 // call over the selected entry ids. For cargo it is decided locally by the kind
                 // name of each row.
-                if (this.customerDeclarationQuery.GetCjType(_customsDeclarationsCollection.Select(p => p.P_Entry_Id).ToList()))
+                if (this.customerDeclarationQuery.GetCjType(_customsDeclarationsCollection.Select(p => p.bgd_no).ToList()))
                 {
                     SetCheckVisibility(dataCheckVM, Visibility.Visible);
                 }

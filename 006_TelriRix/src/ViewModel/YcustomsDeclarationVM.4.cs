@@ -236,7 +236,7 @@ namespace TelriRix.ViewModel
             if (CargoOrProduct == Model.Inquire.Product)
             {
                 if (customerDeclarationQuery.GetCjType((from item in _cList
-                                                        select item.CJType).ToList()))
+                                                        select item.bgd_no).ToList()))
                 {
                     SetCheckVisibility(checkVM, System.Windows.Visibility.Visible);
                 }
