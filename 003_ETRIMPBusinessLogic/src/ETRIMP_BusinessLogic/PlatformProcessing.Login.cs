@@ -66,6 +66,15 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// A value of the cached code settings by key (e.g. the database's MinimumVersion), as
+        /// option.xml holds it; empty when unset.
+        /// </summary>
+        public static object GetCacheCodeTable(string key)
+        {
+            return new OptionXMLManager().GetValue(key) ?? string.Empty;
+        }
+
+        /// <summary>
         /// One line of the platform's text log: what was done and with which value.
         /// </summary>
         public void WriteLog(string operation, string value)

@@ -273,7 +273,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadMonthly()
         {
-            EvenMoreItemsSourece = new RebateMonthlyModel();
+            EvenMoreItemsSourece = new MonthlyOverviewViewModel();
         }
 
         #region 版本比较

@@ -103,6 +103,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private Window dMJ6dElAMhP;
         private string GFV6L5vV3UZ;
 
+        /// <summary>
+        /// Automatic download settings (read from AutoMaticDownloadBgd.xml), the downloader, the code-table queries.
+        /// </summary>
+        private readonly AutoMaticDownloadSetting Q9x6LGeeE6e = new AutoMaticDownloadSetting();
+        private readonly AutoMaticDownloadBgd p3c6LocMUPx = new AutoMaticDownloadBgd();
+        private readonly CodeTableLogic Jeo6LpqvQEh = new CodeTableLogic();
+
         private Visibility _loadingVisibility = Visibility.Collapsed;
         private Visibility _historyZBVisibility = Visibility.Collapsed;
 
@@ -659,6 +666,108 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public static void WriteException(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
+    /// <summary>
+    /// Settings of the automatic declaration download (CustomsOption element of AutoMaticDownloadBgd.xml):
+    /// type 1 daily, 2 weekly, 3 monthly, at the hour given.
+    /// </summary>
+    public class AutoMaticDownloadSetting
+    {
+        public bool ToastSwitch { get; set; }
+        public bool AutoMaticSwitch { get; set; }
+        public bool AutomaticStatus { get; set; }
+        public bool IsMonthlyDownload { get; set; }
+        public bool IsWeeklyDownload { get; set; }
+        public int AutomaticDownloadTimeType { get; set; }
+        public int AutomaticDownloadDay { get; set; }
+        public int AutomaticDownloadWeek { get; set; }
+        public int AutomaticDownloadTimeTimeOfDay { get; set; }
+    }
+
+    /// <summary>
+    /// Code-table queries of the main window: the commodity code list built from the caller's parts
+    /// (parts[0] the source, parts[2] the columns) and the mapping of a table to entities.
+    /// </summary>
+    public class CodeTableLogic
+    {
+        private readonly DataOperate dataOperate = new DataOperate();
+
+        public System.Data.DataTable CommodityCodeDisplayForGoodsdesc(string[] parts, string where)
+        {
+            string sql = "select " + parts[2] + " from " + parts[0] + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where);
+            System.Data.DataSet ds = dataOperate.QueryDataSet(sql);
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : null;
+        }
+
+        public IList<T> DataTableToList<T>(System.Data.DataTable table)
+        {
+            return dataOperate.DataTableToList<T>(table);
+        }
+    }
+
+    /// <summary>
+    /// Tables kept in memory under a key (the commodity code list).
+    /// </summary>
+    public static class DataHelper
+    {
+        internal static readonly Dictionary<string, object> Cache = new Dictionary<string, object>();
+
+        public static void CacheData(string key, object value)
+        {
+            lock (Cache)
+            {
+                Cache[key] = value;
+            }
+        }
+    }
+
+    public static class CacheHelper
+    {
+        public static T GetFromCache<T>(string key)
+        {
+            lock (DataHelper.Cache)
+            {
+                return DataHelper.Cache.TryGetValue(key, out object value) ? (T)value : default(T);
+            }
+        }
+    }
+
+    public static class SystemDataPath
+    {
+        /// <summary>
+        /// Folder of the customs options (beside the program).
+        /// </summary>
+        public static string GetCustomsOptionPath()
+        {
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
+        }
+    }
+
+    public static class PlatformStringExtensions
+    {
+        public static void Log(this string source, Exception ex)
+        {
+            CommonFunctions.WriteExceptionLog(ex, source);
+        }
+
+        /// <summary>
+        /// Day of the week by its English name: Monday 1 ... Sunday 7.
+        /// </summary>
+        public static int ToWeekInt(this string dayName)
+        {
+            DayOfWeek day;
+            if (!Enum.TryParse(dayName, out day))
+            {
+                return 0;
+            }
+            return day == DayOfWeek.Sunday ? 7 : (int)day;
+        }
+
+        public static bool IsEquals(this string value, string other)
+        {
+            return string.Equals(value, other);
         }
     }
 

@@ -20,7 +20,7 @@ using Newtonsoft.Json.Linq;
  
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
-    public class AutoMaticDownloadBgd: ObservableObject
+    public partial class AutoMaticDownloadBgd: ObservableObject
     {
         #region 变量集合
         private readonly IntelligentBussinessInformationCheckScore cas_business_logic;//系统信息存储业务逻辑
