@@ -16,6 +16,7 @@ using ETRIMP_InterfaceClassLibraryLogic;
 using ETRIMP_IntegrationPlatWPF.Model;
 using ElraDor.Model;
 using DradaZo;
+using PlatFormEntities = Entities.PlatFormEntities;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using CylaVio;

@@ -507,6 +507,45 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             get { return Fc26La1sCH8 != null && Fc26La1sCH8.State == CommunicationState.Opened; }
         }
 
+        /// <summary>
+        /// The code-table version shown after a login (IntegrationPlatViewModel.4 starts it).
+        /// </summary>
+        private void LoadCmCodeVesion()
+        {
+            UpdateCmcodeVersion();
+        }
+
+        /// <summary>
+        /// The enterprise id the company's interface information is asked by: the registered software code.
+        /// </summary>
+        private static string GetEnterpriseID(PlatformProcessing processing)
+        {
+            return processing.GetRdxxSwcode();
+        }
+
+        private readonly InterfaceClassLibrary xiaoyananqtkCom = new InterfaceClassLibrary();
+
+        /// <summary>
+        /// Option element of the exchange-rate source; the module switch of the foreign-trade
+        /// service for every window; the flag of the error-feedback download reminder.
+        /// </summary>
+        private const string ExchangeRateType_String = "ExchangeRateType";
+        private static Visibility GlobalForeignServiceVisibility = Visibility.Collapsed;
+        private bool bool_Single_DataCorrectionAndFaultyMatched;
+
+        private Visibility _wechatServiceVisibility = Visibility.Collapsed;
+
+        public Visibility WechatServiceVisibility
+        {
+            get { return _wechatServiceVisibility; }
+            set { _wechatServiceVisibility = value; RaisePropertyChanged("WechatServiceVisibility"); }
+        }
+
+        private static void WriteLog(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
         private static void WarningException(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);
@@ -768,6 +807,28 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public static bool IsEquals(this string value, string other)
         {
             return string.Equals(value, other);
+        }
+    }
+
+    public static class InterfaceQueryExtensions
+    {
+        /// <summary>
+        /// Interface information of an enterprise by its id (the company's YCSB information).
+        /// </summary>
+        public static object QueryQYXX_ByEnterpriseID(this InterfaceClassLibrary library, string enterpriseId)
+        {
+            return library.GetYcsbYZInfo(enterpriseId);
+        }
+    }
+
+    /// <summary>
+    /// A message alone in the platform's message box.
+    /// </summary>
+    public static class MessageBoxWindow
+    {
+        public static void Show(string message)
+        {
+            ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(message);
         }
     }
 
