@@ -1,3 +1,6 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
 using ElraDor.Helper;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
@@ -8,6 +11,67 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// The company of this machine is entered (its saved base information passes the register
         /// checks); the local login asks it before an account check. Declared nowhere in the first commit.
         /// </summary>
+        #region fields the pieces use and the first commit declares nowhere (typed from their uses)
+
+        // backing fields of the properties of UserCtrlNewRegisterVM.cs
+        private string BsG6WZEDcop;
+        private SolidColorBrush LAi6W8GWohb;
+        private SolidColorBrush M0L6WKVFWA5;
+        private bool Mbj6WNQ9qt2;
+        private string O6Y6WdvM8IA;
+        private string OPk6WMoZGiN;
+        private SolidColorBrush Q0c6WcXGy8k;
+        private bool RxU6WR8moq3;
+        private string Tv06W73AOrj;
+        private SolidColorBrush U1J6WpEeHQv;
+        private Visibility b3Z6WtJaDO8;
+        private string bbQ6Wom5ViU;
+        private SolidColorBrush eUw6WU1Ay1l;
+        private bool gPr6WTts4UF;
+        private SolidColorBrush jKl6WPu60MN;
+        private Visibility lxr6WA6V4i9;
+        private string mac6WOBPvJh;
+        private string nMv6W1Mo9Tm;
+        private string nQK6WmqLaxR;
+        private string oOh6WsOwywv;
+        private int q4w6WBjIfP7;
+        private int rQ36WgWHxJT;
+        private string xWb6W5QFrEe;
+        private string xw26WGfbo0J;
+
+        /// <summary>The view model itself, as the pieces' closures name it.</summary>
+        private UserCtrlNewRegisterVM Irgq49ZQtYT
+        {
+            get { return this; }
+        }
+
+        /// <summary>Registration by file (true) or by code.</summary>
+        private bool Lil6WDfeZ4F;
+        private bool TUN6nHb3Lpy;
+        private bool T5n6WLC1qMb;
+        private string WWT6nFGWHwK;
+        private string Mbm6n0UlDWX;
+        private string YIU6WQGiK1V;
+        private string cpc6n5jv2G0;
+        private string xxp6nw2jay3;
+        private int retryCount;
+        private System.Timers.Timer N666Wvs8mLo;
+        private System.Timers.Timer reconnectTimer;
+        private Action tYS6W0gGCYs;
+        private Action LZD6Wlbw1wU;
+
+        /// <summary>Colours of the connection indicator.</summary>
+        private readonly SolidColorBrush connectedColor = new SolidColorBrush(Colors.Green);
+        private readonly SolidColorBrush disconnectedColor = new SolidColorBrush(Colors.Red);
+
+        /// <summary>Hidden-string lookup by number (the provider returns string.Empty).</summary>
+        private static object FOIQMI4Cio0KPs6Piu9Z(int id)
+        {
+            return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+        }
+
+        #endregion
+
         public bool isners(bool isSecond)
         {
             return IsCheck(isSecond);
