@@ -39,10 +39,12 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private string xWb6W5QFrEe;
         private string xw26WGfbo0J;
 
-        /// <summary>The view model itself, as the pieces' closures name it.</summary>
-        private UserCtrlNewRegisterVM Irgq49ZQtYT
+        /// <summary>
+        /// The connection-state closure holds the view model it sets.
+        /// </summary>
+        private sealed partial class o96CZX2FYtyZcm7hMGv
         {
-            get { return this; }
+            public UserCtrlNewRegisterVM Irgq49ZQtYT;
         }
 
         /// <summary>Registration by file (true) or by code.</summary>
