@@ -8,6 +8,17 @@ namespace ElraDor.Model
     /// </summary>
     public class ReadInFeedbackInfoModel : ObservableObject
     {
+        public ReadInFeedbackInfoModel()
+        {
+        }
+
+        /// <summary>A line with its title and count (the read-in feedback summary).</summary>
+        public ReadInFeedbackInfoModel(string title, string num)
+        {
+            Title = title;
+            Num = num;
+        }
+
         /// <summary>
         /// 标题
         /// </summary>

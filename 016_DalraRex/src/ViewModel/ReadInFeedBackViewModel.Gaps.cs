@@ -28,5 +28,18 @@ namespace DalraRex.ViewModel
         private string fac70ihypJ = string.Empty;
         private bool[] P237PZDs0r = new bool[4];
         private bool Xlb7RRteBi;
+            /// <summary>The open read-in screen, which the openers tell which feedback it reads (IndexOfFeedBack).</summary>
+        public static ReadInFeedBackViewModel instance;
+
+        public ReadInFeedBackViewModel()
+        {
+            instance = this;
+        }
+
+        /// <summary>The feedback read: 1 trade, 2 verification, 3 planning allocation BA, 4 BG (the screen refreshed after the read).</summary>
+        public int IndexOfFeedBack { get; set; }
+
+        /// <summary>False once a read fails; each run starts with it true.</summary>
+        private bool errflag = true;
     }
 }
