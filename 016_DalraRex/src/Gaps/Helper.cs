@@ -139,7 +139,7 @@ namespace DalraRex.Helper
     /// </summary>
     public class GdDownloadInfo : ObservableObject
     {
-        private string _gdDownInfo, _gdDownStatus, _dateTimeDisplay, _downMemo, _downMessage, _downMessageSuplement, _downState, _errMessage, _images, _info;
+        private string _gdDownInfo, _gdDownStatus, _dateTimeDisplay, _downMemo, _downMessage, _downMessageSuplement, _downState, _errMessage, _images, _info, _message, _status;
         private string[] _gdDownRD;
 
         public GdDownloadInfo()
@@ -162,6 +162,8 @@ namespace DalraRex.Helper
         public string ErrMessage { get { return _errMessage; } set { _errMessage = value; RaisePropertyChanged("ErrMessage"); } }
         public string Images { get { return _images; } set { _images = value; RaisePropertyChanged("Images"); } }
         public string Info { get { return _info; } set { _info = value; RaisePropertyChanged("Info"); } }
+        public string Message { get { return _message; } set { _message = value; RaisePropertyChanged("Message"); } }
+        public string Status { get { return _status; } set { _status = value; RaisePropertyChanged("Status"); } }
         /// <summary>The read-card results shown with the line.</summary>
         public string[] GdDownRD { get { return _gdDownRD; } set { _gdDownRD = value; RaisePropertyChanged("GdDownRD"); } }
     }

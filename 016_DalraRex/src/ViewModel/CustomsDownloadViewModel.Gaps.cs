@@ -141,5 +141,12 @@ namespace DalraRex.ViewModel
             }
             return str;
         }
+            private ObservableCollection<HLModelEntity> _comboBoxCollections_HL = new ObservableCollection<HLModelEntity>();
+        /// <summary>The month rates of the downloaded declarations' currencies (handed on to the adjustment).</summary>
+        public ObservableCollection<HLModelEntity> ComboBoxCollections_HL
+        {
+            get { return _comboBoxCollections_HL; }
+            set { _comboBoxCollections_HL = value; RaisePropertyChanged("ComboBoxCollections_HL"); }
+        }
     }
 }
