@@ -473,8 +473,8 @@ namespace DalraRex.ViewModel
                 bw = new BackgroundWorker();
                 bw.WorkerReportsProgress = true;
                 bw.WorkerSupportsCancellation = true;
-                bw.DoWork += new DoWorkEventHandler(bgw_DoWork);
-                bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(workerObject_RunWorkerCompleted);
+                bw.DoWork += new DoWorkEventHandler(DataImportViewModel_DoWork);
+                bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(DataImportViewModel_RunWorkerCompleted);
             }
             // The message buffer and error panel are reset before starting, so output from a
             // previous run never mixes into this one.
