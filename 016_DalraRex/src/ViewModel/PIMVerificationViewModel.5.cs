@@ -112,10 +112,10 @@ namespace DalraRex.ViewModel
                 {
                     // A column is added only once per field name; later refreshes of the same
                     // field leave the existing column alone.
-                    if (ColumnsTab2Decalre.Count(p => p.FieldEN.Equals(sb_ym)) == 0)
+                    if (ColumnsTab2Decalre.Count(p => p.ColumnCode.Equals(sb_ym)) == 0)
                     {
                         var cd = new ColumnTemp();
-                        cd.FieldEN = sb_ym;
+                        cd.ColumnCode = sb_ym;
                         cd.Title = title;
                         if (title.Equals(""))
                         {
@@ -130,10 +130,10 @@ namespace DalraRex.ViewModel
                 }
                 else
                 {
-                    if (ColumnsDecalre.Count(p => p.FieldEN.Equals(sb_ym)) == 0)
+                    if (ColumnsDecalre.Count(p => p.ColumnCode.Equals(sb_ym)) == 0)
                     {
                         var cd = new ColumnTemp();
-                        cd.FieldEN = sb_ym;
+                        cd.ColumnCode = sb_ym;
                         cd.Title = title;
                         if (title.Equals(""))
                         {
@@ -275,7 +275,7 @@ namespace DalraRex.ViewModel
                 // built and the method still returns true.
                 if (string.Equals(TCEntity.DbEntitySQL.jle_info, mvalue))
                 {
-                    using (var ds = cHLOAgSETr.GetQueryResult(string.Format(TCQuery.BizLogicSQL.sbNoSort, mvalue, ColumnsDecalreItem.FieldEN)))
+                    using (var ds = cHLOAgSETr.GetQueryResult(string.Format(TCQuery.BizLogicSQL.sbNoSort, mvalue, ColumnsDecalreItem.ColumnCode)))
                     {
                         if (ds != null)
                         {
@@ -377,7 +377,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(this.s0DD85hgrd);
+                return new RelayCommand(this.AddOrUpdate);
             }
         }
         // 编辑
@@ -385,7 +385,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<MetroWindow>(this.PlqD1ACMIp);
+                return new RelayCommand<MetroWindow>(c => this.OpenModifyOrAddWindow(false));
             }
         }
         // 删除
@@ -406,7 +406,7 @@ namespace DalraRex.ViewModel
         // 导出当前界面
         public ICommand BtnExportCommand
         {
-            get { return new RelayCommand(this.Fy1D9qW3pH); }
+            get { return new RelayCommand(this.ExportReport); }
         }
 
         // 生成
@@ -495,7 +495,7 @@ namespace DalraRex.ViewModel
         // 无编号排序
         public RelayCommand BtnSb_noSortCommand
         {
-            get { return new RelayCommand(this.zkHDNtMxPQ); }
+            get { return new RelayCommand(() => this.SCNOSort()); }
         }
         // 刷新按钮
         public RelayCommand BtnRefreshCommand

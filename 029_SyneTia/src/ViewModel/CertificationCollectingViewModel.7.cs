@@ -161,7 +161,7 @@ namespace SyneTia.ViewModel
                         WPF_DownloadTemplate downloadTemplateReportOne = new WPF_DownloadTemplate();
                         // TableName must be set before ShowDialog, because ShowDialog blocks until
                         // the window closes.
-                        downloadTemplateReportOne.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(win => win.IsActive); ((DownloadTemplateViewModel)downloadTemplateReportOne.DataContext).TableName = this.TableNmaeText;
+                        downloadTemplateReportOne.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(win => win.IsActive); ((DownloadTemplateViewModel)downloadTemplateReportOne.DataContext).CbxDbfcodeValue = this.TableNmaeText;
                         downloadTemplateReportOne.ShowDialog();
                     }
                     catch (Exception ex)
@@ -202,7 +202,7 @@ namespace SyneTia.ViewModel
                         WPF_DataImport businessFormsDatagirDialog = new WPF_DataImport();
                         businessFormsDatagirDialog.Owner = e;
                         ((DataImportViewModel)businessFormsDatagirDialog.DataContext).ComboxCollectionItemName = this.TableNmaeText;
-                        ((DataImportViewModel)businessFormsDatagirDialog.DataContext).QueryTable();
+                        ((DataImportViewModel)businessFormsDatagirDialog.DataContext).ComboxCollectionItemNameFirst();
                         ((DataImportViewModel)businessFormsDatagirDialog.DataContext).DataImportForm = businessFormsDatagirDialog;
                         var importDialog = businessFormsDatagirDialog.ShowDialog();
                         if (importDialog.HasValue && importDialog.Value)

@@ -16,5 +16,6 @@ namespace ElraDor.ResourceDic.Helper
         Waiting = 256,
         Error = 512,
         Complete = 1024,
+        Checking = 2048,
     }
 }
