@@ -100,6 +100,14 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         }
 
         /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private void OnForm_InformationCompleted()
+        {
+            ErrorFlags.SetAll(this, false);
+        }
+
+        /// <summary>
         /// Runs the shared completion step after the field initializers, with the error type
         /// already UnKnow.
         /// </summary>

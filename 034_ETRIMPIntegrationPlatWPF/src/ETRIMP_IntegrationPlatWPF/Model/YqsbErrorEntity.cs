@@ -205,6 +205,14 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         }
 
         /// <summary>
+        /// Sets every field flag to false: no field is marked wrong.
+        /// </summary>
+        private void OnForm_InformationCompleted()
+        {
+            ErrorFlags.SetAll(this, false);
+        }
+
+        /// <summary>
         /// OnForm_InformationCompleted runs after all field initializers, so whatever it does sees
         /// every flag already false.
         /// </summary>
