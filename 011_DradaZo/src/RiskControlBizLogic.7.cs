@@ -213,6 +213,18 @@ namespace DradaZo
         }
 
         /// <summary>
+        /// 开户行记录（表 khh）的插入语句：uuid 为所属客户的编号
+        /// </summary>
+        public string GetKhhInsertSql(khh entity)
+        {
+            Dictionary<string, object> data = new Dictionary<string, object>
+            {
+                { "uuid", entity.uuid }, { "khh_mc", entity.khh_mc }, { "acc_no", entity.acc_no }, { "sjly", entity.sjly }
+            };
+            return dataOperate.GetInsSql("khh", data);
+        }
+
+        /// <summary>
         /// 开票通知单表头（供货商记录只取其编号）
         /// </summary>
         public string GetInserttzdData(string tzd_id, Entities.PlatFormEntities.EnterpriceRDXXEntity rdxx, ghs ghsData, gxht gxhtData, string kptzs, decimal Sum_je, decimal Sum_se, decimal jshjXx)

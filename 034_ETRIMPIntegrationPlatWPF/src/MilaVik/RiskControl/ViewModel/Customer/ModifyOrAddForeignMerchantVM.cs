@@ -509,7 +509,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             }
             // Results are grouped by ghs_cpxx_id, and displayCount is filled by the paging call.
             result = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<ghs_cpxx>(tableName,
-                                                            condition, null, pageSize, currentPage, ref displayCount, new string[] { "ghs_cpxx_id" }));
+                                                            condition, null, pageSize, currentPage, out displayCount, new string[] { "ghs_cpxx_id" }));
 
 
             return result;
