@@ -1199,7 +1199,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
 
             try
             {
-                List<object> accessResult = _bizLogic.CheckCloudAccess(FjType.CloudDownload, ref accessDto);
+                List<object> accessResult = _bizLogic.CheckCloudAccess(FjType.CloudDownload, out accessDto);
                 // CheckCloudAccess returns a status code first, and 0 means access was granted.
                 // Any other value is logged as a failed download without trying the transfer.
                 result = int.Parse(accessResult[0].ToString());
