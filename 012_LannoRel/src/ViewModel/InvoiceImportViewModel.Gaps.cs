@@ -71,6 +71,8 @@ namespace LannoRel.ViewModel
             }
         }
 
+        // .2 (still out) declares DataImportCommand/CancelCommand/OpenDetailCommand itself and sets the worker up in
+        // RegisterEvents: when .2 builds, these three properties go and InitializeCommand calls RegisterEvents.
         public ICommand DataImportCommand { get; private set; }
 
         public ICommand CancelCommand { get; private set; }
