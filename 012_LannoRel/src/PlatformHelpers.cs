@@ -23,6 +23,18 @@ namespace LannoRel.ViewModel
             return value == "1" || string.Equals(value, "true", System.StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>The IsNoticeDataImportVersion option of the online-declaration settings ("1"/"true" = on).</summary>
+        internal static bool IsNoticeDataImportVersion(this OptionXmlCommon option)
+        {
+            string value = option.GetOnlineDeclarationOption("IsNoticeDataImportVersion");
+            return value == "1" || string.Equals(value, "true", System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>Stand-in: the integration platform's call-way view is not here.</summary>
+        internal static void CallView(this PlatformProcessing platform, bool showMessage)
+        {
+        }
+
         /// <summary>Stand-in: the integration platform is not here, nothing is uploaded.</summary>
         internal static void UploadPurchaseInvoice(this PlatformProcessing platform, bool showMessage)
         {

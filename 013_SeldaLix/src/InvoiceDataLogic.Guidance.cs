@@ -152,5 +152,14 @@ namespace SeldaLix
         {
             return dataOperate.GetDataSetString("select * from ckbgd_fp");
         }
+
+        /// <summary>
+        /// 自制发票(证书申报)明细行(ckbgd_fpzz_mx)
+        /// </summary>
+        public DataTable ckbgd_fpzz_Mingxi()
+        {
+            var ds = dataOperate.GetDataSetString("select * from ckbgd_fpzz_mx");
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+        }
     }
 }

@@ -291,5 +291,10 @@ namespace Entities
         public string cmdyname { get; set; }
         /// <summary>Schedule B 编码 (035 matching, joined with the declaration code)</summary>
         public string scheduleB { get; set; }
+
+        /// <summary>The code and the start of validity under the names the import's code lookup uses.</summary>
+        public string CmCode { get { return cmcode; } set { cmcode = value; } }
+
+        public DateTime BeginEffDate { get { return st_date; } set { st_date = value; } }
     }
 }

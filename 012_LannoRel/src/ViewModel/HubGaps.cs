@@ -129,6 +129,9 @@ namespace LannoRel.ViewModel
             set { _isAllSelected = value; RaisePropertyChanged("IsAllSelected"); }
         }
 
+        /// <summary>the import dialogs read customer/commodity columns as client (true) or supplier (false) columns</summary>
+        public bool IsClientOrSupplier { get; set; } = true;
+
         private bool _isAutoInvoiceEnabled;
         /// <summary>Automatic invoicing is on when no tax device is registered.</summary>
         public bool IsAutoInvoiceEnabled
