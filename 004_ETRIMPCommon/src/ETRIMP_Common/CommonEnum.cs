@@ -1073,7 +1073,8 @@ namespace ETRIMP_Common
             OldWindow,
             HadAccount,
             BusinessSurtax,
-            NJCK_调试版
+            NJCK_调试版,
+            金仓版
         }
 
         public enum EnterpriseExportType
@@ -1315,7 +1316,9 @@ namespace ETRIMP_Common
             DepartmentLeader,
             insp_agency,
             Dispatcher,
-            海关端
+            海关端,
+            物流企业,
+            企业联络员
         }
 
 

@@ -18,6 +18,12 @@ namespace ElraDor.LogTools
             CommonFunctions.WriteExceptionLog(ex, message);
         }
 
+        /// <summary>Logs an exception under the type that caught it.</summary>
+        public static void WriteError(Type source, Exception ex)
+        {
+            Error(ex, source == null ? string.Empty : source.FullName);
+        }
+
         public static void Error(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);
@@ -28,9 +34,44 @@ namespace ElraDor.LogTools
             Error(ex, message);
         }
 
+        public static void WriteLog(string message)
+        {
+            CommonFunctions.WriteLog(message);
+        }
+
+        public static void WriteLog(string message, string path)
+        {
+            CommonFunctions.WriterLog(message, path);
+        }
+
+        /// <summary>
+        /// One line of an operation log: kind, where, what, how it ended, detail.
+        /// </summary>
+        public static void WriteLog(LogType type, string source, string operation, LogResult result, string detail)
+        {
+            CommonFunctions.WriteLog(type + " " + source + " " + operation + " " + result + " " + detail);
+        }
+
+        public static void WriteErrorLog(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
         public static void Fatal(Exception ex)
         {
             CommonFunctions.WriteExceptionLog(ex, string.Empty);
         }
+    }
+
+    public enum LogType
+    {
+        OperateLog,
+        ExceptionLog
+    }
+
+    public enum LogResult
+    {
+        Start,
+        End
     }
 }

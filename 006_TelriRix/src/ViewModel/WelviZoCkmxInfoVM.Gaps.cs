@@ -20,6 +20,43 @@ namespace TelriRix.ViewModel
     /// </summary>
     public partial class WelviZoCkmxInfoVM
     {
+        /// <summary>The program options (ElraDor's shared options window), owned by the active window.</summary>
+        private void OpenOptionSettings()
+        {
+            ElraDor.WPFWindow.WPF_Options options = new ElraDor.WPFWindow.WPF_Options();
+            options.Owner = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Cast<Window>(Application.Current.Windows), w => w.IsActive);
+            options.ShowDialog();
+        }
+
+        /// <summary>Logs the exception and shows it (as the program's other error boxes).</summary>
+        private void ShowError(Exception ex)
+        {
+            CommonUtil.ShowSaveMessage(ex, ex.Message);
+        }
+
+        private static void SetReadInSelectTag(ReadInViewModel readInViewModel, object tag)
+        {
+            readInViewModel.SelectTag = tag;
+        }
+
+        /// <summary>Prepares the read-in after its tag is set (ReadInViewModel.ReadInViewModelTo).</summary>
+        private static void ExecuteReadInLoad(ReadInViewModel readInViewModel)
+        {
+            readInViewModel.ReadInViewModelTo();
+        }
+
+        /// <summary>Loads the import download's code table before its window shows (ImportDownloadVM.InitMB).</summary>
+        private static void InitializeImportDownload(object dataContext)
+        {
+            ((ImportDownloadVM)dataContext).InitMB();
+        }
+
+        /// <summary>Loads the message download's code table before its window shows.</summary>
+        private static void InitializeDeclarationLoad(object dataContext)
+        {
+            ((CustomsDeclarationDLVM)dataContext).InitDeclarationDL();
+        }
+
         private static void RaisePropertyChangedByName(ElraDor.Helper.ObservableObject vm, object propertyName) { vm.RaisePropertyChanged((string)propertyName); }
         private static string ConcatStrings(params object[] parts) { return string.Concat(parts); }
         private static string FormatText(object format, object value) { return string.Format((string)format, value); }

@@ -30,10 +30,13 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
-        /// 按SQL查询实体集合
+        /// 按SQL (or a table name) 查询实体集合
         /// </summary>
         public List<T> QueryData<T>(string sql)
         {
+            // the edit dialogs hand a code table's name (bi_currency, bi_trademode): all its rows
+            if (!sql.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase))
+                return dataOperate.Query<T>(sql.Trim()).ToList();
             return dataOperate.QueryData<T>(sql).ToList();
         }
 
@@ -221,6 +224,93 @@ namespace SyneTiaBizLogic
         public void UpdEwmcode(string printFlag, string ewmcode)
         {
             new ReportParameterEwmHelper().UpdEwmcode(printFlag, ewmcode);
+        }
+
+        /// <summary>表结构: one row per column of the table (column "name")</summary>
+        public DataTable SelectTableStruct(string tableName)
+        {
+            DataTable dt = new DataTable(tableName);
+            dt.Columns.Add("name", typeof(string));
+            foreach (string col in GetTableColNames(tableName))
+                dt.Rows.Add(col);
+            return dt;
+        }
+
+        /// <summary>
+        /// 批量修改的 Update 语句 (without WHERE: AppendUpdateWhere adds it): values quoted, expressions as given.
+        /// As the batch-edit caller builds its statements as text, the values are written in, quotes doubled.
+        /// </summary>
+        public string GetUpdateSql(string tableName, Dictionary<string, string> values, Dictionary<string, string> expressions)
+        {
+            List<string> sets = new List<string>();
+            foreach (KeyValuePair<string, string> v in values ?? new Dictionary<string, string>())
+                if (!string.IsNullOrEmpty(v.Key)) sets.Add(v.Key + " = '" + (v.Value ?? string.Empty).Replace("'", "''") + "'");
+            foreach (KeyValuePair<string, string> e in expressions ?? new Dictionary<string, string>())
+                if (!string.IsNullOrEmpty(e.Key)) sets.Add(e.Key + " = " + e.Value);
+            return sets.Count == 0 ? string.Empty : "update " + tableName + " set " + string.Join(", ", sets);
+        }
+
+        /// <summary>the record's WHERE on its key (quotes doubled)</summary>
+        public string AppendUpdateWhere(string sql, string keyName, string keyValue)
+        {
+            if (string.IsNullOrEmpty(sql))
+                return sql;
+            return sql + " where " + keyName + " = '" + (keyValue ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>批量执行 (one transaction, as DataOperationFunctions runs statement lists); empty statements skipped</summary>
+        public bool UpdateDataFromTableNameList(List<string> sqlList)
+        {
+            return new DataOperationFunctions().ExecuteSqlListBool(sqlList.Where(s => !string.IsNullOrEmpty(s)).ToList());
+        }
+
+        /// <summary>实体对应的表名: the certificate entities are named after their tables</summary>
+        public string GetTableNameByEntityName(string entityName)
+        {
+            return entityName;
+        }
+
+        /// <summary>批量删除: the rows whose column holds one of the values</summary>
+        public int BatchDeleteExecute(string tableName, string column, List<string> values)
+        {
+            int deleted = 0;
+            foreach (string value in values.Distinct())
+                deleted += dataOperate.Delete(tableName, Tuple.Create(column, QueryCondition.等于, (object)value));
+            return deleted;
+        }
+
+        /// <summary>批量插入: one row per entry (column -> value)</summary>
+        public int InsertData(Dictionary<string, Dictionary<string, object>> rows, string tableName)
+        {
+            return dataOperate.Insert(rows, tableName);
+        }
+
+        /// <summary>表中的行数</summary>
+        public int FindByCount(string tableName)
+        {
+            return dataOperate.GetDataAmount(tableName);
+        }
+
+        /// <summary>导入错误信息 (NoteExcelImportErrorInfo): the rows of the last import cleared</summary>
+        public bool DeleteErrorInfoByKEY()
+        {
+            return new DataOperationFunctions().ExecuteSqlListBool(new List<string> { "delete from NoteExcelImportErrorInfo" });
+        }
+
+        /// <summary>
+        /// 导入错误信息的插入语句 (the sheet row, its code, name, error and time). The import collects these statements as
+        /// text and runs them together, so the values are written in, quotes doubled.
+        /// </summary>
+        public string InsertImportErrorInfo(int rowNum, string code, string name, string dataError, string time)
+        {
+            Func<string, string> q = v => "'" + (v ?? string.Empty).Replace("'", "''") + "'";
+            return "insert into NoteExcelImportErrorInfo (ROWNUM, CODE, NAME, DATAERROR, C_CODE) values (" + rowNum + ", " + q(code) + ", " + q(name) + ", " + q(dataError) + ", " + q(time) + ")";
+        }
+
+        /// <summary>导入错误信息</summary>
+        public DataSet GetNoteExcelImportErrorInfo()
+        {
+            return dataOperate.QueryData("select * from NoteExcelImportErrorInfo order by ROWNUM");
         }
     }
 }
