@@ -10,11 +10,6 @@ namespace ElraDor.Model
     /// </summary>
     public partial class OptionXmlCommon
     {
-        public string GetValue(string name)
-        {
-            return GetOptionValue(name);
-        }
-
         public string GetOptionValue(string name)
         {
             return GetXmlValue("//" + name);
