@@ -23,9 +23,78 @@ namespace SyneTiaBizLogic
 
         private static readonly string[] QycodeFields = { "wt_cpcode", "wt_cpname", "st_cpcode", "st_cpname", "nsrdj_no", "wt_nsrdj_no", "st_nsrdj" };
 
+        /// <summary>column name -> property, per record type, for records whose properties are named otherwise
+        /// (019 kjdl_info.UsdAmount raises "usd_amt"): read from the change notice each property raises</summary>
+        private static readonly Dictionary<Type, Dictionary<string, System.Reflection.PropertyInfo>> ColumnProperties = new Dictionary<Type, Dictionary<string, System.Reflection.PropertyInfo>>();
+
+        private static Dictionary<string, System.Reflection.PropertyInfo> ColumnMap(Type type)
+        {
+            lock (ColumnProperties)
+            {
+                Dictionary<string, System.Reflection.PropertyInfo> map;
+                if (ColumnProperties.TryGetValue(type, out map))
+                    return map;
+                map = new Dictionary<string, System.Reflection.PropertyInfo>();
+                System.ComponentModel.INotifyPropertyChanged probe = null;
+                try
+                {
+                    probe = Activator.CreateInstance(type) as System.ComponentModel.INotifyPropertyChanged;
+                }
+                catch (Exception)
+                {
+                }
+                if (probe != null)
+                {
+                    string raised = null;
+                    probe.PropertyChanged += (sender, e) => raised = e.PropertyName;
+                    foreach (var p in type.GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0))
+                    {
+                        raised = null;
+                        try
+                        {
+                            p.SetValue(probe, p.GetValue(probe, null), null);
+                        }
+                        catch (Exception)
+                        {
+                            continue;
+                        }
+                        if (!string.IsNullOrEmpty(raised) && raised != p.Name && !map.ContainsKey(raised))
+                            map[raised] = p;
+                    }
+                }
+                ColumnProperties[type] = map;
+                return map;
+            }
+        }
+
+        /// <summary>the record's property of the field: by its name, else by the column its change notice names</summary>
+        private System.Reflection.PropertyInfo Prop(string filedName)
+        {
+            if (dataEntiy == null || string.IsNullOrEmpty(filedName))
+                return null;
+            System.Reflection.PropertyInfo p = dataEntiy.GetType().GetProperty(filedName);
+            if (p != null)
+                return p;
+            ColumnMap(dataEntiy.GetType()).TryGetValue(filedName, out p);
+            return p;
+        }
+
         private bool Has(string filedName)
         {
-            return dataEntiy != null && !string.IsNullOrEmpty(filedName) && dataEntiy.GetType().GetProperty(filedName) != null;
+            return Prop(filedName) != null;
+        }
+
+        /// <summary>the field's value as text (by property or column name)</summary>
+        public new string GetValue(string filedName)
+        {
+            return dataEntiy == null ? null : GetPStrValue(dataEntiy, Prop(filedName));
+        }
+
+        /// <summary>the field set (by property or column name)</summary>
+        public new void SetValue(string filedName, object value, bool isSetValue = true)
+        {
+            if (isSetValue && dataEntiy != null)
+                SetPValue(dataEntiy, Prop(filedName), value);
         }
 
         private string Caption(string filedName)
@@ -418,7 +487,7 @@ namespace SyneTiaBizLogic
             if (string.IsNullOrEmpty(str))
             {
                 string ym = GetValue(Has("ss_ym") ? "ss_ym" : "sb_ym");
-                if (DateTime.TryParse(GetDefultLjdate(str, ym) + "-01", out d) && dataEntiy.GetType().GetProperty(filedName).PropertyType != typeof(string))
+                if (DateTime.TryParse(GetDefultLjdate(str, ym) + "-01", out d) && Prop(filedName).PropertyType != typeof(string))
                     SetValue(filedName, d);
                 return;
             }
