@@ -8,7 +8,7 @@ namespace ETRIMP_BusinessLogic
     /// Describes one declaration table. DbfName, TabName and Type are fixed at construction; the
     /// data set, meaning, form names, bag type and flag can be replaced later.
     /// </summary>
-    public class Declare
+    public partial class Declare
     {
         public Declare(string dbfName, string tabName,string tabMean,DataSet ds, DeclareType type, string[] frmName = null, BagType bType = BagType.NON)
         {

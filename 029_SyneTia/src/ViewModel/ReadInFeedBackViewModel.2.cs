@@ -32,7 +32,7 @@ namespace SyneTia.ViewModel
 			ir31jnBZZl = string.Empty;
 			CCG1mR7aux = "";
 			d4v1F2cpjq = "";
-			AKU1DNJLXf = new DataSet();
+			FK_DataSet = new DataSet();
 			DialogResult dialogResult = DialogResult.None;
 			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
 			folderBrowserDialog.Description = "请选择反馈文件路径。\r\n\r\n1、进入网络版-网络办税大厅-稽核预警-涉税数据申报反馈查询；\r\n\r\n2、选择右侧\"数据采集接口下载证书数据核对情况（XML格式下载）\"，下载，保存到本地路径。";
@@ -86,29 +86,29 @@ namespace SyneTia.ViewModel
 						// row only, supplies every header field below.
 						using (FileStream fileStream = new FileStream(folderBrowserDialog.SelectedPath + "\\" + "SJCJJKCXXX.dat", FileMode.Open))
 						{
-							AKU1DNJLXf.ReadXml(fileStream);
+							FK_DataSet.ReadXml(fileStream);
 						}
-						if (AKU1DNJLXf == null || AKU1DNJLXf.Tables.Count == 0 || AKU1DNJLXf.Tables["SBInfo"] == null || AKU1DNJLXf.Tables["SBInfo"].Rows.Count == 0)
+						if (FK_DataSet == null || FK_DataSet.Tables.Count == 0 || FK_DataSet.Tables["SBInfo"] == null || FK_DataSet.Tables["SBInfo"].Rows.Count == 0)
 						{
 							ETRIMP_MessageBoxWPF.Show(null, "反馈文件无数据！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 						}
 						else
 						{
-							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains("MAINTAXPEENUM"))
+							if (FK_DataSet.Tables["SBInfo"].Columns.Contains("MAINTAXPEENUM"))
 							{
-								I8b1iCd74R = AKU1DNJLXf.Tables["SBInfo"].Rows[0]["MAINTAXPEENUM"].ToString();
+								I8b1iCd74R = FK_DataSet.Tables["SBInfo"].Rows[0]["MAINTAXPEENUM"].ToString();
 							}
-							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains("SNLXDM"))
+							if (FK_DataSet.Tables["SBInfo"].Columns.Contains("SNLXDM"))
 							{
-								y6i1uFhZsY = AKU1DNJLXf.Tables["SBInfo"].Rows[0]["SNLXDM"].ToString();
+								y6i1uFhZsY = FK_DataSet.Tables["SBInfo"].Rows[0]["SNLXDM"].ToString();
 							}
-							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Taxorgcode))
+							if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Taxorgcode))
 							{
-								dDL1y6xdTk = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Taxorgcode].ToString().Trim();
+								dDL1y6xdTk = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Taxorgcode].ToString().Trim();
 							}
-							if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Fk_type))
+							if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Fk_type))
 							{
-								u801BSaNjr = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Fk_type].ToString();
+								u801BSaNjr = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Fk_type].ToString();
 							}
 							// Only the access type is checked here, although the message names
 							// both the tax-office code and the type.
@@ -121,23 +121,23 @@ namespace SyneTia.ViewModel
 								// Skssqq takes precedence over Kssj for the tax period. If neither
 								// column exists, the period stays empty and the period line is not
 								// shown.
-								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Skssqq))
+								if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Skssqq))
 								{
-									SFt1NFy2lT = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Skssqq].ToString();
+									SFt1NFy2lT = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Skssqq].ToString();
 								}
-								else if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Kssj))
+								else if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Kssj))
 								{
-									SFt1NFy2lT = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Kssj].ToString();
+									SFt1NFy2lT = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Kssj].ToString();
 								}
-								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Kpdm) && AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Sl))
+								if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Kpdm) && FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Sl))
 								{
-									ir31jnBZZl = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Kpdm].ToString().Trim();
-									PAJ1YbUS0r = ETRIMP_Common.CommonFunctions.ToDecimal(AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Sl].ToString().Trim());
+									ir31jnBZZl = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Kpdm].ToString().Trim();
+									PAJ1YbUS0r = ETRIMP_Common.CommonFunctions.ToDecimal(FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Sl].ToString().Trim());
 								}
-								if (AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Cjrqsd) && AKU1DNJLXf.Tables["SBInfo"].Columns.Contains(SBInfoField.Ysse))
+								if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Cjrqsd) && FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Ysse))
 								{
-									CCG1mR7aux = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Cjrqsd].ToString().Trim();
-									d4v1F2cpjq = AKU1DNJLXf.Tables["SBInfo"].Rows[0][SBInfoField.Ysse].ToString().Trim();
+									CCG1mR7aux = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Cjrqsd].ToString().Trim();
+									d4v1F2cpjq = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Ysse].ToString().Trim();
 								}
 								StringBuilder stringBuilder = new StringBuilder("BLJCCJ-SD,");
 								if (GlobalSystemParam.IsHaveJyhxFunction)
@@ -163,36 +163,36 @@ namespace SyneTia.ViewModel
 									ETRIMP_MessageBoxWPF.Show(null, "无法识别接入类型" + new BatchModifying().GetFkTypeCertification(u801BSaNjr), ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
 									return;
 								}
-								if (!CheckSysInfo(AKU1DNJLXf))
+								if (!CheckSysInfo(FK_DataSet))
 								{
 									return;
 								}
 								// Both summary entries are registered before parsing so that the
 								// readers can fill in their Num counts.
-								uaM12wLcN7 = new Dictionary<string, Declare>();
+								DK_DICT = new Dictionary<string, Declare>();
 								StringBuilder stringBuilder2 = new StringBuilder();
 								DataSet dataSet = _certificationCollectingQuery.Sel_DataSet("BLJSD-YSD", "");
 								DataSet dataSet2 = _certificationCollectingQuery.Sel_DataSet("YSD-YSD", "");
-								uaM12wLcN7.Add("YSD-YSD", new Declare("发送发票统计（来自报送汇总）", "YSD-YSD", "YSD_YSD", dataSet2, DeclareType.UploadItem, new string[1] { "YSDYSD" }, BagType.Deliver_DZFP));
-								uaM12wLcN7.Add("BLJSD-YSD", new Declare("采集发票统计（来自报送汇总）", "BLJSD-YSD", "BLJSD_YSD", dataSet, DeclareType.UploadItem, new string[1] { "BLJSDYSD" }, BagType.Deliver_DZFP));
+								DK_DICT.Add("YSD-YSD", new Declare("发送发票统计（来自报送汇总）", "YSD-YSD", "YSD_YSD", dataSet2, DeclareType.UploadItem, new string[1] { "YSDYSD" }, BagType.Deliver_DZFP));
+								DK_DICT.Add("BLJSD-YSD", new Declare("采集发票统计（来自报送汇总）", "BLJSD-YSD", "BLJSD_YSD", dataSet, DeclareType.UploadItem, new string[1] { "BLJSDYSD" }, BagType.Deliver_DZFP));
 								// The readers receive their arguments as positional object arrays,
 								// so the slot order must not change.
-								rQU17FmvaM = new object[7];
+								SBValues = new object[7];
 								if (M6J1TrjX3T)
 								{
-									rQU17FmvaM[0] = folderBrowserDialog.SelectedPath;
-									rQU17FmvaM[1] = wjm;
-									rQU17FmvaM[2] = uaM12wLcN7;
-									rQU17FmvaM[3] = false;
-									rQU17FmvaM[4] = stringBuilder2;
-									rQU17FmvaM[5] = u801BSaNjr;
-									rQU17FmvaM[6] = SFt1NFy2lT;
-									Read_SCNewXML(rQU17FmvaM);
+									SBValues[0] = folderBrowserDialog.SelectedPath;
+									SBValues[1] = wjm;
+									SBValues[2] = DK_DICT;
+									SBValues[3] = false;
+									SBValues[4] = stringBuilder2;
+									SBValues[5] = u801BSaNjr;
+									SBValues[6] = SFt1NFy2lT;
+									Read_SCNewXML(SBValues);
 								}
 								else
 								{
-									joV1JssyKG = new object[3] { folderBrowserDialog.SelectedPath, wjm, uaM12wLcN7 };
-									Read_NewXML(joV1JssyKG);
+									valueList = new object[3] { folderBrowserDialog.SelectedPath, wjm, DK_DICT };
+									Read_NewXML(valueList);
 								}
 								// errflag is read here as "parse succeeded": false shows the
 								// failure message. The finally block sets it back to true after
@@ -208,7 +208,7 @@ namespace SyneTia.ViewModel
 									QIl1KcEI6v = true;
 									if (M6J1TrjX3T)
 									{
-										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator = uaM12wLcN7.Values.GetEnumerator())
+										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator = DK_DICT.Values.GetEnumerator())
 										{
 											while (enumerator.MoveNext())
 											{
@@ -230,10 +230,10 @@ namespace SyneTia.ViewModel
 										}
 										// BLJSD-YSD is always listed even with zero invoices,
 										// although the loop above skipped it for that reason.
-										if (uaM12wLcN7.ContainsKey("BLJSD-YSD") && uaM12wLcN7["BLJSD-YSD"].Num == 0)
+										if (DK_DICT.ContainsKey("BLJSD-YSD") && DK_DICT["BLJSD-YSD"].Num == 0)
 										{
 											YsydfkTableVisibility = Visibility.Visible;
-											string ysydFeedBackText = uaM12wLcN7["BLJSD-YSD"].TabMean.PadRight(13, '\u3000') + "\t" + 0.ToString().PadRight(6, ' ') + "份\r\n";
+											string ysydFeedBackText = DK_DICT["BLJSD-YSD"].TabMean.PadRight(13, '\u3000') + "\t" + 0.ToString().PadRight(6, ' ') + "份\r\n";
 											YsydFeedBackText = ysydFeedBackText;
 										}
 										// A taxpayer declaration line with a fixed count of 1
@@ -267,16 +267,16 @@ namespace SyneTia.ViewModel
 									else
 									{
 										// In this branch the taxpayer number comes from
-										// Wt91rn2isI() rather than from the SBInfo row of the
+										// GetReadInInfoDataSet() rather than from the SBInfo row of the
 										// feedback file.
-										QyhgdmText = "纳税人识别号：" + Wt91rn2isI().Tables[0].Rows[0]["MAINTAXPEENUM"].ToString().Trim();
+										QyhgdmText = "纳税人识别号：" + GetReadInInfoDataSet().Tables[0].Rows[0]["MAINTAXPEENUM"].ToString().Trim();
 										if (SFt1NFy2lT.Length > 0)
 										{
 											SsqTextVisibility = Visibility.Visible;
 											string text2 = "税款所属期：" + SFt1NFy2lT;
 											SsqText = text2;
 										}
-										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator2 = uaM12wLcN7.Values.GetEnumerator())
+										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator2 = DK_DICT.Values.GetEnumerator())
 										{
 											while (enumerator2.MoveNext())
 											{
@@ -288,10 +288,10 @@ namespace SyneTia.ViewModel
 												YsydFeedBackText = text3;
 											}
 										}
-										if (uaM12wLcN7.ContainsKey("BLJSD-YSD") && uaM12wLcN7["BLJSD-YSD"].Num == 0)
+										if (DK_DICT.ContainsKey("BLJSD-YSD") && DK_DICT["BLJSD-YSD"].Num == 0)
 										{
 											YsydfkTableVisibility = Visibility.Visible;
-											string text4 = uaM12wLcN7["BLJSD-YSD"].TabMean.PadRight(13, '\u3000') + "\t" + 0.ToString().PadRight(6, ' ') + "份\r\n";
+											string text4 = DK_DICT["BLJSD-YSD"].TabMean.PadRight(13, '\u3000') + "\t" + 0.ToString().PadRight(6, ' ') + "份\r\n";
 											YsydFeedBackText = text4;
 										}
 										if (YsydFeedBackText != "")

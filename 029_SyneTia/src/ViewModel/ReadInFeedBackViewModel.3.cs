@@ -45,13 +45,13 @@ namespace SyneTia.ViewModel
                         }
                     }
 
-                    rQU17FmvaM[3] = true;
-                    Read_SCNewXML(rQU17FmvaM);
+                    SBValues[3] = true;
+                    Read_SCNewXML(SBValues);
                 }
                 else
                 {
                     StringBuilder fhhzreadInInfo = new StringBuilder();
-                    Read_WMNewXML(new object[] { uaM12wLcN7, fhhzreadInInfo, u801BSaNjr });
+                    Read_WMNewXML(new object[] { DK_DICT, fhhzreadInInfo, u801BSaNjr });
                 }
 
                 if (!errflag)
@@ -82,10 +82,10 @@ namespace SyneTia.ViewModel
                     _certificationCollectingQuery.ShenTongYouhui(dDL1y6xdTk);
                 }
                 _certificationCollectingQuery.UpdateXZTFHHZRYJETXX_XZLX(u801BSaNjr);
-                if (!M6J1TrjX3T && AKU1DNJLXf.Tables["FK_RDXX_XML"].Columns.Contains("XZQHDM") && AKU1DNJLXf.Tables["FK_RDXX_XML"].Columns.Contains("JHLSH"))
+                if (!M6J1TrjX3T && FK_DataSet.Tables["FK_RDXX_XML"].Columns.Contains("XZQHDM") && FK_DataSet.Tables["FK_RDXX_XML"].Columns.Contains("JHLSH"))
                 {
-                    string jhlshx = AKU1DNJLXf.Tables["FK_RDXX_XML"].Rows[0]["XZQHDM"].ToString();
-                    string jhlshx2 = AKU1DNJLXf.Tables["FK_RDXX_XML"].Rows[0]["JHLSH"].ToString();
+                    string jhlshx = FK_DataSet.Tables["FK_RDXX_XML"].Rows[0]["XZQHDM"].ToString();
+                    string jhlshx2 = FK_DataSet.Tables["FK_RDXX_XML"].Rows[0]["JHLSH"].ToString();
                     _certificationCollectingQuery.DelQueryFlfs(jhlshx, jhlshx2);
                 }
 
@@ -145,27 +145,27 @@ namespace SyneTia.ViewModel
                 {
                     foreach (Declare dec in dic.Values)
                     {
-                        if (dec.BieMing.Length == 0)
+                        if (dec.TabMean.Length == 0)
                         {
                             continue;
                         }
-                        if (dec.BieMing == "TSBGDCLJGSGLXXCZBD")
+                        if (dec.TabMean == "TSBGDCLJGSGLXXCZBD")
                         {
                             continue;
                         }
-                        if (existSqlTabs.Contains(dec.BieMing))
+                        if (existSqlTabs.Contains(dec.TabMean))
                         {
                             continue;
                         }
-                        if (dec.BieMing == "BZDS" && dic["CXDS"].BeginTime == 0)
+                        if (dec.TabMean == "BZDS" && dic["CXDS"].Num == 0)
                         {
                             continue;
                         }
-                        if (dec.BieMing == "WXSBZDS" && dic["WXSBZDS"].BeginTime == 0)
+                        if (dec.TabMean == "WXSBZDS" && dic["WXSBZDS"].Num == 0)
                         {
                             continue;
                         }
-                        existSqlTabs.Add(dec.BieMing);
+                        existSqlTabs.Add(dec.TabMean);
                     }
                     //批量准备删除已存在的表数据，批量添加sql语句
                     string[] s = new string[existSqlTabs.Count];
@@ -216,11 +216,11 @@ namespace SyneTia.ViewModel
                                 Declare dataDec = dic[tableName];
                                 Dictionary<string, string> controlNames = Get_Control_By_Name_ReadXml(tableName, "SC");
                                 //识别xml里节点与datarow的
-                                Read_EachXml(readXml, xzLogName, controlNames, dataDec._saleTable, tableName, dataDec, isDr);
+                                Read_EachXml(readXml, xzLogName, controlNames, dataDec.Ds, tableName, dataDec, isDr);
                                 //添加新包，数据保存进表里
                                 if (isDr)
                                 {
-                                    if (dataDec.BieMing == "TFHHZ")
+                                    if (dataDec.TabMean == "TFHHZ")
                                     {
                                         Upd_BafbFk(dataDec, str_fhhzreadInInfo);
                                     }
@@ -233,8 +233,8 @@ namespace SyneTia.ViewModel
 
                                     }
                                 }
-                                dataDec._saleTable.Clear();
-                                dataDec._saleTable.AcceptChanges();
+                                dataDec.Ds.Clear();
+                                dataDec.Ds.AcceptChanges();
                             }
                         }
                     }
@@ -244,14 +244,14 @@ namespace SyneTia.ViewModel
                 {
                     Declare dec_fk = dic["FKHZ"];
 
-                    dec_fk._saleTable.Clear();
+                    dec_fk.Ds.Clear();
 
                     string fkTableName = "FKHZ";
                     Dictionary<string, string> controlNames_fk = Get_Control_By_Name_ReadXml(fkTableName, "SC");
                     XmlDocument readXml_fk = new XmlDocument();
                     readXml_fk.Load(xzqh + "\\FKHZ.xml");
                     //识别xml里节点与datarow的
-                    Read_EachXml(readXml_fk, xzLogName, controlNames_fk, dec_fk._saleTable, fkTableName, dec_fk, isDr);
+                    Read_EachXml(readXml_fk, xzLogName, controlNames_fk, dec_fk.Ds, fkTableName, dec_fk, isDr);
                     //添加新包，数据保存进表里
                     if (isDr)
                     {
@@ -334,18 +334,18 @@ namespace SyneTia.ViewModel
                                 }
                                 if (!str3.Contains(tableName))
                                 {
-                                    dataDec._saleTable.Clear();
-                                    dataDec._saleTable.AcceptChanges();
+                                    dataDec.Ds.Clear();
+                                    dataDec.Ds.AcceptChanges();
                                 }
                                 str3.Add(tableName);
                                 Dictionary<string, string> controlNames = Get_Control_By_Name_Read(tableName);
                                 //识别xml里节点与datarow的
-                                Read_EachXml(readXml, xzLogName, controlNames, dataDec._saleTable, tab_bm, dataDec.TableName);
-                                if (dataDec._saleTable != null && dataDec._saleTable.Tables.Count > 0)//从绑定读取到数据
+                                Read_EachXml(readXml, xzLogName, controlNames, dataDec.Ds, tab_bm, dataDec.Table);
+                                if (dataDec.Ds != null && dataDec.Ds.Tables.Count > 0)//从绑定读取到数据
                                 {
                                     if (tableName == "FWTCJB" || tableName == "GRTCJB")
                                     {
-                                        foreach (DataRow dr in dataDec._saleTable.Tables[0].Rows)
+                                        foreach (DataRow dr in dataDec.Ds.Tables[0].Rows)
                                         {
                                             if (!string.IsNullOrEmpty(dr["XSH"].ToString()))
                                             {
@@ -356,12 +356,12 @@ namespace SyneTia.ViewModel
                                                 }
                                             }
                                         }
-                                        DataRow[] decryptedRows = dataDec._saleTable.Tables[0].Select("JMXSH IS NOT NULL");
-                                        dataDec.BeginTime = dataDec.BeginTime + decryptedRows.Count();
+                                        DataRow[] decryptedRows = dataDec.Ds.Tables[0].Select("JMXSH IS NOT NULL");
+                                        dataDec.Num = dataDec.Num + decryptedRows.Count();
                                     }
                                     else
                                     {
-                                        dataDec.BeginTime = dataDec._saleTable.Tables[0].Rows.Count;
+                                        dataDec.Num = dataDec.Ds.Tables[0].Rows.Count;
                                     }
                                 }
                             }
@@ -372,14 +372,14 @@ namespace SyneTia.ViewModel
                 if (File.Exists(xzqh + "\\FKHZ.xml"))
                 {
                     Declare dec_fk = dic["FKHZ"];
-                    dec_fk._saleTable.Clear();
+                    dec_fk.Ds.Clear();
                     string fkTableName = "FKHZXX";
                     Dictionary<string, string> controlNames_fk = Get_Control_By_Name_Read(fkTableName);
                     XmlDocument readXml_fk = new XmlDocument();
                     readXml_fk.Load(xzqh + "\\FKHZ.xml");
-                    dec_fk._saleTable.Clear();
-                    dec_fk._saleTable.AcceptChanges();
-                    Read_EachXml(readXml_fk, xzLogName, controlNames_fk, dec_fk._saleTable, fkTableName, dec_fk.TableName);
+                    dec_fk.Ds.Clear();
+                    dec_fk.Ds.AcceptChanges();
+                    Read_EachXml(readXml_fk, xzLogName, controlNames_fk, dec_fk.Ds, fkTableName, dec_fk.Table);
                 }
             }
             catch (XmlException xmle)

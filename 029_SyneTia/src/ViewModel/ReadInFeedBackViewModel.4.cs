@@ -74,7 +74,7 @@ namespace SyneTia.ViewModel
 
                 // Tables[0] is read without a null or count check here, unlike the merge loop
                 // below.
-                if (o.XmlDataTable.Tables[0].Rows.Count == 0)
+                if (o.Ds.Tables[0].Rows.Count == 0)
                 {
                     continue;
                 }
@@ -95,22 +95,22 @@ namespace SyneTia.ViewModel
 
             foreach (var o in dic.Values)
             {
-                if (o.XmlDataTable != null && o.XmlDataTable.Tables.Count != 0 && o.XmlDataTable.Tables[0].Rows.Count != 0)
+                if (o.Ds != null && o.Ds.Tables.Count != 0 && o.Ds.Tables[0].Rows.Count != 0)
                 {
                     // Clone copies only the schema, so the merge fills an empty table of the same
                     // shape.
-                    DataTable prjViewSqlTable = o.XmlDataTable.Tables[0].Clone();
+                    DataTable prjViewSqlTable = o.Ds.Tables[0].Clone();
                     try
                     {
                         if (prjViewSqlTable.TableName.Equals("RecNo"))
                         {
                             // An empty filter with sort "RecNo" copies all rows ordered by receipt
                             // number before merging.
-                            prjViewSqlTable.Merge(o.XmlDataTable.Tables[0].Select("", "RecNo").CopyToDataTable());
+                            prjViewSqlTable.Merge(o.Ds.Tables[0].Select("", "RecNo").CopyToDataTable());
                         }
                         else
                         {
-                            prjViewSqlTable.Merge(o.XmlDataTable.Tables[0]);
+                            prjViewSqlTable.Merge(o.Ds.Tables[0]);
                         }
 
                         DataTimeColumn_null(prjViewSqlTable);
@@ -136,7 +136,7 @@ namespace SyneTia.ViewModel
                     // later declarations are reported too.
                     if (_feedBack)
                     {
-                        sb.Append("多次回执报关单：" + o.property.DeclareNo.ToString().PadRight(13, '　') + "\r\n" + "回执数为：" + o.XmlDataTable.Tables[0].Rows.Count.ToString().PadRight(6, ' ') + "\r\n");
+                        sb.Append("多次回执报关单：" + o.property.DeclareNo.ToString().PadRight(13, '　') + "\r\n" + "回执数为：" + o.Ds.Tables[0].Rows.Count.ToString().PadRight(6, ' ') + "\r\n");
                     }
                 }
             }

@@ -183,6 +183,18 @@ namespace SyneTia.ViewModel
         private object[] valueList = new object[3];
         private object[] SBValues = new object[7];
         private bool _isFinish = true;
+        // obfuscated fields the pieces use, typed as used (declared nowhere)
+        private string u801BSaNjr;
+        private string SFt1NFy2lT;
+        private string I8b1iCd74R;
+        private string dDL1y6xdTk;
+        private string y6i1uFhZsY;
+        private decimal PAJ1YbUS0r;
+        private string ir31jnBZZl;
+        private string CCG1mR7aux;
+        private string d4v1F2cpjq;
+        private bool M6J1TrjX3T;
+        private bool QIl1KcEI6v;
 
         private DataSet CertificatioApply
         {
