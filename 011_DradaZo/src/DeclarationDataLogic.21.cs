@@ -29,15 +29,15 @@ namespace DradaZo
         {
             string strUpdateSbflag;
             string[] paraValuestr = new string[8];
-            paraValuestr[0] = BELMETRA_CacheLogic.SystemCodeCachingLogic.SSBM;
+            paraValuestr[0] = ETRIMP_CacheLogic.SystemCodeCachingLogic.SSBM;
             paraValuestr[1] = tabName;
-            paraValuestr[2] = BELMETRA_CacheLogic.SystemCodeCachingLogic.JGBM;
+            paraValuestr[2] = ETRIMP_CacheLogic.SystemCodeCachingLogic.JGBM;
             paraValuestr[3] = colName;
             paraValuestr[4] = "0";
             paraValuestr[5] = sb_ym;
-            paraValuestr[6] = BELMETRA_CacheLogic.SystemCodeCachingLogic.SHXYDM;
+            paraValuestr[6] = ETRIMP_CacheLogic.SystemCodeCachingLogic.SHXYDM;
 
-            strUpdateSbflag = BELMETRA_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["UPDATE_SBFLAG_BY_SSBM_TABNAME_SBYM"].ToString().TrimEnd();
+            strUpdateSbflag = ETRIMP_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["UPDATE_SBFLAG_BY_SSBM_TABNAME_SBYM"].ToString().TrimEnd();
             if (!string.IsNullOrEmpty(sb_pc))
             {
                 strUpdateSbflag += "and sb_pc='{7}'";
@@ -60,7 +60,7 @@ namespace DradaZo
         public string Calculation_sbno(string tabname, string sb_no, string key, string value)
         {
             string sql_Jbxsbb2 = string.Format(
-                    BELMETRA_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["CALCULATION_SBNO"].ToString().TrimEnd(),
+                    ETRIMP_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["CALCULATION_SBNO"].ToString().TrimEnd(),
                 new object[]{
                     tabname, 
                     sb_no,
@@ -250,7 +250,7 @@ namespace DradaZo
         public string Calculation_sbno_ZGRD(string tabname, string sb_no, string key, string value)
         {
             string sql_Jbxsbb2 = string.Format(
-                    BELMETRA_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["CALCULATION_SBNO_ZGRD"].ToString().TrimEnd(),
+                    ETRIMP_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["CALCULATION_SBNO_ZGRD"].ToString().TrimEnd(),
                 new object[]{
                     tabname, 
                     sb_no,
@@ -277,7 +277,7 @@ namespace DradaZo
             {
                 if (dec.TabName != "SB_SGJDQZSR_ZGRD")
                 {
-                    _strb.AppendFormat(BELMETRA_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["DELSBDATA_SGGSB_ZGRD"].ToString().TrimEnd(), dec.TabName, id, idStr);
+                    _strb.AppendFormat(ETRIMP_CacheLogic.SystemCodeCachingLogic.CpinfoInfoTableItem["DELSBDATA_SGGSB_ZGRD"].ToString().TrimEnd(), dec.TabName, id, idStr);
                 }
             }
             dataOperate.ExecuteSql(_strb.ToString());

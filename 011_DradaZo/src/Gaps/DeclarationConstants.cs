@@ -70,3 +70,21 @@ namespace DradaZo
         }
     }
 }
+
+namespace DradaZo
+{
+    /// <summary>Column names of the serial dictionary: the declaration number column the numbering writes (the column SetDataDealWith_ZGRD selects beside the key).</summary>
+    public static class SerialDicCodeValue
+    {
+        public const string Declare_sbno = "RowOrder_Sbr";
+    }
+
+    /// <summary>Declaration tables DeclarationDataLogic.19 updates by name (the comment there: "将ygd状态更新为2").</summary>
+    public static class DeclareTables
+    {
+        public static class YGD
+        {
+            public const string TABLE_NAME = "ygd";
+        }
+    }
+}

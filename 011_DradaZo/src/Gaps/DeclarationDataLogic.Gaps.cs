@@ -143,5 +143,22 @@ namespace DradaZo
         {
             return tabName;
         }
+
+        // DeclarationDataLogic.23 (the ZGRD pre-declaration check) reads a declaration's table short name,
+        // sets its row count and logs a wrong change parameter through these.
+        private static string Get_vc(ETRIMP_BusinessLogic.Declare declare)
+        {
+            return declare.TabName;
+        }
+
+        private static void SetDeclareNum(ETRIMP_BusinessLogic.Declare declare, int num)
+        {
+            declare.Num = num;
+        }
+
+        private static void HandleErrorInfo(DataOperate dataOperate, string message)
+        {
+            LogHelper.Error(new Exception(message), "DeclarationDataLogic");
+        }
 }
 }

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace DradaZo.Tests
+{
+    /// <summary>
+    /// DeclarationDataLogic.BuildDataCreates: the declaration's total items (amount, quantity, invoiced quantity) of one
+    /// month and batch, read from the period summary table of the enterprise's export type, on a temporary local SQLite
+    /// database set up as FeatureSwitchTests does.
+    /// </summary>
+    [Collection("LocalDatabase")]
+    public class DeclarationDataTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+        private readonly CommonEnum.EnterpriseExportType exportType;
+
+        public DeclarationDataTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            exportType = GlobalSystemParam.TheEnterpriseExportType;
+        }
+
+        public void Dispose()
+        {
+            GlobalSystemParam.TheEnterpriseExportType = exportType;
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>
+        /// The declaration logic over <paramref name="db"/>. Its constructor also creates the PDF signing helper
+        /// (ElraDor DeclareSignaturePDF, holding a WPF viewer control that Mono cannot load), so the object is made
+        /// without it and given the data access its constructor would set.
+        /// </summary>
+        private static DeclarationDataLogic Create(DataOperate db)
+        {
+            var logic = (DeclarationDataLogic)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(DeclarationDataLogic));
+            typeof(DeclarationDataLogic).GetField("dataOperate", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(logic, db);
+            return logic;
+        }
+
+        private static DataOperate SummaryTables()
+        {
+            DataOperate db = new DataOperate();
+            foreach (string table in new[] { "YHSB_HZW_ZL", "YHSB_HZW_DBTS" })
+            {
+                db.ExecuteSql("create table " + table + " (sb_ym text, sb_pc text, je_total text, sl_total text, kpsl_total text)");
+                db.Insert(table, new Dictionary<string, object> { { "sb_ym", "202403" }, { "sb_pc", "1" }, { "je_total", "1500.50" }, { "sl_total", "30" }, { "kpsl_total", "28" } });
+                db.Insert(table, new Dictionary<string, object> { { "sb_ym", "202403" }, { "sb_pc", "2" }, { "je_total", "9.00" }, { "sl_total", "9" }, { "kpsl_total", "9" } });
+            }
+            return db;
+        }
+
+        private static decimal[] Values(List<DataCreate> items)
+        {
+            Assert.Equal(new[] { "je_total", "sl_total", "kpsl_total" }, items.Select(i => i.Name).ToArray());
+            return items.Select(i => i.Num).ToArray();
+        }
+
+        [Fact]
+        public void TotalsComeFromTheBatchOfTheMonth()
+        {
+            DeclarationDataLogic logic = Create(SummaryTables());
+
+            GlobalSystemParam.TheEnterpriseExportType = CommonEnum.EnterpriseExportType.M32li;
+            Assert.Equal(new[] { 1500.50m, 30m, 28m }, Values(logic.BuildDataCreates("202403", "1")));
+
+            // the DBTS summary has no amount of its own: the amount item carries the quantity
+            GlobalSystemParam.TheEnterpriseExportType = CommonEnum.EnterpriseExportType.DBTS;
+            Assert.Equal(new[] { 30m, 30m, 28m }, Values(logic.BuildDataCreates("202403", "1")));
+
+            // a month without a summary row (or a quoted month) declares zeros
+            Assert.Equal(new[] { 0m, 0m, 0m }, Values(logic.BuildDataCreates("2024'03", "1")));
+        }
+    }
+}
