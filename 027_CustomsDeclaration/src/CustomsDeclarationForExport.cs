@@ -356,6 +356,9 @@ namespace Entities.CustomsDeclaration
 	public string GLKindName { get; set; }
 
 	public string P_CheckState { get; set; }
+
+	/// <summary>核对状态 of the year-end settlement ("未检查" until checked; MxDataBackstageLogic.2 joins only those).</summary>
+	public string Ischeck { get; set; }
 		
 		
 	/// <summary>

@@ -51,7 +51,7 @@ namespace DradaZo.YearEndSettlement
                 List<string> sqlList = new List<string>();
                 sqlList.AddRange(UpdateBgdFlag(bgd, isWm));
                 // The XXJC marking step runs only for DirectXmh declaration mode outside HAIKOU.
-                if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.DirectXmh && GlobalSystemParam.TheAreaCode != CommonEnum.TheAreaCode.HAIKOU)
+                if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.DirectXmh && GlobalSystemParam.TheAreaCode != CommonEnum.TheAreaCode.HAIKOU.ToString())
                 {
                     sqlList.AddRange(UpdateBgdXXJC(bgd, isUpdateXxbqBgd));
                 }
@@ -119,7 +119,7 @@ namespace DradaZo.YearEndSettlement
                         // many detail ids.
                         var res = from o in _dicDataIns
                                   join c in wsbCkDataSet.Tables[0].AsEnumerable()
-                                  on o.ID equals c.Field<string>("EMSID") into cc
+                                  on o.ckbgd_ID equals c.Field<string>("EMSID") into cc
                                   from c in cc
                                   where o.Ischeck == "未检查"//只要未核对的
                                   && !string.IsNullOrEmpty(c.Field<string>("EMSID"))//备案号不能为空
@@ -166,7 +166,7 @@ namespace DradaZo.YearEndSettlement
                         sbin.Clear();
                         var res = from o in _dicDataIns
                                   join c in ysbCkDataSet.Tables[0].AsEnumerable()
-                                  on o.ID equals c.Field<string>("EMSID") into cc
+                                  on o.ckbgd_ID equals c.Field<string>("EMSID") into cc
                                   from c in cc
                                   where o.Ischeck == "未检查"//只要未核对的
                                   && !string.IsNullOrEmpty(c.Field<string>("EMSID"))//备案号不能为空
@@ -220,7 +220,7 @@ namespace DradaZo.YearEndSettlement
                     {
                         string SpecialSQLOrder = GetSpecialSQL(SpecialOption.TH), SpecialSQLLimit = GetSpecialSQL(SpecialOption.Limit, ConfigSpecialSQLs, false);
                         //审核状态:1已审核；0或空，未审核；
-                        if (GlobalSystemParam.TheAreaCode == CommonEnum.TheAreaCode.LINGAO)
+                        if (GlobalSystemParam.TheAreaCode == CommonEnum.TheAreaCode.LINGAO.ToString())
                         {
                             // With the LINGAO area code and MxBgd_ShsthFlag set to 1, generation
                             // is refused before any query runs.
@@ -289,7 +289,7 @@ namespace DradaZo.YearEndSettlement
                     if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.DirectXmh)
                     {
                         string SpecialSQLOrder = GetSpecialSQL(SpecialOption.TH), SpecialSQLLimit = GetSpecialSQL(SpecialOption.Limit, ConfigSpecialSQLs, false);
-                        if (GlobalSystemParam.TheAreaCode == CommonEnum.TheAreaCode.LINGAO)
+                        if (GlobalSystemParam.TheAreaCode == CommonEnum.TheAreaCode.LINGAO.ToString())
                         {
                             if (GlobalSystemParam.MxBgd_ShsthFlag == 1)
                             {

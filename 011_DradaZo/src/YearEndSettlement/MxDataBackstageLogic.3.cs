@@ -28,7 +28,7 @@ namespace DradaZo.YearEndSettlement
             {
                 List<string> sqlList = new List<string>();
                 List<string> bgdNos = new List<string>();
-                _dicDataIns.ToList().ForEach(x => bgdNos.Add(x.BGD_HEAD.BGD_NO));
+                _dicDataIns.ToList().ForEach(x => bgdNos.Add(x.bgd_no));
                 string bgdnoForYS = string.Empty;
                 string bgdnoForHDX = string.Empty;//海关系统
                 // The number list is queried in batches of BgdInfoDetectMaxCount. Only a surplus
