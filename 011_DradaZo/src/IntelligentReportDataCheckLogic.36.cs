@@ -174,7 +174,7 @@ namespace DradaZo
         /// </summary>
         public int UpdateCaPwd(string cwp)
         {
-            int result = dataOperate.UpdateTableData(PubSqlConstant.update_ca_pwd_value + cwp);
+            int result = dataOperate.UpdateTableData(PubSqlConstant.update_ca_pwd_value + "'" + (cwp ?? string.Empty).Replace("'", "''") + "'");
             return result;
         }
 

@@ -90,5 +90,16 @@ namespace DradaZo.Tests
             // a month without a summary row (or a quoted month) declares zeros
             Assert.Equal(new[] { 0m, 0m, 0m }, Values(logic.BuildDataCreates("2024'03", "1")));
         }
-    }
+    
+        [Fact]
+        public void CaPasswordIsStoredAsTyped()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table BusinessApp_CaServerCrypt (crypt_ca_pwd text, IsDisable int, IsDefault int)");
+            db.Insert("BusinessApp_CaServerCrypt", new Dictionary<string, object> { { "crypt_ca_pwd", "old" }, { "IsDisable", 0 }, { "IsDefault", 1 } });
+
+            Assert.Equal(1, new IntelligentReportDataCheckLogic().UpdateCaPwd("12'34"));
+            Assert.Equal("12'34", db.ExecuteScalar("select crypt_ca_pwd from BusinessApp_CaServerCrypt").ToString());
+        }
+}
 }

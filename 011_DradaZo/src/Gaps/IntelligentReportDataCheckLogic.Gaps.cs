@@ -9,12 +9,6 @@ namespace DradaZo
 {
     public partial class IntelligentReportDataCheckLogic
     {
-        /// <summary>Number of rows the select <paramref name="sql"/> returns (PrintReportList counts earlier data with it); the table name is the result table's.</summary>
-        public int GetTableCount(string sql, string tableName)
-        {
-            DataSet ds = (DataSet)dataOperate.GetDataSet(sql);
-            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0].Rows.Count : 0;
-        }
 
         private static decimal SubtractDecimal(decimal minuend, decimal subtrahend)
         {
