@@ -534,7 +534,7 @@ namespace DradaZo
 
             foreach (Entities.MatchingDocuments.Ledger ledger in ledgers)
             {
-                keys.Add(ledger.ID.ToString());
+                keys.Add(ledger.ledger_ID.ToString());
             }
 
             count = keys.Count();
