@@ -293,6 +293,43 @@ namespace TorvoNix
 
         #endregion
 
+        #region 出口冲减(cjsb_info)
+
+        /// <summary>
+        /// 料单号已存在: true when another cjsb_info row (not the one of keyValue) holds the list
+        /// number y_ldlp_no; the value goes in as a query parameter.
+        /// </summary>
+        public bool SelectCjsbLdlpno(string ldlpNo, string keyValue)
+        {
+            DataSet ds = dataOperate.Query("cjsb_info", new[] { Tuple.Create("y_ldlp_no", QueryCondition.等于, (object)(ldlpNo ?? string.Empty)) });
+            if (ds == null || ds.Tables.Count == 0)
+                return false;
+            return ds.Tables[0].Rows.Cast<DataRow>().Any(row => !string.Equals(row["cjsb_ID"].ToString(), keyValue ?? string.Empty));
+        }
+
+        /// <summary>
+        /// 新增出口冲减: the row into cjsb_info, each column of the table taking the entity's value
+        /// of the same name (null strings as empty strings)
+        /// </summary>
+        public int InsertIntoCjsbData(DetailEntities.WM.cjsb_info cjsbInfo)
+        {
+            Dictionary<string, object> data = new Dictionary<string, object>();
+            foreach (string column in GetTableColNames("cjsb_info"))
+            {
+                System.Reflection.PropertyInfo property = typeof(DetailEntities.WM.cjsb_info).GetProperty(column);
+                if (property == null)
+                    continue;
+                object value = property.GetValue(cjsbInfo, null);
+                if (value == null && property.PropertyType == typeof(string))
+                    value = string.Empty;
+                if (value != null)
+                    data[column] = value;
+            }
+            return InsertData(data, "cjsb_info");
+        }
+
+        #endregion
+
         #region 增改
 
         public int InsertData(Dictionary<string, object> data, string tableName)

@@ -501,6 +501,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
                 return;
             }
+            // the WM tables with their own add/modify dialogs
+            if (AsEntity is DetailEntities.WM.cjsb_info)
+            {
+                OffsetWinModificationViewModel offsetVm = new OffsetWinModificationViewModel();
+                offsetVm.IsDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAdd(), offsetVm, row);
+                return;
+            }
+            if (AsEntity is DetailEntities.WM.cmdy_info)
+            {
+                AddUpdCmdyInfoViewModel cmdyVm = new AddUpdCmdyInfoViewModel();
+                cmdyVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddWMCmCdAdjust(), cmdyVm, row);
+                return;
+            }
             if (row == null)
             {
                 MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);

@@ -18,6 +18,24 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         public Dictionary<string, ColumnTemp> SelectedDCLeftShow = new Dictionary<string, ColumnTemp>();
 
+        /// <summary>the DBTS tab of the open screen (the add/modify dialogs opened from it refresh through it)</summary>
+        public static DBTSViewModel instance;
+
+        public DBTSViewModel()
+        {
+            instance = this;
+        }
+
+        /// <summary>
+        /// 刷新集合: a row saved by a dialog opened from the DBTS tab. Its grid (ObraRen DBTSViewModel.3,
+        /// whose RefreshCollection replaces the row there) is not built yet, so the row is refreshed in
+        /// the screen's grid; this goes when that piece comes in.
+        /// </summary>
+        public void RefreshCollection(Selected dataEntity, string keyValue)
+        {
+            DetailCollectingViewModel.instance.RefreshCollection(dataEntity, keyValue);
+        }
+
         /// <summary>勾选的行</summary>
         public Dictionary<string, Selected> SelectedRows = new Dictionary<string, Selected>();
 

@@ -177,7 +177,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // The same str is reused for every check, and each failed check adds its message text
             // to the first grid.
-            if (!_batchModifying.CheckInputData(_filedsInfo, "sb_ym", CjsbInfo.sb_ym, ref str, ""))
+            if (!_batchModifying.CheckInputData(_filedsInfo, "sb_ym", CjsbInfo.sb_ym, out str, ""))
             {
                 isOk = false;
                 Sb_ymRedErr = true;
@@ -185,21 +185,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
 
-            if (!_batchModifying.CheckInputData(_filedsInfo, "sb_pc", CjsbInfo.sb_pc, ref str, ""))
+            if (!_batchModifying.CheckInputData(_filedsInfo, "sb_pc", CjsbInfo.sb_pc, out str, ""))
             {
                 isOk = false;
                 Sb_pcRedErr = true;
                 DataGridOneItemsSource.Add("报关批次：" + str);
             }
 
-            if (!_batchModifying.CheckInputData(_filedsInfo, "sb_no", CjsbInfo.sb_no, ref str, ""))
+            if (!_batchModifying.CheckInputData(_filedsInfo, "sb_no", CjsbInfo.sb_no, out str, ""))
             {
                 isOk = false;
                 Sb_noRedErr = true;
                 DataGridOneItemsSource.Add("报关序号：" + str);
             }
             // The rule looked up for "ldlp_no" is applied to the y_ldlp_no value.
-            if (!_batchModifying.CheckInputData(_filedsInfo, "ldlp_no", CjsbInfo.y_ldlp_no, ref str, ""))
+            if (!_batchModifying.CheckInputData(_filedsInfo, "ldlp_no", CjsbInfo.y_ldlp_no, out str, ""))
             {
                 isOk = false;
                 Ldlp_noRedErr = true;
@@ -215,7 +215,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataGridTwoItemsSource.Add("料单号已经存在，请重新输入");
             }
 
-            if (!_batchModifying.CheckInputData(_filedsInfo, "note", CjsbInfo.note, ref str, ""))
+            if (!_batchModifying.CheckInputData(_filedsInfo, "note", CjsbInfo.note, out str, ""))
             {
                 isOk = false;
                 DataGridOneItemsSource.Add("备注：" + str);
