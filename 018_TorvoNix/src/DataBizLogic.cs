@@ -293,6 +293,44 @@ namespace TorvoNix
 
         #endregion
 
+        #region 收汇/不能收汇 dialogs (WM cksh_info / bnsh_info)
+
+        /// <summary>
+        /// 币制新汇率: the currency row of the bicode table (CurrencyType) whose column `name` holds
+        /// `value` gets new_hl; values go in as parameters.
+        /// </summary>
+        public bool Set_bicode_new_hl(string value, string newHl, string name)
+        {
+            return UpdateData(new Dictionary<string, object> { { name, value ?? string.Empty }, { "new_hl", BizFunction.ToDecimal(newHl) } }, "bicode", name);
+        }
+
+        /// <summary>
+        /// 报关单: the export declaration rows (Export_Detail_Declaration) of the customs declaration
+        /// number, whose inv_no the dialogs fill in. The table holds no declare flag, so the rows are
+        /// the same in either mode (isDeclare).
+        /// </summary>
+        public DataSet Sel_ds_shhx_data_bgd(string bgdNo, bool isDeclare)
+        {
+            return dataOperate.Query("Export_Detail_Declaration", new[] { Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)) });
+        }
+
+        /// <summary>
+        /// DBTS 关封单: the dbts_info rows of the declaration number; in declare mode (isDeclare) only
+        /// the rows already declared (sb_flag '1'), as the screen marks them.
+        /// </summary>
+        public DataSet Sel_ds_shhx_data_bgdDbts(string bgdNo, bool isDeclare)
+        {
+            List<Tuple<string, QueryCondition, object>> conditions = new List<Tuple<string, QueryCondition, object>>
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty))
+            };
+            if (isDeclare)
+                conditions.Add(Tuple.Create("sb_flag", QueryCondition.等于, (object)"1"));
+            return dataOperate.Query("dbts_info", conditions.ToArray());
+        }
+
+        #endregion
+
         #region 出口冲减(cjsb_info)
 
         /// <summary>

@@ -25,6 +25,13 @@ namespace Entities
             get { return this._name; }
             set { this._name = value; }
         }
+        private string _jhfsname;
+        /// <summary>结汇方式名称 (the jhfsname column of the settlement-method rows the dialogs list)</summary>
+        public string jhfsname
+        {
+            get { return this._jhfsname; }
+            set { this._jhfsname = value; }
+        }
         private string _xy_flag;
         public string xy_flag
         {

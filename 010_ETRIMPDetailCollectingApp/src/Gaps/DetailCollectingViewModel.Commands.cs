@@ -516,6 +516,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddWMCmCdAdjust(), cmdyVm, row);
                 return;
             }
+            if (AsEntity is DetailEntities.WM.cksh_info)
+            {
+                AddUpdCkshInfoViewModel ckshVm = new AddUpdCkshInfoViewModel();
+                ckshVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddWMExportForeignExchange(), ckshVm, row);
+                return;
+            }
+            if (AsEntity is DetailEntities.WM.bnsh_info)
+            {
+                AddUpdBnshInfoViewModel bnshVm = new AddUpdBnshInfoViewModel();
+                bnshVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddWMCantExchange(), bnshVm, row);
+                return;
+            }
             if (row == null)
             {
                 MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);

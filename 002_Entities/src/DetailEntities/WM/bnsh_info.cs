@@ -19,7 +19,7 @@ namespace DetailEntities.WM
         private string _flag;
         private DateTime? _htsh_date;
         private string _inv_no;
-        private DateTime? _jxs_date;
+        private DateTime _jxs_date;
         private string _ksh_code;
         private decimal _rmb_amt;
         private string _sb_flag;
@@ -47,7 +47,7 @@ namespace DetailEntities.WM
         public string flag { get { return _flag; } set { _flag = value; this.NotifyPropertyChanged("flag"); } }
         public DateTime? htsh_date { get { return _htsh_date; } set { _htsh_date = value; this.NotifyPropertyChanged("htsh_date"); } }
         public string inv_no { get { return _inv_no; } set { _inv_no = value; this.NotifyPropertyChanged("inv_no"); } }
-        public DateTime? jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
+        public DateTime jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
         public string ksh_code { get { return _ksh_code; } set { _ksh_code = value; this.NotifyPropertyChanged("ksh_code"); } }
         public decimal rmb_amt { get { return _rmb_amt; } set { _rmb_amt = value; this.NotifyPropertyChanged("rmb_amt"); } }
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }

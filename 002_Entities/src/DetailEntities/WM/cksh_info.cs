@@ -18,7 +18,7 @@ namespace DetailEntities.WM
         private string _inv_no;
         private string _jhfscode;
         private string _jhfsname;
-        private DateTime? _jxs_date;
+        private DateTime _jxs_date;
         private string _ksh_code;
         private decimal _rmb_amt;
         private string _sb_flag;
@@ -45,7 +45,7 @@ namespace DetailEntities.WM
         public string inv_no { get { return _inv_no; } set { _inv_no = value; this.NotifyPropertyChanged("inv_no"); } }
         public string jhfscode { get { return _jhfscode; } set { _jhfscode = value; this.NotifyPropertyChanged("jhfscode"); } }
         public string jhfsname { get { return _jhfsname; } set { _jhfsname = value; this.NotifyPropertyChanged("jhfsname"); } }
-        public DateTime? jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
+        public DateTime jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
         public string ksh_code { get { return _ksh_code; } set { _ksh_code = value; this.NotifyPropertyChanged("ksh_code"); } }
         public decimal rmb_amt { get { return _rmb_amt; } set { _rmb_amt = value; this.NotifyPropertyChanged("rmb_amt"); } }
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }

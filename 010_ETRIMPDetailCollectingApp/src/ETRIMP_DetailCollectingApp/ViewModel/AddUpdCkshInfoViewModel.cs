@@ -607,7 +607,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ErroEntity = new WMCkshInfoIsErrorEntity();
             base.BaseAllFiledCheck(DataEntity, true, ErroEntity, false, null);
 
-            logic.CheckWmShFlag((DetailEntities.Selected)DataEntity, DataGridOneItemsSource, ErroEntity,IsDBTS);
+            logic.CheckWmShFlag(DataEntity, DataGridOneItemsSource, ErroEntity,IsDBTS);
 
             // These positive-value rules run after the base field checks. A field can therefore
             // collect more than one message.
