@@ -19,6 +19,16 @@ namespace DradaZo
         }
 
         /// <summary>
+        /// 智能报表审核状态: the review state (shzt) of the first report record, empty when there is none.
+        /// </summary>
+        public string GetCheckState()
+        {
+            string state = string.Empty;
+            GetRdxxValue("shzt", ref state);
+            return state;
+        }
+
+        /// <summary>
         /// 根据输入列名，获取首条上报记录中该列的值
         /// </summary>
         public void GetRdxxValue(string colName,ref string colValue)

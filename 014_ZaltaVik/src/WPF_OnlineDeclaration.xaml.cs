@@ -8,6 +8,7 @@ namespace ZaltaVik
         public WPF_OnlineDeclaration()
         {
             InitializeComponent();
+            DataContext = new ZaltaVik.ViewModel.DeclarationProgressViewModel();
         }
 
         /// <summary>

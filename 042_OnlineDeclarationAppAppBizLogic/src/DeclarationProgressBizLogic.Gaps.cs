@@ -18,6 +18,13 @@ namespace OnlineDeclarationAppAppBizLogic
 {
     public partial class DeclarationProgressBizLogic
     {
+        /// <summary>The program's saved setting of this name (app settings), else the default the caller hands.</summary>
+        public object GetS026Value(string key, object defaultValue)
+        {
+            string value = System.Configuration.ConfigurationManager.AppSettings[key];
+            return value ?? defaultValue;
+        }
+
         /// <summary>单引号转义</summary>
         private static string SQLSpecialCharHandle(string value)
         {

@@ -122,8 +122,8 @@ namespace ZaltaVik.ViewModel
 			// the count is set to 0, the progress display is cleared and the search button is
 			// restored, so the caller still gets a valid out value.
 			if (!platformProcessing.BizCheckCaPwd(
-					isValidatePwdOffline: true, 
-					caPassWord: ref passWord))
+					true, 
+					ref passWord))
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() => ApplicationHelper.instance.SetStateProcess(0, "", false)), new object[0]);
                 displayCount = 0;
@@ -137,12 +137,12 @@ namespace ZaltaVik.ViewModel
 				// The list is built on this worker thread and only assigned to the grid inside the
 				// dispatcher callback, because bound collections must be set on the UI thread.
 				list = new ObservableCollection<YcsblshInfo>(this.RnCNV0inCL.GetYcsblshInfoYSOnCondition(
-						sWhere: condition, 
-						sWhere1: null, 
-						jlsl: pageSize, 
-						dqym: currentPage, 
-						jlsldjg: out displayCount, 
-						sortField: sortFields));
+						condition, 
+						null, 
+						pageSize, 
+						currentPage, 
+						out displayCount, 
+						sortFields));
 				Action loadSaveAction = delegate
 				{
 					ApplicationHelper.instance.SetStateProcess(0, "", false);
@@ -219,8 +219,8 @@ namespace ZaltaVik.ViewModel
             string passWord = "";
 			ETRIMP_BusinessLogic.PlatformProcessing platformProcessing = new ETRIMP_BusinessLogic.PlatformProcessing();
 			if (!platformProcessing.BizCheckCaPwd(
-					isValidatePwdOffline: true, 
-					caPassWord: ref passWord))
+					true, 
+					ref passWord))
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() => ApplicationHelper.instance.SetStateProcess(0, "", false)), new object[0]);
                 displayCount = 0;

@@ -43,7 +43,7 @@ namespace ZaltaVik.ViewModel
                 List<YcsblshInfo> list = DataGridCollection.ToList();
                 list.ForEach(item =>
                 {
-                    if (item.ycsblsh_ID.Equals(SelectedItem.ycsblsh_ID))
+                    if (item.ycsblsh_ID.Equals(SelectedDataItem.ycsblsh_ID))
                     {
                         // Only the filed record's status changes; the others keep theirs.
                         item.tzzt = "";
@@ -89,7 +89,7 @@ namespace ZaltaVik.ViewModel
             webBrowser1.Dock = DockStyle.Fill;
             webBrowser1.Navigate(url);
             // The completion handler is attached on each call, once per navigation request.
-            webBrowser1.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser1_DocumentCompleted);
+            webBrowser1.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(wb1_DocumentCompleted);
         }
     }
 }
