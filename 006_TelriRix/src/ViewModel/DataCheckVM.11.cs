@@ -1,6 +1,7 @@
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using ElraDor.Model;
 using ElraDor.ResourceDic.Helper;
 using MiroMex;
 using TelriRix.Model;

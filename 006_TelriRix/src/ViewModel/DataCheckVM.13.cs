@@ -202,10 +202,10 @@ namespace TelriRix.ViewModel
 					{
 						foreach (var declaration in declarations)
 						{
-							if (TextEquals(GetBgdNo(declaration), summary.bgd_no))
+							if (TextEquals(GetBgdNo(declaration), summary.GetFirst()))
 							{
-								SetSumYbAmount(declaration, summary.GetSum());
-								SetCountNum(declaration, summary.GetCount());
+								SetSumYbAmount(declaration, summary.GetSecond());
+								SetCountNum(declaration, summary.GetThird());
 							}
 						}
 					}

@@ -255,7 +255,7 @@ namespace TelriRix.ViewModel
                 {
                     BgdIdCollector collector = new BgdIdCollector();
                     collector.Owner = this;
-                    collector.CollectedIds = new List<string>();
+                    collector.Statements = new List<string>();
                     foreach (DataCheckTdcodeModel item in tdcodeModels)
                     {
                         List<string> ckbgdIdList = item.ckbgdIdList;
@@ -264,19 +264,19 @@ namespace TelriRix.ViewModel
                         // code.
                         if (GetTdcodeFlag(item))
                         {
-                            ckbgdIdList.ForEach(collector.CollectFlagged);
+                            ckbgdIdList.ForEach(collector.AddUpdate);
                         }
                         else
                         {
-                            ckbgdIdList.ForEach(collector.CollectUnflagged);
+                            ckbgdIdList.ForEach(collector.AddClearUpdate);
                         }
                         EditTdcode(new OptionXmlCommon(), GetTdCode(item), GetTdcodeFlag(item).ToString());
                     }
                     // The user-defined rules run only when at least one document id was collected,
                     // and they run before the worker starts.
-                    if (collector.CollectedIds.Count() > 0)
+                    if (collector.Statements.Count() > 0)
                     {
-                        declarationQuery.UserDefineExecute(collector.CollectedIds);
+                        declarationQuery.UserDefineExecute(collector.Statements);
                     }
                 }
                 StartWorkerAsync(backgroundWorker);

@@ -45,7 +45,7 @@ namespace TelriRix.ViewModel
                 public void AppendDeclarationLine(CustomsDeclarationForExport e)
                 {
                     Builder.Append(string.Format((string)Resources2.CryptoHelper.DecryptPayloadText(12498), e.ckbgd_ID));
-                    Parent.Rwn99tSgfHv.Add(e.ckbgd_ID);
+                    Parent.RemovedCodes.Add(e.ckbgd_ID);
                 }
 
                 public bool MatchesColumn(CustomsDeclarationForExport e)

@@ -97,7 +97,7 @@ namespace TelriRix.ViewModel
                 List<ColumnTemp> columns = declarationQuery.SelectDbfcodeForHistoricalData<ColumnTemp>() as List<ColumnTemp>;
                 columnContext.Lines = new List<string>();
                 columnContext.RemovedCodes = new List<string>();
-                columns.ForEach(columnContext.CollectColumn);
+                columns.ForEach(columnContext.CollectColumnLines);
                 // Declarations are removed only when at least one statement line was collected and
                 // the batch reports success. A failed batch leaves the list unchanged.
                 if (columnContext.Lines.Count > 0 && declarationQuery.UserDefineExecute(columnContext.Lines))
