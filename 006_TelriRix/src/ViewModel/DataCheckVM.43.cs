@@ -209,7 +209,7 @@ namespace TelriRix.ViewModel
             {
                 // Codes are trimmed before the lookup, but the lookup itself is exact and
                 // case-sensitive. A null ckbgd_ID throws NullReferenceException.
-                return !ExcludedCodes.Contains(e.Commodity.ckbgd_ID.Trim());
+                return !ExcludedCodes.Contains(e.GetFirst().ckbgd_ID.Trim());
             }
         }
 
@@ -220,7 +220,7 @@ namespace TelriRix.ViewModel
             public bool IsNotExcluded(DeclarationPairs.DeclarationCommodityJoin<TelriRix.Model.CustomsDeclarationForExportDataConfirm, Entities.CommodityCode> e)
             {
                 // Same rule as CheckState.IsNotExcluded; both must stay in step.
-                return !ExcludedCodes.Contains(e.Commodity.ckbgd_ID.Trim());
+                return !ExcludedCodes.Contains(e.GetFirst().ckbgd_ID.Trim());
             }
         }
 
