@@ -34,6 +34,11 @@ namespace ElraDor.LogTools
             Error(ex, message);
         }
 
+        public static void WriteLog(string source, Exception ex)
+        {
+            WriteExceptionLog(ex, source);
+        }
+
         public static void WriteLog(string message)
         {
             CommonFunctions.WriteLog(message);

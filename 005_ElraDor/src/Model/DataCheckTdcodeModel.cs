@@ -20,6 +20,9 @@ namespace ElraDor.Model
             get { return _tdname; }
             set { _tdname = value; RaisePropertyChanged("tdname"); }
         }
+        /// <summary>the declaration ids of this trade mode (the user-defined rule updates them)</summary>
+        public System.Collections.Generic.List<string> ckbgdIdList { get; set; }
+
         private bool _isSetting;
         public bool isSetting
         {

@@ -15,6 +15,7 @@ using MahApps.Metro.Controls;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
+using ETRIMP_Common;
 
 namespace TelriRix.ViewModel
 {

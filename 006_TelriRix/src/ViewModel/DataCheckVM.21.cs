@@ -245,7 +245,7 @@ namespace TelriRix.ViewModel
                     {
                         // Sequence number is padded to two digits, so 3 becomes "03" and ordering
                         // stays consistent within a declaration.
-                        itemKey = string.Concat(GetBgdNo(eitem), GetResourceString(2278), GetSpxh(eitem).PadLeft(2, '0'));
+                        itemKey = string.Concat(GetBgdNo(eitem), GetResourceString(2278), ((string)GetSpxh(eitem)).PadLeft(2, '0'));
                     }
                     decimal ybRate = GetYbRate2(eitem);
                     decimal usdRate = GetUsdRate2(eitem);

@@ -19,6 +19,7 @@ using HtmlAgilityPack;
 using System.Data;
 using System.Windows;
 using System.Timers;
+using ElraDor.LogTools;
 
 namespace TelriRix.ViewModel
 {

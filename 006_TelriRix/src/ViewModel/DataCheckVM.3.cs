@@ -14,6 +14,7 @@ using DetailEntities.SC;
 using DDIT.OnlineDeclare;
 using Entities.CustomsDeclaration;
 using System.Windows.Threading;
+using ElraDor.Model;
 
 namespace TelriRix.ViewModel
 {

@@ -167,7 +167,7 @@ namespace TelriRix.ViewModel
                 result = false;
                 sql = string.Empty;
                 sqlList = new List<string>();
-                sql = GetResourceString(18924);
+                sql = (string)GetResourceString(18924);
                 if (CollectionsKzm_Cmcode.Count > 0)
                 {
                     foreach (CustomsDeclarationForCheckCmcode item in CollectionsKzm_Cmcode)

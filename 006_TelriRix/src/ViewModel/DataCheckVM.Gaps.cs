@@ -63,7 +63,7 @@ namespace TelriRix.ViewModel
         /// model, the effective codes and the declaration numbers of the row being recorded. Its
         /// fields are the ones the check reads and writes; declared nowhere in the repository.
         /// </summary>
-        private sealed class CheckResultState
+        private sealed partial class CheckResultState
         {
             public DataCheckVM DataCheckOwner;
 

@@ -152,7 +152,7 @@ namespace TelriRix.ViewModel
         // UI helpers
         internal static object GetCommandEventArgs(ExCommandParameter e) { return e.EventArgs; }
         internal static object GetParentObject(DependencyObject e) { return VisualTreeHelper.GetParent(e); }
-        internal static int GetTableCount(DataTableCollection tables) { return tables.Count; }
+        internal static int GetTableCount(object tables) { return ((DataTableCollection)tables).Count; }
 
         internal static DataGridRow GetDataGridRow(FrameworkElement element)
         {
