@@ -395,5 +395,15 @@ namespace Entities.CustomsDeclaration
 	public string ref_ckbgd_id { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 	public string i_e_type { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 	public string amount { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+	// columns 006's data check reads (the customs-side ids and dates of the declaration)
+	public string cus_no { get; set; }
+	public System.DateTime DeclEdate { get; set; }
+	public string Customs_ID { get; set; }
+	public string Order_id { get; set; }
+	public string CmplxCntntType { get; set; }
+	public string CargoCmplxCntnt { get; set; }
+	public string WaybillInfoID { get; set; }
+	public string ProductGuid { get; set; }
+	public string CargoNo { get; set; }
   }
 }

@@ -32,6 +32,11 @@ namespace TelriRix.Model
         public string PortCode { get => kacode; set => kacode = value; }
         public string DestinationCountry { get => ydg; set => ydg = value; }
         public string Remark { get => note; set => note = value; }
+        public string ID { get => ckbgd_ID; set => ckbgd_ID = value; }
+        /// <summary>the freight, insurance and other-charge currencies (deal_hl matches the rates on them)</summary>
+        public string ckbgd_cy1 { get => yf_bz; set => yf_bz = value; }
+        public string ckbgd_zf_curr { get => bf_bz; set => bf_bz = value; }
+        public string ckbgd_zx_curr { get => zf_bz; set => zf_bz = value; }
         public string DeclareType { get; set; }
         public string EmsNo { get; set; }
         public string InvoiceDate { get; set; }
