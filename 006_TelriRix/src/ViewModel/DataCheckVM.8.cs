@@ -118,7 +118,7 @@ namespace TelriRix.ViewModel
                     .GroupBy(GetRowDeclaration)
                     .SelectMany(GroupRowsOrEmpty, CreateGroupRowPair)
                     .Where(HasMultipleRows)
-                    .Select(GetDuplicateRow)
+                    .Select(GetGroupRow)
                     .ToList();
 
                 state.cmcode = null;
