@@ -104,7 +104,7 @@ namespace TelriRix.ViewModel
                     .GroupJoin(
                         this.declarations
                             .Join(this.commodityCodes, ConvertOuterText, ConvertFjText, CreateCommodityPair)
-                            .Where(IsCommodityPairMatched)
+                            .Where(IsActiveCommodityPair)
                             .Select(MakeCommodityIdItem),
                         ConvertCommodityText, GetCommodityItemId, CreateDeclarationIdItems)
                     .Where(HasNoItems)

@@ -17,16 +17,16 @@ namespace TelriRix.ViewModel
         // reads nothing and WriteMember writes nothing).
         private static readonly string HiddenColumn = string.Empty;
 
-        /// <summary>the row's value under the column/member name (DataRow column or property); null when it has none</summary>
+        /// <summary>the row's value under the column/member name (DataRow column or property); empty when it has none</summary>
         internal static object ReadMember(object row, string name)
         {
             if (row == null || string.IsNullOrEmpty(name))
-                return null;
+                return string.Empty;
             DataRow dataRow = row as DataRow;
             if (dataRow != null)
-                return dataRow.Table.Columns.Contains(name) ? dataRow[name] : null;
+                return dataRow.Table.Columns.Contains(name) ? dataRow[name] : string.Empty;
             PropertyInfo property = row.GetType().GetProperty(name);
-            return property == null ? null : property.GetValue(row, null);
+            return property == null ? string.Empty : property.GetValue(row, null);
         }
 
         internal static void WriteMember(object row, string name, object value)
@@ -80,7 +80,7 @@ namespace TelriRix.ViewModel
         internal static object GetDeclaredValue1(object e) { return ReadMember(e, "fd_qnt"); }
         internal static object GetDeclaredValue2(object e) { return ReadMember(e, "fd2_qnt"); }
         internal static object GetBarcode(object e) { return ReadMember(e, "BarCode"); }
-        internal static object GetFjCode(object e) { return ReadMember(e, "fjbh"); }
+        internal static object GetFjCode(object e) { return ReadMember(e, "cmcode"); }
         internal static object GetExportSortKey(object e) { return ReadMember(e, "ckbgd_ID"); }
         internal static object GetUpdateValue(object e) { return ReadMember(e, "ckbgd_ID"); }
 
@@ -97,7 +97,7 @@ namespace TelriRix.ViewModel
         internal static object GetModelField(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetNameField(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetStringField(object e) { return ReadMember(e, HiddenColumn); }
-        internal static object GetCellValue(object e) { return ReadMember(e, HiddenColumn); }
+        internal static object GetCellValue(object e) { return ReadMember(e, "cmcode"); }
         internal static object GetLookupValue(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetReferenceValue(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetSafeValue(object e) { return ReadMember(e, HiddenColumn); }
