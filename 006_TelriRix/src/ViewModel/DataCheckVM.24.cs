@@ -100,7 +100,7 @@ namespace TelriRix.ViewModel
             sql = sql + " case when max(to_number(SB_NO)) is null THEN '' ELSE max(to_number(SB_NO)) END SB_NO";
             sql = sql + " from " + tabName;
             sql = sql + " where substr(LP_CODE,1,6)='" + EscapeSqlText(sb_ym) + "'";
-            ds = declarationQuery.GetTableInfo2(sql);
+            ds = declarationQuery.GetTableInfo(sql);
             try
             {
                 if ((ds != null) && ds.Tables.Count > 0)
@@ -169,7 +169,7 @@ namespace TelriRix.ViewModel
             DataSet ds = null;
 
             strSql = CryptoHelper.DecryptPayloadText(48526) + tabName + GetTableSuffix(tabName);
-            ds = declarationQuery.GetTableInfo2(strSql);
+            ds = declarationQuery.GetTableInfo(strSql);
             try
             {
                 for (int i = 0; i <= (ds.Tables[0].Rows.Count - 1); i++)
@@ -247,7 +247,7 @@ namespace TelriRix.ViewModel
             List<string> the_Data = new List<string>();
 
             strSql = CryptoHelper.DecryptPayloadText(48526) + tabName + GetTableSuffix(tabName);
-            ds = declarationQuery.GetTableInfo2(strSql);
+            ds = declarationQuery.GetTableInfo(strSql);
             try
             {
                 //收集不重复的申报年月

@@ -285,7 +285,7 @@ namespace TelriRix.ViewModel
             t.Enabled = true;
             // The handler is attached after Enabled is set, which works only because the first
             // tick comes 1000 ms later.
-            t.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
+            t.Elapsed += new System.Timers.ElapsedEventHandler(OnTick);
         }
 
         /// <summary>
