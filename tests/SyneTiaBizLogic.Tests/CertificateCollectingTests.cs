@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -154,6 +154,39 @@ namespace SyneTiaBizLogic.Tests
             Assert.Single(screen.ConfirmationDb);
             Assert.Equal("c1", screen.ConfirmationDb[0].ckbgd_ID);
             Assert.Equal("free", screen.ConfirmationDb[0].hgcmname);
+        }
+
+        [Fact]
+        public void DeletingSelectedCertificatesRemovesThemByTheTablesKeyColumn()
+        {
+            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "sb_no", "0001" } }, "kjdl_info");
+            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k2" }, { "sb_no", "0002" } }, "kjdl_info");
+            var selected = new kjdl_info { RecordId = "k1" };
+
+            // as the collection screen's delete worker: the type's table, each record by its key
+            string table = SyneTia.XtHelper.GetXtName(selected.GetType().Name, CommonEnum.XtHelperType.WMCertification);
+            Assert.Equal(1, query.DeleteData(table, selected.GetPrimaryKeyName(), selected.GetPrimaryKeyValue()));
+
+            Assert.Equal("k2", query.SelectFromSQLContent("select kjdl_ID from kjdl_info").Rows[0][0]);
+            Assert.Equal(1, query.Sel_TabCount("kjdl_info"));
+        }
+
+        [Fact]
+        public void DeclaringSelectedCertificatesWritesOnlyThoseRecords()
+        {
+            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "ss_ym", "202401" }, { "sb_no", "0001" } }, "kjdl_info");
+            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k2" }, { "ss_ym", "202401" }, { "sb_no", "0002" } }, "kjdl_info");
+            // as the collection screen opens the declaration: the chosen type's table and key column
+            GlobalSystemParam.YcsbTabName = SyneTia.XtHelper.GetXtName("kjdl_info", CommonEnum.XtHelperType.WMCertification);
+            string runFolder = Path.Combine(dir, "run1");
+
+            var result = (object[])new DeclarationDataLogic().DeclarationData(true, SbType.其他, "202401", runFolder, false, "", new kjdl_info().GetPrimaryKeyName(), "'k2'", false, "", true, "");
+
+            Assert.Equal(new object[] { "kjdl_info", 1 }, result);
+            var written = new System.Data.DataSet();
+            written.ReadXml(Path.Combine(runFolder, "kjdl_info_202401.xml"));
+            Assert.Equal("0002", written.Tables[0].Rows[0]["sb_no"]);
+            Assert.Single(written.Tables[0].Rows);
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace CertificationEntities.SC
 
         public string GetPrimaryKeyName()
         {
-            return "GUID";
+            return "bgdh"; // the table's key column (the edit dialog's key field); the record's GUID is stored there
         }
 
         public string GetPrimaryKeyValue()

@@ -66,7 +66,7 @@ namespace CertificationEntities.SC
 
         public string GetPrimaryKeyName()
         {
-            return "GUID";
+            return "SB_ITEM_NO"; // the table's key column (the edit dialog's key field); the record's GUID is stored there
         }
 
         public string GetPrimaryKeyValue()

@@ -148,7 +148,7 @@ namespace CertificationEntities.SC
                 // first attribute is some other type makes the cast yield null, so Label must come
                 // first on any attributed property.
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == "Key")
-                    return property.Name;
+                    return "kjdl_ID"; // the table's key column (the edit dialog's key field), not the property name
             }
             // This is reached only when no property carries the "Key" label.
             return null;

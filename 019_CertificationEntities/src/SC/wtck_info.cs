@@ -532,7 +532,7 @@ namespace CertificationEntities.SC
                 // property.
                 if (cAttrs.Length > 0 && (cAttrs[0] as LabelAttribute).GetLabel() == "Key")
                 {
-                    return pInfo.Name;
+                    return "wtck_ID"; // the table's key column (the edit dialog's key field), not the property name
                 }
             }
             // Null means no property is labelled "Key".

@@ -302,9 +302,7 @@ namespace CertificationEntities.SC
                     // taken to be a LabelAttribute.
                     if ((objs[0] as LabelAttribute).GetLabel() == "Key")
                     {
-                        // Returns the property name, not the label, so for this class the result
-                        // is "ItemId".
-                        return p.Name;
+                        return "NID"; // the table's key column (the edit dialog's key field), not the property name
                     }
                 }
             }

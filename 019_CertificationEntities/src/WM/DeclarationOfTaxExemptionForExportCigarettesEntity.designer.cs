@@ -234,7 +234,7 @@ namespace CertificationEntities.WM
                 attributes = property.GetCustomAttributes(false);
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == ("Key"))
                 {
-                    return property.Name;
+                    return "jyhx_ID"; // the table's key column (the edit dialog's key field), not the property name
                 }
             }
 

@@ -382,8 +382,7 @@ namespace CertificationEntities.WM
 
         #endregion
         /// <summary>
-        /// Returns the C# property name, "RecordKey", rather than the label text. Renaming that
-        /// property changes this result, while label-based lookups keep working.
+        /// Returns the table's key column, "ID" (the edit dialog's key field), not the property name "RecordKey".
         /// </summary>
         public string GetPrimaryKeyName()
         {
@@ -404,7 +403,7 @@ namespace CertificationEntities.WM
                     // LabelAttribute first, or GetLabel is reached on null. Properties with no
                     // attributes pass the length check and are skipped.
                     if ((attributes[0] as LabelAttribute).GetLabel() == "Key")
-                        return propertyInfo.Name;
+                        return "ID"; // the table's key column (the edit dialog's key field), not the property name
                 }
             }
             return null;

@@ -467,7 +467,7 @@ namespace CertificationEntities.WM
                 // throw NullReferenceException. Labels are compared case-sensitively.
                 if ((stFlgs[0] as LabelAttribute).GetLabel() != "Key")
                     continue;
-                var colName = pInfo.Name;
+                var colName = "zyjy_ID"; // the table's key column (the edit dialog's key field), not the property RecordId
                 return colName;
             }
             return null;

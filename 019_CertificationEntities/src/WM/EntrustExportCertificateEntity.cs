@@ -503,9 +503,7 @@ namespace CertificationEntities.WM
                 //プロパティの指定が「Key」の場合
                 if ("Key".Equals(((LabelAttribute)attributes[0]).GetLabel()))
                 {
-                    // The property name is returned, not the label or the field. With the current
-                    // labels this is "WtckId".
-                    return pi.Name;
+                    return "wtck_ID"; // the table's key column (the edit dialog's key field), not the property name
                 }
             }
             return null;

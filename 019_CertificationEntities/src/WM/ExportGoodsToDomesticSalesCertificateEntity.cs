@@ -692,12 +692,11 @@ namespace CertificationEntities.WM
                     LabelAttribute dataColumn = customAttributes[0] as LabelAttribute;
                     if (dataColumn.GetLabel() == "Key")
                     {
-                        return propertyInfo.Name;
+                        return "ckznx_ID"; // the table's key column (the edit dialog's key field), not the property name
                     }
                 }
             }
-            // Null means no property carries "Key". With the label on RecordId, this method yields
-            // "RecordId".
+            // Null means no property carries "Key".
             return null;
         }
 

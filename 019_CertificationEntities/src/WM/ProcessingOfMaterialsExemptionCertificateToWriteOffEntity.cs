@@ -471,7 +471,7 @@ namespace CertificationEntities.WM
                     // exact and case-sensitive.
                     if (((LabelAttribute)oAttrs[0]).GetLabel() == "Key")
                     {
-                        return p[i].Name;
+                        return "lljghx_ID"; // the table's key column (the edit dialog's key field), not the property name
                     }
                 }
             }

@@ -89,6 +89,9 @@ namespace SyneTia.ViewModel
                 return;
             }
             ((DataDeclarationViewModel)QueryWindow.DataContext).ViewTypeName = AsEntity.GetType().Name;
+            // the declaration run reads the chosen certificate type's table and filters the selection on its key column
+            ETRIMP_Common.GlobalSystemParam.YcsbTabName = XtHelper.GetXtName(AsEntity.GetType().Name, ETRIMP_Common.CommonEnum.XtHelperType.WMCertification);
+            ((DataDeclarationViewModel)QueryWindow.DataContext).PrimaryKeyName = ((IDataInfo)AsEntity).GetPrimaryKeyName();
 
             // With no selection the query window opens unfiltered: an empty id list and no title
             // or name query.
