@@ -135,7 +135,7 @@ namespace CertificationEntities.SC
         /// <summary>
         /// 获取主键的字段名称，这是为方便通用代码中的多数据表操作增加的。
         /// </summary>
-        /// <returns>如果不存在该属性则返回null，如果存在则返回成员的名称。</returns>
+        /// <returns>如果不存在该属性则返回null，如果存在则返回表的主键字段名 kjdl_ID。</returns>
         public string GetPrimaryKeyName()
         {
             // The first property in reflection order with a matching label wins. Properties

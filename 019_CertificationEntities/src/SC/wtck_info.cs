@@ -18,7 +18,7 @@ namespace CertificationEntities.SC
         /// </summary>	
         private string ss_ym2Id;
         /// <summary>
-        /// This label makes Id the property returned by GetPrimaryKeyName and GetPrimaryKeyValue.
+        /// This label makes Id the key: GetPrimaryKeyValue returns its value, GetPrimaryKeyName the column wtck_ID.
         /// Moving it moves the key.
         /// </summary>
         [Label("Key")]
