@@ -13,6 +13,7 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
     /// database: a feedback file, read as the screen reads it (DataSet.ReadXml), is written into the
     /// declaration table by UpdateDeclarationsWithVerification.
     /// </summary>
+    [Collection("local database")]
     public class FeedbackReadInTests : IDisposable
     {
         private readonly string dir;

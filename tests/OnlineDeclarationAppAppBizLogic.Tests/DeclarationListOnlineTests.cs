@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using DDIT.OnlineDeclare.Entities.ETAX;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace OnlineDeclarationAppAppBizLogic.Tests
+{
+    /// <summary>
+    /// The online query of the declaration-progress list (ExemptionTaxViewModel's query command ->
+    /// DeclarationProgressBizLogic.GetYcsblshInfoZSOnline, e-tax branch): each declaration of the tax
+    /// office's answer becomes one statement for the local list, an update where the local list already
+    /// holds that period/batch/form, an insert otherwise. Local SQLite database.
+    /// </summary>
+    [Collection("local database")]
+    public class DeclarationListOnlineTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public DeclarationListOnlineTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "declist-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "declist-test" };
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        private static ETaxZSSBResultEntity Declaration(string id, string ym, string pc, string lcName)
+        {
+            return new ETaxZSSBResultEntity { id = id, sbYm = ym, sbPc = pc, lcId = "LCIDX", lcName = lcName, shFlag = "P", maildate = "2026-11-05" };
+        }
+
+        [Fact]
+        public void TaxOfficeListUpdatesKnownDeclarationsAndInsertsNewOnes()
+        {
+            new DataOperate().ExecuteSql("create table Ycsb_ZSSB_Query (ID text, sb_ym text, sb_pc text, tabName text)");
+            new DataOperate().ExecuteSql("insert into Ycsb_ZSSB_Query (ID, sb_ym, sb_pc, tabName) values ('L1', '202611', '1', 'FormA')");
+            ETaxZSSBListResultEntity answer = new ETaxZSSBListResultEntity
+            {
+                CODE = "0",
+                ysbList = new List<ETaxZSSBResultEntity> { Declaration("D1", "202611", "1", "FormA"), Declaration("D2", "202611", "2", "FormA") }
+            };
+
+            List<string> sql = new DeclarationProgressBizLogic().GetSQLlist(answer, "YcsbOnline", "C001", new Dictionary<string, string>(), null);
+
+            Assert.Equal(2, sql.Count);
+            Assert.StartsWith("update ycsblshInfo", sql[0]);
+            Assert.Contains("YCSBLSH_ID='L1'", sql[0]);
+            Assert.StartsWith("insert into ycsblshInfo", sql[1]);
+        }
+
+        [Fact]
+        public void RefusedAnswerStopsTheList()
+        {
+            ETaxZSSBListResultEntity answer = new ETaxZSSBListResultEntity { CODE = "9", MSG = "refused" };
+
+            Assert.ThrowsAny<Exception>(() => new DeclarationProgressBizLogic().GetSQLlist(answer, "YcsbOnline", "C001", new Dictionary<string, string>(), null));
+        }
+    }
+}
