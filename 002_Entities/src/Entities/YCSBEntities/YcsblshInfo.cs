@@ -914,5 +914,59 @@ namespace Entities.YCSBEntities
 		    get { return _yhId; }
 		    set { _yhId = value; NotifyPropertyChanged("yhId"); }
 		}
+		private string _sbym;
+		public string sbym
+		{
+		    get { return _sbym; }
+		    set { _sbym = value; NotifyPropertyChanged("sbym"); }
+		}
+		private string _skssqy_mc;
+		public string skssqy_mc
+		{
+		    get { return _skssqy_mc; }
+		    set { _skssqy_mc = value; NotifyPropertyChanged("skssqy_mc"); }
+		}
+		private string _slswjg_dm;
+		public string slswjg_dm
+		{
+		    get { return _slswjg_dm; }
+		    set { _slswjg_dm = value; NotifyPropertyChanged("slswjg_dm"); }
+		}
+		private string _tyshxydm;
+		public string tyshxydm
+		{
+		    get { return _tyshxydm; }
+		    set { _tyshxydm = value; NotifyPropertyChanged("tyshxydm"); }
+		}
+		private string _YcsblshNo;
+		public string YcsblshNo
+		{
+		    get { return _YcsblshNo; }
+		    set { _YcsblshNo = value; NotifyPropertyChanged("YcsblshNo"); }
+		}
+		private string _YcsblshState;
+		public string YcsblshState
+		{
+		    get { return _YcsblshState; }
+		    set { _YcsblshState = value; NotifyPropertyChanged("YcsblshState"); }
+		}
+		private string _WDDID;
+		public string WDDID
+		{
+		    get { return _WDDID; }
+		    set { _WDDID = value; NotifyPropertyChanged("WDDID"); }
+		}
+		private string _WDDH;
+		public string WDDH
+		{
+		    get { return _WDDH; }
+		    set { _WDDH = value; NotifyPropertyChanged("WDDH"); }
+		}
+		private string _MSG_TYPE;
+		public string MSG_TYPE
+		{
+		    get { return _MSG_TYPE; }
+		    set { _MSG_TYPE = value; NotifyPropertyChanged("MSG_TYPE"); }
+		}
     }
 }
