@@ -2,6 +2,7 @@ using Entities.YCSBEntities;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ViewModel;
+using ElraDor.WPFCommonWindow;
 using System;
 using System.Linq;
 using System.Windows;
