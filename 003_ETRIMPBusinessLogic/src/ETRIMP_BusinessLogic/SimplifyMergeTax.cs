@@ -679,6 +679,16 @@ namespace ETRIMP_BusinessLogic
 
             return strSQL;
         }
+
+        /// <summary>
+        /// 疑点反馈处理: the statement that writes the handling text of a doubtful point (one feedback code of
+        /// one declaration month) into its feedback rows (shyd_fk.处理结果).
+        /// </summary>
+        public static string FeedBackDispose(string ydcode, string result, string sbym)
+        {
+            return "update shyd_fk set 处理结果='" + (result ?? "").Replace("'", "''") + "' where ydcode='" + (ydcode ?? "").Replace("'", "''")
+                + "' and sb_ym='" + (sbym ?? "").Replace("'", "''") + "'";
+        }
         #endregion
 
         #region
