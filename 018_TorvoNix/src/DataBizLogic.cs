@@ -293,6 +293,81 @@ namespace TorvoNix
 
         #endregion
 
+        #region 收汇/不能收汇 dialogs (WM cksh_info / bnsh_info)
+
+        /// <summary>
+        /// 币制新汇率: the currency row of the bicode table (CurrencyType) whose column `name` holds
+        /// `value` gets new_hl; values go in as parameters.
+        /// </summary>
+        public bool Set_bicode_new_hl(string value, string newHl, string name)
+        {
+            return UpdateData(new Dictionary<string, object> { { name, value ?? string.Empty }, { "new_hl", BizFunction.ToDecimal(newHl) } }, "bicode", name);
+        }
+
+        /// <summary>
+        /// 报关单: the export declaration rows (Export_Detail_Declaration) of the customs declaration
+        /// number, whose inv_no the dialogs fill in. The table holds no declare flag, so the rows are
+        /// the same in either mode (isDeclare).
+        /// </summary>
+        public DataSet Sel_ds_shhx_data_bgd(string bgdNo, bool isDeclare)
+        {
+            return dataOperate.Query("Export_Detail_Declaration", new[] { Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)) });
+        }
+
+        /// <summary>
+        /// DBTS 关封单: the dbts_info rows of the declaration number; in declare mode (isDeclare) only
+        /// the rows already declared (sb_flag '1'), as the screen marks them.
+        /// </summary>
+        public DataSet Sel_ds_shhx_data_bgdDbts(string bgdNo, bool isDeclare)
+        {
+            List<Tuple<string, QueryCondition, object>> conditions = new List<Tuple<string, QueryCondition, object>>
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty))
+            };
+            if (isDeclare)
+                conditions.Add(Tuple.Create("sb_flag", QueryCondition.等于, (object)"1"));
+            return dataOperate.Query("dbts_info", conditions.ToArray());
+        }
+
+        #endregion
+
+        #region 出口冲减(cjsb_info)
+
+        /// <summary>
+        /// 料单号已存在: true when another cjsb_info row (not the one of keyValue) holds the list
+        /// number y_ldlp_no; the value goes in as a query parameter.
+        /// </summary>
+        public bool SelectCjsbLdlpno(string ldlpNo, string keyValue)
+        {
+            DataSet ds = dataOperate.Query("cjsb_info", new[] { Tuple.Create("y_ldlp_no", QueryCondition.等于, (object)(ldlpNo ?? string.Empty)) });
+            if (ds == null || ds.Tables.Count == 0)
+                return false;
+            return ds.Tables[0].Rows.Cast<DataRow>().Any(row => !string.Equals(row["cjsb_ID"].ToString(), keyValue ?? string.Empty));
+        }
+
+        /// <summary>
+        /// 新增出口冲减: the row into cjsb_info, each column of the table taking the entity's value
+        /// of the same name (null strings as empty strings)
+        /// </summary>
+        public int InsertIntoCjsbData(DetailEntities.WM.cjsb_info cjsbInfo)
+        {
+            Dictionary<string, object> data = new Dictionary<string, object>();
+            foreach (string column in GetTableColNames("cjsb_info"))
+            {
+                System.Reflection.PropertyInfo property = typeof(DetailEntities.WM.cjsb_info).GetProperty(column);
+                if (property == null)
+                    continue;
+                object value = property.GetValue(cjsbInfo, null);
+                if (value == null && property.PropertyType == typeof(string))
+                    value = string.Empty;
+                if (value != null)
+                    data[column] = value;
+            }
+            return InsertData(data, "cjsb_info");
+        }
+
+        #endregion
+
         #region 增改
 
         public int InsertData(Dictionary<string, object> data, string tableName)
