@@ -530,6 +530,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddWMCantExchange(), bnshVm, row);
                 return;
             }
+            if (AsEntity is DetailEntities.WM.hdqk_info)
+            {
+                AddUpdDocumentConfirmationViewModel confirmationVm = new AddUpdDocumentConfirmationViewModel();
+                confirmationVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddDocumentConfirmation(), confirmationVm, row);
+                return;
+            }
             if (row == null)
             {
                 MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
