@@ -87,8 +87,9 @@ namespace DradaZo
         {
             return IntelligentReportDataCheckLogic.dataOperate.QueryData<T>(sql);
         }
-        private readonly DeclarationDataLogic declarationDataLogic;
-        private readonly Query query;
-        private readonly ZeroTaxRateDataCheck zeroTaxRateDataCheck;
+        private DeclarationDataLogic _declarationDataLogic;
+        private DeclarationDataLogic declarationDataLogic { get { return _declarationDataLogic ?? (_declarationDataLogic = new DeclarationDataLogic()); } }
+        private readonly Query query = new Query();
+        private readonly ZeroTaxRateDataCheck zeroTaxRateDataCheck = new ZeroTaxRateDataCheck();
     }
 }
