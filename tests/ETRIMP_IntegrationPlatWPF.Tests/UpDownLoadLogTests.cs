@@ -18,8 +18,10 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public void Log_page_opens_on_the_newest_day_with_its_entries()
         {
             string folder = System.Configuration.ConfigurationManager.AppSettings["FJ_LOG_PATH"];
+            // Day logs of an earlier run are removed (the folder itself is kept).
             if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
+                foreach (string file in Directory.GetFiles(folder, "*.xml"))
+                    File.Delete(file);
             OperationLog.dateList.Clear();
 
             OperationLog.WriteLog("contract.pdf", "上传成功", new DateTime(2024, 3, 4, 9, 0, 0));
