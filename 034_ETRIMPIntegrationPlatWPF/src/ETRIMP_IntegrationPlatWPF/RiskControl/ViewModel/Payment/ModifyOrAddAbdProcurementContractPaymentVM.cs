@@ -383,7 +383,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
 
             result =
                 new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<gw_gxht_fkd_cpqd>("gw_gxht_fkd_cpqd",
-                    condition, null, pageSize, currentPage, ref displayCount, null));
+                    condition, null, pageSize, currentPage, out displayCount, null));
             return result;
         }
     }

@@ -243,7 +243,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 dit.Add("gxht_no", DataEntity.gxht_no);
                 dit.Add("ht_mc2", DataEntity.ht_mc2);
                 dit.Add("Fkfs", DataEntity.fkfs);
-                if (DataEntity.yfk_date.HasValue)
+                if (!string.IsNullOrEmpty(DataEntity.yfk_date))
                 {
                     dit.Add("Yfksj", DataEntity.yfk_date);
                 }
