@@ -18,7 +18,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public void Log_page_opens_on_the_newest_day_with_its_entries()
         {
             string folder = System.Configuration.ConfigurationManager.AppSettings["FJ_LOG_PATH"];
-            // Day logs of an earlier run are removed (the folder itself is kept).
+            // The day logs of an earlier run go; the folder stays (the log's "FilePath\" subfolder
+            // is a name Mono's path mapping cannot delete).
             if (Directory.Exists(folder))
                 foreach (string file in Directory.GetFiles(folder, "*.xml"))
                     File.Delete(file);
