@@ -24,9 +24,10 @@ namespace DradaZo
 
         private readonly DataOperate dataOperate = new DataOperate();
 
-        private readonly InterfaceClassLibrary interfaceClassLibrary;
+        private readonly InterfaceClassLibrary interfaceClassLibrary = new InterfaceClassLibrary();
 
-        private readonly CloudBackupLogic cloudBackup;
+        private CloudBackupLogic _cloudBackup;
+        private CloudBackupLogic cloudBackup { get { return _cloudBackup ?? (_cloudBackup = new CloudBackupLogic()); } }
         #endregion
 
 
