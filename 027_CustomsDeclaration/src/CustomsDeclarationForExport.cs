@@ -405,5 +405,8 @@ namespace Entities.CustomsDeclaration
 	public string WaybillInfoID { get; set; }
 	public string ProductGuid { get; set; }
 	public string CargoNo { get; set; }
+	// checklist columns 006's checklist tab reads (成交总价, 需复核)
+	public decimal? dclTradeTotal { get; set; }
+	public bool? dclIsCheck { get; set; }
   }
 }

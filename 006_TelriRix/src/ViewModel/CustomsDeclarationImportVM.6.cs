@@ -14,6 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Threading.Tasks;
 using System.Windows.Markup;
+using DalraRex;
 
 namespace TelriRix.ViewModel
 {

@@ -12,6 +12,7 @@ using ElraDor.WPFWindow;
 using MiroMex;
 using TelriRix.Model;
 using Entities.CustomsDeclaration;
+using DalraRex;
 
 namespace TelriRix.ViewModel
 {

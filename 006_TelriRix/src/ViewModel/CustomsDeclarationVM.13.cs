@@ -25,6 +25,7 @@ using EvmeBex;
 using DetailEntities;
 using WelveLio;
 using System.Xml.Serialization;
+using DalraRex;
 
 namespace TelriRix.ViewModel
 {

@@ -23,6 +23,7 @@ using System.Data.SqlClient;
 using Entities;
 using System.Windows.Controls;
 using ElraDor.WPFControl;
+using DalraRex;
 
 #endregion
 
