@@ -257,7 +257,7 @@ namespace TelriRix.ViewModel
                         // A null result or a DataSet with no tables adds nothing.
                         if (s != null && GetTableCount(GetDataSetTables(s)) > 0)
                         {
-                            foreach (DataRow row in GetTableRows(GetTableAt(GetDataSetTables(s), 0)))
+                            foreach (DataRow row in (DataRowCollection)GetTableRows(GetTableAt(GetDataSetTables(s), 0)))
                             {
                                 CustomsDeclarationForInsertDbfTable duplicate = new CustomsDeclarationForInsertDbfTable();
                                 // This uses the same BGD-plus-three-digit-sequence format as the

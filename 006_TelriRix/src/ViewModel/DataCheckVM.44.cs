@@ -80,7 +80,7 @@ namespace TelriRix.ViewModel
             {
                 // The same currency code is passed as both range bounds, so only one currency's
                 // rates are selected into Table.
-                RateLogic.Serial_SelectAllBicodes(Scope.Bicode, Scope.Bicode, ref Table);
+                RateLogic.Serial_SelectAllBicodes(Scope.Bicode, Scope.Bicode, out Table);
                 // Replaces rateTable with the converted table on every call.
                 Owner.rateTable = RateLogic.TransDT(Table, Scope.Bicode, Scope.Bicode);
             }
