@@ -689,6 +689,15 @@ namespace ETRIMP_BusinessLogic
             return "update shyd_fk set 处理结果='" + (result ?? "").Replace("'", "''") + "' where ydcode='" + (ydcode ?? "").Replace("'", "''")
                 + "' and sb_ym='" + (sbym ?? "").Replace("'", "''") + "'";
         }
+
+        /// <summary>
+        /// 底单打印地址: the print-data path (GlobalSystemParam.GDPrintUrl) with the session token in its {0} slot,
+        /// as ExemptionTaxViewModel.GetGDUrlPrint builds it; the caller adds the server address.
+        /// </summary>
+        public static string CreatUrl()
+        {
+            return string.Format(GlobalSystemParam.GDPrintUrl ?? "", GlobalSystemParam.Token);
+        }
         #endregion
 
         #region

@@ -149,5 +149,16 @@ namespace ElraDor.ViewModel
             }
         }
 
+        /// <summary>The notice text under the name another version's callers set (014 ExemptionTaxViewModel).</summary>
+        public string MsgContext { get { return Text; } set { Text = value; } }
+
+        /// <summary>The header under another version's name.</summary>
+        public string HeadText { get { return Title; } set { Title = value; } }
+
+        /// <summary>The explaining line under another version's name.</summary>
+        public string MsgTitle { get { return ExplainText; } set { ExplainText = value; } }
+
+        /// <summary>The notice's state under another version's name.</summary>
+        public ShowState State { get { return ShowState; } set { ShowState = value; } }
     }
 }

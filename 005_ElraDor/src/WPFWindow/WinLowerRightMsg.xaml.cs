@@ -33,6 +33,18 @@ namespace ElraDor.WPFWindow
             this.Top = workAreaHeight - Height;
         }
 
+        /// <summary>Hands the notice its view model (another version's callers: 014 ExemptionTaxViewModel).</summary>
+        public void InitializeWindow(ElraDor.ViewModel.LowerRightMsgViewModel model)
+        {
+            this.DataContext = model;
+        }
+
+        /// <summary>Slides the notice in (as Show).</summary>
+        public void ShowWindow()
+        {
+            this.Show();
+        }
+
         # region Show & Close Animations
 
         /// <summary>

@@ -25,7 +25,7 @@ using System.Collections.ObjectModel;
 
 namespace ZaltaVik.ViewModel
 {
-    public class DataExportVM : ObservableObject
+    public partial class DataExportVM : ObservableObject
     {
         /// <summary>
         /// 导出文件所在文件夹

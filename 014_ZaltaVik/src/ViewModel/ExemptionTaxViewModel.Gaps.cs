@@ -2,7 +2,7 @@
 // other pieces: the obfuscated command handlers joined to the methods that do each command's job, the
 // timers and counters the Tick handlers use, the hidden-string proxy, and the small helpers the
 // constructor and the queries call. Handlers whose job stands only in a piece still left out
-// (.5, .6, .7) are joined in ExemptionTaxViewModel.Joins.cs, left out with those pieces.
+// (.5, .6) are joined in ExemptionTaxViewModel.Joins.cs, left out with those pieces.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -37,6 +37,9 @@ namespace ZaltaVik.ViewModel
         private Action VJPSDInprq;
         private Action OmuS5HUZ1s;
         private Action hvgSzK5AWh;
+
+        /// <summary>当前处理的数据 (the row a command works on)</summary>
+        private YcsblshInfo kJ6ND3K0MW;
         private Action BZ5NduuSEL;
         private Action<System.Windows.Window> JqMN20DIbc;
         private Action ExecuteCheckDoubtfulPoint;
@@ -97,6 +100,7 @@ namespace ZaltaVik.ViewModel
             DeclarationProgressColumnsTable();
             DeclarationProgressColumns = h9yNKiaQL1;
             parameterset();
+            hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销 (.7)
             JoinLeftOutCommands();
         }
 

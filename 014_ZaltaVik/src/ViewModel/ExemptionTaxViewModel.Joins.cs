@@ -1,4 +1,4 @@
-// Joins of the command handlers whose job stands in the pieces still left out (.5, .6, .7), written
+// Joins of the command handlers whose job stands in the pieces still left out (.5, .6), written
 // from the command names and the methods' work; built together with those pieces.
 using Entities.YCSBEntities;
 
@@ -6,15 +6,11 @@ namespace ZaltaVik.ViewModel
 {
     public partial class ExemptionTaxViewModel
     {
-        /// <summary>当前处理的数据 (the row a command works on)</summary>
-        private YcsblshInfo kJ6ND3K0MW;
-
         partial void JoinLeftOutCommands()
         {
             Bw2SkS9QXM = Cmd_YZQFK;                       // YZQCommand: 放行指令反馈 (WinYZQFK)
             VJPSDInprq = ShowDoubtfulPointInfo;           // DetectJQCommand: 申报预检 -> 存疑问题
             OmuS5HUZ1s = Cmd_ConfirmDeclaration;          // SBNoticeCommand: 申报确认
-            hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销
             BZ5NduuSEL = Cmd_GDQuery;                     // DQUploadCommand: 电子底单上传 (DQUploadSbData)
             JqMN20DIbc = window => GetGDUrlPrint();       // PrintscreenCommand: 申报截图打印
             ExecuteCheckDoubtfulPoint = ShowDoubtfulPointInfo;
