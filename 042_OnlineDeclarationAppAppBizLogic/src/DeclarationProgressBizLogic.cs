@@ -34,7 +34,7 @@ namespace OnlineDeclarationAppAppBizLogic
     {
         private DataOperate dataOperate = new DataOperate();
         readonly OssHelper ossHelper = null;
-        private DataOperationFunctions dataOperationFunctions = null;
+        private DataOperationFunctions dataOperationFunctions = new DataOperationFunctions();
         private readonly InterfaceClassLibrary interfaceClassLibrary;
         public readonly PlatformProcessing _platformProcessing;
         private FlzlLogic flzlLogic = new FlzlLogic();
