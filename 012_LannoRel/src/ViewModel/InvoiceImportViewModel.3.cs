@@ -170,8 +170,8 @@ namespace LannoRel.ViewModel
                     }
 
                     // A maximum of -1 means no upper limit in the byte-length check further down.
-                    int colMaxL = GetColMaxLength(columItems, val);
-                    int colMinL = GetColMinLength(columItems, val);
+                    int colMaxL = ExtractMaxLength(columItems, val);
+                    int colMinL = ExtractMinLength(columItems, val);
                     // For "PO Date" the length limit is fixed at 4, whatever the column settings
                     // say.
                     if (val == "PO Date")

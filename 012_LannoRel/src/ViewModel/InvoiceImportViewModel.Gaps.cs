@@ -25,13 +25,13 @@ namespace LannoRel.ViewModel
         // the piece's own fields under their obfuscated names
         private StringBuilder yjnavxfoFR { get { return stringBuilder; } }
 
-        private BackgroundWorker zDqaLX6a4I { get { return _worker; } }
+        private BackgroundWorker zDqaLX6a4I { get { return _worker; } set { _worker = value; } }
 
         private string kveaUj7PI4 { get { return _browseDataImportPathText; } }
 
-        private List<VatInvoice> lg5Py2nt6O { get { return _importDataList; } }
+        private List<VatInvoice> lg5Py2nt6O { get { return _importDataList; } set { _importDataList = value; } }
 
-        private System.Collections.ObjectModel.ObservableCollection<VatInvoice> KJDP1MMlBK { get { return _importDataCollections; } }
+        private System.Collections.ObjectModel.ObservableCollection<VatInvoice> KJDP1MMlBK { get { return _importDataCollections; } set { _importDataCollections = value; } }
 
         private InvoiceBizLogic RixaSpSFXN { get { return _invoiceBizLogic; } }
 
@@ -54,8 +54,30 @@ namespace LannoRel.ViewModel
         /// <summary>invoice numbers sent to the duplicate check (飞票检测)</summary>
         private List<string> fh3aDymGVW = new List<string>();
 
-        /// <summary>a file has been chosen</summary>
-        private bool HXHPdnMInL { get { return !string.IsNullOrEmpty(kveaUj7PI4); } }
+        /// <summary>the chosen file is a spreadsheet (the Excel filter was picked)</summary>
+        private bool HXHPdnMInL;
+
+        /// <summary>the rows read from the chosen workbook</summary>
+        private System.Data.DataTable pePae7AR4N { get { return _importDataTable; } set { _importDataTable = value; } }
+
+        // the handlers .2 binds, under their obfuscated names
+        private void mhoksD8Bnp() { ShowBorderThickness(); }
+
+        private void JtMknkutkc() { InfoDetect(); }
+
+        private void meUkBlaO0o() { updateListViewColumnAndSource(); }
+
+        private void mmukhTagkK() { UploadPurchaseInvoiceIfWindowOpen(); }
+
+        private void JdYk4wxCXv() { OpenImportDataError(); }
+
+        private bool rGYkZGTqIZ() { return !string.IsNullOrEmpty(ImportDataErrowString); }
+
+        private void Pikk2douwO(Window w) { CancelImport(w); }
+
+        private void VwakrU32H4(Window w) { StartImport(w); }
+
+        private void P5kkcvcYL5(Window w) { ShowDetectDetail(w); }
 
         private void aIskeQwaiF()
         {
@@ -71,29 +93,99 @@ namespace LannoRel.ViewModel
             }
         }
 
-        // .2 (still out) declares DataImportCommand/CancelCommand/OpenDetailCommand itself and sets the worker up in
-        // RegisterEvents: when .2 builds, these three properties go and InitializeCommand calls RegisterEvents.
-        public ICommand DataImportCommand { get; private set; }
-
-        public ICommand CancelCommand { get; private set; }
-
-        public ICommand DetailCommand { get; private set; }
-
         private void InitializeCommand()
         {
-            DataImportCommand = new RelayCommand<Window>(StartImport);
-            CancelCommand = new RelayCommand<Window>(CancelImport);
-            DetailCommand = new RelayCommand<Window>(ShowDetectDetail);
+            RegisterEvents();
         }
 
         /// <summary>chooses the Excel or zip file to import</summary>
         private void BrowseDataImportPath()
         {
-            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Excel/Zip (*.xls;*.xlsx;*.zip)|*.xls;*.xlsx;*.zip", Multiselect = false };
-            if (dialog.ShowDialog() == true)
+            ImportOperation();
+        }
+
+        /// <summary>the column-check messages of DataImport (missing headers); they go to the import's error text</summary>
+        private StringBuilder errInfo { get { return stringBuilder; } }
+
+        /// <summary>empty cells become empty text, so the header search and the checks read every cell as a string</summary>
+        private static void ConvertNullDataTable(System.Data.DataTable table)
+        {
+            foreach (System.Data.DataRow row in table.Rows)
             {
-                BrowseDataImportPathText = dialog.FileName;
-                ErrowDetailVisibility = Visibility.Collapsed;
+                foreach (System.Data.DataColumn column in table.Columns)
+                {
+                    if (row[column] == DBNull.Value && column.DataType == typeof(string))
+                    {
+                        row[column] = string.Empty;
+                    }
+                }
+            }
+        }
+
+        /// <summary>a decimal cell against its "n,m" setting: empty when it fits (the workbook helper's check)</summary>
+        private string ValidCheckData(string[] format, string[] cell)
+        {
+            return ExcelHelpers.LenCompare(format, cell);
+        }
+
+        /// <summary>
+        /// the accepted rows go into the hub's list table (pass columns skipped); the VAT invoice numbers
+        /// are kept for the duplicate check (InfoDetect) and the counts for the result text
+        /// </summary>
+        private void fJdkwCP4Zf()
+        {
+            _importRowsThrough = 0;
+            _importRowsError = 0;
+            fh3aDymGVW.Clear();
+            if (pePae7AR4N == null)
+            {
+                return;
+            }
+            foreach (System.Data.DataRow row in pePae7AR4N.Rows)
+            {
+                var data = new Dictionary<string, object>();
+                foreach (System.Data.DataColumn column in pePae7AR4N.Columns)
+                {
+                    if (!_importPassColumns.Contains(column.ColumnName))
+                    {
+                        data[column.ColumnName] = row[column];
+                    }
+                }
+                if (RHcap9mqVp.InsertData(data, tabName) > 0)
+                {
+                    _importRowsThrough++;
+                    if (_theCurrentEntityType == TheCurrentEntityType.增值税发票 && pePae7AR4N.Columns.Contains("fp_no")
+                        && !string.IsNullOrEmpty(row["fp_no"].ToString()))
+                    {
+                        fh3aDymGVW.Add(row["fp_no"].ToString());
+                    }
+                }
+                else
+                {
+                    _importRowsError++;
+                }
+            }
+        }
+
+        /// <summary>a file that is not a workbook (another filter): read as the XML it holds, its first table becomes the import</summary>
+        private void fp_read_cl()
+        {
+            try
+            {
+                var ds = new System.Data.DataSet();
+                ds.ReadXml(kveaUj7PI4);
+                if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                {
+                    yjnavxfoFR.Append("数据为空，请重试!");
+                    return;
+                }
+                pePae7AR4N = ds.Tables[0];
+                fJdkwCP4Zf();
+            }
+            catch (Exception ex)
+            {
+                yjnavxfoFR.Append("操作异常，失败！");
+                ex.LogError("数据导入失败");
             }
         }
 
@@ -109,6 +201,26 @@ namespace LannoRel.ViewModel
         {
             UnMatchingEntityDatas = _invoiceDataLogic.QueryData<T>(tabName).ToList();
             RaisePropertyChanged("UnMatchingEntityDatas");
+        }
+    }
+
+    internal static class InvoiceImportExtensions
+    {
+        /// <summary>reads the chosen workbook's sheets</summary>
+        internal static System.Data.DataSet ReadDataFromExcel(this WelveLio.ExcelHelper excel)
+        {
+            return excel.ExcelImport();
+        }
+
+        internal static void LogError(this Exception ex, string message)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        extension(WelveLio.ExcelImportErrorInfo error)
+        {
+            /// <summary>the workbook row of the error</summary>
+            public int FpErrorRowIndex { get { return error.ExcelErrRow; } }
         }
     }
 
@@ -157,5 +269,14 @@ namespace SeldaLix
         {
             return new InvoiceDataLogic().GetUpdateXXJCSql(item.ZYFP_NO, item.RZRQ, item.XF_FLAG, "W".Equals(item.RZ_FLAG) ? "1" : "H");
         }
+    }
+}
+
+namespace LannoRel.ViewModel
+{
+    /// <summary>Written for the build: the import's name for the VAT invoice list type (its column rules apply to it only).</summary>
+    internal static class CurrentEntityType
+    {
+        internal const TheCurrentEntityType Invoice = TheCurrentEntityType.增值税发票;
     }
 }
