@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace SeldaLix.Tests
+{
+    /// <summary>
+    /// The VAT invoice import's duplicate-check write (after the rows are saved, InvoiceImportViewModel.InfoDetect
+    /// turns each checked invoice into GetUpdateXXJCSql and runs them through ExcuteSql) on a temporary encrypted
+    /// local database.
+    /// </summary>
+    [Collection("local database")]
+    public class VatImportDuplicateCheckTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly DataOperate db;
+
+        public VatImportDuplicateCheckTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "seldalix-xxjc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "xxjc-key" };
+            db = new DataOperate();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void CheckedInvoiceIsMarkedByNumberDateAndFlag()
+        {
+            db.ExecuteSql("create table t_zyb_inv (zyfp_no varchar(20), rzrq varchar(20), jhbz varchar(10), xxjc_flag int)");
+            db.ExecuteSql("insert into t_zyb_inv (zyfp_no, rzrq, jhbz, xxjc_flag) values ('12345678', '2026-11-30', 'N', 0)");
+            db.ExecuteSql("insert into t_zyb_inv (zyfp_no, rzrq, jhbz, xxjc_flag) values ('12345678', '2026-10-31', 'N', 0)");
+            db.ExecuteSql("insert into t_zyb_inv (zyfp_no, rzrq, jhbz, xxjc_flag) values ('87654321', '2026-11-30', 'N', 0)");
+            var logic = new InvoiceDataLogic();
+
+            var sqls = new List<string> { logic.GetUpdateXXJCSql("12345678", "2026-11-30", "N", "1") };
+            Assert.True(logic.ExcuteSql(sqls) > 0);
+
+            Assert.Equal("1", logic.QueryTable("t_zyb_inv", "zyfp_no = '12345678' and rzrq = '2026-11-30'").Rows[0]["xxjc_flag"].ToString());
+            Assert.Equal("0", logic.QueryTable("t_zyb_inv", "zyfp_no = '12345678' and rzrq = '2026-10-31'").Rows[0]["xxjc_flag"].ToString());
+            Assert.Equal("0", logic.QueryTable("t_zyb_inv", "zyfp_no = '87654321'").Rows[0]["xxjc_flag"].ToString());
+        }
+    }
+}
