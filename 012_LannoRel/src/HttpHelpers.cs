@@ -44,6 +44,14 @@ namespace LannoRel
             return (HttpWebResponse)request.GetResponse();
         }
 
+        /// <summary>the encoding the download screen reads responses in</summary>
+        internal static readonly Encoding _encode = Encoding.UTF8;
+
+        internal static string GetResponseBody(HttpWebResponse response, Encoding encoding)
+        {
+            return GetResponseString(response, encoding);
+        }
+
         internal static string GetResponseString(HttpWebResponse response, Encoding encoding)
         {
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding))
@@ -146,6 +154,13 @@ namespace LannoRel
     internal class Response
     {
         public ResponseBody response { get; set; }
+
+        /// <summary>the download site's session answer after login</summary>
+        public string safeguard_sessionId { get; set; }
+
+        public string safeguard_encryptKey { get; set; }
+
+        public string isRefreshMenu { get; set; }
 
         internal class ResponseBody
         {

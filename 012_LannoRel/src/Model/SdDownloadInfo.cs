@@ -13,5 +13,20 @@ namespace LannoRel.Model
         public string SdDownInfo { get; set; }
 
         public string SdDownStatus { get; set; }
+
+        /// <summary>the download info screen's log line: its text, time text, files and result</summary>
+        public string Message { get; set; }
+
+        public string Info { get; set; }
+
+        public string SdTime { get; set; }
+
+        public string Files { get; set; }
+
+        public string Result { get; set; }
+
+        public string ErrorTime { get; set; }
+
+        public string SelectionStatus { get; set; }
     }
 }

@@ -15,5 +15,12 @@ namespace LannoRel.Model
         public string SdFailItem { get; set; }
 
         public string SdRepeatItem { get; set; }
+
+        /// <summary>the download info screen's result row: number, failed invoice, repeated invoice</summary>
+        public string DetailsNumber { get; set; }
+
+        public string DetailsInvoice { get; set; }
+
+        public string RepeatInvoice { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using LannoRel.Model;
 using System;
 using System.Data;
 using System.Linq;

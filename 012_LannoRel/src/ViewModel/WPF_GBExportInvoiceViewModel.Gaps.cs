@@ -178,5 +178,11 @@ namespace LannoRel.ViewModel
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
         }
+
+        /// <summary>appends a line to the given log file</summary>
+        internal static void Write(string text, string path)
+        {
+            System.IO.File.AppendAllText(path, text + Environment.NewLine);
+        }
     }
 }
