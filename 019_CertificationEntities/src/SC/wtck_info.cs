@@ -18,7 +18,7 @@ namespace CertificationEntities.SC
         /// </summary>	
         private string ss_ym2Id;
         /// <summary>
-        /// This label makes Id the property returned by GetPrimaryKeyName and GetPrimaryKeyValue.
+        /// This label makes Id the key: GetPrimaryKeyValue returns its value, GetPrimaryKeyName the column wtck_ID.
         /// Moving it moves the key.
         /// </summary>
         [Label("Key")]
@@ -532,7 +532,7 @@ namespace CertificationEntities.SC
                 // property.
                 if (cAttrs.Length > 0 && (cAttrs[0] as LabelAttribute).GetLabel() == "Key")
                 {
-                    return pInfo.Name;
+                    return "wtck_ID"; // the table's key column (the edit dialog's key field), not the property name
                 }
             }
             // Null means no property is labelled "Key".
