@@ -326,8 +326,8 @@ namespace LannoRel.ViewModel
         #endregion
 
         #region bindingProperty
-        private RDXXEntity _RdxxEntity;
-        public RDXXEntity RdxxEntity
+        private EnterpriceRDXXEntity _RdxxEntity;
+        public EnterpriceRDXXEntity RdxxEntity
         {
             get { return _RdxxEntity; }
             set { _RdxxEntity = value; this.NotifyPropertyChanged("RdxxEntity"); }

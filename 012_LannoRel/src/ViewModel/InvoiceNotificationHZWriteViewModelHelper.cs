@@ -32,7 +32,7 @@ namespace LannoRel.ViewModel
         /// </summary>
         /// <param name="QYSHXYDM"></param>
         /// <returns></returns>
-        RDXXEntity GetRdxxEntity(string QYSHXYDM)
+        EnterpriceRDXXEntity GetRdxxEntity(string QYSHXYDM)
         {
             return CustomerServiceHelper.GetRDXXDWXZBYQYSHXYDM(QYSHXYDM);
         }

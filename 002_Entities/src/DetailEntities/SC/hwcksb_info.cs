@@ -153,5 +153,39 @@ namespace DetailEntities.SC
             get { return _ywdh; }
             set { _ywdh = value; NotifyPropertyChanged("ywdh"); }
         }
+        #region 调用方使用的列
+        private string _Fsocialcentercreditcode;
+        public string Fsocialcentercreditcode { get { return _Fsocialcentercreditcode; } set { _Fsocialcentercreditcode = value; this.NotifyPropertyChanged("Fsocialcentercreditcode"); } }
+        private string _bussid;
+        public string bussid { get { return _bussid; } set { _bussid = value; this.NotifyPropertyChanged("bussid"); } }
+        private string _dclcpcode;
+        public string dclcpcode { get { return _dclcpcode; } set { _dclcpcode = value; this.NotifyPropertyChanged("dclcpcode"); } }
+        private string _exportdate;
+        public string exportdate { get { return _exportdate; } set { _exportdate = value; this.NotifyPropertyChanged("exportdate"); } }
+        private string _fac99chr1;
+        public string fac99chr1 { get { return _fac99chr1; } set { _fac99chr1 = value; this.NotifyPropertyChanged("fac99chr1"); } }
+        private string _fn;
+        public string fn { get { return _fn; } set { _fn = value; this.NotifyPropertyChanged("fn"); } }
+        private string _hw_id;
+        public string hw_id { get { return _hw_id; } set { _hw_id = value; this.NotifyPropertyChanged("hw_id"); } }
+        private string _name_code;
+        public string name_code { get { return _name_code; } set { _name_code = value; this.NotifyPropertyChanged("name_code"); } }
+        private string _productno;
+        public string productno { get { return _productno; } set { _productno = value; this.NotifyPropertyChanged("productno"); } }
+        private string _task_num;
+        public string task_num { get { return _task_num; } set { _task_num = value; this.NotifyPropertyChanged("task_num"); } }
+        private decimal _hl;
+        public decimal hl { get { return _hl; } set { _hl = value; this.NotifyPropertyChanged("hl"); } }
+        private decimal _jz_close_price;
+        public decimal jz_close_price { get { return _jz_close_price; } set { _jz_close_price = value; this.NotifyPropertyChanged("jz_close_price"); } }
+        private decimal _jz_amt;
+        public decimal jz_amt { get { return _jz_amt; } set { _jz_amt = value; this.NotifyPropertyChanged("jz_amt"); } }
+        private decimal _jz_hs;
+        public decimal jz_hs { get { return _jz_hs; } set { _jz_hs = value; this.NotifyPropertyChanged("jz_hs"); } }
+        private decimal _je_rmb;
+        public decimal je_rmb { get { return _je_rmb; } set { _je_rmb = value; this.NotifyPropertyChanged("je_rmb"); } }
+        private DateTime _sb_date;
+        public DateTime sb_date { get { return _sb_date; } set { _sb_date = value; this.NotifyPropertyChanged("sb_date"); } }
+        #endregion
     }
 }

@@ -115,5 +115,9 @@ namespace DetailEntities.SC
         public string 生产企业代码 { get { return _生产企业代码; } set { _生产企业代码 = value; this.NotifyPropertyChanged("生产企业代码"); } }
         public string 编号 { get { return _编号; } set { _编号 = value; this.NotifyPropertyChanged("编号"); } }
     
+        #region 调用方使用的列
+        private string _reportTable;
+        public string reportTable { get { return _reportTable; } set { _reportTable = value; this.NotifyPropertyChanged("reportTable"); } }
+        #endregion
     }
 }

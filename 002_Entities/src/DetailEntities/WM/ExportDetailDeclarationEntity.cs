@@ -220,5 +220,57 @@ namespace DetailEntities.WM
         public string TRADENO { get { return _TRADENO; } set { _TRADENO = value; this.NotifyPropertyChanged("TRADENO"); } }
         #endregion
     
+        #region 调用方使用的列
+        private string _BAOGUANH;
+        public string BAOGUANH { get { return _BAOGUANH; } set { _BAOGUANH = value; this.NotifyPropertyChanged("BAOGUANH"); } }
+        private string _BH_Head;
+        public string BH_Head { get { return _BH_Head; } set { _BH_Head = value; this.NotifyPropertyChanged("BH_Head"); } }
+        private string _CLASS;
+        public string CLASS { get { return _CLASS; } set { _CLASS = value; this.NotifyPropertyChanged("CLASS"); } }
+        private string _CT_CODE;
+        public string CT_CODE { get { return _CT_CODE; } set { _CT_CODE = value; this.NotifyPropertyChanged("CT_CODE"); } }
+        private string _CT_CODE_SEQ;
+        public string CT_CODE_SEQ { get { return _CT_CODE_SEQ; } set { _CT_CODE_SEQ = value; this.NotifyPropertyChanged("CT_CODE_SEQ"); } }
+        private string _CT_TYPE;
+        public string CT_TYPE { get { return _CT_TYPE; } set { _CT_TYPE = value; this.NotifyPropertyChanged("CT_TYPE"); } }
+        private string _CT_TYPE_CODE;
+        public string CT_TYPE_CODE { get { return _CT_TYPE_CODE; } set { _CT_TYPE_CODE = value; this.NotifyPropertyChanged("CT_TYPE_CODE"); } }
+        private string _C_BG;
+        public string C_BG { get { return _C_BG; } set { _C_BG = value; this.NotifyPropertyChanged("C_BG"); } }
+        private string _ClueEntity;
+        public string ClueEntity { get { return _ClueEntity; } set { _ClueEntity = value; this.NotifyPropertyChanged("ClueEntity"); } }
+        private string _Company;
+        public string Company { get { return _Company; } set { _Company = value; this.NotifyPropertyChanged("Company"); } }
+        private string _DDDJXH;
+        public string DDDJXH { get { return _DDDJXH; } set { _DDDJXH = value; this.NotifyPropertyChanged("DDDJXH"); } }
+        private string _ERP_INVOICE_SEQ;
+        public string ERP_INVOICE_SEQ { get { return _ERP_INVOICE_SEQ; } set { _ERP_INVOICE_SEQ = value; this.NotifyPropertyChanged("ERP_INVOICE_SEQ"); } }
+        private string _IMPORTGUBUN;
+        public string IMPORTGUBUN { get { return _IMPORTGUBUN; } set { _IMPORTGUBUN = value; this.NotifyPropertyChanged("IMPORTGUBUN"); } }
+        private string _SBNY;
+        public string SBNY { get { return _SBNY; } set { _SBNY = value; this.NotifyPropertyChanged("SBNY"); } }
+        private string _SERNAME_2015;
+        public string SERNAME_2015 { get { return _SERNAME_2015; } set { _SERNAME_2015 = value; this.NotifyPropertyChanged("SERNAME_2015"); } }
+        private string _SI_DATE;
+        public string SI_DATE { get { return _SI_DATE; } set { _SI_DATE = value; this.NotifyPropertyChanged("SI_DATE"); } }
+        private string _SPDM;
+        public string SPDM { get { return _SPDM; } set { _SPDM = value; this.NotifyPropertyChanged("SPDM"); } }
+        private string _ddshipments;
+        public string ddshipments { get { return _ddshipments; } set { _ddshipments = value; this.NotifyPropertyChanged("ddshipments"); } }
+        private string _ddshipmentscode;
+        public string ddshipmentscode { get { return _ddshipmentscode; } set { _ddshipmentscode = value; this.NotifyPropertyChanged("ddshipmentscode"); } }
+        private string _ddshipmentscode2;
+        public string ddshipmentscode2 { get { return _ddshipmentscode2; } set { _ddshipmentscode2 = value; this.NotifyPropertyChanged("ddshipmentscode2"); } }
+        private DateTime _BG_DATE;
+        public DateTime BG_DATE { get { return _BG_DATE; } set { _BG_DATE = value; this.NotifyPropertyChanged("BG_DATE"); } }
+        private decimal _JE;
+        public decimal JE { get { return _JE; } set { _JE = value; this.NotifyPropertyChanged("JE"); } }
+        private decimal _SL;
+        public decimal SL { get { return _SL; } set { _SL = value; this.NotifyPropertyChanged("SL"); } }
+        private decimal _TSE;
+        public decimal TSE { get { return _TSE; } set { _TSE = value; this.NotifyPropertyChanged("TSE"); } }
+        private decimal _TSL;
+        public decimal TSL { get { return _TSL; } set { _TSL = value; this.NotifyPropertyChanged("TSL"); } }
+        #endregion
     }
 }

@@ -252,5 +252,67 @@ namespace DetailEntities.WM
         public decimal ysqnt { get { return _ysqnt; } set { _ysqnt = value; this.NotifyPropertyChanged("ysqnt"); } }
         #endregion
     
+        #region 调用方使用的列
+        private string _BizType;
+        public string BizType { get { return _BizType; } set { _BizType = value; this.NotifyPropertyChanged("BizType"); } }
+        private string _BusinessType;
+        public string BusinessType { get { return _BusinessType; } set { _BusinessType = value; this.NotifyPropertyChanged("BusinessType"); } }
+        private string _CalcType;
+        public string CalcType { get { return _CalcType; } set { _CalcType = value; this.NotifyPropertyChanged("CalcType"); } }
+        private string _DeclareDate;
+        public string DeclareDate { get { return _DeclareDate; } set { _DeclareDate = value; this.NotifyPropertyChanged("DeclareDate"); } }
+        private string _Editor;
+        public string Editor { get { return _Editor; } set { _Editor = value; this.NotifyPropertyChanged("Editor"); } }
+        private string _GoodsCode;
+        public string GoodsCode { get { return _GoodsCode; } set { _GoodsCode = value; this.NotifyPropertyChanged("GoodsCode"); } }
+        private string _MaterialCode;
+        public string MaterialCode { get { return _MaterialCode; } set { _MaterialCode = value; this.NotifyPropertyChanged("MaterialCode"); } }
+        private string _RegNumber;
+        public string RegNumber { get { return _RegNumber; } set { _RegNumber = value; this.NotifyPropertyChanged("RegNumber"); } }
+        private string _SupplierName;
+        public string SupplierName { get { return _SupplierName; } set { _SupplierName = value; this.NotifyPropertyChanged("SupplierName"); } }
+        private string _SupplierTaxNo;
+        public string SupplierTaxNo { get { return _SupplierTaxNo; } set { _SupplierTaxNo = value; this.NotifyPropertyChanged("SupplierTaxNo"); } }
+        private string _jgcj;
+        public string jgcj { get { return _jgcj; } set { _jgcj = value; this.NotifyPropertyChanged("jgcj"); } }
+        private string _lrsj;
+        public string lrsj { get { return _lrsj; } set { _lrsj = value; this.NotifyPropertyChanged("lrsj"); } }
+        private string _tzsj;
+        public string tzsj { get { return _tzsj; } set { _tzsj = value; this.NotifyPropertyChanged("tzsj"); } }
+        private string _zt;
+        public string zt { get { return _zt; } set { _zt = value; this.NotifyPropertyChanged("zt"); } }
+        private string _Id;
+        public string Id { get { return _Id; } set { _Id = value; this.NotifyPropertyChanged("Id"); } }
+        private string _cyqyd;
+        public string cyqyd { get { return _cyqyd; } set { _cyqyd = value; this.NotifyPropertyChanged("cyqyd"); } }
+        private string _fzsy_cyqyd;
+        public string fzsy_cyqyd { get { return _fzsy_cyqyd; } set { _fzsy_cyqyd = value; this.NotifyPropertyChanged("fzsy_cyqyd"); } }
+        private decimal _DeductAmount;
+        public decimal DeductAmount { get { return _DeductAmount; } set { _DeductAmount = value; this.NotifyPropertyChanged("DeductAmount"); } }
+        private decimal _DeductRate;
+        public decimal DeductRate { get { return _DeductRate; } set { _DeductRate = value; this.NotifyPropertyChanged("DeductRate"); } }
+        private decimal _Qty;
+        public decimal Qty { get { return _Qty; } set { _Qty = value; this.NotifyPropertyChanged("Qty"); } }
+        private decimal _Quantity;
+        public decimal Quantity { get { return _Quantity; } set { _Quantity = value; this.NotifyPropertyChanged("Quantity"); } }
+        private decimal _RefundRate;
+        public decimal RefundRate { get { return _RefundRate; } set { _RefundRate = value; this.NotifyPropertyChanged("RefundRate"); } }
+        private decimal _TPPercentage;
+        public decimal TPPercentage { get { return _TPPercentage; } set { _TPPercentage = value; this.NotifyPropertyChanged("TPPercentage"); } }
+        private decimal _TaxAmount;
+        public decimal TaxAmount { get { return _TaxAmount; } set { _TaxAmount = value; this.NotifyPropertyChanged("TaxAmount"); } }
+        private decimal _TaxRate;
+        public decimal TaxRate { get { return _TaxRate; } set { _TaxRate = value; this.NotifyPropertyChanged("TaxRate"); } }
+        private decimal _UnitCost;
+        public decimal UnitCost { get { return _UnitCost; } set { _UnitCost = value; this.NotifyPropertyChanged("UnitCost"); } }
+        private decimal _UnitPrice;
+        public decimal UnitPrice { get { return _UnitPrice; } set { _UnitPrice = value; this.NotifyPropertyChanged("UnitPrice"); } }
+        private decimal _cysl_djhcysl;
+        public decimal cysl_djhcysl { get { return _cysl_djhcysl; } set { _cysl_djhcysl = value; this.NotifyPropertyChanged("cysl_djhcysl"); } }
+        private DateTime _CreateDate;
+        public DateTime CreateDate { get { return _CreateDate; } set { _CreateDate = value; this.NotifyPropertyChanged("CreateDate"); } }
+        private DateTime? _kprq;
+        public DateTime? kprq { get { return _kprq; } set { _kprq = value; this.NotifyPropertyChanged("kprq"); } }
+        #endregion
     }
 }

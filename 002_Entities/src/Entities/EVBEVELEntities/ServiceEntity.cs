@@ -46,6 +46,8 @@ namespace Entities.EVBEVELEntities
     }
     public class Body
     {
+        public QS001 QS001 { get; set; }
+        public QS002 QS002 { get; set; }
     }
     /// <summary>
     /// Query-specific fields travel in subclasses of Expand, so a serializer must be given the

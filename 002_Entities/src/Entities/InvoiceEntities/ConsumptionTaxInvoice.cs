@@ -249,5 +249,9 @@ namespace Entities.InvoiceEntities
             }
         }
         public string ntfsid { get; set; }
+        #region 调用方使用的列
+        private string _AgreementID;
+        public string AgreementID { get { return _AgreementID; } set { _AgreementID = value; NotifyPropertyChanged("AgreementID"); } }
+        #endregion
     }
 }

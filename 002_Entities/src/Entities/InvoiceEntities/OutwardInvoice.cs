@@ -57,5 +57,25 @@ namespace Entities.InvoiceEntities
         public string ntfsid { get; set; }
         public decimal yb_amt { get; set; }
         public string zyfp_no { get; set; }
+        #region 调用方使用的列
+        private string _NotesOnCustomsDeclarationForm;
+        public string NotesOnCustomsDeclarationForm { get { return _NotesOnCustomsDeclarationForm; } set { _NotesOnCustomsDeclarationForm = value; NotifyPropertyChanged("NotesOnCustomsDeclarationForm"); } }
+        private string _DateOfIssue;
+        public string DateOfIssue { get { return _DateOfIssue; } set { _DateOfIssue = value; NotifyPropertyChanged("DateOfIssue"); } }
+        private string _DecEmsNo;
+        public string DecEmsNo { get { return _DecEmsNo; } set { _DecEmsNo = value; NotifyPropertyChanged("DecEmsNo"); } }
+        private string _ReportNumber;
+        public string ReportNumber { get { return _ReportNumber; } set { _ReportNumber = value; NotifyPropertyChanged("ReportNumber"); } }
+        private string _IcEnterpriseportCode;
+        public string IcEnterpriseportCode { get { return _IcEnterpriseportCode; } set { _IcEnterpriseportCode = value; NotifyPropertyChanged("IcEnterpriseportCode"); } }
+        private string _bgd_no;
+        public string bgd_no { get { return _bgd_no; } set { _bgd_no = value; NotifyPropertyChanged("bgd_no"); } }
+        private string _dlzm_no;
+        public string dlzm_no { get { return _dlzm_no; } set { _dlzm_no = value; NotifyPropertyChanged("dlzm_no"); } }
+        private string _bgd_type_name;
+        public string bgd_type_name { get { return _bgd_type_name; } set { _bgd_type_name = value; NotifyPropertyChanged("bgd_type_name"); } }
+        private string _Remark;
+        public string Remark { get { return _Remark; } set { _Remark = value; NotifyPropertyChanged("Remark"); } }
+        #endregion
     }
 }

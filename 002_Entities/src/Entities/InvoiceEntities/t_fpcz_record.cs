@@ -117,5 +117,9 @@ namespace Entities.InvoiceEntities
         public string CZ_CPCODE { get; set; }
         public string CZ_FYLKH { get; set; }
         public string CZ_SHLKH { get; set; }
+        public int fp_sl { get; set; }
+        public int qzfp_sl { get; set; }
+        public int jcfp_sl { get; set; }
+        public int xhfp_sl { get; set; }
     }
 }

@@ -394,7 +394,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 else if (name == GlobalSystemParam.DelEntryType.SHYD_FK.ToString())
                 {
-                    this.AsEntity = new DetailEntities.WM.shyd_fk();
+                    this.AsEntity = new DetailEntities.SC.shyd_fk();
                     BtnSumVisbility = Visibility.Collapsed;
                     BtnDelVisbility = Visibility.Visible;
                     DataImportVisibility = Visibility.Collapsed;

@@ -1035,5 +1035,21 @@ namespace Entities.WM.RiskControlEntities
         {
             return (ghs)MemberwiseClone();
         }
+        #region 调用方使用的列
+        private string _fddbr;
+        public string fddbr { get { return _fddbr; } set { _fddbr = value; this.NotifyPropertyChanged("fddbr"); } }
+        private string _fxlb;
+        public string fxlb { get { return _fxlb; } set { _fxlb = value; this.NotifyPropertyChanged("fxlb"); } }
+        private string _qymc;
+        public string qymc { get { return _qymc; } set { _qymc = value; this.NotifyPropertyChanged("qymc"); } }
+        private string _sfsxqy;
+        public string sfsxqy { get { return _sfsxqy; } set { _sfsxqy = value; this.NotifyPropertyChanged("sfsxqy"); } }
+        private string _sfzdjg;
+        public string sfzdjg { get { return _sfzdjg; } set { _sfzdjg = value; this.NotifyPropertyChanged("sfzdjg"); } }
+        private string _sfzfrd;
+        public string sfzfrd { get { return _sfzfrd; } set { _sfzfrd = value; this.NotifyPropertyChanged("sfzfrd"); } }
+        private string _xyjb;
+        public string xyjb { get { return _xyjb; } set { _xyjb = value; this.NotifyPropertyChanged("xyjb"); } }
+        #endregion
     }
 }

@@ -546,5 +546,9 @@ namespace Entities.WM.RiskControlEntities
         public string kp_hzd_id { get { return _kp_hzd_id; } set { _kp_hzd_id = value; this.NotifyPropertyChanged("kp_hzd_id"); } }
         public string tzmbbh { get { return _tzmbbh; } set { _tzmbbh = value; this.NotifyPropertyChanged("tzmbbh"); } }
         #endregion
+        #region 调用方使用的列
+        private string _gx_no;
+        public string gx_no { get { return _gx_no; } set { _gx_no = value; this.NotifyPropertyChanged("gx_no"); } }
+        #endregion
     }
 }

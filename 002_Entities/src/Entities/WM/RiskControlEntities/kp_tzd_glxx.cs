@@ -1011,5 +1011,21 @@ namespace Entities.WM.RiskControlEntities
         {
             return uuid;
         }
+        #region 调用方使用的列
+        private string _flv_tip;
+        public string flv_tip { get { return _flv_tip; } set { _flv_tip = value; this.NotifyPropertyChanged("flv_tip"); } }
+        private string _hsje_tip;
+        public string hsje_tip { get { return _hsje_tip; } set { _hsje_tip = value; this.NotifyPropertyChanged("hsje_tip"); } }
+        private string _je_tip;
+        public string je_tip { get { return _je_tip; } set { _je_tip = value; this.NotifyPropertyChanged("je_tip"); } }
+        private string _spmc_tip;
+        public string spmc_tip { get { return _spmc_tip; } set { _spmc_tip = value; this.NotifyPropertyChanged("spmc_tip"); } }
+        private string _hzxxbbh;
+        public string hzxxbbh { get { return _hzxxbbh; } set { _hzxxbbh = value; this.NotifyPropertyChanged("hzxxbbh"); } }
+        private decimal _kp_hcje;
+        public decimal kp_hcje { get { return _kp_hcje; } set { _kp_hcje = value; this.NotifyPropertyChanged("kp_hcje"); } }
+        private decimal _kp_hcse;
+        public decimal kp_hcse { get { return _kp_hcse; } set { _kp_hcse = value; this.NotifyPropertyChanged("kp_hcse"); } }
+        #endregion
     }
 }
