@@ -68,5 +68,9 @@ namespace Entities.MatchingDocuments
             set { _Gds_cmdy_cd = value; NotifyPropertyChanged("Gds_cmdy_cd"); }
         }
         #endregion model
+        #region 调用方使用的列
+        private string _adjust_cusno;
+        public string adjust_cusno { get { return _adjust_cusno; } set { _adjust_cusno = value; NotifyPropertyChanged("adjust_cusno"); } }
+        #endregion
     }
 }
