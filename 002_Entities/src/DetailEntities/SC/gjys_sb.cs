@@ -33,7 +33,7 @@ namespace DetailEntities.SC
         private string _sb_flag;
         private string _sb_no;
         private string _sb_ym;
-        private int _usd_hl;
+        private decimal _usd_hl;
         private decimal _yb_hl;
         public string bicode { get { return _bicode; } set { _bicode = value; this.NotifyPropertyChanged("bicode"); } }
         public string biname { get { return _biname; } set { _biname = value; this.NotifyPropertyChanged("biname"); } }
@@ -44,7 +44,7 @@ namespace DetailEntities.SC
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }
         public string sb_no { get { return _sb_no; } set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); } }
         public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
-        public int usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
+        public decimal usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
         #endregion
     

@@ -22,9 +22,9 @@ namespace DetailEntities.SC
         private string _sb_ym;
         private string _sk_bicode;
         private string _sk_biname;
-        private int _sk_usd_hl;
+        private decimal _sk_usd_hl;
         private decimal _sk_yb_hl;
-        private int _usd_hl;
+        private decimal _usd_hl;
         private decimal _yb_hl;
         private string _ysxmbh;
         #endregion
@@ -43,9 +43,9 @@ namespace DetailEntities.SC
         public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
         public string sk_bicode { get { return _sk_bicode; } set { _sk_bicode = value; this.NotifyPropertyChanged("sk_bicode"); } }
         public string sk_biname { get { return _sk_biname; } set { _sk_biname = value; this.NotifyPropertyChanged("sk_biname"); } }
-        public int sk_usd_hl { get { return _sk_usd_hl; } set { _sk_usd_hl = value; this.NotifyPropertyChanged("sk_usd_hl"); } }
+        public decimal sk_usd_hl { get { return _sk_usd_hl; } set { _sk_usd_hl = value; this.NotifyPropertyChanged("sk_usd_hl"); } }
         public decimal sk_yb_hl { get { return _sk_yb_hl; } set { _sk_yb_hl = value; this.NotifyPropertyChanged("sk_yb_hl"); } }
-        public int usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
+        public decimal usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
         public string ysxmbh { get { return _ysxmbh; } set { _ysxmbh = value; this.NotifyPropertyChanged("ysxmbh"); } }
     

@@ -34,7 +34,7 @@ namespace DetailEntities.SC
         private string _sb_ym;
         private string _sk_date;
         private string _syyksb_ID;
-        private int _usd_hl;
+        private decimal _usd_hl;
         private decimal _yb_hl;
         public string bicode { get { return _bicode; } set { _bicode = value; this.NotifyPropertyChanged("bicode"); } }
         public string biname { get { return _biname; } set { _biname = value; this.NotifyPropertyChanged("biname"); } }
@@ -46,7 +46,7 @@ namespace DetailEntities.SC
         public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
         public string sk_date { get { return _sk_date; } set { _sk_date = value; this.NotifyPropertyChanged("sk_date"); } }
         public string syyksb_ID { get { return _syyksb_ID; } set { _syyksb_ID = value; this.NotifyPropertyChanged("syyksb_ID"); } }
-        public int usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
+        public decimal usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
         #endregion
     

@@ -709,7 +709,7 @@ namespace Entities.WM.RiskControlEntities
         private string _jylx;
         private decimal _kchjkcwzzbkszshj;
         private decimal _kchzsl;
-        private string _kp_bhszje;
+        private decimal _kp_bhszje;
         private string _kp_cmsxmc;
         private decimal _kp_cost;
         private decimal _kp_je;
@@ -912,7 +912,7 @@ namespace Entities.WM.RiskControlEntities
         public string jylx { get { return _jylx; } set { _jylx = value; this.NotifyPropertyChanged("jylx"); } }
         public decimal kchjkcwzzbkszshj { get { return _kchjkcwzzbkszshj; } set { _kchjkcwzzbkszshj = value; this.NotifyPropertyChanged("kchjkcwzzbkszshj"); } }
         public decimal kchzsl { get { return _kchzsl; } set { _kchzsl = value; this.NotifyPropertyChanged("kchzsl"); } }
-        public string kp_bhszje { get { return _kp_bhszje; } set { _kp_bhszje = value; this.NotifyPropertyChanged("kp_bhszje"); } }
+        public decimal kp_bhszje { get { return _kp_bhszje; } set { _kp_bhszje = value; this.NotifyPropertyChanged("kp_bhszje"); } }
         public string kp_cmsxmc { get { return _kp_cmsxmc; } set { _kp_cmsxmc = value; this.NotifyPropertyChanged("kp_cmsxmc"); } }
         public decimal kp_cost { get { return _kp_cost; } set { _kp_cost = value; this.NotifyPropertyChanged("kp_cost"); } }
         public decimal kp_je { get { return _kp_je; } set { _kp_je = value; this.NotifyPropertyChanged("kp_je"); } }
