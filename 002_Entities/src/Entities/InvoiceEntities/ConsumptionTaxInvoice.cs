@@ -253,5 +253,9 @@ namespace Entities.InvoiceEntities
         private string _AgreementID;
         public string AgreementID { get { return _AgreementID; } set { _AgreementID = value; NotifyPropertyChanged("AgreementID"); } }
         #endregion
+        #region 调用方使用的列
+        private decimal _SurplusUseCount;
+        public decimal SurplusUseCount { get { return _SurplusUseCount; } set { _SurplusUseCount = value; NotifyPropertyChanged("SurplusUseCount"); } }
+        #endregion
     }
 }

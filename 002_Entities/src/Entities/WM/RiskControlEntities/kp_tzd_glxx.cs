@@ -1027,5 +1027,35 @@ namespace Entities.WM.RiskControlEntities
         private decimal _kp_hcse;
         public decimal kp_hcse { get { return _kp_hcse; } set { _kp_hcse = value; this.NotifyPropertyChanged("kp_hcse"); } }
         #endregion
+        #region 调用方使用的列
+        private string _kp_tzd_glxx_id;
+        public string kp_tzd_glxx_id { get { return _kp_tzd_glxx_id; } set { _kp_tzd_glxx_id = value; this.NotifyPropertyChanged("kp_tzd_glxx_id"); } }
+        private string _kp_id;
+        public string kp_id { get { return _kp_id; } set { _kp_id = value; this.NotifyPropertyChanged("kp_id"); } }
+        private string _hs_bm;
+        public string hs_bm { get { return _hs_bm; } set { _hs_bm = value; this.NotifyPropertyChanged("hs_bm"); } }
+        private string _xhh;
+        public string xhh { get { return _xhh; } set { _xhh = value; this.NotifyPropertyChanged("xhh"); } }
+        private string _shh;
+        public string shh { get { return _shh; } set { _shh = value; this.NotifyPropertyChanged("shh"); } }
+        private string _shmc;
+        public string shmc { get { return _shmc; } set { _shmc = value; this.NotifyPropertyChanged("shmc"); } }
+        private string _hslc;
+        public string hslc { get { return _hslc; } set { _hslc = value; this.NotifyPropertyChanged("hslc"); } }
+        private string _fp_dm;
+        public string fp_dm { get { return _fp_dm; } set { _fp_dm = value; this.NotifyPropertyChanged("fp_dm"); } }
+        private decimal _hjbchsje;
+        public decimal hjbchsje { get { return _hjbchsje; } set { _hjbchsje = value; this.NotifyPropertyChanged("hjbchsje"); } }
+        private decimal _hjbcsl;
+        public decimal hjbcsl { get { return _hjbcsl; } set { _hjbcsl = value; this.NotifyPropertyChanged("hjbcsl"); } }
+        private decimal _hjbcse;
+        public decimal hjbcse { get { return _hjbcse; } set { _hjbcse = value; this.NotifyPropertyChanged("hjbcse"); } }
+        private decimal _xkjbcje;
+        public decimal xkjbcje { get { return _xkjbcje; } set { _xkjbcje = value; this.NotifyPropertyChanged("xkjbcje"); } }
+        private decimal _xkjbcse;
+        public decimal xkjbcse { get { return _xkjbcse; } set { _xkjbcse = value; this.NotifyPropertyChanged("xkjbcse"); } }
+        private bool _Zj;
+        public bool Zj { get { return _Zj; } set { _Zj = value; this.NotifyPropertyChanged("Zj"); } }
+        #endregion
     }
 }
