@@ -16,5 +16,91 @@ namespace MiroMex
         {
             return dataOperate.QueryData<T>("select * from t_ckbgd_info where bgd_no in (" + bgdnos + ")");
         }
+            private static string Quote(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>布控: marks the declaration line (keyed by keyColumn, else orderColumn) in the given flag column</summary>
+        public string 创建布控更新SQL(string flagColumn, string keyColumn, string orderColumn, string id)
+        {
+            string key = string.IsNullOrEmpty(keyColumn) ? orderColumn : keyColumn;
+            return "update t_ckbgd_info set " + flagColumn + " = '1' where " + key + " = " + Quote(id);
+        }
+
+        /// <summary>one follow-up row of the given kind for the declaration line (the cargo number it carries)</summary>
+        public string GetInsertString(string kind, string cargoNo, object id)
+        {
+            return "insert into " + kind + " (CargoNo, ckbgd_ID) values (" + Quote(cargoNo) + ", " + Quote(System.Convert.ToString(id)) + ")";
+        }
+
+        /// <summary>the declaration line gets the filing number the confirmation gave it</summary>
+        public string UpdateSBNO(string ckbgdId, string sbno)
+        {
+            return "update t_ckbgd_info set sb_no = " + Quote(sbno) + " where ckbgd_ID = " + Quote(ckbgdId);
+        }
+
+        /// <summary>an already filed row (its filing number in the month) is given over to the new declaration</summary>
+        public string UpdateTempTableBySbno(string sbno, string bgdNo, string sbDate, string yearMonth)
+        {
+            return "update t_ckbgd_info set sb_no = '', sb_date = " + Quote(sbDate) + " where sb_no = " + Quote(sbno) + " and bgd_no <> " + Quote(bgdNo) + " and sb_ym = " + Quote(yearMonth);
+        }
+
+        /// <summary>the export version of UpdateTempTableBySbno (the declaration system's export temp table)</summary>
+        public string UpdateExportTempTableBySbno(string sbno, string bgdNo, string sbDate, string yearMonth)
+        {
+            return "update t_ckbgd_info set sb_no = '', sb_date = " + Quote(sbDate) + " where sb_no = " + Quote(sbno) + " and bgd_no <> " + Quote(bgdNo) + " and sb_ym = " + Quote(yearMonth);
+        }
+
+        /// <summary>the highest filing number stored in the table for the month (yearColumn holds the month)</summary>
+        public System.Data.DataSet GetMaxSbNoFromExData(string yearColumn, string yearMonth, string tableName)
+        {
+            return GetTableInfo("select max(SB_NO) SB_NO from " + tableName + " where " + yearColumn + " = " + Quote(yearMonth));
+        }
+
+        /// <summary>the rows already filed for the month under the operator and port, other than the given declaration</summary>
+        public System.Data.DataSet QueryDuplicateDeclarations(string operatorCode, string portCode, string yearMonth, string id)
+        {
+            return GetTableInfo("select * from t_ckbgd_info where cus_no = " + Quote(operatorCode) + " and kacode = " + Quote(portCode) + " and sb_ym = " + Quote(yearMonth) + " and ckbgd_ID <> " + Quote(id) + " and sb_no is not null and sb_no <> ''");
+        }
+            /// <summary>
+        /// online commodity-code check: posts the request (JSON) with the customs number, password and
+        /// single-window flag to "<Interface_URL>/GetDecDataForCheckCmCode"; the reply's "data" rows come back
+        /// in ds, the reply text is returned (the given status text when the service answers nothing)
+        /// </summary>
+        public string GetDecDataForCheckCmCode(string param, string cusNo, string status, ref System.Data.DataSet ds, string cusPass, string single)
+        {
+            try
+            {
+                string url = new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary().Interface_URL.TrimEnd('/') + "/GetDecDataForCheckCmCode";
+                Newtonsoft.Json.Linq.JObject request = Newtonsoft.Json.Linq.JObject.Parse(param);
+                request["cus_no"] = cusNo;
+                request["cus_pass"] = cusPass;
+                request["is_dealsingle"] = single;
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                {
+                    client.Encoding = System.Text.Encoding.UTF8;
+                    client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                    string reply = client.UploadString(url, request.ToString());
+                    Newtonsoft.Json.Linq.JToken data = Newtonsoft.Json.Linq.JObject.Parse(reply)["data"];
+                    if (data != null && data.Type == Newtonsoft.Json.Linq.JTokenType.Array)
+                    {
+                        ds = new System.Data.DataSet();
+                        ds.Tables.Add(data.ToObject<System.Data.DataTable>());
+                    }
+                    return string.IsNullOrEmpty(reply) ? status : reply;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "GetDecDataForCheckCmCode");
+                return ex.Message;
+            }
+        }
+            /// <summary>the declaration line gets the declaration date of its filing month</summary>
+        public string UpdateSbDate(string ckbgdId, string sbDate)
+        {
+            return "update t_ckbgd_info set sb_date = " + Quote(sbDate) + " where ckbgd_ID = " + Quote(ckbgdId);
+        }
     }
 }

@@ -610,6 +610,22 @@ namespace MiroMex {
         }
         
         /// <summary>
+        /// 报关单存在性查询 (e-tax mode of the data check): "existBbNos" lists the numbers the service knows
+        /// (any status reported), "errorMsg" the service's failure
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, object> BgdExistQueryETax(System.Collections.Generic.List<string> list) {
+            System.Collections.Generic.Dictionary<string, object> result = new System.Collections.Generic.Dictionary<string, object>();
+            System.Collections.Generic.Dictionary<string, string> answer = BgdExistQuery(list);
+            if (!answer.ContainsKey("TABLE")) {
+                result["errorMsg"] = answer.ContainsKey("MSG") ? answer["MSG"] : string.Empty;
+                return result;
+            }
+            System.Collections.Generic.List<Entities.BgdExistCheckEntity> rows = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<Entities.BgdExistCheckEntity>>(answer["TABLE"]) ?? new System.Collections.Generic.List<Entities.BgdExistCheckEntity>();
+            result["existBbNos"] = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(rows, r => !string.IsNullOrEmpty(r.RTN_STATUS)), r => r.BGD_NO));
+            return result;
+        }
+
+        /// <summary>
         /// 报关单存在性查询
         /// </summary>
         public System.Collections.Generic.Dictionary<string, string> DlzmExistQuery(System.Collections.Generic.List<string> list) {

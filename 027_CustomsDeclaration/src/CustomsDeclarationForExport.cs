@@ -408,5 +408,7 @@ namespace Entities.CustomsDeclaration
 	// checklist columns 006's checklist tab reads (成交总价, 需复核)
 	public decimal? dclTradeTotal { get; set; }
 	public bool? dclIsCheck { get; set; }
+	/// <summary>the single-window flag the online commodity-code check sends along</summary>
+	public string is_dealsingle { get; set; }
   }
 }

@@ -18,6 +18,14 @@ namespace ElraDor.Model
             return string.Equals(GetOneNodeInnertext("ProductMode"), productCode, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>true when the option file's "ShowTemplateColumn" node is true (the data check's template columns shown)</summary>
+        public bool ReadXmlModel()
+        {
+            bool show;
+            bool.TryParse(GetOneNodeInnertext("ShowTemplateColumn"), out show);
+            return show;
+        }
+
         public String GetOneNodeInnertext(String node, bool isBool = false)
         {
             try

@@ -145,5 +145,10 @@ namespace TelriRix.Helper
         {
             return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json);
         }
+
+        public static string ObjectToJSON<T>(T value)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(value);
+        }
     }
 }

@@ -37,6 +37,8 @@ namespace TelriRix.Model
         public string ckbgd_cy1 { get => yf_bz; set => yf_bz = value; }
         public string ckbgd_zf_curr { get => bf_bz; set => bf_bz = value; }
         public string ckbgd_zx_curr { get => zf_bz; set => zf_bz = value; }
+        /// <summary>the domestic source-of-goods name (货源地)</summary>
+        public string hyd_name { get => jnhydname; set => jnhydname = value; }
         public string DeclareType { get; set; }
         public string EmsNo { get; set; }
         public string InvoiceDate { get; set; }

@@ -375,7 +375,7 @@ namespace TelriRix.ViewModel
                                 // that is zero or less; the switch still goes on.
                                 foreach (HLModelEntity item in ComboBoxCollections_HL)
                                 {
-                                    exchangeRate = item.exchangerate;
+                                    exchangeRate = item.HlValue;
                                     if (Convert.ToDecimal(exchangeRate.ToString()) <= 0)
                                     {
                                         HlCheckErrowText = "汇率存在小于等于0的数据！";

@@ -92,7 +92,7 @@ namespace TelriRix.ViewModel
                             string[] headEntBusTypes = codeBuilder.ToString().Split(',');
                             foreach (string headEntBusType in headEntBusTypes)
                             {
-                                var code = allCode.Where(a => a.BusinessTypeCode1.Equals(headEntBusType));
+                                var code = allCode.Where(a => a.ywlxcode.Equals(headEntBusType));
                                 if (code.Any())
                                 {
                                     nameBuilder.Append((string)GetResourceString(1048) + GetBusinessTypeName(code.First()));

@@ -4,6 +4,7 @@ using ElraDor.Helper;
 using ElraDor.ResourceDic.Helper;
 using MiroMex;
 using TelriRix.Model;
+using TelriRix.Helper;
 using Entities;
 using Entities.CustomsDeclaration;
 using HtmlAgilityPack;
@@ -82,15 +83,15 @@ namespace TelriRix.ViewModel
                 // included.
                 List<CommodityCode> commoditycodes = (from q in Collections_Cmcode
                                                       where q.cmcode == cmcode &&
-                                                      ljDate >= q.jldatefr
-                                                      && ljDate <= q.jldateto
+                                                      ljDate >= q.st_date
+                                                      && ljDate <= q.end_date
                                                       select q).ToList();
                 // When several dated rows match, the first in collection order wins. With no match
                 // the name is empty and tsl is left unchanged.
                 if (commoditycodes.Count > 0)
                 {
-                    tsl = commoditycodes[0].jjsl;
-                    cmname= commoditycodes[0].chinesename;
+                    tsl = commoditycodes[0].cmtsl;
+                    cmname= commoditycodes[0].cmname;
                 }
                 return cmname;
             }

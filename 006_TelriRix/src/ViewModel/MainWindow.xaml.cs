@@ -382,7 +382,7 @@ namespace TelriRix.ViewModel
                     (
                         (obj) =>
                         {
-                            SbPcKeyDown(obj);
+                            LetterOrDigitKeyDown(obj);
                         }
                     );
             }

@@ -71,6 +71,10 @@ namespace Entities.MatchingDocuments
         #region 调用方使用的列
         private string _adjust_cusno;
         public string adjust_cusno { get { return _adjust_cusno; } set { _adjust_cusno = value; NotifyPropertyChanged("adjust_cusno"); } }
+        private string _flags;
+        public string flags { get { return _flags; } set { _flags = value; NotifyPropertyChanged("flags"); } }
+        private string _dhname;
+        public string dhname { get { return _dhname; } set { _dhname = value; NotifyPropertyChanged("dhname"); } }
         #endregion
     }
 }

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using Entities.YCSBEntities;
+using ETRIMP_Common;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>the reply of the XTAi detail download (006's data check reads resultList as JSON lines)</summary>
+    public class DQReturnEntity
+    {
+        public object resultList { get; set; }
+    }
+
+    /// <summary>
+    /// The XTAi detail download of 006's data check and its debug switch, written from their callers after
+    /// XtaiDownLoadMXToJaldaza (PlatformProcessing.18).
+    /// </summary>
+    public partial class PlatformProcessing
+    {
+        /// <summary>set by the data check when the template columns are shown</summary>
+        public static bool IsDebugMode { get; private set; }
+
+        public void DebugMode(bool on)
+        {
+            IsDebugMode = on;
+        }
+
+        /// <summary>
+        /// downloads the customs detail lines of the enterprise through the XTAi interface: "DataTable" holds a
+        /// DQReturnEntity on success, "ResultMsg" the message otherwise
+        /// </summary>
+        public Dictionary<string, object> XtaiDownLoadMXToDQ()
+        {
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            try
+            {
+                JaldazaMxConfirmInputEntity input = new JaldazaMxConfirmInputEntity();
+                input.qyId = GlobalSystemParam.XTTSAISettings.qyId;
+                input.yhId = GlobalSystemParam.XTTSAISettings.yhId;
+                input.xxly = "2";
+                input.ywType = "ZJIN";
+                JObject reply = JALDAZAInterface.Instance.InterfaceOperate(JaldazaTranEvent.MxConfirm, input);
+                JaldazaStatusEntity status = JsonConvert.DeserializeObject<JaldazaStatusEntity>(reply["status"].ToString());
+                if (status.code == "300")
+                    result["DataTable"] = JsonConvert.DeserializeObject<DQReturnEntity>(reply["data"].ToString());
+                else
+                    result["ResultMsg"] = status.message;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, "XtaiDownLoadMXToDQ");
+                result["ResultMsg"] = ex.Message;
+            }
+            return result;
+        }
+    }
+}
