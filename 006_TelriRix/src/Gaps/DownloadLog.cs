@@ -76,6 +76,26 @@ namespace TelriRix
         {
             internal const string Query_PIntnlRelaGoods_Product = "APP";
         }
+
+        /// <summary>
+        /// The Y-declaration tab's column lists, read through BatchModifying.LoadEntitiesDictionary(entity, language):
+        /// the entity names (the constants' own names: no value shows anywhere), the language node "name" (as the
+        /// other callers of LoadEntitiesDictionary pass), and "0" for the bonded filing's excluded entry.
+        /// </summary>
+        internal static class ConstParameter
+        {
+            internal const string VwConst_BaseCode_TopThree_Three = "VwConst_BaseCode_TopThree_Three";
+            internal const string const_V_SQ_Jym_ImportOrExort_code = "V_SQ_Jym_ImportOrExort_code";
+            internal const string const_TopThree = "name";
+            internal const string const_Array_String_ZERO = "0";
+        }
+
+        /// <summary>Keys of a LoadEntitiesDictionary row: the column's Name attribute and its language node (const_TopThree).</summary>
+        internal static class ListItemConstant
+        {
+            internal const string KEY = "Name";
+            internal const string VALUE = ConstParameter.const_TopThree;
+        }
     }
 
     /// <summary>The Y-declaration tab's product query parameter (the same "APP" as the main view model's).</summary>

@@ -100,5 +100,7 @@ namespace TelriRix.ViewModel
         private static void CallConvertAndSetDetail(CustomsDeclarationViewModel vm) { vm.CollectionConvertAndSetDetail(); }
         private static void OpenApplicationWindow(string appName, Action onError) { ElraDor.AppWindow.AppWindowLogic.OpenApplicationWindow(appName, onError); }
         private static void InitUploadBgdInfo(XtaiUploadBgdInfoViewModel vm) { vm.InitLoad(); }
+        /// <summary>Obfuscator runtime hook of the constructor: plain stand-in, as ImportDownloadVM's InitializeViewModel.</summary>
+        private static void RegisterViewModel(object viewModel) { AppBootstrap.Bootstrap.Warmup(); }
     }
 }
