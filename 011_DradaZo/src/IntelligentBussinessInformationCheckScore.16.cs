@@ -49,7 +49,7 @@ namespace DradaZo
                 sysFlag = sysRow[flagColumn].ToString().Trim();
                 sysRemoteId = sysRow[remoteIdColumn].ToString().Trim();
                 // Only the first row of the stored data is compared.
-                DataRow sourceRow = SourceDataSet().Tables[0].Rows[0];
+                DataRow sourceRow = SourceDataSet.Tables[0].Rows[0];
 
                 // A mismatch is rejected only when both identifiers are non-empty. If either side
                 // is empty, this check passes.

@@ -194,7 +194,7 @@ namespace DradaZo
         /// <returns></returns>
         public int GetDifferentRows(string sql)
         {
-            return dataOperate.ToInt(sql);
+            return dataOperate.QueryResultInt(sql);
         }
         /// <summary>
         /// 按年月增加或者减少指定月份，构成的时间类型前年月串
