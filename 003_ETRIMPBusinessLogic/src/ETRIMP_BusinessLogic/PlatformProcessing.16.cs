@@ -82,6 +82,33 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
+        /// 下载入库: rows whose batch number (pch) is in list are already stored and skipped, the others are inserted
+        /// into TabName (as 006 ExportAgentProveDownloadVM.Update_vfp does); the added and skipped counts.
+        /// </summary>
+        public DownloadCountEntity Update_vfp(DataTable dt, string TabName, List<string> list, ref Boolean bTran)
+        {
+            List<string> SqlStrList = new List<string>();
+            int added = 0, skipped = 0;
+            foreach (DataRow dr in dt.Rows)
+            {
+                dr.EndEdit();
+                if (dt.Columns.Contains("pch") && list.Contains(dr["pch"].ToString()))
+                {
+                    skipped++;
+                    continue;
+                }
+                SqlStrList.Add(" insert into " + TabName + " ( " + Save_ColExcStr(dt) + " ) VALUES ( " + Save_ColvalueStr(dr) + " ) ");
+                added++;
+            }
+            bTran = SqlStrList.Count == 0 || kmKkJlJyli.UserDefineExecute(SqlStrList);
+            if (bTran)
+            {
+                dt.AcceptChanges();
+            }
+            return new DownloadCountEntity { addCount = added.ToString(), skipCount = skipped.ToString() };
+        }
+
+        /// <summary>
         /// Column list of one insert of Update_vfp: the table's column names in order, comma-separated.
         /// </summary>
         private static string Save_ColExcStr(DataTable dt)

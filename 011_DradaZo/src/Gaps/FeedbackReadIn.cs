@@ -211,24 +211,62 @@ namespace DradaZo
         }
 
         /// <summary>
-        /// Classification of rows the file left without their head link: each row whose column keyColumn is empty takes
-        /// the value of the nearest row above that has one (the rows of one head follow their head row).
+        /// 归类处理: rows with a commodity code but no name (or unit) take them from the commodity code table
+        /// (007 CustomerDeclarationQuery.Get_Cmcode_Data), the entry valid at the row's date (decl_date/ie_date/ex_date)
+        /// or month (sb_ym/ie_ym) first, else the code's first entry. Another key column than cmcode fills
+        /// VFP_CertificateCnName. The same job as CmInfo_Cl of 006 ExportAgentProveDownloadVM (and its copies in 014/016/034).
         /// </summary>
-        public void CmInfo_Cl(DataTable dt, string keyColumn)
+        public void CmInfo_Cl(DataTable dt, string cmName = "cmcode")
         {
-            if (!dt.Columns.Contains(keyColumn)) return;
-            object last = null;
-            foreach (DataRow row in dt.Rows)
+            string expression = string.Empty;
+            if (cmName == "cmcode")
             {
-                if (row[keyColumn] == DBNull.Value || row[keyColumn].ToString().Trim().Length == 0)
+                if (dt.Columns.Contains("cmname") && dt.Columns.Contains("cmunit"))
+                    expression = "ISNULL(cmcode,'') <> '' AND ISNULL(cmname,'') = '' AND ISNULL(cmunit,'') = ''";
+                else if (dt.Columns.Contains("cmname"))
+                    expression = "ISNULL(cmcode,'') <> '' AND ISNULL(cmname,'') = ''";
+            }
+            else if (dt.Columns.Contains("VFP_CertificateCnName"))
+            {
+                expression = "ISNULL(" + cmName + ",'') <> '' AND ISNULL(VFP_CertificateCnName,'') = ''";
+            }
+            else
+            {
+                return;
+            }
+            if (expression.Length == 0 || !dt.Columns.Contains(cmName)) return;
+
+            DataTable codes = new MiroMex.CustomerDeclarationQuery().Get_Cmcode_Data().Tables[0];
+            string dateColumn = new[] { "decl_date", "ie_date", "ex_date" }.FirstOrDefault(dt.Columns.Contains);
+            string ymColumn = new[] { "sb_ym", "ie_ym" }.FirstOrDefault(dt.Columns.Contains);
+            foreach (DataRow row in dt.Select(expression))
+            {
+                string code = row[cmName].ToString().Trim();
+                List<DataRow> entries = codes.AsEnumerable().Where(c => c["cmcode"].ToString().Trim() == code).ToList();
+                if (entries.Count == 0) continue;
+                DateTime? at = RowDate(row, dateColumn, ymColumn);
+                DataRow entry = at == null ? entries[0]
+                    : entries.FirstOrDefault(c => at >= Convert.ToDateTime(c["start_date"]) && at <= Convert.ToDateTime(c["end_date"])) ?? entries[0];
+                if (cmName == "cmcode")
                 {
-                    if (last != null) row[keyColumn] = last;
+                    row["cmname"] = entry["cmname"];
+                    if (dt.Columns.Contains("cmunit")) row["cmunit"] = entry["cmunit"];
                 }
                 else
                 {
-                    last = row[keyColumn];
+                    row["VFP_CertificateCnName"] = entry["cmname"];
                 }
             }
+        }
+
+        /// <summary>the row's date: its date column, else the first day of its month column (month clamped to 1..12)</summary>
+        private static DateTime? RowDate(DataRow row, string dateColumn, string ymColumn)
+        {
+            if (dateColumn != null && row[dateColumn] != DBNull.Value && DateTime.TryParse(row[dateColumn].ToString(), out DateTime date)) return date;
+            if (ymColumn == null) return null;
+            string ym = row[ymColumn].ToString().Trim();
+            if (ym.Length < 6 || !int.TryParse(ym.Substring(0, 4), out int year) || !int.TryParse(ym.Substring(4, 2), out int month)) return null;
+            return new DateTime(year, Math.Min(Math.Max(month, 1), 12), 1);
         }
 
         /// <summary>the stored value of one column of yd_rdxx (as 037 BizLogic.GetRdxxValue reads it; value stays as handed when there is none)</summary>
