@@ -341,7 +341,7 @@ namespace DradaZo
     public string GetCaPassword()
     {
         var DB = new CustomsDeclarationDataAccess();
-        var kak_pwd = DB.GetCAPassword();
+        var kak_pwd = DB.GetCaPassword();
         return kak_pwd;
     }
 
@@ -411,7 +411,7 @@ namespace DradaZo
     public int InsertCKTS(DataTable nrTable,bool isC)
     {
         var DB = new CustomsDeclarationDataAccess();
-        return DB.InsertSWSys(nrTable, isC);
+        return DB.InsertCKTS(nrTable, isC);
 
     }
 
