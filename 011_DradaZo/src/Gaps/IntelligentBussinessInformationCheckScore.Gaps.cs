@@ -16,6 +16,12 @@ namespace DradaZo
 
         // Small helpers the pieces .9/.11/.12/.14 call, declared nowhere (written as their call sites use them).
 
+        /// <summary>the statement .13 Upd_tshz_lj runs: 003 SimplifyMergeTax.Upd_tshz_lj, called as 042's copy of this class calls it</summary>
+        private static string addTshzByLj(string keyname, string keyValue)
+        {
+            return ETRIMP_BusinessLogic.SimplifyMergeTax.Upd_tshz_lj(keyname, keyValue);
+        }
+
         /// <summary>the row's value of the column named (as written)</summary>
         private static string GetRowField(DataRow row, string column)
         {
