@@ -756,11 +756,16 @@ namespace EvmeBex
         }
 
         /// <summary>
-        /// 记录数, 同 GetDataAmount(string, string)
+        /// 记录数: the callers hand either a whole count statement (037 checkSbInfoCount) or a bare condition
+        /// without "where" (037 IsExitHgdlc_no)
         /// </summary>
         public int queryforint(string tableName, string condition)
         {
-            return GetDataAmount(tableName, condition);
+            if (string.IsNullOrWhiteSpace(condition))
+                return GetDataAmount(tableName, string.Empty);
+            if (condition.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase))
+                return Convert.ToInt32(ExecuteScalar(condition));
+            return GetDataAmount(tableName, " where " + condition);
         }
 
         /// <summary>
