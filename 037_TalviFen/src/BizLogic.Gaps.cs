@@ -11,5 +11,11 @@ namespace TalviFen
         {
             return dataOperate.GetDataCount(tableName, condition);
         }
+
+        /// <summary>Deletes the rows of the table whose key field is one of the keys.</summary>
+        public bool DeleteByKeys(string tableName, string keyField, System.Collections.Generic.List<string> keys)
+        {
+            return dataOperate.DelOrUpdByIDList("delete from " + tableName, keyField, keys);
+        }
     }
 }

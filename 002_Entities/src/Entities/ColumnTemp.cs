@@ -72,6 +72,9 @@ namespace Entities
             set { _ColumnName = value; NotifyPropertyChanged("ColumnName"); }
         }
 
+        /// <summary>The column's width (016 verification month columns set it)</summary>
+        public string Width { get; set; }
+
         /// <summary>The column's name under the names the filter lists use (Columnname, FilterName) and its code (ColumnnameEn).</summary>
         public string Columnname { get { return ColumnName; } set { ColumnName = value; } }
 

@@ -68,6 +68,11 @@ namespace ElraDor.WPFWindow
         /// </summary>
         public string LastKeyValue;
 
+        /// <summary>
+        /// True when the dialog adds a record (its openers set it; false when it modifies one)
+        /// </summary>
+        public bool IsAdd { get; set; }
+
         private string _keyValue;
         /// <summary>
         /// 主键值

@@ -44,6 +44,7 @@ namespace DalraRex.ViewModel
 
         public const string ErrorTitle = "错误";
         public const string PleaseSelectData = "请选择数据！";
+        public const string 数据处理错误_Faile = "数据处理错误！";
         public const string NoSavePermission = "该申报年月已有数据，不能保存！";
         public const string NoEditPermission = "该申报年月的数据已审核，不能修改！";
         public const string NoExportData = "没有可导出的数据！";

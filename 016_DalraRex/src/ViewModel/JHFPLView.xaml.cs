@@ -114,7 +114,7 @@ namespace DalraRex.ViewModel
         {
             try
             {
-                SUqtXD4XrS(false);
+                SaveFPLDsataFunc(false);
             }
             catch (Exception ex)
             {
@@ -231,7 +231,7 @@ namespace DalraRex.ViewModel
                     {
                         if (((DataGrid)c.Sender).SelectedItem != null)
                         {
-                            SUqtXD4XrS(true);
+                            SaveFPLDsataFunc(true);
                         }
                         return;
                     }

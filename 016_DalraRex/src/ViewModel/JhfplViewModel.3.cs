@@ -143,7 +143,7 @@ namespace DalraRex.ViewModel
             {
                 // The query body runs synchronously on the UI thread. An exception it throws is
                 // logged instead of reaching the caller.
-                System.Windows.Application.Current.Dispatcher.Invoke(new Action(MK7YpGeVA6), new object[0]);
+                System.Windows.Application.Current.Dispatcher.Invoke(new Action(LoadPageData), new object[0]);
             }
             catch (Exception ex)
             {
@@ -187,11 +187,11 @@ namespace DalraRex.ViewModel
             {
                 //料件分析（进口）
                 case "jlba_info":
-                    tempCollection = new ObservableCollection<ParentClass>(Sk2YbNhyuJ.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlba_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount, DeclarationSorting));
+                    tempCollection = new ObservableCollection<ParentClass>(Sk2YbNhyuJ.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlba_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount, new[] { DeclarationSorting }));
                     break;
                 //料件分析（出口）
                 case "jlbg_info":
-                    tempCollection = new ObservableCollection<ParentClass>(Sk2YbNhyuJ.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlbg_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount));
+                    tempCollection = new ObservableCollection<ParentClass>(Sk2YbNhyuJ.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlbg_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount, null));
                     break;
             }
 

@@ -143,7 +143,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception c6)
             {
-                ZnDXueveyI(c6, Constant.数据处理错误_Faile);
+                Alert(c6, Constant.数据处理错误_Faile);
             }
         }
 
@@ -185,10 +185,10 @@ namespace DalraRex.ViewModel
         {
             var obj = parameter.Parameter as System.Windows.Data.DataTransferEventArgs;
             // Events from anything other than a CheckBox skip the dictionary update but still run
-            // l0xtmfelvv.
+            // IsAllSelect.
             if (!(obj.TargetObject.GetType().Equals(typeof(CheckBox))))
             {
-                l0xtmfelvv();
+                IsAllSelect();
                 return;
             }
             ParentClass check = ((CheckBox)obj.TargetObject).DataContext as ParentClass;
@@ -208,14 +208,14 @@ namespace DalraRex.ViewModel
                     WnNYEL2ckb.Remove(check.GetPrimaryKeyValue());
                 }
             }
-            l0xtmfelvv();
+            IsAllSelect();
         }
         private void CheckEvent(ExCommandParameter parameter)
         {
             var obj = parameter.Parameter as System.Windows.Data.DataTransferEventArgs;
             if (!(obj.TargetObject.GetType().Equals(typeof(CheckBox))))
             {
-                l0xtmfelvv();
+                IsAllSelect();
                 return;
             }
             ParentClass check = ((CheckBox)obj.TargetObject).DataContext as ParentClass;
@@ -233,7 +233,7 @@ namespace DalraRex.ViewModel
                     WnNYEL2ckb.Remove(check.GetPrimaryKeyValue());
                 }
             }
-            l0xtmfelvv();
+            IsAllSelect();
         }
     }
 }

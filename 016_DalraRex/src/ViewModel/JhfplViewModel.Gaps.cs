@@ -41,5 +41,99 @@ namespace DalraRex.ViewModel
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, jobName);
         }
+
+        /// <summary>
+        /// Sets the record type of the starting tab (FPLBA: jlba_info, FPLBG: jlbg_info); the AsEntity setter loads its columns and rows.
+        /// </summary>
+        private void Init()
+        {
+            InitTabTableBusiness(FplType.FPLBG.ToString().Equals(currentTag) ? "jlbg_info" : "jlba_info");
+        }
+
+        /// <summary>
+        /// The check-box columns of the two grids (the dynamic columns follow them).
+        /// </summary>
+        private void CreateColumnUiData()
+        {
+            RenderingDataGridColumns();
+            RenderingDataGridColumnsBg();
+        }
+
+        /// <summary>
+        /// The column captions of the record type's table (InitDictionary adds them, so the old ones go first).
+        /// </summary>
+        private void LoadDeclarationColumns(string tableName)
+        {
+            DeclarationColumns.Clear();
+            InitDictionary(tableName);
+        }
+
+        /// <summary>
+        /// The rows of the record type chosen (AsEntity).
+        /// </summary>
+        private void LoadDeclarationData(string tableName)
+        {
+            GetTableData();
+        }
+
+        /// <summary>
+        /// Frees the memory of the page just replaced.
+        /// </summary>
+        private static void ClearMemory()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
+        /// <summary>
+        /// The add button: the BA / BG dialog in add mode (SaveFPLDsataFunc, the chosen row as template).
+        /// </summary>
+        private void AddProcessingImportedMaterials()
+        {
+            SaveFPLDsataFunc(true);
+        }
+
+        /// <summary>
+        /// The modify button: the BA / BG dialog for the chosen row.
+        /// </summary>
+        private void ModifyImportedMaterials(MahApps.Metro.Controls.MetroWindow window)
+        {
+            SaveFPLDsataFunc(false);
+        }
+
+        /// <summary>
+        /// Deletes the checked rows (WnNYEL2ckb, keyed by primary key) from the chosen record type's table.
+        /// </summary>
+        private void Ky9tcxNIcF()
+        {
+            if (WnNYEL2ckb.Count == 0)
+                return;
+            ParentClass first = System.Linq.Enumerable.First(WnNYEL2ckb.Values);
+            Sk2YbNhyuJ.DeleteByKeys(AsEntity.GetType().Name, first.GetPrimaryKeyName(), new List<string>(WnNYEL2ckb.Keys));
+        }
+
+        /// <summary>
+        /// Chooses the record type of a tab by its entity type name (Constant.EntFPLBA / EntFPLBG).
+        /// </summary>
+        private void GetEntityName(string entityTypeName)
+        {
+            InitTabTableBusiness(entityTypeName.Substring(entityTypeName.LastIndexOf('.') + 1));
+        }
+
+        /// <summary>
+        /// The month held for the chosen BA / BG row as text (empty when none is chosen).
+        /// </summary>
+        private static string GetPropertyValue(object value)
+        {
+            return value == null ? string.Empty : value.ToString();
+        }
+
+        /// <summary>
+        /// The key of the chosen BA row (the declarations name it in qd_id; the revocation dialog is filled by it, as the BG branch passes its key).
+        /// </summary>
+        private static string c0DAaxfL7r(Entities.SC.PIMVerificationEntities.jlba_info row)
+        {
+            return row.GetPrimaryKeyValue();
+        }
     }
 }

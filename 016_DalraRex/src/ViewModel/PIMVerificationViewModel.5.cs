@@ -7,6 +7,7 @@ using ElraDor.WPFWindow;
 using WelveLio;
 using TalviFen;
 using DalraRex.Model;
+using ColumnTemp = Entities.ColumnTemp;
 using MahApps.Metro.Controls;
 using System;
 using System.Collections.Generic;
@@ -116,7 +117,7 @@ namespace DalraRex.ViewModel
                     {
                         var cd = new ColumnTemp();
                         cd.ColumnCode = sb_ym;
-                        cd.Title = title;
+                        cd.ColumnName = title;
                         if (title.Equals(""))
                         {
                             cd.Width = "";
@@ -134,7 +135,7 @@ namespace DalraRex.ViewModel
                     {
                         var cd = new ColumnTemp();
                         cd.ColumnCode = sb_ym;
-                        cd.Title = title;
+                        cd.ColumnName = title;
                         if (title.Equals(""))
                         {
                             cd.Width = "";

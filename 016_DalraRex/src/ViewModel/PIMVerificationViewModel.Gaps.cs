@@ -157,5 +157,13 @@ namespace DalraRex.ViewModel
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, jobName);
         }
+
+        /// <summary>
+        /// The module gate the constructor asks: the verification tab is set up only when the start handed module rights.
+        /// </summary>
+        private bool IsModuleAvailable()
+        {
+            return !string.IsNullOrEmpty(ETRIMP_Common.GlobalSystemParam.ModulePermissions);
+        }
     }
 }
