@@ -709,7 +709,7 @@ namespace Entities.WM.RiskControlEntities
         private string _jylx;
         private decimal _kchjkcwzzbkszshj;
         private decimal _kchzsl;
-        private string _kp_bhszje;
+        private decimal _kp_bhszje;
         private string _kp_cmsxmc;
         private decimal _kp_cost;
         private decimal _kp_je;
@@ -912,7 +912,7 @@ namespace Entities.WM.RiskControlEntities
         public string jylx { get { return _jylx; } set { _jylx = value; this.NotifyPropertyChanged("jylx"); } }
         public decimal kchjkcwzzbkszshj { get { return _kchjkcwzzbkszshj; } set { _kchjkcwzzbkszshj = value; this.NotifyPropertyChanged("kchjkcwzzbkszshj"); } }
         public decimal kchzsl { get { return _kchzsl; } set { _kchzsl = value; this.NotifyPropertyChanged("kchzsl"); } }
-        public string kp_bhszje { get { return _kp_bhszje; } set { _kp_bhszje = value; this.NotifyPropertyChanged("kp_bhszje"); } }
+        public decimal kp_bhszje { get { return _kp_bhszje; } set { _kp_bhszje = value; this.NotifyPropertyChanged("kp_bhszje"); } }
         public string kp_cmsxmc { get { return _kp_cmsxmc; } set { _kp_cmsxmc = value; this.NotifyPropertyChanged("kp_cmsxmc"); } }
         public decimal kp_cost { get { return _kp_cost; } set { _kp_cost = value; this.NotifyPropertyChanged("kp_cost"); } }
         public decimal kp_je { get { return _kp_je; } set { _kp_je = value; this.NotifyPropertyChanged("kp_je"); } }
@@ -1011,5 +1011,51 @@ namespace Entities.WM.RiskControlEntities
         {
             return uuid;
         }
+        #region 调用方使用的列
+        private string _flv_tip;
+        public string flv_tip { get { return _flv_tip; } set { _flv_tip = value; this.NotifyPropertyChanged("flv_tip"); } }
+        private string _hsje_tip;
+        public string hsje_tip { get { return _hsje_tip; } set { _hsje_tip = value; this.NotifyPropertyChanged("hsje_tip"); } }
+        private string _je_tip;
+        public string je_tip { get { return _je_tip; } set { _je_tip = value; this.NotifyPropertyChanged("je_tip"); } }
+        private string _spmc_tip;
+        public string spmc_tip { get { return _spmc_tip; } set { _spmc_tip = value; this.NotifyPropertyChanged("spmc_tip"); } }
+        private string _hzxxbbh;
+        public string hzxxbbh { get { return _hzxxbbh; } set { _hzxxbbh = value; this.NotifyPropertyChanged("hzxxbbh"); } }
+        private decimal _kp_hcje;
+        public decimal kp_hcje { get { return _kp_hcje; } set { _kp_hcje = value; this.NotifyPropertyChanged("kp_hcje"); } }
+        private decimal _kp_hcse;
+        public decimal kp_hcse { get { return _kp_hcse; } set { _kp_hcse = value; this.NotifyPropertyChanged("kp_hcse"); } }
+        #endregion
+        #region 调用方使用的列
+        private string _kp_tzd_glxx_id;
+        public string kp_tzd_glxx_id { get { return _kp_tzd_glxx_id; } set { _kp_tzd_glxx_id = value; this.NotifyPropertyChanged("kp_tzd_glxx_id"); } }
+        private string _kp_id;
+        public string kp_id { get { return _kp_id; } set { _kp_id = value; this.NotifyPropertyChanged("kp_id"); } }
+        private string _hs_bm;
+        public string hs_bm { get { return _hs_bm; } set { _hs_bm = value; this.NotifyPropertyChanged("hs_bm"); } }
+        private string _xhh;
+        public string xhh { get { return _xhh; } set { _xhh = value; this.NotifyPropertyChanged("xhh"); } }
+        private string _shh;
+        public string shh { get { return _shh; } set { _shh = value; this.NotifyPropertyChanged("shh"); } }
+        private string _shmc;
+        public string shmc { get { return _shmc; } set { _shmc = value; this.NotifyPropertyChanged("shmc"); } }
+        private string _hslc;
+        public string hslc { get { return _hslc; } set { _hslc = value; this.NotifyPropertyChanged("hslc"); } }
+        private string _fp_dm;
+        public string fp_dm { get { return _fp_dm; } set { _fp_dm = value; this.NotifyPropertyChanged("fp_dm"); } }
+        private decimal _hjbchsje;
+        public decimal hjbchsje { get { return _hjbchsje; } set { _hjbchsje = value; this.NotifyPropertyChanged("hjbchsje"); } }
+        private decimal _hjbcsl;
+        public decimal hjbcsl { get { return _hjbcsl; } set { _hjbcsl = value; this.NotifyPropertyChanged("hjbcsl"); } }
+        private decimal _hjbcse;
+        public decimal hjbcse { get { return _hjbcse; } set { _hjbcse = value; this.NotifyPropertyChanged("hjbcse"); } }
+        private decimal _xkjbcje;
+        public decimal xkjbcje { get { return _xkjbcje; } set { _xkjbcje = value; this.NotifyPropertyChanged("xkjbcje"); } }
+        private decimal _xkjbcse;
+        public decimal xkjbcse { get { return _xkjbcse; } set { _xkjbcse = value; this.NotifyPropertyChanged("xkjbcse"); } }
+        private bool _Zj;
+        public bool Zj { get { return _Zj; } set { _Zj = value; this.NotifyPropertyChanged("Zj"); } }
+        #endregion
     }
 }
