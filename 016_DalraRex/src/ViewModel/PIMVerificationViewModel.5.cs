@@ -321,7 +321,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception ex)
             {
-                ExceptionLogDisplay.ProcessException(ex, "单证无编号排序");
+                CommonFunctions.ExceptionProcess(ex, "单证无编号排序");
                 return false;
             }
         }

@@ -165,5 +165,14 @@ namespace DalraRex.ViewModel
         {
             return !string.IsNullOrEmpty(ETRIMP_Common.GlobalSystemParam.ModulePermissions);
         }
+
+        /// <summary>
+        /// After the record type (AsEntity) changes: the old ticks go and the rows of the new type load (as JhfplViewModel.OnAsEntityChanged).
+        /// </summary>
+        private void AfterDataGridBindingComplet()
+        {
+            ClearCheckBox();
+            GetTableData();
+        }
     }
 }
