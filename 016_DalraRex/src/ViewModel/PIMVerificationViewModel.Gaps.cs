@@ -157,5 +157,22 @@ namespace DalraRex.ViewModel
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, jobName);
         }
+
+        /// <summary>
+        /// The module gate the constructor asks: the verification tab is set up only when the start handed module rights.
+        /// </summary>
+        private bool IsModuleAvailable()
+        {
+            return !string.IsNullOrEmpty(ETRIMP_Common.GlobalSystemParam.ModulePermissions);
+        }
+
+        /// <summary>
+        /// After the record type (AsEntity) changes: the old ticks go and the rows of the new type load (as JhfplViewModel.OnAsEntityChanged).
+        /// </summary>
+        private void AfterDataGridBindingComplet()
+        {
+            ClearCheckBox();
+            GetTableData();
+        }
     }
 }
