@@ -15,7 +15,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
     /// <summary>
     /// 檢查資訊主畫面Binding對象
     /// </summary>
-    public class CheckDataBase : ObservableObject
+    public partial class CheckDataBase : ObservableObject
     {
         private int _OrangeCount;
         private int _RedCount;

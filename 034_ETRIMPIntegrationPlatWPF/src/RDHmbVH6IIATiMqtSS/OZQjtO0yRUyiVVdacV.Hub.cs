@@ -1,0 +1,23 @@
+namespace RDHmbVH6IIATiMqtSS
+{
+    /// <summary>
+    /// The quick-declaration page object the main view model hands its settings to
+    /// (IntegrationPlatViewModel QuickDeclarationCommand) while its own pieces (OZQjtO0yRUyiVVdacV*.cs)
+    /// are not built yet: the shared instance and the four settings (declared nowhere; their readers in
+    /// IntelligentReportDeclareViewModel take them as strings). When the pieces come in, delete the
+    /// repeats here.
+    /// </summary>
+    internal partial class OZQjtO0yRUyiVVdacV : ElraDor.Helper.ObservableObject
+    {
+        public static OZQjtO0yRUyiVVdacV instance = new OZQjtO0yRUyiVVdacV();
+
+        /// <summary>the loading object of the declaration (the main view model's lUM6LmeHV1Q)</summary>
+        public string cp0ejRGr3H;
+        /// <summary>the main view model's CancelOrDeclare text</summary>
+        public string Vsp3iwxRDK;
+        /// <summary>the calling page ("QuickDeclaration")</summary>
+        public string JuBeWq75A9;
+        /// <summary>the main view model's UMO6L7JRUGJ</summary>
+        public string KoJeymAq8o;
+    }
+}
