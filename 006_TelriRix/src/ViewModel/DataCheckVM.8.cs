@@ -104,7 +104,7 @@ namespace TelriRix.ViewModel
                     .GroupJoin(
                         this.declarations
                             .Join(this.commodityCodes, ConvertOuterText, ConvertFjText, CreateCommodityPair)
-                            .Where(IsCommodityPairMatched)
+                            .Where(IsActiveCommodityPair)
                             .Select(MakeCommodityIdItem),
                         ConvertCommodityText, GetCommodityItemId, CreateDeclarationIdItems)
                     .Where(HasNoItems)
@@ -118,7 +118,7 @@ namespace TelriRix.ViewModel
                     .GroupBy(GetRowDeclaration)
                     .SelectMany(GroupRowsOrEmpty, CreateGroupRowPair)
                     .Where(HasMultipleRows)
-                    .Select(GetDuplicateRow)
+                    .Select(GetGroupRow)
                     .ToList();
 
                 state.cmcode = null;
