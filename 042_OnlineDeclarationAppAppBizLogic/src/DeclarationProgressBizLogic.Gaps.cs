@@ -25,6 +25,24 @@ namespace OnlineDeclarationAppAppBizLogic
             return value ?? defaultValue;
         }
 
+        /// <summary>
+        /// 获取申报截图的申报记录: the declaration row (ycsblshInfo) of this ycsb_id, whose company
+        /// name and tax id the united-agent push names; null when none.
+        /// </summary>
+        public YcsblshInfo GetYDNScreeshot(string ycsb_id)
+        {
+            try
+            {
+                IList<YcsblshInfo> list = dataOperationFunctions.QueryEntityByColum<YcsblshInfo>("ycsblshInfo", "ycsb_id", ycsb_id);
+                return list != null && list.Count > 0 ? list[0] : null;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, "GetYDNScreeshot");
+                return null;
+            }
+        }
+
         /// <summary>单引号转义</summary>
         private static string SQLSpecialCharHandle(string value)
         {

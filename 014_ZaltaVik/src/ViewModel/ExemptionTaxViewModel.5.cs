@@ -39,7 +39,7 @@ namespace ZaltaVik.ViewModel
                 string errorInfo = string.Empty;
                 // message is filled by the call and is shown to the user only when the declaration
                 // fails.
-                if (RnCNV0inCL.Zhuan_ZSSB(kJ6ND3K0MW.slswjg_dm, kJ6ND3K0MW.ycsb_id, kJ6ND3K0MW.skssqy_mc, kJ6ND3K0MW.tyshxydm, kJ6ND3K0MW.skssqy_nsrsbh, kJ6ND3K0MW.sbym, ref message, ref errorInfo))
+                if (RnCNV0inCL.Zhuan_ZSSB(kJ6ND3K0MW.GUID, kJ6ND3K0MW.ycsblsh_ID, kJ6ND3K0MW.ywlx, kJ6ND3K0MW.tabType, kJ6ND3K0MW.sb_ym, kJ6ND3K0MW.sb_pc, out message, out errorInfo))
                 {
                     if (IsSelnoLixEnabled())
                     {
@@ -156,7 +156,7 @@ namespace ZaltaVik.ViewModel
                     resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
                     resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1332), kJ6ND3K0MW.skssqy_nsrsbh);
 
-                    var ydXXList = RnCNV0inCL.GetSyncYDBySbym(kJ6ND3K0MW.skssqy_nsrsbh, kJ6ND3K0MW.sbym);
+                    var ydXXList = RnCNV0inCL.GetSyncYDBySbym(kJ6ND3K0MW.sbym);
                     if (ydXXList != null && ydXXList.Count > 0)
                     {
                         DataTable dt = new DataTable();

@@ -58,5 +58,9 @@ namespace Entities.YCSBEntities
                 this._fjList = value;
             }
         }
+
+        // Keys of the other message version (ExemptionTaxViewModel.5).
+        public string msgTitle { get; set; }
+        public string custProp { get; set; }
     }
 }

@@ -215,5 +215,17 @@ namespace Entities.YCSBEntities
                 this._ywType = value;
             }
         }
+
+        // Keys of the other message version (the exemption/refund declaration's push, ExemptionTaxViewModel.5).
+        public string msgType { get; set; }
+        public string entId { get; set; }
+        public string baseObj { get; set; }
+        public string reqFormId { get; set; }
+        public string taxpayerId { get; set; }
+        public string taxPeriod { get; set; }
+        public string reqFormIndex { get; set; }
+        public string wfTitle { get; set; }
+        public object custProp { get; set; }
+        public WebCommAddDataMsgEntity dataMsg { get; set; }
     }
 }

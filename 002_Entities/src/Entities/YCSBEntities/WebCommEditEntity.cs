@@ -97,5 +97,9 @@ namespace Entities.YCSBEntities
             get { return _content; }
             set { _content = value; }
         }
+
+        // Keys of the other attachment version (ExemptionTaxViewModel.5): file name and bytes.
+        public string fileText { get; set; }
+        public byte[] fileObj { get; set; }
     }
 }
