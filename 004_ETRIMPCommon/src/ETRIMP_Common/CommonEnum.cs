@@ -1074,7 +1074,8 @@ namespace ETRIMP_Common
             HadAccount,
             BusinessSurtax,
             NJCK_调试版,
-            金仓版
+            金仓版,
+            H2000Export
         }
 
         public enum EnterpriseExportType
@@ -1318,7 +1319,13 @@ namespace ETRIMP_Common
             Dispatcher,
             海关端,
             物流企业,
-            企业联络员
+            企业联络员,
+            局级系统,
+            分局级,
+            业务系统,
+            科技部系统,
+            分局业务系统,
+            分局科技部系统
         }
 
 

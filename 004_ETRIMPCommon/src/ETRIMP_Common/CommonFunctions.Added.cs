@@ -416,6 +416,85 @@ namespace ETRIMP_Common
 
         #endregion
 
+        #region 文件/标记/节点
+
+        /// <summary>
+        /// 复制文件夹下的全部文件与子文件夹到目标文件夹(目标不存在时创建)；overwrite 时覆盖已有文件
+        /// </summary>
+        public static void CopyFiles(string sourcePath, string destPath, bool overwrite)
+        {
+            Directory.CreateDirectory(destPath);
+            foreach (string file in Directory.GetFiles(sourcePath))
+            {
+                string target = Path.Combine(destPath, Path.GetFileName(file));
+                if (overwrite || !File.Exists(target))
+                {
+                    File.Copy(file, target, true);
+                }
+            }
+            foreach (string dir in Directory.GetDirectories(sourcePath))
+            {
+                CopyFiles(dir, Path.Combine(destPath, Path.GetFileName(dir)), overwrite);
+            }
+        }
+
+        /// <summary>
+        /// 处理完的文件移出目录(删除目录下的文件，recursive 时连同子目录)
+        /// </summary>
+        public static void MoveFiles_One(string path, bool recursive)
+        {
+            if (Directory.Exists(path))
+            {
+                ClearDirecoty(path, recursive);
+            }
+        }
+
+        /// <summary>
+        /// 审核反馈列表打标：记录行号
+        /// </summary>
+        public static void DisposeTag(DetailEntities.SC.shyd_fk item, int rowNumber)
+        {
+            item.RowNum = rowNumber;
+        }
+
+        /// <summary>
+        /// 把值放入节点：&lt;nodeName&gt;value&lt;/nodeName&gt;(值按XML转义)
+        /// </summary>
+        public static string VarIntoXmlNode(string nodeName, string value)
+        {
+            return "<" + nodeName + ">" + System.Security.SecurityElement.Escape(value) + "</" + nodeName + ">";
+        }
+
+        /// <summary>
+        /// 下一个排序值：末尾的数字加一(保留位数)，末尾无数字时接上1
+        /// </summary>
+        public static string GetNextSortValue(string sortValue)
+        {
+            sortValue = sortValue ?? string.Empty;
+            int start = sortValue.Length;
+            while (start > 0 && char.IsDigit(sortValue[start - 1]))
+            {
+                start--;
+            }
+            if (start == sortValue.Length)
+            {
+                return sortValue + "1";
+            }
+            string digits = sortValue.Substring(start);
+            string next = (decimal.Parse(digits) + 1).ToString();
+            return sortValue.Substring(0, start) + next.PadLeft(digits.Length, '0');
+        }
+
+        /// <summary>
+        /// 正在运行的打印进程数(与本程序同名的进程，打印时以参数另起本程序)
+        /// </summary>
+        public static int GetPrintProcessCount()
+        {
+            return System.Diagnostics.Process.GetProcessesByName(System.Diagnostics.Process.GetCurrentProcess().ProcessName).Length;
+        }
+
+        #endregion
+
         /// <summary>
         /// 当前申报系统是否为单一窗口
         /// </summary>

@@ -297,6 +297,24 @@ namespace ETRIMP_Common
         }
 
         /// <summary>
+        /// 读取用户申报信息(配置文件的 UserDeclare 节点，无则空串)
+        /// </summary>
+        public string Declare_ReadUserDeclare_XMLData()
+        {
+            return GetValue("UserDeclare") ?? string.Empty;
+        }
+
+        /// <summary>
+        /// 舱单(Cmemp)XML目录：程序目录下的 CmempXML，不存在时创建
+        /// </summary>
+        public string InitCmempXMLPath()
+        {
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CmempXML");
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>
         /// 获取配置文件中指定名称节点的值(未找到返回null)
         /// </summary>
         public string GetValue(string nodeName)

@@ -1336,6 +1336,12 @@ namespace ETRIMP_Common
 
         public static System.ServiceModel.Channels.Binding ConnectServicesBindingMethod = new System.ServiceModel.NetTcpBinding();
 
+        /// <summary>
+        /// 应用中心的结果、选项标志(风控按钮交给 MainWindow.CheckOption)
+        /// </summary>
+        public static bool ApplicationHubResult = false;
+        public static bool OptionFlag = false;
+
         #endregion
     }
 }
