@@ -44,5 +44,10 @@ namespace ElraDor.ResourceDic.Helper
         已处理 = 4119,
         处理失败 = 4120,
         WritingTaxRebateSucceed = 4121,
+        Pass = 4122,
+        Running = 4123,
+        Failure = 4124,
+        Abort = 4125,
+        已审核 = 4126,
     }
 }
