@@ -17,6 +17,11 @@ namespace ElraDor.Model
         public static EditDataResult Succeed = new EditDataResult(true);
 
         /// <summary>
+        /// Succeed 的另一名称(034 风控的开票通知用)
+        /// </summary>
+        public static EditDataResult Success = Succeed;
+
+        /// <summary>
         /// 编辑动作
         /// </summary>
         public EditAction EditAction { get; set; }
