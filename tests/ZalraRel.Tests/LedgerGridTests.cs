@@ -85,6 +85,30 @@ namespace ZalraRel.Tests
             Assert.Single(export);
             Assert.Equal("E3", export[0].bgd_no);
         }
+        [Fact]
+        public void DetailSearchFirstQuerySumsEachBatchAndTakesTheFirstInvoiceOfEachNumber()
+        {
+            db.ExecuteSql("create table Import_info_Y" + Year + " (ldlp_no varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20), fp_num int, amt decimal(18,2), se decimal(18,2), tsl decimal(18,2))");
+            db.ExecuteSql("create table dbts_info_Y" + Year + " (ldlp_no varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20), amt decimal(18,2), se decimal(18,2), tsl decimal(18,2))");
+            db.ExecuteSql("create table Ledger_Y" + Year + " (ldlp_no varchar(20), sb_ym varchar(6), sb_pc varchar(4), bgd_no varchar(30), bghtgs_amt decimal(18,2), bghhwse decimal(18,2), bghtgsl decimal(18,2))");
+            db.ExecuteSql("create table INVOICE_Y" + Year + " (ldlp_no varchar(20), sb_ym varchar(6), sb_pc varchar(4), qsyjbh varchar(20), hgq_amt decimal(18,2), hgq_se decimal(18,2), kjsj varchar(20))");
+            db.ExecuteSql("insert into Import_info_Y" + Year + " values ('7','202401','01','0001',2,100,13,9)");
+            db.ExecuteSql("insert into Import_info_Y" + Year + " values ('7','202401','01','0001',3,50,6.5,4.5)");
+            db.ExecuteSql("insert into dbts_info_Y" + Year + " values ('7','202401','01','0001',150,19.5,13.5)");
+            db.ExecuteSql("insert into Ledger_Y" + Year + " values ('7','202401','01','B1',150,19.5,13.5)");
+            db.ExecuteSql("insert into INVOICE_Y" + Year + " values ('7','202401','01','Q1',150,19.5,'2024-01-02')");
+            db.ExecuteSql("insert into INVOICE_Y" + Year + " values ('7','202401','01','Q1',999,99,'2024-01-05')");
+
+            // As DetailsSearchViewModel.LoadFirstSearchData / FirstSearch (no condition): the
+            // window function of the given SQL runs on this SQLite.
+            IList<ExportDetails> rows = new MatchingDocumentBizLogic().GetFirstSearchData<ExportDetails>((string)null);
+
+            Assert.Single(rows);
+            Assert.Equal("B1", rows[0].bgd_no);
+            Assert.Equal("0001", rows[0].sb_no);
+            Assert.Equal(150m, Convert.ToDecimal(rows[0].ts_amt));
+        }
+
             [Fact]
         public void DetailSearchCountsTheRowsOfEachSidesTable()
         {
