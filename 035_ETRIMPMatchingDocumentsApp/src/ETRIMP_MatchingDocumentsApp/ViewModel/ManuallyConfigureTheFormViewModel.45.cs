@@ -16,7 +16,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 public void BuildDetails(NewMatchingFpModel e)
                 {
-                    DataAccessHelpers owner = (DataAccessHelpers)HXBc4pachd;
+                    DataAccessHelpers owner = Owner;
                     // This counter must be raised before the amount split below, because the split
                     // compares it with PageCount to find the last invoice.
                     RemainingCount++;

@@ -115,14 +115,6 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
         }
 
-        private sealed partial class DataAccessHelpers
-        {
-            private sealed partial class FieldAccessors
-            {
-                public object HXBc4pachd;
-            }
-        }
-
         /// <summary>
         /// Filters of the declaration / invoice drop-downs (.10) by the typed text.
         /// </summary>
