@@ -17,5 +17,79 @@ namespace TalviFen
         {
             return dataOperate.DelOrUpdByIDList("delete from " + tableName, keyField, keys);
         }
+            private static string Quote(object value)
+        {
+            return "'" + (value + "").Replace("'", "''") + "'";
+        }
+
+        /// <summary>Number of rows a duplicate check finds: the parameters are the table (key "TableName") and
+        /// the column values the new record must not repeat. The query name only names the check.</summary>
+        public int QueryReusltCount(string queryName, System.Collections.Generic.IDictionary<string, object> parameters, bool isWait, string a, string b, string c)
+        {
+            if (parameters == null || !parameters.ContainsKey("TableName")) return 0;
+            var where = new System.Collections.Generic.List<string>();
+            foreach (var p in parameters)
+                if (p.Key != "TableName" && p.Value != null && (p.Value + "") != "") where.Add(p.Key + " = " + Quote(p.Value));
+            return dataOperate.GetDataCount(parameters["TableName"] + "", string.Join(" and ", where));
+        }
+
+        /// <summary>Rows the query returns.</summary>
+        public System.Data.DataSet GetQueryResult(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>The number after the given one (declaration numbering 1, 2, 3 ...).</summary>
+        public string GetPriceFloorAdjustNUM(string number)
+        {
+            int n;
+            return int.TryParse(number, out n) ? (n + 1).ToString() : "1";
+        }
+
+        /// <summary>Number of rows of the table whose primary key (first column) has the given value.</summary>
+        public int ExecuteNonQuery(string tableName, string keyValue, bool isWait, string a, string b, string c)
+        {
+            var ds = dataOperate.GetDataSet("select * from " + tableName + " where 1 = 0");
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Columns.Count == 0) return 0;
+            return dataOperate.GetDataCount(tableName, ds.Tables[0].Columns[0].ColumnName + " = " + Quote(keyValue));
+        }
+
+        /// <summary>The feedback query the verification screen formats with the chosen specifications ({0}) and
+        /// the state ({1}).</summary>
+        public object GetSqlText()
+        {
+            return "select * from jlfk_info where gg in ({0}) and sb_ym = '{1}'";
+        }
+
+        /// <summary>Rows the query returns.</summary>
+        public object DataSetQuery(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>Value of a setting in the application's configuration file, or the default.</summary>
+        public string GetConfigValue(string key, string defaultValue)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[key] ?? defaultValue;
+        }
+
+        /// <summary>Runs a delete statement whose one placeholder {0} takes the value; rows deleted.</summary>
+        public int DelSql(string sql, string value, bool isWait, string a, string b, string c)
+        {
+            if (string.IsNullOrEmpty(sql)) return 0;
+            return dataOperate.UserDefineExecuteNonQuery(string.Format(sql, (value + "").Replace("'", "''")));
+        }
+
+        /// <summary>Number of ledger (jltz_info) rows whose column has the value.</summary>
+        public int QueryAccountBook(string column, string value, bool isWait, string a, string b, string c)
+        {
+            return dataOperate.GetDataCount("jltz_info", column + " = " + Quote(value));
+        }
+
+        /// <summary>Number of rows of the inventory table named after the type.</summary>
+        public int CountInventory<T>()
+        {
+            return dataOperate.GetDataCount(typeof(T).Name, "");
+        }
     }
 }

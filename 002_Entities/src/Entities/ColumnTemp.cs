@@ -10,6 +10,8 @@ namespace Entities
     /// </summary>
     public class ColumnTemp : INotifyPropertyChanged
     {
+        /// <summary>Column of another program version the verification screens (016) read and write.</summary>
+        public string HeBaoNo { get; set; }
         public ColumnTemp()
         {
         }

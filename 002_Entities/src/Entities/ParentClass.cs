@@ -10,6 +10,8 @@ namespace Entities
     /// </summary>
     public class ParentClass : SelectedBase, IParentClass
     {
+        /// <summary>Memo column of another program version the verification screen (016) writes back; a field, so the property-driven table and entity copies of every record type stay as they were.</summary>
+        public string EntityCBMemo;
         /// <summary>
         /// 主键值
         /// </summary>

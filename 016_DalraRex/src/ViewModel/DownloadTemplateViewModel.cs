@@ -6,7 +6,7 @@ namespace DalraRex.ViewModel
     /// <summary>
     /// 下载导入模板的视图模型
     /// </summary>
-    public class DownloadTemplateViewModel : DownloadTemplateViewModelBase
+    public partial class DownloadTemplateViewModel : DownloadTemplateViewModelBase
     {
         /// <summary>
         /// Builders are created in this order, so the template list shows the adjusted-verification

@@ -188,7 +188,7 @@ namespace DalraRex.ViewModel
                 switch (AsEntity.GetType().ToString())    //判断模板类型
                 {
                     case Constant.EntFPLBA:
-                        (winConfig.DataContext as DownloadTemplateVM).DownloadTemplate(dataCol, false, "F41000", EntityAttribute, GetTabletSummary(Constant.EntFPLBA));
+                        (winConfig.DataContext as DownloadTemplateViewModel).DownloadTemplate(dataCol, false, "F41000", EntityAttribute, GetTabletSummary(Constant.EntFPLBA));
                         break;
                 }
                 winConfig.ShowDialog();

@@ -133,17 +133,17 @@ namespace DalraRex.ViewModel
                 switch (AsEntity.GetType().Name)
                 {
                     case "ModifyOrAddVerificationExportAdjust":
-                        (WPF_DownloadTemplate.DataContext as DownloadTemplateVM).DownloadTemplate(table, false, "出口报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationExportAdjust"), fedExpress);
+                        (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "出口报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationExportAdjust"), fedExpress);
                         break;
                     case "ModifyOrAddVerificationImportAdjust":
-                        (WPF_DownloadTemplate.DataContext as DownloadTemplateVM).DownloadTemplate(table, false, "进口报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationExportAdjust"));
+                        (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "进口报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationExportAdjust"));
                         break;
                     case "ProcessingData":
                         if (table.Columns.Contains("EntityAdjustMode"))
                         {
                             table.Columns.Remove("EntityAdjustMode");
                         }
-                        (WPF_DownloadTemplate.DataContext as DownloadTemplateVM).DownloadTemplate(table, false, "加工贸易报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationImportAdjust"), fedExpress);
+                        (WPF_DownloadTemplate.DataContext as DownloadTemplateViewModel).DownloadTemplate(table, false, "加工贸易报表", EntityAttribute, GetAutoCalculationField("ModifyOrAddVerificationImportAdjust"), fedExpress);
                         break;
                 }
                 WPF_DownloadTemplate.ShowDialog();

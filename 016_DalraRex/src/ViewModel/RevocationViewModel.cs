@@ -95,6 +95,12 @@ namespace DalraRex.ViewModel
             sb_ym = string.Empty;
         }
 
+        /// <summary>The dialog starts filled with the chosen record (its key, as the planning-allocation screen hands it).</summary>
+        public void FillInitData(string key)
+        {
+            sb_ym = key ?? string.Empty;
+        }
+
         public ICommand SaveCommand
         {
             get { return new RelayCommand<Window>(OkBtnMouseClick); }

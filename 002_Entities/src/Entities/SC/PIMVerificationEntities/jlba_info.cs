@@ -8,6 +8,8 @@ namespace Entities.SC.PIMVerificationEntities
     /// </summary>
     public class jlba_info : ParentClass
     {
+        /// <summary>Column of another program version the verification screens (016) read and write.</summary>
+        public string archive_status { get; set; }
         #region 以下是表字段信息
         //建立备案ID
         private string _jlba_ID;

@@ -7,6 +7,8 @@ namespace Entities.SC.PIMVerificationEntities
 	/// </summary>
 	public class jlbg_info : ParentClass
 	{
+		/// <summary>Column of another program version the verification screens (016) read and write.</summary>
+		public string archive_status { get; set; }
 		public jlbg_info()
 		{;}
 		#region Model

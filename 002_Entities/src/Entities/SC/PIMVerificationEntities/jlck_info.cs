@@ -7,6 +7,8 @@ namespace Entities.SC.PIMVerificationEntities
     /// </summary>
     public class jlck_info:ParentClass
     {
+        /// <summary>Column of another program version the verification screens (016) read and write.</summary>
+        public string HeBaoNo { get; set; }
         /// <summary>
         /// jlck_ID
         ///<summary>

@@ -8,6 +8,8 @@ namespace Entities.SC.PIMVerificationEntities
     /// </summary>
     public class jlfk_info : ParentClass
     {
+        /// <summary>Column of another program version the verification screens (016) read and write.</summary>
+        public string qy_data_type { get; set; }
        
             #region Model
             private string _sb_ym;

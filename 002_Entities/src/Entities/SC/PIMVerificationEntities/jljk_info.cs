@@ -7,6 +7,8 @@ namespace Entities.SC.PIMVerificationEntities
     /// </summary>	
     public class jljk_info : ParentClass
     {
+        /// <summary>Column of another program version the verification screens (016) read and write.</summary>
+        public string HeBaoNo { get; set; }
         #region Model
         /// <summary>
         /// Every property below follows one pattern: the setter writes the backing field, then

@@ -9,6 +9,8 @@ namespace Entities.SC.PIMVerificationEntities
 	/// </summary>
 	public class jlsb_info : ParentClass
 	{
+		/// <summary>Column of another program version the verification screens (016) read and write.</summary>
+		public string gg { get; set; }
 		public jlsb_info()
 		{;}
 		#region Model

@@ -7,6 +7,8 @@ namespace Entities.SC.PIMVerificationEntities
 	/// </summary>
 	public class jltz_info : ParentClass
 	{
+		/// <summary>Column of another program version the verification screens (016) read and write.</summary>
+		public string qy_wrong_type { get; set; }
 		private string _jltz_ID;
 
 		private string _hgdjc_no;

@@ -1,0 +1,11 @@
+namespace DalraRex
+{
+    /// <summary>
+    /// The program's resource names the verification screen compares with its search choice (PIMVerificationViewModel.10);
+    /// the value is the name of the search item.
+    /// </summary>
+    internal static class Resources
+    {
+        public const string GoodsNo = "GoodsNo";
+    }
+}

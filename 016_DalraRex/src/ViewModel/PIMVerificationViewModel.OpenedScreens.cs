@@ -1,0 +1,123 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Entities;
+using MahApps.Metro.Controls;
+
+// The smallest parts of the screens the verification and planning-allocation handlers open whose own files are
+// not yet compiling (their view models call PIMVerificationViewModel.instance back and wait on other-version
+// helpers): only the members the handlers touch, so each screen opens empty rather than not at all.
+namespace DalraRex
+{
+    public partial class WPF_DataImport : MetroWindow
+    {
+        public WPF_DataImport() { DataContext = new ViewModel.DataImportViewModel(); }
+    }
+
+    public partial class WPF_ProcessingTradeFeedback : MetroWindow
+    {
+        public WPF_ProcessingTradeFeedback() { DataContext = new ViewModel.TradeFeedbackViewModel(); }
+    }
+
+    public partial class WPF_Adjustment : MetroWindow
+    {
+        public WPF_Adjustment() { DataContext = new ViewModel.AdjustmentViewModel(); }
+    }
+
+    public partial class WPF_ModifyOrAddDbRatesFeedback
+    {
+        /// <summary>Host of the feedback content; the window keeps its own form.</summary>
+        public ContentControl winShow { get; } = new ContentControl();
+    }
+
+    public partial class WPF_AdjustmentTwo : MetroWindow
+    {
+        public WPF_AdjustmentTwo() { DataContext = new ViewModel.AdjustCollectBgdDataViemModel(); }
+    }
+}
+
+namespace DalraRex.ViewModel
+{
+    public partial class DataImportViewModel
+    {
+        public Window ThisWindow { get; set; }
+        public string LForigin { get; set; }
+        public Visibility DataImportVisibility { get; set; }
+        public string ImportType { get; private set; }
+        public void GetIMImportType(string tag) { ImportType = tag; }
+    }
+
+    public enum FeedBackState { Import }
+
+    public partial class TradeFeedbackViewModel
+    {
+        public int Route { get; private set; }
+        public void InitData() { Route = 0; }
+        public void RouteSetCommand(int route) { Route = route; }
+    }
+
+    public partial class AdjustmentViewModel
+    {
+        public Window Owner { get; private set; }
+        public void SelectData(Window window) { Owner = window; }
+    }
+
+    public partial class AdjustCollectBgdDataViemModel
+    {
+        public int AdjustFromIndex { get; set; }
+        public Window Owner { get; private set; }
+        public void Load(Window window) { Owner = window; }
+    }
+
+    public partial class ReadInFeedBackViewModel
+    {
+        public static ReadInFeedBackViewModel instance = new ReadInFeedBackViewModel();
+        public int IndexOfFeedBack { get; set; }
+    }
+
+    /// <summary>Progress of the feedback processing, shown on the UI thread.</summary>
+    public class ProcessMaterialsExitBookViewModel
+    {
+        public static readonly ProcessMaterialsExitBookViewModel Current = new ProcessMaterialsExitBookViewModel();
+        public Dispatcher Dispatcher { get { return Application.Current.Dispatcher; } }
+        public ProgressValue sc_ProcessStatusDns { get; } = new ProgressValue();
+
+        public class ProgressValue
+        {
+            public double Value { get; set; }
+        }
+    }
+
+    /// <summary>Inventory tables the adjustment counts.</summary>
+    public class InventoryCollectionData : ParentClass { }
+    public class InventoryDetails : ParentClass { }
+
+    /// <summary>Marks a row as excluded (its contract already chosen).</summary>
+    public static class MatchingDocumentHelper
+    {
+        public static void Is_FC_or_DL(ParentClass row, bool excluded)
+        {
+            row.Selected = excluded;
+        }
+    }
+
+    /// <summary>Update statement of the declaration renumbering.</summary>
+    public class DeclarationDataLogic
+    {
+        public string GetUpdateSql(string table, string number, string keyColumn, string keyValue)
+        {
+            return "update " + table + " set sb_no = '" + (number + "").Replace("'", "''") + "' where " + keyColumn + " = '" + (keyValue + "").Replace("'", "''") + "';";
+        }
+    }
+
+    /// <summary>Exchange-rate feedback dialog content.</summary>
+    public class AddUpdateDbRatesFeedback : UserControl
+    {
+        public Window parent;
+        public bool IsAdd { get; set; }
+        public ParentClass OriginalValue { get; private set; }
+        public void SetOriginalValue(ParentClass value) { OriginalValue = value; }
+        public void InitControls() { DataContext = OriginalValue; }
+    }
+}
