@@ -22,14 +22,16 @@ namespace TalviFen
             return "'" + (value + "").Replace("'", "''") + "'";
         }
 
-        /// <summary>Number of rows a duplicate check finds: the parameters are the table (key "TableName") and
-        /// the column values the new record must not repeat. The query name only names the check.</summary>
+        /// <summary>Number of rows an "is the same application" check finds: the parameters are the table (key
+        /// "TableName") and the column values a record of the same application has. The query name only names the
+        /// check. Without any value there is nothing to compare, and nothing is found.</summary>
         public int QueryReusltCount(string queryName, System.Collections.Generic.IDictionary<string, object> parameters, bool isWait, string a, string b, string c)
         {
             if (parameters == null || !parameters.ContainsKey("TableName")) return 0;
             var where = new System.Collections.Generic.List<string>();
             foreach (var p in parameters)
                 if (p.Key != "TableName" && p.Value != null && (p.Value + "") != "") where.Add(p.Key + " = " + Quote(p.Value));
+            if (where.Count == 0) return 0;
             return dataOperate.GetDataCount(parameters["TableName"] + "", string.Join(" and ", where));
         }
 
@@ -46,19 +48,22 @@ namespace TalviFen
             return int.TryParse(number, out n) ? (n + 1).ToString() : "1";
         }
 
-        /// <summary>Number of rows of the table whose primary key (first column) has the given value.</summary>
+        /// <summary>Number of rows of the feedback table with this key (its first column) whose month has no
+        /// exchange rate yet (no HlCodeEntity row of that sb_ym): such a row must wait for the rates.</summary>
         public int ExecuteNonQuery(string tableName, string keyValue, bool isWait, string a, string b, string c)
         {
             var ds = dataOperate.GetDataSet("select * from " + tableName + " where 1 = 0");
             if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Columns.Count == 0) return 0;
-            return dataOperate.GetDataCount(tableName, ds.Tables[0].Columns[0].ColumnName + " = " + Quote(keyValue));
+            return dataOperate.GetDataCount(tableName, ds.Tables[0].Columns[0].ColumnName + " = " + Quote(keyValue)
+                + " and not exists (select 1 from HlCodeEntity h where h.sb_ym = " + tableName + ".sb_ym)");
         }
 
-        /// <summary>The feedback query the verification screen formats with the chosen specifications ({0}) and
-        /// the state ({1}).</summary>
+        /// <summary>The platform's material stock rows of the chosen specifications ({0}: quoted list) not yet
+        /// stamped with the chosen state ({1}); the verification screen subtracts their quantity (SL) from the
+        /// remaining stock (ZCKCSL) and stamps them (ZBGDYSJ), so a row is never subtracted twice.</summary>
         public object GetSqlText()
         {
-            return "select * from jlfk_info where gg in ({0}) and sb_ym = '{1}'";
+            return "select Sys_Id, ZT, ZCKCSL, SL, SPSJ from [DORROVAN_PLATFORM].dbo.DORROVAN_YL_MAIN_BAK where GG in ({0}) and isnull(ZBGDYSJ, '') <> '{1}'";
         }
 
         /// <summary>Rows the query returns.</summary>

@@ -80,10 +80,11 @@ namespace DalraRex.ViewModel
             GetTableData();
         }
 
-        /// <summary>Feedback read-in: the read-in window, then the rows reload.</summary>
+        /// <summary>Feedback read-in: the read-in window on the verification feedback (index 1), then the rows reload.</summary>
         private void NLROYjsP1w(Window w)
         {
             var readIn = new WPF_ReadIn();
+            ReadInFeedBackViewModel.instance.IndexOfFeedBack = 1;
             readIn.Owner = w;
             readIn.ShowDialog();
             GetTableData();
@@ -108,10 +109,14 @@ namespace DalraRex.ViewModel
             IfAllJlfkSelectMethod(jlfkAllSelected);
         }
 
-        /// <summary>Confirm: the declarations without a number are numbered, then the rows reload.</summary>
+        /// <summary>Confirm: the balance-inquiry feedback confirmation opened from this screen (FeedBackint 1: it clears
+        /// this screen's ticks when done).</summary>
         private void Nb6O6xaH7y()
         {
-            if (SCNOSort()) GetTableData();
+            var confirmFlag = new WPF_ConfirmFlag();
+            confirmFlag.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
+            ((ConfirmFlagViewModel)confirmFlag.DataContext).FeedBackint = 1;
+            confirmFlag.ShowDialog();
         }
 
         /// <summary>A row's tick changed: the list of chosen rows follows the ticks.</summary>
@@ -170,17 +175,19 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>Query parameters of a duplicate check: the record's table and its key value.</summary>
+    /// <summary>Query parameters of the "same application" checks before an add (BizLogic.QueryReusltCount).</summary>
     internal static class QueryParameterExtensions
     {
+        /// <summary>An adjustment record: the rows of its table on the same verification report.</summary>
         public static IDictionary<string, object> GetQueryParameter(this ParentClass entity)
         {
-            return new Dictionary<string, object> { { "TableName", entity.GetType().Name }, { entity.GetPrimaryKeyName(), entity.GetPrimaryKeyValue() } };
+            return new Dictionary<string, object> { { "TableName", entity.GetType().Name }, { "HeBaoNo", entity.GetType().GetProperty("HeBaoNo")?.GetValue(entity, null) } };
         }
 
+        /// <summary>The chosen month (its code is the sb_ym): the verification applications of that month.</summary>
         public static IDictionary<string, object> GetQueryParameter(this ColumnTemp column)
         {
-            return new Dictionary<string, object> { { "TableName", "jlck_info" }, { "HeBaoNo", column.HeBaoNo } };
+            return new Dictionary<string, object> { { "TableName", "jlsb_info" }, { "sb_ym", column.ColumnCode } };
         }
     }
 }
