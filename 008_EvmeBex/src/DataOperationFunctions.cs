@@ -13,6 +13,23 @@ namespace EvmeBex
         private readonly DataOperate dataOperate = new DataOperate();
 
         /// <summary>
+        /// The names of the folders directly under path (the version folders, e.g. "2.1.5"); an
+        /// empty list when path does not exist.
+        /// </summary>
+        public List<string> GetAllFileList(string path)
+        {
+            List<string> names = new List<string>();
+            if (System.IO.Directory.Exists(path))
+            {
+                foreach (string dir in System.IO.Directory.GetDirectories(path))
+                {
+                    names.Add(System.IO.Path.GetFileName(dir));
+                }
+            }
+            return names;
+        }
+
+        /// <summary>
         /// 查询表; condition 可为空、条件、where 子句或整条 select 语句
         /// </summary>
         public IList<T> QueryData<T>(string tableName, string condition)

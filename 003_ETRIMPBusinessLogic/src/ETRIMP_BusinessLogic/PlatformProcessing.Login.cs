@@ -81,5 +81,15 @@ namespace ETRIMP_BusinessLogic
         {
             CommonFunctions.WriteLog(operation + " " + value);
         }
+
+        /// <summary>
+        /// The messages of the message server for a role and area (IntegrationPlatViewModel.9: key "0"
+        /// holds the push messages). No message server is configured in this build (stand-in for the
+        /// host): it answers no messages.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, object> GetMsgWithServer(string roleCode, string areaCode, string type)
+        {
+            return new System.Collections.Generic.Dictionary<string, object>();
+        }
     }
 }

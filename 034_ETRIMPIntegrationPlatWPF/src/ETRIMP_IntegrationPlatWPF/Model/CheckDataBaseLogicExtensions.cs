@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using DradaZo;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
 
 namespace ETRIMP_IntegrationPlatWPF.Model
 {
@@ -15,6 +20,46 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         public static IList<T> QueryMaxSbpc<T>(this IntelligentReportDataCheckLogic logic, string sbYm)
         {
             return null;
+        }
+    
+        /// <summary>
+        /// Stores the push messages the message server handed over (IntegrationPlatViewModel.9
+        /// QueryMessageList) in the push_msg table, one row per message with the entity's own
+        /// columns; answers the number of rows written. (011 declares no InsertNsbInfo.)
+        /// </summary>
+        public static int InsertNsbInfo(this IntelligentReportDataCheckLogic logic, List<push_msg> messages)
+        {
+            int count = 0;
+            if (messages == null) return 0;
+            DataOperate dataOperate = new DataOperate();
+            foreach (push_msg msg in messages)
+            {
+                Dictionary<string, object> row = new Dictionary<string, object>();
+                foreach (PropertyInfo p in typeof(push_msg).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    row[p.Name] = p.GetValue(msg, null);
+                }
+                count += dataOperate.Insert("push_msg", row) > 0 ? 1 : 0;
+            }
+            return count;
+        }
+    }
+
+    /// <summary>
+    /// The company list's silent backup (first commit: 011 CloudBackupLogic.18, not built: it uploads
+    /// through the cloud-backup service). It keeps the first commit's gates (no silent backup once
+    /// logged in or offline); the upload itself needs the cloud service, which this build does not
+    /// have, so it is logged as not done.
+    /// </summary>
+    public static class CloudBackupLogicExtensions
+    {
+        public static void SilentBackUp(this CloudBackupLogic logic)
+        {
+            if (GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.登录成功)
+                return;
+            if (GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.用户离线登陆状态)
+                return;
+            CommonFunctions.WriteExceptionLog(new Exception("云备份服务不可用，未备份"), "SilentBackUp");
         }
     }
 }

@@ -40,6 +40,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
     using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
     using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
+    using FTCSViewModel = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel.FTCSViewModel;
 
 
     public partial class IntegrationPlatViewModel : ObservableObject

@@ -744,6 +744,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             return dataOperate.DataTableToList<T>(table);
         }
+
+        /// <summary>the role of the user with this login name (user_info.Role_ID), or null</summary>
+        public object GetUserRightRoleCodesBylogincode(string logincode)
+        {
+            IList<user_info> users = dataOperate.Query<user_info>("user_info",
+                new[] { Tuple.Create("User_LogName", QueryCondition.等于, (object)logincode) });
+            return users != null && users.Count > 0 ? (object)users[0].Role_ID : null;
+        }
+
+        /// <summary>the messages waiting for the user: the rows of push_msg</summary>
+        public object GetNumOfWaitingProcess(string logincode)
+        {
+            IList<push_msg> messages = dataOperate.Query<push_msg>("push_msg");
+            return messages == null ? 0 : messages.Count;
+        }
     }
 
     /// <summary>

@@ -253,7 +253,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public static readonly ObservableObject instance = new OnlineServiceViewModel();
     }
 
-    public partial class EvenMoreViewModel
+    public partial class EvenMoreViewModel : ElraDor.Helper.ObservableObject
     {
         public static readonly EvenMoreViewModel instance = new EvenMoreViewModel();
     }

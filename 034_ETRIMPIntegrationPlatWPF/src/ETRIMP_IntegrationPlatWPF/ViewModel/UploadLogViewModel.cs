@@ -14,6 +14,7 @@ using EvmeBex;
 using DradaZo;
 using ETRIMP_Common;
 using UserRights = ETRIMP_Common.CommonEnum.UserRights;
+using static WelriVel.EnterpriceCheck;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
@@ -286,7 +287,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // The node name depends on the running system type, so each type reads its own
                     // notes section; if the node is missing, the loop throws and the catch returns
                     // an empty text.
-                    XmlNode xnode = nodes[0].SelectSingleNode("Info" + DradaZo.EnterpriceCheck.FrameworkInfomation.CurrSysVersionType + "_更新日志");
+                    XmlNode xnode = nodes[0].SelectSingleNode("Info" + WelriVel.EnterpriceCheck.FrameworkInfomation.CurrSysVersionType + "_更新日志");
                     foreach (XmlNode xnod in xnode.ChildNodes)
                     {
                         if (!(xnod.HasChildNodes))

@@ -21,7 +21,7 @@ using System.Windows.Input;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
 
-    class CloudBackupViewModel : ObservableObject
+    partial class CloudBackupViewModel : ObservableObject
     {
         public CloudBackupViewModel()
         {

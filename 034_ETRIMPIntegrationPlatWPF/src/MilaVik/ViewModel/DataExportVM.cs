@@ -25,7 +25,7 @@ using ETRIMP_IntegrationPlatWPF.Model;
  ***************************************************************************/
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
-	public class DataExportVM : ObservableObject
+	public partial class DataExportVM : ObservableObject
 	{
 		#region 公共属性
 

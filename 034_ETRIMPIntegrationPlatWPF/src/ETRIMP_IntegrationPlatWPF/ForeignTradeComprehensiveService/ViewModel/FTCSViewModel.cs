@@ -19,7 +19,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
     /// <summary>
     /// 外贸综合服务平台ViewModel
     /// </summary>
-    public class FTCSViewModel : ObservableObject
+    public partial class FTCSViewModel : ObservableObject
     {
         //  外贸综合服务平台当前对象
 

@@ -1,12 +1,15 @@
+// The overdue page as the hub names it (M IntegrationPlatViewModel.cs): shared instance and the two
+// values the hub hands over. The page's own pieces are not yet compiling; when they come in, delete
+// the repeats here.
 namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
-    /// <summary>
-    /// The part of the overdue-declaration page the main view model reaches while the page's own pieces
-    /// (OverdueViewModel*.cs, E and M) are not built yet. When they come in, the members below that they
-    /// declare are repeats: delete them here.
-    /// </summary>
     public partial class OverdueViewModel : ElraDor.Helper.ObservableObject
     {
         public static OverdueViewModel instance = new OverdueViewModel();
+
+        /// <summary>"cancel" or "declare" state handed over by the hub</summary>
+        public string CancelOrDeclare { get; set; }
+
+        public bool IsDeclareDataSuccess { get; set; }
     }
 }

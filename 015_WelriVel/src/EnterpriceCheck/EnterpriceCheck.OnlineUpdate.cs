@@ -1,0 +1,37 @@
+// The forms of the update calls the integration platform's online-update view model uses
+// (034 UserCtrlOnlineUpdateViewModel: NewUpdate(ref reminder), SysBusinessLogic.GetSysVerInfo(url, ref
+// version), SysBusinessLogic.SaveSysVerInfo(folder)); the first commit declares only the other forms.
+// Written from that caller over the members that stand.
+namespace WelriVel
+{
+    public partial class EnterpriceCheck
+    {
+        /// <summary>the update notes of the new version (reminder), then the update itself</summary>
+        public static void NewUpdate(ref string reminder)
+        {
+            reminder = SysBusinessLogic.GetSysVerInfo(FrameworkInfomation.NewSysVerFol) ?? string.Empty;
+            NewUpdate();
+        }
+
+        public partial class SysBusinessLogic
+        {
+            /// <summary>the update notes at SysVerUrl; version = the newest version known</summary>
+            public static string GetSysVerInfo(string SysVerUrl, ref string version)
+            {
+                version = FrameworkInfomation.NewSysVersion;
+                return GetSysVerInfo(SysVerUrl) ?? string.Empty;
+            }
+
+            /// <summary>records the installed update (folder newSysVerUrl) as the current version</summary>
+            public static bool SaveSysVerInfo(string newSysVerUrl)
+            {
+                if (string.IsNullOrEmpty(newSysVerUrl))
+                {
+                    return false;
+                }
+                FrameworkInfomation.CurrSysVersion = FrameworkInfomation.NewSysVersion;
+                return true;
+            }
+        }
+    }
+}
