@@ -41,7 +41,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         /// <summary>
         /// Applies the settings of the logged-in company: code-table version, customs area, module
-        /// permissions and declaration mode (from the company's record, else from the stored options).
+        /// permissions and declaration mode (from the company's record, else from the stored options),
+        /// test-mode override. Written plainly from the first-commit body in .4 without its steps of
+        /// the other version (declaration-version switch Get_BGD_SHZT, SBFS mode, assistant settings,
+        /// enterprise extension list, permission XML nodes).
         /// </summary>
         public void SetCommonInfo(PlatformProcessing _platform = null)
         {
@@ -91,6 +94,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     GlobalSystemParam.DeclarationWays =
                         (CommonEnum.DeclarationWays)Enum.Parse(typeof(CommonEnum.DeclarationWays),
                             new OptionXMLManager().GetOptionValue("DeclarationWays"));
+                }
+                // Test mode overrides the mode and area chosen above and stores them.
+                if (GlobalSystemParam.IsYCSBTest)
+                {
+                    GlobalSystemParam.DeclarationWays = CommonEnum.DeclarationWays.Agent;
+                    GlobalSystemParam.TheAreaCode = "0250";
+                    new OptionXMLManager().WriteOptionValue(GlobalSystemParam.DeclarationWays.ToString(), GlobalSystemParam.TheAreaCode);
                 }
                 if (GlobalSystemParam.TheAreaCode.IsEquals("0230"))
                 {
