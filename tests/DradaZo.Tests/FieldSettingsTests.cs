@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using DradaZo;
+using ETRIMP_Common;
+using Xunit;
+
+namespace DradaZo.Tests
+{
+    // Dialog field settings shipped with DradaZo. The customer dialog (017 ModifyOrAddCustomerViewModel) loads its field settings from the shipped PluginConfig.xml;
+    // its save keeps only fields whose isNull is "yes", its decimal zero check skips fields whose allowZero is "yes".
+    public class FieldSettingsTests
+    {
+        [Fact]
+        public void CustomerDialogGetsASavableSettingPerField()
+        {
+            // The reader builds BaseDirectory + "PluginConfig.xml"; the test host's BaseDirectory has no trailing separator.
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            if (!dir.EndsWith("/") && !dir.EndsWith("\\"))
+                File.Copy(Path.Combine(dir, "PluginConfig.xml"), dir + "PluginConfig.xml", true);
+
+            var fields = new PlatformDataLogic().LoadEntitiesDictionary("khda_info", "Integration");
+
+            Assert.NotNull(fields);
+            Assert.Equal("yes", fields["khda_ID"]["isNull"]);
+            Assert.Equal("khda_ID", fields["khda_ID"]["Integration"]);
+            Assert.Empty(new PlatformDataLogic().LoadEntitiesDictionary("user_info", "Integration"));
+        }
+
+        [Fact]
+        public void ExportRefundDialogReadsTheSettingsOfItsEdition()
+        {
+            // The export-refund dialog (010 AddUpdCkshInfoViewModel) loads EntityProperty.xml under the edition that
+            // 010's start sets from SYSTEM_SERVICE (_WM: 普通报关).
+            var edition = GlobalSystemParam.CurrentSBVersionType;
+            try
+            {
+                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.普通报关;
+                var fields = new DetailCollectionBizLogic().LoadEntitiesDictionary("cksh_info", "cksh_info");
+                Assert.NotNull(fields);
+                Assert.Equal("yes", fields["sb_ym"]["isNull"]);
+                Assert.Equal("sb_ym", fields["sb_ym"]["cksh_info"]);
+
+                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
+                Assert.Empty(new DetailCollectionBizLogic().LoadEntitiesDictionary("cksh_info", "cksh_info"));
+            }
+            finally
+            {
+                GlobalSystemParam.CurrentSBVersionType = edition;
+            }
+        }
+    }
+}
