@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using TalviFen;
+using Xunit;
+
+namespace TalviFen.Tests
+{
+    // The certificate dialogs of 029 (AddUpd*VM through CertificationCollectingBizLogic) load their field settings from
+    // the shipped XMLInfo/EntityInfo.xml under the edition section (029 leaves it at ForeignTrade); the save keeps only
+    // fields whose isNull is "yes". The main screen's GetEntityProperty reads the first, empty section of that edition.
+    public class FieldSettingsTests
+    {
+        [Fact]
+        public void ExportAgencyCertificateDialogGetsASavableSettingPerField()
+        {
+            // The readers build BaseDirectory + "XMLInfo/EntityInfo.xml"; the test host's BaseDirectory has no trailing
+            // separator (a program's has), so the shipped copy is put where the readers look.
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            if (!dir.EndsWith("/") && !dir.EndsWith("\\"))
+            {
+                Directory.CreateDirectory(dir + "XMLInfo");
+                File.Copy(Path.Combine(dir, "XMLInfo", "EntityInfo.xml"), Path.Combine(dir + "XMLInfo", "EntityInfo.xml"), true);
+            }
+
+            // AddUpdateSCKjdlInfoVM: LoadEntitiesDictionary("SC_KJDL_INFO", KeyFiled "kjdl_ID").
+            var fields = new BizXMLLogic().LoadEntitiesDictionary("SC_KJDL_INFO", "kjdl_ID");
+
+            Assert.NotNull(fields);
+            Assert.Equal("yes", fields["ss_ym"]["isNull"]);
+            Assert.Equal("ss_ym", fields["ss_ym"]["kjdl_ID"]);
+            Assert.Empty(new BizXMLLogic().GetEntityProperty());
+        }
+    }
+}
