@@ -123,6 +123,8 @@ namespace EvmeBex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IList<T> Query<T>(string tableName, string condition)
         {
+            // Callers hand the condition with or without its leading "where"; the template adds it.
+            if (condition != null && condition.TrimStart().StartsWith("where", StringComparison.OrdinalIgnoreCase)) condition = condition.TrimStart().Substring(5);
             string sql = string.Format(DataOperateSql.QueryCondtion, tableName, condition);
             IList<T> value = this.QueryData<T>(sql);
             return value;

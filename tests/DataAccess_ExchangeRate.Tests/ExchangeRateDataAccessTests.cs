@@ -58,5 +58,16 @@ namespace DataAccess_ExchangeRate.Tests
 
             Assert.Equal(new[] { "2", "3" }, db.Query<Entities.ExchangeRateEntities.HlCodeEntity>("HlCode").Select(r => r.hlcode_ID).OrderBy(i => i));
         }
+
+        [Fact]
+        public void RatesAreFoundByACondition()
+        {
+            db.Insert("HlCode", new Dictionary<string, object> { { "hlcode_ID", "1" }, { "bicode", "USD" }, { "sb_ym", "202401" } });
+            db.Insert("HlCode", new Dictionary<string, object> { { "hlcode_ID", "2" }, { "bicode", "EUR" }, { "sb_ym", "202401" } });
+
+            var found = new ExchangeRateDataAccess().QueryHlCodeInfo<Entities.ExchangeRateEntities.HlCodeEntity>("HlCode", "bicode = 'EUR'");
+
+            Assert.Equal(new[] { "2" }, found.Select(r => r.hlcode_ID));
+        }
     }
 }
