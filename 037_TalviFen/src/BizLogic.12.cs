@@ -32,7 +32,7 @@ namespace TalviFen
             #region 根据表拼接条件
             switch (tabName)
             {
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME25:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME25:
                     if (fkNew)
                     {
                         strSql = strSql + " where no = '" + SqlText(dr_sb["no"]) + "' and item_no = '" + SqlText(dr_sb["item_no"]) + "'";
@@ -40,35 +40,35 @@ namespace TalviFen
                     }
                     strSql = strSql + " where no = '" + SqlText(dr_sb["no"]) + "' and ref_no = '" + SqlText(dr_sb["ref_no"]) + "' and item_no = '" + SqlText(dr_sb["item_no"]) + "'";
                     break;
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME26:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME28:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME29:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME30:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME32:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME26:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME28:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME29:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME30:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME32:
                     strSql = strSql + " where no = '" + SqlText(dr_sb["no"]) + "'";
                     break;
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME33:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME33:
                     strSql = strSql + " where no = '" + SqlText(dr_sb["no"]) + "' and ref_id = '" + SqlText(dr_sb["ref_id"]) + "'";
                     break;
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME34:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME34:
                     strSql = strSql + " where entry_id = '" + SqlText(dr_sb["entry_id"]) + "' and sign_id = '" + SqlText(dr_sb["sign_id"]) + "'";
                     break;
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME35:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME36:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME37:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME38:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME39:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME37_1:
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME38_1:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME35:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME36:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME37:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME38:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME39:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME37_1:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME38_1:
                     strSql = strSql + " where create_date = '" + Convert.ToDateTime(dr_sb["create_date"]).ToString(XmlConfigConstant.SYS_ENTRIES_COL_BZ3) + "'";
                     break;
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME39_1:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME39_1:
                     strSql = strSql + " where create_date = '" + Convert.ToDateTime(dr_sb["create_date"]).ToString(XmlConfigConstant.SYS_ENTRIES_COL_BZ3) + "' and id = '" + SqlText(dr_sb["id"]) + "'";
                     break;
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME39_2:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME39_2:
                     strSql = strSql + " where no = '" + SqlText(dr_sb["no"]) + "' and fk_tab = '" + SqlText(dr_sb["fk_tab"]) + "' and id = '" + SqlText(dr_sb["id"]) + "'";
                     break;
-                case XmlConfigConstant.SYS_ENTRIES_COL_NAME27:
+                case var _ when tabName == XmlConfigConstant.SYS_ENTRIES_COL_NAME27:
                     strSql = strSql + " where no = '" + SqlText(dr_sb["no"]) + "' and fk_tab = '" + SqlText(dr_sb["fk_tab"]) + "' and fk_id = '" + SqlText(dr_sb["fk_id"]) + "'";
                     break;
                 default:
