@@ -26,6 +26,9 @@ namespace ETRIMP_BusinessLogic
         private DataTable dtTarget;
         private Dictionary<string, DataTable> dicBaseData;
         private DataTable dtColumns;
+        private System.Type gGbwLNrorZ;
+        private Dictionary<string, Dictionary<string, object>> MM4woaB51Z;
+        private List<ColumnTemp> etawKEDFED;
         /// <summary>
         /// 检查输入数据
         /// </summary>
