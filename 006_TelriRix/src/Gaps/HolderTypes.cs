@@ -1123,6 +1123,11 @@ namespace DeclarationPairs
 
         public T2 Commodity => value2;
 
+        // The agent-proof confirmation (ExportAgentProveConfirmVM.11/.14/.WPF) reads the pair as key/value.
+        public T1 GetKey() => value1;
+
+        public T2 GetValue() => value2;
+
         public override bool Equals(object obj)
         {
             DeclarationCommodityJoin<T1, T2> other = obj as DeclarationCommodityJoin<T1, T2>;

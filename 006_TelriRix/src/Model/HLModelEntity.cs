@@ -64,5 +64,13 @@ namespace TelriRix.Model
                 RaisePropertyChanged("hl");
             }
         }
+        // The agent-proof confirmation (ExportAgentProveConfirmVM.4/.12) reads these properties under
+        // obfuscated names: the filing month (yyyyMM, cut into year and month), the currency code (matched
+        // against the rate table's column names), the rate (0 = missing) and the currency name.
+        public string EYMYPYFWUJ { get { return SbYmCode; } set { SbYmCode = value; } }
+        public string EKXWASDPNQ { get { return bicode; } set { bicode = value; } }
+        public decimal FHOBBDBWAVE { get { return HlValue; } set { HlValue = value; } }
+        public string TIZASDSGSYDISDU { get { return biname; } set { biname = value; } }
+        public decimal BR_Hl { get { return HlValue; } set { HlValue = value; } }
     }
 }
