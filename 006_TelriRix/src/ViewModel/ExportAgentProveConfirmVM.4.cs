@@ -193,9 +193,9 @@ namespace TelriRix.ViewModel
             {
                 // Each code is quoted for an SQL IN list with embedded single quotes doubled; a
                 // null code becomes an empty quoted string.
-                sb.Append(string.Concat("'", (declarationCopy.CMCODE1 ?? string.Empty).Replace("'", "''"), "',"));
+                sb.Append(string.Concat("'", (declarationCopy.cmcode ?? string.Empty).Replace("'", "''"), "',"));
                 l++;
-                cmDatetime.Add(declarationCopy.DECLDATE);
+                cmDatetime.Add(declarationCopy.lj_date);
                 // Codes are grouped 5000 per batch, so 12000 declarations give three batches of
                 // 5000, 5000 and 2000.
                 if (l % 5000 != 0) continue;
