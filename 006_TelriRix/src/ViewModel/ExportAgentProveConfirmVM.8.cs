@@ -9,6 +9,7 @@ using Entities.CustomsDeclaration;
 using MiroMex;
 using ETRIMP_BusinessLogic;
 using TelriRix.Model;
+using ElraDor.Model;
 using ElraDor.Interactivity;
 using System.Windows.Threading;
 using ElraDor.ResourceDic.Helper;
