@@ -1,0 +1,45 @@
+using System;
+using System.Collections.ObjectModel;
+using ElraDor.Interactivity;
+using ElraDor.Model;
+using Entities;
+using Entities.CustomsDeclaration;
+using TelriRix.Model;
+
+namespace TelriRix.ViewModel
+{
+    // The small readers and comparers the agent-proof pieces call by (partly obfuscated) name, written
+    // from their call sites: the commodity-check rows are CustomsDeclarationForCheckCmcode (code, name,
+    // rebate rate the user chose), the declarations kjdl_info, the code table rows CommodityCode.
+    public partial class ExportAgentProveConfirmVM
+    {
+        internal static object NormalizeText(object value) { return Convert.ToString(value).Trim(); }
+        internal static object yg0vgL4cUSSgej5FmGW(object value) { return NormalizeText(value); }
+
+        internal static bool TextNotEquals(object text, object other) { return !TextEquals(text, other); }
+        internal static bool AreStringsEqual(object text, object other) { return string.Equals((string)text, (string)other); }
+        internal static bool AmountEquals(object amount, decimal other) { return Convert.ToDecimal(amount) == other; }
+        internal static bool IsOnOrBefore(object date, object limit) { return (DateTime)date <= (DateTime)limit; }
+        internal static bool IsOnOrAfter(object date, object limit) { return (DateTime)date >= (DateTime)limit; }
+
+        // commodity-check rows (.6 SaveCheck)
+        internal static object GetCodeMember(object row) { return ((CustomsDeclarationForCheckCmcode)row).cmcode_EffectiveSelected; }
+        internal static object GetNameMember(object row) { return ((CustomsDeclarationForCheckCmcode)row).cmname_EffectiveSelected; }
+        internal static object GetAmountMember(object row) { return ((CustomsDeclarationForCheckCmcode)row).tsl_EffectiveSelected; }
+
+        // declarations and code table rows (.10 key selectors, .14 AdjustmentMatchContext)
+        internal static object sqbgUYsQNIARSbVhtlR(object declaration) { return ((kjdl_info)declaration).cmcode; }
+        internal static object pPB4x4sy6bAG88AvLv5(object declaration) { return ((kjdl_info)declaration).kjdl_ID; }
+        internal static object GetDeclarationCmcode(object declaration) { return ((kjdl_info)declaration).cmcode; }
+        internal static object GetDeclarationLjDate(object declaration) { return ((kjdl_info)declaration).lj_date; }
+        internal static object JNpJ4h4EXyAwAdvSujv(object code) { return ((CommodityCode)code).cmcode; }
+        internal static object kclfCY39y0tAUSUTGBY(object code) { return ((CommodityCode)code).cmcode; }
+        internal static object GetCommodityStartDate(object code) { return ((CommodityCode)code).st_date; }
+        internal static object GetCommodityEndDate(object code) { return ((CommodityCode)code).end_date; }
+
+        internal static object GetCommandParameter(ExCommandParameter parameter) { return parameter.Parameter; }
+
+        private static void ClearCmcodeCollection(ObservableCollection<CustomsDeclarationForCheckCmcode> rows) { rows.Clear(); }
+        private static void ClearCheckCollection(ObservableCollection<DataCheckTdcodeModel> rows) { rows.Clear(); }
+    }
+}
