@@ -1318,6 +1318,11 @@ namespace GroupPairJoin
 
         public T2 GetItem() => value2;
 
+        // ExportAgentProveConfirmVM.11 reads the pair as key/value.
+        public T1 GetKey() => value1;
+
+        public T2 GetValue() => value2;
+
         public T1 JBJplSYAM8() => value1;
 
         public T2 FXEpy9CBgw() => value2;
