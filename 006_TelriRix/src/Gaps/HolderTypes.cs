@@ -1123,6 +1123,11 @@ namespace DeclarationPairs
 
         public T2 Commodity => value2;
 
+        // The agent-proof confirmation (ExportAgentProveConfirmVM.11/.14/.WPF) reads the pair as key/value.
+        public T1 GetKey() => value1;
+
+        public T2 GetValue() => value2;
+
         public override bool Equals(object obj)
         {
             DeclarationCommodityJoin<T1, T2> other = obj as DeclarationCommodityJoin<T1, T2>;
@@ -1312,6 +1317,11 @@ namespace GroupPairJoin
         public T1 GetGroup() => value1;
 
         public T2 GetItem() => value2;
+
+        // ExportAgentProveConfirmVM.11 reads the pair as key/value.
+        public T1 GetKey() => value1;
+
+        public T2 GetValue() => value2;
 
         public T1 JBJplSYAM8() => value1;
 
