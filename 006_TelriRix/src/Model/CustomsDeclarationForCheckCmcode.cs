@@ -27,6 +27,18 @@ namespace TelriRix.Model
         public string tradename { get; set; }
         public string lj_date { get; set; }
         public string sb_date { get; set; }
+        // Read by ExportAgentProveConfirmVM.6 (SaveCheck: the declaration's sheet, time and goods fields
+        // handed to the kjdl_info update) and .12 (rows of the same material whose code is still empty).
+        public string sheet_no { get; set; }
+        public string bgd_tm { get; set; }
+        public string g_name { get; set; }
+        public string g_model { get; set; }
+        public string origin_place { get; set; }
+        public string duty_rate { get; set; }
+        public string origin_pref { get; set; }
+        public string gds_info_url { get; set; }
+        public string btmaterial { get; set; }
+        public string Kzm_code3 { get; set; }
     }
 
     /// <summary>
