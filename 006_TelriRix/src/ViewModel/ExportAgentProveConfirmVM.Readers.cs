@@ -37,6 +37,23 @@ namespace TelriRix.ViewModel
         internal static object GetCommodityStartDate(object code) { return ((CommodityCode)code).st_date; }
         internal static object GetCommodityEndDate(object code) { return ((CommodityCode)code).end_date; }
 
+        // .11 join keys, the same as DataCheckVM.29/.30's over the export declarations: declaration code
+        // (as DataCheckVM.GetCmcode), code-table code (as GetCellValue), the pre-filter member whose name is
+        // a hidden string (as DataCheckVM.GetFieldText, read through DataCheckVM.ReadMember), trade-mode code
+        // (as GetTdcode).
+        internal static object GetFirstMember(object declaration) { return ((kjdl_info)declaration).cmcode; }
+        internal static object GetSecondMember(object code) { return ((CommodityCode)code).cmcode; }
+        internal static object GetTextMember(object declaration) { return DataCheckVM.ReadMember(declaration, HiddenMemberName); }
+        internal static object GetTradeNameMember(object tradeMode) { return ((TradeMode)tradeMode).tdcode; }
+        internal static object ReadValue(object item) { return Convert.ToString(item); }
+        private static readonly string HiddenMemberName = string.Empty;
+
+        // .11's status update of the declarations of one check item (the same statement .7 UpdataFlag builds)
+        private static System.Text.StringBuilder BuildSplxQuery(MiroMex.CustomerDeclarationQuery query, object col, object colValue, object whereFile, object whereValue)
+        {
+            return query.UpdateModelToDataBase(Convert.ToString(col), Convert.ToString(colValue), Convert.ToString(whereFile), Convert.ToString(whereValue));
+        }
+
         internal static object GetCommandParameter(ExCommandParameter parameter) { return parameter.Parameter; }
 
         private static void ClearCmcodeCollection(ObservableCollection<CustomsDeclarationForCheckCmcode> rows) { rows.Clear(); }
