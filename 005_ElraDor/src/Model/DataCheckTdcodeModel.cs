@@ -35,6 +35,16 @@ namespace ElraDor.Model
             get { return _IsTaxRebate; }
             set { _IsTaxRebate = value; RaisePropertyChanged("IsTaxRebate"); }
         }
+        /// <summary>whether the check item is ticked (TelriRix ExportAgentProveConfirmVM.7 SplxCommandMethods: picks the update with or without code and is saved under Name)</summary>
+        private bool _ckqk;
+        public bool ckqk
+        {
+            get { return _ckqk; }
+            set { _ckqk = value; RaisePropertyChanged("ckqk"); }
+        }
+        /// <summary>the check item's name, the key its ckqk is saved under</summary>
+        public string Name { get; set; }
+
         private bool _isPageSetting;
         public bool isPageSetting
         {

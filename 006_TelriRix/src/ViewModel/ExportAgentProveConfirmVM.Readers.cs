@@ -54,6 +54,9 @@ namespace TelriRix.ViewModel
             return query.UpdateModelToDataBase(Convert.ToString(col), Convert.ToString(colValue), Convert.ToString(whereFile), Convert.ToString(whereValue));
         }
 
+        // .12 SelectCmcodeOnClick: the clicked code goes into the row (as DataCheckVM.38 SetCmcodeValue)
+        private static void SetCmcodeValue(object row, object value) { DataCheckVM.SetCmcodeValue(row, value); }
+
         internal static object GetCommandParameter(ExCommandParameter parameter) { return parameter.Parameter; }
 
         private static void ClearCmcodeCollection(ObservableCollection<CustomsDeclarationForCheckCmcode> rows) { rows.Clear(); }
