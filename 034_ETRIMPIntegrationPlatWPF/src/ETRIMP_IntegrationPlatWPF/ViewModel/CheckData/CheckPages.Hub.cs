@@ -1,6 +1,6 @@
-// The three check pages as the hub names them (IntegrationPlatViewModel .2/.7/.11/.13): shared
-// instances, the search by a module path, the preview close and the slide-in margin. Their own
-// pieces are not yet compiling; when they come in, delete the repeats here.
+// The three check pages as the hub names them (IntegrationPlatViewModel .2/.7/.11/.13): the
+// search by a module path, the preview close, the slide-in margin and the selected overview row.
+// Their main pieces (.cs, with the shared instances) are built; when more pieces come in, delete the repeats here.
 using System.Windows;
 using ETRIMP_IntegrationPlatWPF.Model;
 
@@ -8,7 +8,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
-        public static readonly ProduceAutotrophyViewModel instance = new ProduceAutotrophyViewModel();
 
         private Thickness theThickness;
         public Thickness TheThickness
@@ -22,6 +21,18 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get { return isPreviewOpen; }
             set { isPreviewOpen = value; RaisePropertyChanged("IsPreviewOpen"); }
+        }
+
+        private DeclareOverviewModel currentListShowHZ;
+        /// <summary>当前选中的汇总表数据 (set by DeclareOverviewModel.ClickCommand; as piece .2)</summary>
+        public DeclareOverviewModel CurrentListShowHZ
+        {
+            get { return currentListShowHZ; }
+            set
+            {
+                currentListShowHZ = value;
+                RaisePropertyChanged("CurrentListShowHZ");
+            }
         }
 
         public void SetTheThickness()
@@ -42,7 +53,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
     public partial class ForeignTradeAutotrophyViewModel : CheckDataBase
     {
-        public static readonly ForeignTradeAutotrophyViewModel instance = new ForeignTradeAutotrophyViewModel();
 
         public void SearchModuleByPath(string path)
         {
@@ -52,7 +62,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
     public partial class ForeignTradeAgencyViewModel : CheckDataBase
     {
-        public static readonly ForeignTradeAgencyViewModel instance = new ForeignTradeAgencyViewModel();
 
         public void SearchModuleByPath(string path)
         {
