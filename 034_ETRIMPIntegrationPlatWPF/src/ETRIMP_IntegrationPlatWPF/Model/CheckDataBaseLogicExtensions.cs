@@ -63,3 +63,32 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         }
     }
 }
+
+// In the root namespace so the check pages (ViewModel.CheckData) see these without a using.
+namespace ETRIMP_IntegrationPlatWPF
+{
+    /// <summary>
+    /// The produce page's report-table check (ProduceAutotrophyViewModel.12 Check_CheckDataSCZYNLSBQKB):
+    /// 011 IntelligentReportDataCheckLogic declares none of these; written from that caller.
+    /// </summary>
+    public static class ReportTableCheckLogicExtensions
+    {
+        /// <summary>The records of one report table (t_3201xx) for one declaration period (sb_ym).</summary>
+        public static System.Data.DataSet Get_kyqshjlb_index(this IntelligentReportDataCheckLogic logic, string tableName, string sbYm)
+        {
+            return new DataOperate().Query(string.Format("select * from {0} where sb_ym = '{1}'", tableName, (sbYm ?? string.Empty).Replace("'", "''")));
+        }
+
+        /// <summary>The check statement's template: the one handed back, else the plain one (table, key column, key value).</summary>
+        public static string GetCheckSqlTemplate(this IntelligentReportDataCheckLogic logic, string sqlTemplate)
+        {
+            return string.IsNullOrEmpty(sqlTemplate) ? "update {0} set checkflag = '1' where {1} = '{2}'" : sqlTemplate;
+        }
+
+        /// <summary>The check statement for one record, filled into the template.</summary>
+        public static string GetCheckByIndexSql(this IntelligentReportDataCheckLogic logic, string tableName, string sqlTemplate, string keyColumn, string keyValue)
+        {
+            return string.Format(sqlTemplate, tableName, keyColumn, (keyValue ?? string.Empty).Replace("'", "''"));
+        }
+    }
+}

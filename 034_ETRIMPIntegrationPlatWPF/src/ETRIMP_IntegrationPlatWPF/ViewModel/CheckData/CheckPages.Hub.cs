@@ -8,6 +8,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
+        // The page's report-table check logic (.12, .11, .13, .15 call it); 011 IntelligentReportDataCheckLogic
+        // holds its ExcuteSql / NSSBVAT_UP.
+        private DradaZo.IntelligentReportDataCheckLogic lR864q4CHtS = new DradaZo.IntelligentReportDataCheckLogic();
+
+        private void WriteErrorLog(System.Exception ex, string message)
+        {
+            ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+        }
+
+        private string GetCurrentClassAndMethod([System.Runtime.CompilerServices.CallerMemberName] string method = "")
+        {
+            return GetType().FullName + "." + method;
+        }
 
         private Thickness theThickness;
         public Thickness TheThickness
