@@ -1453,6 +1453,96 @@ namespace Entities.CustomsDeclaration
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
+        private string _ProdNo;
+
+        public string ProdNo
+        {
+            get
+            {
+                return _ProdNo;
+            }
+            set
+            {
+                _ProdNo = value;
+                this.NotifyPropertyChanged("ProdNo");
+            }
+        }
+
+        private DateTime _CreatedDtm;
+
+        public DateTime CreatedDtm
+        {
+            get
+            {
+                return _CreatedDtm;
+            }
+            set
+            {
+                _CreatedDtm = value;
+                this.NotifyPropertyChanged("CreatedDtm");
+            }
+        }
+
+        private string _CmCode;
+
+        public string CmCode
+        {
+            get
+            {
+                return _CmCode;
+            }
+            set
+            {
+                _CmCode = value;
+                this.NotifyPropertyChanged("CmCode");
+            }
+        }
+
+        private string _状态;
+
+        public string 状态
+        {
+            get
+            {
+                return _状态;
+            }
+            set
+            {
+                _状态 = value;
+                this.NotifyPropertyChanged("状态");
+            }
+        }
+
+        private string _报关单ID;
+
+        public string 报关单ID
+        {
+            get
+            {
+                return _报关单ID;
+            }
+            set
+            {
+                _报关单ID = value;
+                this.NotifyPropertyChanged("报关单ID");
+            }
+        }
+
+        private string _xszcdm;
+
+        public string xszcdm
+        {
+            get
+            {
+                return _xszcdm;
+            }
+            set
+            {
+                _xszcdm = value;
+                this.NotifyPropertyChanged("xszcdm");
+            }
+        }
+
         /// <summary>
         /// This attribute lets tooling check that the string passed in names a real property. The
         /// strings are not checked at compile time, so renaming a property without its string stops

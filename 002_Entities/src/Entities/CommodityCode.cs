@@ -18,6 +18,19 @@ namespace Entities
             }
         }
 
+        private string _prod_no;
+        public string prod_no
+        {
+            get
+            {
+                return _prod_no;
+            }
+            set
+            {
+                _prod_no = value;
+            }
+        }
+
         private string _cmcode;
         public string cmcode
         {
