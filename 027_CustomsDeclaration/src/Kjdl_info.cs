@@ -1453,6 +1453,111 @@ namespace Entities.CustomsDeclaration
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
+        private string _DecmtGNo;
+
+        public string DecmtGNo
+        {
+            get
+            {
+                return _DecmtGNo;
+            }
+            set
+            {
+                _DecmtGNo = value;
+                this.NotifyPropertyChanged("DecmtGNo");
+            }
+        }
+
+        private string _Si;
+
+        public string Si
+        {
+            get
+            {
+                return _Si;
+            }
+            set
+            {
+                _Si = value;
+                this.NotifyPropertyChanged("Si");
+            }
+        }
+
+        private string _tsflag;
+
+        public string tsflag
+        {
+            get
+            {
+                return _tsflag;
+            }
+            set
+            {
+                _tsflag = value;
+                this.NotifyPropertyChanged("tsflag");
+            }
+        }
+
+        private decimal _QTY;
+
+        public decimal QTY
+        {
+            get
+            {
+                return _QTY;
+            }
+            set
+            {
+                _QTY = value;
+                this.NotifyPropertyChanged("QTY");
+            }
+        }
+
+        private string _GName;
+
+        public string GName
+        {
+            get
+            {
+                return _GName;
+            }
+            set
+            {
+                _GName = value;
+                this.NotifyPropertyChanged("GName");
+            }
+        }
+
+        private string _GModel;
+
+        public string GModel
+        {
+            get
+            {
+                return _GModel;
+            }
+            set
+            {
+                _GModel = value;
+                this.NotifyPropertyChanged("GModel");
+            }
+        }
+
+        private string _GLen;
+
+        public string GLen
+        {
+            get
+            {
+                return _GLen;
+            }
+            set
+            {
+                _GLen = value;
+                this.NotifyPropertyChanged("GLen");
+            }
+        }
+
         private string _ProdNo;
 
         public string ProdNo

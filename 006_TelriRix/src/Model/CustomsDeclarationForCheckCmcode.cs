@@ -38,6 +38,12 @@ namespace TelriRix.Model
         public string origin_pref { get; set; }
         public string gds_info_url { get; set; }
         public string btmaterial { get; set; }
+        // Read and filled by ExportAgentProveConfirmVM.5 CheckCmcode (material number, goods model/length/name, tax value).
+        public string prod_no { get; set; }
+        public string gmodel { get; set; }
+        public string gLen { get; set; }
+        public string gName { get; set; }
+        public string tax_value { get; set; }
         public string Kzm_code3 { get; set; }
     }
 
