@@ -43,10 +43,10 @@ namespace OnlineDeclarationAppAppBizLogic
             }
         }
 
-        /// <summary>单引号转义</summary>
+        /// <summary>单引号转义 (the pieces' EscapeSqlValue; null gives "")</summary>
         private static string SQLSpecialCharHandle(string value)
         {
-            return value == null ? string.Empty : value.Replace("'", "''");
+            return EscapeSqlValue(value) ?? string.Empty;
         }
 
         /// <summary>拼接SQL片段</summary>
