@@ -4,7 +4,7 @@ using System.Linq;
 using EvmeBex;
 namespace OnlineDeclarationAppAppBizLogic
 {
-    public class IntelligentBussinessInformationCheckScore
+    public partial class IntelligentBussinessInformationCheckScore
     {
         DataOperate dao = new DataOperate();
         public void UpdateKeyValue(string keyname,string keyValue) 

@@ -698,6 +698,17 @@ namespace ETRIMP_BusinessLogic
         {
             return string.Format(GlobalSystemParam.GDPrintUrl ?? "", GlobalSystemParam.Token);
         }
+
+        /// <summary>
+        /// 疑点业务类型: the name of this doubtful-point code in the code table (T_TYCODE, the dic_id lists
+        /// GetYdcodeShydfk reads), "" when none.
+        /// </summary>
+        public static string FeedBackYwlxYY(string ydcode)
+        {
+            object name = dataOperate.QueryValue("select name from T_TYCODE where dic_id in ('PUBLIC_DM097','PUBLIC_DM054','WM_DM138') and D='Y' and code='"
+                + (ydcode ?? "").Replace("'", "''") + "'");
+            return name == null || name == DBNull.Value ? string.Empty : name.ToString();
+        }
         #endregion
 
         #region

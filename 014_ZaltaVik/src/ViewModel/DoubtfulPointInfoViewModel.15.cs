@@ -84,13 +84,13 @@ namespace ZaltaVik.ViewModel
 
                 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.GoodsBase)
                 {
-                    operation = "操作员：" + ETRIMP_Common.SysInformation.SysInfo.编码;
-                    adress = "地址：" + ETRIMP_Common.SysInformation.SysInfo.名称;
+                    operation = "操作员：" + ETRIMP_Common.SysInformation.SysInfo.Cpcode;
+                    adress = "地址：" + ETRIMP_Common.SysInformation.SysInfo.Cpname;
                 }
                 else
                 {
-                    operation = ETRIMP_Common.SysInformation.SysInfo.编码 + "：操作员";
-                    adress = ETRIMP_Common.SysInformation.SysInfo.名称 + "：地址";
+                    operation = ETRIMP_Common.SysInformation.SysInfo.Cpcode + "：操作员";
+                    adress = ETRIMP_Common.SysInformation.SysInfo.Cpname + "：地址";
                 }               
                 listParameters.Add(new ReportParameter("AInfo", operation));
                 listParameters.Add(new ReportParameter("BInfo",adress));
@@ -296,7 +296,7 @@ namespace ZaltaVik.ViewModel
             // Where never returns null, so this check always passes.
             if (resultList != null)
             {
-                this.chtlvuFRio.QueryAfter(resultList.Count().ToString(), ycsblshInfo.流水号);
+                this.chtlvuFRio.QueryAfter(resultList.Count().ToString(), ycsblshInfo.ycsblsh_ID);
             }
         }
 
@@ -447,7 +447,7 @@ namespace ZaltaVik.ViewModel
                             selectState = 2;
                         }
 
-                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(ERLG2wkkSC.Where(e => e.IsSelect == selectState));
+                        shfkList = new ObservableCollection<DetailEntities.SC.shyd_fk>(ERLG2wkkSC.Where(e => (e.IsSelect ? 1m : 0m) == selectState));
                     }
 
                     // An empty query overrides any filter above and shows every loaded record.
@@ -479,7 +479,7 @@ namespace ZaltaVik.ViewModel
         {
             // Selection events bubble from inner controls such as combo boxes in cells; only
             // events raised by the DataGrid itself update the details.
-            if (((System.Windows.Controls.SelectionChangedEventArgs)(e.CommandParameter)).OriginalSource.GetType() == typeof(System.Windows.Controls.DataGrid))
+            if (((System.Windows.Controls.SelectionChangedEventArgs)(e.EventArgs)).OriginalSource.GetType() == typeof(System.Windows.Controls.DataGrid))
             {
                 // A non-record item, such as the new-row placeholder, sets Information to null.
                 Information = ((System.Windows.Controls.DataGrid)e.Sender).SelectedItem as DetailEntities.SC.shyd_fk;

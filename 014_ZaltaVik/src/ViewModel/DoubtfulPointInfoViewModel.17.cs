@@ -1,4 +1,5 @@
 using ElraDor.Interactivity;
+using LogHelper = ElraDor.LogTools.LogHelper;
 using IntelligentReportDataCheckLogic = DradaZo.IntelligentReportDataCheckLogic;
 using DetailEntities.SC;
 using DetailEntities.WM;

@@ -111,6 +111,15 @@ namespace DetailEntities.SC
         public string 国家代码 { get { return _国家代码; } set { _国家代码 = value; this.NotifyPropertyChanged("国家代码"); } }
         public string 处理结果 { get { return _处理结果; } set { _处理结果 = value; this.NotifyPropertyChanged("处理结果"); } }
         public string 备注 { get { return _备注; } set { _备注 = value; this.NotifyPropertyChanged("备注"); } }
+        private string _批次号;
+        /// <summary>批次号 (the doubtful-point screen's query box filters on it)</summary>
+        public string 批次号 { get { return _批次号; } set { _批次号 = value; this.NotifyPropertyChanged("批次号"); } }
+        private string _备案号;
+        /// <summary>备案号 (the doubtful-point screen's query box filters on it)</summary>
+        public string 备案号 { get { return _备案号; } set { _备案号 = value; this.NotifyPropertyChanged("备案号"); } }
+        private string _报关单号;
+        /// <summary>报关单号 (the doubtful-point screen's query box filters on it)</summary>
+        public string 报关单号 { get { return _报关单号; } set { _报关单号 = value; this.NotifyPropertyChanged("报关单号"); } }
         public string 报关企业名称 { get { return _报关企业名称; } set { _报关企业名称 = value; this.NotifyPropertyChanged("报关企业名称"); } }
         public string 生产企业代码 { get { return _生产企业代码; } set { _生产企业代码 = value; this.NotifyPropertyChanged("生产企业代码"); } }
         public string 编号 { get { return _编号; } set { _编号 = value; this.NotifyPropertyChanged("编号"); } }

@@ -144,6 +144,13 @@ namespace DetailEntities.WM
         public string LJ_DATE { get { return _LJ_DATE; } set { _LJ_DATE = value; this.NotifyPropertyChanged("LJ_DATE"); } }
         public string LinkNumbers { get { return _LinkNumbers; } set { _LinkNumbers = value; this.NotifyPropertyChanged("LinkNumbers"); } }
         public string NOTE { get { return _NOTE; } set { _NOTE = value; this.NotifyPropertyChanged("NOTE"); } }
+        private string _WarrantNo;
+        private decimal? _Pari;
+        private decimal? _Qua;
+        /// <summary>备案号, 净重, 数量 (the doubtful-point screen's duplicate 备案号 check reads them)</summary>
+        public string WarrantNo { get { return _WarrantNo; } set { _WarrantNo = value; this.NotifyPropertyChanged("WarrantNo"); } }
+        public decimal? Pari { get { return _Pari; } set { _Pari = value; this.NotifyPropertyChanged("Pari"); } }
+        public decimal? Qua { get { return _Qua; } set { _Qua = value; this.NotifyPropertyChanged("Qua"); } }
         public string Num { get { return _Num; } set { _Num = value; this.NotifyPropertyChanged("Num"); } }
         public string Place_code { get { return _Place_code; } set { _Place_code = value; this.NotifyPropertyChanged("Place_code"); } }
         public string ProductItem { get { return _ProductItem; } set { _ProductItem = value; this.NotifyPropertyChanged("ProductItem"); } }

@@ -968,5 +968,12 @@ namespace Entities.YCSBEntities
 		    get { return _MSG_TYPE; }
 		    set { _MSG_TYPE = value; NotifyPropertyChanged("MSG_TYPE"); }
 		}
+		private string _XMDM;
+		/// <summary>项目代码 (the doubtful-point screen's audit feedback query reads it)</summary>
+		public string XMDM
+		{
+		    get { return _XMDM; }
+		    set { _XMDM = value; NotifyPropertyChanged("XMDM"); }
+		}
     }
 }
