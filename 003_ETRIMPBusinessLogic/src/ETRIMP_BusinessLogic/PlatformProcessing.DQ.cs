@@ -55,5 +55,29 @@ namespace ETRIMP_BusinessLogic
             }
             return result;
         }
+
+        /// <summary>
+        /// 电子底单上传/海关申报返回 (014's list, Cmd_GDQuery): sends the order WDDID through the XTAi message
+        /// interface under the upload type (changluSp / MDTQuery); "result" holds the reply data on success,
+        /// "ResultMsg" the message otherwise.
+        /// </summary>
+        public Dictionary<string, object> DQUploadSbData(string wddid, string uploadType)
+        {
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            Dictionary<string, object> reply = XtaiInstantMessaging(uploadType, new
+            {
+                qyId = GlobalSystemParam.XTTSAISettings.qyId,
+                yhId = GlobalSystemParam.XTTSAISettings.yhId,
+                wddid = wddid
+            });
+            if (reply.ContainsKey(CommonConstParam.resultKey_Succ))
+                result["result"] = reply.ContainsKey(CommonConstParam.resultKey_Data) ? reply[CommonConstParam.resultKey_Data] : reply[CommonConstParam.resultKey_Succ];
+            else
+                foreach (KeyValuePair<string, object> item in reply)
+                    result[item.Key] = item.Value;
+            if (!result.ContainsKey("result") && !result.ContainsKey("ResultMsg"))
+                result["ResultMsg"] = string.Empty;
+            return result;
+        }
     }
 }

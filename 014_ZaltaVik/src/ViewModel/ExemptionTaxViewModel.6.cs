@@ -36,8 +36,8 @@ namespace ZaltaVik.ViewModel
 
                     webCommAdd = new WebCommAddEntity();
                     webCommAdd.Method = "querydqdeclaresb";
-                    webCommAdd.UnitID = GlobalSystemParam.XTTSAISettings.Trim();
-                    webCommAdd.UnitIDList = GlobalSystemParam.XTTSAISettings.Split(',');
+                    webCommAdd.UnitID = GlobalSystemParam.XTTSAISettings.qyId.Trim();
+                    webCommAdd.UnitIDList = GlobalSystemParam.XTTSAISettings.qyId.Split(',');
                     webCommAdd.RandomNum = kJ6ND3K0MW.WDDID;
                     webCommAdd.MsgType = kJ6ND3K0MW.MSG_TYPE;
                     webCommAdd.Code = CommonEnum.SelnoLixAIMsgCode.kjgsqdcx.ToString();
@@ -277,7 +277,7 @@ namespace ZaltaVik.ViewModel
                 signUpload.Owner = App.Current.Windows.Cast<Window>().FirstOrDefault(r => r.IsActive);
 
                 ((WinSignUploadViewModel)signUpload.DataContext).sbym = this.SbYm;
-                ((WinSignUploadViewModel)signUpload.DataContext).Initial();
+                ((WinSignUploadViewModel)signUpload.DataContext).LoadData();
 
                 signUpload.ShowDialog();
 

@@ -227,5 +227,15 @@ namespace Entities.YCSBEntities
         public string wfTitle { get; set; }
         public object custProp { get; set; }
         public WebCommAddDataMsgEntity dataMsg { get; set; }
+
+        // Keys of the instant-message version (the list's receipt query, ExemptionTaxViewModel.6).
+        public string Method { get; set; }
+        public string UnitID { get; set; }
+        public string[] UnitIDList { get; set; }
+        public string RandomNum { get; set; }
+        public string MsgType { get; set; }
+        public string Code { get; set; }
+        public string Info { get; set; }
+        public string Wddh { get; set; }
     }
 }

@@ -1,0 +1,102 @@
+// Members ExemptionTaxViewModel.6 (declaration return, print, receipts, confirmation) calls but that stand
+// nowhere in the repository, written from their uses: the bodies the dispatcher runs (busy indicator on/off,
+// the outcome notices of .8, the list re-read), the two closure classes, the selection check, and the
+// WinForms browser the print navigates (.8 NavigateWebPage).
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using ElraDor.WPFWindow;
+
+namespace ZaltaVik.ViewModel
+{
+    public partial class ExemptionTaxViewModel
+    {
+        // 申单小图标单击查询
+        private void mauNHsSUuL() { WaitImg = true; }
+        private void rNvNASL0hy() { ShowTip("查询成功！", false); }
+        private void O46Nharwu4() { ShowTip("查询失败！", true); }
+        private void Bm6NqWZhhG() { WaitImg = false; }
+        private void icpNbkvkNP() { WaitImg = false; }
+        private void TsSNp5qt5H() { MDTQuery(); }
+
+        // 海关申报返回
+        private void bYkNUWxTTb() { WaitImg = true; }
+        private void i7INujm8B5()
+        {
+            WaitImg = false;
+            ShowErrorMessage("海关申报返回失败。");
+        }
+        private void nV9NT3Xu6t() { WaitImg = false; }
+        private void O08NLWfVX5() { MDTQuery(); }
+
+        // 申报截图打印: busy while the page loads; 20 s after it has loaded it is printed.
+        private void sH6N9jiweq() { WaitImg = true; }
+        private void uNPN4vC3RH()
+        {
+            webBrowser1.Print();
+            WaitImg = false;
+        }
+
+        /// <summary>执行: reads the list from the tax office again.</summary>
+        private void FA7S1b6Sw6() { MDTOnlineQuery(); }
+
+        /// <summary>申报确认 without the tax API: the row goes to formal declaration.</summary>
+        private void QLnScUUOHy() { DeclareExemptionTax(); }
+
+        /// <summary>a row to work on: the selection, else the row worked on before</summary>
+        private bool APTSLoxEVY()
+        {
+            if (SelectedDataItem != null)
+                kJ6ND3K0MW = SelectedDataItem;
+            if (kJ6ND3K0MW == null)
+            {
+                ShowTip("请选择一条数据！", true);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>小图标回执单查</summary>
+        private void bJUSVKSZeC() { Cmd_XiaodanLook(); }
+
+        /// <summary>发送海关回执单查请求</summary>
+        private void fGfSgDakHJ() { Cmd_GDQuery(); }
+
+        /// <summary>启动任务: the chosen row is pushed (united agent).</summary>
+        private void NYISFrFJ5f() { UnitedAgentExemptionTax(); }
+
+        private static void ShowTip(string text, bool isError)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, text, ETRIMP_MessageBoxCaption.SystemTip,
+                isError ? ETRIMP_MessageBoxIcon.Error : ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+        }
+
+        /// <summary>海关申报返回的结果 (Cmd_GDQuery)</summary>
+        private sealed class gt50L44JRcBuERmnme9
+        {
+            public ExemptionTaxViewModel JusZIIAdex;
+            public Dictionary<string, object> bdQZsb0agy;
+
+            public void PBUZ3h1DDh()
+            {
+                JusZIIAdex.WaitImg = false;
+                JusZIIAdex.ShowDeclareResult(true);
+            }
+        }
+
+        /// <summary>截图打印地址 (GetGDUrlPrint)</summary>
+        private sealed class l3MYH34Pv03embecLgr
+        {
+            public ExemptionTaxViewModel B3yZKoqfnj;
+            public string rV4Zv4n9J3;
+
+            public void i2RZB0V33f()
+            {
+                // the browser field (ExemptionTaxViewModel.cs) is made here, on the UI thread, on first use
+                if (B3yZKoqfnj.webBrowser1 == null)
+                    B3yZKoqfnj.webBrowser1 = new System.Windows.Forms.WebBrowser();
+                B3yZKoqfnj.NavigateWebPage(rV4Zv4n9J3);
+            }
+        }
+    }
+}
