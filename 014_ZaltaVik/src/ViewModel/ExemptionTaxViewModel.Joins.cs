@@ -1,5 +1,5 @@
-// Joins of the command handlers whose job stands in the pieces still left out (.5, .6), written
-// from the command names and the methods' work; built together with those pieces.
+// Joins of the list's command handlers to the methods of .5/.6 that do their job, written from the
+// command names and the methods' work.
 using Entities.YCSBEntities;
 
 namespace ZaltaVik.ViewModel
