@@ -1483,6 +1483,36 @@ namespace Entities.CustomsDeclaration
             }
         }
 
+        private string _CDecl;
+
+        public string CDecl
+        {
+            get
+            {
+                return _CDecl;
+            }
+            set
+            {
+                _CDecl = value;
+                this.NotifyPropertyChanged("CDecl");
+            }
+        }
+
+        private string _CunitNo;
+
+        public string CunitNo
+        {
+            get
+            {
+                return _CunitNo;
+            }
+            set
+            {
+                _CunitNo = value;
+                this.NotifyPropertyChanged("CunitNo");
+            }
+        }
+
         private string _tsflag;
 
         public string tsflag

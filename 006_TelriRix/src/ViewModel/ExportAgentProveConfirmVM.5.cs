@@ -49,9 +49,8 @@ namespace TelriRix.ViewModel
                                    select new
                                    {
                                        QueryResult_1 = g
-                                           .Select(p => p.k.ProdNo + "-" + p.k.CmCode + "-" + p.c.cmcode)
-                                           .Where(m => m.Split('-')[1] != m.Split('-')[2])
-                                           .GroupBy(n => n.Split('-')[0] + "-" + n.Split('-')[2])
+                                           .Where(p => p.k.CmCode != p.c.cmcode)
+                                           .GroupBy(p => p.k.ProdNo + "-" + p.c.cmcode)
                                            .Select(n => new
                                            {
                                                GroupName = n.Key,
@@ -161,9 +160,8 @@ namespace TelriRix.ViewModel
                                       select new
                                       {
                                           QueryResult_1 = g
-                                              .Select(p => p.k.ProdNo + "-" + p.k.CmCode + "-" + p.c.cmcode)
-                                              .Where(m => m.Split('-')[1] != m.Split('-')[2])
-                                              .GroupBy(n => n.Split('-')[0] + "-" + n.Split('-')[2])
+                                              .Where(p => p.k.CmCode != p.c.cmcode)
+                                              .GroupBy(p => p.k.ProdNo + "-" + p.c.cmcode)
                                               .Select(n => new
                                               {
                                                   GroupName = n.Key,
