@@ -60,7 +60,7 @@ namespace DradaZo
         private  int DownloadBackupObject(OSSAccessDto dto, string localFilePath, string fileName)
         {
             int iResult = 0;
-            iResult = GetObjectPartly(dto, localFilePath, dto.folderName + fileName + StringEnum.GetStringValue(StringEnum.Enum_Zip));
+            iResult = GetObjectPartly(dto, localFilePath, dto.folder + fileName + StringEnum.GetStringValue(StringEnum.Enum_Zip));
             return iResult;
         }
 

@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 
 namespace DradaZo
 {
-    public class OSSParam
+    public partial class OSSParam
     {
         public const string LocalBaseName = "JSdotnet.db";        //抱心库名称
         public static string UserID;      //登录用户ID

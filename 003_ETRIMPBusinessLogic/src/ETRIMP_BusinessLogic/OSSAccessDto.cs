@@ -27,6 +27,10 @@ namespace ETRIMP_BusinessLogic
         public string folder { get; set; }
         public string filePath { get; set; }
         /// <summary>
+        /// 申报数据包在云盘上的目录标识（CloudBackupLogic 上传附加材料压包文件时用）
+        /// </summary>
+        public string OSS_SB_ID { get; set; }
+        /// <summary>
         /// 风控附件凭证的用户部分（userAccessKey 为云盘上的用户目录）
         /// </summary>
         public OSSUserDto dto { get; set; }

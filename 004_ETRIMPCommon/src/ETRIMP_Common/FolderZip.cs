@@ -8,6 +8,14 @@ namespace ETRIMP_Common
 {
     public class FolderZip
     {
+        /// <summary>
+        /// 压缩文件夹（云备份）：sourcePath 下的全部文件压入 savePath；isConvert 为真时用最高压缩级别
+        /// </summary>
+        public void ZipFromFolder(string sourcePath, string savePath, bool isConvert = false)
+        {
+            CompressDirectory(sourcePath, savePath, isConvert ? 9 : 6);
+        }
+
 
         [DllImport("zipunzipdll1.dll", EntryPoint = "unzipShBZip")]
         public static extern int unzipShBZip(string m_zipfile, string m_source_path);
