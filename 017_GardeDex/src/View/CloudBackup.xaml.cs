@@ -17,6 +17,7 @@ namespace GardeDex.View
         public CloudBackup()
         {
             InitializeComponent();
+            DataContext = new GardeDex.ViewModel.DataBackUpViewModel();
         }
         private void BtnClose_OnClick(object sender, RoutedEventArgs e)
         {
