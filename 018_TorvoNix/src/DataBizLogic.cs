@@ -99,6 +99,14 @@ namespace TorvoNix
             return dataOperate.GetDataAmount(tableName, condition);
         }
 
+        /// <summary>
+        /// 记录数: rows of the table meeting the condition
+        /// </summary>
+        public int GetCountBySqlStr(string tableName, string condition)
+        {
+            return Get_tab_count(tableName, condition);
+        }
+
         public IList<T> QueryData<T>(string sql)
         {
             return dataOperate.QueryData<T>(sql);
@@ -284,6 +292,15 @@ namespace TorvoNix
         {
             return dataOperate.QueryData<T>("select distinct sb_ym as ColumnDate, sb_pc as ColumnInt from cmdy_info where "
                 + (isDec ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'") + " order by sb_ym, sb_pc");
+        }
+
+        /// <summary>
+        /// 是否有零税率申报: a zero-tax-rate application stands in RT_Sb_Onlinesbd_S (the count
+        /// DradaZo ZeroTaxRateDataCheck.IsHaveZeroRaxRate reads)
+        /// </summary>
+        public bool IsHaveZeroTaxRate()
+        {
+            return QueryTableCount("select count(1) from RT_Sb_Onlinesbd_S where sshjly = '00' and dlcode not in ('I','E') and CZLX !='22' and CZLX !='23'") > 0;
         }
 
         private static string SqlText(string value)

@@ -83,5 +83,13 @@ namespace Entities
         public string FilterName { get { return ColumnName; } set { ColumnName = value; } }
 
         public string ColumnnameEn { get { return ColumnCode; } set { ColumnCode = value; } }
+
+        /// <summary>The period list's names for its row (010 left period list): columnName = the period (ColumnDate),
+        /// lableContent = its batch (ColumnInt), IsSelectToDetailCollectingQuery = ticked for the query (Selected).</summary>
+        public string columnName { get { return ColumnDate; } set { ColumnDate = value; } }
+
+        public string lableContent { get { return ColumnInt; } set { ColumnInt = value; } }
+
+        public bool IsSelectToDetailCollectingQuery { get { return Selected; } set { Selected = value; } }
     }
 }

@@ -255,7 +255,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void DownLoadTemplate()
         {
-            ShowOwnedDialog(new DownloadTemplate());
+            // the template window with its view model (the window's markup names none), the
+            // screen's entity chosen (an unknown one falls back to the first template)
+            DownloadTemplate window = new DownloadTemplate();
+            DownloadTemplateViewModel viewModel = new DownloadTemplateViewModel();
+            viewModel.SetCheckEntityName(AsEntity == null ? string.Empty : AsEntity.GetType().Name);
+            window.DataContext = viewModel;
+            ShowOwnedDialog(window);
         }
 
         private void DeductOrders()

@@ -68,6 +68,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
     public partial class TaxableServicesViewModel : ObservableObject
     {
+        /// <summary>the taxable-services tab of the open screen (the template download reads its zero-tax-rate flag)</summary>
+        public static TaxableServicesViewModel instance;
+
+        /// <summary>是否有零税率 (as the constructor of TaxableServicesViewModel.2 reads it, which is not built yet)</summary>
+        public bool IsHaveZeroTaxRate { get; private set; }
+
+        public TaxableServicesViewModel()
+        {
+            IsHaveZeroTaxRate = new TorvoNix.DataBizLogic().IsHaveZeroTaxRate();
+            instance = this;
+        }
+
         /// <summary>勾选的行</summary>
         public Dictionary<string, Selected> SelectedRows = new Dictionary<string, Selected>();
 
