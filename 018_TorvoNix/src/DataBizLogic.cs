@@ -348,6 +348,52 @@ namespace TorvoNix
 
         #endregion
 
+        #region 海关明细拉取(XTAi): the reset statements for a detail row taken back, for the batch run through ExcuteSql
+
+        /// <summary>
+        /// 报关单申报状态: the declaration (bgd_info, declare_no) back to being entered, or marked as
+        /// sent to customs, as the other bgd_info statements name these states
+        /// </summary>
+        public string SetBgd_sbztBybgdListStr(string bgdNo, bool isDeclared)
+        {
+            return string.Format("update bgd_info set declare_state='{0}' where declare_no='{1}'",
+                isDeclared ? "已经报送海关" : "报关单录入中", SqlText(bgdNo));
+        }
+
+        /// <summary>
+        /// 报关单使用标志: the declaration's rows in bgd_info no longer taken by a detail row
+        /// </summary>
+        public string SetBgd_flagBybgdListStr(string bgdNo)
+        {
+            return string.Format("update bgd_info set declare_flag='N' where bgd_no='{0}'", SqlText(bgdNo));
+        }
+
+        /// <summary>
+        /// 商品的申报标志(按报关单): cmdy_info rows of the declaration in the month back to not declared
+        /// </summary>
+        public string SetCmdy_flagBybgdListStr(string bgdNo, string sbYm)
+        {
+            return string.Format("update cmdy_info set sb_flag='0' where bgd_no='{0}' and sb_ym='{1}'", SqlText(bgdNo), SqlText(sbYm));
+        }
+
+        /// <summary>
+        /// 代理证明使用标志: the agency certificate (dlzm, dlzm_no) no longer taken by a detail row
+        /// </summary>
+        public string SetDlzmFlagByDlzmListStr(string dlzmNo)
+        {
+            return string.Format("update dlzm set sb_flag='0' where dlzm_no='{0}'", SqlText(dlzmNo));
+        }
+
+        /// <summary>
+        /// 商品的申报标志(按代理证明): cmdy_info rows of the certificate in the month back to not declared
+        /// </summary>
+        public string SetCmdy_flagdlzmListStr(string dlzmNo, string sbYm)
+        {
+            return string.Format("update cmdy_info set sb_flag='0' where dlzm_no='{0}' and sb_ym='{1}'", SqlText(dlzmNo), SqlText(sbYm));
+        }
+
+        #endregion
+
         #region 出口冲减(cjsb_info)
 
         /// <summary>

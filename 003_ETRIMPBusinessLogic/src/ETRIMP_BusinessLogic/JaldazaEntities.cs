@@ -64,7 +64,8 @@ namespace Entities.YCSBEntities
     /// </summary>
     public class JaldazaReturnDataEntity
     {
-        public string mxId { get; set; }
+        /// <summary>the ids of the detail rows the platform confirmed (a list in the reply; 010 XTAiDataConfirmViewModel reads each)</summary>
+        public string[] mxId { get; set; }
         public string ckxselj { get; set; }
         public string bddklj { get; set; }
         public string qmldse { get; set; }

@@ -271,7 +271,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void XtaiGetData()
         {
-            ShowOwnedDialog(new XTAiDataConfirm());
+            // the pull dialog for the chosen declaration period (its month and batch)
+            XTAiDataConfirm window = new XTAiDataConfirm();
+            ColumnTemp period = ImportanceCommanCollectionItem;
+            window.DataContext = new XTAiDataConfirmViewModel(period == null ? string.Empty : period.ColumnDate,
+                period == null ? string.Empty : period.ColumnInt, window);
+            ShowOwnedDialog(window);
         }
 
         /// <summary>
