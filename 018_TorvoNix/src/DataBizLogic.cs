@@ -394,6 +394,72 @@ namespace TorvoNix
 
         #endregion
 
+        #region 冲减(SC Deduct dialog)
+
+        /// <summary>
+        /// 出口明细: the hwcksb_info rows of the given keys (a quoted, comma-separated list as the
+        /// dialog builds it)
+        /// </summary>
+        public DataTable SelectHwcksbData(string quotedIdList)
+        {
+            return dataOperate.QueryData(string.Format("select * from hwcksb_info where hwcksb_ID in ({0})", quotedIdList)).Tables[0];
+        }
+
+        /// <summary>
+        /// 采集单1/2的代理证明和报关单: the rows of the collection tables (cjd1_dlzm / cjd2_dlzm,
+        /// cjd1_bgd / cjd2_bgd, as the XTAi query names 采集单1_dlzm) with the given table suffix
+        /// </summary>
+        public DataSet Get_cjdlzm1(string table)
+        {
+            return dataOperate.QueryData("select * from cjd1_dlzm" + table);
+        }
+
+        public DataSet Get_cjdlzm2(string table)
+        {
+            return dataOperate.QueryData("select * from cjd2_dlzm" + table);
+        }
+
+        public DataSet Get_cjbgd1(string table)
+        {
+            return dataOperate.QueryData("select * from cjd1_bgd" + table);
+        }
+
+        public DataSet Get_cjbgd2(string table)
+        {
+            return dataOperate.QueryData("select * from cjd2_bgd" + table);
+        }
+
+        /// <summary>
+        /// 保存冲减记录: each row of the table (new records) into the named table, as one batch;
+        /// success tells whether the batch ran
+        /// </summary>
+        public void Update_vfp(DataTable table, string tableName, ref bool success)
+        {
+            List<string> sqlList = new List<string>();
+            foreach (DataRow row in table.Rows)
+            {
+                Dictionary<string, object> data = new Dictionary<string, object>();
+                foreach (DataColumn column in table.Columns)
+                    data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
+                sqlList.Add(InsertSql(tableName, data));
+            }
+            success = sqlList.Count > 0 && ExcuteSql(sqlList) > 0;
+        }
+
+        /// <summary>
+        /// 冲减采集: the hwcksb_info rows whose column (fh / bbh) holds one of the comma-separated values
+        /// </summary>
+        public IList<T> SelectSCDeductData<T>(string values, string columnName)
+        {
+            List<string> list = (values ?? string.Empty).Split(new[] { ',', '，' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(v => v.Trim()).Where(v => v.Length > 0).ToList();
+            if (list.Count == 0)
+                return new List<T>();
+            return DataTableToList<T>(dataOperate.QueryWhereIn("hwcksb_info", columnName, list));
+        }
+
+        #endregion
+
         #region 出口冲减(cjsb_info)
 
         /// <summary>

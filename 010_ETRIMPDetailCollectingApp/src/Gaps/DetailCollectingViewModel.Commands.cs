@@ -266,7 +266,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void DeductOrders()
         {
-            ShowOwnedDialog(new Deduct());
+            // as ETRIMP .13 ShowDeduct does: the deduct window with its view model, the ticked
+            // export rows copied into it
+            Deduct window = new Deduct();
+            DeductViewModel viewModel = new DeductViewModel();
+            if (SelectedDC != null && SelectedDC.Count > 0)
+            {
+                foreach (Selected item in SelectedDC.Values)
+                {
+                    DetailEntities.SC.hwcksb_info row = CommonFunctions.GetCopyObject<Selected>(item) as DetailEntities.SC.hwcksb_info;
+                    if (row != null)
+                        viewModel.ColumnsDeductData.Add(row);
+                }
+            }
+            window.DataContext = viewModel;
+            ShowOwnedDialog(window);
         }
 
         private void XtaiGetData()
