@@ -458,6 +458,77 @@ namespace TorvoNix
             return DataTableToList<T>(dataOperate.QueryWhereIn("hwcksb_info", columnName, list));
         }
 
+        /// <summary>
+        /// 生产企业收汇核销数据: the export receipt (SC cksh_info) of the declaration in the month, its
+        /// declare flag (sb_flag) read as its verification state hx_status
+        /// </summary>
+        public DataSet Sel_ds_shhx_dataSC(string bgdNo, string sbYm)
+        {
+            DataSet ds = dataOperate.Query("cksh_info", new[]
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)),
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty))
+            });
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Columns.Contains("sb_flag") && !ds.Tables[0].Columns.Contains("hx_status"))
+            {
+                DataTable table = ds.Tables[0];
+                table.Columns.Add("hx_status", typeof(string));
+                foreach (DataRow row in table.Rows)
+                    row["hx_status"] = row["sb_flag"].ToString();
+            }
+            return ds;
+        }
+
+        /// <summary>
+        /// 报关单在签报上报中: the number of active, not cancelled rows of tb_wuxx of the declaration
+        /// in the month (the table and flags DradaZo OverDueLogic reads)
+        /// </summary>
+        public int Chk_bgd_no_in_qqsq(string bgdNo, string sbYm)
+        {
+            DataSet ds = dataOperate.Query("tb_wuxx", new[]
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)),
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty)),
+                Tuple.Create("isactive", QueryCondition.等于, (object)"1"),
+                Tuple.Create("wxbz", QueryCondition.等于, (object)"0")
+            });
+            return ds == null || ds.Tables.Count == 0 ? 0 : ds.Tables[0].Rows.Count;
+        }
+
+        #endregion
+
+        #region 情况说明(qksm_info)
+
+        /// <summary>
+        /// 情况说明单号: the qksm_info rows of the list number in the month and batch (callers read
+        /// their sb_flag, the registration state)
+        /// </summary>
+        public DataTable QueryAll_ldlp_noByYmAndPc(string sbYm, string sbPc, string ldlpNo)
+        {
+            DataSet ds = dataOperate.Query("qksm_info", new[]
+            {
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty)),
+                Tuple.Create("sb_pc", QueryCondition.等于, (object)(sbPc ?? string.Empty)),
+                Tuple.Create("ldlp_no", QueryCondition.等于, (object)(ldlpNo ?? string.Empty))
+            });
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable("qksm_info");
+        }
+
+        /// <summary>
+        /// 已申报的情况说明: the number of qksm_info rows of the month and batch already declared
+        /// (sb_flag '1')
+        /// </summary>
+        public int CheckShflagVM(string sbYm, string sbPc)
+        {
+            DataSet ds = dataOperate.Query("qksm_info", new[]
+            {
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty)),
+                Tuple.Create("sb_pc", QueryCondition.等于, (object)(sbPc ?? string.Empty)),
+                Tuple.Create("sb_flag", QueryCondition.等于, (object)"1")
+            });
+            return ds == null || ds.Tables.Count == 0 ? 0 : ds.Tables[0].Rows.Count;
+        }
+
         #endregion
 
         #region 出口冲减(cjsb_info)

@@ -526,7 +526,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
                 return;
             }
+            if (AsEntity is DetailEntities.SC.bnsh_info)
+            {
+                AddUpdSCBnshInfoViewModel scBnshVm = new AddUpdSCBnshInfoViewModel();
+                scBnshVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddSCCantExchange(), scBnshVm, row);
+                return;
+            }
             // the WM tables with their own add/modify dialogs
+            if (AsEntity is DetailEntities.WM.qksm_info)
+            {
+                InsertQksmViewModel qksmVm = new InsertQksmViewModel();
+                qksmVm.IsDeclare = IsDeclare;
+                OpenDialog(new ModityOrAddConditionExplain(), qksmVm, row);
+                return;
+            }
             if (AsEntity is DetailEntities.WM.cjsb_info)
             {
                 OffsetWinModificationViewModel offsetVm = new OffsetWinModificationViewModel();

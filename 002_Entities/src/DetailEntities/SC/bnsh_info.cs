@@ -18,7 +18,7 @@ namespace DetailEntities.SC
         private string _bnsh_yycd;
         private DateTime? _htsh_date;
         private string _inv_no;
-        private DateTime? _jxs_date;
+        private DateTime _jxs_date;
         private decimal _rmb_amt;
         private string _sb_flag;
         private string _sb_no;
@@ -43,7 +43,7 @@ namespace DetailEntities.SC
         public string bnsh_yycd { get { return _bnsh_yycd; } set { _bnsh_yycd = value; this.NotifyPropertyChanged("bnsh_yycd"); } }
         public DateTime? htsh_date { get { return _htsh_date; } set { _htsh_date = value; this.NotifyPropertyChanged("htsh_date"); } }
         public string inv_no { get { return _inv_no; } set { _inv_no = value; this.NotifyPropertyChanged("inv_no"); } }
-        public DateTime? jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
+        public DateTime jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
         public decimal rmb_amt { get { return _rmb_amt; } set { _rmb_amt = value; this.NotifyPropertyChanged("rmb_amt"); } }
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }
         public string sb_no { get { return _sb_no; } set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); } }

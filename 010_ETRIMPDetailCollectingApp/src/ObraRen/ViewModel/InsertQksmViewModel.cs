@@ -184,7 +184,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private bool CheckInfo(string strSourceValue, string strFormat)
         {
             string strErrorText = "";
-            if (bmf.CheckInputData(entityColums, strSourceValue, strFormat, ref strErrorText, true, ""))
+            if (bmf.CheckInputData(entityColums, strSourceValue, strFormat, out strErrorText, true, ""))
             {
                 return true;
             }

@@ -1,0 +1,15 @@
+using ElraDor.ResourceDic.Windows;
+
+namespace ETRIMP_DetailCollectingApp
+{
+    /// <summary>
+    /// SC no-receipt add/modify window (its XAML stands nowhere; the detail-collection screen opens it with an AddUpdSCBnshInfoViewModel as DataContext).
+    /// </summary>
+    public partial class ModifyOrAddSCCantExchange : WinModification
+    {
+        public ModifyOrAddSCCantExchange()
+        {
+            InitializeComponent();
+        }
+    }
+}
