@@ -104,7 +104,7 @@ namespace TorvoNix
         /// </summary>
         public int GetCountBySqlStr(string tableName, string condition)
         {
-            return Get_tab_count(tableName, condition);
+            return Get_tab_count(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
         }
 
         public IList<T> QueryData<T>(string sql)
