@@ -99,6 +99,14 @@ namespace TorvoNix
             return dataOperate.GetDataAmount(tableName, condition);
         }
 
+        /// <summary>
+        /// 记录数: rows of the table meeting the condition
+        /// </summary>
+        public int GetCountBySqlStr(string tableName, string condition)
+        {
+            return Get_tab_count(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
+        }
+
         public IList<T> QueryData<T>(string sql)
         {
             return dataOperate.QueryData<T>(sql);
@@ -286,6 +294,15 @@ namespace TorvoNix
                 + (isDec ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'") + " order by sb_ym, sb_pc");
         }
 
+        /// <summary>
+        /// 是否有零税率申报: a zero-tax-rate application stands in RT_Sb_Onlinesbd_S (the count
+        /// DradaZo ZeroTaxRateDataCheck.IsHaveZeroRaxRate reads)
+        /// </summary>
+        public bool IsHaveZeroTaxRate()
+        {
+            return QueryTableCount("select count(1) from RT_Sb_Onlinesbd_S where sshjly = '00' and dlcode not in ('I','E') and CZLX !='22' and CZLX !='23'") > 0;
+        }
+
         private static string SqlText(string value)
         {
             return (value ?? string.Empty).Replace("'", "''");
@@ -327,6 +344,189 @@ namespace TorvoNix
             if (isDeclare)
                 conditions.Add(Tuple.Create("sb_flag", QueryCondition.等于, (object)"1"));
             return dataOperate.Query("dbts_info", conditions.ToArray());
+        }
+
+        #endregion
+
+        #region 海关明细拉取(XTAi): the reset statements for a detail row taken back, for the batch run through ExcuteSql
+
+        /// <summary>
+        /// 报关单申报状态: the declaration (bgd_info, declare_no) back to being entered, or marked as
+        /// sent to customs, as the other bgd_info statements name these states
+        /// </summary>
+        public string SetBgd_sbztBybgdListStr(string bgdNo, bool isDeclared)
+        {
+            return string.Format("update bgd_info set declare_state='{0}' where declare_no='{1}'",
+                isDeclared ? "已经报送海关" : "报关单录入中", SqlText(bgdNo));
+        }
+
+        /// <summary>
+        /// 报关单使用标志: the declaration's rows in bgd_info no longer taken by a detail row
+        /// </summary>
+        public string SetBgd_flagBybgdListStr(string bgdNo)
+        {
+            return string.Format("update bgd_info set declare_flag='N' where bgd_no='{0}'", SqlText(bgdNo));
+        }
+
+        /// <summary>
+        /// 商品的申报标志(按报关单): cmdy_info rows of the declaration in the month back to not declared
+        /// </summary>
+        public string SetCmdy_flagBybgdListStr(string bgdNo, string sbYm)
+        {
+            return string.Format("update cmdy_info set sb_flag='0' where bgd_no='{0}' and sb_ym='{1}'", SqlText(bgdNo), SqlText(sbYm));
+        }
+
+        /// <summary>
+        /// 代理证明使用标志: the agency certificate (dlzm, dlzm_no) no longer taken by a detail row
+        /// </summary>
+        public string SetDlzmFlagByDlzmListStr(string dlzmNo)
+        {
+            return string.Format("update dlzm set sb_flag='0' where dlzm_no='{0}'", SqlText(dlzmNo));
+        }
+
+        /// <summary>
+        /// 商品的申报标志(按代理证明): cmdy_info rows of the certificate in the month back to not declared
+        /// </summary>
+        public string SetCmdy_flagdlzmListStr(string dlzmNo, string sbYm)
+        {
+            return string.Format("update cmdy_info set sb_flag='0' where dlzm_no='{0}' and sb_ym='{1}'", SqlText(dlzmNo), SqlText(sbYm));
+        }
+
+        #endregion
+
+        #region 冲减(SC Deduct dialog)
+
+        /// <summary>
+        /// 出口明细: the hwcksb_info rows of the given keys (a quoted, comma-separated list as the
+        /// dialog builds it)
+        /// </summary>
+        public DataTable SelectHwcksbData(string quotedIdList)
+        {
+            return dataOperate.QueryData(string.Format("select * from hwcksb_info where hwcksb_ID in ({0})", quotedIdList)).Tables[0];
+        }
+
+        /// <summary>
+        /// 采集单1/2的代理证明和报关单: the rows of the collection tables (cjd1_dlzm / cjd2_dlzm,
+        /// cjd1_bgd / cjd2_bgd, as the XTAi query names 采集单1_dlzm) with the given table suffix
+        /// </summary>
+        public DataSet Get_cjdlzm1(string table)
+        {
+            return dataOperate.QueryData("select * from cjd1_dlzm" + table);
+        }
+
+        public DataSet Get_cjdlzm2(string table)
+        {
+            return dataOperate.QueryData("select * from cjd2_dlzm" + table);
+        }
+
+        public DataSet Get_cjbgd1(string table)
+        {
+            return dataOperate.QueryData("select * from cjd1_bgd" + table);
+        }
+
+        public DataSet Get_cjbgd2(string table)
+        {
+            return dataOperate.QueryData("select * from cjd2_bgd" + table);
+        }
+
+        /// <summary>
+        /// 保存冲减记录: each row of the table (new records) into the named table, as one batch;
+        /// success tells whether the batch ran
+        /// </summary>
+        public void Update_vfp(DataTable table, string tableName, ref bool success)
+        {
+            List<string> sqlList = new List<string>();
+            foreach (DataRow row in table.Rows)
+            {
+                Dictionary<string, object> data = new Dictionary<string, object>();
+                foreach (DataColumn column in table.Columns)
+                    data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
+                sqlList.Add(InsertSql(tableName, data));
+            }
+            success = sqlList.Count > 0 && ExcuteSql(sqlList) > 0;
+        }
+
+        /// <summary>
+        /// 冲减采集: the hwcksb_info rows whose column (fh / bbh) holds one of the comma-separated values
+        /// </summary>
+        public IList<T> SelectSCDeductData<T>(string values, string columnName)
+        {
+            List<string> list = (values ?? string.Empty).Split(new[] { ',', '，' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(v => v.Trim()).Where(v => v.Length > 0).ToList();
+            if (list.Count == 0)
+                return new List<T>();
+            return DataTableToList<T>(dataOperate.QueryWhereIn("hwcksb_info", columnName, list));
+        }
+
+        /// <summary>
+        /// 生产企业收汇核销数据: the export receipt (SC cksh_info) of the declaration in the month, its
+        /// declare flag (sb_flag) read as its verification state hx_status
+        /// </summary>
+        public DataSet Sel_ds_shhx_dataSC(string bgdNo, string sbYm)
+        {
+            DataSet ds = dataOperate.Query("cksh_info", new[]
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)),
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty))
+            });
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Columns.Contains("sb_flag") && !ds.Tables[0].Columns.Contains("hx_status"))
+            {
+                DataTable table = ds.Tables[0];
+                table.Columns.Add("hx_status", typeof(string));
+                foreach (DataRow row in table.Rows)
+                    row["hx_status"] = row["sb_flag"].ToString();
+            }
+            return ds;
+        }
+
+        /// <summary>
+        /// 报关单在签报上报中: the number of active, not cancelled rows of tb_wuxx of the declaration
+        /// in the month (the table and flags DradaZo OverDueLogic reads)
+        /// </summary>
+        public int Chk_bgd_no_in_qqsq(string bgdNo, string sbYm)
+        {
+            DataSet ds = dataOperate.Query("tb_wuxx", new[]
+            {
+                Tuple.Create("bgd_no", QueryCondition.等于, (object)(bgdNo ?? string.Empty)),
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty)),
+                Tuple.Create("isactive", QueryCondition.等于, (object)"1"),
+                Tuple.Create("wxbz", QueryCondition.等于, (object)"0")
+            });
+            return ds == null || ds.Tables.Count == 0 ? 0 : ds.Tables[0].Rows.Count;
+        }
+
+        #endregion
+
+        #region 情况说明(qksm_info)
+
+        /// <summary>
+        /// 情况说明单号: the qksm_info rows of the list number in the month and batch (callers read
+        /// their sb_flag, the registration state)
+        /// </summary>
+        public DataTable QueryAll_ldlp_noByYmAndPc(string sbYm, string sbPc, string ldlpNo)
+        {
+            DataSet ds = dataOperate.Query("qksm_info", new[]
+            {
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty)),
+                Tuple.Create("sb_pc", QueryCondition.等于, (object)(sbPc ?? string.Empty)),
+                Tuple.Create("ldlp_no", QueryCondition.等于, (object)(ldlpNo ?? string.Empty))
+            });
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable("qksm_info");
+        }
+
+        /// <summary>
+        /// 已申报的情况说明: the number of qksm_info rows of the month and batch already declared
+        /// (sb_flag '1')
+        /// </summary>
+        public int CheckShflagVM(string sbYm, string sbPc)
+        {
+            DataSet ds = dataOperate.Query("qksm_info", new[]
+            {
+                Tuple.Create("sb_ym", QueryCondition.等于, (object)(sbYm ?? string.Empty)),
+                Tuple.Create("sb_pc", QueryCondition.等于, (object)(sbPc ?? string.Empty)),
+                Tuple.Create("sb_flag", QueryCondition.等于, (object)"1")
+            });
+            return ds == null || ds.Tables.Count == 0 ? 0 : ds.Tables[0].Rows.Count;
         }
 
         #endregion
