@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Runtime.Serialization;
+using DradaZo;
+using ETRIMP_BusinessLogic;
+using Xunit;
+
+namespace DradaZo.Tests
+{
+    /// <summary>
+    /// Cloud backup (CloudBackupLogic): a backup package uploaded to the storage and downloaded again
+    /// in 10 MB parts, as the cloud restore fetches it. The storage is the OSS stand-in's local folder
+    /// (OSS_LOCAL_STORE). CloudBackupLogic's constructor reads a non-public property of the default
+    /// proxy by a hidden name (empty here, so it throws): the object is made uninitialized with no
+    /// proxy, as the constructor leaves it when the system has none.
+    /// </summary>
+    public class CloudBackupTests : IDisposable
+    {
+        private readonly string store = Path.Combine(Path.GetTempPath(), "cloud-backup-" + Guid.NewGuid().ToString("N"));
+        private readonly string work = Path.Combine(Path.GetTempPath(), "cloud-backup-work-" + Guid.NewGuid().ToString("N"));
+
+        public CloudBackupTests()
+        {
+            Directory.CreateDirectory(store);
+            Directory.CreateDirectory(work);
+            Environment.SetEnvironmentVariable("OSS_LOCAL_STORE", store);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("OSS_LOCAL_STORE", null);
+            Directory.Delete(store, true);
+            Directory.Delete(work, true);
+        }
+
+        private static CloudBackupLogic NewLogic()
+        {
+            var logic = (CloudBackupLogic)FormatterServices.GetUninitializedObject(typeof(CloudBackupLogic));
+            typeof(CloudBackupLogic).GetField("webProxy", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(logic, new WebProxy());
+            return logic;
+        }
+
+        private static OSSAccessDto Account(string bucket)
+        {
+            return new OSSAccessDto
+            {
+                credentials = new Credentials { endPoint = "http://127.0.0.1", accessKeyId = "id", accessKeySecret = "secret", securityToken = "token", bucketName = bucket }
+            };
+        }
+
+        [Fact]
+        public void BackupPackageComesBackWholeInParts()
+        {
+            var content = new byte[10485760 + 5000];
+            new Random(7).NextBytes(content);
+            string package = Path.Combine(work, "Manual_20240305.zip");
+            File.WriteAllBytes(package, content);
+            CloudBackupLogic logic = NewLogic();
+            OSSAccessDto account = Account("backup");
+
+            Assert.Equal(0, logic.PutObject(account, package, "0001/backup/AllFiles/Manual_20240305.zip"));
+            string restored = Path.Combine(work, "restored.zip");
+            Assert.Equal(0, logic.GetObjectPartly(account, restored, "0001/backup/AllFiles/Manual_20240305.zip"));
+
+            Assert.Equal(content, File.ReadAllBytes(restored));
+        }
+
+        [Fact]
+        public void DownloadFromAStorageTheAccountLacksIsMinus87()
+        {
+            Assert.Equal(-87, NewLogic().GetObjectPartly(Account("missing"), Path.Combine(work, "x.zip"), "0001/backup/AllFiles/x.zip"));
+        }
+
+        [Fact]
+        public void NewCloudPasswordMustBeSixToSixteenLettersDigitsOrUnderscores()
+        {
+            CloudBackupLogic logic = NewLogic();
+
+            Assert.Equal(new object[] { true, "" }, logic.CheckFirstPwd("abc_123", ""));
+            Assert.False((bool)logic.CheckFirstPwd("abc12", "")[0]);
+            Assert.False((bool)logic.CheckFirstPwd("abc-123", "")[0]);
+            Assert.False((bool)logic.CheckFirstPwd("", "")[0]);
+        }
+    }
+}
