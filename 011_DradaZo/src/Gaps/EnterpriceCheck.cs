@@ -1,0 +1,21 @@
+// DradaZo.EnterpriceCheck.UIBackStatus stands nowhere (015's WelriVel.EnterpriceCheck.UIBackStatus
+// holds only its IRefreshConnection): the feedback readers of IntelligentBussinessInformationCheckScore
+// (.6/.7/.10) collect their statements and indicator columns in it, and 034's
+// CertificationFeedbackViewModel.6 runs and clears DradaZo.EnterpriceCheck.UIBackStatus.listSql_Fk.
+// Written from those callers, with only the members they use.
+using System.Collections.Generic;
+
+namespace DradaZo
+{
+    public class EnterpriceCheck
+    {
+        public static class UIBackStatus
+        {
+            /// <summary>The delete/insert/update statements of the feedback being read in, run together by the caller.</summary>
+            public static List<string> listSql_Fk = new List<string>();
+
+            /// <summary>The indicator columns (zb) of the last table whose controls were read (Get_Control_By_Name).</summary>
+            public static List<string> listCol = new List<string>();
+        }
+    }
+}
