@@ -96,5 +96,33 @@ namespace TalviFen
         {
             return dataOperate.GetDataCount(typeof(T).Name, "");
         }
+
+        /// <summary>Value of a column of the program's settings row (table systeminfo; 016 data import reads SB_YM).</summary>
+        public string GetSystemInfoValue(string column)
+        {
+            var ds = dataOperate.GetDataSet("select [" + (column + "").Replace("]", "]]") + "] from systeminfo");
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return string.Empty;
+            return ds.Tables[0].Rows[0][0] + "";
+        }
+
+        /// <summary>Rows the statement returns (016 data import's numbering rules).</summary>
+        public System.Data.DataSet ExecuteQueryDataSet(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>First value a stored procedure returns, its arguments passed in order as text.</summary>
+        public object ExecuteScalar(string procedureName, params object[] args)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            foreach (var a in args) values.Add(Quote(a));
+            return dataOperate.ExecuteScalar("exec " + procedureName + " " + string.Join(",", values));
+        }
+
+        /// <summary>The declaration serial number after the given one.</summary>
+        public string GetNextSb_no(string sb_no)
+        {
+            return Calculation_sbno(sb_no);
+        }
     }
 }

@@ -160,5 +160,24 @@ namespace ElraDor.ViewModel
 
         /// <summary>The notice's state under another version's name.</summary>
         public ShowState State { get { return ShowState; } set { ShowState = value; } }
+
+        /// <summary>Text of the OK button (016 data import).</summary>
+        public string BtnOkText { get; set; }
+
+        /// <summary>The notice text under the name 016's data import sets.</summary>
+        public string Countdown { get { return Text; } set { Text = value; } }
+
+        /// <summary>Whether the cancel button shows once the countdown is over (016 data import).</summary>
+        public bool IsShowBtnCancelWhenCountdownOver { get; set; }
+
+        /// <summary>Whether the notice can be dragged.</summary>
+        public bool IsMoveWindowEnabled { get; set; }
+
+        /// <summary>Setters in the form 016's data import calls them.</summary>
+        public void SetTitle(string title) { Title = title; }
+        public void SetButtonText(string text) { BtnOkText = text; }
+        public void SetLowerRightMsg(string text) { Text = text; }
+        public void SetShowState(ShowState state) { ShowState = state; }
+        public void SetMoveWindowEnabel(bool enabled) { IsMoveWindowEnabled = enabled; }
     }
 }

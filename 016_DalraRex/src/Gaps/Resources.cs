@@ -7,5 +7,8 @@ namespace DalraRex
     internal static class Resources
     {
         public const string GoodsNo = "GoodsNo";
+
+        /// <summary>The data import's message when the file has no rows (DataImportViewModel.3).</summary>
+        public const string CannotFindRecord = "未找到数据记录！";
     }
 }

@@ -13,4 +13,22 @@ namespace DalraRex
             CommonFunctions.WriteExceptionLog(ex, message);
         }
     }
+
+    /// <summary>The error logger the data import calls (DataImportViewModel.2): the program's exception log.</summary>
+    public static class ExceptionHandle
+    {
+        public static void LogError(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+        }
+    }
+
+    /// <summary>The error box the data import shows (DataImportViewModel.5).</summary>
+    public static class MessageHelper
+    {
+        public static void ShowError(Exception ex, string message)
+        {
+            ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.ShowException(ex, message);
+        }
+    }
 }

@@ -32,7 +32,7 @@ namespace DalraRex.ViewModel
             DataSet ds;
             try
             {
-                ds = excelHelper.GetExcelDataSource();
+                ds = excelHelper.ExcelImport();
             }
             catch (Exception ex)
             {
@@ -53,7 +53,7 @@ namespace DalraRex.ViewModel
                 // 获取可自动计算字段的列名
                 lAh9gvhQ5L = PIMVerificationViewModel.instance.GetAutoCalculationField(SelectedEntityName);
 
-                if (SKbvHfYbb8(ds.Tables[0], dicRow))
+                if (JugmentData(ds.Tables[0], dicRow))
                 {
                     // Total imported row count. The completion message subtracts the skipped
                     // duplicates from it.

@@ -85,7 +85,7 @@ namespace DalraRex.ViewModel
                     iRowNum++; Dictionary<string, string> dictFields = new Dictionary<string, string>();
                     foreach (DataColumn dc in p_dt.Columns)
                     {
-                        if (bSwvTEArt5(s5p96WuRqQ, dc.ColumnName) || !WFR9JEEaQr.ContainsKey(dc.ColumnName)) continue;
+                        if (IsContainsEntity(s5p96WuRqQ, dc.ColumnName) || !WFR9JEEaQr.ContainsKey(dc.ColumnName)) continue;
 
                         #region 验证数据
                         string errInfo = WFR9JEEaQr[dc.ColumnName]["FIELDTYPE"];
@@ -114,7 +114,7 @@ namespace DalraRex.ViewModel
                             }
                         }
 
-                        if (!errInfo.Contains("FILE") && !lAh9gvhQ5L.Contains(dc.ColumnName) && !objBatchModifying.CheckInputData(WFR9JEEaQr, dc.ColumnName, dictFields[dc.ColumnName].ToString(), ref iErrMsg, true, s5p96WuRqQ))
+                        if (!errInfo.Contains("FILE") && !lAh9gvhQ5L.Contains(dc.ColumnName) && !objBatchModifying.CheckInputData(WFR9JEEaQr, dc.ColumnName, dictFields[dc.ColumnName].ToString(), out iErrMsg, true, s5p96WuRqQ))
                         {
                             // Errors are collected and checking continues, so one pass lists every
                             // bad cell in every row.

@@ -98,7 +98,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(() => SelectImportFile());
+                return new RelayCommand(() => Find());
             }
         }
 
@@ -206,10 +206,10 @@ namespace DalraRex.ViewModel
                 return;
             }
             // The label is hidden and the progress bar shown before the work starts, so the UI
-            // already reflects a running import while WorkOnErrorLog executes.
+            // already reflects a running import while ImportData starts the worker.
             LbViewVisibility = Visibility.Hidden;
             ProgressBarVisibility = Visibility.Visible;
-            WorkOnErrorLog();
+            ImportData();
         }
         /// <summary>
         ///显示详细错误信息

@@ -72,7 +72,7 @@ namespace DalraRex.ViewModel
     /// <summary>
     /// Pairs a row read from a file with the matching DataRow from the database.
     /// </summary>
-    public class DicDataRow
+    public partial class DicDataRow
     {
         #region 属性
 

@@ -55,7 +55,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Fields of the record type the program calculates itself (not required in the report).</summary>
-        private List<string> GetAutoCalculationField(string entityName)
+        internal List<string> GetAutoCalculationField(string entityName)
         {
             var fields = new List<string>();
             if (EntityAttribute == null) return fields;

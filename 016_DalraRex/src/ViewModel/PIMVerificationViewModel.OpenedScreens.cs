@@ -10,11 +10,6 @@ using MahApps.Metro.Controls;
 // helpers): only the members the handlers touch, so each screen opens empty rather than not at all.
 namespace DalraRex
 {
-    public partial class WPF_DataImport : MetroWindow
-    {
-        public WPF_DataImport() { DataContext = new ViewModel.DataImportViewModel(); }
-    }
-
     public partial class WPF_ProcessingTradeFeedback : MetroWindow
     {
         public WPF_ProcessingTradeFeedback() { DataContext = new ViewModel.TradeFeedbackViewModel(); }
@@ -39,15 +34,6 @@ namespace DalraRex
 
 namespace DalraRex.ViewModel
 {
-    public partial class DataImportViewModel
-    {
-        public Window ThisWindow { get; set; }
-        public string LForigin { get; set; }
-        public Visibility DataImportVisibility { get; set; }
-        public string ImportType { get; private set; }
-        public void GetIMImportType(string tag) { ImportType = tag; }
-    }
-
     public enum FeedBackState { Import }
 
     public partial class TradeFeedbackViewModel

@@ -9,6 +9,11 @@ namespace Entities.SC.PIMVerificationEntities
 	{
 		/// <summary>Column of another program version the verification screens (016) read and write.</summary>
 		public string qy_wrong_type { get; set; }
+		/// <summary>Columns of another program version 016's data import reads and writes (item type, number, consignee, officer).</summary>
+		public string dyry { get; set; }
+		public string ghsj { get; set; }
+		public string Consignee { get; set; }
+		public string Officer { get; set; }
 		private string _jltz_ID;
 
 		private string _hgdjc_no;
