@@ -124,5 +124,15 @@ namespace TalviFen
         {
             return Calculation_sbno(sb_no);
         }
+
+        /// <summary>Declaration lines of one direction ("1" export: jlck_info, else import: jljk_info) among the chosen
+        /// declarations (bgdStr: their quoted numbers, comma separated) that meet the condition (016 AdjustTwoViewModel).</summary>
+        public System.Collections.Generic.IList<T> GetAllBgdData<T>(string ckjk, string bgdStr, string condition)
+        {
+            string sql = "select * from " + (ckjk == "1" ? "jlck_info" : "jljk_info") + " where "
+                + (string.IsNullOrEmpty(bgdStr) ? "1 = 0" : "bgd_no in (" + bgdStr + ")")
+                + (string.IsNullOrEmpty(condition) ? "" : " and " + condition);
+            return dataOperate.QueryData<T>(sql);
+        }
     }
 }

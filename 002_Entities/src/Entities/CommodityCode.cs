@@ -295,6 +295,9 @@ namespace Entities
         public string EntZssl { get; set; }
         public int IsInspectionQuarantine { get; set; }
         public string Department { get; set; }
+        /// <summary>The validity window under the names the adjustment (016 AdjustTwoViewModel) reads: st_date, and end_date (unset: still open).</summary>
+        public DateTime? createtime_start { get { return st_date; } }
+        public DateTime? createtime_end { get { return end_date == DateTime.MinValue ? (DateTime?)null : end_date; } }
         public string Self_File_Name { get; set; }
         public string Self_File_File_Path { get; set; }
         public string Data_source { get; set; }

@@ -159,6 +159,13 @@ namespace DalraRex.Model
         /// <summary>
         /// 获取当前实体主键的名称
         /// </summary>
+        /// <summary>Members of another version the adjustment screens read and write.</summary>
+        public decimal cj_Amt { get; set; }
+        public string cmname { get; set; }
+        public int IngodRelatedCount { get; set; }
+        public int ExgodRelatedCount { get; set; }
+        public int AllgodRelatedCount { get; set; }
+
         public string GetPrimaryKeyName()
         {
             Type ptype = this.GetType();

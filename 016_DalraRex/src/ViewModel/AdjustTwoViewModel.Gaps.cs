@@ -58,9 +58,70 @@ namespace DalraRex.ViewModel
         public ObservableCollection<CustomsDeclarationForCheckCmcode> CollectionsCmdy_Cmcode = new ObservableCollection<CustomsDeclarationForCheckCmcode>();
         public ObservableCollection<CustomsDeclarationForCheckCmcode> CollectionsSub_Cmcode = new ObservableCollection<CustomsDeclarationForCheckCmcode>();
         public ObservableCollection<CustomsDeclarationForCheckCmcode> CollectionsKzm_Cmcode = new ObservableCollection<CustomsDeclarationForCheckCmcode>();
-        private IList<CommodityCode> collections_Cmcode = new List<CommodityCode>();
+        public IList<CommodityCode> collections_Cmcode = new List<CommodityCode>();
 
         /// <summary>The month's exchange rates (data_HL_code) the amounts are converted with.</summary>
         private ObservableCollection<HlCodeEntity> HlJkbgd = new ObservableCollection<HlCodeEntity>();
+
+        /// <summary>The adjustment rows the collecting step hands over (AdjustCollectBgdDataViemModel.6/.9).</summary>
+        public ObservableCollection<AdjustEntity> DataCollectionOne = new ObservableCollection<AdjustEntity>();
+
+        /// <summary>The declaration dates of the collected rows (the rates are taken from the earliest month).</summary>
+        public List<System.DateTime> DateTime = new List<System.DateTime>();
+
+        /// <summary>Whether the commodity code check is to run before saving.</summary>
+        public bool ckeck;
+
+        /// <summary>The save may run (set by the confirm, cleared when the save starts).</summary>
+        private bool TJEnter;
+
+        /// <summary>Missing sub codes (the Sub group of the code check).</summary>
+        private ObservableCollection<CustomsDeclarationForCheckCmcode> NKTnooOc0A { get { return CollectionsSub_Cmcode; } }
+
+        private bool waitImg;
+        /// <summary>The wait image shows while the rows load or save.</summary>
+        public bool WaitImg
+        {
+            get { return waitImg; }
+            set { waitImg = value; RaisePropertyChanged("WaitImg"); }
+        }
+
+        /// <summary>Cancel command's handler, made once.</summary>
+        private Action<System.Windows.Window> reMnQlIlJV;
+
+        private void aqbnWiviMO() { WaitImg = true; }
+        private void iN9nArMGUs() { WaitImg = true; }
+
+        /// <summary>Loads the statistics of the handed rows (on a worker: the loading reports through the dispatcher).</summary>
+        public void LoadData()
+        {
+            new System.Threading.Thread(DataLoad) { IsBackground = true }.Start();
+        }
+
+        /// <summary>The same load, under the name AdjustCollectBgdDataViemModel.9 calls.</summary>
+        public void SelectData()
+        {
+            LoadData();
+        }
+
+        /// <summary>Confirm: the save may run; it runs on a worker (it reports through the dispatcher).</summary>
+        private void BUen83jcKd(System.Windows.Window window)
+        {
+            TJEnter = true;
+            new System.Threading.Thread(() => InsertAllData(window)) { IsBackground = true }.Start();
+        }
+
+        /// <summary>Cancel: the window closes.</summary>
+        private void yJ9nFjtEvj(System.Windows.Window window)
+        {
+            if (window != null) window.Close();
+        }
+
+        /// <summary>Hand-over of the saved declarations to the platform service. No service client is part of this
+        /// program: the hand-over is written to the log.</summary>
+        private void WCFnd0M620(ObservableCollection<CkbgdAndJkbgdEntity> rows)
+        {
+            ETRIMP_Common.CommonFunctions.WriteLog("AdjustTwo upload: " + (rows == null ? 0 : rows.Count) + " declaration lines");
+        }
     }
 }

@@ -15,6 +15,7 @@ using System.Windows.Forms;
 using System.Text;
 using Entities;
 using ExchangeRateEntities;
+using HlCodeEntity = Entities.ExchangeRateEntities.HlCodeEntity;
 using Application = System.Windows.Application;
 using Window = System.Windows.Window;
 using Keys = System.Windows.Forms.Keys;
@@ -79,7 +80,7 @@ namespace DalraRex.ViewModel
                     // loss rates.
                     List<CommodityCode> CollectionscommodityCodes = collections_Cmcode.Where(m => (m.cmcode == item.cmcode_EffectiveSelected.Replace(" ", "").Trim()
                                 && m.createtime_start <= item.grdclr_Date && (m.createtime_end >= item.grdclr_Date || m.createtime_end == null))).ToList();
-                    foreach (CkbgdAndJkbgdEntity item1 in AllDatabgdKzmCollection.Where(m => (m.bgd_no == item.bgd_no && m.spxh == item.spxh)).ToList())
+                    foreach (CkbgdAndJkbgdEntity item1 in AllDatabgdKzmCollection.Where(m => (item.bgd_no != null && item.bgd_no.ContainsKey(m.ckbgd_ID + "," + m.bgd_no) && m.spxh == item.spxh)).ToList())
                     {
                         // With no valid code entry, the loss rates stay unchanged, but the code
                         // and name below are still written.
@@ -114,7 +115,7 @@ namespace DalraRex.ViewModel
                     // Same code lookup as for the Kzm group, here applied to the Sub group.
                     List<CommodityCode> CollectionscommodityCodes = collections_Cmcode.Where(m => (m.cmcode == item.cmcode_EffectiveSelected.Replace(" ", "").Trim()
                                 && m.createtime_start <= item.grdclr_Date && (m.createtime_end >= item.grdclr_Date || m.createtime_end == null))).ToList();
-                    foreach (CkbgdAndJkbgdEntity item1 in AllDatabgdSubCollection.Where(m => (m.bgd_no == item.bgd_no && m.spxh == item.spxh)).ToList())
+                    foreach (CkbgdAndJkbgdEntity item1 in AllDatabgdSubCollection.Where(m => (item.bgd_no != null && item.bgd_no.ContainsKey(m.ckbgd_ID + "," + m.bgd_no) && m.spxh == item.spxh)).ToList())
                     {
                         if (CollectionscommodityCodes.Count() > 0)
                         {
@@ -145,7 +146,7 @@ namespace DalraRex.ViewModel
                     // Same code lookup as for the Kzm group, here applied to the Cmdy group.
                     List<CommodityCode> CollectionscommodityCodes = collections_Cmcode.Where(m => (m.cmcode == item.cmcode_EffectiveSelected.Replace(" ", "").Trim()
                                 && m.createtime_start <= item.grdclr_Date && (m.createtime_end >= item.grdclr_Date || m.createtime_end == null))).ToList();
-                    foreach (CkbgdAndJkbgdEntity item1 in AllDatabgdCmdyCollection.Where(m => (m.bgd_no == item.bgd_no && m.spxh == item.spxh)).ToList())
+                    foreach (CkbgdAndJkbgdEntity item1 in AllDatabgdCmdyCollection.Where(m => (item.bgd_no != null && item.bgd_no.ContainsKey(m.ckbgd_ID + "," + m.bgd_no) && m.spxh == item.spxh)).ToList())
                     {
                         if (CollectionscommodityCodes.Count() > 0)
                         {

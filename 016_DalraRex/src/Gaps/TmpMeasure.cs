@@ -1,0 +1,1 @@
+namespace DalraRex.Model { public class sbyyEntity {} }
