@@ -134,5 +134,14 @@ namespace TalviFen
                 + (string.IsNullOrEmpty(condition) ? "" : " and " + condition);
             return dataOperate.QueryData<T>(sql);
         }
+
+        /// <summary>Insert of one month rate into the rate table data_HL_code (the columns SelectHlCodeData and
+        /// GetHlFromHlCode read), for the adjustment's rate save (016 AdjustCollectBgdDataViemModel.InsertHLData).</summary>
+        public string ImportToDemandProject(string bicode, string biname, string sb_ym, decimal hl)
+        {
+            return "insert into data_HL_code (hlcode_ID, bicode, hlmc, year_month, hl) values ("
+                + Quote(System.Guid.NewGuid().ToString()) + ", " + Quote(bicode) + ", " + Quote(biname) + ", " + Quote(sb_ym) + ", "
+                + hl.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
+        }
     }
 }

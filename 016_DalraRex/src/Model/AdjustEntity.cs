@@ -161,6 +161,16 @@ namespace DalraRex.Model
         /// </summary>
         /// <summary>Members of another version the adjustment screens read and write.</summary>
         public decimal cj_Amt { get; set; }
+        public bool IsCkeckResult { get; set; }
+        public string LJHXH { get; set; }
+        public string PWSL { get; set; }
+        public DateTime bgd_date { get; set; }
+        public string InvoiceOrderNo { get; set; }
+        public string jkbgd_ID { get; set; }
+        public string sbgjms { get; set; }
+        /// <summary>The row's tick under the names of another version.</summary>
+        public bool IfSelected { get { return Selected; } set { Selected = value; } }
+        public bool IsChecked { get { return Selected; } set { Selected = value; } }
         public string cmname { get; set; }
         public int IngodRelatedCount { get; set; }
         public int ExgodRelatedCount { get; set; }

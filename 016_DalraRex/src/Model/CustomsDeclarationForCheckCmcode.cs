@@ -16,7 +16,7 @@ namespace DalraRex.Model
         public string spxh { get; set; }
         public string cmcode_Invalid { get; set; }
         public string cmname_Invalid { get; set; }
-        public string cmcode_Effective { get; set; }
+        public Dictionary<string, string[]> cmcode_Effective { get; set; }
         public string cmcode_EffectiveSelected { get; set; }
         public string cmname_EffectiveSelected { get; set; }
         public decimal tsl_EffectiveSelected { get; set; }

@@ -21,7 +21,7 @@ namespace DalraRex.ViewModel
         private static bool IfHaveConnect()
         {
             int description = 0;
-            return F2MpOxZOMP(description, 0);
+            return InternetGetConnectedState(description, 0);
         }
 
         /***计算汇率 */

@@ -26,10 +26,6 @@ namespace DalraRex
         public ContentControl winShow { get; } = new ContentControl();
     }
 
-    public partial class WPF_AdjustmentTwo : MetroWindow
-    {
-        public WPF_AdjustmentTwo() { DataContext = new ViewModel.AdjustCollectBgdDataViemModel(); }
-    }
 }
 
 namespace DalraRex.ViewModel
@@ -47,13 +43,6 @@ namespace DalraRex.ViewModel
     {
         public Window Owner { get; private set; }
         public void SelectData(Window window) { Owner = window; }
-    }
-
-    public partial class AdjustCollectBgdDataViemModel
-    {
-        public int AdjustFromIndex { get; set; }
-        public Window Owner { get; private set; }
-        public void Load(Window window) { Owner = window; }
     }
 
     public partial class ReadInFeedBackViewModel
