@@ -11,6 +11,9 @@ namespace DalraRex
         public WPF_ReadIn()
         {
             InitializeComponent();
+            // The openers tell the read-in which feedback it reads through ReadInFeedBackViewModel.instance (set by
+            // its constructor); 006 sets its own view model over this one.
+            DataContext = new ViewModel.ReadInFeedBackViewModel();
         }
 
         /// <summary>

@@ -143,5 +143,77 @@ namespace TalviFen
                 + Quote(System.Guid.NewGuid().ToString()) + ", " + Quote(bicode) + ", " + Quote(biname) + ", " + Quote(sb_ym) + ", "
                 + hl.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
         }
+
+        // Members the feedback read-in (016 ReadInFeedBackViewModel .5/.8/.9) calls.
+
+        /// <summary>Rows the statement returns.</summary>
+        public object Get_Table_By_Key_WithOutColumn(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>Rows of the table meeting the condition (empty: all rows).</summary>
+        public System.Data.DataSet GetDataSet(string tableName, string condition)
+        {
+            return dataOperate.GetDataSet("select * from " + tableName + (string.IsNullOrEmpty(condition) ? "" : " where " + condition));
+        }
+
+        /// <summary>The field's value in the first row of the table meeting the condition ("" when none).</summary>
+        public string GetFieldValue(string tableName, string fieldName, string condition)
+        {
+            var ds = dataOperate.GetDataSet("select " + fieldName + " from " + tableName + (string.IsNullOrEmpty(condition) ? "" : " where " + condition));
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return string.Empty;
+            return ds.Tables[0].Rows[0][0] + "";
+        }
+
+        /// <summary>The column's value in the first row of the table meeting all the conditions ("" when none).</summary>
+        public string GetO_DataColumnValue(string columnName, string tableName, string[] conditions)
+        {
+            return GetFieldValue(tableName, columnName, conditions == null || conditions.Length == 0 ? "" : string.Join(" and ", conditions));
+        }
+
+        /// <summary>A six-character code of the day (yyyyMMdd) moved by the given number of days: yyMMdd.</summary>
+        public string GetNewCode(string date, int days)
+        {
+            System.DateTime d;
+            if (!System.DateTime.TryParseExact(date, "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out d)) d = System.DateTime.Today;
+            return d.AddDays(days).ToString("yyMMdd");
+        }
+
+        /// <summary>Runs the statement; rows it returns.</summary>
+        public System.Data.DataSet ExecuteSql(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>The table's column names, comma separated.</summary>
+        public string GetColumnNames(System.Data.DataTable table)
+        {
+            var names = new System.Collections.Generic.List<string>();
+            foreach (System.Data.DataColumn c in table.Columns) names.Add(c.ColumnName);
+            return string.Join(",", names);
+        }
+
+        /// <summary>The row's values as SQL literals, comma separated (empty: null).</summary>
+        public string GetColumnValues(System.Data.DataRow row)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            foreach (System.Data.DataColumn c in row.Table.Columns)
+                values.Add(row[c] == null || row[c] is System.DBNull ? "null" : Quote(row[c]));
+            return string.Join(",", values);
+        }
+
+        /// <summary>The text with its quotes doubled, for a SQL literal.</summary>
+        public string ReplaceSqlText(string text)
+        {
+            return (text + "").Replace("'", "''");
+        }
+
+        /// <summary>A check-box value as stored: "1" for true, "0" otherwise.</summary>
+        public string GetBooleanValue(string value)
+        {
+            bool b;
+            return (bool.TryParse(value, out b) && b) || value == "1" ? "1" : "0";
+        }
     }
 }

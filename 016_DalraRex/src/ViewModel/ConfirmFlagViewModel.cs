@@ -69,6 +69,9 @@ namespace DalraRex.ViewModel
             set { sb_ymCh = value; this.RaisePropertyChanged("sb_ym"); }
         }
 
+        /// <summary>The feedback file the confirmation is for (set by the read-in).</summary>
+        public string FileName { get; set; }
+
         private Visibility fkTextVisibility;
 
         public Visibility FkTextVisibility

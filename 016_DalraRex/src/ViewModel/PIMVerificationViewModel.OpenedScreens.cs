@@ -45,12 +45,6 @@ namespace DalraRex.ViewModel
         public void SelectData(Window window) { Owner = window; }
     }
 
-    public partial class ReadInFeedBackViewModel
-    {
-        public static ReadInFeedBackViewModel instance = new ReadInFeedBackViewModel();
-        public int IndexOfFeedBack { get; set; }
-    }
-
     /// <summary>Progress of the feedback processing, shown on the UI thread.</summary>
     public class ProcessMaterialsExitBookViewModel
     {

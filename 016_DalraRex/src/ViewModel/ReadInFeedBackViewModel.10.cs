@@ -59,9 +59,9 @@ namespace DalraRex.ViewModel
 
                         ((ConfirmFlagViewModel)confirmFlag.DataContext).FeedBackint = 2;
 
-                        ((ConfirmFlagViewModel)confirmFlag.DataContext).GetAllFkInfo(jlfk_fkCount);
+                        ((ConfirmFlagViewModel)confirmFlag.DataContext).fkCount = jlfk_fkCount;
 
-                        ((ConfirmFlagViewModel)confirmFlag.DataContext).Visibility = Visibility.Visible;
+                        ((ConfirmFlagViewModel)confirmFlag.DataContext).FkTextVisibility = Visibility.Visible;
 
                         ((ConfirmFlagViewModel)confirmFlag.DataContext).FileName = wmt79oB6Ys;
 
@@ -108,7 +108,7 @@ namespace DalraRex.ViewModel
 
             reviewFileWin.DataContext = reviewFileViewModel;
 
-            reviewFileViewModel.Initialize();
+            reviewFileViewModel.SelectData();
 
             reviewFileWin.ShowDialog();
         }

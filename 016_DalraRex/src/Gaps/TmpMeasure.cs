@@ -1,1 +1,0 @@
-namespace DalraRex.Model { public class sbyyEntity {} }
