@@ -41,6 +41,26 @@ namespace DalraRex
     }
 }
 
+namespace DalraRex
+{
+    /// <summary>
+    /// The program's language resource the adjustment names (Resource.GetResourceInstance().ResourceLanguage.X):
+    /// the message texts under their names.
+    /// </summary>
+    public class Resource
+    {
+        private static readonly Resource instance = new Resource();
+        public static Resource GetResourceInstance() { return instance; }
+        public LanguageTexts ResourceLanguage { get; } = new LanguageTexts();
+
+        public class LanguageTexts
+        {
+            /// <summary>Import failed.</summary>
+            public string ShiBanDaoRuShiBai { get { return "导入失败"; } }
+        }
+    }
+}
+
 namespace DalraRex.ViewModel.Common
 {
     /// <summary>

@@ -119,7 +119,7 @@ namespace DalraRex.ViewModel
             string queryDayStart = queryDay;
             string queryDayEnd = queryDay;
 
-            rateHelper.Serial_SelectAllBicodes(queryDayStart, queryDayEnd, ref tempTable);
+            rateHelper.Serial_SelectAllBicodes(queryDayStart, queryDayEnd, out tempTable);
             exchangeRateTable = rateHelper.TransDT(tempTable, queryDayStart, queryDayEnd);
         }
 

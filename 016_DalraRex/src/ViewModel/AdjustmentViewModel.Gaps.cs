@@ -6,6 +6,8 @@ using Entities;
 using ETRIMP_BusinessLogic;
 using TalviFen;
 using DalraRex.Model;
+using System.Linq;
+using Entities.SC.PIMVerificationEntities;
 
 namespace DalraRex.ViewModel
 {
@@ -105,5 +107,136 @@ namespace DalraRex.ViewModel
         private List<CkbgdAndJkbgdEntity> ckbgdAndJkbgdList = new List<CkbgdAndJkbgdEntity>();
         private IList<CommodityCode> CommodityCodeList = new List<CommodityCode>();
         private List<CommodityCode> fieldCalculationList = new List<CommodityCode>();
+
+        /// <summary>The window the screen was opened over.</summary>
+        public Window Owner { get; private set; }
+
+        /// <summary>Opens the screen's rows (PIMVerificationViewModel.9): the verification declaration feedback rows to
+        /// adjust, loaded on a worker and shown on the UI thread.</summary>
+        public void SelectData(Window window)
+        {
+            Owner = window;
+            BtnCome = true;
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
+            {
+                var rows = new ObservableCollection<ParentClass>(myBiz.GetHxbgdAdjustData<hxbgd_fk>().Cast<ParentClass>());
+                foreach (var row in myBiz.GetSzchxAdjustData<hxbgd_fk>()) rows.Add(row);
+                Application.Current.Dispatcher.Invoke(new Action(() => DataCollection = rows));
+            });
+        }
+
+        /// <summary>The chosen rows under the name .11 uses (keyed by primary key).</summary>
+        private Dictionary<string, ParentClass> SelectedItemDic { get { return rAebHOpaH4; } }
+
+        private ObservableCollection<ParentClass> _jltzNotInCollection = new ObservableCollection<ParentClass>();
+        /// <summary>Ledger rows that have no matching declaration.</summary>
+        public ObservableCollection<ParentClass> JltzNotInCollection
+        {
+            get { return _jltzNotInCollection; }
+            set { _jltzNotInCollection = value; RaisePropertyChanged("JltzNotInCollection"); }
+        }
+
+        /// <summary>The enterprise's commodity codes the code check offers.</summary>
+        public IList<CommodityCode> Collections_Cmcode
+        {
+            get { return CommodityCodeList; }
+            set { CommodityCodeList = value; }
+        }
+
+        private string _sb_ymText = string.Empty;
+        /// <summary>The month the adjustment is for.</summary>
+        public string Sb_ymText
+        {
+            get { return _sb_ymText; }
+            set { _sb_ymText = value; RaisePropertyChanged("Sb_ymText"); }
+        }
+
+        private int _selectedCount;
+        /// <summary>Number of chosen rows.</summary>
+        public int SelectedCount
+        {
+            get { return _selectedCount; }
+            set { _selectedCount = value; RaisePropertyChanged("SelectedCount"); }
+        }
+
+        private bool _isAllSelected;
+        public bool IsAllSelected
+        {
+            get { return _isAllSelected; }
+            set { _isAllSelected = value; RaisePropertyChanged("IsAllSelected"); }
+        }
+
+        private ParentClass _selectedItem;
+        /// <summary>The row clicked last.</summary>
+        public ParentClass SelectedItem
+        {
+            get { return _selectedItem; }
+            set { _selectedItem = value; RaisePropertyChanged("SelectedItem"); }
+        }
+
+        /// <summary>Field attributes of the exported feedback rows (the entity description of hxbgd_fk).</summary>
+        public Dictionary<string, Dictionary<string, string>> EntityAttribute
+        {
+            get { return new BizXMLLogic().LoadEntitiesDictionary("hxbgd_fk", "IsChanged"); }
+        }
+
+        /// <summary>The month rates of the adjustment (filled by PreLoadBicode).</summary>
+        private System.Data.DataTable exchangeRateTable;
+
+        /// <summary>The rows of the chosen declarations are read again for the month (the adjustment's import),
+        /// between the adjustment's start and end.</summary>
+        private void ImportMethod()
+        {
+            Application.Current.Dispatcher.Invoke(new Action(_AdjustmentMethod));
+            try
+            {
+                var numbers = new List<string>();
+                foreach (var row in rAebHOpaH4.Values)
+                {
+                    var fk = row as hxbgd_fk;
+                    if (fk != null && !string.IsNullOrEmpty(fk.bgd_no)) numbers.Add(fk.bgd_no);
+                }
+                var rows = new ObservableCollection<ParentClass>();
+                foreach (var number in numbers)
+                    foreach (var row in myBiz.GetHxbgdAdjustData<hxbgd_fk>(number)) rows.Add(row);
+                Application.Current.Dispatcher.Invoke(new Action(() => DataCollection = rows));
+            }
+            finally
+            {
+                Application.Current.Dispatcher.Invoke(new Action(AdjustmentEndMethod));
+            }
+        }
+
+        /// <summary>Closes the window (not while the adjustment runs).</summary>
+        private void CloseMethod(Window window)
+        {
+            if (window != null) window.Close();
+        }
+
+        /// <summary>Ticks or unticks every row (SelectAll keeps the chosen rows).</summary>
+        private void IfAllSelectMethod(bool selected)
+        {
+            foreach (var row in DataCollection) row.Selected = selected;
+            SelectAll(selected);
+            SelectedCountMethod();
+        }
+
+        private void RowClickMethod()
+        {
+            if (SelectedItem != null) SelectedItem.Selected = !SelectedItem.Selected;
+            SelectedCountMethod();
+        }
+
+        private void RowDoubleClickMethod()
+        {
+            RowClickMethod();
+        }
+
+        /// <summary>Counts the chosen rows; the tick-all follows.</summary>
+        private void SelectedCountMethod()
+        {
+            SelectedCount = rAebHOpaH4.Count;
+            IsAllSelected = DataCollection.Count > 0 && rAebHOpaH4.Count == DataCollection.Count;
+        }
     }
 }

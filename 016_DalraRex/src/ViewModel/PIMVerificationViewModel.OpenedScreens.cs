@@ -15,11 +15,6 @@ namespace DalraRex
         public WPF_ProcessingTradeFeedback() { DataContext = new ViewModel.TradeFeedbackViewModel(); }
     }
 
-    public partial class WPF_Adjustment : MetroWindow
-    {
-        public WPF_Adjustment() { DataContext = new ViewModel.AdjustmentViewModel(); }
-    }
-
     public partial class WPF_ModifyOrAddDbRatesFeedback
     {
         /// <summary>Host of the feedback content; the window keeps its own form.</summary>
@@ -37,12 +32,6 @@ namespace DalraRex.ViewModel
         public int Route { get; private set; }
         public void InitData() { Route = 0; }
         public void RouteSetCommand(int route) { Route = route; }
-    }
-
-    public partial class AdjustmentViewModel
-    {
-        public Window Owner { get; private set; }
-        public void SelectData(Window window) { Owner = window; }
     }
 
     /// <summary>Progress of the feedback processing, shown on the UI thread.</summary>
