@@ -43,6 +43,15 @@ namespace DalraRex
 
 namespace DalraRex
 {
+    /// <summary>The ledger table the adjustment compares the declarations with when it has rows (AdjustmentViewModel.10).</summary>
+    public static class SC_ETRIMP_ViewModel
+    {
+        public static class GlobalVariablesViewModel
+        {
+            public static string tablename = "jltz_info";
+        }
+    }
+
     /// <summary>
     /// The program's language resource the adjustment names (Resource.GetResourceInstance().ResourceLanguage.X):
     /// the message texts under their names.

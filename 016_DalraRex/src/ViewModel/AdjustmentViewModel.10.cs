@@ -160,15 +160,15 @@ namespace DalraRex.ViewModel
                     }
                 }
                 List<ParentClass> list = DataCollection.ToList();
-                // Rows whose dru_id was remembered in hs_hxbgd_nos are preselected before the
+                // Rows whose key was remembered in hs_hxbgd_nos are preselected before the
                 // select-all pass runs.
                 if (hs_hxbgd_nos.Keys.Count > 0)
                 {
                     foreach (ParentClass n in list)
                     {
-                        if (hs_hxbgd_nos.Keys.Contains(n.dru_id))
+                        if (hs_hxbgd_nos.Keys.Contains(n.GetPrimaryKeyValue()))
                         {
-                            n.IsSelect = true;
+                            n.Selected = true;
                         }
                     }
                 }

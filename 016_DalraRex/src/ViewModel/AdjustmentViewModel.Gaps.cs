@@ -111,18 +111,13 @@ namespace DalraRex.ViewModel
         /// <summary>The window the screen was opened over.</summary>
         public Window Owner { get; private set; }
 
-        /// <summary>Opens the screen's rows (PIMVerificationViewModel.9): the verification declaration feedback rows to
-        /// adjust, loaded on a worker and shown on the UI thread.</summary>
+        /// <summary>Opens the screen's rows (PIMVerificationViewModel.9) in the adjustment mode: WaitBackgroundWork loads
+        /// the verification declaration feedback rows on a worker.</summary>
         public void SelectData(Window window)
         {
             Owner = window;
             BtnCome = true;
-            System.Threading.Tasks.Task.Factory.StartNew(() =>
-            {
-                var rows = new ObservableCollection<ParentClass>(myBiz.GetHxbgdAdjustData<hxbgd_fk>().Cast<ParentClass>());
-                foreach (var row in myBiz.GetSzchxAdjustData<hxbgd_fk>()) rows.Add(row);
-                Application.Current.Dispatcher.Invoke(new Action(() => DataCollection = rows));
-            });
+            System.Threading.Tasks.Task.Factory.StartNew(() => WaitBackgroundWork(window));
         }
 
         /// <summary>The chosen rows under the name .11 uses (keyed by primary key).</summary>
@@ -237,6 +232,61 @@ namespace DalraRex.ViewModel
         {
             SelectedCount = rAebHOpaH4.Count;
             IsAllSelected = DataCollection.Count > 0 && rAebHOpaH4.Count == DataCollection.Count;
+        }
+
+        private Visibility _sb_ymVisibility = Visibility.Collapsed, _cancelVisibility = Visibility.Collapsed,
+            _exportBtnVisibility = Visibility.Collapsed, _tzShortVisibility = Visibility.Collapsed;
+        /// <summary>Month entry, cancel and export buttons (adjustment or export mode), the ledger-short notice.</summary>
+        public Visibility Sb_ymVisibility
+        {
+            get { return _sb_ymVisibility; }
+            set { _sb_ymVisibility = value; RaisePropertyChanged("Sb_ymVisibility"); }
+        }
+        public Visibility CancelVisibility
+        {
+            get { return _cancelVisibility; }
+            set { _cancelVisibility = value; RaisePropertyChanged("CancelVisibility"); }
+        }
+        public Visibility ExportBtnVisibility
+        {
+            get { return _exportBtnVisibility; }
+            set { _exportBtnVisibility = value; RaisePropertyChanged("ExportBtnVisibility"); }
+        }
+        public Visibility TzShortVisibility
+        {
+            get { return _tzShortVisibility; }
+            set { _tzShortVisibility = value; RaisePropertyChanged("TzShortVisibility"); }
+        }
+
+        /// <summary>The grid's columns; the first is the tick column.</summary>
+        public ObservableCollection<System.Windows.Controls.DataGridColumn> GridColumnsCollection { get; set; }
+            = new ObservableCollection<System.Windows.Controls.DataGridColumn> { new System.Windows.Controls.DataGridCheckBoxColumn() };
+
+        /// <summary>Rows remembered as chosen (by key) from an earlier pass; nothing in the code fills it.</summary>
+        private Dictionary<string, string> hs_hxbgd_nos = new Dictionary<string, string>();
+
+        /// <summary>Marks the ledger rows of the declarations (numbers separated by ';') that the adjustment matched.</summary>
+        private void UpdateJltzFlag(string numbers)
+        {
+            var quoted = new List<string>();
+            foreach (var n in numbers.Split(';')) if (n.Length > 0) quoted.Add("'" + n.Replace("'", "''") + "'");
+            if (quoted.Count == 0) return;
+            myBiz.Get_Sql_Query(new List<string> { "update jltz_info set flag = '1' where bgd_no in (" + string.Join(",", quoted) + ")" });
+        }
+
+        /// <summary>Writes the failure of the load to the exception log (the box was shown already).</summary>
+        private void ShowMsgBox(Exception ex, string title)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, title);
+        }
+    }
+
+    /// <summary>Rows that cannot be chosen are unticked (AdjustmentViewModel.10, on the UI thread).</summary>
+    public static class AdjustmentRowExtensions
+    {
+        public static void SetNoSelect(this ObservableCollection<ParentClass> rows)
+        {
+            foreach (var row in rows) row.Selected = false;
         }
     }
 }
