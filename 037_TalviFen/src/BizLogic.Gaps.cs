@@ -215,5 +215,88 @@ namespace TalviFen
             bool b;
             return (bool.TryParse(value, out b) && b) || value == "1" ? "1" : "0";
         }
+
+        // Members the trade feedback (016 TradeFeedbackViewModel .9/.12/.13/.14) calls.
+
+        /// <summary>Rows of the table (or view) meeting the filter (empty: all rows).</summary>
+        public System.Data.DataSet GetTableByFilter(string tableName, string filter)
+        {
+            return GetDataSet(tableName, filter);
+        }
+
+        /// <summary>The value a stored procedure returns for the field, as text ("" when none).</summary>
+        public string ExecProcedure(string procedureName, string field, string parameter)
+        {
+            return ExecuteScalar(procedureName, field, parameter) + "";
+        }
+
+        /// <summary>The month (yyyyMM) moved by the given number of months.</summary>
+        public string ExecProc(string month, int months)
+        {
+            System.DateTime d;
+            if (!System.DateTime.TryParseExact(month, "yyyyMM", null, System.Globalization.DateTimeStyles.None, out d)) d = System.DateTime.Today;
+            return d.AddMonths(months).ToString("yyyyMM");
+        }
+
+        /// <summary>The field's value in the first row of the table meeting all the conditions.</summary>
+        public string GetFieldValue(string fieldName, string tableName, string[] conditions)
+        {
+            return GetO_DataColumnValue(fieldName, tableName, conditions);
+        }
+
+        /// <summary>Ends the named unit of work: DataOperate runs each statement committed, so nothing is left to commit.</summary>
+        public bool CommitTransaction(string name)
+        {
+            return true;
+        }
+
+        /// <summary>The text with its quotes doubled, for a SQL literal.</summary>
+        public string ChangeTextSymbol(string text)
+        {
+            return ReplaceSqlText(text);
+        }
+
+        /// <summary>The where clause matching a deleted row by all its original values.</summary>
+        public string Get_Delete_Where(System.Data.DataTable table, System.Data.DataRow row)
+        {
+            var parts = new System.Collections.Generic.List<string>();
+            foreach (System.Data.DataColumn c in table.Columns)
+            {
+                object v = row[c, System.Data.DataRowVersion.Original];
+                parts.Add(v == null || v is System.DBNull ? c.ColumnName + " is null" : c.ColumnName + " = " + Quote(v));
+            }
+            return string.Join(" and ", parts);
+        }
+
+        /// <summary>The column list of an insert.</summary>
+        public string Get_Insert_Filed(System.Data.DataTable table)
+        {
+            return GetColumnNames(table);
+        }
+
+        /// <summary>The value list of an insert.</summary>
+        public string Get_Insert_Value(System.Data.DataRow row)
+        {
+            return GetColumnValues(row);
+        }
+
+        /// <summary>A date text as stored (yyyy-MM-dd HH:mm:ss; unreadable text is kept).</summary>
+        public string Get_DateTime(string text)
+        {
+            System.DateTime d;
+            return System.DateTime.TryParse(text, out d) ? d.ToString("yyyy-MM-dd HH:mm:ss") : text;
+        }
+
+        /// <summary>Number of feedback records (YCSB_YZQ_RECORD) of the month that carry a remark flag.</summary>
+        public int queryFlagBySbym(string sb_ym)
+        {
+            return dataOperate.GetDataCount("YCSB_YZQ_RECORD", "sb_ym = " + Quote(sb_ym) + " and flag is not null and flag <> ''");
+        }
+
+        /// <summary>The filed materials (jlba_info) the feedback rows are matched with.</summary>
+        public System.Data.DataSet GetEmsInfoByBq()
+        {
+            return GetDataSet("jlba_info", "");
+        }
     }
 }

@@ -179,5 +179,9 @@ namespace ElraDor.ViewModel
         public void SetLowerRightMsg(string text) { Text = text; }
         public void SetShowState(ShowState state) { ShowState = state; }
         public void SetMoveWindowEnabel(bool enabled) { IsMoveWindowEnabled = enabled; }
+
+        /// <summary>The notice text and state under the names 016's trade feedback sets.</summary>
+        public string PromptMessage { get { return Text; } set { Text = value; } }
+        public ShowState showstate { get { return ShowState; } set { ShowState = value; } }
     }
 }

@@ -52,5 +52,15 @@ namespace DalraRex.ViewModel
         {
             ExportExcelTemplateMethod();
         }
+
+        /// <summary>The processing ledger is being worked (the trade feedback clears it when it is done).</summary>
+        public bool IsProcessAccount { get; set; }
+
+        /// <summary>Reloads the list after the trade feedback (the ticks are cleared unless the checked rows were collected).</summary>
+        public void GetPageData(bool collected)
+        {
+            if (!collected) ClearCheckBox();
+            GetTableData();
+        }
     }
 }

@@ -10,11 +10,6 @@ using MahApps.Metro.Controls;
 // helpers): only the members the handlers touch, so each screen opens empty rather than not at all.
 namespace DalraRex
 {
-    public partial class WPF_ProcessingTradeFeedback : MetroWindow
-    {
-        public WPF_ProcessingTradeFeedback() { DataContext = new ViewModel.TradeFeedbackViewModel(); }
-    }
-
     public partial class WPF_ModifyOrAddDbRatesFeedback
     {
         /// <summary>Host of the feedback content; the window keeps its own form.</summary>
@@ -25,14 +20,6 @@ namespace DalraRex
 
 namespace DalraRex.ViewModel
 {
-    public enum FeedBackState { Import }
-
-    public partial class TradeFeedbackViewModel
-    {
-        public int Route { get; private set; }
-        public void InitData() { Route = 0; }
-        public void RouteSetCommand(int route) { Route = route; }
-    }
 
     /// <summary>Progress of the feedback processing, shown on the UI thread.</summary>
     public class ProcessMaterialsExitBookViewModel

@@ -10,6 +10,8 @@ namespace Entities.YCSBEntities
         /// 任务ID
         /// </summary>
         public string yzqfk_record_ID { get; set; }
+        /// <summary>Where a check ran (016 trade feedback: the signed-in check is told the step).</summary>
+        public string Context { get; set; }
         /// <summary>
         /// 业务类型
         /// </summary>
