@@ -108,6 +108,12 @@ namespace DalraRex.ViewModel
         private IList<CommodityCode> CommodityCodeList = new List<CommodityCode>();
         private List<CommodityCode> fieldCalculationList = new List<CommodityCode>();
 
+        /// <summary>What the screen keeps while it is open (filled by the constructor).</summary>
+        private readonly AdjustmentState us = new AdjustmentState();
+
+        /// <summary>The screen's declaration lines.</summary>
+        private List<sbtrspxxEntity> Listsb = new List<sbtrspxxEntity>();
+
         /// <summary>The window the screen was opened over.</summary>
         public Window Owner { get; private set; }
 
