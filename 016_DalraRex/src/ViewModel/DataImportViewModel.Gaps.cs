@@ -32,8 +32,21 @@ namespace DalraRex.ViewModel
         private bool IuN9bXUaoV;
         private System.Windows.Visibility hfs97imO3I;
         private ObservableCollection<jltz_info> EVc9qlIw4y;
-        private string p4G9GwK143;
-        private string s5p96WuRqQ;
+        /// <summary>The table the rows are written into: the opener's entity type (PIMVerificationViewModel.8 sets
+        /// LForigin to it; the entity types are named after their tables).</summary>
+        private string s5p96WuRqQ { get { return LForigin; } }
+
+        /// <summary>The key column of that table: the entity's primary key name.</summary>
+        private string p4G9GwK143
+        {
+            get
+            {
+                foreach (var type in typeof(ParentClass).Assembly.GetTypes())
+                    if (type.Name == LForigin && typeof(ParentClass).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+                        return ((ParentClass)Activator.CreateInstance(type)).GetPrimaryKeyName();
+                return null;
+            }
+        }
         /// <summary>The import worker ImportData starts.</summary>
         private System.ComponentModel.BackgroundWorker eRcvaj8nqQ { get { return bw; } }
         private int Kci9OcitH9;
