@@ -96,5 +96,207 @@ namespace TalviFen
         {
             return dataOperate.GetDataCount(typeof(T).Name, "");
         }
+
+        /// <summary>Value of a column of the program's settings row (table systeminfo; 016 data import reads SB_YM).</summary>
+        public string GetSystemInfoValue(string column)
+        {
+            var ds = dataOperate.GetDataSet("select [" + (column + "").Replace("]", "]]") + "] from systeminfo");
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return string.Empty;
+            return ds.Tables[0].Rows[0][0] + "";
+        }
+
+        /// <summary>Rows the statement returns (016 data import's numbering rules).</summary>
+        public System.Data.DataSet ExecuteQueryDataSet(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>First value a stored procedure returns, its arguments passed in order as text.</summary>
+        public object ExecuteScalar(string procedureName, params object[] args)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            foreach (var a in args) values.Add(Quote(a));
+            return dataOperate.ExecuteScalar("exec " + procedureName + " " + string.Join(",", values));
+        }
+
+        /// <summary>The declaration serial number after the given one.</summary>
+        public string GetNextSb_no(string sb_no)
+        {
+            return Calculation_sbno(sb_no);
+        }
+
+        /// <summary>Declaration lines of one direction ("1" export: jlck_info, else import: jljk_info) among the chosen
+        /// declarations (bgdStr: their quoted numbers, comma separated) that meet the condition (016 AdjustTwoViewModel).</summary>
+        public System.Collections.Generic.IList<T> GetAllBgdData<T>(string ckjk, string bgdStr, string condition)
+        {
+            string sql = "select * from " + (ckjk == "1" ? "jlck_info" : "jljk_info") + " where "
+                + (string.IsNullOrEmpty(bgdStr) ? "1 = 0" : "bgd_no in (" + bgdStr + ")")
+                + (string.IsNullOrEmpty(condition) ? "" : " and " + condition);
+            return dataOperate.QueryData<T>(sql);
+        }
+
+        /// <summary>Insert of one month rate into the rate table data_HL_code (the columns SelectHlCodeData and
+        /// GetHlFromHlCode read), for the adjustment's rate save (016 AdjustCollectBgdDataViemModel.InsertHLData).</summary>
+        public string ImportToDemandProject(string bicode, string biname, string sb_ym, decimal hl)
+        {
+            return "insert into data_HL_code (hlcode_ID, bicode, hlmc, year_month, hl) values ("
+                + Quote(System.Guid.NewGuid().ToString()) + ", " + Quote(bicode) + ", " + Quote(biname) + ", " + Quote(sb_ym) + ", "
+                + hl.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
+        }
+
+        // Members the feedback read-in (016 ReadInFeedBackViewModel .5/.8/.9) calls.
+
+        /// <summary>Rows the statement returns.</summary>
+        public object Get_Table_By_Key_WithOutColumn(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>Rows of the table meeting the condition (empty: all rows).</summary>
+        public System.Data.DataSet GetDataSet(string tableName, string condition)
+        {
+            return dataOperate.GetDataSet("select * from " + tableName + (string.IsNullOrEmpty(condition) ? "" : " where " + condition));
+        }
+
+        /// <summary>The field's value in the first row of the table meeting the condition ("" when none).</summary>
+        public string GetFieldValue(string tableName, string fieldName, string condition)
+        {
+            var ds = dataOperate.GetDataSet("select " + fieldName + " from " + tableName + (string.IsNullOrEmpty(condition) ? "" : " where " + condition));
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return string.Empty;
+            return ds.Tables[0].Rows[0][0] + "";
+        }
+
+        /// <summary>The column's value in the first row of the table meeting all the conditions ("" when none).</summary>
+        public string GetO_DataColumnValue(string columnName, string tableName, string[] conditions)
+        {
+            return GetFieldValue(tableName, columnName, conditions == null || conditions.Length == 0 ? "" : string.Join(" and ", conditions));
+        }
+
+        /// <summary>A six-character code of the day (yyyyMMdd) moved by the given number of days: yyMMdd.</summary>
+        public string GetNewCode(string date, int days)
+        {
+            System.DateTime d;
+            if (!System.DateTime.TryParseExact(date, "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out d)) d = System.DateTime.Today;
+            return d.AddDays(days).ToString("yyMMdd");
+        }
+
+        /// <summary>Runs the statement; rows it returns.</summary>
+        public System.Data.DataSet ExecuteSql(string sql)
+        {
+            return dataOperate.GetDataSet(sql);
+        }
+
+        /// <summary>The table's column names, comma separated.</summary>
+        public string GetColumnNames(System.Data.DataTable table)
+        {
+            var names = new System.Collections.Generic.List<string>();
+            foreach (System.Data.DataColumn c in table.Columns) names.Add(c.ColumnName);
+            return string.Join(",", names);
+        }
+
+        /// <summary>The row's values as SQL literals, comma separated (empty: null).</summary>
+        public string GetColumnValues(System.Data.DataRow row)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            foreach (System.Data.DataColumn c in row.Table.Columns)
+                values.Add(row[c] == null || row[c] is System.DBNull ? "null" : Quote(row[c]));
+            return string.Join(",", values);
+        }
+
+        /// <summary>The text with its quotes doubled, for a SQL literal.</summary>
+        public string ReplaceSqlText(string text)
+        {
+            return (text + "").Replace("'", "''");
+        }
+
+        /// <summary>A check-box value as stored: "1" for true, "0" otherwise.</summary>
+        public string GetBooleanValue(string value)
+        {
+            bool b;
+            return (bool.TryParse(value, out b) && b) || value == "1" ? "1" : "0";
+        }
+
+        // Members the trade feedback (016 TradeFeedbackViewModel .9/.12/.13/.14) calls.
+
+        /// <summary>Rows of the table (or view) meeting the filter (empty: all rows).</summary>
+        public System.Data.DataSet GetTableByFilter(string tableName, string filter)
+        {
+            return GetDataSet(tableName, filter);
+        }
+
+        /// <summary>The value a stored procedure returns for the field, as text ("" when none).</summary>
+        public string ExecProcedure(string procedureName, string field, string parameter)
+        {
+            return ExecuteScalar(procedureName, field, parameter) + "";
+        }
+
+        /// <summary>The month (yyyyMM) moved by the given number of months.</summary>
+        public string ExecProc(string month, int months)
+        {
+            System.DateTime d;
+            if (!System.DateTime.TryParseExact(month, "yyyyMM", null, System.Globalization.DateTimeStyles.None, out d)) d = System.DateTime.Today;
+            return d.AddMonths(months).ToString("yyyyMM");
+        }
+
+        /// <summary>The field's value in the first row of the table meeting all the conditions.</summary>
+        public string GetFieldValue(string fieldName, string tableName, string[] conditions)
+        {
+            return GetO_DataColumnValue(fieldName, tableName, conditions);
+        }
+
+        /// <summary>Ends the named unit of work: DataOperate runs each statement committed, so nothing is left to commit.</summary>
+        public bool CommitTransaction(string name)
+        {
+            return true;
+        }
+
+        /// <summary>The text with its quotes doubled, for a SQL literal.</summary>
+        public string ChangeTextSymbol(string text)
+        {
+            return ReplaceSqlText(text);
+        }
+
+        /// <summary>The where clause matching a deleted row by all its original values.</summary>
+        public string Get_Delete_Where(System.Data.DataTable table, System.Data.DataRow row)
+        {
+            var parts = new System.Collections.Generic.List<string>();
+            foreach (System.Data.DataColumn c in table.Columns)
+            {
+                object v = row[c, System.Data.DataRowVersion.Original];
+                parts.Add(v == null || v is System.DBNull ? c.ColumnName + " is null" : c.ColumnName + " = " + Quote(v));
+            }
+            return string.Join(" and ", parts);
+        }
+
+        /// <summary>The column list of an insert.</summary>
+        public string Get_Insert_Filed(System.Data.DataTable table)
+        {
+            return GetColumnNames(table);
+        }
+
+        /// <summary>The value list of an insert.</summary>
+        public string Get_Insert_Value(System.Data.DataRow row)
+        {
+            return GetColumnValues(row);
+        }
+
+        /// <summary>A date text as stored (yyyy-MM-dd HH:mm:ss; unreadable text is kept).</summary>
+        public string Get_DateTime(string text)
+        {
+            System.DateTime d;
+            return System.DateTime.TryParse(text, out d) ? d.ToString("yyyy-MM-dd HH:mm:ss") : text;
+        }
+
+        /// <summary>Number of feedback records (YCSB_YZQ_RECORD) of the month that carry a remark flag.</summary>
+        public int queryFlagBySbym(string sb_ym)
+        {
+            return dataOperate.GetDataCount("YCSB_YZQ_RECORD", "sb_ym = " + Quote(sb_ym) + " and flag is not null and flag <> ''");
+        }
+
+        /// <summary>The filed materials (jlba_info) the feedback rows are matched with.</summary>
+        public System.Data.DataSet GetEmsInfoByBq()
+        {
+            return GetDataSet("jlba_info", "");
+        }
     }
 }

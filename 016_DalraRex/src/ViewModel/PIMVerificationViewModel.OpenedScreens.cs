@@ -10,71 +10,16 @@ using MahApps.Metro.Controls;
 // helpers): only the members the handlers touch, so each screen opens empty rather than not at all.
 namespace DalraRex
 {
-    public partial class WPF_DataImport : MetroWindow
-    {
-        public WPF_DataImport() { DataContext = new ViewModel.DataImportViewModel(); }
-    }
-
-    public partial class WPF_ProcessingTradeFeedback : MetroWindow
-    {
-        public WPF_ProcessingTradeFeedback() { DataContext = new ViewModel.TradeFeedbackViewModel(); }
-    }
-
-    public partial class WPF_Adjustment : MetroWindow
-    {
-        public WPF_Adjustment() { DataContext = new ViewModel.AdjustmentViewModel(); }
-    }
-
     public partial class WPF_ModifyOrAddDbRatesFeedback
     {
         /// <summary>Host of the feedback content; the window keeps its own form.</summary>
         public ContentControl winShow { get; } = new ContentControl();
     }
 
-    public partial class WPF_AdjustmentTwo : MetroWindow
-    {
-        public WPF_AdjustmentTwo() { DataContext = new ViewModel.AdjustCollectBgdDataViemModel(); }
-    }
 }
 
 namespace DalraRex.ViewModel
 {
-    public partial class DataImportViewModel
-    {
-        public Window ThisWindow { get; set; }
-        public string LForigin { get; set; }
-        public Visibility DataImportVisibility { get; set; }
-        public string ImportType { get; private set; }
-        public void GetIMImportType(string tag) { ImportType = tag; }
-    }
-
-    public enum FeedBackState { Import }
-
-    public partial class TradeFeedbackViewModel
-    {
-        public int Route { get; private set; }
-        public void InitData() { Route = 0; }
-        public void RouteSetCommand(int route) { Route = route; }
-    }
-
-    public partial class AdjustmentViewModel
-    {
-        public Window Owner { get; private set; }
-        public void SelectData(Window window) { Owner = window; }
-    }
-
-    public partial class AdjustCollectBgdDataViemModel
-    {
-        public int AdjustFromIndex { get; set; }
-        public Window Owner { get; private set; }
-        public void Load(Window window) { Owner = window; }
-    }
-
-    public partial class ReadInFeedBackViewModel
-    {
-        public static ReadInFeedBackViewModel instance = new ReadInFeedBackViewModel();
-        public int IndexOfFeedBack { get; set; }
-    }
 
     /// <summary>Progress of the feedback processing, shown on the UI thread.</summary>
     public class ProcessMaterialsExitBookViewModel
