@@ -31,7 +31,8 @@ namespace ETRIMP_BusinessLogic
         UploadItem,
         FileGroup,
         KeyValue,
-        Select
+        Select,
+        树
     }
 
     /// <summary>

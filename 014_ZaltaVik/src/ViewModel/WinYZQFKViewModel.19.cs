@@ -1,3 +1,4 @@
+using LogHelper = ElraDor.LogTools.LogHelper;
 using System;
 using System.Collections.Generic;
 using System.Data;

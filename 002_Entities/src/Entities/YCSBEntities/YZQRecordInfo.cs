@@ -83,5 +83,20 @@ namespace Entities.YCSBEntities
             UpdateTime = "";
         }
         #endregion
+
+        #region 其他版本的名称 (014 WinYZQFKViewModel .2/.19): the same columns
+        public string ID { get { return yzqfk_record_ID; } set { yzqfk_record_ID = value; } }
+        public string Ctype { get { return yzqfk_record_ID; } set { yzqfk_record_ID = value; } }
+        public string SBYM { get { return sb_ym; } set { sb_ym = value; } }
+        public string STATUS { get { return fkzt; } set { fkzt = value; } }
+        public string YZQFEEDBACKFLAG { get { return fkzt; } set { fkzt = value; } }
+        public string CONTENT { get { return fkxx; } set { fkxx = value; } }
+        public string Templet { get { return fkxx; } set { fkxx = value; } }
+        public string REMARK { get { return flag; } set { flag = value; } }
+        public string CHANGETYPE { get { return tabType; } set { tabType = value; } }
+        public string DownFileName { get { return filename; } set { filename = value; } }
+        public string CODE { get; set; }
+        public string ErrMsg { get; set; }
+        #endregion
     }
 }

@@ -1,0 +1,35 @@
+using System.Data;
+
+namespace ETRIMP_BusinessLogic
+{
+    /// <summary>
+    /// The names 014's feedback read-in (WinYZQFKViewModel pieces) gives the members of a Declare: the same
+    /// data under the names that version uses (Workds/DataSet/DataTable = Ds, Sheetname/DataTableName/TableName
+    /// = TabName, DisplayName = TabMean, Line_Count/Count = Num), plus the 4-argument form of the constructor.
+    /// </summary>
+    public partial class Declare
+    {
+        /// <summary>a header table: one data set, no key list</summary>
+        public Declare(string dbfName, string tabName, string tabMean, DataSet ds)
+            : this(dbfName, tabName, tabMean, ds, DeclareType.Main)
+        {
+        }
+
+        public DataSet Workds { get { return ds; } set { ds = value; } }
+        public DataSet DataSet { get { return ds; } }
+        public object DataTable { get { return ds; } }
+        public string Sheetname { get { return tabName; } }
+        public string DataTableName { get { return tabName; } }
+        public string TableName { get { return tabName; } }
+        public string DisplayName { get { return tabMean; } }
+        public int Line_Count { get { return num; } }
+        public int Count { get { return num; } }
+        /// <summary>the key columns the rows are matched on</summary>
+        public string[] Conditions { get { return frmNames; } }
+
+        public string SelectCKBACol() { return tabMean; }
+        public string GetTableName() { return tabName; }
+        public string GetSqlName() { return dbfName; }
+        public DataSet GetSouceData() { return ds; }
+    }
+}

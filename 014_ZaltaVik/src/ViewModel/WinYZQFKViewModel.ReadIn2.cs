@@ -1,0 +1,31 @@
+// Members the request/poll/download commands of the feedback read-in's version (WinYZQFKViewModel.2, .19) use
+// and that stand nowhere, written from their uses. Built with .2 (it names .2's DataStatusChangedCommandExecute
+// and CoStartupTimer_Elapsed).
+namespace ZaltaVik.ViewModel
+{
+    public partial class WinYZQFKViewModel
+    {
+        // the request/poll/download commands of the read-in's version (.2, .19)
+        private readonly YzqFeedbackRecordLogic LEGY8B6AE = new YzqFeedbackRecordLogic();
+        private readonly ETRIMP_BusinessLogic.PlatformProcessing FkXD1XoGB = new ETRIMP_BusinessLogic.PlatformProcessing();
+        private System.Timers.Timer T9WdJSDFkx;
+        /// <summary>poll interval of the status timer, seconds</summary>
+        private int YNrdXmVVQr = 10;
+        /// <summary>id of the stored request record</summary>
+        private string aj95SuC0l = string.Empty;
+        private string GP0djre1Hu = string.Empty;
+        private string uA9doWYNy6 = string.Empty;
+        private System.Windows.Window JUidgDxOO5;
+        /// <summary>the download was abandoned</summary>
+        private bool yTBdnZkr31;
+
+        private string a5Pd2haNRY { get { return SbYm; } }
+
+        private System.Timers.ElapsedEventHandler WHcmhM8ur { get { return CoStartupTimer_Elapsed; } }
+
+        private bool GKXGQpx3p()
+        {
+            return DataStatusChangedCommandExecute();
+        }
+    }
+}
