@@ -17,6 +17,8 @@ namespace ZaltaVik.ViewModel
         private readonly OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary Cd4di7eO7c = new OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary();
         private readonly DradaZo.IntelligentBussinessInformationCheckScore Fwgz7ue05 = new DradaZo.IntelligentBussinessInformationCheckScore();
         private readonly DradaZo.IntelligentBussinessInformationCheckScore fkLogic = new DradaZo.IntelligentBussinessInformationCheckScore();
+        /// <summary>the feedback summary's counts and totals (037 BizLogic: TsCount, SelectAllRAT_matData, SelectByts_AmtData)</summary>
+        private readonly TalviFen.BizLogic feedBackClassLibrary = new TalviFen.BizLogic();
 
         // one read (.3 FK_NewRead): the tables read, the feedback data set, the header values
         private Dictionary<string, Declare> declareDict = new Dictionary<string, Declare>();
