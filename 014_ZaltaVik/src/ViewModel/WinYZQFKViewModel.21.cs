@@ -1,3 +1,5 @@
+using FeedBackClassLibrary = TalviFen.BizLogic;
+using IntelligentBussinessInformationCheckScore = TalviFen.BizLogic;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
