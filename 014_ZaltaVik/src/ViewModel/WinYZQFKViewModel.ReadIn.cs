@@ -1,6 +1,6 @@
 // Members of the feedback read-in pieces (WinYZQFKViewModel.2-.24) that are used there and declared nowhere,
-// written from their uses: the logic fields (042 FeedBackClassLibrary: Get_Count_Ym, Get_all_ds_by_ym,
-// Upd_lj_tshz_fbfk ...; 011 IntelligentBussinessInformationCheckScore: Sel_DataSet, Upd_fk_path,
+// written from their uses: the logic fields (037 BizLogic, the fuller twin of 042 FeedBackClassLibrary: Get_Count_Ym,
+// Get_all_ds_by_ym, Upd_lj_tshz_fbfk, ChangeColumnName ...; 011 IntelligentBussinessInformationCheckScore: Sel_DataSet, Upd_fk_path,
 // ReadSystemMessageData, Get_Sql_Query, Upd_lj ...), the state of one read (.3 FK_NewRead) and its messages.
 using System.Collections.Generic;
 using System.Data;
@@ -14,7 +14,7 @@ namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel
     {
-        private readonly OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary Cd4di7eO7c = new OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary();
+        private readonly TalviFen.BizLogic Cd4di7eO7c = new TalviFen.BizLogic();
         private readonly DradaZo.IntelligentBussinessInformationCheckScore Fwgz7ue05 = new DradaZo.IntelligentBussinessInformationCheckScore();
         private readonly DradaZo.IntelligentBussinessInformationCheckScore fkLogic = new DradaZo.IntelligentBussinessInformationCheckScore();
         /// <summary>the feedback summary's counts and totals (037 BizLogic: TsCount, SelectAllRAT_matData, SelectByts_AmtData)</summary>
