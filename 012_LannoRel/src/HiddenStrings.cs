@@ -8,3 +8,9 @@ internal static class Eeyv0bu5LPQ0hxMlLTH
         internal static string idRVAJwYyN(int index) => string.Empty;
     }
 }
+
+// The same lookup under the name the supplier tab (InvoiceNotificationGhsViewModel.7) calls: string.Empty, no decoder.
+internal static class StringResourceHelper
+{
+    internal static string idRVAJwYyN(int index) => string.Empty;
+}

@@ -17,6 +17,11 @@ namespace LannoRel.ViewModel
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, title);
             ETRIMP_MessageBoxWPF.Show(null, title + "：" + ex.Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error);
         }
+
+        internal static void ShowException(Exception ex, string title)
+        {
+            ShowExceptionMessageBox(ex, title);
+        }
     }
 
     internal static class ExceptionManager
@@ -42,6 +47,16 @@ namespace LannoRel.ViewModel
         internal static void Log(this Exception ex, string message)
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        internal static void ErrorLog(this Exception ex, string message)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        internal static void ShowExceptionMessageBox(this Exception ex, string title)
+        {
+            ExceptionHelper.ShowExceptionMessageBox(ex, title);
         }
     }
 

@@ -298,6 +298,10 @@ namespace Entities
         public string Self_File_Name { get; set; }
         public string Self_File_File_Path { get; set; }
         public string Data_source { get; set; }
+        /// <summary>business serial number and the matched commodity code/name (012 notice lists join ckbgd by YWXH)</summary>
+        public string YWXH { get; set; }
+        public string xhsp_code { get; set; }
+        public string xhsp_name { get; set; }
         public string sys_date { get; set; }
         public string Status { get; set; }
         /// <summary>商品描述名称 (t_base_tariff.cmdyname, read by 011 IntelligentReportDataCheckLogic.30)</summary>

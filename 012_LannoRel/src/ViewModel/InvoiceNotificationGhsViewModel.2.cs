@@ -187,7 +187,7 @@ namespace LannoRel.ViewModel
             displayCount = 0;
              // The view name is "total_view" plus the entity type name, so a ghs entity reads from
              // "total_viewghs".
-             ObservableCollection <ParentClass>queryItems=new ObservableCollection<ParentClass>(_bizDataLogic.GetBgdDataOnConditionGroupby<ghs>("total_view" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount));
+             ObservableCollection <ParentClass>queryItems=new ObservableCollection<ParentClass>(_bizDataLogic.GetBgdDataOnConditionGroupby<ghs>("total_view" + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
             return queryItems;
         }
        /// <summary>

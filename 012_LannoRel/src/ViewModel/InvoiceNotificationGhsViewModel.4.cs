@@ -260,8 +260,8 @@ namespace LannoRel.ViewModel
                 (wpfDataExport.DataContext as ExportViewModel).TheCurrentEntityType = TheCurrentEntityType.供货商信息;
                 (wpfDataExport.DataContext as ExportViewModel).GhsCollection = new ObservableCollection<ParentClass>(this.SelectedDC.Values.ToList());
                 (wpfDataExport.DataContext as ExportViewModel).Title = string.Format("{0}", this.SelectedDC.Count);
-                (wpfDataExport.DataContext as ExportViewModel).DataTable = dt;
-                (wpfDataExport.DataContext as ExportViewModel).ThisWin = wpfDataExport;
+                (wpfDataExport.DataContext as ExportViewModel).exportDataTable = dt;
+                (wpfDataExport.DataContext as ExportViewModel).CurrentWindow = wpfDataExport;
                 (wpfDataExport.DataContext as ExportViewModel).EntityXml = this.EntityAttribute;
             }
             wpfDataExport.ShowDialog();

@@ -38,8 +38,8 @@ namespace LannoRel.ViewModel
                     import.Visibility = Visibility.Visible;
                     import.Owner = parameter as Window;
                     ModifyOrAddSupplierViewModel importModel = (ModifyOrAddSupplierViewModel)import.DataContext;
-                    importModel.InitData();
-                    importModel.CurrentWindow = import;
+                    importModel.Initial();
+                    importModel.ThisWin = import;
                     isTrue = import.ShowDialog();
                 }
                 // Only a null result returns early; a dialog closed with false still clears the
@@ -85,7 +85,7 @@ namespace LannoRel.ViewModel
                 {
                     return;
                 }
-                string SearchContent = (string)SearchItem.Detail;
+                string SearchContent = (string)SearchItem.ColumnName;
                 if (SearchContent != null)
                 {
                     if (SearchContent == "始发港")
@@ -132,7 +132,7 @@ namespace LannoRel.ViewModel
             {
                 // This cast assumes the command is bound to a mouse button event; any other
                 // argument throws and is logged below.
-                MouseButtonEventArgs args = (MouseButtonEventArgs)parameter.CommandParameter;
+                MouseButtonEventArgs args = (MouseButtonEventArgs)parameter.EventArgs;
                 if (args.ChangedButton != MouseButton.Left) return;
                 DependencyObject originalsource = args.OriginalSource as DependencyObject;
                 // Walk up the visual tree from the clicked element, stopping at either the row or
@@ -144,7 +144,7 @@ namespace LannoRel.ViewModel
                 // A click that lands on a row's check box only toggles selection and must not open
                 // the details window.
                 if (originalsource == null || originalsource is CheckBox) return;
-                if (((DataGrid)parameter.UserControl).SelectedItem == null) return;
+                if (((DataGrid)parameter.Sender).SelectedItem == null) return;
                 DoubleClickOpenChildForm(parameter.Parameter);
             }
             catch (Exception ex)

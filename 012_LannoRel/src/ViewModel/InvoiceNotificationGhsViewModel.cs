@@ -16,6 +16,7 @@ using Entities.MatchingDocuments;
 using Entities.WM.RiskControlEntities;
 using Entities.PlatFormEntities;
 using Newtonsoft.Json;
+using ElraDor.Interactivity;
 
 namespace LannoRel.ViewModel{
 	/// <summary>
@@ -400,32 +401,32 @@ namespace LannoRel.ViewModel{
 		/// 申报表 Bind 新增
 		/// </summary>
 		public ICommand BtnAddCommand{
-			get { return new RelayCommand<object>(OnAdd);}
+			get { return new RelayCommand<object>(AddCustomsNotificationRecord);}
 		}
 		/// <summary>
 		/// 重置
 		/// </summary>
 		public ICommand BtnResetCommand {
-			get { return new RelayCommand(OnReset); }
+			get { return new RelayCommand(CancelFilter); }
 		}
 		/// <summary>
 		/// btnQuerycommand
 		/// </summary>
 		public ICommand BtnQueryCommand {
 			get {
-				return new RelayCommand<ExCommandParameter>(OnQuery);
+				return new RelayCommand<ExCommandParameter>(Query);
 			}
 		}
 		public ICommand DataGridDoubleClickCommand {
 			get {
-				return new RelayCommand<ExCommandParameter>(OnDataGridDoubleClick);
+				return new RelayCommand<ExCommandParameter>(OpenDetail);
 			}
 		}
 		/// <summary>
 		/// 修改
 		/// </summary>
 		public ICommand BtnModifyCommand {
-			get { return new RelayCommand<object>(OnModify); }
+			get { return new RelayCommand<object>(DownloadCommodityCodeState); }
 		}
 		/// <summary>
 		/// Bind 删除
@@ -433,31 +434,31 @@ namespace LannoRel.ViewModel{
 		public ICommand BtnDeleteCommand {
 			// Delete takes the owning MetroWindow as its parameter, so the view must pass the
 			// window as CommandParameter.
-			get { return new RelayCommand<MetroWindow>(OnDelete); }
+			get { return new RelayCommand<MetroWindow>(Delete); }
 		}
 		/// <summary>
 		/// Bind 导出
 		/// </summary>
 		public virtual ICommand BtnExportCommand {
 			get {
-				return new RelayCommand<object>(OnExport);
+				return new RelayCommand<object>(ExportData1);
 			}
 		}
 		/// <summary>
 		/// Bind 导入
 		/// </summary>
 		public ICommand BtnImportCommand {
-			get { return new RelayCommand(OnImport); }
+			get { return new RelayCommand(ImportData); }
 		}
 		/// <summary>
 		/// 刷新
 		/// </summary>
 		public ICommand BtnRefreshCommand {
-			get { return new RelayCommand(OnRefresh); }
+			get { return new RelayCommand(Up1); }
 		}
 		public ICommand EmptyFilter_OnMouseLeftButtonDown {
 			get {
-				return new RelayCommand(OnEmptyFilterMouseLeftButtonDown);
+				return new RelayCommand(EmptyFilter);
 			}
 		}
 

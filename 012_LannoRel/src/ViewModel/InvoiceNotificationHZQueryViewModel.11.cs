@@ -28,66 +28,6 @@ namespace LannoRel.ViewModel
     public partial class InvoiceNotificationHZQueryViewModel : ElraDor.Helper.ObservableObject
     {
         #region 加载方法
-        /// <summary>
-        /// 查询
-        /// </summary>
-        private void QueryData()
-        {
-            try
-            {
-                // Raises the wait indicator through the UI dispatcher and blocks on the returned
-                // operation, so the flag is set before paging starts; this method is expected to
-                // run off the UI thread.
-                Application.Current.Dispatcher.BeginInvoke(new Action(() => WaitImg = true)).Wait();
-                // Short pause that gives the UI a moment to render the wait indicator before the
-                // paging call starts.
-                System.Threading.Thread.Sleep(80);
-                var nMax = 0;
-                var tempCollection = new ObservableCollection<ParentClass>();
-
-                // Fetches one page of PageSize rows at PageCurrent; nMax receives the page count
-                // for the pager.
-                tempCollection = C_PageData(InputCollection(), PageSize, PageCurrent, out nMax);
-
-                // The bound collection and page count are replaced on the UI thread, since bound
-                // collections must be changed there.
-                Application.Current.Dispatcher.Invoke(new Action(() =>
-                {
-                    DeclarationsCollection = tempCollection;
-                    nMaxPage = nMax;
-                }));
-
-                var collection = DeclarationsCollection.ToList<ParentClass>();
-
-                // Ticked rows are kept by primary key across pages, so rows on the new page whose
-                // key is already in SelectedDC are marked selected again.
-                if (SelectedDC.Count > 0)
-                {
-                    foreach (var v in collection)
-                    {
-                        if (SelectedDC.Keys.Contains(v.GetPrimaryKey()))
-                        {
-                            SetSelected(v, true);
-
-                        }
-
-
-                    }
-                }
-                // The view data is adjusted and the select-all state recomputed only after ticks
-                // are restored, so the header checkbox reflects the current page.
-                ModifyViewData();
-                SwitchIfSelectAll();//全选控制
-                Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false));
-            }
-            catch (Exception ex)
-            {
-                // The wait indicator is cleared on failure as well, otherwise it would stay
-                // visible.
-                Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false));
-                ex.ShowExceptionMessage(ResourcesCulture.Exception);
-            }
-        }
         #endregion
         private void SetSelected_Ysc(ExCommandParameter eventArgs)
         {

@@ -278,15 +278,6 @@ namespace LannoRel.ViewModel
 
         }
 
-        private void ClearCheckBox()
-        {
-            
-            foreach (ParentClass item in DeclarationsCollection)
-            {
-                // Clears only the row flags; SelectedDC is left untouched.
-                item.Selected = false;
-            }
-        }
 
         #endregion
 

@@ -137,19 +137,6 @@ namespace LannoRel.ViewModel
             }
         }
         /// <summary>
-        /// 检索数据
-        /// </summary>
-        public void QueryData()
-        {
-            if (AsEntity == null)
-            {
-                return;
-            }
-            this.UePl8vf9ul = this.uh4lRcqihZ.Select(Cl1OrgD8Av).ToList();
-            Action actionDelegate = this.YJiOcvP2aB;
-            Task.Factory.StartNew(actionDelegate);
-        }
-        /// <summary>
         /// 获取当前页的列
         /// </summary>
         private ObservableCollection<ParentClass> QueryExecuteData(string strWhere, int pageSize, int currentPage, out int displayCount)

@@ -127,7 +127,7 @@ namespace LannoRel.ViewModel
         /// <summary>
         /// 全选和非全选
         /// </summary>
-        private void CheckAll()
+        private void SwitchIfSelectAll()
         {
             // All rows ticked on a non-empty list sets the header tick. An empty list leaves
             // IsAllSelected as it was.

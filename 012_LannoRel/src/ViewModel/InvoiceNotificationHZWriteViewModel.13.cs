@@ -127,41 +127,6 @@ namespace LannoRel.ViewModel
         /// </summary>
         public List<string> ListKpId = new List<string>();
 
-        /// <summary>
-        /// Returns the same collection instance as DeclarationsCollection, not a copy, so later
-        /// renumbering changes the items shown on screen. Throws if DeclarationsCollection is null.
-        /// </summary>
-        public ObservableCollection<ParentClass> InputCollection()
-        {
-
-            var haveDataList = DeclarationsCollection;
-            var inputDataList = haveDataList;
-
-            List<string> kd_hzd_ids = new List<string>();
-
-            #region 去重
-
-            // Collects the kp_hzd_id of every kp_hzd entry into kd_hzd_ids. The list is not used
-            // afterwards and does not filter the returned collection.
-            foreach (var item in haveDataList)
-            {
-                // Dispatches on the runtime type name, so a subclass of kp_hzd with another name
-                // falls to default.
-                switch (item.GetType().Name)
-                {
-                    case "kp_hzd":
-                        var hzd = (kp_hzd)item;
-                        kd_hzd_ids.Add(hzd.kp_hzd_id);
-                        break;
-                    default:
-                        break;
-                }
-            }
-            #endregion
-
-            return inputDataList;
-
-        }
 
         #endregion
 
@@ -272,7 +237,7 @@ namespace LannoRel.ViewModel
                         int N;
                         // Numbering starts at the NMax field. The resulting next number is written
                         // only to the local N and is discarded.
-                        transCollection = RenumberSjxh(InputCollection(), NMax, 1, out N);
+                        transCollection = RenumberSjxh(DeclarationsCollection, NMax, 1, out N);
 
                         // SelectedDC is rebuilt from scratch on each save. Two entries with the
                         // same primary key make Add throw, which lands in the catch with the

@@ -189,10 +189,6 @@ namespace LannoRel.ViewModel
         }
 
         // 双击打开函数。
-        private void DoubleClickOpenChildForm(object SenderObject)
-        {
-            OpenUpdateForm(SenderObject, false);
-        }
 
         /// <summary>
         /// 导出数据

@@ -25,32 +25,6 @@ namespace LannoRel.ViewModel
     {
         #region 私有方法
 
-        private void SelectCheckBox(ExCommandParameter param)
-        {
-            var cb = P2LeLwv7nLHvD1fofZp(param) as System.Windows.Data.DataTransferEventArgs;
-
-            if(cb.Source.GetType() == typeof(CheckBox))
-            {
-                var item = ((CheckBox)cb.Source).DataContext as Entities.WM.RiskControlEntities.kp_tzd_glxx;
-
-                if ((bool) ((CheckBox)cb.Source).IsChecked)
-                {
-                    if (!SelectedhzdDC.ContainsKey(item.Kptzs_id))
-                    {
-                        SelectedhzdDC.Add(item.Kptzs_id, item);
-                    }
-                }
-                else
-                {
-                    if (SelectedhzdDC.ContainsKey(item.Kptzs_id))
-                    {
-                        SelectedhzdDC.Remove(item.Kptzs_id);
-                    }
-                }
-            }
-
-            PqI1Ztg3qq();
-        }
 
         #region 写红字发票
         private void WriteHzfpAction()

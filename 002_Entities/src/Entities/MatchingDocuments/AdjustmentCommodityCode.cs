@@ -75,6 +75,10 @@ namespace Entities.MatchingDocuments
         public string flags { get { return _flags; } set { _flags = value; NotifyPropertyChanged("flags"); } }
         private string _dhname;
         public string dhname { get { return _dhname; } set { _dhname = value; NotifyPropertyChanged("dhname"); } }
+        /// <summary>business type the adjustment applies to (012 supplier/notice lists join it with ckbgd.YWLX)</summary>
+        public string CustomItem { get; set; }
+        /// <summary>commodity code the adjustment gives (012 notice lists)</summary>
+        public string CommodityCode { get; set; }
         #endregion
     }
 }
