@@ -164,7 +164,7 @@ namespace LannoRel.ViewModel
                     kp_no = fkdata.Bill_No,
                     fp_no = fkdata.InVoice_No,
                     part_no = fkdata.Item_No,
-                    lj_date = CommonFunctions.ToDate(CommonFunctions.ToDate(fkdata.InVoice_Date).ToString(CommonConstant.ConstDateFormat)),
+                    lj_date = CommonFunctions.ToDate(fkdata.InVoice_Date).ToString(CommonConstant.ConstDateFormat),
                     cmname = fkdata.Item_Name,
                     zffs = fkdata.PayWay,
                     gcode = fkdata.G_Code,

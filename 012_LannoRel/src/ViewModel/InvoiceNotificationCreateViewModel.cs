@@ -91,7 +91,7 @@ namespace LannoRel.ViewModel
                                 + "<equal col = 'bgd_no' table = '' type = 'string' value = '" + System.Security.SecurityElement.Escape(SelectItemKp_tzd.bgd_no) + @"'/>" 
                                 + "<equal col = 'bill_no' table = '' type = 'string' value = '" + System.Security.SecurityElement.Escape(SelectItemKp_tzd.bill_no) + @"'/>" + "</and>");
 
-                        var returnModel = new DalHelper.BELMETRA_DBHelper().ExecuteDataTable(SqlKey.SecondLeveleBusiness1FanTiao, listResultTxt.SelectParas, "BELMETRA_Entities");
+                        var returnModel = new DalHelper.ETRIMP_DBHelper().ExecuteDataTable(SqlKey.SecondLeveleBusiness1FanTiao, listResultTxt.SelectParas, "BELMETRA_Entities");
                         // With no matching rows the work stops here, leaving WaitImg true.
                         if (returnModel.Data.Rows.Count > 0)
                         {
@@ -141,7 +141,7 @@ namespace LannoRel.ViewModel
                                 + "<equal col = 'bgd_no' table = '' type = 'string' value = '" + System.Security.SecurityElement.Escape(SelectItemKp_tzd.bgd_no) + @"'/>" 
                                 + "<equal col = 'bill_no' table = '' type = 'string' value = '" + System.Security.SecurityElement.Escape(SelectItemKp_tzd.bill_no) + @"'/>" + "</and>");
 
-                        var returnModel = new DalHelper.BELMETRA_DBHelper().ExecuteDataTable(SqlKey.SecondLeveleBusiness1FanTiao, listResultTxt.SelectParas, "BELMETRA_Entities");
+                        var returnModel = new DalHelper.ETRIMP_DBHelper().ExecuteDataTable(SqlKey.SecondLeveleBusiness1FanTiao, listResultTxt.SelectParas, "BELMETRA_Entities");
                         if (returnModel.Data.Rows.Count > 0)
                         {
                             object tempName = SqlManager.GetObject(SqlKey.SecondLeveleBusiness1ShangPing, returnModel.Data); // 获取特许项目
@@ -221,7 +221,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                var tb = (WfControl.TipTextBox)b.EventArgs.OriginalSource;
+                var tb = (WfControl.TipTextBox)((RoutedEventArgs)b.EventArgs).OriginalSource;
                 // A row must already be selected; the selection is then replaced by the edited
                 // box's row, which may be null if its DataContext is not kp_tzd_glxx.
                 if (tb != null && SelectItemKp_tzd != null)

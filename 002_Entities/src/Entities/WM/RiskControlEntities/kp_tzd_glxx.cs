@@ -1056,6 +1056,19 @@ namespace Entities.WM.RiskControlEntities
         public decimal xkjbcse { get { return _xkjbcse; } set { _xkjbcse = value; this.NotifyPropertyChanged("xkjbcse"); } }
         private bool _Zj;
         public bool Zj { get { return _Zj; } set { _Zj = value; this.NotifyPropertyChanged("Zj"); } }
+        // the invoicing-notice create tab (012 InvoiceNotificationCreateViewModel) edits these on a detail row
+        private string _bill_no;
+        public string bill_no { get { return _bill_no; } set { _bill_no = value; this.NotifyPropertyChanged("bill_no"); } }
+        private bool _ischarge;
+        public bool ischarge { get { return _ischarge; } set { _ischarge = value; this.NotifyPropertyChanged("ischarge"); } }
+        private decimal _bill_corpbond;
+        public decimal bill_corpbond { get { return _bill_corpbond; } set { _bill_corpbond = value; this.NotifyPropertyChanged("bill_corpbond"); } }
+        private string _bj_reason;
+        public string bj_reason { get { return _bj_reason; } set { _bj_reason = value; this.NotifyPropertyChanged("bj_reason"); } }
+        private string _hb_reason;
+        public string hb_reason { get { return _hb_reason; } set { _hb_reason = value; this.NotifyPropertyChanged("hb_reason"); } }
+        private string _other_reason;
+        public string other_reason { get { return _other_reason; } set { _other_reason = value; this.NotifyPropertyChanged("other_reason"); } }
         #endregion
     }
 }
