@@ -948,6 +948,32 @@ namespace SeldaLix
             return result;
         }
         /// <summary>
+        /// 数电_发票下载 (written for the build, 012 InvoiceDownloadViewModel calls it): the package of a ready request
+        /// (its id and time from XFSFP_XZ) fetched from the key service and saved as DownLoadFK saves one; "" when none came.
+        /// </summary>
+        public string DownLoad(string id, string time)
+        {
+            try
+            {
+                ZYSPQueryExpand expand = new ZYSPQueryExpand();
+                expand.CPCODE = GlobalSystemParam.Cpcode;
+                expand.UUID = id;
+                JObject response = YCSBWebService.Instance.ZYSP_DOWN(expand);
+                if (response == null)
+                {
+                    return string.Empty;
+                }
+                JObject message = JObject.Parse((response["YCSB_MSG"]).ToString());
+                JObject data = JObject.Parse((message["RTN_DATA"]).ToString());
+                return data["FILE"] == null ? string.Empty : DownLoadFK(data["FILE"].ToString(), id + "_" + time + ".xml");
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, "下载发票时出错！");
+                return string.Empty;
+            }
+        }
+        /// <summary>
         /// 电子发票 读取销方推送数据
         /// </summary>
         /// <param name="path"></param>

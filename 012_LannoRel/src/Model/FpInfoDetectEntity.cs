@@ -11,6 +11,9 @@ namespace LannoRel.Model
         /// 发票代码+发票号码
         /// </summary>
         public string zyfp_no { get; set; }
+        /// <summary>buyer name / tax number (the download's check detail numbers them)</summary>
+        public string gfname { get; set; }
+        public string gfsbh { get; set; }
 
         public string no { get; set; }
     }

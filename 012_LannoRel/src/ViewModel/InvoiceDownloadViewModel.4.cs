@@ -49,7 +49,7 @@ namespace LannoRel.ViewModel
                switch (GlobalSystemParam.InvoiceDWType)
                {
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.电子发票服务平台:
-                       xmlResult = igl3aKm2Gb.DownLoad_YSB(F7630DBWAe, ref yxdetOxSbV, ref QVleAlYphn);
+                       xmlResult = igl3aKm2Gb.DownLoad_YSBY(F7630DBWAe, out yxdetOxSbV, out QVleAlYphn);
                        break;
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        xmlResult = XFSFP_XZ();
@@ -79,7 +79,7 @@ namespace LannoRel.ViewModel
                    case ETRIMP_Common.CommonEnum.InvoiceDownLoadSource.国家税务总局密钥服务:
                        if (!string.IsNullOrEmpty(xmlResult))
                        {
-                           xfsfp = igl3aKm2Gb.xfsDzXmlToList(xmlResult, null);
+                           xfsfp = igl3aKm2Gb.xfsDzXmlToList(xmlResult, null)?.Select(XfsfpDzOf).ToList();
                        }
                        break;
                }

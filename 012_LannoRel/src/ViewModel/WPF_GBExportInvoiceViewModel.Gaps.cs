@@ -179,6 +179,22 @@ namespace LannoRel.ViewModel
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
         }
 
+        internal static void WriteLog(Exception ex, string message)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        internal static void AppendErrorLog(Exception ex, string message)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
+        }
+
+        /// <summary>a text line into the program's log</summary>
+        internal static void AppendLog(string text)
+        {
+            ETRIMP_Common.CommonFunctions.WriteLog(text);
+        }
+
         /// <summary>appends a line to the given log file</summary>
         internal static void Write(string text, string path)
         {

@@ -254,5 +254,18 @@ namespace Entities.InvoiceEntities
             set { _txfs = value; NotifyPropertyChanged("txfs"); }
         }
         public string ntfsid { get; set; }
+        // the invoice download's names (012 InvoiceDownloadViewModel): the same columns under its names, and what it adds
+        public string UnId { get { return fpcode_ID; } set { fpcode_ID = value; } }
+        public string fpdm { get { return fp_dm; } set { fp_dm = value; } }
+        public string fph { get { return fp_no; } set { fp_no = value; } }
+        public string xfsh { get { return xhfsbh; } set { xhfsbh = value; } }
+        public string xfmc { get { return xhfmc; } set { xhfmc = value; } }
+        public DateTime xzrq { get; set; }
+        public string yxbz { get; set; }
+        public decimal Invoice_rate { get; set; }
+        public string fpzldm { get; set; }
+        public string zfbz { get; set; }
+        public string sjkssjx { get; set; }
+        public string sjkts { get; set; }
     }
 }

@@ -121,5 +121,21 @@ namespace Entities.InvoiceEntities
         public int qzfp_sl { get; set; }
         public int jcfp_sl { get; set; }
         public int xhfp_sl { get; set; }
+        // the invoice download's names (012 InvoiceDownloadViewModel): the same columns under its names, and what it adds
+        public string STARTDATE { get { return startDate; } set { startDate = value; } }
+        public string start_date { get { return startDate; } set { startDate = value; } }
+        public string ENDDATE { get { return endDate; } set { endDate = value; } }
+        public string end_date { get { return endDate; } set { endDate = value; } }
+        public int FPTYPE { get { return fp_type; } set { fp_type = value; } }
+        public int FPSL { get { return fp_sl; } set { fp_sl = value; } }
+        public int ZT { get { return Flag; } set { Flag = value; } }
+        public int State { get { return Flag; } set { Flag = value; } }
+        public int DWLX { get { return SourceFlag; } set { SourceFlag = value; } }
+        public string RECORDID { get; set; }
+        public string OP { get { return RECORDID; } set { RECORDID = value; } }
+        public int ID { get { return Number; } set { Number = value; } }
+        public int process_id { get; set; }
+        public string gather_key { get; set; }
+        public string ent_name { get; set; }
     }
 }
