@@ -146,6 +146,13 @@ namespace LannoRel
         {
             return JsonConvert.DeserializeObject<T>(json);
         }
+
+        /// <summary>the text of one top-level field of a JSON object ("" when absent)</summary>
+        internal static string GetJsonStr(string json, string key)
+        {
+            var token = Newtonsoft.Json.Linq.JObject.Parse(json)[key];
+            return token == null ? string.Empty : token.ToString();
+        }
     }
 
     /// <summary>

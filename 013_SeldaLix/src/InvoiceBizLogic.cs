@@ -645,6 +645,14 @@ namespace SeldaLix
             return DownLoadFK(fkxxstr, fileName);
         }
         /// <summary>
+        /// 数电_全量发票获取 (written for the build, 012 InvoiceDZDownloadViewModel calls it): the package the service
+        /// returned (its Base64 content and check code) saved as DownLoadFK saves one; the saved path, or "".
+        /// </summary>
+        public string DownLoad_FPHQ_ALL(string content, string checkCode)
+        {
+            return DownLoadFK(content, checkCode + ".xml");
+        }
+        /// <summary>
         /// 下载 新版
         /// </summary>
         /// <param name="fkxxstr"></param>

@@ -14,6 +14,8 @@ namespace LannoRel.Model
         /// <summary>buyer name / tax number (the download's check detail numbers them)</summary>
         public string gfname { get; set; }
         public string gfsbh { get; set; }
+        /// <summary>the row number shown</summary>
+        public string No { get; set; }
 
         public string no { get; set; }
     }

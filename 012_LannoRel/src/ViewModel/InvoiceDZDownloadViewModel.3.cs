@@ -87,7 +87,7 @@ namespace LannoRel.ViewModel
                 catch (XmlException)
                 {
                     //非UTF-8编码格式导致的
-                    string be = ETRIMP_Common.FileHelper.ConvertToUTF8(wjdzlj);
+                    string be = FileHelper.ConvertToUTF8(wjdzlj);
                     byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(be);
                     MemoryStream stream = new MemoryStream(byteArray);
 

@@ -37,7 +37,7 @@ namespace LannoRel.ViewModel
         {
             try
             {
-                var resultIn = llwympKKfM.DownLoad_YSB(NK0ya6QrIy, ref nOOfAL3YYF, ref jqDf4vNZbt);
+                var resultIn = llwympKKfM.DownLoad_YSBY(NK0ya6QrIy, out nOOfAL3YYF, out jqDf4vNZbt);
 
                 if (resultIn == null)
                 {

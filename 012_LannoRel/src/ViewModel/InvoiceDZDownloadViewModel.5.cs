@@ -39,7 +39,7 @@ namespace LannoRel.ViewModel
             bool isStart;
             bool isEnd;
             string errmsg=string.Empty;
-            if (W60f7aaSf7.BizCheckCaPwd(ref errmsg))
+            if (W60f7aaSf7.BizCheckCaPwd(out errmsg))
             {
                 HkslJe9o80Bl7K0dJFc(llwympKKfM, NK0ya6QrIy, fevfrHCn4R, oE6fcbZZSH);
                 if (!GlobalSystemParam.FpDownLoadUseHX)
@@ -50,7 +50,7 @@ namespace LannoRel.ViewModel
                     isEnd = DateTime.TryParseExact(oE6fcbZZSH, "yyyy/MM/dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dEnd);
                     if (isStart && isEnd)
                     {
-                        llwympKKfM.DZDZ_UP(XP5NNf9GmFDlEp51dfZ(dStart).ToString("DATE_FORMAT"), QaXaGf9hUFPp0pQq7m7(dEnd).ToString("DATE_FORMAT"), "", ref xj5y0eTycS);
+                        llwympKKfM.DZDZ_UP(XP5NNf9GmFDlEp51dfZ(dStart).ToString("DATE_FORMAT"), QaXaGf9hUFPp0pQq7m7(dEnd).ToString("DATE_FORMAT"), "", out xj5y0eTycS);
                     }
                 }
                 // The interval is in milliseconds, so tcdyP6ynqG counts seconds; a value of 30

@@ -410,7 +410,7 @@ namespace LannoRel.ViewModel
                 CheckStatus = CheckStatus.Proceed;
 
                 #region 通用
-                ETRIMP_Common.GlobalSystemParam.TheAreaCode = new OptionXMLManager().GetRegionAbbreviation("tax.AreaCode");
+                ETRIMP_Common.GlobalSystemParam.TheAreaCode = new OptionXMLManager().GetOptionValue("tax.AreaCode");
                 ssiDataBll.InitDataBase();
                 _loginPwd = ssiDataBll.GetLoginPwd();
                 #endregion

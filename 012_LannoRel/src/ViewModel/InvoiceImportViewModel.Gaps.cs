@@ -257,6 +257,14 @@ namespace LannoRel.ViewModel
             Directory.CreateDirectory(dir);
             return dir;
         }
+
+        /// <summary>the file's text rewritten as UTF-8 (its encoding detected from its byte-order mark), the text returned</summary>
+        internal static string ConvertToUTF8(string path)
+        {
+            string text = File.ReadAllText(path);
+            File.WriteAllText(path, text, new System.Text.UTF8Encoding(false));
+            return text;
+        }
     }
 }
 

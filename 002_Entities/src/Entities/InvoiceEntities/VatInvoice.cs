@@ -267,5 +267,9 @@ namespace Entities.InvoiceEntities
         public string zfbz { get; set; }
         public string sjkssjx { get; set; }
         public string sjkts { get; set; }
+        // the ledger download's (012 InvoiceDZDownloadViewModel) columns: price-tax total text, reserve text, checked flag
+        public string Jshj { get; set; }
+        public string Reserve { get; set; }
+        public string Sfgx { get; set; }
     }
 }

@@ -137,5 +137,22 @@ namespace Entities.InvoiceEntities
         public int process_id { get; set; }
         public string gather_key { get; set; }
         public string ent_name { get; set; }
+        // the ledger download's names (012 InvoiceDZDownloadViewModel)
+        public string lsh { get { return RECORDID; } set { RECORDID = value; } }
+        public string fp_dm_hm { get { return RECORDID; } set { RECORDID = value; } }
+        public string qsrq { get { return startDate; } set { startDate = value; } }
+        public string StartDateTime { get { return startDate; } set { startDate = value; } }
+        public string jzrq { get { return endDate; } set { endDate = value; } }
+        public string EndDateTime { get { return endDate; } set { endDate = value; } }
+        public int zt { get { return Flag; } set { Flag = value; } }
+        public int cz_zt { get { return Flag; } set { Flag = value; } }
+        public int DownState { get { return Flag; } set { Flag = value; } }
+        public int czlx { get { return fp_type; } set { fp_type = value; } }
+        public int cz_lx { get { return fp_type; } set { fp_type = value; } }
+        public int fpsl { get { return fp_sl; } set { fp_sl = value; } }
+        public int sjly_flg { get { return SourceFlag; } set { SourceFlag = value; } }
+        public int xzbz { get { return Number; } set { Number = value; } }
+        public string LoginId { get; set; }
+        public string InvoiceState { get; set; }
     }
 }
