@@ -1751,5 +1751,77 @@ namespace SeldaLix
         }
 
         #endregion
+
+        #region 查验明细 (written for the build)
+        // The check-detail (查验/验押) store the VAT import's XML reader (012 InvoiceImportViewModel.7 fp_read_cl) calls and
+        // that stands nowhere: the checked invoices are kept in Efi_M013 (the table its first-commit SQL updates), the
+        // current document in EFIM013 (ZP, OA). Plainest forms of the names; the statement builders quote values in,
+        // as the caller runs their text.
+
+        /// <summary>all rows of a table, with the caller's condition if any</summary>
+        public DataSet DatesetUnivalent(string tableName, string condition)
+        {
+            return new DataOperate().GetDataSet("select * from " + tableName + (string.IsNullOrWhiteSpace(condition) ? "" : " where " + condition));
+        }
+
+        /// <summary>the statement that overwrites a checked invoice already kept (by its number and code)</summary>
+        public string GetInvoiceXmlData(DataRow row, string dateColumn, bool withCheckCode)
+        {
+            string sql = "update Efi_M013 set fp_date = " + Q(row.Table.Columns.Contains(dateColumn) ? Convert.ToString(row[dateColumn]) : "")
+                + ", seller = " + Q(Convert.ToString(row["销售方名称"])) + ", amount = " + Q(Convert.ToString(row["不含税金额"])) + ", tax = " + Q(Convert.ToString(row["合计税额"]));
+            if (withCheckCode && row.Table.Columns.Contains("完整性校验码"))
+            {
+                sql += ", check_code = " + Q(Convert.ToString(row["完整性校验码"]));
+            }
+            return sql + " where PZ_NUMBER = " + Q(Convert.ToString(row["发票号码"])) + " and ZP_NUMBER = " + Q(Convert.ToString(row["发票代码"])) + ";";
+        }
+
+        /// <summary>the printed invoices (sourceFPCode, sourceFPNo) of a quoted seller+date list</summary>
+        public DataTable QueryPrintInvoices(string quotedKeys)
+        {
+            return FirstTableOf(DatesetUnivalent("Efi_M013", "IntPrint = 1 and (seller || fp_date) in (" + quotedKeys + ")"));
+        }
+
+        /// <summary>the detail rows (sourceFPCode, sourceFPNo, fp_code, fp_no) of a quoted seller+date list</summary>
+        public DataTable QueryInvoiceDetails(string quotedKeys)
+        {
+            return FirstTableOf(DatesetUnivalent("Efi_M013", "(seller || fp_date) in (" + quotedKeys.TrimEnd(',') + ")"));
+        }
+
+        /// <summary>the kept invoices the condition selects (id, fp_no)</summary>
+        public DataTable QuerySavedInvoices(string condition)
+        {
+            return FirstTableOf(DatesetUnivalent("Efi_M013", condition));
+        }
+
+        /// <summary>kept invoices still in force of a quoted seller+date list ({0})</summary>
+        public string SavedInvoiceCondition
+        {
+            get { return "IntState = '1' and (seller || fp_date) in ({0})"; }
+        }
+
+        /// <summary>runs the statements in one transaction</summary>
+        public bool UpdateFpcodeData(List<string> statements)
+        {
+            return statements.Count == 0 || new DataOperate().ExecuteSqlTran(statements.ToArray());
+        }
+
+        /// <summary>the import's record in the download/import record table</summary>
+        public bool Addt_fpcz_record(t_fpcz_record record)
+        {
+            return new InvoiceDataLogic().t_fpcz_record_insert(record);
+        }
+
+        private static DataTable FirstTableOf(DataSet ds)
+        {
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+        }
+
+        private static string Q(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+        }
+        #endregion
+
     }
 }

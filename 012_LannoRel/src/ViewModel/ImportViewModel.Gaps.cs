@@ -394,6 +394,16 @@ namespace LannoRel.ViewModel
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(new Exception(detail), message);
             ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error);
         }
+
+        internal static void Information(string message)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information);
+        }
+
+        internal static void Error(string message)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error);
+        }
     }
 
     /// <summary>the folder a packed import file is unpacked into</summary>

@@ -167,26 +167,35 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>a file that is not a workbook (another filter): read as the XML it holds, its first table becomes the import</summary>
-        private void fp_read_cl()
+        // the check-detail XML reader (.7 fp_read_cl): the file read (the working copy), the store it reads and writes
+        // (invoiceBizLogic = _invoiceBizLogic), what it counts, and whether invoices already kept are overwritten
+        private string sFileName { get { return ocQPf4a6mL; } }
+        private InvoiceBizLogic invoiceBizLogic { get { return _invoiceBizLogic; } }
+        private System.Collections.ObjectModel.ObservableCollection<VatInvoice> fpRepeatCollection { get { return FpRepeatCollection; } }
+        private bool overwriteRepeat = true;
+        private List<string> invoiceKeys = new List<string>();
+        private int repeatCount;
+        private int importedCount;
+
+        /// <summary>runs the ';'-separated statements; how many ran</summary>
+        private static int WriteToXMLFileData(InvoiceBizLogic store, string statements)
         {
-            try
-            {
-                var ds = new System.Data.DataSet();
-                ds.ReadXml(kveaUj7PI4);
-                if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
-                {
-                    yjnavxfoFR.Append("数据为空，请重试!");
-                    return;
-                }
-                pePae7AR4N = ds.Tables[0];
-                fJdkwCP4Zf();
-            }
-            catch (Exception ex)
-            {
-                yjnavxfoFR.Append("操作异常，失败！");
-                ex.LogError("数据导入失败");
-            }
+            var list = (statements ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Where(t => t.Trim().Length > 0).ToList();
+            return list.Count > 0 && store.UpdateFpcodeData(list) ? list.Count : 0;
+        }
+
+        /// <summary>the statement that keeps a checked invoice (Efi_M013, in force)</summary>
+        private static string SpecialGsFPGLRules(InvoiceBizLogic store, VatInvoice invoice)
+        {
+            return "insert into Efi_M013 (id, PZ_NUMBER, ZP_NUMBER, fp_date, seller, amount, tax, check_date, check_code, IntState) values ("
+                + string.Join(", ", new[] { Q(invoice.id), Q(invoice.zyfp_no), Q(invoice.zyfp_dm), Q(invoice.invoice_time), Q(invoice.invoice_head),
+                    Q(invoice.invoice_amt.ToString(System.Globalization.CultureInfo.InvariantCulture)), Q(invoice.invoice_tax.ToString(System.Globalization.CultureInfo.InvariantCulture)),
+                    Q(invoice.check_date.ToString("yyyy-MM-dd")), Q(invoice.contract_lines_number), "'1'" }) + ");";
+        }
+
+        private static string Q(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
         }
 
         private void BackDetailsMouseClick()
@@ -201,6 +210,33 @@ namespace LannoRel.ViewModel
         {
             UnMatchingEntityDatas = _invoiceDataLogic.QueryData<T>(tabName).ToList();
             RaisePropertyChanged("UnMatchingEntityDatas");
+        }
+    }
+
+    /// <summary>the checked invoices kept (PZ_NUMBER = number, ZP_NUMBER = code)</summary>
+    internal static class BaseUtil
+    {
+        internal static System.Data.DataSet ConvertToDataSet(InvoiceBizLogic store)
+        {
+            return store.DatesetUnivalent("Efi_M013", "IntState = '1'");
+        }
+    }
+
+    internal static class ConvertUtil
+    {
+        /// <summary>the file's bytes as Base64 text</summary>
+        internal static string FileToBase64(string path)
+        {
+            return Convert.ToBase64String(File.ReadAllBytes(path));
+        }
+    }
+
+    /// <summary>the reader's stack-trace log, into the program's log</summary>
+    internal static class LoggerFactory
+    {
+        internal static void LogCreateStream(string text)
+        {
+            ETRIMP_Common.CommonFunctions.WriteLog(text);
         }
     }
 

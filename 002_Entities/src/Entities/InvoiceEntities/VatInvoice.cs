@@ -271,5 +271,17 @@ namespace Entities.InvoiceEntities
         public string Jshj { get; set; }
         public string Reserve { get; set; }
         public string Sfgx { get; set; }
+        // the VAT import's check-detail reader (012 InvoiceImportViewModel.7): a checked invoice's columns
+        public string id { get; set; }
+        public string zyfp_no { get; set; }
+        public string zyfp_dm { get; set; }
+        public string invoice_time { get; set; }
+        public string invoice_head { get; set; }
+        public DateTime invoice_time_chg { get; set; }
+        public decimal invoice_amt { get; set; }
+        public decimal invoice_tax { get; set; }
+        public DateTime check_date { get; set; }
+        public decimal invoice_total { get; set; }
+        public string contract_lines_number { get; set; }
     }
 }
