@@ -6,6 +6,8 @@ using Entities;
 using ETRIMP_BusinessLogic;
 using TalviFen;
 using DalraRex.Model;
+using System.Linq;
+using Entities.SC.PIMVerificationEntities;
 
 namespace DalraRex.ViewModel
 {
@@ -105,5 +107,192 @@ namespace DalraRex.ViewModel
         private List<CkbgdAndJkbgdEntity> ckbgdAndJkbgdList = new List<CkbgdAndJkbgdEntity>();
         private IList<CommodityCode> CommodityCodeList = new List<CommodityCode>();
         private List<CommodityCode> fieldCalculationList = new List<CommodityCode>();
+
+        /// <summary>What the screen keeps while it is open (filled by the constructor).</summary>
+        private readonly AdjustmentState us = new AdjustmentState();
+
+        /// <summary>The screen's declaration lines.</summary>
+        private List<sbtrspxxEntity> Listsb = new List<sbtrspxxEntity>();
+
+        /// <summary>The window the screen was opened over.</summary>
+        public Window Owner { get; private set; }
+
+        /// <summary>Opens the screen's rows (PIMVerificationViewModel.9) in the adjustment mode: WaitBackgroundWork loads
+        /// the verification declaration feedback rows on a worker.</summary>
+        public void SelectData(Window window)
+        {
+            Owner = window;
+            BtnCome = true;
+            System.Threading.Tasks.Task.Factory.StartNew(() => WaitBackgroundWork(window));
+        }
+
+        /// <summary>The chosen rows under the name .11 uses (keyed by primary key).</summary>
+        private Dictionary<string, ParentClass> SelectedItemDic { get { return rAebHOpaH4; } }
+
+        private ObservableCollection<ParentClass> _jltzNotInCollection = new ObservableCollection<ParentClass>();
+        /// <summary>Ledger rows that have no matching declaration.</summary>
+        public ObservableCollection<ParentClass> JltzNotInCollection
+        {
+            get { return _jltzNotInCollection; }
+            set { _jltzNotInCollection = value; RaisePropertyChanged("JltzNotInCollection"); }
+        }
+
+        /// <summary>The enterprise's commodity codes the code check offers.</summary>
+        public IList<CommodityCode> Collections_Cmcode
+        {
+            get { return CommodityCodeList; }
+            set { CommodityCodeList = value; }
+        }
+
+        private string _sb_ymText = string.Empty;
+        /// <summary>The month the adjustment is for.</summary>
+        public string Sb_ymText
+        {
+            get { return _sb_ymText; }
+            set { _sb_ymText = value; RaisePropertyChanged("Sb_ymText"); }
+        }
+
+        private int _selectedCount;
+        /// <summary>Number of chosen rows.</summary>
+        public int SelectedCount
+        {
+            get { return _selectedCount; }
+            set { _selectedCount = value; RaisePropertyChanged("SelectedCount"); }
+        }
+
+        private bool _isAllSelected;
+        public bool IsAllSelected
+        {
+            get { return _isAllSelected; }
+            set { _isAllSelected = value; RaisePropertyChanged("IsAllSelected"); }
+        }
+
+        private ParentClass _selectedItem;
+        /// <summary>The row clicked last.</summary>
+        public ParentClass SelectedItem
+        {
+            get { return _selectedItem; }
+            set { _selectedItem = value; RaisePropertyChanged("SelectedItem"); }
+        }
+
+        /// <summary>Field attributes of the exported feedback rows (the entity description of hxbgd_fk).</summary>
+        public Dictionary<string, Dictionary<string, string>> EntityAttribute
+        {
+            get { return new BizXMLLogic().LoadEntitiesDictionary("hxbgd_fk", "IsChanged"); }
+        }
+
+        /// <summary>The month rates of the adjustment (filled by PreLoadBicode).</summary>
+        private System.Data.DataTable exchangeRateTable;
+
+        /// <summary>The rows of the chosen declarations are read again for the month (the adjustment's import),
+        /// between the adjustment's start and end.</summary>
+        private void ImportMethod()
+        {
+            Application.Current.Dispatcher.Invoke(new Action(_AdjustmentMethod));
+            try
+            {
+                var numbers = new List<string>();
+                foreach (var row in rAebHOpaH4.Values)
+                {
+                    var fk = row as hxbgd_fk;
+                    if (fk != null && !string.IsNullOrEmpty(fk.bgd_no)) numbers.Add(fk.bgd_no);
+                }
+                var rows = new ObservableCollection<ParentClass>();
+                foreach (var number in numbers)
+                    foreach (var row in myBiz.GetHxbgdAdjustData<hxbgd_fk>(number)) rows.Add(row);
+                Application.Current.Dispatcher.Invoke(new Action(() => DataCollection = rows));
+            }
+            finally
+            {
+                Application.Current.Dispatcher.Invoke(new Action(AdjustmentEndMethod));
+            }
+        }
+
+        /// <summary>Closes the window (not while the adjustment runs).</summary>
+        private void CloseMethod(Window window)
+        {
+            if (window != null) window.Close();
+        }
+
+        /// <summary>Ticks or unticks every row (SelectAll keeps the chosen rows).</summary>
+        private void IfAllSelectMethod(bool selected)
+        {
+            foreach (var row in DataCollection) row.Selected = selected;
+            SelectAll(selected);
+            SelectedCountMethod();
+        }
+
+        private void RowClickMethod()
+        {
+            if (SelectedItem != null) SelectedItem.Selected = !SelectedItem.Selected;
+            SelectedCountMethod();
+        }
+
+        private void RowDoubleClickMethod()
+        {
+            RowClickMethod();
+        }
+
+        /// <summary>Counts the chosen rows; the tick-all follows.</summary>
+        private void SelectedCountMethod()
+        {
+            SelectedCount = rAebHOpaH4.Count;
+            IsAllSelected = DataCollection.Count > 0 && rAebHOpaH4.Count == DataCollection.Count;
+        }
+
+        private Visibility _sb_ymVisibility = Visibility.Collapsed, _cancelVisibility = Visibility.Collapsed,
+            _exportBtnVisibility = Visibility.Collapsed, _tzShortVisibility = Visibility.Collapsed;
+        /// <summary>Month entry, cancel and export buttons (adjustment or export mode), the ledger-short notice.</summary>
+        public Visibility Sb_ymVisibility
+        {
+            get { return _sb_ymVisibility; }
+            set { _sb_ymVisibility = value; RaisePropertyChanged("Sb_ymVisibility"); }
+        }
+        public Visibility CancelVisibility
+        {
+            get { return _cancelVisibility; }
+            set { _cancelVisibility = value; RaisePropertyChanged("CancelVisibility"); }
+        }
+        public Visibility ExportBtnVisibility
+        {
+            get { return _exportBtnVisibility; }
+            set { _exportBtnVisibility = value; RaisePropertyChanged("ExportBtnVisibility"); }
+        }
+        public Visibility TzShortVisibility
+        {
+            get { return _tzShortVisibility; }
+            set { _tzShortVisibility = value; RaisePropertyChanged("TzShortVisibility"); }
+        }
+
+        /// <summary>The grid's columns; the first is the tick column.</summary>
+        public ObservableCollection<System.Windows.Controls.DataGridColumn> GridColumnsCollection { get; set; }
+            = new ObservableCollection<System.Windows.Controls.DataGridColumn> { new System.Windows.Controls.DataGridCheckBoxColumn() };
+
+        /// <summary>Rows remembered as chosen (by key) from an earlier pass; nothing in the code fills it.</summary>
+        private Dictionary<string, string> hs_hxbgd_nos = new Dictionary<string, string>();
+
+        /// <summary>Marks the ledger rows of the declarations (numbers separated by ';') that the adjustment matched.</summary>
+        private void UpdateJltzFlag(string numbers)
+        {
+            var quoted = new List<string>();
+            foreach (var n in numbers.Split(';')) if (n.Length > 0) quoted.Add("'" + n.Replace("'", "''") + "'");
+            if (quoted.Count == 0) return;
+            myBiz.Get_Sql_Query(new List<string> { "update jltz_info set flag = '1' where bgd_no in (" + string.Join(",", quoted) + ")" });
+        }
+
+        /// <summary>Writes the failure of the load to the exception log (the box was shown already).</summary>
+        private void ShowMsgBox(Exception ex, string title)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, title);
+        }
+    }
+
+    /// <summary>Rows that cannot be chosen are unticked (AdjustmentViewModel.10, on the UI thread).</summary>
+    public static class AdjustmentRowExtensions
+    {
+        public static void SetNoSelect(this ObservableCollection<ParentClass> rows)
+        {
+            foreach (var row in rows) row.Selected = false;
+        }
     }
 }
