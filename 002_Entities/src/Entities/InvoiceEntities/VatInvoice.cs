@@ -254,5 +254,34 @@ namespace Entities.InvoiceEntities
             set { _txfs = value; NotifyPropertyChanged("txfs"); }
         }
         public string ntfsid { get; set; }
+        // the invoice download's names (012 InvoiceDownloadViewModel): the same columns under its names, and what it adds
+        public string UnId { get { return fpcode_ID; } set { fpcode_ID = value; } }
+        public string fpdm { get { return fp_dm; } set { fp_dm = value; } }
+        public string fph { get { return fp_no; } set { fp_no = value; } }
+        public string xfsh { get { return xhfsbh; } set { xhfsbh = value; } }
+        public string xfmc { get { return xhfmc; } set { xhfmc = value; } }
+        public DateTime xzrq { get; set; }
+        public string yxbz { get; set; }
+        public decimal Invoice_rate { get; set; }
+        public string fpzldm { get; set; }
+        public string zfbz { get; set; }
+        public string sjkssjx { get; set; }
+        public string sjkts { get; set; }
+        // the ledger download's (012 InvoiceDZDownloadViewModel) columns: price-tax total text, reserve text, checked flag
+        public string Jshj { get; set; }
+        public string Reserve { get; set; }
+        public string Sfgx { get; set; }
+        // the VAT import's check-detail reader (012 InvoiceImportViewModel.7): a checked invoice's columns
+        public string id { get; set; }
+        public string zyfp_no { get; set; }
+        public string zyfp_dm { get; set; }
+        public string invoice_time { get; set; }
+        public string invoice_head { get; set; }
+        public DateTime invoice_time_chg { get; set; }
+        public decimal invoice_amt { get; set; }
+        public decimal invoice_tax { get; set; }
+        public DateTime check_date { get; set; }
+        public decimal invoice_total { get; set; }
+        public string contract_lines_number { get; set; }
     }
 }
