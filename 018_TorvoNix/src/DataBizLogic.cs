@@ -295,6 +295,43 @@ namespace TorvoNix
         }
 
         /// <summary>
+        /// 统计表申报(DBTS)的申报期列表: the declaration months and batches of dbts_info, declared
+        /// (sb_flag '1') or not yet.
+        /// </summary>
+        public IList<T> GetDBTSDeclare_WM<T>(bool isDec)
+        {
+            return dataOperate.QueryData<T>("select distinct sb_ym as ColumnDate, sb_pc as ColumnInt from dbts_info where "
+                + (isDec ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'") + " order by sb_ym, sb_pc");
+        }
+
+        /// <summary>
+        /// 申报号生成的取数: the caller's select list (without its from) run over the table, in
+        /// the order asked (empty: as stored).
+        /// </summary>
+        public DataSet ExecuteDataSetPaging(string tableName, string selectSql, string orderBy = "")
+        {
+            return QueryTable(selectSql + " from " + tableName + (string.IsNullOrWhiteSpace(orderBy) ? string.Empty : " order by " + orderBy));
+        }
+
+        /// <summary>
+        /// 下一个排序值: the number after the last one in the text (a text without one starts at 1).
+        /// </summary>
+        public string GetNextSortValue(string value)
+        {
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(value ?? string.Empty, @"(\d+)$");
+            return m.Success ? value.Substring(0, m.Index) + GetNextSerialNo(m.Value) : (value ?? string.Empty) + "1";
+        }
+
+        /// <summary>
+        /// 排序写回语句: the row whose keyColumn holds keyValue gets the set part the caller built; for
+        /// the batch run through ExcuteSql.
+        /// </summary>
+        public string GetSortUpdateSql(string tableName, string setPart, string keyColumn, string keyValue)
+        {
+            return string.Format("update {0} set {1} where {2}='{3}'", tableName, (setPart ?? string.Empty).TrimStart(',', ' '), keyColumn, SqlText(keyValue));
+        }
+
+        /// <summary>
         /// 是否有零税率申报: a zero-tax-rate application stands in RT_Sb_Onlinesbd_S (the count
         /// DradaZo ZeroTaxRateDataCheck.IsHaveZeroRaxRate reads)
         /// </summary>

@@ -30,5 +30,10 @@ namespace DetailEntities
         string DetailNO { get; set; }
         string DeclarationFormNO { get; set; }
         int SelectedStatus { get; set; }
+
+        // 勾选与行键 under the names the DBTS tab reads (DBTSViewModel.2/.3): the same tick, and the unique key
+        bool select { get; set; }
+        bool Select { get; set; }
+        string uuid { get; }
     }
 }

@@ -91,5 +91,8 @@ namespace Entities
         public string lableContent { get { return ColumnInt; } set { ColumnInt = value; } }
 
         public bool IsSelectToDetailCollectingQuery { get { return Selected; } set { Selected = value; } }
+
+        /// <summary>The DBTS tab's name for the period row's tick (Selected).</summary>
+        public bool IsChecked { get { return Selected; } set { Selected = value; } }
     }
 }

@@ -8,7 +8,7 @@ namespace Entities
     /// 电票类扩展属性条目基类
     /// 所有的查询类接口类都继承这个类
     /// </summary>
-    public class ParentClass : SelectedBase, IParentClass
+    public class ParentClass : SelectedBase, IParentClass, DetailEntities.Selected
     {
         /// <summary>Memo column of another program version the verification screen (016) writes back; a field, so the property-driven table and entity copies of every record type stay as they were.</summary>
         public string EntityCBMemo;
@@ -151,6 +151,11 @@ namespace Entities
         public string DetailNO { get; set; }
         public string DeclarationFormNO { get; set; }
         public int SelectedStatus { get; set; }
+
+        // the DBTS tab's names for the tick and the row key; explicit, so the property-driven table copies stay as they were
+        bool DetailEntities.Selected.select { get { return Selected; } set { Selected = value; } }
+        bool DetailEntities.Selected.Select { get { return Selected; } set { Selected = value; } }
+        string DetailEntities.Selected.uuid { get { return GetUniqueKey(); } }
         #endregion
     }
 }

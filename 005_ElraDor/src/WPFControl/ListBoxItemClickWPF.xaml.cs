@@ -47,6 +47,12 @@ namespace ElraDor.WPFControl
             set { ShowText = value; }
         }
 
+        /// <summary>The item's text under the name the DBTS tab's filter reads (as ItemShowText).</summary>
+        public string ListBoxItemText
+        {
+            get { return ItemShowText; }
+        }
+
         public static readonly DependencyProperty ItemTextContentProperty = DependencyProperty.Register("ItemTextContent", typeof(string), typeof(ListBoxItemClickWPF),
             new PropertyMetadata(null, (d, e) => ((ListBoxItemClickWPF)d).ShowText = (string)e.NewValue));
         /// <summary>过滤条件的字段名 (029's advanced filter keeps only chips that carry one)</summary>
