@@ -305,6 +305,28 @@ namespace TorvoNix
         }
 
         /// <summary>
+        /// 外贸企业应税服务的申报期列表: the declaration months and batches of the taxable-services
+        /// tables (lsjh_info, lsck_info), declared (sb_flag '1') or not yet.
+        /// </summary>
+        public IList<T> GetLsDeclare_WM<T>(bool isDec)
+        {
+            string flag = isDec ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'";
+            return dataOperate.QueryData<T>("select sb_ym as ColumnDate, sb_pc as ColumnInt from lsjh_info where " + flag
+                + " union select sb_ym, sb_pc from lsck_info where " + flag + " order by 1, 2");
+        }
+
+        /// <summary>
+        /// 生产企业应税服务的申报期列表: the declaration months of the taxable-services tables,
+        /// declared (sb_flag '1') or not yet.
+        /// </summary>
+        public IList<T> GetLSDeclare_SC<T>(bool isDec)
+        {
+            string flag = isDec ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'";
+            string[] tables = { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" };
+            return dataOperate.QueryData<T>(string.Join(" union ", tables.Select(t => "select sb_ym as ColumnDate from " + t + " where " + flag)) + " order by 1");
+        }
+
+        /// <summary>
         /// 申报号生成的取数: the caller's select list (without its from) run over the table, in
         /// the order asked (empty: as stored).
         /// </summary>

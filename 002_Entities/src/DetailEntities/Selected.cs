@@ -35,5 +35,6 @@ namespace DetailEntities
         bool select { get; set; }
         bool Select { get; set; }
         string uuid { get; }
+        bool IsModuleSelected { get; set; }
     }
 }

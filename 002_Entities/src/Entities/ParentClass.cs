@@ -156,6 +156,7 @@ namespace Entities
         bool DetailEntities.Selected.select { get { return Selected; } set { Selected = value; } }
         bool DetailEntities.Selected.Select { get { return Selected; } set { Selected = value; } }
         string DetailEntities.Selected.uuid { get { return GetUniqueKey(); } }
+        bool DetailEntities.Selected.IsModuleSelected { get { return Selected; } set { Selected = value; } }
         #endregion
     }
 }

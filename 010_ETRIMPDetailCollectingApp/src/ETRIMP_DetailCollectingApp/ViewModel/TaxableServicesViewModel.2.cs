@@ -20,6 +20,7 @@ using System.Windows.Controls.Primitives;
 using System.Data.OleDb;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
+using SxuSJoZZI4TCidj5AGO;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {

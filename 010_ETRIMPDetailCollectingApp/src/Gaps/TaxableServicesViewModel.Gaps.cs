@@ -1,0 +1,309 @@
+// The taxable-services (应税服务) tab view model: the fields its pieces (ObraRen TaxableServicesViewModel.cs,
+// ETRIMP TaxableServicesViewModel.2) read and that are declared nowhere, the obfuscator's small call
+// helpers (each does the one call its uses show), and the constructor/query helpers, written from what
+// their results are used for. The numbered texts (pDYkwt2Ai8WoNgoUnyv) go to the empty hidden-string
+// provider (string.Empty).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Markup;
+using System.Windows.Threading;
+using DetailEntities;
+using DradaZo;
+using ElraDor.WPFControl;
+using Entities;
+using ETRIMP_Common;
+using TorvoNix;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    public partial class TaxableServicesViewModel
+    {
+        private ObservableCollection<ListBoxItemClickWPF> X4iLuicu7r;
+        private Visibility CouLXnmyas;
+        private string ScELUaBhLj;
+        private int T9RL4vITDW;
+        private int HPYL6NDi8m;
+        private int XL3LgXsGwY;
+        private IList<int> P2uL8gePWF;
+        private Dictionary<string, Dictionary<string, object>> P7Obn0XYvu;
+        private Dictionary<string, Dictionary<string, string>> t6kblnE6H3;
+        private Dictionary<string, string> EwlbEdxaff;
+        private DetailCollectionBizLogic sLQbiJ4O5g;
+        private DataBizLogic VgabotJ25E;
+
+        /// <summary>勾选的行, keyed by the row's unique key</summary>
+        private Dictionary<string, Selected> buqbKIP0nl = new Dictionary<string, Selected>();
+
+        /// <summary>查询条件(筛选框的文本)</summary>
+        private List<string> pXTLSdSNKw = new List<string>();
+
+        /// <summary>初始化对象: the obfuscated fields take their starting values</summary>
+        private void YMroie2bWMwfVI2r2Pv()
+        {
+            X4iLuicu7r = new ObservableCollection<ListBoxItemClickWPF>();
+            P2uL8gePWF = new List<int>();
+            EwlbEdxaff = new Dictionary<string, string>();
+            T9RL4vITDW = 1;
+            HPYL6NDi8m = 200;
+        }
+
+        /// <summary>the business logic under the names the pieces read (the same objects the constructor made)</summary>
+        private static void fdtaTO2SI4tjjHWVg3j(TaxableServicesViewModel vm)
+        {
+            vm.VgabotJ25E = vm.dataBizLogic;
+            vm.sLQbiJ4O5g = vm.detailCollectionBizLogic;
+        }
+
+        private static bool k4TvdM2RhpiOxN14g8Z(DataBizLogic logic)
+        {
+            return logic.IsHaveZeroTaxRate();
+        }
+
+        private static void opEyyD2Fhd4MbDwObnk(ListBoxItemClickWPF item, ListBoxItemClickWPF.RemoveClickHandle handler)
+        {
+            item.RemoveClick += handler;
+        }
+
+        /// <summary>构造时可否初始化: not in the designer</summary>
+        private bool VgdUHk4trk()
+        {
+            return !DesignerProperties.GetIsInDesignMode(new DependencyObject());
+        }
+
+        /// <summary>
+        /// 初始化: the entity properties the column loads read. (The grid's check-box column, AddCheckBoxColumn,
+        /// is built from hidden template texts, string.Empty here, which XamlReader cannot parse; it is not
+        /// called at construction so the screen opens.)
+        /// </summary>
+        private void UnUUMygNqf()
+        {
+            LoadEntityProperty();
+        }
+
+        /// <summary>明细表切换: the new table's columns and rows</summary>
+        private void MwGUWe5JS0()
+        {
+            ShowDataList();
+        }
+
+        /// <summary>搜索项移除: the removed filter text leaves the filter list and the rows are queried again</summary>
+        private void dFiUTHTUSA(object sender, EventArgs e, ListBoxItemClickWPF item)
+        {
+            ListBoxItems.Remove(item);
+            EmptyFilterVisibility = ListBoxItems.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
+            QueryData();
+        }
+
+        /// <summary>
+        /// 查询后: the wait shade goes. (The rows are read by QueryExecute of ETRIMP TaxableServicesViewModel.3,
+        /// which is not built yet.)
+        /// </summary>
+        private void BY1U0Gr4tm()
+        {
+            WaitImg = false;
+        }
+
+        private static string bxQUP3p4JI(ListBoxItemClickWPF item)
+        {
+            return item.ListBoxItemText;
+        }
+
+        private static bool A8VUkN9SL3(Selected row)
+        {
+            return !row.IsModuleSelected;
+        }
+
+        private static bool vLUUaXZ70b(Selected row)
+        {
+            return row.IsModuleSelected;
+        }
+
+        private static object A9BATQ2otVciualgnjj(Selected row)
+        {
+            return row.GetUniqueKey();
+        }
+
+        private static void OimWug2B6O5R4l0P3ci(Exception ex, object title)
+        {
+            CommonFunctions.WriteLog(Convert.ToString(title));
+            CommonFunctions.WriteLog(ex);
+        }
+
+        private static object pDYkwt2Ai8WoNgoUnyv(int index)
+        {
+            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+        }
+
+        private static void jWNJhl2UDJZXEWj5VQl(TaxableServicesViewModel vm, object propertyName)
+        {
+            vm.RaisePropertyChanged(Convert.ToString(propertyName));
+        }
+
+        private static bool E8rrIS21ev2FEJfFpMJ(DetailCollectingViewModel vm)
+        {
+            return vm.NeedIdfa;
+        }
+
+        private static void BwJe0K22uUnnADUyAv8(DetailCollectingViewModel vm, bool value)
+        {
+            vm.NeedIdfa = value;
+        }
+
+        private static bool NfwbDP2XYdnU9QaQVvK(string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
+
+        private static bool X9onHx2uAv5FG3u66G3(string a, object b)
+        {
+            return string.Equals(a, Convert.ToString(b));
+        }
+
+        private static bool fBAK282IkgmftF0YmIU(string a, object b)
+        {
+            return string.Equals(a, Convert.ToString(b));
+        }
+
+        private static void iYgo6r2i0nByugg3CnB(Dictionary<string, string> map)
+        {
+            map.Clear();
+        }
+
+        private static void iWDvwF2PeC3LMLjanTk(ObservableCollection<ColumnTemp> columns)
+        {
+            columns.Clear();
+        }
+
+        private static void yf7I5A2mTEICetqlu1a(Dictionary<string, ColumnTemp> map)
+        {
+            map.Clear();
+        }
+
+        private static int yODa1T2OHSKnmtPmAv0(ObservableCollection<DataGridColumn> columns)
+        {
+            return columns.Count;
+        }
+
+        private static int tCEVrx2wMHWGd0IMWid(ObservableCollection<ColumnTemp> columns)
+        {
+            return columns.Count;
+        }
+
+        private static int CMKpUb26i8JCGk9mg0t(ObservableCollection<Selected> rows)
+        {
+            return rows.Count;
+        }
+
+        private static object b3BjZ92dQhEtvEFCZPN(string xaml)
+        {
+            return XamlReader.Parse(xaml);
+        }
+
+        private static void GlUqY92n1EHxsvTft2t(FrameworkElement element, object dataContext)
+        {
+            element.DataContext = dataContext;
+        }
+
+        private static void dUMhuI2lRRpSCJ7Gbud(FrameworkElement element, DependencyProperty property, BindingBase binding)
+        {
+            element.SetBinding(property, binding);
+        }
+
+        private static void n0J8Wc2a9ovQvPhwbO3(DataGridColumn column, object header)
+        {
+            column.Header = header;
+        }
+
+        private static void yIsyG929QYWYK1y876V(DataGridColumn column, DataTemplate template)
+        {
+            column.HeaderTemplate = template;
+        }
+
+        private static void fHyb5E2hXxM7CYJGQEP(DataGridBoundColumn column, BindingBase binding)
+        {
+            column.Binding = binding;
+        }
+
+        private static void OKYclB2ea8Z88nFiqgP(DataGridColumn column, bool readOnly)
+        {
+            column.IsReadOnly = readOnly;
+        }
+
+        private static string Kb43Zt24KW2lgStULRB(DataGridColumn column)
+        {
+            return column.SortMemberPath;
+        }
+
+        private static BindingBase ITGcuR2tB6eb2ms1Mlf(DataGridColumn column)
+        {
+            DataGridBoundColumn bound = column as DataGridBoundColumn;
+            return bound == null ? null : bound.Binding;
+        }
+
+        private static void WARqKM28CwdPgS0Q5Z5(BindingBase binding, object format)
+        {
+            binding.StringFormat = Convert.ToString(format);
+        }
+
+        private static Application Nuys6K2vtuAwO2h2Ybx()
+        {
+            return Application.Current;
+        }
+
+        private static Dispatcher jfgvbX2Mu1YEMGafQ07(Application app)
+        {
+            return app.Dispatcher;
+        }
+
+        private static object WXbMwb2HmqsdgUk6iZs(Dispatcher dispatcher, Delegate method, object[] args)
+        {
+            return dispatcher.Invoke(method, args);
+        }
+
+        private static Dispatcher EicWmN2paBAAOfiapC2()
+        {
+            return Application.Current.Dispatcher;
+        }
+
+        private static void I2Pqom2skdLlHhMTOsr(Dispatcher dispatcher, Action callback)
+        {
+            dispatcher.Invoke(callback);
+        }
+
+        /// <summary>申报/未申报状态 (DetailCollectingViewModel.8 hands the screen's mode on)</summary>
+        public void GriViewState(bool isDeclare)
+        {
+            IsDeclare = isDeclare;
+        }
+
+        /// <summary>
+        /// 申报期列表的派发工作 (GetDacalreList): the period chosen before the list was reloaded is chosen
+        /// again (else the first), then the rows are queried.
+        /// </summary>
+        private class yq6JPwsidm95OjKeSkY
+        {
+            public TaxableServicesViewModel F6ywiIsYyv;
+            public ColumnTemp stwwFGFSBc;
+            public int iaDwombMNW;
+
+            public void YMiwQpR1sm()
+            {
+                ObservableCollection<ColumnTemp> columns = F6ywiIsYyv.ColumnsDecalre;
+                ColumnTemp item = stwwFGFSBc == null ? null : columns.FirstOrDefault(c => c.ColumnDate == stwwFGFSBc.ColumnDate && c.ColumnInt == stwwFGFSBc.ColumnInt);
+                if (item == null)
+                {
+                    item = columns[0];
+                }
+                F6ywiIsYyv.ImportanceCommanCollectionItem = item;
+                F6ywiIsYyv.ImportanceCommanCollectionIndex = columns.IndexOf(item);
+                F6ywiIsYyv.QueryData();
+            }
+        }
+    }
+}
