@@ -335,5 +335,9 @@ namespace Entities.PlatFormEntities
         public string REQUEST_INVOICE_NSRSBH { get; set; }
         public string REQUEST_INVOICE_PERSON { get; set; }
         public string ysmj { get; set; }
+        /// <summary>
+        /// 检验检疫企业代码 (the code the invoice screens show as the seller's registration number)
+        /// </summary>
+        public string ECIQEntpCode { get; set; }
     }
 }

@@ -118,6 +118,7 @@ namespace Entities
         public bool IsSelected { get { return Selected; } set { Selected = value; } }
         public bool IsChecked { get { return Selected; } set { Selected = value; } }
         public bool Checked { get { return Selected; } set { Selected = value; } }
+        public bool CheckBoxChecked { get { return Selected; } set { Selected = value; } }
 
         /// <summary>
         /// 记下行键(主键值)

@@ -24,6 +24,12 @@ namespace ElraDor.LogTools
             Error(ex, source == null ? string.Empty : source.FullName);
         }
 
+        /// <summary>Logs an exception under the text naming where it was caught.</summary>
+        public static void WriteError(string source, Exception ex)
+        {
+            Error(ex, source);
+        }
+
         public static void Error(Exception ex, string message)
         {
             CommonFunctions.WriteExceptionLog(ex, message);

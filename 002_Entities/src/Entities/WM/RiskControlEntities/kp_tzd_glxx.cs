@@ -585,6 +585,9 @@ namespace Entities.WM.RiskControlEntities
 	
         #region 调用方使用的列
         private string _AddedTaxInvoice;
+        private decimal _Amount;
+        private string _matching_status;
+        private string _matching_msg;
         private decimal _Amount_Final;
         private bool _BSelected;
         private int _CYC;
@@ -755,9 +758,9 @@ namespace Entities.WM.RiskControlEntities
         private decimal _tsje;
         private bool _tycflag;
         private string _tzd_id;
-        private string _tzd_je;
+        private decimal? _tzd_je;
         private string _tzd_no;
-        private string _tzd_zje;
+        private decimal? _tzd_zje;
         private string _tzdbh;
         private string _update_op_id;
         private DateTime? _update_time;
@@ -777,7 +780,7 @@ namespace Entities.WM.RiskControlEntities
         private string _yjfhrq;
         private string _yjwctime;
         private decimal _yshj;
-        private string _yspsl;
+        private decimal _yspsl;
         private string _zcxlh;
         private string _zffs;
         private string _zqbmbh;
@@ -788,6 +791,9 @@ namespace Entities.WM.RiskControlEntities
         private string _zzqyhyx;
         private string _zztymc;
         public string AddedTaxInvoice { get { return _AddedTaxInvoice; } set { _AddedTaxInvoice = value; this.NotifyPropertyChanged("AddedTaxInvoice"); } }
+        public string matching_status { get { return _matching_status; } set { _matching_status = value; this.NotifyPropertyChanged("matching_status"); } }
+        public string matching_msg { get { return _matching_msg; } set { _matching_msg = value; this.NotifyPropertyChanged("matching_msg"); } }
+        public decimal Amount { get { return _Amount; } set { _Amount = value; this.NotifyPropertyChanged("Amount"); } }
         public decimal Amount_Final { get { return _Amount_Final; } set { _Amount_Final = value; this.NotifyPropertyChanged("Amount_Final"); } }
         public bool BSelected { get { return _BSelected; } set { _BSelected = value; this.NotifyPropertyChanged("BSelected"); } }
         public int CYC { get { return _CYC; } set { _CYC = value; this.NotifyPropertyChanged("CYC"); } }
@@ -958,9 +964,9 @@ namespace Entities.WM.RiskControlEntities
         public decimal tsje { get { return _tsje; } set { _tsje = value; this.NotifyPropertyChanged("tsje"); } }
         public bool tycflag { get { return _tycflag; } set { _tycflag = value; this.NotifyPropertyChanged("tycflag"); } }
         public string tzd_id { get { return _tzd_id; } set { _tzd_id = value; this.NotifyPropertyChanged("tzd_id"); } }
-        public string tzd_je { get { return _tzd_je; } set { _tzd_je = value; this.NotifyPropertyChanged("tzd_je"); } }
+        public decimal? tzd_je { get { return _tzd_je; } set { _tzd_je = value; this.NotifyPropertyChanged("tzd_je"); } }
         public string tzd_no { get { return _tzd_no; } set { _tzd_no = value; this.NotifyPropertyChanged("tzd_no"); } }
-        public string tzd_zje { get { return _tzd_zje; } set { _tzd_zje = value; this.NotifyPropertyChanged("tzd_zje"); } }
+        public decimal? tzd_zje { get { return _tzd_zje; } set { _tzd_zje = value; this.NotifyPropertyChanged("tzd_zje"); } }
         public string tzdbh { get { return _tzdbh; } set { _tzdbh = value; this.NotifyPropertyChanged("tzdbh"); } }
         public string update_op_id { get { return _update_op_id; } set { _update_op_id = value; this.NotifyPropertyChanged("update_op_id"); } }
         public DateTime? update_time { get { return _update_time; } set { _update_time = value; this.NotifyPropertyChanged("update_time"); } }
@@ -980,7 +986,7 @@ namespace Entities.WM.RiskControlEntities
         public string yjfhrq { get { return _yjfhrq; } set { _yjfhrq = value; this.NotifyPropertyChanged("yjfhrq"); } }
         public string yjwctime { get { return _yjwctime; } set { _yjwctime = value; this.NotifyPropertyChanged("yjwctime"); } }
         public decimal yshj { get { return _yshj; } set { _yshj = value; this.NotifyPropertyChanged("yshj"); } }
-        public string yspsl { get { return _yspsl; } set { _yspsl = value; this.NotifyPropertyChanged("yspsl"); } }
+        public decimal yspsl { get { return _yspsl; } set { _yspsl = value; this.NotifyPropertyChanged("yspsl"); } }
         public string zcxlh { get { return _zcxlh; } set { _zcxlh = value; this.NotifyPropertyChanged("zcxlh"); } }
         public string zffs { get { return _zffs; } set { _zffs = value; this.NotifyPropertyChanged("zffs"); } }
         public string zqbmbh { get { return _zqbmbh; } set { _zqbmbh = value; this.NotifyPropertyChanged("zqbmbh"); } }

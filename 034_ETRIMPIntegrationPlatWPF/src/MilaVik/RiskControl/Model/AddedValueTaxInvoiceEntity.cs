@@ -436,6 +436,40 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
             }
         }
 
+        private bool _spsl;
+        /// <summary>
+        /// 数量是否有误
+        /// </summary>
+        public bool spsl
+        {
+            get
+            {
+                return _spsl;
+            }
+            set
+            {
+                _spsl = value;
+                RaisePropertyChanged("spsl");
+            }
+        }
+
+        private bool _spbm;
+        /// <summary>
+        /// 商品编码是否有误
+        /// </summary>
+        public bool spbm
+        {
+            get
+            {
+                return _spbm;
+            }
+            set
+            {
+                _spbm = value;
+                RaisePropertyChanged("spbm");
+            }
+        }
+
         /// <summary>
         /// A public parameterless constructor lets callers and binding code create instances
         /// without arguments. All values then stay at their false defaults.

@@ -27,7 +27,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// <summary>
     /// 风险管控页面的ViewModel
     /// </summary>
-    public class RiskControlViewModel : ObservableObject
+    public partial class RiskControlViewModel : ObservableObject
     {
 
         /// <summary>

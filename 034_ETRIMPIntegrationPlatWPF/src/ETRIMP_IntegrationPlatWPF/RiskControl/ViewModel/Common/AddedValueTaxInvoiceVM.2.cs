@@ -142,7 +142,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
             // InvoiceNotificationViewModel; any other type throws InvalidCastException.
             if (CurrentStatus == Common.CurrentStatus.Ywsjpf)
             {
-                foreach (var item in ((InvoiceNotificationViewModel)RiskControlViewModel.Instence.CurrentViewModel).Bgd_noSumQnt)
+                foreach (var item in ((InvoiceNotificationViewModel)RiskControlViewModel.Instence.BaseViewModel).Bgd_noSumQnt)
                 {
                     if (item.Key == BottomDoubleSelectItemKp_tzd.bgd_no && BottomDoubleSelectItemKp_tzd.spsl > item.Value)
                     {

@@ -7,6 +7,7 @@ using ETRIMP_IntegrationPlatWPF.RiskControl.Model;
 using ElraDor.WPFWindow;
 using System.Data;
 using ElraDor.Helper;
+using LogHelper = ElraDor.LogTools.LogHelper;
 using ElraDor.Interactivity;
 using DradaZo;
 using ETRIMP_Common;

@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
 
          if (DataGridOneItemsSource.Count > 0)
          {
-            this.DialogResult = true;
+            this.DlgResult = true;
             return;
          }
 
@@ -80,9 +80,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
       {
          try
          {
-            if (param.CommandParameter is TextBox)
+            if (param.Parameter is TextBox)
             {
-               TextBox textBox = (TextBox)param.CommandParameter;
+               TextBox textBox = (TextBox)param.Parameter;
                if (CurrentStatus == ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common.CurrentStatus.Add ||
                    CurrentStatus == ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common.CurrentStatus.Hztx)
                {

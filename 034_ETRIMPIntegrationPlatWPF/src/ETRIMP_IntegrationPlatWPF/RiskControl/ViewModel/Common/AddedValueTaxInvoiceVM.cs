@@ -101,29 +101,29 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
             DOx6Dg7Q4Tr = true;
             KYS6DR5BP1M = true;
             QbS6DtSKP9m = true;
-            Qp46DdORU4L = Visibility.Collapsed;
-            xWQ6DOWHS0u = Visibility.Collapsed;
+            _InvoiceVisibility = Visibility.Collapsed;
+            _InvoiceHztxVisibility = Visibility.Collapsed;
             // MenuTag starts as an empty string rather than null.
             MenuTag = "";
-            g4b6DK4CxAK = new zzsfp();
+            _DataEntity = new zzsfp();
             // The row collection and the SelectedDC dictionary start empty rather than null, so
             // select-all and delete can run on a freshly opened invoice.
-            iUj6Ds4SuV5 = new ObservableCollection<kp_tzd_glxx>();
-            ESe6DmyF6qU = new kp_tzd_glxx();
-            CYb6D7uPlVI = new kp_tzd_glxx();
-            esq6D5FuHFL = new kp_tzd_glxx();
+            _DeclarationsCollection = new ObservableCollection<kp_tzd_glxx>();
+            _BottomDoubleSelectItemKp_tzd = new kp_tzd_glxx();
+            _BottomDoubleSelectItemKp_tzd2 = new kp_tzd_glxx();
+            _BottomDoubleSelectItem = new kp_tzd_glxx();
             SelectedDC = new Dictionary<string, kp_tzd_glxx>();
-            gaX6DPFPpL5 = new Entities.PlatFormEntities.EnterpriceRDXXEntity();
+            _rdxx = new Entities.PlatFormEntities.EnterpriceRDXXEntity();
             // The four name and tax-number fields start as empty strings, so their getters never
             // return null before a value is loaded.
             YJe6D41PtZ5 = string.Empty;
             LLx6Dj4Idd5 = string.Empty;
             bV76DyEpUvG = string.Empty;
             fy06DnhYwxt = string.Empty;
-            gar6D0fVieJ = new ghs();
-            ExZ6DbX4aDu = Visibility.Collapsed;
-            aZ96DlGdm9W = Visibility.Collapsed;
-            xeP6Dr9ip7M = Visibility.Collapsed;
+            _ghsData = new ghs();
+            _BottomVisibility = Visibility.Collapsed;
+            _BtnModifyVisibility = Visibility.Collapsed;
+            _BtnDeleteVisibility = Visibility.Collapsed;
             ISD6DW67apH = new Dictionary<string, string>();
             X5Z6DxkhUu7 = new Dictionary<string, Dictionary<string, object>>();
 

@@ -79,7 +79,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     /// Declared order fixes each value's integer: Add is 0, View 1, Edit 2, Hztx 3, ViewZzsfp 4,
     /// ViewKp_tzd 5; insert new states at the end so stored or compared numbers keep their meaning.
     /// </summary>
-    public enum CurrentStatus { Add, View,Edit,Hztx,ViewZzsfp,ViewKp_tzd };
+    public enum CurrentStatus { Add, View,Edit,Hztx,ViewZzsfp,ViewKp_tzd, Sbcz, Ywsjpf };
 }namespace ETRIMP_IntegrationPlatWPF.Model
 {
     

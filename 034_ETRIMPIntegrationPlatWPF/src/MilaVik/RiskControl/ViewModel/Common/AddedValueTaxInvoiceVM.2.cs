@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using ElraDor.WPFWindow;
 using Entities;
 using DradaZo;
+using LogHelper = ElraDor.LogTools.LogHelper;
 using Microsoft.Win32;
 using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
@@ -92,8 +93,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                     else if (rdxx != null && rdxx.Count() > 0)//卖方            购买方开具增值税发票
                     {
                         this.rdxx = rdxx[0];
-                        this.AddressPhone = this.rdxx.Address + "电话" + this.rdxx.Telephone;
-                        this.KhhAndNumber = this.rdxx.EnterpriseBank + "账号" + this.rdxx.EnterpriseBankAccount;
+                        this.AddressPhone = this.rdxx.address + "电话" + this.rdxx.tel;
+                        this.KhhAndNumber = this.rdxx.bkname + "账号" + this.rdxx.acc_no;
                         DataEntity.gf_addr_phone = WpfHelper.GetProName();
 
                     }
@@ -107,8 +108,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                         if (rdxx != null && rdxx.Count() > 0)
                         {
                             this.rdxx = rdxx[0];
-                            this.XfAddressPhone = this.rdxx.Address + "电话" + this.rdxx.Telephone;
-                            this.XfKhhAndNumber = this.rdxx.EnterpriseBank + "账号" + this.rdxx.EnterpriseBankAccount;
+                            this.XfAddressPhone = this.rdxx.address + "电话" + this.rdxx.tel;
+                            this.XfKhhAndNumber = this.rdxx.bkname + "账号" + this.rdxx.acc_no;
                         }
                     }
                     else
@@ -241,9 +242,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                     if (rdxx != null && rdxx.Count() > 0)
                     {
                         this.rdxx = rdxx[0];
-                        this.XfAddressPhone = this.rdxx.Address + "电话" + this.rdxx.Telephone;
-                        this.XfKhhAndNumber = this.rdxx.EnterpriseBank + "账号" + this.rdxx.EnterpriseBankAccount;
-                        this.ghsName = this.rdxx.EnterpriseName;
+                        this.XfAddressPhone = this.rdxx.address + "电话" + this.rdxx.tel;
+                        this.XfKhhAndNumber = this.rdxx.bkname + "账号" + this.rdxx.acc_no;
+                        this.ghsName = this.rdxx.name;
                         this.ghs_Nsrdj_no = this.rdxx.ECIQEntpCode;
                         DataEntity.gf_addr_phone = WpfHelper.GetProName();
                     }

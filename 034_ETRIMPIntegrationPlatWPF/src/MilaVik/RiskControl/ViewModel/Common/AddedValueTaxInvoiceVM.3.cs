@@ -132,7 +132,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                     // The header and all line statements are collected first and run together in
                     // one call, so nothing is executed until the whole list is built.
                     result = _bizLogic.UserDefineExecute(list);
-                    ((InvoiceNotificationViewModel)(RiskControlViewModel.Instence)).YscKpData.Add(kp_tzd_no);
+                    ((InvoiceNotificationViewModel)(RiskControlViewModel.Instence.BaseViewModel)).YscKpData.Add(kp_tzd_no);
 
                 }
                 else if (CurrentStatus == CurrentStatus.Hztx)
@@ -159,7 +159,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                         }
                     }
                     result = _bizLogic.UserDefineExecute(list);
-                    ((InvoiceNotificationViewModel)(RiskControlViewModel.Instence)).YscKpHzdData.Add(kpid);
+                    ((InvoiceNotificationViewModel)(RiskControlViewModel.Instence.BaseViewModel)).YscKpHzdData.Add(kpid);
 
                 }
                 // The flag is cleared and the page is left only when the save reports success; on
@@ -199,7 +199,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
             int mismatchCount = 0;//商品编码不一致条数
             // The checked lines come from the shared notification view model, not from this view
             // model's own DeclarationsCollection.
-            IEnumerable<ParentClass> dd = ((InvoiceNotificationViewModel)(RiskControlViewModel.Instence)).DeclarationsCollection.Where(s => s.CheckBoxChecked == true);
+            IEnumerable<ParentClass> dd = ((InvoiceNotificationViewModel)(RiskControlViewModel.Instence.BaseViewModel)).DeclarationsCollection.Where(s => s.CheckBoxChecked == true);
             foreach (kp_tzd_glxx item in DeclarationsCollection)
             {
                 if (item.Amount > 0)

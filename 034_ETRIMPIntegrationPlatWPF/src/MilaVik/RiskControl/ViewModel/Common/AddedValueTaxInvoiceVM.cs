@@ -328,13 +328,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                     {
                         // rdxx is read through the property right after the field was set, so it
                         // holds the same value just checked for null.
-                        ghsName = rdxx.qymc;
-                        ghs_Nsrdj_no = rdxx.nsrdzdm;
+                        ghsName = rdxx.name;
+                        ghs_Nsrdj_no = rdxx.nsrdj_no;
                     }
                     else
                     {
-                        gf_Name = rdxx.qymc;
-                        gf_nsrdj_no = rdxx.nsrdzdm;
+                        gf_Name = rdxx.name;
+                        gf_nsrdj_no = rdxx.nsrdj_no;
                     }
                 }
                 RaisePropertyChanged("rdxx");
