@@ -8,6 +8,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
     public class bnsh_erpErrorEntity : ElraDor.Helper.ObservableObject
     {
 
+        /// <summary>
+        /// 字段权限设置（FielAuthorityHelper 读出）
+        /// </summary>
+        System.Collections.Generic.List<ETRIMP_BusinessLogic.Helper.FiledAuthorityEntity> WZ_AllBuildWayCollection = new System.Collections.Generic.List<ETRIMP_BusinessLogic.Helper.FiledAuthorityEntity>();
+
+        /// <summary>
+        /// 字段是否在权限设置中启用（未列出的字段不启用）
+        /// </summary>
+        bool IsuseCollectionAuthority(string fieldName)
+        {
+            return WZ_AllBuildWayCollection.Exists(a => a.FieldName == fieldName && a.IsUse);
+        }
+
         bool _sb_id;
         public bool sb_id
         {

@@ -27,8 +27,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.ExchangeEarnings
             // Height is measured at the widest allowed content width with unlimited height. Taking
             // the minimum keeps MinHeight from exceeding MaxHeight, since WPF lets MinHeight win
             // over MaxHeight.
-            this.MinHeight = Math.Min(this.MaxHeight, ControlsHelper.GetVisualChild<TabControl>(this).GetMaxSize
-                (new Size(this.MaxContentWidth,Double.PositiveInfinity),new Size(0,120)).Height);
+            this.MinHeight = Math.Min(this.MaxHeight, ControlsHelper.GetMaxSize(ControlsHelper.GetVisualChild<TabControl>(this),
+                new Size(this.MaxContentWidth,Double.PositiveInfinity),new Size(0,120)).Height);
         }
 
         private void sh_date_CalendarClosed(object sender, RoutedEventArgs e)
