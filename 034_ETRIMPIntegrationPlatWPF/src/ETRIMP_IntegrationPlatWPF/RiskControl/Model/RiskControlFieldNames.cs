@@ -86,3 +86,30 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.WM.Entities
+{
+    /// <summary>
+    /// 邮政收据（yzsj）的列名：收据录入窗口（ModifyOrAddPostReceiptVM）按列名调整必填项
+    /// </summary>
+    public static class yzsj
+    {
+        public const string yzsj_idFiled = "yzsj_id";
+        public const string yzsj_bgFiled = "yzsj_bg";
+        public const string yzsj_djbFiled = "yzsj_djb";
+        public const string yzsj_jcbFiled = "yzsj_jcb";
+        public const string yzsj_sjrqFiled = "yzsj_sjrq";
+        public const string yzsj_yzdFiled = "yzsj_yzd";
+    }
+}
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
+{
+    /// <summary>
+    /// 字段定义中“否”的取值（与其它录入窗口写入 IsRequired 的 "0" 相同）
+    /// </summary>
+    public static class ETRIMP_Settings
+    {
+        public const string No = "0";
+    }
+}

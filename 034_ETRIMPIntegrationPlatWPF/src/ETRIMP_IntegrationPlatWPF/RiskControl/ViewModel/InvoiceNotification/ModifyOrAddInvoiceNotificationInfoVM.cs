@@ -184,7 +184,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                 int totalRowCount = 0;
                 DeclarationsCollection = new ObservableCollection<ParentClass>(
                     _bizLogic.QueryAndPagingGroupBy<Entities.WM.RiskControlEntities.kp_tzd_glxx>(RiskControlQuerySQLCommon.KpTzdGlxxQuery, "  and cast(A.kp_tzd_id as VARCHAR)='" + SqlText(DataEntity.kp_tzd_id) + "' and A.deleteflag='0'",
-                        null, PageSize, PageCurrent, ref totalRowCount, null));
+                        null, PageSize, PageCurrent, out totalRowCount, null));
                 NMax = totalRowCount;
 
                 string param = " and kp_tzd_id='" + SqlText(DataEntity.kp_tzd_id) + "'";
