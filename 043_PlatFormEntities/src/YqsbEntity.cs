@@ -106,9 +106,8 @@ namespace Entities.PlatFormEntities
         [Property("Key")]
         public string yqsb_ID
         {
-            // The Key property marks this value as the record's unique key for the data layer. It
-            // has no setter, so callers cannot assign it through this property.
             get { return _yqsb_ID; }
+            set { _yqsb_ID = value; }
         }
 
         /// <summary>
@@ -153,9 +152,8 @@ namespace Entities.PlatFormEntities
         /// </summary>
         public string cmname
         {
-            // Read-only. The finance code name has no setter, unlike cmcode, which can only be
-            // set.
             get { return _cmname; }
+            set { _cmname = value; }
         }
 
         /// <summary>

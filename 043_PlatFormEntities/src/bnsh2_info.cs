@@ -123,6 +123,7 @@ namespace Entities.PlatFormEntities
                 {
                     return this._inv_no;
                 }
+                set { _inv_no = value; }
             }
 
             public DateTime jxs_date
@@ -149,6 +150,7 @@ namespace Entities.PlatFormEntities
                 {
                     return this._bicode;
                 }
+                set { _bicode = value; }
             }
 
             public string biname
@@ -157,6 +159,7 @@ namespace Entities.PlatFormEntities
                 {
                     return this._biname;
                 }
+                set { _biname = value; }
             }
 
             /// <summary>
@@ -283,6 +286,7 @@ namespace Entities.PlatFormEntities
                 {
                     return this._zm_type;
                 }
+                set { _zm_type = value; }
             }
 
             public DateTime? htsh_date

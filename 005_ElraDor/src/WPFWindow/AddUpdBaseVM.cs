@@ -312,6 +312,34 @@ namespace ElraDor.WPFWindow
         }
 
         protected Window thisWin;
+
+        /// <summary>弹出页面 (the name the overdue module's openers use for ThisWin)</summary>
+        public Window CurrentWindow
+        {
+            get { return thisWin; }
+            set { thisWin = value; }
+        }
+
+        /// <summary>是否逾期对账 (set by the overdue list's openers)</summary>
+        public bool IsYQDZ { get; set; }
+
+        /// <summary>编辑: takes the key of the record to edit; Init/BindData then load it</summary>
+        public void SetValue(ParentClass entity)
+        {
+            string keyName = entity == null ? null : entity.GetPrimaryKeyName();
+            object key = string.IsNullOrEmpty(keyName) ? null : entity.GetType().GetProperty(keyName).GetValue(entity, null);
+            KeyValue = key == null ? string.Empty : key.ToString();
+        }
+
+        /// <summary>加载数据 (Initial under the openers' names)</summary>
+        public void Init() { Initial(); }
+        public void BindData() { Initial(); }
+
+        /// <summary>a new dialog starts with every field enabled</summary>
+        protected void InitializeBaseVM(AddUpdBaseVM vm)
+        {
+            vm.IsAllEnabled = true;
+        }
         /// <summary>
         /// 数据是否已经加载
         /// </summary>
@@ -887,6 +915,12 @@ namespace ElraDor.WPFWindow
                 }
             }
             return dicEntiy;
+        }
+
+        /// <summary>全部字段校验 under the parameter names the market-procurement dialog passes (isAdd: report the errors)</summary>
+        protected bool BaseAllFiledCheck(object dataEntity, bool isAdd, ObservableObject errorEntity)
+        {
+            return BaseAllFiledCheck(dataEntity, isAdd, errorEntity, false, null);
         }
 
         /// <summary>

@@ -114,6 +114,7 @@ namespace Entities.PlatFormEntities.SC
         public System.DateTime sh_date  //SH_DATE
         {
             get { return _sh_date; }
+            set { _sh_date = value; }
         }
         private string _jhfscode_ID; //JHFSCODE_ID
         private string _jhfscode; //JHFSCODE

@@ -59,6 +59,7 @@ namespace Entities.PlatFormEntities.WM
         public string bnsh_ID
         {
             get { return _bnsh_ID; }
+            set { _bnsh_ID = value; }
         }
         /// <summary>
         /// Some properties here are read-only.
@@ -139,6 +140,7 @@ namespace Entities.PlatFormEntities.WM
         public string bnsh_yycd
         {
             get { return _bnsh_yycd; }
+            set { _bnsh_yycd = value; }
         }
         public string bnsh_yy
         {

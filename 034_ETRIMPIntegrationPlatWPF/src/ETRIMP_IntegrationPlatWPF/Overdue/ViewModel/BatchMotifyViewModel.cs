@@ -163,7 +163,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     }
 
                     string checkResult = null;
-                    new BatchModifying().CheckInputData(_xmlValueDict, value.SortMemberPath, ChangeToText, ref checkResult, "");
+                    new BatchModifying().CheckInputData(_xmlValueDict, value.SortMemberPath, ChangeToText, out checkResult, "");
                     ErrowText = checkResult;
                 }
                 _currentDataGridColumn = value;
@@ -187,7 +187,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     {
                         value = value.ToUpper();
                     }
-                    _batchModifying.CheckInputData(_xmlValueDict, SelectItem.SortMemberPath, value, ref checkResult, "");
+                    _batchModifying.CheckInputData(_xmlValueDict, SelectItem.SortMemberPath, value, out checkResult, "");
                     ErrowText = checkResult;
                 }
                 _changeToText = value;
@@ -533,7 +533,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             string errowMessage = null;
             // The column check is repeated here on the trimmed value, since the setter checked the
             // text before trimming.
-            var checkPassed = new BatchModifying().CheckInputData(_xmlValueDict, SelectItem.SortMemberPath, sbTemp, ref errowMessage, "");
+            var checkPassed = new BatchModifying().CheckInputData(_xmlValueDict, SelectItem.SortMemberPath, sbTemp, out errowMessage, "");
             if (!checkPassed)
             {
                 ErrowText = errowMessage;
@@ -558,7 +558,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 ProgressBarVisibility = Visibility.Visible;
                 _loadFlag = true;
                 //执行修改数据
-                editResult = _overDueLogic.EditData(_xmlValueDict, modifyItems, sortMemberPath, sbTemp, ref strTemp);
+                editResult = _overDueLogic.EditData(_xmlValueDict, modifyItems, sortMemberPath, sbTemp, out strTemp);
             });
 
             // The continuation runs whether or not EditData succeeded, and strTemp is filled
@@ -871,7 +871,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 _loadFlag = true;
                 // The raw _changeToText is sent, not a trimmed copy.
                 var result = _batchModifying.ModifyData(_xmlValueDict, ModifyList, sortMemberPath,
-                                                        _changeToText, true, null, ref strTemp);
+                                                        _changeToText, true, null, out strTemp);
                 if (result)
                 {
                     //关闭等待界面,切换主线程

@@ -4,6 +4,7 @@ using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.ResourceDic.Windows;
 using ElraDor.WPFWindow;
+using ElraDor.LogTools;
 using MahApps.Metro.Controls;
 using System;
 using System.Linq;

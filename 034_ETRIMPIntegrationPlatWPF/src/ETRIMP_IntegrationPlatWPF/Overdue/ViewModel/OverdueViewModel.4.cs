@@ -64,7 +64,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             // The header checkbox binds to this view model rather than to a row, so it reflects
             // IsAllSelected for the whole grid.
             chkColumns.HeaderBinding = new Binding("IsAllSelected") { Source = this };
-            chkColumns.SetHeaderCheckedEvent(CheckAll);
+            chkColumns.HeaderCommand = CheckAll;
             GridColumnsCollection.Add(chkColumns);
 
             foreach (var str in O6i62KZb8nO)
@@ -242,7 +242,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             // SelectionChanged bubbles up from child controls such as combo boxes inside cells;
             // only a change raised by the DataGrid itself clears the selection.
-            object gridType = ((SelectionChangedEventArgs)(exCommand.System_EventArgs)).OriginalSource;
+            object gridType = ((SelectionChangedEventArgs)(exCommand.EventArgs)).OriginalSource;
             if (gridType.GetType() != typeof(DataGrid))
                 return;
 

@@ -23,7 +23,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 			{
 				// Rows are ticked before the query, so the visible checkboxes change even when
 				// fetching fails.
-				WuxxInfoRightList.ToList().ForEach(item => item.IsSelect = bl);
+				WuxxInfoRightList.ToList().ForEach(item => item.IsSelected = bl);
 				var tempRevokeList = new ObservableCollection<ParentClass>();
 				if (bl)
 				{
@@ -49,7 +49,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 					{
 						// Add throws on a duplicate key; SelectedDC is cleared just above, so
 						// repeated IDs can only come from the fetched page itself.
-						SelectedDC.Add(item.GetID(), item);
+						SelectedDC.Add(item.GetPrimaryKeyValue(), item);
 						ToAddToSelectedDC(item);
 					}
 				}
@@ -78,11 +78,11 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 		{
 			// A list with no rows never counts as all selected; when it is empty, neither branch
 			// runs and IsAllSelected keeps its previous value.
-			if (WuxxInfoRightList.Count(item => !item.IsSelect) == 0 && WuxxInfoRightList.Count > 0)
+			if (WuxxInfoRightList.Count(item => !item.IsSelected) == 0 && WuxxInfoRightList.Count > 0)
 			{
 				IsAllSelected = true;
 			}
-			else if (WuxxInfoRightList.Count(item => !item.IsSelect) > 0)
+			else if (WuxxInfoRightList.Count(item => !item.IsSelected) > 0)
 			{
 				IsAllSelected = false;
 			}
@@ -102,7 +102,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 			var firstValue = first.Value.ToString();
 			foreach (var item in SelectedDC)
 			{
-				bllist.Add(string.Format("A('{0}','{1}','{2}')", dxx62Sap3BI, firstValue, item.Value.GetID()));
+				bllist.Add(string.Format("A('{0}','{1}','{2}')", dxx62Sap3BI, firstValue, item.Value.GetPrimaryKeyValue()));
 			}
 			rk462AfEx4S.DeleteWuXXInfo(bllist);
 			// Replaces SelectedDC with a new dictionary rather than clearing it, and resets the

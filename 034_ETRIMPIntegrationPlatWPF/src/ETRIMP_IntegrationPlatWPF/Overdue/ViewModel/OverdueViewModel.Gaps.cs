@@ -1,0 +1,283 @@
+// Members of the overdue page that its pieces call and that stand nowhere: the obfuscated fields
+// (current business type, table, condition, column settings, logic object), the command handlers
+// the first piece binds, and the steps of the left-out pieces the built ones call (Query,
+// RefreshCollectionWuxx). Written from their callers.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using DradaZo;
+using Entities;
+using Entities.PlatFormEntities;
+using ETRIMP_BusinessLogic;
+using ElraDor.Helper;
+using ElraDor.Interactivity;
+using ElraDor.ResourceDic.Windows;
+using ElraDor.WPFWindow;
+using MahApps.Metro.Controls;
+
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
+{
+    public partial class OverdueViewModel : ObservableObject
+    {
+        /// <summary>the hub shows the page through the shared instance, so it exists from the start</summary>
+        static OverdueViewModel()
+        {
+            instance = new OverdueViewModel();
+        }
+
+        /// <summary>当前业务类型 (set by UpdateGridDataByThread from the chosen button)</summary>
+        private string fYJ62qwyR3d;
+
+        /// <summary>当前表名/视图名 (GetEntityName)</summary>
+        private string dxx62Sap3BI;
+
+        /// <summary>查询条件 of the right list (the chosen left row)</summary>
+        private string aSV62TjgypC;
+
+        /// <summary>列设置 of the current table (OSSParam.EntityXml)</summary>
+        private Dictionary<string, Dictionary<string, string>> O6i62KZb8nO = new Dictionary<string, Dictionary<string, string>>();
+
+        /// <summary>the page's overdue logic (the field the constructor sets up)</summary>
+        private OverDueLogic rk462AfEx4S
+        {
+            get { return OverDueLogic; }
+        }
+
+        private void InitControls()
+        {
+            PageSizeList = new List<int> { 20, 50, 100 };
+            PageSize = PageSizeList[0];
+            PageCurrent = 1;
+        }
+
+        /// <summary>first load: the query runs off the UI thread (ThreadQuery must not run on it)</summary>
+        private void InitializeOnUiThread()
+        {
+            Task.Factory.StartNew(() => ThreadQuery());
+        }
+
+        private void Dis_Watting()
+        {
+            WaitImg = true;
+        }
+
+        private void Close_Watting()
+        {
+            WaitImg = false;
+        }
+
+        /// <summary>
+        /// Loads the left list (records grouped by month and batch) and the right list (the records
+        /// of the current table on the chosen condition, current page).
+        /// </summary>
+        private void Query()
+        {
+            ObservableCollection<WuXXInfoEntity> left = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetWuXXInfoGroupBySbymAndSbpc());
+            ObservableCollection<ParentClass> right = new ObservableCollection<ParentClass>();
+            int count = 0;
+            if (!string.IsNullOrEmpty(dxx62Sap3BI))
+            {
+                right = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WuXXInfoEntity>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, new[] { "sb_ym" }));
+            }
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                DataGridQuickUpdate.CopyCollection(WuxxInfoLeftList, left);
+                DataGridQuickUpdate.CopyCollection(WuxxInfoRightList, right);
+                NMax = count;
+            }));
+        }
+
+        /// <summary>the condition of the chosen left row: its month and batch</summary>
+        private string GetSelectedIds()
+        {
+            WuXXInfoEntity row = WuxxInfoLeftSelectItem;
+            if (row == null || string.IsNullOrEmpty(row.sb_ym))
+                return string.Empty;
+            string condition = "sb_ym = '" + row.sb_ym.Replace("'", "''") + "'";
+            if (!string.IsNullOrEmpty(row.sb_pc))
+                condition += " and sb_pc = '" + row.sb_pc.Replace("'", "''") + "'";
+            return condition;
+        }
+
+        private string GetManagementType()
+        {
+            return GetSelectedIds();
+        }
+
+        private void ToAddToSelectedDC(ParentClass item)
+        {
+            item.Selected = true;
+        }
+
+        /// <summary>a dialog saved a record: the lists are read again</summary>
+        public void RefreshCollectionWuxx(ParentClass dataEntity, string keyValue)
+        {
+            Task.Factory.StartNew(() => ThreadQuery());
+        }
+
+        #region 命令
+        /// <summary>a row's box was ticked or cleared: the selection follows it</summary>
+        private void CheckTable(object x)
+        {
+            ParentClass row = x as ParentClass;
+            if (row == null)
+                return;
+            string key = row.GetKey();
+            if (row.Selected)
+                SelectedDC[key] = row;
+            else
+                SelectedDC.Remove(key);
+            CheckIsAllSelected();
+        }
+
+        private void SelectionChanged(ExCommandParameter x)
+        {
+            CheckAllFieldsRow(x);
+        }
+
+        private void CheckAllItem()
+        {
+            CheckAllMethod();
+        }
+
+        /// <summary>the grid's check box binding updated: the current row's selection follows it</summary>
+        private void DataGridDeclaration_SourceUpdat(ExCommandParameter x)
+        {
+            DataGrid grid = x == null ? null : x.Sender as DataGrid;
+            if (grid != null)
+                CheckTable(grid.CurrentItem);
+        }
+
+        private void Refresh(MetroWindow w)
+        {
+            Task.Factory.StartNew(() => ThreadQuery());
+        }
+
+        /// <summary>新增: the current type's dialog with no record, so it starts a new one</summary>
+        private void Add(MetroWindow w)
+        {
+            ParentClass keep = SelectItem;
+            SelectItem = new ParentClass();
+            try
+            {
+                OpenWin(false);
+            }
+            finally
+            {
+                SelectItem = keep;
+            }
+        }
+
+        private void Edit(MetroWindow w)
+        {
+            OpenWin(false);
+        }
+
+        private void DataGridSBDoubleClick(ExCommandParameter x)
+        {
+            OpenWin(false);
+        }
+
+        private void Delete(MetroWindow w)
+        {
+            if (SelectedDC == null || SelectedDC.Count == 0)
+            {
+                ETRIMP_MessageBoxWPF.Show(w, "请选择数据！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+                return;
+            }
+            DeleteData();
+        }
+        #endregion
+
+        #region 下载模板与异步加载 (steps of piece .6)
+        private static void cUftIHw7W1F3pk7W1o2G(ElraDor.ViewModel.DownloadTemplateViewModelBase vm, string tableName)
+        {
+            if (vm != null && !string.IsNullOrEmpty(tableName))
+                vm.SelectTable(tableName);
+        }
+
+        private void D6FXMyw7D73i8tB5YUre(ObservableCollection<WuXXInfoEntity> list)
+        {
+            list.Clear();
+        }
+
+        private void teL7VBw7HckTk7jhbB1P(ObservableCollection<ParentClass> list)
+        {
+            list.Clear();
+            SelectedDC.Clear();
+            IsAllSelected = false;
+        }
+
+        /// <summary>邮政无纸化: the postal paperless mode, read from the declaration system type</summary>
+        private bool qjetkqw7q6jjsLBmVDhS()
+        {
+            return ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.DZKW;
+        }
+
+        /// <summary>after the linking window closed: the selection is cleared</summary>
+        private void MHB6F11WJCe()
+        {
+            SelectedDC.Clear();
+            IsAllSelected = false;
+        }
+
+        private void HandleException(Exception ex)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "OverdueViewModel");
+        }
+        #endregion
+    }
+
+    /// <summary>消息: code and message of a failure, logged and shown</summary>
+    internal static class WindowHelper
+    {
+        public static void ShowMessage(string code, string message)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(new Exception(message), code);
+            ETRIMP_MessageBoxWPF.Show((MetroWindow)null, message, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+        }
+    }
+}
+
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
+{
+    /// <summary>日志 under the names the overdue pieces call</summary>
+    internal static class LoggerHelper
+    {
+        public static void Error(System.Exception ex)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "Overdue");
+        }
+    }
+
+    internal static class OverdueExceptionExtensions
+    {
+        public static void WriteExceptionLog(this System.Exception ex, string where)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, where);
+        }
+    }
+
+    /// <summary>审核标志 values the pieces compare sh_flag with</summary>
+    internal static class StaticParams
+    {
+        internal static class MessageType
+        {
+            /// <summary>退回重报 (plain value: nothing in the code names it)</summary>
+            public const string GoAgain = "2";
+        }
+    }
+
+    /// <summary>逾期查询 with one sort column (the form piece .2 calls)</summary>
+    internal static class OverDueLogicExtensions
+    {
+        public static System.Collections.Generic.IList<T> GetDataOnCondition<T>(this DradaZo.OverDueLogic logic, string tableName, string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string orderby)
+        {
+            return logic.GetDataOnCondition<T>(tableName, condition, groupby, pageSize, currentIndex, out recordOut, string.IsNullOrEmpty(orderby) ? new string[0] : new[] { orderby });
+        }
+    }
+}
