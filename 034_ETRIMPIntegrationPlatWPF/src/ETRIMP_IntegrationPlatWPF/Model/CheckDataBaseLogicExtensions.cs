@@ -68,6 +68,19 @@ namespace ETRIMP_IntegrationPlatWPF.Model
 namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
+    /// 自动备份云数据 after a declaration (011 CloudBackupLogic.18, not built): the backup, then the
+    /// silent one; no cloud service here, so the silent backup's gates and log. In the root namespace
+    /// so the declaring pages (Overdue, ForeignTradeComprehensiveService) see it without a using.
+    /// </summary>
+    public static class CloudBackupDeclareExtensions
+    {
+        public static void SbAutoCloudBackData(this CloudBackupLogic logic)
+        {
+            ETRIMP_IntegrationPlatWPF.Model.CloudBackupLogicExtensions.SilentBackUp(logic);
+        }
+    }
+
+    /// <summary>
     /// The produce page's report-table check (ProduceAutotrophyViewModel.12 Check_CheckDataSCZYNLSBQKB):
     /// 011 IntelligentReportDataCheckLogic declares none of these; written from that caller.
     /// </summary>

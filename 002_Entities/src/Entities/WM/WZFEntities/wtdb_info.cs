@@ -7,6 +7,9 @@ namespace Entities.WM.WZFEntities
     /// </summary>
     public class wtdb_info : ParentClass
     {
+        /// <summary>约定时间 of another program version (the agency page counts declared/undeclared rows by it; "1900-01-01" = none); a field, so the property-driven table and entity copies stay as they were.</summary>
+        public string ydsj;
+
 		/// <summary>
 		/// Backing fields start as null, except the non-nullable date below. A new record therefore
 		/// reads null until it is assigned.

@@ -307,7 +307,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             List<string> hs = ListBoxItems.Select(BAXCvkPgf1).ToList();
             foreach (ListBoxItemClickWPF item in ListBoxItems)
             {
-                string str = item.TypeName;
+                string str = item.ShowText;
                 if (!str.Contains((string)gZ5dxDKPTejtnHRrg66i(136492)))
                 {
                     continue;
@@ -324,7 +324,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 {
                     continue;
                 }
-                hs.Remove(item.TypeName);
+                hs.Remove(item.ShowText);
                 if (s[1].Contains((string)gZ5dxDKPTejtnHRrg66i(44648)))
                 {
                     sbWhere.Append((string)gZ5dxDKPTejtnHRrg66i(136512));

@@ -251,7 +251,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 
             // The selection is built before switching threads; only the property assignments run
             // synchronously on the UI dispatcher.
-            var selectedCollection = InputCollection();
+            var selectedCollection = SelectAllByCondition(InputCollection());
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 SelectedDC = selectedCollection;

@@ -35,20 +35,20 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                         // Only entries that are checked now or already in SelectedDC are touched,
                         // so unchecked rows that were never selected leave the dictionary
                         // unchanged.
-                        if (c.IsCheck || SelectedDC.Keys.Contains(c.GetKeyValue()))
+                        if (c.IsChecked || SelectedDC.Keys.Contains(c.GetKey()))
                         {
-                            if (c.IsCheck)
+                            if (c.IsChecked)
                             {
 
                                 // The entry is replaced rather than skipped so SelectedDC holds
                                 // the current object for the key, not an older copy.
-                                if (SelectedDC.ContainsKey(c.GetKeyValue()))
+                                if (SelectedDC.ContainsKey(c.GetKey()))
                                 {
-                                    SelectedDC[c.GetKeyValue()] = c;
+                                    SelectedDC[c.GetKey()] = c;
                                 }
                                 else
                                 {
-                                    this.SelectedDC.Add(c.GetKeyValue(), c);
+                                    this.SelectedDC.Add(c.GetKey(), c);
                                 }
                             }
                             else
@@ -56,7 +56,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                                 // A row that was unchecked since the last pass drops out here.
                                 // Remove on a missing key is harmless, so the order of rows does
                                 // not matter.
-                                this.SelectedDC.Remove(c.GetKeyValue());
+                                this.SelectedDC.Remove(c.GetKey());
                             }
                         }
                     }
@@ -231,7 +231,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             // Each key is escaped by doubling single quotes before it is placed in the statement.
             // FirstOrDefault().Value throws when SelectedDC is empty, so callers must ensure a
             // selection exists.
-            deleteSql.Append(" DELETE FROM wtdb_info WHERE wtdb_info.wtdb_ID='" + EscapeSqlValue(this.SelectedDC.FirstOrDefault().Value.GetKeyValue()) + "';");
+            deleteSql.Append(" DELETE FROM wtdb_info WHERE wtdb_info.wtdb_ID='" + EscapeSqlValue(this.SelectedDC.FirstOrDefault().Value.GetKey()) + "';");
             foreach (KeyValuePair<string, Entities.ParentClass> curPair in this.SelectedDC)
             {
                 deleteSql.Append(" DELETE FROM wtdb_info WHERE wtdb_info.wtdb_ID='" + EscapeSqlValue(curPair.Key) + "';");
@@ -273,7 +273,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             FTCSDataImport win = new FTCSDataImport { Owner = parentWindow as Window };
             DataImportViewModel viewModel = (DataImportViewModel)win.DataContext;
             viewModel.Initial(AsEntity.GetType());
-            viewModel.ThisWin = win;
+            viewModel.ThisWindow = win;
             bool? dr = win.ShowDialog();
             // Null, meaning the dialog closed without a result, is treated like false. Only an
             // explicit true triggers a reload.
@@ -308,7 +308,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     RulesToolTipText = null;
                 }
             }
-            dataEntity.GetKeyValue();
+            dataEntity.GetKey();
             // An empty key means a new record. A copy is added so that later edits in the child
             // form do not change the list row.
             if (string.IsNullOrEmpty(keyValue))

@@ -17,7 +17,7 @@ using System.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 {
-    public class DataImportViewModel : ObservableObject
+    public partial class DataImportViewModel : ObservableObject
     {
         #region 变量
         //导入实体名
@@ -701,7 +701,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                                 }
                             }
 
-                            if (!err.Contains("#") && !batchModifying.CheckInputData(this.EntityColums, col.ColumnName, record[col.ColumnName].ToString(), ref errMsg, true, m_TableName))
+                            if (!err.Contains("#") && !batchModifying.CheckInputData(this.EntityColums, col.ColumnName, record[col.ColumnName].ToString(), out errMsg, true, m_TableName))
                                 sb_ErrFlag.AppendLine(string.Format("第{0}行{1}校验未通过，原因：{2}", iRow, this.EntityColums[col.ColumnName]["FiledHeader"], errMsg));
                             else if (string.IsNullOrEmpty(record[col.ColumnName].ToString()) && this.EntityColums[col.ColumnName]["Reg"].ToUpper().Contains("TIME"))
                                 record[col.ColumnName] = "1900-01-01 00:00:01";
