@@ -7,6 +7,10 @@ namespace Entities.WM.WZFEntities
     /// </summary>
     public class khxx_info : ParentClass
     {
+        /// <summary>客户序号 and 品种 of another program version (the customer page's filter chips and row marks read them); fields, so the property-driven table and entity copies stay as they were.</summary>
+        public string KHXH;
+        public string PZ;
+
         private string _khxxId;
         [Property("Key")]
         public string khxx_ID

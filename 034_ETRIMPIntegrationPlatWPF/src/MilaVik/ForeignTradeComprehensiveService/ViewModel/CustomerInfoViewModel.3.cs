@@ -71,19 +71,19 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 ShowCustomerSumCount += 1;
 
-                if (info.tmsbaState == "true")
+                if (info.tmsba_flag == "1")
                 {
                     ShowTmsbaCustomerCount += 1;
                 }
-                if (info.wtdbState == "true")
+                if (info.wtdb_flag == "1")
                 {
                     ShowWtdbCustomerCount += 1;
                 }
-                if (info.zfxxsbState == "true")
+                if (info.zfdb_flag == "1")
                 {
                     ShowZfdbCustomerCount += 1;
                 }
-                if (info.tmsbaState != "true" && info.wtdbState != "true" && info.zfxxsbState != "true")
+                if (info.tmsba_flag != "1" && info.wtdb_flag != "1" && info.zfdb_flag != "1")
                 {
                     ShowYbjCustomerCount += 1;
                 }
@@ -119,7 +119,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             }
             catch (Exception ex)
             {
-                ETRIMP_MessageBoxWPF.Show(ex);
+                ETRIMP_MessageBoxWPF.ShowErrorMessage(ex, string.Empty);
             }
         }
 
@@ -153,7 +153,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         /// <param name="bl"></param>
         public void IfAllSelectMethod(bool bl)
         {
-            var collection = InputCollection();
+            var collection = QueryExecuteData(InputCollection(), int.MaxValue, 1, out int allCount);
             Task.Factory.StartNew(() => {
 
                 foreach (khxx_info info in collection)
@@ -176,7 +176,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 {
                     foreach (khxx_info info in DeclarationsCollection)
                     {
-                        if ((SelectedDC.Keys.Contains(info.trade_code)))
+                        if ((SelectedDC.Keys.Contains(info.GetKey())))
                         {
                             flag = false;
                         }
@@ -188,16 +188,16 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                         {
                             if (flag)
                             {
-                                SelectedDC.Add(info.trade_code, info);
+                                SelectedDC.Add(info.GetKey(), info);
                             }
                             else
                             {
-                                SelectedDC[info.trade_code] = info;
+                                SelectedDC[info.GetKey()] = info;
                             }
                         }
                         else
                         {
-                            SelectedDC.Remove(info.trade_code);
+                            SelectedDC.Remove(info.GetKey());
                         }
                     }
                 }

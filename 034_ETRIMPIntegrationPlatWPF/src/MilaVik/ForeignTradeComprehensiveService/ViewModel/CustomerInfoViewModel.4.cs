@@ -177,7 +177,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 // Every row whose khbh matches is replaced, not just the first.
                 for (var i = 0; i < DeclarationsCollection.Count; i++)
                 {
-                    if (DeclarationsCollection[i].khbh != ((khxx_info)oldSelectItem).khbh)
+                    if (DeclarationsCollection[i].khxx_ID != ((khxx_info)oldSelectItem).khxx_ID)
                         continue;
 
                     DeclarationsCollection[i] = (khxx_info)dataEntity;
@@ -278,14 +278,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 {
                     // The ticked set is keyed by KeyValue, so ticking twice never adds a duplicate
                     // and unticking an absent key does nothing.
-                    if (!SelectedDC.ContainsKey(item.KeyValue))
+                    if (!SelectedDC.ContainsKey(item.GetKey()))
                     {
-                        SelectedDC.Add(item.KeyValue, item);
+                        SelectedDC.Add(item.GetKey(), item);
                     }
                 }
-                else if (SelectedDC.ContainsKey(item.KeyValue))
+                else if (SelectedDC.ContainsKey(item.GetKey()))
                 {
-                    SelectedDC.Remove(item.KeyValue);
+                    SelectedDC.Remove(item.GetKey());
                 }
             }
 

@@ -10,3 +10,20 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
+{
+    /// <summary>The set-up as the customer page calls it (CustomerInfoViewModel.ImportData): the entity by name, then the window.</summary>
+    public partial class DataImportViewModel
+    {
+        public void GetDictionaryParameter(string entityName)
+        {
+            EntiyName = entityName;
+        }
+
+        public void StartDataCheck(System.Windows.Window window)
+        {
+            ThisWindow = window;
+        }
+    }
+}
