@@ -1,0 +1,9 @@
+// The import window's business type as the overdue page hands it over (OverdueViewModel.7
+// SetImportTag): the tag of the records the file is read into.
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
+{
+    public partial class OverdueImportViewModel
+    {
+        public string CurrentTag { get; set; }
+    }
+}
