@@ -77,6 +77,64 @@ namespace DradaZo
                 + InvQ(note ?? item.note) + ", " + InvQ(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")) + ")";
         }
 
+        /// <summary>
+        /// 商品编码表的查询语句（开票通知页按它读取商品编码列表，交给 QueryData）
+        /// </summary>
+        public string ConnectionName
+        {
+            get { return "select * from cmcode"; }
+        }
+
+        /// <summary>删除语句：value 由调用方给出（已加引号）</summary>
+        public string GetDeleteSql(string tableName, string columnName, string value)
+        {
+            return "delete from " + tableName + " where " + columnName + " = " + value;
+        }
+
+        /// <summary>
+        /// 程序目录 Sql 文件夹中的语句文件（名称可带方括号），其中的 @参数名 以调用方给出的值替换；文件不存在时为空串
+        /// </summary>
+        public string UserDefineSql(string sqlFileName, string parameterName, string parameterValue)
+        {
+            string path = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sql", sqlFileName.Trim('[', ']'));
+            if (!System.IO.File.Exists(path))
+            {
+                return string.Empty;
+            }
+            return System.IO.File.ReadAllText(path).Replace("@" + parameterName, parameterValue);
+        }
+
+        /// <summary>单值查询</summary>
+        public object ExecuteScalar(string sql)
+        {
+            return GetSclareData(sql);
+        }
+
+        /// <summary>流水号加一（同 Calculation_sbno）</summary>
+        public string GetNextSerialNo(string serialNo)
+        {
+            return Calculation_sbno(serialNo);
+        }
+
+        /// <summary>
+        /// 冲红汇总单语句，购货方为供货商记录（ghs）：其名称、税号、地址电话、开户行账号作为购货方信息
+        /// </summary>
+        public string GetInsertHzdNewData(string fp_no, string fp_dm, DateTime kprq, string hzd_id,
+            EnterpriceRDXXEntity rdxx, ghs ghsData, string kptzs, decimal Sum_je,
+             decimal Sum_se, decimal jshjXx, String kp_hzd_no, String kp_tzd_id, string Tabname, string gxht_no)
+        {
+            GhsRecord record = new GhsRecord();
+            if (ghsData != null)
+            {
+                record.ghmc = string.IsNullOrEmpty(ghsData.ghs_name) ? ghsData.nsrmc : ghsData.ghs_name;
+                record.nsrsbh = ghsData.nsrdj_no;
+                record.fpSh = ghsData.nsrdj_no;
+                record.fpDz = (ghsData.ghs_addr + " " + ghsData.ghs_tel).Trim();
+                record.fpKhyh = (ghsData.seler_khh + " " + ghsData.seler_zh).Trim();
+            }
+            return GetInsertHzdNewData(fp_no, fp_dm, kprq, hzd_id, rdxx, record, kptzs, Sum_je, Sum_se, jshjXx, kp_hzd_no, kp_tzd_id, Tabname, gxht_no);
+        }
+
         private static string InvQ(object value)
         {
             return value == null ? "null" : "'" + value.ToString().Replace("'", "''") + "'";

@@ -373,6 +373,12 @@ namespace ElraDor.WPFWindow
         /// <summary>
         /// A message alone (system caption, information icon, OK), as the platform's menu shows it.
         /// </summary>
+        /// <summary>Shows the message without an owner window.</summary>
+        public static bool? Show(string msgText, ETRIMP_MessageBoxCaption caption, ETRIMP_MessageBoxIcon msgBoxIcon = ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons msgBoxButtons = ETRIMP_MessageBoxButtons.OK)
+        {
+            return Show(null, msgText, caption, msgBoxIcon, msgBoxButtons);
+        }
+
         public static bool? Show(string msgText)
         {
             return Show(null, msgText);

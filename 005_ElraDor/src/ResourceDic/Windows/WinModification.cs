@@ -259,6 +259,26 @@ namespace ElraDor.ResourceDic.Windows
         /// <summary>
         /// 状态
         /// </summary>
+        /// <summary>The save button's visibility (SaveVisibility under the name the dialogs' openers use)</summary>
+        public Visibility SaveButtonVisibility
+        {
+            get { return SaveVisibility; }
+            set { SaveVisibility = value; }
+        }
+
+        /// <summary>The save-and-continue button's visibility (SaveAndContinueVisibility)</summary>
+        public Visibility SaveAndAddButtonVisibility
+        {
+            get { return SaveAndContinueVisibility; }
+            set { SaveAndContinueVisibility = value; }
+        }
+
+        /// <summary>Sets the dialog's state (WinState)</summary>
+        public void SetModificationState(WinModificationState state)
+        {
+            WinState = state;
+        }
+
         public WinModificationState WinState
         {
             // The default is Modity. The change callback runs only when the value changes, so

@@ -41,7 +41,7 @@ namespace Entities.WM.RiskControlEntities
         private string _fnet_value_cn;
         private string _fptdcmc;
         private string _hzdcusno;
-        private string _i_e_qnt;
+        private decimal _i_e_qnt;
         private DateTime _kptzdrq;
         private string _kptzdzt;
         private DateTime _lj_date;
@@ -49,7 +49,7 @@ namespace Entities.WM.RiskControlEntities
         private string _net_wt;
         private string _packages;
         private string _packages_type;
-        private string _seqno;
+        private int _seqno;
         private string _spbm;
         private string _spmc;
         private string _total_wt;
@@ -95,7 +95,7 @@ namespace Entities.WM.RiskControlEntities
         public string fnet_value_cn { get { return _fnet_value_cn; } set { _fnet_value_cn = value; this.NotifyPropertyChanged("fnet_value_cn"); } }
         public string fptdcmc { get { return _fptdcmc; } set { _fptdcmc = value; this.NotifyPropertyChanged("fptdcmc"); } }
         public string hzdcusno { get { return _hzdcusno; } set { _hzdcusno = value; this.NotifyPropertyChanged("hzdcusno"); } }
-        public string i_e_qnt { get { return _i_e_qnt; } set { _i_e_qnt = value; this.NotifyPropertyChanged("i_e_qnt"); } }
+        public decimal i_e_qnt { get { return _i_e_qnt; } set { _i_e_qnt = value; this.NotifyPropertyChanged("i_e_qnt"); } }
         public DateTime kptzdrq { get { return _kptzdrq; } set { _kptzdrq = value; this.NotifyPropertyChanged("kptzdrq"); } }
         public string kptzdzt { get { return _kptzdzt; } set { _kptzdzt = value; this.NotifyPropertyChanged("kptzdzt"); } }
         public DateTime lj_date { get { return _lj_date; } set { _lj_date = value; this.NotifyPropertyChanged("lj_date"); } }
@@ -103,7 +103,7 @@ namespace Entities.WM.RiskControlEntities
         public string net_wt { get { return _net_wt; } set { _net_wt = value; this.NotifyPropertyChanged("net_wt"); } }
         public string packages { get { return _packages; } set { _packages = value; this.NotifyPropertyChanged("packages"); } }
         public string packages_type { get { return _packages_type; } set { _packages_type = value; this.NotifyPropertyChanged("packages_type"); } }
-        public string seqno { get { return _seqno; } set { _seqno = value; this.NotifyPropertyChanged("seqno"); } }
+        public int seqno { get { return _seqno; } set { _seqno = value; this.NotifyPropertyChanged("seqno"); } }
         public string spbm { get { return _spbm; } set { _spbm = value; this.NotifyPropertyChanged("spbm"); } }
         public string spmc { get { return _spmc; } set { _spmc = value; this.NotifyPropertyChanged("spmc"); } }
         public string total_wt { get { return _total_wt; } set { _total_wt = value; this.NotifyPropertyChanged("total_wt"); } }

@@ -213,7 +213,7 @@ namespace Entities.WM.RiskControlEntities
         private string _fpmx_uuid;
         private string _fpzt_dm;
         private string _gf_addr_phone;
-        private string _kp_date;
+        private DateTime? _kp_date;
         private string _kp_no;
         private string _kp_tzd_no;
         private DateTime? _kprq_t;
@@ -226,7 +226,7 @@ namespace Entities.WM.RiskControlEntities
         public string fpmx_uuid { get { return _fpmx_uuid; } set { _fpmx_uuid = value; this.NotifyPropertyChanged("fpmx_uuid"); } }
         public string fpzt_dm { get { return _fpzt_dm; } set { _fpzt_dm = value; this.NotifyPropertyChanged("fpzt_dm"); } }
         public string gf_addr_phone { get { return _gf_addr_phone; } set { _gf_addr_phone = value; this.NotifyPropertyChanged("gf_addr_phone"); } }
-        public string kp_date { get { return _kp_date; } set { _kp_date = value; this.NotifyPropertyChanged("kp_date"); } }
+        public DateTime? kp_date { get { return _kp_date; } set { _kp_date = value; this.NotifyPropertyChanged("kp_date"); } }
         public string kp_no { get { return _kp_no; } set { _kp_no = value; this.NotifyPropertyChanged("kp_no"); } }
         public string kp_tzd_no { get { return _kp_tzd_no; } set { _kp_tzd_no = value; this.NotifyPropertyChanged("kp_tzd_no"); } }
         public DateTime? kprq_t { get { return _kprq_t; } set { _kprq_t = value; this.NotifyPropertyChanged("kprq_t"); } }

@@ -108,5 +108,85 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
         }
 
 
+
+        private string _fpdm;
+        /// <summary>
+        /// 发票代码
+        /// </summary>
+        public string fpdm
+        {
+            get { return _fpdm; }
+            set { _fpdm = value; this.RaisePropertyChanged("fpdm"); }
+        }
+
+        private string _fphm;
+        /// <summary>
+        /// 发票号码
+        /// </summary>
+        public string fphm
+        {
+            get { return _fphm; }
+            set { _fphm = value; this.RaisePropertyChanged("fphm"); }
+        }
+
+        private string _fpzt_dm;
+        /// <summary>
+        /// 发票状态代码
+        /// </summary>
+        public string fpzt_dm
+        {
+            get { return _fpzt_dm; }
+            set { _fpzt_dm = value; this.RaisePropertyChanged("fpzt_dm"); }
+        }
+
+        private DateTime? _kprq;
+        /// <summary>
+        /// 开票日期
+        /// </summary>
+        public DateTime? kprq
+        {
+            get { return _kprq; }
+            set { _kprq = value; this.RaisePropertyChanged("kprq"); }
+        }
+
+        private decimal _amount;
+        /// <summary>
+        /// 冲红金额合计
+        /// </summary>
+        public decimal amount
+        {
+            get { return _amount; }
+            set { _amount = value; this.RaisePropertyChanged("amount"); }
+        }
+
+        private string _kp_fpdm_dm;
+        /// <summary>
+        /// 开票发票代码
+        /// </summary>
+        public string kp_fpdm_dm
+        {
+            get { return _kp_fpdm_dm; }
+            set { _kp_fpdm_dm = value; this.RaisePropertyChanged("kp_fpdm_dm"); }
+        }
+
+        private string _kp_fphm_hm;
+        /// <summary>
+        /// 开票发票号码
+        /// </summary>
+        public string kp_fphm_hm
+        {
+            get { return _kp_fphm_hm; }
+            set { _kp_fphm_hm = value; this.RaisePropertyChanged("kp_fphm_hm"); }
+        }
+
+        private string _kp_hzd_bh;
+        /// <summary>
+        /// 红字信息表编号
+        /// </summary>
+        public string kp_hzd_bh
+        {
+            get { return _kp_hzd_bh; }
+            set { _kp_hzd_bh = value; this.RaisePropertyChanged("kp_hzd_bh"); }
+        }
     }
 }

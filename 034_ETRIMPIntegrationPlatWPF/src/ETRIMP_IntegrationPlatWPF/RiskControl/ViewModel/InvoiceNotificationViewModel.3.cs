@@ -197,7 +197,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 window.ShowDialog();
                 // Only a dialog that ends in the add state counts as a success. Closing or
                 // cancelling returns Failed.
-                return vM.State == KpTzdJsState.add ? EditDataResult.Success : EditDataResult.Failed;
+                return vM.kpTzdState == KpTzdJsState.add ? EditDataResult.Success : EditDataResult.Failed;
             }
             // Tags with no dialog, RCJSCHZDBQ among them, return Failed without showing a window.
             return EditDataResult.Failed;

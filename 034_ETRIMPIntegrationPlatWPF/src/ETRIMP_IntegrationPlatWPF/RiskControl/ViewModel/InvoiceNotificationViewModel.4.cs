@@ -93,7 +93,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     SCJSController.SetModificationState(WinModificationState.Unknown);
                     ModifyOrAddSCInvoiceNotificationJSVM SCJSviewModel = (ModifyOrAddSCInvoiceNotificationJSVM)SCJSController.DataContext;
                     SCJSviewModel.IsHaveSubItem = false;
-                    SCJSviewModel.kpzdType = KpTzdJsState.edit;
+                    SCJSviewModel.kpTzdState = KpTzdJsState.edit;
                     SCJSviewModel.SCkpzdInitAdd((kp_tzd)DataValue);
                     SCJSviewModel.InitData();
                     // IsView is assigned after InitData, so InitData runs without the view-only

@@ -104,8 +104,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // A commodity row applies only if the export date falls between its start and end
                 // dates, inclusive at both ends.
                 var cmdyList = (from tempcustom in cmdycustomlist
-                                join cmdy in listCmdy on ((ckbgd)tempcustom).hzdcusno equals cmdy.hs_code
-                                where ((ckbgd)tempcustom).ckrq >= cmdy.ksrq && ((ckbgd)tempcustom).ckrq <= cmdy.jsrq
+                                join cmdy in listCmdy on ((ckbgd)tempcustom).hzdcusno equals cmdy.cmcode
+                                where ((ckbgd)tempcustom).ckrq >= cmdy.st_date && ((ckbgd)tempcustom).ckrq <= cmdy.end_date
                                 select new { bgd = ((ckbgd)tempcustom).bgd_no, cm = cmdy }).ToList();
 
                 // When several commodity rows match one declaration, the rows are applied in turn,
@@ -120,10 +120,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         {
                             continue;
                         }
-                        model.cm = item.cm.tsl;
+                        model.cm = item.cm.tsl.ToString();
                         // A unit of up to two characters is used as it is. A longer value is split
                         // on commas and only the first unit is kept.
-                        model.bgd_num = item.cm.jldw.Length <= 2 ? item.cm.jldw : item.cm.jldw.Split(',')[0];
+                        model.bgd_num = item.cm.cmunit.Length <= 2 ? item.cm.cmunit : item.cm.cmunit.Split(',')[0];
                     }
                 }
             }

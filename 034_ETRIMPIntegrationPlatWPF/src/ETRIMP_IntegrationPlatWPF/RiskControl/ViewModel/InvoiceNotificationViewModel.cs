@@ -137,7 +137,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // Clearing the selection sets cmcode to an empty string, not null, so a query
                 // built from cmcode afterwards sees an empty commodity code rather than the last
                 // chosen one.
-                cmcode = cmcodeSelectedItem == null ? string.Empty : cmcodeSelectedItem.CodeTS;
+                cmcode = cmcodeSelectedItem == null ? string.Empty : cmcodeSelectedItem.cmcode;
                 OnPropertyChanged("CmcodeSelectedItem");
             }
         }

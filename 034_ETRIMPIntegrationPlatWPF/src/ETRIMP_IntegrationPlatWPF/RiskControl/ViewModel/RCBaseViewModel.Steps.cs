@@ -156,7 +156,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>导出</summary>
-        private void ExportData(object parentWindow)
+        protected void ExportData(object parentWindow)
         {
             CommonExport(parentWindow);
         }

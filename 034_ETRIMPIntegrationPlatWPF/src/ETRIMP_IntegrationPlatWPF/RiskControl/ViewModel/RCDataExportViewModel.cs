@@ -20,7 +20,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// <summary>
     /// 导出功能的模型视图类的实现。
     /// </summary>
-    public class RCDataExportViewModel : ElraDor.Helper.ObservableObject
+    public partial class RCDataExportViewModel : ElraDor.Helper.ObservableObject
     {
         /// <summary>
         /// 构造函数，初始化字段和属性。

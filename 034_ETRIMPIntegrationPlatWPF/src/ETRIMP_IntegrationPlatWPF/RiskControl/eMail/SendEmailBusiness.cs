@@ -22,7 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.eMail
     /// <summary>
     /// 邮件发送类
     /// </summary>
-    public class SendEmailBusiness
+    public partial class SendEmailBusiness
     {
         public string EMailServerName { get; set; }
 

@@ -9,7 +9,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.eMail
     {
         public string khxx_ID { get; set; }
 
-        public string EMailToUserName { get; set; }
+        public string[] EMailToUserName { get; set; }
 
         public string[] EMailToAddress { get; set; }
 

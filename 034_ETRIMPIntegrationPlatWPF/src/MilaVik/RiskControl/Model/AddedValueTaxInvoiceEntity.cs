@@ -436,6 +436,40 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
             }
         }
 
+        private bool _FpdmError;
+        /// <summary>
+        /// 发票代码是否有误
+        /// </summary>
+        public bool FpdmError
+        {
+            get
+            {
+                return _FpdmError;
+            }
+            set
+            {
+                _FpdmError = value;
+                RaisePropertyChanged("FpdmError");
+            }
+        }
+
+        private bool _FphmError;
+        /// <summary>
+        /// 发票号码是否有误
+        /// </summary>
+        public bool FphmError
+        {
+            get
+            {
+                return _FphmError;
+            }
+            set
+            {
+                _FphmError = value;
+                RaisePropertyChanged("FphmError");
+            }
+        }
+
         private bool _spsl;
         /// <summary>
         /// 数量是否有误

@@ -1,4 +1,5 @@
 using ETRIMP_Common;
+using LogHelper = ElraDor.LogTools.LogHelper;
 using ElraDor.WPFWindow;
 using ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common;

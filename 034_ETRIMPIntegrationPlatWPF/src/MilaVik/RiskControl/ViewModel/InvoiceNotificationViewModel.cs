@@ -430,7 +430,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             if (DeclarationsCollectionYsc.Count <= 0) return;
                             foreach (kp_tzd declaration in DeclarationsCollectionYsc)
                             {
-                                if (Selected.ContainsKey(declaration.SID))
+                                if (SelectedyscDC.ContainsKey(declaration.SID))
                                 {
                                     declaration.BSelected = true;
                                 }

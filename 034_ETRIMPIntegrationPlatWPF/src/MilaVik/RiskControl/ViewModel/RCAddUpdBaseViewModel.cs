@@ -27,7 +27,7 @@ using MahApps.Metro.Controls;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
-    public class RCAddUpdBaseViewModel : AddUpdBaseVM
+    public partial class RCAddUpdBaseViewModel : AddUpdBaseVM
     {
         protected List<string> listColNames;
 

@@ -30,5 +30,23 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 SelectedWorkSpaceItem = WorkSpaceItemsSource[WorkSpaceItemsSource.Count - 1];
             }
         }
+
+        private bool _WaitImgOpenPlatDetail;
+        /// <summary>
+        /// 打开平台明细时的等待图标
+        /// </summary>
+        public bool WaitImgOpenPlatDetail
+        {
+            get { return _WaitImgOpenPlatDetail; }
+            set { _WaitImgOpenPlatDetail = value; RaisePropertyChanged("WaitImgOpenPlatDetail"); }
+        }
+
+        /// <summary>
+        /// 开票通知页（最近打开的那一页）
+        /// </summary>
+        public InvoiceNotificationViewModel InvoiceNotificationVM
+        {
+            get { return InvoiceNotificationViewModel.instince; }
+        }
     }
 }

@@ -24,7 +24,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
         private void InitAll()
         {
             //初始化报关单明细
-            foreach (FpDetailInfo tem in FpDetailList)
+            foreach (FpDetailInfo tem in DeclarationsFpDetailCollection)
             {
                 if (tem == SelectFpDetailItem)
                 {
@@ -54,7 +54,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
         private void InitAll1()
         {
             //初始化报关单明细
-            foreach (FpDetailInfo tem in FpDetailList)
+            foreach (FpDetailInfo tem in DeclarationsFpDetailCollection)
             {
                 // Only the selected invoice detail is changed; every other detail keeps its lines
                 // as they are.
@@ -66,7 +66,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     // match, jg stays 0 and nothing is changed.
                     tem.glxxList.ForEach(p =>
                     {
-                        if (p.bgd_no == SelectKpTzd1.bgd_no)
+                        if (p.bgd_no == SelectItemKp_tzd.bgd_no)
                         {
                             jg += p.dq_qnt;
                         }
@@ -77,7 +77,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     // dq_qnt 3 and 5 both get wk_qnt 8.
                     tem.glxxList.ForEach(p =>
                     {
-                        if (p.bgd_no == SelectKpTzd1.bgd_no)
+                        if (p.bgd_no == SelectItemKp_tzd.bgd_no)
                         {
                             p.wk_qnt = jg;
                         }

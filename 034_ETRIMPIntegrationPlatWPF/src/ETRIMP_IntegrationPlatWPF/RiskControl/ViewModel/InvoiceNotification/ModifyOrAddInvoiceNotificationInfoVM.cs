@@ -12,7 +12,7 @@ using Entities.PlatFormEntities;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 {
-    public class ModifyOrAddInvoiceNotificationInfoVM : RCAddUpdBaseViewModel
+    public partial class ModifyOrAddInvoiceNotificationInfoVM : RCAddUpdBaseViewModel
     {
         private Entities.WM.RiskControlEntities.kp_tzd _dataEntity;
 

@@ -17,7 +17,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     /// <summary>
     /// 生产单位开具增值税发票hz 增加增值税发票
     /// </summary>
-    public class ModifyOrAddSCInvoiceNotificationHZVM : RCAddUpdBaseViewModel
+    public partial class ModifyOrAddSCInvoiceNotificationHZVM : RCAddUpdBaseViewModel
     {
         private kp_hzd kphzdEntity;
 

@@ -100,8 +100,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     if (rdxxList != null && rdxxList.Count > 0)
                     {
                         RdxxEntity = rdxxList[0];
-                        AddressPhone = RdxxEntity.QiYeDZ + " " + RdxxEntity.QiYeDH;
-                        KhhAndNumber = RdxxEntity.KHH + " " + RdxxEntity.YHZH;
+                        AddressPhone = RdxxEntity.address + " " + RdxxEntity.tel;
+                        KhhAndNumber = RdxxEntity.bkname + " " + RdxxEntity.acc_no;
                         DataEntity.rqe = DateTime.Now;
                     }
                 }
@@ -112,8 +112,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     if (rdxxList != null && rdxxList.Count > 0)
                     {
                         RdxxEntity = rdxxList[0];
-                        XfAddressPhone = RdxxEntity.QiYeDZ + " " + RdxxEntity.QiYeDH;
-                        XfKhhAndNumber = RdxxEntity.KHH + " " + RdxxEntity.YHZH;
+                        XfAddressPhone = RdxxEntity.address + " " + RdxxEntity.tel;
+                        XfKhhAndNumber = RdxxEntity.bkname + " " + RdxxEntity.acc_no;
                     }
                 }
                 else
@@ -177,7 +177,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                             // duplicates are ignored.
                             if (!p706bvRk5vk.ContainsKey(tzd.STOCK_NAME))
                             {
-                                p706bvRk5vk.Add(tzd.STOCK_NAME, tzd.SL);
+                                p706bvRk5vk.Add(tzd.STOCK_NAME, string.IsNullOrEmpty(tzd.SL) ? 0m : Convert.ToDecimal(tzd.SL));
                             }
                         });
                     }
@@ -219,7 +219,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
             item.SYSL = 0;
             if (p706bvRk5vk.ContainsKey(item.STOCK_NAME))
             {
-                item.HZSL = p706bvRk5vk[item.STOCK_NAME];
+                item.HZSL = p706bvRk5vk[item.STOCK_NAME].ToString();
             }
         }
     }

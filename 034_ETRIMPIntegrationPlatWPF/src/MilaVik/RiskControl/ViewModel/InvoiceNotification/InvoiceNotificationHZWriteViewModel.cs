@@ -130,13 +130,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                     {
                         // The casts to string only restate the type for the assignment. A null
                         // name or number on the entity is copied through as null.
-                        ghsName = (string)value.gf_Name;
-                        ghs_Nsrdj_no = (string)value.gf_nsrdj_no;
+                        ghsName = (string)value.name;
+                        ghs_Nsrdj_no = (string)value.nsrdj_no;
                     }
                     else
                     {
-                        gf_Name = (string)value.gf_Name;
-                        gf_nsrdj_no = (string)value.gf_nsrdj_no;
+                        gf_Name = (string)value.name;
+                        gf_nsrdj_no = (string)value.nsrdj_no;
                     }
                 }
                 RaisePropertyChanged("RdxxEntity");

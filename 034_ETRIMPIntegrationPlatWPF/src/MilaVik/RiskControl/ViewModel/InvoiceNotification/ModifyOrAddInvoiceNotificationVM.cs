@@ -12,7 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     /// Form model for adding or editing an invoice notice; the linked VAT invoice form model does
     /// the field checks and the save.
     /// </summary>
-    public class ModifyOrAddInvoiceNotificationVM : RCAddUpdBaseViewModel
+    public partial class ModifyOrAddInvoiceNotificationVM : RCAddUpdBaseViewModel
     {
 
         public bool _isInital { get; set; }
