@@ -80,7 +80,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         Msg = "密码有误，请重新输入";
                         return;
                     }
-                    if (mIdcLogic.CheckCaPwd(true, CaPwd, ref _checkCaMsg))
+                    if (mIdcLogic.CheckCaPwd(true, CaPwd, out _checkCaMsg))
                     {
                         _checkCaMsg = "";
                         mIdcLogic.UpdateCaPwd(CaPwd);
