@@ -50,6 +50,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>
+        /// The confirm button (the produce page hides it when the reminder is only shown).
+        /// </summary>
+        private Visibility buttonVisibility = Visibility.Visible;
+
+        public Visibility ButtonVisibility
+        {
+            get { return buttonVisibility; }
+            set { buttonVisibility = value; RaisePropertyChanged("ButtonVisibility"); }
+        }
+
+        /// <summary>
         /// 未申报数据
         /// </summary>
         private Visibility wsbVisibility;
