@@ -11,3 +11,19 @@ namespace odhfId6bTnXywlA2FQ8
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF
+{
+    /// <summary>
+    /// The second hidden-string lookup this program calls by number (IxveTroWPF DeclareViewModel:
+    /// ProtectedStrings.Get(int)) and that the repository lacks. It holds no strings and no decoder:
+    /// every lookup returns string.Empty.
+    /// </summary>
+    internal static class ProtectedStrings
+    {
+        public static object Get(int id)
+        {
+            return string.Empty;
+        }
+    }
+}

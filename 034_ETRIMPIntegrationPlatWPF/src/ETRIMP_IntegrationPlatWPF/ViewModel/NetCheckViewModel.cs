@@ -21,6 +21,7 @@ using CaldaNia;
 using Newtonsoft.Json;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
+using WelriVel;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
 	/// <summary>
