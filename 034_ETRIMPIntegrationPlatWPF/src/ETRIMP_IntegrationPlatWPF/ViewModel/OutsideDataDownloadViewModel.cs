@@ -26,7 +26,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// 数据下载
     /// </summary>
-    public class OutsideDataDownloadViewModel : YearEndSettlementViewModel
+    public partial class OutsideDataDownloadViewModel : YearEndSettlementViewModel
     {
 
         #region 字段

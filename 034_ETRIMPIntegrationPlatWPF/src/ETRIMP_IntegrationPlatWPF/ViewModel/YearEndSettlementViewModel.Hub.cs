@@ -1,19 +1,38 @@
-// The year-end settlement page as the hub names it (IntegrationPlatViewModel .13, M .2): shared
-// instance and the visibilities the hub sets. The page's own pieces are not yet compiling; when they
-// come in, delete the repeats here (and make OutsideDataDownloadViewModel.cs partial).
+// The year-end settlement page: what its built piece (YearEndSettlementViewModel.cs) and the hub
+// (IntegrationPlatViewModel .13, M .2) call and the other pieces (.2/.3, M .cs/.2/.3, not yet
+// compiling) would hold: the static constructor, WindowVisibility, the constructor's helpers.
+// When those pieces come in, delete the repeats here. (OutsideDataDownloadViewModel.cs, built, derives from this class.)
 using System.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class YearEndSettlementViewModel : ElraDor.ViewModel.ViewModelBase
     {
-        public static readonly YearEndSettlementViewModel instance = new YearEndSettlementViewModel();
-
-        private Visibility outsideDataVisibility;
-        public Visibility OutsideDataVisibility
+        /// <summary>the shared instance (first commit: M piece .3's static constructor, not yet compiling)</summary>
+        static YearEndSettlementViewModel()
         {
-            get { return outsideDataVisibility; }
-            set { outsideDataVisibility = value; RaisePropertyChanged("OutsideDataVisibility"); }
+            instance = new YearEndSettlementViewModel();
+        }
+
+        /// <summary>DealCount's setter calls this instead of raising PropertyChanged itself.</summary>
+        private void OnDealCountChanged()
+        {
+            RaisePropertyChanged("DealCount");
+        }
+
+        /// <summary>The constructor's default: every check item selected.</summary>
+        private void DefaultCheckedTheReport()
+        {
+            foreach (ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel.CheckYearEndSettlementModelBase model in CheckModels)
+            {
+                model.IsSelected = true;
+            }
+        }
+
+        /// <summary>The constructor's column set-up: the outside-data (download) part shows only in the self-declaration edition, as isSBVersionAPPVisible reads it.</summary>
+        private void LoadDataGridColumnVisbiblity()
+        {
+            OutsideDataVisibility = isSBVersionAPPVisible ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private Visibility windowVisibility;
@@ -21,16 +40,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get { return windowVisibility; }
             set { windowVisibility = value; RaisePropertyChanged("WindowVisibility"); }
-        }
-    }
-
-    public partial class OutsideDataDownloadViewModel : YearEndSettlementViewModel
-    {
-        private Visibility skipCommandVsibility;
-        public Visibility SkipCommandVsibility
-        {
-            get { return skipCommandVsibility; }
-            set { skipCommandVsibility = value; RaisePropertyChanged("SkipCommandVsibility"); }
         }
     }
 }
