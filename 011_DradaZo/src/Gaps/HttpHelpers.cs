@@ -25,6 +25,12 @@ namespace DradaZo
             return (HttpWebResponse)request.GetResponse();
         }
 
+        /// <summary>GET with the default user agent, no time limit and no cookies (034 AutoMaticDownloadBgd).</summary>
+        public static HttpWebResponse CreateGetHttpResponse(string url)
+        {
+            return CreateGetHttpResponse(url, null, null, null);
+        }
+
         public static HttpWebResponse CreatePostHttpResponse(string url, IDictionary<string, string> parameters, int? timeout, string userAgent, CookieCollection cookies, Encoding requestEncoding)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);

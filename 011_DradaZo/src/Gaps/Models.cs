@@ -55,6 +55,10 @@ namespace DradaZo.Bgd
 
         public void SetRemark(string text) { time = text; }
         public void SetValue(string text) { content = text; }
+
+        /// <summary>One line of the timed download's log (034 AutoMaticDownloadBgd): the step text and its status.</summary>
+        public string GdDownInfo { get; set; }
+        public string GdDownStatus { get; set; }
     }
 
     /// <summary>Outcome of a customs-declaration download.</summary>

@@ -17,6 +17,7 @@ using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Helper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using HttpHelper = DradaZo.HttpHelpers;
  
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
