@@ -7,8 +7,6 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public partial class UserCtrlNewRegisterVM
     {
-        public bool HistoricalDataImport { get; set; }
-
         public Visibility NetState { get; set; }
 
         /// <summary>registration with the start arguments alone: no history is imported (the rest of
