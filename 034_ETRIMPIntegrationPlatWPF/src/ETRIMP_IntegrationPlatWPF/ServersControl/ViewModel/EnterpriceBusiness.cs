@@ -8,6 +8,21 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
     public class EnterpriceBusiness
     {
         /// <summary>
+        /// Whether path holds the declaration system's exchange database (the registration's check of the
+        /// chosen folder, UserCtrlNewRegisterVM.7): transferDataModel.xml, updateData.xml and
+        /// transferDataModel.json, the same three files 005 OptionViewModel.CheckTssbPath requires.
+        /// </summary>
+        public bool CheckTssbPath(string path)
+        {
+            if (string.IsNullOrWhiteSpace(path))
+            {
+                return false;
+            }
+            return System.IO.File.Exists(path + @"\transferDataModel.xml") && System.IO.File.Exists(path + @"\updateData.xml")
+                && System.IO.File.Exists(path + @"\transferDataModel.json");
+        }
+
+        /// <summary>
         /// Runs the upgrade script at scriptPath (relative to the program folder) on the local
         /// database; false when the script file is not there.
         /// </summary>
