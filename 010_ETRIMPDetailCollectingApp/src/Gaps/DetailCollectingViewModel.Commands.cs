@@ -255,17 +255,42 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void DownLoadTemplate()
         {
-            ShowOwnedDialog(new DownloadTemplate());
+            // the template window with its view model (the window's markup names none), the
+            // screen's entity chosen (an unknown one falls back to the first template)
+            DownloadTemplate window = new DownloadTemplate();
+            DownloadTemplateViewModel viewModel = new DownloadTemplateViewModel();
+            viewModel.SetCheckEntityName(AsEntity == null ? string.Empty : AsEntity.GetType().Name);
+            window.DataContext = viewModel;
+            ShowOwnedDialog(window);
         }
 
         private void DeductOrders()
         {
-            ShowOwnedDialog(new Deduct());
+            // as ETRIMP .13 ShowDeduct does: the deduct window with its view model, the ticked
+            // export rows copied into it
+            Deduct window = new Deduct();
+            DeductViewModel viewModel = new DeductViewModel();
+            if (SelectedDC != null && SelectedDC.Count > 0)
+            {
+                foreach (Selected item in SelectedDC.Values)
+                {
+                    DetailEntities.SC.hwcksb_info row = CommonFunctions.GetCopyObject<Selected>(item) as DetailEntities.SC.hwcksb_info;
+                    if (row != null)
+                        viewModel.ColumnsDeductData.Add(row);
+                }
+            }
+            window.DataContext = viewModel;
+            ShowOwnedDialog(window);
         }
 
         private void XtaiGetData()
         {
-            ShowOwnedDialog(new XTAiDataConfirm());
+            // the pull dialog for the chosen declaration period (its month and batch)
+            XTAiDataConfirm window = new XTAiDataConfirm();
+            ColumnTemp period = ImportanceCommanCollectionItem;
+            window.DataContext = new XTAiDataConfirmViewModel(period == null ? string.Empty : period.ColumnDate,
+                period == null ? string.Empty : period.ColumnInt, window);
+            ShowOwnedDialog(window);
         }
 
         /// <summary>
@@ -501,7 +526,21 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
                 return;
             }
+            if (AsEntity is DetailEntities.SC.bnsh_info)
+            {
+                AddUpdSCBnshInfoViewModel scBnshVm = new AddUpdSCBnshInfoViewModel();
+                scBnshVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddSCCantExchange(), scBnshVm, row);
+                return;
+            }
             // the WM tables with their own add/modify dialogs
+            if (AsEntity is DetailEntities.WM.qksm_info)
+            {
+                InsertQksmViewModel qksmVm = new InsertQksmViewModel();
+                qksmVm.IsDeclare = IsDeclare;
+                OpenDialog(new ModityOrAddConditionExplain(), qksmVm, row);
+                return;
+            }
             if (AsEntity is DetailEntities.WM.cjsb_info)
             {
                 OffsetWinModificationViewModel offsetVm = new OffsetWinModificationViewModel();
