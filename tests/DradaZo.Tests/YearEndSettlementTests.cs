@@ -20,3 +20,19 @@ namespace DradaZo.Tests
         }
     }
 }
+
+namespace DradaZo.Tests
+{
+    /// <summary>The year-end page's question "already verified for this year?" (YearEndSettleMiddleLogic.IsHXBySbym).</summary>
+    public class YearEndMiddleLogicTests
+    {
+        [Fact]
+        public void VerificationQueryPassesTheYearRefusalOn()
+        {
+            Entities.InterfaceResultEntity result = new YearEndSettleMiddleLogic().IsHXBySbym("1999");
+
+            Assert.Equal(((int)CommonEnum.InterfaceResultCodeEnum.FailCode).ToString(), result.ResultCode);
+            Assert.Equal("查询年份不正确", result.ResultMsg);
+        }
+    }
+}
