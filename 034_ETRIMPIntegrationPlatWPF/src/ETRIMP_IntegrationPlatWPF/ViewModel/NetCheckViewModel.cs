@@ -21,7 +21,7 @@ using CaldaNia;
 using Newtonsoft.Json;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
-using WelriVel;
+using EnterpriceCheck = WelriVel.EnterpriceCheck;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
 	/// <summary>
