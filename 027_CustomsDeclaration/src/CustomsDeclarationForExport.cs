@@ -324,6 +324,11 @@ namespace Entities.CustomsDeclaration
 	/// </summary>
 	public System.Nullable<System.DateTime> YdAddTime { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 		
+	/// <summary>
+	/// Invoice issue date (开票日期) of the record; null when no invoice is issued yet (the produce check compares it with a cutoff).
+	/// </summary>
+	public System.Nullable<System.DateTime> kp_date { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+		
 	public string znpd_flag { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 		
 	public bool iszdpp { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }

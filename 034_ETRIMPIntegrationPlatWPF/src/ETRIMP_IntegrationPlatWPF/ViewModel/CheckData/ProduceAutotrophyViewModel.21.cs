@@ -4,6 +4,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     {
         private sealed partial class Yoy9nsUuFs2Vt5rFIE1
         {
+            // The repeated export-detail rows the details window lists.
+            public System.Collections.Generic.List<ETRIMP_IntegrationPlatWPF.Model.SerialNumberToRepeatEntity> IOnqVHPQQeE;
+
             /// <summary>
             /// Opens the duplicate detail window modally over the main window; the call blocks
             /// until the user closes it.
