@@ -309,5 +309,10 @@ namespace Entities
         public string CmCode { get { return cmcode; } set { cmcode = value; } }
 
         public DateTime BeginEffDate { get { return st_date; } set { st_date = value; } }
+
+        /// <summary>The unit and the levy rate under the names the produce check's code join reads (034 ProduceAutotrophyViewModel.6).</summary>
+        public string unit_1 { get { return cmunit; } set { cmunit = value; } }
+
+        public string taxRebate { get { return zssl; } set { zssl = value; } }
     }
 }

@@ -37,6 +37,10 @@ namespace Entities.MatchingDocuments
             get { return _tz_cmname; }
             set { _tz_cmname = value; NotifyPropertyChanged("tz_cmname"); }
         }
+        /// <summary>The original and the adjusted code/name under the names the produce check's join reads (034 ProduceAutotrophyViewModel.6).</summary>
+        public string orgCode { get { return cmcode; } set { cmcode = value; } }
+        public string aftCode { get { return tz_cmcode; } set { tz_cmcode = value; } }
+        public string aftName { get { return tz_cmname; } set { tz_cmname = value; } }
         public string tocmcode
         {
             get { return _tocmcode; }

@@ -112,5 +112,47 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         /// </summary>
         public string ywlx { get; set; }
 
+        /// <summary>外发加工单号 (matched to z_deqckmx.gdh)</summary>
+        public string fd_billno { get; set; }
+
+        /// <summary>退税商品库版本日期 (the commodity-code lookup takes the range of these dates)</summary>
+        public System.DateTime codets { get; set; }
+
+        /// <summary>报关单表头原币金额 (after deductions)</summary>
+        public decimal bg_ybje { get; set; }
+
+        #region 汇率代码 (the exchange-rate step, ProduceAutotrophyViewModel.5, joins them to hl codes)
+        /// <summary>原币币制代码</summary>
+        public string yb_hl_code { get { return yb_bz; } }
+        /// <summary>美元币制代码</summary>
+        public string usd_hl_code { get { return "USD"; } }
+        /// <summary>运费币制代码</summary>
+        public string yf_hl_code { get { return yf_bz; } }
+        /// <summary>保费币制代码</summary>
+        public string bf_hl_code { get { return bf_bz; } }
+        /// <summary>杂费币制代码</summary>
+        public string zf_hl_code { get { return zf_bz; } }
+        #endregion
+
+        /// <summary>证件号 (lines whose number starts with "SY_" are left out of the totals)</summary>
+        public string zjh { get; set; }
+
+        #region 单一窗口商品项 (the produce check's simplified-levy update, ProduceAutotrophyViewModel.4)
+        /// <summary>成交数量 (计量单位数量)</summary>
+        public decimal MVP_ITEM_amou { get; set; }
+        /// <summary>总价</summary>
+        public decimal MVP_ITEM_totalPrice { get; set; }
+        /// <summary>单价</summary>
+        public decimal MVP_ITEM_price { get; set; }
+        /// <summary>毛重</summary>
+        public decimal MVP_ITEM_grossWeight { get; set; }
+        /// <summary>第三数量 (简易征税数量)</summary>
+        public decimal MVP_ITEM_item3rdAmou { get; set; }
+        public string MVP_ITEM_tradeCountry { get; set; }
+        public string MVP_ITEM_item { get; set; }
+        public string MVP_ITEM_productModel { get; set; }
+        public int MVP_ITEM_tradeCurr { get; set; }
+        #endregion
+
     }
 }

@@ -82,3 +82,38 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    // Helpers the produce page's pieces call and none declares (written from their uses).
+    public partial class ProduceAutotrophyViewModel
+    {
+        /// <summary>The page's data-check logic (pieces .5/.6 query parameters, commodity codes and adjustments through it).</summary>
+        private readonly DradaZo.IntelligentReportDataCheckLogic dataCheckLogic = new DradaZo.IntelligentReportDataCheckLogic();
+
+        /// <summary>退税商品库 rows for the declarations' date range (.6).</summary>
+        private System.Collections.Generic.IList<Entities.CommodityCode> commodityCodes;
+
+        /// <summary>商品码调整 rows for the declaration period (.6).</summary>
+        private System.Collections.Generic.IList<Entities.MatchingDocuments.AdjustmentCommodityCode> adjustmentCommodityCodes;
+
+        /// <summary>The text as a decimal; empty or unreadable text counts 0.</summary>
+        private static decimal ConvertDecimal(string value)
+        {
+            decimal result;
+            return decimal.TryParse(value, out result) ? result : 0m;
+        }
+
+        /// <summary>Quantity from total and unit price (total / price); 0 when there is no price.</summary>
+        private static decimal GetAmoud(decimal totalPrice, decimal price)
+        {
+            return price == 0m ? 0m : totalPrice / price;
+        }
+
+        /// <summary>Quantity from total and unit price; without a price the gross weight stands for it.</summary>
+        private static decimal GetAmoudPrice(decimal totalPrice, decimal price, decimal grossWeight)
+        {
+            return price == 0m ? grossWeight : totalPrice / price;
+        }
+    }
+}

@@ -30,7 +30,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             var checkLogic = new IntelligentReportDataCheckLogic();
 
             //检查货物信息表信息与其他表是否都已发送表体任务
-            var checkResult = checkLogic.Chk_AllTables_Npc_No_ReInfo(reportEntity.Ys_pc, reportEntity.Yb_bz, maxDigitalPlanNo);
+            var checkResult = ToCheckText(checkLogic.Chk_AllTables_Npc_No_ReInfo(reportEntity.Ys_pc, reportEntity.Yb_bz, maxDigitalPlanNo));
 
             // The check logic reports a problem as a non-empty string. Null or empty means the
             // header and goods tables passed.
@@ -52,9 +52,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             foreach (var mx in reportEntity.mxList)
                 {
                 //检查货单信息表信息
-                checkResult = checkLogic.Chk_AllTables_Hpc_No_ReInfo(reportEntity.Ys_pc, reportEntity.Yb_bz,
+                checkResult = ToCheckText(checkLogic.Chk_AllTables_Hpc_No_ReInfo(reportEntity.Ys_pc, reportEntity.Yb_bz,
                     maxDigitalPlanNo, mx.Entry_id, mx.Ems_no,
-                    !reportEntity.IsHaveMx || mx.no == 1);
+                    !reportEntity.IsHaveMx || mx.no == 1));
                 // The last argument is true for every row when the report has no detail rows, and
                 // otherwise only for the row whose no is 1.
                 if (!string.IsNullOrEmpty(checkResult))

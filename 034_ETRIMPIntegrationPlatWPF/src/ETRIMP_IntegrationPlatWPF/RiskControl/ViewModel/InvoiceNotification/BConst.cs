@@ -115,7 +115,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
         /// renaming a member changes that text.
         /// </summary>
         出口明细, 进货明细, 离岸价差异, 商品码调整, 出口不能收汇, 备案单证, 冲减申报, 情况说明, 国际运输, 航空运输, 国际客运, 铁路货运, 航天运输, 航天收款,零税率明细,零税率收款,零税率出口,零税率进货,函调情况表,
-        代办退税表,业务台账
+        代办退税表,业务台账,表头信息及货物信息,货单信息
     }
     
     
