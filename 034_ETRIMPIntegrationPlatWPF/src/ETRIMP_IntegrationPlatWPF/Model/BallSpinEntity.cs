@@ -175,6 +175,28 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             }
         }
 
+        //结果按钮 (shown under the ball when a check left rows to look at)
+        private Visibility _buttonVisibility = Visibility.Collapsed;
+        public Visibility ButtonVisibility
+        {
+            get { return _buttonVisibility; }
+            set { _buttonVisibility = value; RaisePropertyChanged("ButtonVisibility"); }
+        }
+
+        private object _buttonContent;
+        public object ButtonContent
+        {
+            get { return _buttonContent; }
+            set { _buttonContent = value; RaisePropertyChanged("ButtonContent"); }
+        }
+
+        private RelayCommand _buttonCommand;
+        public RelayCommand ButtonCommand
+        {
+            get { return _buttonCommand; }
+            set { _buttonCommand = value; RaisePropertyChanged("ButtonCommand"); }
+        }
+
         public BallSpinEntity()
         {
             // Fields are set directly here, so no change notifications are raised during

@@ -79,6 +79,12 @@ namespace ETRIMP_IntegrationPlatWPF
             return new DataOperate().Query(string.Format("select * from {0} where sb_ym = '{1}'", tableName, (sbYm ?? string.Empty).Replace("'", "''")));
         }
 
+        /// <summary>The rows of a statement the caller built (the agency risk check's CommonSqls queries).</summary>
+        public static System.Data.DataSet QueryDataBase(this IntelligentReportDataCheckLogic logic, string sql)
+        {
+            return new DataOperate().QueryDataSet(sql);
+        }
+
         /// <summary>The check statement's template: the one handed back, else the plain one (table, key column, key value).</summary>
         public static string GetCheckSqlTemplate(this IntelligentReportDataCheckLogic logic, string sqlTemplate)
         {

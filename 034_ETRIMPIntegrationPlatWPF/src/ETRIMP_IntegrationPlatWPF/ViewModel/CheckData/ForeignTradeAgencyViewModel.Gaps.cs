@@ -1,6 +1,7 @@
 // Members the agency check page's pieces use and no piece declares (written from their uses).
 using System.Collections.Generic;
 using System.Data;
+using DradaZo;
 using ETRIMP_IntegrationPlatWPF.Model;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
@@ -25,6 +26,76 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             List<string> keys = new List<string>();
             foreach (DataRow row in table.Rows) keys.Add(System.Convert.ToString(row[0]));
             return string.Join("\r\n", keys);
+        }
+
+        private string _captions;
+        /// <summary>表题: the check's headline (SetCaption of the ball colour)</summary>
+        public string Captions
+        {
+            get { return _captions; }
+            set { _captions = value; RaisePropertyChanged("Captions"); }
+        }
+
+        /// <summary>The certificate lookup the risk check's rule 5 asks (GetDt_pcdevice_cert).</summary>
+        private readonly AgencyBusinessLogic BusinessLogic = new AgencyBusinessLogic();
+
+        private sealed class AgencyBusinessLogic
+        {
+            /// <summary>
+            /// The number of device certificates recorded in dt_pcdevice_cert; 0 when none is recorded
+            /// (or the table is absent). Rule 5 runs only when there is none.
+            /// </summary>
+            public int GetDt_pcdevice_cert()
+            {
+                try
+                {
+                    DataSet ds = new EvmeBex.DataOperate().QueryDataSet("select count(*) from dt_pcdevice_cert");
+                    if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return 0;
+                    return System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+                }
+                catch (System.Exception)
+                {
+                    return 0;
+                }
+            }
+        }
+
+        /// <summary>One line of a ball's result list: its caption, text and colour; the command (if any) opens its details.</summary>
+        private BallInformationDataBase GetBallInformation(string caption, string content, BallColorEnum color, object command)
+        {
+            BallInformationDataBase info = new BallInformationDataBase();
+            info.Title = caption;
+            info.Num = content;
+            info.TextColor = color.ToString();
+            return info;
+        }
+
+        /// <summary>True when the check was stopped (its shared token cancelled) before it finished.</summary>
+        private bool IsCheckClosed()
+        {
+            return CheckDataBase.CancellationToken != null && CheckDataBase.CancellationToken.IsCancellationRequested;
+        }
+
+        private string _viewPage;
+        /// <summary>The details view the last "查看详情" asked for (route with its query) and the rows it shows.</summary>
+        public string ViewPage
+        {
+            get { return _viewPage; }
+            set { _viewPage = value; RaisePropertyChanged("ViewPage"); }
+        }
+
+        private object _viewPageData;
+        public object ViewPageData
+        {
+            get { return _viewPageData; }
+            set { _viewPageData = value; RaisePropertyChanged("ViewPageData"); }
+        }
+
+        /// <summary>Switches the page's details view to the route, with the rows it lists.</summary>
+        private void ViewPageSwitch(string view, object data)
+        {
+            ViewPageData = data;
+            ViewPage = view;
         }
 
         /// <summary>The agency report being checked (ESB_Checked): its batch, currency and waybill rows.</summary>
