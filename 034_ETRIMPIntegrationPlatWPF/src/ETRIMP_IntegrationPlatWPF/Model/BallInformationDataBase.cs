@@ -85,5 +85,31 @@ namespace ETRIMP_IntegrationPlatWPF.Model
                 this.RaisePropertyChanged("TableName");
             }
         }
+
+        // 信息来源 / 检查类型 / 小球颜色 / 导出对象 (the produce page's result lines, ProduceAutotrophyViewModel.13)
+        private string _infoSource;
+        public string InfoSource
+        {
+            get { return _infoSource; }
+            set { _infoSource = value; this.RaisePropertyChanged("InfoSource"); }
+        }
+        private string _checkType;
+        public string CheckType
+        {
+            get { return _checkType; }
+            set { _checkType = value; this.RaisePropertyChanged("CheckType"); }
+        }
+        private string _ballColor;
+        public string BallColor
+        {
+            get { return _ballColor; }
+            set { _ballColor = value; this.RaisePropertyChanged("BallColor"); }
+        }
+        private string _exportObject;
+        public string ExportObject
+        {
+            get { return _exportObject; }
+            set { _exportObject = value; this.RaisePropertyChanged("ExportObject"); }
+        }
     }
 }

@@ -85,6 +85,46 @@ namespace ETRIMP_IntegrationPlatWPF
             return new DataOperate().QueryDataSet(sql);
         }
 
+        /// <summary>
+        /// The serial-number findings of one produce report table for a period (ProduceAutotrophyViewModel.13):
+        /// the rows whose EntGNo is empty or repeated within the period. (The batch the caller hands is the
+        /// report's fixed "0000".)
+        /// </summary>
+        public static object GetInfoToXmlReport(this IntelligentReportDataCheckLogic logic, string tableName, string sbYm, string batch)
+        {
+            string ym = (sbYm ?? string.Empty).Replace("'", "''");
+            System.Data.DataSet ds = new DataOperate().QueryDataSet(string.Format(
+                "select * from {0} where sb_ym = '{1}' and (ifnull(EntGNo, '') = '' or EntGNo in (select EntGNo from {0} where sb_ym = '{1}' group by EntGNo having count(*) > 1))",
+                tableName, ym));
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : null;
+        }
+
+        /// <summary>The export-invoice rows (InvImpList) of a period, to renumber.</summary>
+        public static System.Data.DataSet GetInvImpListData(this IntelligentReportDataCheckLogic logic, string sbYm)
+        {
+            return logic.GetTableData("InvImpList", sbYm);
+        }
+
+        /// <summary>The rows of a report table for a period.</summary>
+        public static System.Data.DataSet GetTableData(this IntelligentReportDataCheckLogic logic, string tableName, string sbYm)
+        {
+            return new DataOperate().QueryDataSet(string.Format("select * from {0} where sb_ym = '{1}'", tableName, (sbYm ?? string.Empty).Replace("'", "''")));
+        }
+
+        /// <summary>The serial number after the one handed (empty -> "1").</summary>
+        public static string GetNextSerialNumber(this IntelligentReportDataCheckLogic logic, string serialNumber)
+        {
+            int current;
+            int.TryParse(serialNumber, out current);
+            return (current + 1).ToString();
+        }
+
+        /// <summary>The statement writing a row's new serial number (EntGNo), keyed by its first column.</summary>
+        public static string GetUpdateSerialNumberSql(this IntelligentReportDataCheckLogic logic, string tableName, string serialNumber, string keyColumn, string keyValue)
+        {
+            return string.Format("update {0} set EntGNo = '{1}' where {2} = '{3}'", tableName, (serialNumber ?? string.Empty).Replace("'", "''"), keyColumn, (keyValue ?? string.Empty).Replace("'", "''"));
+        }
+
         /// <summary>The check statement's template: the one handed back, else the plain one (table, key column, key value).</summary>
         public static string GetCheckSqlTemplate(this IntelligentReportDataCheckLogic logic, string sqlTemplate)
         {

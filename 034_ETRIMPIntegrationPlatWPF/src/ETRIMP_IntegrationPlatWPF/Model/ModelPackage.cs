@@ -82,6 +82,43 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             get { return _date; }
             set { _date = value; RaisePropertyChanged(nameof(date)); }
         }
+        //序号检查 (the produce page's serial-number check, ProduceAutotrophyViewModel.13)
+        private string _DocumentNo;
+        public string DocumentNo
+        {
+            get { return _DocumentNo; }
+            set { _DocumentNo = value; RaisePropertyChanged(nameof(DocumentNo)); }
+        }
+        private string _SerialNumber;
+        public string SerialNumber
+        {
+            get { return _SerialNumber; }
+            set { _SerialNumber = value; RaisePropertyChanged(nameof(SerialNumber)); }
+        }
+        private string _ConvertedGoodsNo;
+        public string ConvertedGoodsNo
+        {
+            get { return _ConvertedGoodsNo; }
+            set { _ConvertedGoodsNo = value; RaisePropertyChanged(nameof(ConvertedGoodsNo)); }
+        }
+        private string _NameOfInformationTable;
+        public string NameOfInformationTable
+        {
+            get { return _NameOfInformationTable; }
+            set { _NameOfInformationTable = value; RaisePropertyChanged(nameof(NameOfInformationTable)); }
+        }
+        private string _SupplyRemark;
+        public string SupplyRemark
+        {
+            get { return _SupplyRemark; }
+            set { _SupplyRemark = value; RaisePropertyChanged(nameof(SupplyRemark)); }
+        }
+        private string _NoPaidRemark;
+        public string NoPaidRemark
+        {
+            get { return _NoPaidRemark; }
+            set { _NoPaidRemark = value; RaisePropertyChanged(nameof(NoPaidRemark)); }
+        }
     }
 
     /// <summary>

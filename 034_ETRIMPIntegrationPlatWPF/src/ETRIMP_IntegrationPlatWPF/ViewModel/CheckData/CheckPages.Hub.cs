@@ -97,6 +97,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>商品码调整 rows for the declaration period (.6).</summary>
         private System.Collections.Generic.IList<Entities.MatchingDocuments.AdjustmentCommodityCode> adjustmentCommodityCodes;
 
+        /// <summary>The sort order of the serial-number renumbering (.13): by invoice number or by export date.</summary>
+        private SortBy gHQ64pelmSu;
+
+        /// <summary>A serial-number finding that reports a repeated number (.13 counts them).</summary>
+        private static bool Wh26XBKvms8(SerialNumberToRepeatEntity entity)
+        {
+            return entity.NameOfInformationTable == InfoErrorStatus.序号重复.ToString();
+        }
+
+        /// <summary>A serial-number finding that reports an empty number.</summary>
+        private static bool Dc86XDQsual(SerialNumberToRepeatEntity entity)
+        {
+            return entity.NameOfInformationTable == InfoErrorStatus.序号为空.ToString();
+        }
+
         /// <summary>The text as a decimal; empty or unreadable text counts 0.</summary>
         private static decimal ConvertDecimal(string value)
         {
