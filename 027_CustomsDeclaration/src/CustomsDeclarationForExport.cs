@@ -327,6 +327,9 @@ namespace Entities.CustomsDeclaration
 	/// <summary>
 	/// Invoice issue date (开票日期) of the record; null when no invoice is issued yet (the produce check compares it with a cutoff).
 	/// </summary>
+	/// <summary>The declaration number under the name the produce check's HWCKSB matching reads (bgd_no).</summary>
+	public string BGDNO { get { return bgd_no; } set { bgd_no = value; } }
+		
 	public System.Nullable<System.DateTime> kp_date { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 		
 	public string znpd_flag { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }

@@ -175,6 +175,21 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             }
         }
 
+        //结果链接 (a "查看" link under the ball)
+        private Visibility _linkVisibility = Visibility.Collapsed;
+        public Visibility LinkVisibility
+        {
+            get { return _linkVisibility; }
+            set { _linkVisibility = value; RaisePropertyChanged("LinkVisibility"); }
+        }
+
+        private string _linkText;
+        public string LinkText
+        {
+            get { return _linkText; }
+            set { _linkText = value; RaisePropertyChanged("LinkText"); }
+        }
+
         //结果按钮 (shown under the ball when a check left rows to look at)
         private Visibility _buttonVisibility = Visibility.Collapsed;
         public Visibility ButtonVisibility

@@ -125,6 +125,37 @@ namespace ETRIMP_IntegrationPlatWPF
             return string.Format("update {0} set EntGNo = '{1}' where {2} = '{3}'", tableName, (serialNumber ?? string.Empty).Replace("'", "''"), keyColumn, (keyValue ?? string.Empty).Replace("'", "''"));
         }
 
+        // The export-invoice check's HWCKSB updates (ProduceAutotrophyViewModel.8): each answers one statement, ';'-ended,
+        // as the caller appends them into one batch.
+        /// <summary>Links the HWCKSB lines of a waybill (FCDNO) to their declaration.</summary>
+        public static string UpdateHwckTableToal(this IntelligentReportDataCheckLogic logic, string fcdNo, string bgdNo)
+        {
+            return string.Format("update HWCKSB set BGDNO = '{0}' where FCDNO = '{1}';", Esc(bgdNo), Esc(fcdNo));
+        }
+
+        /// <summary>Links the HWCKSB lines of a waybill (FCDNO) to their cross-border ledger (CM_NO).</summary>
+        public static string UpdateHwckTableFcdNoKJNO(this IntelligentReportDataCheckLogic logic, string fcdNo, string cmNo)
+        {
+            return string.Format("update HWCKSB set YDNO = '{0}' where FCDNO = '{1}';", Esc(cmNo), Esc(fcdNo));
+        }
+
+        /// <summary>Links one HWCKSB line (ID) to its declaration.</summary>
+        public static string UpdateHwckTableYD(this IntelligentReportDataCheckLogic logic, string bgdNo, string id)
+        {
+            return string.Format("update HWCKSB set BGDNO = '{0}' where ID = '{1}';", Esc(bgdNo), Esc(id));
+        }
+
+        /// <summary>Writes the invoice issue date onto one HWCKSB line (ID).</summary>
+        public static string UpdateHwckTableKpDate(this IntelligentReportDataCheckLogic logic, string kpDate, string id)
+        {
+            return string.Format("update HWCKSB set KPDATE = '{0}' where ID = '{1}';", Esc(kpDate), Esc(id));
+        }
+
+        private static string Esc(string value)
+        {
+            return (value ?? string.Empty).Replace("'", "''");
+        }
+
         /// <summary>The check statement's template: the one handed back, else the plain one (table, key column, key value).</summary>
         public static string GetCheckSqlTemplate(this IntelligentReportDataCheckLogic logic, string sqlTemplate)
         {

@@ -123,15 +123,15 @@ namespace ETRIMP_IntegrationPlatWPF.Model
 
         #region 汇率代码 (the exchange-rate step, ProduceAutotrophyViewModel.5, joins them to hl codes)
         /// <summary>原币币制代码</summary>
-        public string yb_hl_code { get { return yb_bz; } }
+        public string yb_hl_code { get { return yb_bz; } set { yb_bz = value; } }
         /// <summary>美元币制代码</summary>
-        public string usd_hl_code { get { return "USD"; } }
+        public string usd_hl_code { get; set; } = "USD";
         /// <summary>运费币制代码</summary>
-        public string yf_hl_code { get { return yf_bz; } }
+        public string yf_hl_code { get { return yf_bz; } set { yf_bz = value; } }
         /// <summary>保费币制代码</summary>
-        public string bf_hl_code { get { return bf_bz; } }
+        public string bf_hl_code { get { return bf_bz; } set { bf_bz = value; } }
         /// <summary>杂费币制代码</summary>
-        public string zf_hl_code { get { return zf_bz; } }
+        public string zf_hl_code { get { return zf_bz; } set { zf_bz = value; } }
         #endregion
 
         /// <summary>证件号 (lines whose number starts with "SY_" are left out of the totals)</summary>

@@ -112,6 +112,55 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return entity.NameOfInformationTable == InfoErrorStatus.序号为空.ToString();
         }
 
+        /// <summary>The check logic the export-invoice check (.8) reads HWCKSB/CKBGD/CKKJDL through.</summary>
+        private readonly DradaZo.IntelligentReportDataCheckLogic _baseTool = new DradaZo.IntelligentReportDataCheckLogic();
+
+        private string _captions;
+        /// <summary>表题 (the check's headline; as piece .2 declares it: delete here when .2 comes in)</summary>
+        public string Captions
+        {
+            get { return _captions; }
+            set { _captions = value; RaisePropertyChanged("Captions"); }
+        }
+
+        /// <summary>Whether the export-invoice check writes the invoices' issue dates into HWCKSB (off unless set).</summary>
+        public bool UpdateKpDate { get; set; }
+
+        private bool NeedUpdateKpDate()
+        {
+            return UpdateKpDate;
+        }
+
+        private int _winCauseDescriptionCount;
+        /// <summary>Outward invoices still lacking their cause description (the count the check shows).</summary>
+        public int WinCauseDescriptionCount
+        {
+            get { return _winCauseDescriptionCount; }
+            set { _winCauseDescriptionCount = value; RaisePropertyChanged("WinCauseDescriptionCount"); }
+        }
+
+        /// <summary>The period's export-invoice lines in HWCKSB (the total the export-invoice check shows).</summary>
+        private int TotalInvoiceCount
+        {
+            get
+            {
+                System.Data.DataSet ds = new EvmeBex.DataOperate().QueryDataSet(
+                    "SELECT COUNT(*) FROM HWCKSB WHERE KJDATE = '" + (DateOfIssue ?? string.Empty).Replace("'", "''") + "'");
+                if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return 0;
+                return System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            }
+        }
+
+        /// <summary>One line of a ball's result list (caption, text, colour).</summary>
+        private BallInformationDataBase NewBallInformation(string caption, string content, BallColorEnum color, object command)
+        {
+            BallInformationDataBase info = new BallInformationDataBase();
+            info.Title = caption;
+            info.Num = content;
+            info.TextColor = color.ToString();
+            return info;
+        }
+
         /// <summary>The text as a decimal; empty or unreadable text counts 0.</summary>
         private static decimal ConvertDecimal(string value)
         {

@@ -38,6 +38,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { _dateOfIssue = value; RaisePropertyChanged("DateOfIssue"); }
         }
 
+        private string _progressText;
+        /// <summary>检测状态文字</summary>
+        public string ProgressText
+        {
+            get { return _progressText; }
+            set { _progressText = value; RaisePropertyChanged("ProgressText"); }
+        }
+
         private string _batch;
         /// <summary>申报批次 chosen for the check</summary>
         public string Batch
