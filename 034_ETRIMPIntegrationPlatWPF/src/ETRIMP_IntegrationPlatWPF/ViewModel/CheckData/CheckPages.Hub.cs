@@ -82,3 +82,102 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    // Helpers the produce page's pieces call and none declares (written from their uses).
+    public partial class ProduceAutotrophyViewModel
+    {
+        /// <summary>The page's data-check logic (pieces .5/.6 query parameters, commodity codes and adjustments through it).</summary>
+        private readonly DradaZo.IntelligentReportDataCheckLogic dataCheckLogic = new DradaZo.IntelligentReportDataCheckLogic();
+
+        /// <summary>退税商品库 rows for the declarations' date range (.6).</summary>
+        private System.Collections.Generic.IList<Entities.CommodityCode> commodityCodes;
+
+        /// <summary>商品码调整 rows for the declaration period (.6).</summary>
+        private System.Collections.Generic.IList<Entities.MatchingDocuments.AdjustmentCommodityCode> adjustmentCommodityCodes;
+
+        /// <summary>The sort order of the serial-number renumbering (.13): by invoice number or by export date.</summary>
+        private SortBy gHQ64pelmSu;
+
+        /// <summary>A serial-number finding that reports a repeated number (.13 counts them).</summary>
+        private static bool Wh26XBKvms8(SerialNumberToRepeatEntity entity)
+        {
+            return entity.NameOfInformationTable == InfoErrorStatus.序号重复.ToString();
+        }
+
+        /// <summary>A serial-number finding that reports an empty number.</summary>
+        private static bool Dc86XDQsual(SerialNumberToRepeatEntity entity)
+        {
+            return entity.NameOfInformationTable == InfoErrorStatus.序号为空.ToString();
+        }
+
+        /// <summary>The check logic the export-invoice check (.8) reads HWCKSB/CKBGD/CKKJDL through.</summary>
+        private readonly DradaZo.IntelligentReportDataCheckLogic _baseTool = new DradaZo.IntelligentReportDataCheckLogic();
+
+        private string _captions;
+        /// <summary>表题 (the check's headline; as piece .2 declares it: delete here when .2 comes in)</summary>
+        public string Captions
+        {
+            get { return _captions; }
+            set { _captions = value; RaisePropertyChanged("Captions"); }
+        }
+
+        /// <summary>Whether the export-invoice check writes the invoices' issue dates into HWCKSB (off unless set).</summary>
+        public bool UpdateKpDate { get; set; }
+
+        private bool NeedUpdateKpDate()
+        {
+            return UpdateKpDate;
+        }
+
+        private int _winCauseDescriptionCount;
+        /// <summary>Outward invoices still lacking their cause description (the count the check shows).</summary>
+        public int WinCauseDescriptionCount
+        {
+            get { return _winCauseDescriptionCount; }
+            set { _winCauseDescriptionCount = value; RaisePropertyChanged("WinCauseDescriptionCount"); }
+        }
+
+        /// <summary>The period's export-invoice lines in HWCKSB (the total the export-invoice check shows).</summary>
+        private int TotalInvoiceCount
+        {
+            get
+            {
+                System.Data.DataSet ds = new EvmeBex.DataOperate().QueryDataSet(
+                    "SELECT COUNT(*) FROM HWCKSB WHERE KJDATE = '" + (DateOfIssue ?? string.Empty).Replace("'", "''") + "'");
+                if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return 0;
+                return System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            }
+        }
+
+        /// <summary>One line of a ball's result list (caption, text, colour).</summary>
+        private BallInformationDataBase NewBallInformation(string caption, string content, BallColorEnum color, object command)
+        {
+            BallInformationDataBase info = new BallInformationDataBase();
+            info.Title = caption;
+            info.Num = content;
+            info.TextColor = color.ToString();
+            return info;
+        }
+
+        /// <summary>The text as a decimal; empty or unreadable text counts 0.</summary>
+        private static decimal ConvertDecimal(string value)
+        {
+            decimal result;
+            return decimal.TryParse(value, out result) ? result : 0m;
+        }
+
+        /// <summary>Quantity from total and unit price (total / price); 0 when there is no price.</summary>
+        private static decimal GetAmoud(decimal totalPrice, decimal price)
+        {
+            return price == 0m ? 0m : totalPrice / price;
+        }
+
+        /// <summary>Quantity from total and unit price; without a price the gross weight stands for it.</summary>
+        private static decimal GetAmoudPrice(decimal totalPrice, decimal price, decimal grossWeight)
+        {
+            return price == 0m ? grossWeight : totalPrice / price;
+        }
+    }
+}
