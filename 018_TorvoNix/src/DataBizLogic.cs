@@ -92,11 +92,12 @@ namespace TorvoNix
         }
 
         /// <summary>
-        /// 满足条件的记录数
+        /// 满足条件的记录数: the callers hand the bare condition (as DradaZo's Get_tab_count takes it); a
+        /// non-empty one is joined with " where "
         /// </summary>
         public int Get_tab_count(string tableName, string condition)
         {
-            return dataOperate.GetDataAmount(tableName, condition);
+            return dataOperate.GetDataAmount(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
         }
 
         /// <summary>
@@ -104,7 +105,7 @@ namespace TorvoNix
         /// </summary>
         public int GetCountBySqlStr(string tableName, string condition)
         {
-            return Get_tab_count(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
+            return Get_tab_count(tableName, condition);
         }
 
         public IList<T> QueryData<T>(string sql)

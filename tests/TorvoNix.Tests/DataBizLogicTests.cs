@@ -36,7 +36,7 @@ namespace TorvoNix.Tests
             DataTable table = biz.SelectFromTableName("cksh_info", "bgd_no", "530120240001");
             Assert.Equal(1, table.Rows.Count);
             Assert.Equal("202403", table.Rows[0]["sb_ym"].ToString());
-            Assert.Equal(1, biz.Get_tab_count("cksh_info", " where sb_ym='202402'"));
+            Assert.Equal(1, biz.Get_tab_count("cksh_info", "sb_ym='202402'"));
         }
 
         [Fact]

@@ -51,8 +51,8 @@ namespace TorvoNix.Tests
             Assert.Equal(7m, Convert.ToDecimal(table.Rows[0]["amt"]));
 
             Assert.True(biz.DeleteDataListEntityName(new List<string> { biz.DeleteListFromTableEntityName("lsjh_info", "L1") }) > 0);
-            Assert.Equal(0, biz.Get_tab_count("lsjh_info", " where lsjh_ID='L1'"));
-            Assert.Equal(1, biz.Get_tab_count("lsjh_info", " where lsjh_ID='L2'"));
+            Assert.Equal(0, biz.Get_tab_count("lsjh_info", "lsjh_ID='L1'"));
+            Assert.Equal(1, biz.Get_tab_count("lsjh_info", "lsjh_ID='L2'"));
         }
 
         [Fact]

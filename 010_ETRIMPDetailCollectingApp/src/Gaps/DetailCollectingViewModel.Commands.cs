@@ -425,7 +425,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             if (AsEntity == null)
                 return;
-            ShowDataCurrentNum = Du5YJKCoHw.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), FilterClause(InputCollection())).ToString();
+            ShowDataCurrentNum = Du5YJKCoHw.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), InputCollection()).ToString();
         }
 
         /// <summary>
@@ -462,11 +462,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             window.Owner = Owner();
             window.ShowDialog();
-        }
-
-        private static string FilterClause(string condition)
-        {
-            return string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition;
         }
 
         private static void StartApplication(string appName)
