@@ -43,7 +43,8 @@ namespace TorvoNix
         /// </summary>
         public DataTable SelectFromTableName(string tableName, string columnName, string value)
         {
-            DataSet ds = dataOperate.Query(tableName, new[] { Tuple.Create(columnName, QueryCondition.等于, (object)value) });
+            // no column (the dialogs' code lists hand "", ""): every row, as MiroMex's SelectFromTableName does
+            DataSet ds = dataOperate.Query(tableName, string.IsNullOrEmpty(columnName) ? new Tuple<string, QueryCondition, object>[0] : new[] { Tuple.Create(columnName, QueryCondition.等于, (object)value) });
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable(tableName);
         }
 

@@ -10,6 +10,7 @@ namespace TorvoNix.Tests
 {
     /// <summary>
     /// The SC no-receipt dialog (AddUpdSCBnshInfoViewModel, bnsh_info) through its data calls: the
+    /// currency list of its constructor (SelectFromTableName with no column: every row), the
     /// declared-month check of CheckAllValue (Get_tab_count with a bare condition), the insert of
     /// Submit, and the read-back of Initial when the row is opened again.
     /// </summary>
@@ -25,6 +26,9 @@ namespace TorvoNix.Tests
             {
                 "create table bnsh_info (bnsh_ID varchar(50) primary key, sb_ym varchar(6), bgd_no varchar(30), bicode varchar(3), jxs_date datetime, yb_amt decimal(18,2), sb_flag varchar(20))",
                 "create table declare_info (sb_ym varchar(6))",
+                "create table currency_type (bicode_ID varchar(50), bicode varchar(3), biname varchar(20))",
+                "insert into currency_type values ('1','USD','美元')",
+                "insert into currency_type values ('2','EUR','欧元')",
                 "insert into declare_info values ('202402')"
             }) > 0);
         }
@@ -37,6 +41,11 @@ namespace TorvoNix.Tests
         [Fact]
         public void RowOfAnOpenMonthIsSavedAndReadBackWhenOpenedAgain()
         {
+            // the constructor's currency list
+            IList<Entities.CurrencyType> currencies = biz.DataTableToList<Entities.CurrencyType>(biz.SelectFromTableName("currency_type", "", ""));
+            Assert.Equal(2, currencies.Count);
+            Assert.Contains(currencies, c => c.bicode == "EUR");
+
             // CheckAllValue: a month already declared refuses the entry, an open one does not
             Assert.Equal(1, biz.Get_tab_count("declare_info", "sb_ym='202402'"));
             Assert.Equal(0, biz.Get_tab_count("declare_info", "sb_ym='202403'"));
