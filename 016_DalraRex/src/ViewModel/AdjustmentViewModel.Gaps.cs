@@ -285,6 +285,40 @@ namespace DalraRex.ViewModel
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, title);
         }
+
+        /// <summary>Whether this machine is on line (AdjustmentViewModel.7's IsConnected): the wininet check.</summary>
+        [System.Runtime.InteropServices.DllImport("winInet.dll", EntryPoint = "InternetGetConnectedState")]
+        private static extern bool DyV5tRPY7W(int description, int reservedValue);
+
+        /// <summary>The invoice rows whose month rate LoadExchangeRates fills in (currency and invoice date yyyyMMdd).</summary>
+        private ObservableCollection<InvoiceRateItem> GaPb7jFRYx = new ObservableCollection<InvoiceRateItem>();
+
+        /// <summary>A failure of the adjustment's steps: written to the exception log under the given title.</summary>
+        private void Exception(Exception ex, string title = "error")
+        {
+            ShowMsgBox(ex, title);
+        }
+
+        /// <summary>The export columns of the declaration rows: field -> its name in the entity description (hxbgd_fk).</summary>
+        public Dictionary<string, string> DeclarationColumns
+        {
+            get
+            {
+                var columns = new Dictionary<string, string>();
+                foreach (var column in EntityAttribute)
+                {
+                    string name;
+                    columns[column.Key] = column.Value != null && column.Value.TryGetValue("Name", out name) && !string.IsNullOrEmpty(name) ? name : column.Key;
+                }
+                return columns;
+            }
+        }
+
+        /// <summary>The deviation export's worker has ended: its failure, if any, is written to the exception log.</summary>
+        private void Print(System.Threading.Tasks.Task task)
+        {
+            if (task != null && task.IsFaulted) Exception(task.Exception, "ExportDeviation");
+        }
     }
 
     /// <summary>Rows that cannot be chosen are unticked (AdjustmentViewModel.10, on the UI thread).</summary>
@@ -293,6 +327,22 @@ namespace DalraRex.ViewModel
         public static void SetNoSelect(this ObservableCollection<ParentClass> rows)
         {
             foreach (var row in rows) row.Selected = false;
+        }
+    }
+}
+
+namespace DalraRex.Model
+{
+    /// <summary>An invoice row whose exchange rate is looked up by its month (AdjustmentViewModel.7 LoadExchangeRates).</summary>
+    public class InvoiceRateItem : ElraDor.Helper.ObservableObject
+    {
+        public string ys_invoice_date { get; set; }
+        public string currency_cd { get; set; }
+        private decimal _calcul_exchange_rate;
+        public decimal calcul_exchange_rate
+        {
+            get { return _calcul_exchange_rate; }
+            set { _calcul_exchange_rate = value; RaisePropertyChanged("calcul_exchange_rate"); }
         }
     }
 }
