@@ -1,5 +1,8 @@
 using System.Data;
 using System;
+using System.Windows;
+using System.Xml;
+using ETRIMP_Common;
 using System.Collections.Generic;
 using Entities;
 using ETRIMP_BusinessLogic;
@@ -77,26 +80,91 @@ namespace DalraRex.ViewModel
             if (string.IsNullOrEmpty(TextMessage) && !string.IsNullOrEmpty(SbYm) && SbYm.Length >= 4) TimeStart();
         }
 
-        /// <summary>Reads the chosen feedback file: it is decrypted (new key first, then the older ones) into the
-        /// feedback folder under the program folder. The full reader (.4 with its XML table pieces) is not yet
-        /// compiling; delete this part when it comes in.</summary>
-        public void ReadInAuditingFeedbackFile()
+        /// <summary>The account (ZH) of the feedback head last read.</summary>
+        private string eIMhaNCRFR = string.Empty;
+
+        /// <summary>The verification system row (mdt_sysinf_yd) read before a feedback package is imported.</summary>
+        private DataRow sysMessageRow;
+
+        /// <summary>Keeps the first row of the verification system table (mdt_sysinf_yd).</summary>
+        private void LoadSystemMessageData(DataSet ds)
+        {
+            sysMessageRow = ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0] : null;
+        }
+
+        private void ShowFeedbackFileMissing()
+        {
+            MessageBox.Show("反馈文件不完整！");
+        }
+
+        private void ShowFeedbackHeadEmpty()
+        {
+            MessageBox.Show("反馈文件表头无数据！");
+        }
+
+        private void ShowTradeModeColumnMissing()
+        {
+            MessageBox.Show("反馈文件缺少贸易方式！");
+        }
+
+        private void ShowTradeModeInvalid()
+        {
+            MessageBox.Show("反馈文件贸易方式无效！");
+        }
+
+        /// <summary>The feedback is read only for a signed-in enterprise (the verification system row must be there).</summary>
+        private bool EntCheckData()
+        {
+            if (string.IsNullOrEmpty(ETRIMP_Common.GlobalSystemParam.Cpcode) || sysMessageRow == null)
+            {
+                MessageBox.Show("未找到当前企业信息，不能读入反馈！");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>Reads the feedback document's tables into the declarations' data sets (obj: folder, document,
+        /// declarations, flag, message, trade mode, machine code); errflag turns false when a table cannot be read.</summary>
+        public void Read_SCNewXML(object[] obj)
         {
             try
             {
-                if (string.IsNullOrEmpty(FilePath)) return;
-                string target = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FeedBack") + System.IO.Path.DirectorySeparatorChar;
-                System.IO.Directory.CreateDirectory(target);
-                string temp = target + System.IO.Path.GetFileName(FilePath);
-                System.IO.File.Copy(FilePath, temp, true);
-                var files = ETRIMP_Common.CommonFunctions.FkEncodeSbFile(FilePath, temp, target);
-                TextMessage = files != null && files.Count > 0 ? "反馈文件读入完成" : "反馈文件读入失败";
+                XmlDocument xDoc = (XmlDocument)obj[1];
+                var declares = (Dictionary<string, Declare>)obj[2];
+                string namespaceUri = xDoc.DocumentElement == null ? string.Empty : xDoc.DocumentElement.NamespaceURI;
+                var read = new HashSet<DataSet>();
+                foreach (Declare item in declares.Values)
+                {
+                    if (item.Ds == null || item.Ds.Tables.Count == 0) continue;
+                    // Two entries over one data set (AM_TAX_RATE_TABLE and its _SC twin) fill it once.
+                    if (!read.Add(item.Ds)) { item.Num = item.Ds.Tables[0].Rows.Count; continue; }
+                    LoadXmlTableRows(xDoc, namespaceUri, new Dictionary<string, string>(), item.Ds, item.TabName, item, true);
+                }
+                obj[3] = true;
             }
-            finally
+            catch (Exception ex)
             {
-                BorderThicknessVisibility = System.Windows.Visibility.Hidden;
-                ProcessMerIsEnable = true;
+                errflag = false;
+                CommonFunctions.WriteExceptionLog(ex, "Read_SCNewXML");
             }
+        }
+
+        /// <summary>The read feedback tables are written into the database (each table's added rows through Update).</summary>
+        private void FK_IMPORT()
+        {
+            bool bTran = true;
+            var done = new HashSet<DataSet>();
+            foreach (Declare item in Ca8tt0lKM7.Values)
+            {
+                if (item.Num == 0 || item.Ds == null || item.Ds.Tables.Count == 0 || !done.Add(item.Ds)) continue;
+                Update(item.Ds.Tables[0], item.TabName, ref bTran);
+                if (!bTran) break;
+            }
+            App.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                MessageBox.Show(bTran ? "反馈数据读入完成！" : "反馈数据读入失败！");
+            }));
+            IkXtDGhrHm = bTran;
         }
 
         /// <summary>The window the query was started from.</summary>
