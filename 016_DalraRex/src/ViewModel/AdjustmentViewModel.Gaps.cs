@@ -286,6 +286,14 @@ namespace DalraRex.ViewModel
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, title);
         }
 
+        private string _titleText;
+        /// <summary>The screen's title line (the customs download sets it when it hands back the unsaved declarations).</summary>
+        public string TitleText
+        {
+            get { return _titleText; }
+            set { _titleText = value; RaisePropertyChanged("TitleText"); }
+        }
+
         /// <summary>Whether this machine is on line (AdjustmentViewModel.7's IsConnected): the wininet check.</summary>
         [System.Runtime.InteropServices.DllImport("winInet.dll", EntryPoint = "InternetGetConnectedState")]
         private static extern bool DyV5tRPY7W(int description, int reservedValue);

@@ -148,5 +148,25 @@ namespace DalraRex.ViewModel
             get { return _comboBoxCollections_HL; }
             set { _comboBoxCollections_HL = value; RaisePropertyChanged("ComboBoxCollections_HL"); }
         }
+
+        /// <summary>The declaration numbers the download could not save (listed again on the adjustment screen).</summary>
+        public List<string> bgd_noNotList = new List<string>();
+
+        private bool _waitImg;
+        /// <summary>Whether the wait image shows.</summary>
+        public bool WaitImg
+        {
+            get { return _waitImg; }
+            set { _waitImg = value; RaisePropertyChanged("WaitImg"); }
+        }
+
+        /// <summary>The download window (set when it opens).</summary>
+        private Window ThisWin;
+
+        /// <summary>Closes the download window.</summary>
+        private void ExitForm()
+        {
+            if (ThisWin != null) Application.Current.Dispatcher.Invoke(new Action(() => ThisWin.Close()));
+        }
     }
 }
