@@ -167,4 +167,13 @@ namespace DalraRex.Helper
         /// <summary>The read-card results shown with the line.</summary>
         public string[] GdDownRD { get { return _gdDownRD; } set { _gdDownRD = value; RaisePropertyChanged("GdDownRD"); } }
     }
+
+    /// <summary>One declaration the customs download could not fetch (CustomsDownloadViewModel.10's result list).</summary>
+    public class GdDownloadResultItem : ObservableObject
+    {
+        private string _gdDownRecNo, _gdFailItem, _gdRepeatItem;
+        public string GdDownRecNo { get { return _gdDownRecNo; } set { _gdDownRecNo = value; RaisePropertyChanged("GdDownRecNo"); } }
+        public string GdFailItem { get { return _gdFailItem; } set { _gdFailItem = value; RaisePropertyChanged("GdFailItem"); } }
+        public string GdRepeatItem { get { return _gdRepeatItem; } set { _gdRepeatItem = value; RaisePropertyChanged("GdRepeatItem"); } }
+    }
 }

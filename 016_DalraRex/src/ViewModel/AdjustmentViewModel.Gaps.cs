@@ -286,6 +286,12 @@ namespace DalraRex.ViewModel
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, title);
         }
 
+        /// <summary>After the customs download the adjustment's rows are read again (the download window as owner).</summary>
+        public void NewPage(Window window)
+        {
+            SelectData(window);
+        }
+
         private string _titleText;
         /// <summary>The screen's title line (the customs download sets it when it hands back the unsaved declarations).</summary>
         public string TitleText

@@ -168,5 +168,36 @@ namespace DalraRex.ViewModel
         {
             if (ThisWin != null) Application.Current.Dispatcher.Invoke(new Action(() => ThisWin.Close()));
         }
+
+        /// <summary>The declarations handed over by the adjustment (AdjustmentViewModel.9): export lines, import lines
+        /// (declaration number + 3-digit item) and import declarations.</summary>
+        private List<string> HlrIpI29xr = new List<string>();
+        private List<string> ix1IK5TnHE = new List<string>();
+        private List<string> cJpIWMQoTh = new List<string>();
+
+        /// <summary>Takes the declarations the adjustment could not find (export lines, import lines, import declarations).</summary>
+        public void LoadData(List<string> exportItems, List<string> importItems, List<string> importDeclarations)
+        {
+            HlrIpI29xr = exportItems ?? new List<string>();
+            ix1IK5TnHE = importItems ?? new List<string>();
+            cJpIWMQoTh = importDeclarations ?? new List<string>();
+        }
+
+        /// <summary>Whether the download stopped before any declaration was fetched (all handed declarations count as failed).</summary>
+        private bool jSFIqDlhjg;
+
+        /// <summary>The record number shown on each failed row.</summary>
+        private int hj_no;
+
+        /// <summary>The read results of the card reader's answer codes.</summary>
+        private GdDownloadInfo fRcIvooFW1 = new GdDownloadInfo();
+
+        private ObservableCollection<GdDownloadResultItem> _downloadResultList = new ObservableCollection<GdDownloadResultItem>();
+        /// <summary>The declarations not downloaded (one row per declaration, repeats joined).</summary>
+        public ObservableCollection<GdDownloadResultItem> DownloadResultList
+        {
+            get { return _downloadResultList; }
+            set { _downloadResultList = value; RaisePropertyChanged("DownloadResultList"); }
+        }
     }
 }
