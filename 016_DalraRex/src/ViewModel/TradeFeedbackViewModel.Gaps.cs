@@ -34,7 +34,8 @@ namespace DalraRex.ViewModel
         private string OmohSHSyw8;
         private string dGchfC5T2Q;
         private decimal Ip5hBTGvPU;
-        private int dr7h1ZGUxf;
+        // Polling interval in seconds (.14 TimeStart); no file sets it, so it takes the 30 of .14's comment (0 would make Timer throw).
+        private int dr7h1ZGUxf = 30;
 
         /// <summary>The feedback screen's first load (PIMVerificationViewModel.7 before it opens it).</summary>
         public void InitData()
