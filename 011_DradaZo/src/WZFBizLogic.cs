@@ -24,7 +24,7 @@ namespace DradaZo
     /// 挖掘分
     /// 逻辑层
     /// </summary>
-    public class WZFBizLogic
+    public partial class WZFBizLogic
     {
         private readonly DataOperate _dataOperateHelper;
 
