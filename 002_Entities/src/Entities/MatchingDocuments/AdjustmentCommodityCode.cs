@@ -37,6 +37,10 @@ namespace Entities.MatchingDocuments
             get { return _tz_cmname; }
             set { _tz_cmname = value; NotifyPropertyChanged("tz_cmname"); }
         }
+        /// <summary>The original and the adjusted code/name under the names the produce check's join reads (034 ProduceAutotrophyViewModel.6).</summary>
+        public string orgCode { get { return cmcode; } set { cmcode = value; } }
+        public string aftCode { get { return tz_cmcode; } set { tz_cmcode = value; } }
+        public string aftName { get { return tz_cmname; } set { tz_cmname = value; } }
         public string tocmcode
         {
             get { return _tocmcode; }
@@ -75,6 +79,10 @@ namespace Entities.MatchingDocuments
         public string flags { get { return _flags; } set { _flags = value; NotifyPropertyChanged("flags"); } }
         private string _dhname;
         public string dhname { get { return _dhname; } set { _dhname = value; NotifyPropertyChanged("dhname"); } }
+        /// <summary>business type the adjustment applies to (012 supplier/notice lists join it with ckbgd.YWLX)</summary>
+        public string CustomItem { get; set; }
+        /// <summary>commodity code the adjustment gives (012 notice lists)</summary>
+        public string CommodityCode { get; set; }
         #endregion
     }
 }
