@@ -13,6 +13,45 @@ namespace EvmeBex
         private readonly DataOperate dataOperate = new DataOperate();
 
         /// <summary>
+        /// The server file operations the cloud-backup screen calls on this class (034 CloudBackupWindow.xaml.cs):
+        /// they are DataOperate's, which take the signed-in user's name first.
+        /// </summary>
+        private static string FileUserName()
+        {
+            return ETRIMP_Common.GlobalSystemParam.LoginUser == null ? string.Empty : ETRIMP_Common.GlobalSystemParam.LoginUser.User_Name;
+        }
+
+        public bool DownLoadFile(string savePath, string serverFile)
+        {
+            return dataOperate.DownLoadFile(FileUserName(), savePath, serverFile);
+        }
+
+        public void CopyFile(string fromFile, string toFile, bool overwrite)
+        {
+            dataOperate.CopyFile(FileUserName(), fromFile, toFile, overwrite);
+        }
+
+        public void DeleteFile(string filePath)
+        {
+            dataOperate.DeleteFile(FileUserName(), filePath);
+        }
+
+        public void DeleteDirectory(string filePath)
+        {
+            dataOperate.DeleteDirectory(FileUserName(), filePath);
+        }
+
+        public string SendFile(string filePath, string serverbasename)
+        {
+            return dataOperate.SendFile(FileUserName(), filePath, serverbasename);
+        }
+
+        public string GetFilePath(string filePath)
+        {
+            return dataOperate.GetFilePath(FileUserName(), filePath);
+        }
+
+        /// <summary>
         /// The names of the folders directly under path (the version folders, e.g. "2.1.5"); an
         /// empty list when path does not exist.
         /// </summary>
