@@ -301,6 +301,10 @@ namespace Entities
         public string Self_File_Name { get; set; }
         public string Self_File_File_Path { get; set; }
         public string Data_source { get; set; }
+        /// <summary>business serial number and the matched commodity code/name (012 notice lists join ckbgd by YWXH)</summary>
+        public string YWXH { get; set; }
+        public string xhsp_code { get; set; }
+        public string xhsp_name { get; set; }
         public string sys_date { get; set; }
         public string Status { get; set; }
         /// <summary>商品描述名称 (t_base_tariff.cmdyname, read by 011 IntelligentReportDataCheckLogic.30)</summary>
@@ -312,5 +316,10 @@ namespace Entities
         public string CmCode { get { return cmcode; } set { cmcode = value; } }
 
         public DateTime BeginEffDate { get { return st_date; } set { st_date = value; } }
+
+        /// <summary>The unit and the levy rate under the names the produce check's code join reads (034 ProduceAutotrophyViewModel.6).</summary>
+        public string unit_1 { get { return cmunit; } set { cmunit = value; } }
+
+        public string taxRebate { get { return zssl; } set { zssl = value; } }
     }
 }
