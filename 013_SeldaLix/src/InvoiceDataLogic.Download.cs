@@ -129,14 +129,14 @@ namespace SeldaLix
                 new[] { record.Flag.ToString(), record.fp_sl.ToString(), record.RECORDID }) > 0;
         }
 
-        /// <summary>books a download (a record in state 1) unless none is given</summary>
+        /// <summary>books a download: the record the query command stored (its RECORDID) takes the booked state, unless none is given</summary>
         public bool YKRLBook(t_fpcz_record record)
         {
             if (record == null)
             {
                 return false;
             }
-            return dataOperate.SqlExecuteNonQuery("insert into t_fpcz_record (recordid, zt) values (?, ?)", new[] { record.RECORDID, record.Flag.ToString() }) > 0;
+            return dataOperate.SqlExecuteNonQuery("update t_fpcz_record set zt = ? where recordid = ?", new[] { record.Flag.ToString(), record.RECORDID }) > 0;
         }
 
         private static DataTable FirstTable(DataSet ds)
