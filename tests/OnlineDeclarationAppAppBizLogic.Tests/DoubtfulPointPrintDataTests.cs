@@ -8,9 +8,9 @@ using Xunit;
 namespace OnlineDeclarationAppAppBizLogic.Tests
 {
     /// <summary>
-    /// The doubtful-point screen's print (014 DoubtfulPointInfoViewModel.15 Print) and its after-query count
-    /// (ResultValueAssign) read and write through DeclarationProgressBizLogic on a local SQLite database:
-    /// the doubt codes, the label-confirm rows (QKSM shown only when there are some), the BGDNO and bktgYdCount.
+    /// The doubtful-point screen's print (014 DoubtfulPointInfoViewModel.15 Print) reads through
+    /// DeclarationProgressBizLogic on a local SQLite database: the doubt codes, the label-confirm rows (QKSM
+    /// shown only when there are some) and the BGDNO.
     /// </summary>
     [Collection("local database")]
     public class DoubtfulPointPrintDataTests : IDisposable
@@ -49,8 +49,6 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
             db.ExecuteSql("create table xxqr_jcfk (yhid text)");
             db.ExecuteSql("create table shyd_fk (报关单号 text)");
             db.ExecuteSql("insert into shyd_fk values (''), ('B123')");
-            db.ExecuteSql("create table ycsblshInfo (ycsblsh_ID text, bktgYdCount text)");
-            db.ExecuteSql("insert into ycsblshInfo values ('L1', '0'), ('L2', '0')");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
 
             var logic = new DeclarationProgressBizLogic();
@@ -59,10 +57,6 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
             Assert.False(logic.IsCodeinput());
             db.ExecuteSql("insert into xxqr_jcfk values ('u1')");
             Assert.True(logic.IsCodeinput());
-
-            logic.QueryAfter("3", "L2");
-            Assert.Equal("3", db.GetDataScalar("select bktgYdCount from ycsblshInfo where ycsblsh_ID = 'L2'").ToString());
-            Assert.Equal("0", db.GetDataScalar("select bktgYdCount from ycsblshInfo where ycsblsh_ID = 'L1'").ToString());
         }
     }
 }

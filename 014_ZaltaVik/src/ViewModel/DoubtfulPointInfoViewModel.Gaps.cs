@@ -92,7 +92,7 @@ namespace ZaltaVik.ViewModel
                 return;
             foreach (KeyValuePair<string, Dictionary<string, string>> field in fields)
             {
-                FKColumns[field.Key] = field.Value != null && field.Value.ContainsKey("FieldChsName") ? field.Value["FieldChsName"] : field.Key;
+                FKColumns[field.Key] = field.Value != null && field.Value.ContainsKey("CHS") ? field.Value["CHS"] : field.Key;
             }
         }
 
