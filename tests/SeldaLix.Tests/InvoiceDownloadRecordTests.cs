@@ -63,5 +63,23 @@ namespace SeldaLix.Tests
             Assert.Equal(7, cur.fp_sl);
             Assert.Equal("2024-01-01", cur.start_date);
         }
+
+        /// <summary>The ledger download (InvoiceDZDownloadViewModel): its window makes the record table, the query stores
+        /// the period under its own names (lsh, qsrq, jzrq), and the next opening reads it back until the result is in.</summary>
+        [Fact]
+        public void LedgerDownloadRestoresItsStoredPeriod()
+        {
+            InvoiceDataLogic logic = new InvoiceDataLogic();
+            logic.InitDataBase();
+            Assert.True(logic.InsertFpczRecord(new t_fpcz_record { lsh = "20240201090000123", qsrq = "2024-01-01", jzrq = "2024-01-31", zt = 0, xzbz = 0, czlx = 1, fpsl = 0 }));
+
+            t_fpcz_record record = logic.GetFpczRecordModelWhereDate();
+            Assert.Equal(0, record.DownState);
+            Assert.Equal("2024-01-01", record.StartDateTime);
+            Assert.Equal("2024-01-31", record.EndDateTime);
+
+            Assert.True(logic.UpdateFpczRecord(new t_fpcz_record { lsh = "20240201090000123", zt = 2, fpsl = 5 }));
+            Assert.Equal(2, logic.GetFpczRecordModelWhereDate().DownState);
+        }
     }
 }
