@@ -184,11 +184,12 @@ namespace LannoRel.ViewModel
             return list.Count > 0 && store.UpdateFpcodeData(list) ? list.Count : 0;
         }
 
-        /// <summary>the statement that keeps a checked invoice (Efi_M013, in force; its id is the table's own number, which .7 reads back as an integer)</summary>
+        /// <summary>the statement that keeps a checked invoice (Efi_M013, in force; its id is the table's own number and fp_no the
+        /// invoice number, as .7 reads them back)</summary>
         private static string SpecialGsFPGLRules(InvoiceBizLogic store, VatInvoice invoice)
         {
-            return "insert into Efi_M013 (PZ_NUMBER, ZP_NUMBER, fp_date, seller, amount, tax, check_date, check_code, IntState) values ("
-                + string.Join(", ", new[] { Q(invoice.zyfp_no), Q(invoice.zyfp_dm), Q(invoice.invoice_time), Q(invoice.invoice_head),
+            return "insert into Efi_M013 (PZ_NUMBER, fp_no, ZP_NUMBER, fp_date, seller, amount, tax, check_date, check_code, IntState) values ("
+                + string.Join(", ", new[] { Q(invoice.zyfp_no), Q(invoice.zyfp_no), Q(invoice.zyfp_dm), Q(invoice.invoice_time), Q(invoice.invoice_head),
                     Q(invoice.invoice_amt.ToString(System.Globalization.CultureInfo.InvariantCulture)), Q(invoice.invoice_tax.ToString(System.Globalization.CultureInfo.InvariantCulture)),
                     Q(invoice.check_date.ToString("yyyy-MM-dd")), Q(invoice.contract_lines_number), "'1'" }) + ");";
         }
