@@ -49,6 +49,8 @@ namespace ElraDor.WPFControl
 
         public static readonly DependencyProperty ItemTextContentProperty = DependencyProperty.Register("ItemTextContent", typeof(string), typeof(ListBoxItemClickWPF),
             new PropertyMetadata(null, (d, e) => ((ListBoxItemClickWPF)d).ShowText = (string)e.NewValue));
+        /// <summary>过滤条件的值 (the foreign-trade customer page's state, work-type and taxpayer chips carry their chosen value)</summary>
+        public string AttributeValue { get; set; }
         /// <summary>过滤条件的字段名 (029's advanced filter keeps only chips that carry one)</summary>
         public string FieldName { get; set; }
         public List<ListBoxCondition> ConditionList { get; set; }

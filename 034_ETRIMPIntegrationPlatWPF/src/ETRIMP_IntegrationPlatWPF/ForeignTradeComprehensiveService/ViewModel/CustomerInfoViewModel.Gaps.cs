@@ -74,6 +74,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             RaisePropertyChanged("ShowYbjCustomerCount");
         }
 
+        /// <summary>a failed step: logged, and the message shown when one is given</summary>
+        private void HandleException(Exception ex, string message = "")
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
+            if (!string.IsNullOrEmpty(message))
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, message, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+        }
+
         private void MessageLog(Exception ex, string where)
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, where);
@@ -92,15 +100,16 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
 
         #region 命令
+        /// <summary>a state/work-type entry chosen: its filter chip (SelectCompareCondition)</summary>
         private void Window_MouseLeftButtonDown(ExCommandParameter x)
         {
-            ClearCheckBox();
-            QueryData();
+            SelectCompareCondition(x);
         }
 
+        /// <summary>the taxpayer-number search: its filter chip (Search)</summary>
         private void InvoiceQuery_Click(ExCommandParameter x)
         {
-            OnQueryClick();
+            Search(x);
         }
 
         private void AdvancedFilter_Click()
@@ -163,43 +172,21 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             OnModifyClick(w);
         }
 
-        /// <summary>信息检测: the checked customers go to the module's information check window</summary>
+        /// <summary>信息检测: the checked customers (none checked: all on the condition) in the information check window</summary>
         private void OnInfoDetect(MetroWindow w)
         {
-            if (SelectedDC.Count == 0)
-            {
-                ETRIMP_MessageBoxWPF.Show(w, "请选择您要检测的信息！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
-                return;
-            }
-            View.InformationDetection detection = new View.InformationDetection();
-            detection.Owner = w;
-            detection.ShowDialog();
-            QueryData();
+            DetectSelected(w);
         }
 
         private void OnDelete(MetroWindow w)
         {
-            if (SelectedDC.Count == 0)
-            {
-                ETRIMP_MessageBoxWPF.Show(w, "请选择您要删除的信息！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
-                return;
-            }
-            if (ETRIMP_MessageBoxWPF.Show(w, "确定删除选中的信息？", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.确定取消) == true)
-                DeleteData();
+            DeleteSelected(w);
         }
 
         /// <summary>生成备案: the record window for the checked customers</summary>
         private void OnCreatBA(MetroWindow w)
         {
-            if (SelectedDC.Count == 0)
-            {
-                ETRIMP_MessageBoxWPF.Show(w, "请选择您要生成备案的信息！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
-                return;
-            }
-            View.FTCSCreateRecord record = new View.FTCSCreateRecord();
-            record.Owner = w;
-            record.ShowDialog();
-            QueryData();
+            CreateRecords(w);
         }
         #endregion
     }
@@ -221,6 +208,12 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 + "sum(case when zfdb_flag = '1' then 1 else 0 end) as 完成项下申报企业数, "
                 + "sum(case when coalesce(tmsba_flag, '') <> '1' and coalesce(wtdb_flag, '') <> '1' and coalesce(zfdb_flag, '') <> '1' then 1 else 0 end) as 已拥有电商资质企业数 "
                 + "from khxx_info");
+        }
+
+        /// <summary>评级查询: the statement the caller hands (the record creation hands none: no result)</summary>
+        public static DataSet QueryData(this IntelligentBussinessInformationCheckScore logic, string sql, string args)
+        {
+            return string.IsNullOrWhiteSpace(sql) ? null : new WZFBizLogic().QueryTable(sql + args);
         }
 
         /// <summary>访问规则数: no rule store is named in this code, so none (0)</summary>

@@ -112,9 +112,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 					observableCollection = QueryExecuteData(determineKhxxInfo, NMax, 1, out int totalCount);
 					foreach (khxx_info khxx_info in observableCollection)
 					{
-						// Records are keyed by Khmc, so two records with the same name would make
-						// Add throw and end in the exception handler.
-						SelectedDC.Add(khxx_info.Khmc, khxx_info);
+						// Records are keyed by their row key, as everywhere else on the page.
+						SelectedDC.Add(khxx_info.GetKey(), khxx_info);
 					}
 				}
 				InformationDetection informationDetection = new InformationDetection();
@@ -189,11 +188,11 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 		{
 			try
 			{
-				if (((System.Windows.Controls.ListBox)parameter.CommandParameter).SelectedItem == null)
+				if (((System.Windows.Controls.ListBox)parameter.Parameter).SelectedItem == null)
 				{
 					return;
 				}
-				TextBlock textBlock = ((ListBoxItem)((System.Windows.Controls.ListBox)parameter.CommandParameter).SelectedItem).Content as TextBlock;
+				TextBlock textBlock = ((ListBoxItem)((System.Windows.Controls.ListBox)parameter.Parameter).SelectedItem).Content as TextBlock;
 				// Tag "1" and "3" map to fixed filter items; an item is added once and later picks
 				// only update its value.
 				if ("1".Equals(textBlock.Tag))

@@ -99,3 +99,29 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
+{
+    public partial class CreateRecordViewModel
+    {
+        /// <summary>
+        /// 发送邮件: the customers' record mails in batches (SendMail) off the UI thread; a run already
+        /// going ignores further clicks (SendMail clears the flag).
+        /// </summary>
+        private void BtnSendEmail(System.Windows.Window wnd)
+        {
+            try
+            {
+                tWindow = wnd;
+                if (isRecordSelect)
+                    return;
+                isRecordSelect = true;
+                System.Threading.Tasks.Task.Factory.StartNew(() => SendMail());
+            }
+            catch (Exception ex)
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "BtnSendEmail");
+            }
+        }
+    }
+}

@@ -38,6 +38,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// <summary>查询条件 of the right list (the chosen left row)</summary>
         private string aSV62TjgypC;
 
+        /// <summary>定位: month+batch of the left row to choose again after the list is read (none: the first row)</summary>
+        private string _locateKey;
+
         /// <summary>列设置 of the current table (OSSParam.EntityXml)</summary>
         private Dictionary<string, Dictionary<string, string>> O6i62KZb8nO = new Dictionary<string, Dictionary<string, string>>();
 
@@ -293,5 +296,18 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             string sql = odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(641654);
             return string.IsNullOrEmpty(sql) ? null : new EvmeBex.DataOperate().Query(sql);
         }
+    }
+}
+
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
+{
+    /// <summary>
+    /// Texts of the declare window after an export to the documents folder (OverdueViewModel.9
+    /// ExportGuidDirectory); their resource table is absent, the texts are written plainly.
+    /// </summary>
+    internal static class ResourceCommon
+    {
+        public const string DropPicture = "导出";
+        public const string DropExportPath = "已导出到指定的单据目录";
     }
 }
