@@ -29,7 +29,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
     {
         private void ShowAdvancedFilter()
         {
-            WPF_AdvancedFilter dialog = new ElraDor.WPFWindow.WPF_AdvancedFilter();
+            WPF_AdvancedFilter dialog = new ETRIMP_IntegrationPlatWPF.WPF_AdvancedFilter();
             dialog.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
             // Take CUSTOMS_ADMIN_CODE out of the columns offered to the dialog, so it cannot be
             // picked as an advanced filter.
@@ -40,9 +40,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 ObservableCollection<ListBoxItemClickWPF> ListBoxItemsData = new ObservableCollection<ListBoxItemClickWPF>();
                 foreach (ListBoxItemClickWPF item in ListBoxItems)
                 {
-                    // Skip chips without a PropertyName, so the dialog is only handed filters that
+                    // Skip chips without a FieldName, so the dialog is only handed filters that
                     // map to a column.
-                    if (string.IsNullOrEmpty(item.PropertyName))
+                    if (string.IsNullOrEmpty(item.FieldName))
                         continue;
                     ListBoxItemsData.Add(item);
                 }
@@ -53,11 +53,11 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             if (result == true)
             {
                 ObservableCollection<ListBoxItemClickWPF> listBoxItem = ((AdvancedFilterViewModel)dialog.DataContext).ListBoxItems;
-                // Drop only chips that carry a PropertyName, keeping nameless ones, so the chips
+                // Drop only chips that carry a FieldName, keeping nameless ones, so the chips
                 // returned by the dialog replace the earlier advanced filters.
                 for (int i = 0; i < ListBoxItems.Count(); i++)
                 {
-                    if (string.IsNullOrEmpty(ListBoxItems[i].PropertyName))
+                    if (string.IsNullOrEmpty(ListBoxItems[i].FieldName))
                         continue;
                     ListBoxItems.RemoveAt(i);
                     // Step back after RemoveAt so the item shifted into slot i is checked too;
@@ -106,7 +106,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 if (string.IsNullOrEmpty(QueryNsrdj_No))
                     return;
-                fZcHz4h0aZ.Text = "代理单位社会信用代码:" + QueryNsrdj_No;
+                fZcHz4h0aZ.ShowText = "代理单位社会信用代码:" + QueryNsrdj_No;
                 // The same chip object is reused for every search, so only its text changes and it
                 // is added to the list at most once.
                 if (!ListBoxItems.Contains(fZcHz4h0aZ))
@@ -128,14 +128,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             TextBlock tb = null;
             try
             {
-                if (((ListBox)exparams.CurrentControl).SelectedItem != null)
+                if (((ListBox)exparams.Sender).SelectedItem != null)
                 {
-                    tb = ((ListBoxItem)((ListBox)exparams.CurrentControl).SelectedItem).Content as TextBlock;
+                    tb = ((ListBoxItem)((ListBox)exparams.Sender).SelectedItem).Content as TextBlock;
                     // Only the "applyUser" entry adds a chip; any other selection still clears the
                     // ticks and re-queries with the current filters.
                     if ("applyUser".Equals(tb.Text))
                     {
-                        QhTHJGqbim.Text = "收发货人/承运人显示码:" + tb.Text;
+                        QhTHJGqbim.ShowText = "收发货人/承运人显示码:" + tb.Text;
                         if (!ListBoxItems.Contains(QhTHJGqbim))
                         {
                             ListBoxItems.Add(QhTHJGqbim);
@@ -159,7 +159,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 // which would throw on null.
                 if (SelectedDC == null)
                     ETRIMP_MessageBoxWPF.Show(null, "请至少选择一条申报数据！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK); 
-                else if (SelectedDC.Values.Count(p => p is wtdb_info && ((wtdb_info)p).Nsrdj_No != "")>0)
+                else if (SelectedDC.Values.Count(p => p is wtdb_info && ((wtdb_info)p).wt_nsrdj_no != "")>0)
                     ETRIMP_MessageBoxWPF.Show(null, "所有申报数据已报送！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK); 
                 else if (SelectedDC.Count() == 0)
                 {

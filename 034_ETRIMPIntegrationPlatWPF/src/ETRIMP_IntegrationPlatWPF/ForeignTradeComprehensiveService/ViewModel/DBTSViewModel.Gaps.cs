@@ -43,6 +43,27 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
 
         private Func<ListBoxItemClickWPF, string> BAXCvkPgf1;
 
+        private ListBoxItemClickWPF _nsrdjChip, _userChip;
+
+        /// <summary>the filter chips of the agent's credit code and of the consignor display code (made on the UI thread, at first use)</summary>
+        private ListBoxItemClickWPF fZcHz4h0aZ
+        {
+            get { return _nsrdjChip ?? (_nsrdjChip = new ListBoxItemClickWPF("RemoveNsrdj")); }
+        }
+
+        private ListBoxItemClickWPF QhTHJGqbim
+        {
+            get { return _userChip ?? (_userChip = new ListBoxItemClickWPF("RemoveUser")); }
+        }
+
+        /// <summary>a failed step: logged, and the message shown when one is given</summary>
+        private void HandleException(Exception ex, string message = "")
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, message);
+            if (!string.IsNullOrEmpty(message))
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, message, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+        }
+
         /// <summary>申请表缓存 (piece .3 of the other half)</summary>
         private List<ParentClass> dbtsList = new List<ParentClass>();
 
@@ -163,57 +184,37 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             Task.Factory.StartNew(() => GetDataFromWtdbAndRdxxToZfdb());
         }
 
-        /// <summary>反馈: the audit-feedback page of the hub</summary>
+        /// <summary>反馈: the feedback read-in window on the audit-feedback page</summary>
         private void hB6HcKWOIO()
         {
-            ETRIMP_IntegrationPlatWPF.ViewModel.AuditingFeedbackViewModel.instance.Loadfeedback();
+            ShowReadIn();
         }
 
         private void zjrHNjAMC6(ExCommandParameter x)
         {
-            QueryData();
+            OnStateListBoxSelected(x);
         }
 
-        /// <summary>高级筛选</summary>
+        /// <summary>高级筛选 (piece .4)</summary>
         private void uM9HT8OEKq()
         {
-            WPF_AdvancedFilter dialog = new WPF_AdvancedFilter();
-            dialog.Owner = Application.Current.MainWindow;
-            if (dialog.ShowDialog() == true)
-            {
-                ClearCheckBox();
-                QueryData();
-            }
+            ShowAdvancedFilter();
         }
 
         private void z9DHQYBgxm()
         {
-            ListBoxItems.Clear();
-            EmptyFilterVisibility = Visibility.Hidden;
-            ClearCheckBox();
-            QueryData();
+            ClearFilter();
         }
 
         private void dCpH17VZfR(ExCommandParameter x)
         {
-            ClearCheckBox();
-            QueryData();
+            QueryByNsrdjNo(x);
         }
 
-        /// <summary>申报: the checked records go to the declaration page of the module</summary>
+        /// <summary>申报: the checked records go to the module's declaration window (piece .4)</summary>
         private void G7pHBcdnfr(MetroWindow w)
         {
-            if (SelectedDC.Count == 0)
-            {
-                ETRIMP_MessageBoxWPF.Show(w, "请先选择一条记录！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
-                return;
-            }
-            View.FTCSDeclare dialog = new View.FTCSDeclare();
-            ((FTCSDataDeclareViewModel)dialog.DataContext).DeclareDataIdList = SelectedDC.Keys.ToList();
-            dialog.Owner = w;
-            dialog.ShowDialog();
-            ClearCheckBox();
-            QueryData();
+            DeclareData(w);
         }
 
         /// <summary>

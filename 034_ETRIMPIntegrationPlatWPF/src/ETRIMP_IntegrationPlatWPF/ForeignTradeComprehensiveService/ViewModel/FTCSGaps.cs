@@ -125,3 +125,15 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
+{
+    internal static class AdvancedFilterViewModelExtensions
+    {
+        /// <summary>the dialog shows the chips the page handed it (its ListBoxItems setter tells no one)</summary>
+        public static void RefreshListBoxItems(this ElraDor.ViewModel.AdvancedFilterViewModel vm)
+        {
+            vm.RaisePropertyChanged("ListBoxItems");
+        }
+    }
+}
