@@ -43,9 +43,9 @@ namespace DataAccess_CustomsDeclaration
         internal const string sFgLawPassword_QuartzSettings = "FgLawPassword";
 
         /// <summary>
-        /// 设置表中证书密码所在的记录
+        /// 设置表中证书密码所在的记录(DataOperate.GetDataScalar 把条件直接接在表名之后, 故条件带 where)
         /// </summary>
-        internal const string sSettingID_168 = "SettingID = 168";
+        internal const string sSettingID_168 = " where SettingID = 168";
     }
 
     /// <summary>
