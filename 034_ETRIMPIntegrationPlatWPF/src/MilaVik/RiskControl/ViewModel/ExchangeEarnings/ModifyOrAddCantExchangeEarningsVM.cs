@@ -367,7 +367,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
             {
                 TableName = "bnsh_erp";
                 EntityName = "bnsh_erp";
-                KeyFiled = "ht_id";
+                KeyFiled = "sb_id";
                 _filedsInfo = _bizLogic.LoadEntitiesDictionary(EntityName, "bnsh_erp");
                 //加载合同下拉列表
                 BottomCollectionWS = new ObservableCollection<Entities.WM.RiskControlEntities.xmht>(_bizLogic.QueryData<xmht>("SELECT [xmht_id],[xmht_no],[ht_mc] from [xmht] WHERE ERP_PAR_State=0"));
