@@ -15,6 +15,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.ExchangeEarnings
         public ModifyOrAddCantExchangeEarnings()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings.ModifyOrAddCantExchangeEarningsVM(); // the opener takes its view model from DataContext
         }
 
         private void ModifyOrAddCantExchangeEarnings_OnLoaded(object sender, RoutedEventArgs e)

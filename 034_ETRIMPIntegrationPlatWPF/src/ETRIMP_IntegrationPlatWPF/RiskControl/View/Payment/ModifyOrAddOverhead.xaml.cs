@@ -17,6 +17,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
         {
             ToolTipClass.StyleLibrary(this);
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddOverheadVM(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

@@ -19,6 +19,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.ExchangeEarnings
         public ModifyOrAddExchangeEarnings()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings.ModifyOrAddExchangeEarningsVM(); // the opener takes its view model from DataContext
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

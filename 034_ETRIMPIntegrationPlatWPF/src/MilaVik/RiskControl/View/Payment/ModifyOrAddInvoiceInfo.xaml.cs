@@ -14,6 +14,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
         public ModifyOrAddInvoiceInfo()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddInvoiceInfoVM(); // the opener takes its view model from DataContext
         }
     }
 }
