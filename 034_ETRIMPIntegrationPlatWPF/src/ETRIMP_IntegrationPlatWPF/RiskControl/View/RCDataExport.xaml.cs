@@ -12,6 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
         public RCDataExport()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RCDataExportViewModel(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

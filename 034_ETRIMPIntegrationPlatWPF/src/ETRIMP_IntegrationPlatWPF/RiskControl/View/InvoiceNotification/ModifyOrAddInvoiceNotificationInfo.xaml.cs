@@ -21,6 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification
             // Only builds the named controls from the XAML; this window reacts to no events of its
             // own, so its date is a plain TextBox.
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification.ModifyOrAddInvoiceNotificationInfoVM(); // the opener takes its view model from DataContext
         }
     }
 }

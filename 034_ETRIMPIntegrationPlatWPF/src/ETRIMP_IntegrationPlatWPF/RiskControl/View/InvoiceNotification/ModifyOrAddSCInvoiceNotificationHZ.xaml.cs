@@ -21,6 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.InvoiceNotification
             // Loads that empty layout; any field access added here needs the controls declared in
             // the XAML first.
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification.ModifyOrAddSCInvoiceNotificationHZVM(); // the opener takes its view model from DataContext
         }
     }
 }
