@@ -26,6 +26,7 @@ namespace ElraDor.WPFWindow
             this.windowTempWidth = SystemParameters.PrimaryScreenWidth;
 
             InitializeComponent();
+            DataContext = new ElraDor.ViewModel.LowerRightMsgViewModel(); // callers read the notice's view model from DataContext
             this.isAutoClose = isAutoClose;
             // Places the window flush with the right and bottom edges of the work area, above a
             // bottom taskbar.
