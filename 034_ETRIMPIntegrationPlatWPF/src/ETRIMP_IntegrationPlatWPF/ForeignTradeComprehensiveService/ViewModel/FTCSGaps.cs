@@ -99,3 +99,41 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
+{
+    public partial class CreateRecordViewModel
+    {
+        /// <summary>
+        /// 发送邮件: the customers' record mails in batches (SendMail) off the UI thread; a run already
+        /// going ignores further clicks (SendMail clears the flag).
+        /// </summary>
+        private void BtnSendEmail(System.Windows.Window wnd)
+        {
+            try
+            {
+                tWindow = wnd;
+                if (isRecordSelect)
+                    return;
+                isRecordSelect = true;
+                System.Threading.Tasks.Task.Factory.StartNew(() => SendMail());
+            }
+            catch (Exception ex)
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "BtnSendEmail");
+            }
+        }
+    }
+}
+
+namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
+{
+    internal static class AdvancedFilterViewModelExtensions
+    {
+        /// <summary>the dialog shows the chips the page handed it (its ListBoxItems setter tells no one)</summary>
+        public static void RefreshListBoxItems(this ElraDor.ViewModel.AdvancedFilterViewModel vm)
+        {
+            vm.RaisePropertyChanged("ListBoxItems");
+        }
+    }
+}
