@@ -17,7 +17,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
         {
             ToolTipClass.StyleLibrary(this);
             InitializeComponent();
-            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddOverheadVM(); // the opener takes its view model from DataContext
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddOverheadVM { TableName = "zzf", EntityName = "zzf", KeyFiled = "zzf_id" }; // the opener takes its view model from DataContext; table and key of the record it edits (the key the page hands as KeyValue)
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.ExchangeEarnings
         public ModifyOrAddExchangeEarnings()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings.ModifyOrAddExchangeEarningsVM(); // the opener takes its view model from DataContext
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings.ModifyOrAddExchangeEarningsVM { TableName = "cksh_erp", EntityName = "cksh_erp", KeyFiled = "sb_id" }; // the opener takes its view model from DataContext; table and key of the record it edits (the key the page hands as KeyValue)
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

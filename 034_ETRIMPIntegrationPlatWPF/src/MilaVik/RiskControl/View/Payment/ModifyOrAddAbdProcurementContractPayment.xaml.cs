@@ -34,7 +34,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
         /// </summary>
         private void Init()
         {
-            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddAbdProcurementContractPaymentVM();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddAbdProcurementContractPaymentVM { TableName = "gw_gxht_fkd", EntityName = "gw_gxht_fkd", KeyFiled = "gxht_fkd_id" };
         }
     }
 }

@@ -18,7 +18,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Payment
         {
             // This creates gxht_no and gxht_fkd_no, which the Loaded handler uses.
             InitializeComponent();
-            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddProcurementContractPaymentVM(); // the opener takes its view model from DataContext
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment.ModifyOrAddProcurementContractPaymentVM { TableName = "gxht_fkd", EntityName = "gxht_fkd", KeyFiled = "gxht_fkd_id" }; // the opener takes its view model from DataContext; table and key of the record it edits (the key the page hands as KeyValue)
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Win_ModifyOrAddContractPurchasePayment_Loaded(object sender, RoutedEventArgs e)
