@@ -107,6 +107,22 @@ namespace Entities.PlatFormEntities
             }
 
             /// <summary>
+            /// The signed-in company of this session (011 IntelligentReportDataCheckLogic.38): CPCODE is this
+            /// record's company code; YCPCPCODE, the company code of a remote declaration, is empty until set.
+            /// </summary>
+            public LoginSessionInfo CurrentLoginSession
+            {
+                get { return new LoginSessionInfo { CPCODE = this.cpcode, YCPCPCODE = this.ycpcpcode }; }
+            }
+            private string ycpcpcode = string.Empty;
+
+            public class LoginSessionInfo
+            {
+                public string CPCODE { get; set; }
+                public string YCPCPCODE { get; set; }
+            }
+
+            /// <summary>
             /// 税务登记号
             /// </summary>
             public string Nsrdj_no

@@ -74,3 +74,12 @@ namespace DradaZo
         }
     }
 }
+
+namespace DradaZo
+{
+    public partial class IntelligentReportDataCheckLogic
+    {
+        /// <summary>The exemption code of a detail (.38): a field the code does not show (hidden: reads null).</summary>
+        private static object AsCodeExempt(object c) => ReadMember(c, HiddenFieldName());
+    }
+}
