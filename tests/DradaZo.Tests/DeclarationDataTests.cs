@@ -101,5 +101,22 @@ namespace DradaZo.Tests
             Assert.Equal(1, new IntelligentReportDataCheckLogic().UpdateCaPwd("12'34"));
             Assert.Equal("12'34", db.ExecuteScalar("select crypt_ca_pwd from BusinessApp_CaServerCrypt").ToString());
         }
+
+        [Fact]
+        public void ContinuityCheckNamesTheMonthsWithoutAReturn()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table W010101MASTER (SBLB text, sb_ym text)");
+            db.ExecuteSql("create table EDRCSJSSBMASTER (SBLB text, sb_ym text)");
+            db.ExecuteSql("insert into W010101MASTER values ('32','202301'), ('32','202303'), ('29','202302')");
+            db.ExecuteSql("insert into EDRCSJSSBMASTER values ('29','202301'), ('29','202302'), ('29','202303')");
+
+            System.Data.DataTable gaps = new IntelligentReportDataCheckLogic().SelectSbContinuousCheck("202303");
+
+            Assert.Equal(1, gaps.Rows.Count);
+            Assert.Equal("城镇土地使用税（年）", gaps.Rows[0]["CSMC"]);
+            Assert.Equal("1", gaps.Rows[0]["FS"]);
+            Assert.Equal("202302", gaps.Rows[0]["JDSM"]);
+        }
 }
 }
