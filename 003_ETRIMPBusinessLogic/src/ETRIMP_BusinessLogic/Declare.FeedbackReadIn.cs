@@ -22,7 +22,7 @@ namespace ETRIMP_BusinessLogic
         public string DataTableName { get { return tabName; } }
         public string TableName { get { return tabName; } }
         public string DisplayName { get { return tabMean; } }
-        public int Line_Count { get { return num; } }
+        public int Line_Count { get { return num; } set { num = value; } }
         public int Count { get { return num; } }
         /// <summary>the key columns the rows are matched on</summary>
         public string[] Conditions { get { return frmNames; } }

@@ -24,6 +24,7 @@ using MahApps.Metro.Controls;
 using System.Windows.Media.Animation;
 using System.Diagnostics.Eventing.Reader;
 using System.Runtime.CompilerServices;
+using static ETRIMP_Common.CommonFunctions;
 namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel : ObservableObject
