@@ -13,6 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF
         public WinDataExport()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ViewModel.DataExportVM(); // the opener takes its view model from DataContext
 
         }
      

@@ -22,6 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
         public UpDownLoadLog()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.UpDownLoadLogViewModel(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
         public DataImport()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.DataImportViewModel(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
         public ModifyOrAddCompany()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.ModifyOrAddCompanyVM(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
         public ModifyOrAddUser()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.ModifyOrAddUserViewModel(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

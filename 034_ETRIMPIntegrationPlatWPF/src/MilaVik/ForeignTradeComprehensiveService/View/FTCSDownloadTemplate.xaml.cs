@@ -13,6 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View
         {
             // Builds the XAML-defined controls; handlers below need them loaded.
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel.FTCSDownloadTemplateViewModel(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
         public ModifyOrAddCompany2()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.ModifyOrAddCustomerViewModel(); // the opener takes its view model from DataContext
             // Focus waits for Loaded because the named controls cannot take keyboard focus before
             // the window is shown; selecting all lets typing replace an existing file number.
             this.Loaded +=(o,e)=>{

@@ -15,6 +15,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
         public ModifyOrAddProductInfo()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract.ModifyOrAddProductInfoVM(); // the opener takes its view model from DataContext
         }
 
 

@@ -20,6 +20,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Logistics
         public ModifyOrAddForwarderAgreement()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics.ModifyOrAddForwarderAgreementVM(); // the opener takes its view model from DataContext
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
