@@ -53,7 +53,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Contract
         /// </summary>
         private void Init()
         {
-            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract.ModifyOrAddContractInfoVM();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract.ModifyOrAddContractInfoVM { TableName = "gxht", EntityName = "gxht", KeyFiled = "gxht_id" }; // table and key of the record the page hands as KeyValue
         }
     }
 }
