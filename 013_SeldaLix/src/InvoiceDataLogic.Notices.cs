@@ -23,5 +23,34 @@ namespace SeldaLix
         {
             return dataOperate.ExecuteNonQuery("delete from common_data where " + condition);
         }
+    
+
+        /// <summary>
+        /// The red-letter write's statement built from a keyed SQL text and the caller's value (its where text or id list,
+        /// formatted in as the caller hands it); no text gives null.
+        /// </summary>
+        public string GetSclareData(string sqlFormat, string value)
+        {
+            return sqlFormat == null ? null : string.Format(sqlFormat, value);
+        }
+
+        /// <summary>Runs the delete statement the red-letter write builds from its ticked rows.</summary>
+        public int DeleteByNcc(string deleteSql)
+        {
+            return dataOperate.ExecuteNonQuery(deleteSql);
+        }
+
+        /// <summary>Runs one statement the caller built (the red-letter write's code update).</summary>
+        public int Execute(string sql)
+        {
+            return dataOperate.ExecuteNonQuery(sql);
+        }
+
+        /// <summary>The next 4-digit serial after the month's highest ("0041" → "0042"; none or not a number → "0001").</summary>
+        public string GetNextInvoice(string maxNo)
+        {
+            int number;
+            return (int.TryParse(maxNo, out number) ? number + 1 : 1).ToString("0000");
+        }
     }
 }

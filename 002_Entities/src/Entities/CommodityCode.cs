@@ -303,6 +303,9 @@ namespace Entities
         public string Data_source { get; set; }
         /// <summary>business serial number and the matched commodity code/name (012 notice lists join ckbgd by YWXH)</summary>
         public string YWXH { get; set; }
+        /// <summary>the red-letter write's (012) names of the commodity code and name</summary>
+        public string spbm { get { return cmcode; } set { cmcode = value; } }
+        public string spmc { get { return cmname; } set { cmname = value; } }
         public string xhsp_code { get; set; }
         public string xhsp_name { get; set; }
         public string sys_date { get; set; }

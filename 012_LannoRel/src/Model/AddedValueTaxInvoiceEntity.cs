@@ -405,6 +405,17 @@ namespace LannoRel.Model
         public AddedValueTaxInvoiceEntity()
         {
         }
+    
+
+        // the red-letter write's error flags (invoice code, number, kind, category)
+        private bool _WarningFPdm_w;
+        public bool WarningFPdm { get { return _WarningFPdm_w; } set { _WarningFPdm_w = value; this.RaisePropertyChanged("WarningFPdm"); } }
+        private bool _WarningFPhm_w;
+        public bool WarningFPhm { get { return _WarningFPhm_w; } set { _WarningFPhm_w = value; this.RaisePropertyChanged("WarningFPhm"); } }
+        private bool _fpzldm_error_w;
+        public bool fpzldm_error { get { return _fpzldm_error_w; } set { _fpzldm_error_w = value; this.RaisePropertyChanged("fpzldm_error"); } }
+        private bool _cplb_error_w;
+        public bool cplb_error { get { return _cplb_error_w; } set { _cplb_error_w = value; this.RaisePropertyChanged("cplb_error"); } }
     }
 
 }

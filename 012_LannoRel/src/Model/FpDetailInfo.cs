@@ -77,5 +77,34 @@ namespace LannoRel.Model
             }
         }
 
+            // the red-letter write's names on a seller-invoice row (code, number, buyer, amount, unit price, kind, category)
+        public string ID { get; set; }
+        public string fp { get; set; }
+        public string fp_hm { get; set; }
+        public string gfmc { get; set; }
+        public decimal fpdjhj { get; set; }
+        public decimal pri { get; set; }
+        public string fpzldm { get; set; }
+        public string cplb { get; set; }
+        public string Kptzs_no { get; set; }
+    
+
+        // the red-letter summary's detail names
+        private string _Ybhs_w;
+        public string Ybhs { get { return _Ybhs_w; } set { _Ybhs_w = value; this.RaisePropertyChanged("Ybhs"); } }
+        private string _Registno_w;
+        public string Registno { get { return _Registno_w; } set { _Registno_w = value; this.RaisePropertyChanged("Registno"); } }
+        private string _Pzhs_w;
+        public string Pzhs { get { return _Pzhs_w; } set { _Pzhs_w = value; this.RaisePropertyChanged("Pzhs"); } }
+        private string _Nosi_curr1_w;
+        public string Nosi_curr1 { get { return _Nosi_curr1_w; } set { _Nosi_curr1_w = value; this.RaisePropertyChanged("Nosi_curr1"); } }
+        private string _Mark_no_w;
+        public string Mark_no { get { return _Mark_no_w; } set { _Mark_no_w = value; this.RaisePropertyChanged("Mark_no"); } }
+        private string _Kptzs_id_w;
+        public string Kptzs_id { get { return _Kptzs_id_w; } set { _Kptzs_id_w = value; this.RaisePropertyChanged("Kptzs_id"); } }
+        private string _Kphzd_no_w;
+        public string Kphzd_no { get { return _Kphzd_no_w; } set { _Kphzd_no_w = value; this.RaisePropertyChanged("Kphzd_no"); } }
+        private string _Decl_no_w;
+        public string Decl_no { get { return _Decl_no_w; } set { _Decl_no_w = value; this.RaisePropertyChanged("Decl_no"); } }
     }
 }

@@ -62,8 +62,8 @@ namespace LannoRel.ViewModel
                             LowerRightMsgViewModel msgModel = new LowerRightMsgViewModel();
                             msgModel.ShowState = ShowState.Waring;
                             msgModel.MsgTitle = "海关风控通知生成发票";
-                            msgModel.MsgContent = errorStr.ToString();
-                            lowerMsg.ShowHand(msgModel);
+                            msgModel.MsgContext = errorStr.ToString();
+                            lowerMsg.InitializeWindow(msgModel); lowerMsg.ShowWindow();
                         };
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(errorAction);
                     }
@@ -91,8 +91,8 @@ namespace LannoRel.ViewModel
                                 LowerRightMsgViewModel msgModel = new LowerRightMsgViewModel();
                                 msgModel.MsgTitle = "海关风控通知";
                                 msgModel.ShowState = ShowState.Information;
-                                msgModel.MsgContent = "操作成功，共处理" + SelectedDC.Count + "条数据！";
-                                lowerMsg.ShowHand(msgModel);
+                                msgModel.MsgContext = "操作成功，共处理" + SelectedDC.Count + "条数据！";
+                                lowerMsg.InitializeWindow(msgModel); lowerMsg.ShowWindow();
                             };
                             System.Windows.Application.Current.Dispatcher.BeginInvoke(action1);
                         }
@@ -155,8 +155,8 @@ namespace LannoRel.ViewModel
                             LowerRightMsgViewModel msgModel = new LowerRightMsgViewModel();
                             msgModel.MsgTitle = "海关风控通知";
                             msgModel.ShowState = ShowState.Information;
-                            msgModel.MsgContent = "操作成功，共处理" + SelectedDC.Count + "条数据！";
-                            lowerMsg.ShowHand(msgModel);
+                            msgModel.MsgContext = "操作成功，共处理" + SelectedDC.Count + "条数据！";
+                            lowerMsg.InitializeWindow(msgModel); lowerMsg.ShowWindow();
                         };
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(action1);
                         Action action2 = () =>

@@ -126,7 +126,7 @@ namespace LannoRel.ViewModel
         public RelayCommand<ExCommandParameter> DataGridDeclaration_SourceUpdated
         {
             get
-            { return new RelayCommand<ExCommandParameter>(model => { AsEntity = model.View.FocusedRow; }); }
+            { return new RelayCommand<ExCommandParameter>(model => { AsEntity = ((System.Windows.Controls.DataGrid)model.Sender).CurrentItem as ParentClass; }); }
         }
         #endregion
 
@@ -364,8 +364,8 @@ namespace LannoRel.ViewModel
                 _viewModel.TheCurrentEntityType = LannoRel.ViewModel.TheCurrentEntityType.供货商信息;
                 _viewModel.GhsCollection = new ObservableCollection<ParentClass>(SelectedDC.Values.ToList());
                 _viewModel.Title = string.Format("已选择{0}条数据", SelectedDC.Count);
-                _viewModel.SelectTable = selectTable;
-                _viewModel.ThisWin = wpfDataExport;
+                _viewModel.exportDataTable = selectTable;
+                _viewModel.CurrentWindow = wpfDataExport;
                 _viewModel.EntityXml = EntityAttribute;
             }
             wpfDataExport.ShowDialog();

@@ -168,7 +168,7 @@ namespace LannoRel.ViewModel
             {
                 case HzdListTag:
                     Result =
-                        new ObservableCollection<kp_hzd>(_bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(CommonSqls.CreateInvoiceWriteHzdListSql, condition, null, pageSize, currentPage, ref displayCount, null));
+                        new ObservableCollection<kp_hzd>(_bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(CommonSqls.CreateInvoiceWriteHzdListSql, condition, null, pageSize, currentPage, out displayCount, null));
                     break;
             }
             return Result;

@@ -140,13 +140,13 @@ namespace LannoRel.ViewModel
                 {
                     // Every invoice holding this notice line gets the same remaining figure, so
                     // all rows stay in step with the dictionary.
-                    u.glxxList.Where(t => t.ID == SelectItemKp_tzd.ID).ToList().ForEach(t => t.SYSL = wkqnt);
+                    u.glxxList.Where(t => t.ID == SelectItemKp_tzd.ID).ToList().ForEach(t => t.SYSL = (int)wkqnt);
                 });
                 // Amounts are rounded to 2 places at each step, and tax and deduction use
                 // percentages. Example: quantity 3 at price 12.50 gives 37.50, and at rate 13 the
                 // tax is 4.88, so the total is 42.38.
                 SelectItemKp_tzd.BHSJE = System.Math.Round(Convert.ToDecimal(setvalue) * SelectItemKp_tzd.XMDJ, 2);
-                SelectItemKp_tzd.SE = System.Math.Round(SelectItemKp_tzd.BHSJE * SelectItemKp_tzd.SL / 100, 2);
+                SelectItemKp_tzd.SE = System.Math.Round(SelectItemKp_tzd.BHSJE * Convert.ToDecimal(SelectItemKp_tzd.SL) / 100, 2);
                 SelectItemKp_tzd.HJ = System.Math.Round(SelectItemKp_tzd.BHSJE + SelectItemKp_tzd.SE, 2);
                 SelectItemKp_tzd.KCJE = System.Math.Round(SelectItemKp_tzd.BHSJE * SelectItemKp_tzd.KCL / 100, 2);
             }
@@ -154,7 +154,7 @@ namespace LannoRel.ViewModel
             if (value == c4DNFKYjA3UK02JSkug(6798) && !string.IsNullOrEmpty(setvalue))
             {
                 SelectItemKp_tzd.BHSJE = System.Math.Round(SelectItemKp_tzd.XMSL * Convert.ToDecimal(setvalue), 2);
-                SelectItemKp_tzd.SE = System.Math.Round(SelectItemKp_tzd.BHSJE * SelectItemKp_tzd.SL / 100, 2);
+                SelectItemKp_tzd.SE = System.Math.Round(SelectItemKp_tzd.BHSJE * Convert.ToDecimal(SelectItemKp_tzd.SL) / 100, 2);
                 SelectItemKp_tzd.HJ = System.Math.Round(SelectItemKp_tzd.BHSJE + SelectItemKp_tzd.SE, 2);
                 SelectItemKp_tzd.KCJE = System.Math.Round(SelectItemKp_tzd.BHSJE * SelectItemKp_tzd.KCL / 100, 2);
             }
@@ -163,7 +163,7 @@ namespace LannoRel.ViewModel
             {
                 // Here the edited value is the net amount itself, so each figure derives from it
                 // and not from the stored BHSJE.
-                SelectItemKp_tzd.SE = System.Math.Round(Convert.ToDecimal(setvalue) * SelectItemKp_tzd.SL / 100, 2);
+                SelectItemKp_tzd.SE = System.Math.Round(Convert.ToDecimal(setvalue) * Convert.ToDecimal(SelectItemKp_tzd.SL) / 100, 2);
                 SelectItemKp_tzd.HJ = System.Math.Round(Convert.ToDecimal(setvalue) + SelectItemKp_tzd.SE, 2);
                 SelectItemKp_tzd.KCJE = System.Math.Round(Convert.ToDecimal(setvalue) * SelectItemKp_tzd.KCL / 100, 2);
             }

@@ -44,8 +44,8 @@ namespace LannoRel.ViewModel
                     // ModifyOrAddSupplierViewModel; any other type throws and is only logged
                     // below.
                     ModifyOrAddSupplierViewModel = (ModifyOrAddSupplierViewModel)ModifyOrAddSupplierForm.DataContext;
-                    ModifyOrAddSupplierViewModel.Initialize();
-                    ModifyOrAddSupplierViewModel.OwnerWindow = ModifyOrAddSupplierForm;
+                    ModifyOrAddSupplierViewModel.Initial();
+                    ModifyOrAddSupplierViewModel.ThisWin = ModifyOrAddSupplierForm;
 
                     flag = ModifyOrAddSupplierForm.ShowDialog();
                 }

@@ -143,7 +143,7 @@ namespace LannoRel.ViewModel
         {
             if (gIgEHECMJo.ContainsKey(glxx.GetKey()))
             {
-                glxx.qnt = gIgEHECMJo[glxx.GetKey()];
+                glxx.qnt = gIgEHECMJo[glxx.GetKey()].ToString();
             }
         }
 

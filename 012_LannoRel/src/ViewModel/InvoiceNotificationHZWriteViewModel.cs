@@ -64,9 +64,9 @@ namespace LannoRel.ViewModel
         {
             displayCount = 0;
             var list = new ObservableCollection<ParentClass>();
-            list = new ObservableCollection<ParentClass>(_bizDataLogic.GetBgdDataOnConditionGroupby<Entities.WM.RiskControlEntities.kp_tzd>(Entities.WM.RiskControlEntities.ckbgd.Prefix + AsEntity.GetType().Name, condition, null, pageSize, currentPage, ref displayCount));
-            var conditionlist = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_tzd>("", "select * from kp_tzd");
-            list.ToList().ForEach(t =>
+            list = new ObservableCollection<ParentClass>(_bizDataLogic.GetBgdDataOnConditionGroupby<Entities.WM.RiskControlEntities.kp_tzd>(Entities.WM.RiskControlEntities.ckbgd.Prefix + AsEntity.GetType().Name, condition, null, pageSize, currentPage, out displayCount, null));
+            var conditionlist = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_tzd>("", "select * from kp_tzd").ToList();
+            list.OfType<kp_tzd>().ToList().ForEach(t =>
             {
                 DateTime lastHzdzbDate, revertDate, itemDate;
                 if (conditionlist.Exists(y => y.kp_tzd_id == t.kp_tzd_id))

@@ -169,6 +169,22 @@ namespace LannoRel.ViewModel
     /// <summary>The log calls of the export and import pieces, into the program's exception log.</summary>
     internal static class LogHelper
     {
+        /// <summary>the log the red-letter write records its failed steps in (LogHelper.Current.RecordError)</summary>
+        internal static readonly ErrorLog Current = new ErrorLog();
+
+        internal sealed class ErrorLog
+        {
+            internal void RecordError(Exception ex, string step)
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, step);
+            }
+        }
+
+        internal static void WriteLogError(string step, Exception ex)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, step);
+        }
+
         internal static void LogException(string text)
         {
             ETRIMP_Common.CommonFunctions.WriteExceptionLog(new Exception(text), string.Empty);

@@ -238,5 +238,10 @@ namespace Entities.WM.RiskControlEntities
         public string tzd_no { get { return _tzd_no; } set { _tzd_no = value; this.NotifyPropertyChanged("tzd_no"); } }
         public string tzmbbh { get { return _tzmbbh; } set { _tzmbbh = value; this.NotifyPropertyChanged("tzmbbh"); } }
         #endregion
+    
+
+        // the red-letter write's (012) name of the deductible amount
+        private decimal _DKJE_w;
+        public decimal DKJE { get { return _DKJE_w; } set { _DKJE_w = value; this.NotifyPropertyChanged("DKJE"); } }
     }
 }

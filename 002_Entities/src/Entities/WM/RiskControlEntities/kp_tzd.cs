@@ -835,5 +835,16 @@ namespace Entities.WM.RiskControlEntities
         private string _ghs_dm;
         public string ghs_dm { get { return _ghs_dm; } set { _ghs_dm = value; this.NotifyPropertyChanged("ghs_dm"); } }
         #endregion
+    
+
+        // the red-letter write's (012) names on a notice: its creation date, declaration number, notice state and process instance
+        private DateTime _create_date_w;
+        public DateTime create_date { get { return _create_date_w; } set { _create_date_w = value; this.NotifyPropertyChanged("create_date"); } }
+        private string _bgdcode_w;
+        public string bgdcode { get { return _bgdcode_w; } set { _bgdcode_w = value; this.NotifyPropertyChanged("bgdcode"); } }
+        private string _Notificationstatus_w;
+        public string Notificationstatus { get { return _Notificationstatus_w; } set { _Notificationstatus_w = value; this.NotifyPropertyChanged("Notificationstatus"); } }
+        private string _Registprocesinst_w;
+        public string Registprocesinst { get { return _Registprocesinst_w; } set { _Registprocesinst_w = value; this.NotifyPropertyChanged("Registprocesinst"); } }
     }
 }

@@ -1076,5 +1076,58 @@ namespace Entities.WM.RiskControlEntities
         private string _other_reason;
         public string other_reason { get { return _other_reason; } set { _other_reason = value; this.NotifyPropertyChanged("other_reason"); } }
         #endregion
+    
+
+        // the red-letter write's (012) names on a notice line: amounts of the write panel, the line's states and check texts
+        private decimal _BHSJE_w;
+        public decimal BHSJE { get { return _BHSJE_w; } set { _BHSJE_w = value; this.NotifyPropertyChanged("BHSJE"); } }
+        private decimal _SE_w;
+        public decimal SE { get { return _SE_w; } set { _SE_w = value; this.NotifyPropertyChanged("SE"); } }
+        private decimal _dkse_w;
+        public decimal dkse { get { return _dkse_w; } set { _dkse_w = value; this.NotifyPropertyChanged("dkse"); } }
+        private decimal _KCJE_w;
+        public decimal KCJE { get { return _KCJE_w; } set { _KCJE_w = value; this.NotifyPropertyChanged("KCJE"); } }
+        private decimal _HJ_w;
+        public decimal HJ { get { return _HJ_w; } set { _HJ_w = value; this.NotifyPropertyChanged("HJ"); } }
+        private decimal _KCL_w;
+        public decimal KCL { get { return _KCL_w; } set { _KCL_w = value; this.NotifyPropertyChanged("KCL"); } }
+        private decimal _slgl_se_w;
+        public decimal slgl_se { get { return _slgl_se_w; } set { _slgl_se_w = value; this.NotifyPropertyChanged("slgl_se"); } }
+        private decimal _slgl_je_w;
+        public decimal slgl_je { get { return _slgl_je_w; } set { _slgl_je_w = value; this.NotifyPropertyChanged("slgl_je"); } }
+        private decimal _slgl_jshj_w;
+        public decimal slgl_jshj { get { return _slgl_jshj_w; } set { _slgl_jshj_w = value; this.NotifyPropertyChanged("slgl_jshj"); } }
+        private decimal _kdje_w;
+        public decimal kdje { get { return _kdje_w; } set { _kdje_w = value; this.NotifyPropertyChanged("kdje"); } }
+        private decimal _XMSL_w;
+        public decimal XMSL { get { return _XMSL_w; } set { _XMSL_w = value; this.NotifyPropertyChanged("XMSL"); } }
+        private decimal _XMDJ_w;
+        public decimal XMDJ { get { return _XMDJ_w; } set { _XMDJ_w = value; this.NotifyPropertyChanged("XMDJ"); } }
+        private decimal _TZSL_w;
+        public decimal TZSL { get { return _TZSL_w; } set { _TZSL_w = value; this.NotifyPropertyChanged("TZSL"); } }
+        private decimal _bcje_w;
+        public decimal bcje { get { return _bcje_w; } set { _bcje_w = value; this.NotifyPropertyChanged("bcje"); } }
+        private decimal _wkqnt_w;
+        public decimal wkqnt { get { return _wkqnt_w; } set { _wkqnt_w = value; this.NotifyPropertyChanged("wkqnt"); } }
+        private string _ID_w;
+        public string ID { get { return _ID_w; } set { _ID_w = value; this.NotifyPropertyChanged("ID"); } }
+        private string _tsxx_w;
+        public string tsxx { get { return _tsxx_w; } set { _tsxx_w = value; this.NotifyPropertyChanged("tsxx"); } }
+        private string _sebz_w;
+        public string sebz { get { return _sebz_w; } set { _sebz_w = value; this.NotifyPropertyChanged("sebz"); } }
+        private string _jhBL_w;
+        public string jhBL { get { return _jhBL_w; } set { _jhBL_w = value; this.NotifyPropertyChanged("jhBL"); } }
+        private string _jebz_w;
+        public string jebz { get { return _jebz_w; } set { _jebz_w = value; this.NotifyPropertyChanged("jebz"); } }
+        private string _XSFPID_w;
+        public string XSFPID { get { return _XSFPID_w; } set { _XSFPID_w = value; this.NotifyPropertyChanged("XSFPID"); } }
+        private string _dkbz_w;
+        public string dkbz { get { return _dkbz_w; } set { _dkbz_w = value; this.NotifyPropertyChanged("dkbz"); } }
+        private bool _IsOverdue_w;
+        public bool IsOverdue { get { return _IsOverdue_w; } set { _IsOverdue_w = value; this.NotifyPropertyChanged("IsOverdue"); } }
+        private bool _DateState_w;
+        public bool DateState { get { return _DateState_w; } set { _DateState_w = value; this.NotifyPropertyChanged("DateState"); } }
+        private DateTime? _kp_date_w;
+        public DateTime? kp_date { get { return _kp_date_w; } set { _kp_date_w = value; this.NotifyPropertyChanged("kp_date"); } }
     }
 }

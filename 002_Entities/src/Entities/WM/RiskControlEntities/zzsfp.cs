@@ -232,5 +232,34 @@ namespace Entities.WM.RiskControlEntities
         public DateTime? kprq_t { get { return _kprq_t; } set { _kprq_t = value; this.NotifyPropertyChanged("kprq_t"); } }
         public DateTime? rqe { get { return _rqe; } set { _rqe = value; this.NotifyPropertyChanged("rqe"); } }
         #endregion
+    
+
+        // the red-letter write's (012) names on the invoice being written
+        private string _ID_w;
+        public string ID { get { return _ID_w; } set { _ID_w = value; this.NotifyPropertyChanged("ID"); } }
+        private string _GFMC_w;
+        public string GFMC { get { return _GFMC_w; } set { _GFMC_w = value; this.NotifyPropertyChanged("GFMC"); } }
+        private string _fpzldm_w;
+        public string fpzldm { get { return _fpzldm_w; } set { _fpzldm_w = value; this.NotifyPropertyChanged("fpzldm"); } }
+        private string _cplb_w;
+        public string cplb { get { return _cplb_w; } set { _cplb_w = value; this.NotifyPropertyChanged("cplb"); } }
+        private string _fp_hm_w;
+        public string fp_hm { get { return _fp_hm_w; } set { _fp_hm_w = value; this.NotifyPropertyChanged("fp_hm"); } }
+        private string _yfp_hm_w;
+        public string yfp_hm { get { return _yfp_hm_w; } set { _yfp_hm_w = value; this.NotifyPropertyChanged("yfp_hm"); } }
+        private string _gfmc_w;
+        public string gfmc { get { return _gfmc_w; } set { _gfmc_w = value; this.NotifyPropertyChanged("gfmc"); } }
+        private string _gfsh_w;
+        public string gfsh { get { return _gfsh_w; } set { _gfsh_w = value; this.NotifyPropertyChanged("gfsh"); } }
+        private string _gflxdh_w;
+        public string gflxdh { get { return _gflxdh_w; } set { _gflxdh_w = value; this.NotifyPropertyChanged("gflxdh"); } }
+        private string _tzdbh_w;
+        public string tzdbh { get { return _tzdbh_w; } set { _tzdbh_w = value; this.NotifyPropertyChanged("tzdbh"); } }
+        private decimal _DKJE_w;
+        public decimal DKJE { get { return _DKJE_w; } set { _DKJE_w = value; this.NotifyPropertyChanged("DKJE"); } }
+        private DateTime _KPRQ_w;
+        public DateTime KPRQ { get { return _KPRQ_w; } set { _KPRQ_w = value; this.NotifyPropertyChanged("KPRQ"); } }
+        private DateTime? _tzd_time_w;
+        public DateTime? tzd_time { get { return _tzd_time_w; } set { _tzd_time_w = value; this.NotifyPropertyChanged("tzd_time"); } }
     }
 }
