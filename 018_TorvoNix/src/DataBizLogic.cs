@@ -43,7 +43,8 @@ namespace TorvoNix
         /// </summary>
         public DataTable SelectFromTableName(string tableName, string columnName, string value)
         {
-            DataSet ds = dataOperate.Query(tableName, new[] { Tuple.Create(columnName, QueryCondition.等于, (object)value) });
+            // no column (the dialogs' code lists hand "", ""): every row, as MiroMex's SelectFromTableName does
+            DataSet ds = dataOperate.Query(tableName, string.IsNullOrEmpty(columnName) ? new Tuple<string, QueryCondition, object>[0] : new[] { Tuple.Create(columnName, QueryCondition.等于, (object)value) });
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable(tableName);
         }
 
@@ -92,11 +93,12 @@ namespace TorvoNix
         }
 
         /// <summary>
-        /// 满足条件的记录数
+        /// 满足条件的记录数: the callers hand the bare condition (as DradaZo's Get_tab_count takes it); a
+        /// non-empty one is joined with " where "
         /// </summary>
         public int Get_tab_count(string tableName, string condition)
         {
-            return dataOperate.GetDataAmount(tableName, condition);
+            return dataOperate.GetDataAmount(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
         }
 
         /// <summary>
@@ -104,7 +106,7 @@ namespace TorvoNix
         /// </summary>
         public int GetCountBySqlStr(string tableName, string condition)
         {
-            return Get_tab_count(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
+            return Get_tab_count(tableName, condition);
         }
 
         public IList<T> QueryData<T>(string sql)
