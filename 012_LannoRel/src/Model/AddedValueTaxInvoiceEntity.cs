@@ -407,6 +407,11 @@ namespace LannoRel.Model
         }
     
 
+        // the link dialog's error flags (declaration quantity, commodity code)
+        private bool _bgd_dzsl_w;
+        public bool bgd_dzsl { get { return _bgd_dzsl_w; } set { _bgd_dzsl_w = value; this.RaisePropertyChanged("bgd_dzsl"); } }
+        private bool _bgd_spbm_w;
+        public bool bgd_spbm { get { return _bgd_spbm_w; } set { _bgd_spbm_w = value; this.RaisePropertyChanged("bgd_spbm"); } }
         // the red-letter write's error flags (invoice code, number, kind, category)
         private bool _WarningFPdm_w;
         public bool WarningFPdm { get { return _WarningFPdm_w; } set { _WarningFPdm_w = value; this.RaisePropertyChanged("WarningFPdm"); } }

@@ -26,9 +26,9 @@ namespace LannoRel.ViewModel
             try
             {
 
-                if (b.EventArgs.OriginalSource is TextBox)
+                if (((System.Windows.RoutedEventArgs)b.EventArgs).OriginalSource is TextBox)
                 {
-                    TextBox txt = (TextBox)b.EventArgs.OriginalSource;
+                    TextBox txt = (TextBox)((System.Windows.RoutedEventArgs)b.EventArgs).OriginalSource;
 
                     // Validation and related-data loading run only while adding or copying; in
                     // other states the value is still formatted below.

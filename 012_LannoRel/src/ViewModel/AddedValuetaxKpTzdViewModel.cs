@@ -1,6 +1,7 @@
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using ElraDor.Interactivity;
 using ElraDor.WPFWindow;
 using LannoRel.Model;
 using SeldaLix;
@@ -53,7 +54,7 @@ namespace LannoRel.ViewModel
             {
                 // Each read of this property builds a new command instance; bindings that compare
                 // command identity will see a different object every time.
-                return new RelayCommand(Allcheck);
+                return new RelayCommand(IsAllSelectChanged);
             }
         }
         #endregion
@@ -66,7 +67,7 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return new RelayCommand(BtnDeleteClick);
+                return new RelayCommand(IsAllSelectInvoiceRed);
             }
         }
         #endregion
@@ -79,7 +80,7 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return new RelayCommand<object>(BtnModifyClick);
+                return new RelayCommand<object>(DoubleClickItemCommodityInfoAction);
             }
         }
         #endregion
@@ -92,7 +93,7 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return new RelayCommand<Window>(SaveButton);
+                return new RelayCommand<Window>(Load);
             }
         }
         #endregion
@@ -123,7 +124,7 @@ namespace LannoRel.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(LostFocus);
+                return new RelayCommand<ExCommandParameter>(TextBox_TextChanged);
             }
         }
         #endregion

@@ -1,0 +1,84 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using Entities.PlatFormEntities;
+using Entities.WM.RiskControlEntities;
+
+namespace SeldaLix
+{
+    /// <summary>
+    /// Written for the build: the statements the VAT-invoice link dialog of 012 (AddedValuetaxKpTzdViewModel) saves a
+    /// notice with, and the red-cancel of its ticked records. The dialog gathers the statements as texts and runs them in
+    /// one transaction (UserDefineExecute), so the values go into the texts with their quotes doubled. Columns are the
+    /// kp_tzd / kp_tzd_glxx entities' own.
+    /// </summary>
+    public partial class InvoiceDataLogic
+    {
+        /// <summary>a new transaction id shared by one save's statements</summary>
+        public Guid TransTN { get { return Guid.NewGuid(); } }
+
+        static string Q(object value)
+        {
+            return value == null ? "NULL" : "'" + Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''") + "'";
+        }
+
+        static string N(decimal value)
+        {
+            return value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>the edited notice's head: its buyer and totals</summary>
+        public string MainSql(string transId, EnterpriceRDXXEntity rdxx, ghs buyer, string kptzs, decimal je, decimal se, decimal jshj)
+        {
+            return "update kp_tzd set ghs_id = " + Q(buyer == null ? null : buyer.ghs_id) + ", je = " + N(je) + ", se = " + N(se)
+                + ", jshj = " + N(jshj) + " where Kptzs_no = " + Q(kptzs);
+        }
+
+        /// <summary>an edited notice line: its amounts and item text</summary>
+        public string MainChildSql(string transId, kp_tzd_glxx line, string itemText)
+        {
+            return "update kp_tzd_glxx set je = " + N(line.je) + ", se = " + N(line.se) + ", jshj = " + N(line.jshj)
+                + ", kp_cmsxmc = " + Q(itemText) + " where uuid = " + Q(line.uuid);
+        }
+
+        /// <summary>a line of a sponsored (red-letter) notice: a copy of the line under the new notice, marked with the kind</summary>
+        public string MainChildKHQMRSql(string transId, kp_tzd_glxx line, string kind)
+        {
+            return "insert into kp_tzd_glxx (uuid, kp_tzd_id, ghs_id, je, se, jshj, kp_cmsxmc, bz) values ("
+                + Q(Guid.NewGuid().ToString()) + ", " + Q(transId) + ", " + Q(line.ghs_id) + ", " + N(line.je) + ", " + N(line.se)
+                + ", " + N(line.jshj) + ", " + Q(line.kp_cmsxmc) + ", " + Q(kind) + ")";
+        }
+
+        /// <summary>the sponsored (red-letter) notice's head</summary>
+        public string MainChildKPTZDJGSQSql(zzsfp invoice, string transId, EnterpriceRDXXEntity rdxx, ghs buyer, string kptzs, decimal je,
+            decimal se, decimal jshj, string kpHzdNo, string kpTzdId, string invoiceKind, string remark)
+        {
+            return "insert into kp_tzd (kp_tzd_id, Kptzs_no, kp_hzd_no, ghs_id, je, se, jshj, kpzt, note) values ("
+                + Q(transId) + ", " + Q(kptzs) + ", " + Q(kpHzdNo) + ", " + Q(buyer == null ? null : buyer.ghs_id) + ", " + N(je) + ", "
+                + N(se) + ", " + N(jshj) + ", " + Q(invoiceKind) + ", " + Q(remark) + ")";
+        }
+
+        /// <summary>the records of a table whose key column holds one of the comma-separated values</summary>
+        public DataTable GetSingleRecord(string table, string keyColumn, string values)
+        {
+            string list = string.Join(", ", (values ?? string.Empty).Split(',').Select(v => Q(v.Trim())));
+            DataTable rows = dataOperate.Query("select * from " + table + " where " + keyColumn + " in (" + list + ")").Tables[0];
+            rows.TableName = table;
+            rows.ExtendedProperties["key"] = keyColumn;
+            return rows;
+        }
+
+        /// <summary>deletes the records GetSingleRecord found (red-cancel of the ticked invoices)</summary>
+        public int WipeOff(DataTable rows)
+        {
+            string keyColumn = Convert.ToString(rows.ExtendedProperties["key"]);
+            if (rows.Rows.Count == 0 || string.IsNullOrEmpty(keyColumn))
+            {
+                return 0;
+            }
+            string list = string.Join(", ", rows.Rows.Cast<DataRow>().Select(r => Q(r[keyColumn])));
+            return dataOperate.ExecuteNonQuery("delete from " + rows.TableName + " where " + keyColumn + " in (" + list + ")");
+        }
+    }
+}
