@@ -30,5 +30,20 @@ namespace EvmeBex
         {
             return SetOptionValue(name, value);
         }
+
+        public string XmlGetValue(string name)
+        {
+            return FindNodeInnerText(name);
+        }
+
+        public bool XmlSetValue(string name, string value)
+        {
+            return SetOptionValue(name, value);
+        }
+
+        public bool XmlUpdateValue(string name, string value)
+        {
+            return SetOptionValue(name, value);
+        }
     }
 }

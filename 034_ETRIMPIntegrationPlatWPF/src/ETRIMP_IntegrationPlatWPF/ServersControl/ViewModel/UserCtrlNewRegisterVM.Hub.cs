@@ -1,6 +1,6 @@
 // What the hub (IntegrationPlatViewModel .13) asks of the registration view model, whose own pieces
 // (another product version, about 330 errors) are not yet compiling: the history-import flag, the
-// network indicator and the direct registration. When the pieces come in, delete the repeats here.
+// network indicator, the direct registration and the page switch. When the pieces come in, delete the repeats here.
 using System.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
@@ -22,6 +22,17 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         public void DirectRegister()
         {
             HistoricalDataImport = false;
+        }
+
+        /// <summary>repeat of UserCtrlNewRegisterVM.ObpwfFFlU01f6Sszo05.SetGridVisible (that piece is still out):
+        /// shows the page on the UI dispatcher and stops the busy indicator</summary>
+        public void SetGridVisible(int page)
+        {
+            Application.Current.Dispatcher.BeginInvoke(new System.Action(() => {
+                this.SpeenMax = false;
+                this.PageNumber = page;
+                this.SpeenVisible = Visibility.Collapsed;
+            }));
         }
     }
 }

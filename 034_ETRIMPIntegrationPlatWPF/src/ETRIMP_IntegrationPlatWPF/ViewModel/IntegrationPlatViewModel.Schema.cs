@@ -1,0 +1,8 @@
+// The view the main window shows, under the name the registration's mode switch (UserCtrlNewRegisterVM.6) sets it by.
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    public partial class IntegrationPlatViewModel
+    {
+        public object schema { get { return LoginViewModel; } set { LoginViewModel = value; } }
+    }
+}
