@@ -1,8 +1,9 @@
 // Members of the registration view model that its first-commit pieces (.2, .3, .5, .6, .8) set, read and bind
 // and that no piece declares: the verification type and its file path, the resend count-down of the
-// verification code, the lock of the code box, the locked-page flag, the page shown with its busy indicator and the switch to the login view.
+// verification code, the lock of the code box, the connection indicator and its reconnect wait (.8), the locked-page flag, the page shown with its busy indicator and the switch to the login view.
 // Written from those uses.
 using System.Windows;
+using System.Windows.Media;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
@@ -26,7 +27,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private string _verificationFilePathErrorText;
         public string VerificationFilePathErrorText { get { return _verificationFilePathErrorText; } set { _verificationFilePathErrorText = value; OnPropertyChanged("VerificationFilePathErrorText"); } }
 
-        private int _showRemianNum;
+        private int _showRemianNum = 300;
         /// <summary>seconds left before the verification code may be requested again (.2 counts it down from 300)</summary>
         public int ShowRemianNum { get { return _showRemianNum; } set { _showRemianNum = value; OnPropertyChanged("ShowRemianNum"); } }
 
@@ -53,5 +54,49 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
         private Visibility _speenVisible = Visibility.Collapsed;
         public Visibility SpeenVisible { get { return _speenVisible; } set { _speenVisible = value; OnPropertyChanged("SpeenVisible"); } }
+
+        private string _registerMessage;
+        /// <summary>the message under the verification code (count-down, expiry, network)</summary>
+        public string RegisterMessage { get { return _registerMessage; } set { _registerMessage = value; OnPropertyChanged("RegisterMessage"); } }
+
+        private SolidColorBrush _circleColor;
+        /// <summary>network authorisation indicator (green connected / red lost)</summary>
+        public SolidColorBrush CircleColor { get { return _circleColor; } set { _circleColor = value; OnPropertyChanged("CircleColor"); } }
+
+        private SolidColorBrush _circleColor3;
+        /// <summary>verification-service indicator</summary>
+        public SolidColorBrush CircleColor3 { get { return _circleColor3; } set { _circleColor3 = value; OnPropertyChanged("CircleColor3"); } }
+
+        /// <summary>the connection was lost / a reconnect wait runs (state 3 counts a failure only when lost and not waiting)</summary>
+        private bool isConnectionLost;
+        private bool isReconnecting;
+        /// <summary>failures before the reconnect wait starts</summary>
+        private const int maxRetryCount = 3;
+        /// <summary>the message of state 3 when started with SJZS</summary>
+        private readonly string startupModeText = "正在连接网络授权账户。";
+
+        /// <summary>the reconnect wait (.8 state 3): counts down one second per tick like the code count-down; at zero
+        /// the wait ends, the failures are cleared and the code box opens again.</summary>
+        private void ReconnectTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            isReconnecting = true;
+            ShowRemianNum = ShowRemianNum - 1;
+            if (ShowRemianNum <= 0)
+            {
+                System.Timers.Timer timer = sender as System.Timers.Timer;
+                if (timer != null)
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                }
+                retryCount = 0;
+                isReconnecting = false;
+                ShowRemianNum = 300;
+                VerificationTextIsEnabled = true;
+                RemianNumVisibility = Visibility.Collapsed;
+                NetState = Visibility.Collapsed;
+                RegisterMessage = "";
+            }
+        }
     }
 }
