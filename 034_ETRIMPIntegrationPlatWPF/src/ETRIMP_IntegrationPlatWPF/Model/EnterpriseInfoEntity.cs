@@ -6,7 +6,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
     /// <summary>
     /// 对应介质签约里面的企业基本信息
     /// </summary>
-    public class EnterpriseInfoEntity : ObservableObject
+    public partial class EnterpriseInfoEntity : ObservableObject
     {  /// <summary>
        /// 企业名称
        /// </summary>
