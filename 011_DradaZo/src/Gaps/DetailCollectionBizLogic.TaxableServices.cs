@@ -15,7 +15,9 @@
 //   (passes), CheckHtNo, CheckUnionHtNo, CheckGbcode, CheckTotal, CheckUsdamt (both forms),
 //   CheckSkrmbamt (10 arguments), CheckAndUnionyYfsjSbRmbAmt, CheckScdjsbZssl, CheckScdjsbTsl,
 //   UnionYfsjZfjkamt, UnionGjyssbJsamt, UnionYfsjSl; the rate checks of CheckAndUnionSkYbHl and
-//   CheckAndUnionYbhl (only their unions run).
+//   CheckAndUnionYbhl (only their unions run); for the lsck/lsjh dialogs CheckAndUnionLsckHtNo,
+//   CheckLdlpnoSbpc, CheckLsckTotal, CheckHtnoEqual, Checksk_amt, CheckLdlp_no_lsjh, CheckLdlpnoSbym,
+//   CheckGhfnsno, ChecklsjhAmt, CheckSeTsamt, UnionLsjhAmtSl.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -151,5 +153,27 @@ namespace DradaZo
         public void UnionGjyssbJsamt(object dataEntity) { }
 
         public void UnionYfsjSl(string fieldName, object dataEntity) { }
+
+        public void CheckAndUnionLsckHtNo(string tableName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy, bool isUnion, bool isCheck) { }
+
+        public void CheckLdlpnoSbpc(string tableName, object dataEntity, string keyField, string keyValue, ObservableCollection<string> ListErrorOne, object errorEntiy) { }
+
+        public void CheckLsckTotal(string tableName, string fields, object dataEntity, ObservableCollection<string> ListErrorOne, ObservableCollection<string> ListErrorTwo, object errorEntiy) { }
+
+        public void CheckHtnoEqual(string tableName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorTwo) { }
+
+        public void Checksk_amt(string tableName, string fieldName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy) { }
+
+        public void CheckLdlp_no_lsjh(object dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy, bool isDeclare) { }
+
+        public void CheckLdlpnoSbym(string tableName, object dataEntity, string keyField, string keyValue, ObservableCollection<string> ListErrorTwo) { }
+
+        public void CheckGhfnsno(object dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy) { }
+
+        public void ChecklsjhAmt(object dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy) { }
+
+        public void CheckSeTsamt(string fieldName, object dataEntity, ObservableCollection<string> ListErrorTwo) { }
+
+        public void UnionLsjhAmtSl(string fieldName, object dataEntity) { }
     }
 }
