@@ -11,5 +11,29 @@ namespace DradaZo
         {
             return dataOperate.ForIdataReader(strsql);
         }
+
+        private readonly ZdsjMap zdsjMap = new ZdsjMap();
+
+        /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.6: tx_zdsj_map.tx_name_zs(sheet))</summary>
+        public ZdsjMap tx_zdsj_map
+        {
+            get { return zdsjMap; }
+        }
+
+        /// <summary>
+        /// the reference rows the read-in offers to add to the local tables (WinYZQFKViewModel.6 reads it after
+        /// Get_Sql_Query(tableNames) and hands its first table to InsertQueryData once the user agrees)
+        /// </summary>
+        public DataSet DS { get; set; }
+
+        /// <summary>the local table a read sheet's rows belong to</summary>
+        public sealed class ZdsjMap
+        {
+            /// <summary>the table of the sheet: the read's sheets (Declare.Sheetname) are named by their tables</summary>
+            public string tx_name_zs(string sheetName)
+            {
+                return (sheetName ?? string.Empty).Trim();
+            }
+        }
     }
 }

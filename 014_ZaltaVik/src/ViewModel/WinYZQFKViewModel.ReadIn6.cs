@@ -5,7 +5,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows;
+using System.Linq;
 using System.Xml;
+using ElraDor.WPFWindow;
+using ETRIMP_Common;
+using EvmeBex;
 
 namespace ZaltaVik.ViewModel
 {
@@ -84,6 +88,100 @@ namespace ZaltaVik.ViewModel
         private static void LogXmlError(Exception e, string message)
         {
             LogService.WriteException(e, message);
+        }
+
+        // Read_WMNewXML (.6): this program's own Update_vfp and the five helpers it calls. WinYZQFKViewModel.8's
+        // Update_vfp is another program's code (loViewModel/AJ31, AE03/AF02) and stays out.
+
+        /// <summary>the local database the read rows are written to</summary>
+        private static readonly DataOperate readInData = new DataOperate();
+
+        /// <summary>the sheets of this read that carry feedback (AddFeedBackSheet), handed on by SubmitFeedBack</summary>
+        private readonly List<string> feedbackSheets = new List<string>();
+
+        /// <summary>
+        /// saves the imported rows of one read sheet to its local table: one insert per row, values as parameters,
+        /// only the columns the table has. bTran becomes true when rows were written (the caller never resets it).
+        /// NeedUpd and sb_ym: the read-in passes false and "" and this program's read needs neither.
+        /// </summary>
+        public void Update_vfp(DataTable dt, string TabName, ref bool bTran, bool NeedUpd = false, string sb_ym = "")
+        {
+            if (InsertReadRows(dt, TabName) > 0)
+            {
+                bTran = true;
+                dt.AcceptChanges();
+            }
+        }
+
+        /// <summary>inserts the rows of dt into the local table; returns the number of rows written</summary>
+        private static int InsertReadRows(DataTable dt, string table)
+        {
+            if (dt == null || dt.Rows.Count == 0 || string.IsNullOrWhiteSpace(table))
+            {
+                return 0;
+            }
+            DataSet info = readInData.QueryData("PRAGMA table_info(" + table + ")");
+            if (info == null || info.Tables.Count == 0)
+            {
+                return 0;
+            }
+            HashSet<string> tableColumns = new HashSet<string>(info.Tables[0].Rows.Cast<DataRow>().Select(r => r["name"].ToString()), StringComparer.OrdinalIgnoreCase);
+            List<DataColumn> columns = dt.Columns.Cast<DataColumn>().Where(c => tableColumns.Contains(c.ColumnName)).ToList();
+            if (columns.Count == 0)
+            {
+                return 0;
+            }
+            string sql = string.Format("insert into {0} ({1}) values ({2})", table,
+                string.Join(",", columns.Select(c => c.ColumnName)), string.Join(",", columns.Select(c => "?")));
+            int written = 0;
+            foreach (DataRow dr in dt.Rows)
+            {
+                string[] values = columns.Select(c => dr[c] == DBNull.Value ? null : dr[c].ToString()).ToArray();
+                if (readInData.SqlExecuteNonQuery(sql, values) > 0)
+                {
+                    written++;
+                }
+            }
+            return written;
+        }
+
+        /// <summary>notes a read sheet that carries feedback, for SubmitFeedBack</summary>
+        private void AddFeedBackSheet(TalviFen.BizLogic logic, string sheetName)
+        {
+            if (!feedbackSheets.Contains(sheetName))
+            {
+                feedbackSheets.Add(sheetName);
+            }
+        }
+
+        /// <summary>asks whether the reference rows the read found are to be added (runs on the UI thread)</summary>
+        private static bool? ShowQueryDataDialog(DataSet ds)
+        {
+            string text = string.Format("反馈文件中有{0}条参考数据，是否写入？", ds.Tables[0].Rows.Count);
+            return ETRIMP_MessageBoxWPF.Show(null, text, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.YesNo);
+        }
+
+        /// <summary>adds the agreed reference rows to their local table (the table the rows are named by)</summary>
+        private static void InsertQueryData(DradaZo.IntelligentBussinessInformationCheckScore logic, DataTable dt)
+        {
+            InsertReadRows(dt, dt.TableName);
+        }
+
+        /// <summary>hands the read feedback on: the feedback details (fkxq) are flagged as new (Upd_flag_fk)</summary>
+        private void SubmitFeedBack(TalviFen.BizLogic logic)
+        {
+            if (feedbackSheets.Count == 0)
+            {
+                return;
+            }
+            logic.Upd_flag_fk();
+            feedbackSheets.Clear();
+        }
+
+        /// <summary>refreshes the window's feedback summary counts for the company and month shown</summary>
+        private void SubmitFeedBackSummary(TalviFen.BizLogic logic)
+        {
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => ShowFeedBackSummary(QyhgCodeText, SbymText)));
         }
     }
 
