@@ -1,6 +1,6 @@
 // Members of the registration view model that its first-commit pieces set and bind (UserCtrlNewRegisterVM.cs,
 // .ObpwfFFlU01f6Sszo05) and that no piece declares: the four enterprise-field error texts, the border of the
-// enterprise-type choice and the refresh after a mode switch. Written from those uses.
+// enterprise-type choice (each also for the direct-login page, *DL) and the refresh after a mode switch. Written from those uses.
 using System.Windows.Media;
 
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
@@ -26,6 +26,22 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private SolidColorBrush _radioButtonBorderColor;
         /// <summary>border of the production / foreign-trade choice (red when none is chosen)</summary>
         public SolidColorBrush RadioButtonBorderColor { get { return _radioButtonBorderColor; } set { _radioButtonBorderColor = value; OnPropertyChanged("RadioButtonBorderColor"); } }
+
+        // the same texts and border on the direct-login (DL) page (.Obpwf checks its fields into these)
+        private string _customsCodeErrorTextDL;
+        public string CustomsCodeErrorTextDL { get { return _customsCodeErrorTextDL; } set { _customsCodeErrorTextDL = value; OnPropertyChanged("CustomsCodeErrorTextDL"); } }
+
+        private string _enterpriseNameErrorTextDL;
+        public string EnterpriseNameErrorTextDL { get { return _enterpriseNameErrorTextDL; } set { _enterpriseNameErrorTextDL = value; OnPropertyChanged("EnterpriseNameErrorTextDL"); } }
+
+        private string _dutyParagraphErrorTextDL;
+        public string DutyParagraphErrorTextDL { get { return _dutyParagraphErrorTextDL; } set { _dutyParagraphErrorTextDL = value; OnPropertyChanged("DutyParagraphErrorTextDL"); } }
+
+        private string _socialCreditCodeErrorTextDL;
+        public string SocialCreditCodeErrorTextDL { get { return _socialCreditCodeErrorTextDL; } set { _socialCreditCodeErrorTextDL = value; OnPropertyChanged("SocialCreditCodeErrorTextDL"); } }
+
+        private SolidColorBrush _radioButtonBorderColorDL;
+        public SolidColorBrush RadioButtonBorderColorDL { get { return _radioButtonBorderColorDL; } set { _radioButtonBorderColorDL = value; OnPropertyChanged("RadioButtonBorderColorDL"); } }
 
         /// <summary>After a mode switch: the page re-reads the enterprise record the switch changed in place.</summary>
         public void RefreshRegisterInfo()
