@@ -7,6 +7,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public partial class UserCtrlNewRegisterVM
     {
+        /// <summary>repeat of the MilaVik half's NetState (still out)</summary>
         public Visibility NetState { get; set; }
 
         /// <summary>registration with the start arguments alone: no history is imported (the rest of

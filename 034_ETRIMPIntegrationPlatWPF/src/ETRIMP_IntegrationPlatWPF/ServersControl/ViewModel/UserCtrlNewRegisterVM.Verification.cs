@@ -1,7 +1,10 @@
 // Members of the registration view model that its first-commit pieces (.2, .3, .5, .6, .8) set, read and bind
-// and that no piece declares: the verification type and its file path, the resend count-down of the
+// and that no built piece declares: the verification type and its file path, the resend count-down of the
 // verification code, the lock of the code box, the connection indicator and its reconnect wait (.8), the locked-page flag, the page shown with its busy indicator and the switch to the login view.
-// Written from those uses.
+// Written from those uses. The MilaVik half (MilaVik/ServersControl/ViewModel/UserCtrlNewRegisterVM.cs, still out: its
+// constructor waits on ~30 backing fields and the command methods of pieces .2-.5) declares SelectIndexVerificationType,
+// VerificationFilePath(ErrorText), ShowRemianNum, VerificationTextIsEnabled, RemianNumVisibility, RegisterMessage,
+// CircleColor and CircleColor3 too: these here are its repeats and go when it comes in.
 using System.Windows;
 using System.Windows.Media;
 
