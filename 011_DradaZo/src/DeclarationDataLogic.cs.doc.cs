@@ -13,6 +13,7 @@ using ETRIMP_BusinessLogic;
 using Entities.CustomsDeclaration;
 using CaldaNia;
 using Newtonsoft.Json;
+using CommonHelperClass = ElraDor.CommonHelperClass;
 
 namespace DradaZo
 {
@@ -195,7 +196,7 @@ namespace DradaZo
                         }
                     }
                     Update_ColumnName(control_table);
-                    ((DataSet)declare.Table).Tables[0].Merge(control_table);
+                    ((DataSet)declare.Ds).Tables[0].Merge(control_table);
                 }
                 // XML 生成 
                 if (ds.Tables.Count != 0)
@@ -228,44 +229,44 @@ namespace DradaZo
                                 // The first declare's DataSet is stored by reference. Later merges
                                 // into this key therefore also change that declare's Table, and
                                 // that table feeds the row counts at 582.
-                                all_XmlModel_Identification.Add("jbxx", (DataSet)declare.Table);
+                                all_XmlModel_Identification.Add("jbxx", (DataSet)declare.Ds);
                             }
                             else
                             {
-                                all_XmlModel_Identification["jbxx"].Merge(((DataSet)declare.Table).Tables[0]);
+                                all_XmlModel_Identification["jbxx"].Merge(((DataSet)declare.Ds).Tables[0]);
                             }
                         }
                         else if (SbType == CommonEnum.SbType.BulkCargoSBD)//大宗散货
                         {
                             if (!all_XmlModel_Identification.Keys.Contains("valuerep"))
                             {
-                                all_XmlModel_Identification.Add("valuerep", (DataSet)declare.Table);
+                                all_XmlModel_Identification.Add("valuerep", (DataSet)declare.Ds);
                             }
                             else
                             {
-                                all_XmlModel_Identification["valuerep"].Merge(((DataSet)declare.Table).Tables[0]);
+                                all_XmlModel_Identification["valuerep"].Merge(((DataSet)declare.Ds).Tables[0]);
                             }
                         }
                         else if (SbType == CommonEnum.SbType.CgdEportQD)//出口清单
                         {
                             if (!all_XmlModel_Identification.Keys.Contains("CgdEportQD"))
                             {
-                                all_XmlModel_Identification.Add("CgdEportQD", (DataSet)declare.Table);
+                                all_XmlModel_Identification.Add("CgdEportQD", (DataSet)declare.Ds);
                             }
                             else
                             {
-                                all_XmlModel_Identification["CgdEportQD"].Merge(((DataSet)declare.Table).Tables[0]);
+                                all_XmlModel_Identification["CgdEportQD"].Merge(((DataSet)declare.Ds).Tables[0]);
                             }
                         }
                         else if (SbType == CommonEnum.SbType.CgdEportCxd)//出口撤销单
                         {
                             if (!all_XmlModel_Identification.Keys.Contains("CgdCxd"))
                             {
-                                all_XmlModel_Identification.Add("CgdCxd", (DataSet)declare.Table);
+                                all_XmlModel_Identification.Add("CgdCxd", (DataSet)declare.Ds);
                             }
                             else
                             {
-                                all_XmlModel_Identification["CgdCxd"].Merge(((DataSet)declare.Table).Tables[0]);
+                                all_XmlModel_Identification["CgdCxd"].Merge(((DataSet)declare.Ds).Tables[0]);
                             }
                         }
                         else
@@ -277,11 +278,11 @@ namespace DradaZo
                             {
                                 if (!all_XmlModel_Identification.Keys.Contains(w[declare.TableName]))
                                 {
-                                    all_XmlModel_Identification.Add(w[declare.TableName].ToString(), (DataSet)declare.Table);
+                                    all_XmlModel_Identification.Add(w[declare.TableName].ToString(), (DataSet)declare.Ds);
                                 }
                                 else
                                 {
-                                    all_XmlModel_Identification[w[declare.TableName]].Merge(((DataSet)declare.Table).Tables[0]);
+                                    all_XmlModel_Identification[w[declare.TableName]].Merge(((DataSet)declare.Ds).Tables[0]);
                                 }
                             }
                         }
@@ -359,12 +360,12 @@ namespace DradaZo
                                 isError = true;
                                 WebCommQueryEntity queryEntity = new WebCommQueryEntity
                                 {
-                                    QyId = GlobalSystemParam.XTTSAISettings.QyId,
-                                    YhId = GlobalSystemParam.XTTSAISettings.YhId,
-                                    MsgId = CommonEnum.SelnoLixAIMsgCode.QueryDeclare.ToString(),
-                                    SbYm = DeclarePeriod,
-                                    SbPc = "",
-                                    Flag = "1"
+                                    qyId = GlobalSystemParam.XTTSAISettings.qyId,
+                                    yhId = GlobalSystemParam.XTTSAISettings.yhId,
+                                    msgId = CommonEnum.SelnoLixAIMsgCode.QueryDeclare.ToString(),
+                                    sbYm = DeclarePeriod,
+                                    sbPc = "",
+                                    flag = "1"
                                 };
                                 Dictionary<string, object> queryResult = _platformProcessing.XtaiInstantMessaging("QueryDeclare", queryEntity);
                                 // The declaration data is pushed first only when the query reply
@@ -394,24 +395,24 @@ namespace DradaZo
                                     string fileName = file_info.Substring(file_info.LastIndexOf(".") + 1).Replace(".XML", "");
                                     if (retCode == 0)
                                     {
-                                        retCode = riskControl.UploadFileToOss(ossAccess, file_info + ".ZIP", fileName);
+                                        retCode = riskControl.UpLoadFileToCloud(ossAccess, file_info + ".ZIP", fileName);
                                         if (retCode == 0)
                                         {
                                             WebCommAddDataMsgEntity addDataMsg = null;
                                             string msgId = CommonEnum.SelnoLixAIMsgCode.SignDeclare.ToString();
                                             WebCommSignEntity signEntity = new WebCommSignEntity
                                             {
-                                                Xxly = "XTTSAI",
-                                                QyId = GlobalSystemParam.XTTSAISettings.QyId,
-                                                YhId = GlobalSystemParam.XTTSAISettings.YhId,
-                                                MsgId = msgId,
-                                                Flag = "2",
-                                                YwId = ywId,
-                                                SbYm = DeclarePeriod,
-                                                SbPc = "",
-                                                SignData = _signInfoDic,
-                                                YwType = "YCSB",
-                                                FileName = xmlpath + ".XML"
+                                                xxly = "XTTSAI",
+                                                qyId = GlobalSystemParam.XTTSAISettings.qyId,
+                                                yhId = GlobalSystemParam.XTTSAISettings.yhId,
+                                                msgId = msgId,
+                                                flag = "2",
+                                                ywId = ywId,
+                                                sbYm = DeclarePeriod,
+                                                sbPc = "",
+                                                md5Sign = _signInfoDic,
+                                                ywType = "YCSB",
+                                                fileName = xmlpath + ".XML"
                                             };
                                             Dictionary<string, object> signResult = _platformProcessing.XtaiInstantMessaging("SignDeclare", signEntity);
                                             if (!signResult.ContainsKey("success"))
@@ -433,7 +434,7 @@ namespace DradaZo
                                                         Dictionary<string, object> templateParams = new Dictionary<string, object>();
                                                         Dictionary<string, object> kptzParams = _platformProcessing.XtaiBgdKptzParameters();
                                                         Dictionary<string, object> amtParams = _platformProcessing.XtaiUpdataLoadingAmt(DeclarePeriod, "", CommonEnum.EnterpriseExportType.All);
-                                                        templateParams.Add("UserName", GlobalSystemParam.XTTSAISettings.UserName);
+                                                        templateParams.Add("UserName", GlobalSystemParam.XTTSAISettings.userName);
                                                         templateParams.Add("Bgdzs", kptzParams["Bgdzs"]);
                                                         templateParams.Add("Bgdje", kptzParams["Bgdje"]);
                                                         templateParams.Add("Kptzzs", kptzParams["Kptzzs"]);
@@ -448,8 +449,8 @@ namespace DradaZo
                                                         // attachment added just below.
                                                         addDataMsg = new WebCommAddDataMsgEntity
                                                         {
-                                                            ExtraMsg = "",
-                                                            TemplateMsg = JsonConvert.SerializeObject(templateParams),
+                                                            extraMsg = "",
+                                                            templateMsg = JsonConvert.SerializeObject(templateParams),
                                                             fjList = fjList
                                                         };
                                                         using (FileStream fileStream = new FileStream(bgdFilePath, FileMode.Open, FileAccess.Read))
@@ -461,8 +462,8 @@ namespace DradaZo
                                                             byte[] fileBytes = reader.ReadBytes((int)fileStream.Length);
                                                             fjList.Add(new WebCommFjEntity
                                                             {
-                                                                FjName = Path.GetFileName(bgdFilePath),
-                                                                FjContent = fileBytes
+                                                                name = Path.GetFileName(bgdFilePath),
+                                                                content = fileBytes
                                                             });
                                                         }
                                                     }
@@ -486,15 +487,15 @@ namespace DradaZo
                                                 {
                                                     WebCommAddEntity addEntity = new WebCommAddEntity
                                                     {
-                                                        Xxly = "XTTSAI",
-                                                        QyId = GlobalSystemParam.XTTSAISettings.QyId,
-                                                        YhId = GlobalSystemParam.XTTSAISettings.YhId,
-                                                        YwId = ywId,
-                                                        SbYm = DeclarePeriod,
-                                                        SbPc = "",
-                                                        MsgId = msgId,
-                                                        MsgNote = addDataMsg,
-                                                        YwType = "YCSB"
+                                                        xxly = "XTTSAI",
+                                                        qyId = GlobalSystemParam.XTTSAISettings.qyId,
+                                                        yhId = GlobalSystemParam.XTTSAISettings.yhId,
+                                                        ywId = ywId,
+                                                        sbYm = DeclarePeriod,
+                                                        sbPc = "",
+                                                        msgId = msgId,
+                                                        msgNote = addDataMsg,
+                                                        ywType = "YCSB"
                                                     };
                                                     Dictionary<string, object> addResult = _platformProcessing.XtaiInstantMessaging("AddDeclare", addEntity);
                                                     // A reply with neither "success" nor "message"
@@ -505,7 +506,7 @@ namespace DradaZo
                                                         string paraFpzl;
                                                         string paraSbym;
                                                         GetYcsbParams(out paraFpzl, out paraSbym);
-                                                        string insertSql = new DeclareUpLoadProcessing().InsertYcsbRecord(ywId, "", source, (string)obj[8], paraFpzl, "", xmlpath, _Cpcode, "2", GlobalSystemParam.YcsbTabType, "");
+                                                        string insertSql = new DeclareUpLoadProcessing().Insert_ycsbfk_YSB(ywId, "", source, (string)obj[8], paraFpzl, "", xmlpath, _Cpcode, "2", GlobalSystemParam.YcsbTabType, "");
                                                         // Success depends on the record insert touching at
                                                         // least one row. Zero rows keeps the upload marked
                                                         // as failed even though the service accepted it.
@@ -612,15 +613,15 @@ namespace DradaZo
                                                  CommonEnum
                                                      .DeclareSystemType
                                                      .H2000Export,
-                                Sbym = source,
-                                Sbpc = (string)obj[8],
-                                Cpcode = _Cpcode,
-                                YsbDzYsb = paraFpzl,
-                                Filename = xmlpath,
-                                YcsbTabName = GlobalSystemParam.YcsbTabName,
-                                YcsbTabType = GlobalSystemParam.YcsbTabType,
-                                DzType = "",
-                                Lcid = paraSbym
+                                _Sbym = source,
+                                _Sbpc = (string)obj[8],
+                                _Cpcode = _Cpcode,
+                                _YSBDZYSB = paraFpzl,
+                                _Filename = xmlpath,
+                                _YcsbTabName = GlobalSystemParam.YcsbTabName,
+                                _YcsbTabType = GlobalSystemParam.YcsbTabType,
+                                _DzTYPE = "",
+                                _LCID = paraSbym
                             };
                             DeclareUpLoadProcessing paraDeclareUpLoadProcessing = new DeclareUpLoadProcessing
                             {
@@ -629,7 +630,7 @@ namespace DradaZo
                             string errDes = string.Empty;
                             // errDes is passed by value. The message comes back in element 1 of
                             // the result, not through the argument.
-                            object[] upLoadResult = (object[])paraDeclareUpLoadProcessing.DeclaraUpLoadProcess(errDes);
+                            object[] upLoadResult = (object[])paraDeclareUpLoadProcessing.UpLoadProcessing(errDes);
                             bool? upLoadFlag = upLoadResult[0] as bool?;
                             // A missing or non-bool element 0 counts as a failed upload.
                             bool upLoadSuccess = upLoadFlag.HasValue ? upLoadFlag.GetValueOrDefault() : false;
@@ -682,7 +683,7 @@ namespace DradaZo
                         {
                             // The row count is read before the skips, so every declare must have a
                             // Table with at least one DataTable.
-                            int rowCount = ((DataSet)declare.Table).Tables[0].Rows.Count;
+                            int rowCount = ((DataSet)declare.Ds).Tables[0].Rows.Count;
                             if (declare.TableName == "Attachment")
                             {
                                 continue;
@@ -693,7 +694,7 @@ namespace DradaZo
                                 continue;
                             }
                             DataRow dr = dataTable.NewRow();
-                            dr[0] = declare.Caption;
+                            dr[0] = declare.TabMean;
                             dr[1] = rowCount;
                             dr[2] = declare.TableName;
                             dataTable.Rows.Add(dr);
