@@ -138,7 +138,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     /// </summary>
     public enum DataBeforeDeclarationStatus
     {
-        Wsb, YsbDeclare
+        Wsb, YsbDeclare,
+        YshDeclare
     }
 
     public enum ShowCurrentProgress
