@@ -118,5 +118,20 @@ namespace DradaZo.Tests
             Assert.Equal("1", gaps.Rows[0]["FS"]);
             Assert.Equal("202302", gaps.Rows[0]["JDSM"]);
         }
+        [Fact]
+        public void DeclaredBatchIsCountedAndItsContractsCancelled()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table tblCJTSSBSH (sb_ym text, cpgsbpc text, jkzt text, djzt text)");
+            db.ExecuteSql("insert into tblCJTSSBSH values ('202403','1','1','1'), ('202403','1','1','0'), ('202403','2','1','1')");
+            db.ExecuteSql("create table tblHTSJWH (sb_ym text, cpgsbpc text, stzt text)");
+            db.ExecuteSql("insert into tblHTSJWH values ('202403','1','1'), ('202403','2','1')");
+            IntelligentReportDataCheckLogic logic = new IntelligentReportDataCheckLogic();
+
+            Assert.Equal(1, logic.QueryTssbYshListCount("202403", "1"));
+            Assert.Equal(1, logic.CancelBgdSbzt("202403", "1"));
+            Assert.Equal("0", db.ExecuteScalar("select stzt from tblHTSJWH where cpgsbpc='1'").ToString());
+            Assert.Equal("1", db.ExecuteScalar("select stzt from tblHTSJWH where cpgsbpc='2'").ToString());
+        }
 }
 }
