@@ -405,6 +405,22 @@ namespace LannoRel.Model
         public AddedValueTaxInvoiceEntity()
         {
         }
+    
+
+        // the link dialog's error flags (declaration quantity, commodity code)
+        private bool _bgd_dzsl_w;
+        public bool bgd_dzsl { get { return _bgd_dzsl_w; } set { _bgd_dzsl_w = value; this.RaisePropertyChanged("bgd_dzsl"); } }
+        private bool _bgd_spbm_w;
+        public bool bgd_spbm { get { return _bgd_spbm_w; } set { _bgd_spbm_w = value; this.RaisePropertyChanged("bgd_spbm"); } }
+        // the red-letter write's error flags (invoice code, number, kind, category)
+        private bool _WarningFPdm_w;
+        public bool WarningFPdm { get { return _WarningFPdm_w; } set { _WarningFPdm_w = value; this.RaisePropertyChanged("WarningFPdm"); } }
+        private bool _WarningFPhm_w;
+        public bool WarningFPhm { get { return _WarningFPhm_w; } set { _WarningFPhm_w = value; this.RaisePropertyChanged("WarningFPhm"); } }
+        private bool _fpzldm_error_w;
+        public bool fpzldm_error { get { return _fpzldm_error_w; } set { _fpzldm_error_w = value; this.RaisePropertyChanged("fpzldm_error"); } }
+        private bool _cplb_error_w;
+        public bool cplb_error { get { return _cplb_error_w; } set { _cplb_error_w = value; this.RaisePropertyChanged("cplb_error"); } }
     }
 
 }
