@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using ElraDor.WPFControl;
+using Entities;
+using Entities.MatchingDocuments;
+using Entities.WM.RiskControlEntities;
+using CommodityCode = Entities.CommodityCode;
+using SeldaLix;
+
+namespace LannoRel.ViewModel
+{
+    /// <summary>
+    /// Written for the build: the list members of the invoicing-notice query tab (开票通知书查询) that its
+    /// pieces use and none declares: the notice rows (kp_tzd) of the built condition, paged; the ticked rows
+    /// by key; the filter chips. Obfuscated name bound to the named one: l1EwydtO7E = the chips' texts
+    /// ("column==value") that InputCollection turns into the condition (it removes the ones it handles itself,
+    /// so it is refilled before each query).
+    /// </summary>
+    public partial class InvoiceNotificationQueryViewModel
+    {
+        public static InvoiceNotificationQueryViewModel instance;
+
+        protected readonly InvoiceDataLogic _bizDataLogic = new InvoiceDataLogic();
+
+        /// <summary>the chips' texts of the current query</summary>
+        private List<string> l1EwydtO7E = new List<string>();
+
+        /// <summary>column captions by column name, for the generic filter</summary>
+        public Dictionary<string, string> QueryColumns = new Dictionary<string, string>();
+
+        /// <summary>ticked rows by key</summary>
+        public Dictionary<string, ParentClass> SelectedDC = new Dictionary<string, ParentClass>();
+
+        public InvoiceNotificationQueryViewModel()
+        {
+            instance = this;
+        }
+
+        ObservableCollection<ParentClass> _declarationsCollection = new ObservableCollection<ParentClass>();
+        public ObservableCollection<ParentClass> DeclarationsCollection
+        {
+            get { return _declarationsCollection; }
+            set { _declarationsCollection = value; RaisePropertyChanged("DeclarationsCollection"); }
+        }
+
+        ParentClass _asEntity = new kp_tzd();
+        /// <summary>the entity whose table the tab lists</summary>
+        public ParentClass AsEntity { get { return _asEntity; } set { _asEntity = value; RaisePropertyChanged("AsEntity"); } }
+
+        ParentClass _selectItem;
+        public ParentClass SelectItem { get { return _selectItem; } set { _selectItem = value; RaisePropertyChanged("SelectItem"); } }
+
+        object _selectTag = "Wm";
+        public object SelectTag { get { return _selectTag; } set { _selectTag = value; RaisePropertyChanged("SelectTag"); } }
+
+        bool _waitImg;
+        public bool WaitImg { get { return _waitImg; } set { _waitImg = value; RaisePropertyChanged("WaitImg"); } }
+
+        int _pageSize = 200;
+        public int PageSize { get { return _pageSize; } set { _pageSize = value; RaisePropertyChanged("PageSize"); } }
+
+        int _pageCurrent = 1;
+        public int PageCurrent { get { return _pageCurrent; } set { _pageCurrent = value; RaisePropertyChanged("PageCurrent"); } }
+
+        int _nMax;
+        /// <summary>record count (the pager's maximum)</summary>
+        public int NMax { get { return _nMax; } set { _nMax = value; RaisePropertyChanged("NMax"); } }
+
+        ObservableCollection<ListBoxItemClickWPF> _listBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
+        public ObservableCollection<ListBoxItemClickWPF> ListBoxItems { get { return _listBoxItems; } set { _listBoxItems = value; RaisePropertyChanged("ListBoxItems"); } }
+
+        Visibility _emptyFilterVisibility = Visibility.Collapsed;
+        public Visibility EmptyFilterVisibility { get { return _emptyFilterVisibility; } set { _emptyFilterVisibility = value; RaisePropertyChanged("EmptyFilterVisibility"); } }
+
+        /// <summary>one page of the tab's rows under the built condition</summary>
+        private ObservableCollection<ParentClass> GetListByPage(string condition, int pageSize, int currentPage, out int total)
+        {
+            var rows = _bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(AsEntity.GetType().Name, condition, null, pageSize, currentPage, out total, null);
+            return new ObservableCollection<ParentClass>(rows.Cast<ParentClass>());
+        }
+
+        /// <summary>loads the current page off the UI thread, then shows it</summary>
+        public void QueryData()
+        {
+            QueryData(null);
+        }
+
+        public void QueryData(Action done)
+        {
+            l1EwydtO7E = ListBoxItems.Select(b => b.ShowText).Where(t => !string.IsNullOrEmpty(t)).ToList();
+            string condition = InputCollection();
+            WaitImg = true;
+            Task.Factory.StartNew(() =>
+            {
+                try
+                {
+                    int total;
+                    var page = GetListByPage(condition, PageSize, PageCurrent, out total);
+                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        ShowQueryResult(page, total);
+                        ModifyViewData();
+                        done?.Invoke();
+                    }));
+                }
+                catch (Exception e)
+                {
+                    Application.Current.Dispatcher.Invoke(new Action(() => ShowErrorMessageBox("数据显示失败", e)));
+                }
+                finally
+                {
+                    WaitImg = false;
+                }
+            });
+        }
+
+        /// <summary>unticks every row (the fuller one of .2 replaces this when .2 comes in)</summary>
+        public void ClearCheckBox()
+        {
+            SelectedDC.Clear();
+            foreach (var item in DeclarationsCollection)
+            {
+                item.Selected = false;
+            }
+        }
+
+        /// <summary>drops the filter chips of the tab's entity type</summary>
+        private void ClearCheckItem(string entityType)
+        {
+            ListBoxItems.Clear();
+            l1EwydtO7E.Clear();
+        }
+
+        /// <summary>the clear-filter control follows the chips left</summary>
+        private void LoadCheckBoxState()
+        {
+            EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>logs and shows a failed step</summary>
+        public void ShowErrorMessageBox(string caption, Exception e)
+        {
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(e, caption);
+            MessageBox.Show(e.Message, caption);
+        }
+    }
+
+    /// <summary>the notices' collection states the query's "gjz" filter names</summary>
+    public enum InvoiceCollectionStatus
+    {
+        WAIT_INVOICE,
+        WAIT_YTZDYS
+    }
+
+    /// <summary>a notice's state column values</summary>
+    public enum InvoiceState
+    {
+        NORMAL = 0
+    }
+
+    /// <summary>an adjustment row's original and adjusted commodity, under the names the query tab's join reads</summary>
+    public class CommodityAdjustmentSide
+    {
+        public string FullName { get; set; }
+        public string bgdh { get; set; }
+        public string clbgdh { get; set; }
+        public DateTime? xhgzdate { get; set; }
+    }
+
+    public static class CommodityAdjustmentSides
+    {
+        extension(AdjustmentCommodityCode code)
+        {
+            /// <summary>the original commodity (cmcode; the row holds no original name) of the declaration bgd_no</summary>
+            public CommodityAdjustmentSide oldValue { get { return new CommodityAdjustmentSide { FullName = code.cmcode, bgdh = code.bgd_no }; } }
+
+            /// <summary>the adjusted commodity</summary>
+            public CommodityAdjustmentSide newValue { get { return new CommodityAdjustmentSide { FullName = code.tz_cmname, bgdh = code.bgd_no }; } }
+        }
+
+        extension(CommodityCode code)
+        {
+            /// <summary>the code's start date (st_date)</summary>
+            public DateTime ksrq { get { return code.st_date; } }
+
+            /// <summary>the code's end date (end_date; none when unset)</summary>
+            public DateTime? jzrq { get { return code.createtime_end; } }
+        }
+    }
+}
