@@ -35,6 +35,12 @@ namespace LannoRel.ViewModel
         /// <summary>ticked rows by key</summary>
         public Dictionary<string, ParentClass> SelectedDC = new Dictionary<string, ParentClass>();
 
+        /// <summary>ticked notices of the received-notice (ysc) list by key</summary>
+        public Dictionary<string, kp_tzd> SelectedyscDC = new Dictionary<string, kp_tzd>();
+
+        /// <summary>the report maker of the notice report export (GetReportObj / ToExcel)</summary>
+        private readonly CylaVio.ReportHelper vLjUTId2r7 = new CylaVio.ReportHelper();
+
         public InvoiceNotificationQueryViewModel()
         {
             instance = this;
@@ -81,6 +87,17 @@ namespace LannoRel.ViewModel
         {
             var rows = _bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(AsEntity.GetType().Name, condition, null, pageSize, currentPage, out total, null);
             return new ObservableCollection<ParentClass>(rows.Cast<ParentClass>());
+        }
+
+        private ObservableCollection<ParentClass> QueryPageData(string condition, int pageSize, int currentPage, out int total)
+        {
+            return GetListByPage(condition, pageSize, currentPage, out total);
+        }
+
+        /// <summary>the ticked rows changed: the view's count follows them</summary>
+        public void GetData()
+        {
+            RaisePropertyChanged("SelectedDC");
         }
 
         /// <summary>loads the current page off the UI thread, then shows it</summary>
@@ -189,6 +206,21 @@ namespace LannoRel.ViewModel
 
             /// <summary>the code's end date (end_date; none when unset)</summary>
             public DateTime? jzrq { get { return code.createtime_end; } }
+        }
+    }
+}
+
+namespace ETRIMP_Common
+{
+    /// <summary>
+    /// Hidden-string lookup by number (messages of another edition): holds no strings and no decoder, every
+    /// number gives string.Empty.
+    /// </summary>
+    public static class MessageHint
+    {
+        public static string GetMsg(int id)
+        {
+            return string.Empty;
         }
     }
 }
