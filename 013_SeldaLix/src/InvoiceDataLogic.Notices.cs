@@ -46,6 +46,12 @@ namespace SeldaLix
             return dataOperate.ExecuteNonQuery(sql);
         }
 
+        /// <summary>Runs one update/delete statement a notice list built (the query tab's delete).</summary>
+        public int CommonUpdate(string sql)
+        {
+            return dataOperate.ExecuteNonQuery(sql);
+        }
+
         /// <summary>The next 4-digit serial after the month's highest ("0041" → "0042"; none or not a number → "0001").</summary>
         public string GetNextInvoice(string maxNo)
         {

@@ -14,11 +14,21 @@ namespace LannoRel.ViewModel
         {
             public bool IsSelect { get { return row.Selected; } set { row.Selected = value; } }
 
+            /// <summary>the tick under the notice query tab's name</summary>
+            public bool ischecked { get { return row.Selected; } set { row.Selected = value; } }
+
             public object DcKeyValue { get { return row.GetPrimaryKeyValue(); } }
 
             public string CodeTS { get { return row.GetPrimaryKeyValue(); } }
 
             public string GetKeyID() { return row.GetPrimaryKeyValue(); }
+
+            /// <summary>the value of the row's property of that name (case ignored); null when it has none</summary>
+            public object GetPropertyValue(string name)
+            {
+                var property = row.GetType().GetProperty(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+                return property == null ? null : property.GetValue(row, null);
+            }
 
             /// <summary>Drops the row's cached memo text before the saved row goes back into the list.</summary>
             public void ClearXmlEntityAttribute() { row.EntityCBMemo = null; }

@@ -400,8 +400,8 @@ namespace LannoRel.ViewModel
                 exportVM.GhsCollection = new ObservableCollection<ParentClass>(SelectedDC.Values.ToList());
                 // The title is formatted with the number of selected records.
                 exportVM.Title = string.Format(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6504), SelectedDC.Count);
-                exportVM.SelectTable = selectTable;
-                exportVM.ThisWin = wpfDataExport;
+                exportVM.exportDataTable = selectTable;
+                exportVM.CurrentWindow = wpfDataExport;
                 exportVM.EntityXml = EntityAttribute;
             }
             wpfDataExport.ShowDialog();

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Controls;
 using ElraDor.WPFControl;
 using Entities;
 using Entities.MatchingDocuments;
@@ -44,6 +45,28 @@ namespace LannoRel.ViewModel
         public InvoiceNotificationQueryViewModel()
         {
             instance = this;
+        }
+
+        /// <summary>the list's columns (name → caption)</summary>
+        public Dictionary<string, string> DeclarationColumns = new Dictionary<string, string>();
+
+        /// <summary>the entity description (column name → its attributes)</summary>
+        public Dictionary<string, Dictionary<string, string>> EntityAttribute = new Dictionary<string, Dictionary<string, string>>();
+
+        ObservableCollection<DataGridColumn> _gridColumnsCollection = new ObservableCollection<DataGridColumn>();
+        public ObservableCollection<DataGridColumn> GridColumnsCollection { get { return _gridColumnsCollection; } set { _gridColumnsCollection = value; RaisePropertyChanged("GridColumnsCollection"); } }
+
+        bool _isAllSelected;
+        public bool IsAllSelected { get { return _isAllSelected; } set { _isAllSelected = value; RaisePropertyChanged("IsAllSelected"); } }
+
+        /// <summary>the list's columns from the entity description</summary>
+        private void rBCTWd0ANO()
+        {
+            DeclarationColumns.Clear();
+            foreach (var item in EntityAttribute.Values.Where(t => t.ContainsKey("Name") && t.ContainsKey("DisplayName")))
+            {
+                DeclarationColumns[item["Name"]] = item["DisplayName"];
+            }
         }
 
         ObservableCollection<ParentClass> _declarationsCollection = new ObservableCollection<ParentClass>();
@@ -133,16 +156,6 @@ namespace LannoRel.ViewModel
                     WaitImg = false;
                 }
             });
-        }
-
-        /// <summary>unticks every row (the fuller one of .2 replaces this when .2 comes in)</summary>
-        public void ClearCheckBox()
-        {
-            SelectedDC.Clear();
-            foreach (var item in DeclarationsCollection)
-            {
-                item.Selected = false;
-            }
         }
 
         /// <summary>drops the filter chips of the tab's entity type</summary>

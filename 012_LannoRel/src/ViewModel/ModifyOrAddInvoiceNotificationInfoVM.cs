@@ -36,6 +36,13 @@ namespace LannoRel.ViewModel
             set { _detailCollection = value; RaisePropertyChanged("DetailCollection"); }
         }
 
+        /// <summary>logs and shows a failed step of a notice list</summary>
+        public static void ShowErrorMsg(Exception ex, string caption)
+        {
+            CommonFunctions.WriteExceptionLog(ex, caption);
+            System.Windows.MessageBox.Show(ex.Message, caption);
+        }
+
         /// <summary>opened from the notice query tab (开票通知书查询)</summary>
         public bool IsKptzscx { get; set; }
 
