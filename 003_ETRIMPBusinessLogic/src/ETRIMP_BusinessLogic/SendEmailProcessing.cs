@@ -34,6 +34,22 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         public string EMailFromPassword { get; set; }
 
+        private string _tempFilesPath;
+
+        /// <summary>a folder of its own under the system temp folder for this send's attachments (made on first use)</summary>
+        public string TempFilesPath
+        {
+            get
+            {
+                if (_tempFilesPath == null)
+                {
+                    _tempFilesPath = Path.Combine(Path.GetTempPath(), "EmailTemp_" + Guid.NewGuid().ToString("N"));
+                    Directory.CreateDirectory(_tempFilesPath);
+                }
+                return _tempFilesPath;
+            }
+        }
+
         public SendEmailProcessing(CommonEnum.EmailType emailType)
         {
             try

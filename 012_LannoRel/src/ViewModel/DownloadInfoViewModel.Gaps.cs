@@ -171,6 +171,9 @@ namespace LannoRel.ViewModel
 
     internal static class CommonHelper
     {
+        /// <summary>the mail settings the notice mails are sent with (开票通知书)</summary>
+        internal static ETRIMP_Common.CommonEnum.EmailType Temp { get { return ETRIMP_Common.CommonEnum.EmailType.PRO_KPTZS; } }
+
         internal static bool IsNotEmpty(string text)
         {
             return !string.IsNullOrWhiteSpace(text);

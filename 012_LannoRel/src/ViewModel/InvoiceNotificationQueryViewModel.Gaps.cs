@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using ETRIMP_BusinessLogic;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -38,6 +40,51 @@ namespace LannoRel.ViewModel
 
         /// <summary>ticked notices of the received-notice (ysc) list by key</summary>
         public Dictionary<string, kp_tzd> SelectedyscDC = new Dictionary<string, kp_tzd>();
+
+        /// <summary>ticked red-letter lists (kp_hzd) of the received-notice list by key</summary>
+        public Dictionary<string, ParentClass> SelectedYscHzdDC = new Dictionary<string, ParentClass>();
+
+        /// <summary>the received notices (ysc) list, the ids it was read for, its tick-all flag</summary>
+        private ObservableCollection<kp_tzd> _DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>();
+        private List<string> _yscKpData = new List<string>();
+        private bool _IsyscAllSelected;
+
+        protected readonly InvoiceBizLogic _bizLogic = new InvoiceBizLogic();
+
+        bool _waitImgEmail;
+        /// <summary>a mail send is running</summary>
+        public bool WaitImgEmail { get { return _waitImgEmail; } set { _waitImgEmail = value; RaisePropertyChanged("WaitImgEmail"); } }
+
+        /// <summary>the tick-all box of the received-notice list: every row follows it</summary>
+        private void HandlyscAllSelected(object sender, string propertyName)
+        {
+            foreach (var item in DeclarationsCollectionYsc)
+            {
+                item.Selected = _IsyscAllSelected;
+                if (_IsyscAllSelected)
+                {
+                    SelectedyscDC[item.GetPrimaryKeyValue()] = item;
+                }
+            }
+            if (!_IsyscAllSelected)
+            {
+                SelectedyscDC.Clear();
+            }
+            RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>the mails of a send: DoSend (.4) adds one per taxpayer, with its zipped notices attached</summary>
+        private List<EmailModel> CreateEmailModel(string tempFiles)
+        {
+            Directory.CreateDirectory(tempFiles);
+            return new List<EmailModel>();
+        }
+
+        /// <summary>renders the chosen notices into the folder and fills the mails (DoSend)</summary>
+        private bool OljTRTv2Ly(string dirParent, List<EmailModel> emailModels, System.Text.StringBuilder sb)
+        {
+            return DoSend(dirParent, emailModels, sb);
+        }
 
         /// <summary>the report maker of the notice report export (GetReportObj / ToExcel)</summary>
         private readonly CylaVio.ReportHelper vLjUTId2r7 = new CylaVio.ReportHelper();
@@ -186,6 +233,21 @@ namespace LannoRel.ViewModel
         WAIT_YTZDYS
     }
 
+    /// <summary>the names the notice mails use for their subjects, folders and failure note</summary>
+    public static class StringResource
+    {
+        public const string CKKPTZS = "出口开票通知书";
+        public const string CKYCHZQD = "出口异常核注清单";
+        public const string KpTzsSendFail = "开票通知书发送失败";
+    }
+
+    /// <summary>tables the notice mails read their rows from</summary>
+    public static class SQLStatement
+    {
+        /// <summary>the notices' detail rows</summary>
+        public const string SelectCKInvoiceNotificationXX = "kp_tzd_glxx";
+    }
+
     /// <summary>a notice's state column values</summary>
     public enum InvoiceState
     {
@@ -210,6 +272,24 @@ namespace LannoRel.ViewModel
 
             /// <summary>the adjusted commodity</summary>
             public CommodityAdjustmentSide newValue { get { return new CommodityAdjustmentSide { FullName = code.tz_cmname, bgdh = code.bgd_no }; } }
+        }
+
+        extension(ghs row)
+        {
+            /// <summary>the supplier's taxpayer number under the notice mails' name</summary>
+            public string nsrdj_id { get { return row.nsrdj_no; } }
+        }
+
+        extension(gou_ghs row)
+        {
+            /// <summary>the buyer's taxpayer number under the notice mails' name</summary>
+            public string nsrdj_id { get { return row.nsrdj_no; } }
+        }
+
+        extension(kp_tzd_glxx row)
+        {
+            /// <summary>the line's total with tax (价税合计), which the notice report writes in words</summary>
+            public decimal zjs { get { return row.jshj; } }
         }
 
         extension(CommodityCode code)
