@@ -86,6 +86,58 @@ namespace LannoRel.ViewModel
             return DoSend(dirParent, emailModels, sb);
         }
 
+        /// <summary>the export dialog's callback: the chosen notices' reports into the chosen folder</summary>
+        private bool CanExportFile(string directory)
+        {
+            return CreateReport(directory);
+        }
+
+        /// <summary>one mail send of the chosen rows (.5 SendReport): the reports and mails are made (DoSend), sent,
+        /// the folder removed, and the result shown</summary>
+        private class SendEmailContext
+        {
+            public InvoiceNotificationQueryViewModel Owner;
+            public SendEmailProcessing _sendEmail;
+            public bool isSuccese;
+            public string tempFiles;
+            public List<EmailModel> emailModels;
+            public System.Text.StringBuilder Msg;
+
+            public void Send()
+            {
+                isSuccese = Owner.OljTRTv2Ly(tempFiles, emailModels, Msg);
+                if (isSuccese && emailModels.Count > 0)
+                {
+                    isSuccese = _sendEmail.Send(emailModels, Msg);
+                }
+                try
+                {
+                    Directory.Delete(tempFiles, true);
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            public void OnSendCompleted(Task task)
+            {
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    var win = new ElraDor.WPFWindow.WinLowerRightMsg(isSuccese || Msg.Length == 0);
+                    var vm = (ElraDor.ViewModel.LowerRightMsgViewModel)win.DataContext;
+                    vm.Title = "提示！";
+                    vm.Text = isSuccese ? "发送成功!" : "发送失败!";
+                    if (!isSuccese)
+                    {
+                        vm.IsEnableClick = false;
+                        vm.ExplainText = Msg.ToString();
+                    }
+                    Owner.WaitImgEmail = false;
+                    win.Show();
+                }));
+            }
+        }
+
         /// <summary>the report maker of the notice report export (GetReportObj / ToExcel)</summary>
         private readonly CylaVio.ReportHelper vLjUTId2r7 = new CylaVio.ReportHelper();
 
@@ -290,6 +342,22 @@ namespace LannoRel.ViewModel
         {
             /// <summary>the line's total with tax (价税合计), which the notice report writes in words</summary>
             public decimal zjs { get { return row.jshj; } }
+        }
+
+        extension(ExportViewModel vm)
+        {
+            /// <summary>the window the export dialog closes when done</summary>
+            public void SetExportWindow(Window window) { vm.ExportWindow = window; }
+        }
+
+        extension(SendEmailProcessing mail)
+        {
+            /// <summary>the mail settings under the notice mail's names: server, sender, its password, and the
+            /// account user (the fourth setting the send checks)</summary>
+            public string SmtpServer { get { return mail.EMailServerName; } }
+            public string SenderAddress { get { return mail.EMailFromAddress; } }
+            public string SenderPassword { get { return mail.EMailFromPassword; } }
+            public string ReceiverAddress { get { return mail.EMailFromUserName; } }
         }
 
         extension(CommodityCode code)
