@@ -102,7 +102,7 @@ namespace LannoRel.ViewModel
                     this.KpTadData.Add(model);
                     // Keyed by exinp_code. A second selected line with the same exinp_code makes
                     // Add throw, and the catch below reports it.
-                    Bgd_noSumQnt.Add(model.Fbgd_id, model.Fgoods_packages_qnt);
+                    Bgd_noSumQnt.Add(model.Fbgd_id, Convert.ToDecimal(model.Fgoods_packages_qnt));
                 }
                 // Only one distinct bgd_no is allowed per notification. The check runs after the
                 // loop, so by then every selected line has already been turned into a row in
@@ -117,13 +117,13 @@ namespace LannoRel.ViewModel
                 // Each list holds quoted, comma-joined values, and the trailing comma is cut off
                 // here before both lists go into the supplier query. For example, two distinct
                 // xydef1 values A and B become 'A','B'.
-                u1MwWcdPM5 = new ObservableCollection<LannoRel.Model.Kp_Tzd_Ghs>(_bizDataLogic.QueryData<LannoRel.Model.Kp_Tzd_Ghs>(string.Empty
+                u1MwWcdPM5 = new ObservableCollection<Kp_Tzd_Ghs>(_bizDataLogic.QueryData<Kp_Tzd_Ghs>(string.Empty
                    , string.Format(CommonSqls.CreateInvoiceSelectGhsSql, bgdnoKPwhere.Remove(bgdnoKPwhere.Length - 1, 1).ToString(), bgdyesKPwhere.Remove(bgdyesKPwhere.Length - 1, 1).ToString())));
                 if (u1MwWcdPM5 != null && u1MwWcdPM5.Count() > 0)
                 {
                     // Rows named "空白" are kept out of the list shown to the user, but they still
                     // count in the checks below.
-                    this.BottomCollectionGxht = new ObservableCollection<LannoRel.Model.Kp_Tzd_Ghs>(u1MwWcdPM5.Where(b => b.nsrmc != "空白").ToList<LannoRel.Model.Kp_Tzd_Ghs>());
+                    this.BottomCollectionGxht = new ObservableCollection<Kp_Tzd_Ghs>(u1MwWcdPM5.Where(b => b.nsrmc != "空白").ToList<Kp_Tzd_Ghs>());
                     // Preselection order: first the first supplier whose nsrmc is neither "自定义"
                     // nor empty. Failing that, the first one that is neither "空白" nor empty. If
                     // neither exists, the bottom list is emptied so nothing can be chosen.

@@ -86,6 +86,34 @@ namespace LannoRel.ViewModel
             return DoSend(dirParent, emailModels, sb);
         }
 
+        /// <summary>the detail rows a notice is made from (the ticked declarations)</summary>
+        public ObservableCollection<kp_tzd_glxx> KpTadData = new ObservableCollection<kp_tzd_glxx>();
+
+        /// <summary>packages per declaration of the ticked rows</summary>
+        public Dictionary<string, decimal> Bgd_noSumQnt = new Dictionary<string, decimal>();
+
+        /// <summary>the buyers the notice can go to, read for the ticked declarations</summary>
+        private ObservableCollection<Kp_Tzd_Ghs> u1MwWcdPM5;
+
+        ObservableCollection<Kp_Tzd_Ghs> _bottomCollectionGxht = new ObservableCollection<Kp_Tzd_Ghs>();
+        public ObservableCollection<Kp_Tzd_Ghs> BottomCollectionGxht { get { return _bottomCollectionGxht; } set { _bottomCollectionGxht = value; RaisePropertyChanged("BottomCollectionGxht"); } }
+
+        Kp_Tzd_Ghs _bottomCollectionSelectedItemGhs;
+        public Kp_Tzd_Ghs BottomCollectionSelectedItemGhs { get { return _bottomCollectionSelectedItemGhs; } set { _bottomCollectionSelectedItemGhs = value; RaisePropertyChanged("BottomCollectionSelectedItemGhs"); } }
+
+        /// <summary>the entity kind the import dialog takes the tab's rows as</summary>
+        public TheCurrentEntityType TheCurrentEntityType { get; set; } = TheCurrentEntityType.开票通知书;
+
+        /// <summary>drops the filter chips and goes back to the first page</summary>
+        private void ResetQueryConditions()
+        {
+            ListBoxItems.Clear();
+            l1EwydtO7E.Clear();
+            EmptyFilterVisibility = Visibility.Collapsed;
+            PageCurrent = 1;
+            ClearCheckBox();
+        }
+
         /// <summary>the export dialog's callback: the chosen notices' reports into the chosen folder</summary>
         private bool CanExportFile(string directory)
         {
