@@ -920,6 +920,14 @@ namespace EvmeBex
         {
             return SqliteHelper.ExecuteNonQueryWithParams(_conn, sql, CommandType.Text, param.Select(p => new SQLiteParameter { Value = p }).ToArray());
         }
+
+        /// <summary>
+        /// 本地库查询带位置参数(?)的语句
+        /// </summary>
+        public DataSet SqlQuery(string sql, string[] param)
+        {
+            return SqliteHelper.ExecuteDataSetWithParams(_conn, sql, CommandType.Text, param.Select(p => new SQLiteParameter { Value = p }).ToArray());
+        }
     
 
         /// <summary>
