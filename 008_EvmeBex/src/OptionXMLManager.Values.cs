@@ -45,5 +45,10 @@ namespace EvmeBex
         {
             return SetOptionValue(name, value);
         }
+
+        public bool SetValue(string name, string value)
+        {
+            return SetOptionValue(name, value);
+        }
     }
 }

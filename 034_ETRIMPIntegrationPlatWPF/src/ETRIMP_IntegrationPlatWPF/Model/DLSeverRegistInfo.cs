@@ -5,7 +5,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
     /// <summary>
     /// 记录向DL模块向服务器注册的公司信息
     /// </summary>
-    public class DLSeverRegistInfo
+    public partial class DLSeverRegistInfo
     {
         /// <summary>
         /// 注册公司的海关编码
