@@ -38,6 +38,7 @@ namespace ETRIMP_InterfaceClassLibraryLogic
         TransferCertificate,
         WechatService,
         YangCX,
+        财产行为税,
         选项面板,
         总经理,
         统计分析,
