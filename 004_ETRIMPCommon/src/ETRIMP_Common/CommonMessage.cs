@@ -1,0 +1,17 @@
+// The message helper the callers name as ETRIMP_Common.CommonMessage.DisplayMessage(ex, text) (034 UserCtrlNewRegisterVM.4):
+// it stands nowhere. Written from its uses as 012's HandleUIException does it: the exception goes to the exception
+// log under the text, and the text with the exception's message is shown.
+using System;
+using System.Windows;
+
+namespace ETRIMP_Common
+{
+    public static class CommonMessage
+    {
+        public static void DisplayMessage(Exception ex, string message)
+        {
+            CommonFunctions.WriteExceptionLog(ex, message);
+            MessageBox.Show(message + Environment.NewLine + ex.Message);
+        }
+    }
+}
