@@ -1,6 +1,6 @@
 namespace Entities.PlatFormEntities
 {
-    public class EnterpriceEntity
+    public partial class EnterpriceEntity
     {
         /// <summary>
         /// Each field backs exactly one property, and the property names do not follow the field

@@ -16,6 +16,22 @@ namespace ElraDor.Model
         }
 
         /// <summary>
+        /// Content of the element at a dotted path of the configuration file ("DecSystem.Content.StartTime"
+        /// is DecSystem/Content/StartTime); defaultValue when it is absent or empty.
+        /// </summary>
+        public string GetNodeContent(string path, string defaultValue)
+        {
+            string value = GetXmlValue("//" + path.Replace('.', '/'));
+            return string.IsNullOrEmpty(value) ? defaultValue : value;
+        }
+
+        /// <summary>The element at the dotted path is absent or empty.</summary>
+        public bool IsNullOrEmpty(string path)
+        {
+            return string.IsNullOrEmpty(GetNodeContent(path, string.Empty));
+        }
+
+        /// <summary>
         /// The taxpayer number the options hold (the node CommonBase.dgOptionFileNsrdjNo).
         /// </summary>
         public string GetNsrdjNo()

@@ -132,8 +132,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 {
                     str = string.Empty;
                     ETRIMP_Common.GlobalSystemParam.SerialCertificateList = new InterfaceClassLibrary().GetVerificationSerial(EnterpriseInfo.AreaCode, EnterpriseInfo.RegistCode,
-                        EnterpriseInfo.AgentCode, out str);
-                    if (ETRIMP_Common.GlobalSystemParam.SerialCertificateList == null || ETRIMP_Common.GlobalSystemParam.SerialCertificateList.Length == 0)
+                        EnterpriseInfo.AgentCode, ref str);
+                    if (ETRIMP_Common.GlobalSystemParam.SerialCertificateList == null || ETRIMP_Common.GlobalSystemParam.SerialCertificateList.Count == 0)
                     {
                         return false;
                     }
@@ -143,8 +143,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 }
                 //1、先验证序列证书
                 str = string.Empty;
-                ETRIMP_Common.GlobalSystemParam.SerialCertificateList = new InterfaceClassLibrary().GetVerificationSerial("", lgA6netcXiL.AgentCode, lgA6netcXiL.AgentCode, out str);
-                if (ETRIMP_Common.GlobalSystemParam.SerialCertificateList == null || ETRIMP_Common.GlobalSystemParam.SerialCertificateList.Length == 0)
+                ETRIMP_Common.GlobalSystemParam.SerialCertificateList = new InterfaceClassLibrary().GetVerificationSerial("", lgA6netcXiL.AgentCode, lgA6netcXiL.AgentCode, ref str);
+                if (ETRIMP_Common.GlobalSystemParam.SerialCertificateList == null || ETRIMP_Common.GlobalSystemParam.SerialCertificateList.Count == 0)
                 {
                     return false;
                 }
