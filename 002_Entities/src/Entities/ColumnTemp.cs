@@ -12,6 +12,8 @@ namespace Entities
     {
         /// <summary>Column of another program version the verification screens (016) read and write.</summary>
         public string HeBaoNo { get; set; }
+        /// <summary>Registration area of the declaring company, as the start arguments give it (034 UserCtrlNewRegisterVM.3).</summary>
+        public string SbCompArea { get; set; }
         public ColumnTemp()
         {
         }

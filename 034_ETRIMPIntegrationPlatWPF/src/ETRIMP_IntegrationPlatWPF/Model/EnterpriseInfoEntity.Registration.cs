@@ -7,6 +7,9 @@ namespace ETRIMP_IntegrationPlatWPF.Model
 {
     public partial class EnterpriseInfoEntity : ObservableObject
     {
+        /// <summary>the start arguments' registration area (UserCtrlNewRegisterVM.3 DirectRegister sets ColumnTemp.SbCompArea)</summary>
+        public Entities.ColumnTemp ColumnTemp { get; set; }
+
         /// <summary>行政区划代码: the key of the chosen region (empty when none is chosen)</summary>
         public string AreaCode
         {
