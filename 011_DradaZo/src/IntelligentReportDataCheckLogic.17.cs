@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using EvmeBex;
 using Entities;
+using ETRIMP_Common;
 
 namespace DradaZo
 {
