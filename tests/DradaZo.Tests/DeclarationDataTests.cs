@@ -119,6 +119,21 @@ namespace DradaZo.Tests
             Assert.Equal("202302", gaps.Rows[0]["JDSM"]);
         }
         [Fact]
+        public void PeriodCheckNamesTheFirstMissingMonthOfTheLastThree()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table RPDATACUSTOMERARCHIVES (NWIDETAILSPECIAL_SBYM text)");
+            db.ExecuteSql("insert into RPDATACUSTOMERARCHIVES values ('202212'), ('202301'), ('202302'), ('202304')");
+            var result = new System.Data.DataTable();
+            foreach (string column in new[] { "tab", "sb_ym", "key", "msg", "menu" }) result.Columns.Add(column);
+
+            new IntelligentReportDataCheckLogic().chk_sb_ym(ref result, "RPDATACUSTOMERARCHIVES", "archive", "menu", "202305");
+
+            Assert.Equal(1, result.Rows.Count);
+            Assert.Equal("202303", result.Rows[0]["sb_ym"]);
+        }
+
+        [Fact]
         public void DeclaredBatchIsCountedAndItsContractsCancelled()
         {
             DataOperate db = new DataOperate();
