@@ -141,6 +141,9 @@ namespace LannoRel.ViewModel
         string _queryContent;
         public string QueryContent { get { return _queryContent; } set { _queryContent = value; RaisePropertyChanged("QueryContent"); } }
 
+        /// <summary>the parent clears it after the tab's first query (InvoiceNotificationViewModel)</summary>
+        public bool IsFirstLoad = true;
+
         ColumnTemp _searchItem;
         public ColumnTemp SearchItem { get { return _searchItem; } set { _searchItem = value; RaisePropertyChanged("SearchItem"); } }
 

@@ -8,7 +8,7 @@ namespace LannoRel.ViewModel
 {
     /// <summary>
     /// Written for the build: what the query tab's .7 piece (declaration/notice queries, the new-notice dialog) uses and
-    /// none declares: the chosen supplier's name, the error log, the selection summaries.
+    /// none declares: the chosen supplier's name, the parent's period choice (SearchItem), the error log, the selection summaries.
     /// </summary>
     public partial class InvoiceNotificationQueryViewModel
     {
@@ -19,6 +19,15 @@ namespace LannoRel.ViewModel
         {
             get { return _Ghs_Name; }
             set { _Ghs_Name = value; RaisePropertyChanged("Ghs_Name"); }
+        }
+
+        private Entities.ColumnTemp _searchItem;
+
+        /// <summary>the period chosen in the parent's search box (今年/最近三年/历史/所有); the tab's condition builder reads none</summary>
+        public Entities.ColumnTemp SearchItem
+        {
+            get { return _searchItem; }
+            set { _searchItem = value; RaisePropertyChanged("SearchItem"); }
         }
 
         public void SetGhsName(string name)
