@@ -9,6 +9,12 @@ namespace DradaZo
 {
     public class EnterpriceCheck
     {
+        /// <summary>the version the registration hands the hub (034 UserCtrlNewRegisterVM.3): the program's current version</summary>
+        public static class FrameworkInfomation
+        {
+            public static string CurrSysVersion { get { return ETRIMP_Common.GlobalSystemParam.CurrSysVersion; } }
+        }
+
         public static class UIBackStatus
         {
             /// <summary>The delete/insert/update statements of the feedback being read in, run together by the caller.</summary>

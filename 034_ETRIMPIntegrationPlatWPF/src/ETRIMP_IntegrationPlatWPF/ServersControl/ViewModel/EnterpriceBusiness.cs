@@ -37,5 +37,12 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             new EvmeBex.DataOperate().ExecuteSql(System.IO.File.ReadAllText(path));
             return true;
         }
+
+        /// <summary>after registration: the declaration system chosen (the caller has set CurrentSBVersionType);
+        /// the enterprise's tables come with the local database, so no script is run here</summary>
+        public bool InitEnterpriseSystem(bool isForeignTrade, bool isServer, string step, bool a, bool b, bool c)
+        {
+            return true;
+        }
     }
 }

@@ -9,42 +9,6 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public partial class UserCtrlNewRegisterVM
     {
-        private string _customsCodeErrorText;
-        /// <summary>海关代码 error text</summary>
-        public string CustomsCodeErrorText { get { return _customsCodeErrorText; } set { _customsCodeErrorText = value; OnPropertyChanged("CustomsCodeErrorText"); } }
-
-        private string _enterpriseNameErrorText;
-        /// <summary>企业名称 error text</summary>
-        public string EnterpriseNameErrorText { get { return _enterpriseNameErrorText; } set { _enterpriseNameErrorText = value; OnPropertyChanged("EnterpriseNameErrorText"); } }
-
-        private string _dutyParagraphErrorText;
-        /// <summary>税号 error text</summary>
-        public string DutyParagraphErrorText { get { return _dutyParagraphErrorText; } set { _dutyParagraphErrorText = value; OnPropertyChanged("DutyParagraphErrorText"); } }
-
-        private string _socialCreditCodeErrorText;
-        /// <summary>统一社会信用代码 error text</summary>
-        public string SocialCreditCodeErrorText { get { return _socialCreditCodeErrorText; } set { _socialCreditCodeErrorText = value; OnPropertyChanged("SocialCreditCodeErrorText"); } }
-
-        private SolidColorBrush _radioButtonBorderColor;
-        /// <summary>border of the production / foreign-trade choice (red when none is chosen)</summary>
-        public SolidColorBrush RadioButtonBorderColor { get { return _radioButtonBorderColor; } set { _radioButtonBorderColor = value; OnPropertyChanged("RadioButtonBorderColor"); } }
-
-        // the same texts and border on the direct-login (DL) page (.Obpwf checks its fields into these)
-        private string _customsCodeErrorTextDL;
-        public string CustomsCodeErrorTextDL { get { return _customsCodeErrorTextDL; } set { _customsCodeErrorTextDL = value; OnPropertyChanged("CustomsCodeErrorTextDL"); } }
-
-        private string _enterpriseNameErrorTextDL;
-        public string EnterpriseNameErrorTextDL { get { return _enterpriseNameErrorTextDL; } set { _enterpriseNameErrorTextDL = value; OnPropertyChanged("EnterpriseNameErrorTextDL"); } }
-
-        private string _dutyParagraphErrorTextDL;
-        public string DutyParagraphErrorTextDL { get { return _dutyParagraphErrorTextDL; } set { _dutyParagraphErrorTextDL = value; OnPropertyChanged("DutyParagraphErrorTextDL"); } }
-
-        private string _socialCreditCodeErrorTextDL;
-        public string SocialCreditCodeErrorTextDL { get { return _socialCreditCodeErrorTextDL; } set { _socialCreditCodeErrorTextDL = value; OnPropertyChanged("SocialCreditCodeErrorTextDL"); } }
-
-        private SolidColorBrush _radioButtonBorderColorDL;
-        public SolidColorBrush RadioButtonBorderColorDL { get { return _radioButtonBorderColorDL; } set { _radioButtonBorderColorDL = value; OnPropertyChanged("RadioButtonBorderColorDL"); } }
-
         /// <summary>After a mode switch: the page re-reads the enterprise record the switch changed in place.</summary>
         public void RefreshRegisterInfo()
         {

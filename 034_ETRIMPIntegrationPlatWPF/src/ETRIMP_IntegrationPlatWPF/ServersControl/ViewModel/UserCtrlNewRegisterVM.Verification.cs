@@ -15,32 +15,6 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// <summary>page locked (the enterprise fields cannot be edited while set)</summary>
         private bool yQw6ny6175q;
 
-        private int _selectIndexVerificationType;
-        /// <summary>校验方式: 0 = verification code, other = certificate / authorisation file; a change clears both paths (.6 RefreshNewLoginData)</summary>
-        public int SelectIndexVerificationType
-        {
-            get { return _selectIndexVerificationType; }
-            set { _selectIndexVerificationType = value; OnPropertyChanged("SelectIndexVerificationType"); RefreshNewLoginData(); }
-        }
-
-        private string _verificationFilePath;
-        /// <summary>校验服务 file path</summary>
-        public string VerificationFilePath { get { return _verificationFilePath; } set { _verificationFilePath = value; OnPropertyChanged("VerificationFilePath"); } }
-
-        private string _verificationFilePathErrorText;
-        public string VerificationFilePathErrorText { get { return _verificationFilePathErrorText; } set { _verificationFilePathErrorText = value; OnPropertyChanged("VerificationFilePathErrorText"); } }
-
-        private int _showRemianNum = 300;
-        /// <summary>seconds left before the verification code may be requested again (.2 counts it down from 300)</summary>
-        public int ShowRemianNum { get { return _showRemianNum; } set { _showRemianNum = value; OnPropertyChanged("ShowRemianNum"); } }
-
-        private bool _verificationTextIsEnabled = true;
-        /// <summary>the code request is open (false while the count-down runs)</summary>
-        public bool VerificationTextIsEnabled { get { return _verificationTextIsEnabled; } set { _verificationTextIsEnabled = value; OnPropertyChanged("VerificationTextIsEnabled"); } }
-
-        private Visibility _remianNumVisibility = Visibility.Collapsed;
-        public Visibility RemianNumVisibility { get { return _remianNumVisibility; } set { _remianNumVisibility = value; OnPropertyChanged("RemianNumVisibility"); } }
-
         /// <summary>network mode: the main window shows the login view</summary>
         private void SwitchLoginView()
         {
@@ -57,18 +31,6 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
         private Visibility _speenVisible = Visibility.Collapsed;
         public Visibility SpeenVisible { get { return _speenVisible; } set { _speenVisible = value; OnPropertyChanged("SpeenVisible"); } }
-
-        private string _registerMessage;
-        /// <summary>the message under the verification code (count-down, expiry, network)</summary>
-        public string RegisterMessage { get { return _registerMessage; } set { _registerMessage = value; OnPropertyChanged("RegisterMessage"); } }
-
-        private SolidColorBrush _circleColor;
-        /// <summary>network authorisation indicator (green connected / red lost)</summary>
-        public SolidColorBrush CircleColor { get { return _circleColor; } set { _circleColor = value; OnPropertyChanged("CircleColor"); } }
-
-        private SolidColorBrush _circleColor3;
-        /// <summary>verification-service indicator</summary>
-        public SolidColorBrush CircleColor3 { get { return _circleColor3; } set { _circleColor3 = value; OnPropertyChanged("CircleColor3"); } }
 
         /// <summary>the connection was lost / a reconnect wait runs (state 3 counts a failure only when lost and not waiting)</summary>
         private bool isConnectionLost;

@@ -1,0 +1,93 @@
+// The command methods the MilaVik constructor of the registration view model binds, the connection state of
+// the closure (MilaVik .2), the count-down handler and the steps .3/.4 call, written from those uses.
+// Licence / sign-in members here are plain stand-ins that REFUSE: VerifyAuthorizationFile and
+// UnitMemberIsLogin answer false, string.UnsafeCodeHide decodes nothing (throws inside the caller's try, so the
+// chosen file is dropped), PasswordEncrypt is the suite's MD5 (CommonFunctions.StringToMD5Hash, as LoginHelpers).
+// No key is written; nothing passes the registration check.
+using System;
+using ETRIMP_Common;
+
+namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
+{
+    public partial class UserCtrlNewRegisterVM
+    {
+        private sealed partial class o96CZX2FYtyZcm7hMGv
+        {
+            /// <summary>connection state 1..6 that ApplyConnectState shows</summary>
+            public int Uduq46G3Q14;
+        }
+
+        private void SelectFile() { LookUpFile(); }
+        private void ServerRegist() { AuthenticationButton(); }
+        private void LoginSetting() { SwitchLoginView(); }
+        private void ReturnPreviousPage() { ReturnButton(); }
+        /// <summary>user / customer-file / company management: no piece holds their pages; the login view carries them</summary>
+        private void UserManager() { SwitchLoginView(); }
+        private void KhdaToUser() { SwitchLoginView(); }
+        private void CompanyManager() { SwitchLoginView(); }
+        private void Authentication() { RegisterAuthentication(); }
+        /// <summary>the history folder (as .5 OpenFloder, which stays out): taken when it holds the declaration system's exchange files
+        /// (.5 appends a hidden sub-path before the check; the chosen folder is checked as it is)</summary>
+        private void SelectDictionary()
+        {
+            System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
+            dialog.ShowDialog();
+            if (string.IsNullOrEmpty(dialog.SelectedPath) || !System.IO.Directory.Exists(dialog.SelectedPath))
+                return;
+            if (bCS6nvnLcCJ.CheckTssbPath(dialog.SelectedPath))
+            {
+                HistoricalDataImportPath = dialog.SelectedPath;
+            }
+        }
+        private void BrowseTheValidationFile() { LookUpFile(); }
+        private void AuthenticationChanged() { RefreshNewLoginData(); }
+        private void MultiUserRegister() { NewRegisterToolBut(); }
+        private void SecondPreviousPage() { CancelButton(); }
+
+        /// <summary>the count-down of the verification code (MilaVik .2 names it sF06yjiDOKU)</summary>
+        private void sF06yjiDOKU(object sender, System.Timers.ElapsedEventArgs e) { CountdownTimer_Elapsed(sender, e); }
+
+        /// <summary>the login state of the program after registration</summary>
+        private void InitLoginEnvironment()
+        {
+            GlobalSystemParam.CurrentLoginStatus = CommonEnum.LoginStatus.Login;
+        }
+
+        private void RefreshLoginStatus()
+        {
+            ETRIMP_IntegrationPlatWPF.ViewModel.IntegrationPlatViewModel.instance.RefreshStatus();
+        }
+
+        /// <summary>licence-file verification: plain stand-in that REFUSES (no key, no decoder)</summary>
+        private bool VerifyAuthorizationFile()
+        {
+            VerificationDLFilePathErrorText = "授权文件未通过验证！";
+            LicDLFilePathError = true;
+            return false;
+        }
+
+        /// <summary>sign-in of the unit member: plain stand-in that REFUSES</summary>
+        private bool UnitMemberIsLogin()
+        {
+            return false;
+        }
+
+        /// <summary>password hashing of T_PLATFORM_USER: the suite's MD5 (LoginHelpers.Md5EncryptString)</summary>
+        private static class PasswordEncrypt
+        {
+            public static string Output(string text, int type)
+            {
+                return CommonFunctions.StringToMD5Hash(text, type);
+            }
+        }
+    }
+
+    /// <summary>licence-file decode: plain stand-in that decodes NOTHING (the caller's try logs it and drops the file)</summary>
+    internal static class UnsafeCodeHideExtension
+    {
+        public static string UnsafeCodeHide(this string path)
+        {
+            throw new NotSupportedException("授权文件解码不可用");
+        }
+    }
+}
