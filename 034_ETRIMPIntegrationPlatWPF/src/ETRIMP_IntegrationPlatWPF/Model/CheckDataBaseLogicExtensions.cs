@@ -45,41 +45,11 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         }
     }
 
-    /// <summary>
-    /// The company list's silent backup (first commit: 011 CloudBackupLogic.18, not built: it uploads
-    /// through the cloud-backup service). It keeps the first commit's gates (no silent backup once
-    /// logged in or offline); the upload itself needs the cloud service, which this build does not
-    /// have, so it is logged as not done.
-    /// </summary>
-    public static class CloudBackupLogicExtensions
-    {
-        public static void SilentBackUp(this CloudBackupLogic logic)
-        {
-            if (GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.登录成功)
-                return;
-            if (GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.用户离线登陆状态)
-                return;
-            CommonFunctions.WriteExceptionLog(new Exception("云备份服务不可用，未备份"), "SilentBackUp");
-        }
-    }
 }
 
 // In the root namespace so the check pages (ViewModel.CheckData) see these without a using.
 namespace ETRIMP_IntegrationPlatWPF
 {
-    /// <summary>
-    /// 自动备份云数据 after a declaration (011 CloudBackupLogic.18, not built): the backup, then the
-    /// silent one; no cloud service here, so the silent backup's gates and log. In the root namespace
-    /// so the declaring pages (Overdue, ForeignTradeComprehensiveService) see it without a using.
-    /// </summary>
-    public static class CloudBackupDeclareExtensions
-    {
-        public static void SbAutoCloudBackData(this CloudBackupLogic logic)
-        {
-            ETRIMP_IntegrationPlatWPF.Model.CloudBackupLogicExtensions.SilentBackUp(logic);
-        }
-    }
-
     /// <summary>
     /// The produce page's report-table check (ProduceAutotrophyViewModel.12 Check_CheckDataSCZYNLSBQKB):
     /// 011 IntelligentReportDataCheckLogic declares none of these; written from that caller.
