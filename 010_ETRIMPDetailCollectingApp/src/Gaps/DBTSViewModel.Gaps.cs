@@ -73,6 +73,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
+        /// The period to choose again after the period list is reloaded (this tab's and the taxable-services
+        /// tab's GetDacalreList): the one with the previous period's date and number, else the first.
+        /// </summary>
+        internal static ColumnTemp ChoosePeriod(ObservableCollection<ColumnTemp> columns, ColumnTemp previous)
+        {
+            ColumnTemp item = previous == null ? null : columns.FirstOrDefault(c => c.ColumnDate == previous.ColumnDate && c.ColumnInt == previous.ColumnInt);
+            return item ?? columns[0];
+        }
+
+        /// <summary>
         /// 申报期列表的派发工作 (GetDacalreList): the period chosen before the list was reloaded is chosen
         /// again (else the first), then the rows are queried.
         /// </summary>
@@ -85,11 +95,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             public void EgkmrhtH9W()
             {
                 ObservableCollection<ColumnTemp> columns = lpRneUHrfU.ColumnsDecalre;
-                ColumnTemp item = iKMmEACuWa == null ? null : columns.FirstOrDefault(c => c.ColumnDate == iKMmEACuWa.ColumnDate && c.ColumnInt == iKMmEACuWa.ColumnInt);
-                if (item == null)
-                {
-                    item = columns[0];
-                }
+                ColumnTemp item = DBTSViewModel.ChoosePeriod(columns, iKMmEACuWa);
                 lpRneUHrfU.ImportanceCommanCollectionItem = item;
                 lpRneUHrfU.ImportanceCommanCollectionIndex = columns.IndexOf(item);
                 lpRneUHrfU.QueryData();

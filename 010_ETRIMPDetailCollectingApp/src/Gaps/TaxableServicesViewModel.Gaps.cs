@@ -295,11 +295,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             public void YMiwQpR1sm()
             {
                 ObservableCollection<ColumnTemp> columns = F6ywiIsYyv.ColumnsDecalre;
-                ColumnTemp item = stwwFGFSBc == null ? null : columns.FirstOrDefault(c => c.ColumnDate == stwwFGFSBc.ColumnDate && c.ColumnInt == stwwFGFSBc.ColumnInt);
-                if (item == null)
-                {
-                    item = columns[0];
-                }
+                ColumnTemp item = DBTSViewModel.ChoosePeriod(columns, stwwFGFSBc);
                 F6ywiIsYyv.ImportanceCommanCollectionItem = item;
                 F6ywiIsYyv.ImportanceCommanCollectionIndex = columns.IndexOf(item);
                 F6ywiIsYyv.QueryData();
