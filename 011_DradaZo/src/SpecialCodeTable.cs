@@ -53,6 +53,27 @@ namespace DradaZo
 
             return dsData;
         }
+        /// <summary>
+        /// 诱发因素表 (the one table of 010's repeat ObraRen/Model/SpecialCodeTable.cs that this copy
+        /// lacked; the tlhy dialog fills its yslb list from it).
+        /// </summary>
+        public DataSet Get_yslb_mb()
+        {
+            DataSet ds = new DataSet();
+            DataTable dt_yflx = new DataTable();
+            dt_yflx.Columns.Add("ID", typeof(string));
+            dt_yflx.PrimaryKey = new DataColumn[] { dt_yflx.Columns["ID"] };
+            dt_yflx.Columns.Add("TABLENAME", typeof(string));
+            dt_yflx.Columns["TABLENAME"].Caption = "诱发因素编码";
+            dt_yflx.Columns.Add("NAME", typeof(string));
+            dt_yflx.Columns["NAME"].Caption = "诱发因素名称";
+            dt_yflx.Rows.Add(Guid.NewGuid().ToString("B"), "DIC_QSTYPE_PTSJ", "诱发因素");
+            dt_yflx.Rows.Add(Guid.NewGuid().ToString("B"), "DIC_ETT", "诱发因素类型");
+            ds.Merge(dt_yflx);
+            ds.Tables[0].TableName = "YFYSLB";
+            return ds;
+        }
+
         public DataSet Get_gjyslb_mb()
         {
 

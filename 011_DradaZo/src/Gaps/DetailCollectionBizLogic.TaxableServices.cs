@@ -17,7 +17,11 @@
 //   UnionYfsjZfjkamt, UnionGjyssbJsamt, UnionYfsjSl; the rate checks of CheckAndUnionSkYbHl and
 //   CheckAndUnionYbhl (only their unions run); for the lsck/lsjh dialogs CheckAndUnionLsckHtNo,
 //   CheckLdlpnoSbpc, CheckLsckTotal, CheckHtnoEqual, Checksk_amt, CheckLdlp_no_lsjh, CheckLdlpnoSbym,
-//   CheckGhfnsno, ChecklsjhAmt, CheckSeTsamt, UnionLsjhAmtSl.
+//   CheckGhfnsno, ChecklsjhAmt, CheckSeTsamt, UnionLsjhAmtSl; for the hkys/htsk/kyqd/syyk/tlhy
+//   dialogs (s5) CheckAndUnionHkysQszdbh, ChecktlkyRmbamt, CheckAndUnionHtskHtno,
+//   CheckAndUnionHtysRmbamt, UnionSyyk_sb_lj_amt_fv, CheckAndUnionSyyksbhtno, CheckAndSetUsdHl,
+//   CheckAndSetHl, CheckKyqdUsdamt, UnionKyqdybamt, CheckAndUnionTlhyqttlamt, CheckAndUnionTlhyykcamt
+//   (their amount fields stand on no entity and no SQL shows the contract/row sums they compare).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -175,5 +179,30 @@ namespace DradaZo
         public void CheckSeTsamt(string fieldName, object dataEntity, ObservableCollection<string> ListErrorTwo) { }
 
         public void UnionLsjhAmtSl(string fieldName, object dataEntity) { }
+    
+
+        public void CheckAndUnionHkysQszdbh(string fieldName, string formatValue, object dataEntity, string keyField, string keyValue, ObservableCollection<string> ListErrorOne, object errorEntiy, bool isUnion, bool isCheck) { }
+
+        public void ChecktlkyRmbamt(string tableName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorTwo) { }
+
+        public void CheckAndUnionHtskHtno(string fieldName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy, ObservableCollection<string> ListErrorTwo, bool isUnion, bool isCheck) { }
+
+        public void CheckAndUnionHtysRmbamt(string tableName, string fieldName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorTwo, bool isUnion, bool isCheck) { }
+
+        public void UnionSyyk_sb_lj_amt_fv(string tableName, object dataEntity) { }
+
+        public void CheckAndUnionSyyksbhtno(string fieldName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorOne, object errorEntiy, ObservableCollection<string> ListErrorTwo, bool isUnion, bool isCheck) { }
+
+        public void CheckAndSetUsdHl(DataTable dtBicode, object dataEntity, ObservableCollection<string> ListErrorTwo, bool isUnion, bool isCheck) { }
+
+        public void CheckAndSetHl(DataTable dtBicode, string fieldName, string formatValue, string bicode, object dataEntity, ObservableCollection<string> ListErrorTwo, bool isUnion, bool isCheck) { }
+
+        public void CheckKyqdUsdamt(string tableName, string keyField, string keyValue, object dataEntity, ObservableCollection<string> ListErrorTwo) { }
+
+        public void UnionKyqdybamt(string tableName, string fieldName, string keyField, string keyValue, object dataEntity) { }
+
+        public void CheckAndUnionTlhyqttlamt(string fieldName, object dataEntity, ObservableCollection<string> ListErrorTwo, bool isUnion, bool isCheck) { }
+
+        public void CheckAndUnionTlhyykcamt(string fieldName, object dataEntity, ObservableCollection<string> ListErrorTwo, bool isUnion, bool isCheck) { }
     }
 }

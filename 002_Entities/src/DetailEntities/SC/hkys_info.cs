@@ -11,7 +11,7 @@ namespace DetailEntities.SC
         #region model
         private string _bicode;
         private string _biname;
-        private string _cj_date;
+        private DateTime? _cj_date;
         private string _gjyslb;
         private string _hkys_ID;
         private string _qszdlb;
@@ -24,7 +24,7 @@ namespace DetailEntities.SC
 
         public string bicode { get { return _bicode; } set { _bicode = value; this.NotifyPropertyChanged("bicode"); } }
         public string biname { get { return _biname; } set { _biname = value; this.NotifyPropertyChanged("biname"); } }
-        public string cj_date { get { return _cj_date; } set { _cj_date = value; this.NotifyPropertyChanged("cj_date"); } }
+        public DateTime? cj_date { get { return _cj_date; } set { _cj_date = value; this.NotifyPropertyChanged("cj_date"); } }
         public string gjyslb { get { return _gjyslb; } set { _gjyslb = value; this.NotifyPropertyChanged("gjyslb"); } }
         [Property("Key")]
         public string hkys_ID { get { return _hkys_ID; } set { _hkys_ID = value; this.NotifyPropertyChanged("hkys_ID"); } }

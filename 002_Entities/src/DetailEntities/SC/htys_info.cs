@@ -15,7 +15,7 @@ namespace DetailEntities.SC
         private string _cmname;
         private string _gbcode;
         private string _htys_ID;
-        private string _lj_date;
+        private DateTime? _lj_date;
         private string _name;
         private string _sb_flag;
         private string _sb_no;
@@ -36,7 +36,7 @@ namespace DetailEntities.SC
         public string gbcode { get { return _gbcode; } set { _gbcode = value; this.NotifyPropertyChanged("gbcode"); } }
         [Property("Key")]
         public string htys_ID { get { return _htys_ID; } set { _htys_ID = value; this.NotifyPropertyChanged("htys_ID"); } }
-        public string lj_date { get { return _lj_date; } set { _lj_date = value; this.NotifyPropertyChanged("lj_date"); } }
+        public DateTime? lj_date { get { return _lj_date; } set { _lj_date = value; this.NotifyPropertyChanged("lj_date"); } }
         public string name { get { return _name; } set { _name = value; this.NotifyPropertyChanged("name"); } }
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }
         public string sb_no { get { return _sb_no; } set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); } }

@@ -11,7 +11,7 @@ namespace DetailEntities.SC
         #region model
         private string _bicode;
         private string _biname;
-        private string _cj_date;
+        private DateTime? _cj_date;
         private string _kyqd_ID;
         private string _sb_flag;
         private string _sb_no;
@@ -23,7 +23,7 @@ namespace DetailEntities.SC
 
         public string bicode { get { return _bicode; } set { _bicode = value; this.NotifyPropertyChanged("bicode"); } }
         public string biname { get { return _biname; } set { _biname = value; this.NotifyPropertyChanged("biname"); } }
-        public string cj_date { get { return _cj_date; } set { _cj_date = value; this.NotifyPropertyChanged("cj_date"); } }
+        public DateTime? cj_date { get { return _cj_date; } set { _cj_date = value; this.NotifyPropertyChanged("cj_date"); } }
         [Property("Key")]
         public string kyqd_ID { get { return _kyqd_ID; } set { _kyqd_ID = value; this.NotifyPropertyChanged("kyqd_ID"); } }
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }

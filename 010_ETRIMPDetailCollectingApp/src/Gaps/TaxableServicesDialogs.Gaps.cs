@@ -1,0 +1,66 @@
+// Names the taxable-services add/modify dialogs (AddUpdHtysInfoViewModel, AddUpdKyqdInfoViewModel,
+// AddUpdTlhyInfoViewModel, AddUpdSyykSbViewModel) use and that stand nowhere, written from their uses.
+using System;
+using System.Data;
+using ETRIMP_Common;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    /// <summary>
+    /// The htys dialog's property-change names: "htys_info_" + the field whose list it raises.
+    /// </summary>
+    public enum Enm_Htys_info
+    {
+        htys_info_bicode,
+        htys_info_sk_bicode,
+        htys_info_cmcode,
+        htys_info_gbcode
+    }
+
+    /// <summary>
+    /// Table names the kyqd dialog reads.
+    /// </summary>
+    public static class CommonStrings
+    {
+        /// <summary>币种表 (the table the SC no-receipt dialog reads its currencies from).</summary>
+        public const string SYS_CURRENCYTYPE = "currency_type";
+    }
+
+    /// <summary>
+    /// Table and field names of the tlhy (铁路货运) dialog. Only the table name is shown by the
+    /// dialog itself (its key tlhy_ID, entity tlhy_info); the amount field names are chosen plainly.
+    /// </summary>
+    public static class SCInfoConfigInfo
+    {
+        public const string TD_SC_TLHY_INFO_TABLENAME = "tlhy_info";
+        /// <summary>Field-setting table of the entity (LoadEntitiesDictionary's second argument): none.</summary>
+        public const string TNTlhyCodingtbl = "";
+        /// <summary>减免税代码表.</summary>
+        public const string TNJmsCodingtbl = "jms_code";
+        public const string TLSMt = "tls_amt";
+        public const string TLCMt = "tlc_amt";
+        public const string TCEMt = "tce_amt";
+        public const string TSCOMt = "tsco_amt";
+        public const string TTotalMt = "total_amt";
+    }
+
+    public partial class AddUpdKyqdInfoViewModel
+    {
+        /// <summary>
+        /// 加载具有特殊表规则的下拉框: the exemption-type list of the special code tables.
+        /// </summary>
+        private void LoadSpecialTable()
+        {
+            dtqshjlb = tableCode.Get_kyqshjlb_mb().Tables[0];
+        }
+    }
+
+    internal static class ExceptionLogExtensions
+    {
+        /// <summary>Writes the exception to the program's exception log (CommonFunctions).</summary>
+        internal static void WriteExceptionLog(this Exception ex, string where)
+        {
+            CommonFunctions.WriteExceptionLog(ex, where);
+        }
+    }
+}
