@@ -64,3 +64,41 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
     }
 }
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    /// <summary>
+    /// The dialog calls of the taxable-services opener (TaxableServicesViewModel.7), under the names it uses,
+    /// onto the dialogs' own members.
+    /// </summary>
+    internal static class TaxableServicesDialogCalls
+    {
+        /// <summary>申报状态: every taxable-services dialog declares its own isDeclare property.</summary>
+        internal static void BindParameter(this ElraDor.WPFWindow.AddUpdBaseVM dialog, bool isDeclare)
+        {
+            System.Reflection.PropertyInfo property = dialog.GetType().GetProperty("isDeclare");
+            if (property != null)
+            {
+                property.SetValue(dialog, isDeclare, null);
+            }
+        }
+
+        /// <summary>加载数据 (Initial).</summary>
+        internal static void InitData(this ElraDor.WPFWindow.AddUpdBaseVM dialog)
+        {
+            dialog.Initial();
+        }
+
+        /// <summary>弹出页面 (ThisWin).</summary>
+        internal static void SetWindow(this ElraDor.WPFWindow.AddUpdBaseVM dialog, System.Windows.Window window)
+        {
+            dialog.ThisWin = window;
+        }
+
+        /// <summary>the opener's exceptions go to the exception log with the operation's name.</summary>
+        internal static void Handler(this Exception ex, string operation)
+        {
+            CommonFunctions.WriteExceptionLog(ex, operation);
+        }
+    }
+}

@@ -293,6 +293,16 @@ namespace ElraDor.ResourceDic.Windows
         public static readonly DependencyProperty WinStateProperty =
             DependencyProperty.Register("WinState", typeof(WinModificationState), typeof(WinModification), new FrameworkPropertyMetadata(WinModificationState.Modity, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, WinStatePropertyChanged));
 
+        /// <summary>明细区的可见性 (the taxable-services openers show it: DetailVisibility = Visible)</summary>
+        public Visibility DetailVisibility
+        {
+            get { return (Visibility)GetValue(DetailVisibilityProperty); }
+            set { SetValue(DetailVisibilityProperty, value); }
+        }
+
+        public static readonly DependencyProperty DetailVisibilityProperty =
+            DependencyProperty.Register("DetailVisibility", typeof(Visibility), typeof(WinModification), new UIPropertyMetadata(Visibility.Collapsed));
+
         public Visibility IsAddIcoVisibility
         {
             get { return (Visibility)GetValue(IsAddIcoVisibilityProperty); }
