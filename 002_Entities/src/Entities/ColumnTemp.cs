@@ -96,5 +96,8 @@ namespace Entities
 
         /// <summary>The DBTS tab's name for the period row's tick (Selected).</summary>
         public bool IsChecked { get { return Selected; } set { Selected = value; } }
+
+        /// <summary>The taxable-services tab's name for the period row's tick (Selected).</summary>
+        public bool IsSelected { get { return Selected; } set { Selected = value; } }
     }
 }

@@ -646,14 +646,22 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             if (AsEntity == null)
                 return;
+            if (ImportSheet(Du5YJKCoHw, GetEntityTableName(AsEntity.GetType().Name), ((Selected)AsEntity).GetPrimaryKeyName()))
+            {
+                GetDacalreList(IsDeclare);
+                QueryData();
+            }
+        }
+
+        /// <summary>the sheet the user chooses into the table (also the taxable-services tab's import); true when rows were read</summary>
+        internal static bool ImportSheet(TorvoNix.DataBizLogic biz, string table, string keyName)
+        {
             Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Excel|*.xls;*.xlsx" };
             if (dialog.ShowDialog() != true)
-                return;
+                return false;
             try
             {
-                string table = GetEntityTableName(AsEntity.GetType().Name);
-                string keyName = ((Selected)AsEntity).GetPrimaryKeyName();
-                List<string> columns = Du5YJKCoHw.GetTableColNames(table);
+                List<string> columns = biz.GetTableColNames(table);
                 System.Data.DataSet sheet = new WelveLio.ExcelHelper(dialog.FileName).ExcelImport();
                 int count = 0;
                 foreach (System.Data.DataRow sheetRow in sheet.Tables[0].Rows)
@@ -666,15 +674,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     if (!values.ContainsKey(keyName) || string.IsNullOrEmpty(Convert.ToString(values[keyName])))
                         values[keyName] = Guid.NewGuid().ToString();
-                    count += Du5YJKCoHw.InsertData(values, table);
+                    count += biz.InsertData(values, table);
                 }
                 MessageBox.Show(string.Format("导入{0}条数据", count), ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
-                GetDacalreList(IsDeclare);
-                QueryData();
+                return true;
             }
             catch (Exception ex)
             {
                 MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
+                return false;
             }
         }
 
@@ -685,13 +693,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             if (AsEntity == null)
                 return;
-            string table = GetEntityTableName(AsEntity.GetType().Name);
+            ExportTable(Du5YJKCoHw, GetEntityTableName(AsEntity.GetType().Name), condition);
+        }
+
+        /// <summary>the table's rows meeting the condition to the Excel file the user names (also the taxable-services tab's export)</summary>
+        internal static void ExportTable(TorvoNix.DataBizLogic biz, string table, string condition)
+        {
             Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel|*.xls", FileName = table };
             if (dialog.ShowDialog() != true)
                 return;
             try
             {
-                System.Data.DataSet rows = Du5YJKCoHw.GetTableInfoByAnyWhere(table, condition, string.Empty);
+                System.Data.DataSet rows = biz.GetTableInfoByAnyWhere(table, condition, string.Empty);
                 using (System.IO.FileStream fs = new System.IO.FileStream(dialog.FileName, System.IO.FileMode.Create))
                 {
                     new WelveLio.ExcelHelper().DataOutputNpoi(fs, rows, dialog.FileName);

@@ -418,7 +418,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         public RelayCommand<RadioButton> CheckTableCommand
         {
-            get { return new RelayCommand<RadioButton>(CheckTable); }
+            get { return new RelayCommand<RadioButton>(CheckTableChecked); }
         }
         #endregion
 

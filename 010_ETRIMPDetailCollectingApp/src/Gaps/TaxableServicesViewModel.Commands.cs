@@ -1,0 +1,166 @@
+// The taxable-services (应税服务) tab's command targets that ObraRen TaxableServicesViewModel.3 names
+// and that stand nowhere, written from its command names and the tab's own pieces: refresh, add/modify
+// and double-click (the opener of ETRIMP TaxableServicesViewModel.7, which decides add or modify by the
+// ticked/chosen row), delete, import, export, next page, row tick, table choice; the left-list filters
+// and select-all hooks.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using DetailEntities;
+using ElraDor.Interactivity;
+using Entities;
+using ETRIMP_Common;
+
+namespace ETRIMP_DetailCollectingApp.ViewModel
+{
+    public partial class TaxableServicesViewModel
+    {
+        /// <summary>左侧全选/全不选的过滤 (cached delegates of RefreshIsAllSelectedLeftShow)</summary>
+        private Func<ColumnTemp, bool> kY7LWSAUE1;
+        private Func<ColumnTemp, bool> OxoLv9rhim;
+
+        /// <summary>a period row not ticked (none such: all selected)</summary>
+        private static bool LeftShowSelectAllFilter(ColumnTemp item)
+        {
+            return !item.IsSelected;
+        }
+
+        /// <summary>a period row not ticked (one such: not all selected)</summary>
+        private static bool LeftShowUnselectFilter(ColumnTemp item)
+        {
+            return !item.IsSelected;
+        }
+
+        /// <summary>全选左侧开始/结束/中止: the wait shade while the period list is ticked</summary>
+        private void BeginSelectAllLeftShow()
+        {
+            WaitImg = true;
+        }
+
+        private void EndSelectAllLeftShow()
+        {
+            WaitImg = false;
+            RefreshIsAllSelectedLeftShow();
+        }
+
+        private void AbortSelectAllLeftShow()
+        {
+            WaitImg = false;
+        }
+
+        /// <summary>刷新</summary>
+        private void Refresh()
+        {
+            GetDacalreList(IsDeclare);
+            QueryData();
+        }
+
+        /// <summary>新增: the opener decides add or modify by the chosen row (none: a new row)</summary>
+        private void Add()
+        {
+            DetailModifyOrAddHandler();
+        }
+
+        /// <summary>修改</summary>
+        private void Modify()
+        {
+            DetailModifyOrAddHandler();
+        }
+
+        /// <summary>双击: the double-clicked row is the chosen one</summary>
+        private void call(ExCommandParameter e)
+        {
+            DetailModifyOrAddHandler();
+        }
+
+        /// <summary>填报表: a row's tick changed, the selection map follows</summary>
+        private void UpdateSourceTrigger(ExCommandParameter e)
+        {
+            SelectedCustomsCollection();
+        }
+
+        /// <summary>选择底部单选按钮: the radio's Tag names the entity ("SC.gjys_sb" …) the tab lists</summary>
+        private void CheckTableChecked(RadioButton e)
+        {
+            if (e == null || e.Tag == null)
+                return;
+            CheckTable = Convert.ToString(e.Tag);
+            TableName = Convert.ToString(e.Content);
+            EntityName = CheckTable;
+        }
+
+        /// <summary>滚到底: the next page while there is one</summary>
+        private void IsBottomClick()
+        {
+            if (PageSize > 0 && PageCurrent * PageSize < NMax)
+            {
+                PageCurrent++;
+                QueryData();
+            }
+        }
+
+        /// <summary>the table of the tab's entity ("SC.gjys_sb" -> gjys_sb)</summary>
+        private string EntityTable()
+        {
+            return string.IsNullOrEmpty(EntityName) ? string.Empty : EntityName.Substring(EntityName.LastIndexOf('.') + 1);
+        }
+
+        /// <summary>删除: the ticked rows (else the chosen one) leave their table after a confirmation</summary>
+        private void Delete()
+        {
+            try
+            {
+                List<Selected> rows = buqbKIP0nl.Values.ToList();
+                if (rows.Count == 0 && SelectItem != null)
+                    rows.Add(SelectItem);
+                if (rows.Count == 0)
+                    return;
+                if (MessageBox.Show(string.Format("确定删除选中的{0}条数据？", rows.Count), ETRIMP_DetailCollecting.Properties.Resources.CaptionText, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
+                    return;
+                List<string> statements = new List<string>();
+                foreach (Selected row in rows)
+                {
+                    ParentClass entity = (ParentClass)row;
+                    statements.Add(VgabotJ25E.GetValue(row.GetType().Name, entity.GetPrimaryKeyName(), entity.GetPrimaryKeyValue()));
+                }
+                VgabotJ25E.DeleteDataListEntityName(statements);
+                ClearCheckBox();
+                Refresh();
+            }
+            catch (Exception ex)
+            {
+                ExceptionHelper.Check(ex);
+            }
+        }
+
+        /// <summary>导入: the rows of an Excel sheet into the tab's table</summary>
+        private void Import()
+        {
+            Type entityType = typeof(Selected).Assembly.GetType("DetailEntities." + EntityName);
+            if (entityType == null)
+                return;
+            string keyName = ((ParentClass)Activator.CreateInstance(entityType)).GetPrimaryKeyName();
+            if (DetailCollectingViewModel.ImportSheet(VgabotJ25E, EntityTable(), keyName))
+                Refresh();
+        }
+
+        /// <summary>导出: the tab's table to an Excel file</summary>
+        private void Export()
+        {
+            DetailCollectingViewModel.ExportTable(VgabotJ25E, EntityTable(), string.Empty);
+        }
+    }
+
+    /// <summary>
+    /// 异常处理: the tab's exceptions go to the exception log.
+    /// </summary>
+    internal static class ExceptionHelper
+    {
+        internal static void Check(Exception e)
+        {
+            CommonFunctions.WriteExceptionLog(e, "TaxableServicesViewModel");
+        }
+    }
+}
