@@ -101,11 +101,29 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 查询后: the wait shade goes. (The rows are read by QueryExecute of ETRIMP TaxableServicesViewModel.3,
-        /// which is not built yet.)
+        /// 查询后: the page of the tab's rows is read and the wait shade goes. The rows are the entity's
+        /// own table ("SC.gjys_sb" -> gjys_sb) of the chosen period (ColumnTemp.ToFilterString), all
+        /// periods when none is chosen. (ETRIMP TaxableServicesViewModel.3's QueryExecute reads *_Q views
+        /// and SQLHelper clauses that stand nowhere; it is not built.)
         /// </summary>
         private void BY1U0Gr4tm()
         {
+            try
+            {
+                Type entityType = string.IsNullOrEmpty(EntityName) ? null : typeof(Selected).Assembly.GetType("DetailEntities." + EntityName);
+                if (entityType != null)
+                {
+                    string condition = ImportanceCommanCollectionItem == null ? string.Empty : ImportanceCommanCollectionItem.ToFilterString();
+                    object[] arguments = { EntityName.Substring(EntityName.LastIndexOf('.') + 1), condition, null, PageSize, PageCurrent, 0, new string[0] };
+                    System.Collections.IList rows = (System.Collections.IList)typeof(DataBizLogic).GetMethod("QueryAndPagingGroupBy").MakeGenericMethod(entityType).Invoke(VgabotJ25E, arguments);
+                    NMax = (int)arguments[5];
+                    DeclarationsCollection = new ObservableCollection<Selected>(rows.Cast<Selected>());
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, "TaxableServicesViewModel.QueryData");
+            }
             WaitImg = false;
         }
 
