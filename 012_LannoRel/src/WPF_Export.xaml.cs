@@ -11,5 +11,8 @@ namespace LannoRel
         {
             InitializeComponent();
         }
+
+        /// <summary>the dialog's view model (its DataContext), as the red-letter query tab reads it</summary>
+        public LannoRel.ViewModel.ExportViewModel viewModel { get { return DataContext as LannoRel.ViewModel.ExportViewModel; } }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Entities
 {
     /// <summary>    ///商品编码Entity类    /// </summary>
-    public class CommodityCode
+    public class CommodityCode : IMasterData
     {
         private string _cmcode_ID;
         public string cmcode_ID
@@ -317,6 +317,13 @@ namespace Entities
 
         /// <summary>The code and the start of validity under the names the import's code lookup uses.</summary>
         public string CmCode { get { return cmcode; } set { cmcode = value; } }
+
+        /// <summary>the master-data code (the red-letter query tab's commodity filter) and the invoice code the tab joins declarations on</summary>
+        public string _code { get { return cmcode; } }
+        public string fp_dm { get; set; }
+        /// <summary>the code and the declaration number the red-letter query tab (012) matches declarations with</summary>
+        public string cm { get { return cmcode; } set { cmcode = value; } }
+        public string bgd { get; set; }
 
         public DateTime BeginEffDate { get { return st_date; } set { st_date = value; } }
 

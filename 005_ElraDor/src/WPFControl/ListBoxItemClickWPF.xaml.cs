@@ -20,6 +20,8 @@ namespace ElraDor.WPFControl
             BtnRemove.Tag = tag;
         }
         public event RemoveClickHandle RemoveClick;
+        /// <summary>The same event under the name the red-letter query tab subscribes.</summary>
+        public event RemoveClickHandle RemoveClickEvent { add { RemoveClick += value; } remove { RemoveClick -= value; } }
         private void BtnRemove_Click(object sender, RoutedEventArgs e)
         {
             if (RemoveClick != null)

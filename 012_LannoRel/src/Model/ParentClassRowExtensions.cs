@@ -22,6 +22,9 @@ namespace LannoRel.ViewModel
 
             public object Key { get { return row.GetPrimaryKeyValue(); } }
 
+            /// <summary>the invoice code of the row (the red-letter tab joins declarations and adjusted codes on it); null when the row has none</summary>
+            public string fp_dm { get { return row.GetPropertyValue("fp_dm") as string; } }
+
             public object DcKeyValue { get { return row.GetPrimaryKeyValue(); } }
 
             public string CodeTS { get { return row.GetPrimaryKeyValue(); } }

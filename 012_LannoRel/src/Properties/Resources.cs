@@ -4,6 +4,8 @@ namespace LannoRel.Properties
 {
     internal static class Resources
     {
+        internal static string InvoiceQueryViewModel_InvoiceQueryViewModel_List { get { return string.Empty; } }
+
         internal static string Column1 { get { return string.Empty; } }
 
         internal static string Column2 { get { return string.Empty; } }

@@ -149,6 +149,11 @@ namespace LannoRel.ViewModel
 
         public string TitleCount { get { return SelectedCountInfo; } set { SelectedCountInfo = value; } }
 
+        // the red-letter query tab sets the count text and the offered columns under these names
+        public string SelectedCountText { get { return SelectedCountInfo; } set { SelectedCountInfo = value; } }
+
+        public DataTable SelectTable { get { return TempTable; } set { SetExportColumn(value); } }
+
         public DataTable exportDataTable { get { return TempTable; } set { TempTable = value; } }
 
         public Window CurrentWindow { get { return ExportWindow; } set { ExportWindow = value; } }

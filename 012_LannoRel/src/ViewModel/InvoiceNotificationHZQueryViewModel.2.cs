@@ -1,6 +1,7 @@
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFControl;
+using ElraDor.Interactivity;
 using LannoRel.Model;
 using SeldaLix;
 using Entities;

@@ -149,7 +149,7 @@ namespace LannoRel.ViewModel
             {
                 if (Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(770) != strWhere)
                 {
-                    list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ckbgd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(26242), strWhere, null, pageSize, currentPage, ref displayCount, null));
+                    list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ckbgd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(26242), strWhere, null, pageSize, currentPage, out displayCount, null));
                     //单证准备查询
                     DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>(_bizDataLogic.QueryAllData<kp_tzd>(YscKpData, Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27562)));
                     IsyscAllSelected = false;
@@ -166,11 +166,11 @@ namespace LannoRel.ViewModel
             }
             else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5874))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, ref displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
             else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5892))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, ref displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_tzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
 
                 // 读取到的清单中如果有数据，则默认查询第一条记录的Detail数据
                 if(list != null && list.Count > 0)
@@ -190,11 +190,11 @@ namespace LannoRel.ViewModel
             }
             else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5914))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, ref displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<kp_hzd>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
             else if (sSelectTag == Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(5936))
             {
-                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ghs>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, ref displayCount, null));
+                list = new ObservableCollection<ParentClass>(this._bizDataLogic.GetBgdDataOnConditionGroupby<ghs>(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(6000) + AsEntity.GetType().Name, strWhere, null, pageSize, currentPage, out displayCount, null));
             }
             return list;
         }

@@ -9,6 +9,7 @@ using ETRIMP_Common;
 using Entities;
 using Entities.WM;
 using Entities.WM.RiskControlEntities;
+using RiskControlEntities = Entities.WM.RiskControlEntities;
 using Entities.MatchingDocuments;
 
 

@@ -28,6 +28,9 @@ namespace LannoRel.ViewModel
             set { _dataEntity = value; RaisePropertyChanged("DataEntity"); }
         }
 
+        /// <summary>the red-letter form the notice is opened for (set by the red-letter query tab)</summary>
+        public string kp_hzd_id { get; set; }
+
         ObservableCollection<kp_tzd_glxx> _detailCollection = new ObservableCollection<kp_tzd_glxx>();
         /// <summary>the notice's detail rows</summary>
         public ObservableCollection<kp_tzd_glxx> DetailCollection

@@ -38,6 +38,8 @@ namespace Entities.MatchingDocuments
             set { _tz_cmname = value; NotifyPropertyChanged("tz_cmname"); }
         }
         /// <summary>The original and the adjusted code/name under the names the produce check's join reads (034 ProduceAutotrophyViewModel.6).</summary>
+        /// <summary>the original code under the name the red-letter query tab (012) reads</summary>
+        public string cm { get { return cmcode; } set { cmcode = value; } }
         public string orgCode { get { return cmcode; } set { cmcode = value; } }
         public string aftCode { get { return tz_cmcode; } set { tz_cmcode = value; } }
         public string aftName { get { return tz_cmname; } set { tz_cmname = value; } }
