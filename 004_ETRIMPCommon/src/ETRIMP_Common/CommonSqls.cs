@@ -675,16 +675,34 @@ namespace ETRIMP_Common
         public static string GETYxDbInstance = "";
         public static string GETTotalBfDecl_sB = "";
         public static string GETDataBaseName = "";
-        public static string UpdateKptzderSql = "";
-        public static string UpdateKptzder1Sql = "";
+        /// <summary>
+        /// 红字单写入后回写开票通知书：红字状态（调用方接上带引号的通知书ID列表）
+        /// </summary>
+        public static string UpdateKptzderSql = "update kp_tzd set hzzt = '1' where kptzs_id in (";
+        /// <summary>
+        /// 红字单写入后回写开票通知书：红字截止状态（调用方接上带引号的通知书ID列表）
+        /// </summary>
+        public static string UpdateKptzder1Sql = "update kp_tzd set hzjz_state = '1' where kptzs_id in (";
         public static string UpdateBgdDownXzZt = "";
-        public static string Selectcreatehzfpsql = "";
-        public static string SelectEnterpriceRdxxSql = "";
-        public static string SelectCreatehzfp_Ghs_Bgdinfosql = "";
+        /// <summary>
+        /// 本月起的开票汇总单（调用方接上年月与结束引号，查询前缀 select top 100 * from）
+        /// </summary>
+        public static string Selectcreatehzfpsql = "kp_hzd where kp_hzd_no >= '";
+        /// <summary>
+        /// 本企业认定信息表（调用方以表名查询）
+        /// </summary>
+        public static string SelectEnterpriceRdxxSql = "EnterpriceRDXX";
+        /// <summary>
+        /// 报关单的供货商（调用方接上报关单号与结束引号）
+        /// </summary>
+        public static string SelectCreatehzfp_Ghs_Bgdinfosql = "select a.* from ghs a inner join ckbgd b on a.ghs_mc = b.gys where b.bgd_no = '";
         public static string SelectCreateInvoiceDataSql = "";
         public static string InsertRecord2p2051 = "";
         public static string InsertAndCheckGhsCpxxTZ = "";
-        public static string INSERT_KPHZD_ITEMINFOSQL = "";
+        /// <summary>
+        /// 红字单明细（调用方以 string.Format 填入 开票号、标记号、报关单号、币制、品种数、样本数）
+        /// </summary>
+        public static string INSERT_KPHZD_ITEMINFOSQL = "insert into kp_hzd_iteminfo (kphzd_no, mark_no, decl_no, nosi_curr1, pzhs, ybhs) values ('{0}', '{1}', '{2}', '{3}', '{4}', '{5}')";
         public static string HzdMaxNoSql = "";
         public static string GetLocalArisingVersion = "";
         public static string GetDefaultDlBBZD = "";
@@ -696,9 +714,18 @@ namespace ETRIMP_Common
         public static string GetBgdDownXz = "";
         public static string GetBgdByBgd = "";
         public static string DelGhsTZ = "";
-        public static string CreateOverdueLicensingSearchSql = "";
-        public static string CreateInvoiceWriteHzdListSql = "";
-        public static string CreateCheckGroupSearchSql = "";
+        /// <summary>
+        /// 红字单列表查询条件的开头
+        /// </summary>
+        public static string CreateOverdueLicensingSearchSql = "where 1=1";
+        /// <summary>
+        /// 红字单列表分页查询的表
+        /// </summary>
+        public static string CreateInvoiceWriteHzdListSql = "kp_hzd";
+        /// <summary>
+        /// 红字单列表的筛选条件（调用方以 string.Format 填入）
+        /// </summary>
+        public static string CreateCheckGroupSearchSql = " and ({0})";
         public static string CommonSql_DzpdUpdateDzfpForJhBgdNoWsb = "";
         public static string CommonSql_CargoPutAwayLogLastestForJhZyfpNo = "";
         public static string CheckfpNoAndfpDmForAddedValueTaxInvoicSql = "";
