@@ -88,6 +88,11 @@ namespace LannoRel.ViewModel
             return QueryExecuteData(strWhere, pageSize, currentPage, out displayCount);
         }
 
+        private ObservableCollection<ParentClass> QueryPageCollection(string strWhere, int pageSize, int currentPage, out int displayCount)
+        {
+            return QueryExecuteData(strWhere, pageSize, currentPage, out displayCount);
+        }
+
         private void DB5ObUfT6m()
         {
             Application.Current.Dispatcher.Invoke(new Action(SwitchIfSelectAll));
@@ -138,11 +143,12 @@ namespace LannoRel.ViewModel
             return !DesignerProperties.GetIsInDesignMode(new DependencyObject());
         }
 
+        /// <summary>The tick-all box: the shown rows follow it, and the selection takes every row of every page (.16).</summary>
         private void CheckAllItems()
         {
             isChecked = IsAllSelected;
             IfAllSelectMethod(IsAllSelected);
-            SelectedCustomsCollection();
+            WindowFocus_AppBizLogic(string.Empty, IsAllSelected);
         }
 
         /// <summary>A tab change: the tab's Tag is the SelectTag, which decides the entity the tab queries.</summary>
