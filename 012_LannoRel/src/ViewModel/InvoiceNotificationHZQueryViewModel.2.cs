@@ -237,7 +237,7 @@ namespace LannoRel.ViewModel
 
             _selectedKeys = new List<string>();
             _selectedIndexes = new List<int>();
-            _currentEntityType = TheCurrentEntityType.供货商信息;
+            _theCurrentEntityType = TheCurrentEntityType.供货商信息;
             _queryContent = "";
             _currentSupplier = new Kp_Tzd_Ghs();
             // The starting tab is the summary query tab, stored as the enum name string so it can
@@ -247,7 +247,7 @@ namespace LannoRel.ViewModel
             DeclarationsSelectedyscDC = new ObservableCollection<kp_tzd>();
 
             // Paging is 1-based: the first page is 1, not 0, and 200 rows are fetched per page.
-            _pageIndex = 1;
+            _pageCurrent = 1;
             _pageSize = 200;
 
             //List

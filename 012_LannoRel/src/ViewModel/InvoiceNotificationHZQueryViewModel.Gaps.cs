@@ -138,8 +138,6 @@ namespace LannoRel.ViewModel
             DeclarationColumns = new Dictionary<string, string>();
             QueryDic = new Dictionary<string, string>();
             PageSizeList = new List<int>();
-            PageCurrent = 1;
-            PageSize = _pageSize;
             return !DesignerProperties.GetIsInDesignMode(new DependencyObject());
         }
 
