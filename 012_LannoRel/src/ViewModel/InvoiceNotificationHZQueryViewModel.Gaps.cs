@@ -36,10 +36,12 @@ namespace LannoRel.ViewModel
         private Dictionary<string, Dictionary<string, string>> XXHM4Dlj4e;
         private Dictionary<string, Dictionary<string, object>> BnvMAtMbj7;
 
-        /// <summary>The show texts of the filter chips; a fresh list each read (InputCollection removes from it).</summary>
-        private List<string> UePl8vf9ul
+        /// <summary>The show texts of the filter chips (InputCollection reads and trims it), renewed whenever a chip is added or removed.</summary>
+        private List<string> UePl8vf9ul = new List<string>();
+
+        private void RefreshFilterTexts(ListBoxItemClickWPF removed)
         {
-            get { return ListBoxItems.Select(i => i.ShowText).ToList(); }
+            UePl8vf9ul = ListBoxItems.Where(i => i != removed).Select(i => i.ShowText).ToList();
         }
 
         /// <summary>The select-all state kept across pages.</summary>
@@ -174,6 +176,7 @@ namespace LannoRel.ViewModel
         private void Reset()
         {
             ListBoxItems.Clear();
+            RefreshFilterTexts(null);
             EmptyFilterVisibility = Visibility.Collapsed;
             InitialQueryValue();
             QueryContent = string.Empty;
@@ -190,9 +193,11 @@ namespace LannoRel.ViewModel
                 {
                     ListBoxItemClickWPF item = new ListBoxItemClickWPF(SearchItem.ColumnName);
                     item.ShowText = SearchItem.ColumnName + " like " + QueryContent;
+                    item.RemoveClickEvent += (sender, e, chip) => RefreshFilterTexts(chip);
                     item.RemoveClickEvent += new ListBoxItemClickWPF.RemoveClickHandle(ItemDateOnRemoveClick);
                     ListBoxItems.Add(item);
                 }
+                RefreshFilterTexts(null);
                 EmptyFilterVisibility = ListBoxItems.Any() ? Visibility.Visible : Visibility.Collapsed;
                 ClearCheckBox();
                 QueryData();
@@ -302,6 +307,7 @@ namespace LannoRel.ViewModel
         private void HideEmptyFilter()
         {
             ListBoxItems.Clear();
+            RefreshFilterTexts(null);
             EmptyFilterVisibility = Visibility.Collapsed;
             ClearCheckBox();
             QueryData();
