@@ -2,7 +2,8 @@
 // and that stand nowhere, written from its command names and the tab's own pieces: refresh, add/modify
 // and double-click (the opener of ETRIMP TaxableServicesViewModel.7, which decides add or modify by the
 // ticked/chosen row), delete, import, export, next page, row tick, table choice; the left-list filters
-// and select-all hooks.
+// and select-all hooks. Delete/Import/Export are plain forms standing in for ETRIMP TaxableServicesViewModel.8's
+// (left out: another filing module's view models); drop Import/Export here when that piece comes in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
