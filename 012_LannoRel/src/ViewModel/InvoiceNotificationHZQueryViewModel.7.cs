@@ -78,21 +78,21 @@ namespace LannoRel.ViewModel
                     List<string> TzdIdList = lstTzd.Select(c => c.tzd_id).ToList();
 
                     IList<kp_tzd_glxx> tzdGlxxList = _bizDataLogic.QueryDataByWhereIn<kp_tzd_glxx>
-                        (Global.field_kp_tzd_glxx_tzd_id, ConstKey.SPLITSTR_COMMA, TzdIdList);
+                        ("kp_tzd_glxx", Global.field_kp_tzd_glxx_tzd_id, TzdIdList);
 
 
                     IList<ghs> ghsList = _bizDataLogic.QueryGhsDataByTzdIdList<ghs>(TzdIdList);
 
 
 
-                    List<string> ghsIdList = lstTzd.Select(c => c.ghsxx.ghs_id).ToList();
+                    List<string> ghsIdList = lstTzd.Select(c => c.ghs_id).ToList();
                     yxList = _bizDataLogic.QueryYxDataList<ghs_yx>(ghsIdList);
 
 
                     // Grouping by supplier id gives exactly one folder, one zip and one e-mail per
                     // supplier. For example, five notices for two suppliers produce two e-mails.
                     var lstTzdGroup = from d in lstTzd
-                                      group d by d.ghsxx.ghs_id into g
+                                      group d by d.ghs_id into g
                                       select new { lst = g };
 
 
@@ -100,10 +100,10 @@ namespace LannoRel.ViewModel
                     {
                         // FirstOrDefault can yield null when the supplier row is missing. The
                         // contact and bank block below only runs when a row was found.
-                        var itemGhs = ghsList.Where(x => x.ghs_id == item.lst.First().ghsxx.ghs_id).FirstOrDefault();
+                        var itemGhs = ghsList.Where(x => x.ghs_id == item.lst.First().ghs_id).FirstOrDefault();
 
                         //生成邮件的邮箱地址等信息
-                        var itemYx = yxList.Where(x => x.ghs_id == item.lst.First().ghsxx.ghs_id).First();
+                        var itemYx = yxList.Where(x => x.ghs_id == item.lst.First().ghs_id).First();
                         var emailmodel = new EmailModel();
                         emailmodel.EMailToAddress = new[] { itemYx.yjdz };
                         emailmodel.EMailToUserName = new[] { itemYx.lxr };
@@ -258,10 +258,10 @@ namespace LannoRel.ViewModel
                     List<string> HzdIdList = lstHzd.Select(c => c.kp_hzd_id).ToList();
 
                     IList<gou_gxht> ghtList = _bizDataLogic.QueryDataByWhereIn<gou_gxht>
-                        (Global.field_gou_gxht_kp_hzd_id, ConstKey.SPLITSTR_COMMA, HzdIdList);
+                        ("gou_gxht", Global.field_gou_gxht_kp_hzd_id, HzdIdList);
 
 
-                    List<string> kphzdghsIdList = lstHzd.Select(c => c.kphzdghs.ghs_id).ToList();
+                    List<string> kphzdghsIdList = lstHzd.Select(c => c.kphzdghs).ToList();
                     yxList = _bizDataLogic.QueryHzdYxDataList<ghs_yx>(kphzdghsIdList);
 
 
@@ -269,12 +269,12 @@ namespace LannoRel.ViewModel
 
 
                     var lstTzdGroup = from d in lstHzd
-                                      group d by d.kphzdghs.ghs_id into g
+                                      group d by d.kphzdghs into g
                                       select new { lst = g };
 
                     foreach (var item in lstTzdGroup)
                     {
-                        var itemGhs = ghsListSc.Where(x => x.ghs_id == item.lst.First().kphzdghs.ghs_id).FirstOrDefault();
+                        var itemGhs = ghsListSc.Where(x => x.ghs_id == item.lst.First().kphzdghs).FirstOrDefault();
 
                         //生成邮件的邮箱地址等信息
                         var itemYx = yxList.Where(x => x.ghs_id == itemGhs.ghs_id).First();

@@ -140,6 +140,7 @@ namespace LannoRel.ViewModel
             DeclarationColumns = new Dictionary<string, string>();
             QueryDic = new Dictionary<string, string>();
             PageSizeList = new List<int>();
+            DeclarationsCollectionYsc = new ObservableCollection<kp_tzd>();
             return !DesignerProperties.GetIsInDesignMode(new DependencyObject());
         }
 
@@ -262,6 +263,13 @@ namespace LannoRel.ViewModel
             worker.Msg = new StringBuilder();
             WaitImgEmail = true;
             Task.Factory.StartNew(worker.SendEmail).ContinueWith(worker.OnSendEmailCompleted);
+        }
+
+        /// <summary>The send's attachments: the folder, then the reports zipped per supplier and one mail each (.7).</summary>
+        private bool PrepareEmailAttachments(string tempFiles, List<EmailModel> emailModels, StringBuilder msg)
+        {
+            System.IO.Directory.CreateDirectory(tempFiles);
+            return CreateNotificationEmails(tempFiles, emailModels, msg);
         }
 
         /// <summary>The selected forms are processed after their status check (the worker is in .14).</summary>
