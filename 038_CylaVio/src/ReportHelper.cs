@@ -383,10 +383,9 @@ namespace CylaVio
                 string mimeType;
                 string encoding;
                 string extension;
-                // A null device info uses the renderer's defaults. The extension comes back from
-                // the renderer, so the file name gets no extension of its own.
+                // A null device info uses the renderer's defaults. Every caller hands the whole
+                // file path in pathExcel, so the file is written there.
                 Byte[] bytes = rpt.Render("EXCELOPENXML", null, out mimeType, out encoding, out extension, out streams, out warnings);
-                pathExcel = Path.Combine(pathExcel, fileName + "." + extension);
                 // An existing file with the same name is overwritten.
                 using (var fs = new FileStream(pathExcel, FileMode.Create))
                 {
