@@ -13,7 +13,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ETRIMP_BusinessLogic
 {
-    public static class SimplifyMergeTax
+    public static partial class SimplifyMergeTax
     {
         static SimplifyMergeTax()
         {

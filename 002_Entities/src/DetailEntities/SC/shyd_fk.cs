@@ -127,6 +127,15 @@ namespace DetailEntities.SC
         #region 调用方使用的列
         private string _reportTable;
         public string reportTable { get { return _reportTable; } set { _reportTable = value; this.NotifyPropertyChanged("reportTable"); } }
+        private string _ChkResId;
+        /// <summary>审核结果编号 (the audit-feedback page's query filters on it)</summary>
+        public string ChkResId { get { return _ChkResId; } set { _ChkResId = value; this.NotifyPropertyChanged("ChkResId"); } }
+        private string _TableName;
+        /// <summary>反馈所属表 (the audit-feedback page's query filters on it)</summary>
+        public string TableName { get { return _TableName; } set { _TableName = value; this.NotifyPropertyChanged("TableName"); } }
+        private int _FkStatus;
+        /// <summary>反馈状态: 0 未反馈, 1 已反馈, 2 other (the audit-feedback page's query filters on it)</summary>
+        public int FkStatus { get { return _FkStatus; } set { _FkStatus = value; this.NotifyPropertyChanged("FkStatus"); } }
         #endregion
     }
 }

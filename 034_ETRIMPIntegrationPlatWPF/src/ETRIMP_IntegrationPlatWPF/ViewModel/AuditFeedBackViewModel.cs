@@ -5,7 +5,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// 审核意见反馈管理VM
     /// </summary>
-    public class AuditFeedBackViewModel : ObservableObject
+    public partial class AuditFeedBackViewModel : ObservableObject
     {
         /// <summary>
         /// Holds the most recently built instance; each new construction overwrites it, so only one

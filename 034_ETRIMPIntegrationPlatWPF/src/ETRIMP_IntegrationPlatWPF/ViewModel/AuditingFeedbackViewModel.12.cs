@@ -25,7 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             DispatcherHelper.CheckBeginInvokeOnUI(delegate { this.LoadData(); });
         }
 
-        private void LoadData()
+        public void LoadData()
         {
             NB0qJQLov6();
         }
@@ -344,7 +344,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // Nothing is queued for export when the list is null or empty.
             if (this.shfkList == null || this.shfkList.Count() == 0)
             {
-                ETRIMP_MessageBoxWPF.Show(null, "没有反馈数据，无法导出！", icon: ETRIMP_MessageBoxIcon.Information);
+                ETRIMP_MessageBoxWPF.Show(null, "没有反馈数据，无法导出！", msgBoxIcon: ETRIMP_MessageBoxIcon.Information);
                 return;
             }
 

@@ -1,6 +1,7 @@
 // The two query texts the login sets on the certification-feedback page (CertificationFeedbackViewModel.Login.cs),
 // as declared in the page's piece .10, which is not yet compiling. When .10 comes in, delete this part.
 using System;
+using System.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
@@ -11,5 +12,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         /// <summary>输入的比较内容</summary>
         public String ContentText { get; set; }
+
+        private Visibility progressBarVisibility = Visibility.Collapsed;
+        /// <summary>the page's progress bar (the audit-feedback page collapses it before showing its own)</summary>
+        public Visibility ProgressBarVisibility
+        {
+            get { return progressBarVisibility; }
+            set { progressBarVisibility = value; RaisePropertyChanged("ProgressBarVisibility"); }
+        }
+
+        private bool isOpenSuccessFlyoutPanel;
+        /// <summary>the page's success flyout (closed likewise)</summary>
+        public bool IsOpenSuccessFlyoutPanel
+        {
+            get { return isOpenSuccessFlyoutPanel; }
+            set { isOpenSuccessFlyoutPanel = value; RaisePropertyChanged("IsOpenSuccessFlyoutPanel"); }
+        }
     }
 }

@@ -194,7 +194,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
             catch (Exception ex)
             {
-                WriteLog(ex, "FeedbackImport");
+                WriteLog.Instance.Write(ex.Message, "FeedbackImport");
             }
         }
 

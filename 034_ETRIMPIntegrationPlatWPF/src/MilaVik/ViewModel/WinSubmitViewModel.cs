@@ -65,6 +65,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         public int TabSelectIndex;//解剖窗口TabControl的Index
 
+        /// <summary>the dialog's start (AuditingFeedbackViewModel.InsertQksmData calls it before ShowDialog): writes the selected explanations</summary>
+        public void LoadData()
+        {
+            InsertData();
+        }
+
         public void InsertData()
         {
             Task t = null;
