@@ -1,5 +1,7 @@
 // The two query texts the login sets on the certification-feedback page (CertificationFeedbackViewModel.Login.cs),
-// as declared in the page's piece .10, which is not yet compiling. When .10 comes in, delete this part.
+// as declared in the page's piece .10, which is not yet compiling (when .10 comes in, delete them here); and the page's
+// progress bar and success flyout, which the audit-feedback page (AuditingFeedbackViewModel.11 ProgressBarShow) closes
+// and no piece declares.
 using System;
 using System.Windows;
 

@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>
         /// 当前对象的实例
         /// </summary>
-        static public AuditingFeedbackViewModel instance;
+        static public AuditingFeedbackViewModel instance = new AuditingFeedbackViewModel();
         /// <summary>
         /// 单据审核器
         /// </summary>
