@@ -42,10 +42,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             SHFKVisibility = Visibility.Visible;
         }
 
-        /// <summary>empties the export columns of the feedback before they are filled again</summary>
+        /// <summary>
+        /// sets the export columns of the feedback afresh before an export (nothing else fills FKColumns): one column per
+        /// text or number field of the feedback row, captioned by its own name (no captions stand in the code)
+        /// </summary>
         public void ClearFKcolumn()
         {
-            FKColumns = new Dictionary<string, string>();
+            Dictionary<string, string> columns = new Dictionary<string, string>();
+            foreach (System.Reflection.PropertyInfo p in typeof(DetailEntities.SC.shyd_fk).GetProperties())
+            {
+                if (p.PropertyType == typeof(string) || p.PropertyType == typeof(int) || p.PropertyType == typeof(decimal))
+                {
+                    columns[p.Name] = p.Name;
+                }
+            }
+            FKColumns = columns;
         }
     }
 }
