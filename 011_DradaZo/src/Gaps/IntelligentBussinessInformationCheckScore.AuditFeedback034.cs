@@ -58,27 +58,5 @@ namespace DradaZo
             bool b;
             return bool.TryParse(value, out b) ? (b ? "1" : "0") : Get_Para_In_SQL(value);
         }
-
-        public void fpl_cfg_cl()
-        {
-            dataOperate.SqlExecuteNonQuery("delete from fpl_cfg", new string[0]);
-        }
-
-        /// <summary>clears the output flags of the feedback month (fkxq), the demo flag too when fklx is empty</summary>
-        public void jlfk_cl(string m_sb_ym, string fklx = "")
-        {
-            dataOperate.SqlExecuteNonQuery("update fkxq set flag_out ='0',cs='0' where sb_ym = ?", new[] { m_sb_ym ?? "" });
-            if (fklx == "")
-            {
-                dataOperate.SqlExecuteNonQuery("update fkxq set flag_out_demo ='0',cs='0' where sb_ym = ?", new[] { m_sb_ym ?? "" });
-            }
-        }
-
-        /// <summary>clears the output and cancellation flags of the feedback month (fkxq)</summary>
-        public void jlhx_cl(string m_sb_ym)
-        {
-            dataOperate.SqlExecuteNonQuery("update fkxq set flag_out ='0',flag_xaj='0' where sb_ym = ?", new[] { m_sb_ym ?? "" });
-            dataOperate.SqlExecuteNonQuery("update fkxq set flag_out_demo ='0' where sb_ym = ?", new[] { m_sb_ym ?? "" });
-        }
     }
 }
