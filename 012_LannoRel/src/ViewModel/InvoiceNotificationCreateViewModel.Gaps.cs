@@ -23,6 +23,10 @@ namespace LannoRel.ViewModel
     {
         public static InvoiceNotificationCreateViewModel instance;
 
+        /// <summary>the notice tab's toolbar (the parent shows refresh and create on this tab): refresh reloads (UpdateStatus), create makes the notices of the ticked rows (doCreate)</summary>
+        public System.Windows.Input.ICommand BtnRefreshCommand { get { return new ElraDor.Helper.RelayCommand(UpdateStatus); } }
+        public System.Windows.Input.ICommand BtnCreateInvoiceCommand { get { return new ElraDor.Helper.RelayCommand(doCreate); } }
+
         protected readonly InvoiceDataLogic _bizDataLogic = new InvoiceDataLogic();
 
         /// <summary>ticked rows by key</summary>

@@ -31,6 +31,11 @@ namespace LannoRel.ViewModel
         /// <summary>the tab's one instance (the VAT-invoice link dialog and the receipt dialog read it)</summary>
         public static InvoiceNotificationHZWriteViewModel instance;
 
+        /// <summary>the red-letter write tab's toolbar (the parent shows refresh and write on this tab) and the grid's double-click (opens the notice dialog)</summary>
+        public System.Windows.Input.ICommand BtnRefreshCommand { get { return new RelayCommand(QueryData); } }
+        public System.Windows.Input.ICommand BtnWriteHzdCommand { get { return new RelayCommand(WriteHzfpAction); } }
+        public System.Windows.Input.ICommand DataGridDoubleClickCommand { get { return new RelayCommand<ExCommandParameter>(DoubleClickOpenChildFormCommandFunction); } }
+
         protected readonly InvoiceDataLogic _bizDataLogic = new InvoiceDataLogic();
 
         public InvoiceNotificationHZWriteViewModel()

@@ -27,6 +27,13 @@ namespace LannoRel.ViewModel
     {
         public static InvoiceNotificationQueryViewModel instance;
 
+        /// <summary>the notice tab's toolbar (the parent shows refresh, export, send and recover on this tab; no piece holds a recover job) and
+        /// the grid's double-click (opens the notice dialog, OpenUpdateForm); the window comes as the command parameter</summary>
+        public System.Windows.Input.ICommand BtnRefreshCommand { get { return new ElraDor.Helper.RelayCommand(ResetAndQuery); } }
+        public System.Windows.Input.ICommand BtnExportCommand { get { return new ElraDor.Helper.RelayCommand<object>(Excute_ExcelExport); } }
+        public System.Windows.Input.ICommand BtnSendEmailCommand { get { return new ElraDor.Helper.RelayCommand(SendReport); } }
+        public System.Windows.Input.ICommand DataGridDoubleClickCommand { get { return new ElraDor.Helper.RelayCommand<ElraDor.Interactivity.ExCommandParameter>(p => { if (p != null) DoubleClickOpenChildForm(p.Parameter); }); } }
+
         protected readonly InvoiceDataLogic _bizDataLogic = new InvoiceDataLogic();
 
         /// <summary>the chips' texts of the current query</summary>
