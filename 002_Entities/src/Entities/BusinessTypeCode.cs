@@ -87,5 +87,14 @@ namespace Entities
         private string _UpdateTime;
         #endregion
         public string Typecode { get; set; }
+
+        // the names the SC export dialog (010 ModifyOrAddSCExportViewModel) uses for a code's tick,
+        // name and code
+        public bool IsCheck { get { return _isCheck; } set { _isCheck = value; NotifyPropertyChanged("IsCheck"); } }
+        private bool _isCheck;
+        public bool IsChecked { get { return IsCheck; } set { IsCheck = value; } }
+        public string BusinessTypeCodeValue { get { return ywlxname; } }
+        public string Name { get { return ywlxname; } }
+        public string Code { get { return ywlxcode; } }
     }
 }

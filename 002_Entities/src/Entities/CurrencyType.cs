@@ -114,5 +114,18 @@ namespace Entities
             get { return _flag; }
         }
         #endregion
+
+        // the names the SC export dialog (010 ModifyOrAddSCExportViewModel) reads: the code and the
+        // rate bounds under its names, and the key-value rows (定金支付方式 …) it lists with them
+        public string Bicode { get { return bicode; } set { bicode = value; } }
+        public decimal MinRat { get { return bot_hl; } set { bot_hl = value; } }
+        public decimal MaxRat { get { return top_hl; } set { top_hl = value; } }
+        public decimal CurrMulMin { get { return bot_hl; } set { bot_hl = value; } }
+        public decimal CurrMulMax { get { return top_hl; } set { top_hl = value; } }
+        public string TypeName { get; set; }
+        public string name { get; set; }
+        public decimal value { get; set; }
+        public string detail { get; set; }
+        public string BusinessType { get; set; }
     }
 }

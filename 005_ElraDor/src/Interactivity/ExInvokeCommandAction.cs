@@ -160,6 +160,9 @@ namespace ElraDor.Interactivity
         /// <summary>The command's parameter, or the element that raised the event when none is given.</summary>
         public object FirstValue { get { return Parameter ?? Sender; } }
 
+        /// <summary>The command's parameter under the name 010's SC export dialog reads (the element its XAML hands).</summary>
+        public object CommandPara { get { return Parameter; } }
+
         /// <summary>Tab switchers that windows register by page name.</summary>
         public static System.Collections.Generic.Dictionary<string, ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher> SwitcherDictionary =
             new System.Collections.Generic.Dictionary<string, ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher>();

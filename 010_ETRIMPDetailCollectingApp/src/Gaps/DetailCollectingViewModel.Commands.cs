@@ -521,6 +521,24 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
                 return;
             }
+            if (AsEntity is DetailEntities.SC.hwcksb_info)
+            {
+                // the SC export dialog's constructor reads its code lists from the database; a failure is logged and shown
+                ModifyOrAddSCExportViewModel scExportVm;
+                try
+                {
+                    scExportVm = new ModifyOrAddSCExportViewModel();
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddSCExportViewModel");
+                    MessageBox.Show(ex.Message, ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                    return;
+                }
+                scExportVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddSCExport(), scExportVm, row);
+                return;
+            }
             if (AsEntity is DetailEntities.SC.bnsh_info)
             {
                 AddUpdSCBnshInfoViewModel scBnshVm = new AddUpdSCBnshInfoViewModel();

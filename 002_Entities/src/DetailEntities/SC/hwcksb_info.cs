@@ -65,7 +65,7 @@ namespace DetailEntities.SC
         private int _total_value;
         private decimal _totalbottomcollection;
         private decimal _ud_zyl;
-        private string _updtime;
+        private DateTime _updtime;
         private decimal _usdccfzb;
         private decimal _usdtczb;
         private decimal _usdzgzccfzb;
@@ -135,7 +135,7 @@ namespace DetailEntities.SC
         public int total_value { get { return _total_value; } set { _total_value = value; this.NotifyPropertyChanged("total_value"); } }
         public decimal totalbottomcollection { get { return _totalbottomcollection; } set { _totalbottomcollection = value; this.NotifyPropertyChanged("totalbottomcollection"); } }
         public decimal ud_zyl { get { return _ud_zyl; } set { _ud_zyl = value; this.NotifyPropertyChanged("ud_zyl"); } }
-        public string updtime { get { return _updtime; } set { _updtime = value; this.NotifyPropertyChanged("updtime"); } }
+        public DateTime updtime { get { return _updtime; } set { _updtime = value; this.NotifyPropertyChanged("updtime"); } }
         public decimal usdccfzb { get { return _usdccfzb; } set { _usdccfzb = value; this.NotifyPropertyChanged("usdccfzb"); } }
         public decimal usdtczb { get { return _usdtczb; } set { _usdtczb = value; this.NotifyPropertyChanged("usdtczb"); } }
         public decimal usdzgzccfzb { get { return _usdzgzccfzb; } set { _usdzgzccfzb = value; this.NotifyPropertyChanged("usdzgzccfzb"); } }

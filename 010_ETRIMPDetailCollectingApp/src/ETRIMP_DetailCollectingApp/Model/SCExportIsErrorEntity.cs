@@ -725,5 +725,19 @@ namespace ETRIMP_DetailCollectingApp.Model
                 this.RaisePropertyChanged("bb_flag");
             }
         }
+
+        /// <summary>
+        /// 申请时间 (the SC export dialog's date checks mark it)
+        /// </summary>
+        private bool _qyg_sj = false;
+        public bool qyg_sj
+        {
+            get { return _qyg_sj; }
+            set
+            {
+                _qyg_sj = value;
+                this.RaisePropertyChanged("qyg_sj");
+            }
+        }
     }
 }
