@@ -12,6 +12,9 @@ namespace Entities.PlatFormEntities
         public WuXXInfoEntity()
         {
         }
+        /// <summary>逾期类型代码/名称 the overdue page's note names (fields, so the table mapping is unchanged)</summary>
+        public string OverTypecode;
+        public string OverTypeName;
         private string _sbzt;
         private string _ldlp_no;
         private string _bgd_no;

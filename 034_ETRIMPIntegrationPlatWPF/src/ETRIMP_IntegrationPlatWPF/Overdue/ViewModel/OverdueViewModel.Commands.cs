@@ -1,0 +1,174 @@
+// The toolbar command handlers the overdue page's M piece binds (export, print, feedback, declare,
+// import, cancel, template) and the members its declaration piece .8 and ShowProcessingMessage
+// use; none stands in any piece. Written from their callers and the page's other steps.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using Entities;
+using Entities.PlatFormEntities;
+using DradaZo;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
+using ElraDor.Helper;
+using ElraDor.WPFWindow;
+using MahApps.Metro.Controls;
+
+namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
+{
+    public partial class OverdueViewModel : ObservableObject
+    {
+        /// <summary>申报中: set while a declaration runs, cleared when its window has been shown</summary>
+        private bool cBr62NEw1vf;
+
+        /// <summary>state of ShowProcessingMessage: the window shown on the UI thread</summary>
+        private sealed class vxMhHWa0TBp4dViGivo
+        {
+            public WinDeclare mSLqjcqi8Po;
+
+            public void JaaqjpNwtUs()
+            {
+                mSLqjcqi8Po.Owner = Application.Current.MainWindow;
+                mSLqjcqi8Po.ShowDialog();
+            }
+        }
+
+        #region 命令处理
+        /// <summary>导出: the ticked records of the current table, columns as its settings mark for export</summary>
+        private void VNq6FI0G9rd()
+        {
+            try
+            {
+                if (SelectedDC == null || SelectedDC.Count == 0)
+                {
+                    ETRIMP_MessageBoxWPF.Show(null, "请选择数据！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+                    return;
+                }
+                DataTable dtSource = new DataTable();
+                if (O6i62KZb8nO != null)
+                {
+                    foreach (KeyValuePair<string, Dictionary<string, string>> item in O6i62KZb8nO)
+                    {
+                        string title;
+                        item.Value.TryGetValue("COLUMN_TITLE", out title);
+                        DataColumn column = new DataColumn(item.Key);
+                        column.Caption = string.IsNullOrEmpty(title) ? item.Key : title;
+                        dtSource.Columns.Add(column);
+                    }
+                }
+                WinDataExport winDataExport = new WinDataExport() { DataContext = new DataExportVM() };
+                winDataExport.Owner = Application.Current.MainWindow;
+                ((DataExportVM)winDataExport.DataContext).WPF_DataExport(fYJ62qwyR3d, SelectedDC.Values.ToList(), dtSource, O6i62KZb8nO, null);
+                winDataExport.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex);
+            }
+        }
+
+        /// <summary>打印: the right list on the current table's report</summary>
+        private void fU76Ffa2rde()
+        {
+            try
+            {
+                if (WuxxInfoRightList == null || WuxxInfoRightList.Count == 0)
+                {
+                    IsShowMessageText = true;
+                    ETRIMP_MessageBoxWPF.Show(null, "没有可处理的数据！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                    return;
+                }
+                ETRIMP_ControlLibrary.Frm_PrintDialog printDialog = new ETRIMP_ControlLibrary.Frm_PrintDialog();
+                printDialog.PrintReport<ParentClass>(dxx62Sap3BI, WuxxInfoRightList.ToList(), dxx62Sap3BI, new List<Microsoft.Reporting.WinForms.ReportParameter>(), ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString());
+                printDialog.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex);
+            }
+        }
+
+        /// <summary>反馈信息: the feedback read-in dialog over the audit-feedback page</summary>
+        private void BlM6Fb0EDZi()
+        {
+            ReadIn feedback = new ReadIn();
+            feedback.Owner = Application.Current.MainWindow;
+            feedback.DataContext = AuditingFeedbackViewModel.instance;
+            AuditingFeedbackViewModel.instance.FilePath = "";
+            feedback.ShowDialog();
+        }
+
+        /// <summary>申报: the CA password is checked, then the chosen batch is declared off the UI thread</summary>
+        private void jvu6FlITK52(MetroWindow win)
+        {
+            try
+            {
+                if (cBr62NEw1vf)
+                {
+                    ETRIMP_MessageBoxWPF.Show(win, "正在申报，请稍候！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+                    return;
+                }
+                if (WuxxInfoLeftSelectItem == null)
+                {
+                    ETRIMP_MessageBoxWPF.Show(win, "没有可处理的数据！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                    return;
+                }
+                string checkCaMsg = ShowCaPasswordDialog();
+                if (!string.IsNullOrEmpty(checkCaMsg))
+                {
+                    if (checkCaMsg != "取消")
+                        ETRIMP_MessageBoxWPF.Show(win, checkCaMsg, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                    return;
+                }
+                // The supplementary declaration of these records (011 DeclarationDataLogic.OtherDeclare,
+                // run by piece .8's DeclarationThread) is not built: the window says so.
+                cBr62NEw1vf = true;
+                WinDeclare declareWin = new WinDeclare();
+                WinDeclareViewModel declareViewModel = new WinDeclareViewModel();
+                declareWin.DataContext = declareViewModel;
+                declareViewModel.ErrorText = "未申报：本批次的补充申报（OtherDeclare）未包含在本程序中。";
+                declareViewModel.ZxsbVisibility = Visibility.Collapsed;
+                declareViewModel.YcsbVisibility = Visibility.Collapsed;
+                declareViewModel.ResultPicVisibility = Visibility.Collapsed;
+                ShowProcessingMessage(declareWin);
+            }
+            catch (Exception ex)
+            {
+                cBr62NEw1vf = false;
+                HandleException(ex);
+            }
+        }
+
+        /// <summary>导入: the import window for the current type; a successful import reads the lists again</summary>
+        private void RoM6FrEx39P()
+        {
+            WinDataImport win = new WinDataImport();
+            OverdueImportViewModel import = (OverdueImportViewModel)win.DataContext;
+            import.ThisWindow = win;
+            import.CurrentTag = fYJ62qwyR3d;
+            win.Owner = Application.Current.MainWindow;
+            if (win.ShowDialog() == true)
+            {
+                ThreadQuery();
+            }
+        }
+
+        /// <summary>取消: the ticked rows are released</summary>
+        private void hUK6Fub509m()
+        {
+            foreach (ParentClass item in SelectedDC.Values.ToList())
+            {
+                item.Selected = false;
+            }
+            SelectedDC.Clear();
+            IsAllSelected = false;
+        }
+
+        /// <summary>下载导入模板</summary>
+        private void yXB6FW7PKVd(object obj)
+        {
+            OpenDownloadTemplate(obj);
+        }
+        #endregion
+    }
+}
