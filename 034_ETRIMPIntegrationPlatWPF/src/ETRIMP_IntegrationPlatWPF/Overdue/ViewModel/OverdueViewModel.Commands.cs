@@ -143,7 +143,12 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         private void RoM6FrEx39P()
         {
             WinDataImport win = new WinDataImport();
-            OverdueImportViewModel import = (OverdueImportViewModel)win.DataContext;
+            OverdueImportViewModel import = win.DataContext as OverdueImportViewModel;
+            if (import == null)
+            {
+                import = new OverdueImportViewModel();
+                win.DataContext = import;
+            }
             import.ThisWindow = win;
             import.CurrentTag = fYJ62qwyR3d;
             win.Owner = Application.Current.MainWindow;
