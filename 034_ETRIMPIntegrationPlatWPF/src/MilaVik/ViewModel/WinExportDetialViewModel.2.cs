@@ -236,7 +236,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     {
                         M4s82M8leO.Append("\n");
                     }
-                    M4s82M8leO.Append(info.ColumnName);
+                    M4s82M8leO.Append(info.ExcelErrColumn);
                 }
                 // When any message exists, the rows are not processed further.
                 if (M4s82M8leO.Length > 0)
