@@ -18,6 +18,8 @@ namespace Entities.PlatFormEntities
         /// </summary>
         public class SystemInfoEntity
         {
+            /// <summary>image files of the printed feedback report (title, seal, company icon, system icon; 034 IntegrationPlatViewModel.5)</summary>
+            public string SysTitleImg, SysSealImg, CustomIconImg, SysIconImg;
             private string yhlx;
             private string cpcode;
             private string nsrdj_no;

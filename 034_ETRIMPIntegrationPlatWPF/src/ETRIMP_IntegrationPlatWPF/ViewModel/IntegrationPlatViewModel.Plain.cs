@@ -23,22 +23,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// </summary>
     public partial class IntegrationPlatViewModel
     {
-        public bool ShowMsg
-        {
-            get { return fFs6LvGhxaP; }
-            set { fFs6LvGhxaP = value; }
-        }
-
-        public string PlatVersion
-        {
-            get { return KsM6Lgy763Q; }
-            set
-            {
-                KsM6Lgy763Q = value;
-                RaisePropertyChanged("CurrentPlatVersion");
-            }
-        }
-
         /// <summary>
         /// Applies the settings of the logged-in company: code-table version, customs area, module
         /// permissions and declaration mode (from the company's record, else from the stored options),
@@ -119,63 +103,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
         }
 
-        /// <summary>关闭申报和审核界面</summary>
-        public static void CloseDetailAndOnline(List<string> windows)
-        {
-            try
-            {
-                foreach (string windowName in windows)
-                {
-                    AppWindowLogic.CloseApplicationWindow(windowName);
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, "关闭界面异常");
-            }
-        }
-
-        /// <summary>弹出消息框</summary>
-        public void OpenNotifyMsg(object sender, EventArgs e)
-        {
-            WinNotifyMsg notifyMsg = new WinNotifyMsg();
-            notifyMsg.Owner = System.Windows.Application.Current.MainWindow;
-            notifyMsg.ShowDialog();
-        }
-
-        /// <summary>监测是否需要更新: runs the update check once; a failed check counts as needing an update.</summary>
-        private bool LoadeNeedToUpdateStatus()
-        {
-            try
-            {
-                EnterpriceCheck.CheckNeedUpdate();
-                return false;
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, "检查版本更新");
-                return true;
-            }
-        }
-
-        /// <summary>弹出消息提醒框 (closes itself after 5 s)</summary>
-        private void ShowLowerRightMsgRemind()
-        {
-            LowerRightMsgRemindViewModel notifyMsgModel = new LowerRightMsgRemindViewModel();
-            notifyMsgModel.MsgRemindVis = Visibility.Visible;
-            notifyMsgModel.MsgCloseVis = Visibility.Collapsed;
-            WinLowerRightMsgRemind remindWindow = new WinLowerRightMsgRemind();
-            remindWindow.DataContext = notifyMsgModel;
-            remindWindow.Show();
-            System.Timers.Timer tempTimer = new System.Timers.Timer(5000);
-            tempTimer.Elapsed += delegate
-            {
-                tempTimer.Close();
-                remindWindow.Dispatcher.Invoke(new Action(remindWindow.Close));
-            };
-            tempTimer.Start();
-        }
-
         private void ShowLowerRightMsgRemind(LowerRightMsgRemindViewModel vm1)
         {
             var win1 = new WinLowerRightMsgRemind
@@ -183,26 +110,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 DataContext = vm1
             };
             win1.Show();
-        }
-
-        /// <summary>读取规范化名称数据: the lookup is emptied (its source, the audit logic of another version, is not part of this build).</summary>
-        public void LoadDataColumns()
-        {
-            if (zJn6L2IE9ct != null) zJn6L2IE9ct.Clear();
-            else zJn6L2IE9ct = new Dictionary<string, string>();
-        }
-
-        /// <summary>审核反馈: the SC/WM feedback readers of the report version are not part of this build; the name lookup is reloaded.</summary>
-        public void ReadAuditDataList(string source)
-        {
-            LoadDataColumns();
-        }
-
-        /// <summary>审核反馈单界面打印: nothing to print without the feedback rows of the report version.</summary>
-        public string Print()
-        {
-            IsShowMessageText = true;
-            return "";
         }
 
         private void more()
