@@ -97,6 +97,11 @@ namespace Entities.YCSBEntities
         public string ssskq { get; set; }
         public string xh { get; set; }
         public string ydID { get; set; }
+        /// <summary>the assistant's instant-message request (034 IntegrationPlatViewModel.4): token, enterprise (data channel), message code and text</summary>
+        public string user_token { get; set; }
+        public string EnterpriseCode { get; set; }
+        public string MsgCode { get; set; }
+        public string MsgDetail { get; set; }
     }
 
     /// <summary>
