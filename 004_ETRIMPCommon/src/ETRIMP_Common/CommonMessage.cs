@@ -13,5 +13,17 @@ namespace ETRIMP_Common
             CommonFunctions.WriteExceptionLog(ex, message);
             MessageBox.Show(message + Environment.NewLine + ex.Message);
         }
+
+        /// <summary>the text of an export that failed (the workbook could not be written)</summary>
+        public static string GetExportFailMessage()
+        {
+            return "导出失败";
+        }
+
+        /// <summary>the text of an export that stopped on an error</summary>
+        public static string GetExportErrorMessage()
+        {
+            return "导出出错";
+        }
     }
 }
