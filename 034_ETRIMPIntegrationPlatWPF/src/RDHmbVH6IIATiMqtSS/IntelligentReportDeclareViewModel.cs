@@ -21,8 +21,9 @@ namespace RDHmbVH6IIATiMqtSS
     using DradaZo;
     using ETRIMP_IntegrationPlatWPF.ViewModel;
     using CylaVio;
+    using sGPVyyUI3dT6VMJObh;
 
-    internal partial class IntelligentReportDeclareViewModel : ObservableObject
+    internal partial class OZQjtO0yRUyiVVdacV : ObservableObject
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsCancellationRequested(object source) {
@@ -168,7 +169,7 @@ namespace RDHmbVH6IIATiMqtSS
             public object[] Parameters;
             public object[] DeclarationData;
             public object[] XmlResult;
-            public IntelligentReportDeclareViewModel Owner;
+            public OZQjtO0yRUyiVVdacV Owner;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public DeclareTaskState() {

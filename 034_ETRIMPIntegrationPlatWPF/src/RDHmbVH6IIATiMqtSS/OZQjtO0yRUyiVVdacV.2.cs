@@ -26,7 +26,7 @@ namespace RDHmbVH6IIATiMqtSS
                 var form = new vBwa32aY1CdAPCxWG1.vo9i6I2ZihQVWTT5N7();
                 // Columns are read by position: 0 is the ID, 1 the title, 2 the report code.
                 form.ID = row[0].ToString();
-                form.Title = (string)Em8BDTmifsXdlklYJRk(row[1].ToString());
+                form.Num = Em8BDTmifsXdlklYJRk(row[1].ToString());
                 form.IO14vFPKef = row[2].ToString();
                 // Wrapping the code in the same marker on both sides means a code that is only
                 // part of a longer one does not match.

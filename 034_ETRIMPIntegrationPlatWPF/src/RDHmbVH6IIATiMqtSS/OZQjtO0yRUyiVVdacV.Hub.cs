@@ -2,10 +2,9 @@ namespace RDHmbVH6IIATiMqtSS
 {
     /// <summary>
     /// The quick-declaration page object the main view model hands its settings to
-    /// (IntegrationPlatViewModel QuickDeclarationCommand) while its own pieces (OZQjtO0yRUyiVVdacV*.cs)
-    /// are not built yet: the shared instance and the four settings (declared nowhere; their readers in
-    /// IntelligentReportDeclareViewModel take them as strings). When the pieces come in, delete the
-    /// repeats here.
+    /// (IntegrationPlatViewModel QuickDeclarationCommand): the shared instance and the four settings,
+    /// which only the left-out WMS piece OZQjtO0yRUyiVVdacV.cs and this file name (the built pieces
+    /// .2/.3/IntelligentReportDeclareViewModel read them as strings).
     /// </summary>
     internal partial class OZQjtO0yRUyiVVdacV : ElraDor.Helper.ObservableObject
     {

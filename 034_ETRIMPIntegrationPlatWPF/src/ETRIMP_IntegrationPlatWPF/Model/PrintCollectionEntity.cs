@@ -38,5 +38,11 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         /// 打印表单版本类型
         /// </summary>
         public string CurrentSBVersionType { get; set; }
+
+        /// <summary>the report's code, its set of codes (the declaration system), title and bound data (the quick declaration's print list)</summary>
+        public string reportCode { get; set; }
+        public string reportCodes { get; set; }
+        public string Title { get; set; }
+        public object ReportBind { get; set; }
     }
 }
