@@ -22,8 +22,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             // Default date has the form yy_MM_dd, e.g. 24_03_05, and the user can change it in the
             // dialog.
             date = currDateTime.ToString("yy_MM_dd");
-            _winDateOfDeclarationVM.DateOfIssue = date;
-            _winDateOfDeclarationVM.Batch = Batch;
+            _winDateOfDeclarationVM.NowDateTime = date;
+            _winDateOfDeclarationVM.NowNum = Batch;
             WinDateOfDeclaration newWinDateOfDeclaration;
             newWinDateOfDeclaration = new WinDateOfDeclaration();
             newWinDateOfDeclaration.Owner = Application.Current.MainWindow;
@@ -42,12 +42,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             };
             // The chosen date is written both to the platform view model and to this view model,
             // since the batch filters read the local DateOfIssue.
-            string dateOfIssue = _winDateOfDeclarationVM.DateOfIssue;
+            string dateOfIssue = _winDateOfDeclarationVM.NowDateTime;
             (IntegrationPlatViewModel.instance).DateOfIssue = dateOfIssue;
             DateOfIssue = dateOfIssue;
             // Batch is padded to at least two digits, e.g. "3" becomes "03", because the batch
             // filters below compare it by exact string equality with jgbh and spbm.
-            string batch = _winDateOfDeclarationVM.Batch.PadLeft(2, '0');
+            string batch = _winDateOfDeclarationVM.NowNum.PadLeft(2, '0');
             (IntegrationPlatViewModel.instance).Batch = batch;
             Batch = batch;
             (IntegrationPlatViewModel.instance).IsRapidDeclarationDateOfIssueWM = false;

@@ -36,6 +36,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             set { _captions = value; RaisePropertyChanged("Captions"); }
         }
 
+        /// <summary>台账: the ledger rows the invoice-explain dialog lists (pieces .2/.3 fill it, .9 hands it over)</summary>
+        private System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger> Cx16o2sBY1g = new System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger>();
+
         /// <summary>The certificate lookup the risk check's rule 5 asks (GetDt_pcdevice_cert).</summary>
         private readonly AgencyBusinessLogic BusinessLogic = new AgencyBusinessLogic();
 
@@ -116,6 +119,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             public string Ems_no { get; set; }
             public string Ck_pcno { get; set; }
             public string Cmcode { get; set; }
+        }
+    }
+}
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    /// <summary>The invoice-explain dialog's prompt as the agency page calls it (piece .9)</summary>
+    internal static class WinInvoiceExplainViewModelPrompt
+    {
+        /// <summary>shows the text in a prompt box before the dialog opens</summary>
+        public static void StringMesBoxShow(this WinInvoiceExplainViewModel viewModel, string text)
+        {
+            ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, text, ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Prompt, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
         }
     }
 }

@@ -117,13 +117,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             // The dialog opens with today's date in yyyyMMdd form, for example 20240305, and with
             // the batch last stored in this view model.
             string dateOfIssue = DateTime.Now.ToString("yyyyMMdd");
-            dateOfDeclarationViewModel.DateOfIssue = dateOfIssue;
-            dateOfDeclarationViewModel.Batch = Batch;
+            dateOfDeclarationViewModel.NowDateTime = dateOfIssue;
+            dateOfDeclarationViewModel.NowNum = Batch;
             var dialog = new WinDateOfDeclaration();
             // Owning the dialog by the main window keeps it centred over and modal to the
             // application rather than floating on its own.
             dialog.Owner = App.Current.MainWindow;
-            dialog.model = dateOfDeclarationViewModel;
+            dialog.DataContext = dateOfDeclarationViewModel;
             // ShowDialog blocks until the window closes; DialogResult is read only after that, and
             // only an explicit true counts as confirmation.
             dialog.ShowDialog();
@@ -132,10 +132,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 // The chosen date is written both here and on the shared IntegrationPlatViewModel
                 // instance, so later declarations reuse it without reopening this dialog.
-                DateOfIssue = IntegrationPlatViewModel.instance.DateOfIssue = dateOfDeclarationViewModel.DateOfIssue;
+                DateOfIssue = IntegrationPlatViewModel.instance.DateOfIssue = dateOfDeclarationViewModel.NowDateTime;
                 // Batch is left-padded to two digits, so "3" is stored as "03" while "12" stays
                 // "12"; a longer value is kept unchanged.
-                Batch = IntegrationPlatViewModel.instance.Batch = dateOfDeclarationViewModel.Batch.PadLeft(2, '0');
+                Batch = IntegrationPlatViewModel.instance.Batch = dateOfDeclarationViewModel.NowNum.PadLeft(2, '0');
             }
             else
             {
