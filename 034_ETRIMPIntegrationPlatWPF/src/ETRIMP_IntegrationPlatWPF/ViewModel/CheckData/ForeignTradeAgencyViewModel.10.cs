@@ -23,10 +23,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             infoCollections.Add(new SerialNumberToRepeatEntity
             {
-                表名 = InfoTableNames.出口不能收汇,
-                序号 = model.Serial_number,
-                报关清单编号 = model.EntryId,
-                检查状态 = InfoErrorStatus.缺少数据.ToString()
+                InfoTableName = InfoTableNames.出口不能收汇,
+                InfoSerialNum = model.Serial_number,
+                InfoNumber = model.EntryId,
+                InfoErrorStatus = InfoErrorStatus.缺少数据.ToString()
             });
         }
 
@@ -38,11 +38,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             infoCollections.Add(new SerialNumberToRepeatEntity
             {
-                表名 = InfoTableNames.商品码调整,
-                序号 = model.Serial_number,
-                报关清单编号 = model.EntryId,
-                商品编码 = model.Hscode,
-                检查状态 = InfoErrorStatus.缺少数据.ToString()
+                InfoTableName = InfoTableNames.商品码调整,
+                InfoSerialNum = model.Serial_number,
+                InfoNumber = model.EntryId,
+                InfoCmcode = model.Hscode,
+                InfoErrorStatus = InfoErrorStatus.缺少数据.ToString()
             });
         }
 
@@ -73,7 +73,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             summary_vm.sb_pc = Batch;
 
             // Data is loaded before ShowDialog because ShowDialog blocks until the window closes.
-            summary_vm.LoadData(true);
+            summary_vm.SelectData(true);
 
             summary_win.ShowDialog();
         }
