@@ -35,6 +35,11 @@ namespace ElraDor.LogTools
             CommonFunctions.WriteExceptionLog(ex, message);
         }
 
+        public static void AppendExceptionLog(Exception ex, string message)
+        {
+            Error(ex, message);
+        }
+
         public static void ErrorLog(Exception ex, string message)
         {
             Error(ex, message);

@@ -14,7 +14,7 @@ namespace SyneTiaBizLogic
     /// the audit-feedback readers stand in TalviFen.BizLogic, the system information in
     /// OnlineDeclarationAppAppBizLogic.DeclarationProgressBizLogic: the members below hand over to them.
     /// </summary>
-    public class CertificationCollectingBizLogic : BizXMLLogic
+    public partial class CertificationCollectingBizLogic : BizXMLLogic
     {
         /// <summary>读取审核生产企业反馈信息</summary>
         public ObservableCollection<T> ReadSCAuditingFeedbackDataList<T>()

@@ -11,7 +11,7 @@ namespace SyneTiaBizLogic
     /// <summary>
     /// 证明单证采集 数据查询与存取 (over EvmeBex.DataOperate, local database or server as the suite is set up).
     /// </summary>
-    public class CertificationCollectingQuery
+    public partial class CertificationCollectingQuery
     {
         private readonly DataOperate dataOperate = new DataOperate();
 

@@ -43,6 +43,13 @@ namespace SyneTia.ViewModel
             return !ETRIMP_Common.GlobalSystemParam.IsAutoUpload;
         }
 
+        /// <summary>反馈读入完成后: the screen's feedback panel shown with the records read</summary>
+        public void FlowViewShow()
+        {
+            ReadInVisibily = Visibility.Visible;
+            ReadAuditDataList();
+        }
+
         /// <summary>错误处理: logged, then shown</summary>
         private void DoError(Exception ex, string source)
         {

@@ -230,10 +230,10 @@ namespace SyneTia.ViewModel
                 {
                     return;
                 }
-                // The package is decrypted into the report folder before LoadFeedbackData reads
+                // The package is decrypted into the report folder before ReadInFeedBackMessage reads
                 // from it.
                 CommonFunctions.Fk_Decry_zip(FilePath, desPath);
-                LoadFeedbackData();
+                ReadInFeedBackMessage();
             }
             #endregion
             #endregion

@@ -11,6 +11,7 @@ using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
+using Environment = SyneTia.ViewModel.FeedbackEnvironment;
 
 namespace SyneTia.ViewModel
 {

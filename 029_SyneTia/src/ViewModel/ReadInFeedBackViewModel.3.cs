@@ -12,6 +12,7 @@ using System.Xml.Serialization;
 using System.Xml;
 using ETRIMP_InterfaceClassLibraryLogic;
 using ElraDor.WPFWindow;
+using ElraDor.LogTools;
 using EvmeBex;
 using SyneTiaBizLogic;
 using ETRIMP_Common;
@@ -216,7 +217,7 @@ namespace SyneTia.ViewModel
                                 Declare dataDec = dic[tableName];
                                 Dictionary<string, string> controlNames = Get_Control_By_Name_ReadXml(tableName, "SC");
                                 //识别xml里节点与datarow的
-                                Read_EachXml(readXml, xzLogName, controlNames, dataDec.Ds, tableName, dataDec, isDr);
+                                readSingleNode(readXml, xzLogName, controlNames, dataDec.Ds, tableName, dataDec, isDr);
                                 //添加新包，数据保存进表里
                                 if (isDr)
                                 {
@@ -251,7 +252,7 @@ namespace SyneTia.ViewModel
                     XmlDocument readXml_fk = new XmlDocument();
                     readXml_fk.Load(xzqh + "\\FKHZ.xml");
                     //识别xml里节点与datarow的
-                    Read_EachXml(readXml_fk, xzLogName, controlNames_fk, dec_fk.Ds, fkTableName, dec_fk, isDr);
+                    readSingleNode(readXml_fk, xzLogName, controlNames_fk, dec_fk.Ds, fkTableName, dec_fk, isDr);
                     //添加新包，数据保存进表里
                     if (isDr)
                     {
@@ -340,7 +341,7 @@ namespace SyneTia.ViewModel
                                 str3.Add(tableName);
                                 Dictionary<string, string> controlNames = Get_Control_By_Name_Read(tableName);
                                 //识别xml里节点与datarow的
-                                Read_EachXml(readXml, xzLogName, controlNames, dataDec.Ds, tab_bm, dataDec.Table);
+                                LoadXmlIntoDataSet(readXml, xzLogName, controlNames, dataDec.Ds, tab_bm, dataDec.Table);
                                 if (dataDec.Ds != null && dataDec.Ds.Tables.Count > 0)//从绑定读取到数据
                                 {
                                     if (tableName == "FWTCJB" || tableName == "GRTCJB")
@@ -379,7 +380,7 @@ namespace SyneTia.ViewModel
                     readXml_fk.Load(xzqh + "\\FKHZ.xml");
                     dec_fk.Ds.Clear();
                     dec_fk.Ds.AcceptChanges();
-                    Read_EachXml(readXml_fk, xzLogName, controlNames_fk, dec_fk.Ds, fkTableName, dec_fk.Table);
+                    LoadXmlIntoDataSet(readXml_fk, xzLogName, controlNames_fk, dec_fk.Ds, fkTableName, dec_fk.Table);
                 }
             }
             catch (XmlException xmle)
