@@ -26,5 +26,7 @@ namespace DalraRex.Model
         public string ckjk { get; set; }
         public string dt { get; set; }
         public string tm { get; set; }
+        /// <summary>the chosen effective code (0 when only one stands, -1 none chosen)</summary>
+        public int SelectedIndex { get; set; }
     }
 }

@@ -154,7 +154,7 @@ namespace DalraRex.ViewModel
 
                 // If none of the three result collections received any item from CheckCmcode,
                 // there is nothing to match against.
-                if (CollectionsKzm_Cmcode.Count() + SL7bmRdWQH.Count() + EiYbvamwM7.Count() == 0)
+                if (CollectionsKzm_Cmcode.Count() + Success_data.Count() + dataErrors.Count() == 0)
                 {
                     boolIsHasCheckCmcode = false;
                 }

@@ -52,9 +52,9 @@ namespace DalraRex.ViewModel
                     return false;
                 }
                 //获取商品编号对应的生效数据
-                AdjustmentCmdyList = IAPBizLogic.GetTableInfo<MatchingDocuments.AdjustmentCommodityCode>(@"select cmdy_code,start_date,decl_date,codets,rvsns_cntnt,operator,rvsn_date  from ZR_IEIRADMINEBSDB01.dbo.Adjustment_CommodityCode where cmdy_code in (select distinct cmdy_code from v_ProcessingImportedMaterials_iap_integrity_verification) ");
+                AdjustmentCmdyList = IAPBizLogic.GetTableInfo<AdjustmentCommodityCode>(@"select cmdy_code,start_date,decl_date,codets,rvsns_cntnt,operator,rvsn_date  from ZR_IEIRADMINEBSDB01.dbo.Adjustment_CommodityCode where cmdy_code in (select distinct cmdy_code from v_ProcessingImportedMaterials_iap_integrity_verification) ");
                 //获取商品编号生效日期和失效日期内的数据，将T端数据中的最大和最小日期传入
-                CommodityCodeList = IAPBizLogic.GetTableCmdyInfo<Entities.CommodityCode>(@"select cmdy_code,codets,start_date,decl_date from APP.CommodityCode where cmdy_code in (select distinct cmdy_code from v_ProcessingImportedMaterials_iap_integrity_verification) and start_date <= '{0}'  and decl_date >='{1}'", CkbgdParameter.Max(p => p.dt).ToString("yyyy-MM-dd"), CkbgdParameter.Min(p => p.dt).ToString("yyyy-MM-dd"));
+                CommodityCodeList = IAPBizLogic.GetTableCmdyInfo<Entities.CommodityCode>(@"select cmdy_code,codets,start_date,decl_date from APP.CommodityCode where cmdy_code in (select distinct cmdy_code from v_ProcessingImportedMaterials_iap_integrity_verification) and start_date <= '{0}'  and decl_date >='{1}'", Convert.ToDateTime(CkbgdParameter.Max(p => p.dt)).ToString("yyyy-MM-dd"), Convert.ToDateTime(CkbgdParameter.Min(p => p.dt)).ToString("yyyy-MM-dd"));
                 // Both lists start as copies of the query result so lines can be removed
                 // independently. CommodityCodeList was filtered by overlap: with lines dated
                 // 2023-01-05 to 2023-03-20, a code counts if it starts on or before 2023-03-20 and
@@ -63,30 +63,30 @@ namespace DalraRex.ViewModel
                 JkbgdList = CkbgdParameter.ToList();
                 // 出口
                 var q = from a in CkbgdList
-                        join b in CommodityCodeList on a.cmcode equals b.cmdy_code
-                        where a.dt >= b.start_date && a.dt <= b.decl_date
+                        join b in CommodityCodeList on a.cmcode equals b.cmcode
+                        where Convert.ToDateTime(a.dt) >= b.st_date && Convert.ToDateTime(a.dt) <= b.end_date
                         select new
                         {
                             item = a,
-                            cmcode2 = b.cmdy_code,
+                            cmcode2 = b.cmcode,
                             cmname2 = b.cmdyname,
-                            startdate = b.start_date,
-                            decldate = b.decl_date,
-                            tsl = b.codets
+                            startdate = b.st_date,
+                            decldate = b.end_date,
+                            tsl = b.tsl
                         };
 
                 //进口
                 var p2 = from a in CkbgdParameter
-                         join b in CommodityCodeList on a.cmcode2 equals b.cmdy_code
-                         where a.dt >= b.start_date && a.dt <= b.decl_date
+                         join b in CommodityCodeList on a.cmcode2 equals b.cmcode
+                         where Convert.ToDateTime(a.dt) >= b.st_date && Convert.ToDateTime(a.dt) <= b.end_date
                          select new
                          {
                              item = a,
-                             cmcode2 = b.cmdy_code,
+                             cmcode2 = b.cmcode,
                              cmname2 = b.cmdyname,
-                             startdate = b.start_date,
-                             decldate = b.decl_date,
-                             tsl = b.codets
+                             startdate = b.st_date,
+                             decldate = b.end_date,
+                             tsl = b.tsl
                          };
                 var p0 = p2.ToList();
                 //没有商品编号修订的表头需删除掉
@@ -217,10 +217,10 @@ namespace DalraRex.ViewModel
                 // revision records.
                 foreach (var item in JkbgdList)
                 {
-                    var SearchCmcode = CommodityCodeList.Where(p => p.cmdy_code == item.cmcode && p.codets == item.ts);
+                    var SearchCmcode = CommodityCodeList.Where(p => p.cmcode == item.cmcode && p.tsl == item.cmtsl);
                     // A line matching a code valid within its date range needs no adjustment.
                     if (SearchCmcode.Count() != 0) continue;
-                    var SearchAdjustment = AdjustmentCmdyList.Where(p => p.cmdy_code == item.cmcode && p.codets == item.ts);
+                    var SearchAdjustment = AdjustmentCmdyList.Where(p => p.cmcode == item.cmcode && p.codets == item.cmtsl);
                     if (SearchAdjustment.Count() != 0) continue;
                     // A line is kept only when its code and ts match neither a valid-period record
                     // nor a revision record.

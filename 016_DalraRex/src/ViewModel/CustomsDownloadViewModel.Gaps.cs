@@ -175,6 +175,17 @@ namespace DalraRex.ViewModel
         private List<string> ix1IK5TnHE = new List<string>();
         private List<string> cJpIWMQoTh = new List<string>();
 
+        /// <summary>Clears what an earlier run left (handed declarations, failed list, stop mark) before a new hand-over.</summary>
+        public void InitMB()
+        {
+            HlrIpI29xr = new List<string>();
+            ix1IK5TnHE = new List<string>();
+            cJpIWMQoTh = new List<string>();
+            jSFIqDlhjg = false;
+            hj_no = 0;
+            DownloadResultList = new ObservableCollection<GdDownloadResultItem>();
+        }
+
         /// <summary>Takes the declarations the adjustment could not find (export lines, import lines, import declarations).</summary>
         public void LoadData(List<string> exportItems, List<string> importItems, List<string> importDeclarations)
         {

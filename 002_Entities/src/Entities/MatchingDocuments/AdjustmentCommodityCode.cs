@@ -83,6 +83,8 @@ namespace Entities.MatchingDocuments
         public string CustomItem { get; set; }
         /// <summary>commodity code the adjustment gives (012 notice lists)</summary>
         public string CommodityCode { get; set; }
+        /// <summary>tax rebate rate of the adjusted code (016 AdjustmentViewModel.4 compares it with the line's rate)</summary>
+        public decimal codets { get; set; }
         #endregion
     }
 }
