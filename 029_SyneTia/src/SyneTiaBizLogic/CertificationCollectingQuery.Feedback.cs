@@ -12,6 +12,29 @@ namespace SyneTiaBizLogic
     /// </summary>
     public partial class CertificationCollectingQuery
     {
+        /// <summary>
+        /// 反馈表: the read-in's tables created where missing, from ReadInFeedBack.sql beside the program (the local SQLite
+        /// database; a statement the database refuses is logged and the rest still run).
+        /// </summary>
+        public void CreateFeedbackTables()
+        {
+            string file = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReadInFeedBack.sql");
+            if (!System.IO.File.Exists(file))
+                return;
+            string script = string.Join("\n", System.IO.File.ReadAllLines(file).Where(l => !l.TrimStart().StartsWith("--")));
+            foreach (string statement in script.Split(';').Select(x => x.Trim()).Where(x => x.Length > 0))
+            {
+                try
+                {
+                    dataOperate.ExecuteSql(statement);
+                }
+                catch (Exception ex)
+                {
+                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "CreateFeedbackTables");
+                }
+            }
+        }
+
         private static string Quote(string table)
         {
             return "[" + table + "]";

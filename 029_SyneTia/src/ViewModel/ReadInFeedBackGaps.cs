@@ -21,6 +21,7 @@ namespace SyneTia.ViewModel
             // the constructor reads the local record through the shared query object, so both are there before any instance
             _certificationCollectingQuery = new SyneTiaBizLogic.CertificationCollectingQuery();
             _certificationCollectingBizLogic = new SyneTiaBizLogic.CertificationCollectingBizLogic();
+            _certificationCollectingQuery.CreateFeedbackTables();
         }
 
         private DataView _loginGridData;
