@@ -35,6 +35,13 @@ namespace ElraDor.WPFControl
         }
 
 
+        /// <summary>The item's caption (the risk-control customer page sets it as "标题:值"); the shown text.</summary>
+        public string Head
+        {
+            get { return ShowText; }
+            set { ShowText = value; }
+        }
+
         public string ID { get; set; }
 
         /// <summary>The condition's key (e.g. IssueDate, Period3) the lists look the item up by.</summary>

@@ -9,6 +9,11 @@ namespace Entities.WM.WZFEntities
     {
         /// <summary>约定时间 of another program version (the agency page counts declared/undeclared rows by it; "1900-01-01" = none); a field, so the property-driven table and entity copies stay as they were.</summary>
         public string ydsj;
+        /// <summary>申请类型、申报请款号、撤销请款号、代办退税编号 of another program version (the risk-control customer page reads them); fields, so the table mapping stays as it was.</summary>
+        public string sq_type;
+        public string sbqk_no;
+        public string cxqk_no;
+        public string DBTSBH;
 
 		/// <summary>
 		/// Backing fields start as null, except the non-nullable date below. A new record therefore

@@ -10,6 +10,56 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
     public class WzfGhsStatisticsEntity : ObservableObject
     {
         /// <summary>
+        /// 客户数
+        /// </summary>
+        public int shu
+        {
+            get { return _shu; }
+            set { _shu = value; this.RaisePropertyChanged("shu"); }
+        }
+        private int _shu;
+
+        /// <summary>
+        /// 未处理数
+        /// </summary>
+        public int wcl
+        {
+            get { return _wcl; }
+            set { _wcl = value; this.RaisePropertyChanged("wcl"); }
+        }
+        private int _wcl;
+
+        /// <summary>
+        /// 已处理数
+        /// </summary>
+        public int ycl
+        {
+            get { return _ycl; }
+            set { _ycl = value; this.RaisePropertyChanged("ycl"); }
+        }
+        private int _ycl;
+
+        /// <summary>
+        /// 已拒绝数
+        /// </summary>
+        public int yjj
+        {
+            get { return _yjj; }
+            set { _yjj = value; this.RaisePropertyChanged("yjj"); }
+        }
+        private int _yjj;
+
+        /// <summary>
+        /// 已撤销数
+        /// </summary>
+        public int yck
+        {
+            get { return _yck; }
+            set { _yck = value; this.RaisePropertyChanged("yck"); }
+        }
+        private int _yck;
+
+        /// <summary>
         /// 总顾主数
         /// </summary>
         public int ShowCustomerSumCount
@@ -93,6 +143,46 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
     /// </summary>
     public class WzfWtdbStatisticsEntity : ObservableObject
     {
+        /// <summary>
+        /// 普通客户数
+        /// </summary>
+        public int PorCusCount
+        {
+            get { return _PorCusCount; }
+            set { _PorCusCount = value; this.RaisePropertyChanged("PorCusCount"); }
+        }
+        private int _PorCusCount;
+
+        /// <summary>
+        /// 高配客户数
+        /// </summary>
+        public int HplCusCount
+        {
+            get { return _HplCusCount; }
+            set { _HplCusCount = value; this.RaisePropertyChanged("HplCusCount"); }
+        }
+        private int _HplCusCount;
+
+        /// <summary>
+        /// 冲突客户数
+        /// </summary>
+        public int CftCusCount
+        {
+            get { return _CftCusCount; }
+            set { _CftCusCount = value; this.RaisePropertyChanged("CftCusCount"); }
+        }
+        private int _CftCusCount;
+
+        /// <summary>
+        /// 客户总数
+        /// </summary>
+        public int TotalCusCount
+        {
+            get { return _TotalCusCount; }
+            set { _TotalCusCount = value; this.RaisePropertyChanged("TotalCusCount"); }
+        }
+        private int _TotalCusCount;
+
         /// <summary>
         /// 总单位数
         /// </summary>

@@ -14,6 +14,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using MainWindow = ETRIMP_IntegrationPlatWPF.WPF_IntegrationPlat;
+using FTCSCreateRecord = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSCreateRecord;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
@@ -180,11 +182,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // the current time is used.
                     if (info is not null && info.sq_date.HasValue)
                     {
-                        _ftcsPrint.DataContext.As<FTCSPrintViewModel>().PrintDate = info.sq_date.Value;
+                        _ftcsPrint.DataContext.As<FTCSPrintViewModel>().SqDate = info.sq_date.Value;
                     }
                     else
                     {
-                        _ftcsPrint.DataContext.As<FTCSPrintViewModel>().PrintDate = DateTime.Now;
+                        _ftcsPrint.DataContext.As<FTCSPrintViewModel>().SqDate = DateTime.Now;
                     }
                     _ftcsPrint.ShowDialog();
                 }

@@ -206,7 +206,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 				{
 					arg = GhsType.非GHS;
 				}
-				bool flag = _bizLogic.UpdateGhsInfo(list, arg, ref message);
+				bool flag = _bizLogic.UpdateGhsInfo(list, arg, out message);
 				Application.Current.Dispatcher.Invoke(new Action(() => ShowGhsResult(flag, message)));
 				ClearCheckBox();
 				QueryData();
