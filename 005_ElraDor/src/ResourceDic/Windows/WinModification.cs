@@ -273,6 +273,41 @@ namespace ElraDor.ResourceDic.Windows
             set { SaveAndContinueVisibility = value; }
         }
 
+        /// <summary>The save button's visibility under the name the risk-control openers use (SaveVisibility)</summary>
+        public Visibility SaveBtnVisibility
+        {
+            get { return SaveVisibility; }
+            set { SaveVisibility = value; }
+        }
+
+        /// <summary>The check (audit) button: the dialog's first extra button (ButtonOneVisibility)</summary>
+        public Visibility CheckBtnVisibility
+        {
+            get { return ButtonOneVisibility; }
+            set { ButtonOneVisibility = value; }
+        }
+
+        /// <summary>The save-and-add button (SaveAndContinueVisibility)</summary>
+        public Visibility AddVisibility
+        {
+            get { return SaveAndContinueVisibility; }
+            set { SaveAndContinueVisibility = value; }
+        }
+
+        /// <summary>The import button: the dialog's second extra button (ButtonTwoVisibility)</summary>
+        public Visibility ImportButtonVisibility
+        {
+            get { return ButtonTwoVisibility; }
+            set { ButtonTwoVisibility = value; }
+        }
+
+        /// <summary>The dialog's state (WinState) under the name the risk-control openers use</summary>
+        public WinModificationState ModificationState
+        {
+            get { return WinState; }
+            set { WinState = value; }
+        }
+
         /// <summary>Sets the dialog's state (WinState)</summary>
         public void SetModificationState(WinModificationState state)
         {
