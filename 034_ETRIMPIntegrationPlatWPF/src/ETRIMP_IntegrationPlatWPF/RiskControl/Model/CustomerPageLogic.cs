@@ -121,6 +121,33 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return logic.UpdateGhsInfo(ToRecords(list), type, out errMsg);
         }
 
+        /// <summary>
+        /// 查询上游企业风险信息（客户记录 ghs 转为接口记录）；结果中的接口记录表转回客户记录表，调用方按客户记录取用
+        /// </summary>
+        public static Dictionary<string, object> QueryWebRiskQyInfo(this RiskControlBizLogic logic, List<ghs> list, CommonEnum.GhsType type)
+        {
+            Dictionary<string, object> result = logic.QueryWebRiskQyInfo(ToRecords(list), type);
+            foreach (string key in result.Keys.ToList())
+            {
+                Dictionary<string, GhsRecord> records = result[key] as Dictionary<string, GhsRecord>;
+                if (records != null)
+                {
+                    result[key] = records.ToDictionary(r => r.Key, r => new ghs
+                    {
+                        ghs_id = r.Value.ghs_id,
+                        nsrdj_no = r.Value.nsrdj_no,
+                        nsrmc = r.Value.nsrmc,
+                        shxy_no = r.Value.shxy_no,
+                        zcdz = r.Value.zcdz,
+                        scjydz = r.Value.scjydz,
+                        fddbrxm = r.Value.fddbrxm,
+                        nsrxydj = r.Value.nsrxydj
+                    });
+                }
+            }
+            return result;
+        }
+
         /// <summary>检测评分指标树（表 IndexTree，给出上级代码时只取其下级）；没有该表时为空结果</summary>
         public static DataSet GetLoadIndexTree(this IntelligentBussinessInformationCheckScore logic, string parentCode, string level)
         {

@@ -1,3 +1,6 @@
+using JALBETROBizLogic = DradaZo.WZFBizLogic;
+using MoJingNewRetStatus = ETRIMP_Common.YcsbSHStatusEnum;
+
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     using ETRIMP_Common;
@@ -45,7 +48,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         public System.Collections.ObjectModel.ObservableCollection<Entities.WM.RiskControlEntities.ghs> DeclarationsCollection
         {
             get { return _declarationsCollection; }
-            set { _declarationsCollection = value; RaisePropertyChanged(Entities.WM.RiskControlEntities.ghs.Property.DeclarationsCollection.ToString()); }
+            set { _declarationsCollection = value; RaisePropertyChanged("DeclarationsCollection"); }
         }
 
         private Entities.WM.RiskControlEntities.ghs _selectItem;
@@ -179,7 +182,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // The background work starts only after a fixed three-second pause, so the
                     // progress bar is already moving before any query runs.
                     System.Threading.Thread.Sleep(3000);
-                    if (RiskControlViewModel.Instence.isJALBETRO)
+                    if (RiskControlViewModel.Instence.isWZF)
                     {
                         _bizLogic.ExecuteSql(CommonSqls.GetInsertGhsFromKhxx);
                     }
@@ -197,7 +200,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     monthList.ForEach(month => { months = months + "'" + month + "',"; });
 
                     List<Entities.WM.RiskControlEntities.ghs> ghsList = new List<Entities.WM.RiskControlEntities.ghs>(_bizLogic.QueryData<Entities.WM.RiskControlEntities.ghs>(string.Format(CommonSqls.GetNotDetectGnGhsInfo, months.Trim(','))));
-                    if (RiskControlViewModel.Instence.isJALBETRO)
+                    if (RiskControlViewModel.Instence.isWZF)
                     {
                         // ToDictionary throws on a repeated nsrdj_no, which sends the whole run to
                         // the catch block.
@@ -388,7 +391,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             {
                                 continue;
                             }
-                            if (RiskControlViewModel.Instence.isJALBETRO)
+                            if (RiskControlViewModel.Instence.isWZF)
                             {
                                 // The area code is looked up first by city name and then by
                                 // province name. If neither matches, the existing areacode is
@@ -460,7 +463,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         _bizLogic.UserDefineExecute(sqlList);
                         // The JALBETRO checks run only after the main records are written, because
                         // they issue updates by ghs_id.
-                        if (RiskControlViewModel.Instence.isJALBETRO && jalbetroList.Count > 0)
+                        if (RiskControlViewModel.Instence.isWZF && jalbetroList.Count > 0)
                         {
                             CheckJalbetroEnterprises(jalbetroList);
                         }
@@ -575,12 +578,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // This drops the trailing comma; list.Count > 0 guarantees at least one entry.
                     stringBuilder.Remove(stringBuilder.Length - 1, 1);
                     string nsrdjNos = stringBuilder.ToString();
-                    Dictionary<string, object> result = _jalbetroBizLogic.QueryJalbetroWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, nsrdjNos);
+                    Dictionary<string, object> result = _jalbetroBizLogic.QueryWzfWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, nsrdjNos);
                     if (result.ContainsKey(CommonConstDefine.OutMSG))
                     {
                         return false;
                     }
-                    Dictionary<string, Entities.WM.JALBETROEntities.wtdb_info> wtdbDic = (Dictionary<string, Entities.WM.JALBETROEntities.wtdb_info>)result[CommonConstDefine.OutData];
+                    Dictionary<string, Entities.WM.WZFEntities.wtdb_info> wtdbDic = (Dictionary<string, Entities.WM.WZFEntities.wtdb_info>)result[CommonConstDefine.OutData];
                     List<Entities.WM.RiskControlEntities.ghs> b1 = new List<Entities.WM.RiskControlEntities.ghs>();
                     // The checks run in tiers. A number found in the agency data is settled here,
                     // and only the rest go on to the refund query, then to a per-enterprise online
@@ -615,7 +618,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         {
                             return false;
                         }
-                        Dictionary<string, Entities.WM.JALBETROEntities.scdb_info> nsrxxDict = (Dictionary<string, Entities.WM.JALBETROEntities.scdb_info>)result[CommonConstDefine.OutData];
+                        Dictionary<string, Entities.WM.WZFEntities.scdb_info> nsrxxDict = (Dictionary<string, Entities.WM.WZFEntities.scdb_info>)result[CommonConstDefine.OutData];
                         List<Entities.WM.RiskControlEntities.ghs> listWM = new List<Entities.WM.RiskControlEntities.ghs>();
                         b1.ForEach(p =>
                         {
