@@ -329,6 +329,8 @@ namespace Entities.CustomsDeclaration
 	/// </summary>
 	/// <summary>The declaration number under the name the produce check's HWCKSB matching reads (bgd_no).</summary>
 	public string BGDNO { get { return bgd_no; } set { bgd_no = value; } }
+	/// <summary>企业商品编号 of another version (the record-document page swaps it for the CIQ goods number); a field, so the property-driven mapping stays as it was</summary>
+	public string EntGoodsNo;
 		
 	public System.Nullable<System.DateTime> kp_date { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 		

@@ -120,6 +120,11 @@ namespace Entities
         public bool Checked { get { return Selected; } set { Selected = value; } }
         public bool CheckBoxChecked { get { return Selected; } set { Selected = value; } }
 
+        /// <summary>单证页的行标记、单证编号与单证选中状态 (the record-document page sets them); fields, so the property-driven table mapping stays as it was</summary>
+        public string IndexTemp;
+        public string DocCode;
+        public bool DocState;
+
         /// <summary>
         /// 记下行键(主键值)
         /// </summary>

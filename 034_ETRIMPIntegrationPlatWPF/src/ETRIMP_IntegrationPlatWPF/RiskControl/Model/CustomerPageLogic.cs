@@ -167,3 +167,43 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
     }
 }
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
+{
+    /// <summary>企业商品对应的检验检疫商品编号</summary>
+    public class EntGoodsInfo
+    {
+        public string CIQ_GOODS_NO { get; set; }
+    }
+
+    /// <summary>
+    /// 单证资料页（RecordDocumentViewModel）调用的业务层方法
+    /// </summary>
+    public static class RecordDocumentLogic
+    {
+        /// <summary>执行单证删除语句，返回影响行数</summary>
+        public static int ExecuteOperation(this DradaZo.RiskControlBizLogic logic, string sql)
+        {
+            return logic.ExecuteNonQuery(sql);
+        }
+
+        /// <summary>企业商品编号 -> 检验检疫商品编号（表 ent_goods）；查不到时保留原编号</summary>
+        public static EntGoodsInfo GetEntGoodsByDeclarationsKey(this DradaZo.RiskControlBizLogic logic, string entGoodsNo)
+        {
+            EntGoodsInfo info = new EntGoodsInfo { CIQ_GOODS_NO = entGoodsNo };
+            if (string.IsNullOrEmpty(entGoodsNo))
+                return info;
+            try
+            {
+                System.Data.DataSet ds = logic.QueryTable("select CIQ_GOODS_NO from ent_goods where ENT_GOODS_NO='" + entGoodsNo.Replace("'", "''") + "'");
+                if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0][0] != System.DBNull.Value)
+                    info.CIQ_GOODS_NO = ds.Tables[0].Rows[0][0].ToString();
+            }
+            catch (System.Exception ex)
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "ent_goods");
+            }
+            return info;
+        }
+    }
+}

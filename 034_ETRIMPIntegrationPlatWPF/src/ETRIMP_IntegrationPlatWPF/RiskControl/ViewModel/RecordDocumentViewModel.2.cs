@@ -345,7 +345,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 XmhtSelectIndex = -1;
                 ObservableCollection<xmht> xmhtList = new ObservableCollection<xmht>(_bizLogic.QueryAndPagingGroupBy<xmht>(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(50064),
                                                M8v6xCOKLPD(), null, PageSizeLeft, PageCurrentLeft,
-                                               ref count, null));
+                                               out count, null));
                 if (xmhtList != null && xmhtList.Count() > 0)
                 {
                     XmhtSelectIndex = 0;

@@ -1,0 +1,107 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Controls;
+using ElraDor.Interactivity;
+using ETRIMP_Common;
+
+namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
+{
+    /// <summary>
+    /// 单证资料页：各部分调用而无处声明的成员（命令处理、页签、左侧合同列表）
+    /// </summary>
+    public partial class RecordDocumentViewModel
+    {
+        /// <summary>当前页签（单证表）</summary>
+        private string f026HD4SdQW;
+
+        #region 命令处理
+        private void HandleQuery(TreeViewItem item)
+        {
+            SelectMenu(item);
+        }
+
+        private void ResetQueryItem()
+        {
+            ResetMenuData();
+        }
+
+        private void CheckTable(RadioButton button)
+        {
+            PageChanged(button);
+        }
+
+        private void HandleSelectionChanged(ExCommandParameter parameter)
+        {
+            XmhtSelectionChanged(parameter);
+        }
+        #endregion
+
+        /// <summary>查询前把界面条件写入查询字典</summary>
+        private void InitInputCollection()
+        {
+            SearchUiCondition();
+        }
+
+        /// <summary>左侧合同列表（在后台线程查询）</summary>
+        public void QueryXmhtData()
+        {
+            Task.Factory.StartNew(LoadXmhtData);
+        }
+
+        /// <summary>左侧合同列表的条件：合同编号</summary>
+        private string M8v6xCOKLPD()
+        {
+            return string.IsNullOrEmpty(Xy_no) ? string.Empty : " and xy_no like '%" + Xy_no.Replace("'", "''") + "%'";
+        }
+
+        #region 代理（类型名、菜单容器、页签切换、重置、刷新）
+        private static Type vBbwJEwM4A4Xm8bOKZVK(object value)
+        {
+            return value.GetType();
+        }
+
+        private static object Vi9s6P4z4uXGt1yJHsP4(Type type)
+        {
+            return type.Name;
+        }
+
+        private static RiskControlViewModel y0n6xFK7fFT()
+        {
+            return RiskControlViewModel.Instence;
+        }
+
+        private static void zaGQuGwMwskCl11yrLDN(RiskControlViewModel container, TreeViewItem item)
+        {
+            container.AfterMenuLoaded(item);
+        }
+
+        /// <summary>按页签选单证表并查询</summary>
+        private void OFT6xWVyEbS(string tableName)
+        {
+            _tableName = tableName;
+            CheckSCPara(tableName);
+        }
+
+        private static void D4esUiwM8JnZhua1Lg0h(RecordDocumentViewModel page)
+        {
+            page.Reset();
+        }
+
+        private static void WwphgWwMHwJ85v78wL2O(RecordDocumentViewModel page)
+        {
+            page.RaisePropertyChanged("DeclarationsCollection");
+        }
+        #endregion
+
+        private static void LogException(Exception ex, string text)
+        {
+            CommonFunctions.WriteExceptionLog(ex, text);
+        }
+    }
+
+    /// <summary>单证资料页的菜单标记</summary>
+    public enum Menu003
+    {
+        进境运输工具舱单运抵信息单
+    }
+}
