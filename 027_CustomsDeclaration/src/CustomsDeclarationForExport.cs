@@ -331,6 +331,8 @@ namespace Entities.CustomsDeclaration
 	public string BGDNO { get { return bgd_no; } set { bgd_no = value; } }
 	/// <summary>企业商品编号 of another version (the record-document page swaps it for the CIQ goods number); a field, so the property-driven mapping stays as it was</summary>
 	public string EntGoodsNo;
+	/// <summary>可否编辑 (the record-document page opens printed declarations read-only); a field, so the mapping stays as it was</summary>
+	public bool IsEditable = true;
 		
 	public System.Nullable<System.DateTime> kp_date { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 		

@@ -173,10 +173,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     customsData.ToList<CustomsDeclarationForExport>().ForEach(item => item.IsEditable = false);
                     ModifyOrAddCustomsDeclarationVM customsVM = new ModifyOrAddCustomsDeclarationVM();
                     viewModel = customsVM;
-                    customsVM.DeclarationVM.CustomscCollection = new ObservableCollection<CustomsDeclarationForExport>(customsData);
+                    customsVM.cdVm.CustomscCollection = new ObservableCollection<CustomsDeclarationForExport>(customsData);
                     // InitData runs after CustomscCollection is assigned, because it works from
                     // the rows already in that collection.
-                    customsVM.DeclarationVM.InitData();
+                    customsVM.cdVm.InitData();
                     ModifyOrAddCustomsDeclaration customs = new ModifyOrAddCustomsDeclaration();
                     customs.DataContext = customsVM;
                     WindowOpenHelper.OpenWindow(customs, parentWindow as Window);
@@ -189,10 +189,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     viewModel = addValueTaxVM;
                     // CurrentStatus is set before KeyValue and LoadData so the invoice loads in
                     // the ViewZzsfp state. The isView flag is not passed to this view model.
-                    addValueTaxVM.InvoiceVM.CurrentStatus = ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common.CurrentStatus.ViewZzsfp;
-                    addValueTaxVM.InvoiceVM.KeyValue = ((zzsfp)selectedRecord).fphm;
-                    addValueTaxVM.InvoiceVM.LoadData();
-                    addValueTaxVM.InvoiceVM.ChangedDatasChanged += new EventHandler<CollectionChangedEventArgs>(OnChangedDatasChanged);
+                    addValueTaxVM.AddFpVm.CurrentStatus = ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common.CurrentStatus.ViewZzsfp;
+                    addValueTaxVM.AddFpVm.KeyValue = ((zzsfp)selectedRecord).fphm;
+                    addValueTaxVM.AddFpVm.LoadData();
+                    addValueTaxVM.AddFpVm.ChangedDatasChanged += new EventHandler<CollectionChangedEventArgs>(OnChangedDatasChanged);
                     dialogResult = addValueTax.ShowDialog();
                     break;
                 //NSB  纳税保函
