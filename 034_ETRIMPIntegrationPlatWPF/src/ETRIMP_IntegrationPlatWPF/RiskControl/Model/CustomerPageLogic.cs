@@ -23,7 +23,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, sql);
-                return new DataSet();
+                DataSet empty = new DataSet();
+                empty.Tables.Add(new DataTable());
+                return empty;
             }
         }
 
