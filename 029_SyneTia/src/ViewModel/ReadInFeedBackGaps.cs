@@ -101,8 +101,7 @@ namespace SyneTia.ViewModel
                 return;
             DataTable t = dec.Ds.Tables[0];
             if (t.Columns.Contains("JHLSH"))
-                _certificationCollectingQuery.Get_Sql_Query(t.Rows.Cast<DataRow>().Select(r => r["JHLSH"].ToString()).Distinct()
-                    .Select(n => "delete from " + dec.TabMean + " where JHLSH = '" + _certificationCollectingQuery.Get_Sql_Wenzi(n) + "'").ToList());
+                _certificationCollectingQuery.BatchDeleteExecute(dec.TabMean, "JHLSH", t.Rows.Cast<DataRow>().Select(r => r["JHLSH"].ToString()).ToList());
             Ins_fk_new(dec, report);
         }
 
