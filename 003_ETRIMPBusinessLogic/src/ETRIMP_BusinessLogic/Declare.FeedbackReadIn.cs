@@ -27,6 +27,12 @@ namespace ETRIMP_BusinessLogic
         /// <summary>the key columns the rows are matched on</summary>
         public string[] Conditions { get { return frmNames; } }
 
+        /// <summary>the scores read for a filing sheet (Upd_BafbFk reads its first table: REPORT_NAME, Ent_TypeId, Score)</summary>
+        public DataSet TE_RESULTS { get { return ds; } }
+        /// <summary>the enterprise and its registration type the sheet was read for (the read's log line)</summary>
+        public string EntName { get; set; } = string.Empty;
+        public string EntTypeName { get; set; } = string.Empty;
+
         public string SelectCKBACol() { return tabMean; }
         public string GetTableName() { return tabName; }
         public string GetSqlName() { return dbfName; }

@@ -12,6 +12,24 @@ namespace DradaZo
             return dataOperate.ForIdataReader(strsql);
         }
 
+        /// <summary>the rows of a table that meet a condition the caller formats (WinYZQFKViewModel.7 Upd_BafbFk: TB_SCORE)</summary>
+        public DataSet GetDataByWhere(string table, string where)
+        {
+            return dataOperate.Query("select * from " + table + " where " + where);
+        }
+
+        /// <summary>a new score of an enterprise type (TB_SCORE: Ent_name, Score)</summary>
+        public void InsertScore(decimal score, string entName)
+        {
+            dataOperate.SqlExecuteNonQuery("insert into TB_SCORE (Ent_name, Score) values (?, ?)", new[] { entName ?? string.Empty, score.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+        }
+
+        /// <summary>the changed score of an enterprise type</summary>
+        public void UpdateScore(decimal score, string entName)
+        {
+            dataOperate.SqlExecuteNonQuery("update TB_SCORE set Score = ? where Ent_name = ?", new[] { score.ToString(System.Globalization.CultureInfo.InvariantCulture), entName ?? string.Empty });
+        }
+
         private readonly ZdsjMap zdsjMap = new ZdsjMap();
 
         /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.6: tx_zdsj_map.tx_name_zs(sheet))</summary>

@@ -13,6 +13,7 @@ using OnlineDeclarationAppAppBizLogic;
 using System.Xml;
 using System.IO;
 using System.Runtime.CompilerServices;
+using static ETRIMP_Common.CommonFunctions;
 
 namespace ZaltaVik.ViewModel
 {

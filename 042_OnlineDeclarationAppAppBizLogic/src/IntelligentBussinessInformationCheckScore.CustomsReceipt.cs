@@ -1,0 +1,25 @@
+// Members 014's customs-reply read (WinYZQFKViewModel.5 Read_SCNewXML) calls on this logic and that stand nowhere
+// in the repository, written from that caller: the rows of a reply table, and the statement re-saving one row's
+// converted code by its key (the caller collects them for UpdateNsbData).
+using System.Data;
+
+namespace OnlineDeclarationAppAppBizLogic
+{
+    public partial class IntelligentBussinessInformationCheckScore
+    {
+        /// <summary>the rows of a table, all of them when the condition is empty</summary>
+        public DataSet Get_All_By_Search(string table, string where)
+        {
+            string sql = "select * from " + table;
+            if (!string.IsNullOrEmpty(where))
+                sql += " where " + where;
+            return dao.Query(sql);
+        }
+
+        public string Update_sql(string table, string convencode, string key, string keyColumn)
+        {
+            return "update " + table + " set convencode = '" + (convencode ?? string.Empty).Trim().Replace("'", "''")
+                + "' where " + keyColumn + " = '" + (key ?? string.Empty).Replace("'", "''") + "'";
+        }
+    }
+}
