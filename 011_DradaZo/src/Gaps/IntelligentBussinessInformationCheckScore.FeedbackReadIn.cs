@@ -1,6 +1,8 @@
 // Members of the check-score logic that 014's feedback read-in (WinYZQFKViewModel pieces) calls and that stand
 // nowhere, written from their call sites.
+using System;
 using System.Data;
+using System.Linq;
 
 namespace DradaZo
 {
@@ -28,6 +30,31 @@ namespace DradaZo
         public void UpdateScore(decimal score, string entName)
         {
             dataOperate.SqlExecuteNonQuery("update TB_SCORE set Score = ? where Ent_name = ?", new[] { score.ToString(System.Globalization.CultureInfo.InvariantCulture), entName ?? string.Empty });
+        }
+
+        /// <summary>the column list of an insert of the table's rows (WinYZQFKViewModel.19 Update)</summary>
+        public string GetInsertColumns(DataTable dt)
+        {
+            return string.Join(",", dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+        }
+
+        /// <summary>the quoted values of a row, in column order, for that insert</summary>
+        public string GetInsertValues(DataRow dr)
+        {
+            return string.Join(",", dr.Table.Columns.Cast<DataColumn>().Select(c => dr[c] == DBNull.Value ? "NULL" : "'" + ToDBString(dr[c].ToString()) + "'"));
+        }
+
+        /// <summary>text put inside single quotes of a statement</summary>
+        public string ToDBString(string value)
+        {
+            return (value ?? string.Empty).Replace("'", "''");
+        }
+
+        /// <summary>a yes/no value as stored: "1" or "0"</summary>
+        public string ToDBBool(string value)
+        {
+            bool b;
+            return (value == "1" || (bool.TryParse(value, out b) && b)) ? "1" : "0";
         }
 
         private readonly ZdsjMap zdsjMap = new ZdsjMap();

@@ -1,7 +1,7 @@
 // Members of the feedback window's view model (WinYZQFKViewModel.cs) and of the list command that opens
 // it (ExemptionTaxViewModel.6: Initial, YZQFK) that stand nowhere in the repository, written from their
 // callers. The window's three commands run through 042's YZQFeedbackLogic (request, status, download);
-// the read-in of a downloaded file stands in the pieces still left out (.2-.24, see ZaltaVik.csproj).
+// 确定 then reads the downloaded file in (.2 ReadInAuditingFeedbackFile -> .3 FK_NewRead).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,7 +53,7 @@ namespace ZaltaVik.ViewModel
             });
         }
 
-        /// <summary>确定 (下载反馈): downloads the feedback file of this type (042 DownLoad_FK); FilePath holds it.</summary>
+        /// <summary>确定 (下载反馈): downloads the feedback file of this type (042 DownLoad_FK); FilePath holds it, and it is read in.</summary>
         private void DoDeclare(Window window)
         {
             string type = TheYzqFkTypeEnum.ToString();
@@ -80,6 +80,9 @@ namespace ZaltaVik.ViewModel
                     ZtText = t.Result[2];
                     IsDownLoadFinish = !string.IsNullOrEmpty(FilePath);
                     ZtVisibility = Visibility.Visible;
+                    // the downloaded file is read into the local tables (.2 ReadInAuditingFeedbackFile), off the UI thread
+                    if (IsDownLoadFinish)
+                        Task.Factory.StartNew(ReadInAuditingFeedbackFile);
                 }));
             });
         }

@@ -1,5 +1,5 @@
 // Members of WinYZQFKViewModel.5 (Read_SCNewXML, the read of a customs reply package that .3 FK_NewRead calls) and of
-// .12 (CmInfo_Cl) used there and declared nowhere, written from their uses. Built together with .5/.12.
+// .12 (CmInfo_Cl) and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.12/.19.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -127,6 +127,12 @@ namespace ZaltaVik.ViewModel
         public void xml_err_fq(Exception ex, string fileName)
         {
             LogService.WriteException(ex, "海关回执文件加载出错" + fileName);
+        }
+
+        /// <summary>the time stamp written with an update (WinYZQFKViewModel.19 Update)</summary>
+        private static string GetNow()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         /// <summary>
