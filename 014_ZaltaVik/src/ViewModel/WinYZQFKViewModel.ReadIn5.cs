@@ -1,5 +1,5 @@
 // Members of WinYZQFKViewModel.5 (Read_SCNewXML, the read of a customs reply package that .3 FK_NewRead calls) and of
-// .12 (CmInfo_Cl) and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.12/.19.
+// .11, .12 (CmInfo_Cl) and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.11/.12/.19.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,6 +12,12 @@ namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel
     {
+        // .11 (GetYzqXmlData, CmcodeMbClForXml) calls the two logics through fields named as their types
+        private readonly OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary FeedBackClassLibrary = new OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary();
+        private readonly DradaZo.IntelligentReportDataCheckLogic IntelligentReportDataCheckLogic = new DradaZo.IntelligentReportDataCheckLogic();
+        /// <summary>the kind of declaration read ("cus", "gz9110" ...); nothing in this program's version sets it</summary>
+        private string SblxEnum = string.Empty;
+
         /// <summary>
         /// reads one customs message file into the declare's data set: every element whose child elements are all
         /// leaves is a record (the message head and each body row), one row each; a field's tag becomes its column
