@@ -1,5 +1,5 @@
 // Members 014's customs-reply read (WinYZQFKViewModel.5 Read_SCNewXML) calls on this logic and that stand nowhere
-// in the repository, written from that caller: the rows of a reply table, and the statement re-saving one row's
+// in the repository, written from that caller (and the read-in's ShowException, .18): the rows of a reply table, and the statement re-saving one row's
 // converted code by its key (the caller collects them for UpdateNsbData).
 using System.Data;
 
@@ -14,6 +14,12 @@ namespace OnlineDeclarationAppAppBizLogic
             if (!string.IsNullOrEmpty(where))
                 sql += " where " + where;
             return dao.Query(sql);
+        }
+
+        /// <summary>logs a failed step of the feedback read-in under its message (WinYZQFKViewModel.18)</summary>
+        public static void ShowException(System.Exception e, string message)
+        {
+            ElraDor.LogTools.LogHelper.WriteLog(e, message);
         }
 
         public string Update_sql(string table, string convencode, string key, string keyColumn)

@@ -57,6 +57,42 @@ namespace DradaZo
             return (value == "1" || (bool.TryParse(value, out b) && b)) ? "1" : "0";
         }
 
+        // the import of a business-document XML (WinYZQFKViewModel.18 Upd_fk_rdxx_xml)
+
+        /// <summary>the stored record of a table (all its rows, or those meeting the condition)</summary>
+        public DataSet GetMEM_XML(string table, string where)
+        {
+            return dataOperate.Query("select * from " + table + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where));
+        }
+
+        /// <summary>the last number stored in a column of a table ("" when none)</summary>
+        public string GetPtrOdsNumber(string table, string column, string where)
+        {
+            DataSet ds = dataOperate.Query("select max(" + column + ") from " + table + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where));
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString().Trim() : string.Empty;
+        }
+
+        /// <summary>a six-character serial made from a time text (its last six characters); step: the read passes -1 and it is not used</summary>
+        public string GetSerialNumber(string timeText, int step)
+        {
+            timeText = timeText ?? string.Empty;
+            return timeText.Length >= 6 ? timeText.Substring(timeText.Length - 6) : timeText.PadLeft(6, '0');
+        }
+
+        /// <summary>the first value of a field in a table under the given conditions (empty ones are skipped), "" when none</summary>
+        public string GetFieldValue(string field, string table, string[] conditions)
+        {
+            string where = string.Join(" and ", (conditions ?? new string[0]).Where(c => !string.IsNullOrWhiteSpace(c)));
+            DataSet ds = dataOperate.Query("select " + field + " from " + table + (where.Length == 0 ? string.Empty : " where " + where));
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : string.Empty;
+        }
+
+        /// <summary>the work status message of a finished step, written to the log</summary>
+        public void HandleWorkflowToolbarMessage(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+
         private readonly ZdsjMap zdsjMap = new ZdsjMap();
 
         /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.6: tx_zdsj_map.tx_name_zs(sheet))</summary>

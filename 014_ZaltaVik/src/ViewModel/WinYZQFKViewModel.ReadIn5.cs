@@ -1,5 +1,5 @@
 // Members of WinYZQFKViewModel.5 (Read_SCNewXML, the read of a customs reply package that .3 FK_NewRead calls) and of
-// .11, .12 (CmInfo_Cl) and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.11/.12/.19.
+// .11, .12 (CmInfo_Cl), .17 and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.11/.12/.17/.19.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -17,6 +17,18 @@ namespace ZaltaVik.ViewModel
         private readonly DradaZo.IntelligentReportDataCheckLogic IntelligentReportDataCheckLogic = new DradaZo.IntelligentReportDataCheckLogic();
         /// <summary>the kind of declaration read ("cus", "gz9110" ...); nothing in this program's version sets it</summary>
         private string SblxEnum = string.Empty;
+
+        // .17 (the year feedback statements of the czqk/cfqk tables)
+        /// <summary>the 调查员 code the statements are limited to; nothing in this program's version sets it (the statement then takes @xdm)</summary>
+        private string WithDcyXdm = string.Empty;
+        /// <summary>the item column of the period being fed back; nothing in this program's version sets it</summary>
+        private string col_sb_ym = string.Empty;
+
+        /// <summary>leaves an item of the czqk sum out of the statement: its column counts as 0</summary>
+        private static string HandleCzqkItemCode(string tabName, string item, string sql)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(sql, @"\b" + item + @"\b", "0");
+        }
 
         /// <summary>
         /// reads one customs message file into the declare's data set: every element whose child elements are all
