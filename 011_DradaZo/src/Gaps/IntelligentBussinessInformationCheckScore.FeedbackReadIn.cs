@@ -93,6 +93,21 @@ namespace DradaZo
             System.Diagnostics.Trace.WriteLine(message);
         }
 
+        // the period feedback (WinYZQFKViewModel.16)
+
+        /// <summary>the number of rows of a table (under the condition, when one is given)</summary>
+        public int Sel_Count(string table, string where)
+        {
+            DataSet ds = dataOperate.Query("select count(*) from " + table + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where));
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? Convert.ToInt32(ds.Tables[0].Rows[0][0]) : 0;
+        }
+
+        /// <summary>the system notices (mdt_sysinf_yd) of the period sent, matched on the given column</summary>
+        public DataSet GetStaticData_SendPromptInformation(string sbym, string column)
+        {
+            return dataOperate.SqlQuery("select * from mdt_sysinf_yd where " + column + " = ?", new[] { sbym ?? string.Empty });
+        }
+
         private readonly ZdsjMap zdsjMap = new ZdsjMap();
 
         /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.6: tx_zdsj_map.tx_name_zs(sheet))</summary>

@@ -1,5 +1,5 @@
-// The intelligence-item update of 014's feedback read-in (WinYZQFKViewModel.12 UpdateXxbqCheck) calls these two
-// members, which stand nowhere in the repository; written from that caller. The item table xxbq_check marks each
+// The intelligence-item update of 014's feedback read-in (WinYZQFKViewModel.12 UpdateXxbqCheck) and its time stamp
+// (.16 GetNow) call these members, which stand nowhere in the repository; written from that caller. The item table xxbq_check marks each
 // item the read added (flag 'I') or changed (flag 'U'); the notice goes to the system notices (mdt_sysinf_yd,
 // which ReadSystemMessageData shows). Table and column names chosen plainly: nothing in the code reveals them.
 using System;
@@ -20,6 +20,13 @@ namespace DradaZo
         {
             dataOperate.SqlExecuteNonQuery("insert into mdt_sysinf_yd (msgtype, content, addtime) values (?, ?, ?)",
                 new[] { type ?? string.Empty, text ?? string.Empty, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+        }
+
+        /// <summary>a single value from the database: "GetNow" is the database's current time, any other text is selected as given</summary>
+        public object Sel_Scalar(string what)
+        {
+            DataSet ds = dataOperate.Query("select " + (what == "GetNow" ? "datetime('now','localtime')" : what));
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : string.Empty;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Members of WinYZQFKViewModel.5 (Read_SCNewXML, the read of a customs reply package that .3 FK_NewRead calls) and of
-// .11, .12 (CmInfo_Cl), .17 and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.11/.12/.17/.19.
+// .11, .12 (CmInfo_Cl), .16, .17 and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.11/.12/.16/.17/.19.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -147,10 +147,10 @@ namespace ZaltaVik.ViewModel
             LogService.WriteException(ex, "海关回执文件加载出错" + fileName);
         }
 
-        /// <summary>the time stamp written with an update (WinYZQFKViewModel.19 Update)</summary>
-        private static string GetNow()
+        /// <summary>.16 Zs_dyfk_cl: the result view of a period feedback (the tables and counts)</summary>
+        private void lJhKMG8JD()
         {
-            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            ShowFeedbackResult();
         }
 
         /// <summary>
