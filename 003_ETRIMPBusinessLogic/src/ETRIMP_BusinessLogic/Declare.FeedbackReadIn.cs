@@ -33,6 +33,18 @@ namespace ETRIMP_BusinessLogic
         public string EntName { get; set; } = string.Empty;
         public string EntTypeName { get; set; } = string.Empty;
 
+        /// <summary>the rows of the table that carry a check error (a non-empty 错误信息; 0 when the table has no such column)</summary>
+        public int GetErrorCount()
+        {
+            if (ds == null || ds.Tables.Count == 0 || !ds.Tables[0].Columns.Contains("错误信息"))
+                return 0;
+            int n = 0;
+            foreach (DataRow dr in ds.Tables[0].Rows)
+                if (dr.RowState != DataRowState.Deleted && dr["错误信息"].ToString().Trim().Length > 0)
+                    n++;
+            return n;
+        }
+
         public string SelectCKBACol() { return tabMean; }
         public string GetTableName() { return tabName; }
         public string GetSqlName() { return dbfName; }

@@ -22,6 +22,18 @@ namespace ElraDor.Helper
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        /// <summary>the work status a view model shows (014's feedback read-in: UpdateStatus(text, LayoutStatus))</summary>
+        public string LayoutStatusText { get; private set; }
+        public LayoutStatus CurrentLayoutStatus { get; private set; }
+
+        protected void UpdateStatus(string text, LayoutStatus status)
+        {
+            LayoutStatusText = text;
+            CurrentLayoutStatus = status;
+            OnPropertyChanged(nameof(LayoutStatusText));
+            OnPropertyChanged(nameof(CurrentLayoutStatus));
+        }
+
         public void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             OnPropertyChanged(propertyName);

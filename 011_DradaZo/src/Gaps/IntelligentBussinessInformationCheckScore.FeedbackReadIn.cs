@@ -108,6 +108,12 @@ namespace DradaZo
             return dataOperate.SqlQuery("select * from mdt_sysinf_yd where " + column + " = ?", new[] { sbym ?? string.Empty });
         }
 
+        /// <summary>the rows of a table of the inspection feedback (WinYZQFKViewModel.15), all when the condition is empty</summary>
+        public DataSet GetData(string table, string where)
+        {
+            return dataOperate.Query("select * from " + table + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where));
+        }
+
         private readonly ZdsjMap zdsjMap = new ZdsjMap();
 
         /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.6: tx_zdsj_map.tx_name_zs(sheet))</summary>

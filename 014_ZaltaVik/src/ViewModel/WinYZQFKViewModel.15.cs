@@ -1,3 +1,4 @@
+using LogHelper = ElraDor.LogTools.LogHelper;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ElraDor.Helper;
