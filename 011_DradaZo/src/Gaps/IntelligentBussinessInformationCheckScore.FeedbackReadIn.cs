@@ -114,6 +114,64 @@ namespace DradaZo
             return dataOperate.Query("select * from " + table + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where));
         }
 
+        // the reply's write-back (WinYZQFKViewModel.4 Read_XML_SC, CheckSysInfo): the registered system row (Sysinf), the
+        // SC waybill records and the warehouse object data (dataBeans); tables chosen plainly where nothing names them
+
+        /// <summary>the warehouse object data the write-back changed (the rows of the feedback list, SaddFKList)</summary>
+        public DataSet dataBeans { get; private set; }
+
+        /// <summary>registers the reply's waybill type and number on the system row</summary>
+        public void SC_Create(string ydlx, string ydh)
+        {
+            dataOperate.SqlExecuteNonQuery("update Sysinf set YDLX = ?, YDH = ?", new[] { ydlx ?? string.Empty, ydh ?? string.Empty });
+        }
+
+        /// <summary>the number of packing-ratio rows meeting the condition</summary>
+        public int Query_PackingRatio(string table, string where)
+        {
+            return Sel_Count(table, where);
+        }
+
+        public void Create_SC_PackingRatio(string js, string cdh, string flag)
+        {
+            dataOperate.SqlExecuteNonQuery("insert into SC_PackingRatio (JS, CDH, flag) values (?, ?, ?)", new[] { js ?? string.Empty, cdh ?? string.Empty, flag ?? string.Empty });
+        }
+
+        /// <summary>keeps the waybill of a reply without goods (SC_EmptyYunDan: kind, YDH), once</summary>
+        public void AddOrUpdateEmptyYunDan(string kind, string ydh)
+        {
+            if (string.IsNullOrEmpty(ydh))
+                return;
+            dataOperate.SqlExecuteNonQuery("delete from SC_EmptyYunDan where kind = ? and YDH = ?", new[] { kind ?? string.Empty, ydh });
+            dataOperate.SqlExecuteNonQuery("insert into SC_EmptyYunDan (kind, YDH) values (?, ?)", new[] { kind ?? string.Empty, ydh });
+        }
+
+        /// <summary>stores where the reply's original files are (CDRexxTB: path, time), replacing the stored one</summary>
+        public void AddOrUpdateCDRexxTB(string path)
+        {
+            dataOperate.ExecuteSql("delete from CDRexxTB");
+            dataOperate.SqlExecuteNonQuery("insert into CDRexxTB (path, addtime) values (?, ?)", new[] { path ?? string.Empty, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+        }
+
+        /// <summary>海关许可证状态的回写: the licence status the feedback reports for the licence number</summary>
+        public void UpdateLicenceStatus(string licenceNo, string licenceStatus)
+        {
+            dataOperate.SqlExecuteNonQuery("update Sysinf set LicenceStatus = ? where LicenceNo = ?", new[] { licenceStatus ?? string.Empty, licenceNo ?? string.Empty });
+        }
+
+        /// <summary>reads the feedback list (fkxq) into dataBeans; true when it holds rows</summary>
+        public bool SaddFKList()
+        {
+            dataBeans = dataOperate.Query("select * from fkxq");
+            return dataBeans != null && dataBeans.Tables.Count > 0 && dataBeans.Tables[0].Rows.Count > 0;
+        }
+
+        /// <summary>the device number, card and version of the declaration machine become the registered ones</summary>
+        public void UpdateSysinf(string deviceId, string card, string version)
+        {
+            dataOperate.SqlExecuteNonQuery("update Sysinf set DeviceId = ?, CardNo = ?, Ver = ?", new[] { deviceId ?? string.Empty, card ?? string.Empty, version ?? string.Empty });
+        }
+
         private readonly ZdsjMap zdsjMap = new ZdsjMap();
 
         /// <summary>the sheet -> local table map of the read-in (WinYZQFKViewModel.6: tx_zdsj_map.tx_name_zs(sheet))</summary>

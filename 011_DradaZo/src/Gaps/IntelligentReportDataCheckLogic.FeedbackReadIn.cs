@@ -28,5 +28,11 @@ namespace DradaZo
             DataSet ds = dataOperate.Query("select " + (what == "GetNow" ? "datetime('now','localtime')" : what));
             return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : string.Empty;
         }
+
+        /// <summary>the rows of a query as entities (WinYZQFKViewModel.4: the system extension rows SysinfKZ)</summary>
+        public System.Collections.Generic.IList<T> QueryData<T>(string sql)
+        {
+            return dataOperate.QueryData<T>(sql);
+        }
     }
 }
