@@ -67,7 +67,10 @@ namespace ZaltaVik.ViewModel
                     {
                         dt.Columns.Add(column, typeof(string));
                     }
-                    dr[column] = field.InnerText.Trim();
+                    string text = field.InnerText.Trim();
+                    Type type = dt.Columns[column].DataType;
+                    dr[column] = type == typeof(string) ? (object)text
+                        : text.Length == 0 ? DBNull.Value : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 dt.Rows.Add(dr);
             }
@@ -78,8 +81,8 @@ namespace ZaltaVik.ViewModel
         }
 
         /// <summary>
-        /// saves the rows read for one table to the local table of the same name (Update_vfp: parameterised inserts);
-        /// rows of a declaration (srccode given) carry its srccode. A line per table written goes to the read's log.
+        /// saves the rows read for one table to the local table of the same name (Update_vfp: parameterised inserts),
+        /// made from the read's columns when missing; rows of a declaration (srccode given) carry its srccode. A line per table written goes to the read's log.
         /// </summary>
         public void Ins_fk_new(Declare dec, StringBuilder strMsg, string srccode)
         {
@@ -105,6 +108,10 @@ namespace ZaltaVik.ViewModel
                         }
                     }
                 }
+                // the read clears a reply's tables before saving it (Del_sql_tab drops them): a missing table is made
+                // again from the columns read
+                readInData.ExecuteSql("create table if not exists " + dec.DataTableName + " ("
+                    + string.Join(", ", dt.Columns.Cast<DataColumn>().Select(c => "\"" + c.ColumnName + "\"")) + ")");
                 Update_vfp(dt, dec.DataTableName, ref written, false, "");
                 if (written)
                 {
