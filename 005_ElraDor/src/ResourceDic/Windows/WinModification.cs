@@ -273,6 +273,41 @@ namespace ElraDor.ResourceDic.Windows
             set { SaveAndContinueVisibility = value; }
         }
 
+        /// <summary>The save button's visibility under the name the risk-control openers use (SaveVisibility)</summary>
+        public Visibility SaveBtnVisibility
+        {
+            get { return SaveVisibility; }
+            set { SaveVisibility = value; }
+        }
+
+        /// <summary>The check (audit) button: the dialog's first extra button (ButtonOneVisibility)</summary>
+        public Visibility CheckBtnVisibility
+        {
+            get { return ButtonOneVisibility; }
+            set { ButtonOneVisibility = value; }
+        }
+
+        /// <summary>The save-and-add button (SaveAndContinueVisibility)</summary>
+        public Visibility AddVisibility
+        {
+            get { return SaveAndContinueVisibility; }
+            set { SaveAndContinueVisibility = value; }
+        }
+
+        /// <summary>The import button: the dialog's second extra button (ButtonTwoVisibility)</summary>
+        public Visibility ImportButtonVisibility
+        {
+            get { return ButtonTwoVisibility; }
+            set { ButtonTwoVisibility = value; }
+        }
+
+        /// <summary>The dialog's state (WinState) under the name the risk-control openers use</summary>
+        public WinModificationState ModificationState
+        {
+            get { return WinState; }
+            set { WinState = value; }
+        }
+
         /// <summary>Sets the dialog's state (WinState)</summary>
         public void SetModificationState(WinModificationState state)
         {
@@ -292,6 +327,16 @@ namespace ElraDor.ResourceDic.Windows
         /// </summary>
         public static readonly DependencyProperty WinStateProperty =
             DependencyProperty.Register("WinState", typeof(WinModificationState), typeof(WinModification), new FrameworkPropertyMetadata(WinModificationState.Modity, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, WinStatePropertyChanged));
+
+        /// <summary>明细区的可见性 (the taxable-services openers show it: DetailVisibility = Visible)</summary>
+        public Visibility DetailVisibility
+        {
+            get { return (Visibility)GetValue(DetailVisibilityProperty); }
+            set { SetValue(DetailVisibilityProperty, value); }
+        }
+
+        public static readonly DependencyProperty DetailVisibilityProperty =
+            DependencyProperty.Register("DetailVisibility", typeof(Visibility), typeof(WinModification), new UIPropertyMetadata(Visibility.Collapsed));
 
         public Visibility IsAddIcoVisibility
         {
