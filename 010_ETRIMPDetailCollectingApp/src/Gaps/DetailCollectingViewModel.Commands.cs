@@ -539,6 +539,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddSCExport(), scExportVm, row);
                 return;
             }
+            if (AsEntity is DetailEntities.SC.cksh_info)
+            {
+                AddUpdSCCkshInfoViewModel scCkshVm = new AddUpdSCCkshInfoViewModel();
+                scCkshVm.isDeclare = IsDeclare;
+                OpenDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row);
+                return;
+            }
             if (AsEntity is DetailEntities.SC.bnsh_info)
             {
                 AddUpdSCBnshInfoViewModel scBnshVm = new AddUpdSCBnshInfoViewModel();

@@ -17,7 +17,7 @@ namespace DetailEntities.SC
         private string _inv_no;
         private string _jhfscode;
         private string _jhfsname;
-        private DateTime? _jxs_date;
+        private DateTime _jxs_date;
         private decimal _rmb_amt;
         private string _sb_flag;
         private string _sb_no;
@@ -41,7 +41,7 @@ namespace DetailEntities.SC
         public string inv_no { get { return _inv_no; } set { _inv_no = value; this.NotifyPropertyChanged("inv_no"); } }
         public string jhfscode { get { return _jhfscode; } set { _jhfscode = value; this.NotifyPropertyChanged("jhfscode"); } }
         public string jhfsname { get { return _jhfsname; } set { _jhfsname = value; this.NotifyPropertyChanged("jhfsname"); } }
-        public DateTime? jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
+        public DateTime jxs_date { get { return _jxs_date; } set { _jxs_date = value; this.NotifyPropertyChanged("jxs_date"); } }
         public decimal rmb_amt { get { return _rmb_amt; } set { _rmb_amt = value; this.NotifyPropertyChanged("rmb_amt"); } }
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }
         public string sb_no { get { return _sb_no; } set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); } }

@@ -409,8 +409,86 @@ namespace ETRIMP_DetailCollectingApp.Model
             }
         }
 
-
-  
+        // names and texts the SC receipt dialog (AddUpdSCCkshInfoViewModel) reads: P_ = property/field names, C_ = tables,
+        // columns, formats and messages, each as the WM twin dialog (AddUpdCkshInfoViewModel) writes it at the same place
+        public const string P_DataEntity = "DataEntity";
+        public const string P_wMCkshISError = "ErroEntity";
+        public const string P_BottomCollectionBicode = "BottomCollectionBicode";
+        public const string P_bicode = "BottomCollectionSelectedItemBicode";
+        public const string P_BottomCollectionShBicode = "BottomCollectionShBicode";
+        public const string P_sh_bicode = "BottomCollectionSelectedItemShBicode";
+        public const string P_BottomCollectionJhfscode = "BottomCollectionJhfscode";
+        public const string P_jhfscode = "BottomCollectionSelectedItemJhfscode";
+        public const string P_jxsdate = "TextJxsDate";
+        public const string P_shdate = "TextShDate";
+        public const string C_tableName = "cksh_info";
+        public const string C_entityName = "cksh_info";
+        public const string C_keyFiled = "cksh_ID";
+        public const string C_entitiesConfig = "cksh_info";
+        public const string C_jxsdate = "jxs_date";
+        public const string P_sb_no = "sb_no";
+        public const string C_invno = "inv_no";
+        public const string P_bgd_no = "bgd_no";
+        public const string C_bicode = "bicode";
+        public const string C_biname = "biname";
+        public const string P_yb_hl = "yb_hl";
+        public const string P_continueField07 = "yb_amt";
+        public const string P_continueField08 = "rmb_amt";
+        public const string C_jhfscode = "jhfscode";
+        public const string C_jhfsname = "jhfsname";
+        public const string P_continueField11 = "sh_date";
+        public const string P_continueField12 = "sb_ym";
+        public const string C_shbicode = "sh_bicode";
+        public const string P_continueField14 = "sh_biname";
+        public const string P_continueField15 = "sh_yb_amt";
+        public const string P_continueField16 = "sh_yb_hl";
+        public const string P_continueField17 = "sh_rmb_amt";
+        public const string P_continueField18 = "sb_flag";
+        public const string P_continueField19 = "flag";
+        public const string P_continueField20 = "cksh_ID";
+        public const string P_yb_amt = "yb_amt";
+        public const string P_rmb_amt = "rmb_amt";
+        public const string P_sh_yb_amt = "sh_yb_amt";
+        public const string P_sh_rmb_amt = "sh_rmb_amt";
+        public const string C_ShPrice = "sh_yb_hl";
+        public const string C_displayFormat = "yyyyMM";
+        public const string C_dateFormat = "yyyy-MM";
+        public const string C_defaultDate = "1970-01";
+        public const string C_guidFormat = "D";
+        public const string C_nyyyError = "申报年月格式不正确，正确格式为年年年年月月!\r\n";
+        public const string C_submitSbym = "申报年月不能大于当前年月：{0}\r\n";
+        public const string C_bgdStandardError = "报关单号长度不能小于21位!";
+        public const string C_bgdSuffix = "BG";
+        public const string C_bgdSuffixError = "报关单号格式不正确!";
+        public const string C_bgdFormatError = "报关单号校验位不正确!";
+        public const string C_collectnumberError = "报关点编码已经存在,不能插入";
+        public const string C_shhxFlag = "hx_status";
+        public const string C_shhxJxsdate = "jxs_date";
+        public const string C_shhxMarkA = "1";
+        public const string C_shhxMarkB = "2";
+        public const string C_notckshshhx = "此申报年月尚未审核";
+        public const string C_bgdNotInQqsq = "报关单不在签报上报中";
+        public const string C_notcksh = "报关单中没有此报关单号";
+        public const string C_tableBizhongHL = "sys_bicode_hl";
+        public const string C_hlYbhl = "hl";
+        public const string C_ybhl = "bot_hl";
+        public const string C_kjhlSection = "出口币制汇率超出范围，应在 ";
+        public const string C_shKjhlSection = "申报币制汇率超出范围，应在 ";
+        public const string C_kjhlUnder = " 至 ";
+        public const string C_kjhlLast = " 之间！\r\n";
+        public const string C_sbHLBiCodeAlert = "人民币金额与外币金额*汇率/100不一致！\r\n";
+        public const string C_shsbHLBiCodeAlert = "申报人民币金额与申报外币金额*汇率/100不一致！\r\n";
+        public const string C_nyyy = "declare_info";
+        public const string C_navigName = "sb_ym='{0}'";
+        public const string C_ycgc = "该申报年月已经申报，不能再录入！";
+        public const string C_ybamtError = "出口外币金额必须大于0!";
+        public const string C_ybhlError = "出口币制汇率必须大于0!";
+        public const string C_shybhlError = "申报币制汇率必须大于0!";
+        public const string C_rmbamtError = "人民币金额必须大于0!";
+        public const string C_shybamtError = "申报外币金额必须大于0!";
+        public const string C_shrmbamtError = "申报人民币金额必须大于0!";
+        public const string C_submitflag = "0";
+        public const string C_lostFocusError = "表头类扩展出错";
     }
 
 

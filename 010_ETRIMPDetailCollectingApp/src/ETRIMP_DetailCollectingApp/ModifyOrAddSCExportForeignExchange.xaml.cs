@@ -1,0 +1,15 @@
+using ElraDor.ResourceDic.Windows;
+
+namespace ETRIMP_DetailCollectingApp
+{
+    /// <summary>
+    /// SC receipt (cksh_info) add/modify window (its XAML stands nowhere; the main screen's modify opens it with an AddUpdSCCkshInfoViewModel).
+    /// </summary>
+    public partial class ModifyOrAddSCExportForeignExchange : WinModification
+    {
+        public ModifyOrAddSCExportForeignExchange()
+        {
+            InitializeComponent();
+        }
+    }
+}
