@@ -523,8 +523,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             if (AsEntity is DetailEntities.SC.hwcksb_info)
             {
-                // the SC export dialog's constructor reads its code lists from the database; a failure is logged and shown
-                ModifyOrAddSCExportViewModel scExportVm;
+                // the SC export dialog's constructor reads its currency list by a server query name; where that
+                // fails (the local database) it is logged and the row is edited in the plain modify window below
+                ModifyOrAddSCExportViewModel scExportVm = null;
                 try
                 {
                     scExportVm = new ModifyOrAddSCExportViewModel();
@@ -532,19 +533,33 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 catch (Exception ex)
                 {
                     CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddSCExportViewModel");
-                    MessageBox.Show(ex.Message, ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                }
+                if (scExportVm != null)
+                {
+                    scExportVm.isDeclare = IsDeclare;
+                    OpenDialog(new ModifyOrAddSCExport(), scExportVm, row);
                     return;
                 }
-                scExportVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddSCExport(), scExportVm, row);
-                return;
             }
             if (AsEntity is DetailEntities.SC.cksh_info)
             {
-                AddUpdSCCkshInfoViewModel scCkshVm = new AddUpdSCCkshInfoViewModel();
-                scCkshVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row);
-                return;
+                // the receipt dialog's constructor reads its code tables; where that fails it is logged and the row
+                // is edited in the plain modify window below
+                AddUpdSCCkshInfoViewModel scCkshVm = null;
+                try
+                {
+                    scCkshVm = new AddUpdSCCkshInfoViewModel();
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, "AddUpdSCCkshInfoViewModel");
+                }
+                if (scCkshVm != null)
+                {
+                    scCkshVm.isDeclare = IsDeclare;
+                    OpenDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row);
+                    return;
+                }
             }
             if (AsEntity is DetailEntities.SC.bnsh_info)
             {
