@@ -183,5 +183,8 @@ namespace ElraDor.ViewModel
         /// <summary>The notice text and state under the names 016's trade feedback sets.</summary>
         public string PromptMessage { get { return Text; } set { Text = value; } }
         public ShowState showstate { get { return ShowState; } set { ShowState = value; } }
+
+        /// <summary>The notice text under the name 034's add-company dialog sets.</summary>
+        public string Msg { get { return Text; } set { Text = value; } }
     }
 }

@@ -80,6 +80,13 @@ namespace Entities.WM.WZFEntities
         /// </summary>
         public zfrdxx_info() { }
 
+        /// <summary>
+        /// The contact mobile and the certification details the add-company dialog (034 RCAddCompanyViewModel)
+        /// fills from the web query; fields, so the property-driven table mapping stays as it was.
+        /// </summary>
+        public string SJH, jkrdsj, jkrdsfyqrk, zgtianbiaoflag, jkryxdppsj, zgjcjgname, zdjg, slfyqk, jyzzcj, slyqsm, jsxkzh,
+            ghsdqbxjb, ydwgyljbcs, ydwgyljffsz, slzchszjfyy, jianguanzhongdian, zgjsrq, sfrwfzglzcx, scyypsfytscq, jkrdyj, slqs, jyzk, jsxkzbz, slnd;
+
 
         #region field
         /// <summary>

@@ -52,7 +52,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
 				// An Error key means the query failed; its value is shown as the hint text and
 				// nothing further runs.
-				if (UrlDic.ContainsKey(ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error))
+				if (UrlDic.ContainsKey(ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error.ToString()))
 				{
 					IsSearching = false;
 					App.Current.Dispatcher.Invoke(new Action(() =>
@@ -60,14 +60,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 						WinLowerRightMsg wM = new WinLowerRightMsg(true);
 						LowerRightMsgViewModel vM = new LowerRightMsgViewModel();
 						vM.ShowState = ShowState.Hint;
-						vM.Msg = Convert.ToString(UrlDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error]);
+						vM.Msg = Convert.ToString(UrlDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error.ToString()]);
 						wM.DataContext = vM;
 						wM.Show();
 					}));
 					return;
 				}
 
-				Dictionary<string, string> urls = (Dictionary<string, string>)UrlDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Data];
+				Dictionary<string, string> urls = (Dictionary<string, string>)UrlDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Data.ToString()];
 				// A reply without an entry for SearchText counts as no result.
 				if (!urls.ContainsKey(SearchText))
 				{
@@ -117,21 +117,21 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 					ResultDic = _bizLogic.QueryWebRiskQyInfo(search, ETRIMP_Common.CommonEnum.GhsType.GetHtml);
 				}
 
-				if (ResultDic.ContainsKey(ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error))
+				if (ResultDic.ContainsKey(ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error.ToString()))
 				{
 					App.Current.Dispatcher.Invoke(new Action(() =>
 					{
 						WinLowerRightMsg wM = new WinLowerRightMsg(true);
 						LowerRightMsgViewModel vM = new LowerRightMsgViewModel();
 						vM.ShowState = ShowState.Hint;
-						vM.Msg = Convert.ToString(ResultDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error]);
+						vM.Msg = Convert.ToString(ResultDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Error.ToString()]);
 						wM.DataContext = vM;
 						wM.Show();
 					}));
 					return;
 				}
 
-                Dictionary<string, ghs> boss = (Dictionary<string, ghs>)ResultDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Data];
+                Dictionary<string, ghs> boss = (Dictionary<string, ghs>)ResultDic[ETRIMP_Common.CommonEnum.GhsResultCommonEnum.Data.ToString()];
                 if (boss.ContainsKey(SearchText))
                 {
 					// Queued without waiting; the method may return before these fields are

@@ -25,108 +25,108 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 #region 企业基本信息
                 //统一社会信用代码  
-                _filedsInfo[Fields.QYJBXX_TYSHXYDM][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_TYSHXYDM][Fields.READONLY] = "false";
 
                 //企业法人姓名
-                _filedsInfo[Fields.QYJBXX_QYFRXM][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_QYFRXM][Fields.READONLY] = "false";
 
                 //手机号
-                _filedsInfo[Fields.QYJBXX_SJH][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_SJH][Fields.READONLY] = "false";
 
                 //企业法人证件号
-                _filedsInfo[Fields.QYJBXX_QYFRZJH][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_QYFRZJH][Fields.READONLY] = "false";
 
                 //领导姓名
-                _filedsInfo[Fields.QYJBXX_LDXM][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_LDXM][Fields.READONLY] = "false";
 
                 //领导电话
-                _filedsInfo[Fields.QYJBXX_LDDH][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_LDDH][Fields.READONLY] = "false";
 
                 //办事员姓名
-                _filedsInfo[Fields.QYJBXX_BSYXM][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_BSYXM][Fields.READONLY] = "false";
 
                 //办事员电话
-                _filedsInfo[Fields.QYJBXX_BSYDH][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_BSYDH][Fields.READONLY] = "false";
 
                 //邮箱
-                _filedsInfo[Fields.QYJBXX_YX][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_YX][Fields.READONLY] = "false";
 
                 //企业类型
-                _filedsInfo[Fields.QYJBXX_QYLX][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_QYLX][Fields.READONLY] = "false";
 
                 //纳税人资格
-                _filedsInfo[Fields.QYJBXX_NSRZG][Fields.READONLY] = false;
+                _filedsInfo[Fields.QYJBXX_NSRZG][Fields.READONLY] = "false";
                 #endregion
 
                 #region 结算卡账户信息
                 //开户行所在地
-                _filedsInfo[Fields.JSKZHXX_KHHSZD][Fields.READONLY] = false;
+                _filedsInfo[Fields.JSKZHXX_KHHSZD][Fields.READONLY] = "false";
 
                 //开户行
-                _filedsInfo[Fields.JSKZHXX_KHH][Fields.READONLY] = false;
+                _filedsInfo[Fields.JSKZHXX_KHH][Fields.READONLY] = "false";
 
                 //开户银行省市
-                _filedsInfo[Fields.JSKZHXX_KHYHSS][Fields.READONLY] = false;
+                _filedsInfo[Fields.JSKZHXX_KHYHSS][Fields.READONLY] = "false";
 
                 //结算银行类型（他行）
-                _filedsInfo[Fields.JSKZHXX_JSYHLX][Fields.READONLY] = false;
+                _filedsInfo[Fields.JSKZHXX_JSYHLX][Fields.READONLY] = "false";
 
                 //银行账户名称
-                _filedsInfo[Fields.JSKZHXX_YHZHMC][Fields.READONLY] = false;
+                _filedsInfo[Fields.JSKZHXX_YHZHMC][Fields.READONLY] = "false";
                 #endregion
             }
             else
             {
                 #region 企业基本信息
                 //统一社会信用代码  
-                _filedsInfo[Fields.QYJBXX_TYSHXYDM][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_TYSHXYDM][Fields.READONLY] = "true";
 
                 //企业法人姓名
-                _filedsInfo[Fields.QYJBXX_QYFRXM][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_QYFRXM][Fields.READONLY] = "true";
 
                 //手机号
-                _filedsInfo[Fields.QYJBXX_SJH][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_SJH][Fields.READONLY] = "true";
 
                 //企业法人证件号
-                _filedsInfo[Fields.QYJBXX_QYFRZJH][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_QYFRZJH][Fields.READONLY] = "true";
 
                 //领导姓名
-                _filedsInfo[Fields.QYJBXX_LDXM][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_LDXM][Fields.READONLY] = "true";
 
                 //领导电话
-                _filedsInfo[Fields.QYJBXX_LDDH][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_LDDH][Fields.READONLY] = "true";
 
                 //办事员姓名
-                _filedsInfo[Fields.QYJBXX_BSYXM][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_BSYXM][Fields.READONLY] = "true";
 
                 //办事员电话
-                _filedsInfo[Fields.QYJBXX_BSYDH][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_BSYDH][Fields.READONLY] = "true";
 
                 //邮箱
-                _filedsInfo[Fields.QYJBXX_YX][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_YX][Fields.READONLY] = "true";
 
                 //企业类型
-                _filedsInfo[Fields.QYJBXX_QYLX][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_QYLX][Fields.READONLY] = "true";
 
                 //纳税人资格
-                _filedsInfo[Fields.QYJBXX_NSRZG][Fields.READONLY] = true;
+                _filedsInfo[Fields.QYJBXX_NSRZG][Fields.READONLY] = "true";
                 #endregion
 
                 #region 结算卡账户信息
                 //开户行所在地
-                _filedsInfo[Fields.JSKZHXX_KHHSZD][Fields.READONLY] = true;
+                _filedsInfo[Fields.JSKZHXX_KHHSZD][Fields.READONLY] = "true";
 
                 //开户行
-                _filedsInfo[Fields.JSKZHXX_KHH][Fields.READONLY] = true;
+                _filedsInfo[Fields.JSKZHXX_KHH][Fields.READONLY] = "true";
 
                 //开户银行省市
-                _filedsInfo[Fields.JSKZHXX_KHYHSS][Fields.READONLY] = true;
+                _filedsInfo[Fields.JSKZHXX_KHYHSS][Fields.READONLY] = "true";
 
                 //是否他行
-                _filedsInfo[Fields.JSKZHXX_KHYHLX][Fields.READONLY] = true;
+                _filedsInfo[Fields.JSKZHXX_KHYHLX][Fields.READONLY] = "true";
 
                 //银行账户名称
-                _filedsInfo[Fields.JSKZHXX_YHZHMC][Fields.READONLY] = true;
+                _filedsInfo[Fields.JSKZHXX_YHZHMC][Fields.READONLY] = "true";
                 #endregion
             }
         }
