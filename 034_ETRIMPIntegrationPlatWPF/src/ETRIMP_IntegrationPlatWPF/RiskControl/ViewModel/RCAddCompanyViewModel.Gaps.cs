@@ -126,6 +126,40 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             set { DataEntity.ywlx = value; RaisePropertyChanged("DataEntity"); }
         }
 
+        /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
+        public Entities.ParentClass EntityModel => DataEntity;
+
+        private int _selectedTabIndex;
+        /// <summary>The tab shown (the customer page's openers choose it)</summary>
+        public int SelectedTabIndex
+        {
+            get => _selectedTabIndex;
+            set { _selectedTabIndex = value; RaisePropertyChanged("SelectedTabIndex"); }
+        }
+
+        private Visibility _supplierTabVisibility, _traderTabVisibility, _forwarderTabVisibility, _dbtsTabVisibility;
+        /// <summary>供货商 / 贸易公司 / 货代公司 / 代办退税 tabs</summary>
+        public Visibility SupplierTabVisibility
+        {
+            get => _supplierTabVisibility;
+            set { _supplierTabVisibility = value; RaisePropertyChanged("SupplierTabVisibility"); }
+        }
+        public Visibility TraderTabVisibility
+        {
+            get => _traderTabVisibility;
+            set { _traderTabVisibility = value; RaisePropertyChanged("TraderTabVisibility"); }
+        }
+        public Visibility ForwarderTabVisibility
+        {
+            get => _forwarderTabVisibility;
+            set { _forwarderTabVisibility = value; RaisePropertyChanged("ForwarderTabVisibility"); }
+        }
+        public Visibility DBTSTabVisibility
+        {
+            get => _dbtsTabVisibility;
+            set { _dbtsTabVisibility = value; RaisePropertyChanged("DBTSTabVisibility"); }
+        }
+
         /// <summary>The query progress timer.</summary>
         private DispatcherTimer YTa658bM0Rq => _timer;
 

@@ -20,6 +20,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             Initial();
         }
 
+        /// <summary>The record the customer page's add dialog enters (set by the opener, read back when the dialog closes)</summary>
+        public Entities.ParentClass EntityModel { get; set; }
+
         /// <summary>对话框窗口（ThisWin）</summary>
         public Window OwnerWindow
         {

@@ -29,6 +29,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         public bool _isInital { get; set; }
 
         private wtdb_info dataEntity;
+        /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
+        public Entities.ParentClass EntityModel => DataEntity;
+
         public wtdb_info DataEntity
         {
             get { return dataEntity; }

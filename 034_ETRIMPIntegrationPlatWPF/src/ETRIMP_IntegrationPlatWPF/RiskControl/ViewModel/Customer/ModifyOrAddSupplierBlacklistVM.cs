@@ -34,6 +34,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         #region 属性绑定
         private Entities.WM.RiskControlEntities.ghs_hmd _DataEntity;
                 
+        /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
+        public Entities.ParentClass EntityModel => DataEntity;
+
         /// <summary>
         /// 单条数据
         /// </summary>

@@ -28,6 +28,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         
         public bool _isInital { get; set; }
         private ghs_hmd _DataEntity;
+        /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
+        public Entities.ParentClass EntityModel => DataEntity;
+
         public ghs_hmd DataEntity
         {
             get { return _DataEntity; }

@@ -66,6 +66,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             set { _menuTag = value; }
         }
 
+        /// <summary>The customer page's add dialog: takes the page's menu tag and opens the entry editable.</summary>
+        public void IsUnlock(string menuTag)
+        {
+            MenuTag = menuTag;
+            IsView = false;
+        }
+
         private ObservableCollection<khh> _khhCollection;
 
         public ObservableCollection<khh> KhhCollection

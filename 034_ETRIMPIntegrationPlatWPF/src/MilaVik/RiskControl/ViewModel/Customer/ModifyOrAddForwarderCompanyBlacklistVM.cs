@@ -30,6 +30,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             set { _isInitalValue = value; }
         }
 
+        /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
+
+        public Entities.ParentClass EntityModel => DataEntity;
+
+
         public hdgs_hmd DataEntity
         {
             get { return _DataEntity; }

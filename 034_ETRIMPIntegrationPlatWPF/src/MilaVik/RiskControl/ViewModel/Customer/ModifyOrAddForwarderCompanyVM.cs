@@ -33,6 +33,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         /// 绑定实体
         /// </summary>
         private hdgs _DataEntity;
+        /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
+        public Entities.ParentClass EntityModel => DataEntity;
+
         public hdgs DataEntity
         {
             get { return _DataEntity; }
