@@ -32,7 +32,7 @@ namespace DradaZo
         /// <summary>
         /// 中间表传送数据集合
         /// </summary>
-        private DataSet dataSet;
+        public DataSet dataSet;
         /// <summary>
         /// 中间表的类库集合
         /// </summary>

@@ -274,7 +274,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 reasonList.Add(tablename_new);
                                 Dictionary<string, string> tabledata;
                                 tabledata = Get_Control_By_Name_Read(tablename_new);//串联记录表名,对应控件
-                                Op_New_XmlToDataTable(doc, xmlns, tabledata, d.ReadSourceData, newbzdsdm, d.PrintTableName, d.PrintName);
+                                ChangeStringJson(doc, xmlns, tabledata, d.ReadSourceData, newbzdsdm, d.PrintTableName, d.PrintName);
                                 if (d.ReadSourceData != null && d.ReadSourceData.Tables.Count > 0)
                                 {
                                     // DataCount is what Read_WMNewXML checks to decide whether the
@@ -297,7 +297,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     docxml.Load(tablename + "_回执文件.xml");
                     d.ReadSourceData.Clear();
                     d.ReadSourceData.AcceptChanges();
-                    Op_New_XmlToDataTable(docxml, xmlns, tabledata, d.ReadSourceData, _tabkname, d.PrintTableName, d.PrintName);
+                    ChangeStringJson(docxml, xmlns, tabledata, d.ReadSourceData, _tabkname, d.PrintTableName, d.PrintName);
                 }
             }
             //捕获到Xml错误信息

@@ -129,12 +129,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             Application.Current.Dispatcher.Invoke(action);
         }
 
-        /// <summary>the review time M .7 stamps (shrq); stands in for MilaVik piece .5's GetNow, which is out</summary>
-        private string GetNow()
-        {
-            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-        }
-
         // the commands of MilaVik piece .7
         private void InputPwd() { UpdateFeedbackInformation(); }
         private void Browse_Click() { ReadInAuditingFeedbackDirectory(); }
