@@ -170,3 +170,104 @@ namespace DradaZo
         }
     }
 }
+
+namespace DradaZo
+{
+    // the root of the XML read (AuditingFeedbackViewModel E .2 ProcessAuditFeedback, M .2 Read_SCNewXML): declarer, mail text,
+    // subscription, intelligent result, case counts and the per-kind checks after a result was stored. Tables named plainly:
+    // sbrxx (declarer: gddh phone, dzyx e-mail), fk_mailtxt (code, mailtxt, lx), tb_kz (kzlx/flag switches, as the class
+    // uses it), fk_result (result text), sc_count (case counts), fk_eventcache (the day's cache), and the bill tables the caller names.
+    public partial class IntelligentBussinessInformationCheckScore
+    {
+        /// <summary>stores the declarer's fixed phone and e-mail</summary>
+        public void UpdateSbrInfoByPhoneEmail(string phone, string email)
+        {
+            dataOperate.SqlExecuteNonQuery("update sbrxx set gddh = ?, dzyx = ?", new[] { phone ?? "", email ?? "" });
+        }
+
+        /// <summary>1 when the mail text is already stored for the code, 0 when it has to be written</summary>
+        public int CheckNeedUpdataMailTxt(string mailTxt, string code)
+        {
+            DataSet ds = dataOperate.SqlQuery("select count(*) from fk_mailtxt where code = ? and mailtxt = ?", new[] { code ?? "", mailTxt ?? "" });
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && Convert.ToInt32(ds.Tables[0].Rows[0][0]) > 0 ? 1 : 0;
+        }
+
+        /// <summary>writes the mail text of a code (one row per code)</summary>
+        public void UpdateMailTxt(string code, string mailTxt, string kind)
+        {
+            dataOperate.SqlExecuteNonQuery("delete from fk_mailtxt where code = ?", new[] { code ?? "" });
+            dataOperate.SqlExecuteNonQuery("insert into fk_mailtxt (code, mailtxt, lx) values (?, ?, ?)", new[] { code ?? "", mailTxt ?? "", kind ?? "" });
+        }
+
+        /// <summary>marks the subscription of a feedback kind as read at the given submit time</summary>
+        public void UpdateSubByCode(string code, string submitTime)
+        {
+            dataOperate.SqlExecuteNonQuery("update tb_kz set flag = ? where kzlx = ?", new[] { submitTime ?? "", "sub_" + code });
+        }
+
+        /// <summary>stores the intelligent-audit result text</summary>
+        public void UpdateIntelligentResult(string result)
+        {
+            dataOperate.SqlExecuteNonQuery("delete from fk_result", new string[0]);
+            dataOperate.SqlExecuteNonQuery("insert into fk_result (result) values (?)", new[] { result ?? "" });
+        }
+
+        /// <summary>stores the information-feedback result (code and text) of the SC read</summary>
+        public void SCInformationFeedbackResult(string code, string text)
+        {
+            dataOperate.SqlExecuteNonQuery("insert into fk_result (result, code) values (?, ?)", new[] { text ?? "", code ?? "" });
+        }
+
+        /// <summary>true when the case counts are marked to be read again (tb_kz sc_count = Y)</summary>
+        public bool IsReqUpdateSCCount()
+        {
+            DataSet ds = dataOperate.SqlQuery("select flag from tb_kz where kzlx = ?", new[] { "sc_count" });
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0][0].ToString() == "Y";
+        }
+
+        /// <summary>the case counts</summary>
+        public DataSet GetSCCountDataSet()
+        {
+            return dataOperate.ForIdataReader("select * from sc_count");
+        }
+
+        /// <summary>removes the day's cached events</summary>
+        public void Del_OfEventCache()
+        {
+            dataOperate.SqlExecuteNonQuery("delete from fk_eventcache where rq = ?", new[] { DateTime.Now.ToString("yyyy-MM-dd") });
+        }
+
+        private void SetCheckFlag(string kind)
+        {
+            dataOperate.SqlExecuteNonQuery("update tb_kz set flag = 'Y' where kzlx = ?", new[] { kind });
+        }
+
+        /// <summary>after a tax-payment result (skPoderr) was stored: its check is marked to run</summary>
+        public void Check_skPoderr_Load_Setting() { SetCheckFlag("skPoderr"); }
+        /// <summary>after a supervision result (jgPoderr) was stored: its check is marked to run for the data source and tax office</summary>
+        public void Check_jgPoderr_Load_Setting(string dataFrom, string taxOffice) { SetCheckFlag("jgPoderr" + (dataFrom ?? "") + (taxOffice ?? "")); }
+        /// <summary>after a transport result (ysPoderr) was stored: its check is marked to run for the data source</summary>
+        public void Check_ysPoderr_Load_Setting(string dataFrom) { SetCheckFlag("ysPoderr" + (dataFrom ?? "")); }
+        public void Check_crkgkdPoderr_Load_Setting() { SetCheckFlag("crkgkdPoderr"); }
+        public void Check_ckbgdPoderr_Load_Setting() { SetCheckFlag("ckbgdPoderr"); }
+        public void Check_SPGGTZ_Load() { SetCheckFlag("SPGGTZ"); }
+
+        /// <summary>the rows of a bill table (all when the second argument, a stored-query name, names no column filter)</summary>
+        public object SelecttoDataSetparams(string tableName, string queryName)
+        {
+            return dataOperate.ForIdataReader("select * from [" + tableName.Replace("]", "]]") + "]");
+        }
+
+        /// <summary>the status statement of one bill row: the bill's field takes the value (run together by UpdateNsbData)</summary>
+        public string Exc_Qdzt_Report_New(string tableName, string webId, string value, string field)
+        {
+            return "update [" + tableName.Replace("]", "]]") + "] set [" + field.Replace("]", "]]") + "] = '" + Get_Para_In_SQL(value) + "' where Webid = '" + Get_Para_In_SQL(webId) + "'";
+        }
+
+        /// <summary>the status statement of one edited bill row (webId, record id, value, field, table)</summary>
+        public string Exc_Qdzt_Report_New(string webId, string recordId, string value, string field, string tableName)
+        {
+            return "update [" + tableName.Replace("]", "]]") + "] set [" + field.Replace("]", "]]") + "] = '" + Get_Para_In_SQL(value) + "' where Webid = '" + Get_Para_In_SQL(webId) + "' and ckba_id = '" + Get_Para_In_SQL(recordId) + "'";
+        }
+    }
+}

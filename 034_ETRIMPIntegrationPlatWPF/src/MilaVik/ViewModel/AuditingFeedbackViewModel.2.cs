@@ -295,7 +295,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                         // The skPoderr, jgPoderr and ysPoderr checks run only for feedback of type
                         // SD.
-                        if (UIBackStatus.fkType == FkType.SD)
+                        if (SysInformation.fkType == FkType.SD)
                         {
                             if (ReturnBlbhList.Contains("skPoderr"))
                                 ibics.Check_skPoderr_Load_Setting();
