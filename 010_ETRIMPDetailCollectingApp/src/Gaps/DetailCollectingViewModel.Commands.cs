@@ -537,8 +537,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (scExportVm != null)
                 {
                     scExportVm.isDeclare = IsDeclare;
-                    OpenDialog(new ModifyOrAddSCExport(), scExportVm, row);
-                    return;
+                    // the dialog reads and writes its row by bussid (its own key), not by the entity's hwcksb_ID
+                    DetailEntities.SC.hwcksb_info exportRow = row as DetailEntities.SC.hwcksb_info;
+                    if (TryPrepareDialog(new ModifyOrAddSCExport(), scExportVm, exportRow == null ? string.Empty : exportRow.bussid))
+                        return;
                 }
             }
             if (AsEntity is DetailEntities.SC.cksh_info)
@@ -557,8 +559,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (scCkshVm != null)
                 {
                     scCkshVm.isDeclare = IsDeclare;
-                    OpenDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row);
-                    return;
+                    if (TryPrepareDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row == null ? string.Empty : row.GetPrimaryKeyValue()))
+                        return;
                 }
             }
             if (AsEntity is DetailEntities.SC.bnsh_info)
@@ -631,6 +633,27 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// the dialog shows the row of the key (none: a new row); saving refreshes the screen
         /// through instance.RefreshCollection
         /// </summary>
+        /// <summary>
+        /// the dialog loads the row of the key (none: a new row) and is shown; false (logged) when it cannot load it
+        /// </summary>
+        private static bool TryPrepareDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, string key)
+        {
+            try
+            {
+                viewModel.KeyValue = key ?? string.Empty;
+                viewModel.ThisWin = dialog;
+                dialog.DataContext = viewModel;
+                viewModel.Initial();
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, viewModel.GetType().Name);
+                return false;
+            }
+            ShowOwnedDialog(dialog);
+            return true;
+        }
+
         private static void OpenDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, Selected row)
         {
             viewModel.KeyValue = row == null ? string.Empty : row.GetPrimaryKeyValue();
