@@ -125,9 +125,6 @@ namespace Entities
         public string DocCode;
         public bool DocState;
 
-        /// <summary>The record's numeric identity, 0 while none is given (the customer page's add dialogs report an add as an edit only when it is not 0); a field, so the table mapping stays as it was</summary>
-        public int ID;
-
         /// <summary>
         /// 记下行键(主键值)
         /// </summary>

@@ -286,4 +286,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
         #endregion
     }
+
+    /// <summary>the record's numeric identity that the customer page's add result reads (not 0: the record was saved): its
+    /// primary key value as a number, 0 while it has none (an extension, so 012's own ID names over the invoice rows stay as they are)</summary>
+    public static class ParentClassIdentity
+    {
+        extension(ParentClass entity)
+        {
+            public int ID { get { int id; return int.TryParse(entity.GetPrimaryKeyValue(), out id) ? id : 0; } }
+        }
+    }
 }
