@@ -58,5 +58,10 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         public decimal hwckbmzdkse { get { return hwckrmb_amt * hwckztsce; } set { bmzdkse = value; } }
 
         public decimal hwckytse { get; set; }
+
+        /// <summary>
+        /// 行号 (zero-padded row number the produce page's OrdeyByList gives each row)
+        /// </summary>
+        public string ROWNUM { get; set; }
     }
 }

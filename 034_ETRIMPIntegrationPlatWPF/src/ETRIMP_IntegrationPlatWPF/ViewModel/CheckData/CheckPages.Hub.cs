@@ -48,11 +48,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
         }
 
-        public void SetTheThickness()
-        {
-            TheThickness = new Thickness(0, 410, 0, -410);
-        }
-
         public void ClosePreview()
         {
             IsPreviewOpen = false;

@@ -87,7 +87,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             // screen's offset.
             win.AllData.TheThickness = new Thickness(0, 0, 0, 0);
             ((WinExportDetialViewModel)win.DataContext).DateOfIssue = DateOfIssue;
-            ((WinExportDetialViewModel)win.DataContext).WinCauseDescriptionList = new ObservableCollection<OutwardInvoice>(WinCauseDescriptionList.OrderBy(x => x.ExportinvoiceNumber).ToList()); ;
+            ((WinExportDetialViewModel)win.DataContext).WinCauseDescriptionList = new ObservableCollection<OutwardInvoice>(WinCauseDescriptionList.OrderBy(x => x.inv_no).ToList()); ;
 
             // ModulePermissions is a comma-separated list of module names. The allocation column
             // is shown only when the exact enum name is in that list.
@@ -193,7 +193,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 CommonFunctions.WriteExceptionLog(new Exception(string.Format("NSBVAT_UP:kshssqq:{0},kshssqz:{1}", this.DateOfIssue, begtime, ToTime.ToString("yyyy-MM-dd"))), "NsbVatDetail");
                 // The service fills dateSBPC with the request number through the ref parameter. An
                 // empty value or "0" means no request was made, and the method returns false.
-                lR864q4CHtS.NSSBVAT_UP(begtime, ToTime.ToString("yyyy-MM-dd"), ref dateSBPC);
+                lR864q4CHtS.NSSBVAT_UP(begtime, ToTime.ToString("yyyy-MM-dd"), out dateSBPC);
 
                 if (!string.IsNullOrEmpty(dateSBPC) && dateSBPC != "0")
                 {

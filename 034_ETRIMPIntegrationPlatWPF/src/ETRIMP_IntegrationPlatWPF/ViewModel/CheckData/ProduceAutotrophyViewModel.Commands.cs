@@ -1,0 +1,127 @@
+// The produce page's command handlers (piece .15 binds them, no piece declares them): the jump targets
+// the other check pages use (BeiAnForm), the declare-overview/detail buttons (piece .17's bodies), and the
+// call proxies and fields pieces .15/.17 use and declare nowhere.
+using System.Collections.Generic;
+using System.Windows;
+using ETRIMP_IntegrationPlatWPF.Model;
+using MahApps.Metro.Controls;
+using MahApps.Metro.Controls.Dialogs;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    public partial class ProduceAutotrophyViewModel
+    {
+        /// <summary>seconds left for the VAT-declaration download poll (NsbVatDetail; reset to 300 after each run)</summary>
+        private int vD564oJtqPx = 300;
+
+        /// <summary>the one-second countdown timer of NsbVatDetail</summary>
+        private System.Timers.Timer oR764GDROCl;
+
+        /// <summary>the declaration details the check gathered (ShowDeclareTheDetails shows them when the list is empty)</summary>
+        private List<DetailsModel> fIy64dB5sIZ = new List<DetailsModel>();
+
+        private void oAH6Xhb1el1()
+        {
+            BeiAnForm.CompleteFormBgd();
+        }
+
+        private void Qe26XY4v89H()
+        {
+            BeiAnForm.CompleteFormCKFP();
+        }
+
+        private void WE06X44BRj4(object page)
+        {
+            BeiAnForm.CompleteFormMXCJ(page == null ? string.Empty : page.ToString());
+        }
+
+        private void ltQ6XHPpcsW()
+        {
+            BeiAnForm.CompleteFormMatchingDocuments();
+        }
+
+        private void zEP6XwvMUGT()
+        {
+            BeiAnForm.CompleteFormDetailCollecting();
+        }
+
+        private void EGW6XF6FDeM()
+        {
+            BeiAnForm.CompleteFormOpenExportInvoiceExceptionData();
+        }
+
+        /// <summary>申报概览 clicked: the single-detail export button shows</summary>
+        private void T6l6X2KIl1i()
+        {
+            ShowDeclareTheDetail();
+        }
+
+        /// <summary>申报明细 clicked: the details export button shows</summary>
+        private void YuS6XJ6YR9W()
+        {
+            ShowDeclareTheDetails();
+        }
+
+        /// <summary>申报明细导出</summary>
+        private void KcJ649ttZZR()
+        {
+            PFileenCommand1();
+        }
+
+        /// <summary>shows a message dialog over a window (piece .17's failure actions)</summary>
+        private static void EQ3cD24VRUCCLaxt2hJF(MetroWindow window, string title, string message)
+        {
+            DialogManager.ShowMessageAsync(window, title, message);
+        }
+
+        /// <summary>the main window, as the dialogs' owner</summary>
+        private static MetroWindow H4dleC4Vxer2FaSY1rRu()
+        {
+            return (MetroWindow)Application.Current.MainWindow;
+        }
+
+        /// <summary>the platform's declaration page (Sbym)</summary>
+        private static object zBvG5s4VkEviuZFfQU68(IntegrationPlatViewModel platform)
+        {
+            return platform.Sbym;
+        }
+
+        // Piece .2's detail list and export-button visibilities, which .17 reads (as .2 declares them:
+        // delete here when .2 comes in).
+        private System.Collections.ObjectModel.ObservableCollection<DetailsModel> bts64gp7ndA = new System.Collections.ObjectModel.ObservableCollection<DetailsModel>();
+        private Visibility JDT64R7QKXW = Visibility.Collapsed;
+        private Visibility RqN64tgIaJE = Visibility.Collapsed;
+
+        public System.Collections.ObjectModel.ObservableCollection<DetailsModel> DetailsCollection
+        {
+            get { return bts64gp7ndA; }
+            set
+            {
+                bts64gp7ndA = value;
+                RaisePropertyChanged("DetailsCollection");
+            }
+        }
+
+        /// <summary>生产用电申报详表导出按钮隐藏显示</summary>
+        public Visibility DeclareTheDetailsExportVisibility
+        {
+            get { return JDT64R7QKXW; }
+            set
+            {
+                JDT64R7QKXW = value;
+                RaisePropertyChanged("DeclareTheDetailsExportVisibility");
+            }
+        }
+
+        /// <summary>申报详表导出按钮隐藏显示</summary>
+        public Visibility DeclareTheDetailExportVisibility
+        {
+            get { return RqN64tgIaJE; }
+            set
+            {
+                RqN64tgIaJE = value;
+                RaisePropertyChanged("DeclareTheDetailExportVisibility");
+            }
+        }
+    }
+}
