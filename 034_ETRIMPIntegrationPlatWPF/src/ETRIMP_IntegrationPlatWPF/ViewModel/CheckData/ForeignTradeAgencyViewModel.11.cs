@@ -27,7 +27,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         private static void DataBaseCheckReportCommand()
         {
-            IntegrationPlatViewModel.instance.OpenApplication("http://203.0.113.28:8080/ReportServer/Pages/ReportViewer.aspx?%2fCustoms%2fReport1&rs:Command=Render", () =>
+            IntegrationPlatViewModel.instance.OpenApplication("http://" + (System.Configuration.ConfigurationManager.AppSettings["ReportServerHost"] ?? "127.0.0.1") + ":8080/ReportServer/Pages/ReportViewer.aspx?%2fCustoms%2fReport1&rs:Command=Render", () =>
             {
                 DialogManager.ShowMessageAsync((MetroWindow)Application.Current.MainWindow, "<unreadable>", "<unreadable>");
             });
@@ -65,7 +65,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         private static void SysJoinColumnHelpCommand()
         {
-            IntegrationPlatViewModel.instance.OpenApplication("http://203.0.113.28:8080/RP/ReportServiceFE.svc/GetRPRegistration?action=ROLE_3", () =>
+            IntegrationPlatViewModel.instance.OpenApplication("http://" + (System.Configuration.ConfigurationManager.AppSettings["ReportServerHost"] ?? "127.0.0.1") + ":8080/RP/ReportServiceFE.svc/GetRPRegistration?action=ROLE_3", () =>
             {
                 DialogManager.ShowMessageAsync((MetroWindow)Application.Current.MainWindow, "<unreadable>", "<unreadable>");
             });
