@@ -197,7 +197,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 return info;
             try
             {
-                System.Data.DataSet ds = logic.QueryTable("select CIQ_GOODS_NO from ent_goods where ENT_GOODS_NO='" + entGoodsNo.Replace("'", "''") + "'");
+                System.Data.DataSet ds = new EvmeBex.DataOperate().SqlQuery("select CIQ_GOODS_NO from ent_goods where ENT_GOODS_NO = ?", new[] { entGoodsNo });
                 if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0][0] != System.DBNull.Value)
                     info.CIQ_GOODS_NO = ds.Tables[0].Rows[0][0].ToString();
             }
