@@ -17,6 +17,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>the audit/feedback logic the feedback readers and the printed feedback report use (.5)</summary>
         private IntelligentBussinessInformationCheckScore Jhv6LKOr6NB = new IntelligentBussinessInformationCheckScore();
 
+        /// <summary>the daily risk-control window OpenRiskControlWindow (.15) opens</summary>
+        private RiskControl.View.RiskControl rcWin;
+
         /// <summary>the refresh the refresh timer runs on the dispatcher (.5): every bound value is read again</summary>
         private void mID6RYJjnAo()
         {

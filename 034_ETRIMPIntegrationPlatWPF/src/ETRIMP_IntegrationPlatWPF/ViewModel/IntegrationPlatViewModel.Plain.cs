@@ -17,20 +17,11 @@ using ETRIMP_IntegrationPlatWPF.Model;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
-    /// The members of the left-out pieces .10 (module openers), .14 and .15 that the built pieces
+    /// The members of the left-out pieces .10 (module openers) and .14 that the built pieces
     /// and the login call, written plainly (.4 and .5 are built; delete these on each piece's entry).
     /// </summary>
     public partial class IntegrationPlatViewModel
     {
-        private void ShowLowerRightMsgRemind(LowerRightMsgRemindViewModel vm1)
-        {
-            var win1 = new WinLowerRightMsgRemind
-            {
-                DataContext = vm1
-            };
-            win1.Show();
-        }
-
         private void more()
         {
             EvenMoreItemsSourece = new EvenMoreViewModel();
