@@ -20,9 +20,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             RaisePropertyChanged("DealCount");
         }
 
-        /// <summary>The constructor's default: every check item selected.</summary>
+        /// <summary>The constructor's default: the check items (.3's steps) in place, every one selected.</summary>
         private void DefaultCheckedTheReport()
         {
+            InstallCheckItems();
             foreach (ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel.CheckYearEndSettlementModelBase model in CheckModels)
             {
                 model.IsSelected = true;

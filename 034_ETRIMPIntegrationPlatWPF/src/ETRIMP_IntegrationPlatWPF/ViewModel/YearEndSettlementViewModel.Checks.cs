@@ -1,0 +1,198 @@
+// The year-end page's check items and their run, which no built piece installs: the check steps of
+// piece .3 (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
+// account set, written-off) are placed in CheckModels in the layouts the steps index, over last
+// year, and CheckingCommand runs the selected ones off the UI thread (as the page's runner
+// CheckAssemblyThread in M .2 does: a step that leaves Lu7wjvKtuK set stops the run). Written from
+// the steps' uses: the closure's fields and the detail/adding closures the steps create.
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Input;
+using ElraDor.Helper;
+using ElraDor.WPFWindow;
+using ElraDor.ResourceDic.Helper;
+using ETRIMP_Common;
+using ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    public partial class YearEndSettlementViewModel
+    {
+        /// <summary>the service logic the check steps call (.3)</summary>
+        private DradaZo.YearEndSettlement.YearEndSettleMiddleLogic xpvwVaSZUY { get { return middleLogic; } }
+
+        /// <summary>外贸出运: the queries' isWm, as the download page decides it (foreign-trade types)</summary>
+        private bool qhjwXyCpVh
+        {
+            get
+            {
+                CommonEnum.EnterpriseExportType type = GlobalSystemParam.TheEnterpriseExportType;
+                return type == CommonEnum.EnterpriseExportType.ForeignTrade
+                    || type == CommonEnum.EnterpriseExportType.ForeignTradeAutotrophy
+                    || type == CommonEnum.EnterpriseExportType.ForeignTradeAgency;
+            }
+        }
+
+        private string lu7wjvKtuK;
+        /// <summary>the last failed query's code and message (.3); a set value stops the run</summary>
+        public string Lu7wjvKtuK
+        {
+            get { return lu7wjvKtuK; }
+            set { lu7wjvKtuK = value; RaisePropertyChanged("Lu7wjvKtuK"); }
+        }
+
+        /// <summary>Places the check steps of .3 in CheckModels, each expander with the rows its step fills.</summary>
+        private void InstallCheckItems()
+        {
+            dgDS3LnoYuqlEgKklUe steps = new dgDS3LnoYuqlEgKklUe();
+            steps.eZuqKgIJX07 = this;
+            steps.E0oqKkCpMkd = new DateTime(DateTime.Now.Year - 1, 1, 1).ToString("yyyy-MM-dd");
+            steps.LwhqKvkfZgs = new DateTime(DateTime.Now.Year - 1, 12, 31).ToString("yyyy-MM-dd");
+
+            IsEnabled = true;
+            CheckYearEndSettlementExpanderModel counts = NewExpander("代理证明申报检查", steps.CheckDeclarationCounts);
+            counts.Children.Add(new CheckYearEndSettlementSubModel());
+            counts.Children.Add(NewHeader(2));
+            counts.Children.Add(NewHeader(1));
+
+            CheckYearEndSettlementExpanderModel amounts = NewExpander("退税金额统计", steps.CheckTaxRefundAmounts);
+            for (int i = 0; i < (qhjwXyCpVh ? 6 : 4); i++)
+            {
+                amounts.Children.Add(new CheckYearEndSettlementSubModel());
+            }
+
+            NewExpander("历史核销结果账套检查", steps.CheckNeedsWriteOff);
+            NewExpander("历史核销检查", steps.CheckIsWrittenOff);
+        }
+
+        private CheckYearEndSettlementExpanderModel NewExpander(string title, Func<CheckYearEndSettlementModelBase, System.Collections.Generic.IEnumerable<CheckYearEndSettlementModelBase>, ItemState> check)
+        {
+            CheckYearEndSettlementExpanderModel expander = new CheckYearEndSettlementExpanderModel();
+            expander.Title = title;
+            expander.Children = new ObservableCollection<CheckYearEndSettlementModelBase>();
+            expander.CheckMethod = check;
+            CheckModels.Add(expander);
+            return expander;
+        }
+
+        private static CheckYearEndSettlementHeaderModel NewHeader(int rows)
+        {
+            CheckYearEndSettlementHeaderModel header = new CheckYearEndSettlementHeaderModel();
+            header.Children = new ObservableCollection<CheckYearEndSettlementModelBase>();
+            for (int i = 0; i < rows; i++)
+            {
+                header.Children.Add(new CheckYearEndSettlementSubModel());
+            }
+            return header;
+        }
+
+        /// <summary>检查: runs the selected check items off the UI thread.</summary>
+        public ICommand CheckingCommand => new RelayCommand(() =>
+        {
+            IsEnabled = false;
+            Lu7wjvKtuK = string.Empty;
+            ParamterDictionary.Clear();
+            foreach (CheckYearEndSettlementModelBase item in CheckModels)
+            {
+                item.CheckState = ItemState.None;
+            }
+            Task.Factory.StartNew(RunChecks).ContinueWith(t => Application.Current.Dispatcher.Invoke(new Action(() => IsEnabled = true)));
+        });
+
+        private void RunChecks()
+        {
+            foreach (CheckYearEndSettlementModelBase item in CheckModels)
+            {
+                if (!item.IsSelected || item.CheckMethod == null)
+                {
+                    continue;
+                }
+                Application.Current.Dispatcher.Invoke(new Action(() => item.CheckState = ItemState.Checking));
+                ItemState state = item.CheckMethod(item, CheckModels);
+                Application.Current.Dispatcher.Invoke(new Action(() => item.CheckState = state));
+                if (!string.IsNullOrEmpty(Lu7wjvKtuK))
+                {
+                    break;
+                }
+            }
+        }
+
+        /// <summary>Shows a check row's finding (the detail the step attaches to it).</summary>
+        private static void ShowRowDetail(CheckYearEndSettlementModelBase row)
+        {
+            ETRIMP_MessageBoxWPF.Show(null, row.Title);
+        }
+
+        private sealed partial class dgDS3LnoYuqlEgKklUe
+        {
+            /// <summary>the page whose logic, parameters and message the steps use</summary>
+            public YearEndSettlementViewModel eZuqKgIJX07;
+            /// <summary>the period's start date (yyyy-MM-dd; its first four characters are the year)</summary>
+            public string E0oqKkCpMkd;
+            /// <summary>the period's end date</summary>
+            public string LwhqKvkfZgs;
+        }
+
+        /// <summary>the detail of the undeclared agency-certificate rows (CheckDeclarationCounts)</summary>
+        private sealed class zyw5a8nHkbTV1cep60E
+        {
+            public dgDS3LnoYuqlEgKklUe qwZqKXI1DKQ;
+            public CheckYearEndSettlementSubModel SLCqK44PaY5;
+            public CheckYearEndSettlementSubModel kU1qKjx0hiO;
+
+            public void lvrqKVfv84j(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(SLCqK44PaY5); }
+
+            public void mmgqKYwb1vj(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(kU1qKjx0hiO); }
+        }
+
+        /// <summary>the write-off check's item (CheckNeedsWriteOff)</summary>
+        private sealed class bcw1eenn5CRjUp8pcve
+        {
+            public CheckYearEndSettlementModelBase wLuqKytm6CC;
+        }
+
+        /// <summary>the written-off check's item (CheckIsWrittenOff)</summary>
+        private sealed class If0gJXnqScL7FugyJDD
+        {
+            public CheckYearEndSettlementModelBase G8xqKFvUUVT;
+        }
+
+        /// <summary>adds the write-off finding's rows to its item on the UI thread</summary>
+        private sealed class YfMcVtn4CpB4ZCpybgu
+        {
+            public bcw1eenn5CRjUp8pcve UOWqKxG28AU;
+            public dgDS3LnoYuqlEgKklUe rxMqKHK9bam;
+            public CheckYearEndSettlementSubModel vb4qKCh3rfD;
+            public CheckYearEndSettlementSubModel yXiqKw2yw7E;
+
+            public void L2yqKnwvRKC(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(vb4qKCh3rfD); }
+
+            public void FbUqKWyBkKa() { AddRows(UOWqKxG28AU.wLuqKytm6CC, vb4qKCh3rfD, yXiqKw2yw7E); }
+        }
+
+        /// <summary>adds the written-off finding's rows to its item on the UI thread</summary>
+        private sealed class EYO55inC5ll9i3aesLM
+        {
+            public If0gJXnqScL7FugyJDD fO2qKzX9uXo;
+            public dgDS3LnoYuqlEgKklUe KXWqs9PTgqA;
+            public CheckYearEndSettlementSubModel rB7qs68IyKc;
+            public CheckYearEndSettlementSubModel ElQqsqQiYlb;
+
+            public void JLmqK2dMOQ0(object sender, CheckYearEndSettlementModelBase model) { ShowRowDetail(rB7qs68IyKc); }
+
+            public void IGEqKJvvKt4() { AddRows(fO2qKzX9uXo.G8xqKFvUUVT, rB7qs68IyKc, ElQqsqQiYlb); }
+        }
+
+        /// <summary>a finding's rows replace the item's earlier ones (a second run does not add them twice)</summary>
+        private static void AddRows(CheckYearEndSettlementModelBase item, params CheckYearEndSettlementModelBase[] rows)
+        {
+            CheckYearEndSettlementHeaderModel header = (CheckYearEndSettlementHeaderModel)item;
+            header.Children.Clear();
+            foreach (CheckYearEndSettlementModelBase row in rows)
+            {
+                header.Children.Add(row);
+            }
+        }
+    }
+}
