@@ -216,6 +216,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand YearEndSettlementViewCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = YearEndSettlementViewModel.instance;
+            ShowYearEndSettlement();
         });
 
         #endregion
@@ -376,7 +377,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             ((RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV)RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV.instance).Vsp3iwxRDK = CancelOrDeclare;
             ((RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV)RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV.instance).JuBeWq75A9 = "QuickDeclaration";
             ((RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV)RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV.instance).KoJeymAq8o = UMO6L7JRUGJ;
-            
+            ((RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV)RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV.instance).DeclareSummary();
 
             // Unlike the TMS and DBTS entries, this one does not check IsDeclareDataSuccess and
             // has no 国贸 case. For any type not listed, the current page stays on screen.

@@ -1,0 +1,39 @@
+// The start of the quick (summary) declaration, which no built piece holds: the main view model's
+// QuickDeclarationCommand hands this page the period, batch and button text, then starts it here.
+// Written from the declaration task's own steps (DeclareTaskState: LoadDeclarationData ->
+// GenerateXmlData -> ShowXmlResult, each a continuation of the one before, as the WMS piece chains
+// its steps) and their helper GetSummaryList (the summary list with the CA password). The CA password
+// check stays in force: a failed check stops the declaration with its message.
+using System.Threading.Tasks;
+using System.Windows;
+using ETRIMP_BusinessLogic;
+
+namespace RDHmbVH6IIATiMqtSS
+{
+    internal partial class OZQjtO0yRUyiVVdacV
+    {
+        /// <summary>申报: checks the CA password, then builds the period's declaration off the UI thread.</summary>
+        public void DeclareSummary()
+        {
+            string caMessage = string.Empty;
+            if (!new PlatformProcessing().BizCheckCaPwd(false, ref caMessage))
+            {
+                jun05thJVd(caMessage);
+                return;
+            }
+            string caPassword = new CryptFileAndEncodeSbFile().BizCheckCaPwd();
+
+            rvM0dSikZ7();
+            DelareVisibility = Visibility.Visible;
+            DeclareTaskState state = new DeclareTaskState();
+            state.Owner = this;
+            Task.Factory.StartNew(() =>
+            {
+                state.Parameters = (object[])DeclareTaskState.GetSummaryList(xpZermitWQ, !string.IsNullOrEmpty(caPassword), caPassword, false, string.Empty);
+            })
+            .ContinueWith(state.LoadDeclarationData)
+            .ContinueWith(state.GenerateXmlData)
+            .ContinueWith(state.ShowXmlResult);
+        }
+    }
+}
