@@ -27,6 +27,24 @@ namespace ETRIMP_BusinessLogic
         /// <summary>the key columns the rows are matched on</summary>
         public string[] Conditions { get { return frmNames; } }
 
+        /// <summary>the scores read for a filing sheet (Upd_BafbFk reads its first table: REPORT_NAME, Ent_TypeId, Score)</summary>
+        public DataSet TE_RESULTS { get { return ds; } }
+        /// <summary>the enterprise and its registration type the sheet was read for (the read's log line)</summary>
+        public string EntName { get; set; } = string.Empty;
+        public string EntTypeName { get; set; } = string.Empty;
+
+        /// <summary>the rows of the table that carry a check error (a non-empty 错误信息; 0 when the table has no such column)</summary>
+        public int GetErrorCount()
+        {
+            if (ds == null || ds.Tables.Count == 0 || !ds.Tables[0].Columns.Contains("错误信息"))
+                return 0;
+            int n = 0;
+            foreach (DataRow dr in ds.Tables[0].Rows)
+                if (dr.RowState != DataRowState.Deleted && dr["错误信息"].ToString().Trim().Length > 0)
+                    n++;
+            return n;
+        }
+
         public string SelectCKBACol() { return tabMean; }
         public string GetTableName() { return tabName; }
         public string GetSqlName() { return dbfName; }
