@@ -1,5 +1,5 @@
-// The year-end page's check items and their run, which no built piece installs: the check steps of
-// piece .3 (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
+// The year-end page's check items and their run, which no built piece installs: the bill-count step of
+// piece .2 (CheckDeclareBillCount) and the check steps of piece .3 (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
 // account set, written-off) are placed in CheckModels in the layouts the steps index, over last
 // year, and CheckingCommand runs the selected ones off the UI thread (as the page's runner
 // CheckAssemblyThread in M .2 does: a step that leaves Lu7wjvKtuK set stops the run). Written from
@@ -42,15 +42,40 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { lu7wjvKtuK = value; RaisePropertyChanged("Lu7wjvKtuK"); }
         }
 
-        /// <summary>Places the check steps of .3 in CheckModels, each expander with the rows its step fills.</summary>
+        /// <summary>the bill-count step's (.2) names for the same logic, message and foreign-trade flag (its queries take it as isWm)</summary>
+        private DradaZo.YearEndSettlement.YearEndSettleMiddleLogic xmlYear { get { return middleLogic; } }
+        private string ErrorHintMessage { get { return Lu7wjvKtuK; } set { Lu7wjvKtuK = value; } }
+        private bool isAgentRefund { get { return qhjwXyCpVh; } }
+
+        /// <summary>the checked period (last year), as the bill-count step's detail records it</summary>
+        private string startDate;
+        private string endDate;
+
+        /// <summary>the guide bills the guide-bill detail window shows (no query of this program lists them: empty)</summary>
+        private System.Collections.IEnumerable YXwc;
+
+        /// <summary>银商指南: the guide-bill row's detail window</summary>
+        private void YszmBgdSubModel_OnViewDetail(object arg1, CheckYearEndSettlementModelBase arg2)
+        {
+            YZMWindow window = new YZMWindow();
+            window.DataContext = new YzmWindowViewModel() { YWxwc = YXwc, PageTitle = "银商指南" };
+            window.ShowDialog();
+        }
+
+        /// <summary>Places the check steps of .2 and .3 in CheckModels, each expander with the rows its step fills.</summary>
         private void InstallCheckItems()
         {
             dgDS3LnoYuqlEgKklUe steps = new dgDS3LnoYuqlEgKklUe();
             steps.eZuqKgIJX07 = this;
-            steps.E0oqKkCpMkd = new DateTime(DateTime.Now.Year - 1, 1, 1).ToString("yyyy-MM-dd");
-            steps.LwhqKvkfZgs = new DateTime(DateTime.Now.Year - 1, 12, 31).ToString("yyyy-MM-dd");
+            steps.E0oqKkCpMkd = startDate = new DateTime(DateTime.Now.Year - 1, 1, 1).ToString("yyyy-MM-dd");
+            steps.LwhqKvkfZgs = endDate = new DateTime(DateTime.Now.Year - 1, 12, 31).ToString("yyyy-MM-dd");
 
             IsEnabled = true;
+            CheckYearEndSettlementExpanderModel bills = NewExpander("报关单申报检查", (m, ms) => CheckDeclareBillCount(startDate, endDate, m, ms));
+            bills.Children.Add(new CheckYearEndSettlementSubModel());
+            bills.Children.Add(NewHeader(3));
+            bills.Children.Add(NewHeader(3));
+
             CheckYearEndSettlementExpanderModel counts = NewExpander("代理证明申报检查", steps.CheckDeclarationCounts);
             counts.Children.Add(new CheckYearEndSettlementSubModel());
             counts.Children.Add(NewHeader(2));

@@ -1,0 +1,13 @@
+using MahApps.Metro.Controls;
+
+namespace ETRIMP_IntegrationPlatWPF
+{
+    /// <summary>a detail window of the year-end bill-count step (YearEndSettlementViewModel.2), whose XAML stands nowhere: the plainest window</summary>
+    public partial class WuxxsWindow : MetroWindow
+    {
+        public WuxxsWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
