@@ -489,6 +489,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand RiskCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = RiskViewModel.instance;
+            OpenRiskControl();
         });
 
         /// <summary>
@@ -497,6 +498,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand ForeignServiceCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = ForeignServiceViewModel.instance;
+            OpenFtcs();
         });
 
         /// <summary>

@@ -1,0 +1,52 @@
+// The openers of the risk-control module and the foreign-trade comprehensive service, which no built
+// piece holds (the obfuscated openers whose call helpers stand in .13 — IsOptionNodeNotExist,
+// GetGlyyCount, SetWindowState, ActivateWindow, FtcsMethodNew — are missing; .10's openzxt/openFtsc
+// belong to another main window). Written from those helpers and .15's OpenRiskControlWindow: an open
+// window is brought back to the front, otherwise it is created.
+using System.Windows;
+using ElraDor.Model;
+using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
+using FTCSViewModel = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel.FTCSViewModel;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    public partial class IntegrationPlatViewModel
+    {
+        /// <summary>
+        /// 风控: the risk-control window; on its first opening (no region/rclj is_load option yet) the
+        /// administrators' yearly counts are read first, so that OpenRiskControlWindow can offer the year-start setup.
+        /// </summary>
+        private void OpenRiskControl()
+        {
+            if (rcWin != null && rcWin.IsLoaded)
+            {
+                SetWindowState(rcWin, WindowState.Normal);
+                ActivateWindow(rcWin);
+                return;
+            }
+            OptionXmlCommon option = new OptionXmlCommon();
+            bool firstOpening = IsOptionNodeNotExist(option, "region/rclj", "is_load");
+            if (firstOpening)
+            {
+                GetGlyyCount(RiskControlViewModel.Instence);
+            }
+            OpenRiskControlWindow(option, firstOpening);
+        }
+
+        /// <summary>外贸综合服务: the foreign-trade comprehensive service window over a fresh FTCSViewModel.</summary>
+        private void OpenFtcs()
+        {
+            if (ftcsView != null && ftcsView.IsLoaded)
+            {
+                SetWindowState(ftcsView, WindowState.Normal);
+                ActivateWindow(ftcsView);
+                return;
+            }
+            FtcsMethodNew();
+            ftcsView = new FTCSView();
+            ftcsView.DataContext = FTCSViewModel.Instance;
+            ftcsView.Show();
+        }
+    }
+}
