@@ -2,9 +2,8 @@ namespace RDHmbVH6IIATiMqtSS
 {
     /// <summary>
     /// The quick-declaration page object the main view model hands its settings to
-    /// (IntegrationPlatViewModel QuickDeclarationCommand): the shared instance and the four settings,
-    /// which only the left-out WMS piece OZQjtO0yRUyiVVdacV.cs and this file name (the built pieces
-    /// .2/.3/IntelligentReportDeclareViewModel read them as strings).
+    /// (IntegrationPlatViewModel QuickDeclarationCommand, which then starts DeclareSummary): the shared
+    /// instance and the four settings (the built pieces .2/.3/IntelligentReportDeclareViewModel read them as strings).
     /// </summary>
     internal partial class OZQjtO0yRUyiVVdacV : ElraDor.Helper.ObservableObject
     {
