@@ -3,6 +3,8 @@
 // GetGlyyCount, SetWindowState, ActivateWindow, FtcsMethodNew — are missing; .10's openzxt/openFtsc
 // belong to another main window). Written from those helpers and .15's OpenRiskControlWindow: an open
 // window is brought back to the front, otherwise it is created.
+using System;
+using System.Threading.Tasks;
 using System.Windows;
 using ElraDor.Model;
 using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View;
@@ -27,11 +29,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
             OptionXmlCommon option = new OptionXmlCommon();
             bool firstOpening = IsOptionNodeNotExist(option, "region/rclj", "is_load");
-            if (firstOpening)
+            // the counts are read off the UI thread (as the module's own count command does); the window opens on it afterwards
+            Task.Factory.StartNew(() =>
             {
-                GetGlyyCount(RiskControlViewModel.Instence);
-            }
-            OpenRiskControlWindow(option, firstOpening);
+                if (firstOpening)
+                {
+                    GetGlyyCount(RiskControlViewModel.Instence);
+                }
+            }).ContinueWith(t => Application.Current.Dispatcher.Invoke(new Action(() => OpenRiskControlWindow(option, firstOpening))));
         }
 
         /// <summary>外贸综合服务: the foreign-trade comprehensive service window over a fresh FTCSViewModel.</summary>
