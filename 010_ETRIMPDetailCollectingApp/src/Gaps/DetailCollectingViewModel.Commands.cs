@@ -521,6 +521,48 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
                 return;
             }
+            if (AsEntity is DetailEntities.SC.hwcksb_info)
+            {
+                // the SC export dialog's constructor reads its currency list by a server query name; where that
+                // fails (the local database) it is logged and the row is edited in the plain modify window below
+                ModifyOrAddSCExportViewModel scExportVm = null;
+                try
+                {
+                    scExportVm = new ModifyOrAddSCExportViewModel();
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddSCExportViewModel");
+                }
+                if (scExportVm != null)
+                {
+                    scExportVm.isDeclare = IsDeclare;
+                    // the dialog reads and writes its row by bussid (its own key), not by the entity's hwcksb_ID
+                    DetailEntities.SC.hwcksb_info exportRow = row as DetailEntities.SC.hwcksb_info;
+                    if (TryPrepareDialog(new ModifyOrAddSCExport(), scExportVm, exportRow == null ? string.Empty : exportRow.bussid))
+                        return;
+                }
+            }
+            if (AsEntity is DetailEntities.SC.cksh_info)
+            {
+                // the receipt dialog's constructor reads its code tables; where that fails it is logged and the row
+                // is edited in the plain modify window below
+                AddUpdSCCkshInfoViewModel scCkshVm = null;
+                try
+                {
+                    scCkshVm = new AddUpdSCCkshInfoViewModel();
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, "AddUpdSCCkshInfoViewModel");
+                }
+                if (scCkshVm != null)
+                {
+                    scCkshVm.isDeclare = IsDeclare;
+                    if (TryPrepareDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row == null ? string.Empty : row.GetPrimaryKeyValue()))
+                        return;
+                }
+            }
             if (AsEntity is DetailEntities.SC.bnsh_info)
             {
                 AddUpdSCBnshInfoViewModel scBnshVm = new AddUpdSCBnshInfoViewModel();
@@ -591,6 +633,27 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// the dialog shows the row of the key (none: a new row); saving refreshes the screen
         /// through instance.RefreshCollection
         /// </summary>
+        /// <summary>
+        /// the dialog loads the row of the key (none: a new row) and is shown; false (logged) when it cannot load it
+        /// </summary>
+        private static bool TryPrepareDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, string key)
+        {
+            try
+            {
+                viewModel.KeyValue = key ?? string.Empty;
+                viewModel.ThisWin = dialog;
+                dialog.DataContext = viewModel;
+                viewModel.Initial();
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, viewModel.GetType().Name);
+                return false;
+            }
+            ShowOwnedDialog(dialog);
+            return true;
+        }
+
         private static void OpenDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, Selected row)
         {
             viewModel.KeyValue = row == null ? string.Empty : row.GetPrimaryKeyValue();
