@@ -3,13 +3,16 @@ using MahApps.Metro.Controls;
 namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
-    /// The start window (App.xaml StartupUri): hosts the login screen UserCtrlNewLogin.
+    /// The start window (App.xaml StartupUri): hosts the login screen UserCtrlNewLogin. The main window
+    /// WPF_IntegrationPlat is made here, unshown, as the application's main window: the login reads its hub
+    /// (IntegrationPlatViewModel.instance, MainWindow.DataContext) and, once done, shows it (SetMainWindow).
     /// </summary>
     public partial class Login : MetroWindow
     {
         public Login()
         {
             InitializeComponent();
+            System.Windows.Application.Current.MainWindow = new WPF_IntegrationPlat();
         }
     }
 }

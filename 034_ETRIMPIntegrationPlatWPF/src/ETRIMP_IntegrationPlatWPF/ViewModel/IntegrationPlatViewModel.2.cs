@@ -212,6 +212,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         public void SetMainWindow()
         {
+            // The login is done: the main window (made beside the login window at the start) shows and the login window goes.
+            if (!Application.Current.MainWindow.IsVisible)
+                Application.Current.MainWindow.Show();
+            Application.Current.Windows.OfType<Login>().ToList().ForEach(w => w.Close());
         }
     }
 }
