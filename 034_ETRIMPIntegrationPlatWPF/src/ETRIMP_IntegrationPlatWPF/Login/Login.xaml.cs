@@ -6,6 +6,7 @@ namespace ETRIMP_IntegrationPlatWPF
     /// The start window (App.xaml StartupUri): hosts the login screen UserCtrlNewLogin. The main window
     /// WPF_IntegrationPlat is made here, unshown, as the application's main window: the login reads its hub
     /// (IntegrationPlatViewModel.instance, MainWindow.DataContext) and, once done, shows it (SetMainWindow).
+    /// The login control shows the hub's LoginViewModel, the same UserCtrlNewLoginVM the main window hosts.
     /// </summary>
     public partial class Login : MetroWindow
     {
@@ -13,6 +14,8 @@ namespace ETRIMP_IntegrationPlatWPF
         {
             InitializeComponent();
             System.Windows.Application.Current.MainWindow = new WPF_IntegrationPlat();
+            // The hub of the main window: its LoginViewModel (the UserCtrlNewLoginVM the main window's LoginContent shows too) is the login control's DataContext.
+            DataContext = System.Windows.Application.Current.MainWindow.DataContext;
         }
     }
 }

@@ -11,5 +11,16 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View.UserControl
             // run after this.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// A PasswordBox cannot bind its Password: the typed password goes to the view model's Password, which the login reads.
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (DataContext is ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.UserCtrlNewLoginVM vm)
+            {
+                vm.Password = ((System.Windows.Controls.PasswordBox)sender).Password;
+            }
+        }
     }
 }
