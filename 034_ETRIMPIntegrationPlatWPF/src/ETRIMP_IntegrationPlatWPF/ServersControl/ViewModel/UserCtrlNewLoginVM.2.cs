@@ -26,6 +26,16 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         }
 
         /// <summary>
+        /// The logo whose path the hidden string holds; none while that string is empty (here: the provider
+        /// holds no text), where a Uri of it would throw and stop the start.
+        /// </summary>
+        private static BitmapImage LogoFrom(int id)
+        {
+            string path = DecodeString(id);
+            return string.IsNullOrEmpty(path) ? null : new BitmapImage(new Uri(path));
+        }
+
+        /// <summary>
         /// Each get builds a new command object, so callers should not rely on getting the same
         /// instance back.
         /// </summary>
@@ -48,16 +58,16 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         {
             if (ETRIMP_Common.GlobalSystemParam.CAGJCompanyUsing)
             {
-                this.LogoSource = new BitmapImage(new Uri(DecodeString(59018)));
+                this.LogoSource = LogoFrom(59018);
             }
             else if (ETRIMP_Common.GlobalSystemParam.IsYxtsVersion)
             {
-                this.LogoSource = new BitmapImage(new Uri(DecodeString(59174)));
+                this.LogoSource = LogoFrom(59174);
                 this.XTtsVisibility = Visibility.Collapsed;
             }
             else
             {
-                this.LogoSource = new BitmapImage(new Uri(DecodeString(59334)));
+                this.LogoSource = LogoFrom(59334);
             }
 
             if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.ServerLogin)
