@@ -48,10 +48,10 @@ namespace DradaZo
         /// <summary>stores the reason remarks (rows of the table named by the DataTable)</summary>
         public void Save_Reason_Data(DataTable dt)
         {
-            List<string> sqls = dt.Rows.Cast<DataRow>().Select(dr => "insert into " + Quote(dt.TableName) + " (" + Get_Table_Columns(dt) + ") values (" + Get_Table_Values(dr) + ")").ToList();
-            if (sqls.Count > 0)
+            string sql = "insert into " + Quote(dt.TableName) + " (" + Get_Table_Columns(dt) + ") values (" + string.Join(",", dt.Columns.Cast<DataColumn>().Select(c => "?")) + ")";
+            foreach (DataRow dr in dt.Rows)
             {
-                Get_Sql_Query(sqls);
+                dataOperate.SqlExecuteNonQuery(sql, dr.ItemArray.Select(v => Convert.ToString(v)).ToArray());
             }
         }
 

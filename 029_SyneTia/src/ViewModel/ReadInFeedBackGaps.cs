@@ -61,7 +61,7 @@ namespace SyneTia.ViewModel
         }
 
         /// <summary>
-        /// 企业信息核对: a feedback of another taxpayer than the signed-in enterprise is refused
+        /// 企业信息核对: a feedback of another taxpayer than the signed-in enterprise, or of none, is refused
         /// </summary>
         private bool CheckSysInfo(DataSet feedback)
         {
@@ -72,7 +72,7 @@ namespace SyneTia.ViewModel
                 ETRIMP_MessageBoxWPF.Show(null, "未找到当前企业信息，不能读入反馈！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
-            if (taxpayer != string.Empty && !string.Equals(taxpayer, (SysInformation.SysInfo.Nsrdj_no ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase))
+            if (!string.Equals(taxpayer, (SysInformation.SysInfo.Nsrdj_no ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase))
             {
                 ETRIMP_MessageBoxWPF.Show(null, "反馈文件的纳税人识别号与当前企业不一致！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;

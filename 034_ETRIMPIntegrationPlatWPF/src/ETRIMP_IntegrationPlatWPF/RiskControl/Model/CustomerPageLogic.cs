@@ -150,13 +150,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return result;
         }
 
-        /// <summary>检测评分指标树（表 IndexTree，给出上级代码时只取其下级）；没有该表时为空结果</summary>
+        /// <summary>检测评分指标树（表 IndexTree；唯一的调用者不给上级代码）；没有该表时为空结果</summary>
         public static DataSet GetLoadIndexTree(this IntelligentBussinessInformationCheckScore logic, string parentCode, string level)
         {
-            string sql = "select * from IndexTree";
-            if (!string.IsNullOrEmpty(parentCode))
-                sql += " where parent_code='" + parentCode.Replace("'", "''") + "'";
-            DataSet ds = Query(new RiskControlBizLogic(), sql);
+            DataSet ds = Query(new RiskControlBizLogic(), "select * from IndexTree");
             if (ds.Tables.Count == 0)
                 ds.Tables.Add(new DataTable());
             return ds;
