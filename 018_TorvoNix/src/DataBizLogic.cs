@@ -74,6 +74,23 @@ namespace TorvoNix
         }
 
         /// <summary>
+        /// 出口备案(不达标)数据 SC: the hwck_ba rows of a declaration month
+        /// </summary>
+        public IList<T> GetSChwckbaData<T>(string sbYm)
+        {
+            return dataOperate.Query<T>("hwck_ba", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sbYm) });
+        }
+
+        /// <summary>
+        /// 出口备案(不达标)数据 WM: the ckba_info rows of a declaration month (the entity holds no
+        /// batch column, so the batch handed does not narrow them)
+        /// </summary>
+        public IList<T> GetWMhwckbaData<T>(string sbYm, string sbPc)
+        {
+            return dataOperate.Query<T>("ckba_info", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sbYm) });
+        }
+
+        /// <summary>
         /// 按编号集合查询并按指定列去重
         /// </summary>
         public DataTable SelectGroupTableByNoList(string tableName, List<string> noList, string noColumn, string[] groupColumns)

@@ -1,4 +1,6 @@
 // Piece of DetailCollectingViewModel written for the pieces brought in with it:
+// (the screen's query condition InputCollection is ObraRen .4's own now; its names stand in
+// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs)
 // - the properties of the constructor piece ETRIMP .2 that the other pieces read (.2 stays out:
 //   its table map is keyed by hidden strings, all empty here, so its initializer would throw on
 //   the second key and the shell could not open);
@@ -209,6 +211,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             string bgdNo = (QueryBgdNo ?? string.Empty).Trim();
             IsKssbFlag = bgdNo.Length > 0;
             KssbWhere = IsKssbFlag ? string.Format("bgd_no like '%{0}%'", bgdNo.Replace("'", "''")) : string.Empty;
+            // the number filter is an active filter of InputCollection (ObraRen .4)
+            noCols.Clear();
+            if (IsKssbFlag)
+                noCols.Add(bgdNo);
             PageCurrent = 1;
             QueryData();
         }
@@ -320,6 +326,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void EmptyFilter()
         {
             ListBoxItems.Clear();
+            noCols.Clear();
             IsKssbFlag = false;
             KssbWhere = string.Empty;
             QueryBgdNo = string.Empty;
@@ -474,24 +481,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 CommonFunctions.WriteExceptionLog(ex, appName + "程序启动失败!");
             }
-        }
-
-        /// <summary>
-        /// 查询条件 (ObraRen .4 builds it from resource texts that stand nowhere): the chosen
-        /// declaration period, then the number filter
-        /// </summary>
-        public string InputCollection()
-        {
-            List<string> parts = new List<string>();
-            if (ImportanceCommanCollectionItem != null && !string.IsNullOrEmpty(ImportanceCommanCollectionItem.ColumnDate))
-            {
-                parts.Add(ImportanceCommanCollectionItem.ToFilterString());
-            }
-            if (IsKssbFlag && !string.IsNullOrEmpty(KssbWhere))
-            {
-                parts.Add(KssbWhere);
-            }
-            return string.Join(" and ", parts);
         }
 
         private void SyncSelectedLeftShow()

@@ -90,7 +90,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         strWhere.Length > 0 ? Properties.Resources.logic_sentence_andPrefix : "", KssbWhere);
                 }
 
-                var filterStr = AdvancedFilter.GetStrWhereByShowTextAndCols(noCols, DeclarationColumns, new[]
+                var filterStr = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(noCols, DeclarationColumns, new[]
                     {
                         TableStructureConsts.DataKind
                     }, null);
