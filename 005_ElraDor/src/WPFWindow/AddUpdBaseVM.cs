@@ -334,6 +334,24 @@ namespace ElraDor.WPFWindow
         /// <summary>加载数据 (Initial under the openers' names)</summary>
         public void Init() { Initial(); }
         public void BindData() { Initial(); }
+        public void LoadData() { Initial(); }
+
+        private ParentClass _newItem;
+        /// <summary>修改: the record to edit (the opener's copy of its row); its key becomes KeyValue, so Initial/LoadData load that row.
+        /// A dialog that names no table/key yet takes the record's own (type name, key column).</summary>
+        public ParentClass NewItem
+        {
+            get { return _newItem; }
+            set
+            {
+                _newItem = value;
+                if (value == null) return;
+                if (string.IsNullOrEmpty(TableName)) TableName = value.GetType().Name;
+                if (string.IsNullOrEmpty(EntityName)) EntityName = value.GetType().Name;
+                if (string.IsNullOrEmpty(KeyFiled)) KeyFiled = value.GetPrimaryKeyName();
+                SetValue(value);
+            }
+        }
 
         /// <summary>a new dialog starts with every field enabled</summary>
         protected void InitializeBaseVM(AddUpdBaseVM vm)

@@ -346,5 +346,12 @@ namespace Entities.WM.WZFEntities
 			
 		}
 
+        /// <summary>
+        /// 复制当前行（浅拷贝），供编辑窗口在副本上修改
+        /// </summary>
+        public wtdb_info Clone()
+        {
+            return (wtdb_info)MemberwiseClone();
+        }
     }
 }

@@ -63,7 +63,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         view.CheckBtnVisibility = System.Windows.Visibility.Visible;
                         view.ModificationState = WinModificationState.Modify;
                         view.Owner = parentWindow as Window;
-                        ModifyOrAddForeignMerchantVM vModel = (ModifyOrAddForeignMerchantVM)view.DataContext;
+                        ModifyOrAddForeignMerchantVM vModel = (ModifyOrAddForeignMerchantVM)ShowViewTools.GetViewModel(view);
                         newDataContext = vModel;
                         // The Clone must be assigned to NewItem before LoadData and the Load calls
                         // that follow, because they work from NewItem.
@@ -103,7 +103,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         view.CheckBtnVisibility = System.Windows.Visibility.Visible;
                         view.ModificationState = WinModificationState.Modify;
                         view.Owner = parentWindow as Window;
-                        ModifyOrAddForeignMerchantVM vModel = (ModifyOrAddForeignMerchantVM)view.DataContext;
+                        ModifyOrAddForeignMerchantVM vModel = (ModifyOrAddForeignMerchantVM)ShowViewTools.GetViewModel(view);
                         newDataContext = vModel;
                         // This branch uses the gou_ghs entity and its matching gou_ghs_cpxx
                         // product type, unlike MenuTag0 to MenuTag2, which use ghs.
@@ -132,7 +132,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         view.CheckBtnVisibility = System.Windows.Visibility.Visible;
                         view.ModificationState = WinModificationState.Modify;
                         view.Owner = parentWindow as Window;
-                        ModifyOrAddForeignMerchantVM vModel = (ModifyOrAddForeignMerchantVM)view.DataContext;
+                        ModifyOrAddForeignMerchantVM vModel = (ModifyOrAddForeignMerchantVM)ShowViewTools.GetViewModel(view);
                         newDataContext = vModel;
                         vModel.NewItem = ((ghs)item).Clone();
                         vModel.MenuTag = MenuTag;
@@ -161,7 +161,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         view.ModificationState = WinModificationState.Modify;
                         view.Owner = parentWindow as Window;
 
-                        RCAddCompanyViewModel vModel = (RCAddCompanyViewModel)view.DataContext;
+                        RCAddCompanyViewModel vModel = (RCAddCompanyViewModel)ShowViewTools.GetViewModel(view);
                         newDataContext = vModel;
                         vModel.CurrentWindow = view;
 
@@ -218,7 +218,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         view.ModificationState = WinModificationState.Modify;
                         view.Owner = parentWindow as Window;
 
-                        RCAddCompanyViewModel vModel = (RCAddCompanyViewModel)view.DataContext;
+                        RCAddCompanyViewModel vModel = (RCAddCompanyViewModel)ShowViewTools.GetViewModel(view);
                         newDataContext = vModel;
                         vModel.CurrentWindow = view;
 
@@ -397,7 +397,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         view.SaveBtnVisibility = System.Windows.Visibility.Collapsed;
                         view.CheckBtnVisibility = System.Windows.Visibility.Visible;
                         view.ModificationState = WinModificationState.Modify;
-                        AddUpdDBTSViewModel vModel = (AddUpdDBTSViewModel)view.DataContext;
+                        AddUpdDBTSViewModel vModel = (AddUpdDBTSViewModel)ShowViewTools.GetViewModel(view);
                         newDataContext = vModel;
                         //赋值到前端做处理
                         vModel.NewItem = ((wtdb_info)item).Clone();

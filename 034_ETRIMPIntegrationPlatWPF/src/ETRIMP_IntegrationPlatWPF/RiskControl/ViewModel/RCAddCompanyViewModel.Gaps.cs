@@ -62,8 +62,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>字段配置文件</summary>
         public string FieldsInfoPath { get; set; }
 
-        /// <summary>修改的记录主键值（空 = 新增）</summary>
-        public string ID { get; set; }
+        /// <summary>修改的记录主键值（空 = 新增）: the dialog's record key (KeyValue, which NewItem sets from the page's row)</summary>
+        public string ID
+        {
+            get => KeyValue;
+            set => KeyValue = value;
+        }
+
+        /// <summary>审核模式: the customer page opens the record for checking</summary>
+        public bool IsCheckMode { get; set; }
+
+        /// <summary>编辑类型 (the customer page sets 0 for users who may only query)</summary>
+        public int EditType { get; set; }
 
         /// <summary>主键列名</summary>
         public string IDName { get; set; } = "ghs_id";
@@ -128,6 +138,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
         /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
         public Entities.ParentClass EntityModel => DataEntity;
+
+        /// <summary>修改: the record the dialog edits, handed back to the customer page when it closes</summary>
+        public Entities.ParentClass fs => DataEntity;
 
         private int _selectedTabIndex;
         /// <summary>The tab shown (the customer page's openers choose it)</summary>

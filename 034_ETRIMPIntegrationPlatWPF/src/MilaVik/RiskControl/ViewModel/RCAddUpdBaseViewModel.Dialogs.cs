@@ -14,11 +14,28 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             Initial();
         }
 
-        /// <summary>按已设的 KeyValue 载入记录</summary>
-        public void LoadData()
+        /// <summary>修改: the product list's entity (its type picks the list's columns, as AsEntity)</summary>
+        public object gsInfo
         {
-            Initial();
+            get { return AsEntity; }
+            set { AsEntity = value; }
         }
+
+        /// <summary>修改: queries the record's product list (QueryData over the dialog's QueryExecuteData)</summary>
+        public void LoadProductInfo()
+        {
+            QueryData();
+        }
+
+        /// <summary>修改: the record's stored attachment name (its fj_name column, where the record has one), as the sibling dialogs keep it in SrcFjName</summary>
+        public void LoadAttachments()
+        {
+            var fjName = NewItem == null ? null : NewItem.GetType().GetProperty("fj_name");
+            SrcFjName = fjName == null ? string.Empty : (fjName.GetValue(NewItem, null) as string ?? string.Empty);
+        }
+
+        /// <summary>审核: the dialog was opened from an audit menu</summary>
+        public bool IsAudit { get; set; }
 
         /// <summary>The record the customer page's add dialog enters (set by the opener, read back when the dialog closes)</summary>
         public Entities.ParentClass EntityModel { get; set; }

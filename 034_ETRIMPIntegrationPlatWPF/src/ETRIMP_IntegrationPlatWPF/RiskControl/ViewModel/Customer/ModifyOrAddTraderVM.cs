@@ -539,6 +539,20 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         }
 
 
+        /// <summary>修改: the record the dialog edits, handed back to the customer page when it closes</summary>
+        public Entities.ParentClass fs => DataEntity;
+
+        /// <summary>修改: the trade-company record of the page's row (NewItem, by its key) and its bank accounts</summary>
+        public void LoadTraderInfo()
+        {
+            IList<gou_ghs> rows = _bizLogic.QueryEntityByColum<gou_ghs>(TableName, KeyFiled, KeyValue);
+            if (rows.Count > 0)
+            {
+                DataEntity = rows[0];
+            }
+            QueryBankInfo();
+        }
+
         public void QueryBankInfo()
         {
             KhhCollection = new ObservableCollection<khh>(_bizLogic.QueryEntityByColum<khh>("khh", "ghs_id", this.KeyValue));

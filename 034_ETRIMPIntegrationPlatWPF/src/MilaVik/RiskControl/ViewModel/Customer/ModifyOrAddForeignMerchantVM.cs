@@ -73,6 +73,20 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             IsView = false;
         }
 
+        /// <summary>修改: the record the dialog edits, handed back to the customer page when it closes</summary>
+        public Entities.ParentClass fs => DataEntity;
+
+        /// <summary>修改: the foreign-merchant record of the page's row (NewItem, by its key) and its bank accounts</summary>
+        public void LoadForeignMerchantInfo()
+        {
+            IList<ghs> rows = _bizLogic.QueryEntityByColum<ghs>(TableName, KeyFiled, KeyValue);
+            if (rows.Count > 0)
+            {
+                DataEntity = rows[0];
+            }
+            QueryBankInfo();
+        }
+
         private ObservableCollection<khh> _khhCollection;
 
         public ObservableCollection<khh> KhhCollection

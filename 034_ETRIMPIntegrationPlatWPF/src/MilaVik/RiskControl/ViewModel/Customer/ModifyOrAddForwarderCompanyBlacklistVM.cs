@@ -33,6 +33,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
 
         public Entities.ParentClass EntityModel => DataEntity;
+        /// <summary>修改: the record the dialog edits, handed back to the customer page when it closes</summary>
+        public Entities.ParentClass fs => DataEntity;
 
 
         public hdgs_hmd DataEntity

@@ -35,6 +35,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         private hdgs _DataEntity;
         /// <summary>The record the dialog enters, as the customer page's add dialogs read it back</summary>
         public Entities.ParentClass EntityModel => DataEntity;
+        /// <summary>修改: the record the dialog edits, handed back to the customer page when it closes</summary>
+        public Entities.ParentClass fs => DataEntity;
 
         public hdgs DataEntity
         {
@@ -268,6 +270,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     break;
                 }
             }
+        }
+
+        /// <summary>修改: the forwarder record of the page's row (NewItem, by its key) and its bank accounts</summary>
+        public void LoadForwarderInfo()
+        {
+            IList<hdgs> rows = _bizLogic.QueryEntityByColum<hdgs>(TableName, KeyFiled, KeyValue);
+            if (rows.Count > 0)
+            {
+                DataEntity = rows[0];
+            }
+            QueryBankInfo();
         }
 
         /// <summary>

@@ -388,6 +388,20 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 
         #endregion
 
+        /// <summary>修改: the record the dialog edits, handed back to the customer page when it closes</summary>
+        public Entities.ParentClass fs => DataEntity;
+
+        /// <summary>修改: the supplier record of the page's row (NewItem, by its key) and its bank accounts</summary>
+        public void LoadSupplierInfo()
+        {
+            IList<ghs> rows = _bizLogic.QueryEntityByColum<ghs>(TableName, KeyFiled, KeyValue);
+            if (rows.Count > 0)
+            {
+                DataEntity = rows[0];
+            }
+            QueryBankInfo();
+        }
+
         /// <summary>
         /// 查询银行信息
         /// </summary>
