@@ -48,5 +48,24 @@ namespace DradaZo.Tests
                 GlobalSystemParam.CurrentSBVersionType = edition;
             }
         }
+
+        [Fact]
+        public void CompanyDialogEditModeFindsItsFieldSettings()
+        {
+            // The risk-control company dialog (034 RCAddCompanyViewModel) loads its field settings under FieldsInfoPath;
+            // editing a record (SetModify) switches IsReadOnly on these keys, which must stand in the table.
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            if (!dir.EndsWith("/") && !dir.EndsWith("\\"))
+            {
+                Directory.CreateDirectory(dir + "config");
+                File.Copy(Path.Combine(dir, "config", "attributesforbiu.xml"), dir + "config\\attributesforbiu.xml", true);
+            }
+
+            var fields = new RiskControlBizLogic().LoadEntitiesDictionary("RiskControl/TempFieldInfoConfig/GeneralInformationOfEnterprisesFields.xml", "WM_GHS");
+
+            Assert.NotNull(fields);
+            foreach (var key in new[] { "qyjbxx_tyshxydm", "qyjbxx_nsrzg", "jskzhxx_khh", "jskzhxx_khyhlx", "jskzhxx_yhzhmc" })
+                Assert.Equal("false", fields[key]["IsReadOnly"]);
+        }
     }
 }
