@@ -66,6 +66,8 @@ namespace DradaZo.Tests
             Assert.NotNull(fields);
             foreach (var key in new[] { "qyjbxx_tyshxydm", "qyjbxx_nsrzg", "jskzhxx_khh", "jskzhxx_khyhlx", "jskzhxx_yhzhmc" })
                 Assert.Equal("false", fields[key]["IsReadOnly"]);
+            // The risk-control dialogs' whole field-definition table (read at their construction) still loads.
+            Assert.NotNull(new RiskControlBizLogic().GetEntityProperty());
         }
     }
 }
