@@ -85,11 +85,23 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             return Query(logic, sql);
         }
 
-        /// <summary>把一条记录复制进该表的黑名单表（表名_hmd）的语句</summary>
+        /// <summary>把一条记录复制进该表的黑名单表（表名_hmd）的语句；黑名单表的列少于原表（如 ghs_hmd），复制两表共有的列</summary>
         public static object GetValueByCondition(this RiskControlBizLogic logic, string tableName, ParentClass entity)
         {
-            return string.Format("insert into {0}_hmd select * from {0} where {1}='{2}'", tableName,
-                entity.GetPrimaryKeyName(), (entity.GetKey() ?? string.Empty).Replace("'", "''"));
+            string columns = "*";
+            try
+            {
+                DataSet ds = new EvmeBex.DataOperate().SqlQuery("select h.name from pragma_table_info(?) h join pragma_table_info(?) s on s.name = h.name order by h.cid", new[] { tableName + "_hmd", tableName });
+                if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+                    columns = string.Join(",", ds.Tables[0].Rows.Cast<DataRow>().Select(r => "[" + r[0].ToString().Replace("]", "]]") + "]"));
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, tableName + "_hmd");
+            }
+            return string.Format("insert into {0}_hmd{3} select {4} from {0} where {1}='{2}'", tableName,
+                entity.GetPrimaryKeyName(), (entity.GetKey() ?? string.Empty).Replace("'", "''"),
+                columns == "*" ? "" : " (" + columns + ")", columns);
         }
 
         /// <summary>执行给出的申报数据重置语句，返回影响行数</summary>
@@ -101,10 +113,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>被删除记录所属客户的申报标志复位（keys 为加引号、逗号分隔的 ghs_id）</summary>
         public static int ResetGhsDeclaretList(this RiskControlBizLogic logic, string keys)
         {
-            string list = keys.Trim().Trim(',');
-            if (list.Length == 0)
+            string[] values = keys.Split(',').Select(k => k.Trim()).Where(k => k.Length > 0)
+                .Select(k => (k.Length > 1 && k[0] == '\'' && k[k.Length - 1] == '\'' ? k.Substring(1, k.Length - 2) : k).Replace("''", "'")).ToArray();
+            if (values.Length == 0)
                 return 0;
-            return logic.ExecuteNonQuery("update ghs set flag='0' where ghs_id in (" + list + ")");
+            return new EvmeBex.DataOperate().SqlExecuteNonQuery("update ghs set flag='0' where ghs_id in (" + string.Join(",", values.Select(v => "?")) + ")", values);
         }
 
         private static List<GhsRecord> ToRecords(List<ghs> list)
