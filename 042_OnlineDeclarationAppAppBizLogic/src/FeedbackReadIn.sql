@@ -18,4 +18,16 @@ create table if not exists OnlineDecTzs (idnum text, convencode text, jzdlbh tex
 create table if not exists TB_ENTTYPE (Ent_TypeId text, Ent_TypeName text);
 create table if not exists TB_SCORE (Ent_name text, Score text, Day_Result text);
 create table if not exists xxbq_check (cmcode text, flag text);
-create table if not exists mdt_sysinf_yd (msgtype text, content text, addtime text);
+create table if not exists mdt_sysinf_yd (msgtype text, content text, addtime text, kjdwsbbm text);
+-- What the feedback window's reply write-back (011 IntelligentBussinessInformationCheckScore.FeedbackReadIn.cs, from
+-- WinYZQFKViewModel .4 / .18) writes or reads, columns as those members name them: the registered system row, the SC
+-- packing ratios and empty waybills, where the reply's files are, the feedback list, and the business-document XML
+-- import's stored record and number pointers (CommonGlobal's table and column names).
+create table if not exists Sysinf (YDLX text, YDH text, LicenceNo text, LicenceStatus text, DeviceId text, CardNo text, Ver text);
+create table if not exists SC_PackingRatio (JS text, CDH text, flag text);
+create table if not exists SC_EmptyYunDan (kind text, YDH text);
+create table if not exists CDRexxTB (path text, addtime text);
+create table if not exists fkxq (srccode text);
+create table if not exists authentication (DECLARE_STATUS text, SAVE_DATE_TIME text);
+create table if not exists filter_odsnumber (DECLARE_STATUS text);
+create table if not exists xmlptr (DECLARE_STATUS text);

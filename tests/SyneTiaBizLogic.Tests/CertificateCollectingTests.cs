@@ -109,6 +109,21 @@ namespace SyneTiaBizLogic.Tests
             Assert.False(flags.wt_cpcode);
         }
 
+        [Fact]
+        public void FeedbackReadInKeepsOneReceiptRecordPerDeclarationWhenReadAgain()
+        {
+            // ReadInFeedBackViewModel.4: each read-in records the declarations' receipt files, then removes the repeats
+            query.CreateFeedbackTables();
+            query.Get_Sql_Query(new List<string> { query.Get_Rec_Url_FileName("D001"), query.Get_Rec_Url_FileName("D002") });
+            query.Get_Sql_Query(new List<string> { query.Get_Rec_Url_FileName("D001") });
+
+            Assert.Equal(1, query.DeleteRedundance(query.Get_Tab_Urls().Tables[0]));
+            var left = query.Get_Tab_Urls().Tables[0];
+            Assert.Equal(2, left.Rows.Count);
+            Assert.Equal("D001", left.Rows[0]["DECLARE_NO"]);
+            Assert.Equal("D002", left.Rows[1]["DECLARE_NO"]);
+        }
+
         public class TgbsErrors
         {
             public bool no { get; set; }

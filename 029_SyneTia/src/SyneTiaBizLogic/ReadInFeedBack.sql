@@ -2,8 +2,9 @@
 -- CertificationCollectingQuery / CertificationCollectingBizLogic) reads and writes (SQLite), in the plainest form
 -- the code implies: the columns are those its SQL and field uses name; text throughout.
 -- SBXX: the local declaration record the read-in fills (FK_PATH, the batch DRXX_XGSJ, the flag time DRXX_FLAG, the memo columns
--- of fk_rdxx.xml, the update keys ID/SYXLH and UpdateTime of its UPDATE).
-create table if not exists SBXX (ID text, SYXLH text, FK_PATH text, TIMESTAMP text, DRXX_XGSJ text, DRXX_FLAG text, DR_BY1 text, DR_MEMO text, DRXX_MEMO text, DRMX_MEMO text, LSHBH text, PKEY text, XGR text, XGSJ text, UpdateTime text);
+-- of fk_rdxx.xml, the update keys ID/SYXLH and UpdateTime of its UPDATE). The keys hold '' where a record is written without
+-- them (Upd_fk_path, the read-in's first record), so that UPDATE's "ID='' and SYXLH=''" finds the record again.
+create table if not exists SBXX (ID text not null on conflict replace default '', SYXLH text not null on conflict replace default '', FK_PATH text, TIMESTAMP text, DRXX_XGSJ text, DRXX_FLAG text, DR_BY1 text, DR_MEMO text, DRXX_MEMO text, DRMX_MEMO text, LSHBH text, PKEY text, XGR text, XGSJ text, UpdateTime text);
 -- FLFS: acceptance queries still open (region code, serial); TFHHZ / XZTFHHZRYJETXX: the refund summary and its serials
 -- (XZTFHHZRYJETXX also holds the enterprise extension records, EnterpriseKZEntity, by download kind XZLX).
 create table if not exists FLFS (XZQHDM text, JHLSH text);
