@@ -322,17 +322,3 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     }
 }
 
-namespace ETRIMP_DetailCollectingApp.ViewModel
-{
-    public partial class TaxableServicesViewModel
-    {
-        /// <summary>
-        /// After a dialog saved a row (AddUpdYfsjSbViewModel.Submit): the list is read again
-        /// (QueryData), so the new or changed row shows; the row-replacing form is in ETRIMP .7, still out.
-        /// </summary>
-        public void RefreshCollection(Selected dataEntity, string keyValue)
-        {
-            QueryData();
-        }
-    }
-}
