@@ -3,19 +3,21 @@ using MahApps.Metro.Controls;
 namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
-    /// The start window (App.xaml StartupUri): hosts the login screen UserCtrlNewLogin. The main window
-    /// WPF_IntegrationPlat is made here, unshown, as the application's main window: the login reads its hub
-    /// (IntegrationPlatViewModel.instance, MainWindow.DataContext) and, once done, shows it (SetMainWindow).
-    /// The login control shows the hub's LoginViewModel, the same UserCtrlNewLoginVM the main window hosts.
+    /// The start window (App.xaml StartupUri). It makes the main window WPF_IntegrationPlat, the application's main
+    /// window, and hands over to it once loaded: the main window hosts the login (LockGrid / LoginContent, shown until
+    /// the login is done) and whatever view the hub picks before it (registration on a first start, update, network
+    /// check); the login reads its hub (IntegrationPlatViewModel.instance, MainWindow.DataContext). Its own login
+    /// control shows the hub's LoginViewModel for the moment it is up.
     /// </summary>
     public partial class Login : MetroWindow
     {
         public Login()
         {
             InitializeComponent();
-            System.Windows.Application.Current.MainWindow = new WPF_IntegrationPlat();
-            // The hub of the main window: its LoginViewModel (the UserCtrlNewLoginVM the main window's LoginContent shows too) is the login control's DataContext.
-            DataContext = System.Windows.Application.Current.MainWindow.DataContext;
+            WPF_IntegrationPlat main = new WPF_IntegrationPlat();
+            System.Windows.Application.Current.MainWindow = main;
+            DataContext = main.DataContext;
+            Loaded += (s, e) => { main.Show(); Close(); };
         }
     }
 }

@@ -212,10 +212,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         public void SetMainWindow()
         {
-            // The login is done: the main window (made beside the login window at the start) shows and the login window goes.
-            if (!Application.Current.MainWindow.IsVisible)
-                Application.Current.MainWindow.Show();
-            Application.Current.Windows.OfType<Login>().ToList().ForEach(w => w.Close());
+            // The login is done (also from a company-list login on a worker thread): the main window shows, a login window still up goes.
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                if (!Application.Current.MainWindow.IsVisible)
+                    Application.Current.MainWindow.Show();
+                Application.Current.Windows.OfType<Login>().ToList().ForEach(w => w.Close());
+            }));
         }
     }
 }
