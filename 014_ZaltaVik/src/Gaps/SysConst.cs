@@ -2,7 +2,6 @@
 // nowhere; written from that caller. Values chosen plainly because nothing in the code reveals them:
 // NameSpace is empty because the index is read with the plain path "ETRPR/ETRDATA" (its elements carry no
 // namespace), so its children are found with the empty one; the tables are their own names (SopInfo_ = the group).
-using System.Windows;
 
 namespace ZaltaVik.ViewModel
 {
@@ -30,7 +29,7 @@ namespace ZaltaVik.ViewModel
     {
         public static void Show(string text)
         {
-            MessageBox.Show(text, "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
+            MessageDxWindow.Show(text);
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Windows.Data;
 using System.Windows.Shapes;
 using MahApps.Metro.Controls;
 using ElraDor.WPFControl;
+using YWLXToStringConverter = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel.YWLXToStringConverter;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {

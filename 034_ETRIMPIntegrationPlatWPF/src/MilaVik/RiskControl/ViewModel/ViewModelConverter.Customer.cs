@@ -25,22 +25,6 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     }
 
     /// <summary>
-    /// 业务类型列的显示文字：代码表无处给出，显示所存的文字（去掉首尾空白）
-    /// </summary>
-    public class YWLXToStringConverter : IValueConverter
-    {
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-        {
-            return (value + "").Trim();
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-        {
-            return System.Windows.Data.Binding.DoNothing;
-        }
-    }
-
-    /// <summary>
     /// 办理进度列的显示文字：代码表无处给出，显示所存的文字（去掉首尾空白）
     /// </summary>
     public class BLJDToStringConverter : IValueConverter
