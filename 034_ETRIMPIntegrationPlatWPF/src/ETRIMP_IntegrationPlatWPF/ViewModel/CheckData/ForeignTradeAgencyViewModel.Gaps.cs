@@ -28,13 +28,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return string.Join("\r\n", keys);
         }
 
-        private string _captions;
-        /// <summary>表题: the check's headline (SetCaption of the ball colour)</summary>
-        public string Captions
-        {
-            get { return _captions; }
-            set { _captions = value; RaisePropertyChanged("Captions"); }
-        }
+        /// <summary>The page's report-data check logic (011): every step's queries and statements go through it.</summary>
+        private readonly IntelligentReportDataCheckLogic xg76o3TFhZU = new IntelligentReportDataCheckLogic();
 
         /// <summary>台账: the ledger rows the invoice-explain dialog lists (pieces .2/.3 fill it, .9 hands it over)</summary>
         private System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger> Cx16o2sBY1g = new System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger>();

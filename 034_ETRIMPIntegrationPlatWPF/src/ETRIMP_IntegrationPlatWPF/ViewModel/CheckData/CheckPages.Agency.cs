@@ -1,0 +1,16 @@
+// What the agency check page (ForeignTradeAgencyViewModel .2/.3) sets on the main view model and no piece declares.
+using ElraDor.Helper;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel
+{
+    public partial class IntegrationPlatViewModel : ObservableObject
+    {
+        private int _rtime;
+        /// <summary>剩余时间 of the running check (a stopped check sets 0)</summary>
+        public int Rtime
+        {
+            get { return _rtime; }
+            set { _rtime = value; RaisePropertyChanged("Rtime"); }
+        }
+    }
+}

@@ -1,0 +1,92 @@
+// The agency check run as the hub starts it, and the fields and helpers its step pieces (.2 ...) use and no piece
+// declares (written from their uses).
+using System;
+using System.Collections.ObjectModel;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using ETRIMP_IntegrationPlatWPF.Model;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    public partial class ForeignTradeAgencyViewModel : CheckDataBase
+    {
+        // Backing fields of piece .2's properties: Captions, IsLdlpNoOfYear, HhcbReadDetailsVisibility, IsHaveFxxxVisibility.
+        private string skS6or9CsTY;
+        private int L5Z6ojrm2YB;
+        private Visibility CgY6oJNOqF2 = Visibility.Collapsed;
+        private Visibility Cg26ozlWoQc = Visibility.Collapsed;
+
+        // The check's stage tasks, in the order they are chained (HnH6oy21Iq3 first, Edg6ow4BVfo last).
+        private Task HnH6oy21Iq3;
+        private Task Eg86onPeg3M;
+        private Task WTx6oWRB7oQ;
+        private Task T7r6oxHTaa3;
+        private Task DZW6oHkiENk;
+        private Task Ocj6oC1hkLa;
+        private Task Edg6ow4BVfo;
+
+        /// <summary>已审申报地海关 count of the declaration-form ball (ball 2)</summary>
+        private int C5I6oX5kxpj;
+
+        /// <summary>
+        /// 升级单证: the duplicate-entry check of ball 2 runs and ball 4 reads the upgraded purchase-invoice list when set;
+        /// nothing sets it, so it stays off.
+        /// </summary>
+        private bool sDR6oe8HYKf;
+
+        /// <summary>
+        /// The hub's check start (IntegrationPlatViewModel .2/.7/.11: LoadData, Reload, Redetect): the base's state and data,
+        /// then the page's own check (StartChecking) on the period and batch the hub has just handed the page, which
+        /// StartChecking reads back from the hub.
+        /// </summary>
+        public override void LoadData()
+        {
+            base.LoadData();
+            IntegrationPlatViewModel.instance.DateOfIssue = DateOfIssue;
+            IntegrationPlatViewModel.instance.Batch = Batch;
+            StartChecking();
+        }
+
+        /// <summary>One line of a ball's result list (caption, text, colour; green by default).</summary>
+        private BallInformationDataBase AddBallInformation(string caption, string content, BallColorEnum color = BallColorEnum.Green, object command = null)
+        {
+            return new BallInformationDataBase { Title = caption, Num = content, TextColor = color.ToString(), BallColor = color.ToString() };
+        }
+
+        /// <summary>Logs the fault and tells the user, on the UI thread (the steps run on worker threads).</summary>
+        private void ShowErrorMessage(Exception ex, string message)
+        {
+            LogHelper.WriteLog(ex, message);
+            string text = string.IsNullOrEmpty(message) ? ex.Message : message + "：" + ex.Message;
+            Application.Current.Dispatcher.Invoke(new Action(delegate
+            {
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(text);
+            }));
+        }
+
+        /// <summary>显示进度条: the page is busy and the hub's progress starts from zero.</summary>
+        private void ShowLoadingProcessBar()
+        {
+            IsBusy = true;
+            IntegrationPlatViewModel.instance.ProgressBarTag = 0.0;
+            IntegrationPlatViewModel.instance.ProgressValue = 0.0;
+        }
+
+        /// <summary>The check's stop (停止检查流程), as the steps call it.</summary>
+        private static class ConfigurationManager
+        {
+            public static System.Collections.Specialized.NameValueCollection AppSettings
+            {
+                get { return System.Configuration.ConfigurationManager.AppSettings; }
+            }
+
+            /// <summary>Cancels the shared token, so every later stage ends; the page is no longer busy.</summary>
+            public static void StopCheckProcess(CancellationTokenSource token)
+            {
+                if (token != null && !token.IsCancellationRequested) token.Cancel();
+                instance.IsBusy = false;
+            }
+        }
+    }
+}
