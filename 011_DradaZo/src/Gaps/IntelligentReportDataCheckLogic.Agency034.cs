@@ -53,5 +53,38 @@ namespace DradaZo
         {
             return dataOperate.QueryDataSet("select count(*) from tblCJTSSBSJ where jkzt = '1' union all select count(*) from tblCJTSSBSJ where jkzt = '0'");
         }
+
+        /// <summary>核对数量: the period and batch's export details that carry their export invoice number (CntCkfphEmpty lists the rest).</summary>
+        public int CkdAndQdOfExportCount_CKFPH(string sbYm, string sbPc)
+        {
+            return CountOf(dataOperate.SqlQuery("select count(*) from Export_Detail_Declaration where sb_ym = ? and sb_pc = ? and inv_no is not null and inv_no <> ''", new[] { sbYm ?? "", sbPc ?? "" }));
+        }
+
+        /// <summary>销售 rows of the period and batch (Tssb: sbym, sbpc).</summary>
+        public int ExportLedgerOfFullCount(string sbYm, string sbPc)
+        {
+            return CountOf(dataOperate.SqlQuery("select count(*) from Tssb where sbym = ? and sbpc = ?", new[] { sbYm ?? "", sbPc ?? "" }));
+        }
+
+        /// <summary>采购 rows of the period and batch (Tsjh: sbym, sbpc).</summary>
+        public int PurchaseLedgerOfFullCount(string sbYm, string sbPc)
+        {
+            return CountOf(dataOperate.SqlQuery("select count(*) from Tsjh where sbym = ? and sbpc = ?", new[] { sbYm ?? "", sbPc ?? "" }));
+        }
+            /// <summary>
+        /// The purchase invoices whose declaration (tssb_No) is missing, in the columns of QueryPurchaseInvoiceList
+        /// (ball 4 of the agency page counts them as 发票转报关单号缺失).
+        /// </summary>
+        public System.Collections.Generic.IList<T> QueryPurchaseInvoiceListg4<T>()
+        {
+            string sql = @"SELECT a.invoiceCode1 AS fpcode, a.invoiceNumber AS fpnumber, a.invoiceDate AS invoicedate,
+    substring(b.purchaseId,0,1) AS gjfs, b.tradingCurrency AS gjfscode, main.tssb_No, a.tssb_ID AS ywssh, a.invoiceID AS id
+FROM t_invoice_for_suppliers l_inv
+JOIN t_invoice a ON l_inv.invoiceID = a.invoiceID
+JOIN t_purchaseOrder b ON b.purchaseOrderNo = a.purchaseOrderNo
+LEFT JOIN t_tssb_info main ON main.tssb_ID = a.tssb_ID
+WHERE main.tssb_No IS NULL OR main.tssb_No = ''";
+            return dataOperate.QueryData<T>(sql);
+        }
     }
 }

@@ -12,5 +12,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             get { return _rtime; }
             set { _rtime = value; RaisePropertyChanged("Rtime"); }
         }
+
+        private string _description;
+        /// <summary>检测说明 (a stopped check shows "检测已停止！")</summary>
+        public string Description
+        {
+            get { return _description; }
+            set { _description = value; RaisePropertyChanged("Description"); }
+        }
     }
 }

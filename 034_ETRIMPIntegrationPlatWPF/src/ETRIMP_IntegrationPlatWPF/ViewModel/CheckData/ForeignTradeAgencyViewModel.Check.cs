@@ -73,6 +73,49 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             IntegrationPlatViewModel.instance.ProgressValue = 0.0;
         }
 
+        /// <summary>检测不通过 of ball 4 (rows lacking their declaration number were found)</summary>
+        private bool fHR6o4Sl29P;
+
+        /// <summary>分解表数量 / 料件数量 of ball 5 (LedgerMatch_new)</summary>
+        private int g9i6oVh3JFW;
+        private int lBL6oYkl4qV;
+
+        /// <summary>One line of a ball's result list (piece .3's name for AddBallInformation).</summary>
+        private BallInformationDataBase GetBallInformationData(string caption, string content, BallColorEnum color)
+        {
+            return AddBallInformation(caption, content, color, null);
+        }
+
+        /// <summary>A step's fault goes to the exception log under the step's name.</summary>
+        private void AddErrorMsg(Exception ex, string source)
+        {
+            LogHelper.WriteLog(ex, source);
+        }
+
+        private void AddErrorMsg(string text)
+        {
+            LogHelper.LogError(text);
+        }
+
+        private ObservableCollection<BallInformationDataBase> _failedBallItems;
+        /// <summary>The result lines of the step that failed last (BalldadShow hands them over before its error line is added).</summary>
+        public ObservableCollection<BallInformationDataBase> FailedBallItems
+        {
+            get { return _failedBallItems; }
+            set { _failedBallItems = value; RaisePropertyChanged("FailedBallItems"); }
+        }
+
+        private void BalldadShow(ObservableCollection<BallInformationDataBase> items)
+        {
+            FailedBallItems = items;
+        }
+
+        /// <summary>点击打印 of ball 4: the ledger rows lacking their declaration number in the invoice-explain list (piece .9), whose export prints them.</summary>
+        private void PrintLackingInvoice()
+        {
+            Application.Current.Dispatcher.Invoke(new Action(OpenWinInvoiceExplainDialog));
+        }
+
         /// <summary>The check's stop (停止检查流程), as the steps call it.</summary>
         private static class ConfigurationManager
         {
