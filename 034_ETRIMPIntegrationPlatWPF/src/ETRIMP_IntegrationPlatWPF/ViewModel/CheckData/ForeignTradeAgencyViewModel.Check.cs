@@ -45,7 +45,40 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             base.LoadData();
             IntegrationPlatViewModel.instance.DateOfIssue = DateOfIssue;
             IntegrationPlatViewModel.instance.Batch = Batch;
+            HnH6oy21Iq3 = null;
+            Eg86onPeg3M = null;
             StartChecking();
+            ContinueChecking(CancellationToken);
+        }
+
+        /// <summary>
+        /// The stages after StartChecking's first two (ledger ball 1, declaration-form ball 2), chained in the order and
+        /// with the progress values the page's stage runner (piece .14: 30 purchase invoices, 45 ledger matching,
+        /// 75 data check, 90 refund data, 100 risk) gives them; each waits for the one before, and each ends at once
+        /// when the shared token is cancelled. The ledger-matching, data-check and refund-data steps (pieces .4, MilaVik
+        /// .cs, .5) are not built yet, so the chain goes from the purchase invoices (ball 4) to the risk check (ball 12).
+        /// Nothing is chained when StartChecking stopped before its stages (a pre-check refused).
+        /// </summary>
+        private void ContinueChecking(CancellationTokenSource token)
+        {
+            if (Eg86onPeg3M == null || token == null) return;
+            WTx6oWRB7oQ = Eg86onPeg3M.ContinueWith(delegate (Task t)
+            {
+                WaitTaskingList.Clear();
+                WaitTaskingList.Add(WTx6oWRB7oQ);
+                IntegrationPlatViewModel.instance.ProgressBarTag = 30.0;
+                PurchaseInvoiceCheck(token);
+            }, token.Token);
+            Edg6ow4BVfo = WTx6oWRB7oQ.ContinueWith(delegate (Task t)
+            {
+                WaitTaskingList.Clear();
+                WaitTaskingList.Add(Edg6ow4BVfo);
+                IntegrationPlatViewModel.instance.ProgressBarTag = 100.0;
+                Fxfk(token);
+                IntegrationPlatViewModel.instance.ProgressBarTag = 0.0;
+            }, token.Token);
+            // Whether the chain ran through or was stopped, the page is no longer busy.
+            Edg6ow4BVfo.ContinueWith(delegate (Task t) { IsBusy = false; });
         }
 
         /// <summary>One line of a ball's result list (caption, text, colour; green by default).</summary>
