@@ -23,6 +23,11 @@ namespace Entities
         public string ColumnInt { get; set; }
         public string ColumnState { get; set; }
 
+        /// <summary>Rule number, checked field (its table) and share of conforming rows of one consistency finding (034 produce check, ProduceAutotrophyViewModel.10).</summary>
+        public string RuleID { get; set; }
+        public string TableName { get; set; }
+        public string Proportion { get; set; }
+
         /// <summary>
         /// 申报期条件: the rows of this declaration period (sb_ym, and sb_pc when the period has a batch)
         /// </summary>

@@ -60,7 +60,7 @@ namespace DradaZo
         {
             if (Rows == null)
                 Rows = new List<Entities.ColumnTemp>();
-            Rows.Add(new Entities.ColumnTemp { ColumnT = value, ColumnDate = TextValue, ColumnState = IntValue });
+            Rows.Add(new Entities.ColumnTemp { ColumnT = value, ColumnDate = TextValue, ColumnState = IntValue, TableName = IntValue, ColumnName = value });
         }
 
         /// <summary>As AddRow, once per distinct value.</summary>

@@ -5,7 +5,7 @@ using System.Windows;
 namespace ETRIMP_IntegrationPlatWPF.Model
 {
     //小球实体类
-     public class BallSpinEntity : ObservableObject
+     public partial class BallSpinEntity : ObservableObject
     {
         private string _BallAction;    //小球状态
         private string _BallColor;     //小球颜色
