@@ -1,9 +1,9 @@
 // The taxable-services (应税服务) tab's command targets that ObraRen TaxableServicesViewModel.3 names
 // and that stand nowhere, written from its command names and the tab's own pieces: refresh, add/modify
 // and double-click (the opener of ETRIMP TaxableServicesViewModel.7, which decides add or modify by the
-// ticked/chosen row), delete, import, export, next page, row tick, table choice; the left-list filters
-// and select-all hooks. Delete/Import/Export are plain forms standing in for ETRIMP TaxableServicesViewModel.8's
-// (left out: another filing module's view models); drop Import/Export here when that piece comes in.
+// ticked/chosen row), delete, next page, row tick, table choice; the left-list filters and select-all
+// hooks. Import/Export are ETRIMP TaxableServicesViewModel.8's (their dialogs' view models stand in
+// Gaps/TaxableServicesDialogs.Filing.Gaps.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,23 +134,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 ExceptionHelper.Check(ex);
             }
-        }
-
-        /// <summary>导入: the rows of an Excel sheet into the tab's table</summary>
-        private void Import()
-        {
-            Type entityType = typeof(Selected).Assembly.GetType("DetailEntities." + EntityName);
-            if (entityType == null)
-                return;
-            string keyName = ((ParentClass)Activator.CreateInstance(entityType)).GetPrimaryKeyName();
-            if (DetailCollectingViewModel.ImportSheet(VgabotJ25E, EntityTable(), keyName))
-                Refresh();
-        }
-
-        /// <summary>导出: the tab's table to an Excel file</summary>
-        private void Export()
-        {
-            DetailCollectingViewModel.ExportTable(VgabotJ25E, EntityTable(), string.Empty);
         }
     }
 
