@@ -186,5 +186,11 @@ namespace ElraDor.ViewModel
 
         /// <summary>The notice text under the name 034's add-company dialog sets.</summary>
         public string Msg { get { return Text; } set { Text = value; } }
+
+        /// <summary>Header, explaining line, text and closing under the names 034's risk-control import sets.</summary>
+        public string FormTitle { get { return Title; } set { Title = value; } }
+        public string FormTips { get { return ExplainText; } set { ExplainText = value; } }
+        public string FormMsg { get { return Text; } set { Text = value; } }
+        public void SetCloseTips(bool isAutoClose) { IsAutoClose = isAutoClose; }
     }
 }

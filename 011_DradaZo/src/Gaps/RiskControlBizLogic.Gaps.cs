@@ -10,6 +10,22 @@ namespace DradaZo
 {
     public partial class RiskControlBizLogic
     {
+        /// <summary>
+        /// 风控导入参照数据 (034 RCDataImportViewModel's lookup tables): the rows of the list the
+        /// condition names, that is the risk-control table of that name; a name that is no table
+        /// gives one empty table.
+        /// </summary>
+        public DataSet GetRiskDataImportList(string condition)
+        {
+            if (dataOperate.GetTableColNames(condition).Count == 0)
+            {
+                DataSet empty = new DataSet();
+                empty.Tables.Add(new DataTable());
+                return empty;
+            }
+            return dataOperate.Query("SELECT * FROM " + condition);
+        }
+
         /// <summary>Text value for a quoted SQL literal: single quotes doubled.</summary>
         private static string ApplyTextReplace(string text)
         {

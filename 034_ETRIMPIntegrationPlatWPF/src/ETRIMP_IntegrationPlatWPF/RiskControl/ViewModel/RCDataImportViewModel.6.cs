@@ -1,6 +1,7 @@
 using ElraDor;
 using ElraDor.Helper;
 using DradaZo;
+using Entities;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -21,11 +21,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         public void SelectImportType(string entityName)
         {
             _SelectedExcels = entityName;
+            EntiyName = entityName;
         }
 
         public void SetWindow(Window window)
         {
             CurrentWindow = window;
+            ThisWindow = window;
         }
     }
 }

@@ -1,6 +1,7 @@
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using DradaZo;
+using Entities;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows;
