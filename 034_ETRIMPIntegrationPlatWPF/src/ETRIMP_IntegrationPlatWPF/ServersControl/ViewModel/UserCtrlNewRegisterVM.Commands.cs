@@ -1,4 +1,5 @@
-// The command methods the MilaVik constructor of the registration view model binds, the connection state of
+// The command methods the MilaVik constructor of the registration view model binds (the filing ones go to .5's
+// FilingClick/OpenFileFill/OpenFloder), the connection state of
 // the closure (MilaVik .2), the count-down handler and the steps .3/.4 call, written from those uses.
 // Licence / sign-in members here are plain stand-ins that REFUSE: VerifyAuthorizationFile and
 // UnitMemberIsLogin answer false, string.UnsafeCodeHide decodes nothing (throws inside the caller's try, so the
@@ -18,7 +19,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         }
 
         private void SelectFile() { LookUpFile(); }
-        private void ServerRegist() { AuthenticationButton(); }
+        /// <summary>系统注册 of the single-user page (verification text/file, history, enterprise fields): .5's filing</summary>
+        private void ServerRegist() { FilingClick(); }
         private void LoginSetting() { SwitchLoginView(); }
         private void ReturnPreviousPage() { ReturnButton(); }
         /// <summary>user / customer-file / company management: no piece holds their pages; the login view carries them</summary>
@@ -26,22 +28,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private void KhdaToUser() { SwitchLoginView(); }
         private void CompanyManager() { SwitchLoginView(); }
         private void Authentication() { RegisterAuthentication(); }
-        /// <summary>the history folder (as .5 OpenFloder, which stays out): taken when it holds the declaration system's exchange files
-        /// (.5 appends a hidden sub-path before the check; the chosen folder is checked as it is)</summary>
-        private void SelectDictionary()
-        {
-            System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
-            dialog.ShowDialog();
-            if (string.IsNullOrEmpty(dialog.SelectedPath) || !System.IO.Directory.Exists(dialog.SelectedPath))
-                return;
-            if (bCS6nvnLcCJ.CheckTssbPath(dialog.SelectedPath))
-            {
-                HistoricalDataImportPath = dialog.SelectedPath;
-            }
-        }
-        private void BrowseTheValidationFile() { LookUpFile(); }
+        /// <summary>the history folder: .5's OpenFloder</summary>
+        private void SelectDictionary() { OpenFloder(); }
+        /// <summary>the licence file of the single-user registration (VerificationFilePath): .5's OpenFileFill</summary>
+        private void BrowseTheValidationFile() { OpenFileFill(); }
         private void AuthenticationChanged() { RefreshNewLoginData(); }
-        private void MultiUserRegister() { NewRegisterToolBut(); }
+        /// <summary>the multi-user (server) registration: the identity check of .4, which starts NewRegisterToolBut off the UI thread</summary>
+        private void MultiUserRegister() { AuthenticationButton(); }
         private void SecondPreviousPage() { CancelButton(); }
 
         /// <summary>the count-down of the verification code (MilaVik .2 names it sF06yjiDOKU)</summary>

@@ -35,7 +35,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private SolidColorBrush f1s6WaePGDQ;
         /// <summary>failures allowed (3) and failures counted by the connection check</summary>
         private int IyK6WkcC1cw, wXv6WEtV6QO;
-        /// <summary>the history folder the registration imports from (its database replaces the local one)</summary>
-        private string OcV6nWj6Jto;
+        /// <summary>the history folder the registration imports from (its database replaces the local one): the folder the
+        /// page shows, HistoricalDataImportPath (.5 OpenFloder sets it)</summary>
+        private string OcV6nWj6Jto { get { return HistoricalDataImportPath; } }
     }
 }

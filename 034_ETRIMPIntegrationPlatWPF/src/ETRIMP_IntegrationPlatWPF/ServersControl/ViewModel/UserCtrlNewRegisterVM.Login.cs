@@ -55,7 +55,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private string Mbm6n0UlDWX;
         private string YIU6WQGiK1V;
         private string cpc6n5jv2G0;
-        private string xxp6nw2jay3;
+        /// <summary>the history database is to be copied (PlatformProcessing.Versionsvergleich's isCopy, .5)</summary>
+        private bool xxp6nw2jay3;
         private int retryCount;
         private System.Timers.Timer N666Wvs8mLo;
         private System.Timers.Timer reconnectTimer;

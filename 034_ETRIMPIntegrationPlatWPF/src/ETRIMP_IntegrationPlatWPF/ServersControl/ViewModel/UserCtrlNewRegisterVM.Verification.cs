@@ -12,8 +12,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public partial class UserCtrlNewRegisterVM
     {
-        /// <summary>page locked (the enterprise fields cannot be edited while set)</summary>
-        private bool yQw6ny6175q;
+        /// <summary>history import chosen (.5 fillingMethod takes the import branch, .6 locks the enterprise fields while set): HistoricalDataImport</summary>
+        private bool yQw6ny6175q { get { return HistoricalDataImport; } }
 
         /// <summary>network mode: the main window shows the login view</summary>
         private void SwitchLoginView()
