@@ -1,9 +1,8 @@
 // The year-end page's check items and their run, which no built piece installs: the bill-count step of
 // piece .2 (CheckDeclareBillCount) and the check steps of piece .3 (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
 // account set, written-off) are placed in CheckModels in the layouts the steps index, over last
-// year, and CheckingCommand runs the selected ones off the UI thread (as the page's runner
-// CheckAssemblyThread in M .2 does: a step that leaves Lu7wjvKtuK set stops the run). Written from
-// the steps' uses: the closure's fields and the detail/adding closures the steps create.
+// year; the page's runner (M .2: CheckingCommand -> CheckAssemblyThread; a step that leaves Lu7wjvKtuK set stops
+// the run) runs them. Written from the steps' uses: the closure's fields and the detail/adding closures the steps create.
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
@@ -110,37 +109,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 header.Children.Add(new CheckYearEndSettlementSubModel());
             }
             return header;
-        }
-
-        /// <summary>检查: runs the selected check items off the UI thread.</summary>
-        public ICommand CheckingCommand => new RelayCommand(() =>
-        {
-            IsEnabled = false;
-            Lu7wjvKtuK = string.Empty;
-            ParamterDictionary.Clear();
-            foreach (CheckYearEndSettlementModelBase item in CheckModels)
-            {
-                item.CheckState = ItemState.None;
-            }
-            Task.Factory.StartNew(RunChecks).ContinueWith(t => Application.Current.Dispatcher.Invoke(new Action(() => IsEnabled = true)));
-        });
-
-        private void RunChecks()
-        {
-            foreach (CheckYearEndSettlementModelBase item in CheckModels)
-            {
-                if (!item.IsSelected || item.CheckMethod == null)
-                {
-                    continue;
-                }
-                Application.Current.Dispatcher.Invoke(new Action(() => item.CheckState = ItemState.Checking));
-                ItemState state = item.CheckMethod(item, CheckModels);
-                Application.Current.Dispatcher.Invoke(new Action(() => item.CheckState = state));
-                if (!string.IsNullOrEmpty(Lu7wjvKtuK))
-                {
-                    break;
-                }
-            }
         }
 
         /// <summary>Shows a check row's finding (the detail the step attaches to it).</summary>

@@ -44,6 +44,9 @@ namespace ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel
                 this.RaisePropertyChanged(() => ErrorMsg);
             }
         }
+        /// <summary>the check's number (the year-end detail viewers name its report file by it; "" = not given)</summary>
+        public string Check_ID { get; set; } = string.Empty;
+
         private string title;
         public string Title
         {
