@@ -17,13 +17,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private Visibility CgY6oJNOqF2 = Visibility.Collapsed;
         private Visibility Cg26ozlWoQc = Visibility.Collapsed;
 
-        // The check's stage tasks, in the order they are chained (HnH6oy21Iq3 first, Edg6ow4BVfo last).
+        // The check's stage tasks, in the order they are chained (HnH6oy21Iq3 first, Edg6ow4BVfo last; piece .14 names
+        // T7r6oxHTaa3, DZW6oHkiENk, Ocj6oC1hkLa between them for the stages still out).
         private Task HnH6oy21Iq3;
         private Task Eg86onPeg3M;
         private Task WTx6oWRB7oQ;
-        private Task T7r6oxHTaa3;
-        private Task DZW6oHkiENk;
-        private Task Ocj6oC1hkLa;
         private Task Edg6ow4BVfo;
 
         /// <summary>已审申报地海关 count of the declaration-form ball (ball 2)</summary>
