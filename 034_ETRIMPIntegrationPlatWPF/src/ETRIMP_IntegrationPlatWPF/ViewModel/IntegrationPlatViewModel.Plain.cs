@@ -22,44 +22,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// </summary>
     public partial class IntegrationPlatViewModel
     {
-        private void more()
-        {
-            EvenMoreItemsSourece = new EvenMoreViewModel();
-            Mainstate = MainState.More;
-        }
-
-        private void backToProduce()
-        {
-            QuickDeclarationChild = ProduceAutotrophyViewModel.instance;
-            RetryAction();
-        }
-
-        private void cancelDeclare()
-        {
-            if (GlobalSystemParam.TheEnterpriseExportType == CommonEnum.EnterpriseExportType.Default)
-            {
-                ProduceAutotrophyViewModel.instance.ClosePreview();
-            }
-            GFV6L5vV3UZ = CancelOrDeclare;
-            CancelOrDeclare = "";
-            Mainstate = MainState.Default;
-        }
-
-        private void openMonthly()
-        {
-            Mainstate = MainState.More;
-            Application.Current.Dispatcher.Invoke(new Action(() => LoadMonthly()), new object[0]);
-        }
-
-        private void StartMonitoringScore()
-        {
-            if (!IsMarkScore)
-            {
-                MarkScore = 100;
-                StartCheckingBussinessScore();
-            }
-        }
-
         /// <summary>called when the program opened from the message notice exits: the messages are read again</summary>
         private void qFF6LMCio7h()
         {

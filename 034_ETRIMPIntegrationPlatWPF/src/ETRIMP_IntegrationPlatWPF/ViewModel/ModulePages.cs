@@ -56,7 +56,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             if (!string.IsNullOrEmpty(ProgramName))
             {
-                GlobalSystemParam.OpenApplication(ProgramName, null);
+                // through the hub's opener: a program that cannot be started is logged and reported, not thrown
+                IntegrationPlatViewModel.instance.OpenApplication(ProgramName, null);
             }
         }
     }

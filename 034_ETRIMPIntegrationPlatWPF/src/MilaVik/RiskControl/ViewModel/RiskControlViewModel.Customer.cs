@@ -20,6 +20,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         public bool IsHaveSubType { get; set; }
 
         /// <summary>
+        /// 打开风控综合业务窗口前的准备（主界面菜单在工作线程上调用）：读取关联与签证的使用数量，
+        /// 与主界面的风控打开命令在首次打开时所做的相同
+        /// </summary>
+        public void AddEventOpenPackRiskContro()
+        {
+            GetGlyyCount();
+        }
+
+        /// <summary>
         /// 页面按菜单加载完后回到主界面：把该菜单项标为当前项
         /// </summary>
         public void AfterMenuLoaded(TreeViewItem item)
