@@ -2,7 +2,7 @@
 // holds only its IRefreshConnection): the feedback readers of IntelligentBussinessInformationCheckScore
 // (.6/.7/.10) collect their statements and indicator columns in it, and 034's
 // CertificationFeedbackViewModel.6 runs and clears DradaZo.EnterpriceCheck.UIBackStatus.listSql_Fk.
-// Written from those callers, with only the members they use.
+// Written from those callers, with only the members they use (and GetServiceVersion for 034's version check).
 using System.Collections.Generic;
 
 namespace DradaZo
@@ -13,6 +13,15 @@ namespace DradaZo
         public static class FrameworkInfomation
         {
             public static string CurrSysVersion { get { return ETRIMP_Common.GlobalSystemParam.CurrSysVersion; } }
+        }
+
+        /// <summary>
+        /// the service side's version information (034 IntegrationPlatViewModel.14 CheckNewVersion / MarkingBehaviorJudge):
+        /// the platform's area-declaration information for the registered software code; null when the platform does not answer
+        /// </summary>
+        public static Entities.YCSBEntities.YcsbYZInfo GetServiceVersion()
+        {
+            return new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary().GetYcsbYZInfo(new ETRIMP_BusinessLogic.PlatformProcessing().GetRdxxSwcode());
         }
 
         public static class UIBackStatus

@@ -22,7 +22,7 @@ using System.Windows.Documents;
 using System.Security.Policy;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 
-using EnterpriceCheck = WelriVel.EnterpriceCheck;
+using EnterpriceCheck = DradaZo.EnterpriceCheck;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel : ObservableObject

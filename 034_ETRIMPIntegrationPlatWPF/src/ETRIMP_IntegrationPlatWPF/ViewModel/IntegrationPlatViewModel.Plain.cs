@@ -17,8 +17,8 @@ using ETRIMP_IntegrationPlatWPF.Model;
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
-    /// The members of the left-out pieces .10 (module openers) and .14 that the built pieces
-    /// and the login call, written plainly (.4 and .5 are built; delete these on each piece's entry).
+    /// Members the built pieces call that no first-commit piece declares, written plainly
+    /// (.10's and .14's members, once written here, now stand in those pieces).
     /// </summary>
     public partial class IntegrationPlatViewModel
     {
@@ -29,28 +29,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>
-        /// 打分 (the scoring task StartCheckingBussinessScore starts; the first-commit scoring script
-        /// stands nowhere): the collected text becomes the mark content and scoring ends.
+        /// 打分 (the scoring task StartCheckingBussinessScore starts; the first-commit script name stands
+        /// nowhere): the marking judgement of piece .14, which deducts per check, fills MarkContent and ends the scoring.
         /// </summary>
         private void ETLScript(System.Text.StringBuilder builder)
         {
-            try
-            {
-                MarkContent = builder.ToString();
-            }
-            finally
-            {
-                IsMarkScore = false;
-            }
-        }
-
-        /// <summary>提示客户端的新版本: tells the user when the service's version differs from the local one.</summary>
-        public void CheckNewVersion()
-        {
-            if (LoadeNeedToUpdateStatus())
-            {
-                ShowLowerRightMsgRemind();
-            }
+            MarkingBehaviorJudge();
         }
     }
 }

@@ -56,6 +56,38 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 RaisePropertyChanged("IsShowLowVarsion");
             }
         }
+        /// <summary>
+        /// The new-version notice as the main window fills it (IntegrationPlatViewModel.14 CheckNewVersion): its text,
+        /// the page and the download address of the new version, and the seconds it stays up.
+        /// </summary>
+        private string contentInfo;
+        public string ContentInfo
+        {
+            get { return contentInfo; }
+            set { contentInfo = value; RaisePropertyChanged("ContentInfo"); }
+        }
+        private string url;
+        public string Url
+        {
+            get { return url; }
+            set { url = value; RaisePropertyChanged("Url"); }
+        }
+        private string downLoadUrl;
+        public string DownLoadUrl
+        {
+            get { return downLoadUrl; }
+            set { downLoadUrl = value; RaisePropertyChanged("DownLoadUrl"); }
+        }
+        private int seconds;
+        public int Seconds
+        {
+            get { return seconds; }
+            set { seconds = value; RaisePropertyChanged("Seconds"); }
+        }
+        public void AddSecond(int second)
+        {
+            Seconds += second;
+        }
         private Visibility isShowMsgDif = Visibility.Collapsed;
         public Visibility IsShowMsgDif
         {
