@@ -1,6 +1,6 @@
 // The forms of the update calls the integration platform's online-update view model uses
 // (034 UserCtrlOnlineUpdateViewModel: NewUpdate(ref reminder), SysBusinessLogic.GetSysVerInfo(url, ref
-// version), SysBusinessLogic.SaveSysVerInfo(folder)); the first commit declares only the other forms.
+// version), SysBusinessLogic.SaveSysVerInfo(folder)) and its wizard (DownLoadWizardVersionXml); the first commit declares only the other forms.
 // Written from that caller over the members that stand.
 namespace WelriVel
 {
@@ -31,6 +31,15 @@ namespace WelriVel
                 }
                 FrameworkInfomation.CurrSysVersion = FrameworkInfomation.NewSysVersion;
                 return true;
+            }
+
+            /// <summary>
+            /// the wizard's version list (034 WizardProcessVM): the file fileName of the update bucket into the
+            /// program's folder (GetObject reports and swallows a failure)
+            /// </summary>
+            public static void DownLoadWizardVersionXml(string fileName)
+            {
+                GetObject(FrameworkInfomation.BucketName, fileName, System.IO.Path.Combine(FrameworkInfomation.AppBase, fileName));
             }
         }
     }

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using ETRIMP_Common;
 using ElraDor.Helper;
+using SysBusinessLogic = WelriVel.EnterpriceCheck.SysBusinessLogic;
 
 #endregion
 
