@@ -173,11 +173,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 			windowObj = vm;
 			if (GlobalSystemParam.IsYxtsVersion)
 			{
-				TitleSource = new BitmapImage(new Uri("pack://application:,,,/ETRIMP_IntegrationPlat;component/Images/NetCheck/NetCheckYxts.jpg"));
+				TitleSource = new BitmapImage(new Uri("pack://application:,,,/ETRIMP_IntegrationPlatWPF;component/Images/NetCheck/NetCheckYxts.jpg"));
 			}
 			else
 			{
-				TitleSource = new BitmapImage(new Uri("pack://application:,,,/ETRIMP_IntegrationPlat;component/Images/NetCheck/NetCheck.png"));
+				TitleSource = new BitmapImage(new Uri("pack://application:,,,/ETRIMP_IntegrationPlatWPF;component/Images/NetCheck/NetCheck.png"));
 			}
 			NetCheckedStates1 = NetCheckedState.Checking;
 			NetCheckedStates2 = NetCheckedState.Checking;
