@@ -143,9 +143,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             return LoadeNeedToUpdateStatus();
         }
 
+        /// <summary>
+        /// The body of the low-version thread InitializePlatform starts: the new-version notice is a window
+        /// (and its timer closes it through the application's dispatcher), so CheckNewVersion runs on the UI thread.
+        /// </summary>
         private void wBU6LSDcuPp()
         {
-            CheckNewVersion();
+            Application.Current.Dispatcher.Invoke(new Action(CheckNewVersion));
         }
 
         /// <summary>
