@@ -177,11 +177,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.RCUI
             UserControl uc = null;
             string viewType = c.GetType().Name;
             // Strips the last 9 characters of the view-model type name, so a type name shorter
-            // than 9 characters throws here. "OrderViewModel" (14 chars) gives "Order", then
-            // "OrderView" is looked up in this assembly.
+            // than 9 characters throws here. "CustomerViewModel" gives "Customer", then
+            // "CustomerLayout" is looked up in this assembly's RiskControl.View.UserControl.
             string viewTypeShort = viewType.Substring(0, viewType.Length - 9);
-            string viewTypeFullName = Assembly.GetExecutingAssembly().FullName;
-            string viewTypeName = viewTypeShort + "View, " + viewTypeFullName;
+            string viewTypeFullName = typeof(ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.HomePageLayout).Namespace;
+            string viewTypeName = viewTypeFullName + "." + viewTypeShort + "Layout";
             // CreateInstance returns null when no matching view type exists, and the "as" cast
             // gives null for a non-UserControl, so the tab then shows no content rather than
             // failing.

@@ -19,6 +19,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
         public RCInitialization()
         {
             InitializeComponent();
+            // 打开者读取 DataContext 为 RCInitializationViewModel（设置 ThisWin 后查询历史数据）
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RCInitializationViewModel();
         }
         #endregion
         #region 重载鼠标左键按下方法

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using ElraDor.Helper;
 using ElraDor.Model;
 using Entities;
 
@@ -38,6 +39,44 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             get { return _isDeleted; }
             set { _isDeleted = value; RaisePropertyChanged("IsDeleted"); }
         }
+
+        #region 页签（DefinedTabControl 的页签头读取的成员）
+        /// <summary>页签标题 = Header</summary>
+        public string CommandName
+        {
+            get { return Header; }
+        }
+
+        /// <summary>页签关闭按钮是否显示 = XVisibility（首页不可关闭）</summary>
+        public bool IsSetToolTip
+        {
+            get { return XVisibility; }
+        }
+
+        /// <summary>关闭本页（参数为页签头上的按钮或菜单项，其 DataContext 即本页）</summary>
+        public RelayCommand<object> CloseCommand
+        {
+            get { return new RelayCommand<object>(b => RemoveTabCommand.Execute(TabOf(b))); }
+        }
+
+        /// <summary>关闭其他页</summary>
+        public RelayCommand<object> ChangeTabCommand
+        {
+            get { return new RelayCommand<object>(b => RemoveTabWithoutSelfCommand.Execute(TabOf(b))); }
+        }
+
+        /// <summary>关闭所有页</summary>
+        public RelayCommand<object> CloseAllTabCommand
+        {
+            get { return RemoveTabAllCommand; }
+        }
+
+        private static object TabOf(object element)
+        {
+            FrameworkElement fe = element as FrameworkElement;
+            return fe == null ? element : fe.DataContext;
+        }
+        #endregion
 
         private static object TJjcNB059rvRbcD8Mmu(int id)
         {

@@ -132,9 +132,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
       obj.Visibility = Visibility.Visible;
       RiskControlViewModel.Instence.WorkSpaceItemsSource.Add(obj);
       RiskControlViewModel.Instence.SelectedWorkSpaceItem = obj;
-      // The new view model runs its own MenuCommand with the same node after it is selected. On
-      // that call the node's DataContext may already be the view model, in which case it is only
-      // selected again.
+      // The node now carries its view model, so the view model's own MenuCommand (which passes
+      // the node back to this method) and a later click on the node only select it again.
+      item.DataContext = obj;
       obj.MenuCommand.Execute(item);
     }
 

@@ -12,6 +12,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
         public RCInitializationNew()
         {
             InitializeComponent();
+            // 打开者（RCInitializationViewModel.QueryHistoryData）读取 DataContext 为 RCInitializationNewViewModel
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RCInitializationNewViewModel();
         }
         /// <summary>
         /// 支持鼠标拖动窗口

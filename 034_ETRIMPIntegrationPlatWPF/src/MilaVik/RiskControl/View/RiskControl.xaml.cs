@@ -1,3 +1,4 @@
+using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
 using MahApps.Metro.Controls;
 using System;
 using System.Windows;
@@ -15,6 +16,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
         public RiskControl()
         {
             InitializeComponent();
+            // 风险管控页面的ViewModel（RiskControlViewModel.Instence，"提供视图使用"）
+            DataContext = RiskControlViewModel.Instence;
+        }
+
+        /// <summary>
+        /// 菜单选中结点：由首页（工作区第一页，其 MenuCommand 走 RCBaseViewModel 的打开菜单）打开结点对应的页面
+        /// </summary>
+        private void RCMenu_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            RiskControlViewModel vm = DataContext as RiskControlViewModel;
+            TreeViewItem item = e.NewValue as TreeViewItem;
+            if (vm != null && item != null && vm.WorkSpaceItemsSource.Count > 0)
+                vm.WorkSpaceItemsSource[0].MenuCommand.Execute(item);
         }
 
         /// <summary>

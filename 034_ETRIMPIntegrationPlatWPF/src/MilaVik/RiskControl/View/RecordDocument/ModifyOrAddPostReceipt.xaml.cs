@@ -12,6 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
         public ModifyOrAddPostReceipt()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument.ModifyOrAddPostReceiptVM(); // the opener takes its view model from DataContext
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.RecordDocument
         public ModifyOrAddSCTaxTable()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument.ModifyOrAddSCTaxTableVM(); // the opener takes its view model from DataContext
         }
         /// <summary>
         /// 加载完成
