@@ -8,6 +8,20 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     /// </summary>
     public class IndexAnalysisViewModel : RCBaseViewModel
     {
+        /// <summary>
+        /// 指数分析页的两部分（指标体检、图例分析），页面分别绑定
+        /// </summary>
+        public IndexAnalysisViewModel()
+        {
+            // 三组指标在页面加载（LoadedCommand）后才查出；先给空列表，校验命令在加载前可安全求值
+            ExaminationViewModel = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel()
+            {
+                ExaminationBaseColection = new System.Collections.ObjectModel.ObservableCollection<ETRIMP_IntegrationPlatWPF.RiskControl.Model.ExaminationModel>(),
+                DataAnalysisColection = new System.Collections.ObjectModel.ObservableCollection<ETRIMP_IntegrationPlatWPF.RiskControl.Model.ExaminationModel>(),
+                YwAnalysisColection = new System.Collections.ObjectModel.ObservableCollection<ETRIMP_IntegrationPlatWPF.RiskControl.Model.ExaminationModel>()
+            };
+            ChartAnalysisViewModel = new ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis.ChartAnalysisViewModel();
+        }
 
         ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis.ExaminationViewModel _ExaminationViewModel;
         /// <summary>
