@@ -24,6 +24,11 @@ namespace Entities.MatchingDocuments
         public string MCK_ID { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
         public string YbylId { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
         public string DataErrorInfo { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        // Columns of etrimp_zm_source that the self-run check's ledger step (034 ForeignTradeAutotrophyViewModel) counts:
+        // 港口现场核对单编号, 监管证编号, 申请外汇外贸编码.
+        public string gkxcdhdbh { get; set; }
+        public string jgzbh { get; set; }
+        public string sqwxwmbm { get; set; }
         /// <summary>
         /// Only the exact, case-sensitive value "A" counts as matched; null, empty or any other
         /// flag shows the unmatched text. Changing pp_flag raises no change notification, so a

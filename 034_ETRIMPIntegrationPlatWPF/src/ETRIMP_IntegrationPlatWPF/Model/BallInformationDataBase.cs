@@ -8,6 +8,19 @@ namespace ETRIMP_IntegrationPlatWPF.Model
     /// </summary>
     public class BallInformationDataBase : ObservableObject
     {
+        public BallInformationDataBase()
+        {
+        }
+
+        /// <summary>One result line of a ball: caption, figure, colour (the check pages' short form; the command is not kept).</summary>
+        public BallInformationDataBase(string title, string num, BallColorEnum color, object command = null)
+        {
+            _title = title;
+            _num = num;
+            _textColor = color.ToString();
+            _ballColor = color.ToString();
+        }
+
         /// <summary>
         /// 标题
         /// </summary>

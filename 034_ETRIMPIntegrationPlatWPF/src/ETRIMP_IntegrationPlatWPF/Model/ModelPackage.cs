@@ -119,6 +119,18 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             get { return _NoPaidRemark; }
             set { _NoPaidRemark = value; RaisePropertyChanged(nameof(NoPaidRemark)); }
         }
+
+        // The self-run page's ledger check (ForeignTradeAutotrophyViewModel .2) names the same finding's
+        // table, number and serial SourceTableName/Num/Value, and the field it concerns FieldName.
+        public InfoTableNames SourceTableName { get { return InfoTableName; } set { InfoTableName = value; } }
+        public string Num { get { return InfoNumber; } set { InfoNumber = value; } }
+        public string Value { get { return InfoSerialNum; } set { InfoSerialNum = value; } }
+        private string _FieldName;
+        public string FieldName
+        {
+            get { return _FieldName; }
+            set { _FieldName = value; RaisePropertyChanged(nameof(FieldName)); }
+        }
     }
 
     /// <summary>

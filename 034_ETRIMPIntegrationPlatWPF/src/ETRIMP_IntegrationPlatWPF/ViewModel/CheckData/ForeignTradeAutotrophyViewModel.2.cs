@@ -301,7 +301,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     infoCollection.Add(new BallInformationDataBase("生成异常", "", BallColorEnum.Red, null));
                     foreach (var item in nogmWMnlist)
                     {
-                        infoCollections.Add(new SerialNumberToRepeatEntity { SourceTableName = InfoTableNames.业务台账, Num = item.Num, Value = item.SerialNumber.ToString("D4"), FieldName = "ETR_OP_T.I_F" });
+                        infoCollections.Add(new SerialNumberToRepeatEntity { SourceTableName = InfoTableNames.业务台账, Num = item.Num, Value = Convert.ToInt32(item.SerialNumber).ToString("D4"), FieldName = "ETR_OP_T.I_F" });
                     }
 
                     BallEntity1.Visibility = Visibility.Visible;

@@ -139,7 +139,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
     public enum DataBeforeDeclarationStatus
     {
         Wsb, YsbDeclare,
-        YshDeclare
+        YshDeclare,
+        笔笔归戈审批通过
     }
 
     public enum ShowCurrentProgress

@@ -1,0 +1,370 @@
+// Members the self-run (外贸自营) check page's pieces use and no piece declares, written from their uses.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using DradaZo;
+using ETRIMP_IntegrationPlatWPF.Model;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    public partial class ForeignTradeAutotrophyViewModel
+    {
+        /// <summary>The page's report-data check logic (the pieces call 011's IntelligentReportDataCheckLogic through these names).</summary>
+        private readonly IntelligentReportDataCheckLogic LvZqaTw64qM = new IntelligentReportDataCheckLogic();
+        private readonly IntelligentReportDataCheckLogic intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
+        private readonly IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
+
+        /// <summary>The check logic the first step (CheckTaskContext.RunCheck, piece .13) queries through.</summary>
+        internal IntelligentReportDataCheckLogic CheckLogic
+        {
+            get { return checkLogic; }
+        }
+
+        /// <summary>Ledger numbers / declaration numbers of the batch, quoted and comma-joined by LedgerCheck (.2).</summary>
+        private readonly StringBuilder ledgerNumBuilder = new StringBuilder();
+        private readonly StringBuilder declarationNoBuilder = new StringBuilder();
+
+        /// <summary>The task of the running check (the first step registers it in WaitTaskingList).</summary>
+        internal Task CurrentTask;
+
+        /// <summary>The chain's step tasks (MilaVik .4's Continue* methods register each in WaitTaskingList).</summary>
+        private Task _customsDeclarationTask;
+        private Task _exportInvoiceTask;
+        private Task _purchaseInvoiceTask;
+        private Task _zeroTaxRateTask;
+        private Task _ledgerMatchTask;
+        private Task _quantitativeAssociationTask;
+        private Task _costsInForeignExchangeTask;
+        private Task _dataCheckTask;
+        private Task _tsqtTask;
+        private Task _tshzTask;
+        private Task _fxfkTask;
+
+        /// <summary>清单已申报且未物理退单 count of the declaration step (the export-invoice step shows it again).</summary>
+        private int eCJqaLSMWxB;
+
+        /// <summary>Whether the purchase-invoice step (.3) found purchase invoices (the quantity step (.5) reads it).</summary>
+        private bool gPlqadAgT4k;
+
+        /// <summary>The 汇核验 (HHCBJC) result of the costs step (.5): [0] matched count, [1] list size, [2]/[3] tables.</summary>
+        private List<object> FZbqalpPLXx = new List<object>();
+
+        /// <summary>The unmatched key-indicator rows (FZbqalpPLXx[2]) the detail dialog lists.</summary>
+        private DataTable YPxqavXQixg = new DataTable();
+
+        /// <summary>The additional-conditions flag Tsqt (.7) sets and Tshz reads.</summary>
+        private bool yN8qagKdb0b;
+
+        /// <summary>The declaration numbers the export-invoice check (old form) counts invoices for (LedgerCheck fills them).</summary>
+        private StringBuilder HZtqa1jVFFF
+        {
+            get { return declarationNoBuilder; }
+        }
+
+        /// <summary>Resets the main window's progress bar (CheckSbTssb, when a declared batch stops the check).</summary>
+        private readonly ProgressBarAction progressBarAction = new ProgressBarAction();
+
+        private sealed class ProgressBarAction
+        {
+            public void GainProgressBar()
+            {
+                IntegrationPlatViewModel.instance.ProgressBarTag = 0d;
+            }
+        }
+
+        /// <summary>One result line of a ball (caption, figure, colour).</summary>
+        internal BallInformationDataBase NewBallInformation(string caption, string content, BallColorEnum color, object command)
+        {
+            return new BallInformationDataBase(caption, content, color, command);
+        }
+
+        /// <summary>One result line of a ball (the declaration/export-invoice steps' name for it).</summary>
+        private BallInformationDataBase AddMessage(string caption, string content, BallColorEnum color, object command)
+        {
+            return new BallInformationDataBase(caption, content, color, command);
+        }
+
+        /// <summary>Drops the lines gathered before a failure, so only the error line shows.</summary>
+        private static void BallEntityListClear(ObservableCollection<BallInformationDataBase> list)
+        {
+            if (list != null)
+            {
+                list.Clear();
+            }
+        }
+
+        /// <summary>A red ball closes the run: the shared token is cancelled, so the later steps stop.</summary>
+        private static void CaseClose(CancellationTokenSource tokenSource)
+        {
+            if (tokenSource != null && !tokenSource.IsCancellationRequested)
+            {
+                tokenSource.Cancel();
+            }
+        }
+
+        /// <summary>The repeated ledger numbers of the ledger check (infoCollections) in the other-tables window.</summary>
+        private void ShowSearchWindow()
+        {
+            ShowOtherTableErrorInfoWindow();
+        }
+
+        /// <summary>The declaration step's detail button: the declarations behind its red line, in the declaration program.</summary>
+        private void customsDeclarationDetailData()
+        {
+            BeiAnForm.CompleteFormBgd();
+        }
+
+        #region The other start of piece .2 (StartChecking)
+        // StartChecking (piece .2) is another start of the check that nothing calls: the hub's LoadData runs
+        // GetDataAsync below (the first step RunCheck of piece .13, then the steps of the chain). The steps
+        // it names stand nowhere and nothing (no caller, name or neighbour) reveals their work: they do nothing.
+        private void ProxyKPIReferenceCheck(CancellationTokenSource tokenSource)
+        {
+        }
+
+        private void ProxyKPIReferenceHaveTaxCheck(CancellationTokenSource tokenSource)
+        {
+        }
+
+        private void RelationMaterialCheck(CancellationTokenSource tokenSource)
+        {
+        }
+
+        private void GenerateReport()
+        {
+        }
+
+        private void ChangeBallColorActionAndColor(List<SerialNumberToRepeatEntity> findings)
+        {
+        }
+
+        private void ChangeBallArchivedAction(List<SerialNumberToRepeatEntity> findings)
+        {
+        }
+
+        private void ChangeWasSaddleColor()
+        {
+        }
+
+        private void ChangeDeclaredColor()
+        {
+        }
+        #endregion
+
+        #region The check run (what the hub's LoadData reaches)
+        /// <summary>
+        /// Starts the page's check the way its pieces chain it: the first step (CheckTaskContext.RunCheck, .13:
+        /// the declared-status check, then the ledger check of ball 1), then each step of the chain in the order
+        /// and at the progress values of MilaVik piece .4's Continue* methods. A declared batch stops the run
+        /// before it starts (CheckSbTssb, .2), unless the hub runs a rapid declaration. The run is not awaited
+        /// (as the agency page's): each step checks the shared token.
+        /// </summary>
+        protected override Task<Tuple<bool, List<BallInformationDataBase>>> GetDataAsync()
+        {
+            CancellationTokenSource tokenSource = CheckDataBase.CancellationToken ?? new CancellationTokenSource();
+            CheckDataBase.CancellationToken = tokenSource;
+            ResetBallColor();
+            ledgerNumBuilder.Clear();
+            declarationNoBuilder.Clear();
+            if (infoCollections == null)
+            {
+                infoCollections = new List<SerialNumberToRepeatEntity>();
+            }
+            dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.Wsb;
+            if (!IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM && !CheckSbTssb())
+            {
+                return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
+            }
+            CheckTaskContext context = new CheckTaskContext();
+            context.TokenSource = tokenSource;
+            context.ViewModel = this;
+            CurrentTask = new Task(context.RunCheck);
+            Task last = CurrentTask;
+            foreach (Action<Task, CancellationTokenSource> step in CheckSteps())
+            {
+                Action<Task, CancellationTokenSource> current = step;
+                last = last.ContinueWith(t => current(t, tokenSource));
+            }
+            last.ContinueWith(t => IsBusy = false);
+            CurrentTask.Start();
+            return Task.FromResult(Tuple.Create(true, new List<BallInformationDataBase>()));
+        }
+
+        /// <summary>The chain's steps after the first, in order (balls 2 ...).</summary>
+        private IEnumerable<Action<Task, CancellationTokenSource>> CheckSteps()
+        {
+            yield return (t, source) => RunStep(source, 20d, ref _customsDeclarationTask, () => CustomsDeclarationCheck_new(source));
+            yield return (t, source) => RunStep(source, 25d, ref _exportInvoiceTask, () => ExportInvoiceCheck_new(source));
+        }
+
+        /// <summary>One step as MilaVik .4's Continue* methods run it: registered as the waited task, progress set, then the step.</summary>
+        private void RunStep(CancellationTokenSource source, double progress, ref Task stepTask, Action step)
+        {
+            WaitTaskingList.Clear();
+            WaitTaskingList.Add(stepTask);
+            IntegrationPlatViewModel.instance.ProgressBarTag = progress;
+            step();
+        }
+        #endregion
+
+        /// <summary>Helpers of the first step (.13's CheckTaskContext calls them as it calls its other proxies).</summary>
+        private sealed partial class CheckTaskContext
+        {
+            private static void SetProgressValue(IntegrationPlatViewModel viewModel, double value)
+            {
+                viewModel.ProgressBarTag = value;
+            }
+
+            private static void SetPromptMessage(IntegrationPlatViewModel viewModel, string text)
+            {
+                viewModel.ProgressMessage = text;
+            }
+
+            private static int GetTaskCount(List<Task> tasks)
+            {
+                return tasks.Count;
+            }
+
+            private static Task[] GetTaskArray(List<Task> tasks)
+            {
+                return tasks.Where(t => t != null).ToArray();
+            }
+
+            private static void WaitAllTasks(Task[] tasks)
+            {
+                Task.WaitAll(tasks);
+            }
+
+            private static void ClearTasks(List<Task> tasks)
+            {
+                tasks.Clear();
+            }
+
+            private static bool IsCancellationRequested(CancellationTokenSource tokenSource)
+            {
+                return tokenSource != null && tokenSource.IsCancellationRequested;
+            }
+
+            private static void CancelToken(CancellationTokenSource tokenSource)
+            {
+                if (tokenSource != null)
+                {
+                    tokenSource.Cancel();
+                }
+            }
+
+            /// <summary>Declared records of the period and batch (当前申报明细条数).</summary>
+            private static int QueryDeclareCount(IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+            {
+                return logic.CountDeclaredDetails(sbym, sbpc);
+            }
+
+            /// <summary>The approval status of the period and batch (退税已申核数量); the caller keeps only a failure.</summary>
+            private static int ExecuteStatusCheck(IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+            {
+                return logic.QueryTssbYshListCount(sbym, sbpc);
+            }
+
+            /// <summary>A hidden string looked up by number (the program's provider: string.Empty).</summary>
+            private static string GetResourceString(int id)
+            {
+                return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            }
+
+            private static void WriteErrorLog(Exception ex, string message)
+            {
+                ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+            }
+        }
+    }
+
+    /// <summary>One row of the quantity-association check (关联集合, GLJC): the check kind and the match result/flag.</summary>
+    public class SLGLJC
+    {
+        public string checkType { get; set; }
+        public string GameResult { get; set; }
+        public string GameFlag { get; set; }
+    }
+
+    /// <summary>
+    /// Queries of 011's IntelligentReportDataCheckLogic that the self-run page calls and 011 lacks,
+    /// over the tables the neighbouring queries read.
+    /// </summary>
+    internal static class ForeignTradeAutotrophyLogicExtensions
+    {
+        private static string Quote(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>已申报 records of the period and batch (stop the check: the batch is declared).</summary>
+        internal static int QuerySbCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return logic.CountDeclaredDetails(sbym, sbpc);
+        }
+
+        /// <summary>退税申报 records already declared for the period and batch (tblCJTSSBSJ, jkzt '1').</summary>
+        internal static int QueryTssbCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return logic.QueryTssbYsbListCount(sbym, sbpc);
+        }
+
+        /// <summary>
+        /// 次品及包装错误 records of the period and batch. Nothing (no caller, name or neighbour) names the table
+        /// they stand in: none are counted, so they never switch the status to YsbDeclare.
+        /// </summary>
+        internal static int QueryDefectiveProductsAndPackageWrong(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return 0;
+        }
+
+        /// <summary>零税率触发 records of the period and batch: as above, nothing names their table; none are counted.</summary>
+        internal static int QueryZeroTaxRateTrigger(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// 台账汇总 before the ledger step reads the ledger (QueryLedger). Nothing reveals what it sums into the
+        /// ledger table: the ledger is read as it stands.
+        /// </summary>
+        internal static void SumLedger(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+        }
+
+        /// <summary>
+        /// The declaration step's two counts when no code-1 list is open: row 0 清单已申报且未物理退单 (the stock
+        /// ledger of both codes, QueryLedgerNo(3)), row 1 清单已收到核注清单回执 (QueryLedgerNo(2), as the step's
+        /// older form counts the receipts).
+        /// </summary>
+        internal static DataSet QueryLedgerNo3_YC(this IntelligentReportDataCheckLogic logic)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("CNT", typeof(int));
+            table.Rows.Add(logic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(3).Count);
+            table.Rows.Add(logic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(2).Count);
+            DataSet dataSet = new DataSet();
+            dataSet.Tables.Add(table);
+            return dataSet;
+        }
+
+        /// <summary>Rows of a table matching a condition.</summary>
+        internal static int QueryTableCount(this IntelligentReportDataCheckLogic logic, string tableName, string where)
+        {
+            return logic.GetTableCount(tableName, where);
+        }
+
+        /// <summary>Export invoices of the period and batch (distinct invoice numbers of Export_Detail_Declaration).</summary>
+        internal static int QueryCntCkfph(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            object count = new EvmeBex.DataOperate().GetSingle("SELECT COUNT(DISTINCT inv_no) FROM Export_Detail_Declaration WHERE sb_ym = "
+                + Quote(sbym) + " AND sb_pc = " + Quote(sbpc) + " AND IFNULL(inv_no, '') <> ''");
+            return count == null || count == DBNull.Value ? 0 : Convert.ToInt32(count);
+        }
+    }
+}
