@@ -22,6 +22,12 @@ namespace Entities
         public string ColumnDate { get; set; }
         public string ColumnInt { get; set; }
         public string ColumnState { get; set; }
+        /// <summary>The self-run check's finding row (034 ForeignTradeAutotrophyViewModel .6): row number (ColumnInt),
+        /// contract/kind (ColumnT), detail code (ColumnDate), check item (ColumnState), the fields 011's CheckMultikzlx_Wm fills.</summary>
+        public string rowid { get { return ColumnInt; } set { ColumnInt = value; } }
+        public string MainId { get { return ColumnT; } set { ColumnT = value; } }
+        public string DetailId { get { return ColumnDate; } set { ColumnDate = value; } }
+        public string CheckProject { get { return ColumnState; } set { ColumnState = value; } }
 
         /// <summary>
         /// 申报期条件: the rows of this declaration period (sb_ym, and sb_pc when the period has a batch)

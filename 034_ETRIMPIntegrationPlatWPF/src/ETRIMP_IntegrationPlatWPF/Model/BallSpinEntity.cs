@@ -259,13 +259,8 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             set { _showSpinner = value; RaisePropertyChanged("ShowSpinner"); }
         }
 
-        /// <summary>The ball's hint action (a click on its tip).</summary>
-        private RelayCommand _tipEvnet;
-        public RelayCommand TipEvnet
-        {
-            get { return _tipEvnet; }
-            set { _tipEvnet = value; RaisePropertyChanged("TipEvnet"); }
-        }
+        /// <summary>The ball's hint action (a click on its tip link).</summary>
+        public RelayCommand TipEvnet { get { return LinkCommand; } set { LinkCommand = value; } }
 
         public BallSpinEntity()
         {

@@ -69,6 +69,28 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { ProgressBarTag = value; }
         }
 
+        /// <summary>The check's status text (校验：未成功 ...): the status line (ProgressText).</summary>
+        public string StatusText
+        {
+            get { return ProgressText; }
+            set { ProgressText = value; }
+        }
+
+        /// <summary>Where a stopped check leaves the progress bar (ProgressBarTag).</summary>
+        public double ProgressStopValue
+        {
+            get { return ProgressBarTag; }
+            set { ProgressBarTag = value; }
+        }
+
+        private string _btnIntegrationPlatContent;
+        /// <summary>The check button's text after a run (重新检验 / 查看风险 / 开始检验).</summary>
+        public string BtnIntegrationPlatContent
+        {
+            get { return _btnIntegrationPlatContent; }
+            set { _btnIntegrationPlatContent = value; RaisePropertyChanged("BtnIntegrationPlatContent"); }
+        }
+
         private string _batch;
         /// <summary>申报批次 chosen for the check</summary>
         public string Batch

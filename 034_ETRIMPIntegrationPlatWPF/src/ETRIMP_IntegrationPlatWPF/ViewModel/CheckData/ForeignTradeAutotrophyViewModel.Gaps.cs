@@ -119,6 +119,120 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             BeiAnForm.CompleteFormBgd();
         }
 
+        #region Ball helpers of the purchase-invoice step (.3) and its neighbours
+        private bool CancellationComplete(CancellationTokenSource tokenSource)
+        {
+            return tokenSource != null && tokenSource.IsCancellationRequested;
+        }
+
+        private void CancellationEnable(CancellationTokenSource tokenSource)
+        {
+            CaseClose(tokenSource);
+        }
+
+        private BallInformationDataBase GetMyCheckBall(string caption, string content, BallColorEnum color)
+        {
+            return new BallInformationDataBase(caption, content, color);
+        }
+
+        private void ShowMyBallBackButton(BallSpinEntity ball)
+        {
+            ball.ButtonVisibility = System.Windows.Visibility.Visible;
+        }
+
+        private void ChangeMyBallBackButtonContent(BallSpinEntity ball, object content)
+        {
+            ball.ButtonContent = content;
+        }
+
+        private void ChangeMyBallBackButtonCommand(BallSpinEntity ball, ElraDor.Helper.RelayCommand command)
+        {
+            ball.ButtonCommand = command;
+        }
+
+        private void ClearQueryLedgers(ICollection<Entities.MatchingDocuments.Ledger> ledgers)
+        {
+            ledgers.Clear();
+        }
+
+        private void ClearMyBallControl(ICollection<BallInformationDataBase> items)
+        {
+            items.Clear();
+        }
+
+        private void ExceptionLogError(Exception ex, string message)
+        {
+            ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+        }
+
+        /// <summary>The colour the ball shows once its step has finished.</summary>
+        private string MyBallControlColor(BallSpinEntity ball)
+        {
+            return ball.BallColor ?? string.Empty;
+        }
+
+        private void CheckUnitInfoProgress(IntegrationPlatViewModel viewModel, double value)
+        {
+            viewModel.ProgressBarTag = value;
+        }
+
+        private void SetCheckTextTrim(IntegrationPlatViewModel viewModel, string text)
+        {
+            viewModel.WmTestTextBlock = text;
+        }
+        #endregion
+
+        #region The data step (.6) and the risk step (MilaVik .2)
+        private void WriteErrorLog(Exception ex, string message)
+        {
+            ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+        }
+
+        /// <summary>A 进出口数量不一致 finding of the multi-order check (011 CheckMultikzlx_Wm), which turns the data ball red.</summary>
+        private static bool IsMultiOrderMatchError(Entities.ColumnTemp finding)
+        {
+            return finding.MainId == "进出口数量不一致";
+        }
+
+        /// <summary>Whether the risk step opened risk details (the check button then reads 查看风险).</summary>
+        private bool EmsNoOpenFlag;
+
+        private BallInformationDataBase SetControlBallMsg(string caption, string content, BallColorEnum color)
+        {
+            return new BallInformationDataBase(caption, content, color);
+        }
+
+        /// <summary>Shows the ball's detail link.</summary>
+        private static void DrawPicture(BallSpinEntity ball, System.Windows.Visibility visibility)
+        {
+            ball.LinkVisibility = visibility;
+        }
+
+        private static void SetTip(BallSpinEntity ball, string text)
+        {
+            ball.LinkText = text;
+            ball.ToolTip = text;
+        }
+
+        /// <summary>
+        /// The risk step's detail link: the purchase lines found (first the batches with type files, then the
+        /// others) as findings of the 进货明细 table in the other-tables window.
+        /// </summary>
+        private void OpenDisplayWithTypeFile(List<DetailEntities.WM.PurchaseDetailDeclarationEntity> withTypeFile, List<DetailEntities.WM.PurchaseDetailDeclarationEntity> others)
+        {
+            EmsNoOpenFlag = true;
+            infoCollections = withTypeFile.Concat(others).Select(p => new SerialNumberToRepeatEntity
+            {
+                InfoTableName = InfoTableNames.进货明细,
+                InfoNumber = p.py_pode,
+                InfoSerialNum = p.ts_no,
+                InfoCmcode = p.cmcode,
+                InfoErrorStatus = p.deal_detail
+            }).ToList();
+            ShowOtherTableErrorInfoWindow();
+        }
+        #endregion
+
         #region The other start of piece .2 (StartChecking)
         // StartChecking (piece .2) is another start of the check that nothing calls: the hub's LoadData runs
         // GetDataAsync below (the first step RunCheck of piece .13, then the steps of the chain). The steps
@@ -184,26 +298,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             context.TokenSource = tokenSource;
             context.ViewModel = this;
             CurrentTask = new Task(context.RunCheck);
-            Task last = CurrentTask;
-            foreach (Action<Task, CancellationTokenSource> step in CheckSteps())
-            {
-                Action<Task, CancellationTokenSource> current = step;
-                last = last.ContinueWith(t => current(t, tokenSource));
-            }
+            Task last = ChainSteps(CurrentTask, tokenSource);
             last.ContinueWith(t => IsBusy = false);
             CurrentTask.Start();
             return Task.FromResult(Tuple.Create(true, new List<BallInformationDataBase>()));
         }
 
-        /// <summary>The chain's steps after the first, in order (balls 2 ...).</summary>
-        private IEnumerable<Action<Task, CancellationTokenSource>> CheckSteps()
+        /// <summary>The chain's steps after the first (balls 2 ...), each after the one before, in MilaVik .4's order.</summary>
+        private Task ChainSteps(Task first, CancellationTokenSource source)
         {
-            yield return (t, source) => RunStep(source, 20d, ref _customsDeclarationTask, () => CustomsDeclarationCheck_new(source));
-            yield return (t, source) => RunStep(source, 25d, ref _exportInvoiceTask, () => ExportInvoiceCheck_new(source));
+            _customsDeclarationTask = first.ContinueWith(t => RunStep(_customsDeclarationTask, 20d, () => CustomsDeclarationCheck_new(source)));
+            _exportInvoiceTask = _customsDeclarationTask.ContinueWith(t => RunStep(_exportInvoiceTask, 25d, () => ExportInvoiceCheck_new(source)));
+            _purchaseInvoiceTask = _exportInvoiceTask.ContinueWith(t => RunStep(_purchaseInvoiceTask, 30d, () => PurchaseInvoiceCheck(source)));
+            _dataCheckTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => DataCheck(source)));
+            _fxfkTask = _dataCheckTask.ContinueWith(t => RunStep(_fxfkTask, 100d, () => Fxfk(source)));
+            return _fxfkTask.ContinueWith(t => IntegrationPlatViewModel.instance.ProgressBarTag = 0d);
         }
 
         /// <summary>One step as MilaVik .4's Continue* methods run it: registered as the waited task, progress set, then the step.</summary>
-        private void RunStep(CancellationTokenSource source, double progress, ref Task stepTask, Action step)
+        private void RunStep(Task stepTask, double progress, Action step)
         {
             WaitTaskingList.Clear();
             WaitTaskingList.Add(stepTask);
@@ -283,6 +396,33 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
     }
 
+    /// <summary>The risk step's switches and number reading (MilaVik .2).</summary>
+    internal static class Extension
+    {
+        /// <summary>0: the second customs-code risk rule runs (nothing sets another value).</summary>
+        internal static int ChangeQuote = 0;
+
+        internal static int ToInt(string value)
+        {
+            return ETRIMP_Common.CommonFunctions.ToInt(value);
+        }
+
+        /// <summary>Whether the run was cancelled (the step's own token).</summary>
+        internal static bool Cancellation(this CancellationTokenSource shared, CancellationTokenSource own)
+        {
+            return (own != null && own.IsCancellationRequested);
+        }
+    }
+
+    /// <summary>The risk step's exception log (the business logic's handler).</summary>
+    internal static class LogInfo
+    {
+        internal static void HandleException(Exception ex, string code)
+        {
+            ETRIMP_BusinessLogic.ExceptionHelper.HandleException(ex, code);
+        }
+    }
+
     /// <summary>One row of the quantity-association check (关联集合, GLJC): the check kind and the match result/flag.</summary>
     public class SLGLJC
     {
@@ -351,6 +491,56 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             DataSet dataSet = new DataSet();
             dataSet.Tables.Add(table);
             return dataSet;
+        }
+
+        /// <summary>企业发票数量: the purchase invoices (distinct 专用发票号) of the period and batch.</summary>
+        internal static int GetPurchaseInvoiceListCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            object count = new EvmeBex.DataOperate().GetSingle("SELECT COUNT(DISTINCT zyfp_no) FROM PurchaseDetailDeclarationEntity WHERE sb_ym = "
+                + Quote(sbym) + " AND sb_pc = " + Quote(sbpc) + " AND IFNULL(zyfp_no, '') <> ''");
+            return count == null || count == DBNull.Value ? 0 : Convert.ToInt32(count);
+        }
+
+        /// <summary>实际数量: the purchase detail lines of the period and batch.</summary>
+        internal static int GetPrintActualQuantityCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return logic.GetTableCount("PurchaseDetailDeclarationEntity", "sb_ym = " + Quote(sbym) + " AND sb_pc = " + Quote(sbpc));
+        }
+
+        /// <summary>The rows a statement selects.</summary>
+        internal static DataSet GetDataTable(this IntelligentReportDataCheckLogic logic, string sql)
+        {
+            return new EvmeBex.DataOperate().QueryDataSet(sql);
+        }
+
+        internal static DataSet AsDataSet(this IntelligentReportDataCheckLogic logic, string sql)
+        {
+            return new EvmeBex.DataOperate().QueryDataSet(sql);
+        }
+
+        /// <summary>
+        /// The data step's contracts without import or export detail (yshtbh/jyxh rows), their count and the
+        /// rows merged into them: nothing (no caller, name or neighbour) names the tables they stand in, so none are found.
+        /// </summary>
+        internal static DataSet Db_DataSet(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
+        {
+            return new DataSet();
+        }
+
+        internal static int Db_Int(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
+        {
+            return 0;
+        }
+
+        internal static DataSet dr_Ds(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
+        {
+            return new DataSet();
+        }
+
+        /// <summary>The check item of a finding's detail code: nothing holds the names, so the code stands for itself.</summary>
+        internal static string GetCheckProjectName(this IntelligentReportDataCheckLogic logic, string detailId)
+        {
+            return detailId;
         }
 
         /// <summary>Rows of a table matching a condition.</summary>

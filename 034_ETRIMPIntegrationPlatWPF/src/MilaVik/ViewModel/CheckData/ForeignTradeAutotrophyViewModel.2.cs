@@ -31,7 +31,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             List<PurchaseDetailDeclarationEntity> listInsOther = new List<PurchaseDetailDeclarationEntity>();
             try
             {
-                BallColorEnum ballColor = ChangeBallActionAndColor(BallEntity12, ActionEnum.Go, BallColorEnum.Green);
+                ChangeBallActionAndColor(BallEntity12, ActionEnum.Go, BallColorEnum.Green);
                 Thread.Sleep(1 * 1000);
 
                 this._ballColorEnum = SetBallColor(BallEntity12, BallColorEnum.Green);
@@ -429,7 +429,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     this.Captions = SetCaption(this._ballColorEnum.ToString(), 0);
 
                     //添加判断检测结果的类型，如果是中断，执行最终检查
-                    if (this.Captions.CAPTION.Equals(BallColorEnum.Red.ToString()))
+                    if (BallEntity12.BallColor.Equals(BallColorEnum.Red.ToString()))
                     {
                         // A red result cancels the shared token. That stops the remaining checks
                         // and resets the progress bar and button for a new run.
