@@ -18,6 +18,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private readonly IntelligentReportDataCheckLogic LvZqaTw64qM = new IntelligentReportDataCheckLogic();
         private readonly IntelligentReportDataCheckLogic intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
         private readonly IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
+        /// <summary>The ledger-match step's (.4) name for the same logic: its queries (QueryLedgerMatching, GetCustomsDeclaration,
+        /// GetInvoice, SelectTssb, CheckCkmxCompareJhmx ...) are 011 IntelligentReportDataCheckLogic's.</summary>
+        private readonly IntelligentReportDataCheckLogic IntegrationPlatformBizLogic = new IntelligentReportDataCheckLogic();
 
         /// <summary>The check logic the first step (CheckTaskContext.RunCheck, piece .13) queries through.</summary>
         internal IntelligentReportDataCheckLogic CheckLogic
@@ -290,8 +293,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 infoCollections = new List<SerialNumberToRepeatEntity>();
             }
             dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.Wsb;
-            if (!IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM && !CheckSbTssb())
+            try
             {
+                if (!IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM && !CheckSbTssb())
+                {
+                    return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
+                }
+            }
+            catch (Exception ex)
+            {
+                // As StartChecking (.2) handles a failing pre-check: logged, and the check does not start.
+                FileHelper.AppendTextToFile(ex, "自检出错");
                 return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
             }
             CheckTaskContext context = new CheckTaskContext();
@@ -311,7 +323,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             _exportInvoiceTask = _customsDeclarationTask.ContinueWith(t => RunStep(_exportInvoiceTask, 25d, () => ExportInvoiceCheck_new(source)));
             _purchaseInvoiceTask = _exportInvoiceTask.ContinueWith(t => RunStep(_purchaseInvoiceTask, 30d, () => PurchaseInvoiceCheck(source)));
             _dataCheckTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => DataCheck(source)));
-            _fxfkTask = _dataCheckTask.ContinueWith(t => RunStep(_fxfkTask, 100d, () => Fxfk(source)));
+            // The risk step (ball 12) follows only where its ball is shown (as MilaVik .4's ContinueTshz decides).
+            _fxfkTask = _dataCheckTask.ContinueWith(t =>
+            {
+                if (ETRIMP_Common.GlobalSystemParam.HdqkBallVisibility == System.Windows.Visibility.Visible)
+                {
+                    RunStep(_fxfkTask, 100d, () => Fxfk(source));
+                }
+            });
             return _fxfkTask.ContinueWith(t => IntegrationPlatViewModel.instance.ProgressBarTag = 0d);
         }
 
