@@ -236,6 +236,44 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
         #endregion
 
+        /// <summary>The risk step's switches and number reading (MilaVik .2).</summary>
+        private static class Extension
+        {
+            /// <summary>0: the second customs-code risk rule runs (nothing sets another value).</summary>
+            internal static int ChangeQuote = 0;
+
+            internal static int ToInt(string value)
+            {
+                return ETRIMP_Common.CommonFunctions.ToInt(value);
+            }
+        }
+
+        /// <summary>The risk step's exception log (the business logic's handler).</summary>
+        private static class LogInfo
+        {
+            internal static void HandleException(Exception ex, string code)
+            {
+                ETRIMP_BusinessLogic.ExceptionHelper.HandleException(ex, code);
+            }
+        }
+
+        /// <summary>FileHelper.AppendTextToFile(ex, text) of the ledger step (.2): the error goes to the exception log.</summary>
+        private static class FileHelper
+        {
+            internal static void AppendTextToFile(Exception ex, string text)
+            {
+                ElraDor.LogTools.LogHelper.WriteErrorLog(ex, text);
+            }
+        }
+
+        /// <summary>One row of the quantity-association check (关联集合, GLJC): the check kind and the match result/flag.</summary>
+        internal class SLGLJC
+        {
+            public string checkType { get; set; }
+            public string GameResult { get; set; }
+            public string GameFlag { get; set; }
+        }
+
         #region The other start of piece .2 (StartChecking)
         // StartChecking (piece .2) is another start of the check that nothing calls: the hub's LoadData runs
         // GetDataAsync below (the first step RunCheck of piece .13, then the steps of the chain). The steps
@@ -415,47 +453,18 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
     }
 
-    /// <summary>The risk step's switches and number reading (MilaVik .2).</summary>
-    internal static class Extension
-    {
-        /// <summary>0: the second customs-code risk rule runs (nothing sets another value).</summary>
-        internal static int ChangeQuote = 0;
-
-        internal static int ToInt(string value)
-        {
-            return ETRIMP_Common.CommonFunctions.ToInt(value);
-        }
-
-        /// <summary>Whether the run was cancelled (the step's own token).</summary>
-        internal static bool Cancellation(this CancellationTokenSource shared, CancellationTokenSource own)
-        {
-            return (own != null && own.IsCancellationRequested);
-        }
-    }
-
-    /// <summary>The risk step's exception log (the business logic's handler).</summary>
-    internal static class LogInfo
-    {
-        internal static void HandleException(Exception ex, string code)
-        {
-            ETRIMP_BusinessLogic.ExceptionHelper.HandleException(ex, code);
-        }
-    }
-
-    /// <summary>One row of the quantity-association check (关联集合, GLJC): the check kind and the match result/flag.</summary>
-    public class SLGLJC
-    {
-        public string checkType { get; set; }
-        public string GameResult { get; set; }
-        public string GameFlag { get; set; }
-    }
-
     /// <summary>
     /// Queries of 011's IntelligentReportDataCheckLogic that the self-run page calls and 011 lacks,
     /// over the tables the neighbouring queries read.
     /// </summary>
     internal static class ForeignTradeAutotrophyLogicExtensions
     {
+        /// <summary>Whether the run was cancelled (the risk step (MilaVik .2) asks the shared token about its own).</summary>
+        internal static bool Cancellation(this CancellationTokenSource shared, CancellationTokenSource own)
+        {
+            return own != null && own.IsCancellationRequested;
+        }
+
         private static string Quote(string value)
         {
             return "'" + (value ?? string.Empty).Replace("'", "''") + "'";

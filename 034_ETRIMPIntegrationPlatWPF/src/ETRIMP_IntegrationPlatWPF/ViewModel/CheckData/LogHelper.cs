@@ -38,15 +38,3 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
     }
 }
-
-namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
-{
-    /// <summary>FileHelper.AppendTextToFile(ex, text) of the self-run page: the error goes to the same exception log.</summary>
-    internal static class FileHelper
-    {
-        internal static void AppendTextToFile(Exception ex, string text)
-        {
-            ElraDor.LogTools.LogHelper.WriteErrorLog(ex, text);
-        }
-    }
-}
