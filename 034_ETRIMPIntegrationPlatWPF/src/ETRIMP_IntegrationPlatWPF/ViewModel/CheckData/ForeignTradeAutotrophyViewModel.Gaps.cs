@@ -1,0 +1,588 @@
+// Members the self-run (外贸自营) check page's pieces use and no piece declares, written from their uses.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using DradaZo;
+using ETRIMP_IntegrationPlatWPF.Model;
+
+namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
+{
+    public partial class ForeignTradeAutotrophyViewModel
+    {
+        /// <summary>The page's report-data check logic (the pieces call 011's IntelligentReportDataCheckLogic through these names).</summary>
+        private readonly IntelligentReportDataCheckLogic LvZqaTw64qM = new IntelligentReportDataCheckLogic();
+        private readonly IntelligentReportDataCheckLogic intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
+        private readonly IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
+        /// <summary>The ledger-match step's (.4) name for the same logic: its queries (QueryLedgerMatching, GetCustomsDeclaration,
+        /// GetInvoice, SelectTssb, CheckCkmxCompareJhmx ...) are 011 IntelligentReportDataCheckLogic's.</summary>
+        private readonly IntelligentReportDataCheckLogic IntegrationPlatformBizLogic = new IntelligentReportDataCheckLogic();
+
+        /// <summary>The check logic the first step (CheckTaskContext.RunCheck, piece .13) queries through.</summary>
+        internal IntelligentReportDataCheckLogic CheckLogic
+        {
+            get { return checkLogic; }
+        }
+
+        /// <summary>Ledger numbers / declaration numbers of the batch, quoted and comma-joined by LedgerCheck (.2).</summary>
+        private readonly StringBuilder ledgerNumBuilder = new StringBuilder();
+        private readonly StringBuilder declarationNoBuilder = new StringBuilder();
+
+        /// <summary>The task of the running check (the first step registers it in WaitTaskingList).</summary>
+        internal Task CurrentTask;
+
+        /// <summary>The chain's step tasks (MilaVik .4's Continue* methods register each in WaitTaskingList).</summary>
+        private Task _customsDeclarationTask;
+        private Task _exportInvoiceTask;
+        private Task _purchaseInvoiceTask;
+        private Task _zeroTaxRateTask;
+        private Task _ledgerMatchTask;
+        private Task _quantitativeAssociationTask;
+        private Task _costsInForeignExchangeTask;
+        private Task _dataCheckTask;
+        private Task _tsqtTask;
+        private Task _tshzTask;
+        private Task _fxfkTask;
+
+        /// <summary>清单已申报且未物理退单 count of the declaration step (the export-invoice step shows it again).</summary>
+        private int eCJqaLSMWxB;
+
+        /// <summary>Whether the purchase-invoice step (.3) found purchase invoices (the quantity step (.5) reads it).</summary>
+        private bool gPlqadAgT4k;
+
+        /// <summary>The 汇核验 (HHCBJC) result of the costs step (.5): [0] matched count, [1] list size, [2]/[3] tables.</summary>
+        private List<object> FZbqalpPLXx = new List<object>();
+
+        /// <summary>The unmatched key-indicator rows (FZbqalpPLXx[2]) the detail dialog lists.</summary>
+        private DataTable YPxqavXQixg = new DataTable();
+
+        /// <summary>The additional-conditions flag Tsqt (.7) sets and Tshz reads.</summary>
+        private bool yN8qagKdb0b;
+
+        /// <summary>The declaration numbers the export-invoice check (old form) counts invoices for (LedgerCheck fills them).</summary>
+        private StringBuilder HZtqa1jVFFF
+        {
+            get { return declarationNoBuilder; }
+        }
+
+        /// <summary>Resets the main window's progress bar (CheckSbTssb, when a declared batch stops the check).</summary>
+        private readonly ProgressBarAction progressBarAction = new ProgressBarAction();
+
+        private sealed class ProgressBarAction
+        {
+            public void GainProgressBar()
+            {
+                IntegrationPlatViewModel.instance.ProgressBarTag = 0d;
+            }
+        }
+
+        /// <summary>One result line of a ball (caption, figure, colour).</summary>
+        internal BallInformationDataBase NewBallInformation(string caption, string content, BallColorEnum color, object command)
+        {
+            return new BallInformationDataBase(caption, content, color, command);
+        }
+
+        /// <summary>One result line of a ball (the declaration/export-invoice steps' name for it).</summary>
+        private BallInformationDataBase AddMessage(string caption, string content, BallColorEnum color, object command)
+        {
+            return new BallInformationDataBase(caption, content, color, command);
+        }
+
+        /// <summary>Drops the lines gathered before a failure, so only the error line shows.</summary>
+        private static void BallEntityListClear(ObservableCollection<BallInformationDataBase> list)
+        {
+            if (list != null)
+            {
+                list.Clear();
+            }
+        }
+
+        /// <summary>A red ball closes the run: the shared token is cancelled, so the later steps stop.</summary>
+        private static void CaseClose(CancellationTokenSource tokenSource)
+        {
+            if (tokenSource != null && !tokenSource.IsCancellationRequested)
+            {
+                tokenSource.Cancel();
+            }
+        }
+
+        /// <summary>The repeated ledger numbers of the ledger check (infoCollections) in the other-tables window.</summary>
+        private void ShowSearchWindow()
+        {
+            ShowOtherTableErrorInfoWindow();
+        }
+
+        /// <summary>The declaration step's detail button: the declarations behind its red line, in the declaration program.</summary>
+        private void customsDeclarationDetailData()
+        {
+            BeiAnForm.CompleteFormBgd();
+        }
+
+        #region Ball helpers of the purchase-invoice step (.3) and its neighbours
+        private bool CancellationComplete(CancellationTokenSource tokenSource)
+        {
+            return tokenSource != null && tokenSource.IsCancellationRequested;
+        }
+
+        private void CancellationEnable(CancellationTokenSource tokenSource)
+        {
+            CaseClose(tokenSource);
+        }
+
+        private BallInformationDataBase GetMyCheckBall(string caption, string content, BallColorEnum color)
+        {
+            return new BallInformationDataBase(caption, content, color);
+        }
+
+        private void ShowMyBallBackButton(BallSpinEntity ball)
+        {
+            ball.ButtonVisibility = System.Windows.Visibility.Visible;
+        }
+
+        private void ChangeMyBallBackButtonContent(BallSpinEntity ball, object content)
+        {
+            ball.ButtonContent = content;
+        }
+
+        private void ChangeMyBallBackButtonCommand(BallSpinEntity ball, ElraDor.Helper.RelayCommand command)
+        {
+            ball.ButtonCommand = command;
+        }
+
+        private void ClearQueryLedgers(ICollection<Entities.MatchingDocuments.Ledger> ledgers)
+        {
+            ledgers.Clear();
+        }
+
+        private void ClearMyBallControl(ICollection<BallInformationDataBase> items)
+        {
+            items.Clear();
+        }
+
+        private void ExceptionLogError(Exception ex, string message)
+        {
+            ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+        }
+
+        /// <summary>The colour the ball shows once its step has finished.</summary>
+        private string MyBallControlColor(BallSpinEntity ball)
+        {
+            return ball.BallColor ?? string.Empty;
+        }
+
+        private void CheckUnitInfoProgress(IntegrationPlatViewModel viewModel, double value)
+        {
+            viewModel.ProgressBarTag = value;
+        }
+
+        private void SetCheckTextTrim(IntegrationPlatViewModel viewModel, string text)
+        {
+            viewModel.WmTestTextBlock = text;
+        }
+        #endregion
+
+        #region The data step (.6) and the risk step (MilaVik .2)
+        private void WriteErrorLog(Exception ex, string message)
+        {
+            ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+        }
+
+        /// <summary>A 进出口数量不一致 finding of the multi-order check (011 CheckMultikzlx_Wm), which turns the data ball red.</summary>
+        private static bool IsMultiOrderMatchError(Entities.ColumnTemp finding)
+        {
+            return finding.MainId == "进出口数量不一致";
+        }
+
+        /// <summary>Whether the risk step opened risk details (the check button then reads 查看风险).</summary>
+        private bool EmsNoOpenFlag;
+
+        private BallInformationDataBase SetControlBallMsg(string caption, string content, BallColorEnum color)
+        {
+            return new BallInformationDataBase(caption, content, color);
+        }
+
+        /// <summary>Shows the ball's detail link.</summary>
+        private static void DrawPicture(BallSpinEntity ball, System.Windows.Visibility visibility)
+        {
+            ball.LinkVisibility = visibility;
+        }
+
+        private static void SetTip(BallSpinEntity ball, string text)
+        {
+            ball.LinkText = text;
+            ball.ToolTip = text;
+        }
+
+        /// <summary>
+        /// The risk step's detail link: the purchase lines found (first the batches with type files, then the
+        /// others) as findings of the 进货明细 table in the other-tables window.
+        /// </summary>
+        private void OpenDisplayWithTypeFile(List<DetailEntities.WM.PurchaseDetailDeclarationEntity> withTypeFile, List<DetailEntities.WM.PurchaseDetailDeclarationEntity> others)
+        {
+            EmsNoOpenFlag = true;
+            infoCollections = withTypeFile.Concat(others).Select(p => new SerialNumberToRepeatEntity
+            {
+                InfoTableName = InfoTableNames.进货明细,
+                InfoNumber = p.py_pode,
+                InfoSerialNum = p.ts_no,
+                InfoCmcode = p.cmcode,
+                InfoErrorStatus = p.deal_detail
+            }).ToList();
+            ShowOtherTableErrorInfoWindow();
+        }
+        #endregion
+
+        /// <summary>The risk step's switches and number reading (MilaVik .2).</summary>
+        private static class Extension
+        {
+            /// <summary>0: the second customs-code risk rule runs (nothing sets another value).</summary>
+            internal static int ChangeQuote = 0;
+
+            internal static int ToInt(string value)
+            {
+                return ETRIMP_Common.CommonFunctions.ToInt(value);
+            }
+        }
+
+        /// <summary>The risk step's exception log (the business logic's handler).</summary>
+        private static class LogInfo
+        {
+            internal static void HandleException(Exception ex, string code)
+            {
+                ETRIMP_BusinessLogic.ExceptionHelper.HandleException(ex, code);
+            }
+        }
+
+        /// <summary>FileHelper.AppendTextToFile(ex, text) of the ledger step (.2): the error goes to the exception log.</summary>
+        private static class FileHelper
+        {
+            internal static void AppendTextToFile(Exception ex, string text)
+            {
+                ElraDor.LogTools.LogHelper.WriteErrorLog(ex, text);
+            }
+        }
+
+        /// <summary>One row of the quantity-association check (关联集合, GLJC): the check kind and the match result/flag.</summary>
+        internal class SLGLJC
+        {
+            public string checkType { get; set; }
+            public string GameResult { get; set; }
+            public string GameFlag { get; set; }
+        }
+
+        #region The other start of piece .2 (StartChecking)
+        // StartChecking (piece .2) is another start of the check that nothing calls: the hub's LoadData runs
+        // GetDataAsync below (the first step RunCheck of piece .13, then the steps of the chain). The steps
+        // it names stand nowhere and nothing (no caller, name or neighbour) reveals their work: they do nothing.
+        private void ProxyKPIReferenceCheck(CancellationTokenSource tokenSource)
+        {
+        }
+
+        private void ProxyKPIReferenceHaveTaxCheck(CancellationTokenSource tokenSource)
+        {
+        }
+
+        private void RelationMaterialCheck(CancellationTokenSource tokenSource)
+        {
+        }
+
+        private void GenerateReport()
+        {
+        }
+
+        private void ChangeBallColorActionAndColor(List<SerialNumberToRepeatEntity> findings)
+        {
+        }
+
+        private void ChangeBallArchivedAction(List<SerialNumberToRepeatEntity> findings)
+        {
+        }
+
+        private void ChangeWasSaddleColor()
+        {
+        }
+
+        private void ChangeDeclaredColor()
+        {
+        }
+        #endregion
+
+        #region The check run (what the hub's LoadData reaches)
+        /// <summary>
+        /// Starts the page's check the way its pieces chain it: the first step (CheckTaskContext.RunCheck, .13:
+        /// the declared-status check, then the ledger check of ball 1), then each step of the chain in the order
+        /// and at the progress values of MilaVik piece .4's Continue* methods. A declared batch stops the run
+        /// before it starts (CheckSbTssb, .2), unless the hub runs a rapid declaration. The run is not awaited
+        /// (as the agency page's): each step checks the shared token.
+        /// </summary>
+        protected override Task<Tuple<bool, List<BallInformationDataBase>>> GetDataAsync()
+        {
+            CancellationTokenSource tokenSource = CheckDataBase.CancellationToken ?? new CancellationTokenSource();
+            CheckDataBase.CancellationToken = tokenSource;
+            ResetBallColor();
+            ledgerNumBuilder.Clear();
+            declarationNoBuilder.Clear();
+            if (infoCollections == null)
+            {
+                infoCollections = new List<SerialNumberToRepeatEntity>();
+            }
+            dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.Wsb;
+            try
+            {
+                if (!IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM && !CheckSbTssb())
+                {
+                    return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
+                }
+            }
+            catch (Exception ex)
+            {
+                // As StartChecking (.2) handles a failing pre-check: logged, and the check does not start.
+                FileHelper.AppendTextToFile(ex, "自检出错");
+                return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
+            }
+            CheckTaskContext context = new CheckTaskContext();
+            context.TokenSource = tokenSource;
+            context.ViewModel = this;
+            CurrentTask = new Task(context.RunCheck);
+            Task last = ChainSteps(CurrentTask, tokenSource);
+            last.ContinueWith(t => IsBusy = false);
+            CurrentTask.Start();
+            return Task.FromResult(Tuple.Create(true, new List<BallInformationDataBase>()));
+        }
+
+        /// <summary>The chain's steps after the first (balls 2 ...), each after the one before, in MilaVik .4's order.</summary>
+        private Task ChainSteps(Task first, CancellationTokenSource source)
+        {
+            _customsDeclarationTask = first.ContinueWith(t => RunStep(_customsDeclarationTask, 20d, () => CustomsDeclarationCheck_new(source)));
+            _exportInvoiceTask = _customsDeclarationTask.ContinueWith(t => RunStep(_exportInvoiceTask, 25d, () => ExportInvoiceCheck_new(source)));
+            _purchaseInvoiceTask = _exportInvoiceTask.ContinueWith(t => RunStep(_purchaseInvoiceTask, 30d, () => PurchaseInvoiceCheck(source)));
+            _dataCheckTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => DataCheck(source)));
+            // The risk step (ball 12) follows only where its ball is shown (as MilaVik .4's ContinueTshz decides).
+            _fxfkTask = _dataCheckTask.ContinueWith(t =>
+            {
+                if (ETRIMP_Common.GlobalSystemParam.HdqkBallVisibility == System.Windows.Visibility.Visible)
+                {
+                    RunStep(_fxfkTask, 100d, () => Fxfk(source));
+                }
+            });
+            return _fxfkTask.ContinueWith(t => IntegrationPlatViewModel.instance.ProgressBarTag = 0d);
+        }
+
+        /// <summary>One step as MilaVik .4's Continue* methods run it: registered as the waited task, progress set, then the step.</summary>
+        private void RunStep(Task stepTask, double progress, Action step)
+        {
+            WaitTaskingList.Clear();
+            WaitTaskingList.Add(stepTask);
+            IntegrationPlatViewModel.instance.ProgressBarTag = progress;
+            step();
+        }
+        #endregion
+
+        /// <summary>Helpers of the first step (.13's CheckTaskContext calls them as it calls its other proxies).</summary>
+        private sealed partial class CheckTaskContext
+        {
+            private static void SetProgressValue(IntegrationPlatViewModel viewModel, double value)
+            {
+                viewModel.ProgressBarTag = value;
+            }
+
+            private static void SetPromptMessage(IntegrationPlatViewModel viewModel, string text)
+            {
+                viewModel.ProgressMessage = text;
+            }
+
+            private static int GetTaskCount(List<Task> tasks)
+            {
+                return tasks.Count;
+            }
+
+            private static Task[] GetTaskArray(List<Task> tasks)
+            {
+                return tasks.Where(t => t != null).ToArray();
+            }
+
+            private static void WaitAllTasks(Task[] tasks)
+            {
+                Task.WaitAll(tasks);
+            }
+
+            private static void ClearTasks(List<Task> tasks)
+            {
+                tasks.Clear();
+            }
+
+            private static bool IsCancellationRequested(CancellationTokenSource tokenSource)
+            {
+                return tokenSource != null && tokenSource.IsCancellationRequested;
+            }
+
+            private static void CancelToken(CancellationTokenSource tokenSource)
+            {
+                if (tokenSource != null)
+                {
+                    tokenSource.Cancel();
+                }
+            }
+
+            /// <summary>Declared records of the period and batch (当前申报明细条数).</summary>
+            private static int QueryDeclareCount(IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+            {
+                return logic.CountDeclaredDetails(sbym, sbpc);
+            }
+
+            /// <summary>The approval status of the period and batch (退税已申核数量); the caller keeps only a failure.</summary>
+            private static int ExecuteStatusCheck(IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+            {
+                return logic.QueryTssbYshListCount(sbym, sbpc);
+            }
+
+            /// <summary>A hidden string looked up by number (the program's provider: string.Empty).</summary>
+            private static string GetResourceString(int id)
+            {
+                return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
+            }
+
+            private static void WriteErrorLog(Exception ex, string message)
+            {
+                ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Queries of 011's IntelligentReportDataCheckLogic that the self-run page calls and 011 lacks,
+    /// over the tables the neighbouring queries read.
+    /// </summary>
+    internal static class ForeignTradeAutotrophyLogicExtensions
+    {
+        /// <summary>Whether the run was cancelled (the risk step (MilaVik .2) asks the shared token about its own).</summary>
+        internal static bool Cancellation(this CancellationTokenSource shared, CancellationTokenSource own)
+        {
+            return own != null && own.IsCancellationRequested;
+        }
+
+        private static string Quote(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>已申报 records of the period and batch (stop the check: the batch is declared).</summary>
+        internal static int QuerySbCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return logic.CountDeclaredDetails(sbym, sbpc);
+        }
+
+        /// <summary>退税申报 records already declared for the period and batch (tblCJTSSBSJ, jkzt '1').</summary>
+        internal static int QueryTssbCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return logic.QueryTssbYsbListCount(sbym, sbpc);
+        }
+
+        /// <summary>
+        /// 次品及包装错误 records of the period and batch. Nothing (no caller, name or neighbour) names the table
+        /// they stand in: none are counted, so they never switch the status to YsbDeclare.
+        /// </summary>
+        internal static int QueryDefectiveProductsAndPackageWrong(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return 0;
+        }
+
+        /// <summary>零税率触发 records of the period and batch: as above, nothing names their table; none are counted.</summary>
+        internal static int QueryZeroTaxRateTrigger(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// 台账汇总 before the ledger step reads the ledger (QueryLedger). Nothing reveals what it sums into the
+        /// ledger table: the ledger is read as it stands.
+        /// </summary>
+        internal static void SumLedger(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+        }
+
+        /// <summary>
+        /// The declaration step's two counts when no code-1 list is open: row 0 清单已申报且未物理退单 (the stock
+        /// ledger of both codes, QueryLedgerNo(3)), row 1 清单已收到核注清单回执 (QueryLedgerNo(2), as the step's
+        /// older form counts the receipts).
+        /// </summary>
+        internal static DataSet QueryLedgerNo3_YC(this IntelligentReportDataCheckLogic logic)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("CNT", typeof(int));
+            table.Rows.Add(logic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(3).Count);
+            table.Rows.Add(logic.QueryLedgerNo<Entities.MatchingDocuments.Ledger>(2).Count);
+            DataSet dataSet = new DataSet();
+            dataSet.Tables.Add(table);
+            return dataSet;
+        }
+
+        /// <summary>企业发票数量: the purchase invoices (distinct 专用发票号) of the period and batch.</summary>
+        internal static int GetPurchaseInvoiceListCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            object count = new EvmeBex.DataOperate().GetSingle("SELECT COUNT(DISTINCT zyfp_no) FROM PurchaseDetailDeclarationEntity WHERE sb_ym = "
+                + Quote(sbym) + " AND sb_pc = " + Quote(sbpc) + " AND IFNULL(zyfp_no, '') <> ''");
+            return count == null || count == DBNull.Value ? 0 : Convert.ToInt32(count);
+        }
+
+        /// <summary>实际数量: the purchase detail lines of the period and batch.</summary>
+        internal static int GetPrintActualQuantityCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return logic.GetTableCount("PurchaseDetailDeclarationEntity", "sb_ym = " + Quote(sbym) + " AND sb_pc = " + Quote(sbpc));
+        }
+
+        /// <summary>The rows a statement selects.</summary>
+        internal static DataSet GetDataTable(this IntelligentReportDataCheckLogic logic, string sql)
+        {
+            return new EvmeBex.DataOperate().QueryDataSet(sql);
+        }
+
+        internal static DataSet AsDataSet(this IntelligentReportDataCheckLogic logic, string sql)
+        {
+            return new EvmeBex.DataOperate().QueryDataSet(sql);
+        }
+
+        /// <summary>
+        /// The data step's contracts without import or export detail (yshtbh/jyxh rows), their count and the
+        /// rows merged into them: nothing (no caller, name or neighbour) names the tables they stand in, so none are found.
+        /// </summary>
+        internal static DataSet Db_DataSet(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
+        {
+            return new DataSet();
+        }
+
+        internal static int Db_Int(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
+        {
+            return 0;
+        }
+
+        internal static DataSet dr_Ds(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
+        {
+            return new DataSet();
+        }
+
+        /// <summary>The check item of a finding's detail code: nothing holds the names, so the code stands for itself.</summary>
+        internal static string GetCheckProjectName(this IntelligentReportDataCheckLogic logic, string detailId)
+        {
+            return detailId;
+        }
+
+        /// <summary>Rows of a table matching a condition.</summary>
+        internal static int QueryTableCount(this IntelligentReportDataCheckLogic logic, string tableName, string where)
+        {
+            return logic.GetTableCount(tableName, where);
+        }
+
+        /// <summary>Export invoices of the period and batch (distinct invoice numbers of Export_Detail_Declaration).</summary>
+        internal static int QueryCntCkfph(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            object count = new EvmeBex.DataOperate().GetSingle("SELECT COUNT(DISTINCT inv_no) FROM Export_Detail_Declaration WHERE sb_ym = "
+                + Quote(sbym) + " AND sb_pc = " + Quote(sbpc) + " AND IFNULL(inv_no, '') <> ''");
+            return count == null || count == DBNull.Value ? 0 : Convert.ToInt32(count);
+        }
+    }
+}
