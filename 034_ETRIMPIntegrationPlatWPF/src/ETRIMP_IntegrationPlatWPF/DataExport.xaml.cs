@@ -16,6 +16,7 @@ namespace ETRIMP_IntegrationPlatWPF
         public DataExport()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ViewModel.MoreDataExportViewModel(); // its buttons run the view model's commands
 
         }
 

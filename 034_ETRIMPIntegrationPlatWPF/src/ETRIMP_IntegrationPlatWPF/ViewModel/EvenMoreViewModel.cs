@@ -88,6 +88,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 return new ElraDor.Helper.RelayCommand(() =>
                 {
                     OnlineService onlineService = new OnlineService();
+                    onlineService.DataContext = OnlineServiceViewModel.instance;
                     // Owning the dialog to the main window keeps it centred over and modal to the
                     // shell while ShowDialog blocks.
                     onlineService.Owner = Application.Current.MainWindow;

@@ -50,6 +50,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private static void ShowOverdue()
         {
             WinOverdue winOverdue = new WinOverdue();
+            winOverdue.DataContext = ETRIMP_IntegrationPlatWPF.Overdue.ViewModel.OverdueViewModel.instance;
             winOverdue.Owner = Application.Current.MainWindow;
             winOverdue.ShowDialog();
         }
@@ -66,6 +67,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private static void ShowOnlineService()
         {
             OnlineService service = new OnlineService();
+            service.DataContext = OnlineServiceViewModel.instance;
             service.ShowDialog();
         }
         private static void ShowUserNotice()
@@ -74,6 +76,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private static void ShowEnterpriseInfo()
         {
             EnterpriseInfo enterprise = new EnterpriseInfo();
+            enterprise.DataContext = new EnterpriseInfoViewModel();
             enterprise.Owner = Application.Current.MainWindow;
             enterprise.ShowDialog();
         }
@@ -92,6 +95,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private static void ShowAboutUs()
         {
             AboutUs aboutus = new AboutUs();
+            aboutus.DataContext = AboutUsViewModel.instance;
             aboutus.Owner = Application.Current.MainWindow;
             aboutus.ShowDialog();
         }

@@ -21,6 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             QuickDeclarationChild = OverdueViewModel.instance;
             ((OverdueViewModel)OverdueViewModel.instance).CancelOrDeclare = CancelOrDeclare;
             ((OverdueViewModel)OverdueViewModel.instance).IsDeclareDataSuccess = IsDeclareDataSuccess;
+            ShowOverdue();
         });
 
         /// <summary>
@@ -29,6 +30,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand ContactUsCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = ContactUsViewModel.instance;
+            ShowContactUs();
         });
 
         /// <summary>
@@ -37,6 +39,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand VersionDescriptionCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = VersionDescriptionViewModel.instance;
+            ShowEditionStatement();
         });
 
         /// <summary>
@@ -45,6 +48,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand AboutUsCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = AboutUsViewModel.instance;
+            ShowAboutUs();
         });
 
         /// <summary>
@@ -61,6 +65,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand OnlineServiceCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = OnlineServiceViewModel.instance;
+            ShowOnlineService();
         });
 
         #endregion
@@ -128,6 +133,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand MatchingCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = MatchingViewModel.instance;
+            ((MatchingViewModel)MatchingViewModel.instance).LoadData();
         });
 
         #endregion
@@ -140,6 +146,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand DetailCollectingCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = DetailCollectingViewModel.instance;
+            ((DetailCollectingViewModel)DetailCollectingViewModel.instance).LoadData();
         });
 
         /// <summary>
@@ -156,6 +163,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand ProveCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = ProveViewModel.instance;
+            ((ProveViewModel)ProveViewModel.instance).LoadData();
         });
 
         #endregion
@@ -204,6 +212,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand ProcessingImportedMaterialsCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = TransferProcessingImportedMaterialsViewModel.instance;
+            ((TransferProcessingImportedMaterialsViewModel)TransferProcessingImportedMaterialsViewModel.instance).LoadData();
         });
 
         #endregion
@@ -248,6 +257,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand RateCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = RateViewModel.instance;
+            ((RateViewModel)RateViewModel.instance).LoadData();
         });
 
         /// <summary>
@@ -280,6 +290,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand TaxRateCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = TaxRateViewModel.instance;
+            ((TaxRateViewModel)TaxRateViewModel.instance).LoadData();
         });
 
         /// <summary>
@@ -296,6 +307,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand InformationCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = InformationViewModel.instance;
+            ((InformationViewModel)InformationViewModel.instance).LoadData();
         });
 
         #region 退租退地申报
@@ -306,6 +318,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand RefundCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = RefundViewModel.instance;
+            ((RefundViewModel)RefundViewModel.instance).LoadData();
         });
 
         #endregion
@@ -385,6 +398,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 case CommonEnum.EnterpriseExportType.进料加工:
                     QuickDeclarationChild = TMSImportedMaterialViewModel.instance;
+                    ((TMSImportedMaterialViewModel)TMSImportedMaterialViewModel.instance).LoadData();
                     break;
 
                   // This entry opens the DBTS page for 自营转口 while using the TMS page for 进料加工. The
@@ -421,6 +435,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     case CommonEnum.EnterpriseExportType.进料加工:
                         QuickDeclarationChild = TMSImportedMaterialViewModel.instance;
+                        ((TMSImportedMaterialViewModel)TMSImportedMaterialViewModel.instance).LoadData();
                         break;
 
                     case CommonEnum.EnterpriseExportType.自营转口:
@@ -459,6 +474,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // The DBTS entry differs from the TMS entry only in these first two cases.
                     case CommonEnum.EnterpriseExportType.进料加工:
                         QuickDeclarationChild = DBTSImportedMaterialViewModel.instance;
+                        ((DBTSImportedMaterialViewModel)DBTSImportedMaterialViewModel.instance).LoadData();
                         break;
 
                     case CommonEnum.EnterpriseExportType.自营转口:

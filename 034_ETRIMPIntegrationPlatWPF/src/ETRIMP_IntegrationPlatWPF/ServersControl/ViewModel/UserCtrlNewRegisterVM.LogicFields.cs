@@ -24,7 +24,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private EnterpriseInfoEntity e5t6njJ20OL;
         private EnterpriseInfoEntity SYC6Wi8Y5e2;
         private UserManageVM COv6nhAns3l;
-        private KhdaManageVM hyy6nVlPVWR;
+        // the customer-file view model: the same value as KhdaManageVm
+        private KhdaManageVM hyy6nVlPVWR { get { return _khdaManageVm; } set { _khdaManageVm = value; } }
         // texts
         private string Mmu6nRkbvWN, QNg6ntVrX9N, EAt6n3muyoB, KFo6nfKEm97, v7c6nbsDqGR, XFb6nlWwjrt, XS56nrEECt5, gxi6nuJdgx1, Jhv6nnuAdWk;
         // panel visibilities

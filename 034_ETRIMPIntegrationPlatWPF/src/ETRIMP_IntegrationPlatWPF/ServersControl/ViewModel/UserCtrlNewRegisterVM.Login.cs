@@ -54,7 +54,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private string WWT6nFGWHwK;
         private string Mbm6n0UlDWX;
         private string YIU6WQGiK1V;
-        private string cpc6n5jv2G0;
+        // the authorisation file path (or typed code): the same value as VerificationDLFilePath
+        private string cpc6n5jv2G0 { get { return _verificationDlFilePath; } set { _verificationDlFilePath = value; } }
         private string xxp6nw2jay3;
         private int retryCount;
         private System.Timers.Timer N666Wvs8mLo;

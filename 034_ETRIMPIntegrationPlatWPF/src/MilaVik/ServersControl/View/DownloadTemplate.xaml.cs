@@ -14,6 +14,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View
         public DownloadTemplate()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.DownloadTemplateViewModel(); // the opener (KhdaManageVM) takes its view model from DataContext
         }
 
         /// <summary>
