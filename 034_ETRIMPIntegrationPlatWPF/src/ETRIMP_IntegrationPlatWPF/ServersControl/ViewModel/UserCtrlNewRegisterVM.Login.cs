@@ -56,7 +56,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private string YIU6WQGiK1V;
         // the authorisation file path (or typed code): the same value as VerificationDLFilePath
         private string cpc6n5jv2G0 { get { return _verificationDlFilePath; } set { _verificationDlFilePath = value; } }
-        private string xxp6nw2jay3;
+        /// <summary>the history database is to be copied (PlatformProcessing.Versionsvergleich's isCopy, .5)</summary>
+        private bool xxp6nw2jay3;
         private int retryCount;
         private System.Timers.Timer N666Wvs8mLo;
         private System.Timers.Timer reconnectTimer;
