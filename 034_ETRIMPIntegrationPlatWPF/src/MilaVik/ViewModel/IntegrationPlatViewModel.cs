@@ -196,6 +196,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand TaxQuery => new RelayCommand(() =>
         {
             QuickDeclarationChild = TaxViewModel.instance;
+            EvenMoreViewModel.instance.TaxQuery.Execute(null);
         });
 
         /// <summary>
@@ -245,6 +246,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand DeclarationSystemCommand => new RelayCommand(() =>
         {
             QuickDeclarationChild = DeclarationSystemViewModel.instance;
+            EvenMoreViewModel.instance.DeclarationSystem.Execute(null);
         });
 
         #endregion
@@ -266,6 +268,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand OnlineCustomer => new RelayCommand(() =>
         {
             QuickDeclarationChild = OnlineCustomerViewModel.instance;
+            EvenMoreViewModel.instance.OnlineCustomer.Execute(null);
         });
 
         /// <summary>
