@@ -196,6 +196,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand TaxQuery => new RelayCommand(() =>
         {
             QuickDeclarationChild = TaxViewModel.instance;
+            EvenMoreViewModel.instance.TaxQuery.Execute(null);
         });
 
         /// <summary>
@@ -267,6 +268,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         public ICommand OnlineCustomer => new RelayCommand(() =>
         {
             QuickDeclarationChild = OnlineCustomerViewModel.instance;
+            EvenMoreViewModel.instance.OnlineCustomer.Execute(null);
         });
 
         /// <summary>
@@ -399,6 +401,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 case CommonEnum.EnterpriseExportType.进料加工:
                     QuickDeclarationChild = TMSImportedMaterialViewModel.instance;
+                    ((TMSImportedMaterialViewModel)TMSImportedMaterialViewModel.instance).LoadData();
                     break;
 
                   // This entry opens the DBTS page for 自营转口 while using the TMS page for 进料加工. The
@@ -435,6 +438,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     case CommonEnum.EnterpriseExportType.进料加工:
                         QuickDeclarationChild = TMSImportedMaterialViewModel.instance;
+                        ((TMSImportedMaterialViewModel)TMSImportedMaterialViewModel.instance).LoadData();
                         break;
 
                     case CommonEnum.EnterpriseExportType.自营转口:
@@ -473,6 +477,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // The DBTS entry differs from the TMS entry only in these first two cases.
                     case CommonEnum.EnterpriseExportType.进料加工:
                         QuickDeclarationChild = DBTSImportedMaterialViewModel.instance;
+                        ((DBTSImportedMaterialViewModel)DBTSImportedMaterialViewModel.instance).LoadData();
                         break;
 
                     case CommonEnum.EnterpriseExportType.自营转口:
