@@ -324,6 +324,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             CancellationTokenSource tokenSource = CheckDataBase.CancellationToken ?? new CancellationTokenSource();
             CheckDataBase.CancellationToken = tokenSource;
             ResetBallColor();
+            // The last run's result buttons and links go with its results.
+            foreach (BallSpinEntity ball in new[] { BallEntity1, BallEntity2, BallEntity3, BallEntity4, BallEntity5, BallEntity6, BallEntity7, BallEntity8, BallEntity9, BallEntity10, BallEntity11, BallEntity12 })
+            {
+                ball.ButtonVisibility = System.Windows.Visibility.Collapsed;
+                ball.LinkVisibility = System.Windows.Visibility.Collapsed;
+            }
             ledgerNumBuilder.Clear();
             declarationNoBuilder.Clear();
             if (infoCollections == null)
@@ -331,6 +337,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 infoCollections = new List<SerialNumberToRepeatEntity>();
             }
             dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.Wsb;
+            // A rapid declaration (the hub's 外贸自营 case) first asks the date and batch (SelectDateOfIssue, .9:
+            // WinDateOfDeclaration); closing the dialog cancels the run, and the pre-check then reads the chosen batch.
+            if (IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM)
+            {
+                System.Windows.Application.Current.Dispatcher.Invoke(new Action(SelectDateOfIssue));
+                if (tokenSource.IsCancellationRequested)
+                {
+                    return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
+                }
+            }
             try
             {
                 if (!IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM && !CheckSbTssb())
