@@ -277,7 +277,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         #region The other start of piece .2 (StartChecking)
         // StartChecking (piece .2) is another start of the check that nothing calls: the hub's LoadData runs
         // GetDataAsync below (the first step RunCheck of piece .13, then the steps of the chain). The steps
-        // it names stand nowhere and nothing (no caller, name or neighbour) reveals their work: they do nothing.
+        // it names stand nowhere: none of the eight names (KPIReference, RelationMaterial, GenerateReport, BallArchived,
+        // WasSaddle, DeclaredColor) occurs anywhere else in the repository, no sibling page has a step of that name,
+        // and StartChecking, their only caller, is reached by nothing (rechecked s6-034au2): they do nothing.
         private void ProxyKPIReferenceCheck(CancellationTokenSource tokenSource)
         {
         }
@@ -486,10 +488,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
         }
 
-        /// <summary>已申报 records of the period and batch (stop the check: the batch is declared).</summary>
+        /// <summary>
+        /// 已申报 records of the period and batch (stop the check: the batch is declared): the declaration rows
+        /// with jkzt '1' (tblCJTSSBSJ), as the agency page's pre-check (CheckSBType) counts them. Not the batch's
+        /// details (CountDeclaredDetails): the first step (.13) needs those to be there.
+        /// </summary>
         internal static int QuerySbCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            return logic.CountDeclaredDetails(sbym, sbpc);
+            return logic.QueryTssbYsbListCount(sbym, sbpc);
         }
 
         /// <summary>退税申报 records already declared for the period and batch (tblCJTSSBSJ, jkzt '1').</summary>
@@ -499,23 +505,29 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
 
         /// <summary>
-        /// 次品及包装错误 records of the period and batch. Nothing (no caller, name or neighbour) names the table
-        /// they stand in: none are counted, so they never switch the status to YsbDeclare.
+        /// 次品及包装错误 records of the period and batch. Nothing (no caller, name, neighbour, sibling page or
+        /// statement anywhere in the repository) names a table of defective goods or packaging errors: none are
+        /// counted, so they never switch the status to YsbDeclare (the zero-tax-rate and PreSlaughterForWM counts still do).
         /// </summary>
         internal static int QueryDefectiveProductsAndPackageWrong(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
             return 0;
         }
 
-        /// <summary>零税率触发 records of the period and batch: as above, nothing names their table; none are counted.</summary>
+        /// <summary>
+        /// 零税率触发: the zero-tax-rate rules the period's data triggers (011 ZeroTaxRateDataCheck.SCZeroRaxRateCheck,
+        /// the zero-tax-rate check of the page's zeroTaxRateDateCheckLogic; its rules read the month only). A failing
+        /// rule query (null) counts none.
+        /// </summary>
         internal static int QueryZeroTaxRateTrigger(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            return 0;
+            DataTable triggered = new ZeroTaxRateDataCheck().SCZeroRaxRateCheck(sbym);
+            return triggered == null ? 0 : triggered.Rows.Count;
         }
 
         /// <summary>
-        /// 台账汇总 before the ledger step reads the ledger (QueryLedger). Nothing reveals what it sums into the
-        /// ledger table: the ledger is read as it stands.
+        /// 台账汇总 before the ledger step reads the ledger (QueryLedger: etrimp_tssbmxb_lp). No statement anywhere
+        /// writes that table (every one reads it) and no sibling page sums a ledger: the ledger is read as it stands.
         /// </summary>
         internal static void SumLedger(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
@@ -564,7 +576,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         /// <summary>
         /// The data step's contracts without import or export detail (yshtbh/jyxh rows), their count and the
-        /// rows merged into them: nothing (no caller, name or neighbour) names the tables they stand in, so none are found.
+        /// rows merged into them: no table with yshtbh/jyxh columns stands anywhere in the repository (entities, 011,
+        /// CommonSqls; the step's sibling query GetJbsDataWithLdlp_no has other columns), so none are found.
         /// </summary>
         internal static DataSet Db_DataSet(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
