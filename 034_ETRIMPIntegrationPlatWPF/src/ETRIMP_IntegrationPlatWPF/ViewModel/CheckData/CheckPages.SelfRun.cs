@@ -43,6 +43,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { ProgressBarTag = value; }
         }
 
+        /// <summary>The check's state text a stopped step sets (.5): the status line (ProgressText).</summary>
+        public string CheckStatus
+        {
+            get { return ProgressText; }
+            set { ProgressText = value; }
+        }
+
         private string _btnIntegrationPlatContent;
         /// <summary>The check button's text after a run (重新检验 / 查看风险 / 开始检验).</summary>
         public string BtnIntegrationPlatContent

@@ -155,7 +155,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 _ballColorEnum = SetBallColor(BallEntity6, BallColorEnum.Red);
                 LogicalErrorMsg(ex, ProgramSettings.DeBugLog);
                 ErrorItems(data);
-                data.Add(CreateBallItem(CheckDataBase.CatchErrorMsg, "", BallColorEnum.Red));
+                data.Add(CreateBallItem(CatchErrorMsg, "", BallColorEnum.Red));
             }
             finally
             {
@@ -166,7 +166,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     ChangeBallActionAndColor(BallEntity6, ActionEnum.Finish, _ballColorEnum);
                     Captions = SetCaption(_ballColorEnum.ToString(), 0);
 
-                    if (BallEntity6.BCommand.ToString() == BallColorEnum.Red.ToString())
+                    if (BallEntity6.MainContent.ToString() == BallColorEnum.Red.ToString())
                     {
                         CheckDataBase.CancellationToken.Cancel();
                         IntegrationPlatViewModel.instance.ProgressBarValue = 0;
@@ -275,7 +275,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 _ballColorEnum = SetBallColor(BallEntity7, BallColorEnum.Red);
                 LogicalErrorMsg(ex, ProgramSettings.DeBugLog);
                 ErrorItems(data);
-                data.Add(CreateBallItem(CheckDataBase.CatchErrorMsg, "", BallColorEnum.Red));
+                data.Add(CreateBallItem(CatchErrorMsg, "", BallColorEnum.Red));
             }
             finally
             {
@@ -284,7 +284,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     BallEntity7.ItemsSource = data;
                     ChangeBallActionAndColor(BallEntity7, ActionEnum.Finish, _ballColorEnum);
                     Captions = SetCaption(_ballColorEnum.ToString(), 0);
-                    if (BallEntity7.BCommand.ToString() == BallColorEnum.Red.ToString())
+                    if (BallEntity7.MainContent.ToString() == BallColorEnum.Red.ToString())
                     {
                         CheckDataBase.CancellationToken.Cancel();
                         IntegrationPlatViewModel.instance.ProgressBarValue = 0;

@@ -236,6 +236,58 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
         #endregion
 
+        #region The document-consistency and foreign-exchange-cost steps (.5, balls 6 and 7)
+        /// <summary>One result line of a ball (.5's name for it).</summary>
+        private BallInformationDataBase CreateBallItem(string caption, string content, BallColorEnum color)
+        {
+            return new BallInformationDataBase(caption, content, color);
+        }
+
+        /// <summary>Drops the lines gathered before a failure, so only the error line shows.</summary>
+        private static void ErrorItems(ObservableCollection<BallInformationDataBase> items)
+        {
+            BallEntityListClear(items);
+        }
+
+        private static void LogicalErrorMsg(Exception ex, string message)
+        {
+            ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
+        }
+
+        /// <summary>.5's result texts: the line of a step that found nothing, and the log text of a failing one.
+        /// Nothing reveals their wording; chosen plainly.</summary>
+        private static class ProgramSettings
+        {
+            internal const string DataCheckLogicResult = "检测通过";
+            internal const string DeBugLog = "自检出错";
+        }
+
+        /// <summary>
+        /// 查看详情 of the foreign-exchange-cost step (ball 7; shown while HhcbReadDetailsVisibility is set): the
+        /// 汇核成本 rows above and below the configured bound (FZbqalpPLXx [2]/[3]) in WinQACheckViewDetails, as .12's
+        /// CmdQACheckView opens it, with the view model its code reads as DataContext.
+        /// </summary>
+        public System.Windows.Input.ICommand HhcbReadDetailsCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(OpenHhcbReadDetails); }
+        }
+
+        private void OpenHhcbReadDetails()
+        {
+            if (FZbqalpPLXx == null || FZbqalpPLXx.Count < 4)
+            {
+                return;
+            }
+            WinQACheckViewModel viewModel = new WinQACheckViewModel();
+            viewModel.hhList = FZbqalpPLXx;
+            viewModel.SelectData();
+            WinQACheckViewDetails window = new WinQACheckViewDetails();
+            window.Owner = System.Windows.Application.Current.MainWindow;
+            window.DataContext = viewModel;
+            window.ShowDialog();
+        }
+        #endregion
+
         /// <summary>The risk step's switches and number reading (MilaVik .2).</summary>
         private static class Extension
         {
@@ -326,6 +378,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             CancellationTokenSource tokenSource = CheckDataBase.CancellationToken ?? new CancellationTokenSource();
             CheckDataBase.CancellationToken = tokenSource;
             ResetBallColor();
+            HhcbReadDetailsVisibility = System.Windows.Visibility.Collapsed;
             // The last run's result buttons and links go with its results.
             foreach (BallSpinEntity ball in new[] { BallEntity1, BallEntity2, BallEntity3, BallEntity4, BallEntity5, BallEntity6, BallEntity7, BallEntity8, BallEntity9, BallEntity10, BallEntity11, BallEntity12 })
             {
@@ -378,7 +431,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             _customsDeclarationTask = first.ContinueWith(t => RunStep(_customsDeclarationTask, 20d, () => CustomsDeclarationCheck_new(source)));
             _exportInvoiceTask = _customsDeclarationTask.ContinueWith(t => RunStep(_exportInvoiceTask, 25d, () => ExportInvoiceCheck_new(source)));
             _purchaseInvoiceTask = _exportInvoiceTask.ContinueWith(t => RunStep(_purchaseInvoiceTask, 30d, () => PurchaseInvoiceCheck(source)));
-            _dataCheckTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => DataCheck(source)));
+            // Ball 6 (QuantitativeAssociationCheck, 55) is not run: its data work is revealed by nothing (see GLJC).
+            _costsInForeignExchangeTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_costsInForeignExchangeTask, 65d, () => CostsInTermsOfForeignExchangeCheck(source)));
+            _dataCheckTask = _costsInForeignExchangeTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => DataCheck(source)));
             // The risk step (ball 12) follows only where its ball is shown (as MilaVik .4's ContinueTshz decides).
             _fxfkTask = _dataCheckTask.ContinueWith(t =>
             {
@@ -598,6 +653,39 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         internal static string GetCheckProjectName(this IntelligentReportDataCheckLogic logic, string detailId)
         {
             return detailId;
+        }
+
+        /// <summary>
+        /// 汇核验 (HHCBJC) of the foreign-exchange-cost step (.5, ball 7): 011's 税控开票情况统计检测 (SummarizeRateRows)
+        /// over WM_SJGX_SLGL_SKKP_TJJC_HH with the bound of config WM_SJCJ_HHCBJC_EL: [0] the largest count, [1] the
+        /// smallest, [2] the rows above the bound, [3] the rows below it (the tables WinQACheckViewModel reads as
+        /// pch/hhcb and the step as HGBGDHM). Empty when the period has no rows.
+        /// </summary>
+        internal static List<object> HHCBJC(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            return logic.SummarizeRateRows(sbym, sbpc).ToList();
+        }
+
+        /// <summary>
+        /// The document-consistency step's (.5, ball 6) data work: 删除之前的汇总数据和对比数据, FillFlags (标志) and
+        /// GLJC (关联集合: 外币报关单未匹配到原币进口信息表, 运保费未匹配到合同运保费/进口付汇明细). No statement, table or
+        /// sibling page in the repository names the summary/comparison tables, the flags or the import/payment
+        /// tables they compare (GenerateSummaryData between them reads its tables by hidden strings): they refuse,
+        /// so the ball reports a failure rather than a match nothing checked. The chain does not run ball 6.
+        /// </summary>
+        internal static void DelSummaryAndComparisonTable(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            throw new NotSupportedException("汇总/对比表: revealed by nothing");
+        }
+
+        internal static void FillFlags(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            throw new NotSupportedException("FillFlags: revealed by nothing");
+        }
+
+        internal static List<ForeignTradeAutotrophyViewModel.SLGLJC> GLJC(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
+        {
+            throw new NotSupportedException("GLJC: revealed by nothing");
         }
 
         /// <summary>Rows of a table matching a condition.</summary>

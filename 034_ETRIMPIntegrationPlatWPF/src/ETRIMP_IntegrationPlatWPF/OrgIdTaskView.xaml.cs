@@ -1,0 +1,14 @@
+// Written for the build (no window of this name stands in the first commit): hosts the OrgIdViewModel its opener
+// (ForeignTradeAutotrophyViewModel .5) sets as DataContext.
+using System.Windows;
+
+namespace ETRIMP_IntegrationPlatWPF
+{
+    public partial class OrgIdTaskView : Window
+    {
+        public OrgIdTaskView()
+        {
+            InitializeComponent();
+        }
+    }
+}
