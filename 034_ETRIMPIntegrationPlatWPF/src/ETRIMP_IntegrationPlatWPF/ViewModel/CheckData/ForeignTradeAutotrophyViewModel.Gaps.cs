@@ -122,6 +122,23 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             BeiAnForm.CompleteFormBgd();
         }
 
+        /// <summary>
+        /// 查看发票详细清单 of the export-invoice step (ball 3): the list lines without an export invoice number
+        /// (ckfphEmptyList) in WinExportViewDetails, as MilaVik .3's InvoicePageCommand hands them over (BgdList,
+        /// period, batch); SelectData puts them in the window's list.
+        /// </summary>
+        private void ShowExportInvoiceDetails()
+        {
+            WinExportViewDetails win = new WinExportViewDetails();
+            win.Owner = System.Windows.Application.Current.MainWindow;
+            WinExportDetialViewModel winModel = win.AllData;
+            winModel.Batch = Batch;
+            winModel.DateOfIssue = DateOfIssue;
+            winModel.BgdList = ckfphEmptyList ?? new List<string>();
+            winModel.SelectData();
+            win.ShowDialog();
+        }
+
         #region Ball helpers of the purchase-invoice step (.3) and its neighbours
         private bool CancellationComplete(CancellationTokenSource tokenSource)
         {

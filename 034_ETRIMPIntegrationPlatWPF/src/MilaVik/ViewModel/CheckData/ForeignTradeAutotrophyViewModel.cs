@@ -322,6 +322,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                                   BallColorEnum.Orange, null));
                     BallEntity3.HisEntity = System.Windows.Visibility.Visible;
                     BallEntity3.HisEntityLabel = "查看发票详细清单";
+                    BallEntity3.ButtonClick = new RelayCommand(ShowExportInvoiceDetails);
                 }
                 else
                 {
