@@ -209,7 +209,7 @@ namespace DradaZo
             Crypt_key = "bjskdsjt";
             nodeName = "Node";  //节点名称
             RestoreDataBasePath = "";      //恢复目录(会直接覆盖当前系统文件夹中的氢库)
-            CloudUrl_ServerName = "http://119.23.68.5:7777";      //云Url服务器名称
+            CloudUrl_ServerName = System.Configuration.ConfigurationManager.AppSettings["CloudUrl_ServerName"] ?? "http://127.0.0.1:7777";      //云Url服务器名称
             SilentThread = null;        //静默后台线程
             ossAccessInfo = null;       //OSS访问信息
 

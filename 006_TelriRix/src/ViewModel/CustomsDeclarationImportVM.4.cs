@@ -144,7 +144,7 @@ namespace TelriRix.ViewModel
                 }
                 ((DataExportVM)_exportWin.DataContext).JKBgdExport(new ObservableCollection<CustomsDeclarationForImport>(SelectedDC.Values.ToList()), dTable);
 
-                var configUrl = "http://203.0.113.10:9080/sys/configService/queryConfigServiceEntity";
+                var configUrl = "http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + ":9080/sys/configService/queryConfigServiceEntity";
                 // The same config service address is given for all three entries, so each export
                 // target resolves its settings from one endpoint.
                 var dict = new Dictionary<string, Dictionary<string, string>>

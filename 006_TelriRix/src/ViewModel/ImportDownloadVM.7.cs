@@ -133,11 +133,11 @@ namespace TelriRix.ViewModel
                 // the same.
                 if (isNew == true)
                 {
-                    dada_state = HttpHelpers.HTTPGetRequest(string.Format(@"http://203.0.113.10:28000/fjJKDec_ser/dadaservlet?t=bgd&ccbh={0}&sd={1}", id, random.Next()), LastNote, @"custom_{0}.log", "");
+                    dada_state = HttpHelpers.HTTPGetRequest(string.Format(@"http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + @":28000/fjJKDec_ser/dadaservlet?t=bgd&ccbh={0}&sd={1}", id, random.Next()), LastNote, @"custom_{0}.log", "");
                 }
                 else
                 {
-                    dada_state = HttpHelpers.HTTPGetRequest(string.Format(@"http://203.0.113.10:28000/fjJKDec_ser/dadaservlet1?t=bgd&ccbh={0}&sd={1}", id, random.Next()), LastNote, @"custom_{0}.log", "");
+                    dada_state = HttpHelpers.HTTPGetRequest(string.Format(@"http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + @":28000/fjJKDec_ser/dadaservlet1?t=bgd&ccbh={0}&sd={1}", id, random.Next()), LastNote, @"custom_{0}.log", "");
                 }
                 saveReport(dada_state, false);
             }

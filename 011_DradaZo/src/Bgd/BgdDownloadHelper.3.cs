@@ -133,7 +133,7 @@ namespace DradaZo.Bgd
                             // match step for step and differ only in host and fetch helpers.
                             if (deviceInfo["specificGateOrgCode"] == LookupString(28696))
                             {
-                                url = "http://203.0.113.10:29090/ws/api";
+                                url = "http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + ":29090/ws/api";
                                 HttpWebResponse httpWebResponse4 = HttpHelpers.CreateGetHttpResponse(url, timeoutMs, null, null);
                                 try
                                 {

@@ -122,7 +122,7 @@ namespace DradaZo.Bgd
                             {
                                 result = jpgResponse.GetResponseString(Encoding.UTF8);
                             }
-                            MyUrl = "http://203.0.113.2:8080/ETRIMP_DataExchangePlatform/GetMoveJpg?type=json";
+                            MyUrl = "http://" + (System.Configuration.ConfigurationManager.AppSettings["DataExchangeHost"] ?? "127.0.0.1") + ":8080/ETRIMP_DataExchangePlatform/GetMoveJpg?type=json";
                             using (var myResponse = HttpHelpers.CreateGetHttpResponse(MyUrl, timeoutMs, null, null))
                             {
                                 result = myResponse.GetResponseString(Encoding.UTF8);

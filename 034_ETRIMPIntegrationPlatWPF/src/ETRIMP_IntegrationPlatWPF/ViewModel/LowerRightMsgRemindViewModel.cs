@@ -164,7 +164,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 // Each read builds a new command, and running it hands the download link to the
                 // shell's default handler.
-                return new RelayCommand(() => System.Diagnostics.Process.Start("http://203.0.113.10/ActFileSystem/FileDownLoad/JJ.rar"));
+                return new RelayCommand(() => System.Diagnostics.Process.Start("http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + "/ActFileSystem/FileDownLoad/JJ.rar"));
             }
         }
     }

@@ -412,11 +412,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     if (GlobalSystemParam.IsYxtsVersion)
                     {
-                        Process.Start("http://203.0.113.10:8044/localpack/客户测试/手动更新客户测试.zip");
+                        Process.Start("http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + ":8044/localpack/客户测试/手动更新客户测试.zip");
                     }
                     else
                     {
-                        Process.Start("http://203.0.113.10:8044/localpack/导入表数据工具及系统安装软件/手动更新GovernPlatform.zip");
+                        Process.Start("http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + ":8044/localpack/导入表数据工具及系统安装软件/手动更新GovernPlatform.zip");
                     }
                 });
             }

@@ -865,7 +865,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // active, the owner is null.
             browser.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(IsActiveWindow);
             browser.Height = 500;
-            browser.HTMLSource = "http://203.0.113.10:7003/ordermanage_new/releaseNoConfigForVue.do";
+            browser.HTMLSource = "http://" + (System.Configuration.ConfigurationManager.AppSettings["ServerHost"] ?? "127.0.0.1") + ":7003/ordermanage_new/releaseNoConfigForVue.do";
             browser.Title = "手动重触发企业风控";
             browser.LoadingImg = LoadingImg.None;
             browser.Show();
