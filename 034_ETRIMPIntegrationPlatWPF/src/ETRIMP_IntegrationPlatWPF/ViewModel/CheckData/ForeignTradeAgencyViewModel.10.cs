@@ -62,8 +62,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
             summary_win.Owner = Application.Current.MainWindow;
 
-            // The cast assumes WinSummaryTable creates a WinSummaryTableViemModel as its
-            // DataContext; any other type throws InvalidCastException here.
+            // The window sets no DataContext of its own; the opener gives it the summary view model.
+            summary_win.DataContext = new WinSummaryTableViemModel();
             WinSummaryTableViemModel summary_vm = (WinSummaryTableViemModel)summary_win.DataContext;
 
             // The summary dialog filters by declaration period and batch, so both must be set
