@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace DradaZo.Tests
+{
+    /// <summary>
+    /// The foreign-exchange-cost check (汇核验, ball 7 of the self-run check page: ForeignTradeAutotrophyViewModel .5 ->
+    /// IntelligentReportDataCheckLogic.SummarizeRateRows): the batch's rows above and below the configured bound
+    /// (WM_SJCJ_HHCBJC_EL), on a temporary local SQLite database.
+    /// </summary>
+    [Collection("LocalDatabase")]
+    public class ForeignExchangeCostCheckTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public ForeignExchangeCostCheckTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void RowsAboveAndBelowTheBoundOfTheBatchAreSplit()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table WM_SJGX_CONFIG (CONFIG_CODE text, CONFIG_VALUE text)");
+            db.ExecuteSql("insert into WM_SJGX_CONFIG values ('WM_SJCJ_HHCBJC_EL','5')");
+            db.ExecuteSql("create table WM_SJGX_SLGL_SKKP_TJJC_HH (SB_YM text, SB_PC text, pch text, hhcb text, HGBGDHM text, COUNT integer, RATE real)");
+            db.ExecuteSql("insert into WM_SJGX_SLGL_SKKP_TJJC_HH values ('202403','01','P1','1.1','B1',2,null),('202403','01','P2','5.0','B2',5,0.5),('202403','01','P3','9.9','B3',9,0.9),('202402','01','P4','7','B4',7,0.7)");
+
+            IList<object> result = new IntelligentReportDataCheckLogic().SummarizeRateRows("202403", "01");
+
+            Assert.Equal(4, result.Count);
+            Assert.Equal(9d, result[0]);
+            Assert.Equal(2d, result[1]);
+            DataTable above = (DataTable)result[2];
+            DataTable below = (DataTable)result[3];
+            Assert.Equal(1, above.Rows.Count);
+            Assert.Equal("B3", above.Rows[0]["HGBGDHM"].ToString());
+            Assert.Equal(1, below.Rows.Count);
+            Assert.Equal("P1", below.Rows[0]["pch"].ToString());
+            Assert.Empty(new IntelligentReportDataCheckLogic().SummarizeRateRows("202404", "01"));
+        }
+    }
+}
