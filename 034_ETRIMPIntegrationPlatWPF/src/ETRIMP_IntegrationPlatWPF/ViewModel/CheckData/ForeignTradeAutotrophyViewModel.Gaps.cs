@@ -555,9 +555,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return own != null && own.IsCancellationRequested;
         }
 
-        private static string Quote(string value)
+        /// <summary>The single count a statement selects (none read: 0).</summary>
+        private static int CountOf(DataSet ds)
         {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return 0;
+            object value = ds.Tables[0].Rows[0][0];
+            return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
         }
 
         /// <summary>
@@ -624,15 +627,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>企业发票数量: the purchase invoices (distinct 专用发票号) of the period and batch.</summary>
         internal static int GetPurchaseInvoiceListCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            object count = new EvmeBex.DataOperate().GetSingle("SELECT COUNT(DISTINCT zyfp_no) FROM PurchaseDetailDeclarationEntity WHERE sb_ym = "
-                + Quote(sbym) + " AND sb_pc = " + Quote(sbpc) + " AND IFNULL(zyfp_no, '') <> ''");
-            return count == null || count == DBNull.Value ? 0 : Convert.ToInt32(count);
+            return CountOf(new EvmeBex.DataOperate().SqlQuery("SELECT COUNT(DISTINCT zyfp_no) FROM PurchaseDetailDeclarationEntity WHERE sb_ym = ? AND sb_pc = ? AND IFNULL(zyfp_no, '') <> ''",
+                new[] { sbym ?? string.Empty, sbpc ?? string.Empty }));
         }
 
         /// <summary>实际数量: the purchase detail lines of the period and batch.</summary>
         internal static int GetPrintActualQuantityCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            return logic.GetTableCount("PurchaseDetailDeclarationEntity", "sb_ym = " + Quote(sbym) + " AND sb_pc = " + Quote(sbpc));
+            return CountOf(new EvmeBex.DataOperate().SqlQuery("SELECT COUNT(*) FROM PurchaseDetailDeclarationEntity WHERE sb_ym = ? AND sb_pc = ?",
+                new[] { sbym ?? string.Empty, sbpc ?? string.Empty }));
         }
 
         /// <summary>The rows a statement selects.</summary>
@@ -714,9 +717,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>Export invoices of the period and batch (distinct invoice numbers of Export_Detail_Declaration).</summary>
         internal static int QueryCntCkfph(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            object count = new EvmeBex.DataOperate().GetSingle("SELECT COUNT(DISTINCT inv_no) FROM Export_Detail_Declaration WHERE sb_ym = "
-                + Quote(sbym) + " AND sb_pc = " + Quote(sbpc) + " AND IFNULL(inv_no, '') <> ''");
-            return count == null || count == DBNull.Value ? 0 : Convert.ToInt32(count);
+            return CountOf(new EvmeBex.DataOperate().SqlQuery("SELECT COUNT(DISTINCT inv_no) FROM Export_Detail_Declaration WHERE sb_ym = ? AND sb_pc = ? AND IFNULL(inv_no, '') <> ''",
+                new[] { sbym ?? string.Empty, sbpc ?? string.Empty }));
         }
     }
 }
