@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ETRIMP_IntegrationPlatWPF.Model;
@@ -11,6 +12,55 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
+        /// <summary>
+        /// The hub's check start (CheckDataBase.LoadData, from IntegrationPlatViewModel .2/.7/.11): the steps of the
+        /// page's chain (piece .20 ProduceAutotrophyCheck) in its order and at its progress values, each after the one
+        /// before, as .20's ContinueWith chain runs them: 30 the export invoices (ball 2, .8), 60 the consistency check
+        /// (ball 4, .10), then 0. The chain's other steps (.3 ball 1 at 18, .11 ball 7 at 35, .9 ball 3 at 40 twice,
+        /// MilaVik .cs ball 6 at 80) are not built yet, so they are not chained. The first step waits for what an
+        /// earlier run left in WaitTaskingList, as .20 does; the task ends with the chain, so the page stays busy
+        /// until then.
+        /// </summary>
+        protected override Task<Tuple<bool, List<BallInformationDataBase>>> GetDataAsync()
+        {
+            CancellationTokenSource cts = CancellationToken;
+            ResetBallColor();
+            // Taken now, before LoadData lists this run's own task, so the first step waits only for earlier runs.
+            Task[] earlier = WaitTaskingList.ToArray();
+            WaitTaskingList.Clear();
+            Task exportInvoiceTask = null;
+            Task consistencyTask = null;
+            exportInvoiceTask = Task.Factory.StartNew(() =>
+            {
+                try
+                {
+                    if (earlier.Length > 0)
+                        Task.WaitAll(earlier);
+                }
+                catch (Exception)
+                {
+                }
+                RunStep(exportInvoiceTask, 30, () => ExportInvoiceCheck(cts));
+            });
+            consistencyTask = exportInvoiceTask.ContinueWith(task => RunStep(consistencyTask, 60, () => ConsistencyCheck(cts)));
+            return consistencyTask.ContinueWith(task =>
+            {
+                IntegrationPlatViewModel.instance.ProgressBarTag = 0;
+                return Tuple.Create(!TaskIsCancel(cts), new List<BallInformationDataBase>());
+            });
+        }
+
+        /// <summary>One step as .20 runs it: listed as the task a later run waits for, progress set, then the step.</summary>
+        private void RunStep(Task stepTask, double progress, Action step)
+        {
+            /*清空列表，为下次做准备*/
+            WaitTaskingList.Clear();
+            if (stepTask != null)
+                WaitTaskingList.Add(stepTask);
+            IntegrationPlatViewModel.instance.ProgressBarTag = progress;
+            step();
+        }
+
         /// <summary>True once this run's token (or, without one, the page's shared token) is cancelled.</summary>
         private bool TaskIsCancel(CancellationTokenSource cancellationTokenNew)
         {
