@@ -25,6 +25,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             CancellationTokenSource cts = CancellationToken;
             ResetBallColor();
+            foreach (BallSpinEntity ball in new[] { BallEntity1, BallEntity2, BallEntity3, BallEntity4, BallEntity6, BallEntity7 })
+            {
+                ball.LinkVisibility = Visibility.Collapsed;
+                ball.ButtonVisibility = Visibility.Collapsed;
+            }
+            // Ball 2's link (shown by .8 when issued invoices lack their declaration) opens the invoice details
+            // (开具情况, WinExportViewDetails) over the list .8 leaves in WinCauseDescriptionList.
+            BallEntity2.LinkCommand = new ElraDor.Helper.RelayCommand(InvoicePageFunc);
             // Taken now, before LoadData lists this run's own task, so the first step waits only for earlier runs.
             Task[] earlier = WaitTaskingList.ToArray();
             WaitTaskingList.Clear();
