@@ -60,16 +60,16 @@ namespace DradaZo
             return CountOf(dataOperate.SqlQuery("select count(*) from Export_Detail_Declaration where sb_ym = ? and sb_pc = ? and inv_no is not null and inv_no <> ''", new[] { sbYm ?? "", sbPc ?? "" }));
         }
 
-        /// <summary>销售 rows of the period and batch (Tssb: sbym, sbpc).</summary>
+        /// <summary>销售 rows of the period and batch (TSSB: DEC_DATE, TAX_NO, as the self-run page's ledger SQL reads it).</summary>
         public int ExportLedgerOfFullCount(string sbYm, string sbPc)
         {
-            return CountOf(dataOperate.SqlQuery("select count(*) from Tssb where sbym = ? and sbpc = ?", new[] { sbYm ?? "", sbPc ?? "" }));
+            return CountOf(dataOperate.SqlQuery("select count(*) from Tssb where DEC_DATE = ? and TAX_NO = ?", new[] { sbYm ?? "", sbPc ?? "" }));
         }
 
-        /// <summary>采购 rows of the period and batch (Tsjh: sbym, sbpc).</summary>
+        /// <summary>采购 rows of the period and batch (TSJH: DEC_DATE, TAX_NO).</summary>
         public int PurchaseLedgerOfFullCount(string sbYm, string sbPc)
         {
-            return CountOf(dataOperate.SqlQuery("select count(*) from Tsjh where sbym = ? and sbpc = ?", new[] { sbYm ?? "", sbPc ?? "" }));
+            return CountOf(dataOperate.SqlQuery("select count(*) from Tsjh where DEC_DATE = ? and TAX_NO = ?", new[] { sbYm ?? "", sbPc ?? "" }));
         }
             /// <summary>
         /// The purchase invoices whose declaration (tssb_No) is missing, in the columns of QueryPurchaseInvoiceList
