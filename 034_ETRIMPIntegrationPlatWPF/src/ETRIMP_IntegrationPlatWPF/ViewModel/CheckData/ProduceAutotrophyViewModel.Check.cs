@@ -1,5 +1,6 @@
-// Helpers the produce page's check steps call (ProduceAutotrophyViewModel .10 ConsistencyCheck and its siblings)
-// and no piece declares: the cancel test, the log, the ball's colour, its result button and the findings window.
+// The produce page's check run as the hub starts it (GetDataAsync), and the helpers its check steps call
+// (ProduceAutotrophyViewModel .8/.10 and their siblings) and no piece declares: the cancel test, the log, the
+// ball's colour, its result button and the findings window.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -23,7 +24,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// </summary>
         protected override Task<Tuple<bool, List<BallInformationDataBase>>> GetDataAsync()
         {
-            CancellationTokenSource cts = CancellationToken;
+            CancellationTokenSource cts = CancellationToken ?? (CancellationToken = new CancellationTokenSource());
             ResetBallColor();
             foreach (BallSpinEntity ball in new[] { BallEntity1, BallEntity2, BallEntity3, BallEntity4, BallEntity6, BallEntity7 })
             {
@@ -47,6 +48,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 catch (Exception)
                 {
+                }
+                // The hub's re-check (IntegrationPlatViewModel .7) clears the month first: the check then runs on the
+                // latest month, as the hub's other starts hand it (GetSbym).
+                if (string.IsNullOrEmpty(DateOfIssue))
+                {
+                    try
+                    {
+                        IntegrationPlatViewModel.instance.Sbym = DateOfIssue = GetSbym();
+                    }
+                    catch (Exception ex)
+                    {
+                        WriteLog(ex, "GetSbym");
+                    }
                 }
                 RunStep(exportInvoiceTask, 30, () => ExportInvoiceCheck(cts));
             });
