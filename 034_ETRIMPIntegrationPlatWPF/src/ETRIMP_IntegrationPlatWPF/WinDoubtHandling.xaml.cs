@@ -21,6 +21,7 @@ namespace ETRIMP_IntegrationPlatWPF
         public WinDoubtHandling()
         {
             InitializeComponent();
+            DataContext = new WinDoubtHandingViewModel();
         }
 
         /// <summary>
