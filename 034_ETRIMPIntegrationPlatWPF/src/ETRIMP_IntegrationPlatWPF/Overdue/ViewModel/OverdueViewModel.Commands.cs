@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
 using Entities;
 using Entities.PlatFormEntities;
 using DradaZo;
@@ -167,6 +168,28 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             }
             SelectedDC.Clear();
             IsAllSelected = false;
+        }
+
+        /// <summary>
+        /// 类型切换: the overdue window's paired type buttons hand the type key whose list
+        /// UpdateGridDataByThread shows ("全部" is resolved there by IsCheckedCksh2, "已做布控" by IsCheckedScnl)
+        /// </summary>
+        public ICommand UpdateGridDataCommand
+        {
+            get { return new RelayCommand<object>(UpdateGridDataByType); }
+        }
+
+        private void UpdateGridDataByType(object type)
+        {
+            try
+            {
+                if (type != null)
+                    UpdateGridDataByThread(type);
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex);
+            }
         }
 
         /// <summary>下载导入模板</summary>
