@@ -31,6 +31,24 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         DDTS
     }
 
+    public partial class FTCSViewModel
+    {
+        /// <summary>
+        /// 当前选中的选项卡的序号: the window's tab index handed to both lists, whose add/modify dialogs open
+        /// only on their own tab (CustomerInfoViewModel on tab 1, DBTSViewModel on tab 2)
+        /// </summary>
+        public int TabControlSelectedIndex
+        {
+            get { return CustomerViewModel == null ? 0 : CustomerViewModel.TabControlSelectedIndex; }
+            set
+            {
+                if (CustomerViewModel != null) CustomerViewModel.TabControlSelectedIndex = value;
+                if (DBTSViewModel != null) DBTSViewModel.TabControlSelectedIndex = value;
+                RaisePropertyChanged("TabControlSelectedIndex");
+            }
+        }
+    }
+
     public partial class FTCSDataDeclareViewModel
     {
         /// <summary>the window opens with no result panel shown</summary>
