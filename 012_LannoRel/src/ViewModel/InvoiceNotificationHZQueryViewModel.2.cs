@@ -242,7 +242,7 @@ namespace LannoRel.ViewModel
             _currentSupplier = new Kp_Tzd_Ghs();
             // The starting tab is the summary query tab, stored as the enum name string so it can
             // be compared with tab names.
-            _selectedTabName = InvoiceNotificationHZQueryViewModel.TabItems.KPTZSHZCX.ToString();
+            _selectTag = InvoiceNotificationHZQueryViewModel.TabItems.KPTZSHZCX.ToString();
 
             DeclarationsSelectedyscDC = new ObservableCollection<kp_tzd>();
 

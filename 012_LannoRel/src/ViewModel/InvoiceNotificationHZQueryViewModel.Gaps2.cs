@@ -35,7 +35,6 @@ namespace LannoRel.ViewModel
         private List<string> _selectedKeys;
         private List<int> _selectedIndexes;
         private Kp_Tzd_Ghs _currentSupplier;
-        private string _selectedTabName;
         private ObservableCollection<kp_tzd> _notificationList;
         private ObservableCollection<kp_hzd> _summaryList;
         private ObservableCollection<kp_tzd_glxx> _linkedInfoList;

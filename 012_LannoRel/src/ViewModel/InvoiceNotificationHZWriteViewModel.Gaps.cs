@@ -96,8 +96,8 @@ namespace LannoRel.ViewModel
         ObservableCollection<DataGridColumn> _gridColumnsCollection = new ObservableCollection<DataGridColumn>();
         public ObservableCollection<DataGridColumn> GridColumnsCollection { get { return _gridColumnsCollection; } set { _gridColumnsCollection = value; RaisePropertyChanged("GridColumnsCollection"); } }
 
-        ParentClass _asEntity;
-        /// <summary>the row type the list shows (the focused row)</summary>
+        ParentClass _asEntity = new kp_tzd();
+        /// <summary>the row type the list shows (the focused row); the notices (kp_tzd), as the list query and the double-click opener read them</summary>
         public ParentClass AsEntity { get { return _asEntity; } set { _asEntity = value; RaisePropertyChanged("AsEntity"); } }
 
         ParentClass _selectItem;

@@ -152,6 +152,8 @@ namespace LannoRel.ViewModel
                     break;
                 case TabItems.KPTZSHZTX:
                     CurrentSubViewModel = InvoiceNotificationHZWriteVM;
+                    // The tab's Tag: the value its double-click opener reads for the notice rows (kp_tzd) it lists.
+                    InvoiceNotificationHZWriteVM.SelectTag = "Kdtz";
                     BtnRefreshVisibility = Visibility.Visible;
                     BtnAddVisibility = Visibility.Collapsed;
                     BtnModifyVisibility = Visibility.Collapsed;
@@ -165,6 +167,8 @@ namespace LannoRel.ViewModel
                     break;
                 case TabItems.KPTZSHZCX:
                     CurrentSubViewModel = InvoiceNotificationHZQueryVM;
+                    // The tab's Tag: the value its add/modify/double-click opener reads for the summary rows (kp_hzd) it lists.
+                    InvoiceNotificationHZQueryVM.SelectTag = "07";
                     BtnRefreshVisibility = Visibility.Visible;
                     BtnAddVisibility = Visibility.Collapsed;
                     BtnModifyVisibility = Visibility.Collapsed;
@@ -178,6 +182,8 @@ namespace LannoRel.ViewModel
                     break;
                 case TabItems.GHSXX:
                     CurrentSubViewModel = InvoiceNotificationGhsVM;
+                    // The tab's Tag: the value its modify/double-click opener reads for the supplier rows (ghs) it lists.
+                    InvoiceNotificationGhsVM.SelectTag = "供货商修改";
                     BtnRefreshVisibility = Visibility.Visible;
                     BtnAddVisibility = Visibility.Visible;
                     BtnModifyVisibility = Visibility.Visible;
