@@ -94,7 +94,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 // have been created in InitUI.
                 N666Wvs8mLo.Enabled = false;
                 // Page 0 clears the message and question text. Pages 1 to 4 each clear one
-                // verification code. Any other value only resets the countdown state.
+                // verification code. Then the panels of connection state `page` (1..6) are shown.
                 if (page == 0)
                 {
                     RegisterMessage = "";
@@ -116,6 +116,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 {
                     this.EnterpriseInfo.ShowExportHisDataVerificationCode = "";
                 }
+                new o96CZX2FYtyZcm7hMGv { Irgq49ZQtYT = this, Uduq46G3Q14 = page }.ApplyConnectState();
             }), new object[0]);
         }
 

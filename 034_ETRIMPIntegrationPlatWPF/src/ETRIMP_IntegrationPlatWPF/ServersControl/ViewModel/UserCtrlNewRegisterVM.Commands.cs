@@ -23,10 +23,12 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private void ServerRegist() { FilingClick(); }
         private void LoginSetting() { SwitchLoginView(); }
         private void ReturnPreviousPage() { ReturnButton(); }
-        /// <summary>user / customer-file / company management: no piece holds their pages; the login view carries them</summary>
-        private void UserManager() { SwitchLoginView(); }
-        private void KhdaToUser() { SwitchLoginView(); }
-        private void CompanyManager() { SwitchLoginView(); }
+        /// <summary>user management: connection state 5 of MilaVik .2 (UserManagerVisibility, the user list reloaded)</summary>
+        private void UserManager() { SetDLGridVisible(5); }
+        /// <summary>from the company (customer-file, khda) list back to the user list: state 5</summary>
+        private void KhdaToUser() { SetDLGridVisible(5); }
+        /// <summary>company management: state 6 (CompanyManagerVisibility, KhdaManageVm reloaded)</summary>
+        private void CompanyManager() { SetDLGridVisible(6); }
         private void Authentication() { RegisterAuthentication(); }
         /// <summary>the history folder: .5's OpenFloder</summary>
         private void SelectDictionary() { OpenFloder(); }
