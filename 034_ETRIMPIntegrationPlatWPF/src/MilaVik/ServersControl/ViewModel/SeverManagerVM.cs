@@ -3,9 +3,9 @@ using System.Windows;
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
    /// <summary>
-   /// Holds no state or commands yet, so any view bound to it gets no data from it.
+   /// The server manager window's view model; its lists and commands are in SeverManagerVM.Pages.cs.
    /// </summary>
-   public class SeverManagerVM
+   public partial class SeverManagerVM
     {
         public SeverManagerVM() 
         {
