@@ -52,7 +52,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 			}
 		}
 
-		private sealed class DeclareContext
+		private sealed partial class DeclareContext
 		{
 			public object[] Result;
 
