@@ -23,8 +23,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
 	internal partial class DeclareViewModel
 	{
-		private readonly IntelligentReportDataCheckLogic declareLogic = new IntelligentReportDataCheckLogic();
-
 		/// <summary>申报</summary>
 		public ICommand DeclareCommand { get { return new RelayCommand(Declare); } }
 
@@ -88,6 +86,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
 			ResetDeclare();
 			DelareVisibility = Visibility.Visible;
+			IntelligentReportDataCheckLogic declareLogic = new IntelligentReportDataCheckLogic();
 			Task.Factory.StartNew(() => context.Run(declareLogic, period, batch, declarePath, caPassword));
 		}
 
