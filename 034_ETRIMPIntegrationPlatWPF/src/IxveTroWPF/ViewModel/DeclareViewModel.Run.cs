@@ -4,7 +4,8 @@
 // stops with DeclareFailureNotice: the check stays in force whatever the window answered), then builds the
 // declaration of the hub's period and batch off the UI thread (summary list -> declaration data -> XML, as the
 // quick declaration page OZQjtO0yRUyiVVdacV does) and hands the result to DeclareContext's DeclareResultHandler,
-// a failure to its DeclareErrorHandler. CA密码 runs CaPasswordPrompt (the password window) on its own.
+// a failure to its DeclareErrorHandler. CA密码 runs CaPasswordPrompt (the password window) on its own. Its view is the
+// first-commit UserCtrlDeclareData (declaration file, remote declaration, running mark, PDF tables, result table).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -28,6 +29,22 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
 		/// <summary>CA密码: the CA password window on its own</summary>
 		public ICommand CaPasswordCommand { get { return new RelayCommand(ChangeCaPassword); } }
+
+		/// <summary>the folder of the declaration file the run wrote</summary>
+		public ICommand OpenDeclareFileCommand
+		{
+			get
+			{
+				return new RelayCommand(() =>
+				{
+					string folder = File.Exists(Path) ? System.IO.Path.GetDirectoryName(Path) : Path;
+					if (Directory.Exists(folder))
+					{
+						Process.Start(folder);
+					}
+				});
+			}
+		}
 
 		/// <summary>the folder of the PDF tables the declaration produced</summary>
 		public ICommand PdfPreviewCommand
