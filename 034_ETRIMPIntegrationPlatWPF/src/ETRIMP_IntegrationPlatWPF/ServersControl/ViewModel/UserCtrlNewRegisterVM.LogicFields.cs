@@ -23,7 +23,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private DLSeverRegistInfo lgA6netcXiL;
         private EnterpriseInfoEntity e5t6njJ20OL;
         private EnterpriseInfoEntity SYC6Wi8Y5e2;
-        private UserManageVM COv6nhAns3l;
+        // the user-list view model: the same value as UserManageVm
+        private UserManageVM COv6nhAns3l { get { return _userManageVm; } set { _userManageVm = value; } }
         // the customer-file view model: the same value as KhdaManageVm
         private KhdaManageVM hyy6nVlPVWR { get { return _khdaManageVm; } set { _khdaManageVm = value; } }
         // texts
