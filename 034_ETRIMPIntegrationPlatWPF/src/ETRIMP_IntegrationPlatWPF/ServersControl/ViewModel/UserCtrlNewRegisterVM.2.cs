@@ -90,8 +90,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 NetState = Visibility.Collapsed;
                 ShowRemianNum = 300;
                 RemianNumVisibility = Visibility.Collapsed;
-                // This stops further ticks without disposing the timer. It expects the timer to
-                // have been created in InitUI.
+                // This stops further ticks without disposing the timer (a stopped one stands from
+                // the start; InitUI or state 3 replace it by a running count-down).
                 N666Wvs8mLo.Enabled = false;
                 // Page 0 clears the message and question text. Pages 1 to 4 each clear one
                 // verification code. Then the panels of connection state `page` (1..6) are shown.

@@ -21,7 +21,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private DataOperationFunctions fTg6ngDtbmj;
         // the registration record of the server (DL) login and the enterprise records of the two pages
         private DLSeverRegistInfo lgA6netcXiL;
-        private EnterpriseInfoEntity e5t6njJ20OL;
+        // the enterprise record of the page (授权人): the same value as EnterpriseInfo, which InitUI fills at the end of the constructor
+        private EnterpriseInfoEntity e5t6njJ20OL { get { return _enterpriseInfo; } set { _enterpriseInfo = value; } }
         private EnterpriseInfoEntity SYC6Wi8Y5e2;
         // the user-list view model: the same value as UserManageVm
         private UserManageVM COv6nhAns3l { get { return _userManageVm; } set { _userManageVm = value; } }

@@ -59,7 +59,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// <summary>the history database is to be copied (PlatformProcessing.Versionsvergleich's isCopy, .5)</summary>
         private bool xxp6nw2jay3;
         private int retryCount;
-        private System.Timers.Timer N666Wvs8mLo;
+        // the verification-code count-down; a stopped timer until a count-down replaces it (SetDLGridVisible stops it on every page change)
+        private System.Timers.Timer N666Wvs8mLo = new System.Timers.Timer(1000d);
         private System.Timers.Timer reconnectTimer;
         private Action tYS6W0gGCYs;
         private Action LZD6Wlbw1wU;
