@@ -90,11 +90,11 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 NetState = Visibility.Collapsed;
                 ShowRemianNum = 300;
                 RemianNumVisibility = Visibility.Collapsed;
-                // This stops further ticks without disposing the timer. It expects the timer to
-                // have been created in InitUI.
+                // This stops further ticks without disposing the timer (a stopped one stands from
+                // the start; InitUI or state 3 replace it by a running count-down).
                 N666Wvs8mLo.Enabled = false;
                 // Page 0 clears the message and question text. Pages 1 to 4 each clear one
-                // verification code. Any other value only resets the countdown state.
+                // verification code. Then the panels of connection state `page` (1..6) are shown.
                 if (page == 0)
                 {
                     RegisterMessage = "";
@@ -116,6 +116,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 {
                     this.EnterpriseInfo.ShowExportHisDataVerificationCode = "";
                 }
+                new o96CZX2FYtyZcm7hMGv { Irgq49ZQtYT = this, Uduq46G3Q14 = page }.ApplyConnectState();
             }), new object[0]);
         }
 
