@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using MainWindow = ETRIMP_IntegrationPlatWPF.WPF_IntegrationPlat;
 using FTCSCreateRecord = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSCreateRecord;
+using FTCSDeclare = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSDeclare;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
