@@ -17,7 +17,7 @@ namespace DradaZo
         /// <summary>Rows of the period and batch already declared (jkzt '1'): the check stops while any stand.</summary>
         public int CheckSBType(string sbYm, string sbPc)
         {
-            return CountOf(dataOperate.SqlQuery("select count(*) from tblCJTSSBSJ where jkzt = '1' and sb_ym = ? and cpgsbpc = ?", new[] { sbYm ?? "", sbPc ?? "" }));
+            return QueryTssbYsbListCount(sbYm, sbPc);
         }
 
         /// <summary>Rows of the period and batch not yet declared (jkzt '0'), which the check will take.</summary>

@@ -33,7 +33,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             set { ButtonCommand = value; }
         }
 
-        /// <summary>打印链接 (= LinkVisibility / LinkText; the link runs UnCommitCommand)</summary>
+        /// <summary>打印链接 (= LinkVisibility / LinkText; the link runs LinkCommand)</summary>
         public Visibility PrintVisibility
         {
             get { return LinkVisibility; }
@@ -46,11 +46,11 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             set { LinkText = value; }
         }
 
-        private RelayCommand _unCommitCommand;
+        /// <summary>the link's command (LinkCommand) under the name the agency page sets it by</summary>
         public RelayCommand UnCommitCommand
         {
-            get { return _unCommitCommand; }
-            set { _unCommitCommand = value; RaisePropertyChanged("UnCommitCommand"); }
+            get { return LinkCommand; }
+            set { LinkCommand = value; }
         }
     }
 }

@@ -139,8 +139,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         {
             get
             {
-                System.Data.DataSet ds = new EvmeBex.DataOperate().QueryDataSet(
-                    "SELECT COUNT(*) FROM HWCKSB WHERE KJDATE = '" + (DateOfIssue ?? string.Empty).Replace("'", "''") + "'");
+                System.Data.DataSet ds = new EvmeBex.DataOperate().SqlQuery(
+                    "SELECT COUNT(*) FROM HWCKSB WHERE KJDATE = ?", new[] { DateOfIssue ?? string.Empty });
                 if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return 0;
                 return System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
             }

@@ -6,12 +6,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel : ObservableObject
     {
-        private double _progressValue;
-        /// <summary>检测进度 (0-100)</summary>
+        /// <summary>检测进度 (0-100): the hub's progress bar value (ProgressBarTag) under the name the check pages set it by</summary>
         public double ProgressValue
         {
-            get { return _progressValue; }
-            set { _progressValue = value; RaisePropertyChanged("ProgressValue"); }
+            get { return ProgressBarTag; }
+            set { ProgressBarTag = value; }
         }
 
         /// <summary>the same progress under the name the year-end runner and the self-run page reset it by</summary>
@@ -37,12 +36,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { _checkResult = value; RaisePropertyChanged("CheckResult"); }
         }
 
-        private string _dateOfIssue;
-        /// <summary>所属期 (申报年月) chosen for the check</summary>
+        /// <summary>所属期 (申报年月) chosen for the check: the hub's Sbym under the name the check pages read it by</summary>
         public string DateOfIssue
         {
-            get { return _dateOfIssue; }
-            set { _dateOfIssue = value; RaisePropertyChanged("DateOfIssue"); }
+            get { return Sbym; }
+            set { Sbym = value; }
         }
 
         private string _progressText;
@@ -53,12 +51,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { _progressText = value; RaisePropertyChanged("ProgressText"); }
         }
 
-        private string _batch;
-        /// <summary>申报批次 chosen for the check</summary>
+        /// <summary>申报批次 chosen for the check: the hub's Sbpc under the name the check pages read it by</summary>
         public string Batch
         {
-            get { return _batch; }
-            set { _batch = value; RaisePropertyChanged("Batch"); }
+            get { return Sbpc; }
+            set { Sbpc = value; }
         }
     }
 }

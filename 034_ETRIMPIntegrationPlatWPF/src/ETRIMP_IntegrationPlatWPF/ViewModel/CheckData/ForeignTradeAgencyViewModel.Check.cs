@@ -35,14 +35,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         /// <summary>
         /// The hub's check start (IntegrationPlatViewModel .2/.7/.11: LoadData, Reload, Redetect): the base's state and data,
-        /// then the page's own check (StartChecking) on the period and batch the hub has just handed the page, which
-        /// StartChecking reads back from the hub.
+        /// then the page's own check (StartChecking) on the hub's period and batch (Sbym/Sbpc), which StartChecking reads.
         /// </summary>
         public override void LoadData()
         {
             base.LoadData();
-            IntegrationPlatViewModel.instance.DateOfIssue = DateOfIssue;
-            IntegrationPlatViewModel.instance.Batch = Batch;
             HnH6oy21Iq3 = null;
             Eg86onPeg3M = null;
             StartChecking();
