@@ -298,37 +298,17 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
         /// <summary>
         /// After a successful login: the company of the login, the user's settings, and the main
-        /// window (main page shown, login loading closed); the server's login gets the server manager.
+        /// window (main page shown, login loading closed).
         /// </summary>
         private void SetMainWindowInfo()
         {
             PlatformProcessing.SetCommonSysinfo();
-            if (GlobalSystemParam.CurrentLoginStatus == CommonEnum.LoginStatus.SeverConnected)
-            {
-                // this machine is the server (LoginProcess: isNotServers = false): its manager window instead of the main page
-                Application.Current.Dispatcher.Invoke(new Action(ShowServerManager));
-                return;
-            }
             GetServerConectionSettingList();
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 HideLoginModel();
                 CloseLoginLoading();
             }));
-        }
-
-        /// <summary>
-        /// The server's login: the server manager (users and companies of the server, SeverManagerVM) replaces the
-        /// main window, which it closes when it is closed (ServerManager.OnClosed).
-        /// </summary>
-        private void ShowServerManager()
-        {
-            Loding = Visibility.Collapsed;
-            ((IntegrationPlatViewModel)Application.Current.MainWindow.DataContext).LoadingVisibility = Visibility.Collapsed;
-            View.ServerManager manager = new View.ServerManager();
-            manager.DataContext = new SeverManagerVM();
-            Application.Current.MainWindow.Hide();
-            manager.Show();
         }
     }
 }

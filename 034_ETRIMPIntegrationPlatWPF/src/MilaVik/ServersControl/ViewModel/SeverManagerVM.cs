@@ -3,9 +3,9 @@ using System.Windows;
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
    /// <summary>
-   /// The server manager window's view model; its lists and commands are in SeverManagerVM.Pages.cs.
+   /// Holds no state or commands yet, so any view bound to it gets no data from it.
    /// </summary>
-   public partial class SeverManagerVM
+   public class SeverManagerVM
     {
         public SeverManagerVM() 
         {
