@@ -1,9 +1,7 @@
 // The caller the update and service openers of MilaVik IntegrationPlatViewModel.2 (UpdateAllPackage ... OpenAppendixUpdater,
 // each an installer / updater program beside the platform or a web page) lack: one command taking the opener's name,
-// as the buttons that name them pass it (the main window's update buttons, the online-update view's full-package
-// button). The version checks stay where they are: the code updater's button shows only while UpdateCmcodeVersion
-// finds the local code table older, the full package is offered by the online-update view only while its base-version
-// check refuses the framework update, and each updater program checks its own versions.
+// as the buttons that name them pass it (the main window's update buttons). The version checks stay where they are: the code updater's button shows only while UpdateCmcodeVersion
+// finds the local code table older, and each updater program checks its own versions.
 using System.Windows.Input;
 using ElraDor.Helper;
 
@@ -28,7 +26,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         case "OpenServicePortal": OpenServicePortal(); break;
                         case "OpenHomePage": OpenHomePage(); break;
                         case "UpdateCodeUpdater": UpdateCodeUpdater(); break;
-                        case "OpenUpdatePackage": OpenUpdatePackage(); break;
                         case "OpenSubsidyDownloader": OpenSubsidyDownloader(); break;
                         case "OpenAppendixUpdater": OpenAppendixUpdater(); break;
                     }

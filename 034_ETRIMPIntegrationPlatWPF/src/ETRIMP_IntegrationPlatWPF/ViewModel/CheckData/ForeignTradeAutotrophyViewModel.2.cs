@@ -307,9 +307,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     BallEntity1.Visibility = Visibility.Visible;
                     BallEntity1.Tag = "SearchData";
                     BallEntity1.BallBaseComandEx = new ElraDor.Helper.RelayCommand(ShowSearchWindow);
-                    // The repeated numbers are mended by renumbering (.9: WinNumberRearrangement).
-                    BallEntity1.LinkContent = "重新编号";
-                    BallEntity1.LinkCommand = new ElraDor.Helper.RelayCommand(ShowNumberRearrangementWindow);
 
                 }
             }

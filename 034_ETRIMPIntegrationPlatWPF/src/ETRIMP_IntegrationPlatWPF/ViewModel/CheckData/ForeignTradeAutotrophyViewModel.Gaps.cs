@@ -410,8 +410,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
             dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.Wsb;
             // A rapid declaration (the hub's 外贸自营 case) first asks the date and batch (SelectDateOfIssue, .9:
-            // WinDateOfDeclaration); closing the dialog cancels the run, and the pre-check then reads the chosen batch.
-            if (IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM)
+            // WinDateOfDeclaration); closing the dialog cancels the run. A rapid declaration skips the pre-check, as .2's
+            // StartChecking has it, even though the dialog clears the flag.
+            bool rapid = IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM;
+            if (rapid)
             {
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(SelectDateOfIssue));
                 if (tokenSource.IsCancellationRequested)
@@ -421,7 +423,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
             try
             {
-                if (!IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM && !CheckSbTssb())
+                if (!rapid && !CheckSbTssb())
                 {
                     return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
                 }
@@ -450,7 +452,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             _purchaseInvoiceTask = _exportInvoiceTask.ContinueWith(t => RunStep(_purchaseInvoiceTask, 30d, () => PurchaseInvoiceCheck(source)));
             // Ball 6 (QuantitativeAssociationCheck, 55) is not run: its data work is revealed by nothing (see GLJC).
             _costsInForeignExchangeTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_costsInForeignExchangeTask, 65d, () => CostsInTermsOfForeignExchangeCheck(source)));
-            _dataCheckTask = _costsInForeignExchangeTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => DataCheck(source)));
+            // Ball 8 (DataCheck, 75) is not run either: its contract queries are revealed by nothing (see Db_DataSet).
+            _dataCheckTask = _costsInForeignExchangeTask;
             // The risk step (ball 12) follows only where its ball is shown (as MilaVik .4's ContinueTshz decides).
             _fxfkTask = _dataCheckTask.ContinueWith(t =>
             {
@@ -652,21 +655,22 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>
         /// The data step's contracts without import or export detail (yshtbh/jyxh rows), their count and the
         /// rows merged into them: no table with yshtbh/jyxh columns stands anywhere in the repository (entities, 011,
-        /// CommonSqls; the step's sibling query GetJbsDataWithLdlp_no has other columns), so none are found.
+        /// CommonSqls; the step's sibling query GetJbsDataWithLdlp_no has other columns): they refuse, so the ball
+        /// reports a failure rather than a pass nothing checked. The chain does not run ball 8.
         /// </summary>
         internal static DataSet Db_DataSet(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            return new DataSet();
+            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
         }
 
         internal static int Db_Int(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            return 0;
+            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
         }
 
         internal static DataSet dr_Ds(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            return new DataSet();
+            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
         }
 
         /// <summary>The check item of a finding's detail code: nothing holds the names, so the code stands for itself.</summary>
