@@ -11,6 +11,26 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View.UserControl
             InitializeComponent();
         }
 
+        /// <summary>
+        /// A PasswordBox cannot bind its Password: the typed passwords of the multi-user registration go to the view
+        /// model's Password and CFPassWord, which .4 AuthenticationButton compares.
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.UserCtrlNewRegisterVM vm)
+            {
+                vm.Password = ((PasswordBox)sender).Password;
+            }
+        }
+
+        private void CFPasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel.UserCtrlNewRegisterVM vm)
+            {
+                vm.CFPassWord = ((PasswordBox)sender).Password;
+            }
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             // Exact type match: only a DataGridCell itself is exempt, not a subclass. The early
