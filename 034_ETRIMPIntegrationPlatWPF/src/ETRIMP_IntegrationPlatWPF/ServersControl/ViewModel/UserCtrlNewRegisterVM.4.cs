@@ -207,13 +207,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 }
 
                 ETRIMP_Common.GlobalSystemParam.OnlineAreaCodeList = new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary().GetOnlineAreas();
-                if (ETRIMP_Common.GlobalSystemParam.OnlineAreaCodeList.Contains(SelectAreaCode.ToString()))
+                if (ETRIMP_Common.GlobalSystemParam.OnlineAreaCodeList.Contains(SelectAreaCode.ColumnT))
                 {
-                    new EvmeBex.OptionXMLManager().SetValue("AreaCode", SelectAreaCode.ToString());
+                    new EvmeBex.OptionXMLManager().SetValue("AreaCode", SelectAreaCode.ColumnT);
                 }
                 else
                 {
-                    new EvmeBex.OptionXMLManager().SetValue("OfflineAreaCode", SelectAreaCode.ToString());
+                    new EvmeBex.OptionXMLManager().SetValue("OfflineAreaCode", SelectAreaCode.ColumnT);
                 }
 
 
