@@ -447,8 +447,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>
-        /// The login is done: the login frame goes, the main page shows, and its check page runs its check
-        /// (.2 InitQuickDeclaration: the page of the export type, with IsRapidDeclaration holding off the tab switch).
+        /// The login is done: the login frame goes and the main page shows.
         /// </summary>
         public void ShowMainPage()
         {
@@ -457,7 +456,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             Mainstate = ETRIMP_IntegrationPlatWPF.Model.MainState.Default;
             SetMainWindow();
             ContinueLogin();
-            InitQuickDeclaration();
         }
 
         #endregion

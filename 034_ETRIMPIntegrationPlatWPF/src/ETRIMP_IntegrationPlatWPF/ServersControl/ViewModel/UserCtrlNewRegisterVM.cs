@@ -84,7 +84,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
         }
         //修改企业操作界面登录按钮是否可用
-        private Visibility _companyManagerVisibility;
+        private Visibility _companyManagerVisibility = Visibility.Collapsed;
         public Visibility CompanyManagerVisibility
         {
             get
@@ -97,7 +97,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 this.OnPropertyChanged("CompanyManagerVisibility");
             }
         }
-        private Visibility _userManagerVisibility;
+        private Visibility _userManagerVisibility = Visibility.Collapsed;
         public Visibility UserManagerVisibility
         {
             get
@@ -128,7 +128,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         }
 
         //用于登录设置的MetroflyOut显示隐藏
-        private Visibility _loginSettingVisibility;
+        private Visibility _loginSettingVisibility = Visibility.Collapsed;
         public Visibility LoginSettingVisibility
         {
             get
