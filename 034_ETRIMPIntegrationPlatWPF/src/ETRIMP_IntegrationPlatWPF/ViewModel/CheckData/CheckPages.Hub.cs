@@ -10,7 +10,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     {
         // The page's report-table check logic (.12, .11, .13, .15 call it); 011 IntelligentReportDataCheckLogic
         // holds its ExcuteSql / NSSBVAT_UP.
-        private DradaZo.IntelligentReportDataCheckLogic lR864q4CHtS = new DradaZo.IntelligentReportDataCheckLogic();
+        private DradaZo.IntelligentReportDataCheckLogic lR864q4CHtS { get { return ReportDataCheckLogic; } }
 
         private void WriteErrorLog(System.Exception ex, string message)
         {
@@ -84,7 +84,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     public partial class ProduceAutotrophyViewModel
     {
         /// <summary>The page's data-check logic (pieces .5/.6 query parameters, commodity codes and adjustments through it).</summary>
-        private readonly DradaZo.IntelligentReportDataCheckLogic dataCheckLogic = new DradaZo.IntelligentReportDataCheckLogic();
+        private DradaZo.IntelligentReportDataCheckLogic dataCheckLogic { get { return ReportDataCheckLogic; } }
 
         /// <summary>退税商品库 rows for the declarations' date range (.6).</summary>
         private System.Collections.Generic.IList<Entities.CommodityCode> commodityCodes;
@@ -108,7 +108,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
 
         /// <summary>The check logic the export-invoice check (.8) reads HWCKSB/CKBGD/CKKJDL through.</summary>
-        private readonly DradaZo.IntelligentReportDataCheckLogic _baseTool = new DradaZo.IntelligentReportDataCheckLogic();
+        private DradaZo.IntelligentReportDataCheckLogic _baseTool { get { return ReportDataCheckLogic; } }
 
         private string _captions;
         /// <summary>表题 (the check's headline; as piece .2 declares it: delete here when .2 comes in)</summary>
@@ -149,11 +149,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>One line of a ball's result list (caption, text, colour).</summary>
         private BallInformationDataBase NewBallInformation(string caption, string content, BallColorEnum color, object command)
         {
-            BallInformationDataBase info = new BallInformationDataBase();
-            info.Title = caption;
-            info.Num = content;
-            info.TextColor = color.ToString();
-            return info;
+            return new BallInformationDataBase(caption, content, color, command);
         }
 
         /// <summary>The text as a decimal; empty or unreadable text counts 0.</summary>

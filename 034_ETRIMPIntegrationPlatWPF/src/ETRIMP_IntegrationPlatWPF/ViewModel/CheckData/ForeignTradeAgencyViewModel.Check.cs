@@ -79,7 +79,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>One line of a ball's result list (caption, text, colour; green by default).</summary>
         private BallInformationDataBase AddBallInformation(string caption, string content, BallColorEnum color = BallColorEnum.Green, object command = null)
         {
-            return new BallInformationDataBase { Title = caption, Num = content, TextColor = color.ToString(), BallColor = color.ToString() };
+            return new BallInformationDataBase(caption, content, color, command);
         }
 
         /// <summary>Logs the fault and tells the user, on the UI thread (the steps run on worker threads).</summary>

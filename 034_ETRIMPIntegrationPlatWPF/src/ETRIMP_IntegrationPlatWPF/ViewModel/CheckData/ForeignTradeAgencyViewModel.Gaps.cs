@@ -28,8 +28,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return string.Join("\r\n", keys);
         }
 
-        /// <summary>The page's report-data check logic (011): every step's queries and statements go through it.</summary>
-        private readonly IntelligentReportDataCheckLogic xg76o3TFhZU = new IntelligentReportDataCheckLogic();
+        /// <summary>The page's report-data check logic (011; its field intelligentReportDataCheckLogic): every step's queries and statements go through it.</summary>
+        private IntelligentReportDataCheckLogic xg76o3TFhZU { get { return intelligentReportDataCheckLogic; } }
 
         /// <summary>台账: the ledger rows the invoice-explain dialog lists (pieces .2/.3 fill it, .9 hands it over)</summary>
         private System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger> Cx16o2sBY1g = new System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger>();
@@ -61,11 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>One line of a ball's result list: its caption, text and colour; the command (if any) opens its details.</summary>
         private BallInformationDataBase GetBallInformation(string caption, string content, BallColorEnum color, object command)
         {
-            BallInformationDataBase info = new BallInformationDataBase();
-            info.Title = caption;
-            info.Num = content;
-            info.TextColor = color.ToString();
-            return info;
+            return new BallInformationDataBase(caption, content, color, command);
         }
 
         /// <summary>True when the check was stopped (its shared token cancelled) before it finished.</summary>

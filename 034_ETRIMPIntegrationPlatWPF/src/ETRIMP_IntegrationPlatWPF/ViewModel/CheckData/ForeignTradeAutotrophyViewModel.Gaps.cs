@@ -14,13 +14,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ForeignTradeAutotrophyViewModel
     {
-        /// <summary>The page's report-data check logic (the pieces call 011's IntelligentReportDataCheckLogic through these names).</summary>
-        private readonly IntelligentReportDataCheckLogic LvZqaTw64qM = new IntelligentReportDataCheckLogic();
-        private readonly IntelligentReportDataCheckLogic intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
-        private readonly IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic = new IntelligentReportDataCheckLogic();
+        /// <summary>The page's report-data check logic (checkLogic) under the names the pieces call it by.</summary>
+        private IntelligentReportDataCheckLogic LvZqaTw64qM { get { return checkLogic; } }
+        private IntelligentReportDataCheckLogic intelligentReportDataCheckLogic { get { return checkLogic; } }
+        private IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic { get { return checkLogic; } }
         /// <summary>The ledger-match step's (.4) name for the same logic: its queries (QueryLedgerMatching, GetCustomsDeclaration,
         /// GetInvoice, SelectTssb, CheckCkmxCompareJhmx ...) are 011 IntelligentReportDataCheckLogic's.</summary>
-        private readonly IntelligentReportDataCheckLogic IntegrationPlatformBizLogic = new IntelligentReportDataCheckLogic();
+        private IntelligentReportDataCheckLogic IntegrationPlatformBizLogic { get { return checkLogic; } }
 
         /// <summary>The check logic the first step (CheckTaskContext.RunCheck, piece .13) queries through.</summary>
         internal IntelligentReportDataCheckLogic CheckLogic
