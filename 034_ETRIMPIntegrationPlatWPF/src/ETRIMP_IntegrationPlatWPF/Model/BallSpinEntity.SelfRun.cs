@@ -23,7 +23,6 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         public RelayCommand Command { get { return ButtonCommand; } set { ButtonCommand = value; } }
         public RelayCommand ClickCommand { get { return ButtonCommand; } set { ButtonCommand = value; } }
 
-        public object LinkContent { get { return LinkText; } set { LinkText = value == null ? null : value.ToString(); LinkVisibility = Visibility.Visible; } }
         private RelayCommand _linkCommand;
         public RelayCommand LinkCommand
         {

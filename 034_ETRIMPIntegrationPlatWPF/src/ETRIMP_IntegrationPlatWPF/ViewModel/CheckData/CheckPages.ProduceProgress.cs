@@ -12,12 +12,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             ProgressBarTag = value;
         }
 
-        /// <summary>As SetRates (the name piece .9 uses).</summary>
-        public void UpdateProgressBar(double value)
-        {
-            ProgressBarTag = value;
-        }
-
         private string _progressTitle;
         /// <summary>进度标题 (中止校验！ when a red step stops the run)</summary>
         public string ProgressTitle

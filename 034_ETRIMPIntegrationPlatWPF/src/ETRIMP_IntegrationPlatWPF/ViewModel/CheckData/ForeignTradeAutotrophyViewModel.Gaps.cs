@@ -18,9 +18,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private IntelligentReportDataCheckLogic LvZqaTw64qM { get { return checkLogic; } }
         private IntelligentReportDataCheckLogic intelligentReportDataCheckLogic { get { return checkLogic; } }
         private IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic { get { return checkLogic; } }
-        /// <summary>The ledger-match step's (.4) name for the same logic: its queries (QueryLedgerMatching, GetCustomsDeclaration,
-        /// GetInvoice, SelectTssb, CheckCkmxCompareJhmx ...) are 011 IntelligentReportDataCheckLogic's.</summary>
-        private IntelligentReportDataCheckLogic IntegrationPlatformBizLogic { get { return checkLogic; } }
 
         /// <summary>The check logic the first step (CheckTaskContext.RunCheck, piece .13) queries through.</summary>
         internal IntelligentReportDataCheckLogic CheckLogic
@@ -39,13 +36,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private Task _customsDeclarationTask;
         private Task _exportInvoiceTask;
         private Task _purchaseInvoiceTask;
-        private Task _zeroTaxRateTask;
-        private Task _ledgerMatchTask;
-        private Task _quantitativeAssociationTask;
         private Task _costsInForeignExchangeTask;
         private Task _dataCheckTask;
-        private Task _tsqtTask;
-        private Task _tshzTask;
         private Task _fxfkTask;
 
         /// <summary>清单已申报且未物理退单 count of the declaration step (the export-invoice step shows it again).</summary>
@@ -59,9 +51,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         /// <summary>The unmatched key-indicator rows (FZbqalpPLXx[2]) the detail dialog lists.</summary>
         private DataTable YPxqavXQixg = new DataTable();
-
-        /// <summary>The additional-conditions flag Tsqt (.7) sets and Tshz reads.</summary>
-        private bool yN8qagKdb0b;
 
         /// <summary>The declaration numbers the export-invoice check (old form) counts invoices for (LedgerCheck fills them).</summary>
         private StringBuilder HZtqa1jVFFF
