@@ -47,10 +47,11 @@ namespace DradaZo
             object o = System.Net.WebRequest.DefaultWebProxy;
             System.Net.IWebProxy p = (System.Net.IWebProxy)o;
             // This reads a non-public instance property of the default proxy's runtime type. If
-            // that type has no such property, GetProperty returns null and the constructor throws.
+            // that type has no such property (or its name, a hidden string, is empty here),
+            // GetProperty returns null and there is no proxy.
             System.Reflection.PropertyInfo mWebProxyWrapper = p.GetType().GetProperty(CryptoHelpers.DecryptString(240698), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             // The result is null when the wrapped value is not a WebProxy.
-            webProxy = mWebProxyWrapper.GetValue(p, null) as System.Net.WebProxy;
+            webProxy = mWebProxyWrapper?.GetValue(p, null) as System.Net.WebProxy;
         }
 
         /// <summary>

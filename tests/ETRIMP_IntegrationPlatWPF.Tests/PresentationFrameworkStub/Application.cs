@@ -1,0 +1,14 @@
+// Test-run stand-in (see Window.cs): System.Windows.Application, named by the login view model's
+// constructor (UserCtrlNewLoginVM), so that the tests can compile that constructor under Mono. No
+// application runs in a test: Current stays null, as before a WPF program starts.
+using System.Windows.Threading;
+
+namespace System.Windows
+{
+    public class Application
+    {
+        public static Application Current { get; private set; }
+
+        public Dispatcher Dispatcher { get; private set; }
+    }
+}
