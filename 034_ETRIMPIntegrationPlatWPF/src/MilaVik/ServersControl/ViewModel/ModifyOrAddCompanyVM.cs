@@ -162,10 +162,10 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 #region 获取项目ID
                 // Proposes the next record number as the highest numeric khda_no plus one, padded
                 // to at least four digits. For example, a max of 41 gives "0042", and a max of
-                // 12345 gives "12346" because PadLeft never shortens. When the scalar is null, the
-                // entity keeps its current khda_no.
+                // 12345 gives "12346" because PadLeft never shortens. When the scalar is null (or
+                // DBNull: an empty table has no max), the entity keeps its current khda_no.
                 var idMax = platformDataLogic.GetExecuteScalar(@"select max(cast(khda_no as numeric(18,0))) from khda_info");
-                if (idMax != null)
+                if (idMax != null && idMax != DBNull.Value)
                 {
                     int id = int.Parse(idMax.ToString()) + 1;
                     string idstr = id.ToString();
@@ -309,7 +309,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             // check fires before a record that would exceed it is added.
             if (count >= GlobalSystemParam.user_count)
             {
-                this.DataGridOneItemsSource.Add(@"企业服务器的个数不应超过该产品对应用户个数" + GlobalSystemParam.CopyRight + @"个！");
+                this.DataGridOneItemsSource.Add(@"企业服务器的个数不应超过该产品对应用户个数" + GlobalSystemParam.user_count + @"个！");
             }
         }
 

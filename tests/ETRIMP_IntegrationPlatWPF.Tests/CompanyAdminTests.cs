@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using Entities;
+using ETRIMP_Common;
+using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
+using EvmeBex;
+using Xunit;
+
+namespace ETRIMP_IntegrationPlatWPF.Tests
+{
+    /// <summary>
+    /// The company dialog (ModifyOrAddCompany + ModifyOrAddCompanyVM): its save first runs the dialog's
+    /// CheckAllValue, which checks the new company against the company table (khda_info) and the
+    /// licensed number of companies; any message it lists stops the save before Submit inserts.
+    /// (The save command's own method names WPF windows and message boxes, which Mono cannot load, so
+    /// the test runs the check step the save runs.)
+    /// </summary>
+    [Collection("platform files")]
+    public class CompanyAdminTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+        private readonly string fieldSettings;
+        private readonly bool madeFieldSettings;
+        private readonly int userCount;
+
+        public CompanyAdminTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "jt034c-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            // The dialog reads its field settings from BaseDirectory + "PluginConfig.xml" (the file DradaZo
+            // ships); the test run's BaseDirectory has no trailing separator, as the marker above shows.
+            fieldSettings = AppDomain.CurrentDomain.BaseDirectory + "PluginConfig.xml";
+            if (!File.Exists(fieldSettings))
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PluginConfig.xml"), fieldSettings);
+                madeFieldSettings = true;
+            }
+            userCount = GlobalSystemParam.user_count;
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-company" };
+            new DataOperate().ExecuteSql("create table khda_info (V_ID text, khda_no text, cpcode text, nsrdj_no text, cpname text, qylx text, dlr text)");
+            new DataOperate().ExecuteSql("create table dl_yhda (V_ID text, yhda_cpbm text, yhda_state int, yhda_lxr_sj_phone text)");
+            new DataOperate().Insert("khda_info", new Dictionary<string, object>
+            {
+                { "V_ID", "v1" }, { "khda_no", "0001" }, { "cpcode", "3100000001" }, { "nsrdj_no", "N1" }, { "cpname", "First Co" }, { "qylx", "1" }
+            });
+        }
+
+        public void Dispose()
+        {
+            GlobalSystemParam.user_count = userCount;
+            if (madeMarker) File.Delete(marker);
+            if (madeFieldSettings) File.Delete(fieldSettings);
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>The dialog's view model, with its save's check step callable.</summary>
+        private class CompanyDialog : ModifyOrAddCompanyVM
+        {
+            public void CheckBeforeSave()
+            {
+                CheckAllValue();
+            }
+        }
+
+        private static CompanyDialog NewCompany(string khdaNo)
+        {
+            CompanyDialog vm = new CompanyDialog();
+            vm.DataEntity = new khda_info { khda_no = khdaNo, cpcode = "3100000002", nsrdj_no = "N2", cpname = "Second Co" };
+            vm.UserInfoCollection = new ObservableCollection<user_info>();
+            return vm;
+        }
+
+        [Fact]
+        public void Save_refuses_a_company_beyond_the_licensed_number()
+        {
+            GlobalSystemParam.user_count = 1;
+            CompanyDialog vm = NewCompany("0002");
+
+            vm.CheckBeforeSave();
+
+            Assert.Equal(new[] { "企业服务器的个数不应超过该产品对应用户个数1个！" }, vm.DataGridOneItemsSource);
+            Assert.Equal("1", vm.DataEntity.qylx);
+        }
+
+        [Fact]
+        public void Save_refuses_a_company_number_that_is_taken()
+        {
+            GlobalSystemParam.user_count = 10;
+            CompanyDialog vm = NewCompany("0001");
+
+            vm.CheckBeforeSave();
+
+            Assert.Equal(new[] { "该产品对应的纳税人已经绑定到企业数据库，请核对！" }, vm.DataGridOneItemsSource);
+            Assert.True(vm.ErrorEntity.khda_no);
+            Assert.False(vm.ErrorEntity.cpcode);
+        }
+    }
+}
