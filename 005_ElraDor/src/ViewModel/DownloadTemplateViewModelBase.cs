@@ -12,6 +12,14 @@ namespace ElraDor.ViewModel
     public class DownloadTemplateViewModelBase : ExportViewModelBase
     {
         /// <summary>
+        /// 模版下载使用模版导出模块。
+        /// </summary>
+        public DownloadTemplateViewModelBase()
+        {
+            ExportModule = new DownloadTempalteModule();
+        }
+
+        /// <summary>
         /// 初始化导出路径信息。
         /// </summary>
         protected override void InitDataExportPath()

@@ -201,6 +201,24 @@ namespace ElraDor.ViewModel
         }
 
         /// <summary>
+        /// 创建导出设置的集合，选用表格导出模块，初始化导出路径并在后台读取导出配置的xml
+        /// </summary>
+        public ExportViewModelBase()
+        {
+            TableCollections = new ObservableCollection<KeyValuePair<string, string>>();
+            CreateData = new Dictionary<string, Action<DataTable>>();
+            IgnoreProperties = new Dictionary<string, List<string>>();
+            AttachProperties = new Dictionary<string, Dictionary<string, string>>();
+            Comments = new Dictionary<string, Dictionary<string, string>>();
+            MustProperties = new Dictionary<string, List<string>>();
+            OptionalProperties = new Dictionary<string, List<string>>();
+            ExportModule = new ExportModule();
+            ProgressBarVisibility = Visibility.Collapsed;
+            InitDataExportPath();
+            LoadXmlAddedPropertyAsync();
+        }
+
+        /// <summary>
         /// 初始化导出路径
         /// </summary>
         protected virtual void InitDataExportPath()
