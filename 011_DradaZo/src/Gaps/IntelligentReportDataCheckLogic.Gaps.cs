@@ -23,7 +23,7 @@ namespace DradaZo
         /// <summary>Number of rows of the table that meet the condition (a where clause without "where").</summary>
         private static int GetTableCountWhere(DataOperate operate, string tableName, string where)
         {
-            return operate.GetDataAmount(tableName, where);
+            return operate.GetDataAmount(tableName, " where " + where);
         }
 
         /// <summary>The count a select count(*) statement returns.</summary>

@@ -10,5 +10,7 @@ namespace System.Windows
 {
     public class Window
     {
+        /// <summary>The dialog's result (the date dialog's view model, DateOfDeclarationViewModel, sets it on OK).</summary>
+        public bool? DialogResult { get; set; }
     }
 }

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Entities;
+using ETRIMP_BusinessLogic;
+using ETRIMP_Common;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
+using EvmeBex;
+using Xunit;
+
+namespace ETRIMP_IntegrationPlatWPF.Tests
+{
+    /// <summary>
+    /// The declaration (declare page DeclareViewModel, quick declaration OZQjtO0yRUyiVVdacV) and the
+    /// declaration date/batch dialog (DateOfDeclarationViewModel), over a temporary SQLite database.
+    /// </summary>
+    [Collection("platform files")]
+    public class DeclarationTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public DeclarationTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "jt034-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-test" };
+            new DataOperate().ExecuteSql("create table HL_KPS_P_CONFIG (config_id text, property text, crypt_ca_pwd text, PARAMTYPE text)");
+            new DataOperate().ExecuteSql("create table tblCJTSSBSH (jkzt text, djzt text, sb_ym text, cpgsbpc text)");
+            new DataOperate().ExecuteSql("create table tblCJTSSBSJ (jkzt text, sb_ym text, cpgsbpc text)");
+            new DataOperate().ExecuteSql("create table ETRIMP_JKD_DYSBYSHDATA (YSH_YEAR text, YSH_PCH text)");
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void Declaration_is_refused_when_CA_signing_is_required_and_no_CA_password_is_set()
+        {
+            // 申报 on the declare page (DeclareViewModel.Declare) and on the quick declaration
+            // (OZQjtO0yRUyiVVdacV.DeclareSummary) first runs this check, with these arguments; a
+            // refusal stops the declaration before the summary list is built.
+            new DataOperate().Insert("HL_KPS_P_CONFIG", new Dictionary<string, object>
+            {
+                { "config_id", "101" }, { "property", "加密码" }, { "crypt_ca_pwd", "" }, { "PARAMTYPE", "0" }
+            });
+            string caMessage = string.Empty;
+
+            bool passed = new PlatformProcessing().BizCheckCaPwd(false, ref caMessage);
+
+            Assert.False(passed);
+            Assert.Equal("用户尚未设置CA密码!", caMessage);
+        }
+
+        [Fact]
+        public void Date_dialog_stays_open_on_a_batch_already_declared_and_names_it_declared_not_reviewed()
+        {
+            // The self-run page's date/batch dialog (WinDateOfDeclaration): its OK runs CheckSbTssb;
+            // a batch entered as "3" is the stored batch "03"; a batch already in the declared
+            // print data is marked declared (SbymYsb) and the dialog is not closed.
+            GlobalSystemParam.TheEnterpriseExportType = CommonEnum.EnterpriseExportType.Autotrophy;
+            new DataOperate().Insert("ETRIMP_JKD_DYSBYSHDATA", new Dictionary<string, object> { { "YSH_YEAR", "202403" }, { "YSH_PCH", "03" } });
+            DateOfDeclarationViewModel vm = new DateOfDeclarationViewModel { NowDateTime = "202403", NowNum = "3" };
+
+            vm.BtnOK.Execute(null);
+
+            Assert.True(vm.SbymYsb);
+            Assert.False(vm.SbymYshBool);
+        }
+    }
+}
