@@ -79,5 +79,21 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             Assert.True(vm.SbymYsb);
             Assert.False(vm.SbymYshBool);
         }
+
+        [Fact]
+        public void Date_dialog_names_a_reviewed_batch_reviewed_before_looking_for_its_declaration()
+        {
+            // Reviewed rows of the period and batch (tblCJTSSBSH, 已申核) come first: the dialog marks the
+            // batch reviewed (SbymYshBool) and stays open, whatever declared rows the batch also has.
+            GlobalSystemParam.TheEnterpriseExportType = CommonEnum.EnterpriseExportType.Autotrophy;
+            new DataOperate().Insert("tblCJTSSBSH", new Dictionary<string, object> { { "jkzt", "1" }, { "djzt", "1" }, { "sb_ym", "202403" }, { "cpgsbpc", "03" } });
+            new DataOperate().Insert("tblCJTSSBSJ", new Dictionary<string, object> { { "jkzt", "1" }, { "sb_ym", "202403" }, { "cpgsbpc", "03" } });
+            DateOfDeclarationViewModel vm = new DateOfDeclarationViewModel { NowDateTime = "202403", NowNum = "3" };
+
+            vm.BtnOK.Execute(null);
+
+            Assert.True(vm.SbymYshBool);
+            Assert.False(vm.SbymYsb);
+        }
     }
 }
