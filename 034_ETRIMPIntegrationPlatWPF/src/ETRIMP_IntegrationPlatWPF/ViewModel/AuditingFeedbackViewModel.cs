@@ -374,7 +374,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                             // loaded.
                             string fguid = datenames[0].ToString();
                           
-                                if ("fjqk" == Path.GetExtension(fguid).ToLower().ToString())
+                                if (".fjqk" == Path.GetExtension(fguid).ToLower().ToString())
                                 {
                                     Action alousaction = () =>
                                     {
