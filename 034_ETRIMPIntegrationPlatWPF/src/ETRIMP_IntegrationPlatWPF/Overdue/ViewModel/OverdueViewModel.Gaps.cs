@@ -197,9 +197,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         #endregion
 
         #region 下载模板与异步加载 (steps of piece .6)
+        /// <summary>the page's table is chosen only when the window offers it as a template (SelectTable throws for any other)</summary>
         private static void cUftIHw7W1F3pk7W1o2G(ElraDor.ViewModel.DownloadTemplateViewModelBase vm, string tableName)
         {
-            if (vm != null && !string.IsNullOrEmpty(tableName))
+            if (vm != null && !string.IsNullOrEmpty(tableName) && vm.TableCollections.Any(t => t.Key == tableName))
                 vm.SelectTable(tableName);
         }
 
