@@ -20,6 +20,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         private readonly string dir;
         private readonly string marker;
         private readonly bool madeMarker;
+        private readonly CommonEnum.EnterpriseExportType exportType = GlobalSystemParam.TheEnterpriseExportType;
 
         public DeclarationTests()
         {
@@ -42,6 +43,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 
         public void Dispose()
         {
+            GlobalSystemParam.TheEnterpriseExportType = exportType;
             if (madeMarker) File.Delete(marker);
             Directory.Delete(dir, true);
         }
