@@ -18,6 +18,9 @@ namespace ETRIMP_IntegrationPlatWPF
             System.Windows.Application.Current.MainWindow = main;
             DataContext = main.DataContext;
             Loaded += (s, e) => { main.Show(); Close(); };
+            // closing the main window ends the program: the hidden windows (the preloaded browser's, the risk-control
+            // window that hides on close) would keep it running, holding the single-instance lock
+            main.Closed += (s, e) => System.Windows.Application.Current.Shutdown();
         }
     }
 }
