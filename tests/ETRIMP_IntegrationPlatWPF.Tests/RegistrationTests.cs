@@ -1,3 +1,4 @@
+using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 using Xunit;
 
@@ -14,15 +15,23 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         [Fact]
         public void Authorisation_refuses_a_registration_code_that_is_not_8_characters()
         {
-            UserCtrlNewRegisterVM vm = new UserCtrlNewRegisterVM();
-            vm.ServerOrClientRadioButtonChecked = false;
-            vm.SelectIndexVerificationType = 0;
-            vm.VerificationDLFilePath = "1234567";
+            CommonEnum.LoginStatus status = GlobalSystemParam.CurrentLoginStatus;
+            try
+            {
+                UserCtrlNewRegisterVM vm = new UserCtrlNewRegisterVM();
+                vm.ServerOrClientRadioButtonChecked = false;
+                vm.SelectIndexVerificationType = 0;
+                vm.VerificationDLFilePath = "1234567";
 
-            vm.AuthenticationCommand.Execute(null);
+                vm.AuthenticationCommand.Execute(null);
 
-            Assert.Equal("认证授权码无效!", vm.VerificationDLFilePathErrorText);
-            Assert.True(vm.LicDLFilePathError);
+                Assert.Equal("认证授权码无效!", vm.VerificationDLFilePathErrorText);
+                Assert.True(vm.LicDLFilePathError);
+            }
+            finally
+            {
+                GlobalSystemParam.CurrentLoginStatus = status;
+            }
         }
 
         [Fact]

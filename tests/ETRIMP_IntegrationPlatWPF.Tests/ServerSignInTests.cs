@@ -10,6 +10,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     /// Server mode of the login screen (UserCtrlNewLoginVM): SignIn checks the port before it opens
     /// the local host. The login reads the main window's view model (IntegrationPlatViewModel.instance);
     /// here it stands without its start-up (no WCF host open, so the background service counts as stopped).
+    /// The command is run as the screen's sign-in runs it; with no serial certificate the screen also
+    /// keeps its button off, which the test checks first.
     /// </summary>
     [Collection("platform files")]
     public class ServerSignInTests
@@ -20,10 +22,14 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             IntegrationPlatViewModel hub = IntegrationPlatViewModel.instance;
             bool isNotServers = GlobalSystemParam.isNotServers;
             string severBaseName = GlobalSystemParam.SeverBaseName;
+            string nsrdjNo = GlobalSystemParam.NsrdjNo;
+            UserCtrlNewLoginVM login = UserCtrlNewLoginVM.instance;
             try
             {
                 IntegrationPlatViewModel.instance = (IntegrationPlatViewModel)FormatterServices.GetUninitializedObject(typeof(IntegrationPlatViewModel));
                 UserCtrlNewLoginVM vm = new UserCtrlNewLoginVM();
+                // No serial certificate was found (no registration here): the sign-in button stays off.
+                Assert.False(vm.SignInEnabled);
                 Assert.Equal("后台服务未启动", vm.ErrorText);
                 vm.Port = "70000";
 
@@ -37,6 +43,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
                 IntegrationPlatViewModel.instance = hub;
                 GlobalSystemParam.isNotServers = isNotServers;
                 GlobalSystemParam.SeverBaseName = severBaseName;
+                GlobalSystemParam.NsrdjNo = nsrdjNo;
+                UserCtrlNewLoginVM.instance = login;
             }
         }
     }
