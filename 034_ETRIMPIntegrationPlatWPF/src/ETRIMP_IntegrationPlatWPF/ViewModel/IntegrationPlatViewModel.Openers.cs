@@ -23,6 +23,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             if (rcWin != null && rcWin.IsLoaded)
             {
+                rcWin.Show(); // the window hides on close (RiskControl.OnClosing): show it again
                 SetWindowState(rcWin, WindowState.Normal);
                 ActivateWindow(rcWin);
                 return;

@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using MainWindow = ETRIMP_IntegrationPlatWPF.WPF_IntegrationPlat;
 using FTCSCreateRecord = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSCreateRecord;
-using FTCSDeclare = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSDeclare;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
@@ -40,7 +39,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         bool? result = ETRIMP_MessageBoxWPF.Show(b, "", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNoCancel);
                         if (result == true)
                         {
-                            InformationDetection detectInfo = new();
+                            InformationDetection detectInfo = new() { DataContext = new InformationDetectionNewViewModel() };
                             detectInfo.Owner = b;
                             // Both dialogs receive the selected values cast to ghs; a selected
                             // value of another type makes the cast throw, and the exception goes
@@ -53,7 +52,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         // closes, No opens it directly, and Cancel (null) skips both.
                         if (result.HasValue)
                         {
-                            FTCSCreateRecord DeclareRecord = new();
+                            FTCSCreateRecord DeclareRecord = new() { DataContext = new CreateRecordViewModel() };
                             DeclareRecord.Owner = b;
                             DeclareRecord.DataContext.As<CreateRecordViewModel>().LoadData(new ObservableCollection<ghs>(SelectedDC.Values.Cast<ghs>()));
                             DeclareRecord.ShowDialog();
@@ -146,7 +145,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         ETRIMP_MessageBoxWPF.Show(null, "T006329", ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    var ss1 = new FTCSDeclare();
+                    var ss1 = new FTCSDeclare { DataContext = new FTCSDataDeclareViewModel() };
                     // The owner is the first open MainWindow, or null if none is open.
                     ss1.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(a => a is MainWindow);
                     // The declare view model receives only the keys of the selection, not the
@@ -176,7 +175,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // only provides the print date.
                 if (DeclarationsCollection.Count >= 1)
                 {
-                    FTCSPrint _ftcsPrint = new();
+                    FTCSPrint _ftcsPrint = new() { DataContext = new FTCSPrintViewModel() };
                     _ftcsPrint.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(a => a is MainWindow);
                     wtdb_info info = SelectItem as wtdb_info;
                     // The filing date of the selected wtdb_info is used when present; otherwise
