@@ -18,6 +18,20 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class CustomerViewModel: RCBaseViewModel
     {
         /// <summary>
+        /// The page's menu tag is the tree node's Tag (MenuLoaded, .10: "1".."15", "10888"); this file's cases are
+        /// named MenuTag0..MenuTag10. A tag is paired with the case that adds the record kind it sets in .10: ghs_hmd,
+        /// hdgs, hdgs_hmd, gou_ghs_hmd and wtdb_info each have one dialog; "8" (the only list offering 转正式供货商,
+        /// which moves 转入 suppliers) adds through MenuTag4 (IsZR); the other ghs and gou_ghs tags add through
+        /// MenuTag3 and MenuTag8, since MenuTag0..2 open the foreign-merchant dialog, which works with its own menu
+        /// tags (ETFOREIGNMERCHANT...) that no tree node carries.
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<string, string> AddCaseOfTreeTag = new System.Collections.Generic.Dictionary<string, string>
+        {
+            { "1", "MenuTag6" }, { "2", "MenuTag3" }, { "3", "MenuTag10" }, { "6", "MenuTag3" }, { "8", "MenuTag4" }, { "9", "MenuTag3" },
+            { "10", "MenuTag8" }, { "11", "MenuTag5" }, { "12", "MenuTag8" }, { "14", "MenuTag7" }, { "15", "MenuTag9" }
+        };
+
+        /// <summary>
         /// 根据类型显示添加对象的界面
         /// </summary>
         /// <param name="parentWindow">父窗体</param>
@@ -28,7 +42,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // line binds EntityModel and ID on it at run time, so every view model placed here
             // must expose both or the return throws.
             dynamic obj = null;
-            switch (MenuTag)
+            switch (MenuTag != null && AddCaseOfTreeTag.TryGetValue(MenuTag, out string addCase) ? addCase : MenuTag)
             {
                 // Both tags open the same foreign-merchant form; IsUnlock receives the actual tag,
                 // so any difference between the two comes from there.

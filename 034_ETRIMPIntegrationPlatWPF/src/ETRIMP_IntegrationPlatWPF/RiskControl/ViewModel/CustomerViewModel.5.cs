@@ -29,6 +29,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class CustomerViewModel : RCBaseViewModel
     {
         /// <summary>
+        /// The page's menu tag is the tree node's Tag (MenuLoaded, .10); this file's cases are named MenuTag0..MenuTag15.
+        /// A tag is paired with the case whose dialog edits the record kind it sets in .10 (ghs_hmd, hdgs, hdgs_hmd,
+        /// gou_ghs_hmd, wtdb_info: one dialog each; "8", the 转入 supplier list, the IsZR company dialog as in .3).
+        /// The other ghs and gou_ghs tags stay unpaired: each has a plain and an audit case here (MenuTag6/MenuTag8,
+        /// MenuTag12/MenuTag13) and nothing in the code tells which tag is the audit one.
+        /// </summary>
+        private static readonly Dictionary<string, string> UpdateCaseOfTreeTag = new Dictionary<string, string>
+        {
+            { "1", "MenuTag10" }, { "3", "MenuTag15" }, { "8", "MenuTag7" }, { "11", "MenuTag9" }, { "14", "MenuTag11" }, { "15", "MenuTag14" }
+        };
+
+        /// <summary>
         /// 载入客服服务窗口(显示更改详情的数据)
         /// </summary>
         /// <param name="parentWindow"></param>
@@ -52,7 +64,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // Each branch casts item to the entity type its dialog expects (ghs, gou_ghs, hdgs,
             // their blacklist types, or wtdb_info). If the grid behind a MenuTag holds a different
             // type, the cast throws InvalidCastException before any window opens.
-            switch (MenuTag)
+            switch (MenuTag != null && UpdateCaseOfTreeTag.TryGetValue(MenuTag, out string updateCase) ? updateCase : MenuTag)
             {
                 case "MenuTag0":
                 case "MenuTag1":

@@ -11,6 +11,19 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         #region "方法"
 
         /// <summary>
+        /// The page's menu tag is the tree node's Tag, "&lt;menu tag N&gt;" (ConfigRightPanel); this file's reports are
+        /// numbered "0".."7": report N is menu tag N (0 the ckbgd list with bgd_no/cmcode, 1/2 and 3/6/7 the kp_tzd
+        /// and kp_hzd lists, 7 the summary list; menu tag 4 sets nothing and no report is 4).
+        /// </summary>
+        private static readonly Dictionary<string, string> ReportOfMenuTag = new Dictionary<string, string>
+        {
+            { "<menu tag 0>", "0" }, { "<menu tag 1>", "1" }, { "<menu tag 2>", "2" }, { "<menu tag 3>", "3" },
+            { "<menu tag 5>", "5" }, { "<menu tag 6>", "6" }, { "<menu tag 7>", "7" }
+        };
+
+        private string ReportNo => MenuTag != null && ReportOfMenuTag.TryGetValue(MenuTag, out string no) ? no : MenuTag;
+
+        /// <summary>
         /// 请求参数处理
         /// </summary>
         /// <returns></returns>
@@ -21,7 +34,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             SetQueryDic();
             string QueryString = base.InputCollection();
 
-            switch (MenuTag)
+            switch (ReportNo)
             {
                 case "1":
                     // A blank choice adds no condition on sdhz.
@@ -109,7 +122,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             string QueryString = base.InputCollection();
             // Only report 7 takes the selected summary-number list; every other report gets the
             // base text unchanged.
-            if (MenuTag != "7")
+            if (ReportNo != "7")
             {
                 return QueryString;
             }
@@ -141,7 +154,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // Cleared on every call so fields entered for a previously chosen report do not carry
             // into this one.
             QueryDic.Clear();
-            switch (MenuTag)
+            switch (ReportNo)
             {
                 case "0":
                     if (!string.IsNullOrWhiteSpace(bgd_no)) QueryDic.Add("bgd_no", bgd_no);

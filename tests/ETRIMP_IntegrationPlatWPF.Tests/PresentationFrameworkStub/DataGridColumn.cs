@@ -1,0 +1,9 @@
+// Test-run stand-in (PresentationFramework, see Window.cs): System.Windows.Controls.DataGridColumn, the item type
+// of the risk-control list view models' column collection (RCBaseViewModel._gridColumnsCollection), so that those
+// view models load under Mono.
+namespace System.Windows.Controls
+{
+    public class DataGridColumn
+    {
+    }
+}
