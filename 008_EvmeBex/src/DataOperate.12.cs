@@ -748,11 +748,11 @@ namespace EvmeBex
         }
 
         /// <summary>
-        /// 记录数, 同 GetDataAmount(string, string)
+        /// 记录数, condition 为不带 where 的条件(可为空)
         /// </summary>
         public int GetTableCount(string tableName, string condition)
         {
-            return GetDataAmount(tableName, condition);
+            return GetDataAmount(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
         }
 
         /// <summary>

@@ -46,9 +46,9 @@ namespace Entities
         public string MessageCode { get; set; }
         public string RESULT { get; set; }
         public string MESSAGE { get; set; }
-        public string ResultCode { get; set; }
-        public string ResultMsg { get; set; }
-        public object ResultObj { get; set; }
+        public string ResultCode { get { return code; } set { code = value; } }
+        public string ResultMsg { get { return msg; } set { msg = value; } }
+        public object ResultObj { get { return body; } set { body = value; } }
         public System.Collections.ObjectModel.ObservableCollection<feedback> fkjl { get; set; }
     }
 
