@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Entities;
-using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using EvmeBex;
@@ -11,8 +10,9 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The declaration (declare page DeclareViewModel, quick declaration OZQjtO0yRUyiVVdacV) and the
-    /// declaration date/batch dialog (DateOfDeclarationViewModel), over a temporary SQLite database.
+    /// The declaration date/batch dialog (DateOfDeclarationViewModel) of the self-run page's rapid declaration, over a
+    /// temporary SQLite database; the CA password check the declarations start with (PlatformProcessing.BizCheckCaPwd)
+    /// is tested in ETRIMP_BusinessLogic.Tests.
     /// </summary>
     [Collection("platform files")]
     public class DeclarationTests : IDisposable
@@ -35,7 +35,6 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             }
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-test" };
-            new DataOperate().ExecuteSql("create table HL_KPS_P_CONFIG (config_id text, property text, crypt_ca_pwd text, PARAMTYPE text)");
             new DataOperate().ExecuteSql("create table tblCJTSSBSH (jkzt text, djzt text, sb_ym text, cpgsbpc text)");
             new DataOperate().ExecuteSql("create table tblCJTSSBSJ (jkzt text, sb_ym text, cpgsbpc text)");
             new DataOperate().ExecuteSql("create table ETRIMP_JKD_DYSBYSHDATA (YSH_YEAR text, YSH_PCH text)");
@@ -46,24 +45,6 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             GlobalSystemParam.TheEnterpriseExportType = exportType;
             if (madeMarker) File.Delete(marker);
             Directory.Delete(dir, true);
-        }
-
-        [Fact]
-        public void Declaration_is_refused_when_CA_signing_is_required_and_no_CA_password_is_set()
-        {
-            // 申报 on the declare page (DeclareViewModel.Declare) and on the quick declaration
-            // (OZQjtO0yRUyiVVdacV.DeclareSummary) first runs this check, with these arguments; a
-            // refusal stops the declaration before the summary list is built.
-            new DataOperate().Insert("HL_KPS_P_CONFIG", new Dictionary<string, object>
-            {
-                { "config_id", "101" }, { "property", "加密码" }, { "crypt_ca_pwd", "" }, { "PARAMTYPE", "0" }
-            });
-            string caMessage = string.Empty;
-
-            bool passed = new PlatformProcessing().BizCheckCaPwd(false, ref caMessage);
-
-            Assert.False(passed);
-            Assert.Equal("用户尚未设置CA密码!", caMessage);
         }
 
         [Fact]
