@@ -1,9 +1,9 @@
-// Test-run stand-in (see Window.cs): System.Windows.Controls.DataGridColumn, the item type of the
-// company-list view model's column collection (KhdaManageVM.GridColumnsCollection), so that the tests
-// can load that class under Mono.
+// Test-run stand-in (PresentationFramework, see Window.cs): System.Windows.Controls.DataGridColumn, the item type
+// of the risk-control list view models' column collection (RCBaseViewModel._gridColumnsCollection) and of the
+// company list's (KhdaManageVM.GridColumnsCollection), so that those view models load under Mono.
 namespace System.Windows.Controls
 {
-    public abstract class DataGridColumn
+    public class DataGridColumn
     {
     }
 }
