@@ -498,14 +498,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // in index 5, the same column that the year is compared against.
                         fullwhere.Append(string.Format("[{0}].program_no='{1}'", TableWhere, SqlValue(Sbpc)));
                     }
-                    // The where argument joins the table filters with a single " and ".
-                    if (fullwhere.Length > 0 && !string.IsNullOrEmpty(where))
+                    // Whenever any filter was added, a trailing " and " is left behind, and a
+                    // non-empty where argument adds a second " and ". ExportData always passes an
+                    // empty where, so on its path only the single trailing " and " is added.
+                    if (fullwhere.Length > 0)
                     {
                         fullwhere.Append(" and ");
                     }
                     if (!string.IsNullOrEmpty(where))
                     {
-                        fullwhere.Append(where);
+                        fullwhere.Append(" and " + where);
                     }
 
                     if (Directory.Exists(DBFpath) == false)

@@ -14,11 +14,13 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using MainWindow = ETRIMP_IntegrationPlatWPF.WPF_IntegrationPlat;
 using FTCSCreateRecord = ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.View.FTCSCreateRecord;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
+    // inside the namespace, so that it comes before the platform's static MainWindow (ETRIMP_IntegrationPlatWPF.MainWindow)
+    using MainWindow = ETRIMP_IntegrationPlatWPF.WPF_IntegrationPlat;
+
     public partial class CustomerViewModel : RCBaseViewModel
     {
         /// <summary>
