@@ -78,10 +78,11 @@ namespace ElraDor.Model
         }
 
         /// <summary>
-        /// 将选项配置文件中该名称的节点值设为 value
+        /// 将选项配置文件中该名称的节点值设为 value; an unnamed node (a hidden name read as "") is not written, as in SetNodeValue
         /// </summary>
         public void SaveXml(string nodeName, string value)
         {
+            if (string.IsNullOrEmpty(nodeName)) return;
             SaveSpecificEleValueByNodePath("//" + nodeName, value);
         }
 
