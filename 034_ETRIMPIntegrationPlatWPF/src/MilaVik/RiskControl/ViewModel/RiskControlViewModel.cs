@@ -880,7 +880,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         public void LoadNoticeInfo()
         {
             CountXmhtYq = _bizLogic.GetTotalNumer(TotolType.XmhtYq);
-            var res = _bizLogic.QueryData<kp_tzd>(_bizLogic.GetKpHzYqDataSql());
+            string kpSql = _bizLogic.GetKpHzYqDataSql(); // a hidden query read as "" finds no overdue notice
+            var res = string.IsNullOrEmpty(kpSql) ? new List<kp_tzd>() : _bizLogic.QueryData<kp_tzd>(kpSql);
             // Taking the time once keeps every record compared against the same moment.
             var nowTime = new { now = DateTime.Now };//现在時間
 
