@@ -232,7 +232,7 @@ namespace DradaZo
         {
             string sql = CryptoHelpers.DecryptString(101616);
 
-            return dataOperate.Query(sql);
+            return string.IsNullOrEmpty(sql) ? null : dataOperate.Query(sql); // a hidden query read as "" gives no counts
         }
 
         /// <summary>

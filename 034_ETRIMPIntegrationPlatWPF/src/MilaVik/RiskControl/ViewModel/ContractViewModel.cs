@@ -143,6 +143,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 		protected override void InitialCall()
 		{
 			base.InitialCall();
+			// no columns were loaded (their hidden entity and attribute names read as ""): there is no column to adjust
+			if (base.GridColumnsCollection.Count > 3)
 			switch (this.MenuTag)
 			{
 				case "View":
