@@ -184,7 +184,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         #region PrivateMethod
         private bool LoadEntityProperty()
         {
-            mjTHx6RKUA = _platformLogic.GetEntityProperty((string)gZ5dxDKPTejtnHRrg66i(42824));
+            string rootName = (string)gZ5dxDKPTejtnHRrg66i(42824);
+            mjTHx6RKUA = string.IsNullOrEmpty(rootName) ? null : _platformLogic.GetEntityProperty(rootName); // an unnamed root (hidden name read as "") has no definition
             // A null result means the entity metadata could not be loaded, and callers get false
             // back.
             if (mjTHx6RKUA == null) { return false; }
