@@ -7,8 +7,8 @@ namespace ETRIMP_Common
     public partial class GlobalSystemParam
     {
         /// <summary>
-        /// Starts a program of the suite (or a tool) that stands beside this one; the name may omit
-        /// ".exe". The callback, when given, runs after that program has ended. Called by the
+        /// Starts a program of the suite (or a tool) that stands beside this one, with the start string the
+        /// programs check; the name may omit ".exe". The callback, when given, runs after that program has ended. Called by the
         /// integration platform's menu (OpenApplication), declared nowhere in the first commit.
         /// </summary>
         public static void OpenApplication(string appName, Action act)
@@ -18,7 +18,10 @@ namespace ETRIMP_Common
             {
                 path += ".exe";
             }
-            Process process = Process.Start(path);
+            // the suite's programs check their start string (SetGlobalParams, then CheckGlobleParamWpf): the platform
+            // hands over its global parameters, the mark first (InitGlobalParams), as one argument
+            InitGlobalParams();
+            Process process = Process.Start(path, "\"" + string.Join(";", GlobalParams) + "\"");
             if (act != null && process != null)
             {
                 process.EnableRaisingEvents = true;
