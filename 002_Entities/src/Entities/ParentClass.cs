@@ -149,7 +149,7 @@ namespace Entities
             return GetType().Name + GetKey();
         }
 
-        public string RelevancyCodeKey { get { return GetUniqueKey(); } }
+        string DetailEntities.Selected.RelevancyCodeKey { get { return GetUniqueKey(); } } // explicit, as uuid below: AddUpdBaseVM.ResetDataEntiyValue sets every public property of an entity and threw on a read-only one
 
         public string SelectedType { get; set; }
         public string PageNO { get; set; }

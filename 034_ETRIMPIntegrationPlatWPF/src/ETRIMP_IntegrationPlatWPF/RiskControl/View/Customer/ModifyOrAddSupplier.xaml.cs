@@ -11,7 +11,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer
         public ModifyOrAddSupplier()
         {
             InitializeComponent();
-            DataContext = new ModifyOrAddSupplierVM();
+            DataContext = new ModifyOrAddSupplierVM { TableName = "ghs", EntityName = "ghs", KeyFiled = "ghs_id" }; // the table and key the add saves to (a modify takes them from the record)
         }
     }
 }

@@ -11,7 +11,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.Customer
         public ModifyOrAddTrader()
         {
             InitializeComponent();
-            DataContext = new ModifyOrAddTraderVM();
+            DataContext = new ModifyOrAddTraderVM { TableName = "gou_ghs", EntityName = "gou_ghs", KeyFiled = "ghs_id" }; // the table and key the add saves to (a modify takes them from the record)
         }
     }
 }

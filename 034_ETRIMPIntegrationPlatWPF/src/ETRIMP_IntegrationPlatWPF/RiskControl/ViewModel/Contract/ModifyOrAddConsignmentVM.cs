@@ -216,7 +216,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                     sql = "";
                     break;
             }
-            GhsCollection = new ObservableCollection<ghs>(_bizLogic.QueryData<Entities.WM.RiskControlEntities.ghs>(sql));
+            // a hidden query read as "" lists no supplier
+            GhsCollection = new ObservableCollection<ghs>(sql == "" ? new List<ghs>() : _bizLogic.QueryData<Entities.WM.RiskControlEntities.ghs>(sql));
         }
 
         #region 数据保存
