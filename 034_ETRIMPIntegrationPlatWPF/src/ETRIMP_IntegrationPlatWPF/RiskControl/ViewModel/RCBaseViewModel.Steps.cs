@@ -168,18 +168,32 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 SelectItem = grid.SelectedItem as ParentClass;
         }
 
-        /// <summary>新增：打开新增界面，成功后把新记录加入列表</summary>
+        /// <summary>新增：打开新增界面，成功后把新记录加入列表 (a failure is logged, as the page's import and export commands do)</summary>
         private void QEkpUbRNEi(object parentWindow)
         {
-            EditDataResult result = ShowAddView(parentWindow);
-            if (result != null && result.IsEdit)
-                UpdateEditData(result);
+            try
+            {
+                EditDataResult result = ShowAddView(parentWindow);
+                if (result != null && result.IsEdit)
+                    UpdateEditData(result);
+            }
+            catch (Exception ex)
+            {
+                ETRIMP_Utility.Log(ex, (String)UIHelper.GetResource("_SLogTitle_ExceptionMessage"));
+            }
         }
 
-        /// <summary>修改当前选中的记录</summary>
+        /// <summary>修改当前选中的记录 (a failure is logged, as the page's import and export commands do)</summary>
         private void A5bppjfdu9(object parentWindow)
         {
-            UpdateData(parentWindow, false);
+            try
+            {
+                UpdateData(parentWindow, false);
+            }
+            catch (Exception ex)
+            {
+                ETRIMP_Utility.Log(ex, (String)UIHelper.GetResource("_SLogTitle_ExceptionMessage"));
+            }
         }
 
         /// <summary>编辑界面（修改）</summary>
