@@ -588,7 +588,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // Both the shell's bar and this view's bar start from zero. Setting IsEnabled to false
             // keeps the user out of the view while the run is in progress.
-            IntegrationPlatViewModel.instance.ProgressBarValue = 0;
+            IntegrationPlatViewModel.instance.ProgressBarTag = 0;
             IsEnabled = false;
             Reset();
             ProgressVisibility = Visibility.Visible;

@@ -13,13 +13,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { ProgressBarTag = value; }
         }
 
-        /// <summary>the same progress under the name the year-end runner and the self-run page reset it by</summary>
-        public double ProgressBarValue
-        {
-            get { return ProgressValue; }
-            set { ProgressValue = value; }
-        }
-
         private string _progressMessage;
         /// <summary>检测进度说明</summary>
         public string ProgressMessage

@@ -1,5 +1,5 @@
 // What the self-run (外贸自营) check page's steps set on the main view model (ForeignTradeAutotrophyViewModel pieces):
-// the failure and status texts, the check button's text, and the progress under their names.
+// the failure and status texts, the check button's text.
 using ElraDor.Helper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
@@ -20,34 +20,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get { return _wmTestTextBlock; }
             set { _wmTestTextBlock = value; RaisePropertyChanged("WmTestTextBlock"); }
-        }
-
-        /// <summary>The check's progress (the progress bar's value, ProgressBarTag).</summary>
-        public double CheckProgress
-        {
-            get { return ProgressBarTag; }
-            set { ProgressBarTag = value; }
-        }
-
-        /// <summary>The check's status text (校验：未成功 ...): the status line (ProgressText).</summary>
-        public string StatusText
-        {
-            get { return ProgressText; }
-            set { ProgressText = value; }
-        }
-
-        /// <summary>Where a stopped check leaves the progress bar (ProgressBarTag).</summary>
-        public double ProgressStopValue
-        {
-            get { return ProgressBarTag; }
-            set { ProgressBarTag = value; }
-        }
-
-        /// <summary>The check's state text a stopped step sets (.5): the status line (ProgressText).</summary>
-        public string CheckStatus
-        {
-            get { return ProgressText; }
-            set { ProgressText = value; }
         }
 
         private string _btnIntegrationPlatContent;

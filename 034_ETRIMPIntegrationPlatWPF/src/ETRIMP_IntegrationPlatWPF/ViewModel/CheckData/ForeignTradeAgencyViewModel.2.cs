@@ -247,7 +247,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     Captions = SetCaption(_ballColorEnum.ToString(), 0);
                     // A red ball stops the shared token, so stage two's continuation and its token
                     // checks end the run.
-                    if (BallEntity1.Bcolor == BallColorEnum.Red.ToString())
+                    if (BallEntity1.BallColor == BallColorEnum.Red.ToString())
                     {
                         ConfigurationManager.StopCheckProcess(CancellationToken);
                         IntegrationPlatViewModel.instance.Rtime = 0;
@@ -291,10 +291,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     {
                         _ballColorEnum = SetBallColor(BallEntity2, BallColorEnum.Red);
                         ds.Add(AddBallInformation($"存在{ sbIsDclcheck }条审批单信息重复，该时间段不允许重复录入申报，请及时检查！", "", BallColorEnum.Red, null));
-                        BallEntity2.BallSpinVisibility = Visibility.Visible;
-                        BallEntity2.Btext = "重复录入";
+                        BallEntity2.ButtonVisibility = Visibility.Visible;
+                        BallEntity2.ButtonContent = "重复录入";
                         // The command attached to the spin button does nothing when run.
-                        BallEntity2.BallSpinCommand = new RelayCommand(delegate
+                        BallEntity2.ButtonCommand = new RelayCommand(delegate
                         {
                         });
                         return;
@@ -352,7 +352,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     BallEntity2.ItemsSource = ds;
                     ChangeBallActionAndColor(BallEntity2, ActionEnum.Finish, _ballColorEnum);
                     Captions = SetCaption(_ballColorEnum.ToString(), 0);
-                    if (BallEntity2.Bcolor == BallColorEnum.Red.ToString())
+                    if (BallEntity2.BallColor == BallColorEnum.Red.ToString())
                     {
                         //停止检查流程
                         ConfigurationManager.StopCheckProcess(CancellationToken);

@@ -53,9 +53,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     _ballColorEnum = SetBallColor(BallEntity3, BallColorEnum.Orange);
                     v_BallData.Add(GetBallInformationData("未核对数量(提示)", ckfphEmptyList.Count() + "条", BallColorEnum.Orange));
 
-                    BallEntity3.PrintVisibility = Visibility.Visible;
+                    BallEntity3.LinkVisibility = Visibility.Visible;
 
-                    BallEntity3.JumptoMessage = "点击查看详情";
+                    BallEntity3.LinkText = "点击查看详情";
                 }
                 else
                 {
@@ -144,11 +144,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     fHR6o4Sl29P = true;
                     _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Red);
                     v_BallData.Add(GetBallInformationData("检测不通过，请检查数据。（提示：发票转报关单号缺失的数据共有 " + Cx16o2sBY1g.Count() + " 条）", "", BallColorEnum.Red));
-                    BallEntity4.PrintVisibility =  Visibility.Visible;
-                    BallEntity4.JumptoMessage = "点击打印";
+                    BallEntity4.LinkVisibility =  Visibility.Visible;
+                    BallEntity4.LinkText = "点击打印";
                     // PrintLackingInvoice is attached only on failure, so the print link appears
                     // only when rows are missing.
-                    BallEntity4.UnCommitCommand = new RelayCommand(PrintLackingInvoice);
+                    BallEntity4.LinkCommand = new RelayCommand(PrintLackingInvoice);
 
                 }
                 else

@@ -304,9 +304,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         infoCollections.Add(new SerialNumberToRepeatEntity { SourceTableName = InfoTableNames.业务台账, Num = item.Num, Value = Convert.ToInt32(item.SerialNumber).ToString("D4"), FieldName = "ETR_OP_T.I_F" });
                     }
 
-                    BallEntity1.Visibility = Visibility.Visible;
+                    BallEntity1.ButtonVisibility = Visibility.Visible;
                     BallEntity1.Tag = "SearchData";
-                    BallEntity1.BallBaseComandEx = new ElraDor.Helper.RelayCommand(ShowSearchWindow);
+                    BallEntity1.ButtonCommand = new ElraDor.Helper.RelayCommand(ShowSearchWindow);
 
                 }
             }
@@ -335,13 +335,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     Captions = SetCaption(_ballColorEnum.ToString(), 0);
                     // The pass/fail decision reads the ball's MainContent as set by
                     // ChangeBallActionAndColor, not _ballColorEnum directly.
-                    if (BallEntity1.MainContent.ToString() == BallColorEnum.Red.ToString())
+                    if (BallEntity1.BallColor.ToString() == BallColorEnum.Red.ToString())
                     {
                         // A red ledger ball cancels the shared token. The KPI check and
                         // GenerateReport then see it and return, and the colour continuations
                         // scheduled in StartChecking are skipped.
                         CancellationToken.Cancel();
-                        IntegrationPlatViewModel.instance.CheckProgress = 0D;
+                        IntegrationPlatViewModel.instance.ProgressBarTag = 0D;
                         IntegrationPlatViewModel.instance.WmTestTextBlock = "自检未通过...";
                     }
                 }

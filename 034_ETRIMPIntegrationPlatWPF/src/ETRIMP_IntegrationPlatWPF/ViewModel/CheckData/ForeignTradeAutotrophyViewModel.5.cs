@@ -116,12 +116,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                     _ballColorEnum = SetBallColor(BallEntity6, BallColorEnum.Orange);//设置程序的背景色为橙色
 
-                    BallEntity6.Visibility = Visibility.Visible;//显示匹配不对的数据
-                    BallEntity6.Header = "Exception Info";
+                    BallEntity6.ButtonVisibility = Visibility.Visible;//显示匹配不对的数据
+                    BallEntity6.ButtonContent = "Exception Info";
 
                     // The command captures datas, so the review dialog shows this run's mismatches
                     // only when the ball is clicked. Owner keeps the dialog above the main window.
-                    BallEntity6.BCommand = new ElraDor.Helper.RelayCommand(() =>
+                    BallEntity6.ButtonCommand = new ElraDor.Helper.RelayCommand(() =>
                     {                
                         OrgIdViewModel orgIdModel = new OrgIdViewModel();
                         orgIdModel.DateOfIssue = this.DateOfIssue;
@@ -166,11 +166,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     ChangeBallActionAndColor(BallEntity6, ActionEnum.Finish, _ballColorEnum);
                     Captions = SetCaption(_ballColorEnum.ToString(), 0);
 
-                    if (BallEntity6.MainContent.ToString() == BallColorEnum.Red.ToString())
+                    if (BallEntity6.BallColor.ToString() == BallColorEnum.Red.ToString())
                     {
                         CheckDataBase.CancellationToken.Cancel();
-                        IntegrationPlatViewModel.instance.ProgressBarValue = 0;
-                        IntegrationPlatViewModel.instance.CheckStatus = "起重机检查状态";
+                        IntegrationPlatViewModel.instance.ProgressBarTag = 0;
+                        IntegrationPlatViewModel.instance.ProgressText = "起重机检查状态";
                     }
                 }
             }
@@ -249,7 +249,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     {
                         // The summary items are added only when nothing needs review. When the
                         // review window opens, the ball gets no items from this branch.
-                        BallEntity7.Visibility = Visibility.Collapsed;
+                        BallEntity7.ButtonVisibility = Visibility.Collapsed;
                         data.Add(CreateBallItem("关键指标已匹配", Convert.ToString(FZbqalpPLXx[0]), BallColorEnum.Green));
 
                         data.Add(CreateBallItem("List Size", Convert.ToString(FZbqalpPLXx[1]), BallColorEnum.Green));
@@ -284,11 +284,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     BallEntity7.ItemsSource = data;
                     ChangeBallActionAndColor(BallEntity7, ActionEnum.Finish, _ballColorEnum);
                     Captions = SetCaption(_ballColorEnum.ToString(), 0);
-                    if (BallEntity7.MainContent.ToString() == BallColorEnum.Red.ToString())
+                    if (BallEntity7.BallColor.ToString() == BallColorEnum.Red.ToString())
                     {
                         CheckDataBase.CancellationToken.Cancel();
-                        IntegrationPlatViewModel.instance.ProgressBarValue = 0;
-                        IntegrationPlatViewModel.instance.CheckStatus = "起重机检查状态";
+                        IntegrationPlatViewModel.instance.ProgressBarTag = 0;
+                        IntegrationPlatViewModel.instance.ProgressText = "起重机检查状态";
                     }
                 }
             }

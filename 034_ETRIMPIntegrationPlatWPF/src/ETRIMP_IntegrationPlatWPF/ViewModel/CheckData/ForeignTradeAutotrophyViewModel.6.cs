@@ -184,28 +184,28 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 {
                     this._ballColorEnum = SetBallColor(BallEntity8, BallColorEnum.Red);
                     items.Add(new BallInformationDataBase("由于多单数据的匹配错误，影响其后续核查结果，请先查看检测结果，解决红球下相关数据的问题" , String.Empty, BallColorEnum.Red));
-                    BallEntity8.DetailVisibility = System.Windows.Visibility.Visible;
-                    BallEntity8.DetailText = "";
+                    BallEntity8.ButtonVisibility = System.Windows.Visibility.Visible;
+                    BallEntity8.ButtonContent = "";
                     BallSpinEntity ballEntity = BallEntity8;
-                    ballEntity.Command = new ElraDor.Helper.RelayCommand(() => { System.Windows.MessageBox.Show("我群里说过多次：单项编码(比如610001WWGKP16010130001)必须对应唯一物料号编码(即相同的单项编码必须包含唯一的物料编码部分：WWGKP16010130001)"); });
+                    ballEntity.ButtonCommand = new ElraDor.Helper.RelayCommand(() => { System.Windows.MessageBox.Show("我群里说过多次：单项编码(比如610001WWGKP16010130001)必须对应唯一物料号编码(即相同的单项编码必须包含唯一的物料编码部分：WWGKP16010130001)"); });
                 }
                 else if (tempDetailCountList.Count(p => p.CheckProject.Contains("当前进出口类数据比不存在")) > 0)
                 {
                     this._ballColorEnum = SetBallColor(BallEntity8, BallColorEnum.Orange);
                     items.Add(new BallInformationDataBase("当前进出口类数据与进出口表体不匹配，无法进行下一步检测，请核查...", String.Empty, BallColorEnum.Orange));
-                    BallEntity8.DetailVisibility = System.Windows.Visibility.Visible;
-                    BallEntity8.DetailText = "";
+                    BallEntity8.ButtonVisibility = System.Windows.Visibility.Visible;
+                    BallEntity8.ButtonContent = "";
                     BallSpinEntity ballEntity = BallEntity8;
-                    ballEntity.Command = new ElraDor.Helper.RelayCommand(() => {  });
+                    ballEntity.ButtonCommand = new ElraDor.Helper.RelayCommand(() => {  });
                 }
                 else if (tempDetailCountList.Any())
                 {
                     this._ballColorEnum = SetBallColor(BallEntity8, BallColorEnum.Orange);
                     items.Add(new BallInformationDataBase("出现部分民航发展基金账不平，请查看检测结果...", String.Empty, BallColorEnum.Orange));
-                    BallEntity8.DetailVisibility = System.Windows.Visibility.Visible;
-                    BallEntity8.DetailText = "";
+                    BallEntity8.ButtonVisibility = System.Windows.Visibility.Visible;
+                    BallEntity8.ButtonContent = "";
                     BallSpinEntity ballEntity = BallEntity8;
-                    ballEntity.Command = new ElraDor.Helper.RelayCommand(() => {  });
+                    ballEntity.ButtonCommand = new ElraDor.Helper.RelayCommand(() => {  });
                 }
                 else
                 {
@@ -242,7 +242,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     {
                         ETRIMP_IntegrationPlatWPF.Model.CheckDataBase.CancellationToken.Cancel();
                         IntegrationPlatViewModel.instance.ProgressValue = 0d;
-                        IntegrationPlatViewModel.instance.StatusText = "保税进口料件单证申报表校验：未成功";
+                        IntegrationPlatViewModel.instance.ProgressText = "保税进口料件单证申报表校验：未成功";
                     }
 
                 }

@@ -406,7 +406,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                     // The command captures listInsNew and listInsOther as they stand at the end of
                     // this run.
-                    BallEntity12.TipEvnet = new RelayCommand(() => OpenDisplayWithTypeFile(listInsNew, listInsOther));
+                    BallEntity12.LinkCommand = new RelayCommand(() => OpenDisplayWithTypeFile(listInsNew, listInsOther));
                 }
             }
             catch (Exception ex)
@@ -434,7 +434,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         // A red result cancels the shared token. That stops the remaining checks
                         // and resets the progress bar and button for a new run.
                         CheckDataBase.CancellationToken.Cancel();
-                        IntegrationPlatViewModel.instance.ProgressStopValue = 0.0d;
+                        IntegrationPlatViewModel.instance.ProgressBarTag = 0.0d;
                         IntegrationPlatViewModel.instance.BtnIntegrationPlatContent = "重新检验";
                     }
                     else if (EmsNoOpenFlag)

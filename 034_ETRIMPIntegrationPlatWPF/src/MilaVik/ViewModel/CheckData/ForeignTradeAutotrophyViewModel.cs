@@ -74,7 +74,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 Captions = SetCaption(_ballColorEnum.ToString());
                 // The ball's baoJing is compared against the enum's name as a string, so it must
                 // hold exactly that text for the run to be stopped.
-                if (BallEntity1.baoJing == BallColorEnum.Red.ToString())
+                if (BallEntity1.BallColor == BallColorEnum.Red.ToString())
                 {
                     // A red result cancels the shared run, resets the progress bar and publishes
                     // the failure message.
@@ -129,7 +129,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 ChangeBallActionAndColor(BallEntity2, ActionEnum.Finish, _ballColorEnum);
                 Captions = SetCaption(_ballColorEnum.ToString());
-                if (BallEntity2.baoJing == BallColorEnum.Red.ToString())
+                if (BallEntity2.BallColor == BallColorEnum.Red.ToString())
                 {
                     CaseClose(CheckDataBase.CancellationToken);
                     IntegrationPlatViewModel.instance.ProgressValue = 0;
@@ -163,9 +163,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     ballEntityArray.Add(AddMessage("清单已申报且未物理退单" + ledgerCount + "票",
                                                "",
                                                BallColorEnum.Red, null));
-                    BallEntity2.HisEntity = Visibility.Visible;
-                    BallEntity2.HisEntityLabel= "申报核查路线转测临沂单证查询来源数据标识：临沂单证";
-                    BallEntity2.ButtonClick = new RelayCommand(customsDeclarationDetailData);
+                    BallEntity2.ButtonVisibility = Visibility.Visible;
+                    BallEntity2.ButtonContent= "申报核查路线转测临沂单证查询来源数据标识：临沂单证";
+                    BallEntity2.ButtonCommand = new RelayCommand(customsDeclarationDetailData);
                 }
                 else
                 {
@@ -228,7 +228,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     BallEntity2.ItemsSource = ballEntityArray;
                     ChangeBallActionAndColor(BallEntity2, ActionEnum.Finish, _ballColorEnum);
                     Captions = SetCaption(_ballColorEnum.ToString());
-                    if (BallEntity2.baoJing == BallColorEnum.Red.ToString())
+                    if (BallEntity2.BallColor == BallColorEnum.Red.ToString())
                     {
                         // The case is closed through the shared CheckDataBase token, not through
                         // the token passed to this method.
@@ -283,7 +283,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 ChangeBallActionAndColor(BallEntity3, ActionEnum.Finish, _ballColorEnum);
                 Captions = SetCaption(_ballColorEnum.ToString());
-                if (BallEntity3.baoJing == BallColorEnum.Red.ToString())
+                if (BallEntity3.BallColor == BallColorEnum.Red.ToString())
                 {
                     CaseClose(CheckDataBase.CancellationToken);
                     IntegrationPlatViewModel.instance.ProgressValue = 0;
@@ -320,9 +320,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     ballEntityArray.Add(AddMessage("已生成发票个数",
                                                   ckfphEmptyList.Count() + "票",
                                                   BallColorEnum.Orange, null));
-                    BallEntity3.HisEntity = System.Windows.Visibility.Visible;
-                    BallEntity3.HisEntityLabel = "查看发票详细清单";
-                    BallEntity3.ButtonClick = new RelayCommand(ShowExportInvoiceDetails);
+                    BallEntity3.ButtonVisibility = System.Windows.Visibility.Visible;
+                    BallEntity3.ButtonContent = "查看发票详细清单";
+                    BallEntity3.ButtonCommand = new RelayCommand(ShowExportInvoiceDetails);
                 }
                 else
                 {
@@ -357,7 +357,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     BallEntity3.ItemsSource = ballEntityArray;
                     ChangeBallActionAndColor(BallEntity3, ActionEnum.Finish, _ballColorEnum);
                     Captions = SetCaption(_ballColorEnum.ToString());
-                    if (BallEntity3.baoJing == BallColorEnum.Red.ToString())
+                    if (BallEntity3.BallColor == BallColorEnum.Red.ToString())
                     {
                         CaseClose(CheckDataBase.CancellationToken);
                         IntegrationPlatViewModel.instance.ProgressValue = 0;
