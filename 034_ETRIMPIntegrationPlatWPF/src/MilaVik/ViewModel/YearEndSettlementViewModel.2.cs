@@ -38,7 +38,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // task starts. CheckAssemblyThread later overwrites each item's state with its own
                 // result.
                 expander.CheckState = ItemState.Checking;
-                expander.IsExpanded = false;
+                expander.IsOpen = false;
             }
             // The checks run off the UI thread, so every change to a bound property below goes
             // through the dispatcher.

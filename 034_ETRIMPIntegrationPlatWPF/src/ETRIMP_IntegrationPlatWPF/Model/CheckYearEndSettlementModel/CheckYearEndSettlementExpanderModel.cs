@@ -19,12 +19,5 @@ namespace ETRIMP_IntegrationPlatWPF.Model.CheckYearEndSettlementModel
                 RaisePropertyChanged(() => IsOpen);
             }
         }
-
-        /// <summary>the same flag under the name the year-end runner (M YearEndSettlementViewModel.2) sets</summary>
-        public bool IsExpanded
-        {
-            get { return IsOpen; }
-            set { IsOpen = value; }
-        }
     }
 }

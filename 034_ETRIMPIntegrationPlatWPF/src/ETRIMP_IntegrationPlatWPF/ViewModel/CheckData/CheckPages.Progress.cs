@@ -1,5 +1,5 @@
 // What the check pages set on the main view model while a check runs (progress value and text, the overall
-// result, the chosen declaration period and batch); no piece of IntegrationPlatViewModel declares them.
+// result, the chosen declaration period under the pages' name); no piece of IntegrationPlatViewModel declares them.
 using ElraDor.Helper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
@@ -42,13 +42,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             get { return _progressText; }
             set { _progressText = value; RaisePropertyChanged("ProgressText"); }
-        }
-
-        /// <summary>申报批次 chosen for the check: the hub's Sbpc under the name the check pages read it by</summary>
-        public string Batch
-        {
-            get { return Sbpc; }
-            set { Sbpc = value; }
         }
     }
 }

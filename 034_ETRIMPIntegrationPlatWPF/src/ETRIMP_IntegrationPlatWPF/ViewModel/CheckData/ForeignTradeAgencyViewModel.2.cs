@@ -92,9 +92,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 DateOfIssue = IntegrationPlatViewModel.instance.DateOfIssue;
             }
-            if (Batch != IntegrationPlatViewModel.instance.Batch)
+            if (Batch != IntegrationPlatViewModel.instance.Sbpc)
             {
-                Batch = IntegrationPlatViewModel.instance.Batch;
+                Batch = IntegrationPlatViewModel.instance.Sbpc;
             }
             IntegrationPlatViewModel.instance.ProgressMessage = "";
             dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.Wsb;

@@ -48,7 +48,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             // Batch is padded to at least two digits, e.g. "3" becomes "03", because the batch
             // filters below compare it by exact string equality with jgbh and spbm.
             string batch = _winDateOfDeclarationVM.NowNum.PadLeft(2, '0');
-            (IntegrationPlatViewModel.instance).Batch = batch;
+            (IntegrationPlatViewModel.instance).Sbpc = batch;
             Batch = batch;
             (IntegrationPlatViewModel.instance).IsRapidDeclarationDateOfIssueWM = false;
         }

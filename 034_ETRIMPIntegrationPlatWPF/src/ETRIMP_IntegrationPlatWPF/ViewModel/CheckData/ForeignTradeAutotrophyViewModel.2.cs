@@ -137,9 +137,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             {
                 DateOfIssue = IntegrationPlatViewModel.instance.DateOfIssue;
             }
-            if (Batch != IntegrationPlatViewModel.instance.Batch)
+            if (Batch != IntegrationPlatViewModel.instance.Sbpc)
             {
-                Batch = IntegrationPlatViewModel.instance.Batch;
+                Batch = IntegrationPlatViewModel.instance.Sbpc;
             }
             IntegrationPlatViewModel.instance.WmTestTextBlock = "请输入批次号!";
             // The status starts at Wsb on every run. CheckSbTssb may raise it to YsbDeclare before

@@ -135,7 +135,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 DateOfIssue = IntegrationPlatViewModel.instance.DateOfIssue = dateOfDeclarationViewModel.NowDateTime;
                 // Batch is left-padded to two digits, so "3" is stored as "03" while "12" stays
                 // "12"; a longer value is kept unchanged.
-                Batch = IntegrationPlatViewModel.instance.Batch = dateOfDeclarationViewModel.NowNum.PadLeft(2, '0');
+                Batch = IntegrationPlatViewModel.instance.Sbpc = dateOfDeclarationViewModel.NowNum.PadLeft(2, '0');
             }
             else
             {

@@ -81,7 +81,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     GetButtonContent(BallEntity4, "查看告警信息");
                     // The command captures this run's ConsistenceValue, so the detail window shows
                     // the rows from the most recent check.
-                    BallEntity4.RoundVisibility = new RelayCommand(() => ShowWindow(ConsistenceValue));
+                    BallEntity4.ButtonCommand = new RelayCommand(() => ShowWindow(ConsistenceValue));
                 }
                 else if (ConsistenceValue.Count > 0)
                 {
@@ -95,7 +95,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     //显示告警信息
                     ShowButton(BallEntity4, Visibility.Visible);
                     GetButtonContent(BallEntity4, "项目空缺");
-                    BallEntity4.RoundVisibility = new RelayCommand(() => ShowWindow(ConsistenceValue));
+                    BallEntity4.ButtonCommand = new RelayCommand(() => ShowWindow(ConsistenceValue));
                 }
                 else if (_ballColorEnum == Model.BallColorEnum.Green)
                 {
