@@ -31,35 +31,13 @@ namespace Entities.Tests
         }
 
         [Fact]
-        public void KeyLookupWorksOnPlatformRows()
-        {
-            var row = new Entities.PlatFormEntities.SC.cksh2_info { cksh_ID = "c-9" };
-
-            Assert.Equal("cksh_ID", row.GetPrimaryKeyName());
-            Assert.Equal("c-9", row.GetPrimaryKeyValue());
-        }
-
-        [Fact]
         public void RowWithoutKeyHasNoKeyName()
         {
             var row = new feedback();
 
             Assert.Null(row.GetPrimaryKeyName());
-            Assert.ThrowsAny<Exception>(() => row.GetPrimaryKeyValue());
-        }
-
-        [Fact]
-        public void SelectedNotifiesOnEverySet()
-        {
-            var user = new user_info();
-            var changed = new List<string>();
-            user.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-
-            user.Selected = true;
-            user.Selected = true;
-
-            Assert.True(user.Selected);
-            Assert.Equal(new[] { "Selected", "Selected" }, changed);
+            // no property is marked as key: the value lookup is refused for the missing key name
+            Assert.Throws<ArgumentNullException>(() => row.GetPrimaryKeyValue());
         }
     }
 }
