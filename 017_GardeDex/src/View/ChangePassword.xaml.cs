@@ -25,5 +25,21 @@ namespace GardeDex.View
         {
             this.DragMove();
         }
+
+        // a PasswordBox's password cannot be bound: each box hands its text to the view model's field
+        private void OldPassword_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ChangePasswordViewModel)DataContext).LoginUserPwd = OldPassword.Password;
+        }
+
+        private void NewPassword_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ChangePasswordViewModel)DataContext).LoginUserNewPwd = NewPassword.Password;
+        }
+
+        private void ConfirmPassword_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ChangePasswordViewModel)DataContext).LoginUserConfirmPwd = ConfirmPassword.Password;
+        }
     }
 }

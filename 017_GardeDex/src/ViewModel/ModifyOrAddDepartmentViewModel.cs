@@ -276,7 +276,7 @@ namespace GardeDex.ViewModel
                 {
                     TextBox tb = (TextBox)c.Sender;
                     // The TextBox name must match this literal for the padding to apply.
-                    if (tb.Name == "DP_no")
+                    if (tb.Name == "dp_no")
                     {
                         // Only a single non-blank character is padded, so "5" becomes "05". Longer
                         // values are left as typed.
