@@ -333,9 +333,12 @@ namespace EvmeBex
             dataOperate.Flush(true);
         }
 
+        // DataOperate's GetDataScalar and GetDataAmount append the condition to "from <table>" as it is, so it takes
+        // its "where" here; the callers pass a bare condition (a few pass one that starts with "where").
         private static string WhereClause(string condition)
         {
-            return string.IsNullOrWhiteSpace(condition) ? "1=1" : condition;
+            if (string.IsNullOrWhiteSpace(condition)) return "";
+            return condition.TrimStart().StartsWith("where", StringComparison.OrdinalIgnoreCase) ? " " + condition : " where " + condition;
         }
     }
 }

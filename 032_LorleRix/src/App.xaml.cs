@@ -45,6 +45,9 @@ namespace LorleRix
 				return;
 			}
 			_contentLoaded=true;
+			// Guard: the start window's and the resource locator's names are hidden strings, read as "" here, and an empty
+			// name cannot be loaded; then nothing is loaded here (Main shows WPF_ExchangeRate itself).
+			if(string.IsNullOrEmpty(ResourceStrings.StringResources.fGGSVipSix(2590))) return;
 			this.StartupUri=new Uri(ResourceStrings.StringResources.fGGSVipSix(2536),UriKind.Relative);
 			Uri resourceLocater=new Uri(ResourceStrings.StringResources.fGGSVipSix(2590),UriKind.Relative);
 			System.Windows.Application.LoadComponent(this,resourceLocater);

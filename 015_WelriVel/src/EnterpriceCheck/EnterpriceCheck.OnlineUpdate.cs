@@ -2,6 +2,9 @@
 // (034 UserCtrlOnlineUpdateViewModel: NewUpdate(ref reminder), SysBusinessLogic.GetSysVerInfo(url, ref
 // version), SysBusinessLogic.SaveSysVerInfo(folder)) and its wizard (DownLoadWizardVersionXml); the first commit declares only the other forms.
 // Written from that caller over the members that stand.
+using System;
+using System.Xml;
+
 namespace WelriVel
 {
     public partial class EnterpriceCheck
@@ -22,11 +25,27 @@ namespace WelriVel
                 return GetSysVerInfo(SysVerUrl) ?? string.Empty;
             }
 
-            /// <summary>records the installed update (folder newSysVerUrl) as the current version</summary>
+            /// <summary>
+            /// records the installed update (folder newSysVerUrl) as the current version: writes the new version into the
+            /// version file GetSoftwareVersioning reads (same file, node and attribute); false when it cannot be written
+            /// </summary>
             public static bool SaveSysVerInfo(string newSysVerUrl)
             {
                 if (string.IsNullOrEmpty(newSysVerUrl))
                 {
+                    return false;
+                }
+                try
+                {
+                    string file = AppDomain.CurrentDomain.BaseDirectory + LookupString(980);
+                    XmlDocument doc = new XmlDocument();
+                    doc.Load(file);
+                    doc.SelectSingleNode(LookupString(1582)).Attributes[LookupString(1640)].InnerText = FrameworkInfomation.NewSysVersion;
+                    doc.Save(file);
+                }
+                catch (Exception ex)
+                {
+                    WriteTextLog(ex.ToString());
                     return false;
                 }
                 FrameworkInfomation.CurrSysVersion = FrameworkInfomation.NewSysVersion;

@@ -11,6 +11,7 @@ namespace LorleRix.Model
         public const string BI_NAME = "BINAME";
         public const string HL = "HL";
         public const string SBYM = "SB_YM";
+        public const string HLBZ = "HLBZ";
     }
 
     /// <summary>

@@ -255,6 +255,8 @@ namespace LorleRix.ViewModel
                         where.Add(ExchangeRateTable.HL, Compile.Rate);
                         where.Add(HealthCarecodeMasterrateTable.HLCODE_ID, Compile.Hlcode_ID);
                         where.Add(ExchangeRateTable.SBYM, Compile.Sbym);
+                        // the rate's currency (the logic's duplicate check and insert read HLBZ)
+                        where.Add(ExchangeRateTable.HLBZ, Compile.BiCode);
 
                         ExchangeRateDataLogic _logic = new ExchangeRateDataLogic();
 

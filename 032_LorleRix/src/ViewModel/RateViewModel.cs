@@ -642,15 +642,15 @@ namespace LorleRix.ViewModel
                 // the code is missing, and the catch only logs.
                 string biValue = _DataOperate.Query(string.Format("select * from bicode where bicode = '{0}'", model.BiCode.Replace("'", "''"))).Tables[0].Rows[0][0].ToString();
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
-                parameters.Add("BiCode", model.BiCode);
-                // The keys and values cross over. RateTime receives the bicode lookup value, and
-                // BiName receives the month in "yyyyMM" form, taken from the date text with '-'
+                // The keys are the rate table's columns, as 033's SelectionActions reads them: HLBZ receives the
+                // bicode lookup value, and SB_YM the month in "yyyyMM" form, taken from the date text with '-'
                 // removed. For example, "2019-03-05" gives "201903". This assumes the date text
                 // has at least 6 digits.
-                parameters.Add("RateTime", biValue);
+                parameters.Add("BICODE", model.BiCode);
+                parameters.Add("HLBZ", biValue);
                 parameters.Add("HL", model.Rate);
-                parameters.Add("hlcode_ID", Guid.NewGuid().ToString());
-                parameters.Add("BiName", model.RateTime.Replace("-", "").Substring(0, 6));
+                parameters.Add("HLCODE_ID", Guid.NewGuid().ToString());
+                parameters.Add("SB_YM", model.RateTime.Replace("-", "").Substring(0, 6));
                 Task.Factory.StartNew(() =>
                 {
                     //显示导入进度
@@ -735,7 +735,7 @@ namespace LorleRix.ViewModel
                 {
                     // The row is deleted by hlcode_ID, and the list is reloaded only when at least
                     // one row was removed.
-                    var count = _DataOperate.Delete("hlcode", new System.Tuple<string, QueryCondition, object>[] { new System.Tuple<string, QueryCondition, object>("hlcode_ID", QueryCondition.Equal, model.hlcode_ID) });
+                    var count = _DataOperate.Delete("REXRMO_TR_HL_CODE", new System.Tuple<string, QueryCondition, object>[] { new System.Tuple<string, QueryCondition, object>("hlcode_ID", QueryCondition.Equal, model.hlcode_ID) });
                     if (count > 0)
                     {
                         QueryRateMaintainFuntion();

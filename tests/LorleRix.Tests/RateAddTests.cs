@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Entities;
+using Entities.ExchangeRateEntities;
+using ETRIMP_Common;
+using EvmeBex;
+using LorleRix.Model;
+using LorleRix.ViewModel;
+using PrisaTia;
+using Xunit;
+
+namespace LorleRix.Tests
+{
+    // The add-rate dialog's save (CompileViewModel.CompileSave -> 033 ExchangeRateDataLogic.SelectionActions) on a
+    // temporary local SQLite database with the tables of 033's ExchangeRateMaintain.sql; the maintenance list reads
+    // the saved rate back. (The list's delete asks first through a WPF message box, which Mono cannot show.)
+    public class RateAddTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public RateAddTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "lorlerix-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "lorlerix-test" };
+            DataOperate db = new DataOperate();
+            foreach (string sql in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExchangeRateMaintain.sql")).Split(';'))
+            {
+                if (sql.Contains("create")) db.ExecuteSql(sql.Substring(sql.IndexOf("create")));
+            }
+            db.ExecuteSql("create table v_acmcode (bicode text, biname text)");
+            db.ExecuteSql("insert into v_acmcode values ('USD', '美元')");
+            // the login code the dialog saves under, and its supervision centre
+            db.ExecuteSql("insert into REXR_VIEW_HLCENTERID values ('C01', '1', 'A1_01_A_0028')");
+        }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void AddedRateIsStoredAndListed()
+        {
+            CompileViewModel vm = new CompileViewModel();
+            vm.Compile = new CompileEntity { BiCode = "USD", Sbym = "202405", Rate = 7.1m };
+
+            vm.CompileSave.Execute(null);
+
+            Assert.Equal("", vm.ErrText);
+            List<HlCodeEntity> rows = new ExchangeRateDataLogic().QueryHlCodeInfo<HlCodeEntity>("hlcode", "1=1");
+            HlCodeEntity usd = Assert.Single(rows);
+            Assert.Equal("美元", usd.biname);
+            Assert.Equal("202405", usd.sb_ym);
+            Assert.Equal(7.1m, usd.hl);
+        }
+    }
+}
