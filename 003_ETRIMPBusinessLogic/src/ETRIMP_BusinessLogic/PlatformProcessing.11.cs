@@ -350,7 +350,8 @@ namespace ETRIMP_BusinessLogic
                         {
                             var attributes = xe.Attributes.Cast<XmlAttribute>().ToDictionary(m => m.Name, m => m.Value);
 
-                            if (xe.SelectSingleNode(languageName) != null)
+                            // no language asked (the department dialog passes ""): an empty XPath would throw
+                            if (!string.IsNullOrEmpty(languageName) && xe.SelectSingleNode(languageName) != null)
                             {
                                 XmlNode xmlNode = xe.SelectSingleNode(languageName);
                                 if (xmlNode != null)

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace System.Windows
 {
-    public class Window
+    public class Window : FrameworkElement
     {
         /// <summary>The dialog's result (the date dialog's view model, DateOfDeclarationViewModel, sets it on OK).</summary>
         public bool? DialogResult { get; set; }
