@@ -44,16 +44,19 @@ namespace SyneTia
             this.DispatcherUnhandledException += new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(App_DispatcherUnhandledException);
 
             //进行简化版商贸企业的判断(生产企业)
-            string enterpriseType = SimplifyMergeTax.IsManufacturingOrForeignTrade("");
-            if (enterpriseType == "MANUFACTURING")
+            string enterpriseType;
+            // guard: the query's text ("ceshi2") is no SQL the local SQLite database runs; its error is taken as "no type found" ("")
+            try { enterpriseType = SimplifyMergeTax.IsManufacturingOrForeignTrade(""); } catch (Exception) { enterpriseType = ""; }
+            // SimplifyMergeTax answers "true" for a manufacturing and "false" for a foreign-trade enterprise
+            if (enterpriseType == "true")
             {
                 // Only the two recognised type strings change the version type; any other result,
                 // including empty, leaves CurrentSBVersionType at its prior value.
-                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.BelongToJJSimpleDeclareVersion;
+                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.Manufacturing;
             }
-            else if (enterpriseType == "FOREIGN_TRADE")
+            else if (enterpriseType == "false")
             {
-                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.BelongToAccountVersion;
+                GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
             }
 
             //启动一个线程加载商品编码信息

@@ -28,5 +28,12 @@ namespace SyneTia
             // button is not pressed. Clicks that child buttons already handle never reach here.
             this.DragMove();
         }
+
+        /// <summary>导入类型: the chosen item goes to the view model's SelectionChangedCommand (it takes the item itself)</summary>
+        private void comboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (comboBox.SelectedItem != null)
+                ((ViewModel.DataImportViewModel)DataContext).SelectionChangedCommand.Execute(comboBox.SelectedItem);
+        }
     }
 }

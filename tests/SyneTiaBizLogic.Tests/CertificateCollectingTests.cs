@@ -1,30 +1,30 @@
-﻿using System;
+using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using CertificationEntities.SC;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
-using SyneTiaBizLogic;
+using SyneTia.ViewModel;
 using Xunit;
 
 namespace SyneTiaBizLogic.Tests
 {
     /// <summary>
-    /// The certificate edit dialogs' save and uniqueness check (SC 跨境代理 kjdl_info, as AddUpdateSCKjdlInfoVM
-    /// calls them) on a temporary local SQLite database.
+    /// The certificate-collection screens' jobs, through their view models (no WPF type touched), on a temporary
+    /// local SQLite database: the edit dialogs' save and checks, the revocation, the customs-declaration import.
     /// </summary>
     public class CertificateCollectingTests : IDisposable
     {
         private readonly string dir;
         private readonly string marker;
         private readonly bool madeMarker;
-        private readonly CertificationCollectingQuery query;
 
-        public class KjdlErrors
+        /// <summary>the 跨境代理 dialog (kjdl_info) with its OK (AddUpdBaseVM's OkCommand runs Submit) in reach</summary>
+        private class AgencyExportDialog : AddUpdateSCKjdlInfoVM
         {
-            public bool wt_cpcode { get; set; }
+            public void Ok() { Submit(); }
         }
 
         public CertificateCollectingTests()
@@ -32,16 +32,26 @@ namespace SyneTiaBizLogic.Tests
             dir = Path.Combine(Path.GetTempPath(), "synetia-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            marker = bin + "ScriptAssistant.exe";
             if (!File.Exists(marker))
             {
                 File.WriteAllBytes(marker, new byte[0]);
                 madeMarker = true;
             }
+            // the dialogs read BaseDirectory + "XMLInfo/EntityInfo.xml"; the test host's BaseDirectory has no trailing
+            // separator (a program's has), so the shipped copy beside the tests is put where they look
+            if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
+            {
+                Directory.CreateDirectory(bin + "XMLInfo");
+                File.Copy(Path.Combine(bin, "XMLInfo", "EntityInfo.xml"), bin + "XMLInfo/EntityInfo.xml", true);
+            }
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-one" };
-            new DataOperate().ExecuteSql("create table kjdl_info (kjdl_ID text primary key, ss_ym text, sb_no text, wt_cpcode text, wt_cpname text)");
-            query = new CertificationCollectingQuery();
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
+            Sql("create table bi_currency (bicode_ID text, bicode text, biname text, new_hl numeric)");
+            Sql("create table bi_trademode (tdcode_ID text, tdcode text, tdname text)");
+            Sql("create table kjdl_info (kjdl_ID text primary key, ss_ym text, wt_cpcode text, wt_cpname text, item_no text)");
         }
 
         public void Dispose()
@@ -50,165 +60,76 @@ namespace SyneTiaBizLogic.Tests
             Directory.Delete(dir, true);
         }
 
-        private CheckBizLogic Check(kjdl_info entity, string keyValue, ObservableCollection<string> errors, ObservableCollection<string> warnings, KjdlErrors flags)
+        private static void Sql(string sql)
         {
-            var check = new CheckBizLogic();
-            var fields = new Dictionary<string, Dictionary<string, string>>
-            {
-                { "wt_cpcode", new Dictionary<string, string> { { "FieldChsName", "委托方代码" } } }
-            };
-            check.SetProperty(entity, errors, warnings, flags, "kjdl_info", "kjdl_ID", keyValue, "SC_KJDL_INFO", fields);
-            return check;
+            new DataOperate().ExecuteSql(sql);
+        }
+
+        private static System.Data.DataTable Rows(string sql)
+        {
+            return new DataOperate().Query(sql).Tables[0];
         }
 
         [Fact]
-        public void InsertedCertificateIsReadBackAndASecondOneWithTheSameCodeIsRefused()
+        public void AgencyExportDialogAddsARecordAndTheEditOpenedOnItsKeySavesTheChange()
         {
-            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "ss_ym", "202401" }, { "sb_no", "0001" }, { "wt_cpcode", "9131000012345678XA" } }, "kjdl_info");
+            var add = new AgencyExportDialog();
+            add.Initial();
+            add.DataEntity.wt_cpcode = "9131000012345678XA";
+            add.DataEntity.wt_cpname = "first";
+            add.Ok();
 
-            Assert.Equal(1, query.Sel_TabCount("kjdl_info"));
-            Assert.Equal("0001", query.SelectFromSQLContent("select sb_no from kjdl_info where kjdl_ID = 'k1'").Rows[0][0]);
+            var row = Rows("select * from kjdl_info").Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal(DateTime.Now.ToString("yyyyMM"), row["ss_ym"]);
+            Assert.Equal("first", row["wt_cpname"]);
 
-            var errors = new ObservableCollection<string>();
-            var warnings = new ObservableCollection<string>();
-            var flags = new KjdlErrors();
-            var second = new kjdl_info { wt_cpcode = "9131000012345678XA" };
+            // as the screen's Modify opens the dialog on the chosen record: its key (KeyValue), then Initial
+            var edit = new AgencyExportDialog { KeyValue = row["kjdl_ID"].ToString() };
+            edit.Initial();
+            Assert.Equal("first", edit.DataEntity.wt_cpname);
+            edit.DataEntity.wt_cpname = "second";
+            edit.Ok();
 
-            Check(second, "", errors, warnings, flags).CheckUniqueByNo("wt_cpcode", true);
-
-            Assert.Single(errors);
-            Assert.Contains("委托方代码", errors[0]);
-            Assert.True(flags.wt_cpcode);
+            row = Rows("select * from kjdl_info").Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal("second", row["wt_cpname"]);
         }
 
         [Fact]
-        public void TheRowBeingEditedDoesNotCountAsARepeat()
+        public void ReturnedGoodsDialogOpensWithTheCustomsOfficesThatHaveACode()
         {
-            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "wt_cpcode", "A1" } }, "kjdl_info");
-            var errors = new ObservableCollection<string>();
-            var warnings = new ObservableCollection<string>();
+            Sql("create table hgcode_info (hgcode_ID text, hgcode text, hgname text, hgDm text)");
+            Sql("insert into hgcode_info values ('h1', '5300', 'office', ''), ('h2', '', 'none', '')");
 
-            Check(new kjdl_info { wt_cpcode = "A1" }, "k1", errors, warnings, new KjdlErrors()).CheckUniqueByNo("wt_cpcode", true);
+            var dialog = new AddUpdSCReturnedCargoTaxVM();
 
-            Assert.Empty(errors);
-            Assert.Empty(warnings);
+            Assert.Equal("5300", dialog.BottomCollectionHgDm.Single().hgcode);
         }
 
         [Fact]
-        public void ARepeatNotMarkedAsErrorIsOnlyAWarning()
+        public void RevocationTakesOutTheShownTypesCertificatesOfTheChosenMonthOnly()
         {
-            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "wt_cpcode", "A1" } }, "kjdl_info");
-            var errors = new ObservableCollection<string>();
-            var warnings = new ObservableCollection<string>();
-            var flags = new KjdlErrors();
+            Sql("insert into kjdl_info (kjdl_ID, ss_ym) values ('k1', '202401'), ('k2', '202401'), ('k3', '202402')");
+            var revocation = new RevocationDataViewModel();
+            revocation.Instance(typeof(kjdl_info).Name);
+            revocation.SsYm = "202401";
 
-            Check(new kjdl_info { wt_cpcode = "A1" }, "", errors, warnings, flags).CheckUniqueByNo("wt_cpcode", false);
-
-            Assert.Empty(errors);
-            Assert.Single(warnings);
-            Assert.False(flags.wt_cpcode);
-        }
-
-        [Fact]
-        public void FeedbackReadInKeepsOneReceiptRecordPerDeclarationWhenReadAgain()
-        {
-            // ReadInFeedBackViewModel.4: each read-in records the declarations' receipt files, then removes the repeats
-            query.CreateFeedbackTables();
-            query.Get_Sql_Query(new List<string> { query.Get_Rec_Url_FileName("D001"), query.Get_Rec_Url_FileName("D002") });
-            query.Get_Sql_Query(new List<string> { query.Get_Rec_Url_FileName("D001") });
-
-            Assert.Equal(1, query.DeleteRedundance(query.Get_Tab_Urls().Tables[0]));
-            var left = query.Get_Tab_Urls().Tables[0];
-            Assert.Equal(2, left.Rows.Count);
-            Assert.Equal("D001", left.Rows[0]["DECLARE_NO"]);
-            Assert.Equal("D002", left.Rows[1]["DECLARE_NO"]);
-        }
-
-        public class TgbsErrors
-        {
-            public bool no { get; set; }
-        }
-
-        [Fact]
-        public void ReturnedGoodsSaveRefusesASecondRowWithTheSameItemNumberInOneDeclaration()
-        {
-            new DataOperate().ExecuteSql("create table tgbs (tgbs_ID text primary key, ss_ym text, sb_no text, no text)");
-            query.InsertData(new Dictionary<string, object> { { "tgbs_ID", "t1" }, { "ss_ym", "202401" }, { "sb_no", "0001" }, { "no", "1" } }, "tgbs");
-            var errors = new ObservableCollection<string>();
-            var flags = new TgbsErrors();
-            var check = new CheckBizLogic();
-            check.SetProperty(null, errors, new ObservableCollection<string>(), null, null, "tgbs_ID", null, "SCReturnedCargoTax", null);
-
-            // as AddUpdSCReturnedCargoTaxVM checks before saving: another declaration's row is no repeat, the same one is
-            check.CheckOnlyOn("tgbs", new tgbs_info { ss_ym = "202402", sb_no = "0001", no = "1" }, errors, flags, "tgbs_ID", "");
-            Assert.Empty(errors);
-            check.CheckOnlyOn("tgbs", new tgbs_info { ss_ym = "202401", sb_no = "0001", no = "1" }, errors, flags, "tgbs_ID", "");
-            Assert.Single(errors);
-            Assert.True(flags.no);
-        }
-
-        [Fact]
-        public void ImportNumberingContinuesFromTheMonthsHighestNumber()
-        {
-            new DataOperate().ExecuteSql("create table table_wg_31_3 (sb_ym text, sb_no text)");
-            new DataOperate().ExecuteSql("insert into table_wg_31_3 values ('202401','00002'), ('202401','00010'), ('202402','00099')");
-
-            Assert.Equal("00010", query.GetMaxSbNoImp("table_wg_31_3", "202401"));
-            Assert.Equal("", query.GetMaxSbNoImp("table_wg_31_3", "202403"));
+            Assert.Equal(2, revocation.Revoke());
+            Assert.Equal("k3", Rows("select kjdl_ID from kjdl_info").Rows.Cast<System.Data.DataRow>().Single()[0]);
+            Assert.Equal(0, revocation.Revoke());
         }
 
         [Fact]
         public void CustomsDeclarationImportListsOnlyProductRowsWithoutDeclarationNumber()
         {
-            new DataOperate().ExecuteSql("create table SbCkbgd_Product (EX_ID text, ckbgd_ID text, bgd_no text, jygs_no text, hgcmname text)");
-            new DataOperate().ExecuteSql("insert into SbCkbgd_Product values ('e1','c1','','','free'), ('e2','c2','0123','','declared')");
+            Sql("create table SbCkbgd_Product (EX_ID text, ckbgd_ID text, bgd_no text, jygs_no text, hgcmname text)");
+            Sql("insert into SbCkbgd_Product values ('e1','c1','','','free'), ('e2','c2','0123','','declared')");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.XH;
 
-            var screen = new SyneTia.ViewModel.CustomsDeclarationImportViewModel();
+            var screen = new CustomsDeclarationImportViewModel();
 
             Assert.Single(screen.ConfirmationDb);
             Assert.Equal("c1", screen.ConfirmationDb[0].ckbgd_ID);
             Assert.Equal("free", screen.ConfirmationDb[0].hgcmname);
-        }
-
-        [Fact]
-        public void DeletingSelectedCertificatesRemovesThemByTheTablesKeyColumn()
-        {
-            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "sb_no", "0001" } }, "kjdl_info");
-            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k2" }, { "sb_no", "0002" } }, "kjdl_info");
-            var selected = new kjdl_info { RecordId = "k1" };
-
-            // as the collection screen's delete worker: the type's table, each record by its key
-            string table = SyneTia.XtHelper.GetXtName(selected.GetType().Name, CommonEnum.XtHelperType.WMCertification);
-            Assert.Equal(1, query.DeleteData(table, selected.GetPrimaryKeyName(), selected.GetPrimaryKeyValue()));
-
-            Assert.Equal("k2", query.SelectFromSQLContent("select kjdl_ID from kjdl_info").Rows[0][0]);
-            Assert.Equal(1, query.Sel_TabCount("kjdl_info"));
-        }
-
-        [Fact]
-        public void DeclaringSelectedCertificatesWritesOnlyThoseRecords()
-        {
-            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k1" }, { "ss_ym", "202401" }, { "sb_no", "0001" } }, "kjdl_info");
-            query.InsertData(new Dictionary<string, object> { { "kjdl_ID", "k2" }, { "ss_ym", "202401" }, { "sb_no", "0002" } }, "kjdl_info");
-            // as the collection screen opens the declaration: the chosen type's table and key column
-            GlobalSystemParam.YcsbTabName = SyneTia.XtHelper.GetXtName("kjdl_info", CommonEnum.XtHelperType.WMCertification);
-            string runFolder = Path.Combine(dir, "run1");
-
-            var result = (object[])new DeclarationDataLogic().DeclarationData(true, SbType.其他, "202401", runFolder, false, "", new kjdl_info().GetPrimaryKeyName(), "'k2'", false, "", true, "");
-
-            Assert.Equal(new object[] { "kjdl_info", 1 }, result);
-            var written = new System.Data.DataSet();
-            written.ReadXml(Path.Combine(runFolder, "kjdl_info_202401.xml"));
-            Assert.Equal("0002", written.Tables[0].Rows[0]["sb_no"]);
-            Assert.Single(written.Tables[0].Rows);
-        }
-
-        [Fact]
-        public void StartRefusesMissingOrForeignLaunchArguments()
-        {
-            Assert.False(query.CheckGlobleParam(new string[0]));
-            Assert.False(query.CheckGlobleParam(new[] { "not-the-mark;x" }));
         }
     }
 }

@@ -34,10 +34,16 @@ namespace SyneTiaBizLogic
         /// </summary>
         public List<T> QueryData<T>(string sql)
         {
+            string text = sql.Trim();
+            if (text.StartsWith("select", StringComparison.OrdinalIgnoreCase))
+                return dataOperate.QueryData<T>(text).ToList();
+            // the returned-goods dialogs hand a condition on the code table of T (" where hgcode!=''", "total < 300")
+            if (text.StartsWith("where ", StringComparison.OrdinalIgnoreCase))
+                return dataOperate.QueryData<T>("select * from " + typeof(T).Name + " " + text).ToList();
+            if (text.IndexOfAny(new[] { ' ', '<', '>', '=' }) >= 0)
+                return dataOperate.QueryData<T>("select * from " + typeof(T).Name + " where " + text).ToList();
             // the edit dialogs hand a code table's name (bi_currency, bi_trademode): all its rows
-            if (!sql.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase))
-                return dataOperate.Query<T>(sql.Trim()).ToList();
-            return dataOperate.QueryData<T>(sql).ToList();
+            return dataOperate.Query<T>(text).ToList();
         }
 
         /// <summary>

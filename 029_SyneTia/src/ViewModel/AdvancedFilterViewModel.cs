@@ -44,14 +44,17 @@ namespace SyneTia.ViewModel
             set { _filterValue = value; RaisePropertyChanged("FilterValue"); }
         }
 
-        /// <summary>条件块可被移除</summary>
+        /// <summary>条件块可被移除: the screen's chips stand in its own window, so the dialog shows (and hands back) copies</summary>
         public void InitFilterItems()
         {
-            foreach (ListBoxItemClickWPF item in ListBoxItems)
+            ListBoxItems = new ObservableCollection<ListBoxItemClickWPF>(ListBoxItems.Select(chip =>
             {
-                item.RemoveClick -= RemoveItem;
+                ListBoxItemClickWPF item = new ListBoxItemClickWPF();
+                item.FieldName = chip.FieldName;
+                item.ShowText = chip.ItemShowText;
                 item.RemoveClick += RemoveItem;
-            }
+                return item;
+            }));
         }
 
         private void RemoveItem(object sender, System.EventArgs e, ListBoxItemClickWPF item)

@@ -65,12 +65,12 @@ namespace SyneTia.ViewModel
         {
             // If the system type is neither of these, both form lists stay collapsed through their
             // field defaults.
-            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.CaiLiaoIsMaterials)
+            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade)
             {
                 ScVisibility = Visibility.Collapsed;
                 WmVisibility = Visibility.Visible;
             }
-            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ZuZhiPoto)
+            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Manufacturing)
             {
                 WmVisibility = Visibility.Collapsed;
                 ScVisibility = Visibility.Visible;
@@ -221,11 +221,11 @@ namespace SyneTia.ViewModel
         {
             // Follows the same branching as the constructor, so only the list that was made
             // visible is resolved here.
-            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.CaiLiaoIsMaterials)
+            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade)
             {
                 OpenWmTable(e);
             }
-            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ZuZhiPoto)
+            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Manufacturing)
             {
                 OpenScTable(e);
             }

@@ -209,7 +209,7 @@ namespace SyneTia.ViewModel
 
             // Approval-system entity types are matched first, with their own template per type;
             // the other branch covers all other versions.
-            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.电子审批)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.ForeignTrade)
             {
                 //当前实体类型
                 t = AsEntity.GetType().Name;
@@ -330,11 +330,11 @@ namespace SyneTia.ViewModel
 
             switch (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType)
             {
-                case ETRIMP_Common.CommonEnum.DeclareSystemType.电子审批:
+                case ETRIMP_Common.CommonEnum.DeclareSystemType.ForeignTrade:
                     // The total record count comes back through the out parameter for paging.
                     pageResult.C7ZiVKFNoC = QueryWMCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
-                case ETRIMP_Common.CommonEnum.DeclareSystemType.单一窗口:
+                case ETRIMP_Common.CommonEnum.DeclareSystemType.Manufacturing:
                     pageResult.C7ZiVKFNoC = QuerySCCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
                     break;
                 default:

@@ -38,7 +38,7 @@
 					// A non-empty SelectedDC wins over SelectItem. With several entries, only the
 					// first one the dictionary yields is edited, and that order is not a sort
 					// order.
-					if (SelectItem != null || SelectedDC.Count != 0)
+					if (!_addNew && (SelectItem != null || SelectedDC.Count != 0))
 					{
 						if (SelectedDC.Any())
 						{
@@ -64,11 +64,12 @@
 								// The hard cast assumes the selected record has the same type that
 								// AsEntity names. A mismatch throws InvalidCastException, which
 								// the catch below reports through DoError, and no dialog opens.
-								AddUpdSCReturnedCargoTaxViewModel.LastKeyValue = ((CertificationEntities.SC.tgbs_info)dataInfo).GetPrimaryKeyValue();
+								AddUpdSCReturnedCargoTaxViewModel.KeyValue = ((CertificationEntities.SC.tgbs_info)dataInfo).GetPrimaryKeyValue();
 							}
 
-							// LastKeyValue is set before Init, so Init can load that record. With
-							// no selection it stays unset and Init runs without a key.
+							// KeyValue (the key the dialogs' Initial and the screen's RefreshCollection read to edit a
+							// record) is set before Init, so Init loads that record. With no selection it stays unset
+							// and Init starts a new one.
 							AddUpdSCReturnedCargoTaxViewModel.Initial();
 							AddUpdSCReturnedCargoTaxViewModel.ThisWin = ReturnedCargoTaxWin;
 							// Owner is whichever open window is named
@@ -81,7 +82,7 @@
 							ReturnedCargoTaxWin.ShowDialog();
 
 							break;
-						case "wmhstgbs_info":
+						case "ReturnShipmentBackTaxesCertificateEntity":
 							var WMReturnedCargoTaxWin = new ModifyOrAddWMReturnedCargoTax();
 
 							// This dialog creates its own view model, which is cast here. The
@@ -91,7 +92,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdReturnedCargoTaxForZzViewModel.LastKeyValue = ((CertificationEntities.WM.ReturnShipmentBackTaxesCertificateEntity)dataInfo).GetPrimaryKeyValue();
+								AddUpdReturnedCargoTaxForZzViewModel.KeyValue = ((CertificationEntities.WM.ReturnShipmentBackTaxesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdReturnedCargoTaxForZzViewModel.Initial();
@@ -110,7 +111,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdWtckInfoViewModel.LastKeyValue = ((CertificationEntities.SC.wtck_info)dataInfo).GetPrimaryKeyValue();
+								AddUpdWtckInfoViewModel.KeyValue = ((CertificationEntities.SC.wtck_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdWtckInfoViewModel.Initial();
@@ -127,7 +128,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdKjdlInfoViewModel.LastKeyValue = ((CertificationEntities.SC.kjdl_info)dataInfo).GetPrimaryKeyValue();
+								AddUpdKjdlInfoViewModel.KeyValue = ((CertificationEntities.SC.kjdl_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdKjdlInfoViewModel.Initial();
@@ -135,7 +136,7 @@
 							AgencyExportCargoWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							AgencyExportCargoWin.ShowDialog();
 							break;
-						case "lljgmszm_info":
+						case "ckts_sb_wmqyjljgmymszmsqb":
 							var MaterialsProcessingWin = new ModifyOrAddSCMaterialsProcessing();
 
 							var AddUpdlljgmszmViewModel = new AddUpdatelljgmszmVM();
@@ -144,7 +145,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmszmViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_wmqyjljgmymszmsqb)dataInfo).GetPrimaryKeyValue();
+								AddUpdlljgmszmViewModel.KeyValue = ((CertificationEntities.SC.ckts_sb_wmqyjljgmymszmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdlljgmszmViewModel.Initial();
@@ -152,7 +153,7 @@
 							MaterialsProcessingWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							MaterialsProcessingWin.ShowDialog();
 							break;
-						case "lljgmszmshxf_info":
+						case "ckts_sb_lljgmymshxzmsqb":
 							var MaterialsProcessingVerificationWin = new ModifyOrAddSCMaterialsProcessingVerification();
 
 							var AddUpdlljgmshxViewModel = new AddUpdatelljgmshxVM();
@@ -161,7 +162,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmshxViewModel.LastKeyValue = ((CertificationEntities.SC.ckts_sb_lljgmymshxzmsqb)dataInfo).GetPrimaryKeyValue();
+								AddUpdlljgmshxViewModel.KeyValue = ((CertificationEntities.SC.ckts_sb_lljgmymshxzmsqb)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdlljgmshxViewModel.Initial();
@@ -169,14 +170,14 @@
 							MaterialsProcessingVerificationWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							MaterialsProcessingVerificationWin.ShowDialog();
 							break;
-						case "jckcsszm_info":
+						case "ExportGoodsToDomesticSalesCertificateEntity":
 							var ExportCargoToDomesticWin = new ModifyOrAddWMExportCargoToDomestic();
 
 							var AddUpdCkznxInfoViewModel = (AddUpdCkznxInfoVM)ExportCargoToDomesticWin.DataContext;
 
 							if (dataInfo != null)
 							{
-								AddUpdCkznxInfoViewModel.LastKeyValue = ((CertificationEntities.WM.ExportGoodsToDomesticSalesCertificateEntity)dataInfo).GetPrimaryKeyValue();
+								AddUpdCkznxInfoViewModel.KeyValue = ((CertificationEntities.WM.ExportGoodsToDomesticSalesCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdCkznxInfoViewModel.Initial();
@@ -184,7 +185,7 @@
 							ExportCargoToDomesticWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExportCargoToDomesticWin.ShowDialog();
 							break;
-						case "wmckh_info":
+						case "DelegateExportCertificateEntity":
 							// This window class is reused from kjdl_info, but with a different
 							// view model, so the same form serves both kinds.
 							var DelegateExportCargoWin = new ModifyOrAddSCAgencyExportCargo();
@@ -197,7 +198,7 @@
 							{
 								// Here the cast is to a WM entity, not an SC one, even though the
 								// window is the SC agency export form.
-								AddUpdateExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.DelegateExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
+								AddUpdateExportCertificateViewModel.KeyValue = ((CertificationEntities.WM.DelegateExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateExportCertificateViewModel.Initial();
@@ -207,7 +208,7 @@
 							AddUpdateExportCertificateViewModel.ThisWin = DelegateExportCargoWin;
 							DelegateExportCargoWin.ShowDialog();
 							break;
-						case "lljgmszmfw_info":
+						case "ProcessingOfMaterialsExemptionCertificateEntity":
 							// This is the same window class as lljgmszm_info, paired with the
 							// exemption certificate view model.
 							var ExemptionCertificateWin = new ModifyOrAddSCMaterialsProcessing();
@@ -218,7 +219,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdlljgmszmoftvViewModel.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity)dataInfo).GetPrimaryKeyValue();
+								AddUpdlljgmszmoftvViewModel.KeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdlljgmszmoftvViewModel.Initial();
@@ -226,7 +227,7 @@
 							ExemptionCertificateWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(current => current.Name == "CertificationColloectingWindow");
 							ExemptionCertificateWin.ShowDialog();
 							break;
-						case "lljgmszmfwslqb_info":
+						case "ProcessingOfMaterialsExemptionCertificateToWriteOffEntity":
 							// This is the same window class as lljgmszmshxf_info, paired with the
 							// write-off view model.
 							var ExemptionWriteOffWin = new ModifyOrAddSCMaterialsProcessingVerification();
@@ -237,7 +238,7 @@
 
 							if (dataInfo != null)
 							{
-								proExemCert.LastKeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)dataInfo).GetPrimaryKeyValue();
+								proExemCert.KeyValue = ((CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateToWriteOffEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							proExemCert.Initial();
@@ -246,7 +247,7 @@
 							ExemptionWriteOffWin.ShowDialog();
 
 							break;
-						case "jywtckzmsqb_info":
+						case "EntrustExportCertificateEntity":
 							// This is the same window class as wtck_info, paired with the entrust
 							// certificate view model.
 							var EntrustExportCargoWin = new ModifyOrAddSCAuthorizeExportCargo();
@@ -257,7 +258,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateEntrustExportCertificateViewModel.LastKeyValue = ((CertificationEntities.WM.EntrustExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
+								AddUpdateEntrustExportCertificateViewModel.KeyValue = ((CertificationEntities.WM.EntrustExportCertificateEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateEntrustExportCertificateViewModel.Initial();
@@ -274,7 +275,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateJyhxInfoViewModel.LastKeyValue = ((CertificationEntities.SC.jyhx_info)dataInfo).GetPrimaryKeyValue();
+								AddUpdateJyhxInfoViewModel.KeyValue = ((CertificationEntities.SC.jyhx_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateJyhxInfoViewModel.Initial();
@@ -292,7 +293,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateZyjyInfoSCViewModel.LastKeyValue = ((CertificationEntities.SC.zyjy_info)dataInfo).GetPrimaryKeyValue();
+								AddUpdateZyjyInfoSCViewModel.KeyValue = ((CertificationEntities.SC.zyjy_info)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateZyjyInfoSCViewModel.Initial();
@@ -301,7 +302,7 @@
 							ZyjyInfoSCWin.ShowDialog();
 
 							break;
-						case "jyhx_info_wm":
+						case "DeclarationOfTaxExemptionForExportCigarettesEntity":
 							// This is the same window class as jyhx_info. This case differs from
 							// it only in the WM entity and its view model.
 							var JyhxInfoWmWin = new ModifyOrAddSCCigaretteTaxFreeVerification();
@@ -312,7 +313,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateJyhxInfoWmViewModel.LastKeyValue = ((CertificationEntities.WM.DeclarationOfTaxExemptionForExportCigarettesEntity)dataInfo).GetPrimaryKeyValue();
+								AddUpdateJyhxInfoWmViewModel.KeyValue = ((CertificationEntities.WM.DeclarationOfTaxExemptionForExportCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateJyhxInfoWmViewModel.Initial();
@@ -321,7 +322,7 @@
 							JyhxInfoWmWin.ShowDialog();
 
 							break;
-						case "zyjygj_info":
+						case "DutyFreePurchaseCigarettesEntity":
 							// This is the same window class as zyjy_info, paired with the WM
 							// duty-free purchase view model.
 							var DutyFreepurchaseCigaretteWin = new ModifyOrAddWMDutyFreepurchaseCigarette();
@@ -332,7 +333,7 @@
 
 							if (dataInfo != null)
 							{
-								AddUpdateZyjyInfoViewModel.LastKeyValue = ((CertificationEntities.WM.DutyFreePurchaseCigarettesEntity)dataInfo).GetPrimaryKeyValue();
+								AddUpdateZyjyInfoViewModel.KeyValue = ((CertificationEntities.WM.DutyFreePurchaseCigarettesEntity)dataInfo).GetPrimaryKeyValue();
 							}
 
 							AddUpdateZyjyInfoViewModel.Initial();

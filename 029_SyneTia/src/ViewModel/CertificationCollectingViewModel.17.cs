@@ -18,8 +18,8 @@ namespace SyneTia.ViewModel
     {
         #region 打开内容界面
         /// <summary>
-        /// Switches the main window's content by type name and then runs act. Only
-        /// "CustomsDeclarationImport" is handled; any other name opens nothing but act still runs.
+        /// Opens a screen by type name and then runs act: "CustomsDeclarationImport" and the add item of
+        /// OpenCertificationBody are handled; any other name opens nothing but act still runs.
         /// </summary>
         public void OpenApplication(string collectionTypeEnum, Action act)
         {
@@ -36,6 +36,10 @@ namespace SyneTia.ViewModel
                 case "CustomsDeclarationImport":
                     func_CustomsDeclarationImport();
                     break;
+                case "CertificationBody#区域型#通关单表体#Certification":
+                    // 添加 (OpenCertificationBody): the chosen certificate type's edit dialog, on a new record
+                    AddCertification();
+                    break;
                 default:
                     break;
             }
@@ -44,12 +48,13 @@ namespace SyneTia.ViewModel
         }
         private void func_CustomsDeclarationImport()
         {
-            // The import view is created only when MainContent is empty, so an existing view and
-            // its state are never replaced.
+            // The import view is opened only while MainContent is empty.
             if (((ContentControl)Application.Current.MainWindow.FindName("MainContent")).Content == null)
             {
                 var contraolLibrary = new CustomsDeclarationImport();
-                ((ContentControl)Application.Current.MainWindow.FindName("MainContent")).Content = contraolLibrary;
+                // a window cannot be a ContentControl's content (WPF refuses it): shown as the screen's other windows are
+                contraolLibrary.Owner = Application.Current.MainWindow;
+                contraolLibrary.ShowDialog();
             }
         }
         #endregion

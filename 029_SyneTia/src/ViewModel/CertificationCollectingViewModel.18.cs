@@ -76,6 +76,23 @@ namespace SyneTia.ViewModel
             new WPF_Options().ShowDialog();
         }
 
+        /// <summary>set while AddCertification runs: Modify then opens its dialog on no record</summary>
+        private bool _addNew;
+
+        /// <summary>添加: the chosen certificate type's edit dialog (Modify's), with no record, whatever is selected</summary>
+        private void AddCertification()
+        {
+            _addNew = true;
+            try
+            {
+                Modify();
+            }
+            finally
+            {
+                _addNew = false;
+            }
+        }
+
         /// <summary>海关查询: the customs-declaration import screen in the shell</summary>
         private void OnCustoms()
         {

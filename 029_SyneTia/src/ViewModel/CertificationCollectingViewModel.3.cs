@@ -75,7 +75,7 @@ namespace SyneTia.ViewModel
             // every other system to kjdl_info, so AsEntity is never null after this point.
             if (AsEntity == null)
             {
-                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Domestic)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade)
                     AsEntity = new DelegateExportCertificateEntity();
                 else
                     AsEntity = new kjdl_info();
@@ -180,7 +180,7 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetAsEntity()
         {
-            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Domestic)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade)
             {
                 if (this.CertificationModel.CertificationType == CommonEnum.CertificationType.ProcessingOfMaterialsExemptionCertificate)
                 {
@@ -224,7 +224,7 @@ namespace SyneTia.ViewModel
                 }
                 return;
             }
-            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Custom)
+            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Manufacturing)
             {
                 if (CertificationModel.CertificationType == CommonEnum.CertificationType.WTCK)
                 {

@@ -131,7 +131,7 @@ namespace SyneTia.ViewModel
 
             // Only the WM edition uses the WM reader; every other edition reads through the SC
             // reader.
-            if( GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.WM )
+            if( GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade )
             {
                 shfkList = new ObservableCollection<dzydfk_info>( new CertificationCollectingBizLogic( ).ReadWMAuditingFeedbackDataList<dzydfk_info>( ) );
             }
@@ -165,7 +165,7 @@ namespace SyneTia.ViewModel
             // readers.
             new CertificationCollectingBizLogic( ).ExcutSCByCore( );
 
-            if( GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.WM )
+            if( GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade )
             {
                 shfkList = new ObservableCollection<dzydfk_info>( new CertificationCollectingBizLogic( ).ReadWMAuditingFeedbackDataListPrint<dzydfk_info>( ) );
             }

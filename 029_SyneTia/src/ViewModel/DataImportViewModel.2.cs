@@ -33,7 +33,7 @@ namespace SyneTia.ViewModel
             // each side builds its own set of entity classes.
             switch (GlobalSystemParam.CurrentSBVersionType)
             {
-                case DeclareSystemType.WM:
+                case DeclareSystemType.ForeignTrade:
                     switch (cob.ID)
                     {
                         case "ProcessingOfMaterialsExemptionCertificateEntity":
@@ -88,7 +88,7 @@ namespace SyneTia.ViewModel
                             break;
                     }
                     break;
-                case DeclareSystemType.SC:
+                case DeclareSystemType.Manufacturing:
                     switch (cob.ID)
                     {
                         case "ckts_sb_wmqyjljgmymszmsqb":
@@ -170,14 +170,14 @@ namespace SyneTia.ViewModel
                 }
             }
 
-            // There is nothing to import until a certificate type has been chosen and hrGq66UiUh
-            // holds a value.
+            // There is nothing to import until a certificate type has been chosen and a file
+            // (BrowseDataImportPathText, which the browse button sets) is given.
             if (AsEntity == null)
             {
                 return;
             }
 
-            if (string.IsNullOrEmpty(hrGq66UiUh))
+            if (string.IsNullOrEmpty(BrowseDataImportPathText))
             {
                 return;
             }
@@ -241,7 +241,7 @@ namespace SyneTia.ViewModel
                             Yb8qd6Of5Q = new Dictionary<string, string>();
                             switch (GlobalSystemParam.CurrentSBVersionType)
                             {
-                                case DeclareSystemType.WM:
+                                case DeclareSystemType.ForeignTrade:
                                     // The class name of AsEntity picks the generic DataImport
                                     // call. A new certificate type must be added both here and in
                                     // SelectionChanged, otherwise t5tq9t972M stays null.
@@ -275,7 +275,7 @@ namespace SyneTia.ViewModel
                                             break;
                                     }
                                     break;
-                                case DeclareSystemType.SC:
+                                case DeclareSystemType.Manufacturing:
                                     switch (AsEntity.GetType().Name)
                                     {
                                         case "ckts_sb_wmqyjljgmymszmsqb":

@@ -28,7 +28,7 @@ namespace SyneTia.ViewModel
         {
             // The entity chosen for import depends on both the system type and the runtime class
             // name of AsEntity. A name not listed here imports nothing and raises no error.
-            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.WM)
+            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ForeignTrade)
             {
                 switch (AsEntity.GetType().Name)
                 {
@@ -58,7 +58,7 @@ namespace SyneTia.ViewModel
                         break;
                 }
             }
-            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SC)
+            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Manufacturing)
             {
                 switch (AsEntity.GetType().Name)
                 {

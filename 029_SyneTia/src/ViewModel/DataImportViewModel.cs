@@ -37,7 +37,6 @@ namespace SyneTia.ViewModel
         // obfuscated fields the pieces use, typed as used (declared nowhere)
         private List<string> zcIqXdchXw;
         private BackgroundWorker RVkqPw2DLc;
-        private string hrGq66UiUh;
         private bool VBXUJktYR;
         private StringBuilder chvquv8UI2;
         private object t5tq9t972M;
