@@ -84,7 +84,7 @@ namespace Entities.MatchingDocuments
         private string xxjc;
 
         /// <summary>
-        /// Initializes a new instance of the NewMatchingFpModel class.
+        /// Initializes a new instance of the NewMatchingFpModelAAA class.
         /// </summary>
         public NewMatchingFpModel()
         {
@@ -201,7 +201,6 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.jhse = value;
-                // The notice name follows the field name, not Jhse.
                 this.NotifyPropertyChanged("Jhse");
             }
         }
@@ -318,7 +317,6 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.noTaxPice = value;
-                // The notice name follows the field, not NoTaxPice.
                 this.NotifyPropertyChanged("NoTaxPice");
             }
         }
@@ -336,7 +334,6 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.numbernumber = value;
-                // The notice name follows the field, not Numbernumber.
                 this.NotifyPropertyChanged("Numbernumber");
             }
         }
@@ -351,11 +348,11 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.xxjc = value;
-                // The notice name follows the field, not Xxjc.
                 this.NotifyPropertyChanged("Xxjc");
             }
         }
-    
+
+        // written for the build: the members the callers (035 matching, 003 PlatformProcessing) use beside the first commit's
         #region 调用方使用的列
         private object _BgdInfo;
         private string _FpDm;
