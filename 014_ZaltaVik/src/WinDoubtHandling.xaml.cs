@@ -19,6 +19,8 @@ namespace ZaltaVik
             // Loads the XAML and hooks up the header handler; the grid and its controls exist only
             // after this.
             this.InitializeComponent();
+            // its opener (DoubtfulPointInfoViewModel.ShowDoubtHandling) reads the view model back from here
+            DataContext = new ZaltaVik.ViewModel.WinDoubtHandingViewModel();
         }
 
         /// <summary>

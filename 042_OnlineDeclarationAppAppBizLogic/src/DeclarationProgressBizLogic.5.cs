@@ -302,7 +302,7 @@ namespace OnlineDeclarationAppAppBizLogic
 			DataOperate dataOperate = new DataOperate();
 			readid = "";
 			string querySql = Format(GetYcsblshInfo(item, readid, " and uid=''"), item, GlobalSystemParam.Cpcode);
-			ls_item = dataOperate.QueryData<YcsblshInfo>(querySql);
+			ls_item = dataOperate.DataTableToList<YcsblshInfo>(dataOperate.SqlQuery(querySql, GetYcsblshInfoValues(item, readid, GlobalSystemParam.Cpcode)).Tables[0]);
 			if (ls_item == null || ls_item.Count <= 0)//没有数据
 			{
 				sql = Insert_ycsb_YSB_Query(item.ywlx, item.GUID, item.sb_ym, item.tabType, item.tabName, item.sb_pc, item.shzt, item.shyy, item.filename, item.AddTime, item.uid, item.formatid);

@@ -82,23 +82,25 @@ namespace OnlineDeclarationAppAppBizLogic
                             // number; any further elements are ignored.
                             result = kzz["applyMessageID"].ToString();
 
-                            // Both statements go to the database in a single ExecuteSqlListBool
-                            // call, and its result becomes the return value.
+                            // Both statements go to the database in a single command (one
+                            // transaction, their values as parameters), and its result becomes the
+                            // return value.
                             List<String> sqlList = new List<String>();
-                            sqlList.Add(YCSBBusinessWebService.Instance.InsertYSB_YCLSHByPC(result, entity.pc));
+                            List<string> values = new List<string>();
+                            sqlList.Add(YCSBBusinessWebService.Instance.InsertYSB_YCLSHByPC(result, entity.pc, values));
 
                             // The debug build records sign-off completion directly instead of
                             // inserting the follow-up serial data.
                             if (GlobalSystemParam.CurrentSBVersionType != DeclareSystemType.NJCK_调试版)
                             {
-                                sqlList.Add(YCSBBusinessWebService.Instance.InsertYBDataLSHByPC(entity.ywId, entity.ywType));
+                                sqlList.Add(YCSBBusinessWebService.Instance.InsertYBDataLSHByPC(entity.ywId, entity.ywType, values));
                             }
                             else
                             {
-                                sqlList.Add(GetStartupMethodWebSingedFinishSql(entity.ywId));
+                                sqlList.Add(GetStartupMethodWebSingedFinishSql(entity.ywId, values));
                             }
 
-                            ret = dataOperationFunctions.ExecuteSqlListBool(sqlList);
+                            ret = dataOperate.SqlExecuteNonQuery(string.Join(";", sqlList), values.ToArray()) >= 0;
                             // The backup runs even when the SQL batch fails; its own errors are
                             // caught inside and never change the return value.
                             BackupSourceFile(filePath);
@@ -323,8 +325,7 @@ namespace OnlineDeclarationAppAppBizLogic
         {
             try
             {
-                string sql = UpdSbtzztSql(key);
-                return dataOperationFunctions.ExecuteSqlBool(sql);
+                return dataOperate.SqlExecuteNonQuery(UpdSbtzztSql, new[] { key }) >= 0;
             }
             catch (Exception ex)
             {
@@ -338,8 +339,7 @@ namespace OnlineDeclarationAppAppBizLogic
         {
             try
             {
-                string sql = UpdYcshlshShztSql(key, value);
-                return dataOperationFunctions.ExecuteSqlBool(sql);
+                return dataOperate.SqlExecuteNonQuery(UpdYcshlshShztSql, new[] { value, key }) >= 0;
             }
             catch (Exception ex)
             {

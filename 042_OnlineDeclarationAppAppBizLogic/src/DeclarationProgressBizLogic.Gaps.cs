@@ -1,7 +1,9 @@
 // Members and helpers the DeclarationProgressBizLogic pieces call but that stand nowhere in the
 // repository, written from their callers. The SQL texts here are the plainest ones their names and
-// callers imply (table and column names from the pieces' own SQL and YcsblshInfo); the callers hand
-// them on as whole statements, so values are quoted with the pieces' own escaping.
+// callers imply (table and column names from the pieces' own SQL and YcsblshInfo). Where a caller
+// hands a statement on whole (the .9 update pieces), values are quoted with the pieces' own escaping;
+// the single statements below take their values as positional parameters (008 DataOperate.SqlQuery /
+// SqlExecuteNonQuery).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,20 +63,32 @@ namespace OnlineDeclarationAppAppBizLogic
             return "update ycsblshInfo set SBZT='" + SQLSpecialCharHandle(sbzt) + "'";
         }
 
-        /// <summary>按流水号查询申报流水信息的语句（uid 条件由 Format 填入企业代码）</summary>
+        /// <summary>按流水号查询申报流水信息的语句（uid 条件由 Format 变为参数）; its values: GetYcsblshInfoValues</summary>
         private string GetYcsblshInfo(YcsblshInfo item, string readid, string condition)
         {
-            string sql = "select * from ycsblshInfo where GUID='" + SQLSpecialCharHandle(item.GUID) + "' and ywlx='" + SQLSpecialCharHandle(item.ywlx) + "'";
+            string sql = "select * from ycsblshInfo where GUID=? and ywlx=?";
             if (!string.IsNullOrEmpty(readid))
             {
-                sql += " and read_ym='" + SQLSpecialCharHandle(readid) + "'";
+                sql += " and read_ym=?";
             }
             return sql + condition;
         }
 
         private static string Format(string sql, YcsblshInfo item, string cpcode)
         {
-            return sql.Replace("uid=''", "uid='" + SQLSpecialCharHandle(cpcode) + "'");
+            return sql.Replace("uid=''", "uid=?");
+        }
+
+        /// <summary>The values of GetYcsblshInfo's statement after Format, in their order.</summary>
+        private static string[] GetYcsblshInfoValues(YcsblshInfo item, string readid, string cpcode)
+        {
+            List<string> values = new List<string> { item.GUID, item.ywlx };
+            if (!string.IsNullOrEmpty(readid))
+            {
+                values.Add(readid);
+            }
+            values.Add(cpcode);
+            return values.ToArray();
         }
 
         private static void AddWebCommQueryEntityProp(WebCommQueryEntity entity, string msgCode)
@@ -114,19 +128,17 @@ namespace OnlineDeclarationAppAppBizLogic
             return "insert into SBYDSJ(sbym) select distinct da from shyd_fk where da not in (select sbym from SBYDSJ)";
         }
 
-        private static string UpdSbtzztSql(string key)
-        {
-            return "update sbtz set zt='1' where id='" + SQLSpecialCharHandle(key) + "'";
-        }
+        /// <summary>(values: the key)</summary>
+        private const string UpdSbtzztSql = "update sbtz set zt='1' where id=?";
 
-        private static string UpdYcshlshShztSql(string key, string value)
-        {
-            return "update ycsblshInfo set shzt='" + SQLSpecialCharHandle(value) + "' where ycsblsh_ID='" + SQLSpecialCharHandle(key) + "'";
-        }
+        /// <summary>(values: the state, the key)</summary>
+        private const string UpdYcshlshShztSql = "update ycsblshInfo set shzt=? where ycsblsh_ID=?";
 
-        private static string GetStartupMethodWebSingedFinishSql(string ywId)
+        /// <summary>(its value is added to the statements' values)</summary>
+        private static string GetStartupMethodWebSingedFinishSql(string ywId, List<string> values)
         {
-            return "update YCSB_BKTGYDGL set ZLZT='1' where YCSBLSH_ID='" + SQLSpecialCharHandle(ywId) + "'";
+            values.Add(ywId);
+            return "update YCSB_BKTGYDGL set ZLZT='1' where YCSBLSH_ID=?";
         }
     }
 
@@ -215,20 +227,25 @@ namespace OnlineDeclarationAppAppBizLogic
     }
 
     /// <summary>
-    /// 业务申报的流水语句 (the serial-number rows a single-business upload leaves behind).
+    /// 业务申报的流水语句 (the serial-number rows a single-business upload leaves behind); each adds its
+    /// values to the statements' values, in order.
     /// </summary>
     internal sealed class YCSBBusinessWebService
     {
         internal static readonly YCSBBusinessWebService Instance = new YCSBBusinessWebService();
 
-        internal string InsertYSB_YCLSHByPC(string lsh, string pc)
+        internal string InsertYSB_YCLSHByPC(string lsh, string pc, List<string> values)
         {
-            return "insert into YCSBLSH(YCSBLSH_ID,A0_287_1) values('" + lsh.Replace("'", "''") + "','" + (pc ?? "").Replace("'", "''") + "')";
+            values.Add(lsh);
+            values.Add(pc ?? "");
+            return "insert into YCSBLSH(YCSBLSH_ID,A0_287_1) values(?,?)";
         }
 
-        internal string InsertYBDataLSHByPC(string ywId, string ywType)
+        internal string InsertYBDataLSHByPC(string ywId, string ywType, List<string> values)
         {
-            return "insert into YCSB_BKTGYDGL(YCSBLSH_ID,ZLZT) values('" + (ywId ?? "").Replace("'", "''") + "','" + (ywType ?? "").Replace("'", "''") + "')";
+            values.Add(ywId ?? "");
+            values.Add(ywType ?? "");
+            return "insert into YCSB_BKTGYDGL(YCSBLSH_ID,ZLZT) values(?,?)";
         }
     }
 

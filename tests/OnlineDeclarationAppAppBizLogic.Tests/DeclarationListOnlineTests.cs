@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using DDIT.OnlineDeclare.Entities.ETAX;
 using Entities;
+using Entities.YCSBEntities;
 using ETRIMP_Common;
 using EvmeBex;
 using Xunit;
@@ -72,7 +73,30 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         {
             ETaxZSSBListResultEntity answer = new ETaxZSSBListResultEntity { CODE = "9", MSG = "refused" };
 
-            Assert.ThrowsAny<Exception>(() => new DeclarationProgressBizLogic().GetSQLlist(answer, "YcsbOnline", "C001", new Dictionary<string, string>(), null));
+            Exception refusal = Assert.Throws<Exception>(() => new DeclarationProgressBizLogic().GetSQLlist(answer, "YcsbOnline", "C001", new Dictionary<string, string>(), null));
+            Assert.Equal(CommonFunctions.GetEtaMsg("9", "refused"), refusal.Message);
+        }
+
+        /// <summary>
+        /// The pre-declaration online query (GetYcsblshInfoYSOnline -> GetYcsbYSOnlineSql): a declaration this
+        /// company already holds in the local list, still in progress, is updated; one it does not hold is
+        /// inserted. The lookup takes the declaration's values as parameters (a quote in the id included).
+        /// </summary>
+        [Fact]
+        public void OnlineDeclarationHeldByThisCompanyIsUpdated()
+        {
+            new DataOperate().ExecuteSql("create table ycsblshInfo (GUID text, ywlx text, uid text, shzt text, read_ym text)");
+            new DataOperate().ExecuteSql("insert into ycsblshInfo (GUID, ywlx, uid, shzt) values ('G''1', 'MDT', 'C001', '正在处理')");
+            GlobalSystemParam.Cpcode = "C001";
+            DeclarationProgressBizLogic logic = new DeclarationProgressBizLogic();
+
+            string held = logic.GetYcsbYSOnlineSql(new YcsblshInfo { GUID = "G'1", ywlx = "MDT" });
+            GlobalSystemParam.Cpcode = "C002";
+            string notHeld = logic.GetYcsbYSOnlineSql(new YcsblshInfo { GUID = "G'1", ywlx = "MDT" });
+
+            Assert.StartsWith("update ycsblshInfo", held);
+            Assert.Contains("YCSBLSH_ID='G''1'", held);
+            Assert.DoesNotContain("update", notHeld);
         }
     }
 }

@@ -9,8 +9,9 @@ using Xunit;
 namespace OnlineDeclarationAppAppBizLogic.Tests
 {
     /// <summary>
-    /// The exemption list's cancel (FlowCancelCommand -> CancelDeclaration -> its task) writes the review
-    /// state of the chosen declaration through DeclarationProgressBizLogic.UpdYcshlshShzt. Local SQLite database.
+    /// The exemption list's declaration confirmation (SBNoticeCommand -> WinConfirmDeclaration's OKCommand ->
+    /// CommitExitByBusiState) writes the review state of the chosen declaration through
+    /// DeclarationProgressBizLogic.UpdYcshlshShzt, its values as parameters. Local SQLite database.
     /// </summary>
     [Collection("local database")]
     public class DeclarationStateTests : IDisposable
@@ -41,17 +42,17 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         }
 
         [Fact]
-        public void CancelWritesTheStateOfTheChosenDeclarationOnly()
+        public void ConfirmationWritesTheStateOfTheChosenDeclarationOnly()
         {
             DataOperate db = new DataOperate();
             db.ExecuteSql("create table ycsblshInfo (ycsblsh_ID text, shzt text)");
-            db.ExecuteSql("insert into ycsblshInfo (ycsblsh_ID, shzt) values ('A1', '已受理')");
+            db.ExecuteSql("insert into ycsblshInfo (ycsblsh_ID, shzt) values ('A''1', '已受理')");
             db.ExecuteSql("insert into ycsblshInfo (ycsblsh_ID, shzt) values ('A2', '已受理')");
 
-            Assert.True(new DeclarationProgressBizLogic().UpdYcshlshShzt("A1", "注销暂存"));
+            Assert.True(new DeclarationProgressBizLogic().UpdYcshlshShzt("A'1", "1"));
 
             DataTable rows = db.QueryData("select ycsblsh_ID, shzt from ycsblshInfo order by ycsblsh_ID").Tables[0];
-            Assert.Equal("注销暂存", rows.Rows[0]["shzt"]);
+            Assert.Equal("1", rows.Rows[0]["shzt"]);
             Assert.Equal("已受理", rows.Rows[1]["shzt"]);
         }
     }

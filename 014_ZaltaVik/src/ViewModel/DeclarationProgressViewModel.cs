@@ -264,6 +264,9 @@ namespace ZaltaVik.ViewModel
                 }
             }
 
+            // The exemption list's operation column (申报表 / 证明材料), again after each rebuild of its columns.
+            this.ExemptionTaxVM.DataGridColumns.Add(CreateColumn());
+
             // The initial query matches the starting tab: the WZF query runs when DBTS was
             // preselected, and MDT runs otherwise.
             if (WzfVisbility == Visibility.Visible)
@@ -543,6 +546,7 @@ namespace ZaltaVik.ViewModel
                         this.ExemptionTaxVM.SetStatusDic();
                         this.ExemptionTaxVM.StateSelectedIndex = 0;
                         this.ExemptionTaxVM.SetDataGridColumns();
+                        this.ExemptionTaxVM.DataGridColumns.Add(CreateColumn());
                         this.ExemptionTaxVM.SetDefualtValue();
                         this.ExemptionTaxVM.ResetSearchBtn();
                         // The month from the window switch is applied only when a switch actually
@@ -608,6 +612,7 @@ namespace ZaltaVik.ViewModel
                         ExemptionTaxVM.SetStatusDic();
                         this.ExemptionTaxVM.StateSelectedIndex = 0;
                         ExemptionTaxVM.SetDataGridColumns();
+                        this.ExemptionTaxVM.DataGridColumns.Add(CreateColumn());
                         ExemptionTaxVM.SetDefualtValue();
                         ExemptionTaxVM.ResetSearchBtn();
                         this.ExemptionTaxVM.MDTQuery();
@@ -712,6 +717,7 @@ namespace ZaltaVik.ViewModel
                         ExemptionTaxVM.SetStatusDic();
                         ExemptionTaxVM.StateSelectedIndex = 0;
                         ExemptionTaxVM.SetDataGridColumns();
+                        this.ExemptionTaxVM.DataGridColumns.Add(CreateColumn());
                         ExemptionTaxVM.SetDefualtValue();
                         ExemptionTaxVM.ResetSearchBtn();
                         ExemptionTaxVM.MDTQuery();

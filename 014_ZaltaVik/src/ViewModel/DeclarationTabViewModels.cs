@@ -1,7 +1,9 @@
 // The other tabs of the declaration-progress screen (DeclarationProgressViewModel), named there but
-// standing nowhere in the repository. Written from that caller: each tab is the declaration-progress
-// list of ExemptionTaxViewModel (same filters, paging and grid set-up) and adds only the query name
-// the caller uses.
+// standing nowhere in the repository. Written from that caller: each tab takes the declaration-progress
+// list's filters, paging and grid set-up of ExemptionTaxViewModel and adds the query name the caller
+// uses. No file of the repository holds these tabs' queries (what each tab lists is revealed nowhere),
+// so each tab's query (and, on the two tabs the window shows, its refresh and paging) reads nothing and its list stays empty (README, 014's row);
+// only the exemption list (ExemptionTaxViewModel.MDTQuery) has its query.
 namespace ZaltaVik.ViewModel
 {
     /// <summary>单证申报 tab.</summary>
@@ -9,7 +11,11 @@ namespace ZaltaVik.ViewModel
     {
         public void DZQuery()
         {
-            MDTQuery();
+        }
+
+        protected override void TabQuery()
+        {
+            DZQuery();
         }
     }
 
@@ -18,7 +24,6 @@ namespace ZaltaVik.ViewModel
     {
         public void CkxxQuery()
         {
-            MDTQuery();
         }
     }
 
@@ -27,7 +32,11 @@ namespace ZaltaVik.ViewModel
     {
         public void WZFQuery()
         {
-            MDTQuery();
+        }
+
+        protected override void TabQuery()
+        {
+            WZFQuery();
         }
     }
 
@@ -36,7 +45,6 @@ namespace ZaltaVik.ViewModel
     {
         public void CkxxQuery()
         {
-            MDTQuery();
         }
     }
 
@@ -45,7 +53,6 @@ namespace ZaltaVik.ViewModel
     {
         public void JljgQuery()
         {
-            MDTQuery();
         }
     }
 }

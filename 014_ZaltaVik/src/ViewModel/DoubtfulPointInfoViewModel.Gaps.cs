@@ -51,6 +51,12 @@ namespace ZaltaVik.ViewModel
             });
         }
 
+        /// <summary>疑点处理: the screen's feedback records go to the doubt-handling dialog (ShowDoubtHandling, .18), which nothing opened.</summary>
+        public System.Windows.Input.ICommand DoubtHandlingCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(() => ShowDoubtHandling(shfkList.ToList())); }
+        }
+
         /// <summary>预览文本失去焦点: the edited text goes to the chosen record's 备注.</summary>
         private void TextLostFocus()
         {

@@ -11,6 +11,38 @@ namespace ZaltaVik.ViewModel
 {
     public partial class ExemptionTaxViewModel
     {
+        // The commands of .6's handlers that nothing called: the window's buttons (海关单证上传 is its
+        // Certificate button).
+        public System.Windows.Input.ICommand ExecuteCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(Cmd_Execute); }
+        }
+
+        public System.Windows.Input.ICommand XiaodanReceiptLookCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(Cmd_XiaodanReceiptLook); }
+        }
+
+        public System.Windows.Input.ICommand GDQueryhzdsendCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(Cmd_GDQueryhzdsend); }
+        }
+
+        public System.Windows.Input.ICommand GDQueryhzdCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(Cmd_GDQueryhzd); }
+        }
+
+        public System.Windows.Input.ICommand StartTaskCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(Cmd_StartTask); }
+        }
+
+        public System.Windows.Input.ICommand GDSeafiledUploadCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(Cmd_GDSeafiledUpload); }
+        }
+
         // 申单小图标单击查询
         private void mauNHsSUuL() { WaitImg = true; }
         private void rNvNASL0hy() { ShowTip("查询成功！", false); }

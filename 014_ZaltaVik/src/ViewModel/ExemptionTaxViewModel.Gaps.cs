@@ -81,15 +81,21 @@ namespace ZaltaVik.ViewModel
             MDTOnlineQuery();
         }
 
-        /// <summary>刷新: the refresh countdown, then the list read again.</summary>
+        /// <summary>刷新: the refresh countdown, then the tab's list read again.</summary>
         private void YtgSK40plF()
         {
             StartRefresh();
-            MDTQuery();
+            TabQuery();
         }
 
         /// <summary>翻页</summary>
         private void YkES84x4Gn()
+        {
+            TabQuery();
+        }
+
+        /// <summary>The query of the tab this list stands on: the exemption list's own (the other tabs, DeclarationTabViewModels.cs).</summary>
+        protected virtual void TabQuery()
         {
             MDTQuery();
         }

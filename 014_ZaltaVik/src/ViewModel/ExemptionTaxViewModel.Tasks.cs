@@ -1,8 +1,9 @@
 // The submit and cancel tasks ExemptionTaxViewModel.7 starts (yCMStjXxbx, twTSat5QRo) and the small
 // members its helpers call (EY7S9CaR8V, LqNS4ymQLJ, YfkaoOeEiysvkV6wpIo): they stood nowhere. Each task
-// runs the steps .7's helpers hold (busy indicator, the "msg" = "1" answer, the notices, the requery).
-// What the tax office is told was revealed nowhere: the tasks write the declaration's review state
-// (ycsblshInfo.shzt, through 042 UpdYcshlshShzt) with the outcome the notices name.
+// runs the steps .7's helpers hold (busy indicator, the platform's "msg" = "1" answer, the notices, the
+// requery). The platform call that 初审打回 (submit) and 注销暂存 (cancel) ask for is revealed nowhere in the
+// repository, so no platform takes the request: the answer is a refusal and the tasks report the failure
+// their helpers name.
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -12,15 +13,16 @@ namespace ZaltaVik.ViewModel
 {
     public partial class ExemptionTaxViewModel
     {
-        /// <summary>审核状态: 初审打回 (the submit's notice), 注销暂存 (the cancel's notice)</summary>
-        internal const string ShztSubmitted = "初审打回";
-        internal const string ShztCancelled = "注销暂存";
-
-        /// <summary>Writes the review state of the current declaration; the answer as the helpers read it.</summary>
-        internal Dictionary<string, string> WriteDeclarationState(string shzt)
+        /// <summary>提交 (the list's 提交 button)</summary>
+        public System.Windows.Input.ICommand SubmitCommand
         {
-            bool ok = RnCNV0inCL.UpdYcshlshShzt(kJ6ND3K0MW.ycsblsh_ID, shzt);
-            return new Dictionary<string, string> { { "msg", ok ? "1" : "0" } };
+            get { return new ElraDor.Helper.RelayCommand(SubmitDeclaration); }
+        }
+
+        /// <summary>The platform's answer to a submit or cancel request: refused (no platform takes it here).</summary>
+        internal static Dictionary<string, string> PlatformAnswer()
+        {
+            return new Dictionary<string, string>();
         }
 
         /// <summary>提交 (started by SubmitDeclaration)</summary>
@@ -29,7 +31,7 @@ namespace ZaltaVik.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(BeginWait1));
             try
             {
-                Dictionary<string, string> result = WriteDeclarationState(ShztSubmitted);
+                Dictionary<string, string> result = PlatformAnswer();
                 if (HasMsgKey(result) && IsMsgSuccess(result))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(ShowRejectSucceededMsg));
@@ -53,7 +55,7 @@ namespace ZaltaVik.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(BeginWait2));
             try
             {
-                Dictionary<string, string> result = WriteDeclarationState(ShztCancelled);
+                Dictionary<string, string> result = PlatformAnswer();
                 if (HasMsgKeyOnCancel(result) && IsMsgSuccessOnCancel(result))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(ShowCancelStagingSucceeded));
