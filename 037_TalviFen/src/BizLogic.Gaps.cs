@@ -91,12 +91,6 @@ namespace TalviFen
             return dataOperate.GetDataCount("jltz_info", column + " = " + Quote(value));
         }
 
-        /// <summary>Number of rows of the inventory table named after the type.</summary>
-        public int CountInventory<T>()
-        {
-            return dataOperate.GetDataCount(typeof(T).Name, "");
-        }
-
         /// <summary>Value of a column of the program's settings row (table systeminfo; 016 data import reads SB_YM).</summary>
         public string GetSystemInfoValue(string column)
         {

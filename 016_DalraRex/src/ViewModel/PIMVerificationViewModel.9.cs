@@ -60,11 +60,11 @@ namespace DalraRex.ViewModel
             {
                 // Without any collected inventory data there is nothing to adjust, so a tips
                 // dialog is shown instead.
-                if (cHLOAgSETr.CountInventory<InventoryCollectionData>() > 0)
+                if (cHLOAgSETr.SelectJlsbDataCount() > 0)
                 {
                     // When inventory details exist the detail adjustment dialog opens; otherwise
                     // only the collected data can be adjusted, through the second dialog.
-                    if (cHLOAgSETr.CountInventory<InventoryDetails>() > 0)
+                    if (cHLOAgSETr.SelectSzchxDataCount() > 0)
                     {
                         WPF_Adjustment adjustmentWindow = new WPF_Adjustment();
 
@@ -294,7 +294,7 @@ namespace DalraRex.ViewModel
             {
                 // Zero or fewer collected records means there is nothing to adjust, and an error
                 // message is shown.
-                if (cHLOAgSETr.CountInventory<InventoryCollectionData>() <= 0)
+                if (cHLOAgSETr.SelectJlsbDataCount() <= 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(null, "暂无可调整的数据", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                     return;

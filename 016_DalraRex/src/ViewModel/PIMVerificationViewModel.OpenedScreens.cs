@@ -8,16 +8,6 @@ using MahApps.Metro.Controls;
 // The smallest parts of the screens the verification and planning-allocation handlers open whose own files are
 // not yet compiling (their view models call PIMVerificationViewModel.instance back and wait on other-version
 // helpers): only the members the handlers touch, so each screen opens empty rather than not at all.
-namespace DalraRex
-{
-    public partial class WPF_ModifyOrAddDbRatesFeedback
-    {
-        /// <summary>Host of the feedback content; the window keeps its own form.</summary>
-        public ContentControl winShow { get; } = new ContentControl();
-    }
-
-}
-
 namespace DalraRex.ViewModel
 {
 
@@ -33,10 +23,6 @@ namespace DalraRex.ViewModel
             public double Value { get; set; }
         }
     }
-
-    /// <summary>Inventory tables the adjustment counts.</summary>
-    public class InventoryCollectionData : ParentClass { }
-    public class InventoryDetails : ParentClass { }
 
     /// <summary>Marks a row as excluded (its contract already chosen).</summary>
     public static class MatchingDocumentHelper
@@ -54,15 +40,5 @@ namespace DalraRex.ViewModel
         {
             return "update " + table + " set sb_no = '" + (number + "").Replace("'", "''") + "' where " + keyColumn + " = '" + (keyValue + "").Replace("'", "''") + "';";
         }
-    }
-
-    /// <summary>Exchange-rate feedback dialog content.</summary>
-    public class AddUpdateDbRatesFeedback : UserControl
-    {
-        public Window parent;
-        public bool IsAdd { get; set; }
-        public ParentClass OriginalValue { get; private set; }
-        public void SetOriginalValue(ParentClass value) { OriginalValue = value; }
-        public void InitControls() { DataContext = OriginalValue; }
     }
 }
