@@ -294,3 +294,41 @@ namespace TalviFen
         }
     }
 }
+
+namespace TalviFen
+{
+    /// <summary>
+    /// The receipt-list queries the processing-trade feedback (016 TradeFeedbackViewModel.2 ReadFeedbackData) names and that
+    /// stand nowhere, written from that caller: the rows of its table SBYZQ_QD. The caller hands the receipt head's station
+    /// (JDZD); which column of the table holds it is revealed nowhere, so it does not narrow the rows. Values as parameters.
+    /// </summary>
+    public partial class BizLogic
+    {
+        /// <summary>调用查询业务单序号: the receipt rows that carry a business serial (GXSJ).</summary>
+        public object 调用查询业务单序号(object station)
+        {
+            return dataOperate.SqlQuery("select * from [SBYZQ_QD] where ifnull([GXSJ], '') <> ''", new string[0]);
+        }
+
+        /// <summary>调用查询未回执: the rows with no receipt (YSDM) yet.</summary>
+        public object 调用查询未回执(object station)
+        {
+            return dataOperate.SqlQuery("select * from [SBYZQ_QD] where ifnull([YSDM], '') = ''", new string[0]);
+        }
+
+        /// <summary>调用查执业务单号: the highest business number (sb_no) of the month in the table.</summary>
+        public object 调用查执业务单号(string table, string sbym, string gxsjList)
+        {
+            var ds = dataOperate.SqlQuery("select max([sb_no]) from [" + (table + "").Replace("]", "]]") + "] where [申报年月] = ?", new[] { sbym + "" });
+            return ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] + "" : "";
+        }
+
+        /// <summary>个位数字加1操作: the number plus one in its units place, its width kept ("0009" -> "0010"; none -> "1").</summary>
+        public object 个位数字加1操作(string number)
+        {
+            long value;
+            if (!long.TryParse(number, out value)) return "1";
+            return (value + 1).ToString().PadLeft((number + "").Length, '0');
+        }
+    }
+}

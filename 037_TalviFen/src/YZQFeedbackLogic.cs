@@ -12,6 +12,8 @@ using Newtonsoft.Json;
 using System.Threading;
 using Entities.YCSBEntities;
 using EvmeBex;
+using Entities.EVBEVELEntities;
+using YCSBInterfaceLogic = OnlineDeclarationAppAppBizLogic.YCSBInterfaceLogic;
 
 namespace TalviFen
 {

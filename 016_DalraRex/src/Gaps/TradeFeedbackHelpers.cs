@@ -3,7 +3,7 @@ using System.Windows;
 using ElraDor.ViewModel;
 using ElraDor.WPFWindow;
 using Entities.YCSBEntities;
-using OnlineDeclarationAppAppBizLogic;
+using TalviFen;
 
 namespace DalraRex
 {
@@ -54,7 +54,7 @@ namespace DalraRex
         /// file (null when there is none).</summary>
         public static FeedBackDispatch GetFeedBackData(this YZQFeedbackLogic logic)
         {
-            YZQRecordInfo record = logic.QueryLatestYzqRecord(string.Empty);
+            YZQRecordInfo record = logic.QueryLatestYzqRecord();
             if (record == null) return null;
             return new FeedBackDispatch { SEND_UNIT_INSIDE_NO = record.ywlx, DISPATCH_ID = record.sb_ym, INSIDE_NO = record.filename };
         }

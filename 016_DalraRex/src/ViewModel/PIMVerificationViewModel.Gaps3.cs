@@ -47,6 +47,12 @@ namespace DalraRex.ViewModel
             get { return new RelayCommand(() => { RefreshDataMethod(); LoadingText = null; }); }
         }
 
+        /// <summary>After the feedback receipts are read (TradeFeedbackViewModel.2): the rows reload.</summary>
+        public void PIMVerificationUpdate()
+        {
+            GetTableData();
+        }
+
         /// <summary>Downloads the import template of the screen's table.</summary>
         public void DownloadImportExcelModel()
         {

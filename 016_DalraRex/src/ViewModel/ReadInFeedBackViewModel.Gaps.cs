@@ -62,6 +62,24 @@ namespace DalraRex.ViewModel
             set { readInPageIsEnable = value; RaisePropertyChanged("ReadInPageIsEnable"); }
         }
 
+        /// <summary>读入: the read of a feedback file (ReadInFiles, .10), from the read-in window.</summary>
+        public System.Windows.Input.ICommand ReadInFilesCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand<System.Windows.Window>(ReadInFiles); }
+        }
+
+        /// <summary>读入目录: the read of a folder of feedback files (ExecuteReadInCommand, .9).</summary>
+        public System.Windows.Input.ICommand ReadInDirectoryCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(ExecuteReadInCommand); }
+        }
+
+        /// <summary>查看: the feedback details (ReadInFeedBackDatail, .10).</summary>
+        public System.Windows.Input.ICommand FeedBackDetailCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(ReadInFeedBackDatail); }
+        }
+
         /// <summary>The window the read was started from (closed before the detail view opens).</summary>
         private System.Windows.Window hFk7rXff45;
 

@@ -21,7 +21,7 @@ namespace DalraRex.ViewModel
             // The interval is dr7h1ZGUxf seconds converted to milliseconds, e.g. 30 gives a 30000
             // ms tick.
             tMKhbN2FNt = new Timer(dr7h1ZGUxf * 1000);
-            tMKhbN2FNt.Elapsed += new ElapsedEventHandler(JP0vUPUyY);
+            tMKhbN2FNt.Elapsed += new ElapsedEventHandler(Timer_Elapsed);
             // AutoReset keeps the tick repeating until the timer is disabled.
             tMKhbN2FNt.AutoReset = true;
             tMKhbN2FNt.Enabled = true;

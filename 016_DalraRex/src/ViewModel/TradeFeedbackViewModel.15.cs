@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using System.Xml;
 using Entities.YCSBEntities;
 using TalviFen;
-using OnlineDeclarationAppAppBizLogic;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using DalraRex.Model;

@@ -58,7 +58,7 @@ namespace DalraRex.ViewModel
         /// <summary>The feedback text of the latest feedback record ("" when none).</summary>
         private string GetFkxxCode()
         {
-            var record = bizLogic.QueryLatestYzqRecord(string.Empty);
+            var record = bizLogic.QueryLatestYzqRecord();
             return record == null ? string.Empty : record.fkxx + "";
         }
 
@@ -183,16 +183,6 @@ namespace DalraRex.ViewModel
             BorderThicknessVisibility = System.Windows.Visibility.Visible;
         }
 
-        /// <summary>Each tick counts down; at zero the timer stops and the feedback is searched again.</summary>
-        private void JP0vUPUyY(object sender, System.Timers.ElapsedEventArgs e)
-        {
-            countDown--;
-            if (countDown > 0) return;
-            StopTimer(tMKhbN2FNt);
-            countDown = 60;
-            System.Windows.Application.Current.Dispatcher.Invoke(new Action(TextMessageSearch));
-        }
-
         /// <summary>The small window closed: the polling stops.</summary>
         private void q2n9erWbf()
         {
@@ -228,11 +218,10 @@ namespace DalraRex.ViewModel
 
         private sealed class FeedbackSession
         {
-            private readonly OnlineDeclarationAppAppBizLogic.YZQFeedbackLogic logic = new OnlineDeclarationAppAppBizLogic.YZQFeedbackLogic();
-
-            public Entities.YCSBEntities.YZQRecordInfo QueryLatestYzqRecord(string type)
+            /// <summary>The latest feedback record (037 keeps one list of them; the year the caller hands does not narrow it).</summary>
+            public Entities.YCSBEntities.YZQRecordInfo QueryLatestYzqRecord(string year)
             {
-                return logic.QueryLatestYzqRecord(type);
+                return tradeLogic.QueryLatestYzqRecord();
             }
 
             /// <summary>A user is signed in (the start check set the user); the record says where the check ran.</summary>
@@ -244,6 +233,24 @@ namespace DalraRex.ViewModel
             public void ShowExceptionInfo(Exception ex, string message)
             {
                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.ShowException(ex, message);
+            }
+
+            /// <summary>The processing-trade feedback client (037): the poll's status query, the download, the record.</summary>
+            private readonly TalviFen.YZQFeedbackLogic tradeLogic = new TalviFen.YZQFeedbackLogic();
+
+            public System.Collections.Generic.Dictionary<string, string> QueryStatus()
+            {
+                return tradeLogic.QueryStatus();
+            }
+
+            public string DownLoad_FK(ref string fkxx, ref string zt, ref string downloadFileName)
+            {
+                return tradeLogic.DownLoad_FK(out fkxx, out zt, out downloadFileName);
+            }
+
+            public bool InsertOrderID(Entities.YCSBEntities.YZQRecordInfo record)
+            {
+                return tradeLogic.InsertRecord(record);
             }
         }
     }

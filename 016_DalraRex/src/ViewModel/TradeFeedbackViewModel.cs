@@ -10,7 +10,6 @@ using ElraDor.Helper;
 using WelveLio;
 using ETRIMP_InterfaceClassLibraryLogic;
 using TalviFen;
-using OnlineDeclarationAppAppBizLogic;
 using DalraRex.Model;
 using Entities.YCSBEntities;
 using System.Windows.Forms;

@@ -97,6 +97,12 @@ namespace Entities.YCSBEntities
         public string REMARK { get { return flag; } set { flag = value; } }
         public string CHANGETYPE { get { return tabType; } set { tabType = value; } }
         public string DownFileName { get { return filename; } set { filename = value; } }
+        /// <summary>the processing-trade feedback's names (016 TradeFeedbackViewModel.2): the month handled, the step, its state and text, the file</summary>
+        public string HandleWord { get { return sb_ym; } set { sb_ym = value; } }
+        public string OperateType { get { return ywlx; } set { ywlx = value; } }
+        public string Status { get { return fkzt; } set { fkzt = value; } }
+        public string Feedback { get { return fkxx; } set { fkxx = value; } }
+        public string FileName { get { return filename; } set { filename = value; } }
         public string CODE { get; set; }
         public string ErrMsg { get; set; }
         #endregion
