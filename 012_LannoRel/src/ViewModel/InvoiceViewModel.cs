@@ -245,10 +245,12 @@ namespace LannoRel.ViewModel
                 LtTextShow = Visibility.Collapsed;
             }
 
-            // First() throws if ZdkpSysinf is empty, and DkfpExportViewModel.instance and
-            // GuidanceOfInvoiceViewModel.instance must already exist, so both screens have to be
-            // created before this one.
-            if (string.IsNullOrEmpty(DkfpExportViewModel.instance.ZdkpSysinf.First().DeviceCode))
+            // DkfpExportViewModel.instance and GuidanceOfInvoiceViewModel.instance must already
+            // exist, so both screens have to be created before this one.
+            // Guard (README): the local SQLite database refuses the tool list's "select top 100" query and an
+            // empty table has no first row; either is taken as "no tax device" (an empty tool list).
+            try { DkfpExportViewModel.instance.ZdkpSysinf.Count(); } catch (Exception) { DkfpExportViewModel.instance.ZdkpSysinf = new List<zdkpsysinf_info>(); }
+            if (string.IsNullOrEmpty(DkfpExportViewModel.instance.ZdkpSysinf.FirstOrDefault()?.DeviceCode))
             {
                 GuidanceOfInvoiceViewModel.instance.SetAutoInvoiceEnabled(true);
                 DkfpExportViewModel.instance.SetExportMode("AutoExport");
