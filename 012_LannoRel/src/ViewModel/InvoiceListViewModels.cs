@@ -149,6 +149,29 @@ namespace LannoRel.ViewModel
             QueryByCondition();
         }
 
+        /// <summary>the grid's page changed: the page is read again</summary>
+        public System.Windows.Input.ICommand PageCurrentChanged
+        {
+            get { return new RelayCommand(LoadData); }
+        }
+
+        /// <summary>a row's tick box changed (the grid's SourceUpdated): the row joins or leaves the ticked rows</summary>
+        public RelayCommand<ElraDor.Interactivity.ExCommandParameter> DataGridDeclaration_SourceUpdated
+        {
+            get
+            {
+                return new RelayCommand<ElraDor.Interactivity.ExCommandParameter>(p =>
+                {
+                    var args = p.EventArgs as System.Windows.Data.DataTransferEventArgs;
+                    var box = args == null ? null : args.TargetObject as System.Windows.Controls.CheckBox;
+                    if (box != null && box.DataContext is T)
+                    {
+                        Select((T)box.DataContext, box.IsChecked == true);
+                    }
+                });
+            }
+        }
+
         public void Select(T row, bool selected)
         {
             string key = _key(row);

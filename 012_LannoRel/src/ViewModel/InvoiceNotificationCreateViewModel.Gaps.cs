@@ -26,6 +26,8 @@ namespace LannoRel.ViewModel
         /// <summary>the notice tab's toolbar (the parent shows refresh and create on this tab): refresh reloads (UpdateStatus), create makes the notices of the ticked rows (doCreate)</summary>
         public System.Windows.Input.ICommand BtnRefreshCommand { get { return new ElraDor.Helper.RelayCommand(UpdateStatus); } }
         public System.Windows.Input.ICommand BtnCreateInvoiceCommand { get { return new ElraDor.Helper.RelayCommand(doCreate); } }
+        /// <summary>a row's tick box changed (the grid's SourceUpdated): OnCheckBoxChanged keeps the ticked rows</summary>
+        public ElraDor.Helper.RelayCommand<ElraDor.Interactivity.ExCommandParameter> DataGridDeclaration_SourceUpdated { get { return new ElraDor.Helper.RelayCommand<ElraDor.Interactivity.ExCommandParameter>(OnCheckBoxChanged); } }
 
         protected readonly InvoiceDataLogic _bizDataLogic = new InvoiceDataLogic();
 
