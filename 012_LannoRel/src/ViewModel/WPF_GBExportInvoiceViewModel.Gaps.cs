@@ -75,6 +75,11 @@ namespace LannoRel.ViewModel
             return logic.SelectFpExportPath();
         }
 
+        /// <summary>the dialog's OK and cancel: the pieces' BeginExport and CancelExport, which no command started</summary>
+        public ElraDor.Helper.RelayCommand<Window> ExportCommand { get { return new ElraDor.Helper.RelayCommand<Window>(BeginExport); } }
+
+        public ElraDor.Helper.RelayCommand<Window> CancelCommand { get { return new ElraDor.Helper.RelayCommand<Window>(CancelExport); } }
+
         /// <summary>True after an export ran (the list then reloads).</summary>
         public bool IsExport { get; private set; }
 
