@@ -40,12 +40,12 @@ namespace LannoRel.ViewModel
                             // final comma is dropped.
                             str.Append($"'{item.Key.Replace("'", "''")}',");
 
-                            // Every selected item must be a kp_tzd; any other ParentClass makes
-                            // the cast yield null and the property access throw, which lands in
-                            // the catch below and only clears the mask.
-                            if ((item.Value as kp_tzd).kp_state != "待开票")
+                            // Only a ticked notice (kp_tzd) carries a state; the tab's own rows are
+                            // detail rows (kp_tzd_glxx) of no notice yet, and pass.
+                            var notice = item.Value as kp_tzd;
+                            if (notice != null && notice.kp_state != "待开票")
                             {
-                                strError.Append($"发票通知单{(item.Value as kp_tzd).kp_tzd_no}状态应为待开票\r\n");
+                                strError.Append($"发票通知单{notice.kp_tzd_no}状态应为待开票\r\n");
                             }
                         }
 

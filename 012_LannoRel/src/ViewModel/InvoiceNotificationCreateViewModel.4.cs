@@ -156,7 +156,8 @@ namespace LannoRel.ViewModel
 
             Entities.WM.RiskControlEntities.kp_tzd_glxx kpdata = null;
 
-            foreach (Kp_Tzd_Ghs fkdata in fkdataList)
+            // A copy is iterated: each source row is removed from the list inside the loop.
+            foreach (Kp_Tzd_Ghs fkdata in fkdataList.ToList())
             {
                 kpdata = new Entities.WM.RiskControlEntities.kp_tzd_glxx()
                 {

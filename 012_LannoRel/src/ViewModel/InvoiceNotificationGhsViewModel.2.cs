@@ -169,6 +169,7 @@ namespace LannoRel.ViewModel
             w05se6xMfQ = MnOsY2H5c2.Select(m => m.ItemText).ToList();
             Action ChangeQuery = () =>
             {
+                LoadPageData();
             };
             Task.Factory.StartNew(ChangeQuery);
         }

@@ -146,7 +146,8 @@ namespace LannoRel.ViewModel
                     BtnExportVisibility = Visibility.Visible;
                     BtnImportVisibility = Visibility.Collapsed;
                     BtnCreateInvoiceVisibility = Visibility.Collapsed;
-                    BtnRecoverVisibility = Visibility.Visible;
+                    // The query tab holds no recover command (no piece writes one), so its recover button stays hidden.
+                    BtnRecoverVisibility = Visibility.Collapsed;
                     BtnSendEmailVisibility = Visibility.Visible;
                     BtnWriteHzdVisibility = Visibility.Collapsed;
                     break;
