@@ -35,5 +35,30 @@ namespace LannoRel.Model
         public string ckbg_no { get; set; }
 
         public string zzfpdm { get; set; }
+
+        /// <summary>the split-document number (拆分单号) the invoice rows are grouped by with bgd_no and nx_no</summary>
+        public string cf_no { get; set; }
+
+        /// <summary>the further columns the export-invoice rows read (FpmxExport): cipher text, check code, payee, reviewer,
+        /// drawer, notes, the buyer's tax number, the exchange rate and the invoice date as text</summary>
+        public string fp_mw { get; set; }
+
+        public string jym { get; set; }
+
+        public string skr { get; set; }
+
+        public string fhr { get; set; }
+
+        public string kpr { get; set; }
+
+        public string note { get; set; }
+
+        public string note1 { get; set; }
+
+        public string nsrdj_no { get; set; }
+
+        public decimal yb_hl { get; set; }
+
+        public string KprqText { get; set; }
     }
 }

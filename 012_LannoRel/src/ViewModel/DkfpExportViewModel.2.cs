@@ -203,7 +203,10 @@ namespace LannoRel.ViewModel
             try
             {
                 List<fkdw_fp> khInfoColleciton = (object)_invoice.SelectKhInfo<fkdw_fp>() as List<fkdw_fp>;
-                ckbgdGrnoNo.ForEach(c1 => AddDeclarationGroup(c1, dtSysinf, khInfoColleciton));
+                // The export rows are made by FpmxExport (.10), one per declaration, split document and invoice.
+                List<GuidanceInvoiceCkbgdFpModel> fpRows = new List<GuidanceInvoiceCkbgdFpModel>();
+                FpmxExport(dtSysinf, guidanceInvoiceCkbgd, fpRows, khInfoColleciton);
+                Application.Current.Dispatcher.Invoke(new System.Action(() => fpRows.ForEach(r => CollectionsDkfp.Add(r))));
             }
             finally
             {
@@ -249,7 +252,7 @@ namespace LannoRel.ViewModel
             {
                 DataRow drSys = dtSysinf.Rows[0];//这里取巧，假定报关单导入时就是按单一公司导入的，列表出来的出口报关信息均属于这一上级公司。
                 _invoice.SelectKhInfo<fkdw_fp>();
-                ckbgdGrnoNo.ForEach(c1 => AddDeclarationGroupZz(c1, drSys));
+                ckbgdGrnoNo.ForEach(c1 => ShowCarsDetails(drSys, c1));
             }
             finally
             {

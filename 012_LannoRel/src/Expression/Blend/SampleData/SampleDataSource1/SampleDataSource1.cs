@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.ComponentModel;
+using Expression.Blend.SampleData.SampleDataSource;
 
 namespace Expression.Blend.SampleData.SampleDataSource1
 {
