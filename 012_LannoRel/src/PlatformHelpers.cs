@@ -1,7 +1,9 @@
 // Written for the build: the auto-sync option and the integration-platform calls the invoice hub
 // makes (OptionXmlCommon.IsAutoSync, PlatformProcessing.InitPlatform / SyncPlatformData). The
-// option is read from the program's option file; the integration platform is another program that
-// is not part of this repository, so the platform calls are plain stand-ins that do nothing here.
+// option is read from the program's option file; the set-up reads the platform type (InitPlatformData). The
+// integration platform's sync, purchase-invoice upload and call-way view belong to another program that is
+// not part of this repository and no client for them stands here, so those calls are plain stand-ins that
+// do nothing: those jobs end there.
 using ElraDor.Model;
 using ETRIMP_BusinessLogic;
 
@@ -40,9 +42,10 @@ namespace LannoRel.ViewModel
         {
         }
 
-        /// <summary>Stand-in: the integration platform is not here, nothing is set up.</summary>
+        /// <summary>The hub's platform set-up: the platform's own start read (InitPlatformData, the platform type), as 016 calls it.</summary>
         internal static void InitPlatform(this PlatformProcessing platform)
         {
+            platform.InitPlatformData();
         }
 
         /// <summary>Stand-in: the integration platform is not here, nothing is pushed.</summary>
