@@ -38,6 +38,8 @@ namespace MiroMex
         {
             object bs = null;
             string xzhszbm = "";
+            // guard: the query text is a hidden string (empty here); an empty text is "no answer"
+            if (xzhszbm.Length == 0) return "";
             if (!string.IsNullOrEmpty(path))
             {
                 bs = dataOperate.GetValueByHQL(path, ETRIMP_Common.GlobalSystemParam.LocalBaseName, xzhszbm);
@@ -78,6 +80,8 @@ namespace MiroMex
         {
             if (strs == null || strs.Length <= 0)
                 return false;
+
+            GlobalSystemParam.SetGlobalParams(strs);
 
             SystemInfo s = new SystemInfo();
             return s.CheckGlobleParamWpf(strs);
