@@ -15,6 +15,11 @@ namespace TelriRix.ViewModel
     public partial class ExportAgentProveConfirmVM
     {
         #region 检查征退税标志货物税则号
+        // Called by .4 CheckCmcodeFirst and .12 once the codes are right. Its entity members were those of
+        // another version; they read the built ones: goods code gdsMtno -> cmcode, goods category
+        // rulLvgdsCatgCD -> splb, rule version rulVer -> tsflag, declared tariff code txarRefDclrHscd ->
+        // hgcode, tax type txarTypcd -> sb_flag, trade mode trmodcd/Tdcode/TdTxt -> tdcode/tdname,
+        // currency bizType -> bicode, ID -> kjdl_ID.
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckCmcodeType()
         {
@@ -29,22 +34,22 @@ namespace TelriRix.ViewModel
                 parameterLookup.Clear();
                 //商品编码错误
                 var dicclkjdlID = new Dictionary<string, List<string>>();
-                dicclkjdlID.Add("kjdl_ID", _customsDeclarationCopy.Select(f => f.ID).ToList());
+                dicclkjdlID.Add("kjdl_ID", _customsDeclarationCopy.Select(f => f.kjdl_ID).ToList());
                 customsInfos = customerDeclarationQuery.GetTableAsDetails<kjdl_info>(
                     "kjdl_info",
-                    SettingDataAccess.SelectSQLXmlPath,
+                    "",
                     dicclkjdlID);
                 var errorCmcodeJoin =
                 customsInfos.Join(Collections_Cmcode,
-                               g => g.gdsMtno ,
-                               h => h.gdsMtno,
+                               g => g.cmcode ,
+                               h => h.cmcode,
                                (g, h) => new { g, h }).Where(
                                r =>
-                               (r.h.rulLvgdsCatgCD == "10"
-                               || (r.h.rulVer == "2012" && string.IsNullOrEmpty(r.h.rulLvgdsCatgCD))) &&
-                               r.g.txarRefDclrHscd != null &&
-                               (!r.g.txarRefDclrHscd.StartsWith("11")
-                               || r.g.txarRefDclrHscd[2] != r.g.txarRefDclrHscd[3]));
+                               (r.h.splb == "10"
+                               || (r.h.tsflag == "2012" && string.IsNullOrEmpty(r.h.splb))) &&
+                               r.g.hgcode != null &&
+                               (!r.g.hgcode.StartsWith("11")
+                               || r.g.hgcode[2] != r.g.hgcode[3]));
 
                 var joinO =
                    errorCmcodeJoin.Select(d => new
@@ -53,7 +58,7 @@ namespace TelriRix.ViewModel
                        ycj_no = string.Format(
                            ReadXmlResource.LoadLanResource("Concat".ToString(),
                                UserTemplate.GetUserTemplate().LanguageClassName),
-                           d.g.ycj_no, d.h.gdsMtno)
+                           d.g.ycj_no, d.h.cmcode)
                    }).Distinct().ToList();
 
                 foreach (var item in joinO)
@@ -64,17 +69,17 @@ namespace TelriRix.ViewModel
                 //加工成品编码错误
                 var dayuYeaerErrorCmcodeJoin =
                 customsInfos.Where(
-                    j => !j.gdsMtno.StartsWith("9"))
+                    j => !j.cmcode.StartsWith("9"))
                     .Join(Collections_Cmcode,
-                               g => g.gdsMtno,
-                               h => h.gdsMtno,
+                               g => g.cmcode,
+                               h => h.cmcode,
                                (g, h) => new { g, h }).Where(
                                r =>
-                                r.h.rulLvgdsCatgCD == "20"
-                               && r.g.txarRefDclrHscd != null &&
-                               (!r.g.txarRefDclrHscd.StartsWith("11")
-                               || r.g.txarRefDclrHscd[2] != r.g.txarRefDclrHscd[3])
-                               && r.g.txarTypcd != null && r.g.txarTypcd != "2");
+                                r.h.splb == "20"
+                               && r.g.hgcode != null &&
+                               (!r.g.hgcode.StartsWith("11")
+                               || r.g.hgcode[2] != r.g.hgcode[3])
+                               && r.g.sb_flag != null && r.g.sb_flag != "2");
 
                 var dayuYeaerErrorCmcodeJoinO =
                    dayuYeaerErrorCmcodeJoin.Select(d => new
@@ -83,7 +88,7 @@ namespace TelriRix.ViewModel
                        ycj_no = string.Format(
                            ReadXmlResource.LoadLanResource("Concat".ToString(),
                                UserTemplate.GetUserTemplate().LanguageClassName),
-                           d.g.ycj_no, d.h.gdsMtno)
+                           d.g.ycj_no, d.h.cmcode)
                    }).Distinct().ToList();
                 if (dayuYeaerErrorCmcodeJoinO.Count > 0)
                 {
@@ -100,22 +105,22 @@ namespace TelriRix.ViewModel
                 //贸易方式错误
                 var errorTdcodeJoin =
                 customsInfos.Where(
-                                 gd => !(gd.gdsMtno.StartsWith("85")
-                                 || gd.gdsMtno.StartsWith("8544.69.1000")
-                                 || gd.gdsMtno.StartsWith("8544.69.9000")
-                                 || gd.gdsMtno.StartsWith("8473.30.1900")
-                                 || gd.gdsMtno.StartsWith("8473.30.9000")
-                                 || gd.gdsMtno.StartsWith("8443"))
+                                 gd => !(gd.cmcode.StartsWith("85")
+                                 || gd.cmcode.StartsWith("8544.69.1000")
+                                 || gd.cmcode.StartsWith("8544.69.9000")
+                                 || gd.cmcode.StartsWith("8473.30.1900")
+                                 || gd.cmcode.StartsWith("8473.30.9000")
+                                 || gd.cmcode.StartsWith("8443"))
                         ).Join(Collections_Cmcode,
-                               g => g.gdsMtno ,
-                               h => h.gdsMtno,
+                               g => g.cmcode ,
+                               h => h.cmcode,
                                (g, h) => new { g, h }).Join(Collections_Tdcode,
-                                                         hy => hy.g.trmodcd,
-                                                         plc => plc.Tdcode,
+                                                         hy => hy.g.tdcode,
+                                                         plc => plc.tdcode,
                                                        (hy, plc) => new { hy, plc }).Where(
                          result =>
-                         result.hy.h.rulLvgdsCatgCD == "10"
-                         || (result.hy.h.rulVer == "2012" && string.IsNullOrEmpty(result.hy.h.rulLvgdsCatgCD)));
+                         result.hy.h.splb == "10"
+                         || (result.hy.h.tsflag == "2012" && string.IsNullOrEmpty(result.hy.h.splb)));
                 var errorTdcodeJoinO =
                     errorTdcodeJoin.Select(
                             d =>
@@ -137,41 +142,41 @@ namespace TelriRix.ViewModel
                     }
                 }
 
-                this.newDispatcher.Invoke(new Action(() => LoadCustomsCmcode()));
+                this.newDispatcher.Invoke(new Action(() => ClearPagedRows()));
 
                 //分割币制
                 var fenGeErrorBizTypeJoin =
                 customsInfos.Where(
-                    j => !(j.gdsMtno.StartsWith("85") || j.gdsMtno.StartsWith("8544.69.1000")
-                    || j.gdsMtno.StartsWith("8544.69.9000") || j.gdsMtno.StartsWith("8473.30.1900")
-                    || j.gdsMtno.StartsWith("8473.30.9000") || j.gdsMtno.StartsWith("8443")))
+                    j => !(j.cmcode.StartsWith("85") || j.cmcode.StartsWith("8544.69.1000")
+                    || j.cmcode.StartsWith("8544.69.9000") || j.cmcode.StartsWith("8473.30.1900")
+                    || j.cmcode.StartsWith("8473.30.9000") || j.cmcode.StartsWith("8443")))
                     .Join(Collections_Cmcode,
-                              g => g.gdsMtno,
-                              h => h.gdsMtno,
+                              g => g.cmcode,
+                              h => h.cmcode,
                               (g, h) => new { g, h }).Join(Collections_Tdcode,
-                                                        hy => hy.g.trmodcd,
-                                                        plc => plc.Tdcode,
+                                                        hy => hy.g.tdcode,
+                                                        plc => plc.tdcode,
                                                       (hy, plc) => new { g = hy, c = plc }).Where(
                         result =>
-                            (result.g.h.rulLvgdsCatgCD == "10"
-                            || (result.g.h.rulVer == "2012" && string.IsNullOrEmpty(result.g.h.rulLvgdsCatgCD))) &&
-                            result.c.Tdcode == "0214");
+                            (result.g.h.splb == "10"
+                            || (result.g.h.tsflag == "2012" && string.IsNullOrEmpty(result.g.h.splb))) &&
+                            result.c.tdcode == "0214");
                 checkState.Records =
                     fenGeErrorBizTypeJoin.Select(
                            d =>
                            new CodeEntries.CodeEntry<string, string, string, string>(d.g.g.kjdl_ID,
-                               string.Format(ReadXmlResource.LoadLanResource("Confirm2", UserTemplate.GetUserTemplate().LanguageClassName), d.g.h.gdsMtno, d.c.TdTxt, d.g.g.bizType),
+                               string.Format(ReadXmlResource.LoadLanResource("Confirm2", UserTemplate.GetUserTemplate().LanguageClassName), d.g.h.cmcode, d.c.tdname, d.g.g.bicode),
                                d.g.g.ycj_no,
-                               d.g.h.gdsMtno)).Distinct().ToList();
+                               d.g.h.cmcode)).Distinct().ToList();
                 if (checkState.Records.Count > 0)
                 {
                     var selection = new CodeSelectionContext();
                     selection.RecordsHolder = checkState;
                     selection.Owner = this;
-                    selection.TdcodeModels = new List<TelriRix.Model.DataCheckTdcodeModel>();
+                    selection.TdcodeModels = new List<ElraDor.Model.DataCheckTdcodeModel>();
                     var taxRebateTdcodes = new ElraDor.Model.OptionXmlCommon().GetIsTaxRebateByTdcodes();
                     taxRebateTdcodes.ForEach(selection.ParseLine);
-                    var cmcodes = fenGeErrorBizTypeJoin.Select(d => d.g.h.gdsMtno).Distinct().ToList();
+                    var cmcodes = fenGeErrorBizTypeJoin.Select(d => d.g.h.cmcode).Distinct().ToList();
                     cmcodes.ForEach(selection.ProcessCodeSelection);
                 }
 
