@@ -1,8 +1,10 @@
 -- Tables DataAccess_CustomsDeclaration writes in local mode (SQLite), in the plainest form the
 -- code implies: t_ckbgd_info (export declarations, keyed by dzjgbm = bgd_no + spxh), JKTS (import
 -- declarations, keyed by DitID = BGD_ID + BGD_HBZT), QuartzSettings (certificate passwords), 商品自编号
--- (goods numbers stamped with the declaration month and batch).
+-- (goods numbers stamped with the declaration month and batch), T_SBOPT_INVT_H (checklist heads: the
+-- declaration they cite, 申报单证编号, and the flag [Bgd标记] MiroMex.UpdateBgdFlag sets by reg_id).
 create table if not exists t_ckbgd_info (ID text, bgd_no text, spxh text, bgd_xh text, dzjgbm text, kjrq text, strtype text);
 create table if not exists JKTS (DitID text, BGD_ID text, BGD_HBZT text, BGD_NO text, SPXH text, MYZE text);
 create table if not exists QuartzSettings (SettingID integer, KjPaxPassword text, FgLawPassword text);
 create table if not exists 商品自编号 (商品编号 text, 申报月份 text, 申报批次 text);
+create table if not exists T_SBOPT_INVT_H (reg_id text, 申报单证编号 text, [Bgd标记] integer);

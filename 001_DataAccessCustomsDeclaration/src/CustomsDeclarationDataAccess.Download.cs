@@ -55,21 +55,21 @@ namespace DataAccess_CustomsDeclaration
         }
 
         /// <summary>
-        /// 核注清单(未申报)中已引用的报关单: the declaration ids (column 申报单证编号) the checklist
-        /// head table T_SBOPT_INVT_H holds, the table MiroMex.UpdateBgdFlag flags against them.
+        /// 核注清单(未申报)中已引用的报关单: the declaration ids (column 申报单证编号) of the checklist
+        /// head table T_SBOPT_INVT_H that MiroMex.UpdateBgdFlag has not flagged yet ([Bgd标记], the
+        /// column its update sets to 1, is not 1).
         /// </summary>
         public DataSet GetWsbCkmxBgdId(bool isEditCbb)
         {
-            return GetTable("select 申报单证编号 from T_SBOPT_INVT_H");
+            return GetTable("select 申报单证编号 from T_SBOPT_INVT_H where coalesce([Bgd标记], 0) <> 1");
         }
 
         /// <summary>
-        /// 核注清单(已申报)中已引用的报关单: read from the same checklist head table, as no other
-        /// checklist table shows in the code.
+        /// 核注清单(已申报)中已引用的报关单: the head rows UpdateBgdFlag has flagged ([Bgd标记]=1).
         /// </summary>
         public DataSet GetYsbCkmxBgdId(bool isEditCbb)
         {
-            return GetTable("select 申报单证编号 from T_SBOPT_INVT_H");
+            return GetTable("select 申报单证编号 from T_SBOPT_INVT_H where [Bgd标记] = 1");
         }
 
         private static Dictionary<string, Dictionary<string, object>> DataTableToDic(DataTable nrTable, bool skipOld)

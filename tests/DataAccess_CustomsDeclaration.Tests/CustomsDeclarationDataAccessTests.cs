@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using DataAccess_CustomsDeclaration;
@@ -89,6 +90,17 @@ namespace DataAccess_CustomsDeclaration.Tests
             Assert.Equal("202401", db.GetDataScalar("商品自编号", "申报月份", " where 商品编号 = 'G1'"));
             Assert.Equal("02", db.GetDataScalar("商品自编号", "申报批次", " where 商品编号 = 'G1'"));
             Assert.Equal("202312", db.GetDataScalar("商品自编号", "申报月份", " where 商品编号 = 'G2'"));
+        }
+
+        [Fact]
+        public void UndeclaredAndDeclaredChecklistsAreToldApart()
+        {
+            db.Insert("T_SBOPT_INVT_H", new Dictionary<string, object> { { "reg_id", "R1" }, { "申报单证编号", "B1" } });
+            db.Insert("T_SBOPT_INVT_H", new Dictionary<string, object> { { "reg_id", "R2" }, { "申报单证编号", "B2" }, { "Bgd标记", 1 } });
+            CustomsDeclarationDataAccess access = new CustomsDeclarationDataAccess();
+
+            Assert.Equal(new[] { "B1" }, access.GetWsbCkmxBgdId(false).Tables[0].Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+            Assert.Equal(new[] { "B2" }, access.GetYsbCkmxBgdId(false).Tables[0].Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
         }
     }
 }

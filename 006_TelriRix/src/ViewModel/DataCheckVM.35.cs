@@ -8,40 +8,43 @@ namespace TelriRix.ViewModel
 {
     public partial class DataCheckVM : ObservableObject
     {
-        private void DataCheck()
+        // Named DataCheck in the first commit, as the check loop of .3 is: renamed so that both build. The
+        // entity members of another version read the built ones, as .43's BgdCountUpdater does: the table
+        // code Remain004 -> Dbfcode, its count -> BgdCount; DYN004/DYC006 -> TabName/SbYearName.
+        private void MarkConfirmationData()
         {
             //注意事项,由于没有其他更好的方法,所以挨个进行比较
             foreach (CustomsDeclarationForDataConfirmation ext in ConfirmationData)
             {
                 // Each matching marker is replaced by "0" plus resource 49192, and continue skips
                 // the remaining comparisons for that row.
-                if (ext.Remain004 == (string)GetResourceString(15910))
+                if (ext.Dbfcode == (string)GetResourceString(15910))
                 {
-                    ext.Remain004 = "0" + GetResourceString(49192);
+                    ext.BgdCount = "0" + GetResourceString(49192);
                     continue;
                 }
 
-                if (ext.Remain004 == (string)GetResourceString(46194))
+                if (ext.Dbfcode == (string)GetResourceString(46194))
                 {
-                    ext.Remain004 = "0" + GetResourceString(49192);
+                    ext.BgdCount = "0" + GetResourceString(49192);
                     continue;
                 }
 
-                if (ext.Remain004 == (string)GetResourceString(5250))
+                if (ext.Dbfcode == (string)GetResourceString(5250))
                 {
-                    ext.Remain004 = "0" + GetResourceString(49192);
+                    ext.BgdCount = "0" + GetResourceString(49192);
                     continue;
                 }
 
-                if (ext.Remain004 == (string)GetResourceString(46202))
+                if (ext.Dbfcode == (string)GetResourceString(46202))
                 {
-                    ext.Remain004 = "0" + GetResourceString(49192);
+                    ext.BgdCount = "0" + GetResourceString(49192);
                     continue;
                 }
 
-                if (ext.Remain004 == (string)GetResourceString(46210))
+                if (ext.Dbfcode == (string)GetResourceString(46210))
                 {
-                    ext.Remain004 = "0" + GetResourceString(49192);
+                    ext.BgdCount = "0" + GetResourceString(49192);
                     continue;
                 }
             }
@@ -72,12 +75,12 @@ namespace TelriRix.ViewModel
             {
                 // The number is wrapped in the same resource string on both sides so that Contains
                 // matches whole entries. Without it, "12" would be found inside an earlier "123".
-                string col = (string)GetResourceString(1048) + ext.DYN004 + (string)GetResourceString(1048);
+                string col = (string)GetResourceString(1048) + ext.TabName + (string)GetResourceString(1048);
                 if (!code1.ToString().Contains(col))
                 {
                     // Each distinct DYN004 is ordered once, using the DYC006 of its first
                     // occurrence.
-                    Order_sbno_ssym(ext.DYN004, ext.DYC006);
+                    Order_sbno_ssym(ext.TabName, ext.SbYearName);
                     code1.Append(col);
                 }
             }

@@ -34,6 +34,12 @@ namespace TelriRix.ViewModel
 
         private StateMarker ufomarker { get { return new StateMarker(this); } }
 
+        /// <summary>the commodity-code flyout's save button (btnCommodityCodeSave): .35 SaveData, which saves the corrected codes and goes on with the check</summary>
+        public System.Windows.Input.ICommand btnCommodityCodeSave_Click
+        {
+            get { return new ElraDor.Helper.RelayCommand(SaveData); }
+        }
+
         /// <summary>the saved check results leave their list once written</summary>
         private static void ProcessCollection(ObservableCollection<CustomsDeclarationForCheckCmcode> collection)
         {
