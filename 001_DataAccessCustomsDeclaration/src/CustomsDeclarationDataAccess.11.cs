@@ -13,12 +13,11 @@ namespace DataAccess_CustomsDeclaration
     public partial class CustomsDeclarationDataAccess
     {
         /// <summary>
-        /// Delegates to GetExemptionModeName and casts its result, so the cast throws
-        /// InvalidCastException if that method returns anything other than a string or null.
+        /// Reads the exemption mode's name (GetExemptionModeName of .14, left out, read the same member).
         /// </summary>
         private static string ReadAsString(object value)
         {
-            return (string)GetExemptionModeName(value);
+            return (string)((Entities.ExemptionMode)value).name;
         }
 
         internal static object GetDeclarationNumber(object declaration)
