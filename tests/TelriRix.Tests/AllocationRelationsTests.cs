@@ -1,23 +1,26 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using Entities;
 using Entities.CustomsDeclaration;
 using ETRIMP_Common;
 using EvmeBex;
+using TelriRix.Model;
+using TelriRix.ViewModel;
 using Xunit;
 
 // The test classes share the process-wide database settings (DataDirectory, key): run them one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace MiroMex.Tests
+namespace TelriRix.Tests
 {
     /// <summary>
-    /// 006's allocation-relations dialog (AllocationRelationsVM) on a temporary encrypted local
-    /// database, through the CustomerDeclarationQuery calls it makes: the code list is read from
-    /// t_cuscw_pub_dbfcode, and on OK the chosen code is written to xgdm of the selected
-    /// declarations, keyed by bgd_no (product view).
+    /// The allocation-relations dialog (单证关联: AllocationRelationsVM, opened by the main window's
+    /// BtnRelation with the selected declarations) on a temporary encrypted local database: its code
+    /// list comes from t_cuscw_pub_dbfcode, and its OK writes the chosen code to xgdm of the selected
+    /// declarations (product view: keyed by bgd_no).
     /// </summary>
     public class AllocationRelationsTests : IDisposable
     {
@@ -59,13 +62,17 @@ namespace MiroMex.Tests
         [Fact]
         public void TheChosenCodeIsWrittenToTheSelectedDeclarationsOnly()
         {
-            CustomerDeclarationQuery business = new CustomerDeclarationQuery();
-            List<t_dbfcode_info> codes = business.GetTableInfo<t_dbfcode_info>("t_cuscw_pub_dbfcode")
-                .Where(e => e.dbfcode != "GPT|1" && e.dbfcode != "GPT|2").ToList();
-            Assert.Equal(new[] { "5" }, codes.Select(e => e.dbfcode).ToArray());
+            AllocationRelationsVM vm = new AllocationRelationsVM();
+            vm.Wpf_AllocationRelations(new ObservableCollection<CustomsDeclarationForExport>
+            {
+                new CustomsDeclarationForExport { bgd_no = "530120231000000001" },
+                new CustomsDeclarationForExport { bgd_no = "530120231000000003" }
+            }, Inquire.Product);
 
-            business.UpdateTableInfo("t_cuscw_ckbgd_jbxx", new Dictionary<string, object> { { "xgdm", codes[0].dbfcode } },
-                "bgd_no", new List<string> { "530120231000000001", "530120231000000003" });
+            Assert.Equal(new[] { "5" }, vm.ComboBoxCollections.Select(e => e.dbfcode).ToArray());
+
+            vm.GlywbComBoxText = vm.ComboBoxCollections[0].dbfcode;
+            vm.UpdateAllocationRelations(vm.GlywbComBoxText);
 
             Assert.Equal("5", db.GetDataScalar("t_cuscw_ckbgd_jbxx", "xgdm", " where bgd_no = '530120231000000001'"));
             Assert.Equal("", db.GetDataScalar("t_cuscw_ckbgd_jbxx", "xgdm", " where bgd_no = '530120231000000002'"));
