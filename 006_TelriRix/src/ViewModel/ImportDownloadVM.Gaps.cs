@@ -21,6 +21,26 @@ namespace TelriRix.ViewModel
         private bool isDetailNow;
 
         /// <summary>
+        /// The window's commands, under the names the declaration download (CustomsDeclarationDLVM.13) gives
+        /// its own: the download with the card password (.9 OnPasswordSubmitted), continue (.9 ResetFlyState),
+        /// back to the result (.8 BackForm). Their handlers stood without them.
+        /// </summary>
+        public System.Windows.Input.ICommand SDownL
+        {
+            get { return new ElraDor.Helper.RelayCommand<System.Windows.Controls.PasswordBox>(OnPasswordSubmitted); }
+        }
+
+        public System.Windows.Input.ICommand ContinueDowloadCommand
+        {
+            get { return new ElraDor.Helper.RelayCommand(ResetFlyState); }
+        }
+
+        public System.Windows.Input.ICommand BForm
+        {
+            get { return new ElraDor.Helper.RelayCommand(BackForm); }
+        }
+
+        /// <summary>
         /// The download thread (StartDownL starts it): runs the queued requests in order. Each pass
         /// removes its request from Commands when done, or clears the queue when it gives up.
         /// </summary>
