@@ -64,7 +64,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
 
                 //is_load(数据加载状态：1-加载完成,0-加载中)
-                optionXmlComRC.CreateNode("region/rclj", "is_load", "0");
+                optionXmlComRC.CreateNode("rclj", "is_load", "0");
             }
         }
 

@@ -16,7 +16,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     public partial class IntegrationPlatViewModel
     {
         /// <summary>
-        /// 风控: the risk-control window; on its first opening (no region/rclj is_load option yet) the
+        /// 风控: the risk-control window; on its first opening (no rclj is_load option yet) the
         /// administrators' yearly counts are read first, so that OpenRiskControlWindow can offer the year-start setup.
         /// </summary>
         private void OpenRiskControl()
@@ -29,7 +29,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 return;
             }
             OptionXmlCommon option = new OptionXmlCommon();
-            bool firstOpening = IsOptionNodeNotExist(option, "region/rclj", "is_load");
+            // the is_load flag is read as .15 writes it (CreateNode: an rclj element keyed is_load in the option file)
+            bool firstOpening = option.IsNextMonthShow("rclj", "is_load");
             // the counts are read off the UI thread (as the module's own count command does); the window opens on it afterwards
             Task.Factory.StartNew(() =>
             {
@@ -37,7 +38,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     GetGlyyCount(RiskControlViewModel.Instence);
                 }
-            }).ContinueWith(t => Application.Current.Dispatcher.Invoke(new Action(() => OpenRiskControlWindow(option, firstOpening))));
+            }).ContinueWith(t => Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                OpenRiskControlWindow(option, firstOpening);
+                // a failed count read shows its notice, then the daily window opens as without counts
+                if (firstOpening && RiskControlViewModel.Instence.IsWebInfGetGlyyCountNormal == false)
+                {
+                    OpenRiskControlWindow(option, false);
+                }
+            })));
         }
 
         /// <summary>外贸综合服务: the foreign-trade comprehensive service window over a fresh FTCSViewModel.</summary>

@@ -99,9 +99,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 CommonFunctions.WriteExceptionLog(ex, tableName + "_hmd");
             }
-            return string.Format("insert into {0}_hmd{3} select {4} from {0} where {1}='{2}'", tableName,
-                entity.GetPrimaryKeyName(), (entity.GetKey() ?? string.Empty).Replace("'", "''"),
-                columns == "*" ? "" : " (" + columns + ")", columns);
+            // the record's rows are found by its key as a parameter; the statement names them by their row numbers
+            string rowids = "0";
+            DataSet rows = new EvmeBex.DataOperate().SqlQuery(string.Format("select rowid from {0} where {1}=?", tableName, entity.GetPrimaryKeyName()), new[] { entity.GetKey() ?? string.Empty });
+            if (rows.Tables.Count > 0 && rows.Tables[0].Rows.Count > 0)
+                rowids = string.Join(",", rows.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0]).ToString()));
+            return string.Format("insert into {0}_hmd{1} select {2} from {0} where rowid in ({3})", tableName,
+                columns == "*" ? "" : " (" + columns + ")", columns, rowids);
         }
 
         /// <summary>执行给出的申报数据重置语句，返回影响行数</summary>

@@ -158,27 +158,22 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         #endregion
 
         #region 预警
-        /// <summary>客户预警：风险客户写入预警标记</summary>
+        /// <summary>客户预警：风险客户写入预警标记（带参数的语句直接执行，不进语句列表）</summary>
         private void AddCustomerAlarm(List<string> sqls, RiskInfo info, bool isGhs)
         {
             if (info.IsRisky != "是" || string.IsNullOrEmpty(info.nsrdjNo))
                 return;
-            sqls.Add(string.Format("update {0} set gzjb='{1}', djyy='{2}' where nsrdj_no='{3}'",
-                isGhs ? "ghs" : "gou_ghs", Esc(info.gzjb), Esc(info.djyy), Esc(info.nsrdjNo)));
+            new EvmeBex.DataOperate().SqlExecuteNonQuery("update " + (isGhs ? "ghs" : "gou_ghs") + " set gzjb=?, djyy=? where nsrdj_no=?",
+                new[] { info.gzjb ?? string.Empty, info.djyy ?? string.Empty, info.nsrdjNo });
         }
 
-        /// <summary>产品预警：风险商品写入预警标记</summary>
+        /// <summary>产品预警：风险商品写入预警标记（带参数的语句直接执行，不进语句列表）</summary>
         private void AddProductAlarm(List<string> sqls, RiskInfo info, bool isGou)
         {
             if (info.IsRisky != "是" || string.IsNullOrEmpty(info.cmcode))
                 return;
-            sqls.Add(string.Format("update {0} set gzjb='{1}', djyy='{2}' where cmcode='{3}'",
-                isGou ? "gou_ghs_cpxx" : "ghs_cpxx", Esc(info.gzjb), Esc(info.djyy), Esc(info.cmcode)));
-        }
-
-        private static string Esc(string value)
-        {
-            return (value ?? string.Empty).Replace("'", "''");
+            new EvmeBex.DataOperate().SqlExecuteNonQuery("update " + (isGou ? "gou_ghs_cpxx" : "ghs_cpxx") + " set gzjb=?, djyy=? where cmcode=?",
+                new[] { info.gzjb ?? string.Empty, info.djyy ?? string.Empty, info.cmcode });
         }
 
         private void CountCustomerAlarm(RiskInfo info)

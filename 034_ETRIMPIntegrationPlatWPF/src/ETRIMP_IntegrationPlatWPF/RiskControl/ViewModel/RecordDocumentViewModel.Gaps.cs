@@ -1,8 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using ElraDor.Interactivity;
+using Entities;
 using ETRIMP_Common;
+using ETRIMP_IntegrationPlatWPF.RiskControl.View;
 
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
@@ -36,6 +41,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
         #endregion
 
+        /// <summary>数据导出：所选单证按页面的列导出（同支付页的导出）</summary>
+        protected override void DataExport(RCDataExport wpfDataExport, DataTable selectTable)
+        {
+            ((RCDataExportViewModel)wpfDataExport.DataContext).WPF_DataExport(new ObservableCollection<ParentClass>(SelectedDC.Values.ToList()), selectTable, true, "单证资料", EntityAttribute);
+            wpfDataExport.ShowDialog();
+        }
+
         /// <summary>查询前把界面条件写入查询字典</summary>
         private void InitInputCollection()
         {
@@ -48,10 +60,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             Task.Factory.StartNew(LoadXmhtData);
         }
 
-        /// <summary>左侧合同列表的条件：合同编号</summary>
+        /// <summary>左侧合同列表的条件：合同编号（按参数查出相符合同的行号，条件只写行号）</summary>
         private string M8v6xCOKLPD()
         {
-            return string.IsNullOrEmpty(Xy_no) ? string.Empty : " and xy_no like '%" + Xy_no.Replace("'", "''") + "%'";
+            if (string.IsNullOrEmpty(Xy_no))
+                return string.Empty;
+            DataSet rows = new EvmeBex.DataOperate().SqlQuery("select rowid from xmht where xy_no like ?", new[] { "%" + Xy_no + "%" });
+            string rowids = rows.Tables.Count == 0 ? string.Empty : string.Join(",", rows.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0]).ToString()));
+            return " and rowid in (" + (rowids.Length == 0 ? "0" : rowids) + ")";
         }
 
         #region 代理（类型名、菜单容器、页签切换、重置、刷新）
