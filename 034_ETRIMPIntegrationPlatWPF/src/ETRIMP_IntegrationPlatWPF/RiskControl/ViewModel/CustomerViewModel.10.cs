@@ -224,8 +224,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         // same is done for tags 1, 11, 14 and 15.
                         NotVisibleColNames = null;
                         AsEntity = new wtdb_info();
-                        BtnAddVisibility = Visibility.Visible;
-                        BtnModifyVisibility = Visibility.Visible;
+                        // no add/modify dialog serves this list (its dialog's view model is of another wtdb_info version, see .3/.5)
+                        BtnAddVisibility = Visibility.Collapsed;
+                        BtnModifyVisibility = Visibility.Collapsed;
                         BtnDeleteVisibility = Visibility.Visible;
                         // Tag 3 is the only layout that shows Extract, Declare, Print, FeedBack
                         // and CxDeclare. It also never offers Import.

@@ -31,13 +31,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>
         /// The page's menu tag is the tree node's Tag (MenuLoaded, .10); this file's cases are named MenuTag0..MenuTag15.
         /// A tag is paired with the case whose dialog edits the record kind it sets in .10 (ghs_hmd, hdgs, hdgs_hmd,
-        /// gou_ghs_hmd: one dialog each; wtdb_info's, "3" -> MenuTag15, stays unpaired as in .3; "8", the 转入 supplier list, the IsZR company dialog as in .3).
-        /// The other ghs and gou_ghs tags stay unpaired: each has a plain and an audit case here (MenuTag6/MenuTag8,
-        /// MenuTag12/MenuTag13) and nothing in the code tells which tag is the audit one.
+        /// gou_ghs_hmd: one dialog each; "8", the 转入 supplier list, the IsZR company dialog as in .3). The other ghs
+        /// tags (2, 6, 9) and gou_ghs tags (10, 12) take the plain edit cases MenuTag6 and MenuTag12: no tree node is an
+        /// audit list, so the audit cases MenuTag8/MenuTag13 are not theirs. wtdb_info's tag "3" (MenuTag15) stays
+        /// unpaired as in .3 and .10 hides its add and modify buttons.
         /// </summary>
         private static readonly Dictionary<string, string> UpdateCaseOfTreeTag = new Dictionary<string, string>
         {
-            { "1", "MenuTag10" }, { "8", "MenuTag7" }, { "11", "MenuTag9" }, { "14", "MenuTag11" }, { "15", "MenuTag14" }
+            { "1", "MenuTag10" }, { "2", "MenuTag6" }, { "6", "MenuTag6" }, { "8", "MenuTag7" }, { "9", "MenuTag6" }, { "10", "MenuTag12" },
+            { "11", "MenuTag9" }, { "12", "MenuTag12" }, { "14", "MenuTag11" }, { "15", "MenuTag14" }
         };
 
         /// <summary>

@@ -39,6 +39,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View
             this.DragMove();
         }
 
+        /// <summary>付款：数量统计之外打开其弹出面板</summary>
+        private void BtnPayment_Click(object sender, RoutedEventArgs e)
+        {
+            PaymentPopup.IsOpen = true;
+        }
+
+        /// <summary>预警：打开预警弹出面板</summary>
+        private void BtnWarnning_Click(object sender, RoutedEventArgs e)
+        {
+            WarnningPopup.IsOpen = true;
+        }
+
         private void CloseBtn_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
