@@ -87,4 +87,67 @@ namespace DradaZo
             public const string TABLE_NAME = "ygd";
         }
     }
+    /// <summary>
+    /// Table, title, field and mode names of the supplementary declarations (DeclarationDataLogic.20 OtherDeclare).
+    /// Nothing in the repository reveals them; as the other constant classes, each name holds itself.
+    /// </summary>
+    public static class DataConstants
+    {
+        public const string BasicInfoDataTitle = "BasicInfoDataTitle";
+        public const string BasicInfoDataYQSB = "BasicInfoDataYQSB";
+        public const string BasicInfoDataYQSB_SC = "BasicInfoDataYQSB_SC";
+        public const string BasicInfoOrderField = "BasicInfoOrderField";
+        public const string BasicInfoScField = "BasicInfoScField";
+        public const string BasicInfoWmField = "BasicInfoWmField";
+        public const string DBTS_SB = "DBTS_SB";
+        public const string DBTS_SBData = "DBTS_SBData";
+        public const string DBTS_SBListTitle = "DBTS_SBListTitle";
+        public const string DBTS_SBTitle = "DBTS_SBTitle";
+        public const string FPHTSJ = "FPHTSJ";
+        public const string FPHTSJOrderField = "FPHTSJOrderField";
+        public const string FPHTSJSB_YCSB = "FPHTSJSB_YCSB";
+        public const string FlagPcMc = "FlagPcMc";
+        public const string FsInfoDataNAME = "FsInfoDataNAME";
+        public const string FsInfoDataTitle = "FsInfoDataTitle";
+        public const string FsInfoOrderField = "FsInfoOrderField";
+        public const string PackingListInfoDataYQSB = "PackingListInfoDataYQSB";
+        public const string PackingListOrderField = "PackingListOrderField";
+        public const string PackingListScField = "PackingListScField";
+        public const string PackingListWmField = "PackingListWmField";
+        public const string SH_WQRYSB_YCSB = "SH_WQRYSB_YCSB";
+        public const string SH_WQR_Data = "SH_WQR_Data";
+        public const string TablFPHTSJ = "TablFPHTSJ";
+        public const string TablFPHTSJData = "TablFPHTSJData";
+        public const string TablFPHTSJSave = "TablFPHTSJSave";
+        public const string TableBasicInfoData = "TableBasicInfoData";
+        public const string TableDBTS_SB = "TableDBTS_SB";
+        public const string TableDBTS_SBData = "TableDBTS_SBData";
+        public const string TableDBTS_SBList = "TableDBTS_SBList";
+        public const string TableFsInfo = "TableFsInfo";
+        public const string TableNameBasicInfoData = "TableNameBasicInfoData";
+        public const string TableNameDBTS = "TableNameDBTS";
+        public const string TableNameDBTSData = "TableNameDBTSData";
+        public const string TableNameDBTS_SB = "TableNameDBTS_SB";
+        public const string TableNameDBTS_SBList = "TableNameDBTS_SBList";
+        public const string TableNameFPHTSJ = "TableNameFPHTSJ";
+        public const string TableNameFsInfo = "TableNameFsInfo";
+        public const string TableNameSH_WQR = "TableNameSH_WQR";
+        public const string TableNameSumData = "TableNameSumData";
+        public const string TableName_SH_WQR_Data = "TableName_SH_WQR_Data";
+        public const string TablePackingListInfoData = "TablePackingListInfoData";
+        public const string TableSH_WQR_Data = "TableSH_WQR_Data";
+        public const string TableSH_WQR_DataSC = "TableSH_WQR_DataSC";
+        public const string TableSumData = "TableSumData";
+        public const string WUXXSB_YCSB = "WUXXSB_YCSB";
+        public const string WuxxDataNAME = "WuxxDataNAME";
+        public const string XXCXSB_YCSB = "XXCXSB_YCSB";
+        public const string XXCXSB_YSB = "XXCXSB_YSB";
+        public const string YQSB_SB = "YQSB_SB";
+        public const string applyNo = "applyNo";
+        public const string applyseqNo = "applyseqNo";
+        /// <summary>the query of the configured declaration folder; nothing reveals its table, so it answers no row
+        /// (OtherDeclare then passes an empty folder on, as it does for an empty answer)</summary>
+        public const string configPath_only = "select '' where 1 = 0";
+        public const string seqNo = "seqNo";
+    }
 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using ElraDor.Model;
 using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 
 namespace DradaZo
 {
@@ -12,6 +13,17 @@ namespace DradaZo
         /// <summary>Signature data of the declaration for the XTTSAI upload; nothing in the repository fills it, so
         /// the upload reports that no signature was obtained.</summary>
         private Dictionary<string, string> _signInfoDic;
+
+        /// <summary>The count query prefix OtherDeclare (.20) puts before the SpPc table and its condition.</summary>
+        private const string DataBase = "select count(*) from ";
+
+        /// <summary>ToDeclarationData as OtherDeclare (.20) calls it: the nine values of the object[] form, in its order
+        /// (period, target folder, declaration path, tables, two progress texts, data, mode, batch).</summary>
+        public object[] ToDeclarationData(string sbYm, string targetDir, string path, List<Declare> declares, string ruleId,
+            string ruleName, System.Data.DataSet data, string mode, string sbPc)
+        {
+            return ToDeclarationData(new object[] { sbYm, targetDir, path, declares, ruleId, ruleName, data, mode, sbPc });
+        }
 
         private static void WriteExceptionLog(Exception ex, string message)
         {

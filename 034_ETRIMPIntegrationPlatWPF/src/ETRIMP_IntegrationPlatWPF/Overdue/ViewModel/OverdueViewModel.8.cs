@@ -97,36 +97,36 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                 {
                     WinDeclareViewModel declareViewModel = (WinDeclareViewModel)msgWidow.DataContext;
-                    declareViewModel.Tips = "申报成功：文件正在回传或已传成功，请点击“逾期未核销情况表查询”中的“和单一窗口对接”查看回传情况.";
-                    declareViewModel.Message = message.ToString();
-                    declareViewModel.IsShowClose = true;
-                    declareViewModel.FilePath = (string)loadObj[3];
-                    declareViewModel.OpenFileVisibility = Visibility.Visible;
+                    declareViewModel.ImgText = "申报成功：文件正在回传或已传成功，请点击“逾期未核销情况表查询”中的“和单一窗口对接”查看回传情况.";
+                    declareViewModel.ErrorText = message.ToString();
+                    declareViewModel.FlyPanelSuccessIsOpen = true;
+                    declareViewModel.SbPath = (string)loadObj[3];
+                    declareViewModel.ResultPicVisibility = Visibility.Visible;
                     // The upload button depends on the fourth result flag only for single-window
                     // declarations other than QYBA and QYBG. The commas around the code stop it
                     // from matching part of a longer code.
                     if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.SingleWindow
                         && !",QYBA,QYBG,".Contains("," + this.SbTypeCode + ","))
                     {
-                        declareViewModel.OnlineDeclareVisibility = Visibility.Collapsed;
+                        declareViewModel.ZxsbVisibility = Visibility.Collapsed;
                         if ((bool)loadObj[4])
                         {
-                            declareViewModel.UploadVisibility = Visibility.Visible;
+                            declareViewModel.YcsbVisibility = Visibility.Visible;
                         }
                         else
                         {
-                            declareViewModel.UploadVisibility = Visibility.Collapsed;
+                            declareViewModel.YcsbVisibility = Visibility.Collapsed;
                         }
                     }
                     else
                     {
-                        declareViewModel.UploadVisibility = Visibility.Collapsed;
-                        declareViewModel.OnlineDeclareVisibility = Visibility.Visible;
+                        declareViewModel.YcsbVisibility = Visibility.Collapsed;
+                        declareViewModel.ZxsbVisibility = Visibility.Visible;
                         // QYBA and QYBG never show the online-declare button, whatever the
                         // declaration way is.
                         if (",QYBA,QYBG,".Contains("," + this.SbTypeCode + ","))
                         {
-                            declareViewModel.OnlineDeclareVisibility = Visibility.Collapsed;
+                            declareViewModel.ZxsbVisibility = Visibility.Collapsed;
                         }
                     }
                 }));
@@ -137,6 +137,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 this.IsDeclaring = false;
                 UpdateUIInfo();
                 ThreadQuery();
+                // the result window is shown as on the other paths (nothing else shows it)
+                ShowDeclareWindow(msgWidow);
             });
             thread.Start();
         }

@@ -10,6 +10,7 @@ using System.Windows.Input;
 using Entities;
 using Entities.PlatFormEntities;
 using DradaZo;
+using ETRIMP_BusinessLogic;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ElraDor.Helper;
 using ElraDor.WPFWindow;
@@ -33,6 +34,43 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 mSLqjcqi8Po.ShowDialog();
             }
         }
+
+        #region 申报（.8 DeclarationThread 所用）
+        /// <summary>the declaration type of this page: 核销申报 (the overdue-unverified table, which .8's result text names)</summary>
+        private string SbTypeCode
+        {
+            get { return "HXSB"; }
+        }
+
+        /// <summary>the declared batch (its period sb_ym)</summary>
+        private WuXXInfoEntity CurrentInfo
+        {
+            get { return WuxxInfoLeftSelectItem; }
+        }
+
+        /// <summary>the declaration folder OtherDeclare writes to: this page chooses none</summary>
+        private string SvpUser = string.Empty;
+
+        private readonly DeclarationDataLogic declaDataLogic = new DeclarationDataLogic();
+
+        /// <summary>a declaration is running (the page's guard)</summary>
+        private bool IsDeclaring
+        {
+            get { return cBr62NEw1vf; }
+            set { cBr62NEw1vf = value; }
+        }
+
+        /// <summary>the declaration window on the UI thread; the guard is cleared when it closes</summary>
+        private void ShowDeclareWindow(WinDeclare declareWin)
+        {
+            ShowProcessingMessage(declareWin);
+        }
+
+        /// <summary>after a declaration: the page shows no other declaration state (the lists are read again by ThreadQuery)</summary>
+        private void UpdateUIInfo()
+        {
+        }
+        #endregion
 
         #region 命令处理
         /// <summary>导出: the ticked records of the current table, columns as its settings mark for export</summary>
@@ -121,17 +159,11 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                         ETRIMP_MessageBoxWPF.Show(win, checkCaMsg, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
-                // The supplementary declaration of these records (011 DeclarationDataLogic.OtherDeclare,
-                // run by piece .8's DeclarationThread) is not built: the window says so.
+                // the chosen batch is declared by piece .8 (011 DeclarationDataLogic.OtherDeclare), with the CA password
+                // as the declaration page takes it
                 cBr62NEw1vf = true;
-                WinDeclare declareWin = new WinDeclare();
-                WinDeclareViewModel declareViewModel = new WinDeclareViewModel();
-                declareWin.DataContext = declareViewModel;
-                declareViewModel.ErrorText = "未申报：本批次的补充申报（OtherDeclare）未包含在本程序中。";
-                declareViewModel.ZxsbVisibility = Visibility.Collapsed;
-                declareViewModel.YcsbVisibility = Visibility.Collapsed;
-                declareViewModel.ResultPicVisibility = Visibility.Collapsed;
-                ShowProcessingMessage(declareWin);
+                string caPassword = new CryptFileAndEncodeSbFile().BizCheckCaPwd();
+                DeclarationThread(WuxxInfoLeftSelectItem.sb_pc, !string.IsNullOrEmpty(caPassword), caPassword);
             }
             catch (Exception ex)
             {
