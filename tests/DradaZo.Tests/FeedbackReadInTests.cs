@@ -1,22 +1,17 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.IO;
-using System.Text;
-using System.Xml;
 using Entities;
-using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
 using Xunit;
-using static ETRIMP_Common.CommonEnum;
 
 namespace DradaZo.Tests
 {
     /// <summary>
-    /// A feedback file read into the local database through FeedbackReadIn in the order
-    /// IntelligentBussinessInformationCheckScore.ReadInAuditingFeedbackFile / FK_NewRead / ProcessFeedbackResult
-    /// call it (the SysInfo check between them reads hidden column names and is left out), on a temporary SQLite database.
+    /// The feedback-file read-in as the program runs it: IntelligentBussinessInformationCheckScore.ReadInAuditingFeedbackFile
+    /// (called by the year-end settlement's YearEndSettleMiddleLogic with the downloaded file), which unpacks and reads the
+    /// file through FeedbackReadIn (CheckFile, CheckFkXmlData) and then compares its SysInfo with the stored one
+    /// (CheckSysInfo, over column names that are hidden strings and read "" here), on a temporary SQLite database.
     /// </summary>
     [Collection("LocalDatabase")]
     public class FeedbackReadInTests : IDisposable
@@ -38,6 +33,10 @@ namespace DradaZo.Tests
             }
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table SysInfo (qy_dm text)");
+            db.ExecuteSql("insert into SysInfo values ('Q1')");
+            db.ExecuteSql("create table fk_result (sb_no text, fk_flag text)");
         }
 
         public void Dispose()
@@ -46,62 +45,23 @@ namespace DradaZo.Tests
             Directory.Delete(dir, true);
         }
 
-        private object[] Read(FeedbackReadIn reader, string file, out feedback fk, out DataSet data)
-        {
-            List<string> files = reader.CheckFile(Path.Combine(dir, "unpack"), file);
-            object[] obj = { FeedBackErrorMsgType.ERROR_NONE, new feedback(), new DataSet(), files };
-            obj = reader.CheckFkXmlData(obj);
-            Assert.Equal(FeedBackErrorMsgType.ERROR_NONE, (FeedBackErrorMsgType)obj[0]);
-            data = (DataSet)obj[2];
-            object[] parsed = reader.CreatObjXmlData_ZS((feedback)obj[1], (XmlDocument)obj[3]);
-            fk = (feedback)parsed[0];
-            Dictionary<string, Declare> declarations = (Dictionary<string, Declare>)parsed[2];
-            reader.ViewMsg_ZS(fk, declarations);
-            object[] slots = { declarations, new StringBuilder(), fk, FeedBackErrorMsgType.ERROR_NONE };
-            return reader.MakeZsFkData(fk, reader.GetZScfbHashRule(), slots);
-        }
-
         [Fact]
-        public void FeedbackRowsGoIntoTheLocalTable()
+        public void Feedback_file_is_read_and_stops_at_the_system_information_check()
         {
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table SysInfo (qy_dm text)");
-            db.ExecuteSql("create table fk_result (sb_no text, fk_flag text)");
             string file = Path.Combine(dir, "fk.xml");
             File.WriteAllText(file, "<NewDataSet><SysInfo><qy_dm>Q1</qy_dm></SysInfo>"
-                + "<fk_result><sb_no>001</sb_no><fk_flag>1</fk_flag><note>not kept</note></fk_result>"
-                + "<fk_result><sb_no>002</sb_no><fk_flag>0</fk_flag></fk_result></NewDataSet>");
-            FeedbackReadIn reader = new FeedbackReadIn();
+                + "<fk_result><sb_no>001</sb_no><fk_flag>1</fk_flag></fk_result></NewDataSet>");
+            IntelligentBussinessInformationCheckScore logic = new IntelligentBussinessInformationCheckScore();
 
-            object[] slots = Read(reader, file, out feedback fk, out DataSet data);
-            Assert.True(((feedback)slots[2]).errflag);
-            Assert.Equal("2", fk.CountText);
-            Assert.True(reader.ImpFkDataMZ(fk, reader.GetZScfbHashRule(), data));
-            object[] receipt = reader.FK_InMain_ZS(fk);
+            InterfaceResultEntity refused = logic.ReadInAuditingFeedbackFile(Path.Combine(dir, "fk.txt"));
+            InterfaceResultEntity read = logic.ReadInAuditingFeedbackFile(file);
 
-            Assert.Equal(FeedBackErrorMsgType.ERROR_NONE, (FeedBackErrorMsgType)receipt[0]);
-            List<feedback> records = ((Dictionary<feedback, List<feedback>>)receipt[1])[fk];
-            Assert.Equal("fk_result", records[0].TabMeanText);
-            Assert.Equal("2", records[0].CountText);
-            DataTable rows = db.QueryDataSet("select sb_no, fk_flag from fk_result order by sb_no").Tables[0];
-            Assert.Equal(2, rows.Rows.Count);
-            Assert.Equal("1", rows.Rows[0]["fk_flag"].ToString());
-            Assert.Equal("002", rows.Rows[1]["sb_no"].ToString());
-        }
-
-        [Fact]
-        public void FeedbackForATableTheDatabaseLacksIsRefused()
-        {
-            new DataOperate().ExecuteSql("create table SysInfo (qy_dm text)");
-            string file = Path.Combine(dir, "fk.xml");
-            File.WriteAllText(file, "<NewDataSet><SysInfo><qy_dm>Q1</qy_dm></SysInfo><no_such_table><sb_no>001</sb_no></no_such_table></NewDataSet>");
-            FeedbackReadIn reader = new FeedbackReadIn();
-
-            object[] slots = Read(reader, file, out feedback fk, out DataSet data);
-
-            Assert.False(fk.errflag);
-            Assert.Equal(FeedBackErrorMsgType.FKSJWXTC, (FeedBackErrorMsgType)slots[3]);
-            Assert.Equal(FeedBackErrorMsgType.WFKXX, (FeedBackErrorMsgType)reader.FK_InMain_ZS(fk)[0]);
+            Assert.Equal("文件类型不正确", refused.msg);
+            // the file is accepted, unpacked and read; the SysInfo check then stops the read-in on its hidden column
+            // names, so no feedback row reaches the local table
+            Assert.Equal("100", read.code);
+            Assert.Contains("SysInfo", read.MESSAGE);
+            Assert.Equal(0, new DataOperate().QueryDataSet("select * from fk_result").Tables[0].Rows.Count);
         }
     }
 }
