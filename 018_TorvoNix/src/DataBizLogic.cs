@@ -699,6 +699,49 @@ namespace TorvoNix
 
         #endregion
 
+        #region 小计
+
+        /// <summary>
+        /// 小计(生产企业): the sums of the fields over the table's rows of the month (every month when
+        /// none), declared (sb_flag '1') or not yet as isSB asks, within the screen's filter
+        /// </summary>
+        public DataTable GetSumSC(string tableName, List<string> fields, string sbYm, bool isSB, string filter)
+        {
+            return GetSum(tableName, fields, sbYm, null, isSB, filter);
+        }
+
+        /// <summary>
+        /// 小计(外贸企业): as GetSumSC for the month and batch; the DBTS tab's tables (isDBTS) are
+        /// summed the same way, its table named by tableName
+        /// </summary>
+        public DataTable GetSumWM(string tableName, List<string> fields, string sbYm, string sbPc, bool isSB, bool isDBTS, string filter)
+        {
+            return GetSum(tableName, fields, sbYm, sbPc, isSB, filter);
+        }
+
+        private DataTable GetSum(string tableName, List<string> fields, string sbYm, string sbPc, bool isSB, string filter)
+        {
+            List<string> values = new List<string>();
+            string sql = "select " + string.Join(",", fields.Select(f => "sum(" + f + ") as " + f)) + " from " + tableName
+                + " where " + (isSB ? "sb_flag='1'" : "ifnull(sb_flag,'')<>'1'");
+            if (!string.IsNullOrEmpty(sbYm))
+            {
+                sql += " and sb_ym=?";
+                values.Add(sbYm);
+            }
+            if (!string.IsNullOrEmpty(sbPc))
+            {
+                sql += " and sb_pc=?";
+                values.Add(sbPc);
+            }
+            if (!string.IsNullOrWhiteSpace(filter))
+                sql += " and (" + filter + ")";
+            DataSet ds = dataOperate.SqlQuery(sql, values.ToArray());
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable(tableName);
+        }
+
+        #endregion
+
         #region 配置
 
         /// <summary>

@@ -22,6 +22,8 @@ namespace DetailEntities
         string GetKey();
         string GetUniqueKey();
         string RelevancyCodeKey { get; }
+        /// <summary>行键 as the detail screen's column ticks read it (DetailCollectingViewModel.12 SelectedColumnChecked)</summary>
+        string ColumnCode { get; }
 
         // 申报单勾选键的组成部分 (DetailCollectingViewModel.QueryDeclarations joins them)
         string SelectedType { get; set; }

@@ -150,6 +150,7 @@ namespace Entities
         }
 
         string DetailEntities.Selected.RelevancyCodeKey { get { return GetUniqueKey(); } } // explicit, as uuid below: AddUpdBaseVM.ResetDataEntiyValue sets every public property of an entity and threw on a read-only one
+        string DetailEntities.Selected.ColumnCode { get { return GetUniqueKey(); } }
 
         public string SelectedType { get; set; }
         public string PageNO { get; set; }

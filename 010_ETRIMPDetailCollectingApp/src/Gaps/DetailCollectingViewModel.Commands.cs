@@ -24,96 +24,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {
-        #region constructor (stands for piece .2 while .2 is out)
-        /// <summary>
-        /// The set-up of piece .2 that needs no hidden string: the data logic, the collections and
-        /// selection maps, the paging (page 1, 200 rows), the tab view models, the module-permission
-        /// gates of the server buttons, and instance (the dialogs refresh the screen through it).
-        /// .2's table map, tab names and texts are hidden strings and are not set here.
-        /// </summary>
-        public DetailCollectingViewModel()
-        {
-            Du5YJKCoHw = new TorvoNix.DataBizLogic();
-            _entityXml = new Dictionary<string, Dictionary<string, object>>();
-            lntxWn3GsV = new System.Collections.ObjectModel.ObservableCollection<Selected>();
-            SelectedDC = new Dictionary<string, Selected>();
-            SVLYKSnIst = new System.Collections.ObjectModel.ObservableCollection<DataGridColumn>();
-            JwaxXVIb63 = new System.Collections.ObjectModel.ObservableCollection<ListBoxItemClickWPF>();
-            CsRYyxOOKv = new System.Collections.ObjectModel.ObservableCollection<Selected>();
-            zTXxe2nZlF = new System.Collections.ObjectModel.ObservableCollection<ColumnTemp>();
-            Mr6xD3NjnO = new System.Collections.ObjectModel.ObservableCollection<string>();
-            kJkxgPpuTs = 1;
-            L6Ux89C78k = 200;
-            SelectedDCLeftShow = new Dictionary<string, ColumnTemp>();
-            KssbWhere = string.Empty;
-            LastState = true;
-            _dbtsViewModel = new DBTSViewModel();
-            DBTSViewModel = _dbtsViewModel;
-            TaxableServicesViewModel = new TaxableServicesViewModel();
-
-            // module-permission gates, as piece .2 sets them
-            if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus != ETRIMP_Common.CommonEnum.LoginStatus.Successfully && !ETRIMP_Common.GlobalSystemParam.IsAnyCompanyLogin)
-            {
-                InvoiceServerVisibility = ETRIMP_InterfaceClassLibraryLogic.Common.ModuleAccessData.IsExistsPermission(ETRIMP_Common.GlobalSystemParam.ModulePermissions, ETRIMP_InterfaceClassLibraryLogic.FunctionModule.DeclareSystem.ToString()) ? Visibility.Visible : Visibility.Collapsed;
-                MatchingServerVisibility = ETRIMP_InterfaceClassLibraryLogic.Common.ModuleAccessData.IsExistsPermission(ETRIMP_Common.GlobalSystemParam.ModulePermissions, ETRIMP_InterfaceClassLibraryLogic.FunctionModule.MergeInterface.ToString()) ? Visibility.Visible : Visibility.Collapsed;
-                CustomsServerVisibility = ETRIMP_InterfaceClassLibraryLogic.Common.ModuleAccessData.IsExistsPermission(ETRIMP_Common.GlobalSystemParam.ModulePermissions, ETRIMP_InterfaceClassLibraryLogic.FunctionModule.PlatformServices.ToString()) ? Visibility.Visible : Visibility.Collapsed;
-                if (InvoiceServerVisibility != Visibility.Visible && MatchingServerVisibility != Visibility.Visible && CustomsServerVisibility != Visibility.Visible)
-                {
-                    KJRKVisibility = Visibility.Collapsed;
-                }
-            }
-
-            instance = this;
-        }
-        #endregion
-
-        #region properties of the constructor piece (.2)
-        public string FirstTabItemName
-        {
-            get { return _firstTabItemName; }
-            set { _firstTabItemName = value; NotifyPropertyChanged(this, "FirstTabItemName"); }
-        }
-
-        public string GroupByCurrentNum
-        {
-            get { return _groupByCurrentNum; }
-            set { _groupByCurrentNum = value; NotifyPropertyChanged(this, "GroupByCurrentNum"); }
-        }
-
-        public string ShowDataCurrentNum
-        {
-            get { return _showDataCurrentNum; }
-            set { _showDataCurrentNum = value; NotifyPropertyChanged(this, "ShowDataCurrentNum"); }
-        }
-
-        public Visibility LtTextShow
-        {
-            get { return _ltTextShow; }
-            set { _ltTextShow = value; NotifyPropertyChanged(this, "LtTextShow"); }
-        }
-
-        /// <summary>
-        /// 当前采集的实体 (its type chooses the table the screen queries)
-        /// </summary>
-        public object AsEntity
-        {
-            get { return _asEntity; }
-            set { _asEntity = value; NotifyPropertyChanged(this, "AsEntity"); }
-        }
-
-        public Dictionary<string, Dictionary<string, object>> EntityXml
-        {
-            get { return _entityXml; }
-            set { _entityXml = value; }
-        }
-
-        public Dictionary<string, Dictionary<string, string>> EntityAttribute
-        {
-            get { return _entityAttribute; }
-            set { _entityAttribute = value; }
-        }
-        #endregion
-
         #region command handlers (ETRIMP .8/.9)
         private void SearchItemSelectionChanged()
         {
@@ -217,33 +127,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 noCols.Add(bgdNo);
             PageCurrent = 1;
             QueryData();
-        }
-
-        /// <summary>
-        /// 选择申报表: the radio button's text names the table, its Tag the detail entity (SC or WM
-        /// family by the declare system) whose rows the screen then lists
-        /// </summary>
-        private void CheckTable(RadioButton e)
-        {
-            if (e == null)
-                return;
-            ClearCheckBox();
-            TableName = Convert.ToString(e.Content);
-            string entityName = Convert.ToString(e.Tag);
-            bool sc = GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SC || GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SZ;
-            System.Reflection.Assembly entities = typeof(Selected).Assembly;
-            Type entityType = entities.GetType((sc ? "DetailEntities.SC." : "DetailEntities.WM.") + entityName)
-                ?? entities.GetType((sc ? "DetailEntities.WM." : "DetailEntities.SC.") + entityName);
-            if (entityType == null)
-                return;
-            AsEntity = Activator.CreateInstance(entityType);
-            PageCurrent = 1;
-            // GetDacalreList queries by itself when the table has no declaration period
-            GetDacalreList(IsDeclare);
-            if (ColumnsDecalre.Count > 0)
-            {
-                QueryData();
-            }
         }
 
         /// <summary>

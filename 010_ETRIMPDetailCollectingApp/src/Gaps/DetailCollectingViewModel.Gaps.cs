@@ -19,26 +19,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class DetailCollectingViewModel : ObservableObject
     {
         // fields set by the constructor (piece .2) and read by the property pieces
-        private string _defaultTag;
         private Visibility _partVisibility1, _partVisibility2, _partVisibility3, _partVisibility4, _partVisibility5,
             _partVisibility6, _partVisibility7, _partVisibility8, _partVisibility9, _partVisibility10,
             _partVisibility11, _partVisibility12, _partVisibility13, _partVisibility14;
-        private DBTSViewModel _dbtsViewModel;
         private string _statusText;
         private string _firstTabItemName;
         private DradaZo.DetailCollectionBizLogic _detailCollectionBizLogic;
         private ETRIMP_Common.CommonXmlManager _xmlManager;
         private Dictionary<string, Dictionary<string, object>> _entityXml;
         private Dictionary<string, Dictionary<string, string>> _entityAttribute;
-        private Dictionary<string, string> _columnNameMap;
-        private ColumnTemp _columnTemp;
-        private ObservableCollection<ColumnTemp> _columnTemps;
         private bool _isLoading;
         private string _groupByField;
-        private ObservableCollection<string> _groupByItems;
         private string _sortField;
         private List<string> _selectedColumns;
-        private List<int> _selectedIndexes;
         private List<string> _fieldNames;
         private StringBuilder _textBuilder1, _textBuilder2, _textBuilder3, _textBuilder4;
         private DataGridLength _leftColumnWidth;
@@ -70,7 +63,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private IList<int> oSdxU8bE4K;
         private int oXiYzksXl4;
         private bool yiexV4fesK;
-        private ObservableCollection<Selected> CsRYyxOOKv;
+        private ObservableCollection<Selected> CsRYyxOOKv = new ObservableCollection<Selected>();
         private ObservableCollection<ColumnTemp> zTXxe2nZlF;
         private bool fdxxtuJSEB, jwwxYWbU11;
         private bool oiTxhwKkBF;
@@ -79,7 +72,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private Dictionary<string, Dictionary<string, string>> vpCYl0Z7xT;
         private StringBuilder zC1x3yHC7v = new StringBuilder(), jrTxZxKLbv = new StringBuilder(),
             PTdxqK1tg8 = new StringBuilder(), Sx1xRySXKQ = new StringBuilder();
-        private object ECXYmNDb6M;
         private string tduYZQcmIU;
 
         // numbered hidden-string accessors: the empty lookup provider

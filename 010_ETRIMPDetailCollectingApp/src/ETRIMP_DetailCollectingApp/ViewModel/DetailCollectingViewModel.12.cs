@@ -19,7 +19,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     {
         private void ShowExport()
         {
-            DetailDataQuery Vwq;
+            EtrimpInit Vwq;
             string importanceNoticeCode;
             Dictionary<string, string> columnNames;
             Dictionary<string, Dictionary<string, string>> EntityTableCol;
@@ -82,7 +82,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The auto-calculation field list uses the entity's own code, not the possibly swapped
             // one. SelectedDC may be null and then passes null, while SelectedDCLeftShow must not
             // be null.
-            Vwq = new DetailDataQuery(
+            Vwq = new EtrimpInit(
                 TableName,
                 dt,
                 SelectedDC?.Values.ToList(),
@@ -100,7 +100,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             BwRw2YkBIl3kllrjbtP(export, Vwq);
             // Owner is the main window if it is open, otherwise null, and the dialog then has no
             // owner.
-            export.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DccMainFm);
+            export.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
             export.ShowDialog();
         }
 
@@ -205,7 +205,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void ApplySelectAll()
         {
-            F4O92wrfob1X607DFoD(AFR2qjgz4C77XgdXB5N(), () => { IfAllSelectMethod(IsAllSelected); });
+            DataAsyncBaceWork(AsyncBaceWork(), () => { IfAllSelectMethod(IsAllSelected); });
         }
 
         private void ShowDownloadTemplate()
@@ -214,7 +214,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             string entityName;
             if (SelectTag.Equals(mbsYeL09GGLPFnpJwd(4146)))
             {
-                entityName = (string)gKK9mYgbIobpnqTenr0(ECXYmNDb6M.GetType());
+                entityName = (string)gKK9mYgbIobpnqTenr0(_asEntity.GetType());
             }
             else if (SelectTag.Equals((string)mbsYeL09GGLPFnpJwd(6388)))
             {
@@ -230,8 +230,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 entityName = string.Empty;
             }
             downloadTemplate = new DownloadTemplate();
-            downloadTemplate.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DccMainFm);
-            ((DownloadTemplateViewModel)downloadTemplate.DataContext).GetModuleName(entityName);
+            downloadTemplate.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
+            ((DownloadTemplateViewModel)downloadTemplate.DataContext).SetCheckEntityName(entityName);
             downloadTemplate.ShowDialog();
         }
 
@@ -240,7 +240,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             Subtotal SubtotalUI;
             SubtotalViewModel svm;
             SubtotalUI = new Subtotal();
-            SubtotalUI.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DccMainFm);
+            SubtotalUI.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e is DetailCollecting);
             svm = (SubtotalViewModel)SubtotalUI.DataContext;
             e93PUTCcJw9PkhGZwoc(svm, IsDeclare);
             // Without a chosen item, the subtotal view gets no item values and keeps its own
@@ -253,7 +253,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Filter input is passed only while the filter area is shown.
             if (EmptyFilterVisibility == Visibility.Visible) { M4p9oRCVsxASOp3uZ2N(svm, InputCollection()); }
             svm.ColumnsDecalre = ColumnsDecalre;
-            mcI6GfCTnBp8tQhG4oI(svm, gKK9mYgbIobpnqTenr0(ECXYmNDb6M.GetType()));
+            mcI6GfCTnBp8tQhG4oI(svm, gKK9mYgbIobpnqTenr0(_asEntity.GetType()));
             LxxG7aCJugnMvtBTsfp(svm);
             SubtotalUI.ShowDialog();
         }

@@ -73,7 +73,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择一条数据", ETRIMP_MessageBoxCaption.Infomation, ETRIMP_MessageBoxIcon.Asterisk);
                     return;
                 }
-                else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != ETRIMP_Common.CommonEnum.DeclareSystemType.WM && "完成" == ImportanceCommanCollectionItem.sbzt)
+                else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != ETRIMP_Common.CommonEnum.DeclareSystemType.普通报关 && "完成" == ImportanceCommanCollectionItem.sbzt)
                 {
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "仅有外贸总署可以进行撤回操作", ETRIMP_MessageBoxCaption.Infomation, ETRIMP_MessageBoxIcon.Asterisk);
                     return;
@@ -100,7 +100,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // The short pause gives the dispatcher a chance to render the wait
                             // indicator before the blocking withdrawal work starts.
                             Thread.Sleep(80);
-                            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != ETRIMP_Common.CommonEnum.DeclareSystemType.WM)
+                            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != ETRIMP_Common.CommonEnum.DeclareSystemType.普通报关)
                             {
                                 SCNOSort();
                             }
@@ -237,7 +237,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 recoverDeclare.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(e => e.GetType().Name == "DetailCollectingMainWindow");
                 // The SC system rolls back by sbym alone; every other system passes both sbym and
                 // sbpc, and empty strings stand in when no row is selected.
-                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.SC)
+                if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.报关)
                 {
                     icRecord = string.Empty;
                     if (ImportanceCommanCollectionItem != null)

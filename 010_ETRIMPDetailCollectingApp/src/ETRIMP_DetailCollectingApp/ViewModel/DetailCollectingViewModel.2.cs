@@ -11,9 +11,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DetailCollectingViewModel()
         {
-            _defaultTag = GetString(4146);
+            _selectTag = GetString(4146);
             _partVisibility1 = System.Windows.Visibility.Collapsed;
-            _dbtsViewModel = new DBTSViewModel();
+            _DBTSViewModel = new DBTSViewModel();
             _statusText = string.Empty;
             _partVisibility2 = System.Windows.Visibility.Collapsed;
             _partVisibility3 = System.Windows.Visibility.Collapsed;
@@ -25,7 +25,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // A collection initializer calls Add for each pair and throws ArgumentException on a
             // repeated key, so the keys must stay distinct. Values may repeat: 460 and 1850 both
             // map to 4302.
-            ykUYPw1tI9 = new System.Collections.Generic.Dictionary<string, string>
+            // guard: the keys are hidden strings; an empty one (as here) means no table map (a second "" key would throw)
+            ykUYPw1tI9 = string.IsNullOrEmpty(GetString(2002)) ? new System.Collections.Generic.Dictionary<string, string>() : new System.Collections.Generic.Dictionary<string, string>
             {
                 { (string)GetString(2002), (string)GetString(4154) },
                 { (string)GetString(4174), (string)GetString(4192) },
@@ -70,14 +71,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // any logic in those setters runs during construction.
             SelectedDC = new System.Collections.Generic.Dictionary<string, DetailEntities.Selected>();
             SVLYKSnIst = new System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn>();
-            _columnNameMap = new System.Collections.Generic.Dictionary<string, string>();
-            _columnTemp = new Entities.ColumnTemp();
-            _columnTemps = new System.Collections.ObjectModel.ObservableCollection<Entities.ColumnTemp>();
+            n25Yru1cXe = new System.Collections.Generic.Dictionary<string, string>();
+            fMYYELmrjs = new Entities.ColumnTemp();
+            zTXxe2nZlF = new System.Collections.ObjectModel.ObservableCollection<Entities.ColumnTemp>();
             // Stays true for the rest of construction and gates the export button check further
             // down.
             _isLoading = true;
             _groupByField = (string)GetString(5078);
-            _groupByItems = new System.Collections.ObjectModel.ObservableCollection<string>();
+            Mr6xD3NjnO = new System.Collections.ObjectModel.ObservableCollection<string>();
             _sortField = (string)GetString(5094);
             qSbxu9tDda = new ElraDor.WPFControl.ListBoxItemClickWPF((string)GetString(5112));
             JwaxXVIb63 = new System.Collections.ObjectModel.ObservableCollection<ElraDor.WPFControl.ListBoxItemClickWPF>();
@@ -90,7 +91,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // 401 to 600 if the index counts from 1.
             kJkxgPpuTs = 1;
             L6Ux89C78k = 200;
-            _selectedIndexes = new System.Collections.Generic.List<int>();
+            oSdxU8bE4K = new System.Collections.Generic.List<int>();
             _partVisibility11 = System.Windows.Visibility.Collapsed;
             _fieldNames = new System.Collections.Generic.List<string>();
             _textBuilder1 = new System.Text.StringBuilder();
@@ -133,7 +134,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             //申报静态要素的是否显示部分，然后从标志类中判断系统的类型去加载相应的树形结构
-            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.CustomsDeclaration)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.报关)
             {
                 ColumnIntVisibility = System.Windows.Visibility.Collapsed;
                 CheckTable = (string)GetString(460);
@@ -150,7 +151,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // differs between them.
                 BtnDataMergeWidth = ToGridLength(35d);
             }
-            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.MatchingDocumentDeclaration)
+            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.普通报关)
             {
                 ColumnIntVisibility = System.Windows.Visibility.Visible;
                 CheckTable = (string)GetString(1850);
@@ -183,9 +184,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 FirstTabItemName = (string)GetString(5158);
                 SelectTag = GetString(5170);
-                SetDeclare(_dbtsViewModel, IsDeclare);
-                SetTableKey(_dbtsViewModel, GetString(2002));
-                SetTableName(_dbtsViewModel, GetString(4154));
+                SetDeclare(_DBTSViewModel, IsDeclare);
+                SetTableKey(_DBTSViewModel, GetString(2002));
+                SetTableName(_DBTSViewModel, GetString(4154));
             }
 
             // Only this area code hides LtTextShow. Every other code leaves it at its current

@@ -37,7 +37,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // The state column only appears for inspection lists under the BadzmlWay declaration
             // method, never for declaration lists.
-            if (!IsDeclare && AsEntity.GetType().ToString() == "Entities.IPA_Main")
+            if (!IsDeclare && AsEntity != null && AsEntity.GetType().ToString() == "Entities.IPA_Main") // guard: the constructor reads the list before a table is chosen
             {
                 DebuctVisibility = Visibility.Visible;
             }
@@ -53,7 +53,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ColumnsDecalre.Clear();
             SelectedDCLeftShow.Clear();
 
-            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ZHGGHY)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.报关)
             {
                 if (isDec)
                 {
@@ -64,7 +64,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     LoadInspectList(isDec);
                 }
             }
-            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.FROOM)
+            else if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.普通报关)
             {
                 // Under FROOM both declaration and inspection lists come from GetDeclare_WM; any
                 // other system type leaves the list empty after the Clear above.

@@ -29,7 +29,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The cancel button starts collapsed on every switch. Only the branches that set it
             // Visible show it, so it cannot stay on from an earlier form type.
             BtnCancelSbVisibility = Visibility.Collapsed;
-            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.生产企业)
+            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.报关)
             {
                 // Width 0 hides the merge button for every manufacturer form type except HWCKSB,
                 // which sets width 35 at the end of its branch.
@@ -216,7 +216,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     BtnNOSortVisibility = Visibility.Collapsed;
                 }
             }
-            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.外贸企业)
+            else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.普通报关)
             {
                 // Foreign-trade screens start with the merge button both collapsed and at zero
                 // width. Only the two declaration branches below turn it back on, with width 35.

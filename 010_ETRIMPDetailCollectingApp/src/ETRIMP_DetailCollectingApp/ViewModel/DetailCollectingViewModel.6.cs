@@ -36,14 +36,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // If the system type is neither Sc nor Wms, collection stays empty and
                     // selecting all simply clears SelectedDC.
-                    if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Sc)
+                    if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.报关)
                     {
                         // Page 1 with a page size of NMax is meant to return every matching record
                         // in one page, so the whole result set is selected, not just the visible
                         // page.
                         collection = QueryExecute_SC(InputCollection(), NMax, 1, out dCount);
                     }
-                    else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Wms)
+                    else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.普通报关)
                     {
                         collection = QueryExecute_WM(InputCollection(), NMax, 1, out dCount);
                     }

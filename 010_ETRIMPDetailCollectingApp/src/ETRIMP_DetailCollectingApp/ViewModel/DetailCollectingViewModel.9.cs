@@ -36,13 +36,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 				int totalCount = 0;
 				ObservableCollection<DetailEntities.Selected> queryResult = new ObservableCollection<DetailEntities.Selected>();
 				//查询结果
-				if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.SZ) {//如果深圳版本
+				if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.报关) {//如果深圳版本
 					// Only the SZ and WM editions run a query; any other edition leaves
 					// queryResult as the empty collection and totalCount at zero.
 					queryResult = QueryExecute_SC(InputCollection(), PageSize, PageCurrent,
 					out totalCount);
 				} else if (GlobalSystemParam.CurrentSBVersionType
-				== DeclareSystemType.WM) { //如果WM版本
+				== DeclareSystemType.普通报关) { //如果WM版本
 					queryResult = QueryExecute_WM(InputCollection(), PageSize, PageCurrent,
 					out totalCount);
 				}
@@ -114,7 +114,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		#region 其他
 		public RelayCommand<System.Windows.Controls.RadioButton> CheckTableCommand { //点击选定的申报口岸触发的事件
 			get {
-				return new RelayCommand<System.Windows.Controls.RadioButton>(CheckTable);
+				return new RelayCommand<System.Windows.Controls.RadioButton>(TableRadioChecked);
 			}
 		}
 		#endregion

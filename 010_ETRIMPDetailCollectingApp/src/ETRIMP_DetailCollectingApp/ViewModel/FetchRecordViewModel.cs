@@ -137,7 +137,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             DataTable targetTable = new DataTable();
             // The SC system casts every selected item to hwck_ba and the other system casts to
             // ckba_info. An item of the other type throws InvalidCastException.
-            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SC)
+            if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.报关)
             {
                 foreach (Selected xwCkbaHeader in selectedData)
                 {

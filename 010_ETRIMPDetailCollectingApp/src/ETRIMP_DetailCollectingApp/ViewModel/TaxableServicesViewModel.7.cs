@@ -54,7 +54,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 var index = ImportanceCommanCollectionIndex;
 
                 // Any version type other than SC falls through to the WM branch.
-                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SC)
+                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.报关)
                 {
                     // EntityName is compared as an exact, case-sensitive string. A name that
                     // matches no branch opens nothing and raises no error.

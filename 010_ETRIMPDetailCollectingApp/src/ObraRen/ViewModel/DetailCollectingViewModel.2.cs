@@ -115,7 +115,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The SC and WM record classes are different types with the same date field names, so
             // the cast has to match the declare system in use or every item throws
             // InvalidCastException.
-            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.SC)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.报关)
             {
                 if (Name == DetailEntities.Constants.Entity_Return)
                 {

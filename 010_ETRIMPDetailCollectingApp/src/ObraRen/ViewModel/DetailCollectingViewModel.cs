@@ -75,15 +75,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         LL7KJ4tjG(true);
 
                         listBoxItemClickWPF1 = new ListBoxItemClickWPF();
-                        listBoxItemClickWPF1.ContentTxt = e[4];
-                        listBoxItemClickWPF1.ButtonClick += YSBr53Eks;
+                        listBoxItemClickWPF1.ShowText = e[4];
+                        listBoxItemClickWPF1.RemoveClick += OnRemoveItemClick;
                         ListBoxItems.Add(listBoxItemClickWPF1);
 
                         if (e[3].Contains("2"))
                         {
                             listBoxItemClickWPF2 = new ListBoxItemClickWPF();
-                            listBoxItemClickWPF2.ContentTxt = e[5];
-                            listBoxItemClickWPF2.ButtonClick += YSBr53Eks;
+                            listBoxItemClickWPF2.ShowText = e[5];
+                            listBoxItemClickWPF2.RemoveClick += OnRemoveItemClick;
                             ListBoxItems.Add(listBoxItemClickWPF2);
                         }
                         else
@@ -119,15 +119,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         KssbWhere = string.Empty;
 
                         listBoxItemClickWPF3 = new ListBoxItemClickWPF();
-                        listBoxItemClickWPF3.ContentTxt = e[4];
-                        listBoxItemClickWPF3.ButtonClick += YSBr53Eks;
+                        listBoxItemClickWPF3.ShowText = e[4];
+                        listBoxItemClickWPF3.RemoveClick += OnRemoveItemClick;
                         ListBoxItems.Add(listBoxItemClickWPF3);
 
                         if (e[3].Contains("2"))
                         {
                             listBoxItemClickWPF4 = new ListBoxItemClickWPF();
-                            listBoxItemClickWPF4.ContentTxt = e[5];
-                            listBoxItemClickWPF4.ButtonClick += YSBr53Eks;
+                            listBoxItemClickWPF4.ShowText = e[5];
+                            listBoxItemClickWPF4.RemoveClick += OnRemoveItemClick;
                             ListBoxItems.Add(listBoxItemClickWPF4);
                         }
                         else
@@ -241,7 +241,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The header check-all box binds to this view model rather than to a row's
             // DataContext.
             checkAllBinding.Source = this;
-            checkBoxColumn.SetBindingOnCheckAllCheckBox(checkAllBinding);
+            checkBoxColumn.HeaderBinding = checkAllBinding;
 
             checkBoxColumn.Header = CheckAll;
 

@@ -293,7 +293,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             string name = TableName;
             // The SC and the other system type use different field sets. Some table names appear
             // in both branches with identical lists.
-            if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.SC)
+            if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.报关)
             {
                 if (name == GetText(460))
                 {
@@ -457,7 +457,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 VisilityYYYY = Visibility.Visible;
             }
-            else if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.SC)
+            else if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.报关)
             {
                 VisibilitySC = Visibility.Visible;
             }
@@ -482,14 +482,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // Year-based tables pass the year as the period. The non-SC call gets an empty
                     // batch.
-                    if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.SC)
+                    if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.报关)
                         table = dataBizLogic.GetSumSC(TableName, listFilterFiled.Select((select) => select.FieldName).ToList(), QurreyYYYY, IsSB, FilterCondition);
                     else
                         table = dataBizLogic.GetSumWM(TableName, listFilterFiled.Select((select) => select.FieldName).ToList(), QurreyYYYY, string.Empty, IsSB, IsDBTS, FilterCondition);
                 }
                 else
                 {
-                    if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.SC)
+                    if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.报关)
                         table = dataBizLogic.GetSumSC(TableName, listFilterFiled.Select((select) => select.FieldName).ToList(), QurreySBYM, IsSB, FilterCondition);
                     else
                         table = dataBizLogic.GetSumWM(TableName, listFilterFiled.Select((select) => select.FieldName).ToList(), QurreySBYM, QurreySBNO, IsSB, IsDBTS, FilterCondition);
@@ -555,7 +555,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 else
                 {
-                    if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.SC)
+                    if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.报关)
                     {
                         // SC periods match on the month alone.
                         if (ColumnsDecalre.Where((e) => e.ColumnDate.Equals(QurreySBYM)).Count() == 0)
@@ -694,7 +694,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void InitializeRuntime()
 		{
-			TLpdsVZ8ngANsIoQZiN.DTn2glZVl8dLJmxhivm.L5bJPV1zk3Ubd();
+			RuntimeSupport.RuntimeInitializer.Initialize();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -197,7 +197,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             yf7I5A2mTEICetqlu1a(SelectedDCLeftShow);
             // Systems other than SC take one loader; SC picks the declared or undeclared loader
             // from isDec.
-            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.SC)
+            if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关)
             {
                 ColumnsDecalre = new ObservableCollection<ColumnTemp>(VgabotJ25E.GetLsDeclare_WM<ColumnTemp>(isDec));
             }
