@@ -97,22 +97,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ExportRows(InputCollection());
         }
 
-        // the three program buttons start the programs ETRIMP .12 names (OpenFirst/Second/ThirdApplication)
-        private void MatchingDocument()
-        {
-            StartApplication(mbsYeL09GGLPFnpJwd(18528));
-        }
-
-        private void CustomsDeclaration()
-        {
-            StartApplication(mbsYeL09GGLPFnpJwd(18588));
-        }
-
-        private void Invoice()
-        {
-            StartApplication(mbsYeL09GGLPFnpJwd(18650));
-        }
-
         /// <summary>
         /// 报关单号查询: the rows whose bgd_no holds the number typed (QueryBgdNo); empty: all rows
         /// </summary>
@@ -140,17 +124,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void CheckAllItems()
         {
             IfAllSelectMethod(IsAllSelected);
-        }
-
-        private void DownLoadTemplate()
-        {
-            // the template window with its view model (the window's markup names none), the
-            // screen's entity chosen (an unknown one falls back to the first template)
-            DownloadTemplate window = new DownloadTemplate();
-            DownloadTemplateViewModel viewModel = new DownloadTemplateViewModel();
-            viewModel.SetCheckEntityName(AsEntity == null ? string.Empty : AsEntity.GetType().Name);
-            window.DataContext = viewModel;
-            ShowOwnedDialog(window);
         }
 
         private void DeductOrders()
@@ -258,7 +231,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (args == null || !(args.OriginalSource is TabControl))
                 return;
             TabItem tab = args.AddedItems.OfType<TabItem>().FirstOrDefault();
-            if (tab != null)
+            // the tabs carry no Tag (their tags are hidden strings): the screen's tag stays
+            if (tab != null && tab.Tag != null)
             {
                 SelectTag = tab.Tag;
             }
@@ -331,10 +305,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 选项: the screen's option (GHQY export) is read again and applied
+        /// 选项: the options window (ElraDor's WPF_Options), then the screen's option (GHQY export) is read again and applied
         /// </summary>
         private void BtnOption()
         {
+            new ElraDor.WPFWindow.WPF_Options().ShowDialog();
             bool ghqyExport;
             bool.TryParse(new ElraDor.Model.OptionXmlCommon().GetValueByEntityID(ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnWebMessages.OptionIsDetailGhqyExport), out ghqyExport);
             IsDetailGhqyExport = ghqyExport;
@@ -352,18 +327,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             window.Owner = Owner();
             window.ShowDialog();
-        }
-
-        private static void StartApplication(string appName)
-        {
-            try
-            {
-                System.Diagnostics.Process.Start(appName);
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, appName + "程序启动失败!");
-            }
         }
 
         private void SyncSelectedLeftShow()

@@ -101,9 +101,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return application.Dispatcher;
         }
 
+        /// <summary>posted on the dispatcher (the setter hands no arguments)</summary>
         private static void InvokeOnDispatcher(Dispatcher dispatcher, Delegate method, object[] args)
         {
-            dispatcher.BeginInvoke(method, args);
+            dispatcher.BeginInvoke(DispatcherPriority.Normal, method);
         }
 
         private static object ConcatText(string first, string second, string third)

@@ -459,17 +459,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         public RelayCommand MatchingDocumentCommand
         {
-            get { return new RelayCommand(MatchingDocument); }
+            get { return new RelayCommand(OpenFirstApplication); }
         }
 
         public RelayCommand CustomsDeclarationCommand
         {
-            get { return new RelayCommand(CustomsDeclaration); }
+            get { return new RelayCommand(OpenSecondApplication); }
         }
 
         public RelayCommand InvoiceCommand
         {
-            get { return new RelayCommand(Invoice); }
+            get { return new RelayCommand(OpenThirdApplication); }
         }
 
         public RelayCommand<ExCommandParameter> IsBottomClickCommand

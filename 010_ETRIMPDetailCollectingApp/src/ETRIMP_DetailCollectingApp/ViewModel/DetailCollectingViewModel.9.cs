@@ -154,7 +154,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		}
 		public RelayCommand DownLoadTemplateCommand { //下载模板
 			get {
-				return new RelayCommand(DownLoadTemplate);
+				return new RelayCommand(ShowDownloadTemplate);
 			}
 		}
 		#endregion
