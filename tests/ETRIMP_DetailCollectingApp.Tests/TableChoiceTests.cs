@@ -1,9 +1,6 @@
 using System;
-using System.IO;
-using System.Threading;
 using System.Collections;
 using System.Windows.Input;
-using System.Windows.Threading;
 using ETRIMP_Common;
 using ETRIMP_DetailCollectingApp.ViewModel;
 using EvmeBex;
@@ -16,36 +13,16 @@ namespace ETRIMP_DetailCollectingApp.Tests
     /// it) on the local SQLite database of the SC edition (报关): the chosen entity becomes AsEntity, whose setter
     /// posts ApplyEntity, and the table's columns and rows come from the database.
     /// </summary>
-    public class TableChoiceTests : IDisposable
+    public class TableChoiceTests : LocalScreen
     {
-        private readonly string dir;
-
         public TableChoiceTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt010-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
-            db.ExecuteSql("create table cmdy_info (cmdy_ID text, sb_ym text, sb_flag text)");
-            // the taxable-services tab's tables (its period list)
-            foreach (string table in new[] { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" })
-                db.ExecuteSql("create table " + table + " (sb_ym text, sb_flag text)");
             db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, bgd_no text, cusfee decimal(18,2))");
             // the SC query reads the table through the view the product's database holds
             db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
             db.ExecuteSql("insert into hwcksb_info values ('H1','1','E','202403','530120240001',12.5)");
             db.ExecuteSql("insert into hwcksb_info values ('H2','2','E','202403','530120240002',3)");
-            // the program's WPF application (its dispatcher the test thread's), as the start makes it
-            if (Wpf("System.Windows.Application").GetProperty("Current").GetValue(null) == null)
-                Activator.CreateInstance(Wpf("System.Windows.Application"));
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -72,33 +49,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
             var rows = vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
             Assert.Equal(2, count);
             Assert.Equal(12.5m, ((DetailEntities.SC.hwcksb_info)rows[0]).cusfee);
-        }
-
-        /// <summary>a WPF type (the test-run stand-in under Mono)</summary>
-        private static Type Wpf(string name)
-        {
-            return Type.GetType(name + ", PresentationFramework", true);
-        }
-
-        /// <summary>the UI thread's dispatcher runs what the view model posted, until the condition holds</summary>
-        private static void Pump(Func<bool> done)
-        {
-            DispatcherFrame frame = new DispatcherFrame();
-            DateTime end = DateTime.Now.AddSeconds(20);
-            Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
-            Action check = null;
-            check = () =>
-            {
-                if (done() || DateTime.Now > end)
-                {
-                    frame.Continue = false;
-                    return;
-                }
-                Thread.Sleep(20);
-                dispatcher.BeginInvoke(DispatcherPriority.Background, check);
-            };
-            dispatcher.BeginInvoke(DispatcherPriority.Background, check);
-            Dispatcher.PushFrame(frame);
         }
     }
 }

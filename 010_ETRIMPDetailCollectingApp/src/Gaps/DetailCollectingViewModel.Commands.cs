@@ -1,10 +1,8 @@
 // Piece of DetailCollectingViewModel written for the pieces brought in with it:
 // (the screen's query condition InputCollection is ObraRen .4's own now; its names stand in
-// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs)
-// - the properties of the constructor piece ETRIMP .2 that the other pieces read (.2 stays out:
-//   its table map is keyed by hidden strings, all empty here, so its initializer would throw on
-//   the second key and the shell could not open);
-// - the command handlers the command properties of ETRIMP .8/.9 name and no piece declares,
+// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs; the constructor is piece .2, its helpers in
+// Gaps/DetailCollectingViewModel.Choice.Gaps.cs)
+// - the command handlers the command properties of ETRIMP .8/.9 name and no built piece declares,
 //   each doing the job its name and command tell, through the pieces' own methods;
 // - the obfuscated helpers the ObraRen pieces call, typed and done as their uses show.
 using System;

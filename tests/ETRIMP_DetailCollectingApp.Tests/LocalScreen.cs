@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Threading;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+// one program state (the database folder, the edition, the application) at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ETRIMP_DetailCollectingApp.Tests
+{
+    /// <summary>
+    /// The program's surroundings in a test: the local SQLite database of the SC edition (报关) in a folder of its
+    /// own (DataConfig.xml's |DataDirectory|) with the tables the main screen reads when it opens, and the WPF
+    /// application whose dispatcher is the test thread's, as the start makes them.
+    /// </summary>
+    public abstract class LocalScreen : IDisposable
+    {
+        private readonly string dir;
+
+        protected LocalScreen()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "jt010-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
+            db.ExecuteSql("create table cmdy_info (cmdy_ID text, sb_ym text, sb_pc text, sb_flag text)");
+            // the taxable-services tab's tables (its period list)
+            foreach (string table in new[] { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" })
+                db.ExecuteSql("create table " + table + " (sb_ym text, sb_flag text)");
+            if (Wpf("System.Windows.Application").GetProperty("Current").GetValue(null) == null)
+                Activator.CreateInstance(Wpf("System.Windows.Application"));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>a WPF type (the test-run stand-in under Mono)</summary>
+        protected static Type Wpf(string name)
+        {
+            return Type.GetType(name + ", PresentationFramework", true);
+        }
+
+        /// <summary>the UI thread's dispatcher runs what the view model posted, until the condition holds</summary>
+        protected static void Pump(Func<bool> done)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DateTime end = DateTime.Now.AddSeconds(20);
+            Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
+            Action check = null;
+            check = () =>
+            {
+                if (done() || DateTime.Now > end)
+                {
+                    frame.Continue = false;
+                    return;
+                }
+                Thread.Sleep(20);
+                dispatcher.BeginInvoke(DispatcherPriority.Background, check);
+            };
+            dispatcher.BeginInvoke(DispatcherPriority.Background, check);
+            Dispatcher.PushFrame(frame);
+        }
+    }
+}
