@@ -1,10 +1,8 @@
 // Piece of DetailCollectingViewModel written for the pieces brought in with it:
 // (the screen's query condition InputCollection is ObraRen .4's own now; its names stand in
-// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs)
-// - the properties of the constructor piece ETRIMP .2 that the other pieces read (.2 stays out:
-//   its table map is keyed by hidden strings, all empty here, so its initializer would throw on
-//   the second key and the shell could not open);
-// - the command handlers the command properties of ETRIMP .8/.9 name and no piece declares,
+// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs; the constructor is piece .2, its helpers in
+// Gaps/DetailCollectingViewModel.Choice.Gaps.cs)
+// - the command handlers the command properties of ETRIMP .8/.9 name and no built piece declares,
 //   each doing the job its name and command tell, through the pieces' own methods;
 // - the obfuscated helpers the ObraRen pieces call, typed and done as their uses show.
 using System;
@@ -24,96 +22,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {
-        #region constructor (stands for piece .2 while .2 is out)
-        /// <summary>
-        /// The set-up of piece .2 that needs no hidden string: the data logic, the collections and
-        /// selection maps, the paging (page 1, 200 rows), the tab view models, the module-permission
-        /// gates of the server buttons, and instance (the dialogs refresh the screen through it).
-        /// .2's table map, tab names and texts are hidden strings and are not set here.
-        /// </summary>
-        public DetailCollectingViewModel()
-        {
-            Du5YJKCoHw = new TorvoNix.DataBizLogic();
-            _entityXml = new Dictionary<string, Dictionary<string, object>>();
-            lntxWn3GsV = new System.Collections.ObjectModel.ObservableCollection<Selected>();
-            SelectedDC = new Dictionary<string, Selected>();
-            SVLYKSnIst = new System.Collections.ObjectModel.ObservableCollection<DataGridColumn>();
-            JwaxXVIb63 = new System.Collections.ObjectModel.ObservableCollection<ListBoxItemClickWPF>();
-            CsRYyxOOKv = new System.Collections.ObjectModel.ObservableCollection<Selected>();
-            zTXxe2nZlF = new System.Collections.ObjectModel.ObservableCollection<ColumnTemp>();
-            Mr6xD3NjnO = new System.Collections.ObjectModel.ObservableCollection<string>();
-            kJkxgPpuTs = 1;
-            L6Ux89C78k = 200;
-            SelectedDCLeftShow = new Dictionary<string, ColumnTemp>();
-            KssbWhere = string.Empty;
-            LastState = true;
-            _dbtsViewModel = new DBTSViewModel();
-            DBTSViewModel = _dbtsViewModel;
-            TaxableServicesViewModel = new TaxableServicesViewModel();
-
-            // module-permission gates, as piece .2 sets them
-            if (ETRIMP_Common.GlobalSystemParam.CurrentLoginStatus != ETRIMP_Common.CommonEnum.LoginStatus.Successfully && !ETRIMP_Common.GlobalSystemParam.IsAnyCompanyLogin)
-            {
-                InvoiceServerVisibility = ETRIMP_InterfaceClassLibraryLogic.Common.ModuleAccessData.IsExistsPermission(ETRIMP_Common.GlobalSystemParam.ModulePermissions, ETRIMP_InterfaceClassLibraryLogic.FunctionModule.DeclareSystem.ToString()) ? Visibility.Visible : Visibility.Collapsed;
-                MatchingServerVisibility = ETRIMP_InterfaceClassLibraryLogic.Common.ModuleAccessData.IsExistsPermission(ETRIMP_Common.GlobalSystemParam.ModulePermissions, ETRIMP_InterfaceClassLibraryLogic.FunctionModule.MergeInterface.ToString()) ? Visibility.Visible : Visibility.Collapsed;
-                CustomsServerVisibility = ETRIMP_InterfaceClassLibraryLogic.Common.ModuleAccessData.IsExistsPermission(ETRIMP_Common.GlobalSystemParam.ModulePermissions, ETRIMP_InterfaceClassLibraryLogic.FunctionModule.PlatformServices.ToString()) ? Visibility.Visible : Visibility.Collapsed;
-                if (InvoiceServerVisibility != Visibility.Visible && MatchingServerVisibility != Visibility.Visible && CustomsServerVisibility != Visibility.Visible)
-                {
-                    KJRKVisibility = Visibility.Collapsed;
-                }
-            }
-
-            instance = this;
-        }
-        #endregion
-
-        #region properties of the constructor piece (.2)
-        public string FirstTabItemName
-        {
-            get { return _firstTabItemName; }
-            set { _firstTabItemName = value; NotifyPropertyChanged(this, "FirstTabItemName"); }
-        }
-
-        public string GroupByCurrentNum
-        {
-            get { return _groupByCurrentNum; }
-            set { _groupByCurrentNum = value; NotifyPropertyChanged(this, "GroupByCurrentNum"); }
-        }
-
-        public string ShowDataCurrentNum
-        {
-            get { return _showDataCurrentNum; }
-            set { _showDataCurrentNum = value; NotifyPropertyChanged(this, "ShowDataCurrentNum"); }
-        }
-
-        public Visibility LtTextShow
-        {
-            get { return _ltTextShow; }
-            set { _ltTextShow = value; NotifyPropertyChanged(this, "LtTextShow"); }
-        }
-
-        /// <summary>
-        /// 当前采集的实体 (its type chooses the table the screen queries)
-        /// </summary>
-        public object AsEntity
-        {
-            get { return _asEntity; }
-            set { _asEntity = value; NotifyPropertyChanged(this, "AsEntity"); }
-        }
-
-        public Dictionary<string, Dictionary<string, object>> EntityXml
-        {
-            get { return _entityXml; }
-            set { _entityXml = value; }
-        }
-
-        public Dictionary<string, Dictionary<string, string>> EntityAttribute
-        {
-            get { return _entityAttribute; }
-            set { _entityAttribute = value; }
-        }
-        #endregion
-
         #region command handlers (ETRIMP .8/.9)
         private void SearchItemSelectionChanged()
         {
@@ -187,22 +95,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ExportRows(InputCollection());
         }
 
-        // the three program buttons start the programs ETRIMP .12 names (OpenFirst/Second/ThirdApplication)
-        private void MatchingDocument()
-        {
-            StartApplication(mbsYeL09GGLPFnpJwd(18528));
-        }
-
-        private void CustomsDeclaration()
-        {
-            StartApplication(mbsYeL09GGLPFnpJwd(18588));
-        }
-
-        private void Invoice()
-        {
-            StartApplication(mbsYeL09GGLPFnpJwd(18650));
-        }
-
         /// <summary>
         /// 报关单号查询: the rows whose bgd_no holds the number typed (QueryBgdNo); empty: all rows
         /// </summary>
@@ -220,33 +112,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 选择申报表: the radio button's text names the table, its Tag the detail entity (SC or WM
-        /// family by the declare system) whose rows the screen then lists
-        /// </summary>
-        private void CheckTable(RadioButton e)
-        {
-            if (e == null)
-                return;
-            ClearCheckBox();
-            TableName = Convert.ToString(e.Content);
-            string entityName = Convert.ToString(e.Tag);
-            bool sc = GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SC || GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SZ;
-            System.Reflection.Assembly entities = typeof(Selected).Assembly;
-            Type entityType = entities.GetType((sc ? "DetailEntities.SC." : "DetailEntities.WM.") + entityName)
-                ?? entities.GetType((sc ? "DetailEntities.WM." : "DetailEntities.SC.") + entityName);
-            if (entityType == null)
-                return;
-            AsEntity = Activator.CreateInstance(entityType);
-            PageCurrent = 1;
-            // GetDacalreList queries by itself when the table has no declaration period
-            GetDacalreList(IsDeclare);
-            if (ColumnsDecalre.Count > 0)
-            {
-                QueryData();
-            }
-        }
-
-        /// <summary>
         /// 行勾选变化: the selection map and the select-all box follow the ticks
         /// </summary>
         private void DataGridDeclarationSourceUpdatedBgd(ExCommandParameter e)
@@ -257,17 +122,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void CheckAllItems()
         {
             IfAllSelectMethod(IsAllSelected);
-        }
-
-        private void DownLoadTemplate()
-        {
-            // the template window with its view model (the window's markup names none), the
-            // screen's entity chosen (an unknown one falls back to the first template)
-            DownloadTemplate window = new DownloadTemplate();
-            DownloadTemplateViewModel viewModel = new DownloadTemplateViewModel();
-            viewModel.SetCheckEntityName(AsEntity == null ? string.Empty : AsEntity.GetType().Name);
-            window.DataContext = viewModel;
-            ShowOwnedDialog(window);
         }
 
         private void DeductOrders()
@@ -375,7 +229,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (args == null || !(args.OriginalSource is TabControl))
                 return;
             TabItem tab = args.AddedItems.OfType<TabItem>().FirstOrDefault();
-            if (tab != null)
+            // the tabs carry no Tag (their tags are hidden strings): the screen's tag stays
+            if (tab != null && tab.Tag != null)
             {
                 SelectTag = tab.Tag;
             }
@@ -448,10 +303,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 选项: the screen's option (GHQY export) is read again and applied
+        /// 选项: the options window (ElraDor's WPF_Options), then the screen's option (GHQY export) is read again and applied
         /// </summary>
         private void BtnOption()
         {
+            new ElraDor.WPFWindow.WPF_Options().ShowDialog();
             bool ghqyExport;
             bool.TryParse(new ElraDor.Model.OptionXmlCommon().GetValueByEntityID(ETRIMP_DetailCollectingApp.Common.Constants.Constants.cnWebMessages.OptionIsDetailGhqyExport), out ghqyExport);
             IsDetailGhqyExport = ghqyExport;
@@ -469,18 +325,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             window.Owner = Owner();
             window.ShowDialog();
-        }
-
-        private static void StartApplication(string appName)
-        {
-            try
-            {
-                System.Diagnostics.Process.Start(appName);
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, appName + "程序启动失败!");
-            }
         }
 
         private void SyncSelectedLeftShow()
