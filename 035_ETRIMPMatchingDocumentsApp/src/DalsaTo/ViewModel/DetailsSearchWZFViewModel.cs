@@ -405,6 +405,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             xaml.Append(LookupText(6734));
             // The checkbox column is built from XAML text at runtime because a template column
             // cannot be assembled from plain property setters the way the text columns are.
+            // guard: the markup is hidden text, read as "" here, which XamlReader.Parse refuses (this runs in the constructor
+            // the start's main view model calls); empty markup is taken as no tick column
+            if (xaml.Length == 0) return;
             DataGridTemplateColumn selectColumn = (DataGridTemplateColumn)XamlReader.Parse(xaml.ToString());
             DbtsGridColumn.Add(selectColumn);
         }

@@ -402,7 +402,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // is reused afterwards.
                 if (availableBusinessTypes == null)
                 {
-                    availableBusinessTypes = new ObservableCollection<BusinessTypeCode>(matchingDocumentBizLogic.GetTableInfo<BusinessTypeCode>("BusinessType; "));
+                    // guard: the local SQLite database refuses this query (the start's first read, through the constructor's
+                    // WzfIsMatchingType); its error is taken as "no business types"
+                    try { availableBusinessTypes = new ObservableCollection<BusinessTypeCode>(matchingDocumentBizLogic.GetTableInfo<BusinessTypeCode>("BusinessType; ")); } catch (Exception) { availableBusinessTypes = new ObservableCollection<BusinessTypeCode>(); }
                 }
                 return availableBusinessTypes;
             }
