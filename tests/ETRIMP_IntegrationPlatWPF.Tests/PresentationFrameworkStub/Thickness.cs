@@ -1,0 +1,12 @@
+// Test-run stand-in (PresentationFramework, see Window.cs): System.Windows.Thickness, the type of the matching program's
+// main view model's tab margin (MatchingDocumentsViewModel.TabItemMargin), which the manual-matching view model reaches
+// through MatchingDocumentsViewModel.instance, so that those view models load under Mono.
+namespace System.Windows
+{
+    public struct Thickness
+    {
+        public Thickness(double left, double top, double right, double bottom)
+        {
+        }
+    }
+}
