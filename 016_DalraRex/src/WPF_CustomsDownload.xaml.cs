@@ -14,7 +14,6 @@ namespace DalraRex
             // The view model declared as DataContext in the XAML is created here, so it is
             // available only after this call.
             InitializeComponent();
-            DataContext = new ViewModel.CustomsDownloadViewModel();
         }
 
         /// <summary>

@@ -127,19 +127,34 @@ namespace DalraRex.Helper
         public string uCertInfo { get; set; }
     }
 
-    /// <summary>A download service answer.</summary>
+    /// <summary>A download service answer; the proxy's (CustomsDownloadViewModel.3) and the customs site's (.6) carry
+    /// their result, text, count and page data.</summary>
     public class Response
     {
         public ResContent response { get; set; }
+        public string result { get; set; }
+        public string info { get; set; }
+        public string total { get; set; }
+        public ResData data { get; set; }
+    }
+
+    /// <summary>The paging data of the customs site's answer (.6).</summary>
+    public class ResData
+    {
+        public string countPage { get; set; }
+        public string falgCheckBGD { get; set; }
+        public string curPage { get; set; }
     }
 
     /// <summary>
-    /// One line of the download progress list (GdDownInfoItems): the message, its state, time and notes. The pieces of
-    /// CustomsDownloadViewModel come from several versions and use all of these names.
+    /// One line of the download progress list (GdDownInfoItems): its text and its state. The pieces of
+    /// CustomsDownloadViewModel come from several versions and name the two under other names too; each of those is the
+    /// same text (Message, Info, DateTimeDisplay, DownMemo, ErrMessage) or state (Status, Images, DownMessageSuplement,
+    /// DownState, DownMessage), so a piece that marks the line another piece added finds its text.
     /// </summary>
     public class GdDownloadInfo : ObservableObject
     {
-        private string _gdDownInfo, _gdDownStatus, _dateTimeDisplay, _downMemo, _downMessage, _downMessageSuplement, _downState, _errMessage, _images, _info, _message, _status;
+        private string _gdDownInfo = string.Empty, _gdDownStatus = string.Empty;
         private string[] _gdDownRD;
 
         public GdDownloadInfo()
@@ -152,18 +167,18 @@ namespace DalraRex.Helper
             GdDownInfo = info;
         }
 
-        public string GdDownInfo { get { return _gdDownInfo; } set { _gdDownInfo = value; RaisePropertyChanged("GdDownInfo"); } }
-        public string GdDownStatus { get { return _gdDownStatus; } set { _gdDownStatus = value; RaisePropertyChanged("GdDownStatus"); } }
-        public string DateTimeDisplay { get { return _dateTimeDisplay; } set { _dateTimeDisplay = value; RaisePropertyChanged("DateTimeDisplay"); } }
-        public string DownMemo { get { return _downMemo; } set { _downMemo = value; RaisePropertyChanged("DownMemo"); } }
-        public string DownMessage { get { return _downMessage; } set { _downMessage = value; RaisePropertyChanged("DownMessage"); } }
-        public string DownMessageSuplement { get { return _downMessageSuplement; } set { _downMessageSuplement = value; RaisePropertyChanged("DownMessageSuplement"); } }
-        public string DownState { get { return _downState; } set { _downState = value; RaisePropertyChanged("DownState"); } }
-        public string ErrMessage { get { return _errMessage; } set { _errMessage = value; RaisePropertyChanged("ErrMessage"); } }
-        public string Images { get { return _images; } set { _images = value; RaisePropertyChanged("Images"); } }
-        public string Info { get { return _info; } set { _info = value; RaisePropertyChanged("Info"); } }
-        public string Message { get { return _message; } set { _message = value; RaisePropertyChanged("Message"); } }
-        public string Status { get { return _status; } set { _status = value; RaisePropertyChanged("Status"); } }
+        public string GdDownInfo { get { return _gdDownInfo; } set { _gdDownInfo = value ?? string.Empty; RaisePropertyChanged("GdDownInfo"); } }
+        public string GdDownStatus { get { return _gdDownStatus; } set { _gdDownStatus = value ?? string.Empty; RaisePropertyChanged("GdDownStatus"); } }
+        public string Message { get { return GdDownInfo; } set { GdDownInfo = value; } }
+        public string Info { get { return GdDownInfo; } set { GdDownInfo = value; } }
+        public string DateTimeDisplay { get { return GdDownInfo; } set { GdDownInfo = value; } }
+        public string DownMemo { get { return GdDownInfo; } set { GdDownInfo = value; } }
+        public string ErrMessage { get { return GdDownInfo; } set { GdDownInfo = value; } }
+        public string Status { get { return GdDownStatus; } set { GdDownStatus = value; } }
+        public string Images { get { return GdDownStatus; } set { GdDownStatus = value; } }
+        public string DownMessageSuplement { get { return GdDownStatus; } set { GdDownStatus = value; } }
+        public string DownState { get { return GdDownStatus; } set { GdDownStatus = value; } }
+        public string DownMessage { get { return GdDownStatus; } set { GdDownStatus = value; } }
         /// <summary>The read-card results shown with the line.</summary>
         public string[] GdDownRD { get { return _gdDownRD; } set { _gdDownRD = value; RaisePropertyChanged("GdDownRD"); } }
     }

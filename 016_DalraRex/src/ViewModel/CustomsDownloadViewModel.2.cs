@@ -95,7 +95,7 @@ namespace DalraRex.ViewModel
         /// </summary>
         public bool doLoginPost()
         {
-            string url = @"http://203.0.113.10/manageportalapp1/login/logonNoIdentityCheck.jhtml";
+            string url = FlyPortalAddress + @"manageportalapp1/login/logonNoIdentityCheck.jhtml";
             System.Collections.Generic.IDictionary<string, string> parameterT = new System.Collections.Generic.Dictionary<string, string>();
             parameterT.Add("customsCardPasswd", kF1IXss0hT);
             parameterT.Add("cert3File", lnnIs6w6Sd);
@@ -112,7 +112,7 @@ namespace DalraRex.ViewModel
             System.Net.HttpWebResponse loginResponse = DradaZo.HttpHelpers.CreatePostHttpResponse(url, parameterT, GlobalSystemParam.DownBGDTimeout, null, null, CGlobalVar.GB2312);
             using (loginResponse)
             {
-                html = loginResponse.GetResponseString(CGlobalVar.GB2312);
+                html = DradaZo.HttpHelpers.GetResponseString(loginResponse, CGlobalVar.GB2312);
             }
 
             System.Windows.Forms.WebBrowser wbT = new System.Windows.Forms.WebBrowser();
@@ -131,7 +131,7 @@ namespace DalraRex.ViewModel
                         return false;
                     }
                     startIndex = html.IndexOf("\"", markIndex);
-                    url = @"http://203.0.113.10/manageportalapp1/jsp/";
+                    url = FlyPortalAddress + @"manageportalapp1/jsp/";
                 }
                 else
                 {
@@ -140,7 +140,7 @@ namespace DalraRex.ViewModel
                     {
                         return false;
                     }
-                    url = @"http://203.0.113.10/manageportalapp1/";
+                    url = FlyPortalAddress + @"manageportalapp1/";
                 }
 
                 if (html.Length < startIndex + 1)
@@ -157,7 +157,7 @@ namespace DalraRex.ViewModel
 
                 using (System.Net.HttpWebResponse flyLoginResponse = DradaZo.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null))
                 {
-                    html = flyLoginResponse.GetResponseString(CGlobalVar.GB2312);
+                    html = DradaZo.HttpHelpers.GetResponseString(flyLoginResponse, CGlobalVar.GB2312);
                 }
                 retryCount++;
             }

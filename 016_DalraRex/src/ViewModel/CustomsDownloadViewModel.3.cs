@@ -185,14 +185,12 @@ namespace DalraRex.ViewModel
                                         {
                                             DataTable hgCodeData = JsonConvert.DeserializeObject<DataTable>(dic_json["hgCode"].ToString());
                                             // The Wait blocks this background thread until the
-                                            // dispatcher has run the delegate. Show is non-modal,
-                                            // so the delegate finishes as soon as the window is
-                                            // shown, not when it is closed.
+                                            // dispatcher has run the delegate: GetHgCodeData offers
+                                            // the codes in WPF_HGCodeSelection (modal when more than
+                                            // one), so the choice is made before the wait ends.
                                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                             {
-                                                HgCpcodeSelect hgCpcode = new HgCpcodeSelect();
-                                                hgCpcode.HGCodeData = hgCodeData;
-                                                hgCpcode.Show();
+                                                GetHgCodeData(hgCodeData);
                                             })).Wait();
                                             // The first row's A080 is the default unit, so hgCode
                                             // must contain at least one row. A non-empty
@@ -407,9 +405,7 @@ namespace DalraRex.ViewModel
                                             DataTable hgCodeData = JsonConvert.DeserializeObject<DataTable>(dic_json["hgCode"].ToString());
                                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                             {
-                                                HgCpcodeSelect hgCpcode = new HgCpcodeSelect();
-                                                hgCpcode.HGCodeData = hgCodeData;
-                                                hgCpcode.Show();
+                                                GetHgCodeData(hgCodeData);
                                             })).Wait();
                                             string haiGuanDanWei = hgCodeData.Rows[0]["A080"].ToString();
                                             if (!StringHelper.IsNullOrEmpty(HgCpcodeSelected))
@@ -511,9 +507,9 @@ namespace DalraRex.ViewModel
                             {
                                 GdDownInfoItems.First().DateTimeDisplay = this.GdDownInfoItems.First().DateTimeDisplay.Replace(DownloadingMark, "");
                                 GdDownloadInfo gdDownInfo = new GdDownloadInfo();
-                                // FailCount here is the running total of failed applications, not
+                                // failCount here is the running total of failed applications, not
                                 // the number of items left in the queue.
-                                gdDownInfo.DateTimeDisplay = DateTime.Now.ToLongTimeString() + " " + "还有" + FailCount + "份关单未下载成功，放弃";
+                                gdDownInfo.DateTimeDisplay = DateTime.Now.ToLongTimeString() + " " + "还有" + failCount + "份关单未下载成功，放弃";
                                 gdDownInfo.DownMessageSuplement = "";
                                 AddGdDownInfo(gdDownInfo);
                                 System.Threading.Thread.Sleep(1000);
@@ -521,7 +517,7 @@ namespace DalraRex.ViewModel
                                 this.DBgdItem = DownBgdItem.进口关单;
                                 this.CheckBgdStatus = CheckBgdStatus.Proceed;
                                 this.DownResult = "下载完成";
-                                this.DownInfo = "  - 进口关单下载完成已下载" + SuccessCount + "份，申请失败" + FailCount + "份";
+                                this.DownInfo = "  - 进口关单下载完成已下载" + successCount + "份，申请失败" + failCount + "份";
                                 // The details button is shown only when some item was either
                                 // re-queued or had no warehouse ledger to link.
                                 if (RepeatExportItems.Count() == 0 && FailExportItems.Count() == 0)
@@ -595,7 +591,7 @@ namespace DalraRex.ViewModel
                     this.DBgdItem = DownBgdItem.进口关单;
                     this.CheckBgdStatus = CheckBgdStatus.Proceed;
                     this.DownResult = ResultsText;
-                    this.DownInfo = "  - 进口关单下载完成已下载" + SuccessCount + "份，申请失败" + FailCount + "份";
+                    this.DownInfo = "  - 进口关单下载完成已下载" + successCount + "份，申请失败" + failCount + "份";
                     this.CheckBgdStatus = CheckBgdStatus.Succeed;
                     this.DBgdItem = DownBgdItem.下载结束;
                     this.CheckBgdStatus = CheckBgdStatus.Error;

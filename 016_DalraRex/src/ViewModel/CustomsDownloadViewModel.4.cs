@@ -62,7 +62,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception exception)
             {
-                ETRIMP_ControlLibrary.Tools.MessageDxHelper.ShowErrTip(exception,"下载资料出错！");
+                CommonFunctions.WriteExceptionLog(exception,"下载资料出错！");
                 // The failure text is always written to the first entry of GdDownInfoItems,
                 // whichever id failed; First() throws when the collection is empty.
                 GdDownInfoItems.First().DownMessage = "下载失败";
@@ -115,7 +115,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception exception)
             {
-                ETRIMP_ControlLibrary.Tools.MessageDxHelper.ShowErrTip(exception,"下载资料出错！");
+                CommonFunctions.WriteExceptionLog(exception,"下载资料出错！");
                 GdDownInfoItems.First().DownMessage = "下载失败";
                 if (!FailExportItems.Contains("报关单" + id))
                 {
@@ -139,14 +139,15 @@ namespace DalraRex.ViewModel
             isCover = false;
             try
             {
-                exportCount = JXnIIbQooN.GetExportEDocTmmcExpCount(id);
-                bgdCount = JXnIIbQooN.GetExportEDocTmmcBgdCount(id);
-                // Table-body rows without a declaration are logged as a pending export record, and
-                // the result stays false so the item is downloaded.
+                exportCount = JXnIIbQooN.GetBgdNoInt(id);
+                bgdCount = JXnIIbQooN.GetBgdNoInfoInt(id);
+                // Rows without a download record: the data access's DeleteBgdDrTable (the call .11's
+                // helpers name beside these counts) clears them, and the result stays false so the
+                // item is downloaded.
                 if (exportCount > 0 && bgdCount <= 0)
                 {
                     //有表体资料但没有报关单资料就记录下来
-                    JXnIIbQooN.InsertExportRecord(id);
+                    JXnIIbQooN.DeleteBgdDrTable(id);
                 }
                 else if (bgdCount > 0)
                 {
@@ -178,7 +179,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception ex)
             {
-                ETRIMP_ControlLibrary.Tools.MessageDxHelper.ShowErrTip(ex, "下载资料出错！");
+                CommonFunctions.WriteExceptionLog(ex, "下载资料出错！");
                 // On a database error the item is treated as not existing, so the caller goes on
                 // to download it.
                 return false;
@@ -200,15 +201,15 @@ namespace DalraRex.ViewModel
             string key;
             try
             {
-                exportCount = JXnIIbQooN.ExportEDocTmmcCountByBgd(bgd, spxh);
-                bgdCount = JXnIIbQooN.ExportEDocBgdCountByBgd(bgd, spxh);
+                exportCount = JXnIIbQooN.GetBgdNoInt(bgd, spxh);
+                bgdCount = JXnIIbQooN.GetBgdNoInfoInt(bgd, spxh);
                 // The key joins bgd and spxh with "#", so repeat entries are kept per declaration
                 // and goods line, for example "A1#3".
                 key = bgd + "#" + spxh;
                 if (exportCount > 0 && bgdCount <= 0)
                 {
                     //有表体资料但没有报关单资料就记录下来
-                    JXnIIbQooN.InsertExportRecord(bgd);
+                    JXnIIbQooN.DeleteBgdDrTable(bgd);
                 }
                 else if (bgdCount > 0)
                 {
@@ -236,7 +237,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception ex)
             {
-                ETRIMP_ControlLibrary.Tools.MessageDxHelper.ShowErrTip(ex, "下载资料出错！");
+                CommonFunctions.WriteExceptionLog(ex, "下载资料出错！");
                 return false;
             }
 

@@ -98,7 +98,7 @@ namespace DalraRex.ViewModel
                             GdDownloadInfo loginInfo = new GdDownloadInfo();
                             loginInfo.DownMemo = DateTime.Now.ToLongTimeString() + "获取访问海关报文成功，访问海关业务单界面成功。" + loadingTip;
                             loginInfo.DownState = "";
-                            LogDownload(loginInfo);
+                            AddGdDownInfo(loginInfo);
                             if (!doLoginPost())
                             {
                                 GdDownInfoItems.First().DownMemo = GdDownInfoItems.First().DownMemo.Replace(loadingTip, "");
@@ -216,7 +216,7 @@ namespace DalraRex.ViewModel
                                         // Wait blocks this worker thread until the UI thread has
                                         // loaded the table. The UI list is therefore in place
                                         // before the code is chosen below.
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() => LoadHGCodeData(HGCodeData))).Wait();
+                                        Application.Current.Dispatcher.BeginInvoke(new Action(() => GetHgCodeData(HGCodeData))).Wait();
 
                                         // Rows[0] needs the table to have at least one row. A code
                                         // the user has already selected replaces this first row's
@@ -255,7 +255,7 @@ namespace DalraRex.ViewModel
                                 GdDownloadInfo searchInfo = new GdDownloadInfo();
                                 searchInfo.DownMemo = DateTime.Now.ToLongTimeString() + "访问海关业务单成功，正在保存下载的关单。" + ("当前访问URL：" + map["yiwucode"]) + loadingTip;
                                 searchInfo.DownState = "";
-                                LogDownload(searchInfo);
+                                AddGdDownInfo(searchInfo);
 
                                 // The placeholders take, in order: a random number, the code from
                                 // map, the page number starting at 1, and a timestamp.
@@ -330,7 +330,7 @@ namespace DalraRex.ViewModel
                                 GdDownloadInfo finishInfo = new GdDownloadInfo();
                                 finishInfo.DownMemo = DateTime.Now.ToLongTimeString() + "全部关单下载完毕，下载失败" + failCount + "条数据。";
                                 finishInfo.DownState = "";
-                                LogDownload(finishInfo);
+                                AddGdDownInfo(finishInfo);
                                 System.Threading.Thread.Sleep(1000);
 
                                 //下载完毕全部关单
@@ -400,7 +400,7 @@ namespace DalraRex.ViewModel
                     GdDownloadInfo retryInfo = new GdDownloadInfo();
                     retryInfo.DownMemo = DateTime.Now.ToLongTimeString() + "访问子任务队列中的子任务出错。" + loadingTip;
                     retryInfo.DownState = "";
-                    LogDownload(retryInfo);
+                    AddGdDownInfo(retryInfo);
                     CountTimesIMG++;
                 }
                 else
@@ -413,7 +413,7 @@ namespace DalraRex.ViewModel
                     GdDownloadInfo errorInfo = new GdDownloadInfo();
                     errorInfo.DownMemo = DateTime.Now.ToLongTimeString() + "访问子任务队列中的子任务出错，重试3次仍未成功。";
                     errorInfo.DownState = "";
-                    LogDownload(errorInfo);
+                    AddGdDownInfo(errorInfo);
 
                     // Clearing the queue stops all remaining subtasks. The result text, status
                     // sequence and retry button then follow the same pattern as the login-failure

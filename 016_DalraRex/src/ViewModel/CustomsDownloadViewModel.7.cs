@@ -75,7 +75,7 @@ namespace DalraRex.ViewModel
                 bool result = false;
                 isCover = false;
 
-                int count = JXnIIbQooN.GetHistoryItemCount(id);
+                int count = JXnIIbQooN.GetImportBgdNoInt(id);
                 if (count > 0)
                 {
                     // When this flag is set, an existing record is skipped and reported as already
@@ -135,7 +135,7 @@ namespace DalraRex.ViewModel
                 bool result = false;
                 isCover = false;
 
-                int count = JXnIIbQooN.GetHistoryItemCount(bgdNo, spxh);
+                int count = JXnIIbQooN.GetImportBgdCountByBgdnoAndSpxh(bgdNo, spxh);
                 // The key combines the two identifiers with a hyphen. For example, "123" and "4"
                 // give "123-4", so different item numbers under the same declaration count as
                 // separate repeats.
@@ -335,7 +335,7 @@ namespace DalraRex.ViewModel
 
             IsFlyHlWait = true;
             CheckBgdStatus = CheckBgdStatus.Proceed;
-            wZhCEKSdfO();
+            Adv_Query();
             // If there are no options to choose from, the status is reported as succeeded and the
             // rest of the setup is skipped.
             if (ComboBoxCollections_HL == null || ComboBoxCollections_HL.Count == 0)
@@ -344,11 +344,11 @@ namespace DalraRex.ViewModel
                 return;
             }
 
-            hl = CommonFunctions.CheckBlank(new OptionXmlCommon());
+            hl = new OptionXmlCommon().GetFocusDay();
             // A non-blank value is padded on the left to two characters, so "5" becomes "05". A
             // blank value becomes an empty string.
             zS3A4PaVVU = string.IsNullOrWhiteSpace(hl) ? "" : hl.PadLeft(2, '0');
-            lO6Co8ZMFI();
+            LoadExchangeRates();
             IsFlyHl = true;
             // The status is set to Error at the end of a normal run.
             CheckBgdStatus = CheckBgdStatus.Error;

@@ -23,71 +23,71 @@ namespace DalraRex.ViewModel
         {
             Dictionary<string, List<string>> dictionaryParam = new Dictionary<string, List<string>>();
             dictionaryParam.Add("zzk", DateWhere);
-            ListCustomsDeclarationForExport = dbHelper.GetTable<CustomsDeclarationForExport>("yuJ", dictionaryParam);
+            ListCustomsDeclarationForExport = JXnIIbQooN.GetTable<CustomsDeclarationForExport>("yuJ", dictionaryParam);
 
             Dictionary<string, List<string>> dictionaryParam2 = new Dictionary<string, List<string>>();
             dictionaryParam2.Add("zzk", DateWhere_Import);
-            ListCustomsDeclarationForImport = dbHelper.GetTable<CustomsDeclarationForImport>("yuJQ", dictionaryParam2);
+            ListCustomsDeclarationForImport = JXnIIbQooN.GetTable<CustomsDeclarationForImport>("yuJQ", dictionaryParam2);
 
             var usdHl = (from aud in ListCustomsDeclarationForExport
                          join hl in (from exp in ListCustomsDeclarationForExport
-                                     join yy in ListHlCode on exp.Currency equals yy.Code
+                                     join yy in ListHlCode on exp.yb_bz equals yy.Code
                                      where yy.TypeCode == "HL011"
                                      select new { ExportCode = yy.Code })
-                             on aud.Currency equals hl.ExportCode into yyGroup
+                             on aud.yb_bz equals hl.ExportCode into yyGroup
                          where yyGroup.Count() > 0
-                         select new { key = aud.Currency, value = yyGroup.FirstOrDefault().ExportCode }).Distinct().ToList();
+                         select new { key = aud.yb_bz, value = yyGroup.FirstOrDefault().ExportCode }).Distinct().ToList();
             if (usdHl.Count > 0)
             {
                 for (int i = 0; i < usdHl.Count; i++)
                 {
-                    if (ComboBoxCollections_HL.Where(x => x.Code == usdHl[i].key).Count() > 0)
+                    if (ComboBoxCollections_HL.Where(x => x.bicode == usdHl[i].key).Count() > 0)
                         continue;
                     newDispatcher.Invoke(new Action(() =>
                     {
-                        ComboBoxCollections_HL.Add(new DalraRex.Model.HLModelEntity { Code = usdHl[i].key, Name = usdHl[i].value });
+                        ComboBoxCollections_HL.Add(new DalraRex.Model.HLModelEntity { bicode = usdHl[i].key, biname = usdHl[i].value });
                     }));
                 }
             }
 
             var usdHl_import = (from aud in ListCustomsDeclarationForImport
                                 join hl in (from imp in ListCustomsDeclarationForImport
-                                            join yy in ListHlCode on imp.Currency equals yy.Code
+                                            join yy in ListHlCode on imp.yb_bz equals yy.Code
                                             where yy.TypeCode == "HL011"
                                             select new { Code = yy.Code })
-                                    on aud.Currency equals hl.Code into yyGroup
+                                    on aud.yb_bz equals hl.Code into yyGroup
                                 where yyGroup.Count() > 0
-                                select new { key = aud.Currency, value = yyGroup.FirstOrDefault().Code }).Distinct().ToList();
+                                select new { key = aud.yb_bz, value = yyGroup.FirstOrDefault().Code }).Distinct().ToList();
             if (usdHl_import.Count > 0)
             {
                 for (int i = 0; i < usdHl_import.Count; i++)
                 {
-                    if (ComboBoxCollections_HL.Where(x => x.Code == usdHl_import[i].key).Count() > 0)
+                    if (ComboBoxCollections_HL.Where(x => x.bicode == usdHl_import[i].key).Count() > 0)
                         continue;
                     newDispatcher.Invoke(new Action(() =>
                     {
-                        ComboBoxCollections_HL.Add(new DalraRex.Model.HLModelEntity { Code = usdHl_import[i].key, Name = usdHl_import[i].value });
+                        ComboBoxCollections_HL.Add(new DalraRex.Model.HLModelEntity { bicode = usdHl_import[i].key, biname = usdHl_import[i].value });
                     }));
                 }
             }
 
             var yb_bzHl = (from aud in ListCustomsDeclarationForImport
                            join hl in (from imp in ListCustomsDeclarationForImport
-                                       join yy in ListHlCode on imp.YB_BZ equals yy.Code
+                                       join yy in ListHlCode on imp.yb_bz equals yy.Code
                                        where yy.TypeCode == "HL011"
                                        select new { Code = yy.Code })
-                               on aud.YB_BZ equals hl.Code into yyGroup
+                               on aud.yb_bz equals hl.Code into yyGroup
                            where yyGroup.Count() > 0
-                           select new { key = aud.YB_BZ, value = yyGroup.FirstOrDefault().Code }).Distinct().ToList();
+                           select new { key = aud.yb_bz, value = yyGroup.FirstOrDefault().Code }).Distinct().ToList();
             if (yb_bzHl.Count > 0)
             {
                 for (int i = 0; i < yb_bzHl.Count; i++)
                 {
-                    if (ComboBoxCollections_HL.Where(x => x.Code == yb_bzHl[i].key).Count() > 0)
+                    if (ComboBoxCollections_HL.Where(x => x.bicode == yb_bzHl[i].key).Count() > 0)
                         continue;
                     newDispatcher.Invoke(new Action(() =>
                     {
-                        ComboBoxCollections_HL.Add(new DalraRex.Model.HLModelEntity { Code = yb_bzHl[i].key, Name = yb_bzHl[i].value });
+                        ComboBoxCollections_HL.Add(new DalraRex.Model.HLModelEntity { bicode = yb_bzHl[i].key, biname = yb_bzHl[i].value });
                     }));
                 }
             }
@@ -99,9 +99,9 @@ namespace DalraRex.ViewModel
             try
             {
                 sqllist = new List<string>();
-                    foreach (DalraRex.Model.HLModelEntity model2 in ListHLmodelentity)
+                    foreach (DalraRex.Model.HLModelEntity model2 in ComboBoxCollections_HL)
                     {
-                        sqllist.Add(string.Format(DalHLImport.InsertSql,model2.Code,model2.Name,model2.Sdesc,model2.Remark));
+                        sqllist.Add(DalHLImport.ImportToDemandProject(model2.bicode, model2.biname, model2.sb_ym, model2.hl));
                     }
                     
                     if (sqllist.Count > 0 && ! DalHLImport.UserDefineExecute(sqllist))

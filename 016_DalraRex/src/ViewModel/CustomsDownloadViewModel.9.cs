@@ -41,9 +41,9 @@ namespace DalraRex.ViewModel
 
                 // A table is fetched only when the query date differs from the previous entry's,
                 // so consecutive entries for the same month reuse one table.
-                foreach (HLModelEntity hlModel in RctA5UUROB)
+                foreach (HLModelEntity hlModel in ComboBoxCollections_HL)
                 {
-                    string hlDate = hlModel.HLDate;
+                    string hlDate = hlModel.sb_ym;
 
                     // HLDate must hold at least six characters in yyyyMM form, e.g. "201703" gives
                     // "2017-03-" plus the day part; a shorter value throws, and the outer catch
@@ -108,17 +108,17 @@ namespace DalraRex.ViewModel
                             columnName = "";
                         }
 
-                        if (columnName == hlModel.HLName)
+                        if (columnName == hlModel.biname)
                         {
                             // Only zero rates are filled, so any value already present is kept.
-                            if (hlModel.HLValue == 0)
+                            if (hlModel.hl == 0)
                             {
                                 // HLValue is set on the UI thread through the dispatcher. Only the
                                 // first data row is used. A non-numeric cell throws, and the outer
                                 // catch stops the remaining entries.
                                 Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    hlModel.HLValue = Convert.ToDecimal(VOUA8APn9p.Rows[0][columnIndex]);
+                                    hlModel.hl = Convert.ToDecimal(VOUA8APn9p.Rows[0][columnIndex]);
                                 }), new object[0]);
                             }
                             // The search stops at the first matching column, whether or not a
@@ -127,9 +127,9 @@ namespace DalraRex.ViewModel
                         }
                     }
 
-                    if (hlModel.HLName == "" && hlModel.HLValue == 0)
+                    if (hlModel.biname == "" && hlModel.hl == 0)
                     {
-                        hlModel.HLValue = Convert.ToDecimal("");
+                        hlModel.hl = Convert.ToDecimal("");
                     }
                 }
             }
@@ -294,7 +294,7 @@ namespace DalraRex.ViewModel
             // The first zero rate sets the error text and ends the scan.
             foreach (HLModelEntity hlModel in ComboBoxCollections_HL)
             {
-                decimal rate = hlModel.HLValue;
+                decimal rate = hlModel.hl;
                 if (rate == 0)
                 {
                     HlCheckErrowText = "";

@@ -1,7 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Configuration;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Input;
+using DataAccess_CustomsDeclaration;
+using ElraDor.Helper;
+using ElraDor.Interactivity;
+using ETRIMP_Common;
+using MahApps.Metro.Controls;
 using DalraRex.Helper;
 using Entities;
 using ETRIMP_BusinessLogic;
@@ -31,7 +42,8 @@ namespace DalraRex.ViewModel
         private int Ay6I1QLm4n;
         private int l2UIg6PHoE;
         private string gIYA1TE6R1;
-        private string FIdIRumB7i = string.Empty;
+        /// <summary>The working line's mark under .cs/.2/.4/.5/.7's name (.3: DownloadingMark, .6: loadingTip).</summary>
+        private string FIdIRumB7i = DownloadingMark;
         private string kF1IXss0hT;
         private string lnnIs6w6Sd;
         private string LgPIxK0Jlv;
@@ -47,10 +59,9 @@ namespace DalraRex.ViewModel
         private int c9aIFgiPZ9;
         private int bYCI4MnlvX;
         private System.Data.DataTable VOUA8APn9p;
-        private List<HLModelEntity> RctA5UUROB = new List<HLModelEntity>();
-            /// <summary>Appended to the line being worked on; removed from it when that step ends.</summary>
+        /// <summary>Appended to the line being worked on; removed from it when that step ends.</summary>
         private const string DownloadingMark = "……";
-        private const string loadingTip = "……";
+        private const string loadingTip = DownloadingMark;
 
         private ObservableCollection<GdDownloadInfo> _gdDownInfoItems = new ObservableCollection<GdDownloadInfo>();
         /// <summary>The download progress list, newest line first.</summary>
@@ -130,7 +141,7 @@ namespace DalraRex.ViewModel
         /// <summary>Counts of the declarations downloaded and failed.</summary>
         private int failCount;
         private int successCount;
-            /// <summary>A random number text of at least 16 characters (the ts parameter of the service addresses).</summary>
+        /// <summary>A random number text of at least 16 characters (the ts parameter of the service addresses).</summary>
         private string random_str()
         {
             Random ran = new Random();
@@ -141,7 +152,7 @@ namespace DalraRex.ViewModel
             }
             return str;
         }
-            private ObservableCollection<HLModelEntity> _comboBoxCollections_HL = new ObservableCollection<HLModelEntity>();
+        private ObservableCollection<HLModelEntity> _comboBoxCollections_HL = new ObservableCollection<HLModelEntity>();
         /// <summary>The month rates of the downloaded declarations' currencies (handed on to the adjustment).</summary>
         public ObservableCollection<HLModelEntity> ComboBoxCollections_HL
         {
@@ -210,5 +221,193 @@ namespace DalraRex.ViewModel
             get { return _downloadResultList; }
             set { _downloadResultList = value; RaisePropertyChanged("DownloadResultList"); }
         }
+
+        // ---- The download's data access and state under the names the pieces use ----
+
+        /// <summary>The declaration data access: its CK/CKOld/JKDataTableToDic are what 007 CustomsDeclarationDownload:194-206
+        /// hands on to, its counts (GetBgdNoInt, GetBgdNoInfoInt, GetImportBgdNoInt ...) and DeleteBgdDrTable the calls .11's
+        /// helpers name for the existence checks (.4/.7), GetTable the rate step's query (.8), UserDefineExecute .cs's flush.</summary>
+        private readonly CustomsDeclarationDataAccess JXnIIbQooN = new CustomsDeclarationDataAccess();
+
+        /// <summary>The rate save (.8 InsertHLData) through 037's rate insert, as the adjustment's own rate save does.</summary>
+        private readonly BizLogic DalHLImport = new BizLogic();
+
+        /// <summary>The import queue (.6 takes and removes its head; doCmd runs until it and GdDownList are empty).</summary>
+        private List<Dictionary<string, string>> subTaskItems = new List<Dictionary<string, string>>();
+
+        /// <summary>Export declarations whose list came back empty, parked for another pass (.3).</summary>
+        private List<Dictionary<string, string>> RepeatDownList = new List<Dictionary<string, string>>();
+
+        /// <summary>Saved export lines (declaration + 3-digit item) that doCmd flushes after each pass.</summary>
+        private List<string> listBgdSpxh = new List<string>();
+
+        /// <summary>The certificate values the sign-in page returns (.2), the login addresses of the proxy (.3), the login form (.6).</summary>
+        private Dictionary<string, string> l2SIwUytHd = new Dictionary<string, string>();
+        private Dictionary<string, string> dicFlyLoginUrl = new Dictionary<string, string>();
+        private Dictionary<string, string> loginFormValues = new Dictionary<string, string>();
+        private string QRCIcINfRk;
+
+        /// <summary>Sign-in and retry state of the export (.3) and import (.6) steps.</summary>
+        private bool IfLoginWithErr;
+        private bool isPostFailed;
+        private bool isSeatchSucceeded;
+        private bool runOnceTime_Reg;
+        private bool hasCDownWithGood;
+        private bool isUpdateMode;
+        private int TimeOutRetryTimes;
+        private int CountTimesIMG;
+        private string curPage, countPage, falgCheckBGD;
+
+        /// <summary>The proxy's last answer (.3).</summary>
+        public string Result { get; set; }
+        public string Info { get; set; }
+        public string Total { get; set; }
+
+        /// <summary>The result line of a download that ended in failure (as .6's own failure branches write it).</summary>
+        private const string ResultsText = "下载失败";
+
+        /// <summary>Column names of the export declaration table (t_ckbgd_info) in the lines CKDataTableToDic gives.</summary>
+        private static class EntityClass_CustomsDeclarationCKTS
+        {
+            public const string B_D_NO = "bgd_no";
+            public const string B_D_SERIALNO = "spxh";
+        }
+
+        /// <summary>Import line keys (JKTS): declaration number, item, and the prefix that keeps an item row's own value when
+        /// the declaration head carries the same field (as 006's import download keeps it under "E_").</summary>
+        private const string ImportKeyWords_ds1 = "BGD_NO";
+        private const string ImportKeyWords_ds12 = "SPXH";
+        private const string ImportKeyWords_ds32 = "E_";
+
+        /// <summary>The rate step (.8): declarations of the dates asked for and the currency code list (type HL011). Nothing in
+        /// the repository fills the dates or the code list.</summary>
+        private List<string> DateWhere = new List<string>();
+        private List<string> DateWhere_Import = new List<string>();
+        private IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> ListCustomsDeclarationForExport;
+        private IList<Entities.CustomsDeclaration.CustomsDeclarationForImport> ListCustomsDeclarationForImport;
+        private List<(string Code, string TypeCode)> ListHlCode = new List<(string Code, string TypeCode)>();
+        private System.Windows.Threading.Dispatcher newDispatcher { get { return Application.Current.Dispatcher; } }
+
+        /// <summary>Address of the certificate wallet's portal (.2's sign-in): the setting "FlyPortalUrl", else this machine.</summary>
+        private static readonly string FlyPortalAddress = ConfigurationManager.AppSettings["FlyPortalUrl"] ?? "http://127.0.0.1/";
+
+        private string _errorMessage, _hlCheckErrowText;
+        private Visibility _isShowCardPwd = Visibility.Collapsed;
+        private bool _isFlyPasswordSet, _isFlyHl, _isFlyHlWait;
+        /// <summary>The card's answer when it asks for the card password (the password flyout).</summary>
+        public string ErrorMessage { get { return _errorMessage; } set { _errorMessage = value; RaisePropertyChanged("ErrorMessage"); } }
+        public Visibility IsShowCardPwd { get { return _isShowCardPwd; } set { _isShowCardPwd = value; RaisePropertyChanged("IsShowCardPwd"); } }
+        public bool IsFlyPasswordSet { get { return _isFlyPasswordSet; } set { _isFlyPasswordSet = value; RaisePropertyChanged("IsFlyPasswordSet"); } }
+        /// <summary>The rate flyout (QKhC21wkim shows it), its wait and its check text.</summary>
+        public bool IsFlyHl { get { return _isFlyHl; } set { _isFlyHl = value; RaisePropertyChanged("IsFlyHl"); } }
+        public bool IsFlyHlWait { get { return _isFlyHlWait; } set { _isFlyHlWait = value; RaisePropertyChanged("IsFlyHlWait"); } }
+        public string HlCheckErrowText { get { return _hlCheckErrowText; } set { _hlCheckErrowText = value; RaisePropertyChanged("HlCheckErrowText"); } }
+
+        // ---- The window's commands (.9's handlers) and the steps they hand on to ----
+
+        public ICommand DownloadCommand { get { return new RelayCommand(OnDownloadCommand); } }
+        public ICommand ProcessCommand { get { return new RelayCommand(OnProcessCommand); } }
+        public ICommand DetailsCommand { get { return new RelayCommand(OnDetailsCommand); } }
+        public ICommand BackCommand { get { return new RelayCommand(OnBackCommand); } }
+        public ICommand RetryCommand { get { return new RelayCommand(OnRetryCommand); } }
+        public ICommand WindowLoadedCommand { get { return new RelayCommand<ExCommandParameter>(p => OnWindowLoaded((MetroWindow)p.Sender)); } }
+        public ICommand WindowCloseCommand { get { return new RelayCommand<MetroWindow>(OnWindowClose); } }
+        /// <summary>确定 in the rate flyout: the rates are checked and saved and the result shown (.9 CheckDownloadResult).</summary>
+        public ICommand CheckResultCommand { get { return new RelayCommand(CheckDownloadResult); } }
+
+        /// <summary>The download thread (doCmd); CloseForm stops it.</summary>
+        private Thread downloadThread;
+
+        /// <summary>Window enter (.9 OnWindowLoaded): the read results that the saves wait for (.10), then the unsaved
+        /// declarations handed back to the adjustment (.12).</summary>
+        private void DcLC8hkkjT()
+        {
+            DataReadFromXml();
+            ModalWindow_Enter();
+        }
+
+        /// <summary>
+        /// 下载 (.9 OnDownloadCommand, OnRetryCommand): the last run's lists and counts are cleared, the declarations the
+        /// adjustment handed over are queued (export declarations for .3 cmd_downloadExportBgd, import declarations for
+        /// .6 cmd_downloadImportBgd; lines are the declaration number and a 3-digit item) and doCmd runs on a background STA
+        /// thread, as its sign-in hosts a WebBrowser.
+        /// </summary>
+        private void BV4C48FocZ()
+        {
+            if (downloadThread != null && downloadThread.IsAlive) return;
+            FailImportItems.Clear(); RepeatImportItems.Clear(); FailExportItems.Clear(); RepeatExportItems.Clear();
+            RepeatDownList.Clear(); listBgdSpxh.Clear(); GdDownInfoItems.Clear();
+            failCount = 0; successCount = 0; TimeOutRetryTimes = 0; CountTimesIMG = 0;
+            GdDownList.Clear();
+            foreach (string bgdNo in HlrIpI29xr.Select(DeclarationOfLine).Distinct())
+            {
+                // DownFrom is not "exportdown": a declaration the list does not hold counts as failed (.3).
+                GdDownList.Add(new Dictionary<string, string> { { GetString(29904), GetString(1814) }, { "ImportType", "1" }, { "ContractNo", bgdNo }, { "DownFrom", string.Empty } });
+            }
+            subTaskItems.Clear();
+            foreach (string bgdNo in ix1IK5TnHE.Select(DeclarationOfLine).Concat(cJpIWMQoTh).Distinct())
+            {
+                subTaskItems.Add(new Dictionary<string, string> { { GetString(29904), GetString(1814) }, { "yiwucode", bgdNo }, { "bjtj", "1" } });
+            }
+            IsFlyDownloadResult = false;
+            RetryVisibility = Visibility.Collapsed;
+            DBgdItem = DownBgdItem.出口关单;
+            CheckBgdStatus = CheckBgdStatus.Proceed;
+            downloadThread = new Thread(doCmd);
+            downloadThread.SetApartmentState(ApartmentState.STA);
+            downloadThread.IsBackground = true;
+            downloadThread.Start();
+        }
+
+        private static string DeclarationOfLine(string line)
+        {
+            return line.Length > 3 ? line.Substring(0, line.Length - 3) : line;
+        }
+
+        /// <summary>处理 (.9 OnProcessCommand, OnRetryCommand): the rate step of the downloaded declarations (.7 QKhC21wkim), off
+        /// the window's thread; a failure is logged and ends the step.</summary>
+        private void viYCFsrbbJ()
+        {
+            Task.Factory.StartNew(() =>
+            {
+                try
+                {
+                    QKhC21wkim();
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, "汇率");
+                    CheckBgdStatus = CheckBgdStatus.Error;
+                }
+                finally
+                {
+                    IsFlyHlWait = false;
+                }
+            });
+        }
+
+        /// <summary>详情: the result flyout with the counts and notes of the declarations not downloaded.</summary>
+        private void DetailsForm()
+        {
+            IsFlyDownloadResult = true;
+        }
+
+        /// <summary>返回: the download window closes.</summary>
+        private void BackForm()
+        {
+            ExitForm();
+        }
+
+        /// <summary>Window close: a download still running is stopped (.11 AbortThread).</summary>
+        private void CloseForm()
+        {
+            if (downloadThread != null && downloadThread.IsAlive) AbortThread(downloadThread);
+        }
+    }
+
+    /// <summary>The customs portal's encoding (.2).</summary>
+    internal static class CGlobalVar
+    {
+        public static readonly Encoding GB2312 = Encoding.GetEncoding("GB2312");
     }
 }

@@ -20,12 +20,12 @@ namespace DalraRex.ViewModel
             GdDownloadInfo startInfo = new GdDownloadInfo();
             startInfo.Message = DateTime.Now.ToLongTimeString() + GetString(29992) + FIdIRumB7i;
             startInfo.Status = "";
-            AddDownloadInfo(startInfo);
+            AddGdDownInfo(startInfo);
             DateTime lastTime = DateTime.Now;
             // With no export queries but some import queries, the export stage is first marked
             // Succeed, then the item switches to import, then the status becomes Proceed.
             // Observers therefore see export finish before import starts.
-            if (MqhI2yQ9KF.Count <= 0 && F81IEbunxH.Count > 0)
+            if (GdDownList.Count <= 0 && subTaskItems.Count > 0)
             {
                 CheckBgdStatus = CheckBgdStatus.Succeed;
                 DBgdItem = DownBgdItem.进口关单;
@@ -33,7 +33,7 @@ namespace DalraRex.ViewModel
             }
             // The loop runs until both lists are empty. Each pass handles only the first entry, so
             // the download methods must remove or change that entry, or the loop never ends.
-            while (MqhI2yQ9KF.Count > 0 || F81IEbunxH.Count > 0)
+            while (GdDownList.Count > 0 || subTaskItems.Count > 0)
             {
                 int lastSeconds = lastTime.Minute * 60 + lastTime.Second + 3;
                 int nowMinutes = DateTime.Now.Minute * 60;
@@ -45,9 +45,9 @@ namespace DalraRex.ViewModel
                 {
                     try
                     {
-                        if (MqhI2yQ9KF.Count > 0)
+                        if (GdDownList.Count > 0)
                         {
-                            Dictionary<string, string> exportQuery = MqhI2yQ9KF[0];
+                            Dictionary<string, string> exportQuery = GdDownList[0];
                             string reportType = exportQuery[GetString(29904)];
                             if (reportType == GetString(1814))
                             {
@@ -62,12 +62,12 @@ namespace DalraRex.ViewModel
                                 // An unrecognised report type drops every remaining export query,
                                 // so the loop moves on to the import list instead of spinning on
                                 // the same entry.
-                                MqhI2yQ9KF.Clear();
+                                GdDownList.Clear();
                             }
                         }
-                        else if (F81IEbunxH.Count > 0)
+                        else if (subTaskItems.Count > 0)
                         {
-                            Dictionary<string, string> importQuery = F81IEbunxH[0];
+                            Dictionary<string, string> importQuery = subTaskItems[0];
                             string importType = importQuery[GetString(29904)];
                             if (importType == GetString(1814))
                             {
@@ -77,13 +77,13 @@ namespace DalraRex.ViewModel
                             {
                                 // An unrecognised import type drops every remaining import query,
                                 // so the loop can finish.
-                                F81IEbunxH.Clear();
+                                subTaskItems.Clear();
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        WriteErrorLog(ex, GetString(29228));
+                        CommonFunctions.WriteExceptionLog(ex, GetString(29228));
                         // The return leaves the loop, but the outer finally still runs first, so
                         // serial numbers already collected are still saved.
                         return;
@@ -163,7 +163,7 @@ namespace DalraRex.ViewModel
             GdDownloadInfo loginInfo = new GdDownloadInfo();
             loginInfo.Message = DateTime.Now.ToLongTimeString() + GetString(30024) + FIdIRumB7i;
             loginInfo.Status = "";
-            AddDownloadInfo(loginInfo);
+            AddGdDownInfo(loginInfo);
             string loginUrl = GetString(30044);
             // The response is closed in finally even if reading the body throws.
             HttpWebResponse response = DradaZo.HttpHelpers.CreateGetHttpResponse(loginUrl, GlobalSystemParam.DownBGDTimeout, null, null);
@@ -190,7 +190,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception ex)
             {
-                WriteErrorLog(ex, "");
+                CommonFunctions.WriteExceptionLog(ex, "");
             }
             // The card is read only after the hidden field values have been captured.
             WBReadCard readCardHandler = new WBReadCard(readCard);
@@ -204,11 +204,11 @@ namespace DalraRex.ViewModel
             GdDownloadInfo readInfo = new GdDownloadInfo();
             readInfo.Message = DateTime.Now.ToLongTimeString() + GetString(30400) + FIdIRumB7i;
             readInfo.Status = "";
-            AddDownloadInfo(readInfo);
+            AddGdDownInfo(readInfo);
             WebBrowser browser = new WebBrowser();
             browser.ScriptErrorsSuppressed = true;
             string pageUrl = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GetString(30424)).Replace(GetString(30458), GetString(30468));
-            browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(WebBrowser_DocumentCompleted);
+            browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(wb_Navigated);
             browser.Navigate(pageUrl);
             try
             {
