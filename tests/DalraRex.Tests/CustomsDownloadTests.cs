@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using DalraRex.Helper;
+using DalraRex.ViewModel;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using Xunit;
+
+namespace DalraRex.Tests
+{
+    /// <summary>
+    /// The customs declaration download (016 CustomsDownloadViewModel): once the window is entered, a declaration the
+    /// list names is fetched from the download address (a listener on this machine stands for the service) and its
+    /// lines are stored in the export declaration table of the local SQLite database (temporary, encrypted, with the
+    /// tables the data access reads).
+    /// </summary>
+    public class CustomsDownloadTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly string marker;
+        private readonly bool madeMarker;
+        private readonly DataOperate db;
+        private readonly HttpListener service = new HttpListener();
+
+        public CustomsDownloadTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "dalrarex-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dalrarex-test" };
+            db = new DataOperate();
+            db.ExecuteSql("create table t_ckbgd_info (ID text, bgd_no text, spxh text, bgd_xh text, dzjgbm text, kjrq text, strtype text)");
+            db.ExecuteSql("create table mh_bgd (bgd_no text, gds_no text)");
+            db.ExecuteSql("create table mh_bgd_dr (bgd_no text, gds_no text)");
+        }
+
+        public void Dispose()
+        {
+            service.Close();
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>Answers every request with the declaration (head CBODYMAP, lines DATA) and keeps the query asked.</summary>
+        private string Serve(string answer, Action<string> asked)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string prefix = "http://127.0.0.1:" + port + "/";
+            service.Prefixes.Add(prefix);
+            service.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    HttpListenerContext context = service.GetContext();
+                    asked(context.Request.Url.Query);
+                    byte[] body = Encoding.UTF8.GetBytes(answer);
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+                catch (HttpListenerException) { }
+            }) { IsBackground = true }.Start();
+            return prefix + "bgd?";
+        }
+
+        [Fact]
+        public void DownloadedDeclarationLinesAreStored()
+        {
+            string query = null;
+            GlobalSystemParam.DownBGDUrl = Serve("{\"CBODYMAP\":{\"bgd_no\":\"530120240001\"},"
+                + "\"DATA\":[{\"spxh\":\"1\",\"bgd_xh\":\"1\"},{\"spxh\":\"2\",\"bgd_xh\":\"2\"}]}", q => query = q);
+            CustomsDownloadViewModel vm = new CustomsDownloadViewModel();
+            vm.GdDownInfoItems.Add(new GdDownloadInfo("开始下载", ""));
+            // the window enter's first step (DcLC8hkkjT): the read results the saves wait for (its second step opens the
+            // adjustment window, which Mono cannot load)
+            typeof(CustomsDownloadViewModel).GetMethod("DataReadFromXml", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(vm, null);
+
+            vm.cmd_downloadOldExportBgdDetail("530120240001");
+
+            Assert.Contains("deid=530120240001", query);
+            Assert.Empty(vm.FailExportItems);
+            var stored = db.GetDataSet("select bgd_no, spxh from t_ckbgd_info order by spxh").Tables[0].Rows.Cast<System.Data.DataRow>()
+                .Select(r => r["bgd_no"] + "/" + r["spxh"]).ToList();
+            Assert.Equal(new[] { "530120240001/1", "530120240001/2" }, stored);
+        }
+    }
+}
