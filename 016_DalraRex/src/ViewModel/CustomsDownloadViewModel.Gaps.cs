@@ -22,7 +22,9 @@ using DalraRex.Model;
 namespace DalraRex.ViewModel
 {
     /// <summary>
-    /// Fields the other pieces use under their obfuscated names and the hidden-string lookup.
+    /// Written from the pieces' uses (none of this stands in the repository): the fields, state and data access the
+    /// pieces use under their obfuscated or other versions' names, the hidden-string lookup, and the window's commands
+    /// with the entry steps .9's handlers hand on to.
     /// </summary>
     public partial class CustomsDownloadViewModel
     {
