@@ -1,4 +1,4 @@
-using ETRIMP_BusinessLogic;
+﻿using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
@@ -133,6 +133,29 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 ETRIMP_Common.GlobalSystemParam.ShxyNo = "";
                 ETRIMP_Common.GlobalSystemParam.NsrdjNo = "";
                 ETRIMP_Common.GlobalSystemParam.SysInfoCpcode = "";
+            }
+            // The start string hands the programs these two under their own names (InitGlobalParams).
+            ETRIMP_Common.GlobalSystemParam.TaxpayerRegistrationNo = ETRIMP_Common.GlobalSystemParam.NsrdjNo;
+            ETRIMP_Common.GlobalSystemParam.SocialCreditCode = ETRIMP_Common.GlobalSystemParam.ShxyNo;
+            // The company kind the registration keeps for its folder (Registration.NameOrForeign, which
+            // LoadEnterpriseRegistInfo reads: "3" the production choice, "2" the foreign-trade one) picks the check pages.
+            string kind = "";
+            try
+            {
+                kind = new IntelligentReportDataCheckLogic().GetNameOrForeign(SysLogic.GetDeclaringSysPath());
+            }
+            catch (Exception ex)
+            {
+                // A database without the registration's table keeps the type as it was.
+                LogMessageHelper.WriteLogToUser(ex, "企业类型");
+            }
+            if (kind == "3")
+            {
+                ETRIMP_Common.GlobalSystemParam.TheEnterpriseExportType = EnterpriseExportType.ProduceAutotrophy;
+            }
+            else if (kind == "2")
+            {
+                ETRIMP_Common.GlobalSystemParam.TheEnterpriseExportType = EnterpriseExportType.ForeignTradeAutotrophy;
             }
         }
 
