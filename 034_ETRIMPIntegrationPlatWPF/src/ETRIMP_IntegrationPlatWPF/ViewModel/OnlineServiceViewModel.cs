@@ -72,7 +72,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             #region 读取纳税人信息
             if (_ds == null)
             {
-                _ds = new IntelligentReportDataCheckLogic().QuerySysInfo();
+                // guard: no schema here creates BusinessApp_integrationSysInfo; a failed query reads as no registration row
+                try { _ds = new IntelligentReportDataCheckLogic().QuerySysInfo(); } catch (Exception) { _ds = null; }
             }
             // _ds is disposed when this block ends, including on the early return below.
             using (DataSet dtsTemp = _ds)
@@ -86,7 +87,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         return;
                     }
                     DataRow dr = dtsTemp.Tables[0].Rows[0];
-                    cpCode_ = dr["rik6JaSL1gs"].ToString();
+                    // guard: no table of the code has a column of this (obfuscated) name; without it the code reads as empty
+                    cpCode_ = dr.Table.Columns.Contains("rik6JaSL1gs") ? dr["rik6JaSL1gs"].ToString() : "";
                     nsrdjNo_ = dr["nsrdj_no"].ToString();
                     shxyNo_ = dr["shxy_no"].ToString();
                     nsrName_ = dr["nsr_name"].ToString();

@@ -1,4 +1,4 @@
-using MahApps.Metro.Controls;
+﻿using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -14,6 +14,11 @@ namespace ETRIMP_IntegrationPlatWPF.Views
             // Loads the window layout from its XAML; the view carries no state of its own, so any
             // settlement logic sits in bound data.
             InitializeComponent();
+        }
+
+        private void OutsideDataDownLoad_Click(object sender, RoutedEventArgs e)
+        {
+            ((ETRIMP_IntegrationPlatWPF.ViewModel.YearEndSettlementViewModel)DataContext).OutsideDataDownLoadCommand.Execute(new OutsideDataDownloadView { Owner = this });
         }
     }
 }
