@@ -1,4 +1,4 @@
-// The three check pages as the hub names them (IntegrationPlatViewModel .2/.7/.11/.13): the
+﻿// The three check pages as the hub names them (IntegrationPlatViewModel .2/.7/.11/.13): the
 // search by a module path, the preview close, the slide-in margin and the selected overview row.
 // Their main pieces (.cs, with the shared instances) are built; when more pieces come in, delete the repeats here.
 using System.Windows;
@@ -22,30 +22,20 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return GetType().FullName + "." + method;
         }
 
-        private Thickness theThickness;
-        public Thickness TheThickness
-        {
-            get { return theThickness; }
-            set { theThickness = value; RaisePropertyChanged("TheThickness"); }
-        }
+        // Backing fields of piece .2's page properties: Captions, ListShowHZ, CurrentListShowHZ, ListHzVisibility,
+        // DeclareOverviewVisibility, TheThickness.
+        private string S2064UMnt1p;
+        private System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel> WSX64D0Ar9I = new System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel>();
+        private DeclareOverviewModel tlF64EBbgQn;
+        private Visibility gWE64k3GGGb = Visibility.Collapsed;
+        private Visibility oXA64vAjHgj;
+        private Thickness epf64LxxgNC;
 
         private bool isPreviewOpen;
         public bool IsPreviewOpen
         {
             get { return isPreviewOpen; }
             set { isPreviewOpen = value; RaisePropertyChanged("IsPreviewOpen"); }
-        }
-
-        private DeclareOverviewModel currentListShowHZ;
-        /// <summary>当前选中的汇总表数据 (set by DeclareOverviewModel.ClickCommand; as piece .2)</summary>
-        public DeclareOverviewModel CurrentListShowHZ
-        {
-            get { return currentListShowHZ; }
-            set
-            {
-                currentListShowHZ = value;
-                RaisePropertyChanged("CurrentListShowHZ");
-            }
         }
 
         public void ClosePreview()
@@ -110,13 +100,6 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>The check logic the export-invoice check (.8) reads HWCKSB/CKBGD/CKKJDL through.</summary>
         private DradaZo.IntelligentReportDataCheckLogic _baseTool { get { return ReportDataCheckLogic; } }
 
-        private string _captions;
-        /// <summary>表题 (the check's headline; as piece .2 declares it: delete here when .2 comes in)</summary>
-        public string Captions
-        {
-            get { return _captions; }
-            set { _captions = value; RaisePropertyChanged("Captions"); }
-        }
 
         /// <summary>Whether the export-invoice check writes the invoices' issue dates into HWCKSB (off unless set).</summary>
         public bool UpdateKpDate { get; set; }

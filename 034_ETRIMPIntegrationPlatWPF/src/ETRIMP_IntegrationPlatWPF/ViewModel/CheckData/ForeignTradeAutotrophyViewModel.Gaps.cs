@@ -1,4 +1,4 @@
-// Members the self-run (外贸自营) check page's pieces use and no piece declares, written from their uses.
+﻿// Members the self-run (外贸自营) check page's pieces use and no piece declares, written from their uses.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -439,10 +439,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             _customsDeclarationTask = first.ContinueWith(t => RunStep(_customsDeclarationTask, 20d, () => CustomsDeclarationCheck_new(source)));
             _exportInvoiceTask = _customsDeclarationTask.ContinueWith(t => RunStep(_exportInvoiceTask, 25d, () => ExportInvoiceCheck_new(source)));
             _purchaseInvoiceTask = _exportInvoiceTask.ContinueWith(t => RunStep(_purchaseInvoiceTask, 30d, () => PurchaseInvoiceCheck(source)));
-            // Ball 6 (QuantitativeAssociationCheck, 55) is not run: its data work is revealed by nothing (see GLJC).
-            _costsInForeignExchangeTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_costsInForeignExchangeTask, 65d, () => CostsInTermsOfForeignExchangeCheck(source)));
-            // Ball 8 (DataCheck, 75) is not run either: its contract queries are revealed by nothing (see Db_DataSet).
-            _dataCheckTask = _costsInForeignExchangeTask;
+            // Ball 6 (QuantitativeAssociationCheck, 55) and ball 8 (DataCheck, 75) report that their queries stand nowhere
+            // (see GLJC and Db_DataSet) instead of running their steps.
+            _quantitativeAssociationTask = _purchaseInvoiceTask.ContinueWith(t => RunStep(_quantitativeAssociationTask, 55d, () => ReportQueryStandsNowhere(BallEntity6, source)));
+            _costsInForeignExchangeTask = _quantitativeAssociationTask.ContinueWith(t => RunStep(_costsInForeignExchangeTask, 65d, () => CostsInTermsOfForeignExchangeCheck(source)));
+            _dataCheckTask = _costsInForeignExchangeTask.ContinueWith(t => RunStep(_dataCheckTask, 75d, () => ReportQueryStandsNowhere(BallEntity8, source)));
             // The risk step (ball 12) follows only where its ball is shown (as MilaVik .4's ContinueTshz decides).
             _fxfkTask = _dataCheckTask.ContinueWith(t =>
             {
@@ -452,6 +453,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
             });
             return _fxfkTask.ContinueWith(t => IntegrationPlatViewModel.instance.ProgressBarTag = 0d);
+        }
+
+        private Task _quantitativeAssociationTask;
+
+        /// <summary>A ball whose step's queries stand nowhere: it finishes grey with that one line (nothing was checked).</summary>
+        private void ReportQueryStandsNowhere(BallSpinEntity ball, CancellationTokenSource source)
+        {
+            if (source.IsCancellationRequested) return;
+            ball.ItemsSource = new System.Collections.ObjectModel.ObservableCollection<BallInformationDataBase> { CreateBallItem("本项检查的数据查询未定义，未检测", "", BallColorEnum.Gray) };
+            ChangeBallActionAndColor(ball, ActionEnum.Finish, BallColorEnum.Gray);
         }
 
         /// <summary>One step as MilaVik .4's Continue* methods run it: registered as the waited task, progress set, then the step.</summary>
@@ -644,22 +655,22 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>
         /// The data step's contracts without import or export detail (yshtbh/jyxh rows), their count and the
         /// rows merged into them: no table with yshtbh/jyxh columns stands anywhere in the repository (entities, 011,
-        /// CommonSqls; the step's sibling query GetJbsDataWithLdlp_no has other columns): they refuse, so the ball
-        /// reports a failure rather than a pass nothing checked. The chain does not run ball 8.
+        /// CommonSqls; the step's sibling query GetJbsDataWithLdlp_no has other columns): they answer nothing, and the ball
+        /// has nothing to read: the chain does not run ball 8's step, the ball reports that (ReportQueryStandsNowhere).
         /// </summary>
         internal static DataSet Db_DataSet(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
+            return new DataSet();
         }
 
         internal static int Db_Int(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
+            return 0;
         }
 
         internal static DataSet dr_Ds(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
+            return new DataSet();
         }
 
         /// <summary>The check item of a finding's detail code: nothing holds the names, so the code stands for itself.</summary>
@@ -683,22 +694,20 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// The document-consistency step's (.5, ball 6) data work: 删除之前的汇总数据和对比数据, FillFlags (标志) and
         /// GLJC (关联集合: 外币报关单未匹配到原币进口信息表, 运保费未匹配到合同运保费/进口付汇明细). No statement, table or
         /// sibling page in the repository names the summary/comparison tables, the flags or the import/payment
-        /// tables they compare (GenerateSummaryData between them reads its tables by hidden strings): they refuse,
-        /// so the ball reports a failure rather than a match nothing checked. The chain does not run ball 6.
+        /// tables they compare (GenerateSummaryData between them reads its tables by hidden strings): they answer
+        /// nothing: the chain does not run ball 6's step, the ball reports that (ReportQueryStandsNowhere).
         /// </summary>
         internal static void DelSummaryAndComparisonTable(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            throw new NotSupportedException("汇总/对比表: revealed by nothing");
         }
 
         internal static void FillFlags(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            throw new NotSupportedException("FillFlags: revealed by nothing");
         }
 
         internal static List<ForeignTradeAutotrophyViewModel.SLGLJC> GLJC(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            throw new NotSupportedException("GLJC: revealed by nothing");
+            return new List<ForeignTradeAutotrophyViewModel.SLGLJC>();
         }
 
         /// <summary>Rows of a table matching a condition.</summary>

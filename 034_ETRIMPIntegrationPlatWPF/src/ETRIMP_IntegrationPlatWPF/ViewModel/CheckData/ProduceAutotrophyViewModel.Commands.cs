@@ -1,4 +1,4 @@
-// The produce page's command handlers (piece .15 binds them, no piece declares them): the jump targets
+﻿// The produce page's command handlers (piece .15 binds them, no piece declares them): the jump targets
 // the other check pages use (BeiAnForm), the declare-overview/detail buttons (piece .17's bodies), and the
 // call proxies and fields pieces .15/.17 use and declare nowhere.
 using System.Collections.Generic;
@@ -86,42 +86,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return platform.Sbym;
         }
 
-        // Piece .2's detail list and export-button visibilities, which .17 reads (as .2 declares them:
-        // delete here when .2 comes in).
+        // Backing fields of piece .2's detail list and export-button visibilities (.17 reads them).
         private System.Collections.ObjectModel.ObservableCollection<DetailsModel> bts64gp7ndA = new System.Collections.ObjectModel.ObservableCollection<DetailsModel>();
         private Visibility JDT64R7QKXW = Visibility.Collapsed;
         private Visibility RqN64tgIaJE = Visibility.Collapsed;
-
-        public System.Collections.ObjectModel.ObservableCollection<DetailsModel> DetailsCollection
-        {
-            get { return bts64gp7ndA; }
-            set
-            {
-                bts64gp7ndA = value;
-                RaisePropertyChanged("DetailsCollection");
-            }
-        }
-
-        /// <summary>生产用电申报详表导出按钮隐藏显示</summary>
-        public Visibility DeclareTheDetailsExportVisibility
-        {
-            get { return JDT64R7QKXW; }
-            set
-            {
-                JDT64R7QKXW = value;
-                RaisePropertyChanged("DeclareTheDetailsExportVisibility");
-            }
-        }
-
-        /// <summary>申报详表导出按钮隐藏显示</summary>
-        public Visibility DeclareTheDetailExportVisibility
-        {
-            get { return RqN64tgIaJE; }
-            set
-            {
-                RqN64tgIaJE = value;
-                RaisePropertyChanged("DeclareTheDetailExportVisibility");
-            }
-        }
     }
 }
