@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Xml;
-using DradaZo.EnterpriceCheck;
+using static WelriVel.EnterpriceCheck;
 using odhfId6bTnXywlA2FQ8;
 
 namespace IxveTro.Upgrade
@@ -92,7 +92,7 @@ namespace IxveTro.Upgrade
 		{
 			DownloadPackage();
 			XmlDocument remoteDoc = new XmlDocument();
-			remoteDoc.LoadXml(SysBusinessLogic.GetObjectUTF(FrameworkInfomation.BucketName, Wizard + GetText(37976) + DownloadFolder + GetText(37976) + Wizard + GetText(4310)));
+			remoteDoc.LoadXml(SysBusinessLogic.GetObject(FrameworkInfomation.BucketName, Wizard + GetText(37976) + DownloadFolder + GetText(37976) + Wizard + GetText(4310)));
 			XmlNode remoteNode = remoteDoc.SelectSingleNode(Wizard + GetText(37976) + PackageName);
 			XmlDocument config = new XmlDocument();
 			config.Load(RootPath + ConfigFileName);

@@ -8,6 +8,9 @@ namespace IntegrationPlat.ViewModels.Network.MqttSpy
 {
 	internal partial class MqttSpyViewModel : ObservableObject
 	{
+		/// <summary>The settings rows the labels read (declared nowhere in the first commit).</summary>
+		private object xpZermitWQ;
+
 		/// <summary>
 		/// Maps a field key to its display label; an unlisted key falls to the default branch,
 		/// which strips "RemoveText" and appends "SuffixText".
