@@ -1,6 +1,8 @@
 // Test-run stand-in (PresentationFramework, see Window.cs): System.Windows.Thickness, the type of the matching program's
 // main view model's tab margin (MatchingDocumentsViewModel.TabItemMargin), which the manual-matching view model reaches
-// through MatchingDocumentsViewModel.instance, so that those view models load under Mono.
+// through MatchingDocumentsViewModel.instance, and of the produce check page's margin field
+// (ProduceAutotrophyViewModel.theThickness), which the hub's switches over the check pages (IntegrationPlatViewModel.7)
+// reach, so that those view models load under Mono.
 namespace System.Windows
 {
     public struct Thickness
