@@ -195,7 +195,7 @@ namespace ElraDor.WPFWindow
         public bool IsDataGridVisibility
         {
             get{return isDataGridVisibility;}
-            set { isDataGridVisibility = value; RaisePropertyChanged("DrawerButtonVisibility"); }
+            set { isDataGridVisibility = value; RaisePropertyChanged("IsDataGridVisibility"); }
         }
         protected bool isDataGridVisibility;
 

@@ -22,6 +22,12 @@ namespace ElraDor.ResourceDic.Windows
     [TemplatePart(Name = "PART_CloseButton", Type = typeof(Button))]
     public class WinModification : MetroWindow
     {
+        static WinModification()
+        {
+            // The dialogs take this class's default style (Themes/Generic.xaml), not MetroWindow's.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(WinModification), new FrameworkPropertyMetadata(typeof(WinModification)));
+        }
+
         #region 模板子控件
 
         private const string Thumb = "PART_Thumb";
