@@ -4,7 +4,9 @@ using System.Net;
 using System.Net.Mail;
 using System.Text;
 using System.Windows;
+using System.Windows.Input;
 using ETRIMP_Common;
+using ElraDor.Helper;
 using ElraDor.Model;
 using ElraDor.WPFWindow;
 using Microsoft.Win32;
@@ -35,6 +37,21 @@ namespace ElraDor.ViewModel
             UserManagerViewModels = new UserManagerViewModel();
             InitOption();
         }
+
+        /// <summary>
+        /// 常规设置页的浏览按钮（BtnBrowse）：选择统计平台导出路径
+        /// </summary>
+        public ICommand CountingPlatformBrowseCommand => new RelayCommand(ChooseCountingPlatformPath);
+
+        /// <summary>
+        /// 常规设置页的申报系统浏览按钮（BtnDeclareSystemBrowse）：选择并检查申报系统路径
+        /// </summary>
+        public ICommand DeclareSystemBrowseCommand => new RelayCommand(ChooseFtpPath);
+
+        /// <summary>
+        /// 常规设置页的显示密码勾选框（chkSecrect）：切换密码可见
+        /// </summary>
+        public ICommand PasswordVisibilityCommand => new RelayCommand(ChangePasswordVisibility);
 
         /// <summary>
         /// 保存（参数为选项窗口）

@@ -12,5 +12,8 @@ namespace System.Windows
     {
         /// <summary>The dialog's result (the date dialog's view model, DateOfDeclarationViewModel, sets it on OK).</summary>
         public bool? DialogResult { get; set; }
+
+        /// <summary>Named by ElraDor's options save (OptionViewModel.btn_Save_Click); no window is open in a test.</summary>
+        public void Close() { }
     }
 }
