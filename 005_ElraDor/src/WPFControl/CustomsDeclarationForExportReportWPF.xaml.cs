@@ -15,6 +15,8 @@ namespace ElraDor.WPFControl
         public ETRIMP_CustomsDeclarationForExportReportWPF()
         {
             InitializeComponent();
+            // The report's openers (006) read its view model from DataContext: the one its resources hold.
+            DataContext = Resources["viewModel"];
         }
 
         /// <summary>
