@@ -6,5 +6,8 @@ namespace System.Windows
     public class FrameworkElement : UIElement
     {
         public static readonly RoutedEvent LoadedEvent = new RoutedEvent();
+
+        /// <summary>the element's name (the options screen's save reads its rate check boxes' names)</summary>
+        public string Name { get; set; }
     }
 }
