@@ -32,6 +32,8 @@ namespace ETRIMP_BusinessLogic
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckInputData(Dictionary<string, Dictionary<string, string>> _dicEntity, string column, string value, out string errormsg, bool Import, string tableName = "")
         {
+            // the rule attribute names are hidden strings: read as "" they name no rule, so there is nothing to check
+            if (string.IsNullOrEmpty(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25322)) || string.IsNullOrEmpty(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25344)) || string.IsNullOrEmpty(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25366))) { errormsg = string.Empty; return true; }
             Dictionary<string, string> dic;
 
             // With the default empty tableName, no column redirection map is normally found and

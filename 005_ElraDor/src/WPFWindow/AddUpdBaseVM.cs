@@ -365,7 +365,7 @@ namespace ElraDor.WPFWindow
         /// <summary>
         /// 批量修改时的业务逻辑
         /// </summary>
-        protected BatchModifying bmf;
+        protected BatchModifying bmf = new BatchModifying();
         /// <summary>
         /// 所有字段的信息，包括类型、是否为空、长度等
         /// </summary>
@@ -427,7 +427,7 @@ namespace ElraDor.WPFWindow
         /// <summary>
         /// 存储实体集合
         /// </summary>
-        private IList<ParentClass> _ChangedDatas;
+        private IList<ParentClass> _ChangedDatas = new List<ParentClass>();
         /// <summary>
         /// 要保存的数据
         /// </summary>
