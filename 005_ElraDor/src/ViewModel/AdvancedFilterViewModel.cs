@@ -39,7 +39,7 @@ namespace ElraDor.ViewModel
         /// <summary>
         /// ListBox的Item
         /// </summary>
-        private ObservableCollection<ListBoxItemClickWPF> _ListBoxItems;
+        private ObservableCollection<ListBoxItemClickWPF> _ListBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
         public ObservableCollection<ListBoxItemClickWPF> ListBoxItems
         {
             get
@@ -72,7 +72,7 @@ namespace ElraDor.ViewModel
         /// <summary>
         /// ItemsSource
         /// </summary>        
-        private ObservableCollection<Filter> _InternalList;
+        private ObservableCollection<Filter> _InternalList = new ObservableCollection<Filter>();
         public ObservableCollection<Filter> FilterItems
         {
             get
@@ -160,8 +160,8 @@ namespace ElraDor.ViewModel
         public void SearchFilter()
         {
             // Turns saved entries back into one row per stored condition. It appends to
-            // FilterItems without clearing it, so existing rows stay in place. FilterItems must
-            // already be set. Errors are written to the console and swallowed.
+            // FilterItems without clearing it, so existing rows stay in place. Errors are written
+            // to the console and swallowed.
             try
             {
                 if(ListBoxItems!=null && ListBoxItems.Count>0)
