@@ -31,7 +31,9 @@ namespace ETRIMP_BusinessLogic.Tests
             Assert.NotNull(fields);
             var names = typeof(dpcode_info).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Select(p => p.Name);
             Assert.Equal(names.OrderBy(n => n), fields.Keys.OrderBy(n => n));
-            Assert.All(fields.Values, f => Assert.Equal("yes", f["isNull"]));
+            // every field is saved but the key, which the dialog's Submit adds itself
+            Assert.All(fields.Where(f => f.Key != "dpcode_ID").Select(f => f.Value), f => Assert.Equal("yes", f["isNull"]));
+            Assert.Equal("no", fields["dpcode_ID"]["isNull"]);
             Assert.Equal("String", fields["dpcode"]["typeMame"]);
             Assert.Equal("dpname", fields["dpname"]["TableName"]);
         }

@@ -210,7 +210,7 @@ namespace ElraDor.WPFWindow
         /// <summary>
         /// 批量修改
         /// </summary>
-        protected ETRIMP_BusinessLogic.BatchModifying batch;
+        protected ETRIMP_BusinessLogic.BatchModifying batch = new ETRIMP_BusinessLogic.BatchModifying();
 
         /// <summary>
         /// 导入数据(命令)
