@@ -1,6 +1,6 @@
 // The two query texts the login sets on the certification-feedback page (CertificationFeedbackViewModel.Login.cs),
-// as declared in the page's piece .10, which is not yet compiling (when .10 comes in, delete them here); and the page's
-// progress bar and success flyout, which the audit-feedback page (AuditingFeedbackViewModel.11 ProgressBarShow) closes
+// as declared in the page's piece .10, which stays out (other version, see the project file); and the page's
+// progress bar and success flyout, which the audit-feedback page (AuditingFeedbackViewModel.11 ProgressBarShow, called by no file) closes
 // and no piece declares.
 using System;
 using System.Windows;
