@@ -1,14 +1,14 @@
 // The year-end settlement page: what its built piece (YearEndSettlementViewModel.cs) and the hub
-// (IntegrationPlatViewModel .13, M .2) call and the other pieces (.2/.3, M .cs/.2/.3, not yet
-// compiling) would hold: the static constructor, WindowVisibility, the constructor's helpers.
-// When those pieces come in, delete the repeats here. (OutsideDataDownloadViewModel.cs, built, derives from this class.)
+// (IntegrationPlatViewModel .13, M .2) call and that no built piece holds (M .cs and .3 stay out, another product's
+// year-end; see the project file): the static constructor, WindowVisibility, the constructor's helpers.
+// (OutsideDataDownloadViewModel.cs, built, derives from this class.)
 using System.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class YearEndSettlementViewModel : ElraDor.ViewModel.ViewModelBase
     {
-        /// <summary>the shared instance (first commit: M piece .3's static constructor, not yet compiling)</summary>
+        /// <summary>the shared instance (first commit: M piece .3's static constructor; .3 stays out, another product's year-end)</summary>
         static YearEndSettlementViewModel()
         {
             instance = new YearEndSettlementViewModel();
