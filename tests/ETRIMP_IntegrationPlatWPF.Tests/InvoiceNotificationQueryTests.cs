@@ -22,5 +22,24 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             Assert.EndsWith(" ORDER BY kphzdrq,fp_no", query);
             Assert.Equal("T''01", vm.QueryDic["kp_tzd_no"]);
         }
+
+        [Fact]
+        public void Uploaded_notice_list_header_tick_follows_its_rows()
+        {
+            // the uploaded notices (恢复 reads them into DeclarationsCollectionYsc); a row's tick runs CheckyscAll
+            InvoiceNotificationViewModel vm = new InvoiceNotificationViewModel();
+            vm.DeclarationsCollectionYsc = new System.Collections.ObjectModel.ObservableCollection<Entities.WM.RiskControlEntities.kp_tzd>
+            {
+                new Entities.WM.RiskControlEntities.kp_tzd(), new Entities.WM.RiskControlEntities.kp_tzd()
+            };
+
+            vm.DeclarationsCollectionYsc[1].BSelected = true;
+            vm.CheckyscAll.Execute(null);
+            Assert.True(vm.IsyscAllSelected);
+
+            vm.DeclarationsCollectionYsc[1].BSelected = false;
+            vm.CheckyscAll.Execute(null);
+            Assert.False(vm.IsyscAllSelected);
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     /// <summary>
     /// The risk-control attachment upload/download log page: the uploads and downloads write their
     /// day logs (OperationLog.WriteLog, as RCAddUpdBaseViewModel and RCBaseViewModel do); the page
-    /// lists the days newest first and opens with the entries of the newest day.
+    /// lists the days newest first and opens with the entries of the newest day; choosing a day shows its entries.
     /// </summary>
     public class UpDownLoadLogTests
     {
@@ -35,6 +35,10 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             Assert.Equal(2, vm.FjLogCollection.Count);
             Assert.Contains(vm.FjLogCollection, e => e.filename == "bill.pdf" && e.status == "下载附件成功");
             Assert.Contains(vm.FjLogCollection, e => e.filename == "invoice.pdf" && e.status == "上传失败");
+
+            // choosing the other day in the page's date list shows that day's entries
+            vm.SelectionChangedCommand.Execute("20240304");
+            Assert.Equal("contract.pdf", vm.FjLogCollection.Single().filename);
         }
     }
 }
