@@ -1,4 +1,4 @@
-﻿using ETRIMP_BusinessLogic;
+using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;
 using ElraDor.Helper;
