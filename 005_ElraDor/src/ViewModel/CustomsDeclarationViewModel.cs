@@ -15,6 +15,15 @@ namespace ElraDor.ViewModel
         private CustomsDeclarationModel _cdModel;
         private ObservableCollection<CustomsDeclarationForExport> _customsceCollection;
         private ObservableCollection<CustomsDeclarationGridModel> _gridModels;
+
+        // The report's header and lines: the callers hand over only CustomscCollection, and CollectionConvertAndSetDetail
+        // adds to the lines and fills the header, so both exist from the start.
+        public CustomsDeclarationViewModel()
+        {
+            _cdModel = new CustomsDeclarationModel();
+            _gridModels = new ObservableCollection<CustomsDeclarationGridModel>();
+        }
+
         public CustomsDeclarationModel CdModel
         {
             get => _cdModel;
