@@ -451,21 +451,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
                 return;
             }
-            Selected copy = CommonFunctions.GetCopyObject(row);
-            ModifyOrAdd window = new ModifyOrAdd();
-            window.DataContext = copy;
+            // a table with no dialog of its own: the chosen column of the ticked rows (else the current row) in the
+            // modify window, as the taxable-services tab's batch modify (TaxableServicesViewModel.8) does
+            List<Selected> rows = SelectedDC.Count > 0 ? SelectedDC.Values.ToList() : new List<Selected> { row };
+            Modify window = new Modify();
+            window.DataContext = new SDeclarationsMissData(rows, IsDeclare, DeclarationColumns, string.Empty, ConfigType.AddCopy);
             window.Owner = Owner();
-            if (window.ShowDialog() != true)
-                return;
-            string keyName = copy.GetPrimaryKeyName();
-            Du5YJKCoHw.UpdateData(RowValues(copy), GetEntityTableName(copy.GetType().Name), keyName);
-            RefreshCollection(copy, copy.GetPrimaryKeyValue());
+            if (window.ShowDialog() == true)
+                QueryData();
         }
 
-        /// <summary>
-        /// the dialog shows the row of the key (none: a new row); saving refreshes the screen
-        /// through instance.RefreshCollection
-        /// </summary>
         /// <summary>
         /// the dialog loads the row of the key (none: a new row) and is shown; false (logged) when it cannot load it
         /// </summary>
@@ -494,21 +489,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             dialog.DataContext = viewModel;
             viewModel.Initial();
             ShowOwnedDialog(dialog);
-        }
-
-        /// <summary>
-        /// the columns of the row's table, each with the row's value of the same name
-        /// </summary>
-        private Dictionary<string, object> RowValues(object row)
-        {
-            Dictionary<string, object> values = new Dictionary<string, object>();
-            foreach (string column in Du5YJKCoHw.GetTableColNames(GetEntityTableName(row.GetType().Name)))
-            {
-                System.Reflection.PropertyInfo property = row.GetType().GetProperty(column);
-                if (property != null)
-                    values[column] = property.GetValue(row, null);
-            }
-            return values;
         }
 
         private void MarkSelectedRows(bool declared)

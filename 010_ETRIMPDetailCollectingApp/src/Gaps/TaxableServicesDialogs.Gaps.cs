@@ -33,8 +33,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public static class SCInfoConfigInfo
     {
         public const string TD_SC_TLHY_INFO_TABLENAME = "tlhy_info";
-        /// <summary>Field-setting table of the entity (LoadEntitiesDictionary's second argument): none.</summary>
-        public const string TNTlhyCodingtbl = "";
+        /// <summary>Field-setting table of the entity (LoadEntitiesDictionary's second argument): the table itself, as the other dialogs pass theirs.</summary>
+        public const string TNTlhyCodingtbl = "tlhy_info";
         /// <summary>减免税代码表.</summary>
         public const string TNJmsCodingtbl = "jms_code";
         public const string TLSMt = "tls_amt";

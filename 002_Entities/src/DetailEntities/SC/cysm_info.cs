@@ -35,5 +35,21 @@ namespace DetailEntities.SC
         public string sb_no { get { return _sb_no; } set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); } }
         public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
     
+        #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private string _inv_no;
+        private decimal _i_usd_amt;
+        private decimal _b_usd_amt;
+        private string _cy_reason;
+        private string _note;
+        private string _sh_flag;
+        private string _flag;
+        public string inv_no { get { return _inv_no; } set { _inv_no = value; this.NotifyPropertyChanged("inv_no"); } }
+        public decimal i_usd_amt { get { return _i_usd_amt; } set { _i_usd_amt = value; this.NotifyPropertyChanged("i_usd_amt"); } }
+        public decimal b_usd_amt { get { return _b_usd_amt; } set { _b_usd_amt = value; this.NotifyPropertyChanged("b_usd_amt"); } }
+        public string cy_reason { get { return _cy_reason; } set { _cy_reason = value; this.NotifyPropertyChanged("cy_reason"); } }
+        public string note { get { return _note; } set { _note = value; this.NotifyPropertyChanged("note"); } }
+        public string sh_flag { get { return _sh_flag; } set { _sh_flag = value; this.NotifyPropertyChanged("sh_flag"); } }
+        public string flag { get { return _flag; } set { _flag = value; this.NotifyPropertyChanged("flag"); } }
+        #endregion
     }
 }

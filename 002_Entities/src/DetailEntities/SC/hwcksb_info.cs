@@ -195,5 +195,51 @@ namespace DetailEntities.SC
         public string CUSCOD { get; set; }
         public string ID { get; set; }
         #endregion
+        #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private string _ss_year;
+        private string _hgdjc_no;
+        private string _hgcmname;
+        private string _sbcmname;
+        private string _cmunit;
+        private decimal _qnt;
+        private string _biname;
+        private decimal _yb_hl;
+        private decimal _yb_amt;
+        private decimal _rmb_amt;
+        private decimal _usd_hl;
+        private decimal _usd_amt;
+        private decimal _zssl;
+        private decimal _tsl;
+        private decimal _ztsce;
+        private decimal _ts_amt;
+        private string _mdts_ym;
+        private string _hxd_no;
+        private string _sb_flag;
+        private string _sh_flag;
+        private string _zh_flag;
+        private string _by_flag;
+        public string ss_year { get { return _ss_year; } set { _ss_year = value; this.NotifyPropertyChanged("ss_year"); } }
+        public string hgdjc_no { get { return _hgdjc_no; } set { _hgdjc_no = value; this.NotifyPropertyChanged("hgdjc_no"); } }
+        public string hgcmname { get { return _hgcmname; } set { _hgcmname = value; this.NotifyPropertyChanged("hgcmname"); } }
+        public string sbcmname { get { return _sbcmname; } set { _sbcmname = value; this.NotifyPropertyChanged("sbcmname"); } }
+        public string cmunit { get { return _cmunit; } set { _cmunit = value; this.NotifyPropertyChanged("cmunit"); } }
+        public decimal qnt { get { return _qnt; } set { _qnt = value; this.NotifyPropertyChanged("qnt"); } }
+        public string biname { get { return _biname; } set { _biname = value; this.NotifyPropertyChanged("biname"); } }
+        public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
+        public decimal yb_amt { get { return _yb_amt; } set { _yb_amt = value; this.NotifyPropertyChanged("yb_amt"); } }
+        public decimal rmb_amt { get { return _rmb_amt; } set { _rmb_amt = value; this.NotifyPropertyChanged("rmb_amt"); } }
+        public decimal usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
+        public decimal usd_amt { get { return _usd_amt; } set { _usd_amt = value; this.NotifyPropertyChanged("usd_amt"); } }
+        public decimal zssl { get { return _zssl; } set { _zssl = value; this.NotifyPropertyChanged("zssl"); } }
+        public decimal tsl { get { return _tsl; } set { _tsl = value; this.NotifyPropertyChanged("tsl"); } }
+        public decimal ztsce { get { return _ztsce; } set { _ztsce = value; this.NotifyPropertyChanged("ztsce"); } }
+        public decimal ts_amt { get { return _ts_amt; } set { _ts_amt = value; this.NotifyPropertyChanged("ts_amt"); } }
+        public string mdts_ym { get { return _mdts_ym; } set { _mdts_ym = value; this.NotifyPropertyChanged("mdts_ym"); } }
+        public string hxd_no { get { return _hxd_no; } set { _hxd_no = value; this.NotifyPropertyChanged("hxd_no"); } }
+        public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }
+        public string sh_flag { get { return _sh_flag; } set { _sh_flag = value; this.NotifyPropertyChanged("sh_flag"); } }
+        public string zh_flag { get { return _zh_flag; } set { _zh_flag = value; this.NotifyPropertyChanged("zh_flag"); } }
+        public string by_flag { get { return _by_flag; } set { _by_flag = value; this.NotifyPropertyChanged("by_flag"); } }
+        #endregion
     }
 }

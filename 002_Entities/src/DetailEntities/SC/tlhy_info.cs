@@ -13,6 +13,24 @@ namespace DetailEntities.SC
         #endregion
 
         public string ysxmbh { get { return _ysxmbh; } set { _ysxmbh = value; this.NotifyPropertyChanged("ysxmbh"); } }
+
+        #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private decimal _hphz_amt;
+        private decimal _qttl_amt;
+        private decimal _sjgt_amt;
+        private decimal _ykc_amt;
+        private decimal _qsh_amt;
+        private string _note;
+        private string _sh_flag;
+        public decimal hphz_amt { get { return _hphz_amt; } set { _hphz_amt = value; this.NotifyPropertyChanged("hphz_amt"); } }
+        public decimal qttl_amt { get { return _qttl_amt; } set { _qttl_amt = value; this.NotifyPropertyChanged("qttl_amt"); } }
+        public decimal sjgt_amt { get { return _sjgt_amt; } set { _sjgt_amt = value; this.NotifyPropertyChanged("sjgt_amt"); } }
+        public decimal ykc_amt { get { return _ykc_amt; } set { _ykc_amt = value; this.NotifyPropertyChanged("ykc_amt"); } }
+        public decimal qsh_amt { get { return _qsh_amt; } set { _qsh_amt = value; this.NotifyPropertyChanged("qsh_amt"); } }
+        public string note { get { return _note; } set { _note = value; this.NotifyPropertyChanged("note"); } }
+        public string sh_flag { get { return _sh_flag; } set { _sh_flag = value; this.NotifyPropertyChanged("sh_flag"); } }
+        #endregion
+
     
 
         /// <summary>

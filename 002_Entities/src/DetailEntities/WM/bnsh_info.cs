@@ -62,6 +62,16 @@ namespace DetailEntities.WM
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
         public decimal ysh_yb_amt { get { return _ysh_yb_amt; } set { _ysh_yb_amt = value; this.NotifyPropertyChanged("ysh_yb_amt"); } }
         public string zm_type { get { return _zm_type; } set { _zm_type = value; this.NotifyPropertyChanged("zm_type"); } }
+
+        #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private string _ht_no;
+        private string _note;
+        private string _sh_flag;
+        public string ht_no { get { return _ht_no; } set { _ht_no = value; this.NotifyPropertyChanged("ht_no"); } }
+        public string note { get { return _note; } set { _note = value; this.NotifyPropertyChanged("note"); } }
+        public string sh_flag { get { return _sh_flag; } set { _sh_flag = value; this.NotifyPropertyChanged("sh_flag"); } }
+        #endregion
+
     
 
         /// <summary>

@@ -33,5 +33,9 @@ namespace DetailEntities.WM
         public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
         public string y_ldlp_no { get { return _y_ldlp_no; } set { _y_ldlp_no = value; this.NotifyPropertyChanged("y_ldlp_no"); } }
     
+        #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private string _sh_flag;
+        public string sh_flag { get { return _sh_flag; } set { _sh_flag = value; this.NotifyPropertyChanged("sh_flag"); } }
+        #endregion
     }
 }

@@ -60,6 +60,28 @@ namespace DetailEntities.WM
         public decimal sh_yb_hl { get { return _sh_yb_hl; } set { _sh_yb_hl = value; this.NotifyPropertyChanged("sh_yb_hl"); } }
         public decimal yb_amt { get { return _yb_amt; } set { _yb_amt = value; this.NotifyPropertyChanged("yb_amt"); } }
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
+
+        #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private string _srpz_no;
+        private string _bkcode;
+        private string _busicode;
+        private string _fh_user;
+        private string _fh_addr;
+        private string _fjksfh_yy;
+        private string _fjkdfh_yy;
+        private string _note;
+        private string _sh_flag;
+        public string srpz_no { get { return _srpz_no; } set { _srpz_no = value; this.NotifyPropertyChanged("srpz_no"); } }
+        public string bkcode { get { return _bkcode; } set { _bkcode = value; this.NotifyPropertyChanged("bkcode"); } }
+        public string busicode { get { return _busicode; } set { _busicode = value; this.NotifyPropertyChanged("busicode"); } }
+        public string fh_user { get { return _fh_user; } set { _fh_user = value; this.NotifyPropertyChanged("fh_user"); } }
+        public string fh_addr { get { return _fh_addr; } set { _fh_addr = value; this.NotifyPropertyChanged("fh_addr"); } }
+        public string fjksfh_yy { get { return _fjksfh_yy; } set { _fjksfh_yy = value; this.NotifyPropertyChanged("fjksfh_yy"); } }
+        public string fjkdfh_yy { get { return _fjkdfh_yy; } set { _fjkdfh_yy = value; this.NotifyPropertyChanged("fjkdfh_yy"); } }
+        public string note { get { return _note; } set { _note = value; this.NotifyPropertyChanged("note"); } }
+        public string sh_flag { get { return _sh_flag; } set { _sh_flag = value; this.NotifyPropertyChanged("sh_flag"); } }
+        #endregion
+
     
 
         /// <summary>

@@ -13,6 +13,26 @@ namespace DetailEntities.WM
         #endregion
 
         public string ysxmbh { get { return _ysxmbh; } set { _ysxmbh = value; this.NotifyPropertyChanged("ysxmbh"); } }
+
+        #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private DateTime? _kpdate;
+        private decimal _tsl;
+        private decimal _ts_amt;
+        private string _note;
+        private string _zh_flag;
+        private string _by_flag;
+        private string _flag;
+        private string _tz_flag;
+        public DateTime? kpdate { get { return _kpdate; } set { _kpdate = value; this.NotifyPropertyChanged("kpdate"); } }
+        public decimal tsl { get { return _tsl; } set { _tsl = value; this.NotifyPropertyChanged("tsl"); } }
+        public decimal ts_amt { get { return _ts_amt; } set { _ts_amt = value; this.NotifyPropertyChanged("ts_amt"); } }
+        public string note { get { return _note; } set { _note = value; this.NotifyPropertyChanged("note"); } }
+        public string zh_flag { get { return _zh_flag; } set { _zh_flag = value; this.NotifyPropertyChanged("zh_flag"); } }
+        public string by_flag { get { return _by_flag; } set { _by_flag = value; this.NotifyPropertyChanged("by_flag"); } }
+        public string flag { get { return _flag; } set { _flag = value; this.NotifyPropertyChanged("flag"); } }
+        public string tz_flag { get { return _tz_flag; } set { _tz_flag = value; this.NotifyPropertyChanged("tz_flag"); } }
+        #endregion
+
     
 
         /// <summary>

@@ -776,9 +776,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 if (!(parameter.Sender is TextBox)) return;
                 cmb = (TextBox)parameter.Sender;
-                // On entering jsamt, the payment amount is recomputed first, so the field shows a
+                // On entering js_amt, the payment amount is recomputed first, so the field shows a
                 // value based on the current rate.
-                if (cmb.Name.Equals("jsamt"))
+                if (cmb.Name.Equals("js_amt"))
                 {
                     detailCollectionBizLogic.UnionYfsjZfjkamt(DataEntity);
                 }
