@@ -755,7 +755,7 @@ namespace DradaZo
                     else
                         sbWhere.Append(" where ");
 
-                    sbWhere.AppendLine(string.Format(" {0}='{1}'", item.Key, FormatFieldContent(item.Value)));
+                    sbWhere.AppendLine(string.Format(" {0}={1}", item.Key, FormatFieldContent(item.Value)));
 
                 }
                 sbSql.Append(sbWhere);

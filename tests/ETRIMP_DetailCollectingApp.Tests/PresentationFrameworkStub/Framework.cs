@@ -42,6 +42,9 @@ namespace System.Windows
 
     public class FrameworkElement : DependencyObject
     {
+        /// <summary>the event the entry dialogs' save raises again when a saved form is cleared for the next entry</summary>
+        public static readonly RoutedEvent LoadedEvent = new RoutedEvent();
+
         private readonly Dictionary<DependencyProperty, object> bindings = new Dictionary<DependencyProperty, object>();
 
         public object DataContext { get; set; }

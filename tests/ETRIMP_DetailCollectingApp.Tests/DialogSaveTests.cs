@@ -1,0 +1,297 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Input;
+using ElraDor.WPFWindow;
+using ETRIMP_Common;
+using ETRIMP_DetailCollectingApp.ViewModel;
+using EvmeBex;
+using Xunit;
+
+namespace ETRIMP_DetailCollectingApp.Tests
+{
+    /// <summary>
+    /// The add/modify dialogs of the main screen (opened by its modify, Gaps ModifyChosenRow / OpenDialog) and of the
+    /// taxable-services tab (TaxableServicesViewModel.7): the view model gets an empty key (a new row) and its window,
+    /// Initial makes the row, the fields bound to the view model take the typed values, and the dialog's OK (OkCommand:
+    /// Submit, as AddUpdBaseVM or the dialog itself declares it) writes the row to the local SQLite database.
+    /// </summary>
+    public class DialogSaveTests : LocalScreen
+    {
+        private readonly DataOperate db = new DataOperate();
+
+        /// <summary>the dialog's table with a column per property of its row type; the lookup tables its constructor reads, empty</summary>
+        private void Tables(string table, Type row, params string[] lookups)
+        {
+            string columns = string.Join(", ", row.GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0)
+                .Select(p => p.Name).Distinct(StringComparer.OrdinalIgnoreCase).Select(n => n + " text"));
+            db.ExecuteSql("drop table if exists " + table);
+            db.ExecuteSql("create table " + table + " (" + columns + ")");
+            foreach (string lookup in lookups)
+                db.ExecuteSql("create table " + lookup + " (bicode text, biname text, sb_ym text, hl decimal, isactive int)");
+        }
+
+        /// <summary>the main screen (its view model is the one the dialogs refresh), then the dialog as its opener joins it</summary>
+        private static T Open<T>(T dialog) where T : AddUpdBaseVM
+        {
+            typeof(AddUpdBaseVM).GetProperty("ThisWin").SetValue(dialog, Activator.CreateInstance(Wpf("System.Windows.Window")));
+            dialog.KeyValue = string.Empty;
+            dialog.Initial();
+            return dialog;
+        }
+
+        private static void Ok(object dialog)
+        {
+            ((ICommand)dialog.GetType().GetProperty("OkCommand").GetValue(dialog)).Execute(null);
+        }
+
+        private DataRow OnlyRow(string table)
+        {
+            DataTable rows = db.GetDataSet("select * from " + table).Tables[0];
+            Assert.Equal(1, rows.Rows.Count);
+            return rows.Rows[0];
+        }
+
+        private void Edition(CommonEnum.DeclareSystemType edition)
+        {
+            GlobalSystemParam.CurrentSBVersionType = edition;
+            // what the start's worker loads from the (here empty) commodity-code table (App.xaml.cs)
+            GlobalSystemParam.DTCmcodeInfo = new DataTable();
+            GlobalSystemParam.CollectionCmcodeInfo = new System.Collections.Generic.List<Entities.CommodityCode>();
+            if (edition == CommonEnum.DeclareSystemType.普通报关) // the WM edition's taxable-services tables (its period list)
+                foreach (string table in new[] { "lsck_info", "lsjh_info" })
+                    db.ExecuteSql("create table " + table + " (sb_ym text, sb_pc text, sb_flag text)");
+            new DetailCollectingViewModel();
+        }
+
+        [Fact]
+        public void FobDifferenceDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("sc_cysm_info", typeof(DetailEntities.SC.cysm_info), "bgbm_info");
+            AddUpdCysmViewModel vm = Open(new AddUpdCysmViewModel());
+            vm.DataEntity.bgd_no = "530120240000000001";
+            vm.DataEntity.inv_no = "INV-7";
+            vm.DataEntity.cy_amt = 200m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("sc_cysm_info");
+            Assert.Equal(vm.DataEntity.cysm_ID, row["cysm_ID"]);
+            Assert.Equal("INV-7", row["inv_no"]);
+            Assert.Equal(200m, Convert.ToDecimal(row["cy_amt"]));
+            Assert.Equal("0", row["sb_flag"]); // not this period's declaration
+        }
+
+        [Fact]
+        public void ScCommodityAdjustDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("wft_cmdy_info", typeof(DetailEntities.SC.cmdy_info), "bgbm_info");
+            AddUpdSCCmdyInfoViewModel vm = Open(new AddUpdSCCmdyInfoViewModel());
+            vm.DataEntity.bgd_no = "530120240000000002";
+            vm.DataEntity.tz_tsl = 13m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("wft_cmdy_info");
+            Assert.Equal("530120240000000002", row["bgd_no"]);
+            Assert.Equal(13m, Convert.ToDecimal(row["tz_tsl"]));
+        }
+
+        [Fact]
+        public void ScReceiptDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("cksh_info", typeof(DetailEntities.SC.cksh_info), "sys_bicode", "sys_jhfs");
+            AddUpdSCCkshInfoViewModel vm = Open(new AddUpdSCCkshInfoViewModel());
+            vm.DataEntity.inv_no = "INV-8";
+            vm.DataEntity.yb_amt = 88m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("cksh_info");
+            Assert.Equal("INV-8", row["inv_no"]);
+            Assert.Equal(88m, Convert.ToDecimal(row["yb_amt"]));
+        }
+
+        [Fact]
+        public void ScNoReceiptDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("bnsh_info", typeof(DetailEntities.SC.bnsh_info), "currency_type", "cant_exchange_code");
+            AddUpdSCBnshInfoViewModel vm = Open(new AddUpdSCBnshInfoViewModel());
+            vm.DataEntity.inv_no = "INV-9";
+            vm.DataEntity.wsh_yb_amt = 9m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("bnsh_info");
+            Assert.Equal("INV-9", row["inv_no"]);
+            Assert.Equal(9m, Convert.ToDecimal(row["wsh_yb_amt"]));
+        }
+
+        [Fact]
+        public void WmReceiptDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            Tables("wm_ck_ybjob_Cksh_Ky", typeof(DetailEntities.WM.cksh_info), "sys_bicode", "sys_jhfs");
+            AddUpdCkshInfoViewModel vm = Open(new AddUpdCkshInfoViewModel());
+            vm.DataEntity.inv_no = "INV-10";
+            vm.DataEntity.fh_user = "payer";
+            Ok(vm);
+
+            DataRow row = OnlyRow("wm_ck_ybjob_Cksh_Ky");
+            Assert.Equal("INV-10", row["inv_no"]);
+            Assert.Equal("payer", row["fh_user"]);
+        }
+
+        [Fact]
+        public void WmNoReceiptDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            Tables("bnsh_info", typeof(DetailEntities.WM.bnsh_info), "ciqDetailCollecting_CantExchangeCode", "ciqDetailCollecting_EqualBicode");
+            AddUpdBnshInfoViewModel vm = Open(new AddUpdBnshInfoViewModel());
+            vm.DataEntity.inv_no = "INV-11";
+            vm.DataEntity.ht_no = "HT-1";
+            Ok(vm);
+
+            DataRow row = OnlyRow("bnsh_info");
+            Assert.Equal("INV-11", row["inv_no"]);
+            Assert.Equal("HT-1", row["ht_no"]);
+        }
+
+        [Fact]
+        public void GoodsConfirmationDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            Tables("hdqk_info", typeof(DetailEntities.WM.hdqk_info));
+            AddUpdDocumentConfirmationViewModel vm = Open(new AddUpdDocumentConfirmationViewModel());
+            vm.DataEntity.sb_pc = "03";
+            vm.DataEntity.ts_amt = 30m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("hdqk_info");
+            Assert.Equal("03", row["sb_pc"]);
+            Assert.Equal(30m, Convert.ToDecimal(row["ts_amt"]));
+        }
+
+        [Fact]
+        public void SituationNoteDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            Tables("qksm_info", typeof(DetailEntities.WM.qksm_info));
+            InsertQksmViewModel vm = Open(new InsertQksmViewModel());
+            vm.DataEntity.sb_pc = "04";
+            vm.DataEntity.smlx = "A";
+            Ok(vm);
+
+            DataRow row = OnlyRow("qksm_info");
+            Assert.Equal("04", row["sb_pc"]);
+            Assert.Equal("A", row["smlx"]);
+        }
+
+        [Fact]
+        public void AirLiquidationDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("hkys_info", typeof(DetailEntities.SC.hkys_info), "V_Currency", "gjyslb_mb", "qszdlb_mb");
+            AddUpdHkysInfoViewModel vm = Open(new AddUpdHkysInfoViewModel());
+            vm.DataEntity.gjyslb = "1";
+            vm.DataEntity.yb_hl = 7.1m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("hkys_info");
+            Assert.Equal("1", row["gjyslb"]);
+            Assert.Equal(7.1m, Convert.ToDecimal(row["yb_hl"]));
+        }
+
+        [Fact]
+        public void ExpressIncomeDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("htys_info", typeof(DetailEntities.SC.htys_info), "CountryInfo", "CurrencyInfo", "tbBihl");
+            AddUpdHtysInfoViewModel vm = Open(new AddUpdHtysInfoViewModel());
+            vm.DataEntity.name = "carrier";
+            vm.DataEntity.sk_yb_hl = 6.5m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("htys_info");
+            Assert.Equal("carrier", row["name"]);
+            Assert.Equal(6.5m, Convert.ToDecimal(row["sk_yb_hl"]));
+        }
+
+        [Fact]
+        public void PrepaidTaxDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("SC_YFSJ_SB", typeof(DetailEntities.SC.yfsj_sb), "DTBiInfo", "DTGbnameInfo", "DTywlxcode_bi", "tbBihl");
+            AddUpdYfsjSbViewModel vm = Open(new AddUpdYfsjSbViewModel());
+            vm.DataEntity.jwdw_name = "buyer";
+            vm.DataEntity.js_amt = 77m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("SC_YFSJ_SB");
+            Assert.Equal("buyer", row["jwdw_name"]);
+            Assert.Equal(77m, Convert.ToDecimal(row["js_amt"]));
+        }
+
+        [Fact]
+        public void DeductionDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            Tables("Z_YSYK_SB", typeof(DetailEntities.SC.syyk_sb), "BIZ_COUNTRIES", "Z_CURRENCY_TYPE", "tbBihl");
+            AddUpdSyykSbViewModel vm = Open(new AddUpdSyykSbViewModel());
+            vm.DataEntity.skpz_no = "SK-2";
+            vm.DataEntity.yb_amt = 15m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("Z_YSYK_SB");
+            Assert.Equal("SK-2", row["skpz_no"]);
+            Assert.Equal(15m, Convert.ToDecimal(row["yb_amt"]));
+        }
+
+        [Fact]
+        public void RetailExportDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            Tables("WM_tran_lsck", typeof(DetailEntities.WM.lsck_info), "BusinestTypeCode", "Country", "tb_CmcodeInfoList");
+            AddUpdLsckInfoViewModel vm = Open(new AddUpdLsckInfoViewModel());
+            vm.DataEntity.jwdw_name = "retailer";
+            vm.DataEntity.ckjh_amt = 5m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("WM_tran_lsck");
+            Assert.Equal("retailer", row["jwdw_name"]);
+            Assert.Equal(5m, Convert.ToDecimal(row["ckjh_amt"]));
+        }
+
+        [Fact]
+        public void RetailPurchaseDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            Tables("wm_lsjh_info", typeof(DetailEntities.WM.lsjh_info), "D_fpxx_nsrlx", "wSBXT_sbtemp_dtl");
+            AddUpdLsjhInfoViewModel vm = Open(new AddUpdLsjhInfoViewModel());
+            vm.DataEntity.zyfp_no = "FP-1";
+            vm.DataEntity.ts_amt = 3m;
+            Ok(vm);
+
+            DataRow row = OnlyRow("wm_lsjh_info");
+            Assert.Equal("FP-1", row["zyfp_no"]);
+            Assert.Equal(3m, Convert.ToDecimal(row["ts_amt"]));
+        }
+
+        [Fact]
+        public void OffsetDialogSavesTheTypedRow()
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            Tables("cjsb_info", typeof(DetailEntities.WM.cjsb_info));
+            OffsetWinModificationViewModel vm = Open(new OffsetWinModificationViewModel());
+            vm.CjsbInfo.sb_pc = "05";
+            vm.CjsbInfo.y_ldlp_no = "LD-1";
+            // its OK (saving without the field check, after a Save's warning) takes the window (RelayCommand<Window>)
+            object window = Activator.CreateInstance(Wpf("System.Windows.Window"));
+            ((ICommand)typeof(OffsetWinModificationViewModel).GetProperty("OkCommand", System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(vm)).Execute(window);
+
+            DataRow row = OnlyRow("cjsb_info");
+            Assert.Equal("LD-1", row["y_ldlp_no"]);
+            Assert.Equal("B", row["sb_type"]);
+        }
+    }
+}
