@@ -234,13 +234,22 @@ namespace TorvoNix
             string sql = "select * from " + tableName
                 + (string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition)
                 + (groupColumns.Length == 0 ? string.Empty : " group by " + string.Join(",", groupColumns));
-            displayCount = QueryTableCount("select count(*) from (" + sql + ") t");
+            // a condition holding ? marks takes their values (ConditionParameters) as parameters of the statement
+            string[] parameters = condition != null && condition.Contains("?") ? ConditionParameters : null;
+            displayCount = parameters == null ? QueryTableCount("select count(*) from (" + sql + ") t")
+                : Convert.ToInt32(dataOperate.SqlQuery("select count(*) from (" + sql + ") t", parameters).Tables[0].Rows[0][0]);
             if (!string.IsNullOrWhiteSpace(orderByString))
                 sql += " order by " + orderByString;
             if (pageSize > 0)
                 sql += string.Format(" limit {0} offset {1}", pageSize, (Math.Max(currentPageIndex, 1) - 1) * pageSize);
-            return dataOperate.QueryData<T>(sql);
+            return parameters == null ? dataOperate.QueryData<T>(sql) : DataTableToList<T>(dataOperate.SqlQuery(sql, parameters).Tables[0]);
         }
+
+        /// <summary>
+        /// the values of the ? marks of the paged query's condition, in their order (the detail screen's number
+        /// search sets the typed number here and a "bgd_no like ?" condition); null: the condition holds no mark
+        /// </summary>
+        public string[] ConditionParameters { get; set; }
 
         /// <summary>
         /// 按任意条件查询表(条件、排序可空)

@@ -50,5 +50,30 @@ namespace ETRIMP_DetailCollectingApp.Tests
             Assert.Equal(2, count);
             Assert.Equal(12.5m, ((DetailEntities.SC.hwcksb_info)rows[0]).cusfee);
         }
+
+        [Fact]
+        public void NumberSearchTakesTheTypedNumberAsAValue()
+        {
+            DetailCollectingViewModel vm = new DetailCollectingViewModel();
+            object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
+            radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");
+            radio.GetType().GetProperty("Tag").SetValue(radio, GlobalSystemParam.DelEntryType.HWCKSB.ToString());
+            ((ICommand)typeof(DetailCollectingViewModel).GetProperty("CheckTableCommand").GetValue(vm)).Execute(radio);
+            Pump(() => vm.DeclarationColumns.Count > 0);
+            ICommand search = (ICommand)typeof(DetailCollectingViewModel).GetProperty("btnBgdQuery_Click").GetValue(vm);
+            int count;
+
+            // the search's condition, read as the view model's background query reads it
+            vm.QueryBgdNo = "0002";
+            search.Execute(null);
+            var rows = vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
+            Assert.Equal(1, count);
+            Assert.Equal("530120240002", ((DetailEntities.SC.hwcksb_info)rows[0]).bgd_no);
+
+            vm.QueryBgdNo = "' or '1'='1";
+            search.Execute(null);
+            vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
+            Assert.Equal(0, count);
+        }
     }
 }

@@ -102,7 +102,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             string bgdNo = (QueryBgdNo ?? string.Empty).Trim();
             IsKssbFlag = bgdNo.Length > 0;
-            KssbWhere = IsKssbFlag ? string.Format("bgd_no like '%{0}%'", bgdNo.Replace("'", "''")) : string.Empty;
+            // the typed number goes to the paged query as a parameter of its condition, not into its text
+            KssbWhere = IsKssbFlag ? "bgd_no like ?" : string.Empty;
+            Du5YJKCoHw.ConditionParameters = IsKssbFlag ? new[] { "%" + bgdNo + "%" } : null;
             // the number filter is an active filter of InputCollection (ObraRen .4)
             noCols.Clear();
             if (IsKssbFlag)
@@ -183,6 +185,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             noCols.Clear();
             IsKssbFlag = false;
             KssbWhere = string.Empty;
+            Du5YJKCoHw.ConditionParameters = null;
             QueryBgdNo = string.Empty;
             EmptyFilterVisibility = Visibility.Collapsed;
             PageCurrent = 1;
