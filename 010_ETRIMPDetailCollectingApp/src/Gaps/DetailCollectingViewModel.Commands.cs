@@ -22,6 +22,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {
+        #region commands of first-commit handlers that no command started
+        /// <summary>小计: the subtotal window of the chosen table (.12 ShowSubtotal)</summary>
+        public System.Windows.Input.ICommand SubtotalCommand
+        {
+            get { return new RelayCommand(ShowSubtotal, () => AsEntity != null); }
+        }
+
+        /// <summary>不达标存档: the chosen period's sub-standard rows to an Excel archive (.12 SaveBadDataExcelSafely, ObraRen .4 SaveBadzDataExcel)</summary>
+        public System.Windows.Input.ICommand SaveBadzDataCommand
+        {
+            get { return new RelayCommand(SaveBadDataExcelSafely, () => AsEntity != null); }
+        }
+        #endregion
+
         #region command handlers (ETRIMP .8/.9)
         private void SearchItemSelectionChanged()
         {
@@ -447,6 +461,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 AddUpdDocumentConfirmationViewModel confirmationVm = new AddUpdDocumentConfirmationViewModel();
                 confirmationVm.isDeclare = IsDeclare;
                 OpenDialog(new ModifyOrAddDocumentConfirmation(), confirmationVm, row);
+                return;
+            }
+            // the declaration summaries (SC tshz_info, WM tshzb_info), as ETRIMP .7 LetUpdWinAppear opens them: the chosen
+            // row in its summary window, read-only
+            if (AsEntity is DetailEntities.SC.tshz_info && row != null)
+            {
+                AddUpdTshzInfoViewModel tshzVm = new AddUpdTshzInfoViewModel { isDeclare = IsDeclare, IsView = true };
+                OpenDialog(new ModityOrAddSCDeclareSummary { WinState = ElraDor.ResourceDic.Windows.WinModificationState.ReadOnly }, tshzVm, row);
+                return;
+            }
+            if (AsEntity is DetailEntities.WM.tshzb_info && row != null)
+            {
+                AddUpdTshzbInfoViewModel tshzbVm = new AddUpdTshzbInfoViewModel { isDeclare = IsDeclare, IsView = true };
+                OpenDialog(new ModityOrAddWMDeclareSummary { WinState = ElraDor.ResourceDic.Windows.WinModificationState.ReadOnly }, tshzbVm, row);
                 return;
             }
             if (row == null)

@@ -153,5 +153,11 @@ namespace DetailEntities.WM
         public string zzs_ts_fw { get { return _zzs_ts_fw; } set { _zzs_ts_fw = value; this.NotifyPropertyChanged("zzs_ts_fw"); } }
         public string zzs_ts_hw { get { return _zzs_ts_hw; } set { _zzs_ts_hw = value; this.NotifyPropertyChanged("zzs_ts_hw"); } }
     
+            #region 录入窗口的字段 (named by the add/modify dialog of this table)
+        private string _sb_pc;
+        private string _flag;
+        public string sb_pc { get { return _sb_pc; } set { _sb_pc = value; this.NotifyPropertyChanged("sb_pc"); } }
+        public string flag { get { return _flag; } set { _flag = value; this.NotifyPropertyChanged("flag"); } }
+        #endregion
     }
 }
