@@ -40,8 +40,9 @@ namespace DradaZo.Tests
                 Assert.Equal("yes", fields["sb_ym"]["isNull"]);
                 Assert.Equal("sb_ym", fields["sb_ym"]["cksh_info"]);
 
+                // the SC edition's receipt dialog (AddUpdSCCkshInfoViewModel) has its own cksh_info section: no batch (sb_pc)
                 GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
-                Assert.Empty(new DetailCollectionBizLogic().LoadEntitiesDictionary("cksh_info", "cksh_info"));
+                Assert.False(new DetailCollectionBizLogic().LoadEntitiesDictionary("cksh_info", "cksh_info").ContainsKey("sb_pc"));
             }
             finally
             {
