@@ -22,6 +22,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class DetailCollectingViewModel : ObservableObject
     {
+        #region commands of first-commit handlers that no command started
+        /// <summary>小计: the subtotal window of the chosen table (.12 ShowSubtotal)</summary>
+        public System.Windows.Input.ICommand SubtotalCommand
+        {
+            get { return new RelayCommand(ShowSubtotal, () => AsEntity != null); }
+        }
+
+        /// <summary>不达标存档: the chosen period's sub-standard rows to an Excel archive (.12 SaveBadDataExcelSafely, ObraRen .4 SaveBadzDataExcel)</summary>
+        public System.Windows.Input.ICommand SaveBadzDataCommand
+        {
+            get { return new RelayCommand(SaveBadDataExcelSafely, () => AsEntity != null); }
+        }
+        #endregion
+
         #region command handlers (ETRIMP .8/.9)
         private void SearchItemSelectionChanged()
         {
@@ -102,7 +116,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             string bgdNo = (QueryBgdNo ?? string.Empty).Trim();
             IsKssbFlag = bgdNo.Length > 0;
-            KssbWhere = IsKssbFlag ? string.Format("bgd_no like '%{0}%'", bgdNo.Replace("'", "''")) : string.Empty;
+            // the typed number goes to the paged query as a parameter of its condition, not into its text
+            KssbWhere = IsKssbFlag ? "bgd_no like ?" : string.Empty;
+            Du5YJKCoHw.ConditionParameters = IsKssbFlag ? new[] { "%" + bgdNo + "%" } : null;
             // the number filter is an active filter of InputCollection (ObraRen .4)
             noCols.Clear();
             if (IsKssbFlag)
@@ -183,6 +199,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             noCols.Clear();
             IsKssbFlag = false;
             KssbWhere = string.Empty;
+            Du5YJKCoHw.ConditionParameters = null;
             QueryBgdNo = string.Empty;
             EmptyFilterVisibility = Visibility.Collapsed;
             PageCurrent = 1;
@@ -446,26 +463,35 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddDocumentConfirmation(), confirmationVm, row);
                 return;
             }
+            // the declaration summaries (SC tshz_info, WM tshzb_info), as ETRIMP .7 LetUpdWinAppear opens them: the chosen
+            // row in its summary window, read-only
+            if (AsEntity is DetailEntities.SC.tshz_info && row != null)
+            {
+                AddUpdTshzInfoViewModel tshzVm = new AddUpdTshzInfoViewModel { isDeclare = IsDeclare, IsView = true };
+                OpenDialog(new ModityOrAddSCDeclareSummary { WinState = ElraDor.ResourceDic.Windows.WinModificationState.ReadOnly }, tshzVm, row);
+                return;
+            }
+            if (AsEntity is DetailEntities.WM.tshzb_info && row != null)
+            {
+                AddUpdTshzbInfoViewModel tshzbVm = new AddUpdTshzbInfoViewModel { isDeclare = IsDeclare, IsView = true };
+                OpenDialog(new ModityOrAddWMDeclareSummary { WinState = ElraDor.ResourceDic.Windows.WinModificationState.ReadOnly }, tshzbVm, row);
+                return;
+            }
             if (row == null)
             {
                 MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
                 return;
             }
-            Selected copy = CommonFunctions.GetCopyObject(row);
-            ModifyOrAdd window = new ModifyOrAdd();
-            window.DataContext = copy;
+            // a table with no dialog of its own: the chosen column of the ticked rows (else the current row) in the
+            // modify window, as the taxable-services tab's batch modify (TaxableServicesViewModel.8) does
+            List<Selected> rows = SelectedDC.Count > 0 ? SelectedDC.Values.ToList() : new List<Selected> { row };
+            Modify window = new Modify();
+            window.DataContext = new SDeclarationsMissData(rows, IsDeclare, DeclarationColumns, string.Empty, ConfigType.AddCopy);
             window.Owner = Owner();
-            if (window.ShowDialog() != true)
-                return;
-            string keyName = copy.GetPrimaryKeyName();
-            Du5YJKCoHw.UpdateData(RowValues(copy), GetEntityTableName(copy.GetType().Name), keyName);
-            RefreshCollection(copy, copy.GetPrimaryKeyValue());
+            if (window.ShowDialog() == true)
+                QueryData();
         }
 
-        /// <summary>
-        /// the dialog shows the row of the key (none: a new row); saving refreshes the screen
-        /// through instance.RefreshCollection
-        /// </summary>
         /// <summary>
         /// the dialog loads the row of the key (none: a new row) and is shown; false (logged) when it cannot load it
         /// </summary>
@@ -494,21 +520,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             dialog.DataContext = viewModel;
             viewModel.Initial();
             ShowOwnedDialog(dialog);
-        }
-
-        /// <summary>
-        /// the columns of the row's table, each with the row's value of the same name
-        /// </summary>
-        private Dictionary<string, object> RowValues(object row)
-        {
-            Dictionary<string, object> values = new Dictionary<string, object>();
-            foreach (string column in Du5YJKCoHw.GetTableColNames(GetEntityTableName(row.GetType().Name)))
-            {
-                System.Reflection.PropertyInfo property = row.GetType().GetProperty(column);
-                if (property != null)
-                    values[column] = property.GetValue(row, null);
-            }
-            return values;
         }
 
         private void MarkSelectedRows(bool declared)
