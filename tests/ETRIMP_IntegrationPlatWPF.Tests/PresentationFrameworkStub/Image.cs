@@ -3,7 +3,7 @@
 // that they load under Mono.
 namespace System.Windows.Controls
 {
-    public class Image
+    public class Image : FrameworkElement
     {
     }
 }

@@ -2,7 +2,7 @@
 // the risk-control list view models' base (RCBaseViewModel), so that those view models load under Mono.
 namespace System.Windows.Controls
 {
-    public class TreeViewItem
+    public class TreeViewItem : Control
     {
     }
 }

@@ -1,0 +1,56 @@
+// Test-run stand-in (PresentationFramework, see Window.cs): the templates and element factories the detail-collection
+// view models build their grid columns' cells and tick headers with (DetailCollectingViewModel.BuildGridColumns,
+// DBTSViewModel), the property metadata ElraDor's DefinedDataGridCheckBoxColumn (their tick column) registers its
+// header with, and the design-mode query those view models ask (DesignerProperties.GetIsInDesignMode); nothing is drawn.
+namespace System.Windows
+{
+    public class FrameworkTemplate
+    {
+        public FrameworkElementFactory VisualTree { get; set; }
+
+        public void Seal()
+        {
+        }
+    }
+
+    public class DataTemplate : FrameworkTemplate
+    {
+    }
+
+    public class FrameworkElementFactory
+    {
+        public FrameworkElementFactory(Type type)
+        {
+            Type = type;
+        }
+
+        public Type Type { get; private set; }
+
+        public void SetBinding(DependencyProperty property, Data.BindingBase binding)
+        {
+        }
+
+        public void SetValue(DependencyProperty property, object value)
+        {
+        }
+    }
+
+    public class FrameworkPropertyMetadata : PropertyMetadata
+    {
+        public FrameworkPropertyMetadata(object defaultValue, PropertyChangedCallback changed, CoerceValueCallback coerce)
+            : base(defaultValue, changed, coerce)
+        {
+        }
+    }
+}
+
+namespace System.ComponentModel
+{
+    public static class DesignerProperties
+    {
+        public static bool GetIsInDesignMode(Windows.DependencyObject element)
+        {
+            return false;
+        }
+    }
+}
