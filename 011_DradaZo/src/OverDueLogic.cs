@@ -114,7 +114,7 @@ namespace DradaZo
                     changetotext = Convert.ToDateTime(null).ToString("yyyy-MM-dd");
                 }
 
-                string editColValue = string.Format(" {0}='{1}'", column, FormatFieldContent(changetotext));
+                string editColValue = string.Format(" {0}={1}", column, FormatFieldContent(changetotext));
                 if (editColValue != null)
                 {
                     List<string> _UpdateListsSql = new List<string>();
@@ -371,9 +371,9 @@ namespace DradaZo
             sb.AppendFormat("{0} set ", tabName);
             foreach (KeyValuePair<string, string> kv in dicUpdateData)
             {
-                //加单引号
+                //FormatFieldContent adds the single quotes
 
-                sb.AppendFormat("{0} = '{1}',", kv.Key, FormatFieldContent(kv.Value));
+                sb.AppendFormat("{0} = {1},", kv.Key, FormatFieldContent(kv.Value));
             }
 
             sb.Remove(sb.Length - 1, 1);
@@ -432,7 +432,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> QueryEntityByColum<T>(string tableName, string column, string colValue)
         {
-            return _DataOperate.QueryEntityList<T>(tableName, string.Format("isactive=1 and {0}='{1}'", column, FormatFieldContent(colValue)));
+            return _DataOperate.QueryEntityList<T>(tableName, string.Format("isactive=1 and {0}={1}", column, FormatFieldContent(colValue)));
         }
 
 
