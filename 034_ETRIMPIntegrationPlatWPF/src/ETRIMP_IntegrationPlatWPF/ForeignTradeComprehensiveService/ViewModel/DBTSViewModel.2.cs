@@ -46,7 +46,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand(h1txzim3Lk);
+                return new RelayCommand(Query);
             }
         }
 
@@ -54,7 +54,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand<ExCommandParameter>(Fu8H9lrrUQ);
+                return new RelayCommand<ExCommandParameter>(OperateCheck);
             }
         }
 
@@ -70,14 +70,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand(asvHqKscmR);
+                return new RelayCommand(SelectAll);
             }
         }
         public ICommand BtnRefreshCommand
         {
             get
             {
-                return new RelayCommand(yDLHSagSQ8);
+                return new RelayCommand(RefreshData);
             }
         }
 
@@ -85,7 +85,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand(zTlHA8sT9H);
+                return new RelayCommand(ExtractData);
             }
         }
 
@@ -168,7 +168,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand<MetroWindow>(pYgHkccvuP);
+                return new RelayCommand<MetroWindow>(GongcDiyicBaoguan);
             }
         }
 
@@ -176,7 +176,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             get
             {
-                return new RelayCommand<MetroWindow>(xKIHtClgOg);
+                return new RelayCommand<MetroWindow>(ExeShowPicCommand);
             }
         }
         #endregion

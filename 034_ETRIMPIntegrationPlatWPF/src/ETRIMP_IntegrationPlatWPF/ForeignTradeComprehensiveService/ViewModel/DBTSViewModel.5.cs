@@ -34,9 +34,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     ETRIMP_MessageBoxWPF.Show(null, "请选择申报信息！");
                     return;
                 }
-                // Any selected record that already has a declare_no blocks the whole submission. A
-                // null declare_no is not equal to "", so it blocks as well.
-                if (SelectedDC.Values.Count(o => o is wtdb_info && (o as wtdb_info).declare_no != "") > 0)
+                // Any selected record that already has a declaration number (申报编号, sb_no) blocks the
+                // whole submission. A null number is not equal to "", so it blocks as well.
+                if (SelectedDC.Values.Count(o => o is wtdb_info && (o as wtdb_info).sb_no != "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(null, "请选择外贸信息！");
                     return;

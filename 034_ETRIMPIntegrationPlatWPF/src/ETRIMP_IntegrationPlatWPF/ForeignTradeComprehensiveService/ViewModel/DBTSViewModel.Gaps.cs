@@ -1,8 +1,9 @@
 // Members of the agency page (委托代办) that its pieces call and that stand nowhere: the obfuscated
-// fields of the column set-up and filter chips, the hidden-string lookup, the command handlers the
-// pieces bind, the list query, and the steps the constructor runs. Written from their callers; the
-// handlers use the page's own steps (ShowAddView, OpenUpdateForm, DeleteData, ImportData,
-// ExportData, CxDeclaraData, ModifyViewData, QueryExecuteData, InputCollection).
+// fields of the column set-up and filter chips, the hidden-string lookup, the obfuscated command
+// handlers of .2 that hand on to .4's steps, the small members the other half's .2 handlers and .5
+// call (log title, header tick, chosen row, record extension, list choice), the list query, and the
+// steps the constructor runs. Written from their callers. The page's add/modify/delete/import,
+// refresh, extract, tick and select-all handlers are the other half's .2; cancel and print are .5.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -149,39 +150,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             QueryData();
         }
 
-        private void h1txzim3Lk()
-        {
-            QueryData();
-        }
-
-        private void Fu8H9lrrUQ(ExCommandParameter x)
-        {
-            SelectedCustomsCollection();
-            JudgeIsAllSelected();
-        }
-
         private void cXvH6DBJLp(ExCommandParameter x)
         {
             DoubleClickOpenChildForm(Application.Current.MainWindow);
-        }
-
-        private void asvHqKscmR()
-        {
-            IfAllSelectMethod(IsAllSelected);
-        }
-
-        private void yDLHSagSQ8()
-        {
-            ClearCheckBox();
-            DeclarationsCollection.Clear();
-            QueryData();
-        }
-
-        /// <summary>提取: the agency records taken over from the customer files</summary>
-        private void zTlHA8sT9H()
-        {
-            WaitImg = true;
-            Task.Factory.StartNew(() => GetDataFromWtdbAndRdxxToZfdb());
         }
 
         /// <summary>反馈: the feedback read-in window on the audit-feedback page</summary>
@@ -216,65 +187,56 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             DeclareData(w);
         }
+        #endregion
 
-        /// <summary>
-        /// 撤销申报: the records of the chosen record's application day (this version's wtdb_info
-        /// keeps no application date: the day the record was added stands for it)
-        /// </summary>
-        private void pYgHkccvuP(MetroWindow w)
+        #region members the handlers of the other half's .2 and of .5 call
+        /// <summary>the page's title in its exception log (.5 UnComHandMsg, .2 currtTitle)</summary>
+        private const string UnComHandMsg = "委托代办";
+
+        private string currtTitle = UnComHandMsg;
+
+        /// <summary>a failed handler: logged under the page's title</summary>
+        private void DCExceptionLog(Exception ex, string title)
         {
-            wtdb_info row = (SelectedDC.Values.FirstOrDefault() ?? SelectItem) as wtdb_info;
-            DateTime day;
-            if (row == null || !DateTime.TryParse(row.AddTime, out day))
-            {
-                ETRIMP_MessageBoxWPF.Show(w, "请先选择一条记录！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
-                return;
-            }
-            string sqDate = day.ToString("yyyy-MM-dd");
-            if (ETRIMP_MessageBoxWPF.Show(w, "申请日期：" + sqDate + "，确定撤销申报吗？", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.确定取消) == true)
-                CxDeclaraData(sqDate);
+            ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, title);
         }
 
-        /// <summary>打印: the print window of the module</summary>
-        private void xKIHtClgOg(MetroWindow w)
+        /// <summary>自行新增: the add form, as 新增 opens it</summary>
+        private void AddSelf(Window w)
         {
-            View.FTCSPrint print = new View.FTCSPrint();
-            print.Owner = w;
-            print.ShowDialog();
+            ShowAddView(w);
         }
 
-        private void BtnModify_Click(object w)
+        /// <summary>after a row's tick changed: the header tick follows the rows</summary>
+        private void ModifyUiComponent()
         {
-            OpenUpdateForm(w, false);
+            JudgeIsAllSelected();
         }
 
-        private void BtnAdd_Click(object w)
+        /// <summary>the clicked row becomes the page's chosen record (the one modify and print read)</summary>
+        private void DataChangeForbindDetailUi(object row)
         {
-            if (ShowAddView(w) == true)
-                QueryData();
-        }
-
-        private void BtnDelete_Click(MetroWindow w)
-        {
-            if (SelectedDC.Count == 0)
-            {
-                ETRIMP_MessageBoxWPF.Show(w, "请先选择一条记录！", ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
-                return;
-            }
-            if (ETRIMP_MessageBoxWPF.Show(w, "确定删除选中的记录？", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.确定取消) == true)
-                DeleteData();
-        }
-
-        private void BtnImport_Click(object w)
-        {
-            ImportData(w);
-        }
-
-        private void BtnExport_Click(Window w)
-        {
-            ExportData(w);
+            SelectItem = row as ParentClass;
         }
         #endregion
+    }
+
+    internal static class DbtsPageExtensions
+    {
+        /// <summary>扩展属性: the record's value of that name as text, "" when the record has none (wtdb_info has no businessType or operationType)</summary>
+        public static string Extension(this ParentClass row, string name)
+        {
+            System.Reflection.PropertyInfo property = row.GetType().GetProperty(name);
+            object value = property == null ? null : property.GetValue(row, null);
+            return value == null ? "" : value.ToString();
+        }
+
+        /// <summary>the item chosen in the list control that raised the event</summary>
+        public static object ItemsControlSelectItem(this ExCommandParameter parameter)
+        {
+            System.Windows.Controls.Primitives.Selector list = parameter.Sender as System.Windows.Controls.Primitives.Selector;
+            return list == null ? null : list.SelectedItem;
+        }
     }
 
     /// <summary>Column-name constants of the agency transfer (piece .3)</summary>

@@ -397,29 +397,29 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             // Each read of a command property builds a new RelayCommand. A binding that reads it
             // again gets a different instance.
-            get { return new RelayCommand<object>(BtnModify_Click); }
+            get { return new RelayCommand<object>(OperateBatchModify); }
         }
         public ICommand BtnAddCommand
         {
-            get { return new RelayCommand<object>(BtnAdd_Click); }
+            get { return new RelayCommand<object>(OperateAdd); }
         }
 
         public ICommand BtnDeleteCommand
         {
             // Delete takes the owning MetroWindow as its parameter, unlike modify and add, which
             // take a plain object.
-            get { return new RelayCommand<MetroWindow>(BtnDelete_Click); }
+            get { return new RelayCommand<MetroWindow>(OperateDelete); }
         }
 
         public ICommand BtnImportCommand
         {
-            get { return new RelayCommand<object>(BtnImport_Click); }
+            get { return new RelayCommand<object>(AddImport); }
         }
 
         public virtual ICommand BtnExportCommand
         {
             // This command is virtual, so derived models can supply their own export behaviour.
-            get { return new RelayCommand<Window>(BtnExport_Click); }
+            get { return new RelayCommand<Window>(ExportData); }
         }
         #endregion
 

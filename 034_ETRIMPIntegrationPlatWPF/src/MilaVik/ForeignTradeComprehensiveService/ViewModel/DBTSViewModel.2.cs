@@ -153,7 +153,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             // than once attaches the remove handler again.
             QhTHJGqbim.RemoveClick += ItemDateOnRemoveClick;
             fZcHz4h0aZ.RemoveClick += ItemDateOnRemoveClick;
-            QhTHJGqbim.ItemHeaderName = "批量修改布控状态";
+            QhTHJGqbim.Head = "批量修改布控状态";
             if (!ListBoxItems.Contains(QhTHJGqbim))
                 ListBoxItems.Add(QhTHJGqbim);
             // The empty-filter control is shown only while at least one filter item exists.
@@ -173,16 +173,16 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 var item = ((CheckBox)lb.OriginalSource).DataContext as ParentClass;
                 if (item.IsChecked)
                 {
-                    // The selection is keyed by ValidateKey(), so ticking an already selected
+                    // The selection is keyed by GetKey(), so ticking an already selected
                     // record adds no duplicate and unticking a missing one is ignored.
-                    if (!SelectedDC.ContainsKey(item.ValidateKey()))
-                        SelectedDC.Add(item.ValidateKey(), item);
+                    if (!SelectedDC.ContainsKey(item.GetKey()))
+                        SelectedDC.Add(item.GetKey(), item);
                 }
                 else
                 {
-                    if (SelectedDC.ContainsKey(item.ValidateKey()))
+                    if (SelectedDC.ContainsKey(item.GetKey()))
                     {
-                        SelectedDC.Remove(item.ValidateKey());
+                        SelectedDC.Remove(item.GetKey());
                     }
                 }
             }

@@ -24,6 +24,12 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             ProgressBarVisibility = Visibility.Collapsed;
         }
 
+        /// <summary>打印日期: the day the agency page's print opens on (the chosen record's application date)</summary>
+        public void InitData(DateTime sqDate)
+        {
+            SqDate = sqDate;
+        }
+
 
 
         public IList<wtdb_info> ListPrint
