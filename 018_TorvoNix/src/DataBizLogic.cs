@@ -246,8 +246,11 @@ namespace TorvoNix
         }
 
         /// <summary>
-        /// the values of the ? marks of the paged query's condition, in their order (the detail screen's number
-        /// search sets the typed number here and a "bgd_no like ?" condition); null: the condition holds no mark
+        /// the values of the ? marks of the paged query's condition, in their order; null: the condition holds no mark.
+        /// Who sets and clears it: the detail screen's number search (010 DetailCollectingViewModel, Gaps
+        /// NumberCondition, run by .13 QueryByBgdNo) sets the typed number here with its "bgd_no like ?" condition, on
+        /// the screen's own DataBizLogic; removing that filter or emptying the filters (Gaps ClearNumberCondition, from
+        /// OnRemoveItemClick / EmptyFilter) sets it back to null. No other caller names it.
         /// </summary>
         public string[] ConditionParameters { get; set; }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Windows.Input;
 using ETRIMP_Common;
 using ETRIMP_DetailCollectingApp.ViewModel;
@@ -61,14 +62,23 @@ namespace ETRIMP_DetailCollectingApp.Tests
             ((ICommand)typeof(DetailCollectingViewModel).GetProperty("CheckTableCommand").GetValue(vm)).Execute(radio);
             Pump(() => vm.DeclarationColumns.Count > 0);
             ICommand search = (ICommand)typeof(DetailCollectingViewModel).GetProperty("btnBgdQuery_Click").GetValue(vm);
+            ICommand emptyFilters = (ICommand)typeof(DetailCollectingViewModel).GetProperty("EmptyFilter_OnMouseLeftButtonDown").GetValue(vm);
             int count;
 
-            // the search's condition, read as the view model's background query reads it
+            // the search (.13 QueryByBgdNo): its filter is shown, and its condition read as the background query reads it
             vm.QueryBgdNo = "0002";
             search.Execute(null);
+            Assert.EndsWith(" = 0002", vm.ListBoxItems.Single().ShowText);
             var rows = vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
             Assert.Equal(1, count);
             Assert.Equal("530120240002", ((DetailEntities.SC.hwcksb_info)rows[0]).bgd_no);
+
+            // emptying the filters takes the number's condition away (Mono's DependencyObject cannot compare the filter
+            // items, so the search is not repeated over its own filter here)
+            emptyFilters.Execute(null);
+            vm.ImportanceCommanCollectionItem = new Entities.ColumnTemp { ColumnDate = "202403" }; // the rows of the chosen period again
+            vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
+            Assert.Equal(2, count);
 
             vm.QueryBgdNo = "' or '1'='1";
             search.Execute(null);

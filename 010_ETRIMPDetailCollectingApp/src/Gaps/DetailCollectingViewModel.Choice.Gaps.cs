@@ -33,10 +33,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
         }
 
-        /// <summary>搜索项移除: the removed filter leaves the list and the rows are queried again</summary>
+        /// <summary>搜索项移除: the removed filter leaves the list (the number filter its condition) and the rows are queried again</summary>
         private void OnRemoveItemClick(object sender, EventArgs e, ListBoxItemClickWPF item)
         {
             ListBoxItems.Remove(item);
+            if (item == qSbxu9tDda)
+                ClearNumberCondition();
             EmptyFilterVisibility = ListBoxItems.Count > 0 ? Visibility.Visible : Visibility.Hidden;
             ClearCheckBox();
             QueryData();

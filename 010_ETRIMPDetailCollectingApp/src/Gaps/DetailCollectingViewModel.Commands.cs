@@ -110,21 +110,35 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 报关单号查询: the rows whose bgd_no holds the number typed (QueryBgdNo); empty: all rows
+        /// 报关单号查询 (ETRIMP .13 QueryByBgdNo): the rows whose bgd_no holds the typed number. The number becomes the
+        /// value of the paged query's condition "bgd_no like ?" (DataBizLogic.ConditionParameters); the filter shows
+        /// the text returned. Removing the filter or emptying the filters clears it.
         /// </summary>
-        private void BgdQuery(ExCommandParameter e)
+        private string NumberCondition(string searchItem, string number)
         {
-            string bgdNo = (QueryBgdNo ?? string.Empty).Trim();
-            IsKssbFlag = bgdNo.Length > 0;
-            // the typed number goes to the paged query as a parameter of its condition, not into its text
-            KssbWhere = IsKssbFlag ? "bgd_no like ?" : string.Empty;
-            Du5YJKCoHw.ConditionParameters = IsKssbFlag ? new[] { "%" + bgdNo + "%" } : null;
+            string bgdNo = (number ?? string.Empty).Trim();
+            IsKssbFlag = true;
+            KssbWhere = "bgd_no like ?";
+            Du5YJKCoHw.ConditionParameters = new[] { "%" + bgdNo + "%" };
             // the number filter is an active filter of InputCollection (ObraRen .4)
             noCols.Clear();
-            if (IsKssbFlag)
-                noCols.Add(bgdNo);
+            noCols.Add(bgdNo);
             PageCurrent = 1;
-            QueryData();
+            return searchItem + " = " + bgdNo;
+        }
+
+        private void ClearNumberCondition()
+        {
+            noCols.Clear();
+            IsKssbFlag = false;
+            KssbWhere = string.Empty;
+            Du5YJKCoHw.ConditionParameters = null;
+        }
+
+        /// <summary>a failed search is shown with its log, as the query's own failures are</summary>
+        private void ErrorDeal(Exception ex)
+        {
+            MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
         }
 
         /// <summary>
@@ -138,25 +152,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void CheckAllItems()
         {
             IfAllSelectMethod(IsAllSelected);
-        }
-
-        private void DeductOrders()
-        {
-            // as ETRIMP .13 ShowDeduct does: the deduct window with its view model, the ticked
-            // export rows copied into it
-            Deduct window = new Deduct();
-            DeductViewModel viewModel = new DeductViewModel();
-            if (SelectedDC != null && SelectedDC.Count > 0)
-            {
-                foreach (Selected item in SelectedDC.Values)
-                {
-                    DetailEntities.SC.hwcksb_info row = CommonFunctions.GetCopyObject<Selected>(item) as DetailEntities.SC.hwcksb_info;
-                    if (row != null)
-                        viewModel.ColumnsDeductData.Add(row);
-                }
-            }
-            window.DataContext = viewModel;
-            ShowOwnedDialog(window);
         }
 
         private void XtaiGetData()
@@ -196,10 +191,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void EmptyFilter()
         {
             ListBoxItems.Clear();
-            noCols.Clear();
-            IsKssbFlag = false;
-            KssbWhere = string.Empty;
-            Du5YJKCoHw.ConditionParameters = null;
+            ClearNumberCondition();
             QueryBgdNo = string.Empty;
             EmptyFilterVisibility = Visibility.Collapsed;
             PageCurrent = 1;
@@ -265,8 +257,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 撤回明细单号 (as ETRIMP .15 ExCutRevokeBtn does): serials renumbered, ticks cleared,
-        /// periods reloaded
+        /// 撤回明细单号: ETRIMP .15 ExCutRevokeBtn's SC branch (left out: its WM branch calls ObraRen .8 WMNOSort,
+        /// another product's settlement serials): serials renumbered, ticks cleared, periods reloaded
         /// </summary>
         private void DataCancellation()
         {
@@ -354,8 +346,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// the chosen row (first ticked, else the current one) is edited in the modify window and
-        /// written back by its key
+        /// 修改: the chosen row (first ticked, else the current one) in the dialog of the chosen table, by its entity
+        /// type as ETRIMP .14 OpenModifyWindow dispatches (left out: its SC tax-table and WM export/purchase branches
+        /// need dialogs that cannot be built); the declaration summaries are opened only by ETRIMP .7 LetUpdWinAppear, keyed on
+        /// hidden strings (left out)
         /// </summary>
         private void ModifyChosenRow()
         {
@@ -463,20 +457,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 OpenDialog(new ModifyOrAddDocumentConfirmation(), confirmationVm, row);
                 return;
             }
-            // the declaration summaries (SC tshz_info, WM tshzb_info), as ETRIMP .7 LetUpdWinAppear opens them: the chosen
-            // row in its summary window, read-only
-            if (AsEntity is DetailEntities.SC.tshz_info && row != null)
-            {
-                AddUpdTshzInfoViewModel tshzVm = new AddUpdTshzInfoViewModel { isDeclare = IsDeclare, IsView = true };
-                OpenDialog(new ModityOrAddSCDeclareSummary { WinState = ElraDor.ResourceDic.Windows.WinModificationState.ReadOnly }, tshzVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.tshzb_info && row != null)
-            {
-                AddUpdTshzbInfoViewModel tshzbVm = new AddUpdTshzbInfoViewModel { isDeclare = IsDeclare, IsView = true };
-                OpenDialog(new ModityOrAddWMDeclareSummary { WinState = ElraDor.ResourceDic.Windows.WinModificationState.ReadOnly }, tshzbVm, row);
-                return;
-            }
             if (row == null)
             {
                 MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
@@ -486,7 +466,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // modify window, as the taxable-services tab's batch modify (TaxableServicesViewModel.8) does
             List<Selected> rows = SelectedDC.Count > 0 ? SelectedDC.Values.ToList() : new List<Selected> { row };
             Modify window = new Modify();
-            window.DataContext = new SDeclarationsMissData(rows, IsDeclare, DeclarationColumns, string.Empty, ConfigType.AddCopy);
+            window.DataContext = new SDeclarationsMissData(rows, IsDeclare, DeclarationColumns, string.Empty, ConfigType.AddCopy)
+            {
+                TableName = GetEntityTableName(AsEntity.GetType().Name)
+            };
             window.Owner = Owner();
             if (window.ShowDialog() == true)
                 QueryData();

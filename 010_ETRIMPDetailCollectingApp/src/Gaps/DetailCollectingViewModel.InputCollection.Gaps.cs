@@ -90,7 +90,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>弹出模式 (the screen is not a pop-up; nothing sets it)</summary>
         private bool isPoup;
 
-        /// <summary>the texts of the active filters (the number filter of BgdQuery)</summary>
+        /// <summary>the texts of the active filters (the number filter of QueryByBgdNo, Gaps NumberCondition)</summary>
         private readonly List<string> noCols = new List<string>();
 
         /// <summary>the chosen declaration period</summary>

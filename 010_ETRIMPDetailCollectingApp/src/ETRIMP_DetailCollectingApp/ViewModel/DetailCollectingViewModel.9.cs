@@ -106,7 +106,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		/// </summary>
 		public ICommand btnBgdQuery_Click { //查询按钮
 			get {
-				return new RelayCommand<ExCommandParameter>(BgdQuery);
+				return new RelayCommand<ExCommandParameter>(QueryByBgdNo);
 			}
 		}
 		#endregion
@@ -187,7 +187,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		#region 扣减订单数
 		public ICommand DebuctCommand {
 			get {
-				return new RelayCommand(DeductOrders);
+				return new RelayCommand(ShowDeduct);
 			}
 		}
 		#endregion

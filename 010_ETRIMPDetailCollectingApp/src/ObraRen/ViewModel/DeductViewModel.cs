@@ -179,6 +179,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
+        /// 有数据 (the opener sets it when it copied ticked rows in)
+        /// </summary>
+        public bool IsHaveDataEnabled { get; set; }
+
+        public bool enabled;
+
+        /// <summary>
         /// 是否显示进度条
         /// </summary>
         private Visibility _ProgressBarVisibility;
