@@ -72,6 +72,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             var rows = vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
             Assert.Equal(1, count);
             Assert.Equal("530120240002", ((DetailEntities.SC.hwcksb_info)rows[0]).bgd_no);
+            // a query again (refresh; paging likewise) keeps the number's filter
+            vm.BtnRefreshCommand.Execute(null);
+            vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
+            Assert.Equal(1, count);
 
             // emptying the filters takes the number's condition away (Mono's DependencyObject cannot compare the filter
             // items, so the search is not repeated over its own filter here)

@@ -111,8 +111,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         /// <summary>
         /// 报关单号查询 (ETRIMP .13 QueryByBgdNo): the rows whose bgd_no holds the typed number. The number becomes the
-        /// value of the paged query's condition "bgd_no like ?" (DataBizLogic.ConditionParameters); the filter shows
-        /// the text returned. Removing the filter or emptying the filters clears it.
+        /// value of the paged query's condition "bgd_no like ?" (DataBizLogic.ConditionParameters), which InputCollection
+        /// takes while the filter it shows (the text returned) is among the filters (noCols). Removing the filter or
+        /// emptying the filters clears it.
         /// </summary>
         private string NumberCondition(string searchItem, string number)
         {
@@ -120,16 +121,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             IsKssbFlag = true;
             KssbWhere = "bgd_no like ?";
             Du5YJKCoHw.ConditionParameters = new[] { "%" + bgdNo + "%" };
-            // the number filter is an active filter of InputCollection (ObraRen .4)
-            noCols.Clear();
-            noCols.Add(bgdNo);
             PageCurrent = 1;
             return searchItem + " = " + bgdNo;
         }
 
         private void ClearNumberCondition()
         {
-            noCols.Clear();
             IsKssbFlag = false;
             KssbWhere = string.Empty;
             Du5YJKCoHw.ConditionParameters = null;
@@ -658,8 +655,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
-        // ObraRen .2 QueryData: the filter items' texts, taken before the background query
-        private List<string> MbQx6b9SYb;
+        // ObraRen .2 QueryData: the filter items' texts, taken before the background query; ObraRen .4 InputCollection
+        // reads them as noCols (one field under two names)
+        private List<string> MbQx6b9SYb
+        {
+            get { return noCols; }
+            set { noCols = value; }
+        }
 
         private static string lt0hXKWl9F(ListBoxItemClickWPF item)
         {

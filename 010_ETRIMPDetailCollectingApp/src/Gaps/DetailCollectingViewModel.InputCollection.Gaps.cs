@@ -90,8 +90,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>弹出模式 (the screen is not a pop-up; nothing sets it)</summary>
         private bool isPoup;
 
-        /// <summary>the texts of the active filters (the number filter of QueryByBgdNo, Gaps NumberCondition)</summary>
-        private readonly List<string> noCols = new List<string>();
+        /// <summary>the texts of the active filters (QueryData takes them from the filter list as MbQx6b9SYb)</summary>
+        private List<string> noCols = new List<string>();
 
         /// <summary>the chosen declaration period</summary>
         private ColumnTemp importanceCommontEntity
