@@ -42,7 +42,9 @@ namespace DradaZo.Tests
 
                 // the SC edition's receipt dialog (AddUpdSCCkshInfoViewModel) has its own cksh_info section: no batch (sb_pc)
                 GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
-                Assert.False(new DetailCollectionBizLogic().LoadEntitiesDictionary("cksh_info", "cksh_info").ContainsKey("sb_pc"));
+                var scFields = new DetailCollectionBizLogic().LoadEntitiesDictionary("cksh_info", "cksh_info");
+                Assert.False(scFields.ContainsKey("sb_pc"));
+                Assert.Equal("yes", scFields["sh_yb_amt"]["isNull"]); // the receipt's amount, which that dialog saves
             }
             finally
             {

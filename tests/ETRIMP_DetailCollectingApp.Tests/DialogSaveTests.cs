@@ -11,9 +11,10 @@ using Xunit;
 namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
-    /// The add/modify dialogs of the main screen (opened by its modify, Gaps ModifyChosenRow / OpenDialog) and of the
-    /// taxable-services tab (TaxableServicesViewModel.7): the view model gets an empty key (a new row) and its window,
-    /// Initial makes the row, the fields bound to the view model take the typed values, and the dialog's OK (OkCommand:
+    /// The add/modify dialogs of the main screen (opened by its modify, Gaps ModifyChosenRow / OpenDialog: an empty key, a
+    /// new row, and its window, then Initial) and of the taxable-services tab (joined as its opener
+    /// TaxableServicesViewModel.7 DetailModifyOrAddHandler joins them: no chosen row's LastKeyValue, BindParameter(IsDeclare),
+    /// InitData, SetWindow): the fields bound to the view model take the typed values, and the dialog's OK (OkCommand:
     /// Submit, as AddUpdBaseVM or the dialog itself declares it) writes the row to the local SQLite database.
     /// </summary>
     public class DialogSaveTests : LocalScreen
@@ -37,6 +38,17 @@ namespace ETRIMP_DetailCollectingApp.Tests
             typeof(AddUpdBaseVM).GetProperty("ThisWin").SetValue(dialog, Activator.CreateInstance(Wpf("System.Windows.Window")));
             dialog.KeyValue = string.Empty;
             dialog.Initial();
+            return dialog;
+        }
+
+        /// <summary>the taxable tab's opener's calls onto the dialog (TaxableServicesViewModel.7, with no row chosen)</summary>
+        private static T OpenFromTaxableTab<T>(T dialog, bool isDeclare) where T : AddUpdBaseVM
+        {
+            Type calls = typeof(TaxableServicesViewModel).Assembly.GetType("ETRIMP_DetailCollectingApp.ViewModel.TaxableServicesDialogCalls", true);
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            calls.GetMethod("BindParameter", flags).Invoke(null, new object[] { dialog, isDeclare });
+            calls.GetMethod("InitData", flags).Invoke(null, new object[] { dialog });
+            calls.GetMethod("SetWindow", flags).Invoke(null, new object[] { dialog, Activator.CreateInstance(Wpf("System.Windows.Window")) });
             return dialog;
         }
 
@@ -192,7 +204,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("hkys_info", typeof(DetailEntities.SC.hkys_info), "V_Currency", "gjyslb_mb", "qszdlb_mb");
-            AddUpdHkysInfoViewModel vm = Open(new AddUpdHkysInfoViewModel());
+            AddUpdHkysInfoViewModel vm = OpenFromTaxableTab(new AddUpdHkysInfoViewModel(), false);
             vm.DataEntity.gjyslb = "1";
             vm.DataEntity.yb_hl = 7.1m;
             Ok(vm);
@@ -207,7 +219,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("htys_info", typeof(DetailEntities.SC.htys_info), "CountryInfo", "CurrencyInfo", "tbBihl");
-            AddUpdHtysInfoViewModel vm = Open(new AddUpdHtysInfoViewModel());
+            AddUpdHtysInfoViewModel vm = OpenFromTaxableTab(new AddUpdHtysInfoViewModel(), false);
             vm.DataEntity.name = "carrier";
             vm.DataEntity.sk_yb_hl = 6.5m;
             Ok(vm);
@@ -222,7 +234,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("SC_YFSJ_SB", typeof(DetailEntities.SC.yfsj_sb), "DTBiInfo", "DTGbnameInfo", "DTywlxcode_bi", "tbBihl");
-            AddUpdYfsjSbViewModel vm = Open(new AddUpdYfsjSbViewModel());
+            AddUpdYfsjSbViewModel vm = OpenFromTaxableTab(new AddUpdYfsjSbViewModel(), false);
             vm.DataEntity.jwdw_name = "buyer";
             vm.DataEntity.js_amt = 77m;
             Ok(vm);
@@ -237,7 +249,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("Z_YSYK_SB", typeof(DetailEntities.SC.syyk_sb), "BIZ_COUNTRIES", "Z_CURRENCY_TYPE", "tbBihl");
-            AddUpdSyykSbViewModel vm = Open(new AddUpdSyykSbViewModel());
+            AddUpdSyykSbViewModel vm = OpenFromTaxableTab(new AddUpdSyykSbViewModel(), false);
             vm.DataEntity.skpz_no = "SK-2";
             vm.DataEntity.yb_amt = 15m;
             Ok(vm);
@@ -251,13 +263,14 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void RetailExportDialogSavesTheTypedRow()
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Tables("WM_tran_lsck", typeof(DetailEntities.WM.lsck_info), "BusinestTypeCode", "Country", "tb_CmcodeInfoList");
-            AddUpdLsckInfoViewModel vm = Open(new AddUpdLsckInfoViewModel());
+            // the tab's declared view: the dialog writes the declared table (WM_lsck, not WM_tran_lsck)
+            Tables("WM_lsck", typeof(DetailEntities.WM.lsck_info), "BusinestTypeCode", "Country", "tb_CmcodeInfoList");
+            AddUpdLsckInfoViewModel vm = OpenFromTaxableTab(new AddUpdLsckInfoViewModel(), true);
             vm.DataEntity.jwdw_name = "retailer";
             vm.DataEntity.ckjh_amt = 5m;
             Ok(vm);
 
-            DataRow row = OnlyRow("WM_tran_lsck");
+            DataRow row = OnlyRow("WM_lsck");
             Assert.Equal("retailer", row["jwdw_name"]);
             Assert.Equal(5m, Convert.ToDecimal(row["ckjh_amt"]));
         }
@@ -267,7 +280,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             Tables("wm_lsjh_info", typeof(DetailEntities.WM.lsjh_info), "D_fpxx_nsrlx", "wSBXT_sbtemp_dtl");
-            AddUpdLsjhInfoViewModel vm = Open(new AddUpdLsjhInfoViewModel());
+            AddUpdLsjhInfoViewModel vm = OpenFromTaxableTab(new AddUpdLsjhInfoViewModel(), false);
             vm.DataEntity.zyfp_no = "FP-1";
             vm.DataEntity.ts_amt = 3m;
             Ok(vm);
