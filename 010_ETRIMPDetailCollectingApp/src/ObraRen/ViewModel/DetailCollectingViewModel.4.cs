@@ -36,10 +36,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             var strWhere = new StringBuilder();
             var typeName = AsEntity.GetType().Name;
 
-            // For every version other than Spec2012, the isPoup mode picks one of two period
+            // For every version other than the SC edition (报关), the isPoup mode picks one of two period
             // filters, but only for types outside the matching long-effect or short-effect list.
             // The extra condition is added only in non-popup mode.
-            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.Spec2012)
+            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关)
             {
                 if (isPoup == true && !TableStructureConsts.类型库长效药针.Contains(typeName))
                 {
@@ -62,7 +62,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             if (noCols.Count > 0)
             {
-                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Spec2012 && ColumnsDecalre.Count > 0)
+                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.报关 && ColumnsDecalre.Count > 0)
                 {
                     if (strWhere.Length > 0)
                         strWhere.AppendFormat(Properties.Resources.filter_timeList_andBegin);
@@ -126,8 +126,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     strWhere.Append(string.Format(Properties.Resources.filter_importance_date, importanceCommontEntity.ColumnDate));
 
                     // The integer part of the period is added only for DeclareIntTable under
-                    // versions other than Spec2012, and only when ColumnInt is set.
-                    if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.Spec2012
+                    // versions other than the SC edition (报关), and only when ColumnInt is set.
+                    if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关
                         && typeName.Equals(TableStructureConsts.DeclareIntTable)
                         && !string.IsNullOrEmpty(importanceCommontEntity.ColumnInt))
                     {
@@ -162,7 +162,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // The version condition embeds ColumnDate twice between the fixed fragments. Both
             // ImportanceCommanCollectionItem and importanceCommontEntity must be non-null,
             // although only the latter's date is used.
-            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.Spec2012
+            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关
                 && TableStructureConsts.类型库重要普查品.Contains(typeName)
                 && ImportanceCommanCollectionItem != null
                 && importanceCommontEntity != null)
@@ -186,7 +186,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // this point and the length checks below always add a connector.
             strWhere.Append(Properties.Resources.filter_haulIrrelevant);
 
-            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.Spec2012) // 规范一版
+            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关) // 规范一版
             {
                 if (isPoup == true && !TableStructureConsts.类型库长效药针.Contains(AsEntity.GetType().Name))
                 {
@@ -200,7 +200,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             if (listColumnTemp != null)
             {
-                if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.Spec2012) // 规范一版
+                if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关) // 规范一版
                 {
                     strWhere.Append(Properties.Resources.filter_declaration);
                     foreach (var column in listColumnTemp)
@@ -263,7 +263,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public string InputCollection(List<ColumnTemp> listColumnTemp)
         {
             var strWhere = new StringBuilder();
-            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.Spec2012) // 规范一版
+            if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关) // 规范一版
             {
 
                 if (isPoup == true && !TableStructureConsts.类型库长效药针.Contains(AsEntity.GetType().Name))
@@ -335,9 +335,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 var badz = new ObservableCollection<Selected>();
                 // With no selected importance period, the method returns before any query is run
-                // or any dialog is built. Spec2012 queries by date only, while other versions also
+                // or any dialog is built. The SC edition (报关) queries by date only, while other versions also
                 // pass ColumnInt.
-                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Spec2012)
+                if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.报关)
                 {
                     if (ImportanceCommanCollectionItem != null)
                     {
