@@ -11,6 +11,7 @@ using DalraRex.ViewModel;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DalraRex.Tests
@@ -23,25 +24,13 @@ namespace DalraRex.Tests
     /// </summary>
     public class CustomsDownloadTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly DataOperate db;
         private readonly HttpListener service = new HttpListener();
 
         public CustomsDownloadTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dalrarex-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dalrarex-test" };
+            local = new LocalDatabase("dalrarex-test");
             db = new DataOperate();
             db.ExecuteSql("create table t_ckbgd_info (ID text, bgd_no text, spxh text, bgd_xh text, dzjgbm text, kjrq text, strtype text)");
             db.ExecuteSql("create table mh_bgd (bgd_no text, gds_no text)");
@@ -51,8 +40,7 @@ namespace DalraRex.Tests
         public void Dispose()
         {
             service.Close();
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         /// <summary>Answers every request with the declaration (head CBODYMAP, lines DATA) and keeps the query asked.</summary>

@@ -6,6 +6,7 @@ using Entities.WM.WZFEntities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -18,29 +19,16 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class AgencyPageTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public AgencyPageTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034d-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-dbts" };
+            local = new LocalDatabase("jt034-dbts");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private class AgencyPage : DBTSViewModel

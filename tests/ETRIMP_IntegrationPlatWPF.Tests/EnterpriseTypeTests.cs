@@ -8,6 +8,7 @@ using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using ETRIMP_IntegrationPlatWPF.ViewModel.CheckData;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 using static Entities.PlatFormEntities.SystemInfoEntities;
 
@@ -24,9 +25,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class EnterpriseTypeTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly string sysconfigs = AppDomain.CurrentDomain.BaseDirectory + "Sysconfigs.xml";
         private readonly SystemInfoEntity sysInfo = SysInformation.SysInfo;
         private readonly CommonEnum.EnterpriseExportType exportType = GlobalSystemParam.TheEnterpriseExportType;
@@ -37,17 +36,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 
         public EnterpriseTypeTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034t-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-type" };
+            local = new LocalDatabase("jt034-type");
             new DataOperate().ExecuteSql("create table Registration (QuestionContent text, DeclareMode text, NameOrForeign text, AreaCode text, CustomsCode text, RegistCode text, AgentCode text)");
             File.WriteAllText(sysconfigs, "<Sysconfigs><DeclaringSystem SP.EIP.LocationInfo=\"D:\\his\" /></Sysconfigs>");
             IntegrationPlatViewModel.instance = hub;
@@ -61,8 +50,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             UserCtrlNewLoginVM.instance = loginInstance;
             GlobalSystemParam.TheEnterpriseExportType = exportType;
             File.Delete(sysconfigs);
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static void FinishLogin()

@@ -5,6 +5,7 @@ using DradaZo;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -18,33 +19,20 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class OverdueDeclarationTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly CommonEnum.DeclarationWays ways = GlobalSystemParam.DeclarationWays;
         private readonly CommonEnum.DeclareSystemType version = GlobalSystemParam.CurrentSBVersionType;
 
         public OverdueDeclarationTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034o-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-overdue" };
+            local = new LocalDatabase("jt034-overdue");
         }
 
         public void Dispose()
         {
             GlobalSystemParam.DeclarationWays = ways;
             GlobalSystemParam.CurrentSBVersionType = version;
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
@@ -52,7 +40,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         {
             GlobalSystemParam.DeclarationWays = CommonEnum.DeclarationWays.SingleWindow;
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.SingleWindow;
-            string folder = Path.Combine(dir, "sb") + Path.DirectorySeparatorChar;
+            string folder = Path.Combine(local.Dir, "sb") + Path.DirectorySeparatorChar;
 
             object[] result = new DeclarationDataLogic().OtherDeclare(CommonEnum.SbType.HXSB, "202403", "01", folder, false, string.Empty, true, string.Empty);
 

@@ -8,6 +8,7 @@ using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ElraDor.Tests
@@ -23,23 +24,13 @@ namespace ElraDor.Tests
     [Collection("option files")]
     public class EntryDialogSaveTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly string fieldSettings;
         private readonly bool madeFieldSettings;
 
         public EntryDialogSaveTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "elradordlg-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
+            local = new LocalDatabase("elrador-dialog");
             // The dialog reads BaseDirectory + "config\\attributesforbiu.xml" (DradaZo ships it); the test host's
             // BaseDirectory has no trailing separator (a program's has), so the copy is put where the reader looks.
             fieldSettings = AppDomain.CurrentDomain.BaseDirectory + "config\\attributesforbiu.xml";
@@ -49,18 +40,15 @@ namespace ElraDor.Tests
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config", "attributesforbiu.xml"), fieldSettings);
                 madeFieldSettings = true;
             }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "elrador-dialog" };
-            var db = new DataOperate();
+            var db = local.Db;
             db.ExecuteSql("create table hdgs_hmd (hmd_id text, nsrdj_no text, hd_mc text, sq_date text, dzph text)");
             db.ExecuteSql("insert into hdgs_hmd (hmd_id, nsrdj_no, hd_mc) values ('h1', '91330000X', 'Listed Co')");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
             if (madeFieldSettings) Directory.Delete(AppDomain.CurrentDomain.BaseDirectory + "config", true);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

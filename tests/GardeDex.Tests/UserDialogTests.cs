@@ -4,6 +4,7 @@ using Entities;
 using ETRIMP_Common;
 using EvmeBex;
 using GardeDex.ViewModel;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace GardeDex.Tests
@@ -16,32 +17,20 @@ namespace GardeDex.Tests
     /// </summary>
     public class UserDialogTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly DataOperationFunctions data;
 
         public UserDialogTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "gardedex-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
+            local = new LocalDatabase("gardedex-test");
             // The dialog reads BaseDirectory + "Entities.Column.xml"; the test host's BaseDirectory has no trailing
             // separator (a program's has), so the shipped copy beside the test is put where the reader looks.
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
                 File.Copy(Path.Combine(bin, "Entities.Column.xml"), bin + "Entities.Column.xml", true);
-            GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.IsAnyCompanyLogin = false;
             // the module permissions the start hands over (none here)
             GlobalSystemParam.FunctionMoudleList = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>();
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "gardedex-test" };
             DataOperate db = new DataOperate();
             db.ExecuteSql("create table user_info (User_ID text primary key, User_Code text, User_LogName text, User_Name text, User_Pwd text, Role_ID text, depart_ID text, CreateTime text, UpdateTime text)");
             db.ExecuteSql("create table depart_info (depart_ID text primary key, dp_no text, dpname text, dp_func text)");
@@ -50,8 +39,7 @@ namespace GardeDex.Tests
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using EvmeBex;
 using LorleRix.Model;
 using LorleRix.ViewModel;
 using PrisaTia;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace LorleRix.Tests
@@ -17,23 +18,11 @@ namespace LorleRix.Tests
     // the saved rate back. (The list's delete asks first through a WPF message box, which Mono cannot show.)
     public class RateAddTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public RateAddTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "lorlerix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "lorlerix-test" };
+            local = new LocalDatabase("lorlerix-test");
             DataOperate db = new DataOperate();
             foreach (string sql in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExchangeRateMaintain.sql")).Split(';'))
             {
@@ -47,8 +36,7 @@ namespace LorleRix.Tests
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

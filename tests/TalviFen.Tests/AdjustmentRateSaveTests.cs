@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Entities.ExchangeRateEntities;
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -15,7 +16,7 @@ namespace TalviFen.Tests
         [Fact]
         public void SavedMonthRatesAreFoundByTheTrialStep()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table data_HL_code (hlcode_ID text, bicode text, hlmc text, year_month text, hl numeric)");
                 BizLogic logic = new BizLogic();

@@ -3,6 +3,7 @@ using System.Data;
 using Entities;
 using Entities.SC.PIMVerificationEntities;
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -16,7 +17,7 @@ namespace TalviFen.Tests
         [Fact]
         public void SelectedRowsAreModified()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table jlsb_info (jlsb_ID text, sb_no text, sb_date text)");
                 local.Db.ExecuteSql("insert into jlsb_info values ('1', 'A', '2020-01-01')");

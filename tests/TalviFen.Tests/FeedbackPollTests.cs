@@ -1,6 +1,7 @@
 using System;
 using Entities.YCSBEntities;
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -14,7 +15,7 @@ namespace TalviFen.Tests
         [Fact]
         public void StatusQueryWithoutTheFeedbackServiceIsRefused()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 Exception refusal = Assert.Throws<Exception>(() => new YZQFeedbackLogic().QueryStatus());
 
@@ -25,7 +26,7 @@ namespace TalviFen.Tests
         [Fact]
         public void PollRecordIsReadBackAsTheLatest()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table YZQ_RECORD (YZQFK_RECORD_ID text, YWLX text, SB_YM text, FILENAME text, FKZT text, FKXX text, TABTYPE text, flag text)");
                 YZQFeedbackLogic logic = new YZQFeedbackLogic();

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -35,7 +36,7 @@ namespace TalviFen.Tests
         [Fact]
         public void AFilingWithAReportedRecordIsRefused()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table jlb_feet_confirm (id text, sb_ym text, sb_flag text)");
                 local.Db.ExecuteSql("insert into jlb_feet_confirm values ('1', '202401', '0')");

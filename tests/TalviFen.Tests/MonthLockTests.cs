@@ -1,4 +1,5 @@
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -11,7 +12,7 @@ namespace TalviFen.Tests
         [Fact]
         public void CountsRowsOfTheMonthAndCheckedOnes()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table jlba_info (id text, sb_ym text, Check_State text, check_pc text, hgdjc_no text)");
                 local.Db.ExecuteSql("insert into jlba_info values ('1', '202401', '1', 'A', 'H1')");

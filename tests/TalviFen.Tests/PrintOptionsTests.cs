@@ -1,4 +1,5 @@
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -11,7 +12,7 @@ namespace TalviFen.Tests
         [Fact]
         public void DefaultMonthIsTheLatestSummaryMonth()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table ys_tj_im_ckbgd_js_mx_hz_jk (sb_ym text)");
                 BizLogic logic = new BizLogic();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Entities.ExchangeRateEntities;
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -15,7 +16,7 @@ namespace TalviFen.Tests
         [Fact]
         public void MonthRatesAreReadAndAmountsConverted()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table data_HL_code (hlcode_ID text, hlmc text, year_month text, hl numeric)");
                 local.Db.Insert("data_HL_code", new Dictionary<string, object> { { "hlcode_ID", "1" }, { "hlmc", "欧元" }, { "year_month", "202303" }, { "hl", 110 } });

@@ -1,5 +1,6 @@
 using System.Data;
 using TalviFen;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace TalviFen.Tests
@@ -12,7 +13,7 @@ namespace TalviFen.Tests
         [Fact]
         public void OnlyReturnsThatDifferAreWrittenAndFlagged()
         {
-            using (LocalDatabase local = new LocalDatabase())
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
                 local.Db.ExecuteSql("create table sb_tab (SB_NO text, SB_YM text, KCZSL text, KCZSLHX text, KCZSLHXFlag text, BBJE text, BBJEFlag text, QNKCE text, BQYBFE text, DQJEJS text, DNQNJKCE text, DNJKCE text)");
                 local.Db.ExecuteSql("insert into sb_tab values ('S1', '202401', '10', '', '0', '', '0', '1', '', '7', '', '7')");

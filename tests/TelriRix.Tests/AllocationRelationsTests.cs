@@ -9,6 +9,7 @@ using ETRIMP_Common;
 using EvmeBex;
 using TelriRix.Model;
 using TelriRix.ViewModel;
+using ETRIMP.Tests;
 using Xunit;
 
 // The test classes share the process-wide database settings (DataDirectory, key): run them one at a time.
@@ -24,24 +25,12 @@ namespace TelriRix.Tests
     /// </summary>
     public class AllocationRelationsTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly DataOperate db;
 
         public AllocationRelationsTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "bgdglgx-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "bgdglgx-key" };
+            local = new LocalDatabase("bgdglgx-key");
             db = new DataOperate();
             db.ExecuteSql("create table t_cuscw_pub_dbfcode (dbfcode_ID text, dbfcode text, dbfname text, dbftable text)");
             db.ExecuteSql("create table t_cuscw_ckbgd_jbxx (ckbgd_ID text, bgd_no text, xgdm text)");
@@ -55,8 +44,7 @@ namespace TelriRix.Tests
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using ETRIMP_Common;
+using EvmeBex;
+
+namespace ETRIMP.Tests
+{
+    /// <summary>
+    /// A temporary local SQLite database that DataOperate opens as a program does (008's DataConfig.xml: the file under
+    /// |DataDirectory|, encrypted with the key given here; the ScriptAssistant.exe marker beside the test marks a local
+    /// install). Linked into the test projects whose tests run the code on the local database.
+    /// </summary>
+    public sealed class LocalDatabase : IDisposable
+    {
+        private readonly string marker;
+        private readonly bool madeMarker;
+
+        public LocalDatabase(string key)
+        {
+            Dir = Path.Combine(Path.GetTempPath(), key + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", Dir + Path.DirectorySeparatorChar);
+            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
+            if (!File.Exists(marker))
+            {
+                File.WriteAllBytes(marker, new byte[0]);
+                madeMarker = true;
+            }
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new Entities.EncryptEntity { DBKey = key };
+            Db = new DataOperate();
+        }
+
+        /// <summary>the database's folder</summary>
+        public string Dir { get; private set; }
+
+        public DataOperate Db { get; private set; }
+
+        public void Dispose()
+        {
+            if (madeMarker) File.Delete(marker);
+            Directory.Delete(Dir, true);
+        }
+    }
+}
