@@ -1,4 +1,4 @@
-﻿// Members the self-run (外贸自营) check page's pieces use and no piece declares, written from their uses.
+// Members the self-run (外贸自营) check page's pieces use and no piece declares, written from their uses.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -655,22 +655,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>
         /// The data step's contracts without import or export detail (yshtbh/jyxh rows), their count and the
         /// rows merged into them: no table with yshtbh/jyxh columns stands anywhere in the repository (entities, 011,
-        /// CommonSqls; the step's sibling query GetJbsDataWithLdlp_no has other columns): they answer nothing, and the ball
-        /// has nothing to read: the chain does not run ball 8's step, the ball reports that (ReportQueryStandsNowhere).
+        /// CommonSqls; the step's sibling query GetJbsDataWithLdlp_no has other columns): they refuse, and the chain does not run ball 8's step, the ball reports that (ReportQueryStandsNowhere).
         /// </summary>
         internal static DataSet Db_DataSet(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            return new DataSet();
+            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
         }
 
         internal static int Db_Int(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            return 0;
+            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
         }
 
         internal static DataSet dr_Ds(this IntelligentReportDataCheckLogic logic, string where, string sbym, string sbpc)
         {
-            return new DataSet();
+            throw new NotSupportedException("yshtbh/jyxh: revealed by nothing");
         }
 
         /// <summary>The check item of a finding's detail code: nothing holds the names, so the code stands for itself.</summary>
@@ -694,20 +693,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// The document-consistency step's (.5, ball 6) data work: 删除之前的汇总数据和对比数据, FillFlags (标志) and
         /// GLJC (关联集合: 外币报关单未匹配到原币进口信息表, 运保费未匹配到合同运保费/进口付汇明细). No statement, table or
         /// sibling page in the repository names the summary/comparison tables, the flags or the import/payment
-        /// tables they compare (GenerateSummaryData between them reads its tables by hidden strings): they answer
-        /// nothing: the chain does not run ball 6's step, the ball reports that (ReportQueryStandsNowhere).
+        /// tables they compare (GenerateSummaryData between them reads its tables by hidden strings): they refuse; the chain does not run ball 6's step, the ball reports that (ReportQueryStandsNowhere).
         /// </summary>
         internal static void DelSummaryAndComparisonTable(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
+            throw new NotSupportedException("汇总/对比表: revealed by nothing");
         }
 
         internal static void FillFlags(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
+            throw new NotSupportedException("FillFlags: revealed by nothing");
         }
 
         internal static List<ForeignTradeAutotrophyViewModel.SLGLJC> GLJC(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
-            return new List<ForeignTradeAutotrophyViewModel.SLGLJC>();
+            throw new NotSupportedException("GLJC: revealed by nothing");
         }
 
         /// <summary>Rows of a table matching a condition.</summary>
