@@ -287,6 +287,16 @@ namespace TalviFen
             return dataOperate.GetDataCount("YCSB_YZQ_RECORD", "sb_ym = " + Quote(sb_ym) + " and flag is not null and flag <> ''");
         }
 
+        /// <summary>Marks the ledger rows (jltz_info.flag = '1') of the declarations the adjustment matched (016
+        /// AdjustmentViewModel UpdateJltzFlag); the numbers as parameters.</summary>
+        public int MarkLedgerAdjusted(System.Collections.Generic.IList<string> declarationNumbers)
+        {
+            if (declarationNumbers == null || declarationNumbers.Count == 0)
+                return 0;
+            string marks = string.Join(",", System.Linq.Enumerable.Repeat("?", declarationNumbers.Count));
+            return dataOperate.SqlExecuteNonQuery("update jltz_info set flag = '1' where bgd_no in (" + marks + ")", System.Linq.Enumerable.ToArray(declarationNumbers));
+        }
+
         /// <summary>The filed materials (jlba_info) the feedback rows are matched with.</summary>
         public System.Data.DataSet GetEmsInfoByBq()
         {

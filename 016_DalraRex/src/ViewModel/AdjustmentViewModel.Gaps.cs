@@ -274,10 +274,7 @@ namespace DalraRex.ViewModel
         /// <summary>Marks the ledger rows of the declarations (numbers separated by ';') that the adjustment matched.</summary>
         private void UpdateJltzFlag(string numbers)
         {
-            var quoted = new List<string>();
-            foreach (var n in numbers.Split(';')) if (n.Length > 0) quoted.Add("'" + n.Replace("'", "''") + "'");
-            if (quoted.Count == 0) return;
-            myBiz.Get_Sql_Query(new List<string> { "update jltz_info set flag = '1' where bgd_no in (" + string.Join(",", quoted) + ")" });
+            myBiz.MarkLedgerAdjusted(numbers.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         /// <summary>Writes the failure of the load to the exception log (the box was shown already).</summary>

@@ -113,6 +113,13 @@ namespace DalraRex.ViewModel
             QueryData();
         }
         /// <summary>
+        /// 翻页: the pager's page change reloads the page (as the verification pager's PageCurrentChanged runs its QueryData)
+        /// </summary>
+        public RelayCommand PageCurrentChanged
+        {
+            get { return new RelayCommand(this.QueryData); }
+        }
+        /// <summary>
         /// 根据进口备案号分组查询出来得到U账本的数据
         /// </summary>
         /// <param name="pageSize">每页条数</param>

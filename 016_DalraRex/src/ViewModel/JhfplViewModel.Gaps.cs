@@ -27,6 +27,14 @@ namespace DalraRex.ViewModel
         private string bd4YQlJo5R;
 
         /// <summary>
+        /// The pager's page change reloads the page (as the verification pager's PageCurrentChanged runs its QueryData).
+        /// </summary>
+        public ElraDor.Helper.RelayCommand PageCurrentChanged
+        {
+            get { return new ElraDor.Helper.RelayCommand(this.QueryData); }
+        }
+
+        /// <summary>
         /// The filter of a month column (ColumnCode holds the month, as the columns are built in JhfplViewModel.3).
         /// </summary>
         private static string WhereCase(ColumnTemp item)

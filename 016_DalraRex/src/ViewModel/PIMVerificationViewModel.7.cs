@@ -44,6 +44,8 @@ namespace DalraRex.ViewModel
                 // nMax receives the total record count, while tempCollection holds only the page
                 // selected by PageSize and PageCurrent.
                 tempCollection = GetCollectionPage(InputCollection(), PageSize, PageCurrent, out nMax);
+                // the page goes to the active tab's list and the pager's total (RestoreSelection), on the UI thread
+                Application.Current.Dispatcher.Invoke(new Action(() => RestoreSelection(nMax, tempCollection)));
 
                 // 获取类名信息
                 if (PIMVerificationModel.VerificationAllocation == AsEntity.GetType().Name)

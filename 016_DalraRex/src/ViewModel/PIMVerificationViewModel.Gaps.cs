@@ -16,11 +16,11 @@ namespace DalraRex.ViewModel
     public partial class PIMVerificationViewModel
     {
         private object bDaO0Y7xJj;
-        private ObservableCollection<DataGridColumn> LWqOQX2fc2;
-        private ObservableCollection<ParentClass> O41OX8X0n1;
-        private ObservableCollection<ColumnTemp> kqmOcjybdH;
+        private ObservableCollection<DataGridColumn> LWqOQX2fc2 = new ObservableCollection<DataGridColumn>();
+        private ObservableCollection<ParentClass> O41OX8X0n1 = new ObservableCollection<ParentClass>();
+        private ObservableCollection<ColumnTemp> kqmOcjybdH = new ObservableCollection<ColumnTemp>();
         private ColumnTemp AuGOsh3PSH;
-        private ObservableCollection<ColumnTemp> kLMOxnW7CZ;
+        private ObservableCollection<ColumnTemp> kLMOxnW7CZ = new ObservableCollection<ColumnTemp>();
         private ColumnTemp RRXOjhgiG8;
         private bool tQlOPM53m7;
         private bool WAfORvRnEp;
@@ -41,11 +41,11 @@ namespace DalraRex.ViewModel
         private Visibility ffbO9dZCna;
         private Visibility HMSOVXN5xA;
         private Visibility cVIOLTddmU;
-        private ObservableCollection<ColumnTemp> TGxOzr6h81;
-        private ObservableCollection<ParentClass> SdvdeFs2Dv;
+        private ObservableCollection<ColumnTemp> TGxOzr6h81 = new ObservableCollection<ColumnTemp>();
+        private ObservableCollection<ParentClass> SdvdeFs2Dv = new ObservableCollection<ParentClass>();
         private ColumnTemp BJKdhwW9ns;
-        private ObservableCollection<DataGridColumn> Oc6dtcSst0;
-        private ObservableCollection<ParentClass> aBUOadLvb8;
+        private ObservableCollection<DataGridColumn> Oc6dtcSst0 = new ObservableCollection<DataGridColumn>();
+        private ObservableCollection<ParentClass> aBUOadLvb8 = new ObservableCollection<ParentClass>();
         private ParentClass DfdOBnDNKr;
         private bool jNcOfLffVB;
         private object mYAOw2orWs;
@@ -78,13 +78,24 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// The query condition of the screen: the month of the chosen column (as JhfplViewModel.InputCollection).
+        /// The query condition of the screen: the month chosen in the tab's month list (核销查询: its own list; else
+        /// the 核销申报 list, as JhfplViewModel.InputCollection), then the typed search (商品序号 / 核查合同号) through the
+        /// first commit's SetHXSBSqlComplate.
         /// </summary>
         public string InputCollection()
         {
-            if (ColumnsDecalreItem == null || string.IsNullOrEmpty(ColumnsDecalreItem.ColumnCode))
-                return string.Empty;
-            return " where sb_ym = '" + ColumnsDecalreItem.ColumnCode.Replace("'", "''") + "'";
+            ColumnTemp month = SelectTag.Equals(VerificationOperation.HXCX.ToString()) ? SelectSb_ymCollectionItem : ColumnsDecalreItem;
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            if (month != null && !string.IsNullOrEmpty(month.ColumnCode))
+                sb.Append(" where sb_ym = '" + month.ColumnCode.Replace("'", "''") + "'");
+            if (!string.IsNullOrEmpty(QueryContent) && SearchSelectedItem != null)
+            {
+                SetHXSBSqlComplate(sb);
+                // SetHXSBSqlComplate appends "AND ..." conditions; without a month they open the where clause
+                if (month == null || string.IsNullOrEmpty(month.ColumnCode))
+                    return " where 1=1" + sb.ToString();
+            }
+            return sb.ToString();
         }
 
         /// <summary>
@@ -121,6 +132,10 @@ namespace DalraRex.ViewModel
         /// </summary>
         public void GetTableData()
         {
+            // the tab's lists reset (first commit's GetColumnsDecalre); 核销查询 offers the months of the 核销申报 list
+            fTbDeW74I2();
+            if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
+                SelectSb_ymCollection = new ObservableCollection<ColumnTemp>(ColumnsDecalre);
             QueryData();
         }
 

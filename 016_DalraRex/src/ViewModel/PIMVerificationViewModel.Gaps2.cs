@@ -119,10 +119,11 @@ namespace DalraRex.ViewModel
             confirmFlag.ShowDialog();
         }
 
-        /// <summary>A row's tick changed: the list of chosen rows follows the ticks.</summary>
+        /// <summary>核销查询: a month chosen in its list loads that month's page (LoadPageData, whose RestoreSelection fills
+        /// SelectCollection on this tab).</summary>
         private void s5gOT5MJ5j()
         {
-            SelectCollection = new System.Collections.ObjectModel.ObservableCollection<ParentClass>(FVhOpLlfZf.Values);
+            QueryData();
         }
 
         /// <summary>After the feedback processing: the rows reload.</summary>
