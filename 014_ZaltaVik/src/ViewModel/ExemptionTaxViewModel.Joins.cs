@@ -14,7 +14,7 @@ namespace ZaltaVik.ViewModel
             BZ5NduuSEL = () => { if (APTSLoxEVY()) System.Threading.Tasks.Task.Factory.StartNew(Cmd_GDQuery); };  // DQUploadCommand: 电子底单上传 (DQUploadSbData; the row it works on, then the blocking call off the UI thread)
             JqMN20DIbc = window => GetGDUrlPrint();       // PrintscreenCommand: 申报截图打印
             ExecuteCheckDoubtfulPoint = ShowDoubtfulPointInfo;
-            ExecuteToOfficialDeclaration = () => System.Threading.Tasks.Task.Factory.StartNew(DeclareExemptionTax);
+            ExecuteToOfficialDeclaration = () => { if (APTSLoxEVY()) System.Threading.Tasks.Task.Factory.StartNew(DeclareExemptionTax); };  // 转正式申报: the chosen row first, as .7's checks take it
         }
     }
 }

@@ -1,9 +1,9 @@
 // The submit and cancel tasks ExemptionTaxViewModel.7 starts (yCMStjXxbx, twTSat5QRo) and the small
 // members its helpers call (EY7S9CaR8V, LqNS4ymQLJ, YfkaoOeEiysvkV6wpIo): they stood nowhere. Each task
 // runs the steps .7's helpers hold (busy indicator, the platform's "msg" = "1" answer, the notices, the
-// requery). The platform call that 初审打回 (submit) and 注销暂存 (cancel) ask for is revealed nowhere in the
-// repository, so no platform takes the request: the answer is a refusal and the tasks report the failure
-// their helpers name.
+// requery). The platform that takes 初审打回 (submit) and 注销暂存 (cancel) is an outside service: its answer
+// comes from its stand-in (stubs/DeclarationPlatform), which refuses, so the tasks report the failure their
+// helpers name.
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -19,11 +19,7 @@ namespace ZaltaVik.ViewModel
             get { return new ElraDor.Helper.RelayCommand(SubmitDeclaration); }
         }
 
-        /// <summary>The platform's answer to a submit or cancel request: refused (no platform takes it here).</summary>
-        internal static Dictionary<string, string> PlatformAnswer()
-        {
-            return new Dictionary<string, string>();
-        }
+        private readonly DeclarationPlatform.DeclarationPlatformClient _declarationPlatform = new DeclarationPlatform.DeclarationPlatformClient();
 
         /// <summary>提交 (started by SubmitDeclaration)</summary>
         private void yCMStjXxbx()
@@ -31,7 +27,7 @@ namespace ZaltaVik.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(BeginWait1));
             try
             {
-                Dictionary<string, string> result = PlatformAnswer();
+                Dictionary<string, string> result = _declarationPlatform.Submit(kJ6ND3K0MW.YcsblshNo);
                 if (HasMsgKey(result) && IsMsgSuccess(result))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(ShowRejectSucceededMsg));
@@ -55,7 +51,7 @@ namespace ZaltaVik.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(BeginWait2));
             try
             {
-                Dictionary<string, string> result = PlatformAnswer();
+                Dictionary<string, string> result = _declarationPlatform.CancelStaging(kJ6ND3K0MW.YcsblshNo);
                 if (HasMsgKeyOnCancel(result) && IsMsgSuccessOnCancel(result))
                 {
                     Application.Current.Dispatcher.Invoke(new Action(ShowCancelStagingSucceeded));

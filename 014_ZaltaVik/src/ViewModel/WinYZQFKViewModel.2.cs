@@ -214,6 +214,7 @@ namespace ZaltaVik.ViewModel {
                 ZtVisibility = Visibility.Hidden;
                 IsRefresh = false;
                 IsOk = true;
+                FinishOpen = true;
             }
             catch (Exception ex) {
                 LogService.WriteException(ex, "区域反馈下载");

@@ -1,7 +1,7 @@
 // Members of the feedback window's view model (WinYZQFKViewModel.cs) and of the list command that opens
 // it (ExemptionTaxViewModel.6: Initial, YZQFK) that stand nowhere in the repository, written from their
-// callers. The window's three commands run through 042's YZQFeedbackLogic (request, status, download);
-// 确定 then reads the downloaded file in (.2 ReadInAuditingFeedbackFile -> .3 FK_NewRead).
+// callers. The window's 查询 runs the first commit's request/poll/download chain (.19, .2); 确定 on the
+// finish panel that chain opens closes the window.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,59 +32,29 @@ namespace ZaltaVik.ViewModel
             }
         }
 
-        /// <summary>查询 (申请反馈): asks the tax office for the feedback of SbYm and the chosen document type.</summary>
+        /// <summary>查询: the window's button starts the first commit's chain (.19 Confirm: the check of the month and
+        /// document type, the request record, .19 Query's request and poll timer, then .2 QueryCommandExecute and
+        /// FKDownloadCommandExecute, which downloads the feedback and reads it in).</summary>
         private void Query(Window window)
         {
-            string type = TheYzqFkTypeEnum.ToString();
-            string sbym = SbYm;
-            string dzType = DzTypeSelectedItem.Key;
-            IsDownLoading = true;
-            Task.Factory.StartNew(() => _yzqFeedbackLogic.SendFKUp(type, sbym, dzType)).ContinueWith(t =>
-            {
-                Application.Current.Dispatcher.Invoke(new Action(() =>
-                {
-                    IsDownLoading = false;
-                    if (t.Exception != null)
-                        ZtText = t.Exception.InnerException.Message;
-                    else if (!string.IsNullOrEmpty(t.Result))
-                        ZtText = t.Result;
-                    ZtVisibility = Visibility.Visible;
-                }));
-            });
+            Confirm(window);
         }
 
-        /// <summary>确定 (下载反馈): downloads the feedback file of this type (042 DownLoad_FK); FilePath holds it, and it is read in.</summary>
+        private bool _finishOpen;
+        /// <summary>The finish panel (flyout fofinish) is open: the chain's download ended (.2 FKDownloadCommandExecute).</summary>
+        public bool FinishOpen
+        {
+            get { return _finishOpen; }
+            set { _finishOpen = value; RaisePropertyChanged(() => this.FinishOpen); }
+        }
+
+        /// <summary>确定 on the finish panel: the feedback is read in, so the window closes (IsOk, 是否自动退出界面, is set
+        /// where the chain ends).</summary>
         private void DoDeclare(Window window)
         {
-            string type = TheYzqFkTypeEnum.ToString();
-            IsDownLoading = true;
-            IsHavingNow = true;
-            Task.Factory.StartNew(() =>
-            {
-                string fkxx, zt, fileName;
-                string path = _yzqFeedbackLogic.DownLoad_FK(type, out fkxx, out zt, out fileName);
-                return new[] { path, fkxx, zt };
-            }).ContinueWith(t =>
-            {
-                Application.Current.Dispatcher.Invoke(new Action(() =>
-                {
-                    IsDownLoading = false;
-                    IsHavingNow = false;
-                    if (t.Exception != null)
-                    {
-                        ZtText = t.Exception.InnerException.Message;
-                        return;
-                    }
-                    FilePath = t.Result[0] ?? string.Empty;
-                    FkxxText = t.Result[1];
-                    ZtText = t.Result[2];
-                    IsDownLoadFinish = !string.IsNullOrEmpty(FilePath);
-                    ZtVisibility = Visibility.Visible;
-                    // the downloaded file is read into the local tables (.2 ReadInAuditingFeedbackFile), off the UI thread
-                    if (IsDownLoadFinish)
-                        Task.Factory.StartNew(ReadInAuditingFeedbackFile);
-                }));
-            });
+            FinishOpen = false;
+            if (IsOk)
+                CloseWindow(window);
         }
 
         /// <summary>关闭: not while a download runs.</summary>
