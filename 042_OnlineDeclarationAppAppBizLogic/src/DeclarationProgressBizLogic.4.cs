@@ -16,6 +16,7 @@ using Newtonsoft.Json.Linq;
 using ETRIMP_BusinessLogic;
 using DetailEntities;
 using Newtonsoft.Json;
+using DeclarationPlatform;
 
 
 

@@ -7,14 +7,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Text;
 using DDIT.OnlineDeclare.Entities.ETAX;
 using Entities.YCSBEntities;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace OnlineDeclarationAppAppBizLogic
 {
@@ -128,8 +124,12 @@ namespace OnlineDeclarationAppAppBizLogic
             return "insert into SBYDSJ(sbym) select distinct da from shyd_fk where da not in (select sbym from SBYDSJ)";
         }
 
-        /// <summary>(values: the key)</summary>
-        private const string UpdSbtzztSql = "update sbtz set zt='1' where id=?";
+        /// <summary>申报台账状态 (UpdSbtzzt, called by nothing): no statement or SQL of the repository names the ledger table
+        /// it marks, so there is none to run; the first commit's catch logs this and answers false.</summary>
+        private static string UpdSbtzztSql
+        {
+            get { throw new NotSupportedException("UpdSbtzzt: the declaration ledger table stands nowhere in the repository"); }
+        }
 
         /// <summary>(values: the state, the key)</summary>
         private const string UpdYcshlshShztSql = "update ycsblshInfo set shzt=? where ycsblsh_ID=?";
@@ -246,47 +246,6 @@ namespace OnlineDeclarationAppAppBizLogic
             values.Add(ywId ?? "");
             values.Add(ywType ?? "");
             return "insert into YCSB_BKTGYDGL(YCSBLSH_ID,ZLZT) values(?,?)";
-        }
-    }
-
-    /// <summary>
-    /// Client of the declaration download service (预申报表、业务回执、结算回执). Its server cannot be
-    /// had: each call posts {operation, cpcode, guid} to the e-tax interface address of the settings
-    /// (this machine); with nothing listening it answers null, which the caller reports as "not found".
-    /// </summary>
-    internal static class YSBDownload
-    {
-        internal static object ysbdownload(string cpcode, string guid) { return Call("ysbdownload", cpcode, guid); }
-
-        internal static object ywhzdown(string cpcode, string guid) { return Call("ywhzdown", cpcode, guid); }
-
-        internal static object jshzdownload(string cpcode, string guid) { return Call("jshzdownload", cpcode, guid); }
-
-        private static JObject Call(string operation, string cpcode, string guid)
-        {
-            try
-            {
-                string url = new ETRIMP_InterfaceClassLibraryLogic.InterfaceClassLibrary().ETaxInterface_URL.TrimEnd('/') + "/" + operation;
-                byte[] data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new Dictionary<string, string> { { "cpcode", cpcode }, { "guid", guid } }));
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                request.Method = "POST";
-                request.ContentType = "application/json;charset=utf-8";
-                request.Timeout = 30000;
-                using (Stream stream = request.GetRequestStream())
-                {
-                    stream.Write(data, 0, data.Length);
-                }
-                using (WebResponse response = request.GetResponse())
-                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    return JObject.Parse(reader.ReadToEnd());
-                }
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, "YSBDownload." + operation);
-                return null;
-            }
         }
     }
 }
