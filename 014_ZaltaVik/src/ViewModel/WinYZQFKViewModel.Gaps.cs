@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 using System.Windows;
 using Entities.YCSBEntities;
 using OnlineDeclarationAppAppBizLogic;

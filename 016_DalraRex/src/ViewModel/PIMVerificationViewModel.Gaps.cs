@@ -132,10 +132,12 @@ namespace DalraRex.ViewModel
         /// </summary>
         public void GetTableData()
         {
-            // the tab's lists reset (first commit's GetColumnsDecalre); 核销查询 offers the months of the 核销申报 list
-            fTbDeW74I2();
+            // 核销查询: the tab's lists reset (first commit's GetColumnsDecalre), then it offers the months of the 核销申报 list
             if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
+            {
+                fTbDeW74I2();
                 SelectSb_ymCollection = new ObservableCollection<ColumnTemp>(ColumnsDecalre);
+            }
             QueryData();
         }
 
