@@ -146,9 +146,8 @@ namespace LannoRel.ViewModel
                     mCYAW6LqqS = false;
                 }
 
-                // SafeFileName is the bare name without its folder, e.g. "data.xlsx" for
-                // "C:\in\data.xlsx"; the full path is not kept here.
-                BrowseDataImportPathText = openFileDialog.SafeFileName;
+                // The full path: the import (.5) copies the file from it and reads it.
+                BrowseDataImportPathText = openFileDialog.FileName;
 
                 //preview err mssage
                 this.ErrowDetailVisibility = System.Windows.Visibility.Collapsed;

@@ -93,7 +93,7 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>imports the chosen file (the worker runs fp_read_cl)</summary>
+        /// <summary>imports the chosen file: .5 copies it into the import folder and starts the worker, which runs fp_read_cl</summary>
         private void DataImportExecute(Window window)
         {
             if (_barInitWorker.IsBusy || string.IsNullOrWhiteSpace(BrowseDataImportPathText))
@@ -103,7 +103,7 @@ namespace LannoRel.ViewModel
             _isVerifyMode = false;
             ImportIsHaving = true;
             _errorBuilder.Clear();
-            _barInitWorker.RunWorkerAsync();
+            _backgroundWorker_DoWork();
         }
 
         private void DetailCommandExecute()
@@ -134,14 +134,40 @@ namespace LannoRel.ViewModel
             IsOpenFlyFpzz = _fpzzCollection.Count > 0;
         }
 
-        /// <summary>writes the read rows into the list's table (tabName, else the entity's name)</summary>
+        /// <summary>writes the rows DataImport mapped (lMSA6Im74N, columns named after T's properties) into the list's table
+        /// (tabName, else the entity's name) in one batch, skipping the pass columns</summary>
         private void ImportData<T>()
         {
             if (string.IsNullOrEmpty(tabName))
             {
                 tabName = typeof(T).Name;
             }
-            fp_read_cl();
+            var rows = new Dictionary<string, Dictionary<string, object>>();
+            foreach (DataRow row in lMSA6Im74N.Rows)
+            {
+                var data = new Dictionary<string, object>();
+                foreach (DataColumn column in lMSA6Im74N.Columns)
+                {
+                    if (!_importPassColumns.Contains(column.ColumnName))
+                    {
+                        data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
+                    }
+                }
+                rows.Add(rows.Count.ToString(), data);
+            }
+            try
+            {
+                eyYAXwQbNM = rows.Count == 0 ? 0 : C7UAm10jE3.InsertData(rows, tabName);
+                nEiAZDj061 = rows.Count - eyYAXwQbNM;
+                if (nEiAZDj061 > 0)
+                {
+                    Lr5AJmfPQO.Append("导入失败：" + tabName + "未写入数据");
+                }
+            }
+            catch (Exception ex)
+            {
+                Lr5AJmfPQO.Append("导入失败：" + ex.Message);
+            }
         }
 
         private static void DeleteEmptyRows(DataTable table)
@@ -200,60 +226,20 @@ namespace LannoRel.ViewModel
             VisibilityPrompt = Visibility.Visible;
         }
 
-        /// <summary>Reads the chosen workbook's first sheet; an empty or unreadable file is reported.</summary>
+        /// <summary>the check of the chosen file: .2 LoadImportData reads it and maps its headers (DataImport), writing nothing</summary>
         private void VerifyImportData()
         {
-            try
-            {
-                using (DataSet sheets = ExcelHelpers.ExcelImport())
-                {
-                    if (sheets == null || sheets.Tables.Count == 0 || sheets.Tables[0].Rows.Count == 0)
-                    {
-                        _errorBuilder.Append("导入的发票excel中没有表数据");
-                        return;
-                    }
-                    _importDataTable = sheets.Tables[0].Copy();
-                }
-            }
-            catch (Exception ex)
-            {
-                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "ImportViewModel.VerifyImportData");
-                _errorBuilder.Append("导入失败：该文件已经损坏或者数据类型不匹配。");
-            }
+            LoadImportData();
         }
 
-        /// <summary>Writes the verified rows into the list's table (tabName), skipping the pass columns.</summary>
+        /// <summary>the import of the chosen file: .2 LoadImportData reads and checks it, then .4 Import writes its rows</summary>
         private void fp_read_cl()
         {
-            if (_importDataTable == null)
+            lMSA6Im74N = null;
+            LoadImportData();
+            if (Lr5AJmfPQO.Length == 0 && lMSA6Im74N != null)
             {
-                VerifyImportData();
-            }
-            if (_importDataTable == null)
-            {
-                return;
-            }
-            _importRowCount = 0;
-            _otherRowCount = 0;
-            foreach (DataRow row in _importDataTable.Rows)
-            {
-                var data = new Dictionary<string, object>();
-                foreach (DataColumn column in _importDataTable.Columns)
-                {
-                    if (!_importPassColumns.Contains(column.ColumnName))
-                    {
-                        data[column.ColumnName] = row[column];
-                    }
-                }
-                try
-                {
-                    if (_dataLogic.InsertData(data, tabName) > 0) _importRowCount++; else _otherRowCount++;
-                }
-                catch (Exception ex)
-                {
-                    _otherRowCount++;
-                    _errorBuilder.AppendLine(ex.Message);
-                }
+                Import();
             }
         }
 
@@ -339,7 +325,9 @@ namespace LannoRel.ViewModel
         internal const string InvoiceControlDC = "InvoiceControlDC";
     }
 
-    /// <summary>the signed-in user as the import reads it</summary>
+    /// <summary>the signed-in user as the import reads it: nothing in this edition signs a user in, and the import (.2
+    /// LoadImportData) reads the user's code only as the name of its column settings (013 XmlFile\EntityField.xml,
+    /// Entities.InvoiceEntities/数据导入: each column's 标题 is the template's header), so the code is that section's name</summary>
     internal sealed class LoginViewModel
     {
         private static readonly LoginViewModel instance = new LoginViewModel();
@@ -349,7 +337,7 @@ namespace LannoRel.ViewModel
             return instance;
         }
 
-        internal LoginUser CurrUser { get { return new LoginUser { usercode = ETRIMP_Common.SysInformation.UserName ?? string.Empty }; } }
+        internal LoginUser CurrUser { get { return new LoginUser { usercode = "数据导入" }; } }
     }
 
     internal sealed class LoginUser

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ElraDor.Interactivity;
+using ETRIMP.Tests;
+using LannoRel.ViewModel;
+using OfficeOpenXml;
+using Xunit;
+
+namespace LannoRel.Tests
+{
+    /// <summary>
+    /// The hub's data import (WPF_Import's ImportViewModel) as its import button's worker runs it: the chosen template is read
+    /// and its Chinese headers mapped to the list's columns (.2 LoadImportData, .3 DataImport, by the settings 013's
+    /// EntityField.xml holds), then its rows are written (.4 Import) into the local database.
+    /// </summary>
+    [Collection("local database")]
+    public class DataImportTests : IDisposable
+    {
+        private readonly LocalDatabase local = new LocalDatabase("lannorel-import");
+
+        public DataImportTests()
+        {
+            foreach (string statement in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Invoice.sql")).Split(';'))
+            {
+                string sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--")));
+                if (sql.Trim().Length > 0) local.Db.ExecuteSql(sql);
+            }
+            // 013 reads BaseDirectory + "XmlFile\\EntityField.xml"; the test host's BaseDirectory has no trailing separator (a
+            // program's has), so the shipped settings are put where the reader looks
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            if (!dir.EndsWith("/") && !dir.EndsWith("\\"))
+            {
+                Directory.CreateDirectory(dir + "XmlFile");
+                File.Copy(Path.Combine(dir, "XmlFile", "EntityField.xml"), Path.Combine(dir + "XmlFile", "EntityField.xml"), true);
+            }
+            ExCommandParameter.SwitcherDictionary.Remove("InvoicePage");
+            new InvoiceViewModel();
+        }
+
+        public void Dispose()
+        {
+            local.Dispose();
+        }
+
+        private string Template(params string[][] rows)
+        {
+            string path = Path.Combine(local.Dir, "消费税票.xlsx");
+            using (var package = new ExcelPackage())
+            {
+                ExcelWorksheet sheet = package.Workbook.Worksheets.Add("Sheet1");
+                for (int r = 0; r < rows.Length; r++)
+                    for (int c = 0; c < rows[r].Length; c++)
+                        sheet.Cells[r + 1, c + 1].Value = rows[r][c];
+                package.SaveAs(new FileInfo(path));
+            }
+            return path;
+        }
+
+        /// <summary>The consumption-tax list's import as the hub's BatchImportData sets it up, run by its import button.</summary>
+        private static ImportViewModel RunImport(string file)
+        {
+            var import = new ImportViewModel();
+            import._importPassColumns.AddRange(new[] { "Selected", "AddTime", "UpdateTime" });
+            import._theCurrentEntityType = TheCurrentEntityType.消费税票;
+            import.InitImportColumns();
+            import._condition.Add("CountOfSellingUnitName", "CountOfSellingUnitName");
+            import._importPassColumns.Add("DeclarationStatus");
+            import.tabName = InvoiceViewModel.instance.ConsumptionTaxInvoiceViewModels.tabName;
+            import.BrowseDataImportPathText = file;
+            // the import button's worker runs fp_read_cl (the worker itself shows its prompts through Dispatcher.Invoke(Action),
+            // which Mono's dispatcher lacks, so its step runs here on the test's thread)
+            typeof(ImportViewModel).GetMethod("fp_read_cl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(import, null);
+            return import;
+        }
+
+        private static readonly string[] Headers = { "发票号码", "开票日期", "征免税商品编号", "金额", "税额", "销方税务报备号", "购方税务备案号", "数量", "单位", "单价", "备注" };
+
+        [Fact]
+        public void ATemplateWithItsChineseHeadersImportsItsRowsIntoTheList()
+        {
+            string file = Template(Headers,
+                new[] { "XF001", "2024-03-05", "2203000000", "1000.50", "130.07", "91330000A", "91330000B", "10", "箱", "100.05", "首批" },
+                new[] { "XF002", "20240306", "2204000000", "200", "26", "91330000A", "91330000C", "2", "瓶", "100", "" });
+
+            ImportViewModel import = RunImport(file);
+
+            Assert.True(import.IsOpenFlyImportDataResult, import.ImportDataErrowString);
+            DataTable rows = local.Db.ExecuteDataset("select SellerInvoiceId, IssueDate, Amount, Unit, note from consumptiontaxinvoice order by SellerInvoiceId").Tables[0];
+            Assert.Equal(new[] { "XF001", "XF002" }, rows.Rows.Cast<DataRow>().Select(r => r["SellerInvoiceId"].ToString()));
+            Assert.Equal(1000.50m, Convert.ToDecimal(rows.Rows[0]["Amount"]));
+            Assert.StartsWith("2024-03-06", rows.Rows[1]["IssueDate"].ToString());
+            Assert.Equal("瓶", rows.Rows[1]["Unit"].ToString());
+            Assert.Equal("首批", rows.Rows[0]["note"].ToString());
+        }
+
+        /// <summary>A template missing a required header, or holding a value its column refuses, writes nothing and says why.</summary>
+        [Fact]
+        public void ATemplateMissingAHeaderOrWithABadValueImportsNothing()
+        {
+            string[] withoutUnit = Headers.Where(h => h != "单位").ToArray();
+            ImportViewModel missing = RunImport(Template(withoutUnit,
+                new[] { "XF001", "2024-03-05", "2203000000", "1000.50", "130.07", "91330000A", "91330000B", "10", "100.05", "首批" }));
+            Assert.True(missing.IsOpenFlyImportDataErrow);
+            Assert.Contains("单位", missing.ImportDataErrowString);
+
+            ImportViewModel badDate = RunImport(Template(Headers,
+                new[] { "XF003", "2024", "2203000000", "1", "0.13", "91330000A", "91330000B", "1", "箱", "1", "" }));
+            Assert.True(badDate.IsOpenFlyImportDataErrow);
+            Assert.Contains("开票日期", badDate.ImportDataErrowString);
+
+            Assert.Equal(0, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from consumptiontaxinvoice")));
+        }
+    }
+}
