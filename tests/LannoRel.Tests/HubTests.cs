@@ -35,7 +35,8 @@ namespace LannoRel.Tests
         }
 
         /// <summary>The local database refuses the tool list's query (and holds no tool row): the hub takes that as
-        /// no tax device, so the guidance tab invoices automatically and its export list exports automatically.</summary>
+        /// no tax device, so the guidance tab invoices automatically and its export list exports automatically; it starts on
+        /// the tab its edition names.</summary>
         [Fact]
         public void HubIsBuiltOnTheLocalDatabaseWithoutATaxDevice()
         {
@@ -48,6 +49,9 @@ namespace LannoRel.Tests
             Assert.Equal("AutoExport", DkfpExportViewModel.instance.ExportMode);
             Assert.True(hub.GuidanceOfInvoiceViewModels.IsAutoInvoiceEnabled);
             Assert.True(ExCommandParameter.SwitcherDictionary.ContainsKey("InvoicePage"));
+            // the start tab is a tab the hub's tab switch knows (its TabItem Tag): the standard edition's export invoices,
+            // the others' VAT invoices
+            Assert.Equal(GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Standard ? "出口发票" : "增值税发票", hub.SelectTag.ToString());
         }
 
         /// <summary>Each notice source row becomes one row to invoice (with its declaration, price and quantity), and

@@ -275,22 +275,10 @@ namespace LannoRel.ViewModel
             }
         }
 
-        /// <summary>Opens the custom-remark window for the ticked rows.</summary>
+        /// <summary>The remark command (.4 CustomRemarkCommand): .6 DetailExecute opens the custom-remark window for the ticked rows.</summary>
         private void DoCustomRemarkCommand()
         {
-            if (SelectedDC == null || SelectedDC.Count == 0)
-            {
-                ETRIMP_MessageBoxWPF.Show(null, "请选择需要备注的发票！");
-                return;
-            }
-            var window = new WPF_ZdkpCustomRemark();
-            window.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(w => w.IsActive);
-            ((WPF_ZdkpCustomRemarkViewModel)window.DataContext).ShowLoad(SelectedDC);
-            if (window.ShowDialog() == true)
-            {
-                QueryData(false);
-                ClearCheckBox();
-            }
+            DetailExecute();
         }
 
         private void DoUserDefinedNoteCommand()

@@ -265,17 +265,6 @@ namespace LannoRel.ViewModel
         public ImportTaxMemoViewModel() : base("jksfd_info", "jksfd_info", b => b.InvoiceId)
         {
         }
-
-        /// <summary>
-        /// the ticked tax bills, as the export takes them
-        /// </summary>
-        public new Dictionary<string, Selected> SelectedDC { get; set; } = new Dictionary<string, Selected>();
-
-        public override void ClearSelectedDC()
-        {
-            base.ClearSelectedDC();
-            SelectedDC.Clear();
-        }
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ namespace Entities.InvoiceEntities
     /// <summary>
     /// 税费单信息主表
     /// </summary>
-    public class jksfd_info : ParentClass
+    public class jksfd_info : ParentClass, Selected
     {
         #region private 字段
 
