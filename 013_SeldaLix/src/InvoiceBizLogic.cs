@@ -1779,13 +1779,13 @@ namespace SeldaLix
         /// <summary>the printed invoices (sourceFPCode, sourceFPNo) of a quoted seller+date list</summary>
         public DataTable QueryPrintInvoices(string quotedKeys)
         {
-            return FirstTableOf(DatesetUnivalent("Efi_M013", "IntPrint = 1 and (seller || fp_date) in (" + quotedKeys + ")"));
+            return FirstTableOf(new InvoiceDataLogic().QueryInList("select * from Efi_M013 where IntPrint = 1 and (seller || fp_date) in ({0})", quotedKeys));
         }
 
         /// <summary>the detail rows (sourceFPCode, sourceFPNo, fp_code, fp_no) of a quoted seller+date list</summary>
         public DataTable QueryInvoiceDetails(string quotedKeys)
         {
-            return FirstTableOf(DatesetUnivalent("Efi_M013", "(seller || fp_date) in (" + quotedKeys.TrimEnd(',') + ")"));
+            return FirstTableOf(new InvoiceDataLogic().QueryInList("select * from Efi_M013 where (seller || fp_date) in ({0})", quotedKeys));
         }
 
         /// <summary>the kept invoices the condition selects (id, fp_no)</summary>

@@ -11,8 +11,8 @@ namespace SeldaLix
     /// <summary>
     /// Written for the build: the reads and writes the invoice download of 012 (InvoiceDownloadViewModel) calls and
     /// that stand nowhere. The plainest forms their names and callers imply, over the VAT invoice list table
-    /// (vatinvoice: fp_dm, fp_no) and the download record table t_fpcz_record; values go in as parameters,
-    /// except where the caller hands a ready quoted list.
+    /// (vatinvoice: fp_dm, fp_no) and the download record table t_fpcz_record; values go in as parameters (a quoted
+    /// list a caller hands is taken apart into its values).
     /// </summary>
     public partial class InvoiceDataLogic
     {
@@ -31,13 +31,27 @@ namespace SeldaLix
         /// <summary>the stored invoices whose code+number is in the caller's quoted list</summary>
         public object getReadInInvoice(string quotedCodeNumbers)
         {
-            return FirstTable(dataOperate.GetDataSet("select *, fp_dm as fpdm, fp_no as fphm from vatinvoice where (fp_dm || fp_no) in (" + quotedCodeNumbers + ")"));
+            return FirstTable(QueryInList("select *, fp_dm as fpdm, fp_no as fphm from vatinvoice where (fp_dm || fp_no) in ({0})", quotedCodeNumbers));
         }
 
         /// <summary>the same from the invoices kept aside (vatinvoice_backups); the caller's list may end with a comma</summary>
         public object getReadInInvoiceBackups(string quotedCodeNumbers)
         {
-            return FirstTable(dataOperate.GetDataSet("select *, fp_dm as fpdm, fp_no as fphm from vatinvoice_backups where (fp_dm || fp_no) in (" + quotedCodeNumbers.TrimEnd(',') + ")"));
+            return FirstTable(QueryInList("select *, fp_dm as fpdm, fp_no as fphm from vatinvoice_backups where (fp_dm || fp_no) in ({0})", quotedCodeNumbers));
+        }
+
+        /// <summary>the values of a caller's quoted list ('a','b', ... with its quotes doubled inside; a trailing comma is none)</summary>
+        internal static string[] QuotedListValues(string quotedList)
+        {
+            return System.Text.RegularExpressions.Regex.Matches(quotedList ?? string.Empty, "'((?:[^']|'')*)'").Cast<System.Text.RegularExpressions.Match>()
+                .Select(m => m.Groups[1].Value.Replace("''", "'")).ToArray();
+        }
+
+        /// <summary>runs a query whose {0} is an "in" list: the quoted list's values go in as its parameters</summary>
+        internal DataSet QueryInList(string sqlFormat, string quotedList)
+        {
+            string[] values = QuotedListValues(quotedList);
+            return dataOperate.SqlQuery(string.Format(sqlFormat, string.Join(", ", values.Select(v => "?"))), values);
         }
 
         /// <summary>the first table a query gives</summary>

@@ -98,13 +98,13 @@ namespace SeldaLix
         /// <summary>the special-invoice numbers (zyfp_no) of the stored invoices in a quoted code+number list</summary>
         public DataTable GetZyfpData(string quotedCodeNumbers)
         {
-            return (DataTable)QueryDataTable("select zyfp_no from vatinvoice where (fp_dm || fp_no) in (" + quotedCodeNumbers.TrimEnd(',') + ")");
+            return FirstTable(QueryInList("select zyfp_no from vatinvoice where (fp_dm || fp_no) in ({0})", quotedCodeNumbers));
         }
 
         /// <summary>the same from the invoices kept aside</summary>
         public DataTable GetFpcodeData(string quotedCodeNumbers)
         {
-            return (DataTable)QueryDataTable("select zyfp_no from vatinvoice_backups where (fp_dm || fp_no) in (" + quotedCodeNumbers.TrimEnd(',') + ")");
+            return FirstTable(QueryInList("select zyfp_no from vatinvoice_backups where (fp_dm || fp_no) in ({0})", quotedCodeNumbers));
         }
 
         public DataTable GetDataTableBySql(string sql)
@@ -121,7 +121,7 @@ namespace SeldaLix
         /// <summary>the stored row of an invoice as JSON ("" when it is not stored)</summary>
         public string QuerysuceseReportView(VatInvoice invoice)
         {
-            DataTable t = (DataTable)QueryDataTable("select * from vatinvoice where fp_dm = " + Quote(invoice.fp_dm) + " and fp_no = " + Quote(invoice.fp_no));
+            DataTable t = FirstTable(dataOperate.SqlQuery("select * from vatinvoice where fp_dm = ? and fp_no = ?", new[] { invoice.fp_dm ?? string.Empty, invoice.fp_no ?? string.Empty }));
             return t == null || t.Rows.Count == 0 ? string.Empty : Newtonsoft.Json.JsonConvert.SerializeObject(t);
         }
 

@@ -62,8 +62,8 @@ namespace SeldaLix
         /// <summary>the records of a table whose key column holds one of the comma-separated values</summary>
         public DataTable GetSingleRecord(string table, string keyColumn, string values)
         {
-            string list = string.Join(", ", (values ?? string.Empty).Split(',').Select(v => Q(v.Trim())));
-            DataTable rows = dataOperate.Query("select * from " + table + " where " + keyColumn + " in (" + list + ")").Tables[0];
+            string[] keys = (values ?? string.Empty).Split(',').Select(v => v.Trim()).ToArray();
+            DataTable rows = dataOperate.SqlQuery("select * from " + table + " where " + keyColumn + " in (" + string.Join(", ", keys.Select(v => "?")) + ")", keys).Tables[0];
             rows.TableName = table;
             rows.ExtendedProperties["key"] = keyColumn;
             return rows;
@@ -77,8 +77,8 @@ namespace SeldaLix
             {
                 return 0;
             }
-            string list = string.Join(", ", rows.Rows.Cast<DataRow>().Select(r => Q(r[keyColumn])));
-            return dataOperate.ExecuteNonQuery("delete from " + rows.TableName + " where " + keyColumn + " in (" + list + ")");
+            string[] keys = rows.Rows.Cast<DataRow>().Select(r => Convert.ToString(r[keyColumn], CultureInfo.InvariantCulture)).ToArray();
+            return dataOperate.SqlExecuteNonQuery("delete from " + rows.TableName + " where " + keyColumn + " in (" + string.Join(", ", keys.Select(v => "?")) + ")", keys);
         }
     }
 }

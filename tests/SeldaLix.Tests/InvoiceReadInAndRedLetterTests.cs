@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using Entities;
 using Entities.InvoiceEntities;
 using Entities.WM.RiskControlEntities;
@@ -65,6 +66,25 @@ namespace SeldaLix.Tests
             Assert.Equal(0, logic.QueryTable("vatinvoice", "fp_no = '00012345'").Rows.Count);
             Assert.Equal(1, logic.QueryTable("vatinvoice", "fp_no = '00067890'").Rows.Count);
             Assert.False(logic.DeleteDate("where fp_no = '00012345'", "vatinvoice"));
+        }
+
+        /// <summary>The download's check of invoices already stored: the caller's quoted code+number list (its quotes doubled,
+        /// a trailing comma) goes in as the values it holds.</summary>
+        [Fact]
+        public void StoredInvoicesOfAQuotedListAreFoundByTheirValues()
+        {
+            db.ExecuteSql("create table vatinvoice (fpcode_ID varchar(40), fp_no varchar(20), fp_dm varchar(20), je decimal(18,2), se decimal(18,2), gfswsbh varchar(40))");
+            var logic = new InvoiceDataLogic();
+            logic.InsertData(new Dictionary<string, Dictionary<string, object>>
+            {
+                { "1", Invoice("F1", "0001'2", 100m, 13m) },
+                { "2", Invoice("F2", "00067890", 200m, 26m) }
+            }, "vatinvoice");
+
+            var found = (DataTable)logic.getReadInInvoice("'33000001''2','3300x'");
+            Assert.Equal("F1", Assert.Single(found.Rows.Cast<DataRow>())["fpcode_ID"]);
+            Assert.Equal(2, ((DataTable)logic.getReadInInvoice("'33000001''2','330000067890',")).Rows.Count);
+            Assert.Empty(((DataTable)logic.getReadInInvoice("'33000001'' or ''1''=''1'")).Rows);
         }
 
         [Fact]
