@@ -129,8 +129,9 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>
-        /// the accepted rows go into the hub's list table (pass columns skipped); the VAT invoice numbers
-        /// are kept for the duplicate check (InfoDetect) and the counts for the result text
+        /// the rows DataImport accepted (columns named after the entity's properties) go into the hub's list table in one
+        /// batch through 013's first-commit insert (pass columns skipped), as the list import writes them; the VAT invoice
+        /// numbers are kept for the duplicate check (InfoDetect) and the counts for the result text
         /// </summary>
         private void fJdkwCP4Zf()
         {
@@ -141,6 +142,7 @@ namespace LannoRel.ViewModel
             {
                 return;
             }
+            var rows = new Dictionary<string, Dictionary<string, object>>();
             foreach (System.Data.DataRow row in pePae7AR4N.Rows)
             {
                 var data = new Dictionary<string, object>();
@@ -148,22 +150,16 @@ namespace LannoRel.ViewModel
                 {
                     if (!_importPassColumns.Contains(column.ColumnName))
                     {
-                        data[column.ColumnName] = row[column];
+                        data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
                     }
                 }
-                if (RHcap9mqVp.InsertData(data, tabName) > 0)
-                {
-                    _importRowsThrough++;
-                    if (_theCurrentEntityType == TheCurrentEntityType.增值税发票 && pePae7AR4N.Columns.Contains("fp_no")
-                        && !string.IsNullOrEmpty(row["fp_no"].ToString()))
-                    {
-                        fh3aDymGVW.Add(row["fp_no"].ToString());
-                    }
-                }
-                else
-                {
-                    _importRowsError++;
-                }
+                rows.Add(rows.Count.ToString(), data);
+            }
+            _importRowsThrough = rows.Count == 0 ? 0 : RHcap9mqVp.InsertData(rows, tabName);
+            _importRowsError = rows.Count - _importRowsThrough;
+            if (_importRowsThrough > 0 && _theCurrentEntityType == TheCurrentEntityType.增值税发票 && pePae7AR4N.Columns.Contains("fp_no"))
+            {
+                fh3aDymGVW.AddRange(pePae7AR4N.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
             }
         }
 
