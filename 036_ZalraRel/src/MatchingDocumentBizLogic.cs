@@ -885,37 +885,6 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
             return sql;
         }
 
-        // 撤销匹配 (undo, RevocationViewModel.UpdateFpcodeAndCkbgd): the rows the matching marked
-        // are set back to unmatched. The caller hands each statement to one ExcuteSQLSearch list.
-        // The invoice rows UpdateFpcodeImport names, flag back to unmatched ('0', as UpdateFpPpflag)
-        public string UpdateFpcodeImport3(string zyfpdm, string zyfpno)
-        {
-            return "update Import_info_Y" + System.DateTime.Now.Year.ToString() +
-                      " set fp_flag='0' where zyfp_no ='" + SqlValue(zyfpdm) + "' AND fp_dm ='" + SqlValue(zyfpno) + "'";
-        }
-
-        // The invoice-detail rows whose dzfp_no is in the comma-wrapped list (",no1,no2,")
-        public string UpdateFpcodeImportQuickDz3(string dzfpNos)
-        {
-            return "update Import_info_Y" + System.DateTime.Now.Year.ToString() +
-                      " set fp_flag='0' where '" + SqlValue(dzfpNos) + "' LIKE '%,' + dzfp_no + ',%'";
-        }
-
-        // The declaration row, its match mark cleared (hxd_no, as UpdateCkbgdPpflag)
-        public string UpdateFpcodeExport3(string bgdNo)
-        {
-            return "update Export_info_Y" + System.DateTime.Now.Year.ToString() +
-                      " set hxd_no='' where bgd_no ='" + SqlValue(bgdNo) + "'";
-        }
-
-        // The ledger rows of the quoted, comma-separated id list the caller builds ('id1','id2'),
-        // back to unmatched (pp_flag other than 'A', Ledger.PpStr)
-        public string UpdateLedgerExport3(string ledgerIds)
-        {
-            return "update Ledger_Y" + System.DateTime.Now.Year.ToString() +
-                      " set pp_flag='' where ledger_ID in (" + ledgerIds + ")";
-        }
-
         public DataTable GetTempBgdNo()
         {
             string sql = "select * from Export_info_Y" + System.DateTime.Now.Year.ToString() + "   where sjly ='1' and (select COUNT(*) from Export_info_Y" + System.DateTime.Now.Year.ToString() + " where sjly ='1') > 1 ";

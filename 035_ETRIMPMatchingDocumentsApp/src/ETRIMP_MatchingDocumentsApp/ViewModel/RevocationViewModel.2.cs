@@ -28,12 +28,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     foreach (ImportDetails item in importList)
                     {
                         //为修改发票代码号码生成JH文档
-                        results.Add(matchingBizLogic.UpdateFpcodeImport3(item.ZyfpNo.Substring(0, 10), item.ZyfpNo.Substring(10, 8)));
+                        results.Add(matchingBizLogic.UpdateFpcodeImport(item.ZyfpNo.Substring(0, 10), item.ZyfpNo.Substring(10, 8)));
                         if (!string.IsNullOrEmpty(item.DzfpNo))
                         {
                             // The number is wrapped in commas, as in ",X,", so it is passed as a
                             // delimited list entry.
-                            results.Add(matchingBizLogic.UpdateFpcodeImportQuickDz3("," + item.DzfpNo + ","));
+                            results.Add(matchingBizLogic.UpdateFpcodeImportQuickDz("," + item.DzfpNo + ","));
                         }
                     }
                 }
@@ -55,7 +55,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     foreach (ExportDetails item in exportList)
                     {
                         // 为修改报关单原始数据：
-                        results.Add(matchingBizLogic.UpdateFpcodeExport3(item.BgdNo));
+                        results.Add(matchingBizLogic.UpdateFpcodeExport(item.BgdNo));
                     }
                 }
 
@@ -78,7 +78,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         {
                             // Drops the final character, so each entry MatchLedgers appends must
                             // end with exactly one separator.
-                            results.Add(matchingBizLogic.UpdateLedgerExport3(exportStr.Remove(exportStr.Length - 1, 1).ToString()));
+                            results.Add(matchingBizLogic.UpdateLedgerExport(exportStr.Remove(exportStr.Length - 1, 1).ToString()));
                         }
                     }
                 }
