@@ -714,10 +714,11 @@ namespace ETRIMP_BusinessLogic
         #region
 
         /// <summary>
-        /// Returns an empty dictionary for any type other than AllOperate, so the lookup then
-        /// throws KeyNotFoundException. An unknown class name throws the same exception.
+        /// The table of an entity: for AllOperate the risk-control tables; for the other types the certificate
+        /// entities of 029 (the table each one's edit dialog saves to, as the dialog names it). An unknown class name
+        /// throws KeyNotFoundException. The batch modify of 029 names no type: its certificate tables.
         /// </summary>
-        public static string GetTableNameFromEntity(string ClassName, CommonEnum.XtHelperType type)
+        public static string GetTableNameFromEntity(string ClassName, CommonEnum.XtHelperType type = CommonEnum.XtHelperType.Table)
         {
             Dictionary<string, string> tableNames = new Dictionary<string, string>();
 
@@ -758,6 +759,24 @@ namespace ETRIMP_BusinessLogic
                     STypenare.Add("risk_szhgsrj", "szhgsrj");
                     tableNames = STypenare;
                 }
+            }
+            else
+            {
+                tableNames.Add("ProcessingOfMaterialsExemptionCertificateEntity", "t_sc_lljgmszmsq");
+                tableNames.Add("ProcessingOfMaterialsExemptionCertificateToWriteOffEntity", "etr_lljgms_sphx_sc");
+                tableNames.Add("ReturnShipmentBackTaxesCertificateEntity", "WM_ReturnShipmentBackTaxesCertificate");
+                tableNames.Add("EntrustExportCertificateEntity", "SCWtckInfo");
+                tableNames.Add("DelegateExportCertificateEntity", "WM_ETDELEGATE_EXPORT_CERTIFICATE");
+                tableNames.Add("ExportGoodsToDomesticSalesCertificateEntity", "ExportGoodsToDomesticSalesCertificate");
+                tableNames.Add("DeclarationOfTaxExemptionForExportCigarettesEntity", "scjyhx_info_wm");
+                tableNames.Add("DutyFreePurchaseCigarettesEntity", "WM_DutyFreePurchaseCigarettes");
+                tableNames.Add("ckts_sb_wmqyjljgmymszmsqb", "ckts_sb_wmqyjljgmymszmsqb");
+                tableNames.Add("ckts_sb_lljgmymshxzmsqb", "ckts_sb_lljgmymshxzmsqb");
+                tableNames.Add("tgbs_info", "tgbs");
+                tableNames.Add("wtck_info", "sc_wtck_info");
+                tableNames.Add("kjdl_info", "kjdl_info");
+                tableNames.Add("jyhx_info", "jyhx_info");
+                tableNames.Add("zyjy_info", "zyjy_info");
             }
 
             return tableNames[ClassName];

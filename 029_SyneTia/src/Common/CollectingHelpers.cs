@@ -27,26 +27,13 @@ namespace SyneTia
         public const string NoSelect = "请选择数据！";
     }
 
-    /// <summary>实体与表名: the table each certificate entity is stored in, as its edit dialog names it (TableName);
-    /// an entity no dialog names, or the entity name asked for (XtHelperType.Entity), is the name itself</summary>
+    /// <summary>实体与表名: the table of a certificate entity, from the one map, 003's SimplifyMergeTax.GetTableNameFromEntity;
+    /// the entity name asked for (XtHelperType.Entity) is the name itself</summary>
     public static class XtHelper
     {
-        private static readonly System.Collections.Generic.Dictionary<string, string> Tables = new System.Collections.Generic.Dictionary<string, string>
-        {
-            { "wtck_info", "sc_wtck_info" }, { "EntrustExportCertificateEntity", "SCWtckInfo" }, { "tgbs_info", "tgbs" },
-            { "ExportGoodsToDomesticSalesCertificateEntity", "ExportGoodsToDomesticSalesCertificate" },
-            { "ProcessingOfMaterialsExemptionCertificateEntity", "t_sc_lljgmszmsq" },
-            { "ProcessingOfMaterialsExemptionCertificateToWriteOffEntity", "etr_lljgms_sphx_sc" },
-            { "ReturnShipmentBackTaxesCertificateEntity", "WM_ReturnShipmentBackTaxesCertificate" },
-            { "DeclarationOfTaxExemptionForExportCigarettesEntity", "scjyhx_info_wm" },
-            { "DutyFreePurchaseCigarettesEntity", "WM_DutyFreePurchaseCigarettes" },
-            { "DelegateExportCertificateEntity", "WM_ETDELEGATE_EXPORT_CERTIFICATE" }
-        };
-
         public static string GetXtName(string entityName, CommonEnum.XtHelperType type)
         {
-            string table;
-            return type != CommonEnum.XtHelperType.Entity && entityName != null && Tables.TryGetValue(entityName, out table) ? table : entityName;
+            return type == CommonEnum.XtHelperType.Entity ? entityName : ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(entityName, type);
         }
     }
 

@@ -188,7 +188,7 @@ namespace SyneTia.ViewModel
                 {
                     string errMsg = null;
                     string EntityName = this.SelectedCollection.First().GetType().Name;
-                    string str_TableName = XtHelper.GetXtName(EntityName, CommonEnum.XtHelperType.Table);
+                    string str_TableName = ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
                     if (str_TableName == "")
                     {
                         List<object> selectedItems = this.SelectedCollection.ToList().ConvertAll<object>(item => item);
@@ -456,7 +456,7 @@ namespace SyneTia.ViewModel
             {
                 string EntityName = SelectedCollection.First().GetType().Name;
 
-                string TableName = XtHelper.GetXtName(EntityName, CommonEnum.XtHelperType.Table);
+                string TableName = ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(EntityName);
 
                 List<string> strlist = GetModifyData(TableName, column, changetotext, EntityName);
 
