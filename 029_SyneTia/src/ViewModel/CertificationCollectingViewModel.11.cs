@@ -46,7 +46,7 @@ namespace SyneTia.ViewModel
                     // Its text must match the list item exactly, spaces included.
                     if ("全   部" != tBlock.Text)
                     {
-                        Wi9GXPDL1m.Content = "状态：" + tBlock.Text;
+                        Wi9GXPDL1m.ShowText = "状态：" + tBlock.Text;
 
                         // The same chip object is reused and only its text changes, so one state
                         // filter is kept at a time and never added twice.
