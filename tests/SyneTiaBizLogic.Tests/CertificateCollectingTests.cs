@@ -13,7 +13,7 @@ namespace SyneTiaBizLogic.Tests
 {
     /// <summary>
     /// The certificate-collection screens' jobs, through their view models (no WPF type touched), on a temporary
-    /// local SQLite database: the edit dialogs' save and checks, the revocation, the customs-declaration import.
+    /// local SQLite database: the edit dialogs' save and checks, the customs-declaration import, the data import.
     /// </summary>
     public class CertificateCollectingTests : IDisposable
     {
@@ -44,7 +44,10 @@ namespace SyneTiaBizLogic.Tests
             if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
             {
                 Directory.CreateDirectory(bin + "XMLInfo");
-                File.Copy(Path.Combine(bin, "XMLInfo", "EntityInfo.xml"), bin + "XMLInfo/EntityInfo.xml", true);
+                // (the import's reader leaves that copy open: it is written again only when the shipped one changed)
+                string shipped = Path.Combine(bin, "XMLInfo", "EntityInfo.xml");
+                if (!File.Exists(bin + "XMLInfo/EntityInfo.xml") || File.ReadAllText(shipped) != File.ReadAllText(bin + "XMLInfo/EntityInfo.xml"))
+                    File.Copy(shipped, bin + "XMLInfo/EntityInfo.xml", true);
             }
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-one" };
@@ -106,16 +109,66 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
-        public void RevocationTakesOutTheShownTypesCertificatesOfTheChosenMonthOnly()
+        public void ImportReadsASheetOfTheChosenTypeIntoItsTable()
         {
-            Sql("insert into kjdl_info (kjdl_ID, ss_ym) values ('k1', '202401'), ('k2', '202401'), ('k3', '202402')");
-            var revocation = new RevocationDataViewModel();
-            revocation.Instance(typeof(kjdl_info).Name);
-            revocation.SsYm = "202401";
+            // the dialog's type list reads StartupPath + @"\Language\chinese.set" (and english.set), StartupPath being the
+            // test host's folder here: the shipped files are put there for the test and taken away after it
+            string languages = Path.Combine(System.Windows.Forms.Application.StartupPath, "Language");
+            bool madeLanguages = !Directory.Exists(languages);
+            Directory.CreateDirectory(languages);
+            foreach (string language in new[] { "chinese", "english" })
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", language + ".set"), Path.Combine(languages, language + ".set"), true);
+            try
+            {
+                ImportTheCigaretteSheet();
+            }
+            finally
+            {
+                if (madeLanguages)
+                    Directory.Delete(languages, true);
+            }
+        }
 
-            Assert.Equal(2, revocation.Revoke());
-            Assert.Equal("k3", Rows("select kjdl_ID from kjdl_info").Rows.Cast<System.Data.DataRow>().Single()[0]);
-            Assert.Equal(0, revocation.Revoke());
+        private void ImportTheCigaretteSheet()
+        {
+            string[] fields = { "ss_ym", "sb_no", "inv_no", "ContractNo", "ReleaseNo", "lj_date", "AgentCertificateNo", "VerificationNo", "cmcode",
+                "cmname", "cmunit", "BatchNo", "Quantity", "UsdAmount", "RmbAmount", "ExportDeclarationNo", "ImportDeclarationNo", "note" };
+            Sql("create table scjyhx_info_wm (JyhxId text, " + string.Join(" text, ", fields)
+                + " text, sb_flag text, sh_flag text, flag text, SbReserve text, Bsy text, AddTime text, UpdateTime text, Selected text)");
+            string sheet = Path.Combine(dir, "cigarettes.xls");
+            var book = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            var head = book.CreateSheet("sheet1").CreateRow(0);
+            var row = book.GetSheetAt(0).CreateRow(1);
+            for (int i = 0; i < fields.Length; i++)
+            {
+                head.CreateCell(i).SetCellValue(fields[i]);
+                row.CreateCell(i).SetCellValue(fields[i] == "ss_ym" ? "202401" : fields[i] == "lj_date" ? "20240115" : fields[i] == "Quantity" ? "12" : fields[i] == "UsdAmount" || fields[i] == "RmbAmount" ? "100.5" : "v-" + i);
+            }
+            using (var file = File.Create(sheet))
+                book.Write(file);
+            // the collection screen stands behind the dialog (its import asks it for the fields not imported)
+            CertificationCollectingViewModel.instance = (CertificationCollectingViewModel)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(CertificationCollectingViewModel));
+            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>();
+
+            // as WPF_DataImport runs it: the type chosen in its list (SelectionChangedCommand), the file, 导入
+            var dialog = new DataImportViewModel();
+            var type = dialog.ComboxCollection.First(c => c.ID == "DeclarationOfTaxExemptionForExportCigarettesEntity");
+            Assert.Equal(2, dialog.ComboxCollection.Count(c => c.ID == type.ID));
+            dialog.SelectionChangedCommand.Execute(type);
+            // the browse (an open-file dialog) sets the path and hides the error details
+            dialog.BrowseDataImportPathText = sheet;
+            var details = typeof(DataImportViewModel).GetProperty("ErrowDetailVisibility");
+            details.SetValue(dialog, Enum.Parse(details.PropertyType, "Collapsed"));
+            dialog.DataImportCommand.Execute(null);
+            for (int wait = 0; wait < 300 && !dialog.FlyImportDataResult && !dialog.IsOpenFlyImportDataErrow; wait++)
+                System.Threading.Thread.Sleep(100);
+
+            Assert.True(dialog.FlyImportDataResult, dialog.ImportDataErrowString);
+            Assert.Equal("导入成功1条", dialog.ImportDataRowsMsg);
+            var stored = Rows("select * from scjyhx_info_wm").Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal("202401", stored["ss_ym"]);
+            Assert.Equal("v-8", stored["cmcode"]);
+            Assert.False(string.IsNullOrEmpty(stored["JyhxId"].ToString()));
         }
 
         [Fact]

@@ -270,10 +270,10 @@ namespace SyneTiaBizLogic
             return new DataOperationFunctions().ExecuteSqlListBool(sqlList.Where(s => !string.IsNullOrEmpty(s)).ToList());
         }
 
-        /// <summary>实体对应的表名: the certificate entities are named after their tables</summary>
+        /// <summary>实体对应的表名 (003 SimplifyMergeTax.GetTableNameFromEntity)</summary>
         public string GetTableNameByEntityName(string entityName)
         {
-            return entityName;
+            return SimplifyMergeTax.GetTableNameFromEntity(entityName);
         }
 
         /// <summary>批量删除: the rows whose column holds one of the values</summary>
@@ -285,10 +285,13 @@ namespace SyneTiaBizLogic
             return deleted;
         }
 
-        /// <summary>批量插入: one row per entry (column -> value)</summary>
-        public int InsertData(Dictionary<string, Dictionary<string, object>> rows, string tableName)
+        /// <summary>批量插入: the import's rows of the entity (one per entry, column -> value) into the entity's table; a
+        /// column without a value is left out of its row (stored as NULL: DataOperate.Insert writes no text for it)</summary>
+        public int InsertData(Dictionary<string, Dictionary<string, object>> rows, string entityName)
         {
-            return dataOperate.Insert(rows, tableName);
+            Dictionary<string, Dictionary<string, object>> values = rows.ToDictionary(r => r.Key,
+                r => r.Value.Where(c => c.Value != null && c.Value != DBNull.Value).ToDictionary(c => c.Key, c => c.Value));
+            return dataOperate.Insert(values, GetTableNameByEntityName(entityName));
         }
 
         /// <summary>表中的行数</summary>

@@ -32,28 +32,28 @@ namespace SyneTia.ViewModel
             {
                 switch (AsEntity.GetType().Name)
                 {
-                    case "CustToOnshoreCertEntity":
+                    case "ProcessingOfMaterialsExemptionCertificateEntity":
                         Getct<ProcessingOfMaterialsExemptionCertificateEntity>();
                         break;
-                    case "CommodityToOnshoreCertEntity":
+                    case "ProcessingOfMaterialsExemptionCertificateToWriteOffEntity":
                         Getct<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>();
                         break;
-                    case "TaxPaymentInvoiceEntity":
+                    case "ReturnShipmentBackTaxesCertificateEntity":
                         Getct<ReturnShipmentBackTaxesCertificateEntity>();
                         break;
-                    case "ImportGoodsRegisterEntity":
+                    case "EntrustExportCertificateEntity":
                         Getct<EntrustExportCertificateEntity>();
                         break;
-                    case "ProductionInfoEntity":
+                    case "DelegateExportCertificateEntity":
                         Getct<DelegateExportCertificateEntity>();
                         break;
-                    case "ZsfsbEntity":
+                    case "ExportGoodsToDomesticSalesCertificateEntity":
                         Getct<ExportGoodsToDomesticSalesCertificateEntity>();
                         break;
-                    case "JyhxInfoEntity":
+                    case "DeclarationOfTaxExemptionForExportCigarettesEntity":
                         Getct<DeclarationOfTaxExemptionForExportCigarettesEntity>();
                         break;
-                    case "ExportGoodsToDomesticTaxPaymentCertEntity":
+                    case "DutyFreePurchaseCigarettesEntity":
                         Getct<DutyFreePurchaseCigarettesEntity>();
                         break;
                 }
@@ -62,25 +62,25 @@ namespace SyneTia.ViewModel
             {
                 switch (AsEntity.GetType().Name)
                 {
-                    case "ZyjyInfoEntity":
+                    case "ckts_sb_wmqyjljgmymszmsqb":
                         Getct<ckts_sb_wmqyjljgmymszmsqb>();
                         break;
-                    case "KjdlInfoEntity":
+                    case "ckts_sb_lljgmymshxzmsqb":
                         Getct<ckts_sb_lljgmymshxzmsqb>();
                         break;
-                    case "CollectionInvoiceRegisterEntity":
+                    case "tgbs_info":
                         Getct<tgbs_info>();
                         break;
-                    case "TgbsInfoEntity":
+                    case "wtck_info":
                         Getct<wtck_info>();
                         break;
-                    case "TutianInfoEntity":
+                    case "kjdl_info":
                         Getct<kjdl_info>();
                         break;
-                    case "WtckInfoEntity":
+                    case "jyhx_info":
                         Getct<jyhx_info>();
                         break;
-                    case "ProcessingOfMaterialsExemptionCertificateEntity":
+                    case "zyjy_info":
                         Getct<zyjy_info>();
                         break;
                 }
@@ -111,7 +111,7 @@ namespace SyneTia.ViewModel
                     List<Tuple<string, QueryCondition, object>> whereList = new List<Tuple<string, QueryCondition, object>>();
                     //区间重新查询已存在DB的数据
                     DataTable data1 = null;
-                    if (AsEntity.GetType().Name.Equals("WtckInfoEntity") == false && AsEntity.GetType().Name.Equals("JyhxInfoEntity") == false)
+                    if (AsEntity.GetType().Name.Equals("jyhx_info") == false && AsEntity.GetType().Name.Equals("DeclarationOfTaxExemptionForExportCigarettesEntity") == false)
                     {
                         // Compute returns DBNull on an empty table, which becomes an empty string
                         // and then bounds the range query.
@@ -121,7 +121,7 @@ namespace SyneTia.ViewModel
                         whereList.Add(new Tuple<string, QueryCondition, object>("KSSJ", QueryCondition.LessThanOrEqual, maxh));
                         //查询已存数据
                         data1 = RDfqAFDwWw.QueryDataDtWitnTuple(krBqrfyHbQ.GetTableNameByEntityName(EntityName), whereList.ToArray());
-                        if (AsEntity.GetType().Name.Equals("CollectionInvoiceRegisterEntity") || AsEntity.GetType().Name.Equals("TaxPaymentInvoiceEntity"))
+                        if (AsEntity.GetType().Name.Equals("tgbs_info") || AsEntity.GetType().Name.Equals("ReturnShipmentBackTaxesCertificateEntity"))
                         {
                             // Matches on FPDM, FPHM and KPZT all being equal. One clash rejects
                             // the whole import before any row is written, whatever IsConver is set
@@ -172,7 +172,7 @@ namespace SyneTia.ViewModel
                                 // their value is copied into the dictionary.
                                 row[dc] = "";
                             }
-                            if (AsEntity.GetType().Name == "CollectionInvoiceRegisterEntity" && "SCMC" == dc.ColumnName.ToUpper())
+                            if (AsEntity.GetType().Name == "tgbs_info" && "SCMC" == dc.ColumnName.ToUpper())
                             {
                                 continue;
                             }
@@ -193,7 +193,7 @@ namespace SyneTia.ViewModel
                         }
                         // These two types skip the existing-row check entirely, so every row is
                         // counted as imported and inserted.
-                        if (AsEntity.GetType().Name.Equals("WtckInfoEntity") || AsEntity.GetType().Name.Equals("JyhxInfoEntity"))
+                        if (AsEntity.GetType().Name.Equals("jyhx_info") || AsEntity.GetType().Name.Equals("DeclarationOfTaxExemptionForExportCigarettesEntity"))
                         {
                             Gk8qSlWgt2 = Gk8qSlWgt2 + 1;
                             actdic.Add(row[ColumnName].ToString(), dics);

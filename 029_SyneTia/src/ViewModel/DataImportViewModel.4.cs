@@ -69,7 +69,8 @@ namespace SyneTia.ViewModel
                     if (!isExcelCloumnExit)
                         checkResultMsgSB.AppendLine("\r\n导入文件不存在字段 " + columDicItem.Key + " 请检查文档格式是否有误");
                 }
-                if (checkResultMsgSB.ToString().Trim() != "\r\n")
+                // a missing column left a message beyond the seeded line break (Trim takes that break away)
+                if (checkResultMsgSB.ToString().Trim() != string.Empty)
                     return null;
 
                 checkResultMsgSB.Clear();
@@ -1105,7 +1106,8 @@ namespace SyneTia.ViewModel
 
                 // The sort is set on DefaultView. The rows of Tables[0] themselves keep their
                 // sheet order.
-                var sortExpression = GetSortExpression(GetTabNameDic[typeof(T).Name]);
+                // the map holds the UI_TableName captions, no certificate entity: those rows keep the sheet's order
+                var sortExpression = GetSortExpression(GetTabNameDic.ContainsKey(typeof(T).Name) ? GetTabNameDic[typeof(T).Name] : null);
                 oleDsExcle.Tables[0].DefaultView.Sort = sortExpression;
 
                 #endregion  //按照差异字段种类

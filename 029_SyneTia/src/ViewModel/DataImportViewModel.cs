@@ -208,6 +208,8 @@ namespace SyneTia.ViewModel
                                     var model = new ComboxModel
                                     {
                                         ItemName = values[0],
+                                        // SelectionChanged switches on ID: the entity named after UI_TableName_
+                                        ID = values[0].Substring(values[0].IndexOf("UI_TableName") + "UI_TableName_".Length),
                                         Name = values[1]
                                     };
                                     comboxModels.Add(model);
