@@ -172,6 +172,21 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
+        public void BatchModifyWritesTheChosenColumnOfTheTickedRecordsToTheTableOfTheirType()
+        {
+            // 委托出口货物证明 (DelegateExportCertificateEntity) is saved by its dialog to WM_ETDELEGATE_EXPORT_CERTIFICATE
+            Sql("create table WM_ETDELEGATE_EXPORT_CERTIFICATE (ID text, ss_ym text, sb_no text)");
+            Sql("insert into WM_ETDELEGATE_EXPORT_CERTIFICATE values ('d1', '202401', 'old'), ('d2', '202401', 'old')");
+            var ticked = new CertificationEntities.WM.DelegateExportCertificateEntity { RecordKey = "d1" };
+
+            Assert.True(new BatchEditViewModel().ModifyData(new[] { ticked }, "sb_no", "new-no"));
+
+            var rows = Rows("select ID, sb_no from WM_ETDELEGATE_EXPORT_CERTIFICATE order by ID").Rows;
+            Assert.Equal("new-no", rows[0]["sb_no"]);
+            Assert.Equal("old", rows[1]["sb_no"]);
+        }
+
+        [Fact]
         public void CustomsDeclarationImportListsOnlyProductRowsWithoutDeclarationNumber()
         {
             Sql("create table SbCkbgd_Product (EX_ID text, ckbgd_ID text, bgd_no text, jygs_no text, hgcmname text)");
