@@ -186,8 +186,8 @@ namespace SyneTia.ViewModel
                     {
                         ObservableCollection<ComboxModel> comboxModels = new ObservableCollection<ComboxModel>();
                         // Both language files are read in sequence, so every UI_TableName key
-                        // appears once per language; with 25 table names in each file the list
-                        // would hold 50 entries.
+                        // appears once per language; with the 15 certificate types in each file the
+                        // list holds 30 entries.
                         List<string> languagelist = new List<string> { "chinese", "english" };
                         for (int i = 0; i < languagelist.Count; i++)
                         {
