@@ -12,7 +12,7 @@ namespace DalraRex
         {
             InitializeComponent();
             // The openers tell the read-in which feedback it reads through ReadInFeedBackViewModel.instance (set by
-            // its constructor); 006 sets its own view model over this one.
+            // its constructor).
             DataContext = new ViewModel.ReadInFeedBackViewModel();
         }
 

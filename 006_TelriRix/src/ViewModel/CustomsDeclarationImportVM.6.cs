@@ -14,7 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Threading.Tasks;
 using System.Windows.Markup;
-using DalraRex;
 
 namespace TelriRix.ViewModel
 {

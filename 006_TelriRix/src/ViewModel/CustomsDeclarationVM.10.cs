@@ -12,7 +12,6 @@ using ElraDor.WPFWindow;
 using MiroMex;
 using TelriRix.Model;
 using Entities.CustomsDeclaration;
-using DalraRex;
 
 namespace TelriRix.ViewModel
 {

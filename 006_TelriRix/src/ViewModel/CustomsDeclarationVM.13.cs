@@ -25,7 +25,6 @@ using EvmeBex;
 using DetailEntities;
 using WelveLio;
 using System.Xml.Serialization;
-using DalraRex;
 
 namespace TelriRix.ViewModel
 {

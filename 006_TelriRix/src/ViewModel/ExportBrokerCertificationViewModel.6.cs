@@ -23,7 +23,6 @@ using System.Data.SqlClient;
 using Entities;
 using System.Windows.Controls;
 using ElraDor.WPFControl;
-using DalraRex;
 
 #endregion
 

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using DalraRex;
 namespace TelriRix.ViewModel
 { 
 	public partial class WelviZoCkmxInfoVM : ScreenViewModel

@@ -12,7 +12,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using ETRIMP_Common;
-using DalraRex;
 
 namespace TelriRix.ViewModel
 {
