@@ -53,7 +53,8 @@ namespace TelriRix.ViewModel
         private string HONRT9eVCe;
         private ObservableCollection<DataGridColumn> c0JRM4APDE;
         private ObservableCollection<DataGridColumn> aciRCtxY9J;
-        private Dictionary<string, string> KBOR21fSgF;
+        // The cargo column map (CargoColumns, cargoColumns) under the name the constructor and LoadAllStatus fill it by.
+        private Dictionary<string, string> KBOR21fSgF { get { return cargoColumns; } set { cargoColumns = value; } }
         private ListBoxItemClickWPF MLoRFghke8;
         private ObservableCollection<ListBoxItemClickWPF> ueiRAYI8Mo;
         private Func<ListBoxItemClickWPF, string> itemNameSelector;
