@@ -229,7 +229,7 @@ namespace TelriRix.ViewModel
                 // case the dialog has no owner.
                 win.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(o => o.IsActive);
                 ((DownloadTemplateVM)win.DataContext).SelectTag = SelectTag;
-                RunDownloadTemplate(win.DataContext);
+                ((DownloadTemplateVM)win.DataContext).ExecuteDownloadTemplateLoaded();
                 win.ShowDialog();
             }
             catch (Exception ex)

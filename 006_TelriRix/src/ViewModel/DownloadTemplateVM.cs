@@ -233,7 +233,7 @@ namespace TelriRix.ViewModel
         /// <param name="e"></param>
         private void worker_DoWorkExcel(object sender, DoWorkEventArgs e)
         {
-            // This loads only when DownloadTemplate has not already filled the dictionary. A
+            // This loads only when ExecuteDownloadTemplateLoaded has not already filled the dictionary. A
             // dictionary filled there, possibly with a column removed, is used as it is.
             if (_dgbColumsDict == null)
             {
@@ -407,12 +407,22 @@ namespace TelriRix.ViewModel
         /// </summary>
         public void DownloadTemplate()
         {
+            ExecuteDownloadTemplateLoaded();
+            DoDataExport();
+        }
+
+        /// <summary>
+        /// 打开模板下载窗口时: the columns and the sheet name for the opener's tag; the export itself runs
+        /// on 下载 (QrduBtnClick).
+        /// </summary>
+        public void ExecuteDownloadTemplateLoaded()
+        {
             // The dictionary is reloaded on every call, so removing a column for one choice never
             // carries into the next.
             _dgbColumsDict = new BatchModifying().LoadDataBgdColumns();
-            // SelectTag must be set before this runs. It is compared by its string form against
-            // this exact text, and any other value downloads the template.
-            if (SelectTag.ToString().Equals("下载SAP原始TAX询价表数据"))
+            // It is compared by its string form against this exact text, and any other value,
+            // or none (the Y-declaration and checklist openers set no tag), downloads the template.
+            if (Convert.ToString(SelectTag).Equals("下载SAP原始TAX询价表数据"))
             {
                 if (_dgbColumsDict.ContainsKey("受益所有人是否一致"))
                 {
@@ -422,14 +432,10 @@ namespace TelriRix.ViewModel
 
                 // The sheet name differs by choice, "sheet1" here and "模板" for the template.
                 SheetName = "sheet1";
-                DoDataExport();
-
             }
             else
             {
                 SheetName = "模板";
-                DoDataExport();
-
             }
         }
         /// <summary>
@@ -470,6 +476,8 @@ namespace TelriRix.ViewModel
                 return;
             }
             _exportDriectoryText = path;
+            // The window the completion closes (worker_RunWorkerCompleted reads ThisWindow).
+            ThisWindow = controlBox;
             backExportData();
         }
 
