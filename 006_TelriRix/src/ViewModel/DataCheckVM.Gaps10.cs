@@ -191,20 +191,20 @@ namespace TelriRix.ViewModel
             }
         }
 
+        // the statuses sort by the flag 011's UpdateBgdXXJC marks them with (MxDataBackstageLogic.GetXXJCFlag)
         private static bool IsKnownStatus(Entities.BgdExistCheckEntity e)
         {
-            return e.RTN_STATUS == "220" || e.RTN_STATUS == "101" || e.RTN_STATUS == "102";
+            return DradaZo.YearEndSettlement.MxDataBackstageLogic.GetXXJCFlag(e.RTN_STATUS) != null;
         }
 
         private static void SortStatus(DataCheckRow row, Entities.BgdExistCheckEntity e, StringBuilder stored)
         {
-            switch (e.RTN_STATUS)
+            switch (DradaZo.YearEndSettlement.MxDataBackstageLogic.GetXXJCFlag(e.RTN_STATUS))
             {
-                case "220":
+                case "1":
                     row.Key += e.BGD_NO + ",";
                     break;
-                case "101":
-                case "102":
+                case "3":
                     row.Value += e.BGD_NO + ",";
                     stored.Append(e.BGD_NO + ",");
                     break;

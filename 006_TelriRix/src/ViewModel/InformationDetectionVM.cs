@@ -22,8 +22,9 @@ namespace TelriRix.ViewModel
     /// the customs declaration information check of WPF_InformationDetection. LoadData lists the selected
     /// declarations not yet confirmed (xxjc != "1"); the check asks the declaration-exists service
     /// (CustomsDeclarationDownloadDiSanFang.BgdExistQuery) in batches of BgdInfoDetectMaxCount and writes
-    /// XXJC_FLAG through GetUpdateXXJCSql with the status mapping of 011's MxDataBackstageLogic.UpdateBgdXXJC
-    /// (220 -> 1, 101/102 -> 3). It follows 012's invoice version of the same screen.
+    /// XXJC_FLAG through GetUpdateXXJCSql with the flag 011's MxDataBackstageLogic.GetXXJCFlag gives the status (the
+    /// mapping of its UpdateBgdXXJC; a status it does not mark counts as not passed). It follows 012's invoice
+    /// version of the same screen.
     /// </summary>
     public class InformationDetectionVM : ObservableObject
     {
@@ -120,7 +121,7 @@ namespace TelriRix.ViewModel
                     List<string> sqlList = new List<string>();
                     foreach (BgdExistCheckEntity p in results)
                     {
-                        string flag = DetectFlag(p.RTN_STATUS);
+                        string flag = DradaZo.YearEndSettlement.MxDataBackstageLogic.GetXXJCFlag(p.RTN_STATUS);
                         if (flag == null)
                         {
                             countB++;
@@ -151,24 +152,6 @@ namespace TelriRix.ViewModel
             {
                 IsRuning = false;
                 Application.Current.Dispatcher.Invoke(new Action(() => ProgressBarVisibility = Visibility.Collapsed));
-            }
-        }
-
-        /// <summary>
-        /// XXJC_FLAG for a service status: declared (220) -> 1, stored awaiting completion (101/102) -> 3,
-        /// any other status -> null (not passed, left as it is).
-        /// </summary>
-        private static string DetectFlag(string status)
-        {
-            switch (status)
-            {
-                case "220":
-                    return "1";
-                case "101":
-                case "102":
-                    return "3";
-                default:
-                    return null;
             }
         }
 

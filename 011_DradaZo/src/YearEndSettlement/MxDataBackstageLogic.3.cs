@@ -114,9 +114,9 @@ namespace DradaZo.YearEndSettlement
                 // goes to the reset list.
                 data2.ForEach(x =>
                 {
-                    switch (x.RTN_STATUS)
+                    switch (GetXXJCFlag(x.RTN_STATUS))
                     {
-                        case "220"://已申报
+                        case "1"://已申报
                             // A separator is added before each number only when the string already
                             // holds one, so a value left over from the loop's trailing-comma style
                             // still joins correctly.
@@ -126,14 +126,7 @@ namespace DradaZo.YearEndSettlement
                             }
                             bgdnoForYS += QuoteBgdNo(x.BGD_NO);
                             break;
-                        case "101"://暂存待补录
-                            if (!string.IsNullOrEmpty(bgdnoForHDX))
-                            {
-                                bgdnoForHDX += ",";
-                            }
-                            bgdnoForHDX += QuoteBgdNo(x.BGD_NO);
-                            break;
-                        case "102"://暂存经补录
+                        case "3"://暂存待补录, 暂存经补录
                             if (!string.IsNullOrEmpty(bgdnoForHDX))
                             {
                                 bgdnoForHDX += ",";
@@ -182,6 +175,25 @@ namespace DradaZo.YearEndSettlement
                 // The exception is logged under the method name, then passed on to the caller.
                 CommonFunctions.WriteExceptionLog(ex, "UpdateBgdXXJC");
                 throw ex;
+            }
+        }
+
+        /// <summary>
+        /// The XSDZT flag of a declaration-exists status, as the last pass of UpdateBgdXXJC sets it (006's
+        /// information check and data check mark their declarations by it): 220 已申报 -> "1",
+        /// 101 暂存待补录 / 102 暂存经补录 -> "3", any other status -> null (not marked).
+        /// </summary>
+        public static string GetXXJCFlag(string rtnStatus)
+        {
+            switch (rtnStatus)
+            {
+                case "220":
+                    return "1";
+                case "101":
+                case "102":
+                    return "3";
+                default:
+                    return null;
             }
         }
 
