@@ -55,13 +55,14 @@ namespace MiroMex
         /// <summary>the highest filing number stored in the table for the month (yearColumn holds the month)</summary>
         public System.Data.DataSet GetMaxSbNoFromExData(string yearColumn, string yearMonth, string tableName)
         {
-            return GetTableInfo("select max(SB_NO) SB_NO from " + tableName + " where " + yearColumn + " = " + Quote(yearMonth));
+            return dataOperate.SqlQuery("select max(SB_NO) SB_NO from " + tableName + " where " + yearColumn + " = ?", new[] { yearMonth });
         }
 
         /// <summary>the rows already filed for the month under the operator and port, other than the given declaration</summary>
         public System.Data.DataSet QueryDuplicateDeclarations(string operatorCode, string portCode, string yearMonth, string id)
         {
-            return GetTableInfo("select * from t_ckbgd_info where cus_no = " + Quote(operatorCode) + " and kacode = " + Quote(portCode) + " and sb_ym = " + Quote(yearMonth) + " and ckbgd_ID <> " + Quote(id) + " and sb_no is not null and sb_no <> ''");
+            return dataOperate.SqlQuery("select * from t_ckbgd_info where cus_no = ? and kacode = ? and sb_ym = ? and ckbgd_ID <> ? and sb_no is not null and sb_no <> ''",
+                new[] { operatorCode, portCode, yearMonth, id });
         }
             /// <summary>
         /// online commodity-code check: posts the request (JSON) with the customs number, password and
@@ -97,10 +98,13 @@ namespace MiroMex
                 return ex.Message;
             }
         }
-            /// <summary>the declaration line gets the declaration date of its filing month</summary>
-        public string UpdateSbDate(string ckbgdId, string sbDate)
+        /// <summary>the declaration lines get the declaration date of their filing month</summary>
+        public void UpdateSbDate(IEnumerable<string> ckbgdIds, string sbDate)
         {
-            return "update t_ckbgd_info set sb_date = " + Quote(sbDate) + " where ckbgd_ID = " + Quote(ckbgdId);
+            foreach (string ckbgdId in ckbgdIds)
+            {
+                dataOperate.SqlExecuteNonQuery("update t_ckbgd_info set sb_date = ? where ckbgd_ID = ?", new[] { sbDate, ckbgdId });
+            }
         }
     }
 }

@@ -280,9 +280,7 @@ namespace TelriRix.ViewModel
             if (string.IsNullOrEmpty(yearMonth) || yearMonth.Length < 6)
                 return;
             DateTime lastDay = Convert.ToDateTime(yearMonth.Substring(0, 4) + "-" + yearMonth.Substring(4, 2) + "-01").AddMonths(1).AddDays(-1);
-            List<string> sqls = confirmExports.Select(x => declarationQuery.UpdateSbDate(x.Cdid, lastDay.ToString("yyyy-MM-dd"))).ToList();
-            if (sqls.Count > 0)
-                declarationQuery.UserDefineExecute(sqls);
+            declarationQuery.UpdateSbDate(confirmExports.Select(x => x.Cdid), lastDay.ToString("yyyy-MM-dd"));
         }
 
         /// <summary>
