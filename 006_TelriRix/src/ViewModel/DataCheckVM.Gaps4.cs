@@ -84,8 +84,11 @@ namespace TelriRix.ViewModel
         internal static object GetExportSortKey(object e) { return ReadMember(e, "ckbgd_ID"); }
         internal static object GetUpdateValue(object e) { return ReadMember(e, "ckbgd_ID"); }
 
-        // columns nothing in the code names (hidden names)
-        internal static object GetKindCode(object e) { return ReadMember(e, HiddenColumn); }
+        // the confirmation rows' kind is their TabName (RebuildDuplicates copies it to the duplicate's TabName),
+        // the duplicates sort by their DBF code; the declaration type of a line is its DeclareType, the code
+        // GetTabName takes padded to two digits (as DataCheckVM.23 hands it item.DeclareType), which the
+        // confirmation keeps as its Dbfcode (SetBicode); the other columns nothing in the code names (hidden names)
+        internal static object GetKindCode(object e) { return ReadMember(e, "TabName"); }
         internal static object GetExportKindCode(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetRecordType(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetRecordCode(object e) { return ReadMember(e, HiddenColumn); }
@@ -104,10 +107,10 @@ namespace TelriRix.ViewModel
         internal static object GetKeyCode(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetSbCode(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetBfCode(object e) { return ReadMember(e, HiddenColumn); }
-        internal static object GetSortKey(object e) { return ReadMember(e, HiddenColumn); }
+        internal static object GetSortKey(object e) { return ReadMember(e, "Dbfcode"); }
         internal static object GetStatusField(object e) { return ReadMember(e, HiddenColumn); }
-        internal static object GetDeclarationType(object e) { return ReadMember(e, HiddenColumn); }
-        internal static object GetAreaCode(object e) { return ReadMember(e, HiddenColumn); }
+        internal static object GetDeclarationType(object e) { return ReadMember(e, "DeclareType"); }
+        internal static object GetAreaCode(object e) { return ReadMember(e, "DeclareType"); }
         internal static object GetOperatorCode(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetPortBicode(object e) { return ReadMember(e, HiddenColumn); }
         internal static object GetDbfFileName(object e) { return ReadMember(e, "Dbfname"); }
@@ -124,7 +127,7 @@ namespace TelriRix.ViewModel
         internal static void SetDuplicateBarcode(object e, object value) { WriteMember(e, HiddenColumn, value); }
         internal static void SetDuplicateOperatorCode(object e, object value) { WriteMember(e, "enterprisecode", value); }
         internal static void SetDuplicatePortBicode(object e, object value) { WriteMember(e, HiddenColumn, value); }
-        internal static void SetBicode(object e, object value) { WriteMember(e, HiddenColumn, value); }
+        internal static void SetBicode(object e, object value) { WriteMember(e, "Dbfcode", value); }
         internal static void SetRmbAmount(object e, object value) { WriteMember(e, "RmbAmount", value); }
         internal static void SetTaxRate(object e, object value) { WriteMember(e, "TaxRate", value); }
         internal static void SetRemark(object e, object value) { WriteMember(e, "Remark", value); }
