@@ -11,7 +11,8 @@ namespace TelriRix.Tests
     /// <summary>
     /// The read-in of the regular-declaration tab (the main window's 读入 opens WPF_ReadIn with ReadInViewModel; its
     /// 导入 is DataImportCommand) on a temporary local database: the chosen file reaches the import, which reads
-    /// the workbook in the background and shows what went wrong in the window's error text.
+    /// the workbook in the background and shows what went wrong in the window's error text. The import's declaration
+    /// columns come from ConfigFile/SbStandard.xml beside the program, written here with one of them.
     /// </summary>
     public class ReadInTests : IDisposable
     {
@@ -20,6 +21,10 @@ namespace TelriRix.Tests
         public ReadInTests()
         {
             local = new LocalDatabase("bgdreadin-key");
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ConfigFile");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "SbStandard.xml"),
+                "<Root><Relative/><Entities><Entity modelKey=\"T_DATA_SJ\" modelValue=\"TRADECODE\"><columnText>成交方式</columnText></Entity></Entities></Root>");
         }
 
         public void Dispose()
