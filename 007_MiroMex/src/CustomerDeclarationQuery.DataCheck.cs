@@ -9,12 +9,13 @@ namespace MiroMex
     public partial class CustomerDeclarationQuery
     {
         /// <summary>
-        /// 清单明细：the export declaration lines of the given customs numbers; bgdnos is the quoted,
-        /// escaped list the caller formats (',' separated).
+        /// 清单明细：the export declaration lines of the given customs numbers (none for no number).
         /// </summary>
-        public IList<T> SelectCkbgdListAll<T>(string bgdnos)
+        public IList<T> SelectCkbgdListAll<T>(IEnumerable<string> bgdNos)
         {
-            return dataOperate.QueryData<T>("select * from t_ckbgd_info where bgd_no in (" + bgdnos + ")");
+            string[] numbers = System.Linq.Enumerable.ToArray(bgdNos);
+            string marks = string.Join(",", System.Linq.Enumerable.Select(numbers, n => "?"));
+            return dataOperate.SqlQuery<T>("select * from t_ckbgd_info where bgd_no in (" + marks + ")", numbers);
         }
             private static string Quote(string value)
         {

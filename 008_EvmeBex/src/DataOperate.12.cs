@@ -928,6 +928,14 @@ namespace EvmeBex
         {
             return SqliteHelper.ExecuteDataSetWithParams(_conn, sql, CommandType.Text, param.Select(p => new SQLiteParameter { Value = p }).ToArray());
         }
+
+        /// <summary>
+        /// 本地库查询带位置参数(?)的语句, 各行转为实体 (as QueryData&lt;T&gt;)
+        /// </summary>
+        public IList<T> SqlQuery<T>(string sql, string[] param)
+        {
+            return SqliteHelper.QueryEntitiesWithParams<T>(_conn, sql, CommandType.Text, param.Select(p => new SQLiteParameter { Value = p }).ToArray());
+        }
     
 
         /// <summary>

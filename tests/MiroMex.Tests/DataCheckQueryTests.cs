@@ -32,7 +32,7 @@ namespace MiroMex.Tests
             db.Insert("t_ckbgd_info", new Dictionary<string, object>
             {
                 { "ckbgd_ID", id }, { "bgd_no", "53012024000000000" + id }, { "cus_no", cusNo }, { "kacode", kacode },
-                { "sb_ym", sbYm }, { "sb_no", sbNo }, { "sb_date", "" }
+                { "sb_ym", sbYm }, { "sb_no", sbNo }
             });
         }
 
@@ -54,12 +54,24 @@ namespace MiroMex.Tests
         }
 
         [Fact]
+        public void TheDetailListHoldsTheLinesOfTheGivenNumbersOnly()
+        {
+            CustomerDeclarationQuery query = new CustomerDeclarationQuery();
+
+            IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> lines =
+                query.SelectCkbgdListAll<Entities.CustomsDeclaration.CustomsDeclarationForExport>(new[] { "530120240000000001", "530120240000000003", "x' or '1'='1" });
+
+            Assert.Equal(new[] { "1", "3" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(lines, l => l.ckbgd_ID)));
+            Assert.Empty(query.SelectCkbgdListAll<Entities.CustomsDeclaration.CustomsDeclarationForExport>(new string[0]));
+        }
+
+        [Fact]
         public void TheDeclarationDateStampWritesTheGivenLinesOnly()
         {
             new CustomerDeclarationQuery().UpdateSbDate(new[] { "1", "3" }, "2024-01-31");
 
             Assert.Equal("2024-01-31", db.GetDataScalar("t_ckbgd_info", "sb_date", " where ckbgd_ID = '1'"));
-            Assert.Equal("", db.GetDataScalar("t_ckbgd_info", "sb_date", " where ckbgd_ID = '2'"));
+            Assert.Equal("", Convert.ToString(db.GetDataScalar("t_ckbgd_info", "sb_date", " where ckbgd_ID = '2'")));
             Assert.Equal("2024-01-31", db.GetDataScalar("t_ckbgd_info", "sb_date", " where ckbgd_ID = '3'"));
         }
 

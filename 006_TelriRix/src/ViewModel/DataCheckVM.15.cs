@@ -190,12 +190,12 @@ namespace TelriRix.ViewModel
             if (bgdnoBuilder.Length > 0)
             {
                 // Drops the comma that AppendFormat puts before the first item. With no
-                // declarations the builder stays empty and the query below gets an empty string.
+                // declarations the builder stays empty and the query below gets no number.
                 bgdnoBuilder.Remove(0, 1);
                 msg.Add(string.Format(LanguageUtil.GetValue(14004)/*获取所有清单明细表中的记录，原币报关后未折算的清单明细记录，bgdno:{0}*/,bgdnoBuilder));
             }
-            // The quoted, comma-separated bgd_no list is passed as a single string.
-            var ExchangeRateList = declarationQuery.SelectCkbgdListAll<CustomsDeclarationForExportDataConfirm>(bgdnoBuilder.ToString());
+            // The numbers go to the query as its values; the quoted list above is only logged.
+            var ExchangeRateList = declarationQuery.SelectCkbgdListAll<CustomsDeclarationForExportDataConfirm>(_isEmptyBusiness.Select(model => model.bgd_no ?? string.Empty));
             // Only detail lines whose hyd_name equals "" are counted, so a null hyd_name is left
             // out. countNum is the number of such lines per bgd_no, because its predicate is
             // always true.
