@@ -13,13 +13,22 @@ namespace TelriRix.Tests
     /// </summary>
     public class DownloadTemplateTests
     {
-        [Fact]
-        public void OpeningPicksTheSheetOfTheTagAndTakesNoTag()
+        /// <summary>the declaration columns beside the tests (written once: BatchModifying keeps the file open)</summary>
+        internal static void WriteColumnFile()
         {
             string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ConfigFile");
             Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "SbStandard.xml"),
-                "<Root><Relative/><Entities><Entity modelKey=\"T_DATA_SJ\" modelValue=\"TRADECODE\"><columnText>成交方式</columnText></Entity></Entities></Root>");
+            if (!File.Exists(Path.Combine(dir, "SbStandard.xml")))
+            {
+                File.WriteAllText(Path.Combine(dir, "SbStandard.xml"),
+                    "<Root><Relative/><Entities><Entity modelKey=\"T_DATA_SJ\" modelValue=\"TRADECODE\"><columnText>成交方式</columnText></Entity></Entities></Root>");
+            }
+        }
+
+        [Fact]
+        public void OpeningPicksTheSheetOfTheTagAndTakesNoTag()
+        {
+            WriteColumnFile();
 
             DownloadTemplateVM sap = new DownloadTemplateVM { SelectTag = "下载SAP原始TAX询价表数据" };
             sap.ExecuteDownloadTemplateLoaded();

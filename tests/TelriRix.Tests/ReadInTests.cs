@@ -21,10 +21,7 @@ namespace TelriRix.Tests
         public ReadInTests()
         {
             local = new LocalDatabase("bgdreadin-key");
-            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ConfigFile");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "SbStandard.xml"),
-                "<Root><Relative/><Entities><Entity modelKey=\"T_DATA_SJ\" modelValue=\"TRADECODE\"><columnText>成交方式</columnText></Entity></Entities></Root>");
+            DownloadTemplateTests.WriteColumnFile();
         }
 
         public void Dispose()
