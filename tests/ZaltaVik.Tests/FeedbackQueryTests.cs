@@ -1,0 +1,40 @@
+using System.Data;
+using System.Linq;
+using ETRIMP.Tests;
+using ETRIMP_Common;
+using Xunit;
+using ZaltaVik.ViewModel;
+
+namespace ZaltaVik.Tests
+{
+    /// <summary>
+    /// The feedback window (WinYZQFK, opened by the exemption list's 放行指令反馈 as ExemptionTaxViewModel.6 Cmd_YZQFK
+    /// sets it up): its 查询 runs the first commit's .19 Confirm, whose request record carries the month and the
+    /// document type typed in (042 YZQFeedbackLogic.InsertRecord, on the local SQLite database).
+    /// </summary>
+    public class FeedbackQueryTests
+    {
+        [Fact]
+        public void QueryRecordsTheTypedMonthAndDocumentType()
+        {
+            using (LocalDatabase local = new LocalDatabase("zaltavik-test"))
+            {
+                local.Db.ExecuteSql("create table YCSB_YZQ_RECORD (yzqfk_record_ID text, ywlx text, sb_ym text, flag text, filename text, fkzt text, fkxx text, TabType text)");
+                WinYZQFKViewModel vm = new WinYZQFKViewModel();
+                vm.TheYzqFkTypeEnum = CommonEnum.YZQFKTypeEnum.放行指令;
+                vm.Initial();
+                vm.SbYm = "202403";
+                vm.DzTypeSelectedItem = vm.DzTypeDic.Last();
+                Assert.False(string.IsNullOrEmpty(vm.DzTypeSelectedItem.Key));
+
+                vm.QueryCommand.Execute(null);
+
+                DataTable rows = local.Db.ExcuteData("select sb_ym, TabType from YCSB_YZQ_RECORD").Tables[0];
+                Assert.Equal(1, rows.Rows.Count);
+                Assert.Equal("202403", rows.Rows[0]["sb_ym"].ToString());
+                Assert.Equal(vm.DzTypeDic.Last().Key, rows.Rows[0]["TabType"].ToString());
+                Assert.Equal("已确认", vm.ZtText);
+            }
+        }
+    }
+}
