@@ -9,6 +9,7 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
     /// whose head code is not "000" is raised as the caller's error with the service's own message, and no feedback
     /// path is set. The service is the platform's stand-in, which refuses.
     /// </summary>
+    [Collection("local database")]
     public class DeclarationDownloadTests
     {
         [Fact]
