@@ -38,11 +38,39 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             return true;
         }
 
-        /// <summary>after registration: the declaration system chosen (the caller has set CurrentSBVersionType);
-        /// the enterprise's tables come with the local database, so no script is run here</summary>
+        /// <summary>
+        /// After registration (the caller has set CurrentSBVersionType): the local database's tables are created where
+        /// missing from the schema files the parts ship beside the program (*.sql, copied into its folder), so the
+        /// registered company's programs find the tables they read (006 reads sys_system_info at its start). A statement
+        /// the database refuses is logged and the others still run; false when one was refused or no schema file is there.
+        /// </summary>
         public bool InitEnterpriseSystem(bool isForeignTrade, bool isServer, string step, bool a, bool b, bool c)
         {
-            return true;
+            string[] files = System.IO.Directory.GetFiles(System.AppDomain.CurrentDomain.BaseDirectory, "*.sql");
+            System.Array.Sort(files, System.StringComparer.OrdinalIgnoreCase);
+            bool allRan = files.Length > 0;
+            EvmeBex.DataOperate dataOperate = new EvmeBex.DataOperate();
+            foreach (string file in files)
+            {
+                string script = string.Join("\n", System.Linq.Enumerable.Where(System.IO.File.ReadAllLines(file), l => !l.TrimStart().StartsWith("--")));
+                foreach (string statement in script.Split(';'))
+                {
+                    if (statement.Trim().Length == 0)
+                    {
+                        continue;
+                    }
+                    try
+                    {
+                        dataOperate.ExecuteSql(statement);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        allRan = false;
+                        ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, step + " " + System.IO.Path.GetFileName(file));
+                    }
+                }
+            }
+            return allRan;
         }
     }
 }
