@@ -43,10 +43,15 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case "仅生鲜事后补录":
                     dxx62Sap3BI = "V_Overdue_Bkong_All";
                     break;
+                default:
+                    // the business types the type buttons hand (OpenWin's cases): the table their dialog saves to
+                    dxx62Sap3BI = OverdueTypeTable(fYJ62qwyR3d);
+                    break;
             }
             // Each entry maps a field name to its settings; SetGridViewColumns reads the IS_SHOW
-            // and COLUMN_TITLE keys from every entry, so both must be present.
-            O6i62KZb8nO = (Dictionary<string, Dictionary<string, string>>)OSSParam.EntityXml[dxx62Sap3BI];
+            // and COLUMN_TITLE keys from every entry, so both must be present. A table the settings
+            // (Property.xml) do not name shows the columns of its record type.
+            O6i62KZb8nO = ColumnSettingsOf(dxx62Sap3BI);
         }
 
         public void SetGridViewColumns()
@@ -163,6 +168,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     PrintBtnVisibility = Visibility.Visible;
                     break;
                 case "I1":
+                case "无需报关单":
+                case "新型贸易方式":
+                case "延期申报":
+                case "发票核查登记查询":
                     SbymNoVisibility = Visibility.Visible;
                     PcVisibility = Visibility.Collapsed;
                     RestoreVisibility = Visibility.Collapsed;
@@ -173,11 +182,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case "全部":
                 case "已报送":
                 case "未报送":
-                    // "全部" is never kept as a key: it is resolved here to "已报送" or "未报送" from
-                    // IsCheckedCksh2, so GetEntityName always finds a matching view.
+                case "出口收结汇情况申报":
+                case "出口后续申请":
+                    // "全部" is never kept as a key: it is resolved here from IsCheckedCksh2 (cksh2 收汇 /
+                    // bnsh2 不能收汇) to the type OpenWin opens, so GetEntityName finds its table.
                     if (fYJ62qwyR3d == "全部")
                     {
-                        fYJ62qwyR3d = IsCheckedCksh2 ? "已报送" : "未报送";
+                        fYJ62qwyR3d = IsCheckedCksh2 ? "出口收结汇情况申报" : "出口后续申请";
                     }
                     RestoreVisibility = Visibility.Collapsed;
                     SjpdVisibility = Visibility.Collapsed;
@@ -197,11 +208,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 case "已做布控":
                 case "未做布控":
                 case "生鲜事后补录":
-                    // "已做布控" has no view of its own; it becomes "未做布控" or "生鲜事后补录" from
-                    // IsCheckedScnl before the entity lookup.
+                case "市场采购证明申请单":
+                case "服贸退税结算":
+                    // "已做布控" has no view of its own; it becomes the type OpenWin opens from
+                    // IsCheckedScnl (scnlqk 市场采购 / fktxjs 服贸退税) before the entity lookup.
                     if (fYJ62qwyR3d == "已做布控")
                     {
-                        fYJ62qwyR3d = IsCheckedScnl ? "未做布控" : "生鲜事后补录";
+                        fYJ62qwyR3d = IsCheckedScnl ? "市场采购证明申请单" : "服贸退税结算";
                     }
                     TqbaBtnVisibility = Visibility.Collapsed;
                     SbymNoVisibility = Visibility.Collapsed;

@@ -36,11 +36,11 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         #region 申报（.8 DeclarationThread 所用）
-        /// <summary>the declaration type of this page: 核销申报 (the overdue-unverified table, which .8's result text names)</summary>
-        private string SbTypeCode
-        {
-            get { return "HXSB"; }
-        }
+        /// <summary>
+        /// the declaration type .8 switches on (WLSB ... HXSB): no file of the first commit sets it, and none of those types
+        /// is a business type of this page, so it stays unset and .8 shows its window with no package generated
+        /// </summary>
+        private string SbTypeCode { get; set; }
 
         /// <summary>the declared batch (its period sb_ym)</summary>
         private WuXXInfoEntity CurrentInfo

@@ -75,16 +75,20 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         /// <summary>
         /// Loads the left list (records grouped by month and batch) and the right list (the records
-        /// of the current table on the chosen condition, current page).
+        /// of the current table on the chosen month and batch, current page, read as the record type
+        /// of the business type, so that OpenWin hands its dialog the row's key).
         /// </summary>
         private void Query()
         {
             ObservableCollection<WuXXInfoEntity> left = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetWuXXInfoGroupBySbymAndSbpc());
             ObservableCollection<ParentClass> right = new ObservableCollection<ParentClass>();
             int count = 0;
+            Type rowType;
             if (!string.IsNullOrEmpty(dxx62Sap3BI))
             {
-                right = new ObservableCollection<ParentClass>(rk462AfEx4S.GetDataOnCondition<WuXXInfoEntity>(dxx62Sap3BI, aSV62TjgypC, null, PageSize, PageCurrent, out count, new[] { "sb_ym" }));
+                if (!OverdueTypes.TryGetValue(fYJ62qwyR3d ?? string.Empty, out rowType))
+                    rowType = typeof(WuXXInfoEntity);
+                right = new ObservableCollection<ParentClass>(QueryTypeRows(rowType, out count));
             }
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
@@ -94,16 +98,99 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             }));
         }
 
-        /// <summary>the condition of the chosen left row: its month and batch</summary>
+        /// <summary>
+        /// The business types of the window's type buttons, as OpenWin opens them: the table each one's
+        /// dialog saves to and its record type (the SC dialogs name their tables by hidden strings, so
+        /// the WM tables stand for them).
+        /// </summary>
+        private static readonly Dictionary<string, Type> OverdueTypes = new Dictionary<string, Type>
+        {
+            { "无需报关单", typeof(WuXXInfoEntity) },
+            { "新型贸易方式", typeof(XXCXEntity) },
+            { "延期申报", typeof(YqsbEntity) },
+            { "出口后续申请", typeof(Entities.PlatFormEntities.WM.bnsh2_info) },
+            { "出口收结汇情况申报", typeof(Entities.PlatFormEntities.WM.cksh2_info) },
+            { "市场采购证明申请单", typeof(scnlqk_info) },
+            { "服贸退税结算", typeof(fktxjs_info) },
+            { "发票核查登记查询", typeof(fphtsj_info) },
+        };
+
+        private static readonly Dictionary<string, string> OverdueTypeTables = new Dictionary<string, string>
+        {
+            { "无需报关单", "ys_wuxx_info" },
+            { "新型贸易方式", "xxcx" },
+            { "延期申报", "tradeCommon.YqsbEntity" },
+            { "出口后续申请", "bnsh2_info" },
+            { "出口收结汇情况申报", "cksh2_info" },
+            { "市场采购证明申请单", "scnlqk_info" },
+            { "服贸退税结算", "fktxjs_info" },
+            { "发票核查登记查询", "fphtsj_info" },
+        };
+
+        /// <summary>the table of a business type (GetEntityName's other keys name their views themselves)</summary>
+        private static string OverdueTypeTable(string type)
+        {
+            string table;
+            return OverdueTypeTables.TryGetValue(type ?? string.Empty, out table) ? table : null;
+        }
+
+        /// <summary>the column settings of a table (OSSParam.EntityXml, from Property.xml); none there: its record type's properties, all shown</summary>
+        private Dictionary<string, Dictionary<string, string>> ColumnSettingsOf(string table)
+        {
+            Dictionary<string, Dictionary<string, string>> settings;
+            if (table != null && OSSParam.EntityXml != null && OSSParam.EntityXml.TryGetValue(table, out settings))
+                return settings;
+            settings = new Dictionary<string, Dictionary<string, string>>();
+            Type rowType;
+            if (OverdueTypes.TryGetValue(fYJ62qwyR3d ?? string.Empty, out rowType))
+            {
+                foreach (System.Reflection.PropertyInfo p in rowType.GetProperties().Where(p => p.DeclaringType == rowType && p.GetIndexParameters().Length == 0))
+                    settings[p.Name] = new Dictionary<string, string> { { "IS_SHOW", "Y" }, { "COLUMN_TITLE", p.Name } };
+            }
+            return settings;
+        }
+
+        /// <summary>
+        /// The rows of the current type's table on the chosen month and batch (all where none is chosen),
+        /// one page; the month and batch are parameters.
+        /// </summary>
+        private IEnumerable<ParentClass> QueryTypeRows(Type rowType, out int count)
+        {
+            string condition = GetSelectedIds();
+            string where = condition.Length == 0 ? string.Empty : " where " + condition;
+            List<string> values = SelectedIdValues();
+            EvmeBex.DataOperate data = new EvmeBex.DataOperate();
+            string table = "[" + dxx62Sap3BI.Replace("]", "]]") + "]";
+            System.Data.DataSet total = data.SqlQuery("select count(*) from " + table + where, values.ToArray());
+            count = Convert.ToInt32(total.Tables[0].Rows[0][0]);
+            int size = PageSize > 0 ? PageSize : 20;
+            int page = PageCurrent > 0 ? PageCurrent : 1;
+            values.Add(size.ToString());
+            values.Add(((page - 1) * size).ToString());
+            System.Data.DataSet rows = data.SqlQuery("select * from " + table + where + " order by sb_ym limit ? offset ?", values.ToArray());
+            System.Collections.IEnumerable list = (System.Collections.IEnumerable)typeof(OverDueLogic).GetMethod("DataTableToList").MakeGenericMethod(rowType)
+                .Invoke(rk462AfEx4S, new object[] { rows.Tables[0] });
+            return list.Cast<ParentClass>().ToList();
+        }
+
+        /// <summary>the condition of the chosen left row, its month and batch as parameters (their values: SelectedIdValues)</summary>
         private string GetSelectedIds()
         {
+            List<string> values = SelectedIdValues();
+            return values.Count == 0 ? string.Empty : values.Count == 1 ? "sb_ym = ?" : "sb_ym = ? and sb_pc = ?";
+        }
+
+        private List<string> SelectedIdValues()
+        {
             WuXXInfoEntity row = WuxxInfoLeftSelectItem;
-            if (row == null || string.IsNullOrEmpty(row.sb_ym))
-                return string.Empty;
-            string condition = "sb_ym = '" + row.sb_ym.Replace("'", "''") + "'";
-            if (!string.IsNullOrEmpty(row.sb_pc))
-                condition += " and sb_pc = '" + row.sb_pc.Replace("'", "''") + "'";
-            return condition;
+            List<string> values = new List<string>();
+            if (row != null && !string.IsNullOrEmpty(row.sb_ym))
+            {
+                values.Add(row.sb_ym);
+                if (!string.IsNullOrEmpty(row.sb_pc))
+                    values.Add(row.sb_pc);
+            }
+            return values;
         }
 
         private string GetManagementType()

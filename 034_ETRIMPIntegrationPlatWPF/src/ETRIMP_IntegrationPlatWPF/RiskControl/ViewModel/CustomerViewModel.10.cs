@@ -224,9 +224,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         // same is done for tags 1, 11, 14 and 15.
                         NotVisibleColNames = null;
                         AsEntity = new wtdb_info();
-                        // no add/modify dialog serves this list (its dialog's view model is of another wtdb_info version, see .3/.5)
-                        BtnAddVisibility = Visibility.Collapsed;
-                        BtnModifyVisibility = Visibility.Collapsed;
+                        BtnAddVisibility = Visibility.Visible;
+                        BtnModifyVisibility = Visibility.Visible;
                         BtnDeleteVisibility = Visibility.Visible;
                         // Tag 3 is the only layout that shows Extract, Declare, Print, FeedBack
                         // and CxDeclare. It also never offers Import.

@@ -20,15 +20,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>
         /// The page's menu tag is the tree node's Tag (MenuLoaded, .10: "1".."15", "10888"); this file's cases are
         /// named MenuTag0..MenuTag10. A tag is paired with the case that adds the record kind it sets in .10: ghs_hmd,
-        /// hdgs, hdgs_hmd and gou_ghs_hmd each have one dialog (wtdb_info's, "3" -> MenuTag10, stays unpaired: its view model
-        /// AddUpdDBTSViewModel reads fields, sb_fv and wtdb_nsrdj_no, of another wtdb_info version and throws when created); "8" (the only list offering 转正式供货商,
+        /// hdgs, hdgs_hmd, gou_ghs_hmd and wtdb_info ("3", 委托代办: AddUpdDBTSViewModel) each have one dialog; "8" (the only list offering 转正式供货商,
         /// which moves 转入 suppliers) adds through MenuTag4 (IsZR); the other ghs and gou_ghs tags add through
         /// MenuTag3 and MenuTag8, since MenuTag0..2 open the foreign-merchant dialog, which works with its own menu
         /// tags (ETFOREIGNMERCHANT...) that no tree node carries.
         /// </summary>
         private static readonly System.Collections.Generic.Dictionary<string, string> AddCaseOfTreeTag = new System.Collections.Generic.Dictionary<string, string>
         {
-            { "1", "MenuTag6" }, { "2", "MenuTag3" }, { "6", "MenuTag3" }, { "8", "MenuTag4" }, { "9", "MenuTag3" },
+            { "1", "MenuTag6" }, { "2", "MenuTag3" }, { "3", "MenuTag10" }, { "6", "MenuTag3" }, { "8", "MenuTag4" }, { "9", "MenuTag3" },
             { "10", "MenuTag8" }, { "11", "MenuTag5" }, { "12", "MenuTag8" }, { "14", "MenuTag7" }, { "15", "MenuTag9" }
         };
 

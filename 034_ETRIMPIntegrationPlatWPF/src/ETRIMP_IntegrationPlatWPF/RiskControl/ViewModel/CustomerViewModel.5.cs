@@ -31,14 +31,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>
         /// The page's menu tag is the tree node's Tag (MenuLoaded, .10); this file's cases are named MenuTag0..MenuTag15.
         /// A tag is paired with the case whose dialog edits the record kind it sets in .10 (ghs_hmd, hdgs, hdgs_hmd,
-        /// gou_ghs_hmd: one dialog each; "8", the 转入 supplier list, the IsZR company dialog as in .3). The other ghs
+        /// gou_ghs_hmd, wtdb_info: one dialog each; "8", the 转入 supplier list, the IsZR company dialog as in .3). The other ghs
         /// tags (2, 6, 9) and gou_ghs tags (10, 12) take the plain edit cases MenuTag6 and MenuTag12: no tree node is an
-        /// audit list, so the audit cases MenuTag8/MenuTag13 are not theirs. wtdb_info's tag "3" (MenuTag15) stays
-        /// unpaired as in .3 and .10 hides its add and modify buttons.
+        /// audit list, so the audit cases MenuTag8/MenuTag13 are not theirs. wtdb_info's tag "3" takes MenuTag15.
         /// </summary>
         private static readonly Dictionary<string, string> UpdateCaseOfTreeTag = new Dictionary<string, string>
         {
-            { "1", "MenuTag10" }, { "2", "MenuTag6" }, { "6", "MenuTag6" }, { "8", "MenuTag7" }, { "9", "MenuTag6" }, { "10", "MenuTag12" },
+            { "1", "MenuTag10" }, { "2", "MenuTag6" }, { "3", "MenuTag15" }, { "6", "MenuTag6" }, { "8", "MenuTag7" }, { "9", "MenuTag6" }, { "10", "MenuTag12" },
             { "11", "MenuTag9" }, { "12", "MenuTag12" }, { "14", "MenuTag11" }, { "15", "MenuTag14" }
         };
 

@@ -139,10 +139,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             GotoAuditingFeedback();
         }
 
-        /// <summary>撤销当天的申报</summary>
+        /// <summary>撤销申报: the first commit's ReRequestPayment (M .5) checks the ticked rows and takes their sq_date</summary>
         private void CxDeclareMethod(MetroWindow window)
         {
-            CxDeclaraData(DateTime.Today.ToString("yyyy-MM-dd"));
+            ReRequestPayment(window);
         }
 
         /// <summary>转为中山国货核：UpdateH2007Relation 确认后由 ZhuanZSGhs 转入</summary>

@@ -124,9 +124,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             #region 将标题和是否允许插入拷贝出来绑定到界面上
 
             // These flags override what the entity attributes say: wtdb_nsrdj_no may be empty and
-            // sb_fv is required.
-            _filedsInfo["wtdb_nsrdj_no"]["AllowNull"] = "True";
-            _filedsInfo["sb_fv"]["AllowNull"] = "False";
+            // sb_fv is required (where the settings name them: this product's wtdb_info has neither field).
+            if (_filedsInfo.ContainsKey("wtdb_nsrdj_no"))
+                _filedsInfo["wtdb_nsrdj_no"]["AllowNull"] = "True";
+            if (_filedsInfo.ContainsKey("sb_fv"))
+                _filedsInfo["sb_fv"]["AllowNull"] = "False";
             #endregion
         }
 
