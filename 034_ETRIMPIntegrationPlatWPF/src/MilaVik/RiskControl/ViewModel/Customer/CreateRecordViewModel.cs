@@ -604,7 +604,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 					return;
 				}
 				isCreatingBA = true;
-				Task.Factory.StartNew(() => { });
+				Task.Factory.StartNew(() => { UploadDataToHGByParts(); });
 			}
 			catch (Exception ex)
 			{
