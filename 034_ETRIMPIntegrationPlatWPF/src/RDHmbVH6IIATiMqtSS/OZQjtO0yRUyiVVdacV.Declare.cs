@@ -35,5 +35,27 @@ namespace RDHmbVH6IIATiMqtSS
             .ContinueWith(state.GenerateXmlData)
             .ContinueWith(state.ShowXmlResult);
         }
+
+        /// <summary>
+        /// The declaration page's run (DeclareViewModel, after its own CA check): the same task steps on the page's
+        /// period, batch and declaration folder, up to the built XML; the page shows the result itself. A step that
+        /// finds nothing is reported through jun05thJVd, as in the quick declaration, and the answer is null.
+        /// </summary>
+        internal object[] DeclareForPage(string period, string batch, string declarePath, string caPassword)
+        {
+            cp0ejRGr3H = period;
+            KoJeymAq8o = batch;
+            JuBeWq75A9 = declarePath;
+            DeclareTaskState state = new DeclareTaskState();
+            state.Owner = this;
+            state.Parameters = (object[])DeclareTaskState.GetSummaryList(xpZermitWQ, !string.IsNullOrEmpty(caPassword), caPassword, false, string.Empty);
+            state.LoadDeclarationData(null);
+            if (state.DeclarationData == null || state.DeclarationData.Length < 4)
+            {
+                return null;
+            }
+            state.GenerateXmlData(null);
+            return state.XmlResult;
+        }
     }
 }

@@ -2,8 +2,8 @@
 // its closures say what it does. 申报 checks the CA password first (PlatformProcessing.BizCheckCaPwd; on a failed
 // check the CA password window is shown through CaPasswordCheck and the check runs again; a check that still fails
 // stops with DeclareFailureNotice: the check stays in force whatever the window answered), then builds the
-// declaration of the hub's period and batch off the UI thread (summary list -> declaration data -> XML, as the
-// quick declaration page OZQjtO0yRUyiVVdacV does) and hands the result to DeclareContext's DeclareResultHandler,
+// declaration of the hub's period and batch off the UI thread through the quick declaration's own task steps
+// (OZQjtO0yRUyiVVdacV's DeclareTaskState: summary list -> declaration data -> XML) and hands the result to DeclareContext's DeclareResultHandler,
 // a failure to its DeclareErrorHandler. CA密码 runs CaPasswordPrompt (the password window) on its own. Its view is the
 // first-commit UserCtrlDeclareData (declaration file, remote declaration, running mark, PDF tables, result table).
 using System;
@@ -103,28 +103,30 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
 			ResetDeclare();
 			DelareVisibility = Visibility.Visible;
-			IntelligentReportDataCheckLogic declareLogic = new IntelligentReportDataCheckLogic();
-			Task.Factory.StartNew(() => context.Run(declareLogic, period, batch, declarePath, caPassword));
+			Task.Factory.StartNew(() => context.Run(period, batch, declarePath, caPassword));
 		}
 
 		private sealed partial class DeclareContext
 		{
-			/// <summary>the declaration off the UI thread; its result or failure is shown on the UI thread</summary>
-			public void Run(IntelligentReportDataCheckLogic logic, string period, string batch, string declarePath, string caPassword)
+			/// <summary>
+			/// the declaration off the UI thread, through the quick declaration's task steps (DeclareTaskState, by
+			/// OZQjtO0yRUyiVVdacV.DeclareForPage, which reports a step that found nothing); the built result or its
+			/// failure is shown on the UI thread
+			/// </summary>
+			public void Run(string period, string batch, string declarePath, string caPassword)
 			{
 				try
 				{
-					object[] list = logic.GetSBList_HZ(!string.IsNullOrEmpty(caPassword), caPassword, false, string.Empty);
-					object[] data = list == null ? null : logic.GetDeclarationData_HZ(period, batch, list);
-					if (data == null || data.Length < 4)
-					{
-						ShowError(string.Empty);
-						return;
-					}
-					Result = logic.GeneratedXmlData_HZ(period, (string)data[1], declarePath, (List<ETRIMP_BusinessLogic.Declare>)data[2], (DataSet)data[3]);
+					RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV runner = new RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV();
+					runner.Vsp3iwxRDK = Owner.DeclareCaption;
+					Result = runner.DeclareForPage(period, batch, declarePath, caPassword);
 					if (Result == null || Result.Length < 6)
 					{
-						ShowError(string.Empty);
+						Application.Current.Dispatcher.Invoke(new Action(() =>
+						{
+							Owner.DelareVisibility = Visibility.Collapsed;
+							Owner.ResetDeclare();
+						}));
 						return;
 					}
 					if ((bool)Result[0])
