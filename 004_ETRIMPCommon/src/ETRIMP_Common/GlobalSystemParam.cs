@@ -1064,10 +1064,13 @@ namespace ETRIMP_Common
         public static string urm_declaretype = string.Empty;
 
         /// <summary>
-        /// 按业务大类取申报小类（urm_declaretype）的表信息；明细表名为小类名加 "_mx"
+        /// 按业务大类取申报小类（urm_declaretype）的表信息：进出口申报的明细表名为小类名加 "_mx"；
+        /// 不认识的大类没有明细表
         /// </summary>
         public static DeclareSmallType GetSmallTypeByBigType(BigType bigType, string smallType)
         {
+            if (bigType != BigType.ImportExportDeclare)
+                throw new ArgumentOutOfRangeException("bigType", bigType, "no declaration detail table");
             return new DeclareSmallType { Mx_tab = smallType + "_mx" };
         }
         public static string CurrentVersion = string.Empty;

@@ -737,10 +737,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     {
         private readonly DataOperate dataOperate = new DataOperate();
 
-        public System.Data.DataTable CommodityCodeDisplayForGoodsdesc(string[] parts, string where)
+        /// <summary>the columns parts[2] of the source parts[0]; a condition's values are parameters (marks ? in where, values in order)</summary>
+        public System.Data.DataTable CommodityCodeDisplayForGoodsdesc(string[] parts, string where, params string[] values)
         {
             string sql = "select " + parts[2] + " from " + parts[0] + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where);
-            System.Data.DataSet ds = dataOperate.QueryDataSet(sql);
+            System.Data.DataSet ds = dataOperate.SqlQuery(sql, values ?? new string[0]);
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : null;
         }
 
@@ -757,11 +758,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             return users != null && users.Count > 0 ? (object)users[0].Role_ID : null;
         }
 
-        /// <summary>the messages waiting for the user: the rows of push_msg</summary>
+        /// <summary>
+        /// the messages waiting for the user: the rows of push_msg not yet processed (push_flag, 处理状态, unset or 0)
+        /// that this login has not handled itself (UpdateUserID); the login code is a parameter
+        /// </summary>
         public object GetNumOfWaitingProcess(string logincode)
         {
-            IList<push_msg> messages = dataOperate.Query<push_msg>("push_msg");
-            return messages == null ? 0 : messages.Count;
+            System.Data.DataSet ds = dataOperate.SqlQuery("select count(*) from push_msg where ifnull(push_flag, '') in ('', '0') and ifnull(UpdateUserID, '') <> ?",
+                new[] { logincode ?? string.Empty });
+            return ds == null || ds.Tables.Count == 0 ? 0 : Convert.ToInt32(ds.Tables[0].Rows[0][0]);
         }
     }
 

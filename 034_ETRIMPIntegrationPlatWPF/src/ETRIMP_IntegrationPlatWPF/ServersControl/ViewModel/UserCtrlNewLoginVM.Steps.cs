@@ -208,20 +208,26 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         }
 
         /// <summary>
-        /// The server answers on the chosen port (this machine's server, or the one at IP).
+        /// The server settings name a server: a port from 1 to 65535 and, for a client login, a host name or address in IP.
         /// </summary>
         private bool ValidationServer()
         {
-            return !string.IsNullOrWhiteSpace(Port) && (!GlobalSystemParam.IsDLClientLogin || !string.IsNullOrWhiteSpace(IP));
+            int port;
+            return int.TryParse(Port, out port) && port > 0 && port <= 65535
+                && (!GlobalSystemParam.IsDLClientLogin || Uri.CheckHostName((IP ?? string.Empty).Trim()) != UriHostNameType.Unknown);
         }
 
+        /// <summary>
+        /// The server answers on the chosen port: the one at IP for a client login, this machine's for a local one. A local
+        /// database (the data layer's isNotServers) has no server to answer.
+        /// </summary>
         private bool CheckingServerConnectionStatus()
         {
-            if (!GlobalSystemParam.IsDLClientLogin)
+            if (GlobalSystemParam.isNotServers && !GlobalSystemParam.IsDLClientLogin)
             {
                 return true;
             }
-            return PortDetecting(IP, Port);
+            return PortDetecting(GlobalSystemParam.IsDLClientLogin ? IP : "127.0.0.1", Port);
         }
 
         private static bool PortDetecting(string ip, string port)
