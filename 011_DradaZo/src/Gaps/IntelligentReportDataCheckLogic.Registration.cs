@@ -13,15 +13,16 @@ namespace DradaZo
 {
     public partial class IntelligentReportDataCheckLogic
     {
-        /// <summary>The own-company base record; <paramref name="where"/> narrows it when given.</summary>
-        public DataSet GetEnterpriseBaseInfo(string where)
+        /// <summary>The own-company base record; <paramref name="where"/> narrows it when given, its values are
+        /// parameters (marks ? in the condition, <paramref name="values"/> in order).</summary>
+        public DataSet GetEnterpriseBaseInfo(string where, params string[] values)
         {
             string sql = "SELECT name AS Name, nsrdj_no AS DutyParagraph, code AS CustomsCode, sb_ym AS LegalCode FROM EntbaseInfo";
             if (!string.IsNullOrEmpty(where))
             {
                 sql += " WHERE " + where;
             }
-            return dataOperate.QueryData(sql);
+            return dataOperate.SqlQuery(sql, values ?? new string[0]);
         }
 
         /// <summary>The saved company kind ("2"/"3") for the question content, or empty.</summary>

@@ -318,7 +318,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
     {
         public static ParentClass GetEntityFromDB(this ckbgd row)
         {
-            IList<rkd_bgd> list = new DradaZo.RiskControlBizLogic().QueryData<rkd_bgd>("select * from rkd_bgd where bgd_no = '" + (row.bgd_no ?? string.Empty).Replace("'", "''") + "'");
+            EvmeBex.DataOperate data = new EvmeBex.DataOperate();
+            IList<rkd_bgd> list = data.DataTableToList<rkd_bgd>(data.SqlQuery("select * from rkd_bgd where bgd_no = ?", new[] { row.bgd_no ?? string.Empty }).Tables[0]);
             return list != null && list.Count > 0 ? list[0] : new rkd_bgd();
         }
     }
