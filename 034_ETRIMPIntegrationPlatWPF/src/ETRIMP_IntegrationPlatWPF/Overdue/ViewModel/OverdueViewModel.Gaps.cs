@@ -80,7 +80,17 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// </summary>
         private void Query()
         {
-            ObservableCollection<WuXXInfoEntity> left = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetWuXXInfoGroupBySbymAndSbpc());
+            ObservableCollection<WuXXInfoEntity> left = new ObservableCollection<WuXXInfoEntity>();
+            try
+            {
+                left = new ObservableCollection<WuXXInfoEntity>(rk462AfEx4S.GetWuXXInfoGroupBySbymAndSbpc());
+            }
+            catch (Exception ex)
+            {
+                // the first commit's grouping statement (TOP, tb_wuxx_dz ...) is one the local SQLite database refuses:
+                // logged, and the right list is still read (all months)
+                HandleException(ex);
+            }
             ObservableCollection<ParentClass> right = new ObservableCollection<ParentClass>();
             int count = 0;
             Type rowType;
