@@ -556,11 +556,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>
-        /// Declaring system of the company (the customs declaration launcher) started by name.
+        /// A fresh instance of the declaring system (the customs declaration launcher the caller starts next): a running
+        /// copy of that name is closed first, as the declaration system's restart (EvenMoreViewModel) does, so that only
+        /// one copy runs.
         /// </summary>
         private static void StartInstance(string name)
         {
-            CommonFunctions.WriteLog("start " + name);
+            DradaZo.SysLogic.CloseProcess(name);
         }
 
         #region commands whose action has another name
