@@ -76,9 +76,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         {
             addUpdBll = new AddUpdBaseBizLogic();
             overdueBll = new OverDueLogic();
-            TableName = "TABLE_NAME";
-            EntityName = "ENTITY_NAME";
-            KeyFiled = "KEY_FIELD";
+            // the dialog's record, fphtsj_info (its DataEntity, the settings root it loads), and its key
+            TableName = "fphtsj_info";
+            EntityName = "fphtsj_info";
+            KeyFiled = "fphtsj_ID";
             // These fields keep their values from one entry to the next when records are added in
             // a row.
             continueFields = new string[] { "kp_date", "sb_ym", "sb_pc", "dlhzdh", "dzggshqr" }; //需要重复输入字段

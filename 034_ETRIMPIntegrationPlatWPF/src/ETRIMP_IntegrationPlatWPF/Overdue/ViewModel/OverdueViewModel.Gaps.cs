@@ -170,7 +170,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             string where = condition.Length == 0 ? string.Empty : " where " + condition;
             List<string> values = SelectedIdValues();
             EvmeBex.DataOperate data = new EvmeBex.DataOperate();
-            string table = "[" + dxx62Sap3BI.Replace("]", "]]") + "]";
+            // the table is one of the page's own names (OverdueTypeTables, GetEntityName's views), written as the dialogs write it
+            string table = dxx62Sap3BI;
             System.Data.DataSet total = data.SqlQuery("select count(*) from " + table + where, values.ToArray());
             count = Convert.ToInt32(total.Tables[0].Rows[0][0]);
             int size = PageSize > 0 ? PageSize : 20;
