@@ -120,13 +120,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 					RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV runner = new RDHmbVH6IIATiMqtSS.OZQjtO0yRUyiVVdacV();
 					runner.Vsp3iwxRDK = Owner.DeclareCaption;
 					Result = runner.DeclareForPage(period, batch, declarePath, caPassword);
-					if (Result == null || Result.Length < 6)
+					if (Result == null)
 					{
+						// the runner's jun05thJVd has reported the step and reset the hub: the page's own state follows
 						Application.Current.Dispatcher.Invoke(new Action(() =>
 						{
 							Owner.DelareVisibility = Visibility.Collapsed;
 							Owner.ResetDeclare();
 						}));
+						return;
+					}
+					if (Result.Length < 6)
+					{
+						ShowError(string.Empty);
 						return;
 					}
 					if ((bool)Result[0])
