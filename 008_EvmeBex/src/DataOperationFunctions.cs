@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace EvmeBex
 {
@@ -189,12 +190,41 @@ namespace EvmeBex
             dataOperate.ExecuteSql(sql);
         }
 
+        // The values of statements that a written builder hands to a first-commit caller, which collects the texts into
+        // one list for ExecuteSqlListBool: kept beside the very string the builder returned, so that the statement runs
+        // with them as its parameters (?) while the caller handles it as plain text.
+        private static readonly ConditionalWeakTable<string, object[]> StatementValues = new ConditionalWeakTable<string, object[]>();
+
         /// <summary>
-        /// 事务执行语句列表, 返回是否成功
+        /// 带位置参数(?)的语句: the values are kept beside this string (the same instance is returned)
+        /// </summary>
+        public static string WithValues(string sql, params object[] values)
+        {
+            StatementValues.Remove(sql);
+            StatementValues.Add(sql, values);
+            return sql;
+        }
+
+        /// <summary>
+        /// 语句的参数值 (WithValues), 无则 null
+        /// </summary>
+        public static object[] ValuesOf(string sql)
+        {
+            object[] values;
+            return sql != null && StatementValues.TryGetValue(sql, out values) ? values : null;
+        }
+
+        /// <summary>
+        /// 事务执行语句列表, 返回是否成功. A list holding statements with values (WithValues) runs on the local database
+        /// with them as parameters, as the data layer's other statements with '?' do (the data server takes texts only).
         /// </summary>
         public bool ExecuteSqlListBool(IEnumerable<string> sqlList)
         {
-            return dataOperate.UserDefineExecute(sqlList.ToList());
+            List<string> sqls = sqlList.ToList();
+            List<object[]> values = sqls.Select(ValuesOf).ToList();
+            if (values.Any(v => v != null))
+                return dataOperate.SqlExecuteBatch(sqls, values);
+            return dataOperate.UserDefineExecute(sqls);
         }
 
         /// <summary>

@@ -243,25 +243,32 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
-        /// 批量修改的 Update 语句 (without WHERE: AppendUpdateWhere adds it): values quoted, expressions as given.
-        /// As the batch-edit caller builds its statements as text, the values are written in, quotes doubled.
+        /// 批量修改的 Update 语句 (without WHERE: AppendUpdateWhere adds it): values as parameters, expressions as given.
+        /// The batch-edit caller collects the statements as text, so the values travel beside the returned string
+        /// (DataOperationFunctions.WithValues) to UpdateDataFromTableNameList.
         /// </summary>
         public string GetUpdateSql(string tableName, Dictionary<string, string> values, Dictionary<string, string> expressions)
         {
             List<string> sets = new List<string>();
+            List<object> parameters = new List<object>();
             foreach (KeyValuePair<string, string> v in values ?? new Dictionary<string, string>())
-                if (!string.IsNullOrEmpty(v.Key)) sets.Add(v.Key + " = '" + (v.Value ?? string.Empty).Replace("'", "''") + "'");
+                if (!string.IsNullOrEmpty(v.Key))
+                {
+                    sets.Add(v.Key + " = ?");
+                    parameters.Add(v.Value ?? string.Empty);
+                }
             foreach (KeyValuePair<string, string> e in expressions ?? new Dictionary<string, string>())
                 if (!string.IsNullOrEmpty(e.Key)) sets.Add(e.Key + " = " + e.Value);
-            return sets.Count == 0 ? string.Empty : "update " + tableName + " set " + string.Join(", ", sets);
+            return sets.Count == 0 ? string.Empty : DataOperationFunctions.WithValues("update " + tableName + " set " + string.Join(", ", sets), parameters.ToArray());
         }
 
-        /// <summary>the record's WHERE on its key (quotes doubled)</summary>
+        /// <summary>the record's WHERE on its key, the key a parameter after the statement's own values</summary>
         public string AppendUpdateWhere(string sql, string keyName, string keyValue)
         {
             if (string.IsNullOrEmpty(sql))
                 return sql;
-            return sql + " where " + keyName + " = '" + (keyValue ?? string.Empty).Replace("'", "''") + "'";
+            object[] values = DataOperationFunctions.ValuesOf(sql) ?? new object[0];
+            return DataOperationFunctions.WithValues(sql + " where " + keyName + " = ?", values.Concat(new object[] { keyValue ?? string.Empty }).ToArray());
         }
 
         /// <summary>批量执行 (one transaction, as DataOperationFunctions runs statement lists); empty statements skipped</summary>
@@ -308,12 +315,12 @@ namespace SyneTiaBizLogic
 
         /// <summary>
         /// 导入错误信息的插入语句 (the sheet row, its code, name, error and time). The import collects these statements as
-        /// text and runs them together, so the values are written in, quotes doubled.
+        /// text for one batch (DataOperationFunctions.ExecuteSqlListBool), so the values travel beside the returned string.
         /// </summary>
         public string InsertImportErrorInfo(int rowNum, string code, string name, string dataError, string time)
         {
-            Func<string, string> q = v => "'" + (v ?? string.Empty).Replace("'", "''") + "'";
-            return "insert into NoteExcelImportErrorInfo (ROWNUM, CODE, NAME, DATAERROR, C_CODE) values (" + rowNum + ", " + q(code) + ", " + q(name) + ", " + q(dataError) + ", " + q(time) + ")";
+            return DataOperationFunctions.WithValues("insert into NoteExcelImportErrorInfo (ROWNUM, CODE, NAME, DATAERROR, C_CODE) values (?, ?, ?, ?, ?)",
+                rowNum, code ?? string.Empty, name ?? string.Empty, dataError ?? string.Empty, time ?? string.Empty);
         }
 
         /// <summary>导入错误信息</summary>

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using CertificationEntities.WM;
+using Entities;
+using ETRIMP_Common;
+using EvmeBex;
+using SyneTia.ViewModel;
+using Xunit;
+
+namespace SyneTiaBizLogic.Tests
+{
+    /// <summary>
+    /// The written statements that first-commit callers collect as text for one batch take their values as parameters
+    /// (kept beside each returned string, run by the batch runner), on a temporary local SQLite database.
+    /// </summary>
+    public class StatementValuesTests : IDisposable
+    {
+        private readonly string dir;
+
+        public StatementValuesTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "synetia-values-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
+            GlobalSystemParam.isNotServers = true;
+            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "values-key" };
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void BatchModifyWritesAValueHoldingAQuoteAndAKeyHoldingAConditionChangesNothing()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table WM_ETDELEGATE_EXPORT_CERTIFICATE (ID text, ss_ym text, sb_no text)");
+            db.ExecuteSql("insert into WM_ETDELEGATE_EXPORT_CERTIFICATE values ('d1', '202401', 'old'), ('d2', '202401', 'old')");
+
+            Assert.True(new BatchEditViewModel().ModifyData(new[] { new DelegateExportCertificateEntity { RecordKey = "d1" } }, "sb_no", "O'Neil"));
+            Assert.True(new BatchEditViewModel().ModifyData(new[] { new DelegateExportCertificateEntity { RecordKey = "x' or '1'='1" } }, "sb_no", "all"));
+
+            var rows = db.Query("select ID, sb_no from WM_ETDELEGATE_EXPORT_CERTIFICATE order by ID").Tables[0].Rows;
+            Assert.Equal("O'Neil", rows[0]["sb_no"]);
+            Assert.Equal("old", rows[1]["sb_no"]);
+        }
+    }
+}
