@@ -244,11 +244,11 @@ namespace SyneTiaBizLogic
             return SelectAll("SBHZWJCL", "");
         }
 
-        /// <summary>回执文件 of a declaration: the statement recording it in TAB_URLS (run with the others in one list)</summary>
+        /// <summary>回执文件 of a declaration: the statement recording it in TAB_URLS (run with the others in one list by
+        /// Get_Sql_Query, its values beside it: DataOperationFunctions.WithValues)</summary>
         public string Get_Rec_Url_FileName(string declareNo)
         {
-            string no = Get_Sql_Wenzi(declareNo);
-            return "insert into TAB_URLS (DECLARE_NO, FILE_NAME) values ('" + no + "', '" + no + ".xml')";
+            return DataOperationFunctions.WithValues("insert into TAB_URLS (DECLARE_NO, FILE_NAME) values (?, ?)", declareNo ?? string.Empty, declareNo + ".xml");
         }
 
         /// <summary>回执文件 (TAB_URLS)</summary>
