@@ -196,13 +196,14 @@ namespace EvmeBex
         private static readonly ConditionalWeakTable<string, object[]> StatementValues = new ConditionalWeakTable<string, object[]>();
 
         /// <summary>
-        /// 带位置参数(?)的语句: the values are kept beside this string (the same instance is returned)
+        /// 带位置参数(?)的语句: a copy of sql, its values kept beside it (a fresh instance each time, since a literal
+        /// statement text is one and the same string for every row of a batch)
         /// </summary>
         public static string WithValues(string sql, params object[] values)
         {
-            StatementValues.Remove(sql);
-            StatementValues.Add(sql, values);
-            return sql;
+            string statement = new string(sql.ToCharArray());
+            StatementValues.Add(statement, values);
+            return statement;
         }
 
         /// <summary>

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Text;
 using CertificationEntities.WM;
 using Entities;
 using ETRIMP_Common;
+using ETRIMP_BusinessLogic;
 using EvmeBex;
 using SyneTia.ViewModel;
 using Xunit;
@@ -45,6 +49,29 @@ namespace SyneTiaBizLogic.Tests
             var rows = db.Query("select ID, sb_no from WM_ETDELEGATE_EXPORT_CERTIFICATE order by ID").Tables[0].Rows;
             Assert.Equal("O'Neil", rows[0]["sb_no"]);
             Assert.Equal("old", rows[1]["sb_no"]);
+        }
+
+        [Fact]
+        public void ReadInRecordsTheReceiptFileOfEachDeclarationOfOneBatchWithItsOwnNumber()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("create table SBXX (FK_PATH text)");
+            db.ExecuteSql("create table TAB_URLS (DECLARE_NO text, FILE_NAME text)");
+            var package = new Dictionary<string, Declare>();
+            foreach (string no in new[] { "N1'x", "N2" })
+            {
+                var entry = new Declare("f", "t", "m", new DataSet { Tables = { new DataTable() } }, DeclareType.Normal);
+                entry.property.DeclareNo = no;
+                package.Add(no, entry);
+            }
+
+            new ReadInFeedBackViewModel().Read_WMNewXML(new object[] { package, new StringBuilder(), "" });
+
+            var rows = db.Query("select DECLARE_NO, FILE_NAME from TAB_URLS order by DECLARE_NO").Tables[0].Rows;
+            Assert.Equal(2, rows.Count);
+            Assert.Equal("N1'x", rows[0]["DECLARE_NO"]);
+            Assert.Equal("N1'x.xml", rows[0]["FILE_NAME"]);
+            Assert.Equal("N2", rows[1]["DECLARE_NO"]);
         }
     }
 }
