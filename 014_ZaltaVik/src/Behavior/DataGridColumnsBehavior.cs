@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace ZaltaVik.Behavior
+namespace ElraDor.Behaviors
 {
     public class DataGridColumnsBehavior
     {

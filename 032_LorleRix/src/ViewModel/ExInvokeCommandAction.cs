@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 
-namespace LorleRix.ViewModel
+namespace ElraDor.Interactivity
 {
     /// <summary>
     /// Resolves the command either from Command or by name from the attached control, then wraps
@@ -157,6 +157,14 @@ namespace LorleRix.ViewModel
         public EventArgs EventArgs { get; set; }
         public object Parameter { get; set; }
 
+        /// <summary>The command's parameter, or the element that raised the event when none is given.</summary>
+        public object FirstValue { get { return Parameter ?? Sender; } }
 
+        /// <summary>The command's parameter under the name 010's SC export dialog reads (the element its XAML hands).</summary>
+        public object CommandPara { get { return Parameter; } }
+
+        /// <summary>Tab switchers that windows register by page name.</summary>
+        public static System.Collections.Generic.Dictionary<string, ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher> SwitcherDictionary =
+            new System.Collections.Generic.Dictionary<string, ElraDor.Helper.HomeWindowSwitcher.WindowSwitcher>();
     }
 }
