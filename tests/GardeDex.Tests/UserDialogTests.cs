@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
@@ -11,9 +13,9 @@ namespace GardeDex.Tests
 {
     /// <summary>
     /// The server-management user dialog (017 ModifyOrAddUserViewModel, as ServerManagerViewModel's add opens it): its
-    /// OK stores the new user in the department chosen, and the department dialog's OK a department with its number
-    /// and name. (Its Save first checks the entry on the dispatcher, which Mono's
-    /// WindowsBase cannot run.) On a temporary encrypted local SQLite database reached through 008's DataConfig.xml.
+    /// OK stores the new user in the department chosen, and the department dialog's save a department with its number,
+    /// name and ticked rights, which its modify ticks again. (The user dialog's Save first checks the entry on the
+    /// dispatcher, which Mono's WindowsBase cannot run.) On a temporary encrypted local SQLite database reached through 008's DataConfig.xml.
     /// </summary>
     public class UserDialogTests : IDisposable
     {
@@ -61,18 +63,36 @@ namespace GardeDex.Tests
         }
 
         [Fact]
-        public void DepartmentAddedThroughTheDialogKeepsItsNumberAndName()
+        public void DepartmentSavedThroughTheDialogKeepsItsNumberNameAndTickedRights()
         {
+            // the modules the start hands over: key, then declaration type, ports and name (GetDepartList's filter)
+            GlobalSystemParam.FunctionMoudleList = new Dictionary<string, List<string>>
+            {
+                { "M1", new List<string> { "通用", "进口出口", "报关" } },
+                { "M2", new List<string> { "通用", "进口出口", "退税" } },
+                { "M3", new List<string> { "通用", "进口出口", "备案" } }
+            };
             ModifyOrAddDepartmentViewModel vm = new ModifyOrAddDepartmentViewModel();
             vm.Initial();
-            vm.DataEntity.dp_no = "01";
-            vm.DataEntity.dpname = "Sales";
+            vm.DataEntity.dp_no = "02";
+            vm.DataEntity.dpname = "Finance";
+            vm.DepartInfoCollection.Single(d => d.dp_funcKey == "M2").Selected = false;
 
-            vm.OkCommand.Execute(null);
+            // The dialog's 保存 (SaveCommand): the check (CheckAllValue, which builds dp_func from the ticks), then the
+            // submit. The program runs the same two steps on the dispatcher, which Mono's WindowsBase cannot run;
+            // IsSubmitSync runs them on this thread.
+            vm.IsSubmitSync = true;
+            vm.SaveCommand.Execute(null);
 
             Entities.Server.depart_info stored = Assert.Single(data.QueryData<Entities.Server.depart_info>("depart_info", ""));
-            Assert.Equal("01", stored.dp_no);
-            Assert.Equal("Sales", stored.dpname);
+            Assert.Equal("02", stored.dp_no);
+            Assert.Equal("Finance", stored.dpname);
+            Assert.Equal("M1,M3", stored.dp_func);
+            // the modify dialog, as the main window's modify opens it, ticks what was saved
+            ModifyOrAddDepartmentViewModel reopened = new ModifyOrAddDepartmentViewModel();
+            reopened.KeyValue = stored.depart_ID;
+            reopened.Initial();
+            Assert.Equal(new[] { "M1", "M3" }, reopened.DepartInfoCollection.Where(d => d.Selected).Select(d => d.dp_funcKey));
         }
     }
 }

@@ -90,7 +90,7 @@ namespace GardeDex.ViewModel
         {
             // This flag stays true while the form is being populated and is cleared at the end.
             _isInital = true;
-            listColNames = new List<string>() { "dp_no", "dpname", "DP_manager", "DP_contactInfo1" };
+            listColNames = new List<string>() { "dp_no", "dpname", "DP_manager", "DP_contactInfo1", "dp_func" };
             // The option list is filled only once. Later calls to Initial reuse the same items and
             // only change their Selected flags.
             if (DepartInfoCollection == null || DepartInfoCollection.Count == 0)
