@@ -57,14 +57,15 @@ namespace ElraDor.ViewModel
 
 
         /// <summary>
+        /// The notice closes by itself five seconds after it shows (the window's constructor
+        /// argument, true unless given; callers that keep the notice open set false).
+        /// </summary>
+        public bool IsAutoClose { get; set; } = true;
+
+        /// <summary>
         /// Changing this does not raise a change for ExplainCommand. Bindings already read keep
         /// their old command until ExplainCommand is set or re-read.
         /// </summary>
-        /// <summary>
-        /// The notice closes by itself (set by the main window's update notices).
-        /// </summary>
-        public bool IsAutoClose { get; set; }
-
         private bool _IsEnableClick;
         public bool IsEnableClick
         {
@@ -161,16 +162,16 @@ namespace ElraDor.ViewModel
         /// <summary>The notice's state under another version's name.</summary>
         public ShowState State { get { return ShowState; } set { ShowState = value; } }
 
-        /// <summary>Text of the OK button (016 data import).</summary>
+        /// <summary>Text of the notice's button, which closes it (016 data import).</summary>
         public string BtnOkText { get; set; }
 
         /// <summary>The notice text under the name 016's data import sets.</summary>
         public string Countdown { get { return Text; } set { Text = value; } }
 
-        /// <summary>Whether the cancel button shows once the countdown is over (016 data import).</summary>
+        /// <summary>Whether, once the countdown is over, the notice stays with its button to close it instead of closing (016 data import).</summary>
         public bool IsShowBtnCancelWhenCountdownOver { get; set; }
 
-        /// <summary>Whether the notice can be dragged.</summary>
+        /// <summary>Whether the notice can be dragged with the mouse.</summary>
         public bool IsMoveWindowEnabled { get; set; }
 
         /// <summary>Setters in the form 016's data import calls them.</summary>

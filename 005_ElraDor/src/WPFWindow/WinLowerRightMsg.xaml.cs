@@ -26,12 +26,19 @@ namespace ElraDor.WPFWindow
             this.windowTempWidth = SystemParameters.PrimaryScreenWidth;
 
             InitializeComponent();
-            DataContext = new ElraDor.ViewModel.LowerRightMsgViewModel(); // callers read the notice's view model from DataContext
+            // callers read the notice's view model from DataContext and set its settings there
+            DataContext = new ElraDor.ViewModel.LowerRightMsgViewModel { IsAutoClose = isAutoClose };
             this.isAutoClose = isAutoClose;
             // Places the window flush with the right and bottom edges of the work area, above a
             // bottom taskbar.
             this.Left = workAreaWidth - Width;
             this.Top = workAreaHeight - Height;
+        }
+
+        /// <summary>The notice's view model, whose settings the window reads (null for another DataContext).</summary>
+        private ElraDor.ViewModel.LowerRightMsgViewModel Model
+        {
+            get { return DataContext as ElraDor.ViewModel.LowerRightMsgViewModel; }
         }
 
         /// <summary>Hands the notice its view model (another version's callers: 014 ExemptionTaxViewModel).</summary>
@@ -55,7 +62,7 @@ namespace ElraDor.WPFWindow
         {
             // show animation
             var storyboard = new System.Windows.Media.Animation.Storyboard();
-            if (this.isAutoClose)
+            if (Model != null ? Model.IsAutoClose : this.isAutoClose)
             {
                 storyboard.Completed += new EventHandler(this.storyboardTop_Completed);
             }
@@ -136,10 +143,26 @@ namespace ElraDor.WPFWindow
         
         private void dispatcherTimer_Tick(object sender, EventArgs e)
         {    
+            // Asked to offer its close button once the countdown is over, the notice stays until
+            // the user closes it.
+            if (Model != null && Model.IsShowBtnCancelWhenCountdownOver)
+            {
+                timer.Stop();
+                return;
+            }
             this.Close();
         }
 
         #endregion
+
+        /// <summary>Drags the notice where its view model allows it.</summary>
+        private void Grid_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (Model != null && Model.IsMoveWindowEnabled)
+            {
+                this.DragMove();
+            }
+        }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
