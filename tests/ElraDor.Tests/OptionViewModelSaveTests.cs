@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Xml;
+using ElraDor.Model;
 using ElraDor.ViewModel;
 using ETRIMP_Common;
 using Xunit;
@@ -21,29 +23,7 @@ namespace ElraDor.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShippedOption.xml"), path, true);
             try
             {
-                // The constructor runs as the options window runs it: commands, then the settings read from the
-                // option file. Its last step, the screen's load (InitOption, async void), calls WPF's
-                // Dispatcher.Invoke(Action), which Mono's WindowsBase lacks; so the constructor runs on an object kept
-                // here and stops there, outside xunit's context (which would wait for that load to end).
-                var vm = (OptionViewModel)FormatterServices.GetUninitializedObject(typeof(OptionViewModel));
-                SynchronizationContext context = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(null);
-                try
-                {
-                    try
-                    {
-                        typeof(OptionViewModel).GetConstructor(Type.EmptyTypes).Invoke(vm, null);
-                    }
-                    catch (TargetInvocationException)
-                    {
-                        // Mono: the screen's load stops at Dispatcher.Invoke(Action); what the save needs is set by then
-                    }
-                }
-                finally
-                {
-                    SynchronizationContext.SetSynchronizationContext(context);
-                }
-
+                OptionViewModel vm = OpenOptions();
                 vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath();
                 vm.GeneralSettingsModel.EmailOptionSwitch = true;
                 vm.GeneralSettingsModel.ImsIPAddress = "127.0.0.1";
@@ -59,6 +39,65 @@ namespace ElraDor.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void ExchangeRatePage_ListsTheCurrencyBoxesAndSavesTheirTicks()
+        {
+            string path = GlobalSystemParam.OptionXmlFileName;
+            string rates = CommonFunctions.FilePathMapping(CommonBase.dgOptionFile);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShippedOption.xml"), path, true);
+            // the currency list GetAllCurrencyList reads: each entry "币种,汇率,是否勾选"
+            File.WriteAllText(rates, "<Currencys><Currency>人民币,1,True</Currency><Currency>美元,7.1,False</Currency><Currency>欧元,7.8,True</Currency></Currencys>");
+            try
+            {
+                OptionViewModel vm = OpenOptions();
+
+                // the page's boxes: one per currency but the home currency, ticked as the list says
+                Assert.Equal(new[] { "美元", "欧元" }, vm.RateModel.RateCheckBoxs.Select(b => b.Name));
+                Assert.Equal(new bool?[] { false, true }, vm.RateModel.RateCheckBoxs.Select(b => b.IsChecked));
+                vm.RateModel.RateCheckBoxs[0].IsChecked = true;
+                vm.RateModel.RateCheckBoxs[1].IsChecked = false;
+                vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath(); // the save asks for one
+                vm.SaveParameterCommand.Execute(null);
+
+                Assert.Equal(new[] { "人民币,1,True", "美元,7.1,True", "欧元,7.8,False" }, new OptionXmlCommon().GetAllCurrencyList());
+            }
+            finally
+            {
+                File.Delete(path);
+                File.Delete(rates);
+            }
+        }
+
+        /// <summary>
+        /// The options window's view model, made as the window makes it.
+        /// </summary>
+        private static OptionViewModel OpenOptions()
+        {
+            // The constructor runs as the options window runs it: commands, then the settings read from the
+            // option file. Its last step, the screen's load (InitOption, async void), calls WPF's
+            // Dispatcher.Invoke(Action), which Mono's WindowsBase lacks; so the constructor runs on an object kept
+            // here and stops there, outside xunit's context (which would wait for that load to end).
+            var vm = (OptionViewModel)FormatterServices.GetUninitializedObject(typeof(OptionViewModel));
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                try
+                {
+                    typeof(OptionViewModel).GetConstructor(Type.EmptyTypes).Invoke(vm, null);
+                }
+                catch (TargetInvocationException)
+                {
+                    // Mono: the screen's load stops at Dispatcher.Invoke(Action); what the save needs is set by then
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+            return vm;
         }
     }
 }

@@ -46,11 +46,23 @@ namespace ElraDor.Model
 
         private List<string> _rateList;
         /// <summary>
-        /// 汇率列表（每项“币种,汇率,是否勾选”，与 GetAllCurrencyList 相同），首次读取时从汇率设置文件载入
+        /// 汇率列表（每项“币种,汇率,是否勾选”，与 GetAllCurrencyList 相同），首次读取时从汇率设置文件载入；
+        /// 每项的“是否勾选”取该币种复选框（RateCheckBoxs）当前的勾选
         /// </summary>
         public List<string> RateList
         {
-            get { return _rateList ?? (_rateList = OptionMethodHelper.GetAllCurrencyList()); }
+            get
+            {
+                if (_rateList == null)
+                    _rateList = OptionMethodHelper.GetAllCurrencyList();
+                return _rateList.Select(s => s.Split(',')).Select(f =>
+                {
+                    CheckBox box = RateCheckBoxs.FirstOrDefault(b => b.Name == f[0]);
+                    if (box != null && f.Length > 2)
+                        f[2] = box.IsChecked.ToString();
+                    return string.Join(",", f);
+                }).ToList();
+            }
             set
             {
                 _rateList = value;
@@ -116,8 +128,7 @@ namespace ElraDor.Model
                         HorizontalAlignment = System.Windows.HorizontalAlignment.Left,
                         Margin = new System.Windows.Thickness(0, 0, 0, 10)
                     };
-                    // Throws if RateCheckBoxs was never assigned; items are only appended, so
-                    // calling this twice duplicates boxes.
+                    // Items are only appended, so calling this twice duplicates boxes.
                     this.RateCheckBoxs.Add(cb);
                 }
             }
@@ -158,7 +169,7 @@ namespace ElraDor.Model
         }
 
 
-        private ObservableCollection<CheckBox> _rateCheckBoxs;
+        private ObservableCollection<CheckBox> _rateCheckBoxs = new ObservableCollection<CheckBox>();
         private string _focusDay;
         private string _rateCheck;
         private Visibility _source;

@@ -34,6 +34,7 @@ namespace ElraDor.ViewModel
             GuideBillingSettingsViewModels = E4C14X8O4p = (GuideBillingSettingsViewModel)options[7];
             FTCSSettingsViewModel = (FTCSSettingsViewModel)options[8];
             RateModel = new RateOptionModel();
+            RateModel.SetRateBoxsItem();
             UserManagerViewModels = new UserManagerViewModel();
             InitOption();
         }

@@ -20,6 +20,9 @@ namespace System.Windows
 
         public VerticalAlignment VerticalAlignment { get; set; }
 
+        /// <summary>the margin the options screen's exchange-rate page gives its check boxes (RateOptionModel.SetRateBoxsItem)</summary>
+        public Thickness Margin { get; set; }
+
         public Data.BindingExpressionBase SetBinding(DependencyProperty property, Data.BindingBase binding)
         {
             return new Data.BindingExpressionBase();
