@@ -17,6 +17,7 @@ namespace GardeDex.Tests
     /// name and ticked rights, which its modify ticks again. (The user dialog's Save first checks the entry on the
     /// dispatcher, which Mono's WindowsBase cannot run.) On a temporary encrypted local SQLite database reached through 008's DataConfig.xml.
     /// </summary>
+    [Collection("GlobalSystemParam")]
     public class UserDialogTests : IDisposable
     {
         private readonly LocalDatabase local;

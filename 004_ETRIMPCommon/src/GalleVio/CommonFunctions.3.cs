@@ -179,8 +179,9 @@ namespace ETRIMP_Common
             try
             {
                 // FileMode.Append creates the log file if it is missing. Both log writers share
-                // this file in the startup folder.
-                using (FileStream fs = new FileStream(logFilePath, System.IO.FileMode.Append, System.IO.FileAccess.Write))
+                // this file in the startup folder; it is opened shared, so two threads logging at
+                // once (an import's background load and its file read) both write.
+                using (FileStream fs = new FileStream(logFilePath, System.IO.FileMode.Append, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite))
                 {
                     StreamWriter sw = new StreamWriter(fs);
                     sw.WriteLine();

@@ -126,7 +126,7 @@ namespace ElraDor.WPFWindow
         }
         #endregion
         #region 可以为空字段
-        protected string[] ListCanEmptyFileds;
+        protected string[] ListCanEmptyFileds = new string[0];
         protected string[] NumerAndLetterFields;
         protected string[] _toUperFields;
         #endregion
@@ -200,7 +200,7 @@ namespace ElraDor.WPFWindow
         /// <summary>
         /// 错误信息
         /// </summary>
-        protected System.Text.StringBuilder _tempErroText;
+        protected System.Text.StringBuilder _tempErroText = new System.Text.StringBuilder();
 
         /// <summary>
         /// 后台线程

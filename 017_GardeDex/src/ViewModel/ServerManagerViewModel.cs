@@ -1012,7 +1012,7 @@ namespace GardeDex.ViewModel
             var dtaImportVM = (DataImportViewModel) dataImport.DataContext;
             dataImport.Owner = parentWindow as Window;
             dtaImportVM.ThisWindow = dataImport;
-            dtaImportVM.EntityName = "khda_info";
+            dtaImportVM.EntityName = "ybnsr";
             bool? dialogResult = dataImport.ShowDialog();
 
             return dialogResult;
