@@ -315,9 +315,11 @@ namespace SeldaLix
 
 namespace LannoRel.ViewModel
 {
-    /// <summary>Written for the build: the import's name for the VAT invoice list type (its column rules apply to it only).</summary>
+    /// <summary>Written for the build: the import's name for the export invoice type, whose column rules .3 DataImport applies
+    /// to it only (the header row ReadData finds, the invoice-amount and quantity columns), as the list import's DataImport
+    /// applies its own to 出口发票; VAT invoice rows carry none of those columns.</summary>
     internal static class CurrentEntityType
     {
-        internal const TheCurrentEntityType Invoice = TheCurrentEntityType.增值税发票;
+        internal const TheCurrentEntityType Invoice = TheCurrentEntityType.出口发票;
     }
 }
