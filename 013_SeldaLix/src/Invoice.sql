@@ -1,10 +1,10 @@
 -- Tables of the invoice program (012 with 013's logic) that no other schema defines (SQLite), in the plainest form the
 -- code implies: the lists the hub shows and the data import writes (the consumption-tax list with ConsumptionTaxInvoice's
 -- columns, the VAT list, the batch documents, the guidance tab's self-made invoices (the import's table 删除重复导出) and
--- the supplier tab's import (InvoiceNotificationGhs) with the columns the import's settings, EntityField.xml 数据导入 and
--- vat_fp, map, and the row key each list ticks rows by), the detail rows the self-made invoices' import pairs them with
--- (ckbgd_fpzz_mx), and the print settings the batch-document print reads (InvoiceViewModel.2 PrintBatchDocuments:
--- IsChinese, 景区名, ReportParam3 of its first row, so one row ships).
+-- the suppliers the supplier and red-letter query tabs import (InvoiceNotificationGhs, ghs), with the columns the import's
+-- settings map (EntityField.xml 数据导入, vat_fp) and the row key each list ticks rows by), the detail rows the self-made
+-- invoices' import pairs them with (ckbgd_fpzz_mx), and the print settings the batch-document print reads
+-- (InvoiceViewModel.2 PrintBatchDocuments: IsChinese, 景区名, ReportParam3 of its first row, so one row ships).
 create table if not exists consumptiontaxinvoice (SellerInvoiceId text, IssueDate text, ProductNo text, Amount numeric, PaidTaxAmount numeric, SellerTaxNo text, nx_flag text, note text, ImportAuditNo text, BuyerTaxNo text, gfsCpcode text, inv_no text, Quantity numeric, Unit text, UnitPrice numeric, LineCount numeric, TaxAmount numeric, IsPosted integer, pp_flag text, AddTime text, UpdateTime text, RemainingAmount numeric, ntfsid text, AgreementID text, SurplusUseCount numeric);
 create table if not exists 配置文件路径表 (IsChinese text, 景区名 text, ReportParam3 text);
 insert into 配置文件路径表 (IsChinese, 景区名, ReportParam3) select 'True', '', '' where not exists (select 1 from 配置文件路径表);
@@ -13,3 +13,4 @@ create table if not exists BatchDocumentsInvoice (jhfpd_ID text default (lower(h
 create table if not exists 删除重复导出 (SQID text, FPHM text, KCHBH text, KCYWCPCODE text, amt numeric, cmname text);
 create table if not exists ckbgd_fpzz_mx (fpbs numeric, cmcode text, Invoiceniimbercustoms text, CommodityTaxNumber text);
 create table if not exists InvoiceNotificationGhs (ghs_id text default (lower(hex(randomblob(16)))), nsrdj_no text, nsrmc text, lxr text, lxdh text, yjdz text, zcdz text, khh text, acc_no text, note text);
+create table if not exists ghs (ghs_id text default (lower(hex(randomblob(16)))), nsrdj_no text, nsrmc text, lxr text, lxdh text, yjdz text, zcdz text, khh text, acc_no text, note text);
