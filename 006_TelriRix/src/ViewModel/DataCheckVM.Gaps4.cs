@@ -59,7 +59,10 @@ namespace TelriRix.ViewModel
             return value == null || value == DBNull.Value || value.ToString() == "" ? 0 : Convert.ToInt32(value);
         }
 
-        // amounts and counts of the declaration lines (CustomsDeclarationForExport's columns)
+        // amounts and counts of the declaration lines (CustomsDeclarationForExport's columns). The three
+        // quantities are one column: each caller (.13, .14, .21, .22) takes it in the per-quantity freight,
+        // quantity x unit freight (yf), as the first commit's twins of this fee split write yf_qnt * yf
+        // (034 ProduceAutotrophyViewModel.6, 016 AdjustTwoViewModel.3, 029 CustomsDeclarationImportViewModel).
         internal static decimal GetQuantity(object e) { return ReadDecimal(e, "yf_qnt"); }
         internal static decimal GetFreightQuantity(object e) { return ReadDecimal(e, "yf_qnt"); }
         internal static decimal GetYfBase(object e) { return ReadDecimal(e, "yf_qnt"); }
