@@ -20,13 +20,22 @@ namespace ETRIMP_BusinessLogic
 
         /// <summary>
         /// Field settings of the entity (keyed by modelValue) from the entity dictionary of
-        /// ConfigFile/SbStandard.xml, loaded on first use; empty when the file or entity is absent.
+        /// ConfigFile/SbStandard.xml, loaded on first use; empty when the file, the filing version's
+        /// section or the entity is absent.
         /// </summary>
         private Dictionary<string, Dictionary<string, string>> GetDataForModifyColumns(Dictionary<string, Dictionary<string, object>> entityDictionary, string entityName)
         {
             if (entityDictionary == null)
             {
-                entityDictionary = MM4woaB51Z = LoadEntitiesDictionary();
+                try
+                {
+                    entityDictionary = MM4woaB51Z = LoadEntitiesDictionary();
+                }
+                catch (Exception)
+                {
+                    // the shipped file (006's) has no filing-version sections, which LoadEntitiesDictionary walks
+                    entityDictionary = null;
+                }
             }
             if (entityDictionary == null || !entityDictionary.ContainsKey(entityName))
             {
