@@ -1,18 +1,20 @@
 using System;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using ETRIMP.Tests;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using TelriRix.ViewModel;
 using Xunit;
 
 namespace TelriRix.Tests
 {
     /// <summary>
-    /// The read-in of the regular-declaration tab (the main window's 读入 opens WPF_ReadIn with ReadInViewModel; its
-    /// 导入 is DataImportCommand) on a temporary local database: the chosen file reaches the import, which reads
-    /// the workbook in the background and shows what went wrong in the window's error text. The import's declaration
-    /// columns come from ConfigFile/SbStandard.xml beside the program, written here with one of them.
+    /// The read-ins the main window's 读入 opens (WPF_ReadIn; its 导入 is DataImportCommand) on a temporary local
+    /// database, with the columns of ConfigFile/SbStandard.xml as the program ships it beside itself.
     /// </summary>
     public class ReadInTests : IDisposable
     {
@@ -21,7 +23,6 @@ namespace TelriRix.Tests
         public ReadInTests()
         {
             local = new LocalDatabase("bgdreadin-key");
-            DownloadTemplateTests.WriteColumnFile();
         }
 
         public void Dispose()
@@ -29,6 +30,15 @@ namespace TelriRix.Tests
             local.Dispose();
         }
 
+        private static void WaitForResult(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+            {
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>The regular tab's read-in (ReadInViewModel): the chosen file reaches the import, which reports an unreadable one.</summary>
         [Fact]
         public void TheImportReadsTheChosenFileAndReportsAnUnreadableOne()
         {
@@ -39,14 +49,61 @@ namespace TelriRix.Tests
             vm.FilePath = file;
 
             vm.DataImportCommand.Execute(null);
-            for (int i = 0; i < 100 && vm.ImportErrowVisibility != Visibility.Visible; i++)
-            {
-                Thread.Sleep(100);
-            }
+            WaitForResult(() => vm.ImportErrowVisibility == Visibility.Visible);
 
             Assert.Equal(Visibility.Visible, vm.ImportErrowVisibility);
             Assert.False(string.IsNullOrEmpty(vm.ErrowText));
             Assert.False(vm.FlyImportResultIsOpen);
+        }
+
+        /// <summary>
+        /// The import declarations' read-in (JkReadInViewModel): the sheet's columns are found by the shipped 导入报关申报单
+        /// settings, its rows are checked against pub_customsdeclare_head (order number upper-cased, warehouse code padded
+        /// to two digits) and the matching heads are taken out of the table by the read-in's statements; a row whose
+        /// booking number and warehouse code stand nowhere is refused with its row number.
+        /// </summary>
+        [Fact]
+        public void TheImportDeclarationsReadInTakesTheSheetsRowsToTheHeadTable()
+        {
+            local.Db.ExecuteSql("create table pub_customsdeclare_head (订单编号 text, 订仓号 text, 仓库代码 text)");
+            local.Db.ExecuteSql("insert into pub_customsdeclare_head values ('SO1', 'BK1', '05'), ('SO2', 'BK2', '07')");
+            string file = WriteSheet("读入.xls", new[] { "so1", "BK1", "5" });
+            JkReadInViewModel vm = new JkReadInViewModel { FilePath = file };
+
+            vm.DataImportCommand.Execute(null);
+            WaitForResult(() => vm.FlyImportResultIsOpen || vm.ImportErrowVisibility == Visibility.Visible);
+
+            Assert.True(vm.FlyImportResultIsOpen, vm.ErrowText);
+            Assert.Equal("成功导入数据 1 行", vm.ImportDataRowsMsg);
+            DataTable heads = local.Db.QueryData("select 订单编号 from pub_customsdeclare_head").Tables[0];
+            Assert.Equal(new[] { "SO2" }, heads.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+
+            vm.FilePath = WriteSheet("读入2.xls", new[] { "SO2", "BK9", "07" });
+            vm.DataImportCommand.Execute(null);
+            WaitForResult(() => vm.ImportErrowVisibility == Visibility.Visible);
+
+            Assert.Contains("第2行订仓号和仓库代码不存在", vm.ErrowText);
+            Assert.Equal(1, local.Db.QueryData("select * from pub_customsdeclare_head").Tables[0].Rows.Count);
+        }
+
+        private string WriteSheet(string name, string[] row)
+        {
+            IWorkbook workbook = new HSSFWorkbook();
+            ISheet sheet = workbook.CreateSheet("sheet1");
+            string[] header = { "订单编号", "订仓号", "仓库代码" };
+            IRow head = sheet.CreateRow(0);
+            IRow data = sheet.CreateRow(1);
+            for (int i = 0; i < header.Length; i++)
+            {
+                head.CreateCell(i).SetCellValue(header[i]);
+                data.CreateCell(i).SetCellValue(row[i]);
+            }
+            string file = Path.Combine(local.Dir, name);
+            using (FileStream stream = File.Create(file))
+            {
+                workbook.Write(stream);
+            }
+            return file;
         }
     }
 }
