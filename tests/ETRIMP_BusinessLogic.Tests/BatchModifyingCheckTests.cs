@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using ETRIMP_BusinessLogic;
 using Xunit;
 
@@ -9,22 +8,10 @@ namespace ETRIMP_BusinessLogic.Tests
     // Batch-modify input checks (BatchModifying.CheckInputData): length, year-month and number rules.
     public class BatchModifyingCheckTests
     {
-        private static readonly object ConfigLock = new object();
-
         private static BatchModifying NewBatchModifying()
         {
-            // The constructor reads the column mapping from ConfigFile/SbStandard.xml beside the program
-            // (and keeps the file open), so the file is written once.
-            lock (ConfigLock)
-            {
-                string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ConfigFile");
-                Directory.CreateDirectory(dir);
-                if (!File.Exists(Path.Combine(dir, "SbStandard.xml")))
-                {
-                    File.WriteAllText(Path.Combine(dir, "SbStandard.xml"), "<Root><Relative/></Root>");
-                }
-                return new BatchModifying();
-            }
+            // The constructor reads the column mapping from ConfigFile/SbStandard.xml beside the program (006's, copied here).
+            return new BatchModifying();
         }
 
         private static Dictionary<string, Dictionary<string, string>> Column(string name, string type, string length, string maxLength)
