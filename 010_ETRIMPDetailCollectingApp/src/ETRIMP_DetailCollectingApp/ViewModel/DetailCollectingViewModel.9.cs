@@ -50,6 +50,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 				Application.Current.Dispatcher.Invoke(new System.Action(() =>
 				{
 					DeclarationsCollection = queryResult;
+					NMax = totalCount; // the pager's next/last and the scroll's next page read the total the query returns
 				}), new object[0]);
 
 				//存储临时信息//
