@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using EvmeBex;
 using ETRIMP_Common;
 
@@ -19,6 +20,13 @@ namespace TorvoNix
         /// 数据访问类
         /// </summary>
         private readonly DataOperate dataOperate;
+
+        /// <summary>
+        /// the values of the statements built here for a batch (ExcuteSql / DeleteDataListEntityName), by the name of
+        /// their mark (@v1, @v2 ...: one name a value, never repeated); the batch may be run by another instance
+        /// </summary>
+        private static readonly Dictionary<string, string> statementValues = new Dictionary<string, string>();
+        private static int statementValueCount;
 
         #endregion
 
@@ -144,12 +152,13 @@ namespace TorvoNix
         /// <summary>
         /// 查询表(条件、排序可空)
         /// </summary>
-        public DataSet QueryTableDataSet(string tableName, string condition, string orderBy)
+        public DataSet QueryTableDataSet(string tableName, string condition, string orderBy, params string[] values)
         {
             string sql = "select * from " + tableName
                 + (string.IsNullOrEmpty(condition) ? string.Empty : " where " + condition)
                 + (string.IsNullOrEmpty(orderBy) ? string.Empty : " order by " + orderBy);
-            return dataOperate.QueryData(sql);
+            // the condition's ? marks take the values given, in their order
+            return values != null && values.Length > 0 ? dataOperate.SqlQuery(sql, values) : dataOperate.QueryData(sql);
         }
 
         public DataSet Sel_DataSet(string tableName, string condition)
@@ -250,16 +259,17 @@ namespace TorvoNix
         /// Who sets and clears it: the detail screen's number search (010 DetailCollectingViewModel, Gaps
         /// NumberCondition, run by .13 QueryByBgdNo) sets the typed number here with its "bgd_no like ?" condition, on
         /// the screen's own DataBizLogic; removing that filter or emptying the filters (Gaps ClearNumberCondition, from
-        /// OnRemoveItemClick / EmptyFilter) sets it back to null. No other caller names it.
+        /// OnRemoveItemClick / EmptyFilter) sets it back to null. The screen's 小计 (.12 ShowSubtotal) hands it on with the
+        /// filter to the subtotal's own DataBizLogic, whose sums (GetSum) take it likewise.
         /// </summary>
         public string[] ConditionParameters { get; set; }
 
         /// <summary>
         /// 按任意条件查询表(条件、排序可空)
         /// </summary>
-        public DataSet GetTableInfoByAnyWhere(string tableName, string where, string orderBy)
+        public DataSet GetTableInfoByAnyWhere(string tableName, string where, string orderBy, params string[] values)
         {
-            return QueryTableDataSet(tableName, where, orderBy);
+            return QueryTableDataSet(tableName, where, orderBy, values);
         }
 
         /// <summary>
@@ -278,7 +288,7 @@ namespace TorvoNix
         /// </summary>
         public string GetSqlStatementForDeclaration(string tableName, string serialNo, string keyColumn, string keyValue)
         {
-            return string.Format("update {0} set sb_no='{1}' where {2}='{3}'", tableName, SqlText(serialNo), keyColumn, SqlText(keyValue));
+            return string.Format("update {0} set sb_no={1} where {2}={3}", tableName, Value(serialNo), keyColumn, Value(keyValue));
         }
 
         /// <summary>
@@ -287,7 +297,7 @@ namespace TorvoNix
         /// </summary>
         public string GetValue(string tableName, string columnName, string value)
         {
-            return string.Format("delete from {0} where {1}='{2}'", tableName, columnName, SqlText(value));
+            return string.Format("delete from {0} where {1}={2}", tableName, columnName, Value(value));
         }
 
         /// <summary>
@@ -381,7 +391,7 @@ namespace TorvoNix
         /// </summary>
         public string GetSortUpdateSql(string tableName, string setPart, string keyColumn, string keyValue)
         {
-            return string.Format("update {0} set {1} where {2}='{3}'", tableName, (setPart ?? string.Empty).TrimStart(',', ' '), keyColumn, SqlText(keyValue));
+            return string.Format("update {0} set {1} where {2}={3}", tableName, (setPart ?? string.Empty).TrimStart(',', ' '), keyColumn, Value(keyValue));
         }
 
         /// <summary>
@@ -393,9 +403,18 @@ namespace TorvoNix
             return QueryTableCount("select count(1) from RT_Sb_Onlinesbd_S where sshjly = '00' and dlcode not in ('I','E') and CZLX !='22' and CZLX !='23'") > 0;
         }
 
-        private static string SqlText(string value)
+        /// <summary>
+        /// a value of a statement built for a batch: the name of its mark, the value kept for ExcuteSql to hand on as the
+        /// mark's parameter
+        /// </summary>
+        private string Value(string value)
         {
-            return (value ?? string.Empty).Replace("'", "''");
+            lock (statementValues)
+            {
+                string name = "@v" + (++statementValueCount);
+                statementValues[name] = value ?? string.Empty;
+                return name;
+            }
         }
 
         #endregion
@@ -446,8 +465,8 @@ namespace TorvoNix
         /// </summary>
         public string SetBgd_sbztBybgdListStr(string bgdNo, bool isDeclared)
         {
-            return string.Format("update bgd_info set declare_state='{0}' where declare_no='{1}'",
-                isDeclared ? "已经报送海关" : "报关单录入中", SqlText(bgdNo));
+            return string.Format("update bgd_info set declare_state={0} where declare_no={1}",
+                Value(isDeclared ? "已经报送海关" : "报关单录入中"), Value(bgdNo));
         }
 
         /// <summary>
@@ -455,7 +474,7 @@ namespace TorvoNix
         /// </summary>
         public string SetBgd_flagBybgdListStr(string bgdNo)
         {
-            return string.Format("update bgd_info set declare_flag='N' where bgd_no='{0}'", SqlText(bgdNo));
+            return string.Format("update bgd_info set declare_flag='N' where bgd_no={0}", Value(bgdNo));
         }
 
         /// <summary>
@@ -463,7 +482,7 @@ namespace TorvoNix
         /// </summary>
         public string SetCmdy_flagBybgdListStr(string bgdNo, string sbYm)
         {
-            return string.Format("update cmdy_info set sb_flag='0' where bgd_no='{0}' and sb_ym='{1}'", SqlText(bgdNo), SqlText(sbYm));
+            return string.Format("update cmdy_info set sb_flag='0' where bgd_no={0} and sb_ym={1}", Value(bgdNo), Value(sbYm));
         }
 
         /// <summary>
@@ -471,7 +490,7 @@ namespace TorvoNix
         /// </summary>
         public string SetDlzmFlagByDlzmListStr(string dlzmNo)
         {
-            return string.Format("update dlzm set sb_flag='0' where dlzm_no='{0}'", SqlText(dlzmNo));
+            return string.Format("update dlzm set sb_flag='0' where dlzm_no={0}", Value(dlzmNo));
         }
 
         /// <summary>
@@ -479,7 +498,7 @@ namespace TorvoNix
         /// </summary>
         public string SetCmdy_flagdlzmListStr(string dlzmNo, string sbYm)
         {
-            return string.Format("update cmdy_info set sb_flag='0' where dlzm_no='{0}' and sb_ym='{1}'", SqlText(dlzmNo), SqlText(sbYm));
+            return string.Format("update cmdy_info set sb_flag='0' where dlzm_no={0} and sb_ym={1}", Value(dlzmNo), Value(sbYm));
         }
 
         #endregion
@@ -678,9 +697,34 @@ namespace TorvoNix
             return dataOperate.GetInsSql(tableName, data);
         }
 
+        /// <summary>
+        /// runs the statements as one batch (all or none); the number of statements run, 0 when the batch failed. Where
+        /// they hold marks of values built here (Value), they run as one command of the local database whose parameters
+        /// are those values, in the marks' order.
+        /// </summary>
         public int ExcuteSql(List<string> sqlList)
         {
-            return dataOperate.ExcuteSql(sqlList);
+            List<string> names = sqlList.SelectMany(s => Regex.Matches(s ?? string.Empty, @"@v\d+").Cast<Match>().Select(m => m.Value)).ToList();
+            if (names.Count == 0)
+                return dataOperate.ExcuteSql(sqlList);
+            string[] values;
+            lock (statementValues)
+                values = names.Select(n => statementValues[n]).ToArray();
+            try
+            {
+                dataOperate.SqlExecuteNonQuery(string.Join(";\n", sqlList), values);
+                return sqlList.Count;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, "DataBizLogic.ExcuteSql");
+                return 0;
+            }
+            finally
+            {
+                lock (statementValues)
+                    names.ForEach(n => statementValues.Remove(n));
+            }
         }
 
         #endregion
@@ -697,7 +741,7 @@ namespace TorvoNix
             string keyName = tableName.EndsWith("_info", StringComparison.OrdinalIgnoreCase)
                 ? tableName.Substring(0, tableName.Length - "_info".Length) + "_ID"
                 : tableName + "_ID";
-            return string.Format("delete from {0} where {1}='{2}'", tableName, keyName, (keyValue ?? string.Empty).Replace("'", "''"));
+            return string.Format("delete from {0} where {1}={2}", tableName, keyName, Value(keyValue));
         }
 
         /// <summary>
@@ -706,7 +750,7 @@ namespace TorvoNix
         /// </summary>
         public int DeleteDataListEntityName(List<string> deleteSqlList)
         {
-            return dataOperate.ExcuteSql(deleteSqlList);
+            return ExcuteSql(deleteSqlList);
         }
 
         #endregion
@@ -747,7 +791,12 @@ namespace TorvoNix
                 values.Add(sbPc);
             }
             if (!string.IsNullOrWhiteSpace(filter))
+            {
                 sql += " and (" + filter + ")";
+                // the filter's ? marks (the number search's "bgd_no like ?") take their values as the paged query does
+                if (filter.Contains("?") && ConditionParameters != null)
+                    values.AddRange(ConditionParameters);
+            }
             DataSet ds = dataOperate.SqlQuery(sql, values.ToArray());
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable(tableName);
         }

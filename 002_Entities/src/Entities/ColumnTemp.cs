@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Entities.Annotations;
@@ -35,14 +36,16 @@ namespace Entities
         public string Proportion { get; set; }
 
         /// <summary>
-        /// 申报期条件: the rows of this declaration period (sb_ym, and sb_pc when the period has a batch)
+        /// 申报期条件: the rows of this declaration period (sb_ym, and sb_pc when the period has a batch); the condition's
+        /// ? marks take the values added to values, in their order
         /// </summary>
-        public string ToFilterString()
+        public string ToFilterString(List<string> values)
         {
-            string filter = string.Format("sb_ym='{0}'", (ColumnDate ?? string.Empty).Replace("'", "''"));
-            if (!string.IsNullOrEmpty(ColumnInt))
-                filter += string.Format(" and sb_pc='{0}'", ColumnInt.Replace("'", "''"));
-            return filter;
+            values.Add(ColumnDate ?? string.Empty);
+            if (string.IsNullOrEmpty(ColumnInt))
+                return "sb_ym=?";
+            values.Add(ColumnInt);
+            return "sb_ym=? and sb_pc=?";
         }
 
         private bool _isSelected;

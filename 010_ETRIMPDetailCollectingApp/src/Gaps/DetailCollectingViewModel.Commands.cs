@@ -96,17 +96,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ImportRows();
         }
 
+        /// <summary>导出: the export window of the chosen table (.12 ShowExport)</summary>
         private void BtnExport()
         {
-            ExportRows(InputCollection());
+            if (AsEntity != null)
+                ShowExport();
         }
 
         /// <summary>
-        /// 购货企业导出: the rows of the income table of the chosen period, to Excel
+        /// 购货企业导出 (the income table's button, shown in the online-filing edition): the export window of the table
+        /// (.12 ShowExport); no body of its own stands anywhere
         /// </summary>
         private void GhqyExport()
         {
-            ExportRows(InputCollection());
+            BtnExport();
         }
 
         /// <summary>
@@ -214,7 +217,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 数据合并: the rows of all ticked declaration periods, exported together
+        /// 数据合并: the rows of all ticked declaration periods, exported together: .12 ShowExport hands the export window
+        /// the ticked periods (SelectedDCLeftShow), whose rows it exports when no row is ticked (the merge window of
+        /// ObraRen .11 DataExportMethod, DataMerging, stands nowhere)
         /// </summary>
         private void DataMerge()
         {
@@ -223,7 +228,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 MessageBox.Show("请选择要合并的申报期", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
                 return;
             }
-            ExportRows("(" + string.Join(") or (", SelectedDCLeftShow.Values.Select(c => c.ToFilterString())) + ")");
+            BtnExport();
         }
 
         /// <summary>
@@ -570,36 +575,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
                 return false;
-            }
-        }
-
-        /// <summary>
-        /// 导出: the rows of the current table meeting the condition, to an Excel file
-        /// </summary>
-        private void ExportRows(string condition)
-        {
-            if (AsEntity == null)
-                return;
-            ExportTable(Du5YJKCoHw, GetEntityTableName(AsEntity.GetType().Name), condition);
-        }
-
-        /// <summary>the table's rows meeting the condition to the Excel file the user names (also the taxable-services tab's export)</summary>
-        internal static void ExportTable(TorvoNix.DataBizLogic biz, string table, string condition)
-        {
-            Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel|*.xls", FileName = table };
-            if (dialog.ShowDialog() != true)
-                return;
-            try
-            {
-                System.Data.DataSet rows = biz.GetTableInfoByAnyWhere(table, condition, string.Empty);
-                using (System.IO.FileStream fs = new System.IO.FileStream(dialog.FileName, System.IO.FileMode.Create))
-                {
-                    new WelveLio.ExcelHelper().DataOutputNpoi(fs, rows, dialog.FileName);
-                }
-            }
-            catch (Exception ex)
-            {
-                MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
             }
         }
 

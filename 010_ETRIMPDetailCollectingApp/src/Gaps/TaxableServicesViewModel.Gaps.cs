@@ -113,7 +113,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 Type entityType = string.IsNullOrEmpty(EntityName) ? null : typeof(Selected).Assembly.GetType("DetailEntities." + EntityName);
                 if (entityType != null)
                 {
-                    string condition = ImportanceCommanCollectionItem == null ? string.Empty : ImportanceCommanCollectionItem.ToFilterString();
+                    List<string> periodValues = new List<string>();
+                    string condition = ImportanceCommanCollectionItem == null ? string.Empty : ImportanceCommanCollectionItem.ToFilterString(periodValues);
+                    VgabotJ25E.ConditionParameters = periodValues.ToArray(); // the period's values, parameters of its condition
                     object[] arguments = { EntityName.Substring(EntityName.LastIndexOf('.') + 1), condition, null, PageSize, PageCurrent, 0, new string[0] };
                     System.Collections.IList rows = (System.Collections.IList)typeof(DataBizLogic).GetMethod("QueryAndPagingGroupBy").MakeGenericMethod(entityType).Invoke(VgabotJ25E, arguments);
                     NMax = (int)arguments[5];

@@ -37,7 +37,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 var eName = CommonConst.EntityTablePrefix + AsEntity.GetType().Name;
                 var tableNameNew = tableName;
                 var orderBy = string.Empty;
-                where = string.Format(CommonConst.SCNOQueryWhere, ImportanceCommanCollectionItem.ToFilterString());
+                var periodValues = new System.Collections.Generic.List<string>(); // the period's values, parameters of its condition
+                where = string.Format(CommonConst.SCNOQueryWhere, ImportanceCommanCollectionItem.ToFilterString(periodValues));
                 // Only this table reads its sort order from the option setting; every other table
                 // sorts by its own serial column when it has one.
                 if (eName == CommonConst.TableName_SC_SBNO)
@@ -63,7 +64,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             break;
                     }
 
-                    using (DataSet dsSCSBNO = Du5YJKCoHw.GetTableInfoByAnyWhere(eName, where, ""))
+                    using (DataSet dsSCSBNO = Du5YJKCoHw.GetTableInfoByAnyWhere(eName, where, "", periodValues.ToArray()))
                     {
                         if (dsSCSBNO != null && dsSCSBNO.Tables.Count > 0 && dsSCSBNO.Tables[0].Rows.Count > 0)
                         {
@@ -96,7 +97,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 else
                 {
-                    using (DataSet dsSC = Du5YJKCoHw.GetTableInfoByAnyWhere(eName, where, ""))
+                    using (DataSet dsSC = Du5YJKCoHw.GetTableInfoByAnyWhere(eName, where, "", periodValues.ToArray()))
                     {
                         if (dsSC != null && dsSC.Tables.Count > 0 && dsSC.Tables[0].Rows.Count > 0)
                         {
