@@ -33,6 +33,14 @@ namespace ETRIMP_DetailCollectingApp.Tests
             // the taxable-services tab's tables (its period list)
             foreach (string table in new[] { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" })
                 db.ExecuteSql("create table " + table + " (sb_ym text, sb_flag text)");
+            // the field map beside the program, where BizXMLLogic reads it (BaseDirectory + "XMLInfo/..."; Mono's lacks the
+            // closing separator)
+            string fieldMap = AppDomain.CurrentDomain.BaseDirectory + "XMLInfo/EntityInfo.xml";
+            if (!File.Exists(fieldMap))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(fieldMap));
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XMLInfo", "EntityInfo.xml"), fieldMap);
+            }
             if (Wpf("System.Windows.Application").GetProperty("Current").GetValue(null) == null)
                 Activator.CreateInstance(Wpf("System.Windows.Application"));
         }

@@ -101,20 +101,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 切换实体 (AsEntity's setter posts it): the chosen table's columns, its buttons and its rows from the
-        /// first page, as Query does (its search-item list, Setting, reads attribute groups of EntityAttribute
-        /// that nothing fills, and is left)
+        /// 切换实体 (AsEntity's setter posts it): the field map (ObraRen .cs GetTableFields, which the archive and the
+        /// export read), the chosen table's columns, then ObraRen .2 Query: its buttons, its search items, its rows from
+        /// the first page
         /// </summary>
         private void ApplyEntity()
         {
             if (AsEntity == null)
                 return;
             string name = AsEntity.GetType().Name;
-            ClearCheckBox();
+            // the entity's fields and attribute groups (Setting's search items), as the DBTS tab takes its own
+            EntityAttribute = GetTableFields() && KVcYnrbZZ6.ContainsKey(name) ? ttsY1ImhF2.GetEntityColums(KVcYnrbZZ6, name) : null;
             InitColumns(name);
-            KsLchPg6Q(name);
-            t7M1jw8Af();
-            QueryData();
+            Query();
         }
         #endregion
 
@@ -214,9 +213,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             vm.QurreySBNO = batch;
         }
 
-        private static void M4p9oRCVsxASOp3uZ2N(SubtotalViewModel vm, string condition)
+        private void M4p9oRCVsxASOp3uZ2N(SubtotalViewModel vm, string condition)
         {
             vm.FilterCondition = condition;
+            vm.FilterParameters = Du5YJKCoHw.ConditionParameters; // the number search's value of its "bgd_no like ?"
         }
 
         private static void mcI6GfCTnBp8tQhG4oI(SubtotalViewModel vm, string tableName)

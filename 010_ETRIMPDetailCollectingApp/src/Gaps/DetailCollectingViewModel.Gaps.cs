@@ -56,7 +56,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private Visibility AAPxNp7pjQ, AfvxAliSNn, Lh0xHHWVCa, Nq6xSlEuHw, Phbx49itqk, oDcxbbQybq, ynZxd9o3Ai;
         private DataGridLength KuixMua6Cf;
         private string LOXxfFJ9FP, Nh5xOS8DyY, TPqxve2JKW, eBMx2ilcq2, oXjxxIwEKL, yeuxpMCTHH;
-        private ObservableCollection<string> Mr6xD3NjnO;
+        private ObservableCollection<string> Mr6xD3NjnO = new ObservableCollection<string>();
         private int Tr9xj6429y;
         private ColumnTemp fMYYELmrjs;
         private Dictionary<string, string> n25Yru1cXe;
@@ -68,7 +68,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private bool fdxxtuJSEB, jwwxYWbU11;
         private bool oiTxhwKkBF;
         private TalviFen.BizXMLLogic ttsY1ImhF2 = new TalviFen.BizXMLLogic();
-        private Dictionary<string, Dictionary<string, object>> KVcYnrbZZ6;
+        /// <summary>the field map GetTableFields loads: the one EntityXml holds (the archive reads it as dicValueClassDataGrid)</summary>
+        private Dictionary<string, Dictionary<string, object>> KVcYnrbZZ6
+        {
+            get { return _entityXml; }
+            set { _entityXml = value; }
+        }
         private Dictionary<string, Dictionary<string, string>> vpCYl0Z7xT;
         private StringBuilder zC1x3yHC7v = new StringBuilder(), jrTxZxKLbv = new StringBuilder(),
             PTdxqK1tg8 = new StringBuilder(), Sx1xRySXKQ = new StringBuilder();

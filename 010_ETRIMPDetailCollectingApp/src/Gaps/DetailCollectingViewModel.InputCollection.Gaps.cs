@@ -114,12 +114,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             get { return EntityXml; }
         }
 
-        /// <summary>the value under key as T; default when absent or not of that form</summary>
+        /// <summary>
+        /// the value under key as T; default when absent or not of that form. As a flag (bool) a value that is no
+        /// true/false counts as set when it is not empty: the archive asks whether a field names its column
+        /// (entity_columnName) before it takes that name
+        /// </summary>
         private static T GetPropertyValue<T>(Dictionary<string, string> values, string key)
         {
             string value;
+            bool flag;
             if (values == null || !values.TryGetValue(key, out value) || value == null)
                 return default(T);
+            if (typeof(T) == typeof(bool) && !bool.TryParse(value, out flag))
+                return (T)(object)(value.Length > 0);
             try
             {
                 return (T)Convert.ChangeType(value, typeof(T));

@@ -45,6 +45,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private static void yLyJNGi07Apgpa7uxw(SubtotalViewModel vm)
         {
         }
+
+        /// <summary>the values of the ? marks of FilterCondition (the screen's number search), for the sums' statement</summary>
+        internal string[] FilterParameters
+        {
+            set { dataBizLogic.ConditionParameters = value; }
+        }
     }
 }
 
