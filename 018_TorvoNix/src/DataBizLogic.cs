@@ -712,7 +712,8 @@ namespace TorvoNix
                 values = names.Select(n => statementValues[n]).ToArray();
             try
             {
-                dataOperate.SqlExecuteNonQuery(string.Join(";\n", sqlList), values);
+                // each mark becomes a ? taking its value, in the order of the statements and their marks
+                dataOperate.SqlExecuteNonQuery(Regex.Replace(string.Join(";\n", sqlList), @"@v\d+", "?"), values);
                 return sqlList.Count;
             }
             catch (Exception ex)

@@ -96,6 +96,28 @@ namespace ETRIMP_DetailCollectingApp.Tests
         }
 
         [Fact]
+        public void NumberSortRenumbersThePeriodsRowsInOneBatch()
+        {
+            // 序号整理 (BtnNOSortCommand, ETRIMP .8 SCNOSort) on the SC export table: the chosen period's rows, by their
+            // in the order the serial option asks (none set here: as read), numbered from 1 in one batch whose values are
+            // parameters; the other period keeps its serials
+            db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, sb_no text)");
+            db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
+            db.ExecuteSql("insert into hwcksb_info values ('C1','1','E','202403','7')");
+            db.ExecuteSql("insert into hwcksb_info values ('C2','2','E','202403','3')");
+            db.ExecuteSql("insert into hwcksb_info values ('C3','3','E','202402','9')");
+            DetailCollectingViewModel screen = new DetailCollectingViewModel();
+            screen.AsEntity = new DetailEntities.SC.hwcksb_info();
+            Pump(() => screen.DeclarationColumns.Count > 0);
+            screen.ImportanceCommanCollectionItem = new Entities.ColumnTemp { ColumnDate = "202403" };
+
+            Run(screen, "BtnNOSortCommand", null);
+
+            DataTable table = db.GetDataSet("select hwcksb_ID, sb_no from hwcksb_info order by hwcksb_ID").Tables[0];
+            Assert.Equal(new[] { "1", "2", "9" }, table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["sb_no"])).ToArray());
+        }
+
+        [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows()
         {
             // the main screen on its export table, the ticked row handed to the batch modify window as ModifyChosenRow

@@ -40,6 +40,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
 
             Assert.IsType<DetailEntities.SC.hwcksb_info>(vm.AsEntity);
             Pump(() => vm.DeclarationColumns.Count > 0);
+            // ObraRen .2 Query's search items: the fields the field map's attribute groups name (GetTableFields)
+            Assert.Equal(new[] { "bgd_no", "sb_no" }, vm.SearchItemDataSouce);
             Assert.Contains("cusfee", vm.DeclarationColumns.Keys);
             ICollection gridColumns = (ICollection)typeof(DetailCollectingViewModel).GetProperty("GridColumnsCollection").GetValue(vm);
             Assert.Equal(vm.DeclarationColumns.Count + 1, gridColumns.Count); // the tick column first
