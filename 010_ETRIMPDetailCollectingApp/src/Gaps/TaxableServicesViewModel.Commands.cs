@@ -2,8 +2,8 @@
 // and that stand nowhere, written from its command names and the tab's own pieces: refresh, add/modify
 // and double-click (the opener of ETRIMP TaxableServicesViewModel.7, which decides add or modify by the
 // ticked/chosen row), delete, next page, row tick, table choice; the left-list filters and select-all
-// hooks. Import/Export are ETRIMP TaxableServicesViewModel.8's (their dialogs' view models stand in
-// Gaps/TaxableServicesDialogs.Filing.Gaps.cs).
+// hooks. Modify, Delete, Import and Export run ETRIMP TaxableServicesViewModel.8's BatchModify, DeleteDC, Import and
+// Export (their dialogs' view models stand in Gaps/TaxableServicesDialogs.Filing.Gaps.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,10 +64,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             DetailModifyOrAddHandler();
         }
 
-        /// <summary>修改</summary>
+        /// <summary>修改: ETRIMP .8 BatchModify (several ticked rows: the batch modify window; one or none: the opener)</summary>
         private void Modify()
         {
-            DetailModifyOrAddHandler();
+            BatchModify();
         }
 
         /// <summary>双击: the double-clicked row is the chosen one</summary>
@@ -108,32 +108,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return string.IsNullOrEmpty(EntityName) ? string.Empty : EntityName.Substring(EntityName.LastIndexOf('.') + 1);
         }
 
-        /// <summary>删除: the ticked rows (else the chosen one) leave their table after a confirmation</summary>
+        /// <summary>删除: ETRIMP .8 DeleteDC (the ticked periods' rows, else the ticked rows, after a confirmation)</summary>
         private void Delete()
         {
-            try
-            {
-                List<Selected> rows = buqbKIP0nl.Values.ToList();
-                if (rows.Count == 0 && SelectItem != null)
-                    rows.Add(SelectItem);
-                if (rows.Count == 0)
-                    return;
-                if (MessageBox.Show(string.Format("确定删除选中的{0}条数据？", rows.Count), ETRIMP_DetailCollecting.Properties.Resources.CaptionText, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
-                    return;
-                List<string> statements = new List<string>();
-                foreach (Selected row in rows)
-                {
-                    ParentClass entity = (ParentClass)row;
-                    statements.Add(VgabotJ25E.GetValue(row.GetType().Name, entity.GetPrimaryKeyName(), entity.GetPrimaryKeyValue()));
-                }
-                VgabotJ25E.DeleteDataListEntityName(statements);
-                ClearCheckBox();
-                Refresh();
-            }
-            catch (Exception ex)
-            {
-                ExceptionHelper.Check(ex);
-            }
+            DeleteDC();
         }
     }
 
