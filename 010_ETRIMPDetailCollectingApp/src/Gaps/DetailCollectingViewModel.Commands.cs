@@ -258,21 +258,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
         }
 
-        /// <summary>
-        /// 撤回明细单号: ETRIMP .15 ExCutRevokeBtn's SC branch (left out: its WM branch calls ObraRen .8 WMNOSort,
-        /// another product's settlement serials): serials renumbered, ticks cleared, periods reloaded
-        /// </summary>
+        /// <summary>撤回明细单号: ETRIMP .15 ExCutRevokeBtn, under the name the command gives</summary>
         private void DataCancellation()
         {
-            if (ImportanceCommanCollectionItem == null || DeclarationsCollection.Count == 0)
-            {
-                MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
-                return;
-            }
-            SCNOSort();
-            ClearCheckBox();
-            DeclarationsCollection.Clear();
-            GetDacalreList(IsDeclare);
+            ExCutRevokeBtn();
+        }
+
+        /// <summary>
+        /// the WM edition's renumbering that ExCutRevokeBtn runs: ObraRen .8 WMNOSort renumbers another product's
+        /// settlement tables (left out, see the project file), so the WM revoke refuses here and ExCutRevokeBtn shows
+        /// its failure notice
+        /// </summary>
+        private bool WMNOSort()
+        {
+            throw new NotSupportedException("WMNOSort (ObraRen DetailCollectingViewModel.8) is not built");
         }
 
         /// <summary>
