@@ -11,6 +11,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddWMCmCdAdjust()
         {
             InitializeComponent();
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdCmdyInfoViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
         }
     }
 }

@@ -59,14 +59,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
+        /// <summary>修改: the dialog of the chosen table (.14 OpenModifyWindow)</summary>
         private void BtnModify()
         {
-            ModifyChosenRow();
+            OpenModifyWindow();
         }
 
         private void DataGridSBDoubleClick(ExCommandParameter e)
         {
-            ModifyChosenRow();
+            OpenModifyWindow();
         }
 
         /// <summary>
@@ -344,166 +345,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 SelectedDCLeftShow[column.ColumnDate + column.ColumnInt] = column;
             }
-        }
-
-        /// <summary>
-        /// 修改: the chosen row (first ticked, else the current one) in the dialog of the chosen table, by its entity
-        /// type as ETRIMP .14 OpenModifyWindow dispatches (left out: its SC tax-table and WM export/purchase branches
-        /// need dialogs that cannot be built); the declaration summaries are opened only by ETRIMP .7 LetUpdWinAppear, keyed on
-        /// hidden strings (left out)
-        /// </summary>
-        private void ModifyChosenRow()
-        {
-            Selected row = SelectedDC.Count > 0 ? SelectedDC.Values.First() : SelectItem;
-            // the SC tables with their own add/modify dialogs (a new row when none is chosen)
-            if (AsEntity is DetailEntities.SC.cysm_info)
-            {
-                OpenDialog(new ModifyOrAddSCFobDifferences(), new AddUpdCysmViewModel(), row);
-                return;
-            }
-            if (AsEntity is DetailEntities.SC.cmdy_info)
-            {
-                OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
-                return;
-            }
-            if (AsEntity is DetailEntities.SC.hwcksb_info)
-            {
-                // the SC export dialog's constructor reads its currency list by a server query name; where that
-                // fails (the local database) it is logged and the row is edited in the plain modify window below
-                ModifyOrAddSCExportViewModel scExportVm = null;
-                try
-                {
-                    scExportVm = new ModifyOrAddSCExportViewModel();
-                }
-                catch (Exception ex)
-                {
-                    CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddSCExportViewModel");
-                }
-                if (scExportVm != null)
-                {
-                    scExportVm.isDeclare = IsDeclare;
-                    // the dialog reads and writes its row by bussid (its own key), not by the entity's hwcksb_ID
-                    DetailEntities.SC.hwcksb_info exportRow = row as DetailEntities.SC.hwcksb_info;
-                    if (TryPrepareDialog(new ModifyOrAddSCExport(), scExportVm, exportRow == null ? string.Empty : exportRow.bussid))
-                        return;
-                }
-            }
-            if (AsEntity is DetailEntities.SC.cksh_info)
-            {
-                // the receipt dialog's constructor reads its code tables; where that fails it is logged and the row
-                // is edited in the plain modify window below
-                AddUpdSCCkshInfoViewModel scCkshVm = null;
-                try
-                {
-                    scCkshVm = new AddUpdSCCkshInfoViewModel();
-                }
-                catch (Exception ex)
-                {
-                    CommonFunctions.WriteExceptionLog(ex, "AddUpdSCCkshInfoViewModel");
-                }
-                if (scCkshVm != null)
-                {
-                    scCkshVm.isDeclare = IsDeclare;
-                    if (TryPrepareDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row == null ? string.Empty : row.GetPrimaryKeyValue()))
-                        return;
-                }
-            }
-            if (AsEntity is DetailEntities.SC.bnsh_info)
-            {
-                AddUpdSCBnshInfoViewModel scBnshVm = new AddUpdSCBnshInfoViewModel();
-                scBnshVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddSCCantExchange(), scBnshVm, row);
-                return;
-            }
-            // the WM tables with their own add/modify dialogs
-            if (AsEntity is DetailEntities.WM.qksm_info)
-            {
-                InsertQksmViewModel qksmVm = new InsertQksmViewModel();
-                qksmVm.IsDeclare = IsDeclare;
-                OpenDialog(new ModityOrAddConditionExplain(), qksmVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.cjsb_info)
-            {
-                OffsetWinModificationViewModel offsetVm = new OffsetWinModificationViewModel();
-                offsetVm.IsDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAdd(), offsetVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.cmdy_info)
-            {
-                AddUpdCmdyInfoViewModel cmdyVm = new AddUpdCmdyInfoViewModel();
-                cmdyVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddWMCmCdAdjust(), cmdyVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.cksh_info)
-            {
-                AddUpdCkshInfoViewModel ckshVm = new AddUpdCkshInfoViewModel();
-                ckshVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddWMExportForeignExchange(), ckshVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.bnsh_info)
-            {
-                AddUpdBnshInfoViewModel bnshVm = new AddUpdBnshInfoViewModel();
-                bnshVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddWMCantExchange(), bnshVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.hdqk_info)
-            {
-                AddUpdDocumentConfirmationViewModel confirmationVm = new AddUpdDocumentConfirmationViewModel();
-                confirmationVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddDocumentConfirmation(), confirmationVm, row);
-                return;
-            }
-            if (row == null)
-            {
-                MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
-                return;
-            }
-            // a table with no dialog of its own: the chosen column of the ticked rows (else the current row) in the
-            // modify window, as the taxable-services tab's batch modify (TaxableServicesViewModel.8) does
-            List<Selected> rows = SelectedDC.Count > 0 ? SelectedDC.Values.ToList() : new List<Selected> { row };
-            Modify window = new Modify();
-            window.DataContext = new SDeclarationsMissData(rows, IsDeclare, DeclarationColumns, string.Empty, ConfigType.AddCopy)
-            {
-                TableName = GetEntityTableName(AsEntity.GetType().Name)
-            };
-            window.Owner = Owner();
-            if (window.ShowDialog() == true)
-                QueryData();
-        }
-
-        /// <summary>
-        /// the dialog loads the row of the key (none: a new row) and is shown; false (logged) when it cannot load it
-        /// </summary>
-        private static bool TryPrepareDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, string key)
-        {
-            try
-            {
-                viewModel.KeyValue = key ?? string.Empty;
-                viewModel.ThisWin = dialog;
-                dialog.DataContext = viewModel;
-                viewModel.Initial();
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, viewModel.GetType().Name);
-                return false;
-            }
-            ShowOwnedDialog(dialog);
-            return true;
-        }
-
-        private static void OpenDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, Selected row)
-        {
-            viewModel.KeyValue = row == null ? string.Empty : row.GetPrimaryKeyValue();
-            viewModel.ThisWin = dialog;
-            dialog.DataContext = viewModel;
-            viewModel.Initial();
-            ShowOwnedDialog(dialog);
         }
 
         private void MarkSelectedRows(bool declared)

@@ -19,7 +19,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     using global::System.Windows.Controls;
     using global::System.Windows.Input;
 
-    public class AddUpdCkshInfoViewModel : AddUpdBaseVM
+    public partial class AddUpdCkshInfoViewModel : AddUpdBaseVM
     {
         public bool IsDBTS = false;
 

@@ -46,7 +46,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 // Any mode other than SC takes the WM branch, so a newly added DeclareSystemType
                 // value will fall into WM handling.
-                if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.SC)
+                if (GlobalSystemParam.CurrentSBVersionType == DeclareSystemType.报关) // the SC edition, as the other pieces' branches name it
                 {
                     #region SC
                     // Dispatch compares the short type name only, never the namespace. SC and WM
@@ -84,23 +84,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // chained with else, but they test mutually exclusive names, so at most
                         // one dialog opens per call.
                         exportWin.ShowDialog();
-                    }
-                    if (AsEntity != null && AsEntity.GetType().Name == "nsb_info")
-                    {
-                        ModifyOrAddSCTaxTable taxTableWin = new ModifyOrAddSCTaxTable();
-                        taxTableWin.Visibility = Visibility.Visible;
-                        AddUpdTexTableViewModel taxTableVm = (AddUpdTexTableViewModel)taxTableWin.DataContext;
-                        if (selected != null)
-                        {
-                            taxTableVm.LastKeyValue = ((DetailEntities.SC.nsb_info)selected).KeyValue;
-                        }
-                        taxTableVm.InitData();
-                        taxTableVm.CurrentWindow = taxTableWin;
-                        // Unlike the other SC branches, this one calls AddUpdSCType after InitData
-                        // and after CurrentWindow is set.
-                        taxTableVm.AddUpdSCType(this.IsDeclare);
-                        taxTableWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
-                        taxTableWin.ShowDialog();
                     }
                     if (AsEntity != null && AsEntity.GetType().Name == "cysm_info")
                     {
@@ -198,38 +181,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         qksmVm.InitData();
                         explainWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
                         explainWin.ShowDialog();
-                    }
-                    else if (AsEntity != null && AsEntity.GetType().Name == "ExportDetailDeclarationEntity")
-                    {
-                        ModifyOrAddWMExport exportWin = new ModifyOrAddWMExport();
-                        exportWin.Visibility = Visibility.Visible;
-                        AddUpdExportDetailViewModel exportVm = (AddUpdExportDetailViewModel)exportWin.DataContext;
-                        exportVm.CurrentWindow = exportWin;
-                        // PlatformInfo is handed over before InitData so the dialog can use it
-                        // while loading.
-                        exportVm.PlatformInfo = PlatformInfo;
-                        if (selected != null)
-                        {
-                            exportVm.LastKeyValue = ((DetailEntities.WM.ExportDetailDeclarationEntity)selected).KeyValue;
-                        }
-                        exportVm.InitData();
-                        exportWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
-                        exportWin.ShowDialog();
-                    }
-                    else if (AsEntity != null && AsEntity.GetType().Name == "PurchaseDetailDeclarationEntity")
-                    {
-                        ModifyOrAddWMImport importWin = new ModifyOrAddWMImport();
-                        importWin.Visibility = Visibility.Visible;
-                        AddUpdPurchaseDetailViewModel purchaseVm = (AddUpdPurchaseDetailViewModel)importWin.DataContext;
-                        purchaseVm.CurrentWindow = importWin;
-                        purchaseVm.PlatformInfo = PlatformInfo;
-                        if (selected != null)
-                        {
-                            purchaseVm.LastKeyValue = ((DetailEntities.WM.PurchaseDetailDeclarationEntity)selected).KeyValue;
-                        }
-                        purchaseVm.InitData();
-                        importWin.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
-                        importWin.ShowDialog();
                     }
                     else if (AsEntity != null && AsEntity.GetType().Name == "cmdy_info")
                     {

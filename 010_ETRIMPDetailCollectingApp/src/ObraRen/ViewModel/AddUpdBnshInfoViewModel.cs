@@ -19,7 +19,7 @@ using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-	public class AddUpdBnshInfoViewModel : AddUpdBaseVM
+	public partial class AddUpdBnshInfoViewModel : AddUpdBaseVM
 	{
 		private List<string> fieldsInfo;
 		private DataBizLogic dataBizLogic = new DataBizLogic();

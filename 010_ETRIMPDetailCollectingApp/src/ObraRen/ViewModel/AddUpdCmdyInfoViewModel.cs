@@ -17,7 +17,7 @@ using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-    public class AddUpdCmdyInfoViewModel : AddUpdBaseVM
+    public partial class AddUpdCmdyInfoViewModel : AddUpdBaseVM
     {
         public bool IsDBTS = false;
 
