@@ -17,7 +17,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
     /// The main screen's jobs in windows of their own, whose openers (ETRIMP .12 ShowSubtotal, ObraRen .4
-    /// SaveBadzDataExcel, Gaps ModifyChosenRow) show a WPF window: each view model gets what its opener hands it,
+    /// SaveBadzDataExcel, the taxable tab's .8 BatchModify) show a WPF window: each view model gets what its opener hands it,
     /// then the window's command runs on the local SQLite database.
     /// </summary>
     public class ScreenJobTests : LocalScreen
@@ -120,8 +120,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows()
         {
-            // the main screen on its export table, the ticked row handed to the batch modify window as ModifyChosenRow
-            // hands it (the screen's shown columns, its table of the entity)
+            // the batch modify window (Modify) as the taxable tab's .8 BatchModify hands it several ticked rows (their shown
+            // columns, the entity's template); the rows are written to the table of their type
             db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, bgd_no text, cusfee decimal(18,2))");
             db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
             db.ExecuteSql("insert into hwcksb_info values ('H1','1','E','202403','530120240001',12.5)");
@@ -137,10 +137,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DetailEntities.Selected ticked = screen.QueryExecute_SC(screen.InputCollection(), screen.PageSize, screen.PageCurrent, out count)
                 .Cast<DetailEntities.Selected>().Single(r => ((DetailEntities.SC.hwcksb_info)r).hwcksb_ID == "H1");
             SDeclarationsMissData vm = new SDeclarationsMissData(new List<DetailEntities.Selected> { ticked }, screen.IsDeclare,
-                screen.DeclarationColumns, string.Empty, ConfigType.AddCopy)
-            {
-                TableName = screen.GetEntityTableName(screen.AsEntity.GetType().Name)
-            };
+                screen.DeclarationColumns, string.Empty, ConfigType.AddCopy);
 
             // 修改: the column chosen from the shown columns, the value typed, OK
             vm.SelectedColumn = "cusfee";

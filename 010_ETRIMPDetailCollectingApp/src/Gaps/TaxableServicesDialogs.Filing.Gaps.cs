@@ -198,9 +198,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public string TemplateCode { get; private set; }
         public ConfigType ConfigType { get; private set; }
 
-        /// <summary>the table the rows are written to (the main screen's: GetEntityTableName of its entity); none: each row's type name, as the taxable tab's other writes</summary>
-        public string TableName { get; set; }
-
         /// <summary>the column chosen (its name) and the value typed</summary>
         public string SelectedColumn { get; set; }
         public string NewValue { get; set; }
@@ -222,7 +219,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             get { return new RelayCommand<Window>(w => { if (w != null) w.DialogResult = false; }); }
         }
 
-        /// <summary>the column of each row is set, by the row's key, in the table; true when all were saved</summary>
+        /// <summary>the column of each row is set, by the row's key, in the table of its type; true when all were saved</summary>
         public bool Apply(DataBizLogic biz)
         {
             if (string.IsNullOrEmpty(SelectedColumn))
@@ -238,7 +235,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     { row.GetPrimaryKeyName(), row.GetPrimaryKeyValue() },
                     { SelectedColumn, NewValue ?? string.Empty }
                 };
-                saved &= biz.UpdateData(values, TableName ?? row.GetType().Name, row.GetPrimaryKeyName());
+                saved &= biz.UpdateData(values, row.GetType().Name, row.GetPrimaryKeyName());
             }
             if (!saved)
                 Message = "修改失败。";
