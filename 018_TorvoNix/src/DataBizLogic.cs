@@ -123,6 +123,9 @@ namespace TorvoNix
         /// </summary>
         public int Get_tab_count(string tableName, string condition)
         {
+            // a condition holding ? marks (the number search's) takes their values as the paged query does
+            if (condition != null && condition.Contains("?") && ConditionParameters != null)
+                return Convert.ToInt32(dataOperate.SqlQuery("select count(*) from " + tableName + " where " + condition, ConditionParameters).Tables[0].Rows[0][0]);
             return dataOperate.GetDataAmount(tableName, string.IsNullOrWhiteSpace(condition) ? string.Empty : " where " + condition);
         }
 
