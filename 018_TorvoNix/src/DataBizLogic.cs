@@ -259,11 +259,10 @@ namespace TorvoNix
 
         /// <summary>
         /// the values of the ? marks of the paged query's condition, in their order; null: the condition holds no mark.
-        /// Who sets and clears it: the detail screen's number search (010 DetailCollectingViewModel, Gaps
-        /// NumberCondition, run by .13 QueryByBgdNo) sets the typed number here with its "bgd_no like ?" condition, on
-        /// the screen's own DataBizLogic; removing that filter or emptying the filters (Gaps ClearNumberCondition, from
-        /// OnRemoveItemClick / EmptyFilter) sets it back to null. The screen's 小计 (.12 ShowSubtotal) hands it on with the
-        /// filter to the subtotal's own DataBizLogic, whose sums (GetSum) take it likewise.
+        /// Who sets it: the detail screen's condition (010 DetailCollectingViewModel, ObraRen .4 InputCollection) hands
+        /// the values of its marks here (the periods', the number search's) on the screen's own DataBizLogic each time it
+        /// is built; the taxable tab its period's on its own. The screen's 小计 (.12 ShowSubtotal) hands it on with the
+        /// filter to the subtotal's own DataBizLogic, whose sums (GetSum) take it likewise; the row count likewise.
         /// </summary>
         public string[] ConditionParameters { get; set; }
 

@@ -115,16 +115,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         /// <summary>
         /// 报关单号查询 (ETRIMP .13 QueryByBgdNo): the rows whose bgd_no holds the typed number. The number becomes the
-        /// value of the paged query's condition "bgd_no like ?" (DataBizLogic.ConditionParameters), which InputCollection
-        /// takes while the filter it shows (the text returned) is among the filters (noCols). Removing the filter or
-        /// emptying the filters clears it.
+        /// value of the condition "bgd_no like ?" (numberValue), which InputCollection takes, with its value among those
+        /// it hands DataBizLogic.ConditionParameters, while the filter it shows (the text returned) is among the filters
+        /// (noCols). Removing the filter or emptying the filters clears it.
         /// </summary>
         private string NumberCondition(string searchItem, string number)
         {
             string bgdNo = (number ?? string.Empty).Trim();
             IsKssbFlag = true;
             KssbWhere = "bgd_no like ?";
-            Du5YJKCoHw.ConditionParameters = new[] { "%" + bgdNo + "%" };
+            numberValue = "%" + bgdNo + "%";
             PageCurrent = 1;
             return searchItem + " = " + bgdNo;
         }
@@ -133,7 +133,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             IsKssbFlag = false;
             KssbWhere = string.Empty;
-            Du5YJKCoHw.ConditionParameters = null;
+            numberValue = null;
         }
 
         /// <summary>a failed search is shown with its log, as the query's own failures are</summary>

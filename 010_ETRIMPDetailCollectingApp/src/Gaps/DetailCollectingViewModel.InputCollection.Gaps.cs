@@ -3,7 +3,8 @@
 // - Properties.Resources: the SQL fragments of a .resx that stands nowhere. Each is the plainest
 //   text its use implies, with the columns of the code's other SQL (sb_ym/sb_pc of the period,
 //   ColumnTemp.ToFilterString; the connectors and bracket forms of the twin DBTSViewModel.2
-//   InputCollection). A fragment whose filter nothing shows (deleted data, data kind, long/short
+//   InputCollection); a value is a ? mark whose value InputCollection records (ConditionValue) and
+//   hands the screen's DataBizLogic as ConditionParameters. A fragment whose filter nothing shows (deleted data, data kind, long/short
 //   term, haul, 2014 version) is empty: it adds no condition.
 // - TableStructureConsts: the table-type lists the piece tests; nothing names their members, so
 //   no type is in them; DataKind is the private column the twin hands the advanced filter.
@@ -30,10 +31,10 @@ namespace ETRIMP_DetailCollectingApp.Properties
         internal static string filter_longTerm { get { return string.Empty; } }
         internal static string filter_timeList_begin { get { return "sb_ym in ("; } }
         internal static string filter_timeList_andBegin { get { return " and sb_ym in ("; } }
-        internal static string filter_timeList_content { get { return "'{0}',"; } }
+        internal static string filter_timeList_content { get { return "?,"; } }
         internal static string filter_declaration { get { return "("; } }
-        internal static string filter_decalation_content { get { return "(sb_ym='{0}' and sb_pc='{1}') or"; } }
-        internal static string filter_decalation_middleContent { get { return "sb_ym='{0}' or"; } }
+        internal static string filter_decalation_content { get { return "(sb_ym=? and sb_pc=?) or"; } }
+        internal static string filter_decalation_middleContent { get { return "sb_ym=? or"; } }
         internal static string filter_decalation_lastContent { get { return ")"; } }
         internal static string filter_decalation_lastContentFormal { get { return "("; } }
         internal static string filter_noShowData { get { return "{0}({1})"; } }
@@ -41,15 +42,15 @@ namespace ETRIMP_DetailCollectingApp.Properties
         internal static string filter_replace_new { get { return TableStructureConsts.DataKind; } }
         internal static string filter_dataStringFilter { get { return " and ({0})"; } }
         internal static string filter_dataStringFirst { get { return "({0})"; } }
-        internal static string filter_importance_date { get { return "sb_ym='{0}'"; } }
-        internal static string filter_importance_int { get { return " and sb_pc='{0}'"; } }
+        internal static string filter_importance_date { get { return "sb_ym=?"; } }
+        internal static string filter_importance_int { get { return " and sb_pc=?"; } }
         internal static string filter_importance_none { get { return "1=1"; } }
         internal static string filter_not_decalation { get { return "1=1"; } }
         internal static string filter_version2014_high { get { return string.Empty; } }
         internal static string filter_version2014_low { get { return string.Empty; } }
         internal static string filter_version2014_middle { get { return string.Empty; } }
         internal static string filter_endLink { get { return string.Empty; } }
-        internal static string filter_sorted_time { get { return "sb_ym between '{0}' and '{1}'"; } }
+        internal static string filter_sorted_time { get { return "sb_ym between ? and ?"; } }
         internal static string filter_select_startTime { get { return "01"; } }
         internal static string filter_select_endTime { get { return "12"; } }
         internal static string entity_columnName { get { return "ItemName"; } }
@@ -89,6 +90,26 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     {
         /// <summary>弹出模式 (the screen is not a pop-up; nothing sets it)</summary>
         private bool isPoup;
+
+        /// <summary>the values of the ? marks of the condition InputCollection builds, in their order</summary>
+        private readonly List<string> conditionValues = new List<string>();
+
+        /// <summary>the number search's value of its condition "bgd_no like ?" (KssbWhere)</summary>
+        private string numberValue;
+
+        /// <summary>a value of the condition being built: recorded for its ? mark, and given back</summary>
+        private string ConditionValue(string value)
+        {
+            conditionValues.Add(value ?? string.Empty);
+            return value;
+        }
+
+        /// <summary>the built condition; its marks' values go to the screen's DataBizLogic, whose queries take them</summary>
+        private string ConditionValues(string condition)
+        {
+            Du5YJKCoHw.ConditionParameters = conditionValues.ToArray();
+            return condition;
+        }
 
         /// <summary>the texts of the active filters (QueryData takes them from the filter list as MbQx6b9SYb)</summary>
         private List<string> noCols = new List<string>();

@@ -34,6 +34,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public string InputCollection()
         {
             var strWhere = new StringBuilder();
+            conditionValues.Clear(); // the values of the condition's ? marks, gathered as it is built
             var typeName = AsEntity.GetType().Name;
 
             // For every version other than the SC edition (报关), the isPoup mode picks one of two period
@@ -71,7 +72,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                     foreach (var column in ColumnsDecalre)
                     {
-                        strWhere.AppendFormat(Properties.Resources.filter_timeList_content, column.ColumnDate);
+                        strWhere.AppendFormat(Properties.Resources.filter_timeList_content, ConditionValue(column.ColumnDate));
                     }
                     // Only one trailing character is removed here, because each
                     // filter_timeList_content entry ends in a single-character separator, unlike
@@ -87,7 +88,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // and filterStr comes back from an empty column list.
                     noCols.Clear();
                     strWhere.AppendFormat(Properties.Resources.filter_noShowData,
-                        strWhere.Length > 0 ? Properties.Resources.logic_sentence_andPrefix : "", KssbWhere);
+                        strWhere.Length > 0 ? Properties.Resources.logic_sentence_andPrefix : "", KssbWhere, ConditionValue(numberValue));
                 }
 
                 var filterStr = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(noCols, DeclarationColumns, new[]
@@ -123,7 +124,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     if (strWhere.Length != 0)
                         strWhere.Append(Properties.Resources.logic_sentence_and);
-                    strWhere.Append(string.Format(Properties.Resources.filter_importance_date, importanceCommontEntity.ColumnDate));
+                    strWhere.Append(string.Format(Properties.Resources.filter_importance_date, ConditionValue(importanceCommontEntity.ColumnDate)));
 
                     // The integer part of the period is added only for DeclareIntTable under
                     // versions other than the SC edition (报关), and only when ColumnInt is set.
@@ -131,7 +132,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         && typeName.Equals(TableStructureConsts.DeclareIntTable)
                         && !string.IsNullOrEmpty(importanceCommontEntity.ColumnInt))
                     {
-                        strWhere.Append(string.Format(Properties.Resources.filter_importance_int, importanceCommontEntity.ColumnInt));
+                        strWhere.Append(string.Format(Properties.Resources.filter_importance_int, ConditionValue(importanceCommontEntity.ColumnInt)));
                     }
                 }
                 else
@@ -172,7 +173,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     + importanceCommontEntity.ColumnDate + Properties.Resources.filter_endLink);
             }
 
-            return strWhere.ToString();
+            return ConditionValues(strWhere.ToString());
         }
         /// <summary>
         /// 根据报批列表生成查询条件
@@ -181,6 +182,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public string InputCollection(string dateBegin, string dateEnd, List<ColumnTemp> listColumnTemp)
         {
             var strWhere = new StringBuilder();
+            conditionValues.Clear(); // the values of the condition's ? marks, gathered as it is built
 
             // The irrelevant-haul condition always comes first, so strWhere is never empty after
             // this point and the length checks below always add a connector.
@@ -205,7 +207,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     strWhere.Append(Properties.Resources.filter_declaration);
                     foreach (var column in listColumnTemp)
                     {
-                        strWhere.AppendFormat(Properties.Resources.filter_decalation_content, column.ColumnDate, column.ColumnInt);
+                        strWhere.AppendFormat(Properties.Resources.filter_decalation_content, ConditionValue(column.ColumnDate), ConditionValue(column.ColumnInt));
                     }
                     // Each filter_decalation_content entry ends in a two-character separator;
                     // removing the last two characters drops the trailing one before the closing
@@ -219,7 +221,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     strWhere.Append(Properties.Resources.filter_declaration);
                     foreach (var column in listColumnTemp)
                     {
-                        strWhere.AppendFormat(Properties.Resources.filter_decalation_middleContent, column.ColumnDate);
+                        strWhere.AppendFormat(Properties.Resources.filter_decalation_middleContent, ConditionValue(column.ColumnDate));
                     }
                     strWhere.Remove(strWhere.Length - 2, 2);
                     strWhere.Append(Properties.Resources.filter_decalation_lastContent);
@@ -242,7 +244,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
 
                 if (strWhere.Length != 0) strWhere.Append(Properties.Resources.logic_sentence_and);
-                strWhere.Append(string.Format(Properties.Resources.filter_sorted_time, dateBegin, dateEnd));
+                strWhere.Append(string.Format(Properties.Resources.filter_sorted_time, ConditionValue(dateBegin), ConditionValue(dateEnd)));
 
                 // Non-popup mode also excludes records that are already declared, matching the
                 // first overload.
@@ -252,7 +254,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     strWhere.Append(Properties.Resources.filter_not_decalation);
                 }
             }
-            return strWhere.ToString();
+            return ConditionValues(strWhere.ToString());
         }
 
 
@@ -263,6 +265,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public string InputCollection(List<ColumnTemp> listColumnTemp)
         {
             var strWhere = new StringBuilder();
+            conditionValues.Clear(); // the values of the condition's ? marks, gathered as it is built
             if (GlobalSystemParam.CurrentSBVersionType != CommonEnum.DeclareSystemType.报关) // 规范一版
             {
 
@@ -277,7 +280,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 strWhere.Append(Properties.Resources.filter_declaration);
                 foreach (var column in listColumnTemp)
                 {
-                    strWhere.AppendFormat(Properties.Resources.filter_decalation_content, column.ColumnDate, column.ColumnInt);
+                    strWhere.AppendFormat(Properties.Resources.filter_decalation_content, ConditionValue(column.ColumnDate), ConditionValue(column.ColumnInt));
 
                 }
                 // Removes the two-character separator left by the last filter_decalation_content
@@ -291,7 +294,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 strWhere.Append(Properties.Resources.filter_decalation_lastContentFormal);
                 foreach (var column in listColumnTemp)
                 {
-                    strWhere.AppendFormat(Properties.Resources.filter_decalation_middleContent, column.ColumnDate);
+                    strWhere.AppendFormat(Properties.Resources.filter_decalation_middleContent, ConditionValue(column.ColumnDate));
                 }
                 // Same two-character trim as above, here after filter_decalation_middleContent
                 // entries; with an empty list it cuts into filter_decalation_lastContentFormal.
@@ -303,7 +306,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
 
 
-            return strWhere.ToString();
+            return ConditionValues(strWhere.ToString());
         }
 
         /// <summary>
