@@ -294,6 +294,15 @@ namespace TorvoNix
         }
 
         /// <summary>
+        /// 计数器写回语句: every row of the (one-row counter) table gets the value in the column; for the batch run
+        /// through ExcuteSql.
+        /// </summary>
+        public string GetCounterUpdateSql(string tableName, string columnName, string value)
+        {
+            return string.Format("update {0} set {1}={2}", tableName, columnName, Value(value));
+        }
+
+        /// <summary>
         /// 删除语句: the rows of the table whose column holds the value, for the delete batch
         /// (DeleteDataListEntityName) the callers gather them into.
         /// </summary>

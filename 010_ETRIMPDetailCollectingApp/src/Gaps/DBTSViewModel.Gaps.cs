@@ -207,7 +207,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>申报号计数器: the counter table takes the first number of the batch</summary>
         private void UpdateApplicationSql(string firstValue, string counterSql)
         {
-            UeZoeSCQT1.Add(string.Format("update d_application_counter set applicationid='{0}'", (firstValue ?? string.Empty).Replace("'", "''")));
+            UeZoeSCQT1.Add(BxXF1raFo2.GetCounterUpdateSql("d_application_counter", "applicationid", firstValue));
         }
 
         /// <summary>勾选行可否申报: nothing in the code shows a rule beyond a row being chosen</summary>
