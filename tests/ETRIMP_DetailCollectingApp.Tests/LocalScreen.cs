@@ -19,6 +19,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
     public abstract class LocalScreen : IDisposable
     {
         private readonly string dir;
+        private static bool fieldMapCopied;
 
         protected LocalScreen()
         {
@@ -34,12 +35,13 @@ namespace ETRIMP_DetailCollectingApp.Tests
             foreach (string table in new[] { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" })
                 db.ExecuteSql("create table " + table + " (sb_ym text, sb_flag text)");
             // the field map beside the program, where BizXMLLogic reads it (BaseDirectory + "XMLInfo/..."; Mono's lacks the
-            // closing separator)
-            string fieldMap = AppDomain.CurrentDomain.BaseDirectory + "XMLInfo/EntityInfo.xml";
-            if (!File.Exists(fieldMap))
+            // closing separator), copied once a run (the reader keeps the file open)
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            if (!fieldMapCopied && !bin.EndsWith("/") && !bin.EndsWith("\\"))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(fieldMap));
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XMLInfo", "EntityInfo.xml"), fieldMap);
+                fieldMapCopied = true;
+                Directory.CreateDirectory(bin + "XMLInfo");
+                File.Copy(Path.Combine(bin, "XMLInfo", "EntityInfo.xml"), bin + "XMLInfo/EntityInfo.xml", true);
             }
             if (Wpf("System.Windows.Application").GetProperty("Current").GetValue(null) == null)
                 Activator.CreateInstance(Wpf("System.Windows.Application"));
