@@ -1,3 +1,6 @@
+// The three branches of OpenModifyWindow moved out of DetailCollectingViewModel.14.cs (its first-commit file) so that
+// its other branches are built (the modify command runs it); this file stays out of the build (see
+// ETRIMP_DetailCollectingApp.csproj). The method around them only holds them.
 using DetailEntities;
 using ETRIMP_Common;
 using static ETRIMP_Common.CommonEnum;

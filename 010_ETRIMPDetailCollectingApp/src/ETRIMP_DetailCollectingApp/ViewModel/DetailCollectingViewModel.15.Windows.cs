@@ -1,3 +1,6 @@
+// ExCutCreateInventory, ExCmdSuccessAccount and ExCutRecoverDeclare, moved out of DetailCollectingViewModel.15.cs (their
+// first-commit file) so that ExCutRevokeBtn beside them is built; this file stays out of the build (see
+// ETRIMP_DetailCollectingApp.csproj).
 using System;
 using System.Collections.Generic;
 using System.Linq;
