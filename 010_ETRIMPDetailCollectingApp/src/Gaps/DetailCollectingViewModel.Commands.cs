@@ -59,14 +59,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
+        /// <summary>修改: the dialog of the chosen table (.14 OpenModifyWindow)</summary>
         private void BtnModify()
         {
-            ModifyChosenRow();
+            OpenModifyWindow();
         }
 
         private void DataGridSBDoubleClick(ExCommandParameter e)
         {
-            ModifyChosenRow();
+            OpenModifyWindow();
         }
 
         /// <summary>
@@ -96,31 +97,34 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ImportRows();
         }
 
+        /// <summary>导出: the export window of the chosen table (.12 ShowExport)</summary>
         private void BtnExport()
         {
-            ExportRows(InputCollection());
+            if (AsEntity != null)
+                ShowExport();
         }
 
         /// <summary>
-        /// 购货企业导出: the rows of the income table of the chosen period, to Excel
+        /// 购货企业导出 (the income table's button, shown in the online-filing edition): the export window of the table
+        /// (.12 ShowExport); no body of its own stands anywhere
         /// </summary>
         private void GhqyExport()
         {
-            ExportRows(InputCollection());
+            BtnExport();
         }
 
         /// <summary>
         /// 报关单号查询 (ETRIMP .13 QueryByBgdNo): the rows whose bgd_no holds the typed number. The number becomes the
-        /// value of the paged query's condition "bgd_no like ?" (DataBizLogic.ConditionParameters), which InputCollection
-        /// takes while the filter it shows (the text returned) is among the filters (noCols). Removing the filter or
-        /// emptying the filters clears it.
+        /// value of the condition "bgd_no like ?" (numberValue), which InputCollection takes, with its value among those
+        /// it hands DataBizLogic.ConditionParameters, while the filter it shows (the text returned) is among the filters
+        /// (noCols). Removing the filter or emptying the filters clears it.
         /// </summary>
         private string NumberCondition(string searchItem, string number)
         {
             string bgdNo = (number ?? string.Empty).Trim();
             IsKssbFlag = true;
             KssbWhere = "bgd_no like ?";
-            Du5YJKCoHw.ConditionParameters = new[] { "%" + bgdNo + "%" };
+            numberValue = "%" + bgdNo + "%";
             PageCurrent = 1;
             return searchItem + " = " + bgdNo;
         }
@@ -129,7 +133,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             IsKssbFlag = false;
             KssbWhere = string.Empty;
-            Du5YJKCoHw.ConditionParameters = null;
+            numberValue = null;
         }
 
         /// <summary>a failed search is shown with its log, as the query's own failures are</summary>
@@ -214,7 +218,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 数据合并: the rows of all ticked declaration periods, exported together
+        /// 数据合并: the rows of all ticked declaration periods, exported together: .12 ShowExport hands the export window
+        /// the ticked periods (SelectedDCLeftShow), whose rows it exports when no row is ticked (the merge window of
+        /// ObraRen .11 DataExportMethod, DataMerging, stands nowhere)
         /// </summary>
         private void DataMerge()
         {
@@ -223,7 +229,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 MessageBox.Show("请选择要合并的申报期", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
                 return;
             }
-            ExportRows("(" + string.Join(") or (", SelectedDCLeftShow.Values.Select(c => c.ToFilterString())) + ")");
+            BtnExport();
         }
 
         /// <summary>
@@ -253,21 +259,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
         }
 
-        /// <summary>
-        /// 撤回明细单号: ETRIMP .15 ExCutRevokeBtn's SC branch (left out: its WM branch calls ObraRen .8 WMNOSort,
-        /// another product's settlement serials): serials renumbered, ticks cleared, periods reloaded
-        /// </summary>
+        /// <summary>撤回明细单号: ETRIMP .15 ExCutRevokeBtn, under the name the command gives</summary>
         private void DataCancellation()
         {
-            if (ImportanceCommanCollectionItem == null || DeclarationsCollection.Count == 0)
-            {
-                MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
-                return;
-            }
-            SCNOSort();
-            ClearCheckBox();
-            DeclarationsCollection.Clear();
-            GetDacalreList(IsDeclare);
+            ExCutRevokeBtn();
+        }
+
+        /// <summary>
+        /// the WM edition's renumbering that ExCutRevokeBtn runs: ObraRen .8 WMNOSort renumbers another product's
+        /// settlement tables (left out, see the project file), so the WM revoke refuses here and ExCutRevokeBtn shows
+        /// its failure notice
+        /// </summary>
+        private bool WMNOSort()
+        {
+            throw new NotSupportedException("WMNOSort (ObraRen DetailCollectingViewModel.8) is not built");
         }
 
         /// <summary>
@@ -342,166 +347,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
         }
 
-        /// <summary>
-        /// 修改: the chosen row (first ticked, else the current one) in the dialog of the chosen table, by its entity
-        /// type as ETRIMP .14 OpenModifyWindow dispatches (left out: its SC tax-table and WM export/purchase branches
-        /// need dialogs that cannot be built); the declaration summaries are opened only by ETRIMP .7 LetUpdWinAppear, keyed on
-        /// hidden strings (left out)
-        /// </summary>
-        private void ModifyChosenRow()
-        {
-            Selected row = SelectedDC.Count > 0 ? SelectedDC.Values.First() : SelectItem;
-            // the SC tables with their own add/modify dialogs (a new row when none is chosen)
-            if (AsEntity is DetailEntities.SC.cysm_info)
-            {
-                OpenDialog(new ModifyOrAddSCFobDifferences(), new AddUpdCysmViewModel(), row);
-                return;
-            }
-            if (AsEntity is DetailEntities.SC.cmdy_info)
-            {
-                OpenDialog(new ModifyOrAddSCCmCdAdjust(), new AddUpdSCCmdyInfoViewModel(), row);
-                return;
-            }
-            if (AsEntity is DetailEntities.SC.hwcksb_info)
-            {
-                // the SC export dialog's constructor reads its currency list by a server query name; where that
-                // fails (the local database) it is logged and the row is edited in the plain modify window below
-                ModifyOrAddSCExportViewModel scExportVm = null;
-                try
-                {
-                    scExportVm = new ModifyOrAddSCExportViewModel();
-                }
-                catch (Exception ex)
-                {
-                    CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddSCExportViewModel");
-                }
-                if (scExportVm != null)
-                {
-                    scExportVm.isDeclare = IsDeclare;
-                    // the dialog reads and writes its row by bussid (its own key), not by the entity's hwcksb_ID
-                    DetailEntities.SC.hwcksb_info exportRow = row as DetailEntities.SC.hwcksb_info;
-                    if (TryPrepareDialog(new ModifyOrAddSCExport(), scExportVm, exportRow == null ? string.Empty : exportRow.bussid))
-                        return;
-                }
-            }
-            if (AsEntity is DetailEntities.SC.cksh_info)
-            {
-                // the receipt dialog's constructor reads its code tables; where that fails it is logged and the row
-                // is edited in the plain modify window below
-                AddUpdSCCkshInfoViewModel scCkshVm = null;
-                try
-                {
-                    scCkshVm = new AddUpdSCCkshInfoViewModel();
-                }
-                catch (Exception ex)
-                {
-                    CommonFunctions.WriteExceptionLog(ex, "AddUpdSCCkshInfoViewModel");
-                }
-                if (scCkshVm != null)
-                {
-                    scCkshVm.isDeclare = IsDeclare;
-                    if (TryPrepareDialog(new ModifyOrAddSCExportForeignExchange(), scCkshVm, row == null ? string.Empty : row.GetPrimaryKeyValue()))
-                        return;
-                }
-            }
-            if (AsEntity is DetailEntities.SC.bnsh_info)
-            {
-                AddUpdSCBnshInfoViewModel scBnshVm = new AddUpdSCBnshInfoViewModel();
-                scBnshVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddSCCantExchange(), scBnshVm, row);
-                return;
-            }
-            // the WM tables with their own add/modify dialogs
-            if (AsEntity is DetailEntities.WM.qksm_info)
-            {
-                InsertQksmViewModel qksmVm = new InsertQksmViewModel();
-                qksmVm.IsDeclare = IsDeclare;
-                OpenDialog(new ModityOrAddConditionExplain(), qksmVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.cjsb_info)
-            {
-                OffsetWinModificationViewModel offsetVm = new OffsetWinModificationViewModel();
-                offsetVm.IsDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAdd(), offsetVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.cmdy_info)
-            {
-                AddUpdCmdyInfoViewModel cmdyVm = new AddUpdCmdyInfoViewModel();
-                cmdyVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddWMCmCdAdjust(), cmdyVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.cksh_info)
-            {
-                AddUpdCkshInfoViewModel ckshVm = new AddUpdCkshInfoViewModel();
-                ckshVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddWMExportForeignExchange(), ckshVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.bnsh_info)
-            {
-                AddUpdBnshInfoViewModel bnshVm = new AddUpdBnshInfoViewModel();
-                bnshVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddWMCantExchange(), bnshVm, row);
-                return;
-            }
-            if (AsEntity is DetailEntities.WM.hdqk_info)
-            {
-                AddUpdDocumentConfirmationViewModel confirmationVm = new AddUpdDocumentConfirmationViewModel();
-                confirmationVm.isDeclare = IsDeclare;
-                OpenDialog(new ModifyOrAddDocumentConfirmation(), confirmationVm, row);
-                return;
-            }
-            if (row == null)
-            {
-                MessageBox.Show("请选择一条数据", ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
-                return;
-            }
-            // a table with no dialog of its own: the chosen column of the ticked rows (else the current row) in the
-            // modify window, as the taxable-services tab's batch modify (TaxableServicesViewModel.8) does
-            List<Selected> rows = SelectedDC.Count > 0 ? SelectedDC.Values.ToList() : new List<Selected> { row };
-            Modify window = new Modify();
-            window.DataContext = new SDeclarationsMissData(rows, IsDeclare, DeclarationColumns, string.Empty, ConfigType.AddCopy)
-            {
-                TableName = GetEntityTableName(AsEntity.GetType().Name)
-            };
-            window.Owner = Owner();
-            if (window.ShowDialog() == true)
-                QueryData();
-        }
-
-        /// <summary>
-        /// the dialog loads the row of the key (none: a new row) and is shown; false (logged) when it cannot load it
-        /// </summary>
-        private static bool TryPrepareDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, string key)
-        {
-            try
-            {
-                viewModel.KeyValue = key ?? string.Empty;
-                viewModel.ThisWin = dialog;
-                dialog.DataContext = viewModel;
-                viewModel.Initial();
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, viewModel.GetType().Name);
-                return false;
-            }
-            ShowOwnedDialog(dialog);
-            return true;
-        }
-
-        private static void OpenDialog(Window dialog, ElraDor.WPFWindow.AddUpdBaseVM viewModel, Selected row)
-        {
-            viewModel.KeyValue = row == null ? string.Empty : row.GetPrimaryKeyValue();
-            viewModel.ThisWin = dialog;
-            dialog.DataContext = viewModel;
-            viewModel.Initial();
-            ShowOwnedDialog(dialog);
-        }
-
         private void MarkSelectedRows(bool declared)
         {
             if (SelectedDC.Count == 0)
@@ -570,36 +415,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
                 return false;
-            }
-        }
-
-        /// <summary>
-        /// 导出: the rows of the current table meeting the condition, to an Excel file
-        /// </summary>
-        private void ExportRows(string condition)
-        {
-            if (AsEntity == null)
-                return;
-            ExportTable(Du5YJKCoHw, GetEntityTableName(AsEntity.GetType().Name), condition);
-        }
-
-        /// <summary>the table's rows meeting the condition to the Excel file the user names (also the taxable-services tab's export)</summary>
-        internal static void ExportTable(TorvoNix.DataBizLogic biz, string table, string condition)
-        {
-            Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel|*.xls", FileName = table };
-            if (dialog.ShowDialog() != true)
-                return;
-            try
-            {
-                System.Data.DataSet rows = biz.GetTableInfoByAnyWhere(table, condition, string.Empty);
-                using (System.IO.FileStream fs = new System.IO.FileStream(dialog.FileName, System.IO.FileMode.Create))
-                {
-                    new WelveLio.ExcelHelper().DataOutputNpoi(fs, rows, dialog.FileName);
-                }
-            }
-            catch (Exception ex)
-            {
-                MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
             }
         }
 
