@@ -11,8 +11,8 @@ namespace SeldaLix
     /// Written for the build: the reads and writes the ledger (e-invoice) download of 012 (InvoiceDZDownloadViewModel)
     /// calls and that stand nowhere. The plainest forms their names and callers imply, over the VAT invoice list
     /// (vatinvoice), the invoices kept aside (vatinvoice_backups), the invoice batches (fppc_info: FPPCBM, FPPCMC)
-    /// and the download record (t_fpcz_record). The SQL-text builders return statements for the caller to run,
-    /// with the values quoted in, as their callers use them.
+    /// and the download record (t_fpcz_record). The SQL-text builders return statements with the values quoted in: their
+    /// callers add the texts onto one (InvoiceDZDownloadViewModel.3) or send them with a data-server procedure (.4).
     /// </summary>
     public partial class InvoiceDataLogic
     {

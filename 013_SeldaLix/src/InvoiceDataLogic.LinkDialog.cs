@@ -4,59 +4,48 @@ using System.Globalization;
 using System.Linq;
 using Entities.PlatFormEntities;
 using Entities.WM.RiskControlEntities;
+using EvmeBex;
 
 namespace SeldaLix
 {
     /// <summary>
     /// Written for the build: the statements the VAT-invoice link dialog of 012 (AddedValuetaxKpTzdViewModel) saves a
     /// notice with, and the red-cancel of its ticked records. The dialog gathers the statements as texts and runs them in
-    /// one transaction (UserDefineExecute), so the values go into the texts with their quotes doubled. Columns are the
-    /// kp_tzd / kp_tzd_glxx entities' own.
+    /// one transaction (UserDefineExecute), so each statement keeps its values beside it (DataOperationFunctions.WithValues)
+    /// and runs with them as parameters. Columns are the kp_tzd / kp_tzd_glxx entities' own.
     /// </summary>
     public partial class InvoiceDataLogic
     {
         /// <summary>a new transaction id shared by one save's statements</summary>
         public Guid TransTN { get { return Guid.NewGuid(); } }
 
-        static string Q(object value)
-        {
-            return value == null ? "NULL" : "'" + Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''") + "'";
-        }
-
-        static string N(decimal value)
-        {
-            return value.ToString(CultureInfo.InvariantCulture);
-        }
-
         /// <summary>the edited notice's head: its buyer and totals</summary>
         public string MainSql(string transId, EnterpriceRDXXEntity rdxx, ghs buyer, string kptzs, decimal je, decimal se, decimal jshj)
         {
-            return "update kp_tzd set ghs_id = " + Q(buyer == null ? null : buyer.ghs_id) + ", je = " + N(je) + ", se = " + N(se)
-                + ", jshj = " + N(jshj) + " where Kptzs_no = " + Q(kptzs);
+            return DataOperationFunctions.WithValues("update kp_tzd set ghs_id = ?, je = ?, se = ?, jshj = ? where Kptzs_no = ?",
+                buyer == null ? null : buyer.ghs_id, je, se, jshj, kptzs);
         }
 
         /// <summary>an edited notice line: its amounts and item text</summary>
         public string MainChildSql(string transId, kp_tzd_glxx line, string itemText)
         {
-            return "update kp_tzd_glxx set je = " + N(line.je) + ", se = " + N(line.se) + ", jshj = " + N(line.jshj)
-                + ", kp_cmsxmc = " + Q(itemText) + " where uuid = " + Q(line.uuid);
+            return DataOperationFunctions.WithValues("update kp_tzd_glxx set je = ?, se = ?, jshj = ?, kp_cmsxmc = ? where uuid = ?",
+                line.je, line.se, line.jshj, itemText, line.uuid);
         }
 
         /// <summary>a line of a sponsored (red-letter) notice: a copy of the line under the new notice, marked with the kind</summary>
         public string MainChildKHQMRSql(string transId, kp_tzd_glxx line, string kind)
         {
-            return "insert into kp_tzd_glxx (uuid, kp_tzd_id, ghs_id, je, se, jshj, kp_cmsxmc, bz) values ("
-                + Q(Guid.NewGuid().ToString()) + ", " + Q(transId) + ", " + Q(line.ghs_id) + ", " + N(line.je) + ", " + N(line.se)
-                + ", " + N(line.jshj) + ", " + Q(line.kp_cmsxmc) + ", " + Q(kind) + ")";
+            return DataOperationFunctions.WithValues("insert into kp_tzd_glxx (uuid, kp_tzd_id, ghs_id, je, se, jshj, kp_cmsxmc, bz) values (?, ?, ?, ?, ?, ?, ?, ?)",
+                Guid.NewGuid().ToString(), transId, line.ghs_id, line.je, line.se, line.jshj, line.kp_cmsxmc, kind);
         }
 
         /// <summary>the sponsored (red-letter) notice's head</summary>
         public string MainChildKPTZDJGSQSql(zzsfp invoice, string transId, EnterpriceRDXXEntity rdxx, ghs buyer, string kptzs, decimal je,
             decimal se, decimal jshj, string kpHzdNo, string kpTzdId, string invoiceKind, string remark)
         {
-            return "insert into kp_tzd (kp_tzd_id, Kptzs_no, kp_hzd_no, ghs_id, je, se, jshj, kpzt, note) values ("
-                + Q(transId) + ", " + Q(kptzs) + ", " + Q(kpHzdNo) + ", " + Q(buyer == null ? null : buyer.ghs_id) + ", " + N(je) + ", "
-                + N(se) + ", " + N(jshj) + ", " + Q(invoiceKind) + ", " + Q(remark) + ")";
+            return DataOperationFunctions.WithValues("insert into kp_tzd (kp_tzd_id, Kptzs_no, kp_hzd_no, ghs_id, je, se, jshj, kpzt, note) values (?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                transId, kptzs, kpHzdNo, buyer == null ? null : buyer.ghs_id, je, se, jshj, invoiceKind, remark);
         }
 
         /// <summary>the records of a table whose key column holds one of the comma-separated values</summary>
