@@ -1,5 +1,3 @@
-using System.Text;
-
 namespace MiroMex
 {
     public partial class CustomerDeclarationQuery
@@ -8,18 +6,12 @@ namespace MiroMex
         /// One declaration update statement for the agent-proof confirmation (TelriRix
         /// ExportAgentProveConfirmVM.7 UpdataFlag / .11 AddSqlQueryWith(out)Code): sets one column of
         /// kjdl_info for the rows whose key column has the given value. The callers hand column, value
-        /// and key column in (resource strings); the statements go together to UserDefineExecute.
+        /// and key column in (resource strings); the statements go together to UserDefineExecute, the
+        /// values beside each statement as its parameters (Statement).
         /// </summary>
-        public StringBuilder UpdateModelToDataBase(object col, object colValue, object whereFile, string whereValue)
+        public string UpdateModelToDataBase(object col, object colValue, object whereFile, string whereValue)
         {
-            StringBuilder cmdsql = new StringBuilder();
-            cmdsql.Append("update kjdl_info set ");
-            cmdsql.Append(col + "='" + (System.Convert.ToString(colValue) ?? string.Empty).Replace("'", "''") + "'");
-            cmdsql.Append(" where ");
-            cmdsql.Append(whereFile);
-            cmdsql.Append("='" + (whereValue ?? string.Empty).Replace("'", "''") + "'");
-            cmdsql.Append(";");
-            return cmdsql;
+            return Statement("update kjdl_info set " + col + "=? where " + whereFile + "=?;", System.Convert.ToString(colValue), whereValue);
         }
     
 
@@ -28,29 +20,22 @@ namespace MiroMex
         /// extension-code and formal-code lists): writes operator, sheet, customs code, the empty
         /// fifth value (cmcode) and declaration time to the kjdl_info row whose bgd_no is given.
         /// </summary>
-        public StringBuilder Update_kjdl_Info(string operCode, string sheetNo, string cusNo, string bgdNo, string cmcode, string bgdTm)
+        public string Update_kjdl_Info(string operCode, string sheetNo, string cusNo, string bgdNo, string cmcode, string bgdTm)
         {
-            StringBuilder cmdsql = new StringBuilder();
-            cmdsql.Append("update kjdl_info set oper_code=" + Quote(operCode) + ", sheet_no=" + Quote(sheetNo)
-                + ", cus_no=" + Quote(cusNo) + ", cmcode=" + Quote(cmcode) + ", bgd_tm=" + Quote(bgdTm));
-            cmdsql.Append(" where bgd_no=" + Quote(bgdNo) + ";");
-            return cmdsql;
+            return Statement("update kjdl_info set oper_code=?, sheet_no=?, cus_no=?, cmcode=?, bgd_tm=? where bgd_no=?;",
+                operCode, sheetNo, cusNo, cmcode, bgdTm, bgdNo);
         }
 
         /// <summary>
         /// Goods update of one declaration (ExportAgentProveConfirmVM.6, confirmed-code list): the code
         /// and goods fields of the kjdl_info row whose bgd_no is given.
         /// </summary>
-        public StringBuilder Update_kjdl_Info(string operCode, string cmcode, string cusNo, string bgdNo, string gName, string gModel,
+        public string Update_kjdl_Info(string operCode, string cmcode, string cusNo, string bgdNo, string gName, string gModel,
             string originPlace, string dutyRate, string originPref, string gdsInfoUrl, string bgdTm, string sheetNo)
         {
-            StringBuilder cmdsql = new StringBuilder();
-            cmdsql.Append("update kjdl_info set oper_code=" + Quote(operCode) + ", cmcode=" + Quote(cmcode)
-                + ", cus_no=" + Quote(cusNo) + ", g_name=" + Quote(gName) + ", g_model=" + Quote(gModel)
-                + ", origin_place=" + Quote(originPlace) + ", duty_rate=" + Quote(dutyRate) + ", origin_pref=" + Quote(originPref)
-                + ", gds_info_url=" + Quote(gdsInfoUrl) + ", bgd_tm=" + Quote(bgdTm) + ", sheet_no=" + Quote(sheetNo));
-            cmdsql.Append(" where bgd_no=" + Quote(bgdNo) + ";");
-            return cmdsql;
+            return Statement("update kjdl_info set oper_code=?, cmcode=?, cus_no=?, g_name=?, g_model=?, origin_place=?, duty_rate=?, origin_pref=?,"
+                + " gds_info_url=?, bgd_tm=?, sheet_no=? where bgd_no=?;",
+                operCode, cmcode, cusNo, gName, gModel, originPlace, dutyRate, originPref, gdsInfoUrl, bgdTm, sheetNo, bgdNo);
         }
 
         /// <summary>
@@ -60,9 +45,9 @@ namespace MiroMex
         /// </summary>
         public string CUSTOMSDECALRATIONHL_Query(string biName, string biCode, string sbYm, decimal frate)
         {
-            return "delete from Exchange_Rate where BI_CODE=" + Quote(biCode) + " and SB_YM=" + Quote(sbYm) + ";"
-                + " INSERT INTO Exchange_Rate (BI_CODE, BI_NAME, SB_YM, FRATE) VALUES (" + Quote(biCode) + ", " + Quote(biName)
-                + ", " + Quote(sbYm) + ", " + frate.ToString(System.Globalization.CultureInfo.InvariantCulture) + ");";
+            return EvmeBex.DataOperationFunctions.WithValues("delete from Exchange_Rate where BI_CODE=? and SB_YM=?;"
+                + " INSERT INTO Exchange_Rate (BI_CODE, BI_NAME, SB_YM, FRATE) VALUES (?, ?, ?, ?);",
+                biCode ?? string.Empty, sbYm ?? string.Empty, biCode ?? string.Empty, biName ?? string.Empty, sbYm ?? string.Empty, frate);
         }
     }
 }

@@ -17,40 +17,42 @@ namespace MiroMex
             string marks = string.Join(",", System.Linq.Enumerable.Select(numbers, n => "?"));
             return dataOperate.SqlQuery<T>("select * from t_ckbgd_info where bgd_no in (" + marks + ")", numbers);
         }
-            private static string Quote(string value)
+        // A statement whose first-commit caller collects it as text for one batch (UserDefineExecute): its values
+        // (none null, as the quoted texts had them) are kept beside the returned string and run as its parameters (?).
+        private static string Statement(string sql, params string[] values)
         {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+            return EvmeBex.DataOperationFunctions.WithValues(sql, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(values, v => (object)(v ?? string.Empty))));
         }
 
         /// <summary>布控: marks the declaration line (keyed by keyColumn, else orderColumn) in the given flag column</summary>
         public string 创建布控更新SQL(string flagColumn, string keyColumn, string orderColumn, string id)
         {
             string key = string.IsNullOrEmpty(keyColumn) ? orderColumn : keyColumn;
-            return "update t_ckbgd_info set " + flagColumn + " = '1' where " + key + " = " + Quote(id);
+            return Statement("update t_ckbgd_info set " + flagColumn + " = '1' where " + key + " = ?", id);
         }
 
         /// <summary>one follow-up row of the given kind for the declaration line (the cargo number it carries)</summary>
         public string GetInsertString(string kind, string cargoNo, object id)
         {
-            return "insert into " + kind + " (CargoNo, ckbgd_ID) values (" + Quote(cargoNo) + ", " + Quote(System.Convert.ToString(id)) + ")";
+            return Statement("insert into " + kind + " (CargoNo, ckbgd_ID) values (?, ?)", cargoNo, System.Convert.ToString(id));
         }
 
         /// <summary>the declaration line gets the filing number the confirmation gave it</summary>
         public string UpdateSBNO(string ckbgdId, string sbno)
         {
-            return "update t_ckbgd_info set sb_no = " + Quote(sbno) + " where ckbgd_ID = " + Quote(ckbgdId);
+            return Statement("update t_ckbgd_info set sb_no = ? where ckbgd_ID = ?", sbno, ckbgdId);
         }
 
         /// <summary>an already filed row (its filing number in the month) is given over to the new declaration</summary>
         public string UpdateTempTableBySbno(string sbno, string bgdNo, string sbDate, string yearMonth)
         {
-            return "update t_ckbgd_info set sb_no = '', sb_date = " + Quote(sbDate) + " where sb_no = " + Quote(sbno) + " and bgd_no <> " + Quote(bgdNo) + " and sb_ym = " + Quote(yearMonth);
+            return Statement("update t_ckbgd_info set sb_no = '', sb_date = ? where sb_no = ? and bgd_no <> ? and sb_ym = ?", sbDate, sbno, bgdNo, yearMonth);
         }
 
         /// <summary>the export version of UpdateTempTableBySbno (the declaration system's export temp table)</summary>
         public string UpdateExportTempTableBySbno(string sbno, string bgdNo, string sbDate, string yearMonth)
         {
-            return "update t_ckbgd_info set sb_no = '', sb_date = " + Quote(sbDate) + " where sb_no = " + Quote(sbno) + " and bgd_no <> " + Quote(bgdNo) + " and sb_ym = " + Quote(yearMonth);
+            return Statement("update t_ckbgd_info set sb_no = '', sb_date = ? where sb_no = ? and bgd_no <> ? and sb_ym = ?", sbDate, sbno, bgdNo, yearMonth);
         }
 
         /// <summary>the highest filing number stored in the table for the month (yearColumn holds the month)</summary>

@@ -80,6 +80,11 @@ namespace EvmeBex
         /// <returns>是否执行成功</returns>
         public bool UserDefineExecute(List<string> sqlStatements)
         {
+            // a list holding statements with their values (DataOperationFunctions.WithValues) runs them as parameters,
+            // as DataOperationFunctions.ExecuteSqlListBool does
+            List<object[]> values = sqlStatements.Select(DataOperationFunctions.ValuesOf).ToList();
+            if (values.Any(v => v != null))
+                return SqlExecuteBatch(sqlStatements, values);
             if (GlobalSystemParam.isNotServers)
             {
                 return SqliteHelper.ExecuteBatch(_conn, sqlStatements);

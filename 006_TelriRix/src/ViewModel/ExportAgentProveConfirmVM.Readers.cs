@@ -49,7 +49,7 @@ namespace TelriRix.ViewModel
         private static readonly string HiddenMemberName = string.Empty;
 
         // .11's status update of the declarations of one check item (the same statement .7 UpdataFlag builds)
-        private static System.Text.StringBuilder BuildSplxQuery(MiroMex.CustomerDeclarationQuery query, object col, object colValue, object whereFile, object whereValue)
+        private static string BuildSplxQuery(MiroMex.CustomerDeclarationQuery query, object col, object colValue, object whereFile, object whereValue)
         {
             return query.UpdateModelToDataBase(Convert.ToString(col), Convert.ToString(colValue), Convert.ToString(whereFile), Convert.ToString(whereValue));
         }
