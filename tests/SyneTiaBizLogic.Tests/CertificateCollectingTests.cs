@@ -111,6 +111,30 @@ namespace SyneTiaBizLogic.Tests
         [Fact]
         public void ImportReadsASheetOfTheChosenTypeIntoItsTable()
         {
+            // the cigarette certificate skips the check against stored rows
+            var stored = Import("DeclarationOfTaxExemptionForExportCigarettesEntity", "scjyhx_info_wm", "202401", "导入成功1条").Single();
+            Assert.Equal("202401", stored["ss_ym"]);
+            Assert.Equal("v-cmcode", stored["cmcode"]);
+            Assert.False(string.IsNullOrEmpty(stored["JyhxId"].ToString()));
+
+            // the returned-goods certificate (its own check of stored invoices, a nullable receipt date)
+            stored = Import("ReturnShipmentBackTaxesCertificateEntity", "WM_ReturnShipmentBackTaxesCertificate", "202401", "导入成功1条").Single();
+            Assert.Equal("v-BgdNo", stored["BgdNo"]);
+            Assert.StartsWith("2024-01-15", stored["rk_date"].ToString());
+        }
+
+        [Fact]
+        public void ImportLeavesOutTheRowsOfAPeriodItsTableHoldsAlready()
+        {
+            Import("EntrustExportCertificateEntity", "SCWtckInfo", "202401", "导入成功1条");
+            Assert.Single(Import("EntrustExportCertificateEntity", "SCWtckInfo", "202401", "导入成功0条，失败1条"));
+            Assert.Equal(2, Import("EntrustExportCertificateEntity", "SCWtckInfo", "202402", "导入成功1条").Length);
+        }
+
+        /// <summary>a one-row sheet of the type, headed as its import columns in the shipped EntityInfo.xml name them (a
+        /// sheet's template), read as WPF_DataImport runs it; the rows of its table after the run</summary>
+        private System.Data.DataRow[] Import(string entity, string table, string period, string result)
+        {
             // the dialog's type list reads StartupPath + @"\Language\chinese.set" (and english.set), StartupPath being the
             // test host's folder here: the shipped files are put there for the test and taken away after it
             string languages = Path.Combine(System.Windows.Forms.Application.StartupPath, "Language");
@@ -120,7 +144,7 @@ namespace SyneTiaBizLogic.Tests
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", language + ".set"), Path.Combine(languages, language + ".set"), true);
             try
             {
-                ImportTheCigaretteSheet();
+                return ImportSheet(entity, table, period, result);
             }
             finally
             {
@@ -129,20 +153,22 @@ namespace SyneTiaBizLogic.Tests
             }
         }
 
-        private void ImportTheCigaretteSheet()
+        private System.Data.DataRow[] ImportSheet(string entity, string table, string period, string result)
         {
-            string[] fields = { "ss_ym", "sb_no", "inv_no", "ContractNo", "ReleaseNo", "lj_date", "AgentCertificateNo", "VerificationNo", "cmcode",
-                "cmname", "cmunit", "BatchNo", "Quantity", "UsdAmount", "RmbAmount", "ExportDeclarationNo", "ImportDeclarationNo", "note" };
-            Sql("create table scjyhx_info_wm (JyhxId text, " + string.Join(" text, ", fields)
-                + " text, sb_flag text, sh_flag text, flag text, SbReserve text, Bsy text, AddTime text, UpdateTime text, Selected text)");
-            string sheet = Path.Combine(dir, "cigarettes.xls");
+            // the table holds the certificate's properties
+            Type type = typeof(CertificationEntities.WM.EntrustExportCertificateEntity).Assembly.GetTypes().Single(t => t.Name == entity);
+            Sql("create table if not exists " + table + " (" + string.Join(", ", type.GetProperties().Select(p => p.Name + " text")) + ")");
+            var columns = System.Xml.Linq.XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XMLInfo", "EntityInfo.xml"))
+                .Root.Element("ForeignTrade").Element(entity).Elements("Column").Where(c => (string)c.Attribute("Required") == "true").ToList();
+            string sheet = Path.Combine(dir, entity + ".xls");
             var book = new NPOI.HSSF.UserModel.HSSFWorkbook();
             var head = book.CreateSheet("sheet1").CreateRow(0);
             var row = book.GetSheetAt(0).CreateRow(1);
-            for (int i = 0; i < fields.Length; i++)
+            for (int i = 0; i < columns.Count; i++)
             {
-                head.CreateCell(i).SetCellValue(fields[i]);
-                row.CreateCell(i).SetCellValue(fields[i] == "ss_ym" ? "202401" : fields[i] == "lj_date" ? "20240115" : fields[i] == "Quantity" ? "12" : fields[i] == "UsdAmount" || fields[i] == "RmbAmount" ? "100.5" : "v-" + i);
+                string key = (string)columns[i].Attribute("Key"), kind = (string)columns[i].Attribute("ExtendType");
+                head.CreateCell(i).SetCellValue((string)columns[i].Attribute("ColumnNames"));
+                row.CreateCell(i).SetCellValue(key == "ss_ym" ? period : kind == "System.DateTime" ? "20240115" : kind == "System.Decimal" ? "12" : "v-" + key);
             }
             using (var file = File.Create(sheet))
                 book.Write(file);
@@ -152,9 +178,9 @@ namespace SyneTiaBizLogic.Tests
 
             // as WPF_DataImport runs it: the type chosen in its list (SelectionChangedCommand), the file, 导入
             var dialog = new DataImportViewModel();
-            var type = dialog.ComboxCollection.First(c => c.ID == "DeclarationOfTaxExemptionForExportCigarettesEntity");
-            Assert.Equal(2, dialog.ComboxCollection.Count(c => c.ID == type.ID));
-            dialog.SelectionChangedCommand.Execute(type);
+            var choice = dialog.ComboxCollection.First(c => c.ID == entity);
+            Assert.Equal(2, dialog.ComboxCollection.Count(c => c.ID == choice.ID));
+            dialog.SelectionChangedCommand.Execute(choice);
             // the browse (an open-file dialog) sets the path and hides the error details
             dialog.BrowseDataImportPathText = sheet;
             var details = typeof(DataImportViewModel).GetProperty("ErrowDetailVisibility");
@@ -164,11 +190,8 @@ namespace SyneTiaBizLogic.Tests
                 System.Threading.Thread.Sleep(100);
 
             Assert.True(dialog.FlyImportDataResult, dialog.ImportDataErrowString);
-            Assert.Equal("导入成功1条", dialog.ImportDataRowsMsg);
-            var stored = Rows("select * from scjyhx_info_wm").Rows.Cast<System.Data.DataRow>().Single();
-            Assert.Equal("202401", stored["ss_ym"]);
-            Assert.Equal("v-8", stored["cmcode"]);
-            Assert.False(string.IsNullOrEmpty(stored["JyhxId"].ToString()));
+            Assert.Equal(result, dialog.ImportDataRowsMsg);
+            return Rows("select * from " + table).Rows.Cast<System.Data.DataRow>().ToArray();
         }
 
         [Fact]

@@ -7,7 +7,7 @@ namespace TalviFen.Tests
 {
     // The certificate dialogs of 029 (AddUpd*VM through CertificationCollectingBizLogic) load their field settings from
     // the shipped XMLInfo/EntityInfo.xml under the edition section (029 leaves it at ForeignTrade); the save keeps only
-    // fields whose isNull is "yes". GetEntityProperty reads the first section of that edition, which holds the import's columns of one type (029's data import).
+    // fields whose isNull is "yes". GetEntityProperty reads the first section of that edition, which holds the import's columns of its certificate types (029's data import).
     public class FieldSettingsTests
     {
         [Fact]
@@ -28,7 +28,10 @@ namespace TalviFen.Tests
             Assert.NotNull(fields);
             Assert.Equal("yes", fields["ss_ym"]["isNull"]);
             Assert.Equal("ss_ym", fields["ss_ym"]["kjdl_ID"]);
-            Assert.Equal(new[] { "DeclarationOfTaxExemptionForExportCigarettesEntity" }, new BizXMLLogic().GetEntityProperty().Keys);
+            Assert.Equal(new[] { "ProcessingOfMaterialsExemptionCertificateEntity", "ProcessingOfMaterialsExemptionCertificateToWriteOffEntity",
+                "ReturnShipmentBackTaxesCertificateEntity", "EntrustExportCertificateEntity", "DelegateExportCertificateEntity",
+                "ExportGoodsToDomesticSalesCertificateEntity", "DeclarationOfTaxExemptionForExportCigarettesEntity", "DutyFreePurchaseCigarettesEntity" },
+                new BizXMLLogic().GetEntityProperty().Keys);
         }
     }
 }

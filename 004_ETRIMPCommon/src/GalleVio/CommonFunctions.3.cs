@@ -431,16 +431,16 @@ namespace ETRIMP_Common
                 {
                     if (propertyList.Count == 0)
                     {
-                        // DataColumn does not accept Nullable<T> types, so a nullable property
-                        // makes Columns.Add throw.
-                        result.Columns.Add(pi.Name, pi.PropertyType);
+                        // DataColumn takes no Nullable<T>: a nullable property's column has the underlying
+                        // type (an empty value is DBNull)
+                        result.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     }
                     else
                     {
                         // Names in propertyName that match no property are ignored. Column order
                         // follows GetProperties, not the order of the names passed in.
                         if (propertyList.Contains(pi.Name))
-                            result.Columns.Add(pi.Name, pi.PropertyType);
+                            result.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     }
                 }
                 for (int i = 0; i < list.Count; i++)

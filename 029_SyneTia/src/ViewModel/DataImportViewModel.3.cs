@@ -115,10 +115,13 @@ namespace SyneTia.ViewModel
                     {
                         // Compute returns DBNull on an empty table, which becomes an empty string
                         // and then bounds the range query.
-                        string minh = data.Compute("Min(KSSJ)", null).ToString();
-                        string maxh = data.Compute("Max(JSSJ)", null).ToString();
-                        whereList.Add(new Tuple<string, QueryCondition, object>("KSSJ", QueryCondition.GreaterThanOrEqual, minh));
-                        whereList.Add(new Tuple<string, QueryCondition, object>("KSSJ", QueryCondition.LessThanOrEqual, maxh));
+                        // The range is the certificates' period ss_ym (the one every certificate entity labels ss_ym):
+                        // KSSJ and JSSJ, the start and end of the invoice records this body was written for, stand in
+                        // no certificate.
+                        string minh = data.Compute("Min(ss_ym)", null).ToString();
+                        string maxh = data.Compute("Max(ss_ym)", null).ToString();
+                        whereList.Add(new Tuple<string, QueryCondition, object>("ss_ym", QueryCondition.GreaterThanOrEqual, minh));
+                        whereList.Add(new Tuple<string, QueryCondition, object>("ss_ym", QueryCondition.LessThanOrEqual, maxh));
                         //查询已存数据
                         data1 = RDfqAFDwWw.QueryDataDtWitnTuple(krBqrfyHbQ.GetTableNameByEntityName(EntityName), whereList.ToArray());
                         if (AsEntity.GetType().Name.Equals("tgbs_info") || AsEntity.GetType().Name.Equals("ReturnShipmentBackTaxesCertificateEntity"))
@@ -204,6 +207,10 @@ namespace SyneTia.ViewModel
                             StringBuilder strSql = new StringBuilder("1=1");
                             foreach (var itm in zcIqXdchXw)
                             {
+                                // SelectionChanged lists the compared columns as empty names: an empty name compares
+                                // nothing (the row's own indexer refuses it)
+                                if (string.IsNullOrEmpty(itm))
+                                    continue;
                                 // Each column listed in zcIqXdchXw adds an equality term to the
                                 // DataTable filter, and single quotes are doubled so a value such
                                 // as O'Brien stays inside its literal. For columns A and B with
@@ -211,7 +218,7 @@ namespace SyneTia.ViewModel
                                 strSql.AppendFormat("and {0} = '{1}'", itm, row[itm].ToString().Replace("'", "''"));
                                 whereList.Add(new Tuple<string, QueryCondition, object>(itm, QueryCondition.Equal, row[itm].ToString()));
                             }
-                            // data1 holds only existing rows whose KSSJ falls within the file's
+                            // data1 holds only existing rows whose ss_ym falls within the file's
                             // range, so a matching row outside that window is not seen and the new
                             // row counts as new.
                             DataRow[] aa = data1.Select(strSql.ToString());

@@ -35,7 +35,8 @@ namespace SyneTia.ViewModel
             return string.IsNullOrEmpty(fieldName) ? string.Empty : fieldName + " ASC";
         }
 
-        /// <summary>sheet rows to records: each sheet column (key) fills the property it names (value)</summary>
+        /// <summary>sheet rows to records: each sheet column (key) fills the property it names (value); DataImport has
+        /// renamed each such column to that property's name by then</summary>
         private IList<T> ConvertToEntityList<T>(DataTable table, Dictionary<string, string> columnDictionary)
         {
             IList<T> list = new List<T>();
@@ -45,9 +46,9 @@ namespace SyneTia.ViewModel
                 foreach (KeyValuePair<string, string> column in columnDictionary)
                 {
                     var property = typeof(T).GetProperty(column.Value);
-                    if (property == null || !property.CanWrite || !table.Columns.Contains(column.Key))
+                    if (property == null || !property.CanWrite || !table.Columns.Contains(column.Value))
                         continue;
-                    object value = rowView.Row[column.Key];
+                    object value = rowView.Row[column.Value];
                     if (value == DBNull.Value || value == null || value.ToString().Length == 0)
                         continue;
                     Type target = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
