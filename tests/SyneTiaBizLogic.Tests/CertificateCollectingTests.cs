@@ -124,16 +124,21 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
-        public void ImportLeavesOutTheRowsOfAPeriodItsTableHoldsAlready()
+        public void ImportLeavesOutOrReplacesTheRowsOfAPeriodItsTableHoldsAlready()
         {
-            Import("EntrustExportCertificateEntity", "SCWtckInfo", "202401", "导入成功1条");
+            string stored = Import("EntrustExportCertificateEntity", "SCWtckInfo", "202401", "导入成功1条").Single()["WtckId"].ToString();
             Assert.Single(Import("EntrustExportCertificateEntity", "SCWtckInfo", "202401", "导入成功0条，失败1条"));
             Assert.Equal(2, Import("EntrustExportCertificateEntity", "SCWtckInfo", "202402", "导入成功1条").Length);
+
+            // 覆盖 ticked: the sheet's row takes the place of the one stored for its period
+            var rows = Import("EntrustExportCertificateEntity", "SCWtckInfo", "202401", "导入成功1条", true);
+            Assert.Equal(2, rows.Length);
+            Assert.DoesNotContain(rows, r => r["WtckId"].ToString() == stored);
         }
 
         /// <summary>a one-row sheet of the type, headed as its import columns in the shipped EntityInfo.xml name them (a
-        /// sheet's template), read as WPF_DataImport runs it; the rows of its table after the run</summary>
-        private System.Data.DataRow[] Import(string entity, string table, string period, string result)
+        /// sheet's template), read as WPF_DataImport runs it (cover: 覆盖 ticked); the rows of its table after the run</summary>
+        private System.Data.DataRow[] Import(string entity, string table, string period, string result, bool cover = false)
         {
             // the dialog's type list reads StartupPath + @"\Language\chinese.set" (and english.set), StartupPath being the
             // test host's folder here: the shipped files are put there for the test and taken away after it
@@ -144,7 +149,7 @@ namespace SyneTiaBizLogic.Tests
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", language + ".set"), Path.Combine(languages, language + ".set"), true);
             try
             {
-                return ImportSheet(entity, table, period, result);
+                return ImportSheet(entity, table, period, result, cover);
             }
             finally
             {
@@ -153,7 +158,7 @@ namespace SyneTiaBizLogic.Tests
             }
         }
 
-        private System.Data.DataRow[] ImportSheet(string entity, string table, string period, string result)
+        private System.Data.DataRow[] ImportSheet(string entity, string table, string period, string result, bool cover)
         {
             // the table holds the certificate's properties
             Type type = typeof(CertificationEntities.WM.EntrustExportCertificateEntity).Assembly.GetTypes().Single(t => t.Name == entity);
@@ -181,6 +186,7 @@ namespace SyneTiaBizLogic.Tests
             var choice = dialog.ComboxCollection.First(c => c.ID == entity);
             Assert.Equal(2, dialog.ComboxCollection.Count(c => c.ID == choice.ID));
             dialog.SelectionChangedCommand.Execute(choice);
+            dialog.IsConver = cover;
             // the browse (an open-file dialog) sets the path and hides the error details
             dialog.BrowseDataImportPathText = sheet;
             var details = typeof(DataImportViewModel).GetProperty("ErrowDetailVisibility");

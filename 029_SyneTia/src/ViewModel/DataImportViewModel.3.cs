@@ -255,7 +255,8 @@ namespace SyneTia.ViewModel
                     // Deletes run before the insert, so a replaced record is never present twice.
                     if (SCHLlist.Count > 0)
                     {
-                        krBqrfyHbQ.BatchDeleteExecute(EntityName, ColumnName, SCHLlist);
+                        // the delete takes the entity's table (InsertData maps the entity name itself)
+                        krBqrfyHbQ.BatchDeleteExecute(krBqrfyHbQ.GetTableNameByEntityName(EntityName), ColumnName, SCHLlist);
                     }
                     if (actdic.Count > 0)
                     {
