@@ -70,6 +70,40 @@ namespace ElraDor.Tests
             }
         }
 
+        [Fact]
+        public void ExchangeRatePage_ListsTheShippedCurrencies_AndItsSaveKeepsTheCounterCurrency032Reads()
+        {
+            string path = GlobalSystemParam.OptionXmlFileName;
+            string rates = CommonFunctions.FilePathMapping(CommonBase.dgOptionFile);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShippedOption.xml"), path, true);
+            // the currency list the programs ship, where the readers look for it
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShippedDgOption.xml"), rates, true);
+            try
+            {
+                var shipped = new OptionXmlCommon().GetAllCurrencyList();
+                Assert.Equal(27, shipped.Count);
+                Assert.Contains("USD,美国元,人民币,美元", shipped);
+
+                OptionViewModel vm = OpenOptions();
+
+                // one box per listed currency, named by its code, none ticked
+                Assert.Equal(shipped.Select(s => s.Split(',')[0]), vm.RateModel.RateCheckBoxs.Select(b => b.Name));
+                Assert.Equal("USD,美国元", vm.RateModel.RateCheckBoxs.Single(b => b.Name == "USD").Content);
+                Assert.All(vm.RateModel.RateCheckBoxs, b => Assert.False(b.IsChecked));
+                vm.RateModel.RateCheckBoxs[0].IsChecked = true;
+                vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath(); // the save asks for one
+                vm.SaveParameterCommand.Execute(null);
+
+                // the third field stays the counter currency 032's rate screen lists its currencies by
+                Assert.Equal(shipped, new OptionXmlCommon().GetAllCurrencyList());
+            }
+            finally
+            {
+                File.Delete(path);
+                File.Delete(rates);
+            }
+        }
+
         /// <summary>
         /// The options window's view model, made as the window makes it.
         /// </summary>

@@ -100,7 +100,7 @@ namespace ElraDor.Model
     }
 
     /// <summary>
-    /// 汇率等设置文件（根节点 set）的名称与节点
+    /// 币种列表文件（根节点 Currencys，随程序发布）的名称与节点
     /// </summary>
     public static class CommonBase
     {
@@ -110,9 +110,9 @@ namespace ElraDor.Model
         public const string dgOptionFile = "dgOption.xml";
 
         /// <summary>
-        /// 纳税人识别号节点
+        /// 纳税人识别号节点（根节点 Currencys 的属性，其子节点是 GetAllCurrencyList 读的币种）
         /// </summary>
-        public const string dgOptionFileNsrdjNo = "set/NsrdjNo";
+        public const string dgOptionFileNsrdjNo = "Currencys/@NsrdjNo";
 
         /// <summary>
         /// 异常日志的标记

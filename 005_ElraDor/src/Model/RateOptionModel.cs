@@ -46,8 +46,9 @@ namespace ElraDor.Model
 
         private List<string> _rateList;
         /// <summary>
-        /// 汇率列表（每项“币种,汇率,是否勾选”，与 GetAllCurrencyList 相同），首次读取时从汇率设置文件载入；
-        /// 每项的“是否勾选”取该币种复选框（RateCheckBoxs）当前的勾选
+        /// 币种列表（GetAllCurrencyList 的各项，逗号分隔），首次读取时从币种列表文件载入；
+        /// 第三项为勾选（"True"/"False"）的，取该币种复选框（RateCheckBoxs）当前的勾选；
+        /// 第三项为其他文本的（发布的列表在此处是 032 读取的对应币种“人民币”）保持不变
         /// </summary>
         public List<string> RateList
         {
@@ -58,7 +59,7 @@ namespace ElraDor.Model
                 return _rateList.Select(s => s.Split(',')).Select(f =>
                 {
                     CheckBox box = RateCheckBoxs.FirstOrDefault(b => b.Name == f[0]);
-                    if (box != null && f.Length > 2)
+                    if (box != null && f.Length > 2 && (f[2] == bool.TrueString || f[2] == bool.FalseString))
                         f[2] = box.IsChecked.ToString();
                     return string.Join(",", f);
                 }).ToList();
@@ -72,7 +73,7 @@ namespace ElraDor.Model
 
         private List<string> _defaultRates;
         /// <summary>
-        /// 默认汇率（单机版汇率管理员保存），形式同 RateList，首次读取时从汇率设置文件载入
+        /// 默认汇率（单机版汇率管理员保存），形式同 RateList，首次读取时从币种列表文件载入
         /// </summary>
         public List<string> DefaultRates
         {
