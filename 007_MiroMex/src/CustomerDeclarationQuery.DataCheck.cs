@@ -101,13 +101,12 @@ namespace MiroMex
                 return ex.Message;
             }
         }
-        /// <summary>the declaration lines get the declaration date of their filing month</summary>
+        /// <summary>the declaration lines get the declaration date of their filing month, all in one batch (UserDefineExecute)</summary>
         public void UpdateSbDate(IEnumerable<string> ckbgdIds, string sbDate)
         {
-            foreach (string ckbgdId in ckbgdIds)
-            {
-                dataOperate.SqlExecuteNonQuery("update t_ckbgd_info set sb_date = ? where ckbgd_ID = ?", new[] { sbDate, ckbgdId });
-            }
+            List<string> sqls = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(ckbgdIds, id => Statement("update t_ckbgd_info set sb_date = ? where ckbgd_ID = ?", sbDate, id)));
+            if (sqls.Count > 0)
+                UserDefineExecute(sqls);
         }
     }
 }
