@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Text.RegularExpressions;
 using EvmeBex;
 using ETRIMP_Common;
 
@@ -20,13 +19,6 @@ namespace TorvoNix
         /// 数据访问类
         /// </summary>
         private readonly DataOperate dataOperate;
-
-        /// <summary>
-        /// the values of the statements built here for a batch (ExcuteSql / DeleteDataListEntityName), by the name of
-        /// their mark (@v1, @v2 ...: one name a value, never repeated); the batch may be run by another instance
-        /// </summary>
-        private static readonly Dictionary<string, string> statementValues = new Dictionary<string, string>();
-        private static int statementValueCount;
 
         #endregion
 
@@ -290,7 +282,7 @@ namespace TorvoNix
         /// </summary>
         public string GetSqlStatementForDeclaration(string tableName, string serialNo, string keyColumn, string keyValue)
         {
-            return string.Format("update {0} set sb_no={1} where {2}={3}", tableName, Value(serialNo), keyColumn, Value(keyValue));
+            return DataOperationFunctions.WithValues(string.Format("update {0} set sb_no=? where {1}=?", tableName, keyColumn), serialNo, keyValue);
         }
 
         /// <summary>
@@ -299,7 +291,7 @@ namespace TorvoNix
         /// </summary>
         public string GetCounterUpdateSql(string tableName, string columnName, string value)
         {
-            return string.Format("update {0} set {1}={2}", tableName, columnName, Value(value));
+            return DataOperationFunctions.WithValues(string.Format("update {0} set {1}=?", tableName, columnName), value);
         }
 
         /// <summary>
@@ -308,7 +300,7 @@ namespace TorvoNix
         /// </summary>
         public string GetValue(string tableName, string columnName, string value)
         {
-            return string.Format("delete from {0} where {1}={2}", tableName, columnName, Value(value));
+            return DataOperationFunctions.WithValues(string.Format("delete from {0} where {1}=?", tableName, columnName), value);
         }
 
         /// <summary>
@@ -402,7 +394,7 @@ namespace TorvoNix
         /// </summary>
         public string GetSortUpdateSql(string tableName, string setPart, string keyColumn, string keyValue)
         {
-            return string.Format("update {0} set {1} where {2}={3}", tableName, (setPart ?? string.Empty).TrimStart(',', ' '), keyColumn, Value(keyValue));
+            return DataOperationFunctions.WithValues(string.Format("update {0} set {1} where {2}=?", tableName, (setPart ?? string.Empty).TrimStart(',', ' '), keyColumn), keyValue);
         }
 
         /// <summary>
@@ -412,20 +404,6 @@ namespace TorvoNix
         public bool IsHaveZeroTaxRate()
         {
             return QueryTableCount("select count(1) from RT_Sb_Onlinesbd_S where sshjly = '00' and dlcode not in ('I','E') and CZLX !='22' and CZLX !='23'") > 0;
-        }
-
-        /// <summary>
-        /// a value of a statement built for a batch: the name of its mark, the value kept for ExcuteSql to hand on as the
-        /// mark's parameter
-        /// </summary>
-        private string Value(string value)
-        {
-            lock (statementValues)
-            {
-                string name = "@v" + (++statementValueCount);
-                statementValues[name] = value ?? string.Empty;
-                return name;
-            }
         }
 
         #endregion
@@ -476,8 +454,8 @@ namespace TorvoNix
         /// </summary>
         public string SetBgd_sbztBybgdListStr(string bgdNo, bool isDeclared)
         {
-            return string.Format("update bgd_info set declare_state={0} where declare_no={1}",
-                Value(isDeclared ? "已经报送海关" : "报关单录入中"), Value(bgdNo));
+            return DataOperationFunctions.WithValues("update bgd_info set declare_state=? where declare_no=?",
+                isDeclared ? "已经报送海关" : "报关单录入中", bgdNo);
         }
 
         /// <summary>
@@ -485,7 +463,7 @@ namespace TorvoNix
         /// </summary>
         public string SetBgd_flagBybgdListStr(string bgdNo)
         {
-            return string.Format("update bgd_info set declare_flag='N' where bgd_no={0}", Value(bgdNo));
+            return DataOperationFunctions.WithValues("update bgd_info set declare_flag='N' where bgd_no=?", bgdNo);
         }
 
         /// <summary>
@@ -493,7 +471,7 @@ namespace TorvoNix
         /// </summary>
         public string SetCmdy_flagBybgdListStr(string bgdNo, string sbYm)
         {
-            return string.Format("update cmdy_info set sb_flag='0' where bgd_no={0} and sb_ym={1}", Value(bgdNo), Value(sbYm));
+            return DataOperationFunctions.WithValues("update cmdy_info set sb_flag='0' where bgd_no=? and sb_ym=?", bgdNo, sbYm);
         }
 
         /// <summary>
@@ -501,7 +479,7 @@ namespace TorvoNix
         /// </summary>
         public string SetDlzmFlagByDlzmListStr(string dlzmNo)
         {
-            return string.Format("update dlzm set sb_flag='0' where dlzm_no={0}", Value(dlzmNo));
+            return DataOperationFunctions.WithValues("update dlzm set sb_flag='0' where dlzm_no=?", dlzmNo);
         }
 
         /// <summary>
@@ -509,7 +487,7 @@ namespace TorvoNix
         /// </summary>
         public string SetCmdy_flagdlzmListStr(string dlzmNo, string sbYm)
         {
-            return string.Format("update cmdy_info set sb_flag='0' where dlzm_no={0} and sb_ym={1}", Value(dlzmNo), Value(sbYm));
+            return DataOperationFunctions.WithValues("update cmdy_info set sb_flag='0' where dlzm_no=? and sb_ym=?", dlzmNo, sbYm);
         }
 
         #endregion
@@ -709,34 +687,15 @@ namespace TorvoNix
         }
 
         /// <summary>
-        /// runs the statements as one batch (all or none); the number of statements run, 0 when the batch failed. Where
-        /// they hold marks of values built here (Value), they run as one command of the local database whose parameters
-        /// are those values, in the marks' order.
+        /// runs the statements as one batch (all or none); the number of statements run, 0 when the batch failed. A list
+        /// holding statements with their values (DataOperationFunctions.WithValues) runs through 008 UserDefineExecute,
+        /// those values as their parameters, in one transaction.
         /// </summary>
         public int ExcuteSql(List<string> sqlList)
         {
-            List<string> names = sqlList.SelectMany(s => Regex.Matches(s ?? string.Empty, @"@v\d+").Cast<Match>().Select(m => m.Value)).ToList();
-            if (names.Count == 0)
-                return dataOperate.ExcuteSql(sqlList);
-            string[] values;
-            lock (statementValues)
-                values = names.Select(n => statementValues[n]).ToArray();
-            try
-            {
-                // each mark becomes a ? taking its value, in the order of the statements and their marks
-                dataOperate.SqlExecuteNonQuery(Regex.Replace(string.Join(";\n", sqlList), @"@v\d+", "?"), values);
-                return sqlList.Count;
-            }
-            catch (Exception ex)
-            {
-                CommonFunctions.WriteExceptionLog(ex, "DataBizLogic.ExcuteSql");
-                return 0;
-            }
-            finally
-            {
-                lock (statementValues)
-                    names.ForEach(n => statementValues.Remove(n));
-            }
+            if (sqlList.Any(s => DataOperationFunctions.ValuesOf(s) != null))
+                return dataOperate.UserDefineExecute(sqlList) ? sqlList.Count : 0;
+            return dataOperate.ExcuteSql(sqlList);
         }
 
         #endregion
@@ -753,7 +712,7 @@ namespace TorvoNix
             string keyName = tableName.EndsWith("_info", StringComparison.OrdinalIgnoreCase)
                 ? tableName.Substring(0, tableName.Length - "_info".Length) + "_ID"
                 : tableName + "_ID";
-            return string.Format("delete from {0} where {1}={2}", tableName, keyName, Value(keyValue));
+            return DataOperationFunctions.WithValues(string.Format("delete from {0} where {1}=?", tableName, keyName), keyValue);
         }
 
         /// <summary>

@@ -2,7 +2,7 @@
 // WMNOSort/SCNOSort) reads and no file declares. The row reads are extension members over the row interface,
 // served from the row itself; the renumbering calls point at DataBizLogic's serial helpers (GetNextSerialNo,
 // GetSqlStatementForDeclaration) under the names the piece calls. The batch goes through ExcuteSql(List<string>),
-// so those statements carry their values quoted by DataBizLogic, as its other batch statements do.
+// so those statements carry their values as parameters (008 WithValues), as DataBizLogic's other batch statements do.
 using System;
 using System.Collections.Generic;
 using System.Data;
