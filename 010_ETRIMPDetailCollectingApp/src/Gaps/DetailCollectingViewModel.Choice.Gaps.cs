@@ -216,7 +216,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void M4p9oRCVsxASOp3uZ2N(SubtotalViewModel vm, string condition)
         {
             vm.FilterCondition = condition;
-            vm.FilterParameters = Du5YJKCoHw.ConditionParameters; // the number search's value of its "bgd_no like ?"
+            vm.FilterParameters = Du5YJKCoHw.ConditionParameters; // every value of the condition's ? marks, in their order (the periods', the number search's "bgd_no like ?")
         }
 
         private static void mcI6GfCTnBp8tQhG4oI(SubtotalViewModel vm, string tableName)
