@@ -17,8 +17,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
     /// The main screen's jobs in windows of their own, whose openers (ETRIMP .12 ShowSubtotal, ObraRen .4
-    /// SaveBadzDataExcel, the taxable tab's .8 BatchModify) show a WPF window: each view model gets what its opener hands it,
-    /// then the window's command runs on the local SQLite database.
+    /// SaveBadzDataExcel, the taxable tab's .8 BatchModify) show a WPF window: each view model gets what the test hands it
+    /// (as its opener would, except where a test says otherwise), then the window's command runs on the local SQLite database.
     /// </summary>
     public class ScreenJobTests : LocalScreen
     {
@@ -120,8 +120,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows()
         {
-            // the batch modify window (Modify) as the taxable tab's .8 BatchModify hands it several ticked rows (their shown
-            // columns, the entity's template); the rows are written to the table of their type
+            // the batch modify window's view model (SDeclarationsMissData). Its one opener, the taxable tab's .8 BatchModify
+            // (修改 with several rows ticked), shows the Modify window with ShowDialog, which the test-run WPF stand-in lacks,
+            // so that path cannot run under Mono: the test hands the view model itself one row and the shown columns read
+            // by the main screen's query (not the tab's rows); the changed row is written to the table of its type
             db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, bgd_no text, cusfee decimal(18,2))");
             db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
             db.ExecuteSql("insert into hwcksb_info values ('H1','1','E','202403','530120240001',12.5)");
