@@ -19,7 +19,9 @@ namespace ETRIMP_DetailCollectingApp.Tests
     public abstract class LocalScreen : IDisposable
     {
         private readonly string dir;
-        private static bool fieldMapCopied;
+        private readonly string fieldMapDir;
+        private static readonly object fieldMapLock = new object();
+        private static int fieldMapUsers;
 
         protected LocalScreen()
         {
@@ -35,13 +37,20 @@ namespace ETRIMP_DetailCollectingApp.Tests
             foreach (string table in new[] { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" })
                 db.ExecuteSql("create table " + table + " (sb_ym text, sb_flag text)");
             // the field map beside the program, where BizXMLLogic reads it (BaseDirectory + "XMLInfo/..."; Mono's lacks the
-            // closing separator), copied once a run (the reader keeps the file open)
+            // closing separator, so it looks in a folder next to the test output): copied there by the first test that
+            // needs it and removed by the last one done (counted, so test classes run side by side keep it meanwhile)
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            if (!fieldMapCopied && !bin.EndsWith("/") && !bin.EndsWith("\\"))
+            if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
             {
-                fieldMapCopied = true;
-                Directory.CreateDirectory(bin + "XMLInfo");
-                File.Copy(Path.Combine(bin, "XMLInfo", "EntityInfo.xml"), bin + "XMLInfo/EntityInfo.xml", true);
+                fieldMapDir = bin + "XMLInfo";
+                lock (fieldMapLock)
+                {
+                    if (fieldMapUsers++ == 0)
+                    {
+                        Directory.CreateDirectory(fieldMapDir);
+                        File.Copy(Path.Combine(bin, "XMLInfo", "EntityInfo.xml"), Path.Combine(fieldMapDir, "EntityInfo.xml"), true);
+                    }
+                }
             }
             if (Wpf("System.Windows.Application").GetProperty("Current").GetValue(null) == null)
                 Activator.CreateInstance(Wpf("System.Windows.Application"));
@@ -50,6 +59,14 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void Dispose()
         {
             Directory.Delete(dir, true);
+            if (fieldMapDir != null)
+            {
+                lock (fieldMapLock)
+                {
+                    if (--fieldMapUsers == 0)
+                        Directory.Delete(fieldMapDir, true);
+                }
+            }
         }
 
         /// <summary>a WPF type (the test-run stand-in under Mono)</summary>
