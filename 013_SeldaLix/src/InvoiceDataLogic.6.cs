@@ -46,7 +46,7 @@ namespace SeldaLix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool UserDefineExecute(List<string> list)
         {
-            return new DataOperationFunctions().ExecuteSqlListBool(list);
+            return dataOperate.UserDefineExecute(list);
         }
 
 

@@ -119,11 +119,11 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
-        /// 以事务执行SQL语句列表 (statements with values, such as Get_Rec_Url_FileName's, run with them as parameters)
+        /// 以事务执行SQL语句列表 (statements with values, such as Get_Rec_Url_FileName's, run with them as parameters: 008 UserDefineExecute)
         /// </summary>
         public bool Get_Sql_Query(List<string> strlist)
         {
-            return new DataOperationFunctions().ExecuteSqlListBool(strlist);
+            return dataOperate.UserDefineExecute(strlist);
         }
 
         /// <summary>
