@@ -142,23 +142,10 @@ namespace LannoRel.ViewModel
             {
                 tabName = typeof(T).Name;
             }
-            var rows = new Dictionary<string, Dictionary<string, object>>();
-            foreach (DataRow row in lMSA6Im74N.Rows)
-            {
-                var data = new Dictionary<string, object>();
-                foreach (DataColumn column in lMSA6Im74N.Columns)
-                {
-                    if (!_importPassColumns.Contains(column.ColumnName))
-                    {
-                        data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
-                    }
-                }
-                rows.Add(rows.Count.ToString(), data);
-            }
             try
             {
-                eyYAXwQbNM = rows.Count == 0 ? 0 : C7UAm10jE3.InsertData(rows, tabName);
-                nEiAZDj061 = rows.Count - eyYAXwQbNM;
+                eyYAXwQbNM = InsertImportRows(C7UAm10jE3, lMSA6Im74N, _importPassColumns, tabName);
+                nEiAZDj061 = lMSA6Im74N.Rows.Count - eyYAXwQbNM;
                 if (nEiAZDj061 > 0)
                 {
                     Lr5AJmfPQO.Append("导入失败：" + tabName + "未写入数据");
@@ -168,6 +155,26 @@ namespace LannoRel.ViewModel
             {
                 Lr5AJmfPQO.Append("导入失败：" + ex.Message);
             }
+        }
+
+        /// <summary>the table's rows (pass columns skipped) into tabName in one batch through 013's InsertData; how many went in
+        /// (the VAT import's fJdkwCP4Zf writes its rows through it too)</summary>
+        internal static int InsertImportRows(InvoiceDataLogic store, DataTable table, List<string> passColumns, string tabName)
+        {
+            var rows = new Dictionary<string, Dictionary<string, object>>();
+            foreach (DataRow row in table.Rows)
+            {
+                var data = new Dictionary<string, object>();
+                foreach (DataColumn column in table.Columns)
+                {
+                    if (!passColumns.Contains(column.ColumnName))
+                    {
+                        data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
+                    }
+                }
+                rows.Add(rows.Count.ToString(), data);
+            }
+            return rows.Count == 0 ? 0 : store.InsertData(rows, tabName);
         }
 
         private static void DeleteEmptyRows(DataTable table)

@@ -130,7 +130,7 @@ namespace LannoRel.ViewModel
 
         /// <summary>
         /// the rows DataImport accepted (columns named after the entity's properties) go into the hub's list table in one
-        /// batch through 013's first-commit insert (pass columns skipped), as the list import writes them; the VAT invoice
+        /// batch through 013's first-commit insert (pass columns skipped), by the list import's ImportViewModel.InsertImportRows; the VAT invoice
         /// numbers are kept for the duplicate check (InfoDetect) and the counts for the result text
         /// </summary>
         private void fJdkwCP4Zf()
@@ -142,21 +142,8 @@ namespace LannoRel.ViewModel
             {
                 return;
             }
-            var rows = new Dictionary<string, Dictionary<string, object>>();
-            foreach (System.Data.DataRow row in pePae7AR4N.Rows)
-            {
-                var data = new Dictionary<string, object>();
-                foreach (System.Data.DataColumn column in pePae7AR4N.Columns)
-                {
-                    if (!_importPassColumns.Contains(column.ColumnName))
-                    {
-                        data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
-                    }
-                }
-                rows.Add(rows.Count.ToString(), data);
-            }
-            _importRowsThrough = rows.Count == 0 ? 0 : RHcap9mqVp.InsertData(rows, tabName);
-            _importRowsError = rows.Count - _importRowsThrough;
+            _importRowsThrough = ImportViewModel.InsertImportRows(RHcap9mqVp, pePae7AR4N, _importPassColumns, tabName);
+            _importRowsError = pePae7AR4N.Rows.Count - _importRowsThrough;
             if (_importRowsThrough > 0 && _theCurrentEntityType == TheCurrentEntityType.增值税发票 && pePae7AR4N.Columns.Contains("fp_no"))
             {
                 fh3aDymGVW.AddRange(pePae7AR4N.Rows.Cast<System.Data.DataRow>().Select(r => r["fp_no"].ToString()).Where(n => n.Length > 0));
