@@ -332,9 +332,10 @@ namespace LannoRel.ViewModel
         internal const string InvoiceControlDC = "InvoiceControlDC";
     }
 
-    /// <summary>the signed-in user as the import reads it: nothing in this edition signs a user in, and the import (.2
-    /// LoadImportData) reads the user's code only as the name of its column settings (013 XmlFile\EntityField.xml,
-    /// Entities.InvoiceEntities/数据导入: each column's 标题 is the template's header), so the code is that section's name</summary>
+    /// <summary>the signed-in user as the import reads it. The import (.2 LoadImportData) reads the user's code only as the
+    /// name of its column settings (013 XmlFile\EntityField.xml, Entities.InvoiceEntities/数据导入: each column's 标题 is the
+    /// template's header). Nothing in this edition signs a user in (ETRIMP_Common.SysInformation.UserName is set by
+    /// nothing), so the code is a fixed key: the name of the shipped settings' section, not a user's</summary>
     internal sealed class LoginViewModel
     {
         private static readonly LoginViewModel instance = new LoginViewModel();
