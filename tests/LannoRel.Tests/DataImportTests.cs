@@ -21,6 +21,7 @@ namespace LannoRel.Tests
     public class DataImportTests : IDisposable
     {
         private readonly LocalDatabase local = new LocalDatabase("lannorel-import");
+        private readonly string settings;
 
         public DataImportTests()
         {
@@ -30,12 +31,13 @@ namespace LannoRel.Tests
                 if (sql.Trim().Length > 0) local.Db.ExecuteSql(sql);
             }
             // 013 reads BaseDirectory + "XmlFile\\EntityField.xml"; the test host's BaseDirectory has no trailing separator (a
-            // program's has), so the shipped settings are put where the reader looks
+            // program's has), so the shipped settings are put where the reader looks (that folder is removed after the test)
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             if (!dir.EndsWith("/") && !dir.EndsWith("\\"))
             {
-                Directory.CreateDirectory(dir + "XmlFile");
-                File.Copy(Path.Combine(dir, "XmlFile", "EntityField.xml"), Path.Combine(dir + "XmlFile", "EntityField.xml"), true);
+                settings = dir + "XmlFile";
+                Directory.CreateDirectory(settings);
+                File.Copy(Path.Combine(dir, "XmlFile", "EntityField.xml"), Path.Combine(settings, "EntityField.xml"), true);
             }
             ExCommandParameter.SwitcherDictionary.Remove("InvoicePage");
             new InvoiceViewModel();
@@ -44,6 +46,7 @@ namespace LannoRel.Tests
         public void Dispose()
         {
             local.Dispose();
+            if (settings != null) Directory.Delete(settings, true);
         }
 
         private string Template(params string[][] rows)

@@ -20,6 +20,7 @@ namespace SyneTiaBizLogic.Tests
         private readonly string dir;
         private readonly string marker;
         private readonly bool madeMarker;
+        private readonly string entityInfo;
 
         /// <summary>the 跨境代理 dialog (kjdl_info) with its OK (AddUpdBaseVM's OkCommand runs Submit) in reach</summary>
         private class AgencyExportDialog : AddUpdateSCKjdlInfoVM
@@ -40,14 +41,12 @@ namespace SyneTiaBizLogic.Tests
                 madeMarker = true;
             }
             // the dialogs read BaseDirectory + "XMLInfo/EntityInfo.xml"; the test host's BaseDirectory has no trailing
-            // separator (a program's has), so the shipped copy beside the tests is put where they look
+            // separator (a program's has), so the shipped copy beside the tests is put where they look, removed after the test
             if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
             {
-                Directory.CreateDirectory(bin + "XMLInfo");
-                // (the import's reader leaves that copy open: it is written again only when the shipped one changed)
-                string shipped = Path.Combine(bin, "XMLInfo", "EntityInfo.xml");
-                if (!File.Exists(bin + "XMLInfo/EntityInfo.xml") || File.ReadAllText(shipped) != File.ReadAllText(bin + "XMLInfo/EntityInfo.xml"))
-                    File.Copy(shipped, bin + "XMLInfo/EntityInfo.xml", true);
+                entityInfo = bin + "XMLInfo";
+                Directory.CreateDirectory(entityInfo);
+                File.Copy(Path.Combine(bin, "XMLInfo", "EntityInfo.xml"), Path.Combine(entityInfo, "EntityInfo.xml"), true);
             }
             GlobalSystemParam.isNotServers = true;
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-one" };
@@ -60,6 +59,7 @@ namespace SyneTiaBizLogic.Tests
         public void Dispose()
         {
             if (madeMarker) File.Delete(marker);
+            if (entityInfo != null) Directory.Delete(entityInfo, true);
             Directory.Delete(dir, true);
         }
 
@@ -141,20 +141,29 @@ namespace SyneTiaBizLogic.Tests
         private System.Data.DataRow[] Import(string entity, string table, string period, string result, bool cover = false)
         {
             // the dialog's type list reads StartupPath + @"\Language\chinese.set" (and english.set), StartupPath being the
-            // test host's folder here: the shipped files are put there for the test and taken away after it
+            // test host's folder here: the shipped files are put there for the test (where none stands) and exactly those
+            // copies are taken away after it, with the folder if the test made it
             string languages = Path.Combine(System.Windows.Forms.Application.StartupPath, "Language");
             bool madeLanguages = !Directory.Exists(languages);
-            Directory.CreateDirectory(languages);
-            foreach (string language in new[] { "chinese", "english" })
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", language + ".set"), Path.Combine(languages, language + ".set"), true);
+            var copied = new List<string>();
             try
             {
+                Directory.CreateDirectory(languages);
+                foreach (string language in new[] { "chinese", "english" })
+                {
+                    string copy = Path.Combine(languages, language + ".set");
+                    if (File.Exists(copy)) continue;
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", language + ".set"), copy);
+                    copied.Add(copy);
+                }
                 return ImportSheet(entity, table, period, result, cover);
             }
             finally
             {
+                foreach (string copy in copied)
+                    File.Delete(copy);
                 if (madeLanguages)
-                    Directory.Delete(languages, true);
+                    Directory.Delete(languages);
             }
         }
 
