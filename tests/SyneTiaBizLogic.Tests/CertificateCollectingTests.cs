@@ -217,10 +217,12 @@ namespace SyneTiaBizLogic.Tests
             Sql("insert into WM_ETDELEGATE_EXPORT_CERTIFICATE values ('d1', '202401', 'old'), ('d2', '202401', 'old')");
             var ticked = new CertificationEntities.WM.DelegateExportCertificateEntity { RecordKey = "d1" };
 
-            Assert.True(new BatchEditViewModel().ModifyData(new[] { ticked }, "sb_no", "new-no"));
+            // a value holding a quote is written as typed; a key holding a condition changes nothing (values as parameters)
+            Assert.True(new BatchEditViewModel().ModifyData(new[] { ticked }, "sb_no", "O'Neil"));
+            Assert.True(new BatchEditViewModel().ModifyData(new[] { new CertificationEntities.WM.DelegateExportCertificateEntity { RecordKey = "x' or '1'='1" } }, "sb_no", "all"));
 
             var rows = Rows("select ID, sb_no from WM_ETDELEGATE_EXPORT_CERTIFICATE order by ID").Rows;
-            Assert.Equal("new-no", rows[0]["sb_no"]);
+            Assert.Equal("O'Neil", rows[0]["sb_no"]);
             Assert.Equal("old", rows[1]["sb_no"]);
         }
 

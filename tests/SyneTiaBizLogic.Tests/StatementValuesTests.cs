@@ -37,21 +37,6 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
-        public void BatchModifyWritesAValueHoldingAQuoteAndAKeyHoldingAConditionChangesNothing()
-        {
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table WM_ETDELEGATE_EXPORT_CERTIFICATE (ID text, ss_ym text, sb_no text)");
-            db.ExecuteSql("insert into WM_ETDELEGATE_EXPORT_CERTIFICATE values ('d1', '202401', 'old'), ('d2', '202401', 'old')");
-
-            Assert.True(new BatchEditViewModel().ModifyData(new[] { new DelegateExportCertificateEntity { RecordKey = "d1" } }, "sb_no", "O'Neil"));
-            Assert.True(new BatchEditViewModel().ModifyData(new[] { new DelegateExportCertificateEntity { RecordKey = "x' or '1'='1" } }, "sb_no", "all"));
-
-            var rows = db.Query("select ID, sb_no from WM_ETDELEGATE_EXPORT_CERTIFICATE order by ID").Tables[0].Rows;
-            Assert.Equal("O'Neil", rows[0]["sb_no"]);
-            Assert.Equal("old", rows[1]["sb_no"]);
-        }
-
-        [Fact]
         public void ReadInRecordsTheReceiptFileOfEachDeclarationOfOneBatchWithItsOwnNumber()
         {
             DataOperate db = new DataOperate();
