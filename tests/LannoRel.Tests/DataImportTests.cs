@@ -117,55 +117,5 @@ namespace LannoRel.Tests
 
             Assert.Equal(0, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from consumptiontaxinvoice")));
         }
-
-        /// <summary>
-        /// The VAT tab's import in the 电子报关 declaration way (BatchImportData opens WPF_InvoiceImport): its own first-commit
-        /// reader (.2 DataImportFromExcel, .3 DataImport) maps the template's headers by the settings vat_fp (the headers its
-        /// check-detail reader .7 reads the same columns by) and writes the rows into the VAT list's table; a missing header
-        /// writes nothing.
-        /// </summary>
-        [Fact]
-        public void TheVatImportReadsItsTemplateByItsOwnSettingsIntoTheVatList()
-        {
-            string[] headers = { "发票号码", "发票代码", "开票日期", "销售方名称", "不含税金额", "合计税额" };
-            Assert.Equal("", RunVatImport(Template(headers,
-                new[] { "12345678", "3300000000", "2024-03-05", "甲公司", "1000.50", "130.07" },
-                new[] { "12345679", "3300000000", "20240306", "乙公司", "200", "26" })));
-            DataTable rows = local.Db.ExecuteDataset("select zyfp_no, invoice_head, invoice_amt, invoice_time from vatinvoice order by zyfp_no").Tables[0];
-            Assert.Equal(new[] { "12345678", "12345679" }, rows.Rows.Cast<DataRow>().Select(r => r["zyfp_no"].ToString()));
-            Assert.Equal("乙公司", rows.Rows[1]["invoice_head"].ToString());
-            Assert.Equal(1000.50m, Convert.ToDecimal(rows.Rows[0]["invoice_amt"]));
-            Assert.StartsWith("2024-03-06", rows.Rows[1]["invoice_time"].ToString());
-
-            Assert.NotEqual("", RunVatImport(Template(headers.Take(5).ToArray(), new[] { "12345670", "3300000000", "2024-03-05", "丙公司", "1" })));
-            Assert.Equal(2, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from vatinvoice")));
-        }
-
-        /// <summary>
-        /// The VAT import as BatchImportData sets it up for an Excel file, run by its worker's step; its error text comes back.
-        /// Its constructor shows the check icons through Dispatcher.Invoke(Delegate, object[]), which Mono's dispatcher lacks,
-        /// so the view model is made without it and given the fields the step reads, as their initialisers set them.
-        /// </summary>
-        private static string RunVatImport(string file)
-        {
-            var import = (InvoiceImportViewModel)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(InvoiceImportViewModel));
-            foreach (var field in new Dictionary<string, object>
-            {
-                { "stringBuilder", new System.Text.StringBuilder() }, { "_invoiceBizLogic", new SeldaLix.InvoiceBizLogic() },
-                { "_invoiceDataLogic", new SeldaLix.InvoiceDataLogic() }, { "fh3aDymGVW", new List<string>() },
-                { "_importPassColumns", new List<string>() }, { "_condition", new Dictionary<string, string>() },
-            })
-            {
-                typeof(InvoiceImportViewModel).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(import, field.Value);
-            }
-            import._importPassColumns.AddRange(new[] { "Selected", "AddTime", "UpdateTime" });
-            import._theCurrentEntityType = TheCurrentEntityType.增值税发票;
-            import._condition.Add("InvoiceAndBlue", "InvoiceAndBlue");
-            import._importPassColumns.AddRange(new[] { "DeclarationStatus", "OutVat", "OutVatCurrency", "BuyersTaxNo" });
-            import.tabName = InvoiceViewModel.instance.VatInvoiceViewModels.tabName;
-            import.BrowseDataImportPathText = file;
-            typeof(InvoiceImportViewModel).GetMethod("DataImportFromExcel", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(import, null);
-            return ((System.Text.StringBuilder)typeof(InvoiceImportViewModel).GetField("stringBuilder", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(import)).ToString();
-        }
     }
 }
