@@ -13,7 +13,7 @@ namespace LannoRel.Tests
 {
     /// <summary>
     /// The invoice hub (WPF_Invoice's InvoiceViewModel) built on a temporary encrypted local database, and the
-    /// notices tab's create tab making its rows to invoice from the notice source rows.
+    /// notices tab's create tab making its rows to invoice from the notice source rows, and the link dialog's notice save.
     /// </summary>
     [Collection("local database")]
     public class HubTests : IDisposable
@@ -76,6 +76,46 @@ namespace LannoRel.Tests
             Assert.True(rows[1].tycflag);
             Assert.Equal(2, create.KpTzdData.Count);
             Assert.Empty(source);
+        }
+
+        /// <summary>The link dialog's notice save (AddedValuetaxKpTzdViewModel.SaveSubmit, modify) collects 013's MainSql and each
+        /// line's MainChildSql as texts and runs them through UserDefineExecute: every statement runs with its own values, so a
+        /// value holding a quote is stored as typed and an injected key changes nothing.</summary>
+        [Fact]
+        public void LinkDialogSaveStoresAQuotedValueAsTypedAndAnInjectedKeyChangesNothing()
+        {
+            var db = new EvmeBex.DataOperate();
+            db.ExecuteSql("create table kp_tzd (Kptzs_no text, ghs_id text, je decimal(18,2), se decimal(18,2), jshj decimal(18,2))");
+            db.ExecuteSql("create table kp_tzd_glxx (uuid text, je decimal(18,2), se decimal(18,2), jshj decimal(18,2), kp_cmsxmc text)");
+            db.ExecuteSql("insert into kp_tzd values ('T1', 'old', 0, 0, 0), ('T2', 'old', 0, 0, 0)");
+            db.ExecuteSql("insert into kp_tzd_glxx values ('L1', 0, 0, 0, 'old'), ('L2', 0, 0, 0, 'old')");
+            new InvoiceNotificationCreateViewModel();
+
+            Save("G'1", "T1", "L1", "King's pens", 100m, 13m);
+            Save("x", "T2' or '1'='1", "L2' or '1'='1", "x", 1m, 1m);
+
+            var heads = db.ExecuteDataset("select ghs_id, jshj from kp_tzd order by Kptzs_no").Tables[0].Rows;
+            Assert.Equal("G'1", heads[0]["ghs_id"]);
+            Assert.Equal(113m, Convert.ToDecimal(heads[0]["jshj"]));
+            Assert.Equal("old", heads[1]["ghs_id"]);
+            var lines = db.ExecuteDataset("select kp_cmsxmc from kp_tzd_glxx order by uuid").Tables[0].Rows;
+            Assert.Equal("King's pens", lines[0]["kp_cmsxmc"]);
+            Assert.Equal("old", lines[1]["kp_cmsxmc"]);
+        }
+
+        private static void Save(string supplier, string notice, string line, string item, decimal je, decimal se)
+        {
+            var dialog = new AddedValuetaxKpTzdViewModel { CurrentStatus = SeldaLix.CurrentStatus.Update };
+            dialog.ghsData = new ghs { ghs_id = supplier };
+            dialog.kptzs = notice;
+            dialog.Sum_je = je;
+            dialog.Sum_se = se;
+            dialog.jshjXx = je + se;
+            dialog.DeclarationsCollection = new System.Collections.ObjectModel.ObservableCollection<kp_tzd_glxx>
+            {
+                new kp_tzd_glxx { uuid = line, je = je, se = se, jshj = je + se, kp_cmsxmc = item }
+            };
+            dialog.SaveSubmit();
         }
     }
 }

@@ -14,7 +14,7 @@ namespace SeldaLix.Tests
 {
     /// <summary>
     /// The invoice program's jobs through InvoiceDataLogic on a temporary encrypted local database:
-    /// a VAT invoice read in, found by its number and deleted; the link dialog's notice save; a red-letter form's item row built
+    /// a VAT invoice read in, found by its number and deleted; a red-letter form's item row built
     /// from an invoicing notice's item.
     /// </summary>
     [Collection("local database")]
@@ -85,32 +85,6 @@ namespace SeldaLix.Tests
             Assert.Equal("F1", Assert.Single(found.Rows.Cast<DataRow>())["fpcode_ID"]);
             Assert.Equal(2, ((DataTable)logic.getReadInInvoice("'33000001''2','330000067890',")).Rows.Count);
             Assert.Empty(((DataTable)logic.getReadInInvoice("'33000001'' or ''1''=''1'")).Rows);
-        }
-
-        /// <summary>The link dialog's notice save (012 AddedValuetaxKpTzdViewModel.SaveSubmit) collects MainSql and each line's
-        /// MainChildSql as texts and runs them through UserDefineExecute: every statement runs with its own values.</summary>
-        [Fact]
-        public void LinkDialogSaveStoresAQuotedValueAsTypedAndAnInjectedKeyChangesNothing()
-        {
-            db.ExecuteSql("create table kp_tzd (Kptzs_no text, ghs_id text, je decimal(18,2), se decimal(18,2), jshj decimal(18,2))");
-            db.ExecuteSql("create table kp_tzd_glxx (uuid text, je decimal(18,2), se decimal(18,2), jshj decimal(18,2), kp_cmsxmc text)");
-            db.ExecuteSql("insert into kp_tzd values ('T1', 'old', 0, 0, 0), ('T2', 'old', 0, 0, 0)");
-            db.ExecuteSql("insert into kp_tzd_glxx values ('L1', 0, 0, 0, 'old'), ('L2', 0, 0, 0, 'old')");
-            var logic = new InvoiceDataLogic();
-            string trans = logic.TransTN.ToString();
-
-            Assert.True(logic.UserDefineExecute(new List<string> { logic.MainSql(trans, null, new ghs { ghs_id = "G'1" }, "T1", 100m, 13m, 113m),
-                logic.MainChildSql(trans, new kp_tzd_glxx { uuid = "L1", je = 100m, se = 13m, jshj = 113m }, "King's pens") }));
-            Assert.True(logic.UserDefineExecute(new List<string> { logic.MainSql(trans, null, new ghs { ghs_id = "x" }, "T2' or '1'='1", 1m, 1m, 1m),
-                logic.MainChildSql(trans, new kp_tzd_glxx { uuid = "L2' or '1'='1" }, "x") }));
-
-            DataRowCollection heads = db.ExecuteDataset("select ghs_id, jshj from kp_tzd order by Kptzs_no").Tables[0].Rows;
-            Assert.Equal("G'1", heads[0]["ghs_id"]);
-            Assert.Equal(113m, Convert.ToDecimal(heads[0]["jshj"]));
-            Assert.Equal("old", heads[1]["ghs_id"]);
-            DataRowCollection lines = db.ExecuteDataset("select kp_cmsxmc from kp_tzd_glxx order by uuid").Tables[0].Rows;
-            Assert.Equal("King's pens", lines[0]["kp_cmsxmc"]);
-            Assert.Equal("old", lines[1]["kp_cmsxmc"]);
         }
 
         [Fact]

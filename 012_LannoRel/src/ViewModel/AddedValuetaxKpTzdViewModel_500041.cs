@@ -31,8 +31,8 @@ namespace LannoRel.ViewModel
     /// </summary>
     public partial class AddedValuetaxKpTzdViewModel : AddUpdBaseVM
     {
-        protected readonly SeldaLix.InvoiceDataLogic _bizLogic;
-        protected readonly SeldaLix.InvoiceBizLogic _bizLogicXml;
+        protected readonly SeldaLix.InvoiceDataLogic _bizLogic = new SeldaLix.InvoiceDataLogic();
+        protected readonly SeldaLix.InvoiceBizLogic _bizLogicXml = new SeldaLix.InvoiceBizLogic();
         public SeldaLix.CurrentStatus CurrentStatus;
         public string MenuTag;
         private ObservableCollection<kp_tzd_glxx> kp_tzd_glDataCollection;
