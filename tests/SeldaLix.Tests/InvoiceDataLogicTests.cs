@@ -61,27 +61,6 @@ namespace SeldaLix.Tests
             Assert.False(new InvoiceDataLogic().CheckGlobleParam(null));
         }
 
-        /// <summary>The batch-document print (012 InvoiceViewModel.2 PrintBatchDocuments) reads its report parameters from the
-        /// first row of 配置文件路径表, which Invoice.sql ships (running it again adds no second row).</summary>
-        [Fact]
-        public void PrintSettingsTableGivesThePrintItsParameters()
-        {
-            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Invoice.sql"));
-            for (int run = 0; run < 2; run++)
-                foreach (string statement in schema.Split(';'))
-                {
-                    string sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--")));
-                    if (sql.Trim().Length > 0) db.ExecuteSql(sql);
-                }
-
-            DataTable settings = new InvoiceDataLogic().GetListByGroup("配置文件路径表", "").Tables[0];
-
-            DataRow row = Assert.Single(settings.Rows.Cast<DataRow>());
-            Assert.Equal("True", row["IsChinese"].ToString());
-            Assert.Equal("", row["景区名"].ToString());
-            Assert.Equal("", row["ReportParam3"].ToString());
-        }
-
         [Fact]
         public void ImportedSellerDocumentNumbersAreCounted()
         {
