@@ -42,36 +42,7 @@ namespace ElraDor.Tests
         }
 
         [Fact]
-        public void ExchangeRatePage_ListsTheCurrencyBoxesAndSavesTheirTicks()
-        {
-            string path = GlobalSystemParam.OptionXmlFileName;
-            string rates = CommonFunctions.FilePathMapping(CommonBase.dgOptionFile);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShippedOption.xml"), path, true);
-            // the currency list GetAllCurrencyList reads: each entry "币种,汇率,是否勾选"
-            File.WriteAllText(rates, "<Currencys><Currency>人民币,1,True</Currency><Currency>美元,7.1,False</Currency><Currency>欧元,7.8,True</Currency></Currencys>");
-            try
-            {
-                OptionViewModel vm = OpenOptions();
-
-                // the page's boxes: one per currency but the home currency, ticked as the list says
-                Assert.Equal(new[] { "美元", "欧元" }, vm.RateModel.RateCheckBoxs.Select(b => b.Name));
-                Assert.Equal(new bool?[] { false, true }, vm.RateModel.RateCheckBoxs.Select(b => b.IsChecked));
-                vm.RateModel.RateCheckBoxs[0].IsChecked = true;
-                vm.RateModel.RateCheckBoxs[1].IsChecked = false;
-                vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath(); // the save asks for one
-                vm.SaveParameterCommand.Execute(null);
-
-                Assert.Equal(new[] { "人民币,1,True", "美元,7.1,True", "欧元,7.8,False" }, new OptionXmlCommon().GetAllCurrencyList());
-            }
-            finally
-            {
-                File.Delete(path);
-                File.Delete(rates);
-            }
-        }
-
-        [Fact]
-        public void ExchangeRatePage_ListsTheShippedCurrencies_AndItsSaveKeepsTheCounterCurrency032Reads()
+        public void ExchangeRatePage_ListsTheShippedCurrencies_AndItsSaveKeepsTheListItsBoxesAnd032ReadBack()
         {
             string path = GlobalSystemParam.OptionXmlFileName;
             string rates = CommonFunctions.FilePathMapping(CommonBase.dgOptionFile);
@@ -90,12 +61,13 @@ namespace ElraDor.Tests
                 Assert.Equal(shipped.Select(s => s.Split(',')[0]), vm.RateModel.RateCheckBoxs.Select(b => b.Name));
                 Assert.Equal("USD,美国元", vm.RateModel.RateCheckBoxs.Single(b => b.Name == "USD").Content);
                 Assert.All(vm.RateModel.RateCheckBoxs, b => Assert.False(b.IsChecked));
-                vm.RateModel.RateCheckBoxs[0].IsChecked = true;
                 vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath(); // the save asks for one
                 vm.SaveParameterCommand.Execute(null);
 
-                // the third field stays the counter currency 032's rate screen lists its currencies by
+                // the list the boxes are read back from (SetRateBoxsItem) is written back whole, its third field still
+                // the counter currency 032's rate screen lists its currencies by
                 Assert.Equal(shipped, new OptionXmlCommon().GetAllCurrencyList());
+                Assert.Equal(shipped.Select(s => s.Split(',')[0]), OpenOptions().RateModel.RateCheckBoxs.Select(b => b.Name));
             }
             finally
             {

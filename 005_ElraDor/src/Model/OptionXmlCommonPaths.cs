@@ -43,7 +43,7 @@ namespace ElraDor.Model
         }
 
         /// <summary>
-        /// 保存汇率列表：汇率设置文件 /Currencys 下各节点依次写入列表中的“币种,汇率,是否勾选”
+        /// 保存汇率列表：币种列表文件 /Currencys 下各节点依次写入列表的各项
         /// </summary>
         public void SaveRateList(List<string> rateList)
         {

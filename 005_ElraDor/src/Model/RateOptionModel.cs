@@ -46,24 +46,11 @@ namespace ElraDor.Model
 
         private List<string> _rateList;
         /// <summary>
-        /// 币种列表（GetAllCurrencyList 的各项，逗号分隔），首次读取时从币种列表文件载入；
-        /// 第三项为勾选（"True"/"False"）的，取该币种复选框（RateCheckBoxs）当前的勾选；
-        /// 第三项为其他文本的（发布的列表在此处是 032 读取的对应币种“人民币”）保持不变
+        /// 币种列表（GetAllCurrencyList 的各项，形式同 DefaultRates），首次读取时从币种列表文件载入，保存时原样写回
         /// </summary>
         public List<string> RateList
         {
-            get
-            {
-                if (_rateList == null)
-                    _rateList = OptionMethodHelper.GetAllCurrencyList();
-                return _rateList.Select(s => s.Split(',')).Select(f =>
-                {
-                    CheckBox box = RateCheckBoxs.FirstOrDefault(b => b.Name == f[0]);
-                    if (box != null && f.Length > 2 && (f[2] == bool.TrueString || f[2] == bool.FalseString))
-                        f[2] = box.IsChecked.ToString();
-                    return string.Join(",", f);
-                }).ToList();
-            }
+            get { return _rateList ?? (_rateList = OptionMethodHelper.GetAllCurrencyList()); }
             set
             {
                 _rateList = value;
