@@ -22,6 +22,8 @@ namespace GardeDex.Tests
     {
         private readonly LocalDatabase local;
         private readonly string file;
+        private readonly string configCopy;
+        private readonly string nsrdjNo = GlobalSystemParam.NsrdjNo;
 
         public CustomerImportTests()
         {
@@ -29,13 +31,16 @@ namespace GardeDex.Tests
             // The import reads BaseDirectory + "PluginConfig.xml"; the test host's BaseDirectory has no trailing separator.
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
-                File.Copy(Path.Combine(bin, "PluginConfig.xml"), bin + "PluginConfig.xml", true);
+                File.Copy(Path.Combine(bin, "PluginConfig.xml"), configCopy = bin + "PluginConfig.xml", true);
             GlobalSystemParam.NsrdjNo = "91310000123456789X";
             file = Path.Combine(local.Dir, "customers.xls");
         }
 
         public void Dispose()
         {
+            if (configCopy != null)
+                File.Delete(configCopy);
+            GlobalSystemParam.NsrdjNo = nsrdjNo;
             local.Dispose();
         }
 

@@ -22,6 +22,9 @@ namespace GardeDex.Tests
     {
         private readonly LocalDatabase local;
         private readonly DataOperationFunctions data;
+        private readonly Dictionary<string, List<string>> functionMoudleList = GlobalSystemParam.FunctionMoudleList;
+        private readonly bool isAnyCompanyLogin = GlobalSystemParam.IsAnyCompanyLogin;
+        private readonly string fieldSettings;
 
         public UserDialogTests()
         {
@@ -30,7 +33,7 @@ namespace GardeDex.Tests
             // separator (a program's has), so the shipped copy beside the test is put where the reader looks.
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
-                File.Copy(Path.Combine(bin, "Entities.Column.xml"), bin + "Entities.Column.xml", true);
+                File.Copy(Path.Combine(bin, "Entities.Column.xml"), fieldSettings = bin + "Entities.Column.xml", true);
             GlobalSystemParam.IsAnyCompanyLogin = false;
             // the module permissions the start hands over (none here)
             GlobalSystemParam.FunctionMoudleList = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>();
@@ -42,6 +45,10 @@ namespace GardeDex.Tests
 
         public void Dispose()
         {
+            if (fieldSettings != null)
+                File.Delete(fieldSettings);
+            GlobalSystemParam.FunctionMoudleList = functionMoudleList;
+            GlobalSystemParam.IsAnyCompanyLogin = isAnyCompanyLogin;
             local.Dispose();
         }
 
@@ -80,8 +87,10 @@ namespace GardeDex.Tests
             vm.DepartInfoCollection.Single(d => d.dp_funcKey == "M2").Selected = false;
 
             // The dialog's 保存 (SaveCommand): the check (CheckAllValue, which builds dp_func from the ticks), then the
-            // submit. The program runs the same two steps on the dispatcher, which Mono's WindowsBase cannot run;
-            // IsSubmitSync runs them on this thread.
+            // submit. The program's opener (ServerManagerViewModel's add) leaves IsSubmitSync false, so there the check
+            // runs on a pool thread and the submit through Application.Current.Dispatcher.Invoke(Action), an overload
+            // Mono's WindowsBase lacks: under Mono that submit never runs (its failure stays in the task). The test takes
+            // the synchronous branch, which the program never takes, because it runs the same two steps on this thread.
             vm.IsSubmitSync = true;
             vm.SaveCommand.Execute(null);
 
