@@ -161,8 +161,32 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>
+        /// The month and batch columns of each record type, as its entity names them (null: its table has
+        /// no such column); the views and the other types use sb_ym / sb_pc.
+        /// </summary>
+        private static readonly Dictionary<Type, string[]> MonthBatchColumns = new Dictionary<Type, string[]>
+        {
+            { typeof(XXCXEntity), new[] { "SubmitYearMonth", "SubmitPostCode" } },
+            { typeof(YqsbEntity), new[] { "DeclarationMonth", null } },
+            { typeof(Entities.PlatFormEntities.WM.bnsh2_info), new[] { "InsuranceMonth", "InsuranceBatch" } },
+            { typeof(Entities.PlatFormEntities.WM.cksh2_info), new[] { "BatchMonth", "BatchPeriodCode" } },
+            { typeof(scnlqk_info), new[] { "sb_ym", null } },
+            { typeof(fktxjs_info), new[] { "sb_ym", null } },
+        };
+
+        private string[] MonthBatchOf()
+        {
+            Type rowType;
+            string[] columns;
+            if (OverdueTypes.TryGetValue(fYJ62qwyR3d ?? string.Empty, out rowType) && MonthBatchColumns.TryGetValue(rowType, out columns))
+                return columns;
+            return new[] { "sb_ym", "sb_pc" };
+        }
+
+        /// <summary>
         /// The rows of the current type's table on the chosen month and batch (all where none is chosen),
-        /// one page; the month and batch are parameters.
+        /// one page; the month and batch are parameters. The first commit's OverDueLogic.GetDataOnCondition
+        /// takes its condition as text only, with no values beside it, so this count and page query stands in its place.
         /// </summary>
         private IEnumerable<ParentClass> QueryTypeRows(Type rowType, out int count)
         {
@@ -172,23 +196,25 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             EvmeBex.DataOperate data = new EvmeBex.DataOperate();
             // the table is one of the page's own names (OverdueTypeTables, GetEntityName's views), written as the dialogs write it
             string table = dxx62Sap3BI;
+            // the parameterised read is local (008 has no server-aware read with values)
             System.Data.DataSet total = data.SqlQuery("select count(*) from " + table + where, values.ToArray());
             count = Convert.ToInt32(total.Tables[0].Rows[0][0]);
             int size = PageSize > 0 ? PageSize : 20;
             int page = PageCurrent > 0 ? PageCurrent : 1;
             values.Add(size.ToString());
             values.Add(((page - 1) * size).ToString());
-            System.Data.DataSet rows = data.SqlQuery("select * from " + table + where + " order by sb_ym limit ? offset ?", values.ToArray());
+            System.Data.DataSet rows = data.SqlQuery("select * from " + table + where + " order by " + MonthBatchOf()[0] + " limit ? offset ?", values.ToArray());
             System.Collections.IEnumerable list = (System.Collections.IEnumerable)typeof(OverDueLogic).GetMethod("DataTableToList").MakeGenericMethod(rowType)
                 .Invoke(rk462AfEx4S, new object[] { rows.Tables[0] });
             return list.Cast<ParentClass>().ToList();
         }
 
-        /// <summary>the condition of the chosen left row, its month and batch as parameters (their values: SelectedIdValues)</summary>
+        /// <summary>the condition of the chosen left row, the type's month and batch as parameters (their values: SelectedIdValues)</summary>
         private string GetSelectedIds()
         {
             List<string> values = SelectedIdValues();
-            return values.Count == 0 ? string.Empty : values.Count == 1 ? "sb_ym = ?" : "sb_ym = ? and sb_pc = ?";
+            string[] columns = MonthBatchOf();
+            return values.Count == 0 ? string.Empty : values.Count == 1 ? columns[0] + " = ?" : columns[0] + " = ? and " + columns[1] + " = ?";
         }
 
         private List<string> SelectedIdValues()
@@ -198,7 +224,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             if (row != null && !string.IsNullOrEmpty(row.sb_ym))
             {
                 values.Add(row.sb_ym);
-                if (!string.IsNullOrEmpty(row.sb_pc))
+                if (!string.IsNullOrEmpty(row.sb_pc) && MonthBatchOf()[1] != null)
                     values.Add(row.sb_pc);
             }
             return values;
