@@ -216,16 +216,12 @@ namespace EvmeBex
         }
 
         /// <summary>
-        /// 事务执行语句列表, 返回是否成功. A list holding statements with values (WithValues) runs on the local database
-        /// with them as parameters, as the data layer's other statements with '?' do (the data server takes texts only).
+        /// 事务执行语句列表, 返回是否成功 (a list holding statements with values, WithValues, runs them as parameters:
+        /// DataOperate.UserDefineExecute)
         /// </summary>
         public bool ExecuteSqlListBool(IEnumerable<string> sqlList)
         {
-            List<string> sqls = sqlList.ToList();
-            List<object[]> values = sqls.Select(ValuesOf).ToList();
-            if (values.Any(v => v != null))
-                return dataOperate.SqlExecuteBatch(sqls, values);
-            return dataOperate.UserDefineExecute(sqls);
+            return dataOperate.UserDefineExecute(sqlList.ToList());
         }
 
         /// <summary>
