@@ -6,23 +6,23 @@
 // - The registration values live in the local table Registration (named by PlatformProcessing.10's code-table load),
 //   with the columns the callers read and write: QuestionContent, DeclareMode, NameOrForeign, AreaCode, CustomsCode,
 //   RegistCode, AgentCode and the four Show...VerificationCode texts.
-// Values go in as parameters. Nothing here writes or checks a key: the registration check stays where it is.
+// The registration values go in as parameters. Nothing here writes or checks a key: the registration check stays where it is.
 using System.Data;
 
 namespace DradaZo
 {
     public partial class IntelligentReportDataCheckLogic
     {
-        /// <summary>The own-company base record; <paramref name="where"/> narrows it when given, its values are
-        /// parameters (marks ? in the condition, <paramref name="values"/> in order).</summary>
-        public DataSet GetEnterpriseBaseInfo(string where, params string[] values)
+        /// <summary>The own-company base record; <paramref name="where"/> narrows it when given (its only caller,
+        /// the registration, gives none, so no value goes into the text).</summary>
+        public DataSet GetEnterpriseBaseInfo(string where)
         {
             string sql = "SELECT name AS Name, nsrdj_no AS DutyParagraph, code AS CustomsCode, sb_ym AS LegalCode FROM EntbaseInfo";
             if (!string.IsNullOrEmpty(where))
             {
                 sql += " WHERE " + where;
             }
-            return dataOperate.SqlQuery(sql, values ?? new string[0]);
+            return dataOperate.QueryData(sql);
         }
 
         /// <summary>The saved company kind ("2"/"3") for the question content, or empty.</summary>

@@ -739,11 +739,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     {
         private readonly DataOperate dataOperate = new DataOperate();
 
-        /// <summary>the columns parts[2] of the source parts[0]; a condition's values are parameters (marks ? in where, values in order)</summary>
-        public System.Data.DataTable CommodityCodeDisplayForGoodsdesc(string[] parts, string where, params string[] values)
+        /// <summary>the columns parts[2] of the source parts[0], narrowed by where when given (its callers give none, so no value goes into the text)</summary>
+        public System.Data.DataTable CommodityCodeDisplayForGoodsdesc(string[] parts, string where)
         {
             string sql = "select " + parts[2] + " from " + parts[0] + (string.IsNullOrEmpty(where) ? string.Empty : " where " + where);
-            System.Data.DataSet ds = dataOperate.SqlQuery(sql, values ?? new string[0]);
+            System.Data.DataSet ds = dataOperate.QueryDataSet(sql);
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : null;
         }
 
@@ -766,6 +766,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public object GetNumOfWaitingProcess(string logincode)
         {
+            // the parameterised read is local (008 has no server-aware read with values)
             System.Data.DataSet ds = dataOperate.SqlQuery("select count(*) from push_msg where ifnull(push_flag, '') in ('', '0') and ifnull(UpdateUserID, '') <> ?",
                 new[] { logincode ?? string.Empty });
             return ds == null || ds.Tables.Count == 0 ? 0 : Convert.ToInt32(ds.Tables[0].Rows[0][0]);
