@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using ElraDor.WPFWindow;
 using Entities.WM.WZFEntities;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer;
 using ETRIMP.Tests;
@@ -10,7 +11,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
     /// The customer page's 委托代办 list (tree tag "3"): its add and modify open AddUpdDBTSViewModel (CustomerViewModel.3
-    /// MenuTag10, .5 MenuTag15); the dialog is made, starts a new record and its submit writes it to wtdb_info.
+    /// MenuTag10, .5 MenuTag15); the dialog is made as the add sets it up, and its save (check, then submit) writes the
+    /// record to wtdb_info and hands it to the page.
     /// </summary>
     [Collection("platform files")]
     public class CustomerAgencyDialogTests : IDisposable
@@ -38,30 +40,28 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             local.Dispose();
         }
 
-        private class AgencyDialog : AddUpdDBTSViewModel
-        {
-            public void Save()
-            {
-                Submit();
-            }
-        }
-
         [Fact]
-        public void The_add_dialog_starts_a_new_record_and_saves_it_to_wtdb_info()
+        public void The_add_dialog_checks_the_new_record_saves_it_to_wtdb_info_and_hands_it_to_the_page()
         {
             local.Db.ExecuteSql("create table wtdb_info (wtdb_ID text, sb_ym text, sb_no text, wt_nsrdj_no text, lc_type text)");
-            AgencyDialog dialog = new AgencyDialog();
-            dialog.Initial();
+            // as the page's MenuTag10 sets the dialog up (Init), with the synchronous save the other dialog tests take
+            AddUpdDBTSViewModel dialog = new AddUpdDBTSViewModel();
+            dialog.Init();
+            dialog.IsSubmitSync = true;
+            CollectionChangedEventArgs told = null;
+            dialog.ChangedDatasChanged += (sender, e) => told = e;
             dialog.DataEntity.sb_ym = "202403";
             dialog.DataEntity.wt_nsrdj_no = "91330000X";
 
-            dialog.Save();
+            dialog.SaveCommand.Execute(null);
 
             DataTable rows = local.Db.SqlQuery("select wtdb_ID, sb_ym, wt_nsrdj_no, lc_type from wtdb_info", new string[0]).Tables[0];
             Assert.Single(rows.Rows);
             Assert.Equal(dialog.DataEntity.wtdb_ID, rows.Rows[0]["wtdb_ID"]);
             Assert.Equal("91330000X", rows.Rows[0]["wt_nsrdj_no"]);
             Assert.Equal("B", rows.Rows[0]["lc_type"]);
+            Assert.NotNull(told);
+            Assert.Equal(dialog.DataEntity.wtdb_ID, ((wtdb_info)told.Entity).wtdb_ID);
         }
     }
 }
