@@ -6,8 +6,9 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// The hub's message count (IntegrationPlatViewModel.9: CodeTableLogic.GetNumOfWaitingProcess of the login code):
-    /// the messages not yet processed that this login has not handled itself.
+    /// The hub's message count (IntegrationPlatViewModel.9 QueryMessageList: CodeTableLogic.GetNumOfWaitingProcess of the
+    /// login code): the messages not yet processed, whoever last changed them. The hub's own path is not taken: it sets
+    /// its count only through the dispatcher's Invoke(Action), which Mono's WindowsBase lacks.
     /// </summary>
     [Collection("platform files")]
     public class WaitingMessageTests : IDisposable
@@ -25,13 +26,12 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         }
 
         [Fact]
-        public void Only_unprocessed_messages_the_login_has_not_handled_are_waiting()
+        public void Only_unprocessed_messages_are_waiting()
         {
             local.Db.ExecuteSql("create table push_msg (msg_ID text, push_flag text, UpdateUserID text)");
-            local.Db.ExecuteSql("insert into push_msg values ('1', null, null), ('2', '0', 'u''2'), ('3', '1', null), ('4', '', 'u1')");
+            local.Db.ExecuteSql("insert into push_msg values ('1', null, null), ('2', '0', 'u2'), ('3', '1', null), ('4', '', 'u1')");
 
-            Assert.Equal(2, new CodeTableLogic().GetNumOfWaitingProcess("u1"));
-            Assert.Equal(3, new CodeTableLogic().GetNumOfWaitingProcess("admin"));
+            Assert.Equal(3, new CodeTableLogic().GetNumOfWaitingProcess("u1"));
         }
     }
 }

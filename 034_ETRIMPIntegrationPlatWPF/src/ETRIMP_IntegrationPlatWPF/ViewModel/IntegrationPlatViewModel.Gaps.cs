@@ -761,14 +761,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>
-        /// the messages waiting for the user: the rows of push_msg not yet processed (push_flag, 处理状态, unset or 0)
-        /// that this login has not handled itself (UpdateUserID); the login code is a parameter
+        /// the messages waiting for the user: the rows of push_msg not yet processed (push_flag, 处理状态, unset or 0).
+        /// Nothing in the code ties a stored message to a login (the hub asks the server for them by role and area,
+        /// GetMsgWithServer, and push_msg's UpdateUserID is only the 修改人), so the login code narrows nothing.
         /// </summary>
         public object GetNumOfWaitingProcess(string logincode)
         {
-            // the parameterised read is local (008 has no server-aware read with values)
-            System.Data.DataSet ds = dataOperate.SqlQuery("select count(*) from push_msg where ifnull(push_flag, '') in ('', '0') and ifnull(UpdateUserID, '') <> ?",
-                new[] { logincode ?? string.Empty });
+            System.Data.DataSet ds = dataOperate.QueryData("select count(*) from push_msg where ifnull(push_flag, '') in ('', '0')");
             return ds == null || ds.Tables.Count == 0 ? 0 : Convert.ToInt32(ds.Tables[0].Rows[0][0]);
         }
     }
