@@ -218,8 +218,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         }
 
         /// <summary>
-        /// The server answers on the chosen port: the one at IP for a client login, this machine's for a local one. A local
-        /// database (the data layer's isNotServers) has no server to answer.
+        /// The server answers on the chosen port at the login's server setting IP (GlobalSystemParam.IP, which the local
+        /// host OpenHost also opens on, so for a local server it points at this machine). A local database (the data
+        /// layer's isNotServers) has no server to answer.
         /// </summary>
         private bool CheckingServerConnectionStatus()
         {
@@ -227,7 +228,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             {
                 return true;
             }
-            return PortDetecting(GlobalSystemParam.IsDLClientLogin ? IP : "127.0.0.1", Port);
+            return PortDetecting(IP, Port);
         }
 
         private static bool PortDetecting(string ip, string port)
