@@ -80,8 +80,8 @@ namespace EvmeBex
         /// <returns>是否执行成功</returns>
         public bool UserDefineExecute(List<string> sqlStatements)
         {
-            // a list holding statements with their values (DataOperationFunctions.WithValues) runs them as parameters,
-            // as DataOperationFunctions.ExecuteSqlListBool does
+            // a list holding statements with their values (DataOperationFunctions.WithValues) runs them as parameters
+            // in one transaction on the local database (the data server's list call takes texts only)
             List<object[]> values = sqlStatements.Select(DataOperationFunctions.ValuesOf).ToList();
             if (values.Any(v => v != null))
                 return SqlExecuteBatch(sqlStatements, values);
