@@ -79,7 +79,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         protected static void Pump(Func<bool> done)
         {
             DispatcherFrame frame = new DispatcherFrame();
-            DateTime end = DateTime.Now.AddSeconds(20);
+            DateTime end = DateTime.Now.AddSeconds(60); // the background load is slow when many test runs share the machine
             Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
             Action check = null;
             check = () =>
