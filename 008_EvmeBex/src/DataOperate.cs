@@ -209,8 +209,9 @@ namespace EvmeBex
 
             if (GlobalSystemParam.isNotServers)
             {
+                // a condition with values (DataOperationFunctions.WithValues) runs with them as its parameters
                 return SqliteHelper.GetPagedEntitiesWithOrder<T>(_conn, tableName, strColumns, strWhere, strGroupBy,
-                  strOrder, pageSize, currentIndex, out recordOut);
+                  strOrder, pageSize, currentIndex, out recordOut, DataOperationFunctions.ValuesOf(strWhere));
             }
 
             return QueryPagedList<T>(_conn, strColumns, tableName, strWhere, strGroupBy, strOrder, pageSize, currentIndex, out recordOut);

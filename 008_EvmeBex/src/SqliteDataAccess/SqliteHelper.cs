@@ -521,7 +521,7 @@ namespace SqliteDataAccess
         /// <summary>
         /// 执行SQL语句并以指定表名填充DataSet
         /// </summary>
-        public static DataSet FillDataSet(object sql, object tableName, object connectionString)
+        public static DataSet FillDataSet(object sql, object tableName, object connectionString, params object[] values)
         {
             try
             {
@@ -533,6 +533,8 @@ namespace SqliteDataAccess
                     using (SQLiteCommand cmd = new SQLiteCommand((string)sql, cnn))
                     {
                         cmd.CommandTimeout = 60;
+                        foreach (object value in values ?? new object[0])
+                            cmd.Parameters.Add(new SQLiteParameter { Value = value });
                         SQLiteDataAdapter adapter = new SQLiteDataAdapter(cmd);
                         DataSet ds = new DataSet();
                         if (string.IsNullOrEmpty((string)tableName))
@@ -594,7 +596,7 @@ namespace SqliteDataAccess
             return DataSetToIList<T>(dt);
         }
 
-        internal static IList<T> GetPagedEntitiesWithOrder<T>(string connectionString, string moduleName, string fields, string where, string extraClause, string orderBy, int pageSize, int pageIndex, out int totalCount)
+        internal static IList<T> GetPagedEntitiesWithOrder<T>(string connectionString, string moduleName, string fields, string where, string extraClause, string orderBy, int pageSize, int pageIndex, out int totalCount, object[] values = null)
         {
             DataTable dt = new DataTable();
             StringBuilder sql = new StringBuilder(GetResourceString(4386));
@@ -972,8 +974,12 @@ namespace SqliteDataAccess
                 copy.Replace(GetResourceString(26290), GetResourceString(26354));
                 copy.Replace(GetResourceString(4666), GetResourceString(6940));
                 sql = new StringBuilder(string.Concat(sql, GetResourceString(26414), copy));
+                // the condition now stands twice: so do its values
+                values = values == null ? null : values.Concat(values).ToArray();
             }
-            totalCount = Convert.ToInt32(ExecuteScalarWithType(connectionString, string.Format(GetResourceString(26432), sql), CommandType.Text));
+            // the condition's values (DataOperationFunctions.WithValues) go in as parameters (?)
+            totalCount = Convert.ToInt32(values == null ? ExecuteScalarWithType(connectionString, string.Format(GetResourceString(26432), sql), CommandType.Text)
+                : ExecuteScalarWithParams(connectionString, string.Format(GetResourceString(26432), sql), CommandType.Text, values.Select(v => new SQLiteParameter { Value = v }).ToArray()));
             if (!string.IsNullOrWhiteSpace(orderBy))
             {
                 if (GetResourceString(26488).Contains(moduleName))
@@ -1012,7 +1018,7 @@ namespace SqliteDataAccess
                 if (!string.IsNullOrWhiteSpace(orderBy))
                     sql.Append(string.Format(GetResourceString(26674), orderBy));
             }
-            using (DataSet ds = FillDataSet(sql.ToString(), moduleName, connectionString))
+            using (DataSet ds = FillDataSet(sql.ToString(), moduleName, connectionString, values))
             {
                 if (ds != null)
                     return DataSetToIList<T>(ds.Tables[0]);

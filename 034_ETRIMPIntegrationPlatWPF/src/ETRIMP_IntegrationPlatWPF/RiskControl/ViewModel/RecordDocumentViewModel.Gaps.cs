@@ -60,14 +60,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             Task.Factory.StartNew(LoadXmhtData);
         }
 
-        /// <summary>左侧合同列表的条件：合同编号（按参数查出相符合同的行号，条件只写行号）</summary>
+        /// <summary>左侧合同列表的条件：合同编号（作参数随条件交给分页查询，008 DataOperationFunctions.WithValues）</summary>
         private string M8v6xCOKLPD()
         {
             if (string.IsNullOrEmpty(Xy_no))
                 return string.Empty;
-            DataSet rows = new EvmeBex.DataOperate().SqlQuery("select rowid from xmht where xy_no like ?", new[] { "%" + Xy_no + "%" });
-            string rowids = rows.Tables.Count == 0 ? string.Empty : string.Join(",", rows.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0]).ToString()));
-            return " and rowid in (" + (rowids.Length == 0 ? "0" : rowids) + ")";
+            return EvmeBex.DataOperationFunctions.WithValues(" and xy_no like ?", "%" + Xy_no + "%");
         }
 
         #region 代理（类型名、菜单容器、页签切换、重置、刷新）
