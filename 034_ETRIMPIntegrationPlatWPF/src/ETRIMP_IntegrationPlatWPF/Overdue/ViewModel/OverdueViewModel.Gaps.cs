@@ -98,7 +98,15 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             {
                 if (!OverdueTypes.TryGetValue(fYJ62qwyR3d ?? string.Empty, out rowType))
                     rowType = typeof(WuXXInfoEntity);
-                right = new ObservableCollection<ParentClass>(QueryTypeRows(rowType, out count));
+                try
+                {
+                    right = new ObservableCollection<ParentClass>(QueryTypeRows(rowType, out count));
+                }
+                catch (Exception ex)
+                {
+                    // a paged read that fails is logged; the left list is still shown
+                    HandleException(ex);
+                }
             }
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
@@ -184,29 +192,19 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>
-        /// The rows of the current type's table on the chosen month and batch (all where none is chosen),
-        /// one page; the month and batch are parameters. The first commit's OverDueLogic.GetDataOnCondition
-        /// takes its condition as text only, with no values beside it, so this count and page query stands in its place.
+        /// The rows of the current type's table on the chosen month and batch (all where none is chosen), one page,
+        /// through the first commit's paged read (OverDueLogic.GetDataOnCondition); the month and batch go with the
+        /// condition as its parameters (008 DataOperationFunctions.WithValues).
         /// </summary>
         private IEnumerable<ParentClass> QueryTypeRows(Type rowType, out int count)
         {
             string condition = GetSelectedIds();
-            string where = condition.Length == 0 ? string.Empty : " where " + condition;
-            List<string> values = SelectedIdValues();
-            EvmeBex.DataOperate data = new EvmeBex.DataOperate();
-            // the table is one of the page's own names (OverdueTypeTables, GetEntityName's views), written as the dialogs write it
-            string table = dxx62Sap3BI;
-            // the parameterised read is local (008 has no server-aware read with values)
-            System.Data.DataSet total = data.SqlQuery("select count(*) from " + table + where, values.ToArray());
-            count = Convert.ToInt32(total.Tables[0].Rows[0][0]);
-            int size = PageSize > 0 ? PageSize : 20;
-            int page = PageCurrent > 0 ? PageCurrent : 1;
-            values.Add(size.ToString());
-            values.Add(((page - 1) * size).ToString());
-            System.Data.DataSet rows = data.SqlQuery("select * from " + table + where + " order by " + MonthBatchOf()[0] + " limit ? offset ?", values.ToArray());
-            System.Collections.IEnumerable list = (System.Collections.IEnumerable)typeof(OverDueLogic).GetMethod("DataTableToList").MakeGenericMethod(rowType)
-                .Invoke(rk462AfEx4S, new object[] { rows.Tables[0] });
-            return list.Cast<ParentClass>().ToList();
+            string where = condition.Length == 0 ? string.Empty : EvmeBex.DataOperationFunctions.WithValues(" and " + condition, SelectedIdValues().ToArray());
+            object[] args = { dxx62Sap3BI, where, null, PageSize > 0 ? PageSize : 20, PageCurrent > 0 ? PageCurrent : 1, 0, new[] { MonthBatchOf()[0] } };
+            System.Collections.IEnumerable list = (System.Collections.IEnumerable)typeof(OverDueLogic).GetMethod("GetDataOnCondition").MakeGenericMethod(rowType)
+                .Invoke(rk462AfEx4S, args);
+            count = (int)args[5];
+            return list == null ? new List<ParentClass>() : list.Cast<ParentClass>().ToList();
         }
 
         /// <summary>the condition of the chosen left row, the type's month and batch as parameters (their values: SelectedIdValues)</summary>
