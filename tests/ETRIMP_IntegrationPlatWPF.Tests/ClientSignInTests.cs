@@ -10,7 +10,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
     /// Client mode of the login screen (UserCtrlNewLoginVM.SignIn): the server settings must name a host
-    /// (ValidationServer), then the server at that host must answer on the port (CheckingServerConnectionStatus).
+    /// (ValidationServer), then the server at that host must answer on the port (CheckingServerConnectionStatus); a local
+    /// login's server must be able to open there.
     /// The main window's view model stands without its start-up, as in ServerSignInTests.
     /// </summary>
     [Collection("platform files")]
@@ -41,6 +42,12 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
                 Assert.Equal("系统忙，请稍后再试或待管理员检查服务器资源！", vm.ErrorText);
 
                 vm.IP = "localhost";
+                vm.SignInCommand.Execute(null);
+                Assert.Equal("服务器未启动", vm.ErrorText);
+
+                // a local login opens its server itself: refused only where it cannot open (the IP names no host here)
+                vm.ServerOrClientRadioChecked = false;
+                vm.IP = "no-such-host.invalid";
                 vm.SignInCommand.Execute(null);
                 Assert.Equal("服务器未启动", vm.ErrorText);
             }

@@ -169,15 +169,12 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
 
         /// <summary>
-        /// The month and batch columns of each record type, as its entity names them (null: its table has
-        /// no such column); the views and the other types use sb_ym / sb_pc.
+        /// The month and batch columns of the record types whose table has no batch column (null), as their
+        /// entities (043) name them; the views and the other types use sb_ym / sb_pc.
         /// </summary>
         private static readonly Dictionary<Type, string[]> MonthBatchColumns = new Dictionary<Type, string[]>
         {
-            { typeof(XXCXEntity), new[] { "SubmitYearMonth", "SubmitPostCode" } },
-            { typeof(YqsbEntity), new[] { "DeclarationMonth", null } },
-            { typeof(Entities.PlatFormEntities.WM.bnsh2_info), new[] { "InsuranceMonth", "InsuranceBatch" } },
-            { typeof(Entities.PlatFormEntities.WM.cksh2_info), new[] { "BatchMonth", "BatchPeriodCode" } },
+            { typeof(YqsbEntity), new[] { "sb_ym", null } },
             { typeof(scnlqk_info), new[] { "sb_ym", null } },
             { typeof(fktxjs_info), new[] { "sb_ym", null } },
         };

@@ -219,16 +219,32 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
         /// <summary>
         /// The server answers on the chosen port at the login's server setting IP (GlobalSystemParam.IP, which the local
-        /// host OpenHost also opens on, so for a local server it points at this machine). A local database (the data
-        /// layer's isNotServers) has no server to answer.
+        /// host OpenHost also opens on, so for a local server it points at this machine). A local login (the data layer's
+        /// isNotServers) opens that server itself after this check: its server answers already (opened by an earlier login)
+        /// or can open there, the IP naming this machine and the port free.
         /// </summary>
         private bool CheckingServerConnectionStatus()
         {
             if (GlobalSystemParam.isNotServers && !GlobalSystemParam.IsDLClientLogin)
             {
-                return true;
+                return PortDetecting(IP, Port) || PortOpenable(IP, Port);
             }
             return PortDetecting(IP, Port);
+        }
+
+        private static bool PortOpenable(string ip, string port)
+        {
+            try
+            {
+                System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.Dns.GetHostAddresses(ip ?? string.Empty)[0], Convert.ToInt32(port));
+                listener.Start();
+                listener.Stop();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         private static bool PortDetecting(string ip, string port)
