@@ -922,38 +922,6 @@ namespace EvmeBex
         }
 
         /// <summary>
-        /// 本地库以一个事务执行语句列表, 每条语句带其位置参数(?) (param[i] 为 null: 无参数); 出错则回滚, 返回 false
-        /// </summary>
-        public bool SqlExecuteBatch(IList<string> sqls, IList<object[]> param)
-        {
-            using (SQLiteConnection conn = new SQLiteConnection(_conn))
-            {
-                conn.SetPassword(GlobalSystemParam.DBPassword);
-                conn.Open();
-                SQLiteTransaction trans = conn.BeginTransaction();
-                try
-                {
-                    for (int i = 0; i < sqls.Count; i++)
-                    {
-                        using (SQLiteCommand cmd = new SQLiteCommand(sqls[i], conn, trans))
-                        {
-                            foreach (object value in param[i] ?? new object[0])
-                                cmd.Parameters.Add(new SQLiteParameter { Value = value ?? DBNull.Value });
-                            cmd.ExecuteNonQuery();
-                        }
-                    }
-                    trans.Commit();
-                    return true;
-                }
-                catch (Exception)
-                {
-                    trans.Rollback();
-                    return false;
-                }
-            }
-        }
-
-        /// <summary>
         /// 本地库查询带位置参数(?)的语句
         /// </summary>
         public DataSet SqlQuery(string sql, string[] param)

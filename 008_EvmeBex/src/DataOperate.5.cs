@@ -84,7 +84,7 @@ namespace EvmeBex
             // in one transaction on the local database (the data server's list call takes texts only)
             List<object[]> values = sqlStatements.Select(DataOperationFunctions.ValuesOf).ToList();
             if (values.Any(v => v != null))
-                return SqlExecuteBatch(sqlStatements, values);
+                return SqliteHelper.ExecuteBatch(_conn, sqlStatements, values);
             if (GlobalSystemParam.isNotServers)
             {
                 return SqliteHelper.ExecuteBatch(_conn, sqlStatements);

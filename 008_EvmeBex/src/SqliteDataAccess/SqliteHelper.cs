@@ -111,7 +111,7 @@ namespace SqliteDataAccess
             }
         }
 
-        internal static bool ExecuteBatch(string connectionString, List<string> commandTextList)
+        internal static bool ExecuteBatch(string connectionString, List<string> commandTextList, IList<object[]> values = null)
         {
             using (SQLiteConnection conn = new SQLiteConnection(connectionString))
             {
@@ -123,9 +123,13 @@ namespace SqliteDataAccess
                 {
                     using (SQLiteCommand cmd = new SQLiteCommand(conn))
                     {
-                        foreach (var item in commandTextList)
+                        for (int i = 0; i < commandTextList.Count; i++)
                         {
-                            cmd.CommandText = item;
+                            cmd.CommandText = commandTextList[i];
+                            // each statement's own positional values (?), where given (DataOperationFunctions.WithValues)
+                            cmd.Parameters.Clear();
+                            foreach (object value in (values == null ? null : values[i]) ?? new object[0])
+                                cmd.Parameters.Add(new SQLiteParameter { Value = value ?? DBNull.Value });
                             cmd.ExecuteNonQuery();
                         }
                         trans.Commit();
