@@ -39,24 +39,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public ETRIMP_BusinessLogic.PlatformProcessing PlatformInfo { get; set; }
     }
 
-    /// <summary>the dialogs' edition setters the opener calls: the declare mode, each dialog's isDeclare (IsDeclare)</summary>
+    /// <summary>the dialogs' edition setters the opener calls: the declare mode, each dialog's isDeclare (IsDeclare), as the
+    /// taxable-services opener sets it (TaxableServicesDialogCalls.BindParameter)</summary>
     internal static class ModifyWindowDialogCalls
     {
         internal static void AddUpdSCType(this AddUpdBaseVM dialog, bool isDeclare)
         {
-            SetDeclare(dialog, isDeclare);
+            dialog.BindParameter(isDeclare);
         }
 
         internal static void AddUpdWMType(this AddUpdBaseVM dialog, bool isDeclare)
         {
-            SetDeclare(dialog, isDeclare);
-        }
-
-        private static void SetDeclare(AddUpdBaseVM dialog, bool isDeclare)
-        {
-            System.Reflection.PropertyInfo property = dialog.GetType().GetProperty("isDeclare") ?? dialog.GetType().GetProperty("IsDeclare");
-            if (property != null)
-                property.SetValue(dialog, isDeclare, null);
+            dialog.BindParameter(isDeclare);
         }
     }
 }

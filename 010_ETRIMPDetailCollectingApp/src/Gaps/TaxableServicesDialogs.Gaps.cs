@@ -73,10 +73,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     /// </summary>
     internal static class TaxableServicesDialogCalls
     {
-        /// <summary>申报状态: every taxable-services dialog declares its own isDeclare property.</summary>
+        /// <summary>申报状态: every taxable-services dialog declares its own isDeclare property (some main-screen dialogs IsDeclare).</summary>
         internal static void BindParameter(this ElraDor.WPFWindow.AddUpdBaseVM dialog, bool isDeclare)
         {
-            System.Reflection.PropertyInfo property = dialog.GetType().GetProperty("isDeclare");
+            System.Reflection.PropertyInfo property = dialog.GetType().GetProperty("isDeclare") ?? dialog.GetType().GetProperty("IsDeclare");
             if (property != null)
             {
                 property.SetValue(dialog, isDeclare, null);
