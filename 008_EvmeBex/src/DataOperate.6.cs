@@ -223,6 +223,9 @@ namespace EvmeBex
         }
         public int ExcuteSql(List<string> sql)
         {
+            // a list holding statements with their values (DataOperationFunctions.WithValues) runs as UserDefineExecute runs it
+            if (sql.Any(s => DataOperationFunctions.ValuesOf(s) != null))
+                return UserDefineExecute(sql) ? sql.Count : 0;
             StringBuilder sb = new StringBuilder();
             List<string> lssql = new List<string>();
             bool flag = false;

@@ -686,15 +686,8 @@ namespace TorvoNix
             return dataOperate.GetInsSql(tableName, data);
         }
 
-        /// <summary>
-        /// runs the statements as one batch (all or none); the number of statements run, 0 when the batch failed. A list
-        /// holding statements with their values (DataOperationFunctions.WithValues) runs through 008 UserDefineExecute,
-        /// those values as their parameters, in one transaction.
-        /// </summary>
         public int ExcuteSql(List<string> sqlList)
         {
-            if (sqlList.Any(s => DataOperationFunctions.ValuesOf(s) != null))
-                return dataOperate.UserDefineExecute(sqlList) ? sqlList.Count : 0;
             return dataOperate.ExcuteSql(sqlList);
         }
 
@@ -721,7 +714,7 @@ namespace TorvoNix
         /// </summary>
         public int DeleteDataListEntityName(List<string> deleteSqlList)
         {
-            return ExcuteSql(deleteSqlList);
+            return dataOperate.ExcuteSql(deleteSqlList);
         }
 
         #endregion
