@@ -7,6 +7,7 @@ using ETRIMP_MatchingDocumentsApp.ViewModel;
 using Entities;
 using Entities.CustomsDeclaration;
 using Entities.MatchingDocuments;
+using ETRIMP.Tests;
 using EvmeBex;
 using Xunit;
 
@@ -20,22 +21,17 @@ namespace ETRIMP_MatchingDocumentsApp.Tests
     public class MatchingScreenTests : IDisposable
     {
         private static readonly string Year = DateTime.Now.Year.ToString();
-        private readonly string dir;
+        private readonly LocalDatabase local = new LocalDatabase("matching-key");
         private readonly DataOperate db;
 
         public MatchingScreenTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "matching-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "matching-key" };
-            db = new DataOperate();
+            db = local.Db;
         }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         /// <summary>

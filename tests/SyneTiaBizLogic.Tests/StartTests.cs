@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Entities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using Xunit;
 
@@ -22,22 +23,13 @@ namespace SyneTiaBizLogic.Tests
     /// </summary>
     public class StartTests : IDisposable
     {
-        private readonly string dir;
+        private readonly LocalDatabase local = new LocalDatabase("start-key");
         private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-
-        public StartTests()
-        {
-            dir = Path.Combine(Path.GetTempPath(), "synetia-start-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "start-key" };
-        }
 
         public void Dispose()
         {
             Thread.CurrentThread.CurrentCulture = culture;
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

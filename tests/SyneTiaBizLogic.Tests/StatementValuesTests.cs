@@ -7,6 +7,7 @@ using CertificationEntities.WM;
 using Entities;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
+using ETRIMP.Tests;
 using EvmeBex;
 using SyneTia.ViewModel;
 using Xunit;
@@ -19,21 +20,16 @@ namespace SyneTiaBizLogic.Tests
     /// </summary>
     public class StatementValuesTests : IDisposable
     {
-        private readonly string dir;
+        private readonly LocalDatabase local = new LocalDatabase("values-key");
 
         public StatementValuesTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "synetia-values-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "values-key" };
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
         }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
