@@ -242,7 +242,8 @@ namespace EvmeBex
         public string FormatFieldContent(object content)
         {
             string z = null;
-            bool isNotNull = content != null;
+            // an empty cell (DBNull) is NULL as null is
+            bool isNotNull = content != null && content != DBNull.Value;
             if (isNotNull)
             {
                 isNotNull = !content.Equals("NULL");

@@ -169,7 +169,7 @@ namespace LannoRel.ViewModel
                 {
                     if (!passColumns.Contains(column.ColumnName))
                     {
-                        data[column.ColumnName] = row[column] == DBNull.Value ? null : row[column];
+                        data[column.ColumnName] = row[column];
                     }
                 }
                 rows.Add(rows.Count.ToString(), data);

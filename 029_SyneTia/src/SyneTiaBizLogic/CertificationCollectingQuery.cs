@@ -293,7 +293,7 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>批量插入: the import's rows of the entity (one per entry, column -> value) into the entity's table; a
-        /// column without a value is left out of its row (stored as NULL: DataOperate.Insert writes no text for it)</summary>
+        /// column without a value is left out of its row (its table's default applies)</summary>
         public int InsertData(Dictionary<string, Dictionary<string, object>> rows, string entityName)
         {
             Dictionary<string, Dictionary<string, object>> values = rows.ToDictionary(r => r.Key,
