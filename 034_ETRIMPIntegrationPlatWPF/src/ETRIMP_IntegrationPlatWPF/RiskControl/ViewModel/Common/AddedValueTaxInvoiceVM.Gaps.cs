@@ -318,9 +318,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
     {
         public static ParentClass GetEntityFromDB(this ckbgd row)
         {
-            EvmeBex.DataOperate data = new EvmeBex.DataOperate();
             // the parameterised read is local (008 has no server-aware read with values)
-            IList<rkd_bgd> list = data.DataTableToList<rkd_bgd>(data.SqlQuery("select * from rkd_bgd where bgd_no = ?", new[] { row.bgd_no ?? string.Empty }).Tables[0]);
+            IList<rkd_bgd> list = new EvmeBex.DataOperate().SqlQuery<rkd_bgd>("select * from rkd_bgd where bgd_no = ?", new[] { row.bgd_no ?? string.Empty });
             return list != null && list.Count > 0 ? list[0] : new rkd_bgd();
         }
     }
