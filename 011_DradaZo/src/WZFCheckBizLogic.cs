@@ -57,6 +57,9 @@ namespace DradaZo
             string nsrsbhValue = "";
             string str4 = "";
             char ch2;
+            // the field's rule is read from the settings: a field they do not name is not checked (as CheckUniqueBySqDateForce)
+            if (!dicFiledInfo.ContainsKey(fieldName))
+                return;
             nsrsbhRule = dicFiledInfo[fieldName]["datarule"];
             nsrsbhValue = (string)GetValue(fieldName);
             str4 = nsrsbhValue.Replace(@"\D", "");

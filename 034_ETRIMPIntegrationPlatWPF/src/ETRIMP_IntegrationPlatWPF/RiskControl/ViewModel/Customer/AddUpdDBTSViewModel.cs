@@ -229,13 +229,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 
             checkLogic.sb_no_fv(8, false, true);
 
-            // the code checks read the field's rule from the settings: only where the settings name the field (as the flags above)
-            if (_filedsInfo.ContainsKey("nsr_dj_no"))
-                checkLogic.chk_cpcode_nsrsbh("nsr_dj_no");
+            checkLogic.chk_cpcode_nsrsbh("nsr_dj_no");
             checkLogic.CheckUniqueBySqDateForce("nsr_dj_no");
 
-            if (_filedsInfo.ContainsKey("sb_fv_rmb"))
-                checkLogic.chk_cpcode_nsrsbh("sb_fv_rmb");
+            checkLogic.chk_cpcode_nsrsbh("sb_fv_rmb");
             checkLogic.CheckUniqueBySqDateForce("sb_fv_rmb");
             checkLogic.wtdb_nsrdj_no_sb_fv("sb_fv_rmb");
 
