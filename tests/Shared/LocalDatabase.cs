@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ETRIMP_Common;
 using EvmeBex;
 
@@ -35,6 +36,22 @@ namespace ETRIMP.Tests
         public string Dir { get; private set; }
 
         public DataOperate Db { get; private set; }
+
+        /// <summary>
+        /// Creates the tables of the parts' shipped schema files (copied beside the tests as beside a program), statement by
+        /// statement with comment lines dropped, as the platform's registration (034 InitEnterpriseSystem) runs them.
+        /// </summary>
+        public void CreateTables(params string[] schemaFiles)
+        {
+            foreach (string file in schemaFiles)
+            {
+                string script = string.Join("\n", File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file)).Where(l => !l.TrimStart().StartsWith("--")));
+                foreach (string statement in script.Split(';').Where(s => s.Trim().Length > 0))
+                {
+                    Db.ExecuteSql(statement);
+                }
+            }
+        }
 
         public void Dispose()
         {
