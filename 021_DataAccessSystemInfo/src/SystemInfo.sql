@@ -1,8 +1,13 @@
 -- Tables DataAccess_SystemInfo reads and writes (SQLite), in the plainest form the code implies:
 -- record_base (exchange-rate records kept by SelectionActions), tb_userinfo (login name -> id),
 -- WuXXInfo (overdue records: the Id key the SQL names plus the columns of WuXXInfoEntity it edits),
--- sys_system_info (the company's system information 006's start reads: 007 CustomerDeclarationQuery.InitSysInfo).
+-- sys_system_info (the company's system information 006's start reads: 007 CustomerDeclarationQuery.InitSysInfo),
+-- enterprice_info (the companies EnterpriseInfo lists, entity EnterpriceEntity, and their login names) and systeminfo
+-- (the declaration program's record EnterpriseInfo and 003 PlatformProcessing.SetCommonSysinfo read: entity SystemInfoEntity
+-- of 043, its value types in the column types they read back as, and the row_Create_Time it is ordered by).
 create table if not exists record_base (id text, currency text, effectiveDate text, sellingRate text, buyRate text, factorRate text, exportRate text, operatorId text, optTime text, createTime text);
 create table if not exists tb_userinfo (id text primary key, userlogname text);
 create table if not exists WuXXInfo (Id text primary key, wuxx_ID text, sb_ym text, sb_pc text, sb_no text, dzxx_type text, dzxx_no text, dzxx_name text, dzxx_date text, note text);
 create table if not exists sys_system_info (cpcode text, nsrdjno text, shxyno text, baseurl text, faurl text, "key" text);
+create table if not exists enterprice_info (cpcode text, cpname text, shxy_no text, nsrdj_no text, loginname text);
+create table if not exists systeminfo (Yhlx text, Cpcode text, Nsrdj_no text, Jsjdj_no text, Cpname text, CarrierBusinessCode text, CarrierBusinessName text, Address text, Postcode text, Cwfzr text, Bsy text, Tel text, Fax text, Email text, Tsdjz_no text, Tsdjz_fzrq datetime, Bgd_mth int, Yqshts int, Ts_mode text, Nsrlb text, Js_mode text, Jl_mode text, Flglcd text, Gsl_set text, Bkcode text, Bkname text, Acc_no text, Fbhs text, Fbsb text, Sb_version text, Sh_version text, Sjcode text, Sjname text, Sb_ym text, Zssl decimal, Bgdtz_date datetime, Note text, Serial_no text, Cm_version text, Is_regist text, AddUserID1 text, AddTime1 text, UpdateUserID1 text, UpdateTime1 text, Sbbz text, Fqms_flag text, Fqms_date text, Dzbq_mdt text, Xxbq_mdt text, Cksh_flag text, Cksh_st datetime, Cksh_end datetime, Fqlsl_flag text, Fqlsl_st datetime, Fqlsl_end datetime, Wzhqy text, Shxy_no text, Ewm text, uuid text, SkpShxyNo text, SkpShxyNo_3 text, Maxverid text, ComputerName text, DataBasePath text, Swjg_dm text, Swjg_mc text, Version text, Xxwh_rybm text, Xxwh_rymc text, Baseurl text, Faurl text, "Key" text, HostIP text, HostPort text, row_Create_Time text);

@@ -3,6 +3,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -15,33 +16,19 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class CaPasswordTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public CaPasswordTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table QuartzSettings (SettingID integer, FgLawPassword text, KjPaxPassword text)");
-            db.ExecuteSql("insert into QuartzSettings values (167, 'other', 'other')");
-            db.ExecuteSql("insert into QuartzSettings values (168, 'pw168', 'kj168')");
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("CustomsDeclaration.sql");
+            local.Db.ExecuteSql("insert into QuartzSettings (SettingID, FgLawPassword, KjPaxPassword) values (167, 'other', 'other')");
+            local.Db.ExecuteSql("insert into QuartzSettings (SettingID, FgLawPassword, KjPaxPassword) values (168, 'pw168', 'kj168')");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

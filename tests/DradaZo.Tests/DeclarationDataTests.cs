@@ -5,6 +5,7 @@ using System.Linq;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -17,32 +18,20 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class DeclarationDataTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly CommonEnum.EnterpriseExportType exportType;
 
         public DeclarationDataTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql", "BusinessLogic.sql");
             exportType = GlobalSystemParam.TheEnterpriseExportType;
         }
 
         public void Dispose()
         {
             GlobalSystemParam.TheEnterpriseExportType = exportType;
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         /// <summary>
@@ -62,10 +51,10 @@ namespace DradaZo.Tests
             DataOperate db = new DataOperate();
             foreach (string table in new[] { "YHSB_HZW_ZL", "YHSB_HZW_DBTS" })
             {
-                db.ExecuteSql("create table " + table + " (sb_ym text, sb_pc text, je_total text, sl_total text, kpsl_total text)");
-                db.Insert(table, new Dictionary<string, object> { { "sb_ym", "202403" }, { "sb_pc", "1" }, { "je_total", "1500.50" }, { "sl_total", "30" }, { "kpsl_total", "28" } });
-                db.Insert(table, new Dictionary<string, object> { { "sb_ym", "202403" }, { "sb_pc", "2" }, { "je_total", "9.00" }, { "sl_total", "9" }, { "kpsl_total", "9" } });
+                db.Insert(table, new Dictionary<string, object> { { "sb_ym", "202403" }, { "sb_pc", "1" }, { "sl_total", "30" }, { "kpsl_total", "28" } });
+                db.Insert(table, new Dictionary<string, object> { { "sb_ym", "202403" }, { "sb_pc", "2" }, { "sl_total", "9" }, { "kpsl_total", "9" } });
             }
+            db.ExecuteSql("update YHSB_HZW_ZL set je_total = case sb_pc when '1' then '1500.50' else '9.00' end");
             return db;
         }
 
@@ -95,7 +84,6 @@ namespace DradaZo.Tests
         public void CaPasswordIsStoredAsTyped()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table BusinessApp_CaServerCrypt (crypt_ca_pwd text, IsDisable int, IsDefault int)");
             db.Insert("BusinessApp_CaServerCrypt", new Dictionary<string, object> { { "crypt_ca_pwd", "old" }, { "IsDisable", 0 }, { "IsDefault", 1 } });
 
             Assert.Equal(1, new IntelligentReportDataCheckLogic().UpdateCaPwd("12'34"));
@@ -106,8 +94,6 @@ namespace DradaZo.Tests
         public void ContinuityCheckNamesTheMonthsWithoutAReturn()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table W010101MASTER (SBLB text, sb_ym text)");
-            db.ExecuteSql("create table EDRCSJSSBMASTER (SBLB text, sb_ym text)");
             db.ExecuteSql("insert into W010101MASTER values ('32','202301'), ('32','202303'), ('29','202302')");
             db.ExecuteSql("insert into EDRCSJSSBMASTER values ('29','202301'), ('29','202302'), ('29','202303')");
 
@@ -122,7 +108,6 @@ namespace DradaZo.Tests
         public void PeriodCheckNamesTheFirstMissingMonthOfTheLastThree()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table RPDATACUSTOMERARCHIVES (NWIDETAILSPECIAL_SBYM text)");
             db.ExecuteSql("insert into RPDATACUSTOMERARCHIVES values ('202212'), ('202301'), ('202302'), ('202304')");
             var result = new System.Data.DataTable();
             foreach (string column in new[] { "tab", "sb_ym", "key", "msg", "menu" }) result.Columns.Add(column);
@@ -137,10 +122,8 @@ namespace DradaZo.Tests
         public void DeclaredBatchIsCountedAndItsContractsCancelled()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table tblCJTSSBSH (sb_ym text, cpgsbpc text, jkzt text, djzt text)");
-            db.ExecuteSql("insert into tblCJTSSBSH values ('202403','1','1','1'), ('202403','1','1','0'), ('202403','2','1','1')");
-            db.ExecuteSql("create table tblHTSJWH (sb_ym text, cpgsbpc text, stzt text)");
-            db.ExecuteSql("insert into tblHTSJWH values ('202403','1','1'), ('202403','2','1')");
+            db.ExecuteSql("insert into tblCJTSSBSH (sb_ym, cpgsbpc, jkzt, djzt) values ('202403','1','1','1'), ('202403','1','1','0'), ('202403','2','1','1')");
+            db.ExecuteSql("insert into tblHTSJWH (sb_ym, cpgsbpc, stzt) values ('202403','1','1'), ('202403','2','1')");
             IntelligentReportDataCheckLogic logic = new IntelligentReportDataCheckLogic();
 
             Assert.Equal(1, logic.QueryTssbYshListCount("202403", "1"));

@@ -4,6 +4,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -16,29 +17,17 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class DeclarationNumberTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public DeclarationNumberTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Theory]
@@ -61,7 +50,6 @@ namespace DradaZo.Tests
         public void ExportCheckPeriodFollowsTodaysReportSpan(string flag, int startDays, int endDays, bool within)
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table t_Card_UnCheckReportSpan (sbrq text, DLSB_FSSJ text, ksrq text, jsrq text)");
             db.Insert("t_Card_UnCheckReportSpan", new Dictionary<string, object>
             {
                 { "sbrq", DateTime.Now.ToString("yyyyMMdd") }, { "DLSB_FSSJ", flag },

@@ -4,6 +4,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -15,31 +16,17 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class FeatureSwitchTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public FeatureSwitchTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table tb_backsys_kz (kzlx text, flag text, isactive integer, st_date text, end_date text, st_date1 text, end_date1 text)");
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static void AddSwitch(string kzlx, string flag, int isactive, DateTime start, DateTime end)

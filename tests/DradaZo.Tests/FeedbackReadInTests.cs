@@ -3,6 +3,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -16,44 +17,29 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class FeedbackReadInTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public FeedbackReadInTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-fk-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table SysInfo (qy_dm text)");
-            db.ExecuteSql("insert into SysInfo values ('Q1')");
-            db.ExecuteSql("create table fk_result (sb_no text, fk_flag text)");
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql");
+            local.Db.ExecuteSql("insert into SysInfo (Addr) values ('Q1')");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void Feedback_file_is_read_and_stops_at_the_system_information_check()
         {
-            string file = Path.Combine(dir, "fk.xml");
+            string file = Path.Combine(local.Dir, "fk.xml");
             File.WriteAllText(file, "<NewDataSet><SysInfo><qy_dm>Q1</qy_dm></SysInfo>"
                 + "<fk_result><sb_no>001</sb_no><fk_flag>1</fk_flag></fk_result></NewDataSet>");
             IntelligentBussinessInformationCheckScore logic = new IntelligentBussinessInformationCheckScore();
 
-            InterfaceResultEntity refused = logic.ReadInAuditingFeedbackFile(Path.Combine(dir, "fk.txt"));
+            InterfaceResultEntity refused = logic.ReadInAuditingFeedbackFile(Path.Combine(local.Dir, "fk.txt"));
             InterfaceResultEntity read = logic.ReadInAuditingFeedbackFile(file);
 
             Assert.Equal("文件类型不正确", refused.msg);

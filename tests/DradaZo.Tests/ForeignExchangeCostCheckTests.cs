@@ -5,6 +5,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -17,38 +18,24 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class ForeignExchangeCostCheckTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public ForeignExchangeCostCheckTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void RowsAboveAndBelowTheBoundOfTheBatchAreSplit()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table WM_SJGX_CONFIG (CONFIG_CODE text, CONFIG_VALUE text)");
             db.ExecuteSql("insert into WM_SJGX_CONFIG values ('WM_SJCJ_HHCBJC_EL','5')");
-            db.ExecuteSql("create table WM_SJGX_SLGL_SKKP_TJJC_HH (SB_YM text, SB_PC text, pch text, hhcb text, HGBGDHM text, COUNT integer, RATE real)");
             db.ExecuteSql("insert into WM_SJGX_SLGL_SKKP_TJJC_HH values ('202403','01','P1','1.1','B1',2,null),('202403','01','P2','5.0','B2',5,0.5),('202403','01','P3','9.9','B3',9,0.9),('202402','01','P4','7','B4',7,0.7)");
 
             IList<object> result = new IntelligentReportDataCheckLogic().SummarizeRateRows("202403", "01");

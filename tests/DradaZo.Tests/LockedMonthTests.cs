@@ -5,6 +5,7 @@ using DetailEntities.SC;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -22,32 +23,18 @@ namespace DradaZo.Tests
             public bool sb_ym { get; set; }
         }
 
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public LockedMonthTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table yw_slsqzt (slsqzt text, bak text)");
-            db.ExecuteSql("insert into yw_slsqzt (slsqzt, bak) values ('13', '202403')");
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql");
+            local.Db.ExecuteSql("insert into yw_slsqzt (slsqzt, bak) values ('13', '202403')");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

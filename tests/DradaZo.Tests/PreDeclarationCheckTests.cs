@@ -3,6 +3,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -15,37 +16,24 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class PreDeclarationCheckTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public PreDeclarationCheckTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void OnlyTheBondedRowOfTheMonthIsCounted()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table djcc_cpkcbbb_jsb (sbny text, jcxx text)");
-            db.ExecuteSql("insert into djcc_cpkcbbb_jsb values ('202403','一般贸易成品'),('202403','保税成品'),('202402','保税成品')");
+            db.ExecuteSql("insert into djcc_cpkcbbb_jsb (sbny, jcxx) values ('202403','一般贸易成品'),('202403','保税成品'),('202402','保税成品')");
 
             IntelligentReportDataCheckLogic check = new IntelligentReportDataCheckLogic();
             Assert.Equal(1, check.SelectSCBadzDataRows("202403"));

@@ -6,6 +6,7 @@ using DradaZo.YearEndSettlement;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -18,39 +19,25 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class YearEndDetailQueryTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public YearEndDetailQueryTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
+            local = new LocalDatabase("dradazo-test");
+            local.CreateTables("DradaZo.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void RowsInsideTheWindowComeFromBothDetailTables()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table bs_BillDeclareBGDMx (bgdwlzlbh text, Spare28 text, SEOXULNBH text)");
-            db.ExecuteSql("create table bs_BillDeclareBGDMxWM (bgdwlzlbh text, calEndTime text, SEOXULNBH text)");
-            db.ExecuteSql("insert into bs_BillDeclareBGDMx values ('B1','2023-06-01 10:00:00','A'),('B2','2024-02-01 10:00:00','late')");
-            db.ExecuteSql("insert into bs_BillDeclareBGDMxWM values ('B3','2023-03-01 10:00:00','C')");
+            db.ExecuteSql("insert into bs_BillDeclareBGDMx (bgdwlzlbh, Spare28, SEOXULNBH) values ('B1','2023-06-01 10:00:00','A'),('B2','2024-02-01 10:00:00','late')");
+            db.ExecuteSql("insert into bs_BillDeclareBGDMxWM (bgdwlzlbh, calEndTime, SEOXULNBH) values ('B3','2023-03-01 10:00:00','C')");
 
             InterfaceResultEntity result = new MxDataBackstageLogic().WuxxInforQueryWM("2023-01-01", "2023-12-31", "");
 

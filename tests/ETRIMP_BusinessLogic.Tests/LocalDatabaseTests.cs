@@ -4,6 +4,7 @@ using System.IO;
 using ETRIMP_BusinessLogic;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_BusinessLogic.Tests
@@ -13,35 +14,21 @@ namespace ETRIMP_BusinessLogic.Tests
     [Collection("GlobalSystemParam")]
     public class LocalDatabaseTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public LocalDatabaseTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "bizlogic-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new Entities.EncryptEntity { DBKey = "bizlogic" };
-            var db = new DataOperate();
-            db.ExecuteSql("create table sb_mx_xz_weekDeclare (sb_ym text, usd_amt text)");
-            db.ExecuteSql("insert into sb_mx_xz_weekDeclare values ('202401', '12.345')");
-            db.ExecuteSql("create table YHSB_HZW_ZL (sb_ym text, sb_pc text, 统计数量 text, 申报金额 text, 申报毛重 text)");
-            db.ExecuteSql("insert into YHSB_HZW_ZL values ('202401', '01', '3', '1500.5', '20')");
-            db.ExecuteSql("insert into YHSB_HZW_ZL values ('202401', '02', '7', '99', '1')");
+            local = new LocalDatabase("bizlogic");
+            local.CreateTables("BusinessLogic.sql", "SystemInfo.sql");
+            var db = local.Db;
+            db.ExecuteSql("insert into sb_mx_xz_weekDeclare (sb_ym, usd_amt) values ('202401', '12.345')");
+            db.ExecuteSql("insert into YHSB_HZW_ZL (sb_ym, sb_pc, 统计数量, 申报金额, 申报毛重) values ('202401', '01', '3', '1500.5', '20')");
+            db.ExecuteSql("insert into YHSB_HZW_ZL (sb_ym, sb_pc, 统计数量, 申报金额, 申报毛重) values ('202401', '02', '7', '99', '1')");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
@@ -71,8 +58,7 @@ namespace ETRIMP_BusinessLogic.Tests
         public void CaCheckRequiredWithoutPasswordRefuses()
         {
             var db = new DataOperate();
-            db.ExecuteSql("create table HL_KPS_P_CONFIG (config_id text, property text, crypt_ca_pwd text, PARAMTYPE text)");
-            db.ExecuteSql("insert into HL_KPS_P_CONFIG values ('101', '加密码', '', '1')");
+            db.ExecuteSql("insert into HL_KPS_P_CONFIG (config_id, property, crypt_ca_pwd, PARAMTYPE) values ('101', '加密码', '', '1')");
             string msg;
             Assert.True(new PlatformProcessing().BizCheckCaPwd(out msg));
 
@@ -85,11 +71,9 @@ namespace ETRIMP_BusinessLogic.Tests
         public void BusinessTypesAndCodeTablesLoadFromTheLocalDatabase()
         {
             var db = new DataOperate();
-            db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
             foreach (var c in new[] { "A", "1", "6", "K", "B" })
-                db.ExecuteSql("insert into BusinessTypecode values ('" + c + "', 'x')");
-            db.ExecuteSql("create table TradeMode (tdcode text, tdname text)");
-            db.ExecuteSql("insert into TradeMode values ('0110', 'general')");
+                db.ExecuteSql("insert into BusinessTypecode (typecode, typecodedesc) values ('" + c + "', 'x')");
+            db.ExecuteSql("insert into TradeMode (tdcode, tdname) values ('0110', 'general')");
 
             var logic = new PlatformProcessing();
             logic.GetCollectionYwlx();
@@ -104,13 +88,11 @@ namespace ETRIMP_BusinessLogic.Tests
         public void EnterpriseInfoIsReadFromTheLocalDatabase()
         {
             var db = new DataOperate();
-            db.ExecuteSql("create table enterprice_info (cpcode text, cpname text)");
-            db.ExecuteSql("insert into enterprice_info values ('C001', 'Test Co')");
+            db.ExecuteSql("insert into enterprice_info (cpcode, cpname) values ('C001', 'Test Co')");
             var list = new SystemInfo().GetEnterpriceInfo();
             Assert.Equal("C001", Assert.Single(list).cpcode);
 
-            db.ExecuteSql("create table systeminfo (sb_version text)");
-            db.ExecuteSql("insert into systeminfo values ('2.5')");
+            db.ExecuteSql("insert into systeminfo (sb_version) values ('2.5')");
             Assert.Equal("2.5", new SystemInfo().GetSbVersion());
         }
 
@@ -118,7 +100,6 @@ namespace ETRIMP_BusinessLogic.Tests
         public void RestoreClearsTheBufferRowsOfTheOtherDeclarationKinds()
         {
             var db = new DataOperate();
-            db.ExecuteSql("create table t_sys_buffer (STR5 text)");
             db.ExecuteSql("insert into t_sys_buffer values ('0'); insert into t_sys_buffer values ('1'); insert into t_sys_buffer values ('2')");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.BITStudy;
             Assert.True(new PlatformProcessing().BackupRestoreUpdateBgd());
