@@ -5,6 +5,7 @@ using System.Linq;
 using CertificationEntities.SC;
 using Entities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using SyneTia.ViewModel;
 using Xunit;
@@ -13,13 +14,12 @@ namespace SyneTiaBizLogic.Tests
 {
     /// <summary>
     /// The certificate-collection screens' jobs, through their view models (no WPF type touched), on a temporary
-    /// local SQLite database: the edit dialogs' save and checks, the customs-declaration import, the data import.
+    /// local SQLite database whose tables come from the shipped schema (CertificationCollecting.sql): the edit dialogs'
+    /// save and checks, the customs-declaration import, the data import.
     /// </summary>
     public class CertificateCollectingTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local = new LocalDatabase("key-one");
         private readonly string entityInfo;
 
         /// <summary>the 跨境代理 dialog (kjdl_info) with its OK (AddUpdBaseVM's OkCommand runs Submit) in reach</summary>
@@ -28,18 +28,15 @@ namespace SyneTiaBizLogic.Tests
             public void Ok() { Submit(); }
         }
 
+        /// <summary>the cigarette tax-free verification dialog (jyhx_info, whose entity bears the key column) with its OK in reach</summary>
+        private class CigaretteVerificationDialog : AddUpdateJyhxInfoVM
+        {
+            public void Ok() { Submit(); }
+        }
+
         public CertificateCollectingTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "synetia-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            marker = bin + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
             // the dialogs read BaseDirectory + "XMLInfo/EntityInfo.xml"; the test host's BaseDirectory has no trailing
             // separator (a program's has), so the shipped copy beside the tests is put where they look, removed after the test
             if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
@@ -48,19 +45,14 @@ namespace SyneTiaBizLogic.Tests
                 Directory.CreateDirectory(entityInfo);
                 File.Copy(Path.Combine(bin, "XMLInfo", "EntityInfo.xml"), Path.Combine(entityInfo, "EntityInfo.xml"), true);
             }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-one" };
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
-            Sql("create table bi_currency (bicode_ID text, bicode text, biname text, new_hl numeric)");
-            Sql("create table bi_trademode (tdcode_ID text, tdcode text, tdname text)");
-            Sql("create table kjdl_info (kjdl_ID text primary key, ss_ym text, wt_cpcode text, wt_cpname text, item_no text)");
+            local.CreateTables("CertificationCollecting.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
             if (entityInfo != null) Directory.Delete(entityInfo, true);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static void Sql(string sql)
@@ -98,10 +90,22 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
+        public void DialogWhoseEntityBearsTheKeyColumnAddsItsRecord()
+        {
+            var add = new CigaretteVerificationDialog();
+            add.Initial();
+            add.DataEntity.cmname = "goods";
+            add.Ok();
+
+            var row = Rows("select * from jyhx_info").Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal(add.DataEntity.jyhx_ID, row["jyhx_ID"]);
+            Assert.Equal("goods", row["cmname"]);
+        }
+
+        [Fact]
         public void ReturnedGoodsDialogOpensWithTheCustomsOfficesThatHaveACode()
         {
-            Sql("create table hgcode_info (hgcode_ID text, hgcode text, hgname text, hgDm text)");
-            Sql("insert into hgcode_info values ('h1', '5300', 'office', ''), ('h2', '', 'none', '')");
+            Sql("insert into hgcode_info (hgcode_ID, hgcode, hgname, hgDm) values ('h1', '5300', 'office', ''), ('h2', '', 'none', '')");
 
             var dialog = new AddUpdSCReturnedCargoTaxVM();
 
@@ -169,12 +173,9 @@ namespace SyneTiaBizLogic.Tests
 
         private System.Data.DataRow[] ImportSheet(string entity, string table, string period, string result, bool cover)
         {
-            // the table holds the certificate's properties
-            Type type = typeof(CertificationEntities.WM.EntrustExportCertificateEntity).Assembly.GetTypes().Single(t => t.Name == entity);
-            Sql("create table if not exists " + table + " (" + string.Join(", ", type.GetProperties().Select(p => p.Name + " text")) + ")");
             var columns = System.Xml.Linq.XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XMLInfo", "EntityInfo.xml"))
                 .Root.Element("ForeignTrade").Element(entity).Elements("Column").Where(c => (string)c.Attribute("Required") == "true").ToList();
-            string sheet = Path.Combine(dir, entity + ".xls");
+            string sheet = Path.Combine(local.Dir, entity + ".xls");
             var book = new NPOI.HSSF.UserModel.HSSFWorkbook();
             var head = book.CreateSheet("sheet1").CreateRow(0);
             var row = book.GetSheetAt(0).CreateRow(1);
@@ -213,8 +214,7 @@ namespace SyneTiaBizLogic.Tests
         public void BatchModifyWritesTheChosenColumnOfTheTickedRecordsToTheTableOfTheirType()
         {
             // 委托出口货物证明 (DelegateExportCertificateEntity) is saved by its dialog to WM_ETDELEGATE_EXPORT_CERTIFICATE
-            Sql("create table WM_ETDELEGATE_EXPORT_CERTIFICATE (ID text, ss_ym text, sb_no text)");
-            Sql("insert into WM_ETDELEGATE_EXPORT_CERTIFICATE values ('d1', '202401', 'old'), ('d2', '202401', 'old')");
+            Sql("insert into WM_ETDELEGATE_EXPORT_CERTIFICATE (ID, ss_ym, sb_no) values ('d1', '202401', 'old'), ('d2', '202401', 'old')");
             var ticked = new CertificationEntities.WM.DelegateExportCertificateEntity { RecordKey = "d1" };
 
             // a value holding a quote is written as typed; a key holding a condition changes nothing (values as parameters)
@@ -229,8 +229,7 @@ namespace SyneTiaBizLogic.Tests
         [Fact]
         public void CustomsDeclarationImportListsOnlyProductRowsWithoutDeclarationNumber()
         {
-            Sql("create table SbCkbgd_Product (EX_ID text, ckbgd_ID text, bgd_no text, jygs_no text, hgcmname text)");
-            Sql("insert into SbCkbgd_Product values ('e1','c1','','','free'), ('e2','c2','0123','','declared')");
+            Sql("insert into SbCkbgd_Product (EX_ID, ckbgd_ID, bgd_no, jygs_no, hgcmname) values ('e1','c1','','','free'), ('e2','c2','0123','','declared')");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.XH;
 
             var screen = new CustomsDeclarationImportViewModel();

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Entities;
 using ETRIMP_Common;
 using ETRIMP.Tests;
-using EvmeBex;
 using Xunit;
 
 // Both test classes point the process-wide local database settings (GlobalSystemParam, DataDirectory) at their own file.
@@ -35,9 +34,8 @@ namespace SyneTiaBizLogic.Tests
         [Fact]
         public void AppStartsPastTheRefusedEnterpriseTypeQueryAndLoadsTheFiledCommodityCodes()
         {
-            var db = new DataOperate();
-            db.ExecuteSql("create table T_ETRIMP_COMMODITYCODE_INFO (ZJBM_Code text, BOOK_TYPE text, LRK_BZW text, VALID_FLAG text)");
-            db.ExecuteSql("insert into T_ETRIMP_COMMODITYCODE_INFO values ('7208', '新备案H2010版', '0', '0'), ('7209', '新备案H2010版', '0', '0'),"
+            local.CreateTables("CertificationCollecting.sql");
+            local.Db.ExecuteSql("insert into T_ETRIMP_COMMODITYCODE_INFO (ZJBM_Code, BOOK_TYPE, LRK_BZW, VALID_FLAG) values ('7208', '新备案H2010版', '0', '0'), ('7209', '新备案H2010版', '0', '0'),"
                 + " ('7210', '新备案H2010版', '1', '0'), ('7211', '其他', '0', '0')");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
             GlobalSystemParam.CollectionCmcodeInfo = null;

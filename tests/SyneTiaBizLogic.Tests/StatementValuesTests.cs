@@ -8,7 +8,6 @@ using Entities;
 using ETRIMP_Common;
 using ETRIMP_BusinessLogic;
 using ETRIMP.Tests;
-using EvmeBex;
 using SyneTia.ViewModel;
 using Xunit;
 
@@ -35,9 +34,7 @@ namespace SyneTiaBizLogic.Tests
         [Fact]
         public void ReadInRecordsTheReceiptFileOfEachDeclarationOfOneBatchWithItsOwnNumber()
         {
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table SBXX (FK_PATH text)");
-            db.ExecuteSql("create table TAB_URLS (DECLARE_NO text, FILE_NAME text)");
+            local.CreateTables("ReadInFeedBack.sql");
             var package = new Dictionary<string, Declare>();
             foreach (string no in new[] { "N1'x", "N2" })
             {
@@ -48,7 +45,7 @@ namespace SyneTiaBizLogic.Tests
 
             new ReadInFeedBackViewModel().Read_WMNewXML(new object[] { package, new StringBuilder(), "" });
 
-            var rows = db.Query("select DECLARE_NO, FILE_NAME from TAB_URLS order by DECLARE_NO").Tables[0].Rows;
+            var rows = local.Db.Query("select DECLARE_NO, FILE_NAME from TAB_URLS order by DECLARE_NO").Tables[0].Rows;
             Assert.Equal(2, rows.Count);
             Assert.Equal("N1'x", rows[0]["DECLARE_NO"]);
             Assert.Equal("N1'x.xml", rows[0]["FILE_NAME"]);

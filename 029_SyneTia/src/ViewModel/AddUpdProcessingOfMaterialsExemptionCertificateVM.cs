@@ -158,7 +158,7 @@ namespace SyneTia.ViewModel
                     // The key is generated again at insert time, so the key made in Initial is not
                     // the one stored.
                     DataEntity.lljg_ID = Guid.NewGuid().ToString();
-                    dic.Add(KeyFiled, DataEntity.lljg_ID);
+                    dic[KeyFiled] = DataEntity.lljg_ID;
                     query.InsertData(dic, TableName);
                 }
                 else

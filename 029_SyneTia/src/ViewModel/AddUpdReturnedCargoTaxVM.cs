@@ -331,7 +331,7 @@ namespace SyneTia.ViewModel
                     // A new ID is generated again at insert time, replacing the one set in
                     // Initial.
                     DataEntity.tgbs_ID = Guid.NewGuid().ToString();
-                    saveData.Add(KeyFiled, DataEntity.tgbs_ID);
+                    saveData[KeyFiled] = DataEntity.tgbs_ID;
                     _query.InsertData(saveData, TableName);
                 }
                 else

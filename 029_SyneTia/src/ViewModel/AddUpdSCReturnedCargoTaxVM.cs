@@ -386,7 +386,7 @@ namespace SyneTia.ViewModel
                     // the one stored.
                     DataEntity.tgbs_ID = Guid.NewGuid().ToString();
                     
-                    parametersDic.Add(KeyFiled, DataEntity.tgbs_ID);
+                    parametersDic[KeyFiled] = DataEntity.tgbs_ID;
                     collectingQuery.InsertData(parametersDic, TableName);
                 }
                 else

@@ -228,7 +228,7 @@ namespace SyneTia.ViewModel
                 }
                 else
                 {
-                    dataDic.Add(this.KeyFiled, this.DataEntity.jyhx_ID);
+                    dataDic[this.KeyFiled] = this.DataEntity.jyhx_ID;
                     this.query.InsertData(dataDic, this.TableName);
                 }
 
