@@ -19,8 +19,8 @@ namespace TelriRix.Tests
         public AgentProveRatesTests()
         {
             local = new LocalDatabase("kjdlhl-key");
-            local.Db.ExecuteSql("create table Exchange_Rate (BI_CODE text, BI_NAME text, SB_YM text, FRATE numeric)");
-            local.Db.ExecuteSql("insert into Exchange_Rate values ('USD', 'old', '202401', 7.0), ('EUR', 'euro', '202401', 7.8)");
+            local.CreateTables("MiroMex.sql");
+            local.Db.ExecuteSql("insert into Exchange_Rate (BI_CODE, BI_NAME, SB_YM, FRATE) values ('USD', 'old', '202401', 7.0), ('EUR', 'euro', '202401', 7.8)");
         }
 
         public void Dispose()

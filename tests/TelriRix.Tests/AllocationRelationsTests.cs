@@ -32,13 +32,12 @@ namespace TelriRix.Tests
         {
             local = new LocalDatabase("bgdglgx-key");
             db = new DataOperate();
-            db.ExecuteSql("create table t_cuscw_pub_dbfcode (dbfcode_ID text, dbfcode text, dbfname text, dbftable text)");
-            db.ExecuteSql("create table t_cuscw_ckbgd_jbxx (ckbgd_ID text, bgd_no text, xgdm text)");
+            local.CreateTables("TelriRix.sql");
             db.Insert("t_cuscw_pub_dbfcode", new Dictionary<string, object> { { "dbfcode_ID", "1" }, { "dbfcode", "GPT|1" }, { "dbfname", "a" }, { "dbftable", "t1" } });
             db.Insert("t_cuscw_pub_dbfcode", new Dictionary<string, object> { { "dbfcode_ID", "2" }, { "dbfcode", "5" }, { "dbfname", "b" }, { "dbftable", "t2" } });
             foreach (string no in new[] { "530120231000000001", "530120231000000002", "530120231000000003" })
             {
-                db.Insert("t_cuscw_ckbgd_jbxx", new Dictionary<string, object> { { "ckbgd_ID", no.Substring(17) }, { "bgd_no", no }, { "xgdm", "" } });
+                db.Insert("t_cuscw_ckbgd_jbxx", new Dictionary<string, object> { { "ckbgd_no", no.Substring(17) }, { "bgd_no", no }, { "xgdm", "" } });
             }
         }
 

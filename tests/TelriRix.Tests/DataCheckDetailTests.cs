@@ -18,8 +18,8 @@ namespace TelriRix.Tests
         public DataCheckDetailTests()
         {
             local = new LocalDatabase("bgdsjjc-key");
-            local.Db.ExecuteSql("create table t_ckbgd_info (ckbgd_ID text, bgd_no text, hyd_name text, yb_amt numeric)");
-            local.Db.ExecuteSql("insert into t_ckbgd_info values ('1', 'O''Neil', '', 10), ('2', 'O''Neil', '', 5), ('3', 'O''Neil', 'Shenzhen', 100), ('4', 'other', '', 7)");
+            local.CreateTables("CustomsDeclaration.sql");
+            local.Db.ExecuteSql("insert into t_ckbgd_info (ckbgd_ID, bgd_no, hyd_name, yb_amt) values ('1', 'O''Neil', '', 10), ('2', 'O''Neil', '', 5), ('3', 'O''Neil', 'Shenzhen', 100), ('4', 'other', '', 7)");
         }
 
         public void Dispose()

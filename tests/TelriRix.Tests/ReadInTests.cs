@@ -65,7 +65,7 @@ namespace TelriRix.Tests
         [Fact]
         public void TheImportDeclarationsReadInTakesTheSheetsRowsToTheHeadTable()
         {
-            local.Db.ExecuteSql("create table pub_customsdeclare_head (订单编号 text, 订仓号 text, 仓库代码 text)");
+            local.CreateTables("TelriRix.sql");
             local.Db.ExecuteSql("insert into pub_customsdeclare_head values ('SO1', 'BK1', '05'), ('SO2', 'BK2', '07')");
             string file = WriteSheet("读入.xls", new[] { "so1", "BK1", "5" });
             JkReadInViewModel vm = new JkReadInViewModel { FilePath = file };

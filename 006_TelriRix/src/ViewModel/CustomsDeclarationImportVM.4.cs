@@ -66,7 +66,8 @@ namespace TelriRix.ViewModel
                     // cut off.
                     sb.Append(",'" + s.Key.Replace("'", "''") + "'");
                 }
-                // The outer quotes plus Substring(1) give 'a','b'. With no selected keys the
+                // Substring(1) gives 'a','b', which the outer quotes wrap once more (''a','b'';
+                // UpdateImpHeadForEdlBygbdnos takes them off). With no selected keys the
                 // builder is empty and Substring(1) throws, which the catch only logs, so no
                 // update is sent.
                 cdQuery.UpdateImpHeadForEdlBygbdnos("'" + sb.ToString().Substring(1) + "'");

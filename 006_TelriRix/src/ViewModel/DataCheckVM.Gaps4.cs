@@ -151,9 +151,9 @@ namespace TelriRix.ViewModel
         internal static void SetFobAmount(object e, object value) { WriteMember(e, "UsdAmount", value); }
         internal static void SetItemKey(object e, object value) { WriteMember(e, "SerialNo", value); }
         internal static void SetBgdItemKey(object e, object value) { WriteMember(e, "SerialNo", value); }
-        internal static void SetRefundRate(object e, object value) { WriteMember(e, HiddenColumn, value); }
-        internal static void SetRefundAmount(object e, object value) { WriteMember(e, HiddenColumn, value); }
-        internal static void SetNonRefundAmount(object e, object value) { WriteMember(e, HiddenColumn, value); }
+        internal static void SetRefundRate(object e, object value) { WriteMember(e, "tsl", value); }
+        internal static void SetRefundAmount(object e, object value) { WriteMember(e, "ts_amt", value); }
+        internal static void SetNonRefundAmount(object e, object value) { WriteMember(e, "ztsce", value); }
 
         // UI helpers
         internal static object GetCommandEventArgs(ExCommandParameter e) { return e.EventArgs; }

@@ -12,7 +12,6 @@ using Entities;
 using Entities.CustomsDeclaration;
 using ETRIMP_Common;
 using MiroMex;
-using Newtonsoft.Json;
 using TelriRix.Model;
 
 namespace TelriRix.ViewModel
@@ -20,11 +19,10 @@ namespace TelriRix.ViewModel
     /// <summary>
     /// Written from its callers (CustomsDeclarationVM.12, YcustomsDeclarationVM.9, WelviZoCkmxInfoVM.9):
     /// the customs declaration information check of WPF_InformationDetection. LoadData lists the selected
-    /// declarations not yet confirmed (xxjc != "1"); the check asks the declaration-exists service
-    /// (CustomsDeclarationDownloadDiSanFang.BgdExistQuery) in batches of BgdInfoDetectMaxCount and writes
-    /// XXJC_FLAG through GetUpdateXXJCSql with the flag 011's MxDataBackstageLogic.GetXXJCFlag gives the status (the
-    /// mapping of its UpdateBgdXXJC; a status it does not mark counts as not passed). It follows 012's invoice
-    /// version of the same screen.
+    /// declarations not yet confirmed (xxjc != "1"); the check runs the first commit's 011
+    /// MxDataBackstageLogic.UpdateBgdXXJC on them (the declaration-exists service in batches of
+    /// BgdInfoDetectMaxCount, the statements marking the declarations it knows) and runs its statements in one
+    /// batch. It follows 012's invoice version of the same screen.
     /// </summary>
     public class InformationDetectionVM : ObservableObject
     {
@@ -105,39 +103,15 @@ namespace TelriRix.ViewModel
                     return;
                 }
                 Application.Current.Dispatcher.Invoke(new Action(() => ProgressBarVisibility = Visibility.Visible));
-                List<string> bgdNos = DataCollection.Select(x => x.BGD_NO).ToList();
-                int countB = 0;
-                while (bgdNos.Count > 0)
+                List<string> sqlList = new DradaZo.YearEndSettlement.MxDataBackstageLogic().UpdateBgdXXJC(DataCollection.Select(x => new CustomsDeclarationForExport { bgd_no = x.BGD_NO }).ToList(), false);
+                // a batch that writes nothing is a failure, as the first commit's BGDCheck takes it
+                if (sqlList.Count > 0 && _download.ExecuteNonQueryDataList(sqlList) <= 0)
                 {
-                    int take = Math.Min(GlobalSystemParam.BgdInfoDetectMaxCount, bgdNos.Count);
-                    Dictionary<string, string> ret = _download.BgdExistQuery(bgdNos.GetRange(0, take));
-                    if (!ret.ContainsKey("TABLE"))
-                    {
-                        string msg = ret.ContainsKey("MSG") ? ret["MSG"] : string.Empty;
-                        Application.Current.Dispatcher.Invoke(new Action(() => ShowMsg("报关单信息检测失败！", msg, ShowState.No)));
-                        return;
-                    }
-                    List<BgdExistCheckEntity> results = JsonConvert.DeserializeObject<List<BgdExistCheckEntity>>(ret["TABLE"]) ?? new List<BgdExistCheckEntity>();
-                    List<string> sqlList = new List<string>();
-                    foreach (BgdExistCheckEntity p in results)
-                    {
-                        string flag = DradaZo.YearEndSettlement.MxDataBackstageLogic.GetXXJCFlag(p.RTN_STATUS);
-                        if (flag == null)
-                        {
-                            countB++;
-                            continue;
-                        }
-                        sqlList.Add(_download.GetUpdateXXJCSql(p.BGD_NO, flag));
-                    }
-                    if (sqlList.Count > 0)
-                    {
-                        _download.ExecuteNonQueryDataList(sqlList);
-                    }
-                    bgdNos.RemoveRange(0, take);
+                    throw new Exception("异常，BGD动作处理标识失败！");
                 }
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    ShowMsg("报关单信息检测完成！", string.Format("共 {0} 条，{1} 份报关单未通过检测", TotalCount, countB), ShowState.Yes);
+                    ShowMsg("报关单信息检测完成！", string.Format("共 {0} 条", TotalCount), ShowState.Yes);
                     if (win != null)
                     {
                         win.Close();
@@ -147,6 +121,7 @@ namespace TelriRix.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "InformationDetectionVM.Check");
+                Application.Current.Dispatcher.Invoke(new Action(() => ShowMsg("报关单信息检测失败！", ex.Message, ShowState.No)));
             }
             finally
             {
