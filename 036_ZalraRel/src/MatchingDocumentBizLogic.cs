@@ -50,6 +50,28 @@ namespace ZalraRel
             return sysinfo.CheckGlobleParamWpf(strs);
         }
 
+        /// <summary>
+        /// 本年度勾稽表: this year's tables (Import_info_Y2026 ...), created where missing with the columns of their
+        /// year-less forms, which MatchingDocuments.sql ships (the local database; a failure is logged).
+        /// </summary>
+        public void CreateYearTables()
+        {
+            foreach (string table in new[] { "Import_info_Y", "Export_info_Y", "dbts_info_Y", "Ledger_Y", "INVOICE_Y" })
+            {
+                try
+                {
+                    DataTable form = dataOperate.SqlQuery("select sql from sqlite_master where type = 'table' and name = ?", new[] { table }).Tables[0];
+                    if (form.Rows.Count == 0) continue;
+                    string sql = form.Rows[0][0].ToString();
+                    dataOperate.ExecuteSql("create table if not exists " + table + DateTime.Now.Year + " " + sql.Substring(sql.IndexOf('(')));
+                }
+                catch (Exception ex)
+                {
+                    CommonFunctions.WriteExceptionLog(ex, "CreateYearTables");
+                }
+            }
+        }
+
         public IList<Ledger> GetLedgerDataOnConditionGroupby(Dictionary<string, string> Condition, string groupby, int pageSize, int currentIndex, out int recordOut, string[] orderby = null)
         {
             string year = DateTime.Now.Year.ToString();

@@ -15,8 +15,9 @@ namespace ETRIMP_MatchingDocumentsApp.Tests
 {
     /// <summary>
     /// The matching program's start and its manual matching, through the view models App's main view model
-    /// (MatchingDocumentsViewModel) creates, on a temporary local SQLite database. No shipped schema file holds the
-    /// matching tables (their names carry the current year), so each test creates the columns its reads name.
+    /// (MatchingDocumentsViewModel) creates, on a temporary local SQLite database holding the tables of the shipped
+    /// schema files (036 MatchingDocuments.sql, 003 FlglCodeSwitch.sql) and this year's matching tables, which the
+    /// program's start creates from them.
     /// </summary>
     public class MatchingScreenTests : IDisposable
     {
@@ -27,6 +28,8 @@ namespace ETRIMP_MatchingDocumentsApp.Tests
         public MatchingScreenTests()
         {
             db = local.Db;
+            local.CreateTables("MatchingDocuments.sql", "FlglCodeSwitch.sql");
+            new ZalraRel.MatchingDocumentBizLogic().CreateYearTables();
         }
 
         public void Dispose()
@@ -44,10 +47,8 @@ namespace ETRIMP_MatchingDocumentsApp.Tests
         [Fact]
         public void StartReadsTheForeignPaymentBatchesAndTheCustomsOfficeInForceAndGetsPastTheRefusedBusinessTypeQuery()
         {
-            db.ExecuteSql("create table Ledger_Y" + Year + " (ledger_ID text, bgd_no text, bghzs_no text, bghtgs_amt numeric, bghtgs_se numeric, bghtgsl numeric, bgdlx text)");
-            db.ExecuteSql("insert into Ledger_Y" + Year + " values ('L1', '530120240001', 'T1', 100, 13, 9, '1'), ('L2', '530120240002', 'T2', 100, 13, 9, '3')");
-            db.ExecuteSql("create table t_bas_fljgqh (flglcode text, fuzsj text, kssj text, jssj text)");
-            db.ExecuteSql("insert into t_bas_fljgqh values ('QD01', 'QDHGX', '2000-01-01', '2999-12-31'), ('QD02', 'QDHGX', '2000-01-01', '2001-01-01')");
+            db.ExecuteSql("insert into Ledger_Y" + Year + " (ledger_ID, bgd_no, bghzs_no, bghtgs_amt, bghtgs_se, bghtgsl, bgdlx) values ('L1', '530120240001', 'T1', 100, 13, 9, '1'), ('L2', '530120240002', 'T2', 100, 13, 9, '3')");
+            db.ExecuteSql("insert into t_bas_fljgqh (flglcode, fuzsj, kssj, jssj) values ('QD01', 'QDHGX', '2000-01-01', '2999-12-31'), ('QD02', 'QDHGX', '2000-01-01', '2001-01-01')");
             GlobalSystemParam.FlglCode = null;
 
             var foreignPayment = new DetailsSearchWZFViewModel();
@@ -61,8 +62,7 @@ namespace ETRIMP_MatchingDocumentsApp.Tests
         [Fact]
         public void ManualMatchOfATickedDeclarationAndInvoiceOffersTheInvoicesAmountNotYetMatched()
         {
-            db.ExecuteSql("create table Import_info_Y" + Year + " (zyfp_no text, amt numeric)");
-            db.ExecuteSql("insert into Import_info_Y" + Year + " values ('33000001', 200), ('33000002', 50)");
+            db.ExecuteSql("insert into Import_info_Y" + Year + " (zyfp_no, amt) values ('33000001', 200), ('33000002', 50)");
             var screen = new ManuallyConfigureTheFormViewModel();
             screen.BgdCollection.Add(new CustomsDeclarationForExport { ckbgd_ID = "C1", bgd_no = "530120240001", spxh = "1", cmcode = "7208", fd_qnt = 10m, Selected = true });
             screen.BgdCollection.Add(new CustomsDeclarationForExport { ckbgd_ID = "C2", bgd_no = "530120240002", spxh = "1", fd_qnt = 4m });

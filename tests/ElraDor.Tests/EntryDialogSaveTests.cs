@@ -19,7 +19,7 @@ namespace ElraDor.Tests
     /// handler on ChangedDatasChanged): the save runs the dialog's check (the field check through AddUpdBaseVM.bmf, then
     /// its own duplicate rule), stores the row and hands the saved record to the page through the changed-rows list.
     /// The synchronous save (IsSubmitSync) is taken: the other one ends on WPF's dispatcher, which Mono lacks.
-    /// On a temporary encrypted local SQLite database.
+    /// On a temporary encrypted local SQLite database holding the shipped ForwarderBlacklist.sql's table.
     /// </summary>
     [Collection("option files")]
     public class EntryDialogSaveTests : IDisposable
@@ -41,7 +41,7 @@ namespace ElraDor.Tests
                 madeFieldSettings = true;
             }
             var db = local.Db;
-            db.ExecuteSql("create table hdgs_hmd (hmd_id text, nsrdj_no text, hd_mc text, sq_date text, dzph text)");
+            local.CreateTables("ForwarderBlacklist.sql");
             db.ExecuteSql("insert into hdgs_hmd (hmd_id, nsrdj_no, hd_mc) values ('h1', '91330000X', 'Listed Co')");
         }
 

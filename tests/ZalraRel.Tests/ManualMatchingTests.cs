@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Entities;
 using Entities.MatchingDocuments;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using Xunit;
 
@@ -15,49 +15,26 @@ namespace ZalraRel.Tests
 {
     /// <summary>
     /// A manual match of one customs declaration with one invoice: the insert/flag statements the matching
-    /// screen's submit writes, run together, on a temporary local database holding the tables with the
-    /// columns the program writes. (The undo's statements name a server database, QF_FORM_JG.dbo, and do
-    /// not run on the local database.)
+    /// screen's submit writes, run together, on a temporary local database holding the tables of the shipped
+    /// MatchingDocuments.sql and this year's tables the start creates from them. (The undo's statements name a
+    /// server database, QF_FORM_JG.dbo, and do not run on the local database.)
     /// </summary>
     public class ManualMatchingTests : IDisposable
     {
         private static readonly string Year = DateTime.Now.Year.ToString();
-        private readonly string dir;
+        private readonly LocalDatabase local = new LocalDatabase("match-key");
         private readonly DataOperate db;
 
         public ManualMatchingTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "zalrarel-match-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "match-key" };
-            db = new DataOperate();
-            db.ExecuteSql(ImportTable("Import_info_Y" + Year));
-            db.ExecuteSql(ExportTable("Export_info_Y" + Year));
-            db.ExecuteSql("create table wm_bgd_kxsb (ldlp_no varchar(20), sb_ym varchar(6), sb_pc varchar(4), bgd_no varchar(30))");
-        }
-
-        private static string ImportTable(string name)
-        {
-            return "create table " + name + " (tsjh_ID varchar(40), ldlp_no varchar(20), sz varchar(10), dpcode_ID varchar(40), dpcode varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20),"
-                + " fpcode_ID varchar(40), fp_dm varchar(20), zyfp_no varchar(30), fp_flag varchar(2), ghfns_no varchar(30), kpdate datetime, cmcode varchar(20), cmname varchar(100), cmunit varchar(10),"
-                + " qnt decimal(18,4), amt decimal(18,2), sl decimal(18,4), zsl varchar(10), se decimal(18,2), tsl decimal(18,4), ts_amt decimal(18,2), zysp_no varchar(30), ywlxcode varchar(10), ywlx varchar(20),"
-                + " note varchar(200), bgd_no varchar(30), sjly varchar(10), dzfp_no varchar(30))";
-        }
-
-        private static string ExportTable(string name)
-        {
-            return "create table " + name + " (tssb_ID varchar(40), ldlp_no varchar(20), dpcode_ID varchar(40), dpcode varchar(20), sb_ym varchar(6), sb_pc varchar(4), sb_no varchar(20),"
-                + " hgdjc_no varchar(30), inv_no varchar(30), bgd_no varchar(30), lj_date datetime, usd_amt decimal(18,2), usd_hl decimal(18,4), rmb_amt decimal(18,2), hxd_no varchar(30), cmcode varchar(20),"
-                + " cmname varchar(100), hgcmname varchar(100), cmunit varchar(10), sbcmcode varchar(20), sbcmname varchar(100), qnt decimal(18,4), ts_qnt varchar(20), ts_pri varchar(20), ckjh_amt varchar(20),"
-                + " tsl varchar(10), zzs_ts_amt varchar(20), xfs_ts_amt varchar(20), ywlxcode varchar(10), ywlx varchar(20), dlzm_no varchar(30), yqshzm_no varchar(30), dzbq_flag varchar(2), xxbq_flag varchar(2),"
-                + " note varchar(200), sjly varchar(10))";
+            db = local.Db;
+            local.CreateTables("MatchingDocuments.sql");
+            new MatchingDocumentBizLogic().CreateYearTables();
         }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static ImportDetails Invoice(string batch)
@@ -103,8 +80,6 @@ namespace ZalraRel.Tests
             // The new-edition submit (ManuallyConfigureTheFormViewModel.15) renames ExportDetails/ImportDetails
             // in the statements it builds and hands them on; here they run on the local database.
             var logic = new MatchingDocumentBizLogic();
-            db.ExecuteSql(ImportTable("ImportDetailsTarget"));
-            db.ExecuteSql(ExportTable("ExportDetailsTarget"));
             var invoice = Invoice("01");
             var declaration = Declaration("01");
 

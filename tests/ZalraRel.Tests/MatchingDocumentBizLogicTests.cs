@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Data;
 using System.Linq;
-using Entities;
 using Entities.MatchingDocuments;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using ZalraRel;
 using Xunit;
@@ -12,42 +12,35 @@ using Xunit;
 namespace ZalraRel.Tests
 {
     /// <summary>
-    /// MatchingDocumentBizLogic's start check, and its ledger lookup on a temporary encrypted local
-    /// database.
+    /// MatchingDocumentBizLogic's start check, the start's year tables, and its ledger lookup on a temporary encrypted
+    /// local database holding the tables of the shipped MatchingDocuments.sql.
     /// </summary>
     public class MatchingDocumentBizLogicTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private static readonly string Year = DateTime.Now.Year.ToString();
+        private readonly LocalDatabase local = new LocalDatabase("ledger-key");
         private readonly DataOperate db;
 
         public MatchingDocumentBizLogicTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "zalrarel-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "ledger-key" };
-            db = new DataOperate();
+            db = local.Db;
+            local.CreateTables("MatchingDocuments.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static string StartString(string mark)
         {
             return string.Join(";", new[] { mark, "Test Co", "null", "91330000TEST", "/tmp/app", "/tmp/export", "user", "null",
                 "http://127.0.0.1/", "false", "true", "/tmp/dl", "file.zip", "Manufacturing", "1.0.0", "/update", "false", "", "", "blue" });
+        }
+
+        private string Columns(string table)
+        {
+            return string.Join(",", db.SqlQuery("select name from pragma_table_info(?)", new[] { table }).Tables[0].Rows.Cast<DataRow>().Select(r => r[0]));
         }
 
         [Fact]
@@ -62,10 +55,24 @@ namespace ZalraRel.Tests
         }
 
         [Fact]
+        public void StartCreatesThisYearsTablesWithTheColumnsOfTheirShippedForms()
+        {
+            // As the program's start (035 Program.Main), twice: a table already there is kept.
+            new MatchingDocumentBizLogic().CreateYearTables();
+            new MatchingDocumentBizLogic().CreateYearTables();
+
+            foreach (string table in new[] { "Import_info_Y", "Export_info_Y", "dbts_info_Y", "Ledger_Y", "INVOICE_Y" })
+            {
+                Assert.NotEqual("", Columns(table));
+                Assert.Equal(Columns(table), Columns(table + Year));
+            }
+        }
+
+        [Fact]
         public void LedgerRowsOfOneDeclarationAreFoundInThisYearsLedger()
         {
-            string table = "Ledger_Y" + DateTime.Now.Year;
-            db.ExecuteSql("create table " + table + " (ledger_ID varchar(40), yw_no varchar(20), bgd_no varchar(30), qnt decimal(18,4), amt decimal(18,2))");
+            new MatchingDocumentBizLogic().CreateYearTables();
+            string table = "Ledger_Y" + Year;
             db.Insert(table, new Dictionary<string, object> { { "ledger_ID", "L1" }, { "yw_no", "Y1" }, { "bgd_no", "B'1" }, { "qnt", 2m }, { "amt", 10.5m } });
             db.Insert(table, new Dictionary<string, object> { { "ledger_ID", "L2" }, { "yw_no", "Y2" }, { "bgd_no", "B2" }, { "qnt", 1m }, { "amt", 3m } });
 

@@ -13,6 +13,8 @@ namespace ETRIMP_MatchingDocumentsApp
             // The window opens only when the launch arguments pass 036's start check.
             if (new MatchingDocumentBizLogic().CheckGlobleParam(args))
             {
+                // this year's matching tables, after their forms in 036's MatchingDocuments.sql
+                new MatchingDocumentBizLogic().CreateYearTables();
                 var app = new App();
                 app.InitializeComponent();
                 app.Run();
