@@ -10,3 +10,6 @@ create table if not exists t_sys_buffer (STR5 text);
 create table if not exists TradeMode (tdcode_ID text, tdcode text, tdname text, fullname text, ts_flag int, jhd_flag bit, eportfullName text);
 create table if not exists YHSB_HZW_ZL (sb_ym text, sb_pc text, je_total text, sl_total text, kpsl_total text, 统计数量 text, 申报金额 text, 申报毛重 text);
 create table if not exists YHSB_HZW_DBTS (sb_ym text, sb_pc text, sl_total text, kpsl_total text, 申报票数 text, 申报金额 text, 申报毛重 text);
+-- The customs-office switches the programs' start reads (PlatformProcessing.SetFlglCodeInfo, SQLite): the row of office
+-- QDHGX in force today (kssj <= today <= jssj, yyyy-MM-dd) gives, as its first column, the code GlobalSystemParam.FlglCode.
+create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, jssj text);
