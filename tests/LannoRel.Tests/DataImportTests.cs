@@ -25,11 +25,7 @@ namespace LannoRel.Tests
 
         public DataImportTests()
         {
-            foreach (string statement in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Invoice.sql")).Split(';'))
-            {
-                string sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--")));
-                if (sql.Trim().Length > 0) local.Db.ExecuteSql(sql);
-            }
+            local.CreateTables("Invoice.sql");
             // 013 reads BaseDirectory + "XmlFile\\EntityField.xml"; the test host's BaseDirectory has no trailing separator (a
             // program's has), so the shipped settings are put where the reader looks (that folder is removed after the test)
             string dir = AppDomain.CurrentDomain.BaseDirectory;
@@ -98,6 +94,42 @@ namespace LannoRel.Tests
             Assert.StartsWith("2024-03-06", rows.Rows[1]["IssueDate"].ToString());
             Assert.Equal("瓶", rows.Rows[1]["Unit"].ToString());
             Assert.Equal("首批", rows.Rows[0]["note"].ToString());
+        }
+
+        /// <summary>The export-invoice list's import as the hub's BatchImportData sets it up: ReadData takes the first complete
+        /// row as the header (底帐编码 read as InvoiceAmount), .3 computes each row's 报关数量 from 报检金额 and 内销金额, and the
+        /// rows land in the export-invoice tab's table; a row whose 报检金额 is not below its 内销金额 stops the import.</summary>
+        [Fact]
+        public void AnExportInvoiceSheetImportsWithItsDeclaredQuantityAndIsListed()
+        {
+            string[] headers = { "发票号码", "备注", "报检金额", "报检总金额比例", "底帐编码", "内销金额" };
+            ImportViewModel import = RunExportImport(Template(new[] { "出口发票" }, headers,
+                new[] { "CK001", "首批", "30", "", "", "120" }, new[] { "CK002", "", "10.5", "", "", "100" }));
+
+            Assert.True(import.IsOpenFlyImportDataResult, import.ImportDataErrowString);
+            DataTable rows = local.Db.ExecuteDataset("select zyfp_no, note, InvoiceDecQuantity from outwardinvoice order by issuing_date, zyfp_no").Tables[0];
+            Assert.Equal(new[] { "CK001", "CK002" }, rows.Rows.Cast<DataRow>().Select(r => r["zyfp_no"].ToString()));
+            Assert.Equal("首批", rows.Rows[0]["note"]);
+            Assert.Equal(25m, Convert.ToDecimal(rows.Rows[0]["InvoiceDecQuantity"]));
+            Assert.Equal(11m, Convert.ToDecimal(rows.Rows[1]["InvoiceDecQuantity"]));
+
+            ImportViewModel refused = RunExportImport(Template(new[] { "出口发票" }, headers, new[] { "CK003", "", "120", "", "", "120" }));
+            Assert.True(refused.IsOpenFlyImportDataErrow);
+            Assert.Contains("内销金额", refused.ImportDataErrowString);
+            Assert.Equal(2, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from outwardinvoice")));
+        }
+
+        private static ImportViewModel RunExportImport(string file)
+        {
+            var import = new ImportViewModel();
+            import._importPassColumns.AddRange(new[] { "Selected", "AddTime", "UpdateTime" });
+            import._theCurrentEntityType = TheCurrentEntityType.出口发票;
+            import.InitImportColumns();
+            import._importPassColumns.AddRange(new[] { "AcceptanceRresult", "AcceptanceTime", "CheckOrder", "Remark", "", "ReasonForReturnOrder", "DeclarationTime", "CountOfSellingUnit", "CiqCode", "CiqRecordDesNo" });
+            import.tabName = InvoiceViewModel.instance.OutwardInvoiceViewModels.tabName;
+            import.BrowseDataImportPathText = file;
+            typeof(ImportViewModel).GetMethod("fp_read_cl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(import, null);
+            return import;
         }
 
         /// <summary>A template missing a required header, or holding a value its column refuses, writes nothing and says why.</summary>
