@@ -25,7 +25,7 @@ namespace LannoRel.Tests
 
         public DataImportTests()
         {
-            local.CreateTables("Invoice.sql");
+            local.CreateTables("Invoice.sql", "InvoiceLists.sql");
             // 013 reads BaseDirectory + "XmlFile\\EntityField.xml"; the test host's BaseDirectory has no trailing separator (a
             // program's has), so the shipped settings are put where the reader looks (that folder is removed after the test)
             string dir = AppDomain.CurrentDomain.BaseDirectory;

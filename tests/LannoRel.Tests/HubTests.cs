@@ -18,20 +18,11 @@ namespace LannoRel.Tests
     [Collection("local database")]
     public class HubTests : IDisposable
     {
-        private readonly string dir;
-
-        public HubTests()
-        {
-            dir = Path.Combine(Path.GetTempPath(), "lannorel-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "lannorel-key" };
-        }
+        private readonly ETRIMP.Tests.LocalDatabase local = new ETRIMP.Tests.LocalDatabase("lannorel");
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         /// <summary>The local database refuses the tool list's query (and holds no tool row): the hub takes that as
@@ -84,11 +75,10 @@ namespace LannoRel.Tests
         [Fact]
         public void LinkDialogSaveStoresAQuotedValueAsTypedAndAnInjectedKeyChangesNothing()
         {
-            var db = new EvmeBex.DataOperate();
-            db.ExecuteSql("create table kp_tzd (Kptzs_no text, ghs_id text, je decimal(18,2), se decimal(18,2), jshj decimal(18,2))");
-            db.ExecuteSql("create table kp_tzd_glxx (uuid text, je decimal(18,2), se decimal(18,2), jshj decimal(18,2), kp_cmsxmc text)");
-            db.ExecuteSql("insert into kp_tzd values ('T1', 'old', 0, 0, 0), ('T2', 'old', 0, 0, 0)");
-            db.ExecuteSql("insert into kp_tzd_glxx values ('L1', 0, 0, 0, 'old'), ('L2', 0, 0, 0, 'old')");
+            var db = local.Db;
+            local.CreateTables("Invoice.sql");
+            db.ExecuteSql("insert into kp_tzd (Kptzs_no, ghs_id, je, se, jshj) values ('T1', 'old', 0, 0, 0), ('T2', 'old', 0, 0, 0)");
+            db.ExecuteSql("insert into kp_tzd_glxx (uuid, je, se, jshj, kp_cmsxmc) values ('L1', 0, 0, 0, 'old'), ('L2', 0, 0, 0, 'old')");
             new InvoiceNotificationCreateViewModel();
 
             Save("G'1", "T1", "L1", "King's pens", 100m, 13m);

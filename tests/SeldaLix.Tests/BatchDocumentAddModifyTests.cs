@@ -5,6 +5,7 @@ using System.IO;
 using Entities;
 using Entities.InvoiceEntities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using Xunit;
 
@@ -17,30 +18,18 @@ namespace SeldaLix.Tests
     [Collection("local database")]
     public class BatchDocumentAddModifyTests : IDisposable
     {
-        private readonly string dir;
-        private readonly DataOperate db;
-
-        public BatchDocumentAddModifyTests()
-        {
-            dir = Path.Combine(Path.GetTempPath(), "seldalix-batch-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "batch-key" };
-            db = new DataOperate();
-        }
+        private readonly LocalDatabase local = new LocalDatabase("seldalix-batch");
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void BatchDocumentIsAddedFoundByItsItemAndModified()
         {
             string table = BatchDocumentsInvoice.E_batch_documen_invoice.TABLE_NAME;
-            db.ExecuteSql("create table batch_documen_invoice (jhfpd_ID varchar(40), zyfp_no varchar(20), item_no varchar(10), fp_flag varchar(4), "
-                + "cmcode varchar(20), cmname varchar(100), sz varchar(2), kpdate datetime, amt decimal(18,2), se decimal(18,2), sl decimal(18,2))");
+            local.CreateTables("Invoice.sql");
             var logic = new InvoiceDataLogic();
 
             // SaveData, new row: the key is added to the column values and inserted

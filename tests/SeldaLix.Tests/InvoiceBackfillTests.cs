@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Entities;
 using ETRIMP_Common;
-using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace SeldaLix.Tests
@@ -15,30 +15,19 @@ namespace SeldaLix.Tests
     [Collection("local database")]
     public class InvoiceBackfillTests : IDisposable
     {
-        private readonly string dir;
-        private readonly DataOperate db;
-
-        public InvoiceBackfillTests()
-        {
-            dir = Path.Combine(Path.GetTempPath(), "seldalix-fill-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "fill-key" };
-            db = new DataOperate();
-        }
+        private readonly LocalDatabase local = new LocalDatabase("seldalix-fill");
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void IssuedInvoiceIsFilledIntoItsDeclarationBySerialNumber()
         {
-            db.ExecuteSql("create table ckbgd_fp (ywlsh varchar(40), fplsh varchar(40), fp_dm varchar(20), fp_no varchar(20), kprq varchar(20), fp_mw varchar(200), jym varchar(40))");
-            db.ExecuteSql("insert into ckbgd_fp (ywlsh) values ('LSH-1')");
-            db.ExecuteSql("insert into ckbgd_fp (ywlsh) values ('LSH-2')");
+            local.CreateTables("Invoice.sql");
+            local.Db.ExecuteSql("insert into ckbgd_fp (ywlsh) values ('LSH-1')");
+            local.Db.ExecuteSql("insert into ckbgd_fp (ywlsh) values ('LSH-2')");
             var logic = new InvoiceDataLogic();
 
             var sqls = new List<string>

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Entities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using SeldaLix;
 using Xunit;
@@ -18,31 +19,17 @@ namespace SeldaLix.Tests
     [Collection("local database")]
     public class InvoiceDataLogicTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
-        private readonly DataOperate db;
+        private readonly LocalDatabase local = new LocalDatabase("seldalix");
+        private DataOperate db { get { return local.Db; } }
 
         public InvoiceDataLogicTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "seldalix-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "invoice-key" };
-            db = new DataOperate();
+            local.CreateTables("Invoice.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static string StartString(string mark)
@@ -64,7 +51,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void ImportedSellerDocumentNumbersAreCounted()
         {
-            db.ExecuteSql("create table JK_SFD (sd_no varchar(50))");
             db.Insert("JK_SFD", new Dictionary<string, object> { { "sd_no", "SD-1" } });
             db.Insert("JK_SFD", new Dictionary<string, object> { { "sd_no", "SD-1" } });
             db.Insert("JK_SFD", new Dictionary<string, object> { { "sd_no", "O'Neil" } });
@@ -78,7 +64,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void ElectronicInvoiceDetailsUpdateTheirOtherInvoiceRow()
         {
-            db.ExecuteSql("create table otherinvoice (fks_no varchar(20), fks_date varchar(20), fjh varchar(20), fpcode_id varchar(40), guid varchar(40), qrypath varchar(200))");
             db.Insert("otherinvoice", new Dictionary<string, object> { { "fks_no", "K1" }, { "fks_date", "01" }, { "fjh", "F1" } });
             db.Insert("otherinvoice", new Dictionary<string, object> { { "fks_no", "K1" }, { "fks_date", "01" }, { "fjh", "F2" } });
             var rows = new DataTable();
@@ -100,8 +85,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void EnteredInvoiceIsInsertedIntoTheDeclarationInvoiceTable()
         {
-            db.ExecuteSql("create table ckbgd_fp (fplsh, FP_DM, FP_NO, kprq, fp_mw, JYM, FPLX, KPR, FHR, SKR, GHF_NSRSBH, GHF_SWYYZH, GHF_SWYYYH, GHF_DZ, GHF_DH, "
-                + "XF_NSRSBH, XF_KHYH, XF_ZH, XF_DZ, XF_DH, JSHJ, SE, HJJE, BBH, dbr, BGD_NO, BGD_NX_NO, BGD_ZF_NO, FW, bbzh)");
             var table = new DataTable();
             string[] cols = { "FPLSH", "FP_DM", "FP_NO", "KPRQ", "FP_MW", "JYM", "FPLX", "KPR", "FHR", "SKR", "NSRSBH", "SWYYZH", "SWYYYH", "GHF_DZ", "GHF_DH",
                 "XF_NSRSBH", "XF_KHYH", "XF_ZH", "XF_DZ", "XF_DH", "HJJE", "HJSE", "BB_BH", "FW" };
@@ -121,7 +104,7 @@ namespace SeldaLix.Tests
             Assert.Equal("00012345", row["FP_NO"]);
             Assert.Equal("No. 5 King's Road", row["GHF_DZ"]);
             Assert.Equal("100.00", row["JSHJ"]);
-            Assert.Equal("13.00", row["SE"]);
+            Assert.Equal(13m, Convert.ToDecimal(row["SE"]));
             Assert.Equal("01", row["BBH"]);
             Assert.Equal("01", row["bbzh"]);
             Assert.Equal("B1", row["BGD_NO"]);

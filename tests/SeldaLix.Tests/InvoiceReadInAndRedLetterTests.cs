@@ -7,6 +7,7 @@ using Entities;
 using Entities.InvoiceEntities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using Xunit;
 
@@ -20,22 +21,17 @@ namespace SeldaLix.Tests
     [Collection("local database")]
     public class InvoiceReadInAndRedLetterTests : IDisposable
     {
-        private readonly string dir;
-        private readonly DataOperate db;
+        private readonly LocalDatabase local = new LocalDatabase("seldalix-inv");
+        private DataOperate db { get { return local.Db; } }
 
         public InvoiceReadInAndRedLetterTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "seldalix-inv-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "invoice-key" };
-            db = new DataOperate();
+            local.CreateTables("Invoice.sql");
         }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static Dictionary<string, object> Invoice(string id, string no, decimal je, decimal se)
@@ -46,7 +42,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void ReadInInvoiceIsFoundByItsNumberAndDeleted()
         {
-            db.ExecuteSql("create table vatinvoice (fpcode_ID varchar(40), fp_no varchar(20), fp_dm varchar(20), je decimal(18,2), se decimal(18,2), gfswsbh varchar(40))");
             var logic = new InvoiceDataLogic();
             var readIn = new Dictionary<string, Dictionary<string, object>>
             {
@@ -73,7 +68,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void StoredInvoicesOfAQuotedListAreFoundByTheirValues()
         {
-            db.ExecuteSql("create table vatinvoice (fpcode_ID varchar(40), fp_no varchar(20), fp_dm varchar(20), je decimal(18,2), se decimal(18,2), gfswsbh varchar(40))");
             var logic = new InvoiceDataLogic();
             logic.InsertData(new Dictionary<string, Dictionary<string, object>>
             {
@@ -90,8 +84,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void RedLetterFormItemIsBuiltFromTheNoticeItem()
         {
-            db.ExecuteSql("create table kp_hzd_glxx (uuid varchar(40), kp_hzd_id varchar(40), cmname varchar(100), ggxh varchar(100), unit varchar(20), dq_qnt decimal(18,4), "
-                + "pri decimal(18,4), je decimal(18,2), sl decimal(18,2), se decimal(18,2), jghj decimal(18,2), tsl decimal(18,2), tzd_uuid varchar(40), tse decimal(18,2))");
             var notice = new kp_tzd_glxx
             {
                 uuid = "T-1", cmname = "King's bolt", ggxh = "M8", unit = "kg",

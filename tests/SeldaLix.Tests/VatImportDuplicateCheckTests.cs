@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Entities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using Xunit;
 
@@ -16,28 +17,18 @@ namespace SeldaLix.Tests
     [Collection("local database")]
     public class VatImportDuplicateCheckTests : IDisposable
     {
-        private readonly string dir;
-        private readonly DataOperate db;
-
-        public VatImportDuplicateCheckTests()
-        {
-            dir = Path.Combine(Path.GetTempPath(), "seldalix-xxjc-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "xxjc-key" };
-            db = new DataOperate();
-        }
+        private readonly LocalDatabase local = new LocalDatabase("seldalix-xxjc");
+        private DataOperate db { get { return local.Db; } }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void CheckedInvoiceIsMarkedByNumberDateAndFlag()
         {
-            db.ExecuteSql("create table t_zyb_inv (zyfp_no varchar(20), rzrq varchar(20), jhbz varchar(10), xxjc_flag int)");
+            local.CreateTables("Invoice.sql");
             db.ExecuteSql("insert into t_zyb_inv (zyfp_no, rzrq, jhbz, xxjc_flag) values ('12345678', '2026-11-30', 'N', 0)");
             db.ExecuteSql("insert into t_zyb_inv (zyfp_no, rzrq, jhbz, xxjc_flag) values ('12345678', '2026-10-31', 'N', 0)");
             db.ExecuteSql("insert into t_zyb_inv (zyfp_no, rzrq, jhbz, xxjc_flag) values ('87654321', '2026-11-30', 'N', 0)");
