@@ -1755,8 +1755,11 @@ namespace SeldaLix
         #region 查验明细 (written for the build)
         // The check-detail (查验/验押) store the VAT import's XML reader (012 InvoiceImportViewModel.7 fp_read_cl) calls and
         // that stands nowhere: the checked invoices are kept in Efi_M013 (the table its first-commit SQL updates), the
-        // current document in EFIM013 (ZP, OA). Plainest forms of the names; the statement builders quote values in,
-        // as the caller runs their text.
+        // current document in EFIM013 (ZP, OA). Plainest forms of the names; the statement builders give their values as
+        // parameters, kept in Joined for the runner the caller hands the joined texts to (012 WriteToXMLFileData).
+
+        /// <summary>the statements built here and by the caller's builder (012 SpecialGsFPGLRules), until its runner takes them</summary>
+        public readonly JoinedStatements Joined = new JoinedStatements();
 
         /// <summary>all rows of a table, with the caller's condition if any</summary>
         public DataSet DatesetUnivalent(string tableName, string condition)
@@ -1767,13 +1770,17 @@ namespace SeldaLix
         /// <summary>the statement that overwrites a checked invoice already kept (by its number and code)</summary>
         public string GetInvoiceXmlData(DataRow row, string dateColumn, bool withCheckCode)
         {
-            string sql = "update Efi_M013 set fp_date = " + Q(row.Table.Columns.Contains(dateColumn) ? Convert.ToString(row[dateColumn]) : "")
-                + ", seller = " + Q(Convert.ToString(row["销售方名称"])) + ", amount = " + Q(Convert.ToString(row["不含税金额"])) + ", tax = " + Q(Convert.ToString(row["合计税额"]));
+            string sql = "update Efi_M013 set fp_date = ?, seller = ?, amount = ?, tax = ?";
+            var values = new List<object> { row.Table.Columns.Contains(dateColumn) ? Convert.ToString(row[dateColumn]) : "",
+                Convert.ToString(row["销售方名称"]), Convert.ToString(row["不含税金额"]), Convert.ToString(row["合计税额"]) };
             if (withCheckCode && row.Table.Columns.Contains("完整性校验码"))
             {
-                sql += ", check_code = " + Q(Convert.ToString(row["完整性校验码"]));
+                sql += ", check_code = ?";
+                values.Add(Convert.ToString(row["完整性校验码"]));
             }
-            return sql + " where PZ_NUMBER = " + Q(Convert.ToString(row["发票号码"])) + " and ZP_NUMBER = " + Q(Convert.ToString(row["发票代码"])) + ";";
+            values.Add(Convert.ToString(row["发票号码"]));
+            values.Add(Convert.ToString(row["发票代码"]));
+            return Joined.Add(sql + " where PZ_NUMBER = ? and ZP_NUMBER = ?", values.ToArray());
         }
 
         /// <summary>the printed invoices (sourceFPCode, sourceFPNo) of a quoted seller+date list</summary>
@@ -1800,10 +1807,10 @@ namespace SeldaLix
             get { return "IntState = '1' and (seller || fp_date) in ({0})"; }
         }
 
-        /// <summary>runs the statements in one transaction</summary>
+        /// <summary>runs the statements in one transaction (those built with values, WithValues, with them as parameters)</summary>
         public bool UpdateFpcodeData(List<string> statements)
         {
-            return statements.Count == 0 || new DataOperate().ExecuteSqlTran(statements.ToArray());
+            return statements.Count == 0 || new DataOperate().UserDefineExecute(statements);
         }
 
         /// <summary>the import's record in the download/import record table</summary>
@@ -1815,11 +1822,6 @@ namespace SeldaLix
         private static DataTable FirstTableOf(DataSet ds)
         {
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
-        }
-
-        private static string Q(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
         }
         #endregion
 

@@ -11,11 +11,14 @@ namespace SeldaLix
     /// Written for the build: the reads and writes the ledger (e-invoice) download of 012 (InvoiceDZDownloadViewModel)
     /// calls and that stand nowhere. The plainest forms their names and callers imply, over the VAT invoice list
     /// (vatinvoice), the invoices kept aside (vatinvoice_backups), the invoice batches (fppc_info: FPPCBM, FPPCMC)
-    /// and the download record (t_fpcz_record). The SQL-text builders return statements with the values quoted in: their
-    /// callers add the texts onto one (InvoiceDZDownloadViewModel.3) or send them with a data-server procedure (.4).
+    /// and the download record (t_fpcz_record). The statement builders give their values as parameters: their callers add
+    /// the texts onto one for ExecuteSqlText (InvoiceDZDownloadViewModel.3), which takes the statements back from
+    /// ledgerStatements, or list them with a data-server procedure (.4).
     /// </summary>
     public partial class InvoiceDataLogic
     {
+        private readonly JoinedStatements ledgerStatements = new JoinedStatements();
+
         /// <summary>the download record table, made when absent</summary>
         public void InitDataBase()
         {
@@ -65,34 +68,31 @@ namespace SeldaLix
         /// <summary>the statement that sets a stored invoice's state (from a downloaded row FPDM/FPHM)</summary>
         public string GetUpdateInvoiceSql(DataRow row, string actionType, string state, bool hasReserve)
         {
-            var sb = new StringBuilder("update vatinvoice set fpzt = " + Quote(state));
+            string sql = "update vatinvoice set fpzt = ?";
+            var values = new List<object> { state };
             if (hasReserve && row.Table.Columns.Contains("RESERVE"))
             {
-                sb.Append(", details = " + Quote(Convert.ToString(row["RESERVE"])));
+                sql += ", details = ?";
+                values.Add(Convert.ToString(row["RESERVE"]));
             }
-            sb.Append(" where fp_dm = " + Quote(Convert.ToString(row["FPDM"])) + " and fp_no = " + Quote(Convert.ToString(row["FPHM"])) + ";");
-            return sb.ToString();
+            values.Add(Convert.ToString(row["FPDM"]));
+            values.Add(Convert.ToString(row["FPHM"]));
+            return ledgerStatements.Add(sql + " where fp_dm = ? and fp_no = ?", values.ToArray());
         }
 
         /// <summary>the statement that stores a downloaded invoice</summary>
         public string GetInsertInvoiceSql(VatInvoice invoice)
         {
-            return "insert into vatinvoice (fpcode_ID, fp_dm, fp_no, xhfsbh, xhfmc, kprq, je, se, sl, fpzt) values ("
-                + string.Join(", ", new[] { Quote(invoice.fpcode_ID), Quote(invoice.fp_dm), Quote(invoice.fp_no), Quote(invoice.xhfsbh), Quote(invoice.xhfmc),
-                    Quote(invoice.kprq.ToString("yyyy-MM-dd")), invoice.je.ToString(System.Globalization.CultureInfo.InvariantCulture),
-                    invoice.se.ToString(System.Globalization.CultureInfo.InvariantCulture), invoice.sl.ToString(System.Globalization.CultureInfo.InvariantCulture),
-                    invoice.fpzt.ToString() }) + ");";
+            return ledgerStatements.Add("insert into vatinvoice (fpcode_ID, fp_dm, fp_no, xhfsbh, xhfmc, kprq, je, se, sl, fpzt) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+                invoice.fpcode_ID, invoice.fp_dm, invoice.fp_no, invoice.xhfsbh, invoice.xhfmc, invoice.kprq.ToString("yyyy-MM-dd"), invoice.je, invoice.se, invoice.sl, invoice.fpzt);
         }
 
-        /// <summary>runs the ';'-separated statements in one transaction; how many ran (0 when it failed)</summary>
+        /// <summary>runs, in one transaction with their values, the statements built here whose texts the caller joined; how many
+        /// ran (0 when it failed)</summary>
         public int ExecuteSqlText(string sqlText)
         {
-            string[] statements = (sqlText ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Where(s => s.Trim().Length > 0).ToArray();
-            if (statements.Length == 0)
-            {
-                return 0;
-            }
-            return dataOperate.ExecuteSqlTran(statements) ? statements.Length : 0;
+            List<string> statements = ledgerStatements.Take(sqlText);
+            return statements.Count > 0 && dataOperate.UserDefineExecute(statements) ? statements.Count : 0;
         }
 
         /// <summary>the special-invoice numbers (zyfp_no) of the stored invoices in a quoted code+number list</summary>
@@ -123,11 +123,6 @@ namespace SeldaLix
         {
             DataTable t = FirstTable(dataOperate.SqlQuery("select * from vatinvoice where fp_dm = ? and fp_no = ?", new[] { invoice.fp_dm ?? string.Empty, invoice.fp_no ?? string.Empty }));
             return t == null || t.Rows.Count == 0 ? string.Empty : Newtonsoft.Json.JsonConvert.SerializeObject(t);
-        }
-
-        private static string Quote(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
         }
     }
 }

@@ -81,6 +81,27 @@ namespace SeldaLix.Tests
             Assert.Empty(((DataTable)logic.getReadInInvoice("'33000001'' or ''1''=''1'")).Rows);
         }
 
+        /// <summary>The ledger download (012 InvoiceDZDownloadViewModel.3) joins the statements 013 builds for the downloaded
+        /// invoices, and for the states of those already stored, into one text each for ExecuteSqlText: they run with their
+        /// values as parameters.</summary>
+        [Fact]
+        public void DownloadedInvoicesAreStoredAndTheirStatesSetWithTheirValuesAsRead()
+        {
+            var logic = new InvoiceDataLogic();
+            string inserts = logic.GetInsertInvoiceSql(new VatInvoice { fpcode_ID = "F1", fp_dm = "3300", fp_no = "0001", xhfmc = "King's; Co", je = 100m, fpzt = 1 })
+                + logic.GetInsertInvoiceSql(new VatInvoice { fpcode_ID = "F2", fp_dm = "3300", fp_no = "0002", xhfmc = "x", fpzt = 1 });
+            Assert.Equal(2, logic.ExecuteSqlText(inserts));
+
+            var downloaded = new DataTable();
+            foreach (string c in new[] { "FPDM", "FPHM", "RESERVE" }) downloaded.Columns.Add(c);
+            downloaded.Rows.Add("3300", "0002", "note; it's");
+            Assert.Equal(1, logic.ExecuteSqlText(logic.GetUpdateInvoiceSql(downloaded.Rows[0], "", "0", true)));
+
+            DataTable rows = db.ExecuteDataset("select xhfmc, fpzt, details from vatinvoice order by fp_no").Tables[0];
+            Assert.Equal("King's; Co", rows.Rows[0]["xhfmc"]);
+            Assert.Equal(new object[] { 0, "note; it's" }, new[] { rows.Rows[1]["fpzt"], rows.Rows[1]["details"] });
+        }
+
         [Fact]
         public void RedLetterFormItemIsBuiltFromTheNoticeItem()
         {

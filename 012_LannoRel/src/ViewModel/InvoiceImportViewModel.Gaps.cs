@@ -160,26 +160,21 @@ namespace LannoRel.ViewModel
         private int repeatCount;
         private int importedCount;
 
-        /// <summary>runs the ';'-separated statements; how many ran</summary>
+        /// <summary>runs, in one transaction, the statements whose texts .7 joined (built with their values by SpecialGsFPGLRules
+        /// and 013's GetInvoiceXmlData, kept in the store's Joined); how many ran</summary>
         private static int WriteToXMLFileData(InvoiceBizLogic store, string statements)
         {
-            var list = (statements ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Where(t => t.Trim().Length > 0).ToList();
+            List<string> list = store.Joined.Take(statements);
             return list.Count > 0 && store.UpdateFpcodeData(list) ? list.Count : 0;
         }
 
-        /// <summary>the statement that keeps a checked invoice (Efi_M013, in force; its id is the table's own number and fp_no the
-        /// invoice number, as .7 reads them back)</summary>
+        /// <summary>the statement, with its values, that keeps a checked invoice (Efi_M013, in force; its id is the table's own
+        /// number and fp_no the invoice number, as .7 reads them back)</summary>
         private static string SpecialGsFPGLRules(InvoiceBizLogic store, VatInvoice invoice)
         {
-            return "insert into Efi_M013 (PZ_NUMBER, fp_no, ZP_NUMBER, fp_date, seller, amount, tax, check_date, check_code, IntState) values ("
-                + string.Join(", ", new[] { Q(invoice.zyfp_no), Q(invoice.zyfp_no), Q(invoice.zyfp_dm), Q(invoice.invoice_time), Q(invoice.invoice_head),
-                    Q(invoice.invoice_amt.ToString(System.Globalization.CultureInfo.InvariantCulture)), Q(invoice.invoice_tax.ToString(System.Globalization.CultureInfo.InvariantCulture)),
-                    Q(invoice.check_date.ToString("yyyy-MM-dd")), Q(invoice.contract_lines_number), "'1'" }) + ");";
-        }
-
-        private static string Q(string value)
-        {
-            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+            return store.Joined.Add("insert into Efi_M013 (PZ_NUMBER, fp_no, ZP_NUMBER, fp_date, seller, amount, tax, check_date, check_code, IntState) values (?, ?, ?, ?, ?, ?, ?, ?, ?, '1')",
+                invoice.zyfp_no, invoice.zyfp_no, invoice.zyfp_dm, invoice.invoice_time, invoice.invoice_head, invoice.invoice_amt, invoice.invoice_tax,
+                invoice.check_date.ToString("yyyy-MM-dd"), invoice.contract_lines_number);
         }
 
         private void BackDetailsMouseClick()
