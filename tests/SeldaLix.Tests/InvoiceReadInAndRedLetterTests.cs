@@ -7,6 +7,7 @@ using Entities;
 using Entities.InvoiceEntities;
 using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using EvmeBex;
 using Xunit;
 
@@ -20,22 +21,17 @@ namespace SeldaLix.Tests
     [Collection("local database")]
     public class InvoiceReadInAndRedLetterTests : IDisposable
     {
-        private readonly string dir;
-        private readonly DataOperate db;
+        private readonly LocalDatabase local = new LocalDatabase("seldalix-inv");
+        private DataOperate db { get { return local.Db; } }
 
         public InvoiceReadInAndRedLetterTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "seldalix-inv-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "invoice-key" };
-            db = new DataOperate();
+            local.CreateTables("Invoice.sql");
         }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static Dictionary<string, object> Invoice(string id, string no, decimal je, decimal se)
@@ -46,7 +42,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void ReadInInvoiceIsFoundByItsNumberAndDeleted()
         {
-            db.ExecuteSql("create table vatinvoice (fpcode_ID varchar(40), fp_no varchar(20), fp_dm varchar(20), je decimal(18,2), se decimal(18,2), gfswsbh varchar(40))");
             var logic = new InvoiceDataLogic();
             var readIn = new Dictionary<string, Dictionary<string, object>>
             {
@@ -73,7 +68,6 @@ namespace SeldaLix.Tests
         [Fact]
         public void StoredInvoicesOfAQuotedListAreFoundByTheirValues()
         {
-            db.ExecuteSql("create table vatinvoice (fpcode_ID varchar(40), fp_no varchar(20), fp_dm varchar(20), je decimal(18,2), se decimal(18,2), gfswsbh varchar(40))");
             var logic = new InvoiceDataLogic();
             logic.InsertData(new Dictionary<string, Dictionary<string, object>>
             {
@@ -87,11 +81,30 @@ namespace SeldaLix.Tests
             Assert.Empty(((DataTable)logic.getReadInInvoice("'33000001'' or ''1''=''1'")).Rows);
         }
 
+        /// <summary>The ledger download (012 InvoiceDZDownloadViewModel.3) joins the statements 013 builds for the downloaded
+        /// invoices, and for the states of those already stored, into one text each for ExecuteSqlText: they run with their
+        /// values as parameters.</summary>
+        [Fact]
+        public void DownloadedInvoicesAreStoredAndTheirStatesSetWithTheirValuesAsRead()
+        {
+            var logic = new InvoiceDataLogic();
+            string inserts = logic.GetInsertInvoiceSql(new VatInvoice { fpcode_ID = "F1", fp_dm = "3300", fp_no = "0001", xhfmc = "King's; Co", je = 100m, fpzt = 1 })
+                + logic.GetInsertInvoiceSql(new VatInvoice { fpcode_ID = "F2", fp_dm = "3300", fp_no = "0002", xhfmc = "x", fpzt = 1 });
+            Assert.Equal(2, logic.ExecuteSqlText(inserts));
+
+            var downloaded = new DataTable();
+            foreach (string c in new[] { "FPDM", "FPHM", "RESERVE" }) downloaded.Columns.Add(c);
+            downloaded.Rows.Add("3300", "0002", "note; it's");
+            Assert.Equal(1, logic.ExecuteSqlText(logic.GetUpdateInvoiceSql(downloaded.Rows[0], "", "0", true)));
+
+            DataTable rows = db.ExecuteDataset("select xhfmc, fpzt, details from vatinvoice order by fp_no").Tables[0];
+            Assert.Equal("King's; Co", rows.Rows[0]["xhfmc"]);
+            Assert.Equal(new object[] { 0, "note; it's" }, new[] { rows.Rows[1]["fpzt"], rows.Rows[1]["details"] });
+        }
+
         [Fact]
         public void RedLetterFormItemIsBuiltFromTheNoticeItem()
         {
-            db.ExecuteSql("create table kp_hzd_glxx (uuid varchar(40), kp_hzd_id varchar(40), cmname varchar(100), ggxh varchar(100), unit varchar(20), dq_qnt decimal(18,4), "
-                + "pri decimal(18,4), je decimal(18,2), sl decimal(18,2), se decimal(18,2), jghj decimal(18,2), tsl decimal(18,2), tzd_uuid varchar(40), tse decimal(18,2))");
             var notice = new kp_tzd_glxx
             {
                 uuid = "T-1", cmname = "King's bolt", ggxh = "M8", unit = "kg",
