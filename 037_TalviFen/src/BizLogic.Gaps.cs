@@ -6,10 +6,20 @@ namespace TalviFen
     /// </summary>
     public partial class BizLogic
     {
-        /// <summary>Number of rows of the table that meet the condition (empty: all rows).</summary>
-        public int GetDataCount(string tableName, string condition)
+        /// <summary>Number of rows of the table that meet the condition (empty: all rows), its values (?) as parameters. A table
+        /// the local database lacks counts no rows (the start of 016's verification counts two check tables named by
+        /// placeholders that no schema creates).</summary>
+        public int GetDataCount(string tableName, string condition, params string[] values)
         {
-            return dataOperate.GetDataCount(tableName, condition);
+            try
+            {
+                var ds = dataOperate.SqlQuery("select count(*) from " + tableName + (string.IsNullOrEmpty(condition) ? "" : " where " + condition), values);
+                return System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            }
+            catch (System.Exception ex) when (ex.Message.Contains("no such table"))
+            {
+                return 0;
+            }
         }
 
         /// <summary>Deletes the rows of the table whose key field is one of the keys.</summary>
@@ -17,7 +27,9 @@ namespace TalviFen
         {
             return dataOperate.DelOrUpdByIDList("delete from " + tableName, keyField, keys);
         }
-            private static string Quote(object value)
+        /// <summary>A value as a SQL literal, for the text fragments whose first-commit callers join them into their own
+        /// statements (GetColumnValues, Get_Delete_Where).</summary>
+        private static string Quote(object value)
         {
             return "'" + (value + "").Replace("'", "''") + "'";
         }
@@ -29,10 +41,11 @@ namespace TalviFen
         {
             if (parameters == null || !parameters.ContainsKey("TableName")) return 0;
             var where = new System.Collections.Generic.List<string>();
+            var values = new System.Collections.Generic.List<string>();
             foreach (var p in parameters)
-                if (p.Key != "TableName" && p.Value != null && (p.Value + "") != "") where.Add(p.Key + " = " + Quote(p.Value));
+                if (p.Key != "TableName" && p.Value != null && (p.Value + "") != "") { where.Add(p.Key + " = ?"); values.Add(p.Value + ""); }
             if (where.Count == 0) return 0;
-            return dataOperate.GetDataCount(parameters["TableName"] + "", string.Join(" and ", where));
+            return GetDataCount(parameters["TableName"] + "", string.Join(" and ", where), values.ToArray());
         }
 
         /// <summary>Rows the query returns.</summary>
@@ -54,8 +67,8 @@ namespace TalviFen
         {
             var ds = dataOperate.GetDataSet("select * from " + tableName + " where 1 = 0");
             if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Columns.Count == 0) return 0;
-            return dataOperate.GetDataCount(tableName, ds.Tables[0].Columns[0].ColumnName + " = " + Quote(keyValue)
-                + " and not exists (select 1 from HlCodeEntity h where h.sb_ym = " + tableName + ".sb_ym)");
+            return GetDataCount(tableName, ds.Tables[0].Columns[0].ColumnName + " = ?"
+                + " and not exists (select 1 from HlCodeEntity h where h.sb_ym = " + tableName + ".sb_ym)", keyValue);
         }
 
         /// <summary>The platform's material stock rows of the chosen specifications ({0}: quoted list) not yet
@@ -88,7 +101,7 @@ namespace TalviFen
         /// <summary>Number of ledger (jltz_info) rows whose column has the value.</summary>
         public int QueryAccountBook(string column, string value, bool isWait, string a, string b, string c)
         {
-            return dataOperate.GetDataCount("jltz_info", column + " = " + Quote(value));
+            return GetDataCount("jltz_info", column + " = ?", value);
         }
 
         /// <summary>Value of a column of the program's settings row (table systeminfo; 016 data import reads SB_YM).</summary>
@@ -105,12 +118,18 @@ namespace TalviFen
             return dataOperate.GetDataSet(sql);
         }
 
-        /// <summary>First value a stored procedure returns, its arguments passed in order as text.</summary>
+        /// <summary>Rows the statement returns, its values (?) as parameters.</summary>
+        public System.Data.DataSet ExecuteQueryDataSet(string sql, params string[] values)
+        {
+            return dataOperate.SqlQuery(sql, values);
+        }
+
+        /// <summary>First value a stored procedure returns, its arguments passed in order as text parameters (null when none).</summary>
         public object ExecuteScalar(string procedureName, params object[] args)
         {
-            var values = new System.Collections.Generic.List<string>();
-            foreach (var a in args) values.Add(Quote(a));
-            return dataOperate.ExecuteScalar("exec " + procedureName + " " + string.Join(",", values));
+            var ds = ExecuteQueryDataSet("exec " + procedureName + " " + string.Join(",", System.Linq.Enumerable.Repeat("?", args.Length)),
+                System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(args, a => a + "")));
+            return ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : null;
         }
 
         /// <summary>The declaration serial number after the given one.</summary>
@@ -130,12 +149,12 @@ namespace TalviFen
         }
 
         /// <summary>Insert of one month rate into the rate table data_HL_code (the columns SelectHlCodeData and
-        /// GetHlFromHlCode read), for the adjustment's rate save (016 AdjustCollectBgdDataViemModel.InsertHLData).</summary>
+        /// GetHlFromHlCode read), for the adjustment's rate save (016 AdjustCollectBgdDataViemModel.InsertHLData): its values
+        /// kept beside it (WithValues), as the caller runs its statements in one batch (UserDefineExecute).</summary>
         public string ImportToDemandProject(string bicode, string biname, string sb_ym, decimal hl)
         {
-            return "insert into data_HL_code (hlcode_ID, bicode, hlmc, year_month, hl) values ("
-                + Quote(System.Guid.NewGuid().ToString()) + ", " + Quote(bicode) + ", " + Quote(biname) + ", " + Quote(sb_ym) + ", "
-                + hl.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
+            return EvmeBex.DataOperationFunctions.WithValues("insert into data_HL_code (hlcode_ID, bicode, hlmc, year_month, hl) values (?, ?, ?, ?, ?)",
+                System.Guid.NewGuid().ToString(), bicode, biname, sb_ym, hl);
         }
 
         // Members the feedback read-in (016 ReadInFeedBackViewModel .5/.8/.9) calls.
@@ -284,7 +303,7 @@ namespace TalviFen
         /// <summary>Number of feedback records (YCSB_YZQ_RECORD) of the month that carry a remark flag.</summary>
         public int queryFlagBySbym(string sb_ym)
         {
-            return dataOperate.GetDataCount("YCSB_YZQ_RECORD", "sb_ym = " + Quote(sb_ym) + " and flag is not null and flag <> ''");
+            return GetDataCount("YCSB_YZQ_RECORD", "sb_ym = ? and flag is not null and flag <> ''", sb_ym);
         }
 
         /// <summary>Marks the ledger rows (jltz_info.flag = '1') of the declarations the adjustment matched (016

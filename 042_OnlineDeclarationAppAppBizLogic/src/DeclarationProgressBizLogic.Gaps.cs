@@ -241,10 +241,12 @@ namespace OnlineDeclarationAppAppBizLogic
             return "insert into YCSBLSH(YCSBLSH_ID,A0_287_1) values(?,?)";
         }
 
+        /// <summary>The uploaded business's row: ZLZT holds the count Update_bktgYdCount (.7) keeps, none yet; the business
+        /// type names no column of the table.</summary>
         internal string InsertYBDataLSHByPC(string ywId, string ywType, List<string> values)
         {
             values.Add(ywId ?? "");
-            values.Add(ywType ?? "");
+            values.Add("0");
             return "insert into YCSB_BKTGYDGL(YCSBLSH_ID,ZLZT) values(?,?)";
         }
     }

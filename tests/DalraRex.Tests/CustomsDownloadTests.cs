@@ -32,9 +32,7 @@ namespace DalraRex.Tests
         {
             local = new LocalDatabase("dalrarex-test");
             db = new DataOperate();
-            db.ExecuteSql("create table t_ckbgd_info (ID text, bgd_no text, spxh text, bgd_xh text, dzjgbm text, kjrq text, strtype text)");
-            db.ExecuteSql("create table mh_bgd (bgd_no text, gds_no text)");
-            db.ExecuteSql("create table mh_bgd_dr (bgd_no text, gds_no text)");
+            local.CreateTables("CustomsDeclaration.sql");
         }
 
         public void Dispose()

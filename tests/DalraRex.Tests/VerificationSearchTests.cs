@@ -3,6 +3,7 @@ using DalraRex.ViewModel;
 using Entities;
 using Entities.SC.PIMVerificationEntities;
 using ETRIMP.Tests;
+using ETRIMP_Common;
 using Xunit;
 
 // one program state (the database folder, the application) at a time
@@ -11,10 +12,11 @@ using Xunit;
 namespace DalraRex.Tests
 {
     /// <summary>
-    /// The verification screen's search (016 PIMVerificationViewModel: the 商品序号 / 核查合同号 choice, the typed value and
-    /// 查询): the condition its page read takes holds the chosen month and the first commit's SetHXSBSqlComplate
-    /// condition for the typed value, quoted. (The page read itself runs 008's paged query, whose statement is a hidden
-    /// string, so its rows cannot be read here.)
+    /// The verification screen (016 PIMVerificationViewModel, the 核销 tab of MainWindow's WPF_ProcessingIMViewModel): its
+    /// stage radio sets the record type of the stage's table, and the search (商品序号 / 核查合同号, the typed value, 查询)
+    /// makes the condition its page read takes: the chosen month and the first commit's SetHXSBSqlComplate condition for the
+    /// typed value, quoted. (The page read itself runs 008's paged query, whose statement is a hidden string, so its rows
+    /// cannot be read here.)
     /// </summary>
     public class VerificationSearchTests : IDisposable
     {
@@ -25,22 +27,30 @@ namespace DalraRex.Tests
             local.Dispose();
         }
 
-        private static object Wpf(string type)
+        private static object Wpf(string type, string name, object content = null)
         {
-            return Activator.CreateInstance(Type.GetType(type + ", PresentationFramework", true));
+            object control = Activator.CreateInstance(Type.GetType(type + ", PresentationFramework", true));
+            control.GetType().GetProperty("Name").SetValue(control, name);   // the XAML's x:Name
+            if (content != null) control.GetType().GetProperty("Content").SetValue(control, content);
+            return control;
         }
 
         [Fact]
-        public void SearchConditionHoldsTheMonthAndTheTypedValue()
+        public void StageRadioSetsTheRecordTypeAndTheSearchConditionHoldsTheMonthAndTheTypedValue()
         {
-            PIMVerificationViewModel vm = new PIMVerificationViewModel();
-            // the 出口 table chosen (SetPageControlVisibility sets AsEntity, whose setter reloads through the dispatcher's
-            // Invoke(Delegate), which Mono lacks: the record type is set in its field)
-            typeof(PIMVerificationViewModel).GetField("bDaO0Y7xJj", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(vm, new jlck_info());
+            Type application = Type.GetType("System.Windows.Application, PresentationFramework", true);
+            if (application.GetProperty("Current").GetValue(null) == null) Activator.CreateInstance(application);
+            PIMVerificationViewModel vm = new WPF_ProcessingIMViewModel().VerificationVM;
+            // MainWindow's 核销 radio TABLE_PRIMARY (the next verification stage). The record type's setter then reloads
+            // the rows through the dispatcher's Invoke(Delegate, object[]), which Mono lacks: the type is set before that.
+            try { vm.CheckTableCommand.Execute(Wpf("System.Windows.Controls.RadioButton", "TABLE_PRIMARY", "MODULE_PRIMARY")); }
+            catch (NotImplementedException) { }
+
+            Assert.Equal("MODULE_PRIMARY", vm.CheckRadioBtn);
+            Assert.IsType<jlck_info>(vm.AsEntity);
+
             vm.ColumnsDecalreItem = new ColumnTemp { ColumnCode = "202403" };
-            object goodsNo = Wpf("System.Windows.Controls.ComboBoxItem");
-            goodsNo.GetType().GetProperty("Name").SetValue(goodsNo, "GoodsNo");   // the XAML's x:Name of 商品序号
-            typeof(PIMVerificationViewModel).GetProperty("SearchSelectedItem").SetValue(vm, goodsNo);
+            typeof(PIMVerificationViewModel).GetProperty("SearchSelectedItem").SetValue(vm, Wpf("System.Windows.Controls.ComboBoxItem", "GoodsNo"));
             vm.QueryContent = "12'3";
 
             string condition = vm.InputCollection();
@@ -50,9 +60,7 @@ namespace DalraRex.Tests
             Assert.Contains("AND  ContractRegNo like '%12''3%'", condition);
 
             // 核查合同号, with no month chosen: the condition still opens its where clause
-            object checkContNo = Wpf("System.Windows.Controls.ComboBoxItem");
-            checkContNo.GetType().GetProperty("Name").SetValue(checkContNo, "CheckContNo");
-            typeof(PIMVerificationViewModel).GetProperty("SearchSelectedItem").SetValue(vm, checkContNo);
+            typeof(PIMVerificationViewModel).GetProperty("SearchSelectedItem").SetValue(vm, Wpf("System.Windows.Controls.ComboBoxItem", "CheckContNo"));
             vm.ColumnsDecalreItem = null;
 
             Assert.Equal(" where 1=1 AND A.CheckContno LIKE '%12''3%'", vm.InputCollection());

@@ -5,6 +5,9 @@ using ETRIMP_Common;
 using Xunit;
 using ZaltaVik.ViewModel;
 
+// one program state (the database folder, the ScriptAssistant.exe marker) at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ZaltaVik.Tests
 {
     /// <summary>
@@ -19,7 +22,7 @@ namespace ZaltaVik.Tests
         {
             using (LocalDatabase local = new LocalDatabase("zaltavik-test"))
             {
-                local.Db.ExecuteSql("create table YCSB_YZQ_RECORD (yzqfk_record_ID text, ywlx text, sb_ym text, flag text, filename text, fkzt text, fkxx text, TabType text)");
+                local.CreateTables("FeedbackReadIn.sql");
                 WinYZQFKViewModel vm = new WinYZQFKViewModel();
                 vm.TheYzqFkTypeEnum = CommonEnum.YZQFKTypeEnum.放行指令;
                 vm.Initial();

@@ -260,6 +260,7 @@ namespace ZaltaVik.ViewModel {
         ///     解压并读取反馈文件
         /// </summary>
         public void ReadInAuditingFeedbackFile() {
+            yTBdnZkr31 = false;
             if (string.IsNullOrEmpty(FilePath)) {
                 return;
             }
@@ -294,6 +295,8 @@ namespace ZaltaVik.ViewModel {
                     }
                 }
                 catch {
+                    // the download is abandoned (FKDownloadCommandExecute stops before its record)
+                    yTBdnZkr31 = true;
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                         ETRIMP_MessageBoxWPF.Show(null, Msg.Warning_OperationFailure, ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK)));
                     deleteFolder = false;

@@ -75,12 +75,12 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>The stored procedures of the adjustment (.2), run with their argument as one text value.</summary>
+    /// <summary>The stored procedures of the adjustment (.2), run with their argument as one text parameter.</summary>
     internal static class AdjustmentProcedures
     {
         public static object Runs(this BizLogic biz, string procedureName, string argument)
         {
-            return biz.ExecuteQueryDataSet("exec " + procedureName + " '" + (argument ?? string.Empty).Replace("'", "''") + "'");
+            return biz.ExecuteQueryDataSet("exec " + procedureName + " ?", argument ?? string.Empty);
         }
     }
 

@@ -290,7 +290,7 @@ namespace DalraRex.ViewModel
             // not carried into the new table's data.
             ClearCheckBox();
             TableName = p.Name.ToString();
-            IsCheckedChange(p.Content.ToString());
+            ChangeCheckRadio(p.Content.ToString());
             //重新获取新的数据
             GetTableData();
         }

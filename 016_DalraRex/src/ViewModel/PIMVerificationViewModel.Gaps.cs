@@ -78,6 +78,24 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
+        /// The stage radio chosen (CheckRadioClick hands its Content, the stage): the screen moves to that stage, then OnShowAll
+        /// sets the record type of the stage's table and its toolbar. OnShowAll's keys are tab descriptions, chosen by the
+        /// step each stage leads to (ChangeTag): mapping reads the trade feedback in (HXBGD, the one tab showing 贸易反馈读入),
+        /// the next verification works on the export declarations (JLSB_NOSORT: jlck_info, the table the template download
+        /// offers), allocation on the ledger (FKTL: jltz_info, the type LoadPageData reads as the allocation's rows).
+        /// </summary>
+        private void ChangeCheckRadio(string stage)
+        {
+            IsCheckedChange(stage);
+            if (stage == PIMVerificationModel.MappingVerification)
+                OnShowAll(EnumItemTab.HXBGD.GetDescription());
+            else if (stage == PIMVerificationModel.EmsVerificationNextTime)
+                OnShowAll(EnumItemTab.JLSB_NOSORT.GetDescription());
+            else if (stage == PIMVerificationModel.VerificationAllocation)
+                OnShowAll(EnumItemTab.FKTL.GetDescription());
+        }
+
+        /// <summary>
         /// The query condition of the screen: the month chosen in the tab's month list (核销查询: its own list; else
         /// the 核销申报 list, as JhfplViewModel.InputCollection), then the typed search (商品序号 / 核查合同号) through the
         /// first commit's SetHXSBSqlComplate.

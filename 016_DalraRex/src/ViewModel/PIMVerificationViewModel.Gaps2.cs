@@ -144,8 +144,8 @@ namespace DalraRex.ViewModel
         {
             if (AsEntity == null) return;
             string table = AsEntity.GetType().Name;
-            cHLOAgSETr.UserDefineExecute(FVhOpLlfZf.Values.Select(x => "update " + table + " set HeBaoNo = null where "
-                + x.GetPrimaryKeyName() + " = '" + EscapeSqlValue(x.GetPrimaryKeyValue()) + "';").ToList());
+            cHLOAgSETr.UserDefineExecute(FVhOpLlfZf.Values.Select(x => EvmeBex.DataOperationFunctions.WithValues("update " + table
+                + " set HeBaoNo = null where " + x.GetPrimaryKeyName() + " = ?", x.GetPrimaryKeyValue())).ToList());
         }
 
         /// <summary>Refresh: ticks cleared, rows reloaded.</summary>

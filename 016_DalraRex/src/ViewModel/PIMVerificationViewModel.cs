@@ -208,6 +208,9 @@ namespace DalraRex.ViewModel
                 {
                     this.JltzVisibility = Visibility.Visible;
                 }
+                // the grid's check-box column (OnShowAll sizes the first column), then the start stage's record type
+                this.LoadFixColumns();
+                this.ChangeCheckRadio(this.CheckRadioBtn);
                 // Runs last, after the table name and button rights are chosen.
                 this.GetTableData();
                 // Assigned only after the grid load succeeds. An exception above leaves the

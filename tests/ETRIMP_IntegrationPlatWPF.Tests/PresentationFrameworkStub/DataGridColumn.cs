@@ -5,7 +5,8 @@
 // when they build their grid columns (DetailsSearchWZFViewModel.CreateGridColumns / AddSelectColumn,
 // DetailsSearchViewModel.GenerateColumnCommon) and the detail-collection view models' (DetailCollectingViewModel.
 // BuildGridColumns, the header kept as a dependency property; DataGridLength, the widths they keep:
-// DetailCollectingViewModel.BtnDataMergeWidth, DBTSViewModel.blankColumn).
+// DetailCollectingViewModel.BtnDataMergeWidth, DBTSViewModel.blankColumn; the column width and its unit, which 016's
+// PIMVerificationViewModel.OnShowAll sets on the verification grid's first column).
 namespace System.Windows.Controls
 {
     public class DataGridColumn : DependencyObject
@@ -25,6 +26,8 @@ namespace System.Windows.Controls
         public bool IsReadOnly { get; set; }
 
         public System.Windows.Data.BindingBase ClipboardContentBinding { get; set; }
+
+        public DataGridLength Width { get; set; }
     }
 
     public abstract class DataGridBoundColumn : DataGridColumn
@@ -52,6 +55,11 @@ namespace System.Windows.Controls
             Value = value;
         }
 
+        public DataGridLength(double value, DataGridLengthUnitType type)
+        {
+            Value = value;
+        }
+
         public double Value { get; private set; }
 
         public static implicit operator DataGridLength(double value) { return new DataGridLength(value); }
@@ -63,5 +71,14 @@ namespace System.Windows.Controls
         public override bool Equals(object obj) { return obj is DataGridLength && ((DataGridLength)obj).Value == Value; }
 
         public override int GetHashCode() { return Value.GetHashCode(); }
+    }
+
+    public enum DataGridLengthUnitType
+    {
+        Auto,
+        Pixel,
+        SizeToCells,
+        SizeToHeader,
+        Star
     }
 }
