@@ -9,6 +9,6 @@ create table if not exists QuartzSettings (SettingID integer, KjPaxPassword text
 create table if not exists 商品自编号 (商品编号 text, 申报月份 text, 申报批次 text);
 create table if not exists T_SBOPT_INVT_H (reg_id text, 申报单证编号 text, [Bgd标记] integer);
 -- The declarations the customs download counts by number and goods number before it stores one (mh_bgd export,
--- mh_bgd_dr import; the columns CustomsDeclarationDataAccess's counts name).
+-- mh_bgd_dr import, the columns CustomsDeclarationDataAccess's counts name).
 create table if not exists mh_bgd (bgd_no text, gds_no text);
 create table if not exists mh_bgd_dr (bgd_no text, gds_no text);

@@ -6,6 +6,7 @@ using Entities;
 using Entities.YCSBEntities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace OnlineDeclarationAppAppBizLogic.Tests
@@ -19,29 +20,18 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
     [Collection("local database")]
     public class DeclarationListOnlineTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public DeclarationListOnlineTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "declist-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "declist-test" };
+            // the tables of 042's shipped schema (FeedbackReadIn.sql)
+            local = new LocalDatabase("declist-test");
+            local.CreateTables("FeedbackReadIn.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static ETaxZSSBResultEntity Declaration(string id, string ym, string pc, string lcName)
@@ -52,7 +42,6 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         [Fact]
         public void TaxOfficeListUpdatesKnownDeclarationsAndInsertsNewOnes()
         {
-            new DataOperate().ExecuteSql("create table Ycsb_ZSSB_Query (ID text, sb_ym text, sb_pc text, tabName text)");
             new DataOperate().ExecuteSql("insert into Ycsb_ZSSB_Query (ID, sb_ym, sb_pc, tabName) values ('L1', '202611', '1', 'FormA')");
             ETaxZSSBListResultEntity answer = new ETaxZSSBListResultEntity
             {
@@ -85,7 +74,6 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         [Fact]
         public void OnlineDeclarationHeldByThisCompanyIsUpdated()
         {
-            new DataOperate().ExecuteSql("create table ycsblshInfo (GUID text, ywlx text, uid text, shzt text, read_ym text)");
             new DataOperate().ExecuteSql("insert into ycsblshInfo (GUID, ywlx, uid, shzt) values ('G''1', 'MDT', 'C001', '正在处理')");
             GlobalSystemParam.Cpcode = "C001";
             DeclarationProgressBizLogic logic = new DeclarationProgressBizLogic();

@@ -4,6 +4,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace OnlineDeclarationAppAppBizLogic.Tests
@@ -16,36 +17,24 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
     [Collection("local database")]
     public class DeclarationStateTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public DeclarationStateTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "decstate-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "decstate-test" };
+            // the tables of 042's shipped schema (FeedbackReadIn.sql)
+            local = new LocalDatabase("decstate-test");
+            local.CreateTables("FeedbackReadIn.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void ConfirmationWritesTheStateOfTheChosenDeclarationOnly()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table ycsblshInfo (ycsblsh_ID text, shzt text)");
             db.ExecuteSql("insert into ycsblshInfo (ycsblsh_ID, shzt) values ('A''1', '已受理')");
             db.ExecuteSql("insert into ycsblshInfo (ycsblsh_ID, shzt) values ('A2', '已受理')");
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Entities;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace OnlineDeclarationAppAppBizLogic.Tests
@@ -15,40 +16,26 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
     [Collection("local database")]
     public class DoubtfulPointPrintDataTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public DoubtfulPointPrintDataTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "ydprint-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "ydprint-test" };
+            // the tables of 042's shipped schema (FeedbackReadIn.sql)
+            local = new LocalDatabase("ydprint-test");
+            local.CreateTables("FeedbackReadIn.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void PrintReadsCodesLabelsAndDeclarationNumber()
         {
             var db = new EvmeBex.DataOperate();
-            db.ExecuteSql("create table t_tycode (dic_id text, code text, name text, v text, D text)");
             db.ExecuteSql("insert into t_tycode values ('PUBLIC_DM097', '01', 'a', '', 'Y'), ('PUBLIC_DM054', '02', 'b', '', 'Y'), ('PUBLIC_DM054', '03', 'c', '', 'N'), ('WM_DM138', '09', 'd', '', 'Y')");
-            db.ExecuteSql("create table xxqr_jcfk (yhid text)");
-            db.ExecuteSql("create table shyd_fk (报关单号 text)");
-            db.ExecuteSql("insert into shyd_fk values (''), ('B123')");
+            db.ExecuteSql("insert into shyd_fk (报关单号) values (''), ('B123')");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.ForeignTrade;
 
             var logic = new DeclarationProgressBizLogic();

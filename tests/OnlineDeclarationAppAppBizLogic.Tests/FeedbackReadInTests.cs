@@ -4,6 +4,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace OnlineDeclarationAppAppBizLogic.Tests
@@ -16,29 +17,18 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
     [Collection("local database")]
     public class FeedbackReadInTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public FeedbackReadInTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "feedback-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "feedback-test" };
+            // the tables of 042's shipped schema (FeedbackReadIn.sql)
+            local = new LocalDatabase("feedback-test");
+            local.CreateTables("FeedbackReadIn.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         private static string Row(string htNo, string dwmc, string nsrDz, string zdm, string zdf, string nzdf)
@@ -54,7 +44,7 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
             db.ExecuteSql("create table sb_tab (ht_no text, sb_nsrmc text, sb_ZYZTDM text, sb_JE text, sb_JE_y text, sb_SL text, sb_SL_y text)");
             db.ExecuteSql("insert into sb_tab (ht_no, sb_nsrmc) values ('H001', 'A''s Co')");
             db.ExecuteSql("insert into sb_tab (ht_no, sb_nsrmc) values ('H002', 'B Co')");
-            string file = Path.Combine(dir, "hxfk.xml");
+            string file = Path.Combine(local.Dir, "hxfk.xml");
             File.WriteAllText(file, "<NewDataSet>"
                 + Row("H001", "A's Co", "", "ZYZTDM", "无", "02")     // status code: new value into sb_ZYZTDM
                 + Row("H001", "A's Co", "", "JE", "100", "120")      // other field: new and old value
@@ -88,7 +78,6 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         [Fact]
         public void FeedbackRequestRecordIsKeptAndFoundByType()
         {
-            new DataOperate().ExecuteSql("create table YCSB_YZQ_RECORD (yzqfk_record_ID text, ywlx text, sb_ym text, flag text, filename text, fkzt text, fkxx text, TabType text)");
             OnlineDeclarationAppAppBizLogic.YZQFeedbackLogic logic = new OnlineDeclarationAppAppBizLogic.YZQFeedbackLogic();
 
             Assert.True(logic.InsertRecord(new Entities.YCSBEntities.YZQRecordInfo { yzqfk_record_ID = "R1", sb_ym = "202611", flag = "0", fkzt = "SUCC", tabType = "DZFK" }));

@@ -18,7 +18,7 @@ namespace TalviFen.Tests
         {
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
-                local.Db.ExecuteSql("create table data_HL_code (hlcode_ID text, bicode text, hlmc text, year_month text, hl numeric)");
+                local.CreateTables("Verification.sql");
                 BizLogic logic = new BizLogic();
 
                 bool saved = logic.UserDefineExecute(new List<string>

@@ -28,7 +28,7 @@ namespace TalviFen.Tests
         {
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
-                local.Db.ExecuteSql("create table YZQ_RECORD (YZQFK_RECORD_ID text, YWLX text, SB_YM text, FILENAME text, FKZT text, FKXX text, TABTYPE text, flag text)");
+                local.CreateTables("Verification.sql");
                 YZQFeedbackLogic logic = new YZQFeedbackLogic();
 
                 Assert.True(logic.InsertRecord(new YZQRecordInfo { HandleWord = "202305", OperateType = "查询回执", Status = "审批通过", Feedback = "查询回执成功." }));

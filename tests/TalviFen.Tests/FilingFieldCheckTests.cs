@@ -38,11 +38,11 @@ namespace TalviFen.Tests
         {
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
-                local.Db.ExecuteSql("create table jlb_feet_confirm (id text, sb_ym text, sb_flag text)");
-                local.Db.ExecuteSql("insert into jlb_feet_confirm values ('1', '202401', '0')");
+                local.CreateTables("Verification.sql");
+                local.Db.ExecuteSql("insert into jlb_feet_confirm (id, sb_ym, sb_flag) values ('1', '202401', '0')");
                 Assert.Empty(Run(new Jlba { jlba_sb_sb_ym = "202402" }, c => c.jlba_sb_sb_ym_fv()));
 
-                local.Db.ExecuteSql("insert into jlb_feet_confirm values ('2', '202312', '1')");
+                local.Db.ExecuteSql("insert into jlb_feet_confirm (id, sb_ym, sb_flag) values ('2', '202312', '1')");
                 Assert.Equal(new[] { "【录转备案】已经存在已上报记录" }, Run(new Jlba { jlba_sb_sb_ym = "202402" }, c => c.jlba_sb_sb_ym_fv()));
             }
         }

@@ -14,10 +14,10 @@ namespace TalviFen.Tests
         {
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
-                local.Db.ExecuteSql("create table jlba_info (id text, sb_ym text, Check_State text, check_pc text, hgdjc_no text)");
-                local.Db.ExecuteSql("insert into jlba_info values ('1', '202401', '1', 'A', 'H1')");
-                local.Db.ExecuteSql("insert into jlba_info values ('2', '202401', '0', 'B', 'H2')");
-                local.Db.ExecuteSql("insert into jlba_info values ('3', '202402', '1', 'A', 'H3')");
+                local.CreateTables("Verification.sql");
+                local.Db.ExecuteSql("insert into jlba_info (id, sb_ym, Check_State, check_pc, hgdjc_no) values ('1', '202401', '1', 'A', 'H1')");
+                local.Db.ExecuteSql("insert into jlba_info (id, sb_ym, Check_State, check_pc, hgdjc_no) values ('2', '202401', '0', 'B', 'H2')");
+                local.Db.ExecuteSql("insert into jlba_info (id, sb_ym, Check_State, check_pc, hgdjc_no) values ('3', '202402', '1', 'A', 'H3')");
                 BizLogic biz = new BizLogic();
 
                 Assert.Equal(2, biz.checkSbInfoCount("jlba_info", "202401", false));

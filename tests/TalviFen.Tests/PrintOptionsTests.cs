@@ -14,13 +14,13 @@ namespace TalviFen.Tests
         {
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
-                local.Db.ExecuteSql("create table ys_tj_im_ckbgd_js_mx_hz_jk (sb_ym text)");
+                local.CreateTables("Verification.sql");
                 BizLogic logic = new BizLogic();
                 Assert.Equal("", logic.GetMaxSb_ym());
 
-                local.Db.ExecuteSql("insert into ys_tj_im_ckbgd_js_mx_hz_jk values ('202311')");
-                local.Db.ExecuteSql("insert into ys_tj_im_ckbgd_js_mx_hz_jk values ('202402')");
-                local.Db.ExecuteSql("insert into ys_tj_im_ckbgd_js_mx_hz_jk values ('202312')");
+                local.Db.ExecuteSql("insert into ys_tj_im_ckbgd_js_mx_hz_jk (sb_ym) values ('202311')");
+                local.Db.ExecuteSql("insert into ys_tj_im_ckbgd_js_mx_hz_jk (sb_ym) values ('202402')");
+                local.Db.ExecuteSql("insert into ys_tj_im_ckbgd_js_mx_hz_jk (sb_ym) values ('202312')");
                 Assert.Equal("202402", logic.GetMaxSb_ym());
             }
         }

@@ -18,7 +18,7 @@ namespace TalviFen.Tests
         {
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
-                local.Db.ExecuteSql("create table data_HL_code (hlcode_ID text, hlmc text, year_month text, hl numeric)");
+                local.CreateTables("Verification.sql");
                 local.Db.Insert("data_HL_code", new Dictionary<string, object> { { "hlcode_ID", "1" }, { "hlmc", "欧元" }, { "year_month", "202303" }, { "hl", 110 } });
                 local.Db.Insert("data_HL_code", new Dictionary<string, object> { { "hlcode_ID", "2" }, { "hlmc", "人民币" }, { "year_month", "202303" }, { "hl", 700 } });
                 local.Db.Insert("data_HL_code", new Dictionary<string, object> { { "hlcode_ID", "3" }, { "hlmc", "欧元" }, { "year_month", "202304" }, { "hl", 120 } });
