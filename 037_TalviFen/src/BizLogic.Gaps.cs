@@ -62,13 +62,13 @@ namespace TalviFen
         }
 
         /// <summary>Number of rows of the feedback table with this key (its first column) whose month has no
-        /// exchange rate yet (no HlCodeEntity row of that sb_ym): such a row must wait for the rates.</summary>
+        /// exchange rate yet (no row of the rate table data_HL_code for that month): such a row must wait for the rates.</summary>
         public int ExecuteNonQuery(string tableName, string keyValue, bool isWait, string a, string b, string c)
         {
             var ds = dataOperate.GetDataSet("select * from " + tableName + " where 1 = 0");
             if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Columns.Count == 0) return 0;
             return GetDataCount(tableName, ds.Tables[0].Columns[0].ColumnName + " = ?"
-                + " and not exists (select 1 from HlCodeEntity h where h.sb_ym = " + tableName + ".sb_ym)", keyValue);
+                + " and not exists (select 1 from data_HL_code h where h.year_month = " + tableName + ".sb_ym)", keyValue);
         }
 
         /// <summary>The platform's material stock rows of the chosen specifications ({0}: quoted list) not yet
@@ -124,12 +124,20 @@ namespace TalviFen
             return dataOperate.SqlQuery(sql, values);
         }
 
-        /// <summary>First value a stored procedure returns, its arguments passed in order as text parameters (null when none).</summary>
+        /// <summary>First value a stored procedure returns, its arguments passed in order as text parameters (null when none,
+        /// or when the statement fails, as the data layer's scalar read answers).</summary>
         public object ExecuteScalar(string procedureName, params object[] args)
         {
-            var ds = ExecuteQueryDataSet("exec " + procedureName + " " + string.Join(",", System.Linq.Enumerable.Repeat("?", args.Length)),
-                System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(args, a => a + "")));
-            return ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : null;
+            try
+            {
+                var ds = ExecuteQueryDataSet("exec " + procedureName + " " + string.Join(",", System.Linq.Enumerable.Repeat("?", args.Length)),
+                    System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(args, a => a + "")));
+                return ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : null;
+            }
+            catch (System.Exception)
+            {
+                return null;
+            }
         }
 
         /// <summary>The declaration serial number after the given one.</summary>

@@ -40,5 +40,18 @@ namespace TalviFen.Tests
                 Assert.Equal("JS1.rar", latest.filename);
             }
         }
+
+        [Fact]
+        public void FlaggedRecordsOfTheMonthAreCounted()
+        {
+            // the feedback's month check (TradeFeedbackViewModel.14: BizLogic.queryFlagBySbym), the month as a parameter
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
+            {
+                local.CreateTables("FeedbackReadIn.sql");
+                local.Db.ExecuteSql("insert into YCSB_YZQ_RECORD (sb_ym, flag) values ('2023''05', '1'), ('2023''05', ''), ('202306', '1')");
+
+                Assert.Equal(1, new BizLogic().queryFlagBySbym("2023'05"));
+            }
+        }
     }
 }
