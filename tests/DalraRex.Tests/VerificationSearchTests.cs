@@ -3,7 +3,6 @@ using DalraRex.ViewModel;
 using Entities;
 using Entities.SC.PIMVerificationEntities;
 using ETRIMP.Tests;
-using ETRIMP_Common;
 using Xunit;
 
 // one program state (the database folder, the application) at a time
