@@ -28,7 +28,7 @@ namespace TalviFen.Tests
         {
             using (LocalDatabase local = new LocalDatabase("talvifen-test"))
             {
-                local.Db.ExecuteSql("create table YZQ_RECORD (YZQFK_RECORD_ID text, YWLX text, SB_YM text, FILENAME text, FKZT text, FKXX text, TABTYPE text, flag text)");
+                local.CreateTables("Verification.sql");
                 YZQFeedbackLogic logic = new YZQFeedbackLogic();
 
                 Assert.True(logic.InsertRecord(new YZQRecordInfo { HandleWord = "202305", OperateType = "查询回执", Status = "审批通过", Feedback = "查询回执成功." }));
@@ -38,6 +38,19 @@ namespace TalviFen.Tests
                 Assert.Equal("下载回执", latest.ywlx);
                 Assert.Equal("获取海关回执", latest.fkzt);
                 Assert.Equal("JS1.rar", latest.filename);
+            }
+        }
+
+        [Fact]
+        public void FlaggedRecordsOfTheMonthAreCounted()
+        {
+            // the feedback's month check (TradeFeedbackViewModel.14: BizLogic.queryFlagBySbym), the month as a parameter
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
+            {
+                local.CreateTables("FeedbackReadIn.sql");
+                local.Db.ExecuteSql("insert into YCSB_YZQ_RECORD (sb_ym, flag) values ('2023''05', '1'), ('2023''05', ''), ('202306', '1')");
+
+                Assert.Equal(1, new BizLogic().queryFlagBySbym("2023'05"));
             }
         }
     }
