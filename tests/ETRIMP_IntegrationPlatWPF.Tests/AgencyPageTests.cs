@@ -43,8 +43,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public void Ticked_records_are_deleted_and_the_others_stay()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table wtdb_info (wtdb_ID text, sb_no text)");
-            db.ExecuteSql("insert into wtdb_info values ('K1', ''), ('K''2', ''), ('K3', '')");
+            local.CreateTables("IntegrationPlat.sql");
+            db.ExecuteSql("insert into wtdb_info (wtdb_ID, sb_no) values ('K1', ''), ('K''2', ''), ('K3', '')");
             AgencyPage page = new AgencyPage();
             page.DeclarationsCollection.Add(new wtdb_info { wtdb_ID = "K1", IsChecked = true });
             page.DeclarationsCollection.Add(new wtdb_info { wtdb_ID = "K'2", IsChecked = true });

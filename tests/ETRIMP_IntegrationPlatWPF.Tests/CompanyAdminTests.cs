@@ -6,6 +6,7 @@ using Entities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -20,26 +21,16 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class CompanyAdminTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly string fieldSettings;
         private readonly bool madeFieldSettings;
         private readonly int userCount;
 
         public CompanyAdminTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034c-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
+            local = new LocalDatabase("jt034-company");
             // The dialog reads its field settings from BaseDirectory + "PluginConfig.xml" (the file DradaZo
-            // ships); the test run's BaseDirectory has no trailing separator, as the marker above shows.
+            // ships); the test run's BaseDirectory has no trailing separator.
             fieldSettings = AppDomain.CurrentDomain.BaseDirectory + "PluginConfig.xml";
             if (!File.Exists(fieldSettings))
             {
@@ -47,10 +38,9 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
                 madeFieldSettings = true;
             }
             userCount = GlobalSystemParam.user_count;
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-company" };
+            // khda_info is the invoice helper's table (012/013): created here until its schema file ships it
             new DataOperate().ExecuteSql("create table khda_info (V_ID text, khda_no text, cpcode text, nsrdj_no text, cpname text, qylx text, dlr text)");
-            new DataOperate().ExecuteSql("create table dl_yhda (V_ID text, yhda_cpbm text, yhda_state int, yhda_lxr_sj_phone text)");
+            local.CreateTables("IntegrationPlat.sql");
             new DataOperate().Insert("khda_info", new Dictionary<string, object>
             {
                 { "V_ID", "v1" }, { "khda_no", "0001" }, { "cpcode", "3100000001" }, { "nsrdj_no", "N1" }, { "cpname", "First Co" }, { "qylx", "1" }
@@ -60,9 +50,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public void Dispose()
         {
             GlobalSystemParam.user_count = userCount;
-            if (madeMarker) File.Delete(marker);
             if (madeFieldSettings) File.Delete(fieldSettings);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         /// <summary>The dialog's view model, with its save's check step callable.</summary>

@@ -8,6 +8,7 @@ using Entities.WM.RiskControlEntities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -15,44 +16,30 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     /// <summary>
     /// The customer page's black-list move (CustomerViewModel.3 UserDefineExecuteSQL): each selected customer's
     /// statement from GetValueByCondition, run together through RiskControlBizLogic.UserDefineExecute, copies the
-    /// row into ghs_hmd, whose columns (entity ghs_hmd) are fewer than those of ghs.
+    /// row into ghs_hmd, with the columns the two tables share (ghs_hmd has its entity's columns, not all of ghs's).
     /// </summary>
     [Collection("platform files")]
     public class CustomerBlacklistTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public CustomerBlacklistTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034b-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-hmd" };
+            local = new LocalDatabase("jt034-hmd");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void Selected_customer_is_copied_into_the_black_list_table()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table ghs (ghs_id text, nsrdj_no text, nsrmc text, sp_flag text, acc_no text)");
-            db.ExecuteSql("create table ghs_hmd (ghs_id text, nsrdj_no text, nsrmc text, acc_no text, note text)");
-            db.ExecuteSql("insert into ghs values ('G1', 'N1', 'O''Brien Co', '1', 'A1')");
-            db.ExecuteSql("insert into ghs values ('G2', 'N2', 'Other', '0', 'A2')");
+            local.CreateTables("Invoice.sql", "IntegrationPlat.sql");
+            db.ExecuteSql("insert into ghs (ghs_id, nsrdj_no, nsrmc, lxr, acc_no) values ('G1', 'N1', 'O''Brien Co', 'Li', 'A1')");
+            db.ExecuteSql("insert into ghs (ghs_id, nsrdj_no, nsrmc, lxr, acc_no) values ('G2', 'N2', 'Other', 'Wu', 'A2')");
             RiskControlBizLogic logic = new RiskControlBizLogic();
 
             List<string> sqls = new List<string> { (string)logic.GetValueByCondition("ghs", new ghs { ghs_id = "G1" }) };

@@ -10,6 +10,7 @@ using Entities.InvoiceEntities;
 using EvmeBex;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -22,25 +23,15 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class DataExportTests : IDisposable
     {
+        private readonly LocalDatabase local;
         private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
         private readonly string config;
         private readonly CommonEnum.DeclareSystemType version;
 
         public DataExportTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034dx-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-dataexport" };
+            local = new LocalDatabase("jt034-dataexport");
+            dir = local.Dir;
             version = GlobalSystemParam.CurrentSBVersionType;
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.StandardRule;
             // the export folder setting, read beside the program as the windows read it
@@ -51,8 +42,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         {
             GlobalSystemParam.CurrentSBVersionType = version;
             if (File.Exists(config)) File.Delete(config);
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
@@ -87,7 +77,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         [Fact]
         public void Confirm_refuses_a_year_without_data_and_goes_on_for_one_with_data()
         {
-            new DataOperate().ExecuteSql("create table 共享经费卡号 (program_no text)");
+            local.CreateTables("IntegrationPlat.sql");
             new DataOperate().ExecuteSql("insert into 共享经费卡号 values ('202401')");
             MoreDataExportViewModel vm = new MoreDataExportViewModel();
             // the OK button's command (RelayCommand<Window>: its type is not named here)

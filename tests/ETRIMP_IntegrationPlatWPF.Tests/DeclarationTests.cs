@@ -5,6 +5,7 @@ using Entities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -17,34 +18,21 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class DeclarationTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly CommonEnum.EnterpriseExportType exportType = GlobalSystemParam.TheEnterpriseExportType;
 
         public DeclarationTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-test" };
+            local = new LocalDatabase("jt034-test");
+            // tblCJTSSBSH is the core helper's table (011): created here until its schema file ships it
             new DataOperate().ExecuteSql("create table tblCJTSSBSH (jkzt text, djzt text, sb_ym text, cpgsbpc text)");
-            new DataOperate().ExecuteSql("create table tblCJTSSBSJ (jkzt text, sb_ym text, cpgsbpc text)");
-            new DataOperate().ExecuteSql("create table ETRIMP_JKD_DYSBYSHDATA (YSH_YEAR text, YSH_PCH text)");
+            local.CreateTables("IntegrationPlat.sql");
         }
 
         public void Dispose()
         {
             GlobalSystemParam.TheEnterpriseExportType = exportType;
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using Entities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -16,33 +17,19 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class EnterprisePagesTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public EnterprisePagesTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-test" };
-            new DataOperate().ExecuteSql("create table EnterpriceRDXX (nsrdj_no text, sq_date text, ysmj text, ysfw text, wzfqy text)");
+            local = new LocalDatabase("jt034-test");
+            local.CreateTables("IntegrationPlat.sql");
+            // systeminfo is the core helper's table (003/011): created here until its schema file ships it
             new DataOperate().ExecuteSql("create table systeminfo (cpcode text, cpname text, nsrdj_no text, shxy_no text, row_Create_Time text)");
-            new DataOperate().ExecuteSql("create table TabOpcneDescriptionListBaseData (ACC_NO text, ENGLISH_NAME text)");
-            new DataOperate().ExecuteSql("create table EnterpriceRDBG (rdbg_ID text, sq_date datetime, field_mean text, field_old text, field_new text, fszl text, note text, sh_flag text)");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

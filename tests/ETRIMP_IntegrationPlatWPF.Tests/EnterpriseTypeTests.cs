@@ -37,7 +37,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public EnterpriseTypeTests()
         {
             local = new LocalDatabase("jt034-type");
-            new DataOperate().ExecuteSql("create table Registration (QuestionContent text, DeclareMode text, NameOrForeign text, AreaCode text, CustomsCode text, RegistCode text, AgentCode text)");
+            local.CreateTables("IntegrationPlat.sql");
             File.WriteAllText(sysconfigs, "<Sysconfigs><DeclaringSystem SP.EIP.LocationInfo=\"D:\\his\" /></Sysconfigs>");
             IntegrationPlatViewModel.instance = hub;
             SysInformation.SysInfo = new SystemInfoEntity { Cpcode = "3301960001", Nsrdj_no = "91330100MA2B000001", Shxy_no = "91330100MA2B00000X" };

@@ -9,6 +9,7 @@ using Entities;
 using EvmeBex;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -21,36 +22,25 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class RCDataImportTests : IDisposable
     {
+        private readonly LocalDatabase local;
         private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
 
         public RCDataImportTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034rc-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-rcimport" };
+            local = new LocalDatabase("jt034-rcimport");
+            dir = local.Dir;
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void Excel_rows_are_imported_into_the_page_table()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table ghs (ghs_id text, nsrdj_no text, nsrmc text)");
+            local.CreateTables("Invoice.sql");
             string path = Path.Combine(dir, "ghs.xls");
             HSSFWorkbook book = new HSSFWorkbook();
             ISheet sheet = book.CreateSheet("Sheet1");

@@ -35,8 +35,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public void The_history_folders_registration_record_fills_and_locks_the_screen()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table Registration (QuestionContent text, DeclareMode text, NameOrForeign text, AreaCode text, CustomsCode text, RegistCode text, AgentCode text, " +
-                "ShowRegistVerificationCode text, ShowExportVerificationCode text, ShowRegistHisDataVerificationCode text, ShowExportHisDataVerificationCode text)");
+            local.CreateTables("IntegrationPlat.sql");
             db.ExecuteSql("insert into Registration (QuestionContent, DeclareMode, ShowRegistVerificationCode, ShowExportVerificationCode) values ('D:\\his''1\\', '1', 'R-7', 'E-3')");
             UserCtrlNewRegisterVM vm = new UserCtrlNewRegisterVM();
             vm.HistoricalDataImportPath = "D:\\his'1";

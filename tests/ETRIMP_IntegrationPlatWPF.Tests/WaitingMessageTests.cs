@@ -28,8 +28,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         [Fact]
         public void Only_unprocessed_messages_are_waiting()
         {
-            local.Db.ExecuteSql("create table push_msg (msg_ID text, push_flag text, UpdateUserID text)");
-            local.Db.ExecuteSql("insert into push_msg values ('1', null, null), ('2', '0', 'u2'), ('3', '1', null), ('4', '', 'u1')");
+            local.CreateTables("IntegrationPlat.sql");
+            local.Db.ExecuteSql("insert into push_msg (msg_ID, push_flag, UpdateUserID) values ('1', null, null), ('2', '0', 'u2'), ('3', '1', null), ('4', '', 'u1')");
 
             Assert.Equal(3, new CodeTableLogic().GetNumOfWaitingProcess("u1"));
         }

@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using DradaZo.YearEndSettlement;
-using ETRIMP_Common;
 using Entities;
-using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -18,36 +16,22 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class YearEndSettlementTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public YearEndSettlementTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034ye-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-yearend" };
+            local = new LocalDatabase("jt034-yearend");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void Written_off_check_of_last_year_answers_not_yet_over_the_local_tables()
         {
-            new DataOperate().ExecuteSql("create table etrade_emp_declaration_comlist_ps (bgd_id text, xh text, cpmc text, cpmc_en text, cpxh text, jldw text, jldw_str text, sl real, dhsl real, dhxs real, hwlbdm text, sfzzswdws text, wlbm text, wlmc text, cj_lhb real)");
-            new DataOperate().ExecuteSql("create table etrade_emp_declaration_item (bgd_id text, gb_type text, note text)");
+            local.CreateTables("IntegrationPlat.sql");
             string year = new DateTime(DateTime.Now.Year - 1, 1, 1).ToString("yyyy-MM-dd").Substring(0, 4);
 
             InterfaceResultEntity result = new YearEndSettleMiddleLogic().IsHXBySbym(year);

@@ -6,6 +6,7 @@ using System.Text;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace EvmeBex.Tests
@@ -16,36 +17,23 @@ namespace EvmeBex.Tests
     /// </summary>
     public class DataOperateLocalTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
         private readonly DataOperate dataOperate;
 
         public DataOperateLocalTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "evmebex-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
             // GlobalSystemParam.DBPassword takes EncryptInfo.DBKey only where the installed program
-            // has ScriptAssistant.exe beside it.
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-one" };
-            dataOperate = new DataOperate();
-            dataOperate.ExecuteSql("create table user_info (User_ID text primary key, User_Code text, User_Name text)");
+            // has ScriptAssistant.exe beside it (LocalDatabase puts one there).
+            local = new LocalDatabase("key-one");
+            local.CreateTables("GardeDex.sql");
+            dataOperate = local.Db;
             dataOperate.Insert("user_info", new Dictionary<string, object> { { "User_ID", "1" }, { "User_Code", "A01" }, { "User_Name", "O'Neil" } });
             dataOperate.Insert("user_info", new Dictionary<string, object> { { "User_ID", "2" }, { "User_Code", "A02" }, { "User_Name", "Li" } });
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
@@ -114,10 +102,8 @@ namespace EvmeBex.Tests
         }
 
         [Fact]
-        public void NullColumnOfAnotherTypeMapsToTheDefault()
+        public void NullDateColumnMapsToTheDefault()
         {
-            dataOperate.ExecuteSql("alter table user_info add column birthday text");
-
             IList<user_info> users = dataOperate.Query<user_info>("user_info");
 
             Assert.Equal(2, users.Count);
@@ -127,7 +113,7 @@ namespace EvmeBex.Tests
         [Fact]
         public void DatabaseIsEncryptedAndWrongPasswordIsRefused()
         {
-            byte[] head = File.ReadAllBytes(Path.Combine(dir, GlobalSystemParam.LocalBaseName)).Take(15).ToArray();
+            byte[] head = File.ReadAllBytes(Path.Combine(local.Dir, GlobalSystemParam.LocalBaseName)).Take(15).ToArray();
             Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(head));
 
             GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "key-two" };

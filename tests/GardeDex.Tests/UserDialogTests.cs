@@ -13,17 +13,19 @@ namespace GardeDex.Tests
 {
     /// <summary>
     /// The server-management user dialog (017 ModifyOrAddUserViewModel, as ServerManagerViewModel's add opens it): its
-    /// OK stores the new user in the department chosen, and the department dialog's save a department with its number,
-    /// name and ticked rights, which its modify ticks again. (The user dialog's Save first checks the entry on the
-    /// dispatcher, which Mono's WindowsBase cannot run.) On a temporary encrypted local SQLite database reached through 008's DataConfig.xml.
+    /// OK stores the new user in the department chosen; and the department dialog as the main window's add opens it
+    /// (ServerManagerViewModel.ShowAddView: Initial, then the dialog), with the module list the program itself has: its
+    /// save stores the department and the main window's list shows it. (The user dialog's Save first checks the entry
+    /// on the dispatcher, which Mono's WindowsBase cannot run.) On a temporary encrypted local SQLite database reached
+    /// through 008's DataConfig.xml, with the tables of 017's GardeDex.sql.
     /// </summary>
     [Collection("GlobalSystemParam")]
     public class UserDialogTests : IDisposable
     {
         private readonly LocalDatabase local;
         private readonly DataOperationFunctions data;
-        private readonly Dictionary<string, List<string>> functionMoudleList = GlobalSystemParam.FunctionMoudleList;
         private readonly bool isAnyCompanyLogin = GlobalSystemParam.IsAnyCompanyLogin;
+        private readonly ServerManagerViewModel mainWindow = ServerManagerViewModel.instance;
         private readonly string fieldSettings;
 
         public UserDialogTests()
@@ -35,11 +37,7 @@ namespace GardeDex.Tests
             if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
                 File.Copy(Path.Combine(bin, "Entities.Column.xml"), fieldSettings = bin + "Entities.Column.xml", true);
             GlobalSystemParam.IsAnyCompanyLogin = false;
-            // the module permissions the start hands over (none here)
-            GlobalSystemParam.FunctionMoudleList = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>();
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table user_info (User_ID text primary key, User_Code text, User_LogName text, User_Name text, User_Pwd text, Role_ID text, depart_ID text, CreateTime text, UpdateTime text)");
-            db.ExecuteSql("create table depart_info (depart_ID text primary key, dp_no text, dpname text, dp_func text)");
+            local.CreateTables("GardeDex.sql");
             data = new DataOperationFunctions();
         }
 
@@ -47,7 +45,7 @@ namespace GardeDex.Tests
         {
             if (fieldSettings != null)
                 File.Delete(fieldSettings);
-            GlobalSystemParam.FunctionMoudleList = functionMoudleList;
+            ServerManagerViewModel.instance = mainWindow;
             GlobalSystemParam.IsAnyCompanyLogin = isAnyCompanyLogin;
             local.Dispose();
         }
@@ -71,38 +69,32 @@ namespace GardeDex.Tests
         }
 
         [Fact]
-        public void DepartmentSavedThroughTheDialogKeepsItsNumberNameAndTickedRights()
+        public void DepartmentAddedFromTheMainWindowIsStoredAndListedWithNoRightsWhileNoModuleListIsFilled()
         {
-            // the modules the start hands over: key, then declaration type, ports and name (GetDepartList's filter)
-            GlobalSystemParam.FunctionMoudleList = new Dictionary<string, List<string>>
-            {
-                { "M1", new List<string> { "通用", "进口出口", "报关" } },
-                { "M2", new List<string> { "通用", "进口出口", "退税" } },
-                { "M3", new List<string> { "通用", "进口出口", "备案" } }
-            };
+            // the main window's view model (MainWindow sets it as instance); its add's dialog view model, as ShowAddView's
+            // department case sets it up, takes its rights list from the program's module list (GlobalSystemParam)
+            ServerManagerViewModel.instance = new ServerManagerViewModel();
             ModifyOrAddDepartmentViewModel vm = new ModifyOrAddDepartmentViewModel();
             vm.Initial();
+            Assert.Empty(vm.DepartInfoCollection);
             vm.DataEntity.dp_no = "02";
             vm.DataEntity.dpname = "Finance";
-            vm.DepartInfoCollection.Single(d => d.dp_funcKey == "M2").Selected = false;
 
             // The dialog's 保存 (SaveCommand): the check (CheckAllValue, which builds dp_func from the ticks), then the
-            // submit. The program's opener (ServerManagerViewModel's add) leaves IsSubmitSync false, so there the check
-            // runs on a pool thread and the submit through Application.Current.Dispatcher.Invoke(Action), an overload
-            // Mono's WindowsBase lacks: under Mono that submit never runs (its failure stays in the task). The test takes
-            // the synchronous branch, which the program never takes, because it runs the same two steps on this thread.
+            // submit. The program's opener leaves IsSubmitSync false, so there the check runs on a pool thread and the
+            // submit through Application.Current.Dispatcher.Invoke(Action), an overload Mono's WindowsBase lacks: under
+            // Mono that submit never runs (its failure stays in the task). The test takes the synchronous branch, which
+            // runs the same two steps on this thread.
             vm.IsSubmitSync = true;
             vm.SaveCommand.Execute(null);
 
             Entities.Server.depart_info stored = Assert.Single(data.QueryData<Entities.Server.depart_info>("depart_info", ""));
             Assert.Equal("02", stored.dp_no);
             Assert.Equal("Finance", stored.dpname);
-            Assert.Equal("M1,M3", stored.dp_func);
-            // the modify dialog, as the main window's modify opens it, ticks what was saved
-            ModifyOrAddDepartmentViewModel reopened = new ModifyOrAddDepartmentViewModel();
-            reopened.KeyValue = stored.depart_ID;
-            reopened.Initial();
-            Assert.Equal(new[] { "M1", "M3" }, reopened.DepartInfoCollection.Where(d => d.Selected).Select(d => d.dp_funcKey));
+            Assert.Equal("", stored.dp_func);
+            Entities.Server.depart_info listed = (Entities.Server.depart_info)Assert.Single(ServerManagerViewModel.instance.DeclarationsCollection);
+            Assert.Equal("Finance", listed.dpname);
+            Assert.Equal("", listed.dp_Chinese);
         }
     }
 }

@@ -14,7 +14,7 @@ using Xunit;
 namespace LorleRix.Tests
 {
     // The add-rate dialog's save (CompileViewModel.CompileSave -> 033 ExchangeRateDataLogic.SelectionActions) on a
-    // temporary local SQLite database with the tables of 033's ExchangeRateMaintain.sql; the maintenance list reads
+    // temporary local SQLite database with the tables of 033's ExchangeRateMaintain.sql and 032's LorleRix.sql; the maintenance list reads
     // the saved rate back. (The list's delete asks first through a WPF message box, which Mono cannot show.)
     public class RateAddTests : IDisposable
     {
@@ -23,12 +23,8 @@ namespace LorleRix.Tests
         public RateAddTests()
         {
             local = new LocalDatabase("lorlerix-test");
-            DataOperate db = new DataOperate();
-            foreach (string sql in File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExchangeRateMaintain.sql")).Split(';'))
-            {
-                if (sql.Contains("create")) db.ExecuteSql(sql.Substring(sql.IndexOf("create")));
-            }
-            db.ExecuteSql("create table v_acmcode (bicode text, biname text)");
+            local.CreateTables("ExchangeRateMaintain.sql", "LorleRix.sql");
+            DataOperate db = local.Db;
             db.ExecuteSql("insert into v_acmcode values ('USD', '美元')");
             // the login code the dialog saves under, and its supervision centre
             db.ExecuteSql("insert into REXR_VIEW_HLCENTERID values ('C01', '1', 'A1_01_A_0028')");

@@ -5,6 +5,7 @@ using Entities;
 using Entities.ExchangeRateEntities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace PrisaTia.Tests
@@ -14,33 +15,20 @@ namespace PrisaTia.Tests
     // temporary local SQLite database reached as the program reaches it (DataConfig.xml).
     public class RateMaintainListTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local;
 
         public RateMaintainListTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "prisatia-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "prisatia-test" };
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table REXRMO_TR_HL_CODE (hlcode_ID text, bicode text, biname text, sb_ym text, hl numeric)");
+            local = new LocalDatabase("prisatia-test");
+            local.CreateTables("ExchangeRateMaintain.sql");
+            DataOperate db = local.Db;
             db.Insert("REXRMO_TR_HL_CODE", new Dictionary<string, object> { { "hlcode_ID", "1" }, { "bicode", "USD" }, { "biname", "美元" }, { "sb_ym", "202401" }, { "hl", 7.1m } });
             db.Insert("REXRMO_TR_HL_CODE", new Dictionary<string, object> { { "hlcode_ID", "2" }, { "bicode", "JPY" }, { "biname", "日元" }, { "sb_ym", "202401" }, { "hl", 0.05m } });
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

@@ -69,10 +69,9 @@ namespace ETRIMP_Common
         /// </summary>
         public const int KaPwdErrorMaxCount = 3;
         /// <summary>
-        /// Null until assigned. Readers must create or check it before use, since no default
-        /// instance is made.
+        /// The function modules (per module key: declaration type, ports, name); empty until a module list is filled.
         /// </summary>
-        public static Dictionary<string, List<string>> FunctionMoudleList { get; set; }// 比较暴力,调用其他模块或功能点时新建即可
+        public static Dictionary<string, List<string>> FunctionMoudleList { get; set; } = new Dictionary<string, List<string>>();// 比较暴力,调用其他模块或功能点时新建即可
         public static string CheckMark
         {
             get

@@ -684,7 +684,7 @@ namespace GardeDex.ViewModel
                         depInfo.dp_Chinese = depInfo.dp_Chinese + entCollection.Value[2] + ",";
                     }
                 }
-                depInfo.dp_Chinese = depInfo.dp_Chinese.TrimEnd(',');
+                depInfo.dp_Chinese = (depInfo.dp_Chinese ?? string.Empty).TrimEnd(',');
             }
 
             if (string.IsNullOrEmpty(keyValue))
@@ -894,7 +894,7 @@ namespace GardeDex.ViewModel
                         }
                     }
 
-                    depInfo.dp_Chinese = depInfo.dp_Chinese.TrimEnd(',');
+                    depInfo.dp_Chinese = (depInfo.dp_Chinese ?? string.Empty).TrimEnd(',');
                 }
             }
         }

@@ -9,6 +9,8 @@ namespace System.Windows
     {
     }
 
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+
     public class RoutedEventArgs : EventArgs
     {
         public RoutedEventArgs(RoutedEvent routedEvent, object source)

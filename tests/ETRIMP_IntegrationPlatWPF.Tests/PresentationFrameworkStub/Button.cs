@@ -10,6 +10,9 @@ namespace System.Windows.Controls.Primitives
         public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object), typeof(ButtonBase));
 
         public Input.ICommand Command { get; set; }
+
+        /// <summary>the message box's buttons take their handlers here; nothing clicks them in a test</summary>
+        public event RoutedEventHandler Click;
     }
 }
 

@@ -7,6 +7,9 @@ namespace System.Windows
 {
     public class FrameworkElement : UIElement
     {
+        /// <summary>the default-style key the windows' static constructors override (MahApps' MetroWindow)</summary>
+        protected internal static readonly DependencyProperty DefaultStyleKeyProperty = DependencyProperty.Register("DefaultStyleKey", typeof(object), typeof(FrameworkElement));
+
         public static readonly RoutedEvent LoadedEvent = new RoutedEvent();
 
         /// <summary>the element's name (the options screen's save reads its rate check boxes' names)</summary>

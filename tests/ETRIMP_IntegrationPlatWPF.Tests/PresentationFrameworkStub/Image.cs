@@ -5,5 +5,7 @@ namespace System.Windows.Controls
 {
     public class Image : FrameworkElement
     {
+        /// <summary>the message box's icon</summary>
+        public Media.ImageSource Source { get; set; }
     }
 }

@@ -37,6 +37,11 @@ namespace System.Windows
 
     public class FrameworkPropertyMetadata : PropertyMetadata
     {
+        public FrameworkPropertyMetadata(object defaultValue)
+            : base(defaultValue)
+        {
+        }
+
         public FrameworkPropertyMetadata(object defaultValue, PropertyChangedCallback changed, CoerceValueCallback coerce)
             : base(defaultValue, changed, coerce)
         {

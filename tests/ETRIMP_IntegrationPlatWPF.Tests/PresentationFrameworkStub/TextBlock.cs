@@ -7,5 +7,8 @@ namespace System.Windows.Controls
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBlock));
         public static readonly DependencyProperty TextTrimmingProperty = DependencyProperty.Register("TextTrimming", typeof(TextTrimming), typeof(TextBlock));
+
+        /// <summary>the text ElraDor's message box shows (LbContent, TitalText)</summary>
+        public string Text { get; set; }
     }
 }

@@ -17,4 +17,9 @@ namespace System.Windows.Controls
     public class UserControl : ContentControl
     {
     }
+
+    /// <summary>the base of MahApps' FlyoutsControl and WindowCommands, which MetroWindow registers its properties with</summary>
+    public class ItemsControl : Control
+    {
+    }
 }

@@ -9,10 +9,11 @@ namespace Entities.WM.WZFEntities
     {
         /// <summary>约定时间 of another program version (the agency page counts declared/undeclared rows by it; "1900-01-01" = none); a field, so the property-driven table and entity copies stay as they were.</summary>
         public string ydsj;
-        /// <summary>申请类型、申报请款号、撤销请款号、代办退税编号 of another program version (the risk-control customer page reads them); fields, so the table mapping stays as it was.</summary>
+        /// <summary>申请类型、申报请款号、撤销请款号、代办退税编号 of another program version (the risk-control customer page reads them); fields, so the table mapping stays as it was.
+        /// Nothing in this version writes the two request numbers, so they read as the empty value that page compares against.</summary>
         public string sq_type;
-        public string sbqk_no;
-        public string cxqk_no;
+        public string sbqk_no = "";
+        public string cxqk_no = "";
         public string DBTSBH;
         /// <summary>申请编号 the agency page's cancel (034 DBTSViewModel.5) reads; nothing in this version sets it. A field, as above.</summary>
         public string sq_no;

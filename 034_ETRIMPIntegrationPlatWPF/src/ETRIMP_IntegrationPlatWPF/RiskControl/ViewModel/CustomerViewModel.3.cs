@@ -39,8 +39,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         protected override EditDataResult ShowAddView(object parentWindow)
         {
             // Declared dynamic because each branch stores a different view model type; the return
-            // line binds EntityModel and ID on it at run time, so every view model placed here
-            // must expose both or the return throws.
+            // line binds EntityModel on it at run time (so every view model placed here must expose
+            // it) and reads ID through ParentClass, since the binder cannot see that extension.
             dynamic obj = null;
             switch (MenuTag != null && AddCaseOfTreeTag.TryGetValue(MenuTag, out string addCase) ? addCase : MenuTag)
             {
@@ -237,7 +237,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             // The result reads EntityModel after the modal dialog has closed; a nonzero ID is
             // taken as the record having been saved, so an ID of 0 is reported as not saved. An
             // unknown MenuTag leaves obj null and yields EditDataResult.Failed.
-            return (obj != null) ? new EditDataResult(obj.EntityModel, EditAction.Add, obj.EntityModel.ID != 0) : EditDataResult.Failed;
+            return (obj != null) ? new EditDataResult(obj.EntityModel, EditAction.Add, ((Entities.ParentClass)obj.EntityModel).ID != 0) : EditDataResult.Failed;
         }
     }
 }

@@ -288,7 +288,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     {
         extension(ParentClass entity)
         {
-            public int ID { get { int id; return int.TryParse(entity.GetPrimaryKeyValue(), out id) ? id : 0; } }
+            public int ID { get { int id; return int.TryParse(Convert.ToString(entity.GetType().GetProperty(entity.GetPrimaryKeyName()).GetValue(entity, null)), out id) ? id : 0; } }
         }
     }
 }
