@@ -4,6 +4,7 @@ using System.IO;
 using Entities;
 using ETRIMP_Common;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace DradaZo.Tests
@@ -17,30 +18,16 @@ namespace DradaZo.Tests
     [Collection("LocalDatabase")]
     public class AgencyRecordSaveTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local = new LocalDatabase("dradazo-test");
 
         public AgencyRecordSaveTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "dradazo-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "dradazo-test" };
-            new DataOperate().ExecuteSql("create table wtdb_info (wtdb_ID text, sb_ym text, lc_type text, wt_nsrdj_no text)");
+            local.CreateTables("IntegrationPlat.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]

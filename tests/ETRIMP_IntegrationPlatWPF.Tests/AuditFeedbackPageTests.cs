@@ -5,6 +5,7 @@ using Entities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ETRIMP_IntegrationPlatWPF.Tests
@@ -18,23 +19,12 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     [Collection("platform files")]
     public class AuditFeedbackPageTests : IDisposable
     {
-        private readonly string dir;
-        private readonly string marker;
-        private readonly bool madeMarker;
+        private readonly LocalDatabase local = new LocalDatabase("jt034-feedback");
         private readonly string localBase;
         private readonly bool madeLocalBase;
 
         public AuditFeedbackPageTests()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt034fk-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            marker = AppDomain.CurrentDomain.BaseDirectory + "ScriptAssistant.exe";
-            if (!File.Exists(marker))
-            {
-                File.WriteAllBytes(marker, new byte[0]);
-                madeMarker = true;
-            }
             // the page loads the local rows only where the local database stands in the program folder
             localBase = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GlobalSystemParam.LocalBaseName);
             if (!File.Exists(localBase))
@@ -42,25 +32,22 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
                 File.WriteAllBytes(localBase, new byte[0]);
                 madeLocalBase = true;
             }
-            GlobalSystemParam.isNotServers = true;
-            GlobalSystemParam.EncryptInfo = new EncryptEntity { DBKey = "jt034-feedback" };
+            local.CreateTables("FeedbackReadIn.sql");
         }
 
         public void Dispose()
         {
-            if (madeMarker) File.Delete(marker);
             if (madeLocalBase) File.Delete(localBase);
-            Directory.Delete(dir, true);
+            local.Dispose();
         }
 
         [Fact]
         public void Stored_feedback_is_listed_and_the_query_narrows_it()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table shyd_fk (ID text, ChkResId text, PersonId text, TableName text, FkStatus integer)");
-            db.ExecuteSql("insert into shyd_fk values ('1', 'R2024-001', 'P1', 'CKBGD', 1)");
-            db.ExecuteSql("insert into shyd_fk values ('2', 'R2024-002', 'P2', 'CKBGD', 0)");
-            db.ExecuteSql("insert into shyd_fk values ('3', 'R2023-009', 'P3', 'JKFP', 0)");
+            db.ExecuteSql("insert into shyd_fk (ID, ChkResId, PersonId, TableName, FkStatus) values ('1', 'R2024-001', 'P1', 'CKBGD', 1)");
+            db.ExecuteSql("insert into shyd_fk (ID, ChkResId, PersonId, TableName, FkStatus) values ('2', 'R2024-002', 'P2', 'CKBGD', 0)");
+            db.ExecuteSql("insert into shyd_fk (ID, ChkResId, PersonId, TableName, FkStatus) values ('3', 'R2023-009', 'P3', 'JKFP', 0)");
 
             AuditingFeedbackViewModel page = (AuditingFeedbackViewModel)Activator.CreateInstance(typeof(AuditingFeedbackViewModel), true);
             Assert.Equal(3, page.shfkList.Count);

@@ -38,9 +38,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
                 madeFieldSettings = true;
             }
             userCount = GlobalSystemParam.user_count;
-            // khda_info is the invoice helper's table (012/013): created here until its schema file ships it
-            new DataOperate().ExecuteSql("create table khda_info (V_ID text, khda_no text, cpcode text, nsrdj_no text, cpname text, qylx text, dlr text)");
-            local.CreateTables("IntegrationPlat.sql");
+            local.CreateTables("IntegrationPlat.sql", "InvoiceLists.sql");
             new DataOperate().Insert("khda_info", new Dictionary<string, object>
             {
                 { "V_ID", "v1" }, { "khda_no", "0001" }, { "cpcode", "3100000001" }, { "nsrdj_no", "N1" }, { "cpname", "First Co" }, { "qylx", "1" }

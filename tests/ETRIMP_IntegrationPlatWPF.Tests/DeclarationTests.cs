@@ -24,9 +24,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public DeclarationTests()
         {
             local = new LocalDatabase("jt034-test");
-            // tblCJTSSBSH is the core helper's table (011): created here until its schema file ships it
-            new DataOperate().ExecuteSql("create table tblCJTSSBSH (jkzt text, djzt text, sb_ym text, cpgsbpc text)");
-            local.CreateTables("IntegrationPlat.sql");
+            local.CreateTables("IntegrationPlat.sql", "DradaZo.sql");
         }
 
         public void Dispose()

@@ -22,9 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         public EnterprisePagesTests()
         {
             local = new LocalDatabase("jt034-test");
-            local.CreateTables("IntegrationPlat.sql");
-            // systeminfo is the core helper's table (003/011): created here until its schema file ships it
-            new DataOperate().ExecuteSql("create table systeminfo (cpcode text, cpname text, nsrdj_no text, shxy_no text, row_Create_Time text)");
+            local.CreateTables("IntegrationPlat.sql", "SystemInfo.sql");
         }
 
         public void Dispose()
