@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Entities;
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 using EvmeBex;
