@@ -77,7 +77,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         }
 
         [Fact]
-        public void FobDifferenceDialogSavesTheTypedRow()
+        public void FobDifferenceDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("sc_cysm_info", typeof(DetailEntities.SC.cysm_info), "bgbm_info");
@@ -92,10 +92,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             Assert.Equal("INV-7", row["inv_no"]);
             Assert.Equal(200m, Convert.ToDecimal(row["cy_amt"]));
             Assert.Equal("0", row["sb_flag"]); // not this period's declaration
-        }
+        });
 
         [Fact]
-        public void ScCommodityAdjustDialogSavesTheTypedRow()
+        public void ScCommodityAdjustDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("wft_cmdy_info", typeof(DetailEntities.SC.cmdy_info), "bgbm_info");
@@ -107,10 +107,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("wft_cmdy_info");
             Assert.Equal("530120240000000002", row["bgd_no"]);
             Assert.Equal(13m, Convert.ToDecimal(row["tz_tsl"]));
-        }
+        });
 
         [Fact]
-        public void ScReceiptDialogSavesTheTypedRow()
+        public void ScReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("cksh_info", typeof(DetailEntities.SC.cksh_info), "sys_bicode", "sys_jhfs");
@@ -122,10 +122,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("cksh_info");
             Assert.Equal("INV-8", row["inv_no"]);
             Assert.Equal(88m, Convert.ToDecimal(row["yb_amt"]));
-        }
+        });
 
         [Fact]
-        public void ScNoReceiptDialogSavesTheTypedRow()
+        public void ScNoReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("bnsh_info", typeof(DetailEntities.SC.bnsh_info), "currency_type", "cant_exchange_code");
@@ -137,10 +137,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("bnsh_info");
             Assert.Equal("INV-9", row["inv_no"]);
             Assert.Equal(9m, Convert.ToDecimal(row["wsh_yb_amt"]));
-        }
+        });
 
         [Fact]
-        public void WmReceiptDialogSavesTheTypedRow()
+        public void WmReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             Tables("wm_ck_ybjob_Cksh_Ky", typeof(DetailEntities.WM.cksh_info), "sys_bicode", "sys_jhfs");
@@ -152,10 +152,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("wm_ck_ybjob_Cksh_Ky");
             Assert.Equal("INV-10", row["inv_no"]);
             Assert.Equal("payer", row["fh_user"]);
-        }
+        });
 
         [Fact]
-        public void WmNoReceiptDialogSavesTheTypedRow()
+        public void WmNoReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             Tables("bnsh_info", typeof(DetailEntities.WM.bnsh_info), "ciqDetailCollecting_CantExchangeCode", "ciqDetailCollecting_EqualBicode");
@@ -167,10 +167,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("bnsh_info");
             Assert.Equal("INV-11", row["inv_no"]);
             Assert.Equal("HT-1", row["ht_no"]);
-        }
+        });
 
         [Fact]
-        public void GoodsConfirmationDialogSavesTheTypedRow()
+        public void GoodsConfirmationDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             Tables("hdqk_info", typeof(DetailEntities.WM.hdqk_info));
@@ -182,10 +182,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("hdqk_info");
             Assert.Equal("03", row["sb_pc"]);
             Assert.Equal(30m, Convert.ToDecimal(row["ts_amt"]));
-        }
+        });
 
         [Fact]
-        public void SituationNoteDialogSavesTheTypedRow()
+        public void SituationNoteDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             Tables("qksm_info", typeof(DetailEntities.WM.qksm_info));
@@ -197,10 +197,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("qksm_info");
             Assert.Equal("04", row["sb_pc"]);
             Assert.Equal("A", row["smlx"]);
-        }
+        });
 
         [Fact]
-        public void AirLiquidationDialogSavesTheTypedRow()
+        public void AirLiquidationDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("hkys_info", typeof(DetailEntities.SC.hkys_info), "V_Currency", "gjyslb_mb", "qszdlb_mb");
@@ -212,10 +212,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("hkys_info");
             Assert.Equal("1", row["gjyslb"]);
             Assert.Equal(7.1m, Convert.ToDecimal(row["yb_hl"]));
-        }
+        });
 
         [Fact]
-        public void ExpressIncomeDialogSavesTheTypedRow()
+        public void ExpressIncomeDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("htys_info", typeof(DetailEntities.SC.htys_info), "CountryInfo", "CurrencyInfo", "tbBihl");
@@ -227,10 +227,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("htys_info");
             Assert.Equal("carrier", row["name"]);
             Assert.Equal(6.5m, Convert.ToDecimal(row["sk_yb_hl"]));
-        }
+        });
 
         [Fact]
-        public void PrepaidTaxDialogSavesTheTypedRow()
+        public void PrepaidTaxDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("SC_YFSJ_SB", typeof(DetailEntities.SC.yfsj_sb), "DTBiInfo", "DTGbnameInfo", "DTywlxcode_bi", "tbBihl");
@@ -242,10 +242,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("SC_YFSJ_SB");
             Assert.Equal("buyer", row["jwdw_name"]);
             Assert.Equal(77m, Convert.ToDecimal(row["js_amt"]));
-        }
+        });
 
         [Fact]
-        public void DeductionDialogSavesTheTypedRow()
+        public void DeductionDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
             Tables("Z_YSYK_SB", typeof(DetailEntities.SC.syyk_sb), "BIZ_COUNTRIES", "Z_CURRENCY_TYPE", "tbBihl");
@@ -257,10 +257,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("Z_YSYK_SB");
             Assert.Equal("SK-2", row["skpz_no"]);
             Assert.Equal(15m, Convert.ToDecimal(row["yb_amt"]));
-        }
+        });
 
         [Fact]
-        public void RetailExportDialogSavesTheTypedRow()
+        public void RetailExportDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             // the tab's declared view: the dialog writes the declared table (WM_lsck, not WM_tran_lsck)
@@ -273,10 +273,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("WM_lsck");
             Assert.Equal("retailer", row["jwdw_name"]);
             Assert.Equal(5m, Convert.ToDecimal(row["ckjh_amt"]));
-        }
+        });
 
         [Fact]
-        public void RetailPurchaseDialogSavesTheTypedRow()
+        public void RetailPurchaseDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             Tables("wm_lsjh_info", typeof(DetailEntities.WM.lsjh_info), "D_fpxx_nsrlx", "wSBXT_sbtemp_dtl");
@@ -288,10 +288,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("wm_lsjh_info");
             Assert.Equal("FP-1", row["zyfp_no"]);
             Assert.Equal(3m, Convert.ToDecimal(row["ts_amt"]));
-        }
+        });
 
         [Fact]
-        public void OffsetDialogSavesTheTypedRow()
+        public void OffsetDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             Tables("cjsb_info", typeof(DetailEntities.WM.cjsb_info));
@@ -305,6 +305,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("cjsb_info");
             Assert.Equal("LD-1", row["y_ldlp_no"]);
             Assert.Equal("B", row["sb_type"]);
-        }
+        });
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Threading;
 using ETRIMP_Common;
@@ -14,7 +15,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
     /// <summary>
     /// The program's surroundings in a test: the local SQLite database of the SC edition (报关) in a folder of its
     /// own (DataConfig.xml's |DataDirectory|) with the tables the main screen reads when it opens, and the WPF
-    /// application whose dispatcher is the test thread's, as the start makes them.
+    /// application, as the start makes them. As in the program, the application's thread runs the code and its
+    /// dispatcher: one thread creates the application once and runs each test's body (OnUiThread).
     /// </summary>
     public abstract class LocalScreen : IDisposable
     {
@@ -22,6 +24,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
         private readonly string fieldMapDir;
         private static readonly object fieldMapLock = new object();
         private static int fieldMapUsers;
+        private static readonly object uiLock = new object();
+        private static Dispatcher uiDispatcher;
 
         protected LocalScreen()
         {
@@ -52,8 +56,49 @@ namespace ETRIMP_DetailCollectingApp.Tests
                     }
                 }
             }
-            if (Wpf("System.Windows.Application").GetProperty("Current").GetValue(null) == null)
-                Activator.CreateInstance(Wpf("System.Windows.Application"));
+        }
+
+        private static Dispatcher StartUiThread()
+        {
+            Dispatcher dispatcher = null;
+            using (ManualResetEvent started = new ManualResetEvent(false))
+            {
+                Thread thread = new Thread(() =>
+                {
+                    Activator.CreateInstance(Wpf("System.Windows.Application"));
+                    dispatcher = Dispatcher.CurrentDispatcher;
+                    started.Set();
+                    Dispatcher.Run();
+                });
+                thread.IsBackground = true;
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                started.WaitOne();
+            }
+            return dispatcher;
+        }
+
+        /// <summary>the test's body on the application's thread; its failure is the test's</summary>
+        protected static void OnUiThread(Action body)
+        {
+            lock (uiLock)
+            {
+                if (uiDispatcher == null)
+                    uiDispatcher = StartUiThread();
+            }
+            Exception error = null;
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                uiDispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+                {
+                    try { body(); }
+                    catch (Exception e) { error = e; }
+                    finally { done.Set(); }
+                }));
+                done.WaitOne();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
         }
 
         public void Dispose()
@@ -75,11 +120,11 @@ namespace ETRIMP_DetailCollectingApp.Tests
             return Type.GetType(name + ", PresentationFramework", true);
         }
 
-        /// <summary>the UI thread's dispatcher runs what the view model posted, until the condition holds</summary>
+        /// <summary>the application's dispatcher (the body's thread) runs what the view model posted, until the condition holds</summary>
         protected static void Pump(Func<bool> done)
         {
             DispatcherFrame frame = new DispatcherFrame();
-            DateTime end = DateTime.Now.AddSeconds(60); // the background load is slow when many test runs share the machine
+            DateTime end = DateTime.Now.AddSeconds(20);
             Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
             Action check = null;
             check = () =>

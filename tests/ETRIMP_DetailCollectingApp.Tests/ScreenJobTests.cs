@@ -30,7 +30,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         }
 
         [Fact]
-        public void SubtotalConfirmQueriesTheTypedPeriod()
+        public void SubtotalConfirmQueriesTheTypedPeriod() => OnUiThread(() =>
         {
             // 小计 as ShowSubtotal hands it the screen's state: not declared, the chosen period, the period list, the table
             SubtotalViewModel vm = new SubtotalViewModel
@@ -51,10 +51,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             Assert.False(vm.IsYMErro);
             Assert.NotNull(vm.ListItemSource);
             Assert.All(vm.ListItemSource, item => Assert.Equal(string.Empty, item.Value));
-        }
+        });
 
         [Fact]
-        public void SubStandardArchiveWritesThePeriodsRowsToTheExportFolder()
+        public void SubStandardArchiveWritesThePeriodsRowsToTheExportFolder() => OnUiThread(() =>
         {
             // the WM edition's archive rows (ckba_info) of the chosen period, as SaveBadzDataExcel reads and hands them
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.普通报关;
@@ -93,10 +93,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
                 File.Delete(config);
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
             }
-        }
+        });
 
         [Fact]
-        public void NumberSortRenumbersThePeriodsRowsInOneBatch()
+        public void NumberSortRenumbersThePeriodsRowsInOneBatch() => OnUiThread(() =>
         {
             // 序号整理 (BtnNOSortCommand, ETRIMP .8 SCNOSort) on the SC export table: the chosen period's rows, by their
             // in the order the serial option asks (none set here: as read), numbered from 1 in one batch whose values are
@@ -115,10 +115,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
 
             DataTable table = db.GetDataSet("select hwcksb_ID, sb_no from hwcksb_info order by hwcksb_ID").Tables[0];
             Assert.Equal(new[] { "1", "2", "9" }, table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["sb_no"])).ToArray());
-        }
+        });
 
         [Fact]
-        public void BatchModifySetsTheChosenColumnOfTheTickedRows()
+        public void BatchModifySetsTheChosenColumnOfTheTickedRows() => OnUiThread(() =>
         {
             // the batch modify window's view model (SDeclarationsMissData). Its one opener, the taxable tab's .8 BatchModify
             // (修改 with several rows ticked), shows the Modify window with ShowDialog, which the test-run WPF stand-in lacks,
@@ -151,6 +151,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataTable table = db.GetDataSet("select hwcksb_ID, cusfee from hwcksb_info order by hwcksb_ID").Tables[0];
             Assert.Equal(99m, Convert.ToDecimal(table.Rows[0]["cusfee"]));
             Assert.Equal(3m, Convert.ToDecimal(table.Rows[1]["cusfee"]));
-        }
+        });
     }
 }

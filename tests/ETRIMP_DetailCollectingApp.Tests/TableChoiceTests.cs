@@ -27,7 +27,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         }
 
         [Fact]
-        public void ChosenTableLoadsItsColumnsAndRows()
+        public void ChosenTableLoadsItsColumnsAndRows() => OnUiThread(() =>
         {
             DetailCollectingViewModel vm = new DetailCollectingViewModel();
             Assert.Empty(vm.TableNameMap); // the map's names are hidden strings: no table to list here
@@ -52,10 +52,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
             var rows = vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
             Assert.Equal(2, count);
             Assert.Equal(12.5m, ((DetailEntities.SC.hwcksb_info)rows[0]).cusfee);
-        }
+        });
 
         [Fact]
-        public void NumberSearchTakesTheTypedNumberAsAValue()
+        public void NumberSearchTakesTheTypedNumberAsAValue() => OnUiThread(() =>
         {
             DetailCollectingViewModel vm = new DetailCollectingViewModel();
             object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
@@ -90,6 +90,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
             search.Execute(null);
             vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
             Assert.Equal(0, count);
-        }
+        });
     }
 }
