@@ -70,9 +70,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
             // what the start's worker loads from the (here empty) commodity-code table (App.xaml.cs)
             GlobalSystemParam.DTCmcodeInfo = new DataTable();
             GlobalSystemParam.CollectionCmcodeInfo = new System.Collections.Generic.List<Entities.CommodityCode>();
-            if (edition == CommonEnum.DeclareSystemType.普通报关) // the WM edition's taxable-services tables (its period list)
-                foreach (string table in new[] { "lsck_info", "lsjh_info" })
-                    db.ExecuteSql("create table " + table + " (sb_ym text, sb_pc text, sb_flag text)");
             new DetailCollectingViewModel();
         }
 

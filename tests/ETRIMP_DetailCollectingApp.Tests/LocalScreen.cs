@@ -4,7 +4,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Threading;
 using ETRIMP_Common;
-using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 // one program state (the database folder, the edition, the application) at a time
@@ -14,13 +14,13 @@ namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
     /// The program's surroundings in a test: the local SQLite database of the SC edition (报关) in a folder of its
-    /// own (DataConfig.xml's |DataDirectory|) with the tables the main screen reads when it opens, and the WPF
+    /// own (DataConfig.xml's |DataDirectory|) with the tables of 010's schema file DetailCollecting.sql, and the WPF
     /// application, as the start makes them. As in the program, the application's thread runs the code and its
     /// dispatcher: one thread creates the application once and runs each test's body (OnUiThread).
     /// </summary>
     public abstract class LocalScreen : IDisposable
     {
-        private readonly string dir;
+        private readonly LocalDatabase local;
         private readonly string fieldMapDir;
         private static readonly object fieldMapLock = new object();
         private static int fieldMapUsers;
@@ -29,17 +29,10 @@ namespace ETRIMP_DetailCollectingApp.Tests
 
         protected LocalScreen()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt010-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
+            local = new LocalDatabase("jt010");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
-            db.ExecuteSql("create table cmdy_info (cmdy_ID text, sb_ym text, sb_pc text, sb_flag text)");
-            // the taxable-services tab's tables (its period list)
-            foreach (string table in new[] { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" })
-                db.ExecuteSql("create table " + table + " (sb_ym text, sb_flag text)");
+            local.CreateTables("DetailCollecting.sql");
+            local.Db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
             // the field map beside the program, where BizXMLLogic reads it (BaseDirectory + "XMLInfo/..."; Mono's lacks the
             // closing separator, so it looks in a folder next to the test output): copied there by the first test that
             // needs it and removed by the last one done (counted, so test classes run side by side keep it meanwhile)
@@ -103,7 +96,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
             if (fieldMapDir != null)
             {
                 lock (fieldMapLock)

@@ -58,10 +58,9 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             // the WM edition's archive rows (ckba_info) of the chosen period, as SaveBadzDataExcel reads and hands them
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.普通报关;
-            db.ExecuteSql("create table ckba_info (ckba_ID text, sb_ym text, sb_date text, ba_date text)");
-            db.ExecuteSql("insert into ckba_info values ('B1','202403',null,null)");
-            db.ExecuteSql("insert into ckba_info values ('B2','202403',null,null)");
-            db.ExecuteSql("insert into ckba_info values ('B3','202402',null,null)");
+            db.ExecuteSql("insert into ckba_info (ckba_ID, sb_ym) values ('B1','202403')");
+            db.ExecuteSql("insert into ckba_info (ckba_ID, sb_ym) values ('B2','202403')");
+            db.ExecuteSql("insert into ckba_info (ckba_ID, sb_ym) values ('B3','202402')");
             var rows = new ObservableCollection<DetailEntities.Selected>(new TorvoNix.DataBizLogic().GetWMhwckbaData<DetailEntities.WM.ckba_info>("202403", "01"));
             DataTable columns = new DataTable();
             columns.Columns.Add("ckba_ID");
@@ -101,11 +100,9 @@ namespace ETRIMP_DetailCollectingApp.Tests
             // 序号整理 (BtnNOSortCommand, ETRIMP .8 SCNOSort) on the SC export table: the chosen period's rows, by their
             // in the order the serial option asks (none set here: as read), numbered from 1 in one batch whose values are
             // parameters; the other period keeps its serials
-            db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, sb_no text)");
-            db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
-            db.ExecuteSql("insert into hwcksb_info values ('C1','1','E','202403','7')");
-            db.ExecuteSql("insert into hwcksb_info values ('C2','2','E','202403','3')");
-            db.ExecuteSql("insert into hwcksb_info values ('C3','3','E','202402','9')");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, sb_no) values ('C1','1','E','202403','7')");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, sb_no) values ('C2','2','E','202403','3')");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, sb_no) values ('C3','3','E','202402','9')");
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
             screen.AsEntity = new DetailEntities.SC.hwcksb_info();
             Pump(() => screen.DeclarationColumns.Count > 0);
@@ -118,16 +115,30 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void PeriodListCarriesTheFilingStateTheRevokeReads() => OnUiThread(() =>
+        {
+            DetailCollectingViewModel screen = new DetailCollectingViewModel();
+            // the SC period list (GetDacalreList: cmdy_info's undeclared months) with each period's filing state
+            // (Export_Detail_Declaration); its last step, which restores the chosen period through
+            // Dispatcher.BeginInvoke(Delegate, object[]), is not implemented by Mono's WindowsBase
+            db.ExecuteSql("insert into cmdy_info (cmdy_ID, sb_ym) values ('D1','202403')");
+            db.ExecuteSql("insert into Export_Detail_Declaration (ID, sb_ym, sb_pc, declaration_state) values ('E1','202403','','完成')");
+            Assert.Throws<NotImplementedException>(() => screen.GetDacalreList(false));
+
+            // 撤回明细单号 (.15 ExCutRevokeBtn) refuses a period in this state with its notice (a WPF message box, which
+            // the test-run stand-ins cannot show, so the revoke itself is not run here)
+            Assert.Equal("完成", screen.ColumnsDecalre.Single().ColumnState);
+        });
+
+        [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows() => OnUiThread(() =>
         {
             // the batch modify window's view model (SDeclarationsMissData). Its one opener, the taxable tab's .8 BatchModify
             // (修改 with several rows ticked), shows the Modify window with ShowDialog, which the test-run WPF stand-in lacks,
             // so that path cannot run under Mono: the test hands the view model itself one row and the shown columns read
             // by the main screen's query (not the tab's rows); the changed row is written to the table of its type
-            db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, bgd_no text, cusfee decimal(18,2))");
-            db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
-            db.ExecuteSql("insert into hwcksb_info values ('H1','1','E','202403','530120240001',12.5)");
-            db.ExecuteSql("insert into hwcksb_info values ('H2','2','E','202403','530120240002',3)");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H1','1','E','202403','530120240001',12.5)");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H2','2','E','202403','530120240002',3)");
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
             object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
             radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");

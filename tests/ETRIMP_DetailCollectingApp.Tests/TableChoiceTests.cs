@@ -19,11 +19,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public TableChoiceTests()
         {
             DataOperate db = new DataOperate();
-            db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, bgd_no text, cusfee decimal(18,2))");
-            // the SC query reads the table through the view the product's database holds
-            db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
-            db.ExecuteSql("insert into hwcksb_info values ('H1','1','E','202403','530120240001',12.5)");
-            db.ExecuteSql("insert into hwcksb_info values ('H2','2','E','202403','530120240002',3)");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H1','1','E','202403','530120240001',12.5)");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H2','2','E','202403','530120240002',3)");
         }
 
         [Fact]
@@ -90,6 +87,23 @@ namespace ETRIMP_DetailCollectingApp.Tests
             search.Execute(null);
             vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
             Assert.Equal(0, count);
+        });
+
+        [Fact]
+        public void PrecalculationKeepsTheNumberFilterAfterTheGridsQuery() => OnUiThread(() =>
+        {
+            DetailCollectingViewModel vm = new DetailCollectingViewModel();
+            vm.AsEntity = new DetailEntities.SC.hwcksb_info();
+            Pump(() => vm.DeclarationColumns.Count > 0);
+            vm.ImportanceCommanCollectionItem = new Entities.ColumnTemp { ColumnDate = "202403" };
+            vm.QueryBgdNo = "0002";
+            ((ICommand)typeof(DetailCollectingViewModel).GetProperty("btnBgdQuery_Click").GetValue(vm)).Execute(null);
+            int count;
+            vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count); // the grid's query, as it reads the condition
+
+            // 预计算 (DoCalculation) counts the rows the number finds, not the period's
+            vm.BtnDoCalculationCommand.Execute(null);
+            Assert.Equal("1", vm.ShowDataCurrentNum);
         });
     }
 }

@@ -298,6 +298,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             if (AsEntity == null)
                 return;
+            MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList(); // the filter items' texts, as QueryData takes them
             ShowDataCurrentNum = Du5YJKCoHw.Get_tab_count(GetEntityTableName(AsEntity.GetType().Name), InputCollection()).ToString();
         }
 
@@ -470,8 +471,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
-        // ObraRen .2 QueryData: the filter items' texts, taken before the background query; ObraRen .4 InputCollection
-        // reads them as noCols (one field under two names)
+        // ObraRen .2 QueryData (and 小计, 预计算): the filter items' texts, taken before the condition is built; ObraRen .4
+        // InputCollection reads them as noCols (one field under two names) and empties them when the number's filter applies
         private List<string> MbQx6b9SYb
         {
             get { return noCols; }

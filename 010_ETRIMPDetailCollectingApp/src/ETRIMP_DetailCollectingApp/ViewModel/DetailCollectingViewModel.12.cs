@@ -251,7 +251,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 kTfFdDCKYV0EUUauMwN(svm, jbTg3hrFbA1td7FbNtT(ImportanceCommanCollectionItem));
             }
             // Filter input is passed only while the filter area is shown.
-            if (EmptyFilterVisibility == Visibility.Visible) { M4p9oRCVsxASOp3uZ2N(svm, InputCollection()); }
+            // the filter items' texts again, as QueryData takes them (the grid's query empties them when the number's filter applies)
+            if (EmptyFilterVisibility == Visibility.Visible) { MbQx6b9SYb = JwaxXVIb63.Select(lt0hXKWl9F).ToList(); M4p9oRCVsxASOp3uZ2N(svm, InputCollection()); }
             svm.ColumnsDecalre = ColumnsDecalre;
             mcI6GfCTnBp8tQhG4oI(svm, gKK9mYgbIobpnqTenr0(_asEntity.GetType()));
             LxxG7aCJugnMvtBTsfp(svm);
