@@ -131,6 +131,22 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void FieldMapHoldsTheTablesTheChoiceOffers()
+        {
+            // 导出 (.12 ShowExport) and 不达标存档 (ObraRen .4 SaveBadzDataExcel) start by looking the chosen table up in its
+            // edition's section of the field map (037 EntityInfo.xml, loaded as the screen's GetTableFields loads it); their
+            // windows cannot be made from the test-run stand-ins, so that lookup is run here: the SC choice's tshz_fb and
+            // jljg_info (entities of no fields) and the WM choice's SC shyd_fk
+            TalviFen.BizXMLLogic map = new TalviFen.BizXMLLogic();
+            foreach (var choice in new[] { Tuple.Create(CommonEnum.DeclareSystemType.报关, "tshz_fb", 0),
+                Tuple.Create(CommonEnum.DeclareSystemType.报关, "jljg_info", 0), Tuple.Create(CommonEnum.DeclareSystemType.普通报关, "shyd_fk", 58) })
+            {
+                GlobalSystemParam.CurrentSBVersionType = choice.Item1;
+                Assert.Equal(choice.Item3, map.GetEntityColums(map.GetEntityProperty(), choice.Item2).Count);
+            }
+        }
+
+        [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows() => OnUiThread(() =>
         {
             // the batch modify window's view model (SDeclarationsMissData). Its one opener, the taxable tab's .8 BatchModify
