@@ -21,13 +21,9 @@ namespace ETRIMP_DetailCollectingApp.Tests
     {
         private readonly DataOperate db = new DataOperate();
 
-        /// <summary>the dialog's table with a column per property of its row type; the lookup tables its constructor reads, empty</summary>
-        private void Tables(string table, Type row, params string[] lookups)
+        /// <summary>the lookup tables the dialog's constructor reads, empty (the dialog's own table ships in DetailCollecting.sql)</summary>
+        private void Lookups(params string[] lookups)
         {
-            string columns = string.Join(", ", row.GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0)
-                .Select(p => p.Name).Distinct(StringComparer.OrdinalIgnoreCase).Select(n => n + " text"));
-            db.ExecuteSql("drop table if exists " + table);
-            db.ExecuteSql("create table " + table + " (" + columns + ")");
             foreach (string lookup in lookups)
                 db.ExecuteSql("create table " + lookup + " (bicode text, biname text, sb_ym text, hl decimal, isactive int)");
         }
@@ -77,7 +73,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void FobDifferenceDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("sc_cysm_info", typeof(DetailEntities.SC.cysm_info), "bgbm_info");
+            Lookups("bgbm_info");
             AddUpdCysmViewModel vm = Open(new AddUpdCysmViewModel());
             vm.DataEntity.bgd_no = "530120240000000001";
             vm.DataEntity.inv_no = "INV-7";
@@ -95,7 +91,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ScCommodityAdjustDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("wft_cmdy_info", typeof(DetailEntities.SC.cmdy_info), "bgbm_info");
+            Lookups("bgbm_info");
             AddUpdSCCmdyInfoViewModel vm = Open(new AddUpdSCCmdyInfoViewModel());
             vm.DataEntity.bgd_no = "530120240000000002";
             vm.DataEntity.tz_tsl = 13m;
@@ -110,7 +106,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ScReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("cksh_info", typeof(DetailEntities.SC.cksh_info), "sys_bicode", "sys_jhfs");
+            Lookups("sys_bicode", "sys_jhfs");
             AddUpdSCCkshInfoViewModel vm = Open(new AddUpdSCCkshInfoViewModel());
             vm.DataEntity.inv_no = "INV-8";
             vm.DataEntity.yb_amt = 88m;
@@ -125,7 +121,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ScNoReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("bnsh_info", typeof(DetailEntities.SC.bnsh_info), "currency_type", "cant_exchange_code");
+            Lookups("currency_type", "cant_exchange_code");
             AddUpdSCBnshInfoViewModel vm = Open(new AddUpdSCBnshInfoViewModel());
             vm.DataEntity.inv_no = "INV-9";
             vm.DataEntity.wsh_yb_amt = 9m;
@@ -140,7 +136,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void WmReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Tables("wm_ck_ybjob_Cksh_Ky", typeof(DetailEntities.WM.cksh_info), "sys_bicode", "sys_jhfs");
+            Lookups("sys_bicode", "sys_jhfs");
             AddUpdCkshInfoViewModel vm = Open(new AddUpdCkshInfoViewModel());
             vm.DataEntity.inv_no = "INV-10";
             vm.DataEntity.fh_user = "payer";
@@ -155,7 +151,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void WmNoReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Tables("bnsh_info", typeof(DetailEntities.WM.bnsh_info), "ciqDetailCollecting_CantExchangeCode", "ciqDetailCollecting_EqualBicode");
+            Lookups("ciqDetailCollecting_CantExchangeCode", "ciqDetailCollecting_EqualBicode");
             AddUpdBnshInfoViewModel vm = Open(new AddUpdBnshInfoViewModel());
             vm.DataEntity.inv_no = "INV-11";
             vm.DataEntity.ht_no = "HT-1";
@@ -170,7 +166,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void GoodsConfirmationDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Tables("hdqk_info", typeof(DetailEntities.WM.hdqk_info));
             AddUpdDocumentConfirmationViewModel vm = Open(new AddUpdDocumentConfirmationViewModel());
             vm.DataEntity.sb_pc = "03";
             vm.DataEntity.ts_amt = 30m;
@@ -185,7 +180,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void SituationNoteDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Tables("qksm_info", typeof(DetailEntities.WM.qksm_info));
             InsertQksmViewModel vm = Open(new InsertQksmViewModel());
             vm.DataEntity.sb_pc = "04";
             vm.DataEntity.smlx = "A";
@@ -200,7 +194,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void AirLiquidationDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("hkys_info", typeof(DetailEntities.SC.hkys_info), "V_Currency", "gjyslb_mb", "qszdlb_mb");
+            Lookups("V_Currency");
             AddUpdHkysInfoViewModel vm = OpenFromTaxableTab(new AddUpdHkysInfoViewModel(), false);
             vm.DataEntity.gjyslb = "1";
             vm.DataEntity.yb_hl = 7.1m;
@@ -215,7 +209,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ExpressIncomeDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("htys_info", typeof(DetailEntities.SC.htys_info), "CountryInfo", "CurrencyInfo", "tbBihl");
+            Lookups("CountryInfo", "CurrencyInfo", "tbBihl");
             AddUpdHtysInfoViewModel vm = OpenFromTaxableTab(new AddUpdHtysInfoViewModel(), false);
             vm.DataEntity.name = "carrier";
             vm.DataEntity.sk_yb_hl = 6.5m;
@@ -230,7 +224,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void PrepaidTaxDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("SC_YFSJ_SB", typeof(DetailEntities.SC.yfsj_sb), "DTBiInfo", "DTGbnameInfo", "DTywlxcode_bi", "tbBihl");
+            Lookups("DTBiInfo", "DTGbnameInfo", "DTywlxcode_bi", "tbBihl");
             AddUpdYfsjSbViewModel vm = OpenFromTaxableTab(new AddUpdYfsjSbViewModel(), false);
             vm.DataEntity.jwdw_name = "buyer";
             vm.DataEntity.js_amt = 77m;
@@ -245,7 +239,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void DeductionDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Tables("Z_YSYK_SB", typeof(DetailEntities.SC.syyk_sb), "BIZ_COUNTRIES", "Z_CURRENCY_TYPE", "tbBihl");
+            Lookups("BIZ_COUNTRIES", "Z_CURRENCY_TYPE", "tbBihl");
             AddUpdSyykSbViewModel vm = OpenFromTaxableTab(new AddUpdSyykSbViewModel(), false);
             vm.DataEntity.skpz_no = "SK-2";
             vm.DataEntity.yb_amt = 15m;
@@ -261,7 +255,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             // the tab's declared view: the dialog writes the declared table (WM_lsck, not WM_tran_lsck)
-            Tables("WM_lsck", typeof(DetailEntities.WM.lsck_info), "BusinestTypeCode", "Country", "tb_CmcodeInfoList");
+            Lookups("BusinestTypeCode", "Country", "tb_CmcodeInfoList");
             AddUpdLsckInfoViewModel vm = OpenFromTaxableTab(new AddUpdLsckInfoViewModel(), true);
             vm.DataEntity.jwdw_name = "retailer";
             vm.DataEntity.ckjh_amt = 5m;
@@ -276,7 +270,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void RetailPurchaseDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Tables("wm_lsjh_info", typeof(DetailEntities.WM.lsjh_info), "D_fpxx_nsrlx", "wSBXT_sbtemp_dtl");
+            Lookups("D_fpxx_nsrlx", "wSBXT_sbtemp_dtl");
             AddUpdLsjhInfoViewModel vm = OpenFromTaxableTab(new AddUpdLsjhInfoViewModel(), false);
             vm.DataEntity.zyfp_no = "FP-1";
             vm.DataEntity.ts_amt = 3m;
@@ -291,7 +285,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void OffsetDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Tables("cjsb_info", typeof(DetailEntities.WM.cjsb_info));
             OffsetWinModificationViewModel vm = Open(new OffsetWinModificationViewModel());
             vm.CjsbInfo.sb_pc = "05";
             vm.CjsbInfo.y_ldlp_no = "LD-1";

@@ -21,6 +21,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
     public abstract class LocalScreen : IDisposable
     {
         private readonly LocalDatabase local;
+        private static byte[] schema;
         private readonly string fieldMapDir;
         private static readonly object fieldMapLock = new object();
         private static int fieldMapUsers;
@@ -31,8 +32,16 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             local = new LocalDatabase("jt010");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
-            local.CreateTables("DetailCollecting.sql");
-            local.Db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
+            // the tables are made once (each statement opens the encrypted database anew, which is slow) and the file copied
+            string file = Path.Combine(local.Dir, GlobalSystemParam.LocalBaseName);
+            if (schema == null)
+            {
+                local.CreateTables("DetailCollecting.sql");
+                local.Db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
+                schema = File.ReadAllBytes(file);
+            }
+            else
+                File.WriteAllBytes(file, schema);
             // the field map beside the program, where BizXMLLogic reads it (BaseDirectory + "XMLInfo/..."; Mono's lacks the
             // closing separator, so it looks in a folder next to the test output): copied there by the first test that
             // needs it and removed by the last one done (counted, so test classes run side by side keep it meanwhile)
