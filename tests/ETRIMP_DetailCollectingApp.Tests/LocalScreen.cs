@@ -1,9 +1,10 @@
 using System;
 using System.IO;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Threading;
 using ETRIMP_Common;
-using EvmeBex;
+using ETRIMP.Tests;
 using Xunit;
 
 // one program state (the database folder, the edition, the application) at a time
@@ -13,29 +14,34 @@ namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
     /// The program's surroundings in a test: the local SQLite database of the SC edition (报关) in a folder of its
-    /// own (DataConfig.xml's |DataDirectory|) with the tables the main screen reads when it opens, and the WPF
-    /// application whose dispatcher is the test thread's, as the start makes them.
+    /// own (DataConfig.xml's |DataDirectory|) with the tables of 010's schema file DetailCollecting.sql, and the WPF
+    /// application, as the start makes them. As in the program, the application's thread runs the code and its
+    /// dispatcher: one thread creates the application once and runs each test's body (OnUiThread).
     /// </summary>
     public abstract class LocalScreen : IDisposable
     {
-        private readonly string dir;
+        private readonly LocalDatabase local;
+        private static byte[] schema;
         private readonly string fieldMapDir;
         private static readonly object fieldMapLock = new object();
         private static int fieldMapUsers;
+        private static readonly object uiLock = new object();
+        private static Dispatcher uiDispatcher;
 
         protected LocalScreen()
         {
-            dir = Path.Combine(Path.GetTempPath(), "jt010-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            AppDomain.CurrentDomain.SetData("DataDirectory", dir + Path.DirectorySeparatorChar);
-            GlobalSystemParam.isNotServers = true;
+            local = new LocalDatabase("jt010");
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.报关;
-            DataOperate db = new DataOperate();
-            db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
-            db.ExecuteSql("create table cmdy_info (cmdy_ID text, sb_ym text, sb_pc text, sb_flag text)");
-            // the taxable-services tab's tables (its period list)
-            foreach (string table in new[] { "kyqd_info", "gjys_sb", "htsk_info", "htys_info", "hkys_info", "yfsj_sb", "tlhy_info", "syyk_sb" })
-                db.ExecuteSql("create table " + table + " (sb_ym text, sb_flag text)");
+            // the tables are made once (each statement opens the encrypted database anew, which is slow) and the file copied
+            string file = Path.Combine(local.Dir, GlobalSystemParam.LocalBaseName);
+            if (schema == null)
+            {
+                local.CreateTables("DetailCollecting.sql");
+                local.Db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
+                schema = File.ReadAllBytes(file);
+            }
+            else
+                File.WriteAllBytes(file, schema);
             // the field map beside the program, where BizXMLLogic reads it (BaseDirectory + "XMLInfo/..."; Mono's lacks the
             // closing separator, so it looks in a folder next to the test output): copied there by the first test that
             // needs it and removed by the last one done (counted, so test classes run side by side keep it meanwhile)
@@ -52,13 +58,54 @@ namespace ETRIMP_DetailCollectingApp.Tests
                     }
                 }
             }
-            if (Wpf("System.Windows.Application").GetProperty("Current").GetValue(null) == null)
-                Activator.CreateInstance(Wpf("System.Windows.Application"));
+        }
+
+        private static Dispatcher StartUiThread()
+        {
+            Dispatcher dispatcher = null;
+            using (ManualResetEvent started = new ManualResetEvent(false))
+            {
+                Thread thread = new Thread(() =>
+                {
+                    Activator.CreateInstance(Wpf("System.Windows.Application"));
+                    dispatcher = Dispatcher.CurrentDispatcher;
+                    started.Set();
+                    Dispatcher.Run();
+                });
+                thread.IsBackground = true;
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                started.WaitOne();
+            }
+            return dispatcher;
+        }
+
+        /// <summary>the test's body on the application's thread; its failure is the test's</summary>
+        protected static void OnUiThread(Action body)
+        {
+            lock (uiLock)
+            {
+                if (uiDispatcher == null)
+                    uiDispatcher = StartUiThread();
+            }
+            Exception error = null;
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                uiDispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+                {
+                    try { body(); }
+                    catch (Exception e) { error = e; }
+                    finally { done.Set(); }
+                }));
+                done.WaitOne();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
         }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            local.Dispose();
             if (fieldMapDir != null)
             {
                 lock (fieldMapLock)
@@ -75,11 +122,11 @@ namespace ETRIMP_DetailCollectingApp.Tests
             return Type.GetType(name + ", PresentationFramework", true);
         }
 
-        /// <summary>the UI thread's dispatcher runs what the view model posted, until the condition holds</summary>
+        /// <summary>the application's dispatcher (the body's thread) runs what the view model posted, until the condition holds</summary>
         protected static void Pump(Func<bool> done)
         {
             DispatcherFrame frame = new DispatcherFrame();
-            DateTime end = DateTime.Now.AddSeconds(60); // the background load is slow when many test runs share the machine
+            DateTime end = DateTime.Now.AddSeconds(20);
             Dispatcher dispatcher = Dispatcher.CurrentDispatcher;
             Action check = null;
             check = () =>

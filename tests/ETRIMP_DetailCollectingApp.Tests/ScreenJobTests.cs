@@ -30,7 +30,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         }
 
         [Fact]
-        public void SubtotalConfirmQueriesTheTypedPeriod()
+        public void SubtotalConfirmQueriesTheTypedPeriod() => OnUiThread(() =>
         {
             // 小计 as ShowSubtotal hands it the screen's state: not declared, the chosen period, the period list, the table
             SubtotalViewModel vm = new SubtotalViewModel
@@ -51,17 +51,16 @@ namespace ETRIMP_DetailCollectingApp.Tests
             Assert.False(vm.IsYMErro);
             Assert.NotNull(vm.ListItemSource);
             Assert.All(vm.ListItemSource, item => Assert.Equal(string.Empty, item.Value));
-        }
+        });
 
         [Fact]
-        public void SubStandardArchiveWritesThePeriodsRowsToTheExportFolder()
+        public void SubStandardArchiveWritesThePeriodsRowsToTheExportFolder() => OnUiThread(() =>
         {
             // the WM edition's archive rows (ckba_info) of the chosen period, as SaveBadzDataExcel reads and hands them
             GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.普通报关;
-            db.ExecuteSql("create table ckba_info (ckba_ID text, sb_ym text, sb_date text, ba_date text)");
-            db.ExecuteSql("insert into ckba_info values ('B1','202403',null,null)");
-            db.ExecuteSql("insert into ckba_info values ('B2','202403',null,null)");
-            db.ExecuteSql("insert into ckba_info values ('B3','202402',null,null)");
+            db.ExecuteSql("insert into ckba_info (ckba_ID, sb_ym) values ('B1','202403')");
+            db.ExecuteSql("insert into ckba_info (ckba_ID, sb_ym) values ('B2','202403')");
+            db.ExecuteSql("insert into ckba_info (ckba_ID, sb_ym) values ('B3','202402')");
             var rows = new ObservableCollection<DetailEntities.Selected>(new TorvoNix.DataBizLogic().GetWMhwckbaData<DetailEntities.WM.ckba_info>("202403", "01"));
             DataTable columns = new DataTable();
             columns.Columns.Add("ckba_ID");
@@ -93,19 +92,17 @@ namespace ETRIMP_DetailCollectingApp.Tests
                 File.Delete(config);
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
             }
-        }
+        });
 
         [Fact]
-        public void NumberSortRenumbersThePeriodsRowsInOneBatch()
+        public void NumberSortRenumbersThePeriodsRowsInOneBatch() => OnUiThread(() =>
         {
             // 序号整理 (BtnNOSortCommand, ETRIMP .8 SCNOSort) on the SC export table: the chosen period's rows, by their
             // in the order the serial option asks (none set here: as read), numbered from 1 in one batch whose values are
             // parameters; the other period keeps its serials
-            db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, sb_no text)");
-            db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
-            db.ExecuteSql("insert into hwcksb_info values ('C1','1','E','202403','7')");
-            db.ExecuteSql("insert into hwcksb_info values ('C2','2','E','202403','3')");
-            db.ExecuteSql("insert into hwcksb_info values ('C3','3','E','202402','9')");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, sb_no) values ('C1','1','E','202403','7')");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, sb_no) values ('C2','2','E','202403','3')");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, sb_no) values ('C3','3','E','202402','9')");
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
             screen.AsEntity = new DetailEntities.SC.hwcksb_info();
             Pump(() => screen.DeclarationColumns.Count > 0);
@@ -115,19 +112,49 @@ namespace ETRIMP_DetailCollectingApp.Tests
 
             DataTable table = db.GetDataSet("select hwcksb_ID, sb_no from hwcksb_info order by hwcksb_ID").Tables[0];
             Assert.Equal(new[] { "1", "2", "9" }, table.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["sb_no"])).ToArray());
+        });
+
+        [Fact]
+        public void PeriodListCarriesTheFilingStateTheRevokeReads() => OnUiThread(() =>
+        {
+            DetailCollectingViewModel screen = new DetailCollectingViewModel();
+            // the SC period list (GetDacalreList: cmdy_info's undeclared months) with each period's filing state
+            // (Export_Detail_Declaration); its last step, which restores the chosen period through
+            // Dispatcher.BeginInvoke(Delegate, object[]), is not implemented by Mono's WindowsBase
+            db.ExecuteSql("insert into cmdy_info (cmdy_ID, sb_ym) values ('D1','202403')");
+            db.ExecuteSql("insert into Export_Detail_Declaration (ID, sb_ym, sb_pc, declaration_state) values ('E1','202403','','完成')");
+            Assert.Throws<NotImplementedException>(() => screen.GetDacalreList(false));
+
+            // 撤回明细单号 (.15 ExCutRevokeBtn) refuses a period in this state with its notice (a WPF message box, which
+            // the test-run stand-ins cannot show, so the revoke itself is not run here)
+            Assert.Equal("完成", screen.ColumnsDecalre.Single().ColumnState);
+        });
+
+        [Fact]
+        public void FieldMapHoldsTheTablesTheChoiceOffers()
+        {
+            // 导出 (.12 ShowExport) and 不达标存档 (ObraRen .4 SaveBadzDataExcel) start by looking the chosen table up in its
+            // edition's section of the field map (037 EntityInfo.xml, loaded as the screen's GetTableFields loads it); their
+            // windows cannot be made from the test-run stand-ins, so that lookup is run here: the SC choice's tshz_fb and
+            // jljg_info (entities of no fields) and the WM choice's SC shyd_fk
+            TalviFen.BizXMLLogic map = new TalviFen.BizXMLLogic();
+            foreach (var choice in new[] { Tuple.Create(CommonEnum.DeclareSystemType.报关, "tshz_fb", 0),
+                Tuple.Create(CommonEnum.DeclareSystemType.报关, "jljg_info", 0), Tuple.Create(CommonEnum.DeclareSystemType.普通报关, "shyd_fk", 58) })
+            {
+                GlobalSystemParam.CurrentSBVersionType = choice.Item1;
+                Assert.Equal(choice.Item3, map.GetEntityColums(map.GetEntityProperty(), choice.Item2).Count);
+            }
         }
 
         [Fact]
-        public void BatchModifySetsTheChosenColumnOfTheTickedRows()
+        public void BatchModifySetsTheChosenColumnOfTheTickedRows() => OnUiThread(() =>
         {
             // the batch modify window's view model (SDeclarationsMissData). Its one opener, the taxable tab's .8 BatchModify
             // (修改 with several rows ticked), shows the Modify window with ShowDialog, which the test-run WPF stand-in lacks,
             // so that path cannot run under Mono: the test hands the view model itself one row and the shown columns read
             // by the main screen's query (not the tab's rows); the changed row is written to the table of its type
-            db.ExecuteSql("create table hwcksb_info (hwcksb_ID text primary key, ID text, IEPORT_FLAG text, sb_ym text, bgd_no text, cusfee decimal(18,2))");
-            db.ExecuteSql("create view V_QUERY_BGD_CKD_HWCKSB_INFO as select * from hwcksb_info");
-            db.ExecuteSql("insert into hwcksb_info values ('H1','1','E','202403','530120240001',12.5)");
-            db.ExecuteSql("insert into hwcksb_info values ('H2','2','E','202403','530120240002',3)");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H1','1','E','202403','530120240001',12.5)");
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H2','2','E','202403','530120240002',3)");
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
             object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
             radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");
@@ -151,6 +178,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataTable table = db.GetDataSet("select hwcksb_ID, cusfee from hwcksb_info order by hwcksb_ID").Tables[0];
             Assert.Equal(99m, Convert.ToDecimal(table.Rows[0]["cusfee"]));
             Assert.Equal(3m, Convert.ToDecimal(table.Rows[1]["cusfee"]));
-        }
+        });
     }
 }
