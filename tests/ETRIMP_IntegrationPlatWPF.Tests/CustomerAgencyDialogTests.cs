@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using ElraDor.WPFWindow;
+using System.Reflection;
+using ElraDor.Model;
 using Entities.WM.WZFEntities;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel;
 using ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer;
@@ -13,8 +14,8 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
     /// The customer page's 委托代办 list (tree tag "3"): its add and modify open AddUpdDBTSViewModel (CustomerViewModel.3
-    /// MenuTag10, .5 MenuTag15); the dialog is made as the add sets it up, and its save (check, then submit) writes the
-    /// record to wtdb_info and hands it to the page; its 撤销申报 checks the ticked records.
+    /// MenuTag10, .5 MenuTag15); the add opens the dialog, whose save (check, then submit) writes the record to wtdb_info
+    /// and hands it to the page, and returns the dialog's record; its 撤销申报 checks the ticked records.
     /// </summary>
     [Collection("platform files")]
     public class CustomerAgencyDialogTests : IDisposable
@@ -43,27 +44,42 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
         }
 
         [Fact]
-        public void The_add_dialog_checks_the_new_record_saves_it_to_wtdb_info_and_hands_it_to_the_page()
+        public void Add_opens_the_dialog_whose_save_stores_the_record_and_returns_it_to_the_page()
         {
+            // 新增 (the page's ShowAddView, which its add command calls): ModifyOrAddDBTS opens, handed to the test by the
+            // test-run Window.ShowDialog; the user fills it and saves (check, then submit; on this thread, as the program's
+            // save ends on WPF's dispatcher, which Mono lacks), the dialog closes and the page reads its record back
             local.CreateTables("IntegrationPlat.sql");
-            // as the page's MenuTag10 sets the dialog up (Init), with the synchronous save the other dialog tests take
-            AddUpdDBTSViewModel dialog = new AddUpdDBTSViewModel();
-            dialog.Init();
-            dialog.IsSubmitSync = true;
-            CollectionChangedEventArgs told = null;
-            dialog.ChangedDatasChanged += (sender, e) => told = e;
-            dialog.DataEntity.sb_ym = "202403";
-            dialog.DataEntity.wt_nsrdj_no = "91330000X";
+            CustomerViewModel page = new CustomerViewModel { MenuTag = "3" };
+            AddUpdDBTSViewModel dialog = null;
+            EventHandler user = (window, e) =>
+            {
+                dialog = (AddUpdDBTSViewModel)window.GetType().GetProperty("DataContext").GetValue(window, null);
+                dialog.DataEntity.sb_ym = "202403";
+                dialog.DataEntity.wt_nsrdj_no = "91330000X";
+                dialog.IsSubmitSync = true;
+                dialog.SaveCommand.Execute(null);
+            };
+            EventInfo showing = Type.GetType("System.Windows.Window, PresentationFramework").GetEvent("Showing");
+            showing.AddEventHandler(null, user);
+            EditDataResult result;
+            try
+            {
+                result = (EditDataResult)typeof(CustomerViewModel).GetMethod("ShowAddView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null });
+            }
+            finally
+            {
+                showing.RemoveEventHandler(null, user);
+            }
 
-            dialog.SaveCommand.Execute(null);
-
-            DataTable rows = local.Db.SqlQuery("select wtdb_ID, sb_ym, wt_nsrdj_no, lc_type from wtdb_info", new string[0]).Tables[0];
+            Assert.Equal(EditAction.Add, result.EditAction);
+            Assert.Same(dialog.DataEntity, Assert.Single(result.NewEditDatas));
+            DataTable rows = local.Db.SqlQuery("select wtdb_ID, wt_nsrdj_no, lc_type from wtdb_info", new string[0]).Tables[0];
             Assert.Single(rows.Rows);
             Assert.Equal(dialog.DataEntity.wtdb_ID, rows.Rows[0]["wtdb_ID"]);
             Assert.Equal("91330000X", rows.Rows[0]["wt_nsrdj_no"]);
             Assert.Equal("B", rows.Rows[0]["lc_type"]);
-            Assert.NotNull(told);
-            Assert.Equal(dialog.DataEntity.wtdb_ID, ((wtdb_info)told.Entity).wtdb_ID);
+            Assert.Equal(dialog.DataEntity.wtdb_ID, ((wtdb_info)Assert.Single(page.DeclarationsCollection)).wtdb_ID);
         }
 
         [Fact]

@@ -13,6 +13,10 @@ namespace System.Windows
 
     public class RoutedEventArgs : EventArgs
     {
+        public RoutedEventArgs()
+        {
+        }
+
         public RoutedEventArgs(RoutedEvent routedEvent, object source)
         {
         }

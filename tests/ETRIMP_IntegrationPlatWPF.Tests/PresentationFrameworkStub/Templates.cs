@@ -1,7 +1,8 @@
 // Test-run stand-in (PresentationFramework, see Window.cs): the templates and element factories the detail-collection
 // view models build their grid columns' cells and tick headers with (DetailCollectingViewModel.BuildGridColumns,
 // DBTSViewModel), the property metadata ElraDor's DefinedDataGridCheckBoxColumn (their tick column) registers its
-// header with, and the design-mode query those view models ask (DesignerProperties.GetIsInDesignMode); nothing is drawn.
+// header with and ElraDor's entry-dialog window (WinModification) its properties, and the design-mode query those view
+// models ask (DesignerProperties.GetIsInDesignMode); nothing is drawn.
 namespace System.Windows
 {
     public class FrameworkTemplate
@@ -46,6 +47,24 @@ namespace System.Windows
             : base(defaultValue, changed, coerce)
         {
         }
+
+        /// <summary>the entry-dialog window's properties (WinModification); the options are not applied</summary>
+        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags)
+            : base(defaultValue)
+        {
+        }
+
+        public FrameworkPropertyMetadata(object defaultValue, FrameworkPropertyMetadataOptions flags, PropertyChangedCallback changed)
+            : base(defaultValue, changed)
+        {
+        }
+    }
+
+    [Flags]
+    public enum FrameworkPropertyMetadataOptions
+    {
+        None = 0,
+        BindsTwoWayByDefault = 0x100
     }
 }
 
