@@ -37,6 +37,12 @@ namespace WelveLio
         {
             return ExcelImport(excelType);
         }
+
+        /// <summary>读取Excel (010's import): the workbook of this helper's path, as ExcelImport reads it</summary>
+        public DataSet ExcelToDataSet(string excelType)
+        {
+            return ExcelImport(excelType);
+        }
     }
 
     /// <summary>

@@ -147,6 +147,58 @@ namespace ETRIMP_DetailCollectingApp.Tests
         }
 
         [Fact]
+        public void ImportWindowWritesTheSheetsRowsToTheChosenTable() => OnUiThread(() =>
+        {
+            // a small sheet whose headers name columns of the chosen table (出口明细, hwcksb_info)
+            string path = Path.Combine(Path.GetTempPath(), "jt010-import-" + Guid.NewGuid().ToString("N") + ".xls");
+            HSSFWorkbook book = new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet("hwcksb_info");
+            string[][] cells = { new[] { "bgd_no", "sb_ym", "cusfee" }, new[] { "530120240001", "202403", "12.5" }, new[] { "530120240002", "202403", "3" } };
+            for (int r = 0; r < cells.Length; r++)
+            {
+                IRow row = sheet.CreateRow(r);
+                for (int c = 0; c < cells[r].Length; c++)
+                    row.CreateCell(c).SetCellValue(cells[r][c]);
+            }
+            using (FileStream fs = File.Create(path)) book.Write(fs);
+
+            DetailCollectingViewModel screen = new DetailCollectingViewModel();
+            object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
+            radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");
+            radio.GetType().GetProperty("Tag").SetValue(radio, GlobalSystemParam.DelEntryType.HWCKSB.ToString());
+            Run(screen, "CheckTableCommand", radio);
+            Pump(() => screen.DeclarationColumns.Count > 0);
+
+            // 导入 (BtnImportCommand) runs .11 ImportCom, which Mono cannot compile (its reload calls Dispatcher.Invoke(Action),
+            // which Mono's WindowsBase lacks), so the Import window is made and handed what ImportCom hands it; the file is
+            // chosen, 导入 runs the worker (ObraRen .2 worker_DoWork) and its result's 确定 closes the window
+            MissingMethodException missing = Assert.Throws<MissingMethodException>(() => Run(screen, "BtnImportCommand", null));
+            Assert.Contains("Dispatcher.Invoke", missing.Message);
+            object window = Activator.CreateInstance(typeof(DetailCollectingViewModel).Assembly.GetType("ETRIMP_DetailCollectingApp.Import", true));
+            ImportViewModel vm = (ImportViewModel)window.GetType().GetProperty("DataContext").GetValue(window);
+            vm.IsDeclare = screen.IsDeclare;
+            vm.EntityName = screen.AsEntity.GetType().Name;
+            vm.FilePath = path;
+            try
+            {
+                Run(vm, "DataImportCommand", null);
+                Pump(() => vm.FlyImportResultIsOpen || !string.IsNullOrEmpty(vm.ErrowText));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+            Assert.Equal(string.Empty, vm.ErrowText ?? string.Empty);
+            Run(vm, "ResultCommandClose", window);
+            Assert.Equal(true, window.GetType().GetProperty("DialogResult").GetValue(window));
+
+            DataTable table = db.GetDataSet("select hwcksb_ID, bgd_no, sb_ym, cusfee from hwcksb_info order by bgd_no").Tables[0];
+            Assert.Equal(new[] { "530120240001", "530120240002" }, table.Rows.Cast<DataRow>().Select(r => r["bgd_no"].ToString()).ToArray());
+            Assert.Equal(12.5m, Convert.ToDecimal(table.Rows[0]["cusfee"]));
+            Assert.All(table.Rows.Cast<DataRow>(), r => Assert.Equal(32, r["hwcksb_ID"].ToString().Length));
+        });
+
+        [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows() => OnUiThread(() =>
         {
             // the batch modify window's view model (SDeclarationsMissData). Its one opener, the taxable tab's .8 BatchModify

@@ -87,14 +87,17 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
+        /// <summary>导入: the import window of the chosen table (.11 ImportCom)</summary>
         private void BtnImport()
         {
-            ImportRows();
+            if (AsEntity != null)
+                ImportCom();
         }
 
+        /// <summary>数据导入: as 导入 (.11 ImportCom)</summary>
         private void DataImport()
         {
-            ImportRows();
+            BtnImport();
         }
 
         /// <summary>导出: the export window of the chosen table (.12 ShowExport)</summary>
@@ -369,54 +372,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             ClearCheckBox();
             GetDacalreList(IsDeclare);
             QueryData();
-        }
-
-        /// <summary>
-        /// 导入: the rows of an Excel sheet into the current table (the columns the table has;
-        /// a new key where the sheet gives none)
-        /// </summary>
-        private void ImportRows()
-        {
-            if (AsEntity == null)
-                return;
-            if (ImportSheet(Du5YJKCoHw, GetEntityTableName(AsEntity.GetType().Name), ((Selected)AsEntity).GetPrimaryKeyName()))
-            {
-                GetDacalreList(IsDeclare);
-                QueryData();
-            }
-        }
-
-        /// <summary>the sheet the user chooses into the table (also the taxable-services tab's import); true when rows were read</summary>
-        internal static bool ImportSheet(TorvoNix.DataBizLogic biz, string table, string keyName)
-        {
-            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Excel|*.xls;*.xlsx" };
-            if (dialog.ShowDialog() != true)
-                return false;
-            try
-            {
-                List<string> columns = biz.GetTableColNames(table);
-                System.Data.DataSet sheet = new WelveLio.ExcelHelper(dialog.FileName).ExcelImport();
-                int count = 0;
-                foreach (System.Data.DataRow sheetRow in sheet.Tables[0].Rows)
-                {
-                    Dictionary<string, object> values = new Dictionary<string, object>();
-                    foreach (System.Data.DataColumn column in sheet.Tables[0].Columns)
-                    {
-                        if (columns.Contains(column.ColumnName) && sheetRow[column] != DBNull.Value)
-                            values[column.ColumnName] = sheetRow[column];
-                    }
-                    if (!values.ContainsKey(keyName) || string.IsNullOrEmpty(Convert.ToString(values[keyName])))
-                        values[keyName] = Guid.NewGuid().ToString();
-                    count += biz.InsertData(values, table);
-                }
-                MessageBox.Show(string.Format("导入{0}条数据", count), ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
-                return true;
-            }
-            catch (Exception ex)
-            {
-                MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
-                return false;
-            }
         }
 
         // ObraRen .3 DeleteData: the delete statements of the ticked rows, gathered on the UI thread

@@ -1,6 +1,6 @@
 // The view models ETRIMP TaxableServicesViewModel.8 hands its dialogs, written from its constructor
-// calls and property sets (they stand nowhere): ImportBack (window Import: an Excel sheet into the tab's
-// table), EtrimpInit (window Export: the tab's rows to Excel: the ticked rows, else the ticked periods,
+// calls and property sets (they stand nowhere): ImportBack (window Import: the Excel sheet the user picks into the
+// tab's table), EtrimpInit (window Export: the tab's rows to Excel: the ticked rows, else the ticked periods,
 // else all; the columns the entity marks for export, else every column; the period range typed in the
 // window narrows them) and SDeclarationsMissData (window Modify: one column of the ticked rows set to
 // one value). Each closes its window with DialogResult true when its work is done.
@@ -27,7 +27,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>the tab's entity ("SC.gjys_sb"): its table takes the rows</summary>
         public string EntityName { get; set; }
 
-        public RelayCommand<Window> ImportCommand
+        /// <summary>导入 (the window's import button, which the main screen's ImportViewModel shares)</summary>
+        public RelayCommand<Window> DataImportCommand
         {
             get { return new RelayCommand<Window>(Import); }
         }
@@ -44,8 +45,35 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             string keyName = ((Selected)Activator.CreateInstance(entityType)).GetPrimaryKeyName();
             string table = EntityName.Substring(EntityName.LastIndexOf('.') + 1);
-            if (DetailCollectingViewModel.ImportSheet(new DataBizLogic(), table, keyName) && window != null)
-                window.DialogResult = true;
+            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Excel|*.xls;*.xlsx" };
+            if (dialog.ShowDialog() != true)
+                return;
+            try
+            {
+                DataBizLogic biz = new DataBizLogic();
+                List<string> columns = biz.GetTableColNames(table);
+                DataTable sheet = new WelveLio.ExcelHelper(dialog.FileName).ExcelImport().Tables[0];
+                int count = 0;
+                foreach (DataRow sheetRow in sheet.Rows)
+                {
+                    Dictionary<string, object> values = new Dictionary<string, object>();
+                    foreach (DataColumn column in sheet.Columns)
+                    {
+                        if (columns.Contains(column.ColumnName) && sheetRow[column] != DBNull.Value)
+                            values[column.ColumnName] = sheetRow[column];
+                    }
+                    if (!values.ContainsKey(keyName) || string.IsNullOrEmpty(Convert.ToString(values[keyName])))
+                        values[keyName] = Guid.NewGuid().ToString();
+                    count += biz.InsertData(values, table);
+                }
+                MessageBox.Show(string.Format("导入{0}条数据", count), ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
+                if (window != null)
+                    window.DialogResult = true;
+            }
+            catch (Exception ex)
+            {
+                MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
+            }
         }
     }
 

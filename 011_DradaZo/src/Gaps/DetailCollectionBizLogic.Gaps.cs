@@ -45,5 +45,25 @@ namespace DradaZo
             SetPValue(errorEntiy, fieldName, true);
             return false;
         }
+
+        #region 010's import (ImportViewModel, ImportDBTSViewModel): another product's sheet kinds
+        // Called only in the branches of another product's sheet kinds (010 ImportViewModel's HYRS/CYRS constants, the
+        // DBTS form "DBTS涉案物品处理情况登记表"), which no entity of this product is: the code tables, columns and options
+        // they read (H2010CommCode, the kinds' type column, the declared-code option) stand nowhere, so each reports that.
+        public bool GetIsSbcmcode() { throw NotShown("GetIsSbcmcode"); }
+
+        public void ImportDataDefalutFlag(string tableName, string typeValues, List<string> sqlList) { throw NotShown("ImportDataDefalutFlag"); }
+
+        public bool CheckUnionCmcodeForDBTS(System.DateTime date, string codeTable, Dictionary<string, object> row, ref string message, ref Entities.CommodityCode cmcode, bool isSbcmcode) { throw NotShown("CheckUnionCmcodeForDBTS"); }
+
+        public bool ChekHwlxcode(Dictionary<string, object> row, List<Entities.BusinessTypeCode> typeCodes, ref string message) { throw NotShown("ChekHwlxcode"); }
+
+        public bool CheckYwlxForDBTS(Dictionary<string, object> row, List<Entities.BusinessTypeCode> businessTypes, Entities.CommodityCode cmcode, ref string message) { throw NotShown("CheckYwlxForDBTS"); }
+
+        private static System.NotSupportedException NotShown(string statement)
+        {
+            return new System.NotSupportedException(statement + ": another product's check, whose tables stand nowhere");
+        }
+        #endregion
     }
 }

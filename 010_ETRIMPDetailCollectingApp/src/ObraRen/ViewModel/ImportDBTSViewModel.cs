@@ -15,7 +15,7 @@ using DradaZo;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
-    public class ImportDBTSViewModel : ElraDor.Helper.ObservableObject
+    public partial class ImportDBTSViewModel : ElraDor.Helper.ObservableObject
     {
         CommonXmlManager _commonXmlManager = new CommonXmlManager();
         public ImportViewModel imp;
@@ -340,7 +340,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // never checked here.
                             if (!listCal.Contains(dc.ColumnName) || !string.IsNullOrWhiteSpace(dataRow[dc.ColumnName].ToString()))
                             {
-                                if (!batchModifyBiz.CheckInputData(EntityAttribute, dc.ColumnName, dataRow[dc.ColumnName].ToString(), ref typeError, true, tblName))
+                                if (!batchModifyBiz.CheckInputData(EntityAttribute, dc.ColumnName, dataRow[dc.ColumnName].ToString(), out typeError, true, tblName))
                                 {
                                     strError.AppendLine(string.Format("第{0}行的数据“{1}”{2}", rownum, EntityAttribute[dc.ColumnName]["name_zh"], typeError));
                                     // This continue skips only the blank-date substitution for
@@ -619,11 +619,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                     if (imp.SelectedEntityName.Equals("CommonlyUsedEntityDBTS"))
                     {
-                        if (!batchModifyBiz.CheckInputData(EntityAttribute, "DUTY_RATE", item["DUTY_RATE"].ToString(), ref _cmcode, true, entityName))
+                        if (!batchModifyBiz.CheckInputData(EntityAttribute, "DUTY_RATE", item["DUTY_RATE"].ToString(), out _cmcode, true, entityName))
                         {
                             sbError.AppendLine(string.Format(DetailCollecting.ResourcesUI.UIText.UIText_1064, index, _cmcode));
                         }
-                        if (!batchModifyBiz.CheckInputData(EntityAttribute, "STATUTORY_TAX", item["STATUTORY_TAX"].ToString(), ref _cmcode, true, entityName))
+                        if (!batchModifyBiz.CheckInputData(EntityAttribute, "STATUTORY_TAX", item["STATUTORY_TAX"].ToString(), out _cmcode, true, entityName))
                         {
                             sbError.AppendLine(string.Format(DetailCollecting.ResourcesUI.UIText.UIText_1065, index, _cmcode));
                         }

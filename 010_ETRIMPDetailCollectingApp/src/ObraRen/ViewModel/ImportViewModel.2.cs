@@ -427,7 +427,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         if (!col.ColumnName.Equals(HYRS_ENTERPRISEINFO_APCODE) &&
                             !attrType.Contains(NOCHECK_ATTRTYPE) &&
                             !yfrSQ7werH.Contains(col.ColumnName) &&
-                            !r4TSPcq4yN.CheckInputData(EntityAttribute, col.ColumnName, tempDictionary[col.ColumnName].ToString(), ref sb1, true, tableName))
+                            !r4TSPcq4yN.CheckInputData(EntityAttribute, col.ColumnName, tempDictionary[col.ColumnName].ToString(), out sb1, true, tableName))
                         {
                             wggS16oRgi.AppendLine(String.Format("第{0}行,{1}校验失败,{2}", rowIndex, EntityAttribute[col.ColumnName]["AttrName"], sb1));
                         }
