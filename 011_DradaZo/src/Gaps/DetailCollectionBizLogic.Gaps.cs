@@ -47,10 +47,15 @@ namespace DradaZo
         }
 
         #region 010's import (ImportViewModel, ImportDBTSViewModel): another product's sheet kinds
+        /// <summary>是否检查申报商品码: the flag of bgbm_info (IntelligentReportDataCheckLogic.SelectSbCmcode)</summary>
+        public bool GetIsSbcmcode()
+        {
+            return new IntelligentReportDataCheckLogic().SelectSbCmcode();
+        }
+
         // Called only in the branches of another product's sheet kinds (010 ImportViewModel's HYRS/CYRS constants, the
-        // DBTS form "DBTS涉案物品处理情况登记表"), which no entity of this product is: the code tables, columns and options
-        // they read (H2010CommCode, the kinds' type column, the declared-code option) stand nowhere, so each reports that.
-        public bool GetIsSbcmcode() { throw NotShown("GetIsSbcmcode"); }
+        // DBTS form "DBTS涉案物品处理情况登记表"), which no entity of this product is: the code tables and columns they
+        // read (H2010CommCode, the kinds' type column) stand nowhere, so each reports that.
 
         public void ImportDataDefalutFlag(string tableName, string typeValues, List<string> sqlList) { throw NotShown("ImportDataDefalutFlag"); }
 
