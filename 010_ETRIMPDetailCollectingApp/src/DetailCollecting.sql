@@ -35,3 +35,31 @@ create table if not exists SC_YFSJ_SB (yfsjsb_ID text, bicode text, biname text,
 create table if not exists Z_YSYK_SB (syyksb_ID text, ysxmbh text, ss_year text, skpz_no text, yb_amt decimal, rmb_amt decimal, usd_amt decimal, sk_bank text, fkdw_name text, fkdw_bank text, lj_usd_amt decimal, lj_rmb_amt decimal, sh_flag text, note text, bicode text, biname text, gbcode text, ht_no text, name text, sb_flag text, sb_no text, sb_ym text, sk_date datetime, usd_hl decimal, yb_hl decimal);
 create table if not exists WM_lsck (lsck_ID text, cmcode text, cmname text, gbcode text, gbname text, sb_flag text, sb_no text, sb_pc text, sb_ym text, ysxmbh text, ywlx text, ywlxcode text, ldlp_no text, ht_no text, jwdw_name text, usd_total decimal, rmb_total decimal, skpz_num text, rmb_amt decimal, usd_amt decimal, ckjh_amt decimal, tsl decimal, ts_amt decimal, note text, zh_flag text, by_flag text, sb_rsv text, flag text, tz_flag text);
 create table if not exists wm_lsjh_info (lsjh_ID text, ysxmbh text, kpdate datetime, tsl decimal, ts_amt decimal, note text, zh_flag text, by_flag text, flag text, tz_flag text, amt decimal, cmcode text, cmname text, fp_dm text, fp_no text, fpcode_ID text, ghfns_no text, ldlp_no text, sb_flag text, sb_no text, sb_pc text, sb_ym text, se decimal, sl decimal, zyfp_no text);
+-- the code tables the entry dialogs read when they open, each with the columns its readers name and those of the entity
+-- its list is read into (002 CurrencyType, ExchangeSettlement, CantExchangeCode, Countries, BusinessTypeCode): currencies
+-- (SC cksh/bnsh, WM cksh/bnsh, hkys, htys, yfsj, syyk), settlement ways, no-receipt reasons, countries, business types,
+-- the part numbers and invoices of the retail export/purchase dialogs (lsck, lsjh), whose readers name no column of
+-- tb_CmcodeInfoList (its comment: the part number) and wSBXT_sbtemp_dtl (the key); the monthly rates tbBihl (also 011
+-- DetailCollectionBizLogic.GetUsdhl, whose first-commit query asks for isactive rows); the declared-code flag of
+-- bgbm_info (018 DataBizLogic.GetSBcmcodeFlag, 011 IntelligentReportDataCheckLogic.SelectSbCmcode)
+create table if not exists sys_bicode (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text);
+create table if not exists currency_type (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text);
+create table if not exists ciqDetailCollecting_EqualBicode (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text, def_hl decimal);
+create table if not exists V_Currency (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text, basemid decimal);
+create table if not exists CurrencyInfo (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text, bicname text, bihl decimal);
+create table if not exists DTBiInfo (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text, bi_hl decimal);
+create table if not exists Z_CURRENCY_TYPE (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text, gbcode text);
+create table if not exists sys_jhfs (jhfscode_ID text, jhfscode text, Name text, jhfsname text, xy_flag text, yx_flag text);
+create table if not exists cant_exchange_code (bnshcode_ID text, bnshcode text, bnshname text, zmcl text, zmtype text);
+create table if not exists ciqDetailCollecting_CantExchangeCode (bnshcode_ID text, bnshcode text, bnshname text, zmcl text, zmtype text);
+create table if not exists CountryInfo (gbcode_ID text, gbcode text, name text, ename text, flag text, eportName text, font text);
+create table if not exists DTGbnameInfo (gbcode_ID text, gbcode text, name text, ename text, flag text, eportName text);
+create table if not exists BIZ_COUNTRIES (gbcode_ID text, gbcode text, name text, ename text, flag text, eportName text);
+create table if not exists Country (gbcode_ID text, gbcode text, name text, ename text, flag text, eportName text, AreaCode text);
+create table if not exists DTywlxcode_bi (ywlxcode_ID text, ywlxcode text, ywlxname text, note text, tsflag text, flag decimal, codeNo text, AddUserID text, AddTime text, UpdateUserID text, UpdateTime text, ywlx text);
+create table if not exists BusinestTypeCode (ywlxcode_ID text, ywlxcode text, ywlxname text, note text, tsflag text, flag decimal, codeNo text, AddUserID text, AddTime text, UpdateUserID text, UpdateTime text, BondedWarehouseCode text);
+create table if not exists tb_CmcodeInfoList (cmcode text);
+create table if not exists D_fpxx_nsrlx (FPCODE_ID text, FP_DM text, BP_NO text, sl decimal, ghfns_no text, je decimal, kcje decimal, se decimal, lsjh_used_ID text);
+create table if not exists wSBXT_sbtemp_dtl (wSBXT_sbtemp_dtl_ID text);
+create table if not exists tbBihl (sb_ym text, bicode text, hl decimal, isactive int);
+create table if not exists bgbm_info (sfz_y text);

@@ -21,13 +21,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
     {
         private readonly DataOperate db = new DataOperate();
 
-        /// <summary>the lookup tables the dialog's constructor reads, empty (the dialog's own table ships in DetailCollecting.sql)</summary>
-        private void Lookups(params string[] lookups)
-        {
-            foreach (string lookup in lookups)
-                db.ExecuteSql("create table " + lookup + " (bicode text, biname text, sb_ym text, hl decimal, isactive int)");
-        }
-
         /// <summary>the main screen (its view model is the one the dialogs refresh), then the dialog as its opener joins it</summary>
         private static T Open<T>(T dialog) where T : AddUpdBaseVM
         {
@@ -73,7 +66,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void FobDifferenceDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("bgbm_info");
             AddUpdCysmViewModel vm = Open(new AddUpdCysmViewModel());
             vm.DataEntity.bgd_no = "530120240000000001";
             vm.DataEntity.inv_no = "INV-7";
@@ -91,7 +83,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ScCommodityAdjustDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("bgbm_info");
             AddUpdSCCmdyInfoViewModel vm = Open(new AddUpdSCCmdyInfoViewModel());
             vm.DataEntity.bgd_no = "530120240000000002";
             vm.DataEntity.tz_tsl = 13m;
@@ -106,7 +97,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ScReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("sys_bicode", "sys_jhfs");
             AddUpdSCCkshInfoViewModel vm = Open(new AddUpdSCCkshInfoViewModel());
             vm.DataEntity.inv_no = "INV-8";
             vm.DataEntity.yb_amt = 88m;
@@ -121,7 +111,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ScNoReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("currency_type", "cant_exchange_code");
             AddUpdSCBnshInfoViewModel vm = Open(new AddUpdSCBnshInfoViewModel());
             vm.DataEntity.inv_no = "INV-9";
             vm.DataEntity.wsh_yb_amt = 9m;
@@ -136,7 +125,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void WmReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Lookups("sys_bicode", "sys_jhfs");
             AddUpdCkshInfoViewModel vm = Open(new AddUpdCkshInfoViewModel());
             vm.DataEntity.inv_no = "INV-10";
             vm.DataEntity.fh_user = "payer";
@@ -151,7 +139,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void WmNoReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Lookups("ciqDetailCollecting_CantExchangeCode", "ciqDetailCollecting_EqualBicode");
             AddUpdBnshInfoViewModel vm = Open(new AddUpdBnshInfoViewModel());
             vm.DataEntity.inv_no = "INV-11";
             vm.DataEntity.ht_no = "HT-1";
@@ -194,7 +181,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void AirLiquidationDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("V_Currency");
             AddUpdHkysInfoViewModel vm = OpenFromTaxableTab(new AddUpdHkysInfoViewModel(), false);
             vm.DataEntity.gjyslb = "1";
             vm.DataEntity.yb_hl = 7.1m;
@@ -209,7 +195,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ExpressIncomeDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("CountryInfo", "CurrencyInfo", "tbBihl");
             AddUpdHtysInfoViewModel vm = OpenFromTaxableTab(new AddUpdHtysInfoViewModel(), false);
             vm.DataEntity.name = "carrier";
             vm.DataEntity.sk_yb_hl = 6.5m;
@@ -224,7 +209,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void PrepaidTaxDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("DTBiInfo", "DTGbnameInfo", "DTywlxcode_bi", "tbBihl");
             AddUpdYfsjSbViewModel vm = OpenFromTaxableTab(new AddUpdYfsjSbViewModel(), false);
             vm.DataEntity.jwdw_name = "buyer";
             vm.DataEntity.js_amt = 77m;
@@ -239,7 +223,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void DeductionDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
-            Lookups("BIZ_COUNTRIES", "Z_CURRENCY_TYPE", "tbBihl");
             AddUpdSyykSbViewModel vm = OpenFromTaxableTab(new AddUpdSyykSbViewModel(), false);
             vm.DataEntity.skpz_no = "SK-2";
             vm.DataEntity.yb_amt = 15m;
@@ -255,7 +238,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
             // the tab's declared view: the dialog writes the declared table (WM_lsck, not WM_tran_lsck)
-            Lookups("BusinestTypeCode", "Country", "tb_CmcodeInfoList");
             AddUpdLsckInfoViewModel vm = OpenFromTaxableTab(new AddUpdLsckInfoViewModel(), true);
             vm.DataEntity.jwdw_name = "retailer";
             vm.DataEntity.ckjh_amt = 5m;
@@ -270,7 +252,6 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void RetailPurchaseDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.普通报关);
-            Lookups("D_fpxx_nsrlx", "wSBXT_sbtemp_dtl");
             AddUpdLsjhInfoViewModel vm = OpenFromTaxableTab(new AddUpdLsjhInfoViewModel(), false);
             vm.DataEntity.zyfp_no = "FP-1";
             vm.DataEntity.ts_amt = 3m;

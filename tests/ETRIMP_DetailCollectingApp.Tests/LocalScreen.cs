@@ -14,8 +14,8 @@ namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
     /// The program's surroundings in a test: the local SQLite database of the SC edition (报关) in a folder of its
-    /// own (DataConfig.xml's |DataDirectory|) with the tables of 010's schema file DetailCollecting.sql, and the WPF
-    /// application, as the start makes them. As in the program, the application's thread runs the code and its
+    /// own (DataConfig.xml's |DataDirectory|) with the tables of 010's schema file DetailCollecting.sql and of 003's
+    /// BusinessLogic.sql (the business types), and the WPF application, as the start makes them. As in the program, the application's thread runs the code and its
     /// dispatcher: one thread creates the application once and runs each test's body (OnUiThread).
     /// </summary>
     public abstract class LocalScreen : IDisposable
@@ -36,8 +36,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             string file = Path.Combine(local.Dir, GlobalSystemParam.LocalBaseName);
             if (schema == null)
             {
-                local.CreateTables("DetailCollecting.sql");
-                local.Db.ExecuteSql("create table BusinessTypecode (typecode text, typecodedesc text)");
+                local.CreateTables("DetailCollecting.sql", "BusinessLogic.sql");
                 schema = File.ReadAllBytes(file);
             }
             else
