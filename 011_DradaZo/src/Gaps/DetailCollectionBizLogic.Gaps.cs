@@ -45,5 +45,30 @@ namespace DradaZo
             SetPValue(errorEntiy, fieldName, true);
             return false;
         }
+
+        #region 010's import (ImportViewModel, ImportDBTSViewModel): another product's sheet kinds
+        /// <summary>是否检查申报商品码: the flag of bgbm_info (IntelligentReportDataCheckLogic.SelectSbCmcode)</summary>
+        public bool GetIsSbcmcode()
+        {
+            return new IntelligentReportDataCheckLogic().SelectSbCmcode();
+        }
+
+        // Called only in the branches of another product's sheet kinds (010 ImportViewModel's HYRS/CYRS constants, the
+        // DBTS form "DBTS涉案物品处理情况登记表"), which no entity of this product is: the code tables and columns they
+        // read (H2010CommCode, the kinds' type column) stand nowhere, so each reports that.
+
+        public void ImportDataDefalutFlag(string tableName, string typeValues, List<string> sqlList) { throw NotShown("ImportDataDefalutFlag"); }
+
+        public bool CheckUnionCmcodeForDBTS(System.DateTime date, string codeTable, Dictionary<string, object> row, ref string message, ref Entities.CommodityCode cmcode, bool isSbcmcode) { throw NotShown("CheckUnionCmcodeForDBTS"); }
+
+        public bool ChekHwlxcode(Dictionary<string, object> row, List<Entities.BusinessTypeCode> typeCodes, ref string message) { throw NotShown("ChekHwlxcode"); }
+
+        public bool CheckYwlxForDBTS(Dictionary<string, object> row, List<Entities.BusinessTypeCode> businessTypes, Entities.CommodityCode cmcode, ref string message) { throw NotShown("CheckYwlxForDBTS"); }
+
+        private static System.NotSupportedException NotShown(string statement)
+        {
+            return new System.NotSupportedException(statement + ": another product's check, whose tables stand nowhere");
+        }
+        #endregion
     }
 }
