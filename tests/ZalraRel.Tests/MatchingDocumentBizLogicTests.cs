@@ -40,7 +40,7 @@ namespace ZalraRel.Tests
 
         private string Columns(string table)
         {
-            return string.Join(",", db.SqlQuery("select name from pragma_table_info(?)", new[] { table }).Tables[0].Rows.Cast<DataRow>().Select(r => r[0]));
+            return string.Join(",", db.SqlQuery("select name from pragma_table_xinfo(?)", new[] { table }).Tables[0].Rows.Cast<DataRow>().Select(r => r[0]));
         }
 
         [Fact]
