@@ -1795,22 +1795,34 @@ namespace SeldaLix
             return FirstTableOf(new InvoiceDataLogic().QueryInList("select * from Efi_M013 where (seller || fp_date) in ({0})", quotedKeys));
         }
 
-        /// <summary>the kept invoices the condition selects (id, fp_no)</summary>
-        public DataTable QuerySavedInvoices(string condition)
+        /// <summary>the highest id kept before the latest batch UpdateFpcodeData ran: the read-in's keep statements are the
+        /// batch it runs last before QuerySavedInvoices, so the rows they keep lie above it</summary>
+        private string keptThrough = "0";
+
+        /// <summary>the earlier kept invoices still in force (id, fp_no) of a quoted seller+date list (the caller's
+        /// SavedInvoiceCondition), not those the read-in has just kept; the list's values and the id go in as parameters</summary>
+        public DataTable QuerySavedInvoices(string quotedKeys)
         {
-            return FirstTableOf(DatesetUnivalent("Efi_M013", condition));
+            string[] keys = InvoiceDataLogic.QuotedListValues(quotedKeys);
+            return FirstTableOf(new DataOperate().SqlQuery("select * from Efi_M013 where IntState = '1' and (seller || fp_date) in ("
+                + string.Join(", ", keys.Select(k => "?")) + ") and id <= ?", keys.Concat(new[] { keptThrough }).ToArray()));
         }
 
-        /// <summary>kept invoices still in force of a quoted seller+date list ({0})</summary>
+        /// <summary>the caller's quoted seller+date list as it is: QuerySavedInvoices takes it apart</summary>
         public string SavedInvoiceCondition
         {
-            get { return "IntState = '1' and (seller || fp_date) in ({0})"; }
+            get { return "{0}"; }
         }
 
         /// <summary>runs the statements in one transaction (those built with values, WithValues, with them as parameters)</summary>
         public bool UpdateFpcodeData(List<string> statements)
         {
-            return statements.Count == 0 || new DataOperate().UserDefineExecute(statements);
+            if (statements.Count == 0)
+            {
+                return true;
+            }
+            keptThrough = Convert.ToString(new DataOperate().GetSingle("select ifnull(max(id), 0) from Efi_M013"));
+            return new DataOperate().UserDefineExecute(statements);
         }
 
         /// <summary>the import's record in the download/import record table</summary>

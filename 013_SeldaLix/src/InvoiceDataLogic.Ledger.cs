@@ -19,10 +19,10 @@ namespace SeldaLix
     {
         private readonly JoinedStatements ledgerStatements = new JoinedStatements();
 
-        /// <summary>the download record table, made when absent</summary>
+        /// <summary>the download record table, made when absent (as Invoice.sql ships it)</summary>
         public void InitDataBase()
         {
-            dataOperate.ExecuteNonQuery("create table if not exists t_fpcz_record (recordid text, startdate text, enddate text, zt integer, dwlx integer, fptype integer, fpsl integer)");
+            dataOperate.ExecuteNonQuery("create table if not exists t_fpcz_record (recordid text, startdate text, enddate text, zt integer, dwlx integer, fptype integer, fpsl integer, FPCZID text, BBXZ text, ORDERID integer, INTIMESTAMP integer, DZSZ integer, JE numeric, SE numeric, HSBZ text, CZ_CPCODE text, CZ_FYLKH text, CZ_SHLKH text)");
         }
 
         /// <summary>the platform password saved for the signed-in user (the card password cache)</summary>

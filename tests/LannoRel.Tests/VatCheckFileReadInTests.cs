@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data;
+using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Entities.InvoiceEntities;
 using ETRIMP.Tests;
 using LannoRel.ViewModel;
@@ -10,10 +14,11 @@ using Xunit;
 namespace LannoRel.Tests
 {
     /// <summary>
-    /// The VAT dialog's check-file read-in (InvoiceImportViewModel.7 fp_read_cl) overwrites the invoices it already keeps
-    /// through 013's GetInvoiceXmlData and keeps the new ones through SpecialGsFPGLRules, joining each set of statements into
-    /// one text for WriteToXMLFileData, as .7 does (the dialog itself cannot be made under Mono: its CheckStatus setter calls
-    /// Dispatcher.Invoke(Delegate, object[]), which Mono's WindowsBase does not implement). Their values go in as parameters.
+    /// The VAT dialog's check-file read-in, the first commit's InvoiceImportViewModel.7 fp_read_cl, on a 查验 file: it keeps the
+    /// new invoices (values as typed), sets the earlier kept ones of their seller and date out of force, and a second read-in
+    /// of the file overwrites the invoices it kept rather than keeping them again. The view model is made without its
+    /// constructor (the dialog's CheckStatus setter calls Dispatcher.Invoke(Delegate, object[]), which Mono lacks), with
+    /// the fields fp_read_cl reads set as the dialog sets them.
     /// </summary>
     [Collection("local database")]
     public class VatCheckFileReadInTests : IDisposable
@@ -25,32 +30,44 @@ namespace LannoRel.Tests
             local.Dispose();
         }
 
-        private static object Run(string member, params object[] args)
+        private static string CheckFile(string amount)
         {
-            return typeof(InvoiceImportViewModel).GetMethod(member, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
+            const string row = "<查验><发票号码>{0}</发票号码><发票代码>3300</发票代码><开票日期>2024-03-06</开票日期><销售方名称>{1}</销售方名称>"
+                + "<批量>2024-03-06</批量><不含税金额>{2}</不含税金额><合计税额>13.00</合计税额><销售方纳税人识别号>S1</销售方纳税人识别号></查验>";
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><查验明细><record><销售方纳税人识别号>S1</销售方纳税人识别号>"
+                + "<购买方纳税人识别号>B1</购买方纳税人识别号><单号>D1</单号><购买方名称>B</购买方名称><查询个数>2</查询个数><合计金额>1</合计金额></record>"
+                + string.Format(row, "0001", "O'Neil; Sons", amount) + string.Format(row, "0002", "King's; Co", "200.00") + "</查验明细>";
+        }
+
+        private static void ReadIn(string file)
+        {
+            var vm = (InvoiceImportViewModel)FormatterServices.GetUninitializedObject(typeof(InvoiceImportViewModel));
+            var fields = new Dictionary<string, object> { { "ocQPf4a6mL", file }, { "_invoiceBizLogic", new InvoiceBizLogic() }, { "overwriteRepeat", true },
+                { "_importDataList", new List<VatInvoice>() }, { "_importDataCollections", new ObservableCollection<VatInvoice>() }, { "invoiceKeys", new List<string>() } };
+            foreach (var f in fields)
+            {
+                typeof(InvoiceImportViewModel).GetField(f.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(vm, f.Value);
+            }
+            vm.fp_read_cl();
         }
 
         [Fact]
-        public void KeptAndNewInvoicesAreWrittenWithTheirValuesAsRead()
+        public void CheckFileKeepsItsInvoicesAndASecondReadInOverwritesThem()
         {
             local.CreateTables("Invoice.sql");
-            local.Db.ExecuteSql("insert into Efi_M013 (PZ_NUMBER, fp_no, ZP_NUMBER, seller, IntState) values ('0001', '0001', '3300', 'old', '1')");
-            var store = new InvoiceBizLogic();
-            var file = new DataTable("查验");
-            foreach (string c in new[] { "发票号码", "发票代码", "销售方名称", "不含税金额", "合计税额", "查验" }) file.Columns.Add(c);
-            file.Rows.Add("0001", "3300", "O'Neil; Sons", "100.00", "13.00", "2024-03-06");
+            local.Db.ExecuteSql("insert into Efi_M013 (PZ_NUMBER, fp_no, ZP_NUMBER, seller, fp_date, IntState) values ('0009', '0009', '3300', 'O''Neil; Sons', '2024-03-06', '1')");
+            string file = Path.Combine(local.Dir, "check.xml");
+            File.WriteAllText(file, CheckFile("100.00"));
+            ReadIn(file);
+            File.WriteAllText(file, CheckFile("150.00"));
+            ReadIn(file);
 
-            string overwrite = store.GetInvoiceXmlData(file.Rows[0], "查验", false);
-            string keep = (string)Run("SpecialGsFPGLRules", store, new VatInvoice { zyfp_no = "0002", zyfp_dm = "3300", invoice_head = "King's; Co", invoice_amt = 200m, invoice_time = "2024-03-05" })
-                + (string)Run("SpecialGsFPGLRules", store, new VatInvoice { zyfp_no = "0003", zyfp_dm = "3300", invoice_head = "x' or '1'='1", invoice_time = "2024-03-05" });
-
-            Assert.Equal(1, Run("WriteToXMLFileData", store, overwrite));
-            Assert.Equal(2, Run("WriteToXMLFileData", store, keep));
-            DataTable kept = local.Db.ExecuteDataset("select seller, amount, fp_date from Efi_M013 order by PZ_NUMBER").Tables[0];
-            Assert.Equal(new object[] { "O'Neil; Sons", "2024-03-06" }, new[] { kept.Rows[0]["seller"], kept.Rows[0]["fp_date"] });
-            Assert.Equal("King's; Co", kept.Rows[1]["seller"]);
-            Assert.Equal(200m, Convert.ToDecimal(kept.Rows[1]["amount"]));
-            Assert.Equal("x' or '1'='1", kept.Rows[2]["seller"]);
+            DataTable kept = local.Db.ExecuteDataset("select PZ_NUMBER, seller, amount, IntState from Efi_M013 order by id").Tables[0];
+            Assert.Equal(3, kept.Rows.Count);
+            Assert.Equal(new object[] { "0009", "0" }, new[] { kept.Rows[0]["PZ_NUMBER"], kept.Rows[0]["IntState"] });
+            Assert.Equal(new object[] { "0001", "O'Neil; Sons", "1" }, new[] { kept.Rows[1]["PZ_NUMBER"], kept.Rows[1]["seller"], kept.Rows[1]["IntState"] });
+            Assert.Equal(150m, Convert.ToDecimal(kept.Rows[1]["amount"]));
+            Assert.Equal(new object[] { "0002", "King's; Co", "1" }, new[] { kept.Rows[2]["PZ_NUMBER"], kept.Rows[2]["seller"], kept.Rows[2]["IntState"] });
         }
     }
 }

@@ -407,11 +407,11 @@ namespace LannoRel.ViewModel
                     {
                         LoggerFactory.LogCreateStream(ex.StackTrace);
                         // The message box is shown through the application dispatcher, so it runs
-                        // on the UI thread.
+                        // on the UI thread (the overload .2 uses, which Mono also has).
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
                             MessageBoxHelper.Error("请重新登录,修复错误!");
-                        }));
+                        }), new object[0]);
                     }
                 }
                 var dt_1 = new t_fpcz_record();
