@@ -14,8 +14,9 @@ namespace ETRIMP_DetailCollectingApp.Tests
 {
     /// <summary>
     /// The program's surroundings in a test: the local SQLite database of the SC edition (报关) in a folder of its
-    /// own (DataConfig.xml's |DataDirectory|) with the tables of 010's schema file DetailCollecting.sql and of 003's
-    /// BusinessLogic.sql (the business types), and the WPF application, as the start makes them. As in the program, the application's thread runs the code and its
+    /// own (DataConfig.xml's |DataDirectory|) with the tables of 010's schema file DetailCollecting.sql, of 003's
+    /// BusinessLogic.sql (the business types) and of 042's FeedbackReadIn.sql (shyd_fk, which a table choice lists), and
+    /// the WPF application, as the start makes them. As in the program, the application's thread runs the code and its
     /// dispatcher: one thread creates the application once and runs each test's body (OnUiThread).
     /// </summary>
     public abstract class LocalScreen : IDisposable
@@ -36,7 +37,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             string file = Path.Combine(local.Dir, GlobalSystemParam.LocalBaseName);
             if (schema == null)
             {
-                local.CreateTables("DetailCollecting.sql", "BusinessLogic.sql");
+                local.CreateTables("DetailCollecting.sql", "BusinessLogic.sql", "FeedbackReadIn.sql");
                 schema = File.ReadAllBytes(file);
             }
             else
@@ -119,6 +120,15 @@ namespace ETRIMP_DetailCollectingApp.Tests
         protected static Type Wpf(string name)
         {
             return Type.GetType(name + ", PresentationFramework", true);
+        }
+
+        /// <summary>a table's radio button: its caption, and the table's name as Tag</summary>
+        protected static object Radio(string content, string tag)
+        {
+            object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
+            radio.GetType().GetProperty("Content").SetValue(radio, content);
+            radio.GetType().GetProperty("Tag").SetValue(radio, tag);
+            return radio;
         }
 
         /// <summary>the application's dispatcher (the body's thread) runs what the view model posted, until the condition holds</summary>

@@ -4,10 +4,12 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Input;
 using ETRIMP_Common;
 using ETRIMP_DetailCollectingApp.ViewModel;
+using ETRIMP_IntegrationPlatWPF.Tests;
 using EvmeBex;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -27,6 +29,22 @@ namespace ETRIMP_DetailCollectingApp.Tests
         private static void Run(object viewModel, string command, object parameter)
         {
             ((ICommand)viewModel.GetType().GetProperty(command).GetValue(viewModel)).Execute(parameter);
+        }
+
+        /// <summary>a workbook of one sheet with these rows (the first: the headers), in the temp folder</summary>
+        private static string Sheet(params string[][] cells)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "jt010-import-" + Guid.NewGuid().ToString("N") + ".xls");
+            HSSFWorkbook book = new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet("rows");
+            for (int r = 0; r < cells.Length; r++)
+            {
+                IRow row = sheet.CreateRow(r);
+                for (int c = 0; c < cells[r].Length; c++)
+                    row.CreateCell(c).SetCellValue(cells[r][c]);
+            }
+            using (FileStream fs = File.Create(path)) book.Write(fs);
+            return path;
         }
 
         [Fact]
@@ -115,19 +133,65 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
-        public void PeriodListCarriesTheFilingStateTheRevokeReads() => OnUiThread(() =>
+        public void RevokeRefusesAFinishedPeriod() => OnUiThread(() =>
         {
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
-            // the SC period list (GetDacalreList: cmdy_info's undeclared months) with each period's filing state
-            // (Export_Detail_Declaration); its last step, which restores the chosen period through
-            // Dispatcher.BeginInvoke(Delegate, object[]), is not implemented by Mono's WindowsBase
+            Run(screen, "CheckTableCommand", Radio("出口明细", GlobalSystemParam.DelEntryType.HWCKSB.ToString()));
+            Pump(() => screen.DeclarationColumns.Count > 0);
+            // a period of cmdy_info's whose filing state (Export_Detail_Declaration) is 完成, with a row of the chosen table
             db.ExecuteSql("insert into cmdy_info (cmdy_ID, sb_ym) values ('D1','202403')");
             db.ExecuteSql("insert into Export_Detail_Declaration (ID, sb_ym, sb_pc, declaration_state) values ('E1','202403','','完成')");
-            Assert.Throws<NotImplementedException>(() => screen.GetDacalreList(false));
+            db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym) values ('H1','1','E','202403')");
+            // the period list (GetDacalreList), whose last step, restoring the chosen period through
+            // Dispatcher.BeginInvoke(Delegate, object[]), Mono's WindowsBase does not implement: the period is chosen and
+            // its rows listed as the screen does
+            Assert.Throws<NotImplementedException>(() => screen.GetDacalreList(screen.IsDeclare));
+            screen.ImportanceCommanCollectionItem = screen.ColumnsDecalre.Single();
+            int count;
+            foreach (DetailEntities.Selected row in screen.QueryExecute_SC(screen.InputCollection(), screen.PageSize, screen.PageCurrent, out count))
+                screen.DeclarationsCollection.Add(row);
 
-            // 撤回明细单号 (.15 ExCutRevokeBtn) refuses a period in this state with its notice (a WPF message box, which
-            // the test-run stand-ins cannot show, so the revoke itself is not run here)
-            Assert.Equal("完成", screen.ColumnsDecalre.Single().ColumnState);
+            // 撤回明细单号 (DataCancellationCommand, .15 ExCutRevokeBtn) refuses it with its notice
+            Assert.Equal(new[] { "仅有外贸总署可以进行撤回操作" }, MessageBoxes.ShownDuring(() => Run(screen, "DataCancellationCommand", null)));
+        });
+
+        [Fact]
+        public void TaxableTabImportWritesTheSheetToTheTabsTable() => OnUiThread(() =>
+        {
+            string path = Sheet(new[] { "ysxmbh", "sb_ym", "yb_hl" }, new[] { "YS01", "202403", "7.1" });
+            DetailCollectingViewModel screen = new DetailCollectingViewModel();
+            TaxableServicesViewModel tab = screen.TaxableServicesViewModel;
+            Run(tab, "CheckTableCommand", Radio("hkys_info", "SC.hkys_info"));
+            // 导入 (BtnImportCommand, .8 Import) shows the Import window with its ImportBack: the file is typed, 导入 runs
+            // the import worker (ObraRen ImportViewModel .2 worker_DoWork), 确定 closes the window
+            ImportViewModel import = null;
+            EventInfo showing = Wpf("System.Windows.Window").GetEvent("Showing");
+            EventHandler user = (window, e) =>
+            {
+                import = (ImportViewModel)window.GetType().GetProperty("DataContext").GetValue(window);
+                import.FilePath = path;
+                Run(import, "DataImportCommand", null);
+                Pump(() => import.FlyImportResultIsOpen || !string.IsNullOrEmpty(import.ErrowText));
+                Run(import, "ResultCommandClose", window);
+            };
+            showing.AddEventHandler(null, user);
+            try
+            {
+                // the tab's reload after the import goes through Dispatcher.BeginInvoke(Delegate, object[]) (not in Mono)
+                Assert.Throws<NotImplementedException>(() => Run(tab, "BtnImportCommand", null));
+            }
+            finally
+            {
+                showing.RemoveEventHandler(null, user);
+                File.Delete(path);
+            }
+
+            Assert.IsType<ImportBack>(import);
+            Assert.Equal(string.Empty, import.ErrowText ?? string.Empty);
+            DataRow written = db.GetDataSet("select hkys_ID, ysxmbh, yb_hl from hkys_info").Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal("YS01", written["ysxmbh"]);
+            Assert.Equal(7.1m, Convert.ToDecimal(written["yb_hl"]));
+            Assert.Equal(32, written["hkys_ID"].ToString().Length);
         });
 
         [Fact]
@@ -150,17 +214,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void ImportWindowWritesTheSheetsRowsToTheChosenTable() => OnUiThread(() =>
         {
             // a small sheet whose headers name columns of the chosen table (出口明细, hwcksb_info)
-            string path = Path.Combine(Path.GetTempPath(), "jt010-import-" + Guid.NewGuid().ToString("N") + ".xls");
-            HSSFWorkbook book = new HSSFWorkbook();
-            ISheet sheet = book.CreateSheet("hwcksb_info");
-            string[][] cells = { new[] { "bgd_no", "sb_ym", "cusfee" }, new[] { "530120240001", "202403", "12.5" }, new[] { "530120240002", "202403", "3" } };
-            for (int r = 0; r < cells.Length; r++)
-            {
-                IRow row = sheet.CreateRow(r);
-                for (int c = 0; c < cells[r].Length; c++)
-                    row.CreateCell(c).SetCellValue(cells[r][c]);
-            }
-            using (FileStream fs = File.Create(path)) book.Write(fs);
+            string path = Sheet(new[] { "bgd_no", "sb_ym", "cusfee" }, new[] { "530120240001", "202403", "12.5" }, new[] { "530120240002", "202403", "3" });
 
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
             object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));

@@ -52,6 +52,32 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void EverySCTableChoiceReadsItsView() => OnUiThread(() =>
+        {
+            // the SC edition's other table choices (their radios' Tags, ETRIMP .5 LoadView), each with a row of the period in
+            // its table: the list's query (ObraRen .3 QueryExecute_SC) reads it through the table's view
+            string[] tables = { "cysm_info", "cmdy_info", "cksh_info", "bnsh_info", "tshz_info", "nsb_info", "tshz_fb", "tszl_sb", "hwck_ba", "jljg_info", "shyd_fk" };
+            object[] tags = { GlobalSystemParam.DelEntryType.CYSM, GlobalSystemParam.BaseType.GoodsDetail_Base, GlobalSystemParam.DelEntryType.CKSB,
+                GlobalSystemParam.DelEntryType.BNSH, GlobalSystemParam.DelEntryType.TSHZ, GlobalSystemParam.DelEntryType.NSB, GlobalSystemParam.BaseType.TSHZ_FB,
+                GlobalSystemParam.DelEntryType.TSZL, GlobalSystemParam.DelEntryType.HWCKBA, GlobalSystemParam.DelEntryType.JLJG, GlobalSystemParam.DelEntryType.SHYDFK };
+            DataOperate db = new DataOperate();
+            DetailCollectingViewModel vm = new DetailCollectingViewModel();
+            for (int i = 0; i < tables.Length; i++)
+            {
+                db.ExecuteSql("insert into " + tables[i] + " (sb_ym) values ('202403')");
+                ((ICommand)typeof(DetailCollectingViewModel).GetProperty("CheckTableCommand").GetValue(vm)).Execute(Radio(tables[i], tags[i].ToString()));
+                Assert.Equal(tables[i], vm.AsEntity.GetType().Name);
+                // its posted ApplyEntity stops under Mono in ObraRen .2 Query, before its query: the button setup compares the
+                // number filter by DependencyObject.Equals (not in Mono's WindowsBase), whose error box the stand-ins lack
+                try { Pump(() => true); } catch (System.Reflection.TargetInvocationException e) when (e.InnerException is TypeLoadException) { }
+                vm.ImportanceCommanCollectionItem = new Entities.ColumnTemp { ColumnDate = "202403" };
+                int count;
+                vm.QueryExecute_SC(vm.InputCollection(), vm.PageSize, vm.PageCurrent, out count);
+                Assert.Equal(1, count);
+            }
+        });
+
+        [Fact]
         public void NumberSearchTakesTheTypedNumberAsAValue() => OnUiThread(() =>
         {
             DetailCollectingViewModel vm = new DetailCollectingViewModel();

@@ -1,5 +1,5 @@
 // The view models ETRIMP TaxableServicesViewModel.8 hands its dialogs, written from its constructor
-// calls and property sets (they stand nowhere): ImportBack (window Import: the Excel sheet the user picks into the
+// calls and property sets (they stand nowhere): ImportBack (window Import: the main screen's ImportViewModel, into the
 // tab's table), EtrimpInit (window Export: the tab's rows to Excel: the ticked rows, else the ticked periods,
 // else all; the columns the entity marks for export, else every column; the period range typed in the
 // window narrows them) and SDeclarationsMissData (window Modify: one column of the ticked rows set to
@@ -17,64 +17,11 @@ using TorvoNix;
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
-    /// 导入备案表数据 (window Import)
+    /// 导入备案表数据 (window Import): the main screen's import view model (ObraRen ImportViewModel), whose worker
+    /// (ObraRen .2 worker_DoWork) writes the sheet into the table of the tab's entity (EntityName, "SC.gjys_sb" …)
     /// </summary>
-    public class ImportBack : ObservableObject
+    public class ImportBack : ImportViewModel
     {
-        /// <summary>申报模式</summary>
-        public bool IsDeclare { get; set; }
-
-        /// <summary>the tab's entity ("SC.gjys_sb"): its table takes the rows</summary>
-        public string EntityName { get; set; }
-
-        /// <summary>导入 (the window's import button, which the main screen's ImportViewModel shares)</summary>
-        public RelayCommand<Window> DataImportCommand
-        {
-            get { return new RelayCommand<Window>(Import); }
-        }
-
-        public RelayCommand<Window> CancelCommand
-        {
-            get { return new RelayCommand<Window>(w => { if (w != null) w.DialogResult = false; }); }
-        }
-
-        private void Import(Window window)
-        {
-            Type entityType = string.IsNullOrEmpty(EntityName) ? null : typeof(Selected).Assembly.GetType("DetailEntities." + EntityName);
-            if (entityType == null)
-                return;
-            string keyName = ((Selected)Activator.CreateInstance(entityType)).GetPrimaryKeyName();
-            string table = EntityName.Substring(EntityName.LastIndexOf('.') + 1);
-            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Excel|*.xls;*.xlsx" };
-            if (dialog.ShowDialog() != true)
-                return;
-            try
-            {
-                DataBizLogic biz = new DataBizLogic();
-                List<string> columns = biz.GetTableColNames(table);
-                DataTable sheet = new WelveLio.ExcelHelper(dialog.FileName).ExcelImport().Tables[0];
-                int count = 0;
-                foreach (DataRow sheetRow in sheet.Rows)
-                {
-                    Dictionary<string, object> values = new Dictionary<string, object>();
-                    foreach (DataColumn column in sheet.Columns)
-                    {
-                        if (columns.Contains(column.ColumnName) && sheetRow[column] != DBNull.Value)
-                            values[column.ColumnName] = sheetRow[column];
-                    }
-                    if (!values.ContainsKey(keyName) || string.IsNullOrEmpty(Convert.ToString(values[keyName])))
-                        values[keyName] = Guid.NewGuid().ToString();
-                    count += biz.InsertData(values, table);
-                }
-                MessageBox.Show(string.Format("导入{0}条数据", count), ETRIMP_DetailCollecting.Properties.Resources.CaptionText);
-                if (window != null)
-                    window.DialogResult = true;
-            }
-            catch (Exception ex)
-            {
-                MahAppsDialogs.MessageBox.ShowLog(ex, CustomMessage.ShowAppInfo);
-            }
-        }
     }
 
     /// <summary>
