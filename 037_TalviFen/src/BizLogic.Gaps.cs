@@ -6,20 +6,11 @@ namespace TalviFen
     /// </summary>
     public partial class BizLogic
     {
-        /// <summary>Number of rows of the table that meet the condition (empty: all rows), its values (?) as parameters. A table
-        /// the local database lacks counts no rows (the start of 016's verification counts two check tables named by
-        /// placeholders that no schema creates).</summary>
+        /// <summary>Number of rows of the table that meet the condition (empty: all rows), its values (?) as parameters.</summary>
         public int GetDataCount(string tableName, string condition, params string[] values)
         {
-            try
-            {
-                var ds = dataOperate.SqlQuery("select count(*) from " + tableName + (string.IsNullOrEmpty(condition) ? "" : " where " + condition), values);
-                return System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
-            }
-            catch (System.Exception ex) when (ex.Message.Contains("no such table"))
-            {
-                return 0;
-            }
+            var ds = dataOperate.SqlQuery("select count(*) from " + tableName + (string.IsNullOrEmpty(condition) ? "" : " where " + condition), values);
+            return System.Convert.ToInt32(ds.Tables[0].Rows[0][0]);
         }
 
         /// <summary>Deletes the rows of the table whose key field is one of the keys.</summary>

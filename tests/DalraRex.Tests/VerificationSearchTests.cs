@@ -12,7 +12,7 @@ namespace DalraRex.Tests
 {
     /// <summary>
     /// The verification screen (016 PIMVerificationViewModel, the 核销 tab of MainWindow's WPF_ProcessingIMViewModel): its
-    /// stage radio sets the record type of the stage's table, and the search (商品序号 / 核查合同号, the typed value, 查询)
+    /// start (with module rights) and its stage radio set the record type of the stage's table, and the search (商品序号 / 核查合同号, the typed value, 查询)
     /// makes the condition its page read takes: the chosen month and the first commit's SetHXSBSqlComplate condition for the
     /// typed value, quoted. (The page read itself runs 008's paged query, whose statement is a hidden string, so its rows
     /// cannot be read here.)
@@ -23,6 +23,7 @@ namespace DalraRex.Tests
 
         public void Dispose()
         {
+            ETRIMP_Common.GlobalSystemParam.ModulePermissions = string.Empty;
             local.Dispose();
         }
 
@@ -35,11 +36,16 @@ namespace DalraRex.Tests
         }
 
         [Fact]
-        public void StageRadioSetsTheRecordTypeAndTheSearchConditionHoldsTheMonthAndTheTypedValue()
+        public void StartAndStageRadioSetTheRecordTypeAndTheSearchConditionHoldsTheMonthAndTheTypedValue()
         {
             Type application = Type.GetType("System.Windows.Application, PresentationFramework", true);
             if (application.GetProperty("Current").GetValue(null) == null) Activator.CreateInstance(application);
+            ETRIMP_Common.GlobalSystemParam.ModulePermissions = "MODULE_PRIMARY";
             PIMVerificationViewModel vm = new WPF_ProcessingIMViewModel().VerificationVM;
+            // the start: no check-table rows, so the mapping stage (MODULE_SECONDARY) and its table's record type (the
+            // constructor's own catch takes Mono's missing dispatcher Invoke after the type is set)
+            Assert.Equal("MODULE_SECONDARY", vm.CheckRadioBtn);
+            Assert.IsType<szchx_fk>(vm.AsEntity);
             // MainWindow's 核销 radio TABLE_PRIMARY (the next verification stage). The record type's setter then reloads
             // the rows through the dispatcher's Invoke(Delegate, object[]), which Mono lacks: the type is set before that.
             try { vm.CheckTableCommand.Execute(Wpf("System.Windows.Controls.RadioButton", "TABLE_PRIMARY", "MODULE_PRIMARY")); }

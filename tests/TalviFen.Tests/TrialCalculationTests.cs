@@ -35,5 +35,20 @@ namespace TalviFen.Tests
                 Assert.Equal(0m, logic.GetAmt("2023-04-15", "欧元", rates, "人民币金额", 1000m));
             }
         }
+
+        // The trial calculation's gate (016 PIMVerificationViewModel.9 TryCalculateMethod): the chosen month's ledger
+        // rows (jltz_info, shipped in Verification.sql) block it.
+        [Fact]
+        public void TheGateCountsTheMonthsLedgerRows()
+        {
+            using (LocalDatabase local = new LocalDatabase("talvifen-test"))
+            {
+                local.CreateTables("Verification.sql");
+                local.Db.Insert("jltz_info", new Dictionary<string, object> { { "VerificationId", "1" }, { "sb_ym", "202303" } });
+
+                Assert.Equal(1, new BizLogic().QueryAccountBook("SB_YM", "202303", true, "", "", ""));
+                Assert.Equal(0, new BizLogic().QueryAccountBook("SB_YM", "202304", true, "", "", ""));
+            }
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace TelriRix.Tests
         {
             local = new LocalDatabase("bgdsjjc-key");
             local.CreateTables("CustomsDeclaration.sql");
-            local.Db.ExecuteSql("insert into t_ckbgd_info (ckbgd_ID, bgd_no, hyd_name, yb_amt) values ('1', 'O''Neil', '', 10), ('2', 'O''Neil', '', 5), ('3', 'O''Neil', 'Shenzhen', 100), ('4', 'other', '', 7)");
+            local.Db.ExecuteSql("insert into t_ckbgd_info (ckbgd_ID, bgd_no, jnhydname, yb_amt) values ('1', 'O''Neil', '', 10), ('2', 'O''Neil', '', 5), ('3', 'O''Neil', 'Shenzhen', 100), ('4', 'other', '', 7)");
         }
 
         public void Dispose()

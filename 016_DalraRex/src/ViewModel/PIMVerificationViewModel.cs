@@ -175,6 +175,8 @@ namespace DalraRex.ViewModel
                 // Platform data is initialised before the availability check, so it runs whether
                 // or not the rest of the tab is set up.
                 new PlatformProcessing().InitPlatformData();
+                // the grid's check-box column (OnShowAll sizes the first column), before the gate: a stage radio reaches OnShowAll without module rights too
+                this.LoadFixColumns();
                 // On an unavailable module, the toolbar, table choice and grid load are all
                 // skipped, and the static instance is not assigned.
                 if (!this.IsModuleAvailable())
@@ -188,7 +190,9 @@ namespace DalraRex.ViewModel
                 // Two count queries with an empty condition. The secondary table is chosen only
                 // when both check tables are empty. If either table has at least one row, the
                 // primary table is used.
-                if (this.bizLogic.GetDataCount("TABLE_CHECK_A", "") == 0 && this.bizLogic.GetDataCount("TABLE_CHECK_B", "") == 0)
+                // the two check tables are placeholders (hidden names) no schema creates: a missing one counts as empty, so the start reaches its window
+                Func<string, int> count = t => { try { return this.bizLogic.GetDataCount(t, ""); } catch (Exception e) when (e.Message.Contains("no such table")) { return 0; } };
+                if (count("TABLE_CHECK_A") == 0 && count("TABLE_CHECK_B") == 0)
                 {
                     // The table name, button rights and radio selection are set together, so the
                     // toolbar matches the table loaded by GetTableData below.
@@ -208,8 +212,7 @@ namespace DalraRex.ViewModel
                 {
                     this.JltzVisibility = Visibility.Visible;
                 }
-                // the grid's check-box column (OnShowAll sizes the first column), then the start stage's record type
-                this.LoadFixColumns();
+                // the start stage's record type
                 this.ChangeCheckRadio(this.CheckRadioBtn);
                 // Runs last, after the table name and button rights are chosen.
                 this.GetTableData();

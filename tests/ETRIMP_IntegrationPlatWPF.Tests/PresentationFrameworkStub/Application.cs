@@ -7,6 +7,8 @@
 // LoadComponent stands for the XAML reader a control's InitializeComponent calls: it gives each named part of the
 // control (a field of an element type, or of a type of this assembly) a new element, so the control's code finds its
 // parts (the invoice hub's filter chips, ElraDor.WPFControl.ListBoxItemClickWPF, and the detail-collection screens).
+// FindResource stands for the lookup of App.xaml's resources, which a test run does not load: a key finds a new Style
+// (016's verification grid takes its tick column's two styles so, PIMVerificationViewModel.LoadFixColumns).
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Threading;
@@ -25,6 +27,11 @@ namespace System.Windows
         public static Application Current { get; private set; }
 
         public WindowCollection Windows { get; } = new WindowCollection();
+
+        public object FindResource(object resourceKey)
+        {
+            return new Style();
+        }
 
         public event DispatcherUnhandledExceptionEventHandler DispatcherUnhandledException;
 

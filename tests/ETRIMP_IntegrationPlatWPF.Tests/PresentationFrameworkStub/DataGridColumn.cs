@@ -6,7 +6,8 @@
 // DetailsSearchViewModel.GenerateColumnCommon) and the detail-collection view models' (DetailCollectingViewModel.
 // BuildGridColumns, the header kept as a dependency property; DataGridLength, the widths they keep:
 // DetailCollectingViewModel.BtnDataMergeWidth, DBTSViewModel.blankColumn; the column width and its unit, which 016's
-// PIMVerificationViewModel.OnShowAll sets on the verification grid's first column).
+// PIMVerificationViewModel.OnShowAll sets on the verification grid's first column, and the header and cell styles its
+// LoadFixColumns gives that tick column).
 namespace System.Windows.Controls
 {
     public class DataGridColumn : DependencyObject
@@ -28,6 +29,10 @@ namespace System.Windows.Controls
         public System.Windows.Data.BindingBase ClipboardContentBinding { get; set; }
 
         public DataGridLength Width { get; set; }
+
+        public Style HeaderStyle { get; set; }
+
+        public Style CellStyle { get; set; }
     }
 
     public abstract class DataGridBoundColumn : DataGridColumn

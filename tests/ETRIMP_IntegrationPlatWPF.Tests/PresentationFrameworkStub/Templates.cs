@@ -2,7 +2,7 @@
 // view models build their grid columns' cells and tick headers with (DetailCollectingViewModel.BuildGridColumns,
 // DBTSViewModel), the property metadata ElraDor's DefinedDataGridCheckBoxColumn (their tick column) registers its
 // header with and ElraDor's entry-dialog window (WinModification) its properties, and the design-mode query those view
-// models ask (DesignerProperties.GetIsInDesignMode); nothing is drawn.
+// models ask (DesignerProperties.GetIsInDesignMode), and the style a resource lookup finds; nothing is drawn.
 namespace System.Windows
 {
     public class FrameworkTemplate
@@ -15,6 +15,10 @@ namespace System.Windows
     }
 
     public class DataTemplate : FrameworkTemplate
+    {
+    }
+
+    public class Style
     {
     }
 
