@@ -108,6 +108,29 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void TwoRowsSavedInOnePeriodAreListedAsTwo() => OnUiThread(() =>
+        {
+            // two receipts saved by the SC receipt dialog into cksh_info, whose SC list (ObraRen .3 QueryExecute_SC) groups
+            // by ID, IEPORT_FLAG (the dialog writes neither), then listed by the screen for their period
+            Edition(CommonEnum.DeclareSystemType.报关);
+            string period = null;
+            foreach (string invoice in new[] { "INV-1", "INV-2" })
+            {
+                AddUpdSCCkshInfoViewModel vm = Open(new AddUpdSCCkshInfoViewModel());
+                vm.DataEntity.inv_no = invoice;
+                Ok(vm);
+                period = vm.DataEntity.sb_ym;
+            }
+            DetailCollectingViewModel screen = new DetailCollectingViewModel();
+            ((ICommand)typeof(DetailCollectingViewModel).GetProperty("CheckTableCommand").GetValue(screen)).Execute(Radio("出口收汇", GlobalSystemParam.DelEntryType.CKSB.ToString()));
+            try { Pump(() => true); } catch (System.Reflection.TargetInvocationException e) when (e.InnerException is TypeLoadException) { }
+            screen.ImportanceCommanCollectionItem = new Entities.ColumnTemp { ColumnDate = period };
+            int count;
+            screen.QueryExecute_SC(screen.InputCollection(), screen.PageSize, screen.PageCurrent, out count);
+            Assert.Equal(2, count);
+        });
+
+        [Fact]
         public void ScNoReceiptDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);

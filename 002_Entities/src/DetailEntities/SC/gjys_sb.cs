@@ -39,6 +39,7 @@ namespace DetailEntities.SC
         public string biname { get { return _biname; } set { _biname = value; this.NotifyPropertyChanged("biname"); } }
         public string cmcode { get { return _cmcode; } set { _cmcode = value; this.NotifyPropertyChanged("cmcode"); } }
         public string cmname { get { return _cmname; } set { _cmname = value; this.NotifyPropertyChanged("cmname"); } }
+        [Property("Key")]
         public string gjyssb_ID { get { return _gjyssb_ID; } set { _gjyssb_ID = value; this.NotifyPropertyChanged("gjyssb_ID"); } }
         public DateTime? lj_date { get { return _lj_date; } set { _lj_date = value; this.NotifyPropertyChanged("lj_date"); } }
         public string sb_flag { get { return _sb_flag; } set { _sb_flag = value; this.NotifyPropertyChanged("sb_flag"); } }

@@ -73,6 +73,7 @@ namespace DetailEntities.SC
         public string sb_no { get { return _sb_no; } set { _sb_no = value; this.NotifyPropertyChanged("sb_no"); } }
         public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
         public DateTime? sk_date { get { return _sk_date; } set { _sk_date = value; this.NotifyPropertyChanged("sk_date"); } }
+        [Property("Key")]
         public string syyksb_ID { get { return _syyksb_ID; } set { _syyksb_ID = value; this.NotifyPropertyChanged("syyksb_ID"); } }
         public decimal usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }

@@ -9,9 +9,12 @@ namespace DetailEntities.SC
     public class tshz_info : ParentClass, Selected
     {
         #region model
+        private string _tshz_ID;
         private string _sb_ym;
         #endregion
 
+        [Property("Key")]
+        public string tshz_ID { get { return _tshz_ID; } set { _tshz_ID = value; this.NotifyPropertyChanged("tshz_ID"); } }
         public string sb_ym { get { return _sb_ym; } set { _sb_ym = value; this.NotifyPropertyChanged("sb_ym"); } }
     
             #region 录入窗口的字段 (named by the add/modify dialog of this table)

@@ -87,6 +87,7 @@ namespace DetailEntities.SC
         public string syyk_num { get { return _syyk_num; } set { _syyk_num = value; this.NotifyPropertyChanged("syyk_num"); } }
         public string syyk_rec { get { return _syyk_rec; } set { _syyk_rec = value; this.NotifyPropertyChanged("syyk_rec"); } }
         public string tshz_num { get { return _tshz_num; } set { _tshz_num = value; this.NotifyPropertyChanged("tshz_num"); } }
+        [Property("Key")]
         public string tszlsb_ID { get { return _tszlsb_ID; } set { _tszlsb_ID = value; this.NotifyPropertyChanged("tszlsb_ID"); } }
         public string yfsj_num { get { return _yfsj_num; } set { _yfsj_num = value; this.NotifyPropertyChanged("yfsj_num"); } }
         public string yfsj_rec { get { return _yfsj_rec; } set { _yfsj_rec = value; this.NotifyPropertyChanged("yfsj_rec"); } }

@@ -47,6 +47,7 @@ namespace DetailEntities.SC
         public decimal sk_yb_hl { get { return _sk_yb_hl; } set { _sk_yb_hl = value; this.NotifyPropertyChanged("sk_yb_hl"); } }
         public decimal usd_hl { get { return _usd_hl; } set { _usd_hl = value; this.NotifyPropertyChanged("usd_hl"); } }
         public decimal yb_hl { get { return _yb_hl; } set { _yb_hl = value; this.NotifyPropertyChanged("yb_hl"); } }
+        [Property("Key")]
         public string yfsjsb_ID { get { return _yfsjsb_ID; } set { _yfsjsb_ID = value; this.NotifyPropertyChanged("yfsjsb_ID"); } }
         public string ysxmbh { get { return _ysxmbh; } set { _ysxmbh = value; this.NotifyPropertyChanged("ysxmbh"); } }
         public string ywlx { get { return _ywlx; } set { _ywlx = value; this.NotifyPropertyChanged("ywlx"); } }
