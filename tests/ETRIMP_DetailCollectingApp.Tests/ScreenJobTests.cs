@@ -217,9 +217,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             string path = Sheet(new[] { "bgd_no", "sb_ym", "cusfee" }, new[] { "530120240001", "202403", "12.5" }, new[] { "530120240002", "202403", "3" });
 
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
-            object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
-            radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");
-            radio.GetType().GetProperty("Tag").SetValue(radio, GlobalSystemParam.DelEntryType.HWCKSB.ToString());
+            object radio = Radio("出口明细", GlobalSystemParam.DelEntryType.HWCKSB.ToString());
             Run(screen, "CheckTableCommand", radio);
             Pump(() => screen.DeclarationColumns.Count > 0);
 
@@ -255,16 +253,13 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void BatchModifySetsTheChosenColumnOfTheTickedRows() => OnUiThread(() =>
         {
-            // the batch modify window's view model (SDeclarationsMissData). Its one opener, the taxable tab's .8 BatchModify
-            // (修改 with several rows ticked), shows the Modify window with ShowDialog, which the test-run WPF stand-in lacks,
-            // so that path cannot run under Mono: the test hands the view model itself one row and the shown columns read
-            // by the main screen's query (not the tab's rows); the changed row is written to the table of its type
+            // the batch modify window's view model (SDeclarationsMissData), whose one opener is the taxable tab's .8
+            // BatchModify (修改 with several rows ticked): the test hands the view model itself one row and the shown columns
+            // read by the main screen's query (not the tab's rows); the changed row is written to the table of its type
             db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H1','1','E','202403','530120240001',12.5)");
             db.ExecuteSql("insert into hwcksb_info (hwcksb_ID, ID, IEPORT_FLAG, sb_ym, bgd_no, cusfee) values ('H2','2','E','202403','530120240002',3)");
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
-            object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
-            radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");
-            radio.GetType().GetProperty("Tag").SetValue(radio, GlobalSystemParam.DelEntryType.HWCKSB.ToString());
+            object radio = Radio("出口明细", GlobalSystemParam.DelEntryType.HWCKSB.ToString());
             Run(screen, "CheckTableCommand", radio);
             Pump(() => screen.DeclarationColumns.Count > 0);
             screen.ImportanceCommanCollectionItem = new Entities.ColumnTemp { ColumnDate = "202403" };

@@ -30,9 +30,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
             Assert.Empty(vm.TableNameMap); // the map's names are hidden strings: no table to list here
 
             // a table's radio button: its caption, and its LoadView name as Tag
-            object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
-            radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");
-            radio.GetType().GetProperty("Tag").SetValue(radio, GlobalSystemParam.DelEntryType.HWCKSB.ToString());
+            object radio = Radio("出口明细", GlobalSystemParam.DelEntryType.HWCKSB.ToString());
             ((ICommand)typeof(DetailCollectingViewModel).GetProperty("CheckTableCommand").GetValue(vm)).Execute(radio);
 
             Assert.IsType<DetailEntities.SC.hwcksb_info>(vm.AsEntity);
@@ -81,9 +79,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         public void NumberSearchTakesTheTypedNumberAsAValue() => OnUiThread(() =>
         {
             DetailCollectingViewModel vm = new DetailCollectingViewModel();
-            object radio = Activator.CreateInstance(Wpf("System.Windows.Controls.RadioButton"));
-            radio.GetType().GetProperty("Content").SetValue(radio, "出口明细");
-            radio.GetType().GetProperty("Tag").SetValue(radio, GlobalSystemParam.DelEntryType.HWCKSB.ToString());
+            object radio = Radio("出口明细", GlobalSystemParam.DelEntryType.HWCKSB.ToString());
             ((ICommand)typeof(DetailCollectingViewModel).GetProperty("CheckTableCommand").GetValue(vm)).Execute(radio);
             Pump(() => vm.DeclarationColumns.Count > 0);
             ICommand search = (ICommand)typeof(DetailCollectingViewModel).GetProperty("btnBgdQuery_Click").GetValue(vm);
