@@ -1,6 +1,5 @@
 using System.Data;
 using System.Linq;
-using System.Text.RegularExpressions;
 
 namespace MiroMex
 {
@@ -37,7 +36,7 @@ namespace MiroMex
         /// <summary>The stored declaration items among the read-in's keys (B_NO = number, YSD_NO = item).</summary>
         public DataSet GetDisassemblyPartVoucherData(string bgdnoSpxhList)
         {
-            string[] keys = QuotedListValues(bgdnoSpxhList);
+            string[] keys = EvmeBex.DataOperationFunctions.QuotedListValues(bgdnoSpxhList);
             return dataOperate.SqlQuery("select bgd_no as B_NO, spxh as YSD_NO from t_ckbgd_info where bgd_no || spxh in (" + string.Join(",", keys.Select(k => "?")) + ")", keys);
         }
 
@@ -47,16 +46,10 @@ namespace MiroMex
             return ExecuteInList("update t_ckbgd_info set merger_flag = '1' where bgd_no || spxh in ({0})", bgdnoSpxhList);
         }
 
-        /// <summary>the values of a caller's quoted list ('a','b', ... with its quotes doubled inside)</summary>
-        private static string[] QuotedListValues(string quotedList)
-        {
-            return Regex.Matches(quotedList ?? string.Empty, "'((?:[^']|'')*)'").Cast<Match>().Select(m => m.Groups[1].Value.Replace("''", "'")).ToArray();
-        }
-
         /// <summary>runs a statement whose {0} is an "in" list: the quoted list's values go in as its parameters</summary>
         private int ExecuteInList(string sqlFormat, string quotedList)
         {
-            string[] values = QuotedListValues(quotedList);
+            string[] values = EvmeBex.DataOperationFunctions.QuotedListValues(quotedList);
             return dataOperate.SqlExecuteNonQuery(string.Format(sqlFormat, string.Join(",", values.Select(v => "?"))), values);
         }
     }

@@ -207,6 +207,16 @@ namespace EvmeBex
         }
 
         /// <summary>
+        /// the values of a caller's quoted list ('a','b', ... with its quotes doubled inside; a trailing comma is none), so that
+        /// a statement takes them as its parameters (?) rather than the list's text
+        /// </summary>
+        public static string[] QuotedListValues(string quotedList)
+        {
+            return System.Text.RegularExpressions.Regex.Matches(quotedList ?? string.Empty, "'((?:[^']|'')*)'").Cast<System.Text.RegularExpressions.Match>()
+                .Select(m => m.Groups[1].Value.Replace("''", "'")).ToArray();
+        }
+
+        /// <summary>
         /// 语句的参数值 (WithValues), 无则 null
         /// </summary>
         public static object[] ValuesOf(string sql)

@@ -1803,7 +1803,7 @@ namespace SeldaLix
         /// SavedInvoiceCondition), not those the read-in has just kept; the list's values and the id go in as parameters</summary>
         public DataTable QuerySavedInvoices(string quotedKeys)
         {
-            string[] keys = InvoiceDataLogic.QuotedListValues(quotedKeys);
+            string[] keys = EvmeBex.DataOperationFunctions.QuotedListValues(quotedKeys);
             return FirstTableOf(new DataOperate().SqlQuery("select * from Efi_M013 where IntState = '1' and (seller || fp_date) in ("
                 + string.Join(", ", keys.Select(k => "?")) + ") and id <= ?", keys.Concat(new[] { keptThrough }).ToArray()));
         }

@@ -40,17 +40,10 @@ namespace SeldaLix
             return FirstTable(QueryInList("select *, fp_dm as fpdm, fp_no as fphm from vatinvoice_backups where (fp_dm || fp_no) in ({0})", quotedCodeNumbers));
         }
 
-        /// <summary>the values of a caller's quoted list ('a','b', ... with its quotes doubled inside; a trailing comma is none)</summary>
-        internal static string[] QuotedListValues(string quotedList)
-        {
-            return System.Text.RegularExpressions.Regex.Matches(quotedList ?? string.Empty, "'((?:[^']|'')*)'").Cast<System.Text.RegularExpressions.Match>()
-                .Select(m => m.Groups[1].Value.Replace("''", "'")).ToArray();
-        }
-
         /// <summary>runs a query whose {0} is an "in" list: the quoted list's values go in as its parameters</summary>
         internal DataSet QueryInList(string sqlFormat, string quotedList)
         {
-            string[] values = QuotedListValues(quotedList);
+            string[] values = EvmeBex.DataOperationFunctions.QuotedListValues(quotedList);
             return dataOperate.SqlQuery(string.Format(sqlFormat, string.Join(", ", values.Select(v => "?"))), values);
         }
 
