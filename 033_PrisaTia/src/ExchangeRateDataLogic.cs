@@ -158,8 +158,8 @@ namespace PrisaTia
             string tableName = "REXRMO_TR_HL_CODE";
             DataOperate dataOperate = new DataOperate();
 
-            //监管中心代码
-            string BONDEDAREACODE = _dataOperationFunctions.GetDataScalar("REXR_VIEW_HLCENTERID", "HLCENTERID", "QYLX = '1' and INNERCODE='" + EscapeSqlValue(logUserName) + "'").ToString();
+            //监管中心代码 (none for a login the view does not hold, as on a new company's database: then empty)
+            string BONDEDAREACODE = Convert.ToString(_dataOperationFunctions.GetDataScalar("REXR_VIEW_HLCENTERID", "HLCENTERID", "QYLX = '1' and INNERCODE='" + EscapeSqlValue(logUserName) + "'"));
             foreach (var rate in rateList)
             {
                 // Duplicate check by code, month and currency, counted before the row dictionary

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using Entities;
 using Entities.ExchangeRateEntities;
@@ -15,7 +16,8 @@ namespace LorleRix.Tests
 {
     // The add-rate dialog's save (CompileViewModel.CompileSave -> 033 ExchangeRateDataLogic.SelectionActions) on a
     // temporary local SQLite database with the tables of 033's ExchangeRateMaintain.sql and 032's LorleRix.sql; the maintenance list reads
-    // the saved rate back. (The list's delete asks first through a WPF message box, which Mono cannot show.)
+    // the saved rate back. (The list's delete asks first through a WPF message box, which Mono cannot show.) The rate
+    // screen's day-rate import (RateViewModel.ImportRateDay) takes its rate's currency from the bicode table.
     public class RateAddTests : IDisposable
     {
         private readonly LocalDatabase local;
@@ -49,6 +51,28 @@ namespace LorleRix.Tests
             Assert.Equal("美元", usd.biname);
             Assert.Equal("202405", usd.sb_ym);
             Assert.Equal(7.1m, usd.hl);
+        }
+
+        [Fact]
+        public void ImportedDayRateIsStoredUnderTheCurrencysCode()
+        {
+            local.Db.ExecuteSql("insert into bicode values ('USD', '美元')");
+            RateViewModel vm = new RateViewModel();
+
+            // a row of the day-rate list (filled from the rate service) and its 导入 button
+            vm.ImportRateDay.Execute(new RateDayEntity { RateTime = "2024-05-06", BiCode = "USD", BiName = "美元", Rate = 7.1m });
+
+            // the import stores the rate after its progress bar has run
+            DataTable rows = null;
+            for (int i = 0; i < 100 && (rows == null || rows.Rows.Count == 0); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                rows = local.Db.SqlQuery("select bicode, HLBZ, sb_ym, hl from REXRMO_TR_HL_CODE", new string[0]).Tables[0];
+            }
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal("USD", rows.Rows[0]["HLBZ"]);
+            Assert.Equal("202405", rows.Rows[0]["sb_ym"]);
+            Assert.Equal(7.1m, Convert.ToDecimal(rows.Rows[0]["hl"]));
         }
     }
 }

@@ -28,6 +28,9 @@ namespace System.Windows
 
         public WindowCollection Windows { get; } = new WindowCollection();
 
+        /// <summary>named by 032's day-rate import (the owner of its "no currency chosen" box)</summary>
+        public Window MainWindow { get; set; }
+
         public object FindResource(object resourceKey)
         {
             return new Style();
