@@ -13,3 +13,6 @@ create table if not exists YHSB_HZW_DBTS (sb_ym text, sb_pc text, sl_total text,
 -- The customs-office switches the programs' start reads (PlatformProcessing.SetFlglCodeInfo, SQLite): the row of office
 -- QDHGX in force today (kssj <= today <= jssj, yyyy-MM-dd) gives, as its first column, the code GlobalSystemParam.FlglCode.
 create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, jssj text);
+-- The second commodity code table the code-table update empties and refills (PlatformProcessing.UP_SysCmcode, 039's
+-- automatic and manual update, from CMCODE_A.DBF): no statement names its columns; the code and name as in cmcode.
+create table if not exists cmcode_a (cmcode text, cmname text);
