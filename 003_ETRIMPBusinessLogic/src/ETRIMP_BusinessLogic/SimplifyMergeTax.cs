@@ -682,12 +682,12 @@ namespace ETRIMP_BusinessLogic
 
         /// <summary>
         /// 疑点反馈处理: the statement that writes the handling text of a doubtful point (one feedback code of
-        /// one declaration month) into its feedback rows (shyd_fk.处理结果).
+        /// one declaration month) into its feedback rows (shyd_fk.处理结果). Its first-commit callers (014 and 034
+        /// WinDoubtHandingViewModel) collect the texts for one batch, so the values go beside it (008 WithValues).
         /// </summary>
         public static string FeedBackDispose(string ydcode, string result, string sbym)
         {
-            return "update shyd_fk set 处理结果='" + (result ?? "").Replace("'", "''") + "' where ydcode='" + (ydcode ?? "").Replace("'", "''")
-                + "' and sb_ym='" + (sbym ?? "").Replace("'", "''") + "'";
+            return DataOperationFunctions.WithValues("update shyd_fk set 处理结果=? where ydcode=? and sb_ym=?", result ?? "", ydcode ?? "", sbym ?? "");
         }
 
         /// <summary>
@@ -705,8 +705,9 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         public static string FeedBackYwlxYY(string ydcode)
         {
-            object name = dataOperate.QueryValue("select name from T_TYCODE where dic_id in ('PUBLIC_DM097','PUBLIC_DM054','WM_DM138') and D='Y' and code='"
-                + (ydcode ?? "").Replace("'", "''") + "'");
+            DataSet ds = dataOperate.SqlQuery("select name from T_TYCODE where dic_id in ('PUBLIC_DM097','PUBLIC_DM054','WM_DM138') and D='Y' and code=?",
+                new[] { ydcode ?? "" });
+            object name = ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : null;
             return name == null || name == DBNull.Value ? string.Empty : name.ToString();
         }
         #endregion
