@@ -43,3 +43,9 @@ create table if not exists shyd_fk (AreaCode text, CODE_ID text, Ctm text, DataI
 create table if not exists t_tycode (dic_id text, code text, name text, v text, D text);
 create table if not exists xxqr_jcfk (yhid text);
 create table if not exists tshz_jljg (id text, sb_ym text, shzt text, sbdwmc text);
+-- What 014's customs-document upload (海关单证上传, WinSignUploadViewModel) reaches in 042's DeclarationProgressBizLogic:
+-- the signed-document business types its list reads (.7 GetSingedEnableYcsbIDList, from QueryWebSingedData) and, once the
+-- upload service answers, the serial rows DeclareData (.8) writes, columns as .7's first-commit SQL names them.
+create table if not exists YCSB_SelectSingedType (ywlx text, zsfs text, IsWebEnable integer);
+create table if not exists YCSBLSH (YCSBLSH_ID text, A0_287_1 text, ADDTIME text);
+create table if not exists YCSB_BKTGYDGL (YCSBLSH_ID text, ZLZT text);
