@@ -13,3 +13,6 @@ create table if not exists YHSB_HZW_DBTS (sb_ym text, sb_pc text, sl_total text,
 -- The customs-office switches the programs' start reads (PlatformProcessing.SetFlglCodeInfo, SQLite): the row of office
 -- QDHGX in force today (kssj <= today <= jssj, yyyy-MM-dd) gives, as its first column, the code GlobalSystemParam.FlglCode.
 create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, jssj text);
+-- The attached-material (附列资料) records FlzlLogic reads and writes (entity flzl_info), which 014's online query of
+-- formal declarations saves once the tax platform answers (042 DeclarationProgressBizLogic.6 GetSQLlist, FlzlInsertSql).
+create table if not exists flzl_info (flzl_ID text, sb_ym text, sb_pc text, sb_id text, OriginalInsuranceId text, lc_id text, slzl_code text, slzl_name text, flzl_code text, flzl_name text, filename text, filetext text, tabname text, tabtype text, jq_flag text, sl_flag text, sl_yy text, zf_flag text, zf_yy text, bz_flag text, bz_yy text, isShowsc boolean, isShowck boolean, isShowdl boolean, flzlcode_ID text, bb_flag text, sub_id text, CollectionInsuranceId text, slzl_ID text, bb_flagCny text);
