@@ -34,6 +34,12 @@ namespace SyneTiaBizLogic.Tests
             public void Ok() { Submit(); }
         }
 
+        /// <summary>the 委托出口货物证明 dialog (SCWtckInfo) with its OK in reach</summary>
+        private class EntrustExportDialog : AddUpdEntrustExportCertificateEntityVM
+        {
+            public void Ok() { Submit(); }
+        }
+
         public CertificateCollectingTests()
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
@@ -100,6 +106,32 @@ namespace SyneTiaBizLogic.Tests
             var row = Rows("select * from jyhx_info").Rows.Cast<System.Data.DataRow>().Single();
             Assert.Equal(add.DataEntity.jyhx_ID, row["jyhx_ID"]);
             Assert.Equal("goods", row["cmname"]);
+        }
+
+        [Fact]
+        public void DelegateExportDialogTakesTheUsdRateOfTheMonthFromTheRateTable()
+        {
+            Sql("insert into bi_currency (bicode_ID, bicode, biname, new_hl) values ('c1', '502', 'USD', 6.5)");
+            Sql("insert into ls_sl (sb_ym, biaoshi_1, biaoshi_2, fl) values ('202401', '142', 'USD', 7.1)");
+
+            // as the screen's Modify opens it: the dialog (its currency list), Initial, then a currency chosen in its list
+            var dialog = new AddDelegateExportCertificateVM();
+            dialog.Initial();
+            dialog.DataEntity.ss_ym = "202401";
+            dialog.BottomCollectionSelectedItemBicode = dialog.DataSourceBicode.Single();
+
+            Assert.Equal(7.1m, dialog.DataEntity.usd_hl);
+        }
+
+        [Fact]
+        public void EntrustExportDialogOpensAndAddsItsRecord()
+        {
+            var add = new EntrustExportDialog();
+            add.Initial();
+            add.DataEntity.st_cpname = "agent";
+            add.Ok();
+
+            Assert.Equal("agent", Rows("select st_cpname from SCWtckInfo").Rows.Cast<System.Data.DataRow>().Single()["st_cpname"]);
         }
 
         [Fact]

@@ -31,3 +31,18 @@ create table if not exists hgcode_info (hgcode_ID text, hgcode text, hgname text
 create table if not exists T_ETRIMP_COMMODITYCODE_INFO (ZJBM_Code text, BOOK_TYPE text, LRK_BZW text, VALID_FLAG text);
 create table if not exists SbCkbgd_Product (EX_ID text, ckbgd_ID text, sb_ym text, Sb_No text, lj_date text, bgd_no text, jygs_no text default '', hxd_no text, cmcode text, cmname text, hgcmname text, cmunit text, qnt numeric, usd_amt numeric, usd_hl numeric, rmb_amt numeric, cj_type text, cj_qfact text, tdcode text, yb_amt numeric, yb_hl numeric);
 create table if not exists NoteExcelImportErrorInfo (ROWNUM integer, CODE text, NAME text, DATAERROR text, C_CODE text);
+-- 委托出口证明 (AddDelegateExportCertificateVM): the currency and trade-mode lists it opens with, as views over the code
+-- lists above; and the month's rates (ls_sl, which CertificationCollectingQuery.GetHlBySbymAndBicode reads by sb_ym and
+-- biaoshi_1 for the USD rate fl, and 037 BizLogic.21 InsertHLSql writes with the columns it names).
+create view if not exists FV_CIQV_CURR as select * from bi_currency;
+create view if not exists FV_CIQV_TRADEMODE as select * from bi_trademode;
+create table if not exists ls_sl (jyjlwwh text, biaoshi_1 text, biaoshi_2 text, sb_ym text, fl numeric, gh text);
+-- The customs-declaration import (CustomsDeclarationImportViewModel): the declarations its 确定 writes outside the XH
+-- edition and its SW list reads (SbCkbgd, the columns its insert lists and jygs_no, which that list reads), the import
+-- settings it reads first (Selected: the first row's BZ1-BZ3, TSH1-TSH3, TSH5, TSH6) and the goods-code correspondence
+-- it maps the codes through (Cmdy).
+create table if not exists SbCkbgd (EX_ID text, sb_ym text, sb_no text, lj_date text, bgd_no text, hxd_no text, cmcode text, cmname text, hgcmname text, cmunit text, qnt numeric, usd_amt numeric, usd_hl numeric, rmb_amt numeric, cj_type text, cj_qfact text, tdcode text, yb_amt numeric, yb_hl numeric, ckbgd_id text, jygs_no text);
+create table if not exists Selected (BZ1 text, BZ2 text, BZ3 text, TSH1 text, TSH2 text, TSH3 text, TSH5 text, TSH6 text);
+create table if not exists Cmdy (cmcode text, dy_no text, dywz text, dy_value text, dy_name text);
+-- 打印 (PrintDataViewModel.PrintData): the inspection office's report parameters it reads by title.
+create table if not exists BAS_REPORTPARAM (title text, CONTEXTNAME text, CONTEXTCODE text, DETAILREMARK text, VALUE text);

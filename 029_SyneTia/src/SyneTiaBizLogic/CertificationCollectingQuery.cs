@@ -103,7 +103,7 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
-        /// 取所属期某币种的汇率 (ls_sl: biaoshi_1 币种代码, fl 汇率), 列名 hl
+        /// 取所属期某币种的汇率 (ls_sl: biaoshi_1 币种代码, fl 汇率), 列名 usd_hl (the name its caller, the 委托出口 dialog, reads)
         /// </summary>
         public DataTable GetHlBySbymAndBicode(string sb_ym, string bicode)
         {
@@ -113,8 +113,8 @@ namespace SyneTiaBizLogic
                 Tuple.Create("biaoshi_1", QueryCondition.等于, (object)bicode)
             });
             DataTable dt = ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
-            if (dt.Columns.Contains("fl") && !dt.Columns.Contains("hl"))
-                dt.Columns["fl"].ColumnName = "hl";
+            if (dt.Columns.Contains("fl") && !dt.Columns.Contains("usd_hl"))
+                dt.Columns["fl"].ColumnName = "usd_hl";
             return dt;
         }
 
@@ -175,10 +175,12 @@ namespace SyneTiaBizLogic
         }
 
         /// <summary>
-        /// 取表中所属期的最大申报序号
+        /// 取表中所属期的最大申报序号; the customs-declaration import hands its series instead, "EX" (the XH edition) for
+        /// SbCkbgd_Product and "EM" for SbCkbgd, the tables it writes in each
         /// </summary>
         public string GetMaxSbNoImp(string tableName, string sb_ym)
         {
+            tableName = tableName == "EX" ? "SbCkbgd_Product" : tableName == "EM" ? "SbCkbgd" : tableName;
             DataSet ds = dataOperate.Query(tableName, new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym) });
             return ds.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToString(r["sb_no"])).DefaultIfEmpty("").Max();
         }

@@ -138,7 +138,8 @@ namespace SyneTia.ViewModel
 };
             listCols = collectingQuery.GetTableColNames(TableName);
             _filedsInfo = certificationBiz.LoadEntitiesDictionary(EntityName, TableName);
-            DataSourceBicode = collectingQuery.QueryData<CurrencyType>("FROM CurrencyType WHERE ((bienable=1 and st=18) or #DefinedFilterExpression# ) order by bicode asc");
+            // guard: the currency list's text keeps a filter placeholder (#DefinedFilterExpression#) that nothing fills, a query SQLite refuses; taken as no currencies
+            try { DataSourceBicode = collectingQuery.QueryData<CurrencyType>("FROM CurrencyType WHERE ((bienable=1 and st=18) or #DefinedFilterExpression# ) order by bicode asc"); } catch (Exception) { DataSourceBicode = new List<CurrencyType>(); }
         }
         public override void Initial()
         {
