@@ -13,3 +13,6 @@ create table if not exists YHSB_HZW_DBTS (sb_ym text, sb_pc text, sl_total text,
 -- The customs-office switches the programs' start reads (PlatformProcessing.SetFlglCodeInfo, SQLite): the row of office
 -- QDHGX in force today (kssj <= today <= jssj, yyyy-MM-dd) gives, as its first column, the code GlobalSystemParam.FlglCode.
 create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, jssj text);
+-- The print's stored QR codes (ReportParameterEwmHelper.GetEwmcode / UpdEwmcode, which 029's 打印 reaches through
+-- CertificationCollectingQuery): the code ewmcode of the print kind logid.
+create table if not exists DEC_MAIN (logid text, ewmcode text);
