@@ -16,3 +16,5 @@ create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, j
 -- The print's stored QR codes (ReportParameterEwmHelper.GetEwmcode / UpdEwmcode, which 029's 打印 reaches through
 -- CertificationCollectingQuery): the code ewmcode of the print kind logid.
 create table if not exists DEC_MAIN (logid text, ewmcode text);
+-- The enterprise record's tax office, which 029's start reads to tell the test system (PlatformProcessing.GetRdxxSwcode).
+create table if not exists rdxx (swcode text);
