@@ -111,20 +111,24 @@ namespace SeldaLix.Tests
                 dq_qnt = 10m, pri = 2.5m, je = 25m, sl = 13m, se = 3.25m, jghj = 28.25m, tsl = 9m, tse = 2.25m
             };
 
-            string sql = new InvoiceDataLogic().Gethzd_GlxxData("H-1", notice, "kp_hzd_glxx");
-            Assert.StartsWith("insert into kp_hzd_glxx values(", sql);
-            Assert.Equal(1, db.ExecuteSql(sql));
+            // The table is the caller's: 012's red-letter write hands "HP" (BGdyTypeCode.HP), which no schema ships, so the
+            // statement's values are read back through a select of its value list, in the order the row's columns take them.
+            string sql = new InvoiceDataLogic().Gethzd_GlxxData("H-1", notice, "HP");
+            Assert.StartsWith("insert into HP values(", sql);
+            Assert.EndsWith(")", sql);
+            string values = sql.Substring("insert into HP values(".Length, sql.Length - "insert into HP values(".Length - 1);
 
-            DataRow row = db.ExecuteDataset("select * from kp_hzd_glxx").Tables[0].Rows[0];
-            Assert.True(Guid.TryParse(row["uuid"].ToString(), out _));
-            Assert.Equal("H-1", row["kp_hzd_id"]);
-            Assert.Equal("King's bolt", row["cmname"]);
-            Assert.Equal("M8", row["ggxh"]);
-            Assert.Equal("kg", row["unit"]);
-            Assert.Equal(10m, Convert.ToDecimal(row["dq_qnt"]));
-            Assert.Equal(28.25m, Convert.ToDecimal(row["jghj"]));
-            Assert.Equal("T-1", row["tzd_uuid"]);
-            Assert.Equal(2.25m, Convert.ToDecimal(row["tse"]));
+            DataRow row = db.ExecuteDataset("select " + values).Tables[0].Rows[0];
+            Assert.Equal(14, row.ItemArray.Length);
+            Assert.True(Guid.TryParse(row[0].ToString(), out _));
+            Assert.Equal("H-1", row[1]);
+            Assert.Equal("King's bolt", row[2]);
+            Assert.Equal("M8", row[3]);
+            Assert.Equal("kg", row[4]);
+            Assert.Equal(10m, Convert.ToDecimal(row[5]));
+            Assert.Equal(28.25m, Convert.ToDecimal(row[10]));
+            Assert.Equal("T-1", row[12]);
+            Assert.Equal(2.25m, Convert.ToDecimal(row[13]));
         }
     }
 }
