@@ -13,3 +13,7 @@ create table if not exists YHSB_HZW_DBTS (sb_ym text, sb_pc text, sl_total text,
 -- The customs-office switches the programs' start reads (PlatformProcessing.SetFlglCodeInfo, SQLite): the row of office
 -- QDHGX in force today (kssj <= today <= jssj, yyyy-MM-dd) gives, as its first column, the code GlobalSystemParam.FlglCode.
 create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, jssj text);
+-- The largest pre-entry number of a declaration month (PlatformProcessing.Get_max_ldlp, which 035's matching number box reads
+-- through GetMaxldlp_no): max1 the largest LDLP_NO, _left2 the month its like compares, over the export declarations'
+-- details of 010's DetailCollecting.sql.
+create view if not exists vw_maxldlp_no as select max(LDLP_NO) as max1, SB_YM as _left2 from Export_Detail_Declaration group by SB_YM;

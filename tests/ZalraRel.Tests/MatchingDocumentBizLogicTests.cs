@@ -81,5 +81,20 @@ namespace ZalraRel.Tests
             Assert.Equal("L1", rows[0].ledger_ID);
             Assert.Equal(10.5m, rows[0].amt);
         }
+
+        /// <summary>The manual matching's confirm (035 RefreshMatchingState) first reads the company record and its parameters
+        /// through QuerySysInfo, on the tables MatchingDocuments.sql ships.</summary>
+        [Fact]
+        public void ManualMatchingConfirmReadsTheCompanyRecordAndItsParameters()
+        {
+            db.Insert("testbook", new Dictionary<string, object> { { "ID", "1" }, { "NSRSBH", "91330000TEST" }, { "NSRMC", "Test Co" } });
+            db.Insert("system_paramvalue", new Dictionary<string, object> { { "paramEngName", "hhc_start_date" }, { "paramvalue", "2024-01-01" } });
+
+            DataRow row = Assert.Single(new MatchingDocumentBizLogic().QuerySysInfo().Tables[0].Rows.Cast<DataRow>());
+            Assert.Equal("91330000TEST", row["NSRSBH"]);
+            Assert.Equal("Test Co", row["NSRMC"]);
+            Assert.Equal("2024-01-01", row["hhc_start_date"]);
+            Assert.Equal(DBNull.Value, row["xg_out_ledger_no"]);
+        }
     }
 }
