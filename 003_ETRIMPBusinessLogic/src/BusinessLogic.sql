@@ -24,3 +24,7 @@ create table if not exists flzl_info (flzl_ID text, sb_ym text, sb_pc text, sb_i
 create table if not exists DEC_MAIN (logid text, ewmcode text);
 -- The enterprise record's tax office, which 029's start reads to tell the test system (PlatformProcessing.GetRdxxSwcode).
 create table if not exists rdxx (swcode text);
+-- The largest pre-entry number of a declaration month (PlatformProcessing.Get_max_ldlp, which 035's matching number box reads
+-- through GetMaxldlp_no): max1 the largest LDLP_NO, _left2 the month its like compares, over the export declarations'
+-- details of 010's DetailCollecting.sql.
+create view if not exists vw_maxldlp_no as select max(LDLP_NO) as max1, SB_YM as _left2 from Export_Detail_Declaration group by SB_YM;
