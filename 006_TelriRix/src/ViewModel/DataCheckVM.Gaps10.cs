@@ -73,7 +73,9 @@ namespace TelriRix.ViewModel
         }
 
         /// <summary>
-        /// stage 所属年月: the filing month must be chosen; without it the month flyout opens and the stage waits
+        /// stage 所属年月: the filing month must be chosen; without it the month flyout opens and the stage stops as
+        /// failed, so that the flyout's 确定 (btnSbYmOk_Click, which starts the confirmation again) reruns it
+        /// (DataDataConfirmation reruns a failed stage; a stage left in Proceed is never taken up again)
         /// </summary>
         public void BelongsYears()
         {
@@ -81,7 +83,7 @@ namespace TelriRix.ViewModel
             if (string.IsNullOrEmpty(DeclarationYearMonth))
             {
                 IsOpen_FlyBelongYearMonth = true;
-                CheckBgdStatus = CheckBgdStatus.Proceed;
+                CheckBgdStatus = CheckBgdStatus.Error;
                 return;
             }
             IsOpen_FlyBelongYearMonth = false;
