@@ -13,8 +13,8 @@ namespace DalraRex.Tests
     /// <summary>
     /// The verification screen (016 PIMVerificationViewModel, the 核销 tab of MainWindow's WPF_ProcessingIMViewModel): its
     /// start (with module rights) and its stage radio set the record type of the stage's table, and the search (商品序号 / 核查合同号, the typed value, 查询)
-    /// makes the condition its page read takes: the chosen month and the first commit's SetHXSBSqlComplate condition for the
-    /// typed value, quoted. (The page read itself runs 008's paged query, whose statement is a hidden string, so its rows
+    /// makes the condition its page read takes: the chosen month (a parameter) and the first commit's SetHXSBSqlComplate
+    /// condition for the typed value, quoted. (The page read itself runs 008's paged query, whose statement is a hidden string, so its rows
     /// cannot be read here.)
     /// </summary>
     public class VerificationSearchTests : IDisposable
@@ -46,8 +46,8 @@ namespace DalraRex.Tests
             // constructor's own catch takes Mono's missing dispatcher Invoke after the type is set)
             Assert.Equal("MODULE_SECONDARY", vm.CheckRadioBtn);
             Assert.IsType<szchx_fk>(vm.AsEntity);
-            // MainWindow's 核销 radio TABLE_PRIMARY (the next verification stage). The record type's setter then reloads
-            // the rows through the dispatcher's Invoke(Delegate, object[]), which Mono lacks: the type is set before that.
+            // MainWindow's 核销 radio TABLE_PRIMARY (the next verification stage). The record type's setter then clears
+            // the ticks through the dispatcher's Invoke(Delegate, object[]), which Mono lacks: the type is set before that.
             try { vm.CheckTableCommand.Execute(Wpf("System.Windows.Controls.RadioButton", "TABLE_PRIMARY", "MODULE_PRIMARY")); }
             catch (NotImplementedException) { }
 
@@ -60,8 +60,9 @@ namespace DalraRex.Tests
 
             string condition = vm.InputCollection();
 
-            Assert.StartsWith(" where sb_ym = ", condition);
-            Assert.Contains("202403", condition);
+            // the month is the paged read's parameter (008 QueryDataAndPagingGroupBy binds the condition's values)
+            Assert.StartsWith(" where sb_ym = ? ", condition);
+            Assert.Equal(new object[] { "202403" }, EvmeBex.DataOperationFunctions.ValuesOf(condition));
             Assert.Contains("AND  ContractRegNo like '%12''3%'", condition);
 
             // 核查合同号, with no month chosen: the condition still opens its where clause

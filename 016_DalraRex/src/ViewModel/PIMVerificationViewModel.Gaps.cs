@@ -104,16 +104,18 @@ namespace DalraRex.ViewModel
         {
             ColumnTemp month = SelectTag.Equals(VerificationOperation.HXCX.ToString()) ? SelectSb_ymCollectionItem : ColumnsDecalreItem;
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            if (month != null && !string.IsNullOrEmpty(month.ColumnCode))
-                sb.Append(" where sb_ym = '" + month.ColumnCode.Replace("'", "''") + "'");
+            bool hasMonth = month != null && !string.IsNullOrEmpty(month.ColumnCode);
+            if (hasMonth)
+                sb.Append(" where sb_ym = ?");
             if (!string.IsNullOrEmpty(QueryContent) && SearchSelectedItem != null)
             {
                 SetHXSBSqlComplate(sb);
                 // SetHXSBSqlComplate appends "AND ..." conditions; without a month they open the where clause
-                if (month == null || string.IsNullOrEmpty(month.ColumnCode))
+                if (!hasMonth)
                     return " where 1=1" + sb.ToString();
             }
-            return sb.ToString();
+            // the month goes in as the paged read's parameter (008 QueryDataAndPagingGroupBy binds the condition's values)
+            return hasMonth ? EvmeBex.DataOperationFunctions.WithValues(sb.ToString(), month.ColumnCode) : sb.ToString();
         }
 
         /// <summary>
