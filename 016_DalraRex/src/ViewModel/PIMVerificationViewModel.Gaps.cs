@@ -204,12 +204,12 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// After the record type (AsEntity) changes: the old ticks go and the rows of the new type load (as JhfplViewModel.OnAsEntityChanged).
+        /// After the record type (AsEntity) changes: the old ticks go. The rows of the new type are loaded by the setter's
+        /// callers, once, after it (the start and CheckRadioClick run GetTableData last).
         /// </summary>
         private void AfterDataGridBindingComplet()
         {
             ClearCheckBox();
-            GetTableData();
         }
     }
 }
