@@ -13,3 +13,6 @@ create table if not exists YHSB_HZW_DBTS (sb_ym text, sb_pc text, sl_total text,
 -- The customs-office switches the programs' start reads (PlatformProcessing.SetFlglCodeInfo, SQLite): the row of office
 -- QDHGX in force today (kssj <= today <= jssj, yyyy-MM-dd) gives, as its first column, the code GlobalSystemParam.FlglCode.
 create table if not exists t_bas_fljgqh (flglcode text, fuzsj text, kssj text, jssj text);
+-- The edition the platform data's set-up reads (LorneVel PlatformProcessing.IsManufacturingOrForeignTrade through
+-- InitPlatformData, which 016's verification screen runs at its start and its trade feedback on opening): sb_edition.
+create table if not exists sb (sb_edition text);

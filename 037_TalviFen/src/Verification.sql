@@ -23,3 +23,8 @@ create table if not exists jlbg_info (archive_status text, RecordId text, Insura
 -- open szchx_info rows (is_check_outorprot), and 小计 (SubTotalViewModel, GetSzchxTotalData) reads them as SubTatolEntity.
 create table if not exists load_j3_data (hgdjc_no text, jlsb_ID text, st_date datetime, end_date datetime, e_cnt integer, i_cnt integer, e_usdamt numeric, i_usdamt numeric, jckbz text, bgd_no text, lj_date datetime, yb_bz text, yb_amt numeric, year text, st_text text, end_text text);
 create table if not exists szchx_info (hgdjc_no text, is_check_outorprot text, IBgdCount text, IBgdUsd_amt text, EBgdCount text, EBgdUsd_amt text);
+-- The print (016 打印 / 反馈打印 and 计划分配率's 打印: PrintingOptionsVM.PrintReport): 037 BizLogic GetPrintData and
+-- GetPrintJLBAData read RDCheckPrint (the report column of each record type, by its table's name), BizLogic.22
+-- Get_jhfpl_ds (备案) and Check_jlba_bicodeId read dt_sys_jlba.
+create table if not exists RDCheckPrint (id text, sb_ym text, admpcd_Text text, qyr_name text, jlsb_info text, jlck_info text, jljk_info text, jlfk_info text, mos_Text text);
+create table if not exists dt_sys_jlba (fjm text, sbym text, ah text);
