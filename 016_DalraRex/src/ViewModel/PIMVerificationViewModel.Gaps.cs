@@ -104,16 +104,18 @@ namespace DalraRex.ViewModel
         {
             ColumnTemp month = SelectTag.Equals(VerificationOperation.HXCX.ToString()) ? SelectSb_ymCollectionItem : ColumnsDecalreItem;
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            if (month != null && !string.IsNullOrEmpty(month.ColumnCode))
-                sb.Append(" where sb_ym = '" + month.ColumnCode.Replace("'", "''") + "'");
+            bool hasMonth = month != null && !string.IsNullOrEmpty(month.ColumnCode);
+            if (hasMonth)
+                sb.Append(" where sb_ym = ?");
             if (!string.IsNullOrEmpty(QueryContent) && SearchSelectedItem != null)
             {
                 SetHXSBSqlComplate(sb);
                 // SetHXSBSqlComplate appends "AND ..." conditions; without a month they open the where clause
-                if (month == null || string.IsNullOrEmpty(month.ColumnCode))
+                if (!hasMonth)
                     return " where 1=1" + sb.ToString();
             }
-            return sb.ToString();
+            // the month goes in as the paged read's parameter (008 QueryDataAndPagingGroupBy binds the condition's values)
+            return hasMonth ? EvmeBex.DataOperationFunctions.WithValues(sb.ToString(), month.ColumnCode) : sb.ToString();
         }
 
         /// <summary>
@@ -202,12 +204,12 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// After the record type (AsEntity) changes: the old ticks go and the rows of the new type load (as JhfplViewModel.OnAsEntityChanged).
+        /// After the record type (AsEntity) changes: the old ticks go. The rows of the new type are loaded by the setter's
+        /// callers, once, after it (the start and CheckRadioClick run GetTableData last).
         /// </summary>
         private void AfterDataGridBindingComplet()
         {
             ClearCheckBox();
-            GetTableData();
         }
     }
 }
