@@ -72,8 +72,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             #region 读取纳税人信息
             if (_ds == null)
             {
-                // guard: no schema here creates BusinessApp_integrationSysInfo; a failed query reads as no registration row
-                try { _ds = new IntelligentReportDataCheckLogic().QuerySysInfo(); } catch (Exception) { _ds = null; }
+                _ds = new IntelligentReportDataCheckLogic().QuerySysInfo();
             }
             // _ds is disposed when this block ends, including on the early return below.
             using (DataSet dtsTemp = _ds)
