@@ -44,3 +44,14 @@ create table if not exists wmghs (ghs_id text, bljd text, lrrqy_swjg_dm text);
 create table if not exists wmwtdb (wtdb_ID text, sb_no text, khxx_ID text, wt_cpcode text, wt_nsrdj_no text, wt_cpname text, wm_dlckxy_no text, dbtsxy_no text, dbtsbb_date text, bkname text, acc_no text, lc_type text, sb_flag text, sq_date text, sb_ym text, sh_flag text);
 create table if not exists wmscwtdb (sc_ID text, khxx_ID text, sq_date text, dbtsxy_no text, dbtsbb_date text, lc_type text, zf_cpcode text, zf_nsrdj_no text, zf_name text, acc_no text, bkname text, wm_dlckxy_no text, sb_flag text, sh_flag text, sb_ym text);
 create table if not exists wmrdxxb (view_ID text, khxx_ID text, nsrdj_no text, code text, name text, shxy_no text, zf_bank_account text, bkname text, acc_no text);
+-- Issue 58 item 9, more tables of DradaZo's SQL that 034's jobs read: the enterprise information page's extension records
+-- (EnterpriseLogic.QueryEnterpriseKZ, EnterpriseKZEntity), the year-end settlement's declared bills (MxDataBackstageLogic.5
+-- DeclareBGDQuery), the declaration year window's summary months (IntelligentReportDataCheckLogic.5 Get_tshzsb), the VAT
+-- window's months (Get_nsbsb_sbym) and the outside-data download's last declaration date (IntelligentBussinessInformationCheckScore.4
+-- GetCkbgdData): the columns their SQL names.
+create table if not exists EnterpriceRDQZ (sysinf_kz_ID text, kzlx text, kz_info text, st_date text, end_date text, note text, sb_flag text, sh_flag text, flag text, bsy text, AddUserID text, AddTime text, UpdateUserID text, UpdateTime text, name text);
+create table if not exists bs_BillDeclareSbbgs (sbbgs text, BGDStatus text, failBeginTime text, failPoint1Type text, failPoint1Status text, correctBeginTime text, correctEndTime text, calEndTime text, IsMaxVersion integer);
+create table if not exists bs_BillDeclareSbbgs_Max (sbbgs text, BGDStatus text, failBeginTime text, failPoint1Type text, failPoint1Status text, correctBeginTime text, correctEndTime text, calEndTime text);
+create table if not exists tb_tshz_qnbdm_jsmx (aac001 text, sb_ym text);
+create table if not exists tb_nsb_qnbdm_jsmx_z (aaz003 text, sb_ym text);
+create table if not exists bgd_ck (bgrq text);
