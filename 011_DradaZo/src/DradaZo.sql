@@ -55,3 +55,6 @@ create table if not exists bs_BillDeclareSbbgs_Max (sbbgs text, BGDStatus text, 
 create table if not exists tb_tshz_qnbdm_jsmx (aac001 text, sb_ym text);
 create table if not exists tb_nsb_qnbdm_jsmx_z (aaz003 text, sb_ym text);
 create table if not exists bgd_ck (bgrq text);
+-- The business-code rows the hub's feedback print hands its report (IntelligentBussinessInformationCheckScore.4
+-- GetYdcodeShydfk, from IntegrationPlatViewModel.5 PrintFeedbackReport): the columns its SQL names.
+create table if not exists YdCode (YDQD text, YDGZ text);

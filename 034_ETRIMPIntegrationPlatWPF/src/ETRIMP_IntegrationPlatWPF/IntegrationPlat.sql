@@ -126,3 +126,6 @@ create table if not exists KHDA_ZYZD (V_ID text, sql_task_name text, sql_task_ex
 -- The print template the foreign-trade service's agency print reads (FTCSPrintViewModel.InitData, its fields become the
 -- report's parameters): the columns its SQL names.
 create table if not exists v_template (warehouse_code text, template_class text, ysqd_guid text);
+-- The countries the invoice-notice dialog names a project contract's country by (ModifyOrAddInvoiceNotificationInfoVM,
+-- RiskControlQuerySql.CountryQuery): the columns of 002 Countries and those its SQL names.
+create table if not exists Countries (gbcode_ID text, gbcode text, name text, ename text, flag text, eportName text, Id text);
