@@ -210,20 +210,19 @@ namespace ETRIMP_DetailCollectingApp.Tests
             }
         }
 
-        [Fact]
-        public void ImportWindowWritesTheSheetsRowsToTheChosenTable() => OnUiThread(() =>
+        /// <summary>
+        /// 导入 into the table its radio chooses: .11 ImportCom, which Mono cannot compile (its reload calls
+        /// Dispatcher.Invoke(Action), which Mono's WindowsBase lacks), so the Import window is made and handed what ImportCom
+        /// hands it; the file is chosen, 导入 runs the worker (ObraRen .2 worker_DoWork) and its result's 确定 closes the window
+        /// </summary>
+        private static void ImportThroughTheWindow(string caption, string tag, string path)
         {
-            // a small sheet whose headers name columns of the chosen table (出口明细, hwcksb_info)
-            string path = Sheet(new[] { "bgd_no", "sb_ym", "cusfee" }, new[] { "530120240001", "202403", "12.5" }, new[] { "530120240002", "202403", "3" });
-
             DetailCollectingViewModel screen = new DetailCollectingViewModel();
-            object radio = Radio("出口明细", GlobalSystemParam.DelEntryType.HWCKSB.ToString());
-            Run(screen, "CheckTableCommand", radio);
-            Pump(() => screen.DeclarationColumns.Count > 0);
+            Run(screen, "CheckTableCommand", Radio(caption, tag));
+            // past hwcksb_info, the posted ApplyEntity stops under Mono in ObraRen .2 Query once the grid's columns stand (its
+            // button setup compares by DependencyObject.Equals, not in Mono's WindowsBase, whose error box the stand-ins lack)
+            try { Pump(() => screen.DeclarationColumns.Count > 0); } catch (TargetInvocationException e) when (e.InnerException is TypeLoadException) { }
 
-            // 导入 (BtnImportCommand) runs .11 ImportCom, which Mono cannot compile (its reload calls Dispatcher.Invoke(Action),
-            // which Mono's WindowsBase lacks), so the Import window is made and handed what ImportCom hands it; the file is
-            // chosen, 导入 runs the worker (ObraRen .2 worker_DoWork) and its result's 确定 closes the window
             MissingMethodException missing = Assert.Throws<MissingMethodException>(() => Run(screen, "BtnImportCommand", null));
             Assert.Contains("Dispatcher.Invoke", missing.Message);
             object window = Activator.CreateInstance(typeof(DetailCollectingViewModel).Assembly.GetType("ETRIMP_DetailCollectingApp.Import", true));
@@ -243,11 +242,30 @@ namespace ETRIMP_DetailCollectingApp.Tests
             Assert.Equal(string.Empty, vm.ErrowText ?? string.Empty);
             Run(vm, "ResultCommandClose", window);
             Assert.Equal(true, window.GetType().GetProperty("DialogResult").GetValue(window));
+        }
+
+        [Fact]
+        public void ImportWindowWritesTheSheetsRowsToTheChosenTable() => OnUiThread(() =>
+        {
+            // a small sheet whose headers name columns of the chosen table (出口明细, hwcksb_info)
+            string path = Sheet(new[] { "bgd_no", "sb_ym", "cusfee" }, new[] { "530120240001", "202403", "12.5" }, new[] { "530120240002", "202403", "3" });
+            ImportThroughTheWindow("出口明细", GlobalSystemParam.DelEntryType.HWCKSB.ToString(), path);
 
             DataTable table = db.GetDataSet("select hwcksb_ID, bgd_no, sb_ym, cusfee from hwcksb_info order by bgd_no").Tables[0];
             Assert.Equal(new[] { "530120240001", "530120240002" }, table.Rows.Cast<DataRow>().Select(r => r["bgd_no"].ToString()).ToArray());
             Assert.Equal(12.5m, Convert.ToDecimal(table.Rows[0]["cusfee"]));
             Assert.All(table.Rows.Cast<DataRow>(), r => Assert.Equal(32, r["hwcksb_ID"].ToString().Length));
+        });
+
+        [Fact]
+        public void ImportWindowWritesTheSheetsRowsToAKeylessTable() => OnUiThread(() =>
+        {
+            // 进料加工 (jljg_info): its entity has no key, so the field map has none to generate (issue 59 item 2)
+            string path = Sheet(new[] { "sb_ym" }, new[] { "202403" }, new[] { "202404" });
+            ImportThroughTheWindow("进料加工", GlobalSystemParam.DelEntryType.JLJG.ToString(), path);
+
+            DataTable table = db.GetDataSet("select sb_ym from jljg_info order by sb_ym").Tables[0];
+            Assert.Equal(new[] { "202403", "202404" }, table.Rows.Cast<DataRow>().Select(r => r["sb_ym"].ToString()).ToArray());
         });
 
         [Fact]

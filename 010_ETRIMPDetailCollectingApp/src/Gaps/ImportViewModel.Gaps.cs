@@ -161,7 +161,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         /// <summary>
         /// 导入字段: the entity's table (the screen's name for it) and its fields as the check reads them: every column of
-        /// the table with its declared type, the entity's key first (generated for each row, so not read); a sheet column
+        /// the table with its declared type, the entity's key first (generated for each row, so not read; a key-less entity
+        /// such as jljg_info gets it under the empty name, which no column bears, so the insert drops it); a sheet column
         /// is read into the field of its name, and none is required (IsReadOnly "false": no setting names required fields).
         /// The entity is the one named with its edition ("SC.gjys_sb": the taxable tab's ImportBack), else the screen's chosen one
         /// </summary>
@@ -170,7 +171,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             Type named = typeof(Selected).Assembly.GetType("DetailEntities." + entityName);
             Selected entity = named != null ? (Selected)Activator.CreateInstance(named) : (Selected)DetailCollectingViewModel.instance.AsEntity;
             _selectedTableName = DetailCollectingViewModel.instance.GetEntityTableName(entity.GetType().Name);
-            string key = entity.GetPrimaryKeyName();
+            string key = entity.GetPrimaryKeyName() ?? string.Empty;
             hEASwcqW1K = new Dictionary<string, Dictionary<string, string>> { { key, Field(key, string.Empty) } };
             EntityAttribute = new Dictionary<string, Dictionary<string, string>>();
             foreach (DataRow column in new DataOperate().SqlQuery("select name, type from pragma_table_info(?)", new[] { _selectedTableName }).Tables[0].Rows)
