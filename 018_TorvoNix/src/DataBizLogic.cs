@@ -721,18 +721,11 @@ namespace TorvoNix
 
         #region 导入 (010 ImportViewModel, ImportDBTSViewModel)
 
-        /// <summary>
-        /// 导入前删除 (the DBTS import): the statement deleting the rows of the table that meet the import's condition (the
-        /// first commit's condition on the sheet's codes), put before the inserts of its batch
-        /// </summary>
-        public string GetDeleteSql(bool isElectronic, string tableName, string condition)
-        {
-            return string.Format("delete from {0} where {1}", tableName, condition);
-        }
-
         // Called only in the branches of another product's sheet kinds (010 ImportViewModel's HYRS/CYRS constants, the
         // DBTS form), which no entity of this product is: the tables, type columns and procedures they name stand nowhere,
         // so each reports that.
+        public string GetDeleteSql(bool isElectronic, string tableName, string condition) { throw NotShown("GetDeleteSql"); }
+
         public int ImportDataDeleteFlag(bool isMigration, string typeValues) { throw NotShown("ImportDataDeleteFlag"); }
 
         public string GetImportDeleteSql(bool isMigration, string tableName, string typeValues) { throw NotShown("GetImportDeleteSql"); }
