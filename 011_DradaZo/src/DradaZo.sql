@@ -22,3 +22,6 @@ create table if not exists WM_SJGX_CONFIG (CONFIG_CODE text, CONFIG_VALUE text);
 create table if not exists WM_SJGX_SLGL_SKKP_TJJC_HH (SB_YM text, SB_PC text, pch text, hhcb text, HGBGDHM text, COUNT integer, RATE real);
 create table if not exists yw_slsqzt (slsqzt text, bak text);
 create table if not exists zzf (zzf_id text, fylx text, fynr text, kplx text, zyfp_no text, kprq datetime, amt decimal, sl decimal, se decimal, xfswsbh text, xfmc text, qsym text, jzym text);
+-- the company's service code (_SC production, _WM foreign trade), read by the starts (011 IntelligentReportDataCheckLogic
+-- and 018 DataBizLogic IsManufacturingOrForeignTrade, 010's App) and recorded by the registration (034 InitEnterpriseSystem)
+create table if not exists SYSTEM_SERVICE (SERVICECODE text);

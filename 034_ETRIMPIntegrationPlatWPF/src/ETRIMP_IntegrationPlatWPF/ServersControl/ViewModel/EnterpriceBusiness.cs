@@ -43,6 +43,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// missing from the schema files the parts ship beside the program (*.sql, copied into its folder), so the
         /// registered company's programs find the tables they read (006 reads sys_system_info at its start). A statement
         /// the database refuses is logged and the others still run; false when one was refused or no schema file is there.
+        /// Then the company kind the registration gives is recorded as the service code the programs' starts read
+        /// (SYSTEM_SERVICE: 018 DataBizLogic and 011 IntelligentReportDataCheckLogic IsManufacturingOrForeignTrade): "_WM" for
+        /// a foreign-trade company, "_SC" otherwise, one row.
         /// </summary>
         public bool InitEnterpriseSystem(bool isForeignTrade, bool isServer, string step, bool a, bool b, bool c)
         {
@@ -69,6 +72,11 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, step + " " + System.IO.Path.GetFileName(file));
                     }
                 }
+            }
+            if (dataOperate.ExcuteSql(new System.Collections.Generic.List<string> { "delete from SYSTEM_SERVICE",
+                EvmeBex.DataOperationFunctions.WithValues("insert into SYSTEM_SERVICE (SERVICECODE) values (?)", isForeignTrade ? "_WM" : "_SC") }) == 0)
+            {
+                allRan = false;
             }
             return allRan;
         }
