@@ -84,3 +84,33 @@ create table if not exists D_fpxx_nsrlx (FPCODE_ID text, FP_DM text, BP_NO text,
 create table if not exists wSBXT_sbtemp_dtl (wSBXT_sbtemp_dtl_ID text);
 create table if not exists tbBihl (sb_ym text, bicode text, hl decimal, isactive int);
 create table if not exists bgbm_info (sfz_y text);
+-- the entry dialogs' checks and lookups that no line above ships (issue 58 item 9): the declared months the SC cysm,
+-- bnsh, cksh and cmdy dialogs count (sc_sb_info, declare_info, wft_bgd1_info) and the declarations the cysm dialog looks
+-- its numbers up in (sc_bgd_info); the table the WM cmdy dialog saves into (AddUpdCmdyInfoViewModel: the WM cmdy_info
+-- entity's columns); the monthly rates each dialog reads for a currency and a month (SC bnsh bilv_jsrq, WM cksh
+-- sys_bicode_hl, WM bnsh ciqDetailCollecting_BicodeRate, htys CurrencyRateInfo, yfsj DTCmcodeSbym, syyk Z_CURRENCY_RATE,
+-- hkys excurrrate, htsk ExchIntBankMaintainI_SC) with the rate column it reads; the currency and country lists of the
+-- gjys (tbBicode) and htsk (Currency_code, vw_ncc_countries_of_registration: the countries of CountryInfo, its code
+-- read as gb) dialogs; the WM retail export/purchase dialogs' tables of the other mode (AddUpdLsckInfoViewModel
+-- WM_tran_lsck, AddUpdLsjhInfoViewModel wm_lsjh_info_sb) and the relief records the purchase dialog's save check counts
+create table if not exists sc_sb_info (sb_ym text);
+create table if not exists declare_info (sb_ym text);
+create table if not exists wft_bgd1_info (sb_ym text);
+create table if not exists sc_bgd_info (bgd_no text, dlzm_no text, sb_ym text);
+create table if not exists cmdy_info_inp (cmdy_ID text, KeyValue text, UID text, bgd_no text, cm_code text, cmcode text, cmdy_ent_no text, cmdy_ent_no_show text, cmname text, dlzm_no text, ent_order_no text, flag text, legalunitcode text, lj_date datetime, order_no text, sb_date datetime, sb_flag text, sb_no text, sb_pc text, sb_ym text, tsl decimal, tz_cmcode text, tz_cmname text, tz_tsl decimal, z7 text, sbcmcode text, sbdh text, cmdh text, cmdyname text);
+create table if not exists bilv_jsrq (jsrq text, bicode text, hl decimal);
+create table if not exists sys_bicode_hl (jxs_date text, bicode text, hl decimal);
+create table if not exists ciqDetailCollecting_BicodeRate (jxs_date text, bicode text, hl decimal);
+create table if not exists CurrencyRateInfo (sb_ym text, bicode text, hl decimal);
+create table if not exists DTCmcodeSbym (sb_ym text, bicode text, hl decimal);
+create table if not exists Z_CURRENCY_RATE (sb_ym text, bicode text, hl decimal);
+create table if not exists excurrrate (sb_ym text, bicode text, bmid_fin decimal);
+create table if not exists ExchIntBankMaintainI_SC (sk_date text, bicode text, usd_hl decimal);
+create table if not exists tbBicode (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text, ybhl decimal);
+create table if not exists Currency_code (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text, hl decimal);
+create view if not exists vw_ncc_countries_of_registration as select gbcode as gb, gbcode_ID, gbcode, name, ename, flag, eportName from CountryInfo;
+create table if not exists WM_tran_lsck (lsck_ID text, cmcode text, cmname text, gbcode text, gbname text, sb_flag text, sb_no text, sb_pc text, sb_ym text, ysxmbh text, ywlx text, ywlxcode text, ldlp_no text, ht_no text, jwdw_name text, usd_total decimal, rmb_total decimal, skpz_num text, rmb_amt decimal, usd_amt decimal, ckjh_amt decimal, tsl decimal, ts_amt decimal, note text, zh_flag text, by_flag text, sb_rsv text, flag text, tz_flag text);
+create table if not exists wm_lsjh_info_sb (lsjh_ID text, ysxmbh text, kpdate datetime, tsl decimal, ts_amt decimal, note text, zh_flag text, by_flag text, flag text, tz_flag text, amt decimal, cmcode text, cmname text, fp_dm text, fp_no text, fpcode_ID text, ghfns_no text, ldlp_no text, sb_flag text, sb_no text, sb_pc text, sb_ym text, se decimal, sl decimal, zyfp_no text);
+create table if not exists wSBXT_sbtemp_hdr (ldlp_no text, cmcode text);
+create table if not exists wjzxt_cm_pcfp (ldlp_no text, cmcode text);
+create table if not exists wm_wmcp_lsjh_info (ldlp_no text, cmcode text);

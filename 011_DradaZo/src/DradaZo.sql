@@ -25,3 +25,8 @@ create table if not exists zzf (zzf_id text, fylx text, fynr text, kplx text, zy
 -- the company's service code (_SC production, _WM foreign trade), read by the starts (011 IntelligentReportDataCheckLogic
 -- and 018 DataBizLogic IsManufacturingOrForeignTrade, 010's App) and recorded by the registration (034 InitEnterpriseSystem)
 create table if not exists SYSTEM_SERVICE (SERVICECODE text);
+-- the zero-tax-rate filings (the columns ZeroTaxRateDataCheck's statements name on it): counted at 010's start by 018
+-- DataBizLogic.IsHaveZeroTaxRate (the DBTS tab's constructor) and by ZeroTaxRateDataCheck.IsHaveZeroRaxRate
+create table if not exists RT_Sb_Onlinesbd_S (sshjly text, dlcode text, CZLX text, sbzl text, ybzlc7 text, ybzlc9 text, yjly text);
+-- the tax periods DetailCollectionBizLogic.is_cksh reads (010's WM receipt dialog, a declaration's check)
+create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, enddate text, jkflag text);
