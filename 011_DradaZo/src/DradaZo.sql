@@ -58,3 +58,11 @@ create table if not exists bgd_ck (bgrq text);
 -- The business-code rows the hub's feedback print hands its report (IntelligentBussinessInformationCheckScore.4
 -- GetYdcodeShydfk, from IntegrationPlatViewModel.5 PrintFeedbackReport): the columns its SQL names.
 create table if not exists YdCode (YDQD text, YDGZ text);
+-- the company's service code (_SC production, _WM foreign trade), read by the starts (011 IntelligentReportDataCheckLogic
+-- and 018 DataBizLogic IsManufacturingOrForeignTrade, 010's App) and recorded by the registration (034 InitEnterpriseSystem)
+create table if not exists SYSTEM_SERVICE (SERVICECODE text);
+-- the zero-tax-rate filings (the columns ZeroTaxRateDataCheck's statements name on it): counted at 010's start by 018
+-- DataBizLogic.IsHaveZeroTaxRate (the DBTS tab's constructor) and by ZeroTaxRateDataCheck.IsHaveZeroRaxRate
+create table if not exists RT_Sb_Onlinesbd_S (sshjly text, dlcode text, CZLX text, sbzl text, ybzlc7 text, ybzlc9 text, yjly text);
+-- the tax periods DetailCollectionBizLogic.is_cksh reads (010's WM receipt dialog, a declaration's check)
+create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, enddate text, jkflag text);
