@@ -57,11 +57,12 @@ namespace OnlineDeclarationAppAppBizLogic
                 + " where srccode in (select srccode from SJ_On_Entry_Conversation)");
         }
 
-        /// <summary>the statement that writes a row's converted code and booking number back by its key (run by UpdateNsbData)</summary>
+        /// <summary>the statement that writes a row's converted code and booking number back by its key, its values beside it
+        /// (008 WithValues: UpdateNsbData's list runs them as parameters)</summary>
         public string Update_sql(string convencode, string jzdlbh, string key, string keyColumn, string table)
         {
-            return "update " + table + " set convencode = '" + (convencode ?? string.Empty).Trim().Replace("'", "''") + "', jzdlbh = '"
-                + (jzdlbh ?? string.Empty).Trim().Replace("'", "''") + "' where " + keyColumn + " = '" + (key ?? string.Empty).Replace("'", "''") + "'";
+            return EvmeBex.DataOperationFunctions.WithValues("update " + table + " set convencode = ?, jzdlbh = ? where " + keyColumn + " = ?",
+                (convencode ?? string.Empty).Trim(), (jzdlbh ?? string.Empty).Trim(), key ?? string.Empty);
         }
 
         /// <summary>runs the collected update statements together</summary>

@@ -1,6 +1,6 @@
 // Members 014's customs-reply read (WinYZQFKViewModel.5 Read_SCNewXML) calls on this logic and that stand nowhere
 // in the repository, written from that caller (and the read-in's ShowException, .18): the rows of a reply table, and the statement re-saving one row's
-// converted code by its key (the caller collects them for UpdateNsbData).
+// converted code by its key, its values beside it (the caller collects them for UpdateNsbData, whose list runs them as parameters).
 using System.Data;
 
 namespace OnlineDeclarationAppAppBizLogic
@@ -24,8 +24,8 @@ namespace OnlineDeclarationAppAppBizLogic
 
         public string Update_sql(string table, string convencode, string key, string keyColumn)
         {
-            return "update " + table + " set convencode = '" + (convencode ?? string.Empty).Trim().Replace("'", "''")
-                + "' where " + keyColumn + " = '" + (key ?? string.Empty).Replace("'", "''") + "'";
+            return EvmeBex.DataOperationFunctions.WithValues("update " + table + " set convencode = ? where " + keyColumn + " = ?",
+                (convencode ?? string.Empty).Trim(), key ?? string.Empty);
         }
     }
 }
