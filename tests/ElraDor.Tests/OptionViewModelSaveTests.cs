@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,7 @@ using System.Xml;
 using ElraDor.Model;
 using ElraDor.ViewModel;
 using ETRIMP_Common;
+using ETRIMP.Tests;
 using Xunit;
 
 namespace ElraDor.Tests
@@ -73,6 +75,38 @@ namespace ElraDor.Tests
             {
                 File.Delete(path);
                 File.Delete(rates);
+            }
+        }
+
+        [Fact]
+        public void SaveParameterCommand_WritesTheDatabaseOptionsIntoTheShippedTables()
+        {
+            string path = GlobalSystemParam.OptionXmlFileName;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ShippedOption.xml"), path, true);
+            // a local database made from ElraDor's schema file, as the platform's registration makes it
+            using (var local = new LocalDatabase("elrador-options"))
+            {
+                try
+                {
+                    local.CreateTables("ElraDor.sql");
+                    OptionViewModel vm = OpenOptions();
+                    vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath();
+                    vm.GeneralSettingsModel.UserCode = "U01";
+                    vm.GeneralSettingsModel.IsInnerDeclare = true;
+                    vm.CustomsModel.IsUseCustomsData = true;
+                    vm.SaveParameterCommand.Execute(null);
+
+                    // SaveOptionInfo's UPDATEs (no WHERE) fill the tables' one row
+                    DataRow option = local.Db.SqlQuery("select UserCode, UseCustomsData, CustomsDataMode from BaseData_SetOption", new string[0]).Tables[0].Rows[0];
+                    Assert.Equal("U01", option["UserCode"]);
+                    Assert.Equal(1L, option["UseCustomsData"]);
+                    Assert.Equal("A", option["CustomsDataMode"]);
+                    Assert.Equal(1L, local.Db.SqlQuery("select AutoOnlineDeclare from BaseData_SetAppInfo", new string[0]).Tables[0].Rows[0][0]);
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
             }
         }
 

@@ -344,7 +344,9 @@ namespace ElraDor.Model
             get { return _OwjyConvertCarryMode; }
             set { _OwjyConvertCarryMode = value; RaisePropertyChanged("OwjyConvertCarryMode"); }
         }
-        private string _RequestTimeout;
+        // No view or option-file entry fills RequestTimeout and SummaryStatisticsDate; the save hands them to 008
+        // DataOperate.Update (BaseData_SetOption), which calls ToString on each value, so they start as empty text.
+        private string _RequestTimeout = string.Empty;
         public string RequestTimeout
         {
             get { return _RequestTimeout; }
@@ -374,7 +376,7 @@ namespace ElraDor.Model
             get { return _StartupSetting; }
             set { _StartupSetting = value; RaisePropertyChanged("StartupSetting"); }
         }
-        private string _SummaryStatisticsDate;
+        private string _SummaryStatisticsDate = string.Empty;
         public string SummaryStatisticsDate
         {
             get { return _SummaryStatisticsDate; }
