@@ -56,7 +56,7 @@ namespace LorleRix.Tests
         [Fact]
         public void ImportedDayRateIsStoredUnderTheCurrencysCode()
         {
-            local.Db.ExecuteSql("insert into bicode values ('USD', '美元')");
+            local.Db.ExecuteSql("insert into bicode (bicode, biname) values ('USD', '美元')");
             RateViewModel vm = new RateViewModel();
 
             // a row of the day-rate list (filled from the rate service) and its 导入 button
