@@ -97,6 +97,19 @@ namespace ETRIMP_BusinessLogic.Tests
         }
 
         [Fact]
+        public void CompanyLoginLoadsTheSystemConfiguration()
+        {
+            var db = new DataOperate();
+            db.ExecuteSql("insert into T_SYS_CONFIGURATION (BackupPath, CheckWithOutExport, AllowedPackagesFilePath) values ('D:\\bak', '1', 'pkg')");
+            SysInformation.SysCfgInfo = null;
+            PlatformProcessing.SetCommonSysCfgInfo();
+            Assert.Equal("D:\\bak", SysInformation.SysCfgInfo.BackupPath);
+            Assert.Equal("1", SysInformation.SysCfgInfo.CheckWithOutExport);
+            Assert.Equal("pkg", SysInformation.SysCfgInfo.CheckDiskType.AllowedPackagesFilePath);
+            SysInformation.SysCfgInfo = null;
+        }
+
+        [Fact]
         public void RestoreClearsTheBufferRowsOfTheOtherDeclarationKinds()
         {
             var db = new DataOperate();
