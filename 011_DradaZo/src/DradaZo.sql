@@ -66,3 +66,9 @@ create table if not exists SYSTEM_SERVICE (SERVICECODE text);
 create table if not exists RT_Sb_Onlinesbd_S (sshjly text, dlcode text, CZLX text, sbzl text, ybzlc7 text, ybzlc9 text, yjly text);
 -- the tax periods DetailCollectionBizLogic.is_cksh reads (010's WM receipt dialog, a declaration's check)
 create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, enddate text, jkflag text);
+-- The declaration QR-code tables DeclarationDataLogic.3 reads and writes (GetEwmcode's sb_hz, GetEncryptEwmcode's keyList,
+-- UpdSysinfEwmcode's bgdSysInfo), reached by 034's foreign-trade service 申报 (FTCSDataDeclareViewModel ->
+-- DeclarationDataLogic.22 DeclareBusinessLogic_ZGRD): the columns their statements name.
+create table if not exists sb_hz (ywlcid text, tabname text, sbsj text, sbzt text, sbflag text, ColumnName text, ewmcode text);
+create table if not exists keyList (keyMc text, keyTypeFlag text, keyValue text);
+create table if not exists bgdSysInfo (MsgOut text);
