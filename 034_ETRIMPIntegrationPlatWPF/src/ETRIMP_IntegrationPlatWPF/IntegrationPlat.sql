@@ -129,3 +129,9 @@ create table if not exists v_template (warehouse_code text, template_class text,
 -- The countries the invoice-notice dialog names a project contract's country by (ModifyOrAddInvoiceNotificationInfoVM,
 -- RiskControlQuerySql.CountryQuery): the columns of 002 Countries and those its SQL names.
 create table if not exists Countries (gbcode_ID text, gbcode text, name text, ename text, flag text, eportName text, Id text);
+-- The code lists the overdue page's SC 出口后续申请 dialog reads when it is made (Overdue AddUpdSCBnshInfoViewModel, through
+-- 011 OverDueLogic.SelectFromTableName, select *): the currencies (bicode, biname, into 002 CurrencyType) and the
+-- can't-collect codes (bnshcode, into 002 CantExchangeCode), in the form of 010's currency_type and
+-- ciqDetailCollecting_CantExchangeCode.
+create table if not exists EBP_COD_BICODE (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text);
+create table if not exists EBP_COD_BNSHCODE (bnshcode_ID text, bnshcode text, bnshname text, zmcl text, zmtype text);
