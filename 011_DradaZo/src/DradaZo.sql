@@ -66,3 +66,12 @@ create table if not exists SYSTEM_SERVICE (SERVICECODE text);
 create table if not exists RT_Sb_Onlinesbd_S (sshjly text, dlcode text, CZLX text, sbzl text, ybzlc7 text, ybzlc9 text, yjly text);
 -- the tax periods DetailCollectionBizLogic.is_cksh reads (010's WM receipt dialog, a declaration's check)
 create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, enddate text, jkflag text);
+-- Issue 58 item 9, tables of IntelligentReportDataCheckLogic that 034's check pages read: the ledger the self-run page's first
+-- ball reads (.19 QueryLedger, from ForeignTradeAutotrophyViewModel.2 LedgerCheck; the columns .19's SQL names and those the
+-- step reads from its Ledger rows) and the purchase invoices, orders and declarations whose missing declaration number the
+-- agency page's ball 4 counts (Agency034 QueryPurchaseInvoiceListg4, from ForeignTradeAgencyViewModel.3 PurchaseInvoiceCheck).
+create table if not exists etrimp_tssbmxb_lp (ledger_ID text, sbym text, sbpc text, goodsno text, merchand_no text, lp_sale_date text, Num text, DeclarationNo text);
+create table if not exists t_invoice_for_suppliers (invoiceID text);
+create table if not exists t_invoice (invoiceID text, invoiceCode1 text, invoiceNumber text, invoiceDate text, purchaseOrderNo text, tssb_ID text);
+create table if not exists t_purchaseOrder (purchaseOrderNo text, purchaseId text, tradingCurrency text);
+create table if not exists t_tssb_info (tssb_ID text, tssb_No text, sb_ym text, sb_pc text);
