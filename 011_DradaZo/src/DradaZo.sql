@@ -72,3 +72,12 @@ create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, en
 create table if not exists sb_hz (ywlcid text, tabname text, sbsj text, sbzt text, sbflag text, ColumnName text, ewmcode text);
 create table if not exists keyList (keyMc text, keyTypeFlag text, keyValue text);
 create table if not exists bgdSysInfo (MsgOut text);
+-- Issue 58 item 9, tables of IntelligentReportDataCheckLogic that 034's check pages read: the ledger the self-run page's first
+-- ball reads (.19 QueryLedger, from ForeignTradeAutotrophyViewModel.2 LedgerCheck; the columns .19's SQL names and those the
+-- step reads from its Ledger rows) and the purchase invoices, orders and declarations whose missing declaration number the
+-- agency page's ball 4 counts (Agency034 QueryPurchaseInvoiceListg4, from ForeignTradeAgencyViewModel.3 PurchaseInvoiceCheck).
+create table if not exists etrimp_tssbmxb_lp (ledger_ID text, sbym text, sbpc text, goodsno text, merchand_no text, lp_sale_date text, Num text, DeclarationNo text);
+create table if not exists t_invoice_for_suppliers (invoiceID text);
+create table if not exists t_invoice (invoiceID text, invoiceCode1 text, invoiceNumber text, invoiceDate text, purchaseOrderNo text, tssb_ID text);
+create table if not exists t_purchaseOrder (purchaseOrderNo text, purchaseId text, tradingCurrency text);
+create table if not exists t_tssb_info (tssb_ID text, tssb_No text, sb_ym text, sb_pc text);
