@@ -135,3 +135,6 @@ create table if not exists Countries (gbcode_ID text, gbcode text, name text, en
 -- ciqDetailCollecting_CantExchangeCode.
 create table if not exists EBP_COD_BICODE (bicode_ID text, bicode text, biname text, bot_hl decimal, top_hl decimal, new_hl decimal, flag text);
 create table if not exists EBP_COD_BNSHCODE (bnshcode_ID text, bnshcode text, bnshname text, zmcl text, zmtype text);
+-- The cancelled declarations the self-run check page's pre-check counts for the month and batch
+-- (ForeignTradeAutotrophyViewModel.2 CheckSbTssb: DateOfIssue, Batch).
+create table if not exists PreSlaughterForWM (DateOfIssue text, Batch text);
