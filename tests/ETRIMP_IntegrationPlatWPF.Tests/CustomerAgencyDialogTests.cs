@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Reflection;
 using ElraDor.Model;
 using Entities.WM.WZFEntities;
@@ -21,25 +20,16 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     public class CustomerAgencyDialogTests : IDisposable
     {
         private readonly LocalDatabase local;
-        private readonly string fieldSettings;
 
         public CustomerAgencyDialogTests()
         {
             local = new LocalDatabase("jt034-customer-dbts");
-            // The dialog reads BaseDirectory + "Entities.Column.xml"; the test host's BaseDirectory has no trailing
-            // separator (a program's has), so the shipped copy beside the test is put where the reader looks, and taken
-            // away again (the other pages' tests run without it).
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
-            {
-                fieldSettings = bin + "Entities.Column.xml";
-                File.Copy(Path.Combine(bin, "Entities.Column.xml"), fieldSettings, true);
-            }
+            // the dialog reads BaseDirectory + "Entities.Column.xml" (taken away again: the other pages' tests run without it)
+            local.PlaceWhereBaseDirectoryReadersLook("Entities.Column.xml");
         }
 
         public void Dispose()
         {
-            if (fieldSettings != null) File.Delete(fieldSettings);
             local.Dispose();
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Entities;
 using ETRIMP_Common;
@@ -26,16 +25,12 @@ namespace GardeDex.Tests
         private readonly DataOperationFunctions data;
         private readonly bool isAnyCompanyLogin = GlobalSystemParam.IsAnyCompanyLogin;
         private readonly ServerManagerViewModel mainWindow = ServerManagerViewModel.instance;
-        private readonly string fieldSettings;
 
         public UserDialogTests()
         {
             local = new LocalDatabase("gardedex-test");
-            // The dialog reads BaseDirectory + "Entities.Column.xml"; the test host's BaseDirectory has no trailing
-            // separator (a program's has), so the shipped copy beside the test is put where the reader looks.
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
-                File.Copy(Path.Combine(bin, "Entities.Column.xml"), fieldSettings = bin + "Entities.Column.xml", true);
+            // the dialog reads BaseDirectory + "Entities.Column.xml"
+            local.PlaceWhereBaseDirectoryReadersLook("Entities.Column.xml");
             GlobalSystemParam.IsAnyCompanyLogin = false;
             local.CreateTables("GardeDex.sql");
             data = new DataOperationFunctions();
@@ -43,8 +38,6 @@ namespace GardeDex.Tests
 
         public void Dispose()
         {
-            if (fieldSettings != null)
-                File.Delete(fieldSettings);
             ServerManagerViewModel.instance = mainWindow;
             GlobalSystemParam.IsAnyCompanyLogin = isAnyCompanyLogin;
             local.Dispose();

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
 using ETRIMP.Tests;
 using EvmeBex;
@@ -16,7 +15,6 @@ namespace NorsaRen.Tests
     public class DepartmentCodeTests : IDisposable
     {
         private readonly LocalDatabase local = new LocalDatabase("key-one");
-        private readonly string fieldSettings;
 
         /// <summary>the dialog with its submit in reach (AddUpdBaseVM's 确定 runs it; its 保存 runs the field checks first, whose
         /// repeat lookup, 011 RiskControlBizLogic.QueryEntityByColum, builds its SQL from hidden strings, so it fails here)</summary>
@@ -27,18 +25,13 @@ namespace NorsaRen.Tests
 
         public DepartmentCodeTests()
         {
-            // The dialog reads BaseDirectory + "Entities.Column.xml"; the test host's BaseDirectory has no trailing
-            // separator (a program's has), so the shipped copy beside the test is put where the reader looks.
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
-                File.Copy(Path.Combine(bin, "Entities.Column.xml"), fieldSettings = bin + "Entities.Column.xml", true);
+            // the dialog reads BaseDirectory + "Entities.Column.xml"
+            local.PlaceWhereBaseDirectoryReadersLook("Entities.Column.xml");
             local.CreateTables("NorsaRen.sql");
         }
 
         public void Dispose()
         {
-            if (fieldSettings != null)
-                File.Delete(fieldSettings);
             local.Dispose();
         }
 

@@ -15,6 +15,7 @@ namespace ETRIMP.Tests
     {
         private readonly string marker;
         private readonly bool madeMarker;
+        private string placedFile;
 
         public LocalDatabase(string key)
         {
@@ -53,8 +54,20 @@ namespace ETRIMP.Tests
             }
         }
 
+        /// <summary>
+        /// Puts the shipped file beside the tests where a reader that builds BaseDirectory + name looks: the test host's
+        /// BaseDirectory has no trailing separator (a program's has). Dispose takes it away again.
+        /// </summary>
+        public void PlaceWhereBaseDirectoryReadersLook(string file)
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            if (!bin.EndsWith("/") && !bin.EndsWith("\\"))
+                File.Copy(Path.Combine(bin, file), placedFile = bin + file, true);
+        }
+
         public void Dispose()
         {
+            if (placedFile != null) File.Delete(placedFile);
             if (madeMarker) File.Delete(marker);
             Directory.Delete(Dir, true);
         }
