@@ -929,7 +929,7 @@ where jkd_id = @jkd_id";
 
             // As in Save, the column list, the placeholder list and the parms array must stay
             // aligned position by position. This one has an extra leading id column.
-            string sql = @"insert into t_jk_product view
+            string sql = @"insert into t_jk_product
                         (
                         id
                         ,jkd_id
