@@ -26,14 +26,14 @@ namespace DataAccess_CustomsDeclaration
                     // a BGD_ID. The inner join drops detail rows without a filing number. Grouping
                     // gives one row per declaration/detail pair with summed totals.
                     strSql =
-                        @"select SC560201.BGD_ID,MX.CKMX_ID, 
+                        @"select SC.BGD_ID,MX.CKMX_ID, 
                         sum(MX.BAOSHUI_TOTAL) BAOSHUI_TOTAL,
                         sum(MX.DZSL) DZSL from SC560201 SC 
-                        inner join (select CKMX_ID,BGD_ID,SCQYBABH from SC560101 where SCQYBABH is not null) MX
+                        inner join (select CKMX_ID,BGD_ID,SCQYBABH,BAOSHUI_TOTAL,DZSL from SC560101 where SCQYBABH is not null) MX
                         on SC.BGD_ID=MX.BGD_ID and SC.SCQYBABH=MX.SCQYBABH 
                         START WITH sc.sds_code =:strSdsCode and sc.pch=:pch and sc.bgd_id is null
                         CONNECT BY PRIOR SC.QIYEID = SC.SUPERQIYEID and sc.IS_LAST_SBJL = 1 and sc.BGD_ID is not null
-                        GROUP BY SC560201.BGD_ID,MX.CKMX_ID";
+                        GROUP BY SC.BGD_ID,MX.CKMX_ID";
                 }
                 else
                 {
@@ -41,7 +41,7 @@ namespace DataAccess_CustomsDeclaration
                     // H2000/H856101 tables.
                     strSql=
                         @"select WS.BGD_ID,MX.CKMX_ID,sum(MX.BAOSHUI_TOTAL) BAOSHUI_TOTAL, sum(MX.DZSL) DZSL  from H2000 WS 
-                         inner join (select CKMX_ID,BGD_ID,WSQYBABH from H856101 where WSQYBABH is not null) MX
+                         inner join (select CKMX_ID,BGD_ID,WSQYBABH,BAOSHUI_TOTAL,DZSL from H856101 where WSQYBABH is not null) MX
                          on WS.BGD_ID=MX.BGD_ID and WS.WSQYBABH=MX.WSQYBABH
                          START WITH ws.sds_code =:strSdsCode and ws.pch=:pch and ws.bgd_id is null
                          CONNECT BY PRIOR WS.QIYEID = WS.SUPERQIYEID and ws.IS_LAST_SBJL = 1 and ws.BGD_ID is not null
@@ -75,7 +75,7 @@ namespace DataAccess_CustomsDeclaration
                     // quantity and total unsummed.
                     strSql =
                         @"select SC.BGD_ID,MX.DZSL,MX.BAOSHUI_TOTAL from SC560101 SC 
-                        inner join (select CKMX_ID,BGD_ID,WSQYBABH from H856101 where WSQYBABH is not null) MX
+                        inner join (select CKMX_ID,BGD_ID,WSQYBABH,BAOSHUI_TOTAL,DZSL from H856101 where WSQYBABH is not null) MX
                         on SC.CKMX_ID=MX.CKMX_ID and SC.WSQYBABH=MX.WSQYBABH
                         START WITH sc.sds_code =:strSdsCode and sc.pch=:pch and sc.ckmx_id is null
                         CONNECT BY PRIOR SC.QIYEID = SC.SUPERQIYEID and sc.IS_LAST_SBJL = 1 and sc.BGD_ID is not null";
