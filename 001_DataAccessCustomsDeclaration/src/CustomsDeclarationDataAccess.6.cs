@@ -68,24 +68,24 @@ namespace DataAccess_CustomsDeclaration
                 var t_customsDeclaration = t1.FirstOrDefault();
                 result.tradeMode = t_customsDeclaration.tm.sws_id;
                 // Reading a name through b, d, g, s, k, z, i, x or e assumes the join matched.
-                // When it did not, the range variable is null and the member access throws.
-                result.tradeModeName = t_customsDeclaration.b.sws_name;
+                // When it did not, the range variable is null and the name is left null.
+                result.tradeModeName = t_customsDeclaration.b == null ? null : t_customsDeclaration.b.sws_name;
                 result.departurePort = t_customsDeclaration.tm.gyrk_id;
-                result.departurePortName = t_customsDeclaration.d.gyrk_name;
+                result.departurePortName = t_customsDeclaration.d == null ? null : t_customsDeclaration.d.gyrk_name;
                 result.exCurrencyType = t_customsDeclaration.tm.fwbz_id;
-                result.exCurrencyTypeName = t_customsDeclaration.g.fwbz_name;
+                result.exCurrencyTypeName = t_customsDeclaration.g == null ? null : t_customsDeclaration.g.fwbz_name;
                 result.insuFeesCurrencyType = t_customsDeclaration.tm.lfzjfs_id;
-                result.insuFeesCurrencyTypeName = t_customsDeclaration.s.fwbz_name;
+                result.insuFeesCurrencyTypeName = t_customsDeclaration.s == null ? null : t_customsDeclaration.s.fwbz_name;
                 result.otherFeesCurrencyType = t_customsDeclaration.tm.xsbzh_id;
-                result.otherFeesCurrencyTypeName = t_customsDeclaration.k.fwbz_name;
+                result.otherFeesCurrencyTypeName = t_customsDeclaration.k == null ? null : t_customsDeclaration.k.fwbz_name;
                 result.freightCurrencyType = t_customsDeclaration.tm.xhbzh_id;
-                result.freightCurrencyTypeName = t_customsDeclaration.z.fwbz_name;
+                result.freightCurrencyTypeName = t_customsDeclaration.z == null ? null : t_customsDeclaration.z.fwbz_name;
                 result.exchangeSettlement = t_customsDeclaration.tm.hbjs_id;
-                result.exchangeSettlementName = t_customsDeclaration.i.hbjs_name;
+                result.exchangeSettlementName = t_customsDeclaration.i == null ? null : t_customsDeclaration.i.hbjs_name;
                 result.transportation = t_customsDeclaration.tm.ysfs_id;
-                result.transportationName = t_customsDeclaration.x.ysfs_name;
+                result.transportationName = t_customsDeclaration.x == null ? null : t_customsDeclaration.x.ysfs_name;
                 result.countryOfOrigin = t_customsDeclaration.tm.jnhyd_id;
-                result.countryOfOriginName = t_customsDeclaration.e.jnhydname;
+                result.countryOfOriginName = t_customsDeclaration.e == null ? null : t_customsDeclaration.e.jnhydname;
 
                 result.detailedCount = t_customsDeclaration.tm.mxsl;
                 // The same id is used as zdbfl_id to select the goods items, so the items belong
