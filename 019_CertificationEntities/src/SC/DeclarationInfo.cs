@@ -496,9 +496,8 @@ namespace CertificationEntities.SC
                 if (objAttrs.Length <= 0) continue;
                 if (!(objAttrs[0] is global::Annotations.LabelAttribute)) continue;
                 if ((objAttrs[0] as global::Annotations.LabelAttribute).GetLabel() != "Key") continue;
-                // A null key value makes ToString throw, so DeclarationId must be set before this
-                // is called. An empty string is returned as it is.
-                return p.GetValue(this, null).ToString();
+                // A null key value gives null. An empty string is returned as it is.
+                return p.GetValue(this, null)?.ToString();
             }
             return null;
         }
@@ -518,9 +517,8 @@ namespace CertificationEntities.SC
                 if (objAttrs.Length <= 0) continue;
                 if (!(objAttrs[0] is global::Annotations.LabelAttribute)) continue;
                 if ((objAttrs[0] as global::Annotations.LabelAttribute).GetLabel() != "SBFlag") continue;
-                // Throws if sb_flag is null. Callers must not rely on an unset flag coming back as
-                // null; null only means no property is labelled "SBFlag".
-                return p.GetValue(this, null).ToString();
+                // A null sb_flag gives null, as does a class with no property labelled "SBFlag".
+                return p.GetValue(this, null)?.ToString();
             }
             return null;
         }
@@ -542,9 +540,9 @@ namespace CertificationEntities.SC
                 if (objAttrs.Length <= 0) continue;
                 if (!(objAttrs[0] is global::Annotations.LabelAttribute)) continue;
                 if ((objAttrs[0] as global::Annotations.LabelAttribute).GetLabel() != value) continue;
-                // Throws if the matched property holds null. Decimal properties are never null,
-                // but all labelled properties here are strings.
-                return p.GetValue(this, null).ToString();
+                // A matched property that holds null gives null. Decimal properties are never
+                // null, but all labelled properties here are strings.
+                return p.GetValue(this, null)?.ToString();
             }
             return null;
         }

@@ -693,9 +693,8 @@ namespace CertificationEntities.SC
 				object[] customAttributes = (object[])GetCustomAttributesOf(propertyInfo, false);
 				if (customAttributes.Length > 0 && StringEquals(GetColumnKey(customAttributes[0] as LabelAttribute), GetString(20)))
 				{
-					// The key property must hold a non-null value here, since ToString is called
-					// on whatever it returns.
-					string result = GetPropertyValue(propertyInfo, this, null).ToString();
+					// A key property that holds null gives null.
+					string result = GetPropertyValue(propertyInfo, this, null)?.ToString();
 					return result;
 				}
 				i++;
@@ -716,7 +715,7 @@ namespace CertificationEntities.SC
 				// Returns null when no property matches.
 				if (customAttributes.Length > 0 && StringEquals(GetColumnKey(customAttributes[0] as LabelAttribute), GetString(30)))
 				{
-					string result = GetPropertyValue(propertyInfo, this, null).ToString();
+					string result = GetPropertyValue(propertyInfo, this, null)?.ToString();
 					return result;
 				}
 				i++;
@@ -739,7 +738,7 @@ namespace CertificationEntities.SC
 				object[] customAttributes = (object[])GetCustomAttributesOf(propertyInfo, false);
 				if (customAttributes.Length > 0 && StringEquals(GetColumnKey(customAttributes[0] as LabelAttribute), value))
 				{
-					string result = GetPropertyValue(propertyInfo, this, null).ToString();
+					string result = GetPropertyValue(propertyInfo, this, null)?.ToString();
 					return result;
 				}
 				i++;

@@ -507,7 +507,7 @@ namespace CertificationEntities.SC
                     {
                         // The key value goes through ToString. For the string htba_ID, that gives
                         // the stored text unchanged.
-                        return p.GetValue(this, null).ToString();
+                        return p.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -529,7 +529,7 @@ namespace CertificationEntities.SC
                     LabelAttribute attrib = objAttrs[0] as LabelAttribute;
                     if (attrib.GetLabel() == "SB4SB5")
                     {
-                        return p.GetValue(this, null).ToString();
+                        return p.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -558,7 +558,7 @@ namespace CertificationEntities.SC
                         // Non-string properties come back in ToString form. A decimal or DateTime
                         // would therefore follow the current culture, but only the string
                         // properties carry labels here.
-                        return p.GetValue(this, null).ToString();
+                        return p.GetValue(this, null)?.ToString();
                     }
                 }
             }

@@ -611,7 +611,7 @@ public class DeclarationRecord : INotifyPropertyChanged, IDataInfo
 				{
 					if ((value[0] as Entities.Property).Value == "Key")
 					{
-						return item.GetValue(this,null).ToString();
+						return item.GetValue(this,null)?.ToString();
 					}
 				}
 			}
@@ -632,7 +632,7 @@ public class DeclarationRecord : INotifyPropertyChanged, IDataInfo
 				{
 					if ((value[0] as Entities.Property).Value == "SBFlag")
 					{
-						return item.GetValue(this,null).ToString();
+						return item.GetValue(this,null)?.ToString();
 					}
 				}
 			}
@@ -656,7 +656,7 @@ public class DeclarationRecord : INotifyPropertyChanged, IDataInfo
 				{
 					if ((values[0] as Entities.Property).Value == value)
 					{
-						return item.GetValue(this,null).ToString();
+						return item.GetValue(this,null)?.ToString();
 					}
 				}
 			}

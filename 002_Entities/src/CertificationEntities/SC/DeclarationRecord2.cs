@@ -759,9 +759,9 @@ namespace CertificationEntities.SC
 				{
 					if ((propertyAttribute[0] as Property).Value == "Key")
 					{
-						// ToString is called without a null test, so GUID must be set before this
-						// is called. GetValue returns null in that case instead.
-						return property.GetValue(this, null).ToString();
+						// An unset GUID yields null.
+						object keyValue = property.GetValue(this, null);
+						return keyValue == null ? null : keyValue.ToString();
 					}
 				}
 			}
@@ -770,7 +770,7 @@ namespace CertificationEntities.SC
 	
 		/// <summary>
 		/// Returns sb_flag as text. Per the field comment, 1 means valid and 2 means voided. As
-		/// with the key value, a null sb_flag makes ToString throw, so it must be set first.
+		/// with the key value, a null sb_flag yields null.
 		/// </summary>
 		public string GetSBFlagValue()
 		{
@@ -782,7 +782,8 @@ namespace CertificationEntities.SC
 				{
 					if ((propertyAttribute[0] as Property).Value == "SBFlag")
 					{
-						return property.GetValue(this, null).ToString();
+						object flagValue = property.GetValue(this, null);
+						return flagValue == null ? null : flagValue.ToString();
 					}
 				}
 			}

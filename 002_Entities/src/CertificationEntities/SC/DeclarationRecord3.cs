@@ -121,9 +121,8 @@ namespace CertificationEntities.SC
 
                 if (a.Length > 0 && ((Property)a[0]).Value == @"Key")
                 {
-                    // ToString is called on the raw property value, so a null RecordId throws
-                    // NullReferenceException here rather than returning null.
-                    value = v.GetValue(this, null).ToString();
+                    // A null RecordId gives null.
+                    value = v.GetValue(this, null)?.ToString();
                     break;
                 }
             }
@@ -142,9 +141,9 @@ namespace CertificationEntities.SC
 
                 if (a.Length > 0 && ((Property)a[0]).Value == @"SBFlag")
                 {
-                    // Throws NullReferenceException when sb_flag is null. A null return only means
-                    // no property is tagged "SBFlag".
-                    value = v.GetValue(this, null).ToString();
+                    // A null sb_flag gives null, as does a class with no property tagged
+                    // "SBFlag".
+                    value = v.GetValue(this, null)?.ToString();
                     break;
                 }
             }
@@ -169,7 +168,7 @@ namespace CertificationEntities.SC
                     // The first tagged match in reflection order wins. If two properties ever
                     // share a tag, which one is returned is not guaranteed, because GetProperties
                     // has no fixed order.
-                    val = v.GetValue(this, null).ToString();
+                    val = v.GetValue(this, null)?.ToString();
                     break;
                 }
             }

@@ -205,9 +205,9 @@ namespace CertificationEntities.SC
                     continue;
                 }
 
-                // A Key property whose value is null throws at ToString rather than returning
-                // null. The final null return means only that no property carries the Key marker.
-                if ((attrs[0] as Property).Value == "Key") return item.GetValue(this, null).ToString();
+                // A Key property whose value is null gives null, as does a class with no property
+                // carrying the Key marker.
+                if ((attrs[0] as Property).Value == "Key") return item.GetValue(this, null)?.ToString();
             }
             return null;
         }
@@ -227,9 +227,8 @@ namespace CertificationEntities.SC
                     continue;
                 }
 
-                // This returns sb_flag as text. As with the key, a null flag value throws instead
-                // of returning null.
-                if ((attrs[0] as Property).Value == "SBFlag") return item.GetValue(this, null).ToString();
+                // This returns sb_flag as text. As with the key, a null flag value gives null.
+                if ((attrs[0] as Property).Value == "SBFlag") return item.GetValue(this, null)?.ToString();
             }
             return null;
         }
@@ -256,7 +255,7 @@ namespace CertificationEntities.SC
 
                 // Only the first attribute is compared, so a property with several attributes
                 // matches only on its first one.
-                if ((attrs[0] as Property).Value == value) return item.GetValue(this, null).ToString();
+                if ((attrs[0] as Property).Value == value) return item.GetValue(this, null)?.ToString();
             }
             return null;
         }

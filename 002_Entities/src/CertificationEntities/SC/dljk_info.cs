@@ -276,9 +276,8 @@ namespace CertificationEntities.SC {
                     continue;
                 if ((objects[0] as Entities.Property).Value == "Key")
                 {
-                    // ToString on a null RecordId throws, so the key must be set before calling
-                    // this.
-                    string KeyValue = pro.GetValue(this, null).ToString();
+                    // A null RecordId gives null.
+                    string KeyValue = pro.GetValue(this, null)?.ToString();
                     return KeyValue;
                 }
             }
@@ -298,8 +297,8 @@ namespace CertificationEntities.SC {
                     continue;
                 if ((objects[0] as Entities.Property).Value == "SBFlag")
                 {
-                    // A null sb_flag makes ToString throw here rather than returning null.
-                    string ParentKeyName = pro.GetValue(this, null).ToString();
+                    // A null sb_flag gives null.
+                    string ParentKeyName = pro.GetValue(this, null)?.ToString();
                     return ParentKeyName;
                 }
             }
@@ -312,8 +311,8 @@ namespace CertificationEntities.SC {
         public string GetValue(string value)
         {
             // Generic form of the lookups above. For example, "SHFlag" returns sh_flag and "ss_ym"
-            // returns SettlementMonth. An unmatched tag returns null, while a matched property
-            // holding null throws.
+            // returns SettlementMonth. An unmatched tag returns null, and so does a matched
+            // property holding null.
             PropertyInfo[] properties = this.GetType().GetProperties();
             foreach (var pro in properties)
             {
@@ -325,7 +324,7 @@ namespace CertificationEntities.SC {
                     // For the DateTime and decimal properties this would give the
                     // culture-dependent ToString text, but none of them carries an attribute, so
                     // none can be reached here.
-                    string ParentKeyName = pro.GetValue(this, null).ToString();
+                    string ParentKeyName = pro.GetValue(this, null)?.ToString();
                     return ParentKeyName;
                 }
             }

@@ -617,12 +617,13 @@ namespace CertificationEntities.SC
                     {
                         // The value is turned into text with ToString, so a non-string key would
                         // come back in its default string form.
-                        return info.GetValue(this, null).ToString();
+                        object keyValue = info.GetValue(this, null);
+                        return keyValue == null ? null : keyValue.ToString();
                     }
                 }
             }
-            // Null here means no property is tagged "Key", which is a different case from a key
-            // whose text happens to be empty.
+            // Null here means no property is tagged "Key" or the key is unset, which is a different
+            // case from a key whose text happens to be empty.
             return null;
         }
 
@@ -643,11 +644,12 @@ namespace CertificationEntities.SC
                     // sh_flag is reachable only through GetValue.
                     if (attribute[0] as Property != null && ((Property) attribute[0]).Value == "SBFlag")
                     {
-                        return info.GetValue(this, null).ToString();
+                        object flagValue = info.GetValue(this, null);
+                        return flagValue == null ? null : flagValue.ToString();
                     }
                 }
             }
-            // Null means no property is tagged "SBFlag" as its first attribute.
+            // Null means no property is tagged "SBFlag" as its first attribute, or the flag is unset.
             return null;
         }
 
@@ -670,11 +672,13 @@ namespace CertificationEntities.SC
                     // does not match "Key".
                     if (attribute[0] as Property != null && ((Property) attribute[0]).Value == value)
                     {
-                        return info.GetValue(this, null).ToString();
+                        object propertyValue = info.GetValue(this, null);
+                        return propertyValue == null ? null : propertyValue.ToString();
                     }
                 }
             }
-            // Null means no property has this tag, and that includes a null or unknown tag.
+            // Null means no property has this tag, and that includes a null or unknown tag, or the
+            // tagged property holds null.
             return null;
         }
 
