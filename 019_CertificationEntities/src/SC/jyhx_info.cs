@@ -289,9 +289,9 @@ namespace CertificationEntities.SC
                 {
                     if ((aCustomAttr[0] as Annotations.LabelAttribute).GetLabel() == "Key")
                     {
-                        // ToString is called on the stored value, so an unset key throws here. The
-                        // null return below only means that no property is labelled "Key".
-                        strVal = f.GetValue(this, null).ToString();
+                        // An unset key gives null, as does a class with no property labelled
+                        // "Key".
+                        strVal = f.GetValue(this, null)?.ToString();
                         return strVal;
                     }
                 }
@@ -315,8 +315,8 @@ namespace CertificationEntities.SC
                 {
                     if ((aCustomAttr[0] as Annotations.LabelAttribute).GetLabel() == "SBFlag")
                     {
-                        // An unset sb_flag throws here instead of returning null.
-                        strVal = f.GetValue(this, null).ToString();
+                        // An unset sb_flag gives null.
+                        strVal = f.GetValue(this, null)?.ToString();
                         return strVal;
                     }
                 }
@@ -345,7 +345,7 @@ namespace CertificationEntities.SC
                     // never found.
                     if ((aCustomAttr[0] as Annotations.LabelAttribute).GetLabel() == value)
                     {
-                        strVal = f.GetValue(this, null).ToString();
+                        strVal = f.GetValue(this, null)?.ToString();
                         return strVal;
                     }
                 }

@@ -477,8 +477,7 @@ namespace CertificationEntities.SC
     [MethodImpl(MethodImplOptions.NoInlining)]
     public string GetPrimaryKeyValue()
     {
-      // Returns null only when no property is tagged; a tagged property with a null value throws
-      // instead.
+      // Returns null when no property is tagged or when the tagged property holds null.
       string result = null;
       PropertyInfo[] properties = GetRuntimeType(this).GetProperties();
       for (int i = 0; i < properties.Length; i++)
@@ -489,9 +488,8 @@ namespace CertificationEntities.SC
           continue;
         if (IsEqualString(GetAttributeValue(attributes[0] as Entities.Property), GetPropertyName(20)))
         {
-          // Throws if the tagged property currently holds null, because ToString is called on the
-          // returned value; with Key unset this method does not return null but fails.
-          result = GetPropertyValue(property, this, null).ToString();
+          // With Key unset this method returns null.
+          result = GetPropertyValue(property, this, null)?.ToString();
           break;
         }
       }
@@ -502,7 +500,7 @@ namespace CertificationEntities.SC
     public string GetSBFlagValue()
     {
       // Returns the value of the property tagged with the declaration flag name, or null if none
-      // is tagged; a tagged property holding null throws on ToString.
+      // is tagged or the tagged property holds null.
       string result = null;
       PropertyInfo[] properties = GetRuntimeType(this).GetProperties();
       for (int i = 0; i < properties.Length; i++)
@@ -513,7 +511,7 @@ namespace CertificationEntities.SC
           continue;
         if (IsEqualString(GetAttributeValue(attributes[0] as Entities.Property), GetPropertyName(910)))
         {
-          result = GetPropertyValue(property, this, null).ToString();
+          result = GetPropertyValue(property, this, null)?.ToString();
           break;
         }
       }
@@ -523,7 +521,7 @@ namespace CertificationEntities.SC
     [MethodImpl(MethodImplOptions.NoInlining)]
     public string GetValue(string value)
     {
-      // Returns null when no property has the given tag; a matching property holding null throws.
+      // Returns null when no property has the given tag or when the matching property holds null.
       string result = null;
       PropertyInfo[] properties = GetRuntimeType(this).GetProperties();
       for (int i = 0; i < properties.Length; i++)
@@ -536,7 +534,7 @@ namespace CertificationEntities.SC
         {
           // Value-type properties are formatted with the current culture's ToString, so decimal
           // amounts may differ in separator between machines.
-          result = GetPropertyValue(property, this, null).ToString();
+          result = GetPropertyValue(property, this, null)?.ToString();
           break;
         }
       }
