@@ -162,9 +162,8 @@ namespace CertificationEntities.SC
                 {
                     if ((attrs[0] as LabelAttribute).GetLabel() == "Key")
                     {
-                        // The value is turned to text, so RecordId must be set before this is
-                        // called.
-                        return info.GetValue(this, null).ToString();
+                        // The value is turned to text; an unset RecordId gives null.
+                        return info.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -186,7 +185,7 @@ namespace CertificationEntities.SC
                 {
                     if ((attrs[0] as LabelAttribute).GetLabel() == "SBFlag")
                     {
-                        return info.GetValue(this, null).ToString();
+                        return info.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -210,7 +209,7 @@ namespace CertificationEntities.SC
                     // while GetValue("ss_YM") returns null.
                     if ((attrs[0] as LabelAttribute).GetLabel() == value)
                     {
-                        return info.GetValue(this, null).ToString();
+                        return info.GetValue(this, null)?.ToString();
                     }
                 }
             }

@@ -130,9 +130,8 @@ namespace CertificationEntities.SC
     object[] customAttributes = propertyInfo.GetCustomAttributes(false);
     if (customAttributes.Length > 0 && (customAttributes[0] as Entities.Property).Value == "Key")
     {
-     // Null values are not guarded here: a matching property that holds null throws on ToString
-     // rather than returning null.
-     return propertyInfo.GetValue(this, null).ToString();
+     // A matching property that holds null gives null.
+     return propertyInfo.GetValue(this, null)?.ToString();
     }
    }
    return null;
@@ -150,7 +149,7 @@ namespace CertificationEntities.SC
     object[] customAttributes = propertyInfo.GetCustomAttributes(false);
     if (customAttributes.Length > 0 && (customAttributes[0] as Entities.Property).Value == "SBFlag")
     {
-     return propertyInfo.GetValue(this, null).ToString();
+     return propertyInfo.GetValue(this, null)?.ToString();
     }
    }
    return null;
@@ -169,7 +168,7 @@ namespace CertificationEntities.SC
     object[] customAttributes = propertyInfo.GetCustomAttributes(false);
     if (customAttributes.Length > 0 && (customAttributes[0] as Entities.Property).Value == value)
     {
-     return propertyInfo.GetValue(this, null).ToString();
+     return propertyInfo.GetValue(this, null)?.ToString();
     }
    }
    return null;
