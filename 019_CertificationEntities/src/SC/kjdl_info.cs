@@ -159,13 +159,13 @@ namespace CertificationEntities.SC
         /// </summary>
         public string GetPrimaryKeyValue()
         {
-            // RecordId must be non-null here. Its value is turned into text with ToString.
+            // RecordId's value is turned into text with ToString; an unset RecordId gives null.
             var properties = this.GetType().GetProperties();
             foreach (var property in properties)
             {
                 var attributes = property.GetCustomAttributes(false);
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == "Key")
-                    return property.GetValue(this, null).ToString();
+                    return property.GetValue(this, null)?.ToString();
             }
             return null;
         }
@@ -182,7 +182,7 @@ namespace CertificationEntities.SC
                 var attributes = property.GetCustomAttributes(false);
                 // This returns the same result as GetValue("SBFlag"), i.e. the sb_flag value.
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == "SBFlag")
-                    return property.GetValue(this, null).ToString();
+                    return property.GetValue(this, null)?.ToString();
             }
             return null;
         }
@@ -200,10 +200,9 @@ namespace CertificationEntities.SC
             foreach (var property in properties)
             {
                 var attributes = property.GetCustomAttributes(false);
-                // The matched property must hold a non-null value, because ToString is called on
-                // it directly.
+                // A matched property that holds null gives null.
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == value)
-                    return property.GetValue(this, null).ToString();
+                    return property.GetValue(this, null)?.ToString();
             }
             return null;
         }

@@ -465,8 +465,8 @@ namespace CertificationEntities.SC
                 if (objs.Length > 0 && (objs[0] as Property).Value == "Key")
                 {
                     // Returns the key as text through ToString, so the caller gets a string
-                    // whatever the property's type.
-                    return pi.GetValue(this, null).ToString();
+                    // whatever the property's type; an unset key gives null.
+                    return pi.GetValue(this, null)?.ToString();
                 }
             }
             // Null here means no tagged key exists, not that the key value is empty.
@@ -487,7 +487,7 @@ namespace CertificationEntities.SC
                 // in this class is sb_flag.
                 if (objs.Length > 0 && (objs[0] as Property).Value == "SBFlag")
                 {
-                    return pi.GetValue(this, null).ToString();
+                    return pi.GetValue(this, null)?.ToString();
                 }
             }
             // Null here means no property is tagged "SBFlag".
@@ -511,7 +511,7 @@ namespace CertificationEntities.SC
                 // does not find the property tagged "BgdNo".
                 if (objs.Length > 0 && (objs[0] as Property).Value == value)
                 {
-                    return pi.GetValue(this, null).ToString();
+                    return pi.GetValue(this, null)?.ToString();
                 }
             }
             // Returns null when no property carries the given tag.
