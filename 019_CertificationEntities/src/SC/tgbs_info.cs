@@ -831,11 +831,10 @@ namespace CertificationEntities.SC
                 object[] objs = pro.GetCustomAttributes(false);
                 if (objs != null && objs.Length > 0)
                 {
-                    // Finds tgbs_ID through its "Key" label. ToString is called on the value, so
-                    // the key must be assigned first; a null key throws rather than returning
-                    // null.
+                    // Finds tgbs_ID through its "Key" label. ToString is called on the value; a
+                    // null key gives null.
                     if(((LabelAttribute)objs[0]).GetLabel() == "Key")
-                    return pro.GetValue(this, null).ToString();
+                    return pro.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -851,9 +850,9 @@ namespace CertificationEntities.SC
                 if (objs != null && objs.Length > 0)
                 {
                     // Finds sb_flag through its "SBFlag" label. As with the key, a null sb_flag
-                    // throws instead of returning null.
+                    // gives null.
                     if(((LabelAttribute)objs[0]).GetLabel() == "SBFlag")
-                    return pro.GetValue(this, null).ToString();
+                    return pro.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -872,9 +871,9 @@ namespace CertificationEntities.SC
                     // case-sensitive ordinal comparison. GetValue("SHFlag") returns sh_flag, but
                     // GetValue("sh_flag") returns null. Only tgbs_ID ("Key"), ss_ym, sb_flag
                     // ("SBFlag") and sh_flag ("SHFlag") carry labels, so every other field is
-                    // unreachable here. A matched property whose value is null throws.
+                    // unreachable here. A matched property whose value is null gives null.
                     if (((LabelAttribute)objs[0]).GetLabel() == value)
-                        return pro.GetValue(this, null).ToString();
+                        return pro.GetValue(this, null)?.ToString();
                 }
             }
             return null;

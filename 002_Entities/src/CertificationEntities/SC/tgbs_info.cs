@@ -540,10 +540,9 @@ namespace CertificationEntities.SC
                 {
                     if ((propAttrs[0] as Entities.Property).Value == "Key")//主键
                     {
-                        // GetValue returns null when the key is unset, so ToString throws
-                        // NullReferenceException here; a record whose tgbs_ID was never assigned
-                        // cannot report its key value.
-                        return propertyInfo.GetValue(this, null).ToString();
+                        // GetValue returns null when the key is unset, so null is returned for a
+                        // record whose tgbs_ID was never assigned.
+                        return propertyInfo.GetValue(this, null) == null ? null : propertyInfo.GetValue(this, null).ToString();
                     }
                 }
             }
@@ -562,10 +561,10 @@ namespace CertificationEntities.SC
                 {
                     if ((propAttrs[0] as Entities.Property).Value == "SBFlag")
                     {
-                        // sb_flag is a string that may be null, so this throws when the flag has
-                        // not been set rather than returning null. The trailing return null means
+                        // sb_flag is a string that may be null, so this returns null when the flag
+                        // has not been set. The trailing return null means
                         // only that no property carries the "SBFlag" tag.
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null) == null ? null : propertyInfo.GetValue(this, null).ToString();
                     }
                 }
             }
@@ -589,9 +588,9 @@ namespace CertificationEntities.SC
                     if ((propAttrs[0] as Entities.Property).Value == value)
                     {
                         // Non-string properties are formatted by ToString under the current
-                        // culture. The same caveats as above apply: a null value throws, and only
+                        // culture. The same caveats as above apply: a null value returns null, and only
                         // the first attribute is examined.
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null) == null ? null : propertyInfo.GetValue(this, null).ToString();
                     }
                 }
             }
