@@ -547,8 +547,8 @@ namespace CertificationEntities.SC
                 if (cAttrs.Length > 0 && (cAttrs[0] as LabelAttribute).GetLabel() == "Key")
                 {
                     // Returns the property's value as text, so any property type can serve as the
-                    // key.
-                    return pInfo.GetValue(this, null).ToString();
+                    // key; an unset key gives null.
+                    return pInfo.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -564,7 +564,7 @@ namespace CertificationEntities.SC
                 object[] cAttrs = pInfo.GetCustomAttributes(false) as object[];
                 if (cAttrs.Length > 0 && (cAttrs[0] as LabelAttribute).GetLabel() == "SBFlag")
                 {
-                    return pInfo.GetValue(this, null).ToString();
+                    return pInfo.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -582,7 +582,7 @@ namespace CertificationEntities.SC
                 object[] cAttrs = pInfo.GetCustomAttributes(false) as object[];
                 if (cAttrs.Length > 0 && (cAttrs[0] as LabelAttribute).GetLabel() == value)
                 {
-                    return pInfo.GetValue(this, null).ToString();
+                    return pInfo.GetValue(this, null)?.ToString();
                 }
             }
             return null;

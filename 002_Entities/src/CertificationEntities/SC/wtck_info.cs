@@ -411,9 +411,9 @@ namespace CertificationEntities.SC
                 {
                     if ((atts[0] as Entities.Property).Value == "Key")
                     {
-                        // ToString is called on the property value, so a key that is still null
-                        // throws here rather than returning null.
-                        return pi.GetValue(this, null).ToString();
+                        // A key that is still null gives null.
+                        var keyValue = pi.GetValue(this, null);
+                        return keyValue == null ? null : keyValue.ToString();
                     }
                 }
             }
@@ -438,9 +438,9 @@ namespace CertificationEntities.SC
                 {
                     if ((atts[0] as Entities.Property).Value == "SBFlag")
                     {
-                        // If sb_flag has not been set, its value is null and ToString throws, so
-                        // callers get an exception rather than null for an unset flag.
-                        return pi.GetValue(this, null).ToString();
+                        // If sb_flag has not been set, its value is null and null is returned.
+                        var flagValue = pi.GetValue(this, null);
+                        return flagValue == null ? null : flagValue.ToString();
                     }
                 }
             }
@@ -469,7 +469,8 @@ namespace CertificationEntities.SC
                     // value returns null.
                     if ((atts[0] as Entities.Property).Value == value)
                     {
-                        return pi.GetValue(this, null).ToString();
+                        var propValue = pi.GetValue(this, null);
+                        return propValue == null ? null : propValue.ToString();
                     }
                 }
             }
