@@ -325,8 +325,8 @@ namespace CertificationEntities.SC
                 {
                     if ((objs[0] as LabelAttribute).GetLabel() == "Key")
                     {
-                        // Expects ItemId to be set, since the value is converted with ToString.
-                        pk = p.GetValue(this, null).ToString();
+                        // The value is converted with ToString; an unset ItemId gives null.
+                        pk = p.GetValue(this, null)?.ToString();
                         break;
                     }
                 }
@@ -352,7 +352,7 @@ namespace CertificationEntities.SC
                 {
                     if ((objs[0] as LabelAttribute).GetLabel() == "SBFlag")
                     {
-                        pk = p.GetValue(this, null).ToString();
+                        pk = p.GetValue(this, null)?.ToString();
                         break;
                     }
                 }
@@ -381,7 +381,7 @@ namespace CertificationEntities.SC
                     // Labels are compared by exact, case-sensitive string equality.
                     if ((objs[0] as LabelAttribute).GetLabel() == value)
                     {
-                        pk = p.GetValue(this, null).ToString();
+                        pk = p.GetValue(this, null)?.ToString();
                         break;
                     }
                 }

@@ -343,10 +343,8 @@ namespace CertificationEntities.SC
 
                 if (((Property) attr[0]).Value == "Key")
                 {
-                    // ToString is called on the stored value, so DeclarationId must be set before
-                    // this runs. A null key throws NullReferenceException instead of returning
-                    // null.
-                    value = p.GetValue(this, null).ToString();
+                    // ToString is called on the stored value. A null key returns null.
+                    value = p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                     break;
                 }
             }
@@ -367,9 +365,8 @@ namespace CertificationEntities.SC
                     continue;
 
                 if (((Property) attr[0]).Value == "SBFlag") {
-                    // sb_flag must hold a value. A null flag throws here rather than coming back
-                    // as null.
-                    value = p.GetValue(this, null).ToString();
+                    // A null flag comes back as null.
+                    value = p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                     break;
                 }
             }
@@ -396,8 +393,8 @@ namespace CertificationEntities.SC
                 if (((Property) attr[0]).Value == value)
                 {
                     // Decimal and other non-string values come back as their ToString text, and a
-                    // null property value throws here.
-                    _value = p.GetValue(this, null).ToString();
+                    // null property value returns null.
+                    _value = p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                     break;
                 }
             }
