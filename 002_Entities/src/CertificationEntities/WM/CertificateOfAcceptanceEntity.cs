@@ -310,7 +310,7 @@ namespace CertificationEntities.WM
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _Selected; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { _Selected = value; NotifyPropertyChanged("isAuto"); }
+            set { _Selected = value; NotifyPropertyChanged("Selected"); }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
