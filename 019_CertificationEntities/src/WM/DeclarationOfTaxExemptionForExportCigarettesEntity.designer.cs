@@ -250,7 +250,7 @@ namespace CertificationEntities.WM
                 attributes = property.GetCustomAttributes(false);
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == ("Key"))
                 {
-                    return property.GetValue(this, null).ToString();
+                    return Convert.ToString(property.GetValue(this, null));
                 }
             }
 
@@ -265,7 +265,7 @@ namespace CertificationEntities.WM
                 object[] attributes = property.GetCustomAttributes(false);
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == ("SBFlag"))
                 {
-                    return property.GetValue(this, null).ToString();
+                    return Convert.ToString(property.GetValue(this, null));
                 }
             }
 
@@ -280,7 +280,7 @@ namespace CertificationEntities.WM
                 object[] attributes = property.GetCustomAttributes(false);
                 if (attributes.Length > 0 && (attributes[0] as LabelAttribute).GetLabel() == value)
                 {
-                    return property.GetValue(this, null).ToString();
+                    return Convert.ToString(property.GetValue(this, null));
                 }
             }
 

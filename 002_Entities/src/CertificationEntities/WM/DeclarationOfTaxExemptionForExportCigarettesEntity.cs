@@ -235,10 +235,10 @@ namespace CertificationEntities.WM
                 {
                     if (((Property)objs[0]).Value == "Key")
                     {
-                        // The key is a string that starts as null, so this throws
-                        // NullReferenceException when the key has not been set. A null return
+                        // The key is a string that starts as null, so an unset key is returned
+                        // as an empty string. A null return
                         // means only that no property carries the Key tag.
-                        return p.GetValue(this, null).ToString();
+                        return Convert.ToString(p.GetValue(this, null));
                     }
                 }
             }
@@ -256,9 +256,9 @@ namespace CertificationEntities.WM
                 {
                     if (((Property)objs[0]).Value == "SBFlag")
                     {
-                        // Throws if sb_flag is still null. Returns null only when no property is
-                        // tagged SBFlag.
-                        return p.GetValue(this, null).ToString();
+                        // An unset sb_flag is returned as an empty string. Returns null only when
+                        // no property is tagged SBFlag.
+                        return Convert.ToString(p.GetValue(this, null));
                     }
                 }
             }
@@ -274,7 +274,7 @@ namespace CertificationEntities.WM
             // Matches the tag text exactly and case-sensitively. For example, "BgdNo" returns
             // bgd_no but "bgdno" returns null. The first tagged property whose tag matches is
             // used, so each tag should appear only once. As with the other lookups, a matching
-            // property that holds null makes ToString throw rather than return null.
+            // property that holds null gives an empty string.
             foreach (System.Reflection.PropertyInfo p in this.GetType().GetProperties())
             {
                 object[] objs = p.GetCustomAttributes(false);
@@ -282,7 +282,7 @@ namespace CertificationEntities.WM
                 {
                     if (((Property)objs[0]).Value == value)
                     {
-                        return p.GetValue(this, null).ToString();
+                        return Convert.ToString(p.GetValue(this, null));
                     }
                 }
             }
