@@ -421,11 +421,10 @@ namespace CertificationEntities.WM
                 if (attributes.Length > 0)
                 {
 
-                    // ToString is called on the property's value, so RecordKey must be set before
-                    // this runs. A null key throws instead of returning null. Null comes back only
-                    // when no property is labelled "Key".
+                    // ToString is called on the property's value; a null key gives an empty
+                    // string. Null comes back only when no property is labelled "Key".
                     if ((attributes[0] as LabelAttribute).GetLabel() == "Key")
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null)?.ToString() ?? string.Empty;
 
                 }
             }
@@ -445,10 +444,10 @@ namespace CertificationEntities.WM
                 if (attributes.Length > 0)
                 {
 
-                    // This is the same lookup as GetValue("SBFlag"), so sb_flag must be non-null
-                    // when it is called.
+                    // This is the same lookup as GetValue("SBFlag"); a null sb_flag gives an
+                    // empty string.
                     if ((attributes[0] as LabelAttribute).GetLabel() == "SBFlag")
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null)?.ToString() ?? string.Empty;
 
                 }
             }
@@ -471,9 +470,9 @@ namespace CertificationEntities.WM
                     // "BgdNo" returns bgd_no and "SHFlag" returns sh_flag. "ss_ym" works only
                     // because that label equals its property name. The first property in
                     // reflection order with the label wins, so each label should appear once. A
-                    // matching property that holds null throws.
+                    // matching property that holds null gives an empty string.
                     if ((attributes[0] as LabelAttribute).GetLabel() == value)
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null)?.ToString() ?? string.Empty;
 
                 }
             }

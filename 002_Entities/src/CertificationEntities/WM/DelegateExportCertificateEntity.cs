@@ -759,7 +759,7 @@ namespace CertificationEntities.WM
 
 				//属性为主键属性，则返回
 				if (objs[0] is Property prop && prop.Value == "Key")
-					return pi.GetValue(this, null).ToString();
+					return pi.GetValue(this, null)?.ToString() ?? string.Empty;
 			}
 
 			// Null is returned only when no property carries the "Key" tag, not when the key value
@@ -784,7 +784,7 @@ namespace CertificationEntities.WM
 
 				//属性为申报标志属性，则返回
 				if (objs[0] is Property prop && prop.Value == "SBFlag")
-					return pi.GetValue(this, null).ToString();
+					return pi.GetValue(this, null)?.ToString() ?? string.Empty;
 			}
 
 			// Null here means no property is tagged "SBFlag".
@@ -812,7 +812,7 @@ namespace CertificationEntities.WM
 
                 //属性为指定属性，则返回
                 if (objs[0] is Property prop && prop.Value == value)
-                    return pi.GetValue(this, null).ToString();
+                    return pi.GetValue(this, null)?.ToString() ?? string.Empty;
             }
 
             // Null means no property carries the requested tag. A null argument also ends here,
