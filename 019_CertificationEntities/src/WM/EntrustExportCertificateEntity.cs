@@ -531,9 +531,8 @@ namespace CertificationEntities.WM
                 //プロパティの指定が「Key」の場合
                 if ("Key".Equals(((LabelAttribute)attributes[0]).GetLabel()))
                 {
-                    // The key must be set before this is called. A null WtckId makes ToString
-                    // throw rather than return null.
-                    return pi.GetValue(this, null).ToString();
+                    // A null WtckId gives null.
+                    return pi.GetValue(this, null)?.ToString();
                 }
             }
             // Null means no public property is labelled "Key". It does not mean the key is empty.
@@ -561,9 +560,9 @@ namespace CertificationEntities.WM
                 //プロパティの指定が「SBFlag」の場合
                 if ("SBFlag".Equals(((LabelAttribute)attributes[0]).GetLabel()))
                 {
-                    // Called with a null sb_flag, this throws. It returns null only when no
-                    // property is labelled "SBFlag".
-                    return pi.GetValue(this, null).ToString();
+                    // It returns null for a null sb_flag and when no property is labelled
+                    // "SBFlag".
+                    return pi.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -592,8 +591,8 @@ namespace CertificationEntities.WM
                 //プロパティの指定が引数の値の場合
                 if (value == ((LabelAttribute)attributes[0]).GetLabel())
                 {
-                    // The label's property must hold a value, because a null value throws here.
-                    return pi.GetValue(this, null).ToString();
+                    // A null value of the label's property gives null.
+                    return pi.GetValue(this, null)?.ToString();
                 }
             }
             return null;

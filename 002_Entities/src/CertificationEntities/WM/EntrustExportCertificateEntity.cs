@@ -522,10 +522,8 @@ namespace CertificationEntities.WM
                 {
                     if ((attrs[0] as Entities.Property).Value == "Key")
                     {
-                        // If WtckId is still null, GetValue returns null and ToString throws. The
-                        // key must be assigned before the primary key value is requested. The null
-                        // return below only covers a type with no "Key" property.
-                        return p.GetValue(this, null).ToString();
+                        // If WtckId is still null, null is returned.
+                        return p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                     }
                 }
             }
@@ -542,7 +540,7 @@ namespace CertificationEntities.WM
         {
             // The lookup uses the attribute value "SBFlag", not the property name, so the returned
             // value is sb_flag's. Renaming the property does not affect it, but changing the
-            // attribute text does. An unset sb_flag throws rather than returning null.
+            // attribute text does. An unset sb_flag returns null.
             foreach (System.Reflection.PropertyInfo p in this.GetType().GetProperties())
             {
                 object[] attrs = p.GetCustomAttributes(false);
@@ -550,7 +548,7 @@ namespace CertificationEntities.WM
                 {
                     if ((attrs[0] as Entities.Property).Value == "SBFlag")
                     {
-                        return p.GetValue(this, null).ToString();
+                        return p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                     }
                 }
             }
@@ -566,7 +564,7 @@ namespace CertificationEntities.WM
         {
             // This is a generic lookup by attribute value, for example "ss_ym" reads SsYm and
             // "SHFlag" reads sh_flag. A tag that matches no property returns null. A matched
-            // property that is still null throws on ToString. A DateTime or decimal property would
+            // property that is still null returns null. A DateTime or decimal property would
             // be returned in its culture-dependent string form.
             foreach (System.Reflection.PropertyInfo p in this.GetType().GetProperties())
             {
@@ -575,7 +573,7 @@ namespace CertificationEntities.WM
                 {
                     if ((attrs[0] as Entities.Property).Value == value)
                     {
-                        return p.GetValue(this, null).ToString();
+                        return p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                     }
                 }
             }
