@@ -182,9 +182,9 @@ namespace CertificationEntities.WM
 
                     if ((m[0] as Property).Value == "Key")
                     {
-                        // The key property must be non-null here, because ToString is called on
-                        // its value directly.
-                        return sProp.GetValue(this, null).ToString();
+                        // An unset key gives null.
+                        object key = sProp.GetValue(this, null);
+                        return key == null ? null : key.ToString();
                     }
                 }
             }
@@ -207,8 +207,9 @@ namespace CertificationEntities.WM
 
                     if ((m[0] as Property).Value == "SBFlag")
                     {
-                        // sb_flag must be non-null, for the same reason as the key value.
-                        return sProp.GetValue(this, null).ToString();
+                        // An unset sb_flag gives null.
+                        object flag = sProp.GetValue(this, null);
+                        return flag == null ? null : flag.ToString();
                     }
                 }
             }
@@ -234,10 +235,10 @@ namespace CertificationEntities.WM
                     // "SBFlag". A label that no property carries gives null.
                     if ((m[0] as Property).Value == value)
                     {
-                        // A tagged property whose value is null cannot be read through this
-                        // method. Value types such as decimal and DateTime give their
-                        // culture-dependent ToString text.
-                        return sProp.GetValue(this, null).ToString();
+                        // A tagged property whose value is null gives null. Value types such as
+                        // decimal and DateTime give their culture-dependent ToString text.
+                        object found = sProp.GetValue(this, null);
+                        return found == null ? null : found.ToString();
                     }
                 }
             }
