@@ -483,9 +483,8 @@ namespace CertificationEntities.WM
                     continue;
                 if ((stFlgs[0] as LabelAttribute).GetLabel() != "Key")
                     continue;
-                // Throws NullReferenceException while RecordId is null. Null is returned only when
-                // no property is labelled "Key".
-                var value = pInfo.GetValue(this, null).ToString();
+                // Returns null while RecordId is null, and when no property is labelled "Key".
+                var value = pInfo.GetValue(this, null)?.ToString();
                 return value;
             }
             return null;
@@ -501,9 +500,8 @@ namespace CertificationEntities.WM
                     continue;
                 if ((stFlgs[0] as LabelAttribute).GetLabel() != "SBFlag")
                     continue;
-                // The same rule applies here: sb_flag must be set before this is called, or
-                // ToString on null throws.
-                var value = pInfo.GetValue(this, null).ToString();
+                // The same rule applies here: an unset sb_flag gives null.
+                var value = pInfo.GetValue(this, null)?.ToString();
                 return value;
             }
             return null;
@@ -525,8 +523,8 @@ namespace CertificationEntities.WM
                     continue;
                 if ((stFlgs[0] as LabelAttribute).GetLabel() != value)
                     continue;
-                // An unset labelled property throws here rather than returning null.
-                var res = pInfo.GetValue(this, null).ToString();
+                // An unset labelled property gives null.
+                var res = pInfo.GetValue(this, null)?.ToString();
                 return res;
             }
             return null;

@@ -714,7 +714,7 @@ namespace CertificationEntities.WM
                     {
                         // The search uses GetType(), so properties declared on a derived class are
                         // searched too, and a label there can be matched.
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -734,7 +734,7 @@ namespace CertificationEntities.WM
                     if (dataColumn.GetLabel() == "SBFlag")
                     {
                         // The flag comes back as text. Null means no property carries "SBFlag".
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -758,7 +758,7 @@ namespace CertificationEntities.WM
                     // match "SBFlag".
                     if (dataColumn.GetLabel() == value)
                     {
-                        return propertyInfo.GetValue(this, null).ToString();
+                        return propertyInfo.GetValue(this, null)?.ToString();
                     }
                 }
             }

@@ -632,9 +632,8 @@ namespace CertificationEntities.WM
                 {
                     if ((objArray[0] as LabelAttribute).GetLabel() == "Key")
                     {
-                        // ToString on the property value throws when lljg_ID is still null, so
-                        // the key has to be set before this is called.
-                        KeyValue = proerties[i].GetValue(this, null).ToString();
+                        // An lljg_ID that is still null gives null.
+                        KeyValue = proerties[i].GetValue(this, null)?.ToString();
                         break;
                     }
                 }
@@ -663,8 +662,8 @@ namespace CertificationEntities.WM
                     if ((objArray[0] as LabelAttribute).GetLabel() == "SBFlag")
                     {
                         // This reads sb_flag through its "SBFlag" label. As with the key, a null
-                        // flag throws instead of returning null.
-                        FlagValue = proerties[i].GetValue(this, null).ToString();
+                        // flag gives null.
+                        FlagValue = proerties[i].GetValue(this, null)?.ToString();
                         break;
                     }
                 }
@@ -695,8 +694,8 @@ namespace CertificationEntities.WM
                     if ((objArray[0] as LabelAttribute).GetLabel() == value)
                     {
                         // This stops at the first property whose label matches. A labelled
-                        // property holding null throws here instead of yielding null.
-                        return proerties[i].GetValue(this, null).ToString();
+                        // property holding null gives null.
+                        return proerties[i].GetValue(this, null)?.ToString();
                     }
                 }
             }

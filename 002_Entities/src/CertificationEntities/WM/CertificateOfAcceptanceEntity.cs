@@ -361,8 +361,8 @@ namespace CertificationEntities.WM
             return name;
         }
         /// <summary>
-        /// Works the same way as GetPrimaryKeyName but returns the value of RecordId as text.
-        /// RecordId must be non-null when this is called, or ToString throws.
+        /// Works the same way as GetPrimaryKeyName but returns the value of RecordId as text,
+        /// or null while RecordId is unset.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetPrimaryKeyValue()
@@ -379,7 +379,7 @@ namespace CertificationEntities.WM
                 {
                     if ((customatt[0] as Property).Value == "Key")
                     {
-                        name = property.GetValue(this, null).ToString();
+                        name = property.GetValue(this, null)?.ToString();
                         return name;
                     }
                 }
@@ -388,7 +388,7 @@ namespace CertificationEntities.WM
         }
         /// <summary>
         /// Returns the value of the property marked "SBFlag", which is sb_flag. It has the same
-        /// rules as GetValue: sb_flag must not be null, and the Property attribute must come first
+        /// rules as GetValue: a null sb_flag gives null, and the Property attribute must come first
         /// on that property.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -406,7 +406,7 @@ namespace CertificationEntities.WM
                 {
                     if ((customatt[0] as Property).Value == "SBFlag")
                     {
-                        name = property.GetValue(this, null).ToString();
+                        name = property.GetValue(this, null)?.ToString();
                         return name;
                     }
                 }
@@ -438,9 +438,8 @@ namespace CertificationEntities.WM
                     // attribute.
                     if ((customatt[0] as Property).Value == value)
                     {
-                        // A matched property whose value is null throws here instead of returning
-                        // null. It has to be set before this is called.
-                        name = property.GetValue(this, null).ToString();
+                        // A matched property whose value is null gives null.
+                        name = property.GetValue(this, null)?.ToString();
                         return name;
                     }
                 }

@@ -343,9 +343,8 @@ namespace CertificationEntities.WM
                 {
                     if ((attrs[0] as Entities.Property).Value == PropertyName.Key)
                     {
-                        // A key property holding null makes ToString throw instead of returning
-                        // null, so KeyId must be set before calling.
-                        return p.GetValue(this, null).ToString();
+                        // A key property holding null gives null.
+                        return p.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -353,8 +352,7 @@ namespace CertificationEntities.WM
         }
 
         /// <summary>
-        /// Same lookup as GetPrimaryKeyValue but for the SBFlag tag; a null sb_flag throws instead
-        /// of returning null.
+        /// Same lookup as GetPrimaryKeyValue but for the SBFlag tag; a null sb_flag gives null.
         /// </summary>
         public string GetSBFlagValue()
         {
@@ -365,7 +363,7 @@ namespace CertificationEntities.WM
                 {
                     if ((attrs[0] as Entities.Property).Value == PropertyName.SBFlag)
                     {
-                        return p.GetValue(this, null).ToString();
+                        return p.GetValue(this, null)?.ToString();
                     }
                 }
             }
@@ -385,10 +383,10 @@ namespace CertificationEntities.WM
                 {
                     // Compares the tag text directly with the caller's string, so the match is
                     // exact and case-sensitive, as in "ss_ym". Untagged properties are never
-                    // reached, and a property whose value is null makes ToString throw.
+                    // reached, and a property whose value is null gives null.
                     if ((attrs[0] as Entities.Property).Value == value)
                     {
-                        return p.GetValue(this, null).ToString();
+                        return p.GetValue(this, null)?.ToString();
                     }
                 }
             }

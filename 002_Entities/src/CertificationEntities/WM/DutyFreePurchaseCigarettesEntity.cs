@@ -396,9 +396,8 @@ namespace CertificationEntities.WM
                 var attr = p.GetCustomAttributes(false);
                 if (attr.Length > 0 && ((Entities.Property) attr[0]).Value == Entities.Properties.Resources.KeyProperty)
                 {
-                    // Throws NullReferenceException when the key property is still null, because
-                    // ToString is called on the value without a check.
-                    return p.GetValue(this, null).ToString();
+                    // Returns null when the key property is still null.
+                    return p.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -417,9 +416,9 @@ namespace CertificationEntities.WM
                 // sb_flag, which holds "1" for declared and "0" for not declared.
                 if (attrs.Length > 0 && (attrs[0] as Entities.Property).Value == "SBFlag")
                 {
-                    // Returns null only when no property carries the tag; if sb_flag itself is
-                    // unset, ToString on null throws instead.
-                    return prop.GetValue(this, null).ToString();
+                    // Returns null when no property carries the tag or when sb_flag itself is
+                    // unset.
+                    return prop.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -444,7 +443,7 @@ namespace CertificationEntities.WM
                     // Decimal-typed properties would come back through ToString under the current
                     // culture, but none of them is tagged, so in practice only strings are
                     // returned here.
-                    return prop.GetValue(this, null).ToString();
+                    return prop.GetValue(this, null)?.ToString();
                 }
             }
             return null;

@@ -348,9 +348,8 @@ namespace CertificationEntities.WM
                 {
                     if ((customAttributes[0] as Property).Value == "Key")
                     {
-                        // ToString is called on the raw value, so an InvoiceKey of null throws a
-                        // NullReferenceException rather than returning null.
-                        value = item.GetValue(this, null).ToString();
+                        // An InvoiceKey of null is returned as null.
+                        value = item.GetValue(this, null) == null ? null : item.GetValue(this, null).ToString();
                         return value;
                     }
                 }
@@ -372,9 +371,8 @@ namespace CertificationEntities.WM
                 {
                     if ((customAttributes[0] as Property).Value == "SBFlag")
                     {
-                        // Throws if sb_flag has not been set, because the null value is converted
-                        // with ToString.
-                        sb_flag = item.GetValue(this, null).ToString();
+                        // An sb_flag that has not been set is returned as null.
+                        sb_flag = item.GetValue(this, null) == null ? null : item.GetValue(this, null).ToString();
                         return sb_flag;
                     }
                 }
@@ -402,13 +400,13 @@ namespace CertificationEntities.WM
                     {
                         // Values are returned as their ToString text, so decimals and dates come
                         // back formatted for the current culture, for example 12.50 or 12,50.
-                        property_value = item.GetValue(this, null).ToString();
+                        property_value = item.GetValue(this, null) == null ? null : item.GetValue(this, null).ToString();
                         return property_value;
                     }
                 }
             }
-            // Null is returned both when the label is missing and when the argument is null with
-            // no match; a match whose value is null throws instead.
+            // Null is returned when the label is missing, when the argument is null with no
+            // match, and when a matched property's value is null.
             return null;
         }
     }

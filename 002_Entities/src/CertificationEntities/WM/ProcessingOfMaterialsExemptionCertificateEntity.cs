@@ -316,9 +316,8 @@ namespace CertificationEntities.WM
                 {
                     if ((o[0] as Property).Value == "Key")
                     {
-                        // GetValue returns object, so an unset lljg_ID (null) makes ToString throw
-                        // NullReferenceException here instead of returning null.
-                        value = p.GetValue(this, null).ToString();
+                        // GetValue returns object; an unset lljg_ID (null) gives null.
+                        value = p.GetValue(this, null)?.ToString();
                         break;
                     }
                 }
@@ -345,9 +344,9 @@ namespace CertificationEntities.WM
                     // null is returned.
                     if ((o[0] as Property).Value == value)
                     {
-                        // For a string property holding null this throws; a decimal property
+                        // For a string property holding null this gives null; a decimal property
                         // always yields text, e.g. jk_amt 12.50 gives "12.50".
-                        returnValue = p.GetValue(this, null).ToString();
+                        returnValue = p.GetValue(this, null)?.ToString();
                         break;
                     }
                 }
@@ -370,8 +369,8 @@ namespace CertificationEntities.WM
                     if ((o[0] as Property).Value == "SBFlag")
                     {
                         // sb_flag is a string with no initial value, so a record whose SBFlag was
-                        // never set throws here rather than returning null.
-                        returnValue = p.GetValue(this, null).ToString();
+                        // never set gives null.
+                        returnValue = p.GetValue(this, null)?.ToString();
                         break;
                     }
                 }
