@@ -129,7 +129,7 @@ namespace CertificationEntities.WM
 
                 if ((attri[0] as LabelAttribute).GetLabel() == "Key")
                 {
-                    return v.GetValue(this, null).ToString();
+                    return v.GetValue(this, null)?.ToString();
                 }
             }
 
@@ -150,7 +150,7 @@ namespace CertificationEntities.WM
                 // Reads sb_flag, the only property labelled "SBFlag".
                 if ((attri[0] as LabelAttribute).GetLabel() == "SBFlag")
                 {
-                    return v.GetValue(this, null).ToString();
+                    return v.GetValue(this, null)?.ToString();
                 }
             }
 
@@ -173,7 +173,7 @@ namespace CertificationEntities.WM
                 // SettlementPeriod, while GetValue("SettlementPeriod") returns null.
                 if ((attri[0] as LabelAttribute).GetLabel() == value)
                 {
-                    return v.GetValue(this, null).ToString();
+                    return v.GetValue(this, null)?.ToString();
                 }
             }
 

@@ -87,9 +87,9 @@ namespace CertificationEntities.WM
                 object[] attrs = prop.GetCustomAttributes(false);
                 if (attrs.Length > 0 && (attrs[0] as Property).Value == "Key")
                 {
-                    // A null key value throws here rather than returning null; null is returned
-                    // only when no property is tagged "Key".
-                    string val = prop.GetValue(this, null).ToString();
+                    // A null key value is returned as null.
+                    object raw = prop.GetValue(this, null);
+                    string val = raw == null ? null : raw.ToString();
                     return val;
                 }
             }
@@ -106,7 +106,8 @@ namespace CertificationEntities.WM
                 object[] attrs = prop.GetCustomAttributes(false);
                 if (attrs.Length > 0 && (attrs[0] as Property).Value == "SBFlag")
                 {
-                    string val = prop.GetValue(this, null).ToString();
+                    object raw = prop.GetValue(this, null);
+                    string val = raw == null ? null : raw.ToString();
                     return val;
                 }
             }
@@ -127,8 +128,9 @@ namespace CertificationEntities.WM
                 object[] attrs = prop.GetCustomAttributes(false);
                 if (attrs.Length > 0 && (attrs[0] as Property).Value == value)
                 {
-                    // The first matching property wins, and a null value throws on ToString.
-                    string val = prop.GetValue(this, null).ToString();
+                    // The first matching property wins, and a null value is returned as null.
+                    object raw = prop.GetValue(this, null);
+                    string val = raw == null ? null : raw.ToString();
                     return val;
                 }
             }
