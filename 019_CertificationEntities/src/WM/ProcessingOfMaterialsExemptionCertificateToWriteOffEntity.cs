@@ -490,10 +490,8 @@ namespace CertificationEntities.WM
                 {
                     if (((LabelAttribute)oAttrs[0]).GetLabel() == "Key")
                     {
-                        // ToString is called on the property value directly, so this throws
-                        // NullReferenceException while RecordId is null. The key must be set
-                        // before this method is called.
-                        sPrimaryKeyValue = p[i].GetValue(this, null).ToString();
+                        // A RecordId that is still null gives an empty string.
+                        sPrimaryKeyValue = System.Convert.ToString(p[i].GetValue(this, null));
                         break;
                     }
                 }
@@ -512,9 +510,8 @@ namespace CertificationEntities.WM
                 {
                     if (((LabelAttribute)oAttrs[0]).GetLabel() == "SBFlag")
                     {
-                        // The same precondition applies here: sb_flag must be non-null, or
-                        // ToString throws.
-                        sSBFlagValue = p[i].GetValue(this, null).ToString();
+                        // The same applies here: a null sb_flag gives an empty string.
+                        sSBFlagValue = System.Convert.ToString(p[i].GetValue(this, null));
                         break;
                     }
                 }
@@ -525,7 +522,7 @@ namespace CertificationEntities.WM
         /// <summary>
         /// Returns the first property whose label equals the argument exactly. For example,
         /// "SBFlag" yields sb_flag and "SHFlag" yields sh_flag. Returns null when no label matches,
-        /// and throws NullReferenceException when the matched property holds null.
+        /// and an empty string when the matched property holds null.
         /// </summary>
         public string GetValue(string value)
         {
@@ -537,7 +534,7 @@ namespace CertificationEntities.WM
                 {
                     if (((LabelAttribute)oAttrs[0]).GetLabel() == value)
                     {
-                        return p[i].GetValue(this, null).ToString();
+                        return System.Convert.ToString(p[i].GetValue(this, null));
                     }
                 }
             }

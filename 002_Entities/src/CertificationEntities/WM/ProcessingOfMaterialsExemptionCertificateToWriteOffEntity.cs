@@ -1,3 +1,4 @@
+using System;
 using Entities;
 using Entities.Annotations;
 using System.ComponentModel;
@@ -429,7 +430,7 @@ namespace CertificationEntities.WM
                 {
                     // The value is turned into text with ToString. For lljghx_ID this is the
                     // stored string itself.
-                    return property.GetValue(this, null).ToString();
+                    return Convert.ToString(property.GetValue(this, null));
                 }
             }
             // A null result means no property is tagged "Key". Callers cannot tell this apart from
@@ -452,7 +453,7 @@ namespace CertificationEntities.WM
                 {
                     // Returns sb_flag as stored. No default is applied when the flag was never
                     // set.
-                    return property.GetValue(this, null).ToString();
+                    return Convert.ToString(property.GetValue(this, null));
                 }
             }
             return null;
@@ -478,7 +479,7 @@ namespace CertificationEntities.WM
                     // Decimal values would come back in their ToString form under the current
                     // culture. For example, 12.50m can come back as "12.50" or "12,50" depending
                     // on the culture.
-                    return property.GetValue(this, null).ToString();
+                    return Convert.ToString(property.GetValue(this, null));
                 }
             }
 
