@@ -544,9 +544,8 @@ namespace CertificationEntities.WM
                 }
                 if ((arr[0] as LabelAttribute).GetLabel() == "Key")
                 {
-                    // The value is converted with ToString, so tgbs_ID must be set before this is
-                    // called. A null key throws here instead of returning null.
-                    return property.GetValue(this, null).ToString();
+                    // The value is converted with ToString; a null tgbs_ID gives null.
+                    return property.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -566,8 +565,8 @@ namespace CertificationEntities.WM
                 if ((arr[0] as LabelAttribute).GetLabel() == "SBFlag")
                 {
                     // This returns the text of sb_flag, the property labelled "SBFlag". A null
-                    // sb_flag throws here in the same way as a null key.
-                    return property.GetValue(this, null).ToString();
+                    // sb_flag gives null in the same way as a null key.
+                    return property.GetValue(this, null)?.ToString();
                 }
             }
             return null;
@@ -576,7 +575,7 @@ namespace CertificationEntities.WM
         /// This looks a property up by its Label text rather than its name. The labels on this
         /// class are "Key", "ss_ym", "SBFlag" and "SHFlag", so GetValue("SHFlag") returns the
         /// sh_flag text and GetValue("ss_ym") returns null. The first matching property wins, and a
-        /// matched property whose value is null throws.
+        /// matched property whose value is null gives null.
         /// </summary>
         public string GetValue(string value)
         {
@@ -589,7 +588,7 @@ namespace CertificationEntities.WM
                 }
                 if ((arr[0] as LabelAttribute).GetLabel() == value)
                 {
-                    return property.GetValue(this, null).ToString();
+                    return property.GetValue(this, null)?.ToString();
                 }
             }
             return null;

@@ -414,10 +414,9 @@ namespace CertificationEntities.WM
                 object[] attributes = property.GetCustomAttributes(false);
                 if (attributes.Length > 0 && (attributes[0] as Entities.Property).Value == "Key")
                 {
-                    // Throws if the key property is null, because ToString is called on the result
-                    // without a check. Callers should set RecordId before asking for the key
-                    // value.
-                    return property.GetValue(this, null).ToString();
+                    // Returns null if the key property is null.
+                    object keyValue = property.GetValue(this, null);
+                    return keyValue == null ? null : keyValue.ToString();
                 }
             }
             return null;
@@ -437,8 +436,9 @@ namespace CertificationEntities.WM
                 if (attributes.Length > 0 && (attributes[0] as Entities.Property).Value == "SBFlag")
                 {
                     // Returns the text of sb_flag, the property tagged "SBFlag". If sb_flag is
-                    // null this throws, so give it a value before calling.
-                    return property.GetValue(this, null).ToString();
+                    // null this returns null.
+                    object flagValue = property.GetValue(this, null);
+                    return flagValue == null ? null : flagValue.ToString();
                 }
             }
             return null;
@@ -460,9 +460,10 @@ namespace CertificationEntities.WM
                 // Properties without a tag can never be reached this way.
                 if (attributes.Length > 0 && (attributes[0] as Entities.Property).Value == value)
                 {
-                    // A tagged property that holds null throws here instead of returning null, so
-                    // the null return only means "no property carries this tag".
-                    return property.GetValue(this, null).ToString();
+                    // A tagged property that holds null returns null here, so a null return means
+                    // either the value is not set or no property carries this tag.
+                    object tagValue = property.GetValue(this, null);
+                    return tagValue == null ? null : tagValue.ToString();
                 }
             }
             return null;
