@@ -244,9 +244,8 @@ namespace CertificationEntities.WM
                 var att = p.GetCustomAttributes(false);
                 if (att.Length > 0 && (att[0] as Property).Value == "Key")
                 {
-                    // The key property must hold a non-null value here because ToString is called
-                    // on it directly. TssbId is the property tagged "Key".
-                    return p.GetValue(this, null).ToString();
+                    // A null key value gives a null result. TssbId is the property tagged "Key".
+                    return p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                 }
             }
             return returnvalue;
@@ -262,9 +261,8 @@ namespace CertificationEntities.WM
                 var att = p.GetCustomAttributes(false);
                 if (att.Length > 0 && (att[0] as Property).Value == "SBFlag")
                 {
-                    // sb_flag carries the "SBFlag" tag, so its value must be non-null when this is
-                    // called, since ToString is applied directly.
-                    return p.GetValue(this, null).ToString();
+                    // sb_flag carries the "SBFlag" tag; a null value gives a null result.
+                    return p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                 }
             }
             return returnvalue;
@@ -282,10 +280,9 @@ namespace CertificationEntities.WM
                 // A tag that no property carries gives null.
                 if (att.Length > 0 && (att[0] as Property).Value == value)
                 {
-                    // A matched property holding null cannot be converted here, because ToString
-                    // is called on the value. DateTime and decimal values come back in the current
-                    // culture's default format.
-                    return p.GetValue(this, null).ToString();
+                    // A matched property holding null gives null. DateTime and decimal values come
+                    // back in the current culture's default format.
+                    return p.GetValue(this, null) == null ? null : p.GetValue(this, null).ToString();
                 }
             }
             return null;
