@@ -74,7 +74,7 @@ namespace Entities.CustomsDeclaration
                         _conversionUnitOfMeasurement = "";
                     else
                         _conversionUnitOfMeasurement = string.Format("[{0} {1}]={2}{3}",
-                            unit, Math.Round(fd_qnt / qnt, 2, MidpointRounding.AwayFromZero), firstUnit);//法一:法二
+                            1, unit, Math.Round(fd_qnt / qnt, 2, MidpointRounding.AwayFromZero), firstUnit);//法一:法二
                 }
                 catch (Exception) { _conversionUnitOfMeasurement = ""; }
                 return _conversionUnitOfMeasurement;
