@@ -33,8 +33,8 @@ namespace Entities
                 {
                     if ((attrs[0] as Property).Value == value)
                     {
-                        // Throws if the matched property currently holds null.
-                        return property.GetValue(this, null).ToString();
+                        // Returns null if the matched property currently holds null.
+                        return property.GetValue(this, null)?.ToString();
                     }
 
                 }
