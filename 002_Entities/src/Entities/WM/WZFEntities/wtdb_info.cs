@@ -76,9 +76,7 @@ namespace Entities.WM.WZFEntities
 			get{ return _declarationDate;}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set{ _declarationDate = value;
-				 // Notifies under a display label rather than "sq_date". Views bound by property
-				 // name rely on the label being matched elsewhere.
-				 NotifyPropertyChanged("申报日期");
+				 NotifyPropertyChanged("sq_date");
 			}
 		}
 
@@ -206,9 +204,7 @@ namespace Entities.WM.WZFEntities
 			set
 			{
 				_bankName = value;
-				 // This label and the three setters after it raise display text as the change
-				 // name. Altering that text changes which listeners fire.
-				 NotifyPropertyChanged("被纳税人开户银行");
+				 NotifyPropertyChanged("bkname");
 			}
 		}
 
@@ -222,7 +218,7 @@ namespace Entities.WM.WZFEntities
 			set
 			{
 				_accountNumber = value;
-				 NotifyPropertyChanged("被纳税人银行账号");
+				 NotifyPropertyChanged("acc_no");
 			}
 		}
 
@@ -236,7 +232,7 @@ namespace Entities.WM.WZFEntities
 			set
 			{
 				_accountTypeCode = value;
-				 NotifyPropertyChanged("银行账户类型代码");
+				 NotifyPropertyChanged("lc_type");
 			}
 		}
 
@@ -250,7 +246,7 @@ namespace Entities.WM.WZFEntities
 			set
 			{
 				_accountTypeName = value;
-				 NotifyPropertyChanged("银行账户类型名称");
+				 NotifyPropertyChanged("lc_type_name");
 			}
 		}
 
@@ -264,9 +260,8 @@ namespace Entities.WM.WZFEntities
 			set
 			{
 				_declarationFlag = value;
-				 // Raised as "h", unlike its neighbour sh_flag, which uses its own name. Listeners
-				 // for "sb_flag" are not told of this change.
-				 NotifyPropertyChanged("h");
+				 // Raised under its own name, like its neighbour sh_flag.
+				 NotifyPropertyChanged("sb_flag");
 			}
 		}
 
