@@ -384,8 +384,8 @@ namespace Entities.YCSBEntities
 		}
 		
 		/// <summary>
-		/// Setting this raises a notification under the name "TzztKString", not "ReviewMessage".
-		/// Only listeners bound to that name are told of the change, and renaming either side
+		/// Setting this raises a notification under the name "ReviewMessage" and also "TzztKString".
+		/// Listeners bound to either name are told of the change, and renaming either side
 		/// breaks the link.
 		/// </summary>
 		public string ReviewMessage
@@ -397,6 +397,7 @@ namespace Entities.YCSBEntities
 			set
 			{
 				this._reviewMessage = value;
+				this.NotifyPropertyChanged("ReviewMessage");
 				this.NotifyPropertyChanged("TzztKString");
 			}
 		}
