@@ -258,9 +258,8 @@ namespace Entities
         }
         public string AddUserID {
             set{
-                // Unlike the model properties above, the audit setters raise no notification, so
-                // changing AddUserID, AddTime, UpdateUserID or UpdateTime does not refresh the UI
-                // or the Statement update.
+                // Unlike the model properties above, the AddUserID and AddTime setters raise no
+                // notification, so changing them does not refresh the UI or the Statement update.
                 _adduserid = value;
             }
             get{ return _adduserid;} 
@@ -274,12 +273,14 @@ namespace Entities
         public string UpdateUserID {
             set{
                 _update_userid = value;
+                NotifyPropertyChanged("UpdateUserID"); //通知UI属性改变，Statement语句更新依赖该行代码 
             }
             get{ return _update_userid;} 
         }
         public string UpdateTime {
             set{
                 _updatetime = value;
+                NotifyPropertyChanged("UpdateTime"); //通知UI属性改变，Statement语句更新依赖该行代码 
             }
             get{ return _updatetime;} 
         }
