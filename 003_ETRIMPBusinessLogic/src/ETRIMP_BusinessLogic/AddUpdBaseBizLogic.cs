@@ -26,7 +26,7 @@ namespace ETRIMP_BusinessLogic
         {
             Type t = dataEntity.GetType();
             PropertyInfo p = t.GetProperty(proName);
-            return GetPStrValue(dataEntity, p, null);
+            return GetPStrValue(dataEntity, p, format);
         }
 
 
