@@ -188,9 +188,8 @@ namespace ETRIMP_BusinessLogic
 					Dictionary<string, Dictionary<string, string>> settings = GetFieldSettings(fieldSettings, documentType);
 					string tableName = settings[fieldName]["表名"].ToString();
 					DataTable table = QueryByField(tableName, fieldName, newValue);
-					// Unlike the other branches, this one checks for an empty table, but dataRow
-					// stays null in that case and is still dereferenced when KT11 or KD13 is among
-					// the columns.
+					// Unlike the other branches, this one checks for an empty table; dataRow then
+					// stays null and KT11 and KD13 are reported as empty.
 					DataRow dataRow = null;
 					if (table != null && table.Rows.Count != 0)
 					{
@@ -198,11 +197,11 @@ namespace ETRIMP_BusinessLogic
 					}
 					if (ContainsColumn(columns, numberField))
 					{
-						stringBuilder.AppendFormat("\r\n提示：'{0}'字段被修改为'{1}'", numberField, dataRow["JF14"].ToString());
+						stringBuilder.AppendFormat("\r\n提示：'{0}'字段被修改为'{1}'", numberField, dataRow == null ? "" : dataRow["JF14"].ToString());
 					}
 					if (ContainsColumn(columns, amountField))
 					{
-						stringBuilder.AppendFormat("\r\n提示：'{0}'字段被修改为'{1}'", amountField, dataRow["JE25"].ToString());
+						stringBuilder.AppendFormat("\r\n提示：'{0}'字段被修改为'{1}'", amountField, dataRow == null ? "" : dataRow["JE25"].ToString());
 					}
 					// Changing KC13 produces separate confirmation warnings for the four status
 					// columns, each naming the default status the column falls back to.
