@@ -65,9 +65,9 @@ namespace ETRIMP_BusinessLogic
             //判断是否需要计算申报日期所属年月的上一年月
             if (sbym.ConvertTo<int>() >= 200501)
             {
-                // This matches rows whose sb_ym, read as a number, is one above dyear. For dyear
-                // "202312" only sb_ym "202313" qualifies.
-                QueryStr = "select * from nsb_sb where to_char(to_number(sb_ym)-1) ='" + dyear + "'";
+                // This matches rows whose sb_ym equals dyear. For dyear "202312" only sb_ym
+                // "202312" qualifies.
+                QueryStr = "select * from nsb_sb where sb_ym ='" + dyear + "'";
                 DataSet m_sbdatatbl = (DataSet)dataOperate.QueryData(QueryStr);
                 try
                 {
@@ -76,7 +76,7 @@ namespace ETRIMP_BusinessLogic
                         // Only the first returned row is checked, even if several match.
                         DataRow row = m_sbdatatbl.Tables[0].Rows[0];
                         //判断是否已更新过
-                        if (row["cq"].ToString() == "" && row["sb_ym"].ToString().ConvertTo<int>() >= sbym.ConvertTo<int>())
+                        if (row["cq"].ToString() == "" && row["sb_ym"].ToString().ConvertTo<int>() >= dyear.ConvertTo<int>())
                         {
                             // Clears cq and sets cq_gj to '0' for every row of that period, not
                             // just the row read.
