@@ -134,10 +134,10 @@ namespace ETRIMP_BusinessLogic
                 return "请输入长度为6的申报年月";
             }
             string str年 = date.Substring(0, 4);
-            // Non-numeric text makes Convert.ToDecimal throw a FormatException instead of
-            // returning a message. The upper limit is one year past the current year, so in 2024
-            // the years 2000 through 2025 are accepted.
-            if (System.Convert.ToDecimal(str年) > DateTime.Now.Year + 1)
+            decimal dec年;
+            // Non-numeric text is rejected with the year message. The upper limit is one year
+            // past the current year, so in 2024 the years 2000 through 2025 are accepted.
+            if (!decimal.TryParse(str年, out dec年) || dec年 > DateTime.Now.Year + 1)
             {
                 return "申报年应大于2000年";
             }
@@ -146,9 +146,10 @@ namespace ETRIMP_BusinessLogic
                 return "申报年应大于2000年";
             }
             string str月 = date.Substring(4, 2);
+            decimal dec月;
             // The month is the fifth and sixth characters. "00" and "13" are rejected, while "01"
             // through "12" pass.
-            if (System.Convert.ToDecimal(str月) > 12)
+            if (!decimal.TryParse(str月, out dec月) || dec月 > 12)
             {
                 return "申报月应在1～12之间";
             }
