@@ -335,7 +335,7 @@ namespace ETRIMP_BusinessLogic
                 var LogTeXT = "出口报关单";
                 bool banqu = false;
                 DataRow FindListDataRow = null;
-                var DataRows = mapValueCache[g_new] != null ? mapValueCache[g_new].Select(string.Format("VALUE_FIELD_VALUE = '{0}'", note)) : new DataRow[0];
+                var DataRows = mapValueCache[newValue] != null ? mapValueCache[newValue].Select(string.Format("VALUE_FIELD_VALUE = '{0}'", note)) : new DataRow[0];
                 if (DataRows.Length > 0)
                 {
                     FindListDataRow = DataRows[0];
@@ -357,7 +357,7 @@ namespace ETRIMP_BusinessLogic
             {
                 DataRow queryRow = null;
                 bool found = false;
-                DataRow[] queryp = mapValueCache[g_new] != null ? mapValueCache[g_new].Select(string.Format("VALUE_FIELD_VALUE = '{0}'", note)) : new DataRow[0];
+                DataRow[] queryp = mapValueCache[newValue] != null ? mapValueCache[newValue].Select(string.Format("VALUE_FIELD_VALUE = '{0}'", note)) : new DataRow[0];
                 if (queryp.Length > 0)
                 {
                     queryRow = queryp[0];
