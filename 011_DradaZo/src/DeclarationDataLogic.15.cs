@@ -19,9 +19,9 @@ namespace DradaZo
         public string[] GetConditions(string flag)
         {
             string[] conditionList = null;
-            // Returns an array sized to the number of comma-separated parts in flag with every
-            // element null; an empty flag still gives length one, and a null flag throws.
-            conditionList = new string[flag.Split(',').Length];
+            // Returns the comma-separated parts of flag, one element each; an empty flag gives
+            // one empty element, and a null flag throws.
+            conditionList = flag.Split(',');
             return conditionList;
         }
 

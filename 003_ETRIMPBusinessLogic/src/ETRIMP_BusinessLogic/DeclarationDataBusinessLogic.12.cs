@@ -23,10 +23,9 @@ namespace ETRIMP_BusinessLogic
 
             if (!string.IsNullOrEmpty(flag))
             {
-                // Only the array length comes from the number of comma-separated items; every
-                // element stays null. A flag of "a,b" gives two null entries, and an empty or null
-                // flag gives an empty array.
-                conditions = new string[flag.Split(',').Length];
+                // Each comma-separated item becomes one element. A flag of "a,b" gives "a" and
+                // "b", and an empty or null flag gives an empty array.
+                conditions = flag.Split(',');
             }
             else
             {
