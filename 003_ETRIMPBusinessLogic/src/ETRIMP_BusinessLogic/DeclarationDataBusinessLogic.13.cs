@@ -196,7 +196,7 @@ namespace ETRIMP_BusinessLogic
                         }
                         // Paging depends on the stable "order by idx". With InportCount 1000, the
                         // third page skips 2000 rows and fetches the next 1000.
-                        dsDetail = tools.Query(sql + content + (pageIndex * InportCount) + "  rows fetch next " + InportCount);
+                        dsDetail = tools.Query(sql + content + (pageIndex * InportCount) + "  rows fetch next " + InportCount + " rows only");
                         if (dsDetail != null && dsDetail.Tables.Count > 0)
                         {
                             // The fetched table takes dt's name before Merge.
