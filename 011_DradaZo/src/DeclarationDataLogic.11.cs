@@ -239,51 +239,48 @@ namespace DradaZo
                         // keys.
                         GlobalSystemParam.PDF_TYPE = "";
                         CreateNewXMLWM(sb_ym, sb_pc, scbjcode, yshbjcode, dickLis[key], destination, key, xmlFn, sbType);
-                        if (mpath.Trim() != "")
+                    }
+                    if (mpath.Trim() != "")
+                    {
+                        if (Directory.Exists(destination))
                         {
-                            if (Directory.Exists(destination))
-                            {
-                                if (!Directory.Exists(path))
-                                    Directory.CreateDirectory(path);
-                                else
-                                {
-                                    // An existing file at the plain archive path is removed before
-                                    // zipping. Encry_zip writes to mpath plus a suffix, not to
-                                    // mpath itself.
-                                    if (File.Exists(mpath))
-                                    {
-                                        File.Delete(mpath);
-                                    }
-                                }
-
-                                // The temporary GUID directory is zipped again for each key, and
-                                // then deleted. A later key with no directory reaches the else
-                                // branch and sets the error flag.
-                                object[] the_zip = Encry_zip(destination, mpath + CryptoHelpers.DecryptString(28526), "");
-                                bool isSuccess = (bool)the_zip[0];
-                                string retMsg = (string)the_zip[1];
-                                if (!isSuccess)
-                                {
-                                    sbErrorString.Append(retMsg);
-                                    bErro = true;
-                                }
-                                if (ETRIMP_Common.GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.WebBrowser && this.IsHaveUpLoad && SbType != CommonEnum.SbType.舟山传统报关模式)
-                                {
-                                    // In web mode the archive is built under the application
-                                    // directory and copied, with overwrite, to the user's chosen
-                                    // upload path.
-                                    File.Copy(mpath + CryptoHelpers.DecryptString(28526), upLoadFile + CryptoHelpers.DecryptString(28526), true);
-                                }
-
-                                // Removing the staging directory here means a later key must
-                                // recreate it. Only CreateNewXMLWM runs before the existence
-                                // check, so that call has to recreate it.
-                                Directory.Delete(destination, true);
-                            }
+                            if (!Directory.Exists(path))
+                                Directory.CreateDirectory(path);
                             else
                             {
+                                // An existing file at the plain archive path is removed before
+                                // zipping. Encry_zip writes to mpath plus a suffix, not to
+                                // mpath itself.
+                                if (File.Exists(mpath))
+                                {
+                                    File.Delete(mpath);
+                                }
+                            }
+
+                            // Every key's file is in the temporary GUID directory by now, so
+                            // the one archive holds them all.
+                            object[] the_zip = Encry_zip(destination, mpath + CryptoHelpers.DecryptString(28526), "");
+                            bool isSuccess = (bool)the_zip[0];
+                            string retMsg = (string)the_zip[1];
+                            if (!isSuccess)
+                            {
+                                sbErrorString.Append(retMsg);
                                 bErro = true;
                             }
+                            if (ETRIMP_Common.GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.WebBrowser && this.IsHaveUpLoad && SbType != CommonEnum.SbType.舟山传统报关模式)
+                            {
+                                // In web mode the archive is built under the application
+                                // directory and copied, with overwrite, to the user's chosen
+                                // upload path.
+                                File.Copy(mpath + CryptoHelpers.DecryptString(28526), upLoadFile + CryptoHelpers.DecryptString(28526), true);
+                            }
+
+                            // The staging directory is removed once it has been zipped.
+                            Directory.Delete(destination, true);
+                        }
+                        else
+                        {
+                            bErro = true;
                         }
                     }
                 }

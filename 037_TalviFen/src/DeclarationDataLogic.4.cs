@@ -294,25 +294,25 @@ namespace TalviFen
                             IsHaveErrorMsg = true;
                             throw new Exception("没能找到压缩文件的路径，无法进行下一步的申报操作");
                         }
-
-                        string szFile = string.Empty;
-                        // A zip failure adds its message and marks an error, but the loop
-                        // continues. The success prompts below are then skipped.
-                        if (!Encry_zip(Zippath, zippath + ".zip", out szFile))
-                        {
-                            CatchMsg.Append(szFile);
-                            IsHaveErrorMsg = true;
-                        }
-
-                        if (ETRIMP_Common.GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.Way_2 && IsHaveUpLoad)
-                        {
-                            // The backup copy overwrites an existing zip of the same name.
-                            File.Copy(zippath + ".zip", backupPath + ".zip", true);
-                        }
-
-                        // The staging folder is removed after each group is zipped.
-                        Utility.DeleteDirectory(Zippath, true);
                     }
+
+                    string szFile = string.Empty;
+                    // A zip failure adds its message and marks an error. The success prompts
+                    // below are then skipped.
+                    if (!Encry_zip(Zippath, zippath + ".zip", out szFile))
+                    {
+                        CatchMsg.Append(szFile);
+                        IsHaveErrorMsg = true;
+                    }
+
+                    if (ETRIMP_Common.GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.Way_2 && IsHaveUpLoad)
+                    {
+                        // The backup copy overwrites an existing zip of the same name.
+                        File.Copy(zippath + ".zip", backupPath + ".zip", true);
+                    }
+
+                    // The staging folder is removed once every group in it is zipped.
+                    Utility.DeleteDirectory(Zippath, true);
                 }
 
                 if (IsHaveErrorMsg == false)

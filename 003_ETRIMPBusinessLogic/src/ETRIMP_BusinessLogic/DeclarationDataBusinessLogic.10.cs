@@ -232,46 +232,44 @@ namespace ETRIMP_BusinessLogic
                         // value from the previous file does not carry over.
                         GlobalSystemParam.PDF_TYPE = "";
                         CreateNewXMLWM(sb_ym, sb_pc, DZXXBY1, DZXXBY2, dic_xmlitem[item], destFileName, item, jkbwlx, sbType);
-                        if (temppath.Trim() != "")
+                    }
+                    if (temppath.Trim() != "")
+                    {
+                        if (Directory.Exists(destFileName))
                         {
-                            if (Directory.Exists(destFileName))
+                            // Only an existing stale zip is deleted; a freshly created folder
+                            // can hold none.
+                            if (!Directory.Exists(path))
                             {
-                                // Only an existing stale zip is deleted; a freshly created folder
-                                // can hold none.
-                                if (!Directory.Exists(path))
-                                {
-                                    Directory.CreateDirectory(path);//创建申报文件要导出到的文件夹
+                                Directory.CreateDirectory(path);//创建申报文件要导出到的文件夹
 
-                                }
-                                else if (File.Exists(temppath)) //如果存在在Zip文件
-                                {
-                                    File.Delete(temppath);//删除zip文件
-                                }
-
-                                string spathinfo = string.Empty;
-                                // Each target zips the same destFileName folder to the same zip
-                                // name, so with several targets the later archive replaces the
-                                // earlier one.
-                                if (!Encry_zip(destFileName, temppath + ".zip", out spathinfo))
-                                {
-                                    sb.Append(spathinfo);
-                                    isError = true;
-                                }
-
-                                if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.Local)
-                                {
-                                    // Overwrite is on because the send folder can already hold a
-                                    // zip from an earlier run.
-                                    File.Copy(temppath + ".zip", cstrPath + ".zip", true);  //从本地校验目录拷贝文件到发送目录
-                                }
-                                // The build folder is removed after each file, so the next
-                                // target's files start from an empty folder.
-                                Directory.Delete(destFileName, true);//删除destFileName这个目录及目录下的子目录和文件
                             }
-                            else
+                            else if (File.Exists(temppath)) //如果存在在Zip文件
                             {
+                                File.Delete(temppath);//删除zip文件
+                            }
+
+                            string spathinfo = string.Empty;
+                            // Every target's file is in destFileName by now, so the one
+                            // archive holds them all.
+                            if (!Encry_zip(destFileName, temppath + ".zip", out spathinfo))
+                            {
+                                sb.Append(spathinfo);
                                 isError = true;
                             }
+
+                            if (GlobalSystemParam.DeclarationWays == CommonEnum.DeclarationWays.Local)
+                            {
+                                // Overwrite is on because the send folder can already hold a
+                                // zip from an earlier run.
+                                File.Copy(temppath + ".zip", cstrPath + ".zip", true);  //从本地校验目录拷贝文件到发送目录
+                            }
+                            // The build folder is removed once it has been zipped.
+                            Directory.Delete(destFileName, true);//删除destFileName这个目录及目录下的子目录和文件
+                        }
+                        else
+                        {
+                            isError = true;
                         }
                     }
                 }

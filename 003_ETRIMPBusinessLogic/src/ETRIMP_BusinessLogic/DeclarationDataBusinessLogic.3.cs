@@ -59,7 +59,7 @@ namespace ETRIMP_BusinessLogic
                     // MesFilePath now holds base + mesPath. That value plus ".zip" is what the
                     // method returns, even when an exception was logged.
                     MesFilePath = MesFilePath + mesPath;
-                    mesPathNew = mesPathNew + mesPath;
+                    mesPathNew = MesFilePath;
                 }
                 // The temp folder sits beside the message folder under a fresh GUID. For example,
                 // "D:\Out\C1\Y\DZYSB" gives "D:\Out\C1\Y\" followed by the GUID, so repeated runs
@@ -232,16 +232,16 @@ namespace ETRIMP_BusinessLogic
                         {
                             throw new Exception("归并生成报文时，报文压缩失败。");
                         }
-                        YsbZipFile = string.Empty;
-                        if (! Encry_zip(mesPathTemp, mesPathNew + ".zip", out YsbZipFile))
-                        {
-                            SrceLog.Append(YsbZipFile);
-                            // This flag is passed to CreateNewXML for the remaining groups.
-                            ImpNotExsit = true;
-                        }
-                        Directory.Delete(mesPathTemp, true);
-                        Directory.Delete(mesPathNew, true);
                     }
+                    YsbZipFile = string.Empty;
+                    if (! Encry_zip(mesPathTemp, mesPathNew + ".zip", out YsbZipFile))
+                    {
+                        SrceLog.Append(YsbZipFile);
+                        // This flag is set once every group has been written.
+                        ImpNotExsit = true;
+                    }
+                    Directory.Delete(mesPathTemp, true);
+                    Directory.Delete(mesPathNew, true);
                 }
 
 
