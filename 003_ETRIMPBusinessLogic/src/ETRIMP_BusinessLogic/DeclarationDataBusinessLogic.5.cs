@@ -140,7 +140,7 @@ on a.CPH = b.CPH AND a.cplx = b.cpcflx AND a.ssny = b.ssny where nvl(b.yzcbz,' '
             {
                 if (dt.TableName != HKZDLB.SBFXBB)
                 {
-                    set_dzsb_sb_flag(dt.TableName, sb_ym);
+                    set_dzsb_sb_flag("'" + dt.TableName.Replace("'", "''") + "'", sb_ym);
                 }
             }
 
@@ -179,7 +179,7 @@ and b.ssny=a.ssny and a.tabname in (" + tabname + @") and a.ds_sb_flag='0'";
         public int set_hwckbb_sb_flag()
         {
             string sql = @"update  a set a.ds_sb_flag='1' ,a.ds_sbr_dsrq = sysdate
- from (select socialcreditcode, max(ssny) ssny  from ds_brel where tabname ='货物出口免退税核减表' and ssny<='" + tj_ss_ym + "' and ds_sb_flag='0' limit 10000) b join ds_brel a on b.socialcreditcode=a.socialcreditcode and b.ssny=a.ssny and a.tabname ='货物出口免退税核减表' and a.ds_sb_flag='0'";
+ from (select socialcreditcode, max(ssny) ssny  from ds_brel where tabname ='货物出口免退税核减表' and ssny<='" + tj_ss_ym + "' and ds_sb_flag='0' group by socialcreditcode limit 10000) b join ds_brel a on b.socialcreditcode=a.socialcreditcode and b.ssny=a.ssny and a.tabname ='货物出口免退税核减表' and a.ds_sb_flag='0'";
             return aJhj1lnTyi.ExecuteSql(sql);
         }
 
@@ -190,7 +190,7 @@ and b.ssny=a.ssny and a.tabname in (" + tabname + @") and a.ds_sb_flag='0'";
         public int set_htba_flag()
         {
             string sql = @"update  a set a.ds_sb_flag='1' ,a.ds_sbr_dsrq = sysdate
- from (select socialcreditcode, max(ssny) ssny  from ds_brel where tabname ='ETAX_HTBA_DZSWJ_CWBBBZTB' and ssny<='" + tj_ss_ym + "' and ds_sb_flag='0' limit 10000) b join ds_brel a on b.socialcreditcode=a.socialcreditcode  and b.ssny=a.ssny and a.tabname ='ETAX_HTBA_DZSWJ_CWBBBZTB' and a.ds_sb_flag='0'";
+ from (select socialcreditcode, max(ssny) ssny  from ds_brel where tabname ='ETAX_HTBA_DZSWJ_CWBBBZTB' and ssny<='" + tj_ss_ym + "' and ds_sb_flag='0' group by socialcreditcode limit 10000) b join ds_brel a on b.socialcreditcode=a.socialcreditcode  and b.ssny=a.ssny and a.tabname ='ETAX_HTBA_DZSWJ_CWBBBZTB' and a.ds_sb_flag='0'";
             return aJhj1lnTyi.ExecuteSql(sql);
         }
 
@@ -214,7 +214,7 @@ and not exists (select 1 from htba_cwzb b,htba_sxpresult c where c.sfyyyfb = b.m
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string Upd_tab_zgrd(string tabName, string colName, string colValue, string args = "")
         {
-            string sql = " update " + tabName + " set " + colName + "='" + colValue + "'";
+            string sql = " update " + tabName + " set " + colName + "='" + colValue.Replace("'", "''") + "'";
             if (!args.Equals(""))
             {
                 sql += " where " + args;
