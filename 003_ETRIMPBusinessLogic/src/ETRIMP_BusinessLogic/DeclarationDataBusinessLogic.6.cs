@@ -181,6 +181,7 @@ namespace ETRIMP_BusinessLogic
                 dicColumn.Add("END_DATE", Convert.ToDateTime(bzdsDm).AddMonths(1).AddDays(-1).ToString("yyyyMMddHHmmss"));
                 dicColumn.Add("OPERATOP_CODE","11");
                 dicColumn.Add("MSG_SIGN", "");
+                dicColumn.Add("DATA_SIZE", "");
                 XmlElement headChd;
                 foreach (var s in dicColumn.Keys)
                 {
