@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using ETRIMP_Common;
 using System.Web;
 using EvmeBex;
@@ -187,8 +188,8 @@ namespace ETRIMP_BusinessLogic
                 GetSysKz("IEQD_SCSH_YAN", ref vSYSKZ_SC_OFF, ref vSYSKZ_SC_FUTURE, ref vSYSKZ_SC_OVER);
 
                 // GetSysKz always sets flag, to either the stored value or "0". This test
-                // therefore depends on what the stored flag holds, not on whether a row was found.
-                bool booFutrue = NumberManager.isNumerical(vSYSKZ_SC_OFF);//旧仓库审核这个公告日期是否有值
+                // therefore also requires both dates to be present.
+                bool booFutrue = NumberManager.isNumerical(vSYSKZ_SC_OFF) && !string.IsNullOrEmpty(vSYSKZ_SC_FUTURE) && !string.IsNullOrEmpty(vSYSKZ_SC_OVER);//旧仓库审核这个公告日期是否有值
 
                 if (booFutrue)
                 {
@@ -196,10 +197,10 @@ namespace ETRIMP_BusinessLogic
 
                     // The stored dates come back already formatted as yyyyMMdd text, so they are
                     // parsed and reformatted to the same shape before the numeric comparison.
-                    DateTime dateFuture = Convert.ToDateTime(vSYSKZ_SC_FUTURE);
+                    DateTime dateFuture = DateTime.ParseExact(vSYSKZ_SC_FUTURE, "yyyyMMdd", CultureInfo.InvariantCulture);
                     DqTimeStr = dateFuture.ToString("yyyyMMdd");
 
-                    DateTime dateOver = Convert.ToDateTime(vSYSKZ_SC_OVER);
+                    DateTime dateOver = DateTime.ParseExact(vSYSKZ_SC_OVER, "yyyyMMdd", CultureInfo.InvariantCulture);
                     dqTime = dateOver.ToString("yyyyMMdd");
 
                     //旧仓库审核开始
