@@ -282,7 +282,10 @@ namespace ETRIMP_BusinessLogic
                         {
                             return hzSbFieldDic;
                         }
-                        dic.Add(hzOldField[i], "z_wm" + (i + 1));
+                        if (!dic.ContainsKey(hzOldField[i]))
+                        {
+                            dic.Add(hzOldField[i], "z_wm" + (i + 1));
+                        }
                     }
                 }
             }
@@ -310,7 +313,7 @@ namespace ETRIMP_BusinessLogic
                         }
                         else
                         {
-                            dic.Add(hzOldField[i], hzOldField[i]);
+                            dic[hzOldField[i]] = hzOldField[i];
                         }
                     }
                     else
@@ -325,7 +328,7 @@ namespace ETRIMP_BusinessLogic
                         }
                         else
                         {
-                            dic.Add(hzOldField[i], hzOldField[i]);
+                            dic[hzOldField[i]] = hzOldField[i];
                         }
                     }
                 }
