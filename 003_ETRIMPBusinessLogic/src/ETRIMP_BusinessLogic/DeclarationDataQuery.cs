@@ -753,7 +753,7 @@ namespace ETRIMP_BusinessLogic
             {
                 strRet = this.ReadSqlXml(ETRIMP_BusinessLogic.msg16874, ETRIMP_BusinessLogic.msg16888);
             }
-            else if (dsName == ETRIMP_BusinessLogic.msg16906 && have_tooltip)
+            else if (dsName == ETRIMP_BusinessLogic.msg16906 && !have_tooltip)
             {
                 strRet = this.ReadSqlXml(ETRIMP_BusinessLogic.msg16874, ETRIMP_BusinessLogic.msg16932);
             }
