@@ -191,7 +191,7 @@ namespace ETRIMP_BusinessLogic
                         else
                         {
                             // Add throws on a repeated currency, which ends the loop through the
-                            // outer catch, so only rows before the repeat are kept.
+                            // outer catch, and no rows are kept.
                             dicNodeHttp.Add(xzNames.First().ToString(), htmlNode);
                         }
                     }
@@ -201,6 +201,7 @@ namespace ETRIMP_BusinessLogic
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                dicNodeHttp = new Dictionary<string, HtmlNode>();
             }
             return value;
         }
