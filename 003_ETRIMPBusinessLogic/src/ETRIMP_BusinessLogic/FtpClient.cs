@@ -233,9 +233,9 @@ namespace ETRIMP_BusinessLogic
                                             GlobalSystemParam.cmcodeDownLoadFileName;
                 int readCount = 0;
 
-                // OpenOrCreate keeps any bytes already in the file and writes from position 0, so
-                // an older, longer file keeps its trailing bytes beyond what this download writes.
-                using (FileStream outputStream = new FileStream(downloadFilePath, FileMode.OpenOrCreate)) {
+                // Create empties any existing file, so no bytes from an older, longer file remain
+                // beyond what this download writes.
+                using (FileStream outputStream = new FileStream(downloadFilePath, FileMode.Create)) {
                     BufferedStream bufferedStream = new BufferedStream(outputStream);
                     int partSize = 1024 * 10;
 
@@ -377,17 +377,18 @@ namespace ETRIMP_BusinessLogic
                     sr.Write(bufferRead, 0, readByte);
                     this.Update_delegate(totalReadByte, false);
                 }
-                this.Update_delegate(totalReadByte, true);
 
 
                 // The request stream must be closed before GetResponse, which completes the upload
                 // and returns the server's reply.
                 sr.Close();//释放流资源
                 response = (FtpWebResponse)req.GetResponse();
+                this.Update_delegate(totalReadByte, true);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "文件上传失败！");
+                throw;
             }
             finally
             {
