@@ -138,7 +138,7 @@ namespace ETRIMP_BusinessLogic
             }
             // Scripts are removed before the generic tag strip, otherwise their code would be left
             // behind as text.
-            htmlStream = Regex.Replace(htmlStream, @"<script(?:(?!</script>).)*(?:.|\n)</script>", "", RegexOptions.IgnoreCase);
+            htmlStream = Regex.Replace(htmlStream, @"<script(?:(?!</script>).)*(?:.|\n)</script>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             // Replacing non-breaking spaces before Trim lets leading and trailing ones be trimmed
             // too.
             htmlStream = Regex.Replace(htmlStream, "&nbsp;", " ");
