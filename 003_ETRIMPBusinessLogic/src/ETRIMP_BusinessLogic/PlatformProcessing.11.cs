@@ -184,6 +184,7 @@ namespace ETRIMP_BusinessLogic
             else
             {
                 config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                config.AppSettings.Settings.Remove(Key);
                 config.AppSettings.Settings.Add(Key, Xvalue);
                 config.Save();
             }
