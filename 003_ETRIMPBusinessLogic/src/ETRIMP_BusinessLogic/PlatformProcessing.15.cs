@@ -29,9 +29,6 @@ namespace ETRIMP_BusinessLogic
                 // If the setting is missing or not a boolean, TryParse leaves show_sl false and
                 // ex_sl and ex_se are written blank.
                 bool.TryParse(tmp_value, out show_sl);
-                // This limit must be set before the helper runs, because the helper writes the
-                // truncated codes back into this column.
-                tmp_fyjs.Columns["cm_code"].MaxLength = 20;
 
                 // These columns are added before the helper fills them. Adding a column whose name
                 // already exists in the table throws.
@@ -43,6 +40,9 @@ namespace ETRIMP_BusinessLogic
                 tmp_fyjs.Columns.Add("tz_se", typeof(decimal));
 
                 dtkjdldatetohwckadd(tmp_fyjs, Sb_ym, cm);
+                // This limit is set after the helper runs, because the helper truncates the codes
+                // first and setting it on longer existing codes would fail.
+                tmp_fyjs.Columns["cm_code"].MaxLength = 20;
 
                 DateTime dt;
                 // Sb_ym is read as yyyyMM. The first day of the next month is built, rolling
@@ -66,7 +66,7 @@ namespace ETRIMP_BusinessLogic
                 // it and saved.
                 DataTable sb_no = dataoper.QueryData("SELECT TOP 0 [fid],[sb_ym],[sbno],[tz_date],[tz_cmcode],[tz_cmname],[tz_dw],[ex_sl],[ex_se],[ex_slv],[tz_sl],[tz_se],[ex_tfse],[kj_se],[kj_date],[ex_sc],[tzlx],[tfsl],[sl],[hs],[se],[gj_bh],[year_xxkj],[unit_no]  FROM hwck_sb_kjdl").Tables[0];
                 // Only rows whose tz_se is not empty become declaration rows.
-                DataRow[] tmp_fyjs_row = tmp_fyjs.Select(" tz_se<>'' ");
+                DataRow[] tmp_fyjs_row = tmp_fyjs.Select(" tz_se IS NOT NULL ");
                 for (int i = 0; i < tmp_fyjs_row.Length; i++)
                 {
                     // Each saved row advances sbno one step from the previous value, so the
@@ -176,8 +176,8 @@ namespace ETRIMP_BusinessLogic
                 decimal temp_dj = CommonFunctions.ToDecimal(dr["tz_se"].ToString());
                 string cm_code_temp = dr["cm_code"].ToString(); 
 
-                // Codes are cut to 20 characters to fit the MaxLength set on cm_code. A longer
-                // string written to that column would be rejected.
+                // Codes are cut to 20 characters to fit the MaxLength set on cm_code after this
+                // helper. A longer code left in that column would make setting the limit fail.
                 if (cm_code_temp.Length > 20)
                 {
                     cm_code_temp = cm_code_temp.Substring(0, 20);
@@ -192,17 +192,17 @@ namespace ETRIMP_BusinessLogic
             }
             //判断是否需要单独匹配特殊商品 
             // 查询税目表 是否有重新定义的 优先使用 重新定义的值
-            DataTable dt_cmcode = dataoper.QueryData("select top 0 cm_code,name from kj_dl_spec_cmcode ").Tables[0];
+            DataTable dt_cmcode = dataoper.QueryData("select cm_code,name,tz_cmcode,state from kj_dl_spec_cmcode ").Tables[0];
             if (!tmp_fyjs.Columns.Contains("cm_code"))
             {
                 tmp_fyjs.Columns.Add("cm_code");
                 tmp_fyjs.Columns.Add("tz_cmname");
             }
-            // cm_code is reset from tz_cmcode first. The override join and then the catalogue join
-            // match on the code this produces.
+            // tz_cmcode is filled from cm_code first. The override join matches on tz_cmcode and
+            // the catalogue join on cm_code.
             foreach (DataRow dr in tmp_fyjs.Rows)
             {
-                dr["cm_code"] = dr["tz_cmcode"];
+                dr["tz_cmcode"] = CommonFunctions.ToDecimal(dr["cm_code"].ToString());
                 dr["tz_cmname"] = dr["tz_cmname"];
             }
 
@@ -257,8 +257,8 @@ namespace ETRIMP_BusinessLogic
                     }
                     else//普通商品
                     {
-                        rowPair.dt1["cm_code"] = CommonFunctions.ToDecimal(rowPair.zssl.ToString());
-                        rowPair.dt1["tz_cmcode"] = CommonFunctions.ToDecimal(rowPair.tsl.ToString());
+                        rowPair.dt1["cm_code"] = rowPair.dt1["cm_code"].ToString();
+                        rowPair.dt1["tz_cmcode"] = CommonFunctions.ToDecimal(rowPair.dt1["cm_code"].ToString());
                         // Ordinary goods use the same formulas with the catalogue's zssl and tsl.
                         rowPair.dt1["se"] = Math.Round(CommonFunctions.ToDecimal(rowPair.dt1["sl"].ToString()) * (CommonFunctions.ToDecimal(rowPair.zssl) - rowPair.tsl) / 100, 2, MidpointRounding.AwayFromZero);
                         rowPair.dt1["tz_se"] = Math.Round(CommonFunctions.ToDecimal(rowPair.dt1["sl"].ToString()) * rowPair.tsl / 100, 2, MidpointRounding.AwayFromZero);
