@@ -154,7 +154,14 @@ namespace ETRIMP_BusinessLogic
                 dicLoadingAmt.Add("precharge_rj", 0);
                 dicLoadingAmt.Add("night_charge_amt", 0);
                 dicLoadingAmt.Add("ts_rj", 0);
-                dicLoadingAmt.Add("totalbfdecl_rj", kmKkJlJyli.GetDataAmount(CommonSqls.GETYxDbInstance, string.Format(CommonSqls.GETTotalBfDecl_sB, sb_ym)));
+                try
+                {
+                    dicLoadingAmt.Add("totalbfdecl_rj", kmKkJlJyli.GetDataAmount(CommonSqls.GETYxDbInstance, string.Format(CommonSqls.GETTotalBfDecl_sB, sb_ym)));
+                }
+                catch
+                {
+                    dicLoadingAmt.Add("totalbfdecl_rj", 0);
+                }
                 CommonFunctions.WriteExceptionLog(ex, "XtaiUpdataLoadingAmt 异常");
             }
             return dicLoadingAmt;
