@@ -81,14 +81,14 @@ namespace ETRIMP_BusinessLogic
             string indexName = string.Empty, sql = string.Empty;
 
             // The two index names belong to different tables; the second matches the index created
-            // by UpdateAllSql_0531 for the isWm case.
+            // by UpdateAllSql_0531 for the non-isWm case.
             if (isWm)
             {
                 indexName = "T_WMS_B997_PACK_INFO_GUID";
             }
             else
             {
-                indexName = "IDX_T_IN_INVMTYCLEAR_ACCPROOF";
+                indexName = "IDX_T_TGG_INVMTYCLEAR_ACCPROOF";
             }
 
             // The index name comes from the two fixed literals above, so no quote escaping is
@@ -194,8 +194,8 @@ namespace ETRIMP_BusinessLogic
             }
             else
             {
-                sql = @"INSERT INTO T_SCM_SYSCFG(AUTO_ID, ORIGIN_CIQ_CODE, ORIGIN_EMS_NO, ORIGIN_IEMARK_NO, BASE_PACK, BASE_WEIGHT, CUSTOMS_CODE, HAS_ZERO_BASE, IN_PORTION_LIMIT, OFTEN_USE_FIRST, OUT_RATE_TYPE, PRE_ADD_BASE, PRINT_TYPE, PRINT_WEIGTH, REF_SCALE, WORK_MODE, HADWARE_PRINT, CHECK_QTY, EXTENDLOG, PORTCHECK, DECL_GOODS_RCD_NO_CHECK, ALLOW_MIN_QTY, VALID_CHECK, LOWLIMIT_QTY, QTY_KEEP_DIGITS, BELONG_CQ_CODE, MATERIAL_ALER_CNTS, LCL_WAREHOUSE, CHK_CREDENTIAL, SENDMAIL_ADDRES, FINANCEMAIL_TIMES, FINANCEMAIL_SUBJECT, FINANCEMAIL_BODY, OPER_USER, OPER_TIME, WORK_SPOT, INV_SV_INTERVAL, IS_CHARGE_CHECK, CONVEYANCE_REF_PREFIX, INVENTORY_MERGER_RULE) "+
-"SELECT 'W001', PORT_ORICODE, UNI_CODE, APP_TYPE, ORIGIN_QTY, ORIGIN_WEIGHT, PORT_CODE, IS_NEEDHEADSH, CAPITAL_CHARGE, IS_COMMON_USED, PRE_ADD_RATE, PRE_ADD_MATERIAL, PRINT_TYPE, SCALE_VALUE, ADJUST_COEF, CONFIG_MODE, HARDWARE_PRINT, CHECK_NETWEIGHT_QTY, SAVE_JOURNAL, PORT_CHECK, NOTICE_RCD_NO_CHECK, ALLOW_MAX_QTY, VALID_CHECK, LIMIT_QTY, QTY_KEEP_DIGITS, JURISDICTION, MATERIAL_WAR_CONTENT, COMMON_WAREHOUSE, CHECK_ORIG_CRTF, WARN_MAILBOX, WARN_MAX_CNT, WARN_TITLE, WARN_CONENT, NAME, UPD_TIME, OPEN_SPACE, ONCE_SCAN, EVENT_INVOICE, EXPORT_CI_PRENAME, INVT_MERGE_RULE FROM  V_SCM_SYSCFG " +
+                sql = @"INSERT INTO T_SCM_SYSCFG(COMPANY_ID, AUTO_ID, ORIGIN_CIQ_CODE, ORIGIN_EMS_NO, ORIGIN_IEMARK_NO, BASE_PACK, BASE_WEIGHT, CUSTOMS_CODE, HAS_ZERO_BASE, IN_PORTION_LIMIT, OFTEN_USE_FIRST, OUT_RATE_TYPE, PRE_ADD_BASE, PRINT_TYPE, PRINT_WEIGTH, REF_SCALE, WORK_MODE, HADWARE_PRINT, CHECK_QTY, EXTENDLOG, PORTCHECK, DECL_GOODS_RCD_NO_CHECK, ALLOW_MIN_QTY, VALID_CHECK, LOWLIMIT_QTY, QTY_KEEP_DIGITS, BELONG_CQ_CODE, MATERIAL_ALER_CNTS, LCL_WAREHOUSE, CHK_CREDENTIAL, SENDMAIL_ADDRES, FINANCEMAIL_TIMES, FINANCEMAIL_SUBJECT, FINANCEMAIL_BODY, OPER_USER, OPER_TIME, WORK_SPOT, INV_SV_INTERVAL, IS_CHARGE_CHECK, CONVEYANCE_REF_PREFIX, INVENTORY_MERGER_RULE) "+
+"SELECT '{COMPANYID}', 'W001', PORT_ORICODE, UNI_CODE, APP_TYPE, ORIGIN_QTY, ORIGIN_WEIGHT, PORT_CODE, IS_NEEDHEADSH, CAPITAL_CHARGE, IS_COMMON_USED, PRE_ADD_RATE, PRE_ADD_MATERIAL, PRINT_TYPE, SCALE_VALUE, ADJUST_COEF, CONFIG_MODE, HARDWARE_PRINT, CHECK_NETWEIGHT_QTY, SAVE_JOURNAL, PORT_CHECK, NOTICE_RCD_NO_CHECK, ALLOW_MAX_QTY, VALID_CHECK, LIMIT_QTY, QTY_KEEP_DIGITS, JURISDICTION, MATERIAL_WAR_CONTENT, COMMON_WAREHOUSE, CHECK_ORIG_CRTF, WARN_MAILBOX, WARN_MAX_CNT, WARN_TITLE, WARN_CONENT, NAME, UPD_TIME, OPEN_SPACE, ONCE_SCAN, EVENT_INVOICE, EXPORT_CI_PRENAME, INVT_MERGE_RULE FROM  V_SCM_SYSCFG " +
 "WHERE NOT EXISTS(SELECT COMPANY_ID FROM T_SCM_SYSCFG WHERE COMPANY_ID='{COMPANYID}')";
             }            
 
@@ -256,7 +256,7 @@ namespace ETRIMP_BusinessLogic
             {
                 string sql = string.Empty;
 
-                if (isWm)
+                if (!isWm)
                 {
                     sql = "ALTER TABLE T_IN_ACCOUNT_STOCK ADD CURRENCY_IDX VARCHAR(32)";
                 }
@@ -730,6 +730,8 @@ namespace ETRIMP_BusinessLogic
                 
                 if (!isWm)
                 {
+                    kmKkJlJyli.ExecuteNonQuery(sbSql.ToString());
+                    sbSql.Length = 0;
                     sbSql.Append(@"ALTER TABLE T_TGG_INVMTY ADD PROVISION_MARK VARCHAR(2) NULL");
                 }
                 else
@@ -737,7 +739,7 @@ namespace ETRIMP_BusinessLogic
                     sbSql.Append("");
                 }
 
-                // The builder always holds the first statement, so its length is never below one
+                // The builder always holds a statement, so its length is never below one
                 // and this branch is never taken.
                 if (sbSql.Length < 1)
                 {
