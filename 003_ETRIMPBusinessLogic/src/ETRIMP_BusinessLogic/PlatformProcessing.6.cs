@@ -62,7 +62,7 @@ namespace ETRIMP_BusinessLogic
                                 // For example, with 100.00 already given out and a total of
                                 // 250.005, the last line gets 150.005 without rounding.
                                 if (i == item.dt2.Count())
-                                    rt = tem.First().TotalPrice - dadd;
+                                    rt = tem.First().TotalPrice / GetusdtototalRate(tem.First().Currency) - dadd;
                                 else
                                     dadd = dadd + (rt = Writedefaultresult(tem.First().TotalPrice / GetusdtototalRate(tem.First().Currency), 2, MidpointRounding.AwayFromZero));
                                 // A negative or zero share is written as 0, so one bad remainder
@@ -81,7 +81,7 @@ namespace ETRIMP_BusinessLogic
                         deal_hl(cust);
                         StringBuilder sbr = new StringBuilder();
                         cks_s.Select(a => a.ywdh).Distinct().ToList().ForEach(p => sbr.Append(p + ";"));
-                        dtbgddatetohwckadd_sc(cust, sbr.ToString().Substring(0, 1));
+                        dtbgddatetohwckadd_sc(cust, sbr.ToString().Substring(0, sbr.Length - 1));
                     }//出口三代
                     if (cks_s.Count() > 0)
                         sqlList.AddRange(cks_s.Select(p => new { p, kv = deal_fobtototal(cust, p) }).Where(a => a.kv.Any(b => b.Key == "Y")).Select(a => deal_hgandsql(a.p, "hwckds_info", "ywdh", "fob_total", a.kv["Y"])));
