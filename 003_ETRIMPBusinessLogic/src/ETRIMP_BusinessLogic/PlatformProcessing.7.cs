@@ -74,7 +74,7 @@ namespace ETRIMP_BusinessLogic
             // Drops the leading comma. For example, ",12,34" becomes "12,34".
             if (sbbgdWhere.Length > 0)
                 sbbgdWhere.Remove(0, 1);
-            string sql = string.Format(@"SELECT t.bgd_no,(select sum(od_amt/yb_hl) from web_export_bgd_list where bgd_no=t.bgd_no and isnull(yb_hl,0)>0) sum_yb_amt,(select  count(0) from web_export_bgd_list where bgd_no=t.bgd_no and ordr_num<>'0') from web_export_bgd t where t.bgd_no in ({0})", sbbgdWhere.ToString());
+            string sql = string.Format(@"SELECT t.bgd_no,(select sum(od_amt/yb_hl) from web_export_bgd_list where bgd_no=t.bgd_no and isnull(yb_hl,0)>0) sum_yb_amt,(select  count(0) from web_export_bgd_list where bgd_no=t.bgd_no and ordr_num<>'0') countNum from web_export_bgd t where t.bgd_no in ({0})", sbbgdWhere.ToString());
             var result = dataOperate.QueryData<CustomsDeclarationForExportDataConfirms>(sql);
 
             // Rows with a count of 0 are dropped, so declarations with no ordered lines keep their
