@@ -212,9 +212,8 @@ namespace ETRIMP_BusinessLogic
                         //计算美元金额
                         if (needUpDataTaxAmt)
                         {
-                            // Only dollar declarations (cyqwbz "USD") get sum_fob_yb_amt set. For
-                            // other declarations the last-line remainder uses whatever value
-                            // sum_fob_yb_amt already held.
+                            // Only dollar declarations (cyqwbz "USD") get sum_fob_yb_amt set. Other
+                            // declarations do not take the last-line remainder.
                             var usdGroups = _isEmptyBusiness.AsEnumerable()
                                                 .Where(it => it.cyqwbz == "USD")
                                                 .GroupBy(n => n.bgd_no)
@@ -488,7 +487,7 @@ namespace ETRIMP_BusinessLogic
 
                                     ///尾差 当国内业务系统的fob费用全部来自运费协议尾差，并且总金额的FOB费用等于了总金额-保费-运费的时候就等于总金额-相对应增项
                                     ///否则就按正常计算
-                                    if (item.countNum == i && item.yf_type == SqlDatas.getSqlByGlf1(2289840) && item.bf_type == SqlDatas.getSqlByGlf1(2289840)
+                                    if (item.countNum == i && item.cyqwbz == "USD" && item.yf_type == SqlDatas.getSqlByGlf1(2289840) && item.bf_type == SqlDatas.getSqlByGlf1(2289840)
                                         && (string.IsNullOrEmpty(item.zf_type) || item.zf_type == SqlDatas.getSqlByGlf1(2289840)))
                                     {
                                         // Only the last line of a declaration (countNum equals the
@@ -536,13 +535,11 @@ namespace ETRIMP_BusinessLogic
                                 yb_amt = Math.Round(yb_amt, 2, MidpointRounding.AwayFromZero);
                                 m_yb_amt += yb_amt;
                                 // The line amount in its own currency is turned into dollars
-                                // through the ratio of its rate to the dollar rate. There is no
-                                // guard here against usd_hl being zero, unlike the yb_hl checks
-                                // above, so a declaration with no rate for currency "502" on its
-                                // date and org code throws. The catch below then logs it and ends
-                                // the whole batch, and sqlList keeps only the statements added
-                                // before that line.
-                                usd_amt = Math.Round(yb_amt * yb_hl / usd_hl, 2, MidpointRounding.AwayFromZero);
+                                // through the ratio of its rate to the dollar rate. Like the yb_hl
+                                // checks above, a zero usd_hl (no rate for currency "502" on its
+                                // date and org code) gives 0 instead of dividing by zero.
+                                usd_amt = usd_hl != 0 ?
+                                    Math.Round(yb_amt * yb_hl / usd_hl, 2, MidpointRounding.AwayFromZero) : 0;
                                 item.usd_amt = usd_amt;
                                 ///人民币币制
                                 item.rmb_amt = Math.Round(usd_amt * usd_hl / 100, 2, MidpointRounding.AwayFromZero);
