@@ -118,17 +118,17 @@ namespace ETRIMP_BusinessLogic
             string[] gets = new string[9];
 
             gets[0] = "http://image.chinaacc.com/barcode_image.php?bgdname=";
-            gets[1] = Name;
+            gets[1] = EscapeQueryValue(Name);
             gets[2] = "&flag=2&ctpname=";
-            gets[3] = bgdID;
+            gets[3] = EscapeQueryValue(bgdID);
             gets[4] = "&ewm=";
-            gets[5] = base64;
+            gets[5] = EscapeQueryValue(base64);
             gets[6] = "&bottomImg=";
-            gets[7] = SysInformation.SysInfo.Cpname;
+            gets[7] = EscapeQueryValue(SysInformation.SysInfo.Cpname);
             gets[8] = "&bgdywlx=#039:qjtyyt";
 
-            // Name, the Base64 image and the company name are concatenated without URL encoding,
-            // so characters such as '&', '+' or '=' in them change how the query string is read.
+            // Name, the address, the Base64 image and the company name are URL encoded, so
+            // characters such as '&', '+' or '=' in them stay part of their values.
             url = string.Concat(gets);
 
             return url;
@@ -266,6 +266,11 @@ namespace ETRIMP_BusinessLogic
             byte[] data = memoryStream.ToArray();
             memoryStream.Close();
             return data;
+        }
+
+        private static string EscapeQueryValue(string value)
+        {
+            return value == null ? null : Uri.EscapeDataString(value);
         }
 
         private static string EscapeSql(string value)
