@@ -119,7 +119,7 @@ namespace ETRIMP_BusinessLogic
                 EMailAttachment.ContentDisposition.ReadDate = System.IO.File.GetLastAccessTime(attachmentFilePath);
 
                 EMailAttachment.NameEncoding = System.Text.Encoding.UTF8;
-                EMailAttachment.Name = encodedDisplayName;
+                EMailAttachment.Name = displayName;
             }
             finally { Thread.CurrentThread.CurrentCulture = initialCultureInfo; }   //恢复原来的环境信息
 
