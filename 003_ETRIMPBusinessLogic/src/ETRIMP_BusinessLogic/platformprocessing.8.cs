@@ -294,7 +294,7 @@ namespace ETRIMP_BusinessLogic
                                                 ybamt2 = 0;
                                                 break;
                                         }
-                                        switch (io.zf_type.ToString())
+                                        switch (io.zf_type)
                                         {
                                             case "1":
                                                 ybamt3 = io.yb_amt * io.zf * mmsyshdata3;
@@ -425,7 +425,7 @@ namespace ETRIMP_BusinessLogic
                 // commodityid.
                 List<string> wheresumm1 = new List<string>
                 {
-                    "zssl>=0 and cdate between '"+custom.Max(a=>a.cdate).ToString("yyyy-MM-dd")+"' and '"+custom.Min(a=>a.cdate).ToString("yyyy-MM-dd")+"' order by savedate desc ,commodityid desc"
+                    "zssl>=0 and cdate between '"+custom.Min(a=>a.cdate).ToString("yyyy-MM-dd")+"' and '"+custom.Max(a=>a.cdate).ToString("yyyy-MM-dd")+"' order by savedate desc ,commodityid desc"
                 };
                 IList<Entities.CommodityCode> tmq1 = kmKkJlJyli.QueryData<CommodityCode>(wheresumm1[0]);
                 //列出所有调整后商品编码
