@@ -187,18 +187,18 @@ namespace ETRIMP_BusinessLogic
 
                 foreach (var items in SelectedCollection)
                 {
-                    string cols = gGbwLNrorZ.GetProperty(str).GetValue(items, null).ToString().Replace("'", "''");
+                    string cols = KeyCondition(str, items);
                     if (isDateTime(column, entityname))
                     {
                         List<string> modifyColumns = DeclareModifyColumns(tb, column, changetotext, entityname, items,
                                                             _dicAllEntity, IsMutilOptr, dt, isDeclare);
                         foreach (string itemss in modifyColumns)
                         {
-                            UpdateSql.Add(string.Format("update {0} set {1} where {2}='{3}'",
+                            UpdateSql.Add(string.Format("update {0} set {1} where {3}",
                               tb, itemss, str, cols));
                             if (!string.IsNullOrEmpty(tb2))
                             {
-                                UpdateSql.Add(string.Format("update {0} set {1} where {2}='{3}'",
+                                UpdateSql.Add(string.Format("update {0} set {1} where {3}",
                               tb2, itemss, str, cols));
                             }
                         }
@@ -208,11 +208,11 @@ namespace ETRIMP_BusinessLogic
                         //修改目标表，修改值的属性和修改之前的值有两个决定值得修改所对应的值
                         foreach (string item in Columns)
                         {
-                            UpdateSql.Add(string.Format("update {0} set {1} where {2}='{3}'",
+                            UpdateSql.Add(string.Format("update {0} set {1} where {3}",
                                 tb, item, str, cols));
                             if (!string.IsNullOrEmpty(tb2))
                             {
-                                UpdateSql.Add(string.Format("update {0} set {1} where {2}='{3}'",
+                                UpdateSql.Add(string.Format("update {0} set {1} where {3}",
                                   tb2, item, str, cols));
                             }
                         }
@@ -287,6 +287,16 @@ namespace ETRIMP_BusinessLogic
                 erroMessg = string.Empty;
                 return false;
             }
+        }
+
+        private string KeyCondition(string keys, object item)
+        {
+            List<string> parts = new List<string>();
+            foreach (string key in keys.Split(','))
+            {
+                parts.Add(string.Format("{0}='{1}'", key, gGbwLNrorZ.GetProperty(key).GetValue(item, null).ToString().Replace("'", "''")));
+            }
+            return string.Join(" and ", parts);
         }
 
         private static string QuoteColumnName(string name)
