@@ -77,7 +77,7 @@ namespace ETRIMP_BusinessLogic
                 }
             }
 
-            if ("D_COD_ACOD,D_COD_ACOD_N,OP_ID".Contains("," + column + ",") &&
+            if (",D_COD_ACOD,D_COD_ACOD_N,OP_ID,".Contains("," + column + ",") &&
                     !System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"^[0-9A-Za-z]{2}$"))
             {
                 errormsg = "该列的录入值不符合要求！";
@@ -321,7 +321,7 @@ namespace ETRIMP_BusinessLogic
                 errormsg = "必填项或输入的文本小于规定的字符个数";
                 return false;
             }
-            if ("D_COD_CODE,COD_ISS,COD_ISS_CZG".Contains("," + column + ",") )
+            if (",D_COD_CODE,COD_ISS,COD_ISS_CZG,".Contains("," + column + ",") )
             {
                 string str = value.ToString();
                 if (!Int64.TryParse(str, out tmpLong))
