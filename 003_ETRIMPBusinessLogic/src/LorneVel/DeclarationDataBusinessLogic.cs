@@ -88,7 +88,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = "";
             strSql = "select count(*) from " + tabname;
-            if (colvalue.Length >= 2 && colvalue != null)
+            if (colvalue != null && colvalue.Length >= 1)
             {
                 strSql = strSql + " where " + colname + " ilike " + "'" + EscapeSqlValue(colvalue[0])
                     + (tabname[tabname.LastIndexOf('_') + 1] == 'z' ? "%'" : "'");
