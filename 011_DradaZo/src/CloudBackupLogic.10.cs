@@ -95,9 +95,9 @@ namespace DradaZo
                 {
                     ossClient = new OssClient(dto.credentials.endPoint, dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.bucketName);
                 }
-                // OpenOrCreate reuses an existing file rather than replacing it, which is why the
-                // range writes seek to absolute offsets.
-                FileStream ffsr = new FileStream(localFilePath, FileMode.OpenOrCreate);
+                // Create truncates an existing file, so no tail bytes of an earlier, longer file
+                // stay after the download.
+                FileStream ffsr = new FileStream(localFilePath, FileMode.Create);
                 using (var fs = ffsr)
                 {
                     BufferedStream bufferedOutputStream = new BufferedStream(fs);
@@ -201,8 +201,7 @@ namespace DradaZo
                 var buf = new byte[1024 * 1024];
                 int len = 0;
                 // Each range is written at its own offset from the start of the file, so the parts
-                // land in place even if the loop order changed; the stream is never truncated, so
-                // bytes past the object length from an older, longer file stay in place.
+                // land in place even if the loop order changed.
                 bufferedOutputStream.Seek(beginPos, SeekOrigin.Begin);
                 content = result.Content;
                 while ((len = content.Read(buf, 0, buf.Length)) > 0)

@@ -289,7 +289,7 @@ namespace WelriVel
 
         public static void GetObjectPartly2(string bucketName, string key, string localFilePath, long fileLength)
         {
-            FileStream fs = new FileStream(localFilePath, FileMode.OpenOrCreate);
+            FileStream fs = new FileStream(localFilePath, FileMode.Create);
             try
             {
                 BufferedStream bfs = new BufferedStream(fs);

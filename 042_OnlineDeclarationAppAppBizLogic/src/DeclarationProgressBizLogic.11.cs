@@ -111,9 +111,7 @@ namespace OnlineDeclarationAppAppBizLogic
                 {
                     using (MemoryStream stream = new MemoryStream(bytes))
                     {
-                        // OpenOrCreate does not truncate: if the file already exists and is longer
-                        // than the new data, its old trailing bytes remain after the copy.
-                        using (FileStream ff = new FileStream(path, FileMode.OpenOrCreate))
+                        using (FileStream ff = new FileStream(path, FileMode.Create))
                         {
                             stream.CopyTo(ff);
                         }

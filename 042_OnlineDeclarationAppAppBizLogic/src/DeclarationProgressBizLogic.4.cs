@@ -139,9 +139,7 @@ public partial class DeclarationProgressBizLogic
             {
                 using (MemoryStream ms = new MemoryStream(myData))
                 {
-                    // FileMode.OpenOrCreate does not truncate; if the file already exists and is
-                    // longer than the new data, its old tail bytes stay after the written content.
-                    using (FileStream fs = new FileStream(path, FileMode.OpenOrCreate))
+                    using (FileStream fs = new FileStream(path, FileMode.Create))
                     {
                         ms.WriteTo(fs);
                     }

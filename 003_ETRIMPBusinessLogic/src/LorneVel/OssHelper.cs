@@ -102,9 +102,9 @@ namespace ETRIMP_BusinessLogic
                 }
 
 
-                // OpenOrCreate does not truncate, so if the existing file is longer than the
-                // object, its tail bytes stay after the download.
-                using (FileStream fstream = new FileStream(localFilePath, FileMode.OpenOrCreate))
+                // Create truncates an existing file, so no tail bytes of an earlier, longer file
+                // stay after the download.
+                using (FileStream fstream = new FileStream(localFilePath, FileMode.Create))
                 {
                     BufferedStream bufferedStreamWriter = new BufferedStream(fstream);
                     //定义每次下载大小 10M

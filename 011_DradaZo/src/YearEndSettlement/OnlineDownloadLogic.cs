@@ -53,7 +53,7 @@ namespace DradaZo.YearEndSettlement
                     {
                         using (MemoryStream ms = new MemoryStream(bytes))
                         {
-                            using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate))
+                            using (FileStream fileStream = new FileStream(path, FileMode.Create))
                             {
                                 ms.WriteTo(fileStream);
                             }

@@ -194,9 +194,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             FileStream outPutStream = null;
             try
             {
-                // OpenOrCreate keeps any existing bytes, so a leftover zip longer than the new
-                // package keeps its old tail after the new data.
-                outPutStream = new FileStream(localFileNmae, FileMode.OpenOrCreate);
+                // Create truncates any existing file, so a leftover zip longer than the new
+                // package keeps no old tail after the new data.
+                outPutStream = new FileStream(localFileNmae, FileMode.Create);
                 BufferedStream bufferedStream = new BufferedStream(outPutStream);
                 int totalDownloadPartCount = 0;     //文件总块数
                 totalDownloadPartCount = SysBusinessLogic.CalPartCount(totalDownloadedByte, 10240);

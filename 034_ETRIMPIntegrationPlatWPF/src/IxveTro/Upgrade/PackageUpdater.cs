@@ -119,7 +119,7 @@ namespace IxveTro.Upgrade
 			string objectKey = Wizard + GetText(37976) + DownloadFolder + GetText(37976) + packageFile;
 			string folder = RootPath + GetText(37976) + DownloadFolder;
 			long size = SysBusinessLogic.GetObjectSize(FrameworkInfomation.BucketName, objectKey);
-			using (FileStream file = new FileStream(folder + GetText(37976) + packageFile, FileMode.OpenOrCreate))
+			using (FileStream file = new FileStream(folder + GetText(37976) + packageFile, FileMode.Create))
 			{
 				BufferedStream buffer = new BufferedStream(file);
 				int partCount = SysBusinessLogic.CalPartCount(size, 10240L);
