@@ -128,7 +128,7 @@ namespace ETRIMP_Common
                     {
                         foreach (DataColumn entityproperty in dt.Columns)
                         {
-                            if (entityproperty.DataType == typeof(DateTime))
+                            if (entityproperty.DataType == typeof(DateTime) && row[entityproperty] != DBNull.Value)
                             {
                                 string date = Convert.ToDateTime(row[entityproperty].ToString()).ToString("yyyy-MM-dd");
                                 string separator = (string)GetLocalizedText(35090);
@@ -215,13 +215,13 @@ namespace ETRIMP_Common
             {
                 if (content == null || content.Length <= 0) return content;
                 if (key == null || key.Length <= 0) return content;
-                int src_LenInt = content.Length;
+                int src_LenInt = Encoding.UTF8.GetByteCount(content);
                 int remainder = 0;
                 if (src_LenInt % 8 != 0)
                 {
                     remainder = (8 - (src_LenInt % 8));
                 }
-                content = content.PadRight(src_LenInt + remainder, '\0');
+                content = content.PadRight(content.Length + remainder, '\0');
                 byte[] buffer;
                 using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
                 {
@@ -234,7 +234,7 @@ namespace ETRIMP_Common
                     {
                         using (CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(), CryptoStreamMode.Write))
                         {
-                            using (StreamWriter sw = new StreamWriter(cs, Encoding.UTF8))
+                            using (StreamWriter sw = new StreamWriter(cs, new UTF8Encoding(false)))
                             {
                                 sw.Write(content);//写入加密流
                             }
