@@ -88,7 +88,7 @@ namespace ETRIMP_Common
         /// </summary>
         public static string TayCalcWithHgdjc_noLostFocus = "SELECT sum(t.tax) AS taySum "
             + "FROM etr.etrade_exp_ldlp l, "
-            + "(SELECT x.ldlp_no, s.szprice, s.szcounts, s.gds_seq, s.PPER, x.closing_use, "
+            + "(SELECT x.ldlp_no, s.cmcode, s.szprice, s.szcounts, s.gds_seq, s.PPER, x.closing_use, "
             + "CASE WHEN s.tax_id = '05170101' OR b.tax_id = '09010301' THEN s.szprice * s.szcounts * (1 - s.PPER / 100) * b.closing_value / 100 "
             + "ELSE s.szprice * s.szcounts * s.PPER / 100 END AS tax "
             + "FROM etr.etrade_exp_declaration_z_ps s "
@@ -189,7 +189,7 @@ namespace ETRIMP_Common
             "etrade.etrade_exp_ldlp_1007 inv,etrade.etrade_exp_ldlp_1007_detail_3 r,etrade.etrade_exp_ldlp l where a.declaration_pno = :ldlp_no " +
             "and l.ldlp_no = :ldlp_no and l.declaration_pno = a.declaration_pno and inv.declaration_pno = l.declaration_pno  and r.bgd_item_id = s.bgd_item_id " +
             "and c.mtpck_id = a.mtpck_id and ((c.wyh = :wyh and s.wlbm not like '%-%') or (:wyh = s.wlbm2 and c.bout_no = :gmph)) and a.cmcode = r.assemble_gcode " +
-            "and ((Cast(ifnull(s.hcxs,'0') as int) > 0 and (abs(inv.gross_wt - s.hzl * s.hcxs)/s.hzl < 0.01)) or (s.gdsmtno is not null and s.gdsmtno = r.goods_no)) and r.ass_invt_real_qty > 0 and (s.xh = :xh or rownum = 1))";
+            "and ((Cast(ifnull(s.hcxs,'0') as int) > 0 and (abs(inv.gross_wt - s.hzl * s.hcxs)/(s.hzl * s.hcxs) <= 0.01)) or (s.gdsmtno is not null and s.gdsmtno = r.goods_no)) and r.ass_invt_real_qty > 0 and (s.xh = :xh or rownum = 1))";
         /// <summary>
         /// Product lines for one wyh; only ssxl '31' rows are used, the same filter as in the
         /// insert below.
@@ -229,12 +229,12 @@ namespace ETRIMP_Common
         /// <summary>
         /// 查询备案件数根据关区统计
         /// </summary>
-        public static string GetGnGhsCountByArea = "select count(1) as COUNT from ((select a.declaration_id,a.ghs_id from etrade_exp_ghs a where declaration_id = :declaration_id and taxbas_code = '06') as gn inner join (select declaration_id,ghs_id from etrade_exp_ghs where declaration_id = :declaration_id and taxbas_code = '07') as gr on gr.declaration_id = gn.declaration_id and (ifnull(gn.ghs_fnl_points,'') = '' or (ifnull(gr.ghs_fnl_points,'') <> '' and trim(substr(gn.ghs_fnl_points,0,2)) = trim(substr(gr.ghs_fnl_points,0,2))))) left join etrade_exp_tax_ghs_area x on x.manual_no = :manual_no and x.sccuscode = left(gn.ghs_wrhs_no,4)";
+        public static string GetGnGhsCountByArea = "select count(1) as COUNT from ((select a.declaration_id,a.ghs_id,a.ghs_fnl_points,a.ghs_wrhs_no from etrade_exp_ghs a where declaration_id = :declaration_id and taxbas_code = '06') as gn inner join (select declaration_id,ghs_id,ghs_fnl_points from etrade_exp_ghs where declaration_id = :declaration_id and taxbas_code = '07') as gr on gr.declaration_id = gn.declaration_id and (ifnull(gn.ghs_fnl_points,'') = '' or (ifnull(gr.ghs_fnl_points,'') <> '' and trim(substr(gn.ghs_fnl_points,0,2)) = trim(substr(gr.ghs_fnl_points,0,2))))) left join etrade_exp_tax_ghs_area x on x.manual_no = :manual_no and x.sccuscode = left(gn.ghs_wrhs_no,4)";
         /// <summary>
         /// counttype '1' counts risk level '02' and counttype '2' counts records with ghs_dkzzs
         /// above '0', compared as text.
         /// </summary>
-        public static string GetGnGhsCountByFxdj = "select count(1) AS COUNT from etrade_exp_ghs where declaration_id = :declaration_id and taxbas_code = '06' and (:counttype = '1' and ghs_fxdj = '02') or (:counttype = '2' and ghs_dkzzs > '0')";
+        public static string GetGnGhsCountByFxdj = "select count(1) AS COUNT from etrade_exp_ghs where declaration_id = :declaration_id and taxbas_code = '06' and ((:counttype = '1' and ghs_fxdj = '02') or (:counttype = '2' and ghs_dkzzs > '0'))";
         /// <summary>
         /// Counts only when counttype is '0' and the name contains 膜; any other counttype returns
         /// 0.
@@ -243,7 +243,7 @@ namespace ETRIMP_Common
         /// <summary>
         /// 查询备案件数根据保文统计
         /// </summary>
-        public static string GetGnGhsCountByBg = "select count(1) as count from (select g.ghs_id,g.now_bg_type from etrade_exp_ghs g where exists(select 1 from etrade_exp_declaration_z_ps z JOIN etrade_exp_jzt_detail j on z.cmcode = j.cmcode where case when g.cmcode is null or g.cmcode = '' then g.gname = z.gname JOIN etrade_exp_declaration_sbd d JOIN etrade_exp_ldlp l on l.declaration_no = d.declaration_no and l.ldlp_no = z.declaration_pno on d.declaration_id = g.declaration_id where l.declaration_pno = :declaration_pno and z.szpzdm = '99' else g.cmcode = z.cmcode and g.gname <> z.gname) and declaration_id = :declaration_id) as g left join etrade_exp_ghs_bw b on b.ghs_id = g.ghs_id WHERE g.now_bg_type like '%3%' and ifnull(b.szfwfxms,'') = '' and ifnull(b.fxms,'') = '' and (:gtz_gname is not null OR b.szfwfxms IS NOT NULL OR b.fxms IS NOT NULL)";
+        public static string GetGnGhsCountByBg = "select count(1) as count from (select g.ghs_id,g.now_bg_type from etrade_exp_ghs g where exists(select 1 from etrade_exp_declaration_z_ps z JOIN etrade_exp_jzt_detail j on z.cmcode = j.cmcode JOIN etrade_exp_declaration_sbd d on d.declaration_id = g.declaration_id JOIN etrade_exp_ldlp l on l.declaration_no = d.declaration_no and l.ldlp_no = z.declaration_pno where l.declaration_pno = :declaration_pno and z.szpzdm = '99' and case when g.cmcode is null or g.cmcode = '' then g.gname = z.gname else g.cmcode = z.cmcode and g.gname <> z.gname end) and declaration_id = :declaration_id) as g left join etrade_exp_ghs_bw b on b.ghs_id = g.ghs_id WHERE g.now_bg_type like '%3%' and ifnull(b.szfwfxms,'') = '' and ifnull(b.fxms,'') = '' and (:gtz_gname is not null OR b.szfwfxms IS NOT NULL OR b.fxms IS NOT NULL)";
         /// <summary>
         /// 查询备案件数根据海运统计
         /// </summary>
@@ -278,7 +278,7 @@ namespace ETRIMP_Common
         /// <summary>
         /// 查询备案件数根据产品信息
         /// </summary>
-        public static string GetGhsCpxxByGhe = "select ghs_gname,ghs_cpxh,ghs_jldw_cn,round(sum(ghs_jldw_qty),2) as ghs_dhsl_total,group_concat(ghs_syrq_szdj_date,'<br/>') as ghs_syrq_szdj_date from (select a.ghs_gname,a.ghs_cpxh,a.ghs_jldw_cn,round(sum((a.ghs_jldw_qty*a.ghs_dhsl)/a.ghs_dhxs),8) as ghs_jldw_qty,a.ghs_syrq_szdj_date from etrade_exp_ghs_cpxx a where ghs_id = :ghs_id group by a.ghs_id,a.ghs_cpxh,a.ghs_jldw_cn union ALL select '' as ghs_gname,x.ghs_cpxh,x.ghs_jldw_cn,sum(x.ghs_hzl) as ghs_jldw_qty,x.ghs_syrq_szdj_date from etrade_exp_ghs_cpxx x where ghs_id = :ghs_id and ghs_cpxh_pch = '1' group by x.ghs_id,x.ghs_cpxh,x.ghs_jldw_cn) as d GROUP BY ghs_id,ghs_cpxh,ghs_jldw_cn";
+        public static string GetGhsCpxxByGhe = "select ghs_gname,ghs_cpxh,ghs_jldw_cn,round(sum(ghs_jldw_qty),2) as ghs_dhsl_total,group_concat(ghs_syrq_szdj_date,'<br/>') as ghs_syrq_szdj_date from (select a.ghs_id,a.ghs_gname,a.ghs_cpxh,a.ghs_jldw_cn,round(sum((a.ghs_jldw_qty*a.ghs_dhsl)/a.ghs_dhxs),8) as ghs_jldw_qty,a.ghs_syrq_szdj_date from etrade_exp_ghs_cpxx a where ghs_id = :ghs_id group by a.ghs_id,a.ghs_cpxh,a.ghs_jldw_cn union ALL select x.ghs_id,'' as ghs_gname,x.ghs_cpxh,x.ghs_jldw_cn,sum(x.ghs_hzl) as ghs_jldw_qty,x.ghs_syrq_szdj_date from etrade_exp_ghs_cpxx x where ghs_id = :ghs_id and ghs_cpxh_pch = '1' group by x.ghs_id,x.ghs_cpxh,x.ghs_jldw_cn) as d GROUP BY ghs_id,ghs_cpxh,ghs_jldw_cn";
 
         /// <summary>
         /// 相似查询获取税号、成分
