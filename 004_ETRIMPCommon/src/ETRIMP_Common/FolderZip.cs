@@ -199,7 +199,7 @@ namespace ETRIMP_Common
                         // of the largest file.
                         byte[] numArray = new byte[fileStream.Length];
                         fileStream.Read(numArray, 0, numArray.Length);
-                        string str = parentPath + s.Substring(s.LastIndexOf("/") + 1);
+                        string str = parentPath + Path.GetFileName(s);
                         ZipEntry entry = new ZipEntry(str);
                         entry.DateTime = DateTime.Now;
                         // Size is set before PutNextEntry so the entry header records the length
