@@ -221,7 +221,7 @@ namespace ETRIMP_Common
 
             if (dsName == "dsShipStore" && !have_tooltip)
                 _returnValue = ReadSqlXml("SqlInfoWM.new", "frmShipStore");
-            else if (dsName == "dsCustoms_Stock" && have_tooltip)
+            else if (dsName == "dsCustoms_Stock" && !have_tooltip)
                 _returnValue = ReadSqlXml("SqlInfoWM.new", "frmCustomsStock");
             else if (dsName == "dsShipInOut_List")
             {
