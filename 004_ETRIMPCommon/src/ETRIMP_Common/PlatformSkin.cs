@@ -49,7 +49,7 @@ namespace ETRIMP_Common
                 // The node is looked up by name as "Skin" followed by the theme name, so "BigBlue"
                 // looks for "SkinBigBlue". Theme names are therefore case-sensitive and must be
                 // valid XML names.
-                var node = xmlObj.SelectSingleNode("Skin" + skinType);
+                var node = xmlObj.DocumentElement.SelectSingleNode("Skin" + skinType);
                 if (node == null)
                     return null;
                 // The loop variable is typed XmlElement, so a comment or text node directly under
@@ -229,25 +229,25 @@ namespace ETRIMP_Common
                 // Duplicate keys would make Add throw, so each tag name must appear exactly once.
                 Dictionary<string, int> dictionary = new Dictionary<string, int>(20);
                 dictionary.Add("FormTopNormal", 0);
-                dictionary.Add("FormBottomNormal", 1);
-                dictionary.Add("FormBackgroundNormal", 2);
-                dictionary.Add("FormAboutNormal", 3);
-                dictionary.Add("FormTitleNormal", 4);
+                dictionary.Add("FormBottomNormal", 12);
+                dictionary.Add("FormBackgroundNormal", 11);
+                dictionary.Add("FormAboutNormal", 19);
+                dictionary.Add("FormTitleNormal", 1);
                 dictionary.Add("FormMinNormal", 5);
                 dictionary.Add("FormMaxNormal", 6);
                 dictionary.Add("FormNormalNormal", 7);
                 dictionary.Add("FormCloseNormal", 8);
-                dictionary.Add("FormHelpNormal", 9);
-                dictionary.Add("FormSettingNormal", 10);
-                dictionary.Add("FormNoticeNormal", 11);
-                dictionary.Add("EnterpriseInfoNormal", 12);
-                dictionary.Add("TabSettingNormal", 13);
-                dictionary.Add("TabSystemInfoNormal", 14);
-                dictionary.Add("SaveSettingNormal", 15);
-                dictionary.Add("BackSettingNormal", 16);
-                dictionary.Add("ChangeSkinNormal", 17);
-                dictionary.Add("ContactUsNormal", 18);
-                dictionary.Add("BrowseFileNormal", 19);
+                dictionary.Add("FormHelpNormal", 3);
+                dictionary.Add("FormSettingNormal", 4);
+                dictionary.Add("FormNoticeNormal", 9);
+                dictionary.Add("EnterpriseInfoNormal", 10);
+                dictionary.Add("TabSettingNormal", 15);
+                dictionary.Add("TabSystemInfoNormal", 16);
+                dictionary.Add("SaveSettingNormal", 17);
+                dictionary.Add("BackSettingNormal", 14);
+                dictionary.Add("ChangeSkinNormal", 2);
+                dictionary.Add("ContactUsNormal", 13);
+                dictionary.Add("BrowseFileNormal", 18);
                 LookupTables.NameCache = dictionary;
                 dict = dictionary;
             }
