@@ -385,6 +385,10 @@ namespace ETRIMP_Common
 			{
 				strResult=strResult.Substring(0,strResult.Length-1);
 			}
+			if(strResult.Length==0)
+			{
+				return strResult;
+			}
 			if(strResult.Substring(0,1)==GetResourceString(662))
 			{
 				strResult=strResult.Substring(1);
