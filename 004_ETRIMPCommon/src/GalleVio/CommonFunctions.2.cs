@@ -273,17 +273,19 @@ namespace ETRIMP_Common
             try
             {
                 System.Net.WebRequest wbRequest = System.Net.WebRequest.Create(CommonGlobal.Server_Time_URL);
-                System.Net.WebResponse wbResponse = wbRequest.GetResponse();
                 string strDate = "";
-                System.IO.StreamReader reader = new System.IO.StreamReader(wbResponse.GetResponseStream());
-                // An empty reply, or one that begins with a NUL character, returns an empty string
-                // instead of a date.
-                if (reader == null || reader.Peek() <= 0)
+                using (System.Net.WebResponse wbResponse = wbRequest.GetResponse())
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(wbResponse.GetResponseStream()))
                 {
-                    return strDate;
+                    // An empty reply, or one that begins with a NUL character, returns an empty string
+                    // instead of a date.
+                    if (reader == null || reader.Peek() <= 0)
+                    {
+                        return strDate;
+                    }
+                    strDate = reader.ReadLine();
+                    return Convert.ToDateTime(strDate).ToString(CommonGlobal.HA_DateTimeFormat);
                 }
-                strDate = reader.ReadLine();
-                return Convert.ToDateTime(strDate).ToString(CommonGlobal.HA_DateTimeFormat);
             }
             catch (Exception ex)
             {

@@ -245,13 +245,14 @@ namespace ETRIMP_Common
                 HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
                 request.Method = "GET";
                 request.ContentType = "text/html;charset=UTF-8";
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                // Only 200 counts as reachable. Error statuses such as 404 make GetResponse throw
-                // WebException, and that case is logged and returns false.
-                if (response.StatusCode == HttpStatusCode.OK)
-                    return true;
-                response.Close();
-                return false;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    // Only 200 counts as reachable. Error statuses such as 404 make GetResponse throw
+                    // WebException, and that case is logged and returns false.
+                    if (response.StatusCode == HttpStatusCode.OK)
+                        return true;
+                    return false;
+                }
             }
             catch (WebException ex)
             {
