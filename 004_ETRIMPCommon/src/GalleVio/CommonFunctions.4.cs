@@ -155,6 +155,14 @@ namespace ETRIMP_Common
             catch (Exception exc)
             {
                 WriteExceptionLog(exc, GetLocalizedText(148358));
+                try
+                {
+                    if (File.Exists(zipedFile)) File.Delete(zipedFile);
+                }
+                catch (Exception delExc)
+                {
+                    WriteExceptionLog(delExc, GetLocalizedText(148358));
+                }
             }
         }
         /// <summary>
@@ -238,9 +246,9 @@ namespace ETRIMP_Common
                 foreach (string strfilePath in allfiles)
                 {
                     returncode = 0;
-                    // ReadWrite access means a read-only or locked file throws here. The whole
-                    // method then logs the error and returns null.
-                    using (FileStream fs = new FileStream(strfilePath, FileMode.Open, FileAccess.ReadWrite))
+                    // Read access lets read-only files be hashed. Any other failure, such as a
+                    // locked file, makes the method log the error and return null.
+                    using (FileStream fs = new FileStream(strfilePath, FileMode.Open, FileAccess.Read))
                     {
                         byte[] filebt = new byte[fs.Length];//定义字节数组来存储读取内容
                         fs.Read(filebt, 0, (int)fs.Length);
