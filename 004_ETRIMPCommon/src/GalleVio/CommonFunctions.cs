@@ -64,7 +64,7 @@ namespace ETRIMP_Common
                 return rt;
             }
 
-            ln = Encoding.Default.GetByteCount(str);
+            ln = str.GetStringLen();
             strLen = str.Length;
 
             // A zero start is the plain truncation case, so it is handed to the two-argument
@@ -73,9 +73,8 @@ namespace ETRIMP_Common
             {
                 return CutByteString(str, len);
             }
-            // startIndex is compared against the Encoding.Default byte count, while the loops
-            // below count any character above 255 as two bytes. The two counts can differ for some
-            // characters.
+            // startIndex is compared against the byte count, which is counted the same way as the
+            // loops below: any character above 255 counts as two bytes.
             if (!(startIndex < ln))
             {
                 return rt;
@@ -115,7 +114,7 @@ namespace ETRIMP_Common
                 }
             }
 
-            // The requested range runs past the total byte count from Encoding.Default, so
+            // The requested range runs past the total byte count, so
             // everything from the start character to the end of the string is returned.
             if (startIndex + len > ln)
             {
@@ -192,7 +191,7 @@ namespace ETRIMP_Common
                 return rt;
             }
 
-            ln = Encoding.Default.GetByteCount(str);
+            ln = str.GetStringLen();
             strLen = str.Length;
             // The whole string fits, so no scan is needed and the input is returned unchanged.
             if (ln <= len)
