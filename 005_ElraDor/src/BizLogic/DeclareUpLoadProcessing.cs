@@ -618,11 +618,11 @@ namespace ElraDor.BizLogic
                         }
                         // Each uploaded attachment is followed by a confirmation of the whole
                         // submission, which the platform needs to finish the transfer.
-                        eta.FLZL_QRSB(sbid, ETaxYwlx.申报, fslx);//申请提交附加资料【以上一次+申请提交附加资料=完成附加资料传输】
-                        if (retRes.CODE != DeclareParamEnum.DeclareYcsbRtn_Success)
+                        var qrRes = eta.FLZL_QRSB(sbid, ETaxYwlx.申报, fslx);//申请提交附加资料【以上一次+申请提交附加资料=完成附加资料传输】
+                        if (qrRes.CODE != DeclareParamEnum.DeclareYcsbRtn_Success)
                         {
-                            CommonFunctions.WriterTestLog(DeclareParamEnum.DeclareLog_Message + retRes.MSG);
-                            rtnDic[DeclareParamEnum.TextMessage_ReturnResultMessage] = CommonFunctions.GetEtaMsg(retRes.CODE, retRes.MSG);
+                            CommonFunctions.WriterTestLog(DeclareParamEnum.DeclareLog_Message + qrRes.MSG);
+                            rtnDic[DeclareParamEnum.TextMessage_ReturnResultMessage] = CommonFunctions.GetEtaMsg(qrRes.CODE, qrRes.MSG);
                             break;
                         }
                     }
