@@ -178,9 +178,9 @@ namespace ElraDor.CEF
 
             try
             {
-                // Authority keeps host and any non-default port; a MainURL that is null or not an
+                // Host keeps only the host name without any port; a MainURL that is null or not an
                 // absolute URI throws here and the catch treats it as unreachable.
-                host = (string)new Uri(host).Authority;
+                host = (string)new Uri(host).Host;
                 result = (ETRIMP_Common.CommonFunctions.PingIpOrDomainName(host));
             }
             catch
