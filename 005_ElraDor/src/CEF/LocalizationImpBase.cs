@@ -79,10 +79,9 @@ namespace ElraDor.CEF
                                 // no longer affects the login outcome.
                                 HideWindow();
 
-                                // Reads content as an array although rs above reads it as an
-                                // object; when this path throws, the catch skips the UUID update
-                                // only.
-                                var sysUuid = loginInfo["login"]["content"][0]["erroroption"]["exceedlimit"]["userguid"];
+                                // Reads content as an object, as rs above does; when this path
+                                // throws, the catch skips the UUID update only.
+                                var sysUuid = loginInfo["login"]["content"]["erroroption"]["exceedlimit"]["userguid"];
 
                                 if(!string.IsNullOrEmpty(sysUuid.ToString().Trim()))
                                 {
