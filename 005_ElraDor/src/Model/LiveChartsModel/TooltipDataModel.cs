@@ -95,11 +95,11 @@ namespace ElraDor.Model.LiveChartsModel
             }
 
             TooltipSelectionMode mode = Data.SelectionMode;
-            // Shared-X modes use the X formatter even though the number is the point's value.
-            if (Data.XFormatter != null
+            // Shared-X modes format the point's value with the Y formatter.
+            if (Data.YFormatter != null
                 && (mode == TooltipSelectionMode.SharedXInSeries || mode == TooltipSelectionMode.SharedXValues))
             {
-                return Data.XFormatter(number.Value);
+                return Data.YFormatter(number.Value);
             }
 
             // With formatting on, a missing Y formatter leaves the value null rather than plain.
