@@ -17,10 +17,9 @@ namespace ElraDor.Model
         /// <param name="attribute">属性编号，决定要修改的配置项</param>
         public static void UpdateXml(string filename, string value,int attribute)
         {
-            // The path is built from the process's current directory, while the readers below use
-            // the application base directory. The two point to the same file only when those
-            // directories match.
-            filename = Environment.CurrentDirectory + "\\" + filename;
+            // The path is built from the application base directory, the same directory the
+            // readers below use.
+            filename = AppDomain.CurrentDomain.BaseDirectory + "\\" + filename;
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
             // If the file does not exist, nothing is created or written and the call returns
             // silently.
