@@ -187,7 +187,7 @@ namespace ElraDor.Model
                 settings.IgnoreComments = true;//忽略文档里面的注释
                 using (XmlReader reader = XmlReader.Create(GetServerXmlPath(), settings))
                 {
-                    doc.Load(GetServerXmlPath());
+                    doc.Load(reader);
                     XmlNodeList nodeIe527 = doc.SelectSingleNode("//OnlineDeclaration").ChildNodes;
                     foreach (XmlElement xmlChild in nodeIe527)
                     {
@@ -245,12 +245,13 @@ namespace ElraDor.Model
                 }
                 else  //节点不存在创建节点
                 {
-                    // A new node always goes under SistersValue. SistersValue must exist, or
-                    // AppendChild throws and false is returned.
+                    // A new node goes under SistersSubValue or SistersValue. That section must
+                    // exist, or AppendChild throws and false is returned.
                     XmlNode createNode = doc.SelectSingleNode(@"//SistersValue");
                     if (isMDT)
                     {
-                        XmlElement pathNode = doc.CreateElement(@"YcsbFKSubPath");
+                        createNode = doc.SelectSingleNode(@"//SistersSubValue");
+                        XmlElement pathNode = doc.CreateElement(@"YcsbFKPath");
                         pathNode.InnerText = value;
                         createNode.AppendChild(pathNode);
                     }
@@ -339,7 +340,7 @@ namespace ElraDor.Model
                 settings.IgnoreComments = true;//忽略文档里面的注释
                 using (XmlReader reader = XmlReader.Create(GetServerXmlPath(), settings))
                 {
-                    doc.Load(GetServerXmlPath());
+                    doc.Load(reader);
                     XmlNodeList nodeIe527 = doc.SelectSingleNode("//LogonSetting").ChildNodes;
                     foreach (XmlElement xmlChild in nodeIe527)
                     {
@@ -484,7 +485,7 @@ namespace ElraDor.Model
                 settings.IgnoreComments = true;//忽略文档里面的注释
                 using (XmlReader reader = XmlReader.Create(GetServerXmlPath(), settings))
                 {
-                    doc.Load(GetServerXmlPath());
+                    doc.Load(reader);
                     XmlNodeList nodeIe527 = doc.SelectSingleNode("//ImpExpDeclareSetting").ChildNodes;
                     foreach (XmlElement xmlChild in nodeIe527)
                     {
