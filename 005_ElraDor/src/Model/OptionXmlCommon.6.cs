@@ -85,13 +85,15 @@ namespace ElraDor.Model
             {
                 XmlDocument doc = new XmlDocument();
 
-                // When IsCreatedOptions reports no options file, a file containing only an Option
-                // root is written before the load below.
+                // When IsCreatedOptions reports no options file, a file containing only an ETRIMP
+                // root with an empty Option element is written before the load below.
                 if (!IsCreatedOptions(doc_path))
                 {
                     XmlDocument docNew = new XmlDocument();
+                    XmlElement rootNew = docNew.CreateElement("ETRIMP");
                     XmlElement elementNew = docNew.CreateElement("Option");
-                    docNew.AppendChild(elementNew);
+                    rootNew.AppendChild(elementNew);
+                    docNew.AppendChild(rootNew);
                     docNew.Save(doc_path);
                 }
                 doc.Load(doc_path);
@@ -157,8 +159,10 @@ namespace ElraDor.Model
                 if (!IsCreatedOptions(doc_path))
                 {
                     XmlDocument docNew = new XmlDocument();
+                    XmlElement rootNew = docNew.CreateElement("ETRIMP");
                     XmlElement elementNew = docNew.CreateElement("Option");
-                    docNew.AppendChild(elementNew);
+                    rootNew.AppendChild(elementNew);
+                    docNew.AppendChild(rootNew);
                     docNew.Save(doc_path);
                 }
                 doc.Load(doc_path);
@@ -200,8 +204,10 @@ namespace ElraDor.Model
                 if (!IsCreatedOptions(doc_path))
                 {
                     XmlDocument docNew = new XmlDocument();
+                    XmlElement rootNew = docNew.CreateElement("ETRIMP");
                     XmlElement elementNew = docNew.CreateElement("Option");
-                    docNew.AppendChild(elementNew);
+                    rootNew.AppendChild(elementNew);
+                    docNew.AppendChild(rootNew);
                     docNew.Save(doc_path);
                 }
                 doc.Load(doc_path);
@@ -243,8 +249,10 @@ namespace ElraDor.Model
                 if (!IsCreatedOptions(doc_path))
                 {
                     XmlDocument docNew = new XmlDocument();
+                    XmlElement rootNew = docNew.CreateElement("ETRIMP");
                     XmlElement elementNew = docNew.CreateElement("Option");
-                    docNew.AppendChild(elementNew);
+                    rootNew.AppendChild(elementNew);
+                    docNew.AppendChild(rootNew);
                     docNew.Save(doc_path);
                 }
                 doc.Load(doc_path);
@@ -285,8 +293,10 @@ namespace ElraDor.Model
                 if (!IsCreatedOptions(doc_path))
                 {
                     XmlDocument docNew = new XmlDocument();
+                    XmlElement rootNew = docNew.CreateElement("ETRIMP");
                     XmlElement elementNew = docNew.CreateElement("Option");
-                    docNew.AppendChild(elementNew);
+                    rootNew.AppendChild(elementNew);
+                    docNew.AppendChild(rootNew);
                     docNew.Save(doc_path);
                 }
                 doc.Load(doc_path);
@@ -324,8 +334,10 @@ namespace ElraDor.Model
                 if (!IsCreatedOptions(doc_path))
                 {
                     XmlDocument docNew = new XmlDocument();
+                    XmlElement rootNew = docNew.CreateElement("ETRIMP");
                     XmlElement elementNew = docNew.CreateElement("Option");
-                    docNew.AppendChild(elementNew);
+                    rootNew.AppendChild(elementNew);
+                    docNew.AppendChild(rootNew);
                     docNew.Save(doc_path);
                 }
                 doc.Load(doc_path);
