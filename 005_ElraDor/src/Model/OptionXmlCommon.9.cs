@@ -350,24 +350,11 @@ namespace ElraDor.Model
 
             doc.Load(CommonFunctions.GetConfigFilePath(ConfigFile.OptionXmlFile));
 
-            // The new Options element holds only the TaskButton attribute.
-            XmlElement xmlNode = doc.CreateElement(ListOptions);
+            // The TaskButton attribute is set on the existing root element, so all other settings stay.
+            XmlElement xmlNode = doc.DocumentElement;
             xmlNode.SetAttribute("TaskButton", ((RiskControlSettingsViewModel)obj).TaskButton);
 
-            // The loop counts down and stops before index 0, so the first top-level node is kept
-            // and all later ones are removed. Counting down keeps the remaining indexes valid
-            // while nodes are removed.
-            for (int i = doc.ChildNodes.Count - 1; i > 0; i--)
-            {
-                doc.RemoveChild(doc.ChildNodes[i]);
-            }
-
-            // The new Options element is appended after the kept first node and becomes the
-            // document's top-level content.
-            doc.AppendChild(xmlNode);
-
-            // The document is written over option.xml with only the kept first node and the new
-            // Options element.
+            // The document is written over option.xml with the updated root element.
             doc.Save(CommonFunctions.GetConfigFilePath(ConfigFile.OptionXmlFile));
 
         }
@@ -411,16 +398,8 @@ namespace ElraDor.Model
 
             doc.Load(CommonFunctions.GetConfigFilePath(ConfigFile.OptionXmlFile));
 
-            XmlElement xmlNode = doc.CreateElement(ListOptions);
-
-            // The loop counts down, keeps the first top-level node and removes all later ones.
-            for (int i = doc.ChildNodes.Count - 1; i > 0; i--)
-            {
-                doc.RemoveChild(doc.ChildNodes[i]);
-            }
-
-            // The new Options element is empty, with no attributes or children.
-            doc.AppendChild(xmlNode);
+            // The existing root element and all its settings are kept as they are.
+            XmlElement xmlNode = doc.DocumentElement;
 
             doc.Save(CommonFunctions.GetConfigFilePath(ConfigFile.OptionXmlFile));
 
