@@ -15,10 +15,18 @@ namespace ElraDor.Behaviors
         /// </summary>
         public static readonly DependencyProperty BindableColumnsProperty = DependencyProperty.RegisterAttached("BindableColumns",typeof(ObservableCollection<DataGridColumn>), typeof(DataGridColumnsBehavior), new UIPropertyMetadata(null, DataGridColumnsBehavior.OnBindableColumnsChanged));
 
+        private static readonly DependencyProperty ColumnsHandlerProperty = DependencyProperty.RegisterAttached("ColumnsHandler", typeof(System.Collections.Specialized.NotifyCollectionChangedEventHandler), typeof(DataGridColumnsBehavior), new UIPropertyMetadata(null));
+
         private static void OnBindableColumnsChanged(object d, DependencyPropertyChangedEventArgs e)
         {
             DataGrid dataGrid = d as DataGrid;
             ObservableCollection<DataGridColumn> observableCollection = e.NewValue as ObservableCollection<DataGridColumn>;
+            ObservableCollection<DataGridColumn> oldCollection = e.OldValue as ObservableCollection<DataGridColumn>;
+            System.Collections.Specialized.NotifyCollectionChangedEventHandler oldHandler = dataGrid.GetValue(DataGridColumnsBehavior.ColumnsHandlerProperty) as System.Collections.Specialized.NotifyCollectionChangedEventHandler;
+            if (oldCollection != null && oldHandler != null)
+            {
+                oldCollection.CollectionChanged -= oldHandler;
+            }
             // Clearing first means columns from an earlier list never stay on the grid. A null or
             // non-collection value leaves the grid with no columns.
             dataGrid.Columns.Clear();
@@ -44,8 +52,9 @@ namespace ElraDor.Behaviors
                     }
                 }
                 // The handler captures this dataGrid, so later edits to the list reach the same
-                // grid. The grid mirrors the list only while both keep the same column order.
-                observableCollection.CollectionChanged += delegate(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e2)
+                // grid. The grid mirrors the list only while both keep the same column order. It is
+                // kept on the grid so that it is unhooked when another list replaces this one.
+                System.Collections.Specialized.NotifyCollectionChangedEventHandler handler = delegate(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e2)
                 {
                     System.Collections.Specialized.NotifyCollectionChangedEventArgs c;
                     if (e2.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
@@ -139,6 +148,8 @@ namespace ElraDor.Behaviors
                         }
                     }
                 };
+                dataGrid.SetValue(DataGridColumnsBehavior.ColumnsHandlerProperty, handler);
+                observableCollection.CollectionChanged += handler;
             }
         }
 

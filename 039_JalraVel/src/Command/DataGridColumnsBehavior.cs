@@ -19,6 +19,12 @@ namespace JalraVel.Command
             new UIPropertyMetadata(null, (o, s) =>
             {
                 var newValue = s.NewValue as ObservableCollection<DataGridColumn>;
+                var oldValue = s.OldValue as ObservableCollection<DataGridColumn>;
+                var oldHandler = o.GetValue(ColumnsHandlerProperty) as NotifyCollectionChangedEventHandler;
+                if (oldValue != null && oldHandler != null)
+                {
+                    oldValue.CollectionChanged -= oldHandler;
+                }
 
                 var dataGrid = o as DataGrid;
                 // Existing columns are dropped before the new list is copied in, so a null value
@@ -30,9 +36,9 @@ namespace JalraVel.Command
                     dataGrid.Columns.Add(column);
                 }
 
-                // The handler mirrors each change onto the grid; it is never unhooked, so a
-                // replaced collection still drives this grid.
-                newValue.CollectionChanged += (os, es) =>
+                // The handler mirrors each change onto the grid; it is kept on the grid so that it
+                // is unhooked when another collection replaces this one.
+                NotifyCollectionChangedEventHandler handler = (os, es) =>
                 {
                     if (es.Action == NotifyCollectionChangedAction.Remove)
                     {
@@ -77,7 +83,15 @@ namespace JalraVel.Command
                         }
                     }
                 };
+                o.SetValue(ColumnsHandlerProperty, handler);
+                newValue.CollectionChanged += handler;
             }));
+
+        private static readonly DependencyProperty ColumnsHandlerProperty =
+            DependencyProperty.RegisterAttached(
+            "ColumnsHandler", typeof(NotifyCollectionChangedEventHandler),
+            typeof(DataGridColumnsBehavior),
+            new UIPropertyMetadata(null));
 
         public static void SetBindableColumns(DependencyObject element, ObservableCollection<DataGridColumn> value)
         {

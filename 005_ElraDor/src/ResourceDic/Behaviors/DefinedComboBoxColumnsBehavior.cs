@@ -22,6 +22,12 @@ namespace ElraDor.ResourceDic.Behaviors
                                                 typeof(DefinedComboBoxColumnsBehavior),
                                                 new UIPropertyMetadata(null, HandleBindableColumnsPropertyChanged));
 
+        private static readonly DependencyProperty ColumnsHandlerProperty =
+            DependencyProperty.RegisterAttached("ColumnsHandler",
+                                                typeof(NotifyCollectionChangedEventHandler),
+                                                typeof(DefinedComboBoxColumnsBehavior),
+                                                new UIPropertyMetadata(null));
+
         /// <summary>
         /// Runs on every value change. The columns are always cleared first, so a null value leaves
         /// the combo box with no columns.
@@ -31,6 +37,12 @@ namespace ElraDor.ResourceDic.Behaviors
             // d is the DefinedComboBox, e.NewValue is the set of DataGridColumns
             var definedComboBox = d as DefinedComboBox;
             var newCols = e.NewValue as ObservableCollection<DataGridColumn>;
+            var oldCols = e.OldValue as ObservableCollection<DataGridColumn>;
+            var oldHandler = d.GetValue(ColumnsHandlerProperty) as NotifyCollectionChangedEventHandler;
+            if (oldCols != null && oldHandler != null)
+            {
+                oldCols.CollectionChanged -= oldHandler;
+            }
 
             // update columns in the DefinedComboBox
             definedComboBox.Columns.Clear();
@@ -93,7 +105,7 @@ namespace ElraDor.ResourceDic.Behaviors
             };
 
             // subscribe to collection changed event
-            newCols.CollectionChanged -= handler;
+            d.SetValue(ColumnsHandlerProperty, handler);
             newCols.CollectionChanged += handler;
         }
 

@@ -10,10 +10,17 @@ using System.Collections.Specialized;
 	    /// grid's columns from it and then keeps them in step with its changes.
 	    /// </summary>
 	    public static readonly DependencyProperty BindableColumnsProperty = DependencyProperty.RegisterAttached("BindableColumns", typeof(ObservableCollection<DataGridColumn>), typeof(DataGridColumnsBehavior), new UIPropertyMetadata(null, BindableColumnsPropertyChanged));
+
+	    private static readonly DependencyProperty ColumnsHandlerProperty = DependencyProperty.RegisterAttached("ColumnsHandler", typeof(NotifyCollectionChangedEventHandler), typeof(DataGridColumnsBehavior), new UIPropertyMetadata(null));
 	   
 	    static void BindableColumnsPropertyChanged(DependencyObject element, DependencyPropertyChangedEventArgs e) {
 	        ObservableCollection<DataGridColumn> aNewColumns = e.NewValue as ObservableCollection<DataGridColumn>;
 	        DataGrid aDataGrid = element as DataGrid;
+	        ObservableCollection<DataGridColumn> aOldColumns = e.OldValue as ObservableCollection<DataGridColumn>;
+	        NotifyCollectionChangedEventHandler aOldHandler = element.GetValue(ColumnsHandlerProperty) as NotifyCollectionChangedEventHandler;
+	        if (aOldColumns != null && aOldHandler != null) {
+	            aOldColumns.CollectionChanged -= aOldHandler;
+	        }
 	           
 	        //当绑定表头集合发生改变时，首先清空之前表头，再重新加入集合中的所有表头
 	        aDataGrid.Columns.Clear();
@@ -22,7 +29,9 @@ using System.Collections.Specialized;
 	                aDataGrid.Columns.Add(aNewColumn);
 	            }
                 //监听当绑定表头集合发生改变时做出如下处理
-	            aNewColumns.CollectionChanged += (sender, e2) => {
+	            // The handler is kept on the grid so that it is unhooked when another collection
+	            // replaces this one.
+	            NotifyCollectionChangedEventHandler aHandler = (sender, e2) => {
                     NotifyCollectionChangedEventArgs aNCArgs = e2;
 	                switch (aNCArgs.Action) {//增加，删除，替换，移动，清除Datagrid表头
 	                    case NotifyCollectionChangedAction.Add:
@@ -56,6 +65,8 @@ using System.Collections.Specialized;
 	                        break;
 	                }
 	            };
+	            element.SetValue(ColumnsHandlerProperty, aHandler);
+	            aNewColumns.CollectionChanged += aHandler;
 	        }
 	    }
     
