@@ -311,10 +311,9 @@ namespace ElraDor.ResourceDic.Combobox
             {
                 if (DisplayMemberPath != null)
                 {
-                    // This compares the raw property value with Equals, so a non-string value
-                    // never matches here. The loop below turns values into strings with + "", so a
-                    // null becomes "" and numbers compare by their ToString text.
-                    if (SelectedItem != null && SelectedItem.GetType().GetProperty(DisplayMemberPath).GetValue(SelectedItem, null).Equals(this.Text))
+                    // Values are turned into strings as GetTextValue does, so a null becomes ""
+                    // and numbers compare by their ToString text.
+                    if (SelectedItem != null && GetTextValue(SelectedItem) == this.Text)
                     {
                         selectedObjectFound = true;
                     }
@@ -322,7 +321,7 @@ namespace ElraDor.ResourceDic.Combobox
                     {
                         foreach (var o in this.Items)
                         {
-                            if ((o.GetType().GetProperty(DisplayMemberPath).GetValue(o, null) + "").Equals(Text))
+                            if (GetTextValue(o) == Text)
                             {
                                 if (SelectedItem != o)
                                 {
@@ -637,9 +636,9 @@ namespace ElraDor.ResourceDic.Combobox
             {
                 if (DisplayMemberPath != null)
                 {
-                    // Same matching as in UpdateData. A missing DisplayMemberPath property throws,
-                    // the exception is swallowed here, and the text counts as unmatched.
-                    if (SelectedItem != null && SelectedItem.GetType().GetProperty(DisplayMemberPath).GetValue(SelectedItem, null).Equals(Text))
+                    // Same matching as in UpdateData. If DisplayMemberPath names no property on
+                    // an item, its ToString text is compared.
+                    if (SelectedItem != null && GetTextValue(SelectedItem) == Text)
                     {
                         flag = true;
                     }
@@ -647,7 +646,7 @@ namespace ElraDor.ResourceDic.Combobox
                     {
                         foreach (var o in this.Items)
                         {
-                            if ((o.GetType().GetProperty(DisplayMemberPath).GetValue(o, null) + "").Equals(Text))
+                            if (GetTextValue(o) == Text)
                             {
                                 if (SelectedItem != o)
                                 {
