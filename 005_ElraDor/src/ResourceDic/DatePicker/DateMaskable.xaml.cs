@@ -159,17 +159,19 @@ namespace ElraDor.ResourceDic.DatePicker
         {
             base.OnApplyTemplate();
             this.Button_Year = GetTemplateChild("PART_DateYearUp") as RepeatButton;
-            this.Button_Year_Down = GetTemplateChild("PART_DateYearDown") as RepeatButton;
+            ButtonBase yearDown = GetTemplateChild("PART_DateYearDown") as ButtonBase;
+            this.Button_Year_Down = yearDown as RepeatButton;
             TextBox_Date = GetTemplateChild("PART_DateTextBox") as TextBox;
             TextBLock_year = GetTemplateChild("PART_DateYearTextBlock") as TextBlock;
-            this.Button_Month = GetTemplateChild("PART_DateButton") as Button;
+            ButtonBase monthButton = GetTemplateChild("PART_DateButton") as ButtonBase;
+            this.Button_Month = monthButton as Button;
             this.Popup_Month = GetTemplateChild("PART_DatePopup") as Popup;
             this.itemsControl = GetTemplateChild("PART_ItemsControl") as ItemsControl;
 
-            if (TextBox_Date == null || Button_Month == null)
+            if (TextBox_Date == null || monthButton == null)
             {
                 // The message only lists part names, but only the text box and the month button
-                // are tested here; the other parts are used below as they were found.
+                // are tested here; the other parts are used below only when they were found.
                 throw new InvalidOperationException(string.Format("Template should contain any of {0},{1} {2},{0} {2} to {0}",
 
                                                                   "PART_DateTextBox", "PART_DateButton",
@@ -179,10 +181,13 @@ namespace ElraDor.ResourceDic.DatePicker
             // The month buttons are built only after itemsControl has been looked up above, so
             // this call must stay after the GetTemplateChild lookups.
             CreateMonthButtons();
-            Button_Month.Click += Button_Month_Click;
-            Button_Year_Down.Click += YearDown_Click;
-            Button_Year.Click += YearUp_Click;
-            TextBLock_year.Text = Year.ToString();
+            monthButton.Click += Button_Month_Click;
+            if (yearDown != null)
+                yearDown.Click += YearDown_Click;
+            if (Button_Year != null)
+                Button_Year.Click += YearUp_Click;
+            if (TextBLock_year != null)
+                TextBLock_year.Text = Year.ToString();
         }
 
 
@@ -380,13 +385,16 @@ namespace ElraDor.ResourceDic.DatePicker
         }
 
         /// <summary>
-        /// This puts the year and a two-digit month side by side with no separator. For example,
-        /// "2024" and "3" give "202403". Padding twice has no effect on a value that is already two
-        /// characters long.
+        /// This joins the year and a two-digit month into "yyyy-MM-dd", keeping the day of the
+        /// current Text. For example, "2024" and "3" give "2024-03-05" when Text is "2024-01-05".
+        /// Padding twice has no effect on a value that is already two characters long.
         /// </summary>
         private string JoinYearMonth(string m, string u)
         {
-            return m + u.PadLeft(2, '0');
+            DateTime date;
+            string prefix = m + "-" + u.PadLeft(2, '0') + "-";
+            string joined = prefix + (DateTime.TryParseExact(Text, "yyyy-MM-dd", BusFormatProvider, System.Globalization.DateTimeStyles.None, out date) ? date.Day.ToString("00") : "01");
+            return DateTime.TryParseExact(joined, "yyyy-MM-dd", BusFormatProvider, System.Globalization.DateTimeStyles.None, out date) ? joined : prefix + "01";
         }
         #endregion
         /// <summary>
