@@ -10,11 +10,11 @@ namespace ElraDor.ResourceDic.DatePicker
     public class DatePickerHekper
     {
         /// <summary>
-        /// Registered under the name "IsReadOnlying", so XAML reaches it through GetIsReadOnly and
+        /// Registered under the name "IsReadOnly", matching GetIsReadOnly and
         /// SetIsReadOnly; the flag defaults to false.
         /// </summary>
         public static readonly DependencyProperty IsReadOnlyProperty =
-        DependencyProperty.RegisterAttached("IsReadOnlying", typeof(bool),
+        DependencyProperty.RegisterAttached("IsReadOnly", typeof(bool),
             typeof(DatePickerHekper), 
             new UIPropertyMetadata(false));
         /// <summary>
