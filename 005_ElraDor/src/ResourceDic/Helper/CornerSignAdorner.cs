@@ -80,8 +80,8 @@ namespace ElraDor.ResourceDic.Helper
         protected override Size ArrangeOverride(Size finalSize)
         {
             // Right-aligns the badge: with an element 80 wide and a 20-wide shape, it is placed at
-            // x = 60, y = 0. This uses the element's desired width, not its final size.
-            _shapeBare.Arrange(new Rect(new Point(this.AdornedElement.DesiredSize.Width - _shapeBare.DesiredSize.Width, 0), new Size(_shapeBare.DesiredSize.Width, _shapeBare.DesiredSize.Height)));
+            // x = 60, y = 0. This uses the element's rendered width, not its desired size.
+            _shapeBare.Arrange(new Rect(new Point(this.AdornedElement.RenderSize.Width - _shapeBare.DesiredSize.Width, 0), new Size(_shapeBare.DesiredSize.Width, _shapeBare.DesiredSize.Height)));
             return (base.ArrangeOverride(finalSize));
         }
 
