@@ -24,6 +24,15 @@ namespace ElraDor.ResourceDic.Helper
             {
                 // The cells presenter is only found once the row template has been applied.
                 DataGridCellsPresenter presenter = ControlHelper.GetVisualChild<DataGridCellsPresenter>(dataGridRow);
+                if (presenter == null)
+                {
+                    dataGridRow.ApplyTemplate();
+                    presenter = ControlHelper.GetVisualChild<DataGridCellsPresenter>(dataGridRow);
+                    if (presenter == null)
+                    {
+                        return null;
+                    }
+                }
 
                 //如果获取才开始单元格为null,则重新刷新每个单元格
                 DataGridCell dataGridCell = (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(columnIndex);
