@@ -275,7 +275,7 @@ namespace ElraDor.ResourceDic.Helper
                     }
                 }
 
-                index++;
+                if (last != first) index++;
 
                 last.SetValue(ItemIndexProperty, index + "");
             }
