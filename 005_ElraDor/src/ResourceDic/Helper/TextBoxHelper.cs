@@ -27,7 +27,7 @@ namespace ElraDor.ResourceDic.Helper
 
 
         // 각 텍스트 box의 대소문자를 설정한다.
-        public static readonly DependencyProperty CharacterCasingProperty = DependencyProperty.RegisterAttached("CharacterCasing", typeof(CharacterCasing), typeof(TextBoxHelper), new UIPropertyMetadata(null));
+        public static readonly DependencyProperty CharacterCasingProperty = DependencyProperty.RegisterAttached("CharacterCasing", typeof(CharacterCasing), typeof(TextBoxHelper), new UIPropertyMetadata(CharacterCasing.Normal));
 
         // 해당 객체의 대소문자 상태 값을 받아온다.
         public static CharacterCasing GetCharacterCasing(DependencyObject obj)
@@ -115,25 +115,25 @@ namespace ElraDor.ResourceDic.Helper
                 if (e == null)
                 {
                     txtBoxList.ForEach(control => control.SetCurrentValue(TextBoxBase.IsReadOnlyProperty, TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
-                    comboBoxList.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
-                    comboBox.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
-                    dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
+                    comboBoxList.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
+                    comboBox.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
+                    dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
 
                 }
 
                 else if (e.Value == true)
                 {
                     txtBoxList.ForEach(control => control.SetCurrentValue(TextBoxBase.IsReadOnlyProperty, TextBoxHelper.GetIsReadOnly(control) ?? true));
-                    comboBoxList.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? false));
-                    comboBox.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? false));
-                    dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? false));
+                    comboBoxList.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !(TextBoxHelper.GetIsReadOnly(control) ?? true)));
+                    comboBox.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !(TextBoxHelper.GetIsReadOnly(control) ?? true)));
+                    dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, !(TextBoxHelper.GetIsReadOnly(control) ?? true)));
                 }
                 else
                 {
                     txtBoxList.ForEach(control => control.SetCurrentValue(TextBoxBase.IsReadOnlyProperty, TextBoxHelper.GetIsReadOnly(control) ?? false));
-                    comboBoxList.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? true));
-                    comboBox.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? true));
-                    dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, TextBoxHelper.GetIsReadOnly(control) ?? true));
+                    comboBoxList.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !(TextBoxHelper.GetIsReadOnly(control) ?? false)));
+                    comboBox.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !(TextBoxHelper.GetIsReadOnly(control) ?? false)));
+                    dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, !(TextBoxHelper.GetIsReadOnly(control) ?? false)));
                 }
             }
         }
