@@ -114,6 +114,11 @@ namespace ElraDor.ResourceDic.Helper
             obj.SetValue(CommandParameter2Property, value);
         }
 
+        public static void SetCommandParameter2(DependencyObject obj, object value)
+        {
+            obj.SetValue(CommandParameter2Property, value);
+        }
+
         /// <summary>
         /// The cast to bool? means a null value reads back as null rather than throwing.
         /// </summary>
