@@ -179,7 +179,7 @@ namespace ElraDor.ResourceDic.Other
         /// 字符串格式附属性，用于数据绑定
         /// </summary>
         public static readonly DependencyProperty StringFormatProperty =
-            DependencyProperty.Register("StringFormat", typeof(string), typeof(NumberUpDown), new UIPropertyMetadata("{0:D2}"));
+            DependencyProperty.Register("StringFormat", typeof(string), typeof(NumberUpDown), new UIPropertyMetadata("{0:00}"));
         #endregion
 
 
@@ -204,7 +204,7 @@ namespace ElraDor.ResourceDic.Other
             if (IsDateTime)
             {
                 DateTime dateResult;
-                if (DateTime.TryParseExact(Num.ToString(), "yyyy-MM-dd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
+                if (DateTime.TryParseExact(Num.ToString(), "yyyyMMdd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
                 {
                     return Num;
                 }
@@ -213,8 +213,8 @@ namespace ElraDor.ResourceDic.Other
                     this.numberDown.IsEnabled = false;
                 }
                 // The fallback for an unreadable date is MinDateTime, converted through its
-                // yyyy-MM-dd text.
-                return double.Parse(MinDateTime.Value.ToString("yyyy-MM-dd"));
+                // yyyyMMdd text.
+                return double.Parse(MinDateTime.Value.ToString("yyyyMMdd"));
             }
             else
             {
@@ -260,18 +260,18 @@ namespace ElraDor.ResourceDic.Other
                 DateTime dateResult;
                 // The result of TryParseExact is not checked. On failure dateResult is
                 // DateTime.MinValue, which then takes the lower clamp below.
-                DateTime.TryParseExact(baseValue.ToString(), "yyyy-MM-dd", numberUpDown.GetCulture(), DateTimeStyles.None, out dateResult);
+                DateTime.TryParseExact(baseValue.ToString(), "yyyyMMdd", numberUpDown.GetCulture(), DateTimeStyles.None, out dateResult);
                 // The Nullable is boxed for CompareTo. A null MinDateTime boxes to null, and
                 // DateTime.CompareTo(null) returns 1, so a null lower bound never clamps.
                 if (dateResult.CompareTo(numberUpDown.MinDateTime) < 0)
                 {
-                    // A clamped date is stored as the double obtained by parsing its yyyy-MM-dd
+                    // A clamped date is stored as the double obtained by parsing its yyyyMMdd
                     // text, the same conversion used wherever a date becomes Num.
-                    return double.Parse(numberUpDown.MinDateTime.GetValueOrDefault().ToString("yyyy-MM-dd"));
+                    return double.Parse(numberUpDown.MinDateTime.GetValueOrDefault().ToString("yyyyMMdd"));
                 }
                 if (dateResult.CompareTo(numberUpDown.MaxDateTime) > 0)
                 {
-                    return double.Parse(numberUpDown.MaxDateTime.GetValueOrDefault().ToString("yyyy-MM-dd"));
+                    return double.Parse(numberUpDown.MaxDateTime.GetValueOrDefault().ToString("yyyyMMdd"));
                 }
             }
             else
@@ -331,7 +331,7 @@ namespace ElraDor.ResourceDic.Other
             if (IsDateTime)
             {
                 DateTime dateResult;
-                if (DateTime.TryParseExact(Num.ToString(), "yyyy-MM-dd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
+                if (DateTime.TryParseExact(Num.ToString(), "yyyyMMdd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
                 {
                     // At or below MinDateTime only the down button is disabled, and at or above
                     // MaxDateTime only the up button, so a value sitting on a limit can still move
@@ -380,7 +380,7 @@ namespace ElraDor.ResourceDic.Other
                 else
                 {
                     // StringFormat is a composite format with the value as argument 0. The default
-                    // is "{0:D2}".
+                    // is "{0:00}".
                     textBox.Content = string.Format(StringFormat, newValue.Value);
                 }
             }
@@ -435,7 +435,7 @@ namespace ElraDor.ResourceDic.Other
             {
                 // Switching into date mode resets the value to MinDateTime, and switching out
                 // resets it to MinNum. The old value is never carried across modes.
-                numberUpDown.Num = Convert.ToDouble(numberUpDown.MinDateTime.Value.ToString("yyyy-MM-dd"));
+                numberUpDown.Num = Convert.ToDouble(numberUpDown.MinDateTime.Value.ToString("yyyyMMdd"));
             }
             else
             {
@@ -500,18 +500,18 @@ namespace ElraDor.ResourceDic.Other
             if (IsDateTime)
             {
                 DateTime dateResult;
-                if (DateTime.TryParseExact(Num.GetValueOrDefault().ToString(), "yyyy-MM-dd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
+                if (DateTime.TryParseExact(Num.GetValueOrDefault().ToString(), "yyyyMMdd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
                 {
                     // In date mode a step moves by whole months. The step count times Interval is
                     // cast to int, which truncates toward zero: one notch with Interval 1.5 moves
                     // one month, not one and a half.
-                    Num = (Nullable<double>)OnCoerceNumChangedCallback(this, dateResult.AddMonths((int)(delta * Interval).Value).ToString("yyyy-MM-dd"));
+                    Num = (Nullable<double>)OnCoerceNumChangedCallback(this, dateResult.AddMonths((int)(delta * Interval).Value).ToString("yyyyMMdd"));
                 }
                 else
                 {
-                    // When the current value does not read as a yyyy-MM-dd date, a wheel step
+                    // When the current value does not read as a yyyyMMdd date, a wheel step
                     // resets the value to MinDateTime instead of moving it.
-                    Num = (Nullable<double>)OnCoerceNumChangedCallback(this, MinDateTime.Value.ToString("yyyy-MM-dd"));
+                    Num = (Nullable<double>)OnCoerceNumChangedCallback(this, MinDateTime.Value.ToString("yyyyMMdd"));
                 }
             }
             else
@@ -715,16 +715,16 @@ namespace ElraDor.ResourceDic.Other
             if (IsDateTime)
             {
                 DateTime dateResult;
-                if (DateTime.TryParseExact(Num.ToString(), "yyyy-MM-dd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
+                if (DateTime.TryParseExact(Num.ToString(), "yyyyMMdd", GetCulture(), DateTimeStyles.None, out dateResult) == true)
                 {
                     double delta = value * Interval.Value;
                     DateTime date = dateResult.AddMonths((int)delta);
 
-                    this.Num = (Nullable<double>)OnCoerceNumChangedCallback(this, date.ToString("yyyy-MM-dd"));
+                    this.Num = (Nullable<double>)OnCoerceNumChangedCallback(this, date.ToString("yyyyMMdd"));
                 }
                 else
                 {
-                    this.Num = (Nullable<double>)OnCoerceNumChangedCallback(this, MinDateTime.Value.ToString("yyyy-MM-dd"));
+                    this.Num = (Nullable<double>)OnCoerceNumChangedCallback(this, MinDateTime.Value.ToString("yyyyMMdd"));
                 }
             }
             else
