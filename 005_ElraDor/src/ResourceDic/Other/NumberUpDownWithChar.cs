@@ -179,14 +179,15 @@ namespace ElraDor.ResourceDic.Other
         {
             if (d)
             {
-                // Unlike the wheel path, this step is not range-checked. When the result leaves
-                // the limits, FormatValue returns null and Text becomes null.
+                // Unlike the wheel path, a step that would leave the limits is clamped to them
+                // rather than ignored.
                 currentValue += 1 * Interval.Value;
             }
             else
             {
                 currentValue += -1 * Interval.Value;
             }
+            currentValue = Math.Max(minNumber, Math.Min(maxNumber, currentValue));
             Text = FormatValue(currentValue);
         }
 
@@ -425,10 +426,12 @@ namespace ElraDor.ResourceDic.Other
             nud.currentValue = value;
             if (nud.currentValue < nud.minNumber)
             {
+                nud.currentValue = nud.minNumber;
                 return nud.MinValue;
             }
             else if (nud.currentValue > nud.maxNumber)
             {
+                nud.currentValue = nud.maxNumber;
                 return nud.MaxValue;
             }
             return nud.FormatValue(nud.currentValue);
