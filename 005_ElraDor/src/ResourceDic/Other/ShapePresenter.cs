@@ -194,8 +194,8 @@ namespace ElraDor.ResourceDic.Other
             var presenter = d as ShapePresenter;
             if (e.NewValue != e.OldValue)
             {
-                // True re-applies the chosen values; false passes null to each update so the
-                // captured look is asked for.
+                // True re-applies the chosen values; false gives each captured shape back its
+                // saved look.
                 var p = (bool)e.NewValue;
                 if (p)
                 {
@@ -203,9 +203,12 @@ namespace ElraDor.ResourceDic.Other
                 }
                 else
                 {
-                    presenter.UpdateFill(null);
-                    presenter.UpdateStroke(null);
-                    presenter.UpdateStrokeThichness(null);
+                    foreach (var shp in presenter._shapeProperties)
+                    {
+                        shp.Shape.SetValue(Shape.FillProperty, shp.Fill);
+                        shp.Shape.SetValue(Shape.StrokeProperty, shp.Stroke);
+                        shp.Shape.SetValue(Shape.StrokeThicknessProperty, shp.StrokeThickness);
+                    }
                 }
             }
         }
