@@ -104,7 +104,7 @@ namespace ElraDor.ResourceDic.TextBoxs
         static DecimalHelperCanEmpty()
         {
             currentValues = new Dictionary<TextBox, string>();
-            IsDecimalValidationPattern = @"(^[1-9]([0-9]+)?)|(^(0)$)|(^\d+\.\d$)|(^\d+\.\d{2}$)|(^$)";//可以为空，只能输入数字和小数点，并只能保留两位小数点
+            IsDecimalValidationPattern = @"(^[1-9]([0-9]+)?\.?$)|(^(0)$)|(^\d+\.\d$)|(^\d+\.\d{2}$)|(^$)";//可以为空，只能输入数字和小数点，并只能保留两位小数点
         }
 
     }
