@@ -97,7 +97,7 @@ namespace ElraDor.ResourceDic.TextBoxs
         {
             currentValues = new Dictionary<TextBox, string>();
             // For example, "7", "0", "3.5" and "" are accepted, and "3.55" is rejected.
-            IsDecimalValidationPattern = @"(^[1-9]([0-9]+)?)|(^(0)$)|(^\d+\..$)|(^$)";
+            IsDecimalValidationPattern = @"(^[1-9]([0-9]+)?\.?$)|(^(0)$)|(^\d+\..$)|(^$)";
         }
     }
 }
