@@ -145,7 +145,7 @@ namespace ElraDor.ResourceDic.TextBoxs
                 }
 
                 //自动补0
-                if (AutoPadDecimal)
+                if (AutoPadDecimal && this.DataType == DataType.Decimal)
                 {
                     //判断是否出现小数点,以及小数点后的位数
                     int tempIndex = text.IndexOf('.');
