@@ -81,6 +81,10 @@ namespace ElraDor.ResourceDic.TextBoxs
         {
             //转化成TextBox
             var control = d as TextBox;
+            if (control == null)
+            {
+                return;
+            }
 
             //定义一个变量，用于接收文本
             string text = null;
