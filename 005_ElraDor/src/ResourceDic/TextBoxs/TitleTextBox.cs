@@ -181,6 +181,7 @@ namespace ElraDor.ResourceDic.TextBoxs
             // Text present at template time becomes the unedited baseline. Values set before this
             // point never count as edits; values set afterwards do.
             PreText = (String)this.Text;
+            IsTextChanged = false;
 
             // This runs only when the template is applied. A later IsAllRow change goes through
             // OnIsAllRowChanged, whose local Width assignment replaces this binding with a fixed
