@@ -34,8 +34,8 @@ namespace ElraDor.ResourceDic.TextBoxs
         }
         #endregion
         /// <summary>
-        /// Last accepted text per box, used to undo a rejected edit. Entries are added once per box
-        /// and never removed.
+        /// Last accepted text per loaded box, used to undo a rejected edit. An entry is removed when
+        /// its box unloads.
         /// </summary>
         private static Dictionary<TextBox, string> currentValues;
         static string IsDecimalValidationPattern;
@@ -45,19 +45,37 @@ namespace ElraDor.ResourceDic.TextBoxs
 
             if (limitToDecimalTextBox != null && !currentValues.Keys.Contains(limitToDecimalTextBox))
             {
-                currentValues.Add(limitToDecimalTextBox, string.Empty);
+                currentValues.Add(limitToDecimalTextBox, limitToDecimalTextBox.Text);
             }
 
             // Removing first prevents duplicate handlers when the switch is set true again, and
             // leaves them off when it is set false.
             limitToDecimalTextBox.TextChanged -= LimitToDecimalTextBox_TextChanged;
             limitToDecimalTextBox.LostFocus -= limitToDecimalTextBox_LostFocus;
+            limitToDecimalTextBox.Loaded -= limitToDecimalTextBox_Loaded;
+            limitToDecimalTextBox.Unloaded -= limitToDecimalTextBox_Unloaded;
 
             if ((bool)e.NewValue)
             {
                 limitToDecimalTextBox.TextChanged += LimitToDecimalTextBox_TextChanged;
                 limitToDecimalTextBox.LostFocus += limitToDecimalTextBox_LostFocus;
+                limitToDecimalTextBox.Loaded += limitToDecimalTextBox_Loaded;
+                limitToDecimalTextBox.Unloaded += limitToDecimalTextBox_Unloaded;
             }
+        }
+
+        private static void limitToDecimalTextBox_Loaded(object d, object e)
+        {
+            TextBox limitToDecimalTextBox = d as TextBox;
+            if (!currentValues.ContainsKey(limitToDecimalTextBox))
+            {
+                currentValues.Add(limitToDecimalTextBox, limitToDecimalTextBox.Text);
+            }
+        }
+
+        private static void limitToDecimalTextBox_Unloaded(object d, object e)
+        {
+            currentValues.Remove(d as TextBox);
         }
 
         private static void limitToDecimalTextBox_LostFocus(object d, object e)
@@ -75,6 +93,10 @@ namespace ElraDor.ResourceDic.TextBoxs
         private static void LimitToDecimalTextBox_TextChanged(object d, object e)
         {
             TextBox limitToDecimalTextBox = d as TextBox;
+            if (!currentValues.ContainsKey(limitToDecimalTextBox))
+            {
+                return;
+            }
             // This is read after the edit, so it is the caret position in the new text.
             int textBoxLength = limitToDecimalTextBox.SelectionStart;//修改之前的值长度
             if (new Regex(IsDecimalValidationPattern).IsMatch((string)limitToDecimalTextBox.Text))

@@ -23,20 +23,34 @@ namespace ElraDor.ResourceDic.TextBoxs
         private static void IsDecimalChangedCallback(object d, DependencyPropertyChangedEventArgs e)
         {
             var txt = d as TextBox;
-            // Every box gets an entry here, so the lookup when restoring a rejected value never
-            // misses. The dictionary is static, so it keeps a reference to every box that has used
-            // the property.
+            // Every box gets an entry here, holding its text, so the lookup when restoring a
+            // rejected value never misses. The entry is removed when the box unloads and added
+            // again when it loads.
             if (!dictionaryOriginalValue.Keys.Contains(txt))
-                dictionaryOriginalValue.Add(txt, string.Empty);
+                dictionaryOriginalValue.Add(txt, txt.Text);
             // Handlers are removed before being added again. Setting the property to true twice
             // then attaches only one handler, and setting it to false leaves none.
             txt.TextChanged -= new TextChangedEventHandler(textBox_TextChanged);
             txt.LostFocus -= new RoutedEventHandler(textBox_LostFocus);
+            txt.Loaded -= new RoutedEventHandler(textBox_Loaded);
+            txt.Unloaded -= new RoutedEventHandler(textBox_Unloaded);
             if ((bool)e.NewValue)
             {
                 txt.TextChanged += new TextChangedEventHandler(textBox_TextChanged);
                 txt.LostFocus += new RoutedEventHandler(textBox_LostFocus);
+                txt.Loaded += new RoutedEventHandler(textBox_Loaded);
+                txt.Unloaded += new RoutedEventHandler(textBox_Unloaded);
             }
+        }
+        private static void textBox_Loaded(object sender, object e)
+        {
+            var txt = sender as TextBox;
+            if (!dictionaryOriginalValue.ContainsKey(txt))
+                dictionaryOriginalValue.Add(txt, txt.Text);
+        }
+        private static void textBox_Unloaded(object sender, object e)
+        {
+            dictionaryOriginalValue.Remove(sender as TextBox);
         }
         static DecimalHelperZero()
         {
@@ -57,6 +71,8 @@ namespace ElraDor.ResourceDic.TextBoxs
         private static void textBox_TextChanged(object sender, object e)
         {
             var txt = sender as TextBox;
+            if (!dictionaryOriginalValue.ContainsKey(txt))
+                return;
             // Capture the caret before any Text assignment, because assigning Text moves it.
             var cursorPosition = txt.SelectionStart;
 

@@ -14,12 +14,12 @@ namespace ElraDor.ResourceDic.TextBoxs
     public class CharHelper
     {
         /// <summary>
-        /// One entry per TextBox that ever had IsChar set; holds the last text that passed the
+        /// One entry per loaded TextBox that has IsChar set; holds the last text that passed the
         /// check, used to roll back a rejected edit.
         /// </summary>
         private static Dictionary<TextBox, string> TextHash = new Dictionary<TextBox, string>();
 
-        private static string _REGEX_ = @"[^0-9]+";
+        private static string _REGEX_ = @"^[^0-9]*$";
 
         public static readonly DependencyProperty IsCharProperty =
             DependencyProperty.RegisterAttached(
@@ -48,19 +48,37 @@ namespace ElraDor.ResourceDic.TextBoxs
                 //将当前文本添加进HASH表中
                 if (!TextHash.Keys.Contains(txt))
                 {
-                    TextHash.Add(txt, string.Empty);
+                    TextHash.Add(txt, txt.Text);
                 }
                 txt.TextChanged -= new TextChangedEventHandler(Text_TextChanged);
                 txt.LostFocus -= new RoutedEventHandler(Text_LostFocus);
+                txt.Loaded -= new RoutedEventHandler(Text_Loaded);
+                txt.Unloaded -= new RoutedEventHandler(Text_Unloaded);
                 //注册事件
                 if ((bool)e.NewValue == true)
                 {
                     txt.TextChanged += new TextChangedEventHandler(Text_TextChanged);
                     txt.LostFocus += new RoutedEventHandler(Text_LostFocus);
+                    txt.Loaded += new RoutedEventHandler(Text_Loaded);
+                    txt.Unloaded += new RoutedEventHandler(Text_Unloaded);
                 }
             }
         }
 
+
+        private static void Text_Loaded(object d, object e)
+        {
+            TextBox txt = d as TextBox;
+            if (!TextHash.ContainsKey(txt))
+            {
+                TextHash.Add(txt, txt.Text);
+            }
+        }
+
+        private static void Text_Unloaded(object d, object e)
+        {
+            TextHash.Remove(d as TextBox);
+        }
 
         private static void Text_LostFocus(object d, object e)
         {
@@ -71,6 +89,10 @@ namespace ElraDor.ResourceDic.TextBoxs
         private static void Text_TextChanged(object d, object e)
         {
             TextBox txt = d as TextBox;
+            if (!TextHash.ContainsKey(txt))
+            {
+                return;
+            }
             int selectedIndex = txt.SelectionStart;
             //字符类型
             if (Regex.IsMatch(txt.Text, _REGEX_))
