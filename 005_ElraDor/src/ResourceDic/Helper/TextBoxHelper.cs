@@ -109,15 +109,15 @@ namespace ElraDor.ResourceDic.Helper
             }
             if (txtBoxList != null)
             {
-                // With null, each control gets its own attached value, or UnsetValue. UnsetValue
-                // drops the current value that an earlier call set, so the control falls back to
-                // its local, style or default value.
+                // With null, each control gets its own attached value, or none. InvalidateProperty
+                // drops only the current value that an earlier call set, so the control falls back
+                // to its local, style or default value.
                 if (e == null)
                 {
-                    txtBoxList.ForEach(control => control.SetCurrentValue(TextBoxBase.IsReadOnlyProperty, TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
-                    comboBoxList.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
-                    comboBox.ForEach(control => control.SetCurrentValue(ComboBox.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
-                    dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control) ?? DependencyProperty.UnsetValue));
+                    txtBoxList.ForEach(control => SetCurrentOrInvalidate(control, TextBoxBase.IsReadOnlyProperty, TextBoxHelper.GetIsReadOnly(control)));
+                    comboBoxList.ForEach(control => SetCurrentOrInvalidate(control, ComboBox.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control)));
+                    comboBox.ForEach(control => SetCurrentOrInvalidate(control, ComboBox.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control)));
+                    dpList.ForEach(control => SetCurrentOrInvalidate(control, DatePicker.IsEnabledProperty, !TextBoxHelper.GetIsReadOnly(control)));
 
                 }
 
@@ -136,6 +136,13 @@ namespace ElraDor.ResourceDic.Helper
                     dpList.ForEach(control => control.SetCurrentValue(DatePicker.IsEnabledProperty, !(TextBoxHelper.GetIsReadOnly(control) ?? false)));
                 }
             }
+        }
+        private static void SetCurrentOrInvalidate(DependencyObject control, DependencyProperty property, bool? value)
+        {
+            if (value == null)
+                control.InvalidateProperty(property);
+            else
+                control.SetCurrentValue(property, value.Value);
         }
     }
 }

@@ -34,12 +34,12 @@ namespace ElraDor.ResourceDic.TextBoxs
             {
                 return;
             }
-            // SetCurrentValue with UnsetValue drops only the value set here, so the style or local
+            // InvalidateProperty drops only the current value set here, so the style or local
             // border comes back instead of being overwritten.
             if ((bool)e.NewValue == false)
             {
-                control.SetCurrentValue(Control.BorderThicknessProperty, DependencyProperty.UnsetValue);
-                control.SetCurrentValue(Control.BorderBrushProperty, DependencyProperty.UnsetValue);
+                control.InvalidateProperty(Control.BorderThicknessProperty);
+                control.InvalidateProperty(Control.BorderBrushProperty);
             }
             else
             {
