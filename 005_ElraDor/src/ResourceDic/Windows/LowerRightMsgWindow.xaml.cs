@@ -69,6 +69,10 @@ namespace ElraDor.ResourceDic.Windows
         }
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
+            if (timer != null)
+            {
+                timer.Stop();
+            }
             #region storyboard animation
             Storyboard storyboard = new Storyboard();
             DoubleAnimation animationTop = new DoubleAnimation();
