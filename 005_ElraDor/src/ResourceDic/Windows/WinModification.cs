@@ -750,7 +750,7 @@ namespace ElraDor.ResourceDic.Windows
                     return;
                 // Without a help dictionary, or for a control whose Name is not a key, the help
                 // grid selection stays as it was.
-                if (FormfillingExplanationItemsSource != null)
+                if (FormfillingExplanationItemsSource != null && dataGridItemsSource != null)
                 {
                     if (FormfillingExplanationItemsSource.ContainsKey(control.Name))
                     {
