@@ -479,9 +479,9 @@ namespace ElraDor.Server.ViewModels
                 }
                 if (CheckData(ds.Tables[0], dicData))
                 {
-                    // This counts the rows that passed validation. It is the number shown in the
-                    // success notice, whatever the insert returns.
-                    m_ImportCount = dicData.Count;
+                    // Reset here and set to the validated row count only once the insert reports
+                    // affected rows. It is the number shown in the success notice.
+                    m_ImportCount = 0;
                     CheckUniformCode(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14016));
                     List<string> sqlList = new List<string>();
                     string tableName = m_TableName;
@@ -508,6 +508,7 @@ namespace ElraDor.Server.ViewModels
                             // than zero affected rows.
                             if (m_ExecuteResult > 0)
                             {//创建公司数据库
+                                m_ImportCount = dicData.Count;
                                 foreach (Dictionary<string, object> dic in dicData.Values)
                                 {
                                     // The database name is the same two-field join used for the
@@ -693,6 +694,8 @@ namespace ElraDor.Server.ViewModels
                         {
                             errorBuilder.AppendLine(string.Format(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14750), j, EntityAttribute[dc.ColumnName][pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3204)], pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14806)));
                         }
+                        if (dc.ColumnName == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14640))
+                            sqlCodes.Add(dr[dc.ColumnName].ToString());
                         // The cell text must occur within a fixed list string. Later it is passed
                         // to int.Parse when the company database is copied.
                         if (dc.ColumnName == pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14462) && !pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14832).Contains(dr[dc.ColumnName].ToString()))
@@ -718,6 +721,7 @@ namespace ElraDor.Server.ViewModels
                 {
                     // Each accepted row gets a new GUID as its primary key and is stored under
                     // that key, so dicData never holds duplicate keys.
+                    sqlNames.Add(dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14272)].ToString() + dr[pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(14288)].ToString());
                     cmpDic.Add(m_PrimaryKeyName, Guid.NewGuid().ToString(pK9Z2TUAKRZTwDxsIcb.dVC8kTUUZTXnP19ggIr.O01IoRIxl1(3768)));
                     dicData.Add(cmpDic[m_PrimaryKeyName].ToString(), cmpDic);
                 }
