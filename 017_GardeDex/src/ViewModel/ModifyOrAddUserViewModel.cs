@@ -406,6 +406,7 @@ namespace GardeDex.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "用户添加或修改");
+                throw;
             }
         }
         #endregion

@@ -172,7 +172,7 @@ namespace ElraDor.Server.ViewModels
             try
             {
                 // Every write goes to the server database. If an exception is thrown, the catch
-                // only logs it and the path is not switched back to the company database.
+                // logs it, switches the path back to the company database and rethrows it.
                 CommonFunctions.SetDLServerDBPath();
                 // Only properties whose names appear in listColNames are sent, so Initial must run
                 // before Submit.
@@ -181,7 +181,7 @@ namespace ElraDor.Server.ViewModels
                 if (!string.IsNullOrWhiteSpace((string)KeyValue))
                 {
                     dic[KeyFiled] = KeyValue;
-                    dic.Add("update_timestamp", DataEntity.Role_ID);
+                    dic.Add("update_timestamp", DateTime.Now);
                     _dataHelper.Update(dic, TableName, KeyFiled);
                 }
                 else
@@ -190,7 +190,7 @@ namespace ElraDor.Server.ViewModels
                     // model updates this row instead of inserting again.
                     KeyValue =Guid.NewGuid().ToString("D");
                     dic.Add(KeyFiled, KeyValue);
-                    dic.Add("update_timestamp", DataEntity.Role_ID);
+                    dic.Add("update_timestamp", DateTime.Now);
                     _dataHelper.Insert(TableName, dic);
                 }
                 CommonFunctions.SetDLCompanyDBPath();
@@ -198,6 +198,8 @@ namespace ElraDor.Server.ViewModels
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "用户基本信息添加");
+                CommonFunctions.SetDLCompanyDBPath();
+                throw;
             }       
         }
 
