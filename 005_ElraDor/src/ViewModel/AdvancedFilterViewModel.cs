@@ -240,7 +240,7 @@ namespace ElraDor.ViewModel
                         {
                             conditionTmp = new ListBoxItemClickWPF();
                             conditionTmp.ConditionList = new List<ListBoxCondition>();
-                            Guid id = new Guid();
+                            Guid id = Guid.NewGuid();
                             conditionTmp.ID = id.ToString();
 
                             // Any operator that contains "=" is shown as a plain "=" in the text.
