@@ -753,10 +753,11 @@ namespace ElraDor.ViewModel
                 var strmess = string.Empty;
                 var filename = string.Empty;
                 var filestr = string.Empty;
+                var selected = SelectedDataItem;
 
                 // The local copy is used first; the server is asked only when no filename is
                 // stored locally.
-                var shlist = Logic.FlzlGetByWhere(string.Format("flzl_id='{0}'", EscapeSql(SelectedDataItem.flzl_ID)));
+                var shlist = Logic.FlzlGetByWhere(string.Format("flzl_id='{0}'", EscapeSql(selected.flzl_ID)));
                 if (shlist.Any())
                 {
                     filename = shlist.First().filename;
@@ -765,7 +766,7 @@ namespace ElraDor.ViewModel
 
                 if (string.IsNullOrEmpty(filename))
                 {
-                    var downresult = DownLoad_YSB(SelectedDataItem.flzl_code, SelectedDataItem.lc_id, SelectedDataItem.slzl_code, SelectedDataItem.sb_id, SelectedDataItem.sub_id);
+                    var downresult = DownLoad_YSB(selected.flzl_code, selected.lc_id, selected.slzl_code, selected.sb_id, selected.sub_id);
                     if ((bool)downresult[0])
                     {
                         if (downresult[1] != null && !string.IsNullOrEmpty(downresult[1].ToString()))
@@ -777,7 +778,7 @@ namespace ElraDor.ViewModel
                             // The e-tax download returns no filename, so the attachment name plus
                             // ".pdf" is used. When neither source gives a name the file name stays
                             // empty and the write below fails.
-                            filename = SelectedDataItem.flzl_name + ".pdf";
+                            filename = selected.flzl_name + ".pdf";
                         }
                         filestr = downresult[2].ToString();
 
@@ -787,7 +788,7 @@ namespace ElraDor.ViewModel
                         // The downloaded file is cached locally with jq_flag "1", so later checks
                         // skip the server.
                         dic.Add("jq_flag", "1");
-                        var sql = Logic.FlzlUpdateSqlDic(dic, string.Format("flzl_id='{0}'", EscapeSql(SelectedDataItem.flzl_ID)));
+                        var sql = Logic.FlzlUpdateSqlDic(dic, string.Format("flzl_id='{0}'", EscapeSql(selected.flzl_ID)));
                         Logic.ExecuteSqlBool(sql);
                     }
                     else
