@@ -86,7 +86,7 @@ namespace ElraDor.ViewModel
                     // The currency code is followed by its name, taking biname when yb_bzname is
                     // empty. Code "A" with name "B" gives "A-B".
                     model.Bz = item.yb_bz + "-" + (string.IsNullOrEmpty(item.yb_bzname) ? item.biname : item.yb_bzname);
-                    model.Zzmdg = ConcatenateText(item.qygname, item.qyg) + item.qygname;
+                    model.Zzmdg = item.qygname + ConcatenateText(item.qygname, item.qyg);
                     // Rows are appended to the existing GridModels, which must already be created.
                     // Calling this again adds the same records a second time.
                     GridModels.Add(model);
@@ -136,7 +136,7 @@ namespace ElraDor.ViewModel
             CdModel.Myfs = entity.tdname + ConcatenateText(entity.tdname, entity.tdcode);
             CdModel.Zyg = entity.zhgname + ConcatenateText(entity.zhgname, entity.zhg);
             CdModel.Zmxz = entity.zmxz + ConcatenateText(entity.zmxz, entity.zmxzname);
-            CdModel.Ydg = ConcatenateText(entity.qygname, entity.qyg) + entity.qygname;
+            CdModel.Ydg = entity.qygname + ConcatenateText(entity.qygname, entity.qyg);
             CdModel.Bjmmjbz = entity.note;
             CdModel.Cjfs = entity.cj_type;
         }
