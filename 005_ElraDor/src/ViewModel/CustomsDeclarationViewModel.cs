@@ -102,8 +102,11 @@ namespace ElraDor.ViewModel
                     GridModels.Add(gridDtlModel);
                 }
                 // The header is built from the first row, so GridModels must already exist.
-                // First() throws if the collection yields no rows.
-                ConvertModel(GridModels.First());
+                // With no rows the header keeps its previous values.
+                if (GridModels.Any())
+                {
+                    ConvertModel(GridModels.First());
+                }
             }
         }
 
@@ -239,7 +242,6 @@ namespace ElraDor.ViewModel
         {
             try
             {
-                string typeString;
                 // Fills gaps on each item in place. An exception is logged and swallowed, so items
                 // before the failing one stay converted and later ones are left untouched.
                 foreach (CustomsDeclarationForExport i in CustomscCollection)
@@ -256,12 +258,11 @@ namespace ElraDor.ViewModel
                         i.fhdwbm = i.cpcode;
                         i.fhdwmc = i.cpname;
                     }
-                    // The fallback code carries the fjbh suffix, for example cmcode "8501" and
-                    // fjbh "2" give "8501-2".
+                    // The fallback code is the bare cmcode. The fjbh suffix is added only when the
+                    // grid is built in detailed mode.
                     if (string.IsNullOrEmpty(i.hgcmcode))
                     {
-                        typeString = (string.IsNullOrEmpty(i.fjbh) ? "" : "-" + i.fjbh);
-                        i.hgcmcode = i.cmcode + typeString;
+                        i.hgcmcode = i.cmcode;
                     }
                     // Unit names are copied from the unit codes only when all three names are
                     // empty. If any one name is set, the other two stay empty.
