@@ -144,9 +144,14 @@ namespace ElraDor.ViewModel
                         #region 用户选择 “是”
                         _params = new object[] { 1, 0, PDF_CLASS_ID };
                         // The check is repeated after the user says yes. Installation happens only
-                        // if it still reports 1. Any other status falls through to the shared
-                        // handling below.
+                        // if it still reports 1. A result of -1 gives QZ001; any other status falls
+                        // through to the shared handling below.
                         returnStatus = (int)Frm_PDFViewer(_params);
+                        if (returnStatus == -1)
+                        {
+                            msg = QZ001;
+                            return false;
+                        }
                         if (returnStatus == 1)
                         {
                             // UKey method 1 calls SET_UKEY_PARM. The component is rechecked only
@@ -187,6 +192,11 @@ namespace ElraDor.ViewModel
                                         return false;
                                     }
                                 }
+                            }
+                            else if (returnStatus != 2 && returnStatus != 3)
+                            {
+                                msg = QZ002;
+                                return false;
                             }
                         }
                         #endregion
@@ -352,7 +362,7 @@ namespace ElraDor.ViewModel
                 if (iErrorCode != 0)
                 {
                     // Only error -6 gets one retry on the same file. The file in the output folder
-                    // is not recopied after the retry.
+                    // is recopied after a successful retry.
                     if (iErrorCode == -6)
                     {
                         _params = new object[3] { 2, pathPDFPreview, xy };
@@ -362,6 +372,7 @@ namespace ElraDor.ViewModel
                             SignErr(iErrorCode, outputPath);
                             return -2;
                         }
+                        File.Copy(pathPDFPreview, outputPath + @"\" + pdfName + ".pdf", true);
                     }
                     else
                     {
