@@ -327,14 +327,18 @@ namespace ElraDor.ViewModel
                 OnExportingFile();
                 ProgressBarVisibility = Visibility.Visible;
                 _doSthCancel = true;
-                // The token only keeps a task from starting if it is cancelled first. Passing it
-                // to ContinueWith means a cancel skips the continuation entirely, so the progress
-                // bar, the flag and the notice are left as they are.
+                // The token only keeps a task from starting if it is cancelled first. The
+                // continuation always runs, so a cancel still hides the progress bar and clears
+                // the flag.
                 Task.Factory.StartNew(()=> ExportDataFile(obj),cancellationTokenSource.Token).ContinueWith(f => {
                     // This checks the field, not a captured token, so it sees the source of
                     // whichever export started last.
                     if (cancellationTokenSource.IsCancellationRequested) //发现任务被取消了。
+                    {
+                        Application.Current.Dispatcher.Invoke(new Action(() => { ProgressBarVisibility = Visibility.Collapsed; }));
+                        _doSthCancel = false;
                         return;
+                    }
 
                     // A task that threw keeps ExportResult at its previous value, which is false
                     // unless an earlier export succeeded.
@@ -360,7 +364,7 @@ namespace ElraDor.ViewModel
                     // Cleared after the UI work so that a new export cannot start while this one
                     // is still being closed down.
                     _doSthCancel = false;
-                }, cancellationTokenSource.Token);
+                }, CancellationToken.None);
             }
             
         }
