@@ -136,10 +136,9 @@ namespace ElraDor.ViewModel
 
                 this.BwVersion = this.ZdkpSettingModels.bwVersion;//版本
 
-                // The raised name is "ZdkpSettingModel", not the property name
-                // "ZdkpSettingModels", so a binding to ZdkpSettingModels is not refreshed by this
-                // notification.
-                RaisePropertyChanged("ZdkpSettingModel");
+                // The raised name matches the property name "ZdkpSettingModels", so a binding to
+                // ZdkpSettingModels is refreshed by this notification.
+                RaisePropertyChanged("ZdkpSettingModels");
             }
         }
 
