@@ -37,7 +37,7 @@ namespace ElraDor.ViewModel
                 }
                 else
                 {
-                    sqlclientparm = "SELECT t.JbrbgId, t.WebAPIServiceMode, t.SQLCommandTimeOut,t.OCommandTimeOutVal, t.IsAutomaticDeleteContract,t.UseFastTableMode,t.IsUseLastSoftGuideCoParam,t.IsUserUniqueTableId FROM t_clientservice t  WHERE t.ClientServiceId = 0 ";
+                    sqlclientparm = "SELECT t.JbrbgId, t.WebAPIServiceMode, t.SQLCommandTimeOut,t.OCommandTimeOutVal, t.OWJYConvertCarryDigit, t.OWJYConvertCarryMode, t.IsAutomaticDeleteContract,t.UseFastTableMode,t.IsUseLastSoftGuideCoParam,t.IsUserUniqueTableId FROM t_clientservice t  WHERE t.ClientServiceId = 0 ";
                 }
                 var dataSet = SCe1qdgKg1.QueryDataSet(sqlclientparm);
                 // This assumes a row with ClientServiceId 0 exists. If it doesn't, the exception
