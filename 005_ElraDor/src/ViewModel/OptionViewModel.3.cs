@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using ElraDor.Helper;
 using ElraDor.LogTools;
 using ElraDor.Model;
+using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using System.Xml.Serialization;
 
@@ -152,6 +153,7 @@ namespace ElraDor.ViewModel
             catch (Exception ex)
             {
                 LogHelper.WriteLog(ex, "保存配置信息失败");
+                ETRIMP_MessageBoxWPF.Show(null, "保存配置信息失败", ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -160,8 +162,8 @@ namespace ElraDor.ViewModel
         /// </summary>
         private void SaveAllOption()
         {
-            // Database options are written first; their failure is only logged, so the XML file
-            // and shared path are still saved afterwards.
+            // Database options are written first; their failure is logged and shown to the user,
+            // and the XML file and shared path are still saved afterwards.
             SaveOptionInfo();
             // The slot order is the order handed to SaveOptionXml; keep it when adding or moving a
             // model.
