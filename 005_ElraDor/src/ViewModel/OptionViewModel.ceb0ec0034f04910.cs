@@ -36,7 +36,7 @@ namespace ElraDor.ViewModel
             {
                 // This runs before any check, so the startup setting is applied even if the save
                 // is later rejected.
-                SetAutoStartup(!AmFknBGuIi.StartupSetting.IsEnabled);
+                SetAutoStartup(AmFknBGuIi.StartupSetting.IsEnabled);
                 // A save path that is not ready is prepared here. It is never reported as an
                 // error.
                 if (!IsPathReady(AmFknBGuIi.SavePath))
