@@ -114,9 +114,8 @@ namespace ElraDor.ViewModel
             PrintItems.Clear();
             PrintSelectedItem = null;
 
-            // Order matters: GetPdfList walks this list in sequence and takes the first file
-            // containing each name, so a shorter name listed earlier also matches longer names
-            // that contain it.
+            // GetPdfList lists a file under the longest name its path contains, so a shorter name
+            // does not take the files of the longer names that contain it.
             if (_isSC)
             {
                 ListCatalog.Add("小型企業授信明細");
@@ -184,7 +183,8 @@ namespace ElraDor.ViewModel
             {
                 // With exactly one file, First throws if the path contains no catalog name; the
                 // match is against the full path, so folder names also count.
-                string catalog = ListCatalog.First(d => files.First().Contains(d)); //此單檔因為正常命名不會有所衝突所以直接抓路徑
+                string catalog = ListCatalog.First(d => files.First().Contains(d)
+                    && !ListCatalog.Any(c => c.Length > d.Length && c.Contains(d) && files.First().Contains(c))); //此單檔因為正常命名不會有所衝突所以直接抓路徑
                 PDFItem obj = new PDFItem(catalog, files.First());
                 PrintItems.Add(obj);
             }
@@ -198,7 +198,10 @@ namespace ElraDor.ViewModel
                     if (countNum == 0)
                         break;
 
-                    var fileList = files.Where(d => d.Contains(catalog)).ToList();
+                    // A file that also contains a longer catalog name including this one belongs
+                    // to that longer catalog.
+                    var fileList = files.Where(d => d.Contains(catalog)
+                        && !ListCatalog.Any(c => c.Length > catalog.Length && c.Contains(catalog) && d.Contains(c))).ToList();
                     if (fileList.Count > 0)
                     {
                         countNum--;
