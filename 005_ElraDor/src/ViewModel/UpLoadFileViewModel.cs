@@ -163,9 +163,9 @@ namespace ElraDor.ViewModel
                     {
                         return;
                     }
-                    // The last four characters of the picked name become the stored extension; for
-                    // ".docx" this yields "docx" without the dot, and for ".doc" it yields ".doc".
-                    string WJHZ = FileName.Substring(FileName.Length - 4, 4);
+                    // The extension of the picked name, dot included, becomes the stored extension;
+                    // ".docx" yields ".docx" and ".doc" yields ".doc".
+                    string WJHZ = Path.GetExtension(FileName);
 
                     // A visible progress bar marks an upload in flight, so a second click while
                     // one runs does nothing; the flag is only reset on the UI thread when the
@@ -292,9 +292,9 @@ namespace ElraDor.ViewModel
                         // until a smaller file is picked.
                         FilePath = string.Empty;
                     }
-                    // FileName is set even for a rejected file, and its last four characters later
-                    // supply the stored extension.
-                    FileName = aOpenFileDialog.SafeFileName + aOpenFileDialog.DefaultExt;
+                    // FileName is set even for a rejected file, and its extension later supplies the
+                    // stored extension.
+                    FileName = _FileInfo.Name;
                 }
 
             }
