@@ -45,7 +45,7 @@ namespace TelriRix.Model
             set
             {
                 this._sb_ym = value;
-                RaisePropertyChanged("sb_ym");
+                RaisePropertyChanged("SbYmCode");
             }
         }
         /// <summary>
@@ -61,7 +61,7 @@ namespace TelriRix.Model
             set
             {
                 this._hl = value;
-                RaisePropertyChanged("hl");
+                RaisePropertyChanged("HlValue");
             }
         }
         // The agent-proof confirmation (ExportAgentProveConfirmVM.4/.12) reads these properties under
