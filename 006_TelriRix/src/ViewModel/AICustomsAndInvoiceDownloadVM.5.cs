@@ -147,7 +147,7 @@ namespace TelriRix.ViewModel
                     // The key embeds a fresh GUID, so each line adds a distinct entry.
                     // Dictionary.Add would throw on a repeated key, and the catch below would end
                     // the whole batch.
-                    dicBgdSQL.Add(string.Format(@"SELECT * FROM AI_Bond_Detail Where AI_Bond_Header_No={0} and InputDT='{1}'", uid, yOrderPkNo.Replace("'", "''")), dic);
+                    dicBgdSQL.Add(string.Format(@"SELECT * FROM AI_Bond_Detail Where AI_Bond_Header_No='{0}' and InputDT='{1}'", uid, yOrderPkNo.Replace("'", "''")), dic);
                 }
 
                 // Blocks the calling thread, polling every 500 ms, until LoadCustomsCodeTables has
