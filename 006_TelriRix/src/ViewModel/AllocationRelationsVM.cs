@@ -105,7 +105,7 @@ namespace TelriRix.ViewModel
                 else if (CargoOrProduct == Inquire.Cargo)
                 { 
                     headerIDs = CustomsDeclarationCopy.Select(e => e.ckbgd_ID).ToList();
-                    pr_keyname = "ckbgd_no";
+                    pr_keyname = "ckbgd_ID";
                 }
 
                 business.UpdateTableInfo("t_cuscw_ckbgd_jbxx", entity, pr_keyname, headerIDs);
