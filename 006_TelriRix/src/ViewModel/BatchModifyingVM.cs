@@ -448,7 +448,7 @@ namespace TelriRix.ViewModel
                     if (BatchXgxColumnValue == "更改为")
                     {
                         ProgressBarVisibility = Visibility.Visible;
-                        isFalg = UpdateByDeclarationIds(customsDeclarationCopy, string.Format("N'{0}'", BatchEditEntityValue));
+                        isFalg = UpdateByDeclarationIds(customsDeclarationCopy, string.Format("N'{0}'", EscapeSqlValue(tb_ChangeToText)));
                     }
                     else if (BatchXgxColumnValue == "置为空")
                     {
@@ -491,7 +491,7 @@ namespace TelriRix.ViewModel
                         {
                             idString.Append(string.Format("N'{0}',", EscapeSqlValue(item.kjdl_ID)));
                         }
-                        lstBatchUpdateString.Add("UPDATE dbo.Customs_BGD_EXPORT_DLZM SET cmcode='" + BatchEditEntityValue + "' WHERE KJDL_ID IN (" + idString.Remove(idString.Length - 1, 1) + ")");
+                        lstBatchUpdateString.Add("UPDATE dbo.Customs_BGD_EXPORT_DLZM SET cmcode='" + EscapeSqlValue(tb_ChangeToText) + "' WHERE KJDL_ID IN (" + idString.Remove(idString.Length - 1, 1) + ")");
                     }
                     else if (BatchXgxColumnValue == "置为空")
                     {
