@@ -163,12 +163,12 @@ namespace TelriRix.ViewModel
                     catch (XmlException)
                     {
                         // Only an XmlException falls back to SolveXml, and the repaired text is
-                        // encoded as ASCII, so any non-ASCII character in it becomes '?' before
-                        // being parsed again. Any other read error, or a second XmlException here,
-                        // escapes to the outer catch and aborts every remaining file.
+                        // encoded as UTF-8 before being parsed again. Any other read error, or a
+                        // second XmlException here, escapes to the outer catch and aborts every
+                        // remaining file.
                         xmlText = CommonFunctions.SolveXml(filePath);
 
-                        byte[] bytes = System.Text.Encoding.ASCII.GetBytes(xmlText);
+                        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(xmlText);
                         using (MemoryStream memoryStream = new MemoryStream(bytes))
                         {
                             dataSet.ReadXml(memoryStream);

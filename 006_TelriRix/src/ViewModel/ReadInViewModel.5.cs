@@ -160,10 +160,9 @@ namespace TelriRix.ViewModel
                     catch (System.Xml.XmlException)
                     {
                         // If the decrypted text is not valid XML, the file is resolved again from
-                        // its path and parsed from ASCII bytes. Encoding.ASCII turns any character
-                        // outside ASCII into '?'.
+                        // its path and parsed from UTF-8 bytes.
                         var file = (string)ResolveXml(FilePaths[i]);
-                        using (var ms = new MemoryStream(Encoding.ASCII.GetBytes(file)))
+                        using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(file)))
                         {
                             xmlds.ReadXml(XmlReader.Create(ms, xmlSettings));
                         }
@@ -311,7 +310,7 @@ namespace TelriRix.ViewModel
             catch (System.Xml.XmlException)
             {
                 // Catches XML errors raised outside the per-file fallback, including a failure of
-                // the ASCII re-read.
+                // the re-read.
                 errorLog.Append("●该文件不是有效的备案xml。");
                 return false;
             }

@@ -60,11 +60,11 @@ namespace DradaZo.YearEndSettlement
                 catch (System.Xml.XmlException exx)
                 {
                     // When the file is not well-formed XML, its text is passed through
-                    // CommonFunctions.SolveXml and parsed again from ASCII bytes; a second parse
+                    // CommonFunctions.SolveXml and parsed again from UTF-8 bytes; a second parse
                     // failure goes to the outer catch and the import fails.
                     string resultXML = CommonFunctions.SolveXml(path);
 
-                    byte[] byteArray = System.Text.Encoding.ASCII.GetBytes(resultXML);
+                    byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(resultXML);
                     using (MemoryStream stream = new MemoryStream(byteArray))
                     {
                         ds.ReadXml(stream);

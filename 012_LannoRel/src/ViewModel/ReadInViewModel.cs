@@ -397,7 +397,7 @@ namespace LannoRel.ViewModel
                 catch (XmlException)
                 {
                     string strFile = ETRIMP_Common.CommonFunctions.SolveXml(_fileName);
-                    byte[] data = System.Text.Encoding.ASCII.GetBytes(strFile);
+                    byte[] data = System.Text.Encoding.UTF8.GetBytes(strFile);
                     using (MemoryStream stream = new MemoryStream(data))
                     {
                         ReadXmlSafe(fpDataSet, stream);
