@@ -35,12 +35,13 @@ namespace TelriRix.ViewModel
             startInfo.GdDownStatus = "";
             AddDownloadInfo(startInfo);
 
-            // If the request reply carries the error key, no polling happens. Control falls
-            // through to the summary block with the counters unchanged.
+            // If the request reply carries the error key, no polling happens and the method
+            // returns with the error outcome.
             Dictionary<string, string> rstBgdSq = thirdPartyDownloader.BgdSQ(Bgd, (string)LookupText(57412), (string)LookupText(57432));
             if (rstBgdSq.ContainsKey((string)LookupText(11506)))
             {
                 ApplyDownloadOutcome(rstBgdSq[(string)LookupText(11506)]);
+                return;
             }
             else
             {
@@ -65,7 +66,7 @@ namespace TelriRix.ViewModel
                     {
                         keepPolling = false;
                         ApplyDownloadOutcome(rstBgdQuerry[(string)LookupText(11506)]);
-                        continue;
+                        return;
                     }
 
                     string currentMessage = rstBgdQuerry[(string)LookupText(57476)] == null
@@ -123,6 +124,8 @@ namespace TelriRix.ViewModel
                     if (rstBgdDown.ContainsKey((string)LookupText(11506)))
                     {
                         ApplyDownloadOutcome(rstBgdDown[(string)LookupText(11506)]);
+                        UpdateDownloadRecord(thirdPartyDownloader, guid);
+                        return;
                     }
                     else
                     {
@@ -188,7 +191,7 @@ namespace TelriRix.ViewModel
             }
 
             // SaveDirectory is stripped from the first progress line on every path that reaches
-            // here, including the early error path.
+            // here.
             GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(SaveDirectory, "");
             var resultInfo = new GdDownloadInfo();
             resultInfo.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), LookupText(6932), downCount, LookupText(6966));

@@ -36,6 +36,7 @@ namespace TelriRix.ViewModel
             if ((string)GetResultCode(eTaxBgdSQResultEntity) != (string)LookupText(57586))
             {
                 ApplyDownloadOutcome((string)GetEtaMessage(GetResultCode(eTaxBgdSQResultEntity), GetResultMessage(eTaxBgdSQResultEntity)));
+                return;
             }
             else
             {
@@ -49,8 +50,8 @@ namespace TelriRix.ViewModel
                     ETaxBgdStatuseEntity eTaxBgdStatusEntity = (ETaxBgdStatuseEntity)InvokeBgdSelect(eTaxInterface, queryUuid);
                     if ((string)GetResultCode(eTaxBgdStatusEntity) != (string)LookupText(57586))
                     {
-                        ApplyDownloadOutcome((string)GetEtaMessage(GetResultCode(eTaxBgdSQResultEntity), GetResultMessage(eTaxBgdSQResultEntity)));
-                        break;
+                        ApplyDownloadOutcome((string)GetEtaMessage(GetResultCode(eTaxBgdStatusEntity), GetResultMessage(eTaxBgdStatusEntity)));
+                        return;
                     }
                     // The loop ends only on an error result code, the failure flag or the ready
                     // flag; any other flag value keeps polling with no limit on the number of
@@ -58,7 +59,7 @@ namespace TelriRix.ViewModel
                     if (((string)LookupText(11506)).Equals(GetComFlag(eTaxBgdStatusEntity)))
                     {
                         ApplyDownloadOutcome((string)GetStatusBody(eTaxBgdStatusEntity));
-                        break;
+                        return;
                     }
                     if (((string)LookupText(15116)).Equals(GetComFlag(eTaxBgdStatusEntity)))
                     {
@@ -77,6 +78,7 @@ namespace TelriRix.ViewModel
                 if ((string)GetResultCode(eTaxBgdDResultEntity) != (string)LookupText(57586))
                 {
                     ApplyDownloadOutcome((string)GetEtaMessage(GetResultCode(eTaxBgdDResultEntity), GetResultMessage(eTaxBgdDResultEntity)));
+                    return;
                 }
                 else
                 {
@@ -189,8 +191,8 @@ namespace TelriRix.ViewModel
         /// <param name="message">错误信息</param>
         void ApplyDownloadOutcome(string message)
         {
-            // This sets the error result state but does not stop the caller; each call site in the
-            // polling loop and on the null file result leaves by break or return.
+            // This sets the error result state but does not stop the caller; each call site leaves
+            // by return.
             DownResult = (string)LookupText(5588);
             DownInfo = message;
             DownStatus = (string)LookupText(5618);
