@@ -151,7 +151,7 @@ namespace TelriRix.ViewModel
                     //单证类型
                     if (StringContains("DCType", tb.Text))
                     {
-                        SetShowText(allFilterItem, "状态:" + tb.Text);
+                        SetShowText(allFilterItem, "单证类型:" + tb.Text);
                         // Each of the three filter chips is a single shared item; the Contains
                         // check keeps it from being added twice when its filter is picked again,
                         // and only its text is replaced.
@@ -163,7 +163,7 @@ namespace TelriRix.ViewModel
                     //状态
                     else if (StringContains("State", tb.Text))
                     {
-                        SetShowText(resetFilterItem, "子单证状态:" + tb.Text);
+                        SetShowText(resetFilterItem, "状态:" + tb.Text);
                         if (!ListBoxItems.Contains(resetFilterItem))
                         {
                             ListBoxItems.Add(resetFilterItem);
@@ -172,7 +172,7 @@ namespace TelriRix.ViewModel
                     //子单证状态
                     else if (StringContains("StateSb", tb.Text))
                     {
-                        SetShowText(stateFilterItem, "单证类型:" + tb.Text);
+                        SetShowText(stateFilterItem, "子单证状态:" + tb.Text);
                         if (!ListBoxItems.Contains(stateFilterItem))
                         {
                             ListBoxItems.Add(stateFilterItem);
