@@ -151,8 +151,6 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                // Reading this property empties the bound result list as a side effect.
-                CustomsDeclarationsCollection.Clear();
                 return _gridColumn;
             }
             set { _gridColumn = value; RaisePropertyChanged("GridColumn"); }
