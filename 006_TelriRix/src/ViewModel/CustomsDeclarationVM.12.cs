@@ -137,6 +137,8 @@ namespace TelriRix.ViewModel
                     // Dispatcher.
                     Task.Factory.StartNew(() =>
                     {
+                        try
+                        {
                         Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = true; }), new object[0]);
                         // This short pause gives the dispatcher time to render the wait indicator
                         // before the blocking delete starts.
@@ -160,6 +162,15 @@ namespace TelriRix.ViewModel
                             }
                         }), new object[0]);
                         QueryDeclarationPageInBackground();
+                        }
+                        catch (Exception taskEx)
+                        {
+                            Application.Current.Dispatcher.Invoke(new Action(() =>
+                            {
+                                WaitImg = false;
+                                WriteExceptionLog(taskEx, Properties.Resources.CustomsDeclarationVMTip2);
+                            }), new object[0]);
+                        }
                     });
                 }
             }
