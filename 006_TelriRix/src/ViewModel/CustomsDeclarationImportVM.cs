@@ -174,10 +174,6 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                // Every read of the columns also empties the row collection, so a view that binds
-                // to the columns clears the displayed rows each time it reads them. Rows must be
-                // loaded after the columns have been read, or they are wiped.
-                CustomsDeclarationsImportCollection.Clear();
                 // The returned collection is the same instance every time unless the setter
                 // replaces it.
                 return _gridColumn;

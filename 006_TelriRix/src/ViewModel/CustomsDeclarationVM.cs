@@ -310,13 +310,7 @@ namespace TelriRix.ViewModel
     /// </summary>
     public ObservableCollection<DataGridColumn> GridColumn
     {
-      // Reading GridColumn clears CustomsDeclarationsCollection as a side effect, so every binding
-      // refresh or code read of this property empties the main list; the collection must be
-      // non-null before the first read or this throws.
       get {
-        // Keep this in mind when reading GridColumn from code: the rows are gone after the call
-        // and must be reloaded.
-        this.CustomsDeclarationsCollection.Clear();
         return _gridColumn; }
       set
       {

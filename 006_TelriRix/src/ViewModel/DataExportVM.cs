@@ -404,11 +404,6 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                // Every read of GridColumn, including the Add/RemoveAt calls in SetGridColumn and
-                // InitializeGridColumns, clears EPCollectionNew as a side effect. So the column
-                // list can be emptied just by a binding or a call touching this property; read it
-                // before rebuilding the column settings, never after.
-                this.EPCollectionNew.Clear();
                 return _gridColumn;
             }
             set { _gridColumn = value; this.RaisePropertyChanged("GridColumn"); }

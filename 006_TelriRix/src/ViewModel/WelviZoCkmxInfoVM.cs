@@ -324,14 +324,8 @@ namespace TelriRix.ViewModel
         /// </summary>
         public ObservableCollection<DataGridColumn> GridColumn
         {
-            // The getter is not a plain read; see the clear below before adding new readers.
             get
             {
-                // Reading this property empties the bound declaration list as a side effect. Any
-                // binding or code that reads GridColumn will wipe the rows, so it must only be
-                // read when a reload follows. It also throws if CustomsDeclarationsCollection has
-                // not been assigned yet.
-                CustomsDeclarationsCollection.Clear();
                 return _gridColumn;
             }
             set

@@ -286,10 +286,6 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                // Reading GridColumn empties the declaration list as a side effect, so every
-                // binding refresh of the columns drops the loaded rows; the collection must
-                // already exist or the getter throws.
-                CustomsDeclarationsCollection.Clear();
                 // The getter returns the public field _gridColumn, so code that writes the field
                 // directly bypasses the change notification raised by the setter.
                 return _gridColumn;
