@@ -78,9 +78,11 @@ namespace TelriRix.ViewModel
                     foreach (var g in n_Bgd)
                     {
                         // Distinct removes only identical pairs; if one Identifier comes with two
-                        // different Numbers, Add throws and the catch below marks the check as
-                        // failed.
-                        this.codeDescriptions.Add(g.Identifier, g.Number);
+                        // different Numbers, only the first Number found is kept.
+                        if (!this.codeDescriptions.ContainsKey(g.Identifier))
+                        {
+                            this.codeDescriptions.Add(g.Identifier, g.Number);
+                        }
                     }
                 }
 
