@@ -69,7 +69,7 @@ namespace TelriRix.ViewModel
               {
                   // Single quotes are doubled and null becomes an empty string so each number sits
                   // inside a quoted SQL IN list; the trailing comma is trimmed before use.
-                  noexist.ToList().ForEach(c => { update_bg_noexist.Append("'" + (c ?? "").Replace("'", "''") + "',"); });
+                  noexist.ToList().ForEach(c => { update_bg_noexist.Append("'" + (c ?? "").Replace("'", "''") + "',"); update_bg_noexit_last_last.Append("'" + (c ?? "").Replace("'", "''") + "',"); });
 
                   if (update_bg_noexist.Length > 0)
                       sqls.Add(downloadService.GetUpdateXXJCSql(update_bg_noexist.ToString().TrimEnd(','), "-2"));
@@ -98,7 +98,7 @@ namespace TelriRix.ViewModel
               ////wetax更新 清理已修改的报关单状态
               if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.etax)
               {
-                  // This builder is never filled in this method, so the option is only read when
+                  // This builder holds the not-found numbers, so the option is only read when
                   // it holds text.
                   if (!string.IsNullOrEmpty(update_bg_noexit_last_last.ToString()))
                   {
@@ -112,7 +112,7 @@ namespace TelriRix.ViewModel
               }
 
               // All statements run in one call in the order queued: not-found (-2), found (1),
-              // then filing status.
+              // then filing status, then any etax status clearing.
               downloadService.ExecuteNonQueryDataList(sqls);
 
 
