@@ -214,6 +214,9 @@ namespace TelriRix.ViewModel
                     DateTime dt1 = Convert.ToDateTime(yearMonth.Substring(0, 4) + "-" + yearMonth.Substring(4, 2) + "-01");
                     DateTime dt2 = dt1.AddMonths(1);
                     DateTime dt3 = dt2.AddDays(-1);
+                    // Keeps records of one declare type together, so each table's maximum is read
+                    // once and its filing numbers then count up without repeats.
+                    confirmExports = confirmExports.OrderBy(x => x.DeclareType.PadLeft(2, '0')).ToList();
                     foreach (CustomsDeclarationForExportDataConfirm item in confirmExports)
                     {
                         if (DuplicateData.Count > 0 && IsDataCoverage)

@@ -84,7 +84,7 @@ namespace TelriRix.ViewModel
         internal static object GetDeclaredValue2(object e) { return ReadMember(e, "fd2_qnt"); }
         internal static object GetBarcode(object e) { return ReadMember(e, "BarCode"); }
         internal static object GetFjCode(object e) { return ReadMember(e, "cmcode"); }
-        internal static object GetExportSortKey(object e) { return ReadMember(e, "ckbgd_ID"); }
+        internal static object GetExportSortKey(object e) { return ReadMember(e, "DeclareType"); }
         internal static object GetUpdateValue(object e) { return ReadMember(e, "ckbgd_ID"); }
 
         // the confirmation rows' kind is their TabName (RebuildDuplicates copies it to the duplicate's TabName),
