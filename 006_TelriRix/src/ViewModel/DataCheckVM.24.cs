@@ -271,7 +271,7 @@ namespace TelriRix.ViewModel
                     {
                         // The counter is not reset between month groups, so each group continues
                         // from the last value of the previous one.
-                        if (j != 0)
+                        if (j != 0 || k != 0)
                         {
                             manu_gkddjhm = Calculation_sbno(manu_gkddjhm);
                         }
