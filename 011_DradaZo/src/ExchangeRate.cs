@@ -24,11 +24,14 @@ namespace DradaZo
             for (int i = 0; i < resultArray.Length; i++)
             {
                 // The column count is fixed by how many tokens match "现汇买入价" before the first data
-                // token; a data token reached while the count is still zero makes i % 0 throw
-                // DivideByZeroException.
+                // token; a token reached while the count is still zero is skipped.
                 if (Regex.IsMatch(resultArray[i], "现汇买入价"))
                 {
                     dt.Columns.Add(resultArray[i]);
+                    continue;
+                }
+                if (dt.Columns.Count == 0)
+                {
                     continue;
                 }
                 // Cells are placed by absolute token index modulo the column count, so the data is
@@ -82,6 +85,10 @@ namespace DradaZo
                     dt.Columns.Add(resultArray[i]);
                     continue;
                 }
+                if (dt.Columns.Count == 0)
+                {
+                    continue;
+                }
                 if (i % dt.Columns.Count == 0 && i + 1 < resultArray.Length)
                 {
                     dr = dt.NewRow();
@@ -104,10 +111,13 @@ namespace DradaZo
         {
             try
             {
-                HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                Stream stream = httpWebResponse.GetResponseStream();
-                StreamReader streamReader = new StreamReader(stream, Encoding.UTF8);
-                string result = streamReader.ReadToEnd();
+                string result;
+                using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+                using (Stream stream = httpWebResponse.GetResponseStream())
+                using (StreamReader streamReader = new StreamReader(stream, Encoding.UTF8))
+                {
+                    result = streamReader.ReadToEnd();
+                }
                 HtmlAgilityPack.HtmlDocument hd = new HtmlAgilityPack.HtmlDocument();
                 hd.LoadHtml(result);
                 // If there is no element with id "realcontent", hn is null and the exception is

@@ -48,13 +48,18 @@ namespace PrisaTia
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://www.exchangerates.org.uk/USD-HKD-spot-exchange-rate-history.html");
                 response = (HttpWebResponse)request.GetResponse();
-                // The response stream is fetched but never read, and the response is never closed.
+                // The response stream is fetched but never read; the response is closed below.
                 response.GetResponseStream();
 
             }
             catch (Exception e)
             {
                 Console.WriteLine(e);
+            }
+            finally
+            {
+                if (response != null)
+                    response.Close();
             }
 
 
@@ -90,8 +95,11 @@ namespace PrisaTia
                     }
                     // Headers contain "title" and become columns; any later cell holding that text
                     // adds a column and shifts the modulo layout. A new row starts when i is a
-                    // multiple of the column count. Before any header is seen, Count is zero and
-                    // the modulo throws, so the catch returns an empty table.
+                    // multiple of the column count. Cells before any header is seen are skipped.
+                    if (dt.Columns.Count == 0)
+                    {
+                        continue;
+                    }
                     if (i % dt.Columns.Count == 0 && i + 1 < arr.Length)
                     {
                         dr = dt.NewRow();
@@ -187,6 +195,10 @@ namespace PrisaTia
                         dt.Columns.Add(arr[i]);
                         continue;
                     }
+                    if (dt.Columns.Count == 0)
+                    {
+                        continue;
+                    }
                     if (i % dt.Columns.Count == 0 && i + 1 < arr.Length)
                     {
                         dr = dt.NewRow();
@@ -239,10 +251,11 @@ namespace PrisaTia
         private string DecodeHTML(HttpWebRequest httpWReq)
         {
             Stream stream = null;
+            HttpWebResponse resp = null;
             try
             {
 
-                HttpWebResponse resp = (HttpWebResponse)httpWReq.GetResponse();
+                resp = (HttpWebResponse)httpWReq.GetResponse();
 
                 stream = resp.GetResponseStream();
                 if (stream != null)
@@ -269,6 +282,14 @@ namespace PrisaTia
             catch (Exception e)
             {
                 Console.WriteLine(e);
+            }
+            finally
+            {
+                // The reader holds only this stream, so closing the stream releases it too.
+                if (stream != null)
+                    stream.Close();
+                if (resp != null)
+                    resp.Close();
             }
             return "";
         }

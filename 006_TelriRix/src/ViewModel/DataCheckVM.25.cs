@@ -78,6 +78,11 @@ namespace TelriRix.ViewModel
                         continue;
                     }
 
+                    if (dt.Columns.Count == 0)
+                    {
+                        continue;
+                    }
+
                     // A new row is started only when the index lands on a multiple of the column
                     // count and at least one segment follows it; a trailing segment never opens a
                     // row.
@@ -116,31 +121,34 @@ namespace TelriRix.ViewModel
         {
             try
             {
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Stream resStream = response.GetResponseStream();
-
-                if (resStream != null)
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (Stream resStream = response.GetResponseStream())
                 {
-                    StreamReader reader = new StreamReader(resStream, Encoding.GetEncoding("utf-8"));
+                    if (resStream != null)
+                    {
+                        string returnMessage;
+                        using (StreamReader reader = new StreamReader(resStream, Encoding.GetEncoding("utf-8")))
+                        {
+                            returnMessage = reader.ReadToEnd();
+                        }
 
-                    string returnMessage = reader.ReadToEnd();
+                        HtmlDocument document = new HtmlDocument();
+                        document.LoadHtml(returnMessage);
 
-                    HtmlDocument document = new HtmlDocument();
-                    document.LoadHtml(returnMessage);
+                        // Only the inner HTML of the body element is kept. If the page has no body,
+                        // the node is null and the resulting exception is logged, which gives an empty
+                        // string.
+                        HtmlNode node = document.DocumentNode.SelectSingleNode("/html/body");
 
-                    // Only the inner HTML of the body element is kept. If the page has no body,
-                    // the node is null and the resulting exception is logged, which gives an empty
-                    // string.
-                    HtmlNode node = document.DocumentNode.SelectSingleNode("/html/body");
+                        string strI = node.InnerHtml;
 
-                    string strI = node.InnerHtml;
-
-                    // The rewrites here turn the page markup into the div marker that
-                    // GetExchangeRate splits on, so the two methods must agree on that marker
-                    // text.
-                    strI = strI.Replace("<script>", "").Replace("template.init", "");
-                    strI = Regex.Replace(Regex.Replace(strI, (string)GetResourceString(49084), "<div class=\"tbl bar_table\">"), (string)GetResourceString(49092), "").Trim();
-                    return strI;
+                        // The rewrites here turn the page markup into the div marker that
+                        // GetExchangeRate splits on, so the two methods must agree on that marker
+                        // text.
+                        strI = strI.Replace("<script>", "").Replace("template.init", "");
+                        strI = Regex.Replace(Regex.Replace(strI, (string)GetResourceString(49084), "<div class=\"tbl bar_table\">"), (string)GetResourceString(49092), "").Trim();
+                        return strI;
+                    }
                 }
 
             }
