@@ -108,8 +108,9 @@ namespace TelriRix.ViewModel
                     ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(16950), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ETRIMP_MessageBoxWPF.Show(null, ex.Message, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }
     }
