@@ -126,10 +126,10 @@ namespace TelriRix.ViewModel
 
                 if (duplicatedRows.Count > 0)
                 {
-                    ExportCheckContext exportContext = new ExportCheckContext();
-                    exportContext.parent = state;
                     foreach (var row in duplicatedRows)
                     {
+                        ExportCheckContext exportContext = new ExportCheckContext();
+                        exportContext.parent = state;
                         exportContext.recordSource = row;
                         var modelCmcode = this.cmcodeChecks.Where(exportContext.IsInvalidCodeMatch);
 
@@ -151,6 +151,9 @@ namespace TelriRix.ViewModel
                         }
                         else
                         {
+                            state = new CheckResultState();
+                            state.DataCheckOwner = this;
+                            exportContext.parent = state;
                             state.cmcode = new Dictionary<string, string[]>();
                             state.BgdNoLookup = new Dictionary<string, string>();
 
@@ -168,6 +171,8 @@ namespace TelriRix.ViewModel
                             this.filteredExports.Remove(modelJy);
                         }
                     }
+
+                    this.newDispatcher.Invoke(DispatcherPriority.Normal, new Action(() => { }));
 
                     foreach (var item in this.CollectionsKzm_Cmcode)
                     {
@@ -201,10 +206,10 @@ namespace TelriRix.ViewModel
 
                 if (remainingRows.Count > 0)
                 {
-                    CollectionCheckContext collectionContext = new CollectionCheckContext();
-                    collectionContext.parent = state;
                     foreach (var row in remainingRows)
                     {
+                        CollectionCheckContext collectionContext = new CollectionCheckContext();
+                        collectionContext.parent = state;
                         collectionContext.recordSupplier = row;
                         var modelCmcode_Sub = this.CollectionsSub_Cmcode.Where(collectionContext.MatchesInvalidCodeRecord);
                         var modelCmcode_List = list_customsDeclaration.Where(collectionContext.MatchesInvalidCodeEntry);
@@ -228,6 +233,11 @@ namespace TelriRix.ViewModel
                         }
                         else
                         {
+                            CheckResultState rowState = new CheckResultState();
+                            rowState.DataCheckOwner = this;
+                            rowState.cmcode = state.cmcode;
+                            state = rowState;
+                            collectionContext.parent = state;
                             state.BgdNoLookup = new Dictionary<string, string>();
                             state.BgdNoLookup.Add(bgdKey, bgdValue);
 
@@ -341,6 +351,8 @@ namespace TelriRix.ViewModel
                         this.declarationQuery.UserDefineExecute(sqlList);
                     }
                 }
+
+                this.newDispatcher.Invoke(DispatcherPriority.Normal, new Action(() => { }));
 
                 if (this.CollectionsKzm_Cmcode.Count() + this.cmcodeWarnings.Count() + this.archivedDeclarations.Count() == 0)
                 {
