@@ -566,12 +566,10 @@ namespace TelriRix.ViewModel
                         foreach (var customsDeclaration in customsDeclarations)
                         {
                             // Dates before 1900, such as DateTime.MinValue from an empty column,
-                            // are treated as missing. Convert.ToDateTime("0000-00-00") is not a
-                            // valid date and throws a FormatException, which the outer catch
-                            // reports as a failed export.
+                            // are treated as missing and set to DateTime.MinValue.
                             if (customsDeclaration.sb_date.Year < 1900)
                             {
-                                customsDeclaration.sb_date = Convert.ToDateTime("0000-00-00");
+                                customsDeclaration.sb_date = DateTime.MinValue;
                             }
                         }
                         this.SelectedCustomsDeclarationsCollection = customsDeclarations;
@@ -597,7 +595,7 @@ namespace TelriRix.ViewModel
                         {
                             if (customsDeclaration.sb_date.Year < 1900)
                             {
-                                customsDeclaration.sb_date = Convert.ToDateTime("0000-00-00");
+                                customsDeclaration.sb_date = DateTime.MinValue;
                             }
                         }
                         this.SelectedCustomsDeclarationsCollection = customsDeclarations;
@@ -744,14 +742,13 @@ namespace TelriRix.ViewModel
         {
             try
             {
-                // The grouping is by BGD_NO, but each group is later used only to reach row.Table.
-                // So every group writes the whole table again. With 3 rows across 2 declaration
-                // numbers, that gives 2 CustomsDeclaration nodes, each holding all 3 Item nodes.
+                // The grouping is by BGD_NO, and each group writes only its own rows. With 3 rows
+                // across 2 declaration numbers, that gives 2 CustomsDeclaration nodes holding
+                // their own Item nodes.
                 var rows = from DataRow row in dt.AsEnumerable()
                            group row by row["BGD_NO"].ToString()
                                into g
-                               from r in g.DefaultIfEmpty()
-                               select new { row = r };
+                               select g;
                 // With an empty table nothing is written and the method returns "", the same value
                 // it returns on failure.
                 if (rows.Any())
@@ -764,7 +761,7 @@ namespace TelriRix.ViewModel
                     {
                         var customsDeclarationNode = (XmlElement)document.CreateElement("CustomsDeclaration");
                         root.AppendChild(customsDeclarationNode);
-                        foreach (DataRow detailRow in dataRow.row.Table.Rows)
+                        foreach (DataRow detailRow in dataRow)
                         {
                             var itemNode = (XmlElement)document.CreateElement("Item");
                             foreach (DataColumn dc in detailRow.Table.Columns)
@@ -776,10 +773,9 @@ namespace TelriRix.ViewModel
                                 if (dc.ColumnName.Equals("ID") || dc.ColumnName.Equals("Selected"))
                                     continue;
                                 var childNode = (XmlElement)document.CreateElement(dc.ColumnName);
-                                // SecurityElement.Escape turns <, >, &, quotes and apostrophes
-                                // into entities. Setting InnerText escapes again, so a value such
-                                // as "A&B" is stored as "A&amp;amp;B" in the file.
-                                childNode.InnerText = SecurityElement.Escape(detailRow[dc].ToString());
+                                // Setting InnerText escapes special characters, so a value such
+                                // as "A&B" is stored as "A&amp;B" in the file.
+                                childNode.InnerText = detailRow[dc].ToString();
                                 itemNode.AppendChild(childNode);
                             }
                             customsDeclarationNode.AppendChild(itemNode);
