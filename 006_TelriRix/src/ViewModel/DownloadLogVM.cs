@@ -21,7 +21,16 @@ namespace TelriRix.ViewModel
             // Guards the [0] access. An empty or missing log leaves the receipt list empty.
             if (GdDownloadLogItems.Count > 0)
             {
-                ViewLogMode(@"http://www.dacncsw2018.com/export_2016/webecc/"+ GdDownloadLogItems[0].DUrl);
+                // The receipt is read from the web, so a failed request leaves the list empty
+                // instead of failing the window, as the log click does.
+                try
+                {
+                    ViewLogMode(@"http://www.dacncsw2018.com/export_2016/webecc/"+ GdDownloadLogItems[0].DUrl);
+                }
+                catch (Exception ex)
+                {
+                    System.Console.WriteLine(ex);
+                }
             }
         }
         private void ShowLog()
@@ -69,7 +78,7 @@ namespace TelriRix.ViewModel
             // Cleared before the existence check, so a missing receipt shows an empty list instead
             // of the previous entry's items.
             GdDownInfoItems.Clear();
-            if (!File.Exists(url))
+            if (!File.Exists(url) && !Uri.IsWellFormedUriString(url, UriKind.Absolute))
             {
                 return;
             }
