@@ -275,7 +275,7 @@ namespace TelriRix.ViewModel
 
                 viewModel.ExplainCommand = ExportDriectoryOpen;
                 viewModel.ExplainText = ExportDriectoryText;
-                viewModel.Text = "下载模板成功";
+                viewModel.Text = _exportResultText == GlobalSystemParam.ErrTipsText ? "下载模板失败" : "下载模板成功";
                 viewModel.Title = "友情提醒";
                 viewModel.ShowState = ShowState.Normal;
 
@@ -316,9 +316,10 @@ namespace TelriRix.ViewModel
             }
             catch (System.Exception ex)
             {
-                // After an exception here, _exportResultText keeps its previous value, and the
+                // After an exception here, _exportResultText holds the error tips text, and the
                 // completion handler still runs.
                 CommonFunctions.WriteExceptionLog(ex, SheetName + "下载模板数据时出现了问题");
+                _exportResultText = GlobalSystemParam.ErrTipsText;
             }
         }
 
@@ -372,10 +373,15 @@ namespace TelriRix.ViewModel
 
 
             });
-            // The continuation runs whether or not the task failed. A failed task leaves
-            // _exportResultText unchanged, yet a success notice is still shown.
+            // The continuation runs whether or not the task failed. A failed task logs its
+            // exception and shows a failure notice.
             webGetTask.ContinueWith(t =>
             {
+                if (t.IsFaulted)
+                {
+                    CommonFunctions.WriteExceptionLog(t.Exception, SheetName + "下载模板数据时出现了问题");
+                    _exportResultText = GlobalSystemParam.ErrTipsText;
+                }
                 // The notice window and the bound properties are touched here, so this part runs
                 // on the UI thread through the dispatcher.
                 Application.Current.Dispatcher.Invoke((Action)delegate
@@ -388,7 +394,7 @@ namespace TelriRix.ViewModel
 
                     viewModel.ExplainCommand = ExportDriectoryOpen;
                     viewModel.ExplainText = ExportDriectoryText;
-                    viewModel.Text = "下载模板成功";
+                    viewModel.Text = _exportResultText == GlobalSystemParam.ErrTipsText ? "下载模板失败" : "下载模板成功";
                     viewModel.Title = "友情提醒";
                     viewModel.ShowState = ShowState.Normal;
 
