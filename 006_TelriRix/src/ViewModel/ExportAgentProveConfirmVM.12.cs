@@ -219,8 +219,10 @@ namespace TelriRix.ViewModel
                     ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "发生异常，程序无法继续正常执行！", default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CommonFunctions.WriteExceptionLog(ex, "发生异常，程序无法继续正常执行！");
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "发生异常，程序无法继续正常执行！", default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
             }
         }
 
