@@ -59,8 +59,8 @@ namespace TelriRix.ViewModel
                 new OptionXmlCommon().Insert(item.Name, item.ckqk.ToString());
             }
 
-            // When the SQL list is empty or its execution fails, control falls through to the
-            // shared path below and state passes through 已审核 instead of 查询.
+            // When the SQL list is empty, control falls through to the shared path below and
+            // state passes through 已审核 instead of 查询; a failed execution returns here.
             if (SqlListSplx.Count() > 0)
             {
                 bool execute = customerDeclarationQuery.UserDefineExecute(this.SqlListSplx);
@@ -80,6 +80,7 @@ namespace TelriRix.ViewModel
                     this.SelectItemState = ItemState.查询;
                     return;
                 }
+                return;
             }
 
             this.UpdataFlag();

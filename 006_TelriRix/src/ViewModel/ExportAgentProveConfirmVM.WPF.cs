@@ -233,14 +233,6 @@ namespace TelriRix.ViewModel
                         this.SelectedIndex = 3;
                         this.SelectItemState = ItemState.DeterminationWarehouse;
                     }
-                    else
-                    {
-                        this.UpdataFlag();
-                        this.SelectItemState = ItemState.WritingTaxRebateSucceed;
-                        IsCheckFinishFlyoutOpen = true;
-                        this.SelectedIndex = 3;
-                        this.SelectItemState = ItemState.DeterminationWarehouse;
-                    }
                 }
                 else
                 {
