@@ -63,6 +63,10 @@ namespace TelriRix.ViewModel
 
                 foreach (var item in joinO)
                 {
+                    if (nameLookup.ContainsKey(item.kjdl_ID))
+                    {
+                        continue;
+                    }
                     nameLookup.Add(item.kjdl_ID, item.ycj_no);
                 }
 
