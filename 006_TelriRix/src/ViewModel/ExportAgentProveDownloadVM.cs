@@ -133,8 +133,8 @@ namespace TelriRix.ViewModel
                 }
                 else if (value == 2)
                 {
-                    FkxxText = "单一窗口反馈信息\r\n该时间段没有可下载的代理申报数据";
-                    ZtText = "网络异常,请检查网络连接";
+                    FkxxText = "单一窗口反馈信息\r\n查询完成，可下载代理申报数据";
+                    ZtText = "查询完成";
                 }
             }
         }
@@ -868,7 +868,7 @@ namespace TelriRix.ViewModel
 
             //按商品编码匹配
             var cmcodeList = from a in dt.Select(expression).AsEnumerable()
-                             join g in ds.Tables[0].AsEnumerable().GroupBy(r => r.Field<string>("cmcode")) on a.Field<string>("cmcode").Trim() equals g.Key.Trim()
+                             join g in ds.Tables[0].AsEnumerable().GroupBy(r => r.Field<string>("cmcode")) on a.Field<string>(cmName).Trim() equals g.Key.Trim()
                              select new { dr = a, cmname = g.ElementAt(0).Field<string>("cmname"), cmunit = g.ElementAt(0).Field<string>("cmunit") };
 
             foreach (var item in cmcodeList)
