@@ -186,8 +186,7 @@ namespace TelriRix.ViewModel
             }
 
             ChangeField();
-            IfAllSelectMethod(false);
-            ClearSelection();
+            IsAllSelected = false;
             UpdateAllSelectedState();
         }
 
