@@ -68,6 +68,8 @@ namespace TelriRix.ViewModel
                     // touches bound properties or UI state is sent back through the dispatcher.
                     Task.Factory.StartNew(() =>
                     {
+                        try
+                        {
                         #region 异步方法，显示进度条
                         Application.Current.Dispatcher.Invoke(new System.Action(() =>
                         {
@@ -89,6 +91,17 @@ namespace TelriRix.ViewModel
                         }));
                         ExecuteQueryWithDispatch();
                         #endregion
+                        }
+                        catch (Exception ex)
+                        {
+                            CommonFunctions.WriteExceptionLog(ex, "ExportBrokerCertificationViewModel/SaveData");
+                            Application.Current.Dispatcher.Invoke(new System.Action(() =>
+                            {
+                                WaitImg = false;
+                                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, ex.Message, ETRIMP_MessageBoxCaption.Information,
+                                    ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                            }));
+                        }
                     });
                 }
             }
