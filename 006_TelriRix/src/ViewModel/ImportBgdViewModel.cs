@@ -360,19 +360,20 @@ namespace TelriRix.ViewModel
                     {
                         window.Close();
                     }));
-                    // The lower-right message is shown only when no valid numbers were read. In
-                    // that case the progress bar is also hidden here, because Import hid it
-                    // already only on success.
+                    // The lower-right message is shown only when valid numbers were read. The
+                    // progress bar is also hidden here, because Import hid it already only on
+                    // success.
                     if (headNo.Count > 0)
                     {
                         // Duplicate numbers from the sheet are removed here. For example, rows A,
                         // B, A become A, B.
                         CustomsDeclarationVM.instance.IfAllSelect_List(headNo.Distinct().ToList());
                     }
-                    else
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() => {
                             this.ProgressBarVisibility = Visibility.Collapsed;
+                            if (headNo.Count == 0)
+                                return;
 
                             WinLowerRightMsg winLowerRightMsg = new WinLowerRightMsg(true);
 
