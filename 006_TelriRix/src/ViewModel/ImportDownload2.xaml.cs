@@ -29,7 +29,7 @@ namespace TelriRix.ViewModel
     {
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo)
         {
-            if (!Regex.IsMatch((value as String), "^[1-9]\\d*|0$"))
+            if (!Regex.IsMatch((value as String), "^([1-9]\\d*|0)$"))
                 return new ValidationResult(false, "只能输入数字");
             return ValidationResult.ValidResult;
         }
@@ -56,7 +56,7 @@ namespace TelriRix.ViewModel
     {
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo)
         {
-            if (!Regex.IsMatch((value as String), "[^a-z]"))
+            if (Regex.IsMatch((value as String), "[^0-9a-zA-Z]"))
                 return new ValidationResult(false, "只能输入字母");
             return ValidationResult.ValidResult;
         }
@@ -80,7 +80,8 @@ namespace TelriRix.ViewModel
                 var year = timeStr.Substring(0, 4);
                 // The upper bound is read from the clock on every call, so it moves forward with
                 // the calendar.
-                if (Convert.ToDecimal(year) > DateTime.Now.Year + 1 || Convert.ToDecimal(year) < 2000)
+                decimal yearNum;
+                if (!decimal.TryParse(year, out yearNum) || yearNum > DateTime.Now.Year + 1 || yearNum < 2000)
                     return new ValidationResult(false, "年份输入不合法");
             }
             if (timeStr.Length >= 6)
@@ -88,7 +89,8 @@ namespace TelriRix.ViewModel
                 // Characters 5 and 6 are the month, so "202513" fails and "202501" passes;
                 // anything after them is not checked.
                 var month = timeStr.Substring(4, 2);
-                if (Convert.ToDecimal(month) > 12 || Convert.ToDecimal(month) < 1)
+                decimal monthNum;
+                if (!decimal.TryParse(month, out monthNum) || monthNum > 12 || monthNum < 1)
                     return new ValidationResult(false, "月份输入不合法");
             }
             return ValidationResult.ValidResult;

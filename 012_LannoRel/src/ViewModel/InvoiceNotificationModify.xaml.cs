@@ -30,12 +30,13 @@ namespace LannoRel.ViewModel
             if (date.Length >= 4)
             {
                 String year = date.Substring(0, 4);
+                decimal yearNum;
                 // The upper bound is next year: in 2024, 2025 passes and 2026 fails.
-                if (Convert.ToDecimal(year) > (DateTime.Now.Year + 1))
+                if (!decimal.TryParse(year, out yearNum) || yearNum > (DateTime.Now.Year + 1))
                 {
                     return new ValidationResult(false, "不能大于当前年份!");
                 }
-                if (Convert.ToDecimal(year) < 2000)
+                if (yearNum < 2000)
                 {
                     return new ValidationResult(false, "不能大于当前年份!");
                 }
@@ -43,7 +44,8 @@ namespace LannoRel.ViewModel
                 if (date.Length >= 6)
                 {
                     String month = date.Substring(4, 2);
-                    if (Convert.ToDecimal(month) > 12 || Convert.ToDecimal(month) < 1)
+                    decimal monthNum;
+                    if (!decimal.TryParse(month, out monthNum) || monthNum > 12 || monthNum < 1)
                     {
                         return new ValidationResult(false, "月份不能大于12!");
                     }

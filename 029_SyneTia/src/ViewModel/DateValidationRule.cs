@@ -27,14 +27,15 @@ namespace SyneTia.ViewModel
             else
             {
                 string year = (string)s.Substring(0, 4);
+                decimal yearNum;
                 // The year must lie between 2000 and next year inclusive; in 2024, "2026" fails
                 // and "2025" passes.
-                if (Convert.ToDecimal(year) > DateTime.Now.Year + 1)
+                if (!decimal.TryParse(year, out yearNum) || yearNum > DateTime.Now.Year + 1)
                 {
                     return new ValidationResult(false, "年份不能大于明年！"); ;
                 }
 
-                if (Convert.ToDecimal(year) < 2000)
+                if (yearNum < 2000)
                 {
                     return new ValidationResult(false, "年份不能大于明年！"); ;
                 }
@@ -50,13 +51,14 @@ namespace SyneTia.ViewModel
                 // Characters five and six are the month, so "202413" fails and "202401" passes;
                 // anything after them is ignored.
                 string month = (string)s.Substring(4, 2);
+                decimal monthNum;
 
-                if (Convert.ToDecimal(month) > 12)
+                if (!decimal.TryParse(month, out monthNum) || monthNum > 12)
                 {
                     return new ValidationResult(false, "月份不能大于12！"); ;
                 }
 
-                if (Convert.ToDecimal(month) < 1)
+                if (monthNum < 1)
                 {
                     return new ValidationResult(false, "月份不能大于12！"); ;
                 }

@@ -24,10 +24,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             string dateYear = data.Substring(0, 4);
 
-            year = Convert.ToDecimal(dateYear);
-
             // Upper bound moves with the clock, e.g. 202712 passes in 2026 but 202812 fails.
-            if ((year > DateTime.Now.Year + 1) || (year < 2000))
+            if (!decimal.TryParse(dateYear, out year) || (year > DateTime.Now.Year + 1) || (year < 2000))
                 return new ValidationResult(false,
                                                 "Vrednost v mestecu leto mora biti between 2000 and 3000");
 
@@ -37,9 +35,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Characters past the sixth are ignored, so 2024011 is checked as 202401.
             string dateMonth = data.Substring(4, 2);
 
-            month = Convert.ToDecimal(dateMonth);
-
-            if ((month < 1) || (month > 12))
+            if (!decimal.TryParse(dateMonth, out month) || (month < 1) || (month > 12))
             {
                 return new ValidationResult(false,
                                             "Vrednost v mestecu mora biti med 1 in 12");

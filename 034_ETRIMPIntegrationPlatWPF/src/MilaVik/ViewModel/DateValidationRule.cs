@@ -14,18 +14,20 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             if (date.Length >= 4)
             {
                 string strYear = date.Substring(0, 4);
+                decimal year;
                 // The year must be from 2000 up to next calendar year. With the clock in year N,
                 // N+1 passes and N+2 fails.
-                if (Convert.ToDecimal(strYear) > (decimal)(DateTime.Now.Year + 1)
-                    || Convert.ToDecimal(strYear) < (decimal)2000)
+                if (!decimal.TryParse(strYear, out year) || year > (decimal)(DateTime.Now.Year + 1)
+                    || year < (decimal)2000)
                 {
                     return new ValidationResult(false, "输入日期无效！");
                 }
                 if (date.Length >= 6)
                 {
                     string strMonth = date.Substring(4, 2);
-                    if (Convert.ToDecimal(strMonth) > 12
-                        || Convert.ToDecimal(strMonth) < 1)
+                    decimal month;
+                    if (!decimal.TryParse(strMonth, out month) || month > 12
+                        || month < 1)
                     {
                         return new ValidationResult(false, "输入日期无效！");
                     }
