@@ -18,6 +18,14 @@ namespace Entities.Tests
         }
 
         [Fact]
+        public void TagLookupOnAnUnsetValueGivesNull()
+        {
+            var user = new user_info { User_Name = "Li" };
+
+            Assert.Null(user.GetValue("Key"));
+        }
+
+        [Fact]
         public void SetPrimaryKeyValueWritesTheKeyAndNotifies()
         {
             var user = new user_info();
