@@ -25,6 +25,14 @@ namespace ETRIMP_Common.Tests
         }
 
         [Fact]
+        public void CutByteString_KeepsChineseTextThatFitsTheColumn()
+        {
+            // The feedback read-ins cut each field to its column's MaxLength this way; two Chinese
+            // characters count four bytes and fit a column of five.
+            Assert.Equal("中文", CommonFunctions.CutByteString("中文", 0, 5));
+        }
+
+        [Fact]
         public void ExpirationReminder_CountsDaysPastSerialEndDate()
         {
             // CommonXmlManager reads BaseDirectory + "ExtendConfig/CommonConfigs.xml".
