@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -29,7 +30,8 @@ namespace ElraDor.Tests
                 vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath();
                 vm.GeneralSettingsModel.EmailOptionSwitch = true;
                 vm.GeneralSettingsModel.ImsIPAddress = "127.0.0.1";
-                vm.SaveParameterCommand.Execute(null);
+                // no local database here: its options are not stored, the user is told so and the option file is saved
+                Assert.Equal(new[] { "保存配置信息失败" }, SaveClosingItsBoxes(vm));
 
                 var doc = new XmlDocument();
                 doc.Load(path);
@@ -64,7 +66,7 @@ namespace ElraDor.Tests
                 Assert.Equal("USD,美国元", vm.RateModel.RateCheckBoxs.Single(b => b.Name == "USD").Content);
                 Assert.All(vm.RateModel.RateCheckBoxs, b => Assert.False(b.IsChecked));
                 vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath(); // the save asks for one
-                vm.SaveParameterCommand.Execute(null);
+                SaveClosingItsBoxes(vm); // no local database here: the box telling so is closed
 
                 // the list the boxes are read back from (SetRateBoxsItem) is written back whole, its third field still
                 // the counter currency 032's rate screen lists its currencies by
@@ -108,6 +110,32 @@ namespace ElraDor.Tests
                     File.Delete(path);
                 }
             }
+        }
+
+        /// <summary>
+        /// Runs the save (SaveParameterCommand) and returns the texts of the message boxes (ETRIMP_MessageBoxWPF) it shows,
+        /// each closed as a user closes it: the test-run PresentationFramework's Window.ShowDialog hands each shown window
+        /// to its Showing listeners.
+        /// </summary>
+        private static List<string> SaveClosingItsBoxes(OptionViewModel vm)
+        {
+            var texts = new List<string>();
+            EventInfo showing = Type.GetType("System.Windows.Window, PresentationFramework").GetEvent("Showing");
+            EventHandler read = (window, e) =>
+            {
+                object content = window.GetType().GetField("LbContent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+                texts.Add((string)content.GetType().GetProperty("Text").GetValue(content, null));
+            };
+            showing.AddEventHandler(null, read);
+            try
+            {
+                vm.SaveParameterCommand.Execute(null);
+            }
+            finally
+            {
+                showing.RemoveEventHandler(null, read);
+            }
+            return texts;
         }
 
         /// <summary>
