@@ -25,5 +25,21 @@ namespace ElraDor.Tests
             Assert.Equal("8502", vm.GridModels[1].Spbh);
             Assert.Equal("530120240000000001", vm.CdModel.Hgbh);
         }
+
+        [Fact]
+        public void ALinesAdditionalNumberIsNotAddedToItsGoodsCodeOutsideTheDetailedMode()
+        {
+            // a line with an additional number (fjbh) and no customs goods code; the option file names no detailed mode
+            // (SCGL.CustomsDeclaration.DETAILED_DECLARATION), so the report shows the bare goods code
+            CustomsDeclarationViewModel vm = new CustomsDeclarationViewModel();
+            vm.CustomscCollection = new ObservableCollection<CustomsDeclarationForExport>
+            {
+                new CustomsDeclarationForExport { bgd_no = "530120240000000001", spxh = "1", cmcode = "8501", fjbh = "2", cmname = "电机" }
+            };
+
+            vm.CollectionConvertAndSetDetail();
+
+            Assert.Equal("8501", vm.GridModels[0].Spbh);
+        }
     }
 }
