@@ -25,5 +25,22 @@ namespace EnterpriceCheck.Tests
 
             Assert.Equal(package, File.ReadAllBytes(local));
         }
+
+        [Fact]
+        public void PackageDownloadedOverLongerEarlierPackageKeepsNoOldTail()
+        {
+            string store = Path.Combine(Path.GetTempPath(), "EnterpriceCheckTests");
+            Environment.SetEnvironmentVariable("OSS_LOCAL_STORE", store);
+            byte[] package = new byte[15000];
+            new Random(11).NextBytes(package);
+            new OssClient("http://127.0.0.1", "id", "secret").ResumablePutObject("etrimp-update", "pkg/update-small.zip",
+                new MemoryStream(package), new ObjectMetadata());
+            string local = Path.Combine(store, "download-earlier.zip");
+            File.WriteAllBytes(local, new byte[25000]);
+
+            WelriVel.EnterpriceCheck.GetObjectPartly2("etrimp-update", "pkg/update-small.zip", local, package.Length);
+
+            Assert.Equal(package, File.ReadAllBytes(local));
+        }
     }
 }
