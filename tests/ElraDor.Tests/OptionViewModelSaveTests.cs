@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -10,6 +9,7 @@ using System.Xml;
 using ElraDor.Model;
 using ElraDor.ViewModel;
 using ETRIMP_Common;
+using ETRIMP_IntegrationPlatWPF.Tests;
 using ETRIMP.Tests;
 using Xunit;
 
@@ -31,7 +31,7 @@ namespace ElraDor.Tests
                 vm.GeneralSettingsModel.EmailOptionSwitch = true;
                 vm.GeneralSettingsModel.ImsIPAddress = "127.0.0.1";
                 // no local database here: its options are not stored, the user is told so and the option file is saved
-                Assert.Equal(new[] { "保存配置信息失败" }, SaveClosingItsBoxes(vm));
+                Assert.Equal(new[] { "保存配置信息失败" }, MessageBoxes.ShownDuring(() => vm.SaveParameterCommand.Execute(null)));
 
                 var doc = new XmlDocument();
                 doc.Load(path);
@@ -66,7 +66,7 @@ namespace ElraDor.Tests
                 Assert.Equal("USD,美国元", vm.RateModel.RateCheckBoxs.Single(b => b.Name == "USD").Content);
                 Assert.All(vm.RateModel.RateCheckBoxs, b => Assert.False(b.IsChecked));
                 vm.GeneralSettingsModel.BackupSetting.BackupPath = Path.GetTempPath(); // the save asks for one
-                SaveClosingItsBoxes(vm); // no local database here: the box telling so is closed
+                MessageBoxes.ShownDuring(() => vm.SaveParameterCommand.Execute(null)); // no local database here: the box telling so is closed
 
                 // the list the boxes are read back from (SetRateBoxsItem) is written back whole, its third field still
                 // the counter currency 032's rate screen lists its currencies by
@@ -110,32 +110,6 @@ namespace ElraDor.Tests
                     File.Delete(path);
                 }
             }
-        }
-
-        /// <summary>
-        /// Runs the save (SaveParameterCommand) and returns the texts of the message boxes (ETRIMP_MessageBoxWPF) it shows,
-        /// each closed as a user closes it: the test-run PresentationFramework's Window.ShowDialog hands each shown window
-        /// to its Showing listeners.
-        /// </summary>
-        private static List<string> SaveClosingItsBoxes(OptionViewModel vm)
-        {
-            var texts = new List<string>();
-            EventInfo showing = Type.GetType("System.Windows.Window, PresentationFramework").GetEvent("Showing");
-            EventHandler read = (window, e) =>
-            {
-                object content = window.GetType().GetField("LbContent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
-                texts.Add((string)content.GetType().GetProperty("Text").GetValue(content, null));
-            };
-            showing.AddEventHandler(null, read);
-            try
-            {
-                vm.SaveParameterCommand.Execute(null);
-            }
-            finally
-            {
-                showing.RemoveEventHandler(null, read);
-            }
-            return texts;
         }
 
         /// <summary>
