@@ -50,10 +50,11 @@ namespace TelriRix.ViewModel
                 var cmd = new Dictionary<string, string>();
                 if (timeSpan == 0)
                 {
-                    // Splits only when the end falls inside August 2019 after its 1st. An end of
+                    // Splits only when the end falls inside August 2019 after its 1st and the begin
+                    // is before the cutoff. An end of
                     // exactly 2019-08-01 stays one command with ieFlag "1", because it is not
                     // before the cutoff.
-                    if (endTime.Year == 2019 && endTime.Month == 8 && endTime > sysDate_2019)
+                    if (endTime.Year == 2019 && endTime.Month == 8 && endTime > sysDate_2019 && bTime < sysDate_2019)
                     {
                         cmd["ieFlag"] = "0";
                         cmd["beginTime"] = result["beginTime"];
@@ -95,10 +96,9 @@ namespace TelriRix.ViewModel
                         // Last day of the current month, e.g. 2019-02-01 plus 27 days gives
                         // 2019-02-28.
                         DateTime ed = DateTime.Parse(beginTime).AddDays(days - 1);
-                        // ed is always a month end here, so August 2019 is always split into
-                        // 2019-08-01..2019-08-31 with flag "1" and the part before it with flag
-                        // "0".
-                        if (ed.Year == 2019 && ed.Month == 8 && ed > sysDate_2019)
+                        // ed is always a month end here. A split needs a begin before the cutoff,
+                        // which an August command never has, so August 2019 gets flag "1".
+                        if (ed.Year == 2019 && ed.Month == 8 && ed > sysDate_2019 && DateTime.ParseExact(cmd["beginTime"], "yyyy-MM-dd", CultureInfo.InvariantCulture) < sysDate_2019)
                         {
                             cmd["ieFlag"] = "0";
                             cmd["endTime"] = "2019-07-31";
@@ -142,7 +142,7 @@ namespace TelriRix.ViewModel
                     // month, which runs from its 1st up to the requested end day.
                     if (timeSpan == 0)
                     {
-                        if (endTime.Year == 2019 && endTime.Month == 8 && endTime > sysDate_2019)
+                        if (endTime.Year == 2019 && endTime.Month == 8 && endTime > sysDate_2019 && DateTime.ParseExact(m_bTime, "yyyy-MM-dd", CultureInfo.InvariantCulture) < sysDate_2019)
                         {
                             cmd["ieFlag"] = "0";
                             cmd["beginTime"] = result["beginTime"];
