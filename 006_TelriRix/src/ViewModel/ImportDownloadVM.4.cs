@@ -236,7 +236,6 @@ namespace TelriRix.ViewModel
                                         try
                                         {
                                             result = HttpHelpers.GetResponseString(codeResponse, Encoding.UTF8);
-                                            MessageBox.Show(result);
                                         }
                                         finally
                                         {
