@@ -31,7 +31,6 @@ namespace TelriRix.ViewModel
             try
             {
                 string s = "";//返回数据
-                RetryCount = 0;
                 int pageCount = 1;
                 // pageCount starts at 1 so the first page is always fetched; each response then
                 // resets it from bodyCount, and the loop bound is read again on every pass.
@@ -227,6 +226,7 @@ namespace TelriRix.ViewModel
                 // removed from the queue.
                 login_fail = false;
                 Commands.RemoveAt(0);
+                RetryCount = 0;
 
                 // The summary and log are produced only when no queued command remains. Otherwise
                 // the next command keeps the progress display going.
@@ -281,7 +281,7 @@ namespace TelriRix.ViewModel
             catch (Exception e)
             {
                 AppLogRuleSave.LogMessages(LogType.Normal, Actions.UpDateSave, "异步加载报关单错误：", e.Message + ";" + e.StackTrace);
-                // RetryCount is set to 0 at the start of each call. Up to that limit an error only
+                // RetryCount is reset to 0 when a command completes or the batch is closed. Up to that limit an error only
                 // records a progress entry tagged with DownloadTag and leaves the queue in place.
                 // Past it, the queue is cleared and the batch is closed with a failure status and
                 // a saved log.
@@ -307,6 +307,7 @@ namespace TelriRix.ViewModel
                     // Clearing the queue stops any remaining commands from running after this
                     // failure.
                     Commands.Clear();
+                    RetryCount = 0;
                     Thread.Sleep(1000);
 
                     DownResult = "下载成功";
