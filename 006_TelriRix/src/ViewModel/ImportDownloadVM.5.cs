@@ -65,7 +65,7 @@ namespace TelriRix.ViewModel
                                     RecordDownloadInfo(gdLogin);
                                     Commands.Clear();
                                     Thread.Sleep(1000);
-                                    DownResult = "下载成功";
+                                    DownResult = "下载失败";
                                     DownInfo = "变更" + downBgdCount + "条；新增" + downCount + (string)GetResourceString(6258);
                                     IsFlyDownloadResult = true;
                                     IsFlyRealtimeInformation = false;
@@ -117,7 +117,7 @@ namespace TelriRix.ViewModel
                                     RecordDownloadInfo(gdTime);
                                     Commands.Clear();
                                     Thread.Sleep(1000);
-                                    DownResult = "下载成功";
+                                    DownResult = "下载失败";
                                     DownInfo = "变更" + downBgdCount + "条；新增" + downCount + (string)GetResourceString(6258);
                                     IsFlyDownloadResult = true;
                                     IsFlyRealtimeInformation = false;
@@ -310,7 +310,7 @@ namespace TelriRix.ViewModel
                     RetryCount = 0;
                     Thread.Sleep(1000);
 
-                    DownResult = "下载成功";
+                    DownResult = "下载失败";
                     DownInfo = "变更" + downBgdCount + "条；新增" + downCount + "条，共数据";
                     IsFlyDownloadResult = true;
                     IsFlyRealtimeInformation = false;

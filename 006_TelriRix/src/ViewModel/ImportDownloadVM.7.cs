@@ -75,7 +75,7 @@ namespace TelriRix.ViewModel
                 GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
                 // Sleep blocks the UI thread for one second before the status fields change.
                 System.Threading.Thread.Sleep(1000);
-                DownResult = @"下载成功";
+                DownResult = @"下载失败";
                 DownInfo = GetResourceString(8238);
                 IsFlyRealtimeInformation = false;
                 IsDisplayDetailsButton = Visibility.Hidden;
@@ -96,7 +96,7 @@ namespace TelriRix.ViewModel
                 GdDownInfoItems.First().GdDownStatus = @"下载报关单错误";
                 GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo + DownloadTag;
                 System.Threading.Thread.Sleep(1000);
-                DownResult = @"下载成功";
+                DownResult = @"下载失败";
                 //进度
                 DownInfo = @"正在获取海关状态...";
                 IsFlyDownloadResult = true;
