@@ -359,14 +359,15 @@ namespace TelriRix.ViewModel
                 // preview.
                 if (returnList != null && returnList.Count > 0)//打印数据不为空
                 {
+                    IList<CustomsDeclarationForImport> printList = this.returnList;
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         Frm_PrintDialog frm_printdialog = new Frm_PrintDialog();
-                        frm_printdialog.PrintReport("CustomsDeclarationForImport.frx", this.returnList, "IT8", reports.ToArray(), GlobalSystemParam.CurrentSBVersionType.ToString(), null);
+                        frm_printdialog.PrintReport("CustomsDeclarationForImport.frx", printList, "IT8", reports.ToArray(), GlobalSystemParam.CurrentSBVersionType.ToString(), null);
                         frm_printdialog.Show();
-                        // AfterPrint reads the returnList field when printing finishes. Another
-                        // print started before then replaces that list.
-                        frm_printdialog.OnPrintFinish += this.AfterPrint;
+                        // AfterPrint receives the list this preview was built from, so a later
+                        // print that replaces the returnList field does not affect it.
+                        frm_printdialog.OnPrintFinish += () => this.AfterPrint(printList);
                     }), null);
                 }
                 else
@@ -389,7 +390,7 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 打印完成之后方法
         /// </summary>
-        private void AfterPrint()
+        private void AfterPrint(IList<CustomsDeclarationForImport> printList)
         {
             try
             {
@@ -397,7 +398,7 @@ namespace TelriRix.ViewModel
                 // Numbers are deduplicated by searching the growing string, because one
                 // declaration can appear in several records. The print count is raised once per
                 // number, using the same quoting as the query.
-                this.returnList.ToList().ForEach(o => sID += (sID.Contains(o.bgd_no) ? "" : "'" + o.bgd_no.Replace("'", "''") + "',"));
+                printList.ToList().ForEach(o => sID += (sID.Contains(o.bgd_no) ? "" : "'" + o.bgd_no.Replace("'", "''") + "',"));
                 // A failure here is only logged, so the preview is unaffected and the count is
                 // simply not raised.
                 cdQuey.Update(cdQuey.GetUpdatePrintCountSql(Data.CustomsDeclaration.ConstDefaultHeaderColumnNames.BgdPrintCount, sID.TrimEnd(',')));

@@ -729,6 +729,7 @@ namespace TelriRix.ViewModel
                     // The dialog is a Windows Forms form, so it is created and shown on the UI
                     // thread. The finish handler is attached after Show, so it cannot catch a
                     // finish raised during Show.
+                    IList<CustomsDeclarationForExport> printed = declarations;
                     Action print = () =>
                     {
                         ETRIMP_ControlLibrary.Frm_PrintDialog pform = new Frm_PrintDialog();
@@ -736,7 +737,7 @@ namespace TelriRix.ViewModel
                             LookupText(22390),
                                 list.ToArray(), ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString(), null);
                         pform.Show();
-                        pform.OnPrintFinish += new Frm_PrintDialog.PrintFinish(UpdatePrintCount);
+                        pform.OnPrintFinish += () => UpdatePrintCount(printed);
                     };
                     Application.Current.Dispatcher.Invoke(print, new object[0]);
                 }
@@ -774,14 +775,14 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 打印完成之后更新数据库报关单的打印次数
         /// </summary>
-        private void UpdatePrintCount()
+        private void UpdatePrintCount(IList<CustomsDeclarationForExport> printed)
         {
             // Runs when the dialog reports that printing finished. Errors are logged and not shown
             // to the user.
             try
             {
                 string bgd_nos = "";
-                foreach (CustomsDeclarationForExport mod in declarations.ToList())
+                foreach (CustomsDeclarationForExport mod in printed.ToList())
                 {
                     // Duplicates are skipped because several lines can share one declaration
                     // number. Contains is a substring test, so a number contained in a longer
