@@ -383,6 +383,8 @@ namespace TelriRix.ViewModel
                     // The visibility properties are set from the worker thread and depend on the
                     // binding system marshalling PropertyChanged. The window is closed through
                     // DialogResult, which requires that it was opened with ShowDialog.
+                    try
+                    {
                     ProgressBarVisibility = Visibility.Visible;
                     procNo = InsertWuxx();
                     ProgressBarVisibility = Visibility.Hidden;
@@ -397,6 +399,23 @@ namespace TelriRix.ViewModel
                         t_msg.Show();
                         thisWindow.DialogResult = true;
                     }));
+                    }
+                    catch (Exception ex)
+                    {
+                        ProgressBarVisibility = Visibility.Hidden;
+                        CommonFunctions.WriteExceptionLog(ex, "XYQL");
+                        Application.Current.Dispatcher.Invoke(new Action(() =>
+                        {
+                            ElraDor.WPFWindow.WinLowerRightMsg t_msg = new ElraDor.WPFWindow.WinLowerRightMsg(true);
+                            ElraDor.ViewModel.LowerRightMsgViewModel vm = t_msg.DataContext as ElraDor.ViewModel.LowerRightMsgViewModel;
+                            vm.Text = "导入失败";
+                            vm.Title = "失败";
+                            vm.ExplainText = ex.Message;
+                            vm.IsEnableClick = false;
+                            t_msg.Show();
+                            thisWindow.DialogResult = false;
+                        }));
+                    }
                 });
         }
         public void ShowWarning(int warningNo)
