@@ -161,15 +161,14 @@ namespace TelriRix.ViewModel
 
                 if (ETRIMP_Common.GlobalSystemParam.FENTALIXCompanyUsing)
                 {
-                    // newObject["S_QST"], ["ACT_CODE"] and ["ACT_CODE_RE"] are indexed directly,
-                    // so a record without these keys throws KeyNotFoundException when this option
-                    // is on.
-                    if (newObject["S_QST"].ToString().Contains(CryptoHelper.DecryptPayloadText(27050)))
+                    // "S_QST", "ACT_CODE" and "ACT_CODE_RE" count as not matching when the record
+                    // lacks them, so such a record takes the last branch.
+                    if (newObject.ContainsKey("S_QST") && newObject["S_QST"].ToString().Contains(CryptoHelper.DecryptPayloadText(27050)))
                     {
                         newObject.Add(CryptoHelper.DecryptPayloadText(27062), CryptoHelper.DecryptPayloadText(27084));
                     }
-                    else if (newObject["ACT_CODE"].ToString() == CryptoHelper.DecryptPayloadText(27108)
-                        || newObject["ACT_CODE_RE"].ToString() == CryptoHelper.DecryptPayloadText(27108))
+                    else if ((newObject.ContainsKey("ACT_CODE") && newObject["ACT_CODE"].ToString() == CryptoHelper.DecryptPayloadText(27108))
+                        || (newObject.ContainsKey("ACT_CODE_RE") && newObject["ACT_CODE_RE"].ToString() == CryptoHelper.DecryptPayloadText(27108)))
                     {
                         newObject.Add(CryptoHelper.DecryptPayloadText(27062), CryptoHelper.DecryptPayloadText(17634));
                     }
