@@ -202,12 +202,12 @@ namespace TelriRix.ViewModel
                 if (SelectedDC.Count > 0)
                 {
                     // The selected bgdno values are joined in the dictionary's enumeration order,
-                    // each followed by a single quote. For example, A1 and B2 become A1'B2'.
-                    // TrimEnd(',') then removes only trailing commas.
+                    // each followed by a comma, as the print options split them. For example, A1
+                    // and B2 become A1,B2, and TrimEnd(',') then removes the trailing comma.
                     string bgdnos = "";
                     foreach (KeyValuePair<string, CustomsDeclarationForExport> entry in SelectedDC)
                     {
-                        bgdnos = bgdnos + entry.Value.bgd_no + "'";
+                        bgdnos = bgdnos + entry.Value.bgd_no + ",";
                     }
                     if (!string.IsNullOrEmpty(bgdnos))
                         bgdnos = bgdnos.TrimEnd(',');
