@@ -18,7 +18,7 @@ namespace MiroMex
             var arrList = CreateJkbgdHeader();
             var dt = new DataTable();
 
-            var temp = list[0].GetType();
+            var temp = list.Count > 0 ? list[0].GetType() : typeof(T);
             //利用泛型和反射来创建一个Datatable，需传入一个类型参数
              PropertyInfo[] properties = temp.GetProperties();
             Dictionary<string, Dictionary<string, string>> dic = new BatchModifying().LoadEntitiesDictionary("t_BA_property", "description");
