@@ -233,7 +233,7 @@ namespace MiroMex
             sql = "Select * From (Select s.SBNO,s.BGDH,s.ServerName,'-1'DLBS,k.DBNAME,Yssbno As SBNO_1,Ysbgdh As BGDH_1 ";
             string strSql1 = "From TB_CD_SBZT s, TMP_DB_CONNECT k Where SBNO = '" + SqlLiteralText(ID) + "' And SBYM = '" + SqlLiteralText(sb_ym) + "'";
             sql += (strSql1);
-            strSql1 = "And k.DLTM='" + SqlLiteralText(tabname.ToString()) + "') Where BGDH Is Not null And BGDH <> '' And SBNO_1 is Not null Or BGDH_1 is Not null";
+            strSql1 = "And k.DLTM='" + SqlLiteralText(tabname.ToString()) + "') Where BGDH Is Not null And BGDH <> '' And (SBNO_1 is Not null Or BGDH_1 is Not null)";
             sql += (strSql1);
 
             return sql;
