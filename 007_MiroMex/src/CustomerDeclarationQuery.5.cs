@@ -53,11 +53,11 @@ namespace MiroMex
                 sqlArray[1] = tabName;
                 sqlArray[2] = " where BGD_INNER_NO = '";
                 sqlArray[3] = EscapeSqlValue(bgd);
-                sqlArray[4] = "' and ";
-                sqlArray[5] = sb_ymCol;
-                sqlArray[6] = " = '";
-                sqlArray[7] = EscapeSqlValue(sb_ymValue);
-                sqlArray[8] = "'";
+                sqlArray[4] = "'";
+                sqlArray[5] = string.Empty;
+                sqlArray[6] = string.Empty;
+                sqlArray[7] = string.Empty;
+                sqlArray[8] = string.Empty;
                 hql = string.Concat(sqlArray);
             }
             else
