@@ -378,12 +378,10 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
         {
             string[] strArray;
             string s = "";
-            strArray = new string[5];
+            strArray = new string[3];
             strArray[0] = "DELETE FROM ckbgd_drXXX WHERE bgd_sthh  ='";
             strArray[1] = EscapeSqlValue(bgd_xh);
             strArray[2] = "'";
-            strArray[3] = EscapeSqlValue(bgd_xh);
-            strArray[4] = "'";
             s = string.Concat(strArray);
             return dataOperate.ExecSqlStr(s);
         }
