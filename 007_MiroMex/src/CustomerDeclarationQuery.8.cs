@@ -64,7 +64,7 @@ namespace MiroMex
             comStr.Append("'" + EscapeSqlValue(lj_date) + "',");
             comStr.Append("'" + EscapeSqlValue(cmcode) + "',");
             comStr.Append("'" + cmname.Replace("'", "''") + "',");
-            if (Convert.ToInt32(tsl) == 0)
+            if (tsl == 0)
             {
                 comStr.Append("null,");
             }
@@ -74,7 +74,7 @@ namespace MiroMex
             }
             comStr.Append("'" + EscapeSqlValue(tz_cmcode) + "',");
             comStr.Append("'" + tz_cmname.Replace("'", "''") + "',");
-            if (Convert.ToInt32(tz_tsl) == 0)
+            if (tz_tsl == 0)
             {
                 comStr.Append("null");
             }
@@ -135,7 +135,7 @@ namespace MiroMex
             string alteredCode = sb_no.Substring(0, sb_no.Length - 1);
             if(sb_no.StartsWith("S"))
             {
-                return "S" + AddOneCode(alteredCode);
+                return "S" + AddOneCode(alteredCode.Substring(1));
             }
             else
             {
@@ -168,8 +168,8 @@ namespace MiroMex
             char temp;
             if (mChar < 57)
             {
-                temp = ((char)(((int)startCode) + 1));
-                return temp.ToString() + alteredCode.Substring(1, firstCode.ToString().Length - 1);
+                temp = ((char)(((int)mChar) + 1));
+                return alteredCode.Substring(0, alteredintCode) + temp.ToString();
             }
 
             //如果尾号不是9,直接返回原号尾加1
@@ -191,7 +191,7 @@ namespace MiroMex
             //'正常情况, 应该进行如前面规则中以1开始的包括9的进位
             //'用文本运算符合并 再转为数值型
             // 取得当前号的位数       00005 为5位数
-            return Convert.ToString(firstCode + 10 - Convert.ToInt32("1".PadLeft(alteredCode.Length - firstCode.ToString().Length, '0')), System.Globalization.CultureInfo.CurrentCulture);
+            return Convert.ToString(firstCode + 1, System.Globalization.CultureInfo.CurrentCulture).PadLeft(alteredCode.Length, '0');
         }
         /// <summary>
         /// 获取表中需要读取的行
