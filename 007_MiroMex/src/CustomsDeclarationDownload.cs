@@ -21,7 +21,7 @@ namespace MiroMex
         /// </summary>
         public string RemoveHTMLTags(string htmlStream)
         {
-            int begin = htmlStream.IndexOf("{") + 1;
+            int begin = htmlStream.IndexOf("{");
             htmlStream = htmlStream.Substring(begin, htmlStream.LastIndexOf("}") - begin + 1);
             return htmlStream;
         }
