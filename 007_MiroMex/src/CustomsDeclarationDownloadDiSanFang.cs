@@ -182,8 +182,8 @@ namespace MiroMex {
                                 result["BGD_TYPE"] = ((recordArr[0]["BGD_TYPE"] != null) 
                                                     ? recordArr[0]["BGD_TYPE"].ToString() 
                                                     : string.Empty);
-                                result["BGD_NO"] = ((recordArr[0]["BGD_TYPE"] != null) 
-                                                    ? recordArr[0]["BGD_TYPE"].ToString() 
+                                result["BGD_NO"] = ((recordArr[0]["BGD_NO"] != null) 
+                                                    ? recordArr[0]["BGD_NO"].ToString() 
                                                     : string.Empty);
                             }
                         }
