@@ -63,14 +63,13 @@ namespace EvmeBex
                                 }
                                 else if (pro.PropertyType == typeof(decimal?))
                                 {
-                                    pro.SetValue(t, dr[fieldName] != DBNull.Value ? dr[fieldName] : null, null);
+                                    pro.SetValue(t, dr[fieldName] != DBNull.Value ? (decimal?)Convert.ToDecimal(dr[fieldName]) : null, null);
                                 }
                                 else
                                 {
-                                    // DBNull is not null here, so a DBNull cell in a column whose
-                                    // type differs from the property reaches Convert.ChangeType
-                                    // and throws.
-                                    var val = dr[fieldName] == null ? null : Convert.ChangeType(dr[fieldName], pro.PropertyType);
+                                    // A DBNull cell becomes null; any other cell is converted to
+                                    // the property type with Convert.ChangeType.
+                                    var val = dr[fieldName] == DBNull.Value ? null : Convert.ChangeType(dr[fieldName], pro.PropertyType);
                                     pro.SetValue(t, val, null);
                                 }
                             }
