@@ -330,7 +330,7 @@ namespace EvmeBex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IList<T> QueryAndPaging<T>(string tableName, string[] orderFields, int pageSize, int currentIndex, out int recordOut)
         {
-            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, BuildOrderClause(orderFields), string.Empty, pageSize, currentIndex, out recordOut);
+            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, string.Empty, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
             return value;
         }
         /// <summary>
@@ -378,7 +378,7 @@ namespace EvmeBex
         {
             if (fields == null || fields.Length == 0)
             {
-                return this.QueryAndPaging<T>(tableName, pageSize, currentIndex, out recordOut);
+                return this.QueryAndPaging<T>(tableName, orderFields, pageSize, currentIndex, out recordOut);
             }
             IList<T> value = this.QueryDataAndPaging<T>(tableName, JoinStrings(fields), string.Empty, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
             return value;
@@ -397,7 +397,7 @@ namespace EvmeBex
         {
             if (condition.Length == 0)
             {
-                return this.QueryAndPaging<T>(tableName, pageSize, currentIndex, out recordOut);
+                return this.QueryAndPaging<T>(tableName, orderFields, pageSize, currentIndex, out recordOut);
             }
             IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, CombCondition(condition), BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
             return value;

@@ -267,7 +267,7 @@ namespace EvmeBex
         {
             if (fields.Length == 0 && condition.Length == 0)
             {
-                return QueryAndPaging<T>(tableName, pageSize, currentIndex, out recordOut);
+                return QueryAndPaging<T>(tableName, orderFields, pageSize, currentIndex, out recordOut);
             }
             else if (fields.Length == 0)
             {
