@@ -275,7 +275,7 @@ namespace EvmeBex
             }
             else if (condition.Length == 0)
             {
-                return QueryAndPaging<T>(tableName, pageSize, currentIndex, out recordOut);
+                return QueryDataAndPaging<T>(tableName, JoinStrings(fields), string.Empty, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
             }
             else
             {
