@@ -66,12 +66,15 @@ namespace EvmeBex
         {
             try
             {
-                ((ICommunicationObject)dbOprService).Open();
+                if (((ICommunicationObject)dbOprService).State != CommunicationState.Opened)
+                    ((ICommunicationObject)dbOprService).Open();
             }
             catch (Exception e)
             {
                 try
                 {
+                    if (dbOprService != null) ((ICommunicationObject)dbOprService).Abort();
+                    if (channelFactory != null) channelFactory.Abort();
                     InitRemoteService();
                 }
                 catch (Exception ex)
@@ -342,7 +345,7 @@ namespace EvmeBex
                     var messageHeader = header.GetUntypedHeader("CodeSecurity", "http://sep/");
                     OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
 
-                    fileStreamLocal = new FileStream(savePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                    fileStreamLocal = new FileStream(savePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
                     Guid guid = Guid.NewGuid();
                     var guidStr = guid.ToString("D");
                     bool haveMoreToProc;
