@@ -214,15 +214,15 @@ namespace EvmeBex
 
                     MessageHeader<string> FileGuidheader = new MessageHeader<string>(filename);
                     MessageHeader FileGuidMessageHeader = FileGuidheader.GetUntypedHeader("FileName", "http://sep/");
-                    // Both headers are added to this scope only. The DeleteDirectory call below
+                    // Both headers are added to this scope only. The DeleteFile call below
                     // opens its own scope and sends its own user header.
                     OperationContext.Current.OutgoingMessageHeaders.Add(messageHeader);
                     OperationContext.Current.OutgoingMessageHeaders.Add(FileGuidMessageHeader);
                     bool result = false;
                     long offset = 0, maxBuffersize = (long)1 * 1024 * 1024 * 20;
                     fi = new FileInfo(filePath);
-                    // Clears the target server folder before the first chunk is sent.
-                    DeleteDirectory(username, serverpath);//初始化文件
+                    // Clears the target server file before the first chunk is sent.
+                    DeleteFile(username, filename);//初始化文件
                     do
                     {
                         // An empty file exits before any send. In that case result stays false and
