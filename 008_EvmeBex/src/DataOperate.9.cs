@@ -77,13 +77,15 @@ namespace EvmeBex
                         case else_func_if_var_80:
                         case else_func_if_var_81:
                             sb.Append(" dbo.V_Case_AirplaneAlarm");
-                            sb.Append("" + tj1 + " and ((Case_AirplaneAlarm.Last_DeclareState in (2,3,4,5)) or ((Case_AirplaneAlarm.Last_DeclareState=1) and Case_AirplaneAlarm.Owen_SiteId<>" + GlobalSystemParam.LoginUser.User_SiteId + ") or  ((Case_AirplaneAlarm.Last_DeclareState = 7)))");
                             tj1 = tj1.Replace("(Last_DeclareState in ('2','3','4','5','7'))", "Last_DeclareState in ('2','3','4','5','7')");//删除页面上当(Last_DeclareState in ('2','3','4','5','7'))存在的情况时，sql表达式报错的问题
+                            sb.Append("" + tj1 + " and ((Case_AirplaneAlarm.Last_DeclareState in (2,3,4,5)) or ((Case_AirplaneAlarm.Last_DeclareState=1) and Case_AirplaneAlarm.Owen_SiteId<>" + GlobalSystemParam.LoginUser.User_SiteId + ") or  ((Case_AirplaneAlarm.Last_DeclareState = 7)))");
+                            tj1 = string.Empty;
                             break;
                         case else_func_if_var_86:
                             sb.Append(" dbo.V_Case_AirplaneAlarm");
-                            sb.Append("" + tj1 + " ");
                             tj1 = tj1.Replace("(Last_DeclareState in ('2','3','4','5','7'))", "Last_DeclareState in ('2','3','4','5','7')");//删除页面上当(Last_DeclareState in ('2','3','4','5','7'))存在的情况时，sql表达式报错的问题
+                            sb.Append("" + tj1 + " ");
+                            tj1 = string.Empty;
                             break;
                         case else_func_if_var_97:
                             sb.Clear();
@@ -94,6 +96,7 @@ namespace EvmeBex
                         case else_func_if_var_105:
                             sb.Append(" dbo.V_AirplaneLandInfo_Text");
                             sb.Append(" " + tj1 + "");
+                            tj1 = string.Empty;
                             break;
                         case else_func_if_var_112:
                             sb.Clear();
