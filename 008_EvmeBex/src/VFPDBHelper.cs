@@ -28,6 +28,7 @@ namespace EvmeBex
             {
                 ConnectDB();
                 Cmd.CommandText = sqlStr;
+                Cmd.Parameters.Clear();
 
                 if (pam != null && pam.Length > 0)
                 {
@@ -59,6 +60,7 @@ namespace EvmeBex
             try
             {
                 ConnectDB();
+                Cmd.Parameters.Clear();
                 // All statements run on one open connection, and statements that finished before a
                 // failure are kept.
                 for (int i = 0; i < sqlStr.Length; i++)
@@ -90,6 +92,7 @@ namespace EvmeBex
             {
                 ConnectDB();
                 Cmd.CommandText = sqlStr;
+                Cmd.Parameters.Clear();
 
                 if (pam != null && pam.Length > 0)
                 {
@@ -118,6 +121,7 @@ namespace EvmeBex
             {
                 ConnectDB();
                 Cmd.CommandText = sqlStr;
+                Cmd.Parameters.Clear();
                 // The adapter shares Cmd, so parameters added below still apply when Fill runs.
                 Da = new OleDbDataAdapter(Cmd);
 
