@@ -114,7 +114,7 @@ namespace AxqElm4Tq8LJjFLcVK
                             }
                         }
 
-                        var hodongNaeyuk = "P_HODG_MYONG_NA, TRN_ATERI, TRN_NA, TRN_NAENG, JGYO_NA, GYO_JNG_NA";
+                        var hodongNaeyuk = "P_HODG_MYONG_NA, TRN_ATERI, TRN_NA, TRN_NAENG, JGYO_NA, GYO_JNG_NA,";
 
                         // The check is skipped only for dj108p2 and only when a listed column is
                         // blank.
