@@ -383,7 +383,7 @@ namespace DetailCollecting.ViewModel
                 {
                     if (dataRow.Keys.Contains("sb_ym") && !string.IsNullOrWhiteSpace(dataRow["sb_ym"].ToString()))
                     {
-                        if (dataRow["sb_ym"].ToString().Length > 4)
+                        if (dataRow["sb_ym"].ToString().Length > 6)
                         {
                             checkResult.AppendLine(string.Format("第{0},行金额无效！", unitIndex));
                         }
