@@ -12,7 +12,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 收汇银行
         /// </summary>
-        public bool sb_ym { get { return _SB_YM; } set { _SB_YM = value; RaisePropertyChanged("SB_YM"); } }
+        public bool sb_ym { get { return _SB_YM; } set { _SB_YM = value; RaisePropertyChanged("sb_ym"); } }
         /// <summary>
         /// 收汇账号
         /// </summary>
@@ -20,7 +20,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 收汇账号
         /// </summary>
-        public bool sb_no { get { return _SB_NO; } set { _SB_NO = value; RaisePropertyChanged("SB_NO"); } }
+        public bool sb_no { get { return _SB_NO; } set { _SB_NO = value; RaisePropertyChanged("sb_no"); } }
 
         /// <summary>
         /// 申报年度
@@ -29,7 +29,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 申报年度
         /// </summary>
-        public bool ss_year { get { return _SS_YEAR; } set { _SS_YEAR = value; RaisePropertyChanged("SS_YEAR"); } }
+        public bool ss_year { get { return _SS_YEAR; } set { _SS_YEAR = value; RaisePropertyChanged("ss_year"); } }
         /// <summary>
         /// 录入时间
         /// </summary>
@@ -37,7 +37,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 录入时间
         /// </summary>
-        public bool lj_date { get { return _LJ_DATE; } set { _LJ_DATE = value; RaisePropertyChanged("LJ_DATE"); } }
+        public bool lj_date { get { return _LJ_DATE; } set { _LJ_DATE = value; RaisePropertyChanged("lj_date"); } }
         /// <summary>
         /// 错报企业代码
         /// </summary>
@@ -45,7 +45,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 错报企业代码
         /// </summary>
-        public bool cmcode { get { return _CMCODE; } set { _CMCODE = value; RaisePropertyChanged("CMCODE"); } }
+        public bool cmcode { get { return _CMCODE; } set { _CMCODE = value; RaisePropertyChanged("cmcode"); } }
         /// <summary>
         /// 错报企业名称
         /// </summary>
@@ -53,7 +53,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 错报企业名称
         /// </summary>
-        public bool cmname { get { return _CMNAME; } set { _CMNAME = value; RaisePropertyChanged("CMNAME"); } }
+        public bool cmname { get { return _CMNAME; } set { _CMNAME = value; RaisePropertyChanged("cmname"); } }
         /// <summary>
         /// 核投编号
         /// </summary>
@@ -61,7 +61,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 核投编号
         /// </summary>
-        public bool ht_no { get { return _HT_NO; } set { _HT_NO = value; RaisePropertyChanged("HT_NO"); } }
+        public bool ht_no { get { return _HT_NO; } set { _HT_NO = value; RaisePropertyChanged("ht_no"); } }
         /// <summary>
         /// 境外投资开办单位
         /// </summary>
@@ -69,7 +69,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 境外投资开办单位
         /// </summary>
-        public bool jwdw_name { get { return _JWDW_NAME; } set { _JWDW_NAME = value; RaisePropertyChanged("JWDW_NAME"); } }
+        public bool jwdw_name { get { return _JWDW_NAME; } set { _JWDW_NAME = value; RaisePropertyChanged("jwdw_name"); } }
         /// <summary>
         /// 境外投资开办单位组织机构代码(纳税人识别号)ID
         /// </summary>
@@ -77,7 +77,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 境外投资开办单位组织机构代码(纳税人识别号)ID
         /// </summary>
-        public bool gbcode_ID { get { return _GBCODE_ID; } set { _GBCODE_ID = value; RaisePropertyChanged("GBCODE_ID"); } }
+        public bool gbcode_ID { get { return _GBCODE_ID; } set { _GBCODE_ID = value; RaisePropertyChanged("gbcode_ID"); } }
         /// <summary>
         /// 境外投资开办单位组织机构代码(纳税人识别号)
         /// </summary>
@@ -85,7 +85,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 境外投资开办单位组织机构代码(纳税人识别号)
         /// </summary>
-        public bool gbcode { get { return _GBCODE; } set { _GBCODE = value; RaisePropertyChanged("GBCODE"); } }
+        public bool gbcode { get { return _GBCODE; } set { _GBCODE = value; RaisePropertyChanged("gbcode"); } }
         /// <summary>
         /// 境外投资单位名称
         /// </summary>
@@ -93,7 +93,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 境外投资单位名称
         /// </summary>
-        public bool name { get { return _NAME; } set { _NAME = value; RaisePropertyChanged("NAME"); } }
+        public bool name { get { return _NAME; } set { _NAME = value; RaisePropertyChanged("name"); } }
         /// <summary>
         /// 人民币折算金额合计
         /// </summary>
@@ -101,7 +101,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 人民币折算金额合计
         /// </summary>
-        public bool rmb_total { get { return _RMB_TOTAL; } set { _RMB_TOTAL = value; RaisePropertyChanged("RMB_TOTAL"); } }
+        public bool rmb_total { get { return _RMB_TOTAL; } set { _RMB_TOTAL = value; RaisePropertyChanged("rmb_total"); } }
         /// <summary>
         /// 美元折算金额合计
         /// </summary>
@@ -109,7 +109,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 美元折算金额合计
         /// </summary>
-        public bool usd_total { get { return _USD_TOTAL; } set { _USD_TOTAL = value; RaisePropertyChanged("USD_TOTAL"); } }
+        public bool usd_total { get { return _USD_TOTAL; } set { _USD_TOTAL = value; RaisePropertyChanged("usd_total"); } }
         /// <summary>
         /// 对象金融机构代码ID
         /// </summary>
@@ -117,7 +117,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 对象金融机构代码ID
         /// </summary>
-        public bool sk_bicode_ID { get { return _SK_BICODE_ID; } set { _SK_BICODE_ID = value; RaisePropertyChanged("SK_BICODE_ID"); } }
+        public bool sk_bicode_ID { get { return _SK_BICODE_ID; } set { _SK_BICODE_ID = value; RaisePropertyChanged("sk_bicode_ID"); } }
         /// <summary>
         /// 对象金融机构代码
         /// </summary>
@@ -125,7 +125,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 对象金融机构代码
         /// </summary>
-        public bool sk_bicode { get { return _SK_BICODE; } set { _SK_BICODE = value; RaisePropertyChanged("SK_BICODE"); } }
+        public bool sk_bicode { get { return _SK_BICODE; } set { _SK_BICODE = value; RaisePropertyChanged("sk_bicode"); } }
         /// <summary>
         /// 对象金融机构名称
         /// </summary>
@@ -133,7 +133,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 对象金融机构名称
         /// </summary>
-        public bool sk_biname { get { return _SK_BINAME; } set { _SK_BINAME = value; RaisePropertyChanged("SK_BINAME"); } }
+        public bool sk_biname { get { return _SK_BINAME; } set { _SK_BINAME = value; RaisePropertyChanged("sk_biname"); } }
         /// <summary>
         /// 购汇金额
         /// </summary>
@@ -141,7 +141,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 购汇金额
         /// </summary>
-        public bool sk_yb_amt { get { return _SK_YB_AMT; } set { _SK_YB_AMT = value; RaisePropertyChanged("SK_YB_AMT"); } }
+        public bool sk_yb_amt { get { return _SK_YB_AMT; } set { _SK_YB_AMT = value; RaisePropertyChanged("sk_yb_amt"); } }
         /// <summary>
         /// 购汇汇率
         /// </summary>
@@ -149,7 +149,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 购汇汇率
         /// </summary>
-        public bool sk_yb_hl { get { return _SK_YB_HL; } set { _SK_YB_HL = value; RaisePropertyChanged("SK_YB_HL"); } }
+        public bool sk_yb_hl { get { return _SK_YB_HL; } set { _SK_YB_HL = value; RaisePropertyChanged("sk_yb_hl"); } }
         /// <summary>
         /// 折人民币金额
         /// </summary>
@@ -157,7 +157,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 折人民币金额
         /// </summary>
-        public bool sk_rmb_amt { get { return _SK_RMB_AMT; } set { _SK_RMB_AMT = value; RaisePropertyChanged("SK_RMB_AMT"); } }
+        public bool sk_rmb_amt { get { return _SK_RMB_AMT; } set { _SK_RMB_AMT = value; RaisePropertyChanged("sk_rmb_amt"); } }
         /// <summary>
         /// 购汇汇率（美元）
         /// </summary>
@@ -165,7 +165,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 购汇汇率（美元）
         /// </summary>
-        public bool sk_usd_hl { get { return _SK_USD_HL; } set { _SK_USD_HL = value; RaisePropertyChanged("SK_USD_HL"); } }
+        public bool sk_usd_hl { get { return _SK_USD_HL; } set { _SK_USD_HL = value; RaisePropertyChanged("sk_usd_hl"); } }
         /// <summary>
         /// 折美元金额
         /// </summary>
@@ -173,7 +173,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 折美元金额
         /// </summary>
-        public bool sk_usd_amt { get { return _SK_USD_AMT; } set { _SK_USD_AMT = value; RaisePropertyChanged("SK_USD_AMT"); } }
+        public bool sk_usd_amt { get { return _SK_USD_AMT; } set { _SK_USD_AMT = value; RaisePropertyChanged("sk_usd_amt"); } }
         /// <summary>
         /// 收款凭证编号
         /// </summary>
@@ -181,7 +181,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 收款凭证编号
         /// </summary>
-        public bool skpz_num { get { return _SKPZ_NUM; } set { _SKPZ_NUM = value; RaisePropertyChanged("SKPZ_NUM"); } }
+        public bool skpz_num { get { return _SKPZ_NUM; } set { _SKPZ_NUM = value; RaisePropertyChanged("skpz_num"); } }
         /// <summary>
         /// 境内企业开户行ID
         /// </summary>
@@ -189,7 +189,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 境内企业开户行ID
         /// </summary>
-        public bool bicode_ID { get { return _BICODE_ID; } set { _BICODE_ID = value; RaisePropertyChanged("BICODE_ID"); } }
+        public bool bicode_ID { get { return _BICODE_ID; } set { _BICODE_ID = value; RaisePropertyChanged("bicode_ID"); } }
         /// <summary>
         /// 境内企业开户行
         /// </summary>
@@ -197,7 +197,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 境内企业开户行
         /// </summary>
-        public bool bicode { get { return _BICODE; } set { _BICODE = value; RaisePropertyChanged("BICODE"); } }
+        public bool bicode { get { return _BICODE; } set { _BICODE = value; RaisePropertyChanged("bicode"); } }
         /// <summary>
         /// 境内企业开户行名称
         /// </summary>
@@ -205,7 +205,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 境内企业开户行名称
         /// </summary>
-        public bool biname { get { return _BINAME; } set { _BINAME = value; RaisePropertyChanged("BINAME"); } }
+        public bool biname { get { return _BINAME; } set { _BINAME = value; RaisePropertyChanged("biname"); } }
         /// <summary>
         /// 换汇金额
         /// </summary>
@@ -213,7 +213,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 换汇金额
         /// </summary>
-        public bool yb_amt { get { return _YB_AMT; } set { _YB_AMT = value; RaisePropertyChanged("YB_AMT"); } }
+        public bool yb_amt { get { return _YB_AMT; } set { _YB_AMT = value; RaisePropertyChanged("yb_amt"); } }
         /// <summary>
         /// 换汇汇率
         /// </summary>
@@ -221,7 +221,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 换汇汇率
         /// </summary>
-        public bool yb_hl { get { return _YB_HL; } set { _YB_HL = value; RaisePropertyChanged("YB_HL"); } }
+        public bool yb_hl { get { return _YB_HL; } set { _YB_HL = value; RaisePropertyChanged("yb_hl"); } }
         /// <summary>
         /// 人民币折算金额
         /// </summary>
@@ -229,7 +229,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 人民币折算金额
         /// </summary>
-        public bool rmb_amt { get { return _RMB_AMT; } set { _RMB_AMT = value; RaisePropertyChanged("RMB_AMT"); } }
+        public bool rmb_amt { get { return _RMB_AMT; } set { _RMB_AMT = value; RaisePropertyChanged("rmb_amt"); } }
         /// <summary>
         /// 转出外汇金额（美元)
         /// </summary>
@@ -237,7 +237,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 转出外汇金额（美元)
         /// </summary>
-        public bool usd_amt { get { return _USD_AMT; } set { _USD_AMT = value; RaisePropertyChanged("USD_AMT"); } }
+        public bool usd_amt { get { return _USD_AMT; } set { _USD_AMT = value; RaisePropertyChanged("usd_amt"); } }
         /// <summary>
         /// 结算汇率（美元）
         /// </summary>
@@ -245,7 +245,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 结算汇率（美元）
         /// </summary>
-        public bool usd_hl { get { return _USD_HL; } set { _USD_HL = value; RaisePropertyChanged("USD_HL"); } }
+        public bool usd_hl { get { return _USD_HL; } set { _USD_HL = value; RaisePropertyChanged("usd_hl"); } }
         /// <summary>
         /// 转账及汇付款金额
         /// </summary>
@@ -253,7 +253,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 转账及汇付款金额
         /// </summary>
-        public bool zfjk_amt { get { return _ZFJK_AMT; } set { _ZFJK_AMT = value; RaisePropertyChanged("ZFJK_AMT"); } }
+        public bool zfjk_amt { get { return _ZFJK_AMT; } set { _ZFJK_AMT = value; RaisePropertyChanged("zfjk_amt"); } }
         /// <summary>
         /// 机械设备及零部件类商品小计
         /// </summary>
@@ -261,7 +261,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 机械设备及零部件类商品小计
         /// </summary>
-        public bool js_amt { get { return _JS_AMT; } set { _JS_AMT = value; RaisePropertyChanged("JS_AMT"); } }
+        public bool js_amt { get { return _JS_AMT; } set { _JS_AMT = value; RaisePropertyChanged("js_amt"); } }
         /// <summary>
         /// 自有设备设施（原值）
         /// </summary>
@@ -269,7 +269,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 自有设备设施（原值）
         /// </summary>
-        public bool zssl { get { return _ZSSL; } set { _ZSSL = value; RaisePropertyChanged("ZSSL"); } }
+        public bool zssl { get { return _ZSSL; } set { _ZSSL = value; RaisePropertyChanged("zssl"); } }
         /// <summary>
         /// 台数
         /// </summary>
@@ -277,7 +277,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 台数
         /// </summary>
-        public bool tsl { get { return _TSL; } set { _TSL = value; RaisePropertyChanged("TSL"); } }
+        public bool tsl { get { return _TSL; } set { _TSL = value; RaisePropertyChanged("tsl"); } }
         /// <summary>
         /// 上年实际转出金额（美元）
         /// </summary>
@@ -285,7 +285,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 上年实际转出金额（美元）
         /// </summary>
-        public bool ztsce { get { return _ZTSCE; } set { _ZTSCE = value; RaisePropertyChanged("ZTSCE"); } }
+        public bool ztsce { get { return _ZTSCE; } set { _ZTSCE = value; RaisePropertyChanged("ztsce"); } }
         /// <summary>
         /// 本年计划转出金额（美元）
         /// </summary>
@@ -293,7 +293,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 本年计划转出金额（美元）
         /// </summary>
-        public bool ts_amt { get { return _TS_AMT; } set { _TS_AMT = value; RaisePropertyChanged("TS_AMT"); } }
+        public bool ts_amt { get { return _TS_AMT; } set { _TS_AMT = value; RaisePropertyChanged("ts_amt"); } }
         /// <summary>
         /// 申报标识
         /// </summary>
@@ -301,7 +301,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 申报标识
         /// </summary>
-        public bool sb_flag { get { return _SB_FLAG; } set { _SB_FLAG = value; RaisePropertyChanged("SB_FLAG"); } }
+        public bool sb_flag { get { return _SB_FLAG; } set { _SB_FLAG = value; RaisePropertyChanged("sb_flag"); } }
         /// <summary>
         /// 审核标识
         /// </summary>
@@ -309,7 +309,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 审核标识
         /// </summary>
-        public bool sh_flag { get { return _SH_FLAG; } set { _SH_FLAG = value; RaisePropertyChanged("SH_FLAG"); } }
+        public bool sh_flag { get { return _SH_FLAG; } set { _SH_FLAG = value; RaisePropertyChanged("sh_flag"); } }
         /// <summary>
         /// 备注
         /// </summary>
@@ -317,7 +317,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 备注
         /// </summary>
-        public bool note { get { return _NOTE; } set { _NOTE = value; RaisePropertyChanged("NOTE"); } }
+        public bool note { get { return _NOTE; } set { _NOTE = value; RaisePropertyChanged("note"); } }
         /// <summary>
         /// 标识
         /// </summary>
@@ -325,7 +325,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 标识
         /// </summary>
-        public bool flag { get { return _FLAG; } set { _FLAG = value; RaisePropertyChanged("FLAG"); } }
+        public bool flag { get { return _FLAG; } set { _FLAG = value; RaisePropertyChanged("flag"); } }
         /// <summary>
         /// 状态
         /// </summary>
@@ -333,7 +333,7 @@ namespace ETRIMP_DetailCollectingApp.Model
         /// <summary>
         /// 状态
         /// </summary>
-        public bool bsy { get { return _BSY; } set { _BSY = value; RaisePropertyChanged("BSY"); } }
+        public bool bsy { get { return _BSY; } set { _BSY = value; RaisePropertyChanged("bsy"); } }
 
         /// <summary>
         /// 实例化<see cref="SChtys_infoIsErrorEntity"/>类的新实例。
