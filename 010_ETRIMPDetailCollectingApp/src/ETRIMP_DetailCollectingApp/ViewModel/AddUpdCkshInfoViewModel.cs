@@ -430,7 +430,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             }
 
-            DataEntity.biname = rows.First()["biname"].ToString();
+            string newBiname = rows.First()["biname"].ToString();
+            // A different currency drops the old rate so that a new one is looked up.
+            if (!newBiname.Equals(DataEntity.biname))
+                DataEntity.yb_hl = 0;
+            DataEntity.biname = newBiname;
             // An exchange rate is looked up only when none is set yet (zero). A rate the user
             // typed, or one already loaded, is kept when the currency code is re-entered.
             if (DataEntity.yb_hl == 0)
@@ -460,9 +464,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             }
 
-            DataEntity.sh_biname = rows.First()["biname"].ToString();
+            string newShBiname = rows.First()["biname"].ToString();
+            if (!newShBiname.Equals(DataEntity.sh_biname))
+                DataEntity.sh_yb_hl = 0;
+            DataEntity.sh_biname = newShBiname;
             // This follows the same rule as the export currency. The rate is keyed by the
-            // year-month of jxs_date, not of sh_date, and a nonzero sh_yb_hl is never replaced.
+            // year-month of jxs_date, not of sh_date.
             if (DataEntity.sh_yb_hl == 0)
             {
                 Dictionary<string, object> dic = new Dictionary<string, object>();

@@ -307,9 +307,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.yb_hl = 0;
                 return;
             }
-            DataEntity.biname = rows.First()["BiName"].ToString();
-            // The rate is only looked up when yb_hl is zero, so a rate the user entered is kept
-            // when the currency is re-entered.
+            string newBiname = rows.First()["BiName"].ToString();
+            if (!newBiname.Equals(DataEntity.biname))
+                DataEntity.yb_hl = 0;
+            DataEntity.biname = newBiname;
+            // The rate is only looked up when yb_hl is zero (a different currency resets it), so a
+            // rate the user entered is kept when the same currency is re-entered.
             if (DataEntity.yb_hl == 0)
             {
                 Dictionary<string, object> dic = new Dictionary<string, object>();

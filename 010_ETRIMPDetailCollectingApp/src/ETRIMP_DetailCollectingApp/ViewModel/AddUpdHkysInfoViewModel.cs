@@ -261,7 +261,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             }
 
-            this.DataEntity.biname = currencyRows.First()["biname"].ToString();
+            string newBiname = currencyRows.First()["biname"].ToString();
+            if (!newBiname.Equals(this.DataEntity.biname))
+                this.DataEntity.yb_hl = 0;
+            this.DataEntity.biname = newBiname;
 
             //汇率已有值时不再获取
             if (this.DataEntity.yb_hl != 0)

@@ -380,10 +380,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             }
 
-            DataEntity.biname = result.First()["biname"].ToString();
-            // A rate is looked up only when none is set yet, so a rate the user entered is never
-            // overwritten here. The rate for the settlement month comes first; if there is none,
-            // the currency's top_hl is used.
+            string newBiname = result.First()["biname"].ToString();
+            if (!newBiname.Equals(DataEntity.biname))
+                DataEntity.yb_hl = 0;
+            DataEntity.biname = newBiname;
+            // A rate is looked up only when none is set yet, so a rate the user entered is kept
+            // until the currency changes. The rate for the settlement month comes first; if there
+            // is none, the currency's top_hl is used.
             if (DataEntity.yb_hl == 0)
             {
                 Dictionary<string, object> pars = new Dictionary<string, object>();

@@ -462,10 +462,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.yb_hl = 0;
                 return;
             }
-            DataEntity.biname = collection.First()[WMCkshInfoIsErrorEntity.C_biname].ToString();
+            string newBiname = collection.First()[WMCkshInfoIsErrorEntity.C_biname].ToString();
+            // A different currency drops the old rate so that a new one is looked up.
+            if (!newBiname.Equals(DataEntity.biname))
+                DataEntity.yb_hl = 0;
+            DataEntity.biname = newBiname;
             // The rate is looked up only when it is still zero, so a rate that was typed in or
-            // loaded is kept. The lookup key is the jxs_date period plus the currency code. If the
-            // rate table has no row, the currency list's default rate is used.
+            // loaded for this currency is kept. The lookup key is the jxs_date period plus the
+            // currency code. If the rate table has no row, the currency list's default rate is used.
             if (DataEntity.yb_hl == 0)
             {
                 var dic = new Dictionary<string, object>();
@@ -490,7 +494,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.sh_yb_hl = 0;
                 return;
             }
-            DataEntity.sh_biname = collection.First()[WMCkshInfoIsErrorEntity.C_biname].ToString();
+            string newShBiname = collection.First()[WMCkshInfoIsErrorEntity.C_biname].ToString();
+            if (!newShBiname.Equals(DataEntity.sh_biname))
+                DataEntity.sh_yb_hl = 0;
+            DataEntity.sh_biname = newShBiname;
             if (DataEntity.sh_yb_hl == 0)
             {
                 var dic = new Dictionary<string, object>();

@@ -609,8 +609,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.yb_hl = 0;
                 return;
             }
-            DataEntity.biname = dr.First()["biname"].ToString();
-            // A rate that is already entered or loaded is kept. Only a zero rate is looked up. The
+            string newBiname = dr.First()["biname"].ToString();
+            if (!newBiname.Equals(DataEntity.biname))
+                DataEntity.yb_hl = 0;
+            DataEntity.biname = newBiname;
+            // A rate entered or loaded for this currency is kept. Only a zero rate is looked up. The
             // lookup tries the month of lj_date first, and with no date it uses the key "000000".
             // If no row comes back, it falls back to the currency's default bi_hl.
             if (DataEntity.yb_hl == 0)
@@ -650,8 +653,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.sk_yb_hl = 0;
                 return;
             }
-            DataEntity.sk_biname = dr.First()["biname"].ToString();
-            // A manually entered tax rate wins. The lookup runs only when the rate is zero.
+            string newSkBiname = dr.First()["biname"].ToString();
+            if (!newSkBiname.Equals(DataEntity.sk_biname))
+                DataEntity.sk_yb_hl = 0;
+            DataEntity.sk_biname = newSkBiname;
+            // A tax rate entered for this currency wins. The lookup runs only when the rate is zero.
             if (DataEntity.sk_yb_hl == 0)
             {
                 Dictionary<string, object> dic = new Dictionary<string, object>();

@@ -303,10 +303,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 				return;
 			}
 
-			DataEntity.biname = rows.First()["biname"].ToString();
-			// An existing non-zero rate is kept, so a rate that was typed or loaded is not
-			// overwritten. BottomCollectionSelectedItemBicode = null resets it to 0, which allows
-			// it to be looked up again.
+			string newBiname = rows.First()["biname"].ToString();
+			if (!newBiname.Equals(DataEntity.biname))
+				DataEntity.yb_hl = 0;
+			DataEntity.biname = newBiname;
+			// An existing non-zero rate for this currency is kept, so a rate that was typed or loaded
+			// is not overwritten. BottomCollectionSelectedItemBicode = null or a different currency
+			// resets it to 0, which allows it to be looked up again.
 			if (DataEntity.yb_hl != 0)
 				return;
 

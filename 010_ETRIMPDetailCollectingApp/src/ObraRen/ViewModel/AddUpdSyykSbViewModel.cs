@@ -236,11 +236,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 return;
             }
 
-            DataEntity.biname = rows.First()["biname"].ToString();
-            // A non-zero yb_hl counts as entered by the user and is never overwritten. A missing
-            // rate is stored as zero, so it is filled in again. The rate on the receipt date
-            // (sk_date) wins; when sk_date is empty the lookup date is "", and the currency's
-            // default_hl is the fallback.
+            string newBiname = rows.First()["biname"].ToString();
+            if (!newBiname.Equals(DataEntity.biname))
+                DataEntity.yb_hl = 0;
+            DataEntity.biname = newBiname;
+            // A non-zero yb_hl counts as entered by the user and is kept while the currency stays
+            // the same. A missing rate is stored as zero, so it is filled in again. The rate on the
+            // receipt date (sk_date) wins; when sk_date is empty the lookup date is "", and the
+            // currency's default_hl is the fallback.
             if (DataEntity.yb_hl == 0)
             {
                 Dictionary<string, object> conditions = new Dictionary<string, object>();
