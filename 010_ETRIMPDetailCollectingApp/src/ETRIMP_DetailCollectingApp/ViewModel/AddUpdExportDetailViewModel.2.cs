@@ -66,7 +66,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             DsValue = DtCmcode.AsEnumerable().Where(
                                    t => t.Field<DateTime>("lj_date") <= SI_DATE
-                                && t.Field<string>("cmcode") == WEIGHT).ToList();
+                                && t.Field<string>("cmcode") == sbCmcode).ToList();
             if (DsValue.Count() == 0)
             {
                 DtRow = null;
@@ -81,7 +81,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             DateTime siDate;
 
-            if (DataEntity.SI_DATE.Length != 6)
+            if (DataEntity.SI_DATE.Length != 10)
                 return;
 
             if (!DateTime.TryParseExact(DataEntity.SI_DATE, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None
