@@ -240,11 +240,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     return;
                 }
-                // Selection is refused and unticked when the stored names, split on ',', give more
+                // Selection is refused and unticked when the stored names, split on '；', give more
                 // than two parts.
-                if (I4FRirmjk2.IndexOf(',') > 0)
+                if (I4FRirmjk2.IndexOf('；') > 0)
                 {
-                    string[] ywlxs = I4FRirmjk2.Split(new char[] { ',' });
+                    string[] ywlxs = I4FRirmjk2.Split(new char[] { '；' });
                     if (ywlxs.Length > 2)
                     {
                         H4ZR7HRtgw.Selected = false;
