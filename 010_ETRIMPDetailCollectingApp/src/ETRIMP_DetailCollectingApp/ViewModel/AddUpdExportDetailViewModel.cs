@@ -88,12 +88,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             if (!string.IsNullOrEmpty(DataEntity.SBNY) && DataEntity.SBNY.Length == 6)
             {
-                // ParseExact turns yyyyMM into the first day of that month. It throws if the six
-                // characters are not a valid year and month.
-                DateTime dtMonth = DateTime.ParseExact(DataEntity.SBNY, "yyyyMM", null);
+                // TryParseExact turns yyyyMM into the first day of that month. Six characters that
+                // are not a valid year and month are not compared here.
+                DateTime dtMonth;
                 // Any customs date on or after the first day of the following month is past the
                 // declaration month.
-                if (dtMonth.AddMonths(1) <= DataEntity.BG_DATE)
+                if (DateTime.TryParseExact(DataEntity.SBNY, "yyyyMM", null, System.Globalization.DateTimeStyles.None, out dtMonth)
+                    && dtMonth.AddMonths(1) <= DataEntity.BG_DATE)
                 {
                     DataGridOneItemsSource.Add("报关日期超过申报年月");
                     ErroEntity.BG_DATEIsError = true;
@@ -210,11 +211,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckEnterpriseRecord(DataRow e)
         {
-            var classArr = DataEntity.CLASS.Split(',');
             if (string.IsNullOrEmpty(DataEntity.CLASS))
             {
                 return;
             }
+            var classArr = DataEntity.CLASS.Split(',');
 
             string sXBJGSXYID = DataEntity.C_BG;
             // The XBJGSXYID from the record found by CheckSBD_CK takes precedence over C_BG.
