@@ -38,6 +38,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private DetailCollectionBizLogic _meBiz = new DetailCollectionBizLogic();
 
+        // Currency code that the current yb_hl belongs to.
+        private string _ybhlBicode;
+
         public bool _isInital { get; set; }
 
         public bool isDeclare { get; set; }
@@ -225,6 +228,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.htsk_ID = Guid.NewGuid().ToString("N");
             }
 
+            _ybhlBicode = DataEntity.bicode;
             _isInital = false;
         }
 
@@ -342,12 +346,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             DataEntity.biname = rows.First()["biname"].ToString();
-            // A non-zero yb_hl is treated as already entered or already fetched and is kept, so
-            // retyping the same currency does not overwrite a rate the user changed by hand.
-            if (DataEntity.yb_hl != 0)
+            // A non-zero yb_hl for the same currency is treated as already entered or already
+            // fetched and is kept, so retyping the same currency does not overwrite a rate the
+            // user changed by hand.
+            if (DataEntity.yb_hl != 0 && string.Equals(DataEntity.bicode, _ybhlBicode))
             {
                 return;
             }
+            _ybhlBicode = DataEntity.bicode;
 
             Dictionary<string, object> dic = new Dictionary<string, object>();
             // The exchange rate query uses the receipt month as yyyyMM; with no sk_date an empty
