@@ -44,6 +44,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         //税款币制
         private System.Collections.ObjectModel.ObservableCollection<CurrencyType> _bottomCollectionSkBicode;
         private CurrencyType _selectedSkBicode;
+        //当前汇率所对应的保费币制、税款币制
+        private string _ratedBicode;
+        private string _ratedSkBicode;
         /// <summary>
         /// 判断是不是从弹出框取值
         /// </summary>
@@ -401,6 +404,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Assigned while _isInital is still true, so loading the stored code neither opens the
             // suggestion list nor clears cmname.
             CmcodeText = DataEntity.cmcode;
+            _ratedBicode = DataEntity.bicode;
+            _ratedSkBicode = DataEntity.sk_bicode;
             _isInital = false;
         }
 
@@ -666,6 +671,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             DataEntity.biname = rows.First()["bicname"].ToString();
 
+            // A different currency than the one the current rate belongs to clears that rate.
+            if (DataEntity.bicode != _ratedBicode)
+            {
+                DataEntity.yb_hl = 0;
+                _ratedBicode = DataEntity.bicode;
+            }
+
             // A rate already on the record is kept; the rate lookup runs only while yb_hl is zero,
             // i.e. after a currency change cleared it or on a blank record.
             if (DataEntity.yb_hl == 0)
@@ -710,6 +722,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
 
             DataEntity.sk_biname = rows.First()["bicname"].ToString();
+
+            // A different tax currency than the one the current rate belongs to clears that rate.
+            if (DataEntity.sk_bicode != _ratedSkBicode)
+            {
+                DataEntity.sk_yb_hl = 0;
+                _ratedSkBicode = DataEntity.sk_bicode;
+            }
 
             // Same rule as the premium currency: the lookup runs only while sk_yb_hl is zero, with
             // the monthly rate preferred over the table's bihl.
