@@ -212,9 +212,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.yb_hl = 0;
                 return;
             }
-            DataEntity.biname = query.First()[""].ToString();
-            // A rate that is already non-zero is kept, so a rate typed in or loaded from a saved
-            // record is never overwritten here; only zero triggers a lookup.
+            string newBiname = query.First()[""].ToString();
+            if (!newBiname.Equals(DataEntity.biname))
+            {
+                DataEntity.yb_hl = 0;
+            }
+            DataEntity.biname = newBiname;
+            // A rate that is already non-zero is kept while the currency stays the same, so a rate
+            // typed in or loaded from a saved record is not overwritten here; only zero triggers a lookup.
             if (DataEntity.yb_hl == 0)
             {
                 Dictionary<string, object> dicWhere = new Dictionary<string, object>();
@@ -338,9 +343,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             catch (Exception esc)
             {
-                // Exceptions are logged and swallowed, so a failed save leaves the window open
-                // with no refresh and no error shown.
+                // Exceptions are logged and shown, and the list is not refreshed.
                 CommonFunctions.WriteExceptionLog(esc, "入境明细数据保存错误");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("入境明细数据保存错误：" + esc.Message);
             }
         }
         /// <summary>
