@@ -156,7 +156,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Only the first rate is set, so the limit is based on Amount.
             if (rateSecond == 0 && rateFirst > 0)
             {
-                limit = Math.Round(DataEntity.Amount * DataEntity.TaxRate, 2);
+                limit = Math.Round(DataEntity.Amount * DataEntity.TaxRate / 100, 2);
                 if (taxAmount > limit)
                     base.DataGridTwoItemsSource.Add("STR_63102");
                 if (deductAmount > limit)
@@ -179,7 +179,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // rates are equal, both checks run.
                 if (DataEntity.TaxRate == rateFirst)
                 {
-                    limit = Math.Round(DataEntity.Amount * DataEntity.TaxRate, 2);
+                    limit = Math.Round(DataEntity.Amount * DataEntity.TaxRate / 100, 2);
                     if (taxAmount > limit)
                         base.DataGridTwoItemsSource.Add("STR_63102");
                     if (deductAmount > limit)
