@@ -94,7 +94,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     foreach (var merchandiseId in merchandiseIds)
                     {
-                        var types = BusinessTypeCodes.Where(x => x.Code == DataEntity.BusinessType).ToArray();
+                        var types = BusinessTypeCodes.Where(x => x.Code == merchandiseId).ToArray();
                         if (types.Length > 0)
                         {
                             selectedTypes.Add(types[0]);
