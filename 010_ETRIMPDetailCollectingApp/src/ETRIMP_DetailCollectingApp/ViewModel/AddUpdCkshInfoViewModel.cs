@@ -469,11 +469,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataEntity.sh_yb_hl = 0;
             DataEntity.sh_biname = newShBiname;
             // This follows the same rule as the export currency. The rate is keyed by the
-            // year-month of jxs_date, not of sh_date.
+            // year-month of sh_date.
             if (DataEntity.sh_yb_hl == 0)
             {
                 Dictionary<string, object> dic = new Dictionary<string, object>();
-                dic.Add("jxs_date", DataEntity.jxs_date.ToString("yyyyMM"));
+                dic.Add("jxs_date", DataEntity.sh_date.Value.ToString("yyyyMM"));
                 dic.Add("bicode", DataEntity.sh_bicode);
                 DataTable dt = dbLogic.SelectFromTableName("sys_bicode_hl", dic);
                 if (dt.Rows.Count > 0)

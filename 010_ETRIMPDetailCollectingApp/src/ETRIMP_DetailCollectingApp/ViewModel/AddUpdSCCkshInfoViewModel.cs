@@ -501,7 +501,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (DataEntity.sh_yb_hl == 0)
             {
                 var dic = new Dictionary<string, object>();
-                dic.Add(WMCkshInfoIsErrorEntity.C_jxsdate, DataEntity.jxs_date.ToString(WMCkshInfoIsErrorEntity.C_displayFormat));
+                dic.Add(WMCkshInfoIsErrorEntity.C_jxsdate, DataEntity.sh_date.Value.ToString(WMCkshInfoIsErrorEntity.C_displayFormat));
                 dic.Add(WMCkshInfoIsErrorEntity.C_bicode, DataEntity.sh_bicode);
                 DataTable dt = _dataBizLogic.SelectFromTableName(WMCkshInfoIsErrorEntity.C_tableBizhongHL, dic);
                 if (dt.Rows.Count > 0)
