@@ -701,7 +701,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     if (IsDBTS)
                     {
                         // The list is refreshed only after a successful save. Exceptions are
-                        // logged and swallowed, so a failed save shows no error here.
+                        // logged and shown.
                         DBTSViewModel.instance.RefreshCollection(DataEntity, KeyValue);
                     }
                     else
@@ -713,6 +713,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "保存：cksh_info");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("提交失败！" + ex.Message);
             }
         }
         /// <summary>

@@ -505,13 +505,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (isSuccess)
                 {
                     // The list view is refreshed only after a successful write; failures are
-                    // logged below and the list is left as it was.
+                    // logged and shown below and the list is left as it was.
                     TaxableServicesViewModel.instance.RefreshCollection(DataEntity, KeyValue);
                 }
             }
             catch (System.Exception exception)
             {
                 CommonFunctions.WriteExceptionLog(exception, "从价完税价格证明列表修改出错出错");
+                ETRIMP_MessageBoxWPF.Show("提交失败！" + exception.Message);
             }
 
         }

@@ -733,8 +733,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     //添加新的
                     isok = _dataBizLogic.InsertData(dic, TableName) > 0 ? true : false;
                 }
-                // The list refreshes only after a successful write. Failures are logged, and no
-                // message is raised to the caller.
+                // The list refreshes only after a successful write. Failures are logged and shown.
                 if (isok)
                 {
                     DetailCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
@@ -743,6 +742,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, DataConst_DetailCollectingApp.Msg_OperationFaild);
+                ETRIMP_MessageBoxWPF.Show("提交失败！" + ex.Message);
             }
         }
 

@@ -266,7 +266,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     isSubmitSuccess = DBDataBizLogic.UpdateData(DicFieldsValues, this.TableName, this.KeyFiled);
                 }
                 // The grid is refreshed only after a successful save. Exceptions are logged and
-                // not rethrown, so a failed save gives no message here.
+                // reported to the user, and not rethrown.
                 if (isSubmitSuccess)
                 {
                     //刷新表格
@@ -276,6 +276,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "AddUpdWftCmdyInfoViewModel提交方法Submit");
+                ETRIMP_MessageBoxWPF.Show("提交失败！" + ex.Message);
             }
         }
         protected override void CheckAllValue()
