@@ -420,6 +420,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Every new record gets a fresh id, including one copied from the last record, so
                 // an insert never reuses the key of the copy.
                 DataEntity.dbts_ID = Guid.NewGuid().ToString(IdFormat);
+                KRQ3DiBKPiRefresh(SbYmField);
             }
 
             // Loading the business type must come after DataEntity is set, and while _isInital is
