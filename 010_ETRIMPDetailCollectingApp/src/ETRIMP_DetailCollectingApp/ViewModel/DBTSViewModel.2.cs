@@ -62,8 +62,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 this.mBtnSure = value;
-                // The notified name is "mBtnSure", the field's name, and not the property name.
-                RaisePropertyChanged("mBtnSure");
+                // The notified name is the property name.
+                RaisePropertyChanged("BtnCancelSbVisibility");
             }
         }
 
@@ -81,8 +81,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 this.mVisibilityYtsk = value;
-                // The notified name is "showChangeModel", and not the property name.
-                RaisePropertyChanged("showChangeModel");
+                // The notified name is the property name.
+                RaisePropertyChanged("VisibilityYtsk");
             }
         }
 
@@ -156,8 +156,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 this.mBtnModify = value;
-                // The notified name is "BtnModify", and not the property name.
-                RaisePropertyChanged("BtnModify");
+                // The notified name is the property name.
+                RaisePropertyChanged("BtnModifyVisibility");
             }
         }
 
@@ -260,8 +260,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 this.mCurrentNumDataSouce = value;
-                // The notified name is "CurrentItemDataSouce", and not the property name.
-                RaisePropertyChanged("CurrentItemDataSouce");
+                // The notified name is the property name.
+                RaisePropertyChanged("SearchItemDataSouce");
             }
         }
 
@@ -275,8 +275,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 this.mSelectedItem = value;
-                // The notified name is "SelectedItem", and not the property name.
-                RaisePropertyChanged("SelectedItem");
+                // The notified name is the property name.
+                RaisePropertyChanged("SelectItem");
             }
         }
 
