@@ -183,8 +183,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 ETRIMP_MessageBoxWPF.Show(null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
-            // Checked only after the selection check. If no item is current, this line throws.
-            if ("" == ImportanceCommanCollectionItem.Status)
+            // Checked only after the selection check. If no item is current, it prompts as well.
+            if (ImportanceCommanCollectionItem == null || "" == ImportanceCommanCollectionItem.Status)
             {
                 ETRIMP_MessageBoxWPF.Show(null, "", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;

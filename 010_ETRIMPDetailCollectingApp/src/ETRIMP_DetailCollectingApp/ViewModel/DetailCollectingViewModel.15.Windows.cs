@@ -62,8 +62,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择申报明细!", ETRIMP_MessageBoxCaption.Infomation, ETRIMP_MessageBoxIcon.Asterisk);
                 return;
             }
-            // With the flag set, the finished-status check is bypassed; otherwise
-            // ImportanceCommanCollectionItem must not be null here or this line throws.
+            // With no current item it prompts, as the window needs the item's sbym and sbpc.
+            if (ImportanceCommanCollectionItem == null)
+            {
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "请选择一条数据", ETRIMP_MessageBoxCaption.Infomation, ETRIMP_MessageBoxIcon.Asterisk);
+                return;
+            }
+            // With the flag set, the finished-status check is bypassed.
             if (!oiTxhwKkBF && "完成" == ImportanceCommanCollectionItem.sbzt)
             {
                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "当前状态已经完成", ETRIMP_MessageBoxCaption.Infomation, ETRIMP_MessageBoxIcon.Asterisk);
