@@ -191,10 +191,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             ErrorText = string.Empty;
             #region 验证输入的 开票日期和批次
-            // Requires at least six characters, all ASCII digits, so an empty date fails here.
-            // Longer strings still pass this check. Because the string is all digits, the integer
+            // Requires exactly six characters, all ASCII digits, so an empty date fails here.
+            // Longer strings fail this check too. Because the string is all digits, the integer
             // comparisons below are meaningful.
-            if (DateOfIssue.Length < 6 || DateOfIssue.Any(c => c < '0' || c > '9'))                     //开票日期验证
+            if (DateOfIssue.Length != 6 || DateOfIssue.Any(c => c < '0' || c > '9'))                     //开票日期验证
             {
                 ErrorText = "开票日期必须为6位数！";
                 return;
