@@ -35,6 +35,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Counts every selected record, including ones skipped by continue, because it is
             // incremented before any type check.
             int index = 0;
+            // Position of the last declaration record in the selection, counted the same way as
+            // index, so the final batch is flushed on that record.
+            int lastDeclarationIndex = 0;
+            int position = 0;
+            foreach (var entry in SelectedDC)
+            {
+                position++;
+                if ((string)gKK9mYgbIobpnqTenr0(((object)entry.Value).GetType()) == (string)mbsYeL09GGLPFnpJwd(460))
+                {
+                    lastDeclarationIndex = position;
+                }
+            }
 
             // Each SelectedDC entry pairs a key with a detail entity. The runtime type of the
             // value picks the statements that are queued.
@@ -71,12 +83,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // Queued for every declaration record, independent of the batching below.
                         FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(460), BMxF6lrv34stJexkUNe(declaration)));
 
-                        // Flushes a batch every 5000 records, or when index reaches the total
-                        // selection count. Because index counts all record types, the final flush
-                        // only happens if the last record is this declaration type. If it is not,
-                        // keys gathered since the last multiple of 5000 are not flushed here. The
-                        // index != 0 test is always true after the increment.
-                        if ((index != 0 && index % 5000 == 0) || index == JtcbHor47eSoFR8yRsm(SelectedDC))
+                        // Flushes a batch every 5000 records, or at the last declaration record
+                        // in the selection, so keys gathered since the last multiple of 5000 are
+                        // flushed as well. The index != 0 test is always true after the increment.
+                        if ((index != 0 && index % 5000 == 0) || index == lastDeclarationIndex)
                         {
                             // Trailing ',' characters are stripped so the joined key text does not
                             // end in a separator.
@@ -317,15 +327,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         if (detailTable != null)
                         {
                             pVG1BCnHYwHS1y1OeK rowMatch = new pVG1BCnHYwHS1y1OeK();
+                            IList<ConsumptionTaxInvoice> consumptionInvoices = null;
                             foreach (DataRow row in (IEnumerable)PqqiDiYliowuat4U2D9(detailTable))
                             {
                                 rowMatch.HTe56IQEtl = row;
                                 IEnumerable<Invoice> rowInvoices = matchedInvoices.Where(rowMatch.IsY5djcSyA);
-                                // In this path the consumption-tax list is re-queried for every
-                                // row. Changes made by the helper further down therefore do not
+                                // In this path the consumption-tax list is queried once, on the
+                                // first row. Changes made by the helper further down therefore
                                 // carry over to the next row.
-                                IList<ConsumptionTaxInvoice> consumptionInvoices = null;
-                                if (GlobalSystemParam.FENTALIXCompanyUsing)
+                                if (GlobalSystemParam.FENTALIXCompanyUsing && consumptionInvoices == null)
                                 {
                                     consumptionInvoices = Du5YJKCoHw.QueryData<ConsumptionTaxInvoice>((string)ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(13704), Sx1xRySXKQ));
                                 }
