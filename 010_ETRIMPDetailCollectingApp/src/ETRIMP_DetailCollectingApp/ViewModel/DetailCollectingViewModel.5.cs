@@ -196,6 +196,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     this.AsEntity = new DetailEntities.SC.jljg_info();
                     BtnSumVisbility = Visibility.Visible;
+                    BtnDelVisbility = Visibility.Visible;
+                    BtnModifyVisibility = Visibility.Visible;
+                    TqbaBtnVisibility = Visibility.Collapsed;
+                    SearchWatermark = PublicClass.SerachMsg(GlobalSystemParam.SearchUI.Qksm, SearchItem);
+                    SearchVis = Visibility.Visible;
                     DebuctVisibility = Visibility.Collapsed;
                     DataImportVisibility = Visibility.Visible;
                     BtnNOSortVisibility = Visibility.Visible;
