@@ -275,8 +275,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // thread. The property setters it calls raise change notifications from that
                     // thread.
                     IsTask = true;
-                    Export();
-                    IsTask = false;
+                    try
+                    {
+                        Export();
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex);
+                    }
+                    finally
+                    {
+                        IsTask = false;
+                    }
                 });
             }
             catch (Exception ex)
