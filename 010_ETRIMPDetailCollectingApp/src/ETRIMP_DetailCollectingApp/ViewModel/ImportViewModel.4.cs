@@ -37,9 +37,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // Cache keys join the code with the plan date as yyyy-MM-dd, so one code gets
                     // a separate entry for each plan date. This dictionary also holds the keys
                     // written later under the model code.
-                    if (cmcodeRowCache.ContainsKey(dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd")))
+                    if (cmcodeRowCache.ContainsKey(dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd")))
                     {
-                        DataRow dr = cmcodeRowCache[dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd")];
+                        DataRow dr = cmcodeRowCache[dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd")];
                         // A cached null records an earlier failed lookup for this line number and
                         // date, so the table is not queried again.
                         if (dr != null)
@@ -48,10 +48,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                         else
                         {
-                            // A repeat of a cached miss clears both fields and goes on to the
-                            // model lookup instead of returning false.
+                            // A repeat of a cached miss clears both fields and is rejected the
+                            // same way as the first miss.
                             dtRow["cmbacklncb"] = "";
                             dtRow["ckdvendor"] = "";
+                            dataRow = null;
+                            errorType = "cmbacklncb";
+                            return false;
                         }
                     }
                     else
@@ -68,14 +71,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         {
                             // Reached only when the ContainsKey check above found no key, so Add
                             // cannot hit a duplicate.
-                            cmcodeRowCache.Add(dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd"), query_cmcode.FirstOrDefault());
+                            cmcodeRowCache.Add(dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd"), query_cmcode.FirstOrDefault());
                             dtRow["ckdvendor"] = query_cmcode.FirstOrDefault()["pkggrp"];
                         }
                         else
                         {
                             // Caches the miss as null so later rows with the same line number and
                             // date skip the query.
-                            cmcodeRowCache.Add(dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd"), null);
+                            cmcodeRowCache.Add(dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd"), null);
                             dataRow = null;
                             errorType = "cmbacklncb";
                             return false;
@@ -137,7 +140,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
             }
                 //3、车型+产地
-            else if ((!string.IsNullOrEmpty(ckdfactory) && cmdyRowCache.ContainsKey(dtRow["cmcode"].ToString() + ckdfactory)) || cmdyRowCache.ContainsKey(dtRow["cmcode"].ToString() + farward))
+            else if (!string.IsNullOrEmpty(ckdfactory) ? cmdyRowCache.ContainsKey(dtRow["cmcode"].ToString() + ckdfactory) : cmdyRowCache.ContainsKey(dtRow["cmcode"].ToString() + farward))
             {
                 // The key choice must match the one used when the entry was added further down, or
                 // the indexer throws KeyNotFoundException.
@@ -145,9 +148,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 if (lData != null)
                 {
-                    // Reads the replacement model's entry, which is added under the plan date at
-                    // the same time as the plant entry.
-                    DataRow lData2 = cmcodeRowCache[lData["cmcode_dy"].ToString() + lj_date.ToString("yyyy-MM-dd")];
+                    // Reads the replacement model's entry for the plan date, adding it when the
+                    // plant entry was cached by a row with another plan date.
+                    DataRow lData2;
+                    if (!cmcodeRowCache.TryGetValue(lData["cmcode_dy"].ToString() + lj_date.ToString("yyyy-MM-dd"), out lData2))
+                    {
+                        lData2 = Collections_Cmcode.AsEnumerable().FirstOrDefault(c => c.Field<string>("cmcode") == lData["cmcode_dy"].ToString() && c.Field<int>("cb_state") == 0);
+                        cmcodeRowCache.Add(lData["cmcode_dy"].ToString() + lj_date.ToString("yyyy-MM-dd"), lData2);
+                    }
 
                     // pkggrp comes from the plant mapping row, while backlnno, cmbacklncb and
                     // ckdvendor come from the replacement model's row.
