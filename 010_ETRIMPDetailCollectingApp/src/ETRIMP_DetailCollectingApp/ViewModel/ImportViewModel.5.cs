@@ -144,7 +144,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel {
                     // compared as boxed objects, so their types must match on both sides.
                     var joinedItems = from d in dicDataForImportToDB.Values
                                       join r in dtDeclareForms.AsEnumerable()
-                                      on new { DeclareNo = d["DeclareNo"].ToString(), ReportYear = d["ReportYear"], ReportQuarter = d["ReportQuarter"] }
+                                      on new { DeclareNo = d["DeclareNo"].ToString(), ReportYear = d["ReportYear"], ReportQuarter = (object)d["ReportQuarter"].ToString().PadLeft(2, '0') }
                                       equals new { DeclareNo = r.Field<string>("DeclareNo"), ReportYear = r["ReportYear"], ReportQuarter = r["ReportQuarter"] } into items
                                       from r in items.DefaultIfEmpty()
                                       select new { Data = d, Row = r };
@@ -380,10 +380,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel {
                         }
 
                         string strTaxItemKey = string.Empty;
-                        // Indexing the dictionary with a declare number that had no stored form
-                        // throws KeyNotFoundException, which the outer catch turns into the
-                        // generic routing-check failure message.
-                        if (dicdtDeclareFormDic[strstDataToImport["DeclareNo"].ToString()] != null) {
+                        // A declare number that had no stored form is absent from the dictionary
+                        // and is handled by the else branch below.
+                        if (dicdtDeclareFormDic.ContainsKey(strstDataToImport["DeclareNo"].ToString()) && dicdtDeclareFormDic[strstDataToImport["DeclareNo"].ToString()] != null) {
                             // Filter values are escaped by doubling single quotes so that a quote
                             // in a declare number or code does not break the DataTable.Select
                             // expression.
