@@ -152,7 +152,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 hasDateRate = true;
                 dateRate = decimal.Parse(DTEntityOpraterHelper.GetValue(dt.Rows[0], "low_tax_rate").ToString());
-                datePrice = decimal.Parse(DTEntityOpraterHelper.GetValue(dt.Rows[0], "jz_close_price").ToString().Trim());
+                datePrice = decimal.Parse(GetFirstPart(DTEntityOpraterHelper.GetValue(dt.Rows[0], "jz_close_price").ToString().Trim()));
                 datePrice = decimal.Parse(GetFirstPart(datePrice.ToString()));
             }
             #endregion
@@ -175,7 +175,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (means != null)
                 {
                     otherRate = decimal.Parse(DTEntityOpraterHelper.GetValue(means, "forgone").ToString());
-                    otherPrice = decimal.Parse(DTEntityOpraterHelper.GetValue(means, "jz_close_price").ToString());
+                    otherPrice = decimal.Parse(GetFirstPart(DTEntityOpraterHelper.GetValue(means, "jz_close_price").ToString()));
                 }
                 // A zero current rate is replaced by the current price, so the rate is never left
                 // at zero while a price exists.
