@@ -271,7 +271,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // are reset through continueFields, jxs_date is cleared, and sh_date is kept.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = dbLogic.QueryEntityByColum<cksh_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = dbLogic.QueryEntityByColum<cksh_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity == null)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Windows;
 using ElraDor.WPFWindow;
@@ -130,8 +131,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
             {
-                // Indexing [0] throws if no row matches LastKeyValue; nothing here catches it.
-                DataEntity = _biz.QueryEntityByColum<hdqk_info>(TableName, KeyFiled, LastKeyValue)[0];
+                // A LastKeyValue that matches no row gives a new record.
+                DataEntity = _biz.QueryEntityByColum<hdqk_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
             }
 
             if (DataEntity == null)

@@ -223,7 +223,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // rest are reset.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = excute.QueryEntityByColum<SC.gjys_sb>(this.TableName, this.KeyFiled, LastKeyValue)[0];
+                    DataEntity = excute.QueryEntityByColum<SC.gjys_sb>(this.TableName, this.KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {

@@ -219,7 +219,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // The previous record is loaded only as a template. The continueFields reset
                     // below and the new Guid keep it from being overwritten.
-                    this.DataEntity = blc.QueryEntityByColum<hkys_info>(this.TableName, this.KeyFiled, this.LastKeyValue)[0];
+                    this.DataEntity = blc.QueryEntityByColum<hkys_info>(this.TableName, this.KeyFiled, this.LastKeyValue).FirstOrDefault();
                 }
 
                 if (this.DataEntity == null)

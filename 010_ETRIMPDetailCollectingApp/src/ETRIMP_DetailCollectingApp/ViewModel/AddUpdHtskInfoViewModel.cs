@@ -206,7 +206,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // base class.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = dal.QueryEntityByColum<htsk_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = dal.QueryEntityByColum<htsk_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity == null)

@@ -380,7 +380,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // input.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = _dataBizLogic.QueryEntityByColum<htys_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = _dataBizLogic.QueryEntityByColum<htys_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity != null)

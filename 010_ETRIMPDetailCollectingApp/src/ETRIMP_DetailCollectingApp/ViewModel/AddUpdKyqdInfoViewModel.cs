@@ -167,9 +167,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    // Copying a new record from the last saved one; indexing [0] throws if the
-                    // query returns no rows for LastKeyValue.
-                    DataEntity = dataBizLogic.QueryEntityByColum<kyqd_info>(this.TableName, this.KeyFiled, LastKeyValue)[0];
+                    // Copying a new record from the last saved one; a LastKeyValue that matches
+                    // no row gives a new record.
+                    DataEntity = dataBizLogic.QueryEntityByColum<kyqd_info>(this.TableName, this.KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)   //没有信息
                 {

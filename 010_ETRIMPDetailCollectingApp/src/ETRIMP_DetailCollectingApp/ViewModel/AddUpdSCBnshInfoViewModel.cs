@@ -290,9 +290,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // next entry.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    // Only the first row is used. The query is expected to return at least one row
-                    // for this key.
-                    DataEntity = m_BizLogic.QueryEntityByColum<bnsh_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    // Only the first row is used; an empty result falls through to a new object.
+                    DataEntity = m_BizLogic.QueryEntityByColum<bnsh_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity == null)

@@ -253,7 +253,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // entity is held yet.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = _dataBizLogic.QueryEntityByColum<cksh_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = _dataBizLogic.QueryEntityByColum<cksh_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity != null)
                 {

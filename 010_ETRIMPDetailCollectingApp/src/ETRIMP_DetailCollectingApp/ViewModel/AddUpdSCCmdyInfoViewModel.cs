@@ -176,7 +176,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // continueFields can be carried over to the new record.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = DBDataBizLogic.QueryEntityByColum<cmdy_info>(this.TableName, this.KeyFiled, LastKeyValue)[0];
+                    DataEntity = DBDataBizLogic.QueryEntityByColum<cmdy_info>(this.TableName, this.KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {

@@ -386,11 +386,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (string.IsNullOrWhiteSpace(KeyValue))
             {
                 // This is a new record that continues from the last one saved. Its continued
-                // fields are kept and the rest are reset. Indexing [0] assumes the key still
-                // matches a row.
+                // fields are kept and the rest are reset. A key that matches no row gives a new
+                // record.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = dataBizLogic.QueryEntityByColum<yfsj_sb>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = dataBizLogic.QueryEntityByColum<yfsj_sb>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {

@@ -6,6 +6,7 @@ using ETRIMP_DetailCollectingApp.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Input;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
@@ -54,9 +55,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 //有上次数据时从数据库加载
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    // Only the first row is used; an empty result throws here rather than falling
-                    // through to a new object.
-                    DataEntity = csx99GrS52.QueryEntityByColum<hwcksb_info>(_tableName, _keyName, LastKeyValue)[0];
+                    // Only the first row is used; an empty result falls through to a new object.
+                    DataEntity = csx99GrS52.QueryEntityByColum<hwcksb_info>(_tableName, _keyName, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity == null)

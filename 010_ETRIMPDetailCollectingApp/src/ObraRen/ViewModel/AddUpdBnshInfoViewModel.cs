@@ -242,7 +242,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 				// continueFields are reset and a new key is assigned below.
 				if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
 				{
-					DataEntity = dataBizLogic.QueryEntityByColum<bnsh_info>(TableName, KeyFiled, LastKeyValue)[0];
+					DataEntity = dataBizLogic.QueryEntityByColum<bnsh_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
 				}
 				if (DataEntity == null)
 				{

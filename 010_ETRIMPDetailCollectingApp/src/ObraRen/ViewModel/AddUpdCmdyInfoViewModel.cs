@@ -187,7 +187,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (string.IsNullOrWhiteSpace(KeyValue))
             {
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
-                    DataEntity = DataBiz.QueryEntityByColum<cmdy_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = DataBiz.QueryEntityByColum<cmdy_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
 
                 //默认值设置
                 if (DataEntity == null)

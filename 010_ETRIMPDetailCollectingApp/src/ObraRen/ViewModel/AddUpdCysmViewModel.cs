@@ -97,10 +97,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (string.IsNullOrWhiteSpace(KeyValue))
             {
                 // When continuing entry after a save, the previous record is reloaded as a
-                // template. This expects the query to return at least one row.
+                // template; a key that no longer exists gives a new record.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = thisbiz.QueryEntityByColum<cysm_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = thisbiz.QueryEntityByColum<cysm_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {

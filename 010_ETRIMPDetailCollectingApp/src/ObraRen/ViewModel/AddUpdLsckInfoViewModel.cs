@@ -321,7 +321,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // always generated so the template's key is never reused.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = dataBiz.QueryEntityByColum<lsck_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = dataBiz.QueryEntityByColum<lsck_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {

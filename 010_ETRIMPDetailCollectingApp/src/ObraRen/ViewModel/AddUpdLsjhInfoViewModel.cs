@@ -331,11 +331,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 #region 新增界面初始化
                 // For a new record that follows a saved one, the last saved row is loaded as a
-                // template. Indexing [0] throws if that key no longer exists.
+                // template; a key that no longer exists gives a new record.
                 if (this.DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
                     this.DataEntity = this.DatabizLogic.QueryEntityByColum<DetailEntities.WM.lsjh_info>
-                        (this.TableName, this.KeyFiled, LastKeyValue)[0];
+                        (this.TableName, this.KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (this.DataEntity == null)
                 {

@@ -191,7 +191,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // on a live form keeps the current entity and just resets it.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = dataContext.QueryEntityByColum<syyk_sb>(this.TableName, this.KeyFiled, LastKeyValue)[0];
+                    DataEntity = dataContext.QueryEntityByColum<syyk_sb>(this.TableName, this.KeyFiled, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity == null)

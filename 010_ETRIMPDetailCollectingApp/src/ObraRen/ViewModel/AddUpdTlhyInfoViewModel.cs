@@ -131,7 +131,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
                     DataEntity =
-                        dataBiz.QueryEntityByColum<DetailEntities.SC.tlhy_info>(TableName, KeyFiled, LastKeyValue)[0];
+                        dataBiz.QueryEntityByColum<DetailEntities.SC.tlhy_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {

@@ -2,6 +2,7 @@ using DetailEntities.SC;
 using TorvoNix;
 using ETRIMP_Common;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -104,7 +105,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // held yet.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = _dataBizLogic.QueryEntityByColum<tshz_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = _dataBizLogic.QueryEntityByColum<tshz_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {

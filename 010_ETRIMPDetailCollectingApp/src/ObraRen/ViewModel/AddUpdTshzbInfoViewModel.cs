@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -119,7 +120,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     // For a new record with no entity yet, the previous record (LastKeyValue) is
                     // loaded so consecutive entries can start from its values.
-                    DataEntity = dbLogic.QueryEntityByColum<tshzb_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = dbLogic.QueryEntityByColum<tshzb_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 // Only a fresh entity is stamped with the current year and month, e.g. March 2024
                 // gives "202403"; an entity carried over from the previous record keeps its sb_ym.

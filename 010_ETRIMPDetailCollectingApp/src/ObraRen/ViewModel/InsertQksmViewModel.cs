@@ -144,7 +144,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
             {
                 ///查询出该数据的信息
-                DataEntity = dataBizLogic.QueryEntityByColum<qksm_info>(this.TableName, this.KeyFiled, LastKeyValue)[0];
+                DataEntity = dataBizLogic.QueryEntityByColum<qksm_info>(this.TableName, this.KeyFiled, LastKeyValue).FirstOrDefault();
             }
 
             if (DataEntity == null)

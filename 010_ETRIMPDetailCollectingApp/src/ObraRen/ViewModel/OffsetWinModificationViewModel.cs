@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Input;
 using System.Windows;
 using ElraDor.Helper;
@@ -137,7 +138,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // continueFields values carry over. ResetDataEntiyValue then clears the other fields.
             if (CjsbInfo == null && !string.IsNullOrEmpty(LastKeyValue))
             {
-                CjsbInfo = biz.QueryEntityByColum<DetailEntities.WM.cjsb_info>(TableName, this.KeyFiled, LastKeyValue)[0];
+                CjsbInfo = biz.QueryEntityByColum<DetailEntities.WM.cjsb_info>(TableName, this.KeyFiled, LastKeyValue).FirstOrDefault();
             }
 
             if (CjsbInfo == null)
