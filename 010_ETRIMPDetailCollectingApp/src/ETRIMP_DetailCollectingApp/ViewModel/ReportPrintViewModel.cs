@@ -21,7 +21,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     /// <summary>
     /// 打印界面的ViewModel
     /// </summary>
-    public class ReportPrintViewModel : ObservableObject
+    public partial class ReportPrintViewModel : ObservableObject
     {
         /// <summary>
         /// 当前所属表格
