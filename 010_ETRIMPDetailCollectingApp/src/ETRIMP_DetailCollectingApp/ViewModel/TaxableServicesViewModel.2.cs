@@ -400,7 +400,6 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             get
             {
-                DeclarationsCollection.Clear();
                 return gridColumnsCollection;
             }
             set
