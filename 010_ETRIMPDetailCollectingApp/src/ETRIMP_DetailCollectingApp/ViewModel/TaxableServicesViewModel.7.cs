@@ -251,6 +251,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     {
                         //零售
                         ModifyOrAddZeroTaxImportDetail modify = new ModifyOrAddZeroTaxImportDetail();
+                        modify.DetailVisibility = Visibility.Visible;
                         AddUpdLsjhInfoViewModel context = (AddUpdLsjhInfoViewModel)modify.DataContext;
 
                         if (selected != null)
