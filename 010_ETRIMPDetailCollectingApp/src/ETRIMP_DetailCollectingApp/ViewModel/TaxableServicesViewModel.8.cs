@@ -181,7 +181,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // through the dispatcher, since it updates bound data.
                     Task.Factory.StartNew(() =>
                     {
-                        DetailCollectionBLL.DeletedDCDetailData(TableName, _SelectedDCRightModifyList);
+                        try
+                        {
+                            DetailCollectionBLL.DeletedDCDetailData(TableName, _SelectedDCRightModifyList);
+                        }
+                        catch (Exception ex)
+                        {
+                            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            {
+                                WaitImg = false;
+                                ETRIMP_MessageBoxWPF.Show(null, ex.Message);
+                            }));
+                        }
                         //删除后,重新加载备案表
                         App.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
