@@ -54,7 +54,7 @@ namespace ETRIMP_DetailCollectingApp
                 // The list is built from the same table that was just assigned, so both globals
                 // describe the same rows.
                 GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(dataBusinessBiz.DataTableToList<CommodityCode>(GlobalSystemParam.DTCmcodeInfo));
-            });
+            }).ContinueWith(t => CommonFunctions.WriteExceptionLog(t.Exception, " 商品编码加载异常"), TaskContinuationOptions.OnlyOnFaulted);
 
             // Clone first because the thread's current culture object may be read-only; changing
             // the clone then makes dates format as year-month-day, e.g. 2024-03-05.
