@@ -294,6 +294,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "WMCmdyInfo_ADD中存盘出现异常");
+                ETRIMP_MessageBoxWPF.Show(null, "存盘失败：" + ex.Message);
             }
         }
 
