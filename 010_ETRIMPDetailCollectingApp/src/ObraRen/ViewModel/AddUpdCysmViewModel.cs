@@ -274,7 +274,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // characters 20–21, and index 18 is character 19.
             if (this.DataEntity.bgd_no.Length >= 21)
             {
-                if (this.DataEntity.bgd_no.Substring(19, 2) == "10")
+                if (this.DataEntity.bgd_no.Substring(19, 2) != "10")
                 {
                     ErroEntity.bgd_no = true;
                     DataGridOneItemsSource.Add("编号第20、21位类型应为<10>电子记录清单");
