@@ -105,7 +105,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     if (null != lastItems && 0 != lastItems.Count)
                         DataEntity = lastItems[0];
                     else
-                        DataEntity = FwaRQxluCy.QueryEntityByColum<ExportDetailDeclarationEntity>(GlobalSystemParam.NAME_ExportDetailDeclaration, _keyName, LastKeyValue)[0];
+                        DataEntity = FwaRQxluCy.QueryEntityByColum<ExportDetailDeclarationEntity>(GlobalSystemParam.NAME_ExportDetailDeclaration, _keyName, LastKeyValue).FirstOrDefault();
                 }
 
                 if (null == DataEntity)
