@@ -713,7 +713,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "保存：cksh_info");
-                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("提交失败！" + ex.Message);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
         /// <summary>

@@ -194,8 +194,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and not rethrown, so the caller gets no failure signal.
+                // Exceptions are logged and shown to the user, not rethrown.
                 CommonFunctions.WriteExceptionLog(ex, "");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 

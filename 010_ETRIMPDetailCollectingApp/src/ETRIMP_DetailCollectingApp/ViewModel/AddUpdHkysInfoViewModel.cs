@@ -472,13 +472,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (value)
                 {
                     // The shared list is refreshed only when the insert affected rows or the
-                    // update returned true. Failures are only logged, and the caller is not told.
+                    // update returned true. Exceptions are logged and shown to the user.
                     TaxableServicesViewModel.instance.RefreshCollection(this.DataEntity, this.KeyValue);
                 }
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "添加修改时Submit方法");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
         #endregion

@@ -449,7 +449,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "提交数据");
-                ETRIMP_MessageBoxWPF.Show("提交失败！" + ex.Message);
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
     }

@@ -512,7 +512,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (System.Exception exception)
             {
                 CommonFunctions.WriteExceptionLog(exception, "从价完税价格证明列表修改出错出错");
-                ETRIMP_MessageBoxWPF.Show("提交失败！" + exception.Message);
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + exception.Message);
             }
 
         }

@@ -836,7 +836,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
 
                 // The list is refreshed only after a successful save. Exceptions are logged and
-                // not reported further.
+                // shown to the user.
                 if (backResult)
                 {
                     ////刷新数据
@@ -846,6 +846,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "收汇数据");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
 
 

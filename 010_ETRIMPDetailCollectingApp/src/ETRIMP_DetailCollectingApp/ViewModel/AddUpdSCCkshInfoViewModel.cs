@@ -742,7 +742,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, DataConst_DetailCollectingApp.Msg_OperationFaild);
-                ETRIMP_MessageBoxWPF.Show("提交失败！" + ex.Message);
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 

@@ -276,7 +276,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "AddUpdWftCmdyInfoViewModel提交方法Submit");
-                ETRIMP_MessageBoxWPF.Show("提交失败！" + ex.Message);
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
         protected override void CheckAllValue()

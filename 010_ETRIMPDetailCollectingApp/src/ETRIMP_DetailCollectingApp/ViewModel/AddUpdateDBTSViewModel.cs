@@ -492,13 +492,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     dic.Add(KeyFiled, DataEntity.dbts_ID);
                     dataBiz.InsertData(dic, TableName);
                 }
-                // The list is refreshed only after a successful write. A failure is logged and the
-                // form stays open, with no message shown to the user.
+                // The list is refreshed only after a successful write. A failure is logged and
+                // shown to the user.
                 DBTSViewModel.instance.RefreshCollection(DataEntity, KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, SubmitErrorMessage);
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 

@@ -590,7 +590,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
 
                 // The list is refreshed only after a successful write. Exceptions are logged and
-                // not shown to the user.
+                // shown to the user.
                 if (!isSucess)
                     return;
 
@@ -608,6 +608,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "bnsh_info");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 

@@ -290,11 +290,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     else
                         DetailCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
                 }
+                else
+                    ETRIMP_MessageBoxWPF.Show(null, "保存失败");
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "WMCmdyInfo_ADD中存盘出现异常");
-                ETRIMP_MessageBoxWPF.Show(null, "存盘失败：" + ex.Message);
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 

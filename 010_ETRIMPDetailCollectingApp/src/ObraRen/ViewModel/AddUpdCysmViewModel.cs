@@ -207,6 +207,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e, "动态调图方案提交错误");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + e.Message);
             }
         }
 

@@ -453,8 +453,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     dictionary.Add(KeyFiled, DataEntity.lsck_ID);
                     flag = dataBiz.InsertData(dictionary, TableName) > 0;
                 }
-                // The list view is refreshed only on success. Failures and exceptions are only
-                // logged, so the caller is not told the save failed.
+                // The list view is refreshed only on success. Exceptions are logged and shown to
+                // the user.
                 if (flag)
                 {
                     TaxableServicesViewModel.instance.RefreshCollection(DataEntity, KeyValue);
@@ -464,6 +464,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
 
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "执行 添加清单单证信息-提交数据到本地数据库 内部错误");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 

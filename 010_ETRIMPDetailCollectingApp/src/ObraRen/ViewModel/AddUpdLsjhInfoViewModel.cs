@@ -487,13 +487,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (isSucc)
                 {
                     // The grid refreshes only when the insert or update reports success.
-                    // Exceptions are logged and not shown to the user.
+                    // Exceptions are logged and shown to the user.
                     TaxableServicesViewModel.instance.RefreshCollection(DataEntity, this.KeyValue);
                 }
             }
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e, "AddUpdSclInfoViewModel.SaveOrUpdateLd");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + e.Message, ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
             }
         }
 

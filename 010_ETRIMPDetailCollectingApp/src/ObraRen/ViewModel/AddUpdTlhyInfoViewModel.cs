@@ -221,8 +221,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 if (result)
                 {
-                    // The list is refreshed only after a successful save; on an exception it is
-                    // only logged, so the user sees no error.
+                    // The list is refreshed only after a successful save; an exception is logged
+                    // and shown.
                     TaxableServicesViewModel.instance.RefreshCollection(DataEntity, this.KeyValue);
                 }
 
@@ -230,6 +230,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "提交数据时出错!");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 
