@@ -77,6 +77,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     if (selectedRow == null)
                     {
                         selectedRow = pay_code_find_row;
+                        codeRow = row;
                     }
                     else if (Convert.ToDecimal(pay_code_find_row["REGAPP_UNIT"].ToString()) < Convert.ToDecimal(selectedRow["REGAPP_UNIT"].ToString()))
                     {
