@@ -194,8 +194,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             #region 验证编码前两位
 
-            // Any positive FirstQty ends the method after the prefix check, so the amount
-            // calculation below is reached only when FirstQty is zero.
+            // A positive FirstQty ends the method only when the code prefix is not "01"; otherwise
+            // the amount calculation below is reached.
             if (DataEntity.FirstQty > 0)
             {
                 String codePrefix;
@@ -215,12 +215,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     codePrefix = DataEntity.CodeTs.Substring(0, 2);
                 }
 
-                if (codePrefix != "01" && b)
+                if (codePrefix != "01")
                 {
-                    base.DataGridOneItemsSource.Add(ls.BAD54);
-                    ErroEntity.IsQtyError = true;
+                    if (b)
+                    {
+                        base.DataGridOneItemsSource.Add(ls.BAD54);
+                        ErroEntity.IsQtyError = true;
+                    }
+                    return;
                 }
-                return;
             }
             #endregion
 
