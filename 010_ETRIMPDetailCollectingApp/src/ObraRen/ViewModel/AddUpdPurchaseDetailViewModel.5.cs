@@ -205,9 +205,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 if (QfNIN2EiUy.IndexOf(',') > 0)
                 {
                     string[] charArr = QfNIN2EiUy.Split(new char[] { ',' });
-                    // Once the display text splits on ',' into more than two parts, the new item
+                    // Once the display text splits on ',' into two or more parts, the new item
                     // is deselected and the lists stay unchanged.
-                    if (charArr.Length > 2)
+                    if (charArr.Length >= 2)
                     {
                         //最多只能选择两个
                         EHvIpNhp3G.Selected = false;
