@@ -293,7 +293,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             detailCollectionBiz.CheckAndUnionHtysRmbamt(TableName, "htysrmbamt", KeyFiled, KeyValue, DataEntity, DataGridTwoItemsSource, false, true);
             detailCollectionBiz.CheckAndUnionHtysRmbamt(TableName, "htms_ys_rmbamt", KeyFiled, KeyValue, DataEntity, DataGridTwoItemsSource, false, true);
             detailCollectionBiz.CheckAndUnionSyyksbhtno("htyssdsrmbamt", KeyFiled, KeyValue, DataEntity, DataGridOneItemsSource, ErroEntity, DataGridTwoItemsSource, false, true);
-            detailCollectionBiz.CheckCode(dt_Bicode, "gbcode", "BIZ_COUNTRIES", DataEntity.gbcode, "gbcode", DataGridOneItemsSource, ErroEntity);
+            detailCollectionBiz.CheckCode(dt_Gbcode, "gbcode", "BIZ_COUNTRIES", DataEntity.gbcode, "gbcode", DataGridOneItemsSource, ErroEntity);
         }
         /// <summary>
         /// 失去焦点
