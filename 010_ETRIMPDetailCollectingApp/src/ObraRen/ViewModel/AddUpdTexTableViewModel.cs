@@ -215,10 +215,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             base.BaseAllFiledCheck(DataEntity, true, ErroEntity);
 
             //如果该月份已经存在数据则报错
-            if (IsYearMonthText(DataEntity.sb_ym))
+            if (string.IsNullOrWhiteSpace(KeyValue) && IsYearMonthText(DataEntity.sb_ym))
             {
-                // The count uses a fixed where-clause on the period and does not exclude the
-                // record being edited, unlike Check_sb_ym_repeat, which passes KeyValue.
+                // The count uses a fixed where-clause on the period, so it runs only for new
+                // records; edits rely on Check_sb_ym_repeat, which passes KeyValue.
                 int iCount = _dataBizLogic.Get_tab_count(BizDefinePlugins.TEXTAB_TABLENAME, string.Format(BizDefinePlugins.TEXTAB_WHERE_PZRQ_YM, DataEntity.sb_ym));
 
                 if (iCount > 0)
@@ -578,7 +578,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             dv_09 = (DataSet)_dataBizLogic.Get_nsbsb_sbym(m_tb_ym);
             if (dv_09 != null && dv_09.Tables.Count > 0 && dv_09.Tables[0].Rows.Count > 0)
             {
-                ydkse1 = BizFunction.ToDecimal(dv_09.Tables[0].Rows[0]["ydkse"].ToString());
+                ydkse1 = BizFunction.ToDecimal(dv_09.Tables[0].Rows[0]["bmzdkse_lj"].ToString());
             }
 
             if (isSetValue)
