@@ -163,9 +163,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             EnumerableRowCollection<DataRow> rows = tb_yslb.AsEnumerable().Where(p => p["mbbm"].Equals(this.DataEntity.yslb));
             if (rows.Count() > 0)
             {
-                // The display name is read from the "swjgzzjgdm" column of the matched code row,
-                // not from "mbmc", the name column that CheckCode is given.
-                DataEntity.yslb_name = rows.First()["swjgzzjgdm"].ToString();
+                // The display name is read from "mbmc", the name column of the matched code row,
+                // the same name column that CheckCode is given.
+                DataEntity.yslb_name = rows.First()["mbmc"].ToString();
                 return;
             }
             DataEntity.yslb_name = string.Empty;
