@@ -184,7 +184,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 lstSelected = new ObservableCollection<DetailEntities.Selected>(BxXF1raFo2.QueryAndPagingGroupBy<DetailEntities.WM.cmdy_info>(this.EntityName, condition, null, pageSize, currentPage, out displayCount, "gwsreviewnumber", "productlist"));
 
             }
-            else if (this.EntityName == "department_info")
+            else if (this.EntityName == "cksh_info")
             {
                 lstSelected = new ObservableCollection<DetailEntities.Selected>(BxXF1raFo2.QueryAndPagingGroupBy<DetailEntities.WM.cksh_info>(this.EntityName, condition, null, pageSize, currentPage, out displayCount, "judgement", "viewdata"));
 
@@ -200,8 +200,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             else if (this.EntityName == "ytsk_fk")
             {
-                // This record type ignores the condition and is always queried unfiltered.
-                List<DetailEntities.WM.ytsk_fk> lstData = new List<DetailEntities.WM.ytsk_fk>(BxXF1raFo2.QueryAndPagingGroupBy<DetailEntities.WM.ytsk_fk>(this.EntityName, null, null, pageSize, currentPage, out displayCount, null));
+                // This record type is queried with the same condition as the other types.
+                List<DetailEntities.WM.ytsk_fk> lstData = new List<DetailEntities.WM.ytsk_fk>(BxXF1raFo2.QueryAndPagingGroupBy<DetailEntities.WM.ytsk_fk>(this.EntityName, condition, null, pageSize, currentPage, out displayCount, null));
                 lstSelected = new ObservableCollection<DetailEntities.Selected>(lstData);
 
             }
