@@ -115,8 +115,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                             // The in-memory invoice gets the same clamped remaining amount as the
                             // update statement, but only the first match with a non-null Currency;
-                            // if none has a Currency, First throws.
-                            listInvoice.Where(o => o.Headguid == dr["HeadGuid"].ToString() && o.Currency != null).First().UpperSum = sum <= 0 ? 0 : sum;
+                            // if none has a Currency, no in-memory invoice is changed.
+                            var currencyInvoice = listInvoice.Where(o => o.Headguid == dr["HeadGuid"].ToString() && o.Currency != null).FirstOrDefault();
+                            if (currencyInvoice != null)
+                            {
+                                currencyInvoice.UpperSum = sum <= 0 ? 0 : sum;
+                            }
 
                             if (singleInvoice.First().InputCode.Equals("H2030-八位数/十位数清单"))
                             {
