@@ -259,11 +259,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 sb.Append(string.Format("'{0}',", DC.Key.Replace("'", "''")));
             }
             DataTable dt = new DataTable();
-            // Remove(Length - 1, 1) assumes at least one key was appended; an empty SelectedDC
-            // would throw here, outside the try, so callers must ensure a selection exists first.
-            dt = _dbl.SelectHwcksbData(sb.Remove(sb.Length - 1, 1).ToString());
             try
             {
+                // Remove(Length - 1, 1) assumes at least one key was appended; an empty SelectedDC
+                // would throw here, so callers must ensure a selection exists first.
+                dt = _dbl.SelectHwcksbData(sb.Remove(sb.Length - 1, 1).ToString());
                 DataSet dlzm1 = _dbl.Get_cjdlzm1(table);
                 DataSet dlzm2 = _dbl.Get_cjdlzm2(table);
                 DataSet bgd1 = _dbl.Get_cjbgd1(table);
@@ -362,10 +362,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 hasError = true;
                 CommonFunctions.WriteExceptionLog(ex, "数据发生异常, 查询数据失败！");
             }
-            // On any failure while reversing, nothing is saved and the progress bar and dialog are
-            // left as they are.
+            // On any failure while reversing, nothing is saved; the progress bar is hidden and the
+            // user is told.
             if (hasError)
             {
+                Application.Current.Dispatcher.Invoke(new System.Action(() =>
+                {
+                    ProgressBarVisibility = Visibility.Collapsed;
+                    ETRIMP_MessageBoxWPF.Show(null, "数据发生异常, 查询数据失败！");
+                }));
                 return;
             }
             // The first column is made the primary key before saving, and jlzrz is dropped when
