@@ -69,7 +69,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         {
                             // consumptionTaxInvoices stays null unless FENTALIXCompanyUsing is
                             // set. The restore step below checks for that null.
-                            consumptionTaxInvoices = dbAccess.QueryData<Entities.InvoiceEntities.ConsumptionTaxInvoice>(string.Format("select * from t_ConsumptionTaxInvoice where FinanceCode ='{0}'", selectIds));
+                            consumptionTaxInvoices = dbAccess.QueryData<Entities.InvoiceEntities.ConsumptionTaxInvoice>(string.Format("select * from t_ConsumptionTaxInvoice where FinanceCode in ({0})", selectIds));
                         }
 
                         foreach (DataRow dataRow in customTaxInvoice.Rows)
@@ -247,7 +247,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 var dctData = cardMatchingDocumentCopys.Where(x => x.AgreementID == dataRow["ID"].ToString());
                                 if (!dctData.Any()) continue;
 
-                                if (dctData.First().GasMatchState != "1")
+                                if (dctData.First().GasMatchState == "1")
                                 {
                                     dataLines.Add(dbAccess.GetResetInvoiceMatchSql(dctData.First().ID, false));
                                 }
