@@ -137,8 +137,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         /// <summary>
         /// the value under key as T; default when absent or not of that form. As a flag (bool) a value that is no
-        /// true/false counts as set when it is not empty: the archive asks whether a field names its column
-        /// (entity_columnName) before it takes that name
+        /// true/false counts as set when it is not empty
         /// </summary>
         private static T GetPropertyValue<T>(Dictionary<string, string> values, string key)
         {

@@ -371,7 +371,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // Only columns that have an IsDisplay value and whose flag reads true become
                     // columns of the table. Dictionary.Add throws on a duplicate column name, and
                     // that exception ends in WriteLog below.
-                    foreach (var item in entityColumns.Values.Where(d => d["IsDisplay"] != null).Where(d => true == GetPropertyValue<bool>(d, Properties.Resources.entity_columnName)))
+                    foreach (var item in entityColumns.Values.Where(d => d["IsDisplay"] != null).Where(d => true == GetPropertyValue<bool>(d, "IsDisplay")))
                     {
                         dataTemp1.Add(item[Properties.Resources.entity_columnName].ToString(), item[Properties.Resources.entity_columnCaption].ToString());
                     }
