@@ -87,7 +87,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 sb = new StringBuilder();
                 foreach (ColumnTemp item in ll)
                 {
-                    sb.Append(string.Format("','{0}'", EscapeSqlValue(item.ColumnDate)));
+                    sb.Append(string.Format(",'{0}'", EscapeSqlValue(item.ColumnDate)));
                 }
                 // Any single match in the EMS table is enough to report that the bills exist.
                 if (sb.Length > 0 && Du5YJKCoHw.Get_tab_count(Lookups.TableName.TabHGTEEMS, string.Format("idd in ({0})", sb.Remove(0, 1).ToString())) > 0)
@@ -225,7 +225,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 StringBuilder sb = new StringBuilder();
                 foreach (KeyValuePair<string, ColumnTemp> item in SelectedDCLeftShow)
                 {
-                    sb.Append(",'" + EscapeSqlValue(item.Value.BillNoStr));
+                    sb.Append(",'" + EscapeSqlValue(item.Value.BillNoStr) + "'");
                 }
 
                 string eastbillStrs = sb.ToString().Trim(new char[] { ',' });
