@@ -80,10 +80,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 DataSet headerDS = null;
                 var serialType = new OptionXmlCommon().XmlSerialType;
-                if ("ldlpno".Contains(serialId))
+                if (!string.IsNullOrEmpty(serialId) && "ldlpno".Contains(serialId))
                 {
                     // The match is a substring test against "ldlpno", not equality, so any
-                    // serialId contained in that text takes this branch.
+                    // non-empty serialId contained in that text takes this branch.
                     headerDS = (DataSet)Du5YJKCoHw.ReflectReturnValueByName(serialId, reportHeaderStr);
                     try
                     {
@@ -108,7 +108,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         headerDS?.Dispose();
                     }
                 }
-                else if ("ldlpno_zl_fecshy".Contains(serialId))
+                else if (!string.IsNullOrEmpty(serialId) && "ldlpno_zl_fecshy".Contains(serialId))
                 {
                     // The "_fecshy" suffix asks for the fecshy variant of the detail query.
                     headerDS = (DataSet)Du5YJKCoHw.ReflectReturnValueByName(serialId, reportHeaderStr, "_fecshy");
@@ -167,7 +167,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                         else
                         {
-                            headerDS.Tables[0].DefaultView.RowFilter = errorMsg;
+                            headerDS.Tables[0].DefaultView.RowFilter = string.Empty;
                         }
 
                         // serialString is carried across rows, so each GetSerialString call builds
@@ -247,7 +247,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // run.
                             if (!string.IsNullOrWhiteSpace(sbNo))
                             {
-                                headerDS.Tables[0].DefaultView.RowFilter = errorMsg;
+                                headerDS.Tables[0].DefaultView.RowFilter = string.Empty;
                                 var rows = headerDS.Tables[0].DefaultView.ToTable();
                                 try
                                 {
