@@ -217,7 +217,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // and the value is the header text, as BuildGridColumns uses them.
                 if (vpCYl0Z7xT[field]["IsDecimal"] == "True")
                 {
-                    DeclarationColumns.Add(vpCYl0Z7xT[field]["DisplayName"].ToString(), vpCYl0Z7xT[field]["IsKey"]);
+                    DeclarationColumns.Add(field, vpCYl0Z7xT[field]["DisplayName"].ToString());
                 }
             }
         }
