@@ -376,12 +376,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <param name="e"></param>
         private void RunWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // CancelClick sets this flag. A cancelled run skips the flyout and progress-bar
-            // updates. Clearing the flag keeps the next completed run from being treated as
+            // CancelClick sets this flag. A cancelled run skips the flyout
+            // update. Clearing the flag keeps the next completed run from being treated as
             // cancelled.
             if (DoWorkStop)
             {
                 DoWorkStop = false;
+                ProgressBarVisibility = Visibility.Collapsed;
+                isDownloading = false;
                 return;
             }
             IsopenflyPanel = true;
