@@ -173,7 +173,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // text.
                         sbCondition.AppendFormat("YWLXCODE='{0}' OR ", item.Replace("'", "''"));
                     }
-                    string strCondition = sbCondition.ToString().TrimEnd(new char[] { ',' });
+                    string strCondition = sbCondition.Length > 0 ? sbCondition.ToString(0, sbCondition.Length - " OR ".Length) : string.Empty;
                     #endregion
 
                     #region 检查已有的数据
