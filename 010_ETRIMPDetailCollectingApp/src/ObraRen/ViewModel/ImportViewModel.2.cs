@@ -115,10 +115,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             foreach (string v in invalidValues)
                                 updateInvalidFiledValue.Append("--" + v);
                             // Each value was appended as "--" plus the value, so this drops only
-                            // the final character of the last value, not a separator; for values
-                            // "A","B" the text "--A--B" becomes "--A--". An empty distinct list
-                            // never reaches here because of the count check above.
-                            updateInvalidFiledValue.Remove(updateInvalidFiledValue.Length - 1, 1);
+                            // the leading separator; for values "A","B" the text "--A--B" becomes
+                            // "A--B". An empty distinct list never reaches here because of the
+                            // count check above.
+                            updateInvalidFiledValue.Remove(0, 2);
 
                             // A positive result from the delete-flag check stops the whole import
                             // and opens the error flyout, so no rows are inserted when any of the
@@ -159,10 +159,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         {
                             foreach (string v in invalidValues)
                                 updateInvalidFiledValue.Append("--" + v);
-                            // Same trimming as the enterprise branch: the last character of the
-                            // joined "--value" text is removed, so the last value loses its final
-                            // character.
-                            updateInvalidFiledValue.Remove(updateInvalidFiledValue.Length - 1, 1);
+                            // Same trimming as the enterprise branch: the leading separator of the
+                            // joined "--value" text is removed, so every value stays whole.
+                            updateInvalidFiledValue.Remove(0, 2);
                         }
                     }
                 }
