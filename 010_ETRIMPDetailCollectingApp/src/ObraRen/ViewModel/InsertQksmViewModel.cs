@@ -226,9 +226,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             try
             {
-                // isSaved is set before the save is attempted, so Cancel later returns true once
-                // any save was tried.
-                isSaved = true;
+                // isSaved is set only after a successful save, so Cancel later returns true once
+                // any save succeeded.
                 // Declare mode saves an empty sb_flag; otherwise the record is marked as
                 // registered. IsDeclare may already have been flipped by CheckFlag during
                 // CheckAll.
@@ -282,12 +281,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                 if (isSuccess)
                 {
+                    isSaved = true;
                     //插入成功刷新Collection
                     DetailCollectingViewModel.instance.RefreshCollection(this.DataEntity, this.KeyValue);
                 }
+                else
+                {
+                    ETRIMP_MessageBoxWPF.Show("保存数据失败");
+                    return;
+                }
 
                 // Continue mode reinitialises the form for the next record; otherwise the dialog
-                // closes with DialogResult true. This runs even when the save reported failure.
+                // closes with DialogResult true. This runs only after a successful save.
                 if (isNotResetPropertyInfo)
                 {
                     this.Initial();
@@ -301,6 +306,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "保存数据异常");
+                ETRIMP_MessageBoxWPF.Show("保存数据异常");
             }
         }
 
