@@ -22,7 +22,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             string dateText = date.ToString("yyyy-MM-dd");
             DateTime nowdata = System.DateTime.Now;
             string dateValue = nowdata.ToString("yyyy-MM-dd");
-            if (!string.IsNullOrEmpty(kzcmbm))
+            if (string.IsNullOrEmpty(kzcmbm))
             {
                 base.DataGridTwoItemsSource.Add("请选择当前业务的属性");
             }
@@ -68,7 +68,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void gVB9L0jLtv()
         {
             DateTime dtDate;
-            if (DataEntity.qyg_sj.Length != 6)
+            if (DataEntity.qyg_sj.Length != 10)
             {
                 return;
             }
@@ -137,7 +137,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     return;
                 }
-                string originalDate = applicationDateStr.Substring(0, 4) + "-" + applicationDateStr.Substring(4, 2) + "-00";
+                string originalDate = applicationDateStr.Substring(0, 4) + "-" + applicationDateStr.Substring(4, 2) + "-01";
                 // Both window bounds are exclusive, so a date equal to start or end is not
                 // flagged.
                 if (Convert.ToDateTime(originalDate) < Convert.ToDateTime(endDate) && Convert.ToDateTime(originalDate) > Convert.ToDateTime(startDate))
