@@ -80,12 +80,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 					csx99GrS52.UpdateData(paraDic, TableName, KeyName);
 				}
 				// This runs only after a successful insert or update, because an exception skips
-				// it and is only logged.
+				// it and is logged and shown to the user.
 				DetailCollectingViewModel.instance.RefreshData(DataEntity, KeyValue);
 			}
 			catch (Exception ex)
 			{
 				LogWriter.Error(ex, "报检出境储罐");
+				ETRIMP_MessageBoxWPF.Show("保存失败：" + ex.Message);
 			}
 
 		}
