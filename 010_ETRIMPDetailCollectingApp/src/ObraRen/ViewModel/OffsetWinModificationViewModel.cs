@@ -222,10 +222,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 DataGridOneItemsSource.Add("备注：" + str);
             }
 
-            // Duplicate check runs against every row, including the one being edited, so saving an
-            // unchanged record with its own sb_ym/sb_pc also fails here. Quotes are doubled before
-            // the values go into the filter text.
-            if (biz.Get_tab_count(TableName, string.Format("sb_ym = '{0}' and sb_pc = '{1}'", EscapeSqlValue(CjsbInfo.sb_ym), EscapeSqlValue(CjsbInfo.sb_pc))) > 0)
+            // Duplicate check runs against every other row; when editing, the record being edited
+            // is left out by its key, which goes in as a parameter. Quotes are doubled before the
+            // period and batch go into the filter text.
+            biz.ConditionParameters = string.IsNullOrWhiteSpace(this.KeyValue) ? null : new[] { this.KeyValue };
+            if (biz.Get_tab_count(TableName, string.Format("sb_ym = '{0}' and sb_pc = '{1}'{2}", EscapeSqlValue(CjsbInfo.sb_ym), EscapeSqlValue(CjsbInfo.sb_pc),
+                biz.ConditionParameters == null ? "" : " and " + this.KeyFiled + " <> ?")) > 0)
             {
                 isOk = false;
                 Sb_ymRedErr = true;
@@ -336,6 +338,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             CjsbInfo.flag = "";
                             CjsbInfo.sb_flag = "";
                             CjsbInfo.sb_type = "B";
+                            if (string.IsNullOrWhiteSpace(this.KeyValue))
+                            {
+                                CjsbInfo.cjsb_ID = Guid.NewGuid().ToString("N");
+                            }
                             IsDataGridVisibility = false;
                         }
                         else
@@ -379,6 +385,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         CjsbInfo.flag = "";
                         CjsbInfo.sb_flag = "";
                         CjsbInfo.sb_type = "B";
+                        if (string.IsNullOrWhiteSpace(this.KeyValue))
+                        {
+                            CjsbInfo.cjsb_ID = Guid.NewGuid().ToString("N");
+                        }
                         IsEnable = true;
                         ButtonOneVisibility = Visibility.Visible;
                         IsDataGridVisibility = false;
