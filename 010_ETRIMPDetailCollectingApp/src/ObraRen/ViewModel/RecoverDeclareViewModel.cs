@@ -492,7 +492,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // this.
             cxData.Clear();
             sbztbg1Data.Clear();
-            Task.Factory.StartNew(new Action(LoadCancelData));
+            Task.Factory.StartNew(new Action(LoadCancelData)).ContinueWith(t =>
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(t.Exception, "恢复");
+                App.Current.Dispatcher.Invoke(new Action(() => ProgressBarVisibility = Visibility.Collapsed));
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
