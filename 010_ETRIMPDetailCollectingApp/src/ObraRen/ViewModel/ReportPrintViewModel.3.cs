@@ -295,9 +295,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 if (o == "过滤缓存XML数据")
                 {
-                    // Field<string> returns null for a DBNull qsbm, and the ToString call then
-                    // throws.
-                    var results = e.Tables[0].AsEnumerable().Where(r => r.Field<string>("qsbm").ToString() != "掩码跳过");
+                    // Field<string> returns null for a DBNull qsbm, and such rows are kept.
+                    var results = e.Tables[0].AsEnumerable().Where(r => r.Field<string>("qsbm") != "掩码跳过");
                     // When every row is filtered out, the original table is kept unchanged.
                     if (results != null && results.ToList().Count() > 0)
                     {
