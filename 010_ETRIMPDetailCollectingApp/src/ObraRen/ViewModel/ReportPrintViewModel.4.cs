@@ -296,7 +296,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 						// Single quotes in both values are doubled so a quote stays inside its SQL
 						// literal. The query combines four sums with union, and the result is read
 						// through GetTableCount as an int.
-						int num5 = bizLogic.GetTableCount(string.Format("SELECT sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<>'' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd={1} union select sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<> '' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd={1} ", EscapeSqlValue(declarePeriod), EscapeSqlValue(declareKey)), StringTable.ny4l5DgUEA(53542));
+						int num5 = bizLogic.GetTableCount(string.Format("SELECT sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<>'' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd='{1}' union select sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<> '' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd='{1}' ", EscapeSqlValue(declarePeriod), EscapeSqlValue(declareKey)), StringTable.ny4l5DgUEA(53542));
 						result.Add(new ReportParameter("SUMSBSRE", num5.ToString()));
 						List_Parameter(result, dsSysInfo);
 					}
