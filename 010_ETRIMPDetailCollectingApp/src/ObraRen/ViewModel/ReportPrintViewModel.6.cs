@@ -79,8 +79,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // Zero or negative numbers are blanked so they are not renumbered. A
                     // non-numeric value makes Convert.ToInt32 throw, which faults the generation
                     // task.
-                    item.dbh = Convert.ToInt32(item.dbh) > 0 ? item.dbh : string.Empty;
-                    item.gh = Convert.ToInt32(item.gh) > 0 ? item.gh : string.Empty;
+                    item.dbh = !string.IsNullOrWhiteSpace(item.dbh) && Convert.ToInt32(item.dbh) > 0 ? item.dbh : string.Empty;
+                    item.gh = !string.IsNullOrWhiteSpace(item.gh) && Convert.ToInt32(item.gh) > 0 ? item.gh : string.Empty;
                     if (!string.IsNullOrWhiteSpace(item.dbh))
                         item.dbh = GetUpdateTimeStreamNumbers(item.dbh);
 
@@ -148,7 +148,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             // Entities are handled in parallel. Each one gets its own copy of the table, because a
             // DataTable can belong to only one DataSet.
-            lstSelectedPrintEntity
+            m_PrintCollection
                 .AsParallel()
                 .ForAll(pc =>
                 {
