@@ -519,6 +519,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, GetText(2960));
+                throw;
             }
         }
 
@@ -526,7 +527,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             WaitImg = false;
-            ListItemSource = listFilterFiled;
+            if (e.Error == null)
+            {
+                ListItemSource = listFilterFiled;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
