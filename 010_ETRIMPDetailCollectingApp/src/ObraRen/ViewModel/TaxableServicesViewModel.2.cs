@@ -141,7 +141,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 System.Data.DataSet ds = null;
                 if (IsDeclare)
                 {
-                    sqlTableString = string.Format("delete from Tb_SBJCSjsbd where {0}='{1}'", ImportanceCommanCollectionItem.ColumnName, EscapeSqlValue(ImportanceCommanCollectionItem.ColumnValue));
+                    sqlTableString = string.Format("select * from Tb_SBJCSjsbd where {0}='{1}'", ImportanceCommanCollectionItem.ColumnName, EscapeSqlValue(ImportanceCommanCollectionItem.ColumnValue));
                     ds = VgabotJ25E.Select_Record(sbbh, sqlTableString);
                 }
                 else
@@ -218,7 +218,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 var sqlTableString = string.Empty;
                 var sbbh = "SC_" + EntityName;
                 var sortString = "SBNO";
-                sqlTableString = string.Format("select * from Tb_SBJCSjsbd where {0}", ImportanceCommanCollectionItem.ColumnName);
+                sqlTableString = string.Format("select * from Tb_SBJCSjsbd where {0}='{1}'", ImportanceCommanCollectionItem.ColumnName, EscapeSqlValue(ImportanceCommanCollectionItem.ColumnValue));
                 System.Data.DataSet ds = VgabotJ25E.Select_Record_Order(sbbh, sqlTableString, "");
                 using (ds)
                 {
