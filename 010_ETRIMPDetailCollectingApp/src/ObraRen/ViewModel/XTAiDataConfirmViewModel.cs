@@ -268,7 +268,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                                 //重点水果_astrictcheck,采集单1_dlzm,采集单2_cjd
                                                 IList<hwcksb_info> hwcksbinfos = _dataBizLogic.QueryData<hwcksb_info>(string.Format(@"select * from  hwcksb_info where sb_ym='{0}'  and (exists (select * from astrictcheck where  astrictcheck.bgd_no = hwcksb_info.bgd_no) 
 or  exists(select * from cjd1_dlzm where cjd1_dlzm.bgd_no=hwcksb_info.bgd_no) or exists (select * from cjd2_cjd where cjd2_cjd.bgd_no=hwcksb_info.bgd_no) or exists 
-(select * from  rawmaterial_bgd where  rawmaterial_bgd.cjd_no=hwcksb_info.bgd_no) or exists (select 1 from cjd1_dlzm dz where EXISTS (SELECT * FROM ylyh_bgd_map WHERE g_ylyh_map_cjd1.bgd_no = dz.bgd_no)) or exists (select * from 重点物品 where exists(select * from g_zdwp_cjd zdcjd where zdcjd.sb_mxid=重点物品.mxid and zdcjd.bgd_no=hwcksb_info.bgd_no))) and hwcksb_ID in ({1}) ", sbYmSql, sbmxIdCondition));
+(select * from  rawmaterial_bgd where  rawmaterial_bgd.cjd_no=hwcksb_info.bgd_no) or exists (select 1 from cjd1_dlzm dz where EXISTS (SELECT * FROM ylyh_bgd_map WHERE ylyh_bgd_map.bgd_no = dz.bgd_no)) or exists (select * from 重点物品 where exists(select * from g_zdwp_cjd zdcjd where zdcjd.sb_mxid=重点物品.mxid and zdcjd.bgd_no=hwcksb_info.bgd_no))) and hwcksb_ID in ({1}) ", sbYmSql, sbmxIdCondition));
                                                 // Queued statements are collected first and then
                                                 // passed together to one ExcuteSql call. For each
                                                 // matched record, the row delete comes before its
