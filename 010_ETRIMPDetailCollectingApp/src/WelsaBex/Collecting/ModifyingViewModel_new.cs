@@ -200,7 +200,7 @@ namespace WelsaBex.Collecting
             UpdNum = string.Format("共修改了{0}条记录", datas.Count());
             if (GlobalSystemParam.IsStartDepartNumber)
             {
-                if (StartDepartNumberTables.Split(',').Contains(TableType))
+                if (StartDepartNumberTables.Split(';').Contains(TableType))
                 {
                     // When department numbering is enabled, the department number column is made
                     // visible and editable for the listed tables, so it survives the read-only
@@ -314,11 +314,11 @@ namespace WelsaBex.Collecting
                     // a fallback.
                     if (!string.IsNullOrWhiteSpace(code))
                     {
-                        filter = string.Format(FilterStoreCode, EscapeFilterValue(startDate), EscapeFilterValue(code));
+                        filter = string.Format(FilterStoreCode, EscapeFilterValue(code));
                     }
                     else
                     {
-                        filter = string.Format(FilterStoreName, EscapeFilterValue(startDate), EscapeFilterValue(name));
+                        filter = string.Format(FilterStoreName, EscapeFilterValue(name));
                     }
 
                     if (dtNEW.Select(filter).Length == 0)
@@ -932,7 +932,7 @@ namespace WelsaBex.Collecting
                         else
                         {
                             startDate = CommonFunctions.ToDateTime(value).ToString(DateFormat);
-                            endDate = columnValue;
+                            endDate = CommonFunctions.ToDateTime(columnValue).ToString(DateFormat);
                         }
                         // A single record whose start date would fall after its end date rejects
                         // the whole batch.
@@ -1126,7 +1126,7 @@ namespace WelsaBex.Collecting
                     }
                     // The department number is padded to two digits only when department numbering
                     // is enabled and the table is one of the listed types.
-                    if (GlobalSystemParam.IsStartDepartNumber && StartDepartNumberTables.Split(',').Contains(TableType) && propertyName == ColumnDepartNumber)
+                    if (GlobalSystemParam.IsStartDepartNumber && StartDepartNumberTables.Split(';').Contains(TableType) && propertyName == ColumnDepartNumber)
                     {
                         ChangeToText = _changeToText.PadLeft(2, '0');
                     }
