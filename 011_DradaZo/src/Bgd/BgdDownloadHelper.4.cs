@@ -117,7 +117,7 @@ namespace DradaZo.Bgd
                         int endIndex = result.IndexOf("<img src=", startIndex + 1);
                         if (endIndex >= 0)
                         {
-                            string jpgUrl = result.Substring(startIndex + 1, endIndex - startIndex - 1);
+                            string jpgUrl = result.Substring(startIndex + "<img src=".Length, endIndex - startIndex - "<img src=".Length);
                             using (var jpgResponse = HttpHelpers.CreateGetHttpResponse(jpgUrl, timeoutMs, null, null))
                             {
                                 result = jpgResponse.GetResponseString(Encoding.UTF8);
