@@ -21,8 +21,12 @@ namespace DradaZo
             {
                 string locallocatfileName = GetTempFloderPath() + @"\" + fileName + StringEnum.GetStringValue(StringEnum.Enum_Zip);
 
-                // An existing local archive is taken as already downloaded; no new download
-                // happens and the restore path and base name are not reset here.
+                // Any existing local archive is removed first so the download always starts from
+                // an empty file and the restore path and base name are set again.
+                if (File.Exists(locallocatfileName))
+                {
+                    File.Delete(locallocatfileName);
+                }
                 if (!File.Exists(locallocatfileName))
                 {
                     iResult = DownloadBackupObject(OSSParam.ossAccessInfo, locallocatfileName, fileName);
@@ -87,7 +91,7 @@ namespace DradaZo
                 if (webProxy.Address != null)
                 {
                     var config = new ClientConfiguration();
-                    config.ProxyHost = webProxy.Address.AbsoluteUri;
+                    config.ProxyHost = webProxy.Address.Host;
                     config.ProxyPort = webProxy.Address.Port;
                     ossClient = new OssClient(new Uri(dto.credentials.endPoint), dto.credentials.accessKeyId, dto.credentials.accessKeySecret, dto.credentials.bucketName, config);
                 }
@@ -436,9 +440,9 @@ namespace DradaZo
                     //下行概况，注意if循环中第一句话是创建目录(注意判断可以避免目录发生相互嵌套创建)，第二句话是再目录中创建指定的文件。 注：可参阅API
                     if (directoryName != "")
                     {
+                        unZipAddres = unZipDir + @"\" + directoryName;
                         if (!Directory.Exists(unZipDir + @"\" + directoryName))
                         {
-                            unZipAddres = unZipDir + @"\" + directoryName;
                             Directory.CreateDirectory(unZipAddres);
                         }
                     }
