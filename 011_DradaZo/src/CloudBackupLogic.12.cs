@@ -32,7 +32,7 @@ namespace DradaZo
                 columnName,
                 " as result,REC_ID as REC_ID FROM ",
                 tableName,
-                " WHERE "
+                " "
             };
             string sql = string.Concat(querry_split);
             DataSet qds = remoteDBHelper.ExecuteUserDefinedQueryString(sql, tableName, new object[0]);
