@@ -419,7 +419,7 @@ namespace DradaZo
                         }
                         if (table.Columns.Contains("W_CreateTime") && !dt.Columns.Contains("W_CreateTime"))
                         {
-                            columns.Add("'" + ETRIMP_Common.SysInformation.UserName + "' as W_CreateTime");
+                            columns.Add("'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' as W_CreateTime");
                         }
                         if (table.Columns.Contains("W_ModifyUser") && !dt.Columns.Contains("W_ModifyUser"))
                         {
