@@ -37,7 +37,7 @@ namespace DradaZo
                         || StringEquals(GetStringResource(275160), wwlx)))
                 {
                     string firstColumn = (string)CleanText(GetColumnAt(GetTableColumns(dtFileData), 0).ToString());
-                    string firstValue = (string)CleanText(GetRowItem(dr, 0).ToString());
+                    string firstValue = ((string)CleanText(GetRowItem(dr, 0).ToString())).Replace("'", "''");
                     if (StringNotEquals(firstColumn, string.Empty) && StringNotEquals(firstValue, string.Empty))
                     {
                         sql = (string)ConcatArray(new string[]
@@ -88,7 +88,7 @@ namespace DradaZo
 
                 if (StringEquals(GetStringResource(277384), wwlx))
                 {
-                    sql = (string)ConcatThreeStrings(GetStringResource(277410), CleanText(GetRowItem(dr, 0).ToString()), GetStringResource(26024));
+                    sql = (string)ConcatThreeStrings(GetStringResource(277410), ((string)CleanText(GetRowItem(dr, 0).ToString())).Replace("'", "''"), GetStringResource(26024));
                     sql = (string)ConcatArray(new string[]
                     {
                         sql,
@@ -118,7 +118,7 @@ namespace DradaZo
                 if ((StringEquals(GetStringResource(43058), wwlx) || StringEquals(GetStringResource(148158), wwlx)) && rtSql)
                 {
                     string columnName = (string)CleanText(GetColumnAt(GetTableColumns(dtFileData), 0).ToString());
-                    string columnValue = (string)CleanText(GetRowItem(dr, 0).ToString());
+                    string columnValue = ((string)CleanText(GetRowItem(dr, 0).ToString())).Replace("'", "''");
                     string detailSql = string.Empty;
                     detailSql = (string)ConcatArray(new string[]
                     {
