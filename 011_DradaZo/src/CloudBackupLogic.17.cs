@@ -37,7 +37,7 @@ namespace DradaZo
                     if ((OSSParam.RestoreDataBaseList != null && OSSParam.RestoreDataBaseList[(string)GetStringResource(267008)]) || strsheetname == (string)GetStringResource(275160))
                     {
                         string keyColumn = dt.Columns[0].ToString().Trim();
-                        string keyValue = dr[0].ToString().Trim();
+                        string keyValue = dr[0].ToString().Trim().Replace("'", "''");
                         if (keyColumn != string.Empty && keyValue != string.Empty)
                         {
                             SQL = GetStringResource(123496) + strsheetname + GetStringResource(30636) + keyColumn + GetStringResource(44396) + keyValue + GetStringResource(26024);
@@ -77,14 +77,14 @@ namespace DradaZo
                 }
                 else if (strsheetname == (string)GetStringResource(277384))
                 {
-                    SQL = GetStringResource(277410) + dr[0].ToString().Trim() + GetStringResource(26024);
+                    SQL = GetStringResource(277410) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(26024);
                     SQL = SQL + GetStringResource(277496) + BuildDelimitedLine(dt, false).ToUpper().Replace((string)GetStringResource(277548), (string)GetStringResource(277566)) + GetStringResource(123338) + FormatRowValues(dr, false) + GetStringResource(31164);
                 }
                 else
                 {
                     if (strsheetname == (string)GetStringResource(261374) && RestoreType.Length == 4)
                     {
-                        strScripts.Add(GetStringResource(123496) + strsheetname + GetStringResource(301026) + dr[(string)GetStringResource(30348)].ToString().Trim() + GetStringResource(301064) + dr[(string)GetStringResource(301092)].ToString().Trim() + GetStringResource(26024));
+                        strScripts.Add(GetStringResource(123496) + strsheetname + GetStringResource(301026) + dr[(string)GetStringResource(30348)].ToString().Trim().Replace("'", "''") + GetStringResource(301064) + dr[(string)GetStringResource(301092)].ToString().Trim().Replace("'", "''") + GetStringResource(26024));
                     }
                     SQL = SQL + GetStringResource(123304) + strsheetname + GetStringResource(123332) + BuildDelimitedLine(dt, false) + GetStringResource(123338) + FormatRowValues(dr, false) + GetStringResource(31164);
                 }
@@ -93,11 +93,11 @@ namespace DradaZo
                 if ((strsheetname == (string)GetStringResource(43058) || strsheetname == (string)GetStringResource(148158)) && isGet)
                 {
                     string updateSql = string.Empty;
-                    updateSql = updateSql + GetStringResource(67402) + strsheetname + GetStringResource(277584) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim() + GetStringResource(278600);
-                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(278610) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim() + GetStringResource(280386);
-                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(280400) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim() + GetStringResource(278600);
-                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(280596) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim() + GetStringResource(280386);
-                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(282370) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim() + GetStringResource(278600);
+                    updateSql = updateSql + GetStringResource(67402) + strsheetname + GetStringResource(277584) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(278600);
+                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(278610) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(280386);
+                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(280400) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(278600);
+                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(280596) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(280386);
+                    updateSql = updateSql + GetStringResource(43384) + strsheetname + GetStringResource(282370) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(278600);
                     strScripts.Add(updateSql);
                 }
             }
