@@ -71,9 +71,9 @@ public partial class CloudBackupLogic
         int TNCount;
         try
         {
-            // Only the table name is passed here, so the query runs against the local store rather
-            // than an imported file.
-            object obj = dataOperate.ExecuteScalar(tabName);
+            // Only the count query is passed here, with no path, so the query runs against the local
+            // store rather than an imported file.
+            object obj = dataOperate.ExecuteScalar(FormatMessage(GetStringResource(301624), tabName));
             if (obj != null)
             {
                 TNCount = Convert.ToInt32(obj.ToString());
