@@ -77,7 +77,10 @@ namespace DradaZo
                 // and that key is left out of the results.
                 listObjectsRequest.Marker = fileKey;
                 // List the objects.
-                var result = ossClient.ListObjects(listObjectsRequest);
+                ObjectListing result;
+                do
+                {
+                result = ossClient.ListObjects(listObjectsRequest);
                 // Process the list of objects
                 foreach (var summary in result.ObjectSummaries)
                 {
@@ -90,6 +93,8 @@ namespace DradaZo
                     }
                     ((List<string>)obj[0]).Add(summary.Key);
                 }
+                listObjectsRequest.Marker = result.NextMarker;
+                } while (result.IsTruncated);
             }
             catch (Aliyun.OpenServices.OpenStorageService.OssException oce)
             {
