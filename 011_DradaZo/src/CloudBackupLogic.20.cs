@@ -26,9 +26,11 @@ namespace DradaZo
         /// <param name="sqlList">要执行的sql集合</param>
         public void ExcuteSql(List<string> sqlList)
         {
-            // Only the first statement in the list is run; the rest are ignored, and an empty list
-            // throws.
-            dataOperate.ExecuteScalar(sqlList[0]);
+            // Every statement in the list is run in order; an empty list runs nothing.
+            foreach (string sql in sqlList)
+            {
+                dataOperate.ExecuteScalar(sql);
+            }
         }
 
         /// <summary>
@@ -139,7 +141,8 @@ namespace DradaZo
                 foreach (var flzl in pathList)
                 {
                     //桌面工具和服务器,规则一样的,子目录是否存在,全部在服务器端处理
-                    updateList.Add("UPDATE flzl_info set  length = '" + SHA1(ReadFile(flzl.Value)) + "' WHERE slzl_code = '" + flzl.Key.Replace("'", "''") + "';");
+                    string slzlCode = Convert.ToString(cloudfjlist.First(x => x.sb_ym + x.sb_pc + x.sb_id + x.slzl_code + x.flzl_code == flzl.Key).slzl_code);
+                    updateList.Add("UPDATE flzl_info set  length = '" + SHA1(ReadFile(flzl.Value)) + "' WHERE slzl_code = '" + slzlCode.Replace("'", "''") + "';");
                 }
 
                 //更新文件名
