@@ -248,10 +248,9 @@ namespace DradaZo
 
                 //传输企业信息
                 CloudBackupLogic _logicLib = new CloudBackupLogic();
-                // The result of GetCloudQyxx is not checked, so DownQYXX reports true unless an
-                // exception escapes.
-                _logicLib.GetCloudQyxx();
-                flagResult = true;
+                // The result of GetCloudQyxx is passed back, so DownQYXX reports true only when
+                // the company info was written.
+                flagResult = _logicLib.GetCloudQyxx();
             }
             catch(Exception ex)
             {
