@@ -57,8 +57,8 @@ namespace DradaZo
                         Result = Owner.UpLoadFile((List<string>)Arguments[0], true);
                         if (Result == 0)
                         {
-                            // The "hh" format gives a 12-hour clock with no AM/PM marker.
-                            Owner.UpdateAppConfigXml(GlobalSystemParam.Cpcode, DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+                            // The "HH" format gives a 24-hour clock.
+                            Owner.UpdateAppConfigXml(GlobalSystemParam.Cpcode, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                         }
                         // The folder is cleared even when the upload fails, but not when an
                         // exception is thrown.
