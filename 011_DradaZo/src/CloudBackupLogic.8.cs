@@ -168,11 +168,19 @@ namespace DradaZo
                 else if (type == typeof(bool))
                 {
                     // In this case, no SQL Inject issues
-                    sqon.Append(Convert.ToBoolean(fields[i].ToString()));
+                    if (fields[i].ToString() == "")
+                        sqon.Append(GetStringResource(123834));
+                    else
+                        sqon.Append(Convert.ToBoolean(fields[i]) ? "1" : "0");
                 }
                 else
                 {
-                    sqon.Append(fields[i].ToString());
+                    if (fields[i].ToString() == "")
+                        sqon.Append(GetStringResource(123834));
+                    else if (type == typeof(Guid))
+                        sqon.Append(GetStringResource(1654) + fields[i].ToString() + GetStringResource(1654));
+                    else
+                        sqon.Append(fields[i].ToString());
                 }
             }
             if (!noSuffix)

@@ -272,7 +272,7 @@ namespace DradaZo
                 }
                 else
                 {
-                    strValues += dr[i].ToString();
+                    strValues += dr.IsNull(i) ? (string)GetStringResource(29904) : dr[i].ToString();
                 }
             }
             return strValues;
