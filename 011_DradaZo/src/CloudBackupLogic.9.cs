@@ -268,7 +268,7 @@ namespace DradaZo
                 }
                 else if (column.DataType == typeof(bool))
                 {
-                    strValues += Convert.ToInt32(dr[i]).ToString();
+                    strValues += dr.IsNull(i) ? (string)GetStringResource(29904) : Convert.ToInt32(dr[i]).ToString();
                 }
                 else
                 {
