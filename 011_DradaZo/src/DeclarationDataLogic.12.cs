@@ -20,7 +20,7 @@ namespace DradaZo
             bool isHaveAnnex = false;
             using (DataSet ds = (DataSet)dataOperate.DoScalar("select GLOBAL_PARAMETER.PARAMETER_VALUE from GLOBAL_PARAMETER  WHERE PARAMETER_TYPE = 8 and PARAMETER_CODE = 7"))
             {
-                if (ds == null || ds.Tables.Count <= 0)
+                if (ds == null || ds.Tables.Count <= 0 || ds.Tables[0].Rows.Count <= 0)
                     return;
                 // A value that does not parse as a boolean leaves isHaveAnnex false, so no
                 // documents are produced.
@@ -220,7 +220,7 @@ namespace DradaZo
             sbr.Append("DELETE FROM SB_HWXX WHERE YWLX='3' AND XH='{0}' AND DATA_SOURCE='{1}'");
 
             var sqlList = new List<string>();
-            sqlList.Add(sbr.ToString());
+            sqlList.Add(string.Format(sbr.ToString(), EscapeSqlLiteral(DeclarePeriod), EscapeSqlLiteral(SbPc)));
 
             if (GlobalSystemParam.IsHaveDZPDFunction)
             {
