@@ -163,15 +163,15 @@ namespace DradaZo
             // Rows are matched on the concatenation of the key columns rather than on each column
             // separately.
             deleteSql.Append("where gqdm || ssr || sbqd || ckbj || spfzjgdm || wzsqbs || xgckdh || ckdh in ");
-            deleteSql.Append("(select  gqdm || ssr || sbqd || ckbj || spfzjgdm || wzsqbs || xgckdh || ckdh from YSB_HD_CKD where sb_ym='0000' and sb_pc='00' and w_jlzt='0') ");
+            deleteSql.Append("(select  gqdm || ssr || sbqd || ckbj || spfzjgdm || wzsqbs || xgckdh || ckdh from YSB_HD_CKD where sb_ym='{0}' and sb_pc='{1}' and w_jlzt='0') ");
 
             deleteSql.Append("delete from TAB_BACK_YSB_HD_CKDCB ");
             deleteSql.Append("where gqdm || ssr || sbqd || ckbj || spfzjgdm || wzsqbs || xgckdh || ckdh in ");
-            deleteSql.Append("(select  gqdm || ssr || sbqd || ckbj || spfzjgdm || wzsqbs || xgckdh || ckdh from YSB_HD_CKD where sb_ym='0000' and sb_pc='00' and w_jlzt='0') ");
+            deleteSql.Append("(select  gqdm || ssr || sbqd || ckbj || spfzjgdm || wzsqbs || xgckdh || ckdh from YSB_HD_CKD where sb_ym='{0}' and sb_pc='{1}' and w_jlzt='0') ");
             //删制作申报表
             deleteSql.Append("delete from YSB_CKSPLB where GQDM || BAGID || BBH || CPXH in ");
-            deleteSql.Append("(select GQDM || BAGID || BBH || CPXH from YSB_HD_CKD where sb_ym='0000' and sb_pc='00' and w_jlzt='0') ");
-            deleteSql.Append("delete from YSB_HD_CKD where sb_ym='0000' and sb_pc='00' and w_jlzt='0' ");
+            deleteSql.Append("(select GQDM || BAGID || BBH || CPXH from YSB_HD_CKD where sb_ym='{0}' and sb_pc='{1}' and w_jlzt='0') ");
+            deleteSql.Append("delete from YSB_HD_CKD where sb_ym='{0}' and sb_pc='{1}' and w_jlzt='0' ");
 
             dataOperate.ExecuteNonQuery(string.Format(deleteSql.ToString(), sb_ym, sb_pc));
         }

@@ -37,7 +37,7 @@ namespace ETRIMP_DetailCollectingApp
         public const string SoftFilingAnnualProofSetEntityCarryover = "|shyd_fk|";
         public const string noSoftFilingLedgerCarryyover = "|cmdy_info|lsjh_info|lsck_info|dbts_info|";
         public const string noSoftFilingAnnualProofSetEntityCarryyover = "|shyd_fk|";
-        /// <summary>the period column of rows with no declaration period (month 0000, as YSB_HD_CKD marks them)</summary>
+        /// <summary>the period column of rows with no declaration period (month 0000)</summary>
         public const string AC_YMNo_PC = "0000";
         /// <summary>the income-situation table, the only one the GHQY export serves</summary>
         public const string FilePath_IncomeSituationTable = "IncomeSituationTable";
