@@ -333,7 +333,7 @@ namespace DradaZo
         /// <summary>
         /// Gives each row of every detail table a new sequence number for the given month and
         /// batch. Rows are written in batches of 50, and then the document-code flag is updated.
-        /// Exceptions are logged, not rethrown.
+        /// Exceptions are logged and rethrown.
         /// </summary>
         public void XxsbDeclareSetDataDealWithWM(string sb_ym, string sb_pc, List<DeclareWM> listDec, string _ywlx)
         {
@@ -438,6 +438,7 @@ namespace DradaZo
             catch (Exception exception)
             {
                 CommonFunctions.WriteExceptionLog(exception, "XxsbDeclareSetData");
+                throw;
             }
         }
 
@@ -534,6 +535,7 @@ namespace DradaZo
             catch (Exception exception)
             {
                 CommonFunctions.WriteExceptionLog(exception, "XxsbDeclareSetData");
+                throw;
             }
         }
     }
