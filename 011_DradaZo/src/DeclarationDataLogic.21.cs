@@ -169,9 +169,10 @@ namespace DradaZo
                         string tmpSb_no = "JS";
 
                         DataSet Dset = dataOperate.QueryData(
-                            string.Format("select {0},RowOrder_Sbr from {1} where isnull({0},'')='' and  {2}", _primaryKey,
+                            string.Format("select {0},RowOrder_Sbr from {1} where isnull({3},'')='' and  {2}", _primaryKey,
                                 dec.TabName,
-                                string.Format(" {0} in ({1}) ", _primaryKey, _primaryKeySbr))); //从数据中获取主键列表
+                                string.Format(" {0} in ({1}) ", _primaryKey, _primaryKeySbr),
+                                SerialDicCodeValue.Declare_sbno)); //从数据中获取主键列表
                         try
                         {
                             if (Dset == null || Dset.Tables.Count <= 0)
@@ -234,6 +235,7 @@ namespace DradaZo
             {
 
                 CommonFunctions.WriteExceptionLog(ex, "初始化单位数据的处理");
+                throw;
             }
         }
         #endregion 初始化单位数据的处理
