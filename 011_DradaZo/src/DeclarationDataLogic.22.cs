@@ -205,6 +205,11 @@ namespace DradaZo
                         return new object[] { false, resultStr };
                     }
                 }
+                if (sbType == CommonEnum.SbType.ZGRD_CBDWBG && !ChkExist_bgzgxx_dw)
+                {
+                    resultStr = "没有发现待申报的单位变更数据\r\n\r\n请点击<单位信息>按钮，确认单位变更数据准备好后再执行本业务";
+                    return new object[] { false, resultStr };
+                }
                 // ChkCount_23 and ChkCount_1 show the same message, so the user cannot tell from
                 // the text alone which of the two failed.
                 if (!ChkCount_23)
