@@ -39,7 +39,7 @@ namespace DradaZo
             {
                 if (!(Get_vc(var) == "qcrydjb"))
                 {
-                    if (!string.IsNullOrEmpty(jbrID))
+                    if (!string.IsNullOrEmpty(jbrID) && Chk_field_name() > 0)
                     {
                         HandleErrorInfo(dataOperate, FormatThreeArgs("变更参数[{0}]字段不存在[{1}]表或者字段名称填写有误.||表名：ETRIMP_SBB", var.ToString(), qc, jbrID));
                     }
@@ -84,7 +84,7 @@ namespace DradaZo
 
                         using (DataSet sjs_2022 = Get_Jsmode1Count())
                         {
-                            if (sjs_2022 != null && sjs_2022.Tables.Count > 0 && sjs_2022.Tables[0].Rows.Count > 0)
+                            if (sjs_2022 != null && sjs_2022.Tables.Count > 0 && sjs_2022.Tables[0].Rows.Count > 1)
                             {
                                 if (int.Parse(sjs_2022.Tables[0].Rows[0][(string)GetString(78730)].ToString()) > 0 &&
                                     int.Parse(sjs_2022.Tables[0].Rows[1][(string)GetString(78730)].ToString()) > 0)
@@ -94,7 +94,7 @@ namespace DradaZo
 
                         using (DataSet sjs_2021 = Get_Jsmode2Count())
                         {
-                            if (sjs_2021 != null && sjs_2021.Tables.Count > 0 && sjs_2021.Tables[0].Rows.Count > 0)
+                            if (sjs_2021 != null && sjs_2021.Tables.Count > 0 && sjs_2021.Tables[0].Rows.Count > 1)
                             {
                                 if (int.Parse(sjs_2021.Tables[0].Rows[0][(string)GetString(78730)].ToString()) > 0 &&
                                     int.Parse(sjs_2021.Tables[0].Rows[1][(string)GetString(78730)].ToString()) > 0)
