@@ -197,12 +197,14 @@ namespace DradaZo
 
                 //把申报表数量重新赋值
                 XmlNode xmlNode = xe0.SelectSingleNode("sbrwsl");
+                if (xmlNode == null)
+                    xmlNode = xe0.AppendChild(xmlDoc.CreateElement("sbrwsl"));
                 xmlNode.InnerText = xe1.ChildNodes.Count.ToString();
 
                 // path is joined without a separator, so it must already end with one.
                 xmlDoc.Save(path + @"" + "申报文件\\" +
                     string.Format(xmlName, fbName) + ".xml");
-                CommonFunctions.GetEncryptCodeKey(System.IO.Path.Combine(path,
+                CommonFunctions.GetEncryptCodeKey(System.IO.Path.Combine(path + @"" + "申报文件\\",
                     string.Format(xmlName, fbName) + ".xml"));
             }
             catch (Exception ex)
