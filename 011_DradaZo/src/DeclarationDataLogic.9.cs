@@ -221,11 +221,10 @@ namespace DradaZo
         {
             if (columnName.Contains("_"))
             {
-                // Each pass rewrites one "Tag" marker into the upper-cased character after the
-                // first underscore. For example, "a_b" with "Tagb" present becomes "a_B". The
-                // underscore itself is never removed, so the recursion only ends when the name has
-                // no underscore at all.
-                columnName = columnName.Replace("Tag" + columnName[columnName.IndexOf('_') + 1].ToString(), columnName[columnName.IndexOf('_') + 1].ToString().ToUpper());
+                // Each pass rewrites the first underscore and the character after it into that
+                // character upper-cased. For example, "a_b" becomes "aB". The recursion ends when
+                // the name has no underscore left.
+                columnName = columnName.Replace("_" + columnName[columnName.IndexOf('_') + 1].ToString(), columnName[columnName.IndexOf('_') + 1].ToString().ToUpper());
                 return editTxt(columnName);
             }
             else
@@ -259,9 +258,9 @@ namespace DradaZo
                 {
                     if (ds != null && ds.Tables.Count > 0)
                     {
-                        // Only the first column of the first row is read. If the table has no
+                        // Only the amount column of the first row is read. If the table has no
                         // rows, Rows[0] throws, and the exception is passed on by the catch below.
-                        sbdqydm = ds.Tables[0].Rows[0][0].ToString();
+                        sbdqydm = ds.Tables[0].Rows[0][1].ToString();
                     }
                 }
                 // An empty cell value yields "0" with no decimal places. Every other value is
