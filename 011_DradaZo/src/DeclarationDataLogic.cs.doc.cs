@@ -220,7 +220,7 @@ namespace DradaZo
                 Dictionary<string, DataSet> all_XmlModel_Identification = new Dictionary<string, DataSet>();
                 foreach (Declare declare in DeclareList.ToArray())
                 {
-                    if (!CommonHelperClass.CharEquals("CGD620X2015Export", declare.TableName))
+                    if (!CommonHelperClass.CharEquals("CGD620X2015Export", declare.TableName) && declare.DeclareType != ETRIMP_BusinessLogic.DeclareType.FileGroup)
                     {
                         if (SbType == CommonEnum.SbType.DataPurchaseNotification)//数据购销
                         {
