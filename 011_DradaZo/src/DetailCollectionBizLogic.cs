@@ -759,7 +759,7 @@ namespace DradaZo
                 string endrq = string.Empty;
                 //检查税款有效期
                 DataSet dsok = overDueLogic.Sel_DataSet("tb_sysm_syrqarr", string.Concat(new string[] { "SELECT bgrq,endrq,jkflag FROM tb_sysm_syrqarr where sblx = '", CommonEnum.KzlxType.FLGLCD.ToString(),
-                                                         "' AND   bgrq >= '", Sdate, "' and enddate <= '", Sdate, "' and jkflag = '0001' order by endrq" }));
+                                                         "' AND   bgrq <= '", Sdate, "' and endrq >= '", Sdate, "' and jkflag = '0001' order by endrq" }));
                 try
                 {
                     if ((dsok != null) && (dsok.Tables.Count != 0))
