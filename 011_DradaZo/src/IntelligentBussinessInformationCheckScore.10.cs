@@ -245,6 +245,10 @@ namespace DradaZo
                 {
                     str3 = "getdate()";
                 }
+                else
+                {
+                    str3 = "'" + fkz.Replace("'", "''") + "'";
+                }
             }
             else
             {
@@ -272,10 +276,9 @@ namespace DradaZo
                 str4 = str3 + "," + "'" + dr_sb["bllsh"] + "'";
             }
                 string[] command ={
-                    str1
-                    , str4 , ")"
+                    "update ", tabName, " set ", str2, "=", str3
                     , " where " , col_no.Length > 0
-                    ? "oper_no='" + dr_sb["bllsh"] + "' )" : "bllsh in (" + str4 + ")"
+                    ? "oper_no='" + dr_sb["bllsh"] + "'" : "bllsh='" + dr_sb["bllsh"] + "'"
                 };
             return string.Concat(command);
         }
