@@ -47,7 +47,8 @@ namespace DradaZo
                 tabName,
                 "] SET [",
                 fkName,
-                "]=1"
+                "]=1 WHERE SB_YM='",
+                EscapeSqlLiteral(sb_ym), "'"
             };
 
             strSQl = string.Concat(strArrsins);
@@ -231,7 +232,7 @@ namespace DradaZo
                 sbtab,
                 ".sb_dw_id=",
                 sqtab,
-                ".sb_dw_id and (convert(float, left(de_qydmfh_no,1))+convert(float,right(left(de_qydmfh_no,2),1))+right(de_qydmfh_no,1))%10=0 and SB_YM='",
+                ".sb_dw_id and (convert(int, left(de_qydmfh_no,1))+convert(int,right(left(de_qydmfh_no,2),1))+right(de_qydmfh_no,1))%10=0 and SB_YM='",
                 EscapeSqlLiteral(sb_ym),
                 "' "});
             strSQL = string.Concat(new string[]{
@@ -252,7 +253,7 @@ namespace DradaZo
                 sbtab,
                 ".sb_dw_id=",
                 sqtab,
-                ".sb_dw_id and (convert(float, left(de_qydmfh_no,1))+convert(float,right(left(de_qydmfh_no,2),1))+right(de_qydmfh_no,1))%10<>0 and SB_YM='",
+                ".sb_dw_id and (convert(int, left(de_qydmfh_no,1))+convert(int,right(left(de_qydmfh_no,2),1))+right(de_qydmfh_no,1))%10<>0 and SB_YM='",
                 EscapeSqlLiteral(sb_ym),
                 "' "});
             strSQL = string.Concat(new string[]{
