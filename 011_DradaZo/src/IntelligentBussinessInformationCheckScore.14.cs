@@ -37,18 +37,18 @@ namespace DradaZo
                       + "case when sb.inhosp_naty_name = '' then '1' else sb.inhosp_naty_name end as inhosp_naty_name,"
                       + "sq.inhosp_naty_name as sq_inhosp_naty_name,"
                       + "sb.pay_time "
-                      + "from " + " sb "
-                      + "left join  " + " sq on sq.apply_psn_no = sb.psn_no and sb.medfee_sumamt !=0 "
+                      + "from " + sbtab + " sb "
+                      + "left join  " + sqtab + " sq on sq.apply_psn_no = sb.psn_no and sb.medfee_sumamt !=0 "
                       + "and sb.inhosp_no = sq.medfee_cifno "
                       + "and sb.insurdtl_no = sq.mtf_cert_num "
-                      + "and sb.sb_ym = '" + "' and sb.medicare_type like '6%'"
-                      + "and sb.medinsur_psn_flag = '1' and sq.flag = '0' "
+                      + "and sb.sb_ym = '" + EscapeSqlLiteral(sb_ym) + "' and sb.medicare_type like '6%'"
+                      + "and sb.medinsur_psn_flag = '1' and sq.flag = '0' and sq.flag_type = '1' "
                       + "where 1=1 and (sb.sqlx != '2' or sq.sqlx is null or sq.sqlx = '') and sb.business_type = '1'";
 
-                 sqlHelper[1] = sqtab;
-                 sqlHelper[2] = "where sq.flag = '0' and sq.flag_type = '1'";
-                 sqlHelper[3] = sbtab;
-                 sqlHelper[4] = "where sb.sb_ym = '";
+                 sqlHelper[1] = "";
+                 sqlHelper[2] = "";
+                 sqlHelper[3] = "";
+                 sqlHelper[4] = " and sb.sb_ym = '";
                  sqlHelper[5] = sb_ym;
                  sqlHelper[6] = "'";
                  sql = string.Concat(sqlHelper);
@@ -66,7 +66,7 @@ namespace DradaZo
               + "("
               + "SELECT "
               + "case when sb.medinsur_setl_id = '' then sb.psn_no else sbdl.medinsurfixmedins_setlid end as name";
-              sqlHelper[1] = sb_ym;
+              sqlHelper[1] = "";
               sqlHelper[2] = " from insurance_rjsb_info_summary sb "
                              + "left join INSURANCE_RJSB_DETAIL_INFO sbdl on sbdl.insurance_rjsb_info_summary_id = sb.id "
                              + "where sb.sb_ym = '";
@@ -90,7 +90,7 @@ namespace DradaZo
             sqlHelper[0] = "select "
                       + "hx.* "
                       + "from "
-                      + " sb left join " + " hx "
+                      + sbtab + " sb left join " + hxtab + " hx "
                       + "on sb.PSN_no = hx.PSN_NO "
                       + "and sb.SETL_ID=hx.SETL_ID "
                       + "and sb.mdtrt_id = hx.mdtrt_id "
@@ -100,9 +100,9 @@ namespace DradaZo
                       + "and sb.insured_adm_div_no = hx.insured_adm_div_no "
                       + "where "
                       + "hx.flag = '0'";
-            sqlHelper[1] = hxtab;
-            sqlHelper[2] = " and sb.sb_ym ='";
-            sqlHelper[3] = sbtab;
+            sqlHelper[1] = "";
+            sqlHelper[2] = "";
+            sqlHelper[3] = "";
             sqlHelper[4] = " and sb.sb_ym ='";
             sqlHelper[5] = sb_ym;
             sqlHelper[6] = "'";
@@ -186,14 +186,14 @@ namespace DradaZo
         {
             string sql;
             string[] sqlHelper = new string[7];
-            sqlHelper[0] = "delete from "
-                    + "(select hx.* from "
-                    + " sb,"
-                    + " hx "
+            sqlHelper[0] = "delete hx "
+                    + "from "
+                    + sbtab + " sb,"
+                    + hxtab + " hx "
                     + "where ";
-            sqlHelper[1] = hxtab;
-            sqlHelper[2] = "where sq.flag = '0' and sq.flag_type = '1'";
-            sqlHelper[3] = sbtab;
+            sqlHelper[1] = "";
+            sqlHelper[2] = "";
+            sqlHelper[3] = "";
             sqlHelper[4] = " hx.PSN_NO = sb.PSN_NO "
             + "and hx.SETL_ID=sb.SETL_ID "
             + "and hx.mdtrt_id = sb.mdtrt_id "
@@ -201,7 +201,7 @@ namespace DradaZo
             + "and hx.medicare_type = sb.medicare_type "
             + "and hx.burden_admdvs = sb.burden_admdvs "
             + "and hx.insured_adm_div_no = sb.insured_adm_div_no"
-            + ") t ";
+            + " and sb.sb_ym = '";
             sqlHelper[5] = sb_ym;
             sqlHelper[6] = "'";
             sql = string.Concat(sqlHelper);
@@ -213,7 +213,7 @@ namespace DradaZo
         /// </summary>
         public void Upd_flag_fk()
         {
-            string sql = Pragma_cache_size() + "update inhosp_aditfrocord_in i set flag='1' where i.is_ref_sp='1' and i.if_medins_plc = '1'";
+            string sql = "update inhosp_aditfrocord_in i set flag='1' where i.is_ref_sp='1' and i.if_medins_plc = '1'";
             ExecuteSqlCommand(dataOperate, sql);
         }
 
@@ -278,7 +278,7 @@ namespace DradaZo
         public void Upd_wuxx_err_flag()
         {
             string sql =" DELETE  from HUDONG_HEXIAO_BAINIAN "
-                        +" where hx_result in ( "
+                        +" where id in ( SELECT b.id from ( "
                        + "SELECT "
                         + "id "
                         + "from "
@@ -302,7 +302,7 @@ namespace DradaZo
                         + "AND hb.jzbz = '1' "
                         + "AND hb.inhospnotype = '1' "
                         + "AND rjsb.flag_type = '1' "
-                        + " )a ) )"
+                        + " )a ) ) b ) "
                         + "and hid in ( "
                         + "SELECT rjsb.EXTERAL_SETL_SEQ_NO from insurance_rjsb_info_summary rjsb  "
                         + "left JOIN insurance_rjsb_detail_info rjsbd "
@@ -370,17 +370,17 @@ namespace DradaZo
         public DataSet Get_all_ds_by_ym(Dictionary<string,string> dic)
         {
             string ret;
-            ret = "select * from insurance_rjsb_info_summary";
+            ret = "select * from insurance_rjsb_info_summary sb where sb.sb_status ='0'";
             if (dic != null && dic.Count > 0)
             {
-                ret += " where";
+                ret += " and";
                 foreach (string key in dic.Keys)
                 {
-                    ret = ret + " " + key + "='' and";
+                    ret = ret + " " + key + "='" + EscapeSqlLiteral(dic[key]) + "' and";
                 }
-                ret = ret.Substring(0, ret.LastIndexOf("and")) + ";";
+                ret = ret.Substring(0, ret.LastIndexOf("and"));
             }
-            ret += " where sb.sb_status ='0';";
+            ret += ";";
             return dataOperate.Query(ret);
         }
 
