@@ -126,13 +126,13 @@ namespace DradaZo
                 string[] hc_conn = new string[9];
                 hc_conn[0] = "delete from ";
                 hc_conn[1] = tabname;
-                hc_conn[2] = " from ";
+                hc_conn[2] = " where not exists (select * from ";
                 hc_conn[3] = sb_ym;
                 hc_conn[4] = "_djjch.";
                 hc_conn[5] = sb_pc;
-                hc_conn[6] = "_db where fkzt = '001' and fkjbsj = '";
+                hc_conn[6] = "_db m where fkzt = '001' and fkjbsj = '";
                 hc_conn[7] = tabname;
-                hc_conn[8] = "' ";
+                hc_conn[8] = "' and m.djlsh = " + tabname + ".djlsh)  ";
                 sql = string.Concat(hc_conn);
             }
             else
