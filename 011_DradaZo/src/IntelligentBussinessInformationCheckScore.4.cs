@@ -435,8 +435,13 @@ namespace DradaZo
     public DateTime  GetCkbgdData()
     {
         var Data = "select bgrq from bgd_ck ";
-        // Uses bgd_ck; the first row's bgrq is parsed into a DateTime.
-        return Data.ToDate(dataOperate.FirstColumn(Data).ToString());
+        // Uses bgd_ck; the first row's bgrq is parsed into a DateTime. With no rows (no value, or the local
+        // database's "0") or no readable date, DateTime.MinValue is returned.
+        var first = dataOperate.FirstColumn(Data);
+        DateTime date;
+        if (first == null || !DateTime.TryParse(first.ToString(), out date))
+            return DateTime.MinValue;
+        return Data.ToDate(first.ToString());
 
     }
 
