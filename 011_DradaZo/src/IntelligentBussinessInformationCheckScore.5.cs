@@ -74,7 +74,7 @@ namespace DradaZo
         public string Get_HZ_sbym()
         {
             string cmdText = "SELECT SB_YM FROM FBGL_DATA_ND_HZXX WHERE GLSBM_01 IS NOT NULL AND (SQSFLJ = 3 OR SQSFLJ = 4) ORDER BY YLZD_01 FETCH FIRST 1 ROWS ONLY";
-            return dataOperate.ExecuteScalar(cmdText).ToString();
+            return (dataOperate.ExecuteScalar(cmdText) ?? string.Empty).ToString();
         }
 
         public bool ExecuteNonQueryData(string[] list)
@@ -171,7 +171,7 @@ namespace DradaZo
 
         public void Del_by_sb_ym(string tabName, string sb_ym)
         {
-            string cmdText = "DELETE FROM " + tabName + "  WHERE SB_YM=" + sb_ym + "";
+            string cmdText = "DELETE FROM " + tabName + (sb_ym != "" ? "  WHERE SB_YM=" + sb_ym : "");
             dataOperate.ExecuteNonQueryData(cmdText);
         }
 
