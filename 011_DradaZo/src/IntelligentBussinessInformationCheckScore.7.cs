@@ -238,14 +238,15 @@ namespace DradaZo
                     }
                     // The typed comparisons treat different spellings of the same value as equal,
                     // for example 5 and 5.00 as decimals. When a typed comparison finds the values
-                    // different, control falls through to the string comparison. Convert.ToDecimal
-                    // throws on an empty string, so an empty decimal cell on either side raises an
-                    // exception here.
+                    // different, control falls through to the string comparison. An empty decimal
+                    // cell on either side skips the decimal conversion and falls to the string
+                    // comparison.
                     if (col_type == typeof(int) && ParseCommonInt(new_value) == ParseCommonInt(old_value))
                     {
                         continue;
                     }
-                    if (col_type == typeof(decimal) && Convert.ToDecimal(new_value) == Convert.ToDecimal(old_value))
+                    if (col_type == typeof(decimal) && new_value != "" && old_value != ""
+                        && Convert.ToDecimal(new_value) == Convert.ToDecimal(old_value))
                     {
                         continue;
                     }
