@@ -75,7 +75,7 @@ namespace DradaZo
                 if (DS != null && DS.Tables.Count != 0 && DS.Tables[0].Rows.Count != 0)
                 {
                     sb_ym = "20061";
-                    errmsg = chk_sb_ym(sb_ym);
+                    errmsg = chk_sb_ym(str);
                 }
             }
             finally
@@ -124,13 +124,13 @@ namespace DradaZo
              {
                  if (DS_mM != null && DS_mM.Tables.Count != 0 && DS_mM.Tables[0].Rows.Count != 0)
                  {
-                     max = Convert.ToInt32(DS_mM.Tables[0].Rows[0]["sb_ym"].ToString());
                      min = Convert.ToInt32(DS_mM.Tables[0].Rows[0]["sb_ym"].ToString());
+                     max = sbymlist.Count > 0 ? sbymlist.Max() : min;
                      if (max > min)
                      {
                          for (num = min; num <= max; num++)
                          {
-                             if (num.ToString().Length >= 6 && num.ToString().Substring(4, 2) == "11")
+                             if (num.ToString().Length >= 6 && num.ToString().Substring(4, 2) == "13")
                              {
                                  num += 88;
                              }
@@ -232,7 +232,7 @@ namespace DradaZo
             string sqlSelectCommand =
                 "select "+keys+" " + 
                 "from(" +
-                     "select sb.dwxz,sb.jfgz_ny,sb.sb_rs,sb_no,sbf.bafb_lj,0 fpl from jk_tssb sb left join jk_tssb_pc sbf on sb.sb_no=sbf.sb_no " +
+                     "select sb.dwxz,sb.jfgz_ny,sb.sb_rs,sb.sb_no,sbf.bafb_lj,0 fpl from jk_tssb sb left join jk_tssb_pc sbf on sb.sb_no=sbf.sb_no " +
                      "where sb.jsfl='04' and sb.ldlp_no='" + EscapeSqlValue(ldlp_no) + "' and sb_fplx='15'" +
                      "union all " +
                      "select t.dwxz,t.jfgz_ny,t.sb_rs,t.sb_no,t1.bafb_lj,t1.fpl from jk_tssb t join jk_tssb_pc t1 on t.sb_no=t1.sb_no " +

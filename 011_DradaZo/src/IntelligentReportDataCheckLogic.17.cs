@@ -92,7 +92,7 @@ namespace DradaZo
             {
                 if (j.ToString().Length >= 6)
                 {
-                    if (j.ToString().Substring(4, 2) == "00")
+                    if (j.ToString().Substring(4, 2) == "13")
                     {
                         j += 88;
                     }
