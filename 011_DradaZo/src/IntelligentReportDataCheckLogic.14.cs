@@ -95,7 +95,7 @@ namespace DradaZo
             // with the last character of MarketTime. Only flagged rows are summed.
             strArray[0] = Convert.ToString("SELECT c.农业用品代码 AS 农业用品代码, SUM(a.数量) AS 数量,'t' AS 单位 FROM (SELECT (CASE WHEN ((select distinct(品目代码) from DataReport_CZXXHZ_CZDJ where 品目代码 like right(s.MarketTime,1) + '%%%') IS NOT NULL) THEN 1 ELSE 0 END) AS flag, (SELECT 代码 FROM v_tshz_base WHERE 名称=s.化肥名称 AND 修改日期>='1890-01-01' AND 修改日期<='9999-12-31') AS 代码,s.化肥实施量 AS 数量 FROM [DataReport_XNCB_SPJGJJLDJ_xxtj] AS s WHERE s.SBID(保证是数字)='");
             strArray[1] = EscapeSqlValue(sb_ym);
-            strArray[2] = Convert.ToString("' AND a.药名=d.药名 AND a.作物名称=b.药名 AND b.上层代码 = c.代码 AND a.所在地区='");
+            strArray[2] = Convert.ToString("' AND s.地区='");
             strArray[3] = EscapeSqlValue(ss_year);
             // The second branch of the UNION ALL assigns one fixed code to every row instead of
             // looking it up by name.
