@@ -71,7 +71,7 @@ namespace DradaZo
                                   from etrimp_bgdsjqdb a
                                   left join etrimp_tssbmxb_lp b on a.tssb_id = b.goodsno
                                   left join dic_matching_type c on a.matching_type=c.id
-                                  where sbym ='" + sbym + "' and sbpc ='" + sbpc + "' order by customs_no desc";
+                                  where sbym ='" + EscapeSqlLiteralValue(sbym) + "' and sbpc ='" + EscapeSqlLiteralValue(sbpc) + "' order by customs_no desc";
 
             return dataOperate.QueryData<T>(querySql);
         }
@@ -141,8 +141,8 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> QueryTssbList<T>(string sbYm, string sbPc)
         {
-            string sql = @"select * from etrimp_bgdsjqdb where sbym='" + sbYm + "' and sbpc='" +
-                sbPc + "' and sbzt='1' order by merge_count";
+            string sql = @"select * from etrimp_bgdsjqdb where sbym='" + EscapeSqlLiteralValue(sbYm) + "' and sbpc='" +
+                EscapeSqlLiteralValue(sbPc) + "' and sbzt='1' order by merge_count";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -181,8 +181,8 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> QueryTsjhList<T>(string sbYm, string sbPc)
         {
-            string sql = @"select * from etrimp_cnfpb where sbym='" + sbYm + "' and sbpc='" +
-                sbPc + "' and sbzt='1' order by merge_invoice_no,merge_invoice_type";
+            string sql = @"select * from etrimp_cnfpb where sbym='" + EscapeSqlLiteralValue(sbYm) + "' and sbpc='" +
+                EscapeSqlLiteralValue(sbPc) + "' and sbzt='1' order by merge_invoice_no,merge_invoice_type";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -205,10 +205,10 @@ namespace DradaZo
                             WHERE merge_key IN (
                                 SELECT merge_key
                                 FROM ETRIMP_CNFPB
-                                WHERE SBYM || SBPC = '" + sbYm + sbPc + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + @"))
+                                WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + @"))
                             UNION SELECT *
                                     FROM ETRIMP_YSBSJQDB B
-                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_BGDSJQDB WHERE SBYM || SBPC = '" + sbYm + sbPc + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + "))";
+                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_BGDSJQDB WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + "))";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -230,10 +230,10 @@ namespace DradaZo
                             WHERE merge_key IN (
                                 SELECT merge_key
                                 FROM ETRIMP_CNFPB
-                                WHERE SBYM || SBPC = '" + sbYm + sbPc + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + @"))
+                                WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + @"))
                             UNION SELECT *
                                     FROM ETRIMP_YSBCNFPB B
-                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_CNFPB WHERE SBYM || SBPC = '" + sbYm + sbPc + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + "))";
+                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_CNFPB WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + "))";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -291,7 +291,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> QueryLedgerNo<T>(int queryType)
         {
-            string sql = "select substr(to_char(sysdate,'yyyy-MM-dd'),1,8)||'01' txdate2,to_char(sysdate,'yyyy-MM-dd') txdate,a.*,z1.c1,z1.d1,z1.c1 + z1.d1 accumulate_import,z2.c2,z2.d2,z2.c2 + z2.d2 accumulate_export,(z1.c1 + z1.d1 )-(z2.c2 + z2.d2 ) jysl from etrimp_ZM a left join (select merchand_no,sum(si_qty1)d1 ,sum(vdate_ye)c1 from etrimp_jbszmdb a1 left join etrimp_jbscisd a2 on a1.si_no =a2.si_no where a2.icd_code ={0} group by merchand_no)z1 on a.zmbm = z1.merchand_no left join (select merchand_no,sum(si_qty1)d2 ,sum(vdate_ye)c2 from etrimp_jbszmdb a1 left join etrimp_jbscoed a2 on a1.si_no =a2.si_no where a2.icd_code ={0} group by merchand_no)z2 on a.zmbm = z2.merchand_no ";
+            string sql = "select substr(to_char(sysdate,'yyyy-MM-dd'),1,8)||'01' txdate2,to_char(sysdate,'yyyy-MM-dd') txdate,a.*,z1.c1,z1.d1,z1.c1 + z1.d1 accumulate_import,z2.c2,z2.d2,z2.c2 + z2.d2 accumulate_export,(z1.c1 + z1.d1 )-(z2.c2 + z2.d2 ) jysl from etrimp_ZM a left join (select merchand_no,sum(si_qty1)d1 ,sum(vdate_ye)c1 from etrimp_jbszmdb a1 left join etrimp_jbscisd a2 on a1.si_no =a2.si_no where a2.icd_code in ({0}) group by merchand_no)z1 on a.zmbm = z1.merchand_no left join (select merchand_no,sum(si_qty1)d2 ,sum(vdate_ye)c2 from etrimp_jbszmdb a1 left join etrimp_jbscoed a2 on a1.si_no =a2.si_no where a2.icd_code in ({0}) group by merchand_no)z2 on a.zmbm = z2.merchand_no ";
 
             switch(queryType)
             {
@@ -354,7 +354,7 @@ namespace DradaZo
                 sbsql.Append(@" select  t.STATUS as EQPT_MTR
                             from (select zmbm, sum(out_qty)sum15 , sum(weight_out) sum16,p.edesc STATUS 
                             from (select * from etrimp_sccm union all  select t.* from etrimp_fzccdzcmb t 
-                            where substr(t.Exp_Date, 1, 6) < substr(sysdate - 60, 1, 6)) b 
+                            where substr(t.Exp_Date, 1, 6) < substr(to_char(sysdate - 60, 'yyyy-mm-dd'), 1, 6)) b 
                             left join dic_eqpt_mtr p on b.EQPT_MTR = p.cdesc
                             inner join etrimp_zm k on b.zmbm = k.zmbm
                             where out_qty>0 and 
@@ -398,9 +398,12 @@ namespace DradaZo
         public int QuerExportInvoiceList<T>(string bgdItems)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append(@"alter session set nls_date_format = 'yyyy-MM-dd'");
+            if (ConfigInvoker.GetDBType() == "Oracle")
+            {
+                sb.Append(@"alter session set nls_date_format = 'yyyy-MM-dd'");
 
-            dataOperate.UserDefinedExecute(sb.ToString());            
+                dataOperate.UserDefinedExecute(sb.ToString());
+            }
 
             //通关数据
             string tgsql = @"select business_code,tssb_id,invoice_no,invoice_type,merchand_no,merchand_name,merchand_mark,merchand_unit,merchand_amount,merchand_netmass
@@ -448,7 +451,11 @@ namespace DradaZo
             querysql.Append(") ");
             querysql.Append(")  ");
             if (!string.IsNullOrEmpty(sb_ym)) { 
-                querysql.AppendFormat(@"WHERE sbym<= '{0}' ",sb_ym);
+                querysql.AppendFormat(@"WHERE sbym<= '{0}' ",EscapeSqlLiteralValue(sb_ym));
+            }
+            if (string.IsNullOrEmpty(sb_ym))
+            {
+                querysql.Append("WHERE sbym is not null ");
             }
             querysql.Append("order by sbym desc ");
 
@@ -494,7 +501,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> SelTssbData<T>(string sb_ym, string sb_pc)
         {
-            string sql = string.Format("select * from etrimp_bgdsjqdb where sbym='{0}' and sbpc='{1}' and sbzt='1'", sb_ym, sb_pc);
+            string sql = string.Format("select * from etrimp_bgdsjqdb where sbym='{0}' and sbpc='{1}' and sbzt='1'", EscapeSqlLiteralValue(sb_ym), EscapeSqlLiteralValue(sb_pc));
             return dataOperate.QueryData<T>(sql);
         }
         #endregion
@@ -508,7 +515,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> SelLedgerData<T>(string sb_ym, string sb_pc)
         {
-            string sql = string.Format("select * from etrimp_tssbmxb_lp where sbym='{0}' and sbpc='{1}'", sb_ym, sb_pc);
+            string sql = string.Format("select * from etrimp_tssbmxb_lp where sbym='{0}' and sbpc='{1}'", EscapeSqlLiteralValue(sb_ym), EscapeSqlLiteralValue(sb_pc));
             return dataOperate.QueryData<T>(sql);
         }
         #endregion
@@ -563,5 +570,10 @@ namespace DradaZo
             return rt;
         }
         #endregion
+
+        private static string EscapeSqlLiteralValue(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
     }
 }
