@@ -176,9 +176,8 @@ namespace DradaZo
                         and '" + nowdate + "' between csnr and '" + nowdate + "'";
             }
 
-            // The two query strings are joined and sent as a single batch, and only the first
-            // table's first row is read.
-            DataSet ds = dataOperate.Query(sqlHd + sql);
+            // Only the kind-specific query is sent, and only the first table's first row is read.
+            DataSet ds = dataOperate.Query(sql);
 
             try
             {
@@ -224,7 +223,7 @@ namespace DradaZo
 
             object obj = null;
             sql = string.Format(@"select count(1) cr from hwcksb_info where sb_ym='{0}'", ToSqlLiteral(sb_ym));
-            obj = dataOperate.Query(sql);
+            obj = dataOperate.QueryScalar<int>("cr", sql);
             // A null result means no count is available and is reported as zero.
             if (obj == null)
             {
@@ -261,7 +260,7 @@ namespace DradaZo
         /// <returns></returns>
         public int SelectNotInCmdyCmcode(string sb_ym)
         {
-            string sql = @"select max(ddrq) max_date+' 23:59:59',min(ddrq) min_date+' 00:00:00' from sbqd_new where sb_ym='" + ToSqlLiteral(sb_ym) + "' order by ddrq,id desc";
+            string sql = @"select * from sbqd_new where sb_ym='" + ToSqlLiteral(sb_ym) + "' order by ddrq,id desc";
 
             List<DetailEntities.WM.ExportDetailDeclarationEntity> lsb_no = new List<DetailEntities.WM.ExportDetailDeclarationEntity>(dataOperate.QueryData<DetailEntities.WM.ExportDetailDeclarationEntity>(sql));
             // When the month has no declaration rows, the method returns 0 without running the
@@ -278,7 +277,7 @@ namespace DradaZo
             
             //已归类的
             sql = @"select cmcode from CommodityUsed where convert(varchar(10),lastdate,120) between CONVERT(varchar(10), convert(datetime,'"
-                        +maxtime + "'),120) and CONVERT(varchar(10), convert(datetime,'" + mintime + "'),120)";
+                        +mintime + "'),120) and CONVERT(varchar(10), convert(datetime,'" + maxtime + "'),120)";
             
             List<Entities.CommodityCode> lcli = new List<Entities.CommodityCode>(dataOperate.QueryData<Entities.CommodityCode>(sql));
 
@@ -316,7 +315,7 @@ namespace DradaZo
         {
             // An empty list is returned, never null, so callers can iterate the result directly.
             List<DetailEntities.SC.hwcksb_info> dt = new List<DetailEntities.SC.hwcksb_info>();
-            string sql = @"select max(ddrq) max_date+' 23:59:59',min(ddrq) min_date+' 00:00:00' from sbqd_new where sb_ym='" + ToSqlLiteral(sb_ym) + "' order by ddrq,id desc";
+            string sql = @"select * from sbqd_new where sb_ym='" + ToSqlLiteral(sb_ym) + "' order by ddrq,id desc";
 
             List<DetailEntities.WM.ExportDetailDeclarationEntity> lsb_no = new List<DetailEntities.WM.ExportDetailDeclarationEntity>(dataOperate.QueryData<DetailEntities.WM.ExportDetailDeclarationEntity>(sql));
             if (lsb_no.Count < 1)
@@ -329,7 +328,7 @@ namespace DradaZo
 
             //已归类的
             sql = @"select cmcode from CommodityUsed where convert(varchar(10),lastdate,120) between CONVERT(varchar(10), convert(datetime,'"
-                        + maxtime + "'),120) and CONVERT(varchar(10), convert(datetime,'" + mintime + "'),120)";
+                        + mintime + "'),120) and CONVERT(varchar(10), convert(datetime,'" + maxtime + "'),120)";
 
             List<Entities.CommodityCode> lcli = new List<Entities.CommodityCode>(dataOperate.QueryData<Entities.CommodityCode>(sql));
 
