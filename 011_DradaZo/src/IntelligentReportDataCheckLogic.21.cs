@@ -162,11 +162,12 @@ on a.bgd_no=b.bgd_no where b.bgd_no is not null)qrqr", EscapeSqlValue(sb_ym), Es
             insertIntoStr.Append("INSERT INTO [bw_main].[dbo].[ExportDetailDeclaration](tssb_Id, ldlp_no, dpcode, sb_ym, sb_pc, sb_no, inv_no, lj_date, bgd_no, usd_amt, usd_hl, cmcode, cmname, hgcmname");
             if (sbcmcode_flag)
             {
-                insertIntoStr.Append(",sbcmcode, sbcmname, cmunit, qnt, ywlxcode, ywlx, note, rmb_amt, hgdjc_no, yw_no");
+                insertIntoStr.Append(",sbcmcode, sbcmname");
             }
+            insertIntoStr.Append(", cmunit, qnt, ywlxcode, ywlx, note, rmb_amt, hgdjc_no, yw_no");
 
             // {0} is later replaced by the comma-joined row tuples of one batch.
-            insertIntoStr.Append(") VALUES ({0})");
+            insertIntoStr.Append(") VALUES {0}");
             StringBuilder sbsql = new StringBuilder();
             int k = 0;
             foreach (var edd in edds)
