@@ -91,8 +91,8 @@ namespace DradaZo
             updateSql.Append("where A.SB_YM ='{0}' and A.SB_PC = '{1}'  ");
             updateSql.Append("and A.XSJYLX = '真票' ");
             updateSql.Append("and UPPER(A.FP_ZTAI) is null ");
-            updateSql.Append("and A.SB_INFO <> '发票购方单位与电子相关资料不符' ");
-            updateSql.Append("and A.FP_GFMC not in( B.GF_DWJC,B.GF_DWMC) ");
+            updateSql.Append("and ( A.SB_INFO <> '发票购方单位与电子相关资料不符' or A.SB_INFO is null ) ");
+            updateSql.Append("and A.FP_GFMC not in( isnull(B.GF_DWJC,''),isnull(B.GF_DWMC,'')) ");
             updateSql.Append("and YEAR(A.FP_KPRQ) = '{0}' and month(A.FP_KPRQ) = '{1}' ");
             IList<DetailEntities.WM.CheckItem> entitysThree = dataOperate.QueryData<DetailEntities.WM.CheckItem>(string.Format(updateSql.ToString(), sb_ym, sb_pc));
             if (entitysThree.Any())
@@ -112,7 +112,7 @@ namespace DradaZo
             updateSql.Append("where A.SB_YM ='{0}' and A.SB_PC = '{1}'  ");
             updateSql.Append("and A.XSJYLX = '真票' ");
             updateSql.Append("and UPPER(A.FP_ZTAI) is null ");
-            updateSql.Append("and A.SB_INFO <> '发票购方单位与电子相关资料不符' ");
+            updateSql.Append("and ( A.SB_INFO <> '发票购方单位与电子相关资料不符' or A.SB_INFO is null ) ");
             updateSql.Append("and isnull(A.FP_JE,0) <> isnull(B.JE,0) ");
             updateSql.Append("and YEAR(A.FP_KPRQ) = '{0}' and month(A.FP_KPRQ) = '{1}' ");
             IList<DetailEntities.WM.CheckItem> entitysFour = dataOperate.QueryData<DetailEntities.WM.CheckItem>(string.Format(updateSql.ToString(), sb_ym, sb_pc));
@@ -131,7 +131,7 @@ namespace DradaZo
             updateSql.Append("where A.SB_YM ='{0}' and A.SB_PC = '{1}'  ");
             updateSql.Append("and A.XSJYLX = '真票' ");
             updateSql.Append("and UPPER(A.FP_ZTAI) is null ");
-            updateSql.Append("and A.SB_INFO <> '发票购方单位名称低于9个字' ");
+            updateSql.Append("and ( A.SB_INFO <> '发票购方单位名称低于9个字' or A.SB_INFO is null ) ");
             updateSql.Append("and len(A.FP_GFMC) < 9 ");
             updateSql.Append("and YEAR(A.FP_KPRQ) = '{0}' and month(A.FP_KPRQ) = '{1}'  ");
             IList<DetailEntities.WM.CheckItem> entitysFive = dataOperate.QueryData<DetailEntities.WM.CheckItem>(string.Format(updateSql.ToString(), sb_ym, sb_pc));
