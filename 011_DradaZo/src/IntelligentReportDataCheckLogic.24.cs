@@ -138,9 +138,10 @@ namespace DradaZo
         /// <returns>查询结果集</returns>
         public IList<ExportDetailDeclarationEntity> IsExistCksh_WmInfo(string sb_ym, string sb_pc)
         {
-            string sql = @"select * from djcc_cpkcbbb_jsb where SBNY IN  "+ sb_ym + @"  and SBPC=  '" + EscapeSqlText(sb_pc) + @"' and BBLX = '粘胶成品' 
+            string sbYmList = ToSqlInList(sb_ym);
+            string sql = @"select * from djcc_cpkcbbb_jsb where SBNY IN  "+ sbYmList + @"  and SBPC=  '" + EscapeSqlText(sb_pc) + @"' and BBLX = '粘胶成品' 
                          and DCBBH||XH||CJXX||ZT||ZJBCINF||GD_BANCI||LIAO_HAO ||ZZ_DATE||GY_CODE||SONKU_STATE||ZPHCODE||WEIGHT||XRHS||XRHS_DZ||SCRWID||SCRWID_DZ||SD_TIME||SD_BANCI||SD_ZH||SD_FLAG||XR_FLAG in (
-                         select DCBBH||XH||CJXX||ZT||ZJBCINF||GD_BANCI||LIAO_HAO ||ZZ_DATE||GY_CODE||SONKU_STATE||ZPHCODE||WEIGHT||XRHS||XRHS_DZ||SCRWID||SCRWID_DZ||SD_TIME||SD_BANCI||SD_ZH||SD_FLAG||XR_FLAG  from djcc_cpkcbbb where SBNY IN  "+ sb_ym + @"  and SBPC=  '" + EscapeSqlText(sb_pc) + @"')";
+                         select DCBBH||XH||CJXX||ZT||ZJBCINF||GD_BANCI||LIAO_HAO ||ZZ_DATE||GY_CODE||SONKU_STATE||ZPHCODE||WEIGHT||XRHS||XRHS_DZ||SCRWID||SCRWID_DZ||SD_TIME||SD_BANCI||SD_ZH||SD_FLAG||XR_FLAG  from djcc_cpkcbbb where SBNY IN  "+ sbYmList + @"  and SBPC=  '" + EscapeSqlText(sb_pc) + @"')";
             return dataOperate.QueryData<ExportDetailDeclarationEntity>(sql);
         }
         /// <summary>
@@ -338,6 +339,21 @@ namespace DradaZo
         private static string EscapeSqlText(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// 将申报月份列表重新组成带引号的IN列表
+        /// </summary>
+        /// <param name="value">申报月份列表</param>
+        /// <returns>IN列表</returns>
+        private static string ToSqlInList(string value)
+        {
+            string list = (value ?? string.Empty).Trim();
+            if (list.StartsWith("(") && list.EndsWith(")"))
+            {
+                list = list.Substring(1, list.Length - 2);
+            }
+            return "(" + string.Join(",", list.Split(',').Select(s => "'" + EscapeSqlText(s.Trim().Trim('\'')) + "'").ToArray()) + ")";
         }
     }
 }
