@@ -159,8 +159,8 @@ namespace DradaZo
             // Together with the next condition this pins sb_ym to exactly the given period, so
             // passing 201801 touches only 201801 rows. The extra h.sb_ym >= '201709' bound means
             // an earlier period updates nothing.
-            strArray[9] = " and sb_ym<='" + sb_ym + "'";
-            strArray[10] = " and sb_ym>='"+sb_ym+"' and h.sb_ym>='201709' ";
+            strArray[9] = " and h.sb_ym<='" + sb_ym + "'";
+            strArray[10] = " and h.sb_ym>='"+sb_ym+"' and h.sb_ym>='201709' ";
             strsql = string.Concat(strArray);
             dataOperate.ExecuteSql(strsql);
         }
