@@ -1,6 +1,7 @@
 using EvmeBex;
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -83,7 +84,7 @@ FROM `itc_qksm_bn_sp_zfsqb` where 1=1");
             result = dataOperate.GetSingleResult(sql.ToString());
             if (result != null)
             {
-                count = Convert.ToInt32(result.ToString());
+                count = Convert.ToInt32(Convert.ToDecimal(result, CultureInfo.InvariantCulture));
             }
             else
             {
