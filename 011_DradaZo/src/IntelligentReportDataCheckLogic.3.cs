@@ -152,13 +152,13 @@ namespace DradaZo
 
         public int SelectCmdyCount(string sb_ym, string tableName)
         {
-            string sql = string.Format("SELECT * FROM cmdy WHERE year_month='{0}'", sb_ym);
+            string sql = string.Format("SELECT * FROM cmdy WHERE year_month='{0}'", EscapeSqlValue(sb_ym));
             return dataOperate.QueryData(tableName, sql).Rows.Count;
         }
 
         public int SecectSbymData(string sb_ym, string tabName)
         {
-            string sql = string.Format("SELECT * FROM cmdy WHERE year_month='{0}'", sb_ym);
+            string sql = string.Format("SELECT * FROM cmdy WHERE year_month='{0}'", EscapeSqlValue(sb_ym));
             return dataOperate.QueryData(tabName, sql).Rows.Count;
         }
 
@@ -176,13 +176,13 @@ namespace DradaZo
 
         public void UpdateSbymCkshBnshData(string sb_ym)
         {
-            var strHwck = string.Format(" UPDATE dwcklist SET shbnsh = '{0}' WHERE wmsb_sfwhj = '0' AND sfczjcfw_wmsb = '2' AND year_month='{0}'", sb_ym, sb_ym);
+            var strHwck = string.Format(" UPDATE dwcklist SET shbnsh = '{0}' WHERE wmsb_sfwhj = '0' AND sfczjcfw_wmsb = '2' AND year_month='{0}'", EscapeSqlValue(sb_ym), sb_ym);
             dataOperate.Update(strHwck);
 
         }
         public IList<T> QueryCmdyListSC<T>(string sb_ym)
         {
-            var sql = string.Format("select * from cmdy where shz_sb_ym = '{0}' and product_type_code like 'JJS17%'", sb_ym);
+            var sql = string.Format("select * from cmdy where shz_sb_ym = '{0}' and product_type_code like 'JJS17%'", EscapeSqlValue(sb_ym));
           var _result = dataOperate.QueryData<T>(sql);
             return _result;
         }
@@ -228,7 +228,7 @@ update model_340500x_nj_v3.cmdy set cjbm =
  (select SBNO from model_340500x_nj_v3.hwcksb where hwcksb.JYBGBH = cmdy.bgd_no and cmdy.CM_CD = hwcksb.CM_CD limit 1)
  where year_month = '{0}' and 
       bgd_no = '{1}' and cjbm is null and case when dataresource = '1' then (cjbm is null or cjbm = '') else 1 =
-1 end ", sb_ym, bgd_no));
+1 end ", EscapeSqlValue(sb_ym), EscapeSqlValue(bgd_no)));
 
             return dataOperate.Update(sql.ToString());
         }
