@@ -23,16 +23,16 @@ namespace DradaZo
         public DataSet Sel_QYGywlxcode(string ldlp_no, string sb_ym, string sb_pc)
         {
             StringBuilder sql = new StringBuilder();
-            sql.AppendLine("select business_type from ldlpso where ldlp_so_no =( select rfid_lb from mtmp where rfid_sb = '{0}') and io_type= '准入' and ldlp_so_status = '1' and sb_ym = '{1}' and sb_pc = '{2}'");
+            sql.AppendLine("select business_type from ldlpso where ldlp_so_no =( select rfid_lb from mtmp where rfid_sb = '{3}') and io_type= '准入' and ldlp_so_status = '1' and sb_ym = '{0}' and sb_pc = '{1}'{2}");
             string hql = null;
 
             if (!string.IsNullOrEmpty(ldlp_no))
             {
-                hql = string.Format(sql.ToString(), EscapeSqlLiteral(sb_ym), EscapeSqlLiteral(sb_pc), " and ldlp_no_nc = '" + ldlp_no.Replace("'", "''") + "'");
+                hql = string.Format(sql.ToString(), EscapeSqlLiteral(sb_ym), EscapeSqlLiteral(sb_pc), " and ldlp_no_nc = '" + ldlp_no.Replace("'", "''") + "'", EscapeSqlLiteral(ldlp_no));
             }
             else
             {
-                hql = string.Format(sql.ToString(), EscapeSqlLiteral(sb_ym), EscapeSqlLiteral(sb_pc), "");
+                hql = string.Format(sql.ToString(), EscapeSqlLiteral(sb_ym), EscapeSqlLiteral(sb_pc), "", EscapeSqlLiteral(ldlp_no));
 
             }
 
@@ -204,7 +204,7 @@ namespace DradaZo
                 string getqy_sqlStr = "select case when '"+ CommonEnum.KzlxType.FLGLCD.ToString() + "' = kzlx THEN '' ELSE 'changdu' END from ldkzgl_cdxx  where rfid ='"+ System.DateTime.Now.ToString("yyyyMMdd")+"' and '"+ System.DateTime.Now.ToString("yyyyMMdd") + "' BETWEEN  lx_kssj AND lx_jssj";
                 using (DataSet cDs = dataOperate.Query(getqy_sqlStr))
                 {
-                    if (cDs != null && cDs.Tables.Count != 0 && cDs.Tables[0].Rows.Count != 0 && !"''''".Contains("'"+ cDs.Tables[0].Rows[0]["case when 'FLGLCD' = kzlx THEN '' ELSE 'changdu' END"].ToString().ToUpper() + "'"))
+                    if (cDs != null && cDs.Tables.Count != 0 && cDs.Tables[0].Rows.Count != 0 && !"''''".Contains("'"+ cDs.Tables[0].Rows[0][0].ToString().ToUpper() + "'"))
                     {
                         string get_qy_sql = "select * from " + tabName + "    " + get_where_str(tabName, sb_ym, sb_pc);
                         using (DataSet ds = dataOperate.Query(get_qy_sql))
