@@ -383,7 +383,7 @@ namespace DradaZo
         /// <returns></returns>
         public int Check_tab_sbno(string tabName, string sb_ym, string colName)
         {
-            string sql = "select count(0) from " + tabName + " include," + colName + " where " + colName + ">='" + sb_ym + " and sb_skssqq<='" + sb_ym + "'";
+            string sql = "select count(0) from " + tabName + " include," + colName + " where " + colName + ">='" + sb_ym + "' and sb_skssqq<='" + sb_ym + "'";
             return dataOperate.QueryResultInt(sql);
         }
         /// <summary>
@@ -408,6 +408,7 @@ namespace DradaZo
                 DataSet sm = (DataSet)dataOperate.QueryDataSet("select count(1) cnt from " + tabName);
                 if (Convert.ToInt32(sm.Tables[0].Rows[0]["cnt"].ToString()) > 0)
                 {
+                    sm = (DataSet)dataOperate.QueryDataSet("select * from " + tabName);
                     DataTableHelper.TableColumnLower(sm.Tables[0]);
                     return sm;
                 }
@@ -507,7 +508,7 @@ namespace DradaZo
             sql.AppendLine("select " + tabsb + "bqflag.BGD2_WJZLDM," + tabsb + "bqflag.BGD2_GSXZRQ ");
             sql.AppendLine("from " + tabsb + "bqflag " + tabsb + "bqflag join (select BGD2_WJZLDM,BGD2_GSXZRQ ");
             sql.AppendLine("from " + tabsb + " bqflag_sheet where bqflag=1 group by BGD2_WJZLDM,BGD2_GSXZRQ) " + tabsb + "bqflagsheet ");
-            sql.AppendLine("on " + tabsb + "bqflag.BGD2_WJZLDM =" + tabsb + "bqflagsheet.BGD2_WJZLDM " + tabsb + "bqflag.BGD2_GSXZRQ =" + tabsb + "bqflagsheet.BGD2_GSXZRQ");
+            sql.AppendLine("on " + tabsb + "bqflag.BGD2_WJZLDM =" + tabsb + "bqflagsheet.BGD2_WJZLDM and " + tabsb + "bqflag.BGD2_GSXZRQ =" + tabsb + "bqflagsheet.BGD2_GSXZRQ");
             dataOperate.ExecuteSql(sql.ToString());
         }
         /// <summary>
@@ -570,7 +571,7 @@ namespace DradaZo
                 obj = dataOperate.DataScalar_L(path, ETRIMP_Common.GlobalSystemParam.LocalBaseName, typesqlstr);
             }
 
-            if (string.IsNullOrWhiteSpace(obj.ToString()) == false)
+            if (obj != null && string.IsNullOrWhiteSpace(obj.ToString()) == false)
             {
                 if (obj.ToString().Contains("_QD"))
                     return "Q";
