@@ -154,7 +154,7 @@ namespace DradaZo
                 sql.AppendFormat("{0}' and QUERY_PASSWORD='{1}'", EscapeSqlValue(userName), EscapeSqlValue(password));
             }
             System.Data.DataSet ds = dataOperate.SearchDataSet(sql.ToString());
-            if (System.Convert.ToInt32(System.String.Format("{0}", ds.Tables[0].Rows[0]["count"])) > 0)
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
                 return true;
             }
