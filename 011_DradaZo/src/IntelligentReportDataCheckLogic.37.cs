@@ -165,7 +165,7 @@ namespace DradaZo
                     {
                         if (d.Caption.IndexOf("FIELDLENGTH") > 0 && d.Caption.IndexOf(")") > 0)
                         {
-                            string strLength = d.Caption.Substring(d.Caption.IndexOf("FIELDLENGTH") + 1, d.Caption.Length - d.Caption.IndexOf("FIELDLENGTH") - 2);
+                            string strLength = d.Caption.Substring(d.Caption.IndexOf("FIELDLENGTH") + "FIELDLENGTH".Length).Trim('(', ')');
                             fildType = "Numeric(" + strLength + ")";
                         }
                         else
@@ -181,7 +181,7 @@ namespace DradaZo
                     {
                         if (d.Caption.IndexOf("FIELDLENGTH") > 0 && d.Caption.IndexOf(")") > 0)
                         {
-                            string strLength = d.Caption.Substring(d.Caption.IndexOf("FIELDLENGTH") + 1, d.Caption.Length - d.Caption.IndexOf("FIELDLENGTH") - 2);
+                            string strLength = d.Caption.Substring(d.Caption.IndexOf("FIELDLENGTH") + "FIELDLENGTH".Length).Trim('(', ')');
                             fildType = "Numeric(" + strLength + ")";
                         }
                         else
