@@ -14,7 +14,7 @@ namespace DradaZo
         {
             decimal ls_qnbrsjbsAmount = 0, ls_qnbdmsbAmount = 0, ls_bddkAmount = 0, ls_zdbddkAmount = 0;
 
-            string sql = " select count(1)  from tb_nsb_qnbdm_jsmx_z where sb_ym = '" + EscapeSqlValue(m_sb_ym) + "' and cxjy is not null and tsbz_ss = '1'";
+            string sql = " select count(1) as ct from tb_nsb_qnbdm_jsmx_z where sb_ym = '" + EscapeSqlValue(m_sb_ym) + "' and cxjy is not null and tsbz_ss = '1'";
 
             DataSet new_DataSet = (DataSet)dataOperate.ExecDataSet(sql, "tb_yjs_bddk");
             try
@@ -52,7 +52,7 @@ namespace DradaZo
 
             ls_bddkAmount = ls_qnbrsjbsAmount + ls_qnbdmsbAmount;
 
-            sql = " select count(1)  from tb_nsb_qnbdm_jsmx_z_sb where sb_ym = '" + EscapeSqlValue(m_sb_ym) + "' and cxjy is not null and tsbz_ss = '1'";
+            sql = " select count(1) as ct from tb_nsb_qnbdm_jsmx_z_sb where sb_ym = '" + EscapeSqlValue(m_sb_ym) + "' and cxjy is not null and tsbz_ss = '1'";
 
             new_DataSet = (DataSet)dataOperate.ExecDataSet(sql, "tb_yjs_bddk");
             try
