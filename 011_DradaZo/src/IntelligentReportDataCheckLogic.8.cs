@@ -11,8 +11,8 @@ namespace DradaZo
     public partial class IntelligentReportDataCheckLogic
     {
         /// <summary>
-        /// Exceptions are caught at the end and only written to the console, so a failure partway
-        /// leaves the period's earlier results deleted and only some batches inserted.
+        /// Exceptions are written to the console and rethrown, so the caller learns that a failure
+        /// partway left the period's earlier results deleted and only some batches inserted.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void jljg_sb_sc_new(string sb_ym)
@@ -63,16 +63,16 @@ namespace DradaZo
                     {
                         sql_11 = $@"SELECT  *
                                   FROM sbdata t
-                                  where  t.sb_zh = '{EscapeSqlLiteral(ym)}' and t.sfhgqy=1
+                                  where  t.sb_ym = '{EscapeSqlLiteral(ym)}' and t.sfhgqy=1
                                   union
-                                  SELECT * FROM historysbdata  t  WHERE sb_zh = '{EscapeSqlLiteral(ym)}' and t.sfhgqy=1 ORDER BY sysj desc LIMIT 1";
+                                  SELECT * FROM (SELECT * FROM historysbdata  t  WHERE sb_ym = '{EscapeSqlLiteral(ym)}' and t.sfhgqy=1 ORDER BY sysj desc LIMIT 1) h";
                     }
                     else
                     {
-                        sql_11 = $@"SELECT *  FROM historysbdata  t  WHERE sb_zh = '{EscapeSqlLiteral(ym)}' and t.sfhgqy=1 ORDER BY sysj desc LIMIT 1";
+                        sql_11 = $@"SELECT *  FROM historysbdata  t  WHERE sb_ym = '{EscapeSqlLiteral(ym)}' and t.sfhgqy=1 ORDER BY sysj desc LIMIT 1";
                     }
                     // Only active records (jlzt=1) are kept, whichever source they came from.
-                    string query_11 = (string)$@"select sb_zh,xybj,sysj,jfrq from ({sql_11}) a where jlzt=1";
+                    string query_11 = (string)$@"select * from ({sql_11}) a where jlzt=1";
                     DataSet dataSet_11 = dataOperate.GetDataSet(query_11);
                     try
                     {
@@ -204,6 +204,7 @@ namespace DradaZo
             catch (Exception ex)
             {
                 Console.Write(ex.ToString());
+                throw;
             }
 
 
