@@ -131,8 +131,8 @@ namespace DradaZo
         [DllImport("kernel32")]
         public static extern void GlobalMemoryStatus(ref MEMORY_INFO meminfo); //定义外部函数
         /// <summary>
-        /// Field order and uint sizes must match the native layout that GlobalMemoryStatus writes,
-        /// so fields cannot be reordered or retyped.
+        /// Holds the values getmemory reads through MEMORY_INFO_NATIVE, whose byte counts are
+        /// pointer-sized as GlobalMemoryStatus writes them; here they are capped at uint.MaxValue.
         /// </summary>
         public struct MEMORY_INFO //定义结构
         {
@@ -191,8 +191,39 @@ namespace DradaZo
             // dwLength is left at zero before the call; the structure is passed by reference and
             // filled in by GlobalMemoryStatus.
             OSSParam.MEMORY_INFO meminfo  = new OSSParam.MEMORY_INFO();
-            GlobalMemoryStatus(ref meminfo);//定义方法调用外部方法
+            MEMORY_INFO_NATIVE native = new MEMORY_INFO_NATIVE();
+            GlobalMemoryStatusNative(ref native);//定义方法调用外部方法
+            meminfo.dwLength = native.dwLength;
+            meminfo.dwMemoryLoad = native.dwMemoryLoad;
+            meminfo.dwTotalPhys = ToUInt(native.dwTotalPhys);
+            meminfo.dwAvailPhys = ToUInt(native.dwAvailPhys);
+            meminfo.dwTotalPageFile = ToUInt(native.dwTotalPageFile);
+            meminfo.dwAvailPageFile = ToUInt(native.dwAvailPageFile);
+            meminfo.dwTotalVirtual = ToUInt(native.dwTotalVirtual);
+            meminfo.dwAvailVirtual = ToUInt(native.dwAvailVirtual);
             return meminfo;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct MEMORY_INFO_NATIVE
+        {
+            public uint dwLength;
+            public uint dwMemoryLoad;
+            public UIntPtr dwTotalPhys;
+            public UIntPtr dwAvailPhys;
+            public UIntPtr dwTotalPageFile;
+            public UIntPtr dwAvailPageFile;
+            public UIntPtr dwTotalVirtual;
+            public UIntPtr dwAvailVirtual;
+        }
+
+        [DllImport("kernel32", EntryPoint = "GlobalMemoryStatus")]
+        private static extern void GlobalMemoryStatusNative(ref MEMORY_INFO_NATIVE meminfo);
+
+        private static uint ToUInt(UIntPtr value)
+        {
+            ulong v = value.ToUInt64();
+            return v > uint.MaxValue ? uint.MaxValue : (uint)v;
         }
         #endregion
         public OSSParam() { }

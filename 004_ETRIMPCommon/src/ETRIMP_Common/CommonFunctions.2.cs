@@ -253,7 +253,7 @@ namespace ETRIMP_Common
                 {
                     try
                     {
-                        long iTotalMemory = getmemory().dwAvailPhys;
+                        long iTotalMemory = (long)getmemory().dwAvailPhys.ToUInt64();
 
                         int iWeight = 1024 * 1024;
 

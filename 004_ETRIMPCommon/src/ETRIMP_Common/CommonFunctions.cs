@@ -81,18 +81,19 @@ namespace ETRIMP_Common
         public static extern void GlobalMemoryStatus(ref MEMORY_INFO meminfo);
 
         /// <summary>
-        /// Field order and uint sizes must match the native layout that GlobalMemoryStatus writes.
+        /// Field order and sizes must match the native layout that GlobalMemoryStatus writes: the
+        /// byte counts are pointer-sized (SIZE_T), 8 bytes in a 64-bit process.
         /// </summary>
         public struct MEMORY_INFO
         {
             public uint dwLength;
             public uint dwMemoryLoad;
-            public uint dwTotalPhys;
-            public uint dwAvailPhys;
-            public uint dwTotalPageFile;
-            public uint dwAvailPageFile;
-            public uint dwTotalVirtual;
-            public uint dwAvailVirtual;
+            public UIntPtr dwTotalPhys;
+            public UIntPtr dwAvailPhys;
+            public UIntPtr dwTotalPageFile;
+            public UIntPtr dwAvailPageFile;
+            public UIntPtr dwTotalVirtual;
+            public UIntPtr dwAvailVirtual;
         }
 
         #region 類型轉換
