@@ -69,8 +69,8 @@ namespace DradaZo
                     element = (XmlElement)doc.CreateElement("FileStatus");
                     action(new string[] { "FileName", filename });
                     action(new string[] { "Status", status });
-                    // "hh" is the 12-hour clock with no AM/PM marker, so 14:05 is stored as 02:05.
-                    action(new string[] { "Date", date.ToString("yyyy-MM-dd hh:mm:ss") });
+                    // "HH" is the 24-hour clock, so 14:05 is stored as 14:05.
+                    action(new string[] { "Date", date.ToString("yyyy-MM-dd HH:mm:ss") });
                     node.AppendChild(element);
 
                     doc.Save(FjPath + logFile + ".xml");
