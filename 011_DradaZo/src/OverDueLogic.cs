@@ -57,7 +57,7 @@ namespace DradaZo
                    " and (zyfp_no={6} or zyfp_no='' or zyfp_no is null) and " + keyName + "={7}";
 
             //如果存在相同数据，则取当前数据
-            obj = _DataOperate.ExecuteScalar(string.Format(sql, sb_ym, sb_pc, ldlp_no, bgd_no, dlzm_no, wtzm_no, zyfp_no, keyValue));
+            obj = _DataOperate.ExecuteScalar(string.Format(sql, FormatFieldContent(sb_ym), FormatFieldContent(sb_pc), FormatFieldContent(ldlp_no), FormatFieldContent(bgd_no), FormatFieldContent(dlzm_no), FormatFieldContent(wtzm_no), FormatFieldContent(zyfp_no), FormatFieldContent(keyValue)));
             if (obj != null)
                 return ETRIMP_Common.CommonFunctions.ToInt(obj.ToString());
 
@@ -170,7 +170,7 @@ namespace DradaZo
         public int UpdAndAddWuXXInfo(Dictionary<string, object> data)
         {
             //保险地点编号自动生成：所有保险地点编号自动生成YYYYMMDDnnn此YYYYMMDD为年月日nn为序号，比如：20170101001（页面采集的直接写1，报文上传承保直接取，报文上传签单后台生成） 保单号
-            string sqlUpd = "update tb_wuxx set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'";
+            string sqlUpd = "update tb_wuxx set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'";
             this._DataOperate.ExecuteSql(sqlUpd);
 
             return _DataOperate.Insert("tb_wuxx", data);
@@ -189,7 +189,7 @@ namespace DradaZo
             if (data.ContainsKey("bxdd_no") && tableName != "tb_hlgx")
             {
                 //所有保险地点编号自动生成YYYYMMDDnnn此YYYYMMDD为年月日nn为序号，比如：20170101001（页面采集的直接写1，报文上传承保直接取，报文上传签单后台生成）
-                sqlUpd = string.Format("update  " + tableName + " set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'", tableName);
+                sqlUpd = string.Format("update  " + tableName + " set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'", tableName);
             }
             else if ("tb_wxx,tb_hlxx,tb_jyxx".Contains(tableName))
             {
@@ -228,7 +228,7 @@ namespace DradaZo
 
             if (data.ContainsKey("bxdd_no") && tableName != "tb_hlgx")
             {
-                sqlUpd = string.Format("update  " + tableName + " set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int) as varchar(250)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'", tableName);
+                sqlUpd = string.Format("update  " + tableName + " set bxdd_no='" + FormatFieldContent(data["sb_ym"]) + "'+replace(str(cast(bxdd_no as int)),' ','0') where isactive=1 and bxdd_no <>'' and ISNUMERIC(bxdd_no)=1 and bxdd_no like" + "'" + FormatFieldContent(data["bxdd_no"]) + "%'", tableName);
             }
             else if ("tb_wxx,tb_hlxx,tb_jyxx".Contains(tableName))
             {
@@ -536,9 +536,9 @@ namespace DradaZo
         public IList<WuXXInfoEntity> GetCommonGroupBySbymSC(string tableName)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendLine(string.Format(@"SELECT case when ISNULL(sbpc,'')='' then sb_ym else sb_ym+'-'+sbpc END as sb_ym_PC ,sb_ym,sbpc,b.sbzhzt, SUM(case WHEN  hd_ratey IS NULL then 0 else 1 END) as ratey_count FROM {0} as a
+            strSql.AppendLine(string.Format(@"SELECT case when ISNULL(sbpc,'')='' then a.sb_ym else a.sb_ym+'-'+sbpc END as sb_ym_PC ,a.sb_ym,sbpc,b.sbzhzt, SUM(case WHEN  hd_ratey IS NULL then 0 else 1 END) as ratey_count FROM {0} as a
             left join tb_wuxx as b on a.wuxx_id=b.id where a.isactive=1 and b.isactive=1
-            GROUP BY sb_ym,sbpc,b.sbzhzt ORDER BY sb_ym desc
+            GROUP BY a.sb_ym,sbpc,b.sbzhzt ORDER BY a.sb_ym desc
             ", tableName));
             return _DataOperate.QueryData<WuXXInfoEntity>(strSql.ToString());
         }
@@ -636,9 +636,9 @@ namespace DradaZo
         public IList<WuXXInfoEntity> GetFktxjsGroupBySbym(string tableName)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendLine(string.Format(@"SELECT case when ISNULL(sbpc,'')='' then sb_ym else sb_ym+'-'+sbpc END as sb_ym_PC ,sb_ym,sbpc,b.sbzhzt, SUM(case WHEN  hd_ratey IS NULL then 0 else 1 END) as ratey_count FROM {0} as a
+            strSql.AppendLine(string.Format(@"SELECT case when ISNULL(sbpc,'')='' then a.sb_ym else a.sb_ym+'-'+sbpc END as sb_ym_PC ,a.sb_ym,sbpc,b.sbzhzt, SUM(case WHEN  hd_ratey IS NULL then 0 else 1 END) as ratey_count FROM {0} as a
             left join tb_wuxx as b on a.wuxx_id=b.id where a.isactive=1 and b.isactive=1
-            GROUP BY sb_ym,sbpc,b.sbzhzt ORDER BY sb_ym desc
+            GROUP BY a.sb_ym,sbpc,b.sbzhzt ORDER BY a.sb_ym desc
             ", tableName));
             return _DataOperate.QueryData<WuXXInfoEntity>(strSql.ToString());
         }
