@@ -100,11 +100,14 @@ namespace DradaZo
                         return null;
                     }
 
-                    // The return value is not used. The method works on dsData in place: it may
+                    // A null return means processing failed, and nothing is printed. The method works on dsData in place: it may
                     // clear the set and add a filtered, merged or sorted table, so
                     // dsData.Tables[0] afterwards is the processed table that is handed to the
                     // report.
-                    GetPreviewRealityData(dsData, tableName);
+                    if (GetPreviewRealityData(dsData, tableName) == null)
+                    {
+                        return null;
+                    }
                     report = reportHelper.CreateReportView(dsData.Tables[0], GetReportParameter(tableName, dsData, DsSysInfo), GetReportName(tableName), GlobalSystemParam.CurrentSBVersionType.ToString());
                 }
                 else
