@@ -111,6 +111,17 @@ namespace EvmeBex.Tests
         }
 
         [Fact]
+        public void ReadAmountsAndEmptyCellsFillTheEntities()
+        {
+            IList<Entities.SC.PIMVerificationEntities.jlfk_info> rows = dataOperate.DataTableToList<Entities.SC.PIMVerificationEntities.jlfk_info>(
+                dataOperate.QueryData("select 1.5 as qy_jk_amt, null as qy_jk_num union all select 2, null").Tables[0]);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(1.5m, rows[0].qy_jk_amt);
+            Assert.Null(rows[1].qy_jk_num);
+        }
+
+        [Fact]
         public void DatabaseIsEncryptedAndWrongPasswordIsRefused()
         {
             byte[] head = File.ReadAllBytes(Path.Combine(local.Dir, GlobalSystemParam.LocalBaseName)).Take(15).ToArray();
