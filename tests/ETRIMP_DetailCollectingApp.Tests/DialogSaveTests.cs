@@ -46,6 +46,18 @@ namespace ETRIMP_DetailCollectingApp.Tests
             ((ICommand)dialog.GetType().GetProperty("OkCommand").GetValue(dialog)).Execute(null);
         }
 
+        /// <summary>a code box left (its LostFocus, which the dialog's XAML hands to LostFocusCommond), with the code its binding wrote</summary>
+        private static void LeaveCodeBox(object dialog, string name, string code)
+        {
+            object entity = dialog.GetType().GetProperty("DataEntity").GetValue(dialog);
+            entity.GetType().GetProperty(name).SetValue(entity, code);
+            System.Windows.DependencyObject box = (System.Windows.DependencyObject)Activator.CreateInstance(Type.GetType("ElraDor.ResourceDic.Combobox.DefinedComboBox, ElraDor", true));
+            box.GetType().GetProperty("Name").SetValue(box, name);
+            box.GetType().GetProperty("Text").SetValue(box, code);
+            EventArgs lostFocus = (EventArgs)Activator.CreateInstance(Type.GetType("System.Windows.RoutedEventArgs, PresentationCore", true));
+            ((ICommand)dialog.GetType().GetProperty("LostFocusCommond").GetValue(dialog)).Execute(new ElraDor.Interactivity.ExCommandParameter { Sender = box, EventArgs = lostFocus });
+        }
+
         private DataRow OnlyRow(string table)
         {
             DataTable rows = db.GetDataSet("select * from " + table).Tables[0];
@@ -156,6 +168,21 @@ namespace ETRIMP_DetailCollectingApp.Tests
             DataRow row = OnlyRow("wm_ck_ybjob_Cksh_Ky");
             Assert.Equal("INV-10", row["inv_no"]);
             Assert.Equal("payer", row["fh_user"]);
+        });
+
+        [Fact]
+        public void WmReceiptDialogConvertsAtTheRateOfTheNewCurrency() => OnUiThread(() =>
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            db.ExecuteSql("insert into sys_bicode (bicode, biname, bot_hl) values ('USD','美元',700)");
+            db.ExecuteSql("insert into sys_bicode (bicode, biname, bot_hl) values ('EUR','欧元',780)");
+            AddUpdCkshInfoViewModel vm = Open(new AddUpdCkshInfoViewModel());
+            vm.DataEntity.yb_amt = 100m;
+            LeaveCodeBox(vm, "bicode", "USD");
+            LeaveCodeBox(vm, "bicode", "EUR");
+
+            Assert.Equal(780m, vm.DataEntity.yb_hl);
+            Assert.Equal(780m, vm.DataEntity.rmb_amt);
         });
 
         [Fact]

@@ -57,6 +57,7 @@ namespace System.Windows.Input
 
     public class KeyEventArgs : KeyboardEventArgs
     {
+        public Key Key { get; set; }
     }
 
     public class KeyboardFocusChangedEventArgs : KeyboardEventArgs

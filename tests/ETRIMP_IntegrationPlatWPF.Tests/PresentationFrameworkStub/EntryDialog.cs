@@ -36,6 +36,7 @@ namespace System.Windows.Controls
 
     public class TextBox : Control
     {
+        public string Text { get; set; }
     }
 
     public class DatePicker : Control
