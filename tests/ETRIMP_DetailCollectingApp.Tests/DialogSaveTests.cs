@@ -120,6 +120,23 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void ScReceiptDialogConvertsTheSettlementAtItsMonthsRate() => OnUiThread(() =>
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            db.ExecuteSql("insert into sys_bicode (bicode, biname, bot_hl) values ('USD','美元',700)");
+            db.ExecuteSql("insert into sys_bicode_hl (jxs_date, bicode, hl) values ('202403','USD',705)");
+            db.ExecuteSql("insert into sys_bicode_hl (jxs_date, bicode, hl) values ('202404','USD',710)");
+            AddUpdSCCkshInfoViewModel vm = Open(new AddUpdSCCkshInfoViewModel());
+            vm.TextJxsDate = new DateTime(2024, 3, 10);
+            vm.TextShDate = new DateTime(2024, 4, 20);
+            vm.DataEntity.sh_yb_amt = 100m;
+            LeaveCodeBox(vm, "sh_bicode", "USD");
+
+            Assert.Equal(710m, vm.DataEntity.sh_yb_hl);
+            Assert.Equal(710m, vm.DataEntity.sh_rmb_amt);
+        });
+
+        [Fact]
         public void TwoRowsSavedInOnePeriodAreListedAsTwo() => OnUiThread(() =>
         {
             // two receipts saved by the SC receipt dialog into cksh_info, whose SC list (ObraRen .3 QueryExecute_SC) groups
