@@ -259,6 +259,20 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void AirLiquidationDialogOpensOnAChosenRow() => OnUiThread(() =>
+        {
+            Edition(CommonEnum.DeclareSystemType.报关);
+            // a chosen row: its opener (TaxableServicesViewModel.7) hands the row's ysxmbh as LastKeyValue, which no key bears
+            db.ExecuteSql("insert into hkys_info (hkys_ID, ysxmbh) values ('K1','YS01')");
+            AddUpdHkysInfoViewModel vm = new AddUpdHkysInfoViewModel { LastKeyValue = "YS01" };
+            OpenFromTaxableTab(vm, false);
+            vm.DataEntity.yb_hl = 7.1m;
+            Ok(vm);
+
+            Assert.Equal(2, db.GetDataSet("select * from hkys_info").Tables[0].Rows.Count);
+        });
+
+        [Fact]
         public void ExpressIncomeDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
