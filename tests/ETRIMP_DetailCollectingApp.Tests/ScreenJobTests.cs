@@ -113,6 +113,41 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void SubStandardArchiveExportsAgainAfterAFailedExport() => OnUiThread(() =>
+        {
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.普通报关;
+            db.ExecuteSql("insert into ckba_info (ckba_ID, sb_ym) values ('B1','202403')");
+            var rows = new ObservableCollection<DetailEntities.Selected>(new TorvoNix.DataBizLogic().GetWMhwckbaData<DetailEntities.WM.ckba_info>("202403", "01"));
+            DataTable columns = new DataTable();
+            columns.Columns.Add("ckba_ID");
+            string config = AppDomain.CurrentDomain.BaseDirectory + "ExtendConfig/CommonConfigs.xml";
+            string dir = Path.Combine(Path.GetTempPath(), "jt010-archive-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.GetDirectoryName(config));
+            File.WriteAllText(config, "<RDPFilePath>" + dir + "/</RDPFilePath>");
+            try
+            {
+                // a month that is not yyyyMM: that export fails
+                FetchRecordViewModel vm = new FetchRecordViewModel();
+                vm.FetchRecordData(rows, columns, "ckba_info", "2024");
+                Run(vm, "SubmitCommand", null);
+                Thread.Sleep(2000);
+
+                // 确认导出 again with the month right
+                vm.FetchRecordData(rows, columns, "ckba_info", "202403");
+                Run(vm, "SubmitCommand", null);
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (!vm.FlyPanelIsOpen && DateTime.Now < end)
+                    Thread.Sleep(20);
+                Assert.True(vm.FlyPanelIsOpen);
+            }
+            finally
+            {
+                File.Delete(config);
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        });
+
+        [Fact]
         public void NumberSortRenumbersThePeriodsRowsInOneBatch() => OnUiThread(() =>
         {
             // 序号整理 (BtnNOSortCommand, ETRIMP .8 SCNOSort) on the SC export table: the chosen period's rows, by their
