@@ -92,6 +92,26 @@ namespace ETRIMP_DetailCollectingApp.Tests
         });
 
         [Fact]
+        public void FobDifferenceDialogSavesAPlanNumberOfTheElectronicListType() => OnUiThread(() =>
+        {
+            // 保存 (the check, then the submit) of a plan number whose 19th character is 2 and 20th-21st are 10 (电子记录清单),
+            // listed among the month's declarations, with matching amount and ratio
+            Edition(CommonEnum.DeclareSystemType.报关);
+            AddUpdCysmViewModel vm = Open(new AddUpdCysmViewModel());
+            vm.IsSubmitSync = true;
+            vm.DataEntity.bgd_no = "530120240000000000210";
+            db.ExecuteSql("insert into sc_bgd_info (bgd_no, sb_ym) values ('530120240000000000210', '" + vm.DataEntity.sb_ym + "')");
+            vm.DataEntity.b_rmb_amt = 1000m;
+            vm.DataEntity.i_rmb_amt = 800m;
+            vm.DataEntity.cy_amt = 200m;
+            vm.DataEntity.cy_bl = 25m;
+            vm.SaveCommand.Execute(null);
+
+            Assert.Empty(vm.DataGridOneItemsSource);
+            Assert.Equal("530120240000000000210", OnlyRow("sc_cysm_info")["bgd_no"]);
+        });
+
+        [Fact]
         public void ScCommodityAdjustDialogSavesTheTypedRow() => OnUiThread(() =>
         {
             Edition(CommonEnum.DeclareSystemType.报关);
