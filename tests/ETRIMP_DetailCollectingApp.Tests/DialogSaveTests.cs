@@ -378,5 +378,23 @@ namespace ETRIMP_DetailCollectingApp.Tests
             Assert.Equal("LD-1", row["y_ldlp_no"]);
             Assert.Equal("B", row["sb_type"]);
         });
+
+        [Fact]
+        public void OffsetDialogContinuedEntryKeepsEachRowUnderItsOwnKey() => OnUiThread(() =>
+        {
+            Edition(CommonEnum.DeclareSystemType.普通报关);
+            OffsetWinModificationViewModel vm = Open(new OffsetWinModificationViewModel());
+            object window = Activator.CreateInstance(Wpf("System.Windows.Window"));
+            ICommand ok = (ICommand)typeof(OffsetWinModificationViewModel).GetProperty("OkCommand", System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(vm);
+            // continued entry (no Save before): the form stays open for the next row
+            vm.CjsbInfo.sb_pc = "05";
+            ok.Execute(window);
+            vm.CjsbInfo.sb_pc = "06";
+            ok.Execute(window);
+
+            DataTable rows = db.GetDataSet("select cjsb_ID from cjsb_info").Tables[0];
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.NotEqual(rows.Rows[0]["cjsb_ID"], rows.Rows[1]["cjsb_ID"]);
+        });
     }
 }
