@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using DradaZo;
 using Xunit;
@@ -29,6 +30,14 @@ namespace DradaZo.Tests
             Assert.Equal("0", logs[0].status);
             Assert.Equal("2024-01-15 10:00:00", logs[0].opDate);
             Assert.Equal("a.pdf", logs[1].filename);
+        }
+
+        [Fact]
+        public void AfternoonEntryKeepsItsTime()
+        {
+            OperationLog.WriteLog("c.pdf", "1", new DateTime(2024, 2, 20, 14, 5, 0));
+
+            Assert.Equal("2024-02-20 14:05:00", OperationLog.GetLogDetail("20240220")[0].opDate);
         }
 
         [Fact]
