@@ -37,5 +37,13 @@ namespace DradaZo.Tests
 
             Assert.Equal(new[] { "202401", "202402" }, new OverDueLogic().GetFphtsjGroupBySbym().Select(e => e.sb_ym).OrderBy(m => m).ToArray());
         }
+
+        [Fact]
+        public void AddDialogFindsTheRecordWithTheSameNumbers()
+        {
+            new DataOperate().ExecuteSql("insert into tb_wuxx (id, sb_ym, sb_pc, isactive, wxbz, ldlp_no, bgd_no) values (7,'202401','01',1,0,'FY-001','BG-001')");
+
+            Assert.Equal(7, new OverDueLogic().Get_Wuxx_pz("202401", "01", "FY-001", "BG-001", null, null, null, "id", "7"));
+        }
     }
 }
