@@ -16,6 +16,7 @@ namespace DradaZo.Tests
     /// proxy by a hidden name (empty here, so it throws): the object is made uninitialized with no
     /// proxy, as the constructor leaves it when the system has none.
     /// </summary>
+    [Collection("CloudBackup")]
     public class CloudBackupTests : IDisposable
     {
         private readonly string store = Path.Combine(Path.GetTempPath(), "cloud-backup-" + Guid.NewGuid().ToString("N"));
@@ -68,6 +69,33 @@ namespace DradaZo.Tests
         }
 
         [Fact]
+        public void RetriedRestoreDownloadReplacesABrokenOffPackage()
+        {
+            var content = new byte[5000];
+            new Random(7).NextBytes(content);
+            string package = Path.Combine(work, "Manual_20240306.zip");
+            File.WriteAllBytes(package, content);
+            CloudBackupLogic logic = NewLogic();
+            OSSAccessDto account = Account("backup");
+            account.folder = "0001/backup/AllFiles/";
+            Assert.Equal(0, logic.PutObject(account, package, "0001/backup/AllFiles/Manual_20240306.zip"));
+            // an earlier download of the same backup broke off after its first bytes
+            string local = Path.Combine(logic.GetTempFloderPath(), "Manual_20240306.zip");
+            File.WriteAllBytes(local, new byte[100]);
+            OSSParam.ossAccessInfo = account;
+            try
+            {
+                Assert.Equal(0, logic.DownLoadBackUpFile("Manual_20240306"));
+                Assert.Equal(content, File.ReadAllBytes(local));
+            }
+            finally
+            {
+                OSSParam.ossAccessInfo = null;
+                File.Delete(local);
+            }
+        }
+
+        [Fact]
         public void DownloadFromAStorageTheAccountLacksIsMinus87()
         {
             Assert.Equal(-87, NewLogic().GetObjectPartly(Account("missing"), Path.Combine(work, "x.zip"), "0001/backup/AllFiles/x.zip"));
@@ -83,5 +111,12 @@ namespace DradaZo.Tests
             Assert.False((bool)logic.CheckFirstPwd("abc-123", "")[0]);
             Assert.False((bool)logic.CheckFirstPwd("", "")[0]);
         }
+    }
+
+    // The restore reads the configuration (OSSParam, the temporary folder), which Mono's ConfigurationManager
+    // cannot load on two threads at once: these tests run alone.
+    [CollectionDefinition("CloudBackup", DisableParallelization = true)]
+    public class CloudBackupCollection
+    {
     }
 }
