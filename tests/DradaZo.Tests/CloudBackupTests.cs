@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Reflection;
@@ -93,6 +94,26 @@ namespace DradaZo.Tests
                 OSSParam.ossAccessInfo = null;
                 File.Delete(local);
             }
+        }
+
+        [Fact]
+        public void BackupListHoldsTheBackupsPastItsFirstPage()
+        {
+            string package = Path.Combine(work, "Manual.zip");
+            File.WriteAllBytes(package, new byte[10]);
+            CloudBackupLogic logic = NewLogic();
+            OSSAccessDto account = Account("backup");
+            // 101 daily backups, one more than a listing page holds
+            for (int day = 0; day < 101; day++)
+            {
+                Assert.Equal(0, logic.PutObject(account, package, "0001/backup/AllFiles/Manual_" + new DateTime(2024, 1, 1).AddDays(day).ToString("yyyyMMdd") + ".zip"));
+            }
+
+            var list = new object[1];
+            Assert.Equal(0, logic.GetObjectList(account, "0001/backup/AllFiles/", list));
+
+            Assert.Equal(101, ((List<string>)list[0]).Count);
+            Assert.Contains("0001/backup/AllFiles/Manual_20240410.zip", (List<string>)list[0]);
         }
 
         [Fact]
