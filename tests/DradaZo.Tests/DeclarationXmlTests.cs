@@ -65,5 +65,22 @@ namespace DradaZo.Tests
             Assert.Equal("A2", row["HM"].InnerText);
             Assert.Equal("0", row["JE"].InnerText); // an empty listed decimal column is written as 0
         }
+
+        [Fact]
+        public void UnderscoredFieldIsWrittenUnderItsCamelCaseName()
+        {
+            DataTable dt = new DataTable("TCBGLCKMX");
+            dt.Columns.Add("sb_ym", typeof(string));
+            dt.Rows.Add("202403");
+            XmlDocument index = new XmlDocument();
+            var logic = (DeclarationDataLogic)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(DeclarationDataLogic));
+
+            logic.Create_NewtabXml("202403", new List<string>(), "91330000X", dir, index, index.CreateElement("Grid"), dt,
+                new Dictionary<string, string> { { "TCBGLCKMX", "07" } }, new Dictionary<string, string> { { "sb_ym", "sb_ym" } }, 1, "CK", "1");
+
+            XmlDocument saved = new XmlDocument();
+            saved.Load(Saved(@"\TCBGLGRID07_gb18030.xml"));
+            Assert.Equal("202403", saved.SelectSingleNode("/ROOT/GCKGRIDCCH/GCKGRIDCCHGRIDMX/sbYm").InnerText);
+        }
     }
 }
