@@ -119,6 +119,19 @@ namespace DradaZo.Tests
         }
 
         [Fact]
+        public void PeriodCheckRunsFromDecemberIntoJanuary()
+        {
+            DataOperate db = new DataOperate();
+            db.ExecuteSql("insert into RPDATACUSTOMERARCHIVES values ('202311'), ('202312'), ('202401')");
+            var result = new System.Data.DataTable();
+            foreach (string column in new[] { "tab", "sb_ym", "key", "msg", "menu" }) result.Columns.Add(column);
+
+            new IntelligentReportDataCheckLogic().chk_sb_ym(ref result, "RPDATACUSTOMERARCHIVES", "archive", "menu", "202402");
+
+            Assert.Equal(0, result.Rows.Count);
+        }
+
+        [Fact]
         public void DeclaredBatchIsCountedAndItsContractsCancelled()
         {
             DataOperate db = new DataOperate();
