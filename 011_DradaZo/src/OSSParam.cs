@@ -131,7 +131,7 @@ namespace DradaZo
         [DllImport("kernel32")]
         public static extern void GlobalMemoryStatus(ref MEMORY_INFO meminfo); //定义外部函数
         /// <summary>
-        /// Holds the values getmemory reads through MEMORY_INFO_NATIVE, whose byte counts are
+        /// Holds the values getmemory reads through ETRIMP_Common's CommonFunctions.MEMORY_INFO, whose byte counts are
         /// pointer-sized as GlobalMemoryStatus writes them; here they are capped at uint.MaxValue.
         /// </summary>
         public struct MEMORY_INFO //定义结构
@@ -191,8 +191,7 @@ namespace DradaZo
             // dwLength is left at zero before the call; the structure is passed by reference and
             // filled in by GlobalMemoryStatus.
             OSSParam.MEMORY_INFO meminfo  = new OSSParam.MEMORY_INFO();
-            MEMORY_INFO_NATIVE native = new MEMORY_INFO_NATIVE();
-            GlobalMemoryStatusNative(ref native);//定义方法调用外部方法
+            ETRIMP_Common.CommonFunctions.MEMORY_INFO native = ETRIMP_Common.CommonFunctions.getmemory();//定义方法调用外部方法
             meminfo.dwLength = native.dwLength;
             meminfo.dwMemoryLoad = native.dwMemoryLoad;
             meminfo.dwTotalPhys = ToUInt(native.dwTotalPhys);
@@ -203,22 +202,6 @@ namespace DradaZo
             meminfo.dwAvailVirtual = ToUInt(native.dwAvailVirtual);
             return meminfo;
         }
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct MEMORY_INFO_NATIVE
-        {
-            public uint dwLength;
-            public uint dwMemoryLoad;
-            public UIntPtr dwTotalPhys;
-            public UIntPtr dwAvailPhys;
-            public UIntPtr dwTotalPageFile;
-            public UIntPtr dwAvailPageFile;
-            public UIntPtr dwTotalVirtual;
-            public UIntPtr dwAvailVirtual;
-        }
-
-        [DllImport("kernel32", EntryPoint = "GlobalMemoryStatus")]
-        private static extern void GlobalMemoryStatusNative(ref MEMORY_INFO_NATIVE meminfo);
 
         private static uint ToUInt(UIntPtr value)
         {
