@@ -52,7 +52,7 @@ namespace DradaZo
                     Dictionary<string, object> tmpDic = GhsToDictionary(data.Value);
                     // nsrzh_id is the key the UPDATE statement matches on, so records without it
                     // are left out rather than producing an update with an empty key.
-                    if (!string.IsNullOrEmpty(tmpDic["nsrzh_id"].ToString()))
+                    if (!string.IsNullOrEmpty(Convert.ToString(tmpDic["nsrzh_id"])))
                     {
                         // The update timestamp uses the local clock in "yyyy-MM-dd HH:mm:ss" form,
                         // for example "2020-03-05 14:07:09".
@@ -147,12 +147,12 @@ namespace DradaZo
                 List<GhsRecord> ghsList = QueryData<GhsRecord>("select * from EastTaxInfo").ToList();
                 if (ghsList.Count > 0)
                 {
-                    result = UpdateGhsInfo(ghsList, GhsType.WEST, out errMsg);
+                    result = UpdateGhsInfo(ghsList, GhsType.EAST, out errMsg);
                 }
                 List<GhsRecord> otherGhsList = QueryData<GhsRecord>("select * from WestTaxInfo").ToList();
                 if (otherGhsList.Count > 0)
                 {
-                    result = UpdateGhsInfo(otherGhsList, GhsType.EAST, out errMsg);
+                    result = UpdateGhsInfo(otherGhsList, GhsType.WEST, out errMsg);
                 }
                 // The value returned is that of the last update that ran.
                 return result;
