@@ -127,7 +127,7 @@ namespace DradaZo
                 }
             }
             sb.Append(",");
-            ret = sb.ToString().Replace(",,", ",");
+            ret = sb.ToString(0, sb.Length - 1).Replace(",,", ",");
             return ret;
         }
 
@@ -211,7 +211,7 @@ namespace DradaZo
                 }
             }
             sb.Append(",");
-            return sb.ToString();
+            return sb.ToString(0, sb.Length - 1);
         }
     }
 }
