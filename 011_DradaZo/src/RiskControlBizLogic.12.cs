@@ -48,7 +48,7 @@ namespace DradaZo
                         mergeField = mergeField + dc.ColumnName + "=" + 0;
                 }
             }
-            mergeField = mergeField + "cjdm = '" + fieldName + "'";
+            mergeField = mergeField + (mergeField != "" ? "," : "") + "cjdm = '" + fieldName + "'";
             return mergeField;
         }
 
