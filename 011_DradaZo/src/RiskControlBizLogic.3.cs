@@ -25,6 +25,7 @@ namespace DradaZo
             StringBuilder SqlInsert = new StringBuilder();
             try
             {
+                SqlInsert.Append("BEGIN ");
                 //冲红发票信息_合作单表
                 SqlInsert.Append(@"insert into " + Tabname + "(FP_NO,FP_DM,FP_KPRQ,");
                 SqlInsert.Append("HZD_ID,");
@@ -39,7 +40,7 @@ namespace DradaZo
                 SqlInsert.Append(@"IS_PZ,HZXX_STATUS,IS_DEL,SFFTG, LASTUPDATETIME)values(");
                 SqlInsert.Append("'" + EscapeSqlLiteral(fp_no) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(fp_dm) + "',");
-                SqlInsert.Append("to_date('" + EscapeSqlLiteral(kptzs) + "','yyyy-mm-dd hh24:mi:ss')" + ",");
+                SqlInsert.Append("to_date('" + kprq.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss')" + ",");
                 SqlInsert.Append("'" + EscapeSqlLiteral(hzd_id) + "',");
                 SqlInsert.Append("'" + EscapeSqlLiteral(ghsData.ghmc) + "',");//G企业名称
                 SqlInsert.Append("'" + EscapeSqlLiteral(ghsData.nsrsbh) + "',"); //G纳税人识别号                
@@ -66,7 +67,7 @@ namespace DradaZo
                 SqlInsert.Append("to_date('" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss')" + ","); //--输入日期 
                 SqlInsert.Append("(select nvl(max(ORDER_NUM),0)+1 from "+Tabname+"),");
                 SqlInsert.Append("0,0,0,");
-                SqlInsert.Append("0,to_date('" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss')"+")");
+                SqlInsert.Append("0,to_date('" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','yyyy-mm-dd hh24:mi:ss')"+");");
                 SqlInsert.Append("insert into " + Tabname + " (FP_NO,FP_DM,FP_KPRQ,");
                 SqlInsert.Append("HZD_ID,");
                 SqlInsert.Append("SPXX_SL,SPXX_DJ,SPXX_JE,SPXX_SE)values(");
@@ -77,8 +78,8 @@ namespace DradaZo
                 SqlInsert.Append("" + ghsData.spxx[0].shul.ToString("0.00000") + ",");
                 SqlInsert.Append("" + ghsData.spxx[0].dj.ToString("0.00000") + ",");
                 SqlInsert.Append("" + ghsData.spxx[0].je.ToString("0.00") + ",");
-                SqlInsert.Append("'" + EscapeSqlLiteral(ghsData.spxx[0].fphxz) + "'");  
-                SqlInsert.Append(")");
+                SqlInsert.Append("" + Sum_se.ToString("0.00") + "");  
+                SqlInsert.Append(");");
                 if (jshjXx.ToString("0.00") == ghsData.jshj.ToString("0.00"))
                 {
                     SqlInsert.Append("insert into " + Tabname + " (FP_NO,FP_DM,FP_KPRQ,HZD_ID,REQUEST_INVOICE_NSRSBH,GHF_NSRSBH,");
@@ -97,7 +98,7 @@ namespace DradaZo
                     SqlInsert.Append("1,"); //--明细是否加载       
                     SqlInsert.Append("0,");
                     SqlInsert.Append("'" + EscapeSqlLiteral(gxht_no) + "'");
-                    SqlInsert.Append(")");
+                    SqlInsert.Append(");");
                     SqlInsert.Append("END;");
                     return SqlInsert.ToString();
                 }
