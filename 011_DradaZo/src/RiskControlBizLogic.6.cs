@@ -148,8 +148,8 @@ namespace DradaZo
         public string GetYXInsertSql(Dictionary<string, object> _dicData, string hsKey)
         {
 
-            string insertSql = @"insert into Declare_acceptance(acceptance_id,N_OUT_OF_NO,decl_port,alr_out_i_p_r_date) values(「{0}」,「{1}」,
-                        「{2}」,「{3}」)";
+            string insertSql = @"insert into Declare_acceptance(acceptance_id,N_OUT_OF_NO,decl_port,alr_out_i_p_r_date,Declare_id) values(「{0}」,「{1}」,
+                        「{2}」,「{3}」,「{4}」)";
             // Each call makes a new GUID in "D" format, 36 characters with hyphens, so running the
             // same data twice inserts two rows.
             insertSql = string.Format(insertSql, Guid.NewGuid().ToString("D"), EscapeSqlLiteral(_dicData["N_OUT_OF_NO"].ToString()),
@@ -160,8 +160,8 @@ namespace DradaZo
         public string GetYXInsertSql(Dictionary<string, string> _dicData, string hsKey)
         {
 
-            string insertSql = @"insert into Declare_acceptance(acceptance_id,N_OUT_OF_NO,decl_port,alr_out_i_p_r_date) values(「{0}」,「{1}」,
-                        「{2}」,「{3}」)";
+            string insertSql = @"insert into Declare_acceptance(acceptance_id,N_OUT_OF_NO,decl_port,alr_out_i_p_r_date,Declare_id) values(「{0}」,「{1}」,
+                        「{2}」,「{3}」,「{4}」)";
             insertSql = string.Format(insertSql, Guid.NewGuid().ToString("D"), EscapeSqlLiteral(_dicData["N_OUT_OF_NO"].ToString()),
                 EscapeSqlLiteral(_dicData["decl_port"].ToString()), EscapeSqlLiteral(_dicData["alr_out_i_p_r_date"].ToString()), EscapeSqlLiteral(_dicData[hsKey].ToString()));
             return insertSql;
