@@ -549,7 +549,8 @@ From View_RISK_CPXXHB WHere RowGUID in( {0})", strBuilder.ToString().TrimEnd(','
             {
                 strSql += " and guid<>'" + EscapeSqlValue(thisId) + "'";
             }
-            return Convert.ToDecimal(dataOperate.GetSclareData(strSql).ToString());
+            object ljshje = dataOperate.GetSclareData(strSql);
+            return ljshje == null || ljshje == DBNull.Value ? 0m : Convert.ToDecimal(ljshje.ToString());
         }
 
         /// <summary>
