@@ -501,7 +501,7 @@ namespace DradaZo
                 var reader = XmlReader.Create(path, settings);
                 xd.Load(path);
 
-                xd.SelectSingleNode(tag).InnerText = value;
+                xd.DocumentElement.SelectSingleNode(tag).InnerText = value;
                 reader.Close();
                 xd.Save(path);
                 return true;
