@@ -355,7 +355,7 @@ namespace DradaZo
                                         info.lc_type = outputObj["TARGETRETURNTYPE"].ToString();            //授权项目类型
                                         info.sb_flag = "0";      //申报状态
                                         info.sh_flag = "0";      //审核状态
-                                        dicAreaCode.Add(info.wt_nsrdj_no, info);
+                                        dicAreaCode[info.wt_nsrdj_no] = info;
                                     }
                                 }
                             }
@@ -468,7 +468,7 @@ namespace DradaZo
                                         info.sh_flag = "0";      //审核状态
                                         info.sb_ym = outputObj["BAYEAR"].ToString();            //委托征收申报所属年
 
-                                        dicAreaCode.Add(info.nsrdj_no, info);
+                                        dicAreaCode[info.nsrdj_no] = info;
                                         if (!string.IsNullOrEmpty(info.shxy_no) && !dicAreaCode.ContainsKey(info.shxy_no))
                                         {
                                             dicAreaCode.Add(info.shxy_no, info);
@@ -619,16 +619,16 @@ namespace DradaZo
         /// <param name="khxxIdList"></param>
         public List<InterfaceRdxxInfo> GetInterfaceRdxxList(string khxxIdList, bool isNewRiskControl = false)
         {
-            string sql = "SELECT khxx_ID AS khxxID, nsrdj_no AS nsrdjNo, name, code AS cpcode";
+            string sql = "SELECT khxx_ID, nsrdj_no, name, code";
             if (isNewRiskControl)
             {
-                sql += ", shxy_no AS shxyNo";
+                sql += ", shxy_no";
             }
             else
             {
-                sql += ", SUBSTRING(zf_bank_account, 1, 19) AS shxyNo";
+                sql += ", SUBSTRING(zf_bank_account, 1, 19) AS shxy_no";
             }
-            sql += ", bkname, acc_no AS accNo, view_ID AS viewID "
+            sql += ", bkname, acc_no, view_ID "
                 + "FROM wmrdxxb WHERE khxx_ID IN (" + FormatInList(khxxIdList) + ")";
 
             List<InterfaceRdxxInfo> dataList = new List<InterfaceRdxxInfo>();
@@ -658,16 +658,16 @@ namespace DradaZo
         /// <param name="khxxIdList"></param>
         public List<InterfaceWtdbInfo> GetInterfaceWtdbList(string khxxIdList, bool isNewRiskControl = false)
         {
-            string sql = "SELECT khxx_ID AS khxxID, nsrdj_no AS nsrdjNo";
+            string sql = "SELECT khxx_ID, nsrdj_no";
             if (isNewRiskControl)
             {
-                sql += ", shxy_no AS shxyNo";
+                sql += ", shxy_no";
             }
             else
             {
-                sql += ", SUBSTRING(zf_bank_account, 1, 19) AS shxyNo";
+                sql += ", SUBSTRING(zf_bank_account, 1, 19) AS shxy_no";
             }
-            sql += ", bkname, acc_no AS accNo, view_ID AS viewID "
+            sql += ", bkname, acc_no, view_ID "
                 + "FROM wmrdxxb WHERE khxx_ID IN (" + FormatInList(khxxIdList) + ")";
 
             List<InterfaceWtdbInfo> dataList = new List<InterfaceWtdbInfo>();
@@ -702,7 +702,7 @@ namespace DradaZo
         private string FormatInList(string valueList)
         {
             return string.Join(",", valueList.Split(',')
-                .Select(v => "'" + _dataOperateHelper.FormatFieldContent(v.Trim().Trim('\'')) + "'")
+                .Select(v => _dataOperateHelper.FormatFieldContent(v.Trim().Trim('\'')))
                 .ToArray());
         }
 
