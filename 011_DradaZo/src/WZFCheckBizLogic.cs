@@ -23,7 +23,7 @@ namespace DradaZo
                 {
                     return;
                 }
-                ds = wzfBiz.QueryTable(string.Format("select to_char(zg_date ,'YYYY-MM-dd') from {0} where {1} != '{2}' and (to_date('{3}','yyyy-mm-dd') - to_date('{4}','yyyy-mm-dd'))>=0 ", tableName, EscapeSql(strDate), keyName, EscapeSql(keyValue)));
+                ds = wzfBiz.QueryTable(string.Format("select to_char(zg_date ,'YYYY-MM-dd') from {0} where {1} != '{2}' and (to_date('{3}','yyyy-mm-dd') - to_date(to_char(zg_date ,'YYYY-MM-dd'),'yyyy-mm-dd'))>=0 ", tableName, keyName, EscapeSql(keyValue), EscapeSql(strDate)));
                 if (ds != null && ds.Tables != null && ds.Tables[0].Rows.Count > 0)
                 {
                     SetMsg(TbField, "录入日期应小于注销日期!", true);
