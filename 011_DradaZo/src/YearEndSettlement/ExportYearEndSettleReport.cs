@@ -14,6 +14,8 @@ namespace DradaZo.YearEndSettlement
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string Load(WordDataModifyCollection dataModifies,string dir)
         {
+            Microsoft.Office.Interop.Word._Application word = null;
+            Microsoft.Office.Interop.Word._Document wordDoc = null;
             try
             {
                 string wordTableLocate = "";
@@ -37,9 +39,9 @@ namespace DradaZo.YearEndSettlement
                 // Passed as the Open argument after Format, which asks Word to display conversion
                 // choices; it is not a save flag.
                 object isConver = true;
-                Microsoft.Office.Interop.Word._Application word = new Microsoft.Office.Interop.Word.Application();
+                word = new Microsoft.Office.Interop.Word.Application();
                 //打开目标文件
-                Microsoft.Office.Interop.Word._Document wordDoc = word.Documents.Open(ref path, ref miss, ref miss, ref miss, ref miss, ref miss,
+                wordDoc = word.Documents.Open(ref path, ref miss, ref miss, ref miss, ref miss, ref miss,
                         ref miss, ref miss, ref miss, ref ReadOnly, ref miss, ref isConver, ref miss, ref miss, ref miss, ref miss);
                 wordDoc.SpellingChecked = false;
                 wordDoc.ShowSpellingErrors = false;
@@ -151,7 +153,16 @@ namespace DradaZo.YearEndSettlement
             catch(Exception ex)
             {
                 // On any failure the empty string signals the error to callers. The Word process
-                // started above is not quit on this path.
+                // started above is closed and quit on this path.
+                object noSave = false;
+                if (wordDoc != null)
+                {
+                    try { wordDoc.Close(ref noSave, ref miss, ref miss); } catch { }
+                }
+                if (word != null)
+                {
+                    try { word.Quit(ref noSave, ref miss, ref miss); } catch { }
+                }
                 CommonFunctions.WriteExceptionLog(ex, "ExportYearEndSettleReport");
                 return "";
             }
