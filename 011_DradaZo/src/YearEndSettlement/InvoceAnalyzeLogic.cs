@@ -155,10 +155,9 @@ namespace DradaZo.YearEndSettlement
                         interfaceResult.msg = "导入失败,导入文件中客户纳税人识别号为空";
                         return interfaceResult;
                     }
-                    // The file is rejected only if the number differs from SF_DM and SF_NO is
-                    // non-empty and the number also differs from SF_NO. When SF_NO is empty, a
-                    // value that differs from SF_DM is still accepted.
-                    if (ds.Tables[0].Rows[0]["P22"].ToString() != sf_dm && !String.IsNullOrEmpty(sf_no) && ds.Tables[0].Rows[0]["P22"].ToString() != sf_no)
+                    // The file is rejected if the number differs from SF_DM and either SF_NO is
+                    // empty or the number also differs from SF_NO.
+                    if (ds.Tables[0].Rows[0]["P22"].ToString() != sf_dm && (String.IsNullOrEmpty(sf_no) || ds.Tables[0].Rows[0]["P22"].ToString() != sf_no))
                     {
                         interfaceResult.code = 0.ToString();
                         interfaceResult.msg = "导入文件中客户纳税人识别号与存量登记时的识别号不符，无法正常导入";
@@ -331,8 +330,8 @@ namespace DradaZo.YearEndSettlement
                     inv.readin_da = DateTime.Now.Date;
                     inv.sjly = "00000000";
                     // Rate in percent, rounded away from zero: with se 13 and je 100 the result is
-                    // 13. A je of 0 throws DivideByZeroException, which fails the whole import.
-                    inv.sl = Math.Round((ETRIMP_Common.CommonFunctions.ToDecimal(row["P25"].ToString()) / ETRIMP_Common.CommonFunctions.ToDecimal(row["JE"].ToString())) * 100, 0, MidpointRounding.AwayFromZero);
+                    // 13. A je of 0 gives a rate of 0.
+                    inv.sl = inv.je == 0m ? 0m : Math.Round((ETRIMP_Common.CommonFunctions.ToDecimal(row["P25"].ToString()) / ETRIMP_Common.CommonFunctions.ToDecimal(row["JE"].ToString())) * 100, 0, MidpointRounding.AwayFromZero);
                     inv.rzrq = row["P26"].ToString().Trim();
                     // jhbz is "00000000" only when P16 is exactly that value after trimming; any
                     // other value gives "80000000".
@@ -424,11 +423,11 @@ namespace DradaZo.YearEndSettlement
                                     //为断开隔离机准备发票数据
                                     var queryFpList = (from tsjh in fpTable.AsEnumerable()
                                                    join n in fpTableofTsjh.AsEnumerable()
-                                                   on tsjh.Field<string>("FP_DM").Trim() equals n.Field<string>("FP_DM").Trim()
+                                                   on new { dm = tsjh.Field<string>("FP_DM").Trim(), no = tsjh.Field<string>("FP_NO").Trim() } equals new { dm = n.Field<string>("FP_DM").Trim(), no = n.Field<string>("FP_NO").Trim() }
                                                    where Convert.ToDecimal(tsjh.Field<object>("SE").ToString()) >= n.Field<decimal>("JE")
                                                    select new
                                                    {
-                                                       zyfp_no = tsjh.Field<string>("FP_DM").Trim()
+                                                       zyfp_no = tsjh.Field<string>("FP_DM").Trim() + tsjh.Field<string>("FP_NO").Trim()
                                                    }).Distinct().ToList();
 
                                     StringBuilder sb = new StringBuilder();
@@ -443,7 +442,7 @@ namespace DradaZo.YearEndSettlement
                                             // Codes are quoted and joined with commas, and the
                                             // trailing comma is dropped: for example,
                                             // "'a','b',"→"'a','b'".
-                                            fanKaiGeliSqlList.Add("delete from year_tsjh where FP_DM in (" + sb.Remove(sb.Length - 1, 1).ToString() + ")");
+                                            fanKaiGeliSqlList.Add("delete from year_tsjh where ''||FP_DM||FP_NO in (" + sb.Remove(sb.Length - 1, 1).ToString() + ")");
                                         }
                                     }
                                 }
@@ -451,7 +450,7 @@ namespace DradaZo.YearEndSettlement
                                 //为断开隔离机准备发票金额数据
                                 DataTable fpAmtTemp = SelectFpcodeData(string.Format(GetAmtOfLsData(), sb_in.ToString()));
 
-                                if (fpAmtTemp != null && fpAmtTemp.Rows.Count > 0)
+                                if (fpAmtTemp != null && fpAmtTemp.Rows.Count > 0 && fpAmtTemp.Columns.Contains("SE") && fpAmtTemp.Columns.Contains("FP_DM"))
                                 {
                                     foreach (DataRow rowAmt in fpAmtTemp.Rows)
                                     {
@@ -570,7 +569,7 @@ namespace DradaZo.YearEndSettlement
         /// </summary>
         public string GetAmtOfLsData()
         {
-            string sql = "select distinct v.fpcode,v.fpjshj,k.kce from (select fpcode,min(fpjshj) fpjshj from (select distinct fpcode ||cc fpcode,fpcode fpdm,cc,fpjshj from (select c.fpcode from year_ygfp c left join year_bdgl b on c.fpcode=b.fpcode where  nvl(b.fpcode,'')=''  and length(c.fpcode)=12) m left join (SELECT HC FPDM,CC,heji FPJSHJ FROM year_INV_LSJL where zl like '%专用发票%' AND (HC||CC) IN ('810'" + DataCommon.SQL_ZFP_TYPE + ") and length(hc)=3) n  on m.fpcode=n.fpdm where FPJSHJ is not null) group by fpcode) v left join (select fpcode fpcode,nvl(sum(hjje),0) kce from (select m.fpcode fpcode,m.hc,m.cc,n.hjje,p.nsrmc from (select c.fpcode||cc fpcode,hc,cc from year_ygfp c left join year_bdgl b on c.fpcode=b.fpcode where nvl(b.fpcode,'')='' and length(c.fpcode)=12) m inner join (select * from year_INV_LSJL where zl like 'FPJESE' and status='00') n on m.hc=n.hc and m.cc=n.cc left join year_bfxx p on m.fpcode=p.fpcode) group by v.fpcode)  k on v.fpcode=k.fpcode";
+            string sql = "select distinct v.fpcode,v.fpjshj,k.kce from (select fpcode,min(fpjshj) fpjshj from (select distinct fpcode ||cc fpcode,fpcode fpdm,cc,fpjshj from (select c.fpcode from year_ygfp c left join year_bdgl b on c.fpcode=b.fpcode where  nvl(b.fpcode,'')=''  and length(c.fpcode)=12) m left join (SELECT HC FPDM,CC,heji FPJSHJ FROM year_INV_LSJL where zl like '%专用发票%' AND (HC||CC) IN ('810'" + DataCommon.SQL_ZFP_TYPE + ") and length(hc)=3) n  on m.fpcode=n.fpdm where FPJSHJ is not null) group by fpcode) v left join (select fpcode fpcode,nvl(sum(hjje),0) kce from (select m.fpcode fpcode,m.hc,m.cc,n.hjje,p.nsrmc from (select c.fpcode||cc fpcode,hc,cc from year_ygfp c left join year_bdgl b on c.fpcode=b.fpcode where nvl(b.fpcode,'')='' and length(c.fpcode)=12) m inner join (select * from year_INV_LSJL where zl like 'FPJESE' and status='00') n on m.hc=n.hc and m.cc=n.cc left join year_bfxx p on m.fpcode=p.fpcode) group by fpcode)  k on v.fpcode=k.fpcode";
             return sql;
         }
         public DataTable SelectFpcodeData(string sql)
