@@ -179,13 +179,13 @@ namespace DradaZo.YearEndSettlement
                                 sbin.Append(string.Format(",'{0}'", (obj.id ?? string.Empty).Replace("'", "''")));
                                 if (i % 5000 == 0)
                                 {
-                                    sqlList.Add(string.Format(updateWsbCkmxSql, isYs ? updateYsbCkmxSql : updateYsbCkmxSql + ":" + DocCode, sbin.Remove(0, 1).ToString()));
+                                    sqlList.Add(string.Format(updateYsbCkmxSql, DocCode, sbin.Remove(0, 1).ToString()));
                                     sbin.Clear();
                                 }
                             }
                             if (sbin.Length > 0)
                             {
-                                sqlList.Add(string.Format(updateWsbCkmxSql, isYs ? updateYsbCkmxSql : updateYsbCkmxSql + ":" + DocCode, sbin.Remove(0, 1).ToString()));
+                                sqlList.Add(string.Format(updateYsbCkmxSql, DocCode, sbin.Remove(0, 1).ToString()));
                             }
                         }
                         ysbCkDataSet.Clear();
