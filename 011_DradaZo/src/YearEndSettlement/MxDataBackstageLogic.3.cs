@@ -46,12 +46,16 @@ namespace DradaZo.YearEndSettlement
                     // The query result is a JSON array of number/status pairs under "Record".
                     List<BgdExistCheckEntity> data = Newtonsoft.Json.JsonConvert.DeserializeObject<List<BgdExistCheckEntity>>(dicStatus["Record"]);
                     var setXxbqBgdSql = new StringBuilder();
-                    // Status 102 goes to the XSDZT=3 list. Every other status goes to the reset
-                    // list, which is only used when isUpdateXxbqBgd is true.
+                    // Status 220 goes to the XSDZT=1 list, 101 and 102 to the XSDZT=3 list. Every
+                    // other status goes to the reset list, which is only used when isUpdateXxbqBgd is true.
                     data.ForEach(x =>
                     {
                         switch (x.RTN_STATUS)
                         {
+                            case "220"://已申报
+                                bgdnoForYS += QuoteBgdNo(x.BGD_NO) + ",";
+                                break;
+                            case "101"://暂存待补录
                             case "102"://暂存经补录
                                 // Numbers are joined with a trailing comma, and TrimEnd strips the
                                 // last one before the IN list is built.
@@ -101,6 +105,8 @@ namespace DradaZo.YearEndSettlement
                 }
 
 
+                bgdnoForYS = bgdnoForYS.TrimEnd(',');
+                bgdnoForHDX = bgdnoForHDX.TrimEnd(',');
                 // The remaining batch of at most BgdInfoDetectMaxCount numbers is queried here.
                 Dictionary<string, string> dicStatus2 = BgdExistQuery(bgdNos);
                 if (dicStatus2.ContainsKey("Error"))
