@@ -99,10 +99,10 @@ namespace DradaZo.YearEndSettlement
                                 ",Import_Merchant_Code" +
                                 ",CIQMessage_Type" +
                 #endregion
-            ") a left join MXLP_CAS_GOODS_WAREHOUSE_BILL b on a.ID=b.ID" +
-                                " where a.BDate>='" + startTime + "' and a.BDate<='" + endTime + "' and b.JGTime<='" + endTime + "'" +
-                                "and isnull(b.EntBgd_No,'')<>''" +
-                                "and b.Input_Date>='" + startTime + "' and b.Input_Date<='" + endTime + "'";
+            " from CAS_GOODS_WAREHOUSE_BILL a where a.BDate>='" + startTime + "' and a.BDate<='" + endTime + "'" +
+                                " and exists(select b.ID from MXLP_CAS_GOODS_WAREHOUSE_BILL b where a.ID=b.ID and b.JGTime<='" + endTime + "'" +
+                                " and isnull(b.EntBgd_No,'')<>''" +
+                                " and b.Input_Date>='" + startTime + "' and b.Input_Date<='" + endTime + "')";
 
             string strSql2 = "";
             if (!string.IsNullOrEmpty(dlzmNo))
@@ -183,7 +183,7 @@ namespace DradaZo.YearEndSettlement
                                 " FROM MXLP_CAS_GOODS_WAREHOUSE_BILL a WHERE BDate>='" + startTime + "' AND BDate<='" + endTime + "'" +
                                 " AND isnull(Check_Status,0)<>60 AND rtrim(isnull(DeclarationNumber,''))='' AND DataSign NOT IN (1,2,3) AND ISNULL(EntBgd_No,'')<>''" +
                                 " AND a.Input_Date<='" + endTime + "' and Consignee_Credit_Code NOT IN (SELECT Code FROM T_BD_OrganizationInfo WHERE type=16 AND PreType=0 AND BizTypes like'%9%')" +
-                        ") a";
+                        ") a ORDER BY a.TotalCount DESC, a.AlreadyCount DESC";
             }
             else
             {
@@ -200,7 +200,7 @@ namespace DradaZo.YearEndSettlement
                                 " FROM MXLP_CAS_GOODS_WAREHOUSE_BILL a WHERE BDate>='" + startTime + "' AND BDate<='" + endTime + "'" +
                                     " AND EntBgd_No like '%" + dlzmNo + "%' AND a.Input_Date<='" + endTime + "' AND Consignee_Credit_Code NOT IN" +
                                     " (SELECT Code FROM T_BD_OrganizationInfo WHERE type=16 AND PreType=0 AND BizTypes like'%9%')" +
-                        ") a ";
+                        ") a ORDER BY a.TotalCount DESC, a.AlreadyCount DESC";
             }
 
             strResult = strSql1;
