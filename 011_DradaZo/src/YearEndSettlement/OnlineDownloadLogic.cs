@@ -112,10 +112,10 @@ namespace DradaZo.YearEndSettlement
                 string targetPath = new CommonXmlManager().GetExportPath();
                 string savePath = "";
 
-                // An unset export path yields "", so the file name is joined to a bare separator.
+                // An unset export path falls back to the application directory.
                 if (string.IsNullOrEmpty(targetPath))
                 {
-                    return "";
+                    targetPath = System.AppDomain.CurrentDomain.BaseDirectory;
                 }
 
                 // A configured path that already ends in the YZQFK folder is used as is, and the
