@@ -43,7 +43,7 @@ namespace DradaZo
                 DataTable dt = new DataTable();
                 //字段
                 DataColumn dcSbzl = new DataColumn("SBZL"); dcSbzl.MaxLength = 10;
-                DataColumn dcNsrmc = new DataColumn("NSRMC"); dcNsrmc.MaxLength = 6;
+                DataColumn dcNsrmc = new DataColumn("NSRMC"); dcNsrmc.MaxLength = -1;
                 DataColumn dcSkssq = new DataColumn("SKSSQ"); dcSkssq.MaxLength = 4;
                 DataColumn dcYzspmMc = new DataColumn("YZSPM_MC"); dcYzspmMc.MaxLength = 80;
                 DataColumn dcBz = new DataColumn("BZ");
@@ -177,7 +177,7 @@ inner join
 where dza.nsrxh is null and a.ybzlc9 is not null 
 and b.sbzl_dm='15' and DJZCLX_DM='110'
 and not exists (select nsrxh from SB_YBNSR_" + sbym + @"  C, (select HY_DM  from (select szd.*,fp.fplx from YJ_YJSZD_DM_VATINV szd inner join (select fplx,hy_dm from GL_SM_HYGLFPLX q group by fplx,hy_dm) fp on szd.hy_dm = fp.hy_dm ) q
-	 GROUP BY GL_HBDM	) E where b.HY_DM=e.HY_DM and  (e.hy_dm is null))
+	 GROUP BY GL_HBDM	) E where b.HY_DM=e.HY_DM)
 and DJZCLX_DM='110'
 order by SJLX desc
 ");
@@ -1226,7 +1226,7 @@ where a2.cjrq >='2019-09-01'
  and a2.zjlx ='11'   
    -- and CONVERT(INT,sbyf) - CONVERT(INT,RIGHT(a2.skssqq,2)) > 0 
   -- and a2.yjfs='0' and a1.ybzlc7 is null and right(a2.wszt,3)='待打印'
-cjqrjkdzh not in (
+and cjqrjkdzh not in (
 select distinct MXYWH from MX_SJJK_" + sbym + @" where 
 (substring(SZMXDM,1,6)='101169' and SZMXDM not in (select GL_YSHJKM_DM from GL_YSHJKM_DM_2014 where GL_YSHJKM_DM like '101169%' and (DMSM5 like '%1%' or DMSM5 like '%2%')))
 or (substring(SZMXDM,1,6)='101170' and SZMXDM not in (select GL_YSHJKM_DM from GL_YSHJKM_DM_2014 where GL_YSHJKM_DM like '101170%' and (DMSM5 like '%1%' or DMSM5 like '%2%')))
@@ -1275,7 +1275,7 @@ from
                         TB_ALRITEC_BUS_BOR_FAMILY_INCOME FA
                          LEFT JOIN YWJKXX_99999999 YW ON A.NSRXH = YW.NSRXH AND FA.YWPCH = YW.YJEM AND YW.YJDM IN ('R1103','R1103100','R1104100')
 			 LEFT JOIN MX_SJJK_" + sbym + @" MX ON A.NSRXH = MX.NSRXH AND FA.YWPCH = MX.MXYWH AND MX.SKLXDM IN ('030100100') 
-                        WHERE A.NSRXH = FA.JGDM AND A.YWPCH = FA.YWPCH AND FA.ZT ='23' AND FA.CLLX = '10' AND CONVERT(VARCHAR,DATEADD(yy,3, ZWRQ),112) > CONVERT(VARCHAR,GETDATE(),112) and FA.cllx in ('11','12')
+                        WHERE A.NSRXH = FA.JGDM AND A.YWPCH = FA.YWPCH AND FA.ZT ='23' AND FA.CLLX = '10' AND CONVERT(VARCHAR,DATEADD(yy,3, ZWRQ),112) > CONVERT(VARCHAR,GETDATE(),112)
                         AND DATEDIFF(MONTH,FA.BABND+'-'+FA.BSYS, A.SKSSQ_Q) <= 36 AND(YW.YWPCH IS NOT NULL OR MX.YWPCH IS NOT NULL)	
 			GROUP BY A.NSRXH,A.BSRXM,A.SKSSQ_Q,A.YWPCH,A.LRRQ
 		UNION ALL 
@@ -1291,7 +1291,7 @@ from
                                 FROM [RT_DK_WHETHER_FJS_" + sbym + @"_S]
                                 WHERE SKSSQ_Q = '" + sbym + @"' and nsrzt = '30' and nsrsbh != '' GROUP BY NSRXH,BSR,SKSSQ_Q,YWPCH,LRRQ) A , 
                         TB_ALRITEC_BUS_BOR_FAMILY_INCOME FA											   
-			WHERE A.NSRXH = FA.JGDM AND A.YWPCH = FA.YWPCH AND FA.ZT ='23' and FA.CLLX = '22' and CONVERT(varchar,DATEADD(yy,3, ZWRQ),112) > convert(varchar,getdate(),112)  and FA.ZT = '23' and fa.cllx in ('11','12')
+			WHERE A.NSRXH = FA.JGDM AND A.YWPCH = FA.YWPCH AND FA.ZT ='23' and FA.CLLX = '22' and CONVERT(varchar,DATEADD(yy,3, ZWRQ),112) > convert(varchar,getdate(),112)  and FA.ZT = '23'
 			AND DATEDIFF(MONTH,FA.BABND+'-'+FA.BSYS, A.SKSSQ_Q) <= 36 
                         GROUP BY A.NSRXH,A.BSRXM,A.SKSSQ_Q,A.YWPCH,A.LRRQ) one 
                         LEFT JOIN (select CAST (SUM(SJSE) AS VARCHAR(50)) AS SJSE ,ybzlc9 ,ywpch from RT_SB_ONLINESBD_S WHERE SBZL IN ('" + Enu_ETRIMP_IP_BZ.企业所得税 + @"','" + Enu_ETRIMP_IP_BZ.个人所得税 + @"')  and sbnf = substr('" + sbym + @"',1,4) and sbyf = substr('" + sbym + @"',5,2) GROUP BY ybzlc9,ywpch 
