@@ -329,7 +329,7 @@ declare_state='报关单录入中' AND declare_type='出口'";
         /// <returns></returns>
         public int SelectHwckQqxxbqCount(string sb_ym)
         {
-            return GetTableCountWhere(dataOperate, "hwcksb_info", "sbzt = 'QQXXBQGN' OR sbzt= 'QQXXBQBSYH' AND sb_ym = '" + EscapeSqlText(sb_ym) + "'");
+            return GetTableCountWhere(dataOperate, "hwcksb_info", "(sbzt = 'QQXXBQGN' OR sbzt= 'QQXXBQBSYH') AND sb_ym = '" + EscapeSqlText(sb_ym) + "'");
         }
         #endregion
 
