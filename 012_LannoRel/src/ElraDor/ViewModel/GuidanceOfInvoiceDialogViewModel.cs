@@ -180,8 +180,10 @@ namespace ElraDor.ViewModel
                 }));
                 // The continuation runs whether the task finished or faulted. A fault leaves isXZ
                 // false and is reported as a failure, and _isRunning is still reset.
-                task.ContinueWith(new Action<Task>(delegate
+                task.ContinueWith(new Action<Task>(delegate (Task t)
                 {
+                    if (t.IsFaulted)
+                        ETRIMP_Common.CommonFunctions.WriteExceptionLog(t.Exception, "SaveCommand");
                     // Window and notice properties must be touched on the UI thread, so both are
                     // set through the dispatcher.
                     Application.Current.Dispatcher.Invoke(new Action(delegate
