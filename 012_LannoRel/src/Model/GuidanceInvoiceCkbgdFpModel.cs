@@ -488,10 +488,10 @@ namespace LannoRel.Model
                 if (c.cmname != "")
                     sbr.Append(string.Format("{0},", c.ckbgd_ID));
             });
-            // This removes one character at the start of the built text. With no qualifying
+            // This removes one character at the end of the built text. With no qualifying
             // entries the result stays empty.
             if (sbr.Length > 0)
-                sbr.Remove(0, 1);
+                sbr.Remove(sbr.Length - 1, 1);
             return sbr.ToString();
         }
 
@@ -509,7 +509,7 @@ namespace LannoRel.Model
                 // first attribute on any decorated member.
                 if (attrs.Length > 0 && ((attrs[0] as Property).Value) == name)
                 {
-                    return prop.GetValue(this, null).ToString();
+                    return (prop.GetValue(this, null) ?? "").ToString();
                 }
             }
 
