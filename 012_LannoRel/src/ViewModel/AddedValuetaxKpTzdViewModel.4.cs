@@ -223,7 +223,7 @@ namespace LannoRel.ViewModel
                             }
                             else
                             {
-                                BottomDoubleSelectItemKp_tzd.dj = BottomDoubleSelectItem.sl;
+                                BottomDoubleSelectItemKp_tzd.dj = BottomDoubleSelectItem.dj;
                             }
                             BottomDoubleSelectItemKp_tzd.bz = BottomDoubleSelectItem.bz;
                             BottomDoubleSelectItemKp_tzd.se = BottomDoubleSelectItem.se;
