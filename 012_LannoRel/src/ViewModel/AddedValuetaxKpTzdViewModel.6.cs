@@ -78,8 +78,10 @@ namespace LannoRel.ViewModel
                     }
 
                     // Only detail lines needing added tax are kept, and gxht_no below is read from
-                    // the first of those, so at least one must remain.
-                    txzd.Value.kp_tzd_bgd = txzd.Value.kp_tzd_bgd.Where(a => a.isNeedAddedTax).ToList();
+                    // the first of those; a notice with none of them is skipped.
+                    var needTaxLines = txzd.Value.kp_tzd_bgd.Where(a => a.isNeedAddedTax).ToList();
+                    if (needTaxLines.Count == 0) continue;
+                    txzd.Value.kp_tzd_bgd = needTaxLines;
 
                     AddedValuetaxKpTzdTemplate view = new AddedValuetaxKpTzdTemplate();
                     view.DataContext = this;
