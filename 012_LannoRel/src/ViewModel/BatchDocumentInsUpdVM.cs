@@ -570,7 +570,7 @@ namespace LannoRel.ViewModel
                             ChangeWith.DefaultView.Sort = "st_date desc";
                             DataRow commodityRow = ChangeWith.DefaultView.ToTable().Rows[0];
                             this.DataEntity.cmname = commodityRow[CommonInvoice.E_cm_invt_all.gds_name].ToString();
-                            this.DataEntity.cmunit = commodityRow[CommonInvoice.E_cm_invt_all.gds_spec].ToString();
+                            this.DataEntity.cmunit = commodityRow[CommonInvoice.E_cm_invt_all.cmunit].ToString();
                         }
                         else
                         {
