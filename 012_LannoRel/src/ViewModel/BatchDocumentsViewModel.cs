@@ -647,8 +647,8 @@ namespace LannoRel.ViewModel
             isFind = false;
             if (SelectedDC.Any())
             {
-                baseEntity = SelectedDC.Values.First();
-                if (ReferenceEquals(SelectedItem, baseEntity))
+                baseEntity = SelectedDC.ContainsKey(keyValue) ? SelectedDC[keyValue] : SelectedItem;
+                if (SelectedItem != null && SelectedItem.jhfpd_ID == keyValue)
                 {
                     isFind = true;
                 }
@@ -819,7 +819,7 @@ namespace LannoRel.ViewModel
 
         private void _PageCurrentChanged()
         {
-            this.QueryData(true);
+            this.QueryData(false);
         }
 
         private void _DeclarationGridDeclaration_Sorting(ExCommandParameter para)
@@ -835,10 +835,15 @@ namespace LannoRel.ViewModel
                 DeclarationSorting = sortingEven.Column.SortMemberPath;
                 sortingEven.Column.SortDirection = System.ComponentModel.ListSortDirection.Ascending;
             }
-            else
+            else if (time == System.ComponentModel.ListSortDirection.Ascending)
             {
                 DeclarationSorting = sortingEven.Column.SortMemberPath + " desc";
                 sortingEven.Column.SortDirection = System.ComponentModel.ListSortDirection.Descending;
+            }
+            else
+            {
+                DeclarationSorting = sortingEven.Column.SortMemberPath;
+                sortingEven.Column.SortDirection = System.ComponentModel.ListSortDirection.Ascending;
             }
 
             QueryData(false);
