@@ -105,16 +105,16 @@ namespace LannoRel.ViewModel
                     bool.TryParse(item.Value["islock"], out islock);
                     if (isShow && !islock && IsUpdate(item.Key))
                     {
-                        if (!GuidanceOfInvoiceViewModel.instance.IsPtFp && "fphd".Contains("," + entityName + ","))
+                        if (!GuidanceOfInvoiceViewModel.instance.IsPtFp && ",fphd,fpzb,".Contains("," + entityName + ","))
                         {
                             if (entityName == "fphd")
                             {
-                                if ("strspbh,strspmc".Contains("," + item.Key + ","))
+                                if (",strspbh,strspmc,".Contains("," + item.Key + ","))
                                 {
                                     DeclarationsColumns.Add(new ColumnTemp { ColumnT = item.Key, ColumnState = item.Key == "strspmc" ? "strspbh" : item.Value["name"] });
                                 }
                             }
-                            else if (entityName == "fpzb" && "strxmbm,strxmmc".Contains("," + item.Key + ","))
+                            else if (entityName == "fpzb" && ",strxmbm,strxmmc,".Contains("," + item.Key + ","))
                             {
                                 DeclarationsColumns.Add(new ColumnTemp { ColumnT = item.Key, ColumnState = item.Key == "strggxh" ? "strxmbm" : item.Value["name"] });
                             }
@@ -702,7 +702,7 @@ namespace LannoRel.ViewModel
                     }
                     catch (Exception ex)
                     {
-                        IsClose = true;
+                        IsClose = false;
                         CommonFunctions.WriteExceptionLog(ex, "屏蔽小红点更新报错");                        
                     }                              
  
