@@ -195,8 +195,8 @@ namespace LannoRel.ViewModel
         {
             this.ProgressBarVisibility = System.Windows.Visibility.Visible;
             // The update runs on a worker thread, and OnDealFinished follows it whether or not
-            // DealProcess throws, so the progress bar is always hidden and the result panel
-            // opened.
+            // DealProcess throws, so the progress bar is always hidden; the result panel opens
+            // only when the update succeeded.
             System.Threading.Tasks.Task.Factory.StartNew(DealProcess).ContinueWith(OnDealFinished);
         }
         /// <summary>  
@@ -209,8 +209,12 @@ namespace LannoRel.ViewModel
             System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
             {
                 ProgressBarVisibility = System.Windows.Visibility.Collapsed;
-                IsOpenFlyResult = true;
+                IsOpenFlyResult = !obj.IsFaulted;
                 isDeal = false;
+                if (obj.IsFaulted)
+                {
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, obj.Exception.GetBaseException().Message);
+                }
             }));
         }
 
