@@ -30,10 +30,10 @@ namespace LannoRel.ViewModel
             {
                var dcs= fcms.Where(g=>g.cmcode+g.cmname+g.ggxh==item.cmcode+item.cmname+item.ggxh).FirstOrDefault();
                 // An item is skipped only when a row with the same code, name and spec already
-                // exists and that row's update property is null or its field name is "spbm".
+                // exists and that row's update property is null or its field name is "spbm" or "税收分类编码".
                 if (dcs != null && fcms.Any(g => g.cmcode + g.cmname == item.cmcode + item.cmname))
                 {
-                    if (dcs.InfoFieldUpdateProperty==null || dcs.InfoFieldUpdateProperty.FieldName == "spbm")
+                    if (dcs.InfoFieldUpdateProperty==null || dcs.InfoFieldUpdateProperty.FieldName == "spbm" || dcs.InfoFieldUpdateProperty.FieldName == "税收分类编码")
                     {
                         continue;
 
