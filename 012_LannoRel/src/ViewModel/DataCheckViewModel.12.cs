@@ -194,7 +194,7 @@ namespace LannoRel.ViewModel
                                            && c.ckbgd_ID == i.ckbgd_ID
                                            select c).FirstOrDefault();
                         // Same 19-byte exclusion as the AND_OR checks.
-                        if (Encoding.Default.GetByteCount(updateckbgd.spbm) == 19) continue;
+                        if (updateckbgd != null && updateckbgd.spbm != null && Encoding.Default.GetByteCount(updateckbgd.spbm) == 19) continue;
 
                         ObservableCollection<LannoRel.Model.DataCheckShowDataModel> InfoCollections = this.InfoCollections;
                         InfoCollections.Add(new LannoRel.Model.DataCheckShowDataModel
@@ -244,7 +244,7 @@ namespace LannoRel.ViewModel
                                            && c.ckbgd_ID == i.ckbgd_ID
                                            select c).FirstOrDefault();
                         // Same 19-byte exclusion as the other preference checks.
-                        if (Encoding.Default.GetByteCount(updateckbgd.spbm) == 19) continue;
+                        if (updateckbgd != null && updateckbgd.spbm != null && Encoding.Default.GetByteCount(updateckbgd.spbm) == 19) continue;
 
                         ObservableCollection<LannoRel.Model.DataCheckShowDataModel> InfoCollections = this.InfoCollections;
                         // The status reuses 享受优惠政策为空 with a different field label,
