@@ -239,6 +239,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
+                CheckBgdStatus = CheckBgdStatus.Error;
                 LoggerManager.WriteLog(Logger.ApplicationLog, ex, "DataCheckViewModel.CheckRates");
             }
         }
