@@ -99,9 +99,9 @@ namespace LannoRel.ViewModel
 
             foreach (var hlCode in ComboBoxCollections_HL)
             {
-                // The check is a substring match on the whole built text, so a key contained in an
-                // earlier key is also skipped.
-                if (hlParameter.ToString().Contains(hlCode.SBYM))
+                // The check compares whole comma-separated keys already in the built text, so only
+                // an identical key is skipped.
+                if (hlParameter.ToString().Split(',').Contains(hlCode.SBYM))
                 {
                     continue;
                 }
