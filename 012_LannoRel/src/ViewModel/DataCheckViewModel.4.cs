@@ -63,6 +63,7 @@ namespace LannoRel.ViewModel
                                           cmname = r.cmname
                                       };
                 var khmc_strList = khmc_strCollect.ToList();
+                bool rowQueued = false;
                 if (khmc_strList != null)
                 {
                     List<ckbgd_fp> ckbgd_fpById_Collument = null;
@@ -90,13 +91,13 @@ namespace LannoRel.ViewModel
                             ckbgdIds.AppendFormat("select  {0} as value union ", item.Key.Replace("'", "''"));
                         }
                         // Each id was appended as "select  {0} as value union ", so the builder
-                        // starts with "select" and ends with a trailing "union ". Remove(0, 1)
-                        // drops only the first character. For ids 5 and 7 the text is "elect  5 as
-                        // value union select  7 as value union ", and that text is spliced into
+                        // starts with "select" and ends with a trailing "union ". The trailing
+                        // "union " is removed. For ids 5 and 7 the text is "select  5 as
+                        // value union select  7 as value", and that text is spliced into
                         // the IN clause below.
                         if (ckbgdIds.Length > 0)
                         {
-                            ckbgdIds.Remove(0, 1);
+                            ckbgdIds.Remove(ckbgdIds.Length - 6, 6);
                         }
                         ckbgd_fpById_Collument = Fl3YFqmwFr.QueryData<ckbgd_fp>("", string.Format("select cf.id, qd.cdcode,qd.cdname,cf.bgd_no,cf.spxh from ckbgd_fp cf left join qddw_fp qd on cf.ksdwid=qd.id where cf.id in ({0})", ckbgdIds.ToString())).ToList();
                     }
@@ -132,8 +133,8 @@ namespace LannoRel.ViewModel
                                     // back to code containment. Matches for the same record are
                                     // appended and never de-duplicated.
                                     var hope_fkdws = from r in fkdws
-                                                     where r.cmname.Contains(item.cdname)
-                                                     || item.cdname.Contains(r.cmname)
+                                                     where item.cdname != null && (r.cmname.Contains(item.cdname)
+                                                     || item.cdname.Contains(r.cmname))
                                                      select r;
                                     if (hope_fkdws.Any())
                                     {
@@ -145,8 +146,8 @@ namespace LannoRel.ViewModel
                                     else
                                     {
                                         var hope_fkdws_v2 = from r in fkdws
-                                                            where r.cmcode.Contains(item.cdcode)
-                                                            || item.cdcode.Contains(r.cmcode)
+                                                            where item.cdcode != null && (r.cmcode.Contains(item.cdcode)
+                                                            || item.cdcode.Contains(r.cmcode))
                                                             select r;
                                         if (hope_fkdws_v2.Any())
                                         {
@@ -193,6 +194,7 @@ namespace LannoRel.ViewModel
                         {
                             _infoCollections.Add(_thisModel);
                         }));
+                        rowQueued = true;
 
                         // bFiYsLv1o7 collects every declaration id given a row in this pass.
                         // DataCf later uses it to set sfscjycjg to '否' for these ids and '是' for
@@ -204,9 +206,9 @@ namespace LannoRel.ViewModel
                     }
                 }
 
-                // Any row left in the collection, including rows from an earlier run, opens the
-                // customer flyout and marks the step as an error.
-                if (_infoCollections.Count() > 0)
+                // Any row queued in this run or left in the collection, including rows from an
+                // earlier run, opens the customer flyout and marks the step as an error.
+                if (rowQueued || _infoCollections.Count() > 0)
                 {
                     IsOpen_FlyKh = true;
 
@@ -323,6 +325,7 @@ namespace LannoRel.ViewModel
                         }
                         catch
                         {
+                            throw;
                         }
 
                         if (hasXf)
