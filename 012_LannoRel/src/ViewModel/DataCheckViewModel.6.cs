@@ -168,7 +168,7 @@ namespace LannoRel.ViewModel
                 byte[] data = encoding.GetBytes(parameter);
 
                 HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create("http://www.chinatax.gov.cn/n810341/n810755/index.html");
-                request.Method = "GET";
+                request.Method = "POST";
 
 
                 //配置请求头部信息
@@ -198,6 +198,10 @@ namespace LannoRel.ViewModel
                             dataTable.Columns.Add(tmp[i]);
                             continue;
                         }
+
+                        // Segments met before any column exists are dropped.
+                        if (dataTable.Columns.Count == 0)
+                            continue;
 
                         // A new row starts at every index that is a multiple of the column count,
                         // unless it is the final segment.
