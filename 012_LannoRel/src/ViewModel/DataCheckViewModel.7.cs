@@ -100,8 +100,9 @@ namespace LannoRel.ViewModel
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "保存失败，请检查数据库连接！");
                 }
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, exc.ToString());
                 
             }
         }
