@@ -86,7 +86,17 @@ namespace LannoRel.ViewModel
                     };
                 }
                 ShowCheckText = "正在整理数据...";
-                Task.Factory.StartNew(mthDelegate);
+                Task.Factory.StartNew(mthDelegate).ContinueWith(t =>
+                {
+                    Exception err = t.Exception.GetBaseException();
+                    Application.Current.Dispatcher.BeginInvoke(new System.Action(delegate()
+                    {
+                        ProRingControlVisibility = global::System.Windows.Visibility.Collapsed;
+                        IcZYOs7Zhg = false;
+                        IsOpen_FlyKh = true;
+                        ExceptionMsg(err, "获取整单数据");
+                    }), new object[0]);
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
