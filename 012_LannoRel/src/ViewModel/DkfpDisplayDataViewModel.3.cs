@@ -273,22 +273,27 @@ namespace LannoRel.ViewModel
 					string[] itemShowContent = item.ItemShowText.Split(':');
 					if (itemShowContent.Length > 1)
 					{
-						// The period keywords differ: current and last month only set
-						// filterCondition and append nothing, while the quarter, history and
-						// date-range keywords append a KPRQ range and skip to the next item.
+						// The period keywords (current and last month, quarter, history and
+						// date range) each append a KPRQ range and skip to the next item.
 						if (itemShowContent[0] == "本月")
 						{
 							dtMonth = DateTime.Now;
 							filterCondition = dtMonth.Month.ToString();
+							strb.Append($"substr(KPRQ,1,10)>='{Common.GetFirstDayOfMonth(dtMonth.Year, dtMonth.Month).ToString("yyyy-MM-dd")}' and " +
+										$"substr(KPRQ,1,10)<='{Common.GetLastDayOfMonth(dtMonth.Year, dtMonth.Month).ToString("yyyy-MM-dd")}'");
+							continue;
 						}
 						else if (itemShowContent[0] == "上月")
 						{
 							dtMonth = DateTime.Now.AddMonths(-1);
 							filterCondition = dtMonth.Month.ToString();
+							strb.Append($"substr(KPRQ,1,10)>='{Common.GetFirstDayOfMonth(dtMonth.Year, dtMonth.Month).ToString("yyyy-MM-dd")}' and " +
+										$"substr(KPRQ,1,10)<='{Common.GetLastDayOfMonth(dtMonth.Year, dtMonth.Month).ToString("yyyy-MM-dd")}'");
+							continue;
 						}
 						else if (itemShowContent[0] == "第一季度")
 						{
-							dtMonth = DateTime.Now;
+							dtMonth = new DateTime(DateTime.Now.Year, 1, 1);
 							var d = 0;
 							var e = 0;
 							switch (dtMonth.Month)
@@ -336,7 +341,7 @@ namespace LannoRel.ViewModel
 						}
 						else if (itemShowContent[0] == "第二季度")
 						{
-							dtMonth = DateTime.Now;
+							dtMonth = new DateTime(DateTime.Now.Year, 4, 1);
 							var d = 0;
 							var e = 0;
 							switch (dtMonth.Month)
@@ -381,7 +386,7 @@ namespace LannoRel.ViewModel
 						}
 						else if (itemShowContent[0] == "第三季度")
 						{
-							dtMonth = DateTime.Now;
+							dtMonth = new DateTime(DateTime.Now.Year, 7, 1);
 							var d = 0;
 							var e = 0;
 							switch (dtMonth.Month)
@@ -429,12 +434,12 @@ namespace LannoRel.ViewModel
 							dtMonth = DateTime.Now;
 							filterCondition = dtMonth.Month.ToString();
 
-							// Lower bound: before October, the year minus 1 or minus 10 (minus 1
-							// only when the year is below 10), with the month two back, wrapping
-							// into the previous year's months for January and February. From
-							// October on, it is October 1 of last year. Upper bound: the last day
-							// of the current month, with the month zero-padded below 10.
-							strb.Append($"(substr(KPRQ,1,10)>='{(dtMonth.Month < 10 ? ((dtMonth.Year < 10 ? (dtMonth.Year - 1) : (dtMonth.Year - 10)) + ((dtMonth.Month > 10 ? "-0" : "-") + (dtMonth.Month > 2 ? (dtMonth.Month - 2) : (12 - (2 - dtMonth.Month)))) + "-01") : (year - 1) + "-10-01")}' and " +
+							// Lower bound: before October, the year minus 1 for January and
+							// February, else the current year, with the month two back (zero-padded
+							// below 10), wrapping into the previous year's months for January and
+							// February. From October on, it is October 1 of last year. Upper bound:
+							// the last day of the current month, with the month zero-padded below 10.
+							strb.Append($"(substr(KPRQ,1,10)>='{(dtMonth.Month < 10 ? ((dtMonth.Month < 3 ? (dtMonth.Year - 1) : dtMonth.Year) + ((dtMonth.Month > 2 ? "-0" : "-") + (dtMonth.Month > 2 ? (dtMonth.Month - 2) : (12 - (2 - dtMonth.Month)))) + "-01") : (year - 1) + "-10-01")}' and " +
 											$"substr(KPRQ,1,10)<='{(dtMonth.Month < 10 ? (year + "-0" + dtMonth.Month + "-" + Common.MonthGetDate(year, dtMonth.Month)) : (year + "-" + dtMonth.Month + "-" + Common.MonthGetDate(year, dtMonth.Month)))}')");
 							continue;
 						}
