@@ -94,8 +94,10 @@ namespace LannoRel.ViewModel
             // This cast throws if the event arguments are not DataGridSortingEventArgs, so bind
             // this command only to the grid's Sorting event.
             DataGridSortingEventArgs args = (DataGridSortingEventArgs)(b.EventArgs);
-            // IsSort flips on every sort click, and it alone decides the arrow left on the column
-            // after the reload below.
+            // The query sorts; the grid's own sort would flip the arrow and re-sort the page.
+            args.Handled = true;
+            // IsSort flips on every sort click. The arrow left on the column after the reload
+            // below follows the direction that was queried.
             IsSort = !IsSort;
             string sortField = string.Empty;
             // A column not listed here leaves sortField empty, so DeclarationSorting becomes "" or
@@ -133,9 +135,9 @@ namespace LannoRel.ViewModel
                     break;
             }
             ListSortDirection? direction = args.Column.SortDirection;
-            // Any existing direction, ascending or descending, asks for a descending query. A
-            // column with no direction asks for ascending.
-            if (direction.HasValue)
+            // An ascending column asks for a descending query. A column that is descending or has
+            // no direction asks for ascending.
+            if (direction == ListSortDirection.Ascending)
             {
                 DeclarationSorting = sortField + "_DESC";
                 args.Column.SortDirection = ListSortDirection.Descending;
@@ -147,7 +149,7 @@ namespace LannoRel.ViewModel
             }
             // The query reads DeclarationSorting, so it must be set before this call.
             QueryData();
-            if (IsSort)
+            if (direction != ListSortDirection.Ascending)
                 args.Column.SortDirection = ListSortDirection.Ascending;
             else
                 args.Column.SortDirection = ListSortDirection.Descending;
