@@ -67,7 +67,10 @@ namespace LannoRel.ViewModel
                     condition = WhereStr;
                 }
                 // Clears the status rows left by the previous load before new data is counted.
-                this.dtStatus.Rows.Clear();
+                DispatcherHelper.Invoke(() =>
+                {
+                    this.dtStatus.Rows.Clear();
+                });
                 if (ConsistOfInvoice == StaticConstant.csConsistOfCkrqAndDk)//查询所有
                 {
                     Dictionary<string, Selected> dicValue = new Dictionary<string, Selected>();
@@ -161,6 +164,7 @@ namespace LannoRel.ViewModel
                 }
                 else//明细分开查询
                 {
+                    this.SelectedDC.Clear();
                     if (BaseDanType == BaseDantype.Dkfp)
                     {
                         var _guidanceInvoiceCkbgd = GuidanceOfInvoiceViewModel.instance.CkbgdService.QueryAll(condition, this.NMax, 1, out nMax);
@@ -189,6 +193,7 @@ namespace LannoRel.ViewModel
                         });
                         ((GuidanceOfInvoiceViewModel)GuidanceOfInvoiceViewModel.instance).GuindanceOfInvoiceCkbgdFpZzService.CountValue(this.SelectedDC.Values, out allValue, out allCount, out allCkpage);
                     }
+                    AllNumCountSet(allValue, allCount, allCkpage);
                 }
             }
             catch (Exception ex)
