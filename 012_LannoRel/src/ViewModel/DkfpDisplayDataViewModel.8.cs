@@ -154,12 +154,12 @@ namespace LannoRel.ViewModel
             var xzbj = group.First().yb_hl == 0 ? "【外币汇率：" : "【外币汇率：" + group.First().yb_hl;
 
             //处理汇率与外币不在明细中的问题
-            var guidanceInvoiceCkbgdWb = _guidanceInvoiceCkbgd.GroupBy(m => m.nx_no).Where(m => m.First().yb_bz.ToLower() != "rmb");
+            var guidanceInvoiceCkbgdWb = _guidanceInvoiceCkbgd.GroupBy(m => m.nx_no).Where(m => m.Key == group.First().nx_no && m.First().yb_bz.ToLower() != "rmb");
             // The foreign-currency amount comes from the whole _guidanceInvoiceCkbgd collection,
-            // not from this group: it groups by nx_no, keeps groups whose first currency is not
-            // "rmb", and takes the first such group's yb_amt sum. First() throws when no such
-            // group exists, and a null yb_bz in a first item throws on ToLower().
-            var nTotal = guidanceInvoiceCkbgdWb.Select(m => new { yb_amt = m.Sum(n => n.yb_amt) }).First().yb_amt;
+            // not from this group: it groups by nx_no, keeps the group with this record's nx_no
+            // when its first currency is not "rmb", and takes its yb_amt sum, or 0 when there is
+            // none. A null yb_bz in a first item throws on ToLower().
+            var nTotal = guidanceInvoiceCkbgdWb.Select(m => m.Sum(n => n.yb_amt)).FirstOrDefault();
             var wbje = nTotal == 0 ? "【外币金额：" : "【外币金额：" + nTotal.ToString("n2");
             //是否显示发票备注
             var fpzzbz = string.IsNullOrEmpty(group.First().note) ? "" : "【发票类备注：" +
