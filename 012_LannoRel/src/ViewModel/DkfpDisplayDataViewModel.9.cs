@@ -89,6 +89,10 @@ namespace LannoRel.ViewModel
                     tempModel.Selected = false;
                     _dkfpCollectionUnSelected.Add(tempModel);
                 }
+                else
+                {
+                    _dkfpCollection.Add(tempModel);
+                }
             }
 
             // The grids are bound to these collections, so assigning them here raises the change
