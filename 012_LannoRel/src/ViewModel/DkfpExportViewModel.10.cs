@@ -119,14 +119,14 @@ namespace LannoRel.ViewModel
 
                         string sb = string.IsNullOrEmpty(group.First().yb_bz) ? Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24508) : Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24508) + group.First().yb_bz.ToUpper();
                         string ob = group.First().yb_hl == 0 ? Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24536) : Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24536) + group.First().yb_hl;
-                        // This groups the whole input, not only the current group, so ybAmtText
-                        // takes its sum from the first remaining declaration; First() throws if
-                        // the filter removes every key.
-                        var ybAmtGroups = guidanceInvoiceCkbgd.GroupBy(c => c.bgd_no + Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(13140) + c.nx_no).Where(x => x.Key.TrimStart(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24591).ToCharArray()) != Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24465)).Select(x => new
+                        // This groups only the current group's lines, so ybAmtText takes its sum
+                        // from this declaration; if the filter removes every key the sum is zero.
+                        var ybAmtGroups = group.GroupBy(c => c.bgd_no + Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(13140) + c.nx_no).Where(x => x.Key.TrimStart(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24591).ToCharArray()) != Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24465)).Select(x => new
                         {
                             yb_amt = x.Sum(s => s.yb_amt)
                         });
-                        string ybAmtText = ybAmtGroups.First().yb_amt == 0 ? Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24562) : Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24562) + ybAmtGroups.First().yb_amt.ToString(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(66206));//外币合计金额
+                        var ybAmt = ybAmtGroups.Select(x => x.yb_amt).FirstOrDefault();
+                        string ybAmtText = ybAmt == 0 ? Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24562) : Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24562) + ybAmt.ToString(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(66206));//外币合计金额
                         string yb_bz = string.IsNullOrEmpty(group.First().note) ? "" : Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(24590) + group.First().note;
                         string note = string.IsNullOrEmpty(group.First().note1) ? "" : group.First().note1 + Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(33236);
                         fpModel.NoteText1 = string.IsNullOrEmpty(group.First().note1) ? "" : group.First().note1;
