@@ -257,8 +257,7 @@ namespace LannoRel.ViewModel
                                 var gdModel = (GuidanceInvoiceCkbgdFpModel)itemSelected;
                                 // Each id is quoted and inner single quotes are doubled before it
                                 // is joined into an IN list. Every entry ends with the separator,
-                                // so the last one leaves a trailing separator in front of the
-                                // closing parenthesis.
+                                // so the trailing separator is cut off when the query is built.
                                 gdModel.GuidanceInvoiceList.ForEach(i => sbrId.Append(string.Format($"{Constant.Quote}{{0}}{Constant.Quote}{Constant.Next}", string.Concat(i.ckbgd_ID).Replace("'", "''"))));
                             }
                         );
@@ -267,7 +266,7 @@ namespace LannoRel.ViewModel
                     if (sbrId.Length > 0)
                     {
                         this.OperationLogInfo_Edit(OperationLogTypeEnum.决策预览发票列表_按条件查询);
-                        CkbgdFpModels.AddRange(this.ckbgdBll.GetCkbgdFpModelsBySql(string.Format("SELECT * FROM  yz_ckbgd_fp where ckbgd_id in ({0} )", sbrId.ToString())));
+                        CkbgdFpModels.AddRange(this.ckbgdBll.GetCkbgdFpModelsBySql(string.Format("SELECT * FROM  yz_ckbgd_fp where ckbgd_id in ({0} )", sbrId.ToString(0, sbrId.Length - $"{Constant.Next}".Length))));
 
                     }
 
@@ -289,7 +288,7 @@ namespace LannoRel.ViewModel
                     if (sbrId.Length > 0)
                     {
                         this.OperationLogInfo_Edit(OperationLogTypeEnum.决策预览_制指引单增票列表 );
-                        var ckbgdfpzzList = this.ckbgdBll.GetCkbgdFpzzsBySql(string.Format("SELECT * FROM yz_ckbgd_fpzz where ckbgd_id in  ({0} )", sbrId.ToString()));
+                        var ckbgdfpzzList = this.ckbgdBll.GetCkbgdFpzzsBySql(string.Format("SELECT * FROM yz_ckbgd_fpzz where ckbgd_id in  ({0} )", sbrId.ToString(0, sbrId.Length - $"{Constant.Next}".Length)));
                         CkbgdFpzzModels.AddRange(ckbgdfpzzList);
                     }
 
