@@ -68,6 +68,8 @@ namespace LannoRel.ViewModel
         private void DataGridSorting(ExCommandParameter b)
         {
             var col = (DataGridSortingEventArgs)b.EventArgs;
+            // The query sorts; the grid's own sort would flip the arrow and re-sort the page.
+            col.Handled = true;
             IsSort = !IsSort;
             string orderName = col.Column.SortMemberPath;
             string memberPath = col.Column.SortMemberPath;
@@ -82,9 +84,9 @@ namespace LannoRel.ViewModel
             else if (memberPath == FNWs8ByZTGTK2fZPpAS(20056)) orderName = FNWs8ByZTGTK2fZPpAS(20152);
             else if (memberPath == FNWs8ByZTGTK2fZPpAS(20076)) orderName = FNWs8ByZTGTK2fZPpAS(2252);
 
-            if (col.Column.SortDirection.HasValue)
+            if (col.Column.SortDirection == ListSortDirection.Ascending)
             {
-                // A previous sort direction on the column means this click sorts descending; the
+                // A previous ascending sort on the column means this click sorts descending; the
                 // sort field gets a suffix, unless the mapped field is empty, in which case no
                 // sort is sent.
                 DeclarationSorting = orderName.Length < 1 ? "" : orderName + FNWs8ByZTGTK2fZPpAS(9330);
@@ -95,10 +97,11 @@ namespace LannoRel.ViewModel
                 DeclarationSorting = orderName;
                 col.Column.SortDirection = ListSortDirection.Ascending;
             }
+            var direction = col.Column.SortDirection;
             QueryData(false);
-            // After the query the header arrow follows IsSort, which flips on every click, so it
-            // can differ from the direction just set above and from the order used for the query.
-            col.Column.SortDirection = IsSort ? ListSortDirection.Ascending : ListSortDirection.Descending;
+            // After the query the header arrow is restored to the direction just set above, which
+            // matches the order used for the query.
+            col.Column.SortDirection = direction;
         }
 
         private void CheckBoxChanged(ExCommandParameter b)
