@@ -134,7 +134,10 @@ namespace LannoRel.ViewModel
                     {
                         Application.Current.Dispatcher.Invoke(new Action(()=> {
                             ProgressBarVisibility = Visibility.Collapsed;
-                            IsOpenFlyResult = true;
+                            if (task.IsFaulted)
+                                ETRIMP_MessageBoxWPF.Show(null, task.Exception.GetBaseException().Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error);
+                            else
+                                IsOpenFlyResult = true;
                             IsModify = false;
                         }));
                     });
