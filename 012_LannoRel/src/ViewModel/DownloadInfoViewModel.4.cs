@@ -259,9 +259,9 @@ namespace LannoRel.ViewModel
                             year++;
                             month = 1;
                         }
-                        // From here on the start date uses the "yyyy-M" form, not "yyyyMMdd", so
-                        // later commands carry a different date format in FLIGHT_DATE.
-                        startdate = string.Format("{0}-{1}", year, month);
+                        // From here on the start date is the first of the next month, in the same
+                        // "yyyyMMdd" form as the original FLIGHT_DATE.
+                        startdate = new DateTime(year, month, 1).ToString("yyyyMMdd");
                     }
                     // The loop above always leaves monthlen at 0. This adds the final partial
                     // month, running from the first of the end month to the requested end date.
