@@ -51,9 +51,8 @@ namespace LannoRel.ViewModel
 
 
                 // A response that contains DLSkipPageController means the session has expired. The
-                // login branch runs only while isLogin is false, so the same failure does not
-                // trigger a second re-login in a loop.
-                if (checkLoginStr.IndexOf("DLSkipPageController") > -1 && !isLogin)
+                // login branch runs whenever that happens, even after earlier pages were fetched.
+                if (checkLoginStr.IndexOf("DLSkipPageController") > -1)
                 {
                     isLogin = false;
                     login_fail = true;
@@ -226,10 +225,9 @@ namespace LannoRel.ViewModel
                             }
                             catch (Exception ex)
                             {
-                                // A response that cannot be parsed ends this call quietly. The
-                                // current command is not removed from m_cmds, and no summary is
-                                // written.
-                                return;
+                                // A response that cannot be parsed is passed to the outer handler,
+                                // which logs it and applies the retry limit.
+                                throw;
                             }
 
                             isLogin = true;
