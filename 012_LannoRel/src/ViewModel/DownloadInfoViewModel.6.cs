@@ -42,6 +42,8 @@ namespace LannoRel.ViewModel
                     bool rs = checkItemExist(id, ref isC);//检查发票是否已经保存
                     if (!rs)
                     {
+                        try
+                        {
                         string resultStr = "";
                         // The download address is PIjHqNfkxb followed by the row's FileserverUUID.
                         string hostUrl = PIjHqNfkxb + dr["FileserverUUID"].ToString();
@@ -61,8 +63,8 @@ namespace LannoRel.ViewModel
                         // The response holds markers. Rows are separated by " @@@@ ", fields by "
                         // @@## ". The header labels are the text before " @@**@@ " and the body
                         // labels are the text after " @@$$@@ ". If either section marker is
-                        // missing, indexing [0] or [1] throws outside the try below, and the
-                        // exception leaves this method.
+                        // missing, indexing [0] or [1] throws, and the invoice is recorded as
+                        // failed.
                         string[] rows = resultStr.Split(" @@@@ ");
                         string[] head = resultStr.Split(" @@**@@ ")[0].Split(" @@## ");
                         string[] bodys = resultStr.Split(" @@$$@@ ")[1].Split(" @@## ");
@@ -73,7 +75,7 @@ namespace LannoRel.ViewModel
                         {
                             string[] rowStr = rows[i].Split(" @@## ");
                             // A row with as many fields as there are header labels is read as the
-                            // header. Its fields become column names, and each value is taken from
+                            // header. Its fields become values, and each column name is taken from
                             // head at the same position. A body row that happens to have the same
                             // field count would also land here.
                             if (rowStr.Length == head.Length)//表头+表体
@@ -81,8 +83,8 @@ namespace LannoRel.ViewModel
                                 dtH.Rows.Add();
                                 for (int j = 0; j < rowStr.Length; j++)
                                 {
-                                    string column = rowStr[j].Trim().Replace("\n", "").Replace("\r", "");
-                                    string value = head[j].Trim();
+                                    string column = head[j].Trim().Replace("\n", "").Replace("\r", "");
+                                    string value = rowStr[j].Trim();
                                     if (!dtH.Columns.Contains(column))
                                     {
                                         dtH.Columns.Add(column);
@@ -135,7 +137,7 @@ namespace LannoRel.ViewModel
                                         // table.
                                         if (isRed.Contains("1"))
                                         {
-                                            string pattern = @"(\d+)";
+                                            string pattern = @"0,";
                                             string c = @"^.{" + pattern + @"}[1-2]{1}$";
                                             System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(c);
                                             System.Text.RegularExpressions.MatchCollection mc = reg.Matches(isRed);
@@ -273,6 +275,19 @@ namespace LannoRel.ViewModel
                         }
 
                         #endregion
+                        }
+                        catch (Exception ecc)
+                        {
+                            EventLogHelper.Error(ecc.Message);
+                            EventLogHelper.Debug(ecc.StackTrace);
+
+                            SdDownInfoItems.First().Result = EventLogHelper.ErrorSave;
+
+                            if (!FailItems.Contains(id))
+                            {
+                                FailItems.Add(id);
+                            }
+                        }
                     }
                 }
             }
