@@ -209,7 +209,7 @@ namespace LannoRel.ViewModel
         }
 
         /// <summary>
-        /// Set true when an export starts and false in the normal completion path.
+        /// Set true when an export starts and false when the run completes.
         /// </summary>
         bool isWorkerBusy;
 
@@ -689,6 +689,7 @@ namespace LannoRel.ViewModel
             if (DoWorkStop)
             {
                 DoWorkStop = false;
+                isWorkerBusy = false;
                 return;
             }
             // Opens the flyout panel holding the open-folder and finish actions, and lets a new
