@@ -51,9 +51,9 @@ namespace LannoRel.ViewModel
                 isColor = false;
                 errorRow = dt.Rows[j];
                 temp = errorRow.ItemArray;
-                foreach (string str in temp)
+                foreach (object str in temp)
                 {
-                    if (string.IsNullOrEmpty(str))
+                    if (string.IsNullOrEmpty(Convert.ToString(str)))
                     {
                         isColor = true;
                         break;
