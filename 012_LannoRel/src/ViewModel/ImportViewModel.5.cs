@@ -45,9 +45,8 @@ namespace LannoRel.ViewModel
             string zdxh = zdmap[name]["zdxh"];
             if (zdxh.Contains("-"))
             {
-                // Splits on ',' though the test is for '-', so a value with '-' but no ',' is
-                // parsed whole and Convert.ToInt32 throws FormatException.
-                result = Convert.ToInt32(zdxh.Split(',')[0]);
+                // Takes the start of the range, the part before '-'.
+                result = Convert.ToInt32(zdxh.Split('-')[0]);
             }
             else if (zdxh.Equals("其它"))
             {
@@ -66,7 +65,7 @@ namespace LannoRel.ViewModel
             string zdxh = zdmap[name]["end"];
             if (zdxh.Contains("-"))
             {
-                result = Convert.ToInt32(zdxh.Split(',')[0]);
+                result = Convert.ToInt32(zdxh.Split('-')[1]);
             }
             else if (zdxh.Equals("其它"))
             {
@@ -95,7 +94,7 @@ namespace LannoRel.ViewModel
                     else if (head.Length >= 1 && head1.Length == 1)
                     {
                         // Reads head[1], so a one-element head throws IndexOutOfRangeException,
-                        // which the catch below swallows, returning "".
+                        // which the catch below reports as a header error.
                         position = Convert.ToInt32(head[0]) - Convert.ToInt32(head[1]) - 1;
                         if (Convert.ToInt32(head1[0]) > position)
                         {
@@ -123,9 +122,9 @@ namespace LannoRel.ViewModel
             }
             catch (Exception ex)
             {
+                error = "列名有误！";
             }
-            // Returns "" when either array is null, when every check passes, or when parsing
-            // failed.
+            // Returns "" when either array is null or when every check passes.
             return error;
         }
         #endregion
