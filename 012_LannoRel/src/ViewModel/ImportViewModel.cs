@@ -105,6 +105,9 @@ namespace LannoRel.ViewModel
         /// <summary>正確的字段的顯示(显示在FlyOut)</summary>
         private string _importDataRows = "共导入 {0} 条数据{1}";
 
+        /// <summary>數據筆數的格式模板</summary>
+        private const string _importDataRowsFormat = "共导入 {0} 条数据{1}";
+
         /// <summary>數據筆數</summary>
         public string ImportDataRows
         {
@@ -240,11 +243,9 @@ namespace LannoRel.ViewModel
                 {
                     ErrowDetailVisibility = Visibility.Collapsed;
                     IsOpenFlyImportDataErrow = !_isImportSuccess;
-                    // The count text is built from _importDataRows, the format template, and then
-                    // written back into it through ImportDataRows. After the first success the
-                    // template no longer holds {0} or {1}, so later successes show the same text
-                    // as the first one.
-                    ImportDataRows = string.Format(_importDataRows, _importRowCount, !_isConver ? string.Concat("，另有 ", _otherRowCount, " 条") : "");
+                    // The count text is built from _importDataRowsFormat, the format template, and
+                    // written into ImportDataRows, so every success shows its own counts.
+                    ImportDataRows = string.Format(_importDataRowsFormat, _importRowCount, !_isConver ? string.Concat("，另有 ", _otherRowCount, " 条") : "");
                     IsOpenFlyImportDataResult = _isImportSuccess;
                 }
                 else
@@ -409,8 +410,12 @@ namespace LannoRel.ViewModel
 
             BorderThicknessVisibility = System.Windows.Visibility.Collapsed;
 
-            // The result depends only on whether any validation message was written. An empty
-            // builder counts as success, even when no file path was given and nothing was read.
+            // An exception from the worker is added to the messages. The result then depends on
+            // whether any message was written. An empty builder counts as success, even when no
+            // file path was given and nothing was read.
+            if (c.Error != null)
+                _errorBuilder.AppendLine(c.Error.Message);
+
             if (_errorBuilder.Length > 0)
                 IsImportSuccess = false;
             else
