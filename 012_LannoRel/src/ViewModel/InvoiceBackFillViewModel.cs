@@ -125,6 +125,7 @@ namespace LannoRel.ViewModel
             }
         }
         private string _importDataRows = "本次共成功读入{0}条数据{1}！";
+        private const string _importDataRowsFormat = "本次共成功读入{0}条数据{1}！";
         public string ImportDataRows
         {
             get
@@ -162,7 +163,7 @@ namespace LannoRel.ViewModel
                 {
                     ErrowDetailVisibility = Visibility.Collapsed;
                     IsOpenFlyImportDataErrow = !_isReadInSuccess;
-                    ImportDataRows = string.Format(_importDataRows, readInRows, _isConver ? "" : ("，重复数据跳过" + readInTGRows + "条"));
+                    ImportDataRows = string.Format(_importDataRowsFormat, readInRows, _isConver ? "" : ("，重复数据跳过" + readInTGRows + "条"));
                 }
                 else
                 {
@@ -219,8 +220,8 @@ namespace LannoRel.ViewModel
             {
                 return new RelayCommand<Window>((thisWindow) =>
                 {
-                    // Cancellation only sets a flag, and the worker never checks it while parsing,
-                    // so a running import finishes anyway.
+                    // Cancellation sets a flag that the worker checks before each file and before
+                    // each database write.
                     if (backGroundWorker!=null)
                     {
                         if (backGroundWorker.IsBusy)
@@ -387,6 +388,7 @@ namespace LannoRel.ViewModel
             isGoOn = true;
             isNotFile = false;
             numSuccess = 0;
+            isFXSucess = false;
             // 读入数据
             backGroundWorker.RunWorkerAsync();
         }
@@ -441,6 +443,10 @@ namespace LannoRel.ViewModel
                     // add one per non-empty line.
                     for (int i = 0; i < path.Length; i++)
                     {
+                        if (backGroundWorker.CancellationPending)
+                        {
+                            return;
+                        }
                         DataRow dr = null;
                         InvoiceBackFillCheckModel invoiceBackFillCheckModel = null;
                         isFx = false;
@@ -697,14 +703,20 @@ namespace LannoRel.ViewModel
                                                     {
                                                         strBz = strBz.Replace("报关单号：", "");
                                                         bgdStr = getBgdNxStr(strBz);
-                                                        strBz = strBz.Replace(bgdStr, "");
+                                                        if (bgdStr.Length != 0)
+                                                        {
+                                                            strBz = strBz.Replace(bgdStr, "");
+                                                        }
                                                     }
                                                     else if (drBgd["Bz"].ToString().Contains("内销单号："))
                                                     {
 
                                                         strBz = strBz.Replace("内销单号：", "");
                                                         nxStr = getBgdNxStr(strBz);
-                                                        strBz = strBz.Replace(nxStr, "");
+                                                        if (nxStr.Length != 0)
+                                                        {
+                                                            strBz = strBz.Replace(nxStr, "");
+                                                        }
                                                     }
                                                     if (bgdStr.Length != 0 || nxStr.Length != 0)
                                                     {
@@ -721,13 +733,13 @@ namespace LannoRel.ViewModel
 
                                                         if(!string.IsNullOrEmpty(bgdStr))
                                                         {
-                                                            // The key is the declaration number followed by Xh
+                                                            // The key is the declaration number, a '0', then Xh
                                                             // padded to two digits. For example, "123" and Xh
-                                                            // "5" give "12305". It is compared against the key
+                                                            // "5" give "123005". It is compared against the key
                                                             // built in the final UPDATE.
                                                             ckbgdFillInvNoList.Add(new ckbgd_fp() 
                                                             {
-                                                                bgd_no = bgdStr + drBgd["Xh"].ToString().PadLeft(2, '0'),
+                                                                bgd_no = bgdStr + "0" + drBgd["Xh"].ToString().PadLeft(2, '0'),
                                                                 fp_dm = drBgd["Lbdm"].ToString(),
                                                                 fp_no = drBgd["Fphm"].ToString()
                                                             }
@@ -896,6 +908,7 @@ namespace LannoRel.ViewModel
                                     reader = null;
                                 }
                             }
+                            continue;
                         }
                         else
                         {
@@ -931,9 +944,17 @@ namespace LannoRel.ViewModel
 
                     // Updates built from the data-set format run here, before the serial-number
                     // based updates below.
+                    if (backGroundWorker.CancellationPending)
+                    {
+                        return;
+                    }
                     if (strSql.Count > 0)
                     {
                         isFXSucess = invoiceDataLogic.UserDefineExecute(strSql);
+                        if (!isFXSucess)
+                        {
+                            ErrowText = "导入失败，请检查后重试！";
+                        }
                     }
 
                     // When some entries failed, the failed list is shown and the method stops
@@ -957,6 +978,10 @@ namespace LannoRel.ViewModel
                 // The write step also runs after the continue command. That run skips parsing and
                 // reuses dtCheck and numSuccess from the previous run, because neither is reset at
                 // the top of this method.
+                if (backGroundWorker.CancellationPending)
+                {
+                    return;
+                }
                 if (numSuccess != 0)
                 {
                     List<string> strSqls = new List<string>();
@@ -1158,6 +1183,10 @@ namespace LannoRel.ViewModel
                 BorderThicknessVisibility = Visibility.Visible;
             }));
             SetDsFptj();
+            if (backGroundWorker.CancellationPending)
+            {
+                e.Cancel = true;
+            }
             // CancelAsync only sets a flag. Since the work has already finished here, the check
             // that follows is always true and the worker is disposed after every run.
             backGroundWorker.CancelAsync();
@@ -1168,6 +1197,11 @@ namespace LannoRel.ViewModel
         }
         private void bgMeet_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled)
+            {
+                BorderThicknessVisibility = Visibility.Collapsed;
+                return;
+            }
             // While the failed list is open, the completion step is skipped so the user can choose
             // to continue or cancel. The busy indicator stays visible.
             if (!IsOpenFlyStatus)
@@ -1193,7 +1227,7 @@ namespace LannoRel.ViewModel
                     return;
                 }
 
-                IsReadInSuccess = true;
+                IsReadInSuccess = _isReadInSuccess || isFXSucess;
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
 
