@@ -60,7 +60,7 @@ namespace LannoRel.ViewModel
                         resultinfo.ID = 0;
                     }
 
-                    if (pAG3P6v6F3.YKRLBook(resultinfo))
+                    if (resultinfo != null && pAG3P6v6F3.YKRLBook(resultinfo))
                     {
                         Action action2 = this.Search;
                         // Search runs through the application dispatcher; Invoke blocks until it
