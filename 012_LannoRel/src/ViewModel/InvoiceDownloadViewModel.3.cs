@@ -161,9 +161,9 @@ namespace LannoRel.ViewModel
                         return;
                     }
                     // The package is rejected only when its number differs from both the current
-                    // and the former company number. If the former number is empty, this check
-                    // never rejects, even when the number differs from the current one.
-                    if (ds.Tables["Invoice"].Rows[0]["nsrsbh"].ToString() != companyTaxNo && !string.IsNullOrEmpty(oldCompanyTaxNo) && ds.Tables["Invoice"].Rows[0]["nsrsbh"].ToString() != oldCompanyTaxNo)
+                    // and the former company number. If the former number is empty, only the
+                    // current number is compared.
+                    if (ds.Tables["Invoice"].Rows[0]["nsrsbh"].ToString() != companyTaxNo && (string.IsNullOrEmpty(oldCompanyTaxNo) || ds.Tables["Invoice"].Rows[0]["nsrsbh"].ToString() != oldCompanyTaxNo))
                     {
                         exceptionText = "压缩包中的纳税人识别号与当前企业不一致！";
                         resultType = "ExceptionFile";
