@@ -205,7 +205,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception)
             {
-                strRed = "";
+                strRed = null;
             }
             return strRed;
         }
