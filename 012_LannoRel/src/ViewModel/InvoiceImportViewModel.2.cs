@@ -119,6 +119,7 @@ namespace LannoRel.ViewModel
             // Marshalled to the UI thread because this handler runs on a worker thread and may
             // touch bound UI state.
             Application.Current.Dispatcher.Invoke(new Action(mhoksD8Bnp), new object[0]);
+            ygdPgDojhc = string.Empty;
             // With no path stored in kveaUj7PI4, the worker ends without importing anything.
             if (string.IsNullOrEmpty(kveaUj7PI4))
             {
@@ -175,9 +176,8 @@ namespace LannoRel.ViewModel
             ImportIsHaving = false;
             BorderThicknessVisibility = Visibility.Collapsed;
 
-            // Success is recomputed from the error text here, overriding what DoWork set,
-            // including a failure caused only by ygdPgDojhc.
-            if (yjnavxfoFR.Length <= 0)
+            // Success is recomputed from the error text and ygdPgDojhc here.
+            if (yjnavxfoFR.Length <= 0 && string.IsNullOrEmpty(ygdPgDojhc))
             {
                 IsImportSuccess = true;
             }
@@ -262,11 +262,11 @@ namespace LannoRel.ViewModel
             {
                 flag = false;
                 DataRow dr = dt.Rows[i];
-                // Iterating as string assumes every cell holds a string. A DBNull or numeric cell
-                // would throw an InvalidCastException here instead of counting as empty.
-                foreach (string value in dr.ItemArray)
+                // Each cell is converted to text, so a DBNull cell counts as empty and a numeric
+                // cell as its text.
+                foreach (object value in dr.ItemArray)
                 {
-                    if (string.IsNullOrEmpty(value))
+                    if (string.IsNullOrEmpty(Convert.ToString(value)))
                     {
                         flag = true;
                         break;
