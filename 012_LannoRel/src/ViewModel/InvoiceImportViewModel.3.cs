@@ -207,7 +207,7 @@ namespace LannoRel.ViewModel
                                 {
                                     // For dates the length limits are counted in characters of the
                                     // trimmed text, not in bytes.
-                                    if (cellVal.Length > colMaxL)
+                                    if (colMaxL != -1 && cellVal.Length > colMaxL)
                                     {
                                         string showName = dic.First(o => o.Value == val).Key;//返回中文列名
                                         errItems.Add(new ExcelImportErrorInfo
@@ -237,7 +237,7 @@ namespace LannoRel.ViewModel
                                         // so its converted cell stays DBNull.
                                         continue;
                                     }
-                                    else if (cellVal.Length < 8)
+                                    else if (cellVal.Length < 8 && !cellVal.All(char.IsDigit))
                                     {
                                         string showName = dic.First(o => o.Value == val).Key;//返回中文列名
                                         errItems.Add(new ExcelImportErrorInfo
@@ -253,13 +253,13 @@ namespace LannoRel.ViewModel
                                         // Eight digits with no dash are read as year, month and
                                         // day and rebuilt with slashes before parsing, so
                                         // "yyyyMMdd" becomes "yyyy/MM/dd".
-                                        if (cellVal.Length == 8 && !cellVal.Contains("-"))
+                                        if (cellVal.Length == 8 && !cellVal.Contains("-") && !cellVal.Contains("/"))
                                         {
                                             cellVal = cellVal.Substring(0, 4) + "/" + cellVal.Substring(4, 2) + "/" +
                                                       cellVal.Substring(6, 2);
                                             oleDsExcle.Tables[0].Rows[j][val + "_TYPECONVERT"] = Convert.ToDateTime(cellVal);
                                         }
-                                        else if (cellVal.Length >= 8 && cellVal.Length < 10 && cellVal.Contains("-"))
+                                        else if (cellVal.Length >= 8 && cellVal.Length < 10 && (cellVal.Contains("-") || cellVal.Contains("/")))
                                         {
                                             oleDsExcle.Tables[0].Rows[j][val + "_TYPECONVERT"] = Convert.ToDateTime(cellVal);
                                         }
@@ -273,8 +273,9 @@ namespace LannoRel.ViewModel
                                         }
                                         else
                                         {
-                                            // The remaining texts (8 or 9 characters, other than 8
-                                            // digits) are treated as an Excel serial day number
+                                            // The remaining texts (digits shorter than 8, or 8 or 9
+                                            // characters other than 8 digits or separated dates) are
+                                            // treated as an Excel serial day number
                                             // and converted with FromOADate. A value that is not
                                             // an integer throws and is reported by the catch.
                                             cellVal =
