@@ -92,7 +92,7 @@ namespace LannoRel.ViewModel
                     }
                     else if (_theCurrentEntityType != TheCurrentEntityType.保税内销发票)
                     {
-                        var rows = tableData.Select(string.Format("{0}={1}", cmdText, dr[cmdText]));
+                        var rows = tableData.Select(string.Format("{0}='{1}'", cmdText, dr[cmdText].ToString().Replace("'", "''")));
                         if (rows.Count() > 0)
                         {
                             if (_isDelData)//覆盖
