@@ -92,10 +92,9 @@ namespace LannoRel.ViewModel
                     }
                     else if (maxLenList.Length >= 1 && minLenList.Length == 1)
                     {
-                        // maxLenList[1] is read although only one element is guaranteed; an
-                        // IndexOutOfRange lands in the catch below and the method returns an empty
-                        // string.
-                        intMax = maxLenList[0].AsInt() - maxLenList[1].AsInt() - 1;
+                        // maxLenList[1] is read only when present; a single max entry is compared
+                        // as a whole length.
+                        intMax = maxLenList.Length > 1 ? maxLenList[0].AsInt() - maxLenList[1].AsInt() - 1 : maxLenList[0].AsInt();
                         if (minLenList[0].AsInt() > intMax)
                         {
                             stemp = "fpzt";
