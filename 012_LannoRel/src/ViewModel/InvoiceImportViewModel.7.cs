@@ -110,13 +110,14 @@ namespace LannoRel.ViewModel
                 if (ysRow == 6)
                 {
                     // In the 查验 layout, the first record's 单号 must be non-empty. It must match the
-                    // document's ZP value, or, when OA is filled in, the OA value.
+                    // document's ZP value, or, when OA is filled in, the OA value. With no current
+                    // document (ZP and OA empty) there is nothing to match.
                     if (ds.Tables["record"].Rows[0]["单号"] == null || ds.Tables["record"].Rows[0]["单号"].ToString() == "")
                     {
                         MessageBoxHelper.Information("非增值税发票查验明细信息xml文件");
                         return;
                     }
-                    else if (ds.Tables["record"].Rows[0]["单号"].ToString() != invoiceNumber && !string.IsNullOrWhiteSpace(buyer) && ds.Tables["record"].Rows[0]["单号"].ToString() != buyer)
+                    else if (ds.Tables["record"].Rows[0]["单号"].ToString() != invoiceNumber && (string.IsNullOrWhiteSpace(buyer) ? !string.IsNullOrWhiteSpace(invoiceNumber) : ds.Tables["record"].Rows[0]["单号"].ToString() != buyer))
                     {
                         MessageBoxHelper.Information("导入的发票与当前联单不匹配！");
                         return;
