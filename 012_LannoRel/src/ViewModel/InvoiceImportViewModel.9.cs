@@ -121,7 +121,9 @@ namespace LannoRel.ViewModel
                 {
                     BackgroundWorker.WorkerReportsProgress = true;
                     BackgroundWorker.WorkerSupportsCancellation = true;
+                    BackgroundWorker.DoWork -= new DoWorkEventHandler(bw_DoWork);
                     BackgroundWorker.DoWork += new DoWorkEventHandler(bw_DoWork);
+                    BackgroundWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(BackgroundWorker_RunWorkerCompleted);
                     BackgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorker_RunWorkerCompleted);
 
                     if (openFileDlg.FilterIndex == 1)
@@ -234,6 +236,8 @@ namespace LannoRel.ViewModel
                 sSheetName.Add("TSJH");
                 ExcelHelper ExcelHelper = new ExcelHelper();
                 DataTable table_show_import = ExcelHelper.ExcelImport(file, sSheetName);
+                AddToVatInvoiceListCompleted = false;
+                vatInvoiceList = new List<VatInvoice>();
 
                 if (table_show_import.Rows.Count == 33)
                 {
@@ -604,7 +608,9 @@ namespace LannoRel.ViewModel
                                         }
 
                                         dt_show_import = table_show_import.Copy();
-                                        return;
+                                        dt_dzp_undetectability.Clear();
+                                        vatInvoiceList = new List<VatInvoice>();
+                                        continue;
                                     }
                                     else
                                     {
@@ -807,6 +813,8 @@ namespace LannoRel.ViewModel
                 sSheetName.Add("TSJH");
                 ExcelHelper ExcelHelper = new ExcelHelper();
                 DataTable table_show_import = ExcelHelper.ExcelImport1(file, sSheetName);
+                AddToVatInvoiceListCompleted = false;
+                vatInvoiceList = new List<VatInvoice>();
 
                 List<ExcelImportErrorInfo> exceptionInfos = ExcelHelper.exceptionInfos;
 
@@ -1197,7 +1205,9 @@ namespace LannoRel.ViewModel
                                         }
 
                                         dt_show_import = table_show_import.Copy();
-                                        return;
+                                        dt_dzp_undetectability.Clear();
+                                        vatInvoiceList = new List<VatInvoice>();
+                                        continue;
                                     }
                                     else
                                     {
