@@ -49,6 +49,8 @@ namespace LannoRel.ViewModel
         /// </summary>
         private string _importDataRows = "成功导入：{0}行，{1}";
 
+        private const string ImportDataRowsFormat = "成功导入：{0}行，{1}";
+
         private string _browseDataImportPathText;
 
         private Visibility _errowDetailVisibility = Visibility.Collapsed;
@@ -307,7 +309,7 @@ namespace LannoRel.ViewModel
                     // argument has no placeholder in the template, so it never appears in the
                     // text. The result is written back through ImportDataRows, which stores it in
                     // the same field that held the template.
-                    ImportDataRows = string.Format(_importDataRows, _importRowsThrough, !_isCover ? "已出口发票查验明细，eIAPO-P-" + _exportedRows : "", _importRowsError);
+                    ImportDataRows = string.Format(ImportDataRowsFormat, _importRowsThrough, !_isCover ? "已出口发票查验明细，eIAPO-P-" + _exportedRows : "", _importRowsError);
 
                     IsOpenFlyImportDataResult = _isImportSuccess; //打开弹窗
 
