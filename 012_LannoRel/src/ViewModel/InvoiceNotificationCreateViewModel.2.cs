@@ -200,9 +200,8 @@ namespace LannoRel.ViewModel
                         list.Add(_bizDataLogic.DeleteData("kp_tzd", "kp_tzd_no", whereSql));
                         list.Add(_bizDataLogic.DeleteData("kp_tzd_glxx", "kp_tzd_no", whereSql));
 
-                        // The result is ignored here, so the success message is shown even if the
-                        // execute reports failure.
-                        _bizDataLogic.UserDefineExecute(list);
+                        // The success message is shown only when the execute reports success.
+                        bool res = _bizDataLogic.UserDefineExecute(list);
 
                         Action act = () =>
                         {
@@ -215,7 +214,10 @@ namespace LannoRel.ViewModel
                             win.DataContext = msgViewModel;
                             win.Show();
                         };
-                        App.Current.Dispatcher.Invoke(act);
+                        if (res)
+                        {
+                            App.Current.Dispatcher.Invoke(act);
+                        }
 
                         Action act2 = () =>
                         {                         
