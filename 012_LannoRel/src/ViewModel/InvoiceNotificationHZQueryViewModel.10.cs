@@ -78,9 +78,15 @@ namespace LannoRel.ViewModel
                     model.decl_port = dc.DECL_PORT;
                     model.xhfsbh = dc.XHFSBH;
                     KpTadData.Add(model);
-                    // Dictionary.Add throws on a repeated bgd_no, so two selected declarations
-                    // with the same number abort the whole search through the catch below.
-                    Bgd_noSumQnt.Add(model.bgd_no,model.bgddzsl);
+                    // Lines sharing a bgd_no are summed under one key.
+                    if (Bgd_noSumQnt.ContainsKey(model.bgd_no))
+                    {
+                        Bgd_noSumQnt[model.bgd_no] += model.bgddzsl;
+                    }
+                    else
+                    {
+                        Bgd_noSumQnt.Add(model.bgd_no, model.bgddzsl);
+                    }
                 }
                
                 // This check runs after KpTadData is filled, so returning here leaves the built
@@ -204,7 +210,7 @@ namespace LannoRel.ViewModel
                         action = () =>
                         {
                             StringBuilder sb = new System.Text.StringBuilder();
-                            whereSql = "where ";
+                            whereSql = "where (";
 
                             foreach (var g in SelectedDC)
                             {
@@ -213,10 +219,15 @@ namespace LannoRel.ViewModel
                                 // declarations share it.
                                 if (!list.Contains(dc.XHFSBH))
                                 {
+                                    if (list.Count > 0)
+                                    {
+                                        whereSql += " or ";
+                                    }
                                     list.Add(dc.XHFSBH);
                                     whereSql += string.Format(" A.XHFSBH = '{0}' ", SqlText(dc.XHFSBH));
                                 }
                             }
+                            whereSql += ")";
                             sb.Append(GetBELMETRASql(list));
                             _bizDataLogic.BillEntity = null;
                             str.Append("WM_BGD");
