@@ -61,10 +61,10 @@ namespace LannoRel.ViewModel
                             bgd_no.Append(string.Format(",'{0}'", (item.Value as kp_tzd_glxx).bgd_no));
                             DeclarationsSelectedhzdDC.Add(item.Value as kp_tzd_glxx);
                         }
-                        // Each number was appended as ",'x'", so this strips one trailing
-                        // character from the joined text; an empty selection gives an empty
+                        // Each number was appended as ",'x'", so this strips the leading
+                        // comma from the joined text; an empty selection gives an empty
                         // string.
-                        vm.bgd_no = bgd_no.Length > 0 ? bgd_no.Remove(bgd_no.Length - 1, 1).ToString() : "";
+                        vm.bgd_no = bgd_no.Length > 0 ? bgd_no.Remove(0, 1).ToString() : "";
                         // The corp and declaration type are set on vm before Init and again on
                         // CurrentViewModel after it, so both objects carry them.
                         vm.Init();
@@ -119,7 +119,7 @@ namespace LannoRel.ViewModel
             {
                 var data = ((CheckBox)eventArgs.OriginalSource).DataContext as kp_tzd_glxx;
 
-                if (ValueIsNullDispose(data))
+                if (ValueIsNullDispose(data) && ((CheckBox)eventArgs.OriginalSource).IsChecked == true)
                 {
                     // The selection is keyed by declaration number, so ticking the same number
                     // twice keeps a single entry.
@@ -128,7 +128,7 @@ namespace LannoRel.ViewModel
                         SelectedhzdDC.Add(data.bgd_no, data);
                     }
                 }
-                else
+                else if (ValueIsNullDispose(data))
                 {
                     if (SelectedhzdDC.ContainsKey(data.bgd_no))
                     {
@@ -149,14 +149,14 @@ namespace LannoRel.ViewModel
                 var data = ((CheckBox)eventArgs.OriginalSource).DataContext as kp_hzd;
 
                 // Same rule as the declaration grid, keyed here by hzd_no.
-                if (ValueIsNullDispose(data))
+                if (ValueIsNullDispose(data) && ((CheckBox)eventArgs.OriginalSource).IsChecked == true)
                 {
                     if (!SelectedYscHzdDC.ContainsKey(data.hzd_no))
                     {
                         SelectedYscHzdDC.Add(data.hzd_no, data);
                     }
                 }
-                else
+                else if (ValueIsNullDispose(data))
                 {
                     if (SelectedYscHzdDC.ContainsKey(data.hzd_no))
                     {
