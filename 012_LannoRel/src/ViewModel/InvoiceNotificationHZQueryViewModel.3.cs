@@ -231,7 +231,7 @@ namespace LannoRel.ViewModel
                 {
                     this.UePl8vf9ul.Remove(this.UePl8vf9ul[i]);
                     whereCause.Append(string.Format(Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(27596),
-                                                    parames[1],
+                                                    parames[1].Replace("'", "''"),
                                                     Eeyv0bu5LPQ0hxMlLTH.hkNNjFuiEYynpxnCfDw.idRVAJwYyN(2096)));
                 }
             }
