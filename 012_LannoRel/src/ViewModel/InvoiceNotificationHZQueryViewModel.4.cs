@@ -255,15 +255,15 @@ namespace LannoRel.ViewModel
 
 
         /// <summary>
-        /// The bl parameter is not used. ModifyViewData runs on a background task and only when
-        /// AsEntity is set, so the bound collection is changed off the UI thread.
+        /// The bl parameter is not used. ModifyViewData runs on the calling thread and only when
+        /// AsEntity is set, so the bound collection is changed on the thread that owns it.
         /// </summary>
         public void  QueryDataCreateInvoiceAndWriteHZD(bool   bl) 
         {
             System.Action act = null;
             act += ModifyViewData;
             if (AsEntity != null)
-                Task.Factory.StartNew(act);
+                act();
         }
         #endregion
     }
