@@ -356,7 +356,7 @@ namespace LannoRel.ViewModel
                     wpfModifyOrAddInvoiceNotificationInfoEx.Owner = parentWindow as Window;
                     ModifyOrAddInvoiceNotificationInfoVM addInvoiceNotificationInfoVMEx = (ModifyOrAddInvoiceNotificationInfoVM)wpfModifyOrAddInvoiceNotificationInfoEx.DataContext;
                     addInvoiceNotificationInfoVMEx.IsHaveSubItem = false;
-                    IList<kp_tzd> listtzd = _bizDataLogic.QueryData<kp_tzd>("", "kp_hzd_id=" + ((kp_hzd)parentView).kp_tzd_id + " and is_delete=0");
+                    IList<kp_tzd> listtzd = _bizDataLogic.QueryData<kp_tzd>("", "kp_tzd_id=" + ((kp_hzd)parentView).kp_tzd_id + " and is_delete=0");
                     // When no matching kp_tzd is returned, DataEntity is left as the form set it,
                     // and only kp_hzd_id is passed on.
                     if (listtzd != null && listtzd.Count > 0)
