@@ -173,7 +173,7 @@ namespace LannoRel.ViewModel
                     new ReportParameter("jsr_lxdh",jsr_lxdh),
                     new ReportParameter("jsr_yhkh",jsr_yhzh),
                     new ReportParameter("note",item.note),
-                    new ReportParameter("nsrdj_no",ghs.nsrdj_no),
+                    new ReportParameter("nsrdj_no",ghs != null ? ghs.nsrdj_no : string.Empty),
                     new ReportParameter("deadline", DateTime.Now.AddDays(GlobalSystemParam.KpRevortDeadLine).ToString("yyyy-MM-dd"))
                     };
             LocalReport report = tU4MN7wE1J.GetReportObj("pakh.hz", value, datasetNames, prm, GlobalSystemParam.CurrentSBVersionType.ToString(), null);
