@@ -175,7 +175,7 @@ namespace LannoRel.ViewModel
                 if (SelectTag.ToString() == AP.待提交)
                 {
                     WPF_ModifyOrAddSupplier window = new WPF_ModifyOrAddSupplier();
-                    window.Visibility = Visibility.Visible;
+                    window.Visibility = Visibility.Hidden;
                     window.Owner = para as Window;
                     ModifyOrAddSupplierViewModel viewModel = (ModifyOrAddSupplierViewModel)window.myDataContext;
                     viewModel.InitData();
