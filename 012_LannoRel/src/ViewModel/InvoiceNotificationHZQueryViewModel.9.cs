@@ -122,9 +122,9 @@ namespace LannoRel.ViewModel
             }
 
             bool? confirm = ETRIMP_MessageBoxWPF.Show(null, "确定发送邮件吗？", ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
-            // Only an explicit Cancel stops here; a null result from the dialog still goes on to
-            // send.
-            if (confirm.HasValue && !confirm.Value)
+            // Only an explicit OK (true) goes on to send; Cancel or a null result from the dialog
+            // stops here.
+            if (confirm != true)
             {
                 return;
             }
@@ -203,8 +203,9 @@ namespace LannoRel.ViewModel
 
                                 // The receipt, file transfer and persistence steps below run only
                                 // when the mail itself was sent. A false result skips the item
-                                // without adding anything to Msg.
+                                // and records it in Msg.
                                 bool bN = SendEmailManager.SendEmail(_sendEmail, eItem);//发送邮件
+                                if (!bN) Msg.AppendLine("邮件(" + item.Key + ")发送失败！");
                                 if (!isSuccese) break;
                                 if (bN)
                                 {
@@ -251,6 +252,7 @@ namespace LannoRel.ViewModel
                                     throw new Exception("邮件模板(" + item.Value.GetType().Name + ")不存在！");
                                 }
                                 bool bN = SendEmailManager.SendEmail(_sendEmail, eItem);//发送邮件
+                                if (!bN) Msg.AppendLine("邮件(" + item.Key + ")发送失败！");
                                 if (!isSuccese) break;
                                 if (bN)
                                 {
@@ -290,6 +292,7 @@ namespace LannoRel.ViewModel
                                     throw new Exception("邮件模板(" + item.Value.GetType().Name + ")不存在！");
                                 }
                                 bool bN = SendEmailManager.SendEmail(_sendEmail, eItem);//发送邮件
+                                if (!bN) Msg.AppendLine("邮件(" + item.Key + ")发送失败！");
                                 if (!isSuccese) break;
                                 if (bN)
                                 {
@@ -329,6 +332,7 @@ namespace LannoRel.ViewModel
                                     throw new Exception("邮件模板(" + item.Value.GetType().Name + ")不存在！");
                                 }
                                 bool bN = SendEmailManager.SendEmail(_sendEmail, eItem);//发送邮件
+                                if (!bN) Msg.AppendLine("邮件(" + item.Key + ")发送失败！");
                                 if (!isSuccese) break;
                                 if (bN)
                                 {
