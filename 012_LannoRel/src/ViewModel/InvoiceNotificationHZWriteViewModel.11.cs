@@ -38,7 +38,7 @@ namespace LannoRel.ViewModel
                 ClearCheckBox();
             }
             //重新加载
-            this.QueryData();
+            base.QueryData();
             //蒙版
             WaitImg = false;
         }
@@ -522,9 +522,8 @@ namespace LannoRel.ViewModel
                 List<FpDetailInfo> list = new List<FpDetailInfo>();
 
                 list.Clear();
-                // Only the first entry of FpDetailList is written, whatever was selected. An empty
-                // list throws, and the outer catch handles it.
-                list.Add(this.FpDetailList[0]);
+                // The selected invoices are written.
+                list.AddRange(this.SelectFpDetailList);
                 var result2 = helper2.Write(list);
 
                 if (result2 == true)
@@ -602,10 +601,9 @@ namespace LannoRel.ViewModel
                     foreach (kp_tzd_glxx ktg in this.TzdGlxxDetailList)
                     {
                         ktg.wk_qnt = 0;
-                        // Hashtable.Add throws on a duplicate or null bgd_no. The outer catch then
-                        // logs it, and no success message is shown even though the saves have
-                        // already run.
-                        hashtable.Add(ktg.bgd_no, ktg.kp_no);
+                        // A null bgd_no throws. The outer catch then logs it, and no success
+                        // message is shown even though the saves have already run.
+                        hashtable[ktg.bgd_no] = ktg.kp_no;
                     }
 
                     foreach (kp_tzd tzd1 in this.TzdDetailList)
@@ -614,9 +612,8 @@ namespace LannoRel.ViewModel
                         {
                             if (hashtable.ContainsKey(tzd1.bgd_no))
                             {
-                                // Every link whose bgd_no matches must carry a kp_no, because
-                                // ToString on a null value throws.
-                                tzd1.kp_no = hashtable[tzd1.bgd_no].ToString();
+                                // A matching link without a kp_no leaves kp_no null.
+                                tzd1.kp_no = hashtable[tzd1.bgd_no] as string;
                             }
                         }
 
