@@ -39,6 +39,8 @@ namespace LannoRel.ViewModel
                 // The short pause lets the queued BeginInvoke show the busy indicator before the
                 // page query starts.
                 Thread.Sleep(80);
+                try
+                {
                 int nMax = 0;
                 ObservableCollection<ParentClass> tempCollection = new ObservableCollection<ParentClass>();
                 tempCollection = GetPageCollection(InputCollection(), PageSize, PageCurrent, out nMax);
@@ -58,6 +60,15 @@ namespace LannoRel.ViewModel
                 {
                     WaitImg = false;
                 }));
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        WaitImg = false;
+                    }));
+                    ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "InvoiceNotificationHZWriteViewModel.GetPageCollectionChecked-InvoiceNotificationHZ");
+                }
             });
         }
 
