@@ -38,9 +38,9 @@ namespace LannoRel.ViewModel
                 glxx.JeErrorText = "金额不能为空";
             }
 
-            // Prices are compared by their string form, so a decimal's scale counts: 1.50 and 1.5
-            // do not match.
-            if (glxx.pri == 0 || glxx.pri.ToString()!=p.pri.ToString())
+            // Prices are compared by value, so a decimal's scale does not count: 1.50 and 1.5
+            // match.
+            if (glxx.pri == 0 || glxx.pri != p.pri)
             {
                 glxx.PriErrorText = "单价不能为空";
             }
