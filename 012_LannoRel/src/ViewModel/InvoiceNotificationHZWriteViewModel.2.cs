@@ -296,8 +296,8 @@ namespace LannoRel.ViewModel
         {
             StringBuilder _ids = new StringBuilder();
             // The table name is taken from the runtime type name of AsEntity, and the column name
-            // comes from the first selected entry.
-            _ids.Append("DELETE FROM " + AsEntity.GetType().Name + " WHERE " + SelectedDC.FirstOrDefault().Value.ToString() + " IN (");
+            // is Code, the property the SelectedDC keys are read from.
+            _ids.Append("DELETE FROM " + AsEntity.GetType().Name + " WHERE Code IN (");
 
             #region 获取选中项ID集合
             foreach (KeyValuePair<string, ParentClass> train in SelectedDC)
