@@ -328,9 +328,9 @@ namespace LannoRel.ViewModel
                 }));
             };
 
-            // With SelectTag "0" the delete runs whatever the confirmation answer was; with "1" it
-            // runs only after OK. Any other value deletes nothing.
-            if (SelectTag.ToString().Equals("0"))
+            // With SelectTag "0" or "1" the delete runs only after OK. Any other value deletes
+            // nothing.
+            if (SelectTag.ToString().Equals("0") && flag == true)
                 Task.Factory.StartNew(DeleteAction);
             else if (SelectTag.ToString().Equals("1") && flag == true)
                 Task.Factory.StartNew(DeleteAction);
