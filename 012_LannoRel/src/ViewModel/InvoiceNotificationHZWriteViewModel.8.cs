@@ -92,6 +92,7 @@ namespace LannoRel.ViewModel
                 var fpDetailList = new List<FpDetailInfo>();
 
                 var hzdList = _bizDataLogic.QueryData<Entities.WM.RiskControlEntities.kp_hzd>("", hzdSql);
+                YKwE9EsL2P = "";
                 if (hzdList != null && hzdList.Count > 0)
                 {
                     hzdList.ToList().ForEach(AppendKptzsId);
@@ -157,9 +158,9 @@ namespace LannoRel.ViewModel
                                                                                                                                .ToString()
 
                                                                                                        );
-                                                                            }
 
                                                                                 fpDetailList.Add(fphzItem);
+                                                                            }
 
 
                                                                         });
@@ -175,7 +176,7 @@ namespace LannoRel.ViewModel
 
         private void AppendKptzsId(Entities.WM.RiskControlEntities.kp_hzd b)
         {
-            this.YKwE9EsL2P = this.YKwE9EsL2P + "" + b.Kptzs_id + "',";
+            this.YKwE9EsL2P = this.YKwE9EsL2P + "'" + b.Kptzs_id + "',";
         }
 
         private void AddMarkTotal(Entities.WM.RiskControlEntities.kp_tzd_glxx b)
