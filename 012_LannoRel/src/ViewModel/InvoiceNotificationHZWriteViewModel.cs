@@ -262,11 +262,13 @@ namespace LannoRel.ViewModel
             {
                 //查询
                 IsBusy = true;
+                try
+                {
                 //申报单的数据
                 List<ParentClass> list = DeclarationsCollection.ToList();
                 //查询全部比较无效的商品序号
                 IList<AdjustmentCommodityCode> cmCodes = _bizDataLogic.GetTableInfo<AdjustmentCommodityCode>(DBTableNames.AdjustmentCommodityCode);
-                var results = from hzItems in list.Where(w => w.ParentId != SelectItem.ParentId)
+                var results = from hzItems in list.Where(w => SelectItem != null && w.ParentId != SelectItem.ParentId)
                               join cmCode in cmCodes
                               on hzItems.ParentId equals cmCode.ParentId
                               where cmCode.ValidCommodityCode != "NOCODE"
@@ -293,7 +295,7 @@ namespace LannoRel.ViewModel
                     }
 
                     //是否确认...进行冲红
-                    var result = MessageNoticeHelper.CloudShowConfirmDialog("发票冲红", "请确认申报单[" + list[0].ParentCode + "]是否进行冲红，并生成冲红单?");
+                    var result = MessageNoticeHelper.CloudShowConfirmDialog("发票冲红", "请确认申报单[" + SelectItem.ParentCode + "]是否进行冲红，并生成冲红单?");
                     //带入待冲红的发票型数
                     hzWaitCodeWriteRuleViewModel.invoiceCodeHZNumber = oDataDetailsCollection.Where(p => p.selected == true).ToList().Count;
                     hzWaitCodeWriteRuleViewModel.invoiceCodeHZMoney = oDataDetailsCollection.Where(p => p.selected == true).Select(p => p.invatotal).Sum();
@@ -313,6 +315,11 @@ namespace LannoRel.ViewModel
                         }
                     }
                 }));
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             };
             Task.Factory.StartNew(tswork);
         }
