@@ -19,11 +19,11 @@ namespace LannoRel.ViewModel
         //查询当前AD域要进出口企业的海关注册号
         string GetHGZC_No(string QYSHXYDM)
         {
-            // Throws if no record matches QYSHXYDM, because rdx[0] is read without checking the
-            // count.
+            // Returns an empty string if no record matches QYSHXYDM.
             string HGZC_No = "";
             IList<EnterpriceRDXXEntity> rdx = CustomerServiceHelper.GetRDXXByQYSHXYDM(QYSHXYDM);
-            HGZC_No = rdx[0].HGMA;
+            if (rdx.Count > 0)
+                HGZC_No = rdx[0].HGMA;
             return HGZC_No;
         }
 
