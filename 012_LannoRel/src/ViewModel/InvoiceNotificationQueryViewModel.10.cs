@@ -40,7 +40,7 @@ namespace LannoRel.ViewModel
                     gxht_no = gxht_no + b.Key + "||";
                 });
             }
-            ((kp_tzd)p).xmht_no = gxht_no.TrimEnd(new char[] { '/' });
+            ((kp_tzd)p).xmht_no = gxht_no.TrimEnd(new char[] { '|' });
         }
 
 
