@@ -117,7 +117,7 @@ namespace LannoRel.ViewModel
             ReportParameter params2 = new ReportParameter("GFZCDZLXDH", zcdzlxdh);
             ReportParameter params3 = new ReportParameter("GFKHHZH", khhzh);
             ReportParameter params6 = new ReportParameter("Remark", item.note);
-            ReportParameter params5 = new ReportParameter("GFNSRSBH", ghs4.nsrdj_no);
+            ReportParameter params5 = new ReportParameter("GFNSRSBH", ghs4 != null ? ghs4.nsrdj_no : "");
             // The deadline is today plus the configured number of days, so a setting of 10 gives
             // the date ten days after today.
             ReportParameter params7 = new ReportParameter("YQHXRQ", (DateTime.Now.AddDays(ETRIMP_Common.GlobalSystemParam.KpRevortDeadLine).ToString("yyyy-MM-dd")));
