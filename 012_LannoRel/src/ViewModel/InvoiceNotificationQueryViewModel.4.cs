@@ -114,8 +114,8 @@ namespace LannoRel.ViewModel
                     var cKInvoiceNotificationsGrup = kpDeclarations.GroupBy(p => p.nsrdj_no);
                     foreach (var item_nsrnp in cKInvoiceNotificationsGrup.Select(p => new { ksrdj_id = p.Key, dt2 = p }))
                     {
-                        // The taxpayer row may be missing. ksrymc and ksryhzh then stay empty, but
-                        // the folder name and In_rs still read cKNsr.nsrdj_no.
+                        // The taxpayer row may be missing. ksrymc and ksryhzh then stay empty, and
+                        // the folder name and In_ksrs use the group key.
                         ghs cKNsr = cKNsrs.Where(p => p.nsrdj_id == item_nsrnp.ksrdj_id).FirstOrDefault<ghs>();
                         //查询企业邮箱数据
                         ghs_yx ghsEmaileItem = cKYxes.Where(p => p.nsrdjhs.Equals(item_nsrnp.ksrdj_id)).First();
@@ -126,7 +126,7 @@ namespace LannoRel.ViewModel
                         // The folder name is the subject text plus the registration number. The
                         // zip takes the same path plus ".zip", so two runs into the same dirParent
                         // reuse the same folder and zip.
-                        string new_di = Path.Combine(dirParent, ztmc + @"_" + cKNsr.nsrdj_no);
+                        string new_di = Path.Combine(dirParent, ztmc + @"_" + item_nsrnp.ksrdj_id);
                         // CreateDirectory would also succeed on an existing folder. In both cases,
                         // existing files are kept and will be zipped along with the new reports.
                         if (!Directory.Exists(new_di))
@@ -172,7 +172,7 @@ namespace LannoRel.ViewModel
                             ReportParameter rp2 = new ReportParameter("In_ksrymc", ksrymc);
                             ReportParameter rp3 = new ReportParameter("In_ksryhzhZh", ksryhzh);
                             ReportParameter rp4 = new ReportParameter("In_note", item_dt.note);
-                            ReportParameter rp5 = new ReportParameter("In_ksrs", cKNsr.nsrdj_no);
+                            ReportParameter rp5 = new ReportParameter("In_ksrs", item_nsrnp.ksrdj_id);
                             // The deadline is today plus KpRevortDeadLine days, formatted as
                             // yyyy-MM-dd. For example, 15 days from 2 March gives
                             // "2024-03-17"-style text for the 17th.
@@ -250,7 +250,7 @@ namespace LannoRel.ViewModel
                         eModel.EMailToAddress = new string[] { yxsItem.yjdz };
                         eModel.EMailToUserName = new string[] { yxsItem.lxr };
                         eModel.EMailTitle = ztmc;
-                        string Ph_parent = Path.Combine(dirParent, ztmc + @"_" + cKhzdNsr.nsrdj_no);
+                        string Ph_parent = Path.Combine(dirParent, ztmc + @"_" + (cKhzdNsr != null ? cKhzdNsr.nsrdj_no : item.ksrdj_id));
                         if (!Directory.Exists(Ph_parent))
                         {
                             Directory.CreateDirectory(Ph_parent);
@@ -305,12 +305,12 @@ namespace LannoRel.ViewModel
                 {
                     return false;
                 }
-                // Success is decided by comparing counts, not by saveRes: each taxpayer group adds
-                // one EmailModel only when its zip exists, so a count lower than the number of
+                // Success needs saveRes and matching counts: each taxpayer group adds one
+                // EmailModel only when its zip exists, so a count lower than the number of
                 // mailbox rows means a zip was missing. A break inside the document loops still
-                // goes on to zip that folder, so a failed report does not by itself change the
-                // result.
-                if (cKYxes.Count != emailModels.Count)
+                // goes on to zip that folder, but the failed report clears saveRes, which makes
+                // the result false.
+                if (!saveRes || cKYxes.Count != emailModels.Count)
                 {
                     return false;
                 }
