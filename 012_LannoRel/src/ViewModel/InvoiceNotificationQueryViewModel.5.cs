@@ -133,9 +133,9 @@ namespace LannoRel.ViewModel
             }
 
             bool? result = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, SendEmailConfirmMessage, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.OKCancel);
-            // Only an explicit Cancel (false) stops here; a null result, such as closing the box
-            // without choosing, goes on to send.
-            if (result.HasValue && !result.Value)
+            // Only an explicit OK (true) goes on to send; Cancel or a null result, such as closing
+            // the box without choosing, stops here.
+            if (result != true)
             {
                 return;
             }
