@@ -100,15 +100,15 @@ namespace LannoRel.ViewModel
                     model.Fbgd_no = (item.Value as ckbgd).bgd_no;
                     model.Fbgd_id = (item.Value as ckbgd).exinp_code;
                     this.KpTadData.Add(model);
-                    // Keyed by exinp_code. A second selected line with the same exinp_code makes
-                    // Add throw, and the catch below reports it.
-                    Bgd_noSumQnt.Add(model.Fbgd_id, Convert.ToDecimal(model.Fgoods_packages_qnt));
+                    // Keyed by exinp_code; lines sharing an exinp_code are summed under one key.
+                    Bgd_noSumQnt[model.Fbgd_id] = (Bgd_noSumQnt.ContainsKey(model.Fbgd_id) ? Bgd_noSumQnt[model.Fbgd_id] : 0m) + Convert.ToDecimal(model.Fgoods_packages_qnt);
                 }
                 // Only one distinct bgd_no is allowed per notification. The check runs after the
                 // loop, so by then every selected line has already been turned into a row in
                 // KpTadData.
                 if (KpTadCode.Count > 1)
                 {
+                    KpTadData.Clear();
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "导出整单不正确，不能生成通知单", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.ConfimationWord,
                      ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Error,
                     ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
@@ -124,12 +124,12 @@ namespace LannoRel.ViewModel
                     // Rows named "空白" are kept out of the list shown to the user, but they still
                     // count in the checks below.
                     this.BottomCollectionGxht = new ObservableCollection<Kp_Tzd_Ghs>(u1MwWcdPM5.Where(b => b.nsrmc != "空白").ToList<Kp_Tzd_Ghs>());
-                    // Preselection order: first the first supplier whose nsrmc is neither "自定义"
-                    // nor empty. Failing that, the first one that is neither "空白" nor empty. If
+                    // Preselection order: first the first supplier whose nsrmc is neither "自定义",
+                    // "空白" nor empty. Failing that, the first one that is neither "空白" nor empty. If
                     // neither exists, the bottom list is emptied so nothing can be chosen.
-                    if (u1MwWcdPM5.Count(b => b.nsrmc != "自定义" && !string.IsNullOrEmpty(b.nsrmc)) > 0)
+                    if (u1MwWcdPM5.Count(b => b.nsrmc != "自定义" && b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) > 0)
                     {
-                        var infoa = new { nsrmc = u1MwWcdPM5.Where(b => b.nsrmc != "自定义" && !string.IsNullOrEmpty(b.nsrmc)).First().nsrmc };
+                        var infoa = new { nsrmc = u1MwWcdPM5.Where(b => b.nsrmc != "自定义" && b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)).First().nsrmc };
                         this.BottomCollectionSelectedItemGhs = this.BottomCollectionGxht.Where(b => b.nsrmc == infoa.nsrmc).First();
                     }
                     else if (u1MwWcdPM5.Count(b => b.nsrmc != "空白" && !string.IsNullOrEmpty(b.nsrmc)) > 0)
