@@ -30,7 +30,7 @@ namespace LannoRel.ViewModel
             string[] conditionParts;
             string filterWhere;
             sqlBuilder = new StringBuilder();
-            sqlBuilder.Append("where ");
+            sqlBuilder.Append("where 1=1 ");
             // Walks the list backwards so that removing an entry does not shift the indexes still
             // to be visited.
             for (index = l1EwydtO7E.Count - 1; index >= 0; index--)
@@ -64,11 +64,11 @@ namespace LannoRel.ViewModel
             // Built from what is left in the list after the "gjz" entries are removed.
             filterWhere = ETRIMP_Common.AdvancedFilter.GetStrWhereByShowTextAndCols(l1EwydtO7E, QueryColumns);
 
-            // The generic part is appended right after "where " and any "and ..." clauses, so the
-            // result starts with whatever the first step appended.
+            // The generic part is joined with "and" after "where 1=1 " and any "and ..." clauses,
+            // so the result is valid whichever steps appended text.
             if (filterWhere.Length > 1)
             {
-                sqlBuilder.Append($" ( {filterWhere} ) ");
+                sqlBuilder.Append($" and ( {filterWhere} ) ");
             }
             return sqlBuilder.ToString();
         }
