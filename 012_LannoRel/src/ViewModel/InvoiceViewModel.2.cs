@@ -128,12 +128,11 @@ namespace LannoRel.ViewModel
                         {
                             var actList = BatchDocumentsViewModels.SelectedDC.Values.ToArray();
 
-                            // Groups by EntryBillNo only, so the check below rejects a selection
-                            // that spans several customs declarations. Rows that differ only in
-                            // BatchNumber still fall into a single group.
+                            // Groups by EntryBillNo and BatchNumber, so the check below rejects a
+                            // selection that spans several customs declarations or several batches.
                             var ActGroupby = from itemEvt in actList
-                                             group itemEvt by itemEvt.EntryBillNo into g
-                                             select new { BatchNumber = g.Key, EntryBillNo = g.Min(a => a.EntryBillNo), OptimistLock = g.Min(a => a.OptimistLock) };
+                                             group itemEvt by new { itemEvt.EntryBillNo, itemEvt.BatchNumber } into g
+                                             select new { BatchNumber = g.Key.BatchNumber, EntryBillNo = g.Min(a => a.EntryBillNo), OptimistLock = g.Min(a => a.OptimistLock) };
                             //判断去重复后的分批单数量是否大于1
                             if (ActGroupby.ToList().Count > 1)
                             {
