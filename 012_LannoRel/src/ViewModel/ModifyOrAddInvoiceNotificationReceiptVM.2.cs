@@ -228,7 +228,7 @@ namespace LannoRel.ViewModel
 
             foreach (KeyValuePair<string, string> kvp in QueryDic)
             {
-                sb.AppendFormat("ISNULL({0},'') like '%{1}%' AND {0} <> ''||", kvp.Key, kvp.Value);
+                sb.AppendFormat(" AND ISNULL({0},'') like '%{1}%' AND {0} <> ''", kvp.Key, kvp.Value);
             }
 
             return sb.ToString();
