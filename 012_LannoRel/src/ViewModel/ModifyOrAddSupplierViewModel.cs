@@ -144,6 +144,7 @@ namespace LannoRel.ViewModel
             catch (Exception ex)
             {   //写错误日志
                 CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddSupplierViewModel-submit");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message);
             }
         }
 
