@@ -174,8 +174,8 @@ namespace LannoRel.ViewModel
                             IList<cmcode_fp> fps = _dataLogic.QueryData<cmcode_fp>("cmcode_fp", "select * from cmcode_fp where cmcode_ID='" + keyValue + "'");
                             if (fps.Any())
                             {
-                                strSQL = string.Format("update cmcode_fp set ggxh='{2}' where cmcode='{0}' and cmname='{1}'",
-                                    dic["cmcode"].ToString().Replace("'", "''"), dic["cmname"].ToString().Replace("'", "''"), fps.First().ggxh.Replace("'", "''"));
+                                strSQL = string.Format("update cmcode_fp set ggxh='{2}' where cmcode='{0}' and cmname='{1}' and cmcode_ID<>'{3}'",
+                                    dic["cmcode"].ToString().Replace("'", "''"), dic["cmname"].ToString().Replace("'", "''"), fps.First().ggxh.Replace("'", "''"), keyValue);
                             }
                         }
                     }
@@ -227,7 +227,7 @@ namespace LannoRel.ViewModel
                     // entry is not reported as its own duplicate.
                     if (_dataLogic.Sel_TabCount(
                         "cmcode_fp", string.Format("cmcode='{0}' and cmname='{1}' and ggxh='{2}' and cmcode_id<>'{3}'",
-                            DataEntity.cmcode.Trim().Replace("'", "''"), DataEntity.cmname.Trim().Replace("'", "''"), DataEntity.ggxh.Trim().Replace("'", "''"), DataEntity.cmcode_ID)) > 0)
+                            (DataEntity.cmcode ?? string.Empty).Trim().Replace("'", "''"), DataEntity.cmname.Trim().Replace("'", "''"), (DataEntity.ggxh ?? string.Empty).Trim().Replace("'", "''"), DataEntity.cmcode_ID)) > 0)
                     {
                         DataGridOneItemsSource.Add("IsCorrect2cmcode_fpcmcodecmnameggxh");
                         ErrorEntity.cmcode = true;
@@ -238,7 +238,7 @@ namespace LannoRel.ViewModel
                 {
                     if (_dataLogic.Sel_TabCount(
                       "cmcode_fp", string.Format("cmcode='{0}' and cmname='{1}' and cmcode_id<>'{2}'",
-                          DataEntity.cmcode.Trim().Replace("'", "''"), DataEntity.cmname.Trim().Replace("'", "''"), DataEntity.cmcode_ID)) > 0)
+                          (DataEntity.cmcode ?? string.Empty).Trim().Replace("'", "''"), DataEntity.cmname.Trim().Replace("'", "''"), DataEntity.cmcode_ID)) > 0)
                     {
                         DataGridOneItemsSource.Add("IsCorrect2cmcode_fpcmcodecmname");
                         ErrorEntity.cmcode = true;
@@ -260,7 +260,7 @@ namespace LannoRel.ViewModel
                 // may exist with a different ggxh or yb_price.
                 if (_dataLogic.Sel_TabCount(
                     "cmcode_fp", string.Format("cmname='{0}' and ggxh='{1}' and yb_price='{2}' and cmcode_id<>'{3}'",
-                        DataEntity.cmname.Trim().Replace("'", "''"), DataEntity.ggxh.Trim().Replace("'", "''"), DataEntity.yb_price, DataEntity.cmcode_ID)) > 0)
+                        DataEntity.cmname.Trim().Replace("'", "''"), (DataEntity.ggxh ?? string.Empty).Trim().Replace("'", "''"), DataEntity.yb_price, DataEntity.cmcode_ID)) > 0)
                 {
                     DataGridOneItemsSource.Add("IsCorrect2cmcode_fpcmnameggxhyb_price");
                     ErrorEntity.cmname = ErrorEntity.ggxh = ErrorEntity.yb_price = true;
