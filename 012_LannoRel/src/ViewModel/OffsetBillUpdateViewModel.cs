@@ -290,10 +290,10 @@ namespace LannoRel.ViewModel
                         // filter the downloaded data.
                         var selectedKeys = this.SelectedDC.Select(cc => cc.Value.fp_dm + cc.Value.fp_no).ToList();
                         var foundKeys = this.findResults.Select(cc => cc.fp_dm + cc.fp_no).ToList().Distinct();
-                        // Example: selected {A1, A2, A3} and found {A1, A4} give failed = {A4} and
-                        // all = {A1, A2, A3, A4}, so SuccessNum = 4 and FailedNum = 1.
-                        var failedKeys = foundKeys.Except(selectedKeys);
-                        var allKeys = foundKeys.Union(selectedKeys);
+                        // Example: selected {A1, A2, A3} and found {A1, A4} give failed = {A2, A3} and
+                        // all = {A1}, so SuccessNum = 1 and FailedNum = 2.
+                        var failedKeys = selectedKeys.Distinct().Except(foundKeys);
+                        var allKeys = foundKeys.Intersect(selectedKeys);
                         SuccessNum = allKeys.Count();
                         FailedNum = failedKeys.Count();
                         int index = 0;
