@@ -795,13 +795,16 @@ namespace LannoRel.ViewModel
                         IsSort = !IsSort;
 
                         System.ComponentModel.ListSortDirection? listSortDirection = cc.Column.SortDirection;
-                        if (listSortDirection != null)
+                        cc.Handled = true;
+                        if (listSortDirection == System.ComponentModel.ListSortDirection.Ascending)
                         {
+                            IsSort = false;
                             DeclarationSorting = cc.Column.SortMemberPath + " DESC";
                             cc.Column.SortDirection = System.ComponentModel.ListSortDirection.Descending;
                         }
                         else
                         {
+                            IsSort = true;
                             DeclarationSorting = cc.Column.SortMemberPath;
                             cc.Column.SortDirection = System.ComponentModel.ListSortDirection.Ascending;
                         }
