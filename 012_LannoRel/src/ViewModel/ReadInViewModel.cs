@@ -125,7 +125,7 @@ namespace LannoRel.ViewModel
                 {
                     ErrowDetailVisibility = Visibility.Collapsed;
                     IsOpenFlyImportDataErrow = !_isReadInSuccess;
-                    ImportDataRows = string.Format(_importDataRows, zgSl, !IsConver ? Properties.Resources.GreenTaxRate + zgSe + Properties.Resources.GreenTaxRateEnd : "");
+                    ImportDataRows = string.Format(Properties.Resources.NotifaRowsNumber, zgSl, !IsConver ? Properties.Resources.GreenTaxRate + zgSe + Properties.Resources.GreenTaxRateEnd : "");
                     IsOpenFlyImportDataResult = _isReadInSuccess;
                 }
                 else
@@ -607,7 +607,7 @@ namespace LannoRel.ViewModel
                         je = ETRIMP_Common.CommonFunctions.ToDecimal(fpDataSet.Tables[tableName].Rows[i][Properties.Resources.Cqav].ToString()),
                         se = ETRIMP_Common.CommonFunctions.ToDecimal(fpDataSet.Tables[tableName].Rows[i][Properties.Resources.Cqaw].ToString()),
                         readin_da = DateTime.Now.Date,
-                        sl = Math.Round(ETRIMP_Common.CommonFunctions.ToDecimal(fpDataSet.Tables[tableName].Rows[i][Properties.Resources.Cqaw].ToString()) / ETRIMP_Common.CommonFunctions.ToDecimal(fpDataSet.Tables[tableName].Rows[i][Properties.Resources.Cqav].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
+                        sl = ETRIMP_Common.CommonFunctions.ToDecimal(fpDataSet.Tables[tableName].Rows[i][Properties.Resources.Cqav].ToString()) == 0m ? 0m : Math.Round(ETRIMP_Common.CommonFunctions.ToDecimal(fpDataSet.Tables[tableName].Rows[i][Properties.Resources.Cqaw].ToString()) / ETRIMP_Common.CommonFunctions.ToDecimal(fpDataSet.Tables[tableName].Rows[i][Properties.Resources.Cqav].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
                     });
                     #endregion
                 }
