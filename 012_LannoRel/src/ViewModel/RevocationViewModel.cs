@@ -208,8 +208,8 @@ namespace LannoRel.ViewModel
                             bgd.Remove(0, 1);
                         if (nxd.Length > 0)
                             nxd.Remove(0, 1);
-                        // When no row has either number, no filter is added and the DELETE keeps
-                        // only WHERE 1 = 1.
+                        // When no row has either number, the DELETE gets a filter that matches no
+                        // rows.
                         if (bgd.Length > 0 & nxd.Length <= 0)
                         {
                             strSql += " AND  bgd_no IN (" + bgd.ToString() + ")";
@@ -224,6 +224,10 @@ namespace LannoRel.ViewModel
                             strSql += " AND (bgd_no IN (" + bgd.ToString() + ")";
                             strSql += " OR nx_no IN (" + nxd.ToString() + "))";
                             where = " AND  bgd_no IN (" + bgd.ToString() + ")";
+                        }
+                        else
+                        {
+                            strSql += " AND 1 = 0";
                         }
 
                         string updateBgdDate = "UPDATE t_ckbgd_info SET inv_no='' WHERE 1=1 " + where;
@@ -240,7 +244,7 @@ namespace LannoRel.ViewModel
                                                                                 DkfpExportViewModel.instance.ZdkpSysinf.First().fDunit == "1",
                                                                                 DkfpExportViewModel.instance.ZdkpSysinf.First().haveFob == "1",
                                                                                 GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.外贸商品版, where),
-                                                            _showTitle == "作废" ? updateBgdDate : "");
+                                                            _showTitle == "作废" && where.Length > 0 ? updateBgdDate : "");
                     }
                     else
                     {
@@ -254,12 +258,15 @@ namespace LannoRel.ViewModel
                                 bgd.Append(string.Format(",'{0}'", model.BgdNoShow.Replace("'", "''")));
                             }
                         });
-                        // With no declaration numbers the reset applies to every row with dycs >
-                        // 0.
+                        // With no declaration numbers the reset matches no rows.
                         if (bgd.Length > 0)
                         {
                             bgd.Remove(0, 1);
                             strSql += " AND  bgd_no IN (" + bgd.ToString() + ")";
+                        }
+                        else
+                        {
+                            strSql += " AND 1 = 0";
                         }
                     }
                     // Success means at least one row was affected; zero rows is reported as
