@@ -22,15 +22,15 @@ namespace LannoRel.ViewModel
     }
 
     /// <summary>
-    /// Requires a first digit of 1 to 9, so "0.5" and "05" fail while "5", "12.", "1.25" and "1..2"
-    /// pass. Any number of dots may follow the leading digits.
+    /// Requires a whole part of a single 0 or a number with a first digit of 1 to 9, so "05" and "1..2"
+    /// fail while "0.5", "5", "12." and "1.25" pass. At most one dot may follow the leading digits.
     /// </summary>
     public class OnlyDecimalsValidationRule : ValidationRule
     {
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo)
         {
-            // Dots may repeat, because "[.]*" allows zero or more of them.
-            if (!Regex.IsMatch((string)value, "^[1-9][0-9]*[.]*[0-9]*$"))
+            // At most one dot is allowed, because the "([.][0-9]*)?" group is optional and appears once.
+            if (!Regex.IsMatch((string)value, "^(0|[1-9][0-9]*)([.][0-9]*)?$"))
             {
                 return new ValidationResult(false, "不能包含除数字之外的任何字符!");
             }
