@@ -231,9 +231,9 @@ namespace LannoRel.ViewModel
                                 // join decides which rows are visited, not what they receive.
                                 foreach (var item in aa)
                                 {
-                                    // SSJGDM is filled from the "dp" setting, not from "ssjgdm".
+                                    // SSJGDM is filled from the "ssjgdm" setting.
                                     // The jykm value read above is not written to any row.
-                                    item.dt1["SSJGDM"] = dp;
+                                    item.dt1["SSJGDM"] = ssjgdm;
                                     item.dt1["SSJGJC"] = ssjgjc;
                                     item.dt1["DLJGDM"] = dljgdm;
                                     item.dt1["DLJGMC"] = dljgmc;
@@ -289,8 +289,8 @@ namespace LannoRel.ViewModel
                 LogHelper.LogException(ex.ToString());
 
                 // Any exception is logged and reported through ExportStatus, and the method then
-                // returns true.
-                return true;
+                // returns false.
+                return false;
             }
         }
     }
