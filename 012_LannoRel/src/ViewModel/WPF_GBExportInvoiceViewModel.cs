@@ -351,7 +351,7 @@ namespace LannoRel.ViewModel
             }
             catch (Exception e)
             {
-                _isSuccess = true;
+                _isSuccess = false;
                 ExportStatus = "导出失败";
                 Console.WriteLine(e);
             }
