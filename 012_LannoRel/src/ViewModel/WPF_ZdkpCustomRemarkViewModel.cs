@@ -144,7 +144,7 @@ namespace LannoRel.ViewModel
                                     IList<ColumnTemp> bgdColumns = dataLogic.GetBgdInfo<ColumnTemp>(SelectItem.ColumnT, jpxh.Length < 1 ? "" : jpxh.ToString());
                                     foreach (GuidanceInvoiceCkbgdFpModel decl in checkModelList)
                                     {
-                                        string columnValue = bgdColumns.Where(c => c.ColumnDate == decl.BgdNoShow).First().ColumnT;
+                                        string columnValue = bgdColumns.Where(c => c.ColumnDate == decl.BgdNoShow).Select(c => c.ColumnT).FirstOrDefault();
                                         if (string.IsNullOrEmpty(columnValue))
                                         {
                                             failCount++;
