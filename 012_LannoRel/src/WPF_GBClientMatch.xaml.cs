@@ -31,8 +31,8 @@ namespace LannoRel
         private void WPF_GBClientMatch_Loaded(object sender, RoutedEventArgs e)
         {
             #region 需求变更（新GB信息表）
-            // The loop exits only by break once the document is the new edition; otherwise
-            // Shutdown is requested and the message repeats until it takes effect.
+            // The loop exits by break once the document is the new edition; otherwise
+            // Shutdown is requested after the message is shown and the loop exits as well.
             while (true) //匹配文档是否为为新版
             {
                 // The edition check runs through the Dispatcher so the factory call happens on the
@@ -48,6 +48,7 @@ namespace LannoRel
                 {
                     MessageBox.Show("当前匹配文档为旧版，不能用新版信息表，请先更新文档，点击发票管理-右上角文档更新按钮");
                     Application.Current.Shutdown();
+                    break;
                 }
             }
             #endregion
