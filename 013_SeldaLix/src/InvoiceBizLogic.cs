@@ -191,13 +191,13 @@ namespace SeldaLix
                     if (columns != null)
                     {
                         entityColumns = columns;
-                        if (("ZyfpPdf|JhMX").Contains("|" + entityName + "|") && isFpFp == false)
+                        if (("|ZyfpPdf|JhMX|").Contains("|" + entityName + "|") && isFpFp == false)
                         {
                             if (entityName == "ZyfpPdf")
                             {
                                 foreach (string key in entityColumns.Keys)
                                 {
-                                    if (!("MXBM|BM|IS_FPDR|IS_NOT|PZID").Contains("|" + key + "|"))
+                                    if (!("|MXBM|BM|IS_FPDR|IS_NOT|PZID|").Contains("|" + key + "|"))
                                     {
                                         // This writes into the dictionary held by entityAttribute,
                                         // so the change persists for later callers that share it.
@@ -213,7 +213,7 @@ namespace SeldaLix
                             {
                                 foreach (string key in entityColumns.Keys)
                                 {
-                                    if (!("JHMXEDIT1").Contains("|" + key + "|"))
+                                    if (!("|JHMXEDIT1|").Contains("|" + key + "|"))
                                     {
                                         entityColumns[key]["EDIT"] = "True";
                                     }
@@ -1211,9 +1211,9 @@ namespace SeldaLix
                     // of 1 from closing a batch after item 1. Any remainder is flushed below.
                     if (!i.Equals(0) && (i + 1) % GlobalSystemParam.ETaxDetectMaxCount == 0)
                     {
-                        // Two characters are cut from the end of the joined list before the batch
+                        // The trailing comma is cut from the end of the joined list before the batch
                         // is stored.
-                        tempList.Add(fpStr.Remove(fpStr.Length - 2, 2));
+                        tempList.Add(fpStr.Remove(fpStr.Length - 1, 1));
                         fpStr = string.Empty;
                     }
                 }
@@ -1222,7 +1222,7 @@ namespace SeldaLix
                 // nothing here.
                 if (fpStr.EndsWith(","))
                 {
-                    tempList.Add(fpStr.Remove(fpStr.Length - 2, 2));
+                    tempList.Add(fpStr.Remove(fpStr.Length - 1, 1));
                 }
                 foreach (var tempFp in tempList)
                 {
