@@ -99,8 +99,8 @@ namespace SeldaLix
         public IList<T> GetTableCmdyInfo<T>(string tableName, string ljdateMAX, string ljdateMin, string sqlWhere)
         {
             string sql = @"select distinct QLXXBBID,NSRSBH,SBB_ID,QC,SFZJGSDM,SWZGSWJGDM,DJZCLXDM,GZRQ,LASTMODIFY_USER,LASTYMODIFY_TIME,INVALID_STATUS,REPORTSAVETYPE,SBLYDM,LH_ID,LH_DATE,DJZCLXBZ 
-                            from wm_djxx_qlxxb  t where DJZCLXBZ = '10110'" + " " + "and t.DELETED = '0' and" + "  " + tableName + " " + ".NSRSBH = t.NSRSBH and GZRQ = (select max(GZRQ) from wm_djxx_qlxxb where t.NSRSBH = NSRSBH and convert(varchar(20),t.GZRQ,23)<= convert(varchar(20), '" + EscapeSqlLiteral(ljdateMAX) + "',23)"
-                 + "and convert(varchar(20),t.GZRQ,23)>= convert(varchar(20), '" + EscapeSqlLiteral(ljdateMin) + "',23))" + " " + sqlWhere + LookupString(1198);
+                            from wm_djxx_qlxxb  t where DJZCLXBZ = '10110'" + " " + "and t.DELETED = '0' and" + "  " + tableName + " " + ".NSRSBH = t.NSRSBH and GZRQ = (select max(GZRQ) from wm_djxx_qlxxb where t.NSRSBH = NSRSBH and convert(varchar(20),GZRQ,23)<= convert(varchar(20), '" + EscapeSqlLiteral(ljdateMAX) + "',23)"
+                 + "and convert(varchar(20),GZRQ,23)>= convert(varchar(20), '" + EscapeSqlLiteral(ljdateMin) + "',23))" + " " + sqlWhere + LookupString(1198);
             return dataOperate.QueryData<T>(sql);
         }
 
