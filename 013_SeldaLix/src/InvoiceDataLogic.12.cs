@@ -51,7 +51,7 @@ namespace SeldaLix
                     strSql.Append(row["fp_dm"].ToString().Replace("'", "''") + "',");
                     strSql.Append(row["spxh"].ToString().PadLeft(2, '0').Replace("'", "''") + "',");
                     strSql.Append(row["hwmc"].ToString().Replace("'", "''") + "',");
-                    strSql.Append(System.DateTime.ParseExact(row["kprq"].ToString(), "yyyyMMddHHmmss", System.Globalization.CultureInfo.CurrentCulture).ToString("yyyy-MM-ddHH:mm:ss") + "',");
+                    strSql.Append(System.DateTime.ParseExact(row["kprq"].ToString(), "yyyyMMddHHmmss", System.Globalization.CultureInfo.CurrentCulture).ToString("yyyy-MM-dd HH:mm:ss") + "',");
                     strSql.Append(row["ggxh"].ToString().Replace("'", "''") + "',");
                     strSql.Append(row["dw"].ToString().Replace("'", "''") + "',");
                     strSql.Append(row["qnt"].ToString().Replace("'", "''") + "',");
@@ -210,7 +210,7 @@ namespace SeldaLix
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "处理电子底账信息出错");
-                return sqlList;
+                return new List<string>();
             }
         }
 
