@@ -30,7 +30,8 @@ namespace SeldaLix
             if (dr[column].ToString().Length >= 6)
             {
                 string dateText = dr[column].ToString().Replace((string)LookupString(4108), "");
-                small_8 = string.Format((string)LookupString(4114), dateText.Substring(0, 4), dateText.Substring(4, 2), dateText.Substring(6, 2));
+                if (dateText.Length >= 8)
+                    small_8 = string.Format((string)LookupString(4114), dateText.Substring(0, 4), dateText.Substring(4, 2), dateText.Substring(6, 2));
             }
             if (isHaveSbyt)
             {
@@ -42,7 +43,7 @@ namespace SeldaLix
                         //2
                         "',FPBH='",
                         //3
-                        Math.Round(Convert.ToDecimal(dr["HJSE"].ToString()) / Convert.ToDecimal(dr["HJJE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
+                        Convert.ToDecimal(dr["HJJE"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["HJSE"].ToString()) / Convert.ToDecimal(dr["HJJE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
                         //4
                         "',FPDJRQ='",
                         //5
@@ -50,11 +51,11 @@ namespace SeldaLix
                         //6
                         "',FVMC='",
                         //7
-                        dr["XHFMC"].ToString(),
+                        EscapeSqlText(dr["XHFMC"].ToString()),
                         //8
                         "',FPSL='",
                         //9
-                        dr["ZJSL"].ToString(),
+                        EscapeSqlText(dr["ZJSL"].ToString()),
                         //10
                         "',FPDYDM='",
                         //11
@@ -66,27 +67,27 @@ namespace SeldaLix
                         //14
                         "',BZ='发票机打印导出到申报钥',SYBZ='1',HZPCID='",
                         //15
-                        dr["INV_NUM"].ToString(),
+                        EscapeSqlText(dr["INV_NUM"].ToString()),
                         //16
                         "',SWFW='",
                         //17
-                        dr["SL"].ToString(),
+                        EscapeSqlText(dr["SL"].ToString()),
                         //18
                         "',FPLX='",
                         //19
-                        xxjcFlag,
+                        EscapeSqlText(xxjcFlag),
                         //20
                         "',XJE='",
                         //21
-                        dr["ZJSJ"].ToString(),
+                        EscapeSqlText(dr["ZJSJ"].ToString()),
                         //22
                         "',WHR='AT',WHDW='AA00AT',WHSJ='",
                         //23
-                        dr[(string)LookupString(4488)].ToString(),
+                        EscapeSqlText(dr[(string)LookupString(4488)].ToString()),
                         //24
                         "' where SBCKID='",
                         //25
-                        dr["PFP_OID"].ToString(),
+                        EscapeSqlText(dr["PFP_OID"].ToString()),
                         //26
                         "'"};
                 return string.Concat(values);
@@ -102,7 +103,7 @@ namespace SeldaLix
                     //2
                     "',FPBH='",
                     //3
-                    Math.Round(Convert.ToDecimal(dr["HJSE"].ToString()) / Convert.ToDecimal(dr["HJJE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
+                    Convert.ToDecimal(dr["HJJE"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["HJSE"].ToString()) / Convert.ToDecimal(dr["HJJE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
                     //4
                     "',FPDJRQ='",
                     //5
@@ -110,11 +111,11 @@ namespace SeldaLix
                     //6
                     "',FVMC='",
                     //7
-                    dr["XHFMC"].ToString(),
+                    EscapeSqlText(dr["XHFMC"].ToString()),
                     //8
                     "',FPSL='",
                     //9
-                    dr["ZJSL"].ToString(),
+                    EscapeSqlText(dr["ZJSL"].ToString()),
                     //10
                     "',FPDYDM='",
                     //11
@@ -126,23 +127,23 @@ namespace SeldaLix
                     //14
                     "',BZ='发票机打印导出到申报钥',SYBZ='1',HZPCID='",
                     //15
-                    dr["INV_NUM"].ToString(),
+                    EscapeSqlText(dr["INV_NUM"].ToString()),
                     //16
                     "',SWFW='",
                     //17
-                    dr["SL"].ToString(),
+                    EscapeSqlText(dr["SL"].ToString()),
                     //18
                     "',FPLX='",
                     //19
-                    xxjcFlag,
+                    EscapeSqlText(xxjcFlag),
                     //20
                     "',WHR='AT',WHDW='AA00AT',WHSJ='",
                     //21
-                    dr[(string)LookupString(4488)].ToString(),
+                    EscapeSqlText(dr[(string)LookupString(4488)].ToString()),
                     //22
                     "' where SBCKID='",
                     //23
-                    dr["PFP_OID"].ToString(),
+                    EscapeSqlText(dr["PFP_OID"].ToString()),
                     //24
                     "'"
                 };
@@ -176,7 +177,7 @@ namespace SeldaLix
                         //2
                         "',FPBH='",
                         //3
-                        dr[(string)LookupString(2332)].ToString(),
+                        EscapeSqlText(dr[(string)LookupString(2332)].ToString()),
                         //4
                         "',FPDJRQ='",
                         //5
@@ -184,7 +185,7 @@ namespace SeldaLix
                         //6
                         "',FVMC='",
                         //7
-                        dr[(string)LookupString(2412)].ToString(),
+                        EscapeSqlText(dr[(string)LookupString(2412)].ToString()),
                         //8
                         "',FPDYDM='",
                         //9
@@ -196,11 +197,11 @@ namespace SeldaLix
                         //12
                         "',WHR='AT',WHDW='AA00AT',WHSJ='",
                         //13
-                        dr["GHFMC"].ToString(),
+                        EscapeSqlText(dr["GHFMC"].ToString()),
                         //14
                         "' where SBCKID='",
                         //15
-                        dr["FPID"].ToString(),
+                        EscapeSqlText(dr["FPID"].ToString()),
                         //16
                         "'"};
             return string.Concat(values);
@@ -352,6 +353,11 @@ namespace SeldaLix
             sbsql.Append(")");
 
             return ExecuteSqlCommand(dataOperate, sbsql.ToString());
+        }
+
+        private static string EscapeSqlText(string text)
+        {
+            return text == null ? text : text.Replace("'", "''");
         }
     }
 }
