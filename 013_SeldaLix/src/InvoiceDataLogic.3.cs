@@ -238,14 +238,15 @@ namespace SeldaLix
                 }
                 
 
-                // For ETCCH a second update is appended to the same string with no separator,
-                // using the whole dictionary value, comma and date included, as invno. Inside this
+                // For ETCCH a second update is added as its own statement, using only the invoice
+                // part of the value as invno when dates are synchronised. Inside this
                 // branch the ETCIP test is never true, so the target is always t_expheadinfo.
                 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ETCCH)
                 {
-                    strSql += string.Format("update {0} set invno='{1}' where {2}='{3}'",
+                    inv.Add(strSql);
+                    strSql = string.Format("update {0} set invno='{1}' where {2}='{3}'",
                         ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.ETCIP ? "t_wys_bgd" : "t_expheadinfo", 
-                        item.Value.Replace("'", "''"),
+                        (ETRIMP_Common.GlobalSystemParam.IsSynchronizeExportInvoiceDate ? item.Value.Split(',')[0] : item.Value).Replace("'", "''"),
                         "emsno",
                         item.Key.Replace("'", "''"));
                 }
