@@ -140,7 +140,7 @@ namespace SeldaLix
                 }
 
                 sfdparams.Add("@GFZH"/* 购方银行账户 */, (dt.Rows[0]["GFZH"] == null ? "" : dt.Rows[0]["GFZH"]).ToString().IsNullOrEmptyRE(""));
-                sfdparams.Add("@REF_SDH"/* 红字购方销方信息确认单编号 */, (dt.Rows[0]["GFZH"] == null ? "" : dt.Rows[0]["GFZH"]).ToString().IsNullOrEmptyRE(""));
+                sfdparams.Add("@REF_SDH"/* 红字购方销方信息确认单编号 */, (dt.Rows[0]["REF_SDH"] == null ? "" : dt.Rows[0]["REF_SDH"]).ToString().IsNullOrEmptyRE(""));
                 sfdparams.Add("@CE"/* 金额 */, (dt.Rows[0]["CE"] == null ? "" : dt.Rows[0]["CE"]).ToString().IsNullOrEmptyRE(""));
                 sfdparams.Add("@SE"/* 税额 */, (dt.Rows[0]["SE"] == null ? "" : dt.Rows[0]["SE"]).ToString().IsNullOrEmptyRE(""));
                 sfdparams.Add("@JE"/* 价格 */, (dt.Rows[0]["JE"] == null ? "" : dt.Rows[0]["JE"]).ToString().IsNullOrEmptyRE(""));
