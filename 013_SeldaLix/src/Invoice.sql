@@ -35,7 +35,6 @@ create table if not exists t_fpcz_record (recordid text, startdate text, enddate
 -- The guidance tab's discount declaration-invoice rows (ckbgd_fpzz: the entity's columns), whose empty product names the
 -- commodity update (商品更新: 012 DkfpExportViewModel.UpdateBgdDataZz, Sql_UpZwMc) fills from their description, and the
 -- totals the export-invoice tab reads when it queries (SelectSumYbAmt, from 012 OutwardInvoiceViewModel.QueryTotalAmt):
--- kh_fp_list with no filter, kh_ddcdfp under the filter chips, with the columns those chips name.
+-- kh_ddcdfp, with the columns the filter chips name.
 create table if not exists ckbgd_fpzz (ckbgd_ID text, CGBH text, FJH text, FPHM text, KCHBH text, KCYWCPCODE text, SQID text, SYSSQID text, address text, amt numeric, bgd_no text, cj_qnt text, cj_type text, cj_unit text, ck_no text, cmname text, description text, fd_qnt text, fd_unit text, fp_no text, fpzz_dm text, ht_no text, jnhydname text, khname text, kprq text, mdd text, mw text, nx_no text, pri text, traf_name text, trin_type text, xyz_no text, yb_bz text, ycd text, dycs int);
-create table if not exists kh_fp_list (ytotal_amount numeric);
 create table if not exists kh_ddcdfp (ckfp_id text, bfzt text, kprq text, ytotal_amount numeric);

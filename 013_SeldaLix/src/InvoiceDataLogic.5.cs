@@ -50,7 +50,7 @@ namespace SeldaLix
             if (isCheckPass)
             {
                 if (isDlzm)
-                    sql = string.Format("SELECT * FROM " + Const_TableName.WT_KHBANBGD + " WHERE RECORD_FLAG = '{0}' and DLZM = '' AND (FP_FLAG = '" + Const_ExcellEntry.EXPORT + "' OR FP_FLAG = '" + Const_ExcellEntry.IMPORT + "' OR FP_FLAG = '" + Const_ExcellEntry.JAPANTYPE + "' OR FP_FLAG = '" + Const_ExcellEntry.ZZIMPORT + "'  OR FP_FLAG = '" + Const_ExcellEntry.ZZEXPORT + "'  OR FP_FLAG = '" + Const_ExcellEntry.ZZJAPANTYPE + "') and BGD_TYPE='3' ", GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SBT ? Const_VERSIONTYPE.SBT : Const_VERSIONTYPE.ZZ);
+                    sql = string.Format("SELECT * FROM " + Const_TableName.WT_KHBANBGD + " WHERE RECORD_FLAG = '{0}' and DLZM IS NULL AND (FP_FLAG = '" + Const_ExcellEntry.EXPORT + "' OR FP_FLAG = '" + Const_ExcellEntry.IMPORT + "' OR FP_FLAG = '" + Const_ExcellEntry.JAPANTYPE + "' OR FP_FLAG = '" + Const_ExcellEntry.ZZIMPORT + "'  OR FP_FLAG = '" + Const_ExcellEntry.ZZEXPORT + "'  OR FP_FLAG = '" + Const_ExcellEntry.ZZJAPANTYPE + "') and BGD_TYPE='3' ", GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.SBT ? Const_VERSIONTYPE.SBT : Const_VERSIONTYPE.ZZ);
                 else
                     sql = "SELECT a.*,(select count(1) from kh_ddbgd where fp_no=a.fp_no and bgd_type='2' and rownum=1) flag  FROM " + Const_TableName.WT_KCTEMPBANGD + " a WHERE RS_STS = '1' AND DLZM  not in ('" + Const_ZZDLZM.CLCXYD_ZZ + "','" + Const_ZZDLZM.KGCERTELE_HZ + "') ";
             }
@@ -157,7 +157,7 @@ namespace SeldaLix
         {
             string sql;
             if (string.IsNullOrEmpty(where))
-                sql = "SELECT SUM(ytotal_amount) FROM kh_fp_list";
+                sql = "SELECT SUM(ytotal_amount) FROM kh_ddcdfp";
             else
                 sql = string.Format("SELECT SUM(ytotal_amount) FROM kh_ddcdfp  WHERE {0}", where);
             var obj = dataOperate.GetSclareData(sql);
@@ -406,7 +406,7 @@ namespace SeldaLix
         {
             string sql;
             sql = string.Format(@"select count(*) from {0}",
-                isFob ? Const_TableName.SJTQ_FOB : isflag ? "" : Const_Annotation.MAXBGD);
+                isFob ? Const_TableName.SJTQ_FOB : isflag ? Const_Annotation.MAXBGD : "");
             return sql;
 
         }

@@ -48,18 +48,16 @@ namespace SeldaLix.Tests
             Assert.False(new InvoiceDataLogic().CheckGlobleParam(null));
         }
 
-        /// <summary>The export-invoice tab's total (012 OutwardInvoiceViewModel.QueryTotalAmt): kh_fp_list with no filter,
-        /// kh_ddcdfp under a filter chip's condition.</summary>
+        /// <summary>The export-invoice tab's total (012 OutwardInvoiceViewModel.QueryTotalAmt): kh_ddcdfp with no filter and
+        /// under a filter chip's condition.</summary>
         [Fact]
         public void ExportInvoiceTotalSumsTheListOrTheFilteredRows()
         {
-            db.Insert("kh_fp_list", new Dictionary<string, object> { { "ytotal_amount", 100.5m } });
-            db.Insert("kh_fp_list", new Dictionary<string, object> { { "ytotal_amount", 20m } });
             db.Insert("kh_ddcdfp", new Dictionary<string, object> { { "bfzt", "已抵扣" }, { "ytotal_amount", 7m } });
             db.Insert("kh_ddcdfp", new Dictionary<string, object> { { "bfzt", "未抵扣" }, { "ytotal_amount", 3m } });
 
             var logic = new InvoiceDataLogic();
-            Assert.Equal(120.5m, logic.SelectSumYbAmt(null));
+            Assert.Equal(10m, logic.SelectSumYbAmt(null));
             Assert.Equal(7m, logic.SelectSumYbAmt("bfzt = '已抵扣'"));
         }
 
