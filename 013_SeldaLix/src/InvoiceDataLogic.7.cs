@@ -193,7 +193,7 @@ namespace SeldaLix
 
         public string Set_ckbgd_fp_col(string ckbgd_ID, string calname, string colvalue, string sdt)
         {
-            string[] strArray = new string[] { "update T_INVOICE_CYKFPH set ", sdt, " = '", calname, "',data_update_mark=1,data_last_update_date = GETDATE(),", colvalue, " where ckbgd_ID = ", ckbgd_ID, "'" };
+            string[] strArray = new string[] { "update T_INVOICE_CYKFPH set ", sdt, " = '", calname, "',data_update_mark=1,data_last_update_date = GETDATE(),", colvalue, " where ckbgd_ID = '", ckbgd_ID, "'" };
             return string.Concat(strArray);
         }
 
