@@ -309,7 +309,7 @@ namespace SeldaLix
                 "'", EscapeSql(dr["XF_DZ"].ToString()), "',",
                 "'", EscapeSql(dr["XF_DH"].ToString()), "',","\n",  
                         
-                "'", EscapeSql(dr["HJJE"].ToString()), "',",
+                "'", EscapeSql((dr["HJJE"].ToString().ToDecimal() + dr["HJSE"].ToString().ToDecimal()).ToString()), "',",
                 "'", EscapeSql(dr["HJSE"].ToString()), "',",
                 "'", EscapeSql(dr["HJJE"].ToString()), "',",
                 "'", EscapeSql(Util.strToLen(dr["BB_BH"].ToString(),2,'0')), "',",

@@ -116,7 +116,7 @@ namespace SeldaLix.Tests
             DataRow row = db.ExecuteDataset("select * from ckbgd_fp").Tables[0].Rows[0];
             Assert.Equal("00012345", row["FP_NO"]);
             Assert.Equal("No. 5 King's Road", row["GHF_DZ"]);
-            Assert.Equal("100.00", row["JSHJ"]);
+            Assert.Equal("113.00", row["JSHJ"]);
             Assert.Equal(13m, Convert.ToDecimal(row["SE"]));
             Assert.Equal("01", row["BBH"]);
             Assert.Equal("01", row["bbzh"]);
