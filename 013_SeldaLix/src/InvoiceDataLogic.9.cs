@@ -154,7 +154,7 @@ namespace SeldaLix
             }
             else
             {
-                sql = "SELECT * FROM dbo.WM_CK_yxqy WHERE len(isnull(y_complete_id,'')) = 0";
+                sql = "SELECT * FROM dbo.WM_CK_SC_yxqy WHERE len(isnull(y_complete_id,'')) = 0";
             }
 
             return dataOperate.QueryData<T>(sql);
