@@ -282,12 +282,12 @@ namespace SeldaLix
         {
             string sqlResult = "";
             string ds_sl = "";
-            if (dr[column].ToString().Length >= 6)
+            if (dr[column].ToString().Replace((string)LookupString(4108), "").Length >= 8)
             {
                 string dateText = dr[column].ToString().Replace((string)LookupString(4108), "");
                 ds_sl = string.Format((string)LookupString(4114), EscapeSqlText(dateText.Substring(0, 4)), EscapeSqlText(dateText.Substring(4, 2)), EscapeSqlText(dateText.Substring(6, 2)));
             }
-            decimal rate = Math.Round( Convert.ToDecimal( dr["se"].ToString())/ Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
+            decimal rate = Convert.ToDecimal(dr["je"].ToString()) == 0m ? 0m : Math.Round( Convert.ToDecimal( dr["se"].ToString())/ Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
             sqlResult = string.Concat(
                 LookupString(4140),
                 Convert.ToDecimal(dr["je"].ToString()),
@@ -311,10 +311,6 @@ namespace SeldaLix
             return sqlResult;
         }
 
-        private static string EscapeSqlText(string value)
-        {
-            return (value ?? "").Replace("'", "''");
-        }
         /// <summary>
         /// 根据发票信息转制为插入数据库的语句_forReadin模块
         /// </summary>
@@ -326,12 +322,12 @@ namespace SeldaLix
             if (isHaveSbyt)
             {
 
-                if (dr[column].ToString().Length >= 6)
+                if (dr[column].ToString().Replace((string)LookupString(4108), "").Length >= 8)
                 {
                     string dateText = dr[column].ToString().Replace((string)LookupString(4108), "");
                     ds_sl = string.Format((string)LookupString(4114), EscapeSqlText(dateText.Substring(0, 4)), EscapeSqlText(dateText.Substring(4, 2)), EscapeSqlText(dateText.Substring(6, 2)));
                 }
-                decimal rate = Math.Round(Convert.ToDecimal(dr["se"].ToString()) / Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
+                decimal rate = Convert.ToDecimal(dr["je"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["se"].ToString()) / Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
                 sqlResult = string.Concat(
                     LookupString(4140),
                     Convert.ToDecimal(dr["je"].ToString()),
@@ -357,12 +353,12 @@ namespace SeldaLix
             }
             else
             {
-                if (dr[column].ToString().Length >= 6)
+                if (dr[column].ToString().Replace((string)LookupString(4108), "").Length >= 8)
                 {
                     string dateText = dr[column].ToString().Replace((string)LookupString(4108), "");
                     ds_sl = string.Format((string)LookupString(4114), EscapeSqlText(dateText.Substring(0, 4)), EscapeSqlText(dateText.Substring(4, 2)), EscapeSqlText(dateText.Substring(6, 2)));
                 }
-                decimal rate = Math.Round(Convert.ToDecimal(dr["se"].ToString()) / Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
+                decimal rate = Convert.ToDecimal(dr["je"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["se"].ToString()) / Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
                 sqlResult = string.Concat(
                     LookupString(4140),
                     Convert.ToDecimal(dr["je"].ToString()),
