@@ -174,8 +174,11 @@ namespace SeldaLix
                     var timeSpan = new TimeSpan(0, 0, 0, 180, 0);
                     caller.Do = this.galviLor.QueryFpMx;
                     var timeout = caller.DoWithTimeout(timeSpan, param);
-                    // Read only after DoWithTimeout, so after a timeout this is still the default
-                    // zero; the timeout check below is what rejects that case.
+                    // The shared component must be idle before the next invoice is queried.
+                    if (timeout)
+                        caller.resetEvent.WaitOne();
+                    // After a timeout this may hold the late call's code; the timeout check below
+                    // is what rejects that case.
                     uint ret = caller.result;
                     if (ret == 0 && !timeout)
                     {
