@@ -39,7 +39,7 @@ namespace ZaltaVik.ViewModel
 
         static DataContextdp()
         {
-            DataContextProperty = DependencyProperty.Register("abc", typeof(Object), typeof(DataContextdp), new UIPropertyMetadata(null));
+            DataContextProperty = DependencyProperty.Register("DataContext", typeof(Object), typeof(DataContextdp), new UIPropertyMetadata(null));
         }
     }
 }
