@@ -463,9 +463,29 @@ namespace ZaltaVik.ViewModel
                 }));
 
                 // The wait and the capture run on a separate thread so the 20 second delay does
-                // not hold this task or the UI; exceptions from that thread are not caught by the
-                // catch below.
-                Thread th = new Thread(new ParameterizedThreadStart(JTFunction));
+                // not hold this task or the UI; exceptions from that thread are caught there, not
+                // by the catch below.
+                Thread th = new Thread(new ParameterizedThreadStart(w =>
+                {
+                    try
+                    {
+                        JTFunction(w);
+                    }
+                    catch (Exception thExp)
+                    {
+                        CommonFunctions.WriteExceptionLog(thExp, "Exception In JTFunction");
+                        System.Windows.Application.Current.Dispatcher.Invoke(new Action(delegate
+                        {
+                            WinLowerRightMsg msgWindow = new WinLowerRightMsg(true);
+                            var showedWdn = msgWindow.DataContext as LowerRightMsgViewModel;
+                            showedWdn.Title = "提示";
+                            showedWdn.Text = "截图失败！";
+                            showedWdn.ShowState = ShowState.Error;
+                            msgWindow.Show();
+                            ((Window)w).Close();
+                        }));
+                    }
+                }));
                 th.Start(window);
             }
             catch (Exception exp)
