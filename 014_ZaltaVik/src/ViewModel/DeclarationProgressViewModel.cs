@@ -519,9 +519,9 @@ namespace ZaltaVik.ViewModel
                 {
                     this.CkxxVisibility = Visibility.Collapsed;
                     this.JljgVisibility = Visibility.Collapsed;
-                    // The CKXX tab is hidden in pre-declaration mode. If it was the selected tab,
+                    // The CKXX and JLJG tabs are hidden in pre-declaration mode. If one was the selected tab,
                     // selection falls back to MTS so that the branches below still run a query.
-                    if (SelectTag.Equals(YcsbState.CKXX.ToString()))
+                    if (SelectTag.Equals(YcsbState.CKXX.ToString()) || SelectTag.Equals(YcsbState.JLJG.ToString()))
                     {
                         SelectTag = YcsbState.MTS.ToString();
                     }
@@ -793,11 +793,12 @@ namespace ZaltaVik.ViewModel
         {
             // The formal-declaration type must be set before the command runs, because
             // OfficialDeclaration copies IsPreDeclarationCheck into the selected tab's view model.
-            // The hasSbYm flag set by SwitchTag is left as it is, and OfficialDeclaration never
-            // reads it.
+            // OfficialDeclaration never reads the hasSbYm flag set by SwitchTag, so it is cleared
+            // afterwards.
             IsPreDeclarationCheck = false;
             SwitchTag(tag);
             OfficialDeclaration.Execute(null);
+            hasSbYm = false;
         }
 
         private void SwitchTag(object e)
