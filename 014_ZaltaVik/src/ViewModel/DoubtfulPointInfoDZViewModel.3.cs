@@ -320,12 +320,11 @@ namespace ZaltaVik.ViewModel
                                         if (value != null)
                                             row[Declare.xddbianhao] = value;
                                     }
-                                    // Rows still missing xddbianhao are counted and added to the
-                                    // existing Counts, so repeated files keep accumulating; other
-                                    // tables take the full row count instead.
+                                    // Rows still missing xddbianhao across the whole table give
+                                    // Counts; other tables take the full row count instead.
                                     DataRow[] dRow = dec.dataSet.Tables[0].Select("xddbianhao is null");
 
-                                    dec.Counts = dec.Counts + dRow.Count();
+                                    dec.Counts = dRow.Count();
                                 }
                                 else
                                     dec.Counts = (dec.dataSet.Tables[0].Rows.Count);
