@@ -102,7 +102,7 @@ namespace ZaltaVik.ViewModel
                     }
                     if (x5F2WdMSwm.Trim() != "")
                     {
-                        if (tfi2wXBUYY.GetRecordCount("kc_xsqk_jhjkbghzb", "qymc='" + x5F2WdMSwm + "' and cphm=" + doX2ZX3Nyr) == 0)
+                        if (tfi2wXBUYY.GetRecordCount("kc_xsqk_jhjkbghzb", "qymc='" + x5F2WdMSwm.Replace("'", "''") + "' and cphm=" + doX2ZX3Nyr) == 0)
                         {
                             tfi2wXBUYY.SaveReductionInfo(doX2ZX3Nyr, x5F2WdMSwm, "0");
                         }
