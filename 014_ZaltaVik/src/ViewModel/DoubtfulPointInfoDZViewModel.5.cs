@@ -28,8 +28,8 @@ namespace ZaltaVik.ViewModel
         /// <returns></returns>
         public bool CheckSysInfo(DataSet ds)
         {
-            // returnval never changes, so the method returns true unless an early return fires,
-            // and the empty catch below also ends with true.
+            // returnval changes only in the catch below, so the method returns true unless an
+            // early return fires or a check throws.
             bool returnval = true;
             // Set when a system setting should be refreshed from the declaration header. It is
             // read only at the end, after every check has passed.
@@ -53,9 +53,12 @@ namespace ZaltaVik.ViewModel
 
                 // These are trimmed header values from row 0. They are reused for the messages and
                 // for the settings refresh at the end.
-                lssm = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim();
-                gzmzs = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1194)].ToString().Trim();
-                gzbhs = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212)].ToString().Trim();
+                lssm = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178))
+                    ? ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim() : "";
+                gzmzs = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1194))
+                    ? ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1194)].ToString().Trim() : "";
+                gzbhs = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212))
+                    ? ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212)].ToString().Trim() : "";
 
                 // Stops the check only when both the declaration and the system value are filled
                 // in and they differ. If either side is empty, the check falls through to the
@@ -180,6 +183,7 @@ namespace ZaltaVik.ViewModel
             }
             catch
             {
+                returnval = false;
             }
             return returnval;
         }
