@@ -44,14 +44,14 @@ namespace ZaltaVik.ViewModel
                     return;
                 }
 
-                // In count-only mode no rows are built. An empty report sets Num to 0, while the
-                // other branches add to the existing value.
+                // In count-only mode no rows are built. An empty report adds nothing to Num, while
+                // the other branches add to the existing value.
                 if (!readDataToDataset)
                 {
                     //判断是否是空报文(非必填项为空报文也需要自动生成报文)
                     if (nodes.ChildNodes.Count == 1 && (!nodes.ChildNodes[0].HasChildNodes))
                     {
-                        declDataNum.Num = 0;
+                        declDataNum.Num += 0;
                     }
                     else
                     {
