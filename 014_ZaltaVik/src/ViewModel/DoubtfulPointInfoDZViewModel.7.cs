@@ -35,7 +35,7 @@ namespace ZaltaVik.ViewModel
                 }
                 XmlNamespaceManager manager = new XmlNamespaceManager(doc.NameTable);
                 manager.AddNamespace("w", ns);
-                XmlNode xmlNode = doc.SelectSingleNode(@"//w:" + querrstr + @"/", manager);
+                XmlNode xmlNode = string.IsNullOrEmpty(querrstr) ? null : doc.SelectSingleNode(@"//w:" + querrstr, manager);
                 // With no matching node there is nothing to load, and the table is left as it was.
                 if (xmlNode == null)
                 {
