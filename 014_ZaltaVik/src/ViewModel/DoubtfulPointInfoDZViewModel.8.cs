@@ -118,14 +118,13 @@ public partial class DoubtfulPointInfoDZViewModel : ObservableObject
 				{
 					foreach (DataColumn col in dt.Columns)
 					{
-						if (col.DataType != typeof(DateTime))
+						if (col.DataType != typeof(DateTime) || Convert.IsDBNull(row[col]))
 						{
 							continue;
 						}
 						// Only a value whose text round-trips to exactly "1900-1-1 0:00:00"
-						// matches; the commas stop partial matches. A null cell yields "", which
-						// Convert.ToDateTime rejects, so the catch ends the whole pass at the
-						// first empty date.
+						// matches; the commas stop partial matches. A null cell is skipped
+						// above and left as it is.
 						if (",1900-1-1 0:00:00,".Contains("," + Convert.ToDateTime(row[col].ToString()).ToString("yyyy-M-d H:mm:ss") + ","))
 						{
 							// These three columns get the current time instead of a null, so they
