@@ -91,8 +91,8 @@ namespace ZaltaVik.ViewModel
 						DataRow r = dataSet2.Tables[0].Rows[0];
 						if ((r.Table.Columns.Contains("REMARK") && r["REMARK"].ToString().Trim() == "") || (r.Table.Columns.Contains("FILENAME") && r["FILENAME"].ToString().Trim() == "") || (r.Table.Columns.Contains("IMPORTTIME") && r["IMPORTTIME"].ToString().Trim() == ""))
 						{
-							r.Table.Columns["REMARK"].ColumnName = "BZ";
-							r.Table.Columns["FILENAME"].ColumnName = "WJMC";
+							if (r.Table.Columns.Contains("REMARK")) r.Table.Columns["REMARK"].ColumnName = "BZ";
+							if (r.Table.Columns.Contains("FILENAME")) r.Table.Columns["FILENAME"].ColumnName = "WJMC";
 							if (!r.Table.Columns.Contains("YYMM"))
 							{
 								r.Table.Columns.Add(new DataColumn("YYMM"));
