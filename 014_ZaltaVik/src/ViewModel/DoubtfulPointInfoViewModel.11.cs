@@ -42,7 +42,7 @@ namespace ZaltaVik.ViewModel
                 if (fhr.Trim() == "")
                     continue;
 
-                var fhrKey = fhr.Substring(0, 4);
+                var fhrKey = fhr.Substring(0, Math.Min(4, fhr.Length));
                 var dv1 =
                     intelligentBussinessInformationCheckScore.GetDataInner("任务清单企业",
                         $" select UNITCODE as 企业编码,UNITNAME as 企业名称 from DATATRANS_GOODS_Info where  UNITNAME like '%{fhrKey.Replace("'", "''")}%' ");
