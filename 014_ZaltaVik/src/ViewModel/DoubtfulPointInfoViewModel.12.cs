@@ -66,6 +66,11 @@ namespace ZaltaVik.ViewModel
                                 continue;
                             }
 
+                            if (row.IsNull(col))
+                            {
+                                continue;
+                            }
+
                             //判断数据是否为无效日期
                             if (!",0001-01-01,".Contains("," + Convert.ToDateTime(row[col].ToString()).ToString("yyyy-MM-dd") + ","))
                             {
