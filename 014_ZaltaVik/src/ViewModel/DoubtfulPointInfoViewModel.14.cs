@@ -15,6 +15,8 @@ namespace ZaltaVik.ViewModel
         {
             foreach (DataRow dr in dt.Rows)
             {
+                if (dr.RowState == DataRowState.Deleted)
+                    continue;
                 foreach (DataColumn dc in dt.Columns)
                 {
                     if (dc.DataType.ToString() == typeof(string).ToString())
@@ -66,7 +68,7 @@ namespace ZaltaVik.ViewModel
                         prm[1] = kbqgQ4EaVwQX27bCUea(31836);
                         prm[2] = sKeyCol;
                         prm[3] = kbqgQ4EaVwQX27bCUea(30900);
-                        prm[4] = EscapeSql(dr[sKeyCol].ToString());
+                        prm[4] = EscapeSql(dr[sKeyCol, DataRowVersion.Original]);
                         prm[5] = kbqgQ4EaVwQX27bCUea(32556);
                         prm[6] = EscapeSql(dr[(string)kbqgQ4EaVwQX27bCUea(32596)]);
                         prm[7] = kbqgQ4EaVwQX27bCUea(13782);
