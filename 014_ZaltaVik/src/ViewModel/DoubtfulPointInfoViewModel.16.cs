@@ -190,6 +190,7 @@ namespace ZaltaVik.ViewModel
 							ReadAuditFeedBackQksmShowModel shqksmShowModel = JsonConvert.DeserializeObject<ReadAuditFeedBackQksmShowModel>(text);
 							RiskUtil.Comparison(e, shqksmShowModel);
 						});
+						WaitImg = false;
 					}));
 				}
 				else
