@@ -70,10 +70,9 @@ namespace ZaltaVik.ViewModel
                         foreach (var item in fkCollection)
                         {
                             StringBuilder sb = new StringBuilder();
-                            // First needs at least one record whose WarrantNo equals qksmValue;
-                            // with none it throws and the whole load goes to the catch, so no list
-                            // is shown.
-                            string warrantno = J72GoMlPDj.Where(e => e.WarrantNo.Equals(item.qksmValue)).First().WarrantNo;
+                            // With no record whose WarrantNo equals qksmValue, warrantno is null
+                            // and the item is handled as a unique filing number.
+                            string warrantno = J72GoMlPDj.Where(e => e.WarrantNo.Equals(item.qksmValue)).Select(e => e.WarrantNo).FirstOrDefault();
 
                             var warrant = J72GoMlPDj.Where(p => p.WarrantNo.Equals(item.qksmValue)).ToList();
                             decimal temppariyT;
@@ -111,8 +110,8 @@ namespace ZaltaVik.ViewModel
                                         }
                                     }
                                     // The ratio is rounded to two places, and the last character
-                                    // of sb is dropped before it is put in the message.
-                                    item.qksmText = string.Format("计算单证容差商品净重数量超过{0}%,商品项{1}与{2}台账备案号重复！！！", Math.Round(temppariyT, 2), item.qksmValue, sb.Remove(sb.Length - 1, 1).ToString());
+                                    // of a non-empty sb is dropped before it is put in the message.
+                                    item.qksmText = string.Format("计算单证容差商品净重数量超过{0}%,商品项{1}与{2}台账备案号重复！！！", Math.Round(temppariyT, 2), item.qksmValue, sb.Length > 0 ? sb.Remove(sb.Length - 1, 1).ToString() : sb.ToString());
                                     zts.Add(item);
                                 }
                             }
