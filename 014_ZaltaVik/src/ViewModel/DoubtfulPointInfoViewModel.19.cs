@@ -26,7 +26,7 @@ namespace ZaltaVik.ViewModel
         {
             // Each grid section is shown only when its source collection has rows. Otherwise it is
             // collapsed and the target collection is not refreshed.
-            if (ColumnsQksmData.Count > 0)
+            if (shfkex.Count > 0)
             {
                 SecVis = Visibility.Visible;
                 DataGridQuickUpdate.CopyCollection(ColumnsQksmData, shfkex);
@@ -36,7 +36,7 @@ namespace ZaltaVik.ViewModel
                 SecVis = Visibility.Collapsed;
             }
 
-            if (ColumnsQksmDataqk2.Count > 0)
+            if (Accshkfex.Count > 0)
             {
                 DataGridQuickUpdate.CopyCollection(ColumnsQksmDataqk2, Accshkfex);
                 FirVis = Visibility.Visible;
@@ -105,7 +105,7 @@ namespace ZaltaVik.ViewModel
         public void BaoGuanGoods()
         {
             // FirstOrDefault gives null when no archived record matches CurrentShydFk.ldlp_no, and
-            // the reserved2 line below then throws before the try block is reached.
+            // then nothing is built or sent.
             TemPrintEntity tem = LG.QueryableArchived.Where(e=>e.ldpl_no == CurrentShydFk.ldlp_no).Select(e => new TemPrintEntity {
                 CurrentAgentUrl = e.UserUnitCode,
                 CurrentAgentName = e.UserUnitName,
@@ -120,6 +120,8 @@ namespace ZaltaVik.ViewModel
                 EntrustingManName = e.EntrustingManName,
 
             }).FirstOrDefault();
+            if (tem == null)
+                return;
 
             // There is no separator between the current date and reserved1, so both dates run
             // together, for example "2024-05-012024-04-30".
