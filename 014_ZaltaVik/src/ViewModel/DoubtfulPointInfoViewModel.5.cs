@@ -16,8 +16,8 @@ namespace ZaltaVik.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckSysInfo(DataSet ds)
         {
-            // Stays true unless a guard returns early; an exception swallowed by the empty catch
-            // also ends in true, so a failure after the guards counts as a pass.
+            // Stays true unless a guard returns early; an exception caught below sets it to
+            // false, so a failure after the guards does not count as a pass.
             bool result = true;
             bool isRight = false;
             string lastBtnT = null;
@@ -39,11 +39,11 @@ namespace ZaltaVik.ViewModel
 
                 DataTable table = ds.Tables["DOUBTFULPOINT"];
                 DataRow row = table.Rows[0];
-                // Reads NONE before the column check further down, so a table without that column
-                // throws here and lands in the empty catch.
-                lastBtnT = row["NONE"].ToString().Trim();
-                lastBtnN = row["NEXTNAME"].ToString().Trim();
-                lastBtnC = row["NEXTCAPTION"].ToString().Trim();
+                // Reads each column only when present; a missing column gives an empty value and
+                // its check further down is skipped.
+                lastBtnT = table.Columns.Contains("NONE") ? row["NONE"].ToString().Trim() : "";
+                lastBtnN = table.Columns.Contains("NEXTNAME") ? row["NEXTNAME"].ToString().Trim() : "";
+                lastBtnC = table.Columns.Contains("NEXTCAPTION") ? row["NEXTCAPTION"].ToString().Trim() : "";
 
                 DataRow sysRow = GetSysInfoDataSet().Tables[0].Rows[0];
 
@@ -136,6 +136,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception)
             {
+                result = false;
             }
 
             return result;
