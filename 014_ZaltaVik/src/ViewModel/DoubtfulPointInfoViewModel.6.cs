@@ -254,7 +254,7 @@ namespace ZaltaVik.ViewModel
                 return "";
             }
             string[] scsqs = new string[7];
-            scsqs[0] = "select FZX ";
+            scsqs[0] = "select FZX from ";
             scsqs[1] = tabname;
             scsqs[2] = " where zbmxmc2d=";
             scsqs[3] = sb_ym;
