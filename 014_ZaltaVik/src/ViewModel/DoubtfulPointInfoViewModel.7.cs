@@ -66,7 +66,7 @@ namespace ZaltaVik.ViewModel
                     string fileName = Util.ControlNullOrEmpty(item.SelectSingleNode("cmp:fileName", xnm));
                     #endregion
                     //文件名不存在
-                    Action action = null;
+                    Action action = () => { };
                     // A referenced file missing from the package folder is skipped, and the
                     // remaining files are still processed.
                     if (!File.Exists(xml + "\\" + fileName))
