@@ -33,7 +33,7 @@ namespace ZaltaVik.ViewModel
                 }
                 XmlNamespaceManager mng = new XmlNamespaceManager(xmlNode.NameTable);
                 mng.AddNamespace("proc", nameSpace);
-                XmlNode xmlButton = xmlNode.SelectSingleNode("ns:xmlDate/ns://cn/nzdzfw/xsd/" + bizTableNameNew + "_SB", mng);
+                XmlNode xmlButton = xmlNode.SelectSingleNode("proc:xmlDate/proc:" + bizTableNameNew + "_SB", mng);
                 // A missing section returns without touching Num or the DataSet.
                 if (xmlButton == null)
                 {
@@ -183,7 +183,7 @@ namespace ZaltaVik.ViewModel
                             }
                             if (drxmlData.Table.Columns.Contains("Bgrq") && drxmlData.Table.Columns.Contains("Bgsx") && drxmlData.Table.TableName.Contains("Tb_Sb_Znbgsb") && drxmlData.Table.Columns.Contains("Bgsxdm"))
                             {
-                                drxmlData["Bgsxdm"] = CommonFunctions.ToDecimal(drxmlData["Bgrq"] == null ? "" : drxmlData["Bgrq"].ToString()) + CommonFunctions.ToDecimal(drxmlData["Bgsx"] == null ? "" : drxmlData["Bgsx"].ToString());
+                                drxmlData["Bgsxdm"] = (drxmlData["Bgrq"] == null ? "" : drxmlData["Bgrq"].ToString()) + (drxmlData["Bgsx"] == null ? "" : drxmlData["Bgsx"].ToString());
                             }
                             if (drxmlData.Table.Columns.Contains("Je") && drxmlData.Table.Columns.Contains("Sl") && drxmlData.Table.TableName == "Tb_Sb_CbtdlfsbSb" && drxmlData.Table.Columns.Contains("Ynssde"))
                             {
