@@ -164,16 +164,16 @@ namespace ZaltaVik.ViewModel
                 //扫描报关单中，物理监管去的返回代码在此取得
                 if (dsData.Tables[0].Columns.Contains("parentBillNo") || dsData.Tables[0].Columns.Contains("arrival_store_return_apply_no") || dsData.Tables[0].Columns.Contains("id") || dsData.Tables[0].Columns.Contains("declarationId"))
                 {
-                    // Any id or declarationId set above is overwritten here with a fixed value for
-                    // every row, whenever the table has one of these columns.
+                    // An id or declarationId still empty here gets a fixed value for every such
+                    // row, whenever the table has one of these columns.
                     foreach (DataRow row in dt.Rows)
                     {
-                        if (dsData.Tables[0].Columns.Contains("id"))
+                        if (dsData.Tables[0].Columns.Contains("id") && row.IsNull("id"))
                         {
                             row["id"] = "1111";
                         }
 
-                        if (dsData.Tables[0].Columns.Contains("declarationId"))
+                        if (dsData.Tables[0].Columns.Contains("declarationId") && row.IsNull("declarationId"))
                         {
                             row["declarationId"] = "1111";
                         }
