@@ -87,11 +87,11 @@ namespace ZaltaVik.ViewModel
             }
 
             // Each entry maps a binding path (Key) to a header (Value); the skips below compare
-            // against the header text, not the key.
+            // against the key, not the header text.
             foreach (var item in DeclarationProgressColumns)
             {
                 if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.YCSB)
-                    if (item.Value == "TJRGH")
+                    if (item.Key == "TJRGH")
                     {
                         continue;
                     }
@@ -100,14 +100,14 @@ namespace ZaltaVik.ViewModel
                 // shown.
                 if (!this.IsPreDeclarationCheck)
                 {
-                    if (item.Value == "HGGC"
-                        || item.Value == "DLJG")
+                    if (item.Key == "HGGC"
+                        || item.Key == "DLJG")
                     {
                         continue;
                     }
                 }
 
-                if (item.Value == "DLZT")
+                if (item.Key == "DLZT")
                 {
                     continue;
                 }
