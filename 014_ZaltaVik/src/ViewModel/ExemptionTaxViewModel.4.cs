@@ -243,7 +243,7 @@ namespace ZaltaVik.ViewModel
                 var list = new ObservableCollection<YcsblshInfo>(
                     this.RnCNV0inCL.GetYcsblshInfoZSOnline(condition, null, pageSize, currentPage,
                         out displayCount, new[] { this.DeclarationProgressSorting },
-                        SbYm, "0-4", SDate.Value.ToString("yyyy-MM-dd"), EDate.Value.ToString("yyyy-MM-dd"), null));
+                        SbYm, "0-4", SDate.HasValue ? SDate.Value.ToString("yyyy-MM-dd") : null, EDate.HasValue ? EDate.Value.ToString("yyyy-MM-dd") : null, null));
                 Action loadSaveAction = () => this.CurrentDataSource.ItemsSourceDeclaration = list;
                 Application.Current.Dispatcher.BeginInvoke(loadSaveAction, new object[0]);
             }
