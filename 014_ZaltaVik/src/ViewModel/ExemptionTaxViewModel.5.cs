@@ -24,7 +24,7 @@ namespace ZaltaVik.ViewModel
     {
         /// <summary>
         /// Runs on a worker thread. Every UI change is marshalled through the dispatcher, and
-        /// loading always ends at the bottom unless the already-uploaded return is taken.
+        /// loading ends at the bottom, or just before the already-uploaded return.
         /// </summary>
         private void DeclareExemptionTax()
         {
@@ -44,12 +44,13 @@ namespace ZaltaVik.ViewModel
                     if (IsSelnoLixEnabled())
                     {
                         Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(SelectedDataItem.skssqy_nsrsbh, SelectedDataItem.sbym, SelectedDataItem.ycsb_id, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42102));
-                        // When the upload result holds this key, the method returns immediately,
-                        // so the finished tip, the screenshot capture, the requery and
-                        // EndDeclareLoading are all skipped.
+                        // When the upload result holds this key, the method ends loading and
+                        // returns, so the finished tip, the screenshot capture and the requery
+                        // are all skipped.
                         if (uploadResult.ContainsKey(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(894)))
                         {
                             Application.Current.Dispatcher.Invoke(new Action(ShowDeclareUploadedTip));
+                            Application.Current.Dispatcher.Invoke(new Action(EndDeclareLoading));
                             return;
                         }
 
@@ -144,10 +145,11 @@ namespace ZaltaVik.ViewModel
                 {
                     Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(kJ6ND3K0MW.skssqy_nsrsbh, kJ6ND3K0MW.sbym, kJ6ND3K0MW.ycsb_id, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43110));
                     // A marker key in the upload result means the data was already uploaded; the
-                    // method returns before ending the push loading state.
+                    // method ends the push loading state and returns.
                     if (uploadResult.ContainsKey(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(894)))
                     {
                         Application.Current.Dispatcher.Invoke(new Action(ShowPushUploadedTip));
+                        Application.Current.Dispatcher.Invoke(new Action(EndPushLoading));
                         return;
                     }
 
@@ -253,11 +255,10 @@ namespace ZaltaVik.ViewModel
                     {
                         Application.Current.Dispatcher.Invoke(new Action(ShowPushFailedTip));
                     }
-                    // The loading state ends on both the success and failure paths, but only when
-                    // the messaging feature is enabled; when it is disabled, nothing in this
-                    // method ends it.
-                    Application.Current.Dispatcher.BeginInvoke(new Action(EndPushLoading)).Wait();
                 }
+                // The loading state ends on both the success and failure paths, and also when
+                // the messaging feature is disabled.
+                Application.Current.Dispatcher.BeginInvoke(new Action(EndPushLoading)).Wait();
             }
             catch (Exception ex)
             {
