@@ -56,7 +56,7 @@ namespace ZaltaVik.ViewModel
             msgViewModel.Text = "";
             msgViewModel.Title = "";
             msgViewModel.ExplainText = "";
-            msgViewModel.ShowState = ShowState.Success;
+            msgViewModel.ShowState = isSuccess ? ShowState.Success : ShowState.Fail;
             // Clicks are turned off, so the notice is display-only.
             msgViewModel.IsEnableClick = false;
             win.DataContext = msgViewModel;
