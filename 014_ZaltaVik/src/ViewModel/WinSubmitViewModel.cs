@@ -161,6 +161,11 @@ namespace ZaltaVik.ViewModel
                 // catch below sees only exceptions thrown while starting the task.
                 task.ContinueWith(e =>
                 {
+                    if (e.IsFaulted)
+                    {
+                        CommonFunctions.WriteExceptionLog(e.Exception, "OnlineDeclarationUploadViewModel:ExecuteHGWFUploadApplication");
+                        return;
+                    }
                     // The continuation runs on a pool thread, so creating windows and touching
                     // bound view models goes through the UI dispatcher.
                     Application.Current.Dispatcher.Invoke(new Action(() =>
