@@ -626,13 +626,11 @@ namespace OnlineDeclarationAppAppBizLogic
            string directoryPath = "";
            try
            {
-               // Returns "" when no export path is configured and null on error. Callers then
-               // build a path under "\", which EnsureInDirectory resolves against the current
-               // drive.
+               // An unset export path falls back to the application directory; null on error.
                string outPutPath = new ETRIMP_Common.CommonXmlManager().GetExportPath();
                if (string.IsNullOrEmpty(outPutPath))
                {
-                   return "";
+                   outPutPath = System.AppDomain.CurrentDomain.BaseDirectory;
                }
                // A path that already ends in the YCSBYZQFK folder is used as it is and is not
                // created here, so it must already exist.
