@@ -132,6 +132,23 @@ namespace LannoRel.Tests
             return import;
         }
 
+        /// <summary>A second import in the same dialog shows its own count, not the first one's.</summary>
+        [Fact]
+        public void ASecondImportInTheSameDialogShowsItsOwnCount()
+        {
+            ImportViewModel import = RunImport(Template(Headers,
+                new[] { "XF001", "2024-03-05", "2203000000", "1000.50", "130.07", "91330000A", "91330000B", "10", "箱", "100.05", "" },
+                new[] { "XF002", "2024-03-06", "2204000000", "200", "26", "91330000A", "91330000C", "2", "瓶", "100", "" }));
+            Assert.StartsWith("共导入 2 条数据", import.ImportDataRows);
+
+            import.BrowseDataImportPathText = Template(Headers,
+                new[] { "XF003", "2024-03-07", "2203000000", "50", "6.5", "91330000A", "91330000B", "1", "箱", "50", "" });
+            typeof(ImportViewModel).GetMethod("fp_read_cl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(import, null);
+
+            Assert.True(import.IsOpenFlyImportDataResult, import.ImportDataErrowString);
+            Assert.StartsWith("共导入 1 条数据", import.ImportDataRows);
+        }
+
         /// <summary>A template missing a required header, or holding a value its column refuses, writes nothing and says why.</summary>
         [Fact]
         public void ATemplateMissingAHeaderOrWithABadValueImportsNothing()
