@@ -138,7 +138,7 @@ namespace LannoRel.ViewModel
             _importRowsThrough = 0;
             _importRowsError = 0;
             fh3aDymGVW.Clear();
-            if (pePae7AR4N == null)
+            if (pePae7AR4N == null || zDqaLX6a4I.CancellationPending)
             {
                 return;
             }
