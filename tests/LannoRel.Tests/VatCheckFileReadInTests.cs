@@ -16,7 +16,7 @@ namespace LannoRel.Tests
     /// <summary>
     /// The VAT dialog's check-file read-in, the first commit's InvoiceImportViewModel.7 fp_read_cl, on a 查验 file: it keeps the
     /// new invoices (values as typed), sets the earlier kept ones of their seller and date out of force, and a second read-in
-    /// of the file overwrites the invoices it kept rather than keeping them again. The view model is made without its
+    /// of the file overwrites the invoices it kept rather than keeping them again; a file of another document is refused. The view model is made without its
     /// constructor (the dialog's CheckStatus setter calls Dispatcher.Invoke(Delegate, object[]), which Mono lacks), with
     /// the fields fp_read_cl reads set as the dialog sets them.
     /// </summary>
@@ -68,6 +68,37 @@ namespace LannoRel.Tests
             Assert.Equal(new object[] { "0001", "O'Neil; Sons", "1" }, new[] { kept.Rows[1]["PZ_NUMBER"], kept.Rows[1]["seller"], kept.Rows[1]["IntState"] });
             Assert.Equal(150m, Convert.ToDecimal(kept.Rows[1]["amount"]));
             Assert.Equal(new object[] { "0002", "King's; Co", "1" }, new[] { kept.Rows[2]["PZ_NUMBER"], kept.Rows[2]["seller"], kept.Rows[2]["IntState"] });
+        }
+
+        /// <summary>A 查验 file of another document (its 单号 is not the current document's ZP, which has no OA) is refused with
+        /// the mismatch prompt and keeps none of its invoices.</summary>
+        [Fact]
+        public void CheckFileOfAnotherDocumentIsRefused()
+        {
+            local.CreateTables("Invoice.sql");
+            local.Db.ExecuteSql("insert into EFIM013 (ZP, OA) values ('D9', '')");
+            string file = Path.Combine(local.Dir, "check.xml");
+            File.WriteAllText(file, CheckFile("100.00"));
+
+            var shown = new List<string>();
+            EventInfo showing = Type.GetType("System.Windows.Window, PresentationFramework").GetEvent("Showing");
+            EventHandler read = (window, e) =>
+            {
+                object content = window.GetType().GetField("LbContent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+                shown.Add((string)content.GetType().GetProperty("Text").GetValue(content, null));
+            };
+            showing.AddEventHandler(null, read);
+            try
+            {
+                ReadIn(file);
+            }
+            finally
+            {
+                showing.RemoveEventHandler(null, read);
+            }
+
+            Assert.Equal(new[] { "导入的发票与当前联单不匹配！" }, shown);
+            Assert.Equal(0, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from Efi_M013")));
         }
     }
 }
