@@ -201,7 +201,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                         // too-short date text is reported once and never
                                         // converted. Row numbers are j + 2 because spreadsheet
                                         // rows start at 1 and row 1 holds the headers.
-                                        if (dateStr.Length > colMaxLength)
+                                        if (colMaxLength != -1 && dateStr.Length > colMaxLength)
                                         {
                                             string canUseColumnName = canUseColumn.First((pair) => pair.Value == realColumnName).Key;
                                             errItems.Add(new ExcelImportErrorInfo { ExcelErrRow = j + 2, ExcelErrColumn = oleDsExcle.Tables[0].Columns[i].ColumnName.Trim(),
@@ -223,7 +223,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                         if (dateStr.Length == 0)   
                                             continue;
 
-                                        if (dateStr.Length < 8) //无法转化为时间格式
+                                        if (dateStr.Length < 8 && !dateStr.All(char.IsDigit)) //无法转化为时间格式
                                         {
                                             string canUseColumnName = canUseColumn.First((pair) => pair.Value == realColumnName).Key;
                                             errItems.Add(new ExcelImportErrorInfo { ExcelErrRow = j + 2, ExcelErrColumn = oleDsExcle.Tables[0].Columns[i].ColumnName.Trim(), 
@@ -254,9 +254,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                         }
                                         else
                                         {
-                                            // Only a 9-character value without a slash reaches
-                                            // this branch. It is read as an integer and treated as
-                                            // an OLE Automation date serial.
+                                            // Only digits shorter than 8, or a 9-character value
+                                            // without a slash, reach this branch. It is read as an
+                                            // integer and treated as an OLE Automation date serial.
                                             dateStr = DateTime.FromOADate((double)Convert.ToInt32(oleDsExcle.Tables[0].Rows[j][realColumnName])).ToString("yyyy-MM-dd");
                                             oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = Convert.ToDateTime(dateStr);
                                         }
