@@ -181,9 +181,9 @@ namespace LannoRel.ViewModel
                         var vm = ((ModifyOrAddInvoiceNotificationInfoVM)win.DataContext);
                         vm.IsHaveSubItem = false;
                         // The notice is looked up from the summary row's kp_tzd_id, matched
-                        // against kp_hzd_id. Only the first match is used. If there is no match,
+                        // against kp_tzd_id. Only the first match is used. If there is no match,
                         // DataEntity is not set before Initial runs.
-                        var vec = _bizDataLogic.QueryData<kp_tzd>("", $@" kp_hzd_id = {((kp_hzd)item).kp_tzd_id} ");
+                        var vec = _bizDataLogic.QueryData<kp_tzd>("", $@" kp_tzd_id = {((kp_hzd)item).kp_tzd_id} ");
                         if ((vec != null) && (vec.Count > 0))
                         {
                             vm.DataEntity = vec[0];
