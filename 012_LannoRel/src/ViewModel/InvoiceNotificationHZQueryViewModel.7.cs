@@ -112,7 +112,7 @@ namespace LannoRel.ViewModel
 
 
                         //生成记录此客户风险单的临时文件夹
-                        var fileSaveKhPath = Path.Combine(fileSavePath, documentno + Global.ConstHipen + itemGhs.nsrdj_no);
+                        var fileSaveKhPath = Path.Combine(fileSavePath, documentno + Global.ConstHipen + (itemGhs != null ? itemGhs.nsrdj_no : item.lst.First().ghs_id));
                         if (!Directory.Exists(fileSaveKhPath))
                         {
                             Directory.CreateDirectory(fileSaveKhPath);
@@ -164,7 +164,7 @@ namespace LannoRel.ViewModel
                             var rp2 = new ReportParameter(Global.field_jx_jkxyh, jxSbThWz);
                             var rp3 = new ReportParameter(Global.field_kp_tzd_ghsxx_acc_no, jxSbThWz2);
                             var rp5 = new ReportParameter(Global.field_tzd_note, item1.note);
-                            var rp6 = new ReportParameter(Global.field_yhmc, itemGhs.nsrdj_no);
+                            var rp6 = new ReportParameter(Global.field_yhmc, itemGhs != null ? itemGhs.nsrdj_no : string.Empty);
                             // The payment deadline is today plus the configured number of days,
                             // formatted with the bill date format.
                             var rp7 = new ReportParameter(Global.CONST_jkfkrq, DateTime.Now.AddDays(GlobalSystemParam.KpRevortDeadLine).ToString(Global.BillDateFormat));
@@ -277,7 +277,7 @@ namespace LannoRel.ViewModel
                         var itemGhs = ghsListSc.Where(x => x.ghs_id == item.lst.First().kphzdghs).FirstOrDefault();
 
                         //生成邮件的邮箱地址等信息
-                        var itemYx = yxList.Where(x => x.ghs_id == itemGhs.ghs_id).First();
+                        var itemYx = yxList.Where(x => x.ghs_id == item.lst.First().kphzdghs).First();
                         var emailmodel = new EmailModel();
                         emailmodel.EMailToAddress = new[] { itemYx.yjdz };
                         emailmodel.EMailToUserName = new[] { itemYx.lxr };
@@ -286,7 +286,7 @@ namespace LannoRel.ViewModel
 
 
                         //生成记录此客户风险单的临时文件夹
-                        var fileSaveKhPath = Path.Combine(fileSavePath, documentno + Global.ConstHipen + itemGhs.nsrdj_no);
+                        var fileSaveKhPath = Path.Combine(fileSavePath, documentno + Global.ConstHipen + (itemGhs != null ? itemGhs.nsrdj_no : item.lst.First().kphzdghs));
                         if (!Directory.Exists(fileSaveKhPath))
                         {
                             Directory.CreateDirectory(fileSaveKhPath);
@@ -366,13 +366,13 @@ namespace LannoRel.ViewModel
                 }
                 #endregion
 #pragma warning disable CS8602 // 解引用可能出现空引用。
-                // Success is judged only by whether the number of mailbox records fetched equals
-                // the number of e-mails built. The local result flag does not decide the return
-                // value here. A supplier with several mailbox rows, or one skipped after a failed
-                // zip, makes the counts differ and returns false.
+                // Success needs the local result flag (cleared by a failed report or zip) and the
+                // number of mailbox records fetched to equal the number of e-mails built. A
+                // supplier with several mailbox rows, or one skipped after a failed zip, makes the
+                // counts differ and returns false.
                 if (yxList != null)
                 {
-                    if (yxList.Count == emailList.Count)
+                    if (result && yxList.Count == emailList.Count)
                         return true;
                 }
 #pragma warning restore CS8602 // 解引用可能出现空引用。
