@@ -24,8 +24,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
         /// <summary>
         /// Builds one Excel notice per selected record, zips the notices per supplier and adds one
-        /// email per supplier to list. Returns true only when the number of emails queued equals
-        /// the number of supplier mail rows fetched. Any exception is logged, a message is appended
+        /// email per supplier to list. Returns true only when no notice failed and the number of
+        /// emails queued equals the number of supplier mail rows fetched. Any exception is logged, a message is appended
         /// to sb and false is returned.
         /// </summary>
         private bool CreateInvoiceNotice(string templatePath, List<SendEmailModel> list, StringBuilder sb)
@@ -86,7 +86,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                         inEmail.EMailTitle = titleTemp;
                         // The folder is named after the title and the supplier's tax registration
                         // number. An existing folder is reused as is, not cleared.
-                        string directory = Path.Combine(templatePath, titleTemp + "_" + ghsInfo.nsrdj_no);
+                        string directory = Path.Combine(templatePath, titleTemp + "_" + g.g.FirstOrDefault().ghs_dm);
                         if (!Directory.Exists(directory))
                         {
                             Directory.CreateDirectory(directory);
@@ -129,7 +129,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             ReportParameter gmf_dzdh = new ReportParameter("gmf_dz", gmf_dz);
                             ReportParameter gmf_yhzh = new ReportParameter("gmf_khyh", gmf_khh);
                             ReportParameter gmf_dzdh1 = new ReportParameter("bz", detailData.note);
-                            ReportParameter zzsnsrdj = new ReportParameter("zzsnsrdj", ghsInfo.nsrdj_no);
+                            ReportParameter zzsnsrdj = new ReportParameter("zzsnsrdj", g.g.FirstOrDefault().ghs_dm);
                             // The reply deadline is today plus KpRevortDeadLine days. The quoted
                             // segments put the literal 年 and 月 between the numbers.
                             ReportParameter date = new ReportParameter("date", DateTime.Now.AddDays((double)(GlobalSystemParam.KpRevortDeadLine)).ToString("yyyy'年'MM'月'dd"));
@@ -259,9 +259,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     // One email is queued per group, so the counts match only if every fetched
                     // ghs_yx row produced a zip. For example, 3 mail rows and 2 zips gives false.
-                    // This count, not result, decides the return value once no exception has
-                    // occurred.
-                    if (ghsList.Count == list.Count)
+                    // A failed report clears result, which also makes the return value false.
+                    if (result && ghsList.Count == list.Count)
                     {
                         return true;
                     }
