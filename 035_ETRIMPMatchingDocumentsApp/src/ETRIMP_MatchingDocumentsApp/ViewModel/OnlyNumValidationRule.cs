@@ -46,10 +46,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo)
         {
             // Determine whether the string is a number
-            bool isDecimal = Regex.IsMatch((value.ToString().Replace(".", "")), "^[^0][0-9]*$");
-            // Dots are removed before matching, so "1.2.3" is tested as "123" and passes; the
-            // first remaining character must not be '0', so "0.5" becomes "05" and fails, and an
-            // empty input fails.
+            bool isDecimal = Regex.IsMatch(value.ToString(), "^(0|[1-9][0-9]*)([.][0-9]*)?$");
+            // The whole part is a single 0 or starts with 1 to 9, and at most one dot follows it,
+            // so "0.5" passes while "05", "1.2.3" and an empty input fail.
             if (isDecimal == false)
             {
                 return new ValidationResult(false, "请输入数字");
