@@ -398,7 +398,7 @@ namespace LannoRel.ViewModel
                     invoice.Se = Convert.ToDecimal(row["SE"].ToString());
                     invoice.Drrq = DateTime.Now.Date;
                     invoice.Sfyx = "Y";
-                    invoice.Sl = Math.Round(Convert.ToDecimal(row["SE"].ToString()) / Convert.ToDecimal(row["JE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
+                    invoice.Sl = invoice.Je == 0m ? 0m : Math.Round(Convert.ToDecimal(row["SE"].ToString()) / Convert.ToDecimal(row["JE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
                     invoice.Jshj = row["JSHJ"].ToString().Trim();
                     if ("Y" == row["Zfbz"].ToString().Trim())
                     {
