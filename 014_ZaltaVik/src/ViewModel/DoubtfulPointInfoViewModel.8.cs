@@ -41,12 +41,11 @@ namespace ZaltaVik.ViewModel
                 }
                 if (blnImport == false)
                 {
-                    // A single child with no children of its own means the section is empty. Num
-                    // is reset to 0 here, while every other counting path adds to the running
+                    // A single child with no children of its own means the section is empty. It
+                    // adds nothing to Num, while every other counting path adds to the running
                     // total.
                     if (xmlButton.ChildNodes.Count == 1 && !xmlButton.ChildNodes[0].HasChildNodes)
                     {
-                        declareInfoViewModel.Num = 0;
                         return;
                     }
                     else if (bizTableNameNew == CaiSBiaoNames.Tb_SB_BGSLJSB || bizTableNameNew == CaiSBiaoNames.Tb_SB_CXMZSJSB)
