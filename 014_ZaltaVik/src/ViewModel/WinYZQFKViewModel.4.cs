@@ -202,9 +202,9 @@ namespace ZaltaVik.ViewModel
                     return false;
                 }
 
-                dsNo = ds.Tables["Sysinf"].Rows[0]["DeviceId"].ToString().Trim();
-                card = ds.Tables["Sysinf"].Rows[0]["服务器标识"].ToString().Trim();
-                dsVer = ds.Tables["Sysinf"].Rows[0]["Ver"].ToString().Trim();
+                dsNo = ds.Tables["Sysinf"].Columns.Contains("DeviceId") ? ds.Tables["Sysinf"].Rows[0]["DeviceId"].ToString().Trim() : "";
+                card = ds.Tables["Sysinf"].Columns.Contains("服务器标识") ? ds.Tables["Sysinf"].Rows[0]["服务器标识"].ToString().Trim() : "";
+                dsVer = ds.Tables["Sysinf"].Columns.Contains("Ver") ? ds.Tables["Sysinf"].Rows[0]["Ver"].ToString().Trim() : "";
 
                 DataRow sysRow = GlobalSystemParam.SysinfDs.Tables[0].Rows[0];
 
@@ -262,6 +262,7 @@ namespace ZaltaVik.ViewModel
             }
             catch
             {
+                result = false;
             }
 
             return result;
