@@ -57,12 +57,12 @@ namespace ZaltaVik.ViewModel
                 }
                 if (!IsImport)
                 {
-                    // A lone empty record counts as no data and resets the count to 0; otherwise
-                    // the count is added to what dec.Num already holds, so previewing several
-                    // forms accumulates a total.
+                    // A lone empty record counts as no data and adds nothing; otherwise the count
+                    // is added to what dec.Num already holds, so previewing several forms
+                    // accumulates a total.
                     if (xmlNode.ChildNodes.Count == 1 && !xmlNode.ChildNodes[0].HasChildNodes)
                     {
-                        dec.Num = 0;
+                        dec.Num += 0;
                     }
                     else
                     {

@@ -46,13 +46,13 @@ namespace DalraRex.ViewModel
 
                 if (node == null)
                     return;
-                // Count-only mode. A single empty child counts as zero records and resets Num,
+                // Count-only mode. A single empty child counts as zero records and adds nothing,
                 // while any other shape adds the child count to the running Num.
                 if (!isTrue)
                 {
                     if (node.ChildNodes.Count == 1 && node.ChildNodes[0].HasChildNodes == false)
                     {
-                        modelD.Num = 0;
+                        modelD.Num += 0;
                     }
                     else
                     {

@@ -44,9 +44,9 @@ namespace SyneTia.ViewModel
                 if (!isBusiness)
                 {
                     // A single child with no children of its own means the record list carries no
-                    // data, so the count is reset to zero rather than added to.
+                    // data, so nothing is added to the count.
                     if (xn.ChildNodes.Count == 1 && !xn.ChildNodes[0].HasChildNodes)
-                        RowCount.Num = 0;
+                        RowCount.Num += 0;
                     else
                     {
                         if (xpath == SriData.GX2100105Code || xpath == SriData.GX2100107Code)
