@@ -125,13 +125,11 @@ namespace DalraRex.ViewModel
                         foreach (DataColumn dc in dt.Columns)
                         {
                             //Èç¹ûÊÇÈÕÆÚÑùÊ½£¬ÉèÖÃÎªÏµÍ³»ý¼«ÖµDBNull.Value
-                            if (dc.DataType == typeof(System.DateTime))
+                            if (dc.DataType == typeof(System.DateTime) && !dr.IsNull(dc))
                             {
                                 // Only a value whose date part is exactly 1900-01-01 matches,
                                 // because the commas keep the search to whole entries. A DBNull
-                                // cell has an empty string value, and Convert.ToDateTime throws on
-                                // it; the empty catch below then ends processing of the whole
-                                // table, so later rows keep their values.
+                                // cell is skipped above and left as it is.
                                 if (",1900-01-01,".Contains("," + Convert.ToDateTime(dr[dc].ToString()).ToString("yyyy-MM-dd") + ","))
                                 {
                                     // These three columns get the current time instead of a null.

@@ -218,7 +218,7 @@ namespace SyneTia.ViewModel
                 {
                     foreach (DataColumn dc in dt.Columns)
                     {
-                        if (dc.DataType != typeof(System.DateTime))
+                        if (dc.DataType != typeof(System.DateTime) || dr.IsNull(dc))
                             continue;
 
                         if (!",1900-1-1,1900-01-01,".Contains("," + 
