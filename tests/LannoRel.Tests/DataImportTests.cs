@@ -4,10 +4,13 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
 using ElraDor.Interactivity;
 using ETRIMP.Tests;
 using LannoRel.ViewModel;
 using OfficeOpenXml;
+using SeldaLix;
 using Xunit;
 
 namespace LannoRel.Tests
@@ -165,6 +168,43 @@ namespace LannoRel.Tests
             Assert.Contains("开票日期", badDate.ImportDataErrowString);
 
             Assert.Equal(0, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from consumptiontaxinvoice")));
+        }
+
+        /// <summary>The VAT dialog's workbook import (WPF_InvoiceImport's InvoiceImportViewModel, as the hub's BatchImportData sets it up
+        /// for electronic declaration; .2 DataImportFromExcel, .3 DataImport by the settings vat_fp) takes dates as a sheet holds
+        /// them: with slashes and a one-digit month and day, or as Excel's day number.</summary>
+        [Fact]
+        public void InvoiceDatesWithSlashesOrAsExcelDayNumbersAreImported()
+        {
+            string file = Template(
+                new[] { "发票号码", "发票代码", "开票日期", "销售方名称", "不含税金额", "合计税额" },
+                new[] { "00000001", "3300", "2024/3/6", "甲公司", "100.00", "13.00" },
+                new[] { "00000002", "3300", "45358", "乙公司", "200.00", "26.00" });
+
+            // made without its constructor (its CheckStatus setter calls Dispatcher.Invoke(Delegate, object[]), which Mono
+            // lacks), with the fields the import reads set as the constructor and the hub set them
+            var import = (InvoiceImportViewModel)FormatterServices.GetUninitializedObject(typeof(InvoiceImportViewModel));
+            var fields = new Dictionary<string, object> { { "_invoiceDataLogic", new InvoiceDataLogic() }, { "_invoiceBizLogic", new InvoiceBizLogic() },
+                { "stringBuilder", new StringBuilder() }, { "fh3aDymGVW", new List<string>() }, { "_importDataErrowString", "" } };
+            foreach (var f in fields)
+            {
+                typeof(InvoiceImportViewModel).GetField(f.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(import, f.Value);
+            }
+            typeof(InvoiceImportViewModel).GetMethod("InitializeCommand", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(import, null);
+            import._condition = new Dictionary<string, string> { { "InvoiceAndBlue", "InvoiceAndBlue" } };
+            import._importPassColumns = new List<string> { "Selected", "AddTime", "UpdateTime", "DeclarationStatus", "OutVat", "OutVatCurrency", "BuyersTaxNo" };
+            import._theCurrentEntityType = TheCurrentEntityType.增值税发票;
+            import.tabName = InvoiceViewModel.instance.VatInvoiceViewModels.tabName;
+            import.BrowseDataImportPathText = file;
+            // the import button's worker runs DataImportFromExcel (its own first step shows the busy border through the
+            // dispatcher, so the step runs here on the test's thread)
+            typeof(InvoiceImportViewModel).GetMethod("DataImportFromExcel", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(import, null);
+
+            Assert.Equal("", import.ImportDataErrowString);
+            DataTable kept = local.Db.ExecuteDataset("select zyfp_no, invoice_time from vatinvoice order by zyfp_no").Tables[0];
+            Assert.Equal(new[] { "00000001", "00000002" }, kept.Rows.Cast<DataRow>().Select(r => r["zyfp_no"].ToString()));
+            Assert.Equal(new DateTime(2024, 3, 6), Convert.ToDateTime(kept.Rows[0]["invoice_time"]).Date);
+            Assert.Equal(new DateTime(2024, 3, 7), Convert.ToDateTime(kept.Rows[1]["invoice_time"]).Date);
         }
     }
 }

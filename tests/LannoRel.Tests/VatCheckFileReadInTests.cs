@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Entities.InvoiceEntities;
 using ETRIMP.Tests;
+using ETRIMP_IntegrationPlatWPF.Tests;
 using LannoRel.ViewModel;
 using SeldaLix;
 using Xunit;
@@ -80,24 +81,7 @@ namespace LannoRel.Tests
             string file = Path.Combine(local.Dir, "check.xml");
             File.WriteAllText(file, CheckFile("100.00"));
 
-            var shown = new List<string>();
-            EventInfo showing = Type.GetType("System.Windows.Window, PresentationFramework").GetEvent("Showing");
-            EventHandler read = (window, e) =>
-            {
-                object content = window.GetType().GetField("LbContent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
-                shown.Add((string)content.GetType().GetProperty("Text").GetValue(content, null));
-            };
-            showing.AddEventHandler(null, read);
-            try
-            {
-                ReadIn(file);
-            }
-            finally
-            {
-                showing.RemoveEventHandler(null, read);
-            }
-
-            Assert.Equal(new[] { "导入的发票与当前联单不匹配！" }, shown);
+            Assert.Equal(new[] { "导入的发票与当前联单不匹配！" }, MessageBoxes.ShownDuring(() => ReadIn(file)));
             Assert.Equal(0, Convert.ToInt32(local.Db.ExecuteScalar("select count(*) from Efi_M013")));
         }
     }
