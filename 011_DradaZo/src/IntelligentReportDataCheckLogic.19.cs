@@ -71,7 +71,7 @@ namespace DradaZo
                                   from etrimp_bgdsjqdb a
                                   left join etrimp_tssbmxb_lp b on a.tssb_id = b.goodsno
                                   left join dic_matching_type c on a.matching_type=c.id
-                                  where sbym ='" + EscapeSqlLiteralValue(sbym) + "' and sbpc ='" + EscapeSqlLiteralValue(sbpc) + "' order by customs_no desc";
+                                  where sbym ='" + EscapeSqlText(sbym) + "' and sbpc ='" + EscapeSqlText(sbpc) + "' order by customs_no desc";
 
             return dataOperate.QueryData<T>(querySql);
         }
@@ -141,8 +141,8 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> QueryTssbList<T>(string sbYm, string sbPc)
         {
-            string sql = @"select * from etrimp_bgdsjqdb where sbym='" + EscapeSqlLiteralValue(sbYm) + "' and sbpc='" +
-                EscapeSqlLiteralValue(sbPc) + "' and sbzt='1' order by merge_count";
+            string sql = @"select * from etrimp_bgdsjqdb where sbym='" + EscapeSqlText(sbYm) + "' and sbpc='" +
+                EscapeSqlText(sbPc) + "' and sbzt='1' order by merge_count";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -181,8 +181,8 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> QueryTsjhList<T>(string sbYm, string sbPc)
         {
-            string sql = @"select * from etrimp_cnfpb where sbym='" + EscapeSqlLiteralValue(sbYm) + "' and sbpc='" +
-                EscapeSqlLiteralValue(sbPc) + "' and sbzt='1' order by merge_invoice_no,merge_invoice_type";
+            string sql = @"select * from etrimp_cnfpb where sbym='" + EscapeSqlText(sbYm) + "' and sbpc='" +
+                EscapeSqlText(sbPc) + "' and sbzt='1' order by merge_invoice_no,merge_invoice_type";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -205,10 +205,10 @@ namespace DradaZo
                             WHERE merge_key IN (
                                 SELECT merge_key
                                 FROM ETRIMP_CNFPB
-                                WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + @"))
+                                WHERE SBYM || SBPC = '" + EscapeSqlText(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + @"))
                             UNION SELECT *
                                     FROM ETRIMP_YSBSJQDB B
-                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_BGDSJQDB WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + "))";
+                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_BGDSJQDB WHERE SBYM || SBPC = '" + EscapeSqlText(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + bgdItems + "))";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -230,10 +230,10 @@ namespace DradaZo
                             WHERE merge_key IN (
                                 SELECT merge_key
                                 FROM ETRIMP_CNFPB
-                                WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + @"))
+                                WHERE SBYM || SBPC = '" + EscapeSqlText(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + @"))
                             UNION SELECT *
                                     FROM ETRIMP_YSBCNFPB B
-                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_CNFPB WHERE SBYM || SBPC = '" + EscapeSqlLiteralValue(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + "))";
+                                    WHERE merge_key IN (SELECT merge_key FROM ETRIMP_CNFPB WHERE SBYM || SBPC = '" + EscapeSqlText(sbYm + sbPc) + "' AND SBZT = '1' AND MERCHAND_NO IN(" + fpItems + "))";
 
             return dataOperate.QueryData<T>(sql);
         }
@@ -451,7 +451,7 @@ namespace DradaZo
             querysql.Append(") ");
             querysql.Append(")  ");
             if (!string.IsNullOrEmpty(sb_ym)) { 
-                querysql.AppendFormat(@"WHERE sbym<= '{0}' ",EscapeSqlLiteralValue(sb_ym));
+                querysql.AppendFormat(@"WHERE sbym<= '{0}' ",EscapeSqlText(sb_ym));
             }
             if (string.IsNullOrEmpty(sb_ym))
             {
@@ -501,7 +501,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> SelTssbData<T>(string sb_ym, string sb_pc)
         {
-            string sql = string.Format("select * from etrimp_bgdsjqdb where sbym='{0}' and sbpc='{1}' and sbzt='1'", EscapeSqlLiteralValue(sb_ym), EscapeSqlLiteralValue(sb_pc));
+            string sql = string.Format("select * from etrimp_bgdsjqdb where sbym='{0}' and sbpc='{1}' and sbzt='1'", EscapeSqlText(sb_ym), EscapeSqlText(sb_pc));
             return dataOperate.QueryData<T>(sql);
         }
         #endregion
@@ -515,7 +515,7 @@ namespace DradaZo
         /// <returns></returns>
         public IList<T> SelLedgerData<T>(string sb_ym, string sb_pc)
         {
-            string sql = string.Format("select * from etrimp_tssbmxb_lp where sbym='{0}' and sbpc='{1}'", EscapeSqlLiteralValue(sb_ym), EscapeSqlLiteralValue(sb_pc));
+            string sql = string.Format("select * from etrimp_tssbmxb_lp where sbym='{0}' and sbpc='{1}'", EscapeSqlText(sb_ym), EscapeSqlText(sb_pc));
             return dataOperate.QueryData<T>(sql);
         }
         #endregion
@@ -570,10 +570,5 @@ namespace DradaZo
             return rt;
         }
         #endregion
-
-        private static string EscapeSqlLiteralValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
     }
 }

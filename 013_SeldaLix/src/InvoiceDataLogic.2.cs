@@ -354,10 +354,5 @@ namespace SeldaLix
 
             return ExecuteSqlCommand(dataOperate, sbsql.ToString());
         }
-
-        private static string EscapeSqlText(string text)
-        {
-            return text == null ? text : text.Replace("'", "''");
-        }
     }
 }

@@ -311,6 +311,10 @@ namespace SeldaLix
             return sqlResult;
         }
 
+        private static string EscapeSqlText(string value)
+        {
+            return (value ?? "").Replace("'", "''");
+        }
         /// <summary>
         /// 根据发票信息转制为插入数据库的语句_forReadin模块
         /// </summary>

@@ -474,16 +474,7 @@ namespace ZaltaVik.ViewModel
                     catch (Exception thExp)
                     {
                         CommonFunctions.WriteExceptionLog(thExp, "Exception In JTFunction");
-                        System.Windows.Application.Current.Dispatcher.Invoke(new Action(delegate
-                        {
-                            WinLowerRightMsg msgWindow = new WinLowerRightMsg(true);
-                            var showedWdn = msgWindow.DataContext as LowerRightMsgViewModel;
-                            showedWdn.Title = "提示";
-                            showedWdn.Text = "截图失败！";
-                            showedWdn.ShowState = ShowState.Error;
-                            msgWindow.Show();
-                            ((Window)w).Close();
-                        }));
+                        ShowCaptureFailed(w);
                     }
                 }));
                 th.Start(window);
@@ -491,19 +482,26 @@ namespace ZaltaVik.ViewModel
             catch (Exception exp)
             {
                 CommonFunctions.WriteExceptionLog(exp, "Exception In GetGDUrlPrint1");
-                System.Windows.Application.Current.Dispatcher.Invoke(new Action(delegate
-                {
-                    // The error notice is shown from the catch block, and the window argument is
-                    // cast to Window, so it must be a Window.
-                    WinLowerRightMsg msgWindow = new WinLowerRightMsg(true);
-                    var showedWdn = msgWindow.DataContext as LowerRightMsgViewModel;
-                    showedWdn.Title = "提示";
-                    showedWdn.Text = "截图失败！";
-                    showedWdn.ShowState = ShowState.Error;
-                    msgWindow.Show();
-                    ((Window)window).Close();
-                }));
+                ShowCaptureFailed(window);
             }
+        }
+
+        /// <summary>
+        /// Shows the capture's error notice and closes its window, on the dispatcher thread.
+        /// </summary>
+        private void ShowCaptureFailed(object window)
+        {
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(delegate
+            {
+                // The window argument is cast to Window, so it must be a Window.
+                WinLowerRightMsg msgWindow = new WinLowerRightMsg(true);
+                var showedWdn = msgWindow.DataContext as LowerRightMsgViewModel;
+                showedWdn.Title = "提示";
+                showedWdn.Text = "截图失败！";
+                showedWdn.ShowState = ShowState.Error;
+                msgWindow.Show();
+                ((Window)window).Close();
+            }));
         }
 
         public void JTFunction(object window)
