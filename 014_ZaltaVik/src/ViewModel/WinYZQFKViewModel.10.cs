@@ -213,10 +213,9 @@ namespace ZaltaVik.ViewModel
                             decimal field1 = CommonFunctions.ToDecimal(row["集装箱体积(立方米)"] == null ? "" : row["集装箱体积(立方米)"].ToString());
                             decimal field2 = CommonFunctions.ToDecimal(row["集装箱数量"] == null ? "" : row["集装箱数量"].ToString());
 
-                            // The result is divided by 100 and rounded half away from zero to 2
-                            // places, e.g. volume 33.2 × quantity 3 = 99.6, which gives 0.996 and
-                            // then 1.00.
-                            row["集装箱总体积(立方米)"] = Math.Round((field1 * field2) / 100, 2, MidpointRounding.AwayFromZero);
+                            // The product is rounded half away from zero to 2 places, e.g.
+                            // volume 33.2 × quantity 3 = 99.6, which is stored as 99.60.
+                            row["集装箱总体积(立方米)"] = Math.Round(field1 * field2, 2, MidpointRounding.AwayFromZero);
                         }
                         #endregion
 
