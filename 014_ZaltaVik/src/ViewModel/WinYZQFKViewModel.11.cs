@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Xml;
 using ETRIMP_Common;
+using ElraDor.WPFWindow;
 using OnlineDeclarationAppAppBizLogic;
 
 namespace ZaltaVik.ViewModel
@@ -205,7 +206,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception ex)
             {
-                Application.Current.Dispatcher.Invoke((Action)(() => { }));
+                Application.Current.Dispatcher.Invoke((Action)(() => { ETRIMP_MessageBoxWPF.Show(null, ex.Message, ETRIMP_MessageBoxCaption.错误, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK); }));
             }
         }
 
