@@ -139,7 +139,7 @@ namespace ZaltaVik.ViewModel
             // 获取情报指标全名及单位
             var codeRows = from source in dt.Select(filter).AsEnumerable()
                            join cmInfo in cmInfoTable.AsEnumerable().GroupBy(n => n.Field<string>("cmcode"))
-                               on source.Field<string>("cmcode") equals cmInfo.Key
+                               on source.Field<string>(cmName) equals cmInfo.Key
                            select new
                            {
                                source,
