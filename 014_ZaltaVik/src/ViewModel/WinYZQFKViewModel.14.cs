@@ -34,7 +34,7 @@ namespace ZaltaVik.ViewModel
                 bool needUpdate = false;
                 // Only the first row with OperationPassFlag '1' is read. The using block disposes
                 // the DataSet once the two values are copied out.
-                using (DataSet dshandnum = (DataSet)pubDataAccess.GetDataSet("SELECT M7_handpass_No1 FROM ETR_YZQ WHERE OperationPassFlag='1'", ""))
+                using (DataSet dshandnum = (DataSet)pubDataAccess.GetDataSet("SELECT M7_handpass_No1, handpass_no1 FROM ETR_YZQ WHERE OperationPassFlag='1'", ""))
                 {
                     if (dshandnum != null && dshandnum.Tables.Count != 0 && dshandnum.Tables[0].Rows.Count != 0)
                     {
