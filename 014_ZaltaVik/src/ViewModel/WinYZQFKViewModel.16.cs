@@ -91,6 +91,7 @@ namespace ZaltaVik.ViewModel
                 // Natural-person fee deduction needs no feedback, so it gets no count.
                 if (item.DbfName != "S999_53_YYYY_MM") //自然人扣费不需要反馈
                 {
+                    whereststr = "kjdwsbbm";
                     if (item.Ds.Tables[0].Columns.Contains("riqi")) //包含时间的才处理
                     {
                         whereststr = "riqi";
@@ -140,6 +141,7 @@ namespace ZaltaVik.ViewModel
                     }
                     if (item.DbfName != "S999_53_YYYY_MM") //自然人扣费不需要反馈
                     {
+                        whereststr = "kjdwsbbm";
                         if (item.Ds.Tables[0].Columns.Contains("riqi")) //包含时间的才处理
                         {
                             whereststr = "riqi";
