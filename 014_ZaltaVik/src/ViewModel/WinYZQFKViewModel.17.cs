@@ -168,7 +168,7 @@ namespace ZaltaVik.ViewModel
                     }
                     else
                     {
-                        sql = sql + "@xdm'";
+                        sql = sql.TrimEnd('\'') + "@xdm";
                     }
 
                     sql = sql + " and a.cfqk_zfjg='合格' ";
@@ -195,7 +195,7 @@ namespace ZaltaVik.ViewModel
                     }
                     else
                     {
-                        sql = sql + "@xdm'";
+                        sql = sql.TrimEnd('\'') + "@xdm";
                     }
                     sql = sql + " and a.cfqk_zfjg='合格' ";
                     return sql;
