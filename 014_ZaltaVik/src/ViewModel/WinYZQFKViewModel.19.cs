@@ -90,6 +90,7 @@ namespace ZaltaVik.ViewModel
         public string UpdateLink(DataRow dr, string strNow)
         {
             string strReturn = "";
+            string strTimeSet = "";
             var objMBhead = dr.Table;
             foreach (DataColumn dc in objMBhead.Columns)
             {
@@ -108,6 +109,7 @@ namespace ZaltaVik.ViewModel
                 }
                 if (dc.Caption.IndexOf("TIME") >= 0)
                 {
+                    strTimeSet = strTimeSet + "," + dc.ColumnName + "='" + strNow + "'";
                     continue;
                 }
                 if (dc.Caption.IndexOf("NOUPDATE") != -1)
@@ -152,7 +154,7 @@ namespace ZaltaVik.ViewModel
                     }
                 }
             }
-            strReturn = strReturn + ",'" + strNow + "'";
+            strReturn = (strReturn + strTimeSet).TrimStart(',');
             return strReturn;
         }
 
