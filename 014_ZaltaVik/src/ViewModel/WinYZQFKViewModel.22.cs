@@ -17,8 +17,8 @@ namespace ZaltaVik.ViewModel
     public partial class WinYZQFKViewModel : ObservableObject
     {
         /// <summary>
-        /// Shows the first entry's value from the tax summary. Only a non-empty result stops the
-        /// loading indicator and sets IsOk; a null or empty result leaves both unchanged.
+        /// Shows the first entry's value from the tax summary. Loading stops and IsOk is set
+        /// whether or not the result is empty.
         /// </summary>
         public void Load_SZSB()
         {
@@ -34,6 +34,8 @@ namespace ZaltaVik.ViewModel
             {
                 FkxxText = "应征数据不足";
                 ZtText = "加载数据完成";
+                this.StopLoading();
+                this.IsOk = true;
             }
         }
 
