@@ -232,7 +232,7 @@ namespace ZaltaVik.ViewModel
                     declareDict.Add(C_S.Table.报关单头表, new Declare(C_S.ID.DP_bgdhzs, C_S.Table.报关单头表, "报关头", SC_DataSet3));
                     declareDict.Add(C_S.Table.报关单体表, new Declare(C_S.ID.DP_bgdpzs, C_S.Table.报关单体表, "报关单体表XML", SC_DataSet4, DeclareType.树, new string[] { "//统一编号" }));
                     declareDict.Add(C_S.Table.报关单_集装箱表, new Declare(C_S.ID.DP_bgdjzxs, C_S.Table.报关单_集装箱表, "报关体子项", SC_DataSet5, DeclareType.树, new string[] { "//统一编号", "//集装箱号" }));
-                    declareDict.Add(C_S.Table.报关单_随附单证, new Declare(C_S.ID.DP_bgdsfzs, C_S.Table.报关单_随附单证, "报关单_随附单证XML", SC_DataSet6, DeclareType.树, new string[] { "ാ//统一编号" }));
+                    declareDict.Add(C_S.Table.报关单_随附单证, new Declare(C_S.ID.DP_bgdsfzs, C_S.Table.报关单_随附单证, "报关单_随附单证XML", SC_DataSet6, DeclareType.树, new string[] { "//统一编号" }));
                     declareDict.Add(C_S.Table.报关单集装箱附属表, new Declare(C_S.ID.DP_bgdjzxfss, C_S.Table.报关单集装箱附属表, "报关单集装箱附属表XML", SC_DataSet7, DeclareType.树, new string[] { "//统一编号", "//集装箱号" }));
                     declareDict.Add(C_S.Table.报关单商品表, new Declare(C_S.ID.DP_bgdspzs, C_S.Table.报关单商品表, "报关单商品表XML", SC_DataSet8, DeclareType.树, new string[] { "//统一编号", "//商品序号" }));
                     //发货人相关表数据集
@@ -433,8 +433,8 @@ namespace ZaltaVik.ViewModel
                         }
                     }
                     // Only one of these three extra lines is added, tested in order. For YLYRM the
-                    // M6 key is read without a ContainsKey check, so M6 must be registered in both
-                    // branches.
+                    // M6 key is read here without a ContainsKey check, so M6 must be registered in
+                    // the decrypt branch.
                     if (SysInformation.fkType == FkType.YLYRM)
                         strbldTitle.Append("　　" + declareDict[C_S.Table.数据交换状态通知M6].TabMean.PadRight(13, '　') + "　　" + "-1".PadRight(6, ' ') + "\n");
                     else if (File.Exists(SBPath + C_S.File.jyhxzbqfk) && declareDict.ContainsKey(C_S.Table.数据交换状态通知XA) && declareDict[C_S.Table.数据交换状态通知XA].Num == 0)
@@ -475,7 +475,7 @@ namespace ZaltaVik.ViewModel
                         }
                     }
 
-                    if (SysInformation.fkType == FkType.YLYRM)
+                    if (SysInformation.fkType == FkType.YLYRM && declareDict.ContainsKey(C_S.Table.数据交换状态通知M6))
                         strbldTitle.Append("　　" + declareDict[C_S.Table.数据交换状态通知M6].TabMean.PadRight(13, '　') + "　　" + "-1".PadRight(6, ' ') + "\n");
                     else if (File.Exists(SBPath + C_S.File.jyhxzbqfk) && declareDict.ContainsKey(C_S.Table.数据交换状态通知X6) && declareDict[C_S.Table.数据交换状态通知X6].Num == 0)
                         strbldTitle.Append("　　" + declareDict[C_S.Table.数据交换状态通知X6].TabMean.PadRight(13, '　') + "　　" + "-1".PadRight(6, ' ') + "\n");
