@@ -260,8 +260,9 @@ namespace ZaltaVik.ViewModel
                     UpdateWMXML(Fwgz7ue05.dataBeans);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                WriteExceptionLog(ex, "本软件异常报错位置：WinYZQFKViewModel CheckSysInfo方法");
                 result = false;
             }
 
