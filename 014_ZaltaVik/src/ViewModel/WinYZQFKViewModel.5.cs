@@ -109,7 +109,7 @@ namespace ZaltaVik.ViewModel
                         }
                         else if (djlx == "D" && declare_srccode.Length == 4 && listDelTs[i] == "CECZD_TAB")
                         {
-                            aDel[i] = @"Delete a Where a.djh='" + listDelTs[i] + "' and a.srccode='" + declare_srccode.Replace("'", "''") + "';";
+                            aDel[i] = @"Delete From " + listDelTs[i] + " Where srccode='" + declare_srccode.Replace("'", "''") + "';";
                         }
                         else
                         {
