@@ -175,8 +175,9 @@ namespace ZaltaVik.ViewModel
                 return;
             }
 
-            // CopyToDataTable throws when no row has a non-empty REPORT_NAME.
-            dt_fkqy = dt_fkqy.Select("REPORT_NAME <> ''").CopyToDataTable();
+            // When no row has a non-empty REPORT_NAME, an empty table with the same columns is used.
+            DataRow[] namedRows = dt_fkqy.Select("REPORT_NAME <> ''");
+            dt_fkqy = namedRows.Length > 0 ? namedRows.CopyToDataTable() : dt_fkqy.Clone();
 
             foreach (DataRow dr in dt_fkqy.Rows)
             {
@@ -188,9 +189,8 @@ namespace ZaltaVik.ViewModel
                     continue;
                 }
 
-                // Substring(0, 4) throws for a type id shorter than four characters. The lookup
-                // and update key on the first four characters, but the insert stores the full id.
-                ds_sonfk = Fwgz7ue05.GetDataByWhere("TB_SCORE", "Ent_name='" + ReportName.Substring(0, 4).Replace("'", "''") + "'");
+                // The lookup, update and insert all key on the full type id.
+                ds_sonfk = Fwgz7ue05.GetDataByWhere("TB_SCORE", "Ent_name='" + ReportName.Replace("'", "''") + "'");
 
                 if (ds_sonfk == null || ds_sonfk.Tables.Count == 0 || ds_sonfk.Tables[0].Rows.Count == 0)
                 {
@@ -200,7 +200,7 @@ namespace ZaltaVik.ViewModel
 
                 if (Convert.ToDecimal(ds_sonfk.Tables[0].Rows[0]["Score"].ToString()) != score)
                 {
-                    Fwgz7ue05.UpdateScore(score, ReportName.Substring(0, 4));
+                    Fwgz7ue05.UpdateScore(score, ReportName);
                 }
             }
 
