@@ -170,7 +170,7 @@ namespace ZaltaVik.ViewModel
                 }
                 if (dr[TabName + "." + "ablh"].ToString() != "")
                 {
-                    lcytsWhere.Clear().Append(" ablh='" + dr[TabName + "." + "ablh"] + "' ").Append("AAA010='" + dr[TabName + "." + "AAA010"] + "'" + llDel);
+                    lcytsWhere.Clear().Append(" ablh='" + dr[TabName + "." + "ablh"] + "' ").Append("AND AAA010='" + dr[TabName + "." + "AAA010"] + "'" + llDel);
                     if (loViewModel.YL.ExistsZt(TabName, lcytsWhere.ToString()))
                     {
                         fMessageBox.Show("个人编号为：" + dr["AAC001"].ToString() + "的不能重报，请重新选择进入的模块！");
@@ -178,7 +178,7 @@ namespace ZaltaVik.ViewModel
                         return;
                     }
 
-                    if (TabName == "AF111" && loViewModel.YL.ExistsZt(TabName, "ABLH='" + dr[TabName + "." + "ablh"] + "' " + "AAA010='" + dr[TabName + "." + "AAA010"] + "' AND AAA027>=21002"))
+                    if (TabName == "AF111" && loViewModel.YL.ExistsZt(TabName, "ABLH='" + dr[TabName + "." + "ablh"] + "' " + "AND AAA010='" + dr[TabName + "." + "AAA010"] + "' AND AAA027>=21002"))
                     {
                         fMessageBox.Show("个人编号为：" + dr["AAC001"].ToString() + "的不能重报，请重新选择进入的模块！");
                         bTran = false;
@@ -254,7 +254,7 @@ namespace ZaltaVik.ViewModel
                         }
                         else
                         {
-                            if (TabName != "AF111" || (TabName == "AF111" && !loViewModel.YL.ExistsZt(TabName, "ABLH='" + dr[TabName + "." + "ablh"] + "' " + "AAA010='" + dr[TabName + "." + "AAA010"] + "' AND AAA027>=21002")))
+                            if (TabName != "AF111" || (TabName == "AF111" && !loViewModel.YL.ExistsZt(TabName, "ABLH='" + dr[TabName + "." + "ablh"] + "' " + "AND AAA010='" + dr[TabName + "." + "AAA010"] + "' AND AAA027>=21002")))
                             {
                                 ckbainfoCount++;
                                 loSqlArray.Add(loViewModel.YL.GetYBAinfoSql(TabName, sb_ym, dr[TabName + "." + "ablh"].ToString(), symszj, dr[TabName + "." + "AAA010"].ToString(), dt.Rows[i][TabName + ".AAC001"].ToString()));
@@ -350,7 +350,7 @@ namespace ZaltaVik.ViewModel
                 switch (TabName)
                 {
                     case "AE11":
-                        if (operkind == "i" && loViewModel.YL.ExistsZt(TabName, "ABLH='" + dr[TabName + "." + "ablh"] + "' " + "AAA010='" + dr[TabName + "." + "AAA010"] + "'"))
+                        if (operkind == "i" && loViewModel.YL.ExistsZt(TabName, "ABLH='" + dr[TabName + "." + "ablh"] + "' " + "AND AAA010='" + dr[TabName + "." + "AAA010"] + "'"))
                             operkind = "s";
                         lcyhselect = " AND AAE334='" + dt.Rows[i]["AAE334"] + "'";
                         break;
@@ -835,6 +835,10 @@ namespace ZaltaVik.ViewModel
                         #endregion
                     }
                 }
+                else if (operkind == "s")
+                {
+                    //记录已存在，不再重复写入
+                }
                 else
                 {
                     //不会出现的情下
@@ -983,7 +987,7 @@ namespace ZaltaVik.ViewModel
                             foreach (DataRow dr41 in loViewModel.AJ61.AJ61_28(dr["ablh"].ToString(), FinalValue.AAA010_Value, dr["aac001"].ToString(), dr21["BAJ058"].ToString()).Rows)
                             {
                                 loViewModel.AJ61.Update2(liRow, dr41["aaj062"].ToString(), dr41["aaj063"].ToString(), dr41["aaj064"].ToString(), dr41["aaj065"].ToString(), dr41["aaj066"].ToString());
-                                if (loViewModel.Sys.CODE_Version.CompareTo("10.0.1.0") < 0)
+                                if (IsCodeVersionBefore(loViewModel.Sys.CODE_Version, "10.0.1.0"))
                                 {
                                     loViewModel.AJ61.Update3(liRow, dr41["aaj062"].ToString(), dr41["aaj063"].ToString(), dr41["aaj064"].ToString(), dr41["aaj065"].ToString(), dr41["aaj066"].ToString());
                                 }
@@ -1010,7 +1014,7 @@ namespace ZaltaVik.ViewModel
                             foreach (DataRow dr41 in loViewModel.AJ61.AJ61_28(dr["ablh"].ToString(), FinalValue.AAA010_Value, dr["aac001"].ToString(), dr21["BAJ058"].ToString()).Rows)
                             {
                                 loViewModel.AJ61.Update2(liRow, dr41["aaj062"].ToString(), dr41["aaj063"].ToString(), dr41["aaj064"].ToString(), dr41["aaj065"].ToString(), dr41["aaj066"].ToString());
-                                if (loViewModel.Sys.CODE_Version.CompareTo("10.0.1.0") < 0)
+                                if (IsCodeVersionBefore(loViewModel.Sys.CODE_Version, "10.0.1.0"))
                                 {
                                     loViewModel.AJ61.Update3(liRow, dr41["aaj062"].ToString(), dr41["aaj063"].ToString(), dr41["aaj064"].ToString(), dr41["aaj065"].ToString(), dr41["aaj066"].ToString());
                                 }
@@ -1038,6 +1042,14 @@ namespace ZaltaVik.ViewModel
             else
                 orTran = loViewModel.Sys.Get_Sql_Query(loSqlArray);
             bTran = orTran;
+        }
+
+        private static bool IsCodeVersionBefore(string version, string target)
+        {
+            Version current;
+            if (Version.TryParse(version, out current))
+                return current < new Version(target);
+            return version.CompareTo(target) < 0;
         }
 
         #endregion
