@@ -162,9 +162,8 @@ namespace WelriVel
                 if (GetStringLength(DateTimeValue) > 0)
                     query = (String)ConcatThree(query, LookupString(2996), EscapeSqlText(DateTimeValue));
                 // QueryScalar returns null in remote mode, and ExecuteScalar can return null when
-                // no row matches, so this ToString call throws NullReferenceException in either
-                // case instead of returning an empty string.
-                return DatabaseGateway.QueryScalar(query).ToString();
+                // no row matches, so Convert.ToString returns an empty string in either case.
+                return Convert.ToString(DatabaseGateway.QueryScalar(query));
             }
             private static String EscapeSqlText(object value)
             {
