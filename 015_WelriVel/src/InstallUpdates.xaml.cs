@@ -65,7 +65,7 @@ namespace WelriVel
                 // Index 0 is the folder holding the downloaded files, index 1 is a name passed
                 // only to CloseProcess, and index 2 is the path started after a successful update.
                 // The order matters because the code reads them by position.
-                strArray = new string[] { FrameworkInfomation.AppBase + FrameworkInfomation.LocalFilePathName, @"ETRIMP_ Old\", FrameworkInfomation.AppBase + @"Update\" };
+                strArray = new string[] { FrameworkInfomation.AppBase + FrameworkInfomation.LocalFilePathName, @"ETRIMP_ Old\", FrameworkInfomation.AppBase + "ETRIMP.exe" };
                 CloseProcess(strArray[1]);
                 foreach (string fileName in list)
                 {
