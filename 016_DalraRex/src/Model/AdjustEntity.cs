@@ -248,7 +248,7 @@ namespace DalraRex.Model
 
                     // Reads the key property of this instance through reflection and returns its
                     // text form.
-                    return p.GetValue(this, null).ToString();
+                    return p.GetValue(this, null)?.ToString();
                 }
             }
         }
