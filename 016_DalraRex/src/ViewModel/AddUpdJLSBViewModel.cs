@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -117,9 +118,9 @@ namespace DalraRex.ViewModel
             {
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    // Copying from the last saved record: indexing [0] throws if that key no
-                    // longer exists in the table.
-                    DataEntity = bizLogic.QueryEntityByColum<jlsb_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    // Copying from the last saved record: if that key no longer exists in the
+                    // table, a new empty record is started below.
+                    DataEntity = bizLogic.QueryEntityByColum<jlsb_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {
@@ -291,12 +292,14 @@ namespace DalraRex.ViewModel
                     bizLogic.UpateData(dicField, TableName, KeyFiled);
                 }
                 // The parent list is refreshed only when the write returned without throwing; a
-                // failure is logged and the form gets no other signal.
+                // failure is logged, reported to the user and passed on, so the form stays open.
                 PIMVerificationViewModel.instance.RefreshCollection(DataEntity, KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "保存失败！");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败！" + ex.Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
+                throw;
             }
 
         }
