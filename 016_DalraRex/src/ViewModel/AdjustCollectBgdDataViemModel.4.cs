@@ -26,10 +26,10 @@ namespace DalraRex.ViewModel
             // Keeps export rows whose trimmed Currency matches the trimmed HLName of an internal
             // exchange-rate entry with a non-null HLName. HL and UsdHL both end up as that trimmed
             // currency, and Distinct compares the anonymous pairs by value, so each currency
-            // appears once. A null Currency on any row, or a null HLName in the rate list, makes
-            // Trim throw.
+            // appears once. A null Currency on any row makes Trim throw; rate entries with a null
+            // HLName are skipped.
             var usdHl = dt_BgdExport.GroupJoin(
-                dt_BgdExport.Join(allInternalExchangeRateCollections_HL, ro => ro.Currency.Trim(),
+                dt_BgdExport.Join(allInternalExchangeRateCollections_HL.Where(rate => rate.HLName != null), ro => ro.Currency.Trim(),
                     roin => roin.HLName.Trim(), (r, rin) => new { r, rin }).Where(rw => rw.rin.HLName != null).
                     Select(rs => new { HL = rs.r.Currency.Trim() }),
                 ro => ro.Currency.Trim(), roin => roin.HL, (r, rins) => new { r, rins }).Where(rw => rw.rins.Count() > 0).
@@ -64,7 +64,7 @@ namespace DalraRex.ViewModel
             // Currency, but the pairs have the same shape: HL equals UsdHL, both the trimmed
             // currency.
             var usdHl_import = dt_BgdImport.GroupJoin(
-                dt_BgdImport.Join(allInternalExchangeRateCollections_HL, ro => ro.Currency.Trim(),
+                dt_BgdImport.Join(allInternalExchangeRateCollections_HL.Where(rate => rate.HLName != null), ro => ro.Currency.Trim(),
                     roin => roin.HLName.Trim(), (r, rin) => new { r, rin }).Where(rw => rw.rin.HLName != null).
                     Select(rs => new { Currency = rs.r.Currency.Trim() }),
                 ro => ro.Currency.Trim(), roin => roin.Currency, (r, rins) => new { r, rins }).Where(rw => rw.rins.Count() > 0).
@@ -91,7 +91,7 @@ namespace DalraRex.ViewModel
             // This query has the same source and keys as usdHl_import, so it yields the same
             // pairs. Every currency is already in the list by now, and nothing new is added.
             var yb_bzHl = dt_BgdImport.GroupJoin(
-                dt_BgdImport.Join(allInternalExchangeRateCollections_HL, ro => ro.Currency.Trim(),
+                dt_BgdImport.Join(allInternalExchangeRateCollections_HL.Where(rate => rate.HLName != null), ro => ro.Currency.Trim(),
                     roin => roin.HLName.Trim(), (r, rin) => new { r, rin }).Where(rw => rw.rin.HLName != null).
                     Select(rs => new { Currency = rs.r.Currency.Trim() }),
                 ro => ro.Currency.Trim(), roin => roin.Currency, (r, rins) => new { r, rins }).Where(rw => rw.rins.Count() > 0).
@@ -115,7 +115,7 @@ namespace DalraRex.ViewModel
 
             // Same pairs as usdHl_import, so the name check finds each currency already present.
             var yf_bzHl = dt_BgdImport.GroupJoin(
-                dt_BgdImport.Join(allInternalExchangeRateCollections_HL, ro => ro.Currency.Trim(),
+                dt_BgdImport.Join(allInternalExchangeRateCollections_HL.Where(rate => rate.HLName != null), ro => ro.Currency.Trim(),
                     roin => roin.HLName.Trim(), (r, rin) => new { r, rin }).Where(rw => rw.rin.HLName != null).
                     Select(rs => new { Currency = rs.r.Currency.Trim() }),
                 ro => ro.Currency.Trim(), roin => roin.Currency, (r, rins) => new { r, rins }).Where(rw => rw.rins.Count() > 0).
@@ -139,7 +139,7 @@ namespace DalraRex.ViewModel
 
             // Same pairs as usdHl_import. The name check makes this pass add nothing further.
             var bf_bzHl = dt_BgdImport.GroupJoin(
-                dt_BgdImport.Join(allInternalExchangeRateCollections_HL, ro => ro.Currency.Trim(),
+                dt_BgdImport.Join(allInternalExchangeRateCollections_HL.Where(rate => rate.HLName != null), ro => ro.Currency.Trim(),
                     roin => roin.HLName.Trim(), (r, rin) => new { r, rin }).Where(rw => rw.rin.HLName != null).
                     Select(rs => new { Currency = rs.r.Currency.Trim() }),
                 ro => ro.Currency.Trim(), roin => roin.Currency, (r, rins) => new { r, rins }).Where(rw => rw.rins.Count() > 0).
@@ -164,7 +164,7 @@ namespace DalraRex.ViewModel
             // Same pairs as usdHl_import. The list already holds each currency, so no entry is
             // added.
             var zf_bzHl = dt_BgdImport.GroupJoin(
-                dt_BgdImport.Join(allInternalExchangeRateCollections_HL, ro => ro.Currency.Trim(),
+                dt_BgdImport.Join(allInternalExchangeRateCollections_HL.Where(rate => rate.HLName != null), ro => ro.Currency.Trim(),
                     roin => roin.HLName.Trim(), (r, rin) => new { r, rin }).Where(rw => rw.rin.HLName != null).
                     Select(rs => new { Currency = rs.r.Currency.Trim() }),
                 ro => ro.Currency.Trim(), roin => roin.Currency, (r, rins) => new { r, rins }).Where(rw => rw.rins.Count() > 0).
