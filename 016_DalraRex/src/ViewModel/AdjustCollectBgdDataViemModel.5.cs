@@ -265,7 +265,11 @@ namespace DalraRex.ViewModel
                 {
                     /*往数据库中插入各种数据 */
 
-                    InsertHLData();
+                    if (InsertHLData() == -1)
+                    {
+                        this.HlCheckErrowText = "保存汇率失败";
+                        return;
+                    }
                     paraWindow.Close();
                 });
             }
