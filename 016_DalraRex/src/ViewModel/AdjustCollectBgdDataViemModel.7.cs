@@ -90,8 +90,8 @@ namespace DalraRex.ViewModel
                             // break, because the string is verbatim.
                             str.Append(@"\r\n");
                         }
-                        // "hh" is the 12-hour clock, so 15:00 and 03:00 are written the same way.
-                        str.Append(GetbgdSql(item.hgdjc_no, item.sbgjms, item.st_date.ToString("yyyy-MM-dd hh:mm:ss"), item.end_date.ToString("yyyy-MM-dd hh:mm:ss")));
+                        // "HH" is the 24-hour clock, so 15:00 and 03:00 are written differently.
+                        str.Append(GetbgdSql(item.hgdjc_no, item.sbgjms, item.st_date.ToString("yyyy-MM-dd HH:mm:ss"), item.end_date.ToString("yyyy-MM-dd HH:mm:ss")));
                     }
                     System.Threading.Tasks.Task.Factory.StartNew(() =>
                     {
