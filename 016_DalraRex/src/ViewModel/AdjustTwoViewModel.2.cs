@@ -42,10 +42,10 @@ namespace DalraRex.ViewModel
                 string tryCalcSql = txVn5w2N9v.TryCalculate();
                 if (file_nos.Length > 0)
                 {
-                    tryCalcSql = string.Format(tryCalcSql, string.Format(@" AND tb4.file_no IN ({0})", file_nos.Remove(file_nos.Length - 1, 1).ToString()),Sb_ymText);
+                    tryCalcSql = string.Format(tryCalcSql, string.Format(@" AND tb4.file_no IN ({0})", file_nos.Remove(file_nos.Length - 1, 1).ToString()),Sb_ymText?.Replace("'", "''"));
                     TryCalcEntity = new ObservableCollection<TryCalculateEntity>(txVn5w2N9v.SelectTryCalData<TryCalculateEntity>(tryCalcSql));
 
-                    TryCalcEntity = new ObservableCollection<TryCalculateEntity>(TryCalcEntity.Where(u => listhgAndYear.Any(tc => u.hgdjc_no == tc)).ToList());
+                    TryCalcEntity = new ObservableCollection<TryCalculateEntity>(TryCalcEntity.Where(u => listhgAndYear.Any(tc => u.hgdjc_no + u.year == tc)).ToList());
 
                     foreach (var item in TryCalcEntity)
                     {
