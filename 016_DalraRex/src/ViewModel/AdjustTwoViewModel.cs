@@ -105,7 +105,7 @@ namespace DalraRex.ViewModel
                 {
                     foreach (var key in item.bgd_no.Keys)
                     {
-                        bgdSubList.Add(key.Split(',')[1].ToString());
+                        bgdSubList.Add(key.Split(',')[1] + "," + item.bgd_no[key]);
                     }
                 }
                 List<CkbgdAndJkbgdEntity> AllDatabgdSubCollection = AllDataCollection.Where(m => bgdSubList.Contains(m.bgd_no + "," + m.spxh)).ToList();
@@ -136,7 +136,7 @@ namespace DalraRex.ViewModel
                 {
                     foreach (var key in item.bgd_no.Keys)
                     {
-                        bgdCmdyList.Add(key.Split(',')[1].ToString());
+                        bgdCmdyList.Add(key.Split(',')[1] + "," + item.bgd_no[key]);
                     }
                 }
                 List<CkbgdAndJkbgdEntity> AllDatabgdCmdyCollection = AllDataCollection.Where(m => bgdCmdyList.Contains(m.bgd_no + "," + m.spxh)).ToList();
