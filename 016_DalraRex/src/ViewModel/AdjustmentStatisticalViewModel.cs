@@ -326,6 +326,8 @@ namespace DalraRex.ViewModel
                     SheetName = "调整成品统计";
                     //获取属性对应结构
                     EntityAttribute = _BizXMLLogic.GetEntityColums(entityXml, "TryCalculateEntity");
+                    DeclarationColumns.Clear();
+                    TempTable.Reset();
                     //生成需要导出的列
                     foreach (var key in entityAttribute.Keys)
                     {
@@ -333,9 +335,8 @@ namespace DalraRex.ViewModel
                         {
                             continue;
                         }
-                        // DeclarationColumns and TempTable are never cleared. A second export in
-                        // the same dialog would add an existing key here and throw, and that throw
-                        // happens inside the task, not in the catch below.
+                        // DeclarationColumns and TempTable are cleared above, so a second export in
+                        // the same dialog starts from empty columns here.
                         DeclarationColumns.Add(entityAttribute[key]["Name"].ToString(), entityAttribute[key]["CnName"]);
                     }
                     RunDataExport();
@@ -345,15 +346,15 @@ namespace DalraRex.ViewModel
                     IsExportEnable = true;
                 });
 
-                // The continuation runs whether the task completed or faulted. Its message is
-                // chosen only from ExportStatus, which just DataExport's catch sets to failure.
+                // The continuation runs whether the task completed or faulted. Its message reports
+                // failure when the task faulted or when DataExport's catch set ExportStatus.
                 taskReport.ContinueWith((Task) =>
                   Application.Current.Dispatcher.Invoke(new System.Action(() =>
                 {
                   WinLowerRightMsg lowerRightMsg = new WinLowerRightMsg(true);
                   LowerRightMsgViewModel msgViewModel = (LowerRightMsgViewModel)lowerRightMsg.DataContext;
                   msgViewModel.Title = "导出完成";
-                  if (ExportStatus == @"查询失败")
+                  if (Task.IsFaulted || ExportStatus == @"查询失败")
                   {
                       msgViewModel.Text = "查询失败";
                       msgViewModel.IsEnableClick = false;
