@@ -72,9 +72,13 @@ namespace DalraRex.ViewModel
                             TzShortVisibility = Visibility.Visible;
                             foreach (hxbgd_fk tmp in AdjustDataCollectionNotIn)
                             {
-                                // Trim allows for padded result codes. A null code would throw
-                                // here, and unlike the main loop this loop has no null check.
-                                if (tmp.jltz_resultCode.Trim() == "9999")
+                                // Trim allows for padded result codes. As in the main loop, a
+                                // missing code leaves the remark empty.
+                                if (string.IsNullOrEmpty(tmp.jltz_resultCode))
+                                {
+                                    tmp.remarks = string.Empty;
+                                }
+                                else if (tmp.jltz_resultCode.Trim() == "9999")
                                 {
                                     tmp.remarks = "消项碳素和报关单不符!";
                                 }
