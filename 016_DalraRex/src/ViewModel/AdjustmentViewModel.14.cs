@@ -55,11 +55,11 @@ namespace DalraRex.ViewModel
                 CustomsDeclarationForCheckCmcode _item = new CustomsDeclarationForCheckCmcode();
                 _item.bgd_no = bgd_no;
                 _item.cmcode_Invalid = cmcode;
-                // The name comes from the first row with this declaration number and item number
-                // "10000", whatever its code. FirstOrDefault returns null when no row matches, and
+                // The name comes from the first row with this declaration number, item number
+                // "10000" and the requested code. FirstOrDefault returns null when no row matches, and
                 // reading cmname then throws. The flag check above proves that such a row exists,
                 // so this is only safe while that check stays first.
-                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a => a.bgd_no == bgd_no && a.spxh == "10000").FirstOrDefault().cmname;
+                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a => a.bgd_no == bgd_no && a.cmcode == cmcode && a.spxh == "10000").FirstOrDefault().cmname;
                 // Dates are stored as eight-digit text, so 25 March 2026 becomes "20260325".
                 _item.lj_date = lj_date.ToString("yyyyMMdd");
                 _item.sb_date = sb_date.ToString("yyyyMMdd");
