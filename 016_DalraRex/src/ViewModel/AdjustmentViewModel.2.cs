@@ -135,7 +135,7 @@ namespace DalraRex.ViewModel
 
                 // The filing ids lost their trailing comma above, and the stock-list ids lost
                 // theirs at the first query.
-                stocksYbh = lj_dates.ToString() + idStrArrBuilder_Ix.ToString();
+                stocksYbh = lj_dates.ToString() + (lj_dates.Length > 0 && idStrArrBuilder_Ix.Length > 0 ? "," : "") + idStrArrBuilder_Ix.ToString();
                 tO85eFsfWR(stocksYbh);
 
                 bool boolIsHasCheckCmcode = true;
@@ -176,7 +176,7 @@ namespace DalraRex.ViewModel
                     }
                 }
 
-                if (boolIsHasCheckCmcode && ComboBoxCollections_HL != null && ComboBoxCollections_HL.Count() > 0)
+                if (boolIsHasCheckCmcode == false && idStrArrList_Ck.Count == 0 && idStrArrList_Kzm.Count == 0 && ComboBoxCollections_HL != null && ComboBoxCollections_HL.Count() > 0)
                 {
                     App.Current.Dispatcher.Invoke((Action)delegate
                     {
