@@ -94,6 +94,10 @@ namespace DalraRex.ViewModel
                 Dictionary<string, string> bgd_no = null;
                 if (p0.Count() > 0)
                 {
+                    newDispatcher.Invoke(new Action(() =>
+                    {
+                        AddData.UIObject.CollectionClear(CollectionsKzm_Cmcode);
+                    }));
                     foreach (var rukou in p0)
                     {
                         // Import header groups are keyed by dt and tm with ckjk "0". A match
@@ -129,10 +133,8 @@ namespace DalraRex.ViewModel
                             // sees the added group.
                             newDispatcher.Invoke(new Action(() =>
                             {
-                                // The clear runs every time a new header group is created, so only
-                                // the group made last, plus any lines merged into it afterwards,
-                                // stay in the collection.
-                                AddData.UIObject.CollectionClear(CollectionsKzm_Cmcode);
+                                // The collection was cleared once before the loop, so every header
+                                // group created here stays in the collection.
                                 CollectionsKzm_Cmcode.Add(new CustomsDeclarationForCheckCmcode
                                 {
                                     ckjk = rukou.item.ckjk,
@@ -208,10 +210,9 @@ namespace DalraRex.ViewModel
                     }
                 }
                 List<string> _bgd_no = new List<string>();
-                // cmdy is the same list object as CkbgdParameter, not a copy, so every line added
-                // below also becomes part of CkbgdParameter and all of its original lines are
-                // reported as errors too.
-                IList<CkbgdAndJkbgdEntity> cmdy = CkbgdParameter;
+                // cmdy is a new, separate list, so only the lines added below are reported as
+                // errors.
+                IList<CkbgdAndJkbgdEntity> cmdy = new List<CkbgdAndJkbgdEntity>();
                 cmdy.Count();
                 // Lines still pending after both passes are checked against current codes and then
                 // revision records.
