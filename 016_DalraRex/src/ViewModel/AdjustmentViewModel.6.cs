@@ -34,7 +34,7 @@ namespace DalraRex.ViewModel
                     StringBuilder sb = new StringBuilder();
                     foreach (string item in list计价格式类型)
                     {
-                        sb.Append("'" + item.ToString().Replace("'", "''"));
+                        sb.Append("'" + item.ToString().Replace("'", "''") + "',");
                     }
                     string strSQL = iaPbUrpdHH.SelectImportPutSurveyMergerInfo();
                     string Sb_ymTextstr = sb.Remove(sb.Length - 1, 1).ToString();
@@ -45,7 +45,7 @@ namespace DalraRex.ViewModel
 
                    foreach (TryCalculateEntity entity in TryCalcEntity)
                    {
-                       if (entity.实效金额.ToString().Equals("0")) { entity.比率 = "0"; }
+                       if (Convert.ToDecimal(entity.实效金额.ToString()) == 0) { entity.比率 = "0"; }
                        else { entity.比率 = (Convert.ToDecimal(entity.商品编码申报总价.ToString()) / Convert.ToDecimal(entity.实效金额.ToString()) * 100).ToString("0.00"); }
                        if (decimal.Parse(entity.核翻总价) > 100) { entity.比率 = "1"; }
                        else if (decimal.Parse(entity.核翻总价) == 0) { entity.比率 = "0"; }
@@ -89,7 +89,7 @@ namespace DalraRex.ViewModel
                         }
                     }
 
-                    DataSet ds实效总价7 = this.iaPbUrpdHH.GetDataSet(" and 卡册编号 in (" + sb.ToString() + ") and 序号/备案序号 above 70000");
+                    DataSet ds实效总价7 = this.iaPbUrpdHH.GetDataSet(" and 卡册编号 in (" + sb.ToString() + ") and 序号/备案序号 > 70000");
                     if (ds实效总价7 != null && ds实效总价7.Tables[0] != null && ds实效总价7.Tables[0].Rows.Count > 0)
                     {
                         foreach (TryCalculateEntity entity in TryCalcEntity)
