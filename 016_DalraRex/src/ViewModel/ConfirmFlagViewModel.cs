@@ -263,7 +263,7 @@ namespace DalraRex.ViewModel
 
                     if (stringBuilder.Length > 0)
                     {
-                        dt1 = bizLogic.ExcuteData("SELECT DISTINCT third_rptqty,third_qty,rptitem,rptqty,rate,b.g_code2,allow_qty,bu_yhz FROM rptitem_yg a" + "" +
+                        dt1 = bizLogic.ExcuteData("SELECT DISTINCT a.register_no AS hgdjc_no,third_rptqty,third_qty,rptitem,rptqty,rate,b.g_code2,allow_qty,bu_yhz FROM rptitem_yg a" + "" +
                             " INNER JOIN mts_cus_cbec_entrydt b ON a.register_no = b.master_no WHERE a.ietype = 'I' AND a.register_no = '#'" + stringBuilder.Remove(stringBuilder.Length - 1, 1).ToString() + "'" +
                             " AND a.print_code1 = b.gcode ORDER BY rate DESC");
                     }
@@ -273,16 +273,15 @@ namespace DalraRex.ViewModel
                         var item = data[i];
 
                         string ssfpl = "";
-                        if (item.fm == "0")
+                        if (CommonFunctions.ToDecimal(item.fm) == 0)
                         {
                             ssfpl = "0";
                         }
                         else
                         {
                             // The ratio is fz/fm as a percentage with two decimals, so fz 3 and fm
-                            // 4 give "75.00". A literal "0" for fm is caught above to avoid
-                            // division by zero. Any other zero text, such as "0.00", still reaches
-                            // the division.
+                            // 4 give "75.00". A zero fm in any written form, such as "0" or
+                            // "0.00", is caught above to avoid division by zero.
                             ssfpl = (CommonFunctions.ToDecimal(item.fz) / CommonFunctions.ToDecimal(item.fm) * 100).ToString("0.00");
                         }
 
