@@ -219,10 +219,10 @@ namespace DalraRex.ViewModel
                         //控制一下非数值型的情况. 同时显示的位数也要控制
                         if (double.TryParse(hlc.quantity.Substring(0, hlc.quantity.Length - 7), out TryStringToDouble))
                         {
-                            // The display text is the character count minus 6, followed by the
+                            // The display text is the parsed leading number, followed by the
                             // last 7 characters. For "123456789 kg" (12 characters), "12345"
-                            // parses, so showQuantity becomes "6" + "6789 kg" = "66789 kg".
-                            int sdfsd = hlc.quantity.Length - 6;
+                            // parses, so showQuantity becomes "12345" + "6789 kg" = "123456789 kg".
+                            double sdfsd = TryStringToDouble;
                             hlc.showQuantity = sdfsd.ToString() + hlc.quantity.Substring(hlc.quantity.Length - 7, 7);
                         }
                         else
@@ -234,7 +234,7 @@ namespace DalraRex.ViewModel
                     {
                         if (double.TryParse(hlc.quantity.Substring(0, hlc.quantity.Length - 7), out TryStringToDouble))
                         {
-                            int sdfsd = hlc.quantity.Length - 6;
+                            double sdfsd = TryStringToDouble;
                             hlc.showQuantity = sdfsd.ToString() + hlc.quantity.Substring(hlc.quantity.Length - 7, 7);
                         }
                         else
