@@ -350,8 +350,8 @@ namespace DalraRex.ViewModel
             zS3A4PaVVU = string.IsNullOrWhiteSpace(hl) ? "" : hl.PadLeft(2, '0');
             LoadExchangeRates();
             IsFlyHl = true;
-            // The status is set to Error at the end of a normal run.
-            CheckBgdStatus = CheckBgdStatus.Error;
+            // The status is set to Succeed at the end of a normal run.
+            CheckBgdStatus = CheckBgdStatus.Succeed;
         }
     }
 }
