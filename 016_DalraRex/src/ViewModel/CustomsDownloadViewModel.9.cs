@@ -223,25 +223,29 @@ namespace DalraRex.ViewModel
         {
             try
             {
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Stream responseStream = response.GetResponseStream();
-
-                if (responseStream != null)
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (Stream responseStream = response.GetResponseStream())
                 {
-                    StreamReader reader = new StreamReader(responseStream, Encoding.UTF8);
-                    string html = reader.ReadToEnd();
+                    if (responseStream != null)
+                    {
+                        string html;
+                        using (StreamReader reader = new StreamReader(responseStream, Encoding.UTF8))
+                        {
+                            html = reader.ReadToEnd();
+                        }
 
-                    HtmlDocument document = new HtmlDocument();
-                    document.LoadHtml(html);
+                        HtmlDocument document = new HtmlDocument();
+                        document.LoadHtml(html);
 
-                    // If the element is not found, reading InnerText throws; the catch below then
-                    // returns "".
-                    HtmlNode tableNode = document.GetElementbyId("");
-                    string text = tableNode.InnerText;
-                    text = text.Replace("", "").Replace("", "");
-                    text = Regex.Replace(Regex.Replace(text, "", ""), "", "").Trim();
+                        // If the element is not found, reading InnerText throws; the catch below then
+                        // returns "".
+                        HtmlNode tableNode = document.GetElementbyId("");
+                        string text = tableNode.InnerText;
+                        text = text.Replace("", "").Replace("", "");
+                        text = Regex.Replace(Regex.Replace(text, "", ""), "", "").Trim();
 
-                    return text;
+                        return text;
+                    }
                 }
             }
             catch (Exception ex)
