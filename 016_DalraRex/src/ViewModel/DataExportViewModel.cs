@@ -292,6 +292,7 @@ namespace DalraRex.ViewModel
         {
             try
             {
+                ExportStatus = "文件导出状态";
                 DataTable dt = null;
                 if (HXExportFKCollection != null)
                 {
