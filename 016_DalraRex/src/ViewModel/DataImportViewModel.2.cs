@@ -96,8 +96,10 @@ namespace DalraRex.ViewModel
                             listDataRows = (from d in dicRow.Values
                                             join r in oldDataTable.AsEnumerable() on d["YM"] equals r.Field<string>("YM_RK")
                                             into rows
-                                            from row in rows
-                                            select new DicDataRow(null, row.Table.Columns, row.ItemArray, d, row.RowState)).ToList();
+                                            from row in rows.DefaultIfEmpty()
+                                            select row == null
+                                                ? new DicDataRow(null, null, null, d, DataRowState.Detached)
+                                                : new DicDataRow(null, row.Table.Columns, row.ItemArray, d, row.RowState)).ToList();
                         }
                         else
                         {
