@@ -285,7 +285,7 @@ namespace DalraRex.ViewModel
             {
                 // This goes at index 0 so it runs before every record insert. It is only added
                 // when there is at least one statement to run.
-                listSqlStr.Insert(0, "exec InsertT_ETR_JLSB_ITEMTYPELIST " + itemTypes + ",'" + EscapeSqlText(Sb_ym) + "',0;");
+                listSqlStr.Insert(0, "exec InsertT_ETR_JLSB_ITEMTYPELIST " + (itemTypes.Length > 0 ? itemTypes : "''") + ",'" + EscapeSqlText(Sb_ym) + "',0;");
                 count = this.Lh495rNdoo.ExecuteNonQueryDataList(listSqlStr);
             }
 
