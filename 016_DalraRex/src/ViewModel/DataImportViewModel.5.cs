@@ -50,9 +50,9 @@ namespace DalraRex.ViewModel
                 strMessage.Append("<ConsignerData pkeyguid=\"" + Guid.NewGuid() + "\" \\>");
                 strMessage.Append("<ConsigneeData pkeyguid=\"" + Sb_ym + "\" \\>");
                 strMessage.Append("<ConsigneeData pkeyguid=\"" + FeedBackMaxSb_no + "\" \\>");
-                // The year element is added only when Consignee is null or empty. When a consignee
-                // is present, the fixed text "收货人不能为空!" is appended instead.
-                if (jltz.Consignee == null || jltz.Consignee == string.Empty)
+                // The year element is added only when a consignee is present. When Consignee is
+                // null or empty, the fixed text "收货人不能为空!" is appended instead.
+                if (jltz.Consignee != null && jltz.Consignee != string.Empty)
                 {
                     strMessage.Append("<ConsigneeData pkeyguid=\"" + year + "\" \\>");
                 }
