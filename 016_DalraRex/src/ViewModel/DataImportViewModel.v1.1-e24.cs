@@ -279,8 +279,8 @@ namespace DalraRex.ViewModel
         /// <summary>
         /// Normalizes a code to four characters. Characters that are neither letters nor digits are
         /// removed, and an all-digit code that is too short is left-padded with zeros. For example,
-        /// "1-2" becomes "12" and then "0012". Returns true on every path; the result of the check
-        /// is carried in errMsg.
+        /// "1-2" becomes "12" and then "0012". Returns false when the check fails, with the reason
+        /// carried in errMsg.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool CheckTextureCode(string code, out string result, out string errMsg)
@@ -333,7 +333,7 @@ namespace DalraRex.ViewModel
             }
 
             result = code;
-            return true;
+            return string.IsNullOrEmpty(errMsg);
         }
 
         #endregion
