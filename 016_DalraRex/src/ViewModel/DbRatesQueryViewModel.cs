@@ -142,6 +142,8 @@ namespace DalraRex.ViewModel
                 // through the dispatcher, so the screen stays responsive while the query runs.
                 act = delegate
                 {
+                    try
+                    {
                     // The dispatcher operation is waited on, so the busy indicator is set before
                     // the query starts; calling this from the UI thread itself would block there.
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -162,14 +164,22 @@ namespace DalraRex.ViewModel
                         DataGridQuickUpdate.CopyCollection(SelectCollectionDbRates, tempCollection);
                         NMax = nMax;
                     }));
+                    }
+                    catch (Exception ex)
+                    {
+                        CommonFunctions.WriteExceptionLog(ex, "ProcessingImportedMaterialsApp Exception");
+                    }
+                    finally
+                    {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         WaitImg = false;
                     }));
+                    }
                 };
                 // The task is started and not awaited, so the try/catch around it only sees errors
-                // raised while starting it; an exception inside the query skips the step that
-                // clears WaitImg.
+                // raised while starting it; an exception inside the query is logged within the
+                // task, which always clears WaitImg.
                 Task.Factory.StartNew(act);
             }
             catch (Exception ex)
