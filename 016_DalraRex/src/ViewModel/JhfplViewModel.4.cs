@@ -48,11 +48,11 @@ namespace DalraRex.ViewModel
             }
             else
             {
-                asEntity = WnNYEL2ckb.First().Value;
+                asEntity = WnNYEL2ckb.Count > 0 ? WnNYEL2ckb.First().Value : SelectItemFeedBack;
             }
 
-            if (AsEntity == null) return;
-            switch (AsEntity.GetType().ToString())
+            if (asEntity == null) return;
+            switch (asEntity.GetType().ToString())
             {
                 case Constant.EntFPLBA:
                     if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
