@@ -32,6 +32,8 @@ namespace DalraRex.ViewModel
                 // starts; the short sleep gives it time to render.
                 App.Current.Dispatcher.BeginInvoke(action).Wait();
                 Thread.Sleep(80);
+                try
+                {
 
                 // Only the FPLBA and FPLBG tabs have their visible rows flagged; any other tab
                 // leaves rows untouched but still rebuilds WnNYEL2ckb.
@@ -63,8 +65,16 @@ namespace DalraRex.ViewModel
                     WnNYEL2ckb.Clear();
                 }
 
+                }
+                catch (Exception e)
+                {
+                    Alert(e, "IfAllSelectMethod");
+                }
+                finally
+                {
                 // Synchronous Invoke so the indicator is cleared before the thread ends.
                 App.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));
+                }
             }));
             thread.Start();
         }
