@@ -167,9 +167,11 @@ namespace DalraRex.ViewModel
             }
             catch (Exception exp)
             {
-                // Any failure while saving is only logged, so the parent list is not refreshed
-                // when the insert or update throws.
+                // Any failure while saving is logged, shown to the user and passed on, so the
+                // dialog stays open and the parent list is not refreshed.
                 CommonFunctions.WriteExceptionLog(exp, "jlba_save");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + exp.Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
+                throw;
             }
         }
         #endregion
