@@ -72,7 +72,7 @@ namespace DalraRex.ViewModel
             WPF_ModifyOrAddDbRatesFeedback win = new WPF_ModifyOrAddDbRatesFeedback();
             AddUpdateDbRatesFeedback addDbRates = new AddUpdateDbRatesFeedback();
             win.winShow.Content = addDbRates;
-            win.Visibility = System.Windows.Visibility.Visible;
+            win.Visibility = System.Windows.Visibility.Collapsed;
             // The owner is the active window, or null when no window is active, and the dialog
             // then has no owner.
             win.Owner = System.Windows.Application.Current.Windows.Cast<System.Windows.Window>().FirstOrDefault((p) => { return p.IsActive == true; });
@@ -224,11 +224,11 @@ namespace DalraRex.ViewModel
                     var pck = pc.GetPrimaryKeyValue();
                     // Matching is by primary key, so every row whose key equals the target's key
                     // is overwritten, not only the first match.
-                    for (var i = 0; i < DeclarationsCollection.Count; i++)
+                    for (var i = 0; i < dataPar.Count; i++)
                     {
-                        if (DeclarationsCollection[i].GetPrimaryKeyValue().Equals(pck))
+                        if (dataPar[i].GetPrimaryKeyValue().Equals(pck))
                         {
-                            DeclarationsCollection[i] = dataEntity;
+                            dataPar[i] = dataEntity;
                         }
                     }
 
