@@ -206,7 +206,14 @@ namespace DalraRex.ViewModel
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = true; }), new object[0]);
                         Thread.Sleep(80);
-                        lLPnu3qwru();
+                        try
+                        {
+                            lLPnu3qwru();
+                        }
+                        catch (Exception err)
+                        {
+                            StaticFunction.RecordLogWPF(err, GetString(1864));
+                        }
                         // The wait flag is cleared before the checkbox reset and the table reload.
                         // Those two calls therefore run on the worker thread, after the indicator
                         // has already gone.
