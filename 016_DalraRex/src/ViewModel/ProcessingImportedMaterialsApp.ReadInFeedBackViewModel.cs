@@ -39,6 +39,7 @@ namespace DalraRex.ViewModel
                 }
                 XmlNamespaceManager manager = new XmlNamespaceManager(doc.NameTable);
                 manager.AddNamespace("ns", nameSpace);
+                manager.AddNamespace("base", nameSpace);
                 // The XPath is "base:BaseChangeProductInfoList" plus the mapped suffix. When
                 // listtype has no mapping the suffix is empty and only the bare list element is
                 // looked up.
