@@ -134,7 +134,7 @@ namespace DalraRex.ViewModel
                     {
                         foreach (DataColumn c in dt.Columns)
                         {
-                            if ((c.DataType == typeof(DateTime)) && string.Equals("[sentinel]", "[quote]" + Convert.ToDateTime(dr[c].ToString()).ToString("[format]") + "[quote]"))
+                            if ((c.DataType == typeof(DateTime)) && !dr.IsNull(c) && string.Equals("[sentinel]", "[quote]" + Convert.ToDateTime(dr[c].ToString()).ToString("[format]") + "[quote]"))
                             {
 
                                 if (c.ColumnName == "baoshsj")
