@@ -50,8 +50,8 @@ namespace DalraRex.ViewModel
             {
                 // temp_bt appears twice: first qualified by tabName, then bare. For tabName "A",
                 // fkTabName "B" and both args non-empty this gives "select
-                // A.FK,H2000_AREA_CODE,FK,H2000_AREA_CODE  from B left join ".
-                string[] sel_sql = { "select ", tabName, ".", temp_bt, ",", temp_bt, "  from ", fkTabName, " left join " };
+                // A.FK,H2000_AREA_CODE,FK,H2000_AREA_CODE  from B left join A".
+                string[] sel_sql = { "select ", tabName, ".", temp_bt, ",", temp_bt, "  from ", fkTabName, " left join ", tabName };
                 year = string.Concat(sel_sql);
                 sel_part = year;
             }
