@@ -22,23 +22,28 @@ namespace DalraRex.ViewModel
                 {
                     foreach (DataRow dr in dt.Rows)
                     {
-                        if (dr["狀態"].ToString().Trim() == str)
-                        {
-                            dr["確核編號"] =
-                                dr["確核編號"].ToString().Trim().Replace("'", ",");
-                            dr["更新者"] =
-                                dr["更新者"].ToString().Trim().Replace("'", ",");
-                        }
+                        ReplaceInColumn(dr, dt.Columns["確核編號"], str);
+                        ReplaceInColumn(dr, dt.Columns["更新者"], str);
                     }
                 }
-                else if (dt.Columns.Contains(str))
+                else
                 {
                     foreach (DataRow dr in dt.Rows)
                     {
-                        dr[str] = dr[str].ToString().Trim().Replace("'", ",");
+                        foreach (DataColumn dc in dt.Columns)
+                            if (dc.DataType == typeof (string))
+                                ReplaceInColumn(dr, dc, str);
                     }
                 }
             }
+        }
+
+        private static void ReplaceInColumn(DataRow dr, DataColumn dc, string str)
+        {
+            string strOld = dr[dc].ToString();
+            string strNew = strOld.Replace(str, ",");
+            if (strNew != strOld)
+                dr[dc] = strNew;
         }
 
         /// <summary>
