@@ -211,7 +211,7 @@ namespace DalraRex.ViewModel
             // written into cmcode, even when cmName is "cpebmnum". Grouping by namepc keeps one
             // match per key, so duplicate base rows do not produce repeated writes.
             var keyResult = dt.Select(filter).AsEnumerable()
-                            .Join(dt2.AsEnumerable().GroupBy(t => t.Field<string>("namepc")), r => r.Field<string>("cmcode"), g => g.Key,
+                            .Join(dt2.AsEnumerable().Where(t => t.Field<string>("ccode") == cmName).GroupBy(t => t.Field<string>("namepc")), r => r.Field<string>("cmcode"), g => g.Key,
                                   (r, g) => new { dt1 = r, cmname = g.First().Field<string>("namec"), cmunit = g.First().Field<string>("dw") });
 
             foreach (var item in keyResult)
