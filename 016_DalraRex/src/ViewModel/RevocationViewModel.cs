@@ -227,10 +227,10 @@ namespace DalraRex.ViewModel
             // The IF EXISTS guard checks any imported row with a non-zero, non-empty VERIFY_FLAG
             // across all periods, not just this one, so the UPDATE can run even when the chosen
             // period has nothing to reset. Rows flagged 'C' are left untouched here.
-            sqllist.Add(string.Format(@"IF EXISTS(SELECT 1 FROM A_BASE_D_IE_HSK WHERE IE_FLAG='I' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG IS NOT NULL AND VERIFY_FLAG<>'') UPDATE A_BASE_D_IE_HSK SET VERIFY_FLAG='0',VERIFY_CHARGE='',VERIFY_DATE=NULL WHERE IE_FLAG='I' AND D_DATE LIKE '{0}%25' ESCAPE '%' {1}", ym, "AND VERIFY_FLAG<>'C'"));
+            sqllist.Add(string.Format(@"IF EXISTS(SELECT 1 FROM A_BASE_D_IE_HSK WHERE IE_FLAG='I' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG IS NOT NULL AND VERIFY_FLAG<>'') UPDATE A_BASE_D_IE_HSK SET VERIFY_FLAG='0',VERIFY_CHARGE='',VERIFY_DATE=NULL WHERE IE_FLAG='I' AND D_DATE LIKE '{0}%' {1}", ym, "AND VERIFY_FLAG<>'C'"));
             // This declaration-table reset skips rows already at '0' and rows flagged '5'; the HSK
             // reset above does not exclude '5'.
-            sqllist.Add(string.Format(@"IF EXISTS(SELECT 1 FROM A_BASE_D_SB WHERE IMG_INNER='I' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG IS NOT NULL AND VERIFY_FLAG<>'') UPDATE A_BASE_D_SB SET VERIFY_FLAG='0',VERIFY_CHARGE='',VERIFY_DATE=NULL WHERE IMG_INNER='I' AND D_DATE LIKE '{0}%25' ESCAPE '%' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG <>'5' AND VERIFY_FLAG IS NOT NULL", ym));
+            sqllist.Add(string.Format(@"IF EXISTS(SELECT 1 FROM A_BASE_D_SB WHERE IMG_INNER='I' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG IS NOT NULL AND VERIFY_FLAG<>'') UPDATE A_BASE_D_SB SET VERIFY_FLAG='0',VERIFY_CHARGE='',VERIFY_DATE=NULL WHERE IMG_INNER='I' AND D_DATE LIKE '{0}%' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG <>'5' AND VERIFY_FLAG IS NOT NULL", ym));
             return biz.UserDefineExecute(sqllist);
         }
         /// <summary>
@@ -249,7 +249,7 @@ namespace DalraRex.ViewModel
             string ym = sb_ym.Replace("'", "''");
             // Only a positive affected-row count counts as success, so a period with no matching
             // rows is reported in the error panel rather than closing the dialog.
-            return biz.ExecuteData(string.Format(@"IF EXISTS(SELECT 1 FROM A_BASE_D_SB WHERE IMG_INNER='I' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG IS NOT NULL AND VERIFY_FLAG<>'' AND VERIFY_FLAG='5') UPDATE A_BASE_D_SB SET VERIFY_FLAG='0',VERIFY_CHARGE='',VERIFY_DATE=NULL WHERE IMG_INNER='I' AND D_DATE LIKE '{0}%25' ESCAPE '%' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG <>'5' AND VERIFY_FLAG IS NOT NULL", ym)) > 0;
+            return biz.ExecuteData(string.Format(@"IF EXISTS(SELECT 1 FROM A_BASE_D_SB WHERE IMG_INNER='I' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG IS NOT NULL AND VERIFY_FLAG<>'' AND VERIFY_FLAG='5') UPDATE A_BASE_D_SB SET VERIFY_FLAG='0',VERIFY_CHARGE='',VERIFY_DATE=NULL WHERE IMG_INNER='I' AND D_DATE LIKE '{0}%' AND VERIFY_FLAG <>'0' AND VERIFY_FLAG <>'5' AND VERIFY_FLAG IS NOT NULL", ym)) > 0;
         }
         private void OkBtnMouseClick(Window win)
         {
