@@ -192,8 +192,8 @@ namespace DalraRex.ViewModel
             string earlyPortCode = string.Empty;
             string tableDKCSB = "_DKGB_A02";
 
-            // tableDKCSB is never reset to "_DKGB_A02". Once a declaration has the "_DKGB_A11"
-            // column, every later declaration uses that column too.
+            // tableDKCSB is set for each declaration: "_DKGB_A11" if its table has that column,
+            // else "_DKGB_A02".
             foreach (ETRIMP_BusinessLogic.Declare d in Declare)
             {
                 if (d.DbfName == "UNREADABLE_2")
@@ -203,6 +203,10 @@ namespace DalraRex.ViewModel
                 if (d.Ds.Tables[0].Columns.Contains("_DKGB_A11"))
                 {
                     tableDKCSB = "_DKGB_A11";
+                }
+                else
+                {
+                    tableDKCSB = "_DKGB_A02";
                 }
                 using (System.Data.DataSet ds = SQohgGMpIH.Get_Count_Ym(d.DbfName, earlyPortCode, tableDKCSB))
                 {
