@@ -161,7 +161,7 @@ namespace DalraRex.ViewModel
             }
             catch
             {
-
+                TextMessage = "您输入的申报单位代码错误，请检查！";
             }
         }
 
