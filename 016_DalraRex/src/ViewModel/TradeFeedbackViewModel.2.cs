@@ -241,10 +241,10 @@ namespace DalraRex.ViewModel
                 if (sqlList.Count > 0)
                 {
                     // The DELETE is inserted at the front so rows sharing a GXSJ value are removed
-                    // before the re-inserts and updates in the same batch. When SB_NO is empty
-                    // this clause is "IN ()". The DELETE is only added when sqlList has entries,
-                    // and that needs at least one row from either query.
-                    sqlList.Insert(0, "DELETE FROM [SBYZQ_QD] WHERE [GXSJ] IN (" + SB_NO + ") AND [申报年月]= '" + EscapeSql(FeedBackSb_ym) + "'");
+                    // before the re-inserts and updates in the same batch. The DELETE is only
+                    // added when SB_NO holds at least one GXSJ value.
+                    if (SB_NO.Length > 0)
+                        sqlList.Insert(0, "DELETE FROM [SBYZQ_QD] WHERE [GXSJ] IN (" + SB_NO + ") AND [申报年月]= '" + EscapeSql(FeedBackSb_ym) + "'");
                     // count holds the value returned by the batch call, and it stays 0 when there
                     // was nothing to run.
                     count = SQohgGMpIH.ExecuteNonQueryDataList(sqlList);
