@@ -149,10 +149,10 @@ namespace DalraRex.ViewModel
                             TryCalcEntity = new ObservableCollection<TryCalculateEntity>(SQohgGMpIH.SelectTryCalData<TryCalculateEntity>(string.Concat(checkdel, string.Format("", queryTryFkTs.Remove(queryTryFkTs.Length - 1, 1).ToString()), "", string.Format(string.Concat("", YO9hiSetsc, ""), queryTryFkTs.ToString()))));
                             foreach (var item in TryCalcEntity)
                             {
-                                // A stock total that is exactly "0.00" shows 0.00 instead of being
+                                // A stock total that is zero or missing shows 0.00 instead of being
                                 // used as a divisor. Otherwise the percentage is feedback over
                                 // stock times 100 to 2 places, for example 25 / 200 * 100 = 12.50.
-                                if (item.SckczhFk != null && item.SckczhFk.ToString() == "0.00")
+                                if (item.SckczhFk == null || Convert.ToDecimal(item.SckczhFk.ToString()) == 0)
                                 {
                                     item.TempChangeBreach = "0.00";
                                 }
@@ -181,7 +181,7 @@ namespace DalraRex.ViewModel
                                 }
                                 //保证到2位小数
                                 item.JsxhjpzhFkText = Convert.ToDecimal(item.Rxcs_JsxhjpzhFK.ToString()).ToString("#0.00");
-                                item.SckczhFkText = Convert.ToDecimal(item.SckczhFk.ToString()).ToString("#0.00");
+                                item.SckczhFkText = Convert.ToDecimal(item.SckczhFk).ToString("#0.00");
                             }
                             if (ds != null && ds.Tables[0] != null && ds.Tables[0].Rows.Count > 0)
                             {
