@@ -158,7 +158,8 @@ namespace DalraRex.ViewModel
             goods = item.DecHead.Tables[0];
             if (goods.Rows.Count <= 0)
                 return;
-            goods = goods.Select("kind_end_product=''").CopyToDataTable();
+            DataRow[] productRows = goods.Select("kind_end_product=''");
+            goods = productRows.Length > 0 ? productRows.CopyToDataTable() : goods.Clone();
             foreach (DataRow row in goods.Rows)
             {
                 string ciqNo = row["original_ciq_no"].ToString();
