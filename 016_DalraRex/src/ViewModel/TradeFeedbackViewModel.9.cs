@@ -66,6 +66,8 @@ namespace DalraRex.ViewModel
 
                         foreach (var c in calResult)
                         {
+                            if (c.colNamefm == 0)
+                                continue;
                             //设置保留5位小数
                             c.dt1[colName] = Math.Round(c.colNamefz / c.colNamefm * 100, 5, MidpointRounding.AwayFromZero);
                         }
@@ -202,7 +204,7 @@ namespace DalraRex.ViewModel
             }
 
             // Second pass: these columns are compared with the filed ssq column, and the key is
-            // trimmed first, unlike the first pass. A null key throws here.
+            // trimmed first, unlike the first pass. A null key matches nothing here.
             string ssq = string.Empty;
             if (dt.Columns.Contains("cm_cus"))
             {
@@ -218,7 +220,7 @@ namespace DalraRex.ViewModel
                 // Writes from this pass replace what the first pass wrote to the same row.
                 var ieSsq = from dt1 in dt.Select(filter).AsEnumerable()
                             join dt2 in ds.Tables[0].AsEnumerable()
-                            on dt1.Field<string>(cmName).Trim() equals dt2.Field<string>("cmno")
+                            on dt1.Field<string>(cmName)?.Trim() equals dt2.Field<string>("cmno")
                             where dt1.Field<string>(ssq) == dt2.Field<string>("ssq")
                             select new
                             {
