@@ -459,7 +459,7 @@ namespace GardeDex.ViewModel
 
                                     WinLowerRightMsg msgWindow = new WinLowerRightMsg(true);
 
-                                    ((LowerRightMsgViewModel)msgWindow.DataContext).Title = "修改失败，数据库发生错误！";
+                                    ((LowerRightMsgViewModel)msgWindow.DataContext).Title = "提示";
 
                                     ((LowerRightMsgViewModel)msgWindow.DataContext).Text = "修改成功！";
 
