@@ -198,7 +198,7 @@ namespace GardeDex.ViewModel
                     GlobalSystemParam.LoginUser.User_Pwd = CommonFunctions.StringToMD5Hash(LoginUserNewPwd, 0);
                     lstUserInfo.Add(GlobalSystemParam.LoginUser);
                     dictResult = platformProcessing.SDEditUserInfo(lstUserInfo);
-                    if (!dictResult.ContainsKey(CommonEnum.AECommonInfo.ExecuteScalarSuccess.GetEnumDescription()))
+                    if (dictResult != null && dictResult.ContainsKey(CommonEnum.AECommonInfo.ExecuteScalarSuccess.GetEnumDescription()))
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
@@ -222,14 +222,8 @@ namespace GardeDex.ViewModel
                 else
                 {
                     GlobalSystemParam.LoginUser.User_Pwd = CommonFunctions.StringToMD5Hash(LoginUserNewPwd, 0);
-                    string[] StrExceptionInfo = new string[5];
-                    StrExceptionInfo[0] = "修改用户的密码: ";
-                    StrExceptionInfo[1] = GlobalSystemParam.LoginUser.User_Pwd;
-                    StrExceptionInfo[2] = "更改为：";
-                    StrExceptionInfo[3] = EscapeSqlValue(GlobalSystemParam.LoginUser.User_ID);
-                    StrExceptionInfo[4] = "。";
-                    string strChangePWD = string.Concat(StrExceptionInfo);
-                    BlnReturnValue = dataOperationFunctions.ExecuteSqlBool(strChangePWD);
+                    string strChangePWD = DataOperationFunctions.WithValues("update user_info set User_Pwd=? where User_ID=?", GlobalSystemParam.LoginUser.User_Pwd, GlobalSystemParam.LoginUser.User_ID);
+                    BlnReturnValue = dataOperationFunctions.ExecuteSqlListBool(new List<string> { strChangePWD });
                     if (BlnReturnValue)
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() =>
