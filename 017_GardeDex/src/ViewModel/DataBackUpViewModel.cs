@@ -733,9 +733,11 @@ namespace GardeDex.ViewModel
                 CloudPngVisibility = Visibility.Collapsed;
                 IsBackupShow = true;
                 // The catch below only sees failures raised before the task starts. Exceptions
-                // thrown inside the task are not caught by it.
+                // thrown inside the task are handled by the task's own catch.
                 _ = Task.Factory.StartNew(() =>
                 {
+                    try
+                    {
                     if (ETRIMP_Common.GlobalSystemParam.IsAnyCompanyLogin)
                     {
                         // The backup folder in the program directory is copied to the chosen path
@@ -744,7 +746,7 @@ namespace GardeDex.ViewModel
                         CommonFunctions.CopyDirectory(obj);
 
                         string[] info = new string[5];
-                        info[0] = @"\MobileDataBaseBackUp\";
+                        info[0] = @"\MobileDataBaseBackUp";
                         info[1] = DateTime.Now.Date.ToString("yyyyMMdd");
                         info[2] = null;
                         info[3] = (DateTime.Now.Hour > 9 ? DateTime.Now.Hour.ToString() : ("0" + DateTime.Now.Hour.ToString()));
@@ -782,6 +784,15 @@ namespace GardeDex.ViewModel
                     ResultText = "备份成功";
                     IsFinalShow = true;
                     isWorking = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        isWorking = false;
+                        ResultPic = Visibility.Hidden;
+                        ResultText = "备份失败";
+                        IsFinalShow = true;
+                        CommonFunctions.WriteExceptionLog(ex, GlobalSystemParam.SysName);
+                    }
                 });
             }
             catch (Exception exLaolocal)
@@ -952,8 +963,8 @@ namespace GardeDex.ViewModel
         /// <summary>
         /// This is reached both from LocalReduction2 and from the prompt's yes button. The
         /// isWorking guard keeps a second click from starting a parallel restore. Every exit path
-        /// of the task clears the flag again, except an exception thrown before the post-processing
-        /// try, which is not caught here.
+        /// of the task clears the flag again, including an exception, which is caught and reported
+        /// as a failed restore.
         /// </summary>
         public void DoingMethod()
         {
@@ -965,6 +976,8 @@ namespace GardeDex.ViewModel
             CloudPngVisibility = Visibility.Collapsed;
             Task.Factory.StartNew(() =>
             {
+                try
+                {
                 IsRecoveryShow = true;
                 Thread.Sleep(2000);
                 bool flag = false;
@@ -1044,6 +1057,16 @@ namespace GardeDex.ViewModel
                 ResultText = "还原成功";
                 IsFinalShow = true;
                 isWorking = false;
+                }
+                catch (Exception ex)
+                {
+                    LocalReductionProgressFlyoutIsOpen = false;
+                    isWorking = false;
+                    ResultPic = Visibility.Hidden;
+                    ResultText = "还原失败";
+                    IsFinalShow = true;
+                    CommonFunctions.WriteExceptionLog(ex, GlobalSystemParam.SysName);
+                }
             });
         }
         /// <summary>
@@ -1074,7 +1097,7 @@ namespace GardeDex.ViewModel
                     names[3] = khda;
                     names[4] = ".db";
                     // ExecuteScript and Schema_Viewsc work through the global LocalBaseName, so it
-                    // is switched to each customer database in turn. After a successful check it
+                    // is switched to each customer database in turn. After each check it
                     // is set back to LocalBase.db.
                     GlobalSystemParam.LocalBaseName = string.Concat(names);
                     if (localCheckLogic.Schema_Viewsc(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, GlobalSystemParam.LocalBaseName)))
@@ -1089,6 +1112,7 @@ namespace GardeDex.ViewModel
                     else
                     {
                         CommonFunctions.WriteExceptionLog(new Exception("本地数据库结构校验失败"), GlobalSystemParam.LocalBaseName);
+                        GlobalSystemParam.LocalBaseName = "LocalBase.db";
                     }
                 }
             }
