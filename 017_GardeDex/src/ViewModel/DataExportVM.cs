@@ -213,8 +213,8 @@ namespace GardeDex.ViewModel
                     {
                         return;
                     }
-                    // The flag is never reset, so repeated clicks start at most one export per
-                    // instance of this view model.
+                    // The flag is reset only when no export folder is available, so repeated
+                    // clicks otherwise start at most one export per instance of this view model.
                     isOk = true;
                     Export();//开启导出事件
                 });
@@ -300,14 +300,15 @@ namespace GardeDex.ViewModel
             _Ds = ds;//需要导出的数据集
             _FileName = fileName;
             NumDoubtfulPoint = PromptMsg;
-            // Only the confirm button is hidden here; unlike the collection overload, no export is
-            // started.
+            // As in the collection overload, the confirm button is hidden and the export starts
+            // at once.
             if (isWait == false)
             {
                 QrVis = System.Windows.Visibility.Collapsed;
+                Export();
             }
-            // ShowDialog blocks until the window closes. This overload never calls Export itself;
-            // the data set is exported when the confirm command runs.
+            // ShowDialog blocks until the window closes. Otherwise the data set is exported when
+            // the confirm command runs.
             wpfDataExport.ShowDialog();
         }
 
@@ -324,9 +325,12 @@ namespace GardeDex.ViewModel
                 IsFly = true;//开启导出事件
 
                 // An empty result means no configured path, and null means creating the folder
-                // threw. Either way nothing is exported, but IsFly stays true.
+                // threw. Either way nothing is exported and the confirm button may be used again.
                 if (string.IsNullOrEmpty(GetDataExportPath()))
                 {
+                    IsFly = false;
+                    isOk = false;
+                    ETRIMP_MessageBoxWPF.Show(null, "导出失败，未能获取导出目录！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
 
