@@ -23,6 +23,7 @@ namespace GardeDex.ViewModel
         List<user_info> _users;
         List<khda_info> _khdas;
         SDQueryRequestEntity enterpriseSD; //企业的税号
+        Task _loadTask;
         List<string> NoUpdateFields;
         int code = 0;//检查错误的记录行
         #endregion
@@ -41,7 +42,7 @@ namespace GardeDex.ViewModel
         /// </summary>
         private void InitData()
         {
-            Task task = Task.Factory.StartNew(LoadUserAndKhdaInfo);
+            _loadTask = Task.Factory.StartNew(LoadUserAndKhdaInfo);
         }
         /// <summary>
         /// 加载企业的客户信息
@@ -99,9 +100,11 @@ namespace GardeDex.ViewModel
                     {
                         // LoadUserAndKhdaInfo runs on a background task started by InitData; this
                         // polls every 500 ms until _khdas is set. If that task faults before
-                        // assigning, the loop never ends.
+                        // assigning, its exception is rethrown here.
                         while (_khdas == null)
                         {
+                            if (_loadTask != null && _loadTask.IsFaulted)
+                                throw _loadTask.Exception;
                             Thread.Sleep(500);
                         }
                     }
@@ -148,13 +151,12 @@ namespace GardeDex.ViewModel
                         }
                         else
                         {
-                            bool useCpid = false;
+                            bool useCpid = true;
                             foreach (Dictionary<string, object> ee in insertRecords)
                             {
-                                // useCpid is overwritten each pass, so only the last record's copy
-                                // result decides below whether the whole insert batch is rolled
-                                // back.
-                                useCpid = platformDataLogic.CopyDLDBFile(CommonFunctions.ToInt(ee["qylx"].ToString()), ee["cpcode"].ToString(), ee["nsrdj_no"].ToString());
+                                // useCpid stays true only if every record's copy succeeds; any
+                                // failure rolls back the whole insert batch below.
+                                useCpid = platformDataLogic.CopyDLDBFile(CommonFunctions.ToInt(ee["qylx"].ToString()), ee["cpcode"].ToString(), ee["nsrdj_no"].ToString()) && useCpid;
                             }
                             if (!useCpid)
                             {
@@ -364,9 +366,11 @@ namespace GardeDex.ViewModel
         private bool ExTemplateField(StringBuilder sb, Dictionary<string, Dictionary<string, object>> dictDataSource)
         {
             // Same wait as for _khdas: _users is filled by the background load, and an exception
-            // there leaves this loop spinning forever.
+            // there is rethrown here.
             while (_users == null)
             {
+                if (_loadTask != null && _loadTask.IsFaulted)
+                    throw _loadTask.Exception;
                 Thread.Sleep(500);
             }
             List<string> userIds = _users.Select(p => p.User_LogName).ToList();
