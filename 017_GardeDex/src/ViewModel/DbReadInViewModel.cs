@@ -552,11 +552,17 @@ namespace GardeDex.ViewModel
                                 // system info is written and the script is run, then is set to the
                                 // platform database.
                                 ETRIMP_Common.GlobalSystemParam.LocalBaseName = string.Concat(param);
-                                platformDataLogic.FirstUpdateIntegrationSysinfo(jsonData[sbbh_column].ToString(), jsonData[nsrmc_column].ToString(), jsonData[nsrdjzh_column].ToString(), jsonData[jmnsrdjzh_column].ToString());
-                                // The flag passed to ExecuteScript is true only when sblx parses
-                                // to 2.
-                                new PlatformProcessing().ExecuteScript(ETRIMP_Common.CommonFunctions.ToInt(jsonData[sblx_column].ToString()) == 2);
-                                ETRIMP_Common.GlobalSystemParam.LocalBaseName = "NORVOTRA_TAX_INTEGRATION_PLATFORM.db";
+                                try
+                                {
+                                    platformDataLogic.FirstUpdateIntegrationSysinfo(jsonData[sbbh_column].ToString(), jsonData[nsrmc_column].ToString(), jsonData[nsrdjzh_column].ToString(), jsonData[jmnsrdjzh_column].ToString());
+                                    // The flag passed to ExecuteScript is true only when sblx parses
+                                    // to 2.
+                                    new PlatformProcessing().ExecuteScript(ETRIMP_Common.CommonFunctions.ToInt(jsonData[sblx_column].ToString()) == 2);
+                                }
+                                finally
+                                {
+                                    ETRIMP_Common.GlobalSystemParam.LocalBaseName = "NORVOTRA_TAX_INTEGRATION_PLATFORM.db";
+                                }
                             }
                             else
                             {
@@ -584,6 +590,7 @@ namespace GardeDex.ViewModel
             }
             catch (Exception ex)
             {
+                _errorBuilder.AppendLine(string.Concat("读入错误信息：", ex.Message));
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "Worker_DoWork(object sender, DoWorkEventArgs e)");
             }
         }
