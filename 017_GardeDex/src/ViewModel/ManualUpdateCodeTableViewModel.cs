@@ -234,6 +234,7 @@ namespace GardeDex.ViewModel
             // Without a chosen file no import starts and the window stays open.
             if (string.IsNullOrEmpty(FilePath) == true)
                 return;
+            _IsUpdating = true;
             IsCancelEnable = false;
             this.UpdateFlyout = true;
             // The import runs off the UI thread so the window stays responsive; udpateTable
