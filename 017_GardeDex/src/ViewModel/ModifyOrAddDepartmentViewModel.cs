@@ -120,10 +120,7 @@ namespace GardeDex.ViewModel
                     while (enumerator.MoveNext())
                     {
                         depart_info departinfo = enumerator.Current;
-                        if (dp_funchArray.Contains(departinfo.dp_funcKey))
-                        {
-                            departinfo.Selected = true;
-                        }
+                        departinfo.Selected = dp_funchArray.Contains(departinfo.dp_funcKey);
                     }
                 }
             }
