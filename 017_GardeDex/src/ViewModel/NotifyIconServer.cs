@@ -98,7 +98,21 @@ namespace GardeDex.ViewModel
             {
                 // Caches the first window found; while none is found the lookup repeats on every
                 // access, so a window opened later can still be picked up.
-                return _containingWindow = _containingWindow ?? GetWindow();
+                if (_containingWindow == null)
+                {
+                    _containingWindow = GetWindow();
+                    if (_containingWindow != null)
+                    {
+                        _containingWindow.Closed += (s, e) =>
+                        {
+                            if (_containingWindow == s)
+                            {
+                                _containingWindow = null;
+                            }
+                        };
+                    }
+                }
+                return _containingWindow;
             }
         }
 
