@@ -613,7 +613,7 @@ namespace GardeDex.ViewModel
                         modifyOrAddUser.WinState = state;
                         modifyOrAddUser.Owner = parentWindow as Window;
                         var userVm = (ModifyOrAddUserViewModel)modifyOrAddUser.DataContext;
-                        userVm.KeyValue = ((user_info)entity).User_ID;
+                        userVm.KeyValue = ((user_info)(entity ?? SelectedDC.Values.First())).User_ID;
                         userVm.Initial();
                         userVm.IsView = isView;
                         userVm.ThisWin = modifyOrAddUser;
