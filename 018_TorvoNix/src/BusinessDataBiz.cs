@@ -182,7 +182,7 @@ namespace TorvoNix
                                     else if (!strValue.Contains("/"))
                                     {
                                         DateTime dtValue = Convert.ToDateTime(ds.Tables[0].Rows[j][headername].ToString());
-                                        strValue = dtValue.ToString("MMM-dd");
+                                        strValue = dtValue.ToString("yyyy-MM-dd");
                                     }
                                     ds.Tables[0].Rows[j][headername + "_DataErr"] = Convert.ToDateTime(strValue);
                                 }
