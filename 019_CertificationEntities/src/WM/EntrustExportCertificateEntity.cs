@@ -94,7 +94,7 @@ namespace CertificationEntities.WM
             set
             {
                 st_nsrdj9 = value;
-                NotifyPropertyChanged("st_nsrdj");
+                NotifyPropertyChanged("TaxpayerId");
             }
         }
         /// <summary>
@@ -152,7 +152,7 @@ namespace CertificationEntities.WM
             set
             {
                 dlxy_no9 = value;
-                NotifyPropertyChanged("dlxy_no");
+                NotifyPropertyChanged("DlxyNo");
             }
         }
         /// <summary>
@@ -166,7 +166,7 @@ namespace CertificationEntities.WM
             set
             {
                 bgd_no9 = value;
-                NotifyPropertyChanged("bgd_no");
+                NotifyPropertyChanged("BgdNo");
             }
         }
         /// <summary>
@@ -270,7 +270,7 @@ namespace CertificationEntities.WM
             set
             {
                 amt9 = value;
-                NotifyPropertyChanged("amt");
+                NotifyPropertyChanged("Amount");
             }
         }
         /// <summary>
@@ -312,7 +312,7 @@ namespace CertificationEntities.WM
             set
             {
                 ycj_no9 = value;
-                NotifyPropertyChanged("ycj_no");
+                NotifyPropertyChanged("YcjNo");
             }
         }
         /// <summary>
@@ -378,7 +378,7 @@ namespace CertificationEntities.WM
             set
             {
                 sb_rsv9 = value;
-                NotifyPropertyChanged("sb_rsv");
+                NotifyPropertyChanged("SbRsv");
             }
         }
         /// <summary>
@@ -407,7 +407,7 @@ namespace CertificationEntities.WM
             set
             {
                 dzsbh9 = value;
-                NotifyPropertyChanged("dzsbh");
+                NotifyPropertyChanged("DzsbhNo");
             }
         }
 
