@@ -37,7 +37,7 @@ namespace DataAccess_SystemInfo
         /// </summary>
         public string TssbLogin(string userName)
         {
-            string sql = string.Format("select loginname from enterprice_info where loginname='{0}'", EscapeSqlValue(userName));
+            string sql = string.Format(" where loginname='{0}'", EscapeSqlValue(userName));
             DataOperate o = new DataOperate();
             return o.GetDataScalar("enterprice_info", "count(*)",sql).ToString();
         }
