@@ -252,9 +252,9 @@ namespace DataAccess_SystemInfo
             string[] commandTextline = new string[5];
             commandTextline[0] = "select count(1) from ";
             commandTextline[1] = tabName;
-            commandTextline[2] = " where ";
+            commandTextline[2] = " where dzxx_no={0} and ";
             commandTextline[3] = colName;
-            commandTextline[4] = "=";
+            commandTextline[4] = "={1}";
             commandText = string.Concat(commandTextline);
             commandText = string.Format(commandText, dataOper.FormatFieldContent(dzxx_no), dataOper.FormatFieldContent(colValue));
              
