@@ -1331,9 +1331,8 @@ namespace Entities.CustomsDeclaration
             }
             set
             {
-                // This setter stores the value without raising PropertyChanged, so a view bound to
-                // sx_flag keeps showing the old state until it rebinds.
                 _sx_flag = value;
+                this.NotifyPropertyChanged("sx_flag");
             }
         }
         /// <summary>
