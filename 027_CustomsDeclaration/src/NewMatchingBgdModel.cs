@@ -98,9 +98,8 @@ namespace Entities.CustomsDeclaration
                             qnt2 = fd2_qnt;
                             // If there is no second legal unit, or it equals the first, the cj
                             // unit and cj_qnt are used instead. cmunits can be null here when both
-                            // fd2 fields are null, and Trim would then throw outside the try
-                            // block.
-                            if (string.IsNullOrEmpty(cmunits.Trim()))
+                            // fd2 fields are null, which also counts as no second unit.
+                            if (string.IsNullOrWhiteSpace(cmunits))
                             {
                                 // Here the code unit is preferred over its name, the reverse of
                                 // the fd and fd2 choices above.
