@@ -217,9 +217,8 @@ namespace SyneTia.ViewModel
                 {
                     this.DataEntity = new DelegateExportCertificateEntity();
                     this.TextLjDate = null;
-                    // ss_ym is seeded with the day of the month in two digits, for example "07" on
-                    // the 7th.
-                    this.DataEntity.ss_ym = System.DateTime.Now.ToString("dd");
+                    // ss_ym is seeded with the current year and month as six digits (yyyyMM).
+                    this.DataEntity.ss_ym = System.DateTime.Now.ToString("yyyyMM");
                 }
                 // Each new-record form gets a fresh kjdlzm_ID; Submit replaces it again just
                 // before the insert.
