@@ -263,6 +263,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 var result = GetDataDic(DataEntity, listCols);
@@ -281,13 +282,17 @@ namespace SyneTia.ViewModel
                     result[KeyFiled] = KeyValue;
                     collectingQuery.UpdateData(result, TableName, KeyFiled);
                 }
+                saved = true;
                 // The list is refreshed only if the insert or update did not throw; on failure the
-                // exception is only logged and the form gets no error.
+                // exception is logged and passed on to the caller.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "AddUpdEntrustExportCertificateEntityVM.Submit");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
         #endregion
