@@ -149,6 +149,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 Dictionary<string, object> dic = GetDataDic(DataEntity, colNames);
@@ -168,13 +169,17 @@ namespace SyneTia.ViewModel
                     dic[KeyFiled] = KeyValue;
                     query.UpdateData(dic, TableName, KeyFiled);
                 }
+                saved = true;
                 // The list refresh runs only if the insert or update did not throw; any failure is
-                // logged and not shown to the user.
+                // logged and passed on to the caller.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
             }
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e);
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
 
