@@ -323,6 +323,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 Dictionary<string, object> saveData = GetDataDic(DataEntity, MustFileds);
@@ -342,14 +343,18 @@ namespace SyneTia.ViewModel
                     _query.UpdateData(saveData, TableName, KeyFiled);
                 }
 
+                saved = true;
                 // The main list is refreshed only after a successful insert or update; on failure
-                // the exception is just logged.
+                // the exception is logged and passed on to the caller.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
             }
 
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "信息提交失败.");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
         #endregion  重写父类方法
