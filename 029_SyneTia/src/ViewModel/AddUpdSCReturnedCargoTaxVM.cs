@@ -335,7 +335,7 @@ namespace SyneTia.ViewModel
             BaseAllFiledCheck(DataEntity, true, ErroEntity, true, null);
 
             if (DataEntity.cmcode != null &&
-                DataEntity.cmcode.Length < 10)
+                DataEntity.cmcode.Length > 10)
             {
                 DataGridTwoItemsSource.Add("合同数量不能超过10位");
             }
