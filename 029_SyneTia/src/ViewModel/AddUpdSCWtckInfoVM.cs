@@ -207,6 +207,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 Dictionary<String, Object> dic = GetDataDic(DataEntity, column);
@@ -224,13 +225,17 @@ namespace SyneTia.ViewModel
                     dic.Add(KeyFiled, DataEntity.Id);
                     iQuery.InsertData(dic, this.TableName);
                 }
+                saved = true;
                 ((CertificationCollectingViewModel)CertificationCollectingViewModel.instance).RefreshCollection(DataEntity, this.KeyValue);
             }
             catch (Exception ex)
             {
-                // Errors are only written to the log; nothing is shown to the user here and the
-                // main list is left as it was.
+                // Errors are written to the log and passed on to the caller; the main list is left
+                // as it was.
                 CommonFunctions.WriteExceptionLog(ex, "250");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
         public ICommand LostFocusCommond
