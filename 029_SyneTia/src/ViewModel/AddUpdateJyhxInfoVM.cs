@@ -216,6 +216,7 @@ namespace SyneTia.ViewModel
         }
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 var dataDic = this.GetDataDic(this.DataEntity, ModelFields);
@@ -232,13 +233,17 @@ namespace SyneTia.ViewModel
                     this.query.InsertData(dataDic, this.TableName);
                 }
 
+                saved = true;
                 // The list is refreshed only when the write did not throw; on failure the
-                // exception is logged and the list is left as it was.
+                // exception is logged and passed on to the caller, and the list is left as it was.
                 CertificationCollectingViewModel.instance.RefreshCollection(this.DataEntity, this.KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "ccepwoqmarbwqok");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
         #region 全局事件处理函数
