@@ -228,6 +228,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 var dic = base.GetDataDic(DataEntity, vHeader);
@@ -244,13 +245,17 @@ namespace SyneTia.ViewModel
                     cccQuery.InsertData(dic, this.TableName);
                 }
 
-                // The list is refreshed only when the write did not throw; a failure is only
-                // logged, so the user gets no message from here.
+                saved = true;
+                // The list is refreshed only when the write did not throw; a failure is logged
+                // and passed on to the caller.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, this.KeyValue);
             }
             catch (Exception ex)
             {
                  CommonFunctions.WriteExceptionLog(ex, "AddUpdateZyjyInfoSCVM.Submit()");	
+                 // Only a failed write is passed on; once the record is written, a failed list
+                 // refresh is only logged, so the dialog does not offer to save it a second time.
+                 if (!saved) throw;
             }
         }
 
