@@ -184,6 +184,7 @@ namespace SyneTia.ViewModel
                 // A new GUID is generated for every new or seeded record. Submit inserts it as the
                 // key value, so two entries never share one.
                 DataEntity.GUID = System.Guid.NewGuid().ToString("D");
+                OnFieldChanged("ss_ym");
             }
 
             _bizLogic.SetProperty(_dataEntity, this.DataGridOneItemsSource, this.DataGridTwoItemsSource, this.ErrorEntity
