@@ -90,7 +90,7 @@ namespace SyneTia.ViewModel
                 if (this.DataEntity == null)
                 {
                     this.DataEntity = new ckts_sb_wmqyjljgmymszmsqb();
-                    this.DataEntity.ss_ym = DateTime.Now.ToString("yyyyMMdd");
+                    this.DataEntity.ss_ym = DateTime.Now.ToString("yyyyMM");
                 }
                 else
                 {
