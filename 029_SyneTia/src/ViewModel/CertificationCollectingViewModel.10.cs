@@ -151,15 +151,14 @@ namespace SyneTia.ViewModel
         {
             try
             {
-                // This flag flips on every sort click, whatever column is clicked, and alone
-                // decides the arrow shown after the query.
+                // This flag flips on every sort click, whatever column is clicked.
                 mJ3G3Wn7lS = (!mJ3G3Wn7lS);
 
                 var sortDirection = e.Column.SortDirection;
 
-                // A column that is not yet sorted is queried ascending; any existing direction is
-                // queried descending.
-                if (sortDirection == null)
+                // A column that is not yet sorted or is sorted descending is queried ascending; an
+                // ascending column is queried descending.
+                if (sortDirection != ListSortDirection.Ascending)
                 {
                     DeclarationSorting = e.Column.SortMemberPath;
 
@@ -177,9 +176,9 @@ namespace SyneTia.ViewModel
                 // Query reads DeclarationSorting, so it must be set before this call.
                 Query();
 
-                // Overwrites the direction set above, so the displayed arrow follows the toggle
-                // flag rather than the direction used for the query.
-                if (mJ3G3Wn7lS)
+                // Re-applies the direction set above, so the displayed arrow follows the
+                // direction used for the query.
+                if (sortDirection != ListSortDirection.Ascending)
                 {
                     e.Column.SortDirection = ListSortDirection.Ascending;
                 }
