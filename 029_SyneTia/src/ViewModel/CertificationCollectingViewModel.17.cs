@@ -25,11 +25,11 @@ namespace SyneTia.ViewModel
         {
             object Content = ((ContentControl)Application.Current.MainWindow.FindName("MainContent")).Content;
 
-            // If the main window already holds content, the main window is closed before the
+            // If the main window already holds content, that content is cleared before the
             // switch below runs.
             if (Content != null)
             {
-                System.Windows.Application.Current.MainWindow.Close();
+                ((ContentControl)Application.Current.MainWindow.FindName("MainContent")).Content = null;
             }
             switch (collectionTypeEnum)
             {
