@@ -53,8 +53,8 @@ namespace SyneTia.ViewModel
                 }
 
                 // TXDM carries the record count, and DATE the fkrq of the first record.
-                paramList.Add( new ReportParameter( "TXDM" , shfkList.Count.ToString( ) ) );
-                paramList.Add( new ReportParameter( "DATE" , shfkList [ 0 ].fkrq ) );
+                paramList.Add( new ReportParameter( "TXDM" , shfkList == null ? "0" : shfkList.Count.ToString( ) ) );
+                paramList.Add( new ReportParameter( "DATE" , shfkList != null && shfkList.Count > 0 ? shfkList [ 0 ].fkrq : string.Empty ) );
 
                 string tips = string.Empty;
                 string contactInfo = new CertificationCollectingBizLogic( ).GetContactInfo( );
