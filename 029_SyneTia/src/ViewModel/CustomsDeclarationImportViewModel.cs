@@ -515,9 +515,9 @@ namespace SyneTia.ViewModel
         /// <param name="e"></param>
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Both branches close the wait box and open the result box. Only a successful run
-            // updates the message text.
-            if (b_ExportSucceed)
+            // Both branches close the wait box and open the result box. A successful run or an
+            // error in the background work updates the message text.
+            if (e.Error == null && b_ExportSucceed)
             {
                 TipsText = string.Format("导入成功，共{0}条", m_ExportCount);
                 IsWaitOpen = false;
@@ -525,6 +525,10 @@ namespace SyneTia.ViewModel
             }
             else
             {
+                if (e.Error != null)
+                {
+                    TipsText = string.Format("导入失败：{0}", e.Error.Message);
+                }
                 IsWaitOpen = false;
                 IsSucesseOpen = true;
             }
@@ -1012,7 +1016,6 @@ namespace SyneTia.ViewModel
                     bulider.Append(" ");
                     bulider.Append("'" + SqlText(sb_ym) + "',");
                     bulider.Append("'" + SqlText(STRSB_NO) + "',");
-                    bulider.Append("'" + SqlText(sb_ym + STRSB_NO) + "',");
                     // Dates are written as text in the dd-MM-yy form.
                     bulider.Append("'" + cur.lj_date.ToString("dd-MM-yy") + "',");
                     bulider.Append("'" + SqlText(cur.bgd) + "',");
@@ -1027,6 +1030,7 @@ namespace SyneTia.ViewModel
                     bulider.Append("'" + cur.usd_amt + "',");
                     bulider.Append("'" + cur.usd_hl + "',");
                     bulider.Append("'" + cur.rmb_amt + "',");
+                    bulider.Append("'" + SqlText(cur.cj_type) + "',");
                     bulider.Append("'" + SqlText(cur.bicode) + "',");
                     bulider.Append("'" + SqlText(cur.tdcode) + "',");
                     bulider.Append("'" + cur.yb_amt + "'");
@@ -1053,7 +1057,6 @@ namespace SyneTia.ViewModel
                     bulider.Append(" ");
                     bulider.Append("'" + SqlText(sb_ym) + "',");
                     bulider.Append("'" + SqlText(STRSB_NO) + "',");
-                    bulider.Append("'" + SqlText(sb_ym + STRSB_NO) + "',");
                     bulider.Append("'" + cur.lj_date.ToString("dd-MM-yy") + "',");
                     bulider.Append("'" + SqlText(cur.bgd) + "',");
                     bulider.Append("'" + SqlText(cur.hxd_no) + "',");
@@ -1065,9 +1068,12 @@ namespace SyneTia.ViewModel
                     bulider.Append("'" + cur.usd_amt + "',");
                     bulider.Append("'" + cur.usd_hl + "',");
                     bulider.Append("'" + cur.rmb_amt + "',");
+                    bulider.Append("'" + SqlText(cur.cj_type) + "',");
                     bulider.Append("'" + SqlText(cur.bicode) + "',");
                     bulider.Append("'" + SqlText(cur.tdcode) + "',");
-                    bulider.Append("'" + cur.yb_amt + "'");
+                    bulider.Append("'" + cur.yb_amt + "',");
+                    bulider.Append("'" + cur.yb_hl + "',");
+                    bulider.Append("'" + SqlText(cur.ckbgd_ID) + "'");
                     bulider.Append(")");
                     m_ExportCount++;
                     sqlList.Add(bulider.ToString());
