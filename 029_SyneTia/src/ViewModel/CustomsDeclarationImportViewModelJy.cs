@@ -307,7 +307,7 @@ namespace SyneTia.ViewModel
                 sql_h.Append("'" + SqlText(model.inv_no) + "',");
                 sql_h.Append("'" + SqlText(model.hxd_no) + "',");
                 sql_h.Append("'" + SqlText(model.cmcode) + "',");
-                sql_h.Append("'" + (model.cmname.Substring(0, model.cmname.Length <= 10 ? model.cmname.Length : 10).Replace("'", "‘")) + "',");
+                sql_h.Append("'" + ((model.cmname ?? "").Substring(0, (model.cmname ?? "").Length <= 10 ? (model.cmname ?? "").Length : 10).Replace("'", "‘")) + "',");
                 sql_h.Append("'" + SqlText(model.fd_unit) + "',");
                 sql_h.Append("'" + SqlText(model.fd_qnt) + "'");
                 sql_h.Append(")");
@@ -353,7 +353,7 @@ namespace SyneTia.ViewModel
                         targetChar = (char)index;
                         return targetChar.ToString();
                     }
-                    return string.Empty;
+                    return string.Empty.PadRight(length + 1, '0');
                 }
                 else
                 {
