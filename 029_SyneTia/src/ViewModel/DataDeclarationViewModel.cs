@@ -754,13 +754,13 @@ namespace SyneTia.ViewModel
                 ErrorText = "DataDeclarationViewModelError1";
                 return;
             }
-            AddCrypt = false;
             _ca_pwd = "";
             // The constructor seeds this field with "数量" as a marker. The certificate query below
             // runs only while the marker is still there. Once a check clears it or replaces it
             // with a message, later runs skip straight to the result handling below.
             if (_AddCryptErrorText == "数量")
             {
+                AddCrypt = false;
                 DataSet dsCrypt = _BizLogic.GetCrypt_wzhqy();
                 try
                 {
@@ -1003,7 +1003,12 @@ namespace SyneTia.ViewModel
                         }), new object[0]);
                     }
                 }
-            });
+            }).ContinueWith(t =>
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(t.Exception, "申报异常！");
+                ErrorText = "DataDeclarationViewModelError2";
+                SetDeclarationResultState(false);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         #endregion
         #region 构造函数
@@ -1025,8 +1030,8 @@ namespace SyneTia.ViewModel
             _BorderThicknessVisibility = Visibility.Collapsed;
             _ErrowDetailVisibility = Visibility.Collapsed;
             _ca_pwd = string.Empty;
-            // Overwritten at the start of every run, so this initial value is never used for
-            // filing.
+            // Overwritten by the certificate query of the first run, so this initial value is
+            // never used for filing.
             AddCrypt = true;
             // Password tries allowed before the confirm button refuses further input.
             _PwdRemainingTimes = 5;
