@@ -206,15 +206,15 @@ namespace SyneTia.ViewModel
                 // set, ToList throws on null and the catch below reports a general error.
                 if (MDTExportFKCollection != null)
                 {
-                    tempTable = this.ToDesignateTable(MDTExportFKCollection.ToList(), TempTable);
+                    tempTable = this.ToDesignateTable(MDTExportFKCollection.ToList(), TempTable.Clone());
                 }
                 else
                 {
-                    tempTable = this.ToDesignateTable(DZExportFKCollection.ToList(), TempTable);
+                    tempTable = this.ToDesignateTable(DZExportFKCollection.ToList(), TempTable.Clone());
                 }
 
-                // The table filled here is the TempTable passed in by the caller, so it already
-                // carries the caller's column layout.
+                // The table filled here is an empty copy of the TempTable passed in by the caller,
+                // so it carries the caller's column layout.
                 return ExcelHelper.DataOutput(tempTable, "档案反馈.xls", true);
             }
             catch (Exception ex)
