@@ -181,8 +181,8 @@ namespace SyneTia.ViewModel
                             }
                             // FORINT, ASSIGN and the listed sub-table and status columns are not
                             // copied into the insert dictionary.
-                            if (dc.ColumnName.ToUpper() != "FORINT" && dc.ColumnName.ToUpper() != "ASSIGN" && "TJZBYTCLJZB_INFO/ATTAJZB_INFO/ATTACHCBB_INFO".Contains("/" + dc.ColumnName.ToUpper() + "/") == false
-                                && "SBZT/SJBDZT".Contains("/" + dc.ColumnName.ToUpper() + "/") == false)
+                            if (dc.ColumnName.ToUpper() != "FORINT" && dc.ColumnName.ToUpper() != "ASSIGN" && "/TJZBYTCLJZB_INFO/ATTAJZB_INFO/ATTACHCBB_INFO/".Contains("/" + dc.ColumnName.ToUpper() + "/") == false
+                                && "/SBZT/SJBDZT/".Contains("/" + dc.ColumnName.ToUpper() + "/") == false)
                             {
                                 if (dc.ColumnName.ToUpper() == "CPLBGUID")
                                 {
