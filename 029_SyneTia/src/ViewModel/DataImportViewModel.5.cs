@@ -171,9 +171,8 @@ namespace SyneTia.ViewModel
             // An empty result means the value fits. Otherwise the result holds the message of the
             // first failing check, in the order total length, integer part, decimal part.
             string result = "";
-            // Any conversion or index failure (non-numeric format entries, a one-entry format
-            // reaching the integer check) is swallowed and yields the empty result, the same as
-            // passing.
+            // Any conversion or index failure (such as non-numeric format entries) is swallowed
+            // and yields the empty result, the same as passing.
             try
             {
                 if (format != null && value != null)
@@ -188,8 +187,8 @@ namespace SyneTia.ViewModel
                     {
                         // Integer-digit budget is the total length minus the decimal places minus
                         // one for the point, e.g. format {"10","2"} allows 7 integer digits.
-                        // format needs at least two entries here.
-                        int integerLength = Convert.ToInt32(format[0]) - Convert.ToInt32(format[1]) - 1;
+                        // A one-entry format allows its whole length as integer digits.
+                        int integerLength = format.Length == 1 ? Convert.ToInt32(format[0]) : Convert.ToInt32(format[0]) - Convert.ToInt32(format[1]) - 1;
                         if (value[0].Length > integerLength)
                         {
                             result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6646);
@@ -296,9 +295,9 @@ namespace SyneTia.ViewModel
                             // the raw cell value is assigned directly.
                             if (source.Columns[j].DataType != pi.PropertyType && source.Columns[j].DataType != typeof(DateTime) && pi.PropertyType != typeof(DateTime?))
                             {
-                                // A DBNull cell is not null, so Convert.ChangeType receives DBNull
-                                // here and throws for most target types.
-                                object value = source.Rows[i][j] != null ? Convert.ChangeType(source.Rows[i][j], pi.PropertyType) : null;
+                                // A DBNull cell is assigned as null instead of being passed to
+                                // Convert.ChangeType.
+                                object value = source.Rows[i][j] != DBNull.Value ? Convert.ChangeType(source.Rows[i][j], pi.PropertyType) : null;
                                 pi.SetValue(t, value, null);
 
                                 break;
