@@ -619,6 +619,12 @@ namespace SyneTia.ViewModel
             }
             else
             {
+                if (o.Error != null)
+                {
+                    Console.WriteLine(o.Error);
+                    ResultPic = Visibility.Collapsed;
+                    DownloadStatus = ETRIMP_Common.GlobalSystemParam.ErrTipsText;
+                }
                 IsopenflyPanel = true;
                 ProgressBarVisibility = Visibility.Collapsed;
                 _isDownloading = false;
