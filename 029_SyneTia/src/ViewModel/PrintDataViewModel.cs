@@ -223,7 +223,7 @@ namespace SyneTia.ViewModel
                     // EgTextCommand is taken from the first selected item only, through a property
                     // named exactly "EgName". If no such property exists, it keeps its previous
                     // value, which starts as today's date.
-                    EgTextCommand = pi.GetValue(firstItem, null).ToString();
+                    EgTextCommand = Convert.ToString(pi.GetValue(firstItem, null));
                     break;
                 }
             }
