@@ -310,8 +310,10 @@ namespace SyneTia.ViewModel
 				}
 				catch (Exception ex)
 				{
-					// Exceptions are only logged; no message is shown to the user.
+					// Exceptions are logged, reported to the user and clear the success flag.
+					QIl1KcEI6v = false;
 					CommonFunctions.WriteExceptionLog(ex, "新接口反馈文件读取异常");
+					ETRIMP_MessageBoxWPF.Show(null, "解析反馈文件失败！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				}
 				finally
 				{
