@@ -281,6 +281,7 @@ namespace SyneTia.ViewModel
                                      select new
                                      {
                                          Row = c1,
+                                         Organization = c2,
                                          major_com_NC = c2.Field<string>(columnName)
                                      };
                             foreach (var match in matches)
@@ -288,6 +289,15 @@ namespace SyneTia.ViewModel
                                 // The key column is overwritten with the reference table's own
                                 // value for the same key.
                                 match.Row[columnName] = match.major_com_NC;
+                                // The name and address columns are filled from the matching
+                                // reference row when both tables have them.
+                                for (int i = 0; i < 2; i++)
+                                {
+                                    if (table.Columns.Contains(mappedColumns[i]) && organizations.Columns.Contains(mappedColumns[i]))
+                                    {
+                                        match.Row[mappedColumns[i]] = match.Organization[mappedColumns[i]];
+                                    }
+                                }
                             }
                         }
                                                 
@@ -375,14 +385,18 @@ namespace SyneTia.ViewModel
                         var values = rows.Select(n => new
                         {
                             Row = n,
-                            Numerator = n.Field<decimal>(numeratorColumn),
-                            Denominator = n.Field<decimal>(denominatorColumn)
+                            Numerator = n.Field<decimal?>(numeratorColumn),
+                            Denominator = n.Field<decimal?>(denominatorColumn)
                         });
                         foreach (var value in values)
                         {
                             // The result is a percentage rounded to 5 places, with halves rounded
                             // away from zero. For example, 1 divided by 3 gives 33.33333.
-                            value.Row[columnName] = Decimal.Round(Decimal.Multiply(Decimal.Divide(value.Numerator, value.Denominator), new Decimal(100)), 5, System.MidpointRounding.AwayFromZero);
+                            if (value.Numerator == null || value.Denominator == null || value.Denominator.Value == 0)
+                            {
+                                continue;
+                            }
+                            value.Row[columnName] = Decimal.Round(Decimal.Multiply(Decimal.Divide(value.Numerator.Value, value.Denominator.Value), new Decimal(100)), 5, System.MidpointRounding.AwayFromZero);
                         }
                     }
                 }
