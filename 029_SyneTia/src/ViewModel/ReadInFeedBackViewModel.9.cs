@@ -65,11 +65,10 @@ namespace SyneTia.ViewModel
                             // of the three memo columns exists and is non-blank.
                             if ((dr.Table.Columns.Contains("DR_MEMO") && dr["DR_MEMO"].ToString().Trim() != "") || (dr.Table.Columns.Contains("DRXX_MEMO") && dr["DRXX_MEMO"].ToString().Trim() != "") || (dr.Table.Columns.Contains("DRMX_MEMO") && dr["DRMX_MEMO"].ToString().Trim() != ""))
                             {
-                                // Both XGR columns get the same name "FK". ColumnName throws on a
-                                // duplicate name and on a missing column, so either case ends in
-                                // the outer catch and a false result.
-                                dr.Table.Columns["DR_XGR"].ColumnName = "FK";
-                                dr.Table.Columns["DRMX_XGR"].ColumnName = "FK";
+                                // Both XGR fields get the value "FK". Indexing a missing column
+                                // throws, so that case ends in the outer catch and a false result.
+                                dr["DR_XGR"] = "FK";
+                                dr["DRMX_XGR"] = "FK";
                                 // These two columns are added when absent so the loop below always
                                 // visits them and fills in the batch and the flag time.
                                 if (!dr.Table.Columns.Contains("DRXX_XGSJ")) dr.Table.Columns.Add("DRXX_XGSJ");
