@@ -258,11 +258,13 @@ namespace SyneTia.ViewModel
 
                     int rowNumber = 0;
 
+                    DataRow keyRow = OperatingData.AsEnumerable().First((r) => r["PrimaryKey"].ToString() + r["ForeignKey"].ToString() == e);
+
                     list.ForEach((ee) =>
                     {
                         rowNumber++;
 
-                        PrimaryKeys.Add($"UPDATE {OperatingData.TableName} SET 順不同で {rowNumber.ToString().PadLeft(2, '0')} 回出現フラグ =  '{(PrimaryKey ?? string.Empty).Replace("'", "''")}' , 順不同でN回出現エラー内容 =  '{ee.Replace("'", "''")}'");
+                        PrimaryKeys.Add($"UPDATE {OperatingData.TableName} SET 順不同で {rowNumber.ToString().PadLeft(2, '0')} 回出現フラグ =  '{(PrimaryKey ?? string.Empty).Replace("'", "''")}' , 順不同でN回出現エラー内容 =  '{ee.Replace("'", "''")}' WHERE PrimaryKey = '{keyRow["PrimaryKey"].ToString().Replace("'", "''")}' AND ForeignKey = '{keyRow["ForeignKey"].ToString().Replace("'", "''")}'");
 
                     });
 
