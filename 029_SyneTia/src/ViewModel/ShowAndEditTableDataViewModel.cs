@@ -145,9 +145,9 @@ namespace SyneTia.ViewModel
             set
             {
                 string errorText = string.Empty;
-                // Re-checking is skipped on the first selection and when the selection is cleared,
-                // so ErrowText keeps its earlier value in those cases.
-                if (_SelectItemChange != null && value != null)
+                // Re-checking is skipped when the selection is cleared,
+                // so ErrowText keeps its earlier value in that case.
+                if (value != null)
                 {
                     if (!string.IsNullOrEmpty(UpdataTextValue))
                     {
