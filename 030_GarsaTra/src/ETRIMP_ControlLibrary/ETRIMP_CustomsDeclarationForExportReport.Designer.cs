@@ -245,7 +245,7 @@ namespace ETRIMP_ControlLibrary
             // js
             // 
             this.js.DataPropertyName = "js";
-            this.js.HeaderText = "净重";
+            this.js.HeaderText = "件数";
             this.js.Name = "js";
             // 
             // mz
@@ -257,7 +257,7 @@ namespace ETRIMP_ControlLibrary
             // jz
             // 
             this.jz.DataPropertyName = "jz";
-            this.jz.HeaderText = "件数";
+            this.jz.HeaderText = "净重";
             this.jz.Name = "jz";
             // 
             // sfdj
