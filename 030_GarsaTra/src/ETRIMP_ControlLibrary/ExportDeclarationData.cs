@@ -14,7 +14,7 @@ namespace ETRIMP_ControlLibrary
         // 经营单位编码
         public string jydwbm { get; set; }
         // 经营单位名称
-        public string jydwmc;
+        public string jydwmc { get; set; }
         // 发货单位编码
         public string fhdwbm { get; set; }
         // 发货单位名称
