@@ -425,7 +425,7 @@ namespace ETRIMP_ControlLibrary
                     // example, with Height 26 and a 16-pixel icon, imageRect.Y is 7 and the text
                     // height is 4.
                     imageRect = new Rectangle((this.Width - GetImgDefaultWidth()) / 2, this.Height - GetImgDefaultWidth() - 3, GetImgDefaultWidth(), GetImgDefaultWidth());
-                    textRect = new Rectangle(0, 3, this.Width, this.Height - imageRect.Y - 3);
+                    textRect = new Rectangle(0, 3, this.Width, imageRect.Y - 3);
                     break;
                 case TextImageRelation.ImageBeforeText:
                     imageRect = new Rectangle(3, (this.Height - GetImgDefaultWidth()) / 2, GetImgDefaultWidth(), GetImgDefaultWidth());
