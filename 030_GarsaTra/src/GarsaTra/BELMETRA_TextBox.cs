@@ -25,6 +25,7 @@ namespace ETRIMP_ControlLibrary
         private ControlInputStyle inputStyle = ControlInputStyle.Default;
         private int precision = 0;//精度（保留几位小数）
         private bool IsNegativeNum = false;//整数输入格式,是否能输入负数
+        private bool maxLengthExtended = false;//最大长度是否已因负号加一
         private System.ComponentModel.IContainer components;
 
         #endregion
@@ -591,7 +592,12 @@ namespace ETRIMP_ControlLibrary
         private void DecimalNumberKeyPress(KeyPressEventArgs e, int precision)
         {
             //含有负号时,最大长度加一
-            this.MaxLength = this.Text.IndexOf("-") > -1 ? this.MaxLength + 1 : this.MaxLength;
+            bool hasMinus = this.Text.IndexOf("-") > -1;
+            if (hasMinus != this.maxLengthExtended)
+            {
+                this.MaxLength = hasMinus ? this.MaxLength + 1 : this.MaxLength - 1;
+                this.maxLengthExtended = hasMinus;
+            }
 
             if ((e.KeyChar > '9' || e.KeyChar < '0') && e.KeyChar > 31)
             {
