@@ -69,6 +69,9 @@ namespace Microsoft.Reporting.WinForms
             }
         }
 
+        /// <summary>Raised when the user prints, before the pages are rendered; a handler may cancel.</summary>
+        public event ReportPrintEventHandler Print;
+
         public bool ShowBackButton { get; set; }
 
         public bool ShowExportButton
@@ -122,6 +125,11 @@ namespace Microsoft.Reporting.WinForms
         /// <summary>Printing needs the rendered pages, which this build cannot produce.</summary>
         public DialogResult PrintDialog()
         {
+            var args = new ReportPrintEventArgs(PrinterSettings);
+            if (Print != null)
+                Print(this, args);
+            if (args.Cancel)
+                return DialogResult.Cancel;
             Warning[] warnings;
             localReport.Render("Image", null, delegate { return null; }, out warnings);
             return DialogResult.Cancel;

@@ -54,6 +54,8 @@ namespace Microsoft.Reporting.WinForms
         public bool IsLandscape { get; private set; }
     }
 
+    public delegate void ReportPrintEventHandler(object sender, ReportPrintEventArgs e);
+
     public sealed class ReportPrintEventArgs : CancelEventArgs
     {
         public ReportPrintEventArgs(PrinterSettings printerSettings)

@@ -51,6 +51,7 @@ namespace ETRIMP_ControlLibrary
             // m_streams must exist before the first image render, because CreateStream adds to it.
             m_streams = new List<Stream>();
             InitializeComponent();
+            reportViewer.Print += new ReportPrintEventHandler(ReportViewer_Print);
         }
 
         /// <summary> 
@@ -584,7 +585,8 @@ namespace ETRIMP_ControlLibrary
                     string[] streamIds;
                     string mimeType, encoding, extension;
                     // Type is a ReportViewer render format name, such as "PDF" or "Image".
-                    byte[] bytes = reportViewer.LocalReport.Render(Type, saveFileDialog.DefaultExt, out mimeType, out encoding, out extension, out streamIds, out slWarning);
+                    string deviceInfo = Type == "Image" ? "<DeviceInfo><OutputFormat>JPEG</OutputFormat></DeviceInfo>" : saveFileDialog.DefaultExt;
+                    byte[] bytes = reportViewer.LocalReport.Render(Type, deviceInfo, out mimeType, out encoding, out extension, out streamIds, out slWarning);
                     using (FileStream fs = new FileStream(outputpath, FileMode.Create)) {
                         fs.Write(bytes, 0, bytes.Length);
                     }
@@ -685,8 +687,9 @@ namespace ETRIMP_ControlLibrary
             // reads it as an image.
             foreach (Stream stream in m_streams) {
                 stream.Position = 0;
-                Image img = Image.FromStream(stream);
-                m_images.Add(img);
+                using (Image src = Image.FromStream(stream)) {
+                    m_images.Add(new Bitmap(src));
+                }
                 stream.Close();
             }
             // After this point the page images live only in m_images.
@@ -736,6 +739,7 @@ namespace ETRIMP_ControlLibrary
                 }
 
                 //打印，显示dialog
+                m_currentPageIndex = 0;
                 System.Windows.Forms.DialogResult result = printDialog.ShowDialog();
                 //判断打印范围
                 if (printDialog.PrinterSettings.PrintRange == PrintRange.AllPages) {
