@@ -303,7 +303,7 @@ namespace ETRIMP_ControlLibrary
 
         string IReportViewerMessages.RefreshMenuItemText
         {
-            get { return "Stop"; }
+            get { return "Refresh"; }
         }
 
         string IReportViewerMessages.PageSetupMenuItemText
