@@ -61,6 +61,8 @@ namespace ETRIMP_ControlLibrary
         {
             // The owned skin window is closed before the fade so it does not stay on screen.
             base.OnClosing(e);
+            if (e.Cancel)
+                return;
             if (_skinForm != null)
             {
                 _skinForm.Close();
@@ -138,10 +140,10 @@ namespace ETRIMP_ControlLibrary
             // point within 5 pixels of two edges resizes diagonally.
             if (m.Msg == WM_NCHITTEST)
             {
-                // LParam packs screen coordinates as low word X and high word Y; the masks keep
-                // each to 16 bits, so negative coordinates on monitors left of or above the
-                // primary screen come out as large positives.
-                var v = this.PointToClient(new Point(m.LParam.ToInt32() & 0xFFFF, m.LParam.ToInt32() >> 16 & 0xFFFF));
+                // LParam packs screen coordinates as low word X and high word Y; each word is read
+                // as a signed 16-bit value, so negative coordinates on monitors left of or above
+                // the primary screen keep their sign.
+                var v = this.PointToClient(new Point((short)(m.LParam.ToInt64() & 0xFFFF), (short)((m.LParam.ToInt64() >> 16) & 0xFFFF)));
 
                 if (v.X <= 5)
                 {
