@@ -143,6 +143,8 @@ namespace SkinnedForms
         }
         Win32.ReleaseDC(IntPtr.Zero, screenDc);
         Win32.DeleteDC(memDc);
+        graphics.Dispose();
+        bitmap.Dispose();
       }
     }
 
