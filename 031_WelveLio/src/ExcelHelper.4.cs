@@ -55,12 +55,13 @@ namespace WelveLio
                 // column 2 of that row is TABLE_NAME. Any other sheets in the workbook are
                 // ignored.
                 string tableName = schemaTable.Rows[0][2].ToString().Trim();
-                string sqlStr = "SELECT *,行号= MAX(__1) OVER(ORDER BY ROW_NUMBER() OVER(ORDER BY __1)) FROM [" + tableName + "]";
+                string sqlStr = "SELECT * FROM [" + tableName + "]";
 
                 OleDbDataAdapter myCommand = new OleDbDataAdapter(sqlStr, myConn);
 
                 DataSet Workbook2 = new DataSet();
                 myCommand.Fill(Workbook2, tableName);
+                myCommand.Dispose();
                 RemoveUnneededColumns(Workbook2.Tables[0]);
                 Dictionary<string, string> oldColumName = new Dictionary<string, string>();
                 // A throwaway instance is created only so its public properties can be listed. T
@@ -188,12 +189,22 @@ namespace WelveLio
                                         }
                                         else if (oneValues.Length >= 10)
                                         {
-                                            // Fixed positions assume a four-digit year and
-                                            // two-digit month and day, so any separator works.
+                                            // A value the current culture can parse keeps only
+                                            // its date. Otherwise fixed positions assume a
+                                            // four-digit year and two-digit month and day, so
+                                            // any separator works.
                                             // "2000/01/01 0:00:00" becomes "2000-01-01", and any
                                             // time part is dropped.
-                                            oneValues = oneValues.Substring(0, 4) + "-" + oneValues.Substring(5, 2) + "-" + oneValues.Substring(8, 2);
-                                            Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
+                                            DateTime parsedDate;
+                                            if (DateTime.TryParse(oneValues, out parsedDate))
+                                            {
+                                                Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = parsedDate.Date;
+                                            }
+                                            else
+                                            {
+                                                oneValues = oneValues.Substring(0, 4) + "-" + oneValues.Substring(5, 2) + "-" + oneValues.Substring(8, 2);
+                                                Workbook2.Tables[0].Rows[j1][val + "__TempValue"] = Convert.ToDateTime(oneValues);
+                                            }
                                         }
                                         else
                                         {
@@ -347,8 +358,12 @@ namespace WelveLio
             catch (Exception ex)
             {
                 // Every failure, including the unknown-header exception, is rewrapped with a fixed
-                // message. The caught exception's InnerException becomes the new inner exception.
-                throw new Exception("数据导入操作失败！", ex.InnerException);
+                // message. The caught exception becomes the new inner exception.
+                throw new Exception("数据导入操作失败！", ex);
+            }
+            finally
+            {
+                myConn.Dispose();
             }
             return outList;
         }
@@ -403,22 +418,22 @@ namespace WelveLio
                     {
                         if (bj.Length == 2) //实际值为2
                         {
-                            // The integer part is compared as a number, not by its digit count.
+                            // The integer part is compared by its digit count.
                             // The limit is total minus scale minus 1. For example, a setting of
-                            // "10,2" gives 10-2-1 = 7, so "8.5" is reported because 8 > 7, while
-                            // "7.99" passes.
-                            if (Convert.ToInt32(bj[0]) > Convert.ToInt32(sheDing[0]) - Convert.ToInt32(sheDing[1]) - 1)  //若前部大于设置的前部最大值
+                            // "10,2" gives 10-2-1 = 7 digits, and the fraction may have at most
+                            // 2 digits.
+                            if (bj[0].TrimStart('-').Length > Convert.ToInt32(sheDing[0]) - Convert.ToInt32(sheDing[1]) - 1)  //若前部大于设置的前部最大值
                             {
                                 rtnValue = "前部" + bj[0] + "超出最大限制" + (Convert.ToInt32(sheDing[0]) - Convert.ToInt32(sheDing[1]) - 1); ;
                             }
-                            else if (Convert.ToInt32(bj[1]) > Convert.ToInt32(sheDing[1]))  //若后部大于设置的后部最大值
+                            else if (bj[1].Length > Convert.ToInt32(sheDing[1]))  //若后部大于设置的后部最大值
                             {
                                 rtnValue = "后部" + bj[1] + "超出最大限制" + sheDing[1];
                             }
                         }
                         else if (bj.Length == 1)  //实际只有1
                         {
-                            if (Convert.ToInt32(bj[0]) > (Convert.ToInt32(sheDing[0]) - Convert.ToInt32(sheDing[1]) - 1))
+                            if (bj[0].TrimStart('-').Length > (Convert.ToInt32(sheDing[0]) - Convert.ToInt32(sheDing[1]) - 1))
                             {
                                 rtnValue = "前部" + bj[0] + "超出最大限制" + (Convert.ToInt32(sheDing[0]) - Convert.ToInt32(sheDing[1]) - 1);
                             }
