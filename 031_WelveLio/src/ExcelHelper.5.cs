@@ -47,7 +47,7 @@ namespace WelveLio
                             {
                                 // When the column type differs from the property type, the value
                                 // is converted to the property type.
-                                property.SetValue(item, table.Rows[rowIndex][column] == null ? null : Convert.ChangeType(table.Rows[rowIndex][column], property.PropertyType), null);
+                                property.SetValue(item, table.Rows[rowIndex][column] == DBNull.Value ? null : Convert.ChangeType(table.Rows[rowIndex][column], property.PropertyType), null);
                             }
                             else
                             {
@@ -207,8 +207,11 @@ namespace WelveLio
                     // Data starts at row 9, so the last row is Count() + 8, across columns 1 to
                     // 15. For example, 3 rows fill rows 9 to 11. The array shape must match the
                     // range or Value2 will not line up.
-                    range1 = xSheet1.get_Range(xSheet1.Cells[9, 1], xSheet1.Cells[driversmyList.Count() + 8, 15]);
-                    range1.Value2 = tdArr1;
+                    if (driversmyList.Count() > 0)
+                    {
+                        range1 = xSheet1.get_Range(xSheet1.Cells[9, 1], xSheet1.Cells[driversmyList.Count() + 8, 15]);
+                        range1.Value2 = tdArr1;
+                    }
                     // Header cells come from the first row of the first table in the DataSet. If
                     // that table is empty, this throws and the general catch handles it.
                     xSheet1.Cells[1, 3] = ds.Tables[0].Rows[0][(string)GetResourceString(1846)].ToString();
@@ -223,8 +226,11 @@ namespace WelveLio
                     xSheet1.Cells[5, 9] = DriverID.Substring(4, 2);
                     xSheet1.Cells[5, 12] = LineID;
 
-                    range2 = xSheet2.get_Range(xSheet2.Cells[9, 1], xSheet2.Cells[driversmyList1.Count() + 8, 15]);
-                    range2.Value2 = tdArr2;
+                    if (driversmyList1.Count() > 0)
+                    {
+                        range2 = xSheet2.get_Range(xSheet2.Cells[9, 1], xSheet2.Cells[driversmyList1.Count() + 8, 15]);
+                        range2.Value2 = tdArr2;
+                    }
                     xSheet2.Cells[1, 3] = ds.Tables[0].Rows[0][(string)GetResourceString(1846)].ToString();
                     xSheet2.Cells[2, 3] = ds.Tables[0].Rows[0][(string)GetResourceString(1858)].ToString();
                     xSheet2.Cells[3, 3] = ds.Tables[0].Rows[0][(string)GetResourceString(1870)].ToString();
@@ -268,7 +274,7 @@ namespace WelveLio
             {
                 // Excel or COM failures return the code "2" rather than a path.
                 expName = "2";
-                File.Delete(templateFile);
+                try { File.Delete(templateFile); } catch (Exception) { }
             }
             catch (Exception ex)
             {
@@ -284,7 +290,14 @@ namespace WelveLio
                 // references and forcing a collection lets the COM objects be released.
                 if (xApp != null)
                 {
+                    xApp.DisplayAlerts = false;
+                    if (xBook != null)
+                    {
+                        xBook.Close(false, Type.Missing, Type.Missing);
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(xBook);
+                    }
                     xApp.Quit();
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(xApp);
                 }
                 xBook = null;
                 books = null;

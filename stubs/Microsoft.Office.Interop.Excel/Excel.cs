@@ -14,6 +14,8 @@ namespace Microsoft.Office.Interop.Excel
 
         bool Visible { get; set; }
 
+        bool DisplayAlerts { get; set; }
+
         dynamic ActiveSheet { get; }
 
         void Quit();
@@ -105,6 +107,12 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         bool Application.Visible
+        {
+            get { throw NotPresent(); }
+            set { throw NotPresent(); }
+        }
+
+        bool Application.DisplayAlerts
         {
             get { throw NotPresent(); }
             set { throw NotPresent(); }
