@@ -347,9 +347,11 @@ namespace WelveLio {
                     workbook = new HSSFWorkbook(fileStream);
                 }
 
-                // The rename is made only in memory. The workbook is never written back, so the
-                // file on disk keeps its old sheet name.
+                // The rename is made in memory and the workbook is then written back to the file.
                 workbook.SetSheetName(index, sheetName);
+                fileStream.Close();
+                fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write);
+                workbook.Write(fileStream);
             } catch (Exception ex) {
                 CommonFunctions.WriteExceptionLog(ex, ex.GetType().FullName);
                 throw new Exception("EXCEL导入数据异常！", ex.InnerException);
