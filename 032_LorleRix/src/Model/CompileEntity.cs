@@ -50,7 +50,7 @@ namespace LorleRix.Model {
             get { return _Hl; }
             set {
                 _Hl = value;
-                this.RaisePropertyChanged("Hl");
+                this.RaisePropertyChanged("Rate");
             }
         }
 
