@@ -476,7 +476,7 @@ namespace LorleRix.ViewModel
                             {
                                 rateTable.Columns["英镑"].ColumnName = "英镑（地区名）";
                             }
-                            if (!stringBuilder.ToString().Contains(rateTable.Columns[i].ColumnName))
+                            if (!rateTable.Columns[i].ColumnName.Equals("hl_date") && !stringBuilder.ToString().Contains(rateTable.Columns[i].ColumnName))
                             {
                                 rateTable.Columns.Remove(rateTable.Columns[i]);
                             }
