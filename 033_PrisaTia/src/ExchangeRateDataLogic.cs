@@ -170,7 +170,7 @@ namespace PrisaTia
                 rate.Add("BONDEDAREACODE", BONDEDAREACODE);
                 if (count > 0)
                 {
-                    if (isUpd)
+                    if (isUpd && !(Convert.ToString(rate["BICODE"]) == bicode_old && Convert.ToString(rate["SB_YM"]) == sb_ym_old))
                     {
                         // The {0} and {1} placeholders are returned unfilled. Rows already handled
                         // in this loop stay written.
@@ -179,12 +179,14 @@ namespace PrisaTia
                     }
                     // HLBZ is removed before the update so that the currency column is not
                     // written.
+                    object hlbz = rate["HLBZ"];
                     rate.Remove("HLBZ");
 
                     rate.Add("MODTIME", DateTime.Now.ToString("yyyyMMdd"));
 
                     rowCount = rowCount + _dataOperationFunctions.Update(tableName, rate, new Tuple<string, QueryCondition, object>("BICODE", QueryCondition.Equal, rate["BICODE"])
-                        , new Tuple<string, QueryCondition, object>("SB_YM", QueryCondition.Equal, rate["SB_YM"]));
+                        , new Tuple<string, QueryCondition, object>("SB_YM", QueryCondition.Equal, rate["SB_YM"])
+                        , new Tuple<string, QueryCondition, object>("HLBZ", QueryCondition.Equal, hlbz));
                 }
                 else if (isUpd)
                 {
