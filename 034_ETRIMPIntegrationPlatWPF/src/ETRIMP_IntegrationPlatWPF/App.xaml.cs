@@ -106,10 +106,9 @@ namespace ETRIMP_IntegrationPlatWPF
                 {
                     string path = AppDomain.CurrentDomain.BaseDirectory + item.Key;
                     Assembly asm = Assembly.LoadFrom(path); 
-                    // SingleOrDefault matches on the simple type name, so an entry naming a
-                    // namespace, or a name with no match, adds null to AppTypes; two types sharing
-                    // the name throw and are caught below.
-                    Type windowType = asm.GetTypes().SingleOrDefault(t => t.Name == item.Value);
+                    // SingleOrDefault matches on the full type name, so an entry naming a
+                    // namespace, or a name with no match, adds null to AppTypes.
+                    Type windowType = asm.GetTypes().SingleOrDefault(t => t.FullName == item.Value);
                     GlobalSystemParam.AppTypes.Add(windowType);
                     // Each assembly's Style.xaml is merged in list order, so a later module's keys
                     // win over an earlier one's.
