@@ -417,11 +417,11 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     string sql = "";
                     if (string.IsNullOrWhiteSpace(KeyValue))
                     {
-                        sql = "select * from WM_khxx_info where nsrdj_no='" + DataEntity.nsrdj_no.Trim().Replace("'", "''") + "'";
+                        sql = "select * from WM_khxx_info where nsrdj_no='" + (DataEntity.nsrdj_no ?? string.Empty).Trim().Replace("'", "''") + "'";
                     }
                     else
                     {
-                        sql = "select * from WM_khxx_info where nsrdj_no='" + DataEntity.nsrdj_no.Trim().Replace("'", "''") + "' and khxx_ID<>'" + DataEntity.khxx_ID + "'";
+                        sql = "select * from WM_khxx_info where nsrdj_no='" + (DataEntity.nsrdj_no ?? string.Empty).Trim().Replace("'", "''") + "' and khxx_ID<>'" + DataEntity.khxx_ID + "'";
                     }
 
                     if (DataEntity.nsrdj_no != null)
@@ -744,6 +744,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             }
             catch (System.Exception ex)
             {
+                _hasZfrdxxInfo = false;
+                DataEntity.tmsba_flag = "N";
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "发送信息到智慧外贸服务平台");
             }
         }
