@@ -430,6 +430,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 return;
             }
+            isModifying = true;
 
             // Reads the column path on the UI thread before the task starts, so the background
             // work does not read SelectItem.
@@ -438,8 +439,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             string errowMsg = string.Empty;
             System.Threading.Tasks.Task taskModifyEntity = System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                // isModifying is set only once the task runs. Until then, a second click or a
-                // Cancel is not blocked by it.
+                // isModifying is already set before the task starts, so a second click or a
+                // Cancel is blocked by it.
                 ProgressBarVisibility = Visibility.Visible;
                 isModifying = true;
                 //批量修改方法
