@@ -232,15 +232,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                         d.Add("customs_ID", item.khxx_ID);
                         d.Add("cpCode", item.cpcode);
                         // An 18-character number is stored in shxy_no, and any other length goes
-                        // to nsrdj_no. A null nsrdj_no throws here, which skips the whole batch,
-                        // and the exception is only logged.
-                        if (item.nsrdj_no.Length == 18)
+                        // to nsrdj_no. A null nsrdj_no also goes to nsrdj_no.
+                        if (item.nsrdj_no != null && item.nsrdj_no.Length == 18)
                         {
                             d.Add("shxy_no", item.nsrdj_no);
                         }
                         else
                         {
-                            d.Add("nsrdj_no", item.nsrdj_no);
+                            d.Add("nsrdj_no", item.nsrdj_no ?? GlobalSystemParam.Null);
                         }
                         d.Add("Name", item.name);
                         d.Add("bkName", item.khh);
@@ -438,7 +437,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             List<string> rdxxsuccess = sucessList.Except(rdxxFailList).ToList();
             if (rdxxsuccess.Count > 0)
             {
-                vupdateHaveSendEmail(rdxxsuccess, "委托担保发送错误", "riskCheck_taskinfo");
+                vupdateHaveSendEmail(rdxxsuccess, "发送成功", "riskCheck_taskinfo");
             }
 
             if (wtdbFailList.Count > 0)
