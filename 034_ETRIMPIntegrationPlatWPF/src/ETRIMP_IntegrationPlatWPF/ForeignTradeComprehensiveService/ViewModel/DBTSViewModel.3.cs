@@ -180,12 +180,12 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         {
             #region 字段有效性验证
             {
-                List<string> Information = casetolistDataTable.AsEnumerable().Where(y => y[item] != null).Select(y => y[item].ToString()).ToList();
+                List<string> Information = casetolistDataTable.AsEnumerable().Where(y => y[item] != null && !(y[item] is DBNull)).Select(y => y[item].ToString()).ToList();
 
                 // Source values are grouped first so repeats within the source alone don't count
                 // as a conflict; only a value also present in the intermediate table appears
                 // twice.
-                List<string> strArray = wtdbInfomation.AsEnumerable().GroupBy(row => row[item].ToString()).Select(g => g.Key).ToList();
+                List<string> strArray = wtdbInfomation.AsEnumerable().Where(row => row[item] != null && !(row[item] is DBNull)).GroupBy(row => row[item].ToString()).Select(g => g.Key).ToList();
                 strArray.AddRange(Information);
 
                 // A value present in both tables survives the count above one and is reported; for
