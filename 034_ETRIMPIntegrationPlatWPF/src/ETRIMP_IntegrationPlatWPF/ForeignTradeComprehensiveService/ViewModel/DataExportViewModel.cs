@@ -575,6 +575,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 msgViewModel.IsEnableClick = false;
                 msgViewModel.ShowState = ShowState.始终;
             }
+            else if (!string.IsNullOrEmpty(ExportStatus))
+            {
+                msgViewModel.Text = ExportStatus;
+            }
             else
             {
                 msgViewModel.Text = "使用Excel导出完毕";
