@@ -302,12 +302,15 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 var t1 = t.ContinueWith(b =>
                 {
                     //判断是否为业务录入，检查出错退出
-                    if (!(bool)businessResult[0])
+                    if (b.IsFaulted || businessResult == null || !(bool)businessResult[0])
                     {
+                        if (b.IsFaulted)
+                            CommonFunctions.WriteExceptionLog(b.Exception, (String)Application.Current.Resources["DeclareException"]);
+                        string businessError = businessResult != null ? businessResult[1].ToString() : (string)Application.Current.Resources["ErrorText"];
                         // ErrorText is bound to the view, so it is set through the dispatcher.
                         // ProgressBarVisibility on the next lines is set straight from the worker
                         // thread.
-                        Application.Current.Dispatcher.Invoke(new Action(() => ErrorText = businessResult[1].ToString()), new object[] { });
+                        Application.Current.Dispatcher.Invoke(new Action(() => ErrorText = businessError), new object[] { });
                         _isDeclaring = false;
                         ProgressBarVisibility = Visibility.Collapsed;
                         CancellationToken.Cancel();
