@@ -351,8 +351,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     // DataColumnCollection.Remove throws ArgumentException when the name is not
                     // present, so every column named here must come from the configuration.
                     dataTable.Columns.Remove("TOTALPRINTAMOUNT");
-                    dataTable.Columns.Remove("");
-                    dataTable.Columns.Remove("");
+                    if (dataTable.Columns.Contains("")) dataTable.Columns.Remove("");
+                    if (dataTable.Columns.Contains("")) dataTable.Columns.Remove("");
                     DataRow dataRow = dataTable.NewRow();
                     dataRow["TEXT"] = "";
                     dataTable.Rows.Add(dataRow);
@@ -513,6 +513,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 this.DoWorkStop = false;
                 return;
+            }
+
+            if (e.Error != null)
+            {
+                CommonFunctions.WriteExceptionLog(e.Error, "FTCSDownloadTemplateViewModel.cs-6");
+                ResultPic = Visibility.Collapsed;
+                DownloadStatus = "";
+                this.ExportDriectoryText = GlobalSystemParam.ErrTipsText;
             }
 
             this.IsopenflyPanel = true;
