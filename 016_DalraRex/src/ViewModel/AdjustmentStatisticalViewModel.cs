@@ -448,6 +448,7 @@ namespace DalraRex.ViewModel
         {
             try
             {
+                ExportStatus = @"正在查询";
                 // The progress bar is set from the worker thread. This only works because the
                 // setter just raises PropertyChanged.
                 ProgressBarVisibility = Visibility.Visible;
