@@ -105,7 +105,7 @@ namespace DalraRex.ViewModel
                 CustomsDeclarationForCheckCmcode _item = new CustomsDeclarationForCheckCmcode();
                 _item.bgd_no = bgd_no;
                 _item.cmcode_Invalid = cmcode;
-                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a => a.bgd_no == bgd_no && a.spxh == "10000").FirstOrDefault().cmname;
+                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a => a.bgd_no == bgd_no && a.cmcode == cmcode && a.spxh == "10000").FirstOrDefault().cmname;
                 _item.lj_date = lj_date.ToString("yyyyMMdd");
                 _item.sb_date = sb_date.ToString("yyyyMMdd");
 
@@ -145,7 +145,7 @@ namespace DalraRex.ViewModel
                 CustomsDeclarationForCheckCmcode _item = new CustomsDeclarationForCheckCmcode();
                 _item.bgd_no = bgd_no;
                 _item.cmcode_Invalid = cmcode;
-                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a=>a.bgd_no==bgd_no && a.spxh == "10000").FirstOrDefault().cmname;
+                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a=>a.bgd_no==bgd_no && a.cmcode == cmcode && a.spxh == "10000").FirstOrDefault().cmname;
                 _item.lj_date = lj_date.ToString("yyyyMMdd");
                 _item.sb_date = sb_date.ToString("yyyyMMdd");
 
@@ -184,7 +184,7 @@ namespace DalraRex.ViewModel
                 CustomsDeclarationForCheckCmcode _item = new CustomsDeclarationForCheckCmcode();
                 _item.bgd_no = bgd_no;
                 _item.cmcode_Invalid = cmcode;
-                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a => a.bgd_no == bgd_no && a.spxh == "10000").FirstOrDefault().cmname;
+                _item.cmname_Invalid = Collections_CkbgdAndJkbgd.Where(a => a.bgd_no == bgd_no && a.cmcode == cmcode && a.spxh == "10000").FirstOrDefault().cmname;
                 _item.lj_date = lj_date.ToString("yyyyMMdd");
                 _item.sb_date = sb_date.ToString("yyyyMMdd");
 
