@@ -49,7 +49,7 @@ namespace DalraRex.ViewModel
 
                     foreach (var item in TryCalcEntity)
                     {
-                        if (item.fm.ToString() == "0")
+                        if ((item.fm.ToString()).ToDecimal() == 0)
                         {
                             item.sjfpl = "0";
                         }
