@@ -95,7 +95,7 @@ namespace DalraRex.ViewModel
                 foreach (var i in TryCalcEntity)
                 {
                     // A zero denominator gives a ratio of zero rather than a division error.
-                    if (i.fm.ToString() == "0")
+                    if (i.fm.ToString().ToDecimal() == 0)
                     {
                         i.sjfpl = "0";
                     }
