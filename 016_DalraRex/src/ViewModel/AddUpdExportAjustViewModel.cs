@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ElraDor.WPFWindow;
 using ETRIMP_Common;
 using TalviFen;
@@ -47,7 +48,7 @@ namespace DalraRex.ViewModel
             }
             if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
             {
-                DataEntity = bizLogic.QueryEntityByColum<jlck_info>(TableName, KeyFiled, LastKeyValue)[0];
+                DataEntity = bizLogic.QueryEntityByColum<jlck_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
             }
             if (DataEntity == null)
             {
@@ -80,6 +81,8 @@ namespace DalraRex.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "DelegateCommand");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
+                throw;
             }
         }
     }
