@@ -114,6 +114,8 @@ namespace DalraRex.ViewModel
             catch (System.Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "AddUpdateDbRatesFeedback");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + ex.Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
+                throw;
             }
         }
     }
