@@ -327,7 +327,7 @@ namespace DalraRex.ViewModel
                 // is one.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    DataEntity = bizLogic.QueryEntityByColum<jljk_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    DataEntity = bizLogic.QueryEntityByColum<jljk_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
 
                 if (DataEntity == null)
