@@ -57,6 +57,16 @@ namespace DataAccess_SystemInfo.Tests
         }
 
         [Fact]
+        public void LoginAccountIsCountedByItsName()
+        {
+            db.Insert("enterprice_info", new Dictionary<string, object> { { "cpcode", "C1" }, { "loginname", "O'Neil" } });
+            EnterpriseInfo info = new EnterpriseInfo();
+
+            Assert.Equal("1", info.TssbLogin("O'Neil"));
+            Assert.Equal("0", info.TssbLogin("Wang"));
+        }
+
+        [Fact]
         public void EditDataWritesDatesInOneFormatOnSelectedRowsOnly()
         {
             OverDueDataAccess overDue = new OverDueDataAccess();
