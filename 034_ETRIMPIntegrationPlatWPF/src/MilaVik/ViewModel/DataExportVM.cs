@@ -508,15 +508,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 		{
 			// Runs the export on a worker task, then shows the result popup on the UI thread. It
 			// returns without exporting when no export directory is configured or it cannot be
-			// created, because GetDataExportPath returns "" or null in those cases. IsFly is set
-			// to true before that check, so it is set even when nothing is exported.
+			// created, because GetDataExportPath returns "" or null in those cases; it then tells
+			// the user and lets the confirm button be used again.
 			Task task;
 			try
 			{
 				IsFly = true;
 
 				if (string.IsNullOrEmpty(GetDataExportPath()))
+				{
+					isExportStarted = false;
+					ETRIMP_MessageBoxWPF.Show(null, "导出失败，未能获取导出目录！", ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
 					return;
+				}
 
 				task = Task.Factory.StartNew(RunExport);
 
