@@ -627,7 +627,7 @@ namespace GardeDex.ViewModel
                     modifyOrAddCustomer.WinState = state;
                     modifyOrAddCustomer.Owner = parentWindow as Window;
                     var customerVm = (ModifyOrAddCustomerViewModel)modifyOrAddCustomer.DataContext;
-                    customerVm.KeyValue = ((khda_info)entity).khda_ID;
+                    customerVm.KeyValue = ((khda_info)(entity ?? SelectedDC.Values.First())).khda_ID;
                     customerVm.EditEnable = false;
                     customerVm.Initial();
                     customerVm.IsView = isView;
@@ -641,7 +641,7 @@ namespace GardeDex.ViewModel
                     modifyOrAddDepartment.WinState = state;
                     modifyOrAddDepartment.Owner = parentWindow as Window;
                     var departmentVM = (ModifyOrAddDepartmentViewModel)modifyOrAddDepartment.DataContext;
-                    departmentVM.KeyValue = ((depart_info)entity).depart_ID;
+                    departmentVM.KeyValue = ((depart_info)(entity ?? SelectedDC.Values.First())).depart_ID;
                     departmentVM.Initial();
                     departmentVM.IsView = isView;
                     departmentVM.ThisWin = modifyOrAddDepartment;
