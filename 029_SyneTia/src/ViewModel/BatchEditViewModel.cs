@@ -986,7 +986,8 @@ namespace SyneTia.ViewModel
                     }
                 }
 
-                if (entityType.Equals(Parameter.OTHERFORMEDTB) || entityType.Equals(Parameter.AFFIDAVITEDTB))
+                string entityTableName = ETRIMP_BusinessLogic.SimplifyMergeTax.GetTableNameFromEntity(entityType);
+                if (Parameter.OTHERFORMEDTB.Equals(entityTableName) || Parameter.AFFIDAVITEDTB.Equals(entityTableName))
                 {
                     if (SelectItem.key.Equals(Parameter.FN_AXG) && !HasClassifiedRecords(SelectedCollection, UpdataTextValue))
                     {
