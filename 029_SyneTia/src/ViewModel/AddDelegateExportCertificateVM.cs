@@ -331,6 +331,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
 
@@ -352,13 +353,18 @@ namespace SyneTia.ViewModel
                     _query.UpdateData(dic, this.TableName, this.KeyFiled);
                 }
 
+                saved = true;
                 // The list view is refreshed only after the insert or update returns without
-                // throwing; a failure is logged and the list stays as it was.
+                // throwing; a failure is logged and passed on to the caller, and the list stays as
+                // it was.
                 CertificationCollectingViewModel.instance.RefreshCollection(this.DataEntity, this.KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "AddDelegateExportCertificateVM.Submit");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
         private void LostFocusCommondAction(ExCommandParameter comdPara)
