@@ -376,6 +376,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 Dictionary<string, object> parametersDic = GetDataDic(DataEntity,
@@ -396,6 +397,7 @@ namespace SyneTia.ViewModel
                     parametersDic[KeyFiled] = KeyValue;
                     collectingQuery.UpdateData(parametersDic, TableName, KeyFiled);
                 }
+                saved = true;
                 //刷新列表
                 CertificationCollectingViewModel.instance.
                     RefreshCollection(DataEntity, KeyValue);
@@ -404,6 +406,9 @@ namespace SyneTia.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "保存实退税信息抛出异常");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
 
