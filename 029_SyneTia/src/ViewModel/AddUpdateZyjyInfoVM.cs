@@ -255,6 +255,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 //将实体数据保存到数据库
@@ -274,13 +275,17 @@ namespace SyneTia.ViewModel
                     queryDo.UpdateData(dic, this.TableName, this.KeyFiled);
                 }
 
+                saved = true;
                 CertificationCollectingViewModel.instance.RefreshCollection(this.DataEntity, this.KeyValue);
             }
             catch (Exception exception)
             {
-                // Save errors are only logged; the form gets no exception, and the collection is
-                // not refreshed when a save fails.
+                // Save errors are logged and passed on to the caller, and the collection is not
+                // refreshed when a save fails.
                 CommonFunctions.WriteExceptionLog(exception, "数据提交报错");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
 
