@@ -285,6 +285,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 var dic = GetDataDic(DataEntity, TableColNames);
@@ -301,15 +302,18 @@ namespace SyneTia.ViewModel
                     ccq.InsertData(dic, TableName);
                 }
 
+                saved = true;
                 // The list is refreshed after either path. KeyValue is passed as it stands, so it
                 // is empty for a newly inserted record.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
             }
             catch (Exception ex)
             {
-                // Save errors are only logged and never rethrown, so the caller gets no failure
-                // signal from Submit.
+                // Save errors are logged and passed on to the caller.
                 ex.WriteExceptionLog("保存单证语句时错误！");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
 
