@@ -260,6 +260,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 Dictionary<string, object> dic = base.GetDataDic(this.DataEntity, listColNames);
@@ -268,7 +269,7 @@ namespace SyneTia.ViewModel
                 {
                     // On insert the key column takes the GUID made in Initial. Dictionary.Add
                     // throws if GetDataDic already returned the key column, and the catch below
-                    // would then only log it.
+                    // would then log it and pass it on.
                     dic.Add(this.KeyFiled, this.DataEntity.GUID);
 
                     certificationQueryBizLogic.InsertData(dic, this.TableName);
@@ -282,13 +283,18 @@ namespace SyneTia.ViewModel
                     certificationQueryBizLogic.UpdateData(dic, this.TableName, this.KeyFiled);
                 }
 
+                saved = true;
                 // The list view refreshes only after the insert or update returns without
-                // throwing. On failure the exception is logged, and the list is left as it was.
+                // throwing. On failure the exception is logged and passed on to the caller, and the
+                // list is left as it was.
                 CertificationCollectingViewModel.instance.RefreshCollection(this.DataEntity, this.KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "AddUpdatelljgmszmVM.Submit");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
 
