@@ -406,6 +406,7 @@ namespace SyneTia.ViewModel
 
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 Dictionary<string, object> dataDic = GetDataDic(DataEntity, _columnNames);
@@ -427,14 +428,18 @@ namespace SyneTia.ViewModel
                     _query.InsertData(dataDic, TableName);
                 }
 
+                saved = true;
                 // The list view is refreshed only after a successful save. Errors are logged and
-                // not rethrown, so the caller does not see that the save failed.
+                // passed on to the caller.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
 
             }
             catch (Exception ex)
             {
                 ex.WriteExceptionLog("出口销售证明数据添加异常:");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
 
