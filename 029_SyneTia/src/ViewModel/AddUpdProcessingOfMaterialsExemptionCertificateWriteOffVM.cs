@@ -341,6 +341,7 @@ namespace SyneTia.ViewModel
         protected override void Submit()
         {
             Dictionary<string, object> fileds = null;
+            bool saved = false;
             try
             {
                 fileds = this.GetDataDic(this.DataEntity, colNames);
@@ -357,13 +358,17 @@ namespace SyneTia.ViewModel
                     fileds[this.KeyFiled] = KeyValue;
                     query.UpdateData(fileds, this.TableName, this.KeyFiled);
                 }
+                saved = true;
                 // The list view is refreshed only after a successful insert or update; on failure
-                // the exception is logged and nothing is shown to the user.
+                // the exception is logged and passed on to the caller.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
             }
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e, "AddUpdProcessingOfMaterialsExemptionCertificateWriteOffVM.Submit");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
 
 
