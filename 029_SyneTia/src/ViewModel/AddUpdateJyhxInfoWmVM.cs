@@ -305,6 +305,7 @@ namespace SyneTia.ViewModel
         /// </summary>
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 Dictionary<string, object> submitData = GetDataDic(DataEntity, tableColNamesSb);
@@ -321,6 +322,7 @@ namespace SyneTia.ViewModel
                     queryOperation.InsertData(submitData, TableName);
                 }
 
+                saved = true;
                 // The list view is refreshed only after the insert or update returns without
                 // throwing.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity, KeyValue);
@@ -328,6 +330,9 @@ namespace SyneTia.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "《追溯加委贸易备案》提交并保存");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
         #endregion
