@@ -369,6 +369,7 @@ namespace SyneTia.ViewModel
         #region 提交
         protected override void Submit()
         {
+            bool saved = false;
             try
             {
                 var dic = GetDataDic(DataEntity, _colNames);
@@ -385,13 +386,17 @@ namespace SyneTia.ViewModel
                     dic[KeyFiled] = KeyValue;
                     _lvBiz.UpdateData(dic, TableName, this.KeyFiled);
                 }
+                saved = true;
                 // The list is refreshed only after the write succeeds; a failed write is logged
-                // and the list stays as it was.
+                // and passed on to the caller, and the list stays as it was.
                 CertificationCollectingViewModel.instance.RefreshCollection(DataEntity,this.KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog( ex, this.GetType().Name + ".Submit");
+                // Only a failed write is passed on; once the record is written, a failed list
+                // refresh is only logged, so the dialog does not offer to save it a second time.
+                if (!saved) throw;
             }
         }
 
