@@ -171,9 +171,9 @@ namespace SyneTia.ViewModel
                 else
                 {
                     DataEntity = new zyjy_info();
-                    // ss_ym is stored as an eight-digit yyyyMMdd string, which ShowAdditions
-                    // parses back to pick the commodity codes valid on that day.
-                    DataEntity.ss_ym = DateTime.Now.ToString("yyyyMMdd");
+                    // ss_ym is stored as a six-digit yyyyMM string, which ShowAdditions parses
+                    // back to pick the commodity codes valid in that month.
+                    DataEntity.ss_ym = DateTime.Now.ToString("yyyyMM");
                 }
                 // Every new record gets a fresh GUID in zyjy_ID, and CheckAllValue later checks it
                 // for uniqueness.
@@ -307,7 +307,7 @@ namespace SyneTia.ViewModel
                 DateTime ym;
                 // A blank or malformed ss_ym falls back to today, so the code list is never left
                 // empty because of a bad date.
-                if (!DateTime.TryParseExact(DataEntity.ss_ym, "yyyyMMdd", null, DateTimeStyles.None, out ym))
+                if (!DateTime.TryParseExact(DataEntity.ss_ym, "yyyyMM", null, DateTimeStyles.None, out ym))
                     ym = DateTime.Now.Date;
                 // Keeps only codes whose validity range covers the day, with both ends inclusive;
                 // e.g. a code valid through 20231231 is still offered for 20231231.
