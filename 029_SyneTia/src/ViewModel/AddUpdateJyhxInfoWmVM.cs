@@ -220,7 +220,7 @@ namespace SyneTia.ViewModel
                 {
                     DataEntity = new DeclarationOfTaxExemptionForExportCigarettesEntity();
                     TextLjDate = null;
-                    DataEntity.ss_ym = DateTime.Now.ToString("yyyy/MM");
+                    DataEntity.ss_ym = DateTime.Now.ToString("yyyyMM");
                 }
                 else
                 {
@@ -250,9 +250,9 @@ namespace SyneTia.ViewModel
                 case "ss_ym":
                     //开始加载商品编号的combox的数据源
                     DateTime ssym;
-                    // ss_ym must be in "yyyy/MM" format; if it can't be parsed, today's date is
+                    // ss_ym must be in "yyyyMM" format; if it can't be parsed, today's date is
                     // used, so the list still fills.
-                    if (!DateTime.TryParseExact(DataEntity.ss_ym, @"yyyy/MM", null, System.Globalization.DateTimeStyles.None, out ssym))
+                    if (!DateTime.TryParseExact(DataEntity.ss_ym, "yyyyMM", null, System.Globalization.DateTimeStyles.None, out ssym))
                     {
                         ssym = DateTime.Now.Date;
                     }
