@@ -164,6 +164,7 @@ namespace SyneTia.ViewModel
                 // A fresh key is set now so the record has an ID while being edited; Submit
                 // replaces it with another new Guid when inserting.
                 this.DataEntity.RecordId = Guid.NewGuid().ToString();
+                ZhCheckDelZyCoedeValue("ss_ym");
             }
 
             // The check logic holds the current entity and error entity, so it must be handed them
