@@ -229,6 +229,7 @@ namespace SyneTia.ViewModel
                 // New and continued records always get a fresh key, so a continued record is
                 // inserted as a new row rather than overwriting the last one.
                 DataEntity.RecordId = Guid.NewGuid().ToString();
+                OnFieldChanged("ss_ym");
             }
 
             ((AddUpdBaseBizLogic)checkBizLogic).SetProperty(this.DataEntity, this.DataGridOneItemsSource, this.DataGridTwoItemsSource, this.ErrorEntity,
