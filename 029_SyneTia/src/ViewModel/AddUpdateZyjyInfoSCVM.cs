@@ -178,6 +178,7 @@ namespace SyneTia.ViewModel
                 // Every new record gets a fresh GUID in zyjy_ID, and CheckAllValue later checks it
                 // for uniqueness.
                 DataEntity.ItemId = Guid.NewGuid().ToString("D");
+                ShowAdditions("ss_ym");
             }
 
             // checkbiz is handed the current entity and error entity, so it must be called again
