@@ -231,6 +231,7 @@ namespace SyneTia.ViewModel
                 // Every non-edit path gets a fresh ID, so a copied record is inserted as a new row
                 // and never overwrites its source.
                 DataEntity.JyhxId = Guid.NewGuid().ToString("N");
+                JHLBPropertyOpt("ss_ym");
             }
 
             //设置检查业务类的属性
