@@ -277,6 +277,7 @@ namespace SyneTia.ViewModel
                 // Both copied and new records get a fresh key, so saving inserts rather than
                 // overwriting the source row.
                 DataEntity.RecordId = Guid.NewGuid().ToString();
+                OnFieldValueChanged("contract_ValidityDate");
             }
 
             // The check logic receives the current entity and error holders. It must run after
