@@ -135,6 +135,40 @@ namespace SyneTiaBizLogic.Tests
         }
 
         [Fact]
+        public void DialogsPassOnASaveTheDatabaseRefuses()
+        {
+            // the table gone after the dialog opened: the insert fails, and OK must not take the record as saved
+            var entrust = new EntrustExportDialog();
+            entrust.Initial();
+            Sql("drop table SCWtckInfo");
+            Assert.ThrowsAny<Exception>(() => entrust.Ok());
+
+            var cigarette = new CigaretteVerificationDialog();
+            cigarette.Initial();
+            Sql("drop table jyhx_info");
+            Assert.ThrowsAny<Exception>(() => cigarette.Ok());
+        }
+
+        [Fact]
+        public void NewRecordDialogsSeedTheMonthAsYearAndMonth()
+        {
+            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>();
+            string month = DateTime.Now.ToString("yyyyMM");
+
+            var delegateExport = new AddDelegateExportCertificateVM();
+            delegateExport.Initial();
+            Assert.Equal(month, delegateExport.DataEntity.ss_ym);
+
+            var materials = new AddUpdatelljgmszmVM();
+            materials.Initial();
+            Assert.Equal(month, materials.DataEntity.ss_ym);
+
+            var dutyFree = new AddUpdateZyjyInfoSCVM();
+            dutyFree.Initial();
+            Assert.Equal(month, dutyFree.DataEntity.ss_ym);
+        }
+
+        [Fact]
         public void ReturnedGoodsDialogOpensWithTheCustomsOfficesThatHaveACode()
         {
             Sql("insert into hgcode_info (hgcode_ID, hgcode, hgname, hgDm) values ('h1', '5300', 'office', ''), ('h2', '', 'none', '')");
