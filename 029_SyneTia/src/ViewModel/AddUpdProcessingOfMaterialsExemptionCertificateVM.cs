@@ -64,7 +64,7 @@ namespace SyneTia.ViewModel
                 if (DataEntity == null)
                 {
                     DataEntity = new CertificationEntities.WM.ProcessingOfMaterialsExemptionCertificateEntity();
-                    DataEntity.ss_ym = DateTime.Now.ToString("yyyy-MM");
+                    DataEntity.ss_ym = DateTime.Now.ToString("yyyyMM");
                 }
                 else
                 {
