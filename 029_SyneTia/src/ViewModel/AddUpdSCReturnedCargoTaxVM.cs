@@ -253,9 +253,8 @@ namespace SyneTia.ViewModel
                     DataEntity = new tgbs_info();
                     TextLjDate = null;
                     TextRkDate = null;
-                    // Formatted with the parentheses included, for example "(2016.10)"; cj_ym is
-                    // checked later against this same "(yyyy.MM)" pattern.
-                    DataEntity.ss_ym = DateTime.Now.ToString("(yyyy.MM)");
+                    // Seeded with the current year and month as six digits (yyyyMM).
+                    DataEntity.ss_ym = DateTime.Now.ToString("yyyyMM");
                 }
                 else
                 {
