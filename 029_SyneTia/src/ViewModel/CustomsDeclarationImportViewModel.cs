@@ -1023,7 +1023,7 @@ namespace SyneTia.ViewModel
                     bulider.Append("'" + SqlText(cur.tz_cmcode) + "',");
                     // The XH table keeps at most the first 10 characters of the name. Quotes are
                     // replaced with spaces rather than doubled.
-                    bulider.Append("'" + cur.tz_cmname.Substring(0, cur.tz_cmname.Length <= 10 ? cur.tz_cmname.Length : 10).Replace("'", " ") + "',");
+                    bulider.Append("'" + (cur.tz_cmname ?? "").Substring(0, (cur.tz_cmname ?? "").Length <= 10 ? (cur.tz_cmname ?? "").Length : 10).Replace("'", " ") + "',");
                     bulider.Append("'" + cur.hgcmname.Replace("'", " ") + "',");
                     bulider.Append("'" + SqlText(cur.cmunit) + "',");
                     bulider.Append("'" + cur.qnt + "',");
@@ -1061,7 +1061,7 @@ namespace SyneTia.ViewModel
                     bulider.Append("'" + SqlText(cur.bgd) + "',");
                     bulider.Append("'" + SqlText(cur.hxd_no) + "',");
                     bulider.Append("'" + SqlText(cur.tz_cmcode) + "',");
-                    bulider.Append("'" + cur.tz_cmname.Replace("'", " ") + "',");
+                    bulider.Append("'" + (cur.tz_cmname ?? "").Replace("'", " ") + "',");
                     bulider.Append("'" + cur.hgcmname.Replace("'", " ") + "',");
                     bulider.Append("'" + SqlText(cur.cmunit) + "',");
                     bulider.Append("'" + cur.qnt + "',");
