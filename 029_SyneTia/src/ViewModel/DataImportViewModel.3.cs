@@ -164,7 +164,7 @@ namespace SyneTia.ViewModel
                                 // dictionary key.
                                 row[ColumnName] = Guid.NewGuid( );
                             }
-                            if ("T_SC_CPZB_INFO".Contains("/" + dc.ColumnName.ToUpper() + "/"))
+                            if ("/T_SC_CPZB_INFO/".Contains("/" + dc.ColumnName.ToUpper() + "/"))
                             {
                                 continue;
                             }
