@@ -304,5 +304,37 @@ namespace SyneTiaBizLogic.Tests
             Assert.Equal("c1", screen.ConfirmationDb[0].ckbgd_ID);
             Assert.Equal("free", screen.ConfirmationDb[0].hgcmname);
         }
+
+        [Fact]
+        public void CustomsDeclarationImportStoresEachValueOfARecordInItsOwnColumn()
+        {
+            Func<SyneTia.Model.CustomsDeclarationImportModel> record = () => new SyneTia.Model.CustomsDeclarationImportModel
+            {
+                ckbgd_ID = "c1", lj_date = new DateTime(2024, 1, 15), bgd = "0123  -  01", hxd_no = "h1", tz_cmcode = "8471",
+                tz_cmname = "laptop", hgcmname = "computer", cmunit = "011", qnt = 2, usd_amt = 100, usd_hl = 700,
+                rmb_amt = 700, cj_type = "F", bicode = "USD", tdcode = "0110", yb_amt = 100, yb_hl = 700
+            };
+
+            // outside the XH edition (the fixture's ForeignTrade) the import writes SbCkbgd
+            new CustomsDeclarationImportViewModel { sb_ym = "202401" }.InsertData(new List<SyneTia.Model.CustomsDeclarationImportModel> { record() });
+            var declarations = Rows("select lj_date, bgd_no, cj_type, tdcode, yb_hl, ckbgd_id from SbCkbgd").Rows;
+            Assert.Equal(1, declarations.Count);
+            Assert.Equal("15-01-24", declarations[0]["lj_date"]);
+            Assert.Equal("0123  -  01", declarations[0]["bgd_no"]);
+            Assert.Equal("F", declarations[0]["cj_type"]);
+            Assert.Equal("0110", declarations[0]["tdcode"]);
+            Assert.Equal(700m, Convert.ToDecimal(declarations[0]["yb_hl"]));
+            Assert.Equal("c1", declarations[0]["ckbgd_id"]);
+
+            // the XH edition writes SbCkbgd_Product
+            GlobalSystemParam.CurrentSBVersionType = CommonEnum.DeclareSystemType.XH;
+            new CustomsDeclarationImportViewModel { sb_ym = "202401" }.InsertData(new List<SyneTia.Model.CustomsDeclarationImportModel> { record() });
+            var products = Rows("select lj_date, bgd_no, cj_type, tdcode from SbCkbgd_Product").Rows;
+            Assert.Equal(1, products.Count);
+            Assert.Equal("15-01-24", products[0]["lj_date"]);
+            Assert.Equal("0123  -  01", products[0]["bgd_no"]);
+            Assert.Equal("F", products[0]["cj_type"]);
+            Assert.Equal("0110", products[0]["tdcode"]);
+        }
     }
 }
