@@ -336,5 +336,24 @@ namespace SyneTiaBizLogic.Tests
             Assert.Equal("F", products[0]["cj_type"]);
             Assert.Equal("0110", products[0]["tdcode"]);
         }
+
+        [Fact]
+        public void JyDeclarationImportSavesEveryRecordOfAMonthPastTheSerialZAndOneWithoutName()
+        {
+            Sql("create table tj_bgd_im (ckbgd_ID text, bgd_no text, spxh text, cmcode text, cmname text)");
+            Sql("create table ckbgd_im (ckbgd_ID text, statu text)");
+            Sql("create table table_wg_31_3 (onlyflag text, sb_ym text, sb_no text, lj_date text, bgd_no text, spxh text, ht_no text, inv_no text, hxd_no text, cmcode text, cmname text, fd_unit text, fd_qnt text)");
+            // 40 records into an empty month: serials 1-9, A-Z and on; the first record has no product name
+            for (int i = 1; i <= 40; i++)
+                Sql(string.Format("insert into tj_bgd_im values ('c{0}', '0123', '{0}', '8471', {1})", i, i == 1 ? "null" : "'laptop'"));
+
+            var screen = new CustomsDeclarationImportViewModelJy { sb_ym = "202401" };
+            screen.SelectDBCkbgdData();
+            screen.InsertData(screen.ConfirmationDb.ToList());
+
+            var serials = Rows("select sb_no from table_wg_31_3").Rows.Cast<System.Data.DataRow>().Select(r => r["sb_no"].ToString()).ToList();
+            Assert.Equal(40, serials.Count);
+            Assert.Equal(40, serials.Distinct().Count());
+        }
     }
 }
