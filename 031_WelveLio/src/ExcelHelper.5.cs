@@ -279,7 +279,7 @@ namespace WelveLio
             catch (Exception ex)
             {
                 LogException(ex, GetResourceString(1986));
-                File.Delete(templateFile);
+                try { File.Delete(templateFile); } catch (Exception) { }
                 // Any other failure is logged and reported with this fixed message, whatever its
                 // actual cause.
                 expName = "对不起，未找到企业Excel模板";
