@@ -54,6 +54,23 @@ namespace LorleRix.Tests
         }
 
         [Fact]
+        public void EditedRateWithTheSameCurrencyAndMonthIsStored()
+        {
+            CompileViewModel add = new CompileViewModel();
+            add.Compile = new CompileEntity { BiCode = "USD", Sbym = "202405", Rate = 7.1m };
+            add.CompileSave.Execute(null);
+            HlCodeEntity saved = Assert.Single(new ExchangeRateDataLogic().QueryHlCodeInfo<HlCodeEntity>("hlcode", "1=1"));
+
+            // the list's 编辑 fills the dialog as RateViewModel.EditRateMaintainFuntion does; only the rate changes
+            CompileViewModel edit = new CompileViewModel { IsUpd = true, Sb_Ym_Old = saved.sb_ym, Bicode_Old = saved.bicode };
+            edit.Compile = new CompileEntity { BiCode = saved.bicode, Sbym = saved.sb_ym, Rate = 7.2m, Hlcode_ID = saved.hlcode_ID };
+            edit.CompileSave.Execute(null);
+
+            Assert.Equal("", edit.ErrText);
+            Assert.Equal(7.2m, Assert.Single(new ExchangeRateDataLogic().QueryHlCodeInfo<HlCodeEntity>("hlcode", "1=1")).hl);
+        }
+
+        [Fact]
         public void ImportedDayRateIsStoredUnderTheCurrencysCode()
         {
             local.Db.ExecuteSql("insert into bicode (bicode, biname) values ('USD', '美元')");
