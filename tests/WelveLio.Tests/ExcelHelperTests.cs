@@ -48,5 +48,19 @@ namespace WelveLio.Tests
             Assert.Equal("530120240001", back.Columns[0].ColumnName);
             Assert.Single(back.Rows);
         }
+
+        [Fact]
+        public void DecimalSettingLimitsTheNumberOfDigits()
+        {
+            // an import's decimal column set "10,2": at most 7 integer digits and 2 fraction digits
+            string[] setting = { "10", "2" };
+            ExcelHelper helper = new ExcelHelper();
+
+            Assert.Equal("", helper.LenCompare(setting, "8.5".Split('.')));
+            Assert.Equal("", helper.LenCompare(setting, "1234567.5".Split('.')));
+            Assert.Equal("", helper.LenCompare(setting, "-1234567".Split('.')));
+            Assert.NotEqual("", helper.LenCompare(setting, "12345678.5".Split('.')));
+            Assert.NotEqual("", helper.LenCompare(setting, "1.125".Split('.')));
+        }
     }
 }
