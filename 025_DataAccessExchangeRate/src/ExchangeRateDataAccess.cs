@@ -37,16 +37,18 @@ namespace DataAccess_ExchangeRate
 
                 if (queryResult>0)
                 {
-                    if (isUpd)
+                    if (isUpd && !(Convert.ToString(rateOne[MbsGlobalClass.FieldName_R[3]]) == bicode_old && Convert.ToString(rateOne[MbsGlobalClass.FieldName_R[8]]) == sb_ym_old))
                     {
                         errText=MbsGlobalClass.ModMsg_new[2] ;
                         break ;
                     }
+                    object hlFlag=rateOne[MbsGlobalClass.FieldName_R[12]] ;
                     rateOne.Remove(MbsGlobalClass.FieldName_R[12]) ;
                     rateOne.Add(MbsGlobalClass.FieldName_R[25], DateTime.Now.ToString(MbsGlobalClass.TimeFormatSql));
                     result += dataOperate.Update(tableName,  rateOne, new Tuple<string, QueryCondition, object>[]{
                             new Tuple<string, QueryCondition, object>(MbsGlobalClass.FieldName_R[3],QueryCondition.Equal,rateOne[MbsGlobalClass.FieldName_R[3]]),
-                            new Tuple<string, QueryCondition, object>( MbsGlobalClass.FieldName_R[8], QueryCondition.Equal, rateOne[MbsGlobalClass.FieldName_R[8]])
+                            new Tuple<string, QueryCondition, object>( MbsGlobalClass.FieldName_R[8], QueryCondition.Equal, rateOne[MbsGlobalClass.FieldName_R[8]]),
+                            new Tuple<string, QueryCondition, object>( MbsGlobalClass.FieldName_R[12], QueryCondition.Equal, hlFlag)
                     }) ;
                 }
                 else if(isUpd)
