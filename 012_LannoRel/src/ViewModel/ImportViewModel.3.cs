@@ -289,11 +289,20 @@ namespace LannoRel.ViewModel
                                     }
                                     else if (strDate.Length >= 10)
                                     {
-                                        // Ten or more characters take the year from positions 0–3,
+                                        // Ten or more characters the current culture can parse keep
+                                        // their date. Otherwise the year comes from positions 0–3,
                                         // the month from 5–6 and the day from 8–9, whatever the
                                         // separators are. Any time part is dropped.
-                                        strDate = strDate.Substring(0, 4) + "-" + strDate.Substring(5, 2) + "-" + strDate.Substring(8, 2);
-                                        oleDsExcle.Tables[0].Rows[i][name + "_temp"] = Convert.ToDateTime(strDate);
+                                        DateTime parsedDate;
+                                        if (DateTime.TryParse(strDate, out parsedDate))
+                                        {
+                                            oleDsExcle.Tables[0].Rows[i][name + "_temp"] = parsedDate.Date;
+                                        }
+                                        else
+                                        {
+                                            strDate = strDate.Substring(0, 4) + "-" + strDate.Substring(5, 2) + "-" + strDate.Substring(8, 2);
+                                            oleDsExcle.Tables[0].Rows[i][name + "_temp"] = Convert.ToDateTime(strDate);
+                                        }
                                     }
                                     else
                                     {
