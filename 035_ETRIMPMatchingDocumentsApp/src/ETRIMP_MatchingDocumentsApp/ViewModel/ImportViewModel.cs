@@ -739,11 +739,20 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                     }
                                     else if (dateString.Length >= 10)
                                     {
-                                        // For ten or more characters, positions 0–3, 5–6 and 8–9
-                                        // are taken. Anything after the date part, such as a time,
-                                        // is dropped.
-                                        dateString = dateString.Substring(0, 4) + "-" + dateString.Substring(5, 2) + "-" + dateString.Substring(8, 2);
-                                        oleDsExcle.Tables[0].Rows[k][strEnCol + "newColumn"] = Convert.ToDateTime(dateString);
+                                        // Ten or more characters the current culture can parse keep
+                                        // their date. Otherwise positions 0–3, 5–6 and 8–9 are
+                                        // taken. Anything after the date part, such as a time, is
+                                        // dropped.
+                                        DateTime parsedDate;
+                                        if (DateTime.TryParse(dateString, out parsedDate))
+                                        {
+                                            oleDsExcle.Tables[0].Rows[k][strEnCol + "newColumn"] = parsedDate.Date;
+                                        }
+                                        else
+                                        {
+                                            dateString = dateString.Substring(0, 4) + "-" + dateString.Substring(5, 2) + "-" + dateString.Substring(8, 2);
+                                            oleDsExcle.Tables[0].Rows[k][strEnCol + "newColumn"] = Convert.ToDateTime(dateString);
+                                        }
                                     }
                                     else
                                     {
