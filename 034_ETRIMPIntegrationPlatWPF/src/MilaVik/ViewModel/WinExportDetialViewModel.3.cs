@@ -245,11 +245,20 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                         }
                                         else if (dateStr.Length >= 10) // 允许出现类似 2012-07-24或者2012/07/24的格式
                                         {
-                                            // For 10 or more characters, fixed positions 0-3, 5-6
-                                            // and 8-9 are taken, and any time part is dropped. For
+                                            // 10 or more characters the current culture can parse
+                                            // keep their date; otherwise fixed positions 0-3, 5-6
+                                            // and 8-9 are taken. Any time part is dropped. For
                                             // example, "2012/07/24 08:00:00" becomes "2012-07-24".
-                                            dateStr = dateStr.Substring(0, 4) + "-" + dateStr.Substring(5, 2) + "-" + dateStr.Substring(8, 2);
-                                            oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = Convert.ToDateTime(dateStr);
+                                            DateTime parsedDate;
+                                            if (DateTime.TryParse(dateStr, out parsedDate))
+                                            {
+                                                oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = parsedDate.Date;
+                                            }
+                                            else
+                                            {
+                                                dateStr = dateStr.Substring(0, 4) + "-" + dateStr.Substring(5, 2) + "-" + dateStr.Substring(8, 2);
+                                                oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = Convert.ToDateTime(dateStr);
+                                            }
 
                                         }
                                         else
