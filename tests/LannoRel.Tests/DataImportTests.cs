@@ -99,6 +99,19 @@ namespace LannoRel.Tests
             Assert.Equal("首批", rows.Rows[0]["note"].ToString());
         }
 
+        [Fact]
+        public void AnIssueDateWithOneDigitMonthAndDayAndATimeIsImported()
+        {
+            string file = Template(Headers,
+                new[] { "XF004", "2024/3/5 10:30:00", "2203000000", "100", "13", "91330000A", "91330000B", "1", "箱", "100", "" });
+
+            ImportViewModel import = RunImport(file);
+
+            Assert.True(import.IsOpenFlyImportDataResult, import.ImportDataErrowString);
+            DataTable rows = local.Db.ExecuteDataset("select IssueDate from consumptiontaxinvoice where SellerInvoiceId = 'XF004'").Tables[0];
+            Assert.StartsWith("2024-03-05", rows.Rows[0]["IssueDate"].ToString());
+        }
+
         /// <summary>The export-invoice list's import as the hub's BatchImportData sets it up: ReadData takes the first complete
         /// row as the header (底帐编码 read as InvoiceAmount), .3 computes each row's 报关数量 from 报检金额 and 内销金额, and the
         /// rows land in the export-invoice tab's table; a row whose 报检金额 is not below its 内销金额 stops the import.</summary>
