@@ -406,6 +406,7 @@ namespace GardeDex.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "用户添加或修改");
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "保存用户信息失败：" + ex.Message, ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 throw;
             }
         }
