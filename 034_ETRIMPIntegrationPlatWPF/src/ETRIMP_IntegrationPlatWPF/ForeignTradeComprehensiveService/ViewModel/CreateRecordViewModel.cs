@@ -554,7 +554,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                         d = new Dictionary<string, string>();
                         d.Add("wqGuid", Guid.NewGuid().ToString());
                         d.Add("customs_ID", item.khxx_ID);
-                        d.Add("nsrdj_no", item.nsrdj_no);
+                        d.Add("nsrdj_no", item.nsrdj_no ?? GlobalSystemParam.Null);
                         if ("1".Equals(item.ba_flag))
                         {
                             d.Add("ba_flag", "1");
