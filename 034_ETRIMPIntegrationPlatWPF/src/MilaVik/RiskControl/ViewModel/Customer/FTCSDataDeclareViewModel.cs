@@ -249,14 +249,16 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     // Element 0 of the check result means the check passed. If it is false,
                     // element 1 holds the error message. If it is true, elements 1 and 2 hold the
                     // declaration list and a value that DeclareAfterCheck passes on.
-                    if ((bool)_CheckResult[0])
+                    if (!t.IsFaulted && _CheckResult != null && (bool)_CheckResult[0])
                     {
                         return;
                     }
+                    if (t.IsFaulted)
+                        CommonFunctions.WriteExceptionLog(t.Exception, "申报生成远程申报信息错误！");
 
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        ErrorText = _CheckResult[1].ToString();
+                        ErrorText = _CheckResult != null ? _CheckResult[1].ToString() : "申报过程出错";
                     }));
                     _IsDeclaring = false;
                     ProgressBarVisibility = System.Windows.Visibility.Collapsed;
