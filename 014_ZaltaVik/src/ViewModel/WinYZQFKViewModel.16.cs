@@ -287,12 +287,12 @@ namespace ZaltaVik.ViewModel
                     {
                         foreach (DataColumn dc in dt.Columns)
                         {
-                            if (dc.DataType != typeof(DateTime))
+                            if (dc.DataType != typeof(DateTime) || dr.IsNull(dc))
                             {
                                 continue;
                             }
-                            // DateTime.Parse on a DBNull value throws. Any exception ends the
-                            // whole pass, and rows already changed keep their changes.
+                            // Any exception ends the whole pass, and rows already changed keep
+                            // their changes.
                             if ("EMPTY_DATE" != "DATE_QUOTE" + DateTime.Parse(dr[dc].ToString()).ToString("yyyy-MM") + "DATE_QUOTE")
                             {
                                 continue;
