@@ -8,6 +8,7 @@ using Entities.SC.PIMVerificationEntities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -116,9 +117,9 @@ namespace DalraRex.ViewModel
                 // in continueFields can carry over to the next entry.
                 if (DataEntity == null && !string.IsNullOrEmpty(LastKeyValue))
                 {
-                    // Indexing [0] assumes the lookup returns at least one row for LastKeyValue;
-                    // an empty result throws here.
-                    DataEntity = bizLogic.QueryEntityByColum<Entities.SC.PIMVerificationEntities.jlba_info>(TableName, KeyFiled, LastKeyValue)[0];
+                    // Copying from the last saved record: if that key no longer exists in the
+                    // table, a new empty record is started below.
+                    DataEntity = bizLogic.QueryEntityByColum<Entities.SC.PIMVerificationEntities.jlba_info>(TableName, KeyFiled, LastKeyValue).FirstOrDefault();
                 }
                 if (DataEntity == null)
                 {
