@@ -297,7 +297,7 @@ namespace DalraRex.ViewModel
                 if (HXExportFKCollection != null)
                 {
                     // With no collection, DataOutput receives a null table.
-                    dt = CommonFunctions.ToDesignateTable(HXExportFKCollection.ToList<ParentClass>(), TempTable);
+                    dt = CommonFunctions.ToDesignateTable(HXExportFKCollection.ToList<ParentClass>(), TempTable.Clone());
                 }
 
                 return ExcelHelper.DataOutput(dt, SheetName, true, _entityXml, _notMustFields, null, _dicComment); // 导出数据
