@@ -360,13 +360,13 @@ namespace GardeDex.ViewModel
                             return;
                         }
 
-                        // This guard runs on the UI thread, but isProcessing is only set to true
-                        // inside the task. A second click that lands before the task starts is not
-                        // blocked.
+                        // This guard runs on the UI thread, and isProcessing is set before the task
+                        // starts, so a second click is blocked.
                         if (isProcessing)
                         {
                             return;
                         }
+                        isProcessing = true;
 
                         bool isUpdSuccess = false;
 
