@@ -263,30 +263,14 @@ namespace LannoRel.ViewModel
                         }
                         catch (Exception ecc)
                         {
-                            EventLogHelper.Error(ecc.Message);
-                            EventLogHelper.Debug(ecc.StackTrace);
-
-                            SdDownInfoItems.First().Result = EventLogHelper.ErrorSave;
-
-                            if (!FailItems.Contains(id))
-                            {
-                                FailItems.Add(id);
-                            }
+                            RecordFailedInvoice(ecc, id);
                         }
 
                         #endregion
                         }
                         catch (Exception ecc)
                         {
-                            EventLogHelper.Error(ecc.Message);
-                            EventLogHelper.Debug(ecc.StackTrace);
-
-                            SdDownInfoItems.First().Result = EventLogHelper.ErrorSave;
-
-                            if (!FailItems.Contains(id))
-                            {
-                                FailItems.Add(id);
-                            }
+                            RecordFailedInvoice(ecc, id);
                         }
                     }
                 }
@@ -390,6 +374,23 @@ namespace LannoRel.ViewModel
                 {
                     FailItems.Add(id);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Logs an invoice's failure, marks the download as failed and records the invoice once
+        /// in FailItems.
+        /// </summary>
+        private void RecordFailedInvoice(Exception ecc, string id)
+        {
+            EventLogHelper.Error(ecc.Message);
+            EventLogHelper.Debug(ecc.StackTrace);
+
+            SdDownInfoItems.First().Result = EventLogHelper.ErrorSave;
+
+            if (!FailItems.Contains(id))
+            {
+                FailItems.Add(id);
             }
         }
         #endregion

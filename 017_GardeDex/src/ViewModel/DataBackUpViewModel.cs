@@ -787,23 +787,29 @@ namespace GardeDex.ViewModel
                     }
                     catch (Exception ex)
                     {
-                        isWorking = false;
-                        ResultPic = Visibility.Hidden;
-                        ResultText = "备份失败";
-                        IsFinalShow = true;
-                        CommonFunctions.WriteExceptionLog(ex, GlobalSystemParam.SysName);
+                        ShowBackupFailed(ex);
                     }
                 });
             }
             catch (Exception exLaolocal)
             {
-                isWorking = false;
-                ResultPic = Visibility.Hidden;
-                ResultText = "备份失败";
-                IsFinalShow = true;
-                CommonFunctions.WriteExceptionLog(exLaolocal, GlobalSystemParam.SysName);
+                ShowBackupFailed(exLaolocal);
             }
         }
+
+        /// <summary>
+        /// Ends a backup as failed: frees the backup and restore buttons, shows 备份失败 and logs the
+        /// exception.
+        /// </summary>
+        private void ShowBackupFailed(Exception ex)
+        {
+            isWorking = false;
+            ResultPic = Visibility.Hidden;
+            ResultText = "备份失败";
+            IsFinalShow = true;
+            CommonFunctions.WriteExceptionLog(ex, GlobalSystemParam.SysName);
+        }
+
         /// <summary>
         /// 本地还原
         /// </summary>
