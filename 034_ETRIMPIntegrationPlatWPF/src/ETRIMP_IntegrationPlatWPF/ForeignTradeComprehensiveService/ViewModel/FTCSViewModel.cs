@@ -379,9 +379,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     InterfaceQueryRdxx query = new InterfaceQueryRdxx();
                     query.khxxID = kh.khxx_ID;
                     query.viewID = kh.view_ID;
-                    // Only customers whose tmsba_flag is already "3" get a method. The others are
+                    // Only customers whose tmsba_flag is not yet "3" get a method. The others are
                     // sent with method left unset.
-                    if (kh.tmsba_flag == "3")
+                    if (kh.tmsba_flag != "3")
                     {
                         query.method = "GetRdxxInfo";
                     }
