@@ -222,7 +222,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     {
                         // For a match in the first service, all three flags are set and the stored
                         // row is deleted and reinserted, so the local data mirrors the service.
-                        if (dicErrorNsrdjInfo.ContainsKey(x.nsrdj_no))
+                        if (x.nsrdj_no != null && dicErrorNsrdjInfo.ContainsKey(x.nsrdj_no))
                         {
                             x.zfdb_flag = "1";
                             x.wtdb_flag = "1";
@@ -265,7 +265,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                         var dataCollectionSc = new List<khxx_info>();
                         dataCollectionNew.ForEach(x =>
                             {
-                                if (dicScNsrdjInfo.ContainsKey(x.nsrdj_no))
+                                if (x.nsrdj_no != null && dicScNsrdjInfo.ContainsKey(x.nsrdj_no))
                                 {
                                     // A match in the second service marks zfdb_flag as "N", unlike
                                     // the first service, which sets it to "1".
@@ -388,6 +388,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     // The statements are sent together, in the order they were added, so each
                     // delete comes before its matching insert.
                     result = _bizLogic.UserDefineExecute(sqlList);
+                    if (!result)
+                    {
+                        mShowMsg = "数据探测结果保存失败";
+                    }
                 }
             }
             catch (Exception ex)
