@@ -199,11 +199,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
         #endregion
 
+        private int _loadVersion;
+
         /// <summary>
         /// 加载历史日志
         /// </summary>
         private void InitialLoadHistoryLog(int val)
         {
+            int version = System.Threading.Interlocked.Increment(ref _loadVersion);
             Action LoadLogHistory = () =>
             {
                 try
@@ -220,10 +223,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     // Replaces the whole collection with a new instance, so bindings pick up the
                     // new list through the property change rather than through collection changes.
                     // The success, fail and in-progress collections are not filled here.
-                    HistoryLogCollection = new ObservableCollection<khxx_info>(_bizLogic.QueryDetailsTable<khxx_info>("T_YCSB_AUTOLOAD_WZF", InputCollection(val)));
+                    var result = new ObservableCollection<khxx_info>(_bizLogic.QueryDetailsTable<khxx_info>("T_YCSB_AUTOLOAD_WZF", InputCollection(val)));
 
 
-                    foreach (khxx_info items in HistoryLogCollection)
+                    foreach (khxx_info items in result)
                     {
                         // Rows with a null or empty UpdateTime keep their existing sendTime. A
                         // non-empty value that is not a valid date throws, and the catch below
@@ -234,19 +237,26 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                         }
                     }
 
-                    Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));
+                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        if (version == _loadVersion)
+                        {
+                            HistoryLogCollection = result;
+                            WaitImg = false;
+                        }
+                    }));
                 }
                 catch (Exception ex)
                 {
                     // Hides the busy indicator on failure too, so it never stays on after an
                     // error.
-                    Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));
+                    Application.Current.Dispatcher.Invoke(new Action(() => { if (version == _loadVersion) { WaitImg = false; } }));
                     CommonFunctions.WriteExceptionLog(ex, "快件日志加载错误");
                 }
             };
 
             // Runs the query off the UI thread. Each call starts its own task, so quick period
-            // changes can finish out of order and the last one to finish wins.
+            // changes can finish out of order; only the latest call's result is applied.
             Task.Factory.StartNew(LoadLogHistory);
 
         }
