@@ -82,7 +82,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
                 _customsCode = value;
 
                 //计算行政代码
-                if (_customsCode.Length > 5)
+                if (_customsCode != null && _customsCode.Length > 5)
                 {
                     //海关代码的前四位字符串
                     string areaKey = string.Format("{0}0000", _customsCode.Substring(0, 4)).PadRight(11, '0');
