@@ -296,11 +296,10 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         {
             get
             {
-                // Each read of ClickCommand builds a fresh RelayCommand through the setter, so
-                // every get also raises a change notification for ClickCommand; running it sets
-                // this overview item as CurrentListShowHZ on the shared ProduceAutotrophyViewModel
-                // instance.
-                this.ClickCommand = new RelayCommand(new Action(()=> { ViewModel.CheckData.ProduceAutotrophyViewModel.instance.CurrentListShowHZ = this; }));
+                // The first read of ClickCommand builds the RelayCommand and later reads reuse it;
+                // running it sets this overview item as CurrentListShowHZ on the shared
+                // ProduceAutotrophyViewModel instance.
+                if (this.clickCommand == null) this.clickCommand = new RelayCommand(new Action(()=> { ViewModel.CheckData.ProduceAutotrophyViewModel.instance.CurrentListShowHZ = this; }));
                 return this.clickCommand;
             }
             set { this.clickCommand = value; this.RaisePropertyChanged("ClickCommand"); }
