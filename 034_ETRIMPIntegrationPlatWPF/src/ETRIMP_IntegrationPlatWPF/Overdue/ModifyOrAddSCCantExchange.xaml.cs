@@ -114,9 +114,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue
 
         private void ysh_yb_amt_TextChanged(object sender, System.EventArgs e)
         {
+            bool hadFocus = ysh_yb_amt.IsKeyboardFocusWithin;
             ysh_yb_amt.Focus();
-            // Reselect the whole value so the next typing overwrites it.
-            ysh_yb_amt.SelectAll();
+            // Select the whole value only when focus arrives here, so the next typing overwrites it.
+            if (!hadFocus)
+            {
+                ysh_yb_amt.SelectAll();
+            }
         }
 
         private void ysh_yb_amt_KeyUp(object sender, KeyEventArgs e)
