@@ -160,9 +160,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         private void CheckSbYmFormat()
         {
-            // Only a 6-character value is parsed here; sb_ym of any other length passes this check
-            // without a message, and a null sb_ym throws.
-            if (DataEntity.sb_ym.Length != 6)
+            // Only a 6-character value is parsed here; sb_ym of any other length, or a null sb_ym,
+            // passes this check without a message.
+            if (DataEntity.sb_ym == null || DataEntity.sb_ym.Length != 6)
             {
                 return;
             }
@@ -191,9 +191,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
         public void sb_ym_pc_fv()
         {
-            // This query tests month and batch only, without excluding the current record's ID, so
-            // editing an existing record counts that record itself.
-            string sqlWhere = "sb_ym='" + SqlText(DataEntity.sb_ym) + "' and sb_pc='" + SqlText(DataEntity.sb_pc) + "'";
+            // This query tests month, batch and invoice number, excluding the current record's ID,
+            // so editing an existing record does not count that record itself.
+            if (string.IsNullOrEmpty(DataEntity.fp_no))
+            {
+                return;
+            }
+            string sqlWhere = "fphtsj_ID<>'" + SqlText(DataEntity.fphtsj_ID) + "' and sb_ym='" + SqlText(DataEntity.sb_ym) + "' and sb_pc='" + SqlText(DataEntity.sb_pc) + "' and fp_no='" + SqlText(DataEntity.fp_no) + "'";
             if (overdueBll.Get_tab_count(TableName, sqlWhere) > 0)
             {
                 DataGridOneItemsSource.Add("申报月份，申报批次,发票号码不能重复");
@@ -328,13 +332,14 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 }
 
                 // The list refresh runs only after a successful save. Any failure is logged and
-                // swallowed, and nothing here shows the user an error.
+                // shown to the user.
                 OverdueViewModel.instance.RefreshCollectionWuxx(this.DataEntity, KeyValue);
 
             }
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e, "FalseBtnSave_Click");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败！" + e.Message, ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
