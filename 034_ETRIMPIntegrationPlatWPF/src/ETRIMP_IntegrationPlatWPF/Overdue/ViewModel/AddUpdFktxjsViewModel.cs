@@ -95,7 +95,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         private void CheckReportMonth()
         {
-            if (DataEntity.sb_ym.Length != 6)
+            if (DataEntity.sb_ym.Length != 7)
             {
                 return;
             }
