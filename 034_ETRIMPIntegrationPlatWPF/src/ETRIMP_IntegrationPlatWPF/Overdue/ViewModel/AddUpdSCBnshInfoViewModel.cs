@@ -373,8 +373,14 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 DataEntity.yb_hl = 0;
                 return;
             }
-            DataEntity.biname = datas.First()["biname"].ToString();
-            // A rate already on the entity is kept. A lookup happens only when the rate is 0.
+            string newBiname = datas.First()["biname"].ToString();
+            // A rate left from a different currency is dropped. A rate already on the entity for
+            // the same currency is kept; a lookup happens only when the rate is 0.
+            if (!string.IsNullOrEmpty(DataEntity.biname) && DataEntity.biname != newBiname)
+            {
+                DataEntity.yb_hl = 0;
+            }
+            DataEntity.biname = newBiname;
             if (DataEntity.yb_hl != 0)
             {
                 return;
