@@ -354,6 +354,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         /// </summary>
         public void dlzm_no_rep_yqsb()
         {
+            if (string.IsNullOrEmpty(DataEntity.dlzm_no))
+            {
+                return;
+            }
             string sql = DataEntity.dlzm_no.Replace("'", "''");
             string[] wheres = new string[5];
             wheres[0] = "and jckj.dlzm_no in('";
@@ -425,6 +429,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             catch (Exception ex)
             {
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "逾期申报单Submit");
+                throw;
             }
         }
 
@@ -440,7 +445,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 if (_obj.Sender is TextBox)
                 {
                     TextBox box = (TextBox)_obj.Sender;
-                    if (box.Name.Equals("sb_ym") && !string.IsNullOrWhiteSpace(box.Text))
+                    if (box.Name.Equals("sb_no") && !string.IsNullOrWhiteSpace(box.Text))
                     {
                         DataEntity.sb_no = box.Text.PadLeft(4, '0');
                     }
