@@ -690,7 +690,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     ProgressBarVisibility = Visibility.Hidden;
                     _loadFlag = false;
                 }
-            });
+            }).ContinueWith(o =>
+            {
+                CommonFunctions.WriteExceptionLog(o.Exception, "批量修改");
+                ErrowText = "执行修改失败";
+                ProgressBarVisibility = Visibility.Hidden;
+                _loadFlag = false;
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -847,7 +853,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     ProgressBarVisibility = Visibility.Hidden;
                     _loadFlag = false;
                 }
-            });
+            }).ContinueWith(o =>
+            {
+                CommonFunctions.WriteExceptionLog(o.Exception, "批量修改");
+                ErrowText = "执行修改失败";
+                ProgressBarVisibility = Visibility.Hidden;
+                _loadFlag = false;
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -888,7 +900,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     ProgressBarVisibility = Visibility.Hidden;
                     _loadFlag = false;
                 }
-            });
+            }).ContinueWith(o =>
+            {
+                CommonFunctions.WriteExceptionLog(o.Exception, "批量修改");
+                ErrowText = "执行修改失败";
+                ProgressBarVisibility = Visibility.Hidden;
+                _loadFlag = false;
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
