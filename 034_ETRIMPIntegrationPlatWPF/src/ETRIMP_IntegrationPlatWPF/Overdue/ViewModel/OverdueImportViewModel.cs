@@ -81,7 +81,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 StringBuilder secondKeys = new StringBuilder();
                 foreach (KeyValuePair<string, int> firstCount in firstCounts)
                 {
-                    firstKeys.AppendFormat(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(17552), firstCount.Key);
+                    firstKeys.AppendFormat(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(17552), firstCount.Key.Replace("'", "''"));
                     if (firstCount.Value > 1)
                     {
                         problems.Add(firstCount.Key, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(168858));
@@ -89,7 +89,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 }
                 foreach (KeyValuePair<string, int> secondCount in secondCounts)
                 {
-                    secondKeys.AppendFormat(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(17552), secondCount.Key);
+                    secondKeys.AppendFormat(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(17552), secondCount.Key.Replace("'", "''"));
                     if (secondCount.Value > 1)
                     {
                         problems.Add(secondCount.Key, odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(168858));
@@ -149,7 +149,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                                                       select grouped).ToDictionary((IGrouping<string, Dictionary<string, string>> keyGroup) => keyGroup.Key, (IGrouping<string, Dictionary<string, string>> countGroup) => countGroup.Count());
                 foreach (KeyValuePair<string, int> cardCount in cardCounts)
                 {
-                    cardKeys.AppendFormat(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(17552), cardCount.Key);
+                    cardKeys.AppendFormat(odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(17552), cardCount.Key.Replace("'", "''"));
                     if (cardCount.Value > 1)
                     {
                         duplicateCards.Add(cardCount.Key);
