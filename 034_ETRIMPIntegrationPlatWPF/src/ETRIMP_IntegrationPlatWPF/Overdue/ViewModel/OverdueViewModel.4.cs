@@ -86,9 +86,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 //是否显示时间列
                 if (str.Value["COLUMN_TITLE"].Contains("日期") || str.Value["COLUMN_TITLE"].Contains("时间"))
                 {
-                    // This replaces the plain binding set above. "hh" is the 12-hour clock with no
-                    // AM/PM marker, so 14:05 is shown as 02:05.
-                    factory.SetBinding(TextBlock.TextProperty, new Binding(str.Key) { StringFormat = "yyyy-MM-dd hh:mm:ss" });
+                    // This replaces the plain binding set above. "HH" is the 24-hour clock, so
+                    // 14:05 is shown as 14:05.
+                    factory.SetBinding(TextBlock.TextProperty, new Binding(str.Key) { StringFormat = "yyyy-MM-dd HH:mm:ss" });
                 }
                 cellTempTemplate.VisualTree = factory;
 
