@@ -251,7 +251,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                                 ETRIMP_MessageBoxWPF.Show(win, "逻辑校验失败！母公司报告表与子公司申报表不匹配之和均为0，请先修改网上申报表后再进行上传操作！", ETRIMP_MessageBoxCaption.消息, ETRIMP_MessageBoxIcon.Inform);
                                 return;
                             }
-                            else if (errCount1 + errCount2 > 2)
+                            else if (errCount1 > 0 && errCount2 > 0)
                             {
                                 ETRIMP_MessageBoxWPF.Show(win, "逻辑校验失败！母公司报告表与子公司申报表不匹配之和均不为0，请先修改网上申报表后再进行上传操作！", ETRIMP_MessageBoxCaption.消息, ETRIMP_MessageBoxIcon.Inform);
                                 return;
