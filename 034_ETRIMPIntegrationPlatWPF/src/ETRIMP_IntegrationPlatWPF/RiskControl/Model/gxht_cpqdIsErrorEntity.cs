@@ -18,7 +18,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Model
         public Boolean gxht_cpqd_id
         {
             get { return _gxht_cpqd_id; }
-            set { _gxht_cpqd_id = value; RaisePropertyChanged("id"); }
+            set { _gxht_cpqd_id = value; RaisePropertyChanged("gxht_cpqd_id"); }
         }
 
         private Boolean _gxht_id;
