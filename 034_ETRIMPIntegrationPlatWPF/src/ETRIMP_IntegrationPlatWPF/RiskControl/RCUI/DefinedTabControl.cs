@@ -86,11 +86,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.RCUI
             ObservableCollection<TabItem> itemsSource = new ObservableCollection<TabItem>();
             TabItem newTabItem = null;
             var tabcontrol = d as DefinedTabControl;
+            tabcontrol.vmDic.Clear();
             ObservableCollection<RCBaseViewModel> vmSource = e.NewValue as ObservableCollection<RCBaseViewModel>;
             // The handler is attached to each new collection and never detached from the previous
             // one, so an old collection keeps raising changes into this control. The cast also
             // requires an ObservableCollection<RCBaseViewModel>; any other IEnumerable or null
-            // throws here.
+            // gets no change handler.
+            if (vmSource != null)
             vmSource.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(
                 (s, a) =>
                 {
@@ -146,6 +148,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.RCUI
                 });
             // Initial items are added after the handler is attached, filling the local list that
             // becomes ItemsSource below.
+            if (e.NewValue != null)
             foreach (RCBaseViewModel i in e.NewValue as System.Collections.IEnumerable)
             {
                 newTabItem = GetTabItem(tabcontrol, i);
