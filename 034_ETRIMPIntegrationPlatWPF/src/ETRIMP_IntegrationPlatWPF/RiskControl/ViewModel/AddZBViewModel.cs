@@ -51,7 +51,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         public AddZBViewModel()
         {
             _bizLogic = new RiskControlBizLogic();
-            _strPath = AppDomain.CurrentDomain.BaseDirectory + @"JGZBTEMP\ETRIMP_VersionManager.exe";
+            _strPath = AppDomain.CurrentDomain.BaseDirectory + @"JGZBTEMP";
             _strFileName = string.Empty;
             timer = new DispatcherTimer();
             timer.Tick += new EventHandler(Timer_Tick);
