@@ -238,10 +238,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                 {
                     // An empty key means a new record: a fresh GUID becomes the primary key,
                     // written to both the entity and the column dictionary before the insert.
-                    KeyValue = Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(this.KeyValue);
-                    pDictionary.Add(KeyFiled, KeyValue);
+                    string newKeyValue = Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKeyValue);
+                    pDictionary.Add(KeyFiled, newKeyValue);
                     _bizLogic.InsertData(pDictionary, TableName);
+                    KeyValue = newKeyValue;
                 }
                 else
                 {
@@ -257,9 +258,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
             }
             catch (Exception ex)
             {
-                // Any failure in insert, update or attachment handling is logged here and not
-                // rethrown, so the caller sees no error.
+                // Any failure in insert, update or attachment handling is logged here and
+                // rethrown, so the caller sees the error.
                 CommonFunctions.WriteExceptionLog(ex, "提交委托单位信息");
+                throw;
             }
         }
         #endregion
