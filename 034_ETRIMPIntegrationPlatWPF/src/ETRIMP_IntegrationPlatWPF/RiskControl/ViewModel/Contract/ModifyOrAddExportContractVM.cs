@@ -319,11 +319,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                     // The key is generated only on first save and written back both to KeyValue
                     // and to the entity, so a second save of the same screen takes the update
                     // branch.
-                    KeyValue = Guid.NewGuid().ToString(GetText(19012));
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
+                    string newKey = Guid.NewGuid().ToString(GetText(19012));
                     // Add, not the indexer, is used here: if the column list already produced the
                     // key field, this throws and the insert does not happen.
-                    dic.Add(KeyFiled, KeyValue);
+                    dic.Add(KeyFiled, newKey);
                     dic[GetText(43108)] = DateTime.Now;
                     dic.Add(GetText(50468), GetText(5310));
                     dic[GetText(19626)] = GetText(19012);
@@ -331,6 +330,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                     dic[GetText(50146)] = DateTime.Now;
                     dic[GetText(50164)] = DateTime.Now;
                     _bizLogic.InsertData(dic, TableName);
+                    KeyValue = newKey;
+                    DataEntity.SetPrimaryKeyValue(KeyValue);
                 }
                 else
                 {
