@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
         private int pageSizeBG;
         private int nMaxBG;
 
-        private IList<int> pageSizeListBG;
+        private IList<int> pageSizeListBG = new List<int>();
         private bool isInital;
         private string declarationSortingBG;
 
