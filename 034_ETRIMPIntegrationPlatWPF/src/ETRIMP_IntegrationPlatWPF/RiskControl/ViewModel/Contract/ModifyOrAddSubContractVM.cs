@@ -139,17 +139,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                 //新增
                 if (string.IsNullOrWhiteSpace(this.KeyValue))
                 {
-                    // The key is assigned before the insert and stored back on the entity, so the
-                    // copy sent to the outer window carries the new id.
-                    this.KeyValue = Guid.NewGuid().ToString("N");
+                    // The key is stored on the entity before the insert, so the copy sent to the
+                    // outer window carries the new id; KeyValue takes it once the insert succeeds.
+                    string newKeyValue = Guid.NewGuid().ToString("N");
                     //更新主键值
-                    DataEntity.SetPrimaryKeyValue(this.KeyValue);
-                    dataDic.Add(this.KeyFiled, this.KeyValue);
+                    DataEntity.SetPrimaryKeyValue(newKeyValue);
+                    dataDic.Add(this.KeyFiled, newKeyValue);
                     //添加父键
                     dataDic.Add(ParentIDKey, ParentIDValue);
                     //填报时间
                     dataDic["TBSJ"] = DateTime.Now;
                     _bizLogic.InsertData(dataDic, this.TableName);
+                    this.KeyValue = newKeyValue;
                     //如果是变更
                     if (isContractBG)
                     {
@@ -275,11 +276,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
         /// </summary>
         private void UpdateDuration(string name, string value)
         {
-            if (name.Equals("jg_date"))
+            if (name.Equals("jg_date") || (name.Equals("kg_date") && DataEntity.jg_date != null))
             {
                 // The duration counts both ends: a start of the 1st and an end of the 10th gives
-                // 10 days. It is recalculated only when the end date changes, not when the start
-                // date changes.
+                // 10 days. It is recalculated when the end date changes, or when the start date
+                // changes after an end date is set.
                 DataEntity.gq = ((Convert.ToDateTime(DataEntity.jg_date) - Convert.ToDateTime(DataEntity.kg_date)).Days + 1).ToString();
             }
         }
