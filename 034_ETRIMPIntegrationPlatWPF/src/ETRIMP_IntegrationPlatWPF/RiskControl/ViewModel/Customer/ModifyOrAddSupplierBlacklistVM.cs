@@ -71,7 +71,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             InitialCommond();
             TableName = "ghs_hmd";
             EntityName = "黑名单企业";
-            KeyFiled = "gys_id";
+            KeyFiled = "ghs_id";
             //初始化自定义人报表数据
             _filedsInfo = _bizLogic.LoadEntitiesDictionary(EntityName, "SBMP_CustomSuppHmd");
         }
@@ -190,7 +190,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                         if (item.Sender is ComboBox)
                         {
                             var cmb = (ComboBox)item.Sender;
-                            if (!"admin".Contains(cmb.Text))
+                            if (cmb.SelectedIndex < 0 && !cmb.Items.Contains(cmb.Text))
                             {
                                 DataEntity.nsrxydj = "";
                                 cmb.Text = "";
