@@ -88,12 +88,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 
         protected override void Submit()
         {
+            string tempId = KeyValue;
             try
             {
                 Dictionary<string, object> dic = GetDataDic(DataEntity, listColNames);
                 ghs_hmd result;
-                string tempId;
-                tempId = KeyValue;
                 //如果是添加操作，则需要验证主键是否为null并生成主键 
                 if (string.IsNullOrWhiteSpace(KeyValue))
                 {
@@ -116,6 +115,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "提交添加或更新时出错");
+                KeyValue = tempId;
+                throw;
             }
         }
         protected override void CheckAllValue()
@@ -127,7 +128,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             if (string.IsNullOrEmpty(DataEntity.nsrdj_no)) return;
             string nsrdjNo = DataEntity.nsrdj_no.Replace("'", "''");
             string ghsId = DataEntity.ghs_id == null ? null : DataEntity.ghs_id.Replace("'", "''");
-            string sql = "select count(nsrdj_no) from ghs_hmd where rowstate = '0' and nsrdj_no ='" + nsrdjNo + "' and ghs_id ='" + ghsId + "'";
+            string selfFilter = string.IsNullOrWhiteSpace(KeyValue) ? "" : " and " + KeyFiled + " <> '" + KeyValue.Replace("'", "''") + "'";
+            string sql = "select count(nsrdj_no) from ghs_hmd where rowstate = '0' and nsrdj_no ='" + nsrdjNo + "' and ghs_id ='" + ghsId + "'" + selfFilter;
             count = _bizLogic.GetSclareData(sql);
             if (count != null && Convert.ToInt32(count.ToString()) > 0)
             {
