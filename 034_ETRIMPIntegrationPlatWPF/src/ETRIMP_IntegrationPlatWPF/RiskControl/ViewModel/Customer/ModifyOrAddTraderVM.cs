@@ -115,9 +115,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                 {
                     ComboBox CBox = (ComboBox)parameter.Sender;
 
-                    // The text is kept only when it is part of the literal "（空）", which includes
-                    // empty text; anything else clears both the combo box and nsrxydj.
-                    if (!"（空）".Contains(CBox.Text))
+                    // Text that is part of the literal "（空）", which includes empty text, clears
+                    // both the combo box and nsrxydj; any other value is kept.
+                    if ("（空）".Contains(CBox.Text))
                     {
                         DataEntity.nsrxydj = "";
                         CBox.Text = "";
@@ -555,7 +555,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 
         public void QueryBankInfo()
         {
-            KhhCollection = new ObservableCollection<khh>(_bizLogic.QueryEntityByColum<khh>("khh", "ghs_id", this.KeyValue));
+            KhhCollection = new ObservableCollection<khh>(_bizLogic.QueryEntityByColum<khh>("khh", "uuid", this.KeyValue));
         }
     }
 }
