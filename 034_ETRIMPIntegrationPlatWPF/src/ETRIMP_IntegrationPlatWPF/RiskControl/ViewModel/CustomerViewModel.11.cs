@@ -215,9 +215,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     {
                         try
                         {
-                            // The export is built from DeclarationsCollection, which is the whole
-                            // displayed list, while tablename states the count of SelectedDC.
-                            App.ExportExcelTask(DeclarationsCollection.Cast<ParentClass>().ToList(), tablename);
+                            // The export is built from SelectedDC, matching the count stated in
+                            // tablename.
+                            App.ExportExcelTask(SelectedDC.Values.Cast<ParentClass>().ToList(), tablename);
                             ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, WPFWindow.Window_ExportOK, WPFWindow.ETRIMP_MessageBoxCaption.标准提示信息, ETRIMP_MessageBoxIcon.info, ETRIMP_MessageBoxButtons.ok);
                         }
                         catch (Exception ex)
