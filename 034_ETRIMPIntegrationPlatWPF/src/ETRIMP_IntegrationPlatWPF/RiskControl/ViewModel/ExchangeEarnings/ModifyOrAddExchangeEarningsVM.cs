@@ -296,14 +296,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
                 if (string.IsNullOrWhiteSpace(KeyValue))
                 {
                     // "N" gives 32 hex digits with no hyphens.
-                    KeyValue = Guid.NewGuid().ToString("N");
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    data.Add(KeyFiled, KeyValue);
+                    string newKeyValue = Guid.NewGuid().ToString("N");
+                    data.Add(KeyFiled, newKeyValue);
                     data.Add("pid", DataEntity.ht_id);
                     // The currency code column is written only on insert. Updates do not send
                     // bi_dm.
                     data.Add("bi_dm", DataEntity.sh_bicode);
                     _bizLogic.InsertData(data, TableName);
+                    KeyValue = newKeyValue;
+                    DataEntity.SetPrimaryKeyValue(KeyValue);
                 }
                 else
                 {
@@ -320,6 +321,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
             catch (Exception exception)
             {
                 CommonFunctions.WriteExceptionLog(exception, "ModifyOrAddExchangeEarningsVM");
+                throw;
             }
         }
         
