@@ -450,7 +450,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
             series.Values = values;
             series.DataLabels = labels;
             series.LabelPoint = PointLabel;
-            series.FontSize = fontSize;
+            if (fontSize > 0)
+            {
+                series.FontSize = fontSize;
+            }
             series.FontWeight = FontWeights.Normal;
             return series;
         }
@@ -527,11 +530,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
         private void UpdateChart()
         {
             // The field is copied once so that a FillData running at the same time cannot swap the
-            // table halfway through a build. If no load has finished yet, dt is null and the chart
-            // builders will throw on AsEnumerable.
+            // table halfway through a build. If no load has finished yet, dt is null and no chart
+            // is built.
             DataTable dt = dataTable;
             Entities.zbtxfx_info selectedZB = this.SelectedZB;
-            if (selectedZB != null)
+            if (selectedZB != null && dt != null)
             {
                 string[] zbColumns = selectedZB.DisCol.Split(',');
                 string[] zbHeaderColumns = selectedZB.DisName.Split(',');
