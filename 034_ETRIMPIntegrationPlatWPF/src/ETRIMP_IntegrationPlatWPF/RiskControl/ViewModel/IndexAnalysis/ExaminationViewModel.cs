@@ -206,8 +206,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
                     if (IsChecking)
                     {
                         // Cancellation is seen only between indicators: the item being checked
-                        // finishes first, and the exception it raises is caught inside the task,
-                        // so the continuation sees a task that completed without being cancelled.
+                        // finishes first, and the exception it raises ends the task as Canceled,
+                        // so the continuation sees a cancelled task.
                         cts.Cancel();
                         _isRunning = true;
                         return;
@@ -241,14 +241,18 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
                         {
                             foreach (var b1 in ee)
                             {
-                                // The exception thrown here is caught by the catch below, so a
-                                // stopped run is logged as a check error rather than ending the
-                                // task as Canceled.
+                                // The exception thrown here is rethrown by the catch below, so a
+                                // stopped run ends the task as Canceled rather than being logged
+                                // as a check error.
                                 if (cts.IsCancellationRequested) { cts.Token.ThrowIfCancellationRequested(); }
 
                                 progress = ++i / j * 100;
                                 UpdateItemState(b1, progress, CheckItem);
                             }
+                        }
+                        catch (OperationCanceledException)
+                        {
+                            throw;
                         }
                         catch (Exception e1)
                         {
@@ -259,8 +263,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
                         string resultMsg = string.Empty;
                         string brushString = string.Empty;
                         // The summary and the saved statistics are produced only for a task that
-                        // completed normally. Because exceptions are caught in the body, a stopped
-                        // run also reaches this branch and is counted using the partial states.
+                        // completed normally. A stopped run ends as Canceled and skips this
+                        // branch.
                         if (!task.IsFaulted && !task.IsCanceled && task.IsCompleted)
                         {
                             // Items left in Waiting or Checking by a stopped run count as neither
