@@ -89,10 +89,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
             }
             catch (Exception E)
             {
-                // Only the local indicator is cleared on failure. The flyout stays open.
+                // On failure the indicators are cleared and the user is told; the flyout stays
+                // open so the rows can be corrected and confirmed again.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
                     WaitImgWriteHzd = false;
+                    RiskControlViewModel.Instence.WaitImgOpenPlatDetail = false;
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "虚拟红字发票开具失败");
                 }));
                 CommonFunctions.WriteExceptionLog(E, "虚拟红字发票开具失败");
             }
