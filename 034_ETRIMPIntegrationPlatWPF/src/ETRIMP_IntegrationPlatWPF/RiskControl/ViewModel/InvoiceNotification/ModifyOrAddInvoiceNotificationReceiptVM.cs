@@ -424,7 +424,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 
                     Strinbuilder.Append(string.Format(" uuid ='{0}' or ", EscapeSql(Convert.ToString(item.uuid))));
                 }
-                kpsj = new ObservableCollection<kp_tzd_glxx>(_bizLogic.QueryData<kp_tzd_glxx>(GetText(230324) + Strinbuilder.Remove(Strinbuilder.Length - 1, 1).ToString() + GetText(205376)));
+                if (Strinbuilder.Length > 0)
+                {
+                    kpsj = new ObservableCollection<kp_tzd_glxx>(_bizLogic.QueryData<kp_tzd_glxx>(GetText(230324) + Strinbuilder.Remove(Strinbuilder.Length - 4, 4).ToString() + GetText(205376)));
+                }
 
             }
             else if (MenuTag == GetText(66026))
