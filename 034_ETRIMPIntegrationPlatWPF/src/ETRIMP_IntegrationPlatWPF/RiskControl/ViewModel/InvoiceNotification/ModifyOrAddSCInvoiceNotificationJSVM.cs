@@ -324,7 +324,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
             if (!string.IsNullOrEmpty(DataEntity.kp_tzd_id))
             {
                 //修改时先删除原开票通知及明细.
-                sqlArr.Add("DELETE FROM kp_tzd WHERE kp_tzd_id=" + DataEntity.kp_tzd_id + " DELETE FROM kp_tzd_glxx WHERE kp_tzd_id=" + DataEntity.kp_tzd_id + " ");
+                sqlArr.Add("DELETE FROM kp_tzd WHERE kp_tzd_id='" + DataEntity.kp_tzd_id.Replace("'", "''") + "' DELETE FROM kp_tzd_glxx WHERE kp_tzd_id='" + DataEntity.kp_tzd_id.Replace("'", "''") + "' ");
             }
 
             string newId = Guid.NewGuid().ToString("N");
@@ -353,6 +353,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                 msgViewModel.IsEnableClick = false;
                 msgWin.DataContext = msgViewModel;
                 msgWin.Show();
+                return;
             }
 
             Refresh();
@@ -517,7 +518,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
         {
             try
             {
-                DeclarationsCollection = new ObservableCollection<kp_tzd_glxx>(this._bizLogic.QueryData<kp_tzd_glxx>("SELECT * FROM kp_tzd_glxx WHERE DELFLAG=0 AND kp_tzd_id=" + this.DataEntity.kp_tzd_id + @" ORDER BY createdate DESC "));
+                DeclarationsCollection = new ObservableCollection<kp_tzd_glxx>(this._bizLogic.QueryData<kp_tzd_glxx>("SELECT * FROM kp_tzd_glxx WHERE DELFLAG=0 AND kp_tzd_id='" + this.DataEntity.kp_tzd_id.Replace("'", "''") + @"' ORDER BY createdate DESC "));
 
                 //计算明细表各项合计.
                 CalcAmt();
