@@ -112,9 +112,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     ModifyOrAddSCInvoiceNotificationHZVM HZViewModel = (ModifyOrAddSCInvoiceNotificationHZVM)HZController.DataContext;
                     HZViewModel.SetView(HZController);
                     HZViewModel.SCkpzdHZInitAdd(((kp_hzd)DataValue).kp_tzd_no);
-                    // sdhz comes from SelectItem even when DataValue was taken from the checked
-                    // records.
-                    HZViewModel.EditDataSource.sdhz = ((kp_hzd)SelectItem).sdhz;
+                    // sdhz comes from the same record as kp_tzd_no above.
+                    HZViewModel.EditDataSource.sdhz = ((kp_hzd)DataValue).sdhz;
                     HZViewModel.InitData();
                     HZViewModel.ChangedDatasChanged += OnChangedDatasChanged;
                     HZController.ShowDialog();
