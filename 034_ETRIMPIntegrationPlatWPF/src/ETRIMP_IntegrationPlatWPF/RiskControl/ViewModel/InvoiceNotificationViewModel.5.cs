@@ -30,7 +30,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     // The identifier is escaped before it is joined into the query text. Only rows
                     // that are not soft-deleted are loaded.
-                    DeclarationsCollectionBgd = new ObservableCollection<kp_tzd_glxx>(_bizLogic.QueryData<kp_tzd_glxx>("kptzd_id" + EscapeSqlValue(kp_tzd_id) + "where is_delete = 0"));
+                    DeclarationsCollectionBgd = new ObservableCollection<kp_tzd_glxx>(_bizLogic.QueryData<kp_tzd_glxx>("kptzd_id = '" + EscapeSqlValue(kp_tzd_id) + "' and is_delete = 0"));
                 }
 
                 IshzdAllSelected = true;
@@ -97,7 +97,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 // empty here because the early return guarantees at least one declaration.
                 // Adjusted codes are appended after the originals, so both the old and new codes
                 // are queried.
-                IList<CommodityCode> listCmdy = _bizLogic.GetTableCmdyInfo<CommodityCode>("[table]", maxTime.ToString("[date-format]"), minTime.ToString("[date-format]"), tJsonSB.Remove(tJsonSB.Length - 1, 1).ToString());
+                IList<CommodityCode> listCmdy = _bizLogic.GetTableCmdyInfo<CommodityCode>("[table]", maxTime.ToString("[date-format]"), minTime.ToString("[date-format]"), tJsonSB.Remove(0, 1).ToString());
 
                 List<ParentClass> cmdycustomlist = DeclarationsCollection.ToList();
 
@@ -207,7 +207,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             // This call throws if the list of notices is empty, because the builder has no leading
             // comma to remove.
-            ObservableCollection<kp_tzd_glxx> GlxxCollection = new ObservableCollection<kp_tzd_glxx>(_bizLogic.GetBgdDaraInfo<kp_tzd_glxx>(strbud.Remove(strbud.Length - 1, 1).ToString()));
+            ObservableCollection<kp_tzd_glxx> GlxxCollection = new ObservableCollection<kp_tzd_glxx>(_bizLogic.GetBgdDaraInfo<kp_tzd_glxx>(strbud.Remove(0, 1).ToString()));
             this.ModifyViewData();
             return GlxxCollection;
             
