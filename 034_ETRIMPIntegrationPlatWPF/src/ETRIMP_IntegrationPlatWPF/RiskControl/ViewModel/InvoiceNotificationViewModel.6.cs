@@ -109,7 +109,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     kp_tzd tzd = (kp_tzd)it;
                     tzdIds.Add(tzd.ID);
-                    tzdNos.Add(tzd.kp_tzd_no);
+                    tzdNos.Add(tzd.htbh);
                 }
                 //通知单关联信息。
                 var glxxs = _bizLogic.QueryDataByWhereIn<kp_tzd_glxx>(BaseTableName.kp_tzd_glxx, "kp_tzd_id", tzdIds);
@@ -117,8 +117,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 var ghss = _bizLogic.QueryGhsDataByTzdIdList<ghs>(tzdIds);
                 //通知单产品数据。
                 var cpsSale = _bizLogic.QueryCpxxDataByHzdIdListSC<kp_hzd_cpxx>(tzdIds);
-                // The contract lookup is keyed by the notice numbers collected above, although
-                // GeneralInvoiceReport matches contracts on model.htbh.
+                // The contract lookup is keyed by the contract numbers collected above, which is
+                // what GeneralInvoiceReport matches contracts on (model.htbh).
                 var gxhts = _bizLogic.QueryDataByWhereIn<gxht>(BaseTableName.gxht, "htbh", tzdNos);
 
                 foreach (var item in y)
