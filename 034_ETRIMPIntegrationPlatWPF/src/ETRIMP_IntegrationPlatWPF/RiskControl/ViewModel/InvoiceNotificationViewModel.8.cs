@@ -66,10 +66,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     kglxx.xh = ((ckbgd)item.Value).seqno.ToString("000");
                     kglxx.Merge_Flag = ((ckbgd)item.Value).Merge_Flag;
 
-                    // The key is the declaration number, so two checked rows with the same mailno
-                    // make Add throw. The Bizarr check above only stops the duplicate in the query
-                    // text.
-                    Bgd_noSumQnt.Add(kglxx.bgd_no, ((ckbgd)item.Value).i_e_qnt);
+                    // The key is the declaration number, so the quantities of checked rows with the
+                    // same mailno are summed under one key. The Bizarr check above only stops the
+                    // duplicate in the query text.
+                    decimal sumQnt;
+                    Bgd_noSumQnt.TryGetValue(kglxx.bgd_no, out sumQnt);
+                    Bgd_noSumQnt[kglxx.bgd_no] = sumQnt + ((ckbgd)item.Value).i_e_qnt;
                     // The collection is bound to the UI, so it is changed on the dispatcher. The
                     // add is queued and may run after the loop has moved on. Each closure captures
                     // its own kglxx.
