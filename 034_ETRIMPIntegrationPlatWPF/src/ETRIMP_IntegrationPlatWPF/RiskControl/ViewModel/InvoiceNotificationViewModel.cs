@@ -109,7 +109,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         public string cmcode
         {
             get { return cmcodeText; }
-            set { cmcodeText = value; OnPropertyChanged("Cmcode"); }
+            set { cmcodeText = value; OnPropertyChanged("cmcode"); }
         }
         /// <summary>
         /// 海关商品编码 选择值
