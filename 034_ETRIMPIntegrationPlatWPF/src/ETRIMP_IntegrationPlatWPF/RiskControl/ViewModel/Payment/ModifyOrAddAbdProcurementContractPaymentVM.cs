@@ -205,9 +205,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
             }
             catch (Exception e)
             {
-                // Errors are only logged; the changed-data event is not raised when the save
-                // fails.
+                // Errors are logged and shown to the user; the changed-data event is not raised
+                // when the save fails.
                 CommonFunctions.WriteExceptionLog(e, "检查汇总结果添加异常");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败：" + e.Message, ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
