@@ -240,7 +240,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 values.Add(GlobalTableFieldDefined.SBLSH_FIELD, DataEntity.gxht_id);
                 values.Add(GlobalTableFieldDefined.GZZT_FIELD, DataEntity.ht_mc);
                 values.Add(GlobalTableFieldDefined.NSRSBH, DataEntity.nsrdj_no);
-                values.Add(GlobalTableFieldDefined.NSRMC, DataEntity.fkfs);
+                values.Add(GlobalTableFieldDefined.NSRMC, DataEntity.nsrmc);
 
                 if (!string.IsNullOrWhiteSpace(KeyValue))
                 {
@@ -358,7 +358,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
             sqlstring += " and gxht_no='" + EscapeSql(DataEntity.gxht_no) + "'";
             if (!string.IsNullOrWhiteSpace(this.KeyValue))
             {
-                sqlstring += " and gxht_no='" + EscapeSql(this.KeyValue) + "'";
+                sqlstring += " and gxht_fkd_id='" + EscapeSql(this.KeyValue) + "'";
             }
             else
             {
