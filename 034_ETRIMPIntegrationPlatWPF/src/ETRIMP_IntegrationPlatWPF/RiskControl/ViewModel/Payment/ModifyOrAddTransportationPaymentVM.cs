@@ -78,6 +78,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 }
                 else
                 {
+                    DataEntity.ysxy_id = string.Empty;
                     DataEntity.xy_no = string.Empty;
                     DataEntity.xy_mc = string.Empty;
                     DataEntity.ht_mc = string.Empty;
@@ -252,10 +253,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 {
                     // A new record gets its GUID key only at save time, and KeyValue is set so
                     // later saves from this screen update the same row.
-                    KeyValue = Guid.NewGuid().ToString("D");
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    dit.Add(KeyFiled, KeyValue);
+                    string newKeyValue = Guid.NewGuid().ToString("D");
+                    DataEntity.SetPrimaryKeyValue(newKeyValue);
+                    dit.Add(KeyFiled, newKeyValue);
                     _bizLogic.InsertData(dit, TableName);//录入数据
+                    KeyValue = newKeyValue;
                 }
                 else
                 {
