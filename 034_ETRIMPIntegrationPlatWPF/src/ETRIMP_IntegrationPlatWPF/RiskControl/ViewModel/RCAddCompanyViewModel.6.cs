@@ -51,7 +51,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                 #region 验证税号是否存在
 
-                string sl = "select * from " + vm.TableName + " where cpcode='" + (vm.DataEntity.nsrdj_no ?? string.Empty).Replace("'", "''") + "'";
+                string sl = "select * from " + vm.TableName + " where nsrdj_no='" + (vm.DataEntity.nsrdj_no ?? string.Empty).Replace("'", "''") + "'";
                 IList<ghs> list = vm._bizLogic.QueryData<ghs>(sl);
                 if (list.Count > 0 && !list[0].ghs_id.Equals(vm.KeyValue))
                 {
@@ -71,7 +71,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     vm.dataGridOneItemsSource.Add("企业信用码未填写！");
                     vm.ErrorEntity.acc_no = true;
                 }
-                if (!string.IsNullOrEmpty(vm.DataEntity.khh) && !string.IsNullOrEmpty(vm.DataEntity.acc_no))
+                if (!string.IsNullOrEmpty(vm.DataEntity.khh) && !string.IsNullOrEmpty(vm.DataEntity.acc_no)
+                    && !vm.KhhCollection.Any(k => k.acc_no == vm.DataEntity.acc_no && k.khh_mc == vm.DataEntity.khh))
                 {
                     vm.KhhCollection.Add(new khh() { acc_no = vm.DataEntity.acc_no, khh_mc = vm.DataEntity.khh });
                 }
