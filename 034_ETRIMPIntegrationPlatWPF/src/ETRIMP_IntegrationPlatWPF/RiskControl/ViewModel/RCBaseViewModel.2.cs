@@ -360,7 +360,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             catch (Exception ex)
             {
                 ETRIMP_Utility.Log(ex, (String)UIHelper.GetResource("_SLogTitle_ExceptionMessage"));
-                ETRIMP_MessageBoxWPF.Show(null, (String)UIHelper.GetResource("_SToneOperationSuccessMessage"), ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, (String)UIHelper.GetResource("_SLogTitle_ExceptionMessage"), ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
