@@ -367,10 +367,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             if (!isWait)
             {
                 QrVis = Visibility.Collapsed;
+                DataExportKp();
             }
 
-            // ShowDialog blocks until the window closes. The export for this overload is started
-            // only from ExportClick.
+            // ShowDialog blocks until the window closes. Without waiting, the export for this
+            // overload starts before the dialog opens; otherwise ExportClick starts it.
             wpfDataExport.ShowDialog();
         }
 
@@ -393,10 +394,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             if (isWait == false)
             {
                 QrVis = Visibility.Collapsed;
+                Export();
             }
 
-            // Unlike the collection overloads, this one never starts the export itself, even when
-            // isWait is false. The confirm area is only hidden.
+            // Like the collection overloads, without waiting the export starts at once and the
+            // confirm area is hidden.
             wpfDataExport.ShowDialog();
         }
 
