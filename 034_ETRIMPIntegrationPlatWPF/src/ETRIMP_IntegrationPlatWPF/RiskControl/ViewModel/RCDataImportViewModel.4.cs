@@ -28,7 +28,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(OwnerWindow, ex.Message);
+                    OwnerWindow.Dispatcher.Invoke(new Action(() => MessageBox.Show(OwnerWindow, ex.Message)));
                     return;
                 }
 
@@ -203,8 +203,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                                     maxRegNum = nextRegNum;
                                 }
                                 tempSqls.Add(IntegrationBiz.InsertSql(currentTableName, item.update));
-                                if (EntiyName == ConstIntegrationPlatform.IP_Zisp_SP_Formtat_Details
-                                    || EntiyName == ConstIntegrationPlatform.IP_Zisp_SP_Formtat_HeadDetails)
+                                if (!IsConver && (EntiyName == ConstIntegrationPlatform.IP_Zisp_SP_Formtat_Details
+                                    || EntiyName == ConstIntegrationPlatform.IP_Zisp_SP_Formtat_HeadDetails))
                                 {
                                     tempSqls.Add(IntegrationBiz.GetYXInsertSql(item.update, WhereIncol));
                                 }
@@ -292,7 +292,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                                 bool isok = IntegrationBiz.UserDefineExecute(tempSqls);
                                 if (!isok)
                                 {
-                                    MessageBox.Show(OwnerWindow, ConstIntegrationPlatform.DataImportFail);
+                                    OwnerWindow.Dispatcher.Invoke(new Action(() => MessageBox.Show(OwnerWindow, ConstIntegrationPlatform.DataImportFail)));
                                 }
                             }
                         }
@@ -306,7 +306,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 }
                 catch (Exception)
                 {
-                    MessageBox.Show(OwnerWindow, ConstIntegrationPlatform.DataImportFail);
+                    OwnerWindow.Dispatcher.Invoke(new Action(() => MessageBox.Show(OwnerWindow, ConstIntegrationPlatform.DataImportFail)));
                 }
                 
         }
