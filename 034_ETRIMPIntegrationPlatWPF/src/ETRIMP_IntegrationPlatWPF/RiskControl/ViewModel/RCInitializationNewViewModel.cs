@@ -703,14 +703,6 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     if (!SelectedRightDC.ContainsKey(value.nsrdj_no))
                     {
-                        // Ticking on the right is refused once no quota remains. The box is
-                        // unticked again, and the method returns before the select-all state is
-                        // recomputed.
-                        if (RemainCount <= 0)
-                        {
-                            value.Selected = false;
-                            return;
-                        }
                         SelectedRightDC.Add(value.nsrdj_no, value);
                     }
 
@@ -1012,8 +1004,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         public void ClearCheckBox()
         {
             IsAllSelected = false;
-            // A new dictionary is assigned instead of clearing the old one. Row objects still
-            // carry their Selected flag until they are reloaded.
+            // A new dictionary is assigned instead of clearing the old one. Rows that were
+            // ticked have their Selected flag reset first.
+            foreach (ghs g in SelectedDC.Values)
+            {
+                g.Selected = false;
+            }
             SelectedDC = new Dictionary<string, ghs>();
         }
         #endregion
