@@ -204,7 +204,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 		/// <summary>
 		/// Gathers codes for the given menu tag, fetches risk info in batches, and writes the
 		/// updates. Returns true only if a final batch returned a non-null result. Exceptions are
-		/// logged and swallowed, so a failure after a success still returns true.
+		/// logged and rethrown to the caller.
 		/// </summary>
 		private bool InvokeData(string menuTag, Dictionary<string, ParentClass> selectedDC)
         {
@@ -416,6 +416,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 			catch (Exception ex)
 			{
 				CommonFunctions.WriteExceptionLog(ex, "获取风险数据信息，获取Sql失败！");
+				throw;
 			}
 
 			return flag;
