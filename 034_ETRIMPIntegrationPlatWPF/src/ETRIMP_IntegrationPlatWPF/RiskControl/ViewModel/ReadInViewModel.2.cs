@@ -200,7 +200,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>
         /// Runs on the UI thread once the worker ends, so it can set bound properties directly.
         /// Outcomes are mutually exclusive: a stopped run shows nothing, check errors show the
-        /// error panel, otherwise the row summary opens.
+        /// error panel, as does a failed import, otherwise the row summary opens.
         /// </summary>
         void DoWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -212,6 +212,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 return;
             }
             ProgressBarVisibility = Visibility.Hidden;
+            if (e.Error != null)
+            {
+                ErrowText = e.Error.Message;
+                ImportErrowVisibility = Visibility.Visible;
+                return;
+            }
             // Check errors take priority over row counts: if any message was collected, the
             // summary flyout is not opened.
             if (_sb.Length > 0)
