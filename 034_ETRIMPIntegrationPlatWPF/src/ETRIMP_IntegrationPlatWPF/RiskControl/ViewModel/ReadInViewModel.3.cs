@@ -84,8 +84,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                                 item.Value.Remove(key);
                             }
 
-                            DataRow[] rows = dt.Select(string.Format(" {0} and {1} ", item.Value[IdFieldName], item.Value["AsgmtPnAmt"]));
-                            DataRow[] rows2 = dt2.Select(string.Format(" {0} and {1} ", item.Value[IdFieldName], item.Value["AsgmtPnAmt"]));
+                            DataRow[] rows = dt.Select(string.Format(" [{0}] = '{1}' and [AsgmtPnAmt] = '{2}' ", IdFieldName, item.Value[IdFieldName].Replace("'", "''"), item.Value["AsgmtPnAmt"].Replace("'", "''")));
+                            DataRow[] rows2 = dt2.Select(string.Format(" [{0}] = '{1}' and [AsgmtPnAmt] = '{2}' ", IdFieldName, item.Value[IdFieldName].Replace("'", "''"), item.Value["AsgmtPnAmt"].Replace("'", "''")));
 
 
                             if (rows.Length == 0 && rows2.Length == 0)
@@ -103,7 +103,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             }
                             else//全量覆盖,相同数据重新赋值
                             {
-                                item.Value.Remove("DeclCnsctvNum");
+                                item.Value["DeclCnsctvNum"] = rows2[0]["DeclCnsctvNum"].ToString();
                                 item.Value.Remove("UpdtTm");
                                 theSameData.Add(rows2[0]["DeclCnsctvNum"].ToString(), item.Value);
                             }
