@@ -155,7 +155,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     DataRow trans = FindDeclareRow(readInGoodsItem["INVT_NO"].ToString());
                     if (string.IsNullOrEmpty(readInGoodsItem["BILL_DATE_F"].ToString()) && trans != null)
                     {
-                        readInGoodsItem["BILL_DATE_F"] = trans["TRADE_CURR_F"].ToString();
+                        readInGoodsItem["BILL_DATE_F"] = trans["BILL_DATE_F"].ToString();
                     }
                     //检验贸易方式中的代码
                     if (!string.IsNullOrEmpty(readInGoodsItem["TRADEMODE"].ToString()))
