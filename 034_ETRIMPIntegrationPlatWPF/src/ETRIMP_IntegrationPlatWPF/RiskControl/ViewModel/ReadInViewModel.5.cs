@@ -16,7 +16,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             if (!oeCzJyVcFx.ContainsKey(city))
             {
                 // Rows are sorted by ID, so the first match is the one with the lowest ID.
-                DataRow[] drset = cmcode.Select("城市='" + city, "ID");
+                DataRow[] drset = cmcode.Select("城市='" + city + "'", "ID");
                 if (drset.Length > 0)
                 {
                     oeCzJyVcFx[city] = drset[0];
@@ -34,7 +34,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             if (!RQLzzbfS1g.ContainsKey(weatherType))
             {
-                DataRow[] drset = tdcode.Select("天气类型='" + weatherType);
+                DataRow[] drset = tdcode.Select("天气类型='" + weatherType + "'");
                 if (drset.Length > 0)
                 {
                     RQLzzbfS1g[weatherType] = drset[0];
@@ -52,7 +52,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             if (!bMW699otlIq.ContainsKey(industry))
             {
-                DataRow[] drset = bicode.Select("职业类别='" + industry);
+                DataRow[] drset = bicode.Select("职业类别='" + industry + "'");
                 if (drset.Length > 0)
                 {
                     bMW699otlIq[industry] = drset[0];
