@@ -135,10 +135,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
         }
         protected override void Submit()
         {
+            string id = KeyValue;
             try
             {
                 Dictionary<string, object> dic = base.GetDataDic(DataEntity, listColNames);
-                string id = KeyValue;
                 // xmht_id is added to the column dictionary by hand, which means listColNames is
                 // expected not to hold it already; Dictionary.Add throws on a duplicate key and
                 // the catch below would swallow the whole save.
@@ -169,6 +169,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "邮政上交命令提交错误");
+                KeyValue = id;
+                throw;
             }
         }
 
