@@ -127,16 +127,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
                 // The key as it was before saving is kept: it stays blank for a new record, so
                 // listeners can tell an insert from an update.
                 string srcKeyValue = KeyValue;
-                // The new row's tlyd_id column is filled with the selected contract's xmht_id,
+                // The row's xmht_id column is filled with the selected contract's xmht_id,
                 // which links the bill to its contract. The primary key itself is added separately
                 // under KeyFiled.
-                dataDic.Add("tlyd_id", DataEntity.xmht_id);
+                dataDic["xmht_id"] = DataEntity.xmht_id;
                 if (string.IsNullOrWhiteSpace(KeyValue))
                 {
-                    KeyValue = Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    dataDic.Add(KeyFiled, KeyValue);
+                    string newKeyValue = Guid.NewGuid().ToString();
+                    dataDic.Add(KeyFiled, newKeyValue);
                     _bizLogic.InsertData(dataDic, TableName);
+                    KeyValue = newKeyValue;
+                    DataEntity.SetPrimaryKeyValue(KeyValue);
                 }
                 else
                 {
@@ -156,6 +157,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "保存时发生错误！");
+                ETRIMP_MessageBoxWPF.Show(null, "保存时发生错误！", ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
             }
         }
 
@@ -168,7 +170,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
 
             // This looks up existing rows by the bill number (tdh). A match that carries the
             // current KeyValue is the record being edited, so it is not reported as a duplicate.
-            IList<tlyd> existList = _bizLogic.QueryEntityByColum<tlyd>(TableName, "1", DataEntity.tdh);
+            IList<tlyd> existList = _bizLogic.QueryEntityByColum<tlyd>(TableName, "tdh", DataEntity.tdh);
             // 检查提单号是否与其他记录重复
             if (existList.Count > 0 && !existList[0].tlyd_id.Equals(KeyValue))
             {
