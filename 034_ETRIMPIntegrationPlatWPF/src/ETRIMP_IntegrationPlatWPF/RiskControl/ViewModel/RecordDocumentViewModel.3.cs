@@ -219,7 +219,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                                 });
                             }
                         }
-                        else
+                        else if (!string.IsNullOrEmpty(errorMsg))
                         {
                             dataTable.TableName = errorMsg;
                         }
