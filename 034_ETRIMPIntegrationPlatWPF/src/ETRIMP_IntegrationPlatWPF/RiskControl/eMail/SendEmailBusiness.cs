@@ -187,6 +187,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.eMail
                         // A failure on one To address skips the remaining addresses of the same
                         // e-mail, because the catch wraps the whole address loop.
                         string[] _eMailToAddress = _eMail.EMailToAddress;
+                        int sentCount = 0;
 
                         foreach (var item in _eMailToAddress)
                         {
@@ -237,6 +238,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.eMail
                             smtpClient.Send(mMessage);
 
                             //邮件发送状态
+                            if (++sentCount == _eMailToAddress.Length)
                             Application.Current.Dispatcher.Invoke(new Action(() =>
                             {
                                 var data = from h in khxxlist where h.khxx_ID == _eMail.khxx_ID select h;
