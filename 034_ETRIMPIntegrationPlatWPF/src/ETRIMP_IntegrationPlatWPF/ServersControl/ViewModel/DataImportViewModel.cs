@@ -96,14 +96,25 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         {
             // _userList is assigned before the company query runs. So CheckTempData can go ahead
             // while _khdaList is still null.
-            _userList = GetUserList(_queryRequest);
-            Dictionary<string, object> khdaResult = _dataLogic.SDQueryKhdaInfo(_queryRequest);
-            // If the result has no data entry, an empty list is used. Every spreadsheet row then
-            // finds no match in the join and is treated as new.
-            if (khdaResult.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)))
-                _khdaList = (List<khda_info>)khdaResult[HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)];
-            else
+            try
+            {
+                _userList = GetUserList(_queryRequest);
+                Dictionary<string, object> khdaResult = _dataLogic.SDQueryKhdaInfo(_queryRequest);
+                // If the result has no data entry, an empty list is used. Every spreadsheet row then
+                // finds no match in the join and is treated as new.
+                if (khdaResult.ContainsKey(HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)))
+                    _khdaList = (List<khda_info>)khdaResult[HeciA96vl6Zybd49vbb.b1uqHlraF03(19480)];
+                else
+                    _khdaList = new List<khda_info>();
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.WriteExceptionLog(ex, HeciA96vl6Zybd49vbb.b1uqHlraF03(131006));
+                _tempErroText.Append(HeciA96vl6Zybd49vbb.b1uqHlraF03(82774));
+                if (_userList == null)
+                    _userList = new List<user_info>();
                 _khdaList = new List<khda_info>();
+            }
         }
 
         #region 重载方法
@@ -149,6 +160,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                             Thread.Sleep(500);
                         }
                     }
+                    if (_tempErroText.Length > 0)
+                        return;
                     // This is a left outer join on the pair of code and registration number. Rows
                     // with no stored company get a null khdainfo.
                     var joinedData =
@@ -198,10 +211,10 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                         }
                         else
                         {
-                            var copySucceeded = false;
+                            var copySucceeded = true;
                             foreach (var a in listAdd)
                             {
-                                copySucceeded = _dataLogic.CopyDLDBFile(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)].ToString().ToInt(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString());
+                                copySucceeded &= _dataLogic.CopyDLDBFile(a[HeciA96vl6Zybd49vbb.b1uqHlraF03(52626)].ToString().ToInt(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(4512)].ToString(), a[HeciA96vl6Zybd49vbb.b1uqHlraF03(30912)].ToString());
                             }
                             if (!copySucceeded)
                             {
