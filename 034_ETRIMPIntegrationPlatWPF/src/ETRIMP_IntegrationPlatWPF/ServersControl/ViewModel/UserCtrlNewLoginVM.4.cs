@@ -195,7 +195,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 hostThread.Start(Port);
                 optionXMLManager.SetOptionValue(OptionXMLForWPF.Port, Port);
             }
-            else if (!string.IsNullOrWhiteSpace(GlobalSystemParam.ErrServersMessage))
+            else
             {
                 Loding = Visibility.Collapsed;
                 ErrorText = GlobalSystemParam.ErrServersMessage;
