@@ -104,8 +104,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
                     m_Parameters.Add("Password", PasswordEncrypt.Output(this.Password, 0));
                     m_Parameters.Add("UpdateTime", "sysdate");
-                    fTg6ngDtbmj.Update("T_PLATFORM_USER", m_Parameters, whereCondition);
-                    bool isUltimatePWD = fTg6ngDtbmj.ExecuteSqlCountBool("SELECT * from T_PLATFORM_USER where t_platform_user.username = 'administrator' and t_platform_user.password ='123456' and t_platform_user.effflag='Y'");
+                    bool isUltimatePWD = fTg6ngDtbmj.ExecuteSqlCountBool("SELECT * from T_PLATFORM_USER where t_platform_user.username = 'administrator' and t_platform_user.password ='" + Convert.ToString(m_Parameters["Password"]).Replace("'", "''") + "' and t_platform_user.effflag='Y'");
                     if (!isUltimatePWD)
                     {
                         IsOpenAuthenticationFlyDL = System.Windows.Visibility.Collapsed;
