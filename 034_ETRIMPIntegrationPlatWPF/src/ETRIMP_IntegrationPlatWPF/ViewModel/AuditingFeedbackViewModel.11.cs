@@ -109,9 +109,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                                     // Builds "standard;KCH;others". For example, 12.345 rounds to
                                     // 12.35, giving "12.35(标准值);K1;,5,6" before the final trim.
-                                    // The Remove call drops the last character and throws when the
-                                    // builder is empty.
-                                    item.OLD_GDSMUNTPRIC_VLU = string.Format("{0}(标准值);{1};{2}", Math.Round(tempTotalAmount, 2), item.KCH, str.Remove(str.Length - 1, 1).ToString());
+                                    // The final trim drops the leading comma of the list.
+                                    item.OLD_GDSMUNTPRIC_VLU = string.Format("{0}(标准值);{1};{2}", Math.Round(tempTotalAmount, 2), item.KCH, str.ToString().TrimStart(','));
 
                                     exportFeedBack.Add(item);
                                 }
