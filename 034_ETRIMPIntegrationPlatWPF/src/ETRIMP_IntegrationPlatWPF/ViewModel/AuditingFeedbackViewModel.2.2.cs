@@ -14,7 +14,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// 查验体系审核反馈ViewModel
     /// </summary>
-    public class AuditingFeedbackViewModel : ETRIMP_ControlLibrary.Helper.ObservableObject
+    public partial class AuditingFeedbackViewModel : ETRIMP_ControlLibrary.Helper.ObservableObject
     {
         /// <summary>
         /// No initializer, so this is null until assigned; _Tgd_no likewise starts null.
