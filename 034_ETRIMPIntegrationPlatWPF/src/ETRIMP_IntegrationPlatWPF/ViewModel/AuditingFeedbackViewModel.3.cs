@@ -85,6 +85,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                             DataTimeColumn_null(dt);
                             Delete_Ckba_Data(dt, value.PrintName);
                         }
+                        sqllength++;
                         continue;
                     }
                 }
@@ -323,7 +324,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public string Del_sql_tab(string tabname)
         {
-            var a = "SELECT L0025_Read|| '.txt' AS DATA FROM T_回执文件 WHERE FILENAME ='" + Escape_Sql_Value(tabname, "'");
+            var a = "SELECT L0025_Read|| '.txt' AS DATA FROM T_回执文件 WHERE FILENAME ='" + Escape_Sql_Value(tabname, "'") + "'";
             return a;
         }
 
