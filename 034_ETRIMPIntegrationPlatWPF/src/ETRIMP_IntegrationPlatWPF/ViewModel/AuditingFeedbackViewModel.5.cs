@@ -339,7 +339,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 var exchangeRate = columns[colName][0];
                 var curTotalAmt = columns[colName][1];
 
-                var str = string.Concat(curTotalAmt, "0");
+                var str = string.Concat(curTotalAmt, " <> '0'");
                 if (dt.Columns.Contains(exchangeRate) && dt.Columns.Contains(curTotalAmt))
                 {
                     var queryRes = dt.Select(str).AsEnumerable().Select(a => new { A = a, B = Convert.ToDecimal(a.Field<string>(exchangeRate)), C = Convert.ToDecimal(a.Field<string>(curTotalAmt)) });
