@@ -126,7 +126,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // instead of several writes.
             var resultsT = dt.Select(filter).AsEnumerable()
                 .Join(parameters.AsEnumerable().GroupBy(pro => pro.Field<string>("cmcode")),
-                    p => p.Field<string>("cmcode"),
+                    p => p.Field<string>(cmName),
                     j => j.Key,
                     (p, j) => new { Row = p, cmname = j.First().Field<string>("cmname"), cmunit = j.First().Field<string>("cmunit") });
 
@@ -163,11 +163,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             foreach (DataRow row in table.Rows)
             {
                 string period = row["value"].ToString();
-                decimal value = Convert.ToDecimal(row["cmvalue"].ToString());
 
                 // Rows with a blank period are skipped without any feedback lookup.
                 if (period.Trim() == "")
                     continue;
+                decimal value = Convert.ToDecimal(row["cmvalue"].ToString());
 
                 // Stored feedback is looked up by the first four characters of the period, e.g.
                 // "202403" gives "2024". Single quotes are doubled for the filter syntax.
