@@ -404,10 +404,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     continue;
                 }
-                // Replace works on the whole string, so each distinct capital is replaced once per
-                // occurrence in strOld. A letter that appears twice is escaped twice, so "AA"
-                // comes out as "###A###A" and not "#A#A". The loop scans strOld, not str_new, so
-                // the '#' characters added here are never treated as capitals themselves.
+                // Replace works on the whole string, so each distinct capital is replaced only at
+                // its first occurrence in strOld, and "AA" comes out as "#A#A". The loop scans
+                // strOld, not str_new, so the '#' characters added here are never treated as
+                // capitals themselves.
+                if (strOld.IndexOf(strOld[i]) < i)
+                {
+                    continue;
+                }
                 str_new = str_new.Replace(strOld[i].ToString(), "#" + strOld[i].ToString());
             }
             return str_new;
