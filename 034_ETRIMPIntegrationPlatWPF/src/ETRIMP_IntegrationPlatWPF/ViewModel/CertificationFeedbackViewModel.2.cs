@@ -9,7 +9,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// 核放单证审核结果反馈ViewModel
     /// </summary>
-    public class CertificationFeedbackViewModel : ETRIMP_ControlLibrary.Helper.ObservableObject
+    public partial class CertificationFeedbackViewModel : ETRIMP_ControlLibrary.Helper.ObservableObject
     {
     }
 }
