@@ -155,6 +155,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                 // The year-month column name is switched to DBFYM only when the declaration's own
                 // table has that column.
+                ym = "SDNY";
                 if (item.Ds.Tables[0].Columns.Contains("DBFYM"))
                 {
                     ym = "DBFYM";
@@ -184,6 +185,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             foreach (Declare item in Declare)
             {
+                ym = "SDNY";
                 if (item.DbfName == "I_DECL_DDP")
                 {
                     continue;
