@@ -278,8 +278,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // _intelligentBussinessInformationCheckScoreBLL and FkDataTableText on this
                     // pass or an earlier one.
                     var cd6XzCount = _intelligentBussinessInformationCheckScoreBLL.TsCount("cd6_xz.xlsx");
-                    // InitDataGrid has already added a cd6 row, so after this call the grid holds
-                    // two identical cd6 rows.
+                    // InitDataGrid has already added a cd6 row, so the collection is cleared first
+                    // and after this call the grid holds a single cd6 row.
+                    FkDataTableText.Clear();
                     FkDataTableText.Add(new CertificationFeedBackEnties()
                     {
                         TabMeanText = _declare.TabMean.PadRight(12, '　'),
