@@ -174,10 +174,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                     if (IsTokenCancellation(CancellationTokenNew)) return;
 
-                    // Min throws if matchingList is empty, for example when no ledger row had both
-                    // a declaration and an invoice. The earliest ledger date selects which
-                    // commodity code table is loaded.
-                    DateTime minDate = matchingList.Select(a => a.LjDate).Min();
+                    // If matchingList is empty, for example when no ledger row had both a
+                    // declaration and an invoice, today's date is used instead. The earliest
+                    // ledger date selects which commodity code table is loaded.
+                    DateTime minDate = matchingList.Select(a => a.LjDate).DefaultIfEmpty(DateTime.Today).Min();
                     var commodityCodeList = _wmInstance.GetCommodityCode(minDate.Date);
                     // HGCMCODE starts as the declared code, and the adjustment table below may
                     // replace it. Rates are then looked up by HGCMCODE, not CMCODE.
