@@ -255,9 +255,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 }
                 //判断是否取消
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;
-                // Unless unit-conversion coefficients are ignored, this block always adds a red
-                // entry and turns the indicator red, even when all three counts are zero; in that
-                // case the caption falls back to CatchErrorMsg.
+                // Unless unit-conversion coefficients are ignored, this block adds a red entry
+                // and turns the indicator red when any of the three counts is above zero.
                 if (!OptionSettings.IgnoreTheCoefficientOfUnitConversion)
                 {
                     int countNum = infoCollections.Count(c => c.errortype == "CmdyCode");
@@ -277,14 +276,17 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                         if (caption == CatchErrorMsg) caption = BasicState.TempGetLanguageCodeWithKey("S0054");
                         else caption = caption + "&" + BasicState.TempGetLanguageCodeWithKey("S0054");
                     }
-                    errorInformation.Add(new BallInformationDataBase()
+                    if (countNum > 0 || countNum2 > 0 || countNumGcode > 0)
                     {
-                        Caption = caption,
-                        Content = "",
-                        BallColorEnum_Ext = BallColorEnum.Red
-                    });
-                    if (_ballColorEnum != BallColorEnum.Red) 
-                        _ballColorEnum = SetBallColor(BallEntity9, BallColorEnum.Red);
+                        errorInformation.Add(new BallInformationDataBase()
+                        {
+                            Caption = caption,
+                            Content = "",
+                            BallColorEnum_Ext = BallColorEnum.Red
+                        });
+                        if (_ballColorEnum != BallColorEnum.Red) 
+                            _ballColorEnum = SetBallColor(BallEntity9, BallColorEnum.Red);
+                    }
                 }
                 //判断是否取消
                 if (CancellationTokenNew.Token.IsCancellationRequested) return;
