@@ -149,7 +149,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             string sqlStr = "";
                             foreach (DataRow dr in dsgbl.Tables[0].Rows)
                             {
-                                sqlStr = xg76o3TFhZU.ChangeTableFiledName(sqlStr);
+                                sqlStr = xg76o3TFhZU.ChangeTableFiledName(sql);
                                 exeSqls.Add(xg76o3TFhZU.ReplaceTableName(tableName, sqlStr,
                                     dsgbl.Tables[0].Columns[0].ColumnName,
                                     dr[0].ToString()));
