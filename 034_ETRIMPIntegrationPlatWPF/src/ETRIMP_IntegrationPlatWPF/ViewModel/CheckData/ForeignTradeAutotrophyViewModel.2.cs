@@ -279,7 +279,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 if (ledgerNumBuilder.Length > 0)
                 {
                     // This removes the trailing comma left by the loop. An empty ledger leaves the
-                    // builder empty, which makes the IN list below empty.
+                    // builder empty, and the duplicate query below is then skipped.
                     ledgerNumBuilder.Remove(ledgerNumBuilder.Length - 1, 1);
                 }
                 if (declarationNoBuilder.Length > 0)
@@ -291,7 +291,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // This finds ledger numbers already generated for the same year. The year is the
                 // first four characters of DateOfIssue, so DateOfIssue must be at least 4
                 // characters long or Substring throws and the ball turns red.
-                ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity> nogmWMnlist = new ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity>((intelligentReportDataCheckLogic.QueryFieldTableSql<DetailEntities.WM.ExportDetailDeclarationEntity>(@"SELECT * FROM [ETRIMP_C].[dbo].[NogmWMn] where Num in (" + ledgerNumBuilder.ToString() + @") and substring(Data16,1,4)='" + EscapeSqlValue(DateOfIssue.Substring(0, 4)) + @"'")));
+                ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity> nogmWMnlist = ledgerNumBuilder.Length == 0 ? null : new ObservableCollection<DetailEntities.WM.ExportDetailDeclarationEntity>((intelligentReportDataCheckLogic.QueryFieldTableSql<DetailEntities.WM.ExportDetailDeclarationEntity>(@"SELECT * FROM [ETRIMP_C].[dbo].[NogmWMn] where Num in (" + ledgerNumBuilder.ToString() + @") and substring(Data16,1,4)='" + EscapeSqlValue(DateOfIssue.Substring(0, 4)) + @"'")));
                 if (nogmWMnlist != null && nogmWMnlist.Count() > 0)
                 {
                     // A match replaces the green entry with a red one. The matching rows are
