@@ -120,8 +120,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
             try
             {
-                // This part never sets red itself; both counts are shown green, and an exception
-                // only logs, leaving the ball with whatever entries were added before it.
+                // Both counts are shown green; an exception logs, turns the ball red and leaves
+                // only the error entry on it.
                 _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Green);
 
 
@@ -137,7 +137,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
             catch (Exception ex)
             {
+                _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Red);
                 this.ExceptionLogError(ex, CatchErrorMsg);
+                this.ClearMyBallControl(itemsSource);
+                itemsSource.Add(GetMyCheckBall(CatchErrorMsg, "", BallColorEnum.Red));
             }
             finally
             {
