@@ -243,6 +243,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 SendMonitorLog(ex, "交易执行情况-零税结果");
                 ErrorCollectionClear(collection);
                 collection.Add(NewBallInformationData(CatchErrorMsg, "", BallColorEnum.Red, null));
+                BallEntity7.ItemsSource = collection;
             }
             finally
             {
