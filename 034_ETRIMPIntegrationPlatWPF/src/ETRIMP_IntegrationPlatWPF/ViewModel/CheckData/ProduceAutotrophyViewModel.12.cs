@@ -60,7 +60,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             {
                                 // remark is applied as a DataView filter expression. It restricts
                                 // which rows ToTable copies further down.
-                                dsIndex.Tables[0].DefaultView.RowFilter = remark;
+                                dsIndex.Tables[0].DefaultView.RowFilter = remark.Replace("|", " OR ");
                             }
                             #endregion
                             if (tableName == "t_320108")
