@@ -305,12 +305,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                         return false;
                                     }
 
-                                    // Results reach the caller only through nsbs being filled; the
-                                    // return value is ignored. nsbs is only checked for null, so
-                                    // an empty list still counts as success.
-                                    Fk_Decry_zip_3401450(Enclosureguidandan, nsbs, CancellationTokenNew);
+                                    // Results reach the caller only through nsbs being filled; a
+                                    // null return means decryption or parsing failed. An empty
+                                    // list still counts as success.
+                                    List<NsbVatModel> parsed = Fk_Decry_zip_3401450(Enclosureguidandan, nsbs, CancellationTokenNew);
 
-                                    if (nsbs != null)
+                                    if (parsed != null)
                                     {
                                         CommonFunctions.WriteExceptionLog(new Exception(string.Format("NSBVAT_UP:kshssqq:{0},kshssqz:{1}.获取文件成功", this.DateOfIssue, begtime, ToTime.ToString("yyyy-MM-dd"))), "NsbVatDetail");
                                         return true;
@@ -330,6 +330,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             catch (Exception sqe)
             {
                 CommonFunctions.WriteExceptionLog(sqe, "parsing anomalies");
+                if (timestatus)
+                {
+                    oR764GDROCl.Stop();
+                    oR764GDROCl.Dispose();
+                    vD564oJtqPx = 300;
+                }
                 return false;
             }
         }
