@@ -28,7 +28,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             try
             {
                 // 倒计时
-                await Task.Factory.StartNew(() =>
+                var countdownTask = Task.Factory.StartNew(() =>
                 {
                     while (!cts.IsCancellationRequested)
                     {
@@ -45,7 +45,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             SbymContext = " 系统正在校验售货数据(" + i + "s)";
                             Thread.Sleep(1000);
                         }
-                        SbymContext = "";
+                        if (!cts.IsCancellationRequested)
+                        {
+                            SbymContext = "";
+                        }
                         // Cancelling here also ends the outer while loop, so the countdown body
                         // runs only once.
                         cts.Cancel();
