@@ -22,7 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             if (retDic != null && retDic.Count > 0)
             {
                 // 设置简易征税数量
-                data.MVP_ITEM_item3rdAmou = ConvertDecimal(retDic[ETRIMP_BusinessLogic.Common.Requestclass.ConstClass.itemAmou2]);
+                data.MVP_ITEM_item3rdAmou = decimal.Round(ConvertDecimal(retDic[ETRIMP_BusinessLogic.Common.Requestclass.ConstClass.itemAmou2]), 2, MidpointRounding.AwayFromZero);
                 // The looked-up quantity replaces the price-based one from the first step. The
                 // indexer throws KeyNotFoundException if the result lacks either key.
                 data.MVP_ITEM_amou = decimal.Round(ConvertDecimal(retDic[ETRIMP_BusinessLogic.Common.Requestclass.ConstClass.itemAmou1]), 2, MidpointRounding.AwayFromZero);
@@ -32,10 +32,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 // With no lookup result, the quantity comes from total and price only, replacing
                 // the value that used gross weight.
                 data.MVP_ITEM_amou = decimal.Round(GetAmoud(data.MVP_ITEM_totalPrice, data.MVP_ITEM_price), 2, MidpointRounding.AwayFromZero);
-            }
 
-            // 设置简易征税数量
-            data.MVP_ITEM_item3rdAmou = decimal.Round(GetAmoud(data.MVP_ITEM_totalPrice, data.MVP_ITEM_price), 2, MidpointRounding.AwayFromZero);
+                // 设置简易征税数量
+                data.MVP_ITEM_item3rdAmou = decimal.Round(GetAmoud(data.MVP_ITEM_totalPrice, data.MVP_ITEM_price), 2, MidpointRounding.AwayFromZero);
+            }
         }
     }
 }
