@@ -35,11 +35,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             if (!GlobalSystemParam.IsWelviZoSwitch)
             {
                 #region 自动计算退税
-                // All values are read from row 0 by column name, so the result must be a single
-                // row with one column per listed key; a missing column throws before any line is
-                // touched.
+                // The key/value rows are first turned into a single row with one column per
+                // returned key; all values are then read from row 0 by column name, and a missing
+                // key throws before any line is touched.
                 using (DataSet ds = dataCheckLogic.QueryTableDataSet(@"select par_key,par_value from sys_parameter where par_key in ('cb_byje','ckeJeWeiShu','byBilIntType','byBilIntValue','cbl_wsrjTSJEbili','cbl_wsrjTSJE','cbl_wsbjTSJE','wecommit_by_itself','ckeByZlType','fob_by_type','cbl_fobByType','br_isPcntByFew','byPcntValue') order by par_key", ""))
                 {
+                    DataTable parTable = ToParamRow(ds.Tables[0]);
+                    ds.Tables.Clear();
+                    ds.Tables.Add(parTable);
                     bool isCbl = true;
                     bool isCkqrByBrbt = false;
                     // A value that does not parse leaves the flag false, so percentage capping is
@@ -516,5 +519,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
         }
         #endregion
+
+        private static DataTable ToParamRow(DataTable source)
+        {
+            DataTable result = new DataTable();
+            foreach (DataRow r in source.Rows)
+            {
+                string key = r["par_key"].ToString();
+                if (!result.Columns.Contains(key))
+                {
+                    result.Columns.Add(key, typeof(string));
+                }
+            }
+            DataRow row = result.NewRow();
+            foreach (DataRow r in source.Rows)
+            {
+                row[r["par_key"].ToString()] = r["par_value"];
+            }
+            result.Rows.Add(row);
+            return result;
+        }
     }
 }
