@@ -343,7 +343,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                     nsb_Info = intelligentReportDataCheck.SelectNsbData(nsb_Info);
                     // The first-import amount is reduced by the free-and-taxes total. A negative
                     // difference is stored as 0, so the value written is never below zero.
-                    decimal downage = intelligentReportDataCheck.HK_GetFreeAndTaxes(DateOfIssue) - HsTax_PP.NsbFIRSTIMP(nsb_Info);
+                    decimal downage = HsTax_PP.NsbFIRSTIMP(nsb_Info) - intelligentReportDataCheck.HK_GetFreeAndTaxes(DateOfIssue);
                     HsTax_PP.UpdateNsbFIRSTIMPAndFDYLX(nsb_Info, downage > 0 ? downage : 0.0M);
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
