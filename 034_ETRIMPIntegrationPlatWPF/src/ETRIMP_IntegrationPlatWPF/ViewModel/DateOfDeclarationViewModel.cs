@@ -290,10 +290,20 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <param name="p"></param>
         private static void CloseYshFlyout(object p)
         {
+            // The status goes to the view model that matches the export type before the dialog
+            // closes with false.
+            var _CommonEnum = GlobalSystemParam.TheEnterpriseExportType;
+            switch (_CommonEnum)
+            {
+                case CommonEnum.EnterpriseExportType.Autotrophy:
+                    ForeignTradeAutotrophyViewModel.instance.dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.YshDeclare;
+                    break;
+                case CommonEnum.EnterpriseExportType.ForeignTrade:
+                    ForeignTradeAgencyViewModel.instance.dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.YshDeclare;
+                    break;
+            }
+
             ((Window)p).DialogResult = false;
-            // This always sets the Autotrophy view model, whatever the export type, and it does so
-            // after the dialog result is already set to false.
-            ForeignTradeAutotrophyViewModel.instance.dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.YshDeclare;
         }
         #endregion
         #region 关闭方法
