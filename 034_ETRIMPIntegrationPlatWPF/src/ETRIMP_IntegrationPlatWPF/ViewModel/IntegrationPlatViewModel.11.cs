@@ -57,14 +57,16 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // which fails the range check below and reports a format error.
                 if (temp.Length == 6)
                 {
-                    // Convert.ToInt32 throws on non-digits such as "2024ab". The catch below
-                    // swallows that, so no message is set in that case.
-                    month = Convert.ToInt32(temp.Substring(4, 2));
+                    // Non-digits such as "2024ab" leave month at 0, which fails the range check
+                    // below and reports a format error.
+                    int.TryParse(temp.Substring(4, 2), out month);
                 }
+                decimal year;
                 // The year must be greater than 2000 and at most next year. For example, if the
                 // current year is 2024, 2001 through 2025 pass, and 2000 or 2026 fail.
-                if (Convert.ToDecimal(yeat) > DateTime.Now.Year + 1
-                    || Convert.ToDecimal(yeat) <= 2000
+                if (!decimal.TryParse(yeat, out year)
+                    || year > DateTime.Now.Year + 1
+                    || year <= 2000
                     || month < 1
                     || month > 12)
                 {
@@ -148,7 +150,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
             string dianH = "";
             bool isDeclare = (CancelOrDeclare == "" && string.IsNullOrEmpty(GFV6L5vV3UZ))
-                || string.IsNullOrEmpty(CancelOrDeclare)
+                || (CancelOrDeclare == null && string.IsNullOrEmpty(GFV6L5vV3UZ))
                 || (!string.IsNullOrEmpty(GFV6L5vV3UZ) && GFV6L5vV3UZ == "");
 
             // The old and external-trade branches follow the same pattern. The old system takes
