@@ -175,7 +175,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     {
                         GlobalSystemParam.DeclarationWays = CommonEnum.DeclarationWays.Enterprise;
                     }
-                    new OptionXMLManager().WriteOptionValue(GlobalSystemParam.DeclarationWays.ToString(), GlobalSystemParam.TheAreaCode);
+                    new OptionXMLManager().WriteOptionValue("DeclarationWays", GlobalSystemParam.DeclarationWays.ToString());
+                    new OptionXMLManager().WriteOptionValue("TheAreaCode", GlobalSystemParam.TheAreaCode);
 
                 }
                 else
@@ -428,7 +429,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         if (!string.IsNullOrEmpty(xtaiConfigurationEntity.CFX申报锁定时间))
                         {
                             new OptionXMLManager().WriteOptionValue("DataLockingTime", xtaiConfigurationEntity.CFX申报锁定时间);
-                            if (xtaiConfigurationEntity.CFX申报锁定时间 != null && xtaiConfigurationEntity.CFX申报锁定时间 == "")
+                            if (xtaiConfigurationEntity.CFX申报锁定时间 != null && xtaiConfigurationEntity.CFX申报锁定时间 != "")
                             {
                                 new OptionXMLManager().WriteOptionValue("DataLockingEnabled", "1");
                             }
