@@ -46,7 +46,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         private void InvokeRefreshOnDispatcher()
         {
-            System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(new Action(mID6RYJjnAo));
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(mID6RYJjnAo));
         }
 
         private void RefreshTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
@@ -205,7 +205,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             //记录行号
             int recordRowNumber = 0;
             //处理审核反馈列表上打标
-            foreach (var item in shfkList)
+            foreach (var item in scFeedbackList ?? Enumerable.Empty<shyd_fk>())
             {
                 // Row numbers start at 1 and follow the list order.
                 recordRowNumber++;
@@ -241,7 +241,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             //记录行号
             int recordRowNumber = 0;
             //处理审核反馈列表上打标
-            foreach (var item in shfkList)
+            foreach (var item in wmFeedbackList ?? Enumerable.Empty<shyd_fk>())
             {
                 recordRowNumber++;
                 CommonFunctions.DisposeTag(item, recordRowNumber);
