@@ -245,6 +245,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     if (endpoint.Address.ToString().Contains("/LocalhostService/Service"))
                     {
                         seCol.Remove(endpoint);
+                        _wrongStarted.Add(i);
                         continue;
                     }
 
@@ -272,8 +273,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     catch (Exception)
                     {
                         // A host whose Open throws cannot be reused, so a fresh host is built on
-                        // the same service instance. Indexes that already failed are recorded so
-                        // they can be removed again from the new host's endpoint list.
+                        // the same service instance. Indexes that already failed or were filtered
+                        // out are recorded so they can be removed again from the new host's
+                        // endpoint list.
                         _wrongStarted.Add(i);
                         //重新创建一个host实例以避免“xxxHostServiceHost” 无效。状态必须为已创建的错误
                         Fc26La1sCH8 = new LocalhostServiceHost(serviceInstance);
