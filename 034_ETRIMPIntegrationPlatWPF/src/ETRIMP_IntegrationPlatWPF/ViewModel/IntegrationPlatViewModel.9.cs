@@ -40,9 +40,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 UpdateCmcodeVisibility = Visibility.Hidden;
                 return;
             }
-            // Ordinal string comparison, not numeric: "10" sorts before "9", so the update prompt
-            // only shows correctly while version strings have equal width or a sortable format.
-            if (string.Compare(GlobalSystemParam.CurrCmCodeVesion, GlobalSystemParam.NewCmCodeVesion) < 0)
+            // Dot-separated components are compared numerically where both parse as numbers, so
+            // "10" sorts after "9"; other components fall back to string comparison.
+            if (CompareVersionText(GlobalSystemParam.CurrCmCodeVesion, GlobalSystemParam.NewCmCodeVesion) < 0)
             {
                 UpdateCmcodeVisibility = Visibility.Visible;
             }
@@ -52,6 +52,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 // also hides the prompt.
                 UpdateCmcodeVisibility = Visibility.Hidden;
             }
+        }
+
+        private static int CompareVersionText(string a, string b)
+        {
+            string[] x = (a ?? "").Split('.');
+            string[] y = (b ?? "").Split('.');
+            for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+            {
+                string p = i < x.Length ? x[i] : "0";
+                string q = i < y.Length ? y[i] : "0";
+                long m, n;
+                int c = long.TryParse(p, out m) && long.TryParse(q, out n) ? m.CompareTo(n) : string.Compare(p, q);
+                if (c != 0) return c;
+            }
+            return 0;
         }
         /// <summary>
         /// 判断是否有逾期退单
