@@ -141,7 +141,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 var endDate = registedVip.EndDate;
             }
             string GetParameterStr = string.Format("URL={0}&timeSamp={1}&nsrdj={2}&shxy={3}&softVer={4}&cpCode={5}&clientVer={6}&reqUri={7}&clientInfo={8}&pwd={9}",
-                cpCode_, nsrName_, "", "", "", cpCode_, SysInformation.SysInfo.Nsrdj_no, SysInformation.SysInfo.Shxy_no, clientVer_, "");
+                cpCode_, nsrName_, SysInformation.SysInfo.Nsrdj_no, SysInformation.SysInfo.Shxy_no, "", cpCode_, clientVer_, "", "", "");
             // The whole parameter string is encoded as one value, so its own '&' and '=' are
             // escaped too; "a=1&b=2" becomes "a%3d1%26b%3d2".
             url = "http://eapservice.example/ETRIMP_ExportGZ_ServerForVipAUC/index.html?" + HttpUtility.UrlEncode(GetParameterStr);
