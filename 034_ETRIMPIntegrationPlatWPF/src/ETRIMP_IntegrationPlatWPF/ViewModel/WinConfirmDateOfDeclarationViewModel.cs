@@ -132,7 +132,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     return;
                 }
                 string year = zeroDeclarationSbYms.Substring(0, 4);
-                int month = Convert.ToInt32(zeroDeclarationSbYms.Substring(4, 2));
+                int month = Convert.ToInt32(zeroDeclarationSbYms.Substring(5, 2));
 
                 // The year must be between 2000 and next year, inclusive. If the current year is
                 // 2024, 2025 passes and 2026 fails.
