@@ -220,9 +220,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    // Shows the error window from the worker thread, not through the dispatcher.
-                    WPFExceptionWindow showErrorWin = new WPFExceptionWindow(ex, CommonHelper.CurrentUser, $"改单条件，报检受理编号为{CurrentInformation.inv_no}");
-                    showErrorWin.ShowDialog();
+                    // Shows the error window on the UI thread through the dispatcher.
+                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        WPFExceptionWindow showErrorWin = new WPFExceptionWindow(ex, CommonHelper.CurrentUser, $"改单条件，报检受理编号为{CurrentInformation.inv_no}");
+                        showErrorWin.ShowDialog();
+                    }), null);
                     return;
                 }
             });
