@@ -35,9 +35,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     foreach (OutwardInvoice invoice in WinCauseDescriptionList)
                     {
                         // Only invoices that carry a deduction certificate number and whose
-                        // certificate column is visible start a merge; every other row is skipped
+                        // certificate column is hidden start a merge; every other row is skipped
                         // here.
-                        if (string.IsNullOrWhiteSpace(invoice.NotesOnCustomsDeclarationForm) || invoice.DlzmNoVisibility != Visibility.Visible)
+                        if (string.IsNullOrWhiteSpace(invoice.NotesOnCustomsDeclarationForm) || invoice.DlzmNoVisibility == Visibility.Visible)
                         {
                             continue;
                         }
@@ -103,7 +103,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                         List<string> sqlListOfDlzmNo = null;
                         // Rows are filled from the invoices whose certificate column is hidden,
-                        // which is the opposite of the filter used on the invoice table above.
+                        // which is the same filter used on the invoice table above.
                         if (dtBgds.Rows.Count > 0)
                         {
                             //赋值
@@ -112,9 +112,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 foreach (OutwardInvoice invoice1 in WinCauseDescriptionList)
                                 {
                                     // Comparison uses the same 18-character prefix as the key
-                                    // above, so an IcEnterpriseportCode shorter than 18 characters
-                                    // throws and ends the whole merge in the catch.
-                                    if (ConvertTool.ToString(dr["报关单号"]) != invoice1.IcEnterpriseportCode.Substring(0, 18).ToString() || invoice1.DlzmNoVisibility == Visibility.Visible)
+                                    // above, so for a hidden-column invoice an IcEnterpriseportCode
+                                    // shorter than 18 characters throws and ends the whole merge in the catch.
+                                    if (invoice1.DlzmNoVisibility == Visibility.Visible || ConvertTool.ToString(dr["报关单号"]) != invoice1.IcEnterpriseportCode.Substring(0, 18).ToString())
                                     {
                                         continue;
                                     }
