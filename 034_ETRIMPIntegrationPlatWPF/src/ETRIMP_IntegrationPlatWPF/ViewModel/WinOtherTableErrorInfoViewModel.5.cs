@@ -88,7 +88,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // Runs the export on the UI thread through the dispatcher, with the table
                         // and folder as its two arguments.
                         System.Windows.Application.Current.Dispatcher
-                            .Invoke(new Action<System.Data.DataTable, string>(exDatatable.TableName.ExportHelperExecute),
+                            .Invoke(new Action<System.Data.DataTable, string>(this.ExportHelperExecute),
                             new object[] { exDatatable, exportPath });
 
                         Console.WriteLine(3);
