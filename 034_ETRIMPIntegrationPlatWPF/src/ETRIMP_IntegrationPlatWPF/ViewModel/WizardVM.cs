@@ -26,9 +26,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             try
             {
                 if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Import)
-                    ImgPath = AppDomain.CurrentDomain.BaseDirectory + @"Resources\Guide\" + "Export";
-                else
                     ImgPath = AppDomain.CurrentDomain.BaseDirectory + @"Resources\Guide\" + "Import";
+                else
+                    ImgPath = AppDomain.CurrentDomain.BaseDirectory + @"Resources\Guide\" + "Export";
                 // The order matters: pictures are loaded, then grouped into steps, then sized, and
                 // only then is the first step shown. ImgStepPath.First() throws on an empty guide,
                 // and the catch below logs it.
@@ -76,11 +76,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             foreach (XmlNode xn1 in nodeList)
             {
                 XmlElement xe = (XmlElement)xn1;
-                // Name is "{path}|{process}|{ImgName}". The step grouping and the "Big_" insertion
+                // Name is "{path}\{process}\{ImgName}". The step grouping and the "Big_" insertion
                 // below both parse this string.
                 PicExplains.Add(new PicExplain
                 {
-                    Name = path + "|" + Name + "|" + xe.GetAttribute("ImgName"),
+                    Name = path + "\\" + Name + "\\" + xe.GetAttribute("ImgName"),
                     Explain = xe.GetAttribute("ImgExplain")
                 });
             }
@@ -354,8 +354,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// </summary>
         public void CreatStepImgPath()
         {
-            // A step key is the image name up to its last '_'. "A|B|S1_1" and "A|B|S1_2" both
-            // become step "A|B|S1". A name with no '_' makes Substring throw.
+            // A step key is the image name up to its last '_'. "A\B\S1_1" and "A\B\S1_2" both
+            // become step "A\B\S1". A name with no '_' makes Substring throw.
             var catalogue = PicExplains.Select(p => p.Name.Substring(0, p.Name.LastIndexOf('_'))).Distinct().ToList();
             foreach (var item in catalogue)
             {
@@ -364,12 +364,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 ImgStepPath.Add(new ImgName
                 {
                     BigName = item,
-                    ImgPath = PicExplains.Where(p => p.Name.Contains(item)).Select(p => p.Name).ToList(),
-                    Explain = PicExplains.Where(p => p.Name.Contains(item)).Select(p => p.Explain).FirstOrDefault()
+                    ImgPath = PicExplains.Where(p => p.Name.LastIndexOf('_') == item.Length && p.Name.StartsWith(item)).Select(p => p.Name).ToList(),
+                    Explain = PicExplains.Where(p => p.Name.LastIndexOf('_') == item.Length && p.Name.StartsWith(item)).Select(p => p.Explain).FirstOrDefault()
                 });
                 // Catalogue entries follow the order of ImgStepPath one to one, which is the order
                 // of first appearance in the XML.
-                Catalogue.Add(PicExplains.Where(p => p.Name.Contains(item)).Select(p => p.Explain).FirstOrDefault());
+                Catalogue.Add(PicExplains.Where(p => p.Name.LastIndexOf('_') == item.Length && p.Name.StartsWith(item)).Select(p => p.Explain).FirstOrDefault());
             }
         }
 
@@ -400,7 +400,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
             // The first step hides the previous button. Any middle step shows it and hides Close.
             if (ImgStepPath.IndexOf(CurrentStep) == 0)
+            {
+                CloseVisibily = Visibility.Collapsed;
                 FirstImgVisibily = Visibility.Collapsed;
+            }
             else
             {
                 CloseVisibily = Visibility.Collapsed;
