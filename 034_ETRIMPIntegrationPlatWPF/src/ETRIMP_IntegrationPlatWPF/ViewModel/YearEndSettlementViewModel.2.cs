@@ -237,8 +237,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             YZMWindow window = new YZMWindow();
             YzmWindowViewModel viewModel = new YzmWindowViewModel() { YWxwc = YXwc };//传递要显示数据
-            this.ParamterDictionary.Add("开始时间", startDate);
-            this.ParamterDictionary.Add("结束时间", endDate);
+            this.ParamterDictionary["开始时间"] = startDate;
+            this.ParamterDictionary["结束时间"] = endDate;
             viewModel.PageTitle = "银商指南";
             window.DataContext = viewModel;
             window.ShowDialog();
