@@ -25,7 +25,7 @@ namespace IntegrationPlat.ViewModels.Network.MqttSpy
             try
             {
                 // With no tables the label stays empty.
-                if (d != null && d.Tables.Count > 0)
+                if (d != null && d.Tables.Count > 0 && d.Tables[0].Rows.Count > 0)
                 {
                     // Only the exact lowercase string "true" yields 是; anything else, including
                     // "True", yields 否.
