@@ -26,10 +26,14 @@ namespace IxveTro.ShipManage
                 // 如果是出境舱单表头
                 if (fileDataType == "Exp_CQ")
                 {
-                    using (DataTable table = new SpecialCodeTable().tbCountryRegion.Tables[0])
+                    using (DataTable table = new SpecialCodeTable().tbTrafMode.Tables[0])
                     {
                         for (int i = 0; i < para.Tables[0].Rows.Count; i++)
                         {
+                            if (para.Tables[0].Rows[i]["TrafMode"].ToString().Length == 0)
+                            {
+                                continue;
+                            }
                             DataRow[] car = table.Select("(code = " + para.Tables[0].Rows[i]["TrafMode"].ToString() + ") and (SPECIAL_MARK_DATA_STATE = 1)");
                             // Rows with no active matching code keep their raw code.
                             if (table.Rows.Count == 0 | car.Length == 0)
@@ -44,6 +48,10 @@ namespace IxveTro.ShipManage
                     {
                         for (int i = 0; i < para.Tables[0].Rows.Count; i++)
                         {
+                            if (para.Tables[0].Rows[i]["GoalPort"].ToString().Length == 0)
+                            {
+                                continue;
+                            }
                             DataRow[] dr = port.Select("(code = " + para.Tables[0].Rows[i]["GoalPort"].ToString() + ") and (SPECIAL_MARK_DATA_STATE = 1)");
                             if (port.Rows.Count == 0 | dr.Length == 0)
                             {
