@@ -705,15 +705,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 CommonFunctions.WriteExceptionLog(ex, GetString(1972));
                 OSSParam.CloudDBPath = null;
-                // An exception returns 0, the same value as success, so callers show the success
-                // text. Only the exception log records the failure.
-                return 0;
+                // An exception returns a nonzero value, so callers show the failure text.
+                return -1;
             }
         }
 
         /// <summary>
-        /// Downloads the chosen cloud backup and imports it. The return value is 0 on success or
-        /// when an exception occurs, and nonzero when the download or import fails.
+        /// Downloads the chosen cloud backup and imports it. The return value is 0 on success, and
+        /// nonzero when the download or import fails or an exception occurs.
         /// </summary>
         private int RestoreCloudBackup(string backupName)
         {
@@ -746,7 +745,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             {
                 CommonFunctions.WriteExceptionLog(ex, GetString(1602));
                 OSSParam.CloudDBPath = null;
-                return 0;
+                return -1;
             }
         }
 
@@ -1045,7 +1044,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 //清空
                 if (LocalReductionModelList != null)
                 {
-                    LocalReductionModelList.Clear();
+                    Application.Current.Dispatcher.Invoke(new Action(() => LocalReductionModelList.Clear()));
                 }
                 else
                 {
@@ -1536,7 +1535,15 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 string localDataBase = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GlobalSystemParam.LocalBaseName);
                 if (File.Exists(localDataBase))
                 {
-                    File.Copy(localDataBase, Path.Combine(FilePath, GetString(1848)), true);
+                    try
+                    {
+                        File.Copy(localDataBase, Path.Combine(FilePath, GetString(1848)), true);
+                    }
+                    catch (Exception ex)
+                    {
+                        CommonFunctions.WriteExceptionLog(ex, GlobalSystemParam.SysName);
+                        Result = false;
+                    }
                 }
             }
             else if (GlobalSystemParam.IsAnyCompanyLogin)
@@ -1707,9 +1714,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
             catch (Exception ex)
             {
-                // An exception here is only logged: _isRunning stays true, and no result screen is
-                // shown.
+                // An exception here is logged and reported as a failed restore.
                 CommonFunctions.WriteExceptionLog(ex, GetString(2312));
+                LocalReductionProgressFlyoutIsOpen = false;
+                ResultPic = Visibility.Hidden;
+                ResultText = GetString(2198);
+                IsFinalShow = true;
+                _isRunning = false;
             }
         }
 
