@@ -323,6 +323,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e, "AddUpdDBTSViewModel Submit");
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, "保存失败！", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.系统提示, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.OK);
+                throw;
             }
         }
 
