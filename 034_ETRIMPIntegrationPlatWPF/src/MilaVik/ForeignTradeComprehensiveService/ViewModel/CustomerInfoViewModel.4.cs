@@ -44,7 +44,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 {
                     // Only entries marked with huizongbiaoti become export columns. The column
                     // name is tablename_zh and the caption is khmc.
-                    foreach (var dic_item in dic.Values.Where(t => t.ContainsKey("huizongbiaoti")).Where(t => t.ContainsKey("tablename_zh")))
+                    foreach (var dic_item in (dic ?? new Dictionary<string, Dictionary<string, string>>()).Values.Where(t => t.ContainsKey("huizongbiaoti")).Where(t => t.ContainsKey("tablename_zh")))
                     {
                         var dtColumns = new DataColumn();
                         dtColumns.ColumnName = dic_item["tablename_zh"];
@@ -82,8 +82,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             }
             catch (Exception ex)
             {
-                // The full exception text is wrapped and rethrown. OnDataExportClick has no catch,
-                // so it reaches whoever invoked the command.
+                // The full exception text is wrapped and rethrown. OnDataExportClick catches it
+                // and shows the error.
                 throw new Exception(ex.ToString(), ex);
             }
         }
@@ -235,7 +235,14 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         /// <param name="window"></param>
         private void OnDataExportClick(System.Windows.Window window)
         {
-            DataExport(window);
+            try
+            {
+                DataExport(window);
+            }
+            catch (Exception exception)
+            {
+                CommonFunctions.ShowError(exception, @"导出数据时发生程序异常。");
+            }
         }
 
         /// <summary>
