@@ -255,6 +255,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 return;
             }
+            IsExtract = true;
 
             Task.Factory.StartNew(() =>
             {
