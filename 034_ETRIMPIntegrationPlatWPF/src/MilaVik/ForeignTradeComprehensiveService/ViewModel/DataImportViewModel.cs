@@ -657,6 +657,11 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                             dtSource.Columns[checkColumn["FiledHeader"]].ColumnName = checkColumn["ColumnName"];
                         }
                     }
+                    else if (!checkColumn["IsChecked"].ToLower().Equals("y") && dtSource.Columns.Contains(checkColumn["FiledHeader"]))
+                    {
+                        //非必填项存在时同样将列名称换为标准实体文件
+                        dtSource.Columns[checkColumn["FiledHeader"]].ColumnName = checkColumn["ColumnName"];
+                    }
                 }
                 //若缺少必填项报错，直接退出
                 if (sb_ErrFlag.Length > 0)
