@@ -131,8 +131,8 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                             {
                                 // Everything from here runs on a pool thread, so exceptions in it
                                 // never reach the catch below. That catch covers only the
-                                // synchronous checks, and a failure inside the task leaves InPrint
-                                // true and the progress bar visible.
+                                // synchronous checks, and a failure inside the task is handled by
+                                // the continuation attached to it.
                                 Task.Factory.StartNew(() =>
                                 {
 
@@ -193,7 +193,12 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                                     // Invoke blocks this worker until it finishes.
                                     System.Windows.Application.Current.Dispatcher.Invoke(print);
 
-                                });
+                                }).ContinueWith(t =>
+                                {
+                                    InPrint = false;
+                                    ProgressBarVisibility = Visibility.Collapsed;
+                                    CommonFunctions.WriteExceptionLog(t.Exception.GetBaseException(), "自提-点货单 点货单打印预览");
+                                }, TaskContinuationOptions.OnlyOnFaulted);
                             }
                             else
                             {
