@@ -87,6 +87,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             {
                 _RemainTime = value;
                 RaisePropertyChanged("RemainTime");
+                RaisePropertyChanged("RemainTimeStr");
             }
         }
 
@@ -212,6 +213,9 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         public void DetectData(ObservableCollection<khxx_info> customsDeclaration)
         {
             _RtnUserDefine.Clear();
+            _OnlineKhxxCollection.Clear();
+            _OnlineRdxxCollection.Clear();
+            DetectCount = 0;
             TotalCount = customsDeclaration.Count;
             // The estimate is the larger of the stored total and 300 ms per record. For example,
             // 50 records give 15000 ms, while 20 records give 6000 ms, so the 10000 ms floor
@@ -412,7 +416,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             // check below is skipped.
             if (model.zfdb_flag == "1" && model.wtdb_flag == "1" && model.tmsba_flag == "1")
             {
-                _RtnUserDefine.Add("update YCZF set ZT='1' where ZT='0'");
+                _RtnUserDefine.Add(EvmeBex.DataOperationFunctions.WithValues("update YCZF set ZT='1' where ZT='0' and (WTDBID=? or WTDBID=?)", model.khxx_ID, "YC_" + model.khxx_ID));
                 return;
             }
 
@@ -420,7 +424,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             // 2 is queued instead. Any other mix of flags queues nothing.
             if (model.zfdb_flag != "1" && model.wtdb_flag == "1" && model.tmsba_flag == "1")
             {
-                _RtnUserDefine.Add("update YCZF set ZT='2' where ZT='0'");
+                _RtnUserDefine.Add(EvmeBex.DataOperationFunctions.WithValues("update YCZF set ZT='2' where ZT='0' and (WTDBID=? or WTDBID=?)", model.khxx_ID, "YC_" + model.khxx_ID));
             }
         }
 
@@ -710,11 +714,6 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 }
 
                 _IsDetectKHXX = true;
-                model.tmsba_flag = "0";
-                // Old rows are deleted before the new insert, the same way the interface path does
-                // it.
-                _RtnUserDefine.Add("delete  from YCZF where wtdbid='YC_" + EscapeSql(model.khxx_ID) + "'");
-                _RtnUserDefine.Add("delete from " + ZwYw_SaveOnlineModel.TABLENAME + " where KHXX_ID='" + EscapeSql(model.khxx_ID) + "'");
                 var array = (JArray) JsonConvert.DeserializeObject(result["data"].ToString());
                 // Only the first element of the returned data array is used.
                 var info = JsonConvert.DeserializeObject<Dictionary<string, string>>(array[0].ToString());
@@ -774,6 +773,11 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 // holds.
                 HeadData.Add(ZwYw_SaveOnlineModel.SBFLAG, "1");
                 HeadData.Add(ZwYw_SaveOnlineModel.SHFLAG, "1");
+                model.tmsba_flag = "0";
+                // Old rows are deleted before the new insert, the same way the interface path does
+                // it.
+                _RtnUserDefine.Add("delete  from YCZF where wtdbid='YC_" + EscapeSql(model.khxx_ID) + "'");
+                _RtnUserDefine.Add("delete from " + ZwYw_SaveOnlineModel.TABLENAME + " where KHXX_ID='" + EscapeSql(model.khxx_ID) + "'");
                 _RtnUserDefine.Add(_bizLogic.InsertSql(ZwYw_SaveOnlineModel.TABLENAME, HeadData));
             }
             catch (Exception ex)
