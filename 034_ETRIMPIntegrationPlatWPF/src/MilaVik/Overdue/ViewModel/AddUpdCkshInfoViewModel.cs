@@ -372,7 +372,11 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             EnumerableRowCollection<DataRow> list = _tableBottomCollectionBicode.AsEnumerable().Where(IsBicodeRow);
             if (list.Count() != 0)
             {
-                DataEntity.biname = list.First()["biname"].ToString();
+                string newBiname = list.First()["biname"].ToString();
+                // A rate left from a different currency is dropped first.
+                if (!string.IsNullOrEmpty(DataEntity.biname) && DataEntity.biname != newBiname)
+                    DataEntity.yb_hl = 0;
+                DataEntity.biname = newBiname;
                 // A rate that is already non-zero is kept. A zero rate is filled from v_ht_yb_hl
                 // for the month of jxs_date, or else from the currency row's bot_hl.
                 if (DataEntity.yb_hl != 0)
