@@ -600,7 +600,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         /// <summary>
         /// Any existing record with the same declaration month gives a warning only. CheckYmPcSh
-        /// runs the same count and turns it into an error.
+        /// counts other records that also share the declaration number and turns that into an error.
         /// </summary>
         public void sb_ym_pc_fv()
         {
@@ -613,12 +613,12 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
 
         /// <summary>
-        /// This is the same count as sb_ym_pc_fv, but here it blocks the save by adding to the
-        /// error grid and setting the error flag.
+        /// This counts other records with the same declaration month and declaration number, and
+        /// blocks the save by adding to the error grid and setting the error flag.
         /// </summary>
         public void CheckYmPcSh()
         {
-            if (_overDueLogic.Get_tab_count(TableName, string.Concat("sb_ym='", (DataEntity.sb_ym ?? "").Replace("'", "''"), "'")) > 0) {
+            if (_overDueLogic.Get_tab_count(TableName, string.Concat("sb_ym='", (DataEntity.sb_ym ?? "").Replace("'", "''"), "' AND sb_no='", (DataEntity.sb_no ?? "").Replace("'", "''"), "' AND ", KeyFiled, "<>'", (DataEntity.cksh_ID ?? "").Replace("'", "''"), "'")) > 0) {
                 DataGridOneItemsSource.Add("申报单号重复");
                 ErroEntity.sb_ym = true;
             }
