@@ -124,9 +124,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
         private void CheckOtherValue()
         {
-            // Only a six-character sb_ym goes on to the parse and range checks; null or any other
+            // Only a seven-character sb_ym goes on to the parse and range checks; null or any other
             // length returns with no message from this method.
-            if (null == DataEntity.sb_ym || DataEntity.sb_ym.Length != 6)
+            if (null == DataEntity.sb_ym || DataEntity.sb_ym.Length != 7)
                 return;
 
             DateTime monthTime;
