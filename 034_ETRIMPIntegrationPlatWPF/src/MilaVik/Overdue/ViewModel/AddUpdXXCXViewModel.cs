@@ -527,12 +527,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     overdueLogic.InsXXData(dataDic, TableName);
                 }
                 // The parent list is refreshed only after the database call succeeds. On an
-                // exception it is logged and the list is not refreshed.
+                // exception it is logged and rethrown, and the list is not refreshed.
                 OverdueViewModel.instance.RefreshCollectionWuxx(DataEntity, KeyValue);
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "XXCX-Submit");
+                throw;
             }
         }
         /// <summary>
@@ -567,9 +568,9 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 {
                     var tbQrCode = (TextBox)para.Sender;
                     #region 申报编号
-                    if (tbQrCode.Name.Equals("sb_ym") && !string.IsNullOrWhiteSpace(tbQrCode.Text))
+                    if (tbQrCode.Name.Equals("sb_no") && !string.IsNullOrWhiteSpace(tbQrCode.Text))
                     {
-                        // The sb_ym box writes to sb_no, left-padded to four characters, so "7"
+                        // The sb_no box writes to sb_no, left-padded to four characters, so "7"
                         // becomes "0007".
                         DataEntity.sb_no = tbQrCode.Text.PadLeft(4, '0');
                     }
