@@ -636,9 +636,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             }
             catch (Exception ex)
             {
-                // Failures are only logged here; the exception is not passed on, so the caller
-                // gets no failure signal.
+                // Failures are logged here and then passed on, so the caller gets a failure
+                // signal.
                 CommonFunctions.WriteExceptionLog(ex, "WuxxInfo新增保存出错");
+                throw;
             }
         }
         #endregion
