@@ -218,6 +218,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 pBK6iOXgctW.DoWork += new DoWorkEventHandler(Pnq6NuGsRmq);
                 pBK6iOXgctW.RunWorkerCompleted += new RunWorkerCompletedEventHandler(IjU6NrAtwh2);
             }
+            if (pBK6iOXgctW.IsBusy)
+            {
+                return;
+            }
             // Errors from the previous run are cleared before starting, or the completion handler
             // would see stale text and treat a clean run as failed.
             r0u6imB1E6p.Clear();
