@@ -74,8 +74,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 }
                 List<Microsoft.Reporting.WinForms.ReportParameter> listReportPart = new List<Microsoft.Reporting.WinForms.ReportParameter>();
                 //增加优分版名称
-                listReportPart.Add(new Microsoft.Reporting.WinForms.ReportParameter("EDTReplaceSite", SysInfoHelper.GetHMES(SysInformation.SysInfo)));
-                listReportPart.Add(new Microsoft.Reporting.WinForms.ReportParameter("HMESReplaceSite", SysInfoHelper.GetEDT(SysInformation.SysInfo)));
+                listReportPart.Add(new Microsoft.Reporting.WinForms.ReportParameter("EDTReplaceSite", SysInfoHelper.GetEDT(SysInformation.SysInfo)));
+                listReportPart.Add(new Microsoft.Reporting.WinForms.ReportParameter("HMESReplaceSite", SysInfoHelper.GetHMES(SysInformation.SysInfo)));
                 switch (fYJ62qwyR3d)
                 {
                     case GlobalStaticObj.WUXXData:
