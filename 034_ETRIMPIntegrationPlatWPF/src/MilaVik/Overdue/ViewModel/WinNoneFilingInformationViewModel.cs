@@ -563,6 +563,8 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     ds.Tables.Add(ToDesignateTable(_ldList, GetDataTable("临单")));
                 if (_bgdList.Count > 0)
                     ds.Tables.Add(ToDesignateTable(_bgdList, GetDataTable("报关单")));
+                if (_dbtsList.Count > 0)
+                    ds.Tables.Add(ToDesignateTable(_dbtsList, GetDataTable("征用转调单")));
 
                 return ds;
             }
