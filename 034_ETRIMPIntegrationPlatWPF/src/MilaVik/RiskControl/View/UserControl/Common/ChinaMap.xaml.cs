@@ -16,7 +16,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.View.UserControl.Common
         /// Maps a Path Tag to its shape. It is filled only in OnApplyTemplate.
         /// </summary>
         private IDictionary<string, Shape> dictionary;
-        public static readonly DependencyProperty MapFillProperty = DependencyProperty.Register("MapFill", typeof(Brush), typeof(ChinaMap), new UIPropertyMetadata((Brush)(new BrushConverter().ConvertFromString("#FF4D4A4ACF"))));
+        public static readonly DependencyProperty MapFillProperty = DependencyProperty.Register("MapFill", typeof(Brush), typeof(ChinaMap), new UIPropertyMetadata((Brush)(new BrushConverter().ConvertFromString("#FF4D4A4A"))));
         public static readonly DependencyProperty MapStrokeThicknessProperty = DependencyProperty.Register("MapStrokeThickness", typeof(double), typeof(ChinaMap), new UIPropertyMetadata(0.1d));
         public static readonly DependencyProperty MapStrokeProperty = DependencyProperty.Register("MapStroke", typeof(Brush), typeof(ChinaMap), new UIPropertyMetadata(Brushes.White));
         public static readonly DependencyProperty ProvinceInfoCollectionProperty = DependencyProperty.Register("ProvinceInfoCollection", typeof(ProvinceInfoCollection), typeof(ChinaMap), new UIPropertyMetadata(null, OnProvinceInfoCollectionChanged));
