@@ -117,10 +117,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                 if (CurrentStatus == CurrentStatus.Add)
                 {
                     List<string> list = new List<string>();
-                    // The notice number is only the current date, so two notices added on the same
-                    // day get the same number; it is written into DataEntity and also used as the
-                    // header id and the link key for every line.
-                    string kp_tzd_no = DateTime.Now.ToString("yyyyMMdd");
+                    // The notice number is the current date and time down to the millisecond; it is
+                    // written into DataEntity and also used as the header id and the link key for
+                    // every line.
+                    string kp_tzd_no = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                     string id = DataEntity.kp_tzd_no = kp_tzd_no;
                     //保存抬头说
                     list.Add(_bizLogic.InsertUpdatezzsfpKptzd(id, rdxx, ghsData, BottomCollectionSelectedItemGxht, kptzs, Sum_je, Sum_se, jshjXx));
