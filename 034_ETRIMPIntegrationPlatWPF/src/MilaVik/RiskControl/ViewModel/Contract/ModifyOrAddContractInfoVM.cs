@@ -696,15 +696,16 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                 if (string.IsNullOrWhiteSpace(KeyValue))//添加
                 {
                     //添加时生成主键
-                    KeyValue = Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    dic.Add(KeyFiled, KeyValue);
+                    string newKey = Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKey);
+                    dic.Add(KeyFiled, newKey);
                     dic["lr_time"] = DateTime.Now;
                     // Insert-only audit fields: the creation time and a fixed recorder code and
                     // name.
                     dic["lrry_dm"] = "0";
                     dic["lrry_mc"] = "hlwy";
                     _bizLogic.InsertData(dic, TableName);
+                    KeyValue = newKey;
                 }
                 else
                 {
@@ -1124,6 +1125,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
             {
                 CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddContractInfoVM.QueryHistoryData");
             }
+            finally
+            {
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => WaitImg = false), new object[0]);
+            }
         }
 
         /// <summary>
@@ -1158,6 +1163,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddContractInfoVM.QueryHistoryData");
+            }
+            finally
+            {
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => WaitImg = false), new object[0]);
             }
         }
 
