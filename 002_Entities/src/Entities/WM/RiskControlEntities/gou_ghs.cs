@@ -1177,11 +1177,13 @@ namespace Entities.WM.RiskControlEntities
         private string _ghs_yx_id;
         private string _ghsbh;
         private string _ghsips_id;
+        private string _nsrmc_wl;
         public string KHID { get { return _KHID; } set { _KHID = value; this.NotifyPropertyChanged("KHID"); } }
         public string KHMC { get { return _KHMC; } set { _KHMC = value; this.NotifyPropertyChanged("KHMC"); } }
         public string ghs_yx_id { get { return _ghs_yx_id; } set { _ghs_yx_id = value; this.NotifyPropertyChanged("ghs_yx_id"); } }
         public string ghsbh { get { return _ghsbh; } set { _ghsbh = value; this.NotifyPropertyChanged("ghsbh"); } }
         public string ghsips_id { get { return _ghsips_id; } set { _ghsips_id = value; this.NotifyPropertyChanged("ghsips_id"); } }
+        public string nsrmc_wl { get { return _nsrmc_wl; } set { _nsrmc_wl = value; this.NotifyPropertyChanged("nsrmc_wl"); } }
         #endregion
     
 

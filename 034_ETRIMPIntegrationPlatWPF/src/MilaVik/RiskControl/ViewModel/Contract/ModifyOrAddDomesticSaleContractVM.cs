@@ -153,7 +153,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                     DataEntity.ghs_id = value.ghs_id;
                     DataEntity.nsrdj_no = value.nsrdj_no;
                     DataEntity.nsrmc = value.nsrmc;
-                    DataEntity.nsrmc_wl = value.nsrmc;
+                    DataEntity.nsrmc_wl = value.nsrmc_wl;
                 }
                 else
                 {
