@@ -173,14 +173,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                     return;
             }
 
-            // where is empty here, so the text reads "... del = 0 AND gxht_gysxx_id = <id> ORDER
+            // where is empty here, so the text reads "... del = 0 AND gxht_gysxx_id = '<id>' ORDER
             // BY cgname"; s[0] ends with AND, so s[2] must always follow it.
             string[] s = new string[5];
             s[0] = "SELECT * FROM dbo.ghs_cpxx WHERE dbo.ghs_cpxx.del = 0 AND  ";
             s[1] = where;
-            s[2] = " dbo.ghs_cpxx.gxht_gysxx_id = ";
+            s[2] = " dbo.ghs_cpxx.gxht_gysxx_id = '";
             s[3] = ghs_id;
-            s[4] = @" ORDER BY dbo.ghs_cpxx.cgname ASC";
+            s[4] = @"' ORDER BY dbo.ghs_cpxx.cgname ASC";
 
             string sql = String.Concat(s);
 
