@@ -138,11 +138,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
                 // the parent id is added before insert; otherwise the row is updated by key.
                 if (string.IsNullOrWhiteSpace(KeyValue))
                 {
-                    KeyValue = Guid.NewGuid().ToString("N");
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    Param.Add(KeyFiled, KeyValue);
+                    string NewKeyValue = Guid.NewGuid().ToString("N");
+                    DataEntity.SetPrimaryKeyValue(NewKeyValue);
+                    Param.Add(KeyFiled, NewKeyValue);
                     Param.Add(ParentIDKey, ParentIDValue);
                     _bizLogic.InsertData(Param, TableName);
+                    KeyValue = NewKeyValue;
                 }
                 else
                 {
