@@ -300,7 +300,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 			// here returns an empty list and displayCount stays 0.
 			switch (this.AsEntity.GetType().Name)
 			{
-				case "Import"://合同
+				case "xmht"://合同
 					// The query name is "Q" plus the entity type name, so the entity class set in
 					// CreateMenu decides which stored query runs. displayCount is passed by ref
 					// and holds the total count the pager uses.
