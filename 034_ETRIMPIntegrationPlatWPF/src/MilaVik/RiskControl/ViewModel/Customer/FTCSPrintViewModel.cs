@@ -132,10 +132,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                 }
 
                 // Only the two pre-checks run on the calling thread. Exceptions thrown inside this
-                // task are not seen by the catch below, and nothing on that path resets _FlagPrint
-                // or hides the progress bar.
+                // task are not seen by the catch below; the task handles them itself, resetting
+                // _FlagPrint and hiding the progress bar.
                 Task.Factory.StartNew(() =>
                 {
+                  try
+                  {
                     // The same day filter is run again here, and SqDate is read inside the task,
                     // so a date changed after OK takes effect here.
                     List<wtdb_info> _print = this.ListPrint.Where(b => Convert.ToDateTime(b.sq_date).ToString("yyyy-MM-dd") == this.SqDate.ToString("yyyy-MM-dd")).ToList();
@@ -175,6 +177,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     // work is marshalled back through the application dispatcher and this task
                     // waits for it.
                     System.Windows.Application.Current.Dispatcher.Invoke(action);
+                  }
+                  catch (Exception taskEx)
+                  {
+                    _FlagPrint = false;
+                    ProgressBarVisibility = Visibility.Collapsed;
+                    CommonFunctions.WriteExceptionLog(taskEx, "<StringErrorMessage>");
+                  }
                 });
             }
             catch(Exception ex)
