@@ -253,7 +253,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 
                     StringBuilder everyContent = new System.Text.StringBuilder();
                     DataCollection.ForEach((b) => { everyContent.Append(b.nsrdj_no + " or ghs_id = "); });
-                    everyContent.Remove(everyContent.Length - 1, 1);
+                    everyContent.Remove(everyContent.Length - " or ghs_id = ".Length, " or ghs_id = ".Length);
                     string value = everyContent.ToString();
                     var searchResult = _bizLogic.QueryWzfWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, value);
                     if (searchResult.ContainsKey("failReason"))
@@ -268,7 +268,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     List<ghs> detectData = new List<ghs>();
                     DataCollection.ForEach((b) =>
                     {
-                        if (result1.ContainsKey(b.nsrdj_no))
+                        if (b.nsrdj_no != null && result1.ContainsKey(b.nsrdj_no))
                         {
                             b.zfdb_flag = "1";
                             b.wtdb_flag = "1";
@@ -296,7 +296,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                         searchResult.Clear();
                         everyContent.Clear();
                         detectData.ForEach((b) => { everyContent.Append(b.nsrdj_no + " or ghs_id = "); });
-                        everyContent.Remove(everyContent.Length - 1, 1);
+                        everyContent.Remove(everyContent.Length - " or ghs_id = ".Length, " or ghs_id = ".Length);
                         value = everyContent.ToString();
                         searchResult = _bizLogic.QueryScWtdbInfo(ETRIMP_Common.GlobalSystemParam.Cpcode, value);
                         if (searchResult.ContainsKey("failReason"))
@@ -309,7 +309,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                         List<ghs> rdxxData = new List<ghs>();
                         detectData.ForEach((b) => 
                         {
-                            if (scResult.ContainsKey(b.nsrdj_no))
+                            if (b.nsrdj_no != null && scResult.ContainsKey(b.nsrdj_no))
                             {
                                 b.zfdb_flag = "N";
                                 b.tmsba_flag = "1";
@@ -429,6 +429,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     }
 
                     result = _bizLogic.UserDefineExecute(executeSqls);
+                    if (!result)
+                    {
+                        resultMsg = "委托书信息保存失败";
+                    }
                 }
             }
             catch (Exception ex)
