@@ -318,12 +318,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                 else
                 {
                     // Format "N" gives 32 hex digits without hyphens.
-                    KeyValue = Guid.NewGuid().ToString("N");
-                    ((ParentClass)DataEntity).SetPrimaryKeyValue(KeyValue);
-                    dic.Add(KeyFiled, KeyValue);
+                    string newKeyValue = Guid.NewGuid().ToString("N");
+                    dic.Add(KeyFiled, newKeyValue);
                     dic.Add(ParentIDKey, ParentIDValue);
                     dic["create_time"] = DateTime.Now;
                     _bizLogic.InsertData(dic, TableName);
+                    KeyValue = newKeyValue;
+                    ((ParentClass)DataEntity).SetPrimaryKeyValue(KeyValue);
                 }
 
                 // The undo copy is taken after the save so it carries the key and values actually
@@ -335,6 +336,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             catch(Exception ex)
             {
                 ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "ModifyOrAddCmInfoVM.Submit");
+                throw;
             }
         }    
 
@@ -364,7 +366,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                 {
                     bool isDistinctError = false;
                     //新增或者商品编码已修改时才需要查询
-                    if (string.IsNullOrWhiteSpace(KeyValue) || !originalCmcode.Equals(DataEntity.cmcode))
+                    if (string.IsNullOrWhiteSpace(KeyValue) || !string.Equals(originalCmcode, DataEntity.cmcode))
                     {
                         isDistinctError = IsDistinctDataError();
                     }
@@ -403,9 +405,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 
                 riskInfo = _bizLogic.GetRiskInfo(false, result);
                 // Anything other than exactly one result, including null or several rows, is
-                // treated as no risk and leaves the flag fields as they were.
+                // treated as no risk and clears the flag fields.
                 if (riskInfo == null || riskInfo.Count != 1)
                 {
+                    DataEntity.fx_flag = "N";
+                    DataEntity.gzjb = "";
+                    DataEntity.djyy = "";
+                    DataEntity.st_date = default(DateTime?);
+                    DataEntity.end_date = default(DateTime?);
                     return false;
                 }
 
