@@ -358,9 +358,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             }
             catch (Exception ex)
             {
-                // Any failure during save is only logged; the base class is not told, and partial
-                // writes already executed stay in place.
+                // Any failure during save is logged and passed on to the caller; partial writes
+                // already executed stay in place. A key whose insert did not go through is taken
+                // back, so the next save inserts again.
                 CommonFunctions.WriteExceptionLog(ex, "");
+                if (!result)
+                    KeyValue = type;
+                throw;
             }
         }
 
