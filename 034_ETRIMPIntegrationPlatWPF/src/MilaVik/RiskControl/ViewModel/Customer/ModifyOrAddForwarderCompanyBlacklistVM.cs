@@ -117,14 +117,14 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         /// </summary>
         protected override void Submit()
         {
+            // Holds the key from before the insert, so listeners receive an empty key for a
+            // new entry and the real key for an update.
+            string originKeyValue = KeyValue;
             try
             {
 
                 var dataDic = base.GetDataDic(DataEntity, listColNames);
                 hdgs_hmd originEntity = null;
-                // Holds the key from before the insert, so listeners receive an empty key for a
-                // new entry and the real key for an update.
-                string originKeyValue = KeyValue;
 
                 if (!string.IsNullOrWhiteSpace(KeyValue))
                 {
@@ -156,8 +156,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             }
             catch (Exception ex)
             {
-                // Failures are only logged; no change event is raised and the caller is not told.
+                // Failures are logged, the key is restored and the exception is passed to the caller.
                 CommonFunctions.WriteExceptionLog(ex, "添加物流企业黑名单——CS");
+                KeyValue = originKeyValue;
+                throw;
             }
         }
 
@@ -174,7 +176,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             if (DataEntity == null || string.IsNullOrEmpty(DataEntity.nsrdj_no)) return;
 
             // Quotes are doubled so names containing an apostrophe stay inside the string literal.
-            validate = _bizLogic.GetSclareData("select count(1) from hdgs_hmd where nsrdj_no='" + DataEntity.nsrdj_no.Replace("'", "''") + "' or dzph='" + (DataEntity.hdxy_id ?? string.Empty).Replace("'", "''") + "'");
+            validate = _bizLogic.GetSclareData("select count(1) from hdgs_hmd where (nsrdj_no='" + DataEntity.nsrdj_no.Replace("'", "''") + "' or dzph='" + (DataEntity.hdxy_id ?? string.Empty).Replace("'", "''") + "')" + (string.IsNullOrWhiteSpace(KeyValue) ? string.Empty : " and " + KeyFiled + "<>'" + KeyValue.Replace("'", "''") + "'"));
             if (validate != null && Convert.ToInt32(validate.ToString()) > 0)
             {
                 DataGridOneItemsSource.Add("企业税号或农场入境备案号重复");
