@@ -147,10 +147,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         /// </summary>
         protected override void Submit()
         {
+            string oldKeyValue = this.KeyValue;
             try
             {
                 Dictionary<string, object> dic = GetDataDic(DataEntity, listColNames);
-                string oldKeyValue = this.KeyValue;
 
                 if (!string.IsNullOrWhiteSpace(this.KeyValue))
                 {
@@ -215,6 +215,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "货代公司添加或修改提交");
+                this.KeyValue = oldKeyValue;
+                throw;
             }
         }
 
