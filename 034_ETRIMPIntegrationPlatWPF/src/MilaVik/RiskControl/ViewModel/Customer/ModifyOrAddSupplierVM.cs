@@ -408,7 +408,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         public void QueryBankInfo()
         {
             KhhCollection = new ObservableCollection<khh>(_bizLogic.QueryEntityByColum<khh>("khh"
-                , "acc_id", KeyValue) as List<khh>);
+                , "uuid", KeyValue) as List<khh>);
 
         }
 
