@@ -201,8 +201,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             // Every bound is formatted yyyy-MM-dd and compared against yt1a as quoted text.
             string text = DateTime.Today.ToString("yyyy-MM-dd");
             // DayOfWeek formatted with "d" gives its number, Sunday 0 to Saturday 6, so this steps
-            // back to Monday; on a Wednesday (3) it adds 1 - 3 = -2 days.
-            DateTime d = DateTime.Now.AddDays(1 - Convert.ToInt32(DateTime.Now.DayOfWeek.ToString("d")));
+            // back to Monday, with Sunday counted as the last day; on a Wednesday (3) it adds -2 days.
+            DateTime d = DateTime.Now.AddDays(-((Convert.ToInt32(DateTime.Now.DayOfWeek.ToString("d")) + 6) % 7));
             // Rebuilding from year, month and day drops the time of day, so the week starts at
             // midnight.
             DateTime a = new DateTime(d.Year, d.Month, d.Day);
