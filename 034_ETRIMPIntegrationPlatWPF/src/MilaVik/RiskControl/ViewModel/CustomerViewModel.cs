@@ -134,10 +134,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     string[] parts = text.Split(new string[] { "：" }, StringSplitOptions.None);
                     if (parts.Length <= 1)
                         continue;
-                    if (sb.Length > 0)
-                        sb.Append(" and ");
                     if (!parts[0].Contains("审核状态"))
                         continue;
+                    if (sb.Length > 0)
+                        sb.Append(" and ");
                     // Removing the consumed tag keeps the advanced filter below from translating
                     // the same tag a second time.
                     showTexts.Remove(item.ShowText);
@@ -172,6 +172,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             sb.Append(" FXDJ='1'");
                         else if (parts[1].Contains("无"))
                             sb.Append(" FXDJ='0'");
+                        else
+                            sb.Append(" 1=1");
                     }
                     else if (parts[0].Contains("会员类型"))
                     {
