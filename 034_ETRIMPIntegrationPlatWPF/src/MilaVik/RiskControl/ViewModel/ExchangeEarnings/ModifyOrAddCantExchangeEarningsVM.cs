@@ -452,11 +452,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
                 {
                     this.KeyValue = Guid.NewGuid().ToString();
                     this.DataEntity.SetPrimaryKeyValue(this.KeyValue);
-                    dic.Add(this.KeyFiled, this.KeyValue);
-                    dic.Add("ht_id", DataEntity.ht_id);
-                    dic.Add("sh_bicode", DataEntity.sh_bicode);
-                    dic.Add("bnsh_yy", DataEntity.bnsh_yy);
-                    dic.Add("zm_type", DataEntity.zm_type);
+                    dic[this.KeyFiled] = this.KeyValue;
+                    dic["ht_id"] = DataEntity.ht_id;
+                    dic["sh_bicode"] = DataEntity.sh_bicode;
+                    dic["bnsh_yy"] = DataEntity.bnsh_yy;
+                    dic["zm_type"] = DataEntity.zm_type;
 
                     _bizLogic.InsertData(dic, this.TableName);
                     baseinfoEntityForMethod = ETRIMP_Common.CommonFunctions.GetCopyObject(DataEntity);
@@ -464,9 +464,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.ExchangeEarnings
                 else
                 {
                     dic[this.KeyFiled] = this.KeyValue;
-                    dic.Add("ht_id", DataEntity.ht_id);
-                    dic.Add("bnsh_yy", DataEntity.bnsh_yy);
-                    dic.Add("zm_type", DataEntity.zm_type);
+                    dic["ht_id"] = DataEntity.ht_id;
+                    dic["bnsh_yy"] = DataEntity.bnsh_yy;
+                    dic["zm_type"] = DataEntity.zm_type;
 
                     _bizLogic.UpdateData(dic, this.TableName, this.KeyFiled);
                     baseinfoEntityForMethod = ETRIMP_Common.CommonFunctions.GetCopyObject(DataEntity);
