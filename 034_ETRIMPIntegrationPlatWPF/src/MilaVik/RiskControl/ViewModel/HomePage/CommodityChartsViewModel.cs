@@ -489,7 +489,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.HomePage
             // When the checked counters are all zero, the pie is swapped for a single unlabeled
             // slice of value 1 so that an empty ring still draws. The legend was already filled
             // from the real zero-valued series above.
-            if (FxInfoCalEntity.highFxCpxxCount == 0 && FxInfoCalEntity.mediumFxCpxxCount == 0 && FxInfoCalEntity.lowFxCpxxyCount == 0)
+            if (FxInfoCalEntity.highFxCpxxCount == 0 && FxInfoCalEntity.mediumHighFxCpxxCount == 0 && FxInfoCalEntity.mediumFxCpxxCount == 0 && FxInfoCalEntity.mediumLowFxCpxxCount == 0 && FxInfoCalEntity.lowFxCpxxyCount == 0)
             {
                 PieCollection2 = new SeriesCollection
                 {
