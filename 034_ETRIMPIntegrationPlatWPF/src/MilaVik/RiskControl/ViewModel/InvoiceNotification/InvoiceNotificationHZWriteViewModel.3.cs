@@ -47,9 +47,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
 
                     DeclarationsFpDetailCollection.ToList().ForEach(fpDetail =>
                     {
-                        // Adds up kp_je of every row with this kp_uuid that is still linked in any
-                        // detail, i.e. the amount now taken by other details.
-                        usedAmount += fpDetail.glxxList.Where(x => x.kp_uuid == glxx.kp_uuid).Sum(x => x.kp_je);
+                        // Adds up kp_je - kp_bhszje of every row with this kp_uuid that is still linked
+                        // in any detail, i.e. the amount now taken by other details.
+                        usedAmount += fpDetail.glxxList.Where(x => x.kp_uuid == glxx.kp_uuid).Sum(x => x.kp_je - x.kp_bhszje);
                     });
 
                     // Remaining amount of the notice row. Example: kp_je 100, two other details
