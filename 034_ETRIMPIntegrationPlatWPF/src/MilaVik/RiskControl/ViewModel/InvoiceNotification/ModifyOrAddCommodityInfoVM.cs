@@ -132,6 +132,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.InvoiceNotification
                         ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.je = this.BottomDoubleSelectItemKp_tzd.je;
                         ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.sl = this.BottomDoubleSelectItemKp_tzd.sl;
                         ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.se = this.BottomDoubleSelectItemKp_tzd.se;
+                        ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.tsl = this.BottomDoubleSelectItemKp_tzd.tsl;
+                        ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.tse = this.BottomDoubleSelectItemKp_tzd.tse;
                         ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.jghj = this.BottomDoubleSelectItemKp_tzd.jghj;
                         ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.uuid = this.BottomDoubleSelectItemKp_tzd.uuid;
                         ModifyOrAddSCInvoiceNotificationJSVM.instance.BottomSelectItmCollection.kp_tzd_id = this.BottomDoubleSelectItemKp_tzd.kp_tzd_id;
