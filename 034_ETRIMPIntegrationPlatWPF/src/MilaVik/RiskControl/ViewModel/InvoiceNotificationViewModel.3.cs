@@ -148,14 +148,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
                 StringBuilder Msg = new StringBuilder();
 
-            // Only the "wpf_yjcz_invoice" menu sends the kp_tzd selection from SelectedDC; every
-            // other menu, including the yjcz check menu, sends SelectedYscHzdDC, even though the
-            // count above came from SelectedyscDC for that menu.
+            // Only the "wpf_yjcz_invoice" menu sends the kp_tzd selection from SelectedDC; the yjcz
+            // check menu sends SelectedyscDC, and every other menu sends SelectedYscHzdDC.
             Action action = delegate
                 {
                     if (MenuTag.ToLower() == "wpf_yjcz_invoice")
                     {
                         ssList = bizSendEmail.DoBusiness<kp_tzd>(Isbatch: false, SelectedData: SelectedDC.Values.ToList(), FilePath: (string)((ConfigurationModel)FormsDataOfflefix.WPFGetConfigInfo()).DirectoryName, Sender: "120");
+                    }
+                    else if (MenuTag.ToLower() == "wpf_yjcz_invoice_cs")
+                    {
+                        ssList = bizSendEmail.DoBusiness<kp_tzd>(Isbatch: false, SelectedData: SelectedyscDC.Values.Cast<ParentClass>().ToList(), FilePath: (string)((ConfigurationModel)FormsDataOfflefix.WPFGetConfigInfo()).DirectoryName, Sender: "120");
                     }
                     else
                     {
@@ -163,8 +166,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     }
                 };
             // The work runs on a background task and this method returns at once; the continuation
-            // only drops the business object, so ssList and Msg are not read here after sending.
-            Task fask = Task.Factory.StartNew(action).ContinueWith(t => { bizSendEmail = null; });
+            // drops the business object, clears the busy indicator and reports a failure, so ssList
+            // and Msg are not read here after sending.
+            Task fask = Task.Factory.StartNew(action).ContinueWith(t =>
+            {
+                bizSendEmail = null;
+                WaitImgEmail = false;
+                if (t.IsFaulted && t.Exception != null)
+                {
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show("发送电子邮件失败：" + t.Exception.GetBaseException().Message);
+                }
+            }, TaskScheduler.FromCurrentSynchronizationContext());
 
         }
 
