@@ -241,7 +241,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     // RefreshData already cleared WaitImg, so the flag ends false on every branch.
                     SetWaitImg(false);
                 }
-                catch { }
+                catch { throw; }
             }
             catch (Exception ex)
             {
