@@ -183,13 +183,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     {
                         if (DeclarationsCollectionYscHzd != null)
                         {
-                            // ClearYscHzdCheckBox replaces SelectedYscHzdDC with a new empty
-                            // dictionary, so the ContainsKey checks below find nothing and no rows
-                            // are re-ticked after a reload.
-                            ClearYscHzdCheckBox();
+                            // Only the header box is reset; SelectedYscHzdDC is kept so the
+                            // ContainsKey checks below re-tick rows after a reload.
+                            IsYscHzdAllSelected = false;
 
-                            // An empty page returns here with the header box already cleared by
-                            // the call above.
+                            // An empty page returns here with the header box already cleared
+                            // above.
                             if (DeclarationsCollectionYscHzd.Count <= 0) return;
 
                             foreach (kp_hzd declaration in DeclarationsCollectionYscHzd)
@@ -303,9 +302,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     {
                         if (DeclarationsCollectionBgd != null)
                         {
-                            // ClearhzdCheckBox swaps in a new empty SelectedhzdDC, so the
-                            // ContainsKey filter below matches no rows after this call.
-                            ClearhzdCheckBox();
+                            // Only the header box is reset; SelectedhzdDC is kept for the
+                            // ContainsKey filter below.
+                            IshzdAllSelected = false;
 
                             if (DeclarationsCollectionBgd.Count <= 0) return;
                             foreach (var declaration in DeclarationsCollectionBgd.Where(declaration => SelectedhzdDC.ContainsKey(declaration.SID)))
