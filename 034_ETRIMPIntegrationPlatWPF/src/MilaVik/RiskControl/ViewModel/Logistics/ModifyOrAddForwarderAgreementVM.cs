@@ -380,15 +380,16 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics
                 //新增
                 if (string.IsNullOrWhiteSpace(this.KeyValue))
                 {
-                    // A new record gets a fresh GUID key before insert; since KeyValue is then
-                    // set, a later save of the same screen runs as an update.
-                    this.KeyValue = Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(this.KeyValue);
-                    infoDic.Add(this.KeyFiled, this.KeyValue);
+                    // A new record gets a fresh GUID key before insert; KeyValue takes it once the
+                    // insert succeeds, so a later save of the same screen runs as an update.
+                    string newKey = Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKey);
+                    infoDic.Add(this.KeyFiled, newKey);
                     // The company id is stored under the entity type name plus "Id" in both
                     // branches, alongside the mapped columns.
                     infoDic.Add(this.EntityType + "Id", DataEntity.hdgs_id);
                     _bizLogic.InsertData(infoDic, this.TableName);
+                    this.KeyValue = newKey;
                 }
                 else//修改
                 {
