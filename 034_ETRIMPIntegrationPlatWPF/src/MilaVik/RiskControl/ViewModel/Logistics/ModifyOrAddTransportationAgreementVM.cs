@@ -452,12 +452,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics
                 {
                     // A new GUID becomes the primary key and is written back to the entity. After
                     // a successful insert, later saves of this same screen become updates.
-                    this.KeyValue = System.Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(this.KeyValue);
-                    dataDic.Add(this.KeyFiled, this.KeyValue);
+                    string newKeyValue = System.Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKeyValue);
+                    dataDic.Add(this.KeyFiled, newKeyValue);
                     dataDic.Add("Hdxycode", DataEntity.hdxy_id);
                     dataDic.Add("Ysfs", DataEntity.ysfs);
                     _bizLogic.InsertData(dataDic, this.TableName);
+                    this.KeyValue = newKeyValue;
                 }
                 else
                 {
@@ -553,7 +554,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics
                 {
                     // If no row is found, the tab is bound to an empty entity instead of keeping
                     // the previous one.
-                    ObservableCollection<Entities.WM.RiskControlEntities.hdxy> HdxyDataEntityCollection = new ObservableCollection<Entities.WM.RiskControlEntities.hdxy>(_bizLogic.QueryData<Entities.WM.RiskControlEntities.hdxy>("select * from wl_hdxy where hdxy_no='" + EscapeSqlValue(DataEntity.hdxy_id) + "' "));
+                    ObservableCollection<Entities.WM.RiskControlEntities.hdxy> HdxyDataEntityCollection = new ObservableCollection<Entities.WM.RiskControlEntities.hdxy>(_bizLogic.QueryData<Entities.WM.RiskControlEntities.hdxy>("select * from wl_hdxy where hdxy_id='" + EscapeSqlValue(DataEntity.hdxy_id) + "' "));
                     if (HdxyDataEntityCollection != null && HdxyDataEntityCollection.Count > 0)
                     {
                         HdxyDataEntity = HdxyDataEntityCollection[0];
@@ -565,7 +566,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Logistics
                 }
                 else if (index == 2)
                 {
-                    ObservableCollection<Entities.WM.RiskControlEntities.hdgs> hdgs_DataEntityCollection = new ObservableCollection<Entities.WM.RiskControlEntities.hdgs>(_bizLogic.QueryData<Entities.WM.RiskControlEntities.hdgs>("select * from wl_hdgs where acc_no='" + EscapeSqlValue(DataEntity.khh) + "' "));
+                    ObservableCollection<Entities.WM.RiskControlEntities.hdgs> hdgs_DataEntityCollection = new ObservableCollection<Entities.WM.RiskControlEntities.hdgs>(_bizLogic.QueryData<Entities.WM.RiskControlEntities.hdgs>("select * from wl_hdgs where acc_no='" + EscapeSqlValue(DataEntity.acc_no) + "' "));
                     if (hdgs_DataEntityCollection != null && hdgs_DataEntityCollection.Count > 0)
                     {
                         hdgs_DataEntity = hdgs_DataEntityCollection[0];
