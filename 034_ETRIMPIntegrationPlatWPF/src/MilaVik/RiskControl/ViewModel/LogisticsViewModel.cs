@@ -261,9 +261,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     //协议号
                     if (!string.IsNullOrEmpty(Xy_no))
                     {
-                        // For "ysxy_sp", the agreement number uses the same "Hdxy_id" key as the
-                        // forwarder menus, unlike "ysxy", which uses "ysxy_id".
-                        QueryDic.Add("Hdxy_id", Xy_no);
+                        // For "ysxy_sp", the agreement number uses the same "ysxy_id" key as the
+                        // "ysxy" menu.
+                        QueryDic.Add("ysxy_id", Xy_no);
                     }
                     //承运人
                     if (!string.IsNullOrEmpty(Cyr))
