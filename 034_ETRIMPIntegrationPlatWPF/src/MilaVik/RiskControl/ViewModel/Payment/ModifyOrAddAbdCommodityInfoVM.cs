@@ -185,15 +185,16 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 {
                     // A new line gets a fresh GUID key before insert. That key is written back to
                     // the entity so the copy raised below carries it.
-                    KeyValue = Guid.NewGuid().ToString();
+                    string newKeyValue = Guid.NewGuid().ToString();
 
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
+                    DataEntity.SetPrimaryKeyValue(newKeyValue);
 
-                    dictionValue.Add(KeyFiled, KeyValue);
+                    dictionValue.Add(KeyFiled, newKeyValue);
                     //新添加前加入附项目
                     dictionValue.Add(ParentIDKey, ParentIDValue);
 
                     _bizLogic.InsertData(dictionValue, TableName);
+                    KeyValue = newKeyValue;
                 }
                 else
                 {
