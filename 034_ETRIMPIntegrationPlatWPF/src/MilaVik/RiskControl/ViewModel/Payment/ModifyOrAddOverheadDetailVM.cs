@@ -136,6 +136,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "zzf_fymx,Submit");
+                throw;
             }
 
         }
@@ -157,10 +158,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 // 41.155 = 123.465 becomes 123.47 (or 123.46 if RoundDecimal rounds half to even).
                 DataEntity.je = ETRIMP_Common.CommonFunctions.RoundDecimal((DataEntity.qnt * DataEntity.pri), 2);
             }
-            if (fieldName.Equals("txbje") || fieldName.Equals("txbsl"))
+            if (fieldName.Equals("txbje") || fieldName.Equals("txbsl") || fieldName.Equals("txbpri") || fieldName.Equals("txbqnt"))
             {
                 // Tax comes from the rounded amount, not from qnt*pri directly. Editing txbpri or
-                // txbqnt therefore updates je but not se. Example: je 123.45 at sl 13 gives
+                // txbqnt updates je first and then se. Example: je 123.45 at sl 13 gives
                 // 16.0485, stored as 16.05.
                 DataEntity.se = ETRIMP_Common.CommonFunctions.RoundDecimal((DataEntity.je * DataEntity.sl / 100m), 2);
             }
