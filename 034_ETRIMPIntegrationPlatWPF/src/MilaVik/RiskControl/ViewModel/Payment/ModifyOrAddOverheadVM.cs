@@ -91,12 +91,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 if (string.IsNullOrWhiteSpace(KeyValue))
                 {
                     // A new record gets a GUID key on the entity and in the column dictionary
-                    // before insert, and KeyValue stays set, so a later Submit on this instance
-                    // updates instead of inserting again.
-                    KeyValue = Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    dicUpdate[KeyFiled] = KeyValue;
+                    // before insert, and KeyValue is set once the insert succeeds, so a later
+                    // Submit on this instance updates instead of inserting again.
+                    var newKeyValue = Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKeyValue);
+                    dicUpdate[KeyFiled] = newKeyValue;
                     _bizLogic.InsertData(dicUpdate, TableName);
+                    KeyValue = newKeyValue;
                 }
                 else
                 {
