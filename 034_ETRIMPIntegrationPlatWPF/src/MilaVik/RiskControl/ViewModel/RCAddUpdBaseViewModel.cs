@@ -103,7 +103,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             set
             {
-                if (oldAsEntity == null)
+                if (oldAsEntity != asEntity)
                 {
                     oldAsEntity = asEntity;
                 }
@@ -112,7 +112,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 {
                     return;
                 }
-                // Setting the same object that was first recorded in oldAsEntity returns without
+                // Setting the same object that is currently shown returns without
                 // redrawing. Any other value rebuilds the columns on the UI thread.
                 // Dispatcher.Invoke blocks until that rebuild finishes, so the setter may also be
                 // called from a worker thread.
@@ -489,7 +489,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 
             foreach (var key in entityAttribute.Keys)
             {
-                if (!entityAttribute[key]["Visible"].Equals("Invisible"))
+                if (entityAttribute[key]["Visible"].Equals("Invisible"))
                 {
                     continue;
                 }
@@ -513,8 +513,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 DataGridColumn bindingColumn;
                 DataGridTextColumn column = new DataGridTextColumn();
 
-                column.Header = head.Value;
-                column.Binding = new System.Windows.Data.Binding(head.Key);
+                column.Header = head.Key;
+                column.Binding = new System.Windows.Data.Binding(head.Value);
                 column.IsReadOnly = true;
                 bindingColumn = column;
                 if (bindingColumn.Header.ToString().Contains("日期") || bindingColumn.Header.ToString().Contains("时间"))
