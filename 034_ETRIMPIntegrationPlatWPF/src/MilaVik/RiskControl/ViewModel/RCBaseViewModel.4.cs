@@ -140,18 +140,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
 
             //复制客户端的对象
-            if (SelectedDC.Any())
-            {
-                parentClass = SelectedDC.Values.First();
-                if (SelectItem == parentClass)
-                {
-                    isSelect = true;
-                }
-            }
-            else
+            parentClass = DeclarationsCollection.FirstOrDefault(p => p.GetPrimaryKeyValue() == keyValue);
+            if (parentClass != null && SelectItem == parentClass)
             {
                 isSelect = true;
-                parentClass = SelectItem;
             }
 
             if (parentClass != null)
