@@ -143,7 +143,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     }
                     if (!CheckBicode(DtBicod, item["BICODE"], out errMsg, out row))
                     {
-                        strB.AppendLine(string.Format("第{0}行{1}不存在！", rowIndex, currentMenu["YSFSDM"]["Caption"]));
+                        strB.AppendLine(string.Format("第{0}行{1}不存在！", rowIndex, currentMenu["BICODE"]["Caption"]));
                     }
                 }
                 if (EntiyName.Equals("RC_XMYS"))
@@ -521,9 +521,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                             item["FKFSDM"] = row["FKFSBM"].ToString();
                         }
                     }
-                    // The presence test reads QYYSFSDM, while the lookup uses QYYSFS. When
-                    // QYYSFSDM is empty, QYYSFS is not checked.
-                    if (!string.IsNullOrEmpty(item["QYYSFSDM"]))
+                    // The transport mode QYYSFS is checked and converted to its code only when it
+                    // is filled in.
+                    if (!string.IsNullOrEmpty(item["QYYSFS"]))
                     {
                         if (!CheckYsfs(Dtysfs, item["QYYSFS"], out errMsg, out row))
                         {
