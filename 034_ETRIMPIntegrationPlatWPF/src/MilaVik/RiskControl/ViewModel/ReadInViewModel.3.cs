@@ -72,12 +72,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
 
         /// <summary>
-        /// This key is not trimmed, unlike GetBGSD_Camera, so values with padding will not join.
+        /// This key is trimmed, like GetBGSD_Camera, so values with padding still join.
         /// </summary>
         private static string GetBGSD_Invt(object obj)
         {
             DataRow dataRow = (DataRow)obj;
-            return dataRow.Field<string>(infOfInv.InvtNo);
+            return dataRow.Field<string>(infOfInv.InvtNo)?.Trim();
         }
 
         private static ValueTuple<Dictionary<string, string>, DataRow> getKeyValuePair_Camera(Dictionary<string, string> dict, object obj)
