@@ -160,12 +160,13 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
                if (string.IsNullOrWhiteSpace(this.KeyValue))
                {
 
-                   this.KeyValue = System.Guid.NewGuid().ToString();
-                   DataEntity.SetPrimaryKeyValue(this.KeyValue);
-                   dic.Add(this.KeyFiled, this.KeyValue);
+                   var newKey = System.Guid.NewGuid().ToString();
+                   DataEntity.SetPrimaryKeyValue(newKey);
+                   dic.Add(this.KeyFiled, newKey);
                    // The UUID column stores the selected contract's xmht_id, not the record key.
                    dic.Add("UUID", DataEntity.xmht_id);
                    _bizLogic.InsertData(dic, this.TableName);
+                   this.KeyValue = newKey;
                }
                else
                {
@@ -176,7 +177,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
                }
 
                // Attachments are handled after the row is saved. If the insert or update throws,
-               // no upload or delete happens, and the exception is only logged.
+               // no upload or delete happens, and the exception is logged and passed on.
                WriteFjData();
 
                // Listeners get a copy rather than DataEntity itself.
@@ -189,6 +190,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
            catch (Exception e)
            {
                CommonFunctions.WriteExceptionLog(e, "操作Gnysdz数据源出现异常");
+               throw;
            }
            
        }
