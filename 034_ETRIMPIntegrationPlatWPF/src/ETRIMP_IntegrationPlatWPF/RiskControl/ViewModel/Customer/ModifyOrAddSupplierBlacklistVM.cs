@@ -121,10 +121,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
 
         protected override void Submit()
         {
+            string key = KeyValue; //记录改动数据的关键字
             try
             {
 
-                string key = KeyValue; //记录改动数据的关键字
                 //建立字典
                 Dictionary<string, object> p = GetDataDic(DataEntity, listColNames);
 
@@ -151,6 +151,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "OnSubmit");
+                KeyValue = key;
+                throw;
                
             }
         }
