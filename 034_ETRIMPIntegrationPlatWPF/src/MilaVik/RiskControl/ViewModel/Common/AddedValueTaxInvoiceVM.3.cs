@@ -138,7 +138,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Common
                 else if (CurrentStatus == CurrentStatus.Hztx)
                 {
                     List<string> list = new List<string>();
-                    string kpid = DateTime.Now.ToString("yyyyMMdd");
+                    string kpid = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                     DataEntity.kp_tzd_no = kpid;
                     // Each summary type writes its own type name and its own link code ("26-02" or
                     // "26-03"); any other MenuTag leaves the list empty.
