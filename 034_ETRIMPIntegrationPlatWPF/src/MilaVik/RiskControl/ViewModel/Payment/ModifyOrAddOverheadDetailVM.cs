@@ -112,10 +112,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Payment
                 {
                     // A new line gets its guid only at submit. oldKeyValue stays empty so the
                     // parent list can tell an insert from an update.
-                    KeyValue = Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    Data[this.KeyFiled] = this.KeyValue;
+                    string newKeyValue = Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKeyValue);
+                    Data[this.KeyFiled] = newKeyValue;
                     _bizLogic.InsertData(Data, TableName);
+                    KeyValue = newKeyValue;
                 }
                 else
                 {
