@@ -479,9 +479,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     {
                         if (GlobalSystemParam.CurrCmCodeVesion != GlobalSystemParam.NewCmCodeVesion)
                         {
-                            // This is a text comparison, not a numeric one, so "1.10" sorts before
-                            // "1.9".
-                            if (string.Compare(GlobalSystemParam.CurrCmCodeVesion, GlobalSystemParam.NewCmCodeVesion) < 0)
+                            // Dot-separated components are compared numerically, so "1.10" sorts
+                            // after "1.9".
+                            if (CompareVersionText(GlobalSystemParam.CurrCmCodeVesion, GlobalSystemParam.NewCmCodeVesion) < 0)
                             {
                                 // Cleared so the update prompt is shown only once while ShowMsg
                                 // stays false.
