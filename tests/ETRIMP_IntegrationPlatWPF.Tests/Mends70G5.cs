@@ -1,0 +1,21 @@
+using System;
+using ETRIMP_IntegrationPlatWPF.ViewModel;
+using Xunit;
+
+namespace ETRIMP_IntegrationPlatWPF.Tests
+{
+    /// <summary>
+    /// Issue 70, group 5: the audit-feedback page's column-name escape (AuditingFeedbackViewModel.9 ChangeText), which
+    /// the XML read uses on every receipt element name, marks each capital with one '#', also when a capital repeats.
+    /// </summary>
+    [Collection("platform files")]
+    public class Mends70G5
+    {
+        [Fact]
+        public void A_repeated_capital_is_marked_once_per_occurrence()
+        {
+            AuditingFeedbackViewModel page = (AuditingFeedbackViewModel)Activator.CreateInstance(typeof(AuditingFeedbackViewModel), true);
+            Assert.Equal("dsn#Country#Region#Code", page.ChangeText("dsnCountryRegionCode"));
+        }
+    }
+}
