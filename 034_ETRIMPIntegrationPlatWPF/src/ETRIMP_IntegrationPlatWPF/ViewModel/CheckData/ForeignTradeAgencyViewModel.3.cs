@@ -217,9 +217,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
             catch (Exception ex)
             {
-                // A failure here is logged but the colour stays green and no error row is added,
-                // so the ball shows only the rows added before the exception.
+                // A failure here is logged, turns the ball red and adds the error row.
+                _ballColorEnum = SetBallColor(BallEntity4, BallColorEnum.Red);
                 AddErrorMsg(ex, nameof(PurchaseInvoiceCheck_Part2));
+                v_BallData.Add(GetBallInformationData(CatchErrorMsg, "", BallColorEnum.Red));
             }
             finally
             {
