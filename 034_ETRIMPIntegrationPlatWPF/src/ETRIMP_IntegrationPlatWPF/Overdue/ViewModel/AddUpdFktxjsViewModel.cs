@@ -154,13 +154,14 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     dic[KeyFiled] = KeyValue;
                     logic.UpdXXData(dic, TableName, KeyFiled);
                 }
-                // Runs only if the save did not throw. Exceptions are logged and swallowed, so the
-                // caller sees no failure.
+                // Runs only if the save did not throw. Exceptions are logged and passed on, so the
+                // caller sees the failure.
                 OverdueViewModel.instance.RefreshCollectionWuxx(DataEntity, KeyValue);
             }
             catch (Exception ex)
             {             
                 CommonFunctions.WriteExceptionLog(ex, "非税投诉举报Submit错误");
+                throw;
             }
         }
         static Action<ElraDor.Interactivity.ExCommandParameter> lostFocusAction;       
