@@ -803,6 +803,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e, "编辑保证金信息子类");
+                throw;
             }
         }
 
