@@ -828,6 +828,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "保存银行实际情况WB_SJQK失败");
+                throw;
             }
         }
     }
