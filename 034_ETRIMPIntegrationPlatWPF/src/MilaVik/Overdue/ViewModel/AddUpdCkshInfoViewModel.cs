@@ -608,14 +608,14 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     flag = this.overDueLogic_admin.UpdXXData(DBHelper, this.TableName, this.KeyFiled) > 0;
                 }
                 // The list is refreshed only when at least one row was affected. Exceptions are
-                // logged and not rethrown, so a failed save leaves the form open.
+                // logged and rethrown, so a failed save leaves the form open.
                 if (flag)
                 {
                     OverdueViewModel.instance.RefreshCollectionWuxx(this.DataEntity, this.KeyValue);
                 }
             }
             catch (Exception ex)
-            { ex.WriteExceptionLog("AddUpdCkshInfoViewModel AddNewCkshInfo"); }
+            { ex.WriteExceptionLog("AddUpdCkshInfoViewModel AddNewCkshInfo"); throw; }
         }
 
         public System.Windows.Input.ICommand LostFocusCommond
