@@ -733,11 +733,12 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 
                 if (isSuccess) {
                     // The list is refreshed only when the database reports that a row was
-                    // affected. Exceptions are logged and not shown to the user.
+                    // affected. Exceptions are logged and passed on to the caller.
                     OverdueViewModel.instance.RefreshCollectionWuxx(DataEntity, KeyValue);
                 }
             } catch (Exception ex) {
                 CommonFunctions.WriteExceptionLog(ex, GetType().Name + ".Submit");
+                throw;
             }
 
         }
