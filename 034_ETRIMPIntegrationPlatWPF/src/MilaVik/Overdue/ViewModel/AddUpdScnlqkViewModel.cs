@@ -187,12 +187,13 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 }
 
                 // The overview list is refreshed only after the save returns; any exception is
-                // logged and swallowed, so the caller sees no failure.
+                // logged and passed on, so the caller sees the failure.
                 OverdueViewModel.instance.RefreshCollectionWuxx(DataEntity, KeyValue);
             }
             catch (Exception err)
             {
                 CommonFunctions.WriteExceptionLog(err, "保存基本信息异常");
+                throw;
             }
         }
 
