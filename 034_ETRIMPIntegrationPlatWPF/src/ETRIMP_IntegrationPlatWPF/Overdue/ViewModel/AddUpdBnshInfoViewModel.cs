@@ -383,10 +383,16 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                 return;
             }
 
-            DataEntity.biname = rows.First()["biname"].ToString();
+            string newBiname = rows.First()["biname"].ToString();
+            // A rate left from a different currency is dropped first.
+            if (!string.IsNullOrEmpty(DataEntity.biname) && DataEntity.biname != newBiname)
+            {
+                DataEntity.yb_hl = 0;
+            }
+            DataEntity.biname = newBiname;
 
             // A rate that is already nonzero is kept, so a rate typed by hand is not overwritten
-            // when the currency is re-entered. The currency selection setter resets yb_hl to 0
+            // when the same currency is re-entered. The currency selection setter resets yb_hl to 0
             // when it is cleared.
             if (DataEntity.yb_hl != 0) return;
 
