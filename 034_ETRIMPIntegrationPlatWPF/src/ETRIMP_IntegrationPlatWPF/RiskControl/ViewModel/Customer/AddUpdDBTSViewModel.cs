@@ -298,6 +298,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "委托单申请单提交时异常");
+                ETRIMP_MessageBoxWPF.Show(null, "保存失败！", ETRIMP_MessageBoxCaption.系统提示, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                throw;
             }
 
 
