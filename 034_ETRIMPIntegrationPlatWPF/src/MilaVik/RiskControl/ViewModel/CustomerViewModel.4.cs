@@ -92,6 +92,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 return;
             }
+            IsExtract = true;
             Action Extract = GetHexExtract;
             Task.Factory.StartNew(Extract);
         }
