@@ -143,8 +143,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
         /// The query and date parsing run on a pool thread; only the indicator changes go through
         /// the application Dispatcher.
         /// </summary>
+        private int _loadVersion;
+
         private void ShowHistoryUploadLog(int index)
         {
+            int version = Interlocked.Increment(ref _loadVersion);
             Task.Factory.StartNew(() =>
             {
                 Dispatcher result;
@@ -157,15 +160,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     })).Wait();
                     Thread.Sleep(80);
                     // The result replaces the whole collection instead of filling the old one, so
-                    // bindings see one property change.
-                    HistoryLogCollection = new ObservableCollection<ghs>(_bizLogic.QueryDetailsTable<ghs>(@"
+                    // bindings see one property change; only the latest call's result is applied.
+                    var historyLog = new ObservableCollection<ghs>(_bizLogic.QueryDetailsTable<ghs>(@"
             select zt3a.yt.yt1a,zt3a.yt.yt1b,zt3a.yt.yt3a,zt3a.yt.yt2a,zt3a.yt.yt35,zt3a.yt.yt36 
             from  zt3a.yt
             where   ",
 
                              InputCollection(index)));
 
-                    foreach (ghs obj in HistoryLogCollection)
+                    foreach (ghs obj in historyLog)
                     {
                         // Rows with a null or empty UpdateTime keep their sendTime. A text that
                         // Convert.ToDateTime cannot parse throws and ends in the catch below.
@@ -178,7 +181,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     result = Application.Current.Dispatcher;
                     result.Invoke(new Action(delegate
                     {
-                        WaitImg = false; ;
+                        if (version == _loadVersion)
+                        {
+                            HistoryLogCollection = historyLog;
+                            WaitImg = false;
+                        }
                     }));
                 }
                 catch (Exception err)
@@ -186,7 +193,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
                     result = Application.Current.Dispatcher;
                     result.Invoke(new Action(delegate
                     {
-                        WaitImg = false; ;
+                        if (version == _loadVersion) { WaitImg = false; }
                     }));
                     CommonFunctions.WriteExceptionLog(err, @"查询文件上报记录功能异常");
                 }
