@@ -91,5 +91,19 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             Assert.Equal("N2", vm.EnterpriseInfo.DutyParagraph);
             Assert.Equal("S2", vm.EnterpriseInfo.SocialCreditCode);
         }
+
+        [Fact]
+        public void Basic_information_without_customs_code_still_shows_the_name()
+        {
+            new DataOperate().Insert("systeminfo", new Dictionary<string, object>
+            {
+                { "cpname", "No Code Trading Co" }, { "nsrdj_no", "N3" }, { "shxy_no", "S3" }, { "row_Create_Time", "2024-01-01 00:00:00" }
+            });
+
+            EIBasicInfoViewModel vm = new EIBasicInfoViewModel();
+
+            Assert.Null(vm.EnterpriseInfo.CustomsCode);
+            Assert.Equal("No Code Trading Co", vm.EnterpriseInfo.EnterpriseName);
+        }
     }
 }

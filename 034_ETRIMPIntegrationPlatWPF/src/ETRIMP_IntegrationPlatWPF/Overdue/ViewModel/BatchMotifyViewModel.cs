@@ -690,13 +690,18 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     ProgressBarVisibility = Visibility.Hidden;
                     _loadFlag = false;
                 }
-            }).ContinueWith(o =>
-            {
-                CommonFunctions.WriteExceptionLog(o.Exception, "批量修改");
-                ErrowText = "执行修改失败";
-                ProgressBarVisibility = Visibility.Hidden;
-                _loadFlag = false;
-            }, TaskContinuationOptions.OnlyOnFaulted);
+            }).ContinueWith(BatchUpdateFailed, TaskContinuationOptions.OnlyOnFaulted);
+        }
+
+        /// <summary>
+        /// A batch update whose task failed: the error is logged and shown, and the window is ready again.
+        /// </summary>
+        private void BatchUpdateFailed(Task o)
+        {
+            CommonFunctions.WriteExceptionLog(o.Exception, "批量修改");
+            ErrowText = "执行修改失败";
+            ProgressBarVisibility = Visibility.Hidden;
+            _loadFlag = false;
         }
 
         /// <summary>
@@ -853,13 +858,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     ProgressBarVisibility = Visibility.Hidden;
                     _loadFlag = false;
                 }
-            }).ContinueWith(o =>
-            {
-                CommonFunctions.WriteExceptionLog(o.Exception, "批量修改");
-                ErrowText = "执行修改失败";
-                ProgressBarVisibility = Visibility.Hidden;
-                _loadFlag = false;
-            }, TaskContinuationOptions.OnlyOnFaulted);
+            }).ContinueWith(BatchUpdateFailed, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -900,13 +899,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                     ProgressBarVisibility = Visibility.Hidden;
                     _loadFlag = false;
                 }
-            }).ContinueWith(o =>
-            {
-                CommonFunctions.WriteExceptionLog(o.Exception, "批量修改");
-                ErrowText = "执行修改失败";
-                ProgressBarVisibility = Visibility.Hidden;
-                _loadFlag = false;
-            }, TaskContinuationOptions.OnlyOnFaulted);
+            }).ContinueWith(BatchUpdateFailed, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
