@@ -10,7 +10,7 @@ namespace DradaZo
     {
         public DataSet Get_schx_ds(string sb_ym,string sb_tab,string fk_tab,string tabname)
         {
-            string strSql = LookupLiteral(167304) + tabname + LookupLiteral(167354) + sb_tab + LookupLiteral(27098) + sb_ym.Replace("'", "''")
+            string strSql = LookupLiteral(167304) + tabname + LookupLiteral(167354) + sb_tab + LookupLiteral(27098) + EscapeSqlLiteral(sb_ym)
                 + LookupLiteral(167556) + fk_tab + LookupLiteral(167664) + tabname + LookupLiteral(167714) + fk_tab
                 + LookupLiteral(167914) + sb_tab + LookupLiteral(168024);
 
@@ -25,14 +25,14 @@ namespace DradaZo
             switch (sbTab)
             {
                 case "YCSB_NLXGZ":
-                    strSql = strSql + LookupLiteral(59790) + sb_ym.Replace("'", "''") + LookupLiteral(166458) + sb_no.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(59790) + EscapeSqlLiteral(sb_ym) + LookupLiteral(166458) + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_QYJJLXGZ":
                 case "YCSB_SBRSGZ":
                 case "YCSB_SBMDGZ":
                 case "YCSB_ZCSXGZ":
                 case "SELNOROCFGZ":
-                    strSql = strSql + LookupLiteral(59790) + sb_ym.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(59790) + EscapeSqlLiteral(sb_ym) + "'  ";
                     break;
                 case "YCSB_SXBZXRGZ":
                 case "YCSB_HGAA":
@@ -44,13 +44,13 @@ namespace DradaZo
                     strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "'  ";
                     break;
                 case "YCSB_GSCJGZ":
-                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "' and sb_no='" + sb_no.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_NSJEGZ":
                     strSql = strSql + LookupLiteral(168100) + fkTab + LookupLiteral(59186);
                     break;
                 case "YCSB_ZCZBGZ":
-                    strSql = strSql + LookupLiteral(168206) + sb_ym.Replace("'", "''") + LookupLiteral(165570) + sb_no.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(168206) + EscapeSqlLiteral(sb_ym) + LookupLiteral(165570) + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_TZZEGZ":
                     strSql = strSql + LookupLiteral(168226) + fkTab + LookupLiteral(168408) + fkTab + LookupLiteral(59186);
@@ -62,7 +62,7 @@ namespace DradaZo
                     strSql = strSql + LookupLiteral(168710) + fkTab + LookupLiteral(168408) + fkTab + LookupLiteral(59186);
                     break;
                 default:
-                    strSql = strSql + LookupLiteral(44404) + col_sb_ym + "='" + sb_ym.Replace("'", "''") + "' and sb_no='" + sb_no.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(44404) + col_sb_ym + "='" + EscapeSqlLiteral(sb_ym) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
             }
             return strSql;
@@ -75,14 +75,14 @@ namespace DradaZo
             switch (sbTab)
             {
                 case "YCSB_NLXGZ":
-                    strSql = strSql + LookupLiteral(59790) + sb_ym.Replace("'", "''") + LookupLiteral(166458) + sb_no.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(59790) + EscapeSqlLiteral(sb_ym) + LookupLiteral(166458) + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_QYJJLXGZ":
                 case "YCSB_SBRSGZ":
                 case "YCSB_SBMDGZ":
                 case "YCSB_ZCSXGZ":
                 case "SELNOROCFGZ":
-                    strSql = strSql + LookupLiteral(59790) + sb_ym.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(59790) + EscapeSqlLiteral(sb_ym) + "'  ";
                     break;
                 case "YCSB_SXBZXRGZ":
                 case "YCSB_HGAA":
@@ -94,13 +94,13 @@ namespace DradaZo
                     strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "'  ";
                     break;
                 case "YCSB_GSCJGZ":
-                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "' and sb_no='" + sb_no.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_NSJEGZ":
                     strSql = strSql + LookupLiteral(168100) + sbTab + LookupLiteral(59186);
                     break;
                 case "YCSB_ZCZBGZ":
-                    strSql = LookupLiteral(168840) + sb_ym.Replace("'", "''") + LookupLiteral(165570) + sb_no.Replace("'", "''") + "'  ";
+                    strSql = LookupLiteral(168840) + EscapeSqlLiteral(sb_ym) + LookupLiteral(165570) + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_TZZEGZ":
                     strSql = strSql + LookupLiteral(170068) + sbTab + LookupLiteral(170306);
@@ -112,7 +112,7 @@ namespace DradaZo
                     strSql = strSql + LookupLiteral(170314) + sbTab + LookupLiteral(170306);
                     break;
                 default:
-                    strSql = strSql + LookupLiteral(44404) + col_sb_ym + "='" + sb_ym.Replace("'", "''") + "' and sb_no='" + sb_no.Replace("'", "''") + "'  ";
+                    strSql = strSql + LookupLiteral(44404) + col_sb_ym + "='" + EscapeSqlLiteral(sb_ym) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
             }
             return strSql ;

@@ -56,7 +56,7 @@ namespace DradaZo
             if (dc.DataType == Type.GetType("System.DateTime") && fkz.Trim() == "")
                 sql = sql + colName + LookupLiteral(170860);
             else
-                sql = sql + colName + LookupLiteral(44396) + (fkz ?? "").Replace("'", "''") + LookupLiteral(170890);
+                sql = sql + colName + LookupLiteral(44396) + EscapeSqlLiteral(fkz) + LookupLiteral(170890);
 
             if (tabBasicInfoDic == null)
             {

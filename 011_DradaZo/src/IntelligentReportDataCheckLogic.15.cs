@@ -151,7 +151,7 @@ namespace DradaZo
             object maxColumnName = GetResourceString(24994);
             string[] conditionParts = new string[5];
             conditionParts[0] = (string)GetResourceString(394390);
-            conditionParts[1] = sb_ym.Replace("'", "''");
+            conditionParts[1] = EscapeSqlValue(sb_ym);
             conditionParts[2] = (string)GetResourceString(145970);
             conditionParts[3] = ParseInt(sb_ym.Substring(0, 4)).ToString();
             conditionParts[4] = (string)GetResourceString(394410);
@@ -187,13 +187,13 @@ namespace DradaZo
             builder.Append(GetResourceString(410848));
             builder.Append(GetResourceString(410878));
             builder.Append(GetResourceString(94996));
-            builder.Append(ConcatThree(GetResourceString(59790), sb_ym.Replace("'", "''"), GetResourceString(26024)));
+            builder.Append(ConcatThree(GetResourceString(59790), EscapeSqlValue(sb_ym), GetResourceString(26024)));
             builder.Append(GetResourceString(95206));
             builder.Append(GetResourceString(410878));
             builder.Append(GetResourceString(410904));
             builder.Append(GetResourceString(95498));
             builder.Append(ConcatThree(GetResourceString(1654), CreateGuid().ToString((string)GetResourceString(28594)), GetResourceString(30472)));
-            builder.Append(ConcatThree(GetResourceString(1654), sb_ym.Replace("'", "''"), GetResourceString(30472)));
+            builder.Append(ConcatThree(GetResourceString(1654), EscapeSqlValue(sb_ym), GetResourceString(30472)));
             builder.Append(ConcatTwo(value01, GetResourceString(55544)));
             builder.Append(ConcatTwo(value02, GetResourceString(55544)));
             builder.Append(ConcatTwo(value03, GetResourceString(55544)));

@@ -129,8 +129,8 @@ namespace DradaZo
             decimal totalThird = sumV3 + lsjhSum3;
             ts_amt = totalThird + sumC2;
 
-            sb_ym = sb_ym == null ? null : sb_ym.Replace("'", "''");
-            sb_pc = sb_pc == null ? null : sb_pc.Replace("'", "''");
+            sb_ym = EscapeSqlValue(sb_ym);
+            sb_pc = EscapeSqlValue(sb_pc);
             object scalarValue = GetScalarData(dataOperate, (string)GetResourceString(621972) + sb_ym + (string)GetResourceString(431270) + sb_pc + (string)GetResourceString(26024));
             if (scalarValue == null)
             {

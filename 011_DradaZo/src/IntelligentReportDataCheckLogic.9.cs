@@ -25,9 +25,9 @@ namespace DradaZo
             parts[0] = GetResourceString(398936);
             parts[1] = CreateGuid().ToString((string)GetResourceString(28594));
             parts[2] = separator;
-            parts[3] = (BussID ?? string.Empty).Replace("'", "''");
+            parts[3] = EscapeSqlValue(BussID);
             parts[4] = separator;
-            parts[5] = (StartMonth ?? string.Empty).Replace("'", "''");
+            parts[5] = EscapeSqlValue(StartMonth);
             parts[6] = separator;
             parts[7] = firstAmount;
             parts[8] = separator;

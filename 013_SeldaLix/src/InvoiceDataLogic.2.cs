@@ -43,7 +43,7 @@ namespace SeldaLix
                         //2
                         "',FPBH='",
                         //3
-                        Convert.ToDecimal(dr["HJJE"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["HJSE"].ToString()) / Convert.ToDecimal(dr["HJJE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
+                        TaxRatePercent(dr["HJSE"], dr["HJJE"]),
                         //4
                         "',FPDJRQ='",
                         //5
@@ -103,7 +103,7 @@ namespace SeldaLix
                     //2
                     "',FPBH='",
                     //3
-                    Convert.ToDecimal(dr["HJJE"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["HJSE"].ToString()) / Convert.ToDecimal(dr["HJJE"].ToString()) * 100, 0, MidpointRounding.AwayFromZero),
+                    TaxRatePercent(dr["HJSE"], dr["HJJE"]),
                     //4
                     "',FPDJRQ='",
                     //5

@@ -287,7 +287,7 @@ namespace SeldaLix
                 string dateText = dr[column].ToString().Replace((string)LookupString(4108), "");
                 ds_sl = string.Format((string)LookupString(4114), EscapeSqlText(dateText.Substring(0, 4)), EscapeSqlText(dateText.Substring(4, 2)), EscapeSqlText(dateText.Substring(6, 2)));
             }
-            decimal rate = Convert.ToDecimal(dr["je"].ToString()) == 0m ? 0m : Math.Round( Convert.ToDecimal( dr["se"].ToString())/ Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
+            decimal rate = TaxRatePercent(dr["se"], dr["je"]);
             sqlResult = string.Concat(
                 LookupString(4140),
                 Convert.ToDecimal(dr["je"].ToString()),
@@ -315,6 +315,15 @@ namespace SeldaLix
         {
             return (value ?? "").Replace("'", "''");
         }
+
+        /// <summary>
+        /// The tax rate in whole percent, se / je * 100 rounded half away from zero; 0 when je is 0.
+        /// </summary>
+        private static decimal TaxRatePercent(object se, object je)
+        {
+            decimal amount = Convert.ToDecimal(je.ToString());
+            return amount == 0m ? 0m : Math.Round(Convert.ToDecimal(se.ToString()) / amount * 100, 0, MidpointRounding.AwayFromZero);
+        }
         /// <summary>
         /// 根据发票信息转制为插入数据库的语句_forReadin模块
         /// </summary>
@@ -331,7 +340,7 @@ namespace SeldaLix
                     string dateText = dr[column].ToString().Replace((string)LookupString(4108), "");
                     ds_sl = string.Format((string)LookupString(4114), EscapeSqlText(dateText.Substring(0, 4)), EscapeSqlText(dateText.Substring(4, 2)), EscapeSqlText(dateText.Substring(6, 2)));
                 }
-                decimal rate = Convert.ToDecimal(dr["je"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["se"].ToString()) / Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
+                decimal rate = TaxRatePercent(dr["se"], dr["je"]);
                 sqlResult = string.Concat(
                     LookupString(4140),
                     Convert.ToDecimal(dr["je"].ToString()),
@@ -362,7 +371,7 @@ namespace SeldaLix
                     string dateText = dr[column].ToString().Replace((string)LookupString(4108), "");
                     ds_sl = string.Format((string)LookupString(4114), EscapeSqlText(dateText.Substring(0, 4)), EscapeSqlText(dateText.Substring(4, 2)), EscapeSqlText(dateText.Substring(6, 2)));
                 }
-                decimal rate = Convert.ToDecimal(dr["je"].ToString()) == 0m ? 0m : Math.Round(Convert.ToDecimal(dr["se"].ToString()) / Convert.ToDecimal(dr["je"].ToString()) * 100, 0, MidpointRounding.AwayFromZero);
+                decimal rate = TaxRatePercent(dr["se"], dr["je"]);
                 sqlResult = string.Concat(
                     LookupString(4140),
                     Convert.ToDecimal(dr["je"].ToString()),

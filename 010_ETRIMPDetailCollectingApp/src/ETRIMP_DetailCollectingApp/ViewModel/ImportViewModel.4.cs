@@ -37,9 +37,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     // Cache keys join the code with the plan date as yyyy-MM-dd, so one code gets
                     // a separate entry for each plan date. This dictionary also holds the keys
                     // written later under the model code.
-                    if (cmcodeRowCache.ContainsKey(dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd")))
+                    string lineKey = dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd");
+                    if (cmcodeRowCache.ContainsKey(lineKey))
                     {
-                        DataRow dr = cmcodeRowCache[dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd")];
+                        DataRow dr = cmcodeRowCache[lineKey];
                         // A cached null records an earlier failed lookup for this line number and
                         // date, so the table is not queried again.
                         if (dr != null)
@@ -71,14 +72,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         {
                             // Reached only when the ContainsKey check above found no key, so Add
                             // cannot hit a duplicate.
-                            cmcodeRowCache.Add(dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd"), query_cmcode.FirstOrDefault());
+                            cmcodeRowCache.Add(lineKey, query_cmcode.FirstOrDefault());
                             dtRow["ckdvendor"] = query_cmcode.FirstOrDefault()["pkggrp"];
                         }
                         else
                         {
                             // Caches the miss as null so later rows with the same line number and
                             // date skip the query.
-                            cmcodeRowCache.Add(dtRow["cmcode"].ToString() + "|" + dtRow["cmbacklncb"].ToString() + lj_date.ToString("yyyy-MM-dd"), null);
+                            cmcodeRowCache.Add(lineKey, null);
                             dataRow = null;
                             errorType = "cmbacklncb";
                             return false;

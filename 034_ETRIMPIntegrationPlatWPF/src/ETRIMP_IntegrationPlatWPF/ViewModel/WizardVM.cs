@@ -359,17 +359,18 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             var catalogue = PicExplains.Select(p => p.Name.Substring(0, p.Name.LastIndexOf('_'))).Distinct().ToList();
             foreach (var item in catalogue)
             {
+                var stepPics = PicExplains.Where(p => p.Name.LastIndexOf('_') == item.Length && p.Name.StartsWith(item)).ToList();
                 // The step's Explain is its first image's explain. SelectCatalogue finds a step by
                 // this text, so each step needs a distinct first explain.
                 ImgStepPath.Add(new ImgName
                 {
                     BigName = item,
-                    ImgPath = PicExplains.Where(p => p.Name.LastIndexOf('_') == item.Length && p.Name.StartsWith(item)).Select(p => p.Name).ToList(),
-                    Explain = PicExplains.Where(p => p.Name.LastIndexOf('_') == item.Length && p.Name.StartsWith(item)).Select(p => p.Explain).FirstOrDefault()
+                    ImgPath = stepPics.Select(p => p.Name).ToList(),
+                    Explain = stepPics.Select(p => p.Explain).FirstOrDefault()
                 });
                 // Catalogue entries follow the order of ImgStepPath one to one, which is the order
                 // of first appearance in the XML.
-                Catalogue.Add(PicExplains.Where(p => p.Name.LastIndexOf('_') == item.Length && p.Name.StartsWith(item)).Select(p => p.Explain).FirstOrDefault());
+                Catalogue.Add(stepPics.Select(p => p.Explain).FirstOrDefault());
             }
         }
 
