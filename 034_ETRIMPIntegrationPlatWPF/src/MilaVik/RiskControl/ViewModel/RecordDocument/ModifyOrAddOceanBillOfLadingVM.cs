@@ -231,7 +231,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
             }
 
             // 附件 文件格式校验
-            if (".jpg.jpeg.gif.json.png.jpg.".Equals(Path.GetExtension(DataEntity.fj_name).ToLower()) == false)
+            if (new List<string> { ".jpg", ".jpeg", ".gif", ".json", ".png" }.Contains(Path.GetExtension(DataEntity.fj_name).ToLower()) == false)
             {
                 DataGridOneItemsSource.Add("文件不符合图片文件上传规范（.jpg;.jpeg;.gif;.json;.png;.jpg;）");
                 ErrorEntity.fj_name = true;
