@@ -221,10 +221,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
                 {
                     // A new record gets a GUID key, stored both on the entity and in the saved
                     // columns so later steps and listeners see the same key.
-                    KeyValue = System.Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    saveDataDic.Add(KeyFiled, KeyValue);
+                    string newKey = System.Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKey);
+                    saveDataDic.Add(KeyFiled, newKey);
                     _bizLogic.InsertData(saveDataDic, TableName);
+                    KeyValue = newKey;
                 }
                 else
                 {
