@@ -208,10 +208,11 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
                 {
                     // A new record gets a GUID string as its key, and the key is set on the entity
                     // as well as in the column dictionary.
-                    KeyValue = Guid.NewGuid().ToString();
-                    DataEntity.SetPrimaryKeyValue(KeyValue);
-                    keyValues.Add(KeyFiled, KeyValue);
+                    string newKey = Guid.NewGuid().ToString();
+                    DataEntity.SetPrimaryKeyValue(newKey);
+                    keyValues.Add(KeyFiled, newKey);
                     _bizLogic.InsertData(keyValues, TableName);
+                    KeyValue = newKey;
                 }
                 // The attachment is handled only after the row is written, so on add the new
                 // KeyValue and primary key are already set.
@@ -226,6 +227,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
             catch (System.Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "修改或者新增装护合同！");
+                ETRIMP_MessageBoxWPF.ShowException(ex, "保存失败！");
 
             }
         }
@@ -238,15 +240,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
             ErrorEntity = new zxdErrorEntity();
             BaseAllFiledCheck(DataEntity, true, ErrorEntity);
 
-            // Looks up existing rows whose ht_no column equals the bill of lading entered in tdh.
+            // Looks up existing rows whose ht_no column equals the selected contract number.
             // A match counts as a duplicate only when its zxd_id differs from KeyValue, so an
             // edited record does not collide with itself, while on add KeyValue is empty and any
             // match is rejected.
-            var datas = _bizLogic.QueryEntityByColum<zxd>(this.TableName, "ht_no", DataEntity.tdh);
+            var datas = _bizLogic.QueryEntityByColum<zxd>(this.TableName, "ht_no", DataEntity.ht_no);
             if (datas.Count > 0 && !datas[0].zxd_id.Equals(KeyValue))
             {
                 DataGridOneItemsSource.Add("运输合同的装护申请已经录入");
-                ErrorEntity.tdh = true;
+                ErrorEntity.ht_no = true;
             }
 
             // The attachment is checked only when fj_name points to a file that exists locally. A
