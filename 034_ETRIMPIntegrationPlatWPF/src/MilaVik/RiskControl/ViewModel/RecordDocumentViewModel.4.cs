@@ -212,7 +212,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 ETRIMP_MessageBoxWPF.Show(null, "请关联项目合同。");
                 return;
             }
-            // WaitImg is set here but never cleared within this method.
+            // WaitImg is set here and cleared once the dispatched work finishes.
             base.WaitImg = true;
 
             string condition = GetDataSouceCondition();
@@ -230,6 +230,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             catch (Exception ex)
             {
                 RCLogger.LogError(ex, "数据转换");
+            }
+            finally
+            {
+                base.WaitImg = false;
             }
 
         }
