@@ -319,16 +319,16 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             else
             {
-                syncInfo.Append(" DELETE FROM YCSBDB." + this.AsEntity.GetType().Name + " WHERE yjtbh=" + this.SelectedDC.FirstOrDefault().Value.ToString());
+                syncInfo.Append(" DELETE FROM YCSBDB." + this.AsEntity.GetType().Name + " WHERE yjtbh IN (");
             }
             foreach (KeyValuePair<string, ParentClass> kvp in this.SelectedDC)
             {
-                syncInfo.Append((kvp.Key == null ? null : kvp.Key.Replace("'", "''")) + ";");
+                syncInfo.Append("'" + (kvp.Key == null ? null : kvp.Key.Replace("'", "''")) + "',");
             }
 
             syncInfo.Remove(syncInfo.Length - 1, 1);
 
-            syncInfo.Append(" ;");
+            syncInfo.Append(") ;");
             return this._bizLogic.ExecuteOperation(syncInfo.ToString());
         }
 
