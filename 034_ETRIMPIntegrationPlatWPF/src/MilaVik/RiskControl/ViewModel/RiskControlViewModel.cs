@@ -792,27 +792,25 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             bool gotLock = false;
             Action addInvoke = null;
 
-            try
+            (Application.Current.Dispatcher).Invoke(addInvoke = new Action(() =>
             {
                 // Monitor.Enter with a ref flag lets finally release the lock only if it was
-                // actually taken. The lock is static, so it is shared by every instance, including
-                // ones replaced by MethodNew.
-                System.Threading.Monitor.Enter(_fjLocker, ref gotLock);
-                (Application.Current.Dispatcher).Invoke(addInvoke = new Action(() =>
+                // actually taken. The lock is static, so it is shared by every instance,
+                // including ones replaced by MethodNew. It is taken and released on the
+                // dispatcher thread only, so no caller waits on the dispatcher while holding it.
+                try
                 {
-                    // The add runs synchronously on the dispatcher while the lock is held. If a
-                    // caller already on the UI thread holds the lock, this still works because
-                    // Invoke runs inline there.
+                    System.Threading.Monitor.Enter(_fjLocker, ref gotLock);
                     FjOperateCollection.Add(entity);
                     // CountTotal is raised together with each added attachment entry, so the
                     // counter moves with the collection.
                     CountTotal = CountTotal + 1;
-                }));
-            }
-            finally
-            {
-                if (gotLock) System.Threading.Monitor.Exit(_fjLocker);
-            }
+                }
+                finally
+                {
+                    if (gotLock) System.Threading.Monitor.Exit(_fjLocker);
+                }
+            }));
         }
 
         /// <summary>
