@@ -29,7 +29,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             {
                 // This lookup is keyed by the trimmed first entry instead of the second entry.
                 var fallbackMatches = GlobalModel.EntityToUIName.Where(o => o.Key.Equals(entityName + "")).ToList();
-                viewObj = assembly.CreateInstance(string.Concat("", entityName, "", fallbackMatches.First().Value)) as UserControl;
+                if (fallbackMatches.Count > 0) viewObj = assembly.CreateInstance(string.Concat("", entityName, "", fallbackMatches.First().Value)) as UserControl;
             }
             if (null != viewObj)
             {
