@@ -1007,9 +1007,9 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         protected void OpenUpdateForm(object parentWindow, bool isView)
         {
             bool? ret = null;
-            // At least one stored selection or a current row is needed; otherwise the user gets a
+            // A current row is needed; otherwise the user gets a
             // prompt and no dialog opens.
-            if (SelectedDC.Count == 0 && SelectItem == null)
+            if (SelectItem == null)
             {
                 ETRIMP_MessageBoxWPF.Show(null, GetString(40454), ETRIMP_MessageBoxCaption.Caption, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.Yes);
                 return;
