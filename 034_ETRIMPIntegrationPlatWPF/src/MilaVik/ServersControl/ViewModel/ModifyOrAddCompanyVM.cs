@@ -246,9 +246,10 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
             catch (Exception ex)
             {
-                // Exceptions are only logged and not rethrown, so any steps after the failing call
-                // are skipped without a message in the grid.
+                // Exceptions are logged and not rethrown, so any steps after the failing call
+                // are skipped and the user is told in a message box (the dialog closes after Submit).
                 CommonFunctions.WriteExceptionLog(ex, "新增和修改企业服务器信息处总处提交出错！");
+                ETRIMP_MessageBoxWPF.ShowException(ex, "企业服务器信息保存失败！");
             }
 
         }
@@ -296,7 +297,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             }
 
             //检验编号是否已经存在
-            var isHave = platformDataLogic.GetExecuteScalar(@"select count(1) from khda_info where khda_no = '" + (DataEntity.khda_no ?? string.Empty).Replace("'", "''") + "'");
+            var isHave = platformDataLogic.GetExecuteScalar(@"select count(1) from khda_info where khda_no = '" + (DataEntity.khda_no ?? string.Empty).Replace("'", "''") + "' and V_ID <> '" + (KeyValue ?? string.Empty).Replace("'", "''") + "'");
             if (isHave != null && int.Parse(isHave.ToString()) > 0)
             {
                 this.DataGridOneItemsSource.Add(@"该产品对应的纳税人已经绑定到企业数据库，请核对！");
