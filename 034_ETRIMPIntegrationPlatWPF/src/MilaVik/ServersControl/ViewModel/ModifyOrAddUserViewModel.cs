@@ -202,6 +202,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 WaitImg = true;
             })).Wait();
             System.Threading.Thread.Sleep(80);
+            bool pwdHashed = false;
             try
             {
                 //检查新数据
@@ -209,6 +210,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 
                 if (this.dataGridOneItemsSource.Count == 0)
                 {
+                    pwdHashed = true;
                     if (string.IsNullOrWhiteSpace(this.KeyValue))
                     {
                         DataEntity.User_ID = Guid.NewGuid().ToString("N");
@@ -255,8 +257,11 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "CheckAllValue ");
+                if (pwdHashed && this.PrrkeyString != DataEntity.User_Pwd)
+                    DataEntity.User_Pwd = userPwdRecord;
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    this.dataGridOneItemsSource.Add("保存用户失败：" + ex.Message);
                     WaitImg = false;
                 }));
             }
