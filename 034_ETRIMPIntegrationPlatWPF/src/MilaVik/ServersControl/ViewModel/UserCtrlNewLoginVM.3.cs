@@ -105,6 +105,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                     var loginInfo =
                         P3Dv5SpsmQ.SDClientQueryKhdaInfo(this.UserName, this.Password);
                     var tmplstCompany = new ObservableCollection<khda_info>();
+                    GlobalSystemParam.LoginCompanyList.Clear();
                     if (loginInfo != null && loginInfo.Count > 0)
                     {
                         if (loginInfo.Keys.First().Equals("sql_success"))
