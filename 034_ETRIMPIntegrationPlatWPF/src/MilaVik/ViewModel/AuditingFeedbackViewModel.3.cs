@@ -197,8 +197,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             if (input != null)
             {
-                if (input.IndexOf("&amp;") > 0 || input.IndexOf("&lt;") > 0 || input.IndexOf("&gt;") > 0
-                    || input.IndexOf("&quot;") > 0 || input.IndexOf("&apos;") > 0)
+                if (input.IndexOf("&amp;") >= 0 || input.IndexOf("&lt;") >= 0 || input.IndexOf("&gt;") >= 0
+                    || input.IndexOf("&quot;") >= 0 || input.IndexOf("&apos;") >= 0)
                 {
                     input = input.Replace("&amp;", "&");
                     input = input.Replace("&lt;", "<");
