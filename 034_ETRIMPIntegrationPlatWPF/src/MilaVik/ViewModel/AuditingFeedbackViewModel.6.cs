@@ -215,7 +215,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                                     dt_rdxx.Rows[0]["DATA_OP_TYPE"] = "DistributionFeedback";
 
-                                    dt_rdxx.Rows[0]["CREATETIME"] = "DistributionFeedback";
+                                    dt_rdxx.Rows[0]["CREATETIME"] = DateTime.Now;
 
                                     // The whole table is saved, and succ reports the outcome. It
                                     // stays false when no branch above reaches this call.
