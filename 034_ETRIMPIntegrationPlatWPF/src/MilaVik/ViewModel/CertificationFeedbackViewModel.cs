@@ -194,7 +194,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                     // is non-empty, so an empty status keeps every table.
                     foreach (var item in list.ToArray())
                     {
-                        if (item.Row != null && item.Row.Length != 0 && DJZT.Length > 0 && !item.Row[0].Equals("sys_amm_mobile_myzl_" + DJZT + "sys_amm_mobile_myzl_"))
+                        if (item.Row != null && item.Row.Length != 0 && DJZT.Length > 0 && item.TableName.IndexOf("_" + DJZT, StringComparison.OrdinalIgnoreCase) < 0)
                         {
                             list.Remove(item);
                         }
