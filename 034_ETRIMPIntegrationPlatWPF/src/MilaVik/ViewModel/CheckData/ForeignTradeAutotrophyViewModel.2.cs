@@ -120,7 +120,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                 {
                                     // Codes are joined with "^" into one argument for the SQL
                                     // text.
-                                    riskEmsNoStr.AppendFormat("^{0}", temp.ios_cm);
+                                    riskEmsNoStr.AppendFormat("{0}^", temp.ios_cm);
                                 }
 
                                 var emsNoSumField = new List<PurchaseDetailDeclarationEntity>(_intelligentReportDataCheckLogic.QueryFieldTableSql<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.GetSumFieldData,
@@ -150,13 +150,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             var emsRlemsNoStr = new StringBuilder();
                             foreach (var temp in riskList)
                             {
-                                cmcodeRemsNoStr.AppendFormat("^{0}", temp.ios_cm);
+                                cmcodeRemsNoStr.AppendFormat("{0}^", temp.ios_cm);
                                 // The indexer throws KeyNotFoundException for any ios_cm that is
                                 // not a key in cmcodeDic. The catch block then reports the whole
                                 // check as red.
                                 foreach (var data in cmcodeDic[temp.ios_cm])
                                 {
-                                    emsRlemsNoStr.AppendFormat("^{0}", data);
+                                    emsRlemsNoStr.AppendFormat("{0}^", data);
                                 }
                             }
 
@@ -170,7 +170,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                 var emsRlemsNoStrPrivate = new StringBuilder();
                                 foreach (var temp in gn7HeadRisk)
                                 {
-                                    emsRlemsNoStrPrivate.AppendFormat("^{0}", temp.ssbg_no);
+                                    emsRlemsNoStrPrivate.AppendFormat("{0}^", temp.ssbg_no);
                                 }
 
                                 var emsNoSumField = new List<PurchaseDetailDeclarationEntity>(_intelligentReportDataCheckLogic.QueryFieldTableSql<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.GetSumGhsNsrj_noTs_amt,
@@ -217,7 +217,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                             var riskCmStr = new StringBuilder();
                             foreach (var temp in riskList)
                             {
-                                riskCmStr.AppendFormat("^{0}", temp.ios_cm);
+                                riskCmStr.AppendFormat("{0}^", temp.ios_cm);
                             }
 
                             var declareSumField = new List<PurchaseDetailDeclarationEntity>(_intelligentReportDataCheckLogic.QueryFieldTableSql<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.GetSumFieldData,
@@ -261,7 +261,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                             var rlemsNoStrPrivate = new StringBuilder();
                                             foreach (var temp in emsNoListRisk)
                                             {
-                                                rlemsNoStrPrivate.AppendFormat("^{0}", temp.ios_cm);
+                                                rlemsNoStrPrivate.AppendFormat("{0}^", temp.ios_cm);
                                             }
 
                                             emsNoSumFieldNew = new List<PurchaseDetailDeclarationEntity>(_intelligentReportDataCheckLogic.QueryFieldTableSql<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.GetSumFieldData,
@@ -314,7 +314,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                                         {
                                             continue;
                                         }
-                                        riskEmsNoStr.AppendFormat("^{0}", row["cmcode"].ToString());
+                                        riskEmsNoStr.AppendFormat("{0}^", row["cmcode"].ToString());
                                     }
 
                                     if (riskEmsNoStr.Length > 0)
@@ -349,7 +349,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
                             if (listIns.Count > 0)
                             {
-                                DataSet idCount = (DataSet)_intelligentReportDataCheckLogic.GetDataTable(CommonSqls.GetCountFromTsjh + EscapeSqlText(declarationNoStr.Remove(declarationNoStr.Length - 1, 1).ToString()));
+                                DataSet idCount = (DataSet)_intelligentReportDataCheckLogic.GetDataTable(CommonSqls.GetCountFromTsjh + EscapeSqlText(declarationNoStr.Remove(0, 1).ToString()));
 
                                 //单证关系单据表通过进口申报单表体序号分组 统计申报单表体序号对应的单证关系单据表ldlp_no主表去重
 
