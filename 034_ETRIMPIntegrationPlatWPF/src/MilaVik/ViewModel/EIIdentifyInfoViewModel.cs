@@ -85,7 +85,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 						 }
 						 else if (EnterpriseRDXXInfo.wzfqy == "否")
 						 {
-							 EnterpriseRDXXInfo.wzfqyChinese = "无限公司";
+							 EnterpriseRDXXInfo.wzfqyChinese = "否";
 						 }
 						 else
 						 {
