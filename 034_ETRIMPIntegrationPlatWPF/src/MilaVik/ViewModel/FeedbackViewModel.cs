@@ -441,9 +441,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 SubmitPageVisible = Visibility.Collapsed;
                                 return;
                             }
-                            // The success flag and message returned by the save calls are ignored.
-                            // A failed save still continues to the text step or closes the dialog.
-                            SaveOption(out IsSaveSuccess);
+                            // A failed option save shows the returned message and stops here, so
+                            // the dialog neither continues to the text step nor closes.
+                            if (!SaveOption(out IsSaveSuccess))
+                            {
+                                ETRIMP_MessageBoxWPF.Show(null, IsSaveSuccess ?? "数据异常", ETRIMP_MessageBoxCaption.消息, ETRIMP_MessageBoxIcon.Stop, ETRIMP_MessageBoxButtons.OK);
+                                return;
+                            }
                         }
 
                         // With suggestion text present, the text is saved and the dialog returns
@@ -452,7 +456,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         // command parameter.
                         if (!string.IsNullOrWhiteSpace(SuggestText))
                         {
-                            SaveSuggest(out IsSaveSuccess);
+                            if (!SaveSuggest(out IsSaveSuccess))
+                            {
+                                ETRIMP_MessageBoxWPF.Show(null, IsSaveSuccess ?? "数据异常", ETRIMP_MessageBoxCaption.消息, ETRIMP_MessageBoxIcon.Stop, ETRIMP_MessageBoxButtons.OK);
+                                return;
+                            }
                             SuggestText = "";
                             ChoicePageVisible = Visibility.Visible;
                             SubmitPageVisible = Visibility.Collapsed;
