@@ -475,8 +475,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 foreach (string[] arrExportTables in ExportWayTables)
                 {
                     // Column roles per entry: [0] is the table name for the data query, [1] the
-                    // template-schema name, [3] the DBF file name, [4] and [5] the tables whose
-                    // program_no is filtered. Index 2 is never read here.
+                    // template-schema name, [3] the DBF file name, [4] the table whose program_no
+                    // and [5] the table whose batch_no is filtered. Index 2 is never read here.
                     string ExportTableName = arrExportTables[0];
                     string ExportFilename = arrExportTables[3];
                     string SQLTableNameAs = arrExportTables[1];
@@ -494,9 +494,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                         {
                             fullwhere.Append(" and ");
                         }
-                        // The batch value Sbpc is compared against program_no of the table named
-                        // in index 5, the same column that the year is compared against.
-                        fullwhere.Append(string.Format("[{0}].program_no='{1}'", TableWhere, SqlValue(Sbpc)));
+                        // The batch value Sbpc is compared against batch_no of the table named
+                        // in index 5.
+                        fullwhere.Append(string.Format("[{0}].batch_no='{1}'", TableWhere, SqlValue(Sbpc)));
                     }
                     // Whenever any filter was added, a trailing " and " is left behind, and a
                     // non-empty where argument adds a second " and ". ExportData always passes an
