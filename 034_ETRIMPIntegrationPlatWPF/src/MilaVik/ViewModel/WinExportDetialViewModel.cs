@@ -295,6 +295,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             // even if this handler is raised on another thread.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
+                if (e.Error != null)
+                {
+                    ShowMessageBox(e.Error, "ExportData()执行出错！");
+                    return;
+                }
                 //批量数据生成完毕
                 CommonMethods.ShowMessageBox("批量数据生成完毕！");
             }), new object[0]);
