@@ -108,6 +108,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
                 t.ContinueWith(pp => App.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    if (pp.IsFaulted)
+                    {
+                        CommonFunctions.WriteExceptionLog(pp.Exception.GetBaseException(), "InsertData");
+                        return;
+                    }
+
                     ElraDor.WPFWindow.WinLowerRightMsg win = new WinLowerRightMsg(true);
 
                     LowerRightMsgViewModel msgViewModel = new LowerRightMsgViewModel()
