@@ -368,7 +368,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 {
                                     ReportCardTxtWindow reportCardTxtWindow = new ReportCardTxtWindow();
                                     reportCardTxtWindow.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.Equals(Application.Current.MainWindow));
-                                    viewModel.reportCardTxtPath.Add(dic.Keys.FirstOrDefault(), dic.Values.FirstOrDefault());
+                                    viewModel.reportCardTxtPath[dic.Keys.FirstOrDefault()] = dic.Values.FirstOrDefault();
                                     ((ReportCardTxtViewModel)reportCardTxtWindow.DataContext).Infos = new ObservableCollection<Dictionary<string, string>>() { dic };
                                     reportCardTxtWindow.ShowDialog();
                                 }));
