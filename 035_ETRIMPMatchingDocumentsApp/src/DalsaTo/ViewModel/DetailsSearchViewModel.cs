@@ -586,6 +586,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 Task.Factory.StartNew(() =>
                 {
+                    try
+                    {
                     // BeginInvoke returns a DispatcherOperation, and Wait blocks this worker
                     // thread until the busy flag is set on the UI thread. Only then does the query
                     // start.
@@ -607,6 +609,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     RefreshDataCount();
                     GlhNumber();
                     Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));
+                    }
+                    catch (Exception ex)
+                    {
+                        Application.Current.Dispatcher.Invoke(new Action(() => { WaitImg = false; }));
+                        Console.WriteLine(ex);
+                    }
                 });
             }
             catch (Exception ex)
