@@ -661,6 +661,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // The short pause gives the dispatcher a chance to render the loading animation before
             // the blocking query begins.
             System.Threading.Thread.Sleep(80);
+            try
+            {
             if (DbtsItem == null)
             {
                 Application.Current.Dispatcher.Invoke(new Action(() =>
@@ -689,8 +691,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // blocks until the collection is updated.
             ShowDataCurrentNum();
             GlhNumber();
-            // WaitImg is cleared on every path through this method that does not throw. An
-            // exception here is not caught, so the animation would stay visible.
+            }
+            catch (Exception ex)
+            {
+                ETRIMP_Common.CommonFunctions.WriteExceptionLog(ex, "LoadDbtsData");
+            }
+            // WaitImg is cleared on every path through this method. An exception in the load is
+            // logged above, so the animation is still hidden.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 /*Set Progressabar to false*/
