@@ -65,12 +65,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                                     if (aa != null && aa.Count() == 1)
                                     {
-                                        // In this branch QntZS is not added into the merged line,
-                                        // only tax, amount, refund and used quantity.
+                                        // Tax, amount, refund, used quantity and QntZS are added
+                                        // into the merged line.
                                         aa.First().SeUse += matchingModify.FpZdpd.SeUse;
                                         aa.First().JeUse += matchingModify.FpZdpd.JeUse;
                                         aa.First().TsAmt += matchingModify.FpZdpd.TsAmt;
                                         aa.First().QntUse += matchingModify.FpZdpd.QntUse;
+                                        aa.First().QntZS += matchingModify.FpZdpd.QntZS;
                                         continue;
                                     }
                                 }
