@@ -402,10 +402,10 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     foreach (KeyValuePair<string, ObservableCollection<NewMatchingBgdModel>> nameGroup in bgdByName)
                     {
                         keyedScope.BgdEntry = nameGroup;
-                        // First() throws when no invoice group has the same total as this name
-                        // group. This branch is only reached when all declaration group totals are
-                        // distinct.
-                        ObservableCollection<NewMatchingFpModel> fpLines = fpByName.Where(keyedScope.AreGroupTotalsEqual).First().Value;
+                        // When no invoice group has the same total as this name group, its lines
+                        // stay unlinked and are recorded below. This branch is only reached when
+                        // all declaration group totals are distinct.
+                        ObservableCollection<NewMatchingFpModel> fpLines = fpByName.Where(keyedScope.AreGroupTotalsEqual).Select(kv => kv.Value).FirstOrDefault() ?? new ObservableCollection<NewMatchingFpModel>();
 
                         FpKeyScope fpKeyScope = new FpKeyScope();
                         fpKeyScope.Group = keyedScope;
@@ -427,7 +427,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                         foreach (NewMatchingBgdModel bgd in keyedScope.BgdEntry.Value)
                         {
-                            if (!bgd.iszdpp)
+                            if (!bgd.iszdpp && fpLines.Count > 0)
                             {
                                 ApplyMatchingDocuments(bgd, fpLines, null, CryptoHelper.DecryptResourceString(17428), invoices);
                             }
