@@ -53,7 +53,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 // On failure the exception is only written to the console and the previous list
                 // stays in place.
-                _LdlpNoes = new ObservableCollection<LdlpNo>(CP.GetLdlpNo());
+                LdlpNoes = new ObservableCollection<LdlpNo>(CP.GetLdlpNo());
             }
             catch (Exception ex)
             {
@@ -163,8 +163,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     MessageBox.Show("update success!");
 
-                    // Reloading assigns the backing field, not LdlpNoes, so no change notification
-                    // is raised for the new list.
+                    // Reloading assigns LdlpNoes, so a change notification is raised for the new
+                    // list.
                     GetLdlpNo();
                 }
                 else
@@ -175,6 +175,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                MessageBox.Show("update fail");
             }
         }
     }
