@@ -16,7 +16,7 @@ namespace ETRIMP_MatchingDocumentsApp.Model
             {
                 // Every assignment raises a change notification, even when the value is unchanged.
                 _xxjc = value;
-                NotifyPropertyChanged("xxjc");
+                NotifyPropertyChanged("DisplayText");
             }
         }
 
