@@ -242,7 +242,7 @@ namespace ETRIMP_MatchingDocumentsApp.Model
                 // Setting the commodity code also overwrites TzCmcode, so any separate value in
                 // TzCmcode is lost whenever a declaration line is picked.
                 TzCmcode = value;
-                this.RaisePropertyChanged("Cmcdoe");
+                this.RaisePropertyChanged("CommodityCode");
             }
         }
 
@@ -264,7 +264,7 @@ namespace ETRIMP_MatchingDocumentsApp.Model
             set
             {
                 _declaredQuantity = value;
-                this.RaisePropertyChanged("CkQnt");
+                this.RaisePropertyChanged("DeclaredQuantity");
             }
         }
 
@@ -276,7 +276,7 @@ namespace ETRIMP_MatchingDocumentsApp.Model
             set
             {
                 _allocatedQuantity = value;
-                this.RaisePropertyChanged("JhQnt");
+                this.RaisePropertyChanged("AllocatedQuantity");
             }
         }
 
@@ -288,7 +288,7 @@ namespace ETRIMP_MatchingDocumentsApp.Model
             set
             {
                 _je = value;
-                this.RaisePropertyChanged("Je");
+                this.RaisePropertyChanged("AllocatedAmount");
             }
         }
 
