@@ -96,9 +96,9 @@ namespace ETRIMP_MatchingDocumentsApp.Model
             set
             {
                 _tsjhTsl = value;
-                // The notification is raised under the name "TsjhTsl", not "Quantity", so bindings
-                // to Quantity are not refreshed by it.
-                this.NotifyPropertyChanged("TsjhTsl");
+                // The notification is raised under the name "Quantity", so bindings to Quantity
+                // are refreshed by it.
+                this.NotifyPropertyChanged("Quantity");
             }
         }
 
