@@ -244,9 +244,8 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.quantityerrortext = value;
-                // The notice name is "QuantityErrorText", not QntUseErrorText; a binding by
-                // property name depends on how the base class handles this name.
-                this.NotifyPropertyChanged("QuantityErrorText");
+                // The notice name matches the property name, QntUseErrorText.
+                this.NotifyPropertyChanged("QntUseErrorText");
             }
         }
 
@@ -263,8 +262,8 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.amounterrortext = value;
-                // The notice name is "AmountErrorText", not JeUseErrorText.
-                this.NotifyPropertyChanged("AmountErrorText");
+                // The notice name is "JeUseErrorText".
+                this.NotifyPropertyChanged("JeUseErrorText");
             }
         }
 
@@ -281,8 +280,8 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.taxerrortext = value;
-                // The notice name is "TaxErrorText", not SeUseErrorText.
-                this.NotifyPropertyChanged("TaxErrorText");
+                // The notice name is "SeUseErrorText".
+                this.NotifyPropertyChanged("SeUseErrorText");
             }
         }
 
@@ -299,8 +298,8 @@ namespace Entities.MatchingDocuments
             set
             {
                 this.totalamounterrortext = value;
-                // The notice name is "TotalAmountErrorText", not TsAmtErrorText.
-                this.NotifyPropertyChanged("TotalAmountErrorText");
+                // The notice name is "TsAmtErrorText".
+                this.NotifyPropertyChanged("TsAmtErrorText");
             }
         }
 
