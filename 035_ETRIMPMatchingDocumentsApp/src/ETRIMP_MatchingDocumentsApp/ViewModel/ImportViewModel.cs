@@ -838,7 +838,10 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             string tmpValue = oleDsExcle.Tables[0].Rows[j][strEnCol].ToString().Trim();                  //把导入的值进行Trim
                             // The trimmed text is written back, so the stored value and the length
                             // check use the same string.
-                            oleDsExcle.Tables[0].Rows[j][strEnCol] = tmpValue;
+                            if (tmpValue.Length > 0 || oleDsExcle.Tables[0].Columns[strEnCol].DataType == typeof(string))
+                            {
+                                oleDsExcle.Tables[0].Rows[j][strEnCol] = tmpValue;
+                            }
                             // Length is measured in bytes of the system ANSI code page, not in
                             // characters. A multibyte character can count as two. A maximum of -1
                             // turns this check off.
