@@ -256,6 +256,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 //查询数据绑定到datagrid
                 Task.Factory.StartNew(() =>
                 {
+                    try
+                    {
                     // BeginInvoke(...).Wait() blocks this worker thread until the dispatcher has
                     // set WaitImg, and the 80 ms sleep gives the UI time to draw the wait image
                     // before the query occupies the worker.
@@ -295,6 +297,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     UpdateAllSelectedState();
                     //等待图片隐藏
                     Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false));
+                    }
+                    catch (Exception ex)
+                    {
+                        Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false));
+                        CommonFunctions.WriteExceptionLog(ex, @"查询数据失败！");
+                    }
                 });
             }
             catch (Exception ex)
