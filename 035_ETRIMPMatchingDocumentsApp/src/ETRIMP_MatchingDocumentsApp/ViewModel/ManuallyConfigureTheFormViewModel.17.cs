@@ -327,9 +327,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             {
                                 SetCustomsExportIszdpp(bgd, true);
                             }
-                            else if (duplicateKeys.Contains((string)ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), GetExportHgcmName(bgd), GetCustomsExportCjQnt(bgd), GetExportCjUnit(bgd) }))
-                                || duplicateKeys.Contains((string)ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), GetExportHgcmName(bgd), GetExportFd2Qnt(bgd), GetExportFd2Unit(bgd) }))
-                                || duplicateKeys.Contains((string)ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), GetExportHgcmName(bgd), GetCustomsExportFdQnt(bgd), GetExportFdUnit(bgd) })))
+                            else if (duplicateKeys.Contains((string)ConcatStrings(GetCustomsExportBgdNo(bgd), ConcatValues(new object[] { GetExportSpxh(bgd), NormalizeGoodsName(GetExportHgcmName(bgd)), GetCustomsExportCjQnt(bgd), GetExportCjUnit(bgd) })))
+                                || duplicateKeys.Contains((string)ConcatStrings(GetCustomsExportBgdNo(bgd), ConcatValues(new object[] { GetExportSpxh(bgd), NormalizeGoodsName(GetExportHgcmName(bgd)), GetExportFd2Qnt(bgd), GetExportFd2Unit(bgd) })))
+                                || duplicateKeys.Contains((string)ConcatStrings(GetCustomsExportBgdNo(bgd), ConcatValues(new object[] { GetExportSpxh(bgd), NormalizeGoodsName(GetExportHgcmName(bgd)), GetCustomsExportFdQnt(bgd), GetExportFdUnit(bgd) }))))
                             {
                                 MatchingModifyNewModel error = new MatchingModifyNewModel();
                                 SetModifyBgd(error, bgd);
@@ -511,9 +511,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         {
                             SetCustomsExportIszdpp(bgd, true);
                         }
-                        else if (duplicateKeys.Contains((string)ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), GetExportHgcmName(bgd), GetCustomsExportCjQnt(bgd), GetExportCjUnit(bgd) }))
-                            || duplicateKeys.Contains((string)ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), GetExportHgcmName(bgd), GetExportFd2Qnt(bgd), GetExportFd2Unit(bgd) }))
-                            || duplicateKeys.Contains((string)ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), GetExportHgcmName(bgd), GetCustomsExportFdQnt(bgd), GetExportFdUnit(bgd) })))
+                        else if (duplicateKeys.Contains((string)ConcatStrings(GetCustomsExportBgdNo(bgd), ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), NormalizeGoodsName(GetExportHgcmName(bgd)), GetCustomsExportCjQnt(bgd), GetExportCjUnit(bgd) })))
+                            || duplicateKeys.Contains((string)ConcatStrings(GetCustomsExportBgdNo(bgd), ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), NormalizeGoodsName(GetExportHgcmName(bgd)), GetExportFd2Qnt(bgd), GetExportFd2Unit(bgd) })))
+                            || duplicateKeys.Contains((string)ConcatStrings(GetCustomsExportBgdNo(bgd), ConcatValues(new object[] { GetCustomsExportBgdNo(bgd), NormalizeGoodsName(GetExportHgcmName(bgd)), GetCustomsExportFdQnt(bgd), GetExportFdUnit(bgd) }))))
                         {
                             MatchingModifyNewModel error = new MatchingModifyNewModel();
                             SetModifyBgd(error, bgd);
