@@ -89,7 +89,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     InvokeOnUiThreadSafely2();
                     BgdChangeToText = bgdSelectedText;
                 }
-                RaisePropertyChanged("BgdChangeToSeleted");
+                RaisePropertyChanged("BgdChangeToTextSeleted");
             }
         }
         #endregion
@@ -156,7 +156,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         public string FpMessage
         {
             get { return bgdFilterText; }
-            set { bgdFilterText = value; RaisePropertyChanged("FpXxbqMsg"); }
+            set { bgdFilterText = value; RaisePropertyChanged("FpMessage"); }
         }
         #endregion
 
@@ -174,7 +174,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         public int MaxFpCount
         {
             get { return FpCount; }
-            set { FpCount = value; RaisePropertyChanged("NMaxFp"); }
+            set { FpCount = value; RaisePropertyChanged("MaxFpCount"); }
         }
         #endregion
 
