@@ -145,11 +145,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     return;
 
                 qnt_bgd = BgdQntDataCalculation(currentFp);
-                // A used quantity above the calculated limit is left unchanged; only the caret
-                // moves to the end. A zero or negative value is replaced by the limit, with a
-                // floor of zero.
+                // A used quantity above the calculated limit, or a zero or negative value, is
+                // replaced by the limit, with a floor of zero, and the caret moves to the end.
                 if (GetMatchingFpQntUse(currentFp) > qnt_bgd)
                 {
+                    SetMatchingFpQntUse(DgvSelectedItemFp, qnt_bgd < 0 ? 0 : qnt_bgd);
                     SetTextBoxSelectionStart(fpTxtBox, GetTextBoxMaxLength(fpTxtBox));
                 }
                 else if (GetMatchingFpQntUse(currentFp) <= 0)
@@ -227,9 +227,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 if (currentFp == null)
                     return;
 
-                // The tax used is compared against the amount limit, not a separate tax limit. An
+                // The tax used is compared against the tax limit. An
                 // out-of-range value is recomputed from the amount used and the invoice rate.
-                d_fp_limit = FpJeDataCalculation(currentFp);
+                d_fp_limit = FpSeDataCalculation(currentFp);
                 if (GetMatchingFpSeUse(currentFp) > d_fp_limit || GetMatchingFpSeUse(currentFp) <= 0)
                 {
                     d_fp_limit = Math.Round(GetMatchingFpJeUse(currentFp) * GetInvoiceSl(currentFp) / 100, 2, MidpointRounding.AwayFromZero);
