@@ -73,7 +73,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             export_detail.ywlx = Owner._businessTypeName + (string)BoxInt(18206);
                             export_detail.note = marker;
                         }
-                        else if (codes.Contains(marker))
+                        else if (!string.IsNullOrEmpty(codes) && codes.Contains(marker))
                         {
                             export_detail.ywlxcode = codes;
                             export_detail.ywlx = Owner._businessTypeName;
@@ -161,7 +161,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             import_detail.ywlx = import_detail.ywlx + (string)BoxInt(18206);
                             import_detail.note = marker;
                         }
-                        else if (import_detail.ywlxcode.Contains(marker))
+                        else if (!string.IsNullOrEmpty(import_detail.ywlxcode) && import_detail.ywlxcode.Contains(marker))
                         {
                             import_detail.note = marker;
                         }
