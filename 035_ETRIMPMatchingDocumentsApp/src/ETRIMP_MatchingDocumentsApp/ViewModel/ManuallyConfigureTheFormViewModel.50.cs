@@ -41,7 +41,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         // cmunit is never written into a row, but its Replace still runs.
                         sqlList.AddRange(from e in this.dzGhsCmnames
                                          where e != null && !string.IsNullOrEmpty(e.xfswsbh) && !string.IsNullOrEmpty(e.cmname)
-                                         select string.Format("{0},{1},{2}", Guid.NewGuid(), e.xfswsbh.Replace("'", "''"), e.cmname.Replace("'", "''"), e.cmunit.Replace("'", "''")));
+                                         select string.Format("{0},{1},{2}", Guid.NewGuid(), e.xfswsbh.Replace("'", "''"), e.cmname.Replace("'", "''"), (e.cmunit ?? string.Empty).Replace("'", "''")));
                     }
 
                     // ExcuteSQLSearch is skipped when no mapping row has both xfswsbh and cmname.
@@ -178,9 +178,14 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
             catch (Exception ex)
             {
-                // On any failure the mode falls back to MTS_ZDPD_SD. WaitNewImg is not cleared on
-                // this path.
+                // On any failure the mode falls back to MTS_ZDPD_SD. WaitNewImg is cleared on the
+                // dispatcher thread.
                 this.TheCurrentMatchingType = MatchingType.MTS_ZDPD_SD;
+                Action action3 = () =>
+                {
+                    this.WaitNewImg = false;
+                };
+                System.Windows.Application.Current.Dispatcher.Invoke(action3, new object[0]);
                 CommonFunctions.WriteExceptionLog(ex, "SearchOtherNewmatchingFP");
             }
         }
