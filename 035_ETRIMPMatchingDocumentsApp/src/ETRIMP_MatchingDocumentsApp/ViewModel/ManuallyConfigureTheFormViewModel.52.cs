@@ -87,9 +87,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 viewModel.ddpdCount--;
                 viewModel.ypdCount++;
                 // Each added item moves one unit from ddpdCount to ypdCount, so the two counts
-                // keep the same sum. The first placeholder shows ypdCount and the second shows
-                // ddpdCount.
-                viewModel.LoadText = string.Format("共加载{0}条料号.已匹配料号{1}条.", viewModel.ypdCount, viewModel.ddpdCount);
+                // keep the same sum. The first placeholder shows their sum and the second shows
+                // ypdCount.
+                viewModel.LoadText = string.Format("共加载{0}条料号.已匹配料号{1}条.", viewModel.ypdCount + viewModel.ddpdCount, viewModel.ypdCount);
             }
         }
 
@@ -134,7 +134,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 viewModel.CollectionNew.Add(NewItem);
                 viewModel.ddpdCount--;
                 viewModel.ypdCount++;
-                viewModel.LoadText = string.Format("共加载{0}条料号.已匹配料号{1}条.", viewModel.ypdCount, viewModel.ddpdCount);
+                viewModel.LoadText = string.Format("共加载{0}条料号.已匹配料号{1}条.", viewModel.ypdCount + viewModel.ddpdCount, viewModel.ypdCount);
             }
         }
 
@@ -195,7 +195,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 viewModel.CollectionNew.Add(NewItem);
                 viewModel.ddpdCount--;
                 viewModel.ypdCount++;
-                viewModel.LoadText = string.Format("共加载{0}条料号.已匹配料号{1}条.", viewModel.ypdCount, viewModel.ddpdCount);
+                viewModel.LoadText = string.Format("共加载{0}条料号.已匹配料号{1}条.", viewModel.ypdCount + viewModel.ddpdCount, viewModel.ypdCount);
             }
         }
 
