@@ -70,8 +70,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 int allnumber = Convert.ToInt32(sb_no) + 1;
                 if (allnumber.ToString().Length > Allength)
                 {
-                    // When the digits overflow, the width stays the same: "999" becomes "100".
-                    return "1".PadRight(Allength, '0');
+                    // When the digits overflow, the width grows by one: "999" becomes "1000".
+                    return "1".PadRight(Allength + 1, '0');
                 }
                 // "0099" becomes "0100". The leading zeros keep the original width.
                 return allnumber.ToString().PadLeft(Allength, '0');
