@@ -127,7 +127,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         /// </summary>
         void _backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            IsOpenFlySuccess = true;
+            IsOpenFlySuccess = e.Error == null;
             IsGoing = false;
         }
 
@@ -168,7 +168,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     }
                     if (tempstr.Length > 0)
                     {
-                        tempstr.Remove(0, 1);
+                        tempstr.Remove(tempstr.Length - 1, 1);
                     }
                     UpdateFpcodeAndCkbgdQuick(tempstr.ToString());//2.21更新发票号和出口报关单
                     _listSql.Add(_matchingDocumentBizLogic.DeleteImportDataSqlQuick(tempstr.ToString()));
@@ -183,6 +183,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex,"添加恢复自动匹配缓存表发生错误，错误信息：");
+                throw;
             }
         }
 
@@ -373,6 +374,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "添加恢复自动匹配缓存表发生错误，错误信息：");
+                throw;
             }
         }
 
