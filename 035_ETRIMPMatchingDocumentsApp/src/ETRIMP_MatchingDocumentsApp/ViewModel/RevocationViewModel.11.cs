@@ -34,6 +34,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             //判断是否已经在DataGrid中存在了：
 
             List<dbts_info> DtsData = EntitiesGlobalDao.GetPreOwnMoneyV(model.bgd_no + Formatting.CryptoHelper.DecryptResourceString(3660) + model.spxh.PadLeft(2, '0')).ToList();//同一个报关单号，相同商品项号
+            if (DtsData.Count == 0)
+            {
+                System.Windows.MessageBox.Show("未找到该报关单的抵扣记录！", "题醒", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                return;
+            }
 
             // The lookup key is the declaration number, a resource-string separator, then the item
             // number padded to two digits ("3" becomes "03"). Declaration rows are rebuilt the
