@@ -85,8 +85,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
             catch (Exception ex)
             {
-                // Errors are only logged. Commands already added to results stay there.
+                // Errors are logged and passed on to the caller. Commands already added to results stay there.
                 ExceptionEx.WriteException(ex, "TongguanMatchingDocumentsViewModel.UpdateFpcodeAndCkbgd");
+                throw;
             }
         }
     }
