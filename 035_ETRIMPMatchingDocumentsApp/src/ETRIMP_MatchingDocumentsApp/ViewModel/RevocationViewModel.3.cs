@@ -276,8 +276,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UpdateFpcodeAndCkbgd_Wzf(string idStr, List<dbts_info> _dbts)
         {
-            // An error is logged and swallowed here. Statements already queued stay in results,
-            // and the caller still goes on to run them.
+            // An error is logged and passed on to the caller here, so the statements already
+            // queued in results are not run.
             try
             {
                 if (_dbts != null && _dbts.Count > 0)
@@ -287,7 +287,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                         // zyfp_no is cut into a 10-character code and an 8-character number, so
                         // every value must be at least 18 characters long. A shorter value makes
-                        // Substring throw, and the catch below then drops the remaining rows.
+                        // Substring throw, and the catch below passes it on, so nothing is run.
                         results.Add(matchingBizLogic.UpdateFpcodeImport(_dbtsItem.zyfp_no.Substring(0, 10), _dbtsItem.zyfp_no.Substring(10, 8)));
                         results.Add(matchingBizLogic.UpdateFpcodeExport(_dbtsItem.bgd_no));
 
@@ -297,6 +297,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             catch (Exception e)
             {
                 CommonFunctions.WriteExceptionLog(e, "Update Invoice Box方法出现预料之外的错误:");
+                throw;
             }
         }
         #endregion
