@@ -51,6 +51,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     return;
                 }
 
+                if (!collectionScope.FpModels.Any())
+                {
+                    return;
+                }
+
                 bgdScope.BgdModels.First().inv_no = bgdScope.SelectedBgdNo.inv_no;
                 // Business type is copied only when both code and name are present, so the
                 // declaration never ends up with a code that has no name.
@@ -59,8 +64,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     bgdScope.BgdModels.First().BusinessType = bgdScope.SelectedBgdNo.ywlxcode;
                     bgdScope.BgdModels.First().BusinessTypeName = bgdScope.SelectedBgdNo.ywlx;
                 }
-                // First throws if no import detail produced an invoice line, so at least one match
-                // is assumed here.
+                // At least one import detail produced an invoice line, as checked above, so First
+                // is safe here.
                 collectionScope.FpModels.First().BgdInfo = bgdScope.BgdModels.First();
 
                 // CollectionNew is bound to the UI, so the add must run on the dispatcher thread.
