@@ -34,8 +34,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             //加载下拉框
             OptionXmlCommon op = new OptionXmlCommon();
             List<string> temp;
-            // When the file is missing, the defaults are written to disk but not added to
-            // KhhCollection, so the first showing of the dialog is empty.
+            // When the file is missing, the defaults are written to disk and also added to
+            // KhhCollection, so the first showing of the dialog lists them.
             if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "option.xml"))
             {
                 //读取XML
@@ -54,6 +54,10 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 temp.Add("上海宝钢集团公司");
                 // Seeds option.xml so later loads find the file and take the other branch.
                 op.CreateXmlFile(temp);
+                foreach (var k in temp)
+                {
+                    KhhCollection.Add(new khh() { khh_mc = k });
+                }
             }
         }
         #endregion
