@@ -238,6 +238,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             try
             {
+                this.allEntityList = new ObservableCollection<SubTotolEntity>();
                 var bLogic = new MatchingDocumentBizLogic();
                 // Runs on the worker thread and reads both query fields directly. If the user
                 // edits them during the load, the values read may be old or new. Either may be
@@ -268,7 +269,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             // BackgroundWorker raises this on the thread that started it, the UI thread, so the
             // bound list is replaced here. If the query returned null or threw, allEntityList
-            // keeps its previous rows, and those are shown again.
+            // is an empty list, and no rows are shown.
             this.ListItemSource = this.allEntityList;
         }
         #endregion
