@@ -62,10 +62,10 @@ namespace ZalraRel
 
         private IList<Entities.MatchingDocuments.InvoiceYzjs> GetInvoiceYzjs()
         {
-            string[] param = { "fpfpxjh_no", "cjh_no", "sl", "se", "fphj", "filesize" };
+            string[] param = { "fp_dm", "fp_no", "jh_amt", "jhsb_amt", "ckjh_amt" };
             // NOLOCK reads without waiting for locks, so uncommitted rows can be returned. The
             // names in param list the selected columns in SELECT order.
-            string sql = "SELECT fpfpxjh_no,cjh_no,sl,se,fphj,filesize FROM WM.InvoiceYzjs 	WITH( NOLOCK ) WHERE Sfktq='N' ";
+            string sql = "SELECT fp_dm,fp_no,jh_amt,jhsb_amt,ckjh_amt FROM WM.InvoiceYzjs 	WITH( NOLOCK ) WHERE Sfktq='N' ";
             DataOperate dao = new DataOperate();
             return dao.Query<Entities.MatchingDocuments.InvoiceYzjs>(sql,param);
         }
@@ -105,7 +105,7 @@ namespace ZalraRel
                 dicEddItem.Add("qnt", eddItem.qnt);//成交数量
                 dicEddItem.Add("ywlxcode", eddItem.ywlxcode);//业务类型编码
                 dicEddItem.Add("ywlx", eddItem.ywlx);//业务类型
-                if (eddItem.note == string.Empty)
+                if (eddItem.note != null)
                 {
                     dicEddItem.Add("note", eddItem.note);//备注
                 }
@@ -263,7 +263,7 @@ namespace ZalraRel
         /// <returns></returns>
         public IList<Entities.CommodityCode> GetCommodityCode(DateTime date)
         {
-            return _dataOpe.QueryData<Entities.CommodityCode>("[WM].[CommodityCode]", "WHERE cm_year = '" + date + "'");
+            return _dataOpe.QueryData<Entities.CommodityCode>("[WM].[CommodityCode]", "WHERE cm_year = '" + date.Year + "'");
         }
         #endregion
 
