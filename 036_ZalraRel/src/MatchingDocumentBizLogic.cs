@@ -629,22 +629,22 @@ namespace ZalraRel
         public IList<T> GetCkbgdDataDsQuick<T>(string min_ljdate, string max_ljdate)
         {
             string sqlWhere = string.Format(@"SELECT table1.*,table2.bgd_no,table2.bgd_seq_no,table3.bghzs_no,table3.bghtgs_amt,table3.wb_bank,table4.hbbghtgs_amt,table5.bgdh 
-                            FROM  (select * from Ledger_Y2013 where nvl(sb_ym,0)!=0 and nvl(sb_pc,0)!=0 and nvl(ledger_ID,1)!=1 and lj_date>= '{0}' and lj_date<= '{1}') 
-                            AS table1 LEFT JOIN (select * from Ledger_Y2013 WHERE  nvl(sb_ym,0)!=0 and nvl(sb_pc,0)!=0 and nvl(ledger_ID,2)!=2 and ((bzje>=2 and nvl(bzje_type,2)=2) or nvl(bzje_type,1)=1)
+                            FROM  (select * from Ledger_Y{2} where nvl(sb_ym,0)!=0 and nvl(sb_pc,0)!=0 and nvl(ledger_ID,1)!=1 and lj_date>= '{0}' and lj_date<= '{1}') 
+                            AS table1 LEFT JOIN (select * from Ledger_Y{2} WHERE  nvl(sb_ym,0)!=0 and nvl(sb_pc,0)!=0 and nvl(ledger_ID,2)!=2 and ((bzje>=2 and nvl(bzje_type,2)=2) or nvl(bzje_type,1)=1)
                                and lj_date>= '{0}' and lj_date<= '{1}'
                             ) AS table2 ON  table1.ldlp_no = table2.ldlp_no AND table1.sb_ym = table2.sb_ym AND table1.sb_pc = table2.sb_pc 
                             LEFT JOIN (
                             select * from (
-                            select ledger_ID,bgd_no,bghzs_no,bghtgs_amt,wb_bank,lj_date,row_number() over(partition by ledger_ID,bgd_no,bghzs_no order by lj_date desc) row_num from Ledger_Y2013
+                            select ledger_ID,bgd_no,bghzs_no,bghtgs_amt,wb_bank,lj_date,row_number() over(partition by ledger_ID,bgd_no,bghzs_no order by lj_date desc) row_num from Ledger_Y{2}
                              WHERE  nvl(sb_ym,0)!=0 and nvl(sb_pc,0)!=0 and nvl(ledger_ID,3)!=3
                             and lj_date>= '{0}' and lj_date<= '{1}' AND nvl(ledger_ID,4)!=4) as ledger_with_row2 where row_num=1) AS table3 ON  table1.ldlp_no=table3.ledger_ID
                              left join 
                             (select hbbgd_no,hbbghzs_no,hbbghtgs_amt from (
-                            select hbbgd_no,hbbghzs_no,hbbghtgs_amt,hbbbzje_type,hbbbzje,row_number() over(partition by hbbgd_no,hbbghzs_no order by hbbghtgs_amt desc) row_num from Ledger_Y2013
+                            select hbbgd_no,hbbghzs_no,hbbghtgs_amt,hbbbzje_type,hbbbzje,row_number() over(partition by hbbgd_no,hbbghzs_no order by hbbghtgs_amt desc) row_num from Ledger_Y{2}
                             WHERE nvl(hbbbzje_type,1)=2 and nvl(hbbbzje,0)!=0 and hbbgd_no is not null and lj_date>= '{0}' and lj_date<= '{1}') 
                              as newBZJE where row_num=1) table4 on table4.hbbgd_no=table3.bgd_no and table4.hbbghzs_no=table3.bghzs_no
-                             left join (select ldlp_no as bgdh,bgd_no,lj_date from Ledger_Y2013 where ledger_ID='2' and lj_date>= '{0}' and lj_date<= '{1}'
-                             ) as table5 on table5.bgd_no=table4.hbbgd_no", SqlValue(min_ljdate), SqlValue(max_ljdate));
+                             left join (select ldlp_no as bgdh,bgd_no,lj_date from Ledger_Y{2} where ledger_ID='2' and lj_date>= '{0}' and lj_date<= '{1}'
+                             ) as table5 on table5.bgd_no=table4.hbbgd_no", SqlValue(min_ljdate), SqlValue(max_ljdate), System.DateTime.Now.Year.ToString());
             return dataOperate.QueryData<T>(sqlWhere);
         }
         #endregion
@@ -799,6 +799,10 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
         public IList<T> GetImportWhereData<T>(string sqlwhere)
         {
             string sql = "SELECT * FROM Import_info_Y" + System.DateTime.Now.Year.ToString();
+            if (!string.IsNullOrEmpty(sqlwhere))
+            {
+                sql = sql + " WHERE " + sqlwhere;
+            }
             return dataOperate.QueryData<T>(sql);
         }
         public IList<T> QueryDataList<T>(string sql)
@@ -809,6 +813,10 @@ Round(SUM(dbts_info_Y" + System.DateTime.Now.Year.ToString() + @".tsl),2) as ts_
         public IList<T> GetExportWhereData<T>(string sqlwhere)
         {
             string sql = "SELECT * FROM Export_info_Y" + System.DateTime.Now.Year.ToString();
+            if (!string.IsNullOrEmpty(sqlwhere))
+            {
+                sql = sql + " WHERE " + sqlwhere;
+            }
 
             return dataOperate.QueryData<T>(sql);
         }
