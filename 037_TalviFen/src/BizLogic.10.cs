@@ -179,7 +179,7 @@ namespace TalviFen
                                                     // closing text is added.
                                                     if (T_FK_Between.Length <= 0)
                                                     {
-                                                        T_FK_Between.Append(" AND ( ( " + DtXML_CheckField + " LIKE '%" + DataR[0].ToString().Trim().Replace("'", "''") + "%'");
+                                                        T_FK_Between.Append(" AND ( " + DtXML_CheckField + " LIKE '%" + DataR[0].ToString().Trim().Replace("'", "''") + "%'");
                                                     }
                                                     else
                                                     {
@@ -189,11 +189,11 @@ namespace TalviFen
                                                 if (!string.IsNullOrWhiteSpace(T_FK_Between.ToString())) {
                                                     T_FK_Between.Append(" ) ");
                                                 }
-                                                // The check is case-sensitive. A lowercase "where"
-                                                // from the UNION branches does not count, so " WHERE
-                                                // 1=1 " is still appended in that case. DtXML_Filer
+                                                // The check ignores case, so a lowercase "where"
+                                                // from the UNION branches also counts and " WHERE
+                                                // 1=1 " is not appended again. DtXML_Filer
                                                 // is only added on the branch without a WHERE.
-                                                if (sql.Contains("WHERE"))
+                                                if (sql.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) >= 0)
                                                 {
                                                     sql = sql + T_FK_Between;
                                                 }
@@ -235,7 +235,7 @@ namespace TalviFen
                                                                         DataSet ds_DtSQL = Sqlhelper.ExecuteDataset(dec.Sqlhelpers, CommandType.Text, DTSQL_FK_String);
                                                                         if (ds_DtSQL.Tables.Count > 0)
                                                                         {
-                                                                            string DtXML_Filer_where = string.Empty;
+                                                                            string DtXML_Filer_where = " 1=1 AND ";
                                                                             int ds_DtSQL_Rows = ds_DtSQL.Tables[0].Rows.Count;
 
                                                                             for (int k = 0; k < ds_DtSQL_Rows; k++)
@@ -244,13 +244,13 @@ namespace TalviFen
                                                                                 // quotes and followed by " AND ". The Substring
                                                                                 // below cuts the last four characters, "AND ", from
                                                                                 // the final piece.
-                                                                                DtXML_Filer_where = DtXML_Filer_where + " <>'" + ds_DtSQL.Tables[0].Rows[k][0].ToString().Trim().Replace("'", "''") + "' AND ";
+                                                                                DtXML_Filer_where = DtXML_Filer_where + Array_Filed[j] + " <>'" + ds_DtSQL.Tables[0].Rows[k][0].ToString().Trim().Replace("'", "''") + "' AND ";
                                                                             }
                                                                             DtXML_Filer_where = DtXML_Filer_where.Substring(0, DtXML_Filer_where.Length - 4);
                                                                             // Distinct values of the check field are read from
                                                                             // the hbdz table on this side, while the outer query
                                                                             // reads the hbfk tables.
-                                                                            String DASQL = "SELECT  DISTINCT " + Array_Filed[j] + " FROM " + hbdz + " WHERE " + Array_Filed[j] + DtXML_Filer_where;
+                                                                            String DASQL = "SELECT  DISTINCT " + Array_Filed[j] + " FROM " + hbdz + " WHERE" + DtXML_Filer_where;
                                                                             DataSet ds_DASQL = Sqlhelper.ExecuteDataset(dec.Sqlhelpers, CommandType.Text, DASQL);
                                                                             if (ds_DASQL.Tables.Count > 0)
                                                                             {
@@ -270,16 +270,16 @@ namespace TalviFen
                                                                                 }
                                                                                 if (!string.IsNullOrWhiteSpace(dASL))
                                                                                 {
-                                                                                    sql += (" WHERE " + Array_Filed[j] + " IN (" + dASL + ")");
+                                                                                    sql += ((sql.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) >= 0 ? " AND " : " WHERE ") + Array_Filed[j] + " IN (" + dASL + ")");
                                                                                 }
                                                                             }
                                                                         }
                                                                         else
                                                                         {
                                                                             // The configured text is placed inside NOT IN as a
-                                                                            // subquery. An existing uppercase WHERE decides
+                                                                            // subquery. An existing WHERE, in any case, decides
                                                                             // between AND and a new WHERE.
-                                                                            if (sql.Contains("WHERE"))
+                                                                            if (sql.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) >= 0)
                                                                             {
                                                                                 sql = sql + " AND " + Array_Filed[j] + " IN (SELECT " + Array_Filed[j]  + " FROM " + hbdz + " WHERE "+ hbdz + "." + Array_Filed[j] +" NOT IN (" + DTSQL_FK_String + "))";
                                                                             }
@@ -370,7 +370,7 @@ namespace TalviFen
                                                 {
                                                     if (T_DZ_Between.Length <= 0)
                                                     {
-                                                        T_DZ_Between.Append(" AND ( ( " + DtXML_CheckField + " LIKE '%" + DataR[0].ToString().Trim().Replace("'", "''") + "%'");
+                                                        T_DZ_Between.Append(" AND ( " + DtXML_CheckField + " LIKE '%" + DataR[0].ToString().Trim().Replace("'", "''") + "%'");
                                                     }
                                                     else
                                                     {
@@ -380,7 +380,7 @@ namespace TalviFen
                                                 if (!string.IsNullOrWhiteSpace(T_DZ_Between.ToString())) {
                                                     T_DZ_Between.Append(" ) ");
                                                 }
-                                                if (sql.Contains("WHERE")) {
+                                                if (sql.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) >= 0) {
                                                     sql = sql + T_DZ_Between;
                                                 }
                                                 else {
@@ -410,16 +410,16 @@ namespace TalviFen
                                                                         DataSet ds_DtSQL = Sqlhelper.ExecuteDataset(dec.Sqlhelpers, CommandType.Text, DTSQL_FK_String);
                                                                         if (ds_DtSQL.Tables.Count > 0)
                                                                         {
-                                                                            string DtXML_Filer_where = string.Empty;
+                                                                            string DtXML_Filer_where = " 1=1 AND ";
                                                                             int ds_DtSQL_Rows = ds_DtSQL.Tables[0].Rows.Count;
                                                                             for (int p = 0; p < ds_DtSQL_Rows; p++)
                                                                             {
-                                                                                DtXML_Filer_where = DtXML_Filer_where + " <>'" + ds_DtSQL.Tables[0].Rows[p][0].ToString().Trim().Replace("'", "''") + "' AND ";
+                                                                                DtXML_Filer_where = DtXML_Filer_where + Array_Filed[k] + " <>'" + ds_DtSQL.Tables[0].Rows[p][0].ToString().Trim().Replace("'", "''") + "' AND ";
                                                                             }
                                                                             DtXML_Filer_where = DtXML_Filer_where.Substring(0, DtXML_Filer_where.Length - 4);
                                                                             // Distinct values come from the hbfk table on this
                                                                             // side, mirroring the hbdz lookup above.
-                                                                            String DASQL = "SELECT  DISTINCT " + Array_Filed[k] + " FROM " + hbfk + " WHERE " + Array_Filed[k] + DtXML_Filer_where;
+                                                                            String DASQL = "SELECT  DISTINCT " + Array_Filed[k] + " FROM " + hbfk + " WHERE" + DtXML_Filer_where;
                                                                             DataSet ds_DASQL = Sqlhelper.ExecuteDataset(dec.Sqlhelpers, CommandType.Text, DASQL);
                                                                             if (ds_DASQL.Tables.Count > 0)
                                                                             {
@@ -435,15 +435,15 @@ namespace TalviFen
                                                                                 }
                                                                                 if (!string.IsNullOrWhiteSpace(dASL))
                                                                                 {
-                                                                                    sql += (" WHERE " + Array_Filed[k] + " IN (" + dASL + ")");
+                                                                                    sql += ((sql.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) >= 0 ? " AND " : " WHERE ") + Array_Filed[k] + " IN (" + dASL + ")");
                                                                                 }
                                                                             }
                                                                         }
                                                                         else
                                                                         {
-                                                                            // As on the fk side, only an uppercase WHERE already
-                                                                            // in sql turns this into an AND clause.
-                                                                            if (sql.Contains("WHERE"))
+                                                                            // As on the fk side, a WHERE already in sql, in any
+                                                                            // case, turns this into an AND clause.
+                                                                            if (sql.IndexOf("WHERE", StringComparison.OrdinalIgnoreCase) >= 0)
                                                                             {
                                                                                 sql = sql + " AND " + Array_Filed[k] + " IN (SELECT " + Array_Filed[k] + " FROM " + hbfk + " WHERE " + hbfk + "." + Array_Filed[k] + " NOT IN (" + DTSQL_FK_String + "))";
                                                                             }
