@@ -145,7 +145,7 @@ namespace TalviFen
 
         public void Upd_ms_ysbno()
         {
-            string sqlText = "UPDATE  sb_shouruku set control9=substr(sb_ym,1,4)||mstm_sy_ysbno,control6='' where sb_yzpz_xh in (select sb_yzpz_xh from ( select a.sb_yzpz_xh ,row_number() over (PARTITION by a.mstm_sy_ysbno order by a.sb_yzpz_xh ) r from sb_shouruku a  where substr(a.sb_ym,1,4)=substr(sysdate,1,4) and a.control9 is null) where r>1)";
+            string sqlText = "UPDATE  sb_shouruku set control9=substr(sb_ym,1,4)||mstm_sy_ysbno,control6='' where sb_yzpz_xh in (select sb_yzpz_xh from ( select a.sb_yzpz_xh ,row_number() over (PARTITION by a.mstm_sy_ysbno order by a.sb_yzpz_xh ) r from sb_shouruku a  where substr(a.sb_ym,1,4)=to_char(sysdate,'yyyy') and a.control9 is null) where r>1)";
             dataOperate.ExecuteNonQuery(sqlText);
         }
 
@@ -204,7 +204,9 @@ namespace TalviFen
                                                 tabName,
                                                 " set ",
                                                 fkName,
-                                                "_sh_flag='3'"
+                                                "_sh_flag='3' where sb_ym='",
+                                                EscapeSqlLiteral(sb_ym),
+                                                "'"
             });
         }
 
