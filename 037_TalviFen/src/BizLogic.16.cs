@@ -27,11 +27,11 @@ namespace TalviFen
                 return "";
             }
 
-            updSQL = " update " + tabName + " set apply_flag='Y' where sb_ym=" + sb_ym + " ";
+            updSQL = " update " + tabName + " set apply_flag='Y' where sb_ym='" + EscapeSqlLiteral(sb_ym) + "' ";
 
             if (tabName == "t_scddj")
             {
-                updSQL = " update " + tabName + " set apply_flag='Y' where St_year=" + sb_ym + " ";
+                updSQL = " update " + tabName + " set apply_flag='Y' where St_year='" + EscapeSqlLiteral(sb_ym) + "' ";
             }
 
             return updSQL;
@@ -47,7 +47,7 @@ namespace TalviFen
 
             string updSQL = "";
             updSQL += "update t_month_apply set apply_flag=(select p1.apply_flag from " + sbtab
-                + " p1 where p1.apply_ID=t_month_apply.sb_ym) where sb_ym='" + sb_ym + "'";
+                + " p1 where p1.apply_ID=t_month_apply.sb_ym) where sb_ym='" + EscapeSqlLiteral(sb_ym) + "'";
             DataControl.ExecSQL(updSQL);
         }
 
@@ -89,7 +89,7 @@ namespace TalviFen
             string sb_ym_where = "";
             if (sb_ym != "")
             {
-                sb_ym_where = " where sb_ym=" + sb_ym + "";
+                sb_ym_where = " where sb_ym='" + EscapeSqlLiteral(sb_ym) + "'";
             }
             updatesql = " update " + tabName + " set hzht_cdsl = cpddsl+isnull(hzht_cdsl,0)-ysshl+isnull(blbfhz_sl,0)-sh_sl    ";
             updatesql += sb_ym_where;
@@ -103,10 +103,10 @@ namespace TalviFen
         {
             string updateSQL = "";
             updateSQL = " update " + tabName + " set hzhtsl=isnull((select sum(isnull(blbfhz_sl,0)+isnull(pzchj_hy,0)+isnull(cqsj_hy,0)+isnull(cjsj_hy,0)+isnull(zqccsj_hy,0)) from " + tabName
-                + " where sb_ym<=" + sb_ym + " and left(sb_ym,4)=left(" + sb_ym + ",4) and ss_year=" + ss_year
+                + " where sb_ym<='" + EscapeSqlLiteral(sb_ym) + "' and left(sb_ym,4)=left('" + EscapeSqlLiteral(sb_ym) + "',4) and ss_year='" + EscapeSqlLiteral(ss_year) + "'"
                 + "),0) from " + tabName
-                + " where sb_ym<=" + sb_ym + " and left(sb_ym,4)=left(" + sb_ym + ",4) and ss_year=" + ss_year
-                + " and " + keyName + "=" + keyValue + "";
+                + " where sb_ym<='" + EscapeSqlLiteral(sb_ym) + "' and left(sb_ym,4)=left('" + EscapeSqlLiteral(sb_ym) + "',4) and ss_year='" + EscapeSqlLiteral(ss_year) + "'"
+                + " and " + keyName + "='" + EscapeSqlLiteral(keyValue) + "'";
             return updateSQL;
         }
 
@@ -120,17 +120,17 @@ namespace TalviFen
         {
             string updSQL = "";
             updSQL = " update " + sbtab + " set yjgc=isnull((select sum(isnull(p1.yjgc_sl,0)) from " + sqtab
-                + " p1 where p1.sb_ym=" + sbtab + ".sb_ym),0) from " + sbtab + " where sb_ym=" + sb_ym
+                + " p1 where p1.sb_ym=" + sbtab + ".sb_ym),0) from " + sbtab + " where sb_ym='" + EscapeSqlLiteral(sb_ym) + "'"
                 + " and " + sbtab + ".sb_ym=" + sbtab + ".sb_ym and exists(select 1 from " + sqtab
-                + " where yjgc_sl is not null and sb_ym=" + sb_ym + ")";
+                + " where yjgc_sl is not null and sb_ym='" + EscapeSqlLiteral(sb_ym) + "')";
             updSQL += " update " + sbtab + " set lxgc=isnull((select sum(isnull(p1.lxgc_sl,0)) from " + sqtab
-                + " p1 where p1.sb_ym=" + sbtab + ".sb_ym),0) from " + sbtab + " where sb_ym=" + sb_ym
+                + " p1 where p1.sb_ym=" + sbtab + ".sb_ym),0) from " + sbtab + " where sb_ym='" + EscapeSqlLiteral(sb_ym) + "'"
                 + " and " + sbtab + ".sb_ym=" + sbtab + ".sb_ym and exists(select 1 from " + sqtab
-                + " where lxgc_sl is not null and sb_ym=" + sb_ym + ")";
+                + " where lxgc_sl is not null and sb_ym='" + EscapeSqlLiteral(sb_ym) + "')";
             updSQL += " update " + sbtab + " set sggew_chl=isnull((select sum(isnull(p1.shgew_sl,0)) from " + sqtab
-                + " p1 where p1.sb_ym=" + sbtab + ".sb_ym),0) from " + sbtab + " where sb_ym=" + sb_ym
+                + " p1 where p1.sb_ym=" + sbtab + ".sb_ym),0) from " + sbtab + " where sb_ym='" + EscapeSqlLiteral(sb_ym) + "'"
                 + " and " + sbtab + ".sb_ym=" + sbtab + ".sb_ym and exists(select 1 from " + sqtab
-                + " where shgew_sl is not null and sb_ym=" + sb_ym + ")";
+                + " where shgew_sl is not null and sb_ym='" + EscapeSqlLiteral(sb_ym) + "')";
             DataControl.ExecSQL(updSQL);
         }
 
@@ -147,7 +147,7 @@ namespace TalviFen
             strSQL = " Select * from " + sqtab + " p1 Where (Case When ";
             strSQL += "((Select chzs from " + sbtab + " Where sb_ym = p1.sb_ym) < (Select zzcyzjrshl From t_yysqsj Where id = p1.qq_id))";
             strSQL += "Then '0' Else '1' End) = '0'";
-            strSQL += " and p1.sb_ym=" + sb_ym + "";
+            strSQL += " and p1.sb_ym='" + EscapeSqlLiteral(sb_ym) + "'";
 
             DataSet GetMaxDs = DataControl.ExecQuery(strSQL);
             return GetMaxDs;
@@ -164,12 +164,12 @@ namespace TalviFen
             sqlstr = " SELECT A.puro_qyfl_name,A.puro_qyfl_id,A.puro_type_name,A.puro_type_id,A.qyfl,A.puro_type,A.sl,A.dqsl    ";
             sqlstr += " FROM ( select q_1.id qyfl,q_2.id puro_type,fl_ID,q_ID,SUM(cdsl) sl, sum(isnull(region_sl,0)) dqsl  ";
             sqlstr += " FROM t_yspp_month_Plan e_1 join (select QYJC,id from tOrganization where id>2 and 分类代码=1  ) q_1  ";
-            sqlstr += " on e_1.fl_ID=q_1.QYJC join t_purport q_2 on e_1.q_ID=q_2.puro_name  where sb_ym= " + sb_ym;
+            sqlstr += " on e_1.fl_ID=q_1.QYJC join t_purport q_2 on e_1.q_ID=q_2.puro_name  where sb_ym= '" + EscapeSqlLiteral(sb_ym) + "'";
             sqlstr += " GROUP BY fl_ID,q_ID ,q_1.id,q_2.id ) A Inner JOIN ( select q_1.id qyfl,q_2.id puro_type,fl_ID,q_ID,state ";
             sqlstr += " ,SUM(cdsl) sl , sum(isnull(region_sl,0)) dqsl  FROM t_yspp_year_Plan e_1 join   ";
             sqlstr += " (select QYJC,id from tOrganization where id>2 and 分类代码=1) q_1  on e_1.fl_ID=q_1.QYJC ";
             sqlstr += " join t_purport q_2 on e_1.q_ID=q_2.puro_name ";
-            sqlstr += " where sb_ym= " + sb_ym + " and state=0 GROUP BY fl_ID,q_ID ,q_1.id,q_2.id,state )B ";
+            sqlstr += " where sb_ym= '" + EscapeSqlLiteral(sb_ym) + "' and state=0 GROUP BY fl_ID,q_ID ,q_1.id,q_2.id,state )B ";
             sqlstr += " ON (A.puro_qyfl_id=B.qyfl and A.puro_type_id=B.puro_type) order by A.qyfl,A.puro_type ";
             return DataControl.ExecQuery(sqlstr);
         }
