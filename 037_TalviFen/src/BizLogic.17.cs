@@ -120,12 +120,12 @@ namespace TalviFen
 
             if (dic != null && dic.Count != 0)
             {
-                sql += " where ";
+                sql += " where (";
                 foreach (string key in dic.Keys)
                 {
-                    sql = sql + " sb_ym = '" + SqlLiteral(key) + "' and ";
+                    sql = sql + " sb_ym = '" + SqlLiteral(key) + "' or ";
                 }
-                sql = sql.Substring(0, sql.LastIndexOf(" and ")) + ") ";
+                sql = sql.Substring(0, sql.LastIndexOf(" or ")) + ") ";
             }
             sql += " order by too";
 
