@@ -118,7 +118,7 @@ namespace TalviFen
         "'0', '', '', 'N', " +
         "'Y', '', '', '', " +
         "'', '', t.oegregr, t.oegreinf, " +
-        "t.socurt, t.socurt_inf, '', '', 0, " +
+        "t.socurt, " +
         "t.vehi_licsno, '', 0, " +
         "t.trade_co, t.trade_coscc, t.tradinf, 'CHN', " +
         "'中国', t.trade_co, t.trade_coscc, '', " +
@@ -142,7 +142,7 @@ namespace TalviFen
             }
             // This condition is appended to both branches, so the leading "and" depends on one of
             // them having already added a predicate.
-            Sql = Sql + " and (select max(y.bc_dec_id) from t_etripmp_hxhd_fk y where y.ebp_dec_no=t.ebp_dec_no) not in (select bc_dec_id from t_etripmp_hxhd_fk order by bc_dec_id desc)";
+            Sql = Sql + " and t.bc_dec_id not in (select max(y.bc_dec_id) from t_etripmp_hxhd_fk y where y.ebp_dec_no=t.ebp_dec_no)";
             dataOperate.ExecSQL(Sql);
            
         }
