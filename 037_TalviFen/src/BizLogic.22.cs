@@ -47,7 +47,7 @@ namespace TalviFen
             sb.Append("(select fjm,ah,id ");
             sb.Append("from (");
             sb.Append(tabName + ") ");
-            sb.Append("where fjm is null) t ");
+            sb.Append("where fjm is not null) t ");
             sb.Append("left join dt_sys_jlba b ");
             sb.Append("on t.ah=b.ah and t.fjm=b.fjm  ");
             sb.Append("where ");
