@@ -105,11 +105,11 @@ namespace TalviFen
                     {
                         jlck_info jlck = (jlck_info)obj;
                         var content = filemodel.Where<CommodityCode>(d => Convert.ToString(d.Department) == Convert.ToString(jlck.Impid));
-                        if (content.ToList().Count == 1)
+                        if (content.ToList().Count > 0)
                         {
                             changetomiddle = string.Format(" is_check_outorprot='{0}',IS_STOCK_CHEKC_FILENAME='{1}',IS_STOCK_CHECK_DATA='{2}',IS_STOCK_CHECK_SOURCE='{3}',IS_STOCK_CHECK_DATE='{4}' ", changetotext, SqlLiteral(content.First().Self_File_Name), SqlLiteral(content.First().Self_File_File_Path), SqlLiteral(content.First().Data_source), SqlLiteral(content.First().sys_date));
                         }
-                        else
+                        else if (filemodel.Count > 0)
                         {
                             changetomiddle = string.Format(" is_check_outorprot='{0}',IS_STOCK_CHEKC_FILENAME='{1}',IS_STOCK_CHECK_DATA='{2}',IS_STOCK_CHECK_SOURCE='{3}',IS_STOCK_CHECK_DATE='{4}' ", changetotext, SqlLiteral(filemodel[0].Self_File_Name), SqlLiteral(filemodel[0].Self_File_File_Path), SqlLiteral(filemodel[0].Data_source), SqlLiteral(filemodel[0].sys_date));
                         }
@@ -119,16 +119,20 @@ namespace TalviFen
                     {
                         jljk_info jljk = (jljk_info)obj;
                         var content = filemodel.Where<CommodityCode>(d => Convert.ToString(d.Department) == Convert.ToString(jljk.Impid));
-                        if (content.ToList().Count == 1)
+                        if (content.ToList().Count > 0)
                         {
                             changetomiddle = string.Format(" is_check_outorprot='{0}',IS_STOCK_LCLQWJ_PDF='{1}',IS_STOCK_LCLQWJ_DATA='{2}' ", changetotext, SqlLiteral(content.First().Self_File_Name), SqlLiteral(content.First().Self_File_File_Path));
                         }
-                        else
+                        else if (filemodel.Count > 0)
                         {
                             changetomiddle = string.Format(" is_check_outorprot='{0}',IS_STOCK_LCLQWJ_PDF='{1}',IS_STOCK_LCLQWJ_DATA='{2}' ", changetotext, SqlLiteral(filemodel[0].Self_File_Name), SqlLiteral(filemodel[0].Self_File_File_Path));
                         }
                     }
                     break;
+            }
+            if (string.IsNullOrEmpty(changetomiddle))
+            {
+                changetomiddle = string.Format(" is_check_outorprot='{0}' ", changetotext);
             }
             return changetomiddle;
        }
@@ -184,7 +188,7 @@ namespace TalviFen
             }
             else if (name == "美元金额")
             {
-                hlList = HlJkbgd.ToList().Where(a => a.hlmc == yb_bz).ToList();
+                hlList = HlJkbgd.ToList().Where(a => a.hlmc == yb_bz && a.year_month == t_monthBZ).ToList();
                 if (hlList != null && hlList.Count > 0)
                 {
                     return Math.Round(
