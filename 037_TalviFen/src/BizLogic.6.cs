@@ -228,7 +228,7 @@ namespace TalviFen
                 {
                     if (dr[i].ToString() == "")
                     {
-                        myString.Append("1");
+                        myString.Append("null");
                     }
                     else
                     {
@@ -291,7 +291,7 @@ namespace TalviFen
         /// <returns></returns>
         public string Replace(string SqlStr)
         {
-            return SqlStr.Replace("'", "+char(39)+");
+            return SqlStr.Replace("'", "''");
         }
         /// <summary>
         /// 返回删除指定表的SQL语句
