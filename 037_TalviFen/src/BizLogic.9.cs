@@ -59,7 +59,6 @@ namespace TalviFen
             DataSet rsdif, rsfk, dsfkinfo;
             int i, j;
 
-            sbtab = (string)"ksj_fknull";
             comp_colcode = string.Empty;
 
             // K(KEY)경우 존재여부   확인 ------------------
