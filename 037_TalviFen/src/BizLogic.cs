@@ -138,7 +138,8 @@ namespace TalviFen
             strs[4] = "%'  and sb_no like '%";
             strs[5] = EscapeSqlLiteral(hgdjc_no);
             strs[6] = "' group by  SUBSTRING(sb_no,8,5) order by  SUBSTRING(sb_no,8,5) desc ";
-            string text = this.dataOperate.OnceQueryAllData(string.Concat(strs)).ToString();
+            DataSet ds = (DataSet)this.dataOperate.OnceQueryAllData(string.Concat(strs));
+            string text = (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0) ? ds.Tables[0].Rows[0][0].ToString() : "";
             string result;
             if (string.IsNullOrEmpty(text))
             {
@@ -260,7 +261,7 @@ namespace TalviFen
 
         public int Check_jlsb_sby(string sby)
         {
-            string text = "select top 1 yearTo from sysInfo where 1=1 and yearTo >= '" + EscapeSqlLiteral(sby) + "'";
+            string text = "select count(1) from sysInfo where 1=1 and yearTo >= '" + EscapeSqlLiteral(sby) + "'";
             text += " and yearFrom <= '" + EscapeSqlLiteral(sby) + "'";
             return Convert.ToInt32(this.dataOperate.queryforsca(text).ToString());
         }
@@ -290,7 +291,7 @@ namespace TalviFen
             string[] strs = new string[11];
             strs[0] = "select count(1) from ";
             strs[1] = tabName;
-            strs[2] = " and sb_ym <='";
+            strs[2] = " where 1=1 and sb_ym <='";
             strs[3] = EscapeSqlLiteral(hgdjc_no);
             strs[4] = "' and sb_ym ='";
             strs[5] = EscapeSqlLiteral(sbym);
@@ -308,7 +309,7 @@ namespace TalviFen
             string[] strs = new string[9];
             strs[0] = "select count(1) from ";
             strs[1] = tabName;
-            strs[2] = " and sb_ym <='";
+            strs[2] = " where 1=1 and sb_ym <='";
             strs[3] = EscapeSqlLiteral(hgdjc_no);
             strs[4] = "' and ";
             strs[5] = colName;
@@ -321,7 +322,7 @@ namespace TalviFen
 
         public decimal Get_rmb_amt_sc(string m_hgdjc_no)
         {
-            string text = "SELECT  sum(rmb_amt) as rmb_amt, Convert(decimal(18,5),sum(rmb_amt)/10000)  FROM VW_Rmb_amt_sc WITH ( NOLock)  where sb_ym ='" + EscapeSqlLiteral(m_hgdjc_no) + "' ";
+            string text = "SELECT  ISNULL(sum(rmb_amt),0) as rmb_amt, Convert(decimal(18,5),sum(rmb_amt)/10000)  FROM VW_Rmb_amt_sc WITH ( NOLock)  where sb_ym ='" + EscapeSqlLiteral(m_hgdjc_no) + "' ";
             return Convert.ToDecimal(this.dataOperate.queryforsca(text).ToString());
         }
 
