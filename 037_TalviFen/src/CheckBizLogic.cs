@@ -185,7 +185,7 @@ namespace TalviFen
             }
             // The filter is built as SQL text. Both values go through EscapeSql, which doubles
             // single quotes so they stay inside the quoted literals.
-            if (bizLogic.Sel_TabCount((string)DataTableNames.FH_STORE, keyName + "='" + EscapeSql(keyValue) + "' and " + (string)DataTableNames.FH_STORE + "='" + EscapeSql((string)GetValue("jlba_sb_sb_ym")) + "'") > 0)
+            if (bizLogic.Sel_TabCount((string)DataTableNames.FH_STORE, keyName + "='" + EscapeSql(keyValue) + "' and jlba_sb_sb_ym='" + EscapeSql((string)GetValue("jlba_sb_sb_ym")) + "'") > 0)
             {
                 SetMsg("jlba_sb_sb_ym", "“录转备案申报单id”重复！", true);
                 return;
@@ -227,7 +227,7 @@ namespace TalviFen
             var App_jhfpl = CommonFunctions.ToDecimal((string)GetValue("jlba_sb_jhfpl"));
             //待复核
             var Co_jhfpl = CommonFunctions.ToDecimal((string)GetValue("jlbg_jhfpl"));
-            if (App_jhfpl == Co_jhfpl)
+            if (App_jhfpl != Co_jhfpl)
             {
                 SetMsg("jlba_sb_jhfpl", "录转备案复核和录转备案申报的分配率不一致", true);
             }
