@@ -280,7 +280,8 @@ namespace TalviFen
           if (!long.TryParse(sb_ym, out declareHeadId)) { return "0"; }
           // This stores the sum of the goods lines' usdamt on the head row. The first cell of the
           // returned set is then read as the total.
-          string sql = "update declareheadthree set usdamt=(select sum(usdamt) from DeclareGoods dg where dg.Declareheadthreeid=" + declareHeadId + ")" ;
+          string sql = "update declareheadthree set usdamt=(select sum(usdamt) from DeclareGoods dg where dg.Declareheadthreeid=" + declareHeadId + ")"
+              + "; select sum(usdamt) from DeclareGoods dg where dg.Declareheadthreeid=" + declareHeadId;
           string djh = string.Empty;
          DataSet ds = _dataOperate.GetDataSet(sql);
           try
