@@ -32,7 +32,7 @@ namespace TalviFen
             {
                 // A backup copy is taken only when the record exists in scdj, so the snapshot
                 // holds the values from before this batch changes them.
-                if (Chk_scdj_bf_hgdjc_no(drItem["hgdjc_no"].ToString()) == 0)
+                if (Chk_scdj_bf_hgdjc_no(drItem["hgdjc_no"].ToString()) != 0)
                 {
                     Insert_scdj_bf(drItem["hgdjc_no"].ToString(), "scdj", "scdj_relate_xzdj");
                 }
@@ -60,15 +60,15 @@ namespace TalviFen
                                  where n1.Field<string>("yznfl") == null
                                   select new
                                   {
-                                      hgdjc_no = n1.Field<string>("hgdj_spbm"),
+                                      hgdjc_no = n1.Field<string>("hgdjc_no"),
                                       cmname = n1.Field<string>("hgdj_spmc")
                                   };
                 if (scdj_spxxnoCount.ToList().Count > 0)
                 {
                     foreach (var dr in scdj_spxxnoCount)
                     {
-                        // hgdjc_no here holds the product code, so the WHERE clause of the update
-                        // matches scdj.hgdjc_no against hgdj_spbm.
+                        // hgdjc_no here holds the row's registration number, so the WHERE clause of
+                        // the update matches scdj.hgdjc_no against it.
                         sqlList.Add(Upd_scdj_by_bg(dr.hgdjc_no, "hgdj_spmc", dr.cmname));
                     }
                 }
