@@ -156,7 +156,7 @@ namespace TalviFen
         public DataSet Get_jhjkck(string tabName, string sb_ym)
         {
             string strSql = string.Empty;
-            string[] arry = { "select sum(fff) from ( select avg(a.declarenum)*sum(a.hgcs_dj) as fff from ", tabName, " a where 1=1 and a.declaredate <= ", sb_ym, " and 1 = (case when a.hgcs_dj is null then 0 else 1 end)  union all select avg(a.mountnumjf)*sum(a.mountmoneyjf) as fff from ", tabName, " a where 1=1 and a.declaredate <= ", sb_ym, " and 1 = (case when a.mountmoneyjf is null then 0 else 1 end) ) " };
+            string[] arry = { "select sum(case when t.lx = 1 then t.fff else 0 end) as ", ETRIMPCheckConstants.JHYK_LJZ_JE, ", sum(case when t.lx = 2 then t.fff else 0 end) as ", ETRIMPCheckConstants.JHCK_LJZ_JE, " from ( select 1 as lx, avg(a.declarenum)*sum(a.hgcs_dj) as fff from ", tabName, " a where 1=1 and a.declaredate <= ", sb_ym, " and 1 = (case when a.hgcs_dj is null then 0 else 1 end)  union all select 2 as lx, avg(a.mountnumjf)*sum(a.mountmoneyjf) as fff from ", tabName, " a where 1=1 and a.declaredate <= ", sb_ym, " and 1 = (case when a.mountmoneyjf is null then 0 else 1 end) ) t " };
              strSql =string.Concat(arry);
 
              return _dataOperate.ExecuteDataSet(strSql);
