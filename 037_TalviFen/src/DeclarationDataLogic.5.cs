@@ -183,7 +183,7 @@ namespace TalviFen
             sql.Append("ym_a_value,note)");
             sql.Append(" values('");
 
-            sql.Append(Convert.ToInt16(DateTime.Now.ToString("yyyy/MM/dd")));
+            sql.Append(ToSqlText(DateTime.Now.ToString("yyyy/MM/dd")));
             sql.Append("','");
 
             sql.Append(ToSqlText(sb_ym));
