@@ -101,9 +101,10 @@ namespace TalviFen
                     index = Create_NewtabXml(listCol, documentPath, xmlDoc, tableData, dt, newbzdsDm_list1, colNameDic_a8, index, tableName);
                 }
 
-                // The header never has a TOTACCOUNT element, so this lookup finds nothing and the
-                // next line throws; the catch below then logs it and the XML is not saved.
+                // When the header has no TOTACCOUNT element, one is added before the count is set.
                 XmlNode xe_number1 = declareHeader.SelectSingleNode("TOTACCOUNT");
+                if (xe_number1 == null)
+                    xe_number1 = declareHeader.AppendChild(xmlDoc.CreateElement("TOTACCOUNT"));
                 xe_number1.InnerText = tableData.ChildNodes.Count.ToString();
                 xmlDoc.Save(documentPath + "\\" + string.Format(xmlName, fbName) + ".xml");
                 CommonFunctions.GetEncryptCodeKey(Path.Combine(documentPath, string.Format(xmlName, fbName) + ".xml"));
