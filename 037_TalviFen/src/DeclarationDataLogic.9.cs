@@ -41,7 +41,7 @@ namespace TalviFen
             }
 
             int rowCount = dt.Rows.Count;
-            int page_num = GlobalSystemParam.CreateTabXmlFbNum;
+            int page_num = dt.TableName == "ywbg" && rowCount > 0 ? rowCount : GlobalSystemParam.CreateTabXmlFbNum;
             // This is ceiling division. For example, 25 rows with 10 per page gives 3 pages, and
             // 20 rows gives 2. CreateTabXmlFbNum must be above zero, or the modulo throws.
             int page_count = rowCount % page_num == 0 ? rowCount / page_num : rowCount / page_num + 1;
@@ -333,7 +333,7 @@ namespace TalviFen
                 }
                 else if (dt.TableName == "ywbg")
                 {
-                    // ywbg is always saved as "form", so each page overwrites the same file.
+                    // ywbg is always saved as "form", as a single page that holds all of its rows.
                     xml_name1 = "form";
                 }
                 else
