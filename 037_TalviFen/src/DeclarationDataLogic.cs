@@ -269,7 +269,7 @@ namespace TalviFen
                         _declareList.Add(declare_jlsb1);
                         Ywlc = PrintJLflag.JL_JLSB.ToString();
                         GlobalSystemParam.YcsbTabName = ETRIMP_DataDefineConst.JL_SBHX_TABLENAME;
-                        GlobalSystemParam.YcsbTabType = ETRIMP_DataDefineConst.QXGF_TABLETYPE;
+                        GlobalSystemParam.YcsbTabType = ETRIMP_DataDefineConst.JL_SBHX_TABLETYPE;
                         break;
                 }
 
