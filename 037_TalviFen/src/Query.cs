@@ -761,7 +761,7 @@ namespace TalviFen
             {
                 str_sql = ReadSqlXml("SQL.xml", "ETRIMP_AccessDataApp.ETRIMP_AccessData");
             }
-            else if (dsName == "A6999GasAbate2" && have_tooltip)
+            else if (dsName == "A6999GasAbate2" && !have_tooltip)
             {
                 str_sql = ReadSqlXml("SQL.xml", "ETRIMP_AccessDataApp.ETRIMP_AccessData.GasManageWindow2");
             }
