@@ -203,10 +203,10 @@ namespace CylaVio
 
         private void Export(LocalReport report)
         {
-            // Fixes the page to A4 portrait size (8.27 x 11.69 in) with 0.5 in top and bottom and
-            // 0.25 in side margins, whatever the layout specifies. Only the printer's Landscape
-            // flag follows the layout.
-            string deviceInfo = "<DeviceInfo><OutputFormat>EMF</OutputFormat><PageWidth>8.27in</PageWidth><PageHeight>11.69in</PageHeight><MarginTop>0.50in</MarginTop><MarginLeft>0.25in</MarginLeft><MarginRight>0.25in</MarginRight><MarginBottom>0.50in</MarginBottom></DeviceInfo>";
+            // Fixes the page to A4 size (8.27 x 11.69 in, swapped for a landscape layout) with
+            // 0.5 in top and bottom and 0.25 in side margins, whatever the layout specifies. The
+            // page orientation and the printer's Landscape flag follow the layout.
+            string deviceInfo = "<DeviceInfo><OutputFormat>EMF</OutputFormat><PageWidth>" + (isLandscapeOrientation ? "11.69in" : "8.27in") + "</PageWidth><PageHeight>" + (isLandscapeOrientation ? "8.27in" : "11.69in") + "</PageHeight><MarginTop>0.50in</MarginTop><MarginLeft>0.25in</MarginLeft><MarginRight>0.25in</MarginRight><MarginBottom>0.50in</MarginBottom></DeviceInfo>";
             m_streams = new List<Stream>();
             Warning[] warnings;
             report.Render("Image", deviceInfo, CreateStream, out warnings);
@@ -242,6 +242,7 @@ namespace CylaVio
 
                 if (result != DialogResult.OK)
                 {
+                    Dispose();
                     return "Print cancelled";
                 }
                 // The settings are stored only after OK, so cancelling the dialog asks again on
