@@ -55,9 +55,10 @@ namespace JalraVel.Command
                     }
                     else if(es.Action == NotifyCollectionChangedAction.Add)
                     {
+                        int index = es.NewStartingIndex;
                         foreach (DataGridColumn column in es.NewItems)
                         {
-                            dataGrid.Columns.Add(column);
+                            dataGrid.Columns.Insert(index++, column);
                         }
                     }
                     else if (es.Action == NotifyCollectionChangedAction.Move)
