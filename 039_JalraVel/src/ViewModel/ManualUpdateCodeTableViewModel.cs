@@ -276,7 +276,7 @@ namespace JalraVel.ViewModel
             OpenFileDialog openFileDialog = null;
 
             openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = "更新包";
+            openFileDialog.Filter = "更新包|*.*";
             openFileDialog.Multiselect = false;
 
             // The path is cleared before the dialog opens. If the user dismisses the dialog,
