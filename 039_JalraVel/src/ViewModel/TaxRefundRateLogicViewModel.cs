@@ -696,12 +696,22 @@ namespace JalraVel.ViewModel
                     // BeginInvoke(...).Wait() blocks the worker until the dispatcher has set
                     // WaitImg, so the busy indicator is showing before the query starts; the short
                     // sleep after it gives the UI a moment to render.
-                    Application.Current.Dispatcher.BeginInvoke(new Action(() => this.WaitImg = true)).Wait();
-                    System.Threading.Thread.Sleep(80);
-                    this.QueryTable();
-                    // Invoke rather than BeginInvoke, so WaitImg is cleared only after GetCmCode
-                    // has already marshalled the new page and total onto the UI thread.
-                    Application.Current.Dispatcher.Invoke(new Action(() => this.WaitImg = false));
+                    try
+                    {
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() => this.WaitImg = true)).Wait();
+                        System.Threading.Thread.Sleep(80);
+                        this.QueryTable();
+                    }
+                    catch (Exception taskEx)
+                    {
+                        Console.WriteLine(taskEx);
+                    }
+                    finally
+                    {
+                        // Invoke rather than BeginInvoke, so WaitImg is cleared only after GetCmCode
+                        // has already marshalled the new page and total onto the UI thread.
+                        Application.Current.Dispatcher.Invoke(new Action(() => this.WaitImg = false));
+                    }
                 });
             }
             catch (Exception ex)
