@@ -71,14 +71,12 @@ namespace JalraVelBizLogic
                 //创建XML文档对象
                 XmlElement doucmentElement = document.DocumentElement;
 
-                // The XPath puts the current version and entityName into the predicates without
-                // quotes, so both match as numbers or as child element names rather than as
-                // literal attribute text.
+                // The XPath matches the current version and entityName as literal attribute text.
                 if (doucmentElement != null)
                 {
                     //根据查询条件配置，筛选返回符合条件的实体列
-                    XmlNodeList nodelist = doucmentElement.SelectNodes(@"SETTING/ENTITY[@SystemVersionType=" + ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString()
-                        + "]/PROPERTY[@EName=" + entityName + "]");
+                    XmlNodeList nodelist = doucmentElement.SelectNodes(@"SETTING/ENTITY[@SystemVersionType='" + ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType.ToString()
+                        + "']/PROPERTY[@EName='" + entityName + "']");
 
                     if (nodelist != null)
                     {
