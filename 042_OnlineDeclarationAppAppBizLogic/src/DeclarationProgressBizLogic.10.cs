@@ -248,10 +248,9 @@ namespace OnlineDeclarationAppAppBizLogic
                 result = client.YSB_RESULT(GenerateETaxYsbResultEntity(ycsbObj), ywlx);
                 if ("200".Equals(result.CODE))
                 {
-                    // A result is copied into SBZT only while the review is still pending and
-                    // carries no result message; in every other successful case SBZT keeps its
-                    // stored value and only the message, result description and date are taken
-                    // over.
+                    // While the review is still pending and carries no result message, SBZT, the
+                    // result description and date are taken over; in every other successful case
+                    // SBZT, the message, result description and date are taken over.
                     if ((string.IsNullOrEmpty(result.SBRESULTMSG) || result.SBRESULTMSG == StringResources.StringTable.GetString(3920))
                         && result.SBZT == YcsbSHStatusEnum.审核中.ToString())
                     {
@@ -262,9 +261,8 @@ namespace OnlineDeclarationAppAppBizLogic
                     else
                     {
                         ycsbObj.SBRESULTMSG = result.SBRESULTMSG;
-                        // This assignment is overwritten on the next line, so JGSbresult always
-                        // ends up holding SBJGMS.
-                        ycsbObj.JGSbresult = YcsbSHStatusEnum.审核中.ToString();
+                        // The final review status from the platform is stored as well.
+                        ycsbObj.SBZT = result.SBZT;
                         ycsbObj.JGSbresult = result.SBJGMS;
                         ycsbObj.SBRQ = result.SBRQ;
                     }
