@@ -261,6 +261,7 @@ namespace OnlineDeclarationAppAppBizLogic
 									rtMsg = rtMsg.Replace("IInterfaceService.callRemoteDataService异常:", "");
 									rtMsg = "由于" + rtMsg;
 								}
+								isETaxThrowEx = true;
 								throw new Exception(rtMsg);
 							}
 						}
@@ -279,7 +280,7 @@ namespace OnlineDeclarationAppAppBizLogic
 			catch (Exception ex)
 			{
 				CommonFunctions.WriteExceptionLog(ex, "测试输出:GetYcsblshInfoYSOnline");
-				if (ex.Message.Contains("云报接口程序返回空数据值") || ex.Message.Contains("由于云南省电子办税服务平台-云报第三方系统") || (GlobalSystemParam.IsETaxDeclare && isETaxThrowEx != false || ex.Message.Contains("由于云报系统接口获取数据异常，暂无法查询指定数据，业务直接发起!")))
+				if (ex.Message.Contains("云报接口程序返回空数据值") || ex.Message.Contains("由于云南省电子办税服务平台-云报第三方系统") || (isETaxThrowEx != false || ex.Message.Contains("由于云报系统接口获取数据异常，暂无法查询指定数据，业务直接发起!")))
 				{
 					throw ex;
 				}
