@@ -365,6 +365,7 @@ namespace OnlineDeclarationAppAppBizLogic
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, Resources.Dcl_Sub17);
+                result = false;
             }
             return result;
         }
@@ -476,6 +477,14 @@ namespace OnlineDeclarationAppAppBizLogic
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, Resources.Dcl_Sub25);
+                result = -1;
+            }
+            finally
+            {
+                if (fStream != null)
+                {
+                    fStream.Close();
+                }
             }
             return result;
         }
