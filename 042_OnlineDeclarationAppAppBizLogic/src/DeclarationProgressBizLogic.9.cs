@@ -208,6 +208,8 @@ namespace OnlineDeclarationAppAppBizLogic
                 "'",
                 "Not_DJXX_QUREY_YCSBLSHINFO'",
                 ",",
+                "null",
+                ",",
                 "'",
                 SQLSpecialCharHandle(info.YCSBLSH_ID),
                 "'",
