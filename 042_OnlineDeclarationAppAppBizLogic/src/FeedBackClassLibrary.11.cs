@@ -212,10 +212,10 @@ namespace OnlineDeclarationAppAppBizLogic
         /// <returns></returns>
         public DataSet Get_all_ds_by_ym(Dictionary<string, string> dic)
         {
-            string sql = @"select ym,tyw_no,fld_no,shortName,zwtable_name zwcontrol_name from cb_commondb.track_xxcx_table_control where (";
+            string sql = @"select ym,tyw_no,fld_no,shortName,zwtable_name,zwcontrol_name from cb_commondb.track_xxcx_table_control where (1=1";
             if (dic != null && dic.Count > 0)
             {
-                sql += @"(";
+                sql += @" and (";
                 foreach (string ym in dic.Keys)
                 {
                     sql = sql + @"(ym='" + EscapeSqlValue(ym) + @"') or";
