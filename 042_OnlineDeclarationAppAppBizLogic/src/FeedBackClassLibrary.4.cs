@@ -73,9 +73,9 @@ namespace OnlineDeclarationAppAppBizLogic
             // feedback is returned.
             if (ds_cur.Tables[0].Rows.Count <= 0) return dsfkdif;
 
-            // When the current data carries this date column, the feedback key column is switched
-            // to DateTime before any rows are added.
-            if (ds_cur.Tables[0].Columns.Contains((String)LookupText(26796)))
+            // When the current data carries this date column and the feedback table holds no rows
+            // yet, the feedback key column is switched to DateTime.
+            if (ds_cur.Tables[0].Columns.Contains((String)LookupText(26796)) && dsfkdif.Tables[0].Rows.Count == 0)
             {
                 dsfkdif.Tables[0].Columns[(String)LookupText(25722)].DataType = typeof(DateTime);
                 dsfkdif.Tables[0].Columns[(String)LookupText(25722)].Caption = (String)LookupText(26782);
@@ -220,8 +220,8 @@ namespace OnlineDeclarationAppAppBizLogic
 
                     // Int and decimal columns are compared numerically, so text forms of the same
                     // number count as equal, for example "05" and "5".
-                    if (type == typeof(int) && Convert.ToInt32(curValue) == Convert.ToInt32(relValue)) continue;
-                    if (type == typeof(decimal) && Convert.ToDecimal(curValue) == Convert.ToDecimal(relValue)) continue;
+                    if (type == typeof(int) && curValue != "" && relValue != "" && Convert.ToInt32(curValue) == Convert.ToInt32(relValue)) continue;
+                    if (type == typeof(decimal) && curValue != "" && relValue != "" && Convert.ToDecimal(curValue) == Convert.ToDecimal(relValue)) continue;
                     // Dates are compared after both are formatted with the same format string, so
                     // any difference finer than that format is ignored. When either side is empty,
                     // this check is skipped and the plain text comparison below decides.
