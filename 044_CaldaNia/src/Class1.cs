@@ -86,7 +86,7 @@ namespace CaldaNia
                 // A fresh GUID on every call gives each request its own transaction sequence
                 // number.
                 head.TRAN_SEQ = Guid.NewGuid().ToString();
-                head.TRAN_DATE = DateTime.Now.ToString("yyyyMMddhhmmss");
+                head.TRAN_DATE = DateTime.Now.ToString("yyyyMMddHHmmss");
                 Expand expand = new Expand();
                 // The fiscal unit code is sent twice, once in the header extension and once in the
                 // QS002 body, and both get the same value.
