@@ -775,7 +775,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Contract
             {
                 return;
             }
-            if (!".jpg#.png#.jpeg#.bmp#".Equals(Path.GetExtension(DataEntity.fj_name).ToLower()))
+            if (!new List<string> { ".jpg", ".png", ".jpeg", ".bmp" }.Contains(Path.GetExtension(DataEntity.fj_name).ToLower()))
             {
                 DataGridOneItemsSource.Add("附件类型不正确");
                 //存在不正确的文件类型
