@@ -409,6 +409,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 			// file name stays "黑名单导出".
 			try
 			{
+				ResultPic = Visibility.Visible;
+				IsEnableClick = true;
+				ExportStatus = "导出成功";
 				DataTable temp = null;
 
 				string exportFileName = "黑名单导出";
@@ -670,8 +673,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 				IsExporting = true;
 				IsExportingVisibility = Visibility.Collapsed;
 				// Every dic lookup below requires its key to be present. A missing key throws, and
-				// the exception is caught and logged here. In that case exportPath keeps the
-				// directory and the continuation still reports the result.
+				// the exception is caught and logged here. In that case exportPath is cleared
+				// and the continuation reports the failure.
 				task = Task.Factory.StartNew(() =>
 				{
 					try
@@ -808,6 +811,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 					catch (Exception ex)
 					{
 						CommonFunctions.WriteExceptionLog(ex, "ExportYearReport年报导出");
+						exportPath = string.Empty;
 					}
 				});
 
@@ -862,8 +866,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
 		private void QrduBtnClicked()
 		{
-			// Guards against repeated clicks starting parallel exports. The flag is cleared only
-			// through the IsCloseWindow setter.
+			// Guards against repeated clicks starting parallel exports. The flag is cleared
+			// through the IsCloseWindow setter, or when Export finds no export directory.
 			if (!isExportStarted)
 			{
 				isExportStarted = true;
