@@ -13,6 +13,21 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class WinExportDetialViewModel : ObservableObject
     {
+        // Reads a cell by property name, also when its column still carries the header text.
+        private static string GetImportCellText(DataTable table, int rowIndex, Dictionary<string, string> canUseColumn, string realColumnName)
+        {
+            foreach (DataColumn c in table.Columns)
+            {
+                string name = c.ColumnName.Trim();
+                string mapped;
+                if (name == realColumnName || (canUseColumn.TryGetValue(name, out mapped) && mapped == realColumnName))
+                {
+                    return table.Rows[rowIndex][c].ToString().Trim();
+                }
+            }
+            return string.Empty;
+        }
+
         /// <summary>
         /// 数据导入（传入相应的实体类、Excel数据Dictionary），返回DataTable
         /// </summary>
@@ -96,6 +111,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 }
                 int columnCount = oleDsExcle.Tables[0].Columns.Count;
                 bool isPass = false;
+                columIsNullStr.Clear();
                 columIsNullStr.AppendLine("缺失列头用户名称为：");
                 foreach (KeyValuePair<string, string> pair in canUseColumn)
                 {
@@ -123,7 +139,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 {
                     return null; //返回null定义为Excel输入格式不正确
                 }
-                // The builder is cleared only here, on the success path.
+                // The builder is also cleared here, on the success path.
                 columIsNullStr.Clear();
                 #endregion
 
@@ -233,13 +249,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                         }
                                         // Eight digits with no slash are read as yyyyMMdd. For
                                         // example, "20170324" becomes "2017-03-24".
-                                        if (dateStr.Length == 8 && (!dateStr.Contains("/")))
+                                        if (dateStr.Length == 8 && (!dateStr.Contains("/")) && !dateStr.Contains("-"))
                                         {
                                             dateStr = dateStr.Substring(0, 4) + "-" + dateStr.Substring(4, 2) + "-" + dateStr.Substring(6, 2);
                                             oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = Convert.ToDateTime(dateStr);
 
                                         }
-                                        else if (dateStr.Length >= 8 && dateStr.Length < 10 && dateStr.Contains("/"))
+                                        else if (dateStr.Length >= 8 && dateStr.Length < 10 && (dateStr.Contains("/") || dateStr.Contains("-")))
                                         {
                                             oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = Convert.ToDateTime(dateStr);
                                         }
@@ -264,7 +280,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                         else
                                         {
                                             // Only digits shorter than 8, or a 9-character value
-                                            // without a slash, reach this branch. It is read as an
+                                            // without a slash or dash, reach this branch. It is read as an
                                             // integer and treated as an OLE Automation date serial.
                                             dateStr = DateTime.FromOADate((double)Convert.ToInt32(oleDsExcle.Tables[0].Rows[j][realColumnName])).ToString("yyyy-MM-dd");
                                             oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = Convert.ToDateTime(dateStr);
@@ -311,9 +327,20 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                     }
                                 }
                             }
+                            else if (_shouldType == typeof(decimal))
+                            {
+                                for (int j = 0; j < oleDsExcle.Tables[0].Rows.Count; j++)
+                                {
+                                    decimal decValue;
+                                    if (decimal.TryParse(oleDsExcle.Tables[0].Rows[j][realColumnName].ToString().Trim(), out decValue))
+                                    {
+                                        oleDsExcle.Tables[0].Rows[j][realColumnName + "_cc"] = decValue;
+                                    }
+                                }
+                            }
                             // Columns listed here have their raw column dropped and their "_cc"
-                            // column renamed at the end. A "数值" column also gets a "_cc" column,
-                            // but no branch above fills it, so its cells stay DBNull.
+                            // column renamed at the end. A "数值" cell that cannot be read as a
+                            // number leaves its "_cc" cell DBNull.
                             needRemoveRow.Add(realColumnName);
                         }
 
@@ -341,11 +368,11 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                                 {
                                     // When the DlzmNo field is shown, TransMode and BLNo may each
                                     // be short or empty as long as the other one has a value in
-                                    // the same row. This reads the other column by name, so both
-                                    // columns must be present in the table.
+                                    // the same row. The other column is found by property name or
+                                    // header text; a missing column counts as empty.
                                     if (
-                                    !(DlzmNoVisibility == Visibility.Visible && realColumnName == "TransMode" && !string.IsNullOrEmpty(oleDsExcle.Tables[0].Rows[j]["BLNo"].ToString().Trim()))
-                                    && !(DlzmNoVisibility == Visibility.Visible && realColumnName == "BLNo" && !string.IsNullOrEmpty(oleDsExcle.Tables[0].Rows[j]["TransMode"].ToString().Trim()))
+                                    !(DlzmNoVisibility == Visibility.Visible && realColumnName == "TransMode" && !string.IsNullOrEmpty(GetImportCellText(oleDsExcle.Tables[0], j, canUseColumn, "BLNo")))
+                                    && !(DlzmNoVisibility == Visibility.Visible && realColumnName == "BLNo" && !string.IsNullOrEmpty(GetImportCellText(oleDsExcle.Tables[0], j, canUseColumn, "TransMode")))
                                     )
                                     {
                                         string canUseColumnName = canUseColumn.First((pair) => pair.Value == realColumnName).Key;
