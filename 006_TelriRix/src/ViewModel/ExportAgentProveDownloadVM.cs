@@ -1081,7 +1081,7 @@ namespace TelriRix.ViewModel
                 return "";
             }
             //已转义的先还原
-            if (input.IndexOf("&amp;") > 0 || input.IndexOf("&lt;") > 0 || input.IndexOf("&gt;") > 0 || input.IndexOf("&quot;") > 0 || input.IndexOf("&apos;") > 0)
+            if (input.IndexOf("&amp;") >= 0 || input.IndexOf("&lt;") >= 0 || input.IndexOf("&gt;") >= 0 || input.IndexOf("&quot;") >= 0 || input.IndexOf("&apos;") >= 0)
             {
                 input = input.Trim().Replace("&amp;", "&");
                 input = input.Trim().Replace("&lt;", "<");
