@@ -142,9 +142,8 @@ namespace ZaltaVik.ViewModel
             }
 
             // Existing entities are first decoded so that the re-escape below does not turn
-            // "&amp;" into "&amp;amp;". IndexOf > 0 misses an entity at position 0, so that text
-            // gets double-escaped.
-            if (input.IndexOf("&amp;") > 0 || input.IndexOf("&lt;") > 0 || input.IndexOf("&gt;") > 0 || input.IndexOf("&apos;") > 0 || input.IndexOf("&quot;") > 0)
+            // "&amp;" into "&amp;amp;".
+            if (input.IndexOf("&amp;") >= 0 || input.IndexOf("&lt;") >= 0 || input.IndexOf("&gt;") >= 0 || input.IndexOf("&apos;") >= 0 || input.IndexOf("&quot;") >= 0)
             {
                 input = input.Trim().Replace("&amp;", "&");
                 input = input.Trim().Replace("&lt;", "<");
