@@ -1348,9 +1348,9 @@ namespace LannoRel.ViewModel
                 input = "";
                 return input;
             }
-            // When an entity appears after the first character, the text is unescaped first, so
-            // existing entities are not escaped twice.
-            if (input.IndexOf("&amp;") > 0 || input.IndexOf("&lt;") > 0 || input.IndexOf("&gt;") > 0 || input.IndexOf("&apos;") > 0 || input.IndexOf("&quot;") > 0)     //不能重复替换符换
+            // When an entity appears anywhere in the text, it is unescaped first, so existing
+            // entities are not escaped twice.
+            if (input.IndexOf("&amp;") >= 0 || input.IndexOf("&lt;") >= 0 || input.IndexOf("&gt;") >= 0 || input.IndexOf("&apos;") >= 0 || input.IndexOf("&quot;") >= 0)     //不能重复替换符换
             {
                 input = input.Trim().Replace("&amp;", "&");
                 input = input.Trim().Replace("&lt;", "<");
