@@ -216,7 +216,7 @@ namespace TalviFen
                         }
                         else
                         {
-                            dataDS["HZ"].Tables.Add(declare.GetDataSet().Tables[0]);
+                            dataDS["HZ"].Tables.Add(declare.GetDataSet().Tables[0].Copy());
                         }
                     }
                     else if (SbType == SbType.RDZX)
@@ -227,7 +227,7 @@ namespace TalviFen
                         }
                         else
                         {
-                            dataDS["RD"].Tables.Add(declare.GetDataSet().Tables[0]);
+                            dataDS["RD"].Tables.Add(declare.GetDataSet().Tables[0].Copy());
                         }
                     }
                     else if (SbType == SbType.SH)
@@ -238,7 +238,7 @@ namespace TalviFen
                         }
                         else
                         {
-                            dataDS["SH"].Tables.Add(declare.GetDataSet().Tables[0]);
+                            dataDS["SH"].Tables.Add(declare.GetDataSet().Tables[0].Copy());
                         }
                     }
                     else if (SbType == SbType.JLHX)
@@ -249,7 +249,7 @@ namespace TalviFen
                         }
                         else
                         {
-                            dataDS["JLHX"].Tables.Add(declare.GetDataSet().Tables[0]);
+                            dataDS["JLHX"].Tables.Add(declare.GetDataSet().Tables[0].Copy());
                         }
                     }
                     else
@@ -265,7 +265,7 @@ namespace TalviFen
                             }
                             else
                             {
-                                dataDS[FilePath_Dic[declare.GetModel()]].Tables.Add(declare.GetDataSet().Tables[0]);
+                                dataDS[FilePath_Dic[declare.GetModel()]].Tables.Add(declare.GetDataSet().Tables[0].Copy());
                             } 
                         }
                     }
@@ -281,7 +281,7 @@ namespace TalviFen
                         // GROUP_KEY.
                         if (ds.Tables.Contains(GlobalSystemConstant.COL_Key.ToUpper()) && str.StartsWith("GROUP_KEY"))
                         {
-                            dataDS[str].Tables.Add(ds.Tables[GlobalSystemConstant.COL_Key.ToUpper()]);
+                            dataDS[str].Tables.Add(ds.Tables[GlobalSystemConstant.COL_Key.ToUpper()].Copy());
                         }
                         this.CreateNewXML(NewbzdsDm_List, Zippath, dataDS[str], str, XmlKey, IsHaveErrorMsg);
 
@@ -449,8 +449,9 @@ namespace TalviFen
             }
             catch (Exception e)
             {
-                // Other exceptions keep only the known zip-path message. IsHaveErrorMsg keeps
-                // whatever value it had when the exception was thrown.
+                // Other exceptions keep only the known zip-path message. IsHaveErrorMsg is
+                // set for them as well.
+                IsHaveErrorMsg = true;
                 CatchMsg.Clear();
 
                 if (e.Message.Equals("没能找到压缩文件的路径，无法进行下一步的申报操作"))
