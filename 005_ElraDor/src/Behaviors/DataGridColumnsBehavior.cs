@@ -61,14 +61,14 @@ namespace ElraDor.Behaviors
                     {
                         c = e2;
                         IEnumerator enumerator2 = ((IEnumerable)c.NewItems).GetEnumerator();
+                        int index = c.NewStartingIndex;
                         try
                         {
                             while (enumerator2.MoveNext())
                             {
                                 DataGridColumn dataGridColumn = (DataGridColumn)enumerator2.Current;
-                                // New columns go to the end of the grid's column list, whatever
-                                // index the event reports.
-                                dataGrid.Columns.Add(dataGridColumn);
+                                // New columns go to the index the event reports.
+                                dataGrid.Columns.Insert(index++, dataGridColumn);
                             }
                             return;
                         }
