@@ -35,8 +35,9 @@ using System.Collections.Specialized;
                     NotifyCollectionChangedEventArgs aNCArgs = e2;
 	                switch (aNCArgs.Action) {//增加，删除，替换，移动，清除Datagrid表头
 	                    case NotifyCollectionChangedAction.Add:
+	                        int aIndex = aNCArgs.NewStartingIndex;
 	                        foreach (DataGridColumn aNewItem in aNCArgs.NewItems) {
-	                            aDataGrid.Columns.Add(aNewItem);
+	                            aDataGrid.Columns.Insert(aIndex++, aNewItem);
 	                        }
 	                        break;
 	                    case NotifyCollectionChangedAction.Remove:
