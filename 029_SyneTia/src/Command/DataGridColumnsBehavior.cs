@@ -42,9 +42,10 @@ namespace SyneTia.Command
                    {
                        case System.Collections.Specialized.NotifyCollectionChangedAction.Add:
 
+                           int index = t.NewStartingIndex;
                            foreach (DataGridColumn column in t.NewItems)
                            {
-                               dataGrid.Columns.Add(column);
+                               dataGrid.Columns.Insert(index++, column);
                            }
 
                            break;
