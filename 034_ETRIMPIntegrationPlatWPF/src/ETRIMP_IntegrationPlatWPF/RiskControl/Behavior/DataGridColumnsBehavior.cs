@@ -38,9 +38,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.Behavior
                 {
                     if (e2.Action == NotifyCollectionChangedAction.Add)
                     {
+                        int index = e2.NewStartingIndex;
                         foreach (var column in e2.NewItems)
                         {
-                            datagrid.Columns.Add((DataGridColumn)column);
+                            datagrid.Columns.Insert(index++, (DataGridColumn)column);
                         }
                     }
                     else if (e2.Action == NotifyCollectionChangedAction.Remove)
