@@ -48,9 +48,10 @@ namespace ETRIMP_IntegrationPlatWPF.Command
                     switch (e2.Action)
                     {
                         case NotifyCollectionChangedAction.Add:
+                            int index = e2.NewStartingIndex;
                             foreach (DataGridColumn item in e2.NewItems)
                             {
-                                dataGrid.Columns.Add(item);
+                                dataGrid.Columns.Insert(index++, item);
                             }
                             break;
                         case NotifyCollectionChangedAction.Remove:
