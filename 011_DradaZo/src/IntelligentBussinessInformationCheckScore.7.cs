@@ -82,7 +82,7 @@ namespace DradaZo
             {
                 return dsfkdif;
             }
-            if (dtrel.Columns.Contains((string)LookupLiteral(123924)))
+            if (dtrel.Columns.Contains((string)LookupLiteral(123924)) && dsfkdif.Tables[0].Rows.Count == 0)
             {
                 dsfkdif.Tables[0].Columns[(string)LookupLiteral(290)].DataType = typeof(DateTime);
                 Set_Column_Format(dsfkdif.Tables[0].Columns[(string)LookupLiteral(290)], (string)LookupLiteral(166176));
@@ -238,10 +238,10 @@ namespace DradaZo
                     }
                     // The typed comparisons treat different spellings of the same value as equal,
                     // for example 5 and 5.00 as decimals. When a typed comparison finds the values
-                    // different, control falls through to the string comparison. An empty decimal
-                    // cell on either side skips the decimal conversion and falls to the string
+                    // different, control falls through to the string comparison. An empty int or
+                    // decimal cell on either side skips the conversion and falls to the string
                     // comparison.
-                    if (col_type == typeof(int) && ParseCommonInt(new_value) == ParseCommonInt(old_value))
+                    if (col_type == typeof(int) && new_value != "" && old_value != "" && ParseCommonInt(new_value) == ParseCommonInt(old_value))
                     {
                         continue;
                     }
