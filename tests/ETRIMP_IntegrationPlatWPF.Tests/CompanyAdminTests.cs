@@ -93,5 +93,20 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
             Assert.True(vm.ErrorEntity.khda_no);
             Assert.False(vm.ErrorEntity.cpcode);
         }
+
+        [Fact]
+        public void Editing_a_company_keeps_its_own_number_without_a_duplicate_message()
+        {
+            GlobalSystemParam.user_count = 10;
+            CompanyDialog vm = new CompanyDialog();
+            vm.KeyValue = "v1";
+            vm.DataEntity = new khda_info { khda_no = "0001", cpcode = "3100000001", nsrdj_no = "N1", cpname = "First Co Renamed" };
+            vm.UserInfoCollection = new ObservableCollection<user_info>();
+
+            vm.CheckBeforeSave();
+
+            Assert.Empty(vm.DataGridOneItemsSource);
+            Assert.False(vm.ErrorEntity.khda_no);
+        }
     }
 }

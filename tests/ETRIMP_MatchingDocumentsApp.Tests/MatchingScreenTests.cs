@@ -77,5 +77,18 @@ namespace ETRIMP_MatchingDocumentsApp.Tests
             Assert.Equal(300m, match.AllocatedAmount);
             Assert.Equal(10m, match.DeclaredQuantity);
         }
+
+        /// <summary>
+        /// The submit numbers each export and import row with the next sb_no (Calculation_sbno, .41): a serial whose
+        /// digits are all nines gets a new number, carried into the leading letter, not one already given.
+        /// </summary>
+        [Fact]
+        public void NextSerialAfterAllNinesIsNotAnEarlierOne()
+        {
+            var screen = new ManuallyConfigureTheFormViewModel();
+
+            Assert.Equal("1000", screen.Calculation_sbno("999"));
+            Assert.Equal("B000", screen.Calculation_sbno("A999"));
+        }
     }
 }
