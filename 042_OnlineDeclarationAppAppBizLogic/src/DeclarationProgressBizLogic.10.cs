@@ -248,24 +248,17 @@ namespace OnlineDeclarationAppAppBizLogic
                 result = client.YSB_RESULT(GenerateETaxYsbResultEntity(ycsbObj), ywlx);
                 if ("200".Equals(result.CODE))
                 {
-                    // While the review is still pending and carries no result message, SBZT, the
-                    // result description and date are taken over; in every other successful case
-                    // SBZT, the message, result description and date are taken over.
-                    if ((string.IsNullOrEmpty(result.SBRESULTMSG) || result.SBRESULTMSG == StringResources.StringTable.GetString(3920))
-                        && result.SBZT == YcsbSHStatusEnum.审核中.ToString())
-                    {
-                        ycsbObj.SBZT = result.SBZT;
-                        ycsbObj.JGSbresult = result.SBJGMS;
-                        ycsbObj.SBRQ = result.SBRQ;
-                    }
-                    else
+                    // SBZT, the result description and date are always taken over; the message
+                    // is taken over too, except while the review is still pending and carries no
+                    // result message.
+                    if (!((string.IsNullOrEmpty(result.SBRESULTMSG) || result.SBRESULTMSG == StringResources.StringTable.GetString(3920))
+                        && result.SBZT == YcsbSHStatusEnum.审核中.ToString()))
                     {
                         ycsbObj.SBRESULTMSG = result.SBRESULTMSG;
-                        // The final review status from the platform is stored as well.
-                        ycsbObj.SBZT = result.SBZT;
-                        ycsbObj.JGSbresult = result.SBJGMS;
-                        ycsbObj.SBRQ = result.SBRQ;
                     }
+                    ycsbObj.SBZT = result.SBZT;
+                    ycsbObj.JGSbresult = result.SBJGMS;
+                    ycsbObj.SBRQ = result.SBRQ;
                 }
                 else if (StringResources.StringTable.GetString(93328).Equals(result.CODE))
                 {

@@ -67,6 +67,44 @@ namespace OnlineDeclarationAppAppBizLogic.Tests
         }
 
         /// <summary>
+        /// The declaration the tax office lists and the local list does not hold yet (GetSQLlist -> GetYcsbZSOnlineSql ->
+        /// Insert_ycsb_ZSSB_Query) is inserted with one value per listed column, so the database takes the record.
+        /// </summary>
+        [Fact]
+        public void NewDeclarationIsInsertedWithOneValuePerColumn()
+        {
+            ETaxZSSBListResultEntity answer = new ETaxZSSBListResultEntity
+            {
+                CODE = "0",
+                ysbList = new List<ETaxZSSBResultEntity> { Declaration("D1", "202611", "1", "FormA") }
+            };
+
+            List<string> sql = new DeclarationProgressBizLogic().GetSQLlist(answer, "YcsbOnline", "C001", new Dictionary<string, string>(), null);
+
+            string insert = Assert.Single(sql);
+            int split = insert.IndexOf(")values(", StringComparison.Ordinal);
+            Assert.True(split > 0, insert);
+            string columns = insert.Substring(0, split).Substring(insert.IndexOf('(') + 1);
+            string values = insert.Substring(split + ")values(".Length);
+            Assert.Equal(columns.Split(',').Length, TopLevelItems(values.Substring(0, values.Length - 1)));
+        }
+
+        /// <summary>the items of a value list, counting no comma inside quotes or a function's brackets</summary>
+        private static int TopLevelItems(string list)
+        {
+            int items = 1, depth = 0;
+            bool quoted = false;
+            foreach (char c in list)
+            {
+                if (c == '\'') quoted = !quoted;
+                else if (!quoted && c == '(') depth++;
+                else if (!quoted && c == ')') depth--;
+                else if (!quoted && depth == 0 && c == ',') items++;
+            }
+            return items;
+        }
+
+        /// <summary>
         /// The pre-declaration online query (GetYcsblshInfoYSOnline -> GetYcsbYSOnlineSql): a declaration this
         /// company already holds in the local list, still in progress, is updated; one it does not hold is
         /// inserted. The lookup takes the declaration's values as parameters (a quote in the id included).

@@ -50,13 +50,12 @@ namespace DradaZo.YearEndSettlement
                     // other status goes to the reset list, which is only used when isUpdateXxbqBgd is true.
                     data.ForEach(x =>
                     {
-                        switch (x.RTN_STATUS)
+                        switch (GetXXJCFlag(x.RTN_STATUS))
                         {
-                            case "220"://已申报
+                            case "1"://已申报
                                 bgdnoForYS += QuoteBgdNo(x.BGD_NO) + ",";
                                 break;
-                            case "101"://暂存待补录
-                            case "102"://暂存经补录
+                            case "3"://暂存待补录, 暂存经补录
                                 // Numbers are joined with a trailing comma, and TrimEnd strips the
                                 // last one before the IN list is built.
                                 bgdnoForHDX += QuoteBgdNo(x.BGD_NO) + ",";

@@ -303,29 +303,22 @@ namespace LannoRel.ViewModel
                                     where info.start_date<=a.cash and a.zt='1' and a.mxzt='2' and info.chc_flag!='N' order by a.fpdm,a.fphm,a.xh"))
                     {
                         bool hasXf = false;
-                        try
+                        // Rows whose fpdm is exactly two characters long are left out of the
+                        // limit check.
+                        var rows = ds.Tables[0].AsEnumerable().Where(r => r["fpdm"].ToString().Length != 2);
+                        // Amounts are summed per invoice code and declaration number. One
+                        // group over the limit is enough to trigger a split.
+                        var group = rows.GroupBy(r => new { fpdm = r["fpdm"].ToString(), bgd_no = r["bgd_no"].ToString() }).Select(g => new
                         {
-                            // Rows whose fpdm is exactly two characters long are left out of the
-                            // limit check.
-                            var rows = ds.Tables[0].AsEnumerable().Where(r => r["fpdm"].ToString().Length != 2);
-                            // Amounts are summed per invoice code and declaration number. One
-                            // group over the limit is enough to trigger a split.
-                            var group = rows.GroupBy(r => new { fpdm = r["fpdm"].ToString(), bgd_no = r["bgd_no"].ToString() }).Select(g => new
+                            sum_rmb_amt = g.Sum(r => Convert.ToDecimal(r["lxje"])),
+                        });
+                        foreach (var item in group)
+                        {
+                            if (item.sum_rmb_amt > maxAmount)
                             {
-                                sum_rmb_amt = g.Sum(r => Convert.ToDecimal(r["lxje"])),
-                            });
-                            foreach (var item in group)
-                            {
-                                if (item.sum_rmb_amt > maxAmount)
-                                {
-                                    hasXf = true;
-                                    break;
-                                }
+                                hasXf = true;
+                                break;
                             }
-                        }
-                        catch
-                        {
-                            throw;
                         }
 
                         if (hasXf)

@@ -96,9 +96,6 @@ namespace LannoRel.ViewModel
             DataGridSortingEventArgs args = (DataGridSortingEventArgs)(b.EventArgs);
             // The query sorts; the grid's own sort would flip the arrow and re-sort the page.
             args.Handled = true;
-            // IsSort flips on every sort click. The arrow left on the column after the reload
-            // below follows the direction that was queried.
-            IsSort = !IsSort;
             string sortField = string.Empty;
             // A column not listed here leaves sortField empty, so DeclarationSorting becomes "" or
             // "_DESC". YdNo and bgdCy both sort by GysCode, and FPH_Input sorts by the same field

@@ -70,7 +70,6 @@ namespace LannoRel.ViewModel
             var col = (DataGridSortingEventArgs)b.EventArgs;
             // The query sorts; the grid's own sort would flip the arrow and re-sort the page.
             col.Handled = true;
-            IsSort = !IsSort;
             string orderName = col.Column.SortMemberPath;
             string memberPath = col.Column.SortMemberPath;
 

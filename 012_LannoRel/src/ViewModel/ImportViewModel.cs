@@ -103,7 +103,7 @@ namespace LannoRel.ViewModel
         private bool _isOpenFlyImportDataResult;
 
         /// <summary>正確的字段的顯示(显示在FlyOut)</summary>
-        private string _importDataRows = "共导入 {0} 条数据{1}";
+        private string _importDataRows = _importDataRowsFormat;
 
         /// <summary>數據筆數的格式模板</summary>
         private const string _importDataRowsFormat = "共导入 {0} 条数据{1}";

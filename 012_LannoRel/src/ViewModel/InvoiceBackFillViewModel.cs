@@ -124,7 +124,7 @@ namespace LannoRel.ViewModel
                 RaisePropertyChanged("ImportDataErrowString");
             }
         }
-        private string _importDataRows = "本次共成功读入{0}条数据{1}！";
+        private string _importDataRows = _importDataRowsFormat;
         private const string _importDataRowsFormat = "本次共成功读入{0}条数据{1}！";
         public string ImportDataRows
         {

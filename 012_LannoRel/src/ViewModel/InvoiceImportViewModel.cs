@@ -47,9 +47,9 @@ namespace LannoRel.ViewModel
         /// The format template for the success message, with {0} as the row count and {1} as the
         /// optional exported-invoice text.
         /// </summary>
-        private string _importDataRows = "成功导入：{0}行，{1}";
-
         private const string ImportDataRowsFormat = "成功导入：{0}行，{1}";
+
+        private string _importDataRows = ImportDataRowsFormat;
 
         private string _browseDataImportPathText;
 
@@ -307,8 +307,8 @@ namespace LannoRel.ViewModel
                     // than a folder was imported, the exported-invoice text. For example, 12 rows,
                     // file mode and 5 exported rows give "成功导入：12行，已出口发票查验明细，eIAPO-P-5". The third
                     // argument has no placeholder in the template, so it never appears in the
-                    // text. The result is written back through ImportDataRows, which stores it in
-                    // the same field that held the template.
+                    // text. The result is written through ImportDataRows; the template stays in
+                    // ImportDataRowsFormat.
                     ImportDataRows = string.Format(ImportDataRowsFormat, _importRowsThrough, !_isCover ? "已出口发票查验明细，eIAPO-P-" + _exportedRows : "", _importRowsError);
 
                     IsOpenFlyImportDataResult = _isImportSuccess; //打开弹窗

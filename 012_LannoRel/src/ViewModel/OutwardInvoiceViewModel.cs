@@ -792,8 +792,6 @@ namespace LannoRel.ViewModel
                     string[] oneD = { "报关单号", "issuing_date" };
                     if (oneD.Contains(cc.Column.SortMemberPath))
                     {
-                        IsSort = !IsSort;
-
                         System.ComponentModel.ListSortDirection? listSortDirection = cc.Column.SortDirection;
                         cc.Handled = true;
                         if (listSortDirection == System.ComponentModel.ListSortDirection.Ascending)

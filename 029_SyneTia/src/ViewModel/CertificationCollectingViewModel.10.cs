@@ -151,9 +151,6 @@ namespace SyneTia.ViewModel
         {
             try
             {
-                // This flag flips on every sort click, whatever column is clicked.
-                mJ3G3Wn7lS = (!mJ3G3Wn7lS);
-
                 var sortDirection = e.Column.SortDirection;
 
                 // A column that is not yet sorted or is sorted descending is queried ascending; an

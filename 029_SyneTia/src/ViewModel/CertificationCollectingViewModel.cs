@@ -430,7 +430,6 @@ namespace SyneTia.ViewModel {
 		private List<string> TDRGSoaTiC;
 		private Visibility S5FGG6E2Cu;
 		private bool Mv5GElI8ss;
-		private bool mJ3G3Wn7lS;
 		private Dictionary<string, string> BKyG49bi6j;
 		private DetailEntities.SC.dzydfk_info BGQGoiaFsN;
 		private ListBoxItemClickWPF Wi9GXPDL1m;

@@ -292,16 +292,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // The status goes to the view model that matches the export type before the dialog
             // closes with false.
-            var _CommonEnum = GlobalSystemParam.TheEnterpriseExportType;
-            switch (_CommonEnum)
-            {
-                case CommonEnum.EnterpriseExportType.Autotrophy:
-                    ForeignTradeAutotrophyViewModel.instance.dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.YshDeclare;
-                    break;
-                case CommonEnum.EnterpriseExportType.ForeignTrade:
-                    ForeignTradeAgencyViewModel.instance.dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.YshDeclare;
-                    break;
-            }
+            SetDeclarationStatus(DataBeforeDeclarationStatus.YshDeclare);
 
             ((Window)p).DialogResult = false;
         }
@@ -315,18 +306,25 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         {
             // The status goes to the view model that matches the export type before the dialog
             // closes with true, so the caller sees it when the dialog returns.
-            var _CommonEnum = GlobalSystemParam.TheEnterpriseExportType;
-            switch (_CommonEnum)
-            {
-                case CommonEnum.EnterpriseExportType.Autotrophy:
-                    ForeignTradeAutotrophyViewModel.instance.dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.YsbDeclare;
-                    break;
-                case CommonEnum.EnterpriseExportType.ForeignTrade:
-                    ForeignTradeAgencyViewModel.instance.dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.YsbDeclare;
-                    break;
-            }
+            SetDeclarationStatus(DataBeforeDeclarationStatus.YsbDeclare);
 
             ((Window)p).DialogResult = true;
+        }
+
+        /// <summary>
+        /// Sets the status on the view model that matches the export type.
+        /// </summary>
+        private static void SetDeclarationStatus(DataBeforeDeclarationStatus status)
+        {
+            switch (GlobalSystemParam.TheEnterpriseExportType)
+            {
+                case CommonEnum.EnterpriseExportType.Autotrophy:
+                    ForeignTradeAutotrophyViewModel.instance.dataBeforeDeclarationStatus = status;
+                    break;
+                case CommonEnum.EnterpriseExportType.ForeignTrade:
+                    ForeignTradeAgencyViewModel.instance.dataBeforeDeclarationStatus = status;
+                    break;
+            }
         }
         #endregion
     }

@@ -147,12 +147,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 qnt_bgd = BgdQntDataCalculation(currentFp);
                 // A used quantity above the calculated limit, or a zero or negative value, is
                 // replaced by the limit, with a floor of zero, and the caret moves to the end.
-                if (GetMatchingFpQntUse(currentFp) > qnt_bgd)
-                {
-                    SetMatchingFpQntUse(DgvSelectedItemFp, qnt_bgd < 0 ? 0 : qnt_bgd);
-                    SetTextBoxSelectionStart(fpTxtBox, GetTextBoxMaxLength(fpTxtBox));
-                }
-                else if (GetMatchingFpQntUse(currentFp) <= 0)
+                if (GetMatchingFpQntUse(currentFp) > qnt_bgd || GetMatchingFpQntUse(currentFp) <= 0)
                 {
                     SetMatchingFpQntUse(DgvSelectedItemFp, qnt_bgd < 0 ? 0 : qnt_bgd);
                     SetTextBoxSelectionStart(fpTxtBox, GetTextBoxMaxLength(fpTxtBox));

@@ -442,7 +442,6 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                 // isModifying is already set before the task starts, so a second click or a
                 // Cancel is blocked by it.
                 ProgressBarVisibility = Visibility.Visible;
-                isModifying = true;
                 //批量修改方法
                 modifySuccess = _bizLogic.EditData(entityXml, batchedEntityList, sortMemberPath, _changeToText, out errowMsg, tempTag);
             });

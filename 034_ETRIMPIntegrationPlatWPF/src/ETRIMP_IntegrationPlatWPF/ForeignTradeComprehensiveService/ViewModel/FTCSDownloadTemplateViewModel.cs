@@ -352,7 +352,6 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     // present, so every column named here must come from the configuration.
                     dataTable.Columns.Remove("TOTALPRINTAMOUNT");
                     if (dataTable.Columns.Contains("")) dataTable.Columns.Remove("");
-                    if (dataTable.Columns.Contains("")) dataTable.Columns.Remove("");
                     DataRow dataRow = dataTable.NewRow();
                     dataRow["TEXT"] = "";
                     dataTable.Rows.Add(dataRow);

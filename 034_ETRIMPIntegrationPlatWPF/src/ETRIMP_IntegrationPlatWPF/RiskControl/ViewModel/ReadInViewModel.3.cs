@@ -84,8 +84,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                                 item.Value.Remove(key);
                             }
 
-                            DataRow[] rows = dt.Select(string.Format(" [{0}] = '{1}' and [AsgmtPnAmt] = '{2}' ", IdFieldName, item.Value[IdFieldName].Replace("'", "''"), item.Value["AsgmtPnAmt"].Replace("'", "''")));
-                            DataRow[] rows2 = dt2.Select(string.Format(" [{0}] = '{1}' and [AsgmtPnAmt] = '{2}' ", IdFieldName, item.Value[IdFieldName].Replace("'", "''"), item.Value["AsgmtPnAmt"].Replace("'", "''")));
+                            string rowFilter = string.Format(" [{0}] = '{1}' and [AsgmtPnAmt] = '{2}' ", IdFieldName, item.Value[IdFieldName].Replace("'", "''"), item.Value["AsgmtPnAmt"].Replace("'", "''"));
+                            DataRow[] rows = dt.Select(rowFilter);
+                            DataRow[] rows2 = dt2.Select(rowFilter);
 
 
                             if (rows.Length == 0 && rows2.Length == 0)

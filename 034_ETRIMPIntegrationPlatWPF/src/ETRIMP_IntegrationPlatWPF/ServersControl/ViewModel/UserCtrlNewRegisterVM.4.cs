@@ -97,13 +97,8 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
                 {
                     //密码验证
                     Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
-                    Tuple<string, EvmeBex.QueryCondition, object>[] whereCondition = new Tuple<string, EvmeBex.QueryCondition, object>[]
-                    {
-                        new Tuple<string, EvmeBex.QueryCondition, object>("T_PLATFORM_USER.UserName", EvmeBex.QueryCondition.EqualTo, "administrator")
-                    };
 
                     m_Parameters.Add("Password", PasswordEncrypt.Output(this.Password, 0));
-                    m_Parameters.Add("UpdateTime", "sysdate");
                     bool isUltimatePWD = fTg6ngDtbmj.ExecuteSqlCountBool("SELECT * from T_PLATFORM_USER where t_platform_user.username = 'administrator' and t_platform_user.password ='" + Convert.ToString(m_Parameters["Password"]).Replace("'", "''") + "' and t_platform_user.effflag='Y'");
                     if (!isUltimatePWD)
                     {

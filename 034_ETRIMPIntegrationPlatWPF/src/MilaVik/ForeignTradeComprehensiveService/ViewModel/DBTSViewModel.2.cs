@@ -270,11 +270,10 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
                     // before the extraction below occupies that thread.
                     Thread.Sleep(80);
                     // The extraction itself runs inside a dispatcher call, so it executes on the
-                    // UI thread and the background task only waits for it. The flag is set and
-                    // cleared around it on that same thread.
+                    // UI thread and the background task only waits for it. The flag, set in
+                    // ExtractData, is cleared after it on that same thread.
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        IsExtract = true;
                         GetDataFromWtdbAndRdxxToZfdb();
                         IsExtract = false;
                     }));

@@ -111,11 +111,10 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                 Thread.Sleep(80);
 
                 // Extraction runs inside a synchronous dispatcher call, so it executes on the UI
-                // thread and this background task waits for it to finish; IsExtract is true only
-                // for the duration of the call.
+                // thread and this background task waits for it to finish; IsExtract, set in
+                // Abstract, is cleared when the call ends.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    IsExtract = true;
                     GetDataFromWtdbAndRdxxToZfdb();
                     IsExtract = false;
                 }), new object[0]);

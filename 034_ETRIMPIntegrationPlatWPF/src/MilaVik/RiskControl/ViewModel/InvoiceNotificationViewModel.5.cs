@@ -210,10 +210,17 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         {
             try
             {
-                try
+
+                if (IsCreateallDoc)
+                {
+                    SetWaitImg(true);
+                    ShowSubmitMsg();
+                    RefreshData();
+                }
+                else
                 {
 
-                    if (IsCreateallDoc)
+                    if (IsCreateDoc)
                     {
                         SetWaitImg(true);
                         ShowSubmitMsg();
@@ -222,26 +229,15 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
                     else
                     {
 
-                        if (IsCreateDoc)
+                        if (IsTimeout)
                         {
-                            SetWaitImg(true);
                             ShowSubmitMsg();
                             RefreshData();
                         }
-                        else
-                        {
-
-                            if (IsTimeout)
-                            {
-                                ShowSubmitMsg();
-                                RefreshData();
-                            }
-                        }
                     }
-                    // RefreshData already cleared WaitImg, so the flag ends false on every branch.
-                    SetWaitImg(false);
                 }
-                catch { throw; }
+                // RefreshData already cleared WaitImg, so the flag ends false on every branch.
+                SetWaitImg(false);
             }
             catch (Exception ex)
             {

@@ -103,10 +103,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
             }
             set
             {
-                if (oldAsEntity != asEntity)
-                {
-                    oldAsEntity = asEntity;
-                }
+                oldAsEntity = asEntity;
                 asEntity = value;
                 if (asEntity == oldAsEntity)
                 {

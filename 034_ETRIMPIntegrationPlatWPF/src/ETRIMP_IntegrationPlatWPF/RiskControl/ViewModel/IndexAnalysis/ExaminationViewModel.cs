@@ -267,7 +267,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.IndexAnalysis
                         // branch.
                         if (!task.IsFaulted && !task.IsCanceled && task.IsCompleted)
                         {
-                            // Items left in Waiting or Checking by a stopped run count as neither
+                            // Items left in Waiting or Checking by a check error count as neither
                             // success nor failure, so the total can be smaller than the number of
                             // enabled items.
                             int successCount = ee.Where((a) => { return a.ItemState == ItemState.SuccessItem; }).Count();

@@ -141,7 +141,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.RecordDocument
                 Dictionary<string, object> dic = base.GetDataDic(DataEntity, listColNames);
                 // xmht_id is added to the column dictionary by hand, which means listColNames is
                 // expected not to hold it already; Dictionary.Add throws on a duplicate key and
-                // the catch below would swallow the whole save.
+                // the whole save fails.
                 dic.Add("xmht_id", DataEntity.xmht_id);
                 if (string.IsNullOrWhiteSpace(KeyValue))
                 {

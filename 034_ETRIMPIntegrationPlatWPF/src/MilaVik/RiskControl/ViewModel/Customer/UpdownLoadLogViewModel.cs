@@ -139,12 +139,12 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel.Customer
             _StrtingLogCollection = new ObservableCollection<ghs>();
         }
 
-        /// <summary>
-        /// The query and date parsing run on a pool thread; only the indicator changes go through
-        /// the application Dispatcher.
-        /// </summary>
         private int _loadVersion;
 
+        /// <summary>
+        /// The query and date parsing run on a pool thread; only the indicator changes and the
+        /// result list go through the application Dispatcher.
+        /// </summary>
         private void ShowHistoryUploadLog(int index)
         {
             int version = Interlocked.Increment(ref _loadVersion);
