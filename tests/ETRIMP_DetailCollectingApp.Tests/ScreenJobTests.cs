@@ -295,7 +295,7 @@ namespace ETRIMP_DetailCollectingApp.Tests
         [Fact]
         public void ImportWindowWritesTheSheetsRowsToAKeylessTable() => OnUiThread(() =>
         {
-            // 进料加工 (jljg_info): its entity has no key, so the field map has none to generate (issue 59 item 2)
+            // 进料加工 (jljg_info): its entity has no key, so the field map has none to generate
             string path = Sheet(new[] { "sb_ym" }, new[] { "202403" }, new[] { "202404" });
             ImportThroughTheWindow("进料加工", GlobalSystemParam.DelEntryType.JLJG.ToString(), path);
 

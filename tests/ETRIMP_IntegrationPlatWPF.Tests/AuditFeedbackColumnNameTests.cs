@@ -5,11 +5,11 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// Issue 70, group 5: the audit-feedback page's column-name escape (AuditingFeedbackViewModel.9 ChangeText), which
+    /// The audit-feedback page's column-name escape (AuditingFeedbackViewModel.9 ChangeText), which
     /// the XML read uses on every receipt element name, marks each capital with one '#', also when a capital repeats.
     /// </summary>
     [Collection("platform files")]
-    public class Mends70G5
+    public class AuditFeedbackColumnNameTests
     {
         [Fact]
         public void A_repeated_capital_is_marked_once_per_occurrence()

@@ -8,7 +8,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     /// <summary>
     /// 010's start (ObraRen App: 018 DataBizLogic.IsManufacturingOrForeignTrade(""), "0" 报关, "1" 普通报关) on a new
     /// company's database, made by the registration's EnterpriceBusiness.InitEnterpriseSystem from the shipped schema files:
-    /// it reads the company kind that the registration recorded (issue 58 item 1).
+    /// it reads the company kind that the registration recorded.
     /// </summary>
     [Collection("platform files")]
     public class DetailCollectingStartTests : IDisposable

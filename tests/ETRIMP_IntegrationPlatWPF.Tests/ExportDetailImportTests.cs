@@ -8,12 +8,12 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// Issue 72, group 2: the export-detail window's sheet import (WinExportDetialViewModel.3 DataImport, which
+    /// The export-detail window's sheet import (WinExportDetialViewModel.3 DataImport, which
     /// DataImports runs for the chosen sheet): an amount column keeps its numbers, and an import with a missing
     /// header does not make the next, well-formed import fail.
     /// </summary>
     [Collection("platform files")]
-    public class Mends72G2
+    public class ExportDetailImportTests
     {
         private static Dictionary<string, Dictionary<string, string>> Columns()
         {

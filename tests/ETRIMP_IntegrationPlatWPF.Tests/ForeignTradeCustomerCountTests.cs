@@ -9,7 +9,7 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     /// <summary>
     /// The foreign-trade service's customer page counts its customers above the list (CustomerInfoViewModel.3
     /// GetDataSumCount, run by the page's load) from the customer table khxx_info, which ships in IntegrationPlat.sql:
-    /// on a database the registration's InitEnterpriseSystem made, the counts answer (issue 58 item 9).
+    /// on a database the registration's InitEnterpriseSystem made, the counts answer.
     /// </summary>
     [Collection("platform files")]
     public class ForeignTradeCustomerCountTests : IDisposable

@@ -15,14 +15,14 @@ namespace ETRIMP_IntegrationPlatWPF.Tests
     /// query fails. On a temporary local SQLite database.
     /// </summary>
     [Collection("platform files")]
-    public class Mends70G6 : IDisposable
+    public class ForeignTradeSelfRunCheckTests : IDisposable
     {
         private readonly LocalDatabase local;
         private readonly IntegrationPlatViewModel hubInstance = IntegrationPlatViewModel.instance;
         private readonly CancellationTokenSource token = CheckDataBase.CancellationToken;
         private readonly ForeignTradeAutotrophyViewModel page = ForeignTradeAutotrophyViewModel.instance;
 
-        public Mends70G6()
+        public ForeignTradeSelfRunCheckTests()
         {
             local = new LocalDatabase("jt034-g6");
             IntegrationPlatViewModel.instance = (IntegrationPlatViewModel)FormatterServices.GetUninitializedObject(typeof(IntegrationPlatViewModel));

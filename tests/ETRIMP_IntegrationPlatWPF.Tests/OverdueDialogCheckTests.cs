@@ -8,14 +8,14 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// Mends of issue 70, group 7: the overdue add/edit dialogs' completeness checks.
+    /// The overdue add/edit dialogs' completeness checks.
     /// </summary>
     [Collection("platform files")]
-    public class Mends70G7 : IDisposable
+    public class OverdueDialogCheckTests : IDisposable
     {
         private readonly LocalDatabase local;
 
-        public Mends70G7()
+        public OverdueDialogCheckTests()
         {
             local = new LocalDatabase("jt034-g7");
             local.CreateTables("IntegrationPlat.sql");

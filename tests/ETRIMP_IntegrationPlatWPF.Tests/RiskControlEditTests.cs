@@ -10,15 +10,15 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// Issue 70, group 4: an edit result replaces the row of its own key (RCBaseViewModel.4 RefreshCollection),
+    /// An edit result replaces the row of its own key (RCBaseViewModel.4 RefreshCollection),
     /// and the transport agreement's forwarder tab finds its agreement by hdxy_id (ModifyOrAddTransportationAgreementVM).
     /// </summary>
     [Collection("platform files")]
-    public class Mends70G4 : IDisposable
+    public class RiskControlEditTests : IDisposable
     {
         private readonly LocalDatabase local;
 
-        public Mends70G4()
+        public RiskControlEditTests()
         {
             local = new LocalDatabase("jt034-m70g4");
         }

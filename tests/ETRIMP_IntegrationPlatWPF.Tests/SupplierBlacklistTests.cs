@@ -10,15 +10,15 @@ using Xunit;
 namespace ETRIMP_IntegrationPlatWPF.Tests
 {
     /// <summary>
-    /// Issue 70, group 1: the supplier blacklist dialog (ModifyOrAddSupplierBlacklistVM) saves a new entry
+    /// The supplier blacklist dialog (ModifyOrAddSupplierBlacklistVM) saves a new entry
     /// into ghs_hmd under the table's key column, ghs_id.
     /// </summary>
     [Collection("platform files")]
-    public class Mends70G1 : IDisposable
+    public class SupplierBlacklistTests : IDisposable
     {
         private readonly LocalDatabase local;
 
-        public Mends70G1()
+        public SupplierBlacklistTests()
         {
             local = new LocalDatabase("jt034-m70g1");
             local.CreateTables("IntegrationPlat.sql");

@@ -9,9 +9,9 @@ using Xunit;
 namespace ETRIMP_MatchingDocumentsApp.Tests
 {
     /// <summary>
-    /// Issue 72, group 5: the supplier dialog's first opening and the foreign-payment undo's link updates.
+    /// The supplier dialog's first opening and the foreign-payment undo's link updates.
     /// </summary>
-    public class Mends72G5
+    public class SupplierAndUndoTests
     {
         /// <summary>
         /// The supplier maintenance window (WPF_SupplierMaintain) creates SpecialCompanyViewModel; with no option file

@@ -4,10 +4,10 @@ using Xunit;
 
 namespace TalviFen.Tests
 {
-    // Issue 72, group 6: the declaration form's same-number check (016 AddUpdJLSBViewModel.CheckAllValue ->
+    // The declaration form's same-number check (016 AddUpdJLSBViewModel.CheckAllValue ->
     // BizLogic.Check_jlsb_hgdjcno on jlsb_info, keyed by jlsb_ID) runs as a valid count instead of failing every save.
     [Collection("LocalDatabase")]
-    public class Mends72G6
+    public class DeclarationNumberCheckTests
     {
         [Fact]
         public void DeclarationNumberCheckCounts()
