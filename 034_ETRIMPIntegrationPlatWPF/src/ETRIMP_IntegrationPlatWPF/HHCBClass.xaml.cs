@@ -1,5 +1,5 @@
 // Written for the build (no window of this name stands in the first commit): the 汇核成本 review list of the
-// self-run check (ForeignTradeAutotrophyViewModel .5 hands it the declarations that lack their explanation).
+// self-run check (ForeignTradeAutotrophyViewModel.QuantityAndExchangeChecks hands it the declarations that lack their explanation).
 using System.Collections.Generic;
 using System.Windows;
 

@@ -1,4 +1,4 @@
-// The main window under the name the main view model's menu piece (IntegrationPlatViewModel.10) and the
+// The main window under the name the main view model's menu piece (IntegrationPlatViewModel.OpenWebPages) and the
 // self-run check page call it by (MainWindow.instance / MainWindow.Instance): this program's main window
 // is WPF_IntegrationPlat, the application's MainWindow once the start window has handed over to it.
 using System.Windows;

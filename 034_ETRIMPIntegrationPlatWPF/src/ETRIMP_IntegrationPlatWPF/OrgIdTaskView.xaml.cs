@@ -1,5 +1,5 @@
 // Written for the build (no window of this name stands in the first commit): hosts the OrgIdViewModel its opener
-// (ForeignTradeAutotrophyViewModel .5) sets as DataContext.
+// (ForeignTradeAutotrophyViewModel.QuantityAndExchangeChecks) sets as DataContext.
 using System.Windows;
 
 namespace ETRIMP_IntegrationPlatWPF

@@ -1,4 +1,4 @@
-// The invoice-detail window's view model as its openers reach it (ProduceAutotrophyViewModel .15: win.AllData).
+// The invoice-detail window's view model as its openers reach it (ProduceAutotrophyViewModel.JumpCommandsAndFiles: win.AllData).
 using ETRIMP_IntegrationPlatWPF.ViewModel;
 
 namespace ETRIMP_IntegrationPlatWPF

@@ -1,4 +1,4 @@
-// The constructors the main window's message notice uses (IntegrationPlatViewModel.9:
+// The constructors the main window's message notice uses (IntegrationPlatViewModel.CmcodeAndMessages:
 // new WinLowerRightMsgNotifyMsg(true)); the class (RiskControl/ViewModel/InvoiceNotification/BConst.cs) declares none, so its XAML
 // (WinLowerRightMsgNotifyMsg.xaml) was never loaded.
 namespace ETRIMP_IntegrationPlatWPF

@@ -99,7 +99,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             }
         }
 
-        // 信息来源 / 检查类型 / 小球颜色 / 导出对象 (the produce page's result lines, ProduceAutotrophyViewModel.13)
+        // 信息来源 / 检查类型 / 小球颜色 / 导出对象 (the produce page's result lines, ProduceAutotrophyViewModel.CheckSerialNumber)
         private string _infoSource;
         public string InfoSource
         {

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 namespace ETRIMP_IntegrationPlatWPF.Model
 {
     /// <summary>
-    /// What the main view model (IntegrationPlatViewModel .2/.7, quick declaration) asks of every check
+    /// What the main view model (IntegrationPlatViewModel.QuickDeclarationAndPorts/.Commands, quick declaration) asks of every check
     /// page (ProduceAutotrophy/ForeignTradeAutotrophy/ForeignTradeAgencyViewModel) and no piece declares:
     /// the declaration month and batch (the page's DateOfIssue/Batch), their latest values, the search
     /// keyword, the busy flag, and running the check again.

@@ -23,7 +23,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         }
     
         /// <summary>
-        /// Stores the push messages the message server handed over (IntegrationPlatViewModel.9
+        /// Stores the push messages the message server handed over (IntegrationPlatViewModel.CmcodeAndMessages
         /// QueryMessageList) in the push_msg table, one row per message with the entity's own
         /// columns; answers the number of rows written. (011 declares no InsertNsbInfo.)
         /// </summary>
@@ -51,7 +51,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
 namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
-    /// The produce page's report-table check (ProduceAutotrophyViewModel.12 Check_CheckDataSCZYNLSBQKB):
+    /// The produce page's report-table check (ProduceAutotrophyViewModel.CapacityReportCheck Check_CheckDataSCZYNLSBQKB):
     /// 011 IntelligentReportDataCheckLogic declares none of these; written from that caller.
     /// </summary>
     public static class ReportTableCheckLogicExtensions
@@ -69,7 +69,7 @@ namespace ETRIMP_IntegrationPlatWPF
         }
 
         /// <summary>
-        /// The serial-number findings of one produce report table for a period (ProduceAutotrophyViewModel.13):
+        /// The serial-number findings of one produce report table for a period (ProduceAutotrophyViewModel.CheckSerialNumber):
         /// the rows whose EntGNo is empty or repeated within the period. (The batch the caller hands is the
         /// report's fixed "0000".)
         /// </summary>
@@ -108,7 +108,7 @@ namespace ETRIMP_IntegrationPlatWPF
             return string.Format("update {0} set EntGNo = '{1}' where {2} = '{3}'", tableName, (serialNumber ?? string.Empty).Replace("'", "''"), keyColumn, (keyValue ?? string.Empty).Replace("'", "''"));
         }
 
-        // The export-invoice check's HWCKSB updates (ProduceAutotrophyViewModel.8): each answers one statement, ';'-ended,
+        // The export-invoice check's HWCKSB updates (ProduceAutotrophyViewModel.ExportInvoiceCheck): each answers one statement, ';'-ended,
         // as the caller appends them into one batch.
         /// <summary>Links the HWCKSB lines of a waybill (FCDNO) to their declaration.</summary>
         public static string UpdateHwckTableToal(this IntelligentReportDataCheckLogic logic, string fcdNo, string bgdNo)

@@ -5,7 +5,7 @@ using EvmeBex;
 namespace ETRIMP_IntegrationPlatWPF
 {
     /// <summary>
-    /// The data helpers the produce check page's exchange-rate step (ViewModel/CheckData/ProduceAutotrophyViewModel.5)
+    /// The data helpers the produce check page's exchange-rate step (ViewModel/CheckData/ProduceAutotrophyViewModel.ExchangeRates)
     /// calls as CommonFunction.X; none stands in the repository under this name. Written from that caller over
     /// the local database (EvmeBex DataOperate).
     /// </summary>

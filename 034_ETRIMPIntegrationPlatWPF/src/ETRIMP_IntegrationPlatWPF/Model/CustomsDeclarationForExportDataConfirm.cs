@@ -121,7 +121,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         /// <summary>报关单表头原币金额 (after deductions)</summary>
         public decimal bg_ybje { get; set; }
 
-        #region 汇率代码 (the exchange-rate step, ProduceAutotrophyViewModel.5, joins them to hl codes)
+        #region 汇率代码 (the exchange-rate step, ProduceAutotrophyViewModel.ExchangeRates, joins them to hl codes)
         /// <summary>原币币制代码</summary>
         public string yb_hl_code { get { return yb_bz; } set { yb_bz = value; } }
         /// <summary>美元币制代码</summary>
@@ -137,7 +137,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
         /// <summary>证件号 (lines whose number starts with "SY_" are left out of the totals)</summary>
         public string zjh { get; set; }
 
-        #region 单一窗口商品项 (the produce check's simplified-levy update, ProduceAutotrophyViewModel.4)
+        #region 单一窗口商品项 (the produce check's simplified-levy update, ProduceAutotrophyViewModel.SimplifyMergeTax)
         /// <summary>成交数量 (计量单位数量)</summary>
         public decimal MVP_ITEM_amou { get; set; }
         /// <summary>总价</summary>

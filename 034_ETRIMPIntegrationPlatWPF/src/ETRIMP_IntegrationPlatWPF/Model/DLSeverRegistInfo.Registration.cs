@@ -1,4 +1,4 @@
-// The server (DL) registration record's members that the registration pieces (UserCtrlNewRegisterVM .2/.3/.4)
+// The server (DL) registration record's members that the registration pieces (UserCtrlNewRegisterVM.InitAndCountdown/.Registration/.Buttons)
 // set and compare but that DLSeverRegistInfo.cs lacks: the registered company's registration and agent codes,
 // its region, the server check and port of the certificate, and its tax registration number. Written from those uses.
 namespace ETRIMP_IntegrationPlatWPF.Model

@@ -1,4 +1,4 @@
-// The local-database queries the agency check page asks through DataBaseStatic.Instance (ForeignTradeAgencyViewModel.2)
+// The local-database queries the agency check page asks through DataBaseStatic.Instance (ForeignTradeAgencyViewModel.StartChecking)
 // and no file declares; over the declaration table its check logic reads (tblCJTSSBSJ: sb_ym, cpgsbpc, jkzt '0' = not yet declared).
 using System.Data;
 

@@ -1,4 +1,4 @@
-// The enterprise record as the registration pieces of the other version use it (UserCtrlNewRegisterVM .2-.5, .Obpwf):
+// The enterprise record as the registration pieces of the other version use it (UserCtrlNewRegisterVM.InitAndCountdown/.Registration/.Buttons/.FilingActions, .Obpwf):
 // the region code read from the chosen region (SelectAreaCode.ColumnT, the key the customs code selects) and the
 // registration / contact fields and shown verification codes, as plain notifying fields. Written from those uses.
 using ElraDor.Helper;
@@ -7,7 +7,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
 {
     public partial class EnterpriseInfoEntity : ObservableObject
     {
-        /// <summary>the start arguments' registration area (UserCtrlNewRegisterVM.3 DirectRegister sets ColumnTemp.SbCompArea)</summary>
+        /// <summary>the start arguments' registration area (UserCtrlNewRegisterVM.Registration DirectRegister sets ColumnTemp.SbCompArea)</summary>
         public Entities.ColumnTemp ColumnTemp { get; set; }
 
         /// <summary>行政区划代码: the key of the chosen region (empty when none is chosen)</summary>

@@ -82,7 +82,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             get { return _date; }
             set { _date = value; RaisePropertyChanged(nameof(date)); }
         }
-        //序号检查 (the produce page's serial-number check, ProduceAutotrophyViewModel.13)
+        //序号检查 (the produce page's serial-number check, ProduceAutotrophyViewModel.CheckSerialNumber)
         private string _DocumentNo;
         public string DocumentNo
         {
@@ -120,7 +120,7 @@ namespace ETRIMP_IntegrationPlatWPF.Model
             set { _NoPaidRemark = value; RaisePropertyChanged(nameof(NoPaidRemark)); }
         }
 
-        // The self-run page's ledger check (ForeignTradeAutotrophyViewModel .2) names the same finding's
+        // The self-run page's ledger check (ForeignTradeAutotrophyViewModel.StartChecking) names the same finding's
         // table, number and serial SourceTableName/Num/Value, and the field it concerns FieldName.
         public InfoTableNames SourceTableName { get { return InfoTableName; } set { InfoTableName = value; } }
         public string Num { get { return InfoNumber; } set { InfoNumber = value; } }

@@ -1,4 +1,4 @@
-// Written for the build: what the audit-feedback page (AuditingFeedbackViewModel .cs/.12) sets and calls on its host
+// Written for the build: what the audit-feedback page (AuditingFeedbackViewModel.cs/.WindowActions) sets and calls on its host
 // and that no piece declares: the hint line above the feedback list and the missing-item explanation read.
 using System.Windows;
 

@@ -145,7 +145,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private void datadownload(Window w) { ExportFeedBackData(w); }
         private void btnQksmQuery_Click() { ShowQksmPage(); }
         private void btnBgdQuery_Click_click() { FilterFeedBackList(); }
-        /// <summary>提交: .12's SaveSelectedQksmReason (every ticked row needs its FkResId), then InsertQksmData</summary>
+        /// <summary>提交: .WindowActions's SaveSelectedQksmReason (every ticked row needs its FkResId), then InsertQksmData</summary>
         private void btnQksmVerifyDirectory_Click() { SaveSelectedQksmReason(); }
         private void btnQksmVerifyDirectory2_Click() { SaveQksmReason(); }
         private void CheckAllClick() { IfAllSelectMethod(IsAllSelected); }

@@ -1,5 +1,5 @@
 // The read-in window's three buttons as the agency page (ForeignTradeComprehensiveService
-// DBTSViewModel.4 ShowReadIn) sets them before it opens the window on this page: import, export and
+// DBTSViewModel.FilterAndDeclare ShowReadIn) sets them before it opens the window on this page: import, export and
 // query enabled or not. No piece of the page declares them. Also the read-in state the main menu resets.
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
@@ -26,7 +26,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             set { isQueryEnable = value; RaisePropertyChanged("IsQueryEnable"); }
         }
 
-        // The read-in window's state as the main window's menu (IntegrationPlatViewModel.10 declarePack)
+        // The read-in window's state as the main window's menu (IntegrationPlatViewModel.OpenWebPages declarePack)
         // resets it before each opening: the feedback text, submitted, loading and edited.
         private string feedbackContent;
         public string FeedbackContent

@@ -1,4 +1,4 @@
-// Written for the build: what the audit-feedback page's read of the SC/WM result XML (pieces E .2-.9, M .2-.6) uses and no
+// Written for the build: what the audit-feedback page's read of the SC/WM result XML (pieces E .ProcessAuditFeedback/.ReceiptXmlReread/.CheckXmlDataLog/.JsonAndPriceChecks/.CommodityInfo/.InsertFeedback/.DeleteAndSysInfo/.SysinfAndColumns, M .2-.6) uses and no
 // file declares - obfuscated fields (typed by their uses), small helpers named by the callers, and plain stand-ins for
 // another product's helpers (the subscription check's device validation refuses: no device is found here).
 using System;

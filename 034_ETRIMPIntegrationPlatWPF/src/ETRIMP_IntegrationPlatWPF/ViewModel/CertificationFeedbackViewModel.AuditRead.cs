@@ -1,5 +1,5 @@
 // Written for the build: the certification page's reactions to a result read that the audit-feedback page's ProcessAuditFeedback
-// (AuditingFeedbackViewModel E .2, itself called by no file) calls and that no piece of this page holds: the waiting bar, and the success flyout after a read
+// (AuditingFeedbackViewModel.ProcessAuditFeedback, itself called by no file) calls and that no piece of this page holds: the waiting bar, and the success flyout after a read
 // (with the counts read).
 using System.Windows;
 

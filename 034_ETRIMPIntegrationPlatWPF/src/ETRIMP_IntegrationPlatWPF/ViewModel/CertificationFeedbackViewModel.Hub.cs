@@ -1,6 +1,6 @@
 // The two query texts the login sets on the certification-feedback page (CertificationFeedbackViewModel.Login.cs),
-// as declared in the page's piece .10, which stays out (other version, see the project file); and the page's
-// progress bar and success flyout, which the audit-feedback page (AuditingFeedbackViewModel.11 ProgressBarShow, called by no file) closes
+// as declared in the page's piece .ReportData, which stays out (other version, see the project file); and the page's
+// progress bar and success flyout, which the audit-feedback page (AuditingFeedbackViewModel.FeedbackFileRead ProgressBarShow, called by no file) closes
 // and no piece declares.
 using System;
 using System.Windows;

@@ -1,4 +1,4 @@
-// Written for the build: the hub members the audit-feedback page (AuditingFeedbackViewModel .10/.11/.12) sets and
+// Written for the build: the hub members the audit-feedback page (AuditingFeedbackViewModel.FeedbackQuery/.FeedbackFileRead/.WindowActions) sets and
 // calls and that no piece of the hub declares.
 using System.Collections.Generic;
 using System.Windows;

@@ -28,9 +28,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
     /// <summary>
     /// Members of the main window's view model that its pieces use and the first commit declares
     /// nowhere, written from their uses. The obfuscator's one-line proxies (the long names) call
-    /// the helper of IntegrationPlatViewModel.13 or the library member that their arguments and
+    /// the helper of IntegrationPlatViewModel.StaticHelpers or the library member that their arguments and
     /// their use show; fields are typed as their uses need. Commands whose action carries another
-    /// name than the method that does the work (IntegrationPlatViewModel.2/.9) call that method.
+    /// name than the method that does the work (IntegrationPlatViewModel.QuickDeclarationAndPorts/.CmcodeAndMessages) call that method.
     /// </summary>
     public partial class IntegrationPlatViewModel : ObservableObject
     {
@@ -66,7 +66,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>
-        /// The port reminder shown on the UI thread (IntegrationPlatViewModel.2 CheckPortAndRemind).
+        /// The port reminder shown on the UI thread (IntegrationPlatViewModel.QuickDeclarationAndPorts CheckPortAndRemind).
         /// </summary>
         private sealed class YUj2MpvRJSybpHQnLlI
         {
@@ -86,7 +86,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         private static bool xrE37Flag, qW5hFlag, oCt1Flag;
 
         /// <summary>
-        /// Backing fields of Sbym, Sbpc, TextMessage, ProcessNum and PcTextMessage (IntegrationPlatViewModel.7).
+        /// Backing fields of Sbym, Sbpc, TextMessage, ProcessNum and PcTextMessage (IntegrationPlatViewModel.Commands).
         /// </summary>
         private string lUM6LmeHV1Q;
         private string UMO6L7JRUGJ;
@@ -96,7 +96,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         /// <summary>
         /// Risk-control start under way; the risk-control and foreign-trade service windows once opened;
-        /// the declare state before the last change (IntegrationPlatViewModel.10/.11).
+        /// the declare state before the last change (IntegrationPlatViewModel.OpenWebPages/.RapidDeclareAndPrint).
         /// </summary>
         private bool oAK6dDMnBrL;
         private Window IKr6dBqMOha;
@@ -512,7 +512,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         /// <summary>
-        /// The code-table version shown after a login (IntegrationPlatViewModel.4 starts it).
+        /// The code-table version shown after a login (IntegrationPlatViewModel.CommonInfo starts it).
         /// </summary>
         private void LoadCmCodeVesion()
         {
@@ -704,7 +704,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
-    /// Exception log of the main window's program starts (IntegrationPlatViewModel.7 OpenApplication).
+    /// Exception log of the main window's program starts (IntegrationPlatViewModel.Commands OpenApplication).
     /// </summary>
     public static class LogHandle
     {

@@ -1,4 +1,4 @@
-// What the main view model's menu piece (IntegrationPlatViewModel.10) uses and no file declares,
+// What the main view model's menu piece (IntegrationPlatViewModel.OpenWebPages) uses and no file declares,
 // written from its uses.
 using System.Collections.Generic;
 using System.Windows;

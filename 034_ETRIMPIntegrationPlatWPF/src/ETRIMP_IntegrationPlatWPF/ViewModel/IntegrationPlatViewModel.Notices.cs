@@ -1,4 +1,4 @@
-// What the main view model's piece .14 (message count, new-version notice, scoring, feedback archive)
+// What the main view model's piece .VersionAndMessages (message count, new-version notice, scoring, feedback archive)
 // uses and no file declares, written from its uses.
 using System;
 using System.Collections.ObjectModel;

@@ -1,7 +1,7 @@
 // The openers of the risk-control module and the foreign-trade comprehensive service, which no built
-// piece holds (the obfuscated openers whose call helpers stand in .13 — IsOptionNodeNotExist,
-// GetGlyyCount, SetWindowState, ActivateWindow, FtcsMethodNew — are missing; .10's openzxt/openFtsc
-// belong to another main window). Written from those helpers and .15's OpenRiskControlWindow: an open
+// piece holds (the obfuscated openers whose call helpers stand in .StaticHelpers — IsOptionNodeNotExist,
+// GetGlyyCount, SetWindowState, ActivateWindow, FtcsMethodNew — are missing; .OpenWebPages's openzxt/openFtsc
+// belong to another main window). Written from those helpers and .RiskControlAndReminders's OpenRiskControlWindow: an open
 // window is brought back to the front, otherwise it is created.
 using System;
 using System.Threading.Tasks;
@@ -29,7 +29,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
                 return;
             }
             OptionXmlCommon option = new OptionXmlCommon();
-            // the is_load flag is read as .15 writes it (CreateNode: an rclj element keyed is_load in the option file)
+            // the is_load flag is read as .RiskControlAndReminders writes it (CreateNode: an rclj element keyed is_load in the option file)
             bool firstOpening = option.IsNextMonthShow("rclj", "is_load");
             // the counts are read off the UI thread (as the module's own count command does); the window opens on it afterwards
             Task.Factory.StartNew(() =>

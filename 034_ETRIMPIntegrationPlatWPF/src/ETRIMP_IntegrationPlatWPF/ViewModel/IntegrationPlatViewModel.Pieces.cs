@@ -1,4 +1,4 @@
-// What the main view model's pieces .4/.5/.10/.14/.15 use and no file declares (obfuscated fields and
+// What the main view model's pieces .CommonInfo/.RefreshAndFeedback/.OpenWebPages/.VersionAndMessages/.RiskControlAndReminders use and no file declares (obfuscated fields and
 // helpers), written from their uses.
 using System;
 using System.Collections.Generic;
@@ -14,20 +14,20 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel
     {
-        /// <summary>the audit/feedback logic the feedback readers and the printed feedback report use (.5)</summary>
+        /// <summary>the audit/feedback logic the feedback readers and the printed feedback report use (.RefreshAndFeedback)</summary>
         private IntelligentBussinessInformationCheckScore Jhv6LKOr6NB = new IntelligentBussinessInformationCheckScore();
 
-        /// <summary>the daily risk-control window OpenRiskControlWindow (.15) opens</summary>
+        /// <summary>the daily risk-control window OpenRiskControlWindow (.RiskControlAndReminders) opens</summary>
         private RiskControl.View.RiskControl rcWin;
 
-        /// <summary>the refresh the refresh timer runs on the dispatcher (.5): every bound value is read again</summary>
+        /// <summary>the refresh the refresh timer runs on the dispatcher (.RefreshAndFeedback): every bound value is read again</summary>
         private void mID6RYJjnAo()
         {
             RefreshStatus();
         }
 
         /// <summary>
-        /// the assistant interface's names as SetCommonInfo (.4) reads them: [3] the instant-message method,
+        /// the assistant interface's names as SetCommonInfo (.CommonInfo) reads them: [3] the instant-message method,
         /// [5] the configuration key of XtaiQueryConfiguration's answer ("model"), [6] its failure key ("msg")
         /// </summary>
         private readonly List<string> xtaiCommonInfoList = new List<string> { "", "", "", "instantMessaging", "", "model", "msg" };

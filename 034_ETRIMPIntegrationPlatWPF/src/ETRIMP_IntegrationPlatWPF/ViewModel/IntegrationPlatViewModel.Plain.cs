@@ -18,7 +18,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     /// <summary>
     /// Members the built pieces call that no first-commit piece declares, written plainly
-    /// (.10's and .14's members, once written here, now stand in those pieces).
+    /// (.OpenWebPages's and .VersionAndMessages's members, once written here, now stand in those pieces).
     /// </summary>
     public partial class IntegrationPlatViewModel
     {
@@ -30,7 +30,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         /// <summary>
         /// 打分 (the scoring task StartCheckingBussinessScore starts; the first-commit script name stands
-        /// nowhere): the marking judgement of piece .14, which deducts per check, fills MarkContent and ends the scoring.
+        /// nowhere): the marking judgement of piece .VersionAndMessages, which deducts per check, fills MarkContent and ends the scoring.
         /// </summary>
         private void ETLScript(System.Text.StringBuilder builder)
         {

@@ -1,4 +1,4 @@
-// What the registration view model (UserCtrlNewRegisterVM.3) asks of the hub after registration, written from those calls.
+// What the registration view model (UserCtrlNewRegisterVM.Registration) asks of the hub after registration, written from those calls.
 using ETRIMP_Common;
 using ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel;
 using static Entities.PlatFormEntities.SystemInfoEntities;
@@ -14,7 +14,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 
         public void GetSysInformation(SystemInfoEntity info) { SysInformation.SysInfo = info; OnPropertyChanged(string.Empty); }
 
-        /// <summary>monitoring / log backup: the hub's timers start with the main window (IntegrationPlatViewModel.5); nothing more here</summary>
+        /// <summary>monitoring / log backup: the hub's timers start with the main window (IntegrationPlatViewModel.RefreshAndFeedback); nothing more here</summary>
         public void StartMonitor() { }
         public void StartLogBackup() { }
 

@@ -1,4 +1,4 @@
-// The view the main window shows, under the name the registration's mode switch (UserCtrlNewRegisterVM.6) sets it by.
+// The view the main window shows, under the name the registration's mode switch (UserCtrlNewRegisterVM.LoginMode) sets it by.
 namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class IntegrationPlatViewModel

@@ -57,7 +57,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             }
         }
         /// <summary>
-        /// The new-version notice as the main window fills it (IntegrationPlatViewModel.14 CheckNewVersion): its text,
+        /// The new-version notice as the main window fills it (IntegrationPlatViewModel.VersionAndMessages CheckNewVersion): its text,
         /// the page and the download address of the new version, and the seconds it stays up.
         /// </summary>
         private string contentInfo;

@@ -1,4 +1,4 @@
-// What the produce page's invoice-detail opener (ProduceAutotrophyViewModel .15 InvoicePageCommand) sets on
+// What the produce page's invoice-detail opener (ProduceAutotrophyViewModel.JumpCommandsAndFiles InvoicePageCommand) sets on
 // the dialog's view model and no piece declares: the divider margin and the allocation column's visibility.
 using System.Windows;
 

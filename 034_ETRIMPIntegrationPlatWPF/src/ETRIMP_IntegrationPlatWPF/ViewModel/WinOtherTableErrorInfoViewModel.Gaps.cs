@@ -1,7 +1,7 @@
-// The other-tables check dialog's view model (pieces .cs/.2/.3/.4): what they call and no file declares,
+// The other-tables check dialog's view model (pieces .cs/.DataExport/.ErrorTables/.InitData): what they call and no file declares,
 // written from their uses. The per-table lists hold the check page's results of one information table each;
-// the obfuscated export lists of .2 are the same lists (each is paired with the same hidden table name in
-// .2's export and in .4's SelectTable). Table names shown are InfoTableNames texts.
+// the obfuscated export lists of .DataExport are the same lists (each is paired with the same hidden table name in
+// .DataExport's export and in .InitData's SelectTable). Table names shown are InfoTableNames texts.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -36,7 +36,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         /// <summary>some 函调 rows carry the export-audit flag: only flagged rows are then kept</summary>
         private bool HdqkHasFlagged;
 
-        // The export lists of .2 (the same lists as above).
+        // The export lists of .DataExport (the same lists as above).
         private List<SerialNumberToRepeatEntity> ADH6p8qlBea { get { return CkmxInfoList; } }
         private List<SerialNumberToRepeatEntity> HTS6pQK3ysX { get { return CysmInfoList; } }
         private List<SerialNumberToRepeatEntity> NlI6pcUGw0F { get { return CmdyInfoList; } }
@@ -66,7 +66,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             return odhfId6bTnXywlA2FQ8.HeciA96vl6Zybd49vbb.b1uqHlraF03(id);
         }
 
-        /// <summary>the export table of a table name (.3 CreateAccruedBillTable)</summary>
+        /// <summary>the export table of a table name (.ErrorTables CreateAccruedBillTable)</summary>
         private DataTable QVg6UDf5XdL(string tableName)
         {
             return CreateAccruedBillTable(tableName);

@@ -1,4 +1,4 @@
-// The detail windows' view models of the year-end bill-count step (YearEndSettlementViewModel.2), which
+// The detail windows' view models of the year-end bill-count step (YearEndSettlementViewModel.DeclareBillCount), which
 // stand nowhere: each holds the page title and the list the step hands it, nothing more.
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // The year-end page's check items and their run, which no built piece installs: the bill-count step of
-// piece .2 (CheckDeclareBillCount) and the check steps of piece .3 (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
+// piece .DeclareBillCount (CheckDeclareBillCount) and the check steps of piece .CountAndRefundChecks (the closure dgDS3LnoYuqlEgKklUe: agency-certificate counts, tax-refund amounts, write-off
 // account set, written-off) are placed in CheckModels in the layouts the steps index, over last
 // year; the page's runner (M .2: CheckingCommand -> CheckAssemblyThread; a step that leaves Lu7wjvKtuK set stops
 // the run) runs them. Written from the steps' uses: the closure's fields and the detail/adding closures the steps create.
@@ -18,7 +18,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
 {
     public partial class YearEndSettlementViewModel
     {
-        /// <summary>the service logic the check steps call (.3)</summary>
+        /// <summary>the service logic the check steps call (.CountAndRefundChecks)</summary>
         private DradaZo.YearEndSettlement.YearEndSettleMiddleLogic xpvwVaSZUY { get { return middleLogic; } }
 
         /// <summary>外贸出运: the queries' isWm, as the download page decides it (foreign-trade types)</summary>
@@ -34,14 +34,14 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
         }
 
         private string lu7wjvKtuK;
-        /// <summary>the last failed query's code and message (.3); a set value stops the run</summary>
+        /// <summary>the last failed query's code and message (.CountAndRefundChecks); a set value stops the run</summary>
         public string Lu7wjvKtuK
         {
             get { return lu7wjvKtuK; }
             set { lu7wjvKtuK = value; RaisePropertyChanged("Lu7wjvKtuK"); }
         }
 
-        /// <summary>the bill-count step's (.2) names for the same logic, message and foreign-trade flag (its queries take it as isWm)</summary>
+        /// <summary>the bill-count step's (.DeclareBillCount) names for the same logic, message and foreign-trade flag (its queries take it as isWm)</summary>
         private DradaZo.YearEndSettlement.YearEndSettleMiddleLogic xmlYear { get { return middleLogic; } }
         private string ErrorHintMessage { get { return Lu7wjvKtuK; } set { Lu7wjvKtuK = value; } }
         private bool isAgentRefund { get { return qhjwXyCpVh; } }
@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             window.ShowDialog();
         }
 
-        /// <summary>Places the check steps of .2 and .3 in CheckModels, each expander with the rows its step fills.</summary>
+        /// <summary>Places the check steps of .DeclareBillCount and .CountAndRefundChecks in CheckModels, each expander with the rows its step fills.</summary>
         private void InstallCheckItems()
         {
             dgDS3LnoYuqlEgKklUe steps = new dgDS3LnoYuqlEgKklUe();

@@ -1,5 +1,5 @@
 // The year-end settlement page: what its built piece (YearEndSettlementViewModel.cs) and the hub
-// (IntegrationPlatViewModel .13, M .2) call and that no built piece holds (M .cs and .3 stay out, another product's
+// (IntegrationPlatViewModel.StaticHelpers, M .2) call and that no built piece holds (M .cs and .3 stay out, another product's
 // year-end; see the project file): the static constructor, WindowVisibility, the constructor's helpers.
 // (OutsideDataDownloadViewModel.cs, built, derives from this class.)
 using System.Windows;
@@ -20,7 +20,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel
             RaisePropertyChanged("DealCount");
         }
 
-        /// <summary>The constructor's default: the check items (.3's steps) in place, every one selected.</summary>
+        /// <summary>The constructor's default: the check items (.CountAndRefundChecks's steps) in place, every one selected.</summary>
         private void DefaultCheckedTheReport()
         {
             InstallCheckItems();

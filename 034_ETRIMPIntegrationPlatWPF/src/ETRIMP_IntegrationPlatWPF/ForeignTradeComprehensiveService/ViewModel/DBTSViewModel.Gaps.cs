@@ -1,9 +1,9 @@
 // Members of the agency page (委托代办) that its pieces call and that stand nowhere: the obfuscated
 // fields of the column set-up and filter chips, the hidden-string lookup, the obfuscated command
-// handlers of .2 that hand on to .4's steps, the small members the other half's .2 handlers and .5
+// handlers of .CommandsAndColumns that hand on to .FilterAndDeclare's steps, the small members the other half's .2 handlers and .SingleWindowDeclare
 // call (log title, header tick, chosen row, record extension, list choice), the list query, and the
 // steps the constructor runs. Written from their callers. The page's add/modify/delete/import,
-// refresh, extract, tick and select-all handlers are the other half's .2; cancel and print are .5.
+// refresh, extract, tick and select-all handlers are the other half's .2; cancel and print are .SingleWindowDeclare.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -166,7 +166,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             OnStateListBoxSelected(x);
         }
 
-        /// <summary>高级筛选 (piece .4)</summary>
+        /// <summary>高级筛选 (piece .FilterAndDeclare)</summary>
         private void uM9HT8OEKq()
         {
             ShowAdvancedFilter();
@@ -182,15 +182,15 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
             QueryByNsrdjNo(x);
         }
 
-        /// <summary>申报: the checked records go to the module's declaration window (piece .4)</summary>
+        /// <summary>申报: the checked records go to the module's declaration window (piece .FilterAndDeclare)</summary>
         private void G7pHBcdnfr(MetroWindow w)
         {
             DeclareData(w);
         }
         #endregion
 
-        #region members the handlers of the other half's .2 and of .5 call
-        /// <summary>the page's title in its exception log (.5 UnComHandMsg, .2 currtTitle)</summary>
+        #region members the handlers of the other half's .2 and of .SingleWindowDeclare call
+        /// <summary>the page's title in its exception log (.SingleWindowDeclare UnComHandMsg, .2 currtTitle)</summary>
         private const string UnComHandMsg = "委托代办";
 
         private string currtTitle = UnComHandMsg;
@@ -239,7 +239,7 @@ namespace ETRIMP_IntegrationPlatWPF.ForeignTradeComprehensiveService.ViewModel
         }
     }
 
-    /// <summary>Column-name constants of the agency transfer (piece .3)</summary>
+    /// <summary>Column-name constants of the agency transfer (piece .CountsAndSelection)</summary>
     internal static class Parameter
     {
         public const string WTDB_Ycgs = "ycgs";

@@ -1,5 +1,5 @@
 // The toolbar command handlers the overdue page's M piece binds (export, print, feedback, declare,
-// import, cancel, template) and the members its declaration piece .8 and ShowProcessingMessage
+// import, cancel, template) and the members its declaration piece .DeclarationQuery and ShowProcessingMessage
 // use; none stands in any piece. Written from their callers and the page's other steps.
 using System;
 using System.Collections.Generic;
@@ -35,10 +35,10 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
             }
         }
 
-        #region 申报（.8 DeclarationThread 所用）
+        #region 申报（.DeclarationQuery DeclarationThread 所用）
         /// <summary>
-        /// the declaration type .8 switches on (WLSB ... HXSB): no file of the first commit sets it, and none of those types
-        /// is a business type of this page, so it stays unset and .8 shows its window with no package generated
+        /// the declaration type .DeclarationQuery switches on (WLSB ... HXSB): no file of the first commit sets it, and none of those types
+        /// is a business type of this page, so it stays unset and .DeclarationQuery shows its window with no package generated
         /// </summary>
         private string SbTypeCode { get; set; }
 
@@ -159,7 +159,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
                         ETRIMP_MessageBoxWPF.Show(win, checkCaMsg, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
-                // the chosen batch is declared by piece .8 (011 DeclarationDataLogic.OtherDeclare), with the CA password
+                // the chosen batch is declared by piece .DeclarationQuery (011 DeclarationDataLogic.OtherDeclare), with the CA password
                 // as the declaration page takes it
                 cBr62NEw1vf = true;
                 string caPassword = new CryptFileAndEncodeSbFile().BizCheckCaPwd();

@@ -315,7 +315,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
         #endregion
 
-        #region 下载模板与异步加载 (steps of piece .6)
+        #region 下载模板与异步加载 (steps of piece .RelateAndTemplate)
         /// <summary>the page's table is chosen only when the window offers it as a template (SelectTable throws for any other)</summary>
         private static void cUftIHw7W1F3pk7W1o2G(ElraDor.ViewModel.DownloadTemplateViewModelBase vm, string tableName)
         {
@@ -395,7 +395,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
         }
     }
 
-    /// <summary>逾期查询 with one sort column (the form piece .2 calls)</summary>
+    /// <summary>逾期查询 with one sort column (the form piece .DialogsAndQuery calls)</summary>
     internal static class OverDueLogicExtensions
     {
         public static System.Collections.Generic.IList<T> GetDataOnCondition<T>(this DradaZo.OverDueLogic logic, string tableName, string condition, string groupby, int pageSize, int currentIndex, out int recordOut, string orderby)
@@ -422,7 +422,7 @@ namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 namespace ETRIMP_IntegrationPlatWPF.Overdue.ViewModel
 {
     /// <summary>
-    /// Texts of the declare window after an export to the documents folder (OverdueViewModel.9
+    /// Texts of the declare window after an export to the documents folder (OverdueViewModel.BatchLists
     /// ExportGuidDirectory); their resource table is absent, the texts are written plainly.
     /// </summary>
     internal static class ResourceCommon

@@ -18,8 +18,8 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class CustomerViewModel: RCBaseViewModel
     {
         /// <summary>
-        /// The page's menu tag is the tree node's Tag (MenuLoaded, .10: "1".."15", "10888"); this file's cases are
-        /// named MenuTag0..MenuTag10. A tag is paired with the case that adds the record kind it sets in .10: ghs_hmd,
+        /// The page's menu tag is the tree node's Tag (MenuLoaded, .MenuLoaded: "1".."15", "10888"); this file's cases are
+        /// named MenuTag0..MenuTag10. A tag is paired with the case that adds the record kind it sets in .MenuLoaded: ghs_hmd,
         /// hdgs, hdgs_hmd, gou_ghs_hmd and wtdb_info ("3", 委托代办: AddUpdDBTSViewModel) each have one dialog; "8" (the only list offering 转正式供货商,
         /// which moves 转入 suppliers) adds through MenuTag4 (IsZR); the other ghs and gou_ghs tags add through
         /// MenuTag3 and MenuTag8, since MenuTag0..2 open the foreign-merchant dialog, which works with its own menu

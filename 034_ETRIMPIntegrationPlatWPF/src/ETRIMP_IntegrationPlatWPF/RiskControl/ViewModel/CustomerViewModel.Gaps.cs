@@ -187,7 +187,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         }
         #endregion
 
-        #region 提示文字（.11 以 WPFWindow.X 取用）
+        #region 提示文字（.RiskInfoAndImport 以 WPFWindow.X 取用）
         private static class WPFWindow
         {
             public const string Window_NoSelectDataTip = "请选择数据！";

@@ -29,9 +29,9 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
     public partial class CustomerViewModel : RCBaseViewModel
     {
         /// <summary>
-        /// The page's menu tag is the tree node's Tag (MenuLoaded, .10); this file's cases are named MenuTag0..MenuTag15.
-        /// A tag is paired with the case whose dialog edits the record kind it sets in .10 (ghs_hmd, hdgs, hdgs_hmd,
-        /// gou_ghs_hmd, wtdb_info: one dialog each; "8", the 转入 supplier list, the IsZR company dialog as in .3). The other ghs
+        /// The page's menu tag is the tree node's Tag (MenuLoaded, .MenuLoaded); this file's cases are named MenuTag0..MenuTag15.
+        /// A tag is paired with the case whose dialog edits the record kind it sets in .MenuLoaded (ghs_hmd, hdgs, hdgs_hmd,
+        /// gou_ghs_hmd, wtdb_info: one dialog each; "8", the 转入 supplier list, the IsZR company dialog as in .AddView). The other ghs
         /// tags (2, 6, 9) and gou_ghs tags (10, 12) take the plain edit cases MenuTag6 and MenuTag12: no tree node is an
         /// audit list, so the audit cases MenuTag8/MenuTag13 are not theirs. wtdb_info's tag "3" takes MenuTag15.
         /// </summary>

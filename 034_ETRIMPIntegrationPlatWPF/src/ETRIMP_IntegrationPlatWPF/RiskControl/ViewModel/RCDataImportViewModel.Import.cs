@@ -15,14 +15,14 @@ using WelveLio;
 namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
 {
     /// <summary>
-    /// The members the import pieces (M .cs constructor/worker, M .4 commands, E .2 properties,
-    /// E .3 lookup tables, E .6 risk lookups) use and none declares: their backing fields, the two
+    /// The members the import pieces (M .cs constructor/worker, M .4 commands, E .Properties properties,
+    /// E .LookupTables lookup tables, E .RiskDataChecks risk lookups) use and none declares: their backing fields, the two
     /// steps M .4 calls, the commands the window's buttons bind, and the worker's DoWork, which
     /// reads the chosen Excel sheet into the page's table.
     /// </summary>
     public partial class RCDataImportViewModel
     {
-        // E .2 property backing fields
+        // E .Properties property backing fields
         private string H4UoWNojBP;
         /// <summary>目标表</summary>
         private string ay7KSD6uu0;
@@ -43,7 +43,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         private bool Pl5KZg0sbx;
         private string o54KNbvINY;
 
-        // E .3 cached lookup tables
+        // E .LookupTables cached lookup tables
         private DataTable FV8KD1XOwk, x7mKE708TW, yJPKkjsLbg, K1gKvkqnKQ, x7dKguIXny, pRZKRHMKFa, kZrKtqfNjK,
             RHmKLjqas6, BSfKd5dq9C, E1wKO5yCTH, BwqKGljACx, yfrKortjfl, uSRKK6GFEX, qa9Ks0NsAy, aA5Km3nWmi,
             HmLK7JB8lL, eF3K51X8vf, lECKPMObWA, fL7K0c0Upp, L17KeoHEeR;
@@ -61,7 +61,7 @@ namespace ETRIMP_IntegrationPlatWPF.RiskControl.ViewModel
         /// <summary>导入行数</summary>
         private int freK6XFZVf;
 
-        /// <summary>E .6's names of the risk list and the logic object the constructor creates.</summary>
+        /// <summary>E .RiskDataChecks's names of the risk list and the logic object the constructor creates.</summary>
         private List<RiskInfo> _riskinfos { get { return YyoKBHvd5f; } }
         private RiskControlBizLogic RiskControlBiz { get { return QgAox2dia8; } }
 

@@ -3,13 +3,13 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
     /// <summary>
     /// The enterprise logic object the login and registration view models create beside their other
     /// logic objects (UserCtrlNewLoginVM.enterprice, UserCtrlNewRegisterVM._enterpriceBusinessLogic).
-    /// The login (UserCtrlNewLoginVM.6) runs a database upgrade script through it.
+    /// The login (UserCtrlNewLoginVM.DatabaseUpgrade) runs a database upgrade script through it.
     /// </summary>
     public class EnterpriceBusiness
     {
         /// <summary>
         /// Whether path holds the declaration system's exchange database (the registration's check of the
-        /// chosen folder, UserCtrlNewRegisterVM.7): transferDataModel.xml, updateData.xml and
+        /// chosen folder, UserCtrlNewRegisterVM.StaticHelpers): transferDataModel.xml, updateData.xml and
         /// transferDataModel.json, the same three files 005 OptionViewModel.CheckTssbPath requires.
         /// </summary>
         public bool CheckTssbPath(string path)

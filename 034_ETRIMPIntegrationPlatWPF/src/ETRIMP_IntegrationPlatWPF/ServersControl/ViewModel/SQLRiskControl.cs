@@ -1,4 +1,4 @@
-// SQL of the registration's risk-control read (UserCtrlNewRegisterVM.8 SenstiveWordsAuthentication), declared
+// SQL of the registration's risk-control read (UserCtrlNewRegisterVM.ConnectionState SenstiveWordsAuthentication), declared
 // nowhere in the first commit: the plainest query its name names (all rows of the view V_RiskControlStatisticsState).
 namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {

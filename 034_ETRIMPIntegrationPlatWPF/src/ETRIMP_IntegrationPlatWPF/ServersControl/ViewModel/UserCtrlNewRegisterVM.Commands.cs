@@ -1,6 +1,6 @@
-// The command methods the MilaVik constructor of the registration view model binds (the filing ones go to .5's
+// The command methods the MilaVik constructor of the registration view model binds (the filing ones go to .FilingActions's
 // FilingClick/OpenFileFill/OpenFloder), the connection state of
-// the closure (MilaVik .2), the count-down handler and the steps .3/.4 call, written from those uses.
+// the closure (MilaVik .2), the count-down handler and the steps .Registration/.Buttons call, written from those uses.
 // Licence / sign-in members here are plain stand-ins that REFUSE: VerifyAuthorizationFile and
 // UnitMemberIsLogin answer false, string.UnsafeCodeHide decodes nothing (throws inside the caller's try, so the
 // chosen file is dropped), PasswordEncrypt is the suite's MD5 (CommonFunctions.StringToMD5Hash, as LoginHelpers).
@@ -19,7 +19,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         }
 
         private void SelectFile() { LookUpFile(); }
-        /// <summary>系统注册 of the single-user page (verification text/file, history, enterprise fields): .5's filing</summary>
+        /// <summary>系统注册 of the single-user page (verification text/file, history, enterprise fields): .FilingActions's filing</summary>
         private void ServerRegist() { FilingClick(); }
         private void LoginSetting() { SwitchLoginView(); }
         private void ReturnPreviousPage() { ReturnButton(); }
@@ -30,12 +30,12 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// <summary>company management: state 6 (CompanyManagerVisibility, KhdaManageVm reloaded)</summary>
         private void CompanyManager() { SetDLGridVisible(6); }
         private void Authentication() { RegisterAuthentication(); }
-        /// <summary>the history folder: .5's OpenFloder</summary>
+        /// <summary>the history folder: .FilingActions's OpenFloder</summary>
         private void SelectDictionary() { OpenFloder(); }
-        /// <summary>the licence file of the single-user registration (VerificationFilePath): .5's OpenFileFill</summary>
+        /// <summary>the licence file of the single-user registration (VerificationFilePath): .FilingActions's OpenFileFill</summary>
         private void BrowseTheValidationFile() { OpenFileFill(); }
         private void AuthenticationChanged() { RefreshNewLoginData(); }
-        /// <summary>the multi-user (server) registration: the identity check of .4, which starts NewRegisterToolBut off the UI thread</summary>
+        /// <summary>the multi-user (server) registration: the identity check of .Buttons, which starts NewRegisterToolBut off the UI thread</summary>
         private void MultiUserRegister() { AuthenticationButton(); }
         private void SecondPreviousPage() { CancelButton(); }
 

@@ -1,12 +1,12 @@
-// The obfuscated call proxies of the filing piece (UserCtrlNewRegisterVM.5: FilingClick, OpenFileFill, fillingMethod,
+// The obfuscated call proxies of the filing piece (UserCtrlNewRegisterVM.FilingActions: FilingClick, OpenFileFill, fillingMethod,
 // OpenFloder), declared nowhere in the first commit. Each forwards to the member its call shape names: most to the
-// readable helpers of UserCtrlNewRegisterVM.7 (same order there: SetTypeOfEnterprise, PlatformPluginProcessing,
+// readable helpers of UserCtrlNewRegisterVM.StaticHelpers (same order there: SetTypeOfEnterprise, PlatformPluginProcessing,
 // SaveDeclaringSysPath, XtExecuteScriptAgain, ProcessingUpdateAllGhsInfo, TheFirstValidationUpdateAgain,
 // SetIsETaxDeclare, GetIsETaxDeclare, InitCEF, WCFServiceStart, DirectoryExists, CheckTssbPath ...), the rest to the
 // framework call or the class's own method that the readable pieces make in the same place:
 // the saved record of the history folder = IntelligentReportDataCheckLogic.QueryInstallationPathSysInfo, the local-database
-// check = Schema_Viewsc (as UserCtrlNewLoginVM.6), the save of the entered codes = FirstUpdateIntegrationSysinfo (cpcode, name,
-// nsrNo, shxyNo), the licence-file reject code = GlobalSystemParam.LocalCustomID (as LookUpFile in .3), the
+// check = Schema_Viewsc (as UserCtrlNewLoginVM.DatabaseUpgrade), the save of the entered codes = FirstUpdateIntegrationSysinfo (cpcode, name,
+// nsrNo, shxyNo), the licence-file reject code = GlobalSystemParam.LocalCustomID (as LookUpFile in .Registration), the
 // field check = CheckEnterpriseInfo, the database copy = NotifyFileEffectiveVerificationCode, the home page =
 // SetViewParam, the history folder's saved registration = LoadEnterpriseRegistInfo.
 // The licence file is read through string.UnsafeCodeHide, the refusing stand-in (decodes nothing); the filing

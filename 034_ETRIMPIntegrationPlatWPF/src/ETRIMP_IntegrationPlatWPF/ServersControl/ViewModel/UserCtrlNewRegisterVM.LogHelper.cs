@@ -1,4 +1,4 @@
-// The log helper the registration pieces (UserCtrlNewRegisterVM .2/.3/.Obpwf) call as LogHelper.LogInfo / WriteError(ex, source):
+// The log helper the registration pieces (UserCtrlNewRegisterVM.InitAndCountdown/.Registration/.Obpwf) call as LogHelper.LogInfo / WriteError(ex, source):
 // it stands nowhere under that shape (DradaZo's LogHelper is internal, ElraDor.LogTools.LogHelper has no LogInfo).
 // Nested in the view model so that the other classes of this namespace keep their LogHelper.
 // Writes the exception to the program's exception log, as the other log helpers do.

@@ -1,5 +1,5 @@
 // Obfuscated fields of the registration view model that its MilaVik half's constructor
-// (MilaVik/ServersControl/ViewModel/UserCtrlNewRegisterVM.cs, lines 337-385) and the pieces .2-.5/.Obpwf
+// (MilaVik/ServersControl/ViewModel/UserCtrlNewRegisterVM.cs, lines 337-385) and the pieces .InitAndCountdown/.Registration/.Buttons/.FilingActions/.Obpwf
 // assign and use but that no piece declares. Declared here beside the others, typed as the constructor
 // assigns them: the business-logic helpers, the page flags and texts, the history folder and the failure count.
 using System.Windows;
@@ -39,7 +39,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// <summary>failures allowed (3) and failures counted by the connection check</summary>
         private int IyK6WkcC1cw, wXv6WEtV6QO;
         /// <summary>the history folder the registration imports from (its database replaces the local one): the folder the
-        /// page shows, HistoricalDataImportPath (.5 OpenFloder sets it)</summary>
+        /// page shows, HistoricalDataImportPath (.FilingActions OpenFloder sets it)</summary>
         private string OcV6nWj6Jto { get { return HistoricalDataImportPath; } }
     }
 }

@@ -56,7 +56,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         private string YIU6WQGiK1V;
         // the authorisation file path (or typed code): the same value as VerificationDLFilePath
         private string cpc6n5jv2G0 { get { return _verificationDlFilePath; } set { _verificationDlFilePath = value; } }
-        /// <summary>the history database is to be copied (PlatformProcessing.Versionsvergleich's isCopy, .5)</summary>
+        /// <summary>the history database is to be copied (PlatformProcessing.Versionsvergleich's isCopy, .FilingActions)</summary>
         private bool xxp6nw2jay3;
         private int retryCount;
         // the verification-code count-down; a stopped timer until a count-down replaces it (SetDLGridVisible stops it on every page change)

@@ -1,8 +1,8 @@
-// Members of the registration view model that its first-commit pieces (.2, .3, .5, .6, .8) set, read and bind
+// Members of the registration view model that its first-commit pieces (.InitAndCountdown, .Registration, .FilingActions, .LoginMode, .ConnectionState) set, read and bind
 // and that no built piece declares: the verification type and its file path, the resend count-down of the
-// verification code, the lock of the code box, the connection indicator and its reconnect wait (.8), the locked-page flag, the page shown with its busy indicator and the switch to the login view.
+// verification code, the lock of the code box, the connection indicator and its reconnect wait (.ConnectionState), the locked-page flag, the page shown with its busy indicator and the switch to the login view.
 // Written from those uses. The MilaVik half (MilaVik/ServersControl/ViewModel/UserCtrlNewRegisterVM.cs, still out: its
-// constructor waits on ~30 backing fields and the command methods of pieces .2-.5) declares SelectIndexVerificationType,
+// constructor waits on ~30 backing fields and the command methods of pieces .InitAndCountdown/.Registration/.Buttons/.FilingActions) declares SelectIndexVerificationType,
 // VerificationFilePath(ErrorText), ShowRemianNum, VerificationTextIsEnabled, RemianNumVisibility, RegisterMessage,
 // CircleColor and CircleColor3 too: these here are its repeats and go when it comes in.
 using System.Windows;
@@ -12,7 +12,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
 {
     public partial class UserCtrlNewRegisterVM
     {
-        /// <summary>history import chosen (.5 fillingMethod takes the import branch, .6 locks the enterprise fields while set): HistoricalDataImport</summary>
+        /// <summary>history import chosen (.FilingActions fillingMethod takes the import branch, .LoginMode locks the enterprise fields while set): HistoricalDataImport</summary>
         private bool yQw6ny6175q { get { return HistoricalDataImport; } }
 
         /// <summary>network mode: the main window shows the login view</summary>
@@ -40,7 +40,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.ViewModel
         /// <summary>the message of state 3 when started with SJZS</summary>
         private readonly string startupModeText = "正在连接网络授权账户。";
 
-        /// <summary>the reconnect wait (.8 state 3): counts down one second per tick like the code count-down; at zero
+        /// <summary>the reconnect wait (.ConnectionState state 3): counts down one second per tick like the code count-down; at zero
         /// the wait ends, the failures are cleared and the code box opens again.</summary>
         private void ReconnectTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {

@@ -1,5 +1,5 @@
-// The check pages' jump targets (ForeignTradeAgencyViewModel.8, ProduceAutotrophyViewModel.15,
-// ForeignTradeAutotrophyViewModel.9 call BeiAnForm.CompleteForm*): each opens the program of the
+// The check pages' jump targets (ForeignTradeAgencyViewModel.JumpCommands, ProduceAutotrophyViewModel.JumpCommandsAndFiles,
+// ForeignTradeAutotrophyViewModel.JumpCommands call BeiAnForm.CompleteForm*): each opens the program of the
 // suite that holds the named documents, as the main window's module pages do (ModulePages.cs).
 // Declared nowhere in the first commit; written from the commands' names and comments.
 using System.Windows;

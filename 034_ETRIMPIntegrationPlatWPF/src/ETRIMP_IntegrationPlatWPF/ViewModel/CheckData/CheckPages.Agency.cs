@@ -1,4 +1,4 @@
-// What the agency check page (ForeignTradeAgencyViewModel .2/.3) sets on the main view model and no piece declares.
+// What the agency check page (ForeignTradeAgencyViewModel.StartChecking/.InvoiceChecks) sets on the main view model and no piece declares.
 using ElraDor.Helper;
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel

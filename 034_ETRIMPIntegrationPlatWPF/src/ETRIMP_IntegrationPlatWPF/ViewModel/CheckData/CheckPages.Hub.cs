@@ -1,4 +1,4 @@
-﻿// The three check pages as the hub names them (IntegrationPlatViewModel .2/.7/.11/.13): the
+﻿// The three check pages as the hub names them (IntegrationPlatViewModel.QuickDeclarationAndPorts/.Commands/.RapidDeclareAndPrint/.StaticHelpers): the
 // search by a module path, the preview close, the slide-in margin and the selected overview row.
 // Their main pieces (.cs, with the shared instances) are built; when more pieces come in, delete the repeats here.
 using System.Windows;
@@ -8,7 +8,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
-        // The page's report-table check logic (.12, .11, .13, .15 call it); 011 IntelligentReportDataCheckLogic
+        // The page's report-table check logic (.CapacityReportCheck, .ZeroTaxRateCheck, .CheckSerialNumber, .JumpCommandsAndFiles call it); 011 IntelligentReportDataCheckLogic
         // holds its ExcuteSql / NSSBVAT_UP.
         private DradaZo.IntelligentReportDataCheckLogic lR864q4CHtS { get { return ReportDataCheckLogic; } }
 
@@ -22,7 +22,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return GetType().FullName + "." + method;
         }
 
-        // Backing fields of piece .2's page properties: Captions, ListShowHZ, CurrentListShowHZ, ListHzVisibility,
+        // Backing fields of piece .PageProperties's page properties: Captions, ListShowHZ, CurrentListShowHZ, ListHzVisibility,
         // DeclareOverviewVisibility, TheThickness.
         private string S2064UMnt1p;
         private System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel> WSX64D0Ar9I = new System.Collections.ObjectModel.ObservableCollection<DeclareOverviewModel>();
@@ -73,19 +73,19 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     // Helpers the produce page's pieces call and none declares (written from their uses).
     public partial class ProduceAutotrophyViewModel
     {
-        /// <summary>The page's data-check logic (pieces .5/.6 query parameters, commodity codes and adjustments through it).</summary>
+        /// <summary>The page's data-check logic (pieces .ExchangeRates/.DeclarationToHwck query parameters, commodity codes and adjustments through it).</summary>
         private DradaZo.IntelligentReportDataCheckLogic dataCheckLogic { get { return ReportDataCheckLogic; } }
 
-        /// <summary>退税商品库 rows for the declarations' date range (.6).</summary>
+        /// <summary>退税商品库 rows for the declarations' date range (.DeclarationToHwck).</summary>
         private System.Collections.Generic.IList<Entities.CommodityCode> commodityCodes;
 
-        /// <summary>商品码调整 rows for the declaration period (.6).</summary>
+        /// <summary>商品码调整 rows for the declaration period (.DeclarationToHwck).</summary>
         private System.Collections.Generic.IList<Entities.MatchingDocuments.AdjustmentCommodityCode> adjustmentCommodityCodes;
 
-        /// <summary>The sort order of the serial-number renumbering (.13): by invoice number or by export date.</summary>
+        /// <summary>The sort order of the serial-number renumbering (.CheckSerialNumber): by invoice number or by export date.</summary>
         private SortBy gHQ64pelmSu;
 
-        /// <summary>A serial-number finding that reports a repeated number (.13 counts them).</summary>
+        /// <summary>A serial-number finding that reports a repeated number (.CheckSerialNumber counts them).</summary>
         private static bool Wh26XBKvms8(SerialNumberToRepeatEntity entity)
         {
             return entity.NameOfInformationTable == InfoErrorStatus.序号重复.ToString();
@@ -97,7 +97,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return entity.NameOfInformationTable == InfoErrorStatus.序号为空.ToString();
         }
 
-        /// <summary>The check logic the export-invoice check (.8) reads HWCKSB/CKBGD/CKKJDL through.</summary>
+        /// <summary>The check logic the export-invoice check (.ExportInvoiceCheck) reads HWCKSB/CKBGD/CKKJDL through.</summary>
         private DradaZo.IntelligentReportDataCheckLogic _baseTool { get { return ReportDataCheckLogic; } }
 
 

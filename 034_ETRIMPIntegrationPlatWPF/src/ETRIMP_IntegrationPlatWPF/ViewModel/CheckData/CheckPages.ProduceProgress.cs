@@ -1,4 +1,4 @@
-// What the produce check page's steps set on the main view model (ProduceAutotrophyViewModel .9/.10): the progress
+// What the produce check page's steps set on the main view model (ProduceAutotrophyViewModel.ExemptionAndVatCheck/.ConsistencyCheck): the progress
 // bar's value (ProgressBarTag) and the progress caption; no piece of IntegrationPlatViewModel declares them.
 using ElraDor.Helper;
 

@@ -1,4 +1,4 @@
-// The agency check run as the hub starts it, and the fields and helpers its step pieces (.2 ...) use and no piece
+// The agency check run as the hub starts it, and the fields and helpers its step pieces (.StartChecking ...) use and no piece
 // declares (written from their uses).
 using System;
 using System.Collections.ObjectModel;
@@ -11,13 +11,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
     public partial class ForeignTradeAgencyViewModel : CheckDataBase
     {
-        // Backing fields of piece .2's properties: Captions, IsLdlpNoOfYear, HhcbReadDetailsVisibility, IsHaveFxxxVisibility.
+        // Backing fields of piece .StartChecking's properties: Captions, IsLdlpNoOfYear, HhcbReadDetailsVisibility, IsHaveFxxxVisibility.
         private string skS6or9CsTY;
         private int L5Z6ojrm2YB;
         private Visibility CgY6oJNOqF2 = Visibility.Collapsed;
         private Visibility Cg26ozlWoQc = Visibility.Collapsed;
 
-        // The check's stage tasks, in the order they are chained (HnH6oy21Iq3 first, Edg6ow4BVfo last; piece .14 names
+        // The check's stage tasks, in the order they are chained (HnH6oy21Iq3 first, Edg6ow4BVfo last; piece .StageRunner names
         // T7r6oxHTaa3, DZW6oHkiENk, Ocj6oC1hkLa between them for the stages still out).
         private Task HnH6oy21Iq3;
         private Task Eg86onPeg3M;
@@ -34,7 +34,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private bool sDR6oe8HYKf;
 
         /// <summary>
-        /// The hub's check start (IntegrationPlatViewModel .2/.7/.11: LoadData, Reload, Redetect): the base's state and data,
+        /// The hub's check start (IntegrationPlatViewModel.QuickDeclarationAndPorts/.Commands/.RapidDeclareAndPrint: LoadData, Reload, Redetect): the base's state and data,
         /// then the page's own check (StartChecking) on the hub's period and batch (Sbym/Sbpc), which StartChecking reads.
         /// </summary>
         public override void LoadData()
@@ -48,10 +48,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         /// <summary>
         /// The stages after StartChecking's first two (ledger ball 1, declaration-form ball 2), chained in the order and
-        /// with the progress values the page's stage runner (piece .14: 30 purchase invoices, 45 ledger matching,
+        /// with the progress values the page's stage runner (piece .StageRunner: 30 purchase invoices, 45 ledger matching,
         /// 75 data check, 90 refund data, 100 risk) gives them; each waits for the one before, and each ends at once
-        /// when the shared token is cancelled. The ledger-matching, data-check and refund-data steps (pieces .4, MilaVik
-        /// .cs, .5) are not built yet, so the chain goes from the purchase invoices (ball 4) to the risk check (ball 12).
+        /// when the shared token is cancelled. The ledger-matching, data-check and refund-data steps (pieces .LedgerMatch, MilaVik
+        /// .cs, .TaxRefundSteps) are not built yet, so the chain goes from the purchase invoices (ball 4) to the risk check (ball 12).
         /// Nothing is chained when StartChecking stopped before its stages (a pre-check refused).
         /// </summary>
         private void ContinueChecking(CancellationTokenSource token)
@@ -108,7 +108,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private int g9i6oVh3JFW;
         private int lBL6oYkl4qV;
 
-        /// <summary>One line of a ball's result list (piece .3's name for AddBallInformation).</summary>
+        /// <summary>One line of a ball's result list (piece .InvoiceChecks's name for AddBallInformation).</summary>
         private BallInformationDataBase GetBallInformationData(string caption, string content, BallColorEnum color)
         {
             return AddBallInformation(caption, content, color, null);
@@ -138,7 +138,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             FailedBallItems = items;
         }
 
-        /// <summary>点击打印 of ball 4: the ledger rows lacking their declaration number in the invoice-explain list (piece .9), whose export prints them.</summary>
+        /// <summary>点击打印 of ball 4: the ledger rows lacking their declaration number in the invoice-explain list (piece .Dialogs), whose export prints them.</summary>
         private void PrintLackingInvoice()
         {
             Application.Current.Dispatcher.Invoke(new Action(OpenWinInvoiceExplainDialog));

@@ -1,4 +1,4 @@
-// Moved aside from ForeignTradeAgencyViewModel.8.cs, whose jump commands are built: its self-check CheckDtFile,
+// Moved aside from ForeignTradeAgencyViewModel.JumpCommands.cs, whose jump commands are built: its self-check CheckDtFile,
 // which stays out of the build (see the project file).
 using DDIT.OnlineDeclare;
 using ElraDor.Helper;

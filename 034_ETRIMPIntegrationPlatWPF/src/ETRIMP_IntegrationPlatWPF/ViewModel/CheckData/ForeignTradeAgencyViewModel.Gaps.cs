@@ -31,7 +31,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>The page's report-data check logic (011; its field intelligentReportDataCheckLogic): every step's queries and statements go through it.</summary>
         private IntelligentReportDataCheckLogic xg76o3TFhZU { get { return intelligentReportDataCheckLogic; } }
 
-        /// <summary>台账: the ledger rows the invoice-explain dialog lists (pieces .2/.3 fill it, .9 hands it over)</summary>
+        /// <summary>台账: the ledger rows the invoice-explain dialog lists (pieces .StartChecking/.InvoiceChecks fill it, .Dialogs hands it over)</summary>
         private System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger> Cx16o2sBY1g = new System.Collections.ObjectModel.ObservableCollection<Entities.MatchingDocuments.Ledger>();
 
         /// <summary>The certificate lookup the risk check's rule 5 asks (GetDt_pcdevice_cert).</summary>
@@ -116,7 +116,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
 namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 {
-    /// <summary>The invoice-explain dialog's prompt as the agency page calls it (piece .9)</summary>
+    /// <summary>The invoice-explain dialog's prompt as the agency page calls it (piece .Dialogs)</summary>
     internal static class WinInvoiceExplainViewModelPrompt
     {
         /// <summary>shows the text in a prompt box before the dialog opens</summary>

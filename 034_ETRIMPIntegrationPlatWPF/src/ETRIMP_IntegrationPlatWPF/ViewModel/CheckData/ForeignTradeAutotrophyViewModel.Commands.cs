@@ -1,4 +1,4 @@
-// The jump commands' handlers of the foreign-trade self-run page (piece .9 binds them, no piece
+// The jump commands' handlers of the foreign-trade self-run page (piece .JumpCommands binds them, no piece
 // declares them): the same targets as the agency and produce pages (BeiAnForm).
 using System.Windows;
 

@@ -19,13 +19,13 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         private IntelligentReportDataCheckLogic intelligentReportDataCheckLogic { get { return checkLogic; } }
         private IntelligentReportDataCheckLogic _intelligentReportDataCheckLogic { get { return checkLogic; } }
 
-        /// <summary>The check logic the first step (CheckTaskContext.RunCheck, piece .13) queries through.</summary>
+        /// <summary>The check logic the first step (CheckTaskContext.RunCheck, piece .CheckAccessors) queries through.</summary>
         internal IntelligentReportDataCheckLogic CheckLogic
         {
             get { return checkLogic; }
         }
 
-        /// <summary>Ledger numbers / declaration numbers of the batch, quoted and comma-joined by LedgerCheck (.2).</summary>
+        /// <summary>Ledger numbers / declaration numbers of the batch, quoted and comma-joined by LedgerCheck (.StartChecking).</summary>
         private readonly StringBuilder ledgerNumBuilder = new StringBuilder();
         private readonly StringBuilder declarationNoBuilder = new StringBuilder();
 
@@ -43,10 +43,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>清单已申报且未物理退单 count of the declaration step (the export-invoice step shows it again).</summary>
         private int eCJqaLSMWxB;
 
-        /// <summary>Whether the purchase-invoice step (.3) found purchase invoices (the quantity step (.5) reads it).</summary>
+        /// <summary>Whether the purchase-invoice step (.PurchaseInvoiceCheck) found purchase invoices (the quantity step (.QuantityAndExchangeChecks) reads it).</summary>
         private bool gPlqadAgT4k;
 
-        /// <summary>The 汇核验 (HHCBJC) result of the costs step (.5): [0] matched count, [1] list size, [2]/[3] tables.</summary>
+        /// <summary>The 汇核验 (HHCBJC) result of the costs step (.QuantityAndExchangeChecks): [0] matched count, [1] list size, [2]/[3] tables.</summary>
         private List<object> FZbqalpPLXx = new List<object>();
 
         /// <summary>The unmatched key-indicator rows (FZbqalpPLXx[2]) the detail dialog lists.</summary>
@@ -128,7 +128,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             win.ShowDialog();
         }
 
-        #region Ball helpers of the purchase-invoice step (.3) and its neighbours
+        #region Ball helpers of the purchase-invoice step (.PurchaseInvoiceCheck) and its neighbours
         private bool CancellationComplete(CancellationTokenSource tokenSource)
         {
             return tokenSource != null && tokenSource.IsCancellationRequested;
@@ -191,7 +191,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
         #endregion
 
-        #region The data step (.6) and the risk step (MilaVik .2)
+        #region The data step (.DataCheck) and the risk step (MilaVik .2)
         private void WriteErrorLog(Exception ex, string message)
         {
             ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
@@ -242,8 +242,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
         #endregion
 
-        #region The document-consistency and foreign-exchange-cost steps (.5, balls 6 and 7)
-        /// <summary>One result line of a ball (.5's name for it).</summary>
+        #region The document-consistency and foreign-exchange-cost steps (.QuantityAndExchangeChecks, balls 6 and 7)
+        /// <summary>One result line of a ball (.QuantityAndExchangeChecks's name for it).</summary>
         private BallInformationDataBase CreateBallItem(string caption, string content, BallColorEnum color)
         {
             return new BallInformationDataBase(caption, content, color);
@@ -260,7 +260,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             ElraDor.LogTools.LogHelper.WriteErrorLog(ex, message);
         }
 
-        /// <summary>.5's result texts: the line of a step that found nothing, and the log text of a failing one.
+        /// <summary>.QuantityAndExchangeChecks's result texts: the line of a step that found nothing, and the log text of a failing one.
         /// Nothing reveals their wording; chosen plainly.</summary>
         private static class ProgramSettings
         {
@@ -270,7 +270,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         /// <summary>
         /// 查看详情 of the foreign-exchange-cost step (ball 7; shown while HhcbReadDetailsVisibility is set): the
-        /// 汇核成本 rows above and below the configured bound (FZbqalpPLXx [2]/[3]) in WinQACheckViewDetails, as .12's
+        /// 汇核成本 rows above and below the configured bound (FZbqalpPLXx [2]/[3]) in WinQACheckViewDetails, as .PageHandlers's
         /// CmdQACheckView opens it, with the view model its code reads as DataContext.
         /// </summary>
         public System.Windows.Input.ICommand HhcbReadDetailsCommand
@@ -315,7 +315,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
         }
 
-        /// <summary>FileHelper.AppendTextToFile(ex, text) of the ledger step (.2): the error goes to the exception log.</summary>
+        /// <summary>FileHelper.AppendTextToFile(ex, text) of the ledger step (.StartChecking): the error goes to the exception log.</summary>
         private static class FileHelper
         {
             internal static void AppendTextToFile(Exception ex, string text)
@@ -332,9 +332,9 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             public string GameFlag { get; set; }
         }
 
-        #region The other start of piece .2 (StartChecking)
-        // StartChecking (piece .2) is another start of the check that nothing calls: the hub's LoadData runs
-        // GetDataAsync below (the first step RunCheck of piece .13, then the steps of the chain). The steps
+        #region The other start of piece .StartChecking (StartChecking)
+        // StartChecking (piece .StartChecking) is another start of the check that nothing calls: the hub's LoadData runs
+        // GetDataAsync below (the first step RunCheck of piece .CheckAccessors, then the steps of the chain). The steps
         // it names stand nowhere: none of the eight names (KPIReference, RelationMaterial, GenerateReport, BallArchived,
         // WasSaddle, DeclaredColor) occurs anywhere else in the repository, no sibling page has a step of that name,
         // and StartChecking, their only caller, is reached by nothing (rechecked s6-034au2): they do nothing.
@@ -373,10 +373,10 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
 
         #region The check run (what the hub's LoadData reaches)
         /// <summary>
-        /// Starts the page's check the way its pieces chain it: the first step (CheckTaskContext.RunCheck, .13:
+        /// Starts the page's check the way its pieces chain it: the first step (CheckTaskContext.RunCheck, .CheckAccessors:
         /// the declared-status check, then the ledger check of ball 1), then each step of the chain in the order
         /// and at the progress values of MilaVik piece .4's Continue* methods. A declared batch stops the run
-        /// before it starts (CheckSbTssb, .2), unless the hub runs a rapid declaration. The run is not awaited
+        /// before it starts (CheckSbTssb, .StartChecking), unless the hub runs a rapid declaration. The run is not awaited
         /// (as the agency page's): each step checks the shared token.
         /// </summary>
         protected override Task<Tuple<bool, List<BallInformationDataBase>>> GetDataAsync()
@@ -398,8 +398,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 infoCollections = new List<SerialNumberToRepeatEntity>();
             }
             dataBeforeDeclarationStatus = DataBeforeDeclarationStatus.Wsb;
-            // A rapid declaration (the hub's 外贸自营 case) first asks the date and batch (SelectDateOfIssue, .9:
-            // WinDateOfDeclaration); closing the dialog cancels the run. A rapid declaration skips the pre-check, as .2's
+            // A rapid declaration (the hub's 外贸自营 case) first asks the date and batch (SelectDateOfIssue, .JumpCommands:
+            // WinDateOfDeclaration); closing the dialog cancels the run. A rapid declaration skips the pre-check, as .StartChecking's
             // StartChecking has it, even though the dialog clears the flag.
             bool rapid = IntegrationPlatViewModel.instance.IsRapidDeclarationDateOfIssueWM;
             if (rapid)
@@ -419,7 +419,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             }
             catch (Exception ex)
             {
-                // As StartChecking (.2) handles a failing pre-check: logged, and the check does not start.
+                // As StartChecking (.StartChecking) handles a failing pre-check: logged, and the check does not start.
                 FileHelper.AppendTextToFile(ex, "自检出错");
                 return Task.FromResult(Tuple.Create(false, new List<BallInformationDataBase>()));
             }
@@ -475,7 +475,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
         #endregion
 
-        /// <summary>Helpers of the first step (.13's CheckTaskContext calls them as it calls its other proxies).</summary>
+        /// <summary>Helpers of the first step (.CheckAccessors's CheckTaskContext calls them as it calls its other proxies).</summary>
         private sealed partial class CheckTaskContext
         {
             private static void SetProgressValue(IntegrationPlatViewModel viewModel, double value)
@@ -569,7 +569,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         /// <summary>
         /// 已申报 records of the period and batch (stop the check: the batch is declared): the declaration rows
         /// with jkzt '1' (tblCJTSSBSJ), as the agency page's pre-check (CheckSBType) counts them. Not the batch's
-        /// details (CountDeclaredDetails): the first step (.13) needs those to be there.
+        /// details (CountDeclaredDetails): the first step (.CheckAccessors) needs those to be there.
         /// </summary>
         internal static int QuerySbCount(this IntelligentReportDataCheckLogic logic, string sbym, string sbpc)
         {
@@ -679,7 +679,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
 
         /// <summary>
-        /// 汇核验 (HHCBJC) of the foreign-exchange-cost step (.5, ball 7): 011's 税控开票情况统计检测 (SummarizeRateRows)
+        /// 汇核验 (HHCBJC) of the foreign-exchange-cost step (.QuantityAndExchangeChecks, ball 7): 011's 税控开票情况统计检测 (SummarizeRateRows)
         /// over WM_SJGX_SLGL_SKKP_TJJC_HH with the bound of config WM_SJCJ_HHCBJC_EL: [0] the largest count, [1] the
         /// smallest, [2] the rows above the bound, [3] the rows below it (the tables WinQACheckViewModel reads as
         /// pch/hhcb and the step as HGBGDHM). Empty when the period has no rows.
@@ -690,7 +690,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
         }
 
         /// <summary>
-        /// The document-consistency step's (.5, ball 6) data work: 删除之前的汇总数据和对比数据, FillFlags (标志) and
+        /// The document-consistency step's (.QuantityAndExchangeChecks, ball 6) data work: 删除之前的汇总数据和对比数据, FillFlags (标志) and
         /// GLJC (关联集合: 外币报关单未匹配到原币进口信息表, 运保费未匹配到合同运保费/进口付汇明细). No statement, table or
         /// sibling page in the repository names the summary/comparison tables, the flags or the import/payment
         /// tables they compare (GenerateSummaryData between them reads its tables by hidden strings): they refuse; the chain does not run ball 6's step, the ball reports that (ReportQueryStandsNowhere).

@@ -1,5 +1,5 @@
 // Written for the build (no class of this name stands in the first commit): the rows of the self-run check's
-// document-consistency step (ForeignTradeAutotrophyViewModel .5) for the period and batch, shown by OrgIdTaskView.
+// document-consistency step (ForeignTradeAutotrophyViewModel.QuantityAndExchangeChecks) for the period and batch, shown by OrgIdTaskView.
 using System.Collections.Generic;
 using ElraDor.Helper;
 

@@ -1,5 +1,5 @@
 // The produce page's check run as the hub starts it (GetDataAsync), and the helpers its check steps call
-// (ProduceAutotrophyViewModel .8/.10 and their siblings) and no piece declares: the cancel test, the log, the
+// (ProduceAutotrophyViewModel.ExportInvoiceCheck/.ConsistencyCheck and their siblings) and no piece declares: the cancel test, the log, the
 // ball's colour, its result button and the findings window.
 using System;
 using System.Collections.Generic;
@@ -14,12 +14,12 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
     public partial class ProduceAutotrophyViewModel : CheckDataBase
     {
         /// <summary>
-        /// The hub's check start (CheckDataBase.LoadData, from IntegrationPlatViewModel .2/.7/.11): the steps of the
-        /// page's chain (piece .20 ProduceAutotrophyCheck) in its order and at its progress values, each after the one
-        /// before, as .20's ContinueWith chain runs them: 30 the export invoices (ball 2, .8), 60 the consistency check
-        /// (ball 4, .10), then 0. The chain's other steps (.3 ball 1 at 18, .11 ball 7 at 35, .9 ball 3 at 40 twice,
+        /// The hub's check start (CheckDataBase.LoadData, from IntegrationPlatViewModel.QuickDeclarationAndPorts/.Commands/.RapidDeclareAndPrint): the steps of the
+        /// page's chain (piece .CheckChain ProduceAutotrophyCheck) in its order and at its progress values, each after the one
+        /// before, as .CheckChain's ContinueWith chain runs them: 30 the export invoices (ball 2, .ExportInvoiceCheck), 60 the consistency check
+        /// (ball 4, .ConsistencyCheck), then 0. The chain's other steps (.CustomsDeclarationCheck ball 1 at 18, .ZeroTaxRateCheck ball 7 at 35, .ExemptionAndVatCheck ball 3 at 40 twice,
         /// MilaVik .cs ball 6 at 80) are not built yet, so they are not chained. The first step waits for what an
-        /// earlier run left in WaitTaskingList, as .20 does; the task ends with the chain, so the page stays busy
+        /// earlier run left in WaitTaskingList, as .CheckChain does; the task ends with the chain, so the page stays busy
         /// until then.
         /// </summary>
         protected override Task<Tuple<bool, List<BallInformationDataBase>>> GetDataAsync()
@@ -31,8 +31,8 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 ball.LinkVisibility = Visibility.Collapsed;
                 ball.ButtonVisibility = Visibility.Collapsed;
             }
-            // Ball 2's link (shown by .8 when issued invoices lack their declaration) opens the invoice details
-            // (开具情况, WinExportViewDetails) over the list .8 leaves in WinCauseDescriptionList.
+            // Ball 2's link (shown by .ExportInvoiceCheck when issued invoices lack their declaration) opens the invoice details
+            // (开具情况, WinExportViewDetails) over the list .ExportInvoiceCheck leaves in WinCauseDescriptionList.
             BallEntity2.LinkCommand = new ElraDor.Helper.RelayCommand(InvoicePageFunc);
             // Taken now, before LoadData lists this run's own task, so the first step waits only for earlier runs.
             Task[] earlier = WaitTaskingList.ToArray();
@@ -49,7 +49,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
                 catch (Exception)
                 {
                 }
-                // The hub's re-check (IntegrationPlatViewModel .7) clears the month first: the check then runs on the
+                // The hub's re-check (IntegrationPlatViewModel.Commands) clears the month first: the check then runs on the
                 // latest month, as the hub's other starts hand it (GetSbym).
                 if (string.IsNullOrEmpty(DateOfIssue))
                 {
@@ -72,7 +72,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             });
         }
 
-        /// <summary>One step as .20 runs it: listed as the task a later run waits for, progress set, then the step.</summary>
+        /// <summary>One step as .CheckChain runs it: listed as the task a later run waits for, progress set, then the step.</summary>
         private void RunStep(Task stepTask, double progress, Action step)
         {
             /*清空列表，为下次做准备*/

@@ -1,6 +1,6 @@
-﻿// The produce page's command handlers (piece .15 binds them, no piece declares them): the jump targets
-// the other check pages use (BeiAnForm), the declare-overview/detail buttons (piece .17's bodies), and the
-// call proxies and fields pieces .15/.17 use and declare nowhere.
+﻿// The produce page's command handlers (piece .JumpCommandsAndFiles binds them, no piece declares them): the jump targets
+// the other check pages use (BeiAnForm), the declare-overview/detail buttons (piece .OpenApplications's bodies), and the
+// call proxies and fields pieces .JumpCommandsAndFiles/.OpenApplications use and declare nowhere.
 using System.Collections.Generic;
 using System.Windows;
 using ETRIMP_IntegrationPlatWPF.Model;
@@ -68,7 +68,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             PFileenCommand1();
         }
 
-        /// <summary>shows a message dialog over a window (piece .17's failure actions)</summary>
+        /// <summary>shows a message dialog over a window (piece .OpenApplications's failure actions)</summary>
         private static void EQ3cD24VRUCCLaxt2hJF(MetroWindow window, string title, string message)
         {
             DialogManager.ShowMessageAsync(window, title, message);
@@ -86,7 +86,7 @@ namespace ETRIMP_IntegrationPlatWPF.ViewModel.CheckData
             return platform.Sbym;
         }
 
-        // Backing fields of piece .2's detail list and export-button visibilities (.17 reads them).
+        // Backing fields of piece .PageProperties's detail list and export-button visibilities (.OpenApplications reads them).
         private System.Collections.ObjectModel.ObservableCollection<DetailsModel> bts64gp7ndA = new System.Collections.ObjectModel.ObservableCollection<DetailsModel>();
         private Visibility JDT64R7QKXW = Visibility.Collapsed;
         private Visibility RqN64tgIaJE = Visibility.Collapsed;

@@ -1,4 +1,4 @@
-// Moved aside from ProduceAutotrophyViewModel.2.cs, whose page properties are built: its check chain StartChecking and
+// Moved aside from ProduceAutotrophyViewModel.PageProperties.cs, whose page properties are built: its check chain StartChecking and
 // the declared-period check CheckSbymHzb, which stay out of the build (see the project file).
 using System;
 using System.Threading.Tasks;

@@ -2,7 +2,7 @@ using MahApps.Metro.Controls;
 
 namespace ETRIMP_IntegrationPlatWPF
 {
-    /// <summary>a detail window of the year-end bill-count step (YearEndSettlementViewModel.2), whose XAML stands nowhere: the plainest window</summary>
+    /// <summary>a detail window of the year-end bill-count step (YearEndSettlementViewModel.DeclareBillCount), whose XAML stands nowhere: the plainest window</summary>
     public partial class YZMWindow : MetroWindow
     {
         public YZMWindow()

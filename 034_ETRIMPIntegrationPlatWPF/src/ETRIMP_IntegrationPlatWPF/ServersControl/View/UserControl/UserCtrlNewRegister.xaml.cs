@@ -13,7 +13,7 @@ namespace ETRIMP_IntegrationPlatWPF.ServersControl.View.UserControl
 
         /// <summary>
         /// A PasswordBox cannot bind its Password: the typed passwords of the multi-user registration go to the view
-        /// model's Password and CFPassWord, which .4 AuthenticationButton compares.
+        /// model's Password and CFPassWord, which .Buttons AuthenticationButton compares.
         /// </summary>
         private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
         {
