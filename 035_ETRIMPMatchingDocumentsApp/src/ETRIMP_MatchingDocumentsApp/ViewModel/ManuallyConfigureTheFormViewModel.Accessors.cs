@@ -116,7 +116,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return Regex.IsMatch((string)e, (string)o);
         }
 
-        // the goods name as the same keys are built elsewhere (DalsaTo .7: hgcmname.Trim())
+        // the goods name as the same keys are built elsewhere (DalsaTo .ApplyMatchingDocuments: hgcmname.Trim())
         internal static object NormalizeGoodsName(object e)
         {
             return ((string)e).Trim();
@@ -583,7 +583,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             e.LdlpNo = o;
         }
 
-        // join keys of the commodity-code adjustment (.26)
+        // join keys of the commodity-code adjustment (.CommodityPairHelpers)
         internal static object ConvertToDisplayValue(object e)
         {
             return Convert.ToString(e);

@@ -29,8 +29,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// State of one submit of the new-edition matching (set up in .15, read by the row builders
-        /// in .13 and .46-.48): the running export/import numbers, the association number, lookups
+        /// State of one submit of the new-edition matching (set up in .NewEditionCommands, read by the row builders
+        /// in .InvoiceQuantityCalculation and .RunMatchingSteps, .ExportFieldSetters and .MapInvoiceToImport): the running export/import numbers, the association number, lookups
         /// and the checking flag read from declaration_general.
         /// </summary>
         private sealed partial class BindingHelpers
@@ -53,8 +53,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// State of one build of the matching rows (set up in .25, read by PopulateDocumentDetails
-        /// in .41): the next export and import numbers, the association number, the flag for copying
+        /// State of one build of the matching rows (set up in .BuildMatchingDocuments, read by PopulateDocumentDetails
+        /// in .PopulateDocumentDetails): the next export and import numbers, the association number, the flag for copying
         /// the declared commodity, and the export/import groups.
         /// </summary>
         private sealed partial class DetailAccessors
@@ -68,11 +68,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             public IEnumerable<ModifyTripleGroupSummary<IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<DateTime>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>, IEnumerable<decimal>, IEnumerable<string>, IEnumerable<decimal>, decimal, decimal, decimal, decimal, IEnumerable<string>, IEnumerable<string>, IEnumerable<string>>> TripleGroupSummaries;
         }
 
-        // 出口备注 (reset with the other inputs in .2)
+        // 出口备注 (reset with the other inputs in .DeclarationListProperties)
         private string exportNote;
 
         /// <summary>
-        /// State of one import row built from an invoice line (set up in .46, read in .48): the
+        /// State of one import row built from an invoice line (set up in .RunMatchingSteps, read in .MapInvoiceToImport): the
         /// submit state it belongs to, the matching row it comes from, the export row last written
         /// and the retry count of the number lookup.
         /// </summary>
@@ -93,7 +93,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// The invoice whose used tax is summed (FpSeDataCalculation, DalsaTo .5).
+        /// The invoice whose used tax is summed (FpSeDataCalculation, DalsaTo .InvoiceAmountCalculation).
         /// </summary>
         private sealed class FpHolder2
         {
@@ -116,7 +116,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// Filters of the declaration / invoice drop-downs (.10) by the typed text.
+        /// Filters of the declaration / invoice drop-downs (.QueryNewInvoices) by the typed text.
         /// </summary>
         private sealed class BgdNoContainsFilter
         {
@@ -144,7 +144,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// The invoice (code and number) whose lines are taken (.11).
+        /// The invoice (code and number) whose lines are taken (.InvoiceNumberChange).
         /// </summary>
         private sealed class FpFilter
         {
@@ -158,7 +158,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// Quantity sums of the invoice lines of the reference row (.12): the declared quantity less
+        /// Quantity sums of the invoice lines of the reference row (.DeclarationQuantityCalculation): the declared quantity less
         /// the quantity the lines use.
         /// </summary>
         private sealed class FpHolder
@@ -236,7 +236,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// The business-type code looked up in the code list (.21).
+        /// The business-type code looked up in the code list (.FilterAndWaitHelpers).
         /// </summary>
         private sealed partial class BusinessTypeCodeLookup
         {
@@ -250,7 +250,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         /// <summary>
         /// The invoice whose used amount is summed over the matching rows (FpJeDataCalculation,
-        /// DalsaTo .5), as FpAmountAccumulator sums the used tax for FpSeDataCalculation.
+        /// DalsaTo .InvoiceAmountCalculation), as FpAmountAccumulator sums the used tax for FpSeDataCalculation.
         /// </summary>
         private sealed class FpCalcState
         {
@@ -275,7 +275,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// The customs-office row of the export / import row being built (.41): its name is taken
+        /// The customs-office row of the export / import row being built (.PopulateDocumentDetails): its name is taken
         /// from the office list entry with the row's code.
         /// </summary>
         private sealed class DpCodeFilter

@@ -3,7 +3,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     public partial class ManuallyConfigureTheFormViewModel
     {
         /// <summary>
-        /// Result of the declaration-error export (.20): the file written is shown and can be opened
+        /// Result of the declaration-error export (.AutoMatchingCommands): the file written is shown and can be opened
         /// (the reverse of ResetExportState).
         /// </summary>
         private sealed class ExportStatusUpdater2
@@ -19,7 +19,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// Result of the bonded-book list export (.20): the file written (the reverse of
+        /// Result of the bonded-book list export (.AutoMatchingCommands): the file written (the reverse of
         /// ClearOpenExcelPath).
         /// </summary>
         private sealed class ExportStringListState

@@ -18,7 +18,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class ManuallyConfigureTheFormViewModel
     {
-        #region automatic match by groups (DalsaTo .8 MatchGroupsToInvoices)
+        #region automatic match by groups (DalsaTo .MatchGroupsToInvoices)
 
         // The group (contract-number key and its declaration lines) the invoices are matched to;
         // an invoice belongs to the group when its note holds the key.
@@ -290,7 +290,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         #endregion
 
-        #region amounts of the automatic match (DalsaTo .5 FpJeDataCalculation_ZDPD)
+        #region amounts of the automatic match (DalsaTo .InvoiceAmountCalculation FpJeDataCalculation_ZDPD)
 
         // The invoice line and declaration whose used amount is summed; an import row is theirs
         // when it has the same invoice line (code, number, item) and commodity code.
@@ -324,7 +324,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         #endregion
 
-        #region invoice loading (.10 QueryData_FpNew)
+        #region invoice loading (.QueryNewInvoices QueryData_FpNew)
 
         private sealed class FpCopyClosure
         {
@@ -379,7 +379,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         #endregion
 
-        #region rows of the submit (.46, .48)
+        #region rows of the submit (.RunMatchingSteps, .MapInvoiceToImport)
 
         private sealed partial class BindingHelpers
         {
@@ -466,7 +466,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         #endregion
 
-        #region loading (.9, .16, .18)
+        #region loading (.QueryNewDeclarations, .SynchronizeCommands, .BuildMatchingData)
 
         private sealed partial class LoadContext
         {
@@ -477,7 +477,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         // The declarations read fill the declaration grid in declaration-number, item-number order
-        // (the order the grid's own sort uses, .31).
+        // (the order the grid's own sort uses, .Sorting).
         private sealed class BgdCollectionSorter
         {
             public ManuallyConfigureTheFormViewModel ViewModel;
@@ -497,7 +497,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         // The first grouping has been matched: the dictionary is emptied for the second grouping
-        // pass that follows (ClearBgdGroupDictionary, .37).
+        // pass that follows (ClearBgdGroupDictionary, .ExportFieldAccessors).
         private void BGdCollctionAdd(Dictionary<string, ObservableCollection<NewMatchingBgdModel>> bgdDic)
         {
             ClearBgdGroupDictionary(bgdDic);
@@ -514,7 +514,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             BuildMatchingData();
         }
 
-        // A built match joins the result rows (as InvoiceSource.ApplyUpdates does in .55).
+        // A built match joins the result rows (as InvoiceSource.ApplyUpdates does in .DeclarationMatchPredicates).
         private void ApplyUpdates(MatchingModifyNewModel matchingModify)
         {
             CollectionNew.Add(matchingModify);

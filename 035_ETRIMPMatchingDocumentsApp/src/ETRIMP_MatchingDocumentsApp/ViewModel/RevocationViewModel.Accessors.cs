@@ -14,7 +14,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class RevocationViewModel
     {
-        // obfuscated field the constructor clears (.3), declared nowhere
+        // obfuscated field the constructor clears (.Commands), declared nowhere
         private string lE7tVisaQH;
 
         internal static object BoxInt(int e)
@@ -310,7 +310,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private sealed partial class RevocationWorkflow
         {
             /// <summary>
-            /// The export row being withdrawn and the declarations it matches (set in .4, read in .6).
+            /// The export row being withdrawn and the declarations it matches (set in .RevocationReport, read in .InvoiceLineBuilding).
             /// </summary>
             private sealed partial class BgdMatchContext
             {

@@ -18,10 +18,10 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class RevocationViewModel
     {
-        #region rebuild of the matching rows after an undo of the outside-database rows (.3)
+        #region rebuild of the matching rows after an undo of the outside-database rows (.Commands)
 
         // The detail rows of one declaration line; its declaration is the line whose number and
-        // item number (padded to two digits) make the rows' bgd_no, as .11 builds the same key.
+        // item number (padded to two digits) make the rows' bgd_no, as .CommExecutedAdd builds the same key.
         private sealed class BgdDeclarationFilter
         {
             public DgvSelectionAssigner AssignerRef;
