@@ -151,7 +151,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // resource string counts as empty in Concat, but a null spxh throws in PadLeft
                     // before any comparison is made.
                     return AreEqualStrings(
-                        ConcatThreeStrings(GetDeclarationBgdNo(candidate), FormatNumber(3660), PadLeftText(GetDeclarationSpxh(candidate), 2, '0')),
+                        ConcatThreeStrings(GetDeclarationBgdNo(candidate), HiddenString(3660), PadLeftText(GetDeclarationSpxh(candidate), 2, '0')),
                         GetExportBgdNo(ExportDetail));
                 }
 
@@ -179,7 +179,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     return ((CustomsDeclarationForExport)declaration).bgd_no;
                 }
 
-                internal static object FormatNumber(int id)
+                internal static object HiddenString(int id)
                 {
                     // Returns the resource string for the given id. This is used as the fixed
                     // middle segment of the declaration key.

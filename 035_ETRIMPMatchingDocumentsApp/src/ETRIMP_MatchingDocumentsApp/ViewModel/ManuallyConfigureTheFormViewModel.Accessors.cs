@@ -25,8 +25,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class ManuallyConfigureTheFormViewModel
     {
-        // hidden-string lookup under another name (the same numbers go through IntToObject/ResolveString)
-        internal static object BoxInt(int e)
+        // hidden-string lookup (the same numbers also go through DataAccessHelpers.FieldAccessors.HiddenString and ResolveString)
+        internal static object HiddenString(int e)
         {
             return Formatting.CryptoHelper.DecryptResourceString(e);
         }

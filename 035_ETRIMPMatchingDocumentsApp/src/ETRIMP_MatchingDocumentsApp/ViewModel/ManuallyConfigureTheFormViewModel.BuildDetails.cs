@@ -27,7 +27,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     dbts_info wtlistdetail = new dbts_info();
                     // Each row gets a new GUID as its id, formatted with the decoded format
                     // string.
-                    SetDbtsId(wtlistdetail, NewGuid().ToString((string)IntToObject(18586)));
+                    SetDbtsId(wtlistdetail, NewGuid().ToString((string)HiddenString(18586)));
                     SetSbYm(wtlistdetail, owner.ViewModel.DifferenceThreshold);
                     SetSbPc(wtlistdetail, owner.ViewModel.associationNoValue);
                     SetSbNo(wtlistdetail, owner.Label);
@@ -38,9 +38,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // The declaration number is followed by a separator and the line number,
                     // left-padded with '0' to at least two characters. For example, "5" becomes
                     // "05", while "123" stays as is. A null spxh throws here.
-                    SetBgdNo(wtlistdetail, ConcatThree(GetBgdNo(bgd), IntToObject(3660), PadLeftWith(GetSpxh(bgd), 2, '0')));
+                    SetBgdNo(wtlistdetail, ConcatThree(GetBgdNo(bgd), HiddenString(3660), PadLeftWith(GetSpxh(bgd), 2, '0')));
 
-                    DateTime minDate = ParseDate(IntToObject(25316));
+                    DateTime minDate = ParseDate(HiddenString(25316));
                     // Dates earlier than minDate are raised to minDate; later dates are kept. The
                     // same floor applies to the invoice date further down.
                     wtlistdetail.lj_date = IsEarlierThan(GetLjDate(bgd), minDate) ? minDate : GetLjDate(bgd);
@@ -100,7 +100,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // Business codes and notes are only adjusted for declarations whose export
                     // remark matches this value. The three branches are exclusive, and the first
                     // that applies wins.
-                    if (StringEquals(GetExportRemark(bgd), IntToObject(18220)))
+                    if (StringEquals(GetExportRemark(bgd), HiddenString(18220)))
                     {
                         // A suffix is appended only when the code list is non-empty, has one or
                         // two comma-separated entries, and does not already contain the marker.
@@ -109,20 +109,20 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         if (!IsNullOrEmptyText(GetBusinessType(bgd))
                             && ((Array)SplitText(GetDbtsBusinessCode(wtlistdetail), new[] { ',' })).Length > 0
                             && ((Array)SplitText(GetDbtsBusinessCode(wtlistdetail), new[] { ',' })).Length < 3
-                            && !ContainsText(GetDbtsBusinessCode(wtlistdetail), IntToObject(10552)))
+                            && !ContainsText(GetDbtsBusinessCode(wtlistdetail), HiddenString(10552)))
                         {
-                            SetDbtsBusinessCode(wtlistdetail, ConcatText(GetDbtsBusinessCode(wtlistdetail), IntToObject(18196)));
-                            SetDbtsBusinessType(wtlistdetail, ConcatText(GetDbtsBusinessType(wtlistdetail), IntToObject(18206)));
+                            SetDbtsBusinessCode(wtlistdetail, ConcatText(GetDbtsBusinessCode(wtlistdetail), HiddenString(18196)));
+                            SetDbtsBusinessType(wtlistdetail, ConcatText(GetDbtsBusinessType(wtlistdetail), HiddenString(18206)));
                             UpdateNote(wtlistdetail);
                         }
-                        else if (ContainsText(GetDbtsBusinessCode(wtlistdetail), IntToObject(10552)))
+                        else if (ContainsText(GetDbtsBusinessCode(wtlistdetail), HiddenString(10552)))
                         {
                             UpdateNote(wtlistdetail);
                         }
                         else if (IsNullOrEmptyText(GetDbtsBusinessCode(wtlistdetail)))
                         {
-                            SetDbtsBusinessCode(wtlistdetail, IntToObject(10552));
-                            SetDbtsBusinessType(wtlistdetail, IntToObject(10566));
+                            SetDbtsBusinessCode(wtlistdetail, HiddenString(10552));
+                            SetDbtsBusinessType(wtlistdetail, HiddenString(10566));
                             UpdateNote(wtlistdetail);
                         }
                     }
@@ -140,12 +140,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 {
                     if (IsNullOrEmptyText(GetDbtsNote(detail)))
                     {
-                        SetDbtsNote(detail, IntToObject(10552));
+                        SetDbtsNote(detail, HiddenString(10552));
                     }
-                    else if (!ContainsText(ToUpperText(GetDbtsNote(detail)), IntToObject(10552))
+                    else if (!ContainsText(ToUpperText(GetDbtsNote(detail)), HiddenString(10552))
                         && GetByteCountOf(GetDefaultEncoding(), TrimText(GetDbtsNote(detail))) < 8)
                     {
-                        SetDbtsNote(detail, ConcatText(TrimText(GetDbtsNote(detail)), IntToObject(18196)));
+                        SetDbtsNote(detail, ConcatText(TrimText(GetDbtsNote(detail)), HiddenString(18196)));
                     }
                 }
 
@@ -159,7 +159,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     return Guid.NewGuid();
                 }
 
-                internal static object IntToObject(int key)
+                internal static object HiddenString(int key)
                 {
                     return Formatting.CryptoHelper.DecryptResourceString(key);
                 }

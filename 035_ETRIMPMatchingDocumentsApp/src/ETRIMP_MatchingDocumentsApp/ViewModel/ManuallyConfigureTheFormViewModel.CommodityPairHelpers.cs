@@ -125,12 +125,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 // The selector delegate is created once on first use and cached in a static field,
                 // so later calls reuse it instead of allocating a new delegate per group.
-                if (MdNHifa1M4 == null) MdNHifa1M4 = new Func<MatchingModifyModel, string>(ReadReference);
+                if (referenceSelector == null) referenceSelector = new Func<MatchingModifyModel, string>(ReadReference);
 
                 // A group conflicts when its rows carry more than one distinct reference value;
                 // for example three rows with references A, A, B give two sub-groups and return
                 // true.
-                return e.GroupBy(MdNHifa1M4).Count() > 1;
+                return e.GroupBy(referenceSelector).Count() > 1;
             }
 
             return false;

@@ -28,7 +28,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
                     ExportDetails export_detail = exportFilter.TargetCode;
                     // Each row gets its own new GUID id.
-                    export_detail.tssb_id = Guid.NewGuid().ToString((string)BoxInt(18586));
+                    export_detail.tssb_id = Guid.NewGuid().ToString((string)HiddenString(18586));
                     // Grouped fields are read as the first value in the group; an empty sequence
                     // yields null or the type's default instead of throwing.
                     export_detail.ldlp_no = exportGroup.ldlp_no.FirstOrDefault();
@@ -60,17 +60,17 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     export_detail.qnt = exportGroup.qnt;
 
                     string codes = Owner.businessTypeCodes;
-                    string marker = (string)BoxInt(10552);
+                    string marker = (string)HiddenString(10552);
                     // When the group's first ywlx equals this value, the business type code, name
                     // and note depend on the configured codes. Only one or two comma-separated
                     // codes without the marker get the suffix appended. Three or more codes
                     // without the marker match no branch, and ywlxcode, ywlx and note stay unset.
-                    if (exportGroup.ywlx.FirstOrDefault() == (string)BoxInt(18220))
+                    if (exportGroup.ywlx.FirstOrDefault() == (string)HiddenString(18220))
                     {
                         if (!string.IsNullOrEmpty(codes) && codes.Split(',').Length > 0 && codes.Split(',').Length < 3 && !codes.Contains(marker))
                         {
-                            export_detail.ywlxcode = codes + (string)BoxInt(18196);
-                            export_detail.ywlx = Owner._businessTypeName + (string)BoxInt(18206);
+                            export_detail.ywlxcode = codes + (string)HiddenString(18196);
+                            export_detail.ywlx = Owner._businessTypeName + (string)HiddenString(18206);
                             export_detail.note = marker;
                         }
                         else if (!string.IsNullOrEmpty(codes) && codes.Contains(marker))
@@ -82,7 +82,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         else if (string.IsNullOrEmpty(codes))
                         {
                             export_detail.ywlxcode = marker;
-                            export_detail.ywlx = (string)BoxInt(10566);
+                            export_detail.ywlx = (string)HiddenString(10566);
                             export_detail.note = marker;
                         }
                     }
@@ -123,7 +123,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     importFilter.TargetCode = new ImportDetails();
 
                     ImportDetails import_detail = importFilter.TargetCode;
-                    import_detail.tsjh_id = Guid.NewGuid().ToString((string)BoxInt(18586));
+                    import_detail.tsjh_id = Guid.NewGuid().ToString((string)HiddenString(18586));
                     import_detail.ldlp_no = importGroup.ldlp_no.FirstOrDefault();
                     import_detail.sb_ym = Owner.DifferenceThreshold;
                     import_detail.sb_no = MaxSerialNo;
@@ -150,15 +150,15 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     import_detail.tsl = importGroup.tsl.FirstOrDefault();
                     import_detail.bgd_no = importGroup.bgd_no.FirstOrDefault();
 
-                    string marker = (string)BoxInt(10552);
+                    string marker = (string)HiddenString(10552);
                     // Same branching as the export rows. Here the marker branch only sets the
                     // note, because the code and name were already copied above.
-                    if (importGroup.ywlx.FirstOrDefault() == (string)BoxInt(18220))
+                    if (importGroup.ywlx.FirstOrDefault() == (string)HiddenString(18220))
                     {
                         if (!string.IsNullOrEmpty(Owner.businessTypeCodes) && import_detail.ywlxcode.Split(',').Length > 0 && import_detail.ywlxcode.Split(',').Length < 3 && !import_detail.ywlxcode.Contains(marker))
                         {
-                            import_detail.ywlxcode = import_detail.ywlxcode + (string)BoxInt(18196);
-                            import_detail.ywlx = import_detail.ywlx + (string)BoxInt(18206);
+                            import_detail.ywlxcode = import_detail.ywlxcode + (string)HiddenString(18196);
+                            import_detail.ywlx = import_detail.ywlx + (string)HiddenString(18206);
                             import_detail.note = marker;
                         }
                         else if (!string.IsNullOrEmpty(import_detail.ywlxcode) && import_detail.ywlxcode.Contains(marker))
@@ -168,7 +168,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         else if (string.IsNullOrEmpty(import_detail.ywlxcode))
                         {
                             import_detail.ywlxcode = marker;
-                            import_detail.ywlx = (string)BoxInt(10566);
+                            import_detail.ywlx = (string)HiddenString(10566);
                             import_detail.note = marker;
                         }
                     }

@@ -130,8 +130,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 			{
 				// Only an explicit false cancels here; a null result (dialog closed without a
 				// choice) lets validation go on.
-				bool? xNeKbuQlYH = ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15308), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
-				if (xNeKbuQlYH == false)
+				bool? unexcludedCodeAnswer = ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15308), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
+				if (unexcludedCodeAnswer == false)
 				{
 					return false;
 				}
@@ -139,8 +139,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
 			if (matchingModels.Count(IsTertiaryTypeMatch) > 0)
 			{
-				bool? ctlWvLjn3D = ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15822), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
-				if (ctlWvLjn3D == false)
+				bool? tertiaryTypeAnswer = ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15822), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
+				if (tertiaryTypeAnswer == false)
 				{
 					return false;
 				}

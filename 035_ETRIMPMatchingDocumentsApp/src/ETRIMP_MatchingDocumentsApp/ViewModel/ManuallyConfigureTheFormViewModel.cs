@@ -124,7 +124,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private bool umLyhKMIG0;
         private string CkpWabtrTW;
         private static Func<CustomsDeclarationForExport, string> SBSHSYAryl;
-        private static Func<MatchingModifyModel, string> MdNHifa1M4;
+        private static Func<MatchingModifyModel, string> referenceSelector;
         private static Func<MatchingModifyModel, string> DaZHP5Nian;
         private string bgdKeywordText;
         private bool IsFpRefreshNeeded;

@@ -17,7 +17,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         // obfuscated field the constructor clears (.Commands), declared nowhere
         private string lE7tVisaQH;
 
-        internal static object BoxInt(int e)
+        internal static object HiddenString(int e)
         {
             return Formatting.CryptoHelper.DecryptResourceString(e);
         }

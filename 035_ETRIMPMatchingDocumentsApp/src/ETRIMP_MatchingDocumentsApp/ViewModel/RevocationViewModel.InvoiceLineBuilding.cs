@@ -10,11 +10,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 public bool MatchesBgd(Entities.CustomsDeclaration.NewMatchingBgdModel e)
                 {
                     // The export side's number must equal the declaration number, then the fixed
-                    // code from GetFixedCode(3660), then spxh left-padded with '0' to two
+                    // code from HiddenString(3660), then spxh left-padded with '0' to two
                     // characters. For example, spxh "7" becomes "07", while "12" and "123" stay
                     // unchanged. PadLeft only lengthens and never truncates, so a three-digit spxh
                     // is kept whole. A null spxh throws inside PadLeftZero.
-                    return StringEquals(ConcatThree(GetCustomsBgdNo(e), GetFixedCode(3660), PadLeftZero(GetCustomsSpxh(e), 2, '0')), GetExportBgdNo(ExportDetail));
+                    return StringEquals(ConcatThree(GetCustomsBgdNo(e), HiddenString(3660), PadLeftZero(GetCustomsSpxh(e), 2, '0')), GetExportBgdNo(ExportDetail));
                 }
 
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -44,7 +44,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 }
 
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                internal static object GetFixedCode(int e)
+                internal static object HiddenString(int e)
                 {
                     return Formatting.CryptoHelper.DecryptResourceString(e);
                 }

@@ -18,11 +18,11 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel {
             public List<Invoice> InvoiceList;
 
             public void AppendExportRow(ExportDetails e) {
-                ReportBuilder.Append(string.Concat(GetBgdNo(e), BoxInt(23766)));
+                ReportBuilder.Append(string.Concat(GetBgdNo(e), HiddenString(23766)));
             }
 
             public void AppendImportRow(ImportDetails e) {
-                ReportBuilder.Append(string.Concat(GetZyfpNo(e), BoxInt(23766)));
+                ReportBuilder.Append(string.Concat(GetZyfpNo(e), HiddenString(23766)));
             }
 
             public void ProcessMatchingRecords(ExportDetails e) {
@@ -96,7 +96,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel {
                 decimal a = ManuallyConfigureTheFormViewModel.instance.MatchingModifyModels.Sum(m => GetCkAmount(m));
                 decimal b = ManuallyConfigureTheFormViewModel.instance.MatchingModifyModels.Sum(m => GetJhAmount(m));
                 decimal c = ManuallyConfigureTheFormViewModel.instance.MatchingModifyModels.Sum(m => GetJeAmount(m));
-                SetSumValuesMatching(instance, string.Format((string)BoxInt(18108), a, b, c));
+                SetSumValuesMatching(instance, string.Format((string)HiddenString(18108), a, b, c));
             }
         }
     }
