@@ -67,7 +67,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // With no owner window, the warning is not tied to the form. It offers a single OK
             // button, so there is no choice to act on afterwards.
             ETRIMP_MessageBoxWPF.Show(null,
-                (string)GetResourceString(15308),
+                GetResourceString(15308),
                 ETRIMP_MessageBoxCaption._Warning,
                 ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
         }

@@ -73,7 +73,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 fpMatchList.Clear();
                 exportDeclarationList.Clear();
                 invoiceList.Clear();
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, (string)GetResourceString(13214), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, GetResourceString(13214), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             // Saved items leave the new-item lists only when HasImportDetails is set; otherwise

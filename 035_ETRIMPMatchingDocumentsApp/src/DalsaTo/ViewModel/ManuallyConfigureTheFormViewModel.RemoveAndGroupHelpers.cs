@@ -231,7 +231,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // The date is formatted with a resource format string and parsed to an integer, then
             // compared with the threshold parsed the same way. The result is true only when the
             // date value is strictly greater.
-            return ParseStringToInt(GetLjDate(model).ToString((string)GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
+            return ParseStringToInt(GetLjDate(model).ToString(GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
         }
 
         private static KeyValueHolder<string, string> CreateBgdCmcKey(object item)

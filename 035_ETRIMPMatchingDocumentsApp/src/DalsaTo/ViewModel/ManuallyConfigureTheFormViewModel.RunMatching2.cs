@@ -62,7 +62,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         foreach (var item1 in Ext)
                         {
                             scope.Pair = item1;
-                            sb2.AppendFormat((string)GetResourceString(13198), item1.Key);
+                            sb2.AppendFormat(GetResourceString(13198), item1.Key);
 
                             var query1 = newFpModels.Where(scope.MatchesKeyValueValue);
                             if (!query1.Any())

@@ -165,7 +165,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         // cross-check below.
                         if (StringContains(GetResourceString(16986), GetExportHgcmName(filter.BgdModel)))
                         {
-                            ApplyMatchingDocuments(filter.BgdModel, new ObservableCollection<NewMatchingFpModel>(filter.FpModels.ToList()), null, (string)GetResourceString(17014), null);
+                            ApplyMatchingDocuments(filter.BgdModel, new ObservableCollection<NewMatchingFpModel>(filter.FpModels.ToList()), null, GetResourceString(17014), null);
                             continue;
                         }
                         // Otherwise, invoice items whose notes contain the declaration's note must
@@ -181,7 +181,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             ZdpdErrorData.Add(errorModel);
                             continue;
                         }
-                        ApplyMatchingDocuments(filter.BgdModel, new ObservableCollection<NewMatchingFpModel>(filter.FpModels.ToList()), null, (string)GetResourceString(17014), invoiceItems);
+                        ApplyMatchingDocuments(filter.BgdModel, new ObservableCollection<NewMatchingFpModel>(filter.FpModels.ToList()), null, GetResourceString(17014), invoiceItems);
                     }
                 }
 

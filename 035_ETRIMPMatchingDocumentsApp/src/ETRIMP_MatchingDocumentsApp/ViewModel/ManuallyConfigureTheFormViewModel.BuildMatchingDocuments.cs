@@ -23,25 +23,25 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             string type = new OptionXmlCommon().GetSerialNumberOrderByWays();
             if (type == ETRIMP_Common.CommonEnum.SerialTypeEnum.AssociationNumber.ToString())
             {
-                strWhereSql = string.Format((string)GetResourceString(15956), AssociationNumber);
+                strWhereSql = string.Format(GetResourceString(15956), AssociationNumber);
             }
             else
             {
-                strWhereSql = string.Format((string)GetResourceString(15990), YearOfDeclaration, PcOfDeclaration);
+                strWhereSql = string.Format(GetResourceString(15990), YearOfDeclaration, PcOfDeclaration);
             }
             // Both sequence numbers are left-padded to at least four digits, so "7" becomes
             // "0007"; a longer value is left as is.
             details.MaxSbNo = ((string)GetMaxSbNo(matchingDocumentBizLogic, GetResourceString(16052), strWhereSql)).PadLeft(4, '0');
             details.MaxSerialNo = ((string)GetMaxSbNo(matchingDocumentBizLogic, GetResourceString(16078), strWhereSql)).PadLeft(4, '0');
             //获取暂扣货号信息
-            var adjustmentCodes = matchingDocumentBizLogic.GetTableInfo<Entities.MatchingDocuments.AdjustmentCommodityCode>((string)GetResourceString(9874));
+            var adjustmentCodes = matchingDocumentBizLogic.GetTableInfo<Entities.MatchingDocuments.AdjustmentCommodityCode>(GetResourceString(9874));
             details.DocumentNo = AssociationNumber;
             details.ConfigFlag = false;
             using (DataSet configData = (DataSet)QueryMatchingDocumentData(matchingDocumentBizLogic, GetResourceString(16104), ""))
             {
                 if (configData != null && configData.Tables.Count > 0 && configData.Tables[0].Rows.Count > 0)
                 {
-                    bool.TryParse(configData.Tables[0].Rows[0][(string)GetResourceString(16134)].ToString(), out details.ConfigFlag);
+                    bool.TryParse(configData.Tables[0].Rows[0][GetResourceString(16134)].ToString(), out details.ConfigFlag);
                 }
             }
 
@@ -114,8 +114,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     // Processing-trade rates override the commodity rates set above; the tax rate
                     // can only go down, because Math.Min keeps the lower of the current and listed
                     // rate.
-                    SetTsl(model, ParseToDecimal(jbsPair.Columns[(string)GetResourceString(6986)]));
-                    SetSl(model, Math.Min(GetSl(model), ParseToDecimal(jbsPair.Columns[(string)GetResourceString(6970)])));
+                    SetTsl(model, ParseToDecimal(jbsPair.Columns[GetResourceString(6986)]));
+                    SetSl(model, Math.Min(GetSl(model), ParseToDecimal(jbsPair.Columns[GetResourceString(6970)])));
                     if (GetSl(model) < GetTsl(model))
                     {
                         SetTsl(model, GetSl(model));
@@ -171,7 +171,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // comma-separated entries and none of them is the excluded code.
             if (details.DateGroupSummaries.Any(s => IsMarkedRecord(s))
                 && businessTypeCodes.Split(',').Length == 3
-                && !businessTypeCodes.Contains((string)GetResourceString(10552)))
+                && !businessTypeCodes.Contains(GetResourceString(10552)))
             {
                 // Dialogs and the detail population touch WPF objects, so they are marshalled
                 // synchronously to the dispatcher thread.

@@ -26,7 +26,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // An empty set is rejected before any per-record check runs.
             if (CountModifyModels(allModifyModels) == 0)
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13464), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13464), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
@@ -34,19 +34,19 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // row.
             if (allModifyModels.Count(IsValidBusinessCode) > 0)
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13490), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13490), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
             if (allModifyModels.Count(IsValidFpCode) > 0)
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13518), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13518), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
             if (GetStringLength(NormalizeText(CompanyCodeText)) < 10)
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13548), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13548), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
@@ -79,14 +79,14 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             IEnumerable<MatchingModifyModel> yearMismatches = allModifyModels.Where(filterContext.MatchesYear);
             if (yearMismatches.Any())
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13630), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13630), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
             IEnumerable<MatchingModifyModel> overThreshold = allModifyModels.Where(IsDifferenceAboveThreshold);
             if (overThreshold.Any())
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13684), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13684), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
@@ -99,7 +99,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 .Select(WrapGroupFirst);
             if (unmatchedGroups.Count() > 0)
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13728), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13728), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
@@ -110,7 +110,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 .Select(WrapSummaryFirst);
             if (nonPositiveGroups.Count() > 0)
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13758), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13758), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
@@ -121,7 +121,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 .Select(WrapSzZyspFirst);
             if (nonPositiveSzZyspGroups.Count() > 0)
             {
-                ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13780), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13780), ETRIMP_MessageBoxCaption.Warning, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
 
@@ -139,7 +139,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // Max cannot see an empty sequence here, because the Any check above has already
             // returned for that case.
             DateTime latestDate = enterprises.Max<EnterpriseKZEntity, DateTime>(ReadDateValue2);
-            enterpriseScope.endYearText = latestDate.ToString((string)GetResourceString(3058));
+            enterpriseScope.endYearText = latestDate.ToString(GetResourceString(3058));
 
             // Keeps only the enterprise rows whose formatted end year equals that of the latest
             // date.
@@ -165,7 +165,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
             // Any record selected by IsWithinDateRange needs confirmation. Only an explicit No
             // blocks the save.
-            bool? proceed = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, (string)GetResourceString(13802), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
+            bool? proceed = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, GetResourceString(13802), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
             if (proceed == false)
             {
                 return false;

@@ -124,7 +124,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 if (isHaveJbsCmcodeInfo)
                 {
                     Dictionary<string, string> propertyedit = SimplifyMergeTax.Get_tz_slWM
-                        ((string)GetResourceString(14144),
+                        (GetResourceString(14144),
                         string.Empty,
                         (string)GetMatchingBgdTzCmcode(dgvSelectedItemBgd),
                         string.Empty,
@@ -137,8 +137,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         GetInvoiceSl(ii),
                         (string)ConcatStrings(GetInvoiceFpDm(fpm), GetInvoiceFpNo(fpm)));
 
-                    SetMatchingFpTsjhTsl(fpm, ParseToDecimal(propertyedit[(string)GetResourceString(6986)]));
-                    decimal tzSl = MinimumDecimal(GetMatchingFpTsjhSl(fpm), ParseToDecimal(propertyedit[(string)GetResourceString(6970)]));
+                    SetMatchingFpTsjhTsl(fpm, ParseToDecimal(propertyedit[GetResourceString(6986)]));
+                    decimal tzSl = MinimumDecimal(GetMatchingFpTsjhSl(fpm), ParseToDecimal(propertyedit[GetResourceString(6970)]));
                     if (IsDecimalNotEqual(tzSl, GetMatchingFpTsjhSl(fpm)))
                     {
                         SetMatchingFpTsjhSl(fpm, tzSl);

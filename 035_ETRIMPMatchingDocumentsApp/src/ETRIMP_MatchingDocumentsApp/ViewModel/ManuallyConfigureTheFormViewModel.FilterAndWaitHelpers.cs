@@ -139,9 +139,9 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     }
                     // The total record count from the query is kept in NMaxBgd for paging,
                     // separately from the current page.
-                    QueryData_Bgd(InputCollection((string)GetResourceString(7528)),PageSizeBgd,PageCurrentBgd,out TheBgdRecordCount);
+                    QueryData_Bgd(InputCollection(GetResourceString(7528)),PageSizeBgd,PageCurrentBgd,out TheBgdRecordCount);
                     MaxBgdCount = TheBgdRecordCount;
-                    QueryData_Fp(InputCollection((string)GetResourceString(7538)),PageSizeFp,PageCurrentFp,out TheFpRecordCount);
+                    QueryData_Fp(InputCollection(GetResourceString(7538)),PageSizeFp,PageCurrentFp,out TheFpRecordCount);
                     MaxFpCount = TheFpRecordCount;
                     // Runs synchronously on the dispatcher, so the flag is cleared before this
                     // method returns.
@@ -202,7 +202,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // clear the flag.
             WaitForOperation(BeginInvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(SetImgWaitFlag), new object[0]));
             SleepThread(80);
-            QueryData_Bgd(InputCollection((string)GetResourceString(7528)),PageSizeBgd,PageCurrentBgd,out TheBgdRecordCount);
+            QueryData_Bgd(InputCollection(GetResourceString(7528)),PageSizeBgd,PageCurrentBgd,out TheBgdRecordCount);
             MaxBgdCount = TheBgdRecordCount;
             InvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(ClearImgWaitFlagOnDone), new object[0]);
         }
@@ -228,7 +228,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // Same sequence as ReloadBgdData, using the invoice page settings and NMaxFp.
             WaitForOperation(BeginInvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(SetImgWaitFlagOnSync), new object[0]));
             SleepThread(80);
-            QueryData_Fp(InputCollection((string)GetResourceString(7538)),PageSizeFp,PageCurrentFp,out TheFpRecordCount);
+            QueryData_Fp(InputCollection(GetResourceString(7538)),PageSizeFp,PageCurrentFp,out TheFpRecordCount);
             MaxFpCount = TheFpRecordCount;
             InvokeOnDispatcher(GetDispatcher(GetApplicationCurrent()), new Action(ClearImgWaitFlagOnRefresh), new object[0]);
         }

@@ -25,7 +25,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private static void SelectDocument(object e)
         {
             ((MatchingCommodityViewModel)GetCommodityViewModelInstance()).SelectedDc
-                .Add(CreateNewGuid().ToString((string)GetResourceString(18586)), (NewMatchingFpModel)e);
+                .Add(CreateNewGuid().ToString(GetResourceString(18586)), (NewMatchingFpModel)e);
         }
 
         private bool IsNotInFilterTokens(NewMatchingFpModel e)
@@ -40,7 +40,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // Compares dates as integers built from the formatted declaration date, so the format
             // from resource 9206 and DifferenceThreshold must use the same digit layout, or the
             // comparison stops following date order.
-            return ParseStringToInt(GetExportLjDate(GetBgd(e)).ToString((string)GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
+            return ParseStringToInt(GetExportLjDate(GetBgd(e)).ToString(GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
         }
 
         private static GroupKey<string> BuildGroupKey(object e)
@@ -103,7 +103,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
             // The business type must list exactly three comma-separated parts, and none of them
             // may equal resource 10552.
-            return ((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Length == 3 && !((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Contains((string)GetResourceString(10552));
+            return ((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Length == 3 && !((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Contains(GetResourceString(10552));
         }
 
         private static bool HasQuantityMismatch(object e)
@@ -215,7 +215,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         private bool IsAfterPeriodCheck(MatchingModifyNewModel e)
         {
-            return ParseStringToInt(GetExportLjDate(GetBgd(e)).ToString((string)GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
+            return ParseStringToInt(GetExportLjDate(GetBgd(e)).ToString(GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
         }
 
         private static bool HasNoFpItems(object e)
@@ -253,7 +253,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         private static bool HasUnexcludedThreePartCodeAlt(object e)
         {
-            return ((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Length == 3 && !((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Contains((string)GetResourceString(10552));
+            return ((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Length == 3 && !((string[])SplitString(GetBgdBusinessType(GetBgd(e)), new[] { ',' })).Contains(GetResourceString(10552));
         }
 
         private static bool IsTertiaryTypeMatch(object e)
@@ -273,7 +273,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         private bool IsAfterPeriodBoundary(MatchingModifyNewModel e)
         {
-            return ParseStringToInt(GetExportLjDate(GetBgd(e)).ToString((string)GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
+            return ParseStringToInt(GetExportLjDate(GetBgd(e)).ToString(GetResourceString(9206))) > ParseStringToInt(DifferenceThreshold);
         }
     }
 }

@@ -124,7 +124,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             // entries are rejoined with the 10560 separator, for example "A,X,B"
                             // with X as 10552 becomes "A" + separator + "B".
                             string[] types = (string[])SplitString(GetBgdBusinessType(declaration), new char[] { ',' });
-                            if (types.Contains((string)GetResourceString(10552)))
+                            if (types.Contains(GetResourceString(10552)))
                             {
                                 StringBuilder typeBuilder = new StringBuilder();
                                 foreach (string type in types)

@@ -32,7 +32,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // A declaration must be selected before anything can be attached to it.
             if (ReferenceModel == null || GetBgd(ReferenceModel) == null)
             {
-                FpErrorText = (string)GetResourceString(14048);
+                FpErrorText = GetResourceString(14048);
                 IsBottomListOpenFp = false;
                 return;
             }
@@ -41,7 +41,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             IEnumerable<NewMatchingFpModel> searchedFps = FpCollectionNew.Where(MatchesSearchText);
             if (!searchedFps.Any())
             {
-                FpErrorText = (string)GetResourceString(14114);
+                FpErrorText = GetResourceString(14114);
                 BgdQntDataCalculation();
                 IsBottomListOpenFp = false;
                 return;
@@ -51,7 +51,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             if (searchedFps.Count() > 1)
             {
                 FpChangeToTextNew = "";
-                ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(14072), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.警告, ETRIMP_MessageBoxButtons.确认);
+                ETRIMP_MessageBoxWPF.Show(null, GetResourceString(14072), ETRIMP_MessageBoxCaption.提示, ETRIMP_MessageBoxIcon.警告, ETRIMP_MessageBoxButtons.确认);
                 return;
             }
             var selectedBgd = (NewMatchingBgdModel)GetBgd(ReferenceModel);

@@ -186,7 +186,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 // The end date is reformatted before comparing, so EndDateText must use the same
                 // format.
-                return AreStringsEqual(ParseDate(e.end_date).ToString((string)GetResourceString(3058)), EndDateText);
+                return AreStringsEqual(ParseDate(e.end_date).ToString(GetResourceString(3058)), EndDateText);
             }
         }
     }

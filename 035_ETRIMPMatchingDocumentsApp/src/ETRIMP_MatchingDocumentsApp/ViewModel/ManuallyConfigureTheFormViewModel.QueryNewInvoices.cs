@@ -45,7 +45,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 //拼接发票代码和号码
                 foreach (var item in copyClosure.SourceFpItems)
                 {
-                    strGuid.AppendFormat((string)GetResourceString(13198), GetFpKey(item));
+                    strGuid.AppendFormat(GetResourceString(13198), GetFpKey(item));
                 }
 
                 if (strGuid.Length > 0)
@@ -109,8 +109,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     var loadContext = new InvoiceLoadContext();
                     loadContext.Parent = copyClosure;
                     loadContext.XfsfpItems = matchingDocumentBizLogic.QueryData<InvoiceItem>(
-                        (string)GetResourceString(13914),
-                        (string)GetResourceString(13946) + strGuid.ToString() + (string)GetResourceString(13986));
+                        GetResourceString(13914),
+                        GetResourceString(13946) + strGuid.ToString() + GetResourceString(13986));
 
                     Application.Current.Dispatcher.Invoke(new Action(loadContext.CopyXfsfpItems));
 
@@ -242,7 +242,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
             else
             {
-                BgdErrorText = (string)GetResourceString(14018);
+                BgdErrorText = GetResourceString(14018);
             }
 
             IsBottomListOpenBgd = false;

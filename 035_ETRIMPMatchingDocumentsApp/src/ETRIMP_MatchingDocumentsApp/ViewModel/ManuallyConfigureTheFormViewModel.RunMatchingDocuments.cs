@@ -174,7 +174,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                                 // an earlier match is not overwritten.
                                                 if (!GetExportIsZdpp(bgd))
                                                 {
-                                                    ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, (string)GetResourceString(16498), null);
+                                                    ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, GetResourceString(16498), null);
                                                 }
                                             }
                                         }
@@ -268,7 +268,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                                     {
                                                         if (!GetExportIsZdpp(bgd))
                                                         {
-                                                            ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, (string)GetResourceString(16516), null);
+                                                            ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, GetResourceString(16516), null);
                                                         }
                                                     }
                                                 }
@@ -294,7 +294,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         IEnumerable<NewMatchingBgdModel> batchBgds = zdpdBgds.Where(IsNotNullPayload);
                         if (batchBgds != null && batchBgds.Count() > 0)
                         {
-                            FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(zdpdFps.ToList()), groups, (string)GetResourceString(16524));
+                            FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(zdpdFps.ToList()), groups, GetResourceString(16524));
                         }
                         foreach (NewMatchingFpModel fpItem in zdpdFps)
                         {
@@ -425,7 +425,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                                 {
                                                     if (!GetExportIsZdpp(bgd))
                                                     {
-                                                        ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, (string)GetResourceString(16598), null);
+                                                        ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, GetResourceString(16598), null);
                                                     }
                                                 }
                                             }
@@ -459,7 +459,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                                 {
                                                     if (!GetExportIsZdpp(bgd))
                                                     {
-                                                        ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, (string)GetResourceString(16598), null);
+                                                        ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, GetResourceString(16598), null);
                                                     }
                                                 }
                                             }
@@ -484,7 +484,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     IEnumerable<NewMatchingBgdModel> batchBgds = documentBgds.Where(IsNotNullItem);
                     if (batchBgds != null && batchBgds.Count() > 0)
                     {
-                        FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(documentFps.ToList()), groups, (string)GetResourceString(16618));
+                        FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(documentFps.ToList()), groups, GetResourceString(16618));
                     }
                     foreach (NewMatchingFpModel fpItem in documentFps)
                     {
@@ -598,7 +598,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                         {
                                             if (!GetExportIsZdpp(bgd))
                                             {
-                                                ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, (string)GetResourceString(16720), null);
+                                                ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.ToList()), keyFlags, GetResourceString(16720), null);
                                             }
                                         }
                                     }
@@ -619,7 +619,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     IEnumerable<NewMatchingBgdModel> batchBgds = codeBgds.Where(IsNotNullCandidate);
                     if (batchBgds != null && batchBgds.Count() > 0)
                     {
-                        FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(pendingFps.ToList()), groups, (string)GetResourceString(16738));
+                        FormMergerBinding(new ObservableCollection<NewMatchingBgdModel>(batchBgds.ToList()), new ObservableCollection<NewMatchingFpModel>(pendingFps.ToList()), groups, GetResourceString(16738));
                     }
                     foreach (MatchingModifyNewModel modify in CollectionNew)
                     {
@@ -721,7 +721,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             decimal amount = matched.First().VatInvoiceDz.Sum(GetValueAsDecimal);
                             if (IsDecimalEqual(GetCustomsExportCjQnt(firstBgd), amount) || IsDecimalEqual(GetCustomsExportFdQnt(firstBgd), amount) || IsDecimalEqual(GetExportFd2Qnt(firstBgd), amount))
                             {
-                                ApplyMatchingDocuments(entryFilter.GroupEntry.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched.First().VatInvoiceDz), null, (string)GetResourceString(16796), null);
+                                ApplyMatchingDocuments(entryFilter.GroupEntry.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched.First().VatInvoiceDz), null, GetResourceString(16796), null);
                             }
                         }
                     }
@@ -774,7 +774,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             {
                                 continue;
                             }
-                            ApplyMatchingDocuments(group.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched), null, (string)GetResourceString(16796), null);
+                            ApplyMatchingDocuments(group.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched), null, GetResourceString(16796), null);
                         }
                     }
                     foreach (NewMatchingFpModel fpItem in standardFps)
@@ -836,7 +836,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                 decimal amount = matched.First().VatInvoiceDz.Sum(GetDecimalValueOf);
                                 if (IsDecimalEqual(GetCustomsExportCjQnt(firstBgd), amount) || IsDecimalEqual(GetCustomsExportFdQnt(firstBgd), amount) || IsDecimalEqual(GetExportFd2Qnt(firstBgd), amount))
                                 {
-                                    ApplyMatchingDocuments(keyMatch.GroupEntry.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched.First().VatInvoiceDz), null, (string)GetResourceString(16796), null);
+                                    ApplyMatchingDocuments(keyMatch.GroupEntry.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched.First().VatInvoiceDz), null, GetResourceString(16796), null);
                                 }
                             }
                         }
@@ -886,7 +886,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                     }
                                     if (IsDecimalEqual(total, GetCustomsExportCjQnt(htFilter.HtModel)) || IsDecimalEqual(total, GetCustomsExportFdQnt(htFilter.HtModel)) || IsDecimalEqual(total, GetExportFd2Qnt(htFilter.HtModel)))
                                     {
-                                        ApplyMatchingDocuments(group.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched), null, (string)GetResourceString(16796), null);
+                                        ApplyMatchingDocuments(group.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched), null, GetResourceString(16796), null);
                                     }
                                     else
                                     {
@@ -906,7 +906,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                             }
                                             if (IsDecimalEqual(total, GetCustomsExportCjQnt(htFilter.HtModel)) || IsDecimalEqual(total, GetCustomsExportFdQnt(htFilter.HtModel)) || IsDecimalEqual(total, GetExportFd2Qnt(htFilter.HtModel)))
                                             {
-                                                ApplyMatchingDocuments(group.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched), null, (string)GetResourceString(16796), null);
+                                                ApplyMatchingDocuments(group.Value.First(), new ObservableCollection<NewMatchingFpModel>(matched), null, GetResourceString(16796), null);
                                             }
                                             else
                                             {
@@ -1055,7 +1055,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                             // all their details merged into one match for the line.
                             if (matched != null && matched.Count() == 1)
                             {
-                                ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.First().VatInvoiceDz), null, (string)GetResourceString(16796), null);
+                                ApplyMatchingDocuments(bgd, new ObservableCollection<NewMatchingFpModel>(matched.First().VatInvoiceDz), null, GetResourceString(16796), null);
                             }
                             else if (matched != null && matched.Count() > 1)
                             {
@@ -1067,7 +1067,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                                         invoices.Add(invoice);
                                     }
                                 }
-                                ApplyMatchingDocuments(bgd, invoices, null, (string)GetResourceString(16796), null);
+                                ApplyMatchingDocuments(bgd, invoices, null, GetResourceString(16796), null);
                             }
                         }
                     }

@@ -56,17 +56,17 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // The company code stored in the database must equal the code this session loaded. On
             // a mismatch the run is logged and refused with an error box, before the busy flag is
             // touched.
-            string cpcode = QuerySystemInfo(matchingDocumentBizLogic).Tables[0].Rows[0][(string)GetResourceString(18230)].ToString();
+            string cpcode = QuerySystemInfo(matchingDocumentBizLogic).Tables[0].Rows[0][GetResourceString(18230)].ToString();
             if (cpcode != GlobalSystemParam.SysInfoCpcode)
             {
                 string[] values = new string[5];
                 values[0] = GetCurrentTime().ToString();
-                values[1] = (string)GetResourceString(18246);
+                values[1] = GetResourceString(18246);
                 values[2] = cpcode;
-                values[3] = (string)GetResourceString(18282);
+                values[3] = GetResourceString(18282);
                 values[4] = GlobalSystemParam.SysInfoCpcode;
                 WriteLog(string.Concat(values), string.Concat(AppDomain.CurrentDomain.BaseDirectory, GetResourceString(18298)));
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, (string)GetResourceString(18326), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, GetResourceString(18326), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
@@ -88,7 +88,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     return;
                 }
                 RunMatching2();
-                BgdQntCalculation = (string)GetResourceString(3660);
+                BgdQntCalculation = GetResourceString(3660);
                 // fpRemark, when present, overrides the company text before the year text is
                 // derived from it.
                 if (!string.IsNullOrEmpty(fpRemark))
@@ -117,7 +117,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     return;
                 }
                 RunMatching2();
-                BgdQntCalculation = (string)GetResourceString(3660);
+                BgdQntCalculation = GetResourceString(3660);
                 if (!string.IsNullOrEmpty(fpRemark))
                 {
                     CompanyCodeText = fpRemark;
@@ -135,7 +135,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     return;
                 }
                 LoadMatchingData();
-                BgdQntCalculation = (string)GetResourceString(3660);
+                BgdQntCalculation = GetResourceString(3660);
                 umLyhKMIG0 = false;
             }
         }
@@ -145,7 +145,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             try
             {
                 RunMatching2();
-                BgdQntCalculation = (string)GetResourceString(3660);
+                BgdQntCalculation = GetResourceString(3660);
                 if (!string.IsNullOrEmpty(fpRemark))
                 {
                     CompanyCodeText = fpRemark;

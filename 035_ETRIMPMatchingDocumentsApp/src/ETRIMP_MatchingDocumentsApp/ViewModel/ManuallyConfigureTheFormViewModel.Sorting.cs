@@ -31,7 +31,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             DataGridSortingEventArgs args = (DataGridSortingEventArgs)GetCommandEventArgs(e);
             // The header text is compared with the resource string, so a header with a different
             // text or language is never re-sorted here.
-            if (args.Column.Header.ToString() == (string)GetResourceString(18622))
+            if (args.Column.Header.ToString() == GetResourceString(18622))
             {
                 ListSortDirection? direction = args.Column.SortDirection;
                 // The direction is the column's state before this click. No state or Descending
@@ -111,7 +111,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
             if (CollectionNew.Count <= 0)
             {
-                BgdQntCalculation = (string)GetResourceString(3660);
+                BgdQntCalculation = GetResourceString(3660);
             }
             else
             {
@@ -155,7 +155,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                         CollectionNew.Clear();
                     }
                 }
-                BgdQntCalculation = (string)GetResourceString(3660);
+                BgdQntCalculation = GetResourceString(3660);
             }
             catch (Exception ex)
             {
@@ -279,7 +279,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // The flag is reset before the error is logged and shown, so the user can retry.
                 umLyhKMIG0 = false;
                 LogException(ex, GetResourceString(18660));
-                ETRIMP_MessageBoxWPF.Show(window, (string)GetResourceString(18672), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(window, GetResourceString(18672), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
             }
         }
     }

@@ -21,13 +21,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // the message.
             if (CountExports(SelectedCollectionsBgd) == 0)
             {
-                ETRIMP_MessageBoxWPF.Show(currentWindow, (string)GetResourceString(18066), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(currentWindow, GetResourceString(18066), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
             if (CountInvoices(SelectedCollectionsFp) == 0)
             {
-                ETRIMP_MessageBoxWPF.Show(currentWindow, (string)GetResourceString(18088), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(currentWindow, GetResourceString(18088), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
@@ -36,8 +36,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             int fpCount = CountInvoices(invoices2);
 
             List<string> filterOptions = new List<string>();
-            filterOptions.Add((string)GetResourceString(3666));
-            filterOptions.Add((string)GetResourceString(3672));
+            filterOptions.Add(GetResourceString(3666));
+            filterOptions.Add(GetResourceString(3672));
 
             decimal remainingQuantity = 0m;
             decimal remainingAmount = 0m;
@@ -157,8 +157,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // selected.
             if (IsNullOrEmptyString(businessTypeCodes))
             {
-                BusinessType = (string)GetResourceString(10552);
-                _businessTypeName = (string)GetResourceString(10566);
+                BusinessType = GetResourceString(10552);
+                _businessTypeName = GetResourceString(10566);
                 List<BusinessTypeCode> codes = BusinessTypeCodes.ToList();
                 codes.ForEach(SelectIfMatchingAlt);
                 return;

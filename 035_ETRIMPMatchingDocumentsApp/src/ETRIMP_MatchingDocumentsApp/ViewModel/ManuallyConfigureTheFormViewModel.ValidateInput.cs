@@ -26,7 +26,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
 			if (matchingModels.Count == 0)
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(14480), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(14480), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
@@ -34,7 +34,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 			// CompanyCodeText would throw here.
 			if (CompanyCodeText.Trim().Length < 10)
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13548), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13548), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
@@ -44,13 +44,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
 			if (matchingModels.Where(state.IsDifferentYear).Any())
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13630), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13630), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
 			if (matchingModels.Where(IsAfterPeriodCheck).Any())
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(13684), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(13684), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
@@ -59,7 +59,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
 			if (matchingModels.Count(HasNoFpItems) > 0)
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(15462), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(15462), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
@@ -73,19 +73,19 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 			// mode; other modes skip this check.
 			if (GlobalSystemParam.DeclarationWays == DeclarationWays.国际贸易单一窗口 && !state.HasRelatedPages)
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(15510), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(15510), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
 			if (state.HasMismatch)
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(14782), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(14782), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
 			if (matchingModels.Count(HasAmountMismatch) > 0)
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(15558), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(15558), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
@@ -93,7 +93,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
 			if (ct > 0)
 			{
-				ETRIMP_MessageBoxWPF.Show(e, (string)GetResourceString(15604), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(e, GetResourceString(15604), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
@@ -102,14 +102,14 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 			needsConfirm = matchingModels.Count(IsDateBeforeBoundary) > 0;
 			if (needsConfirm)
 			{
-				messsgae = (string)GetResourceString(15640);
+				messsgae = GetResourceString(15640);
 			}
 			else
 			{
 				needsConfirm = matchingModels.Count(HasFpWithCode) > 0;
 				if (needsConfirm)
 				{
-					messsgae = (string)GetResourceString(15726);
+					messsgae = GetResourceString(15726);
 				}
 			}
 
@@ -130,7 +130,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 			{
 				// Only an explicit false cancels here; a null result (dialog closed without a
 				// choice) lets validation go on.
-				bool? unexcludedCodeAnswer = ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15308), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
+				bool? unexcludedCodeAnswer = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15308), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
 				if (unexcludedCodeAnswer == false)
 				{
 					return false;
@@ -139,7 +139,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
 			if (matchingModels.Count(IsTertiaryTypeMatch) > 0)
 			{
-				bool? tertiaryTypeAnswer = ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15822), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
+				bool? tertiaryTypeAnswer = ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15822), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.Continue_Cancel);
 				if (tertiaryTypeAnswer == false)
 				{
 					return false;
@@ -191,7 +191,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         {
 			if (string.IsNullOrEmpty(declarationPeriod) || string.IsNullOrEmpty(RangeEnd))
 			{
-				ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15882), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15882), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
@@ -199,13 +199,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 			// and end periods are accepted.
 			if (Convert.ToInt32(declarationPeriod) > Convert.ToInt32(RangeEnd))
 			{
-				ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15906), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15906), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 
 			if (string.IsNullOrEmpty(BrowseDataImportPathText))
 			{
-				ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(15936), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+				ETRIMP_MessageBoxWPF.Show(null, GetResourceString(15936), ETRIMP_MessageBoxCaption.Default, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
 				return false;
 			}
 

@@ -264,7 +264,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             IsEnableClick = false;
             IsOpenFlyOutZdpdResult = true;
             ResultPic = Visibility.Collapsed;
-            ExportStatus = (string)GetResourceString(19478);
+            ExportStatus = GetResourceString(19478);
             IsOpenFlyOutExport = false;
         }
 
