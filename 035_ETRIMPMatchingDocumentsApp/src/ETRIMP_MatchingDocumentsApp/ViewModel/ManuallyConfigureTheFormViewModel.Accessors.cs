@@ -116,7 +116,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return Regex.IsMatch((string)e, (string)o);
         }
 
-        // the goods name as the same keys are built elsewhere (DalsaTo .ApplyMatchingDocuments: hgcmname.Trim())
+        // the goods name as the same keys are built elsewhere (.ApplyMatchingDocuments: hgcmname.Trim())
         internal static object NormalizeGoodsName(object e)
         {
             return ((string)e).Trim();

@@ -93,7 +93,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// The invoice whose used tax is summed (FpSeDataCalculation, DalsaTo .InvoiceAmountCalculation).
+        /// The invoice whose used tax is summed (FpSeDataCalculation, .InvoiceAmountCalculation).
         /// </summary>
         private sealed class FpHolder2
         {
@@ -250,7 +250,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         /// <summary>
         /// The invoice whose used amount is summed over the matching rows (FpJeDataCalculation,
-        /// DalsaTo .InvoiceAmountCalculation), as FpAmountAccumulator sums the used tax for FpSeDataCalculation.
+        /// .InvoiceAmountCalculation), as FpAmountAccumulator sums the used tax for FpSeDataCalculation.
         /// </summary>
         private sealed class FpCalcState
         {

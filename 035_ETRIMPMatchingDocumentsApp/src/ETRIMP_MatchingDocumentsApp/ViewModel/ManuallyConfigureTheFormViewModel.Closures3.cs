@@ -18,7 +18,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class ManuallyConfigureTheFormViewModel
     {
-        #region automatic match by groups (DalsaTo .MatchGroupsToInvoices)
+        #region automatic match by groups (.MatchGroupsToInvoices)
 
         // The group (contract-number key and its declaration lines) the invoices are matched to;
         // an invoice belongs to the group when its note holds the key.
@@ -290,7 +290,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
 
         #endregion
 
-        #region amounts of the automatic match (DalsaTo .InvoiceAmountCalculation FpJeDataCalculation_ZDPD)
+        #region amounts of the automatic match (.InvoiceAmountCalculation FpJeDataCalculation_ZDPD)
 
         // The invoice line and declaration whose used amount is summed; an import row is theirs
         // when it has the same invoice line (code, number, item) and commodity code.
