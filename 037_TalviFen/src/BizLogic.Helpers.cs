@@ -1,4 +1,4 @@
-// Obfuscator call helper that BizLogic.14.cs uses but that stands nowhere in the repository: runs the
+// Obfuscator call helper that BizLogic.DeclarationFeedback.cs uses but that stands nowhere in the repository: runs the
 // query through the given data layer.
 using System.Data;
 using EvmeBex;

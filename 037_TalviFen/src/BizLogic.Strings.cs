@@ -1,4 +1,4 @@
-// Hidden-string lookup provider that BizLogic.14.cs calls (GetString(int)) but that stands nowhere in
+// Hidden-string lookup provider that BizLogic.DeclarationFeedback.cs calls (GetString(int)) but that stands nowhere in
 // the repository. It holds no strings and no decoder: every lookup returns string.Empty.
 namespace TalviFen
 {

@@ -1,4 +1,4 @@
-// Table-name constants BizLogic.8.cs keys its time-filter choice by (ConfigClass), standing nowhere in
+// Table-name constants BizLogic.CountsAndSummaryUpdates.cs keys its time-filter choice by (ConfigClass), standing nowhere in
 // the repository. Each holds its own name, the table's name in the declaration database.
 namespace TalviFen
 {

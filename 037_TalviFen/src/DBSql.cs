@@ -1,4 +1,4 @@
-// DBSql, named by BizLogic.5.cs (DBSql.SBSql.GetCkbgdData) but standing nowhere in the repository.
+// DBSql, named by BizLogic.SystemInfoUpdates.cs (DBSql.SBSql.GetCkbgdData) but standing nowhere in the repository.
 // The query is the one 011's IntelligentReportDataCheckLogic.GetCkbgdData<T> runs for the same job
 // (the checked export declarations offered to the user).
 namespace TalviFen

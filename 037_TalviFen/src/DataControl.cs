@@ -1,4 +1,4 @@
-// DataControl and EM_BIZSTAT, named by BizLogic.16.cs / BizLogic.2.cs but standing nowhere in the
+// DataControl and EM_BIZSTAT, named by BizLogic.OtherUpdates.cs / BizLogic.BasicDataAccess.cs but standing nowhere in the
 // repository; written from their callers. DataControl runs SQL through the program's data layer
 // (EvmeBex.DataOperate), as the rest of BizLogic does.
 using System.Data;

@@ -1,4 +1,4 @@
-// DateFuncManager, named by BizLogic.21.cs but standing nowhere in the repository: written from its
+// DateFuncManager, named by BizLogic.SqlBuildersAndChecks.cs but standing nowhere in the repository: written from its
 // caller, which writes the value unquoted into an insert as the record's time number.
 using System;
 

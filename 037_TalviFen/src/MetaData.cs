@@ -1,7 +1,7 @@
 namespace TalviFen
 {
     /// <summary>
-    /// Facts about the declaration period texts the feedback clean-up (BizLogic.17 jlfk_cl) tells apart.
+    /// Facts about the declaration period texts the feedback clean-up (BizLogic.VerificationUpdates jlfk_cl) tells apart.
     /// </summary>
     public static class MetaData
     {
