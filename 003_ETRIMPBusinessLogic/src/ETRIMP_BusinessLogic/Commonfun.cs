@@ -1,7 +1,7 @@
 namespace ETRIMP_BusinessLogic
 {
     /// <summary>
-    /// Names and flags of the declaration-message tables DeclarationDataBusinessLogic.6 reads
+    /// Names and flags of the declaration-message tables DeclarationDataBusinessLogic.ControlsAndXml reads
     /// (written for the build from those calls; values plain: each table constant is its table
     /// name, the codes their identifiers' letters).
     /// </summary>
@@ -36,7 +36,7 @@ namespace ETRIMP_BusinessLogic
 namespace ETRIMP_BusinessLogic
 {
     /// <summary>
-    /// Table names DeclarationDataBusinessLogic.12 (Get_SQL) reads (written for the build; plain value:
+    /// Table names DeclarationDataBusinessLogic.ConditionsAndXmlWM (Get_SQL) reads (written for the build; plain value:
     /// the constant is its table name).
     /// </summary>
     internal static class SbTableName

@@ -38,11 +38,11 @@ namespace ETRIMP_BusinessLogic
         private readonly DataOperate _data = new DataOperate();
         private readonly DataOperate aJhj1lnTyi = new DataOperate();
         private readonly DeclarationDataQuery BWHjEQFFao = new DeclarationDataQuery();
-        // The declaration data queries of .11 (Get_ds_sbWM) run on the declaration database, as 011's copy runs them on its DataOperate.
+        // The declaration data queries of .DeclarationDataSetWM (Get_ds_sbWM) run on the declaration database, as 011's copy runs them on its DataOperate.
         private readonly DataOperate DbOledb = new DataOperate();
-        // .13 (Create_NewtabXmlWM) counts and pages the statistics tables on the declaration database.
+        // .CreateNewTableXmlWM (Create_NewtabXmlWM) counts and pages the statistics tables on the declaration database.
         private readonly DataOperate tools = new DataOperate();
-        // Element and attribute names and the date form CreateNewXMLWM (.12) writes: hidden texts (011's
+        // Element and attribute names and the date form CreateNewXMLWM (.ConditionsAndXmlWM) writes: hidden texts (011's
         // copy, DeclarationDataLogic.15, reads them through CryptoHelpers.DecryptString); each is string.Empty.
         private static readonly string DX_element = string.Empty, DX_element_end = string.Empty, DX_element_reject = string.Empty,
             DX_element_Reject = string.Empty, DX_element_Tl = string.Empty, DX_element_Type = string.Empty,

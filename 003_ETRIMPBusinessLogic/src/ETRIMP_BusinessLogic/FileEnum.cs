@@ -3,7 +3,7 @@ using System;
 namespace ETRIMP_BusinessLogic
 {
     /// <summary>
-    /// Names of the declaration-file tables, columns and XML elements that DeclarationDataBusinessLogic.7
+    /// Names of the declaration-file tables, columns and XML elements that DeclarationDataBusinessLogic.CreateNewTableXml
     /// (Create_NewtabXml) reads; the class stands nowhere in the repository. Written from the callers: each
     /// table/column/element name holds its own name; the file-name pieces (PATH, XML, XML0000, JIN, BD06XML)
     /// are plain values that make the file name the code puts together (folder + BD01 + table + "_" + nnnn + ".xml").
@@ -73,7 +73,7 @@ namespace ETRIMP_BusinessLogic
         }
     }
 
-    /// <summary>Formats DeclarationDataBusinessLogic.7 writes dates with (stands nowhere; the date-time form 011's sibling writer uses).</summary>
+    /// <summary>Formats DeclarationDataBusinessLogic.CreateNewTableXml writes dates with (stands nowhere; the date-time form 011's sibling writer uses).</summary>
     internal static class StringEnum
     {
         public const string TypeString = "yyyy-MM-dd HH:mm:ss";

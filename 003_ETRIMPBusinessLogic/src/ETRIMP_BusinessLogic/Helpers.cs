@@ -13,7 +13,7 @@ namespace ETRIMP_BusinessLogic
     // their calls).
 
     /// <summary>
-    /// Number checks (DeclarationDataBusinessLogic.9).
+    /// Number checks (DeclarationDataBusinessLogic.DeclareWM).
     /// </summary>
     internal static class NumberManager
     {
@@ -94,7 +94,7 @@ namespace ETRIMP_BusinessLogic
     }
 
     /// <summary>
-    /// Date helpers of the declaration messages (DeclarationDataBusinessLogic.12).
+    /// Date helpers of the declaration messages (DeclarationDataBusinessLogic.ConditionsAndXmlWM).
     /// </summary>
     internal static class DateTimeHelper
     {
@@ -133,7 +133,7 @@ namespace ETRIMP_BusinessLogic
     }
 
     /// <summary>
-    /// Error log of the message-merge job (DeclarationDataBusinessLogic.3).
+    /// Error log of the message-merge job (DeclarationDataBusinessLogic.ToDeclarationData).
     /// </summary>
     internal static class QKApiDataProvider
     {
@@ -200,7 +200,7 @@ namespace ETRIMP_BusinessLogic
     }
 
     /// <summary>
-    /// Data of the declaration definitions (DeclarationDataBusinessLogic.3).
+    /// Data of the declaration definitions (DeclarationDataBusinessLogic.ToDeclarationData).
     /// </summary>
     internal static class DatabaseHelper
     {
@@ -235,7 +235,7 @@ namespace ETRIMP_BusinessLogic
     }
 
     /// <summary>
-    /// Comparison the declaration queries use (DeclarationDataBusinessLogic.5).
+    /// Comparison the declaration queries use (DeclarationDataBusinessLogic.SetDeclarationFlags).
     /// </summary>
     internal static class Validator
     {
@@ -250,7 +250,7 @@ namespace ETRIMP_BusinessLogic
 
     /// <summary>
     /// Names of the deduction-account tables the declaration data compares DataTable names with
-    /// (DeclarationDataBusinessLogic.5): each is its table name.
+    /// (DeclarationDataBusinessLogic.SetDeclarationFlags): each is its table name.
     /// </summary>
     internal static class HKZDLB
     {
@@ -260,7 +260,7 @@ namespace ETRIMP_BusinessLogic
     }
 
     /// <summary>
-    /// Temporary copy of the platform-update file (PlatformProcessing.4): the file is copied into
+    /// Temporary copy of the platform-update file (PlatformProcessing.VersionFiles): the file is copied into
     /// the folder before the update and that copy is deleted after it.
     /// </summary>
     internal static class FileDispose

@@ -4,7 +4,7 @@
 namespace fOdCDt3PECHNq4bw1L
 {
     /// <summary>
-    /// String table looked up by number (PlatformProcessing.20, BatchModifying). Returns string.Empty.
+    /// String table looked up by number (PlatformProcessing.ObfuscatorResidue, BatchModifying). Returns string.Empty.
     /// </summary>
     internal static class j45LxxB7g87UXKYjFg
     {
@@ -18,7 +18,7 @@ namespace fOdCDt3PECHNq4bw1L
 namespace Utility
 {
     /// <summary>
-    /// String table looked up by number (PlatformProcessing.3). Returns string.Empty.
+    /// String table looked up by number (PlatformProcessing.SchemaUpgrades). Returns string.Empty.
     /// </summary>
     internal static class PlatformService
     {
@@ -205,7 +205,7 @@ namespace ETRIMP_BusinessLogic
         internal static string KcsbybNYJh { get { return string.Empty; } }
         internal static string KcsbybNYLh { get { return string.Empty; } }
         internal static string UpdateSBZBNY { get { return string.Empty; } }
-        // PlatformProcessing.3 UpdateSbxt171101: the declaration-system update that follows the 171101
+        // PlatformProcessing.SchemaUpgrades UpdateSbxt171101: the declaration-system update that follows the 171101
         // script; like every statement of that piece (Utility.PlatformService.GetString) a hidden text.
         internal static string Sbxt171101 { get { return string.Empty; } }
     }
@@ -234,7 +234,7 @@ internal static class DeclarationBasicInfo
 
 namespace ETRIMP_BusinessLogic
 {
-    // Names DeclarationDataBusinessLogic.12 (CreateNewXMLWM, Get_SQL) reads: 011's copy of the same
+    // Names DeclarationDataBusinessLogic.ConditionsAndXmlWM (CreateNewXMLWM, Get_SQL) reads: 011's copy of the same
     // writer (DeclarationDataLogic.15 CreateNewXMLWM) reads the same texts through
     // CryptoHelpers.DecryptString. Hidden texts: each returns string.Empty.
 
@@ -256,7 +256,7 @@ namespace ETRIMP_BusinessLogic
 
 namespace ETRIMP_BusinessLogic
 {
-    // Constant managers PlatformProcessing.10 reads (GetAreaCode: the office-code query; SetFlglCodeInfo:
+    // Constant managers PlatformProcessing.CodeTablesAndSysinfo reads (GetAreaCode: the office-code query; SetFlglCodeInfo:
     // the TXXGFL message constant). They stand nowhere in the repository; the texts they hold are the
     // product's hidden constants: no strings here, each returns string.Empty.
 
@@ -276,7 +276,7 @@ namespace ETRIMP_BusinessLogic
 namespace ETRIMP_BusinessLogic
 {
     /// <summary>
-    /// SQL texts PlatformProcessing.12 reads by name (matching-document lists, system-info switches). They
+    /// SQL texts PlatformProcessing.MatchingDocumentsRefresh reads by name (matching-document lists, system-info switches). They
     /// stand nowhere in the repository and are the product's hidden texts (the neighbouring pieces read
     /// their statements through Utility.PlatformService.GetString): each returns string.Empty.
     /// </summary>
@@ -287,7 +287,7 @@ namespace ETRIMP_BusinessLogic
         internal static string VATINVOICE_LIST_Dz { get { return string.Empty; } }
         internal string lSql_SysInfo_Kz { get { return string.Empty; } }
         internal string RdxxFkUpdInfo { get { return string.Empty; } }
-        // PlatformProcessing.10 GetPlatFormBusinessSql: the platform's business query (042 falls back to the option XML).
+        // PlatformProcessing.CodeTablesAndSysinfo GetPlatFormBusinessSql: the platform's business query (042 falls back to the option XML).
         internal static string PlatFormBusinessSql { get { return string.Empty; } }
     }
 }
@@ -295,7 +295,7 @@ namespace ETRIMP_BusinessLogic
 namespace ETRIMP_BusinessLogic.Properties
 {
     /// <summary>
-    /// The assembly's string resources PlatformProcessing.19 reads (the reason text of a matching result).
+    /// The assembly's string resources PlatformProcessing.ConversionLogic reads (the reason text of a matching result).
     /// The resource file is not in the repository: lookup provider with the called member only, returns
     /// string.Empty.
     /// </summary>
@@ -338,7 +338,7 @@ namespace ETRIMP_BusinessLogic
 namespace ETRIMP_BusinessLogic
 {
     /// <summary>
-    /// Hidden-string provider PlatformProcessing.9 reads its SQL texts from by number
+    /// Hidden-string provider PlatformProcessing.UsdAmounts reads its SQL texts from by number
     /// (getSqlByGlf1(n)). It stands nowhere in the repository: no strings, no decoder; returns string.Empty.
     /// </summary>
     internal static class SqlDatas
@@ -352,7 +352,7 @@ namespace ETRIMP_BusinessLogic
     public partial class PlatformProcessing
     {
         /// <summary>
-        /// Table, column, index and trigger names looked up by number (PlatformProcessing.5 ExecuteScript).
+        /// Table, column, index and trigger names looked up by number (PlatformProcessing.ExecuteScript).
         /// Returns string.Empty.
         /// </summary>
         private static string GetSchemaName(int id)

@@ -13,7 +13,7 @@ namespace ETRIMP_BusinessLogic
 namespace Entities.YCSBEntities
 {
     // Written for the build: the JALDAZA request and reply rows that JALDAZAInterface and
-    // PlatformProcessing.17/.18 (and 010's XTAi screen) use and no entity part defines. Fields are
+    // PlatformProcessing.XtaiInterconnection/.CmcodeLibraryAndCaCheck (and 010's XTAi screen) use and no entity part defines. Fields are
     // the ones those callers set or read; they travel as JSON under these names.
 
     /// <summary>

@@ -44,9 +44,9 @@ namespace ETRIMP_BusinessLogic
     }
 
     /// <summary>
-    /// Codes, keys and fixed texts PlatformProcessing.17 (JALDAZA / XTAI platform calls) reads; written for the build.
+    /// Codes, keys and fixed texts PlatformProcessing.XtaiInterconnection (JALDAZA / XTAI platform calls) reads; written for the build.
     /// Keys of the result dictionaries are the ones its callers read (011: "success", "message"; 034: "data").
-    /// sdDZ is the platform's success code ("200", as PlatformProcessing.11 reads the same reply entity);
+    /// sdDZ is the platform's success code ("200", as PlatformProcessing.UserAndEntities reads the same reply entity);
     /// sdNB (success without a body) and the other values are plain choices.
     /// </summary>
     internal static class CommonConstParam
@@ -70,7 +70,7 @@ namespace ETRIMP_BusinessLogic
         internal const string JALDAZA_ywType_GRC = "GRC";
     }
 
-    /// <summary>Column names PlatformProcessing.17 reads; plain values: each name holds itself.</summary>
+    /// <summary>Column names PlatformProcessing.XtaiInterconnection reads; plain values: each name holds itself.</summary>
     internal static class CommonConstColumnName
     {
         internal static class CustomsDeclarationForExport

@@ -15,7 +15,7 @@ namespace ETRIMP_BusinessLogic
 
     /// <summary>
     /// The XTAi detail download of 006's data check and its debug switch, written from their callers after
-    /// XtaiDownLoadMXToJaldaza (PlatformProcessing.18).
+    /// XtaiDownLoadMXToJaldaza (PlatformProcessing.CmcodeLibraryAndCaCheck).
     /// </summary>
     public partial class PlatformProcessing
     {

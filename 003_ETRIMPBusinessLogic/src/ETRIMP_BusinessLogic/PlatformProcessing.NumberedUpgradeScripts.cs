@@ -1,10 +1,10 @@
-// Stand-ins for the 41 numbered upgrade scripts that PlatformProcessing.ExecuteScript (PlatformProcessing.5.cs)
+// Stand-ins for the 41 numbered upgrade scripts that PlatformProcessing.ExecuteScript (PlatformProcessing.ExecuteScript.cs)
 // calls and that stand nowhere in the repository. Each real script brought an older customer database up to the
 // current schema (added a table, column, index or trigger, or rewrote data); their SQL is nowhere in the
 // repository and cannot be known, so none is invented here. Every stand-in runs NOTHING against the database
 // and returns 0 (no rows affected), so ExecuteScript and its callers build; the guarded probes around them in
 // ExecuteScript stay as written. (The dated scripts that do stand, UpdateAllSql_0116 ... 0816, are in
-// PlatformProcessing.2.cs and run as written.)
+// PlatformProcessing.DatedUpgradeScripts.cs and run as written.)
 
 using EvmeBex;
 

@@ -47,13 +47,13 @@ namespace ETRIMP_BusinessLogic
         private static CryptCtl HKabc = null;
         private static DataOperate kmKkJlJyli = new DataOperate();
         private static DataOperationFunctions MUake4ai8H = new DataOperationFunctions();
-        // PlatformProcessing.12 runs its system-info statements through this data layer.
+        // PlatformProcessing.MatchingDocumentsRefresh runs its system-info statements through this data layer.
         private static DataOperate sqlHelper = new DataOperate();
-        // PlatformProcessing.15 (hwck_sb_kjdl numbering) reads and writes through this data layer.
+        // PlatformProcessing.GoodsExportDeclarations (hwck_sb_kjdl numbering) reads and writes through this data layer.
         private static DataOperate dataoper = new DataOperate();
-        // PlatformProcessing.9 (export declaration confirmation) queries through this data layer.
+        // PlatformProcessing.UsdAmounts (export declaration confirmation) queries through this data layer.
         private static DataOperate dynamicEntities = new DataOperate();
-        // Cached summing delegate of PlatformProcessing.19 (ReturnGroupDataLogic).
+        // Cached summing delegate of PlatformProcessing.ConversionLogic (ReturnGroupDataLogic).
         private static System.Func<Entities.CustomsDeclaration.CustomsDeclarationForExportDataConfirms, decimal> y2RGFRZXDl;
         private static DeclarationDataBusinessLogic VmaGiqSCjX = new DeclarationDataBusinessLogic();
         private static CryptCtl VHHGdLoogk = null;

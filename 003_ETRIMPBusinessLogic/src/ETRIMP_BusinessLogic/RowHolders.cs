@@ -1,5 +1,5 @@
 // Written for the build: the generic row holders (stand-ins for the anonymous types of the LINQ
-// queries) that the PlatformProcessing.19/.20 pieces construct and read. Members are the ones
+// queries) that the PlatformProcessing.ConversionLogic/.ObfuscatorResidue pieces construct and read. Members are the ones
 // those pieces use; holders whose fields are never read name them dt1, dt2, ...
 
 namespace ETRIMP_BusinessLogic

@@ -1,7 +1,7 @@
 namespace ETRIMP_BusinessLogic
 {
     /// <summary>
-    /// SQL the CA-password check reads (PlatformProcessing.18, written for the build): the stored
+    /// SQL the CA-password check reads (PlatformProcessing.CmcodeLibraryAndCaCheck, written for the build): the stored
     /// CA password (first column) and its PARAMTYPE flag. Table and filter as 037's
     /// DeclarationDataLogic reads the same password.
     /// </summary>

@@ -10,7 +10,7 @@ namespace TelvaLin.Common.Public
         internal const string kHaiGuanRelationHead = "00";
 
         /// <summary>
-        /// Prefix PlatformProcessing.2 (CheckColumnIsExistFromTableEntityName) puts before a bare table
+        /// Prefix PlatformProcessing.DatedUpgradeScripts (CheckColumnIsExistFromTableEntityName) puts before a bare table
         /// name; "T_", the prefix every table that piece names carries (T_SCM_SYSCFG, T_IN_..., T_TGG_...).
         /// </summary>
         internal const string TABLE_FOOTS_HEAD = "T_";

@@ -1,7 +1,7 @@
 namespace Utility
 {
     /// <summary>
-    /// File-system helper PlatformProcessing.3 calls (written for the build from that call).
+    /// File-system helper PlatformProcessing.SchemaUpgrades calls (written for the build from that call).
     /// </summary>
     internal static class Function
     {

@@ -5,7 +5,7 @@ using Entities;
 namespace ETRIMP_BusinessLogic
 {
     /// <summary>
-    /// Helpers of ModifyData (BatchModifying.3.cs): the set clauses of the update and the field
+    /// Helpers of ModifyData (BatchModifying.ModifyData.cs): the set clauses of the update and the field
     /// settings they are checked against.
     /// </summary>
     public partial class BatchModifying
