@@ -51,11 +51,11 @@ namespace ETRIMP_BusinessLogic
         }
 
         /// <summary>
-        /// Hidden string by number (the string table of fOdCDt3PECHNq4bw1L, which returns string.Empty).
+        /// Hidden string by number (the string table of StringResources, which returns string.Empty).
         /// </summary>
         private static string DecodeString(int id)
         {
-            return fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(id);
+            return StringResources.HiddenStrings.Get(id);
         }
     }
 }

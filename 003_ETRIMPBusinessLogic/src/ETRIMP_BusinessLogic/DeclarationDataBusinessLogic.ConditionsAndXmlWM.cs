@@ -88,7 +88,7 @@ namespace ETRIMP_BusinessLogic
 
             }
 
-            aJhj1lnTyi.DoCommand(sql.ToString());
+            declarationDataOperate.DoCommand(sql.ToString());
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace ETRIMP_BusinessLogic
             sql.Append("'; ");
             // Both updates go to the database in one command text, so both log tables get state 6
             // for the same declaration type.
-            aJhj1lnTyi.DoCommand(sql.ToString());
+            declarationDataOperate.DoCommand(sql.ToString());
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace ETRIMP_BusinessLogic
             sql += " WHERE QUOTE_NAME ='" + EscapeSqlValue(flag) + "'";
             sql += "   AND SK_STATE = '" + EscapeSqlValue(type) + "'";
             sql += " ORDER BY CONTROL_ID";
-            return aJhj1lnTyi.QueryData(sql);
+            return declarationDataOperate.QueryData(sql);
         }
     }
 }

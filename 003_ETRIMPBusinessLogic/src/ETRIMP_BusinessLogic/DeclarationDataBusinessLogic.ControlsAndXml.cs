@@ -55,7 +55,7 @@ namespace ETRIMP_BusinessLogic
             {
                 strSql += "AND ZCBLX = '" + Commonfun.ZCBLX_CK + "' ";
             }
-            return aJhj1lnTyi.QueryData(strSql);
+            return declarationDataOperate.QueryData(strSql);
         }
         #endregion
 
@@ -275,7 +275,7 @@ namespace ETRIMP_BusinessLogic
                 // WHERE clause.
                 sqlText = args != null && args.Count() != 0 ? "SELECT * FROM " + tabName + " WHERE " + args : "SELECT * FROM " + tabName;
             }
-            return aJhj1lnTyi.QueryData(sqlText);
+            return declarationDataOperate.QueryData(sqlText);
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace ETRIMP_BusinessLogic
         public Dictionary<string, string> Get_NewbzdsDm_List(string keyName, string valueName)
         {
             Dictionary<string, string> dics = new Dictionary<string, string>();
-            System.Xml.XmlDocument xmldoc = BWHjEQFFao.GetImportList();
+            System.Xml.XmlDocument xmldoc = dataQuery.GetImportList();
             foreach (XmlNode item in xmldoc.DocumentElement["Base_Tables"].ChildNodes)
             {
                 // Any node whose markup contains a dot is left out of the map.

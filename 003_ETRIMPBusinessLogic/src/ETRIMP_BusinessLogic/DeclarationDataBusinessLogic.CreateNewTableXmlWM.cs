@@ -551,7 +551,7 @@ namespace ETRIMP_BusinessLogic
                         list.AddRange(datatopt);
                     }
                 }
-                aJhj1lnTyi.ExcuteSql(list);
+                declarationDataOperate.ExcuteSql(list);
             }
         }
 
@@ -568,7 +568,7 @@ namespace ETRIMP_BusinessLogic
                     list.Add(BuildInvoiceRecord(string.Empty, Convert.ToString(dt.Rows[i]["fphm"]), Convert.ToString(dt.Rows[i]["je"]),
                         Convert.ToString(dt.Rows[i]["sl"]), flag, ""));
                 }
-                aJhj1lnTyi.ExcuteSql(list);
+                declarationDataOperate.ExcuteSql(list);
             }
         }
 

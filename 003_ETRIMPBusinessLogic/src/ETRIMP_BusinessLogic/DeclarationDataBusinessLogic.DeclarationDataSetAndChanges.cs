@@ -62,7 +62,7 @@ namespace ETRIMP_BusinessLogic
                         // Runs the statement built for this table and keeps only its first result
                         // table, renamed to the declaration's table name so the merge below lands
                         // on the matching table.
-                        DataTable _Dt_Sql = this.aJhj1lnTyi.Query(Sql_Str).Tables[0];
+                        DataTable _Dt_Sql = this.declarationDataOperate.Query(Sql_Str).Tables[0];
                         _Dt_Sql.TableName = item.TabName;
                         // Merging with preserveChanges true keeps any edits already in item.Ds,
                         // and MissingSchemaAction.Ignore drops columns the query returns beyond
@@ -90,7 +90,7 @@ namespace ETRIMP_BusinessLogic
                         }
                         // Besides clearing the in-memory flag, this also writes "0" back to the
                         // source table.
-                        aJhj1lnTyi.ExecuteSql(Upd_tab_zgrd(item.TabName, "申报标识", "0", ""));
+                        declarationDataOperate.ExecuteSql(Upd_tab_zgrd(item.TabName, "申报标识", "0", ""));
                     }
                     //表头设置
                     if (item.DbfName == "dbo.ybgrd" && YSB_DZYSB != "9" && YSB_DZYSB != "8")
@@ -189,7 +189,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // Loads the whole code table and joins on the new code value, so only changed
                 // codes with a nonempty name add a name update.
-                IList<CommodityCode> list_code = aJhj1lnTyi.Query<CommodityCode>("SELECT * FROM CommodityCode");
+                IList<CommodityCode> list_code = declarationDataOperate.Query<CommodityCode>("SELECT * FROM CommodityCode");
                 var list_upd = from code in list_code.AsEnumerable()
                                join dr in item.Ds.Tables[0].AsEnumerable().Where(r => r.GetString("Bgzd") == "HSBM")
                                on code.cmcode equals dr.GetString("BGHZ")
@@ -218,7 +218,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // Statements run one by one without a transaction; a failure midway leaves the
                 // earlier ones applied.
-                aJhj1lnTyi.ExecuteSql(str);
+                declarationDataOperate.ExecuteSql(str);
             }
         }
 
@@ -228,7 +228,7 @@ namespace ETRIMP_BusinessLogic
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public int Chk_scdj_bf_hgdjc_no(string hgdjc_no)
         {
-            return aJhj1lnTyi.ExecuteScalar("SELECT COUNT(*) FROM dbo.b_scdj_bf WHERE hgdjc_no='" + Esc_sql(hgdjc_no) + "'").ToInt32();
+            return declarationDataOperate.ExecuteScalar("SELECT COUNT(*) FROM dbo.b_scdj_bf WHERE hgdjc_no='" + Esc_sql(hgdjc_no) + "'").ToInt32();
 
         }
 
@@ -246,7 +246,7 @@ namespace ETRIMP_BusinessLogic
             sql.Append(tabName2);
             sql.Append(" WHERE ");
             sql.Append("hgdjc_no='" + Esc_sql(hgdjc_no) + "'");
-            return aJhj1lnTyi.ExecuteSql(sql.ToString());
+            return declarationDataOperate.ExecuteSql(sql.ToString());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

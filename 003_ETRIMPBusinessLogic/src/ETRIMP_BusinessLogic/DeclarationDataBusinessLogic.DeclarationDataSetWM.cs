@@ -18,7 +18,7 @@ namespace ETRIMP_BusinessLogic
             {
                 TabName = "ETRIMP_Exg_a";
             }
-            string baseSql = BWHjEQFFao.CreateSql("", TabName.Substring(2), ref ds, "");
+            string baseSql = dataQuery.CreateSql("", TabName.Substring(2), ref ds, "");
             string joiner = baseSql.IndexOf("SQL_PART_01") > -1 ? "SQL_PART_02" : "SQL_PART_03";
             string sql = baseSql + (TabName.Substring(TabName.LastIndexOf("SQL_PART_04") + 1) == "SQL_PART_05" ? "" : (baseSql.IndexOf("SQL_PART_01") > -1 ? "SQL_PART_06" : "SQL_PART_07"));
             TabName = originalTabName;

@@ -36,7 +36,7 @@ namespace ETRIMP_BusinessLogic
             // reset to N. Finalised rows keep their flag.
             sb_Sql.Append("  AND BGDZT <> '审结'  ");
             sb_Sql.Append("  AND SBFLAG = 'S'  ");
-            aJhj1lnTyi.ExecuteSql(sb_Sql.ToString());
+            declarationDataOperate.ExecuteSql(sb_Sql.ToString());
         }
 
 
@@ -345,7 +345,7 @@ namespace ETRIMP_BusinessLogic
             // value. Only {0}, {2} and {4} are escaped, so tabName and columnName must be
             // identifiers chosen by the code.
             string sSql = "UPDATE {1} SET SBFLAG ='{2}',SBMESSAGE ='{0}',SB_TIME = getdate() WHERE {3} = '{4}' ";
-            aJhj1lnTyi.ExecuteSql(string.Format(sSql, EscapeSqlValue(sbzt), tabName, EscapeSqlValue(sbflag), columnName, EscapeSqlValue(sbYm)));
+            declarationDataOperate.ExecuteSql(string.Format(sSql, EscapeSqlValue(sbzt), tabName, EscapeSqlValue(sbflag), columnName, EscapeSqlValue(sbYm)));
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace ETRIMP_BusinessLogic
                     };
 
             update_ewm = string.Concat(Tmp_Update);
-            aJhj1lnTyi.ExecuteSql(update_ewm);
+            declarationDataOperate.ExecuteSql(update_ewm);
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace ETRIMP_BusinessLogic
             // TOP 1 picks an arbitrary row when several share the YWLC, because there is no ORDER
             // BY.
             strSql = "SELECT TOP 1 EWMCODE FROM TB_BGD WHERE YWLC = '" + EscapeSqlValue(ywlc) + "' ";
-            ewmcode = aJhj1lnTyi.ExecuteScalar(strSql);
+            ewmcode = declarationDataOperate.ExecuteScalar(strSql);
 
             // No result is returned as an empty string, never null.
             if (ewmcode == null)
@@ -406,7 +406,7 @@ namespace ETRIMP_BusinessLogic
                 ewm = GetEncryptEwmcode(ewm);
                 // There is no WHERE clause, so every Sys_Info row receives the same EWMCODE.
                 sSql = "update Sys_Info set EWMCODE = '" + EscapeSqlValue(ewm) + "' ";
-                aJhj1lnTyi.ExecuteSql(sSql);
+                declarationDataOperate.ExecuteSql(sSql);
             }
         }
 

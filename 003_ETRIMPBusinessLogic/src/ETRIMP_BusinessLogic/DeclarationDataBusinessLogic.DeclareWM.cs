@@ -151,7 +151,7 @@ namespace ETRIMP_BusinessLogic
 
                 // The SQL already restricts rows to windows that cover today. The check below
                 // repeats the same test on the returned dates.
-                DataSet ds_cjfs = aJhj1lnTyi.QueryData("select cjfs_flag,st_date,end_date from sb_inf_head_wmsb where modify_mark<>'2' and to_char(st_date,'yyyyMMdd')<='" + loginTime + "' and to_char(end_date,'yyyyMMdd')>='" + loginTime + "'");
+                DataSet ds_cjfs = declarationDataOperate.QueryData("select cjfs_flag,st_date,end_date from sb_inf_head_wmsb where modify_mark<>'2' and to_char(st_date,'yyyyMMdd')<='" + loginTime + "' and to_char(end_date,'yyyyMMdd')>='" + loginTime + "'");
                 try
                 {
                     if (ds_cjfs != null && ds_cjfs.Tables.Count != 0 && ds_cjfs.Tables[0].Rows.Count != 0)
@@ -277,7 +277,7 @@ namespace ETRIMP_BusinessLogic
 
             string sql = "select flag,to_char(st_date,'yyyyMMdd') as st_date,to_char(end_date,'yyyyMMdd') as end_date from sysinf_kzxx where type in(" + kz_type;
 
-            DataSet ds = aJhj1lnTyi.QueryData(sql);
+            DataSet ds = declarationDataOperate.QueryData(sql);
             try
             {
                 // Only the first row is read. If several rows match, which one wins depends on the

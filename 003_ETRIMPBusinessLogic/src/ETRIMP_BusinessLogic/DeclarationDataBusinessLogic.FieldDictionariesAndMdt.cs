@@ -253,7 +253,7 @@ namespace ETRIMP_BusinessLogic
             // Only the first row's usd_amt is read; if several rows share the month, the rest are
             // ignored.
             string sql = " select usd_amt from sb_mx_xz_weekDeclare where sb_ym = '" + EscapeSqlValue(sb_ym) + "'";
-            DataSet dt = aJhj1lnTyi.QueryData(sql);
+            DataSet dt = declarationDataOperate.QueryData(sql);
             decimal msg = 0;
             string value = string.Empty;
             // No row, or a null result set, leaves value empty and the method returns "0.00".
@@ -291,7 +291,7 @@ namespace ETRIMP_BusinessLogic
             string sql = "select count(1) from sb_mx_bas_declareZero where sb_ym = '" + EscapeSqlValue(SbYm) + "' and sb_pc ='" + EscapeSqlValue(SbPc) + "' and msg_type = '302'";
             // The count is read by calling ToString on what Select returns and parsing that text,
             // so the call expects Select to give back a scalar for a count query.
-            return (Convert.ToInt32(aJhj1lnTyi.ExecuteScalar(sql).ToString()) > 0);
+            return (Convert.ToInt32(declarationDataOperate.ExecuteScalar(sql).ToString()) > 0);
         }
 
 
@@ -306,7 +306,7 @@ namespace ETRIMP_BusinessLogic
             // The batch is fixed at "01" here, unlike IsHaveZeroRaxRate, which uses the current
             // SbPc.
             string sql = "select * from sb_mx_bas_declareZero where sb_ym = '" + EscapeSqlValue(sb_ym) + "' and sb_pc = '01' and msg_type = '302'";
-            ttshz = aJhj1lnTyi.QueryData(sql);
+            ttshz = declarationDataOperate.QueryData(sql);
             return ttshz;
 
         }

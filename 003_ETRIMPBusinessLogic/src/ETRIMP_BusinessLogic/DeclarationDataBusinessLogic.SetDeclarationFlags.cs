@@ -30,7 +30,7 @@ namespace ETRIMP_BusinessLogic
             switch (dbfName)
             {
                 case "申报核扣账表":
-                    dataQuerySql = BWHjEQFFao.CreateSql("", "申报核扣账表", ref ds);
+                    dataQuerySql = dataQuery.CreateSql("", "申报核扣账表", ref ds);
                     dataQuerySql = "select  芯片编号,申报核扣账表名,统一社会信用代码 from (select case when isnull(a.芯片编号,'0')='0' then '0' else a.芯片编号 end as 芯片编号,申报核扣账表名,统一社会信用代码,to_number(b.CPCFDXH) as CPCFDXH from QYJCXXB a,cpcfdb b where a.统一社会信用代码=b.CPH and substr(b.cpcfdxh,2,2)='28' and b.SSM<'" + sb_pc + "' and b.SSNY<='" + sb_ym + (nsrlb.IndexOf("10") > -1 ? "31" : "30") + "' and nvl(b.scbz,'0')='0') where CPCFDXH=(select max(b.CPCFDXH) from QYJCXXB a,cpcfdb b where a.统一社会信用代码=b.CPH and substr(b.cpcfdxh,2,2)='28' and b.SSM<'" + sb_pc + "' and b.SSNY<='" + sb_ym + (nsrlb.IndexOf("10") > -1 ? "31" : "30") + "' and nvl(b.scbz,'0')='0')";
 
                     if (ds.Tables.Contains("qyjcxxb")) 
@@ -99,7 +99,7 @@ namespace ETRIMP_BusinessLogic
                         case "ds_ymbb_jhb":
                             break;
                         default:
-                            dataQuerySql = BWHjEQFFao.CreateSql("", tabName , ref ds);
+                            dataQuerySql = dataQuery.CreateSql("", tabName , ref ds);
                             break;
                     }
                     break;
@@ -168,7 +168,7 @@ on a.CPH = b.CPH AND a.cplx = b.cpcflx AND a.ssny = b.ssny where nvl(b.yzcbz,' '
  from (select socialcreditcode, max(ssny) ssny  from ds_brel where tabname in (" + tabname + @") and
  ssny<='" + ss_ym + @"' and ds_sb_flag='0' group by socialcreditcode) b join ds_brel a on b.socialcreditcode=a.socialcreditcode 
 and b.ssny=a.ssny and a.tabname in (" + tabname + @") and a.ds_sb_flag='0'";
-            aJhj1lnTyi.ExecuteSql(sql);
+            declarationDataOperate.ExecuteSql(sql);
         }
 
 
@@ -180,7 +180,7 @@ and b.ssny=a.ssny and a.tabname in (" + tabname + @") and a.ds_sb_flag='0'";
         {
             string sql = @"update  a set a.ds_sb_flag='1' ,a.ds_sbr_dsrq = sysdate
  from (select socialcreditcode, max(ssny) ssny  from ds_brel where tabname ='货物出口免退税核减表' and ssny<='" + tj_ss_ym + "' and ds_sb_flag='0' group by socialcreditcode limit 10000) b join ds_brel a on b.socialcreditcode=a.socialcreditcode and b.ssny=a.ssny and a.tabname ='货物出口免退税核减表' and a.ds_sb_flag='0'";
-            return aJhj1lnTyi.ExecuteSql(sql);
+            return declarationDataOperate.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ and b.ssny=a.ssny and a.tabname in (" + tabname + @") and a.ds_sb_flag='0'";
         {
             string sql = @"update  a set a.ds_sb_flag='1' ,a.ds_sbr_dsrq = sysdate
  from (select socialcreditcode, max(ssny) ssny  from ds_brel where tabname ='ETAX_HTBA_DZSWJ_CWBBBZTB' and ssny<='" + tj_ss_ym + "' and ds_sb_flag='0' group by socialcreditcode limit 10000) b join ds_brel a on b.socialcreditcode=a.socialcreditcode  and b.ssny=a.ssny and a.tabname ='ETAX_HTBA_DZSWJ_CWBBBZTB' and a.ds_sb_flag='0'";
-            return aJhj1lnTyi.ExecuteSql(sql);
+            return declarationDataOperate.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ and b.ssny=a.ssny and a.tabname in (" + tabname + @") and a.ds_sb_flag='0'";
         {
             string sql = @"update  a set DS_SBR_DSRQ = sysdate  from (select socialcreditcode, max(ssny) ssny  from ds_brel a where tabname ='申报表主表' and nssny > (SELECT sign from system_tab_conf where name = 'min_ssny') and ds_sb_flag='0'
 and not exists (select 1 from htba_cwzb b,htba_sxpresult c where c.sfyyyfb = b.modulenquanid and b.socialcreditcode = a.socialcreditcode and c.zt in ('00','10') and c.shuilu in ('1','2','3')) group by socialcreditcode limit 10000) b join ds_brel a on b.socialcreditcode=a.socialcreditcode and b.ssny=a.ssny and a.tabname ='申报表主表' and a.ds_sb_flag='0'";
-            return aJhj1lnTyi.ExecuteSql(sql);
+            return declarationDataOperate.ExecuteSql(sql);
         }
         /// <summary>
         /// 重写表字段

@@ -45,7 +45,7 @@ namespace ETRIMP_BusinessLogic
                 string NBZHM = string.Empty;//内部账户名
                 string DZXXBY1 = string.Empty;//电子信息备用字段1，公司名称
                 string DZXXBY2 = string.Empty;//电子信息备用字段2，身份证号
-                using (DataSet dsInfo = aJhj1lnTyi.Query(SqlBuilder.BuilderZSFSInfo()))
+                using (DataSet dsInfo = declarationDataOperate.Query(SqlBuilder.BuilderZSFSInfo()))
                 {
                     if (dsInfo != null && dsInfo.Tables.Count > 0)
                     {
@@ -295,7 +295,7 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         public DataSet SelectTtshzb(string sb_ym, string sb_pc)
         {
-            return aJhj1lnTyi.Query("YHSB_HZW_ZL", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym), Tuple.Create("sb_pc", QueryCondition.等于, (object)sb_pc) });
+            return declarationDataOperate.Query("YHSB_HZW_ZL", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym), Tuple.Create("sb_pc", QueryCondition.等于, (object)sb_pc) });
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         public DataSet SelectDbts(string sb_ym, string sb_pc)
         {
-            return aJhj1lnTyi.Query("YHSB_HZW_DBTS", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym), Tuple.Create("sb_pc", QueryCondition.等于, (object)sb_pc) });
+            return declarationDataOperate.Query("YHSB_HZW_DBTS", new[] { Tuple.Create("sb_ym", QueryCondition.等于, (object)sb_ym), Tuple.Create("sb_pc", QueryCondition.等于, (object)sb_pc) });
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // Only rows with a nonempty WFSB_ID are loaded, since the delete statements below
                 // match on that id.
-                var data = aJhj1lnTyi.QueryData<DzGhsCmname>($" select WFSB_ID from DzGhsCmname where SbYm='{sbYm}' and SbPc ='{sbPc}' and ISNULL(WFSB_ID,'') !='' ");
+                var data = declarationDataOperate.QueryData<DzGhsCmname>($" select WFSB_ID from DzGhsCmname where SbYm='{sbYm}' and SbPc ='{sbPc}' and ISNULL(WFSB_ID,'') !='' ");
                 if (data != null && data.Count > 0)
                 {
                     // Records whose ZDYJC is in this list keep their file rows; only the others
@@ -430,7 +430,7 @@ namespace ETRIMP_BusinessLogic
                                             ).ToArray());
                 }
             }
-            aJhj1lnTyi.ExcuteSql(listsql);
+            declarationDataOperate.ExcuteSql(listsql);
 
         }
         #endregion
@@ -474,12 +474,12 @@ namespace ETRIMP_BusinessLogic
                     {
                         if (item.TabName == "RTTable" || item.TabName == "DeclInfo")
                         {
-                            string sqlsrc = BWHjEQFFao.GetSqlstrWMArg(item.TabName.Replace("QP", ""), "SbYm ='" + EscapeSqlText(sb_ym) + "' and SbPc ='" + EscapeSqlText(sb_pc) + "' and SplStatus = 'OK'", true);
-                            item.Ds = aJhj1lnTyi.Query(BWHjEQFFao.GetSqlstrWMArg(item.TabName.Replace("QP", ""), " SplStatus = 'OK'", true));
+                            string sqlsrc = dataQuery.GetSqlstrWMArg(item.TabName.Replace("QP", ""), "SbYm ='" + EscapeSqlText(sb_ym) + "' and SbPc ='" + EscapeSqlText(sb_pc) + "' and SplStatus = 'OK'", true);
+                            item.Ds = declarationDataOperate.Query(dataQuery.GetSqlstrWMArg(item.TabName.Replace("QP", ""), " SplStatus = 'OK'", true));
                             // The count query reuses everything after the first "FROM" in the
                             // generated SQL, so the count keeps the period and batch filter while
                             // the loaded Ds above is filtered only on SplStatus.
-                            item.Num = aJhj1lnTyi.GetDataAmount(sqlsrc.Substring(sqlsrc.ToUpper().IndexOf("FROM") + 4));
+                            item.Num = declarationDataOperate.GetDataAmount(sqlsrc.Substring(sqlsrc.ToUpper().IndexOf("FROM") + 4));
                             item.Ds.Tables[0].TableName = item.TabName;//格式化文件中表名生成可能出错
                         }
                         else

@@ -36,8 +36,8 @@ namespace ETRIMP_BusinessLogic
         private readonly DeclarationDataQuery _bllQuery = new DeclarationDataQuery();
         private readonly PlatformProcessing _socket = new PlatformProcessing();
         private readonly DataOperate _data = new DataOperate();
-        private readonly DataOperate aJhj1lnTyi = new DataOperate();
-        private readonly DeclarationDataQuery BWHjEQFFao = new DeclarationDataQuery();
+        private readonly DataOperate declarationDataOperate = new DataOperate();
+        private readonly DeclarationDataQuery dataQuery = new DeclarationDataQuery();
         // The declaration data queries of .DeclarationDataSetWM (Get_ds_sbWM) run on the declaration database, as 011's copy runs them on its DataOperate.
         private readonly DataOperate DbOledb = new DataOperate();
         // .CreateNewTableXmlWM (Create_NewtabXmlWM) counts and pages the statistics tables on the declaration database.
@@ -51,8 +51,8 @@ namespace ETRIMP_BusinessLogic
             DX_element_DeclarationBatchNumber = string.Empty, DX_element_DeclarationOrderID = string.Empty,
             DX_element_detail = string.Empty, DX_element_Details = string.Empty, elementname = string.Empty, elementbz = string.Empty,
             datetime = string.Empty, defaultNodeValue = string.Empty;
-        private bool kgSjCMRfKr;
-        private string HDmjZ8aam0;
+        private bool isXtaiAllData;
+        private string maxBgdBh;
         private string BaseFileDbfPath;
         private string YcsbFileDbfPath;
         private string sb_SLSJ;

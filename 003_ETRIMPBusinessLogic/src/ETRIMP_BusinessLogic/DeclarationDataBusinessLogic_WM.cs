@@ -34,7 +34,7 @@ namespace ETRIMP_BusinessLogic
                     {
                         sql += $" WHERE {args[0]}";
                     }
-                    return aJhj1lnTyi.GetDataSet(sql);
+                    return declarationDataOperate.GetDataSet(sql);
                 default:
                     // 数仓投屏给用
                     sql = $"SELECT * FROM [{tabName}_v] ";
@@ -46,7 +46,7 @@ namespace ETRIMP_BusinessLogic
                     {
                         sql += $" WHERE {args[0]}";
                     }
-                    return aJhj1lnTyi.GetDataSet(sql);
+                    return declarationDataOperate.GetDataSet(sql);
             }
         }
         #endregion
@@ -389,10 +389,10 @@ namespace ETRIMP_BusinessLogic
             switch (GlobalSystemParam.PlateForm)
             {
                 case GlobalSystemParam.PlateFormEnum.RENLEBEX:
-                    returnSql = BWHjEQFFao.CreateSql("", "SW_" + TabName, ref ds, "");
+                    returnSql = dataQuery.CreateSql("", "SW_" + TabName, ref ds, "");
                     break;
                 default:
-                    returnSql = BWHjEQFFao.CreateSql("", TabName, ref ds, "");
+                    returnSql = dataQuery.CreateSql("", TabName, ref ds, "");
                     break;
             }
             //表体

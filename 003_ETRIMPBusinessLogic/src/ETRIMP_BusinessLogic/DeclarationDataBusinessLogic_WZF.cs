@@ -139,7 +139,7 @@ namespace ETRIMP_BusinessLogic
             // The batch values are escaped by doubling single quotes and formatted into every
             // {0}/{1} placeholder at once; a null year-month or batch becomes an empty string,
             // which simply matches no rows.
-            aJhj1lnTyi.Query(string.Format(sql.ToString(), (sb_ym ?? string.Empty).Replace("'", "''"), (sb_pc ?? string.Empty).Replace("'", "''")));
+            declarationDataOperate.Query(string.Format(sql.ToString(), (sb_ym ?? string.Empty).Replace("'", "''"), (sb_pc ?? string.Empty).Replace("'", "''")));
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace ETRIMP_BusinessLogic
                 //初始化参数
                 SbYm = _sbYm;
                 SbPc = _sbPc;
-                kgSjCMRfKr = _isXtaiAllData;
+                isXtaiAllData = _isXtaiAllData;
 
                 // With the old declaration system nothing is generated and the empty reference is
                 // returned.

@@ -1,14 +1,14 @@
 // Hidden-string lookup providers that the code calls and the repository lacks. Each holds no
 // strings and no decoder: every lookup returns string.Empty. Members are the called ones only.
 
-namespace fOdCDt3PECHNq4bw1L
+namespace StringResources
 {
     /// <summary>
     /// String table looked up by number (PlatformProcessing.ObfuscatorResidue, BatchModifying). Returns string.Empty.
     /// </summary>
-    internal static class j45LxxB7g87UXKYjFg
+    internal static class HiddenStrings
     {
-        internal static string a9rjcqgu2b(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }

@@ -186,19 +186,19 @@ namespace ETRIMP_BusinessLogic
                 sqlList.AddRange(zhlSqlList);
                 if (khdaList == null)
                 {
-                    if (MUake4ai8H.ExecuteSqlArrBool(sqlList.ToArray()))
+                    if (dataFunctions.ExecuteSqlArrBool(sqlList.ToArray()))
                     {
                         // The SLPZ rebuild runs only after the code batch succeeds, and its own
                         // result is not checked.
-                        MUake4ai8H.ExecuteSqlArrBool(UP_SLPZ(GetSlpzds()).ToArray());
+                        dataFunctions.ExecuteSqlArrBool(UP_SLPZ(GetSlpzds()).ToArray());
                         //更新系统参数的编码库版本信息
-                        if (MUake4ai8H.ExecuteSqlBool(string.Format(CommonSqls.GetUpdCmcodeVerSql, cmdCodeVer)))
+                        if (dataFunctions.ExecuteSqlBool(string.Format(CommonSqls.GetUpdCmcodeVerSql, cmdCodeVer)))
                         {
                             // The in-memory version changes only if the stored version update
                             // succeeds.
                             GlobalSystemParam.CurrCmCodeVesion = cmdCodeVer;
                         }
-                        MUake4ai8H.ExecuteSqlBool(CommonSqls.GetUpdCmcodeSelfAllSql);
+                        dataFunctions.ExecuteSqlBool(CommonSqls.GetUpdCmcodeSelfAllSql);
                         //刷新系统级别的缓存的编码库
                         RefreshCmcodeCache();
                     }
@@ -227,12 +227,12 @@ namespace ETRIMP_BusinessLogic
                         // Databases whose connection file is missing are skipped without an error.
                         if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, GlobalSystemParam.LocalBaseName)))
                         {
-                            if (MUake4ai8H.ExecuteSqlArrBool(sqlList.ToArray()))
+                            if (dataFunctions.ExecuteSqlArrBool(sqlList.ToArray()))
                             {
-                                MUake4ai8H.ExecuteSqlArrBool(UP_SLPZ(GetSlpzds()).ToArray());
+                                dataFunctions.ExecuteSqlArrBool(UP_SLPZ(GetSlpzds()).ToArray());
                                 //更新系统参数的编码库版本信息
-                                MUake4ai8H.ExecuteSqlBool(string.Format(CommonSqls.GetUpdCmcodeVerSql, cmdCodeVer));
-                                MUake4ai8H.ExecuteSqlBool(CommonSqls.GetUpdCmcodeSelfAllSql);
+                                dataFunctions.ExecuteSqlBool(string.Format(CommonSqls.GetUpdCmcodeVerSql, cmdCodeVer));
+                                dataFunctions.ExecuteSqlBool(CommonSqls.GetUpdCmcodeSelfAllSql);
                             }
                             else
                             {
@@ -336,7 +336,7 @@ namespace ETRIMP_BusinessLogic
 
         public DataSet GetSlpzds()
         {
-            return MUake4ai8H.GetDataSet(CommonSqls.GetCmcodeSlpzSqlFormat);
+            return dataFunctions.GetDataSet(CommonSqls.GetCmcodeSlpzSqlFormat);
         }
 
         public List<string> UP_SLPZ(DataSet slpz_ds)
@@ -373,7 +373,7 @@ namespace ETRIMP_BusinessLogic
             InitMB(new string[] { "cmcode" });
             // InitMB runs before the reload. The cached list is then replaced by a new instance,
             // not updated in place.
-            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(kmKkJlJyli.DataTableToList<CommodityCode>(MUake4ai8H.GetDataSetObjects(CommonSqls.GetCmcodeInfoSqlFormat)));
+            GlobalSystemParam.CollectionCmcodeInfo = new List<CommodityCode>(commonDataOperate.DataTableToList<CommodityCode>(dataFunctions.GetDataSetObjects(CommonSqls.GetCmcodeInfoSqlFormat)));
         }
 
         /// <summary>
@@ -397,7 +397,7 @@ namespace ETRIMP_BusinessLogic
 
             // The same query runs twice. Here only PARAMTYPE is read; the scalar read below takes
             // the stored password.
-            dataset = kmKkJlJyli.QueryData(SqlConsts.GetCaPwdSql);
+            dataset = commonDataOperate.QueryData(SqlConsts.GetCaPwdSql);
             try
             {
                 if (dataset != null && dataset.Tables.Count > 0 && dataset.Tables[0].Rows.Count > 0)
@@ -425,7 +425,7 @@ namespace ETRIMP_BusinessLogic
             try
             {
                 //获取最新CA信息，直接获取经过加密算法的。
-                object _obj = kmKkJlJyli.ExecuteScalar(SqlConsts.GetCaPwdSql);
+                object _obj = commonDataOperate.ExecuteScalar(SqlConsts.GetCaPwdSql);
 
                 if (_obj != null)
                 {

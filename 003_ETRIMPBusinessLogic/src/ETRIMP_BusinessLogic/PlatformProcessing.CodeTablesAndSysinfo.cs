@@ -23,7 +23,7 @@ namespace ETRIMP_BusinessLogic
         public string GetRdxxSwcode()
         {
            
-            var o = kmKkJlJyli.ExecuteScalar("select swcode from rdxx");
+            var o = commonDataOperate.ExecuteScalar("select swcode from rdxx");
             // With no row at all the result is an empty string rather than null.
             if (o == null)
                 return string.Empty;
@@ -47,7 +47,7 @@ namespace ETRIMP_BusinessLogic
             {
                 string RildyPath = SysConstManager.Instance.CONST_RILDY;
 
-                areadataTmp = kmKkJlJyli.GetDataSet(RildyPath);
+                areadataTmp = commonDataOperate.GetDataSet(RildyPath);
 
                 if (areadataTmp == null)
                     return returnvalue;
@@ -186,7 +186,7 @@ namespace ETRIMP_BusinessLogic
                 // hold.
                 var switchTable = "select * from t_bas_fljgqh where fuzsj='QDHGX' and kssj<='" + today + "' and jssj>='" + today + "'";
 
-                object dtQDHGX = kmKkJlJyli.ExecuteScalar(switchTable);
+                object dtQDHGX = commonDataOperate.ExecuteScalar(switchTable);
 
 
                 // If no row is in force today, the code falls back to the TXXGFL constant.
@@ -229,48 +229,48 @@ namespace ETRIMP_BusinessLogic
                     switch (findSqLstr)
                     {
                         case "Select * From TradeMode":
-                            GlobalSystemParam.TdCodeList = kmKkJlJyli.Query<TradeMode>("Select * From TradeMode");
+                            GlobalSystemParam.TdCodeList = commonDataOperate.Query<TradeMode>("Select * From TradeMode");
                             break;
                         case "Select * From DeparturePort":
-                            GlobalSystemParam.KaCodeList = kmKkJlJyli.Query<DeparturePort>("Select * From DeparturePort");
+                            GlobalSystemParam.KaCodeList = commonDataOperate.Query<DeparturePort>("Select * From DeparturePort");
                             break;
                         case "Select * From ExternalCurrencyType":
-                            GlobalSystemParam.ZhbiCodeList = kmKkJlJyli.Query<ExternalCurrencyType>("Select * From ExternalCurrencyType");
+                            GlobalSystemParam.ZhbiCodeList = commonDataOperate.Query<ExternalCurrencyType>("Select * From ExternalCurrencyType");
                             break;
                         case "Select * From MeansOfTransportation":
-                            GlobalSystemParam.YsfsCodeList = kmKkJlJyli.Query<MeansOfTransportation>("Select * From MeansOfTransportation");
+                            GlobalSystemParam.YsfsCodeList = commonDataOperate.Query<MeansOfTransportation>("Select * From MeansOfTransportation");
                             break;
                         case "Select * From ExchangeSettlement":
-                            GlobalSystemParam.JhfsCodeList = kmKkJlJyli.Query<ExchangeSettlement>("Select * From ExchangeSettlement");
+                            GlobalSystemParam.JhfsCodeList = commonDataOperate.Query<ExchangeSettlement>("Select * From ExchangeSettlement");
                             break;
                         case "Select * From DomesticSources":
-                            GlobalSystemParam.GndqdmCodeList = kmKkJlJyli.Query<DomesticSources>("Select * From DomesticSources");
+                            GlobalSystemParam.GndqdmCodeList = commonDataOperate.Query<DomesticSources>("Select * From DomesticSources");
                             break;
                         case "Select * From Countries":
-                            GlobalSystemParam.GbCodeList = kmKkJlJyli.Query<Countries>("Select * From Countries");
+                            GlobalSystemParam.GbCodeList = commonDataOperate.Query<Countries>("Select * From Countries");
                             break;
                         case "Select * From TaxKinds":
-                            GlobalSystemParam.ZmxzCodeList = kmKkJlJyli.Query<TaxKinds>("Select * From TaxKinds");
+                            GlobalSystemParam.ZmxzCodeList = commonDataOperate.Query<TaxKinds>("Select * From TaxKinds");
                             break;
                         case "Select * From PackageType":
-                            GlobalSystemParam.BzzlCodeList = kmKkJlJyli.Query<PackageType>("Select * From PackageType");
+                            GlobalSystemParam.BzzlCodeList = commonDataOperate.Query<PackageType>("Select * From PackageType");
                             break;
                         case "Select * From ExemptionMode":
-                            GlobalSystemParam.ZmfsCodeList = kmKkJlJyli.Query<ExemptionMode>("Select * From ExemptionMode");
+                            GlobalSystemParam.ZmfsCodeList = commonDataOperate.Query<ExemptionMode>("Select * From ExemptionMode");
                             break;
                         case "Select * From DestinationPort":
-                            GlobalSystemParam.GkhxCodeList = kmKkJlJyli.Query<DestinationPort>("Select * From DestinationPort");
+                            GlobalSystemParam.GkhxCodeList = commonDataOperate.Query<DestinationPort>("Select * From DestinationPort");
                             break;
                         case "Select * From UnitType":
-                            GlobalSystemParam.UnitCodeList = kmKkJlJyli.Query<Entities.UnitType>("Select * From UnitType");
+                            GlobalSystemParam.UnitCodeList = commonDataOperate.Query<Entities.UnitType>("Select * From UnitType");
                             break;
                         case "Select * From CommodityCode":
-                            GlobalSystemParam.CmCodeList = kmKkJlJyli.Query<Entities.CommodityCode>("Select * From CommodityCode");
+                            GlobalSystemParam.CmCodeList = commonDataOperate.Query<Entities.CommodityCode>("Select * From CommodityCode");
                             break;
                         case "Select * From Registration":
                             // Unlike the other cases, this one passes the array entry itself to
                             // Query.
-                            GlobalSystemParam.BiCodeList = kmKkJlJyli.Query<Entities.CurrencyType>(findSqLstr);
+                            GlobalSystemParam.BiCodeList = commonDataOperate.Query<Entities.CurrencyType>(findSqLstr);
                             break;
                         default:
                             break;
@@ -295,7 +295,7 @@ namespace ETRIMP_BusinessLogic
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<BusinessTypeCode> GetCollectionYwlx()
         {
-            var YWLXDTResult = kmKkJlJyli.Query<BusinessTypeCode>("select typecode, typecodedesc from BusinessTypecode order by typecode");
+            var YWLXDTResult = commonDataOperate.Query<BusinessTypeCode>("select typecode, typecodedesc from BusinessTypecode order by typecode");
 
             var CONSTYWLXEXCLUDE_ZYCK = string.Empty;
 
@@ -329,7 +329,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // The newest row by row_Create_Time becomes the current system info; with no rows
                 // SysInfo is set to null and the code table version is left unchanged.
-                SysInformation.SysInfo = kmKkJlJyli.Query<SystemInfoEntity>("systeminfo", "1=1 order by row_Create_Time desc").FirstOrDefault();
+                SysInformation.SysInfo = commonDataOperate.Query<SystemInfoEntity>("systeminfo", "1=1 order by row_Create_Time desc").FirstOrDefault();
 
                 if (SysInformation.SysInfo != null)
                     GlobalSystemParam.CurrCmCodeVesion = SysInformation.SysInfo.Maxverid;
@@ -350,7 +350,7 @@ namespace ETRIMP_BusinessLogic
         {
             try
             {
-                kmKkJlJyli.Update("systeminfo", new Dictionary<string, object> { { "uuid", uuid } });
+                commonDataOperate.Update("systeminfo", new Dictionary<string, object> { { "uuid", uuid } });
                 if (SysInformation.SysInfo != null)
                     SysInformation.SysInfo.uuid = uuid;
             }
@@ -389,13 +389,13 @@ namespace ETRIMP_BusinessLogic
             
             try
             {
-                DataTable dt = kmKkJlJyli.ExecuteDataSet("select * from T_SYS_CONFIGURATION").Tables[0];
+                DataTable dt = commonDataOperate.ExecuteDataSet("select * from T_SYS_CONFIGURATION").Tables[0];
 
                 // With an empty configuration table SysCfgInfo is not assigned and keeps any
                 // earlier value.
                 if (dt.Rows.Count > 0)
                 {
-                    Entities.PlatFormEntities.SystemConfigurationEntity sce = kmKkJlJyli.DataTableToList<Entities.PlatFormEntities.SystemConfigurationEntity>(dt).FirstOrDefault();
+                    Entities.PlatFormEntities.SystemConfigurationEntity sce = commonDataOperate.DataTableToList<Entities.PlatFormEntities.SystemConfigurationEntity>(dt).FirstOrDefault();
 
                     // These columns are filled by hand from the first row after the generic
                     // mapping, and CheckDiskType is created here before its paths are set.

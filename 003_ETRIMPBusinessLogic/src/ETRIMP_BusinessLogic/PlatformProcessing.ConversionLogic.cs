@@ -143,13 +143,13 @@ namespace ETRIMP_BusinessLogic
             IGrouping<string, CustomsDeclarationForExportDataConfirms> group = ek;
             // The summing delegate is created on first use and cached in a static field, so later
             // groups reuse it.
-            if (y2RGFRZXDl == null)
+            if (falseLogic2Selector == null)
             {
-                y2RGFRZXDl = new Func<CustomsDeclarationForExportDataConfirms, decimal>(FalseLogic2);
+                falseLogic2Selector = new Func<CustomsDeclarationForExportDataConfirms, decimal>(FalseLogic2);
             }
             // Yields the group key, the total of rmb_amt across the group and the record count; an
             // empty group gives 0 and 0.
-            return new bf<string, decimal, int>(key, group.Sum(y2RGFRZXDl), ek.Count());
+            return new bf<string, decimal, int>(key, group.Sum(falseLogic2Selector), ek.Count());
         }
 
         /// <summary>

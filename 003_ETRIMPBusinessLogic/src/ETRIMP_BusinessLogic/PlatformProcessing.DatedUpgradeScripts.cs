@@ -45,7 +45,7 @@ namespace ETRIMP_BusinessLogic
                     tableName = Const.TABLE_FOOTS_HEAD + tableName;
                 }
 
-                columns = kmKkJlJyli.GetTableColNames(tableName);
+                columns = commonDataOperate.GetTableColNames(tableName);
 
                 // The match is exact and case-sensitive, so the column name must be passed in the
                 // same case the helper returns.
@@ -94,7 +94,7 @@ namespace ETRIMP_BusinessLogic
             // The index name comes from the two fixed literals above, so no quote escaping is
             // applied here, unlike IsExitsIndex.
             sql = "SELECT INDEX_NAME FROM SYS.ALL_INDEXES where index_name='" + indexName + "'";
-            object objV = kmKkJlJyli.ExecuteScalar(sql);
+            object objV = commonDataOperate.ExecuteScalar(sql);
             if (objV != null)
             {
                 // The name read back is compared exactly, so a row returned under a different case
@@ -118,7 +118,7 @@ namespace ETRIMP_BusinessLogic
             // Single quotes in the name are doubled so the name stays one string literal, and a
             // null name is looked up as an empty string.
             string strSql = "SELECT INDEX_NAME FROM SYS.ALL_INDEXES where index_name='" + (indexName ?? string.Empty).Replace("'", "''") + "'";
-            object objV = kmKkJlJyli.ExecuteScalar(strSql);
+            object objV = commonDataOperate.ExecuteScalar(strSql);
             if (objV != null)
             {
                 // A null name is searched as an empty string but compared as null here, so a null
@@ -142,7 +142,7 @@ namespace ETRIMP_BusinessLogic
             // The query counts rows, so this checks presence only and does not report how many
             // triggers share the name.
             string sql = "SELECT COUNT(*) FROM ALL_OBJECTS WHERE OBJECT_TYPE='TRIGGER' AND OBJECT_NAME=" + "'" + (triggerName ?? string.Empty).Replace("'", "''") + "'";
-            object objV = kmKkJlJyli.ExecuteScalar(sql);
+            object objV = commonDataOperate.ExecuteScalar(sql);
             if (objV != null)
             {
                 // The count is parsed through its string form; any count above zero means the
@@ -164,7 +164,7 @@ namespace ETRIMP_BusinessLogic
             // Every column and row of the configuration table is read.
             string strSql = @"SELECT * FROM T_SCM_SYSCFG";
 
-            DataSet ds = kmKkJlJyli.GetDataSet(strSql);
+            DataSet ds = commonDataOperate.GetDataSet(strSql);
             // Null comes back when the query returns no table, so callers must check for null
             // before reading rows.
             if (ds != null && ds.Tables.Count > 0)
@@ -201,7 +201,7 @@ namespace ETRIMP_BusinessLogic
 
             // True means at least one row was copied; an empty source view yields false, as does a
             // rerun of the guarded insert once the company row exists.
-            if (kmKkJlJyli.ExecuteSql(sql) > 0)
+            if (commonDataOperate.ExecuteSql(sql) > 0)
             {
                 return true;
             }
@@ -232,7 +232,7 @@ namespace ETRIMP_BusinessLogic
 
                 // The result is the count from ExecuteNonQuery, or -1 when the ALTER fails, for
                 // example when the column already exists.
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
@@ -265,7 +265,7 @@ namespace ETRIMP_BusinessLogic
                     sql = "ALTER TABLE T_WL_ACCOUNT_STOCK ADD CURRENCY_IDX VARCHAR(32)";
                 }                
 
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
@@ -295,7 +295,7 @@ namespace ETRIMP_BusinessLogic
                     sql = @"ALTER TABLE T_IWM_INVTSTOCK ADD  CO_AMS_NO VARCHAR(32)";
                 }
 
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
@@ -327,7 +327,7 @@ namespace ETRIMP_BusinessLogic
                     sql = @"ALTER TABLE T_IWM_INVTDTL ADD  TENDEROFF_QTY NUMERIC(24,4)";
                 }
 
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
@@ -360,7 +360,7 @@ namespace ETRIMP_BusinessLogic
                     sql = "";
                 }
 
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
@@ -400,7 +400,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
@@ -441,7 +441,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
@@ -481,7 +481,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }                              
             }
             catch (Exception ex)
@@ -521,7 +521,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
@@ -563,7 +563,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
@@ -603,7 +603,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
@@ -644,7 +644,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }
             }
             catch (Exception ex)
@@ -699,7 +699,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sql);
+                    result = commonDataOperate.ExecuteSql(sql);
                 }                                            
             }
             catch (Exception ex)
@@ -730,7 +730,7 @@ namespace ETRIMP_BusinessLogic
                 
                 if (!isWm)
                 {
-                    kmKkJlJyli.ExecuteNonQuery(sbSql.ToString());
+                    commonDataOperate.ExecuteNonQuery(sbSql.ToString());
                     sbSql.Length = 0;
                     sbSql.Append(@"ALTER TABLE T_TGG_INVMTY ADD PROVISION_MARK VARCHAR(2) NULL");
                 }
@@ -747,7 +747,7 @@ namespace ETRIMP_BusinessLogic
                 }
                 else
                 {
-                    result = kmKkJlJyli.ExecuteSql(sbSql.ToString());
+                    result = commonDataOperate.ExecuteSql(sbSql.ToString());
                 }
             }
             catch (Exception ex)
@@ -773,7 +773,7 @@ namespace ETRIMP_BusinessLogic
                 // deleted, which is 0 when the table is already empty.
                 string sql = "DELETE FROM T_IN_INVTSTOCK_MODIFY_BAK";
 
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception)
             {
@@ -795,7 +795,7 @@ namespace ETRIMP_BusinessLogic
                 // none are; existing rows receive the listed default values.
                 string sql = @"ALTER TABLE T_IN_INVMTY ADD(LAST_TRANAF_PRVOIDE NUMBER DEFAULT 0,FEE_SUP_STAUTS VARCHAR(1) DEFAULT '0',HAS_F_VALUE VARCHAR(1) DEFAULT '0')";
 
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception ex)
             {
@@ -816,7 +816,7 @@ namespace ETRIMP_BusinessLogic
             {
                 string sql = @"DROP INDEX idx_t_trmif_quota_tmp";
 
-                return kmKkJlJyli.ExecuteSql(sql);
+                return commonDataOperate.ExecuteSql(sql);
             }
             catch (Exception)
             {

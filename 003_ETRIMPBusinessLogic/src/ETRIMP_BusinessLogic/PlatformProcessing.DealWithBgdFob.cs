@@ -27,9 +27,9 @@ namespace ETRIMP_BusinessLogic
                 //出口订舱
                 if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Wms)
                 {
-                    var de = kmKkJlJyli.QueryData<ExportDetailDeclarationEntity>("select * from dbs_merge_temp where yewubh in(select YUNSHU_SIGN_ID from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否')");
-                    var dt = kmKkJlJyli.QueryData<dbts_info>("select * from dbts_info where yewubh in(select YUNSHU_SIGN_ID from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否')");
-                    var cust = kmKkJlJyli.QueryData<CustomsDeclarationForExportDataConfirms>("select * from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否'");
+                    var de = commonDataOperate.QueryData<ExportDetailDeclarationEntity>("select * from dbs_merge_temp where yewubh in(select YUNSHU_SIGN_ID from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否')");
+                    var dt = commonDataOperate.QueryData<dbts_info>("select * from dbts_info where yewubh in(select YUNSHU_SIGN_ID from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否')");
+                    var cust = commonDataOperate.QueryData<CustomsDeclarationForExportDataConfirms>("select * from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否'");
                     // This fills sqlList with currency statements before the merge-line updates
                     // are added, so those run first in the batch.
                     if (cust.Count() > 0)
@@ -72,10 +72,10 @@ namespace ETRIMP_BusinessLogic
                         }
                     }
                 }
-                else if (kmKkJlJyli.ExecuteScalar<int>("select count(1) from hwcksb_info") > 0)//出口报关
+                else if (commonDataOperate.ExecuteScalar<int>("select count(1) from hwcksb_info") > 0)//出口报关
                 {
-                    var cks_s = kmKkJlJyli.QueryData<hwcksb_info>("select * from hwcksb_info ");
-                    var cust = kmKkJlJyli.QueryData<CustomsDeclarationForExportDataConfirms>("select * from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否'");
+                    var cks_s = commonDataOperate.QueryData<hwcksb_info>("select * from hwcksb_info ");
+                    var cust = commonDataOperate.QueryData<CustomsDeclarationForExportDataConfirms>("select * from CUSTOMSDECLARATION_FOR_EXPORTDATACONFIRMS where IsCancle=N'是' and IsFlagToBgd=N'否'");
                     if (cust.Count() > 0 && (cks_s.Count() > 0))
                     {
                         deal_hl(cust);
@@ -90,7 +90,7 @@ namespace ETRIMP_BusinessLogic
                 {
                     // All collected statements are run as a single call. On failure, every
                     // statement is logged as one message, one per line.
-                    bool de = kmKkJlJyli.UserDefineExecute(sqlList);
+                    bool de = commonDataOperate.UserDefineExecute(sqlList);
                     if (!de)
                     {
                         StringBuilder sbr = new StringBuilder();

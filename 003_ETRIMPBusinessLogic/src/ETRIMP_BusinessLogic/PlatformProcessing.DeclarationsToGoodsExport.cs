@@ -23,7 +23,7 @@ namespace ETRIMP_BusinessLogic
         {
             // This expects at least one row for the config code. An empty result makes every
             // Rows[0] access below throw.
-            using (DataSet ds_sysconfig = kmKkJlJyli.QueryData("select * from sys_config_parameter where sys_config_paracode = 'HwdycycodyydypzBIzhengZHAOzhengGAIe'"))
+            using (DataSet ds_sysconfig = commonDataOperate.QueryData("select * from sys_config_parameter where sys_config_paracode = 'HwdycycodyydypzBIzhengZHAOzhengGAIe'"))
             {
                 bool Msysconfigvalue1 = true;//开始调整开关
                 bool Msysconfigvalue2 = false;//是否开启金额调整上限值
@@ -427,13 +427,13 @@ namespace ETRIMP_BusinessLogic
                 {
                     "zssl>=0 and cdate between '"+custom.Min(a=>a.cdate).ToString("yyyy-MM-dd")+"' and '"+custom.Max(a=>a.cdate).ToString("yyyy-MM-dd")+"' order by savedate desc ,commodityid desc"
                 };
-                IList<Entities.CommodityCode> tmq1 = kmKkJlJyli.QueryData<CommodityCode>(wheresumm1[0]);
+                IList<Entities.CommodityCode> tmq1 = commonDataOperate.QueryData<CommodityCode>(wheresumm1[0]);
                 //列出所有调整后商品编码
                 string sqlStr = "select * from sys_adjustment_commodity_code where 1 =1 ";
                 // Single quotes are doubled because sbym is placed directly inside the SQL
                 // literal. A null sbym becomes an empty filter value.
                 sqlStr += string.Format(" and sbym='{0}' ", (sbym ?? string.Empty).Replace("'", "''"));
-                IList<AdjustmentCommodityCode> ADJUST_CMODETEMP = kmKkJlJyli.QueryData<AdjustmentCommodityCode>(sqlStr);
+                IList<AdjustmentCommodityCode> ADJUST_CMODETEMP = commonDataOperate.QueryData<AdjustmentCommodityCode>(sqlStr);
                 // A mapping is applied only when it actually changes the code. If several mappings
                 // share a cmcode, the one enumerated last wins.
                 var query1 = from dt1 in custom.AsEnumerable()

@@ -54,14 +54,14 @@ namespace ETRIMP_BusinessLogic
                     // Every entry is written with a leading comma, so only the first character
                     // needs removing to get a valid list.
                     zyfps.Remove(0, 1);
-                    querySbjeYsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbNoDzfp, zyfps));
-                    querySbjeWsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbNoDzfp, zyfps));
+                    querySbjeYsbHaveDzfp = commonDataOperate.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbNoDzfp, zyfps));
+                    querySbjeWsbHaveDzfp = commonDataOperate.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbNoDzfp, zyfps));
                 }
                 if (dzfps.Length > 0)
                 {
                     dzfps.Remove(0, 1);
-                    excuYsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbHaveDzfp, dzfps));
-                    excuWsbHaveDzfp = kmKkJlJyli.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbHaveDzfp, dzfps));
+                    excuYsbHaveDzfp = commonDataOperate.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhYsbHaveDzfp, dzfps));
+                    excuWsbHaveDzfp = commonDataOperate.QueryData<Entities.MatchingDocuments.ImportDetails>(string.Format(ETRIMP_Common.CommonSqls.CommonSql_DzpdUpdateDzfpForJhWsbHaveDzfp, dzfps));
                 }
 
 

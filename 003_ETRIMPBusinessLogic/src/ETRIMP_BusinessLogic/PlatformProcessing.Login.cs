@@ -54,7 +54,7 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         public int QueryOverdueCount()
         {
-            return System.Convert.ToInt32(kmKkJlJyli.ExecuteScalar("select count(1) from tb_yqsb") ?? 0);
+            return System.Convert.ToInt32(commonDataOperate.ExecuteScalar("select count(1) from tb_yqsb") ?? 0);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         public int GetSoonOverdueBgdCount()
         {
-            return System.Convert.ToInt32(kmKkJlJyli.ExecuteScalar("select count(1) from tb_yqsb_dz") ?? 0);
+            return System.Convert.ToInt32(commonDataOperate.ExecuteScalar("select count(1) from tb_yqsb_dz") ?? 0);
         }
 
         /// <summary>

@@ -22,9 +22,9 @@ namespace ETRIMP_BusinessLogic
         static PlatformProcessing()
         {
             cxuwWbmif1HXQcwAvPF();
-            kmKkJlJyli = new EvmeBex.DataOperate();
-            MUake4ai8H = new EvmeBex.DataOperationFunctions();
-            VmaGiqSCjX = new DeclarationDataBusinessLogic();
+            commonDataOperate = new EvmeBex.DataOperate();
+            dataFunctions = new EvmeBex.DataOperationFunctions();
+            xtaiDeclarationLogic = new DeclarationDataBusinessLogic();
             VHHGdLoogk = null;
         }
 
@@ -134,14 +134,14 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         private static bool RowsMatch(bi<System.Data.DataRow, System.Data.DataRow> c)
         {
-            return c.dt1.Field<string>(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(2296806)) == c.dt2.Field<string>(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(35750));
+            return c.dt1.Field<string>(StringResources.HiddenStrings.Get(2296806)) == c.dt2.Field<string>(StringResources.HiddenStrings.Get(35750));
         }
 
         private static bj<System.Data.DataRow, string, string> ProjectRowPair(bi<System.Data.DataRow, System.Data.DataRow> c)
         {
             // Keeps the whole first row and copies only two string fields from the matching second
             // row.
-            return new bj<System.Data.DataRow, string, string>(c.dt1, c.dt2.Field<string>(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(34724)), c.dt2.Field<string>(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(36162)));
+            return new bj<System.Data.DataRow, string, string>(c.dt1, c.dt2.Field<string>(StringResources.HiddenStrings.Get(34724)), c.dt2.Field<string>(StringResources.HiddenStrings.Get(36162)));
         }
 
         private static string SelectRowField3(object c) { return (string)OPpY6RQmDOPrusE5enm(((DataRow)c).Field<string>((string)DecryptString(34724))); }
@@ -159,10 +159,10 @@ namespace ETRIMP_BusinessLogic
         {
             // This reads the date field and discards the result, so a row whose field is DBNull or
             // not a DateTime throws here before the flag is compared.
-            c.dt1.Field<DateTime>(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(35732));
-            return c.dt2.flag == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(2289644)
-                && c.dt1.Field<DateTime>(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(35732)) >= c.dt2.st_date
-                && c.dt1.Field<DateTime>(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(35732)) <= c.dt2.end_date;
+            c.dt1.Field<DateTime>(StringResources.HiddenStrings.Get(35732));
+            return c.dt2.flag == StringResources.HiddenStrings.Get(2289644)
+                && c.dt1.Field<DateTime>(StringResources.HiddenStrings.Get(35732)) >= c.dt2.st_date
+                && c.dt1.Field<DateTime>(StringResources.HiddenStrings.Get(35732)) <= c.dt2.end_date;
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace ETRIMP_BusinessLogic
         #endregion
 
         #region 通用调用
-        internal static object DecryptString(int c) { return fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(c); }
+        internal static object DecryptString(int c) { return StringResources.HiddenStrings.Get(c); }
 
         internal static object GetMinimumVersion() { return ETRIMP_Common.GlobalSystemParam.MinimumVersion; }
 

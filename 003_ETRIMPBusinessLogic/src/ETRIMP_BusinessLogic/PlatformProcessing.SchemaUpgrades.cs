@@ -32,7 +32,7 @@ namespace ETRIMP_BusinessLogic
                 sqlstr = string.Empty;
             }
 
-            if (PlatformProcessing.kmKkJlJyli.ExecuteSql(sqlstr) > 0)
+            if (PlatformProcessing.commonDataOperate.ExecuteSql(sqlstr) > 0)
             {
                 return true;
             }
@@ -48,7 +48,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10117);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
 
@@ -68,7 +68,7 @@ namespace ETRIMP_BusinessLogic
             {
                 strSql = Utility.PlatformService.GetString(10119);
             }
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
 
@@ -87,7 +87,7 @@ namespace ETRIMP_BusinessLogic
             {
                 sqlstr = Utility.PlatformService.GetString(10122);
             }
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(sqlstr);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(sqlstr);
 
         }
 
@@ -99,7 +99,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10124);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
 
@@ -111,7 +111,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10125);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10127);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
 
@@ -141,7 +141,7 @@ namespace ETRIMP_BusinessLogic
                 strSql = String.Format(strSql, Utility.PlatformService.GetString(10128));
             }
 
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
 
         }
 
@@ -151,7 +151,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10166);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
         #endregion
 
@@ -159,21 +159,21 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10167);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
         public int InsertYzqfkrecord()
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10172);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
         public int InsertFpczAddUserID()
         {
             string strSql;
             strSql = Utility.PlatformService.GetString(10174);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace ETRIMP_BusinessLogic
                 strSql = Utility.PlatformService.GetString(10111);
             }
 
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
  
@@ -202,7 +202,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(10138);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
         #endregion
 
@@ -212,7 +212,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(10171);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
         #endregion
 
@@ -225,7 +225,7 @@ namespace ETRIMP_BusinessLogic
         public int UpdateWmFpJhrq()
         {
             string strsql = Utility.PlatformService.GetString(10173);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strsql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strsql);
         }
         #endregion
 
@@ -246,7 +246,7 @@ namespace ETRIMP_BusinessLogic
             {
                 strSql = Utility.PlatformService.GetString(10162);
             }
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
 
@@ -258,7 +258,7 @@ namespace ETRIMP_BusinessLogic
         public int UpdateBgdSbztByXxjcAgain()
         {
             var strSql = Utility.PlatformService.GetString(10165);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
 
@@ -270,7 +270,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(10175);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace ETRIMP_BusinessLogic
             {
                 string strSql = string.Empty;
                 strSql = Utility.PlatformService.GetString(10164);
-                return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+                return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
             }
             catch (Exception exp)
             {
@@ -302,7 +302,7 @@ namespace ETRIMP_BusinessLogic
         {
             string strSql = string.Empty;
             strSql = Utility.PlatformService.GetString(30200);
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(strSql);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(strSql);
         }
 
 
@@ -499,7 +499,7 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         private int UpdateSbxt171101()
         {
-            return PlatformProcessing.kmKkJlJyli.ExecuteSql(UpdateSQL.Sbxt171101);
+            return PlatformProcessing.commonDataOperate.ExecuteSql(UpdateSQL.Sbxt171101);
         }
 
         /// <summary>

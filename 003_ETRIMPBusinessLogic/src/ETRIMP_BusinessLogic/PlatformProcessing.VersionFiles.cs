@@ -93,7 +93,7 @@ namespace ETRIMP_BusinessLogic
                             isUp = true;
                         }
                         bool isSuccess = false;
-                        if (kmKkJlJyli.ExecuteSql(strSql.ToString()) > 0)
+                        if (commonDataOperate.ExecuteSql(strSql.ToString()) > 0)
                             isSuccess = true;
                         upComplete = isSuccess;
                         ExceptionProcessing.ExceptionDeal(new Exception("更新平台完成!!!"), "平台更新");
@@ -150,7 +150,7 @@ namespace ETRIMP_BusinessLogic
 
                 if (strSql.Length > 0)
                 {
-                    ret = kmKkJlJyli.ExecuteSql(strSql.ToString()) > 0 ? true : false;
+                    ret = commonDataOperate.ExecuteSql(strSql.ToString()) > 0 ? true : false;
                 }
                 else
                 {

@@ -73,7 +73,7 @@ namespace ETRIMP_BusinessLogic
                 SqlStrList.Add(@" update " + sbZJ.Remove(sbZJ.Length - 1, 1).ToString() + @" where status in ('00','01') ");
             }
 
-            bTran = kmKkJlJyli.UserDefineExecute(SqlStrList);
+            bTran = commonDataOperate.UserDefineExecute(SqlStrList);
 
             if (bTran)
             {
@@ -100,7 +100,7 @@ namespace ETRIMP_BusinessLogic
                 SqlStrList.Add(" insert into " + TabName + " ( " + Save_ColExcStr(dt) + " ) VALUES ( " + Save_ColvalueStr(dr) + " ) ");
                 added++;
             }
-            bTran = SqlStrList.Count == 0 || kmKkJlJyli.UserDefineExecute(SqlStrList);
+            bTran = SqlStrList.Count == 0 || commonDataOperate.UserDefineExecute(SqlStrList);
             if (bTran)
             {
                 dt.AcceptChanges();
@@ -122,7 +122,7 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         private static string Save_ColvalueStr(DataRow dr)
         {
-            return string.Join(",", dr.ItemArray.Select(v => v == null || v == DBNull.Value ? "NULL" : kmKkJlJyli.FormatFieldContent(v)));
+            return string.Join(",", dr.ItemArray.Select(v => v == null || v == DBNull.Value ? "NULL" : commonDataOperate.FormatFieldContent(v)));
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace ETRIMP_BusinessLogic
             object obj;
             strSql = @" select " + Field + @" from " + tabName + @" where " + @where;
 
-            obj = kmKkJlJyli.GetFirstColumnOfFirstRow(strSql);
+            obj = commonDataOperate.GetFirstColumnOfFirstRow(strSql);
 
             if (obj != null)
             {
@@ -157,7 +157,7 @@ namespace ETRIMP_BusinessLogic
         public string[] GetOpt_ldlp_no() 
         {
             string[] parmTemp=null;
-            DataSet ds = kmKkJlJyli.ToDataSet("SELECT value FROM sys_parm WHERE parm='preEnterNoParmValue'");
+            DataSet ds = commonDataOperate.ToDataSet("SELECT value FROM sys_parm WHERE parm='preEnterNoParmValue'");
 
             try
             {

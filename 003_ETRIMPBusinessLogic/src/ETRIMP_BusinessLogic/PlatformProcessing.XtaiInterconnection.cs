@@ -122,7 +122,7 @@ namespace ETRIMP_BusinessLogic
                 if (type != CommonEnum.EnterpriseExportType.Cross_bonded_sea && type != CommonEnum.EnterpriseExportType.Cross_bonded_terrestrial && type == CommonEnum.EnterpriseExportType.Ordinarily_sea)
                 {
                     string yxDataSetSql = string.Format(CommonSqls.GETDataBaseName, sb_ym);
-                    using (DataSet dataSet = kmKkJlJyli.Query(yxDataSetSql))
+                    using (DataSet dataSet = commonDataOperate.Query(yxDataSetSql))
                     {
                         if (dataSet != null)
                         {
@@ -143,7 +143,7 @@ namespace ETRIMP_BusinessLogic
                     }
                     // The total is queried separately from the row above, so it is added even when
                     // that query finds no rows.
-                    dicLoadingAmt.Add("totalbfdecl_rj", kmKkJlJyli.GetDataAmount(CommonSqls.GETYxDbInstance, string.Format(CommonSqls.GETTotalBfDecl_sB, sb_ym)));
+                    dicLoadingAmt.Add("totalbfdecl_rj", commonDataOperate.GetDataAmount(CommonSqls.GETYxDbInstance, string.Format(CommonSqls.GETTotalBfDecl_sB, sb_ym)));
                 }
             }
             catch (Exception ex)
@@ -156,7 +156,7 @@ namespace ETRIMP_BusinessLogic
                 dicLoadingAmt.Add("ts_rj", 0);
                 try
                 {
-                    dicLoadingAmt.Add("totalbfdecl_rj", kmKkJlJyli.GetDataAmount(CommonSqls.GETYxDbInstance, string.Format(CommonSqls.GETTotalBfDecl_sB, sb_ym)));
+                    dicLoadingAmt.Add("totalbfdecl_rj", commonDataOperate.GetDataAmount(CommonSqls.GETYxDbInstance, string.Format(CommonSqls.GETTotalBfDecl_sB, sb_ym)));
                 }
                 catch
                 {
@@ -261,7 +261,7 @@ namespace ETRIMP_BusinessLogic
             {
                 where = CommonSqls.GetBgdByBgd;
             }
-            return kmKkJlJyli.QueryData<CustomsDeclarationForExport>(string.Format(where, getBgIdTime));
+            return commonDataOperate.QueryData<CustomsDeclarationForExport>(string.Format(where, getBgIdTime));
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace ETRIMP_BusinessLogic
         {
             string where = string.Empty;
             where = CommonSqls.GetBgdInfoShow;
-            return kmKkJlJyli.QueryData<CustomsDeclarationForExport>(where);
+            return commonDataOperate.QueryData<CustomsDeclarationForExport>(where);
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace ETRIMP_BusinessLogic
                     // literal in the SQL.
                     sql = string.Format(ETRIMP_Common.CommonSqls.GETXtaiBgdNo, "'" + DateTime.Now.ToString("yyMMdd") + "%" + "'");
                 }
-                using (DataSet ds = kmKkJlJyli.Query(sql))
+                using (DataSet ds = commonDataOperate.Query(sql))
                 {
                     if (ds != null && ds.Tables[0] != null && ds.Tables[0].Rows.Count > 0)
                     {
@@ -389,7 +389,7 @@ namespace ETRIMP_BusinessLogic
             {
                 // Only the fsend_mx_wh type asks for the domestic variant of the declare data.
                 bool isFSend = CommonConstParam.H2003ForAcceptanceExportMXType_fsend_mx_wh.Equals(type);
-                string filePath = VmaGiqSCjX.XtaiDeclareData(sbYm, sbPc, isFSend);
+                string filePath = xtaiDeclarationLogic.XtaiDeclareData(sbYm, sbPc, isFSend);
                 // An empty path means no detail file was produced, so the user is asked to export
                 // again.
                 if (!string.IsNullOrEmpty(filePath))
@@ -422,7 +422,7 @@ namespace ETRIMP_BusinessLogic
                     // declare version. Otherwise they are sent as empty strings.
                     if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.Independent_sB)
                     {
-                        using (DataSet dataSet = kmKkJlJyli.Query(string.Format(CommonSqls.GETDataBaseName, sbYm)))
+                        using (DataSet dataSet = commonDataOperate.Query(string.Format(CommonSqls.GETDataBaseName, sbYm)))
                         {
                             if (dataSet != null)
                             {

@@ -45,8 +45,8 @@ namespace ETRIMP_BusinessLogic
         /// stays null until assigned.
         /// </summary>
         private static CryptCtl HKabc = null;
-        private static DataOperate kmKkJlJyli = new DataOperate();
-        private static DataOperationFunctions MUake4ai8H = new DataOperationFunctions();
+        private static DataOperate commonDataOperate = new DataOperate();
+        private static DataOperationFunctions dataFunctions = new DataOperationFunctions();
         // PlatformProcessing.MatchingDocumentsRefresh runs its system-info statements through this data layer.
         private static DataOperate sqlHelper = new DataOperate();
         // PlatformProcessing.GoodsExportDeclarations (hwck_sb_kjdl numbering) reads and writes through this data layer.
@@ -54,10 +54,10 @@ namespace ETRIMP_BusinessLogic
         // PlatformProcessing.UsdAmounts (export declaration confirmation) queries through this data layer.
         private static DataOperate dynamicEntities = new DataOperate();
         // Cached summing delegate of PlatformProcessing.ConversionLogic (ReturnGroupDataLogic).
-        private static System.Func<Entities.CustomsDeclaration.CustomsDeclarationForExportDataConfirms, decimal> y2RGFRZXDl;
-        private static DeclarationDataBusinessLogic VmaGiqSCjX = new DeclarationDataBusinessLogic();
+        private static System.Func<Entities.CustomsDeclaration.CustomsDeclarationForExportDataConfirms, decimal> falseLogic2Selector;
+        private static DeclarationDataBusinessLogic xtaiDeclarationLogic = new DeclarationDataBusinessLogic();
         private static CryptCtl VHHGdLoogk = null;
-        private string UkVkAjkX7l;
-        private string FedkzfGRyv;
+        private string standardDatabasePath;
+        private string scOrWm;
     }
 }

@@ -33,7 +33,7 @@ namespace ETRIMP_BusinessLogic
         public bool CheckInputData(Dictionary<string, Dictionary<string, string>> _dicEntity, string column, string value, out string errormsg, bool Import, string tableName = "")
         {
             // the rule attribute names are hidden strings: read as "" they name no rule, so there is nothing to check
-            if (string.IsNullOrEmpty(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25322)) || string.IsNullOrEmpty(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25344)) || string.IsNullOrEmpty(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25366))) { errormsg = string.Empty; return true; }
+            if (string.IsNullOrEmpty(StringResources.HiddenStrings.Get(25322)) || string.IsNullOrEmpty(StringResources.HiddenStrings.Get(25344)) || string.IsNullOrEmpty(StringResources.HiddenStrings.Get(25366))) { errormsg = string.Empty; return true; }
             Dictionary<string, string> dic;
 
             // With the default empty tableName, no column redirection map is normally found and
@@ -50,26 +50,26 @@ namespace ETRIMP_BusinessLogic
             // _dicEntity must hold an entry for column, and that entry must hold all three rule
             // keys read here. A missing key throws KeyNotFoundException, which this method does
             // not catch.
-            string type1 = _dicEntity[column][fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25322)];
+            string type1 = _dicEntity[column][StringResources.HiddenStrings.Get(25322)];
             string CustomsType;
-            string size1 = _dicEntity[column][fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25344)];
-            CustomsType = _dicEntity[column][fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25366)];
+            string size1 = _dicEntity[column][StringResources.HiddenStrings.Get(25344)];
+            CustomsType = _dicEntity[column][StringResources.HiddenStrings.Get(25366)];
 
             // From here on value is never null, so later checks need not test for null.
             value = value ?? string.Empty;
 
-            if (CustomsType.ToUpper() != fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25388) && value.Length < 1)
+            if (CustomsType.ToUpper() != StringResources.HiddenStrings.Get(25388) && value.Length < 1)
             {
-                errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26502);
+                errormsg = StringResources.HiddenStrings.Get(26502);
                 return false;
             }
 
             // Unless CustomsType equals the sentinel value, it must be a numeric string that fits
             // Int16, or Convert.ToInt16 throws. Length is counted in bytes of the system default
             // encoding, so under a double-byte code page one CJK character counts as two.
-            if(CustomsType.ToUpper() != fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25388) && System.Text.Encoding.Default.GetByteCount(value) < Convert.ToInt16(CustomsType))
+            if(CustomsType.ToUpper() != StringResources.HiddenStrings.Get(25388) && System.Text.Encoding.Default.GetByteCount(value) < Convert.ToInt16(CustomsType))
             {
-                errormsg = string.Format(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25400), CustomsType);
+                errormsg = string.Format(StringResources.HiddenStrings.Get(25400), CustomsType);
                 return false;
             }
 
@@ -81,7 +81,7 @@ namespace ETRIMP_BusinessLogic
                 // Splitting on '.' gives the integer part and the fraction part. A value such as
                 // "1.2.3" gives three parts, and only the first two are checked.
                 string[] strValues = value.Split('.');
-                if (strRange.Length > 0 && strRange[0] == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(338)) strRange[0] = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25674);
+                if (strRange.Length > 0 && strRange[0] == StringResources.HiddenStrings.Get(338)) strRange[0] = StringResources.HiddenStrings.Get(25674);
 
                 errormsg = CheckValueRange(strRange, strValues);
                 if (!string.IsNullOrEmpty(errormsg))
@@ -89,44 +89,44 @@ namespace ETRIMP_BusinessLogic
                     return false;
                 }
             }
-            else if (value.Length != 0 && size1 != fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25388) && System.Text.Encoding.Default.GetByteCount(value) > Convert.ToInt16(size1))
+            else if (value.Length != 0 && size1 != StringResources.HiddenStrings.Get(25388) && System.Text.Encoding.Default.GetByteCount(value) > Convert.ToInt16(size1))
             {
-                errormsg = string.Format(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25682), size1);
+                errormsg = string.Format(StringResources.HiddenStrings.Get(25682), size1);
                 return false;
             }
             // An optional column (sentinel CustomsType) that is empty or whitespace passes here.
             // This happens after the length checks, so later type and code checks never see it.
-            if (CustomsType.ToUpper().Equals(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25388)) && string.IsNullOrWhiteSpace(value))
+            if (CustomsType.ToUpper().Equals(StringResources.HiddenStrings.Get(25388)) && string.IsNullOrWhiteSpace(value))
             {
                 return true;
             }
             // This column in this table must match one of the codes returned by
             // Check_slCode_sl_sl. The codes are joined into repair so the error lists the allowed
             // ones.
-            if(column == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(166) && tableName == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26520))
+            if(column == StringResources.HiddenStrings.Get(166) && tableName == StringResources.HiddenStrings.Get(26520))
             {
                 try
                 {
-                    using (DataSet dstemp = Check_slCode_sl_sl(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26548)))
+                    using (DataSet dstemp = Check_slCode_sl_sl(StringResources.HiddenStrings.Get(26548)))
                     {
                         bool isNotexit = true;
                         string repair = "";
                         for (int i = 0; i < dstemp.Tables[0].Rows.Count; i++)
                         {
                             // The comparison is numeric, so "1.0" matches "1".
-                            if (CommonFunctions.ToDecimal(value) == CommonFunctions.ToDecimal(dstemp.Tables[0].Rows[i][fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(166)].ToString()))
+                            if (CommonFunctions.ToDecimal(value) == CommonFunctions.ToDecimal(dstemp.Tables[0].Rows[i][StringResources.HiddenStrings.Get(166)].ToString()))
                             {
                                 isNotexit = false;
                                 break;
                             }
-                            repair = repair + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1128) + dstemp.Tables[0].Rows[i][fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(166)].ToString();
+                            repair = repair + StringResources.HiddenStrings.Get(1128) + dstemp.Tables[0].Rows[i][StringResources.HiddenStrings.Get(166)].ToString();
                         }
                         if (isNotexit)
                         {
                             // Substring(1) removes the leading one-character separator. If the
                             // code table has no rows, repair is empty, Substring throws, and the
                             // catch returns false with an empty errormsg.
-                            errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26554) + repair.Substring(1) + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26568);
+                            errormsg = StringResources.HiddenStrings.Get(26554) + repair.Substring(1) + StringResources.HiddenStrings.Get(26568);
                             return false;
                         }
 
@@ -136,67 +136,67 @@ namespace ETRIMP_BusinessLogic
                 {
                     // On a query or lookup failure the value is rejected, but errormsg stays
                     // empty.
-                    CommonFunctions.WriteExceptionLog(ex, fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26576));
+                    CommonFunctions.WriteExceptionLog(ex, StringResources.HiddenStrings.Get(26576));
                     return false;
                 }
             }
 
             // The column name is wrapped in the separator on both sides, so only whole names in
             // the list match, not substrings of longer names.
-            if (fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25416).Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1128) + column + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1128)) || (column.Equals(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25554)) && !tableName.Equals(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25562))))
+            if (StringResources.HiddenStrings.Get(25416).Contains(StringResources.HiddenStrings.Get(1128) + column + StringResources.HiddenStrings.Get(1128)) || (column.Equals(StringResources.HiddenStrings.Get(25554)) && !tableName.Equals(StringResources.HiddenStrings.Get(25562))))
             {
                 string intcheck;
                 intcheck = value.ToString();
                 if (!long.TryParse(intcheck, out data))
                 {
-                    errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25602);
+                    errormsg = StringResources.HiddenStrings.Get(25602);
                     return false;
                 }
             }
 
-            if (fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25624).Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1128) + column + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1128)) && !Regex.IsMatch(value.ToString(), fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25642)))
+            if (StringResources.HiddenStrings.Get(25624).Contains(StringResources.HiddenStrings.Get(1128) + column + StringResources.HiddenStrings.Get(1128)) && !Regex.IsMatch(value.ToString(), StringResources.HiddenStrings.Get(25642)))
             {
-                errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25602);
+                errormsg = StringResources.HiddenStrings.Get(25602);
                 return false;
             }
 
             // long.TryParse accepts surrounding whitespace and a leading sign, but no fraction or
             // thousands separators.
-            if(type1.ToUpper().Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26024)) && !long.TryParse(value, out data))
+            if(type1.ToUpper().Contains(StringResources.HiddenStrings.Get(26024)) && !long.TryParse(value, out data))
             {
-                errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25602);
+                errormsg = StringResources.HiddenStrings.Get(25602);
                 return false;
             }
-            if(type1.ToUpper().Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26034)) && !decimal.TryParse(value, out dadasa))
+            if(type1.ToUpper().Contains(StringResources.HiddenStrings.Get(26034)) && !decimal.TryParse(value, out dadasa))
             {
-                errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25602);
+                errormsg = StringResources.HiddenStrings.Get(25602);
                 return false;
             }
 
-            if(type1.ToUpper().Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26052)) && value == null)
+            if(type1.ToUpper().Contains(StringResources.HiddenStrings.Get(26052)) && value == null)
             {
-                errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25602);
+                errormsg = StringResources.HiddenStrings.Get(25602);
                 return false;
             }
-            if(type1.ToUpper().Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26068)) && !string.IsNullOrEmpty(value))
+            if(type1.ToUpper().Contains(StringResources.HiddenStrings.Get(26068)) && !string.IsNullOrEmpty(value))
             {
                 if(!DateTime.TryParse(value, out dates))
                 {
-                    errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25996);
+                    errormsg = StringResources.HiddenStrings.Get(25996);
                     return false;
                 }
                 // Parsed dates must fall inside the fixed lower and upper bounds, both of which
                 // are inclusive.
-                if(dates < Convert.ToDateTime(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26088)) || dates > Convert.ToDateTime(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26112)))
+                if(dates < Convert.ToDateTime(StringResources.HiddenStrings.Get(26088)) || dates > Convert.ToDateTime(StringResources.HiddenStrings.Get(26112)))
                 {
-                    errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(25996);
+                    errormsg = StringResources.HiddenStrings.Get(25996);
                     return false;
                 }
             }
 
             // Code-table lookups run only during interactive editing, not on import. The per-table
             // map can redirect the column to another lookup column name.
-            if(!Import && type1.ToUpper().Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26136)))
+            if(!Import && type1.ToUpper().Contains(StringResources.HiddenStrings.Get(26136)))
             {
                 if (string.IsNullOrEmpty(value))
                     return true;
@@ -206,9 +206,9 @@ namespace ETRIMP_BusinessLogic
                     return false;
             }
             // Values of this type must be one of the allowed list loaded by CheckColumnTypeRule.
-            if(type1.ToUpper().Contains(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26220)) && !this.CheckColumnTypeRule(type1, value))
+            if(type1.ToUpper().Contains(StringResources.HiddenStrings.Get(26220)) && !this.CheckColumnTypeRule(type1, value))
             {
-                errormsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26602);
+                errormsg = StringResources.HiddenStrings.Get(26602);
                 return false;
             }
             return true;
@@ -223,7 +223,7 @@ namespace ETRIMP_BusinessLogic
         public DataSet Check_slCode_sl_sl(string slCode)
         {
             // Single quotes are doubled so the code stays inside the SQL string literal.
-            string strSql = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26626) + (slCode == null ? null : slCode.Replace("'", "''")) + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1158);
+            string strSql = StringResources.HiddenStrings.Get(26626) + (slCode == null ? null : slCode.Replace("'", "''")) + StringResources.HiddenStrings.Get(1158);
             return this.dataOperate.GetDataSet(strSql);
         }
 
@@ -246,7 +246,7 @@ namespace ETRIMP_BusinessLogic
                 {
                     if (strRange.Length == 1 && strValues.Length == 2)
                     {
-                        strResult = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26708);
+                        strResult = StringResources.HiddenStrings.Get(26708);
                     }
                     else if (strValues.Length == 1)
                     {
@@ -257,7 +257,7 @@ namespace ETRIMP_BusinessLogic
                         // decimal point.
                         if (strValues[0].Length > n)
                         {
-                            strResult = string.Format(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26724), n);
+                            strResult = string.Format(StringResources.HiddenStrings.Get(26724), n);
                         }
                     }
                     else
@@ -269,15 +269,15 @@ namespace ETRIMP_BusinessLogic
                         // 3 digits, which exceeds 2, so the decimal-places message is returned.
                         if (m > Convert.ToInt32(strRange[0]))
                         {
-                            strResult = string.Format(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26762), strRange[0]);
+                            strResult = string.Format(StringResources.HiddenStrings.Get(26762), strRange[0]);
                         }
                         else if (strValues[0].Length > Convert.ToInt32(strRange[0]) - Convert.ToInt32(strRange[1]) - 1)
                         {
-                            strResult = string.Format(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26724), Convert.ToInt32(strRange[0]) - Convert.ToInt32(strRange[1]) - 1);
+                            strResult = string.Format(StringResources.HiddenStrings.Get(26724), Convert.ToInt32(strRange[0]) - Convert.ToInt32(strRange[1]) - 1);
                         }
                         else if (strValues[1].Length > Convert.ToInt32(strRange[1]))
                         {
-                            strResult = string.Format(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26792), strRange[1]);
+                            strResult = string.Format(StringResources.HiddenStrings.Get(26792), strRange[1]);
                         }
                     }
                 }
@@ -312,7 +312,7 @@ namespace ETRIMP_BusinessLogic
             // two are stripped before loading.
             if (!this.dicColumnList.ContainsKey(col_type))
             {
-                this.dicColumnList.Add(col_type, new List<string>(uWGwRnyCEH(col_type.Substring(2))));
+                this.dicColumnList.Add(col_type, new List<string>(ReadListValues(col_type.Substring(2))));
             }
 
             list = this.dicColumnList[col_type];
@@ -355,28 +355,28 @@ namespace ETRIMP_BusinessLogic
 
             // For this column only the first comma-separated part of col_type is used as the
             // lookup type.
-            if (col_name == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26830))
+            if (col_name == StringResources.HiddenStrings.Get(26830))
             {
                 string[] types = col_type.Split(',');
-                dt_ret_num = WA1dz2rnSZ(types[0], col_name, col_value);
+                dt_ret_num = QueryByColumnValue(types[0], col_name, col_value);
 
                 if (dt_ret_num != null)
                     return true;
 
-                var_errmsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26196);
+                var_errmsg = StringResources.HiddenStrings.Get(26196);
                 return false;
             }
 
-            if (col_name == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26846) || col_name == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26866))
+            if (col_name == StringResources.HiddenStrings.Get(26846) || col_name == StringResources.HiddenStrings.Get(26866))
             {
                 // The first two characters of the column name are dropped to form the lookup name.
                 string strType = col_name.Substring(2);
-                dt_ret_num = WA1dz2rnSZ(col_type, strType, col_value);
+                dt_ret_num = QueryByColumnValue(col_type, strType, col_value);
 
                 if (dt_ret_num != null)
                     return true;
 
-                var_errmsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26196);
+                var_errmsg = StringResources.HiddenStrings.Get(26196);
                 return false;
             }
 
@@ -385,10 +385,10 @@ namespace ETRIMP_BusinessLogic
             string[] checkstr = col_value.ToString().Split(',');
             foreach (string col_valuea in checkstr)
             {
-                dt_ret_num = WA1dz2rnSZ(col_type, col_name, col_valuea);
+                dt_ret_num = QueryByColumnValue(col_type, col_name, col_valuea);
                 if (dt_ret_num == null)
                 {
-                    var_errmsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26196);
+                    var_errmsg = StringResources.HiddenStrings.Get(26196);
                     return false;
                 }
             }
@@ -413,7 +413,7 @@ namespace ETRIMP_BusinessLogic
             if (col_value.Length == 0)
                 return true;
 
-            if (col_name.Equals(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26830)))
+            if (col_name.Equals(StringResources.HiddenStrings.Get(26830)))
             {
                 // lp must be non-null for this column, or the foreach throws
                 // NullReferenceException.
@@ -422,38 +422,38 @@ namespace ETRIMP_BusinessLogic
                     string parvalue = "";
                     foreach (System.Reflection.PropertyInfo pis in lpobj.GetType().GetProperties())
                     {
-                        if (pis.Name == fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26886))
+                        if (pis.Name == StringResources.HiddenStrings.Get(26886))
                         {
                             // The first property with the matching name supplies the date. If no
                             // property has that name, parvalue stays empty in the query.
                             DateTime dp = Convert.ToDateTime(pis.GetValue(lpobj, null));
-                            parvalue = dp.ToString(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1224));
+                            parvalue = dp.ToString(StringResources.HiddenStrings.Get(1224));
                             break;
                         }
                     }
-                    string sqlparvalue = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26902) + col_name + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26974) + col_value.Replace("'", "''") + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26986) + parvalue + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(27038) + parvalue + fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(1158);
-                    DataTable tmpdt = this.SAiwwdNM2l(sqlparvalue);
+                    string sqlparvalue = StringResources.HiddenStrings.Get(26902) + col_name + StringResources.HiddenStrings.Get(26974) + col_value.Replace("'", "''") + StringResources.HiddenStrings.Get(26986) + parvalue + StringResources.HiddenStrings.Get(27038) + parvalue + StringResources.HiddenStrings.Get(1158);
+                    DataTable tmpdt = this.QuerySql(sqlparvalue);
                     // Every object in lp must produce at least one row. The first object that
                     // finds none fails the whole check.
                     if (tmpdt.Rows.Count == 0)
                     {
-                        var_errmsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(27092);
+                        var_errmsg = StringResources.HiddenStrings.Get(27092);
                         return false;
                     }
                 }
                 return true;
             }
-            else if (col_name.Equals(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26846)) || col_name.Equals(fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26866)))
+            else if (col_name.Equals(StringResources.HiddenStrings.Get(26846)) || col_name.Equals(StringResources.HiddenStrings.Get(26866)))
             {
                 string lastName;
 
                 lastName = col_name.Substring(2);
 
-                DataTable dt = WA1dz2rnSZ(tableName, lastName, col_value);
+                DataTable dt = QueryByColumnValue(tableName, lastName, col_value);
 
                 if (dt == null)
                 {
-                    var_errmsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26196);
+                    var_errmsg = StringResources.HiddenStrings.Get(26196);
                     return false;
                 }
                 return true;
@@ -465,10 +465,10 @@ namespace ETRIMP_BusinessLogic
 
                 foreach (string strSql in strSqls)
                 {
-                    DataTable dt = WA1dz2rnSZ(tableName, col_name, strSql);
+                    DataTable dt = QueryByColumnValue(tableName, col_name, strSql);
                     if (dt == null)
                     {
-                        var_errmsg = fOdCDt3PECHNq4bw1L.j45LxxB7g87UXKYjFg.a9rjcqgu2b(26196);
+                        var_errmsg = StringResources.HiddenStrings.Get(26196);
                         return false;
                     }
                 }
@@ -528,7 +528,7 @@ namespace ETRIMP_BusinessLogic
         /// <summary>
         /// Runs a query and returns its first table (empty when the query gives none).
         /// </summary>
-        private DataTable SAiwwdNM2l(string sql)
+        private DataTable QuerySql(string sql)
         {
             DataSet ds = this.dataOperate.QueryData(sql);
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
@@ -537,18 +537,18 @@ namespace ETRIMP_BusinessLogic
         /// <summary>
         /// Rows of the code table whose column holds the value; null when there is none.
         /// </summary>
-        private DataTable WA1dz2rnSZ(string tableName, string columnName, string value)
+        private DataTable QueryByColumnValue(string tableName, string columnName, string value)
         {
-            DataTable dt = SAiwwdNM2l("select * from " + tableName + " where " + columnName + " = '" + (value == null ? null : value.Replace("'", "''")) + "'");
+            DataTable dt = QuerySql("select * from " + tableName + " where " + columnName + " = '" + (value == null ? null : value.Replace("'", "''")) + "'");
             return dt.Rows.Count > 0 ? dt : null;
         }
 
         /// <summary>
         /// Allowed values of a list-typed column: the first column of the code table of that name.
         /// </summary>
-        private IEnumerable<string> uWGwRnyCEH(string listName)
+        private IEnumerable<string> ReadListValues(string listName)
         {
-            foreach (DataRow row in SAiwwdNM2l("select * from " + listName).Rows)
+            foreach (DataRow row in QuerySql("select * from " + listName).Rows)
             {
                 yield return Convert.ToString(row[0]);
             }

@@ -29,7 +29,7 @@ namespace ETRIMP_BusinessLogic
             {
                 try
                 {
-                    entityDictionary = MM4woaB51Z = LoadEntitiesDictionary();
+                    entityDictionary = entitiesDictionary = LoadEntitiesDictionary();
                 }
                 catch (Exception)
                 {
@@ -68,11 +68,11 @@ namespace ETRIMP_BusinessLogic
         /// </summary>
         private bool isDateTime(string column, string entityName)
         {
-            if (gGbwLNrorZ == null || gGbwLNrorZ.Name != entityName)
+            if (modifiedEntityType == null || modifiedEntityType.Name != entityName)
             {
                 return false;
             }
-            System.Reflection.PropertyInfo property = gGbwLNrorZ.GetProperty(column);
+            System.Reflection.PropertyInfo property = modifiedEntityType.GetProperty(column);
             if (property == null)
             {
                 return false;

@@ -29,13 +29,13 @@ namespace ETRIMP_BusinessLogic
                 #region 二
 
                 object obj = SelectedCollection.First();
-                gGbwLNrorZ = obj.GetType();
-                string entityname = gGbwLNrorZ.Name;
+                modifiedEntityType = obj.GetType();
+                string entityname = modifiedEntityType.Name;
                 string tb = string.Empty;
                 string tb2 = string.Empty;
                 string str = string.Empty;
                 List<string> Columns = null;
-                etawKEDFED = ColumnsDecalre;
+                declaredColumns = ColumnsDecalre;
                 if (_dicEntity[column]["dataType"].ToUpper().Contains("DATE") && changetotext.Trim().Length > 0)
                 {
                     DateTime Dadte;
@@ -178,7 +178,7 @@ namespace ETRIMP_BusinessLogic
                 #region
 
                 List<string> UpdateSql = new List<string>();
-                Dictionary<string, Dictionary<string, string>> _dicAllEntity = GetDataForModifyColumns(MM4woaB51Z, entityname);
+                Dictionary<string, Dictionary<string, string>> _dicAllEntity = GetDataForModifyColumns(entitiesDictionary, entityname);
                 //修改两个表字段关系的定义
                 DataTable IsMutilOptrDt = DataMutilOption("100000007", "", "");
                 bool IsMutilOptr = false;
@@ -257,7 +257,7 @@ namespace ETRIMP_BusinessLogic
                     List<string> ValueCols = new List<string>();
                     foreach (var items in SelectedCollection)
                     {
-                        string SNcols = gGbwLNrorZ.GetProperty(y_tb).GetValue(items, null).ToString();
+                        string SNcols = modifiedEntityType.GetProperty(y_tb).GetValue(items, null).ToString();
                         if (!ValueCols.Contains(SNcols))
                         {
                             ValueCols.Add(SNcols);
@@ -294,7 +294,7 @@ namespace ETRIMP_BusinessLogic
             List<string> parts = new List<string>();
             foreach (string key in keys.Split(','))
             {
-                parts.Add(string.Format("{0}='{1}'", key, gGbwLNrorZ.GetProperty(key).GetValue(item, null).ToString().Replace("'", "''")));
+                parts.Add(string.Format("{0}='{1}'", key, modifiedEntityType.GetProperty(key).GetValue(item, null).ToString().Replace("'", "''")));
             }
             return string.Join(" and ", parts);
         }

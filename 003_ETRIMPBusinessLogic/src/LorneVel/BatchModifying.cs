@@ -26,9 +26,9 @@ namespace ETRIMP_BusinessLogic
         private DataTable dtTarget;
         private Dictionary<string, DataTable> dicBaseData;
         private DataTable dtColumns;
-        private System.Type gGbwLNrorZ;
-        private Dictionary<string, Dictionary<string, object>> MM4woaB51Z;
-        private List<ColumnTemp> etawKEDFED;
+        private System.Type modifiedEntityType;
+        private Dictionary<string, Dictionary<string, object>> entitiesDictionary;
+        private List<ColumnTemp> declaredColumns;
         /// <summary>
         /// 检查输入数据
         /// </summary>

@@ -16,7 +16,7 @@ namespace ETRIMP_BusinessLogic
         public string CpinfoFlag()
         {
             string flag;      // 数据库表里面最新记录的状态
-            DataSet ds = aJhj1lnTyi.GetDataSet(ConstSQL.Get_EQoutSql);
+            DataSet ds = declarationDataOperate.GetDataSet(ConstSQL.Get_EQoutSql);
 
             if (null != ds && ds.Tables[0].Rows.Count > 0)
             {
@@ -29,7 +29,7 @@ namespace ETRIMP_BusinessLogic
                 {
                     mFlag = ds.Tables[0].Rows[0][0] as string;
                 }
-                HDmjZ8aam0 = ds.Tables[0].Rows[0]["BGD_BH"].ToString();//最大报关单编号
+                maxBgdBh = ds.Tables[0].Rows[0]["BGD_BH"].ToString();//最大报关单编号
                 flag = ds.Tables[0].Rows[0]["FLAG"].ToString();
                 if (mFlag.Length > 0 && mFlag.Substring(0, 1) != "1")
                 {
@@ -93,7 +93,7 @@ namespace ETRIMP_BusinessLogic
                 strSql = strSql + " where " + colname + " ilike " + "'" + EscapeSqlValue(colvalue[0])
                     + (tabname[tabname.LastIndexOf('_') + 1] == 'z' ? "%'" : "'");
             }
-            return Convert.ToInt32(aJhj1lnTyi.ExecuteScalar(strSql));
+            return Convert.ToInt32(declarationDataOperate.ExecuteScalar(strSql));
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace ETRIMP_BusinessLogic
             string strSql = "";
             strSql = "select count(distinct ldh) from " + tabname + " where sb_ym isnull ";
             strSql += filt;
-            return Convert.ToInt32(aJhj1lnTyi.ExecuteScalar(strSql));
+            return Convert.ToInt32(declarationDataOperate.ExecuteScalar(strSql));
         }
 
         /// <summary>
@@ -119,13 +119,13 @@ namespace ETRIMP_BusinessLogic
             if (args == "")
             {
                 strSql = "select count(*) from " + tabName;
-                return Convert.ToInt32(aJhj1lnTyi.ExecuteScalar(strSql));
+                return Convert.ToInt32(declarationDataOperate.ExecuteScalar(strSql));
             }
             else
             {
                 strSql = "select count(*) from " + tabName;
                 strSql += " where " + args;
-                return Convert.ToInt32(aJhj1lnTyi.ExecuteScalar(strSql));
+                return Convert.ToInt32(declarationDataOperate.ExecuteScalar(strSql));
             }
         }
 
@@ -140,12 +140,12 @@ namespace ETRIMP_BusinessLogic
             strSql = "update sysinfo_ysb set sb_ym='" + EscapeSqlValue(sb_ym) + "'";
             if (args == "")
             {
-                aJhj1lnTyi.ExecuteScalar(strSql);
+                declarationDataOperate.ExecuteScalar(strSql);
             }
             else
             {
                 strSql += " where " + args;
-                aJhj1lnTyi.ExecuteScalar(strSql);
+                declarationDataOperate.ExecuteScalar(strSql);
             }
         }
 
@@ -165,7 +165,7 @@ namespace ETRIMP_BusinessLogic
             if (tabYSB == DeclarationBasicInfo.TableName.YSB_XY)
             {
                 strSql.Append("Select fun_in_ysb('" + tabSB + "','" + tabYSB + "','" + sbPcValue + "'); ");
-                aJhj1lnTyi.ExecuteScalar(strSql.ToString());
+                declarationDataOperate.ExecuteScalar(strSql.ToString());
             }
             else
             {
@@ -187,13 +187,13 @@ namespace ETRIMP_BusinessLogic
                     if (sb_pc.Substring(0, 4) != "2007")
                         strSql.Append("Select fun_in_ysb_rk('" + tabSB + "','" + tabYSB + "','" + sbPcValue + "'); ");
                     else
-                        strSql.Append("Select fun_in_ysb_7rk('" + tabSB + "','" + tabYSB + "','" + sbPcValue + "','" + EscapeSqlValue(HDmjZ8aam0) + "'); ");
+                        strSql.Append("Select fun_in_ysb_7rk('" + tabSB + "','" + tabYSB + "','" + sbPcValue + "','" + EscapeSqlValue(maxBgdBh) + "'); ");
                 }
                 if (strYtab == ConstSQL.Ckt)
                     strSql.Append("Select fun_in_ysb_xmcgnck('" + tabSB + "','" + tabYSB + "','" + sbPcValue + "'); ");
                 if (strYtab == ConstSQL.Cntrt)
                     strSql.Append("Select fun_in_ysb_cntr('" + tabSB + "','" + tabYSB + "','" + sbPcValue + "'); ");
-                aJhj1lnTyi.ExecuteScalar(strSql.ToString());
+                declarationDataOperate.ExecuteScalar(strSql.ToString());
             }
         }
 
@@ -210,7 +210,7 @@ namespace ETRIMP_BusinessLogic
             strSql.Append(string.Format(UpdateSQL.KcsbybNYJh, EscapeSqlValue(sb_ym), EscapeSqlValue(sb_pc)));
             strSql.Append(string.Format(UpdateSQL.KcsbybNYLh, EscapeSqlValue(sb_ym), EscapeSqlValue(sb_pc)));
             strSql.Append(string.Format(UpdateSQL.UpdateSBZBNY, EscapeSqlValue(sb_ym), EscapeSqlValue(sb_pc)));
-            aJhj1lnTyi.ExecuteScalar(strSql.ToString());
+            declarationDataOperate.ExecuteScalar(strSql.ToString());
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace ETRIMP_BusinessLogic
                 strSql = strSql + ",sb_pc='" + EscapeSqlValue(sbPc) + "'";
             }
 
-            aJhj1lnTyi.ExecuteScalar(strSql);
+            declarationDataOperate.ExecuteScalar(strSql);
         }
 
         #endregion

@@ -39,13 +39,13 @@ namespace ETRIMP_BusinessLogic
                 {
                     if (string.IsNullOrEmpty(tsjhID))
                     {
-                        deds = kmKkJlJyli.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhDqYsb, tsjh, tssb, sbymsbpc));
-                        dfs = kmKkJlJyli.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhDqYsb, tsjh, sbymsbpc));
+                        deds = commonDataOperate.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhDqYsb, tsjh, tssb, sbymsbpc));
+                        dfs = commonDataOperate.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhDqYsb, tsjh, sbymsbpc));
                     }
                     else
                     {
-                        deds = kmKkJlJyli.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhIdYsb, tsjh, tssb, tsjhID));
-                        dfs = kmKkJlJyli.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhIdYsb, tsjh, tsjhID));
+                        deds = commonDataOperate.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhIdYsb, tsjh, tssb, tsjhID));
+                        dfs = commonDataOperate.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhIdYsb, tsjh, tsjhID));
                     }
 
                     if (deds.Any() && dfs.Any())
@@ -238,18 +238,18 @@ namespace ETRIMP_BusinessLogic
                 {
                     if (!string.IsNullOrEmpty(tsjhID))
                     {
-                        deds = kmKkJlJyli.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhIdWsb, tsjhID));
-                        dfs = kmKkJlJyli.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhIdWsb, tsjhID));
+                        deds = commonDataOperate.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhIdWsb, tsjhID));
+                        dfs = commonDataOperate.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhIdWsb, tsjhID));
                     }
                     else if (!string.IsNullOrEmpty(ldlpsbymsbpc))
                     {
-                        deds = kmKkJlJyli.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhLdlpDqWsb, ldlpsbymsbpc));
-                        dfs = kmKkJlJyli.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhLdlpDqWsb, ldlpsbymsbpc));
+                        deds = commonDataOperate.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhLdlpDqWsb, ldlpsbymsbpc));
+                        dfs = commonDataOperate.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhLdlpDqWsb, ldlpsbymsbpc));
                     }
                     else
                     {
-                        deds = kmKkJlJyli.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhDqWsb, sbymsbpc));
-                        dfs = kmKkJlJyli.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhDqWsb, sbymsbpc));
+                        deds = commonDataOperate.QueryData<PurchaseDetailDeclarationEntity>(string.Format(CommonSqls.CommonSql_DzpdUpdateDzfpForJhDqWsb, sbymsbpc));
+                        dfs = commonDataOperate.QueryData<Invoice>(string.Format(CommonSqls.CommonSql_DzfpDataForJhDqWsb, sbymsbpc));
                     }
 
 

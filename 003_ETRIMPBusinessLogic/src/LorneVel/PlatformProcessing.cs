@@ -64,7 +64,7 @@ namespace ETRIMP_BusinessLogic
         {
             try
             {
-                UkVkAjkX7l = sbPath;
+                standardDatabasePath = sbPath;
                 // The running plugin is killed first, since its exe cannot be overwritten while in
                 // use. If any kill fails, the update is abandoned.
                 if (!CloseProcess("检测版本更新"))
@@ -85,17 +85,17 @@ namespace ETRIMP_BusinessLogic
                     // suffix.
                     if (_scOrWm.Length == 0)
                     {
-                        FedkzfGRyv = IsManufacturingOrForeignTrade(sbPath);
+                        scOrWm = IsManufacturingOrForeignTrade(sbPath);
                     }
                     else
                     {
-                        FedkzfGRyv = _scOrWm;
+                        scOrWm = _scOrWm;
                     }
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PluginDirectoryName, "xml" + FedkzfGRyv, "HscmXml.xml"), Path.Combine(UkVkAjkX7l, "HscmXml.xml"), true);
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PluginDirectoryName, "xml" + scOrWm, "HscmXml.xml"), Path.Combine(standardDatabasePath, "HscmXml.xml"), true);
                 }
-                if (File.Exists(Path.Combine(UkVkAjkX7l, "tssbLogin.exe")))
+                if (File.Exists(Path.Combine(standardDatabasePath, "tssbLogin.exe")))
                 {
-                    File.Copy(Path.Combine(UkVkAjkX7l, "tssbLogin.exe"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssbLogin.exe"), true);
+                    File.Copy(Path.Combine(standardDatabasePath, "tssbLogin.exe"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tssbLogin.exe"), true);
                 }
                 // The result is ignored, so a registry failure does not fail the update.
                 WriteBaseDirectory();
@@ -110,21 +110,21 @@ namespace ETRIMP_BusinessLogic
 
         private bool CopyPluginFiles()
         {
-            string pluginFile = Path.Combine(UkVkAjkX7l, "Bin", "检测版本更新.exe");
-            string menuFile = Path.Combine(UkVkAjkX7l, "Menu\\HscmXml.xml");
+            string pluginFile = Path.Combine(standardDatabasePath, "Bin", "检测版本更新.exe");
+            string menuFile = Path.Combine(standardDatabasePath, "Menu\\HscmXml.xml");
             // This checks Directory.Exists on the exe path, not File.Exists.
             if (Directory.Exists(pluginFile) && File.Exists(menuFile))
             {
                 return true;
             }
-            if (!Directory.Exists(Path.Combine(UkVkAjkX7l, "Bin")))
+            if (!Directory.Exists(Path.Combine(standardDatabasePath, "Bin")))
             {
-                Directory.CreateDirectory(Path.Combine(UkVkAjkX7l, "Bin"));
+                Directory.CreateDirectory(Path.Combine(standardDatabasePath, "Bin"));
             }
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PluginDirectoryName, "Bin", "检测版本更新.exe"), pluginFile, true);
             // LoadXmlPlugin runs only when the menu file exists. The bundled menu overwrites the
             // local one only when that file is missing or cannot be read as a table.
-            if (!File.Exists(menuFile) || !LoadXmlPlugin(UkVkAjkX7l))
+            if (!File.Exists(menuFile) || !LoadXmlPlugin(standardDatabasePath))
             {
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PluginDirectoryName, "Menu\\HscmXml.xml"), menuFile, true);
             }
@@ -158,12 +158,12 @@ namespace ETRIMP_BusinessLogic
         {
             try
             {
-                UkVkAjkX7l = sbPath;
+                standardDatabasePath = sbPath;
                 if (!CloseProcess("检测版本更新"))
                 {
                     return false;
                 }
-                string text = Path.Combine(UkVkAjkX7l, "Bin", "检测版本更新.exe");
+                string text = Path.Combine(standardDatabasePath, "Bin", "检测版本更新.exe");
                 if (File.Exists(text))
                 {
                     File.Delete(text);
@@ -310,7 +310,7 @@ namespace ETRIMP_BusinessLogic
             text2 = "select name from sys.all_objects where name = '" + text + "'";
             if (string.IsNullOrEmpty(path))
             {
-                obj = kmKkJlJyli.DoScalar(text2);
+                obj = commonDataOperate.DoScalar(text2);
             }
             else
             {
@@ -318,7 +318,7 @@ namespace ETRIMP_BusinessLogic
                 {
                     dbName = GlobalSystemParam.LocalBaseName;
                 }
-                obj = kmKkJlJyli.DoScalar(path, dbName, text2);
+                obj = commonDataOperate.DoScalar(path, dbName, text2);
             }
             // A null or empty scalar means no such object exists, so the database is not a server
             // one.
@@ -343,7 +343,7 @@ namespace ETRIMP_BusinessLogic
             // Single quotes are doubled so the name stays inside the SQL literal. A null name is
             // searched as an empty string.
             string text = "select name from sys.all_objects where name = '" + (tabName ?? "").Replace("'", "''") + "'";
-            object obj = kmKkJlJyli.DoScalar(text);
+            object obj = commonDataOperate.DoScalar(text);
             if (obj == null)
             {
                 return false;
