@@ -28,7 +28,7 @@ create table if not exists rdxx (swcode text);
 -- through GetMaxldlp_no): max1 the largest LDLP_NO, _left2 the month its like compares, over the export declarations'
 -- details of 010's DetailCollecting.sql.
 create view if not exists vw_maxldlp_no as select max(LDLP_NO) as max1, SB_YM as _left2 from Export_Detail_Declaration group by SB_YM;
--- The edition the platform data's set-up reads (LorneVel PlatformProcessing.IsManufacturingOrForeignTrade through
+-- The edition the platform data's set-up reads (PlatformProcessing.IsManufacturingOrForeignTrade through
 -- InitPlatformData, which 016's verification screen runs at its start and its trade feedback on opening): sb_edition.
 create table if not exists sb (sb_edition text);
 -- The system configuration the e-seal check reads before a filing (ElraDor DeclareSignaturePDF.CheckPdfCom ->

@@ -179,7 +179,7 @@ namespace ETRIMP_BusinessLogic
 
 namespace ETRIMP_BusinessLogic
 {
-    // SQL texts and table/field names LorneVel/DeclarationDataBusinessLogic reads by name. They are
+    // SQL texts and table/field names DeclarationDataBusinessLogic (DeclarationDataBusinessLogic.SystemStatusChecks.cs) reads by name. They are
     // hidden in the product: 011's copies of the same methods (DeclarationDataLogic.13 CpinfoFlag,
     // insert_sb_ysb, UpdateSbYmPcMt) read the same texts through CryptoHelpers.DecryptString. Each
     // returns string.Empty.
