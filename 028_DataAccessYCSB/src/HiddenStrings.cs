@@ -5,7 +5,7 @@ namespace StringResources
 {
     internal static class TextTable
     {
-        internal static string V9XftgsyF(int index)
+        internal static string Get(int index)
         {
             return string.Empty;
         }

@@ -162,7 +162,7 @@ namespace DataAccess_YCSB
 
         internal static string LookupText(int index)
         {
-            return StringResources.TextTable.V9XftgsyF(index);
+            return StringResources.TextTable.Get(index);
         }
 
         internal static void Initialize()

@@ -456,7 +456,7 @@ namespace Entities
 		/// </summary>
 		internal static string ResolveLabel(int id)
 		{
-			return (string)ResourceLookup.StringTable.ntMm1eHLu6X(id);
+			return (string)ResourceLookup.StringTable.Get(id);
 		}
 
 		private string _zl_id;

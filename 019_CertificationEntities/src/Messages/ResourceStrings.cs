@@ -4,7 +4,7 @@ namespace Messages
 {
     internal static class ResourceStrings
     {
-        internal static string rMfdREW2rY(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }

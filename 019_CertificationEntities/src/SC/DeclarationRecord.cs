@@ -752,7 +752,7 @@ namespace CertificationEntities.SC
 			// Bootstrapper.WarmUp runs on every construction, before anything else in the
 			// constructor.
 			InitializeDependencies();
-			LuHKFtKQZSeymM2iU67(this);
+			InjectedSetUp(this);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -760,7 +760,7 @@ namespace CertificationEntities.SC
 		{
 			// Every property name and label used for notification and lookup in this class comes
 			// through this call.
-			return Messages.ResourceStrings.rMfdREW2rY(o);
+			return Messages.ResourceStrings.Get(o);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -835,7 +835,7 @@ namespace CertificationEntities.SC
 		}
 		
 		/// <summary>Obfuscator-injected set-up call of the constructor; nothing in the code says what it does, so it does nothing.</summary>
-		internal static void LuHKFtKQZSeymM2iU67(object o)
+		internal static void InjectedSetUp(object o)
 		{
 		}
 		

@@ -31,7 +31,7 @@ namespace CertificationEntities.SC
         /// changing that label string breaks both. Unlike most setters, this one raises no
         /// PropertyChanged, so bound views are not refreshed when the key is assigned.
         /// </summary>
-        private string qvT18xrvNH;
+        private string _tgbs_ID;
         /// <summary>Called by the constructor; nothing in the code says what it binds, so it does nothing.</summary>
         private void ObjectBindProperty()
         {
@@ -43,12 +43,12 @@ namespace CertificationEntities.SC
         public string tgbs_ID
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return qvT18xrvNH; }
+            get { return _tgbs_ID; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { qvT18xrvNH = value; }
+            set { _tgbs_ID = value; }
         }
 
-        private string CZMD4QxlOU;
+        private string _ss_ym;
         /// <summary>
         /// The label equals the property name, so GetValue("ss_ym") returns this field.
         /// </summary>
@@ -56,12 +56,12 @@ namespace CertificationEntities.SC
         public string ss_ym
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return CZMD4QxlOU; }
+            get { return _ss_ym; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { CZMD4QxlOU = value; NotifyPropertyChanged("ss_ym"); }
+            set { _ss_ym = value; NotifyPropertyChanged("ss_ym"); }
         }
 
-        private string ixODESMot6;
+        private string _sb_no;
         /// <summary>
         /// 申报单位编码
         /// </summary>
@@ -69,12 +69,12 @@ namespace CertificationEntities.SC
         public string sb_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return ixODESMot6; }
+            get { return _sb_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { ixODESMot6 = value; NotifyPropertyChanged("sb_no"); }
+            set { _sb_no = value; NotifyPropertyChanged("sb_no"); }
         }
 
-        private string D4sDnu0NFv;
+        private string _no;
         /// <summary>
         /// 申报单位名称
         /// </summary>
@@ -82,12 +82,12 @@ namespace CertificationEntities.SC
         public string no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return D4sDnu0NFv; }
+            get { return _no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { D4sDnu0NFv = value; NotifyPropertyChanged("no"); }
+            set { _no = value; NotifyPropertyChanged("no"); }
         }
 
-        private string tk9DCFOLEY;
+        private string _hgcode_ID;
         /// <summary>
         /// [hgcode_ID] HS编码备案索引 （tgbs_hgcode）
         /// </summary>
@@ -95,12 +95,12 @@ namespace CertificationEntities.SC
         public string hgcode_ID
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return tk9DCFOLEY; }
+            get { return _hgcode_ID; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { tk9DCFOLEY = value; NotifyPropertyChanged("hgcode_ID"); }
+            set { _hgcode_ID = value; NotifyPropertyChanged("hgcode_ID"); }
         }
 
-        private string NjsDc72CMO;
+        private string _hgDm;
         /// <summary>
         /// [hgDm] 申报表编码 
         /// </summary>
@@ -108,25 +108,25 @@ namespace CertificationEntities.SC
         public string hgDm
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return NjsDc72CMO; }
+            get { return _hgDm; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { NjsDc72CMO = value; NotifyPropertyChanged("hgDm"); }
+            set { _hgDm = value; NotifyPropertyChanged("hgDm"); }
         }
 
-        private string G8UDBylFc7;
+        private string _hgcode;
         /// <summary>
         /// [hgcode] 商品编码
         /// </summary>
         public string hgcode
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return G8UDBylFc7; }
+            get { return _hgcode; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { G8UDBylFc7 = value; NotifyPropertyChanged("hgcode"); }
+            set { _hgcode = value; NotifyPropertyChanged("hgcode"); }
         }
 
 
-        private string uQCDsJNje6;
+        private string _hgname;
         /// <summary>
         /// [hgname] 商品名称
         /// </summary>
@@ -134,9 +134,9 @@ namespace CertificationEntities.SC
         public string hgname
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return uQCDsJNje6; }
+            get { return _hgname; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { uQCDsJNje6 = value; NotifyPropertyChanged("hgname"); }
+            set { _hgname = value; NotifyPropertyChanged("hgname"); }
         }
 
 
@@ -144,7 +144,7 @@ namespace CertificationEntities.SC
         /// A non-nullable DateTime, so it reads DateTime.MinValue until set, unlike rk_date, which
         /// stays null.
         /// </summary>
-        private DateTime E9kD2TLcPN;
+        private DateTime _lj_date;
         /// <summary>
         /// [lj_date] 日期 
         /// </summary>
@@ -152,12 +152,12 @@ namespace CertificationEntities.SC
         public DateTime lj_date
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return E9kD2TLcPN; }
+            get { return _lj_date; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { E9kD2TLcPN = value; NotifyPropertyChanged("lj_date"); }
+            set { _lj_date = value; NotifyPropertyChanged("lj_date"); }
         }
 
-        private string nt4DQWrghI;
+        private string _bgd_no;
         /// <summary>
         /// [bgd_no] 报关单号 
         /// </summary>
@@ -165,12 +165,12 @@ namespace CertificationEntities.SC
         public string bgd_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return nt4DQWrghI; }
+            get { return _bgd_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { nt4DQWrghI = value; NotifyPropertyChanged("bgd_no"); }
+            set { _bgd_no = value; NotifyPropertyChanged("bgd_no"); }
         }
 
-        private string hwnDjBGiL9;
+        private string _dlzm_no;
         /// <summary>
         /// [dlzm_no] 代理证书号 
         /// </summary>
@@ -178,12 +178,12 @@ namespace CertificationEntities.SC
         public string dlzm_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return hwnDjBGiL9; }
+            get { return _dlzm_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { hwnDjBGiL9 = value; NotifyPropertyChanged("dlzm_no"); }
+            set { _dlzm_no = value; NotifyPropertyChanged("dlzm_no"); }
         }
 
-        private string lvMDtNMhCJ;
+        private string _hxd_no;
         /// <summary>
         /// [hxd_no] 核销单号 
         /// </summary>
@@ -191,12 +191,12 @@ namespace CertificationEntities.SC
         public string hxd_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return lvMDtNMhCJ; }
+            get { return _hxd_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { lvMDtNMhCJ = value; NotifyPropertyChanged("hxd_no"); }
+            set { _hxd_no = value; NotifyPropertyChanged("hxd_no"); }
         }
 
-        private string A4MDg2e19J;
+        private string _inv_no;
         /// <summary>
         /// [inv_no] 发票号码 
         /// </summary>
@@ -204,12 +204,12 @@ namespace CertificationEntities.SC
         public string inv_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return A4MDg2e19J; }
+            get { return _inv_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { A4MDg2e19J = value; NotifyPropertyChanged("inv_no"); }
+            set { _inv_no = value; NotifyPropertyChanged("inv_no"); }
         }
 
-        private string KyTDNNhtIx;
+        private string _zyfp_no;
         /// <summary>
         /// [zyfp_no] 专用发票号 
         /// </summary>
@@ -217,12 +217,12 @@ namespace CertificationEntities.SC
         public string zyfp_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return KyTDNNhtIx; }
+            get { return _zyfp_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { KyTDNNhtIx = value; NotifyPropertyChanged("zyfp_no"); }
+            set { _zyfp_no = value; NotifyPropertyChanged("zyfp_no"); }
         }
 
-        private string rCUDz50xdX;
+        private string _cmcode;
         /// <summary>
         /// 计量单位
         /// </summary>
@@ -230,12 +230,12 @@ namespace CertificationEntities.SC
         public string cmcode
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return rCUDz50xdX; }
+            get { return _cmcode; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { rCUDz50xdX = value; NotifyPropertyChanged("cmcode"); }
+            set { _cmcode = value; NotifyPropertyChanged("cmcode"); }
         }
 
-        private string z0B17vvdVi;
+        private string _cmname;
         /// <summary>
         /// 法定计量单位
         /// </summary>
@@ -243,12 +243,12 @@ namespace CertificationEntities.SC
         public string cmname
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return z0B17vvdVi; }
+            get { return _cmname; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { z0B17vvdVi = value; NotifyPropertyChanged("cmname"); }
+            set { _cmname = value; NotifyPropertyChanged("cmname"); }
         }
 
-        private string qbt19GnxCy;
+        private string _hgcmname;
         /// <summary>
         /// [hgcmname] 报关计量单位
         /// </summary>
@@ -256,12 +256,12 @@ namespace CertificationEntities.SC
         public string hgcmname
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return qbt19GnxCy; }
+            get { return _hgcmname; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { qbt19GnxCy = value; NotifyPropertyChanged("hgcmname"); }
+            set { _hgcmname = value; NotifyPropertyChanged("hgcmname"); }
         }
 
-        private string gl31ke4OkS;
+        private string _dwcode;
         /// <summary>
         /// [dwcode] 单位编码
         /// </summary>
@@ -269,12 +269,12 @@ namespace CertificationEntities.SC
         public string dwcode
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return gl31ke4OkS; }
+            get { return _dwcode; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { gl31ke4OkS = value; NotifyPropertyChanged("dwcode"); }
+            set { _dwcode = value; NotifyPropertyChanged("dwcode"); }
         }
 
-        private string c2q1RHFpYN;
+        private string _cmunit;
         /// <summary>
         /// [cmunit] 单位代码
         /// </summary>
@@ -282,15 +282,15 @@ namespace CertificationEntities.SC
         public string cmunit
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return c2q1RHFpYN; }
+            get { return _cmunit; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { c2q1RHFpYN = value; NotifyPropertyChanged("cmunit"); }
+            set { _cmunit = value; NotifyPropertyChanged("cmunit"); }
         }
 
         /// <summary>
         /// Decimal amounts and quantities start at 0, which is indistinguishable from a real zero.
         /// </summary>
-        private decimal vVA1a50Lsk;
+        private decimal _bg_qnt;
         /// <summary>
         /// [bg_qnt] 报关数量 
         /// </summary>
@@ -298,12 +298,12 @@ namespace CertificationEntities.SC
         public decimal bg_qnt
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return vVA1a50Lsk; }
+            get { return _bg_qnt; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { vVA1a50Lsk = value; NotifyPropertyChanged("bg_qnt"); }
+            set { _bg_qnt = value; NotifyPropertyChanged("bg_qnt"); }
         }
 
-        private decimal UnY1IQ024g;
+        private decimal _yckjh_amt;
         /// <summary>
         /// [yckjh_amt] 原币离岸价金额 
         /// </summary>
@@ -311,12 +311,12 @@ namespace CertificationEntities.SC
         public decimal yckjh_amt
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return UnY1IQ024g; }
+            get { return _yckjh_amt; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { UnY1IQ024g = value; NotifyPropertyChanged("yckjh_amt"); }
+            set { _yckjh_amt = value; NotifyPropertyChanged("yckjh_amt"); }
         }
 
-        private decimal rft1FToULB;
+        private decimal _ytse;
         /// <summary>
         /// [ytse] 原币税额（进口为审定进口环节增值税额）
         /// </summary>
@@ -324,12 +324,12 @@ namespace CertificationEntities.SC
         public decimal ytse
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return rft1FToULB; }
+            get { return _ytse; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { rft1FToULB = value; NotifyPropertyChanged("ytse"); }
+            set { _ytse = value; NotifyPropertyChanged("ytse"); }
         }
 
-        private decimal a7C16MQMdM;
+        private decimal _ytxfsse;
         /// <summary>
         /// [ytxfsse] 原币消费税税额
         /// </summary>
@@ -337,12 +337,12 @@ namespace CertificationEntities.SC
         public decimal ytxfsse
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return a7C16MQMdM; }
+            get { return _ytxfsse; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { a7C16MQMdM = value; NotifyPropertyChanged("ytxfsse"); }
+            set { _ytxfsse = value; NotifyPropertyChanged("ytxfsse"); }
         }
 
-        private decimal On31ACLeLC;
+        private decimal _ts_amt;
         /// <summary>
         /// [ts_amt] 关税金额
         /// </summary>
@@ -350,12 +350,12 @@ namespace CertificationEntities.SC
         public decimal ts_amt
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return On31ACLeLC; }
+            get { return _ts_amt; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { On31ACLeLC = value; NotifyPropertyChanged("ts_amt"); }
+            set { _ts_amt = value; NotifyPropertyChanged("ts_amt"); }
         }
 
-        private string al21qtfTkb;
+        private string _ts_ym;
         /// <summary>
         /// [ts_ym] 关税计算依据编码
         /// </summary>
@@ -363,12 +363,12 @@ namespace CertificationEntities.SC
         public string ts_ym
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return al21qtfTkb; }
+            get { return _ts_ym; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { al21qtfTkb = value; NotifyPropertyChanged("ts_ym"); }
+            set { _ts_ym = value; NotifyPropertyChanged("ts_ym"); }
         }
 
-        private decimal P1x1DoiHxL;
+        private decimal _th_qnt;
         /// <summary>
         /// [th_qnt] 法定第一计量单位数量
         /// </summary>
@@ -376,12 +376,12 @@ namespace CertificationEntities.SC
         public decimal th_qnt
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return P1x1DoiHxL; }
+            get { return _th_qnt; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { P1x1DoiHxL = value; NotifyPropertyChanged("th_qnt"); }
+            set { _th_qnt = value; NotifyPropertyChanged("th_qnt"); }
         }
 
-        private decimal FB311tVH9O;
+        private decimal _usd_amt;
         /// <summary>
         /// [usd_amt] 人民币成交价金额
         /// </summary>
@@ -389,12 +389,12 @@ namespace CertificationEntities.SC
         public decimal usd_amt
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return FB311tVH9O; }
+            get { return _usd_amt; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { FB311tVH9O = value; NotifyPropertyChanged("usd_amt"); }
+            set { _usd_amt = value; NotifyPropertyChanged("usd_amt"); }
         }
 
-        private decimal pEp10Wfbq6;
+        private decimal _ckjh_amt;
         /// <summary>
         /// [ckjh_amt] 原币成交价金额 
         /// </summary>
@@ -402,12 +402,12 @@ namespace CertificationEntities.SC
         public decimal ckjh_amt
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return pEp10Wfbq6; }
+            get { return _ckjh_amt; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { pEp10Wfbq6 = value; NotifyPropertyChanged("ckjh_amt"); }
+            set { _ckjh_amt = value; NotifyPropertyChanged("ckjh_amt"); }
         }
 
-        private decimal GTj1fAMNKb;
+        private decimal _tsl;
         /// <summary>
         /// [tsl] 关税税率（%）
         /// </summary>
@@ -415,12 +415,12 @@ namespace CertificationEntities.SC
         public decimal tsl
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return GTj1fAMNKb; }
+            get { return _tsl; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { GTj1fAMNKb = value; NotifyPropertyChanged("tsl"); }
+            set { _tsl = value; NotifyPropertyChanged("tsl"); }
         }
 
-        private decimal CBY1mBQPDr;
+        private decimal _mdtse;
         /// <summary>
         /// 实征增值税税额
         /// </summary>
@@ -428,12 +428,12 @@ namespace CertificationEntities.SC
         public decimal mdtse
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return CBY1mBQPDr; }
+            get { return _mdtse; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { CBY1mBQPDr = value; NotifyPropertyChanged("mdtse"); }
+            set { _mdtse = value; NotifyPropertyChanged("mdtse"); }
         }
 
-        private decimal gGH1dxkCqF;
+        private decimal _ycjmdtse;
         /// <summary>
         /// [ycjmdtse] 原产地特惠减免增值税税额
         /// </summary>
@@ -441,12 +441,12 @@ namespace CertificationEntities.SC
         public decimal ycjmdtse
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return gGH1dxkCqF; }
+            get { return _ycjmdtse; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { gGH1dxkCqF = value; NotifyPropertyChanged("ycjmdtse"); }
+            set { _ycjmdtse = value; NotifyPropertyChanged("ycjmdtse"); }
         }
 
-        private string uJw1WsJ57F;
+        private string _cj_ym;
         /// <summary>
         /// [cj_ym] 原产地特定优惠幅度编码
         /// </summary>
@@ -454,12 +454,12 @@ namespace CertificationEntities.SC
         public string cj_ym
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return uJw1WsJ57F; }
+            get { return _cj_ym; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { uJw1WsJ57F = value; NotifyPropertyChanged("cj_ym"); }
+            set { _cj_ym = value; NotifyPropertyChanged("cj_ym"); }
         }
 
-        private decimal W801ok8t76;
+        private decimal _ybse;
         /// <summary>
         /// 实征增值税额
         /// </summary>
@@ -467,12 +467,12 @@ namespace CertificationEntities.SC
         public decimal ybse
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return W801ok8t76; }
+            get { return _ybse; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { W801ok8t76 = value; NotifyPropertyChanged("ybse"); }
+            set { _ybse = value; NotifyPropertyChanged("ybse"); }
         }
 
-        private decimal UW21rynbn7;
+        private decimal _ybxfsse;
         /// <summary>
         /// 实征消费税税额
         /// </summary>
@@ -480,12 +480,12 @@ namespace CertificationEntities.SC
         public decimal ybxfsse
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return UW21rynbn7; }
+            get { return _ybxfsse; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { UW21rynbn7 = value; NotifyPropertyChanged("ybxfsse"); }
+            set { _ybxfsse = value; NotifyPropertyChanged("ybxfsse"); }
         }
 
-        private string Bu91MpI6eA;
+        private string _jks_no;
         /// <summary>
         /// [jks_no] 境外收发货人
         /// </summary>
@@ -493,15 +493,15 @@ namespace CertificationEntities.SC
         public string jks_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Bu91MpI6eA; }
+            get { return _jks_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { Bu91MpI6eA = value; NotifyPropertyChanged("jks_no"); }
+            set { _jks_no = value; NotifyPropertyChanged("jks_no"); }
         }
 
         /// <summary>
         /// Nullable, so an unknown import or export date is null rather than DateTime.MinValue.
         /// </summary>
-        private DateTime? qMM1xJT6gD;
+        private DateTime? _rk_date;
         /// <summary>
         /// [rk_date] 进（出）口日期 
         /// </summary>
@@ -509,12 +509,12 @@ namespace CertificationEntities.SC
         public DateTime? rk_date
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return qMM1xJT6gD; }
+            get { return _rk_date; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { qMM1xJT6gD = value; NotifyPropertyChanged("rk_date"); }
+            set { _rk_date = value; NotifyPropertyChanged("rk_date"); }
         }
 
-        private string p461PnPc9O;
+        private string _hgqyDm;
         /// <summary>
         /// [hgqyDm] 企业海关代码
         /// </summary>
@@ -522,12 +522,12 @@ namespace CertificationEntities.SC
         public string hgqyDm
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return p461PnPc9O; }
+            get { return _hgqyDm; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { p461PnPc9O = value; NotifyPropertyChanged("hgqyDm"); }
+            set { _hgqyDm = value; NotifyPropertyChanged("hgqyDm"); }
         }
 
-        private string bqN1yg6pno;
+        private string _nsrmc;
         /// <summary>
         /// [nsrmc] 收货人
         /// </summary>
@@ -535,12 +535,12 @@ namespace CertificationEntities.SC
         public string nsrmc
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return bqN1yg6pno; }
+            get { return _nsrmc; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { bqN1yg6pno = value; NotifyPropertyChanged("nsrmc"); }
+            set { _nsrmc = value; NotifyPropertyChanged("nsrmc"); }
         }
 
-        private string Kmt1u6DEsw;
+        private string _wttyzm_no;
         /// <summary>
         /// [wttyzm_no] 委托统一证书号 
         /// </summary>
@@ -548,12 +548,12 @@ namespace CertificationEntities.SC
         public string wttyzm_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Kmt1u6DEsw; }
+            get { return _wttyzm_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { Kmt1u6DEsw = value; NotifyPropertyChanged("wttyzm_no"); }
+            set { _wttyzm_no = value; NotifyPropertyChanged("wttyzm_no"); }
         }
 
-        private string nsu1h9ActB;
+        private string _ywlx;
         /// <summary>
         /// [ywlx] 业务类型：'A' 本地代理进出口 'NA' 异地进出口 'NI' 异地进口
         /// </summary>
@@ -561,12 +561,12 @@ namespace CertificationEntities.SC
         public string ywlx
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return nsu1h9ActB; }
+            get { return _ywlx; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { nsu1h9ActB = value; NotifyPropertyChanged("ywlx"); }
+            set { _ywlx = value; NotifyPropertyChanged("ywlx"); }
         }
 
-        private string E0w1ZWCjNF;
+        private string _note;
         /// <summary>
         /// [note] 备注
         /// </summary>
@@ -574,12 +574,12 @@ namespace CertificationEntities.SC
         public string note
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return E0w1ZWCjNF; }
+            get { return _note; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { E0w1ZWCjNF = value; NotifyPropertyChanged("note"); }
+            set { _note = value; NotifyPropertyChanged("note"); }
         }
 
-        private string LMU1HJLyjU;
+        private string _ycj_no;
         /// <summary>
         /// [ycj_no] 原产地证号 
         /// </summary>
@@ -587,9 +587,9 @@ namespace CertificationEntities.SC
         public string ycj_no
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return LMU1HJLyjU; }
+            get { return _ycj_no; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { LMU1HJLyjU = value; NotifyPropertyChanged("ycj_no"); }
+            set { _ycj_no = value; NotifyPropertyChanged("ycj_no"); }
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace CertificationEntities.SC
         /// and renaming the label breaks GetSBFlagValue. Values are strings such as "0" or "11",
         /// not numbers.
         /// </summary>
-        private string GCQ1GGPM1k;
+        private string _sb_flag;
         /// <summary>
         /// [SBFlag] 申报状态 0-未申报 1-申报 2-海关审核通过 3-退单 4-海关审核不通过 5-在途 6-无纸申报 7-无纸申报中 包含人工审核-收方存储 8-退补单 9-检务待审 11-管理员待审 12-被异常核销（退单） 13-在途重发 14-部分通关 15-部分退单 20-业务员待审 
         /// </summary>
@@ -606,15 +606,15 @@ namespace CertificationEntities.SC
         public string sb_flag
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return GCQ1GGPM1k; }
+            get { return _sb_flag; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { GCQ1GGPM1k = value; NotifyPropertyChanged("sb_flag"); }
+            set { _sb_flag = value; NotifyPropertyChanged("sb_flag"); }
         }
 
         /// <summary>
         /// Labelled "SHFlag" and reachable through GetValue("SHFlag").
         /// </summary>
-        private string r531wULBwV;
+        private string _sh_flag;
         /// <summary>
         /// [SHFlag] 审核状态 0-业务员发起申请；业务操作员进行操作；2-申报完毕；1-审核中（海关审核中，包括海关审核未通过可进行补单操作）；4-审核暂存状态 商检使用。逻辑如下：业务员生成申报单成功； 业务操作员审单-申报-暂存（保存至海关）；海关审核；审核状态为4（暂存状态）==SHFlag=0； 业务操作员审核通过并保存到其内审系统 SHFlag=1 ； 海关审核中， 审核完通过 SHFlag=2; 审核未通过可进行补单申报操作； SHFlag=1
         /// </summary>
@@ -623,12 +623,12 @@ namespace CertificationEntities.SC
         public string sh_flag
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return r531wULBwV; }
+            get { return _sh_flag; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { r531wULBwV = value; NotifyPropertyChanged("sh_flag"); }
+            set { _sh_flag = value; NotifyPropertyChanged("sh_flag"); }
         }
 
-        private string Q1y1JEVlpP;
+        private string _flag;
         /// <summary>
         /// [flag] 更新标志 0-未更新 1-已更新
         /// </summary>
@@ -636,9 +636,9 @@ namespace CertificationEntities.SC
         public string flag
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Q1y1JEVlpP; }
+            get { return _flag; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { Q1y1JEVlpP = value; NotifyPropertyChanged("flag"); }
+            set { _flag = value; NotifyPropertyChanged("flag"); }
         }
 
         /// <summary>
@@ -651,7 +651,7 @@ namespace CertificationEntities.SC
         private string _state;
         public string state { get { return _state; } set { _state = value; NotifyPropertyChanged("state"); } }
 
-        private string CWq1TJNBJP;
+        private string _dzsbh;
         /// <summary>
         /// [dzsbh] 电子申报号 yymmdd7
         /// </summary>
@@ -659,12 +659,12 @@ namespace CertificationEntities.SC
         public string dzsbh
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return CWq1TJNBJP; }
+            get { return _dzsbh; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { CWq1TJNBJP = value; NotifyPropertyChanged("dzsbh"); }
+            set { _dzsbh = value; NotifyPropertyChanged("dzsbh"); }
         }
 
-        private string hkm1UdrhXr;
+        private string _sb_rsv;
         /// <summary>
         /// [sb_rsv] 预留字段 
         /// </summary>
@@ -672,12 +672,12 @@ namespace CertificationEntities.SC
         public string sb_rsv
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return hkm1UdrhXr; }
+            get { return _sb_rsv; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { hkm1UdrhXr = value; NotifyPropertyChanged("sb_rsv"); }
+            set { _sb_rsv = value; NotifyPropertyChanged("sb_rsv"); }
         }
 
-        private string zRD1lniP4f;
+        private string _bsy;
         /// <summary>
         /// [bsy] 报送员
         /// </summary>
@@ -685,12 +685,12 @@ namespace CertificationEntities.SC
         public string bsy
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return zRD1lniP4f; }
+            get { return _bsy; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { zRD1lniP4f = value; NotifyPropertyChanged("bsy"); }
+            set { _bsy = value; NotifyPropertyChanged("bsy"); }
         }
 
-        private string xBx1LdRNg7;
+        private string _addTime;
         /// <summary>
         /// [AddTime] 记录添加时间 
         /// </summary>
@@ -698,14 +698,14 @@ namespace CertificationEntities.SC
         public string AddTime
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return xBx1LdRNg7; }
+            get { return _addTime; }
 		    // AddTime and UpdateTime raise no PropertyChanged, so bindings on them are not
 		    // refreshed when they are set.
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { xBx1LdRNg7 = value; }
+            set { _addTime = value; }
         }
 
-        private string MT31OvsVLe;
+        private string _updateTime;
         /// <summary>
         /// [UpdateTime] 记录更新时间 
         /// </summary>
@@ -713,12 +713,12 @@ namespace CertificationEntities.SC
         public string UpdateTime
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return MT31OvsVLe; }
+            get { return _updateTime; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { MT31OvsVLe = value; }
+            set { _updateTime = value; }
         }
 
-        private bool vkQ1YCXpI0;
+        private bool _selected;
         /// <summary>
         /// [Selected] 选择状态 
         /// </summary>
@@ -726,9 +726,9 @@ namespace CertificationEntities.SC
         public bool Selected
         {
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return vkQ1YCXpI0; }
+            get { return _selected; }
 		    [MethodImpl(MethodImplOptions.NoInlining)]
-            set { vkQ1YCXpI0 = value; NotifyPropertyChanged("Selected"); }
+            set { _selected = value; NotifyPropertyChanged("Selected"); }
         }
 
         #endregion
@@ -738,7 +738,7 @@ namespace CertificationEntities.SC
         /// Backing list for the custom event accessors below. It is null while there are no
         /// subscribers.
         /// </summary>
-        private PropertyChangedEventHandler Tce1pPTD0o;
+        private PropertyChangedEventHandler propertyChanged;
         public event PropertyChangedEventHandler PropertyChanged
         {
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -753,10 +753,10 @@ namespace CertificationEntities.SC
                 // again and retries, so no concurrent change is lost.
                 do
                 {
-                    oldHandler = Tce1pPTD0o;
+                    oldHandler = propertyChanged;
                     newHandler = (PropertyChangedEventHandler)Delegate.Combine(oldHandler, value);
                 }
-                while (oldHandler != System.Threading.Interlocked.CompareExchange(ref Tce1pPTD0o, newHandler, oldHandler));
+                while (oldHandler != System.Threading.Interlocked.CompareExchange(ref propertyChanged, newHandler, oldHandler));
             }
 		[MethodImpl(MethodImplOptions.NoInlining)]
             remove
@@ -768,10 +768,10 @@ namespace CertificationEntities.SC
                 // unchanged, so the exchange succeeds on the first pass.
                 do
                 {
-                    oldHandler = Tce1pPTD0o;
+                    oldHandler = propertyChanged;
                     newHandler = (PropertyChangedEventHandler)Delegate.Remove(oldHandler, value);
                 }
-                while (oldHandler != System.Threading.Interlocked.CompareExchange(ref Tce1pPTD0o, newHandler, oldHandler));
+                while (oldHandler != System.Threading.Interlocked.CompareExchange(ref propertyChanged, newHandler, oldHandler));
             }
         }
         #endregion
@@ -787,7 +787,7 @@ namespace CertificationEntities.SC
         {
             // The handler list is read once into a local. A concurrent unsubscribe that empties
             // the field after the null check cannot then cause a null call.
-            PropertyChangedEventHandler handler = this.Tce1pPTD0o;
+            PropertyChangedEventHandler handler = this.propertyChanged;
             if (null != handler) handler(this, new PropertyChangedEventArgs(propertyName));
         }
 

@@ -553,7 +553,7 @@ namespace CertificationEntities.SC
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object GetPropertyName(int o)
     {
-      return ResourceLookup.StringTable.ntMm1eHLu6X(o);
+      return ResourceLookup.StringTable.Get(o);
     }
 
     /// <summary>
@@ -624,7 +624,7 @@ namespace CertificationEntities.SC
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void InitializeLookup()
     {
-      Bootstrapper.Startup.GGccPAez7gm2M();
+      Bootstrapper.Startup.Initialize();
     }
   }
 

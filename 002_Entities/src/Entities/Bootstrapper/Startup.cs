@@ -4,7 +4,7 @@ namespace Bootstrapper
 {
     internal static class Startup
     {
-        internal static void GGccPAez7gm2M()
+        internal static void Initialize()
         {
         }
     }

@@ -64,7 +64,7 @@ set
 				this._yqsb_ID=value;
                 // Unlike the verification record, the key setter here also raises a notice, so
                 // binding to the key refreshes when it changes.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(11128));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(11128));
 			}
 		}
 		/// <summary>
@@ -78,7 +78,7 @@ get {return this._sb_ym;}
 set 
 			{
 				this._sb_ym=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(628));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(628));
 			}
 		}
 		/// <summary>
@@ -92,7 +92,7 @@ get {return this._sb_no;}
 set 
 			{
 				this._sb_no=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1758));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(1758));
 			}
 		}
 		/// <summary>
@@ -108,7 +108,7 @@ set
 				this._bgd_no=value;
                 // Same lookup index as the declaration number in the verification record, so both
                 // records report a change under the same property name.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(2278));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(2278));
 			}
 		}
 		public string GuaranteeNo
@@ -119,7 +119,7 @@ get {return this._dlzm_no;}
 set 
 			{
 				this._dlzm_no=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(3284));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(3284));
 			}
 		}
 		/// <summary>
@@ -137,7 +137,7 @@ set
 				this._lj_date=value;
                 // A DateTime cannot be null, so a record whose departure date was never set holds
                 // DateTime.MinValue rather than an empty value.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(3266));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(3266));
 			}
 		}
 		public string cmcode
@@ -148,7 +148,7 @@ get {return this._cmcode;}
 set 
 			{
 				this._cmcode=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1590));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(1590));
 			}
 		}
 		public string cmname
@@ -159,7 +159,7 @@ get {return this._cmname;}
 set 
 			{
 				this._cmname=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1392));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(1392));
 			}
 		}
 		/// <summary>
@@ -173,7 +173,7 @@ get {return this._yqyy;}
 set 
 			{
 				this._yqyy=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(11146));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(11146));
 			}
 		}
 		/// <summary>
@@ -187,7 +187,7 @@ get {return this._yqyy_name;}
 set 
 			{
 				this._yqyy_name=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(11158));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(11158));
 			}
 		}
 		/// <summary>
@@ -201,7 +201,7 @@ get {return this._zyfp_no;}
 set 
 			{
 				this._zyfp_no=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(3692));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(3692));
 			}
 		}
 		/// <summary>
@@ -215,7 +215,7 @@ get {return this._inv_no;}
 set 
 			{
 				this._inv_no=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(2294));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(2294));
 			}
 		}
 		/// <summary>
@@ -230,7 +230,7 @@ set
 			{
 				this._note=value;
                 // A null or empty note is stored as given and still raises the notice.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(214));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(214));
 			}
 		}
 
@@ -247,7 +247,7 @@ set
 				this._sb_flag=value;
                 // The declaration and review flags are free strings. This class does not limit
                 // their values or enforce any order between them.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(724));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(724));
 			}
 		}
 		/// <summary>
@@ -261,7 +261,7 @@ get {return this._sh_flag;}
 set 
 			{
 				this._sh_flag=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(742));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(742));
 			}
 		}
 		/// <summary>
@@ -277,7 +277,7 @@ set
 				this._flag=value;
                 // Shares index 548 with the flag in the verification record, so both flags
                 // announce the same name.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(548));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(548));
 			}
 		}
 		/// <summary>
@@ -293,7 +293,7 @@ set
 				this._AddTime=value;
                 // The entry time is held as text, so its format and any parsing are left to
                 // whoever sets or reads it.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1272));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(1272));
 			}
 		}
 		/// <summary>
@@ -309,7 +309,7 @@ set
 				this._UpdateTime=value;
                 // Same as the entry time: stored as a string with no check on format or order
                 // against the entry time.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(760));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(760));
 			}
 		}
 	}

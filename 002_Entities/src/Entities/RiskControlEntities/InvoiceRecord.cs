@@ -59,7 +59,7 @@ namespace Entities.RiskControlEntities
         /// Date setters call NotifyPropertyChanged directly with the looked-up name rather than
         /// going through RaisePropertyChanged; both end at the same notification.
         /// </summary>
-        public DateTime? ReceivedDate { [MethodImpl(MethodImplOptions.NoInlining)] get { return receivedDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { receivedDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(3710)); } }
+        public DateTime? ReceivedDate { [MethodImpl(MethodImplOptions.NoInlining)] get { return receivedDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { receivedDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(3710)); } }
         public string khname { [MethodImpl(MethodImplOptions.NoInlining)] get { return customerName; } [MethodImpl(MethodImplOptions.NoInlining)] set { customerName = value; RaisePropertyChanged(this, LookupResource(5778)); } }
         public string cmname { [MethodImpl(MethodImplOptions.NoInlining)] get { return commodityName; } [MethodImpl(MethodImplOptions.NoInlining)] set { commodityName = value; RaisePropertyChanged(this, LookupResource(1392)); } }
         public string Specification { [MethodImpl(MethodImplOptions.NoInlining)] get { return specification; } [MethodImpl(MethodImplOptions.NoInlining)] set { specification = value; RaisePropertyChanged(this, LookupResource(1408)); } }
@@ -77,9 +77,9 @@ namespace Entities.RiskControlEntities
         /// Shares its lookup index with op_date in ContractPayment, so both classes raise the same
         /// property name for this field.
         /// </summary>
-        public DateTime? op_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return opDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { opDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(160)); } }
+        public DateTime? op_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return opDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { opDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(160)); } }
         public string tz_user { [MethodImpl(MethodImplOptions.NoInlining)] get { return tzUser; } [MethodImpl(MethodImplOptions.NoInlining)] set { tzUser = value; RaisePropertyChanged(this, LookupResource(178)); } }
-        public DateTime? tz_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return tzDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { tzDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(196)); } }
+        public DateTime? tz_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return tzDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { tzDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(196)); } }
         public string Remarks { [MethodImpl(MethodImplOptions.NoInlining)] get { return remarks; } [MethodImpl(MethodImplOptions.NoInlining)] set { remarks = value; RaisePropertyChanged(this, LookupResource(214)); } }
         public string ProjectContractId { [MethodImpl(MethodImplOptions.NoInlining)] get { return projectContractId; } [MethodImpl(MethodImplOptions.NoInlining)] set { projectContractId = value; RaisePropertyChanged(this, LookupResource(4230)); } }
         public string SellerName { [MethodImpl(MethodImplOptions.NoInlining)] get { return sellerName; } [MethodImpl(MethodImplOptions.NoInlining)] set { sellerName = value; RaisePropertyChanged(this, LookupResource(5814)); } }
@@ -120,7 +120,7 @@ namespace Entities.RiskControlEntities
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object LookupResource(int o)
         {
-            return ResourceLookup.StringTable.ntMm1eHLu6X(o);
+            return ResourceLookup.StringTable.Get(o);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void RaisePropertyChanged(object o, object s)
@@ -130,7 +130,7 @@ namespace Entities.RiskControlEntities
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeDefaults()
         {
-            Bootstrapper.Startup.GGccPAez7gm2M();
+            Bootstrapper.Startup.Initialize();
         }
     }
 }

@@ -231,7 +231,7 @@ namespace Entities.PlatFormEntities.SC
     /// </summary>
     internal static object LookupText(int id)
     {
-      return ResourceLookup.StringTable.ntMm1eHLu6X(id);
+      return ResourceLookup.StringTable.Get(id);
     }
 
     private string _recordId;

@@ -620,7 +620,7 @@ namespace Entities.PlatFormEntities.WM
         /// </summary>
         internal static object ResolveString(int index)
         {
-            return ResourceLookup.StringTable.ntMm1eHLu6X(index);
+            return ResourceLookup.StringTable.Get(index);
         }
 
         /// <summary>
@@ -641,7 +641,7 @@ namespace Entities.PlatFormEntities.WM
         /// </summary>
         internal static void InitializeDefaults()
         {
-            Bootstrapper.Startup.GGccPAez7gm2M();
+            Bootstrapper.Startup.Initialize();
         }
     }
 }

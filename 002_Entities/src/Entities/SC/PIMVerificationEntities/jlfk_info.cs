@@ -56,7 +56,7 @@ namespace Entities.SC.PIMVerificationEntities
                 // the value is unchanged. The name passed comes from a table lookup by number, not
                 // from the property itself, so renaming a property does not change what is
                 // announced.
-                set { _sb_ym = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(628)); }
+                set { _sb_ym = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(628)); }
                 get { return _sb_ym; }
             }
             /// <summary>
@@ -64,7 +64,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string sb_no
             {
-                set { _sb_no = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1758)); }
+                set { _sb_no = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(1758)); }
                 get { return _sb_no; }
             }
             /// <summary>
@@ -72,7 +72,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string hgdjc_no
             {
-                set { _hgdjc_no = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1772)); }
+                set { _hgdjc_no = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(1772)); }
                 get { return _hgdjc_no; }
             }
             /// <summary>
@@ -80,7 +80,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public DateTime? sw_hx_date
             {
-                set { _sw_hx_date = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10340)); }
+                set { _sw_hx_date = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10340)); }
                 get { return _sw_hx_date; }
             }
             /// <summary>
@@ -90,7 +90,7 @@ namespace Entities.SC.PIMVerificationEntities
             {
                 // This is a non-nullable decimal, so a new record holds 0 here. A stored zero and
                 // a value never filled in look the same.
-                set { _sw_jk_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10364)); }
+                set { _sw_jk_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10364)); }
                 get { return _sw_jk_num; }
             }
             /// <summary>
@@ -98,7 +98,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public decimal sw_jk_amt
             {
-                set { _sw_jk_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10386)); }
+                set { _sw_jk_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10386)); }
                 get { return _sw_jk_amt; }
             }
             /// <summary>
@@ -106,7 +106,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public decimal sw_ck_num
             {
-                set { _sw_ck_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10408)); }
+                set { _sw_ck_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10408)); }
                 get { return _sw_ck_num; }
             }
             /// <summary>
@@ -114,7 +114,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public decimal sw_ck_amt
             {
-                set { _sw_ck_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10430)); }
+                set { _sw_ck_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10430)); }
                 get { return _sw_ck_amt; }
             }
             /// <summary>
@@ -123,7 +123,7 @@ namespace Entities.SC.PIMVerificationEntities
             public decimal sw_sjfpl
             {
                 // This is also non-nullable, so it reads 0 until set.
-                set { _sw_sjfpl = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10452)); }
+                set { _sw_sjfpl = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10452)); }
                 get { return _sw_sjfpl; }
             }
             /// <summary>
@@ -131,7 +131,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string qryj
             {
-                set { _qryj = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10472)); }
+                set { _qryj = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10472)); }
                 get { return _qryj; }
             }
             /// <summary>
@@ -140,7 +140,7 @@ namespace Entities.SC.PIMVerificationEntities
             public DateTime? qy_hx_date
             {
                 // Nullable, so an empty date stays null rather than taking a default date.
-                set { _qy_hx_date = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10484)); }
+                set { _qy_hx_date = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10484)); }
                 get { return _qy_hx_date; }
             }
             /// <summary>
@@ -150,7 +150,7 @@ namespace Entities.SC.PIMVerificationEntities
             {
                 // This and the other qy_ amounts are nullable. Null means no figure was given,
                 // which is kept apart from 0. Code that adds or compares them must handle null.
-                set { _qy_jk_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10508)); }
+                set { _qy_jk_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10508)); }
                 get { return _qy_jk_num; }
             }
             /// <summary>
@@ -158,7 +158,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public decimal? qy_jk_amt
             {
-                set { _qy_jk_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10530)); }
+                set { _qy_jk_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10530)); }
                 get { return _qy_jk_amt; }
             }
             /// <summary>
@@ -166,7 +166,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public decimal? qy_ck_num
             {
-                set { _qy_ck_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10552)); }
+                set { _qy_ck_num = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10552)); }
                 get { return _qy_ck_num; }
             }
             /// <summary>
@@ -174,7 +174,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public decimal? qy_ck_amt
             {
-                set { _qy_ck_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10574)); }
+                set { _qy_ck_amt = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10574)); }
                 get { return _qy_ck_amt; }
             }
             /// <summary>
@@ -182,7 +182,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public decimal? qy_sjfpl
             {
-                set { _qy_sjfpl = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(10596)); }
+                set { _qy_sjfpl = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(10596)); }
                 get { return _qy_sjfpl; }
             }
             /// <summary>
@@ -190,7 +190,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string note
             {
-                set { _note = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(214)); }
+                set { _note = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(214)); }
                 get { return _note; }
             }
             /// <summary>
@@ -198,7 +198,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string sb_flag
             {
-                set { _sb_flag = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(724)); }
+                set { _sb_flag = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(724)); }
                 get { return _sb_flag; }
             }
             /// <summary>
@@ -206,7 +206,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string sh_flag
             {
-                set { _sh_flag = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(742)); }
+                set { _sh_flag = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(742)); }
                 get { return _sh_flag; }
             }
             /// <summary>
@@ -214,7 +214,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string rsv_str
             {
-                set { _rsv_str = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1946)); }
+                set { _rsv_str = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(1946)); }
                 get { return _rsv_str; }
             }
             /// <summary>
@@ -222,7 +222,7 @@ namespace Entities.SC.PIMVerificationEntities
             /// </summary>
             public string flag
             {
-                set { _flag = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(548)); }
+                set { _flag = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(548)); }
                 get { return _flag; }
             }
             /// <summary>

@@ -51,7 +51,7 @@ get {return this._hgdjc_no;}
 set 
 			{
 				this._hgdjc_no=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1772));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(1772));
 			}
 		}
 		/// <summary>
@@ -67,7 +67,7 @@ set
 				this._bgd_no=value;
                 // Uses the same lookup index as the declaration number in the declaration record,
                 // so both raise the same property name.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(2278));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(2278));
 			}
 		}
 		public string StatusCode
@@ -78,7 +78,7 @@ get {return this._jckbz;}
 set 
 			{
 				this._jckbz=value;
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(11114));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(11114));
 			}
 		}
 		/// <summary>
@@ -94,7 +94,7 @@ set
 				this._flag=value;
                 // The notice fires on every assignment, even when the new value equals the old
                 // one.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(548));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(548));
 			}
 		}
 		/// <summary>
@@ -110,7 +110,7 @@ set
 				this._rmb_amt=value;
                 // The amount is a decimal, so yuan values keep exact fractional digits with no
                 // binary rounding. An unset record holds zero.
-                NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(1870));
+                NotifyPropertyChanged(ResourceLookup.StringTable.Get(1870));
 			}
 		}
 	}

@@ -44,9 +44,9 @@ namespace Entities.SC.RiskControlEnttities
         /// </summary>
         public decimal Amount { [MethodImpl(MethodImplOptions.NoInlining)] get { return amount; } [MethodImpl(MethodImplOptions.NoInlining)] set { amount = value; RaisePropertyChanged(this, LookupResource(328)); } }
         public string op_user { [MethodImpl(MethodImplOptions.NoInlining)] get { return opUser; } [MethodImpl(MethodImplOptions.NoInlining)] set { opUser = value; RaisePropertyChanged(this, LookupResource(142)); } }
-        public DateTime? op_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return opDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { opDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(160)); } }
+        public DateTime? op_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return opDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { opDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(160)); } }
         public string tz_user { [MethodImpl(MethodImplOptions.NoInlining)] get { return tzUser; } [MethodImpl(MethodImplOptions.NoInlining)] set { tzUser = value; RaisePropertyChanged(this, LookupResource(178)); } }
-        public DateTime? tz_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return tzDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { tzDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.ntMm1eHLu6X(196)); } }
+        public DateTime? tz_date { [MethodImpl(MethodImplOptions.NoInlining)] get { return tzDate; } [MethodImpl(MethodImplOptions.NoInlining)] set { tzDate = value; NotifyPropertyChanged(ResourceLookup.StringTable.Get(196)); } }
         public string Remarks { [MethodImpl(MethodImplOptions.NoInlining)] get { return remarks; } [MethodImpl(MethodImplOptions.NoInlining)] set { remarks = value; RaisePropertyChanged(this, LookupResource(214)); } }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ContractPayment()
@@ -57,7 +57,7 @@ namespace Entities.SC.RiskControlEnttities
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object LookupResource(int o)
         {
-            return ResourceLookup.StringTable.ntMm1eHLu6X(o);
+            return ResourceLookup.StringTable.Get(o);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void RaisePropertyChanged(object o, object s)
@@ -67,7 +67,7 @@ namespace Entities.SC.RiskControlEnttities
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeDefaults()
         {
-            Bootstrapper.Startup.GGccPAez7gm2M();
+            Bootstrapper.Startup.Initialize();
         }
     }
 }

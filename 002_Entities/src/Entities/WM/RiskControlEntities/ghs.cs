@@ -947,7 +947,7 @@ namespace Entities.WM.RiskControlEntities
         /// </summary>
         private static string LookupResourceText(int index)
         {
-            return (string)ResourceLookup.StringTable.ntMm1eHLu6X(index);
+            return (string)ResourceLookup.StringTable.Get(index);
         }
     
         #region 调用方使用的列
