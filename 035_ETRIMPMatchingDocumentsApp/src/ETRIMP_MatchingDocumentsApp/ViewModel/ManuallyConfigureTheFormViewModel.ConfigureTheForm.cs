@@ -58,12 +58,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 dpCodeScope.yearFilter = filterContext;
                 // Takes the two characters at index 4 and 5 of the association number as the
                 // declaration code.
-                dpCodeScope.dpcode = (string)SubstringRange(AssociationNumber, 4, 2);
+                dpCodeScope.dpcode = SubstringRange(AssociationNumber, 4, 2);
                 if (DpcodeCollection.Count(dpCodeScope.MatchesDpCode) < 1)
                 {
                     // The prompt has no owner window. Only an explicit No aborts; Yes or a null
                     // result continues.
-                    bool? killToken = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, (string)FormatStringWithOne(GetResourceString(13576), dpCodeScope.dpcode), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
+                    bool? killToken = ETRIMP_MessageBoxWPF.Show((MetroWindow)null, FormatStringWithOne(GetResourceString(13576), dpCodeScope.dpcode), ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                     if (killToken == false)
                     {
                         return false;

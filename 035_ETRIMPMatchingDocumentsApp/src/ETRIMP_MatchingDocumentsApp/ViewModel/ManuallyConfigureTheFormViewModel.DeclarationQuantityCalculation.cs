@@ -308,7 +308,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     sumScope.Sum = 0;
                     ReferenceModel.Fp.ToList().ForEach(sumScope.AccumulateQuantity);
 
-                    this.BgdQntCalculation = (string)FormatStringWithOne(GetResourceString(14168), SubtractDecimal(GetCustomsExportFdQnt(GetBgd(ReferenceModel)), sumScope.Sum));
+                    this.BgdQntCalculation = FormatStringWithOne(GetResourceString(14168), SubtractDecimal(GetCustomsExportFdQnt(GetBgd(ReferenceModel)), sumScope.Sum));
                 }
                 else
                 {

@@ -37,7 +37,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private void FinishProcessing()
         {
             MTSMethod();
-            umLyhKMIG0 = false;
+            isRunInProgress = false;
         }
 
         private static bool IsEligibleForMatch(object e)
@@ -76,13 +76,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // The busy flag is cleared only after that call returns.
             Action refresh = helper.RefreshSummary;
             Application.Current.Dispatcher.Invoke(refresh, new object[0]);
-            umLyhKMIG0 = false;
+            isRunInProgress = false;
         }
 
         private void ResetProcessing()
         {
             MTSMethod();
-            umLyhKMIG0 = false;
+            isRunInProgress = false;
         }
 
         private static IEnumerable<string> GetFpNames(object e)

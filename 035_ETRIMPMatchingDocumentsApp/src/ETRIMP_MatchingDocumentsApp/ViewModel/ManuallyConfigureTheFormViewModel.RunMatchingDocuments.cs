@@ -78,7 +78,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             // ddpdCount is the number of declaration lines to be matched; it is shown with
             // ypdCount in the progress text.
             ddpdCount = context.BgdItems.Count();
-            LoadText = (string)FormatStringWithTwo(GetResourceString(16362), ypdCount, ddpdCount);
+            LoadText = FormatStringWithTwo(GetResourceString(16362), ypdCount, ddpdCount);
             Dictionary<string, ObservableCollection<NewMatchingBgdModel>> groups = new Dictionary<string, ObservableCollection<NewMatchingBgdModel>>();
             // Invoices are taken once for all sections; with none available the run stops and
             // clears isHaveFpData, so no declaration is flagged as unmatched in that case.

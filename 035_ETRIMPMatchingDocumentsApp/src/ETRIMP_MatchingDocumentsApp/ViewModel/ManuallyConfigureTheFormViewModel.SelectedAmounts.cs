@@ -70,13 +70,13 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 return;
             }
 
-            // umLyhKMIG0 blocks a second run while one is in progress. Every return below line 72
+            // isRunInProgress blocks a second run while one is in progress. Every return below line 72
             // must clear it. The background branch clears it in RunImportCallback instead.
-            if (umLyhKMIG0)
+            if (isRunInProgress)
             {
                 return;
             }
-            umLyhKMIG0 = true;
+            isRunInProgress = true;
 
             if (TheCurrentMatchingType == default(MatchingType))
             {
@@ -84,7 +84,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                 // needs allModifyModels. An empty source releases the flag and does nothing.
                 if (HasImportDetails ? matchingModels.Count < 1 : allModifyModels.Count < 1)
                 {
-                    umLyhKMIG0 = false;
+                    isRunInProgress = false;
                     return;
                 }
                 RunMatching2();
@@ -96,7 +96,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     CompanyCodeText = fpRemark;
                 }
                 AssociationNumber = ResolveYearText(CompanyCodeText);
-                umLyhKMIG0 = false;
+                isRunInProgress = false;
                 return;
             }
 
@@ -104,7 +104,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 if (matchingModels.Count < 1)
                 {
-                    umLyhKMIG0 = false;
+                    isRunInProgress = false;
                     return;
                 }
                 if (GlobalSystemParam.CAGJCompanyUsing)
@@ -123,7 +123,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     CompanyCodeText = fpRemark;
                 }
                 AssociationNumber = ResolveYearText(CompanyCodeText);
-                umLyhKMIG0 = false;
+                isRunInProgress = false;
                 return;
             }
 
@@ -131,12 +131,12 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             {
                 if (matchingModels.Count < 1)
                 {
-                    umLyhKMIG0 = false;
+                    isRunInProgress = false;
                     return;
                 }
                 LoadMatchingData();
                 BgdQntCalculation = GetResourceString(3660);
-                umLyhKMIG0 = false;
+                isRunInProgress = false;
             }
         }
 
@@ -164,7 +164,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             }
             // This is reached after both success and a caught exception, so the busy flag is never
             // left set by the background run.
-            umLyhKMIG0 = false;
+            isRunInProgress = false;
         }
 
         private void ClearWaitNewImg()

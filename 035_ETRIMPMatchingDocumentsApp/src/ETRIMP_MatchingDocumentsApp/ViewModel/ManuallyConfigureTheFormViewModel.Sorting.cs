@@ -200,16 +200,16 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         }
 
         /// <summary>
-        /// umLyhKMIG0 blocks a second start while a run is being prepared or running. Every
+        /// isRunInProgress blocks a second start while a run is being prepared or running. Every
         /// rejecting path resets it to false.
         /// </summary>
         private void RunAutoMatchingWorkflow(MetroWindow window)
         {
-            if (umLyhKMIG0)
+            if (isRunInProgress)
             {
                 return;
             }
-            umLyhKMIG0 = true;
+            isRunInProgress = true;
             try
             {
                 switch (TheCurrentMatchingType)
@@ -218,24 +218,24 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     case MatchingType.MTS_ZDPD_SD:
                         if (DgvSelectedItemBgd == null)
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         // MTS runs start only when no invoice on the selected row passes
                         // CanSelectEntry. MTS_ZDPD_SD also requires that none passes HasNoValue.
                         if (DgvSelectedItemBgd.Fp.Count(CanSelectEntry) != 0)
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         if (TheCurrentMatchingType == MatchingType.MTS_ZDPD_SD && DgvSelectedItemBgd.Fp.Count(HasNoValue) > 0)
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         if (!ValidateConfiguration(window))
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         // On a successful start, the flag stays true after this method returns.
@@ -247,7 +247,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     case MatchingType.MTS_ZDPD_ZD:
                         if (!PrepareSubmit(window))
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         WaitNewImg = true;
@@ -256,17 +256,17 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
                     case MatchingType.WZF:
                         if (DgvSelectedItemBgd == null)
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         if (DgvSelectedItemBgd.Fp.Count(IsEligibleForMatch) != 0)
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         if (!ValidateInput(window))
                         {
-                            umLyhKMIG0 = false;
+                            isRunInProgress = false;
                             return;
                         }
                         WaitNewImg = true;
@@ -277,7 +277,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             catch (Exception ex)
             {
                 // The flag is reset before the error is logged and shown, so the user can retry.
-                umLyhKMIG0 = false;
+                isRunInProgress = false;
                 LogException(ex, GetResourceString(18660));
                 ETRIMP_MessageBoxWPF.Show(window, GetResourceString(18672), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
             }

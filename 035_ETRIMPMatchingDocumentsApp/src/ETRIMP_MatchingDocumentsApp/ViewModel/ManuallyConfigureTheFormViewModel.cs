@@ -121,7 +121,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private string bgdCurrentText;
         private string bgdSelectedText;
         private string eTSEdhEeed;
-        private bool umLyhKMIG0;
+        private bool isRunInProgress;
         private string CkpWabtrTW;
         private static Func<CustomsDeclarationForExport, string> SBSHSYAryl;
         private static Func<MatchingModifyModel, string> referenceSelector;
