@@ -18,7 +18,7 @@ create table if not exists mac_info (ID text);
 -- The two interface tables whose rows the details search counts (DetailsSearchViewModel); the code names no column.
 create table if not exists ZX_INTERFACEPORTITEM_1V (ID text);
 create table if not exists ZX_IMPORTPLANPORTITEM_1N (ID text);
--- The new edition's submit (ManuallyConfigureTheFormViewModel.15): its rows under the names the screen renames them to,
+-- The new edition's submit (ManuallyConfigureTheFormViewModel.NewEditionCommands): its rows under the names the screen renames them to,
 -- with the columns InsertImportDetails / InsertExportDetails name.
 create table if not exists ImportDetailsTarget (tsjh_ID text, ldlp_no text, sz text, dpcode_ID text, dpcode text, sb_ym text, sb_pc text, sb_no text, fpcode_ID text, fp_dm text, zyfp_no text, fp_flag text, ghfns_no text, kpdate datetime, cmcode text, cmname text, cmunit text, qnt numeric, amt numeric, sl numeric, zsl text, se numeric, tsl numeric, ts_amt numeric, zysp_no text, ywlxcode text, ywlx text, note text, bgd_no text, sjly text, dzfp_no text);
 create table if not exists ExportDetailsTarget (tssb_ID text, ldlp_no text, dpcode_ID text, dpcode text, sb_ym text, sb_pc text, sb_no text, hgdjc_no text, inv_no text, bgd_no text, lj_date datetime, usd_amt numeric, usd_hl numeric, rmb_amt numeric, hxd_no text, cmcode text, cmname text, hgcmname text, cmunit text, sbcmcode text, sbcmname text, qnt numeric, ts_qnt text, ts_pri text, ckjh_amt text, tsl text, zzs_ts_amt text, xfs_ts_amt text, ywlxcode text, ywlx text, dlzm_no text, yqshzm_no text, dzbq_flag text, xxbq_flag text, note text, sjly text);
