@@ -25,8 +25,8 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
     /// </summary>
     public partial class ManuallyConfigureTheFormViewModel
     {
-        // hidden-string lookup under another name (the same numbers go through IntToObject/ResolveString)
-        internal static object BoxInt(int e)
+        // hidden-string lookup (the same numbers also go through DataAccessHelpers.FieldAccessors.HiddenString and ResolveString)
+        internal static object HiddenString(int e)
         {
             return Formatting.CryptoHelper.DecryptResourceString(e);
         }
@@ -116,7 +116,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             return Regex.IsMatch((string)e, (string)o);
         }
 
-        // the goods name as the same keys are built elsewhere (DalsaTo .7: hgcmname.Trim())
+        // the goods name as the same keys are built elsewhere (.ApplyMatchingDocuments: hgcmname.Trim())
         internal static object NormalizeGoodsName(object e)
         {
             return ((string)e).Trim();
@@ -583,7 +583,7 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
             e.LdlpNo = o;
         }
 
-        // join keys of the commodity-code adjustment (.26)
+        // join keys of the commodity-code adjustment (.CommodityPairHelpers)
         internal static object ConvertToDisplayValue(object e)
         {
             return Convert.ToString(e);

@@ -121,10 +121,10 @@ namespace ETRIMP_MatchingDocumentsApp.ViewModel
         private string bgdCurrentText;
         private string bgdSelectedText;
         private string eTSEdhEeed;
-        private bool umLyhKMIG0;
+        private bool isRunInProgress;
         private string CkpWabtrTW;
         private static Func<CustomsDeclarationForExport, string> SBSHSYAryl;
-        private static Func<MatchingModifyModel, string> MdNHifa1M4;
+        private static Func<MatchingModifyModel, string> referenceSelector;
         private static Func<MatchingModifyModel, string> DaZHP5Nian;
         private string bgdKeywordText;
         private bool IsFpRefreshNeeded;
