@@ -23,10 +23,10 @@ create table if not exists WM_SJGX_SLGL_SKKP_TJJC_HH (SB_YM text, SB_PC text, pc
 create table if not exists yw_slsqzt (slsqzt text, bak text);
 create table if not exists zzf (zzf_id text, fylx text, fynr text, kplx text, zyfp_no text, kprq datetime, amt decimal, sl decimal, se decimal, xfswsbh text, xfmc text, qsym text, jzym text);
 -- Issue 58 item 9, tables of DradaZo's SQL that 034's jobs reach: the taxpayer record the online-service window reads
--- (IntelligentReportDataCheckLogic.35 QuerySysInfo: the columns of its filing MERGE and those OnlineServiceViewModel reads),
+-- (IntelligentReportDataCheckLogic.SbsjAndSysInfo QuerySysInfo: the columns of its filing MERGE and those OnlineServiceViewModel reads),
 -- the received amounts the exchange-earnings dialog sums (RiskControlBizLogic GetSumShAmt), the filing changes and
--- the index check's statistics (RiskControlBizLogic.12 Zbtj_Rdbg, GetSaveTjfsSql), the taxpayer stores the customer
--- page's risk update writes once the platform answers (RiskControlBizLogic.10 UpdateGhsInfo, GhsRecord's columns) and the
+-- the index check's statistics (RiskControlBizLogic.Rdbg Zbtj_Rdbg, GetSaveTjfsSql), the taxpayer stores the customer
+-- page's risk update writes once the platform answers (RiskControlBizLogic.GhsInfo UpdateGhsInfo, GhsRecord's columns) and the
 -- suppliers and contacts the invoice-notice prints read (RiskControlBizLogic QueryGhsDataByTzdIdList, QuerySCGhsDataByTzdIdList).
 create table if not exists BusinessApp_integrationSysInfo (TYPE_CODE text, Area_Code text, sys_nsrsbh text, sys_name text, sys_shxydm text, system_code integer, nsrdj_no text, shxy_no text, nsr_name text);
 create table if not exists t_risk_ljxmttzd (guid text, ht_id text, ZB_SHJE decimal);
@@ -45,9 +45,9 @@ create table if not exists wmwtdb (wtdb_ID text, sb_no text, khxx_ID text, wt_cp
 create table if not exists wmscwtdb (sc_ID text, khxx_ID text, sq_date text, dbtsxy_no text, dbtsbb_date text, lc_type text, zf_cpcode text, zf_nsrdj_no text, zf_name text, acc_no text, bkname text, wm_dlckxy_no text, sb_flag text, sh_flag text, sb_ym text);
 create table if not exists wmrdxxb (view_ID text, khxx_ID text, nsrdj_no text, code text, name text, shxy_no text, zf_bank_account text, bkname text, acc_no text);
 -- Issue 58 item 9, more tables of DradaZo's SQL that 034's jobs read: the enterprise information page's extension records
--- (EnterpriseLogic.QueryEnterpriseKZ, EnterpriseKZEntity), the year-end settlement's declared bills (MxDataBackstageLogic.5
--- DeclareBGDQuery), the declaration year window's summary months (IntelligentReportDataCheckLogic.5 Get_tshzsb), the VAT
--- window's months (Get_nsbsb_sbym) and the outside-data download's last declaration date (IntelligentBussinessInformationCheckScore.4
+-- (EnterpriseLogic.QueryEnterpriseKZ, EnterpriseKZEntity), the year-end settlement's declared bills (MxDataBackstageLogic.DeclareBgdQuery
+-- DeclareBGDQuery), the declaration year window's summary months (IntelligentReportDataCheckLogic.NsbAndTshzSbym Get_tshzsb), the VAT
+-- window's months (Get_nsbsb_sbym) and the outside-data download's last declaration date (IntelligentBussinessInformationCheckScore.LoadEntities
 -- GetCkbgdData): the columns their SQL names.
 create table if not exists EnterpriceRDQZ (sysinf_kz_ID text, kzlx text, kz_info text, st_date text, end_date text, note text, sb_flag text, sh_flag text, flag text, bsy text, AddUserID text, AddTime text, UpdateUserID text, UpdateTime text, name text);
 create table if not exists bs_BillDeclareSbbgs (sbbgs text, BGDStatus text, failBeginTime text, failPoint1Type text, failPoint1Status text, correctBeginTime text, correctEndTime text, calEndTime text, IsMaxVersion integer);
@@ -55,7 +55,7 @@ create table if not exists bs_BillDeclareSbbgs_Max (sbbgs text, BGDStatus text, 
 create table if not exists tb_tshz_qnbdm_jsmx (aac001 text, sb_ym text);
 create table if not exists tb_nsb_qnbdm_jsmx_z (aaz003 text, sb_ym text);
 create table if not exists bgd_ck (bgrq text);
--- The business-code rows the hub's feedback print hands its report (IntelligentBussinessInformationCheckScore.4
+-- The business-code rows the hub's feedback print hands its report (IntelligentBussinessInformationCheckScore.LoadEntities
 -- GetYdcodeShydfk, from IntegrationPlatViewModel.5 PrintFeedbackReport): the columns its SQL names.
 create table if not exists YdCode (YDQD text, YDGZ text);
 -- the company's service code (_SC production, _WM foreign trade), read by the starts (011 IntelligentReportDataCheckLogic
@@ -66,14 +66,14 @@ create table if not exists SYSTEM_SERVICE (SERVICECODE text);
 create table if not exists RT_Sb_Onlinesbd_S (sshjly text, dlcode text, CZLX text, sbzl text, ybzlc7 text, ybzlc9 text, yjly text);
 -- the tax periods DetailCollectionBizLogic.is_cksh reads (010's WM receipt dialog, a declaration's check)
 create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, enddate text, jkflag text);
--- The declaration QR-code tables DeclarationDataLogic.3 reads and writes (GetEwmcode's sb_hz, GetEncryptEwmcode's keyList,
+-- The declaration QR-code tables DeclarationDataLogic.SbFlagAndEwmcode reads and writes (GetEwmcode's sb_hz, GetEncryptEwmcode's keyList,
 -- UpdSysinfEwmcode's bgdSysInfo), reached by 034's foreign-trade service 申报 (FTCSDataDeclareViewModel ->
--- DeclarationDataLogic.22 DeclareBusinessLogic_ZGRD): the columns their statements name.
+-- DeclarationDataLogic.DeclareBusinessZgrd DeclareBusinessLogic_ZGRD): the columns their statements name.
 create table if not exists sb_hz (ywlcid text, tabname text, sbsj text, sbzt text, sbflag text, ColumnName text, ewmcode text);
 create table if not exists keyList (keyMc text, keyTypeFlag text, keyValue text);
 create table if not exists bgdSysInfo (MsgOut text);
 -- Issue 58 item 9, tables of IntelligentReportDataCheckLogic that 034's check pages read: the ledger the self-run page's first
--- ball reads (.19 QueryLedger, from ForeignTradeAutotrophyViewModel.2 LedgerCheck; the columns .19's SQL names and those the
+-- ball reads (.CancelBgdDeclaration QueryLedger, from ForeignTradeAutotrophyViewModel.2 LedgerCheck; the columns .CancelBgdDeclaration's SQL names and those the
 -- step reads from its Ledger rows) and the purchase invoices, orders and declarations whose missing declaration number the
 -- agency page's ball 4 counts (Agency034 QueryPurchaseInvoiceListg4, from ForeignTradeAgencyViewModel.3 PurchaseInvoiceCheck).
 create table if not exists etrimp_tssbmxb_lp (ledger_ID text, sbym text, sbpc text, goodsno text, merchand_no text, lp_sale_date text, Num text, DeclarationNo text);

@@ -1,4 +1,4 @@
-// The where part of the VFP update that piece .37's Update_vfp builds
+// The where part of the VFP update that piece .ToDbf's Update_vfp builds
 // ("update T set <columns> where " + FormatRow(row, T, usage) + ")"), declared nowhere in the first
 // commit. Written from that caller: the condition opens the parenthesis the caller closes and keys
 // the row by the table's first column (the column BuildColumnList treats apart for point reports).

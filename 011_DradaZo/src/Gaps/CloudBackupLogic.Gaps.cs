@@ -1,6 +1,6 @@
 // CloudBackupLogic members other parts call that stand in none of its pieces, or in another form (written from the
 // callers: 017 DataBackUpViewModel and 034 CloudBackupWindow call it beside UpdateBgdDataCjUnit,
-// the forwarder to PlatformProcessing of CloudBackupLogic.20).
+// the forwarder to PlatformProcessing of CloudBackupLogic.CloudFiles).
 namespace DradaZo
 {
     public partial class CloudBackupLogic
@@ -13,7 +13,7 @@ namespace DradaZo
 
         /// <summary>
         /// The company check of a restore in the form 017 DataBackUpViewModel calls: true when the
-        /// backup at path/dbName belongs to this company; msg gets the prompt (CloudBackupLogic.18).
+        /// backup at path/dbName belongs to this company; msg gets the prompt (CloudBackupLogic.SilentBackup).
         /// </summary>
         public bool IsCheckCpInfo(string path, string dbName, ref string msg)
         {

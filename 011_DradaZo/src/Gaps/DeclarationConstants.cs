@@ -21,7 +21,7 @@ namespace DradaZo
         }
     }
 
-    /// <summary>Stored procedures of the online declaration database that DeclarationDataLogic.4 queries.</summary>
+    /// <summary>Stored procedures of the online declaration database that DeclarationDataLogic.PathAndZip queries.</summary>
     public static class GenerateDBFProxy
     {
         public static class Procedures
@@ -31,7 +31,7 @@ namespace DradaZo
         }
     }
 
-    /// <summary>Stored procedures the CA key check (DeclarationDataLogic.24) runs.</summary>
+    /// <summary>Stored procedures the CA key check (DeclarationDataLogic.CryptSign) runs.</summary>
     public static class Time
     {
         public static class procedure
@@ -52,7 +52,7 @@ namespace DradaZo
     internal static class DeclarationDataOperateExtensions
     {
         /// <summary>
-        /// Named queries of DeclarationDataLogic.7. Only the basic select pair is known (its twin in 003,
+        /// Named queries of DeclarationDataLogic.ControlData. Only the basic select pair is known (its twin in 003,
         /// DeclarationDataBusinessLogic.Sel_GetDataSet, spells the SQL); a name whose text stands nowhere gives null.
         /// </summary>
         internal static DataSet Get_DataSet(this DataOperate dataOperate, string sqlName, params object[] args)
@@ -79,7 +79,7 @@ namespace DradaZo
         public const string Declare_sbno = "RowOrder_Sbr";
     }
 
-    /// <summary>Declaration tables DeclarationDataLogic.19 updates by name (the comment there: "将ygd状态更新为2").</summary>
+    /// <summary>Declaration tables DeclarationDataLogic.DeclarationWzf updates by name (the comment there: "将ygd状态更新为2").</summary>
     public static class DeclareTables
     {
         public static class YGD
@@ -88,7 +88,7 @@ namespace DradaZo
         }
     }
     /// <summary>
-    /// Table, title, field and mode names of the supplementary declarations (DeclarationDataLogic.20 OtherDeclare).
+    /// Table, title, field and mode names of the supplementary declarations (DeclarationDataLogic.OtherDeclare OtherDeclare).
     /// Nothing in the repository reveals them; as the other constant classes, each name holds itself.
     /// </summary>
     public static class DataConstants

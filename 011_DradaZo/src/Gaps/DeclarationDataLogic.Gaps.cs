@@ -85,10 +85,10 @@ namespace DradaZo
             return System.IO.File.Exists(path);
         }
 
-        /// <summary>MD5 values of the files of the last declaration package (Encry_zip fills it; the cloud upload of .11 sends it).</summary>
+        /// <summary>MD5 values of the files of the last declaration package (Encry_zip fills it; the cloud upload of .TssbInfoNewWM sends it).</summary>
         private readonly System.Collections.Generic.Dictionary<string, string> PNpOCVE9G = new System.Collections.Generic.Dictionary<string, string>();
 
-        // PDF_INFO readers CreatePDF (.12) uses: the flag picks the report, the name and the
+        // PDF_INFO readers CreatePDF (.CreatePdf) uses: the flag picks the report, the name and the
         // coordinates go to the seal.
         private static object GetPdfFlag(PDF_INFO info)
         {
@@ -118,16 +118,16 @@ namespace DradaZo
             return new ETRIMP_BusinessLogic.DeclarationDataBusinessLogic().ReturnEwmcode(source);
         }
     
-        // Set nowhere in the first commit: SetDataDealWithWM (.10) hands them to UpdateBgdSbzt as they are.
+        // Set nowhere in the first commit: SetDataDealWithWM (.TableSbDeclareWM) hands them to UpdateBgdSbzt as they are.
         private string tb_bgd_pch;
         private string tb_bgd_je;
 
-        /// <summary>Text the CA key check (.24) puts before the configured value when the key does not open.</summary>
+        /// <summary>Text the CA key check (.CryptSign) puts before the configured value when the key does not open.</summary>
         private const string ErrMsg_CheckCa_Normal = "CA锁校验失败：";
 
         /// <summary>
-        /// After each declaration XML is saved (.15): records the file's MD5 (GetMD5Str of .24) in the package
-        /// digests the cloud upload (.11) sends.
+        /// After each declaration XML is saved (.ControlDataWM): records the file's MD5 (GetMD5Str of .CryptSign) in the package
+        /// digests the cloud upload (.TssbInfoNewWM) sends.
         /// </summary>
         private void LoadEncryptCodeKey(string filePath)
         {
@@ -138,13 +138,13 @@ namespace DradaZo
                 PNpOCVE9G[md5] = string.Empty;
         }
 
-        /// <summary>The table a declaration query (.6) reads: the name as given.</summary>
+        /// <summary>The table a declaration query (.SbFlags) reads: the name as given.</summary>
         private static object GetTableName(string tabName, int kind)
         {
             return tabName;
         }
 
-        // DeclarationDataLogic.23 (the ZGRD pre-declaration check) reads a declaration's table short name,
+        // DeclarationDataLogic.CheckZgrd (the ZGRD pre-declaration check) reads a declaration's table short name,
         // sets its row count and logs a wrong change parameter through these.
         private static string Get_vc(ETRIMP_BusinessLogic.Declare declare)
         {

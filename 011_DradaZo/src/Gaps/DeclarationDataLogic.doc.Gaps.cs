@@ -14,10 +14,10 @@ namespace DradaZo
         /// the upload reports that no signature was obtained.</summary>
         private Dictionary<string, string> _signInfoDic;
 
-        /// <summary>The count query prefix OtherDeclare (.20) puts before the SpPc table and its condition.</summary>
+        /// <summary>The count query prefix OtherDeclare (.OtherDeclare) puts before the SpPc table and its condition.</summary>
         private const string DataBase = "select count(*) from ";
 
-        /// <summary>ToDeclarationData as OtherDeclare (.20) calls it: the nine values of the object[] form, in its order
+        /// <summary>ToDeclarationData as OtherDeclare (.OtherDeclare) calls it: the nine values of the object[] form, in its order
         /// (period, target folder, declaration path, tables, two progress texts, data, mode, batch).</summary>
         public object[] ToDeclarationData(string sbYm, string targetDir, string path, List<Declare> declares, string ruleId,
             string ruleName, System.Data.DataSet data, string mode, string sbPc)

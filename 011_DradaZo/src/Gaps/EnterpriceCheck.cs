@@ -1,6 +1,6 @@
 // DradaZo.EnterpriceCheck.UIBackStatus stands nowhere (015's WelriVel.EnterpriceCheck.UIBackStatus
 // holds only its IRefreshConnection): the feedback readers of IntelligentBussinessInformationCheckScore
-// (.6/.7/.10) collect their statements and indicator columns in it, and 034's
+// (.DzFkdit/.TabFkdit/.DzfkDataSet) collect their statements and indicator columns in it, and 034's
 // CertificationFeedbackViewModel.6 runs and clears DradaZo.EnterpriceCheck.UIBackStatus.listSql_Fk.
 // Written from those callers, with only the members they use (and GetServiceVersion for 034's version check).
 using System.Collections.Generic;

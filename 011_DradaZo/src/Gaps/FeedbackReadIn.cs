@@ -14,7 +14,7 @@ using static ETRIMP_Common.CommonEnum;
 namespace DradaZo
 {
     /// <summary>
-    /// The feedback-file reader IntelligentBussinessInformationCheckScore (.15/.16) and ExportBrokerCertification call.
+    /// The feedback-file reader IntelligentBussinessInformationCheckScore (.AuditingFeedbackFile/.CheckSysInfo) and ExportBrokerCertification call.
     /// Written from its callers: a feedback file (an .xml, or a .zip of them) is unpacked into a temporary folder
     /// (CheckFile), read into a data set whose "SysInfo" table describes the sender (CheckFkXmlData), each other
     /// table becomes one Declare of the feedback (CreatObjXmlData_ZS / MakeZsFkData), its rows go into the local

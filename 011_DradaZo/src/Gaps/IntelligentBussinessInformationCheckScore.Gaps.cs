@@ -8,15 +8,15 @@ namespace DradaZo
 {
     public partial class IntelligentBussinessInformationCheckScore
     {
-        /// <summary>the stored system information the next feedback is checked against (.16, after a reload)</summary>
+        /// <summary>the stored system information the next feedback is checked against (.CheckSysInfo, after a reload)</summary>
         private void SetSourceDataSet(DataSet ds)
         {
             SourceDataSet = ds;
         }
 
-        // Small helpers the pieces .9/.11/.12/.14 call, declared nowhere (written as their call sites use them).
+        // Small helpers the pieces .SchxRelation/.SbfkDataSet/.DsRelation/.HxAndMsck call, declared nowhere (written as their call sites use them).
 
-        /// <summary>the statement .13 Upd_tshz_lj runs: 003 SimplifyMergeTax.Upd_tshz_lj, called as 042's copy of this class calls it</summary>
+        /// <summary>the statement .ShFlagUpdates Upd_tshz_lj runs: 003 SimplifyMergeTax.Upd_tshz_lj, called as 042's copy of this class calls it</summary>
         private static string addTshzByLj(string keyname, string keyValue)
         {
             return ETRIMP_BusinessLogic.SimplifyMergeTax.Upd_tshz_lj(keyname, keyValue);
@@ -85,7 +85,7 @@ namespace DradaZo
         }
     }
 
-    /// <summary>File helpers .15 calls (written from the call: remove the temporary folder of one import).</summary>
+    /// <summary>File helpers .AuditingFeedbackFile calls (written from the call: remove the temporary folder of one import).</summary>
     internal static class CommonCheck
     {
         /// <summary>deletes a folder (with what it holds when recursive) or a file; nothing when neither exists</summary>

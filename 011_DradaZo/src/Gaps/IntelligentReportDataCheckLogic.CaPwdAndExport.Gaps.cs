@@ -1,5 +1,5 @@
-// Constants and the text helper IntelligentReportDataCheckLogic.36 reads; the classes stand nowhere in the repository.
-// The CA password statement updates the table IntelligentReportDataCheckLogic.35 reads the password from; the caller
+// Constants and the text helper IntelligentReportDataCheckLogic.CaPwdAndExport reads; the classes stand nowhere in the repository.
+// The CA password statement updates the table IntelligentReportDataCheckLogic.SbsjAndSysInfo reads the password from; the caller
 // appends the quoted password.
 namespace DradaZo
 {

@@ -1,4 +1,4 @@
-// SQL texts and the database-type reader IntelligentReportDataCheckLogic.19 uses; the classes stand nowhere in the
+// SQL texts and the database-type reader IntelligentReportDataCheckLogic.CancelBgdDeclaration uses; the classes stand nowhere in the
 // repository. The statements read the tables the same piece queries by name (etrimp_bgdsjqdb: the declaration list with
 // its status sbzt, etrimp_tssbmxb_lp: the ledger); {0} month and {1} batch are filled by the caller.
 using EvmeBex;

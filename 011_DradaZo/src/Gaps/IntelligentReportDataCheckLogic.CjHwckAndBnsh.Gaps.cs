@@ -1,8 +1,8 @@
-// Get/set pairs over hwcksb_info / tgbs_info fields that IntelligentReportDataCheckLogic.3 (SelectCjHwck) calls but that
+// Get/set pairs over hwcksb_info / tgbs_info fields that IntelligentReportDataCheckLogic.CjHwckAndBnsh (SelectCjHwck) calls but that
 // stand in no piece (obfuscated helpers, written from their uses). Where the name shows the field (bgd_no, th_qnt,
 // sb_no, hwcksb_ID, sb_ym) it is read or written by that name; the fields whose names the code does not show
 // (quantity, the five amounts, the eight text fields, the two code lists) come through the hidden-string provider
-// (HiddenFieldName(), string.Empty) as .39's readers do: they read null / 0 and are not written.
+// (HiddenFieldName(), string.Empty) as .RowReaders's readers do: they read null / 0 and are not written.
 using System;
 using CertificationEntities.SC;
 using DetailEntities.SC;

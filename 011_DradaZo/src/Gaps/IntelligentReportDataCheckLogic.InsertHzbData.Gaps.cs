@@ -1,6 +1,6 @@
-// Helpers IntelligentReportDataCheckLogic.6 (InsertHzbData, the summary table of the refund calculation) calls but that
+// Helpers IntelligentReportDataCheckLogic.InsertHzbData (InsertHzbData, the summary table of the refund calculation) calls but that
 // stand in no piece; written from their uses. The readers of the refund calculation (GlobalSystemParam.CommonTshzCalEntiy)
-// take its fields in the roles .10/.13 give them: the cumulative output-tax adjustment (zzsxselj), the cumulative
+// take its fields in the roles .CalculateTshzb/.TshzFbData give them: the cumulative output-tax adjustment (zzsxselj), the cumulative
 // deduction (zzsbddklj), the ending carry-over (qmldse) and the period text (sq_ym).
 using System;
 using ETRIMP_Common;

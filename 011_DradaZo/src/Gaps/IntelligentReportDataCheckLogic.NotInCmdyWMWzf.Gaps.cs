@@ -1,6 +1,6 @@
-// Join helpers of IntelligentReportDataCheckLogic.31 (SelectNotInCmdyCmcode_WM_WZF: warehousing declarations whose
+// Join helpers of IntelligentReportDataCheckLogic.NotInCmdyWMWzf (SelectNotInCmdyCmcode_WM_WZF: warehousing declarations whose
 // commodity code is in neither the commodity catalogue nor the single-code change records), written from their uses in
-// the same pattern as .39's chain: matched details by tssb_ID, the unmatched ones as a key (id, cmcode, bgd_no, sb_no)
+// the same pattern as .RowReaders's chain: matched details by tssb_ID, the unmatched ones as a key (id, cmcode, bgd_no, sb_no)
 // checked against the change records by bgd_no, and the remaining ones as (batch, serial, cmcode).
 using System;
 using System.Collections.Generic;
@@ -57,7 +57,7 @@ namespace DradaZo
         public string cmcode { get; }
     }
 
-    /// <summary>Number conversion of query results (.31).</summary>
+    /// <summary>Number conversion of query results (.NotInCmdyWMWzf).</summary>
     internal static class ObjectHelper
     {
         /// <summary>The text as a whole number; 0 when it is none.</summary>

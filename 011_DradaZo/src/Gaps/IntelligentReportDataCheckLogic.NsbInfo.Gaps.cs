@@ -1,4 +1,4 @@
-// Readers/writers of the VAT return (nsb_info) that IntelligentReportDataCheckLogic.4 calls but that stand in no piece.
+// Readers/writers of the VAT return (nsb_info) that IntelligentReportDataCheckLogic.NsbInfo calls but that stand in no piece.
 // Written from their uses: InsertNsbInfo writes the amounts in the column order of the nsb_info table (002
 // Entities.WM.RiskControlEntities.nsb_info: rmb_amt, rmb_amt_lj, bmzdkse, bmzdkse_lj, xxse, jxse, sqldse, jxsezc,
 // ytse, cbse, ydkse, sdkse, ynse, qmldse, sb_flag), and GetNsbData works out ydkse, sdkse, ynse and qmldse as

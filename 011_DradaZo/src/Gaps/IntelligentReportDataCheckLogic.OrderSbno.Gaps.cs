@@ -1,7 +1,7 @@
-// Helpers IntelligentReportDataCheckLogic.34 (declaration numbers of the foreign-trade declarations) calls but that stand
+// Helpers IntelligentReportDataCheckLogic.OrderSbno (declaration numbers of the foreign-trade declarations) calls but that stand
 // in no piece; written from their uses. ReadColumnValue reads the ColumnTemp's ColumnT (the text column the query of
 // declaration tables fills); ReadFieldText groups the rows by a column the code does not show (hidden: every row falls in
-// one group). The two export declarations of DeclarationWM run the paperless declaration (DeclarationDataLogic.19
+// one group). The two export declarations of DeclarationWM run the paperless declaration (DeclarationDataLogic.DeclarationWzf
 // Declaration_WZF): nothing shows another flow for those two enterprise types.
 using System;
 using System.Data;
@@ -21,7 +21,7 @@ namespace DradaZo
         private static ValueBox<IGrouping<string, DataRow>> WrapGrouping(IGrouping<string, DataRow> group) => new ValueBox<IGrouping<string, DataRow>>(group);
     }
 
-    /// <summary>Holds one value (a group of rows in .34).</summary>
+    /// <summary>Holds one value (a group of rows in .OrderSbno).</summary>
     public sealed class ValueBox<T>
     {
         private readonly T value;

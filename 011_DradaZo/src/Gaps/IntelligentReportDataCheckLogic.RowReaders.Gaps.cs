@@ -1,6 +1,6 @@
-// Field readers that IntelligentReportDataCheckLogic.39/.27/.20 call but that stand in no piece (obfuscated helpers,
+// Field readers that IntelligentReportDataCheckLogic.RowReaders/.SummaryData/.InvoiceNumbers call but that stand in no piece (obfuscated helpers,
 // written from their uses). Each reads one field of a detail row or entity (DataRow column or public property). Where
-// the neighbouring code shows the field (inv_no and note: CreateDeclarationNote; bgd_no: .20 compares the first 18
+// the neighbouring code shows the field (inv_no and note: CreateDeclarationNote; bgd_no: .InvoiceNumbers compares the first 18
 // characters with bgd_no; tssb_ID) it is read by that name; the fields whose names the code does not show are hidden
 // (no id known): their names come through the hidden-string provider, which returns string.Empty, so they read null.
 using System;
@@ -44,20 +44,20 @@ namespace DradaZo
             return text.Length - start > length ? text.Substring(start, length) : text.Substring(start);
         }
 
-        /// <summary>The single value a query returns (.27).</summary>
+        /// <summary>The single value a query returns (.SummaryData).</summary>
         private static object GetScalarData(DataOperate operate, string sql)
         {
             return operate.GetSingle(sql);
         }
 
-        /// <summary>Runs a batch of statements (.27).</summary>
+        /// <summary>Runs a batch of statements (.SummaryData).</summary>
         private static int ExecuteSql(DataOperate operate, string sql)
         {
             return operate.ExecuteSql(sql);
         }
 
         /// <summary>
-        /// The update of the piece count (inv_no) of one record of t_tssb_info (key t_tssb_id, as .20's other SQL
+        /// The update of the piece count (inv_no) of one record of t_tssb_info (key t_tssb_id, as .InvoiceNumbers's other SQL
         /// joins it) or t_ck_info (the caller hands the customs declaration number, bgd_no).
         /// </summary>
         private static string UpdateInvNO(string inv_no, string id, string tableName)
@@ -79,7 +79,7 @@ namespace DradaZo
 {
     public partial class IntelligentReportDataCheckLogic
     {
-        /// <summary>The exemption code of a detail (.38): a field the code does not show (hidden: reads null).</summary>
+        /// <summary>The exemption code of a detail (.Nssbvat): a field the code does not show (hidden: reads null).</summary>
         private static object AsCodeExempt(object c) => ReadMember(c, HiddenFieldName());
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace DradaZo
 {
     /// <summary>
-    /// Table keys .17 compares a checked table's name with (Get_all_sbym) and hands to SQLPackage.Check.MinmaxSbym.
+    /// Table keys .SbYmChecks compares a checked table's name with (Get_all_sbym) and hands to SQLPackage.Check.MinmaxSbym.
     /// Internal, so 024's namespace Entity stays as it is for other assemblies; no other 011 file names Entity.X.
     /// </summary>
     internal static class Entity
@@ -15,7 +15,7 @@ namespace DradaZo
         public const string K_DETAILBASAE = "D";
     }
 
-    /// <summary>SQL of the .17 checks, table and column names as .17's own SQL names them.</summary>
+    /// <summary>SQL of the .SbYmChecks checks, table and column names as .SbYmChecks's own SQL names them.</summary>
     internal static class SQLPackage
     {
         internal static class Check

@@ -1,4 +1,4 @@
-// Helpers IntelligentReportDataCheckLogic.35 calls that stand nowhere in the repository (written
+// Helpers IntelligentReportDataCheckLogic.SbsjAndSysInfo calls that stand nowhere in the repository (written
 // from its calls: the period held for the declaration system, the where-clause lookup of a data
 // set, and lower-casing of the column names the declaration system returns in upper case).
 using System.Data;

@@ -1,4 +1,4 @@
-// Gaps of IntelligentReportDataCheckLogic.18 (Haizhu declaration data, cancel of a declared batch): they stand
+// Gaps of IntelligentReportDataCheckLogic.SummaryDeclareAndCancel (Haizhu declaration data, cancel of a declared batch): they stand
 // nowhere in the repository, written from that caller.
 using EvmeBex;
 

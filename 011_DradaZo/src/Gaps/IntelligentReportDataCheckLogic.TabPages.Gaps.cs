@@ -1,8 +1,8 @@
-// CheckPeriodGaps, which IntelligentReportDataCheckLogic.16 (SelectSbContinuousCheck, the continuity check of the
+// CheckPeriodGaps, which IntelligentReportDataCheckLogic.TabPages (SelectSbContinuousCheck, the continuity check of the
 // tax returns) calls but which stands in no piece; written from its call: for the master table of one tax (rows
 // filtered by the caller's condition), the months of sb_ym's year up to sb_ym that have no return add one row to the
 // result (HZSJ the period checked, BBBM the SBLB code of the condition, FS the number of missing returns, CSMC the
-// tax's name, JDSM the missing months). The period column is sb_ym, as in the other return tables .16 reads.
+// tax's name, JDSM the missing months). The period column is sb_ym, as in the other return tables .TabPages reads.
 using System;
 using System.Collections.Generic;
 using System.Data;

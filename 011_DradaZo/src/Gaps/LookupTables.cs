@@ -1,4 +1,4 @@
-// The obfuscator's compiler-generated string-switch caches IntelligentBussinessInformationCheckScore .11/.12 fill
+// The obfuscator's compiler-generated string-switch caches IntelligentBussinessInformationCheckScore.SbfkDataSet/.DsRelation fill
 // and read (004's LookupTables is internal to ETRIMP_Common): plain fields.
 internal static class LookupTables
 {

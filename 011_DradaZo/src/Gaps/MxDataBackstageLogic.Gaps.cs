@@ -1,4 +1,4 @@
-// Helper MxDataBackstageLogic.4 calls that stands in none of its pieces: the four-part string
+// Helper MxDataBackstageLogic.BgdCmcodeType calls that stands in none of its pieces: the four-part string
 // concatenation its update statements are built with (parts are hidden strings and the row id).
 namespace DradaZo.YearEndSettlement
 {

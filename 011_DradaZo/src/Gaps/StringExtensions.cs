@@ -14,7 +14,7 @@ namespace DradaZo
             return string.Format(format, args);
         }
 
-        /// <summary>the date the value reads as (IntelligentBussinessInformationCheckScore.4 calls it on its query text with the value read)</summary>
+        /// <summary>the date the value reads as (IntelligentBussinessInformationCheckScore.LoadEntities calls it on its query text with the value read)</summary>
         public static System.DateTime ToDate(this string text, string value)
         {
             return System.Convert.ToDateTime(value);

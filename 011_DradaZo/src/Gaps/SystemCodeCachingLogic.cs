@@ -1,5 +1,5 @@
 // ETRIMP_CacheLogic.SystemCodeCachingLogic (callers spelled BELMETRA_CacheLogic): the cached company codes and the keyed SQL texts of
-// the company-info table that DeclarationDataLogic.21 formats; the class stands nowhere in the repository. The codes are
+// the company-info table that DeclarationDataLogic.DeclareZgrd formats; the class stands nowhere in the repository. The codes are
 // the ones the start check loads into GlobalSystemParam (area code, company code, social credit code); each SQL text is
 // the plainest statement its key names, with the placeholders its caller fills.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// String helper MxDataBackstageLogic.8 calls (namespace YZUtility, absent from the repository):
+// String helper MxDataBackstageLogic.Settlements calls (namespace YZUtility, absent from the repository):
 // written from its calls, a blank test.
 namespace YZUtility
 {

@@ -1,6 +1,6 @@
-// Names the year-end settlement pieces (MxDataBackstageLogic.2/.5, InvoceAnalyzeLogic) read and that stand nowhere in the
+// Names the year-end settlement pieces (MxDataBackstageLogic.BgdCheck/.DeclareBgdQuery, InvoceAnalyzeLogic) read and that stand nowhere in the
 // repository; written from those call sites. Texts are plain messages; the special SQL parts are the ones the sibling
-// queries of MxDataBackstageLogic.2 spell out ("order by date", "limit 1000").
+// queries of MxDataBackstageLogic.BgdCheck spell out ("order by date", "limit 1000").
 using System.Collections.Generic;
 
 namespace DradaZo.YearEndSettlement
