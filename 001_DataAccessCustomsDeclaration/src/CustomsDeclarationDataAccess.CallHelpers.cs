@@ -13,7 +13,7 @@ namespace DataAccess_CustomsDeclaration
     public partial class CustomsDeclarationDataAccess
     {
         /// <summary>
-        /// Reads the exemption mode's name (GetExemptionModeName of .14, left out, read the same member).
+        /// Reads the exemption mode's name (GetExemptionModeName of .ImportFieldAccessors, left out, read the same member).
         /// </summary>
         private static string ReadAsString(object value)
         {

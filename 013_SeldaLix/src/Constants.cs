@@ -1,6 +1,6 @@
 namespace SeldaLix
 {
-    // The constant sets InvoiceDataLogic.5 builds its data-pick SQL from. Nothing in the code shows
+    // The constant sets InvoiceDataLogic.SjTq builds its data-pick SQL from. Nothing in the code shows
     // their values, so each holds its own name (see /work/notes/Issue10a.md, plain values).
 
     /// <summary>表名</summary>
