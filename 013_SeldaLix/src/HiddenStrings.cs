@@ -16,7 +16,7 @@ namespace MessageResources
 {
     internal static class Lookup
     {
-        internal static string Vqmux9A7e(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }

@@ -259,7 +259,7 @@ namespace SeldaLix
             internal static object ResolveString(int o)
             {
                 // The number is only a lookup key and is passed to the lookup unchanged.
-                return MessageResources.Lookup.Vqmux9A7e(o);
+                return MessageResources.Lookup.Get(o);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

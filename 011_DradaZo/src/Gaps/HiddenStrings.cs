@@ -30,6 +30,6 @@ namespace DradaZo.YearEndSettlement
 {
     public partial class MxDataBackstageLogic
     {
-        private static string batnultyWiqeuZxC78A(int id) => string.Empty;
+        private static string HiddenString(int id) => string.Empty;
     }
 }

@@ -25,9 +25,9 @@ namespace DradaZo.YearEndSettlement
             // rather than a result object.
             if (string.IsNullOrWhiteSpace(sbym) && string.IsNullOrWhiteSpace(startTime))
             {
-                throw new Exception((string)batnultyWiqeuZxC78A(313804));
+                throw new Exception((string)HiddenString(313804));
             }
-            string sqlFormat = (string)batnultyWiqeuZxC78A(313816);
+            string sqlFormat = (string)HiddenString(313816);
             Entities.InterfaceResultEntity interfaceResultEntity = new Entities.InterfaceResultEntity();
             try
             {
@@ -39,27 +39,27 @@ namespace DradaZo.YearEndSettlement
                 {
                     if (!isWm)
                     {
-                        condition = (string)batnultyWiqeuZxC78A(316318);
+                        condition = (string)HiddenString(316318);
                     }
                     // For the non-isWm category the extra condition is prepended, and this clause
                     // is appended to it, so the order of concatenation matters.
-                    condition += string.Format((string)batnultyWiqeuZxC78A(316568), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)batnultyWiqeuZxC78A(1654), (string)batnultyWiqeuZxC78A(85352)));
+                    condition += string.Format((string)HiddenString(316568), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
                 }
                 else if (HelpFuncationProvider.QueryIsPc(sbym) == 6)
                 {
                     if (isWm)
                     {
-                        condition = string.Format((string)batnultyWiqeuZxC78A(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)batnultyWiqeuZxC78A(1654), (string)batnultyWiqeuZxC78A(85352)));
+                        condition = string.Format((string)HiddenString(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
                         // The batch filter is only added for the isWm category; for the other
                         // category sbpc is ignored even when supplied.
                         if (!string.IsNullOrWhiteSpace(sbpc))
                         {
-                            condition += string.Format((string)batnultyWiqeuZxC78A(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), (string)batnultyWiqeuZxC78A(1654), (string)batnultyWiqeuZxC78A(85352)));
+                            condition += string.Format((string)HiddenString(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), (string)HiddenString(1654), (string)HiddenString(85352)));
                         }
                     }
                     else
                     {
-                        condition = string.Format((string)batnultyWiqeuZxC78A(316912), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)batnultyWiqeuZxC78A(1654), (string)batnultyWiqeuZxC78A(85352)));
+                        condition = string.Format((string)HiddenString(316912), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
                     }
                 }
                 else
@@ -69,18 +69,18 @@ namespace DradaZo.YearEndSettlement
                     // with its own code.
                     if (string.IsNullOrWhiteSpace(startTime) || string.IsNullOrWhiteSpace(endTime))
                     {
-                        throw new Exception((string)batnultyWiqeuZxC78A(313804));
+                        throw new Exception((string)HiddenString(313804));
                     }
                     // Convert.ToDateTime throws FormatException on unparsable text, which lands in
                     // the generic failure branch with code 0.
                     System.DateTime beginDate = System.Convert.ToDateTime(startTime);
                     System.DateTime endDate = System.Convert.ToDateTime(endTime);
-                    condition = string.Format((string)batnultyWiqeuZxC78A(317074), beginDate.ToString((string)batnultyWiqeuZxC78A(45708)), endDate.ToString((string)batnultyWiqeuZxC78A(45708)));
+                    condition = string.Format((string)HiddenString(317074), beginDate.ToString((string)HiddenString(45708)), endDate.ToString((string)HiddenString(45708)));
                 }
-                string sourceName = (string)batnultyWiqeuZxC78A(24370);
+                string sourceName = (string)HiddenString(24370);
                 if (isWm)
                 {
-                    sourceName = (string)batnultyWiqeuZxC78A(50096);
+                    sourceName = (string)HiddenString(50096);
                 }
                 System.Collections.Generic.IList<Entities.DeclareNotFeedbackDataResultEntity> list = dataOperate.QueryData<Entities.DeclareNotFeedbackDataResultEntity>(string.Format(sqlFormat, sourceName, condition));
                 interfaceResultEntity.Code = 200.ToString();
@@ -94,15 +94,15 @@ namespace DradaZo.YearEndSettlement
                 interfaceResultEntity.Data = null;
                 // The missing-argument case is recognised by comparing the exception message, so
                 // the text thrown above and the text compared here must stay identical.
-                if (ex.Message == (string)batnultyWiqeuZxC78A(313804))
+                if (ex.Message == (string)HiddenString(313804))
                 {
-                    interfaceResultEntity.Code = (string)batnultyWiqeuZxC78A(317158);
+                    interfaceResultEntity.Code = (string)HiddenString(317158);
                     interfaceResultEntity.Message = ex.Message;
                 }
                 else
                 {
                     interfaceResultEntity.Code = 0.ToString();
-                    interfaceResultEntity.Message = string.Concat(ETRIMP_Common.CommonEnum.InterfaceResultCodeEnum.Fail, batnultyWiqeuZxC78A(55544), ex.Message);
+                    interfaceResultEntity.Message = string.Concat(ETRIMP_Common.CommonEnum.InterfaceResultCodeEnum.Fail, HiddenString(55544), ex.Message);
                 }
             }
             return interfaceResultEntity;
@@ -115,16 +115,16 @@ namespace DradaZo.YearEndSettlement
             // outside the try and reaches the caller as an exception.
             if (string.IsNullOrWhiteSpace(sbym))
             {
-                throw new Exception((string)batnultyWiqeuZxC78A(313804));
+                throw new Exception((string)HiddenString(313804));
             }
             string sqlFormat = string.Empty;
             if (isWm)
             {
-                sqlFormat = (string)batnultyWiqeuZxC78A(317502);
+                sqlFormat = (string)HiddenString(317502);
             }
             else
             {
-                sqlFormat = (string)batnultyWiqeuZxC78A(317168);
+                sqlFormat = (string)HiddenString(317168);
             }
             Entities.InterfaceResultEntity interfaceResultEntity = new Entities.InterfaceResultEntity();
             try
@@ -132,22 +132,22 @@ namespace DradaZo.YearEndSettlement
                 string condition = string.Empty;
                 if (HelpFuncationProvider.QueryIsPc(sbym) == 4)
                 {
-                    condition = string.Format((string)batnultyWiqeuZxC78A(319170), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)batnultyWiqeuZxC78A(1654), (string)batnultyWiqeuZxC78A(85352)));
+                    condition = string.Format((string)HiddenString(319170), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
                 }
                 else if (HelpFuncationProvider.QueryIsPc(sbym) == 6)
                 {
-                    condition = string.Format((string)batnultyWiqeuZxC78A(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)batnultyWiqeuZxC78A(1654), (string)batnultyWiqeuZxC78A(85352)));
+                    condition = string.Format((string)HiddenString(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
                     // As in the other query, sbpc only narrows the isWm category.
                     if (isWm && !string.IsNullOrWhiteSpace(sbpc))
                     {
-                        condition += string.Format((string)batnultyWiqeuZxC78A(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), (string)batnultyWiqeuZxC78A(1654), (string)batnultyWiqeuZxC78A(85352)));
+                        condition += string.Format((string)HiddenString(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), (string)HiddenString(1654), (string)HiddenString(85352)));
                     }
                 }
                 else
                 {
                     // This throw is inside the try, so an unrecognised sbym becomes a code 0
                     // failure result, not a separate argument-error code.
-                    throw new Exception((string)batnultyWiqeuZxC78A(313804));
+                    throw new Exception((string)HiddenString(313804));
                 }
                 System.Collections.Generic.IList<Entities.DeferTaxRefundResultEntity> list = dataOperate.QueryData<Entities.DeferTaxRefundResultEntity>(string.Format(sqlFormat, condition));
                 interfaceResultEntity.Code = 200.ToString();
@@ -159,7 +159,7 @@ namespace DradaZo.YearEndSettlement
             catch (Exception ex)
             {
                 interfaceResultEntity.Code = 0.ToString();
-                interfaceResultEntity.Message = string.Concat(ETRIMP_Common.CommonEnum.InterfaceResultCodeEnum.Fail, batnultyWiqeuZxC78A(55544), ex.Message);
+                interfaceResultEntity.Message = string.Concat(ETRIMP_Common.CommonEnum.InterfaceResultCodeEnum.Fail, HiddenString(55544), ex.Message);
                 interfaceResultEntity.Data = null;
             }
             return interfaceResultEntity;
