@@ -76,7 +76,7 @@ namespace DradaZo
             Dictionary<string, string> NowFile_md5 = CommonFunctions.GetFilesMd5Value(srcPath);
             // The digests are rebuilt from scratch on each call so digests from an earlier package
             // do not remain.
-            PNpOCVE9G.Clear();
+            packageFileMd5s.Clear();
 
             foreach (KeyValuePair<string, string> mk in NowFile_md5)
             {
@@ -84,12 +84,12 @@ namespace DradaZo
                 // kept.
                 if (string.IsNullOrEmpty(mk.Value))
                 {
-                    PNpOCVE9G.Clear();
+                    packageFileMd5s.Clear();
                     break;
                 }
                 // Add throws on a duplicate key, so two files with identical content and the same
                 // MD5 raise an exception here.
-                PNpOCVE9G.Add(mk.Value, "");
+                packageFileMd5s.Add(mk.Value, "");
             }
 
             ZipFile(srcPath, tarPath);

@@ -299,7 +299,7 @@ namespace DradaZo
                         {
                             try
                             {
-                                if (PNpOCVE9G != null && PNpOCVE9G.Count > 0)
+                                if (packageFileMd5s != null && packageFileMd5s.Count > 0)
                                 {
                                     RiskControlBizLogic rcBll = new RiskControlBizLogic();
                                     OSSAccessDto de;
@@ -317,7 +317,7 @@ namespace DradaZo
                                         {
                                             Dictionary<string, object> dicParam = new Dictionary<string, object>();
                                             dicParam.Add(CryptoHelpers.DecryptString(50260), merge_dzysb + CryptoHelpers.DecryptString(28672));
-                                            dicParam.Add(CryptoHelpers.DecryptString(50272), PNpOCVE9G);
+                                            dicParam.Add(CryptoHelpers.DecryptString(50272), packageFileMd5s);
                                         }
                                     }
                                     // Directory.Delete without recursion throws if the folder is

@@ -218,12 +218,12 @@ namespace SeldaLix
         /// nothing.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void REtSBN10JWVp0uSGfta(object o)
+        private static void RunInsertContextBaseConstructor(object o)
         {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void lUWLBY1IfbETON5aGMQ(object o)
+        private static void RunMxRowWriterBaseConstructor(object o)
         {
         }
         #endregion

@@ -188,7 +188,7 @@ namespace SeldaLix
             {
                 // WarmUp runs before the second call so that call sees an initialized library.
                 EnsureInitialized();
-                REtSBN10JWVp0uSGfta(this);
+                RunInsertContextBaseConstructor(this);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -215,7 +215,7 @@ namespace SeldaLix
             public MxRowWriter()
             {
                 InitializeType();
-                lUWLBY1IfbETON5aGMQ(this);
+                RunMxRowWriterBaseConstructor(this);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -140,18 +140,18 @@ namespace DradaZo.Bgd
                 }
 
                 // The status code comes from lastResult, and the report contents and failed items
-                // come from GGPANoASBO and Rp5AueaS2a, not from BgdDictionary or FailItems.
+                // come from fetchedReports and failedReportNumbers, not from BgdDictionary or FailItems.
                 row.Code = ((int)lastResult).ToString();
                 row.Msg = statusMessage;
                 // Empty collections are left off the result, so BgdDic and FailItems stay at their
                 // defaults unless there is something in them.
-                if (GGPANoASBO != null && GGPANoASBO.Count > 0)
+                if (fetchedReports != null && fetchedReports.Count > 0)
                 {
-                    row.BgdDic = GGPANoASBO;
+                    row.BgdDic = fetchedReports;
                 }
-                if (Rp5AueaS2a != null && Rp5AueaS2a.Count > 0)
+                if (failedReportNumbers != null && failedReportNumbers.Count > 0)
                 {
-                    row.FailItems = Rp5AueaS2a;
+                    row.FailItems = failedReportNumbers;
                 }
                 re = row;
             }
@@ -199,13 +199,13 @@ namespace DradaZo.Bgd
 
                 row.Code = ((int)lastResult).ToString();
                 row.Msg = statusMessage;
-                if (GGPANoASBO != null && GGPANoASBO.Count > 0)
+                if (fetchedReports != null && fetchedReports.Count > 0)
                 {
-                    row.BgdDic = GGPANoASBO;
+                    row.BgdDic = fetchedReports;
                 }
-                if (Rp5AueaS2a != null && Rp5AueaS2a.Count > 0)
+                if (failedReportNumbers != null && failedReportNumbers.Count > 0)
                 {
-                    row.FailItems = Rp5AueaS2a;
+                    row.FailItems = failedReportNumbers;
                 }
                 re = row;
             }

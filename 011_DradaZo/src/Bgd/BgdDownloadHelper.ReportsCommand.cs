@@ -269,7 +269,7 @@ namespace DradaZo.Bgd
                                 RaiseLogEvent(gdLog1);
                                 Thread.Sleep(1000);
                                 lastResult = RemoteResult.成功;
-                                statusMessage = CryptoHelpers.DecryptString(221704) + GGPANoASBO.Count + CryptoHelpers.DecryptString(221726);
+                                statusMessage = CryptoHelpers.DecryptString(221704) + fetchedReports.Count + CryptoHelpers.DecryptString(221726);
                                 IsCompleted = true;
                             }
                             #endregion
@@ -303,7 +303,7 @@ namespace DradaZo.Bgd
                     RecordList.Clear();
                     Thread.Sleep(1000);
                     lastResult = RemoteResult.失败;
-                    statusMessage = CryptoHelpers.DecryptString(221704) + GGPANoASBO.Count + CryptoHelpers.DecryptString(221788);
+                    statusMessage = CryptoHelpers.DecryptString(221704) + fetchedReports.Count + CryptoHelpers.DecryptString(221788);
                     IsCompleted = true;
                     return;
                 }

@@ -48,8 +48,8 @@ namespace DradaZo.Bgd
             this.ProviderCode = string.Empty;
             this.ParameterMap = new Dictionary<string, string>();
             this.RecordList = new List<Dictionary<string, string>>();
-            this.GGPANoASBO = new Dictionary<string, string>();
-            this.Rp5AueaS2a = new List<string>();
+            this.fetchedReports = new Dictionary<string, string>();
+            this.failedReportNumbers = new List<string>();
             this.statusMessage = string.Empty;
         }
 
@@ -232,16 +232,16 @@ namespace DradaZo.Bgd
                 }
                 // Dictionary.Add throws if the id is already present. That exception goes to the
                 // catch below, which then records the id as failed.
-                GGPANoASBO.Add(id, result);
+                fetchedReports.Add(id, result);
             }
             catch (Exception ex)
             {
                 LogException(ex, LookupString(226368));
                 // The failed list holds each id at most once, even when the same id fails several
                 // times.
-                if (!Rp5AueaS2a.Contains(id))
+                if (!failedReportNumbers.Contains(id))
                 {
-                    Rp5AueaS2a.Add(id);
+                    failedReportNumbers.Add(id);
                 }
             }
         }
@@ -254,8 +254,8 @@ namespace DradaZo.Bgd
         {
             this.lastResult = RemoteResult.失败;
             this.statusMessage = "";
-            GGPANoASBO.Clear();
-            Rp5AueaS2a.Clear();
+            fetchedReports.Clear();
+            failedReportNumbers.Clear();
         }
 
         /// <summary>

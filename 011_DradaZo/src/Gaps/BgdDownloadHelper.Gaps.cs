@@ -12,9 +12,9 @@ namespace DradaZo.Bgd
     public partial class BgdDownloadHelper
     {
         /// <summary>Reports fetched by the record-list download (report number -> content).</summary>
-        private Dictionary<string, string> GGPANoASBO;
+        private Dictionary<string, string> fetchedReports;
         /// <summary>Report numbers whose download failed.</summary>
-        private List<string> Rp5AueaS2a;
+        private List<string> failedReportNumbers;
 
         private Encoding GetRequestEncoding()
         {

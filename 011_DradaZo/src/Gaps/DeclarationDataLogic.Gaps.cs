@@ -86,7 +86,7 @@ namespace DradaZo
         }
 
         /// <summary>MD5 values of the files of the last declaration package (Encry_zip fills it; the cloud upload of .TssbInfoNewWM sends it).</summary>
-        private readonly System.Collections.Generic.Dictionary<string, string> PNpOCVE9G = new System.Collections.Generic.Dictionary<string, string>();
+        private readonly System.Collections.Generic.Dictionary<string, string> packageFileMd5s = new System.Collections.Generic.Dictionary<string, string>();
 
         // PDF_INFO readers CreatePDF (.CreatePdf) uses: the flag picks the report, the name and the
         // coordinates go to the seal.
@@ -135,7 +135,7 @@ namespace DradaZo
             string md5;
             string errMsg;
             if (GetMD5Str(System.IO.File.ReadAllBytes(filePath), out md5, out errMsg) == 0 && !string.IsNullOrEmpty(md5))
-                PNpOCVE9G[md5] = string.Empty;
+                packageFileMd5s[md5] = string.Empty;
         }
 
         /// <summary>The table a declaration query (.SbFlags) reads: the name as given.</summary>

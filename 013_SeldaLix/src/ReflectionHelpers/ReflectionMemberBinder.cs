@@ -19,7 +19,7 @@ namespace ReflectionHelpers
         /// nothing.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void uI8ySZflo0i7ZfjGKT5(object o)
+        internal static void RunBaseConstructor(object o)
         {
         }
 
@@ -27,7 +27,7 @@ namespace ReflectionHelpers
         public ReflectionMemberBinder()
         {
             EnsureInitialized();
-            uI8ySZflo0i7ZfjGKT5(this);
+            RunBaseConstructor(this);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
