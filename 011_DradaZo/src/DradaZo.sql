@@ -22,7 +22,7 @@ create table if not exists WM_SJGX_CONFIG (CONFIG_CODE text, CONFIG_VALUE text);
 create table if not exists WM_SJGX_SLGL_SKKP_TJJC_HH (SB_YM text, SB_PC text, pch text, hhcb text, HGBGDHM text, COUNT integer, RATE real);
 create table if not exists yw_slsqzt (slsqzt text, bak text);
 create table if not exists zzf (zzf_id text, fylx text, fynr text, kplx text, zyfp_no text, kprq datetime, amt decimal, sl decimal, se decimal, xfswsbh text, xfmc text, qsym text, jzym text);
--- Issue 58 item 9, tables of DradaZo's SQL that 034's jobs reach: the taxpayer record the online-service window reads
+-- Tables of DradaZo's SQL that 034's jobs reach: the taxpayer record the online-service window reads
 -- (IntelligentReportDataCheckLogic.SbsjAndSysInfo QuerySysInfo: the columns of its filing MERGE and those OnlineServiceViewModel reads),
 -- the received amounts the exchange-earnings dialog sums (RiskControlBizLogic GetSumShAmt), the filing changes and
 -- the index check's statistics (RiskControlBizLogic.Rdbg Zbtj_Rdbg, GetSaveTjfsSql), the taxpayer stores the customer
@@ -44,7 +44,7 @@ create table if not exists wmghs (ghs_id text, bljd text, lrrqy_swjg_dm text);
 create table if not exists wmwtdb (wtdb_ID text, sb_no text, khxx_ID text, wt_cpcode text, wt_nsrdj_no text, wt_cpname text, wm_dlckxy_no text, dbtsxy_no text, dbtsbb_date text, bkname text, acc_no text, lc_type text, sb_flag text, sq_date text, sb_ym text, sh_flag text);
 create table if not exists wmscwtdb (sc_ID text, khxx_ID text, sq_date text, dbtsxy_no text, dbtsbb_date text, lc_type text, zf_cpcode text, zf_nsrdj_no text, zf_name text, acc_no text, bkname text, wm_dlckxy_no text, sb_flag text, sh_flag text, sb_ym text);
 create table if not exists wmrdxxb (view_ID text, khxx_ID text, nsrdj_no text, code text, name text, shxy_no text, zf_bank_account text, bkname text, acc_no text);
--- Issue 58 item 9, more tables of DradaZo's SQL that 034's jobs read: the enterprise information page's extension records
+-- More tables of DradaZo's SQL that 034's jobs read: the enterprise information page's extension records
 -- (EnterpriseLogic.QueryEnterpriseKZ, EnterpriseKZEntity), the year-end settlement's declared bills (MxDataBackstageLogic.DeclareBgdQuery
 -- DeclareBGDQuery), the declaration year window's summary months (IntelligentReportDataCheckLogic.NsbAndTshzSbym Get_tshzsb), the VAT
 -- window's months (Get_nsbsb_sbym) and the outside-data download's last declaration date (IntelligentBussinessInformationCheckScore.LoadEntities
@@ -72,7 +72,7 @@ create table if not exists tb_sysm_syrqarr (sblx text, bgrq text, endrq text, en
 create table if not exists sb_hz (ywlcid text, tabname text, sbsj text, sbzt text, sbflag text, ColumnName text, ewmcode text);
 create table if not exists keyList (keyMc text, keyTypeFlag text, keyValue text);
 create table if not exists bgdSysInfo (MsgOut text);
--- Issue 58 item 9, tables of IntelligentReportDataCheckLogic that 034's check pages read: the ledger the self-run page's first
+-- Tables of IntelligentReportDataCheckLogic that 034's check pages read: the ledger the self-run page's first
 -- ball reads (.CancelBgdDeclaration QueryLedger, from ForeignTradeAutotrophyViewModel.2 LedgerCheck; the columns .CancelBgdDeclaration's SQL names and those the
 -- step reads from its Ledger rows) and the purchase invoices, orders and declarations whose missing declaration number the
 -- agency page's ball 4 counts (Agency034 QueryPurchaseInvoiceListg4, from ForeignTradeAgencyViewModel.3 PurchaseInvoiceCheck).

@@ -1,7 +1,7 @@
 namespace SeldaLix
 {
     // The constant sets InvoiceDataLogic.SjTq builds its data-pick SQL from. Nothing in the code shows
-    // their values, so each holds its own name (see /work/notes/Issue10a.md, plain values).
+    // their values, so each holds its own name as a plain value.
 
     /// <summary>表名</summary>
     internal static class Const_TableName

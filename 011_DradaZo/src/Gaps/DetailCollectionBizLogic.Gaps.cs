@@ -2,7 +2,7 @@
 // written from those calls and the class's own look-ups: GetUsdhl reads the monthly rate table
 // tbBihl that 010 reads for the other currencies (AddUpdGjysSbViewModel), CheckCode is the general
 // form of CheckBicode/CheckYwlx reporting through the screen's error list and error entity as
-// CheckScShFlag does. The other members 010 calls are still open (see /work/notes/DradaZo.md).
+// CheckScShFlag does. The other members 010 calls are still open.
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Data;

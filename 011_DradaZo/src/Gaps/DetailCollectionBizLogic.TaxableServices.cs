@@ -18,7 +18,7 @@
 //   CheckAndUnionYbhl (only their unions run); for the lsck/lsjh dialogs CheckAndUnionLsckHtNo,
 //   CheckLdlpnoSbpc, CheckLsckTotal, CheckHtnoEqual, Checksk_amt, CheckLdlp_no_lsjh, CheckLdlpnoSbym,
 //   CheckGhfnsno, ChecklsjhAmt, CheckSeTsamt, UnionLsjhAmtSl; for the hkys/htsk/kyqd/syyk/tlhy
-//   dialogs (s5) CheckAndUnionHkysQszdbh, ChecktlkyRmbamt, CheckAndUnionHtskHtno,
+//   dialogs CheckAndUnionHkysQszdbh, ChecktlkyRmbamt, CheckAndUnionHtskHtno,
 //   CheckAndUnionHtysRmbamt, UnionSyyk_sb_lj_amt_fv, CheckAndUnionSyyksbhtno, CheckAndSetUsdHl,
 //   CheckAndSetHl, CheckKyqdUsdamt, UnionKyqdybamt, CheckAndUnionTlhyqttlamt, CheckAndUnionTlhyykcamt
 //   (their amount fields stand on no entity and no SQL shows the contract/row sums they compare).

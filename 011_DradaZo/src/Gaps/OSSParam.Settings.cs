@@ -1,6 +1,6 @@
 // Settings of the cloud backup that the CloudBackupLogic pieces read from OSSParam and that stand
-// nowhere in the repository. Each has the plainest value that keeps its callers working (listed in
-// /work/notes/s4-cloud.md): texts of the log lines, the OSS key parts, the names of the local
+// nowhere in the repository. Each has the plainest value that keeps its callers working:
+// texts of the log lines, the OSS key parts, the names of the local
 // settings file and of its nodes.
 namespace DradaZo
 {
