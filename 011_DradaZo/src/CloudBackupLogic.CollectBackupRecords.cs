@@ -33,7 +33,7 @@ namespace DradaZo
                 PrepareRow(dr);
 
                 if (TextEquals(OSSParam.RestoreType, GetStringResource(266970))
-                    && ((OSSParam.RestoreDataBaseList != null && OSSParam.RestoreDataBaseList[(string)GetStringResource(267008)])
+                    && ((OSSParam.RestoreDataBaseList != null && OSSParam.RestoreDataBaseList[GetStringResource(267008)])
                         || StringEquals(GetStringResource(275160), wwlx)))
                 {
                     string firstColumn = (string)CleanText(GetColumnAt(GetTableColumns(dtFileData), 0).ToString());
@@ -42,13 +42,13 @@ namespace DradaZo
                     {
                         sql = (string)ConcatArray(new string[]
                         {
-                            (string)GetStringResource(123496),
+                            GetStringResource(123496),
                             wwlx,
-                            (string)GetStringResource(30636),
+                            GetStringResource(30636),
                             firstColumn,
-                            (string)GetStringResource(44396),
+                            GetStringResource(44396),
                             firstValue,
-                            (string)GetStringResource(26024)
+                            GetStringResource(26024)
                         });
                     }
                 }
@@ -78,11 +78,11 @@ namespace DradaZo
                     }
                     sql = (string)ConcatArray(new string[]
                     {
-                        (string)GetStringResource(276856),
+                        GetStringResource(276856),
                         wwlx,
-                        (string)GetStringResource(277276),
+                        GetStringResource(277276),
                         values,
-                        (string)GetStringResource(26024)
+                        GetStringResource(26024)
                     });
                 }
 
@@ -92,11 +92,11 @@ namespace DradaZo
                     sql = (string)ConcatArray(new string[]
                     {
                         sql,
-                        (string)GetStringResource(277496),
+                        GetStringResource(277496),
                         (string)ReplaceText(PrepareText(BuildDelimitedLine(dtFileData, false)), GetStringResource(277548), GetStringResource(277566)),
-                        (string)GetStringResource(123338),
+                        GetStringResource(123338),
                         FormatRowValues(dr, false),
-                        (string)GetStringResource(59186)
+                        GetStringResource(59186)
                     });
                 }
                 else
@@ -104,13 +104,13 @@ namespace DradaZo
                     sql = (string)ConcatArray(new string[]
                     {
                         sql,
-                        (string)GetStringResource(123304),
+                        GetStringResource(123304),
                         wwlx,
-                        (string)GetStringResource(123332),
+                        GetStringResource(123332),
                         headerLine,
-                        (string)GetStringResource(123338),
+                        GetStringResource(123338),
                         FormatRowValues(dr, false),
-                        (string)GetStringResource(59186)
+                        GetStringResource(59186)
                     });
                 }
                 strList.Add(sql);
@@ -123,57 +123,57 @@ namespace DradaZo
                     detailSql = (string)ConcatArray(new string[]
                     {
                         detailSql,
-                        (string)GetStringResource(67402),
+                        GetStringResource(67402),
                         wwlx,
-                        (string)GetStringResource(277584),
+                        GetStringResource(277584),
                         columnName,
-                        (string)GetStringResource(146290),
+                        GetStringResource(146290),
                         columnValue,
-                        (string)GetStringResource(278600)
+                        GetStringResource(278600)
                     });
                     detailSql = (string)ConcatArray(new string[]
                     {
                         detailSql,
-                        (string)GetStringResource(43384),
+                        GetStringResource(43384),
                         wwlx,
-                        (string)GetStringResource(278610),
+                        GetStringResource(278610),
                         columnName,
-                        (string)GetStringResource(146290),
+                        GetStringResource(146290),
                         columnValue,
-                        (string)GetStringResource(280386)
+                        GetStringResource(280386)
                     });
                     detailSql = (string)ConcatArray(new string[]
                     {
                         detailSql,
-                        (string)GetStringResource(43384),
+                        GetStringResource(43384),
                         wwlx,
-                        (string)GetStringResource(280400),
+                        GetStringResource(280400),
                         columnName,
-                        (string)GetStringResource(146290),
+                        GetStringResource(146290),
                         columnValue,
-                        (string)GetStringResource(278600)
+                        GetStringResource(278600)
                     });
                     detailSql = (string)ConcatArray(new string[]
                     {
                         detailSql,
-                        (string)GetStringResource(43384),
+                        GetStringResource(43384),
                         wwlx,
-                        (string)GetStringResource(280596),
+                        GetStringResource(280596),
                         columnName,
-                        (string)GetStringResource(146290),
+                        GetStringResource(146290),
                         columnValue,
-                        (string)GetStringResource(280386)
+                        GetStringResource(280386)
                     });
                     detailSql = (string)ConcatArray(new string[]
                     {
                         detailSql,
-                        (string)GetStringResource(43384),
+                        GetStringResource(43384),
                         wwlx,
-                        (string)GetStringResource(282370),
+                        GetStringResource(282370),
                         columnName,
-                        (string)GetStringResource(146290),
+                        GetStringResource(146290),
                         columnValue,
-                        (string)GetStringResource(278600)
+                        GetStringResource(278600)
                     });
                     strList.Add(detailSql);
                 }
@@ -220,12 +220,12 @@ namespace DradaZo
 
             if (StringEquals(GetStringResource(261276), wwlx))
             {
-                strList.Add((string)GetStringResource(285928));
+                strList.Add(GetStringResource(285928));
             }
 
             if (StringEquals(GetStringResource(24824), wwlx))
             {
-                strList.Add((string)GetStringResource(289466));
+                strList.Add(GetStringResource(289466));
             }
 
             if ((StringEquals(GetStringResource(266418), wwlx)

@@ -87,33 +87,33 @@ namespace DradaZo
             Dictionary<string, string> tempPropertys = null;
             DataColumn tempColumn = null;
 
-            if (tabName == (string)GetStringResource(44454)
-                || tabName == (string)GetStringResource(50096)
-                || tabName == (string)GetStringResource(251460)
-                || tabName == (string)GetStringResource(266246))
-                tabName = (string)GetStringResource(44476);
+            if (tabName == GetStringResource(44454)
+                || tabName == GetStringResource(50096)
+                || tabName == GetStringResource(251460)
+                || tabName == GetStringResource(266246))
+                tabName = GetStringResource(44476);
 
-            if (tabName == (string)GetStringResource(44502)
-                || tabName == (string)GetStringResource(50072)
-                || tabName == (string)GetStringResource(266272)
-                || tabName == (string)GetStringResource(266296))
-                tabName = (string)GetStringResource(44524);
+            if (tabName == GetStringResource(44502)
+                || tabName == GetStringResource(50072)
+                || tabName == GetStringResource(266272)
+                || tabName == GetStringResource(266296))
+                tabName = GetStringResource(44524);
 
-            if (tabName == (string)GetStringResource(49756)
-                || tabName == (string)GetStringResource(50120)
-                || tabName == (string)GetStringResource(266322))
-                tabName = (string)GetStringResource(50494);
+            if (tabName == GetStringResource(49756)
+                || tabName == GetStringResource(50120)
+                || tabName == GetStringResource(266322))
+                tabName = GetStringResource(50494);
 
-            if (tabName == (string)GetStringResource(49820)
-                || tabName == (string)GetStringResource(50144)
-                || tabName == (string)GetStringResource(266346))
-                tabName = (string)GetStringResource(59554);
+            if (tabName == GetStringResource(49820)
+                || tabName == GetStringResource(50144)
+                || tabName == GetStringResource(266346))
+                tabName = GetStringResource(59554);
 
-            if (tabName == (string)GetStringResource(68162)
-                || tabName == (string)GetStringResource(135114)
-                || tabName == (string)GetStringResource(266370)
-                || tabName == (string)GetStringResource(266392))
-                tabName = (string)GetStringResource(266418);
+            if (tabName == GetStringResource(68162)
+                || tabName == GetStringResource(135114)
+                || tabName == GetStringResource(266370)
+                || tabName == GetStringResource(266392))
+                tabName = GetStringResource(266418);
 
             try
             {
@@ -121,20 +121,20 @@ namespace DradaZo
                 {
                     tempPropertys = OSSParam.EntityXml[tabName][fieldName];
                     tempColumn = new DataColumn();
-                    tempColumn.DataType = ParseColumnType(tempPropertys[(string)GetStringResource(243930)].ToString());
-                    tempColumn.ColumnName = tempPropertys[(string)GetStringResource(266444)].ToString();
+                    tempColumn.DataType = ParseColumnType(tempPropertys[GetStringResource(243930)].ToString());
+                    tempColumn.ColumnName = tempPropertys[GetStringResource(266444)].ToString();
 
-                    string tempLength = tempPropertys[(string)GetStringResource(244920)].ToString();
+                    string tempLength = tempPropertys[GetStringResource(244920)].ToString();
                     if (tempColumn.DataType == typeof(string))
                     {
-                        if (string.IsNullOrEmpty(tempLength) || (string)GetStringResource(231988) == tempLength.ToLower())
+                        if (string.IsNullOrEmpty(tempLength) || GetStringResource(231988) == tempLength.ToLower())
                             tempColumn.MaxLength = -1;
                         else
                             tempColumn.MaxLength = Convert.ToInt32(tempLength);
                     }
                     else if (tempColumn.DataType == typeof(decimal) || tempColumn.DataType == typeof(int))
                     {
-                        tempColumn.Caption = (string)GetStringResource(123332) + tempLength + (string)GetStringResource(59186);
+                        tempColumn.Caption = GetStringResource(123332) + tempLength + GetStringResource(59186);
                     }
 
                     tempDataTable.Columns.Add(tempColumn);
@@ -197,82 +197,82 @@ namespace DradaZo
                 if (columnName.Length > 10)
                     continue;
 
-                if (ProcedureTypeEnum == "" || (ProcedureTypeEnum == (string)GetStringResource(125934) && i > 0))
+                if (ProcedureTypeEnum == "" || (ProcedureTypeEnum == GetStringResource(125934) && i > 0))
                 {
-                    if (WeaveTypeEnum == (string)GetStringResource(266210))
+                    if (WeaveTypeEnum == GetStringResource(266210))
                     {
-                        if (columnName.IndexOf((string)GetStringResource(125890)) > -1 && columnName != (string)GetStringResource(125972))
+                        if (columnName.IndexOf(GetStringResource(125890)) > -1 && columnName != GetStringResource(125972))
                             continue;
-                        if (columnName == (string)GetStringResource(125916))
+                        if (columnName == GetStringResource(125916))
                             continue;
                     }
-                    else if (((string)GetStringResource(125990)).Contains(WeaveTypeEnum))
+                    else if (GetStringResource(125990).Contains(WeaveTypeEnum))
                     {
-                        if (columnName.IndexOf((string)GetStringResource(125890)) > -1 && columnName != (string)GetStringResource(126108))
+                        if (columnName.IndexOf(GetStringResource(125890)) > -1 && columnName != GetStringResource(126108))
                             continue;
-                        if (columnName == (string)GetStringResource(125916))
+                        if (columnName == GetStringResource(125916))
                             continue;
                     }
-                    else if ((string)GetStringResource(126126) == dt.TableName)
+                    else if (GetStringResource(126126) == dt.TableName)
                     {
-                        if (columnName.IndexOf((string)GetStringResource(125890)) > -1 && columnName != (string)GetStringResource(126158))
+                        if (columnName.IndexOf(GetStringResource(125890)) > -1 && columnName != GetStringResource(126158))
                             continue;
-                        if (columnName == (string)GetStringResource(125916))
+                        if (columnName == GetStringResource(125916))
                             continue;
                     }
                     else
                     {
-                        if (columnName.IndexOf((string)GetStringResource(125890)) > -1)
+                        if (columnName.IndexOf(GetStringResource(125890)) > -1)
                             continue;
-                        if (columnName == (string)GetStringResource(125916))
+                        if (columnName == GetStringResource(125916))
                             continue;
                     }
                 }
 
-                if (column.Caption.IndexOf((string)GetStringResource(123694)) >= 0)
+                if (column.Caption.IndexOf(GetStringResource(123694)) >= 0)
                     continue;
 
                 if (strValues != "")
-                    strValues += (string)GetStringResource(55544);
+                    strValues += GetStringResource(55544);
 
                 if (column.DataType == typeof(string))
                 {
                     int byteCount = Encoding.Default.GetByteCount(dr[i].ToString());
                     if (byteCount < 254)
-                        strValues = strValues + (string)GetStringResource(1654) + EscapeQuotes(dr[i].ToString()) + (string)GetStringResource(1654);
+                        strValues = strValues + GetStringResource(1654) + EscapeQuotes(dr[i].ToString()) + GetStringResource(1654);
                     else
                         strValues = strValues + EscapeSqlText(dr[i].ToString());
 
-                    if (strValues.Contains((string)GetStringResource(266152)) || strValues.Contains((string)GetStringResource(70454)))
-                        strValues = strValues.Replace((string)GetStringResource(266152), (string)GetStringResource(266158))
-                            .Replace((string)GetStringResource(70454), (string)GetStringResource(266184));
+                    if (strValues.Contains(GetStringResource(266152)) || strValues.Contains(GetStringResource(70454)))
+                        strValues = strValues.Replace(GetStringResource(266152), GetStringResource(266158))
+                            .Replace(GetStringResource(70454), GetStringResource(266184));
                 }
                 else if (column.DataType == typeof(int) || column.DataType == typeof(long) || column.DataType == typeof(decimal))
                 {
                     if (dr[i].ToString() != "")
                         strValues += dr[i].ToString();
                     else
-                        strValues += (string)GetStringResource(29904);
+                        strValues += GetStringResource(29904);
                 }
                 else if (column.DataType == typeof(DateTime))
                 {
                     string dateText = dr[i].ToString().Trim();
-                    if (dateText == "" || dateText == (string)GetStringResource(123792))
-                        strValues = strValues + (string)GetStringResource(266232)
-                            + Convert.ToDateTime((string)GetStringResource(46790)).ToString((string)GetStringResource(220458))
-                            + (string)GetStringResource(266240);
+                    if (dateText == "" || dateText == GetStringResource(123792))
+                        strValues = strValues + GetStringResource(266232)
+                            + Convert.ToDateTime(GetStringResource(46790)).ToString(GetStringResource(220458))
+                            + GetStringResource(266240);
                     else
-                        strValues = strValues + (string)GetStringResource(266232)
-                            + Convert.ToDateTime(dr[i].ToString()).ToString((string)GetStringResource(220458))
-                            + (string)GetStringResource(266240);
+                        strValues = strValues + GetStringResource(266232)
+                            + Convert.ToDateTime(dr[i].ToString()).ToString(GetStringResource(220458))
+                            + GetStringResource(266240);
                 }
                 else if (column.DataType == typeof(bool))
                 {
-                    strValues += dr.IsNull(i) ? (string)GetStringResource(29904) : Convert.ToInt32(dr[i]).ToString();
+                    strValues += dr.IsNull(i) ? GetStringResource(29904) : Convert.ToInt32(dr[i]).ToString();
                 }
                 else
                 {
-                    strValues += dr.IsNull(i) ? (string)GetStringResource(29904) : dr[i].ToString();
+                    strValues += dr.IsNull(i) ? GetStringResource(29904) : dr[i].ToString();
                 }
             }
             return strValues;

@@ -325,7 +325,7 @@ namespace DradaZo
 
             List<string> pathList = new List<string>();
             pathList.Add(ReadSettingText());
-            string historyKey = (string)GetStringResource(267128);
+            string historyKey = GetStringResource(267128);
             // When the history database is marked not to be restored, its current path is added so
             // the import still reaches it.
             if (OSSParam.RestoreDataBaseList.ContainsKey(historyKey) && !OSSParam.RestoreDataBaseList[historyKey])
@@ -351,7 +351,7 @@ namespace DradaZo
             OSSParam.updState = null;
             OSSParam.isRestore = false;
             OSSParam.dsInport = null;
-            OSSParam.RestoreBaseName = (string)GetStringResource(88972);
+            OSSParam.RestoreBaseName = GetStringResource(88972);
             OSSParam.RestoreType = string.Empty;
         }
 
@@ -516,7 +516,7 @@ namespace DradaZo
         private  DataSet QueryVfpDataSet(string Tablename, string dbpath, string dataSetTableName)
         {
             VFPDBHelper helper = new VFPDBHelper(dbpath);
-            string sql1 = "Select * from " + Tablename + (string)GetStringResource(267162);
+            string sql1 = "Select * from " + Tablename + GetStringResource(267162);
             return helper.ExecuteDataSet(sql1, dataSetTableName, new object[0]);
         }
 

@@ -26,7 +26,7 @@ namespace DradaZo
                 string compareText = string.Empty;
                 // Any earlier restore folder is removed first so the extraction below starts from
                 // an empty folder.
-                restorePath = ResolveExistingPath((string)GetDomainBaseDirectory(GetCurrentDomain()), (string)GetStringResource(267200));
+                restorePath = ResolveExistingPath((string)GetDomainBaseDirectory(GetCurrentDomain()), GetStringResource(267200));
                 if (Directory.Exists(restorePath))
                 {
                     Directory.Delete(restorePath, true);
@@ -35,7 +35,7 @@ namespace DradaZo
                 int nError = -1;
                 // nError is seeded with -1 so that only an explicit 0 from the extractor counts as
                 // success.
-                ExtractEncryptedArchive(OSSParam.RestoreDataBasePath + (string)GetStringResource(28238) + OSSParam.RestoreBaseName, restorePath, ref nError);
+                ExtractEncryptedArchive(OSSParam.RestoreDataBasePath + GetStringResource(28238) + OSSParam.RestoreBaseName, restorePath, ref nError);
                 if (nError != 0)
                 {
                     // This return still passes through the finally block, so the caller receives
@@ -48,19 +48,19 @@ namespace DradaZo
                 extracted = true;
                 success = true;
 
-                DataSet ruleData = QueryDataSet((string)GetStringResource(45050), "");
-                if (ruleData != null && ruleData.Tables.Count > 0 && ruleData.Tables[0].Rows.Count > 0 && OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(266986)) && !OSSParam.RestoreDataBaseList[(string)GetStringResource(266986)])
+                DataSet ruleData = QueryDataSet(GetStringResource(45050), "");
+                if (ruleData != null && ruleData.Tables.Count > 0 && ruleData.Tables[0].Rows.Count > 0 && OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(266986)) && !OSSParam.RestoreDataBaseList[GetStringResource(266986)])
                 {
-                    OSSParam.RestoreDataBaseList.Add((string)GetStringResource(267212), false);
+                    OSSParam.RestoreDataBaseList.Add(GetStringResource(267212), false);
                 }
 
                 // Because && binds tighter than ||, this adds the entry either when the rule query
                 // returned an empty table and the system info text differs from compareText
                 // (compared case-insensitively), or when the 266986 entry is present and set to
                 // true, whichever part of the check raised it.
-                if (ruleData != null && ruleData.Tables.Count > 0 && ruleData.Tables[0].Rows.Count == 0 && sysInfoText.ToLower() != compareText.ToLower() || OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(266986)) && OSSParam.RestoreDataBaseList[(string)GetStringResource(266986)])
+                if (ruleData != null && ruleData.Tables.Count > 0 && ruleData.Tables[0].Rows.Count == 0 && sysInfoText.ToLower() != compareText.ToLower() || OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(266986)) && OSSParam.RestoreDataBaseList[GetStringResource(266986)])
                 {
-                    OSSParam.RestoreDataBaseList.Add((string)GetStringResource(267128), false);
+                    OSSParam.RestoreDataBaseList.Add(GetStringResource(267128), false);
                 }
             }
             catch (Exception)
@@ -114,14 +114,14 @@ namespace DradaZo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string ReadSettingText()
         {
-            string settingText = (string)GetStringResource(267240);
+            string settingText = GetStringResource(267240);
             return settingText;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string BuildPathFor(string name)
         {
-            string path = (string)GetStringResource(267790) + name + (string)GetStringResource(26024);
+            string path = GetStringResource(267790) + name + GetStringResource(26024);
             return path;
         }
 
@@ -140,54 +140,54 @@ namespace DradaZo
             // The same three exclusions are applied to the config names and, inside the try, to
             // the restore names, so the two lists stay consistent.
             List<string> configNames = this.ReadConfigNames();
-            if (OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[(string)GetStringResource(267862)] && configNames.Contains((string)GetStringResource(45050)))
+            if (OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[GetStringResource(267862)] && configNames.Contains(GetStringResource(45050)))
             {
-                configNames.Remove((string)GetStringResource(45050));
+                configNames.Remove(GetStringResource(45050));
             }
 
-            if (OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[(string)GetStringResource(267862)] && configNames.Contains((string)GetStringResource(43058)))
+            if (OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[GetStringResource(267862)] && configNames.Contains(GetStringResource(43058)))
             {
-                configNames.Remove((string)GetStringResource(43058));
+                configNames.Remove(GetStringResource(43058));
             }
 
-            if (OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(267212)) && !OSSParam.RestoreDataBaseList[(string)GetStringResource(267212)] && configNames.Contains((string)GetStringResource(45050)))
+            if (OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(267212)) && !OSSParam.RestoreDataBaseList[GetStringResource(267212)] && configNames.Contains(GetStringResource(45050)))
             {
-                configNames.Remove((string)GetStringResource(45050));
+                configNames.Remove(GetStringResource(45050));
             }
 
             // The column order is name, record count and status. Rows below are set by column name
             // and captions by position, so both must change together.
             DataTable table = new DataTable();
-            table.Columns.Add((string)GetStringResource(267890), typeof(string));
-            table.Columns.Add((string)GetStringResource(267904), typeof(int));
-            table.Columns.Add((string)GetStringResource(267918), typeof(string));
-            table.Columns[0].Caption = (string)GetStringResource(267932);
-            table.Columns[1].Caption = (string)GetStringResource(267944);
-            table.Columns[2].Caption = (string)GetStringResource(267958);
+            table.Columns.Add(GetStringResource(267890), typeof(string));
+            table.Columns.Add(GetStringResource(267904), typeof(int));
+            table.Columns.Add(GetStringResource(267918), typeof(string));
+            table.Columns[0].Caption = GetStringResource(267932);
+            table.Columns[1].Caption = GetStringResource(267944);
+            table.Columns[2].Caption = GetStringResource(267958);
 
             try
             {
                 List<string> restoreNames = this.ReadRestoreNames();
-                if (OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[(string)GetStringResource(267862)] && restoreNames.Contains((string)GetStringResource(45050)))
+                if (OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[GetStringResource(267862)] && restoreNames.Contains(GetStringResource(45050)))
                 {
-                    restoreNames.Remove((string)GetStringResource(45050));
+                    restoreNames.Remove(GetStringResource(45050));
                 }
 
-                if (OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[(string)GetStringResource(267862)] && restoreNames.Contains((string)GetStringResource(43058)))
+                if (OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(267862)) && !OSSParam.RestoreDataBaseList[GetStringResource(267862)] && restoreNames.Contains(GetStringResource(43058)))
                 {
-                    restoreNames.Remove((string)GetStringResource(43058));
+                    restoreNames.Remove(GetStringResource(43058));
                 }
 
-                if (OSSParam.RestoreDataBaseList.ContainsKey((string)GetStringResource(267212)) && !OSSParam.RestoreDataBaseList[(string)GetStringResource(267212)] && restoreNames.Contains((string)GetStringResource(45050)))
+                if (OSSParam.RestoreDataBaseList.ContainsKey(GetStringResource(267212)) && !OSSParam.RestoreDataBaseList[GetStringResource(267212)] && restoreNames.Contains(GetStringResource(45050)))
                 {
-                    restoreNames.Remove((string)GetStringResource(45050));
+                    restoreNames.Remove(GetStringResource(45050));
                 }
 
-                string restorePath = ResolveExistingPath((string)GetDomainBaseDirectory(GetCurrentDomain()), (string)GetStringResource(267200));
+                string restorePath = ResolveExistingPath((string)GetDomainBaseDirectory(GetCurrentDomain()), GetStringResource(267200));
                 int nError = -1;
                 // The archive is extracted again into the restore folder; on any extraction error
                 // the empty table is returned.
-                ExtractEncryptedArchive(OSSParam.RestoreDataBasePath + (string)GetStringResource(28238) + OSSParam.RestoreBaseName, restorePath, ref nError);
+                ExtractEncryptedArchive(OSSParam.RestoreDataBasePath + GetStringResource(28238) + OSSParam.RestoreBaseName, restorePath, ref nError);
                 if (nError != 0)
                 {
                     return table;
@@ -195,12 +195,12 @@ namespace DradaZo
 
                 foreach (string name in restoreNames)
                 {
-                    string separator = (string)GetStringResource(28238);
-                    string filePath = restorePath + separator + this.FindNodeValue(name, (string)GetStringResource(267968)) + (string)GetStringResource(25746);
+                    string separator = GetStringResource(28238);
+                    string filePath = restorePath + separator + this.FindNodeValue(name, GetStringResource(267968)) + GetStringResource(25746);
                     // This keeps only the file name after the last separator, then cuts it at the
                     // first marker to get the table name.
                     string tableName = filePath.Substring(filePath.LastIndexOf(separator) + 1, filePath.Length - filePath.LastIndexOf(separator) - 1);
-                    tableName = tableName.Substring(0, tableName.IndexOf((string)GetStringResource(126434)));
+                    tableName = tableName.Substring(0, tableName.IndexOf(GetStringResource(126434)));
                     int count = QueryCount(tableName, filePath);
                     // Tables with no records get no row and are not listed as restore tasks.
                     if (count == 0)
@@ -209,18 +209,18 @@ namespace DradaZo
                     }
 
                     DataRow row = table.NewRow();
-                    row[(string)GetStringResource(267890)] = this.FindNodeValue(name, (string)GetStringResource(267978));
-                    row[(string)GetStringResource(267904)] = count;
-                    row[(string)GetStringResource(267918)] = GetStringResource(267990);
+                    row[GetStringResource(267890)] = this.FindNodeValue(name, GetStringResource(267978));
+                    row[GetStringResource(267904)] = count;
+                    row[GetStringResource(267918)] = GetStringResource(267990);
                     table.Rows.Add(row);
                 }
 
                 bool useOriginTable = false;
-                using (DataTable structure = LoadTableFromVfp((string)GetStringResource(268002), restorePath, (string)GetStringResource(45050)))
+                using (DataTable structure = LoadTableFromVfp(GetStringResource(268002), restorePath, GetStringResource(45050)))
                 {
                     // The restore uses the original table layout only when the backed-up structure
                     // lacks this column.
-                    useOriginTable = !structure.Columns.Contains((string)GetStringResource(268020));
+                    useOriginTable = !structure.Columns.Contains(GetStringResource(268020));
                 }
 
                 // The restore is skipped when no table has records, but in both branches the
@@ -234,7 +234,7 @@ namespace DradaZo
                 }
                 else
                 {
-                    RestoreBackupTables(restorePath, restoreNames, (string)GetStringResource(125082), useOriginTable);
+                    RestoreBackupTables(restorePath, restoreNames, GetStringResource(125082), useOriginTable);
                     if (Directory.Exists(restorePath))
                     {
                         Directory.Delete(restorePath, true);
@@ -281,16 +281,16 @@ namespace DradaZo
             if (folder != "")
             {
                 string[] parts = new string[5];
-                parts[0] = (string)GetStringResource(268042);
+                parts[0] = GetStringResource(268042);
                 parts[1] = folder;
-                parts[2] = (string)GetStringResource(268080);
+                parts[2] = GetStringResource(268080);
                 parts[3] = tableName;
-                parts[4] = (string)GetStringResource(268150);
+                parts[4] = GetStringResource(268150);
                 query = string.Concat(parts);
             }
             else
             {
-                query = (string)GetStringResource(45948) + tableName;
+                query = GetStringResource(45948) + tableName;
             }
 
             DataSet data = (DataSet)QueryData(dataOperate, query);
@@ -307,12 +307,12 @@ namespace DradaZo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string BuildUrl(string fileId, string version, string fileType = "")
         {
-            string url = (string)GetStringResource(126416) + fileId + (string)GetStringResource(30620) + version;
+            string url = GetStringResource(126416) + fileId + GetStringResource(30620) + version;
             // The type segment is appended only when a type is given; the default empty string
             // leaves it out.
             if (fileType.Length > 0)
             {
-                url += (string)GetStringResource(30636) + fileType;
+                url += GetStringResource(30636) + fileType;
             }
 
             return CreateFileUri(dataOperate, url).ToString();
@@ -341,27 +341,27 @@ namespace DradaZo
             XmlDocument document = this.LoadConfigXml();
             // The config is reloaded on every call, and the first node with a matching name
             // decides the result.
-            foreach (XmlNode node in document.DocumentElement[(string)GetStringResource(125082)].ChildNodes)
+            foreach (XmlNode node in document.DocumentElement[GetStringResource(125082)].ChildNodes)
             {
-                Regex regex = new Regex((string)GetStringResource(46002));
+                Regex regex = new Regex(GetStringResource(46002));
                 if (regex.IsMatch(node.OuterXml))
                 {
                     continue;
                 }
 
-                if (node.Attributes[(string)GetStringResource(28482)].Value != name)
+                if (node.Attributes[GetStringResource(28482)].Value != name)
                 {
                     continue;
                 }
 
-                if (valueKind == (string)GetStringResource(267968))
+                if (valueKind == GetStringResource(267968))
                 {
-                    return node.Attributes[(string)GetStringResource(259516)].Value;
+                    return node.Attributes[GetStringResource(259516)].Value;
                 }
 
-                if (valueKind == (string)GetStringResource(267978))
+                if (valueKind == GetStringResource(267978))
                 {
-                    return node.Attributes[(string)GetStringResource(267978)].Value;
+                    return node.Attributes[GetStringResource(267978)].Value;
                 }
             }
 

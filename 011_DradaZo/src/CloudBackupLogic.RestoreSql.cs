@@ -389,6 +389,6 @@ public partial class CloudBackupLogic
     {
         // The detail restore statement is a fixed resource string and does not depend on any table
         // or path.
-        return (string)GetStringResource(313502);
+        return GetStringResource(313502);
     }
 }

@@ -15,14 +15,14 @@ namespace DradaZo
             string SQL = string.Empty;
             GetConnectionString();
 
-            if (strsheetname == (string)GetStringResource(277384) || strsheetname == (string)GetStringResource(300940))
+            if (strsheetname == GetStringResource(277384) || strsheetname == GetStringResource(300940))
             {
-                dt.Columns[(string)GetStringResource(300962)].ColumnName = (string)GetStringResource(300982);
-                dt.Columns.Remove((string)GetStringResource(301000));
-                dt.Columns.Add((string)GetStringResource(166798), typeof(string));
+                dt.Columns[GetStringResource(300962)].ColumnName = GetStringResource(300982);
+                dt.Columns.Remove(GetStringResource(301000));
+                dt.Columns.Add(GetStringResource(166798), typeof(string));
                 foreach (DataRow row in dt.Rows)
                 {
-                    row[(string)GetStringResource(166798)] = GetStringResource(301020);
+                    row[GetStringResource(166798)] = GetStringResource(301020);
                 }
             }
 
@@ -32,9 +32,9 @@ namespace DradaZo
                 DataRow dr = dt.Rows[i];
                 dr.AcceptChanges();
 
-                if (OSSParam.RestoreType == (string)GetStringResource(266970))
+                if (OSSParam.RestoreType == GetStringResource(266970))
                 {
-                    if ((OSSParam.RestoreDataBaseList != null && OSSParam.RestoreDataBaseList[(string)GetStringResource(267008)]) || strsheetname == (string)GetStringResource(275160))
+                    if ((OSSParam.RestoreDataBaseList != null && OSSParam.RestoreDataBaseList[GetStringResource(267008)]) || strsheetname == GetStringResource(275160))
                     {
                         string keyColumn = dt.Columns[0].ToString().Trim();
                         string keyValue = dr[0].ToString().Trim().Replace("'", "''");
@@ -45,52 +45,52 @@ namespace DradaZo
                     }
                 }
 
-                if (strsheetname == (string)GetStringResource(259800))
+                if (strsheetname == GetStringResource(259800))
                 {
                     string keyText = "";
-                    if (dr[(string)GetStringResource(290)] != null)
+                    if (dr[GetStringResource(290)] != null)
                     {
-                        keyText = keyText + dr[(string)GetStringResource(290)].ToString().Trim();
+                        keyText = keyText + dr[GetStringResource(290)].ToString().Trim();
                     }
-                    if (dr[(string)GetStringResource(166590)] != null)
+                    if (dr[GetStringResource(166590)] != null)
                     {
-                        keyText = keyText + dr[(string)GetStringResource(166590)].ToString().Trim();
+                        keyText = keyText + dr[GetStringResource(166590)].ToString().Trim();
                     }
-                    if (dr[(string)GetStringResource(277218)] != null)
+                    if (dr[GetStringResource(277218)] != null)
                     {
-                        keyText = keyText + dr[(string)GetStringResource(277218)].ToString().Trim();
+                        keyText = keyText + dr[GetStringResource(277218)].ToString().Trim();
                     }
-                    if (dr[(string)GetStringResource(277232)] != null)
+                    if (dr[GetStringResource(277232)] != null)
                     {
-                        keyText = keyText + dr[(string)GetStringResource(277232)].ToString().Trim();
+                        keyText = keyText + dr[GetStringResource(277232)].ToString().Trim();
                     }
-                    if (dr[(string)GetStringResource(277254)] != null)
+                    if (dr[GetStringResource(277254)] != null)
                     {
-                        keyText = keyText + dr[(string)GetStringResource(277254)].ToString().Trim();
+                        keyText = keyText + dr[GetStringResource(277254)].ToString().Trim();
                     }
                     SQL = GetStringResource(276856) + strsheetname + GetStringResource(277276) + keyText + GetStringResource(26024);
                 }
 
-                if (strsheetname.Contains((string)GetStringResource(260814)) || strsheetname.Contains((string)GetStringResource(260826)))
+                if (strsheetname.Contains(GetStringResource(260814)) || strsheetname.Contains(GetStringResource(260826)))
                 {
                     SQL = SQL + GetStringResource(123304) + strsheetname + GetStringResource(123332) + BuildDelimitedLine(dt, true) + GetStringResource(123338) + FormatRowValues(dr, true) + GetStringResource(31164);
                 }
-                else if (strsheetname == (string)GetStringResource(277384))
+                else if (strsheetname == GetStringResource(277384))
                 {
                     SQL = GetStringResource(277410) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(26024);
-                    SQL = SQL + GetStringResource(277496) + BuildDelimitedLine(dt, false).ToUpper().Replace((string)GetStringResource(277548), (string)GetStringResource(277566)) + GetStringResource(123338) + FormatRowValues(dr, false) + GetStringResource(31164);
+                    SQL = SQL + GetStringResource(277496) + BuildDelimitedLine(dt, false).ToUpper().Replace(GetStringResource(277548), GetStringResource(277566)) + GetStringResource(123338) + FormatRowValues(dr, false) + GetStringResource(31164);
                 }
                 else
                 {
-                    if (strsheetname == (string)GetStringResource(261374) && RestoreType.Length == 4)
+                    if (strsheetname == GetStringResource(261374) && RestoreType.Length == 4)
                     {
-                        strScripts.Add(GetStringResource(123496) + strsheetname + GetStringResource(301026) + dr[(string)GetStringResource(30348)].ToString().Trim().Replace("'", "''") + GetStringResource(301064) + dr[(string)GetStringResource(301092)].ToString().Trim().Replace("'", "''") + GetStringResource(26024));
+                        strScripts.Add(GetStringResource(123496) + strsheetname + GetStringResource(301026) + dr[GetStringResource(30348)].ToString().Trim().Replace("'", "''") + GetStringResource(301064) + dr[GetStringResource(301092)].ToString().Trim().Replace("'", "''") + GetStringResource(26024));
                     }
                     SQL = SQL + GetStringResource(123304) + strsheetname + GetStringResource(123332) + BuildDelimitedLine(dt, false) + GetStringResource(123338) + FormatRowValues(dr, false) + GetStringResource(31164);
                 }
                 strScripts.Add(SQL);
 
-                if ((strsheetname == (string)GetStringResource(43058) || strsheetname == (string)GetStringResource(148158)) && isGet)
+                if ((strsheetname == GetStringResource(43058) || strsheetname == GetStringResource(148158)) && isGet)
                 {
                     string updateSql = string.Empty;
                     updateSql = updateSql + GetStringResource(67402) + strsheetname + GetStringResource(277584) + dt.Columns[0].ToString().Trim() + GetStringResource(146290) + dr[0].ToString().Trim().Replace("'", "''") + GetStringResource(278600);
@@ -102,7 +102,7 @@ namespace DradaZo
                 }
             }
 
-            if ((strsheetname == (string)GetStringResource(59606) || strsheetname == (string)GetStringResource(148002)) && !dt.Columns.Contains((string)GetStringResource(125144)))
+            if ((strsheetname == GetStringResource(59606) || strsheetname == GetStringResource(148002)) && !dt.Columns.Contains(GetStringResource(125144)))
             {
                 string alterSql = string.Empty;
                 alterSql = alterSql + GetStringResource(67402) + strsheetname + GetStringResource(282566);
@@ -114,17 +114,17 @@ namespace DradaZo
                 strScripts.Add(alterSql);
             }
 
-            if ((strsheetname == (string)GetStringResource(50858) || strsheetname == (string)GetStringResource(283582)) && !dt.Columns.Contains((string)GetStringResource(68590)))
+            if ((strsheetname == GetStringResource(50858) || strsheetname == GetStringResource(283582)) && !dt.Columns.Contains(GetStringResource(68590)))
             {
                 strScripts.Add(GetStringResource(67402) + strsheetname + GetStringResource(283604));
             }
 
-            if ((strsheetname == (string)GetStringResource(166362) || strsheetname == (string)GetStringResource(148422)) && !dt.Columns.Contains((string)GetStringResource(166798)))
+            if ((strsheetname == GetStringResource(166362) || strsheetname == GetStringResource(148422)) && !dt.Columns.Contains(GetStringResource(166798)))
             {
                 strScripts.Add(GetStringResource(67402) + strsheetname + GetStringResource(283674));
             }
 
-            if ((strsheetname == (string)GetStringResource(45050) || strsheetname == (string)GetStringResource(148136)) && !dt.Columns.Contains((string)GetStringResource(268020)))
+            if ((strsheetname == GetStringResource(45050) || strsheetname == GetStringResource(148136)) && !dt.Columns.Contains(GetStringResource(268020)))
             {
                 string alterSql = string.Empty;
                 alterSql = alterSql + GetStringResource(67402) + strsheetname + GetStringResource(283748);
@@ -133,22 +133,22 @@ namespace DradaZo
                 strScripts.Add(alterSql);
             }
 
-            if ((strsheetname == (string)GetStringResource(301104) || strsheetname == (string)GetStringResource(301128)) && RestoreType.Length == 4)
+            if ((strsheetname == GetStringResource(301104) || strsheetname == GetStringResource(301128)) && RestoreType.Length == 4)
             {
                 strScripts.Add(GetStringResource(43384) + strsheetname + GetStringResource(301152) + RestoreType + GetStringResource(301178));
             }
 
-            if (strsheetname == (string)GetStringResource(261276))
+            if (strsheetname == GetStringResource(261276))
             {
-                strScripts.Add((string)GetStringResource(285928));
+                strScripts.Add(GetStringResource(285928));
             }
 
-            if (strsheetname == (string)GetStringResource(24824))
+            if (strsheetname == GetStringResource(24824))
             {
-                strScripts.Add((string)GetStringResource(289466));
+                strScripts.Add(GetStringResource(289466));
             }
 
-            if ((strsheetname == (string)GetStringResource(266418) || strsheetname == (string)GetStringResource(68162) || strsheetname == (string)GetStringResource(135114) || strsheetname == (string)GetStringResource(266370) || strsheetname == (string)GetStringResource(266392)) && !dt.Columns.Contains((string)GetStringResource(300156)))
+            if ((strsheetname == GetStringResource(266418) || strsheetname == GetStringResource(68162) || strsheetname == GetStringResource(135114) || strsheetname == GetStringResource(266370) || strsheetname == GetStringResource(266392)) && !dt.Columns.Contains(GetStringResource(300156)))
             {
                 strScripts.Add(GetStringResource(67402) + strsheetname + GetStringResource(300176));
             }
@@ -160,7 +160,7 @@ namespace DradaZo
                 return;
             }
 
-            string errorSql = (string)GetStringResource(301214);
+            string errorSql = GetStringResource(301214);
             foreach (string script in strScripts)
             {
                 errorSql = errorSql + script;

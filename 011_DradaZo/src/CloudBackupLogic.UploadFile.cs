@@ -27,22 +27,22 @@ namespace DradaZo
             // Only the three tables matched below get renamed columns; any other table name
             // returns unchanged.
             int[][] renames = null;
-            if ((string)GetStringResource(263578) == tableName)
+            if (GetStringResource(263578) == tableName)
                 renames = new[] { new[] { 263596, 263622 }, new[] { 263646, 263672 }, new[] { 263696, 263726 }, new[] { 263748, 263780 } };
-            else if ((string)GetStringResource(263804) == tableName)
+            else if (GetStringResource(263804) == tableName)
                 renames = new[] { new[] { 263300, 263828 }, new[] { 263850, 263876 } };
-            else if ((string)GetStringResource(263898) == tableName)
+            else if (GetStringResource(263898) == tableName)
                 renames = new[] { new[] { 263202, 262988 }, new[] { 263932, 263964 } };
             if (renames == null)
                 return;
 
             foreach (int[] pair in renames)
             {
-                string oldName = (string)GetStringResource(pair[0]);
+                string oldName = GetStringResource(pair[0]);
                 // Absent columns are skipped, so the rename can run on a table that is already
                 // renamed or partly filled.
                 if (dt.Columns.Contains(oldName))
-                    dt.Columns[oldName].ColumnName = (string)GetStringResource(pair[1]);
+                    dt.Columns[oldName].ColumnName = GetStringResource(pair[1]);
             }
         }
 
@@ -56,20 +56,20 @@ namespace DradaZo
             // These pairs are the reverse of those in ApplyTableRules, so running both in turn
             // restores the original names.
             int[][] renames = null;
-            if ((string)GetStringResource(263578) == tableName)
+            if (GetStringResource(263578) == tableName)
                 renames = new[] { new[] { 263622, 263596 }, new[] { 263672, 263646 }, new[] { 263726, 263696 }, new[] { 263780, 263748 } };
-            else if ((string)GetStringResource(263804) == tableName)
+            else if (GetStringResource(263804) == tableName)
                 renames = new[] { new[] { 263828, 263300 }, new[] { 263876, 263850 } };
-            else if ((string)GetStringResource(263898) == tableName)
+            else if (GetStringResource(263898) == tableName)
                 renames = new[] { new[] { 262988, 263202 }, new[] { 263964, 263932 } };
             if (renames == null)
                 return;
 
             foreach (int[] pair in renames)
             {
-                string oldName = (string)GetStringResource(pair[0]);
+                string oldName = GetStringResource(pair[0]);
                 if (dt.Columns.Contains(oldName))
-                    dt.Columns[oldName].ColumnName = (string)GetStringResource(pair[1]);
+                    dt.Columns[oldName].ColumnName = GetStringResource(pair[1]);
             }
         }
 
@@ -82,8 +82,8 @@ namespace DradaZo
             // Null or empty tables are left untouched, including their column names.
             if (dt == null || dt.Rows.Count == 0)
                 return;
-            string targetColName = (string)GetStringResource(28382);
-            string sourceColName = (string)GetStringResource(28398);
+            string targetColName = GetStringResource(28382);
+            string sourceColName = GetStringResource(28398);
             // When both columns are present the target is dropped and the source takes its name,
             // so the source values win; if only one exists nothing changes.
             if (dt.Columns.Contains(targetColName) && dt.Columns.Contains(sourceColName))

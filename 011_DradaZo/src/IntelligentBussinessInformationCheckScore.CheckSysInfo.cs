@@ -23,12 +23,12 @@ namespace DradaZo
             string sysId = null;
             string sysFlag = null;
             string sysRemoteId = null;
-            string idColumn = (string)CryptoUtilities.CryptoHelpers.DecryptString(45088);
-            string flagColumn = (string)CryptoUtilities.CryptoHelpers.DecryptString(88274);
-            string remoteIdColumn = (string)CryptoUtilities.CryptoHelpers.DecryptString(88292);
-            string sourceRemoteIdColumn = (string)CryptoUtilities.CryptoHelpers.DecryptString(28126);
-            string sourceFlagColumn = (string)CryptoUtilities.CryptoHelpers.DecryptString(28144);
-            string failResult = (string)CryptoUtilities.CryptoHelpers.DecryptString(29904);
+            string idColumn = CryptoUtilities.CryptoHelpers.DecryptString(45088);
+            string flagColumn = CryptoUtilities.CryptoHelpers.DecryptString(88274);
+            string remoteIdColumn = CryptoUtilities.CryptoHelpers.DecryptString(88292);
+            string sourceRemoteIdColumn = CryptoUtilities.CryptoHelpers.DecryptString(28126);
+            string sourceFlagColumn = CryptoUtilities.CryptoHelpers.DecryptString(28144);
+            string failResult = CryptoUtilities.CryptoHelpers.DecryptString(29904);
             try
             {
                 // Rejects the upload when the data set is null, has no tables, its first table has
@@ -60,11 +60,11 @@ namespace DradaZo
                 {
                     irentity.RESULT = failResult;
                     irentity.MESSAGE = string.Concat(
-                        (string)CryptoUtilities.CryptoHelpers.DecryptString(216820),
+                        CryptoUtilities.CryptoHelpers.DecryptString(216820),
                         sysRow[idColumn].ToString().Trim(),
-                        (string)CryptoUtilities.CryptoHelpers.DecryptString(216936),
-                        sourceRow[idColumn].ToString() == "" ? (string)CryptoUtilities.CryptoHelpers.DecryptString(216968) : sourceRow[idColumn].ToString(),
-                        (string)CryptoUtilities.CryptoHelpers.DecryptString(216974));
+                        CryptoUtilities.CryptoHelpers.DecryptString(216936),
+                        sourceRow[idColumn].ToString() == "" ? CryptoUtilities.CryptoHelpers.DecryptString(216968) : sourceRow[idColumn].ToString(),
+                        CryptoUtilities.CryptoHelpers.DecryptString(216974));
                     return false;
                 }
 
@@ -88,11 +88,11 @@ namespace DradaZo
                 {
                     irentity.RESULT = failResult;
                     irentity.MESSAGE = string.Concat(
-                        (string)CryptoUtilities.CryptoHelpers.DecryptString(216982),
+                        CryptoUtilities.CryptoHelpers.DecryptString(216982),
                         sysRow[remoteIdColumn].ToString().Trim(),
-                        (string)CryptoUtilities.CryptoHelpers.DecryptString(217056),
-                        sourceRow[sourceRemoteIdColumn].ToString() == "" ? (string)CryptoUtilities.CryptoHelpers.DecryptString(216968) : sourceRow[sourceRemoteIdColumn].ToString(),
-                        (string)CryptoUtilities.CryptoHelpers.DecryptString(216974));
+                        CryptoUtilities.CryptoHelpers.DecryptString(217056),
+                        sourceRow[sourceRemoteIdColumn].ToString() == "" ? CryptoUtilities.CryptoHelpers.DecryptString(216968) : sourceRow[sourceRemoteIdColumn].ToString(),
+                        CryptoUtilities.CryptoHelpers.DecryptString(216974));
                     return false;
                 }
 

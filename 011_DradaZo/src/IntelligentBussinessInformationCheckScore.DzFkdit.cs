@@ -29,13 +29,13 @@ namespace DradaZo
 
             // The start and end column names stay empty unless the declaration's first table has
             // them; an empty name later leaves that condition out of the row filter.
-            if (((DataSet)GetDeclareDataSet(dec)).Tables[0].Columns.Contains((string)LookupLiteral(46724)))
+            if (((DataSet)GetDeclareDataSet(dec)).Tables[0].Columns.Contains(LookupLiteral(46724)))
             {
-                StartColumn = (string)LookupLiteral(46724);
+                StartColumn = LookupLiteral(46724);
             }
-            if (((DataSet)GetDeclareDataSet(dec)).Tables[0].Columns.Contains((string)LookupLiteral(46938)))
+            if (((DataSet)GetDeclareDataSet(dec)).Tables[0].Columns.Contains(LookupLiteral(46938)))
             {
-                EndColumn = (string)LookupLiteral(46938);
+                EndColumn = LookupLiteral(46938);
             }
 
             // Main records are merged into the result only when a first table with at least one
@@ -48,14 +48,14 @@ namespace DradaZo
                 {
                     // Each row's flag picks a delete statement, an insert statement or nothing,
                     // and statements are appended in row order.
-                    string flag = row[(string)LookupLiteral(165408)].ToString();
-                    if (flag == (string)LookupLiteral(165522))
+                    string flag = row[LookupLiteral(165408)].ToString();
+                    if (flag == LookupLiteral(165522))
                     {
-                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Del_Sql_dz(CountType, BatchNum, row[(string)LookupLiteral(46724)].ToString(), row[(string)LookupLiteral(46938)].ToString(), StartColumn, EndColumn));
+                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Del_Sql_dz(CountType, BatchNum, row[LookupLiteral(46724)].ToString(), row[LookupLiteral(46938)].ToString(), StartColumn, EndColumn));
                     }
-                    else if (flag == (string)LookupLiteral(165544))
+                    else if (flag == LookupLiteral(165544))
                     {
-                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Ins_Sql_dz(CountType, BatchNum, row[(string)LookupLiteral(46724)].ToString(), row[(string)LookupLiteral(46938)].ToString(), StartColumn, EndColumn));
+                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Ins_Sql_dz(CountType, BatchNum, row[LookupLiteral(46724)].ToString(), row[LookupLiteral(46938)].ToString(), StartColumn, EndColumn));
                     }
                 }
             }
@@ -80,22 +80,22 @@ namespace DradaZo
             Fmap = new Dictionary<string, string>();
             // The map from the control lookup replaces the empty dictionary made above; the
             // conditional additions throw if that map already holds the same key.
-            Fmap = Get_Control_By_Name(CountType, (string)LookupLiteral(28344), "");
-            if (ds.Tables[0].Columns.Contains((string)LookupLiteral(166080)))
+            Fmap = Get_Control_By_Name(CountType, LookupLiteral(28344), "");
+            if (ds.Tables[0].Columns.Contains(LookupLiteral(166080)))
             {
-                Fmap.Add((string)LookupLiteral(166080), (string)LookupLiteral(166080));
+                Fmap.Add(LookupLiteral(166080), LookupLiteral(166080));
             }
-            if (CountType == (string)LookupLiteral(51096))
+            if (CountType == LookupLiteral(51096))
             {
-                Fmap.Add((string)LookupLiteral(166096), (string)LookupLiteral(166096));
+                Fmap.Add(LookupLiteral(166096), LookupLiteral(166096));
             }
-            if (CountType == (string)LookupLiteral(166112))
+            if (CountType == LookupLiteral(166112))
             {
-                Fmap.Add((string)LookupLiteral(30266), (string)LookupLiteral(30266));
+                Fmap.Add(LookupLiteral(30266), LookupLiteral(30266));
             }
-            if (ds.Tables[0].Columns.Contains((string)LookupLiteral(28398)))
+            if (ds.Tables[0].Columns.Contains(LookupLiteral(28398)))
             {
-                Fmap.Add((string)LookupLiteral(28398), (string)LookupLiteral(28398));
+                Fmap.Add(LookupLiteral(28398), LookupLiteral(28398));
             }
 
             string strFd = "";
@@ -108,15 +108,15 @@ namespace DradaZo
                 strFd = string.Empty;
                 if (StartColumn.Length > 0)
                 {
-                    strFd = (string)LookupLiteral(166138) + ds.Tables[0].Rows[i][(string)LookupLiteral(46724)].ToString() + (string)LookupLiteral(1654);
+                    strFd = LookupLiteral(166138) + ds.Tables[0].Rows[i][LookupLiteral(46724)].ToString() + LookupLiteral(1654);
                 }
                 if (EndColumn.Length > 0)
                 {
                     if (strFd.Length > 0)
                     {
-                        strFd = strFd + (string)LookupLiteral(31192);
+                        strFd = strFd + LookupLiteral(31192);
                     }
-                    strFd = strFd + (string)LookupLiteral(166152) + ds.Tables[0].Rows[i][(string)LookupLiteral(46938)].ToString() + (string)LookupLiteral(1654);
+                    strFd = strFd + LookupLiteral(166152) + ds.Tables[0].Rows[i][LookupLiteral(46938)].ToString() + LookupLiteral(1654);
                 }
                 FilterTable(ds_t.Tables[0], strFd);
 

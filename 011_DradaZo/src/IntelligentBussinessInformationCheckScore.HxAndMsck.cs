@@ -118,17 +118,17 @@ namespace DradaZo
         public int Upd_sbWithhx(DataTable dt ,int xgmsb_modify, string sbtab)
         {
             List<string> sqlList = new List<string>();
-            string firstKey = (string)LookupLiteral(121474);
-            string secondKey = (string)LookupLiteral(187484);
-            string thirdKey = (string)LookupLiteral(28182);
+            string firstKey = LookupLiteral(121474);
+            string secondKey = LookupLiteral(187484);
+            string thirdKey = LookupLiteral(28182);
             for (int j = 0; j < dt.Rows.Count; j++)
             {
                 DataRow row = dt.Rows[j];
                 bool unchanged = true;
-                string sql = "update " + sbtab + (string)LookupLiteral(187346);
-                string oldMsg = row[(string)LookupLiteral(187460)].ToString();
+                string sql = "update " + sbtab + LookupLiteral(187346);
+                string oldMsg = row[LookupLiteral(187460)].ToString();
                 string newMsg = oldMsg;
-                string checkFlags = row[(string)LookupLiteral(187472)].ToString();
+                string checkFlags = row[LookupLiteral(187472)].ToString();
                 if (checkFlags.Contains(firstKey) && oldMsg.Contains(firstKey))
                 {
                     newMsg = newMsg.Replace(firstKey, "");
@@ -145,26 +145,26 @@ namespace DradaZo
                     unchanged = false;
                 }
                 if (checkFlags.Contains(firstKey)
-                    && row[(string)LookupLiteral(187490)].ToString() != row[(string)LookupLiteral(187504)].ToString())
+                    && row[LookupLiteral(187490)].ToString() != row[LookupLiteral(187504)].ToString())
                 {
-                    sql = sql + (string)LookupLiteral(187518) + row[(string)LookupLiteral(187504)].ToString() + "'";
+                    sql = sql + LookupLiteral(187518) + row[LookupLiteral(187504)].ToString() + "'";
                     unchanged = false;
                 }
                 if (checkFlags.Contains(secondKey)
-                    && row[(string)LookupLiteral(187542)].ToString() != row[(string)LookupLiteral(187556)].ToString())
+                    && row[LookupLiteral(187542)].ToString() != row[LookupLiteral(187556)].ToString())
                 {
-                    sql = sql + (string)LookupLiteral(187570) + row[(string)LookupLiteral(187556)].ToString() + "'";
+                    sql = sql + LookupLiteral(187570) + row[LookupLiteral(187556)].ToString() + "'";
                     unchanged = false;
                 }
                 if (checkFlags.Contains(thirdKey)
-                    && row[(string)LookupLiteral(187594)].ToString() != row[(string)LookupLiteral(187610)].ToString())
+                    && row[LookupLiteral(187594)].ToString() != row[LookupLiteral(187610)].ToString())
                 {
-                    sql = sql + (string)LookupLiteral(187626) + row[(string)LookupLiteral(187610)].ToString() + "'";
+                    sql = sql + LookupLiteral(187626) + row[LookupLiteral(187610)].ToString() + "'";
                     unchanged = false;
                 }
                 sql = string.Concat(sql, LookupLiteral(187652), newMsg, LookupLiteral(187682),
-                    row[(string)LookupLiteral(187716)], LookupLiteral(166510),
-                    row[(string)LookupLiteral(187732)], "'");
+                    row[LookupLiteral(187716)], LookupLiteral(166510),
+                    row[LookupLiteral(187732)], "'");
                 sqlList.Add(sql);
                 if (!unchanged)
                 {
@@ -401,14 +401,14 @@ namespace DradaZo
                 {
                     return number.ToString().PadLeft(length, '0');
                 }
-                return ((string)LookupLiteral(99314)).PadRight(length, '0');
+                return LookupLiteral(99314).PadRight(length, '0');
             }
             char letter = sb_no[0];
             if (length == 1)
             {
                 if (letter == 'Z')
                 {
-                    return (string)LookupLiteral(99306);
+                    return LookupLiteral(99306);
                 }
                 letter++;
                 return letter.ToString();
@@ -421,7 +421,7 @@ namespace DradaZo
             }
             if (letter == 'Z')
             {
-                return ((string)LookupLiteral(99306)).PadRight(length + 1, '0');
+                return LookupLiteral(99306).PadRight(length + 1, '0');
             }
             letter++;
             return letter + next.Substring(1);

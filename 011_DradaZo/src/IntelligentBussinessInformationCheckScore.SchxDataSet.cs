@@ -41,10 +41,10 @@ namespace DradaZo
                 case "YCSB_GSAJGZ":
                 case "YCSB_GSMJGZ":
                 case "YCSB_GSBJGZ":
-                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "'  ";
+                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString(LookupLiteral(45708)) + "'  ";
                     break;
                 case "YCSB_GSCJGZ":
-                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
+                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString(LookupLiteral(45708)) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_NSJEGZ":
                     strSql = strSql + LookupLiteral(168100) + fkTab + LookupLiteral(59186);
@@ -91,10 +91,10 @@ namespace DradaZo
                 case "YCSB_GSAJGZ":
                 case "YCSB_GSMJGZ":
                 case "YCSB_GSBJGZ":
-                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "'  ";
+                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString(LookupLiteral(45708)) + "'  ";
                     break;
                 case "YCSB_GSCJGZ":
-                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString((string)LookupLiteral(45708)) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
+                    strSql = strSql + LookupLiteral(168076) + Convert.ToDateTime(sb_ym).ToString(LookupLiteral(45708)) + "' and sb_no='" + EscapeSqlLiteral(sb_no) + "'  ";
                     break;
                 case "YCSB_NSJEGZ":
                     strSql = strSql + LookupLiteral(168100) + sbTab + LookupLiteral(59186);

@@ -62,26 +62,26 @@ namespace DradaZo
             {
                 tabBasicInfoDic = new Dictionary<string, int>(20)
                 {
-                    { (string)LookupLiteral(135514), 0 },
-                    { (string)LookupLiteral(135024), 1 },
-                    { (string)LookupLiteral(24824), 2 },
-                    { (string)LookupLiteral(166190), 3 },
-                    { (string)LookupLiteral(24994), 4 },
-                    { (string)LookupLiteral(166336), 5 },
-                    { (string)LookupLiteral(24912), 6 },
-                    { (string)LookupLiteral(26908), 7 },
-                    { (string)LookupLiteral(43058), 8 },
-                    { (string)LookupLiteral(76180), 9 },
-                    { (string)LookupLiteral(76638), 10 },
-                    { (string)LookupLiteral(76290), 11 },
-                    { (string)LookupLiteral(43136), 12 },
-                    { (string)LookupLiteral(43084), 13 },
-                    { (string)LookupLiteral(43110), 14 },
-                    { (string)LookupLiteral(43180), 15 },
-                    { (string)LookupLiteral(59580), 16 },
-                    { (string)LookupLiteral(59606), 17 },
-                    { (string)LookupLiteral(166362), 18 },
-                    { (string)LookupLiteral(59632), 19 }
+                    { LookupLiteral(135514), 0 },
+                    { LookupLiteral(135024), 1 },
+                    { LookupLiteral(24824), 2 },
+                    { LookupLiteral(166190), 3 },
+                    { LookupLiteral(24994), 4 },
+                    { LookupLiteral(166336), 5 },
+                    { LookupLiteral(24912), 6 },
+                    { LookupLiteral(26908), 7 },
+                    { LookupLiteral(43058), 8 },
+                    { LookupLiteral(76180), 9 },
+                    { LookupLiteral(76638), 10 },
+                    { LookupLiteral(76290), 11 },
+                    { LookupLiteral(43136), 12 },
+                    { LookupLiteral(43084), 13 },
+                    { LookupLiteral(43110), 14 },
+                    { LookupLiteral(43180), 15 },
+                    { LookupLiteral(59580), 16 },
+                    { LookupLiteral(59606), 17 },
+                    { LookupLiteral(166362), 18 },
+                    { LookupLiteral(59632), 19 }
                 };
             }
 
@@ -120,11 +120,11 @@ namespace DradaZo
                 case 12:
                 case 13:
                 case 14:
-                    sql = sql + LookupLiteral(168076) + Convert.ToDateTime(GetRowField(dr_sb, LookupLiteral(123924))).ToString((string)LookupLiteral(45708)) + LookupLiteral(1654);
+                    sql = sql + LookupLiteral(168076) + Convert.ToDateTime(GetRowField(dr_sb, LookupLiteral(123924))).ToString(LookupLiteral(45708)) + LookupLiteral(1654);
                     break;
 
                 case 15:
-                    sql = sql + LookupLiteral(168076) + Convert.ToDateTime(GetRowField(dr_sb, LookupLiteral(123924))).ToString((string)LookupLiteral(45708)) + LookupLiteral(166510) + GetRowField(dr_sb, LookupLiteral(304)) + LookupLiteral(1654);
+                    sql = sql + LookupLiteral(168076) + Convert.ToDateTime(GetRowField(dr_sb, LookupLiteral(123924))).ToString(LookupLiteral(45708)) + LookupLiteral(166510) + GetRowField(dr_sb, LookupLiteral(304)) + LookupLiteral(1654);
                     break;
 
                 case 16:

@@ -12,7 +12,7 @@ namespace DradaZo
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void BuildCheckReport(string sb_ym)
         {
-            string tableName = (string)GetResourceString(272);
+            string tableName = GetResourceString(272);
             int pageSize = 20;
 
             int value02 = 0;
@@ -55,18 +55,18 @@ namespace DradaZo
                 {
                     if (GetCollectionCount(GetRows(GetTableAt(GetTables(numberSet), 0))) > 0)
                     {
-                        value01 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24370), numberSet);
-                        value03 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(46764), numberSet);
-                        value05 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24470), numberSet);
-                        value07 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24712), numberSet);
-                        value09 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(24762), numberSet);
-                        value23 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(410242), numberSet);
-                        value31 = CalculatePageCount(pageSize, tableName, (string)GetResourceString(136032), numberSet);
-                        CalculatePageCount(5, tableName, (string)GetResourceString(126942), numberSet);
-                        value14 = CalculatePageCount(5, tableName, (string)GetResourceString(126942), numberSet) + CalculatePageCount(5, tableName, (string)GetResourceString(410268), numberSet);
-                        value34 = CalculatePageCount(5, tableName, (string)GetResourceString(410290), numberSet);
-                        value12 = CalculatePageCount(0, tableName, (string)GetResourceString(410312), numberSet);
-                        value16 = CalculatePageCount(0, tableName, (string)GetResourceString(410328), numberSet);
+                        value01 = CalculatePageCount(pageSize, tableName, GetResourceString(24370), numberSet);
+                        value03 = CalculatePageCount(pageSize, tableName, GetResourceString(46764), numberSet);
+                        value05 = CalculatePageCount(pageSize, tableName, GetResourceString(24470), numberSet);
+                        value07 = CalculatePageCount(pageSize, tableName, GetResourceString(24712), numberSet);
+                        value09 = CalculatePageCount(pageSize, tableName, GetResourceString(24762), numberSet);
+                        value23 = CalculatePageCount(pageSize, tableName, GetResourceString(410242), numberSet);
+                        value31 = CalculatePageCount(pageSize, tableName, GetResourceString(136032), numberSet);
+                        CalculatePageCount(5, tableName, GetResourceString(126942), numberSet);
+                        value14 = CalculatePageCount(5, tableName, GetResourceString(126942), numberSet) + CalculatePageCount(5, tableName, GetResourceString(410268), numberSet);
+                        value34 = CalculatePageCount(5, tableName, GetResourceString(410290), numberSet);
+                        value12 = CalculatePageCount(0, tableName, GetResourceString(410312), numberSet);
+                        value16 = CalculatePageCount(0, tableName, GetResourceString(410328), numberSet);
                     }
                 }
             }
@@ -150,11 +150,11 @@ namespace DradaZo
             object maxTableName = GetResourceString(290);
             object maxColumnName = GetResourceString(24994);
             string[] conditionParts = new string[5];
-            conditionParts[0] = (string)GetResourceString(394390);
+            conditionParts[0] = GetResourceString(394390);
             conditionParts[1] = EscapeSqlValue(sb_ym);
-            conditionParts[2] = (string)GetResourceString(145970);
+            conditionParts[2] = GetResourceString(145970);
             conditionParts[3] = ParseInt(sb_ym.Substring(0, 4)).ToString();
-            conditionParts[4] = (string)GetResourceString(394410);
+            conditionParts[4] = GetResourceString(394410);
             string maxValue = Get_MaxColumnValue((string)maxTableName, (string)maxColumnName, (string)ConcatArray(conditionParts));
 
             DataSet taxSet = Get_ss_ytse_lj(maxValue);
@@ -192,7 +192,7 @@ namespace DradaZo
             builder.Append(GetResourceString(410878));
             builder.Append(GetResourceString(410904));
             builder.Append(GetResourceString(95498));
-            builder.Append(ConcatThree(GetResourceString(1654), CreateGuid().ToString((string)GetResourceString(28594)), GetResourceString(30472)));
+            builder.Append(ConcatThree(GetResourceString(1654), CreateGuid().ToString(GetResourceString(28594)), GetResourceString(30472)));
             builder.Append(ConcatThree(GetResourceString(1654), EscapeSqlValue(sb_ym), GetResourceString(30472)));
             builder.Append(ConcatTwo(value01, GetResourceString(55544)));
             builder.Append(ConcatTwo(value02, GetResourceString(55544)));

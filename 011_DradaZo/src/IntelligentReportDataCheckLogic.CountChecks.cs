@@ -17,8 +17,8 @@ namespace DradaZo
             }
             else
             {
-                string suffix = tabname.Substring(tabname.LastIndexOf((string)GetResourceString(29652)) + 1);
-                condition = string.Concat(GetResourceString(30636), colname, GetResourceString(44396), colvalue[0], suffix == (string)GetResourceString(55692) ? GetResourceString(55704) : GetResourceString(1654));
+                string suffix = tabname.Substring(tabname.LastIndexOf(GetResourceString(29652)) + 1);
+                condition = string.Concat(GetResourceString(30636), colname, GetResourceString(44396), colvalue[0], suffix == GetResourceString(55692) ? GetResourceString(55704) : GetResourceString(1654));
             }
             sqlStr = tabname + condition;
 
@@ -35,18 +35,18 @@ namespace DradaZo
 
             sqlStr = string.Concat(GetResourceString(622796), colname, GetResourceString(30620), tab1, GetResourceString(622816), colname, GetResourceString(30620), tab2, GetResourceString(59186));
 
-            return dataOperate.Select_Max(sqlStr, (string)GetResourceString(622856), GetResourceString(622866) + colname + GetResourceString(622878) + colname).ToString();
+            return dataOperate.Select_Max(sqlStr, GetResourceString(622856), GetResourceString(622866) + colname + GetResourceString(622878) + colname).ToString();
         }
 
         public DataSet Check_tssb_count()
         {
-            string sqlstr = (string)GetResourceString(622892);
+            string sqlstr = GetResourceString(622892);
             return (DataSet)QueryTable2(dataOperate, sqlstr);
         }
 
         public DataSet Check_tssb_sum()
         {
-            string sqlstr = (string)GetResourceString(623942);
+            string sqlstr = GetResourceString(623942);
             return (DataSet)QueryTable2(dataOperate, sqlstr);
         }
 
@@ -153,13 +153,13 @@ namespace DradaZo
 
         public DataSet Check_tsjh_fp_sum()
         {
-            string sqlstr = (string)GetResourceString(631920);
+            string sqlstr = GetResourceString(631920);
             return (DataSet)QueryTable2(dataOperate, sqlstr);
         }
 
         public DataSet Get_lsjh_sum()
         {
-            string sqlstr = (string)GetResourceString(632288);
+            string sqlstr = GetResourceString(632288);
             return (DataSet)QueryTable2(dataOperate, sqlstr);
         }
 
@@ -204,7 +204,7 @@ namespace DradaZo
 
             sqlstr.Append(GetResourceString(633052));
 
-            return GetDataAmount2(dataOperate, string.Format((string)GetResourceString(633148), sqlstr));
+            return GetDataAmount2(dataOperate, string.Format(GetResourceString(633148), sqlstr));
         }
     }
 }

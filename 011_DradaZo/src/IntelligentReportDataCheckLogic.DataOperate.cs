@@ -13,17 +13,17 @@ namespace DradaZo
         private int ValidateReportData(DataSet HaveAboutProcInputOutputDs, string BussID, string StartMonth)
         {
             DataRow firstRow = HaveAboutProcInputOutputDs.Tables[0].Rows[0];
-            decimal firstAmount = Convert.ToDecimal(firstRow[(string)GetResourceString(48004)].ToString());
-            decimal secondAmount = Convert.ToDecimal(firstRow[(string)GetResourceString(47260)].ToString());
-            decimal thirdAmount = Convert.ToDecimal(firstRow[(string)GetResourceString(49294)].ToString());
-            decimal fourthAmount = Convert.ToDecimal(firstRow[(string)GetResourceString(47438)].ToString());
-            decimal fifthAmount = Convert.ToDecimal(firstRow[(string)GetResourceString(48076)].ToString());
+            decimal firstAmount = Convert.ToDecimal(firstRow[GetResourceString(48004)].ToString());
+            decimal secondAmount = Convert.ToDecimal(firstRow[GetResourceString(47260)].ToString());
+            decimal thirdAmount = Convert.ToDecimal(firstRow[GetResourceString(49294)].ToString());
+            decimal fourthAmount = Convert.ToDecimal(firstRow[GetResourceString(47438)].ToString());
+            decimal fifthAmount = Convert.ToDecimal(firstRow[GetResourceString(48076)].ToString());
             decimal computedAmount = SubtractDecimal(0m, thirdAmount) + fourthAmount;
 
             object separator = GetResourceString(85778);
             object[] parts = new object[21];
             parts[0] = GetResourceString(398936);
-            parts[1] = CreateGuid().ToString((string)GetResourceString(28594));
+            parts[1] = CreateGuid().ToString(GetResourceString(28594));
             parts[2] = separator;
             parts[3] = EscapeSqlValue(BussID);
             parts[4] = separator;

@@ -28,19 +28,19 @@ namespace DradaZo
                     string deleteSql = (string)FormatText(GetResourceString(394234), sb_ym);
                     ExecuteSqlCommand(dataOperate, deleteSql);
                 }
-                string maxColumnValue = Get_MaxColumnValue((string)GetResourceString(290), (string)GetResourceString(24824), (string)ConcatThree(GetResourceString(394320), sb_ym, GetResourceString(394344)));
+                string maxColumnValue = Get_MaxColumnValue(GetResourceString(290), GetResourceString(24824), (string)ConcatThree(GetResourceString(394320), sb_ym, GetResourceString(394344)));
                 string[] startMonthSqlParts = new string[]
                 {
-                    (string)GetResourceString(394390),
+                    GetResourceString(394390),
                     sb_ym,
-                    (string)GetResourceString(145970),
+                    GetResourceString(145970),
                     sb_ym.Substring(0, 4),
-                    (string)GetResourceString(394410)
+                    GetResourceString(394410)
                 };
                 // The start month for the cumulative figures is found using the year taken from
                 // the first four characters of sb_ym, so sb_ym must be at least four characters
                 // long.
-                string smkssb_ym = Get_MaxColumnValue((string)GetResourceString(290), (string)GetResourceString(24824), (string)ConcatArray(startMonthSqlParts));
+                string smkssb_ym = Get_MaxColumnValue(GetResourceString(290), GetResourceString(24824), (string)ConcatArray(startMonthSqlParts));
                 Dictionary<string, decimal> totalValue = calcu_tshzb(sb_ym, maxColumnValue, false, true, smkssb_ym);
                 Dictionary<string, decimal> sumValue = new Dictionary<string, decimal>();
                 // sumValue starts empty and is filled here; the lookups further down depend on the
@@ -64,7 +64,7 @@ namespace DradaZo
                 // This column is the value keyed by 49276 minus the adjustment appended just
                 // above, plus the value keyed by 396448. Both this column and the previous one
                 // call GetTshzAdjustValue, so they must stay in step.
-                sqlBuilder.Append(ConcatTwo(AddDecimal(SubtractDecimal(totalValue[(string)GetResourceString(49276)], GetTshzAdjustValue(GlobalSystemParam.CommonTshzCalEntiy)), totalValue[(string)GetResourceString(396448)]), GetResourceString(55544)));
+                sqlBuilder.Append(ConcatTwo(AddDecimal(SubtractDecimal(totalValue[GetResourceString(49276)], GetTshzAdjustValue(GlobalSystemParam.CommonTshzCalEntiy)), totalValue[GetResourceString(396448)]), GetResourceString(55544)));
                 AppendColumnValues(sqlBuilder, totalValue, 396470, 272434, 396494, 272482, 272458, 47680, 47640, 272504, 272682, 272808, 396516, 396536, 48128, 47942, 47182, 47202, 181204);
 
                 if (isNoYbnsrZxgm)
@@ -73,7 +73,7 @@ namespace DradaZo
                     // This is the value keyed by 47202 minus the value appended just above, plus
                     // the value keyed by 396556. When the flag is off, both of these columns are
                     // written as 0, so the column count stays the same either way.
-                    sqlBuilder.Append(ConcatTwo(AddDecimal(SubtractDecimal(totalValue[(string)GetResourceString(47202)], GetNoYbnsrZxgmValue(GlobalSystemParam.CommonTshzCalEntiy)), totalValue[(string)GetResourceString(396556)]), GetResourceString(55544)));
+                    sqlBuilder.Append(ConcatTwo(AddDecimal(SubtractDecimal(totalValue[GetResourceString(47202)], GetNoYbnsrZxgmValue(GlobalSystemParam.CommonTshzCalEntiy)), totalValue[GetResourceString(396556)]), GetResourceString(55544)));
                 }
                 else
                 {
@@ -86,13 +86,13 @@ namespace DradaZo
                 AppendColumnValues(sqlBuilder, totalValue, 47418, 396630, 396648, 47260, 396666, 396684, 47482, 396702, 396726, 396748);
                 // This column is the value keyed by 272458 minus the value keyed by 396702, with
                 // both read from totalValue.
-                sqlBuilder.Append(ConcatTwo(SubtractDecimal(totalValue[(string)GetResourceString(272458)], totalValue[(string)GetResourceString(396702)]), GetResourceString(55544)));
+                sqlBuilder.Append(ConcatTwo(SubtractDecimal(totalValue[GetResourceString(272458)], totalValue[GetResourceString(396702)]), GetResourceString(55544)));
                 AppendColumnValues(sqlBuilder, totalValue, 272542, 272706, 272832);
 
                 sqlBuilder.Append(GetResourceString(396766));
                 AppendColumnValues(sqlBuilder, sumValue, 396854, 261582, 261632, 261682, 261732, 261782, 261832, 261882, 261932, 262082, 262142, 262196, 262244, 262292, 262342, 262392, 396878, 262442, 262486, 262576, 396900, 262664, 262714, 396922, 396944, 396964);
                 sqlBuilder.Append(ConcatThree(GetResourceString(1654), GetTshzCalText(GlobalSystemParam.CommonTshzCalEntiy), GetResourceString(30472)));
-                sqlBuilder.Append(sumValue[(string)GetResourceString(396982)]);
+                sqlBuilder.Append(sumValue[GetResourceString(396982)]);
                 sqlBuilder.Append(GetResourceString(31164));
 
                 // The write counts as successful only when the statement affects at least one row;
@@ -121,7 +121,7 @@ namespace DradaZo
         {
             foreach (int keyId in keyIds)
             {
-                sqlBuilder.Append(ConcatTwo(values[(string)GetResourceString(keyId)], GetResourceString(55544)));
+                sqlBuilder.Append(ConcatTwo(values[GetResourceString(keyId)], GetResourceString(55544)));
             }
         }
     }

@@ -36,35 +36,35 @@ namespace DradaZo
                     No = Convert.ToInt64(GetResourceString(87672));
                     break;
                 case 5:
-                    No = Convert.ToInt64(string.Format((string)GetResourceString(55334), customText));
+                    No = Convert.ToInt64(string.Format(GetResourceString(55334), customText));
                     break;
                 case 2:
-                    No = Convert.ToInt64(string.Format((string)GetResourceString(640422), sb_ym.Substring(2, 4),
+                    No = Convert.ToInt64(string.Format(GetResourceString(640422), sb_ym.Substring(2, 4),
                         GetResourceString(640440)));
                     break;
                 case 3:
                     No = Convert.ToInt64(string.Concat(sb_ym.Substring(2, 4),
-                        ((string)NormalizeText(sb_pc)).Substring(1, 1), dp, (string)GetResourceString(640454)));
+                        ((string)NormalizeText(sb_pc)).Substring(1, 1), dp, GetResourceString(640454)));
                     break;
                 case 6:
                     No = Convert.ToInt64(string.Concat(sb_ym.Substring(2, 4), dp.PadLeft(2, '0'),
-                        (string)GetResourceString(87672)));
+                        GetResourceString(87672)));
                     break;
                 case 4:
-                    No = Convert.ToInt64(string.Format((string)GetResourceString(640464), tdcodeTag,
+                    No = Convert.ToInt64(string.Format(GetResourceString(640464), tdcodeTag,
                         sb_ym.Substring(2, 4), GetResourceString(640454), GetResourceString(24292)));
                     break;
                 case 0:
-                    No = Convert.ToInt64(string.Concat(sb_ym, (string)GetResourceString(87672)));
+                    No = Convert.ToInt64(string.Concat(sb_ym, GetResourceString(87672)));
                     break;
             }
 
             string[] paramArr = new string[5];
-            paramArr[0] = (string)GetResourceString(640492);
+            paramArr[0] = GetResourceString(640492);
             paramArr[1] = sb_ym;
-            paramArr[2] = (string)GetResourceString(431270);
+            paramArr[2] = GetResourceString(431270);
             paramArr[3] = sb_pc;
-            paramArr[4] = (string)GetResourceString(26024);
+            paramArr[4] = GetResourceString(26024);
             string sqlFormat = string.Concat(paramArr);
 
             DataTable dt_1 = dataOperate.Query(string.Format(sqlFormat, GetResourceString(44476),
@@ -74,17 +74,17 @@ namespace DradaZo
             DataTable dt_3 = dataOperate.Query(string.Format(sqlFormat, GetResourceString(49970),
                 GetResourceString(640630))).Tables[0];
             DataTable dt_4 = dataOperate.Query(string.Format(
-                string.Concat((string)GetResourceString(640492), sb_ym, (string)GetResourceString(26024)),
+                string.Concat(GetResourceString(640492), sb_ym, GetResourceString(26024)),
                 GetResourceString(49602), GetResourceString(640664))).Tables[0];
 
             string[] queryParts = new string[5];
-            queryParts[0] = (string)GetResourceString(640698);
+            queryParts[0] = GetResourceString(640698);
             queryParts[1] = sb_ym;
-            queryParts[2] = (string)GetResourceString(640898);
+            queryParts[2] = GetResourceString(640898);
             queryParts[3] = sb_pc;
-            queryParts[4] = (string)GetResourceString(182550);
+            queryParts[4] = GetResourceString(182550);
             string[] queryArgs = new string[1];
-            queryArgs[0] = (string)GetResourceString(640952);
+            queryArgs[0] = GetResourceString(640952);
             IList<ColumnTemp> declaretionTables =
                 dataOperate.Query<ColumnTemp>(string.Concat(queryParts), queryArgs);
 
@@ -97,16 +97,16 @@ namespace DradaZo
                     {
                         case 5:
                             AppendSqlForRows(columnValue,
-                                string.Format((string)GetResourceString(55334), No.ToString()),
+                                string.Format(GetResourceString(55334), No.ToString()),
                                 dt_1, dt_2, dt_3, dt_4, ref sqlList);
                             break;
                         case 4:
-                            if (No.ToString().Substring(8, 2) == (string)GetResourceString(641050))
+                            if (No.ToString().Substring(8, 2) == GetResourceString(641050))
                             {
                                 No++;
                             }
                             AppendSqlForRows(columnValue,
-                                string.Format((string)GetResourceString(641058), tdcodeTag, No.ToString()),
+                                string.Format(GetResourceString(641058), tdcodeTag, No.ToString()),
                                 dt_1, dt_2, dt_3, dt_4, ref sqlList);
                             break;
                         case 1:
@@ -115,7 +115,7 @@ namespace DradaZo
                             break;
                         case 2:
                             AppendSqlForRows(columnValue,
-                                string.Format((string)GetResourceString(641038), No.ToString()),
+                                string.Format(GetResourceString(641038), No.ToString()),
                                 dt_1, dt_2, dt_3, dt_4, ref sqlList);
                             break;
                         default:
@@ -142,7 +142,7 @@ namespace DradaZo
         private void AppendSqlForRows(string columnValue, string sbno, DataTable firstTable, DataTable secondTable,
                                       DataTable thirdTable, DataTable fourthTable, ref List<string> sqlList)
         {
-            string filter = (string)GetResourceString(641074);
+            string filter = GetResourceString(641074);
             DataRow[] firstRows = firstTable.Select(string.Format(filter, columnValue));
             DataRow[] secondRows = secondTable.Select(string.Format(filter, columnValue));
             DataRow[] thirdRows = thirdTable.Select(string.Format(filter, columnValue));
@@ -150,22 +150,22 @@ namespace DradaZo
 
             foreach (DataRow row in firstRows)
             {
-                sqlList.Add(string.Format((string)GetResourceString(641108), GetResourceString(44476), sbno,
+                sqlList.Add(string.Format(GetResourceString(641108), GetResourceString(44476), sbno,
                     GetResourceString(621678), row[0].ToString()));
             }
             foreach (DataRow row in secondRows)
             {
-                sqlList.Add(string.Format((string)GetResourceString(641108), GetResourceString(44524), sbno,
+                sqlList.Add(string.Format(GetResourceString(641108), GetResourceString(44524), sbno,
                     GetResourceString(641308), row[0].ToString()));
             }
             foreach (DataRow row in thirdRows)
             {
-                sqlList.Add(string.Format((string)GetResourceString(641108), GetResourceString(49970), sbno,
+                sqlList.Add(string.Format(GetResourceString(641108), GetResourceString(49970), sbno,
                     GetResourceString(641326), row[0].ToString()));
             }
             foreach (DataRow row in fourthRows)
             {
-                sqlList.Add(string.Format((string)GetResourceString(641108), GetResourceString(49602), sbno,
+                sqlList.Add(string.Format(GetResourceString(641108), GetResourceString(49602), sbno,
                     GetResourceString(641344), row[0].ToString()));
             }
         }
@@ -303,17 +303,17 @@ namespace DradaZo
         public static string Update_Order_sbno(string tablename, string sb_no, string idName, string idValue, string sdt)
         {
             string[] values = new string[11];
-            values[0] = (string)GetResourceString(43384);
+            values[0] = GetResourceString(43384);
             values[1] = tablename;
-            values[2] = (string)GetResourceString(641590);
+            values[2] = GetResourceString(641590);
             values[3] = sb_no;
-            values[4] = (string)GetResourceString(641622);
+            values[4] = GetResourceString(641622);
             values[5] = sdt;
-            values[6] = (string)GetResourceString(170890);
+            values[6] = GetResourceString(170890);
             values[7] = idName;
-            values[8] = (string)GetResourceString(146290);
+            values[8] = GetResourceString(146290);
             values[9] = idValue;
-            values[10] = (string)GetResourceString(26024);
+            values[10] = GetResourceString(26024);
             string sql = string.Concat(values);
             return sql;
         }
@@ -343,7 +343,7 @@ namespace DradaZo
 
         public DataSet GetCrypt_wzhqy()
         {
-            return dataOperate.Query((string)GetResourceString(641654));
+            return dataOperate.Query(GetResourceString(641654));
         }
 
         #endregion

@@ -15,10 +15,10 @@ namespace DradaZo
         {
             DataSet ds;
 
-            decimal firstCount = Convert.ToDecimal(Check_sb_count((string)GetResourceString(44454), null, new string[0]));
-            decimal secondCount = Convert.ToDecimal(Check_sb_count((string)GetResourceString(44502), null, new string[0]));
-            decimal thirdCount = Convert.ToDecimal(Check_sb_count((string)GetResourceString(49756), null, new string[0]));
-            decimal fourthCount = Convert.ToDecimal(Check_sb_count((string)GetResourceString(49820), null, new string[0]));
+            decimal firstCount = Convert.ToDecimal(Check_sb_count(GetResourceString(44454), null, new string[0]));
+            decimal secondCount = Convert.ToDecimal(Check_sb_count(GetResourceString(44502), null, new string[0]));
+            decimal thirdCount = Convert.ToDecimal(Check_sb_count(GetResourceString(49756), null, new string[0]));
+            decimal fourthCount = Convert.ToDecimal(Check_sb_count(GetResourceString(49820), null, new string[0]));
 
             if (firstCount == 0 && secondCount == 0 && thirdCount == 0 && fourthCount == 0)
             {
@@ -43,7 +43,7 @@ namespace DradaZo
 
             using (ds = Check_tssb_sum())
             {
-                ck_amt = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(72476)].ToString());
+                ck_amt = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(72476)].ToString());
             }
 
             decimal sumV1;
@@ -51,19 +51,19 @@ namespace DradaZo
             decimal sumV3;
             using (ds = Get_tsjh_sum_v())
             {
-                sumV1 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621812)].ToString());
-                sumV2 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621828)].ToString());
-                sumV3 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621850)].ToString());
+                sumV1 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621812)].ToString());
+                sumV2 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621828)].ToString());
+                sumV3 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621850)].ToString());
             }
 
             decimal sumC1;
             decimal sumC2;
             using (ds = Get_tsjh_sum_c_new())
             {
-                sumC1 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621872)].ToString())
-                    + Convert.ToDecimal(ds.Tables[0].Rows[1][(string)GetResourceString(621872)].ToString());
-                sumC2 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621888)].ToString())
-                    + Convert.ToDecimal(ds.Tables[0].Rows[1][(string)GetResourceString(621888)].ToString());
+                sumC1 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621872)].ToString())
+                    + Convert.ToDecimal(ds.Tables[0].Rows[1][GetResourceString(621872)].ToString());
+                sumC2 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621888)].ToString())
+                    + Convert.ToDecimal(ds.Tables[0].Rows[1][GetResourceString(621888)].ToString());
             }
 
             decimal lsjhSum1;
@@ -71,9 +71,9 @@ namespace DradaZo
             decimal lsjhSum3;
             using (ds = Get_lsjh_sum())
             {
-                lsjhSum1 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621912)].ToString());
-                lsjhSum2 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621928)].ToString());
-                lsjhSum3 = Convert.ToDecimal(ds.Tables[0].Rows[0][(string)GetResourceString(621950)].ToString());
+                lsjhSum1 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621912)].ToString());
+                lsjhSum2 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621928)].ToString());
+                lsjhSum3 = Convert.ToDecimal(ds.Tables[0].Rows[0][GetResourceString(621950)].ToString());
             }
 
             decimal spCount = Check_tsjh_sp_count();
@@ -131,20 +131,20 @@ namespace DradaZo
 
             sb_ym = EscapeSqlValue(sb_ym);
             sb_pc = EscapeSqlValue(sb_pc);
-            object scalarValue = GetScalarData(dataOperate, (string)GetResourceString(621972) + sb_ym + (string)GetResourceString(431270) + sb_pc + (string)GetResourceString(26024));
+            object scalarValue = GetScalarData(dataOperate, GetResourceString(621972) + sb_ym + GetResourceString(431270) + sb_pc + GetResourceString(26024));
             if (scalarValue == null)
             {
                 scalarValue = "";
             }
 
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine((string)GetResourceString(622062) + sb_ym + (string)GetResourceString(431270) + sb_pc + (string)GetResourceString(26024));
-            sb.AppendLine((string)GetResourceString(622142));
-            sb.AppendLine((string)GetResourceString(622200));
-            sb.AppendLine((string)GetResourceString(622762));
+            sb.AppendLine(GetResourceString(622062) + sb_ym + GetResourceString(431270) + sb_pc + GetResourceString(26024));
+            sb.AppendLine(GetResourceString(622142));
+            sb.AppendLine(GetResourceString(622200));
+            sb.AppendLine(GetResourceString(622762));
             sb.AppendLine(string.Concat(GetResourceString(1654), CreateGuid(), GetResourceString(30472)));
-            sb.AppendLine((string)GetResourceString(1654) + sb_ym + (string)GetResourceString(30472));
-            sb.AppendLine((string)GetResourceString(1654) + sb_pc.PadLeft(2, '0') + (string)GetResourceString(30472));
+            sb.AppendLine(GetResourceString(1654) + sb_ym + GetResourceString(30472));
+            sb.AppendLine(GetResourceString(1654) + sb_pc.PadLeft(2, '0') + GetResourceString(30472));
             sb.AppendLine(string.Concat(GetResourceString(1654), firstGroups, GetResourceString(30472)));
             sb.AppendLine(string.Concat(GetResourceString(1654), firstCount, GetResourceString(30472)));
             sb.AppendLine(string.Concat(GetResourceString(1654), secondGroups, GetResourceString(30472)));
@@ -175,7 +175,7 @@ namespace DradaZo
             sb.AppendLine(string.Concat(GetResourceString(1654), lsjhSum1, GetResourceString(622786)));
             sb.AppendLine(string.Concat(GetResourceString(1654), lsjhSum2, GetResourceString(622786)));
             sb.AppendLine(string.Concat(GetResourceString(1654), lsjhSum3, GetResourceString(622786)));
-            sb.AppendLine((string)GetResourceString(1654) + scalarValue.ToString() + (string)GetResourceString(94958));
+            sb.AppendLine(GetResourceString(1654) + scalarValue.ToString() + GetResourceString(94958));
 
             ExecuteSql(dataOperate, sb.ToString());
         }

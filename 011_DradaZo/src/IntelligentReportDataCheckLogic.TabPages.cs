@@ -100,12 +100,12 @@ SELECT
             {
                 // int.Parse throws if the count column is empty or not an integer, so every
                 // matching row must hold a whole number there.
-                int count = int.Parse(row[(string)GetResourceString(420858)].ToString());
+                int count = int.Parse(row[GetResourceString(420858)].ToString());
                 // Three form types are always paged, even when their count is 0. Other types
                 // recompute rowPages only when count > 0.
-                if (typeValue == (string)GetResourceString(126942)
-                    || typeValue == (string)GetResourceString(410268)
-                    || typeValue == (string)GetResourceString(410290)
+                if (typeValue == GetResourceString(126942)
+                    || typeValue == GetResourceString(410268)
+                    || typeValue == GetResourceString(410290)
                     || count > 0)
                 {
                     // This is ceiling division. With count 25 and pageSize 10 it gives 2 + 1 = 3

@@ -165,12 +165,12 @@ namespace DradaZo
             string ym = EscapeSqlValue(sb_ym);
             string[] parts = new string[]
             {
-                (string)GetResourceString(404046), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(404656), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(404936), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(405718), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(406010), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(59186)
+                GetResourceString(404046), ym, GetResourceString(132264), args,
+                GetResourceString(404656), ym, GetResourceString(132264), args,
+                GetResourceString(404936), ym, GetResourceString(132264), args,
+                GetResourceString(405718), ym, GetResourceString(132264), args,
+                GetResourceString(406010), ym, GetResourceString(132264), args,
+                GetResourceString(59186)
             };
             string parm = (string)ConcatArray(parts);
             return (DataSet)QueryTable2(dataOperate, parm);
@@ -181,10 +181,10 @@ namespace DradaZo
             string ym = EscapeSqlValue(sb_ym);
             string[] parts = new string[]
             {
-                (string)GetResourceString(406798), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(406984), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(407146), ym, (string)GetResourceString(132264), args,
-                (string)GetResourceString(59186)
+                GetResourceString(406798), ym, GetResourceString(132264), args,
+                GetResourceString(406984), ym, GetResourceString(132264), args,
+                GetResourceString(407146), ym, GetResourceString(132264), args,
+                GetResourceString(59186)
             };
             string parm = (string)ConcatArray(parts);
             return (DataSet)QueryTable2(dataOperate, parm);
@@ -195,9 +195,9 @@ namespace DradaZo
             string ym = EscapeSqlValue(sb_ym);
             string[] parts = new string[]
             {
-                (string)GetResourceString(407314), ym,
-                (string)GetResourceString(407706), ym,
-                (string)GetResourceString(407944)
+                GetResourceString(407314), ym,
+                GetResourceString(407706), ym,
+                GetResourceString(407944)
             };
             string parm = (string)ConcatArray(parts);
 

@@ -304,7 +304,7 @@ namespace DradaZo.Bgd
 
         internal static string LookupString(int id)
         {
-            return (string)CryptoUtilities.CryptoHelpers.DecryptString(id);
+            return CryptoUtilities.CryptoHelpers.DecryptString(id);
         }
 
         internal static void SetResultMessage(object result, object message)

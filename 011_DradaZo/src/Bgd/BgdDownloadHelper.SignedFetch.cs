@@ -30,39 +30,39 @@ namespace DradaZo.Bgd
 
             // A null result means the page script gave nothing back, and the card is treated as
             // not connected.
-            object key = br.Document.InvokeScript((string)LookupString(222696), new string[] { StatusText, ErrorMessage, Password });
+            object key = br.Document.InvokeScript(LookupString(222696), new string[] { StatusText, ErrorMessage, Password });
             if (key == null)
             {
                 // Every failure branch waits one second on the calling thread before setting
                 // isFinished, so the caller cannot see the outcome before that second has passed.
                 System.Threading.Thread.Sleep(1000);
                 lastResult2 = RemoteResult.未连接口岸卡;
-                statusMessage2 = (string)LookupString(222708);
+                statusMessage2 = LookupString(222708);
                 isFinished = true;
             }
-            else if (key.ToString().StartsWith((string)LookupString(222748)))
+            else if (key.ToString().StartsWith(LookupString(222748)))
             {
-                ResponseFields[(string)LookupString(221286)] = key.ToString();
-                ResponseFields[(string)LookupString(219574)] = br.Document.InvokeScript((string)LookupString(222756)).ToString();
-                ResponseFields[(string)LookupString(219554)] = br.Document.InvokeScript((string)LookupString(222772)).ToString();
+                ResponseFields[LookupString(221286)] = key.ToString();
+                ResponseFields[LookupString(219574)] = br.Document.InvokeScript(LookupString(222756)).ToString();
+                ResponseFields[LookupString(219554)] = br.Document.InvokeScript(LookupString(222772)).ToString();
                 // SessionKey and the ResponseFields entry receive the same script result, which
                 // TrySubmitForm posts later.
-                SessionKey = ResponseFields[(string)LookupString(222790)] = br.Document.InvokeScript((string)LookupString(222806)).ToString();
+                SessionKey = ResponseFields[LookupString(222790)] = br.Document.InvokeScript(LookupString(222806)).ToString();
 
                 // The card key is requested only after the first key has the expected prefix.
-                object cardKey = br.Document.InvokeScript((string)LookupString(222830), new string[] { Password, (string)LookupString(222850) });
+                object cardKey = br.Document.InvokeScript(LookupString(222830), new string[] { Password, LookupString(222850) });
                 if (cardKey == null)
                 {
                     System.Threading.Thread.Sleep(1000);
                     lastResult2 = RemoteResult.未连接口岸卡;
-                    statusMessage2 = (string)LookupString(222708);
+                    statusMessage2 = LookupString(222708);
                     isFinished = true;
                 }
-                else if (cardKey.ToString().Contains((string)LookupString(222864)))
+                else if (cardKey.ToString().Contains(LookupString(222864)))
                 {
                     System.Threading.Thread.Sleep(1000);
                     lastResult2 = RemoteResult.未连接口岸卡;
-                    statusMessage2 = (string)LookupString(222708);
+                    statusMessage2 = LookupString(222708);
                     isFinished = true;
                 }
                 else
@@ -74,18 +74,18 @@ namespace DradaZo.Bgd
                 // the card key check above marked the run as finished.
                 parseSucceeded = true;
             }
-            else if (key.ToString().Contains((string)LookupString(222872)))
+            else if (key.ToString().Contains(LookupString(222872)))
             {
                 System.Threading.Thread.Sleep(1000);
                 lastResult2 = RemoteResult.口岸卡密码错误次数;
-                statusMessage2 = key.ToString().Replace((string)LookupString(222884), "");
+                statusMessage2 = key.ToString().Replace(LookupString(222884), "");
                 isFinished = true;
             }
             else
             {
                 System.Threading.Thread.Sleep(1000);
                 lastResult2 = RemoteResult.未连接口岸卡;
-                statusMessage2 = (string)LookupString(222708);
+                statusMessage2 = LookupString(222708);
                 isFinished = true;
             }
 
@@ -100,18 +100,18 @@ namespace DradaZo.Bgd
         /// <returns></returns>
         private bool TrySubmitForm()
         {
-            string url = (string)LookupString(222324);
+            string url = LookupString(222324);
             Dictionary<string, string> data = new Dictionary<string, string>();
-            data.Add((string)LookupString(222898), ResponseMessage);
-            data.Add((string)LookupString(222926), "");
-            data.Add((string)LookupString(222942), SessionKey);
-            data.Add((string)LookupString(222672), FailureReason);
-            data.Add((string)LookupString(222958), ResponseData);
-            data.Add((string)LookupString(222632), StatusText);
-            data.Add((string)LookupString(222648), ErrorMessage);
-            data.Add((string)LookupString(222830), "");
-            data.Add((string)LookupString(222980), Password);
-            data.Add((string)LookupString(222998), (string)LookupString(223018));
+            data.Add(LookupString(222898), ResponseMessage);
+            data.Add(LookupString(222926), "");
+            data.Add(LookupString(222942), SessionKey);
+            data.Add(LookupString(222672), FailureReason);
+            data.Add(LookupString(222958), ResponseData);
+            data.Add(LookupString(222632), StatusText);
+            data.Add(LookupString(222648), ErrorMessage);
+            data.Add(LookupString(222830), "");
+            data.Add(LookupString(222980), Password);
+            data.Add(LookupString(222998), LookupString(223018));
 
             string html = "";
             HttpWebResponse response = null;
@@ -138,26 +138,26 @@ namespace DradaZo.Bgd
                 int start;
                 if (i == 1)
                 {
-                    int index = html.IndexOf((string)LookupString(223034));
+                    int index = html.IndexOf(LookupString(223034));
                     // A missing marker on hop 1 stops the login without logging it.
                     if (index < 0)
                         return false;
-                    start = html.IndexOf((string)LookupString(220806), index);
-                    url = (string)LookupString(223062);
+                    start = html.IndexOf(LookupString(220806), index);
+                    url = LookupString(223062);
                 }
                 else
                 {
-                    start = html.IndexOf((string)LookupString(223080)) + 1;
+                    start = html.IndexOf(LookupString(223080)) + 1;
                     if (start < 0)
                         return false;
-                    url = (string)LookupString(223088);
+                    url = LookupString(223088);
                 }
 
                 // This guards the Substring below against a start past the end of the page.
                 if (html.Length < start + 1)
                     return false;
 
-                int end = html.IndexOf((string)LookupString(220806), start + 1);
+                int end = html.IndexOf(LookupString(220806), start + 1);
                 if (end < 0)
                     return false;
 
@@ -184,7 +184,7 @@ namespace DradaZo.Bgd
 
             GdDownloadInfo gd = new GdDownloadInfo();
             //将对象属性赋值
-            gd.CreateTime = DateTime.Now.ToLongTimeString() + (string)LookupString(223148) + ConfigKey + (string)LookupString(216974);
+            gd.CreateTime = DateTime.Now.ToLongTimeString() + LookupString(223148) + ConfigKey + LookupString(216974);
             gd.CustomsCode = "";
             RaiseLogEvent(gd);
             return true;
@@ -234,7 +234,7 @@ namespace DradaZo.Bgd
             Random rd = new Random(Guid.NewGuid().GetHashCode());
             // The random double and the current timestamp make each URL unique for every call; re
             // and the other arguments fill the remaining format slots in order.
-            string str = string.Format((string)LookupString(223174), rd.NextDouble(), index, timestamp, re, ToUnixMilliseconds(DateTime.Now));
+            string str = string.Format(LookupString(223174), rd.NextDouble(), index, timestamp, re, ToUnixMilliseconds(DateTime.Now));
             HttpWebResponse response = HttpHelpers.CreateGetHttpResponse(str, timeoutMs, null, null);
             try
             {
@@ -252,7 +252,7 @@ namespace DradaZo.Bgd
         {
             string result = "";
             Random rd = new Random(Guid.NewGuid().GetHashCode());
-            string str = string.Format((string)LookupString(223422), rd.NextDouble(), secret, re, ToUnixMilliseconds(DateTime.Now));
+            string str = string.Format(LookupString(223422), rd.NextDouble(), secret, re, ToUnixMilliseconds(DateTime.Now));
             HttpWebResponse response = HttpHelpers.CreateGetHttpResponse(str, timeoutMs, null, null);
             try
             {
@@ -270,7 +270,7 @@ namespace DradaZo.Bgd
         {
             string result = "";
             Random rd = new Random(Guid.NewGuid().GetHashCode());
-            string url = string.Format((string)LookupString(223664), rd.NextDouble(), index, token, re, ToUnixMilliseconds(DateTime.Now));
+            string url = string.Format(LookupString(223664), rd.NextDouble(), index, token, re, ToUnixMilliseconds(DateTime.Now));
             HttpWebResponse response = HttpHelpers.CreateGetHttpResponse(url, timeoutMs, null, null);
             try
             {
@@ -288,7 +288,7 @@ namespace DradaZo.Bgd
         {
             string result = "";
             Random rd = new Random(Guid.NewGuid().GetHashCode());
-            string str = string.Format((string)LookupString(223906), rd.NextDouble(), secret, re, ToUnixMilliseconds(DateTime.Now));
+            string str = string.Format(LookupString(223906), rd.NextDouble(), secret, re, ToUnixMilliseconds(DateTime.Now));
             HttpWebResponse response = HttpHelpers.CreateGetHttpResponse(str, timeoutMs, null, null);
             try
             {
@@ -307,7 +307,7 @@ namespace DradaZo.Bgd
             string result = "";
             Random rd = new Random(Guid.NewGuid().GetHashCode());
             // SharedKey is empty or stale unless OnDocumentCompleted has stored a card key first.
-            string str = string.Format((string)LookupString(224142), rd.NextDouble(), index, token, SharedKey, ToUnixMilliseconds(DateTime.Now));
+            string str = string.Format(LookupString(224142), rd.NextDouble(), index, token, SharedKey, ToUnixMilliseconds(DateTime.Now));
             HttpWebResponse response = HttpHelpers.CreateGetHttpResponse(str, timeoutMs, null, null);
             try
             {
@@ -325,7 +325,7 @@ namespace DradaZo.Bgd
         {
             string result = "";
             Random rd = new Random(Guid.NewGuid().GetHashCode());
-            string str = string.Format((string)LookupString(224428), rd.NextDouble(), secret, SharedKey, ToUnixMilliseconds(DateTime.Now));
+            string str = string.Format(LookupString(224428), rd.NextDouble(), secret, SharedKey, ToUnixMilliseconds(DateTime.Now));
             HttpWebResponse response = HttpHelpers.CreateGetHttpResponse(str, timeoutMs, null, null);
             try
             {

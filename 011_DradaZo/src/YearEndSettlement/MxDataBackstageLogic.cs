@@ -25,9 +25,9 @@ namespace DradaZo.YearEndSettlement
             // rather than a result object.
             if (string.IsNullOrWhiteSpace(sbym) && string.IsNullOrWhiteSpace(startTime))
             {
-                throw new Exception((string)HiddenString(313804));
+                throw new Exception(HiddenString(313804));
             }
-            string sqlFormat = (string)HiddenString(313816);
+            string sqlFormat = HiddenString(313816);
             Entities.InterfaceResultEntity interfaceResultEntity = new Entities.InterfaceResultEntity();
             try
             {
@@ -39,27 +39,27 @@ namespace DradaZo.YearEndSettlement
                 {
                     if (!isWm)
                     {
-                        condition = (string)HiddenString(316318);
+                        condition = HiddenString(316318);
                     }
                     // For the non-isWm category the extra condition is prepended, and this clause
                     // is appended to it, so the order of concatenation matters.
-                    condition += string.Format((string)HiddenString(316568), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
+                    condition += string.Format(HiddenString(316568), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), HiddenString(1654), HiddenString(85352)));
                 }
                 else if (HelpFuncationProvider.QueryIsPc(sbym) == 6)
                 {
                     if (isWm)
                     {
-                        condition = string.Format((string)HiddenString(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
+                        condition = string.Format(HiddenString(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), HiddenString(1654), HiddenString(85352)));
                         // The batch filter is only added for the isWm category; for the other
                         // category sbpc is ignored even when supplied.
                         if (!string.IsNullOrWhiteSpace(sbpc))
                         {
-                            condition += string.Format((string)HiddenString(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), (string)HiddenString(1654), (string)HiddenString(85352)));
+                            condition += string.Format(HiddenString(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), HiddenString(1654), HiddenString(85352)));
                         }
                     }
                     else
                     {
-                        condition = string.Format((string)HiddenString(316912), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
+                        condition = string.Format(HiddenString(316912), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), HiddenString(1654), HiddenString(85352)));
                     }
                 }
                 else
@@ -69,18 +69,18 @@ namespace DradaZo.YearEndSettlement
                     // with its own code.
                     if (string.IsNullOrWhiteSpace(startTime) || string.IsNullOrWhiteSpace(endTime))
                     {
-                        throw new Exception((string)HiddenString(313804));
+                        throw new Exception(HiddenString(313804));
                     }
                     // Convert.ToDateTime throws FormatException on unparsable text, which lands in
                     // the generic failure branch with code 0.
                     System.DateTime beginDate = System.Convert.ToDateTime(startTime);
                     System.DateTime endDate = System.Convert.ToDateTime(endTime);
-                    condition = string.Format((string)HiddenString(317074), beginDate.ToString((string)HiddenString(45708)), endDate.ToString((string)HiddenString(45708)));
+                    condition = string.Format(HiddenString(317074), beginDate.ToString(HiddenString(45708)), endDate.ToString(HiddenString(45708)));
                 }
-                string sourceName = (string)HiddenString(24370);
+                string sourceName = HiddenString(24370);
                 if (isWm)
                 {
-                    sourceName = (string)HiddenString(50096);
+                    sourceName = HiddenString(50096);
                 }
                 System.Collections.Generic.IList<Entities.DeclareNotFeedbackDataResultEntity> list = dataOperate.QueryData<Entities.DeclareNotFeedbackDataResultEntity>(string.Format(sqlFormat, sourceName, condition));
                 interfaceResultEntity.Code = 200.ToString();
@@ -94,9 +94,9 @@ namespace DradaZo.YearEndSettlement
                 interfaceResultEntity.Data = null;
                 // The missing-argument case is recognised by comparing the exception message, so
                 // the text thrown above and the text compared here must stay identical.
-                if (ex.Message == (string)HiddenString(313804))
+                if (ex.Message == HiddenString(313804))
                 {
-                    interfaceResultEntity.Code = (string)HiddenString(317158);
+                    interfaceResultEntity.Code = HiddenString(317158);
                     interfaceResultEntity.Message = ex.Message;
                 }
                 else
@@ -115,16 +115,16 @@ namespace DradaZo.YearEndSettlement
             // outside the try and reaches the caller as an exception.
             if (string.IsNullOrWhiteSpace(sbym))
             {
-                throw new Exception((string)HiddenString(313804));
+                throw new Exception(HiddenString(313804));
             }
             string sqlFormat = string.Empty;
             if (isWm)
             {
-                sqlFormat = (string)HiddenString(317502);
+                sqlFormat = HiddenString(317502);
             }
             else
             {
-                sqlFormat = (string)HiddenString(317168);
+                sqlFormat = HiddenString(317168);
             }
             Entities.InterfaceResultEntity interfaceResultEntity = new Entities.InterfaceResultEntity();
             try
@@ -132,22 +132,22 @@ namespace DradaZo.YearEndSettlement
                 string condition = string.Empty;
                 if (HelpFuncationProvider.QueryIsPc(sbym) == 4)
                 {
-                    condition = string.Format((string)HiddenString(319170), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
+                    condition = string.Format(HiddenString(319170), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), HiddenString(1654), HiddenString(85352)));
                 }
                 else if (HelpFuncationProvider.QueryIsPc(sbym) == 6)
                 {
-                    condition = string.Format((string)HiddenString(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), (string)HiddenString(1654), (string)HiddenString(85352)));
+                    condition = string.Format(HiddenString(316876), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbym), HiddenString(1654), HiddenString(85352)));
                     // As in the other query, sbpc only narrows the isWm category.
                     if (isWm && !string.IsNullOrWhiteSpace(sbpc))
                     {
-                        condition += string.Format((string)HiddenString(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), (string)HiddenString(1654), (string)HiddenString(85352)));
+                        condition += string.Format(HiddenString(75010), HelpFuncationProvider.str2Array(EscapeSqlLiteral(sbpc), HiddenString(1654), HiddenString(85352)));
                     }
                 }
                 else
                 {
                     // This throw is inside the try, so an unrecognised sbym becomes a code 0
                     // failure result, not a separate argument-error code.
-                    throw new Exception((string)HiddenString(313804));
+                    throw new Exception(HiddenString(313804));
                 }
                 System.Collections.Generic.IList<Entities.DeferTaxRefundResultEntity> list = dataOperate.QueryData<Entities.DeferTaxRefundResultEntity>(string.Format(sqlFormat, condition));
                 interfaceResultEntity.Code = 200.ToString();
