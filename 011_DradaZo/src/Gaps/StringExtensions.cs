@@ -1,4 +1,4 @@
-// String extension calls the IntelligentReportDataCheckLogic piece `_____________.CS_..._IntelligentReportDataCheckLogic.cs`
+// String extension calls the IntelligentReportDataCheckLogic piece `IntelligentReportDataCheckLogic.BaseTables.cs`
 // makes (`where.IsNullOrWhiteSpace()`, `"...{0}...".FormatString(bgdNo)`) and that stand nowhere: written from those calls.
 namespace DradaZo
 {
