@@ -15,41 +15,41 @@ namespace DradaZo {
 		public DataSet Get_sbfk_ds(System.String sb_ym, System.String sb_tab, System.String fk_tab, System.String tabMean, System.String col_sb_ym, System.Boolean xb_fk = false)
 		{
 			String sql = (string)ConcatStringArray(new string[] {
-				LookupLiteral(171050), tabMean, LookupLiteral(171072), col_sb_ym,
-				LookupLiteral(171702), sb_tab, LookupLiteral(30636), col_sb_ym,
-				LookupLiteral(44396), sb_ym, LookupLiteral(171848), col_sb_ym,
-				LookupLiteral(171864), col_sb_ym, LookupLiteral(171914), fk_tab,
-				LookupLiteral(171944), tabMean, LookupLiteral(171072), col_sb_ym,
-				LookupLiteral(171992), fk_tab, LookupLiteral(30636), col_sb_ym,
-				LookupLiteral(171864), col_sb_ym, LookupLiteral(171914), sb_tab,
-				LookupLiteral(59186)
+				(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(171072), col_sb_ym,
+				(string)LookupLiteral(171702), sb_tab, (string)LookupLiteral(30636), col_sb_ym,
+				(string)LookupLiteral(44396), sb_ym, (string)LookupLiteral(171848), col_sb_ym,
+				(string)LookupLiteral(171864), col_sb_ym, (string)LookupLiteral(171914), fk_tab,
+				(string)LookupLiteral(171944), tabMean, (string)LookupLiteral(171072), col_sb_ym,
+				(string)LookupLiteral(171992), fk_tab, (string)LookupLiteral(30636), col_sb_ym,
+				(string)LookupLiteral(171864), col_sb_ym, (string)LookupLiteral(171914), sb_tab,
+				(string)LookupLiteral(59186)
 			});
 
 			if (sb_tab != null) {
 				if (LookupTables.GroupCodes == null) {
 					Dictionary<string, int> groupCodes = new Dictionary<string, int>(22);
-					groupCodes.Add(LookupLiteral(24370), 0);
-					groupCodes.Add(LookupLiteral(50322), 1);
-					groupCodes.Add(LookupLiteral(43032), 2);
-					groupCodes.Add(LookupLiteral(135514), 3);
-					groupCodes.Add(LookupLiteral(135024), 4);
-					groupCodes.Add(LookupLiteral(24824), 5);
-					groupCodes.Add(LookupLiteral(24994), 6);
-					groupCodes.Add(LookupLiteral(166336), 7);
-					groupCodes.Add(LookupLiteral(24912), 8);
-					groupCodes.Add(LookupLiteral(166190), 9);
-					groupCodes.Add(LookupLiteral(59606), 10);
-					groupCodes.Add(LookupLiteral(28318), 11);
-					groupCodes.Add(LookupLiteral(43058), 12);
-					groupCodes.Add(LookupLiteral(76290), 13);
-					groupCodes.Add(LookupLiteral(76180), 14);
-					groupCodes.Add(LookupLiteral(76638), 15);
-					groupCodes.Add(LookupLiteral(43136), 16);
-					groupCodes.Add(LookupLiteral(43084), 17);
-					groupCodes.Add(LookupLiteral(43110), 18);
-					groupCodes.Add(LookupLiteral(43180), 19);
-					groupCodes.Add(LookupLiteral(166362), 20);
-					groupCodes.Add(LookupLiteral(59632), 21);
+					groupCodes.Add((string)LookupLiteral(24370), 0);
+					groupCodes.Add((string)LookupLiteral(50322), 1);
+					groupCodes.Add((string)LookupLiteral(43032), 2);
+					groupCodes.Add((string)LookupLiteral(135514), 3);
+					groupCodes.Add((string)LookupLiteral(135024), 4);
+					groupCodes.Add((string)LookupLiteral(24824), 5);
+					groupCodes.Add((string)LookupLiteral(24994), 6);
+					groupCodes.Add((string)LookupLiteral(166336), 7);
+					groupCodes.Add((string)LookupLiteral(24912), 8);
+					groupCodes.Add((string)LookupLiteral(166190), 9);
+					groupCodes.Add((string)LookupLiteral(59606), 10);
+					groupCodes.Add((string)LookupLiteral(28318), 11);
+					groupCodes.Add((string)LookupLiteral(43058), 12);
+					groupCodes.Add((string)LookupLiteral(76290), 13);
+					groupCodes.Add((string)LookupLiteral(76180), 14);
+					groupCodes.Add((string)LookupLiteral(76638), 15);
+					groupCodes.Add((string)LookupLiteral(43136), 16);
+					groupCodes.Add((string)LookupLiteral(43084), 17);
+					groupCodes.Add((string)LookupLiteral(43110), 18);
+					groupCodes.Add((string)LookupLiteral(43180), 19);
+					groupCodes.Add((string)LookupLiteral(166362), 20);
+					groupCodes.Add((string)LookupLiteral(59632), 21);
 					LookupTables.GroupCodes = groupCodes;
 				}
 
@@ -60,49 +60,49 @@ namespace DradaZo {
 								String innerSql = sql;
 								if (!xb_fk)
 									innerSql = (string)ConcatStringArray(new string[] {
-										sql, LookupLiteral(172138), tabMean, LookupLiteral(172182),
-										sb_tab, LookupLiteral(172368), sb_ym, LookupLiteral(172406),
-										fk_tab, LookupLiteral(171944), tabMean, LookupLiteral(172514),
-										fk_tab, LookupLiteral(172730), sb_tab, LookupLiteral(172760),
-										sb_ym, LookupLiteral(172884), sb_ym, LookupLiteral(734)
+										sql, (string)LookupLiteral(172138), tabMean, (string)LookupLiteral(172182),
+										sb_tab, (string)LookupLiteral(172368), sb_ym, (string)LookupLiteral(172406),
+										fk_tab, (string)LookupLiteral(171944), tabMean, (string)LookupLiteral(172514),
+										fk_tab, (string)LookupLiteral(172730), sb_tab, (string)LookupLiteral(172760),
+										sb_ym, (string)LookupLiteral(172884), sb_ym, (string)LookupLiteral(734)
 									});
 								sql = (string)ConcatStringArray(new string[] {
-									innerSql, LookupLiteral(172138), tabMean, LookupLiteral(172920),
-									sb_tab, LookupLiteral(173106), sb_ym, LookupLiteral(172406),
-									fk_tab, LookupLiteral(170306)
+									innerSql, (string)LookupLiteral(172138), tabMean, (string)LookupLiteral(172920),
+									sb_tab, (string)LookupLiteral(173106), sb_ym, (string)LookupLiteral(172406),
+									fk_tab, (string)LookupLiteral(170306)
 								});
 							}
 							break;
 						case 1:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(167304), tabMean, LookupLiteral(173146), sb_tab,
-								LookupLiteral(27168), sb_ym, LookupLiteral(173310), fk_tab,
-								LookupLiteral(171944), tabMean, LookupLiteral(173462), fk_tab,
-								LookupLiteral(173626), sb_tab, LookupLiteral(173780)
+								(string)LookupLiteral(167304), tabMean, (string)LookupLiteral(173146), sb_tab,
+								(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(173310), fk_tab,
+								(string)LookupLiteral(171944), tabMean, (string)LookupLiteral(173462), fk_tab,
+								(string)LookupLiteral(173626), sb_tab, (string)LookupLiteral(173780)
 							});
 							break;
 						case 2:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(173788), sb_tab,
-								LookupLiteral(173964), fk_tab, LookupLiteral(171944), tabMean,
-								LookupLiteral(174086), fk_tab, LookupLiteral(174262), sb_tab,
-								LookupLiteral(170306)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(173788), sb_tab,
+								(string)LookupLiteral(173964), fk_tab, (string)LookupLiteral(171944), tabMean,
+								(string)LookupLiteral(174086), fk_tab, (string)LookupLiteral(174262), sb_tab,
+								(string)LookupLiteral(170306)
 							});
 							break;
 						case 3:
 							if (!xb_fk)
 								sql = (string)ConcatStringArray(new string[] {
-									LookupLiteral(171050), tabMean, LookupLiteral(174382), sb_tab,
-									LookupLiteral(27168), sb_ym, LookupLiteral(174564), fk_tab,
-									LookupLiteral(171944), tabMean, LookupLiteral(174710), fk_tab,
-									LookupLiteral(174892), sb_tab, LookupLiteral(170306)
+									(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(174382), sb_tab,
+									(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(174564), fk_tab,
+									(string)LookupLiteral(171944), tabMean, (string)LookupLiteral(174710), fk_tab,
+									(string)LookupLiteral(174892), sb_tab, (string)LookupLiteral(170306)
 								});
 							else
 								sql = (string)ConcatStringArray(new string[] {
-									LookupLiteral(171050), tabMean, LookupLiteral(174382), sb_tab,
-									LookupLiteral(27168), sb_ym, LookupLiteral(175040), fk_tab,
-									LookupLiteral(171944), tabMean, LookupLiteral(174710), fk_tab,
-									LookupLiteral(175148), sb_tab, LookupLiteral(170306)
+									(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(174382), sb_tab,
+									(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(175040), fk_tab,
+									(string)LookupLiteral(171944), tabMean, (string)LookupLiteral(174710), fk_tab,
+									(string)LookupLiteral(175148), sb_tab, (string)LookupLiteral(170306)
 								});
 							break;
 						case 4:
@@ -110,45 +110,45 @@ namespace DradaZo {
 						case 6:
 						case 7:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(175260), sb_tab,
-								LookupLiteral(27168), sb_ym, LookupLiteral(175436), fk_tab,
-								LookupLiteral(171944), tabMean, LookupLiteral(175516), fk_tab,
-								LookupLiteral(27168), sb_ym, LookupLiteral(175436), sb_tab,
-								LookupLiteral(170306)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(175260), sb_tab,
+								(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(175436), fk_tab,
+								(string)LookupLiteral(171944), tabMean, (string)LookupLiteral(175516), fk_tab,
+								(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(175436), sb_tab,
+								(string)LookupLiteral(170306)
 							});
 							break;
 						case 8:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(175260), sb_tab,
-								LookupLiteral(27168), sb_ym, LookupLiteral(135392),
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(175260), sb_tab,
+								(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(135392),
 								(ParseCommonInt(GetSubstring(sb_ym, 0, 4)) - 1).ToString(),
-								LookupLiteral(175692), fk_tab, LookupLiteral(171944), tabMean,
-								LookupLiteral(175516), fk_tab, LookupLiteral(27168), sb_ym,
-								LookupLiteral(135392),
+								(string)LookupLiteral(175692), fk_tab, (string)LookupLiteral(171944), tabMean,
+								(string)LookupLiteral(175516), fk_tab, (string)LookupLiteral(27168), sb_ym,
+								(string)LookupLiteral(135392),
 								(ParseCommonInt(GetSubstring(sb_ym, 0, 4)) - 1).ToString(),
-								LookupLiteral(175692), sb_tab, LookupLiteral(171944), tabMean,
-								LookupLiteral(175260), sb_tab, LookupLiteral(27168), sb_ym,
-								LookupLiteral(135392), (string)GetSubstring(sb_ym, 0, 4),
-								LookupLiteral(175692), fk_tab, LookupLiteral(171944), tabMean,
-								LookupLiteral(175516), fk_tab, LookupLiteral(27168), sb_ym,
-								LookupLiteral(135392), (string)GetSubstring(sb_ym, 0, 4),
-								LookupLiteral(175692), sb_tab, LookupLiteral(170306)
+								(string)LookupLiteral(175692), sb_tab, (string)LookupLiteral(171944), tabMean,
+								(string)LookupLiteral(175260), sb_tab, (string)LookupLiteral(27168), sb_ym,
+								(string)LookupLiteral(135392), (string)GetSubstring(sb_ym, 0, 4),
+								(string)LookupLiteral(175692), fk_tab, (string)LookupLiteral(171944), tabMean,
+								(string)LookupLiteral(175516), fk_tab, (string)LookupLiteral(27168), sb_ym,
+								(string)LookupLiteral(135392), (string)GetSubstring(sb_ym, 0, 4),
+								(string)LookupLiteral(175692), sb_tab, (string)LookupLiteral(170306)
 							});
 							break;
 						case 9:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(175260), sb_tab,
-								LookupLiteral(175808), fk_tab, LookupLiteral(171944), tabMean,
-								LookupLiteral(175516), fk_tab, LookupLiteral(175808), sb_tab,
-								LookupLiteral(170306)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(175260), sb_tab,
+								(string)LookupLiteral(175808), fk_tab, (string)LookupLiteral(171944), tabMean,
+								(string)LookupLiteral(175516), fk_tab, (string)LookupLiteral(175808), sb_tab,
+								(string)LookupLiteral(170306)
 							});
 							break;
 						case 10:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(173146), sb_tab,
-								LookupLiteral(175890), fk_tab, LookupLiteral(168408), fk_tab,
-								LookupLiteral(176084), tabMean, LookupLiteral(173462), fk_tab,
-								LookupLiteral(176130), sb_tab, LookupLiteral(59186)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(173146), sb_tab,
+								(string)LookupLiteral(175890), fk_tab, (string)LookupLiteral(168408), fk_tab,
+								(string)LookupLiteral(176084), tabMean, (string)LookupLiteral(173462), fk_tab,
+								(string)LookupLiteral(176130), sb_tab, (string)LookupLiteral(59186)
 							});
 							break;
 						case 11: {
@@ -163,18 +163,18 @@ namespace DradaZo {
 									toYm = (string)ConcatTwoStrings(GetSubstring(sb_ym, 0, 4), LookupLiteral(176380));
 								}
 								sql = (string)ConcatStringArray(new string[] {
-									LookupLiteral(171050), tabMean, LookupLiteral(173146), sb_tab,
-									LookupLiteral(176388), fromYm, LookupLiteral(176438), toYm,
-									LookupLiteral(176456), sb_ym, LookupLiteral(176528), sql
+									(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(173146), sb_tab,
+									(string)LookupLiteral(176388), fromYm, (string)LookupLiteral(176438), toYm,
+									(string)LookupLiteral(176456), sb_ym, (string)LookupLiteral(176528), sql
 								});
 							}
 							break;
 						case 12:
 						case 13:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(176558), sb_tab,
-								LookupLiteral(176756), tabMean, LookupLiteral(176838), fk_tab,
-								LookupLiteral(177036)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(176558), sb_tab,
+								(string)LookupLiteral(176756), tabMean, (string)LookupLiteral(176838), fk_tab,
+								(string)LookupLiteral(177036)
 							});
 							break;
 						case 14:
@@ -183,34 +183,34 @@ namespace DradaZo {
 						case 17:
 						case 18:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(176558), sb_tab,
-								LookupLiteral(177074), fk_tab, LookupLiteral(176084), tabMean,
-								LookupLiteral(176838), fk_tab, LookupLiteral(177168), sb_tab,
-								LookupLiteral(59186)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(176558), sb_tab,
+								(string)LookupLiteral(177074), fk_tab, (string)LookupLiteral(176084), tabMean,
+								(string)LookupLiteral(176838), fk_tab, (string)LookupLiteral(177168), sb_tab,
+								(string)LookupLiteral(59186)
 							});
 							break;
 						case 19:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(177258), sb_tab,
-								LookupLiteral(177444), fk_tab, LookupLiteral(176084), tabMean,
-								LookupLiteral(177566), fk_tab, LookupLiteral(177752), sb_tab,
-								LookupLiteral(59186)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(177258), sb_tab,
+								(string)LookupLiteral(177444), fk_tab, (string)LookupLiteral(176084), tabMean,
+								(string)LookupLiteral(177566), fk_tab, (string)LookupLiteral(177752), sb_tab,
+								(string)LookupLiteral(59186)
 							});
 							break;
 						case 20:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(173146), sb_tab,
-								LookupLiteral(27168), sb_ym, LookupLiteral(177870), fk_tab,
-								LookupLiteral(171944), tabMean, LookupLiteral(173462), fk_tab,
-								LookupLiteral(178006), sb_tab, LookupLiteral(59186)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(173146), sb_tab,
+								(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(177870), fk_tab,
+								(string)LookupLiteral(171944), tabMean, (string)LookupLiteral(173462), fk_tab,
+								(string)LookupLiteral(178006), sb_tab, (string)LookupLiteral(59186)
 							});
 							break;
 						case 21:
 							sql = (string)ConcatStringArray(new string[] {
-								LookupLiteral(171050), tabMean, LookupLiteral(175260), sb_tab,
-								LookupLiteral(27168), sb_ym, LookupLiteral(178144), fk_tab,
-								LookupLiteral(171944), tabMean, LookupLiteral(175516), fk_tab,
-								LookupLiteral(178340), sb_tab, LookupLiteral(59186)
+								(string)LookupLiteral(171050), tabMean, (string)LookupLiteral(175260), sb_tab,
+								(string)LookupLiteral(27168), sb_ym, (string)LookupLiteral(178144), fk_tab,
+								(string)LookupLiteral(171944), tabMean, (string)LookupLiteral(175516), fk_tab,
+								(string)LookupLiteral(178340), sb_tab, (string)LookupLiteral(59186)
 							});
 							break;
 						default: break;

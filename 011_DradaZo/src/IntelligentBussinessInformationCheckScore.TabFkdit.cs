@@ -22,17 +22,17 @@ namespace DradaZo
             string tab_id = (string)Get_TableName(dec);
             string jybgid = (string)Get_jybgid(dec);
             string sb_fil_name = (string)Get_sb_fil_name(dec);
-            string key_col = LookupLiteral(290);
+            string key_col = (string)LookupLiteral(290);
             // When the declaration data carries the alternate key column, it replaces the default
             // key for every filter, delete, insert and update built below.
-            if (((DataSet)Get_dec_ds(dec)).Tables[0].Columns.Contains(LookupLiteral(46732)))
+            if (((DataSet)Get_dec_ds(dec)).Tables[0].Columns.Contains((string)LookupLiteral(46732)))
             {
-                key_col = LookupLiteral(46732);
+                key_col = (string)LookupLiteral(46732);
             }
             // pc is never set to true in this method, so every lookup and update call receives
             // false.
             bool pc = false;
-            if (tab_id == LookupLiteral(50322))
+            if (tab_id == (string)LookupLiteral(50322))
             {
                 ExecuteUpdate();
             }
@@ -42,10 +42,10 @@ namespace DradaZo
                 // Only the first row's value type is checked. If it is a DateTime, the result
                 // column is switched to DateTime before Merge, so the merged rows keep their type
                 // instead of clashing with the existing column type.
-                if (dsfk.Tables[0].Rows[0][LookupLiteral(290)].GetType() == typeof(DateTime))
+                if (dsfk.Tables[0].Rows[0][(string)LookupLiteral(290)].GetType() == typeof(DateTime))
                 {
-                    dsfkdif.Tables[0].Columns[LookupLiteral(290)].DataType = typeof(DateTime);
-                    Set_Column_Format(dsfkdif.Tables[0].Columns[LookupLiteral(290)], LookupLiteral(166176));
+                    dsfkdif.Tables[0].Columns[(string)LookupLiteral(290)].DataType = typeof(DateTime);
+                    Set_Column_Format(dsfkdif.Tables[0].Columns[(string)LookupLiteral(290)], (string)LookupLiteral(166176));
                 }
                 // The merge happens before the loop below, so every fetched row lands in the
                 // result whatever its status. The loop only decides which SQL to queue.
@@ -54,13 +54,13 @@ namespace DradaZo
                 {
                     // Only the two recognized status values queue a statement (a delete or an
                     // insert). Rows with any other status are merged but produce no SQL.
-                    if (dr[LookupLiteral(165408)].ToString() == LookupLiteral(165522))
+                    if (dr[(string)LookupLiteral(165408)].ToString() == (string)LookupLiteral(165522))
                     {
-                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Del_Sql(tab_id, jybgid, dr[LookupLiteral(290)].ToString(), dr[LookupLiteral(304)].ToString(), key_col));
+                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Del_Sql(tab_id, jybgid, dr[(string)LookupLiteral(290)].ToString(), dr[(string)LookupLiteral(304)].ToString(), key_col));
                     }
-                    else if (dr[LookupLiteral(165408)].ToString() == LookupLiteral(165544))
+                    else if (dr[(string)LookupLiteral(165408)].ToString() == (string)LookupLiteral(165544))
                     {
-                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Ins_Sql(tab_id, jybgid, dr[LookupLiteral(290)].ToString(), dr[LookupLiteral(304)].ToString(), key_col));
+                        EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_Ins_Sql(tab_id, jybgid, dr[(string)LookupLiteral(290)].ToString(), dr[(string)LookupLiteral(304)].ToString(), key_col));
                     }
                 }
             }
@@ -82,37 +82,37 @@ namespace DradaZo
             {
                 return dsfkdif;
             }
-            if (dtrel.Columns.Contains(LookupLiteral(123924)) && dsfkdif.Tables[0].Rows.Count == 0)
+            if (dtrel.Columns.Contains((string)LookupLiteral(123924)) && dsfkdif.Tables[0].Rows.Count == 0)
             {
-                dsfkdif.Tables[0].Columns[LookupLiteral(290)].DataType = typeof(DateTime);
-                Set_Column_Format(dsfkdif.Tables[0].Columns[LookupLiteral(290)], LookupLiteral(166176));
+                dsfkdif.Tables[0].Columns[(string)LookupLiteral(290)].DataType = typeof(DateTime);
+                Set_Column_Format(dsfkdif.Tables[0].Columns[(string)LookupLiteral(290)], (string)LookupLiteral(166176));
             }
             //表格子表完整性控制各种控件
-            Dictionary<string, string> dc = Get_Control_By_Name(tab_id, LookupLiteral(28344), "");
-            if (tab_id == LookupLiteral(24824))
+            Dictionary<string, string> dc = Get_Control_By_Name(tab_id, (string)LookupLiteral(28344), "");
+            if (tab_id == (string)LookupLiteral(24824))
             {
-                dc.Add(LookupLiteral(166286), LookupLiteral(166286));
-                dc.Add(LookupLiteral(166302), LookupLiteral(166302));
+                dc.Add((string)LookupLiteral(166286), (string)LookupLiteral(166286));
+                dc.Add((string)LookupLiteral(166302), (string)LookupLiteral(166302));
             }
-            if (dtrel.Columns.Contains(LookupLiteral(166080)))
+            if (dtrel.Columns.Contains((string)LookupLiteral(166080)))
             {
-                dc.Add(LookupLiteral(166080), LookupLiteral(166080));
+                dc.Add((string)LookupLiteral(166080), (string)LookupLiteral(166080));
             }
-            if (tab_id == LookupLiteral(51096))
+            if (tab_id == (string)LookupLiteral(51096))
             {
-                dc.Add(LookupLiteral(166096), LookupLiteral(166096));
+                dc.Add((string)LookupLiteral(166096), (string)LookupLiteral(166096));
             }
-            if (tab_id == LookupLiteral(166112))
+            if (tab_id == (string)LookupLiteral(166112))
             {
-                dc.Add(LookupLiteral(30266), LookupLiteral(30266));
+                dc.Add((string)LookupLiteral(30266), (string)LookupLiteral(30266));
             }
-            if (dtrel.Columns.Contains(LookupLiteral(28398)))
+            if (dtrel.Columns.Contains((string)LookupLiteral(28398)))
             {
-                dc.Add(LookupLiteral(28398), LookupLiteral(28398));
+                dc.Add((string)LookupLiteral(28398), (string)LookupLiteral(28398));
             }
-            if (tab_id == LookupLiteral(59632))
+            if (tab_id == (string)LookupLiteral(59632))
             {
-                dc.Add(LookupLiteral(166322), LookupLiteral(166322));
+                dc.Add((string)LookupLiteral(166322), (string)LookupLiteral(166322));
             }
             // Each new-side row is matched to old-side rows through a DataTable.Select expression.
             // The fields joined into the filter depend on the table, and the same grouping of
@@ -121,70 +121,70 @@ namespace DradaZo
             {
                 DataRow drrel = dtrel.Rows[i];
                 string filter;
-                if (tab_id == LookupLiteral(135514))
+                if (tab_id == (string)LookupLiteral(135514))
                 {
-                    filter = LookupLiteral(166388) + drrel[LookupLiteral(290)].ToString()
-                        + LookupLiteral(166406) + drrel[LookupLiteral(166440)].ToString()
-                        + LookupLiteral(166458) + drrel[LookupLiteral(135620)].ToString()
-                        + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166388) + drrel[(string)LookupLiteral(290)].ToString()
+                        + (string)LookupLiteral(166406) + drrel[(string)LookupLiteral(166440)].ToString()
+                        + (string)LookupLiteral(166458) + drrel[(string)LookupLiteral(135620)].ToString()
+                        + (string)LookupLiteral(1654);
                 }
-                else if (tab_id == LookupLiteral(135024) || tab_id == LookupLiteral(24824) || tab_id == LookupLiteral(166190)
-                    || tab_id == LookupLiteral(24994) || tab_id == LookupLiteral(166336))
+                else if (tab_id == (string)LookupLiteral(135024) || tab_id == (string)LookupLiteral(24824) || tab_id == (string)LookupLiteral(166190)
+                    || tab_id == (string)LookupLiteral(24994) || tab_id == (string)LookupLiteral(166336))
                 {
-                    filter = LookupLiteral(166388) + drrel[LookupLiteral(290)].ToString() + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166388) + drrel[(string)LookupLiteral(290)].ToString() + (string)LookupLiteral(1654);
                 }
-                else if (tab_id == LookupLiteral(43058) || tab_id == LookupLiteral(76180) || tab_id == LookupLiteral(76638)
-                    || tab_id == LookupLiteral(76290) || tab_id == LookupLiteral(43136) || tab_id == LookupLiteral(43084)
-                    || tab_id == LookupLiteral(43110))
+                else if (tab_id == (string)LookupLiteral(43058) || tab_id == (string)LookupLiteral(76180) || tab_id == (string)LookupLiteral(76638)
+                    || tab_id == (string)LookupLiteral(76290) || tab_id == (string)LookupLiteral(43136) || tab_id == (string)LookupLiteral(43084)
+                    || tab_id == (string)LookupLiteral(43110))
                 {
-                    filter = LookupLiteral(166488) + drrel[LookupLiteral(123924)].ToString() + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166488) + drrel[(string)LookupLiteral(123924)].ToString() + (string)LookupLiteral(1654);
                 }
-                else if (tab_id == LookupLiteral(43180))
+                else if (tab_id == (string)LookupLiteral(43180))
                 {
-                    filter = LookupLiteral(166488) + drrel[LookupLiteral(123924)].ToString()
-                        + LookupLiteral(166510) + drrel[LookupLiteral(304)].ToString()
-                        + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166488) + drrel[(string)LookupLiteral(123924)].ToString()
+                        + (string)LookupLiteral(166510) + drrel[(string)LookupLiteral(304)].ToString()
+                        + (string)LookupLiteral(1654);
                 }
-                else if (tab_id == LookupLiteral(24912))
+                else if (tab_id == (string)LookupLiteral(24912))
                 {
-                    filter = LookupLiteral(166388) + drrel[LookupLiteral(290)].ToString()
-                        + LookupLiteral(166540) + drrel[LookupLiteral(166572)].ToString()
-                        + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166388) + drrel[(string)LookupLiteral(290)].ToString()
+                        + (string)LookupLiteral(166540) + drrel[(string)LookupLiteral(166572)].ToString()
+                        + (string)LookupLiteral(1654);
                 }
-                else if (tab_id == LookupLiteral(59606))
+                else if (tab_id == (string)LookupLiteral(59606))
                 {
-                    filter = LookupLiteral(166388) + drrel[LookupLiteral(290)].ToString()
-                        + LookupLiteral(59810) + drrel[LookupLiteral(166590)].ToString()
-                        + LookupLiteral(166604) + drrel[LookupLiteral(125144)].ToString()
-                        + LookupLiteral(166636) + drrel[LookupLiteral(166668)].ToString()
-                        + LookupLiteral(166686) + drrel[LookupLiteral(166718)].ToString()
-                        + LookupLiteral(166736) + drrel[LookupLiteral(70390)].ToString()
-                        + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166388) + drrel[(string)LookupLiteral(290)].ToString()
+                        + (string)LookupLiteral(59810) + drrel[(string)LookupLiteral(166590)].ToString()
+                        + (string)LookupLiteral(166604) + drrel[(string)LookupLiteral(125144)].ToString()
+                        + (string)LookupLiteral(166636) + drrel[(string)LookupLiteral(166668)].ToString()
+                        + (string)LookupLiteral(166686) + drrel[(string)LookupLiteral(166718)].ToString()
+                        + (string)LookupLiteral(166736) + drrel[(string)LookupLiteral(70390)].ToString()
+                        + (string)LookupLiteral(1654);
                 }
-                else if (tab_id == LookupLiteral(166362))
+                else if (tab_id == (string)LookupLiteral(166362))
                 {
-                    filter = LookupLiteral(166388) + drrel[LookupLiteral(290)].ToString()
-                        + LookupLiteral(166510) + drrel[LookupLiteral(304)].ToString()
-                        + LookupLiteral(166768) + drrel[LookupLiteral(166798)].ToString()
-                        + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166388) + drrel[(string)LookupLiteral(290)].ToString()
+                        + (string)LookupLiteral(166510) + drrel[(string)LookupLiteral(304)].ToString()
+                        + (string)LookupLiteral(166768) + drrel[(string)LookupLiteral(166798)].ToString()
+                        + (string)LookupLiteral(1654);
                 }
-                else if (tab_id == LookupLiteral(59632))
+                else if (tab_id == (string)LookupLiteral(59632))
                 {
-                    filter = LookupLiteral(166388) + drrel[LookupLiteral(290)].ToString()
-                        + LookupLiteral(59810) + drrel[LookupLiteral(166590)].ToString()
-                        + LookupLiteral(166812) + drrel[LookupLiteral(166844)].ToString()
-                        + LookupLiteral(166860) + drrel[LookupLiteral(166890)].ToString()
-                        + LookupLiteral(166904) + drrel[LookupLiteral(166934)].ToString()
-                        + LookupLiteral(1654);
+                    filter = (string)LookupLiteral(166388) + drrel[(string)LookupLiteral(290)].ToString()
+                        + (string)LookupLiteral(59810) + drrel[(string)LookupLiteral(166590)].ToString()
+                        + (string)LookupLiteral(166812) + drrel[(string)LookupLiteral(166844)].ToString()
+                        + (string)LookupLiteral(166860) + drrel[(string)LookupLiteral(166890)].ToString()
+                        + (string)LookupLiteral(166904) + drrel[(string)LookupLiteral(166934)].ToString()
+                        + (string)LookupLiteral(1654);
                 }
                 else
                 {
                     // The default match uses key_col plus the second key field. Values are
                     // concatenated into the filter as they are, so a value containing the
                     // expression's quote character changes the filter text.
-                    filter = key_col + LookupLiteral(44396) + drrel[key_col].ToString()
-                        + LookupLiteral(166510) + drrel[LookupLiteral(304)].ToString()
-                        + LookupLiteral(1654);
+                    filter = key_col + (string)LookupLiteral(44396) + drrel[key_col].ToString()
+                        + (string)LookupLiteral(166510) + drrel[(string)LookupLiteral(304)].ToString()
+                        + (string)LookupLiteral(1654);
                 }
                 DataRow[] drback = dtback.Select(filter);
                 // New rows with no counterpart on the old side are skipped, and when several rows
@@ -201,19 +201,19 @@ namespace DradaZo
                     {
                         continue;
                     }
-                    if (tab_id == LookupLiteral(30390))
+                    if (tab_id == (string)LookupLiteral(30390))
                     {
                         continue;
                     }
-                    if (GetTabNoControl().Contains(tab_id) && col_name.Contains(LookupLiteral(166948)))
+                    if (GetTabNoControl().Contains(tab_id) && col_name.Contains((string)LookupLiteral(166948)))
                     {
                         continue;
                     }
-                    if (LookupLiteral(166958).Contains(tab_id) && LookupLiteral(167004).Contains(col_name))
+                    if (((string)LookupLiteral(166958)).Contains(tab_id) && ((string)LookupLiteral(167004)).Contains(col_name))
                     {
                         continue;
                     }
-                    if (LookupLiteral(167106).Contains(LookupLiteral(55544) + col_name + LookupLiteral(55544)))
+                    if (((string)LookupLiteral(167106)).Contains((string)LookupLiteral(55544) + col_name + (string)LookupLiteral(55544)))
                     {
                         continue;
                     }
@@ -228,7 +228,7 @@ namespace DradaZo
                     Type col_type;
                     // For this table, two columns are compared as plain text instead of by their
                     // declared type.
-                    if (tab_id == LookupLiteral(135048) && (col_name == LookupLiteral(167290) || col_name == LookupLiteral(30496)))
+                    if (tab_id == (string)LookupLiteral(135048) && (col_name == (string)LookupLiteral(167290) || col_name == (string)LookupLiteral(30496)))
                     {
                         col_type = typeof(string);
                     }
@@ -254,7 +254,7 @@ namespace DradaZo
                     // differences finer than that format are ignored. If either side is empty, the
                     // comparison falls to the string check below.
                     if (col_type == typeof(DateTime) && new_value != "" && old_value != ""
-                        && Convert.ToDateTime(new_value).ToString(LookupLiteral(45708)) == Convert.ToDateTime(old_value).ToString(LookupLiteral(45708)))
+                        && Convert.ToDateTime(new_value).ToString((string)LookupLiteral(45708)) == Convert.ToDateTime(old_value).ToString((string)LookupLiteral(45708)))
                     {
                         continue;
                     }
@@ -266,61 +266,61 @@ namespace DradaZo
                     // status value, an empty third field, the two key fields, and the new and old
                     // values.
                     DataRow drnew = dsfkdif.Tables[0].NewRow();
-                    drnew[LookupLiteral(165330)] = sb_fil_name;
-                    drnew[LookupLiteral(165408)] = LookupLiteral(166072);
-                    drnew[LookupLiteral(165434)] = "";
-                    if (tab_id == LookupLiteral(135514))
+                    drnew[(string)LookupLiteral(165330)] = sb_fil_name;
+                    drnew[(string)LookupLiteral(165408)] = (string)LookupLiteral(166072);
+                    drnew[(string)LookupLiteral(165434)] = "";
+                    if (tab_id == (string)LookupLiteral(135514))
                     {
-                        drnew[LookupLiteral(290)] = drrel[LookupLiteral(290)];
-                        drnew[LookupLiteral(304)] = drrel[LookupLiteral(135620)];
+                        drnew[(string)LookupLiteral(290)] = drrel[(string)LookupLiteral(290)];
+                        drnew[(string)LookupLiteral(304)] = drrel[(string)LookupLiteral(135620)];
                     }
-                    else if (tab_id == LookupLiteral(135024) || tab_id == LookupLiteral(24824) || tab_id == LookupLiteral(166190)
-                        || tab_id == LookupLiteral(24994) || tab_id == LookupLiteral(24912) || tab_id == LookupLiteral(166336)
-                        || tab_id == LookupLiteral(59632))
+                    else if (tab_id == (string)LookupLiteral(135024) || tab_id == (string)LookupLiteral(24824) || tab_id == (string)LookupLiteral(166190)
+                        || tab_id == (string)LookupLiteral(24994) || tab_id == (string)LookupLiteral(24912) || tab_id == (string)LookupLiteral(166336)
+                        || tab_id == (string)LookupLiteral(59632))
                     {
-                        drnew[LookupLiteral(290)] = drrel[LookupLiteral(290)];
-                        drnew[LookupLiteral(304)] = "";
+                        drnew[(string)LookupLiteral(290)] = drrel[(string)LookupLiteral(290)];
+                        drnew[(string)LookupLiteral(304)] = "";
                     }
-                    else if (tab_id == LookupLiteral(43058) || tab_id == LookupLiteral(76180) || tab_id == LookupLiteral(76638)
-                        || tab_id == LookupLiteral(76290) || tab_id == LookupLiteral(43136) || tab_id == LookupLiteral(43084)
-                        || tab_id == LookupLiteral(43110))
+                    else if (tab_id == (string)LookupLiteral(43058) || tab_id == (string)LookupLiteral(76180) || tab_id == (string)LookupLiteral(76638)
+                        || tab_id == (string)LookupLiteral(76290) || tab_id == (string)LookupLiteral(43136) || tab_id == (string)LookupLiteral(43084)
+                        || tab_id == (string)LookupLiteral(43110))
                     {
                         // Date-keyed tables store the key as a formatted string so it matches the
                         // format used in the comparison.
-                        drnew[LookupLiteral(290)] = Convert.ToDateTime(drrel[LookupLiteral(123924)].ToString()).ToString(LookupLiteral(45708));
-                        drnew[LookupLiteral(304)] = "";
+                        drnew[(string)LookupLiteral(290)] = Convert.ToDateTime(drrel[(string)LookupLiteral(123924)].ToString()).ToString((string)LookupLiteral(45708));
+                        drnew[(string)LookupLiteral(304)] = "";
                     }
-                    else if (tab_id == LookupLiteral(43180))
+                    else if (tab_id == (string)LookupLiteral(43180))
                     {
-                        drnew[LookupLiteral(290)] = Convert.ToDateTime(drrel[LookupLiteral(123924)].ToString()).ToString(LookupLiteral(45708));
-                        drnew[LookupLiteral(304)] = drrel[LookupLiteral(304)];
+                        drnew[(string)LookupLiteral(290)] = Convert.ToDateTime(drrel[(string)LookupLiteral(123924)].ToString()).ToString((string)LookupLiteral(45708));
+                        drnew[(string)LookupLiteral(304)] = drrel[(string)LookupLiteral(304)];
                     }
                     else
                     {
-                        drnew[LookupLiteral(290)] = drrel[key_col];
-                        drnew[LookupLiteral(304)] = drrel[LookupLiteral(304)];
+                        drnew[(string)LookupLiteral(290)] = drrel[key_col];
+                        drnew[(string)LookupLiteral(304)] = drrel[(string)LookupLiteral(304)];
                     }
                     // The type of the stored value is checked, not the column type. DBNull cells
                     // go through the else branch and are copied as they are.
                     if (drrel[j].GetType() == typeof(DateTime))
                     {
-                        drnew[LookupLiteral(165472)] = Convert.ToDateTime(drrel[j]).ToString(LookupLiteral(45708));
+                        drnew[(string)LookupLiteral(165472)] = Convert.ToDateTime(drrel[j]).ToString((string)LookupLiteral(45708));
                     }
                     else
                     {
-                        drnew[LookupLiteral(165472)] = drrel[j];
+                        drnew[(string)LookupLiteral(165472)] = drrel[j];
                     }
                     if (drback[0][j].GetType() == typeof(DateTime))
                     {
-                        drnew[LookupLiteral(165496)] = Convert.ToDateTime(drback[0][j]).ToString(LookupLiteral(45708));
+                        drnew[(string)LookupLiteral(165496)] = Convert.ToDateTime(drback[0][j]).ToString((string)LookupLiteral(45708));
                     }
                     else
                     {
-                        drnew[LookupLiteral(165496)] = drback[0][j];
+                        drnew[(string)LookupLiteral(165496)] = drback[0][j];
                     }
                     // The update statement receives the old value taken from the change row, after
                     // the date formatting above, together with the full new-side row for its key.
-                    EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_UpdSql(tab_id, col, drnew[LookupLiteral(165496)].ToString(), drrel, key_col, pc));
+                    EnterpriceCheck.UIBackStatus.listSql_Fk.Add(Get_UpdSql(tab_id, col, drnew[(string)LookupLiteral(165496)].ToString(), drrel, key_col, pc));
                     // Rows are added after their SQL is queued, so the listSql_Fk queue and the
                     // result set grow in the same order.
                     dsfkdif.Tables[0].Rows.Add(drnew);
