@@ -86,7 +86,7 @@ namespace DradaZo
             return sb.ToString();
         }
             // Column values of the two GetInserttzdData overloads (RiskControlBizLogic.InsertTzdData.cs), in the
-        // column order 013 InvoiceDataLogic.10 spells out for the same notice row: supplier id,
+        // column order 013 InvoiceDataLogic.HzdTzdData spells out for the same notice row: supplier id,
         // contract, then the enterprise's name, registration no., address, phone, bank, account.
         private static string GetGhsValue(Entities.WM.RiskControlEntities.GhsRecord ghs) { return ghs.ghs_id; }
         private static string GetGxhtValue(Entities.WM.RiskControlEntities.gxht gxht) { return gxht.gxht_id; }
