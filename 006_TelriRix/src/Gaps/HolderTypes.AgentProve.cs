@@ -221,7 +221,7 @@ namespace CodeEntries
 
         public T3 GetThird() => value3;
 
-        // ExportAgentProveConfirmVM.11: the entry is (kjdl_ID, ycj_no, tdcode, tdname).
+        // ExportAgentProveConfirmVM.RowPairJoinHelpers: the entry is (kjdl_ID, ycj_no, tdcode, tdname).
         public T3 tdcode => value3;
 
         public T4 GetFourth() => value4;

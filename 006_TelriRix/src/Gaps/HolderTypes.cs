@@ -1123,7 +1123,7 @@ namespace DeclarationPairs
 
         public T2 Commodity => value2;
 
-        // The agent-proof confirmation (ExportAgentProveConfirmVM.11/.14/.WPF) reads the pair as key/value.
+        // The agent-proof confirmation (ExportAgentProveConfirmVM.RowPairJoinHelpers/.CheckContextClosures/.WPF) reads the pair as key/value.
         public T1 GetKey() => value1;
 
         public T2 GetValue() => value2;
@@ -1318,7 +1318,7 @@ namespace GroupPairJoin
 
         public T2 GetItem() => value2;
 
-        // ExportAgentProveConfirmVM.11 reads the pair as key/value.
+        // ExportAgentProveConfirmVM.RowPairJoinHelpers reads the pair as key/value.
         public T1 GetKey() => value1;
 
         public T2 GetValue() => value2;

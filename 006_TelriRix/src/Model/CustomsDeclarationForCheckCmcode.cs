@@ -27,8 +27,8 @@ namespace TelriRix.Model
         public string tradename { get; set; }
         public string lj_date { get; set; }
         public string sb_date { get; set; }
-        // Read by ExportAgentProveConfirmVM.6 (SaveCheck: the declaration's sheet, time and goods fields
-        // handed to the kjdl_info update) and .12 (rows of the same material whose code is still empty).
+        // Read by ExportAgentProveConfirmVM.SaveCheck (SaveCheck: the declaration's sheet, time and goods fields
+        // handed to the kjdl_info update) and .UnpricedJoinAndHandlers (rows of the same material whose code is still empty).
         public string sheet_no { get; set; }
         public string bgd_tm { get; set; }
         public string g_name { get; set; }
@@ -38,7 +38,7 @@ namespace TelriRix.Model
         public string origin_pref { get; set; }
         public string gds_info_url { get; set; }
         public string btmaterial { get; set; }
-        // Read and filled by ExportAgentProveConfirmVM.5 CheckCmcode (material number, goods model/length/name, tax value).
+        // Read and filled by ExportAgentProveConfirmVM.MissingCmcodeCheck CheckCmcode (material number, goods model/length/name, tax value).
         public string prod_no { get; set; }
         public string gmodel { get; set; }
         public string gLen { get; set; }

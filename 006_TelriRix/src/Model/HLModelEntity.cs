@@ -64,7 +64,7 @@ namespace TelriRix.Model
                 RaisePropertyChanged("HlValue");
             }
         }
-        // The agent-proof confirmation (ExportAgentProveConfirmVM.4/.12) reads these properties under
+        // The agent-proof confirmation (ExportAgentProveConfirmVM.HlEntries/.UnpricedJoinAndHandlers) reads these properties under
         // obfuscated names: the filing month (yyyyMM, cut into year and month), the currency code (matched
         // against the rate table's column names), the rate (0 = missing) and the currency name.
         public string EYMYPYFWUJ { get { return SbYmCode; } set { SbYmCode = value; } }

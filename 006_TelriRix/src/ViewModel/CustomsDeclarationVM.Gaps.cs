@@ -116,7 +116,7 @@ namespace TelriRix.ViewModel
 
         /// <summary>
         /// 双击进入产品窗体: print preview of the double-clicked declaration, as the Y-declaration and checklist
-        /// tabs do; the barcode through PrintReportParameters (CustomsDeclarationVM.9, 设置报表的二维码参数).
+        /// tabs do; the barcode through PrintReportParameters (CustomsDeclarationVM.MoreCommandsAndFilter, 设置报表的二维码参数).
         /// </summary>
         private static void OnProductDoubleClick(ElraDor.Interactivity.ExCommandParameter e)
         {

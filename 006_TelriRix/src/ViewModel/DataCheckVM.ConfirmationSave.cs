@@ -8,8 +8,8 @@ namespace TelriRix.ViewModel
 {
     public partial class DataCheckVM : ObservableObject
     {
-        // Named DataCheck in the first commit, as the check loop of .3 is: renamed so that both build. The
-        // entity members of another version read the built ones, as .43's BgdCountUpdater does: the table
+        // Named DataCheck in the first commit, as the check loop of .ConstructorAndWorker is: renamed so that both build. The
+        // entity members of another version read the built ones, as .AmountAndDuplicateClosures's BgdCountUpdater does: the table
         // code Remain004 -> Dbfcode, its count -> BgdCount; DYN004/DYC006 -> TabName/SbYearName.
         private void MarkConfirmationData()
         {

@@ -34,7 +34,7 @@ namespace TelriRix.ViewModel
 
         private StateMarker ufomarker { get { return new StateMarker(this); } }
 
-        /// <summary>the commodity-code flyout's save button (btnCommodityCodeSave): .35 SaveData, which saves the corrected codes and goes on with the check</summary>
+        /// <summary>the commodity-code flyout's save button (btnCommodityCodeSave): .ConfirmationSave SaveData, which saves the corrected codes and goes on with the check</summary>
         public System.Windows.Input.ICommand btnCommodityCodeSave_Click
         {
             get { return new ElraDor.Helper.RelayCommand(SaveData); }

@@ -60,7 +60,7 @@ namespace TelriRix.ViewModel
         }
 
         // amounts and counts of the declaration lines (CustomsDeclarationForExport's columns). The three
-        // quantities are one column: each caller (.13, .14, .21, .22) takes it in the per-quantity freight,
+        // quantities are one column: each caller (.UsdAmount, .NetUsdAmount, .DataChecksRun, .ExportConfirmationData) takes it in the per-quantity freight,
         // quantity x unit freight (yf), as the first commit's twins of this fee split write yf_qnt * yf
         // (034 ProduceAutotrophyViewModel.6, 016 AdjustTwoViewModel.3, 029 CustomsDeclarationImportViewModel).
         internal static decimal GetQuantity(object e) { return ReadDecimal(e, "yf_qnt"); }
@@ -89,7 +89,7 @@ namespace TelriRix.ViewModel
 
         // the confirmation rows' kind is their TabName (RebuildDuplicates copies it to the duplicate's TabName),
         // the duplicates sort by their DBF code; the declaration type of a line is its DeclareType, the code
-        // GetTabName takes padded to two digits (as DataCheckVM.23 hands it item.DeclareType), which the
+        // GetTabName takes padded to two digits (as DataCheckVM.DataInsert hands it item.DeclareType), which the
         // confirmation keeps as its Dbfcode (SetBicode); the other columns nothing in the code names (hidden names)
         internal static object GetKindCode(object e) { return ReadMember(e, "TabName"); }
         internal static object GetExportKindCode(object e) { return ReadMember(e, HiddenColumn); }

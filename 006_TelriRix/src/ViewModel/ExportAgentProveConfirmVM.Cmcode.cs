@@ -3,7 +3,7 @@ using TelriRix.Model;
 
 namespace TelriRix.ViewModel
 {
-    // Helper types of the agent-proof commodity-code edit (ExportAgentProveConfirmVM.7 GetCmname /
+    // Helper types of the agent-proof commodity-code edit (ExportAgentProveConfirmVM.GridEditingAndCmname GetCmname /
     // GetCmnameValue): the code table row in force on the export date gives the name and rebate rate of
     // the code the user chose for a row.
     public partial class ExportAgentProveConfirmVM

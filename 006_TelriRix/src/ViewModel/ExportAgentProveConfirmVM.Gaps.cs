@@ -11,7 +11,7 @@ namespace TelriRix.ViewModel
     // Members of the agent-proof confirmation view model that its pieces use and that stand nowhere.
     public partial class ExportAgentProveConfirmVM
     {
-        // Backing field of ComboBoxCollections_HL (.2); the constructor (.8) fills it under the name hlModelItems.
+        // Backing field of ComboBoxCollections_HL (.BoundPropertiesAndWorker); the constructor (.Commands) fills it under the name hlModelItems.
         private ObservableCollection<HLModelEntity> pysBI1IBOL;
         private ObservableCollection<HLModelEntity> hlModelItems
         {
@@ -19,10 +19,10 @@ namespace TelriRix.ViewModel
             set { pysBI1IBOL = value; }
         }
 
-        // Backing field of IsOpen_FlyTaxRebate (.2).
+        // Backing field of IsOpen_FlyTaxRebate (.BoundPropertiesAndWorker).
         private bool SURBYR8aXU;
 
-        // Currency table the rate check (.3) loads and the rate rows (.13) read; the same list as _CurrencyType (.cs).
+        // Currency table the rate check (.MissingRateSearch) loads and the rate rows (.CurrencyBinding) read; the same list as _CurrencyType (.cs).
         private IList<CurrencyType> currencyTypes
         {
             get { return _CurrencyType; }
@@ -42,7 +42,7 @@ namespace TelriRix.ViewModel
 
         /// <summary>
         /// The type check's (.WPF) tax-rebate trade-code options and the codes of its findings, as the
-        /// data check's TdcodeCheckContext (DataCheckVM.42) handles them: a code not yet set is listed
+        /// data check's TdcodeCheckContext (DataCheckVM.TdcodeAndBatchClosures) handles them: a code not yet set is listed
         /// for the user (checkItems, with the findings' ids), a set one lands among the findings.
         /// </summary>
         private sealed class CodeSelectionContext
@@ -87,7 +87,7 @@ namespace TelriRix.ViewModel
         }
         private Dictionary<string, string> codeLookup;
 
-        // IsInternetConnected (.4): wininet's connection state, as MainWindow.xaml.cs declares it.
+        // IsInternetConnected (.HlEntries): wininet's connection state, as MainWindow.xaml.cs declares it.
         [DllImport("wininet.dll", EntryPoint = "InternetGetConnectedState")]
         private static extern bool fTIJA8hZYN(int flag, int mustBeZero);
     }

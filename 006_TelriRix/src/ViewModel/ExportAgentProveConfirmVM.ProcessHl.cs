@@ -5,7 +5,7 @@ using TelriRix.Model;
 
 namespace TelriRix.ViewModel
 {
-    // Holder types of the agent-proof rate fill (ExportAgentProveConfirmVM.4 ProcessHlEntries): for each
+    // Holder types of the agent-proof rate fill (ExportAgentProveConfirmVM.HlEntries ProcessHlEntries): for each
     // listed (month, currency) without a rate, the rate table of its query day is loaded once into
     // declarationTable and the currency's column of its first row becomes the rate.
     public partial class ExportAgentProveConfirmVM
@@ -50,8 +50,8 @@ namespace TelriRix.ViewModel
 
     internal static class ExceptionLogExtensions
     {
-        // ex.WriteToErrorLog(title) (ExportAgentProveConfirmVM.4): the exception log the view model's
-        // LogException (.12) writes.
+        // ex.WriteToErrorLog(title) (ExportAgentProveConfirmVM.HlEntries): the exception log the view model's
+        // LogException (.UnpricedJoinAndHandlers) writes.
         internal static void WriteToErrorLog(this Exception ex, string title)
         {
             CommonFunctions.WriteExceptionLog(ex, title);

@@ -12,8 +12,8 @@ using MonthPair = Collections2.CodePair<string, string>;
 
 namespace TelriRix.ViewModel
 {
-    // The join delegates and cursor types of the agent-proof rate check (ExportAgentProveConfirmVM.3
-    // CheckRatesing), written as the data check's own rate check (DataCheckVM.26/.40) over kjdl_info:
+    // The join delegates and cursor types of the agent-proof rate check (ExportAgentProveConfirmVM.MissingRateSearch
+    // CheckRatesing), written as the data check's own rate check (DataCheckVM.RecordFilters/.RateCheckClosures) over kjdl_info:
     // each pass joins the declarations' currency (goods bicode, freight yf_bz, insurance bf_bz, other
     // costs zf_bz) with the HlCode rates of the export month and lists the (month, currency) pairs that
     // have no non-zero rate; the cursors add each such pair once to ComboBoxCollections_HL when the

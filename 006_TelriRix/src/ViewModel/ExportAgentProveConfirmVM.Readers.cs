@@ -22,12 +22,12 @@ namespace TelriRix.ViewModel
         internal static bool IsOnOrBefore(object date, object limit) { return (DateTime)date <= (DateTime)limit; }
         internal static bool IsOnOrAfter(object date, object limit) { return (DateTime)date >= (DateTime)limit; }
 
-        // commodity-check rows (.6 SaveCheck)
+        // commodity-check rows (.SaveCheck SaveCheck)
         internal static object GetCodeMember(object row) { return ((CustomsDeclarationForCheckCmcode)row).cmcode_EffectiveSelected; }
         internal static object GetNameMember(object row) { return ((CustomsDeclarationForCheckCmcode)row).cmname_EffectiveSelected; }
         internal static object GetAmountMember(object row) { return ((CustomsDeclarationForCheckCmcode)row).tsl_EffectiveSelected; }
 
-        // declarations and code table rows (.10 key selectors, .14 AdjustmentMatchContext)
+        // declarations and code table rows (.CodePeriodJoinHelpers key selectors, .CheckContextClosures AdjustmentMatchContext)
         internal static object sqbgUYsQNIARSbVhtlR(object declaration) { return ((kjdl_info)declaration).cmcode; }
         internal static object pPB4x4sy6bAG88AvLv5(object declaration) { return ((kjdl_info)declaration).kjdl_ID; }
         internal static object GetDeclarationCmcode(object declaration) { return ((kjdl_info)declaration).cmcode; }
@@ -37,7 +37,7 @@ namespace TelriRix.ViewModel
         internal static object GetCommodityStartDate(object code) { return ((CommodityCode)code).st_date; }
         internal static object GetCommodityEndDate(object code) { return ((CommodityCode)code).end_date; }
 
-        // .11 join keys, the same as DataCheckVM.29/.30's over the export declarations: declaration code
+        // .RowPairJoinHelpers join keys, the same as DataCheckVM.CommodityPeriodJoin/.SubmissionJoinHelpers's over the export declarations: declaration code
         // (as DataCheckVM.GetCmcode), code-table code (as GetCellValue), the pre-filter member whose name is
         // a hidden string (as DataCheckVM.GetFieldText, read through DataCheckVM.ReadMember), trade-mode code
         // (as GetTdcode).
@@ -48,13 +48,13 @@ namespace TelriRix.ViewModel
         internal static object ReadValue(object item) { return Convert.ToString(item); }
         private static readonly string HiddenMemberName = string.Empty;
 
-        // .11's status update of the declarations of one check item (the same statement .7 UpdataFlag builds)
+        // .RowPairJoinHelpers's status update of the declarations of one check item (the same statement .GridEditingAndCmname UpdataFlag builds)
         private static string BuildSplxQuery(MiroMex.CustomerDeclarationQuery query, object col, object colValue, object whereFile, object whereValue)
         {
             return query.UpdateModelToDataBase(Convert.ToString(col), Convert.ToString(colValue), Convert.ToString(whereFile), Convert.ToString(whereValue));
         }
 
-        // .12 SelectCmcodeOnClick: the clicked code goes into the row (as DataCheckVM.38 SetCmcodeValue)
+        // .UnpricedJoinAndHandlers SelectCmcodeOnClick: the clicked code goes into the row (as DataCheckVM.UiAndDateHelpers SetCmcodeValue)
         private static void SetCmcodeValue(object row, object value) { DataCheckVM.SetCmcodeValue(row, value); }
 
         internal static object GetCommandParameter(ExCommandParameter parameter) { return parameter.Parameter; }

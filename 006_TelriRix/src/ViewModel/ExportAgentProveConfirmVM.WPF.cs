@@ -15,7 +15,7 @@ namespace TelriRix.ViewModel
     public partial class ExportAgentProveConfirmVM
     {
         #region 检查征退税标志货物税则号
-        // Called by .4 CheckCmcodeFirst and .12 once the codes are right. Its entity members were those of
+        // Called by .HlEntries CheckCmcodeFirst and .UnpricedJoinAndHandlers once the codes are right. Its entity members were those of
         // another version; they read the built ones: goods code gdsMtno -> cmcode, goods category
         // rulLvgdsCatgCD -> splb, rule version rulVer -> tsflag, declared tariff code txarRefDclrHscd ->
         // hgcode, tax type txarTypcd -> sb_flag, trade mode trmodcd/Tdcode/TdTxt -> tdcode/tdname,

@@ -15,7 +15,7 @@ namespace TelriRix.ViewModel
     /// <summary>
     /// Obfuscated fields, one-line helpers and closure classes the pieces use and declare nowhere,
     /// written from their uses. The loader's body is the lambda of IfAllSelectMethod in
-    /// ExportBrokerCertificationViewModel.7.cs (left out as the other version of .3's method).
+    /// ExportBrokerCertificationViewModel.QueryClickAndSelectAll.cs (left out as the other version of .Filtering's method).
     /// </summary>
     public partial class ExportBrokerCertificationViewModel
     {
@@ -56,7 +56,7 @@ namespace TelriRix.ViewModel
 
         /// <summary>
         /// The search of SetFilterAndQueryData: reloads the page, then applies the tab's select-all
-        /// state on the UI thread (as btnQuery_Click of .7 and CustomsDeclarationVM's FilterContext do).
+        /// state on the UI thread (as btnQuery_Click of .QueryClickAndSelectAll and CustomsDeclarationVM's FilterContext do).
         /// </summary>
         private sealed class FilterRequest
         {

@@ -21,9 +21,9 @@ namespace TelriRix.ViewModel
         private bool isDetailNow;
 
         /// <summary>
-        /// The window's commands, under the names the declaration download (CustomsDeclarationDLVM.13) gives
-        /// its own: the download with the card password (.9 OnPasswordSubmitted), continue (.9 ResetFlyState),
-        /// back to the result (.8 BackForm). Their handlers stood without them.
+        /// The window's commands, under the names the declaration download (CustomsDeclarationDLVM.Commands) gives
+        /// its own: the download with the card password (.DownloadFlowAndHelpers OnPasswordSubmitted), continue (.DownloadFlowAndHelpers ResetFlyState),
+        /// back to the result (.ReportSaving BackForm). Their handlers stood without them.
         /// </summary>
         public System.Windows.Input.ICommand SDownL
         {

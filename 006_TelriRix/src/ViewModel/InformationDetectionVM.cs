@@ -17,7 +17,7 @@ using TelriRix.Model;
 namespace TelriRix.ViewModel
 {
     /// <summary>
-    /// Written from its callers (CustomsDeclarationVM.12, YcustomsDeclarationVM.9, WelviZoCkmxInfoVM.9):
+    /// Written from its callers (CustomsDeclarationVM.TabVisibilityAndSearch, YcustomsDeclarationVM.ConfirmAndWindows, WelviZoCkmxInfoVM.BgdNoQueryAndWindows):
     /// the customs declaration information check of WPF_InformationDetection. LoadData lists the selected
     /// declarations not yet confirmed (xxjc != "1"); the check runs the first commit's 011
     /// MxDataBackstageLogic.UpdateBgdXXJC on them (the declaration-exists service in batches of

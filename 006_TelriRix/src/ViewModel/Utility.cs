@@ -2,7 +2,7 @@ using ElraDor.WPFWindow;
 
 namespace TelriRix.ViewModel
 {
-    // Written from its only caller (ExportAgentProveConfirmVM.5: Utility.OutputMsgLbl(text, title, 3) on the UI thread);
+    // Written from its only caller (ExportAgentProveConfirmVM.MissingCmcodeCheck: Utility.OutputMsgLbl(text, title, 3) on the UI thread);
     // the class stands nowhere in the repository. It shows the step's title and the text in the suite's message box,
     // whose caption comes from a fixed list; the number is taken as the message box icon.
     internal static class Utility

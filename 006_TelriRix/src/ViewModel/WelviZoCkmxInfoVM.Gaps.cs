@@ -112,7 +112,7 @@ namespace TelriRix.ViewModel
         private static void RunInitialLoad(XtaiUploadBgdInfoViewModel vm) { vm.InitLoad(); }
         // The AI download button's switch (the Y-declaration tab's IsSelnoLixEnabled, the main view model's IsSelnoLixAiOn at the same place).
         private static bool IsSystemFeatureEnabled() { return GlobalSystemParam.IsSelnoLixAI; }
-        // As the main view model's opener (CustomsDeclarationVM.12): the window opens, its 下载 exports.
+        // As the main view model's opener (CustomsDeclarationVM.TabVisibilityAndSearch): the window opens, its 下载 exports.
         private static void RunDownloadTemplate(DownloadTemplateVM vm) { vm.ExecuteDownloadTemplateLoaded(); }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace TelriRix.ViewModel
         private static bool IsMatchingDocumentsNewEdition(OptionXmlCommon option) { return option.GetIsMatchingDocumentsNewEdition(); }
         private static void RefreshMatchingDocuments(PlatformProcessing processing, bool refresh) { processing.RefreshMatchingDocumentsData(refresh); }
         private static bool IsSelnoLixEnabled() { return GlobalSystemParam.IsSelnoLixAI; }
-        // As the main view model's opener (CustomsDeclarationVM.12): the window opens, its 下载 exports.
+        // As the main view model's opener (CustomsDeclarationVM.TabVisibilityAndSearch): the window opens, its 下载 exports.
         private static void RunDownloadTemplate(DownloadTemplateVM vm) { vm.ExecuteDownloadTemplateLoaded(); }
         private static void CallConvertAndSetDetail(CustomsDeclarationViewModel vm) { vm.CollectionConvertAndSetDetail(); }
         private static void OpenApplicationWindow(string appName, Action onError) { ElraDor.AppWindow.AppWindowLogic.OpenApplicationWindow(appName, onError); }
