@@ -4,7 +4,7 @@ namespace MiroMex
     {
         /// <summary>
         /// One declaration update statement for the agent-proof confirmation (TelriRix
-        /// ExportAgentProveConfirmVM.7 UpdataFlag / .11 AddSqlQueryWith(out)Code): sets one column of
+        /// ExportAgentProveConfirmVM.GridEditingAndCmname UpdataFlag / .RowPairJoinHelpers AddSqlQueryWith(out)Code): sets one column of
         /// kjdl_info for the rows whose key column has the given value. The callers hand column, value
         /// and key column in (resource strings); the statements go together to UserDefineExecute, the
         /// values beside each statement as its parameters (Statement).
@@ -16,7 +16,7 @@ namespace MiroMex
     
 
         /// <summary>
-        /// Code update of one declaration (TelriRix ExportAgentProveConfirmVM.6 UpdateCmcodeData, for the
+        /// Code update of one declaration (TelriRix ExportAgentProveConfirmVM.SaveCheck UpdateCmcodeData, for the
         /// extension-code and formal-code lists): writes operator, sheet, customs code, the empty
         /// fifth value (cmcode) and declaration time to the kjdl_info row whose bgd_no is given.
         /// </summary>
@@ -27,7 +27,7 @@ namespace MiroMex
         }
 
         /// <summary>
-        /// Goods update of one declaration (ExportAgentProveConfirmVM.6, confirmed-code list): the code
+        /// Goods update of one declaration (ExportAgentProveConfirmVM.SaveCheck, confirmed-code list): the code
         /// and goods fields of the kjdl_info row whose bgd_no is given.
         /// </summary>
         public string Update_kjdl_Info(string operCode, string cmcode, string cusNo, string bgdNo, string gName, string gModel,
@@ -39,9 +39,9 @@ namespace MiroMex
         }
 
         /// <summary>
-        /// Saves one customs exchange rate (ExportAgentProveConfirmVM.4 ProcessHlEntries): replaces the
+        /// Saves one customs exchange rate (ExportAgentProveConfirmVM.HlEntries ProcessHlEntries): replaces the
         /// Exchange_Rate row of the currency and month, columns as in the rate insert of
-        /// CustomerDeclarationQuery.5.
+        /// CustomerDeclarationQuery.UpdateStatements.
         /// </summary>
         public string CUSTOMSDECALRATIONHL_Query(string biName, string biCode, string sbYm, decimal frate)
         {
