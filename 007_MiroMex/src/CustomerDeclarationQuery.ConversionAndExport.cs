@@ -305,26 +305,26 @@ namespace MiroMex
                                     // keeps the string form consistent with the other branches.
                                     row[pro.Name] = proValue == null ? string.Empty : ((DateTime)proValue).ToString("yyyy-MM-dd");
                                 }
-                                else if (pro.Name.Equals(Resources.StringLookup.YCBnXnXuv(1780)))
+                                else if (pro.Name.Equals(Resources.StringLookup.Get(1780)))
                                 {
                                     // One named field is mapped value by value to display text; a
                                     // null, empty or listed value gets a default, and any value
                                     // not listed leaves the cell DBNull.
-                                    if (proValue == null || string.Empty.Equals(proValue) || Resources.StringLookup.YCBnXnXuv(1792).Equals(proValue))
+                                    if (proValue == null || string.Empty.Equals(proValue) || Resources.StringLookup.Get(1792).Equals(proValue))
                                     {
-                                        row[pro.Name] = Resources.StringLookup.YCBnXnXuv(1798);
+                                        row[pro.Name] = Resources.StringLookup.Get(1798);
                                     }
-                                    else if (proValue.Equals(Resources.StringLookup.YCBnXnXuv(1808)))
+                                    else if (proValue.Equals(Resources.StringLookup.Get(1808)))
                                     {
-                                        row[pro.Name] = Resources.StringLookup.YCBnXnXuv(1814);
+                                        row[pro.Name] = Resources.StringLookup.Get(1814);
                                     }
-                                    else if (proValue.Equals(Resources.StringLookup.YCBnXnXuv(1826)))
+                                    else if (proValue.Equals(Resources.StringLookup.Get(1826)))
                                     {
-                                        row[pro.Name] = Resources.StringLookup.YCBnXnXuv(1832);
+                                        row[pro.Name] = Resources.StringLookup.Get(1832);
                                     }
-                                    else if (proValue.Equals(Resources.StringLookup.YCBnXnXuv(1844)))
+                                    else if (proValue.Equals(Resources.StringLookup.Get(1844)))
                                     {
-                                        row[pro.Name] = Resources.StringLookup.YCBnXnXuv(1850);
+                                        row[pro.Name] = Resources.StringLookup.Get(1850);
                                     }
                                 }
                                 else
@@ -439,7 +439,7 @@ namespace MiroMex
             var propertys = typeof(CustomsDeclarationForExport).GetProperties();
             // backup9 and storageType are excluded here as in the cargo export; one excluded name
             // is the same lookup key that the special value mapping in ToDesignateTable uses.
-            string[] excludesColumn = new string[] { Resources.StringLookup.YCBnXnXuv(1860), Resources.StringLookup.YCBnXnXuv(1872), Resources.StringLookup.YCBnXnXuv(1886), Resources.StringLookup.YCBnXnXuv(1780), Resources.StringLookup.YCBnXnXuv(1898), "backup9", "storageType" };
+            string[] excludesColumn = new string[] { Resources.StringLookup.Get(1860), Resources.StringLookup.Get(1872), Resources.StringLookup.Get(1886), Resources.StringLookup.Get(1780), Resources.StringLookup.Get(1898), "backup9", "storageType" };
             DataTable result = new DataTable();
             string[] columsList = propertys.Select(pro => pro.Name).ToArray();
             foreach (string editTableColumnName in cargoDictionary.Keys)
@@ -463,55 +463,55 @@ namespace MiroMex
             // The header names are returned in a fixed order; callers that match columns by
             // position depend on this order, so add new names at the end.
             List<string> dx = new List<string>();
-            dx.Add(Resources.StringLookup.YCBnXnXuv(1910));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(1922));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(1932));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(1944));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(1960));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(1976));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(1988));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2000));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2012));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2024));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2036));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2050));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2062));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2074));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2090));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2102));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2118));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2134));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2148));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2162));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2176));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2190));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2208));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2226));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2244));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2258));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2270));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2278));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2290));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2302));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2314));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2326));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2338));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2350));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2362));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2370));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2382));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2390));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2406));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2418));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2430));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2442));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2454));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2466));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2478));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2490));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2502));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2514));
-            dx.Add(Resources.StringLookup.YCBnXnXuv(2526));
+            dx.Add(Resources.StringLookup.Get(1910));
+            dx.Add(Resources.StringLookup.Get(1922));
+            dx.Add(Resources.StringLookup.Get(1932));
+            dx.Add(Resources.StringLookup.Get(1944));
+            dx.Add(Resources.StringLookup.Get(1960));
+            dx.Add(Resources.StringLookup.Get(1976));
+            dx.Add(Resources.StringLookup.Get(1988));
+            dx.Add(Resources.StringLookup.Get(2000));
+            dx.Add(Resources.StringLookup.Get(2012));
+            dx.Add(Resources.StringLookup.Get(2024));
+            dx.Add(Resources.StringLookup.Get(2036));
+            dx.Add(Resources.StringLookup.Get(2050));
+            dx.Add(Resources.StringLookup.Get(2062));
+            dx.Add(Resources.StringLookup.Get(2074));
+            dx.Add(Resources.StringLookup.Get(2090));
+            dx.Add(Resources.StringLookup.Get(2102));
+            dx.Add(Resources.StringLookup.Get(2118));
+            dx.Add(Resources.StringLookup.Get(2134));
+            dx.Add(Resources.StringLookup.Get(2148));
+            dx.Add(Resources.StringLookup.Get(2162));
+            dx.Add(Resources.StringLookup.Get(2176));
+            dx.Add(Resources.StringLookup.Get(2190));
+            dx.Add(Resources.StringLookup.Get(2208));
+            dx.Add(Resources.StringLookup.Get(2226));
+            dx.Add(Resources.StringLookup.Get(2244));
+            dx.Add(Resources.StringLookup.Get(2258));
+            dx.Add(Resources.StringLookup.Get(2270));
+            dx.Add(Resources.StringLookup.Get(2278));
+            dx.Add(Resources.StringLookup.Get(2290));
+            dx.Add(Resources.StringLookup.Get(2302));
+            dx.Add(Resources.StringLookup.Get(2314));
+            dx.Add(Resources.StringLookup.Get(2326));
+            dx.Add(Resources.StringLookup.Get(2338));
+            dx.Add(Resources.StringLookup.Get(2350));
+            dx.Add(Resources.StringLookup.Get(2362));
+            dx.Add(Resources.StringLookup.Get(2370));
+            dx.Add(Resources.StringLookup.Get(2382));
+            dx.Add(Resources.StringLookup.Get(2390));
+            dx.Add(Resources.StringLookup.Get(2406));
+            dx.Add(Resources.StringLookup.Get(2418));
+            dx.Add(Resources.StringLookup.Get(2430));
+            dx.Add(Resources.StringLookup.Get(2442));
+            dx.Add(Resources.StringLookup.Get(2454));
+            dx.Add(Resources.StringLookup.Get(2466));
+            dx.Add(Resources.StringLookup.Get(2478));
+            dx.Add(Resources.StringLookup.Get(2490));
+            dx.Add(Resources.StringLookup.Get(2502));
+            dx.Add(Resources.StringLookup.Get(2514));
+            dx.Add(Resources.StringLookup.Get(2526));
             return dx;
         }
     }

@@ -5,7 +5,7 @@ namespace Resources
 {
     internal static class StringLookup
     {
-        internal static string YCBnXnXuv(int index)
+        internal static string Get(int index)
         {
             return string.Empty;
         }

@@ -57,7 +57,7 @@ namespace EvmeBex
         /// </summary>
         private static string GetResourceString(int id)
         {
-            return ResourceLookup.ResourceLookup.us0YDeqMiU(id);
+            return ResourceLookup.ResourceLookup.Get(id);
         }
 
         /// <summary>

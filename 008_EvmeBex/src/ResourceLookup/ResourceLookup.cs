@@ -9,7 +9,7 @@ namespace ResourceLookup
             return string.Empty;
         }
 
-        internal static string us0YDeqMiU(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }

@@ -23,7 +23,7 @@ namespace SqliteDataAccess
 
         internal static string GetResourceString(int index)
         {
-            return ResourceLookup.ResourceLookup.us0YDeqMiU(index);
+            return ResourceLookup.ResourceLookup.Get(index);
         }
 
         #region 执行 SQLite Sql语句，返回受影响的行数
