@@ -75,7 +75,7 @@ namespace TagPairs
     }
 }
 
-namespace MU63XMP0Fd0fcivAvqD
+namespace CommodityRows
 {
     internal sealed class CommodityRow<T1, T2, T3, T4, T5, T6>
     {

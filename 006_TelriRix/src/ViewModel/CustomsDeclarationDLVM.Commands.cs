@@ -298,10 +298,10 @@ namespace TelriRix.ViewModel
                         GetDocumentText(browser);
                         StreamReader sr = new StreamReader((Stream)GetDocumentStream(browser), Encoding.GetEncoding(Resources2.CryptoHelper.DecryptPayloadText(10608)));
                         sr.ReadToEnd();
-                        unexIpa412 = browser.AlertText;
-                        if (!string.IsNullOrEmpty(unexIpa412))
+                        alertText = browser.AlertText;
+                        if (!string.IsNullOrEmpty(alertText))
                         {
-                            SetStatus(1, unexIpa412);
+                            SetStatus(1, alertText);
                             IsConnected = false;
                             return;
                         }

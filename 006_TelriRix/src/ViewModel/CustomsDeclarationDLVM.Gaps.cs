@@ -19,13 +19,13 @@ namespace TelriRix.ViewModel
     public partial class CustomsDeclarationDLVM
     {
         /// <summary>Backing field of IsNormalDownload.</summary>
-        private bool LjYSikiNVE;
+        private bool isNormalDownload;
 
         /// <summary>Alert text the portal page raised (WindowWebBrowser.AlertText).</summary>
-        private string unexIpa412;
+        private string alertText;
 
         /// <summary>Session token of the portal (read from the login answer, sent with each request).</summary>
-        private string B5cxer4ep3;
+        private string sessionToken;
 
         /// <summary>Set false when a pass ends (nothing reads it).</summary>
         private bool NvBSgecTyH;

@@ -58,7 +58,7 @@ namespace TelriRix.ViewModel
                 try
                 {
                     string responseStr = (string)GetResponseText(resp, Encoding.UTF8);//登录交换令牌
-                    B5cxer4ep3 = GetJsonValue(ParseJObject(responseStr), Resources2.CryptoHelper.DecryptPayloadText(14116)).ToString();
+                    sessionToken = GetJsonValue(ParseJObject(responseStr), Resources2.CryptoHelper.DecryptPayloadText(14116)).ToString();
                     SecondToken = GetJsonValue(ParseJObject(responseStr), Resources2.CryptoHelper.DecryptPayloadText(52754)).ToString();
                 }
                 finally
@@ -170,7 +170,7 @@ namespace TelriRix.ViewModel
         }
         public void alertMessage(string s)
         {
-            unexIpa412 = s;
+            alertText = s;
         }
         public void Login()
         {
@@ -239,7 +239,7 @@ namespace TelriRix.ViewModel
                         SetDataDecType(list, Resources2.CryptoHelper.DecryptPayloadText(2890));
                     }
                     postContent = (string)SerializeToJson(list);
-                    HttpWebResponse resp = (HttpWebResponse)PostHttpResponse(strUrl, postContent, SessionCookie, B5cxer4ep3, null, null, Encoding.UTF8, 1);
+                    HttpWebResponse resp = (HttpWebResponse)PostHttpResponse(strUrl, postContent, SessionCookie, sessionToken, null, null, Encoding.UTF8, 1);
                     try
                     {
                         json = (string)GetResponseText(resp, Encoding.UTF8);

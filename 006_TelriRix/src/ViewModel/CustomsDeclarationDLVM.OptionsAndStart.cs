@@ -49,10 +49,10 @@ namespace TelriRix.ViewModel
         /// </summary>
         public bool IsNormalDownload
         {
-            get { return LjYSikiNVE; }
+            get { return isNormalDownload; }
             set
             {
-                LjYSikiNVE = value;
+                isNormalDownload = value;
                 RaisePropertyChanged("IsNormalDownload");
             }
         }
@@ -250,7 +250,7 @@ namespace TelriRix.ViewModel
             CheckBgdStatus = CheckBgdStatus.Succeed;
             DBgdItem = DownBgdItem.执行下载;
             CheckBgdStatus = CheckBgdStatus.Proceed;
-            unexIpa412 = "";
+            alertText = "";
             IsConnected = true;
 
             // The download runs as a background thread so it will not keep the process alive on

@@ -132,7 +132,7 @@ namespace TelriRix.ViewModel
                 SetDetailsEntryId(details, id);
                 SetDetailsDecType(details, LookupText(2890));
                 string postData = (string)SerializeToJson(details);
-                using (HttpWebResponse postResult = (HttpWebResponse)PostHttpResponse(url, postData, SessionCookie, B5cxer4ep3, null, null, Encoding.UTF8, 2))
+                using (HttpWebResponse postResult = (HttpWebResponse)PostHttpResponse(url, postData, SessionCookie, sessionToken, null, null, Encoding.UTF8, 2))
                 {
                     response = (string)GetResponseText(postResult, Encoding.UTF8);
                 }
@@ -171,7 +171,7 @@ namespace TelriRix.ViewModel
                     }
                     // The same request body is posted again, now carrying the signature text and
                     // the declaration type.
-                    using (HttpWebResponse sginResult = (HttpWebResponse)PostHttpResponse(url, postData, SessionCookie, B5cxer4ep3, browser.sginText, LookupText(2890), Encoding.UTF8, 2))
+                    using (HttpWebResponse sginResult = (HttpWebResponse)PostHttpResponse(url, postData, SessionCookie, sessionToken, browser.sginText, LookupText(2890), Encoding.UTF8, 2))
                     {
                         response = (string)GetResponseText(sginResult, Encoding.UTF8);
                     }

@@ -303,13 +303,13 @@ namespace TelriRix.ViewModel
         {
             get
             {
-                // KJRKVisibility is stored in AxpODLE0o1, so any other code that touches that
+                // KJRKVisibility is stored in kjrkVisibility, so any other code that touches that
                 // field changes this panel's visibility without a notification.
-                return AxpODLE0o1;
+                return kjrkVisibility;
             }
             set
             {
-                AxpODLE0o1 = value;
+                kjrkVisibility = value;
                 RaisePropertyChanged("KJRKVisibility");
             }
         }
@@ -398,10 +398,10 @@ namespace TelriRix.ViewModel
         {
             // The count is kept as a string, so the view shows whatever text is assigned,
             // including null or an empty string, with no numeric formatting or range check here.
-            get { return KDuO9MAHD4; }
+            get { return showDataCurrentNum; }
             set
             {
-                KDuO9MAHD4 = value;
+                showDataCurrentNum = value;
                 RaisePropertyChanged("ShowDataCurrentNum");
             }
         }

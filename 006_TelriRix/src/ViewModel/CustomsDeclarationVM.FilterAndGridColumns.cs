@@ -151,7 +151,7 @@ namespace TelriRix.ViewModel
                 // If CargoOrProduct is neither value, the dictionary stays empty and
                 // QueryConditions ends up empty.
                 if (CargoOrProduct == Inquire.Product) cargoOrProduct = cargoLookup;
-                else if (CargoOrProduct == Inquire.Cargo) cargoOrProduct = KBOR21fSgF;
+                else if (CargoOrProduct == Inquire.Cargo) cargoOrProduct = CargoColumnMap;
 
                 foreach (KeyValuePair<string, string> item in cargoOrProduct)
                 {

@@ -47,15 +47,15 @@ namespace TelriRix.ViewModel
             downloadViewModel.InitDeclarationDL();
         }
 
-        private Visibility AxpODLE0o1;
-        private string KDuO9MAHD4;
+        private Visibility kjrkVisibility;
+        private string showDataCurrentNum;
         private WelviZoCkmxInfoVM tBCOPrefFj;
         private string HONRT9eVCe;
         private ObservableCollection<DataGridColumn> c0JRM4APDE;
         private ObservableCollection<DataGridColumn> aciRCtxY9J;
         // The cargo column map (CargoColumns, cargoColumns) under the name the constructor and LoadAllStatus fill it by.
-        private Dictionary<string, string> KBOR21fSgF { get { return cargoColumns; } set { cargoColumns = value; } }
-        private ListBoxItemClickWPF MLoRFghke8;
+        private Dictionary<string, string> CargoColumnMap { get { return cargoColumns; } set { cargoColumns = value; } }
+        private ListBoxItemClickWPF tradeModeItem;
         private ObservableCollection<ListBoxItemClickWPF> ueiRAYI8Mo;
         private Func<ListBoxItemClickWPF, string> itemNameSelector;
 

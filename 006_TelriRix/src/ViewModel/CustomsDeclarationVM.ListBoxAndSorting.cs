@@ -51,10 +51,10 @@ namespace TelriRix.ViewModel
                             ListBoxItems.Add(cargoListItem);
                             break;
                         case "贸易方式":
-                            MLoRFghke8.ShowText = "" + selectItemControl.Text;
-                            if (ListBoxItems.Contains(MLoRFghke8))
+                            tradeModeItem.ShowText = "" + selectItemControl.Text;
+                            if (ListBoxItems.Contains(tradeModeItem))
                                 break;
-                            ListBoxItems.Add(MLoRFghke8);
+                            ListBoxItems.Add(tradeModeItem);
                             break;
                         case "价值类型":
                             brokerItem.ShowText = "" + selectItemControl.Text;

@@ -193,10 +193,10 @@ namespace TelriRix.ViewModel
                 }
             }
 
-            if (KBOR21fSgF != null)
-                KBOR21fSgF.Clear();
+            if (CargoColumnMap != null)
+                CargoColumnMap.Clear();
             else
-                KBOR21fSgF = new Dictionary<string, string>();
+                CargoColumnMap = new Dictionary<string, string>();
 
             if (dtMapEntEmp != null)
             {
@@ -210,7 +210,7 @@ namespace TelriRix.ViewModel
                         continue;
                     // Add throws on a repeated DicCode, so each code must appear once after
                     // filtering.
-                    KBOR21fSgF.Add(d["DicCode"], d[CryptoHelper.DecryptPayloadText(2640)]);
+                    CargoColumnMap.Add(d["DicCode"], d[CryptoHelper.DecryptPayloadText(2640)]);
                 }
             }
         }

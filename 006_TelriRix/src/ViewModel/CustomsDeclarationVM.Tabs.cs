@@ -51,11 +51,11 @@ namespace TelriRix.ViewModel
             aciRCtxY9J = new ObservableCollection<DataGridColumn>();
             _gridColumn = new ObservableCollection<DataGridColumn>();
             cargoLookup = new Dictionary<string, string>();
-            KBOR21fSgF = new Dictionary<string, string>();
+            CargoColumnMap = new Dictionary<string, string>();
             declarationsById = new Dictionary<string, CustomsDeclarationForExport>();
             dateFilterItem = new ListBoxItemClickWPF((string)GetLocalizedText(23986));
             cargoListItem = new ListBoxItemClickWPF((string)GetLocalizedText(916));
-            MLoRFghke8 = new ListBoxItemClickWPF((string)GetLocalizedText(928));
+            tradeModeItem = new ListBoxItemClickWPF((string)GetLocalizedText(928));
             brokerItem = new ListBoxItemClickWPF((string)GetLocalizedText(23998));
             currentListBoxItem = new ListBoxItemClickWPF((string)GetLocalizedText(958));
             currentListBoxItem2 = new ListBoxItemClickWPF((string)GetLocalizedText(940));
@@ -139,7 +139,7 @@ namespace TelriRix.ViewModel
 
             #region 菜单项
             AddRemoveClickHandler(dateFilterItem, new ListBoxItemClickWPF.RemoveClickHandle(OnFilterItemClick));
-            AddRemoveClickHandler(MLoRFghke8, new ListBoxItemClickWPF.RemoveClickHandle(OnFilterItemClick));
+            AddRemoveClickHandler(tradeModeItem, new ListBoxItemClickWPF.RemoveClickHandle(OnFilterItemClick));
             AddRemoveClickHandler(brokerItem, new ListBoxItemClickWPF.RemoveClickHandle(OnFilterItemClick));
             AddRemoveClickHandler(cargoListItem, new ListBoxItemClickWPF.RemoveClickHandle(OnFilterItemClick));
             AddRemoveClickHandler(currentListBoxItem2, new ListBoxItemClickWPF.RemoveClickHandle(OnFilterItemClick));
@@ -152,10 +152,10 @@ namespace TelriRix.ViewModel
             {
                 ListBoxItems.Add(cargoListItem);
             }
-            SetShowText(MLoRFghke8, GetLocalizedText(37270));
-            if (!ListBoxItems.Contains(MLoRFghke8))
+            SetShowText(tradeModeItem, GetLocalizedText(37270));
+            if (!ListBoxItems.Contains(tradeModeItem))
             {
-                ListBoxItems.Add(MLoRFghke8);
+                ListBoxItems.Add(tradeModeItem);
             }
             // Shows the clear-filter control only when at least one filter entry is present; after
             // the two adds above the list is never empty unless ListBoxItems is replaced.

@@ -76,12 +76,12 @@ namespace TelriRix.ViewModel
                 CheckBgdItem = CheckBgdItem.信息检测;
                 CheckBgdStatus = CheckBgdStatus.Proceed;
                 ShowCheckText = "正在检测";
-                System.Threading.Thread.Sleep(diomNal5lG);
+                System.Threading.Thread.Sleep(checkSleepMilliseconds);
                 caPasswordCheck.Message = (string)GetResourceString(43800);
                 // The CA password must pass before any platform query; on failure the message is
                 // shown on the UI thread and the totals are still recalculated so the view stays
                 // consistent.
-                if (!iDomZflf9o.BizCheckCaPwd(true, ref caPasswordCheck.Message))
+                if (!checkPlatformProcessing.BizCheckCaPwd(true, ref caPasswordCheck.Message))
                 {
                     App.Current.Dispatcher.Invoke(new Action(caPasswordCheck.ShowMessage), new object[0]);
                     CheckBgdStatus = CheckBgdStatus.ErrorState;
@@ -201,7 +201,7 @@ namespace TelriRix.ViewModel
                 existCheck.row = row;
                 var jsonArray = JsonConvert.DeserializeObject<List<Entities.BgdExistCheckEntity>>(BgdCheckModel["CkResult"]);
                 List<string> BgdCheckModelSql = new List<string>();
-                existCheck.WJl9PlenS1E = new StringBuilder();
+                existCheck.errorList = new StringBuilder();
 
                 jsonArray.ForEach(existCheck.CheckBgdNoExists);
 
@@ -227,13 +227,13 @@ namespace TelriRix.ViewModel
                 // The CIQ2000 status update runs only in that declare mode, only when this batch
                 // found entries for it, and only when the IsUpdateSBZT option parses as true; a
                 // missing or unparsable option leaves it false.
-                if ((GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.CIQ2000MODE) && !String.IsNullOrEmpty(existCheck.WJl9PlenS1E.ToString()))
+                if ((GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.CIQ2000MODE) && !String.IsNullOrEmpty(existCheck.errorList.ToString()))
                 {
                     bool IsUpdateSBZT = false;
                     bool.TryParse(new ElraDor.Model.OptionXmlCommon().GetXmlElementValue(@"IsUpdateSBZT"), out IsUpdateSBZT);
                     if (IsUpdateSBZT)
                     {
-                        BgdCheckModelSql.Add(downloadService.GetSetUpdateSbztSql(existCheck.WJl9PlenS1E.ToString().TrimEnd(','), @"""ckErrorList"":"));
+                        BgdCheckModelSql.Add(downloadService.GetSetUpdateSbztSql(existCheck.errorList.ToString().TrimEnd(','), @"""ckErrorList"":"));
                     }
                 }
 

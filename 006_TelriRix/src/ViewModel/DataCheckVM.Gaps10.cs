@@ -157,13 +157,13 @@ namespace TelriRix.ViewModel
         private sealed class ExistCheckContext
         {
             public DataCheckRow row;
-            public StringBuilder WJl9PlenS1E;
+            public StringBuilder errorList;
             public string pendingNo;
 
             /// <summary>declared (220) join the success list, stored (101/102) the error list and the CIQ2000 status list</summary>
             public void CheckBgdNoExists(Entities.BgdExistCheckEntity e)
             {
-                SortStatus(row, e, WJl9PlenS1E);
+                SortStatus(row, e, errorList);
             }
 
             /// <summary>numbers the service does not know are reset (their status flags cleared)</summary>

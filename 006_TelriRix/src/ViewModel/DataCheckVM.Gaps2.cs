@@ -11,16 +11,16 @@ namespace TelriRix.ViewModel
     public partial class DataCheckVM
     {
         // Fields and closure members the check's pieces use and that stand nowhere, typed as their
-        // uses need (waits: timeoutInterval/delayMilliseconds/checkDelay/diomNal5lG/iCatchKey are the
+        // uses need (waits: timeoutInterval/delayMilliseconds/checkDelay/checkSleepMilliseconds/iCatchKey are the
         // sleeps of the check loops, set by the constructor where one sets them).
         private int timeoutInterval;
         private int delayMilliseconds;
         private int checkDelay;
-        private int diomNal5lG;
+        private int checkSleepMilliseconds;
         private int iCatchKey;
         private PlatformProcessing platformProcessing;
         /// <summary>the CA password check of the upload (BizCheckCaPwd)</summary>
-        private PlatformProcessing iDomZflf9o = new PlatformProcessing();
+        private PlatformProcessing checkPlatformProcessing = new PlatformProcessing();
         private CommonXmlManager configXmlManager;
         private static readonly string DefaultString = string.Empty;
 

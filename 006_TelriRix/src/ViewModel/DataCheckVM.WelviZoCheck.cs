@@ -42,9 +42,9 @@ namespace TelriRix.ViewModel
             CheckBgdItem = CheckBgdItem.ERP明细;
             CheckBgdStatus = Model.CheckBgdStatus.Proceed;
             ShowCheckText = (string)GetResourceString(41620);
-            Thread.Sleep(diomNal5lG);
+            Thread.Sleep(checkSleepMilliseconds);
 
-            var result = iDomZflf9o.XtaiDownLoadMXToDQ();
+            var result = checkPlatformProcessing.XtaiDownLoadMXToDQ();
             errorCode = 0;
             if (result.ContainsKey("ResultMsg"))
             {

@@ -25,10 +25,10 @@ namespace TelriRix.ViewModel
         /// </summary>
         public Boolean IsOpen_FlyTaxRebate
         {
-            get { return SURBYR8aXU; }
+            get { return isOpenFlyTaxRebate; }
             set
             {
-                SURBYR8aXU = value;
+                isOpenFlyTaxRebate = value;
                 this.RaisePropertyChanged("IsOpen_FlyTaxRebate");
             }
         }
@@ -109,18 +109,18 @@ namespace TelriRix.ViewModel
             {
                 // Created on first read, so bindings and the count check never get null from this
                 // getter.
-                if (pysBI1IBOL == null)
+                if (hlComboBoxItems == null)
                 {
-                    pysBI1IBOL = new ObservableCollection<HLModelEntity>();
+                    hlComboBoxItems = new ObservableCollection<HLModelEntity>();
                 }
  
-                return pysBI1IBOL;
+                return hlComboBoxItems;
             }
             set
             {
                 // This setter raises no PropertyChanged, so bindings keep the old collection.
                 // Change its contents instead of replacing it.
-                pysBI1IBOL = value;
+                hlComboBoxItems = value;
             }
         }
 

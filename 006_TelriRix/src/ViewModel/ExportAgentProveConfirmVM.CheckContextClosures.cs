@@ -126,7 +126,7 @@ namespace TelriRix.ViewModel
         private sealed class CmcodeLjDateFilter
         {
             public DeclarationCheckContext ViewModel;
-            public MU63XMP0Fd0fcivAvqD.CommodityRow<kjdl_info, string, string, DateTime, DateTime, decimal> Record;
+            public CommodityRows.CommodityRow<kjdl_info, string, string, DateTime, DateTime, decimal> Record;
 
             public bool MatchesCmcodeAndLjDate(CustomsDeclarationForCheckCmcode e)
             {
@@ -233,7 +233,7 @@ namespace TelriRix.ViewModel
                 // filing date sits between the row's start and end dates, as the comparison
                 // helpers judge them. For example, a filing date of 5 March fits a period from 1
                 // January to 31 December.
-                return AreStringsEqual(kclfCY39y0tAUSUTGBY(e), GetDeclarationCmcode(CustomsDeclaration))
+                return AreStringsEqual(GetCommodityCmcode(e), GetDeclarationCmcode(CustomsDeclaration))
                     && IsOnOrBefore(GetDeclarationLjDate(CustomsDeclaration), GetCommodityEndDate(e))
                     && IsOnOrAfter(GetDeclarationLjDate(CustomsDeclaration), GetCommodityStartDate(e));
             }

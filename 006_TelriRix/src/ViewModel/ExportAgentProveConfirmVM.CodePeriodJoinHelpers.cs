@@ -3,15 +3,15 @@ using MiroMex;
 using Entities;
 using Entities.CustomsDeclaration;
 using ETRIMP_BusinessLogic;
-using MU63XMP0Fd0fcivAvqD;
+using CommodityRows;
 
 namespace TelriRix.ViewModel
 {
     public partial class ExportAgentProveConfirmVM : ObservableObject
     {
-private static string ConvertToTextPrimary(object e) => (string) yg0vgL4cUSSgej5FmGW(sqbgUYsQNIARSbVhtlR(e));
+private static string ConvertToTextPrimary(object e) => (string) ToTrimmedText(ReadDeclarationCmcode(e));
 
-private static string ConvertToTextSecondary(object e) => (string) yg0vgL4cUSSgej5FmGW(JNpJ4h4EXyAwAdvSujv(e));
+private static string ConvertToTextSecondary(object e) => (string) ToTrimmedText(ReadCommodityCmcode(e));
 
 private static DeclarationCommodityPair<Entities.CustomsDeclaration.kjdl_info, Entities.CommodityCode> MakeInfoCodePair(
   object e,
@@ -38,7 +38,7 @@ private static ValueWrappers.DeclarationKey<string> WrapDeclarationKey(
   return new ValueWrappers.DeclarationKey<string>(e.DL7qfR3vvw().kjdl_ID);
 }
 
-private static string ToKeyString(object e) => (string) pPB4x4sy6bAG88AvLv5(e);
+private static string ToKeyString(object e) => (string) ReadDeclarationId(e);
 
 private static string UnwrapDeclarationKey(ValueWrappers.DeclarationKey<string> e) => e.kjdl_ID;
 
@@ -149,9 +149,9 @@ private static CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, strin
   return e.FXEpy9CBgw();
 }
 
-private static string ConvertToTextTertiary(object e) => (string) yg0vgL4cUSSgej5FmGW(sqbgUYsQNIARSbVhtlR(e));
+private static string ConvertToTextTertiary(object e) => (string) ToTrimmedText(ReadDeclarationCmcode(e));
 
-private static string ConvertToTextQuaternary(object e) => (string) yg0vgL4cUSSgej5FmGW(JNpJ4h4EXyAwAdvSujv(e));
+private static string ConvertToTextQuaternary(object e) => (string) ToTrimmedText(ReadCommodityCmcode(e));
 
 private static DeclarationCommodityPair<Entities.CustomsDeclaration.kjdl_info, Entities.CommodityCode> MakeInfoCodePairAlt(
   object e,
@@ -175,7 +175,7 @@ private static ValueWrappers.DeclarationKey<string> WrapDeclarationKeyAlt(
   return new ValueWrappers.DeclarationKey<string>(e.DL7qfR3vvw().kjdl_ID);
 }
 
-private static string ToKeyStringAlt(object e) => (string) pPB4x4sy6bAG88AvLv5(e);
+private static string ToKeyStringAlt(object e) => (string) ReadDeclarationId(e);
 
 private static string UnwrapDeclarationKeyAlt(
   ValueWrappers.DeclarationKey<string> e)

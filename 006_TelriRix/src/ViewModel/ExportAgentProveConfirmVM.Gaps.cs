@@ -12,15 +12,15 @@ namespace TelriRix.ViewModel
     public partial class ExportAgentProveConfirmVM
     {
         // Backing field of ComboBoxCollections_HL (.BoundPropertiesAndWorker); the constructor (.Commands) fills it under the name hlModelItems.
-        private ObservableCollection<HLModelEntity> pysBI1IBOL;
+        private ObservableCollection<HLModelEntity> hlComboBoxItems;
         private ObservableCollection<HLModelEntity> hlModelItems
         {
-            get { return pysBI1IBOL; }
-            set { pysBI1IBOL = value; }
+            get { return hlComboBoxItems; }
+            set { hlComboBoxItems = value; }
         }
 
         // Backing field of IsOpen_FlyTaxRebate (.BoundPropertiesAndWorker).
-        private bool SURBYR8aXU;
+        private bool isOpenFlyTaxRebate;
 
         // Currency table the rate check (.MissingRateSearch) loads and the rate rows (.CurrencyBinding) read; the same list as _CurrencyType (.cs).
         private IList<CurrencyType> currencyTypes
@@ -86,10 +86,6 @@ namespace TelriRix.ViewModel
             }
         }
         private Dictionary<string, string> codeLookup;
-
-        // IsInternetConnected (.HlEntries): wininet's connection state, as MainWindow.xaml.cs declares it.
-        [DllImport("wininet.dll", EntryPoint = "InternetGetConnectedState")]
-        private static extern bool fTIJA8hZYN(int flag, int mustBeZero);
     }
 }
 

@@ -96,13 +96,13 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 表格单元格编辑结束时刷新商品名称
         /// </summary>
-        private void CellEditEnding(ExCommandParameter PvtJSZrfF0)
+        private void CellEditEnding(ExCommandParameter parameter)
         {
             try
             {
                 // Any failure, including a sender that is not a FrameworkElement, is swallowed so
                 // a cell edit never fails.
-                GetCmnameValue(((FrameworkElement)PvtJSZrfF0.Sender).DataContext);
+                GetCmnameValue(((FrameworkElement)parameter.Sender).DataContext);
             }
             catch (Exception)
             {
@@ -112,9 +112,9 @@ namespace TelriRix.ViewModel
         /// <summary>
         /// 回车键移动到下一个控件
         /// </summary>
-        private void PreviewKeyDown(ExCommandParameter PvtJSZrfF0)
+        private void PreviewKeyDown(ExCommandParameter parameter)
         {
-            KeyEventArgs args = (KeyEventArgs)PvtJSZrfF0.EventArgs;
+            KeyEventArgs args = (KeyEventArgs)parameter.EventArgs;
             // A source that is not a UIElement leaves element null, and Return then throws at
             // MoveFocus.
             UIElement element = args.OriginalSource as UIElement;

@@ -24,7 +24,7 @@ namespace TelriRix.ViewModel
         /// <returns></returns>
         private static bool IsInternetConnected()
         {
-            return fTIJA8hZYN(0, 0);
+            return InternetGetConnectedState(0, 0);
         }
         #endregion
 
@@ -39,7 +39,7 @@ namespace TelriRix.ViewModel
                 if (!IsInternetConnected()) return;
 
                 EntityHolder entityHolder = new EntityHolder();
-                foreach (HLModelEntity hlModel in pysBI1IBOL)
+                foreach (HLModelEntity hlModel in hlComboBoxItems)
                 {
                     entityHolder.Model = hlModel;
 
@@ -149,7 +149,7 @@ namespace TelriRix.ViewModel
             {
                 List<string> sqlHl = new List<string>();
                 
-                foreach (HLModelEntity hlModel in this.pysBI1IBOL)
+                foreach (HLModelEntity hlModel in this.hlComboBoxItems)
                 {
                     sqlHl.Add(this.customerDeclarationQuery.CUSTOMSDECALRATIONHL_Query(hlModel.TIZASDSGSYDISDU, hlModel.EKXWASDPNQ,
                                                                     hlModel.EYMYPYFWUJ, hlModel.FHOBBDBWAVE));

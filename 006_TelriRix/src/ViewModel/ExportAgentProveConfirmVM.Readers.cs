@@ -8,13 +8,13 @@ using TelriRix.Model;
 
 namespace TelriRix.ViewModel
 {
-    // The small readers and comparers the agent-proof pieces call by (partly obfuscated) name, written
+    // The small readers and comparers the agent-proof pieces call, written
     // from their call sites: the commodity-check rows are CustomsDeclarationForCheckCmcode (code, name,
     // rebate rate the user chose), the declarations kjdl_info, the code table rows CommodityCode.
     public partial class ExportAgentProveConfirmVM
     {
         internal static object NormalizeText(object value) { return Convert.ToString(value).Trim(); }
-        internal static object yg0vgL4cUSSgej5FmGW(object value) { return NormalizeText(value); }
+        internal static object ToTrimmedText(object value) { return NormalizeText(value); }
 
         internal static bool TextNotEquals(object text, object other) { return !TextEquals(text, other); }
         internal static bool AreStringsEqual(object text, object other) { return string.Equals((string)text, (string)other); }
@@ -28,12 +28,12 @@ namespace TelriRix.ViewModel
         internal static object GetAmountMember(object row) { return ((CustomsDeclarationForCheckCmcode)row).tsl_EffectiveSelected; }
 
         // declarations and code table rows (.CodePeriodJoinHelpers key selectors, .CheckContextClosures AdjustmentMatchContext)
-        internal static object sqbgUYsQNIARSbVhtlR(object declaration) { return ((kjdl_info)declaration).cmcode; }
-        internal static object pPB4x4sy6bAG88AvLv5(object declaration) { return ((kjdl_info)declaration).kjdl_ID; }
+        internal static object ReadDeclarationCmcode(object declaration) { return ((kjdl_info)declaration).cmcode; }
+        internal static object ReadDeclarationId(object declaration) { return ((kjdl_info)declaration).kjdl_ID; }
         internal static object GetDeclarationCmcode(object declaration) { return ((kjdl_info)declaration).cmcode; }
         internal static object GetDeclarationLjDate(object declaration) { return ((kjdl_info)declaration).lj_date; }
-        internal static object JNpJ4h4EXyAwAdvSujv(object code) { return ((CommodityCode)code).cmcode; }
-        internal static object kclfCY39y0tAUSUTGBY(object code) { return ((CommodityCode)code).cmcode; }
+        internal static object ReadCommodityCmcode(object code) { return ((CommodityCode)code).cmcode; }
+        internal static object GetCommodityCmcode(object code) { return ((CommodityCode)code).cmcode; }
         internal static object GetCommodityStartDate(object code) { return ((CommodityCode)code).st_date; }
         internal static object GetCommodityEndDate(object code) { return ((CommodityCode)code).end_date; }
 

@@ -22,7 +22,7 @@ namespace TelriRix.ViewModel
     public partial class ReadInViewModel
     {
         /// <summary>Key under which each read-in record carries its fresh id (the holiday import sets "VerifyRule").</summary>
-        private string JouimB4MIX = "ID";
+        private string recordIdKey = "ID";
 
         /// <summary>The holiday-verify import (its column definitions and table are "HolidayVerify").</summary>
         private bool HasSelectTagMatch

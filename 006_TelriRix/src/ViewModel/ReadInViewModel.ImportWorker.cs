@@ -126,7 +126,7 @@ namespace TelriRix.ViewModel
                     Dictionary<string, Dictionary<string, object>> dicVerifyRule = new Dictionary<string, Dictionary<string, object>>();
                     if (HasSelectTagMatch)
                     {
-                        JouimB4MIX = @"VerifyRule";
+                        recordIdKey = @"VerifyRule";
                         if (ValidateDlcRows(data.Tables[0], dicVerifyRule))
                         {
                             #region 本次导入批量处理预先加载数据

@@ -177,11 +177,11 @@ namespace TelriRix.ViewModel
                         newObject.Add(CryptoHelper.DecryptPayloadText(27062), CryptoHelper.DecryptPayloadText(17656));
                     }
                 }
-                // Each record gets a fresh GUID under JouimB4MIX and is stored in o under that
+                // Each record gets a fresh GUID under recordIdKey and is stored in o under that
                 // same key, so duplicate source rows never collide as dictionary keys; duplicate
                 // detection must rely on the grouping checks instead.
-                newObject.Add(JouimB4MIX, Guid.NewGuid().ToString("N"));
-                o.Add(newObject[JouimB4MIX].ToString(), newObject);
+                newObject.Add(recordIdKey, Guid.NewGuid().ToString("N"));
+                o.Add(newObject[recordIdKey].ToString(), newObject);
                 index++;
             }
 
@@ -337,8 +337,8 @@ namespace TelriRix.ViewModel
                     }
                 }
 
-                newObject.Add(JouimB4MIX, Guid.NewGuid().ToString("N"));
-                o.Add(newObject[JouimB4MIX].ToString(), newObject);
+                newObject.Add(recordIdKey, Guid.NewGuid().ToString("N"));
+                o.Add(newObject[recordIdKey].ToString(), newObject);
                 index++;
             }
 

@@ -177,7 +177,7 @@ namespace TelriRix.ViewModel
                 {
                     // Each added filter chip is wired to the same remove handler as existing
                     // chips, so removing it later goes through this screen model's logic.
-                    item.RemoveClick += UeZLchre0R;
+                    item.RemoveClick += filterRemoveHandler;
                     ListBoxItems.Add(item);//添加到UI
                 }
                 // Any chip whose text contains the sort marker switches the query to the Sorting

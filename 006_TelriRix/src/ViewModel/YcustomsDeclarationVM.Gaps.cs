@@ -89,7 +89,7 @@ namespace TelriRix.ViewModel
         private static NotifyMessager GetWindowSwitcher() { return WindowSwitcher; }
         private static void AddWindowSwitcherEntry(NotifyMessager switcher, string key, HomeWindowSwitcher.WindowSwitcher handler) { switcher.Add(key, handler); }
         // The filter chips' remove handler (cached delegate field of the obfuscator): the class's ButtonClickFilter_Click.
-        private ListBoxItemClickWPF.RemoveClickHandle UeZLchre0R => ButtonClickFilter_Click;
+        private ListBoxItemClickWPF.RemoveClickHandle filterRemoveHandler => ButtonClickFilter_Click;
         // Whether a number chip is present (as the main view model's MatchesLookupValue, same chip text 958).
         private static bool IsShowTextMatch(ListBoxItemClickWPF item) { return GetListBoxItemShowText(item).Contains(GetResourceString(958)); }
         private static bool IsMatchingDocumentsNewEdition(OptionXmlCommon option) { return option.GetIsMatchingDocumentsNewEdition(); }
