@@ -31,12 +31,12 @@ namespace TelriRix.ViewModel
             if (option.IsNodeNotExist(ConstantClasses.CustomerDeclarationOptionListXmlPath, ConstantClasses.NodeCheckResult))
             {
                 scsjVisibility = System.Windows.Visibility.Visible;
-                CheckBgd = (string)Resources2.CryptoHelper.DecryptPayloadText(32116);
+                CheckBgd = Resources2.CryptoHelper.DecryptPayloadText(32116);
             }
             else
             {
                 scsjVisibility = System.Windows.Visibility.Collapsed;
-                CheckBgd = (string)Resources2.CryptoHelper.DecryptPayloadText(32222);
+                CheckBgd = Resources2.CryptoHelper.DecryptPayloadText(32222);
             }
 
             // Runs after both branches, so the flyout is always hidden.

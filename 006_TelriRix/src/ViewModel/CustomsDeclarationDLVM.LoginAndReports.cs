@@ -84,7 +84,7 @@ namespace TelriRix.ViewModel
                     try
                     { 
                         Dictionary<string, string> map = Commands[0];
-                        string type = map[(string)Resources2.CryptoHelper.DecryptPayloadText(4992)];
+                        string type = map[Resources2.CryptoHelper.DecryptPayloadText(4992)];
                         if (type != null && type == Resources2.CryptoHelper.DecryptPayloadText(2890))
                         {
                             if (IsNormalDownload)
@@ -227,13 +227,13 @@ namespace TelriRix.ViewModel
                     if (map.Count > 2)
                     {
                         SetDataEntryId(list, "");
-                        SetDataStartDate(list, map[(string)Resources2.CryptoHelper.DecryptPayloadText(4834)]);
-                        SetDataEndDate(list, map[(string)Resources2.CryptoHelper.DecryptPayloadText(4870)]);
+                        SetDataStartDate(list, map[Resources2.CryptoHelper.DecryptPayloadText(4834)]);
+                        SetDataEndDate(list, map[Resources2.CryptoHelper.DecryptPayloadText(4870)]);
                         SetDataDecType(list, Resources2.CryptoHelper.DecryptPayloadText(2890));
                     }
                     else
                     {
-                        SetDataEntryId(list, map[(string)Resources2.CryptoHelper.DecryptPayloadText(4818)]);
+                        SetDataEntryId(list, map[Resources2.CryptoHelper.DecryptPayloadText(4818)]);
                         SetDataStartDate(list, "");
                         SetDataEndDate(list, "");
                         SetDataDecType(list, Resources2.CryptoHelper.DecryptPayloadText(2890));
@@ -249,7 +249,7 @@ namespace TelriRix.ViewModel
                         if (resp != null)
                             DisposeObject(resp);
                     }
-                    json = DecryptJson(json, CryptoParams[(string)Resources2.CryptoHelper.DecryptPayloadText(4992)], CryptoParams[(string)Resources2.CryptoHelper.DecryptPayloadText(55002)], CryptoParams[(string)Resources2.CryptoHelper.DecryptPayloadText(55010)]);
+                    json = DecryptJson(json, CryptoParams[Resources2.CryptoHelper.DecryptPayloadText(4992)], CryptoParams[Resources2.CryptoHelper.DecryptPayloadText(55002)], CryptoParams[Resources2.CryptoHelper.DecryptPayloadText(55010)]);
                     JObject jo = null;
                     try
                     {
@@ -266,7 +266,7 @@ namespace TelriRix.ViewModel
                     catch (Exception ex)
                     {
                         LogException(ex, Resources2.CryptoHelper.DecryptPayloadText(32430));
-                        if (Commands.Count > 1 && Commands[0][(string)Resources2.CryptoHelper.DecryptPayloadText(4992)] != Commands[1][(string)Resources2.CryptoHelper.DecryptPayloadText(4992)])
+                        if (Commands.Count > 1 && Commands[0][Resources2.CryptoHelper.DecryptPayloadText(4992)] != Commands[1][Resources2.CryptoHelper.DecryptPayloadText(4992)])
                         {
                             NvBSgecTyH = false;
                         }
@@ -285,8 +285,8 @@ namespace TelriRix.ViewModel
                     if ((map.Count <= 2) && (jsonArr.Count == 0))
                     {
                         var cmd = new Dictionary<string, string>();
-                        cmd[(string)Resources2.CryptoHelper.DecryptPayloadText(4992)] = (string)Resources2.CryptoHelper.DecryptPayloadText(4828);
-                        cmd[(string)Resources2.CryptoHelper.DecryptPayloadText(4818)] = map[(string)Resources2.CryptoHelper.DecryptPayloadText(4818)];
+                        cmd[Resources2.CryptoHelper.DecryptPayloadText(4992)] = Resources2.CryptoHelper.DecryptPayloadText(4828);
+                        cmd[Resources2.CryptoHelper.DecryptPayloadText(4818)] = map[Resources2.CryptoHelper.DecryptPayloadText(4818)];
                         NvBSgecTyH = false;
                         Commands.Add(cmd);
                     }

@@ -32,7 +32,7 @@ namespace TelriRix.ViewModel
                     // Drops the last character of the builder, the separator left by the final
                     // appended id, and only after checking the builder is non-empty, so Remove
                     // never gets a negative index.
-                    Lines.Add(string.Format((string)Resources2.CryptoHelper.DecryptPayloadText(63098), e.ColumnDate, state.Builder.Remove(state.Builder.Length - 1, 1).ToString()));
+                    Lines.Add(string.Format(Resources2.CryptoHelper.DecryptPayloadText(63098), e.ColumnDate, state.Builder.Remove(state.Builder.Length - 1, 1).ToString()));
                 }
             }
 
@@ -44,7 +44,7 @@ namespace TelriRix.ViewModel
 
                 public void AppendDeclarationLine(CustomsDeclarationForExport e)
                 {
-                    Builder.Append(string.Format((string)Resources2.CryptoHelper.DecryptPayloadText(12498), e.ckbgd_ID));
+                    Builder.Append(string.Format(Resources2.CryptoHelper.DecryptPayloadText(12498), e.ckbgd_ID));
                     Parent.RemovedCodes.Add(e.ckbgd_ID);
                 }
 
@@ -52,7 +52,7 @@ namespace TelriRix.ViewModel
                 {
                     // Declarations whose flag equals the decrypted marker are left out, so only
                     // unflagged rows for this column are reported.
-                    return e.tdcode == Column.ColumnT && e.flag != (string)Resources2.CryptoHelper.DecryptPayloadText(16252);
+                    return e.tdcode == Column.ColumnT && e.flag != Resources2.CryptoHelper.DecryptPayloadText(16252);
                 }
             }
         }

@@ -94,7 +94,7 @@ namespace TelriRix.ViewModel
                         // The filing date is compared as text, so this format must stay the same
                         // as the one used to fill lj_date when rows are added (see AddCopy and
                         // AddSubCopy). Otherwise no existing row matches and duplicates get added.
-                        return e.lj_date == item.lj_date.ToString((string)Resources2.CryptoHelper.DecryptPayloadText(2058));
+                        return e.lj_date == item.lj_date.ToString(Resources2.CryptoHelper.DecryptPayloadText(2058));
                     }
                     return false;
                 }
@@ -135,7 +135,7 @@ namespace TelriRix.ViewModel
                 {
                     // This uses the same text-format rule as MatchesCheckCmcode. The row matches
                     // only when both the invalid code and the formatted filing date are equal.
-                    return e.lj_date == item.lj_date.ToString((string)Resources2.CryptoHelper.DecryptPayloadText(2058));
+                    return e.lj_date == item.lj_date.ToString(Resources2.CryptoHelper.DecryptPayloadText(2058));
                 }
                 return false;
             }
@@ -150,7 +150,7 @@ namespace TelriRix.ViewModel
                 e.cmname_Invalid = item.cmname;
                 // This format must match the one used by the Matches* filters, or this row will
                 // never be recognised as already present.
-                e.lj_date = item.lj_date.ToString((string)Resources2.CryptoHelper.DecryptPayloadText(2058));
+                e.lj_date = item.lj_date.ToString(Resources2.CryptoHelper.DecryptPayloadText(2058));
                 e.cmcode_Effective = ViewModel.cmcode;
                 // The replacement fields start empty with a zero tsl, so the row shows the invalid
                 // code with no choice made yet.
@@ -181,7 +181,7 @@ namespace TelriRix.ViewModel
                 {
                     // This relies on the same formatted-date match as the other filters, so rows
                     // built by AddSubCopy can be found again.
-                    return e.lj_date == item.lj_date.ToString((string)Resources2.CryptoHelper.DecryptPayloadText(2058));
+                    return e.lj_date == item.lj_date.ToString(Resources2.CryptoHelper.DecryptPayloadText(2058));
                 }
                 return false;
             }
@@ -191,7 +191,7 @@ namespace TelriRix.ViewModel
                 kjdl_info item = Record.E2Xpe7cbq9();
                 if (e.cmcode_Invalid == item.cmcode)
                 {
-                    return e.lj_date == item.lj_date.ToString((string)Resources2.CryptoHelper.DecryptPayloadText(2058));
+                    return e.lj_date == item.lj_date.ToString(Resources2.CryptoHelper.DecryptPayloadText(2058));
                 }
                 return false;
             }
@@ -204,7 +204,7 @@ namespace TelriRix.ViewModel
                 e.bgd_no = ViewModel.BgdNos;
                 e.cmcode_Invalid = item.cmcode;
                 e.cmname_Invalid = item.cmname;
-                e.lj_date = item.lj_date.ToString((string)Resources2.CryptoHelper.DecryptPayloadText(2058));
+                e.lj_date = item.lj_date.ToString(Resources2.CryptoHelper.DecryptPayloadText(2058));
                 // Unlike AddCopy, this row is filled with a replacement code, name and tsl taken
                 // from the record, so it arrives with a choice already made.
                 e.cmcode_EffectiveSelected = Record.YFSpCAbOul();

@@ -418,7 +418,7 @@ namespace TelriRix.ViewModel
                     // The match is a case-sensitive, ordinal-free EndsWith on a fixed prefix
                     // joined to the suffix, so the suffix alone at the end of a name does not
                     // match.
-                    return name.EndsWith(string.Concat((string)Resources2.CryptoHelper.DecryptPayloadText(1048), (string)Suffix));
+                    return name.EndsWith(string.Concat(Resources2.CryptoHelper.DecryptPayloadText(1048), (string)Suffix));
                 }
             }
 
