@@ -105,7 +105,7 @@ namespace MiroMex
             var ia = 0;
             try
             {
-                using (var dr = (DataTable)dtt)
+                using (var dr = dtt)
                 {
                     foreach (DataRow drr in dr.Rows)
                     {
@@ -164,7 +164,7 @@ namespace MiroMex
             var num = 0;
             try
             {
-                using (var dr = (DataTable)dtt)
+                using (var dr = dtt)
                 {
                     foreach (DataRow drr in dr.Rows)
                     {
@@ -247,7 +247,7 @@ namespace MiroMex
             var ia = 0;
             try
             {
-                using (var dr = (DataTable)dtt)
+                using (var dr = dtt)
                 {
                     foreach (DataRow drr in dr.Rows)
                     {
@@ -316,7 +316,7 @@ namespace MiroMex
 
         public DataSet GetTableInfo(string sql)
         {
-            return (DataSet)new CustomsDeclarationDataAccess().GetTable(sql);
+            return new CustomsDeclarationDataAccess().GetTable(sql);
         }
 
         /// <summary>

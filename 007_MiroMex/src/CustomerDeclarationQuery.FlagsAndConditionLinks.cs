@@ -151,7 +151,7 @@ namespace MiroMex
         /// <returns>生成的link字符串</returns>
         public string AddValueLink(DataRow dr)
         {
-            DataTable p = (DataTable)dr.Table;
+            DataTable p = dr.Table;
             System.Text.StringBuilder links = new System.Text.StringBuilder();
             for (int i = 0; i < p.Columns.Count; i++)
             {

@@ -28,7 +28,7 @@ namespace MiroMex
         /// <returns></returns>
         public bool ChkCpcodeAccordance(string cpcodeOld)
         {
-            string entCode = ((DataSet)QuerySysInfo()).Tables[0].Rows[0]["ent_code"].ToString();
+            string entCode = QuerySysInfo().Tables[0].Rows[0]["ent_code"].ToString();
             if (entCode == cpcodeOld)
             {
                 return true;
@@ -196,7 +196,7 @@ on bgdqd.uuid = clpg.uuid
 where cus.bgd_sfgq = '1' and (cus.cj_type = '11' or cus.cj_type = '10')
 and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2')
 ";
-            return new DataOperate().QueryData(queryCustomers) as DataSet;
+            return new DataOperate().QueryData(queryCustomers);
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ on bgdqd.uuid = clpg.uuid
 where cus.bgd_sfzf = '1' and cus.bgd_sfgq = '1' and (cus.cj_type = '11' or cus.cj_type = '10')
 and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh in({0})
 ",BuildInList(bgdNoList));
-            return dataOperate.QueryData(queryCustomers) as DataSet;
+            return dataOperate.QueryData(queryCustomers);
         }
 
         public int UpdSbFlag_WuXXInfo(string sb_ym, string sb_pc)
@@ -343,12 +343,12 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
 
         public DataTable GetTableDtData(string tabName)
         {
-            DataSet ds = (DataSet)(dataOperate.QueryData("select distinct " + tabName + " from Bgd_jk_customs_sjzx"));
+            DataSet ds = dataOperate.QueryData("select distinct " + tabName + " from Bgd_jk_customs_sjzx");
             if (ds != null)
             {
-                if ((ds as DataSet).Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
-                    return (ds as DataSet).Tables[0];
+                    return ds.Tables[0];
                 }
             }
             return null;
@@ -359,7 +359,7 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
         /// </summary>
         public DataTable GetTableDtData(string sql, string filter, string sort)
         {
-            DataSet ds = dataOperate.QueryData(sql) as DataSet;
+            DataSet ds = dataOperate.QueryData(sql);
             if (ds == null || ds.Tables.Count == 0) return null;
             if (string.IsNullOrEmpty(filter) && string.IsNullOrEmpty(sort)) return ds.Tables[0];
             return new DataView(ds.Tables[0], filter, sort, DataViewRowState.CurrentRows).ToTable();
@@ -371,7 +371,7 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
         {
             string querySingleAttach = "SELECT * FROM ckbgd_drXXX where bgd_sthh='" + EscapeSqlValue(bgd_xh) + "'";
 
-            return dataOperate.QueryData(querySingleAttach) as DataSet;
+            return dataOperate.QueryData(querySingleAttach);
         }
 
         public int Del_ckbgd(string bgd_xh)

@@ -168,7 +168,7 @@ namespace MiroMex
             char temp;
             if (mChar < 57)
             {
-                temp = ((char)(((int)mChar) + 1));
+                temp = ((char)(mChar + 1));
                 return alteredCode.Substring(0, alteredintCode) + temp.ToString();
             }
 
@@ -184,7 +184,7 @@ namespace MiroMex
                 }
 
                 firstCode = firstCode + 1;
-                temp = (char) (((int)startCode) + 1);
+                temp = (char) (startCode + 1);
                 return temp + firstCode.ToString();
             }
 

@@ -145,7 +145,7 @@ namespace MiroMex
             }
 
             DataSet ds = (DataSet)dataOperate.GetValueByHQL(sb.ToString());
-            return (DataTable)ds.Tables[0];
+            return ds.Tables[0];
         }
         #endregion
 

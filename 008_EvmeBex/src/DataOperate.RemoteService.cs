@@ -49,7 +49,7 @@ namespace EvmeBex
             foreach (var op in channelFactory.Endpoint.Contract.Operations)
             {
                 DataContractSerializerOperationBehavior dataContractBehavior =
-                op.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                op.Behaviors.Find<DataContractSerializerOperationBehavior>();
                 if (dataContractBehavior != null)
                 {
                     dataContractBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
@@ -351,7 +351,7 @@ namespace EvmeBex
                     bool haveMoreToProc;
                     do
                     {
-                        fileStreamRemote = ((IDBOprService)dbOprService).DownloadFileStream(serverFile, offset, buffersize, guidStr);
+                        fileStreamRemote = dbOprService.DownloadFileStream(serverFile, offset, buffersize, guidStr);
                         offset = offset + buffersize;
                         haveMoreToProc = CopyStream(fileStreamRemote, fileStreamLocal);
                     } while (haveMoreToProc);

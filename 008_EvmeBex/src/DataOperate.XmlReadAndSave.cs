@@ -32,7 +32,7 @@ namespace EvmeBex
             {
                 foreach (DataRow dr in dataTable.Rows)
                 {
-                    T t = (T)Activator.CreateInstance<T>();
+                    T t = Activator.CreateInstance<T>();
                     PropertyInfo[] propertys = t.GetType().GetProperties();
 
                     foreach (PropertyInfo pro in propertys)

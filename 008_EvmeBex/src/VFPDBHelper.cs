@@ -19,7 +19,7 @@ namespace EvmeBex
         {
             string strCon = string.Format(@"Provider=VFPOLEDB.1;Data Source={0}", path);
             Cn = new OleDbConnection(strCon);
-            Cmd = (OleDbCommand)Cn.CreateCommand();
+            Cmd = Cn.CreateCommand();
         }
 
         public int ExecuteNonQuery(string sqlStr, params object[] pam)

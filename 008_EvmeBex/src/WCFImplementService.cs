@@ -181,11 +181,11 @@ namespace EvmeBex
                 }
                 if (serverBaseName == GetResourceString(3082))
                 {
-                    ds = (DataSet)SqliteHelper.ExecuteDataSetWithType(BaseDir + serverBaseName + GetResourceString(3102), commandText, commandType);
+                    ds = SqliteHelper.ExecuteDataSetWithType(BaseDir + serverBaseName + GetResourceString(3102), commandText, commandType);
                 }
                 else
                 {
-                    ds = (DataSet)SqliteHelper.ExecuteDataSetWithType(DataDir + serverBaseName + GetResourceString(3112) + serverBaseName + GetResourceString(3102), commandText, commandType);
+                    ds = SqliteHelper.ExecuteDataSetWithType(DataDir + serverBaseName + GetResourceString(3112) + serverBaseName + GetResourceString(3102), commandText, commandType);
                 }
             }
             catch (Exception ex)
@@ -227,11 +227,11 @@ namespace EvmeBex
                 }
                 if (serverBaseName == GetResourceString(3082))
                 {
-                    ds = (DataSet)SqliteHelper.FillDataSet(sqlStr, TabName, BaseDir + serverBaseName + GetResourceString(3102));
+                    ds = SqliteHelper.FillDataSet(sqlStr, TabName, BaseDir + serverBaseName + GetResourceString(3102));
                 }
                 else
                 {
-                    ds = (DataSet)SqliteHelper.FillDataSet(sqlStr, TabName, DataDir + serverBaseName + GetResourceString(3112) + serverBaseName + GetResourceString(3102));
+                    ds = SqliteHelper.FillDataSet(sqlStr, TabName, DataDir + serverBaseName + GetResourceString(3112) + serverBaseName + GetResourceString(3102));
                 }
             }
             catch (Exception ex)
@@ -328,11 +328,11 @@ namespace EvmeBex
                 }
                 if (serverBaseName == GetResourceString(3082))
                 {
-                    dr = (DbDataReader)SqliteHelper.ExecuteReaderWithType(BaseDir + serverBaseName + GetResourceString(3102), commandText, commandType);
+                    dr = SqliteHelper.ExecuteReaderWithType(BaseDir + serverBaseName + GetResourceString(3102), commandText, commandType);
                 }
                 else
                 {
-                    dr = (DbDataReader)SqliteHelper.ExecuteReaderWithType(DataDir + serverBaseName + GetResourceString(3112) + serverBaseName + GetResourceString(3102), commandText, commandType);
+                    dr = SqliteHelper.ExecuteReaderWithType(DataDir + serverBaseName + GetResourceString(3112) + serverBaseName + GetResourceString(3102), commandText, commandType);
                 }
             }
             catch (Exception ex)

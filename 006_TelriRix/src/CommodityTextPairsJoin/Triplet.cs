@@ -55,11 +55,11 @@ namespace CommodityTextPairsJoin
             // Each separator is fetched at call time. Appending a null item adds nothing, so a
             // null field shows as empty text.
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(60096));
-            builder.Append((object)first);
+            builder.Append(first);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(63928));
-            builder.Append((object)second);
+            builder.Append(second);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(63960));
-            builder.Append((object)third);
+            builder.Append(third);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(59902));
             return builder.ToString();
         }

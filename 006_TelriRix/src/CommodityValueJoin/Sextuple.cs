@@ -89,17 +89,17 @@ namespace CommodityValueJoin
             // The opening and closing separator ids match those used by the three-item record, so
             // both render with the same outer delimiters. A null field appends nothing.
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(60096));
-            builder.Append((object)first);
+            builder.Append(first);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(63226));
-            builder.Append((object)idValue);
+            builder.Append(idValue);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(60858));
-            builder.Append((object)nameValue);
+            builder.Append(nameValue);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(60884));
-            builder.Append((object)unitValue);
+            builder.Append(unitValue);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(63992));
-            builder.Append((object)fifth);
+            builder.Append(fifth);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(60358));
-            builder.Append((object)sixth);
+            builder.Append(sixth);
             builder.Append(Resources2.CryptoHelper.DecryptPayloadText(59902));
             return builder.ToString();
         }

@@ -57,7 +57,7 @@ namespace TelriRix.Helper
         /// </summary>
         public static string HTTPGetRequest(string url, string cookieNote, string logName, string token)
         {
-            HttpWebRequest request = CreateRequest(url, "GET", (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+            HttpWebRequest request = CreateRequest(url, "GET", ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
             if (!string.IsNullOrEmpty(cookieNote)) request.Headers[HttpRequestHeader.Cookie] = cookieNote;
             if (!string.IsNullOrEmpty(token)) request.Headers["token"] = token;
             string text;
@@ -86,7 +86,7 @@ namespace TelriRix.Helper
         /// <summary>As CreatePostHttpResponseDL, also sending the session token, the page signature and the referring page.</summary>
         public static HttpWebResponse CreatePostHttpResponseDLRdTime(string url, string body, string cookie, string token, string sign, string referer, Encoding encoding, int content)
         {
-            HttpWebRequest request = CreateRequest(url, "POST", (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+            HttpWebRequest request = CreateRequest(url, "POST", ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
             request.ContentType = content == 1 ? "application/x-www-form-urlencoded" : "application/json;charset=utf-8";
             if (!string.IsNullOrEmpty(cookie)) request.Headers[HttpRequestHeader.Cookie] = cookie;
             if (!string.IsNullOrEmpty(token)) request.Headers["token"] = token;

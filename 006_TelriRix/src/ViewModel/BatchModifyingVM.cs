@@ -543,7 +543,7 @@ namespace TelriRix.ViewModel
             }
             if (isFalg)
             {
-                Application.Current.Dispatcher.Invoke((Action)(() => new CustomsDeclarationVM().CargoOrProductQuery()));
+                Application.Current.Dispatcher.Invoke(() => new CustomsDeclarationVM().CargoOrProductQuery());
                 return true;
             }
             Application.Current.Dispatcher.Invoke((Action)(() => ETRIMP_MessageBoxWPF.Show(null, "请选择要修改的项")));
@@ -665,12 +665,12 @@ namespace TelriRix.ViewModel
                     {
                         if (isBatchSucceeded)
                         {
-                            Application.Current.Dispatcher.Invoke((Action)(() =>
+                            Application.Current.Dispatcher.Invoke(() =>
                             {
                                 ProgressBarVisibility = Visibility.Collapsed;
                                 IsOpenFlyResult = true;
                                 IsModify = false;
-                            }));
+                            });
                         }
                         else
                         {
@@ -713,7 +713,7 @@ namespace TelriRix.ViewModel
             {
                 return new RelayCommand<MetroWindow>((e) =>
                 {
-                    ((Window)e).DialogResult = true;
+                    e.DialogResult = true;
                 });
             }
         }

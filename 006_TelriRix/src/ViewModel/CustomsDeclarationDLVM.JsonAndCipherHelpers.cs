@@ -180,7 +180,7 @@ public partial class CustomsDeclarationDLVM : ObservableObject {
     /// </summary>
     internal static int NextRandomBelow(object e, int o) { return ((Random)e).Next(o); }
 
-    internal static object GetCurrentTimeZone() { return ((TimeZone)TimeZone.CurrentTimeZone); }
+    internal static object GetCurrentTimeZone() { return TimeZone.CurrentTimeZone; }
 
     /// <summary>
     /// A value whose Kind is already Local comes back unchanged. Any other value is treated as UTC.
@@ -248,7 +248,7 @@ public partial class CustomsDeclarationDLVM : ObservableObject {
     /// Adding a name that already exists throws DuplicateNameException, so check the column
     /// collection first.
     /// </summary>
-    internal static object AddDataColumn(object e, object o, Type s) { return ((DataColumnCollection)e).Add((string)o, (System.Type)s); }
+    internal static object AddDataColumn(object e, object o, Type s) { return ((DataColumnCollection)e).Add((string)o, s); }
 
     internal static object GetTableRows(object e) { return ((DataTable)e).Rows; }
 
@@ -279,7 +279,7 @@ public partial class CustomsDeclarationDLVM : ObservableObject {
     /// <summary>
     /// Missing parent folders are created as well. An existing folder is not an error.
     /// </summary>
-    internal static object CreateDirectoryPath(object e) { return ((object)Directory.CreateDirectory((string)e)); }
+    internal static object CreateDirectoryPath(object e) { return Directory.CreateDirectory((string)e); }
 
     internal static void SerializeToWriter(object e, object o, object s) { ((XmlSerializer)e).Serialize((TextWriter)o, s); }
 

@@ -39,7 +39,7 @@ namespace TelriRix.ViewModel
             {
                 // With a null owner the message box is not tied to any window. The user sees the
                 // error box first, then the exception is logged.
-                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, (string)LookupText(10692), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, (string)LookupText(10692), ETRIMP_MessageBoxCaption.Error, ETRIMP_MessageBoxIcon.Error, ETRIMP_MessageBoxButtons.OK);
                 LogException(ex, LookupText(10824));
             }
         }

@@ -202,7 +202,7 @@ namespace TelriRix.ViewModel
             // The cast runs before boxing, so a parameter that is not an object array throws
             // InvalidCastException here rather than at the caller; a null parameter passes through
             // as null.
-            return (object[])GlobalSystemParam.GetParam((string)name);
+            return GlobalSystemParam.GetParam((string)name);
         }
 
         internal static object TrimTrailing(object text, object trimChars)

@@ -77,7 +77,7 @@ namespace TelriRix.ViewModel
 
         private static string AsString(object e)
         {
-            return (string)GetShowText(e);
+            return GetShowText(e);
         }
 
         private static bool IsRecordMatch(object e)

@@ -155,7 +155,7 @@ namespace TelriRix.ViewModel
                         }
                         else if (listBoxItemClickWPF.Contains(loItem))
                         {
-                            string showText = (string)GetShowText(loItem);
+                            string showText = GetShowText(loItem);
                             if (StringContains(operatorValue, GetLocalizedText(30878)))
                             {
                                 SetShowText(loItem, string.Concat(showText, (string)GetLocalizedText(30900), propertyName, (string)GetLocalizedText(30884), stringValue));

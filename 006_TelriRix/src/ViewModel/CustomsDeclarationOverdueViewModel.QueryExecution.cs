@@ -30,7 +30,7 @@ namespace TelriRix.ViewModel
             List<string> list = ListBoxItems.Where(IsNotAllItem).Select(AsString).ToList();
             for (int i = 0; i < ListBoxItems.Count; i++)
             {
-                string item = (string)GetShowText(ListBoxItems[i]);
+                string item = GetShowText(ListBoxItems[i]);
 
                 string[] selectCont = item.Split(new string[] { "=" }, StringSplitOptions.None);
                 if (selectCont.Length <= 1)

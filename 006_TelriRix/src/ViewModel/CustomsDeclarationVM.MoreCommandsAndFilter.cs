@@ -266,7 +266,7 @@ namespace TelriRix.ViewModel
 
         private static string AsStringValue(object e)
         {
-            return (string)GetClickedItemText(e);
+            return GetClickedItemText(e);
         }
 
         private static decimal AsDecimalValue(object e)

@@ -35,7 +35,7 @@ namespace TelriRix.ViewModel
             string[] array;
             foreach (ListBoxItemClickWPF item in ListBoxItems)
             {
-                string itemText = (string)GetClickedItemText(item);
+                string itemText = GetClickedItemText(item);
                 array = itemText.Split(new string[] { (string)GetLocalizedText(2110) }, StringSplitOptions.None);
                 // An item whose text has no separator gives a single element and is skipped. It
                 // stays in the list passed to the advanced filter.

@@ -197,7 +197,7 @@ namespace TelriRix.ViewModel
             // The cast assumes the object returned by GetWindowSwitcher is a NotifyMessager;
             // anything else throws InvalidCastException and the constructor fails before instance
             // is set.
-            NotifyMessager messager = (NotifyMessager)GetWindowSwitcher();
+            NotifyMessager messager = GetWindowSwitcher();
             messager.Register<TabNameAndConditionParameter>((string)GetLocalizedText(37352), SetTabNameAndCondition);
 
             // Server panels are set only for a logged-in user who is not in any-company mode;

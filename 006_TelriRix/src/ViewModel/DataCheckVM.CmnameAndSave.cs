@@ -122,7 +122,7 @@ namespace TelriRix.ViewModel
                     // lists.
                     string cusno = ((CustomsDeclarationByWhiteList)exportList.Where(a => a.cus_no == q.cus_no).FirstOrDefault()).ADCode;
                     var cuspass = ((Entities.CustomsDeclaration.CustomsDeclaration)filteredExports.Where(a => a.cus_no == q.cus_no).FirstOrDefault()).cus_pass;
-                    var single = ((CustomsDeclarationForExport)declarations.Where(a => a.cus_no == q.cus_no).FirstOrDefault()).is_dealsingle;
+                    var single = declarations.Where(a => a.cus_no == q.cus_no).FirstOrDefault().is_dealsingle;
                     DataSet ds = null;
                     // The query fills ds through ref; matching runs only when it comes back
                     // non-null, so a row with no data is skipped.

@@ -143,7 +143,7 @@ namespace TelriRix.ViewModel
 
             public void ShowMessage()
             {
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Message,
+                ETRIMP_MessageBoxWPF.Show(null, Message,
                     ETRIMP_MessageBoxCaption.Warning,
                     ETRIMP_MessageBoxIcon.Warning,
                     ETRIMP_MessageBoxButtons.OK);

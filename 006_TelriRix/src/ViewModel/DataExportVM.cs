@@ -756,14 +756,14 @@ namespace TelriRix.ViewModel
                     var document = new XmlDocument();
 
                     document.AppendChild(document.CreateXmlDeclaration("1.0", "utf-8", null));
-                    var root = (XmlElement)document.CreateElement("DataList");
+                    var root = document.CreateElement("DataList");
                     foreach (var dataRow in rows)
                     {
-                        var customsDeclarationNode = (XmlElement)document.CreateElement("CustomsDeclaration");
+                        var customsDeclarationNode = document.CreateElement("CustomsDeclaration");
                         root.AppendChild(customsDeclarationNode);
                         foreach (DataRow detailRow in dataRow)
                         {
-                            var itemNode = (XmlElement)document.CreateElement("Item");
+                            var itemNode = document.CreateElement("Item");
                             foreach (DataColumn dc in detailRow.Table.Columns)
                             {
                                 // ID and Selected are bookkeeping columns and are left out of the
@@ -772,7 +772,7 @@ namespace TelriRix.ViewModel
                                 // method returns "".
                                 if (dc.ColumnName.Equals("ID") || dc.ColumnName.Equals("Selected"))
                                     continue;
-                                var childNode = (XmlElement)document.CreateElement(dc.ColumnName);
+                                var childNode = document.CreateElement(dc.ColumnName);
                                 // Setting InnerText escapes special characters, so a value such
                                 // as "A&B" is stored as "A&amp;B" in the file.
                                 childNode.InnerText = detailRow[dc].ToString();
@@ -879,7 +879,7 @@ namespace TelriRix.ViewModel
                 settings.IgnoreComments = true;
                 reader = XmlReader.Create(fileName, settings);
                 rootDocument.Load(reader);
-                XmlElement rootElement = (XmlElement)rootDocument.DocumentElement;
+                XmlElement rootElement = rootDocument.DocumentElement;
 
                 // The entity name is used as an XPath, so it must be a valid element name. An
                 // existing section with children is removed, and a new one is appended every time.
@@ -890,11 +890,11 @@ namespace TelriRix.ViewModel
                     if (rootnode.ChildNodes.Count > 0)
                         rootElement.RemoveChild(rootnode);
                 }
-                XmlElement entityElement = (XmlElement)rootDocument.CreateElement(entityName);
+                XmlElement entityElement = rootDocument.CreateElement(entityName);
 
                 foreach (var ep in EPCollectionNew)
                 {
-                    inRootElement = (XmlElement)rootDocument.CreateElement(ep.ColumnKey);
+                    inRootElement = rootDocument.CreateElement(ep.ColumnKey);
                     inRootElement.SetAttribute("ColumnKey", ep.ColumnKey.ToString());
                     // This is stored as "true" or "false". ReadExportColumn reads it back with
                     // bool.Parse, which throws on any other text.
@@ -1167,7 +1167,7 @@ namespace TelriRix.ViewModel
                     {
                         // This casts the primary key to string. The code assumes it matches the
                         // ColumnKey used as the SelectedDc key elsewhere.
-                        string primaryKey = (string)exCEntity.GetPrimaryKeyValue();
+                        string primaryKey = exCEntity.GetPrimaryKeyValue();
                         if (!exCEntity.Selected)
                         {
                             if (this.SelectedDc.Keys.Contains(primaryKey))

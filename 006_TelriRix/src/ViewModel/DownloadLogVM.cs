@@ -116,7 +116,7 @@ namespace TelriRix.ViewModel
                          }
                          else
                          {
-                             GdDownloadLogItem GdDownloadLogItem = (GdDownloadLogItem)p;
+                             GdDownloadLogItem GdDownloadLogItem = p;
                              ViewLogMode(@"http://www.dacncsw2018.com/export_2016/webecc/"+ GdDownloadLogItem.DUrl);
                              return;
                          }

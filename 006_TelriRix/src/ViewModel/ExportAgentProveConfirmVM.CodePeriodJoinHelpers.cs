@@ -125,7 +125,7 @@ private static System.Collections.Generic.IEnumerable<CommodityRow<Entities.Cust
   // Yields one null row for an empty group, so every group takes part in the next join. HasRows
   // filters on the group's own count, so these placeholder rows do not turn an empty group into a
   // match.
-  return (System.Collections.Generic.IEnumerable<CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>)System.Linq.Enumerable.DefaultIfEmpty<CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>((System.Collections.Generic.IEnumerable<CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>) e);
+  return System.Linq.Enumerable.DefaultIfEmpty<CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>(e);
 }
 
 private static GroupPairJoin.ValuePair<System.Linq.IGrouping<Entities.CustomsDeclaration.kjdl_info, CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>, CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>> MakeRowGroupPair(
@@ -140,7 +140,7 @@ private static bool HasRows(
 {
   // Counts the rows in the group, not the paired row. A group passes only when it holds at least
   // one real row.
-  return System.Linq.Enumerable.Count<CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>((System.Collections.Generic.IEnumerable<CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>) e.JBJplSYAM8()) > 0;
+  return System.Linq.Enumerable.Count<CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal>>(e.JBJplSYAM8()) > 0;
 }
 
 private static CommodityRow<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal> GetGroupRow(
@@ -267,7 +267,7 @@ private static System.Collections.Generic.IEnumerable<DateRangeFilters.DateRange
   System.Linq.IGrouping<Entities.CustomsDeclaration.kjdl_info, DateRangeFilters.DateRangeFilter<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal, string>> e)
 {
   // Same single-null fallback as GetRowsOrDefault, for rows that carry tsflag.
-  return (System.Collections.Generic.IEnumerable<DateRangeFilters.DateRangeFilter<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal, string>>) System.Linq.Enumerable.DefaultIfEmpty<DateRangeFilters.DateRangeFilter<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal, string>>((System.Collections.Generic.IEnumerable<DateRangeFilters.DateRangeFilter<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal, string>>) e);
+  return System.Linq.Enumerable.DefaultIfEmpty<DateRangeFilters.DateRangeFilter<Entities.CustomsDeclaration.kjdl_info, string, string, System.DateTime, System.DateTime, decimal, string>>(e);
 }
     }
 }

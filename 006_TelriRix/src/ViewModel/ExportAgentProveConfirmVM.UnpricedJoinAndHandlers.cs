@@ -211,18 +211,18 @@ namespace TelriRix.ViewModel
                     }
                     else
                     {
-                        ETRIMP_MessageBoxWPF.Show((MetroWindow)null, (string)GetResourceString(16922), default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
+                        ETRIMP_MessageBoxWPF.Show(null, (string)GetResourceString(16922), default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
                     }
                 }
                 else
                 {
-                    ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "发生异常，程序无法继续正常执行！", default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
+                    ETRIMP_MessageBoxWPF.Show(null, "发生异常，程序无法继续正常执行！", default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
                 }
             }
             catch (Exception ex)
             {
                 CommonFunctions.WriteExceptionLog(ex, "发生异常，程序无法继续正常执行！");
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "发生异常，程序无法继续正常执行！", default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
+                ETRIMP_MessageBoxWPF.Show(null, "发生异常，程序无法继续正常执行！", default(ETRIMP_MessageBoxCaption), default(ETRIMP_MessageBoxIcon), default(ETRIMP_MessageBoxButtons));
             }
         }
 

@@ -1111,7 +1111,7 @@ namespace TelriRix.ViewModel
         {
             if (string.IsNullOrEmpty(SDateText) || string.IsNullOrEmpty(EDateText))
             {
-                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null, "请选择查询起止日期", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, "请选择查询起止日期", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
             uuid = "";

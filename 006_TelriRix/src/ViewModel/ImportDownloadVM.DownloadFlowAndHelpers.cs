@@ -43,7 +43,7 @@ namespace TelriRix.ViewModel
                 browser.Navigated += ((WindowWebBrowser)browser).webBrowser1_Navigated2;
                 browser.ScriptErrorsSuppressed = true;
                 browser.Refresh();
-                CardPassword = (string)CustomsDeclarationDownloader.GetCaPassword();
+                CardPassword = CustomsDeclarationDownloader.GetCaPassword();
 
                 // DoEvents keeps the message loop running so the browser can load on this same
                 // thread; without it ReadyState would never advance.
@@ -60,14 +60,14 @@ namespace TelriRix.ViewModel
 
                 // If either marker text is already on the first page, the password step is skipped
                 // and the run is recorded as a download straight away.
-                if (browser.DocumentText.Contains((string)GetResourceString(10226))
-                    || browser.DocumentText.Contains((string)GetResourceString(10470)))
+                if (browser.DocumentText.Contains(GetResourceString(10226))
+                    || browser.DocumentText.Contains(GetResourceString(10470)))
                 {
                     LastNote = GetPageNote(downloadUrl);
                     TelriRix.Helper.GdDownloadInfo model = new TelriRix.Helper.GdDownloadInfo();
                     // Message is the long time of day followed by the resource text and
                     // DownloadTag; ResultCode stays empty for this outcome.
-                    model.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), (string)GetResourceString(10506), DownloadTag);
+                    model.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), GetResourceString(10506), DownloadTag);
                     model.GdDownStatus = "";
                     RecordDownloadInfo(model);
                     // The download counts as active only on the two paths that find the marker
@@ -79,11 +79,11 @@ namespace TelriRix.ViewModel
                 var doc = browser.Document;
                 // GetElementById returns null when the page has no such element, and SetAttribute
                 // on null throws into the catch below.
-                HtmlElement cardPwd = doc.GetElementById((string)GetResourceString(10526));
+                HtmlElement cardPwd = doc.GetElementById(GetResourceString(10526));
                 // The stored password is trimmed so surrounding spaces never reach the form field.
-                cardPwd.SetAttribute((string)GetResourceString(10546), CardPassword.Trim());
+                cardPwd.SetAttribute(GetResourceString(10546), CardPassword.Trim());
                 //得到查询按钮
-                HtmlElement input = doc.GetElementById((string)GetResourceString(10560));
+                HtmlElement input = doc.GetElementById(GetResourceString(10560));
                 // With no query button there is nothing to submit, so the method returns before
                 // the result wait.
                 if (input == null)
@@ -92,7 +92,7 @@ namespace TelriRix.ViewModel
                 }
                 // The member invoked on the button submits the query; the loop below waits for the
                 // page it produces.
-                input.InvokeMember((string)GetResourceString(10590));
+                input.InvokeMember(GetResourceString(10590));
 
                 while (true)
                 {
@@ -100,11 +100,11 @@ namespace TelriRix.ViewModel
                     // half-loaded document is never read as a finished download.
                     if (browser.ReadyState >= WebBrowserReadyState.Complete
                         && !browser.IsBusy
-                        && browser.DocumentText.Contains((string)GetResourceString(10226)))
+                        && browser.DocumentText.Contains(GetResourceString(10226)))
                     {
                         LastNote = GetPageNote(downloadUrl);
                         TelriRix.Helper.GdDownloadInfo downloadResult = new TelriRix.Helper.GdDownloadInfo();
-                        downloadResult.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), (string)GetResourceString(10506), DownloadTag);
+                        downloadResult.GdDownInfo = string.Concat(DateTime.Now.ToLongTimeString(), GetResourceString(10506), DownloadTag);
                         downloadResult.GdDownStatus = "";
                         RecordDownloadInfo(downloadResult);
                         IsDownloadActive = true;
@@ -114,7 +114,7 @@ namespace TelriRix.ViewModel
                     // The document stream is read with the encoding named by the resource entry
                     // before the alert text is taken from the WindowWebBrowser, whose handler
                     // fills AlertText.
-                    StreamReader reader = new StreamReader(browser.DocumentStream, Encoding.GetEncoding((string)GetResourceString(10608)));
+                    StreamReader reader = new StreamReader(browser.DocumentStream, Encoding.GetEncoding(GetResourceString(10608)));
                     reader.ReadToEnd();
                     alertText = ((WindowWebBrowser)browser).AlertText;
                     // A non-empty alert ends the wait at once with status 1 and the alert text,
@@ -162,7 +162,7 @@ namespace TelriRix.ViewModel
                 browser.Navigate(downloadUrl);
                 browser.ScriptErrorsSuppressed = true;
                 browser.Refresh();
-                CardPassword = (string)CustomsDeclarationDownloader.GetCaPassword();
+                CardPassword = CustomsDeclarationDownloader.GetCaPassword();
                 //等Complete然后去得到返回结果。
                 while (browser.ReadyState < WebBrowserReadyState.Complete || browser.IsBusy)
                 {
@@ -174,14 +174,14 @@ namespace TelriRix.ViewModel
                 }
                 //得到返回的对象
                 var doc = browser.Document;
-                HtmlElement cardPwd = doc.GetElementById((string)GetResourceString(10526));
-                cardPwd.SetAttribute((string)GetResourceString(10546), CardPassword.Trim());
+                HtmlElement cardPwd = doc.GetElementById(GetResourceString(10526));
+                cardPwd.SetAttribute(GetResourceString(10546), CardPassword.Trim());
                 //得到查询按钮
-                HtmlElement input = doc.GetElementById((string)GetResourceString(10560));
+                HtmlElement input = doc.GetElementById(GetResourceString(10560));
                 // Without a button nothing is submitted and the method ends quietly.
                 if (input != null)
                 {
-                    input.InvokeMember((string)GetResourceString(10590));
+                    input.InvokeMember(GetResourceString(10590));
                 }
             }
             catch (System.Exception ex)
@@ -208,8 +208,8 @@ namespace TelriRix.ViewModel
             catch (System.Exception ex)
             {
                 // A failed start is shown as a hint to the user and also logged.
-                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null
-                    , (string)GetResourceString(10692)
+                ETRIMP_MessageBoxWPF.Show(null
+                    , GetResourceString(10692)
                     , ETRIMP_MessageBoxCaption.Hint
                     , ETRIMP_MessageBoxIcon.Exclamation
                     , ETRIMP_MessageBoxButtons.OK);
@@ -232,8 +232,8 @@ namespace TelriRix.ViewModel
             }
             catch (System.Exception ex)
             {
-                ETRIMP_MessageBoxWPF.Show((MahApps.Metro.Controls.MetroWindow)null
-                    , (string)GetResourceString(10934)
+                ETRIMP_MessageBoxWPF.Show(null
+                    , GetResourceString(10934)
                     , ETRIMP_MessageBoxCaption.Hint
                     , ETRIMP_MessageBoxIcon.Exclamation
                     , ETRIMP_MessageBoxButtons.OK);

@@ -50,8 +50,8 @@ namespace TelriRix.ViewModel
                     // The one-second pause runs on the calling thread before the result panel
                     // replaces the realtime one.
                     System.Threading.Thread.Sleep(1000);
-                    DownResult = (string)GetResourceString(6984);
-                    DownInfo = (string)GetResourceString(6228) + downBgdCount + GetResourceString(6250) + downCount + GetResourceString(7284);
+                    DownResult = GetResourceString(6984);
+                    DownInfo = GetResourceString(6228) + downBgdCount + GetResourceString(6250) + downCount + GetResourceString(7284);
                     IsFlyDownloadResult = true;
                     IsFlyRealtimeInformation = false;
                     // CheckBgdStatus is set before and after DBgdItem, so it is written twice in
@@ -59,7 +59,7 @@ namespace TelriRix.ViewModel
                     CheckBgdStatus = CheckBgdStatus.Succeed;
                     DBgdItem = DownBgdItem.下载结束;
                     CheckBgdStatus = CheckBgdStatus.Succeed;
-                    DownStatus = (string)GetResourceString(7010);
+                    DownStatus = GetResourceString(7010);
                     // The details button is shown only when there are repeated or failed items.
                     // The text differs with noDataDownCover, while the counts stay the same.
                     if (RepeatItems.Count() != 0 || FailItems.Count() != 0)
@@ -80,14 +80,14 @@ namespace TelriRix.ViewModel
                     }
                     break;
                 case 1:
-                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                     GdDownloadInfo downLoadInfo2 = new GdDownloadInfo();
                     downLoadInfo2.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(6206);
                     downLoadInfo2.GdDownStatus = "";
                     RecordDownloadInfo(downLoadInfo2);
                     Commands.Clear();
                     System.Threading.Thread.Sleep(1000);
-                    DownResult = (string)GetResourceString(5588);
+                    DownResult = GetResourceString(5588);
                     // A caller-supplied message replaces the default failure text with counts.
                     if (!string.IsNullOrEmpty(msg))
                     {
@@ -95,7 +95,7 @@ namespace TelriRix.ViewModel
                     }
                     else
                     {
-                        DownInfo = (string)GetResourceString(7320) + downBgdCount + GetResourceString(6250) + downCount + GetResourceString(6258);
+                        DownInfo = GetResourceString(7320) + downBgdCount + GetResourceString(6250) + downCount + GetResourceString(6258);
                     }
                     IsFlyDownloadResult = true;
                     IsFlyRealtimeInformation = false;
@@ -103,7 +103,7 @@ namespace TelriRix.ViewModel
                     CheckBgdStatus = CheckBgdStatus.Succeed;
                     DBgdItem = DownBgdItem.下载结束;
                     CheckBgdStatus = CheckBgdStatus.Error;
-                    DownStatus = (string)GetResourceString(5618);
+                    DownStatus = GetResourceString(5618);
                     break;
                 default:
                     break;
@@ -119,8 +119,8 @@ namespace TelriRix.ViewModel
             downLoadInfo.GdDownStatus = "";
             RecordDownloadInfo(downLoadInfo);
 
-            string url = (string)GetResourceString(7366);
-            HttpWebResponse response = TelriRix.Helper.HttpHelpers.CreateGetHttpResponse(url, (int?)GlobalSystemParam.DownBGDTimeout, null, null);
+            string url = GetResourceString(7366);
+            HttpWebResponse response = TelriRix.Helper.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null);
             string pageData;
             using (response)
             {
@@ -131,13 +131,13 @@ namespace TelriRix.ViewModel
             // still runs, possibly with old or empty fields.
             try
             {
-                string compile = (string)GetResourceString(7590);
+                string compile = GetResourceString(7590);
                 // Each value is the named group, keyed by the same resource string, from the
                 // shared prefix plus that name. When there is no match, Value is an empty string
                 // rather than an exception.
-                bgdNo = new Regex(compile + GetResourceString(7674)).Match(pageData).Groups[(string)GetResourceString(7674)].Value;
-                cardPassword = new Regex(compile + GetResourceString(7690)).Match(pageData).Groups[(string)GetResourceString(7690)].Value;
-                cookie = new Regex(compile + GetResourceString(7714)).Match(pageData).Groups[(string)GetResourceString(7714)].Value;
+                bgdNo = new Regex(compile + GetResourceString(7674)).Match(pageData).Groups[GetResourceString(7674)].Value;
+                cardPassword = new Regex(compile + GetResourceString(7690)).Match(pageData).Groups[GetResourceString(7690)].Value;
+                cookie = new Regex(compile + GetResourceString(7714)).Match(pageData).Groups[GetResourceString(7714)].Value;
             }
             catch (Exception err)
             {
@@ -154,24 +154,24 @@ namespace TelriRix.ViewModel
         /// <returns>是否登录成功</returns>
         public bool doLoginPost()
         {
-            string url = (string)GetResourceString(7366);
+            string url = GetResourceString(7366);
             IDictionary<string, string> data = new Dictionary<string, string>();
             // Fields posted back to the login page: values scraped by cmd_login (bgdNo,
             // cardPassword, cookie) plus the account, file and card data held by this view model.
             // The key order follows the insertion order.
-            data.Add((string)GetResourceString(7722), accountCode);
-            data.Add((string)GetResourceString(7750), "");
-            data.Add((string)GetResourceString(7766), fileName);
-            data.Add((string)GetResourceString(7714), cookie);
-            data.Add((string)GetResourceString(7782), filePath);
-            data.Add((string)GetResourceString(7674), bgdNo);
-            data.Add((string)GetResourceString(7690), cardPassword);
-            data.Add((string)GetResourceString(7804), "");
-            data.Add((string)GetResourceString(7824), CardPassword);
-            data.Add((string)GetResourceString(7842), (string)GetResourceString(7862));
+            data.Add(GetResourceString(7722), accountCode);
+            data.Add(GetResourceString(7750), "");
+            data.Add(GetResourceString(7766), fileName);
+            data.Add(GetResourceString(7714), cookie);
+            data.Add(GetResourceString(7782), filePath);
+            data.Add(GetResourceString(7674), bgdNo);
+            data.Add(GetResourceString(7690), cardPassword);
+            data.Add(GetResourceString(7804), "");
+            data.Add(GetResourceString(7824), CardPassword);
+            data.Add(GetResourceString(7842), GetResourceString(7862));
 
             string s = "";
-            HttpWebResponse response = HttpHelpers.CreatePostHttpResponse(url, data, (int?)GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
+            HttpWebResponse response = HttpHelpers.CreatePostHttpResponse(url, data, GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
             using (response)
             {
                 s = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -191,22 +191,22 @@ namespace TelriRix.ViewModel
                 url = "";
                 if (i == 1)
                 {
-                    int nStart = s.IndexOf((string)GetResourceString(7878));
+                    int nStart = s.IndexOf(GetResourceString(7878));
                     if (nStart < 0)
                     {
                         return false;
                     }
-                    nIndex = s.IndexOf((string)GetResourceString(5794), nStart);
-                    url = (string)GetResourceString(7906);
+                    nIndex = s.IndexOf(GetResourceString(5794), nStart);
+                    url = GetResourceString(7906);
                 }
                 else
                 {
-                    nIndex = s.IndexOf((string)GetResourceString(5794));
+                    nIndex = s.IndexOf(GetResourceString(5794));
                     if (nIndex < 0)
                     {
                         return false;
                     }
-                    url = (string)GetResourceString(7924);
+                    url = GetResourceString(7924);
                 }
 
                 // Guards nIndex + 1 so the search for the closing delimiter never starts past the
@@ -215,7 +215,7 @@ namespace TelriRix.ViewModel
                 {
                     return false;
                 }
-                int nEnd = s.IndexOf((string)GetResourceString(5794), nIndex + 1);
+                int nEnd = s.IndexOf(GetResourceString(5794), nIndex + 1);
                 if (nEnd < 0)
                 {
                     return false;
@@ -224,7 +224,7 @@ namespace TelriRix.ViewModel
                 // base URL; with delimiters at 10 and 25 it takes the 14 characters from 11 to 24.
                 url = url + s.Substring(nIndex + 1, nEnd - nIndex - 1);
 
-                HttpWebResponse pageResponse = TelriRix.Helper.HttpHelpers.CreateGetHttpResponse(url, (int?)GlobalSystemParam.DownBGDTimeout, null, null);
+                HttpWebResponse pageResponse = TelriRix.Helper.HttpHelpers.CreateGetHttpResponse(url, GlobalSystemParam.DownBGDTimeout, null, null);
                 using (pageResponse)
                 {
                     s = HttpHelpers.GetResponseString(pageResponse, Encoding.UTF8);

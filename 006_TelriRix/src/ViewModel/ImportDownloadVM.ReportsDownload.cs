@@ -36,15 +36,15 @@ namespace TelriRix.ViewModel
         {
             try
             {
-                string url = (string)GetResourceString(5140);
+                string url = GetResourceString(5140);
                 var loginMap = new Dictionary<string, string>();
-                loginMap.Add((string)GetResourceString(5236), (string)GetResourceString(5250));
-                loginMap.Add((string)GetResourceString(5258), (string)GetResourceString(5282));
-                loginMap.Add((string)GetResourceString(5348), (string)GetResourceString(5372));
+                loginMap.Add(GetResourceString(5236), GetResourceString(5250));
+                loginMap.Add(GetResourceString(5258), GetResourceString(5282));
+                loginMap.Add(GetResourceString(5348), GetResourceString(5372));
                 string result = "";
                 // Every response in this method is closed in a finally block, even when reading
                 // its body throws.
-                HttpWebResponse response = HttpHelpers.CreatePostHttpResponse(url, loginMap, (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
+                HttpWebResponse response = HttpHelpers.CreatePostHttpResponse(url, loginMap, ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
                 try
                 {
                     result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -59,7 +59,7 @@ namespace TelriRix.ViewModel
 
                 // If the login reply contains this marker, the session is not valid. The method
                 // then logs in again through cmd_login, which sets isLogin.
-                if (result.IndexOf((string)GetResourceString(5384)) > -1)
+                if (result.IndexOf(GetResourceString(5384)) > -1)
                 {
                     isLogin = false;
                     login_fail = true;
@@ -69,11 +69,11 @@ namespace TelriRix.ViewModel
                         // A successful re-login resets the counter that the outer catch uses to
                         // decide when to give up.
                         RetryCount = 0;
-                        var url1 = (string)GetResourceString(5408) + cpcodeLookup[(string)GetResourceString(5476)].Replace((string)GetResourceString(5486), (string)GetResourceString(5492));
+                        var url1 = GetResourceString(5408) + cpcodeLookup[GetResourceString(5476)].Replace(GetResourceString(5486), GetResourceString(5492));
 
                         loginMap.Clear();
-                        loginMap.Add((string)GetResourceString(5502), cpcodeLookup[(string)GetResourceString(5502)].Replace((string)GetResourceString(5528), ""));
-                        response = HttpHelpers.CreatePostHttpResponse(url1, loginMap, (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
+                        loginMap.Add(GetResourceString(5502), cpcodeLookup[GetResourceString(5502)].Replace(GetResourceString(5528), ""));
+                        response = HttpHelpers.CreatePostHttpResponse(url1, loginMap, ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null, Encoding.UTF8);
                         try
                         {
                             result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -93,7 +93,7 @@ namespace TelriRix.ViewModel
                         accountCode = RstResult.Data.month;
                         filePath = RstResult.Data.year;
                         username = RstResult.Data.djddh;
-                        if (username == (string)GetResourceString(2278))
+                        if (username == GetResourceString(2278))
                         {
                             GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 成功");
                             GdDownloadInfo gdDownInfo3 = new GdDownloadInfo()
@@ -108,11 +108,11 @@ namespace TelriRix.ViewModel
                             {
                                 login_fail = true;
                                 GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
-                                GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                                 Commands.Clear();
                                 System.Threading.Thread.Sleep(1000);
-                                DownResult = (string)GetResourceString(5588);
-                                DownInfo = (string)GetResourceString(5600);
+                                DownResult = GetResourceString(5588);
+                                DownInfo = GetResourceString(5600);
                                 IsFlyDownloadResult = true;
                                 IsFlyRealtimeInformation = false;
                                 IsDisplayDetailsButton = Visibility.Hidden;
@@ -122,19 +122,19 @@ namespace TelriRix.ViewModel
                                 DBgdItem = DownBgdItem.下载结束;
 
                                 CheckBgdStatus = CheckBgdStatus.Error;
-                                DownStatus = (string)GetResourceString(5618);
+                                DownStatus = GetResourceString(5618);
                                 return;
                             }
                         }
                         else
                         {
                             login_fail = true;
-                            GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                            GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                             GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
                             Commands.Clear();
                             System.Threading.Thread.Sleep(1000);
-                            DownResult = (string)GetResourceString(5588);
-                            DownInfo = (string)GetResourceString(5720);
+                            DownResult = GetResourceString(5588);
+                            DownInfo = GetResourceString(5720);
                             IsFlyDownloadResult = true;
                             IsFlyRealtimeInformation = false;
                             IsDisplayDetailsButton = Visibility.Hidden;
@@ -142,7 +142,7 @@ namespace TelriRix.ViewModel
                             DBgdItem = DownBgdItem.下载结束;
 
                             CheckBgdStatus = CheckBgdStatus.Error;
-                            DownStatus = (string)GetResourceString(5618);
+                            DownStatus = GetResourceString(5618);
                             return;
                         }
                     }
@@ -164,13 +164,13 @@ namespace TelriRix.ViewModel
                     // The target URL is the text between two occurrences of the same delimiter.
                     // The +1 offsets treat the delimiter as one character. If either occurrence is
                     // missing, nothing else runs and nothing is reported.
-                    int startIndex = result.IndexOf((string)GetResourceString(5794));
+                    int startIndex = result.IndexOf(GetResourceString(5794));
                     if (startIndex >= 0 && result.Length >= startIndex + 1)
                     {
-                        int endIndex = result.IndexOf((string)GetResourceString(5794), startIndex + 1);
+                        int endIndex = result.IndexOf(GetResourceString(5794), startIndex + 1);
                         if (endIndex >= 0)
                         {
-                            response = HttpHelpers.CreateGetHttpResponse(result.Substring(startIndex + 1, endIndex - startIndex - 1), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                            response = HttpHelpers.CreateGetHttpResponse(result.Substring(startIndex + 1, endIndex - startIndex - 1), ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                             try
                             {
                                 result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -183,8 +183,8 @@ namespace TelriRix.ViewModel
                                 }
                             }
 
-                            url = (string)GetResourceString(5800);
-                            response = HttpHelpers.CreateGetHttpResponse(url, (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                            url = GetResourceString(5800);
+                            response = HttpHelpers.CreateGetHttpResponse(url, ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                             try
                             {
                                 result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
@@ -202,20 +202,20 @@ namespace TelriRix.ViewModel
                             if (!isDownloadEnabled)
                             {
                                 isDownloadEnabled = true;
-                                response = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(5882), random_str(), ConvertDateTimeToInt(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                                response = HttpHelpers.CreateGetHttpResponse(String.Format(GetResourceString(5882), random_str(), ConvertDateTimeToInt(DateTime.Now)), ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                                 try
                                 {
                                     result = HttpHelpers.GetResponseString(response, Encoding.UTF8);
                                     Dictionary<string, object> dicresult = JsonConvert.DeserializeObject<Dictionary<string, object>>(result);
-                                    string Status = dicresult[(string)GetResourceString(5990)].ToString();
-                                    if (Status == (string)GetResourceString(2950) || Status == (string)GetResourceString(2890))
+                                    string Status = dicresult[GetResourceString(5990)].ToString();
+                                    if (Status == GetResourceString(2950) || Status == GetResourceString(2890))
                                     {
                                         HgCodeLoader loader = new HgCodeLoader();
                                         loader.ViewModel = this;
-                                        loader.CodeTable = JsonConvert.DeserializeObject<DataTable>(dicresult[(string)GetResourceString(6012)].ToString());
+                                        loader.CodeTable = JsonConvert.DeserializeObject<DataTable>(dicresult[GetResourceString(6012)].ToString());
                                         if (loader.CodeTable == null)
                                         {
-                                            MessageBox.Show((string)GetResourceString(6024));
+                                            MessageBox.Show(GetResourceString(6024));
                                         }
 
                                         // This blocks until LoadHgCodes has run on the UI thread.
@@ -226,13 +226,13 @@ namespace TelriRix.ViewModel
                                         // The first row is the default port. A port the user has
                                         // already selected replaces it. An empty table throws
                                         // here, and the outer catch counts that as a retry.
-                                        string cpcode = loader.CodeTable.Rows[0][(string)GetResourceString(6060)].ToString();
+                                        string cpcode = loader.CodeTable.Rows[0][GetResourceString(6060)].ToString();
                                         if (!string.IsNullOrEmpty(HgCpcodeSelected))
                                         {
                                             cpcode = HgCpcodeSelected;
                                         }
 
-                                        HttpWebResponse codeResponse = HttpHelpers.CreateGetHttpResponse(String.Format((string)GetResourceString(6068), random_str(), cpcode, ConvertDateTimeToInt(DateTime.Now)), (int)ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
+                                        HttpWebResponse codeResponse = HttpHelpers.CreateGetHttpResponse(String.Format(GetResourceString(6068), random_str(), cpcode, ConvertDateTimeToInt(DateTime.Now)), ETRIMP_Common.GlobalSystemParam.DownBGDTimeout, null, null);
                                         try
                                         {
                                             result = HttpHelpers.GetResponseString(codeResponse, Encoding.UTF8);
@@ -288,7 +288,7 @@ namespace TelriRix.ViewModel
                                                 Commands.Clear();
                                                 isLogin = false;
                                                 login_fail = true;
-                                                GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                                GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                                                 GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                                 GdDownloadInfo loginWaitInfo = new GdDownloadInfo()
                                                 {
@@ -299,7 +299,7 @@ namespace TelriRix.ViewModel
 
                                                 Commands.Clear();
                                                 Thread.Sleep(1000);
-                                                DownResult = (string)GetResourceString(5588);
+                                                DownResult = GetResourceString(5588);
                                                 DownInfo = string.Concat(GetResourceString(6228), downBgdCount, GetResourceString(6250), downCount, GetResourceString(6258));
                                                 IsFlyDownloadResult = true;
                                                 IsFlyRealtimeInformation = false;
@@ -308,7 +308,7 @@ namespace TelriRix.ViewModel
                                                 DBgdItem = DownBgdItem.下载结束;
 
                                                 CheckBgdStatus = CheckBgdStatus.Error;
-                                                DownStatus = (string)GetResourceString(5618);
+                                                DownStatus = GetResourceString(5618);
                                                 SaveDownloadLog();
                                                 return;
                                             }
@@ -325,10 +325,10 @@ namespace TelriRix.ViewModel
                                         // The token is usable only if its key appears in the
                                         // reply. The reply is then parsed as JSON and only that
                                         // field is kept.
-                                        if (token.IndexOf((string)GetResourceString(6338)) > -1)
+                                        if (token.IndexOf(GetResourceString(6338)) > -1)
                                         {
                                             JObject tokenJson = (JObject)JsonConvert.DeserializeObject(token);
-                                            token = tokenJson[(string)GetResourceString(6338)].ToString();
+                                            token = tokenJson[GetResourceString(6338)].ToString();
                                             break;
                                         }
 
@@ -338,7 +338,7 @@ namespace TelriRix.ViewModel
                                             Commands.Clear();
                                             isLogin = false;
                                             login_fail = true;
-                                            GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                            GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                                             GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                             GdDownloadInfo tokenWaitInfo = new GdDownloadInfo()
                                             {
@@ -349,7 +349,7 @@ namespace TelriRix.ViewModel
 
                                             Commands.Clear();
                                             Thread.Sleep(1000);
-                                            DownResult = (string)GetResourceString(5588);
+                                            DownResult = GetResourceString(5588);
                                             DownInfo = string.Concat(GetResourceString(6228), downBgdCount, GetResourceString(6250), downCount, GetResourceString(6258));
                                             IsFlyDownloadResult = true;
                                             IsFlyRealtimeInformation = false;
@@ -358,7 +358,7 @@ namespace TelriRix.ViewModel
                                             DBgdItem = DownBgdItem.下载结束;
 
                                             CheckBgdStatus = CheckBgdStatus.Error;
-                                            DownStatus = (string)GetResourceString(5618);
+                                            DownStatus = GetResourceString(5618);
                                             SaveDownloadLog();
                                             return;
                                         }
@@ -383,33 +383,33 @@ namespace TelriRix.ViewModel
                                 bool bIsBgd = true;
                                 if (map.Count > 2)
                                 {
-                                    if (map[(string)GetResourceString(4992)] == (string)GetResourceString(4828))
+                                    if (map[GetResourceString(4992)] == GetResourceString(4828))
                                     {
                                         // The separator goes in after the 4th character, then
                                         // after the 7th character of the new string. With a
                                         // one-character separator s, "ABCDEFGH" becomes
                                         // "ABCDsEFsGH". The dates must be at least 6 characters
                                         // long, or Insert throws.
-                                        result = HttpHelpers.HTTPGetRequest(String.Format((string)GetResourceString(6362), "",
-                                            map[(string)GetResourceString(4834)].Insert(4, (string)GetResourceString(6620)).Insert(7, (string)GetResourceString(6620)),
-                                            map[(string)GetResourceString(4870)].Insert(4, (string)GetResourceString(6620)).Insert(7, (string)GetResourceString(6620)),
-                                            random1.NextDouble(), offset), LastNote, (string)GetResourceString(6626), token);
+                                        result = HttpHelpers.HTTPGetRequest(String.Format(GetResourceString(6362), "",
+                                            map[GetResourceString(4834)].Insert(4, GetResourceString(6620)).Insert(7, GetResourceString(6620)),
+                                            map[GetResourceString(4870)].Insert(4, GetResourceString(6620)).Insert(7, GetResourceString(6620)),
+                                            random1.NextDouble(), offset), LastNote, GetResourceString(6626), token);
                                         // This query type is never treated as the other kind, so
                                         // the empty-result fallback below does not apply to it.
                                         bIsBgd = false;
                                     }
                                     else
                                     {
-                                        result = HttpHelpers.HTTPGetRequest(String.Format((string)GetResourceString(6636), "",
-                                            map[(string)GetResourceString(4834)].Insert(4, (string)GetResourceString(6620)).Insert(7, (string)GetResourceString(6620)),
-                                            map[(string)GetResourceString(4870)].Insert(4, (string)GetResourceString(6620)).Insert(7, (string)GetResourceString(6620)),
-                                            random1.NextDouble(), offset), LastNote, (string)GetResourceString(6626), token);
+                                        result = HttpHelpers.HTTPGetRequest(String.Format(GetResourceString(6636), "",
+                                            map[GetResourceString(4834)].Insert(4, GetResourceString(6620)).Insert(7, GetResourceString(6620)),
+                                            map[GetResourceString(4870)].Insert(4, GetResourceString(6620)).Insert(7, GetResourceString(6620)),
+                                            random1.NextDouble(), offset), LastNote, GetResourceString(6626), token);
                                     }
                                 }
                                 else
                                 {
-                                    result = HttpHelpers.HTTPGetRequest(String.Format((string)GetResourceString(6636), map[(string)GetResourceString(4818)], "", "",
-                                        random1.NextDouble(), offset), LastNote, (string)GetResourceString(6626), token);
+                                    result = HttpHelpers.HTTPGetRequest(String.Format(GetResourceString(6636), map[GetResourceString(4818)], "", "",
+                                        random1.NextDouble(), offset), LastNote, GetResourceString(6626), token);
                                 }
 
                                 JObject ja1 = null;
@@ -420,17 +420,17 @@ namespace TelriRix.ViewModel
                                     // rows gives ceil(2.3) = 3 pages, and 0 rows gives 0, which
                                     // ends the loop after this page. The value is always whole, so
                                     // int.Parse of its text succeeds.
-                                    double pages = Math.Ceiling(int.Parse(ja1[(string)GetResourceString(6888)].ToString()) / 10d);
+                                    double pages = Math.Ceiling(int.Parse(ja1[GetResourceString(6888)].ToString()) / 10d);
                                     pageCount = int.Parse(pages.ToString());
                                     // If the first query type returns nothing, the other query is
                                     // tried once for this page. Its count then replaces pageCount.
                                     // bIsBgd is reset to true at the start of every page.
                                     if (bIsBgd && pageCount == 0)
                                     {
-                                        result = HttpHelpers.HTTPGetRequest(String.Format((string)GetResourceString(6362), map[(string)GetResourceString(4818)], "", "",
-                                            random1.NextDouble(), offset), LastNote, (string)GetResourceString(6626), token);
+                                        result = HttpHelpers.HTTPGetRequest(String.Format(GetResourceString(6362), map[GetResourceString(4818)], "", "",
+                                            random1.NextDouble(), offset), LastNote, GetResourceString(6626), token);
                                         ja1 = (JObject)JsonConvert.DeserializeObject(result);
-                                        pages = Math.Ceiling(int.Parse(ja1[(string)GetResourceString(6888)].ToString()) / 10d);
+                                        pages = Math.Ceiling(int.Parse(ja1[GetResourceString(6888)].ToString()) / 10d);
                                         pageCount = int.Parse(pages.ToString());
                                         bIsBgd = false;
                                     }
@@ -450,7 +450,7 @@ namespace TelriRix.ViewModel
                                 isLogin = true;
                                 login_fail = false;
 
-                                var rows = (JArray)JsonConvert.DeserializeObject(ja1[(string)GetResourceString(6902)].ToString());
+                                var rows = (JArray)JsonConvert.DeserializeObject(ja1[GetResourceString(6902)].ToString());
 
                                 // This list is rebuilt on every page. A number repeated within one
                                 // page is downloaded once, but the same number on two pages is
@@ -461,10 +461,10 @@ namespace TelriRix.ViewModel
                                 {
                                     var data = (JObject)JsonConvert.DeserializeObject(rows[j].ToString());
 
-                                    if (!FlyItemNoList.Contains(data[(string)GetResourceString(6914)].ToString()))
+                                    if (!FlyItemNoList.Contains(data[GetResourceString(6914)].ToString()))
                                     {
-                                        FlyItemNoList.Add(data[(string)GetResourceString(6914)].ToString());
-                                        cmd_downloadReport(data[(string)GetResourceString(6914)].ToString(), bIsBgd);
+                                        FlyItemNoList.Add(data[GetResourceString(6914)].ToString());
+                                        cmd_downloadReport(data[GetResourceString(6914)].ToString(), bIsBgd);
                                     }
                                 }
                             }
@@ -484,7 +484,7 @@ namespace TelriRix.ViewModel
                                 gdDownInfo1.GdDownStatus = "";
                                 RecordDownloadInfo(gdDownInfo1);
                                 Thread.Sleep(1000);
-                                DownResult = (string)GetResourceString(6984);
+                                DownResult = GetResourceString(6984);
                                 DownInfo = string.Concat(GetResourceString(6228), downBgdCount, GetResourceString(6250), downCount, GetResourceString(6996));
                                 IsFlyDownloadResult = true;
                                 IsFlyRealtimeInformation = false;
@@ -492,7 +492,7 @@ namespace TelriRix.ViewModel
                                 DBgdItem = DownBgdItem.下载结束;
 
                                 CheckBgdStatus = CheckBgdStatus.Succeed;
-                                DownStatus = (string)GetResourceString(7010);
+                                DownStatus = GetResourceString(7010);
 
                                 // The details button appears only when some entries repeated or
                                 // failed. The summary then adds both counts, in wording that
@@ -528,7 +528,7 @@ namespace TelriRix.ViewModel
                 // the 7th consecutive failure. A good login reply resets the count to 0.
                 if (RetryCount <= 5)
                 {
-                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                     GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
                     GdDownloadInfo gdDownInfo4 = new GdDownloadInfo()
                     {
@@ -541,7 +541,7 @@ namespace TelriRix.ViewModel
                 }
                 else
                 {
-                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                     GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "读取报关单登录信息 失败");
                     GdDownloadInfo gdDownInfo5 = new GdDownloadInfo()
                     {
@@ -552,7 +552,7 @@ namespace TelriRix.ViewModel
 
                     Commands.Clear();
                     Thread.Sleep(1000);
-                    DownResult = (string)GetResourceString(5588);
+                    DownResult = GetResourceString(5588);
                     DownInfo = string.Concat(GetResourceString(6228), downBgdCount, GetResourceString(6250), downCount, GetResourceString(7190));
                     IsFlyDownloadResult = true;
                     IsFlyRealtimeInformation = false;
@@ -561,7 +561,7 @@ namespace TelriRix.ViewModel
                     DBgdItem = DownBgdItem.下载结束;
 
                     CheckBgdStatus = CheckBgdStatus.Error;
-                    DownStatus = (string)GetResourceString(5618);
+                    DownStatus = GetResourceString(5618);
                     SaveDownloadLog();
                     return;
                 }

@@ -57,7 +57,7 @@ namespace TelriRix.ViewModel
                                 {
                                     Commands.RemoveAt(0);
                                     isLogin = false; login_fail = true;
-                                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                    GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                                     GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                     GdDownloadInfo gdLogin = new GdDownloadInfo();
                                     gdLogin.GdDownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
@@ -66,7 +66,7 @@ namespace TelriRix.ViewModel
                                     Commands.Clear();
                                     Thread.Sleep(1000);
                                     DownResult = "下载失败";
-                                    DownInfo = "变更" + downBgdCount + "条；新增" + downCount + (string)GetResourceString(6258);
+                                    DownInfo = "变更" + downBgdCount + "条；新增" + downCount + GetResourceString(6258);
                                     IsFlyDownloadResult = true;
                                     IsFlyRealtimeInformation = false;
                                     IsDisplayDetailsButton = Visibility.Hidden;
@@ -96,10 +96,10 @@ namespace TelriRix.ViewModel
                         {
                             waitCount++;
                             rdTime = GetRdtime();
-                            if (rdTime.IndexOf((string)GetResourceString(6338)) > -1)
+                            if (rdTime.IndexOf(GetResourceString(6338)) > -1)
                             {
                                 JObject rd = (JObject)JsonConvert.DeserializeObject(rdTime);
-                                rdTime = rd[(string)GetResourceString(6338)].ToString();
+                                rdTime = rd[GetResourceString(6338)].ToString();
                                 isWaiting = false;
                             }
                             else
@@ -109,7 +109,7 @@ namespace TelriRix.ViewModel
                                 {
                                     Commands.RemoveAt(0);
                                     isLogin = false; login_fail = true;
-                                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                                    GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                                     GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                                     GdDownloadInfo gdTime = new GdDownloadInfo();
                                     gdTime.GdDownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";
@@ -118,7 +118,7 @@ namespace TelriRix.ViewModel
                                     Commands.Clear();
                                     Thread.Sleep(1000);
                                     DownResult = "下载失败";
-                                    DownInfo = "变更" + downBgdCount + "条；新增" + downCount + (string)GetResourceString(6258);
+                                    DownInfo = "变更" + downBgdCount + "条；新增" + downCount + GetResourceString(6258);
                                     IsFlyDownloadResult = true;
                                     IsFlyRealtimeInformation = false;
                                     IsDisplayDetailsButton = Visibility.Hidden;
@@ -151,23 +151,23 @@ namespace TelriRix.ViewModel
                     // number is looked up.
                     if (map.Count > 2)
                     {
-                        string separator = (string)GetResourceString(6620);
-                        if (map[(string)GetResourceString(4992)] == "false")
+                        string separator = GetResourceString(6620);
+                        if (map[GetResourceString(4992)] == "false")
                         {
                             // Both dates are given as yyyyMMdd and become yyyy-sep-MM-sep-dd. The
                             // second Insert at 7 counts the one character added by the first, so
                             // it assumes a one-character separator.
-                            s = HttpHelpers.HTTPGetRequest(string.Format((string)GetResourceString(6362), "", map[(string)GetResourceString(4834)].Insert(4, separator).Insert(7, separator), map[(string)GetResourceString(4870)].Insert(4, separator).Insert(7, separator), rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
+                            s = HttpHelpers.HTTPGetRequest(string.Format(GetResourceString(6362), "", map[GetResourceString(4834)].Insert(4, separator).Insert(7, separator), map[GetResourceString(4870)].Insert(4, separator).Insert(7, separator), rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
                             isHttpsGet = false;
                         }
                         else
                         {
-                            s = HttpHelpers.HTTPGetRequest(string.Format((string)GetResourceString(6636), "", map[(string)GetResourceString(4834)].Insert(4, separator).Insert(7, separator), map[(string)GetResourceString(4870)].Insert(4, separator).Insert(7, separator), rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
+                            s = HttpHelpers.HTTPGetRequest(string.Format(GetResourceString(6636), "", map[GetResourceString(4834)].Insert(4, separator).Insert(7, separator), map[GetResourceString(4870)].Insert(4, separator).Insert(7, separator), rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
                         }
                     }
                     else
                     {
-                        s = HttpHelpers.HTTPGetRequest(string.Format((string)GetResourceString(6636), map[(string)GetResourceString(4818)], "", "", rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
+                        s = HttpHelpers.HTTPGetRequest(string.Format(GetResourceString(6636), map[GetResourceString(4818)], "", "", rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
                     }
 
                     JObject o754 = null;
@@ -183,7 +183,7 @@ namespace TelriRix.ViewModel
                         // page count, and the download switches to the non-https path.
                         if (IsBgd && pageCount == 0)
                         {
-                            s = HttpHelpers.HTTPGetRequest(string.Format((string)GetResourceString(6362), map[(string)GetResourceString(4818)], "", "", rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
+                            s = HttpHelpers.HTTPGetRequest(string.Format(GetResourceString(6362), map[GetResourceString(4818)], "", "", rnd.Next(), Id), LastNote, "https://ndad.customs.gov.cn/NDAD_TRADE_MAIN_GLOBLE/getBillTableWhiteBlack.jsp?searchType=1&gdmsGoodslstNo=", rdTime);
                             o754 = (JObject)JsonConvert.DeserializeObject(s);
                             pageCount = int.Parse(Math.Ceiling(int.Parse(o754["bodyCount"].ToString()) / 10d).ToString());
                             isHttpsGet = false;
@@ -287,17 +287,17 @@ namespace TelriRix.ViewModel
                 // a saved log.
                 if (RetryCount <= 5)
                 {
-                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                     GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                     GdDownloadInfo gd55 = new GdDownloadInfo();
-                    gd55.GdDownInfo = DateTime.Now.ToLongTimeString() + (string)GetResourceString(7168) + DownloadTag;
+                    gd55.GdDownInfo = DateTime.Now.ToLongTimeString() + GetResourceString(7168) + DownloadTag;
                     gd55.GdDownStatus = "";
                     RecordDownloadInfo(gd55);
                     RetryCount++;
                 }
                 else
                 {
-                    GdDownInfoItems.First().GdDownStatus = (string)GetResourceString(5580);
+                    GdDownInfoItems.First().GdDownStatus = GetResourceString(5580);
                     GdDownInfoItems.First().GdDownInfo = GdDownInfoItems.First().GdDownInfo.Replace(DownloadTag, "");
                     GdDownloadInfo gd66 = new GdDownloadInfo();
                     gd66.GdDownInfo = DateTime.Now.ToLongTimeString() + "******加载发生错误5。";

@@ -40,22 +40,22 @@ namespace TelriRix.ViewModel
             // Major version 6 and above is required; older systems stop here with an error.
             if (Environment.OSVersion.Version.Major < 6)
             {
-                ErrorMessage = (string)GetResourceString(4418);
+                ErrorMessage = GetResourceString(4418);
                 return;
             }
 
             // An unreachable host on port 80 is only logged; the download still goes ahead.
-            if (!IsHostPortReachable((string)GetResourceString(4470), 80))
+            if (!IsHostPortReachable(GetResourceString(4470), 80))
             {
-                string note = DateTime.Now + (string)GetResourceString(4514);
-                WriteLog(note, AppDomain.CurrentDomain.BaseDirectory + (string)GetResourceString(4238));
+                string note = DateTime.Now + GetResourceString(4514);
+                WriteLog(note, AppDomain.CurrentDomain.BaseDirectory + GetResourceString(4238));
             }
 
             // With neither a stored nor a typed password, the password field is shown so the user
             // can enter one.
             if (string.IsNullOrEmpty(CardPassword) && string.IsNullOrEmpty(cdPwd))
             {
-                ErrorMessage = (string)GetResourceString(4590);
+                ErrorMessage = GetResourceString(4590);
                 IsShowCardPwd = Visibility.Visible;
                 return;
             }
@@ -71,32 +71,32 @@ namespace TelriRix.ViewModel
                 }
                 else
                 {
-                    ErrorMessage = (string)GetResourceString(4614);
+                    ErrorMessage = GetResourceString(4614);
                     return;
                 }
             }
 
             //准备条件
-            string baseDateKey = (string)GetResourceString(4704);
-            string typeKey = (string)GetResourceString(4716);
-            string bgdKey = (string)GetResourceString(4818);
-            string startKey = (string)GetResourceString(4834);
-            string endKey = (string)GetResourceString(4870);
-            string flagKey = (string)GetResourceString(4992);
-            string formatDateString = (string)GetResourceString(4850);
+            string baseDateKey = GetResourceString(4704);
+            string typeKey = GetResourceString(4716);
+            string bgdKey = GetResourceString(4818);
+            string startKey = GetResourceString(4834);
+            string endKey = GetResourceString(4870);
+            string flagKey = GetResourceString(4992);
+            string formatDateString = GetResourceString(4850);
 
             DateTime currenttime = DateTime.Now;
-            string today = currenttime.ToString((string)GetResourceString(4638));
-            DateTime limitDate = DateTime.ParseExact((string)GetResourceString(4656), (string)GetResourceString(4680), CultureInfo.InvariantCulture);
+            string today = currenttime.ToString(GetResourceString(4638));
+            DateTime limitDate = DateTime.ParseExact(GetResourceString(4656), GetResourceString(4680), CultureInfo.InvariantCulture);
 
             CurrentRequest[baseDateKey] = today;
-            CurrentRequest[typeKey] = (string)GetResourceString(2890);
+            CurrentRequest[typeKey] = GetResourceString(2890);
 
             // Only the date parts are compared, so a start and end on the same day pass regardless
             // of time.
             if (SDate.Date > EDate.Date)
             {
-                ErrorMessage = (string)GetResourceString(4728);
+                ErrorMessage = GetResourceString(4728);
                 return;
             }
 
@@ -106,30 +106,30 @@ namespace TelriRix.ViewModel
             {
                 if (Bgd.Length == 0)
                 {
-                    ErrorMessage = (string)GetResourceString(4758);
+                    ErrorMessage = GetResourceString(4758);
                     return;
                 }
 
-                if (!RegexIsMatch(Bgd, (string)GetResourceString(4786)))
+                if (!RegexIsMatch(Bgd, GetResourceString(4786)))
                 {
-                    ErrorMessage = (string)GetResourceString(4758);
+                    ErrorMessage = GetResourceString(4758);
                     return;
                 }
 
-                CurrentRequest[typeKey] = (string)GetResourceString(4812);
+                CurrentRequest[typeKey] = GetResourceString(4812);
                 CurrentRequest[bgdKey] = Bgd;
             }
             else if (SDate.Date < limitDate)
             {
                 //日期赋值
-                CurrentRequest[typeKey] = (string)GetResourceString(4828);
+                CurrentRequest[typeKey] = GetResourceString(4828);
                 CurrentRequest[startKey] = SDate.ToString(formatDateString);
                 CurrentRequest[endKey] = EDate.ToString(formatDateString);
             }
             else
             {
                 //日期赋值
-                CurrentRequest[typeKey] = (string)GetResourceString(2890);
+                CurrentRequest[typeKey] = GetResourceString(2890);
                 CurrentRequest[startKey] = SDate.ToString(formatDateString);
                 CurrentRequest[endKey] = EDate.ToString(formatDateString);
             }
@@ -149,26 +149,26 @@ namespace TelriRix.ViewModel
                     break;
                 case 4:
                     items = new Dictionary<string, string>();
-                    items[flagKey] = (string)GetResourceString(2890);
+                    items[flagKey] = GetResourceString(2890);
                     items[bgdKey] = CurrentRequest[bgdKey];
                     Commands.Add(items);
                     break;
                 // Type 0 queries one whole month: for a first day of March 2024 the end day is the
                 // 31st, since DaysInMonth gives 31 and 30 days are added.
                 case 0:
-                    DateTime boundDate = DateTime.ParseExact((string)GetResourceString(4958), (string)GetResourceString(4680), CultureInfo.InvariantCulture);
-                    DateTime tosDate = Convert.ToDateTime(CurrentRequest[baseDateKey] + (string)GetResourceString(4982));
+                    DateTime boundDate = DateTime.ParseExact(GetResourceString(4958), GetResourceString(4680), CultureInfo.InvariantCulture);
+                    DateTime tosDate = Convert.ToDateTime(CurrentRequest[baseDateKey] + GetResourceString(4982));
                     int days = DateTime.DaysInMonth(tosDate.Year, tosDate.Month);
                     DateTime topeDate = tosDate.AddDays(days - 1);
 
                     items = new Dictionary<string, string>();
                     if (IsLessThan(tosDate, boundDate))
                     {
-                        items[flagKey] = (string)GetResourceString(2890);
+                        items[flagKey] = GetResourceString(2890);
                     }
                     else
                     {
-                        items[flagKey] = (string)GetResourceString(4828);
+                        items[flagKey] = GetResourceString(4828);
                     }
                     items[startKey] = tosDate.ToString(formatDateString);
                     items[endKey] = topeDate.ToString(formatDateString);
@@ -182,14 +182,14 @@ namespace TelriRix.ViewModel
                     int month = DateTime.Now.Month;
 
                     items = new Dictionary<string, string>();
-                    items[typeKey] = (string)GetResourceString(4828);
-                    items[startKey] = String.Format((string)GetResourceString(4886), year - 3, month);
-                    items[endKey] = (string)GetResourceString(4918);
+                    items[typeKey] = GetResourceString(4828);
+                    items[startKey] = String.Format(GetResourceString(4886), year - 3, month);
+                    items[endKey] = GetResourceString(4918);
                     datePreDeal(items);
 
                     items = new Dictionary<string, string>();
-                    items[typeKey] = (string)GetResourceString(2890);
-                    items[startKey] = (string)GetResourceString(4938);
+                    items[typeKey] = GetResourceString(2890);
+                    items[startKey] = GetResourceString(4938);
                     items[endKey] = DateTime.Now.ToString(formatDateString);
                     datePreDeal(items);
                     break;

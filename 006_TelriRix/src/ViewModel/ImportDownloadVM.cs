@@ -540,7 +540,7 @@ namespace TelriRix.ViewModel
             // RunCleanup is the first step, before any field is assigned, so it cannot rely on the
             // collections or dispatcher set below.
             RunCleanup();
-            downloadUrl = (string)GetResourceString(4266);
+            downloadUrl = GetResourceString(4266);
             LastNote = "";
             alertText = "";
             IsCompleted = true;
@@ -568,7 +568,7 @@ namespace TelriRix.ViewModel
             CustomsDeclarationDownloader = new MiroMex.CustomsDeclarationDownload();
             CurrentRequest = new System.Collections.Generic.Dictionary<string, string>();
             noDataDownCover = true;
-            DownloadTag = (string)GetResourceString(4396);
+            DownloadTag = GetResourceString(4396);
             // InitializeViewModel must run before SDate is set, because the SDate setter raises
             // property change through helpers that may depend on that setup.
             InitializeViewModel(this);

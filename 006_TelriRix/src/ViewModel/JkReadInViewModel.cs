@@ -342,7 +342,7 @@ namespace TelriRix.ViewModel
                 // run.
                 LoadEntitiesDictionary();
                 ExcelHelper excelHelper = new ExcelHelper(FilePath);
-                ds = (DataSet)excelHelper.ExcelImport("");
+                ds = excelHelper.ExcelImport("");
             }
             catch (Exception err)
             {

@@ -302,7 +302,7 @@ namespace TelriRix.ViewModel
                 // xe is null and the loop throws, which is rethrown wrapped. A missing or
                 // unreadable file instead returns null, and CheckRequiredInfo then fails on
                 // indexing.
-                XmlElement xe = (XmlElement)xdoc.DocumentElement[GlobalSystemParam.CurrentSBVersionType.ToString()];
+                XmlElement xe = xdoc.DocumentElement[GlobalSystemParam.CurrentSBVersionType.ToString()];
                 foreach (XmlElement x1 in xe.ChildNodes)
                 {
                     string filename = string.Empty;
@@ -345,7 +345,7 @@ namespace TelriRix.ViewModel
         {
             Dictionary<string, Dictionary<string, Dictionary<string, string>>> m_tempDictionary = new Dictionary<string, Dictionary<string, Dictionary<string, string>>>();
 
-            m_tempDictionary = GetEntityProperty((string)AppDomain.CurrentDomain.BaseDirectory);
+            m_tempDictionary = GetEntityProperty(AppDomain.CurrentDomain.BaseDirectory);
             Dictionary<string, Dictionary<string, string>> m_FieldsDictionary = m_tempDictionary["BasicInfoSheet"];//获取基本信息表的必要字段
             string t_promptMessage = string.Empty;
             // The first check's message is cleared here when it passes, and the batch check reuses

@@ -1025,7 +1025,7 @@ namespace TelriRix.ViewModel
         {
             // Every display string, query fragment and property name here is fetched by integer
             // index. A null result would reach callers that use it directly.
-            return Resources2.CryptoHelper.DecryptPayloadText(index) as string;
+            return Resources2.CryptoHelper.DecryptPayloadText(index);
         }
 
     }

@@ -85,10 +85,10 @@ namespace TelriRix.ViewModel {
         {
             // codesLoaded becomes true only after all three tables load. If any query throws, it
             // keeps its previous value.
-            cmcode = (DataTable)declarationQuery.GetTableStructure("cmcode", "", "");
+            cmcode = declarationQuery.GetTableStructure("cmcode", "", "");
             // Only the first table of the returned set is used.
-            tdcode = (DataTable)declarationQuery.ExecuteSelectSql("TD_CUSTOMSCODE").Tables[0];
-            bicode = (DataTable)declarationQuery.GetTableStructure("bicode", "", "");
+            tdcode = declarationQuery.ExecuteSelectSql("TD_CUSTOMSCODE").Tables[0];
+            bicode = declarationQuery.GetTableStructure("bicode", "", "");
             codesLoaded = true;
         }
         #endregion

@@ -253,7 +253,7 @@ namespace TelriRix.ViewModel
                     {
                         return false;
                     }
-                    using (DataSet ds = (DataSet)declarationQuery.GetDisassemblyPartVoucherData(select_bgdno))
+                    using (DataSet ds = declarationQuery.GetDisassemblyPartVoucherData(select_bgdno))
                     {
                         if (ds != null && ds.Tables.Count != 0 && ds.Tables[0].Rows.Count != 0)
                         {

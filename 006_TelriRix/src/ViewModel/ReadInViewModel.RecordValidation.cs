@@ -394,7 +394,7 @@ namespace TelriRix.ViewModel
                 }
                 else
                 {
-                    this.cmCodeCache[code] = ((System.Data.DataRow)(null));
+                    this.cmCodeCache[code] = null;
                 }
             }
             return this.cmCodeCache[code];
@@ -416,7 +416,7 @@ namespace TelriRix.ViewModel
                 }
                 else
                 {
-                    this.DedPartDt[code] = ((System.Data.DataRow)(null));
+                    this.DedPartDt[code] = null;
                 }
             }
             return this.DedPartDt[code];
@@ -438,7 +438,7 @@ namespace TelriRix.ViewModel
                 }
                 else
                 {
-                    this.biCodeCache[code] = ((System.Data.DataRow)(null));
+                    this.biCodeCache[code] = null;
                 }
             }
             return this.biCodeCache[code];

@@ -151,7 +151,7 @@ namespace TelriRix.ViewModel
                         // joined by the same separator (e.g. "20240115" becomes year, month and
                         // day pieces); any other length, including empty, stores an empty string.
                         fields.Add((string)LookupText(11916), GetLength(record.lj_date) != 8
-                            ? (object)""
+                            ? ""
                             : ConcatStrings(new string[]
                             {
                                 (string)TakeSubstring(record.lj_date, 0, 4),

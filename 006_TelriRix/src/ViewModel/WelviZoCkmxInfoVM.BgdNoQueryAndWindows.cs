@@ -37,8 +37,8 @@ namespace TelriRix.ViewModel
                 // marker suffix only once so repeated queries don't stack it.
                 if (IsRemind && ListBoxItems.Contains(currentItem))
                 {
-                    bgdNoFilter = (string)ConcatStrings(bgdNoFilter, FormatText(LookupString(3460), QueryBgdNo));
-                    if (!((string)GetItemShowText(currentItem)).Contains((string)LookupString(3472)))
+                    bgdNoFilter = ConcatStrings(bgdNoFilter, FormatText(LookupString(3460), QueryBgdNo));
+                    if (!GetItemShowText(currentItem).Contains((string)LookupString(3472)))
                     {
                         SetItemShowText(currentItem, ConcatStrings(GetItemShowText(currentItem), LookupString(3472)));
                     }
@@ -209,7 +209,7 @@ namespace TelriRix.ViewModel
 
         private static bool ContainsQueryText(object item)
         {
-            return ((string)GetItemShowText(item)).Contains((string)LookupString(26378));
+            return GetItemShowText(item).Contains((string)LookupString(26378));
         }
 
         /// <summary>

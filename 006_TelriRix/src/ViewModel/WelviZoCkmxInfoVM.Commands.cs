@@ -350,7 +350,7 @@ namespace TelriRix.ViewModel
 
         private static string AsString(object e)
         {
-            return (string)GetItemShowText(e);
+            return GetItemShowText(e);
         }
 
         private static decimal ToDecimal(object e)

@@ -40,7 +40,7 @@ namespace TelriRix.ViewModel
                     //已选数量
                     num = CustomsDeclarationsCollection
                         .Where(a => a.jz != null)
-                        .Sum(a => (decimal)a.jz);
+                        .Sum(a => a.jz);
                     ShowDataCurrentNum = "全部数量：" + num + " / 总数量[成交数量]：" + (totalAmount);
                 }
             }
@@ -156,7 +156,7 @@ namespace TelriRix.ViewModel
             if (SelectedDC == null || SelectedDC.Count == 0)
             {
                 //提示内容
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请确认转入数据！",
+                ETRIMP_MessageBoxWPF.Show(null, "请确认转入数据！",
                     ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }

@@ -21,7 +21,7 @@ namespace TelriRix.ViewModel
                 Button button = (System.Windows.Controls.Button)sender;
                 //关闭筛选条件
                 ListBoxItems.Remove(listBoxItemClick);
-                if (((string)listBoxItemClick.ShowText).Contains((string)LookupString(2094)))
+                if (listBoxItemClick.ShowText.Contains((string)LookupString(2094)))
                     bgdNoFilter = string.Empty;
 
                 if (button.Tag != null)
@@ -76,7 +76,7 @@ namespace TelriRix.ViewModel
 
             foreach (var item in ListBoxItems)
             {
-                string listBoxItemString = (string)item.ShowText;//ListBoxItems的文本
+                string listBoxItemString = item.ShowText;//ListBoxItems的文本
                 string[] textArray = listBoxItemString.Split(new string[] { (string)LookupString(2110) }, StringSplitOptions.None);
                 if (textArray.Length <= 1)
                     continue;

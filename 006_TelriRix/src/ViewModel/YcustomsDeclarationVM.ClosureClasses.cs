@@ -112,7 +112,7 @@ namespace TelriRix.ViewModel
                     // filter.
                     viewModel.UpdateShowDataCurrentNum(viewModel.sWhere);
 
-                    System.Windows.Application.Current.Dispatcher.Invoke((Action)delegate
+                    System.Windows.Application.Current.Dispatcher.Invoke(delegate
                     {
                         viewModel.WaitImg = false;
                     });
@@ -120,7 +120,7 @@ namespace TelriRix.ViewModel
                 catch (Exception ex)
                 {
                     // The indicator is cleared on failure too, so the screen is never left busy.
-                    System.Windows.Application.Current.Dispatcher.Invoke((Action)delegate
+                    System.Windows.Application.Current.Dispatcher.Invoke(delegate
                     {
                         viewModel.WaitImg = false;
                     });

@@ -240,7 +240,7 @@ namespace TelriRix.ViewModel
             {
                 LogException(ex, appName + "打开超时，或者路径不存在");
                 // A null owner is passed, so the message box is not tied to any window.
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "打开程序失败：请核实文件是否存在或者后台管理方案路径配置是否正确！",
+                ETRIMP_MessageBoxWPF.Show(null, "打开程序失败：请核实文件是否存在或者后台管理方案路径配置是否正确！",
                    ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
             }
         }

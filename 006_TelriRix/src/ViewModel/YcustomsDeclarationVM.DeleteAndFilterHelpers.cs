@@ -66,7 +66,7 @@ namespace TelriRix.ViewModel
                 if (noList2.Length > 0)
                 {
                     //拼查询条件
-                    noList.Add((string)ConcatThreeStrings(GetResourceString(25620), noList2.ToString(), GetResourceString(12492)));
+                    noList.Add(ConcatThreeStrings(GetResourceString(25620), noList2.ToString(), GetResourceString(12492)));
                     // The delete call sits inside the length check, so an empty selection in
                     // product mode never reaches the query object.
                     customerDeclarationQuery.DeleteHwcksbData(noList);
@@ -79,7 +79,7 @@ namespace TelriRix.ViewModel
                 {
                     // Each condition wraps one declaration key, taken from the dictionary key and
                     // not the value, between two resource strings.
-                    noList.Add((string)ConcatThreeStrings(GetResourceString(25710), item.Key, GetResourceString(19204)));
+                    noList.Add(ConcatThreeStrings(GetResourceString(25710), item.Key, GetResourceString(19204)));
                 }
 
                 // Unlike product mode, this call runs even when SelectedDC is empty, so
@@ -118,12 +118,12 @@ namespace TelriRix.ViewModel
         {
             // This compares references, not text. Only the exact bgdNoFilterItem instance counts
             // as the same item.
-            return (object)aVal != (object)this.bgdNoFilterItem;
+            return aVal != bgdNoFilterItem;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string AsText(object e)
         {
-            return (string)GetListBoxItemShowText(e);
+            return GetListBoxItemShowText(e);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static decimal AsDecimal(object obj)
@@ -239,7 +239,7 @@ namespace TelriRix.ViewModel
                         if (selectedItem != null)
                         {
                             //获取报关单打印数据
-                            var pagedata = new MiroMex.CustomerDeclarationQuery().GetBgdDataByBgdnoPrint((string)GetBgdNo(selectedItem), (string)GetResourceString(24834));
+                            var pagedata = new MiroMex.CustomerDeclarationQuery().GetBgdDataByBgdnoPrint((string)GetBgdNo(selectedItem), GetResourceString(24834));
                             List<CustomsDeclarationForExport> gridList = pagedata.ToList();
                             // The delegate is created once and cached in a static field, then
                             // reused on later double-clicks.
@@ -325,19 +325,19 @@ namespace TelriRix.ViewModel
         {
             // The executable path comes from a resource string. Whatever OpenApplication does with
             // a missing file also applies here.
-            string strExe = (string)GetResourceString(2976);
+            string strExe = GetResourceString(2976);
             OpenApplication(strExe);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OpenSecondTool()
         {
-            string strExe = (string)GetResourceString(3042);
+            string strExe = GetResourceString(3042);
             OpenApplication(strExe);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OpenThirdTool()
         {
-            string strExe = (string)GetResourceString(25824);
+            string strExe = GetResourceString(25824);
             OpenApplication(strExe);
         }
 
@@ -363,13 +363,13 @@ namespace TelriRix.ViewModel
                         // Each number is followed by a separator resource, which leaves a trailing
                         // separator to trim below. For example, with numbers A and B the string
                         // becomes "A,B," and then "A,B".
-                        sValue = (string)ConcatThreeStrings(sValue, GetBgdNo(item.Value), GetResourceString(1048));
+                        sValue = ConcatThreeStrings(sValue, GetBgdNo(item.Value), GetResourceString(1048));
                     }
                     if (!IsNullOrEmptyString(sValue))
                     {
                         // Only commas are trimmed, so this relies on the separator resource ending
                         // in a comma.
-                        sValue = (string)TrimEndChars(sValue, new char[] { ',' });
+                        sValue = TrimEndChars(sValue, new char[] { ',' });
                     }
                     SetPrintBgdNo((PrintingOptionsVM)GetDataContext(wPF_PrintingOptions), sValue);
                 }
@@ -403,13 +403,13 @@ namespace TelriRix.ViewModel
                 SetWindowState(aWindow, WindowState.Maximized);
                 // The icon path tracks the window state, so the toggle button shows the action
                 // that is available next.
-                IconPath = new BitmapImage(new Uri((string)GetResourceString(3108), UriKind.Relative)).ToString();
+                IconPath = new BitmapImage(new Uri(GetResourceString(3108), UriKind.Relative)).ToString();
             }
             else
             {
                 //最大化或最小化状态
                 SetWindowState(aWindow, WindowState.Normal);
-                IconPath = new BitmapImage(new Uri((string)GetResourceString(3220), UriKind.Relative)).ToString();
+                IconPath = new BitmapImage(new Uri(GetResourceString(3220), UriKind.Relative)).ToString();
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

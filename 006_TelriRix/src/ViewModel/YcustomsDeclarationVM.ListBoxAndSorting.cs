@@ -36,30 +36,30 @@ namespace TelriRix.ViewModel
                     // The first branch matches when the clicked text contains the resource string;
                     // the other branches match when the resource string contains the clicked text.
                     // Order matters, because the first match wins.
-                    if (listBoxItemClick.Text.Contains((string)GetResourceString(2346)))
+                    if (listBoxItemClick.Text.Contains(GetResourceString(2346)))
                     {
                         // Each category reuses one chip object and only updates its text, so
                         // picking another option in the same category replaces the label rather
                         // than adding a second chip.
-                        filterItem.ShowText = (string)GetResourceString(25972) + listBoxItemClick.Text;
+                        filterItem.ShowText = GetResourceString(25972) + listBoxItemClick.Text;
                         if (!ListBoxItems.Contains(filterItem))
                             ListBoxItems.Add(filterItem);
                     }
-                    else if (((string)GetResourceString(25986)).Contains(listBoxItemClick.Text))
+                    else if (GetResourceString(25986).Contains(listBoxItemClick.Text))
                     {
-                        stateItem.ShowText = (string)GetResourceString(26024) + listBoxItemClick.Text;
+                        stateItem.ShowText = GetResourceString(26024) + listBoxItemClick.Text;
                         if (!ListBoxItems.Contains(stateItem))
                             ListBoxItems.Add(stateItem);
                     }
-                    else if (((string)GetResourceString(26038)).Contains(listBoxItemClick.Text))
+                    else if (GetResourceString(26038).Contains(listBoxItemClick.Text))
                     {
-                        checkStateItem.ShowText = (string)GetResourceString(26088) + listBoxItemClick.Text;
+                        checkStateItem.ShowText = GetResourceString(26088) + listBoxItemClick.Text;
                         if (!ListBoxItems.Contains(checkStateItem))
                             ListBoxItems.Add(checkStateItem);
                     }
-                    else if (((string)GetResourceString(26102)).Contains(listBoxItemClick.Text))
+                    else if (GetResourceString(26102).Contains(listBoxItemClick.Text))
                     {
-                        cargoListItem.ShowText = (string)GetResourceString(26126) + listBoxItemClick.Text;
+                        cargoListItem.ShowText = GetResourceString(26126) + listBoxItemClick.Text;
                         if (!ListBoxItems.Contains(cargoListItem))
                             ListBoxItems.Add(cargoListItem);
                     }
@@ -86,9 +86,9 @@ namespace TelriRix.ViewModel
             var dataGridSortingEventArgs = (DataGridSortingEventArgs)e.EventArgs;
             var fields = new[]
             {
-                (string)GetResourceString(3342),
-                (string)GetResourceString(26140),
-                (string)GetResourceString(26162)
+                GetResourceString(3342),
+                GetResourceString(26140),
+                GetResourceString(26162)
             };
             if (fields.Contains(dataGridSortingEventArgs.Column.SortMemberPath))
             {
@@ -100,7 +100,7 @@ namespace TelriRix.ViewModel
             // Only the column named by resource 2542 is sorted through the back end; leaving any
             // other column resets the direction toggle, so the next sort of that column starts
             // from the first direction.
-            if (!string.Equals(dataGridSortingEventArgs.Column.SortMemberPath, (string)GetResourceString(2542)))
+            if (!string.Equals(dataGridSortingEventArgs.Column.SortMemberPath, GetResourceString(2542)))
             {
                 isExpanded = false;
                 return;
@@ -113,13 +113,13 @@ namespace TelriRix.ViewModel
             // appended, and the flag flips after each query.
             if (isExpanded)
             {
-                DeclarationSorting = dataGridSortingEventArgs.Column.SortMemberPath + (string)GetResourceString(26180);
+                DeclarationSorting = dataGridSortingEventArgs.Column.SortMemberPath + GetResourceString(26180);
             }
             else
             {
                 DeclarationSorting = dataGridSortingEventArgs.Column.SortMemberPath;
             }
-            DeclarationSorting = DeclarationSorting + (string)GetResourceString(26194);
+            DeclarationSorting = DeclarationSorting + GetResourceString(26194);
             CargoOrProductQuery();
             isExpanded = !isExpanded;
             dataGridSortingEventArgs.Handled = true;
@@ -256,7 +256,7 @@ namespace TelriRix.ViewModel
             // but never shown.
             if (SelectedDC == null || 0 == SelectedDC.Count)
             {
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, "请选择对应的报关单。");
+                ETRIMP_MessageBoxWPF.Show(null, "请选择对应的报关单。");
                 return;
             }
             (dialog5d.DataContext as BatchModifyingVM).WPF_BatchModifying(new ObservableCollection<CustomsDeclarationForExport>(SelectedDC.Values.ToList()), CargoOrProduct);

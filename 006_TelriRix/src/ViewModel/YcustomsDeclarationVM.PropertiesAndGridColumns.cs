@@ -53,7 +53,7 @@ namespace TelriRix.ViewModel
                 hasChanges = value;
                 // The property name for this change notification comes from a resource string, not
                 // from nameof. Bindings on IsRemind refresh only if that string equals "IsRemind".
-                PropertyHasChanged((string)GetResourceString(732));
+                PropertyHasChanged(GetResourceString(732));
             }
         }
 
@@ -128,7 +128,7 @@ namespace TelriRix.ViewModel
             isBusy = true;
             detailVisibility = Visibility.Collapsed;
             exportBsBtnVisibility = Visibility.Collapsed;
-            iconPath = (string)GetResourceString(792);
+            iconPath = GetResourceString(792);
             emptyFilterVisibility = Visibility.Hidden;
             dataConfirmButtonVisibility = Visibility.Collapsed;
             aiCustomsDlVisibility = Visibility.Collapsed;
@@ -140,12 +140,12 @@ namespace TelriRix.ViewModel
             customsColumnMap = new Dictionary<string, string>();
             cargoColumnMap = new Dictionary<string, string>();
             selectedDeclarationMap = new Dictionary<string, CustomsDeclarationForExport>();
-            filterItem = new ListBoxItemClickWPF((string)GetResourceString(23986));
-            stateItem = new ListBoxItemClickWPF((string)GetResourceString(916));
-            checkStateItem = new ListBoxItemClickWPF((string)GetResourceString(928));
-            cargoListItem = new ListBoxItemClickWPF((string)GetResourceString(23998));
-            bgdNoFilterItem = new ListBoxItemClickWPF((string)GetResourceString(958));
-            documentListItem = new ListBoxItemClickWPF((string)GetResourceString(940));
+            filterItem = new ListBoxItemClickWPF(GetResourceString(23986));
+            stateItem = new ListBoxItemClickWPF(GetResourceString(916));
+            checkStateItem = new ListBoxItemClickWPF(GetResourceString(928));
+            cargoListItem = new ListBoxItemClickWPF(GetResourceString(23998));
+            bgdNoFilterItem = new ListBoxItemClickWPF(GetResourceString(958));
+            documentListItem = new ListBoxItemClickWPF(GetResourceString(940));
             typeLookup = new Dictionary<string, string>();
             stateLookup = new Dictionary<string, string>();
             listBoxItemList = new ObservableCollection<ListBoxItemClickWPF>();
@@ -157,7 +157,7 @@ namespace TelriRix.ViewModel
             listBoxStateIndex = 1;
             selectedRowIndex = -1;
             cargoEnabled = true;
-            selectTagValue = (string)GetResourceString(24010);
+            selectTagValue = GetResourceString(24010);
             selectedIdList = new List<string>();
             summaryVisibility = Visibility.Collapsed;
             loadingVisibility = Visibility.Collapsed;
@@ -326,14 +326,14 @@ namespace TelriRix.ViewModel
                 string header = textColumn.Header.ToString();
                 // Headers containing either of these resource strings get a display format, so the
                 // match depends on the header text and not on the bound field.
-                if (header.Contains((string)GetResourceString(2082)) || header.Contains((string)GetResourceString(24112)))
+                if (header.Contains(GetResourceString(2082)) || header.Contains(GetResourceString(24112)))
                 {
-                    textColumn.Binding.StringFormat = (string)GetResourceString(2058);
+                    textColumn.Binding.StringFormat = GetResourceString(2058);
                 }
                 // Status columns show a 12x12 ellipse filled by CD_StringToBrushConverter4 from
                 // the bound value. The template column keeps the header but has no binding path,
                 // so a later pass finds no text column at that index.
-                if (path == (string)GetResourceString(24124) || path == (string)GetResourceString(24136))
+                if (path == GetResourceString(24124) || path == GetResourceString(24136))
                 {
                     FrameworkElementFactory feftw = new FrameworkElementFactory(typeof(Ellipse));
                     feftw.SetBinding(Shape.FillProperty, new Binding(path) { Converter = new CD_StringToBrushConverter4() });

@@ -226,7 +226,7 @@ namespace TelriRix.ViewModel
             }
             else
             {
-                ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Resources2.CryptoHelper.DecryptPayloadText(25412), ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, Resources2.CryptoHelper.DecryptPayloadText(25412), ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
@@ -259,7 +259,7 @@ namespace TelriRix.ViewModel
                 checkVM.WPF_DataCheck(_cList, CargoOrProduct, isDataCheck, SelectedDC.Values.Count());
             }
 
-            ((Window)window).ShowDialog();
+            window.ShowDialog();
             f_Refresh();
         }
         #endregion

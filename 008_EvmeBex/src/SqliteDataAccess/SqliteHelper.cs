@@ -1184,7 +1184,7 @@ namespace SqliteDataAccess
                 {
                     if (conn.State == ConnectionState.Open)
                         conn.Close();
-                    string[] passwords = (string[])GlobalSystemParam.DBPasswordCollection;
+                    string[] passwords = GlobalSystemParam.DBPasswordCollection;
                     for (int i = 0; i < passwords.Length; i++)
                     {
                         string password = passwords[i];
