@@ -421,8 +421,7 @@ namespace MiroMex
                 {
                     // Any mode other than 1 to 4 is handed to ToDesignateTable_Jkbgd, and
                     // designateTable is not passed on.
-                    DataTable dt = ToDesignateTable_Jkbgd(list);
-                    return dt;                           
+                    return ToDesignateTable_Jkbgd(list);
                 }     
             }
 

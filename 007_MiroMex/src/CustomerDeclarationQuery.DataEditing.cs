@@ -139,8 +139,7 @@ namespace MiroMex
                         aa.Add(num, dic);
             }
                 }
-                var count = new CustomsDeclarationDataAccess().InsertData(aa);
-                return count;
+                return new CustomsDeclarationDataAccess().InsertData(aa);
            
 
             }
@@ -270,8 +269,7 @@ namespace MiroMex
                         aa.Add(num, dic);
                     }
                 }
-                var count = new CustomsDeclarationDataAccess().DeleteAllInsertData(aa);
-                return count;
+                return new CustomsDeclarationDataAccess().DeleteAllInsertData(aa);
             }
             catch (Exception ex)
             {

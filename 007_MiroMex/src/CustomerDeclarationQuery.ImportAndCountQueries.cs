@@ -300,8 +300,7 @@ and cus.wuxx_flag ='1' and (cus.sb_flag='1' or cus.sb_flag='2') and cus.bgd_sthh
         #region 通用更新方法
         public string UpdateColumnVaule(string updateColumn, string updateValue,string key)
         {
-            string result = string.Format(CommonConstBizLogic.LocalOrOracle + "DataUpdateformtable 'bgd_drXXX','{0}','{1}',{2}", updateColumn, updateValue,key);
-            return result;
+            return string.Format(CommonConstBizLogic.LocalOrOracle + "DataUpdateformtable 'bgd_drXXX','{0}','{1}',{2}", updateColumn, updateValue,key);
         }
         
         #endregion 

@@ -117,8 +117,7 @@ namespace MiroMex
         /// <returns></returns>
         public string Sbym_sc()
         {
-            string sql = " Select SBYM From TB_CD_SBZT Group By SBYM ";
-            return sql;
+            return " Select SBYM From TB_CD_SBZT Group By SBYM ";
         }
 
         /// <summary>

@@ -250,8 +250,7 @@ CUSTOM_CK_BGD.CKBGD_ID KEY_ID " );
             sql.AppendLine(@" AND CUSTOM_CK_BGD.CKBGD_DATE <= '" + endDate.ToString("yyyy-MM-dd") + "'");
             sql.AppendLine(@" GROUP BY CUSTOM_CK_BGD.BGD_INNER_NO, CUSTOM_CK_BGD.CONSIGNOR_NAME, CUSTOM_CK_BGD.OWNER_TAX_NO, CUSTOM_CK_BGD.I_E_PORT, CUSTOM_CK_BGD.FEE_MARK, CUSTOM_CK_BGD.DEL_TAX_NO, CUSTOM_CK_BGD.CKBGD_DATE,DAT_BI.BI_NAME,CUSTOM_CK_BGD.CKBGD_ID");
             EvmeBex.DataOperate dao = new EvmeBex.DataOperate();
-            IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> LIST = dao.UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
-            return LIST;
+            return dao.UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
         }
 
         /// <summary>

@@ -232,8 +232,7 @@ namespace MiroMex
         /// <returns></returns>
         public string LenCompare(string[] sheDing, string[] bj)
         {
-            string str = new ExcelHelper().LenCompare(sheDing, bj);
-            return str;
+            return new ExcelHelper().LenCompare(sheDing, bj);
         }
         #endregion
 
@@ -441,8 +440,7 @@ namespace MiroMex
             sql.AppendLine("	)");
             sql.AppendLine("AND t.BGD_NO = '" + EscapeSqlValue(field) + "'");
 
-            IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> ilcda = new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
-            return ilcda;
+            return new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
         }
 
         /// <summary>
@@ -474,8 +472,7 @@ namespace MiroMex
             sql.AppendLine("	)");
             sql.AppendLine("AND t.BGD_NO IN (" + BuildQuotedInList(field) + ");");
 
-            IList<Entities.CustomsDeclaration.CustomsDeclarationForExport> ilcda = new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
-            return ilcda;
+            return new DataOperate().UserDefineQuery<Entities.CustomsDeclaration.CustomsDeclarationForExport>(sql.ToString());
         }
 
         private static string BuildQuotedInList(string csv)

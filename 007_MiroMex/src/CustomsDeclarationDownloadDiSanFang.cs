@@ -394,8 +394,7 @@ namespace MiroMex {
             strArr[2] = " where BGD_NO='";
             strArr[3] = EscapeSqlValue(bgdNo);
             strArr[4] = "'";
-            string sql = string.Concat(strArr);
-            return sql;
+            return string.Concat(strArr);
         }
         
         /// <summary>

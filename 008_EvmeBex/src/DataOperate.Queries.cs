@@ -110,8 +110,7 @@ namespace EvmeBex
         public IList<T> Query<T>(string tableName)
         {
             string sql = string.Format(DataOperateSql.Query, tableName);
-            IList<T> value = this.QueryData<T>(sql);
-            return value;
+            return this.QueryData<T>(sql);
         }
         /// <summary>
         /// 根据表名和条件查询数据
@@ -126,8 +125,7 @@ namespace EvmeBex
             // Callers hand the condition with or without its leading "where"; the template adds it.
             if (condition != null && condition.TrimStart().StartsWith("where", StringComparison.OrdinalIgnoreCase)) condition = condition.TrimStart().Substring(5);
             string sql = string.Format(DataOperateSql.QueryCondtion, tableName, condition);
-            IList<T> value = this.QueryData<T>(sql);
-            return value;
+            return this.QueryData<T>(sql);
         }
         /// <summary>
         /// 根据表名和条件查询数据
@@ -140,8 +138,7 @@ namespace EvmeBex
         public IList<T> QueryEntityList<T>(string tableName, string condition)
         {
             int recordout = 0;
-            IList<T> value = this.QueryAndPagingGroupBy<T>(tableName, condition, null, null, 0, 0, out recordout);
-            return value;
+            return this.QueryAndPagingGroupBy<T>(tableName, condition, null, null, 0, 0, out recordout);
         }
         /// <summary>
         /// 根据表名和字段查询数据
@@ -158,8 +155,7 @@ namespace EvmeBex
                 return this.Query<T>(tableName);
             }
             string sql = string.Format(DataOperateSql.QueryField, tableName, JoinStrings(fields));
-            IList<T> value = this.QueryData<T>(sql);
-            return value;
+            return this.QueryData<T>(sql);
         }
         /// <summary>
         /// 根据表名和条件查询数据
@@ -176,8 +172,7 @@ namespace EvmeBex
                 return this.Query<T>(tableName);
             }
             string sql = string.Format(DataOperateSql.QueryCondtion, tableName, CombCondition(condition));
-            IList<T> value = this.QueryData<T>(sql);
-            return value;
+            return this.QueryData<T>(sql);
         }
         /// <summary>
         /// 根据表名和条件查询明细数据
@@ -195,8 +190,7 @@ namespace EvmeBex
                 return this.Query<T>(tableName);
             }
             string wheresql = string.Format(DataOperateSql.QueryAsDetails, tableName, CombCondition(condition), sql);
-            IList<T> value = this.QueryData<T>(wheresql);
-            return value;
+            return this.QueryData<T>(wheresql);
         }
         /// <summary>
         /// 根据表名、字段和条件查询数据
@@ -222,8 +216,7 @@ namespace EvmeBex
                 return this.Query<T>(tableName, fields);
             }
             string sql = string.Format(DataOperateSql.QueryFieldCondtion, tableName, JoinStrings(fields), CombCondition(condition));
-            IList<T> value = this.QueryData<T>(sql);
-            return value;
+            return this.QueryData<T>(sql);
         }
         /// <summary>
         /// 根据表名和字段值列表查询数据
@@ -247,8 +240,7 @@ namespace EvmeBex
             }
             string where = string.Format(DataOperateSql.QueryFieldInCondtion, colum, strwhere.Remove(0, 1));
             string sql = string.Format(DataOperateSql.QueryCondtion, tableName, where);
-            IList<T> value = this.QueryData<T>(sql);
-            return value;
+            return this.QueryData<T>(sql);
         }
         /// <summary>
         /// 根据表名和字段值列表查询数据
@@ -315,8 +307,7 @@ namespace EvmeBex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IList<T> QueryAndPaging<T>(string tableName, int pageSize, int currentIndex, out int recordOut)
         {
-            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, string.Empty, string.Empty, pageSize, currentIndex, out recordOut);
-            return value;
+            return this.QueryDataAndPaging<T>(tableName, string.Empty, string.Empty, string.Empty, pageSize, currentIndex, out recordOut);
         }
         /// <summary>
         /// 根据表名、排序字段、页面数据量、当前页数查询数据
@@ -330,8 +321,7 @@ namespace EvmeBex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IList<T> QueryAndPaging<T>(string tableName, string[] orderFields, int pageSize, int currentIndex, out int recordOut)
         {
-            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, string.Empty, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
-            return value;
+            return this.QueryDataAndPaging<T>(tableName, string.Empty, string.Empty, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
         }
         /// <summary>
         /// 根据表名、分组字段、页面数据量、当前页数查询数据
@@ -345,8 +335,7 @@ namespace EvmeBex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IList<T> QueryAndPaging<T>(string tableName, string groupBy, int pageSize, int currentIndex, out int recordOut)
         {
-            IList<T> value = this.QueryDataAndPagingGroupBy<T>(tableName, string.Empty, string.Empty, groupBy, string.Empty, pageSize, currentIndex, out recordOut);
-            return value;
+            return this.QueryDataAndPagingGroupBy<T>(tableName, string.Empty, string.Empty, groupBy, string.Empty, pageSize, currentIndex, out recordOut);
         }
         /// <summary>
         /// 根据表名、条件、排序字段、页面数据量、当前页数查询数据
@@ -360,8 +349,7 @@ namespace EvmeBex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IList<T> QueryAndPaging<T>(string tableName, string condition, string[] orderFields, int pageSize, int currentIndex, out int recordOut)
         {
-            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, condition, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
-            return value;
+            return this.QueryDataAndPaging<T>(tableName, string.Empty, condition, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
         }
         /// <summary>
         /// 根据表名、字段、排序字段、页面数据量、当前页数查询数据
@@ -380,8 +368,7 @@ namespace EvmeBex
             {
                 return this.QueryAndPaging<T>(tableName, orderFields, pageSize, currentIndex, out recordOut);
             }
-            IList<T> value = this.QueryDataAndPaging<T>(tableName, JoinStrings(fields), string.Empty, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
-            return value;
+            return this.QueryDataAndPaging<T>(tableName, JoinStrings(fields), string.Empty, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
         }
         /// <summary>
         /// 根据表名、条件、排序字段、页面数据量、当前页数查询数据
@@ -399,8 +386,7 @@ namespace EvmeBex
             {
                 return this.QueryAndPaging<T>(tableName, orderFields, pageSize, currentIndex, out recordOut);
             }
-            IList<T> value = this.QueryDataAndPaging<T>(tableName, string.Empty, CombCondition(condition), BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
-            return value;
+            return this.QueryDataAndPaging<T>(tableName, string.Empty, CombCondition(condition), BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
         }
         /// <summary>
         /// 分组
@@ -419,8 +405,7 @@ namespace EvmeBex
             {
                 str.Append(" and t.serial_number =v.serial_number");
             }
-            IList<T> value = this.QueryDataAndPagingGroupBy<T>(tableName, str.ToString(), CombCondition(condition), groupby, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
-            return value;
+            return this.QueryDataAndPagingGroupBy<T>(tableName, str.ToString(), CombCondition(condition), groupby, BuildOrderClause(orderFields), pageSize, currentIndex, out recordOut);
         }
     }
 }

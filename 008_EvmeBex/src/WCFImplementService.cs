@@ -205,8 +205,7 @@ namespace EvmeBex
         /// <returns>查询结果集(DataSet)</returns>
         public DataSet ExecuteToDataSet(String serverBaseName, String commandText)
         {
-            DataSet ds = ExecuteDataSet(serverBaseName, commandText, CommandType.Text);
-            return ds;
+            return ExecuteDataSet(serverBaseName, commandText, CommandType.Text);
         }
 
         /// <summary>

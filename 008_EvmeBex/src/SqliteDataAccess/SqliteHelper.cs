@@ -308,8 +308,7 @@ namespace SqliteDataAccess
             PrepareCommand(cmd, cnn, ref trans, false, cmd.CommandType, cmd.CommandText);
             try
             {
-                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return myReader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception ex)
             {
@@ -331,8 +330,7 @@ namespace SqliteDataAccess
             PrepareCommand(cmd, cnn, ref trans, false, commandType, commandText);
             try
             {
-                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return myReader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception)
             {
@@ -354,8 +352,7 @@ namespace SqliteDataAccess
             PrepareCommand(cmd, cnn, ref trans, false, commandType, commandText, cmdParms);
             try
             {
-                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return myReader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception ex)
             {
@@ -518,8 +515,7 @@ namespace SqliteDataAccess
 
         internal static DataSet ExecuteDataSetText(string connectionString, string sql)
         {
-            DataSet ds = ExecuteDataSetWithType(connectionString, sql, CommandType.Text);
-            return ds;
+            return ExecuteDataSetWithType(connectionString, sql, CommandType.Text);
         }
 
         /// <summary>
