@@ -439,12 +439,11 @@ namespace TelriRix.ViewModel
         /// </summary>
         public WelviZoCkmxInfoVM WelviZoCkmxInfoVM
         {
-            // WelviZoCkmxInfoVM is stored in tBCOPrefFj, so the field name gives no hint of its
-            // role.
-            get { return tBCOPrefFj; }
+            // WelviZoCkmxInfoVM is stored in welviZoCkmxInfoViewModel, which the constructor sets.
+            get { return welviZoCkmxInfoViewModel; }
             set
             {
-                tBCOPrefFj = value;
+                welviZoCkmxInfoViewModel = value;
                 RaisePropertyChanged("WelviZoCkmxInfoVM");
             }
         }

@@ -49,7 +49,7 @@ namespace TelriRix.ViewModel
 
         private Visibility kjrkVisibility;
         private string showDataCurrentNum;
-        private WelviZoCkmxInfoVM tBCOPrefFj;
+        private WelviZoCkmxInfoVM welviZoCkmxInfoViewModel;
         private string HONRT9eVCe;
         private ObservableCollection<DataGridColumn> c0JRM4APDE;
         private ObservableCollection<DataGridColumn> aciRCtxY9J;

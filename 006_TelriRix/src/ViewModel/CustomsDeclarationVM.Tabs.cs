@@ -74,7 +74,7 @@ namespace TelriRix.ViewModel
             infoDetectVisibility = Visibility.Collapsed;
             welviZoPanelVisibility = Visibility.Collapsed;
             ycustomsDeclarationVM = new YcustomsDeclarationVM();
-            tBCOPrefFj = new WelviZoCkmxInfoVM();
+            welviZoCkmxInfoViewModel = new WelviZoCkmxInfoVM();
             listCKDate = new List<string>();
             // Default selections for the type and state lists; -1 leaves the check-state list with
             // no selection.

@@ -24,7 +24,7 @@ namespace TelriRix.ViewModel
                 state.Column = e;
                 state.Builder = new StringBuilder();
                 // ToList runs the filter to completion before any line is appended, so each
-                // matching declaration adds its id both to this column's text and to Rwn99tSgfHv.
+                // matching declaration adds its id both to this column's text and to the parent's RemovedCodes.
                 Owner.declarations.Where(state.MatchesColumn).ToList().ForEach(state.AppendDeclarationLine);
                 // A column with no matching declarations adds no line at all, not an empty one.
                 if (state.Builder.Length > 0)
