@@ -11,7 +11,7 @@ namespace TelriRix.ViewModel
     // Members of the agent-proof confirmation view model that its pieces use and that stand nowhere.
     public partial class ExportAgentProveConfirmVM
     {
-        // Backing field of ComboBoxCollections_HL (.BoundPropertiesAndWorker); the constructor (.Commands) fills it under the name hlModelItems.
+        // Backing field of ComboBoxCollections_HL (.BoundPropertiesAndWorker); the constructor (.ConstructorAndCommands) fills it under the name hlModelItems.
         private ObservableCollection<HLModelEntity> hlComboBoxItems;
         private ObservableCollection<HLModelEntity> hlModelItems
         {
