@@ -1,4 +1,4 @@
-// Written for the build: the option.xml writes 034's audit-feedback XML read (AuditingFeedbackViewModel E .2/.3, M .2) calls
+// Written for the build: the option.xml writes 034's audit-feedback XML read (ETRIMP_IntegrationPlatWPF AuditingFeedbackViewModel.ProcessAuditFeedback/.ReceiptXmlReread, MilaVik AuditingFeedbackViewModel.ReadProduceXml) calls
 // with (true, ""): each sets its GlobalData node (flag false: nothing is written).
 namespace EvmeBex
 {

@@ -1,4 +1,4 @@
-// OptionXMLManager.Load(node, file), called by 034's registration (UserCtrlNewRegisterVM.3) before SetValue:
+// OptionXMLManager.Load(node, file), called by 034's registration (UserCtrlNewRegisterVM.Registration) before SetValue:
 // the values go to the option file as SetValue writes them; the node and file named are kept for reference.
 namespace EvmeBex
 {

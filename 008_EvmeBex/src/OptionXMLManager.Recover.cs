@@ -1,4 +1,4 @@
-// The write-back state of the supervision results that 014's feedback read-in (WinYZQFKViewModel.4) records after
+// The write-back state of the supervision results that 014's feedback read-in (WinYZQFKViewModel.SCXmlAndDecrypt) records after
 // the write-back; written from that caller: option.xml's GlobalData/recoverAddress, "1" when written back.
 namespace EvmeBex
 {

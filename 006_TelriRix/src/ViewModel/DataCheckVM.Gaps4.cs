@@ -62,7 +62,7 @@ namespace TelriRix.ViewModel
         // amounts and counts of the declaration lines (CustomsDeclarationForExport's columns). The three
         // quantities are one column: each caller (.UsdAmount, .NetUsdAmount, .DataChecksRun, .ExportConfirmationData) takes it in the per-quantity freight,
         // quantity x unit freight (yf), as the first commit's twins of this fee split write yf_qnt * yf
-        // (034 ProduceAutotrophyViewModel.6, 016 AdjustTwoViewModel.3, 029 CustomsDeclarationImportViewModel).
+        // (034 ProduceAutotrophyViewModel.DeclarationToHwck, 016 AdjustTwoViewModel.ExportDeclarationInsert, 029 CustomsDeclarationImportViewModel).
         internal static decimal GetQuantity(object e) { return ReadDecimal(e, "yf_qnt"); }
         internal static decimal GetFreightQuantity(object e) { return ReadDecimal(e, "yf_qnt"); }
         internal static decimal GetYfBase(object e) { return ReadDecimal(e, "yf_qnt"); }
