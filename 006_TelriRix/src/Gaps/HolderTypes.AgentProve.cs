@@ -75,7 +75,7 @@ namespace TagPairs
     }
 }
 
-namespace MU63XMP0Fd0fcivAvqD
+namespace CommodityRows
 {
     internal sealed class CommodityRow<T1, T2, T3, T4, T5, T6>
     {
@@ -221,7 +221,7 @@ namespace CodeEntries
 
         public T3 GetThird() => value3;
 
-        // ExportAgentProveConfirmVM.11: the entry is (kjdl_ID, ycj_no, tdcode, tdname).
+        // ExportAgentProveConfirmVM.RowPairJoinHelpers: the entry is (kjdl_ID, ycj_no, tdcode, tdname).
         public T3 tdcode => value3;
 
         public T4 GetFourth() => value4;

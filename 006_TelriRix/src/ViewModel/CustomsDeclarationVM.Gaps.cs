@@ -47,15 +47,15 @@ namespace TelriRix.ViewModel
             downloadViewModel.InitDeclarationDL();
         }
 
-        private Visibility AxpODLE0o1;
-        private string KDuO9MAHD4;
-        private WelviZoCkmxInfoVM tBCOPrefFj;
+        private Visibility kjrkVisibility;
+        private string showDataCurrentNum;
+        private WelviZoCkmxInfoVM welviZoCkmxInfoViewModel;
         private string HONRT9eVCe;
         private ObservableCollection<DataGridColumn> c0JRM4APDE;
         private ObservableCollection<DataGridColumn> aciRCtxY9J;
         // The cargo column map (CargoColumns, cargoColumns) under the name the constructor and LoadAllStatus fill it by.
-        private Dictionary<string, string> KBOR21fSgF { get { return cargoColumns; } set { cargoColumns = value; } }
-        private ListBoxItemClickWPF MLoRFghke8;
+        private Dictionary<string, string> CargoColumnMap { get { return cargoColumns; } set { cargoColumns = value; } }
+        private ListBoxItemClickWPF tradeModeItem;
         private ObservableCollection<ListBoxItemClickWPF> ueiRAYI8Mo;
         private Func<ListBoxItemClickWPF, string> itemNameSelector;
 
@@ -116,7 +116,7 @@ namespace TelriRix.ViewModel
 
         /// <summary>
         /// 双击进入产品窗体: print preview of the double-clicked declaration, as the Y-declaration and checklist
-        /// tabs do; the barcode through PrintReportParameters (CustomsDeclarationVM.9, 设置报表的二维码参数).
+        /// tabs do; the barcode through PrintReportParameters (CustomsDeclarationVM.MoreCommandsAndFilter, 设置报表的二维码参数).
         /// </summary>
         private static void OnProductDoubleClick(ElraDor.Interactivity.ExCommandParameter e)
         {

@@ -23,7 +23,7 @@ namespace SqliteDataAccess
 
         internal static string GetResourceString(int index)
         {
-            return ResourceLookup.ResourceLookup.us0YDeqMiU(index);
+            return ResourceLookup.ResourceLookup.Get(index);
         }
 
         #region 执行 SQLite Sql语句，返回受影响的行数
@@ -308,8 +308,7 @@ namespace SqliteDataAccess
             PrepareCommand(cmd, cnn, ref trans, false, cmd.CommandType, cmd.CommandText);
             try
             {
-                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return myReader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception ex)
             {
@@ -331,8 +330,7 @@ namespace SqliteDataAccess
             PrepareCommand(cmd, cnn, ref trans, false, commandType, commandText);
             try
             {
-                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return myReader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception)
             {
@@ -354,8 +352,7 @@ namespace SqliteDataAccess
             PrepareCommand(cmd, cnn, ref trans, false, commandType, commandText, cmdParms);
             try
             {
-                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return myReader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception ex)
             {
@@ -518,8 +515,7 @@ namespace SqliteDataAccess
 
         internal static DataSet ExecuteDataSetText(string connectionString, string sql)
         {
-            DataSet ds = ExecuteDataSetWithType(connectionString, sql, CommandType.Text);
-            return ds;
+            return ExecuteDataSetWithType(connectionString, sql, CommandType.Text);
         }
 
         /// <summary>
@@ -1184,7 +1180,7 @@ namespace SqliteDataAccess
                 {
                     if (conn.State == ConnectionState.Open)
                         conn.Close();
-                    string[] passwords = (string[])GlobalSystemParam.DBPasswordCollection;
+                    string[] passwords = GlobalSystemParam.DBPasswordCollection;
                     for (int i = 0; i < passwords.Length; i++)
                     {
                         string password = passwords[i];
