@@ -4,7 +4,7 @@ using ElraDor.ResourceDic.Windows;
 namespace DalraRex
 {
     /// <summary>
-    /// What PIMVerificationViewModel.4 sets on the verification apply window before showing it (as on its twin
+    /// What PIMVerificationViewModel.ExportAndSummary sets on the verification apply window before showing it (as on its twin
     /// WPF_ModifyOrAddVerificationImportAdjust).
     /// </summary>
     public partial class WPF_ModifyOrAddVerificationApply

@@ -1,4 +1,4 @@
-// The exchange-rate feedback dialog's view model and host that PIMVerificationViewModel.5 (ShowDbRatesFeedbackWindow)
+// The exchange-rate feedback dialog's view model and host that PIMVerificationViewModel.Commands (ShowDbRatesFeedbackWindow)
 // names and that stand nowhere, written from that caller and its twin AddUpdExportAjustViewModel: the dialog
 // WPF_ModifyOrAddDbRatesFeedback shows the feedback record (jlfk_info, whose columns its fields are named after);
 // what the opener puts in its winShow becomes the form's DataContext, and the save writes the record to jlfk_info.

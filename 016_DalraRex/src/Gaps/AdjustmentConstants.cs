@@ -4,7 +4,7 @@ using DalraRex.Helper;
 namespace DalraRex
 {
     /// <summary>
-    /// The month rate fetch of the adjustment (AdjustCollectBgdDataViemModel.5 RateData): the rate page's address
+    /// The month rate fetch of the adjustment (AdjustCollectBgdDataViemModel.RatesAndCommands RateData): the rate page's address
     /// (year, month, customer; under the download service address of the settings), the default customer, the
     /// four page headers renamed to the currency names the rate rows carry, and the local currency's fixed rate.
     /// </summary>
@@ -43,7 +43,7 @@ namespace DalraRex
 
 namespace DalraRex
 {
-    /// <summary>The ledger table the adjustment compares the declarations with when it has rows (AdjustmentViewModel.10).</summary>
+    /// <summary>The ledger table the adjustment compares the declarations with when it has rows (AdjustmentViewModel.BackgroundWait).</summary>
     public static class SC_ETRIMP_ViewModel
     {
         public static class GlobalVariablesViewModel
@@ -73,7 +73,7 @@ namespace DalraRex
 namespace DalraRex.ViewModel.Common
 {
     /// <summary>
-    /// The yes/no box the adjustment collection shows on failure (AdjustCollectBgdDataViemModel.2). Its text is a
+    /// The yes/no box the adjustment collection shows on failure (AdjustCollectBgdDataViemModel.PropertiesAndQuery). Its text is a
     /// numbered (hidden) message: only the caption is shown.
     /// </summary>
     public static class CustomMessageBox

@@ -4,7 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace DalraRex
 {
     /// <summary>
-    /// The deep copy the adjustment's constructor makes of its declaration lines (AdjustmentViewModel.15): a copy
+    /// The deep copy the adjustment's constructor makes of its declaration lines (AdjustmentViewModel.Constructor): a copy
     /// through serialization; a value whose type cannot be serialized is returned as it is.
     /// </summary>
     public static class ControlSuppliment

@@ -4,7 +4,7 @@ using ElraDor.WPFWindow;
 namespace DalraRex
 {
     /// <summary>
-    /// The error message box the view models show for a caught exception (PIMVerificationViewModel.7).
+    /// The error message box the view models show for a caught exception (PIMVerificationViewModel.PageAndTags).
     /// </summary>
     public static class ExceptionExtensions
     {

@@ -1,4 +1,4 @@
-// Written from their uses in TradeFeedbackViewModel.4 (the processing-trade feedback read-in): the
+// Written from their uses in TradeFeedbackViewModel.AuditingFile (the processing-trade feedback read-in): the
 // unpack of the feedback package, the program's file root and the temporary folder.
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +32,7 @@ namespace DalraRex
     /// <summary>Folders under a given path.</summary>
     public static class CreateFolder
     {
-        /// <summary>Creates path\name (hidden when asked) and returns it (as TradeFeedbackViewModel.7's Create_folder does).</summary>
+        /// <summary>Creates path\name (hidden when asked) and returns it (as TradeFeedbackViewModel.TableControls's Create_folder does).</summary>
         public static string Create_folder(string path, string name, bool hide)
         {
             string folder = Path.Combine(path, name);

@@ -127,7 +127,7 @@ namespace DalraRex.Helper
         public string uCertInfo { get; set; }
     }
 
-    /// <summary>A download service answer; the proxy's (CustomsDownloadViewModel.3) and the customs site's (.6) carry
+    /// <summary>A download service answer; the proxy's (CustomsDownloadViewModel.ExportDeclarationDownload) and the customs site's (.ImportDeclarationDownload) carry
     /// their result, text, count and page data.</summary>
     public class Response
     {
@@ -138,7 +138,7 @@ namespace DalraRex.Helper
         public ResData data { get; set; }
     }
 
-    /// <summary>The paging data of the customs site's answer (.6).</summary>
+    /// <summary>The paging data of the customs site's answer (CustomsDownloadViewModel.ImportDeclarationDownload).</summary>
     public class ResData
     {
         public string countPage { get; set; }
@@ -183,7 +183,7 @@ namespace DalraRex.Helper
         public string[] GdDownRD { get { return _gdDownRD; } set { _gdDownRD = value; RaisePropertyChanged("GdDownRD"); } }
     }
 
-    /// <summary>One declaration the customs download could not fetch (CustomsDownloadViewModel.10's result list).</summary>
+    /// <summary>One declaration the customs download could not fetch (CustomsDownloadViewModel.XmlRecords's result list).</summary>
     public class GdDownloadResultItem : ObservableObject
     {
         private string _gdDownRecNo, _gdFailItem, _gdRepeatItem;

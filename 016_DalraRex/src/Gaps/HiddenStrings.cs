@@ -1,5 +1,5 @@
 // Stand-in for the obfuscator's hidden-string lookup (a string table read by number) that
-// Model/AdjustEntity.cs, DataImportViewModel.6.cs and TradeFeedbackViewModel.8.cs call. The table is
+// Model/AdjustEntity.cs, DataImportViewModel.RowMatching.cs and TradeFeedbackViewModel.XmlTableRows.cs call. The table is
 // not in the repository: it holds no strings and no decoder, and every lookup returns string.Empty.
 namespace lrHInNdyuSHXU4QWah
 {

@@ -4,7 +4,7 @@ using ETRIMP_Common;
 namespace DalraRex
 {
     /// <summary>
-    /// The log writer the verification dialogs call (PIMVerificationViewModel.8): writes a caught exception to the program's exception log.
+    /// The log writer the verification dialogs call (PIMVerificationViewModel.QueryAndImport): writes a caught exception to the program's exception log.
     /// </summary>
     public static class StaticFunction
     {
@@ -14,7 +14,7 @@ namespace DalraRex
         }
     }
 
-    /// <summary>The error logger the data import calls (DataImportViewModel.2): the program's exception log.</summary>
+    /// <summary>The error logger the data import calls (DataImportViewModel.BackgroundWork): the program's exception log.</summary>
     public static class ExceptionHandle
     {
         public static void LogError(Exception ex, string message)
@@ -23,7 +23,7 @@ namespace DalraRex
         }
     }
 
-    /// <summary>The error box the data import shows (DataImportViewModel.5).</summary>
+    /// <summary>The error box the data import shows (DataImportViewModel.Commands).</summary>
     public static class MessageHelper
     {
         public static void ShowError(Exception ex, string message)

@@ -7,7 +7,7 @@ using TalviFen;
 
 namespace DalraRex
 {
-    /// <summary>The message box the trade feedback calls (TradeFeedbackViewModel.14): text, caption, icon.</summary>
+    /// <summary>The message box the trade feedback calls (TradeFeedbackViewModel.WindowHandlers): text, caption, icon.</summary>
     public static class MessageBoxWPF
     {
         public static bool? Show(string text, string caption, MessageBoxIcon icon)

@@ -51,7 +51,7 @@ namespace DalraRex.Model
         public string zf_bz { get; set; }
         public decimal zf { get; set; }
         public string Hw3bkKX48 { get; set; }
-        /// <summary>the line's second (adjusted) commodity code, matched against the code table (AdjustmentViewModel.4)</summary>
+        /// <summary>the line's second (adjusted) commodity code, matched against the code table (AdjustmentViewModel.CommodityCodeCheck)</summary>
         public string cmcode2 { get; set; }
         /// <summary>the line's key: declaration number and item number</summary>
         public string bgdspxh { get { return bgd_no + spxh; } }

@@ -1,7 +1,7 @@
 namespace DalraRex
 {
     /// <summary>
-    /// The verification window that the feedback read-in (ReadInFeedBackViewModel.10) looks for among the open windows to own its confirm dialog.
+    /// The verification window that the feedback read-in (ReadInFeedBackViewModel.ReadInFiles) looks for among the open windows to own its confirm dialog.
     /// </summary>
     public partial class PIMVerificationView : MahApps.Metro.Controls.MetroWindow
     {

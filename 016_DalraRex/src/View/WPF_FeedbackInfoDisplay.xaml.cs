@@ -1,7 +1,7 @@
 namespace DalraRex
 {
     /// <summary>
-    /// The feedback detail window; its opener (ReadInFeedBackViewModel.10) sets FkSjfplCollectiopnVm as its DataContext.
+    /// The feedback detail window; its opener (ReadInFeedBackViewModel.ReadInFiles) sets FkSjfplCollectiopnVm as its DataContext.
     /// </summary>
     public partial class WPF_FeedbackInfoDisplay : MahApps.Metro.Controls.MetroWindow
     {

@@ -4,7 +4,7 @@ using ElraDor.ResourceDic.Windows;
 namespace DalraRex
 {
     /// <summary>
-    /// 增加 修改核销出口调整: the export twin of WPF_ModifyOrAddVerificationImportAdjust; its openers (PIMVerificationViewModel.4/.8) set AddUpdExportAjustViewModel as its DataContext.
+    /// 增加 修改核销出口调整: the export twin of WPF_ModifyOrAddVerificationImportAdjust; its openers (PIMVerificationViewModel.ExportAndSummary/.QueryAndImport) set AddUpdExportAjustViewModel as its DataContext.
     /// </summary>
     public partial class WPF_ModifyOrAddVerificationExportAdjust : WinModification
     {

@@ -3,7 +3,7 @@ using DalraRex.ViewModel;
 namespace DalraRex
 {
     /// <summary>
-    /// The adjustment statistics window its callers (AdjustCollectBgdDataViemModel.6/.9) open with AdjustTwoViewModel as its DataContext.
+    /// The adjustment statistics window its callers (AdjustCollectBgdDataViemModel.WindowHandlers/.CommodityCodeCheck) open with AdjustTwoViewModel as its DataContext.
     /// </summary>
     public partial class WPF_StatisticalInquiry : MahApps.Metro.Controls.MetroWindow
     {

@@ -9,7 +9,7 @@ using Entities.SC.PIMVerificationEntities;
 namespace DalraRex.ViewModel
 {
     /// <summary>
-    /// 出境调整VM: the export adjustment dialog (WPF_ModifyOrAddVerificationExportAdjust) PIMVerificationViewModel.4/.8
+    /// 出境调整VM: the export adjustment dialog (WPF_ModifyOrAddVerificationExportAdjust) PIMVerificationViewModel.ExportAndSummary/.QueryAndImport
     /// open, the export twin of AddUpdImportAdjustViewModel over jlck_info: loads the record by KeyValue (edit) or
     /// the last saved one as a template (LastKeyValue), saves it and refreshes the verification list.
     /// </summary>

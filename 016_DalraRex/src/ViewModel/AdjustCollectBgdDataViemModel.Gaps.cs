@@ -47,10 +47,10 @@ namespace DalraRex.ViewModel
         /// <summary>The rate table of the month last fetched.</summary>
         private System.Data.DataTable LhmJvXvyYi;
 
-        /// <summary>The logic object under the name .8 uses.</summary>
+        /// <summary>The logic object under the name .Load uses.</summary>
         private BizLogic bizLogic { get { return ydUJUUXilC; } }
 
-        /// <summary>The chosen declarations (quoted, comma separated), their numbers by direction and dates, under the names .9 uses.</summary>
+        /// <summary>The chosen declarations (quoted, comma separated), their numbers by direction and dates, under the names .CommodityCodeCheck uses.</summary>
         private StringBuilder bgdNoBuilder { get { return RvGJQJ0YIK; } }
         private List<string> exportBgdNoList { get { return x8fJGIw7Q2; } }
         private List<string> importBgdNoList { get { return zoGJ6N6nVd; } }

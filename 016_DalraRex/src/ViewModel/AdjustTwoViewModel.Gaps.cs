@@ -63,7 +63,7 @@ namespace DalraRex.ViewModel
         /// <summary>The month's exchange rates (data_HL_code) the amounts are converted with.</summary>
         private ObservableCollection<HlCodeEntity> HlJkbgd = new ObservableCollection<HlCodeEntity>();
 
-        /// <summary>The adjustment rows the collecting step hands over (AdjustCollectBgdDataViemModel.6/.9).</summary>
+        /// <summary>The adjustment rows the collecting step hands over (AdjustCollectBgdDataViemModel.WindowHandlers/.CommodityCodeCheck).</summary>
         public ObservableCollection<AdjustEntity> DataCollectionOne = new ObservableCollection<AdjustEntity>();
 
         /// <summary>The declaration dates of the collected rows (the rates are taken from the earliest month).</summary>
@@ -98,7 +98,7 @@ namespace DalraRex.ViewModel
             new System.Threading.Thread(DataLoad) { IsBackground = true }.Start();
         }
 
-        /// <summary>The same load, under the name AdjustCollectBgdDataViemModel.9 calls.</summary>
+        /// <summary>The same load, under the name AdjustCollectBgdDataViemModel.CommodityCodeCheck calls.</summary>
         public void SelectData()
         {
             LoadData();

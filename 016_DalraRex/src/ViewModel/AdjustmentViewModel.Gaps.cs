@@ -117,7 +117,7 @@ namespace DalraRex.ViewModel
         /// <summary>The window the screen was opened over.</summary>
         public Window Owner { get; private set; }
 
-        /// <summary>Opens the screen's rows (PIMVerificationViewModel.9) in the adjustment mode: WaitBackgroundWork loads
+        /// <summary>Opens the screen's rows (PIMVerificationViewModel.CommandMethods) in the adjustment mode: WaitBackgroundWork loads
         /// the verification declaration feedback rows on a worker.</summary>
         public void SelectData(Window window)
         {
@@ -126,7 +126,7 @@ namespace DalraRex.ViewModel
             System.Threading.Tasks.Task.Factory.StartNew(() => WaitBackgroundWork(window));
         }
 
-        /// <summary>The chosen rows under the name .11 uses (keyed by primary key).</summary>
+        /// <summary>The chosen rows under the name .SelectionAndPopups uses (keyed by primary key).</summary>
         private Dictionary<string, ParentClass> SelectedItemDic { get { return rAebHOpaH4; } }
 
         private ObservableCollection<ParentClass> _jltzNotInCollection = new ObservableCollection<ParentClass>();
@@ -297,7 +297,7 @@ namespace DalraRex.ViewModel
             set { _titleText = value; RaisePropertyChanged("TitleText"); }
         }
 
-        /// <summary>Whether this machine is on line (AdjustmentViewModel.7's IsConnected): the wininet check.</summary>
+        /// <summary>Whether this machine is on line (AdjustmentViewModel.RatesAndExport's IsConnected): the wininet check.</summary>
         [System.Runtime.InteropServices.DllImport("winInet.dll", EntryPoint = "InternetGetConnectedState")]
         private static extern bool DyV5tRPY7W(int description, int reservedValue);
 
@@ -332,7 +332,7 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>Rows that cannot be chosen are unticked (AdjustmentViewModel.10, on the UI thread).</summary>
+    /// <summary>Rows that cannot be chosen are unticked (AdjustmentViewModel.BackgroundWait, on the UI thread).</summary>
     public static class AdjustmentRowExtensions
     {
         public static void SetNoSelect(this ObservableCollection<ParentClass> rows)
@@ -344,7 +344,7 @@ namespace DalraRex.ViewModel
 
 namespace DalraRex.Model
 {
-    /// <summary>An invoice row whose exchange rate is looked up by its month (AdjustmentViewModel.7 LoadExchangeRates).</summary>
+    /// <summary>An invoice row whose exchange rate is looked up by its month (AdjustmentViewModel.RatesAndExport LoadExchangeRates).</summary>
     public class InvoiceRateItem : ElraDor.Helper.ObservableObject
     {
         public string ys_invoice_date { get; set; }

@@ -15,13 +15,13 @@ using TalviFen;
 namespace DalraRex.ViewModel
 {
     /// <summary>
-    /// The adjustment's next step (pieces .9, .2, .4): its command and the members those pieces call that none declares,
+    /// The adjustment's next step (pieces .CustomsDownloadOrInsert, .InsertData, .CommodityCodeCheck): its command and the members those pieces call that none declares,
     /// written from their calls.
     /// </summary>
     public partial class AdjustmentViewModel
     {
         /// <summary>下一步 (the screen's OK button): the declarations still to download go to the customs download, else the
-        /// chosen rows are checked and written (.9 ShowCustomsDownloadOrInsertData)</summary>
+        /// chosen rows are checked and written (.CustomsDownloadOrInsert ShowCustomsDownloadOrInsertData)</summary>
         public ICommand NextCommand
         {
             get { return new ElraDor.Helper.RelayCommand<Window>(ShowCustomsDownloadOrInsertData); }
@@ -33,14 +33,14 @@ namespace DalraRex.ViewModel
         public List<string> SendToCustomsDownloadCXC = new List<string>();
         public List<string> SendToCustomsDownloadAJC = new List<string>();
 
-        /// <summary>The adjusted commodity codes of the lines (.4).</summary>
+        /// <summary>The adjusted commodity codes of the lines (.CommodityCodeCheck).</summary>
         private IList<AdjustmentCommodityCode> AdjustmentCmdyList = new List<AdjustmentCommodityCode>();
 
-        /// <summary>Lines whose codes were matched / lines with no valid code (.4).</summary>
+        /// <summary>Lines whose codes were matched / lines with no valid code (.CommodityCodeCheck).</summary>
         public ObservableCollection<CustomsDeclarationForCheckCmcode> Success_data = new ObservableCollection<CustomsDeclarationForCheckCmcode>();
         public ObservableCollection<CustomsDeclarationForCheckCmcode> dataErrors = new ObservableCollection<CustomsDeclarationForCheckCmcode>();
 
-        /// <summary>The stock and ledger records (.2: their quoted ids) the adjustment covers.</summary>
+        /// <summary>The stock and ledger records (.InsertData: their quoted ids) the adjustment covers.</summary>
         private string stockRecords = string.Empty;
 
         private void tO85eFsfWR(string records)
@@ -75,7 +75,7 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>The stored procedures of the adjustment (.2), run with their argument as one text parameter.</summary>
+    /// <summary>The stored procedures of the adjustment (.InsertData), run with their argument as one text parameter.</summary>
     internal static class AdjustmentProcedures
     {
         public static object Runs(this BizLogic biz, string procedureName, string argument)
@@ -84,7 +84,7 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>Whether an enterprise code is kept under the CEP declaration system (.2: such records go with the stock).</summary>
+    /// <summary>Whether an enterprise code is kept under the CEP declaration system (.InsertData: such records go with the stock).</summary>
     internal static class Cep
     {
         public static bool CCEPNum(string enterpriseCode)

@@ -9,7 +9,7 @@ namespace DalraRex.ViewModel
 {
     /// <summary>
     /// The commodity code and exchange rate check WPF_CmdyCodeCheck hosts. The adjustment screens
-    /// (AdjustmentViewModel.11, AdjustTwoViewModel.5) hand it the declaration rows, the codes found
+    /// (AdjustmentViewModel.SelectionAndPopups, AdjustTwoViewModel.InsertAll) hand it the declaration rows, the codes found
     /// missing from the commodity, sub and extension tables, the month rates, the declaration
     /// numbers, months and the page that opened it (1 trial adjustment, 2 adjustment).
     /// </summary>

@@ -141,7 +141,7 @@ namespace DalraRex.ViewModel
             {
                 exportCount = JXnIIbQooN.GetBgdNoInt(id);
                 bgdCount = JXnIIbQooN.GetBgdNoInfoInt(id);
-                // Rows without a download record: the data access's DeleteBgdDrTable (the call .11's
+                // Rows without a download record: the data access's DeleteBgdDrTable (the call .Helpers's
                 // helpers name beside these counts) clears them, and the result stays false so the
                 // item is downloaded.
                 if (exportCount > 0 && bgdCount <= 0)

@@ -24,7 +24,7 @@ namespace DalraRex.ViewModel
     /// <summary>
     /// Written from the pieces' uses (none of this stands in the repository): the fields, state and data access the
     /// pieces use under their obfuscated or other versions' names, the hidden-string lookup, and the window's commands
-    /// with the entry steps .9's handlers hand on to.
+    /// with the entry steps .ExchangeRatesAndCommands's handlers hand on to.
     /// </summary>
     public partial class CustomsDownloadViewModel
     {
@@ -44,7 +44,7 @@ namespace DalraRex.ViewModel
         private int Ay6I1QLm4n;
         private int l2UIg6PHoE;
         private string gIYA1TE6R1;
-        /// <summary>The working line's mark under .cs/.2/.4/.5/.7's name (.3: DownloadingMark, .6: loadingTip).</summary>
+        /// <summary>The working line's mark under .cs/.LoginPost/.ExportDeclarationDetail/.ExportDeclarationSave/.ImportDeclarationDetail's name (.ExportDeclarationDownload: DownloadingMark, .ImportDeclarationDownload: loadingTip).</summary>
         private string FIdIRumB7i = DownloadingMark;
         private string kF1IXss0hT;
         private string lnnIs6w6Sd;
@@ -182,7 +182,7 @@ namespace DalraRex.ViewModel
             if (ThisWin != null) Application.Current.Dispatcher.Invoke(new Action(() => ThisWin.Close()));
         }
 
-        /// <summary>The declarations handed over by the adjustment (AdjustmentViewModel.9): export lines, import lines
+        /// <summary>The declarations handed over by the adjustment (AdjustmentViewModel.CustomsDownloadOrInsert): export lines, import lines
         /// (declaration number + 3-digit item) and import declarations.</summary>
         private List<string> HlrIpI29xr = new List<string>();
         private List<string> ix1IK5TnHE = new List<string>();
@@ -227,29 +227,29 @@ namespace DalraRex.ViewModel
         // ---- The download's data access and state under the names the pieces use ----
 
         /// <summary>The declaration data access: its CK/CKOld/JKDataTableToDic are what 007 CustomsDeclarationDownload:194-206
-        /// hands on to, its counts (GetBgdNoInt, GetBgdNoInfoInt, GetImportBgdNoInt ...) and DeleteBgdDrTable the calls .11's
-        /// helpers name for the existence checks (.4/.7), GetTable the rate step's query (.8), UserDefineExecute .cs's flush.</summary>
+        /// hands on to, its counts (GetBgdNoInt, GetBgdNoInfoInt, GetImportBgdNoInt ...) and DeleteBgdDrTable the calls .Helpers's
+        /// helpers name for the existence checks (.ExportDeclarationDetail/.ImportDeclarationDetail), GetTable the rate step's query (.QueryAndRates), UserDefineExecute .cs's flush.</summary>
         private readonly CustomsDeclarationDataAccess JXnIIbQooN = new CustomsDeclarationDataAccess();
 
-        /// <summary>The rate save (.8 InsertHLData) through 037's rate insert, as the adjustment's own rate save does.</summary>
+        /// <summary>The rate save (.QueryAndRates InsertHLData) through 037's rate insert, as the adjustment's own rate save does.</summary>
         private readonly BizLogic DalHLImport = new BizLogic();
 
-        /// <summary>The import queue (.6 takes and removes its head; doCmd runs until it and GdDownList are empty).</summary>
+        /// <summary>The import queue (.ImportDeclarationDownload takes and removes its head; doCmd runs until it and GdDownList are empty).</summary>
         private List<Dictionary<string, string>> subTaskItems = new List<Dictionary<string, string>>();
 
-        /// <summary>Export declarations whose list came back empty, parked for another pass (.3).</summary>
+        /// <summary>Export declarations whose list came back empty, parked for another pass (.ExportDeclarationDownload).</summary>
         private List<Dictionary<string, string>> RepeatDownList = new List<Dictionary<string, string>>();
 
         /// <summary>Saved export lines (declaration + 3-digit item) that doCmd flushes after each pass.</summary>
         private List<string> listBgdSpxh = new List<string>();
 
-        /// <summary>The certificate values the sign-in page returns (.2), the login addresses of the proxy (.3), the login form (.6).</summary>
+        /// <summary>The certificate values the sign-in page returns (.LoginPost), the login addresses of the proxy (.ExportDeclarationDownload), the login form (.ImportDeclarationDownload).</summary>
         private Dictionary<string, string> l2SIwUytHd = new Dictionary<string, string>();
         private Dictionary<string, string> dicFlyLoginUrl = new Dictionary<string, string>();
         private Dictionary<string, string> loginFormValues = new Dictionary<string, string>();
         private string QRCIcINfRk;
 
-        /// <summary>Sign-in and retry state of the export (.3) and import (.6) steps.</summary>
+        /// <summary>Sign-in and retry state of the export (.ExportDeclarationDownload) and import (.ImportDeclarationDownload) steps.</summary>
         private bool IfLoginWithErr;
         private bool isPostFailed;
         private bool isSeatchSucceeded;
@@ -260,12 +260,12 @@ namespace DalraRex.ViewModel
         private int CountTimesIMG;
         private string curPage, countPage, falgCheckBGD;
 
-        /// <summary>The proxy's last answer (.3).</summary>
+        /// <summary>The proxy's last answer (.ExportDeclarationDownload).</summary>
         public string Result { get; set; }
         public string Info { get; set; }
         public string Total { get; set; }
 
-        /// <summary>The result line of a download that ended in failure (as .6's own failure branches write it).</summary>
+        /// <summary>The result line of a download that ended in failure (as .ImportDeclarationDownload's own failure branches write it).</summary>
         private const string ResultsText = "下载失败";
 
         /// <summary>Column names of the export declaration table (t_ckbgd_info) in the lines CKDataTableToDic gives.</summary>
@@ -281,7 +281,7 @@ namespace DalraRex.ViewModel
         private const string ImportKeyWords_ds12 = "SPXH";
         private const string ImportKeyWords_ds32 = "E_";
 
-        /// <summary>The rate step (.8): declarations of the dates asked for and the currency code list (type HL011). Nothing in
+        /// <summary>The rate step (.QueryAndRates): declarations of the dates asked for and the currency code list (type HL011). Nothing in
         /// the repository fills the dates or the code list.</summary>
         private List<string> DateWhere = new List<string>();
         private List<string> DateWhere_Import = new List<string>();
@@ -290,7 +290,7 @@ namespace DalraRex.ViewModel
         private List<(string Code, string TypeCode)> ListHlCode = new List<(string Code, string TypeCode)>();
         private System.Windows.Threading.Dispatcher newDispatcher { get { return Application.Current.Dispatcher; } }
 
-        /// <summary>Address of the certificate wallet's portal (.2's sign-in): the setting "FlyPortalUrl", else this machine.</summary>
+        /// <summary>Address of the certificate wallet's portal (.LoginPost's sign-in): the setting "FlyPortalUrl", else this machine.</summary>
         private static readonly string FlyPortalAddress = ConfigurationManager.AppSettings["FlyPortalUrl"] ?? "http://127.0.0.1/";
 
         private string _errorMessage, _hlCheckErrowText;
@@ -305,7 +305,7 @@ namespace DalraRex.ViewModel
         public bool IsFlyHlWait { get { return _isFlyHlWait; } set { _isFlyHlWait = value; RaisePropertyChanged("IsFlyHlWait"); } }
         public string HlCheckErrowText { get { return _hlCheckErrowText; } set { _hlCheckErrowText = value; RaisePropertyChanged("HlCheckErrowText"); } }
 
-        // ---- The window's commands (.9's handlers) and the steps they hand on to ----
+        // ---- The window's commands (.ExchangeRatesAndCommands's handlers) and the steps they hand on to ----
 
         public ICommand DownloadCommand { get { return new RelayCommand(OnDownloadCommand); } }
         public ICommand ProcessCommand { get { return new RelayCommand(OnProcessCommand); } }
@@ -314,14 +314,14 @@ namespace DalraRex.ViewModel
         public ICommand RetryCommand { get { return new RelayCommand(OnRetryCommand); } }
         public ICommand WindowLoadedCommand { get { return new RelayCommand<ExCommandParameter>(p => OnWindowLoaded((MetroWindow)p.Sender)); } }
         public ICommand WindowCloseCommand { get { return new RelayCommand<MetroWindow>(OnWindowClose); } }
-        /// <summary>确定 in the rate flyout: the rates are checked and saved and the result shown (.9 CheckDownloadResult).</summary>
+        /// <summary>确定 in the rate flyout: the rates are checked and saved and the result shown (.ExchangeRatesAndCommands CheckDownloadResult).</summary>
         public ICommand CheckResultCommand { get { return new RelayCommand(CheckDownloadResult); } }
 
         /// <summary>The download thread (doCmd); CloseForm stops it.</summary>
         private Thread downloadThread;
 
-        /// <summary>Window enter (.9 OnWindowLoaded): the read results that the saves wait for (.10), then the unsaved
-        /// declarations handed back to the adjustment (.12).</summary>
+        /// <summary>Window enter (.ExchangeRatesAndCommands OnWindowLoaded): the read results that the saves wait for (.XmlRecords), then the unsaved
+        /// declarations handed back to the adjustment (.ModalWindows).</summary>
         private void DcLC8hkkjT()
         {
             DataReadFromXml();
@@ -329,9 +329,9 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// 下载 (.9 OnDownloadCommand, OnRetryCommand): the last run's lists and counts are cleared, the declarations the
-        /// adjustment handed over are queued (export declarations for .3 cmd_downloadExportBgd, import declarations for
-        /// .6 cmd_downloadImportBgd; lines are the declaration number and a 3-digit item) and doCmd runs on a background STA
+        /// 下载 (.ExchangeRatesAndCommands OnDownloadCommand, OnRetryCommand): the last run's lists and counts are cleared, the declarations the
+        /// adjustment handed over are queued (export declarations for .ExportDeclarationDownload cmd_downloadExportBgd, import declarations for
+        /// .ImportDeclarationDownload cmd_downloadImportBgd; lines are the declaration number and a 3-digit item) and doCmd runs on a background STA
         /// thread, as its sign-in hosts a WebBrowser.
         /// </summary>
         private void BV4C48FocZ()
@@ -343,7 +343,7 @@ namespace DalraRex.ViewModel
             GdDownList.Clear();
             foreach (string bgdNo in HlrIpI29xr.Select(DeclarationOfLine).Distinct())
             {
-                // DownFrom is not "exportdown": a declaration the list does not hold counts as failed (.3).
+                // DownFrom is not "exportdown": a declaration the list does not hold counts as failed (.ExportDeclarationDownload).
                 GdDownList.Add(new Dictionary<string, string> { { GetString(29904), GetString(1814) }, { "ImportType", "1" }, { "ContractNo", bgdNo }, { "DownFrom", string.Empty } });
             }
             subTaskItems.Clear();
@@ -366,7 +366,7 @@ namespace DalraRex.ViewModel
             return line.Length > 3 ? line.Substring(0, line.Length - 3) : line;
         }
 
-        /// <summary>处理 (.9 OnProcessCommand, OnRetryCommand): the rate step of the downloaded declarations (.7 QKhC21wkim), off
+        /// <summary>处理 (.ExchangeRatesAndCommands OnProcessCommand, OnRetryCommand): the rate step of the downloaded declarations (.ImportDeclarationDetail QKhC21wkim), off
         /// the window's thread; a failure is logged and ends the step.</summary>
         private void viYCFsrbbJ()
         {
@@ -400,14 +400,14 @@ namespace DalraRex.ViewModel
             ExitForm();
         }
 
-        /// <summary>Window close: a download still running is stopped (.11 AbortThread).</summary>
+        /// <summary>Window close: a download still running is stopped (.Helpers AbortThread).</summary>
         private void CloseForm()
         {
             if (downloadThread != null && downloadThread.IsAlive) AbortThread(downloadThread);
         }
     }
 
-    /// <summary>The customs portal's encoding (.2).</summary>
+    /// <summary>The customs portal's encoding (.LoginPost).</summary>
     internal static class CGlobalVar
     {
         public static readonly Encoding GB2312 = Encoding.GetEncoding("GB2312");

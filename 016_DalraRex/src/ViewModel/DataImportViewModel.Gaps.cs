@@ -32,7 +32,7 @@ namespace DalraRex.ViewModel
         private bool IuN9bXUaoV;
         private System.Windows.Visibility hfs97imO3I;
         private ObservableCollection<jltz_info> EVc9qlIw4y;
-        /// <summary>The table the rows are written into: the opener's entity type (PIMVerificationViewModel.8 sets
+        /// <summary>The table the rows are written into: the opener's entity type (PIMVerificationViewModel.QueryAndImport sets
         /// LForigin to it; the entity types are named after their tables).</summary>
         private string s5p96WuRqQ { get { return LForigin; } }
 

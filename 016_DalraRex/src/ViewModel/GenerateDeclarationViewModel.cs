@@ -4,8 +4,8 @@ namespace DalraRex.ViewModel
 {
     /// <summary>
     /// The generate-declaration dialog's view model (WPF_Generate's DataContext). Its openers hand it the title, the
-    /// notice, the chosen grid column (PIMVerificationViewModel.9) or the declare type, list type and row ids
-    /// (JhfplViewModel.5).
+    /// notice, the chosen grid column (PIMVerificationViewModel.CommandMethods) or the declare type, list type and row ids
+    /// (JhfplViewModel.Events).
     /// </summary>
     public class GenerateDeclarationViewModel : ObservableObject
     {

@@ -35,7 +35,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// The filter of a month column (ColumnCode holds the month, as the columns are built in JhfplViewModel.3).
+        /// The filter of a month column (ColumnCode holds the month, as the columns are built in JhfplViewModel.ColumnsAndQuery).
         /// </summary>
         private static string WhereCase(ColumnTemp item)
         {

@@ -4,7 +4,7 @@ using ElraDor.Helper;
 namespace DalraRex.ViewModel
 {
     /// <summary>
-    /// Members the data import (DataImportViewModel.4/.5) calls back on the verification screen after it wrote rows.
+    /// Members the data import (DataImportViewModel.RowChecks/.Commands) calls back on the verification screen after it wrote rows.
     /// </summary>
     public partial class PIMVerificationViewModel
     {
@@ -47,7 +47,7 @@ namespace DalraRex.ViewModel
             get { return new RelayCommand(() => { RefreshDataMethod(); LoadingText = null; }); }
         }
 
-        /// <summary>After the feedback receipts are read (TradeFeedbackViewModel.2): the rows reload.</summary>
+        /// <summary>After the feedback receipts are read (TradeFeedbackViewModel.TimerAndDownload): the rows reload.</summary>
         public void PIMVerificationUpdate()
         {
             GetTableData();

@@ -3,7 +3,7 @@ using System.Windows;
 namespace DalraRex.ViewModel
 {
     /// <summary>
-    /// What the openers of the print options set (PIMVerificationViewModel.9 PrintDeclarationForm: IsDeclare, then
+    /// What the openers of the print options set (PIMVerificationViewModel.CommandMethods PrintDeclarationForm: IsDeclare, then
     /// Initialize; JHFPLView: Visibility, SetColumns).
     /// </summary>
     public partial class PrintingOptionsVM

@@ -43,7 +43,7 @@ namespace DalraRex.ViewModel
         /// <summary>False once a read fails; each run starts with it true.</summary>
         private bool errflag = true;
 
-        /// <summary>The logic object under the name .5 uses.</summary>
+        /// <summary>The logic object under the name .TableControls uses.</summary>
         private BizLogic biz { get { return ChJ7qUVity; } }
 
         private System.Windows.Visibility progressBarVisibility = System.Windows.Visibility.Collapsed;
@@ -62,19 +62,19 @@ namespace DalraRex.ViewModel
             set { readInPageIsEnable = value; RaisePropertyChanged("ReadInPageIsEnable"); }
         }
 
-        /// <summary>读入: the read of a feedback file (ReadInFiles, .10), from the read-in window.</summary>
+        /// <summary>读入: the read of a feedback file (ReadInFiles, .ReadInFiles), from the read-in window.</summary>
         public System.Windows.Input.ICommand ReadInFilesCommand
         {
             get { return new ElraDor.Helper.RelayCommand<System.Windows.Window>(ReadInFiles); }
         }
 
-        /// <summary>读入目录: the read of a folder of feedback files (ExecuteReadInCommand, .9).</summary>
+        /// <summary>读入目录: the read of a folder of feedback files (ExecuteReadInCommand, .ColumnsAndUpdate).</summary>
         public System.Windows.Input.ICommand ReadInDirectoryCommand
         {
             get { return new ElraDor.Helper.RelayCommand(ExecuteReadInCommand); }
         }
 
-        /// <summary>查看: the feedback details (ReadInFeedBackDatail, .10).</summary>
+        /// <summary>查看: the feedback details (ReadInFeedBackDatail, .ReadInFiles).</summary>
         public System.Windows.Input.ICommand FeedBackDetailCommand
         {
             get { return new ElraDor.Helper.RelayCommand(ReadInFeedBackDatail); }

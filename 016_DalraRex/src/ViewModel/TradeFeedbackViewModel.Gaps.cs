@@ -34,10 +34,10 @@ namespace DalraRex.ViewModel
         private string OmohSHSyw8;
         private string dGchfC5T2Q;
         private decimal Ip5hBTGvPU;
-        // Polling interval in seconds (.14 TimeStart); no file sets it, so it takes the 30 of .14's comment (0 would make Timer throw).
+        // Polling interval in seconds (.WindowHandlers TimeStart); no file sets it, so it takes the 30 of .WindowHandlers's comment (0 would make Timer throw).
         private int dr7h1ZGUxf = 30;
 
-        /// <summary>The feedback screen's first load (PIMVerificationViewModel.7 before it opens it).</summary>
+        /// <summary>The feedback screen's first load (PIMVerificationViewModel.PageAndTags before it opens it).</summary>
         public void InitData()
         {
             LoadData();
@@ -255,6 +255,6 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>Where the feedback screen opens (PIMVerificationViewModel.7): its tab index.</summary>
+    /// <summary>Where the feedback screen opens (PIMVerificationViewModel.PageAndTags): its tab index.</summary>
     public enum FeedBackState { Import }
 }

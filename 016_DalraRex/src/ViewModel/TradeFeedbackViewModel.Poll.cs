@@ -1,7 +1,7 @@
-// Members TradeFeedbackViewModel.2 (the feedback poll: Timer_Elapsed -> T_time -> QueryStatus -> DownloadFeedbackFile, and the
+// Members TradeFeedbackViewModel.TimerAndDownload (the feedback poll: Timer_Elapsed -> T_time -> QueryStatus -> DownloadFeedbackFile, and the
 // uncalled ReadFeedbackData) names and that stand nowhere, written from those uses: the month the poll handles, the download's
-// answers, the step each outcome runs, and the receipt-list statements over the table .2 itself writes (SBYZQ_QD, its
-// columns GXSJ/YSDM/JYFH/申报年月, the number sb_no), values quoted as .2's own statements quote them.
+// answers, the step each outcome runs, and the receipt-list statements over the table .TimerAndDownload itself writes (SBYZQ_QD, its
+// columns GXSJ/YSDM/JYFH/申报年月, the number sb_no), values quoted as .TimerAndDownload's own statements quote them.
 using System;
 using System.Data;
 using System.Linq;
