@@ -194,7 +194,7 @@ namespace SyneTia
 		[MethodImpl(MethodImplOptions.NoInlining)]		
 		internal static object GetString( int e)
 		{
-			return KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5( e);
+			return StringResources.HiddenStrings.Get( e);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]		

@@ -28,11 +28,11 @@ namespace SyneTia
                 // SysName is replaced only for the Yxts build, so the warning below names that
                 // system instead of the default one.
                 if (ETRIMP_Common.GlobalSystemParam.IsYxtsVersion)
-                    ETRIMP_Common.GlobalSystemParam.SysName = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12168);
+                    ETRIMP_Common.GlobalSystemParam.SysName = StringResources.HiddenStrings.Get(12168);
 
                 ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(
                                                                                null,
-                                                                               string.Format(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(12180), ETRIMP_Common.GlobalSystemParam.SysName),
+                                                                               string.Format(StringResources.HiddenStrings.Get(12180), ETRIMP_Common.GlobalSystemParam.SysName),
                                                                                global::ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.错误,
                                                                                global::ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning,
                                                                                global::ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);

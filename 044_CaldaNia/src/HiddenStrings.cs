@@ -5,7 +5,7 @@ namespace ResourceLookup
 {
     internal static class StringResources
     {
-        internal static string eWsfpO5YB(int index)
+        internal static string Get(int index)
         {
             return string.Empty;
         }

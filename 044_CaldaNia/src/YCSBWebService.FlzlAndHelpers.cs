@@ -317,7 +317,7 @@ namespace CaldaNia
         /// </summary>
         internal static object LookupString(int index)
         {
-            return ResourceLookup.StringResources.eWsfpO5YB(index);
+            return ResourceLookup.StringResources.Get(index);
         }
 
         /// <summary>

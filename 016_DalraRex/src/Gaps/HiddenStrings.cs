@@ -1,11 +1,11 @@
 // Stand-in for the obfuscator's hidden-string lookup (a string table read by number) that
 // Model/AdjustEntity.cs, DataImportViewModel.RowMatching.cs and TradeFeedbackViewModel.XmlTableRows.cs call. The table is
 // not in the repository: it holds no strings and no decoder, and every lookup returns string.Empty.
-namespace lrHInNdyuSHXU4QWah
+namespace StringResources
 {
-    internal static class l2FYn5CDtR2dqhoUdp
+    internal static class HiddenStrings
     {
-        internal static string XagwnwgPWP(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }

@@ -292,7 +292,7 @@ namespace DalraRex.Model
 
         private static string GetString(int id)
         {
-            return (string)lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(id);
+            return (string)StringResources.HiddenStrings.Get(id);
         }
     }
 }

@@ -27,18 +27,18 @@ namespace DalraRex.ViewModel
             listCellValue.ToList().ForEach((p => {
                 // The value is upper-cased first, so the comparison below ignores the case of the
                 // file's text. ToUpper throws if the cell value is null.
-                p.Value[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(20674)] = p.Value[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(20674)].ToUpper();
-                if (String.IsNullOrEmpty(p.Value[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(20674)]) || p.Value[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(20674)] == lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(21540))
+                p.Value[StringResources.HiddenStrings.Get(20674)] = p.Value[StringResources.HiddenStrings.Get(20674)].ToUpper();
+                if (String.IsNullOrEmpty(p.Value[StringResources.HiddenStrings.Get(20674)]) || p.Value[StringResources.HiddenStrings.Get(20674)] == StringResources.HiddenStrings.Get(21540))
                 {
                     // Collects keys by hgdjc_no. The first occurrence creates the list and later
                     // rows append to it, so duplicates are kept in file order.
                     if (!dicUpdateBgdHgdjc_no.Keys.Contains<string>(p.Value["hgdjc_no"]))
                     {
                         dicUpdateBgdHgdjc_no.Add(p.Value["hgdjc_no"], new List<string>());
-                        dicUpdateBgdHgdjc_no[p.Value["hgdjc_no"]].Add(p.Value[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(16280)]);
+                        dicUpdateBgdHgdjc_no[p.Value["hgdjc_no"]].Add(p.Value[StringResources.HiddenStrings.Get(16280)]);
                     }
                     else
-                        dicUpdateBgdHgdjc_no[p.Value["hgdjc_no"]].Add(p.Value[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(16280)]);
+                        dicUpdateBgdHgdjc_no[p.Value["hgdjc_no"]].Add(p.Value[StringResources.HiddenStrings.Get(16280)]);
                 }
                 sqlList.Add(dataBiz.InsertSql(importDbName, p.Value));
             }));
@@ -55,12 +55,12 @@ namespace DalraRex.ViewModel
         {
             // Matches only when the key equals the file row's key and ljdate lies within the row's
             // range, with both ends inclusive.
-            return i[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(11196)].Equals(dicDateRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(11196)]) && (CommonFunctions.ToDateTime(i[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(63572)].ToString()) <= ljdate && CommonFunctions.ToDateTime(i[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(63590)].ToString()) >= ljdate);
+            return i[StringResources.HiddenStrings.Get(11196)].Equals(dicDateRow[StringResources.HiddenStrings.Get(11196)]) && (CommonFunctions.ToDateTime(i[StringResources.HiddenStrings.Get(63572)].ToString()) <= ljdate && CommonFunctions.ToDateTime(i[StringResources.HiddenStrings.Get(63590)].ToString()) >= ljdate);
         }
 
         private bool IsTdCodeMatch(DataRow i, string tdcode)
         {
-            return i[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(23660)].Equals(tdcode);
+            return i[StringResources.HiddenStrings.Get(23660)].Equals(tdcode);
         }
 
         private bool IsHgCodeMatch(DataRow i, string hgcode)

@@ -20,14 +20,14 @@ namespace DalraRex.ViewModel
         
             // If the code has no entry, nodeName stays empty and the lookup path is built without
             // it.
-            Dictionary<string, string> nodeNames = SQohgGMpIH.Get_NewbzdsDm_List(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(7280), lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10098));
+            Dictionary<string, string> nodeNames = SQohgGMpIH.Get_NewbzdsDm_List(StringResources.HiddenStrings.Get(7280), StringResources.HiddenStrings.Get(10098));
             if (nodeNames.Keys.Contains(tableCode))
                 nodeName = nodeNames[tableCode];
         
             XmlNamespaceManager board = new XmlNamespaceManager(xmlDoc.NameTable);
-            board.AddNamespace(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(6902), namespaceUri);
+            board.AddNamespace(StringResources.HiddenStrings.Get(6902), namespaceUri);
         
-            XmlNode tableNode = xmlDoc.SelectSingleNode(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10118) + nodeName + lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10140), board);
+            XmlNode tableNode = xmlDoc.SelectSingleNode(StringResources.HiddenStrings.Get(10118) + nodeName + StringResources.HiddenStrings.Get(10140), board);
             // A document without the table node changes neither the count nor the data set.
             if (tableNode == null) return;
 
@@ -47,7 +47,7 @@ namespace DalraRex.ViewModel
             DataTable table = dataSet.Tables[0];
             // A null cell is read as a fixed default string before conversion; DBNull is not null
             // here and goes through ToString.
-            Func<DataRow, string, decimal> cellValue = (row, column) => CommonFunctions.ToDecimal(row[column] == null ? lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(2566) : row[column].ToString());
+            Func<DataRow, string, decimal> cellValue = (row, column) => CommonFunctions.ToDecimal(row[column] == null ? StringResources.HiddenStrings.Get(2566) : row[column].ToString());
 
             foreach (XmlNode rowNode in tableNode.ChildNodes)
             {
@@ -59,20 +59,20 @@ namespace DalraRex.ViewModel
                     targetColumn = SQohgGMpIH.EditColumnName(targetColumn, declare.TabName);
                     // Blank values and this marker are skipped before any date handling, leaving
                     // the column at its default.
-                    if (fieldNode.InnerText.Trim() == "" || fieldNode.InnerText == lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10152))
+                    if (fieldNode.InnerText.Trim() == "" || fieldNode.InnerText == StringResources.HiddenStrings.Get(10152))
                         continue;
 
                     DateTime date;
                     // Only text containing both markers and parsing as a date is rewritten to the
                     // fixed format, so plain numbers are never taken as dates.
-                    if (fieldNode.InnerText.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10176)) && fieldNode.InnerText.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10182)) && DateTime.TryParse(fieldNode.InnerText, out date))
-                        fieldNode.InnerText = date.ToString(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10188));
+                    if (fieldNode.InnerText.Contains(StringResources.HiddenStrings.Get(10176)) && fieldNode.InnerText.Contains(StringResources.HiddenStrings.Get(10182)) && DateTime.TryParse(fieldNode.InnerText, out date))
+                        fieldNode.InnerText = date.ToString(StringResources.HiddenStrings.Get(10188));
 
                     // These two markers are dropped except for three columns, which instead
                     // receive today's date.
-                    if (lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10152).Equals(fieldNode.InnerText) || lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10212).Equals(fieldNode.InnerText))
+                    if (StringResources.HiddenStrings.Get(10152).Equals(fieldNode.InnerText) || StringResources.HiddenStrings.Get(10212).Equals(fieldNode.InnerText))
                     {
-                        if (!lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10236).Equals(sourceColumn) && !lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10252).Equals(sourceColumn) && !lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10268).Equals(sourceColumn))
+                        if (!StringResources.HiddenStrings.Get(10236).Equals(sourceColumn) && !StringResources.HiddenStrings.Get(10252).Equals(sourceColumn) && !StringResources.HiddenStrings.Get(10268).Equals(sourceColumn))
                             continue;
                         fieldNode.InnerText = DateTime.Now.ToShortDateString();
                     }
@@ -89,14 +89,14 @@ namespace DalraRex.ViewModel
                         else
                             newRow[targetColumn] = value;
                     }
-                    else if (sourceColumn == lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10284) || sourceColumn == lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10294) || sourceColumn == lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10306))
+                    else if (sourceColumn == StringResources.HiddenStrings.Get(10284) || sourceColumn == StringResources.HiddenStrings.Get(10294) || sourceColumn == StringResources.HiddenStrings.Get(10306))
                     {
-                        if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(8658)))
-                            newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(8658)] = value;
-                        else if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10318)))
-                            newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10318)] = value;
-                        else if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10332)))
-                            newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10332)] = value;
+                        if (table.Columns.Contains(StringResources.HiddenStrings.Get(8658)))
+                            newRow[StringResources.HiddenStrings.Get(8658)] = value;
+                        else if (table.Columns.Contains(StringResources.HiddenStrings.Get(10318)))
+                            newRow[StringResources.HiddenStrings.Get(10318)] = value;
+                        else if (table.Columns.Contains(StringResources.HiddenStrings.Get(10332)))
+                            newRow[StringResources.HiddenStrings.Get(10332)] = value;
                     }
                 }
 
@@ -107,44 +107,44 @@ namespace DalraRex.ViewModel
 
                 // Each added row gets a new GUID key in the first matching key column, falling
                 // back to the first column of the table.
-                if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10346)))
-                    newRow[table.Columns[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10346)].ColumnName] = Guid.NewGuid().ToString();
-                else if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10364)))
-                    newRow[table.Columns[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10364)].ColumnName] = Guid.NewGuid().ToString();
+                if (table.Columns.Contains(StringResources.HiddenStrings.Get(10346)))
+                    newRow[table.Columns[StringResources.HiddenStrings.Get(10346)].ColumnName] = Guid.NewGuid().ToString();
+                else if (table.Columns.Contains(StringResources.HiddenStrings.Get(10364)))
+                    newRow[table.Columns[StringResources.HiddenStrings.Get(10364)].ColumnName] = Guid.NewGuid().ToString();
                 else
                     newRow[table.Columns[0].ColumnName] = Guid.NewGuid().ToString();
 
                 // The total is computed only after every field of the row is copied, so all four
                 // parts are present; a missing or blank part counts through cellValue rather than
                 // failing.
-                if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10392)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10416)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10440)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10462)) && declare.TabName.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10484)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10500)))
+                if (table.Columns.Contains(StringResources.HiddenStrings.Get(10392)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10416)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10440)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10462)) && declare.TabName.Contains(StringResources.HiddenStrings.Get(10484)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10500)))
                 {
-                    newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10500)] = cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10392)) + cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10416)) + cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10440)) + cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10462));
+                    newRow[StringResources.HiddenStrings.Get(10500)] = cellValue(newRow, StringResources.HiddenStrings.Get(10392)) + cellValue(newRow, StringResources.HiddenStrings.Get(10416)) + cellValue(newRow, StringResources.HiddenStrings.Get(10440)) + cellValue(newRow, StringResources.HiddenStrings.Get(10462));
                 }
 
-                if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10520)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10538)) && declare.TabName.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10484)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10562)))
+                if (table.Columns.Contains(StringResources.HiddenStrings.Get(10520)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10538)) && declare.TabName.Contains(StringResources.HiddenStrings.Get(10484)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10562)))
                 {
-                    newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10562)] = cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10520)) + cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10538));
+                    newRow[StringResources.HiddenStrings.Get(10562)] = cellValue(newRow, StringResources.HiddenStrings.Get(10520)) + cellValue(newRow, StringResources.HiddenStrings.Get(10538));
                 }
 
-                if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10590)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10608)) && declare.TabName.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10484)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10632)))
+                if (table.Columns.Contains(StringResources.HiddenStrings.Get(10590)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10608)) && declare.TabName.Contains(StringResources.HiddenStrings.Get(10484)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10632)))
                 {
-                    newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10632)] = cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10590)) + cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10608));
+                    newRow[StringResources.HiddenStrings.Get(10632)] = cellValue(newRow, StringResources.HiddenStrings.Get(10590)) + cellValue(newRow, StringResources.HiddenStrings.Get(10608));
                 }
 
-                if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10660)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10676)) && declare.TabName.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10692)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10708)))
+                if (table.Columns.Contains(StringResources.HiddenStrings.Get(10660)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10676)) && declare.TabName.Contains(StringResources.HiddenStrings.Get(10692)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10708)))
                 {
-                    newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10708)] = cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10660)) + cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10676));
+                    newRow[StringResources.HiddenStrings.Get(10708)] = cellValue(newRow, StringResources.HiddenStrings.Get(10660)) + cellValue(newRow, StringResources.HiddenStrings.Get(10676));
                 }
 
-                if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10728)) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10748)) && declare.TabName == lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10758) && table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10784)))
+                if (table.Columns.Contains(StringResources.HiddenStrings.Get(10728)) && table.Columns.Contains(StringResources.HiddenStrings.Get(10748)) && declare.TabName == StringResources.HiddenStrings.Get(10758) && table.Columns.Contains(StringResources.HiddenStrings.Get(10784)))
                 {
-                    decimal amount = cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10728));
-                    decimal rate = cellValue(newRow, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10748));
+                    decimal amount = cellValue(newRow, StringResources.HiddenStrings.Get(10728));
+                    decimal rate = cellValue(newRow, StringResources.HiddenStrings.Get(10748));
                     // The rate is taken as a percentage and the result is rounded half away from
                     // zero to two places, e.g. 250 at rate 13 gives 32.50, and 0.125 rounds to
                     // 0.13.
-                    newRow[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10784)] = Math.Round(amount * rate / 100m, 2, MidpointRounding.AwayFromZero);
+                    newRow[StringResources.HiddenStrings.Get(10784)] = Math.Round(amount * rate / 100m, 2, MidpointRounding.AwayFromZero);
                 }
 
                 table.Rows.Add(newRow);
@@ -155,38 +155,38 @@ namespace DalraRex.ViewModel
             CmcodeMbClForXml(tableNode, codeMap, table);
         
             // Defaults are written to every row, overwriting any value read from the file.
-            if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(8658)) || table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10332)) || table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10798)) || table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10816)) || table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10834)) || table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10318)))
+            if (table.Columns.Contains(StringResources.HiddenStrings.Get(8658)) || table.Columns.Contains(StringResources.HiddenStrings.Get(10332)) || table.Columns.Contains(StringResources.HiddenStrings.Get(10798)) || table.Columns.Contains(StringResources.HiddenStrings.Get(10816)) || table.Columns.Contains(StringResources.HiddenStrings.Get(10834)) || table.Columns.Contains(StringResources.HiddenStrings.Get(10318)))
             {
                 foreach (DataRow vm in table.Rows)
                 {
-                    if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10798)))
+                    if (table.Columns.Contains(StringResources.HiddenStrings.Get(10798)))
                     {
-                        vm[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10798)] = lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10852);
+                        vm[StringResources.HiddenStrings.Get(10798)] = StringResources.HiddenStrings.Get(10852);
                     }
         
-                    if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10816)))
+                    if (table.Columns.Contains(StringResources.HiddenStrings.Get(10816)))
                     {
-                        vm[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10816)] = lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10852);
+                        vm[StringResources.HiddenStrings.Get(10816)] = StringResources.HiddenStrings.Get(10852);
                     }
         
                     // One table is left out of this default by name.
-                    if (table.Columns.Contains(lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10834)) && table.TableName != lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10858))
+                    if (table.Columns.Contains(StringResources.HiddenStrings.Get(10834)) && table.TableName != StringResources.HiddenStrings.Get(10858))
                     {
-                        vm[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10834)] = lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10880);
+                        vm[StringResources.HiddenStrings.Get(10834)] = StringResources.HiddenStrings.Get(10880);
                     }
                 }
             }
         
-            if (tableCode == lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10886))
+            if (tableCode == StringResources.HiddenStrings.Get(10886))
             {
                 foreach (DataRow pi in table.Rows)
                 {
                     // A six-character prefix goes to one column and the rest to the other; a value
                     // shorter than six characters leaves both columns unchanged.
-                    if (pi[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10708)].ToString().Length >= 6)
+                    if (pi[StringResources.HiddenStrings.Get(10708)].ToString().Length >= 6)
                     {
-                        pi[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10660)] = pi[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10708)].ToString().Substring(0, 6);
-                        pi[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10676)] = pi[lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10708)].ToString().Substring(6);
+                        pi[StringResources.HiddenStrings.Get(10660)] = pi[StringResources.HiddenStrings.Get(10708)].ToString().Substring(0, 6);
+                        pi[StringResources.HiddenStrings.Get(10676)] = pi[StringResources.HiddenStrings.Get(10708)].ToString().Substring(6);
                     }
                 }
             }
@@ -199,7 +199,7 @@ namespace DalraRex.ViewModel
         {
             // Any failure is logged and swallowed, so callers get no exception and rows added
             // before the failure stay in the table.
-            CommonFunctions.WriteExceptionLog(ex, lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10912));
+            CommonFunctions.WriteExceptionLog(ex, StringResources.HiddenStrings.Get(10912));
         }
     }
 
@@ -209,12 +209,12 @@ namespace DalraRex.ViewModel
         // Only the two named tables are sorted; others keep file order.
         if (dataTable == null || dataTable.Rows.Count == 0)
             return;
-        if (dataTable.TableName != lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(8718) && dataTable.TableName != lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(8788))
+        if (dataTable.TableName != StringResources.HiddenStrings.Get(8718) && dataTable.TableName != StringResources.HiddenStrings.Get(8788))
             return;
 
         using (DataView dv = new DataView(dataTable))
         {
-            dv.Sort = lrHInNdyuSHXU4QWah.l2FYn5CDtR2dqhoUdp.XagwnwgPWP(10926);
+            dv.Sort = StringResources.HiddenStrings.Get(10926);
             using (DataTable sortedTable = dv.ToTable())
             {
                 // The table is cleared and refilled from the sorted copy so the same instance, and

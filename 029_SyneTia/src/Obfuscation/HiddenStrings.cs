@@ -1,34 +1,34 @@
 // Stand-in for the obfuscator's hidden-string tables that SyneTia looks strings up in by number
-// (KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5, YMebJhbwO5SeHRUctLW.UaHAWxdVIShK10JeV2N.piR0Lijqax,
-// BJJCvIE1wZ7KcPGWnh.StringResources.pCQ95xCIM7). They hold no strings and no decoder: every lookup
+// (StringResources.HiddenStrings.Get, StringResources.SecondHiddenStrings.Get,
+// StringResources.StringResources.Get). They hold no strings and no decoder: every lookup
 // returns string.Empty.
-namespace KmdHBqlPgPCfjsVTL42
+namespace StringResources
 {
-    internal static class AlaSnFlaW22Mwc0jVUk
+    internal static class HiddenStrings
     {
-        internal static string TlLuxoyhO5(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }
     }
 }
 
-namespace YMebJhbwO5SeHRUctLW
+namespace StringResources
 {
-    internal static class UaHAWxdVIShK10JeV2N
+    internal static class SecondHiddenStrings
     {
-        internal static string piR0Lijqax(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }
     }
 }
 
-namespace BJJCvIE1wZ7KcPGWnh
+namespace StringResources
 {
     internal static class StringResources
     {
-        internal static string pCQ95xCIM7(int id)
+        internal static string Get(int id)
         {
             return string.Empty;
         }

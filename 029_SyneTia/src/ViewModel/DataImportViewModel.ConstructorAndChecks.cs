@@ -114,13 +114,13 @@ namespace SyneTia.ViewModel
         {
             int length = 0;
             // Throws if the key or its setting entry is absent, or if the value is not numeric.
-            string value = dic[key][KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(4580)];
-            if (value.Contains(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(2978)))
+            string value = dic[key][StringResources.HiddenStrings.Get(4580)];
+            if (value.Contains(StringResources.HiddenStrings.Get(2978)))
             {
                 // A comma-separated setting such as "10,2" takes its first number as the length.
                 length = Convert.ToInt32(value.Split(',')[0]);
             }
-            else if (value.Equals(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6596)))
+            else if (value.Equals(StringResources.HiddenStrings.Get(6596)))
             {
                 // This keyword setting maps to a fixed maximum of 254. In GetMinLength the same
                 // keyword maps to 0.
@@ -142,12 +142,12 @@ namespace SyneTia.ViewModel
         int GetMinLength(Dictionary<string, Dictionary<string, string>> dic, string key)
         {
             int length = 0;
-            string value = dic[key][KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6608)];
-            if (value.Contains(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(2978)))
+            string value = dic[key][StringResources.HiddenStrings.Get(6608)];
+            if (value.Contains(StringResources.HiddenStrings.Get(2978)))
             {
                 length = Convert.ToInt32(value.Split(',')[0]);
             }
-            else if (value.Equals(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6596)))
+            else if (value.Equals(StringResources.HiddenStrings.Get(6596)))
             {
                 length = 0;
             }
@@ -181,7 +181,7 @@ namespace SyneTia.ViewModel
                     // where the format allows none.
                     if (format.Length == 1 && value.Length == 2)
                     {
-                        result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6630);
+                        result = StringResources.HiddenStrings.Get(6630);
                     }
                     else if (format.Length >= 1 && value.Length == 1)
                     {
@@ -191,7 +191,7 @@ namespace SyneTia.ViewModel
                         int integerLength = format.Length == 1 ? Convert.ToInt32(format[0]) : Convert.ToInt32(format[0]) - Convert.ToInt32(format[1]) - 1;
                         if (value[0].Length > integerLength)
                         {
-                            result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6646);
+                            result = StringResources.HiddenStrings.Get(6646);
                         }
                     }
                     else
@@ -201,15 +201,15 @@ namespace SyneTia.ViewModel
                         int totalLength = value[0].Length + value[1].Length + 1;
                         if (totalLength > Convert.ToInt32(format[0]))
                         {
-                            result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6674);
+                            result = StringResources.HiddenStrings.Get(6674);
                         }
                         else if (value[0].Length > Convert.ToInt32(format[0]) - Convert.ToInt32(format[1]) - 1)
                         {
-                            result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6646);
+                            result = StringResources.HiddenStrings.Get(6646);
                         }
                         else if (value[1].Length > Convert.ToInt32(format[1]))
                         {
-                            result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6694);
+                            result = StringResources.HiddenStrings.Get(6694);
                         }
                     }
                 }
@@ -230,29 +230,29 @@ namespace SyneTia.ViewModel
         string GetTypeText(string p)
         {
             string result = "";
-            if (p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6722)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6748))
+            if (p == StringResources.HiddenStrings.Get(6722)
+                || p == StringResources.HiddenStrings.Get(6748))
             {
-                result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6934);
+                result = StringResources.HiddenStrings.Get(6934);
             }
-            else if (p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6774)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6800)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6826)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6854)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6880)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6908))
+            else if (p == StringResources.HiddenStrings.Get(6774)
+                || p == StringResources.HiddenStrings.Get(6800)
+                || p == StringResources.HiddenStrings.Get(6826)
+                || p == StringResources.HiddenStrings.Get(6854)
+                || p == StringResources.HiddenStrings.Get(6880)
+                || p == StringResources.HiddenStrings.Get(6908))
             {
-                result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(6976);
+                result = StringResources.HiddenStrings.Get(6976);
             }
-            else if (p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(1462)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(1366)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(566)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(518)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(470)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(710)
-                || p == KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(614))
+            else if (p == StringResources.HiddenStrings.Get(1462)
+                || p == StringResources.HiddenStrings.Get(1366)
+                || p == StringResources.HiddenStrings.Get(566)
+                || p == StringResources.HiddenStrings.Get(518)
+                || p == StringResources.HiddenStrings.Get(470)
+                || p == StringResources.HiddenStrings.Get(710)
+                || p == StringResources.HiddenStrings.Get(614))
             {
-                result = KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(7014);
+                result = StringResources.HiddenStrings.Get(7014);
             }
             return result;
         }
@@ -332,7 +332,7 @@ namespace SyneTia.ViewModel
             // CODE setting's flag parses as true. Otherwise the method returns without adding
             // errors.
             if (!dt.Columns.Contains("CODE")
-                || !Convert.ToBoolean(dic["CODE"][KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(3326)])
+                || !Convert.ToBoolean(dic["CODE"][StringResources.HiddenStrings.Get(3326)])
                 || !dt.Columns.Contains("NAME")
                 || !dt.Columns.Contains("DATAERROR")
                 || !dt.Columns.Contains("C_CODE"))
@@ -380,7 +380,7 @@ namespace SyneTia.ViewModel
                             DataTable table = ds.Tables[0];
                             for (int i = 0; i < table.Rows.Count; i++)
                             {
-                                int noteC = Convert.ToInt32(table.Rows[i][KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(7096)].ToString());
+                                int noteC = Convert.ToInt32(table.Rows[i][StringResources.HiddenStrings.Get(7096)].ToString());
                                 // Each stored error row adds one entry to the caller's list, keyed
                                 // by the spreadsheet row number read from the table.
                                 list.Add(new ExcelImportErrorInfo() { ImportRowNum = noteC, ImportDataResult = "数据验证失败", ImportResultInfo = "(" + noteC + ")数据不全有误的,请检查对应位置" });
@@ -413,11 +413,11 @@ namespace SyneTia.ViewModel
         {
             // A new list is built on every call, so callers may change it freely.
             List<string> items = new List<string>();
-            items.Add(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(7176));
-            items.Add(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(7188));
-            items.Add(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(7200));
-            items.Add(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(7218));
-            items.Add(KmdHBqlPgPCfjsVTL42.AlaSnFlaW22Mwc0jVUk.TlLuxoyhO5(7226));
+            items.Add(StringResources.HiddenStrings.Get(7176));
+            items.Add(StringResources.HiddenStrings.Get(7188));
+            items.Add(StringResources.HiddenStrings.Get(7200));
+            items.Add(StringResources.HiddenStrings.Get(7218));
+            items.Add(StringResources.HiddenStrings.Get(7226));
             return items;
         }
         #endregion

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using SyneTiaBizLogic;
 using ETRIMP_Common;
 using ElraDor.WPFWindow;
-using BJJCvIE1wZ7KcPGWnh;
+using StringResources;
 using App.Bootstrap;
 
 namespace App.Launcher
@@ -19,7 +19,7 @@ namespace App.Launcher
             if (!new CertificationCollectingQuery().CheckGlobleParam(args))
             {
                 // The owner is null because no window exists yet at this point.
-                ETRIMP_MessageBoxWPF.Show(null, String.Format(StringResources.pCQ95xCIM7(28134), GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
+                ETRIMP_MessageBoxWPF.Show(null, String.Format(StringResources.StringResources.Get(28134), GlobalSystemParam.SysName), ETRIMP_MessageBoxCaption.Information, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
             }
 
