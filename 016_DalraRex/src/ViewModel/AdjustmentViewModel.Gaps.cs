@@ -22,7 +22,7 @@ namespace DalraRex.ViewModel
         /// Hidden-string lookup (a string table read by number, not in the repository): holds no
         /// strings and no decoder, and returns string.Empty.
         /// </summary>
-        private static string TtxEkKYZlIktaCWiG6s(int id)
+        private static string HiddenString(int id)
         {
             return string.Empty;
         }

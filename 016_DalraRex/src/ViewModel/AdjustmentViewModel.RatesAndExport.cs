@@ -51,10 +51,10 @@ namespace DalraRex.ViewModel
                 }
                 foreach (var item in GaPb7jFRYx)
                 {
-                    var queryDay = string.Format(TtxEkKYZlIktaCWiG6s(35348), item.ys_invoice_date.Substring(0, 4), item.ys_invoice_date.Substring(4, 2), wIqbr5imXQ);
-                    if (TtxEkKYZlIktaCWiG6s(2926) != wIqbr5imXQ && Convert.ToInt32(item.ys_invoice_date.Substring(0, 4)) < 2016)
+                    var queryDay = string.Format(HiddenString(35348), item.ys_invoice_date.Substring(0, 4), item.ys_invoice_date.Substring(4, 2), wIqbr5imXQ);
+                    if (HiddenString(2926) != wIqbr5imXQ && Convert.ToInt32(item.ys_invoice_date.Substring(0, 4)) < 2016)
                     {
-                        queryDay = string.Format(TtxEkKYZlIktaCWiG6s(35348), item.ys_invoice_date.Substring(0, 4), item.ys_invoice_date.Substring(4, 2), TtxEkKYZlIktaCWiG6s(2926));
+                        queryDay = string.Format(HiddenString(35348), item.ys_invoice_date.Substring(0, 4), item.ys_invoice_date.Substring(4, 2), HiddenString(2926));
                     }
                     if (msg != queryDay)
                     {
@@ -76,21 +76,21 @@ namespace DalraRex.ViewModel
                     for (var columnIndex = 1; columnIndex < femb3FWP1j.Columns.Count; columnIndex++)
                     {
                         var value = femb3FWP1j.Columns[columnIndex].ColumnName;
-                        if (value == TtxEkKYZlIktaCWiG6s(35374))
+                        if (value == HiddenString(35374))
                         {
-                            value = TtxEkKYZlIktaCWiG6s(35382);
+                            value = HiddenString(35382);
                         }
-                        if (value == TtxEkKYZlIktaCWiG6s(35392))
+                        if (value == HiddenString(35392))
                         {
-                            value = TtxEkKYZlIktaCWiG6s(35400);
+                            value = HiddenString(35400);
                         }
-                        if (value == TtxEkKYZlIktaCWiG6s(35408))
+                        if (value == HiddenString(35408))
                         {
-                            value = TtxEkKYZlIktaCWiG6s(35416);
+                            value = HiddenString(35416);
                         }
-                        if (value == TtxEkKYZlIktaCWiG6s(35428))
+                        if (value == HiddenString(35428))
                         {
-                            value = TtxEkKYZlIktaCWiG6s(35436);
+                            value = HiddenString(35436);
                         }
                         if (value == item.currency_cd)
                         {
@@ -104,9 +104,9 @@ namespace DalraRex.ViewModel
                             break;
                         }
                     }
-                    if (item.currency_cd == TtxEkKYZlIktaCWiG6s(35450) && item.calcul_exchange_rate == 0)
+                    if (item.currency_cd == HiddenString(35450) && item.calcul_exchange_rate == 0)
                     {
-                        item.calcul_exchange_rate = Convert.ToDecimal(TtxEkKYZlIktaCWiG6s(4178));
+                        item.calcul_exchange_rate = Convert.ToDecimal(HiddenString(4178));
                     }
                 }
             }
@@ -122,7 +122,7 @@ namespace DalraRex.ViewModel
             {
                 if (DataCollection.Count <= 0)
                 {
-                    ETRIMP_MessageBoxWPF.Show(null, TtxEkKYZlIktaCWiG6s(20660));
+                    ETRIMP_MessageBoxWPF.Show(null, HiddenString(20660));
                     return;
                 }
                 var window = new WPF_DataExport { Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive) };
@@ -134,12 +134,12 @@ namespace DalraRex.ViewModel
                     dc.Caption = item.Value;
                     DT.Columns.Add(dc);
                 }
-                ((DataExportViewModel)window.DataContext).WPF_DataExport(DataCollection, DT, false, TtxEkKYZlIktaCWiG6s(43308), EntityAttribute, null, null);
+                ((DataExportViewModel)window.DataContext).WPF_DataExport(DataCollection, DT, false, HiddenString(43308), EntityAttribute, null, null);
                 ((Window)window).ShowDialog();
             }
             catch (Exception ex)
             {
-                Exception(ex, TtxEkKYZlIktaCWiG6s(1864));
+                Exception(ex, HiddenString(1864));
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -193,7 +193,7 @@ namespace DalraRex.ViewModel
             sb1.Append($@")VALUES(");
             sb1.Append($@"'{EscapeSqlLiteral(item.bgd_no)}'");
             sb1.Append($@",'{EscapeSqlLiteral(item.spxh)}'");
-            sb1.Append(TtxEkKYZlIktaCWiG6s(17452));
+            sb1.Append(HiddenString(17452));
 
             sb1.Append($@",'{Guid.NewGuid()}'");
             sb1.Append($@",'{EscapeSqlLiteral(sb_ym)}'");
@@ -222,7 +222,7 @@ namespace DalraRex.ViewModel
             sb1.Append($@",'{EscapeSqlLiteral(item.fd_qnt)}'");
             sb1.Append($@",'{EscapeSqlLiteral(item.yb_amt)}'");
 
-            if (item.yb_bz == TtxEkKYZlIktaCWiG6s(17756))
+            if (item.yb_bz == HiddenString(17756))
             {
                 sb1.Append($@",'{EscapeSqlLiteral(item.yb_amt2)}'");
             }
@@ -237,14 +237,14 @@ namespace DalraRex.ViewModel
               
             if (item.scbhdzzch.StartsWith("0099"))  
             {
-                sb1.Append(TtxEkKYZlIktaCWiG6s(2556));
+                sb1.Append(HiddenString(2556));
             }
             else
             {
                 sb1.Append($@",'{EscapeSqlLiteral(item.year)}'");
             }
             
-            sb1.Append(TtxEkKYZlIktaCWiG6s(17766));
+            sb1.Append(HiddenString(17766));
             sb1.Append($@",'{EscapeSqlLiteral(item.kacode)}'");
             sb1.Append($@",'BT'");
             sb1.Append($@")");

@@ -49,7 +49,7 @@ namespace SyneTia.ViewModel
             {
                 // The count is formatted into display text before statuses are translated. An
                 // empty list still shows a count of zero.
-                FontSize = (string)FormatText(Je25cLIsgr5fm9F0000(25248), shfkList.Count);
+                FontSize = (string)FormatText(HiddenString(25248), shfkList.Count);
                 //更改翻译
                 ChangeMean();
             }
@@ -87,13 +87,13 @@ namespace SyneTia.ViewModel
                     if (ChangeMean_Dictionary == null)
                     {
                         Dictionary<string, int> statusDictionary = new Dictionary<string, int>(7);
-                        statusDictionary.Add((string)Je25cLIsgr5fm9F0000(25274), 0);
-                        statusDictionary.Add((string)Je25cLIsgr5fm9F0000(25302), 1);
-                        statusDictionary.Add((string)Je25cLIsgr5fm9F0000(25326), 2);
-                        statusDictionary.Add((string)Je25cLIsgr5fm9F0000(7326), 3);
-                        statusDictionary.Add((string)Je25cLIsgr5fm9F0000(7350), 4);
-                        statusDictionary.Add((string)Je25cLIsgr5fm9F0000(7374), 5);
-                        statusDictionary.Add((string)Je25cLIsgr5fm9F0000(25358), 6);
+                        statusDictionary.Add((string)HiddenString(25274), 0);
+                        statusDictionary.Add((string)HiddenString(25302), 1);
+                        statusDictionary.Add((string)HiddenString(25326), 2);
+                        statusDictionary.Add((string)HiddenString(7326), 3);
+                        statusDictionary.Add((string)HiddenString(7350), 4);
+                        statusDictionary.Add((string)HiddenString(7374), 5);
+                        statusDictionary.Add((string)HiddenString(25358), 6);
                         ChangeMean_Dictionary = statusDictionary;
                     }
 
@@ -104,25 +104,25 @@ namespace SyneTia.ViewModel
                         switch (c)
                         {
                             case 0:
-                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25382));
+                                SetDetailMean(entity, HiddenString(25382));
                                 break;
                             case 1:
-                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25394));
+                                SetDetailMean(entity, HiddenString(25394));
                                 break;
                             case 2:
-                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25406));
+                                SetDetailMean(entity, HiddenString(25406));
                                 break;
                             case 3:
-                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25418));
+                                SetDetailMean(entity, HiddenString(25418));
                                 break;
                             case 4:
-                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25430));
+                                SetDetailMean(entity, HiddenString(25430));
                                 break;
                             case 5:
-                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25442));
+                                SetDetailMean(entity, HiddenString(25442));
                                 break;
                             case 6:
-                                SetDetailMean(entity, Je25cLIsgr5fm9F0000(25456));
+                                SetDetailMean(entity, HiddenString(25456));
                                 break;
                         }
                     }
@@ -201,7 +201,7 @@ namespace SyneTia.ViewModel
 
             foreach (KeyValuePair<string, IDataInfo> kvlOne in collection)
             {
-                if ((string)GetSBFlagValue(kvlOne.Value) != (string)Je25cLIsgr5fm9F0000(17330))
+                if ((string)GetSBFlagValue(kvlOne.Value) != (string)HiddenString(17330))
                 {
                     isJustOne = true;
                     break;
@@ -232,7 +232,7 @@ namespace SyneTia.ViewModel
                     break;
                 }
                 objPrperty = objPropertyArray[index];
-                if (objPrperty.Name.Equals(Je25cLIsgr5fm9F0000(3444)))
+                if (objPrperty.Name.Equals(HiddenString(3444)))
                 {
                     // Reads the value from the first selected row as a reference. If that row
                     // lacks the property, the reference stays as an empty string.
@@ -252,7 +252,7 @@ namespace SyneTia.ViewModel
                 for (index = 0; index < objPropertyArray.Length; index++)
                 {
                     objPrperty = objPropertyArray[index];
-                    if (objPrperty.Name.Equals(Je25cLIsgr5fm9F0000(3444)))
+                    if (objPrperty.Name.Equals(HiddenString(3444)))
                     {
                         // Rows without the property are skipped and count as matching. A null
                         // property value throws on ToString.
@@ -276,8 +276,8 @@ namespace SyneTia.ViewModel
         private void LoadXMLSetting()
         {
             Dictionary<string, Dictionary<string, string>> entitiesValueObjects = LoadEntitiesDictionary(
-                (string)Je25cLIsgr5fm9F0000(14510),
-                (string)Je25cLIsgr5fm9F0000(3360)
+                (string)HiddenString(14510),
+                (string)HiddenString(3360)
             );
             // The map is cleared before loading, so a failed or empty load leaves it empty rather
             // than stale.
@@ -302,7 +302,7 @@ namespace SyneTia.ViewModel
             foreach (Dictionary<string, string> properties in enumColumns)
             {
                 // Add throws if two matching entries share a key.
-                BKyG49bi6j.Add(properties[(string)Je25cLIsgr5fm9F0000(20402)], properties[(string)Je25cLIsgr5fm9F0000(3360)]);
+                BKyG49bi6j.Add(properties[(string)HiddenString(20402)], properties[(string)HiddenString(3360)]);
             }
         }
 
@@ -318,7 +318,7 @@ namespace SyneTia.ViewModel
 
             // The settings file is resolved against the application base directory, not the
             // working directory.
-            string fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (string)Je25cLIsgr5fm9F0000(25468));
+            string fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (string)HiddenString(25468));
 
             XmlDocument doc = new XmlDocument();
             // With no resolver, external DTDs and entities are not fetched while the document
@@ -340,10 +340,10 @@ namespace SyneTia.ViewModel
                 XmlElement root = doc.DocumentElement;
                 if (root != null)
                 {
-                    var entities = root.SelectNodes((string)Je25cLIsgr5fm9F0000(25526) + entityName + (string)Je25cLIsgr5fm9F0000(25534));
+                    var entities = root.SelectNodes((string)HiddenString(25526) + entityName + (string)HiddenString(25534));
                     // This replaces the previous query result, so only the entities under the
                     // current declaration system type node are used.
-                    entities = root.SelectNodes((string)Je25cLIsgr5fm9F0000(25526) + (GlobalSystemParam.CurrentSBVersionType).ToString() + (string)Je25cLIsgr5fm9F0000(25542) + entityName + (string)Je25cLIsgr5fm9F0000(25534));
+                    entities = root.SelectNodes((string)HiddenString(25526) + (GlobalSystemParam.CurrentSBVersionType).ToString() + (string)HiddenString(25542) + entityName + (string)HiddenString(25534));
                     if (entities != null)
                     {
                         foreach (XmlElement itemOfEntities in entities)
@@ -364,7 +364,7 @@ namespace SyneTia.ViewModel
 
                             // Entity elements need the key attribute. A missing one throws here,
                             // and the outer catch wraps it.
-                            entityProperties.Add(itemOfEntities.Attributes[(string)Je25cLIsgr5fm9F0000(20402)].Value, properties);
+                            entityProperties.Add(itemOfEntities.Attributes[(string)HiddenString(20402)].Value, properties);
                         }
                     }
                 }
@@ -396,7 +396,7 @@ namespace SyneTia.ViewModel
             {
                 // Any print failure becomes a fixed message string instead of an exception, so the
                 // caller cannot tell success from failure by exception.
-                return (string)Je25cLIsgr5fm9F0000(25548);
+                return (string)HiddenString(25548);
             }
         }
         #endregion

@@ -42,7 +42,7 @@ namespace SyneTia.ViewModel
                 {
                     // With nothing selected the user gets a warning and no confirmation dialog is
                     // ever shown.
-                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)Je25cLIsgr5fm9F0000(25908), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)HiddenString(25908), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
                         ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes);
                     return;
                 }
@@ -50,19 +50,19 @@ namespace SyneTia.ViewModel
                 aViEg7SlwIdQI71t7CY selectedFilter = new aViEg7SlwIdQI71t7CY();
                 // If the entity type lacks this property, GetProperty returns null and the
                 // non-deletable check below is skipped entirely, so every selected record passes.
-                selectedFilter.jMVyryXdpT = entityType.GetProperty((string)Je25cLIsgr5fm9F0000(9084));
+                selectedFilter.jMVyryXdpT = entityType.GetProperty((string)HiddenString(9084));
 
                 //选中数据中存在不可删除的数据时，后续操作停止
                 if (selectedFilter.jMVyryXdpT != null && SelectedDC.Values.Count(selectedFilter.zncyk31tUo) > 0)
                 {
-                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)Je25cLIsgr5fm9F0000(25992), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)HiddenString(25992), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
                         ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes);
                     return;
                 }
 
                 // The selected count is the format argument, so the confirmation shows how many
                 // records will be removed.
-                message = String.Format((string)Je25cLIsgr5fm9F0000(26014), SelectedDC.Count);
+                message = String.Format((string)HiddenString(26014), SelectedDC.Count);
 
                 // Show returns a nullable bool; closing the window gives null, which is treated
                 // the same as No.
@@ -102,27 +102,27 @@ namespace SyneTia.ViewModel
                 // A ListBox without a Tag throws here and is reported by the catch.
                 String tag = ownerListBox.Tag.ToString();
 
-                if (tag == (string)Je25cLIsgr5fm9F0000(26048))
+                if (tag == (string)HiddenString(26048))
                 {
                     // Each tag owns one reused filter object. Clicking again only renames it, so
                     // the list holds at most one filter per category and the newest text wins.
-                    H5NGALsufA.ShowText = (string)Je25cLIsgr5fm9F0000(26074) + e.Text;
+                    H5NGALsufA.ShowText = (string)HiddenString(26074) + e.Text;
                     if (!ListBoxItems.Contains(H5NGALsufA))
                     {
                         ListBoxItems.Add(H5NGALsufA);
                     }
                 }
-                else if (tag == (string)Je25cLIsgr5fm9F0000(26088))
+                else if (tag == (string)HiddenString(26088))
                 {
-                    P5MGIScKRV.ShowText = (string)Je25cLIsgr5fm9F0000(26114) + e.Text;
+                    P5MGIScKRV.ShowText = (string)HiddenString(26114) + e.Text;
                     if (!ListBoxItems.Contains(P5MGIScKRV))
                     {
                         ListBoxItems.Add(P5MGIScKRV);
                     }
                 }
-                else if (tag == (string)Je25cLIsgr5fm9F0000(26128))
+                else if (tag == (string)HiddenString(26128))
                 {
-                    Wi9GXPDL1m.ShowText = (string)Je25cLIsgr5fm9F0000(26156) + e.Text;
+                    Wi9GXPDL1m.ShowText = (string)HiddenString(26156) + e.Text;
                     if (!ListBoxItems.Contains(Wi9GXPDL1m))
                     {
                         ListBoxItems.Add(Wi9GXPDL1m);
@@ -210,35 +210,35 @@ namespace SyneTia.ViewModel
                 //当前实体类型
                 t = AsEntity.GetType().Name;
 
-                if (t == (string)Je25cLIsgr5fm9F0000(296))
+                if (t == (string)HiddenString(296))
                 {
                     // The caller's value fills {0} and the shared second argument fills {1} in the
                     // type-specific template.
-                    o = string.Format((string)Je25cLIsgr5fm9F0000(26198), e, Je25cLIsgr5fm9F0000(17910));
+                    o = string.Format((string)HiddenString(26198), e, HiddenString(17910));
                 }
-                else if (t == (string)Je25cLIsgr5fm9F0000(350))
+                else if (t == (string)HiddenString(350))
                 {
-                    o = string.Format((string)Je25cLIsgr5fm9F0000(26330), e, Je25cLIsgr5fm9F0000(17910));
+                    o = string.Format((string)HiddenString(26330), e, HiddenString(17910));
                 }
-                else if (t == (string)Je25cLIsgr5fm9F0000(400))
+                else if (t == (string)HiddenString(400))
                 {
-                    o = string.Format((string)Je25cLIsgr5fm9F0000(26458), e, Je25cLIsgr5fm9F0000(17910));
+                    o = string.Format((string)HiddenString(26458), e, HiddenString(17910));
                 }
-                else if (t == (string)Je25cLIsgr5fm9F0000(448))
+                else if (t == (string)HiddenString(448))
                 {
-                    o = string.Format((string)Je25cLIsgr5fm9F0000(26568), e, Je25cLIsgr5fm9F0000(17910));
+                    o = string.Format((string)HiddenString(26568), e, HiddenString(17910));
                 }
-                else if (t == (string)Je25cLIsgr5fm9F0000(496))
+                else if (t == (string)HiddenString(496))
                 {
-                    o = string.Format((string)Je25cLIsgr5fm9F0000(26678), e, Je25cLIsgr5fm9F0000(17910));
+                    o = string.Format((string)HiddenString(26678), e, HiddenString(17910));
                 }
-                else if (t == (string)Je25cLIsgr5fm9F0000(688))
+                else if (t == (string)HiddenString(688))
                 {
-                    o = string.Format((string)Je25cLIsgr5fm9F0000(26788), e, Je25cLIsgr5fm9F0000(17910));
+                    o = string.Format((string)HiddenString(26788), e, HiddenString(17910));
                 }
-                else if (t == (string)Je25cLIsgr5fm9F0000(592))
+                else if (t == (string)HiddenString(592))
                 {
-                    o = string.Format((string)Je25cLIsgr5fm9F0000(26898), e, Je25cLIsgr5fm9F0000(17910));
+                    o = string.Format((string)HiddenString(26898), e, HiddenString(17910));
                 }
 
                 // An unmatched entity type returns an empty string, meaning no detail ordering.
@@ -248,37 +248,37 @@ namespace SyneTia.ViewModel
             //当前实体类型
             t = AsEntity.GetType().Name;
 
-            if (t == (string)Je25cLIsgr5fm9F0000(880))
+            if (t == (string)HiddenString(880))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(27008), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(27008), e, HiddenString(17910));
             }
-            else if (t == (string)Je25cLIsgr5fm9F0000(1004))
+            else if (t == (string)HiddenString(1004))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(27118), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(27118), e, HiddenString(17910));
             }
-            else if (t == (string)Je25cLIsgr5fm9F0000(1152))
+            else if (t == (string)HiddenString(1152))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(26458), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(26458), e, HiddenString(17910));
             }
-            else if (t == (string)Je25cLIsgr5fm9F0000(1236))
+            else if (t == (string)HiddenString(1236))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(26568), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(26568), e, HiddenString(17910));
             }
-            else if (t == (string)Je25cLIsgr5fm9F0000(1300))
+            else if (t == (string)HiddenString(1300))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(27236), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(27236), e, HiddenString(17910));
             }
-            else if (t == (string)Je25cLIsgr5fm9F0000(1492))
+            else if (t == (string)HiddenString(1492))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(27354), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(27354), e, HiddenString(17910));
             }
-            else if (t == (string)Je25cLIsgr5fm9F0000(1678))
+            else if (t == (string)HiddenString(1678))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(26788), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(26788), e, HiddenString(17910));
             }
-            else if (t == (string)Je25cLIsgr5fm9F0000(1610))
+            else if (t == (string)HiddenString(1610))
             {
-                o = string.Format((string)Je25cLIsgr5fm9F0000(26898), e, Je25cLIsgr5fm9F0000(17910));
+                o = string.Format((string)HiddenString(26898), e, HiddenString(17910));
             }
 
             // Also empty when the entity type matches no branch.
@@ -359,7 +359,7 @@ namespace SyneTia.ViewModel
                 }
             }
 
-            if (String.Equals((string)Je25cLIsgr5fm9F0000(27468), AsEntity.GetType().Name))
+            if (String.Equals((string)HiddenString(27468), AsEntity.GetType().Name))
             {
                 ModifyDateTimeToNull(AsEntity.GetType().Name);
             }

@@ -797,7 +797,7 @@ namespace SyneTia.ViewModel
         // Obfuscated helpers the other pieces call, written from their uses.
 
         // Numbered hidden strings: the empty lookup provider (no strings, no decoder).
-        internal static object Je25cLIsgr5fm9F0000(int id)
+        internal static object HiddenString(int id)
         {
             return LookupString(id);
         }
@@ -825,13 +825,13 @@ namespace SyneTia.ViewModel
         // the entities that carry both keys LoadXMLSetting reads
         private static bool hcpMCkOkA3(Dictionary<string, string> properties)
         {
-            return properties.ContainsKey((string)Je25cLIsgr5fm9F0000(20402)) && properties.ContainsKey((string)Je25cLIsgr5fm9F0000(3360));
+            return properties.ContainsKey((string)HiddenString(20402)) && properties.ContainsKey((string)HiddenString(3360));
         }
 
         // of those, the ones whose foreign-key text is set
         private static bool wipM3HENBe(Dictionary<string, string> properties)
         {
-            return !string.IsNullOrEmpty(properties[(string)Je25cLIsgr5fm9F0000(3360)]);
+            return !string.IsNullOrEmpty(properties[(string)HiddenString(3360)]);
         }
 
         // a row not ticked (select-all holds only while there is none)
