@@ -32,7 +32,7 @@ namespace DalraRex.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void dtjkbgddatetojkljadd(List<CkbgdAndJkbgdEntity> ImportList, ObservableCollection<HlCodeEntity> HlJkbgd)
         {
-            DataSet ds_kj = txVn5w2N9v.Sel_DataSet("zjkjh_get_twoset", "");
+            DataSet ds_kj = _bizLogic.Sel_DataSet("zjkjh_get_twoset", "");
 
             bool bol_qysj = CommonFunctions.StrToBool(ds_kj.Tables[0].Rows[0]["qysj_bxsf_yes"].ToString());
             bool bol_qyyhs = CommonFunctions.StrToBool(ds_kj.Tables[0].Rows[0]["qyyhs"].ToString());
@@ -107,7 +107,7 @@ namespace DalraRex.ViewModel
 
                 if (cr.cj_type.ToString() != "TT")
                 {
-                    decimal hl = txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yb_bz, HlJkbgd);
+                    decimal hl = _bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yb_bz, HlJkbgd);
                     decimal sum_yb_amt = cr.sum_yb_amt;
 
                     switch (cr.cj_type.ToString())
@@ -122,11 +122,11 @@ namespace DalraRex.ViewModel
                                     break;
                                 case "运输数量":
                                     yf_rmb = CommonFunctions.ToDecimal(cr.yf_qnt.ToString()) * CommonFunctions.ToDecimal(cr.yf.ToString());//原币运费
-                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
+                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (_bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
                                     break;
                                 case "按比例":
                                     yf_rmb = sum_yb_amt == 0 ? 0 : cr.yb_amt * (CommonFunctions.ToDecimal(cr.yf.ToString()) / sum_yb_amt);
-                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
+                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (_bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
                                     break;
                                 default:
                                     yf_rmb = 0;
@@ -140,7 +140,7 @@ namespace DalraRex.ViewModel
                                     break;
                                 case "按比例":
                                     bf_rmb = sum_yb_amt == 0 ? 0 : CommonFunctions.ToDecimal(cr.yb_amt.ToString()) * (CommonFunctions.ToDecimal(cr.bf.ToString()) / sum_yb_amt);
-                                    bf_rmb = hl == 0 ? 0 : bf_rmb * (txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.bf_bz, HlJkbgd) / hl);
+                                    bf_rmb = hl == 0 ? 0 : bf_rmb * (_bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.bf_bz, HlJkbgd) / hl);
                                     break;
                                 default:
                                     bf_rmb = 0;
@@ -154,7 +154,7 @@ namespace DalraRex.ViewModel
                                     break;
                                 case "按比例":
                                     zf_rmb = sum_yb_amt == 0 ? 0 : CommonFunctions.ToDecimal(cr.yb_amt.ToString()) * (CommonFunctions.ToDecimal(cr.zf.ToString()) / sum_yb_amt);
-                                    zf_rmb = hl == 0 ? 0 : zf_rmb * (txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.zf_bz, HlJkbgd) / hl);
+                                    zf_rmb = hl == 0 ? 0 : zf_rmb * (_bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.zf_bz, HlJkbgd) / hl);
                                     break;
                                 default:
                                     zf_rmb = 0;
@@ -171,11 +171,11 @@ namespace DalraRex.ViewModel
                                     break;
                                 case "运输数量":
                                     yf_rmb = CommonFunctions.ToDecimal(cr.yf_qnt.ToString()) * CommonFunctions.ToDecimal(cr.yf.ToString());//原币运费
-                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
+                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (_bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
                                     break;
                                 case "按比例":
                                     yf_rmb = sum_yb_amt == 0 ? 0 : CommonFunctions.ToDecimal(cr.yb_amt.ToString()) * (CommonFunctions.ToDecimal(cr.yf.ToString()) / sum_yb_amt);
-                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
+                                    yf_rmb = hl == 0 ? 0 : yf_rmb * (_bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yf_bz, HlJkbgd) / hl);
                                     break;
                                 default:
                                     yf_rmb = 0;
@@ -192,7 +192,7 @@ namespace DalraRex.ViewModel
                                     break;
                                 case "按比例":
                                     bf_rmb = sum_yb_amt == 0 ? 0 : CommonFunctions.ToDecimal(cr.yb_amt.ToString()) * (CommonFunctions.ToDecimal(cr.bf.ToString()) / sum_yb_amt);
-                                    bf_rmb = hl == 0 ? 0 : bf_rmb * (txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.bf_bz, HlJkbgd) / hl);
+                                    bf_rmb = hl == 0 ? 0 : bf_rmb * (_bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.bf_bz, HlJkbgd) / hl);
 
                                     break;
                                 default:
@@ -215,8 +215,8 @@ namespace DalraRex.ViewModel
                     t_rmb = CommonFunctions.ToDecimal(cr.yb_amt.ToString()) + yf_rmb + bf_rmb - zf_rmb;
                 }
 
-                decimal hl_yb = txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yb_bz, HlJkbgd);
-                decimal hl_rmb = txVn5w2N9v.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), "RMB", HlJkbgd);
+                decimal hl_yb = _bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), cr.yb_bz, HlJkbgd);
+                decimal hl_rmb = _bizLogic.GetHlFromHlCode(cr.lj_date.ToString("yyyy-MM-dd"), "RMB", HlJkbgd);
 
                 decimal t_rmb1 = t_rmb * hl_yb / 100;
 
@@ -292,7 +292,7 @@ namespace DalraRex.ViewModel
             }
             else
             {
-                strBuilder2.Append("'" + txVn5w2N9v.GetRmb_amtHl(Convert.ToDateTime(item.lj_date.ToString()).ToString("yyyy-MM-dd"), CommonFunctions.ToDecimal(item.yb_amt.ToString()), HlJkbgd) + "',");
+                strBuilder2.Append("'" + _bizLogic.GetRmb_amtHl(Convert.ToDateTime(item.lj_date.ToString()).ToString("yyyy-MM-dd"), CommonFunctions.ToDecimal(item.yb_amt.ToString()), HlJkbgd) + "',");
             }
 
             strBuilder2.Append("'" + SqlText(item.zssl_set) + "',");

@@ -15,7 +15,7 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class AdjustTwoViewModel
     {
-        private readonly BizLogic txVn5w2N9v = new BizLogic();
+        private readonly BizLogic _bizLogic = new BizLogic();
             private ObservableCollection<AdjustEntity> _dataCollection = new ObservableCollection<AdjustEntity>();
         private ObservableCollection<TryCalculateEntity> _tryCalcEntity = new ObservableCollection<TryCalculateEntity>();
         private ObservableCollection<HLModelEntity> _comboBoxCollections_HL = new ObservableCollection<HLModelEntity>();

@@ -58,8 +58,8 @@ namespace DalraRex.ViewModel
             // that order.
             if (item.cj_type == "0")
             {
-                sb.Append("'" + txVn5w2N9v.GetAmt((Convert.ToDateTime(item.lj_date.ToString())).ToString("yyyy-MM-dd HH:mm:ss"), item.yb_bz.ToString(), HlJkbgd, "2502", Convert.ToDecimal(item.yb_amt.ToString())) + "',");
-                sb.Append("'" + txVn5w2N9v.GetAmt((Convert.ToDateTime(item.lj_date.ToString())).ToString("yyyy-MM-dd HH:mm:ss"), item.yb_bz.ToString(), HlJkbgd, "2501", Convert.ToDecimal(item.yb_amt.ToString())) + "',");
+                sb.Append("'" + _bizLogic.GetAmt((Convert.ToDateTime(item.lj_date.ToString())).ToString("yyyy-MM-dd HH:mm:ss"), item.yb_bz.ToString(), HlJkbgd, "2502", Convert.ToDecimal(item.yb_amt.ToString())) + "',");
+                sb.Append("'" + _bizLogic.GetAmt((Convert.ToDateTime(item.lj_date.ToString())).ToString("yyyy-MM-dd HH:mm:ss"), item.yb_bz.ToString(), HlJkbgd, "2501", Convert.ToDecimal(item.yb_amt.ToString())) + "',");
             }
             else
             {
@@ -102,13 +102,13 @@ namespace DalraRex.ViewModel
                 // method updates it from another thread.
                 Application.Current.Dispatcher.Invoke(action, new object[0]);
                 Thread.Sleep(80);
-                HlJkbgd = new ObservableCollection<HlCodeEntity>(txVn5w2N9v.SelectHlCodeData<HlCodeEntity>(DateTime.Min()));
-                ObservableCollection<AdjustEntity> exportData = new ObservableCollection<AdjustEntity>(txVn5w2N9v.GetAllBgdData<AdjustEntity>("1", bgdStr, "is_result='0' and type_ftz='0'"));
-                ObservableCollection<AdjustEntity> importData = new ObservableCollection<AdjustEntity>(txVn5w2N9v.GetAllBgdData<AdjustEntity>("0", bgdStr, "is_result='0'"));
+                HlJkbgd = new ObservableCollection<HlCodeEntity>(_bizLogic.SelectHlCodeData<HlCodeEntity>(DateTime.Min()));
+                ObservableCollection<AdjustEntity> exportData = new ObservableCollection<AdjustEntity>(_bizLogic.GetAllBgdData<AdjustEntity>("1", bgdStr, "is_result='0' and type_ftz='0'"));
+                ObservableCollection<AdjustEntity> importData = new ObservableCollection<AdjustEntity>(_bizLogic.GetAllBgdData<AdjustEntity>("0", bgdStr, "is_result='0'"));
                 foreach (AdjustEntity item in importData)
                 {
                     // cj_Amt must be filled here before the counts below compare against it.
-                    item.cj_Amt = txVn5w2N9v.GetAmt(Convert.ToDateTime(item.lj_date.ToString()).ToString("yyyy-MM-dd HH:mm:ss"), item.yb_bz.ToString(), HlJkbgd, "2502", Convert.ToDecimal(item.yb_amt.ToString()));
+                    item.cj_Amt = _bizLogic.GetAmt(Convert.ToDateTime(item.lj_date.ToString()).ToString("yyyy-MM-dd HH:mm:ss"), item.yb_bz.ToString(), HlJkbgd, "2502", Convert.ToDecimal(item.yb_amt.ToString()));
                 }
                 ObservableCollection<AdjustEntity> dataCollection = new ObservableCollection<AdjustEntity>();
                 foreach (AdjustEntity item in DataCollectionOne)

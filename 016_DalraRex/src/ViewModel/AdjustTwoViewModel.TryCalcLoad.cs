@@ -39,11 +39,11 @@ namespace DalraRex.ViewModel
                     listhgAndYear.Add(item.hgdjc_no+item.year);
                 }
 
-                string tryCalcSql = txVn5w2N9v.TryCalculate();
+                string tryCalcSql = _bizLogic.TryCalculate();
                 if (file_nos.Length > 0)
                 {
                     tryCalcSql = string.Format(tryCalcSql, string.Format(@" AND tb4.file_no IN ({0})", file_nos.Remove(file_nos.Length - 1, 1).ToString()),Sb_ymText?.Replace("'", "''"));
-                    TryCalcEntity = new ObservableCollection<TryCalculateEntity>(txVn5w2N9v.SelectTryCalData<TryCalculateEntity>(tryCalcSql));
+                    TryCalcEntity = new ObservableCollection<TryCalculateEntity>(_bizLogic.SelectTryCalData<TryCalculateEntity>(tryCalcSql));
 
                     TryCalcEntity = new ObservableCollection<TryCalculateEntity>(TryCalcEntity.Where(u => listhgAndYear.Any(tc => u.hgdjc_no + u.year == tc)).ToList());
 
@@ -72,7 +72,7 @@ namespace DalraRex.ViewModel
 
                     }
 
-                    DataSet dataSet_h = txVn5w2N9v.ExcuteData(@"SELECT a.indent_no as hgdjc_no,SUM(a.std_amt) as dydw,SUM(a.std_amt) as dyzw,SUM(ISNULL(m.import_std_amt,0)) as  dylk ,SUM(ISNULL(m.import_std_amt,0))  as   bmlk  FROM hr_t_revoke_detail as m 
+                    DataSet dataSet_h = _bizLogic.ExcuteData(@"SELECT a.indent_no as hgdjc_no,SUM(a.std_amt) as dydw,SUM(a.std_amt) as dyzw,SUM(ISNULL(m.import_std_amt,0)) as  dylk ,SUM(ISNULL(m.import_std_amt,0))  as   bmlk  FROM hr_t_revoke_detail as m 
 	                                              left join  hr_t_emss_const_ref as a  ON  m.const_indent_no=a.indent_no
 	                                              left join hr_t_destory_head as  g  ON a.destory_seq=g.destory_seq
 	                                              left join  hr_t_bond_ledger as ba  ON ba.bond_indent_no= a.bond_indent_no
@@ -135,7 +135,7 @@ namespace DalraRex.ViewModel
                         }
                     }
 
-                    DataSet dataSet = txVn5w2N9v.ExcuteData(@"SELECT f.file_no,ROUND(SUM(case when tb.legal_unit='KG' and tc.end_dt>d.end_dt then (d.amount*d.commodity_qty)
+                    DataSet dataSet = _bizLogic.ExcuteData(@"SELECT f.file_no,ROUND(SUM(case when tb.legal_unit='KG' and tc.end_dt>d.end_dt then (d.amount*d.commodity_qty)
 		                                                when tb.legal_unit='KG' and tc.end_dt<=d.end_dt then (tc.amount*tc.commodity_qty)
 		                                                when tb.legal_unit!='KG' and tc.end_dt>d.end_dt then (d.amount) 
 		                                                when tb.legal_unit!='KG' and tc.end_dt<=d.end_dt then tc.amount end),2) as jk_amount,

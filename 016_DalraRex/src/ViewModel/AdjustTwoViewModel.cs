@@ -36,7 +36,7 @@ namespace DalraRex.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(iN9nArMGUs));
 
             //得到当前月汇率
-            HlJkbgd = new ObservableCollection<HlCodeEntity>(txVn5w2N9v.SelectHlCodeData<HlCodeEntity>(DateTime.Min()));
+            HlJkbgd = new ObservableCollection<HlCodeEntity>(_bizLogic.SelectHlCodeData<HlCodeEntity>(DateTime.Min()));
 
             List<string> lisSql = new List<string>();
             foreach (AdjustEntity item in DataCollection)
@@ -47,7 +47,7 @@ namespace DalraRex.ViewModel
                             + ToSqlText(item.hgdjc_no) + "',col113 = '" + ToSqlText(Sb_ymText) + "',col114 = '" + ToSqlText(item.year) + "'");
             }
             //批量修改
-            txVn5w2N9v.ExecuteNonQueryDataList(lisSql);
+            _bizLogic.ExecuteNonQueryDataList(lisSql);
 
             //出口集合
             List<string> paraCkbgdAdd = new List<string>();
@@ -55,7 +55,7 @@ namespace DalraRex.ViewModel
             List<string> paraJkbgdAdd = new List<string>();
 
             //获取界面上所有的ck备案信息
-            ObservableCollection<CkbgdAndJkbgdEntity> AllDataCollection = new ObservableCollection<CkbgdAndJkbgdEntity>(txVn5w2N9v.SelectAllBgdData<CkbgdAndJkbgdEntity>("'11','12'", bgdData, DateTime.Max().ToString("yyyy-MM-dd"), DateTime.Min().ToString("yyyy-MM-dd")));
+            ObservableCollection<CkbgdAndJkbgdEntity> AllDataCollection = new ObservableCollection<CkbgdAndJkbgdEntity>(_bizLogic.SelectAllBgdData<CkbgdAndJkbgdEntity>("'11','12'", bgdData, DateTime.Max().ToString("yyyy-MM-dd"), DateTime.Min().ToString("yyyy-MM-dd")));
 
             if (CollectionsKzm_Cmcode.Count() > 0)
             {
@@ -163,7 +163,7 @@ namespace DalraRex.ViewModel
             List<string> hxbgd = new List<string>();
 
             //去查询数据库中已经核销过的备案号
-            DataSet ds = txVn5w2N9v.SelectHxbgdData();
+            DataSet ds = _bizLogic.SelectHxbgdData();
 
             // Only the first table of the result is read. A null DataSet leaves the verified list
             // empty, so every line counts as unverified.
@@ -183,7 +183,7 @@ namespace DalraRex.ViewModel
             //用来最后弹窗提醒进口选中了哪些手册号
             StringBuilder sbjk1 = new StringBuilder();
             //得到保税进出口核销明细最大流水诶号
-            string maxSb_no = txVn5w2N9v.GetMaxSb_no("t_cas_bw_checkcountsb_h", string.Format("{0}BWHXH", Sb_ymText));
+            string maxSb_no = _bizLogic.GetMaxSb_no("t_cas_bw_checkcountsb_h", string.Format("{0}BWHXH", Sb_ymText));
 
             #region 出口
             if (ExportBgd_noList.Count > 0)
@@ -211,7 +211,7 @@ namespace DalraRex.ViewModel
                             // The serial number is advanced before each record. maxSb_no is shared
                             // by the export and import loops, so import numbers carry on after the
                             // last export number in this run.
-                            maxSb_no = txVn5w2N9v.Calculation_sbno(maxSb_no);
+                            maxSb_no = _bizLogic.Calculation_sbno(maxSb_no);
 
                             paraCkbgdAdd.Add(InsertCkbgdData(item, Sb_ymText, maxSb_no, HlJkbgd));
 
@@ -252,7 +252,7 @@ namespace DalraRex.ViewModel
                                         item.year = DataCollection.Where(m => m.hgdjc_no.Equals(item.hgdjc_no)).First().year;
                                 }
                             }
-                            maxSb_no = txVn5w2N9v.Calculation_sbno(maxSb_no);
+                            maxSb_no = _bizLogic.Calculation_sbno(maxSb_no);
                             paraJkbgdAdd.Add(InsertJkbgdData(item, Sb_ymText, maxSb_no, HlJkbgd));
 
                             sb1.Append(string.Format("，{0}", item.bgd_no + "," + item.spxh));
@@ -275,7 +275,7 @@ namespace DalraRex.ViewModel
                 paraCkbgdAdd.Insert(0, "已存在此次修改的备案号有，" + sb.Remove(sb.Length - 1, 1).ToString() + "，已修改过，此次操作只保存未修改备案记录。若要重新修改请先删除此备案记录再操作！");
                 paraCkbgdAdd.Insert(1, "已存在此次修改的手册号有，" + sbjk.Remove(sbjk.Length - 1, 1).ToString() + "，已修改过，此次操作只保存未修改备案记录。若要重新修改请先删除此备案记录再操作！");
 
-                ckCount = txVn5w2N9v.ExecuteNonQueryDataList(paraCkbgdAdd);
+                ckCount = _bizLogic.ExecuteNonQueryDataList(paraCkbgdAdd);
 
                 if (ckCount > 0)
                 {
@@ -290,7 +290,7 @@ namespace DalraRex.ViewModel
                 paraJkbgdAdd.Insert(0, "已存在此次修改的备案号有，" + sb1.Remove(sb1.Length - 1, 1).ToString() + "，已修改过，此次操作只保存未修改备案记录。若要重新修改请先删除此备案记录再操作！");
                 paraJkbgdAdd.Insert(1, "已存在此次修改的手册号有，" + sbjk1.Remove(sbjk1.Length - 1, 1).ToString() + "，已修改过，此次操作只保存未修改备案记录。若要重新修改请先删除此备案记录再操作！");
 
-                jkCount = txVn5w2N9v.ExecuteNonQueryDataList(paraJkbgdAdd);
+                jkCount = _bizLogic.ExecuteNonQueryDataList(paraJkbgdAdd);
 
                 if (jkCount > 0)
                 {

@@ -41,7 +41,7 @@ namespace DalraRex.ViewModel
             {
                 if (BtnCome)
                 {
-                    if (rAebHOpaH4.Count <= 0) { ETRIMP_MessageBoxWPF.Show(null, "请录入年月"); return; }
+                    if (selectedItemDic.Count <= 0) { ETRIMP_MessageBoxWPF.Show(null, "请录入年月"); return; }
                     if (string.IsNullOrEmpty(Sb_ymText)) return;
 
                     Task task = Task.Factory.StartNew(() =>
@@ -121,16 +121,16 @@ namespace DalraRex.ViewModel
 
                 if (!CommonFunctions.FrameworkElementIsNull(item))
                 {
-                    if (rAebHOpaH4.ContainsKey(item.GetPrimaryKeyValue()))
+                    if (selectedItemDic.ContainsKey(item.GetPrimaryKeyValue()))
                     {
-                        rAebHOpaH4.Remove(item.GetPrimaryKeyValue());
+                        selectedItemDic.Remove(item.GetPrimaryKeyValue());
                     }
                 }
                 else
                 {
-                    if (rAebHOpaH4.ContainsKey(item.GetPrimaryKeyValue()) == false)
+                    if (selectedItemDic.ContainsKey(item.GetPrimaryKeyValue()) == false)
                     {
-                        rAebHOpaH4.Add(item.GetPrimaryKeyValue(), item);
+                        selectedItemDic.Add(item.GetPrimaryKeyValue(), item);
                     }
                 }
             }

@@ -26,7 +26,7 @@ namespace DalraRex.ViewModel
         {
             return string.Empty;
         }
-        private Dictionary<string, ParentClass> rAebHOpaH4 = new Dictionary<string, ParentClass>();
+        private Dictionary<string, ParentClass> selectedItemDic = new Dictionary<string, ParentClass>();
         private readonly BizLogic Ys5bspuVa3 = new BizLogic();
         private IList<Entities.ExchangeRateEntities.HlCodeEntity> BZxbMKG6Sv;
         private IList<CurrencyType> vK0blTAI8O;
@@ -127,7 +127,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>The chosen rows under the name .SelectionAndPopups uses (keyed by primary key).</summary>
-        private Dictionary<string, ParentClass> SelectedItemDic { get { return rAebHOpaH4; } }
+        private Dictionary<string, ParentClass> SelectedItemDic { get { return selectedItemDic; } }
 
         private ObservableCollection<ParentClass> _jltzNotInCollection = new ObservableCollection<ParentClass>();
         /// <summary>Ledger rows that have no matching declaration.</summary>
@@ -192,7 +192,7 @@ namespace DalraRex.ViewModel
             try
             {
                 var numbers = new List<string>();
-                foreach (var row in rAebHOpaH4.Values)
+                foreach (var row in selectedItemDic.Values)
                 {
                     var fk = row as hxbgd_fk;
                     if (fk != null && !string.IsNullOrEmpty(fk.bgd_no)) numbers.Add(fk.bgd_no);
@@ -236,8 +236,8 @@ namespace DalraRex.ViewModel
         /// <summary>Counts the chosen rows; the tick-all follows.</summary>
         private void SelectedCountMethod()
         {
-            SelectedCount = rAebHOpaH4.Count;
-            IsAllSelected = DataCollection.Count > 0 && rAebHOpaH4.Count == DataCollection.Count;
+            SelectedCount = selectedItemDic.Count;
+            IsAllSelected = DataCollection.Count > 0 && selectedItemDic.Count == DataCollection.Count;
         }
 
         private Visibility _sb_ymVisibility = Visibility.Collapsed, _cancelVisibility = Visibility.Collapsed,

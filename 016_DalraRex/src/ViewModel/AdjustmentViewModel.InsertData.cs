@@ -37,7 +37,7 @@ namespace DalraRex.ViewModel
                 StringBuilder idStrArrBuilder_Kzm = new StringBuilder();/*报关单*/
                 int i = 0;
                 int j = 0;
-                foreach (KeyValuePair<string, ParentClass> kvp in rAebHOpaH4)
+                foreach (KeyValuePair<string, ParentClass> kvp in selectedItemDic)
                 {
                     // Records with no matching handbook, or whose company code passes CCEPNum, go
                     // to the stock-list and declaration lists. All other records go to the filing

@@ -66,7 +66,7 @@ namespace DalraRex.ViewModel
                     PopupHlCheck(window);
                 else
                 {
-                    var numbers = rAebHOpaH4.Values.OfType<hxbgd_fk>().Where(f => !string.IsNullOrEmpty(f.bgd_no)).Select(f => f.bgd_no).Distinct().ToList();
+                    var numbers = selectedItemDic.Values.OfType<hxbgd_fk>().Where(f => !string.IsNullOrEmpty(f.bgd_no)).Select(f => f.bgd_no).Distinct().ToList();
                     if (numbers.Count > 0)
                         UpdateJltzFlag(string.Join(";", numbers));
                     CloseMethod(window);

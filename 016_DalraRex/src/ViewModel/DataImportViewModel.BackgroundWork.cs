@@ -26,7 +26,7 @@ namespace DalraRex.ViewModel
         {
             // 查询源数据 
 
-            ExcelHelper excelHelper = new ExcelHelper(HEd9CGZ0pR);
+            ExcelHelper excelHelper = new ExcelHelper(ExcelFilePath);
             BizLogic dataBiz = new BizLogic();
 
             DataSet ds;
@@ -38,37 +38,37 @@ namespace DalraRex.ViewModel
             {
                 // Errors gather in this builder instead of propagating; the completion handler
                 // shows them and skips the success notice whenever it is non-empty.
-                aA29nVWn2N.Append(ex.Message);
+                ErrorBuilder.Append(ex.Message);
                 return;
             }
 
             try
             {
                 Dictionary<string, Dictionary<string, string>> dicRow = new Dictionary<string, Dictionary<string, string>>();
-                List<string> listTableColNames = dataBiz.GetTableColNames(s5p96WuRqQ);
+                List<string> listTableColNames = dataBiz.GetTableColNames(ImportTableName);
 
                 TalviFen.BizXMLLogic BizXMLLogic = new TalviFen.BizXMLLogic();
-                WFR9JEEaQr = BizXMLLogic.LoadEntitiesDictionary(SelectedEntityName, "IsChanged");
+                entitiesDictionary = BizXMLLogic.LoadEntitiesDictionary(SelectedEntityName, "IsChanged");
 
                 // 获取可自动计算字段的列名
-                lAh9gvhQ5L = PIMVerificationViewModel.instance.GetAutoCalculationField(SelectedEntityName);
+                autoCalculationFields = PIMVerificationViewModel.instance.GetAutoCalculationField(SelectedEntityName);
 
                 if (JugmentData(ds.Tables[0], dicRow))
                 {
                     // Total imported row count. The completion message subtracts the skipped
                     // duplicates from it.
-                    Kci9OcitH9 = dicRow.Count;
+                    importedRowCount = dicRow.Count;
                     List<string> sqlList = new List<string>();
                     Dictionary<string, List<string>> dicUpdateBgdHgdjc_no = new Dictionary<string, List<string>>();
                     if (SelectedEntityName == "PIM-进境报关单表体")
                     {
                         // Resets CK_YL1 to 'N' on every row of the table, not just the imported
                         // ones. It is queued first so the inserts that follow run after the reset.
-                        sqlList.Add(string.Format("Update {0} Set CK_YL1 = 'N'  ", s5p96WuRqQ));
+                        sqlList.Add(string.Format("Update {0} Set CK_YL1 = 'N'  ", ImportTableName));
 
                         dicRow.ToList().ForEach(keyValuePair =>
                         {
-                            sqlList.Add(dataBiz.InsertSql(s5p96WuRqQ, keyValuePair.Value));
+                            sqlList.Add(dataBiz.InsertSql(ImportTableName, keyValuePair.Value));
                         });
 
                         if (dicUpdateBgdHgdjc_no.Count > 0)
@@ -88,7 +88,7 @@ namespace DalraRex.ViewModel
                     }
                     else
                     {
-                        DataTable oldDataTable = dataBiz.QueryWhereIn(s5p96WuRqQ, p4G9GwK143, Ls39hqKrgQ);
+                        DataTable oldDataTable = dataBiz.QueryWhereIn(ImportTableName, ImportTableKeyName, Ls39hqKrgQ);
                         List<DicDataRow> listDataRows;
 
                         if (SelectedEntityName == "PIM-入库登记")
@@ -106,7 +106,7 @@ namespace DalraRex.ViewModel
                             listDataRows = dicRow.Values.Select(d => new DicDataRow(null, null, null, d, DataRowState.Detached)).ToList();
 
                             StringBuilder sb = new StringBuilder(300);
-                            var group = dicRow.GroupBy(i => i.Value[p4G9GwK143]);
+                            var group = dicRow.GroupBy(i => i.Value[ImportTableKeyName]);
 
                             var listGroup = group.Select(g => g.Key).ToList();
                             if (listGroup.Count() > 0)
@@ -127,7 +127,7 @@ namespace DalraRex.ViewModel
                             {
                                 // Queued before any insert or update so that old rows with the
                                 // same keys are removed first; the list runs in order.
-                                sqlList.Add($"delete {s5p96WuRqQ} where [{p4G9GwK143}] in ({sb})");
+                                sqlList.Add($"delete {ImportTableName} where [{ImportTableKeyName}] in ({sb})");
                             }
                         }
 
@@ -149,7 +149,7 @@ namespace DalraRex.ViewModel
                             // updated or skipped, depending on IsConver.
                             if (drTemp.Temp == null)
                             {
-                                sqlList.Add(dataBiz.InsertSql(s5p96WuRqQ, temp));
+                                sqlList.Add(dataBiz.InsertSql(ImportTableName, temp));
                             }
                             else
                             {
@@ -157,8 +157,8 @@ namespace DalraRex.ViewModel
                                 {
                                     // The key taken from the stored row replaces the imported one,
                                     // so the update matches the existing record.
-                                    temp[p4G9GwK143] = drTemp.Temp[p4G9GwK143].ToString();
-                                    sqlList.Add(dataBiz.UpdateSql(temp, s5p96WuRqQ, p4G9GwK143));
+                                    temp[ImportTableKeyName] = drTemp.Temp[ImportTableKeyName].ToString();
+                                    sqlList.Add(dataBiz.UpdateSql(temp, ImportTableName, ImportTableKeyName));
                                 }
                                 else
                                 {
@@ -172,7 +172,7 @@ namespace DalraRex.ViewModel
 
                     // Cancellation is checked before anything runs, so a cancelled import writes
                     // nothing.
-                    if (!eRcvaj8nqQ.CancellationPending)
+                    if (!ImportWorker.CancellationPending)
                     {
                         if (sqlList.Count > 0)
                         {
@@ -181,13 +181,13 @@ namespace DalraRex.ViewModel
                             // A return of 0 from the batch is treated as a failed import.
                             if (result == 0)
                             {
-                                aA29nVWn2N.Append("\r\n 导入失败 \r\n");
+                                ErrorBuilder.Append("\r\n 导入失败 \r\n");
                             }
                         }
                     }
                     else
                     {
-                        eRcvaj8nqQ.CancelAsync();
+                        ImportWorker.CancelAsync();
                         return;
                     }
                 }
@@ -196,7 +196,7 @@ namespace DalraRex.ViewModel
             {
                 // Any failure while building or running the SQL is logged and reported as an
                 // import failure, not rethrown.
-                aA29nVWn2N.Append("\r\n 导入失败 \r\n");
+                ErrorBuilder.Append("\r\n 导入失败 \r\n");
                 ExceptionHandle.LogError(ex, "导入出现错误：");
             }
         }
@@ -218,9 +218,9 @@ namespace DalraRex.ViewModel
 
             // Any collected error replaces the success path: the error panel is shown and no
             // notice appears.
-            if (aA29nVWn2N.Length > 0)
+            if (ErrorBuilder.Length > 0)
             {
-                ErrowText = aA29nVWn2N.ToString();
+                ErrowText = ErrorBuilder.ToString();
                 ImportErrowVisibility = Visibility.Visible;
                 return;
             }
@@ -251,11 +251,11 @@ namespace DalraRex.ViewModel
             if (opI9DH1HOy > 0)
             {
                 // Example: 10 rows with 3 skipped gives "7行更新完成，3行重复跳过".
-                ImportDataRowsMsg = $"导入数据更新完成！（{Kci9OcitH9 - opI9DH1HOy}行更新完成，{opI9DH1HOy}行重复跳过）";
+                ImportDataRowsMsg = $"导入数据更新完成！（{importedRowCount - opI9DH1HOy}行更新完成，{opI9DH1HOy}行重复跳过）";
             }
             else
             {
-                ImportDataRowsMsg = $"导入数据更新完成！（{Kci9OcitH9}行更新完成）";
+                ImportDataRowsMsg = $"导入数据更新完成！（{importedRowCount}行更新完成）";
             }
 
             WinLowerRightMsg winLowerRightMsg = new WinLowerRightMsg(true);

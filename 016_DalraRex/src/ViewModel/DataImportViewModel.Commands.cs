@@ -25,7 +25,7 @@ namespace DalraRex.ViewModel
             cPlvzPlIpv = Visibility.Hidden;
             siZ9eRCp65 = new List<string>();
             cDF9Y6jw0d = Visibility.Collapsed;
-            aA29nVWn2N = new StringBuilder();
+            ErrorBuilder = new StringBuilder();
             nf59I2kfFO = Visibility.Collapsed;
             eQj94eUfaC = new Dictionary<string, DataRow>();
             tFN9F56EKc = true;
@@ -191,7 +191,7 @@ namespace DalraRex.ViewModel
         {
             // Only one background import may run at a time. A second click while the worker is
             // busy is ignored rather than queued.
-            if (eRcvaj8nqQ != null && eRcvaj8nqQ.IsBusy)
+            if (ImportWorker != null && ImportWorker.IsBusy)
             {
                 return;
             }
@@ -231,13 +231,13 @@ namespace DalraRex.ViewModel
         /// <param name="param"></param>
         private void CancelImportData(Window param)
         {
-            if (eRcvaj8nqQ != null)
+            if (ImportWorker != null)
             {
-                if (eRcvaj8nqQ.IsBusy)
+                if (ImportWorker.IsBusy)
                 {
                     // CancelAsync only requests cancellation. DoWorkStop is also set so the worker
                     // can see the stop, and it may still finish its current step.
-                    eRcvaj8nqQ.CancelAsync();
+                    ImportWorker.CancelAsync();
                     DoWorkStop = true;
                 }
             }
@@ -252,11 +252,11 @@ namespace DalraRex.ViewModel
         /// <param name="param"></param>
         private void CommandSkipEvent(Window param)
         {
-            if (eRcvaj8nqQ != null)
+            if (ImportWorker != null)
             {
-                if (eRcvaj8nqQ.IsBusy)
+                if (ImportWorker.IsBusy)
                 {
-                    eRcvaj8nqQ.CancelAsync();
+                    ImportWorker.CancelAsync();
                     DoWorkStop = true;
                 }
             }

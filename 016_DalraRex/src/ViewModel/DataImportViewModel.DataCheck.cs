@@ -29,11 +29,11 @@ namespace DalraRex.ViewModel
 
                 if (p_dt.Rows.Count == 0)
                 {
-                    aA29nVWn2N.AppendLine(Resources.CannotFindRecord);
+                    ErrorBuilder.AppendLine(Resources.CannotFindRecord);
                     return false;
                 }
 
-                foreach (Dictionary<string, string> dictFiledInfo in WFR9JEEaQr.Values)
+                foreach (Dictionary<string, string> dictFiledInfo in entitiesDictionary.Values)
                 {
                     if (dictFiledInfo["INPUTYPE"].ToLower().Equals("input") && !dictFiledInfo["DATANAME"].Equals("AUTO") && !dictFiledInfo["DATANAME"].Equals("UNIQUE") && !dictFiledInfo["DATANAME"].Equals("UNIQUETEMP"))
                     {
@@ -43,16 +43,16 @@ namespace DalraRex.ViewModel
                         {
                             if (!p_dt.Columns.Contains(dictFiledInfo["FIELDDISPLAYTEXT"]))
                             {
-                                if (aA29nVWn2N.Length < 1)
+                                if (ErrorBuilder.Length < 1)
                                 {
-                                    aA29nVWn2N.AppendLine("You did not import data for the following columns. Confirm all the following columns have been imported.");
+                                    ErrorBuilder.AppendLine("You did not import data for the following columns. Confirm all the following columns have been imported.");
                                 }
-                                aA29nVWn2N.AppendLine(dictFiledInfo["FIELDDISPLAYTEXT"]);
+                                ErrorBuilder.AppendLine(dictFiledInfo["FIELDDISPLAYTEXT"]);
                             }
                             else
                             {
                                 // Renaming the header to its DATANAME lets the row checks below
-                                // look up WFR9JEEaQr by column name. Columns that were not renamed
+                                // look up entitiesDictionary by column name. Columns that were not renamed
                                 // are skipped there unless their header already equals a key.
                                 p_dt.Columns[dictFiledInfo["FIELDDISPLAYTEXT"]].ColumnName = dictFiledInfo["DATANAME"];
                             }
@@ -61,7 +61,7 @@ namespace DalraRex.ViewModel
                 }
                 // Any missing required column stops the check here, before any row is validated,
                 // so only the list of missing columns is reported.
-                if (aA29nVWn2N.Length > 0) return false;
+                if (ErrorBuilder.Length > 0) return false;
                 #endregion
 
                 int iRowNum = 1;
@@ -85,10 +85,10 @@ namespace DalraRex.ViewModel
                     iRowNum++; Dictionary<string, string> dictFields = new Dictionary<string, string>();
                     foreach (DataColumn dc in p_dt.Columns)
                     {
-                        if (IsContainsEntity(s5p96WuRqQ, dc.ColumnName) || !WFR9JEEaQr.ContainsKey(dc.ColumnName)) continue;
+                        if (IsContainsEntity(ImportTableName, dc.ColumnName) || !entitiesDictionary.ContainsKey(dc.ColumnName)) continue;
 
                         #region 验证数据
-                        string errInfo = WFR9JEEaQr[dc.ColumnName]["FIELDTYPE"];
+                        string errInfo = entitiesDictionary[dc.ColumnName]["FIELDTYPE"];
                         if (!dictFields.Keys.Contains(dc.ColumnName))
                         {
                             if (ilovBS6D3n.Contains(dc.ColumnName))
@@ -101,7 +101,7 @@ namespace DalraRex.ViewModel
                             }
                         }
 
-                        if (WFR9JEEaQr[dc.ColumnName]["FIELDTYPE"].ToUpper().Contains("DATE") && !string.IsNullOrEmpty(dictFields[dc.ColumnName].ToString()))
+                        if (entitiesDictionary[dc.ColumnName]["FIELDTYPE"].ToUpper().Contains("DATE") && !string.IsNullOrEmpty(dictFields[dc.ColumnName].ToString()))
                         {
                             DateTime fieldTime;
                             bool timeConvert = DateTime.TryParse(dictFields[dc.ColumnName].ToString(), out fieldTime);
@@ -114,13 +114,13 @@ namespace DalraRex.ViewModel
                             }
                         }
 
-                        if (!errInfo.Contains("FILE") && !lAh9gvhQ5L.Contains(dc.ColumnName) && !objBatchModifying.CheckInputData(WFR9JEEaQr, dc.ColumnName, dictFields[dc.ColumnName].ToString(), out iErrMsg, true, s5p96WuRqQ))
+                        if (!errInfo.Contains("FILE") && !autoCalculationFields.Contains(dc.ColumnName) && !objBatchModifying.CheckInputData(entitiesDictionary, dc.ColumnName, dictFields[dc.ColumnName].ToString(), out iErrMsg, true, ImportTableName))
                         {
                             // Errors are collected and checking continues, so one pass lists every
                             // bad cell in every row.
-                            aA29nVWn2N.AppendLine(string.Format("Row {0}, Column {1} :{2}", iRowNum, WFR9JEEaQr[dc.ColumnName]["FIELDDISPLAYTEXT"], iErrMsg));
+                            ErrorBuilder.AppendLine(string.Format("Row {0}, Column {1} :{2}", iRowNum, entitiesDictionary[dc.ColumnName]["FIELDDISPLAYTEXT"], iErrMsg));
                         }
-                        else if (string.IsNullOrEmpty(dictFields[dc.ColumnName].ToString()) && WFR9JEEaQr[dc.ColumnName]["FIELDTYPE"].ToUpper().Contains("DATE"))
+                        else if (string.IsNullOrEmpty(dictFields[dc.ColumnName].ToString()) && entitiesDictionary[dc.ColumnName]["FIELDTYPE"].ToUpper().Contains("DATE"))
                         {
                             dictFields[dc.ColumnName] = "NULL";
                         }
@@ -129,20 +129,20 @@ namespace DalraRex.ViewModel
                     }
 
                     // Each row gets a new GUID. It is both the key in p_dictData and the value
-                    // stored under p4G9GwK143.
+                    // stored under ImportTableKeyName.
                     string iGuid = Guid.NewGuid().ToString();
-                    dictFields.Add(p4G9GwK143, iGuid);
+                    dictFields.Add(ImportTableKeyName, iGuid);
                     p_dictData.Add(iGuid, dictFields);
                 }
                 // The log is written whether or not errors were found.
-                WriteLogFiles(aA29nVWn2N, p_dictData);
-                if (aA29nVWn2N.Length > 0) return false;
+                WriteLogFiles(ErrorBuilder, p_dictData);
+                if (ErrorBuilder.Length > 0) return false;
             }
             catch (Exception ex)
             {
                 // Any exception discards the result, and the method returns false with a general
                 // message.
-                aA29nVWn2N.Append("Something went wrong while checkingdata,please contact with R&D.");
+                ErrorBuilder.Append("Something went wrong while checkingdata,please contact with R&D.");
                 CommonFunctions.WriteExceptionLog(ex, "Exceptiontype:In JugmentData function exception occurs while checking data of excel,please notice...");
                 return false;
             }

@@ -19,7 +19,7 @@ namespace DalraRex.ViewModel
     {
         private int opI9DH1HOy;
         /// <summary>The error text the worker collects: the same builder ImportData clears.</summary>
-        private StringBuilder aA29nVWn2N { get { return strbld; } set { strbld = value; } }
+        private StringBuilder ErrorBuilder { get { return strbld; } set { strbld = value; } }
         private BizLogic Lh495rNdoo;
         private List<string> siZ9eRCp65;
         private string[] ilovBS6D3n;
@@ -34,10 +34,10 @@ namespace DalraRex.ViewModel
         private ObservableCollection<jltz_info> EVc9qlIw4y;
         /// <summary>The table the rows are written into: the opener's entity type (PIMVerificationViewModel.QueryAndImport sets
         /// LForigin to it; the entity types are named after their tables).</summary>
-        private string s5p96WuRqQ { get { return LForigin; } }
+        private string ImportTableName { get { return LForigin; } }
 
         /// <summary>The key column of that table: the entity's primary key name.</summary>
-        private string p4G9GwK143
+        private string ImportTableKeyName
         {
             get
             {
@@ -48,17 +48,17 @@ namespace DalraRex.ViewModel
             }
         }
         /// <summary>The import worker ImportData starts.</summary>
-        private System.ComponentModel.BackgroundWorker eRcvaj8nqQ { get { return bw; } }
-        private int Kci9OcitH9;
+        private System.ComponentModel.BackgroundWorker ImportWorker { get { return bw; } }
+        private int importedRowCount;
         /// <summary>The chosen Excel file.</summary>
-        private string HEd9CGZ0pR { get { return FilePath; } }
-        private Dictionary<string, Dictionary<string, string>> WFR9JEEaQr;
+        private string ExcelFilePath { get { return FilePath; } }
+        private Dictionary<string, Dictionary<string, string>> entitiesDictionary;
         private List<string> Ls39hqKrgQ = new List<string>();
         private DataTable Iag9Tsut2L;
         private DataTable HHu9HcVDi9;
         private DataTable jUx9UGOhxb;
         /// <summary>Columns the program calculates itself: not checked on import.</summary>
-        private List<string> lAh9gvhQ5L = new List<string>();
+        private List<string> autoCalculationFields = new List<string>();
 
         /// <summary>Logic the pieces name dataBiz.</summary>
         private BizLogic dataBiz = new BizLogic();

@@ -296,7 +296,7 @@ namespace DalraRex.ViewModel
             // The shown total drops one for the statement put at the front of the list and one for
             // each item-type statement, and never goes below zero. For example, count 8 with
             // recordNoExist 2 shows 5.
-            lrmViewModel.SetLowerRightMsg(string.Format("导入完毕，共【{0}】条数据，累计插入了【{1}】条数据！", Kci9OcitH9, count - 1 - recordNoExist > 0 ? count - 1 - recordNoExist : 0));
+            lrmViewModel.SetLowerRightMsg(string.Format("导入完毕，共【{0}】条数据，累计插入了【{1}】条数据！", importedRowCount, count - 1 - recordNoExist > 0 ? count - 1 - recordNoExist : 0));
             lrmViewModel.SetShowState(ShowState.Normal);
             lrmViewModel.SetMoveWindowEnabel(false);
             winLrm.DataContext = lrmViewModel;

@@ -44,13 +44,13 @@ namespace DalraRex.ViewModel
                 // Record choice order: checked rows win over the grid selection, and only the
                 // first checked entry is edited even when several are checked; with nothing
                 // selected or checked the dialog opens with no key.
-                if (SelectItem == null && SelectItemFeedBack == null && WnNYEL2ckb.Count == 0)
+                if (SelectItem == null && SelectItemFeedBack == null && selectedRows.Count == 0)
                 {
                     p = null;
                 }
-                else if (WnNYEL2ckb.Any())
+                else if (selectedRows.Any())
                 {
-                    KeyValuePair<string, ParentClass> firstItem = WnNYEL2ckb.First();
+                    KeyValuePair<string, ParentClass> firstItem = selectedRows.First();
                     p = firstItem.Value;
                 }
                 else if (SelectTag.Equals(FplType.FPLBA.ToString()))
@@ -137,28 +137,28 @@ namespace DalraRex.ViewModel
                 // before the checked-row test, so they can block deletion even when nothing is
                 // checked.
                 if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
-                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), true, "", "", "") > 0)
+                    && _bizLogic.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), true, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
-                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), true, "", "", "") > 0)
+                    && _bizLogic.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), true, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
-                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), false, "", "", "") > 0)
+                    && _bizLogic.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), false, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
                 if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
-                    && Sk2YbNhyuJ.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), false, "", "", "") > 0)
+                    && _bizLogic.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), false, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
@@ -166,13 +166,13 @@ namespace DalraRex.ViewModel
                 }
                 // Removal needs at least one checked row; the confirmation text shows the checked
                 // count, e.g. three checked rows give ['3'].
-                if (WnNYEL2ckb == null || WnNYEL2ckb.Count() == 0)
+                if (selectedRows == null || selectedRows.Count() == 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(null, "请勾选需要删除的项", ETRIMP_MessageBoxCaption.Information,
                     ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
-                strDelete = "确定要删除勾选的['" + WnNYEL2ckb.Count().ToString() + "']单";
+                strDelete = "确定要删除勾选的['" + selectedRows.Count().ToString() + "']单";
                 blnFlagComfirm = ETRIMP_MessageBoxWPF.Show(null, strDelete, ETRIMP_MessageBoxCaption.Information,
                    ETRIMP_MessageBoxIcon.Question, ETRIMP_MessageBoxButtons.YesNo);
                 // A closed dialog returns null, which GetValueOrDefault treats as No, so nothing

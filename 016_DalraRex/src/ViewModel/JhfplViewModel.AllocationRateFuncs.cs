@@ -30,7 +30,7 @@ namespace DalraRex.ViewModel
         {
             #region
             Entities.ParentClass asEntity = null;
-            if (SelectItem == null && SelectItemFeedBack == null && WnNYEL2ckb.Count == 0)
+            if (SelectItem == null && SelectItemFeedBack == null && selectedRows.Count == 0)
             {
                 ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.PleaseSelectData, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return;
@@ -48,19 +48,19 @@ namespace DalraRex.ViewModel
             }
             else
             {
-                asEntity = WnNYEL2ckb.Count > 0 ? WnNYEL2ckb.First().Value : SelectItemFeedBack;
+                asEntity = selectedRows.Count > 0 ? selectedRows.First().Value : SelectItemFeedBack;
             }
 
             if (asEntity == null) return;
             switch (asEntity.GetType().ToString())
             {
                 case Constant.EntFPLBA:
-                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), true, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
@@ -82,12 +82,12 @@ namespace DalraRex.ViewModel
                     }
                     break;
                 case Constant.EntFPLBG:
-                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (Sk2YbNhyuJ.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(bd4YQlJo5R), true, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(bd4YQlJo5R), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
@@ -117,11 +117,11 @@ namespace DalraRex.ViewModel
         void SaveFPLDsataFuncs()
         {
             var lstSqlPar = new List<string>();
-            foreach (var item in WnNYEL2ckb)
+            foreach (var item in selectedRows)
             {
                 lstSqlPar.Add(Constant.SqlParM + AsEntity.GetType().ToString() + Constant.SqlParN + item.Value.ToString() + Constant.SqlParX + item.Key + Constant.SqlParF);
             }
-            Sk2YbNhyuJ.UserDefineExecute(lstSqlPar);
+            _bizLogic.UserDefineExecute(lstSqlPar);
         }
         /// <summary>
         /// 计划分配导出
@@ -130,7 +130,7 @@ namespace DalraRex.ViewModel
         {
             try
             {
-                if (WnNYEL2ckb == null || WnNYEL2ckb.Count == 0)
+                if (selectedRows == null || selectedRows.Count == 0)
                 {
                     ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoExportData, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                     return;
@@ -153,10 +153,10 @@ namespace DalraRex.ViewModel
                 switch (AsEntity.GetType().ToString())
                 {
                     case Constant.EntFPLBA:
-                        (winConfig.DataContext as DataExportViewModel).WPF_DataExport(new ObservableCollection<Entities.ParentClass>(WnNYEL2ckb.Values.ToList()), dataCol, true, "F41000", EntityAttribute, GetTabletSummary(Constant.EntFPLBA), null);
+                        (winConfig.DataContext as DataExportViewModel).WPF_DataExport(new ObservableCollection<Entities.ParentClass>(selectedRows.Values.ToList()), dataCol, true, "F41000", EntityAttribute, GetTabletSummary(Constant.EntFPLBA), null);
                         break;
                     case Constant.EntFPLBG:
-                        (winConfig.DataContext as DataExportViewModel).WPF_DataExport(new ObservableCollection<Entities.ParentClass>(WnNYEL2ckb.Values.ToList()), dataCol, true, "F31000", EntityAttribute, GetTabletSummary(Constant.EntFPLBG), null);
+                        (winConfig.DataContext as DataExportViewModel).WPF_DataExport(new ObservableCollection<Entities.ParentClass>(selectedRows.Values.ToList()), dataCol, true, "F31000", EntityAttribute, GetTabletSummary(Constant.EntFPLBG), null);
                         break;
                 }
                 winConfig.ShowDialog();

@@ -187,11 +187,11 @@ namespace DalraRex.ViewModel
             {
                 //料件分析（进口）
                 case "jlba_info":
-                    tempCollection = new ObservableCollection<ParentClass>(Sk2YbNhyuJ.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlba_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount, new[] { DeclarationSorting }));
+                    tempCollection = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlba_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount, new[] { DeclarationSorting }));
                     break;
                 //料件分析（出口）
                 case "jlbg_info":
-                    tempCollection = new ObservableCollection<ParentClass>(Sk2YbNhyuJ.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlbg_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount, null));
+                    tempCollection = new ObservableCollection<ParentClass>(_bizLogic.QueryAndPagingGroupBy<Entities.SC.PIMVerificationEntities.jlbg_info>("Sel_" + AsEntity.GetType().Name, SqlWhereStr, null, skip, take, out TableCount, null));
                     break;
             }
 
@@ -264,9 +264,9 @@ namespace DalraRex.ViewModel
 
                 //数据更新
                 if (SelectTag.Equals(FplType.FPLBA.ToString()))
-                    generatedCollection(dataEntity, keyValue, WnNYEL2ckb, DeclarationsCollection);
+                    generatedCollection(dataEntity, keyValue, selectedRows, DeclarationsCollection);
                 else
-                    generatedCollection(dataEntity, keyValue, WnNYEL2ckb, RealAllocationFeedBackCollection);
+                    generatedCollection(dataEntity, keyValue, selectedRows, RealAllocationFeedBackCollection);
 
                 // sb_ym and bzcl_id must both exist on the entity and be non-null. Otherwise
                 // ToString throws, the exception is logged, and no tab is added, although the grid

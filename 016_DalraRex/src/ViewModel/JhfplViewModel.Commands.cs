@@ -315,7 +315,7 @@ namespace DalraRex.ViewModel
             }
             // The recorded selection is replaced rather than cleared, so any code still holding
             // the old dictionary keeps its entries.
-            WnNYEL2ckb = new Dictionary<string, ParentClass> { };
+            selectedRows = new Dictionary<string, ParentClass> { };
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace DalraRex.ViewModel
                         // null ID makes the dictionary lookup throw ArgumentNullException. Either
                         // exception stops the sync part-way and is then silently ignored by the
                         // catch below.
-                        bool exists = WnNYEL2ckb.Keys.Contains((string)item.GetPrimaryKeyValue());
+                        bool exists = selectedRows.Keys.Contains((string)item.GetPrimaryKeyValue());
                         if (exists)
                         {
                             if (item.Selected)
@@ -400,11 +400,11 @@ namespace DalraRex.ViewModel
                                 // Overwriting the entry keeps the dictionary pointing at the
                                 // current row object when the collection has been reloaded with
                                 // new instances.
-                                WnNYEL2ckb[(string)item.GetPrimaryKeyValue()] = item;
+                                selectedRows[(string)item.GetPrimaryKeyValue()] = item;
                             }
                             else
                             {
-                                WnNYEL2ckb.Remove((string)item.GetPrimaryKeyValue());
+                                selectedRows.Remove((string)item.GetPrimaryKeyValue());
                             }
                         }
                         else if (item.Selected)
@@ -412,7 +412,7 @@ namespace DalraRex.ViewModel
                             // Add throws on a duplicate key, so two checked rows with the same ID
                             // end the loop early; the empty catch swallows the exception and
                             // leaves a partial selection.
-                            WnNYEL2ckb.Add((string)item.GetPrimaryKeyValue(), item);
+                            selectedRows.Add((string)item.GetPrimaryKeyValue(), item);
                         }
                     }
                 }
@@ -420,21 +420,21 @@ namespace DalraRex.ViewModel
                 {
                     foreach (ParentClass item in RealAllocationFeedBackCollection)
                     {
-                        bool exists = WnNYEL2ckb.Keys.Contains((string)item.GetPrimaryKeyValue());
+                        bool exists = selectedRows.Keys.Contains((string)item.GetPrimaryKeyValue());
                         if (exists)
                         {
                             if (item.Selected)
                             {
-                                WnNYEL2ckb[(string)item.GetPrimaryKeyValue()] = item;
+                                selectedRows[(string)item.GetPrimaryKeyValue()] = item;
                             }
                             else
                             {
-                                WnNYEL2ckb.Remove((string)item.GetPrimaryKeyValue());
+                                selectedRows.Remove((string)item.GetPrimaryKeyValue());
                             }
                         }
                         else if (item.Selected)
                         {
-                            WnNYEL2ckb.Add((string)item.GetPrimaryKeyValue(), item);
+                            selectedRows.Add((string)item.GetPrimaryKeyValue(), item);
                         }
                     }
                 }

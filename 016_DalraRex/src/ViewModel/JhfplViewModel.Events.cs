@@ -106,7 +106,7 @@ namespace DalraRex.ViewModel
                 // the id are doubled so the value stays inside the SQL string literal, and a null
                 // id becomes an empty string before Replace is called.
                 if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null
-                    && Sk2YbNhyuJ.GetDataCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
+                    && _bizLogic.GetDataCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
                 {
                     tips = Constant.Generated_declaration_cannot_be_revoked;
                 }
@@ -196,16 +196,16 @@ namespace DalraRex.ViewModel
             // an absent row leaves it unchanged.
             if (check.Selected)
             {
-                if (!WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
+                if (!selectedRows.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Add(check.GetPrimaryKeyValue(), check);
+                    selectedRows.Add(check.GetPrimaryKeyValue(), check);
                 }
             }
             else
             {
-                if (WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
+                if (selectedRows.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Remove(check.GetPrimaryKeyValue());
+                    selectedRows.Remove(check.GetPrimaryKeyValue());
                 }
             }
             IsAllSelect();
@@ -221,16 +221,16 @@ namespace DalraRex.ViewModel
             ParentClass check = ((CheckBox)obj.TargetObject).DataContext as ParentClass;
             if (check.Selected)
             {
-                if (!WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
+                if (!selectedRows.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Add(check.GetPrimaryKeyValue(), check);
+                    selectedRows.Add(check.GetPrimaryKeyValue(), check);
                 }
             }
             else
             {
-                if (WnNYEL2ckb.ContainsKey(check.GetPrimaryKeyValue()))
+                if (selectedRows.ContainsKey(check.GetPrimaryKeyValue()))
                 {
-                    WnNYEL2ckb.Remove(check.GetPrimaryKeyValue());
+                    selectedRows.Remove(check.GetPrimaryKeyValue());
                 }
             }
             IsAllSelect();

@@ -12,7 +12,7 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class JhfplViewModel
     {
-        private readonly BizLogic Sk2YbNhyuJ = new BizLogic();
+        private readonly BizLogic _bizLogic = new BizLogic();
         private readonly BizXMLLogic z0cY2cJeFL = new BizXMLLogic();
         private Dictionary<string, Dictionary<string, object>> rftYsVIbCL;
         private Dictionary<string, Dictionary<string, string>> dJ6YxDKMiI;
@@ -21,7 +21,7 @@ namespace DalraRex.ViewModel
         private bool CTIYMI74Ea;
         private ParentClass pTJYlAWjQ3;
         private object dWdY3Bh6sp;
-        private Dictionary<string, ParentClass> WnNYEL2ckb = new Dictionary<string, ParentClass>();
+        private Dictionary<string, ParentClass> selectedRows = new Dictionary<string, ParentClass>();
         /// <summary>The declaration month of the chosen BA / BG record (the delete and save checks count that month's rows).</summary>
         private string m7uYwMhF1o;
         private string bd4YQlJo5R;
@@ -110,14 +110,14 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// Deletes the checked rows (WnNYEL2ckb, keyed by primary key) from the chosen record type's table.
+        /// Deletes the checked rows (selectedRows, keyed by primary key) from the chosen record type's table.
         /// </summary>
         private void Ky9tcxNIcF()
         {
-            if (WnNYEL2ckb.Count == 0)
+            if (selectedRows.Count == 0)
                 return;
-            ParentClass first = System.Linq.Enumerable.First(WnNYEL2ckb.Values);
-            Sk2YbNhyuJ.DeleteByKeys(AsEntity.GetType().Name, first.GetPrimaryKeyName(), new List<string>(WnNYEL2ckb.Keys));
+            ParentClass first = System.Linq.Enumerable.First(selectedRows.Values);
+            _bizLogic.DeleteByKeys(AsEntity.GetType().Name, first.GetPrimaryKeyName(), new List<string>(selectedRows.Keys));
         }
 
         /// <summary>

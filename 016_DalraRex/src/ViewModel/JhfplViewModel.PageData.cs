@@ -32,11 +32,11 @@ namespace DalraRex.ViewModel
         {
             if (AsEntity.GetType().Name.Equals("GFCYFYDto"))
             {
-                ColumnsTab2Decalre = new ObservableCollection<ColumnTemp>(Sk2YbNhyuJ.GetDeclareData<ColumnTemp>(Column_Export_AS_Table.GetTemplateDefinedName(AsEntity.GetType().Name), ""));
+                ColumnsTab2Decalre = new ObservableCollection<ColumnTemp>(_bizLogic.GetDeclareData<ColumnTemp>(Column_Export_AS_Table.GetTemplateDefinedName(AsEntity.GetType().Name), ""));
             }
             else
             {
-                ColumnsDecalre = new ObservableCollection<ColumnTemp>(Sk2YbNhyuJ.GetDeclareData<ColumnTemp>(Column_Export_AS_Table.GetTemplateDefinedName(AsEntity.GetType().Name), ""));
+                ColumnsDecalre = new ObservableCollection<ColumnTemp>(_bizLogic.GetDeclareData<ColumnTemp>(Column_Export_AS_Table.GetTemplateDefinedName(AsEntity.GetType().Name), ""));
             }
 
             // Only GFJHFPLDto renames headings in ColumnsDecalre. Every other type, including
@@ -128,14 +128,14 @@ namespace DalraRex.ViewModel
                 if (SelectTag.Equals(FplType.FPLBA.ToString()))
                 {
                     var d = DeclarationsCollection.ToList();
-                    // Records whose primary key is in WnNYEL2ckb were chosen earlier, and they are
+                    // Records whose primary key is in selectedRows were chosen earlier, and they are
                     // marked Selected again after each page load. Records whose key is not there
                     // are left as they are.
-                    if (WnNYEL2ckb.Count > 0)
+                    if (selectedRows.Count > 0)
                     {
                         foreach (var b in d)
                         {
-                            if (!WnNYEL2ckb.Keys.Contains(b.GetPrimaryKeyValue()))
+                            if (!selectedRows.Keys.Contains(b.GetPrimaryKeyValue()))
                             {
                                 continue;
                             }
@@ -148,11 +148,11 @@ namespace DalraRex.ViewModel
                     if (SelectTag.Equals(FplType.FPLBG.ToString()))
                     {
                         var d = RealAllocationFeedBackCollection.ToList();
-                        if (WnNYEL2ckb.Count > 0)
+                        if (selectedRows.Count > 0)
                         {
                             foreach (var b in d)
                             {
-                                if (!WnNYEL2ckb.Keys.Contains(b.GetPrimaryKeyValue()))
+                                if (!selectedRows.Keys.Contains(b.GetPrimaryKeyValue()))
                                 {
                                     continue;
                                 }

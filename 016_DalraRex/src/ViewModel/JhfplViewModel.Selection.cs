@@ -36,7 +36,7 @@ namespace DalraRex.ViewModel
                 {
 
                 // Only the FPLBA and FPLBG tabs have their visible rows flagged; any other tab
-                // leaves rows untouched but still rebuilds WnNYEL2ckb.
+                // leaves rows untouched but still rebuilds selectedRows.
                 if (SelectTag.ToString() == FplType.FPLBA.ToString())
                 {
                     List<ParentClass> list = DeclarationsCollection.ToList();
@@ -55,14 +55,14 @@ namespace DalraRex.ViewModel
                     // Selecting all re-queries page 1 with NMax rows, so records beyond the loaded
                     // grid are remembered too, keyed by primary key.
                     pc = ToQuery(InputCollection(), NMax, 1, out recordCount);
-                    WnNYEL2ckb.Clear();
+                    selectedRows.Clear();
                     // Add throws on a duplicate key, so the query must return unique primary keys.
                     foreach (ParentClass item in pc)
-                        WnNYEL2ckb.Add(item.GetPrimaryKeyValue().ToString(), item);
+                        selectedRows.Add(item.GetPrimaryKeyValue().ToString(), item);
                 }
                 else
                 {
-                    WnNYEL2ckb.Clear();
+                    selectedRows.Clear();
                 }
 
                 }

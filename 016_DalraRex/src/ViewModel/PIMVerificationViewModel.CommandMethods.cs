@@ -237,7 +237,7 @@ namespace DalraRex.ViewModel
         {
             // A non-zero result from the account book query blocks the trial allocation, and the
             // user is asked to choose the matching account book.
-            if (cHLOAgSETr.QueryAccountBook("SB_YM", AuGOsh3PSH.ColumnCode, true, "", "", "") > 0)
+            if (cHLOAgSETr.QueryAccountBook("SB_YM", _columnsDecalreItem.ColumnCode, true, "", "", "") > 0)
             {
                 ETRIMP_MessageBoxWPF.Show(mainView, "请选择与成本，含未审定报关单同公司对应的账本进行分摊试算", ETRIMP_MessageBoxCaption.Tips, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                 return;
@@ -254,7 +254,7 @@ namespace DalraRex.ViewModel
             Window owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(c => c.IsActive);
             verificationWindow.SetOwner(owner);
 
-            ((TryCalculateViewModel)verificationWindow.DataContext).sb_ym = AuGOsh3PSH.ColumnCode;
+            ((TryCalculateViewModel)verificationWindow.DataContext).sb_ym = _columnsDecalreItem.ColumnCode;
             ((TryCalculateViewModel)verificationWindow.DataContext).SelectedDC = FVhOpLlfZf;
 
             verificationWindow.ShowDialog();

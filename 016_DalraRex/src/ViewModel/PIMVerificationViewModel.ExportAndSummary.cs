@@ -193,7 +193,7 @@ namespace DalraRex.ViewModel
             }
             if (AsEntity.GetType().Name == "RegData")
             {
-                if (cHLOAgSETr.QueryReusltCount("QueryIsSameRegApply", AuGOsh3PSH.GetQueryParameter(), true, "", "", "") > 0)
+                if (cHLOAgSETr.QueryReusltCount("QueryIsSameRegApply", _columnsDecalreItem.GetQueryParameter(), true, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(null, "您选择的台账都不相同,不能进行新增！", ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                     return;

@@ -114,16 +114,16 @@ namespace DalraRex.ViewModel
                         stringBuilder.Append("'" + ((item.Value as jlsb_info).gg + "").Replace("'", "''") + "',");
                 string sqlText = (string)cHLOAgSETr.GetSqlText();
                 // The second format argument is the comma-joined gg list with its last comma
-                // removed, and the third is AuGOsh3PSH.ColumnState with quotes doubled. With no record
+                // removed, and the third is _columnsDecalreItem.ColumnState with quotes doubled. With no record
                 // selected the builder is empty and Substring(0, -1) throws, which ends up in the
                 // catch below.
                 var dataSetMember = (DataSet)cHLOAgSETr.DataSetQuery(string.Format(sqlText
                     , stringBuilder.ToString().Substring(0, stringBuilder.ToString().Length - 1)
-                    , (AuGOsh3PSH.ColumnState + "").Replace("'", "''"))
+                    , (_columnsDecalreItem.ColumnState + "").Replace("'", "''"))
                 );
-                // Rows are processed only when the first table has data and AuGOsh3PSH is set,
-                // because AuGOsh3PSH.ColumnState is written into every update statement.
-                if (dataSetMember != null && dataSetMember.Tables[0].Rows.Count > 0 && AuGOsh3PSH != null)
+                // Rows are processed only when the first table has data and _columnsDecalreItem is set,
+                // because _columnsDecalreItem.ColumnState is written into every update statement.
+                if (dataSetMember != null && dataSetMember.Tables[0].Rows.Count > 0 && _columnsDecalreItem != null)
                 {
                     foreach (DataRow item in dataSetMember.Tables[0].Rows)
                     {
@@ -139,7 +139,7 @@ namespace DalraRex.ViewModel
                                            + " , ZXGSJ =getdate()"
                                            + " , ZSPSJ ='" + item["SPSJ"].ToString
                                            ().Replace("'", "''")
-                                           + "' , ZBGDYSJ ='" + (AuGOsh3PSH.ColumnState + "").Replace("'", "''")
+                                           + "' , ZBGDYSJ ='" + (_columnsDecalreItem.ColumnState + "").Replace("'", "''")
                                            + "'  where ID=" + item["Sys_Id"]);
                     }
                 }

@@ -19,7 +19,7 @@ namespace DalraRex.ViewModel
         private ObservableCollection<DataGridColumn> LWqOQX2fc2 = new ObservableCollection<DataGridColumn>();
         private ObservableCollection<ParentClass> O41OX8X0n1 = new ObservableCollection<ParentClass>();
         private ObservableCollection<ColumnTemp> kqmOcjybdH = new ObservableCollection<ColumnTemp>();
-        private ColumnTemp AuGOsh3PSH;
+        private ColumnTemp _columnsDecalreItem;
         private ObservableCollection<ColumnTemp> kLMOxnW7CZ = new ObservableCollection<ColumnTemp>();
         private ColumnTemp RRXOjhgiG8;
         private bool tQlOPM53m7;

@@ -166,10 +166,10 @@ namespace DalraRex.ViewModel
 
         public ColumnTemp ColumnsDecalreItem
         {
-            get { return AuGOsh3PSH; }
+            get { return _columnsDecalreItem; }
             set
             {
-                AuGOsh3PSH = value;
+                _columnsDecalreItem = value;
                 RaisePropertyChanged(() => this.ColumnsDecalreItem);
             }
         }

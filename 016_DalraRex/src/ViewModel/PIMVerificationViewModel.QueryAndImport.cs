@@ -113,13 +113,13 @@ namespace DalraRex.ViewModel
         {
             try
             {
-                // For the verification-application entity, the check uses only AuGOsh3PSH.HeBaoNo,
+                // For the verification-application entity, the check uses only _columnsDecalreItem.HeBaoNo,
                 // not the checked rows. A positive count means the report blocks cancelling, so
                 // the user gets a message and nothing is changed.
-                if (AsEntity.GetType().Name == GetString(18986) && AuGOsh3PSH != null)
+                if (AsEntity.GetType().Name == GetString(18986) && _columnsDecalreItem != null)
                 {
                     var count = cHLOAgSETr.DelSql(GetString(1966),
-                      AuGOsh3PSH.HeBaoNo, true, "", "", "");
+                      _columnsDecalreItem.HeBaoNo, true, "", "", "");
                     if (count > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show(c, GetString(15674),

@@ -32,7 +32,7 @@ namespace DalraRex.ViewModel
             try
             {
                 string xmlNode = string.Empty;
-                var allNodes = ChJ7qUVity.Get_NewbzdsDm_List("报关单DTD1", "清单类型");
+                var allNodes = _bizLogic.Get_NewbzdsDm_List("报关单DTD1", "清单类型");
                 if (allNodes.Keys.Contains(listtype))
                 {
                     xmlNode = allNodes[listtype];
@@ -66,9 +66,9 @@ namespace DalraRex.ViewModel
                     var row = ds.Tables[0].NewRow();
                     foreach (XmlNode item in n)
                     {
-                        var parameter = ChJ7qUVity.ChangeColumnName(item.Name, modelD.TabName);
+                        var parameter = _bizLogic.ChangeColumnName(item.Name, modelD.TabName);
                         var newColumnText = ChangeText(parameter);
-                        newColumnText = ChJ7qUVity.EditColumnName(newColumnText, modelD.TabName);
+                        newColumnText = _bizLogic.EditColumnName(newColumnText, modelD.TabName);
                         // Blank or literal "NULL" values are skipped before the later
                         // NULL/undefined check, so that check's date default is only ever reached
                         // for "undefined".

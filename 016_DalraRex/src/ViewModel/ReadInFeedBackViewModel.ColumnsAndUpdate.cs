@@ -85,8 +85,8 @@ namespace DalraRex.ViewModel
 
                 if (dr.RowState == DataRowState.Added)
                 {
-                    var strIndex = ChJ7qUVity.GetColumnNames(dt);
-                    var strValue = ChJ7qUVity.GetColumnValues(dr);
+                    var strIndex = _bizLogic.GetColumnNames(dt);
+                    var strValue = _bizLogic.GetColumnValues(dr);
 
                     str = "INSERT ALL INTO   " + TabName + "(" + strIndex + ") VALUES (" + strValue + ") SELECT * FROM DUAL ";
                     dblist.Add(str);
@@ -95,25 +95,25 @@ namespace DalraRex.ViewModel
                 {
                     str = "Update " + TabName + " set " + UpdateLink(dr, strNow);
                     if (strKey != "")
-                        str = str + " Where " + strKey + "='" + ChJ7qUVity.ReplaceSqlText(dr[strKey].ToString()) +
-                              "' And 廠商統編='" + ChJ7qUVity.ReplaceSqlText(dr["廠商統編"].ToString()) + "'";
+                        str = str + " Where " + strKey + "='" + _bizLogic.ReplaceSqlText(dr[strKey].ToString()) +
+                              "' And 廠商統編='" + _bizLogic.ReplaceSqlText(dr["廠商統編"].ToString()) + "'";
                     else
-                        str = str + " Where 廠商統編='" + ChJ7qUVity.ReplaceSqlText(dr["廠商統編"].ToString()) + "'";
+                        str = str + " Where 廠商統編='" + _bizLogic.ReplaceSqlText(dr["廠商統編"].ToString()) + "'";
                     dblist.Add(str);
                 }
                 else if (dr.RowState == DataRowState.Deleted)
                 {
                     //做刪除的動作
                     str = "Delete From " + TabName + " Where " + strKey + "='" +
-                          ChJ7qUVity.ReplaceSqlText(dr[strKey, DataRowVersion.Original].ToString()) +
+                          _bizLogic.ReplaceSqlText(dr[strKey, DataRowVersion.Original].ToString()) +
                           "' and 廠商統編 = '" +
-                          ChJ7qUVity.ReplaceSqlText(dr["廠商統編", DataRowVersion.Original].ToString()) + "'";
+                          _bizLogic.ReplaceSqlText(dr["廠商統編", DataRowVersion.Original].ToString()) + "'";
                     dblist.Add(str);
                 }
             }
 
             //一次進行所有 sql statement
-            bTran = ChJ7qUVity.Get_Sql_Query(dblist);
+            bTran = _bizLogic.Get_Sql_Query(dblist);
 
             //對於 DataTable 資料重新整理
             //避免 DataRow.Delete() 後，index還會維持
@@ -149,7 +149,7 @@ namespace DalraRex.ViewModel
                 if (d.DataType == typeof (string))
                 {
                     str = str + d.ColumnName + "='" +
-                          ChJ7qUVity.ReplaceSqlText(dr[d.ColumnName, DataRowVersion.Current].ToString()) + "'";
+                          _bizLogic.ReplaceSqlText(dr[d.ColumnName, DataRowVersion.Current].ToString()) + "'";
                 }
                 else if (d.DataType == typeof (DateTime))
                 {
@@ -163,7 +163,7 @@ namespace DalraRex.ViewModel
                 else if (d.DataType == typeof (bool))
                 {
                     str = str + d.ColumnName + "='" +
-                          ChJ7qUVity.GetBooleanValue(dr[d.ColumnName, DataRowVersion.Current].ToString()) + "'";
+                          _bizLogic.GetBooleanValue(dr[d.ColumnName, DataRowVersion.Current].ToString()) + "'";
                 }
                 else
                 {

@@ -58,7 +58,7 @@ namespace DalraRex.ViewModel
                 // Reads the record left by the previous run: fkxx_ym holds the last feedback type
                 // and wjjxlsh the last message identifier. A missing file, table, row or column
                 // leaves both values empty.
-                var fkSet_ym = (DataSet)ChJ7qUVity.GetModeFromFile("wfjxbwh");
+                var fkSet_ym = (DataSet)_bizLogic.GetModeFromFile("wfjxbwh");
                 try
                 {
 
@@ -97,11 +97,11 @@ namespace DalraRex.ViewModel
 
                 #region
                 var DeclareList = new List<Declare>();
-                var SBD_DJLSH = (DataSet)ChJ7qUVity.GetModeFromFile(tables.SBD_DJLSH);
-                var XXLR_DJLSH = (DataSet)ChJ7qUVity.GetModeFromFile(tables.XXLR_DJLSH);
-                var BGD_DJLSH = (DataSet)ChJ7qUVity.GetModeFromFile(tables.BGD_DJLSH);
-                var QL_DJLSH = (DataSet)ChJ7qUVity.GetModeFromFile(tables.QL_DJLSH);
-                var BGDQL_DJLSH = (DataSet)ChJ7qUVity.GetModeFromFile(tables.BGDQL_DJLSH);
+                var SBD_DJLSH = (DataSet)_bizLogic.GetModeFromFile(tables.SBD_DJLSH);
+                var XXLR_DJLSH = (DataSet)_bizLogic.GetModeFromFile(tables.XXLR_DJLSH);
+                var BGD_DJLSH = (DataSet)_bizLogic.GetModeFromFile(tables.BGD_DJLSH);
+                var QL_DJLSH = (DataSet)_bizLogic.GetModeFromFile(tables.QL_DJLSH);
+                var BGDQL_DJLSH = (DataSet)_bizLogic.GetModeFromFile(tables.BGDQL_DJLSH);
 
                 Declare Declae_SB = new Declare(tables.SBD_DJLSH, "Clid", BGH.DJLSH, SBD_DJLSH, DeclareType.Sbbg, new string[] { TblFields.SB_YW, TblFields.SB_DJ, TblFields.SB_JSYM }, BagType.Null);
                 Declare Declae_XXLR = new Declare(tables.XXLR_DJLSH, "Cldjh", "信息录入", XXLR_DJLSH, DeclareType.Sbbg, new string[] { TblFields.XXLR_YW, TblFields.XXLR_DJ, TblFields.XXLR_JSYM }, BagType.Null);
@@ -174,7 +174,7 @@ namespace DalraRex.ViewModel
                 string tshout = m_sb_ym;
                 // With no stored identifier, the current value from Get_SB_YM is used as the
                 // processing key.
-                if (tshout.Length == 0) tshout = (string)ChJ7qUVity.Get_SB_YM;
+                if (tshout.Length == 0) tshout = (string)_bizLogic.Get_SB_YM;
                 List<string> SYM_ymlist = new List<string>();
                 string DshclState = null;
 
@@ -212,7 +212,7 @@ namespace DalraRex.ViewModel
                     // processing, and only added to the list when it is non-empty.
                     if (SYM_ymlist.Count == 0)
                     {
-                        DshclState = (string)ChJ7qUVity.DshclState;
+                        DshclState = (string)_bizLogic.DshclState;
                         if (DshclState.Length > 0) SYM_ymlist.Add(DshclState);
                     }
                     // ZB8301 feedback adds no per-declaration results; only the shared state above
@@ -225,7 +225,7 @@ namespace DalraRex.ViewModel
 
                     if (hold_clear && declare.Ds.Tables[0].Columns.Contains("zidingyi") && declare.Num > 0)
                     {
-                        var ss = (string)ChJ7qUVity.SetYwCl(declare.ZField, m_sb_ym);
+                        var ss = (string)_bizLogic.SetYwCl(declare.ZField, m_sb_ym);
                         SYM_ymlist.Add(ss);
                     }
                 }
@@ -313,7 +313,7 @@ namespace DalraRex.ViewModel
                     // Once a table with jlbg_zb has been seen, teshu stays jlbg_zb for all later
                     // tables in the loop.
                     if (DB.Ds.Tables[0].Columns.Contains("jlbg_zb")) { teshu = "jlbg_zb"; }
-                    var GetCount = ChJ7qUVity.Get_Count_Ym(DB.DbfName, m_jsrybm, teshu);
+                    var GetCount = _bizLogic.Get_Count_Ym(DB.DbfName, m_jsrybm, teshu);
                     try
                     {
                         // Num is left unchanged when the count query returns no row.

@@ -27,7 +27,7 @@ namespace DalraRex.ViewModel
 
             if (cmds.Count() != 0)
             {
-                ChJ7qUVity.ExecSql(cmds.ToArray());
+                _bizLogic.ExecSql(cmds.ToArray());
 
                 System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
@@ -35,10 +35,10 @@ namespace DalraRex.ViewModel
                 }), new object[0]);
             }
 
-            ChJ7qUVity.ErrorMessage("[message-1]", "");
-            ChJ7qUVity.ErrorMessage("[message-2]", "");
-            ChJ7qUVity.AddReadInFk();
-            ChJ7qUVity.RefreshReadInFk();
+            _bizLogic.ErrorMessage("[message-1]", "");
+            _bizLogic.ErrorMessage("[message-2]", "");
+            _bizLogic.AddReadInFk();
+            _bizLogic.RefreshReadInFk();
         }
 
         /// <summary>
@@ -57,12 +57,12 @@ namespace DalraRex.ViewModel
 
             if (item.baozhuang == BagType.Sundry)
             {
-                item.zhengshu = ChJ7qUVity.GetGoodIdFromHash(item.bidui, "");
+                item.zhengshu = _bizLogic.GetGoodIdFromHash(item.bidui, "");
 
                 return true;
             }
 
-            DataSet ds = ChJ7qUVity.GetDataSetBySql(item.bidui, sql, zt);
+            DataSet ds = _bizLogic.GetDataSetBySql(item.bidui, sql, zt);
 
             try
             {
@@ -164,7 +164,7 @@ namespace DalraRex.ViewModel
 
         public string GetNow()
         {
-            return ChJ7qUVity.GetServerDatetime("[time-arg]").ToString();
+            return _bizLogic.GetServerDatetime("[time-arg]").ToString();
         }
 
         public string Fk_cl_year(string tabName, string fkTabName, string sb_ym, string col_sb_ym, bool m_single)

@@ -12,13 +12,13 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class ReadInFeedBackViewModel
     {
-        private readonly BizLogic ChJ7qUVity = new BizLogic();
+        private readonly BizLogic _bizLogic = new BizLogic();
 
         /// <summary>
         /// Hidden-string lookup (a string table read by number, not in the repository): holds no
         /// strings and no decoder, and returns string.Empty.
         /// </summary>
-        private static string fWJqHvtjAT9o6RZg4fy(int id)
+        private static string HiddenString(int id)
         {
             return string.Empty;
         }
@@ -44,7 +44,7 @@ namespace DalraRex.ViewModel
         private bool errflag = true;
 
         /// <summary>The logic object under the name .TableControls uses.</summary>
-        private BizLogic biz { get { return ChJ7qUVity; } }
+        private BizLogic biz { get { return _bizLogic; } }
 
         private System.Windows.Visibility progressBarVisibility = System.Windows.Visibility.Collapsed;
         /// <summary>The read's progress bar (a read in progress blocks a second one and the close).</summary>

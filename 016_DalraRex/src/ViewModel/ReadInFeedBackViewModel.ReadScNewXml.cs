@@ -133,13 +133,13 @@ namespace DalraRex.ViewModel
                     }
                     // History is cleared before any receipt is read. If a later step fails, the
                     // old history is already gone.
-                    ChJ7qUVity.Get_Sql_Query(strSql.ToList());
+                    _bizLogic.Get_Sql_Query(strSql.ToList());
                 }
 
 
 
                 //表头对象表名表头号对应表
-                Dictionary<string, string> dicCodeTypeTabHead = ChJ7qUVity.Get_NewbzdsDm_List("T_Object_Tabname", "TabHeadNumber");
+                Dictionary<string, string> dicCodeTypeTabHead = _bizLogic.Get_NewbzdsDm_List("T_Object_Tabname", "TabHeadNumber");
 
                 //接收回执报文
                 foreach (XmlNode xmlNode in xmlNodes)
@@ -233,30 +233,30 @@ namespace DalraRex.ViewModel
                 {
                     // All of the following status updates share one transaction, closed by
                     // CommitAndDispose. An exception thrown before the commit skips it.
-                    ChJ7qUVity.Sql_TransactionStart();
+                    _bizLogic.Sql_TransactionStart();
 
                     // Transfer, packing and goods status updates (150, 161, 106) run only for the
                     // Upload204 feedback type.
                     if (SysInformation.fkType == FkType.Upload204)
                     {
                         if (codeType_list.Contains("150"))
-                            SetTransferState(ChJ7qUVity);
+                            SetTransferState(_bizLogic);
                         if (codeType_list.Contains("161"))
                         {
-                            SetZxStates(ChJ7qUVity, traModeCode, declareModelTest);
+                            SetZxStates(_bizLogic, traModeCode, declareModelTest);
                         }
 
                         if (codeType_list.Contains("106"))
                         {
-                            UpdGoodsStatusN811(ChJ7qUVity, traModeCode);
+                            UpdGoodsStatusN811(_bizLogic, traModeCode);
                         }
                     }
 
                     if (codeType_list.Contains("370"))
-                        UpdCKExeRema(ChJ7qUVity);
+                        UpdCKExeRema(_bizLogic);
                     if (codeType_list.Contains("406"))
                     {
-                        DataSet ds_details_info = (DataSet)ChJ7qUVity.Get_Valid_Tr_Info("T_I_Bond_RW_Entry_Details_Info", "");
+                        DataSet ds_details_info = (DataSet)_bizLogic.Get_Valid_Tr_Info("T_I_Bond_RW_Entry_Details_Info", "");
                         if (ds_details_info != null && ds_details_info.Tables.Count != 0 && ds_details_info.Tables[0].Rows.Count != 0)
                         {
                             List<string> sqlList = new List<string>();
@@ -264,31 +264,31 @@ namespace DalraRex.ViewModel
                             {
                                 // For the RW and RA tables, Manifests_No is passed twice, as both
                                 // the second and the third argument.
-                                sqlList.Add(ChJ7qUVity.Upd_Master_Manifests_No("T_I_Bond_RW_Entry_Details_Info", dr["Master_Manifests_No"].ToString(), dr["Manifests_No"].ToString(), dr["Manifests_No"].ToString()));
+                                sqlList.Add(_bizLogic.Upd_Master_Manifests_No("T_I_Bond_RW_Entry_Details_Info", dr["Master_Manifests_No"].ToString(), dr["Manifests_No"].ToString(), dr["Manifests_No"].ToString()));
                             }
 
-                            ChJ7qUVity.UpdateNsbData(sqlList);
+                            _bizLogic.UpdateNsbData(sqlList);
                         }
                     }
 
                     if (codeType_list.Contains("407"))
                     {
-                        DataSet dsRAData = (DataSet)ChJ7qUVity.Get_Valid_Tr_Info("T_I_Bond_RA_Entry_Details_Info", "");
+                        DataSet dsRAData = (DataSet)_bizLogic.Get_Valid_Tr_Info("T_I_Bond_RA_Entry_Details_Info", "");
                         if (dsRAData != null && dsRAData.Tables.Count != 0 && dsRAData.Tables[0].Rows.Count != 0)
                         {
                             List<string> sqlList = new List<string>();
                             foreach (DataRow dr in dsRAData.Tables[0].Rows)
                             {
-                                sqlList.Add(ChJ7qUVity.Upd_Master_Manifests_No("T_I_Bond_RA_Entry_Details_Info", dr["Master_Manifests_No"].ToString(), dr["Manifests_No"].ToString(), dr["Manifests_No"].ToString()));
+                                sqlList.Add(_bizLogic.Upd_Master_Manifests_No("T_I_Bond_RA_Entry_Details_Info", dr["Master_Manifests_No"].ToString(), dr["Manifests_No"].ToString(), dr["Manifests_No"].ToString()));
                             }
 
-                            ChJ7qUVity.UpdateNsbData(sqlList);
+                            _bizLogic.UpdateNsbData(sqlList);
                         }
                     }
 
                     if (codeType_list.Contains("430"))
                     {
-                        DataSet obj2 = (DataSet)ChJ7qUVity.Get_Valid_Tr_Info("T_I_Bond_RY_Entry_Details_Info", "");
+                        DataSet obj2 = (DataSet)_bizLogic.Get_Valid_Tr_Info("T_I_Bond_RY_Entry_Details_Info", "");
                         if (obj2 != null && obj2.Tables.Count != 0 && obj2.Tables[0].Rows.Count != 0)
                         {
                             List<string> sqlList = new List<string>();
@@ -296,10 +296,10 @@ namespace DalraRex.ViewModel
                             {
                                 // For the RY table, Bond_Trade_Manual fills both the second and
                                 // the fourth argument.
-                                sqlList.Add(ChJ7qUVity.Upd_Master_Manifests_No("T_I_Bond_RY_Entry_Details_Info", dr["Bond_Trade_Manual"].ToString(), dr["Invevt_Number"].ToString(), dr["Bond_Trade_Manual"].ToString()));
+                                sqlList.Add(_bizLogic.Upd_Master_Manifests_No("T_I_Bond_RY_Entry_Details_Info", dr["Bond_Trade_Manual"].ToString(), dr["Invevt_Number"].ToString(), dr["Bond_Trade_Manual"].ToString()));
                             }
 
-                            ChJ7qUVity.UpdateNsbData(sqlList);
+                            _bizLogic.UpdateNsbData(sqlList);
                         }
                     }
 
@@ -328,7 +328,7 @@ namespace DalraRex.ViewModel
                         UpdateZxKfBackCkDate();
                     }
 
-                    ChJ7qUVity.CommitAndDispose();
+                    _bizLogic.CommitAndDispose();
                 }
             }
             catch (XmlException ex)

@@ -13,7 +13,7 @@ namespace DalraRex.ViewModel
 
         public void sjqy_cl()
         {
-            DataSet ds_purchase_y = ChJ7qUVity.Get_ds_purchase_y();
+            DataSet ds_purchase_y = _bizLogic.Get_ds_purchase_y();
             if (ds_purchase_y == null || ds_purchase_y.Tables.Count == 0 || ds_purchase_y.Tables[0].Rows.Count == 0) return;
 
             Dictionary<string, string> ym = new Dictionary<string, string>();
@@ -24,7 +24,7 @@ namespace DalraRex.ViewModel
                 ym.Add(dr["YCSBNO"].ToString(), "");
             }
 
-            DataSet ds = ChJ7qUVity.Get_ds_purchase();
+            DataSet ds = _bizLogic.Get_ds_purchase();
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
                 foreach (DataRow dr in ds.Tables[0].Rows)
@@ -39,7 +39,7 @@ namespace DalraRex.ViewModel
                 }
             }
 
-            DataSet dsp = ChJ7qUVity.Get_all_ds_by_ym(ym);
+            DataSet dsp = _bizLogic.Get_all_ds_by_ym(ym);
 
             if (dsp != null && dsp.Tables.Count > 0 && dsp.Tables[0].Rows.Count > 0)
             {
@@ -47,10 +47,10 @@ namespace DalraRex.ViewModel
                 foreach (DataRow dr in dsp.Tables[0].Rows)
                 {
                     // This indexer throws if dsp returns a YCSBNO that is not already a key in ym.
-                    ym[dr["YCSBNO"].ToString()] = ChJ7qUVity.Get_purchase_bh(ym[dr["YCSBNO"].ToString()]);
-                    li.Add(ChJ7qUVity.Upd_purchase(ym[dr["YCSBNO"].ToString()], dr["YCPM"].ToString()));
+                    ym[dr["YCSBNO"].ToString()] = _bizLogic.Get_purchase_bh(ym[dr["YCSBNO"].ToString()]);
+                    li.Add(_bizLogic.Upd_purchase(ym[dr["YCSBNO"].ToString()], dr["YCPM"].ToString()));
                 }
-                ChJ7qUVity.Ins_InterfaceLog(li.ToArray());
+                _bizLogic.Ins_InterfaceLog(li.ToArray());
             }
         }
 
@@ -178,7 +178,7 @@ namespace DalraRex.ViewModel
 
                 // Substring(0, 4) requires a YCSBNO of at least four characters after the empty
                 // check. The plan is looked up by that prefix.
-                dsorder = ChJ7qUVity.Get_ds_wgs360_order_t_jobno_by_goodsid("T_MATPLAN", " GOODSID = '" + goodsid.Substring(0, 4).Replace("'", "''") + "'");
+                dsorder = _bizLogic.Get_ds_wgs360_order_t_jobno_by_goodsid("T_MATPLAN", " GOODSID = '" + goodsid.Substring(0, 4).Replace("'", "''") + "'");
 
                 if (dsorder != null && dsorder.Tables.Count > 0 && dsorder.Tables[0].Rows.Count > 0)
                 {
@@ -186,12 +186,12 @@ namespace DalraRex.ViewModel
                     // Otherwise nothing is updated.
                     if (Convert.ToDecimal(dsorder.Tables[0].Rows[0]["QTY"].ToString()) >= qty)
                     {
-                        ChJ7qUVity.Upd_matplan_by_t_jobno60(qty, goodsid.Substring(0, 4));
+                        _bizLogic.Upd_matplan_by_t_jobno60(qty, goodsid.Substring(0, 4));
                     }
                 }
                 else
                 {
-                    ChJ7qUVity.Upd_matplan_by_goodsid(qty, goodsid);
+                    _bizLogic.Upd_matplan_by_goodsid(qty, goodsid);
                 }
             }
 

@@ -60,10 +60,10 @@ namespace DalraRex.ViewModel
                 // throws into the outer catch.
                 if (MNA7XHqJiQ != "" || HOp7cwZg4o != "")
                 {
-                    if ((yk372umqDm().Tables[0].Rows[0][(string)fWJqHvtjAT9o6RZg4fy(3724)].ToString() != MNA7XHqJiQ)
-                        || (yk372umqDm().Tables[0].Rows[0][(string)fWJqHvtjAT9o6RZg4fy(3744)].ToString() != HOp7cwZg4o))
+                    if ((yk372umqDm().Tables[0].Rows[0][(string)HiddenString(3724)].ToString() != MNA7XHqJiQ)
+                        || (yk372umqDm().Tables[0].Rows[0][(string)HiddenString(3744)].ToString() != HOp7cwZg4o))
                     {
-                        ChJ7qUVity.Updatehzxx(MNA7XHqJiQ, HOp7cwZg4o);
+                        _bizLogic.Updatehzxx(MNA7XHqJiQ, HOp7cwZg4o);
                     }
                 }
                 #endregion
@@ -72,9 +72,9 @@ namespace DalraRex.ViewModel
                 if (xlN7Q43rMy.Trim() != "")
                 {
                     // The mail record is updated only when the state query returns 0.
-                    if (ChJ7qUVity.GetEmailState((string)fWJqHvtjAT9o6RZg4fy(3764), (string)fWJqHvtjAT9o6RZg4fy(3786) + xlN7Q43rMy + (string)fWJqHvtjAT9o6RZg4fy(3808) + fac70ihypJ) == 0)
+                    if (_bizLogic.GetEmailState((string)HiddenString(3764), (string)HiddenString(3786) + xlN7Q43rMy + (string)HiddenString(3808) + fac70ihypJ) == 0)
                     {
-                        ChJ7qUVity.UpdateEmailState(fac70ihypJ, xlN7Q43rMy, (string)fWJqHvtjAT9o6RZg4fy(3840));
+                        _bizLogic.UpdateEmailState(fac70ihypJ, xlN7Q43rMy, (string)HiddenString(3840));
                     }
                 }
 
@@ -109,20 +109,20 @@ namespace DalraRex.ViewModel
                     }
 
 
-                    GlobalSystemParam.SysinfKZList = ChJ7qUVity.GetAllBgdData<PlatFormEntities.EnterpriseKZEntity>("select * from EPPlatformdb.enterprisesinfo_kz where epr = :epr");
-                    QuitAndLogin_UpdateNetAddress(ChJ7qUVity, PLk7vYiBGl, wmt79oB6Ys);
+                    GlobalSystemParam.SysinfKZList = _bizLogic.GetAllBgdData<PlatFormEntities.EnterpriseKZEntity>("select * from EPPlatformdb.enterprisesinfo_kz where epr = :epr");
+                    QuitAndLogin_UpdateNetAddress(_bizLogic, PLk7vYiBGl, wmt79oB6Ys);
 
                     // Generate a dmkey only when the stored one is blank or whitespace.
                     if (string.IsNullOrEmpty(yk372umqDm().Tables[0].Rows[0]["rdxx_dmkey"].ToString().Trim()))
                     {
-                        AddChaosRdxx_Dmkey(ChJ7qUVity, TNT7L5fw0B);
+                        AddChaosRdxx_Dmkey(_bizLogic, TNT7L5fw0B);
                     }
-                    var updateflag = ChJ7qUVity.UpdateReposData();
+                    var updateflag = _bizLogic.UpdateReposData();
                     // Refresh if either the receipt update or the repository update reported a
                     // change.
                     if (backfalg || updateflag)//满足一个条件都需要刷新前台
                     {
-                        CheckIfChanged((DataSet)I3ivjftrN5d3fLLfeTu(ChJ7qUVity));
+                        CheckIfChanged((DataSet)I3ivjftrN5d3fLLfeTu(_bizLogic));
                     }
 
 
@@ -150,7 +150,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception err)
             {
-                LogHelper.LogError(err, (string)fWJqHvtjAT9o6RZg4fy(3698));
+                LogHelper.LogError(err, (string)HiddenString(3698));
             }
             finally
             {

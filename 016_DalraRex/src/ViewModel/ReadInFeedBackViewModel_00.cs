@@ -66,7 +66,7 @@ namespace DalraRex.ViewModel
                 foreach (XmlNode node in columtitle)
                 {
 
-                    columslist.Add(ChJ7qUVity.ChangeText(node.Name));
+                    columslist.Add(_bizLogic.ChangeText(node.Name));
 
                 }
 

@@ -99,8 +99,8 @@ namespace DalraRex.ViewModel {
             try {
                 try {
                     // Upd_fk_path stores the unpack folder before any file in it is read.
-                    LoadSystemMessageData(SQohgGMpIH.ReadSystemMessageData());
-                    SQohgGMpIH.Upd_fk_path(SBPath);
+                    LoadSystemMessageData(_bizLogic.ReadSystemMessageData());
+                    _bizLogic.Upd_fk_path(SBPath);
                     XmlDocument xDoc = new XmlDocument();
                     // Only the first entry whose name contains "JSGS" is loaded. If none matches,
                     // InnerXml stays empty and the missing-file message is shown.
@@ -188,31 +188,31 @@ namespace DalraRex.ViewModel {
                     if (!checkdata) {
                         return;
                     }
-                    Ca8tt0lKM7 = new Dictionary<string, Declare>();
+                    declareTables = new Dictionary<string, Declare>();
                     StringBuilder initialMessage = new StringBuilder();
                     HxetnPNKtl = new object[7];
-                    DataSet dSCYSP = SQohgGMpIH.Sel_DataSet("AM_INVT_HEAD", "");
-                    DataSet dSXEYSPQD = SQohgGMpIH.Sel_DataSet("AM_CAP_VIO_SETUP", "");
-                    DataSet dSLLPTB = SQohgGMpIH.Sel_DataSet("AM_TAX_RATE_TABLE", "");
-                    DataSet dSWPKCJSGX = SQohgGMpIH.Sel_DataSet("AM_INVT_NUM", "");
-                    DataSet dSXGSQD = SQohgGMpIH.Sel_DataSet("AM_PER_TICKET_NUM", "");
-                    DataSet dSZXTZD = SQohgGMpIH.Sel_DataSet("AM_INVT_ADJUST", "");
+                    DataSet dSCYSP = _bizLogic.Sel_DataSet("AM_INVT_HEAD", "");
+                    DataSet dSXEYSPQD = _bizLogic.Sel_DataSet("AM_CAP_VIO_SETUP", "");
+                    DataSet dSLLPTB = _bizLogic.Sel_DataSet("AM_TAX_RATE_TABLE", "");
+                    DataSet dSWPKCJSGX = _bizLogic.Sel_DataSet("AM_INVT_NUM", "");
+                    DataSet dSXGSQD = _bizLogic.Sel_DataSet("AM_PER_TICKET_NUM", "");
+                    DataSet dSZXTZD = _bizLogic.Sel_DataSet("AM_INVT_ADJUST", "");
 
-                    Ca8tt0lKM7.Add("AM_INVT_HEAD", new Declare("textBgsCyspHeader", "AM_INVT_HEAD", "重点商品", dSCYSP, DeclareType.Single, null, BagType.bag5));
-                    Ca8tt0lKM7.Add("AM_CAP_VIO_SETUP", new Declare("textBgsXeyspqdHeader", "AM_CAP_VIO_SETUP", "敏感商品", dSXEYSPQD, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
-                    Ca8tt0lKM7.Add("AM_TAX_RATE_TABLE", new Declare("textBgsLlptbHeader", "AM_TAX_RATE_TABLE", "税率品名", dSLLPTB, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
+                    declareTables.Add("AM_INVT_HEAD", new Declare("textBgsCyspHeader", "AM_INVT_HEAD", "重点商品", dSCYSP, DeclareType.Single, null, BagType.bag5));
+                    declareTables.Add("AM_CAP_VIO_SETUP", new Declare("textBgsXeyspqdHeader", "AM_CAP_VIO_SETUP", "敏感商品", dSXEYSPQD, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
+                    declareTables.Add("AM_TAX_RATE_TABLE", new Declare("textBgsLlptbHeader", "AM_TAX_RATE_TABLE", "税率品名", dSLLPTB, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
                     // This entry uses the same DataSet and table name as AM_TAX_RATE_TABLE under a
                     // second key, so both entries fill one table.
-                    Ca8tt0lKM7.Add("AM_TAX_RATE_TABLE_SC", new Declare("textBgsLlptbHeader", "AM_TAX_RATE_TABLE", "税率品名", dSLLPTB, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
-                    Ca8tt0lKM7.Add("AM_INVT_NUM", new Declare("textBgsCyspHeader", "AM_INVT_NUM", "重点商品", dSWPKCJSGX, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
-                    Ca8tt0lKM7.Add("AM_PER_TICKET_NUM", new Declare("textBgsCyspHeader", "AM_PER_TICKET_NUM", "总送货单", dSXGSQD, DeclareType.Single, new[] { "" }, BagType.bag5));
-                    Ca8tt0lKM7.Add("AM_INVT_ADJUST", new Declare("AM_INVT_ADJUST", "AM_INVT_ADJUST", "重点商品", dSZXTZD, DeclareType.Single, new[] { "" }, BagType.bag5));
+                    declareTables.Add("AM_TAX_RATE_TABLE_SC", new Declare("textBgsLlptbHeader", "AM_TAX_RATE_TABLE", "税率品名", dSLLPTB, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
+                    declareTables.Add("AM_INVT_NUM", new Declare("textBgsCyspHeader", "AM_INVT_NUM", "重点商品", dSWPKCJSGX, DeclareType.Single, new[] { "BGBH" }, BagType.bag5));
+                    declareTables.Add("AM_PER_TICKET_NUM", new Declare("textBgsCyspHeader", "AM_PER_TICKET_NUM", "总送货单", dSXGSQD, DeclareType.Single, new[] { "" }, BagType.bag5));
+                    declareTables.Add("AM_INVT_ADJUST", new Declare("AM_INVT_ADJUST", "AM_INVT_ADJUST", "重点商品", dSZXTZD, DeclareType.Single, new[] { "" }, BagType.bag5));
 
                     // Read_SCNewXML reads this array by position, so the slot order must stay as
                     // it is. Slot 3 starts as false.
                     HxetnPNKtl[0] = SBPath;
                     HxetnPNKtl[1] = xDoc;
-                    HxetnPNKtl[2] = Ca8tt0lKM7;
+                    HxetnPNKtl[2] = declareTables;
                     HxetnPNKtl[3] = false;
                     HxetnPNKtl[4] = initialMessage;
                     HxetnPNKtl[5] = OmohSHSyw8;
@@ -230,7 +230,7 @@ namespace DalraRex.ViewModel {
                     IkXtDGhrHm = true; //读取文件成功标志
 
                     StringBuilder impMessage = new StringBuilder();
-                    foreach (Declare model in Ca8tt0lKM7.Values) {
+                    foreach (Declare model in declareTables.Values) {
                         // Head and AM_CAP_VIO_SETUP are left out of the counted list, and so are
                         // tables with no rows.
                         if (!"AM_INVT_HEAD".Equals(model.TabName) && model.TabName != "AM_CAP_VIO_SETUP" && model.Num != 0) {
@@ -244,11 +244,11 @@ namespace DalraRex.ViewModel {
                     // For trade mode A, one sensitive-goods row is always reported, whatever Num
                     // holds.
                     if (SysInformation.fkType == FkType.c) {
-                        impMessage.Append("\n\t" + Ca8tt0lKM7["AM_CAP_VIO_SETUP"].TabMean.PadRight(13, '　') + " ：" + "1".PadRight(6, ' ') + "条");
-                    } else if (File.Exists(SBPath + "总备案数据\\SC_MODIFY.xml") && Ca8tt0lKM7.ContainsKey("AM_CAP_VIO_SETUP") && Ca8tt0lKM7["AM_CAP_VIO_SETUP"].Num == 0) {
-                        impMessage.Append("\n\t" + Ca8tt0lKM7["AM_CAP_VIO_SETUP"].TabMean.PadRight(13, '　') + " ：" + "暂无数据".PadRight(6, ' ') + "条。");
-                    } else if (SysInformation.fkType == FkType.na && Ca8tt0lKM7.ContainsKey("AM_INVT_ADJUST") && Ca8tt0lKM7["AM_INVT_ADJUST"].Num == 0) {
-                        impMessage.Append("\n\t" + Ca8tt0lKM7["AM_INVT_ADJUST"].TabMean.PadRight(13, '　') + " ：" + "暂无数据".PadRight(6, ' ') + "条。");
+                        impMessage.Append("\n\t" + declareTables["AM_CAP_VIO_SETUP"].TabMean.PadRight(13, '　') + " ：" + "1".PadRight(6, ' ') + "条");
+                    } else if (File.Exists(SBPath + "总备案数据\\SC_MODIFY.xml") && declareTables.ContainsKey("AM_CAP_VIO_SETUP") && declareTables["AM_CAP_VIO_SETUP"].Num == 0) {
+                        impMessage.Append("\n\t" + declareTables["AM_CAP_VIO_SETUP"].TabMean.PadRight(13, '　') + " ：" + "暂无数据".PadRight(6, ' ') + "条。");
+                    } else if (SysInformation.fkType == FkType.na && declareTables.ContainsKey("AM_INVT_ADJUST") && declareTables["AM_INVT_ADJUST"].Num == 0) {
+                        impMessage.Append("\n\t" + declareTables["AM_INVT_ADJUST"].TabMean.PadRight(13, '　') + " ：" + "暂无数据".PadRight(6, ' ') + "条。");
                     }
 
                     // The trade mode and amount line counts as one record when either ZX or BGCYJG

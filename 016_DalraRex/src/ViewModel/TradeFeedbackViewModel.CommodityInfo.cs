@@ -99,7 +99,7 @@ namespace DalraRex.ViewModel
                     // These are the grid's own column names. A table column that the grid already
                     // shows is taken as entered by the user and is not filled from the filing
                     // records.
-                    columns.Add(SQohgGMpIH.ChangeText(xn.Name));
+                    columns.Add(_bizLogic.ChangeText(xn.Name));
                 }
                 // The first branch and the else branch make the same call. With cmcode present,
                 // material names are filled whenever the grid does not show cmcode.
@@ -135,7 +135,7 @@ namespace DalraRex.ViewModel
         public void CmInfo_Cl(DataTable dt, string cmName = "cmcode")
         {
             // Only table 0 of the returned set is read, and each of its rows is matched on cmno.
-            DataSet ds = SQohgGMpIH.GetEmsInfoByBq();
+            DataSet ds = _bizLogic.GetEmsInfoByBq();
             string filter = string.Empty;
             // cmcode_ext fills the name into cmcode and the unit into pzcode. Any other key column
             // fills the name into hscode.

@@ -22,7 +22,7 @@ namespace DalraRex.ViewModel
                 bool mb_bJksmc = true;
                 string m_dkcs = string.Empty; ;
                 string m_bz = string.Empty;
-                using (System.Data.DataSet _dsTemp = (System.Data.DataSet)SQohgGMpIH.Get_Nbzl("出口B应税「境」内目的地", ""))
+                using (System.Data.DataSet _dsTemp = (System.Data.DataSet)_bizLogic.Get_Nbzl("出口B应税「境」内目的地", ""))
                 {
                     if (_dsTemp != null && _dsTemp.Tables.Count != 0)
                     {
@@ -45,7 +45,7 @@ namespace DalraRex.ViewModel
                         mb_bJksmc = false;
                 }
                 //商业往来
-                System.Data.DataSet _dsField = (System.Data.DataSet)SQohgGMpIH.Get_Nbzl("合同商业往来国家", "");
+                System.Data.DataSet _dsField = (System.Data.DataSet)_bizLogic.Get_Nbzl("合同商业往来国家", "");
 
                 ETRIMP_BusinessLogic.Declare A11 = new ETRIMP_BusinessLogic.Declare("合同商业往来国家", "_DKGB_A11", "经销方式", _dsField, ETRIMP_BusinessLogic.DeclareType.Select, new string[] { "_AAAA", "_AAAA_A11", "_AAAA_A17" }, ETRIMP_BusinessLogic.BagType.批次内包含整批);
 
@@ -110,7 +110,7 @@ namespace DalraRex.ViewModel
                 // Get_Dkcs.
                 if (ETRIMP_Common.CommonFunctions.ToInt(start) == 0)
                 {
-                    start = SQohgGMpIH.Get_Dkcs();
+                    start = _bizLogic.Get_Dkcs();
                 }
                 List<string> list = new List<string>();
                 if (A0qt2irWAS == null)
@@ -132,7 +132,7 @@ namespace DalraRex.ViewModel
                     // parses to a positive number.
                     if (list.Count == 0)
                     {
-                        string m_year = SQohgGMpIH.Get_Fk_Year();
+                        string m_year = _bizLogic.Get_Fk_Year();
                         if (ETRIMP_Common.CommonFunctions.ToInt(m_year) > 0)
                             list.Add(m_year);
                     }
@@ -140,7 +140,7 @@ namespace DalraRex.ViewModel
                     // else "_DKGB_A02".
                     list.Add(Fk_cl_year(d.DbfName, d.Bz, start, d.Ds.Tables[0].Columns.Contains("_DKGB_A11") ? "_DKGB_A11" : "_DKGB_A02", mb_bJksmc));
                     if (mb_bJksmc && d.Ds.Tables[0].Columns.Contains("_DKGB_A02"))
-                        list.Add(SQohgGMpIH.Get_Fk_Dkgb(d.DbfName, m_dkcs));
+                        list.Add(_bizLogic.Get_Fk_Dkgb(d.DbfName, m_dkcs));
                 }
 
                 Zs_dyfk_cl(new object[] { mb_bJksmc, start, m_dkcs, list, null });
@@ -208,7 +208,7 @@ namespace DalraRex.ViewModel
                 {
                     tableDKCSB = "_DKGB_A02";
                 }
-                using (System.Data.DataSet ds = SQohgGMpIH.Get_Count_Ym(d.DbfName, earlyPortCode, tableDKCSB))
+                using (System.Data.DataSet ds = _bizLogic.Get_Count_Ym(d.DbfName, earlyPortCode, tableDKCSB))
                 {
                     if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                     {
@@ -232,7 +232,7 @@ namespace DalraRex.ViewModel
             List<string> cc_numd = (List<string>)obj[3];
             if (cc_numd.Count() != 0)
             {
-                SQohgGMpIH.y_fky_VM(cc_numd.ToArray());
+                _bizLogic.y_fky_VM(cc_numd.ToArray());
                 if (kjZt73i7Ei == null)
                     kjZt73i7Ei = new System.Action(tJJhW2PPke);
                 ETRIMP_Common.CommonFunctions.GetMainWindow.Dispatcher.BeginInvoke(kjZt73i7Ei);
@@ -240,10 +240,10 @@ namespace DalraRex.ViewModel
 
             // The cleanup deletes run every time, even when the list was empty and no update was
             // made.
-            SQohgGMpIH.del_ilUDI_Modify("UNREADABLE_4", "");
-            SQohgGMpIH.del_ilUDI_Modify("UNREADABLE_5", "");
-            SQohgGMpIH.del_SincM();
-            SQohgGMpIH.del_Sinc();
+            _bizLogic.del_ilUDI_Modify("UNREADABLE_4", "");
+            _bizLogic.del_ilUDI_Modify("UNREADABLE_5", "");
+            _bizLogic.del_SincM();
+            _bizLogic.del_Sinc();
         }
     }
 }

@@ -33,10 +33,10 @@ namespace DalraRex.ViewModel
             // c_107, and the check always passes.
             if (item.BagType == BagType.ÒÕêÇ)
             {
-                item.c_107 = SQohgGMpIH.GetRowCount(item.c_93, "");
+                item.c_107 = _bizLogic.GetRowCount(item.c_93, "");
                 return true;
             }
-            _ds = SQohgGMpIH.GetDataSetByStr(item.c_93, s_sql, sql);
+            _ds = _bizLogic.GetDataSetByStr(item.c_93, s_sql, sql);
             try
             {
                 if (_ds != null && _ds.Tables.Count > 0)
@@ -155,7 +155,7 @@ namespace DalraRex.ViewModel
         }
         public string GetNow()
         {
-            return SQohgGMpIH.GetSqlDateTime("Now").ToString();//Êý¾Ý¿âÈÕÆÚ  
+            return _bizLogic.GetSqlDateTime("Now").ToString();//Êý¾Ý¿âÈÕÆÚ  
         }
         public string Fk_cl_year(string tabName, string fkTabName, string sb_ym, string col_sb_ym, bool m_single)
         {

@@ -16,13 +16,13 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class TradeFeedbackViewModel
     {
-        private readonly BizLogic SQohgGMpIH = new BizLogic();
-        private Dictionary<string, Declare> Ca8tt0lKM7;
+        private readonly BizLogic _bizLogic = new BizLogic();
+        private Dictionary<string, Declare> declareTables;
         private System.Action O8etbj3wLk;
         private System.Action A0qt2irWAS;
         private System.Action EcKtEaG7P4;
         private System.Action kjZt73i7Ei;
-        private System.Timers.Timer tMKhbN2FNt;
+        private System.Timers.Timer feedbackTimer;
         private DataSet piGthxlOqG;
         private string cbthzsVjQT;
         private string QE4ter4ci8;
@@ -35,7 +35,7 @@ namespace DalraRex.ViewModel
         private string dGchfC5T2Q;
         private decimal Ip5hBTGvPU;
         // Polling interval in seconds (.WindowHandlers TimeStart); no file sets it, so it takes the 30 of .WindowHandlers's comment (0 would make Timer throw).
-        private int dr7h1ZGUxf = 30;
+        private int pollIntervalSeconds = 30;
 
         /// <summary>The feedback screen's first load (PIMVerificationViewModel.PageAndTags before it opens it).</summary>
         public void InitData()
@@ -155,7 +155,7 @@ namespace DalraRex.ViewModel
         {
             bool bTran = true;
             var done = new HashSet<DataSet>();
-            foreach (Declare item in Ca8tt0lKM7.Values)
+            foreach (Declare item in declareTables.Values)
             {
                 if (item.Num == 0 || item.Ds == null || item.Ds.Tables.Count == 0 || !done.Add(item.Ds)) continue;
                 Update(item.Ds.Tables[0], item.TabName, ref bTran);
@@ -186,7 +186,7 @@ namespace DalraRex.ViewModel
         /// <summary>The small window closed: the polling stops.</summary>
         private void q2n9erWbf()
         {
-            if (tMKhbN2FNt != null) StopTimer(tMKhbN2FNt);
+            if (feedbackTimer != null) StopTimer(feedbackTimer);
         }
 
         /// <summary>Leaves for the business details: the window closes.</summary>

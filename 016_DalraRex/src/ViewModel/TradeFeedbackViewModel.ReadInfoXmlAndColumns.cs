@@ -61,7 +61,7 @@ namespace DalraRex.ViewModel
                             // Trimming runs after ModifyTime and ModifyMark are added, so added
                             // string columns are also covered.
                             DataColumn_Trim(dataSet3.Tables[0]);
-                            using (dataSet2 = SQohgGMpIH.GetTableByFilter("vw_yssblclxx", ""))
+                            using (dataSet2 = _bizLogic.GetTableByFilter("vw_yssblclxx", ""))
                             {
                                 if (dataSet2 != null && dataSet2.Tables.Count != 0)
                                 {
@@ -105,11 +105,11 @@ namespace DalraRex.ViewModel
                                                     // depends on the declare format currently in use.
                                                     if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == ETRIMP_Common.CommonEnum.DeclareSystemType.UpdateDeclareFormat)
                                                     {
-                                                        text = SQohgGMpIH.ExecProcedure("pr_importantface", "ModifyTime", "");
+                                                        text = _bizLogic.ExecProcedure("pr_importantface", "ModifyTime", "");
                                                     }
                                                     else
                                                     {
-                                                        text = SQohgGMpIH.ExecProcedure("pr_interface_report", "ModifyTime", "");
+                                                        text = _bizLogic.ExecProcedure("pr_interface_report", "ModifyTime", "");
                                                     }
 
                                                     // If the procedure does not return six characters,
@@ -117,7 +117,7 @@ namespace DalraRex.ViewModel
                                                     // example "202405" passed with an offset of -1.
                                                     if (text.Length != 6)
                                                     {
-                                                        text = SQohgGMpIH.ExecProc(DateTime.Now.ToString("yyyyMM"), -1);
+                                                        text = _bizLogic.ExecProc(DateTime.Now.ToString("yyyyMM"), -1);
                                                     }
 
                                                     dataTable.Rows[0][column2.ColumnName] = text;
@@ -136,7 +136,7 @@ namespace DalraRex.ViewModel
                                                 }
                                                 else
                                                 {
-                                                    string value2 = SQohgGMpIH.GetFieldValue("ModifyMark", "vw_yssblclxx", new string[] { "RelateSysNo" });
+                                                    string value2 = _bizLogic.GetFieldValue("ModifyMark", "vw_yssblclxx", new string[] { "RelateSysNo" });
                                                     // If the lookup also comes back empty, the current
                                                     // local time in yyyy-MM-dd HH:mm:ss form is used.
                                                     if (value2.Length == 0)
@@ -180,7 +180,7 @@ namespace DalraRex.ViewModel
                                     // Update sets result. The commit is reached only if nothing
                                     // above threw.
                                     Update(dataTable.Rows[0].Table, "vw_yssblclxx", ref result);
-                                    SQohgGMpIH.CommitTransaction("T_D_BJ_BD");
+                                    _bizLogic.CommitTransaction("T_D_BJ_BD");
                                 }
                             }
                         }

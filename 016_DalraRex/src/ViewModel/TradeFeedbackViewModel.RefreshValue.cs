@@ -41,16 +41,16 @@ namespace DalraRex.ViewModel
                     if (GetExeData().Tables[0].Rows[0][""].ToString() != cbthzsVjQT ||
                        GetExeData().Tables[0].Rows[0][""].ToString() != QE4ter4ci8)
                     {
-                        SQohgGMpIH.InsertjxHead(cbthzsVjQT, QE4ter4ci8);
+                        _bizLogic.InsertjxHead(cbthzsVjQT, QE4ter4ci8);
                     }
                 }
                 if (dGchfC5T2Q.Trim() != "")
                 {
                     // The record is inserted only when no matching row exists, so repeated
                     // refreshes do not add duplicates.
-                    if (SQohgGMpIH.GetCount("", string.Concat(new object[] { "", dGchfC5T2Q, "", Ip5hBTGvPU })) == 0)
+                    if (_bizLogic.GetCount("", string.Concat(new object[] { "", dGchfC5T2Q, "", Ip5hBTGvPU })) == 0)
                     {
-                        SQohgGMpIH.InsertCkbh(Ip5hBTGvPU, dGchfC5T2Q, "");
+                        _bizLogic.InsertCkbh(Ip5hBTGvPU, dGchfC5T2Q, "");
                     }
                 }
                 // Index 3 of the flag array is set before the read, and Read_SCNewXML receives
@@ -84,21 +84,21 @@ namespace DalraRex.ViewModel
                     // as rdbflag being false.
                     rdbflag = false;
                 }
-                GlobalSystemParam.SysinfKZList = SQohgGMpIH.GetAllBgdData<EnterpriseKZEntity>("select * from tb_enterprise_kz");
-                SQohgGMpIH.UpdateScStatus(OmohSHSyw8, YO9hiSetsc);
+                GlobalSystemParam.SysinfKZList = _bizLogic.GetAllBgdData<EnterpriseKZEntity>("select * from tb_enterprise_kz");
+                _bizLogic.UpdateScStatus(OmohSHSyw8, YO9hiSetsc);
                 // Declaration handling runs only when the stored value is blank or whitespace.
                 if (string.IsNullOrEmpty(GetExeData().Tables[0].Rows[0][""].ToString().Trim()))
                 {
-                    SQohgGMpIH.HandleBgd(jL0hNX2SDM);
+                    _bizLogic.HandleBgd(jL0hNX2SDM);
                 }
                 //是否报关单处理
-                bool isbgdhandle = SQohgGMpIH.IsBgdHandle();
+                bool isbgdhandle = _bizLogic.IsBgdHandle();
                 // Statistics are reloaded only when feedback was read or declarations were
                 // handled, which avoids needless queries.
                 if (rdbflag || isbgdhandle)
                 {
                     //刷新统计界面信息
-                    ScCountInfo((DataSet)SQohgGMpIH.GetScCountInfo());
+                    ScCountInfo((DataSet)_bizLogic.GetScCountInfo());
                 }
                 if (IkXtDGhrHm)
                 {
@@ -110,14 +110,14 @@ namespace DalraRex.ViewModel
                     {
                         Result = "";
                     }
-                    FeedBackSb_ym = SQohgGMpIH.GetTradeFeedback();
+                    FeedBackSb_ym = _bizLogic.GetTradeFeedback();
                     try
                     {
                         //所有意见
                         List<string> feekList = new List<string>();
                         StringBuilder queryTryFkTs = new StringBuilder();
-                        DataSet ds = SQohgGMpIH.GetFKTSInfo(YO9hiSetsc);
-                        DataSet calData = SQohgGMpIH.TryCalculate(YO9hiSetsc);
+                        DataSet ds = _bizLogic.GetFKTSInfo(YO9hiSetsc);
+                        DataSet calData = _bizLogic.TryCalculate(YO9hiSetsc);
 
                         // Either data set may be null or empty. Opinion rows and trial-calculation
                         // rows both feed the same quoted ID list.
@@ -138,7 +138,7 @@ namespace DalraRex.ViewModel
                             }
                         }
                         //反馈意见
-                        string checkdel = SQohgGMpIH.GetTryCalSql();
+                        string checkdel = _bizLogic.GetTryCalSql();
                         // With no IDs the trial-calculation grid keeps its previous contents.
                         if (queryTryFkTs.Length > 0)
                         {
@@ -146,7 +146,7 @@ namespace DalraRex.ViewModel
                             // evaluated left to right. Both the first and the second use of
                             // queryTryFkTs therefore see the list without its trailing comma, for
                             // example 'A','B'.
-                            TryCalcEntity = new ObservableCollection<TryCalculateEntity>(SQohgGMpIH.SelectTryCalData<TryCalculateEntity>(string.Concat(checkdel, string.Format("", queryTryFkTs.Remove(queryTryFkTs.Length - 1, 1).ToString()), "", string.Format(string.Concat("", YO9hiSetsc, ""), queryTryFkTs.ToString()))));
+                            TryCalcEntity = new ObservableCollection<TryCalculateEntity>(_bizLogic.SelectTryCalData<TryCalculateEntity>(string.Concat(checkdel, string.Format("", queryTryFkTs.Remove(queryTryFkTs.Length - 1, 1).ToString()), "", string.Format(string.Concat("", YO9hiSetsc, ""), queryTryFkTs.ToString()))));
                             foreach (var item in TryCalcEntity)
                             {
                                 // A stock total that is zero or missing shows 0.00 instead of being
@@ -233,7 +233,7 @@ namespace DalraRex.ViewModel
                             }
                             // Only feedback rows with is_sc = '0' take part in the carry-over
                             // calculation.
-                            ObservableCollection<jljsxx_fk> toCollectFeedbacklist = new ObservableCollection<jljsxx_fk>(SQohgGMpIH.GetAllBgdData<jljsxx_fk>("select * from jljsxx_fk where is_sc = '0' "));
+                            ObservableCollection<jljsxx_fk> toCollectFeedbacklist = new ObservableCollection<jljsxx_fk>(_bizLogic.GetAllBgdData<jljsxx_fk>("select * from jljsxx_fk where is_sc = '0' "));
                             foreach (var item in TryCalcEntity)
                             {
                                 if (toCollectFeedbacklist != null && toCollectFeedbacklist.Count > 0)

@@ -58,9 +58,9 @@ namespace DalraRex.ViewModel
                 new_value[1] = ModelInfo.INSERTINTO;
                 new_value[2] = TabName;
                 new_value[3] = ModelInfo.OPENBRACKET;
-                new_value[4] = SQohgGMpIH.GetColumnNames(dt);
+                new_value[4] = _bizLogic.GetColumnNames(dt);
                 new_value[5] = ModelInfo.CLOSEBRACKET + ModelInfo.VALUES + ModelInfo.OPENBRACKET;
-                new_value[6] = SQohgGMpIH.GetBaseBusinessKey(dr);
+                new_value[6] = _bizLogic.GetBaseBusinessKey(dr);
                 new_value[7] = endValue;
 
                 sql = string.Concat(new_value);
@@ -88,7 +88,7 @@ namespace DalraRex.ViewModel
                 Query.Add("update " + TabName + " set sb_ym = '" + EscapeSqlLiteral(sb_ym) + "'");
             }
 
-            bTran = SQohgGMpIH.Get_Sql_Query(Query);
+            bTran = _bizLogic.Get_Sql_Query(Query);
 
             if (bTran)
             {
@@ -139,7 +139,7 @@ namespace DalraRex.ViewModel
                 }
             }
 
-            SQohgGMpIH.Get_Sql_Query(Query);
+            _bizLogic.Get_Sql_Query(Query);
         }
 
         private static string EscapeSqlLiteral(string value)
@@ -294,7 +294,7 @@ namespace DalraRex.ViewModel
             {
                 sql = sql + " and zcbType = '出库账户'";
             }
-            return (DataSet)this.SQohgGMpIH.Get_Sql_Query(sql);
+            return (DataSet)this._bizLogic.Get_Sql_Query(sql);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace DalraRex.ViewModel
                 {
                     // The timer is left disabled on approval so no further poll can fire while the
                     // receipt is handled.
-                    this.tMKhbN2FNt.Enabled = false;
+                    this.feedbackTimer.Enabled = false;
                     yzqRecordInfo.HandleWord = oIEh54TCbn;
                     yzqRecordInfo.OperateType = "查询回执";
                     yzqRecordInfo.Status = "审批通过";
@@ -98,7 +98,7 @@ namespace DalraRex.ViewModel
                     // The timer is only re-enabled on this branch, so "F0" and an empty or null
                     // result both stop polling. An exception stops it too, because Timer_Elapsed
                     // disabled it before calling T_time.
-                    this.tMKhbN2FNt.Enabled = true;
+                    this.feedbackTimer.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -163,7 +163,7 @@ namespace DalraRex.ViewModel
         {
             // The timer is disabled before polling so a slow query cannot overlap the next elapsed
             // event. T_time alone decides whether polling resumes.
-            this.tMKhbN2FNt.Enabled = false;
+            this.feedbackTimer.Enabled = false;
             T_time();
         }
 
@@ -174,10 +174,10 @@ namespace DalraRex.ViewModel
         {
             // The timer is only stopped and disposed while it is enabled. A timer disabled by
             // Timer_Elapsed or T_time is left undisposed.
-            if (this.tMKhbN2FNt != null && this.tMKhbN2FNt.Enabled)
+            if (this.feedbackTimer != null && this.feedbackTimer.Enabled)
             {
-                this.tMKhbN2FNt.Stop();
-                this.tMKhbN2FNt.Dispose();
+                this.feedbackTimer.Stop();
+                this.feedbackTimer.Dispose();
             }
         }
 
@@ -191,8 +191,8 @@ namespace DalraRex.ViewModel
                 List<string> sqlList = new List<string>();
 
                 StringBuilder isDeleteWhereSql = new StringBuilder();
-                System.Data.DataSet YZQHZ_QD = (System.Data.DataSet)SQohgGMpIH.调用查询业务单序号(YO9hiSetsc);
-                System.Data.DataSet NoFeedBackYZQ = (System.Data.DataSet)SQohgGMpIH.调用查询未回执(YO9hiSetsc);
+                System.Data.DataSet YZQHZ_QD = (System.Data.DataSet)_bizLogic.调用查询业务单序号(YO9hiSetsc);
+                System.Data.DataSet NoFeedBackYZQ = (System.Data.DataSet)_bizLogic.调用查询未回执(YO9hiSetsc);
 
                 if (YZQHZ_QD != null && YZQHZ_QD.Tables[0].Rows.Count > 0)
                 {
@@ -204,7 +204,7 @@ namespace DalraRex.ViewModel
                 string SB_NO = "";
                 if (isDeleteWhereSql.Length > 0)
                     SB_NO = isDeleteWhereSql.Remove(isDeleteWhereSql.Length - 1, 1).ToString();
-                FeedBackMaxSb_no = (string)SQohgGMpIH.调用查执业务单号("SBYZQ_QD", FeedBackSb_ym, SB_NO);
+                FeedBackMaxSb_no = (string)_bizLogic.调用查执业务单号("SBYZQ_QD", FeedBackSb_ym, SB_NO);
 
                 if (YZQHZ_QD != null && YZQHZ_QD.Tables[0].Rows.Count > 0)
                 {
@@ -213,7 +213,7 @@ namespace DalraRex.ViewModel
                         // FeedBackMaxSb_no is advanced once per row before that row's statement is
                         // built. The same counter keeps going through the second loop, so numbers
                         // carry on across both result sets without restarting.
-                        FeedBackMaxSb_no = (string)SQohgGMpIH.个位数字加1操作(FeedBackMaxSb_no);
+                        FeedBackMaxSb_no = (string)_bizLogic.个位数字加1操作(FeedBackMaxSb_no);
                         //批量插入数据
                         sqlList.Add(sepLIL2fR(saveItem));
                     }
@@ -223,7 +223,7 @@ namespace DalraRex.ViewModel
                 {
                     foreach (System.Data.DataRow saveItem in NoFeedBackYZQ.Tables[0].Rows)
                     {
-                        FeedBackMaxSb_no = (string)SQohgGMpIH.个位数字加1操作(FeedBackMaxSb_no);
+                        FeedBackMaxSb_no = (string)_bizLogic.个位数字加1操作(FeedBackMaxSb_no);
 
                         // Each unanswered row yields two statements, the YSDM update and then the
                         // statement from qnEwgLhSa. So CountZC is half the number of statements
@@ -247,7 +247,7 @@ namespace DalraRex.ViewModel
                         sqlList.Insert(0, "DELETE FROM [SBYZQ_QD] WHERE [GXSJ] IN (" + SB_NO + ") AND [申报年月]= '" + EscapeSql(FeedBackSb_ym) + "'");
                     // count holds the value returned by the batch call, and it stays 0 when there
                     // was nothing to run.
-                    count = SQohgGMpIH.ExecuteNonQueryDataList(sqlList);
+                    count = _bizLogic.ExecuteNonQueryDataList(sqlList);
                 }
 
                 Application.Current.Dispatcher.Invoke(new Action(() =>

@@ -31,14 +31,14 @@ namespace DalraRex.ViewModel
                 dr.EndEdit();
                 if ((dr.RowState & DataRowState.Modified) == DataRowState.Modified)
                 {
-                    sql = "update " + TabName + " set " + UpdateLink(dr, strNow) + " where id=\'" + SQohgGMpIH.ChangeTextSymbol(dr["id", DataRowVersion.Original].ToString()) + "\'";
+                    sql = "update " + TabName + " set " + UpdateLink(dr, strNow) + " where id=\'" + _bizLogic.ChangeTextSymbol(dr["id", DataRowVersion.Original].ToString()) + "\'";
                     yy.Add(sql);
                 }
                 else
                     if ((dr.RowState & DataRowState.Deleted) == DataRowState.Deleted)
                     {
 
-                        sql = "delete from " + TabName + " where " + SQohgGMpIH.Get_Delete_Where(dt, dr);
+                        sql = "delete from " + TabName + " where " + _bizLogic.Get_Delete_Where(dt, dr);
                         yy.Add(sql);
                     }
                     else
@@ -49,9 +49,9 @@ namespace DalraRex.ViewModel
                                           @"insert into ",                              //0
                                           TabName,                                      //1
                                           @"(",                                         //2
-                                          SQohgGMpIH.Get_Insert_Filed(dt),              //3
+                                          _bizLogic.Get_Insert_Filed(dt),              //3
                                           @") values (",                                //4
-                                          SQohgGMpIH.Get_Insert_Value(dr),              //5
+                                          _bizLogic.Get_Insert_Value(dr),              //5
                                           @")" };                                        //6
                             sql = string.Concat(s);
                             yy.Add(sql);
@@ -59,7 +59,7 @@ namespace DalraRex.ViewModel
 
             }
 
-            bTran = SQohgGMpIH.Get_Sql_Query(yy);
+            bTran = _bizLogic.Get_Sql_Query(yy);
             if (bTran)
                 dt.AcceptChanges();
         }
@@ -89,7 +89,7 @@ namespace DalraRex.ViewModel
                     if (dr[dc.ColumnName, DataRowVersion.Current].ToString()=="")
                         tt = tt + "\'\'";
 	                else
-                        tt = tt + "\'" + SQohgGMpIH.ChangeTextSymbol(dr[dc.ColumnName, DataRowVersion.Current].ToString()) + "\'";
+                        tt = tt + "\'" + _bizLogic.ChangeTextSymbol(dr[dc.ColumnName, DataRowVersion.Current].ToString()) + "\'";
 
                 else
                     if(dc.DataType == typeof(DateTime))
@@ -97,7 +97,7 @@ namespace DalraRex.ViewModel
                         if (dr[dc.ColumnName, DataRowVersion.Current].ToString() == "")
                             tt = tt + "null";
                         else
-                            tt = tt + "\'"+ SQohgGMpIH.Get_DateTime(dr[dc.ColumnName, DataRowVersion.Current].ToString()) + "\'";
+                            tt = tt + "\'"+ _bizLogic.Get_DateTime(dr[dc.ColumnName, DataRowVersion.Current].ToString()) + "\'";
                     }else
                         tt=tt+dr[dc.ColumnName, DataRowVersion.Current].ToString();
 

@@ -18,13 +18,13 @@ namespace DalraRex.ViewModel
             // Only the first four characters of SbYm are passed, so SbYm must hold at least four
             // characters or Substring throws before the timer is created.
             UuZhFskjvU.QueryLatestYzqRecord(SbYm.Substring(0, 4));
-            // The interval is dr7h1ZGUxf seconds converted to milliseconds, e.g. 30 gives a 30000
+            // The interval is pollIntervalSeconds seconds converted to milliseconds, e.g. 30 gives a 30000
             // ms tick.
-            tMKhbN2FNt = new Timer(dr7h1ZGUxf * 1000);
-            tMKhbN2FNt.Elapsed += new ElapsedEventHandler(Timer_Elapsed);
+            feedbackTimer = new Timer(pollIntervalSeconds * 1000);
+            feedbackTimer.Elapsed += new ElapsedEventHandler(Timer_Elapsed);
             // AutoReset keeps the tick repeating until the timer is disabled.
-            tMKhbN2FNt.AutoReset = true;
-            tMKhbN2FNt.Enabled = true;
+            feedbackTimer.AutoReset = true;
+            feedbackTimer.Enabled = true;
         }
         private void Close(Window c)
         {
@@ -75,7 +75,7 @@ namespace DalraRex.ViewModel
                 LowerRightMsgViewModel LRMsgVM = new LowerRightMsgViewModel();
                 // A positive flag count for this period means remarks exist, so the notification
                 // is shown in red and points to the business details.
-                if (SQohgGMpIH.queryFlagBySbym(FeedBackSb_ym) > 0)
+                if (_bizLogic.queryFlagBySbym(FeedBackSb_ym) > 0)
                 {
                     ((Action)(() =>
                     {

@@ -24,7 +24,7 @@ namespace DalraRex.ViewModel
         {
             DataSet ds_dec = null, ds_decg = null;
             Dictionary<string, string> txm_ym = null;
-            ds_dec = SQohgGMpIH.Get_all_dec_number();
+            ds_dec = _bizLogic.Get_all_dec_number();
             if (ds_dec == null)
                 return;
             if (ds_dec.Tables.Count == 0)
@@ -36,7 +36,7 @@ namespace DalraRex.ViewModel
             {
                 txm_ym.Add(row["original_ciq_no"].ToString(), (string)"Y");
             }
-            DataSet ds = SQohgGMpIH.GetLastYM_nosw_dec();
+            DataSet ds = _bizLogic.GetLastYM_nosw_dec();
             if (ds != null)
             {
                 if (ds.Tables.Count > 0)
@@ -51,7 +51,7 @@ namespace DalraRex.ViewModel
                         }
                     }
             }
-            ds_decg = SQohgGMpIH.Get_all_ds_by_ym(txm_ym);
+            ds_decg = _bizLogic.Get_all_ds_by_ym(txm_ym);
             if (ds_decg == null)
                 return;
             if (ds_decg.Tables.Count == 0)
@@ -61,10 +61,10 @@ namespace DalraRex.ViewModel
             List<String> dates = new List<string>();
             foreach (DataRow row in ds_decg.Tables[0].Rows)
             {
-                txm_ym[row["original_ciq_no"].ToString()] = SQohgGMpIH.GetDate_ym((string)txm_ym[row["original_ciq_no"].ToString()]);
-                dates.Add(SQohgGMpIH.GetLastDateInYM((string)txm_ym[row["original_ciq_no"].ToString()], row["yms"].ToString()));
+                txm_ym[row["original_ciq_no"].ToString()] = _bizLogic.GetDate_ym((string)txm_ym[row["original_ciq_no"].ToString()]);
+                dates.Add(_bizLogic.GetLastDateInYM((string)txm_ym[row["original_ciq_no"].ToString()], row["yms"].ToString()));
             }
-            SQohgGMpIH.GetDateTable(dates.ToArray());
+            _bizLogic.GetDateTable(dates.ToArray());
         }
         /// <summary>
         /// 逐行读取XML文件，对标签内的值做XML转义；下一行没有"&gt;"时与下一行合并
@@ -166,15 +166,15 @@ namespace DalraRex.ViewModel
                 decimal amount = Convert.ToDecimal(row["amount"].ToString());
                 if (ciqNo.Trim() == "")
                     continue;
-                DataSet ds = SQohgGMpIH.Select_table("bafb", "year='" + ciqNo.Substring(0, 4) + "'");
+                DataSet ds = _bizLogic.Select_table("bafb", "year='" + ciqNo.Substring(0, 4) + "'");
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                 {
                     if (Convert.ToDecimal(ds.Tables[0].Rows[0]["amount"].ToString()) != amount)
-                        SQohgGMpIH.Upd_bafb(amount, ciqNo.Substring(0, 4));
+                        _bizLogic.Upd_bafb(amount, ciqNo.Substring(0, 4));
                 }
                 else
                 {
-                    SQohgGMpIH.Ins_bafb(amount, ciqNo);
+                    _bizLogic.Ins_bafb(amount, ciqNo);
                 }
             }
             if (strMsg.ToString().Contains(item.DecNo))

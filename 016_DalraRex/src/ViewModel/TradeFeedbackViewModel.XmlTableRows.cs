@@ -20,7 +20,7 @@ namespace DalraRex.ViewModel
         
             // If the code has no entry, nodeName stays empty and the lookup path is built without
             // it.
-            Dictionary<string, string> nodeNames = SQohgGMpIH.Get_NewbzdsDm_List(StringResources.HiddenStrings.Get(7280), StringResources.HiddenStrings.Get(10098));
+            Dictionary<string, string> nodeNames = _bizLogic.Get_NewbzdsDm_List(StringResources.HiddenStrings.Get(7280), StringResources.HiddenStrings.Get(10098));
             if (nodeNames.Keys.Contains(tableCode))
                 nodeName = nodeNames[tableCode];
         
@@ -54,9 +54,9 @@ namespace DalraRex.ViewModel
                 DataRow newRow = table.NewRow();
                 foreach (XmlNode fieldNode in rowNode)
                 {
-                    string sourceColumn = SQohgGMpIH.ChangeColumnName(fieldNode.Name, declare.TabName);
+                    string sourceColumn = _bizLogic.ChangeColumnName(fieldNode.Name, declare.TabName);
                     string targetColumn = ChangeText(sourceColumn);
-                    targetColumn = SQohgGMpIH.EditColumnName(targetColumn, declare.TabName);
+                    targetColumn = _bizLogic.EditColumnName(targetColumn, declare.TabName);
                     // Blank values and this marker are skipped before any date handling, leaving
                     // the column at its default.
                     if (fieldNode.InnerText.Trim() == "" || fieldNode.InnerText == StringResources.HiddenStrings.Get(10152))
