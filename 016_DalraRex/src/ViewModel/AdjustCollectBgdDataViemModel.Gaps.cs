@@ -25,21 +25,21 @@ namespace DalraRex.ViewModel
         private ObservableCollection<CustomsDeclarationForCheckCmcode> LZlJKOZsfQ;
         private ObservableCollection<CustomsDeclarationForCheckCmcode> eEBJpp5dJT;
         private ObservableCollection<CustomsDeclarationForCheckCmcode> axpJWpEHdi;
-        private List<string> zoGJ6N6nVd;
-        private List<string> x8fJGIw7Q2;
-        private ObservableCollection<HLModelEntity> kWfJLElq7Z;
+        private List<string> _importBgdNoList;
+        private List<string> _exportBgdNoList;
+        private ObservableCollection<HLModelEntity> _comboBoxCollections_HL;
         private string NcwJwr94Rr;
-        private StringBuilder RvGJQJ0YIK;
+        private StringBuilder _bgdNoBuilder;
         private List<DateTime> GpRJXhyTNA;
         private bool CfPJI21Cru;
         private bool HOrJVNmhUZ;
-        private System.Windows.Visibility R5RJ0MEQd9;
-        private System.Windows.Visibility VMqJH3Sd6u;
+        private System.Windows.Visibility _progressBarVisibility2;
+        private System.Windows.Visibility _progressBarVisibility;
         private bool cqXJ90LUDu;
-        private bool i9YJClSrYF;
-        private System.Windows.Visibility uqGJZxQTxJ;
-        private IList<CommodityCode> Ha4J4sI5bi;
-        private IList<Entities.MatchingDocuments.AdjustmentCommodityCode> UQVJ8aWjgy;
+        private bool _waitImg;
+        private System.Windows.Visibility _checkBoxColumnVisibility;
+        private IList<CommodityCode> _collections_Cmcode;
+        private IList<Entities.MatchingDocuments.AdjustmentCommodityCode> _collections_Cmdy;
 
         /// <summary>Customer whose rate table is asked for (empty: the default one).</summary>
         private string wgDJqtATgE;
@@ -51,9 +51,9 @@ namespace DalraRex.ViewModel
         private BizLogic bizLogic { get { return ydUJUUXilC; } }
 
         /// <summary>The chosen declarations (quoted, comma separated), their numbers by direction and dates, under the names .CommodityCodeCheck uses.</summary>
-        private StringBuilder bgdNoBuilder { get { return RvGJQJ0YIK; } }
-        private List<string> exportBgdNoList { get { return x8fJGIw7Q2; } }
-        private List<string> importBgdNoList { get { return zoGJ6N6nVd; } }
+        private StringBuilder bgdNoBuilder { get { return _bgdNoBuilder; } }
+        private List<string> exportBgdNoList { get { return _exportBgdNoList; } }
+        private List<string> importBgdNoList { get { return _importBgdNoList; } }
         private List<DateTime> checkDate { get { return GpRJXhyTNA; } }
 
         /// <summary>Month of a rate row (yyyyMM).</summary>

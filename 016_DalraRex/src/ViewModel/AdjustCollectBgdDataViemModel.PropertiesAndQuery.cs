@@ -38,20 +38,20 @@ namespace DalraRex.ViewModel
 
         public System.Windows.Visibility ProgressBarVisibility
         {
-            get { return VMqJH3Sd6u; }
-            set { VMqJH3Sd6u = value; base.RaisePropertyChanged("ProgressBarVisibility"); }
+            get { return _progressBarVisibility; }
+            set { _progressBarVisibility = value; base.RaisePropertyChanged("ProgressBarVisibility"); }
         }
  
         public System.Windows.Visibility CheckBoxColumnVisibility
         {
-            get { return uqGJZxQTxJ; }
-            set { uqGJZxQTxJ = value; base.RaisePropertyChanged("CheckBoxColumnVisibility"); }
+            get { return _checkBoxColumnVisibility; }
+            set { _checkBoxColumnVisibility = value; base.RaisePropertyChanged("CheckBoxColumnVisibility"); }
         }
 
         public bool WaitImg
         {
-            get { return i9YJClSrYF; }
-            set { i9YJClSrYF = value; base.RaisePropertyChanged("WaitImg"); }
+            get { return _waitImg; }
+            set { _waitImg = value; base.RaisePropertyChanged("WaitImg"); }
         }
 
         public bool IsAllSelected
@@ -100,13 +100,13 @@ namespace DalraRex.ViewModel
         public IList<CommodityCode> Collections_Cmcode
         {
             get {
-                if (Ha4J4sI5bi == null)
+                if (_collections_Cmcode == null)
                 {
-                    Ha4J4sI5bi = ydUJUUXilC.GetTableInfo<CommodityCode>("CommodityCode");
+                    _collections_Cmcode = ydUJUUXilC.GetTableInfo<CommodityCode>("CommodityCode");
                 }
-                return Ha4J4sI5bi;
+                return _collections_Cmcode;
             }
-            set { Ha4J4sI5bi = value; }
+            set { _collections_Cmcode = value; }
         }
 
         /// <summary>
@@ -116,19 +116,19 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                if (UQVJ8aWjgy == null)
+                if (_collections_Cmdy == null)
                 {
-                    UQVJ8aWjgy = ydUJUUXilC.GetTableInfo<AdjustmentCommodityCode>("AdjustmentCommodityCode");
+                    _collections_Cmdy = ydUJUUXilC.GetTableInfo<AdjustmentCommodityCode>("AdjustmentCommodityCode");
                 }
-                return UQVJ8aWjgy;
+                return _collections_Cmdy;
             }
-            set { UQVJ8aWjgy = value; }
+            set { _collections_Cmdy = value; }
         }
 
         public System.Windows.Visibility ProgressBarVisibility2
         {
-            get { return R5RJ0MEQd9; }
-            set { R5RJ0MEQd9 = value; base.RaisePropertyChanged("ProgressBarVisibility2"); }
+            get { return _progressBarVisibility2; }
+            set { _progressBarVisibility2 = value; base.RaisePropertyChanged("ProgressBarVisibility2"); }
         }
 
         public AdjustCollectBgdDataViemModel()
@@ -147,14 +147,14 @@ namespace DalraRex.ViewModel
             eEBJpp5dJT = new ObservableCollection<DalraRex.Model.CustomsDeclarationForCheckCmcode>();
              
             axpJWpEHdi= new ObservableCollection<DalraRex.Model.CustomsDeclarationForCheckCmcode>();
-            zoGJ6N6nVd = new List<string>();
-            x8fJGIw7Q2 = new List<string>();
-            kWfJLElq7Z = new ObservableCollection<HLModelEntity>();
+            _importBgdNoList = new List<string>();
+            _exportBgdNoList = new List<string>();
+            _comboBoxCollections_HL = new ObservableCollection<HLModelEntity>();
             HlDic = new Dictionary<string, decimal>();
             NcwJwr94Rr = "";
             ProgressBarVisibility2 = Visibility.Collapsed;
             ckeck = true;
-            RvGJQJ0YIK = new StringBuilder();
+            _bgdNoBuilder = new StringBuilder();
             GpRJXhyTNA = new List<DateTime>();
             newDispatcher = Dispatcher.CurrentDispatcher;
         }
@@ -173,15 +173,15 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                if (kWfJLElq7Z == null)
+                if (_comboBoxCollections_HL == null)
                 {
-                    kWfJLElq7Z = new ObservableCollection<DalraRex.Model.HLModelEntity>();
+                    _comboBoxCollections_HL = new ObservableCollection<DalraRex.Model.HLModelEntity>();
                 }
-                return kWfJLElq7Z;
+                return _comboBoxCollections_HL;
             }
             set
             {
-                kWfJLElq7Z = value;
+                _comboBoxCollections_HL = value;
                 base.RaisePropertyChanged("ComboBoxCollections_HL");
             }
         }
@@ -380,9 +380,9 @@ SELECT distinct Source,AAA.bgd_no,SUM(CCC.ybbsl*1.0)/SUM(ISNULL(temp.siglecount,
         {
             try
             {
-                zoGJ6N6nVd.Clear();
-                x8fJGIw7Q2.Clear();
-                RvGJQJ0YIK = new StringBuilder();
+                _importBgdNoList.Clear();
+                _exportBgdNoList.Clear();
+                _bgdNoBuilder = new StringBuilder();
                 GpRJXhyTNA = new List<DateTime>();
                 List<string> list = new List<string>();
                 StringBuilder stringBuilder = new StringBuilder();
@@ -392,13 +392,13 @@ SELECT distinct Source,AAA.bgd_no,SUM(CCC.ybbsl*1.0)/SUM(ISNULL(temp.siglecount,
                     conut++;
                     if (item.jckbz.ToUpper()=="HG")
                     {
-                        x8fJGIw7Q2.Add(item.bgd_no);
+                        _exportBgdNoList.Add(item.bgd_no);
                     }
                     else if (item.jckbz.ToUpper() == "AH")
                     {
-                        zoGJ6N6nVd.Add(item.bgd_no);
+                        _importBgdNoList.Add(item.bgd_no);
                     }
-                    RvGJQJ0YIK.Append(string.Format("'{0}',", EscapeSqlValue(item.bgd_no)));
+                    _bgdNoBuilder.Append(string.Format("'{0}',", EscapeSqlValue(item.bgd_no)));
                    GpRJXhyTNA.Add(item.lj_date);
                     stringBuilder.Append(string.Format("'{0}',", EscapeSqlValue(item.bgd_no)));
 

@@ -39,7 +39,7 @@ namespace DalraRex.ViewModel
                 // key differs from the previous row's, so rows sharing a month and customer reuse
                 // one lookup; if that lookup leaves the table empty or null, every such row is
                 // skipped.
-                foreach (var item in kWfJLElq7Z)
+                foreach (var item in _comboBoxCollections_HL)
                 {
                     string queryDay = string.Format(DefineConst.CONST_INT_YYYEAR, Getvalue(item).Substring(0, 4), Getvalue(item).Substring(4, 2), wgDJqtATgE);
                     // For rows dated before 2016 a non-default customer is replaced by the default
@@ -125,7 +125,7 @@ namespace DalraRex.ViewModel
             try
             {
                 List<String> sqlList = new List<string>();
-                foreach (DalraRex.Model.HLModelEntity Item in kWfJLElq7Z)
+                foreach (DalraRex.Model.HLModelEntity Item in _comboBoxCollections_HL)
                 {
                     sqlList.Add(ydUJUUXilC.ImportToDemandProject(GetreadValue(Item),
                         Getservervalue(Item), Getvalue(Item), GetListOrganizationid(Item)));

@@ -83,9 +83,9 @@ namespace DalraRex.ViewModel
             avm.ckeck = this.ckeck;
             // Drops the last character of the built string, so it must hold at least one character
             // here; an empty string would throw.
-            avm.bgdStr = RvGJQJ0YIK.Remove(RvGJQJ0YIK.Length - 1, 1).ToString();
-            avm.ImportBgd_noList = zoGJ6N6nVd;
-            avm.ExportBgd_noList = x8fJGIw7Q2;
+            avm.bgdStr = _bgdNoBuilder.Remove(_bgdNoBuilder.Length - 1, 1).ToString();
+            avm.ImportBgd_noList = _importBgdNoList;
+            avm.ExportBgd_noList = _exportBgdNoList;
             // The fields above must be assigned before loading, because loading reads them.
             avm.LoadData();
             windows.ShowDialog();

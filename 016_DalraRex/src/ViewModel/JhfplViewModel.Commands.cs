@@ -32,10 +32,10 @@ namespace DalraRex.ViewModel
         /// </summary>
         public ObservableCollection<ParentClass> RealAllocationFeedBackCollection
         {
-            get { return LSYYrY4RbX; }
+            get { return _realAllocationFeedBackCollection; }
             set
             {
-                LSYYrY4RbX = value;
+                _realAllocationFeedBackCollection = value;
                 RaisePropertyChanged("RealAllocationFeedBackCollection");
             }
         }
@@ -64,12 +64,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return this.pTJYlAWjQ3;
+                return this._selectItemFeedBack;
             }
 
             set
             {
-                this.pTJYlAWjQ3 = value;
+                this._selectItemFeedBack = value;
                 this.RaisePropertyChanged("SelectItemFeedBack");
             }
         }
@@ -81,12 +81,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return this.dWdY3Bh6sp;
+                return this._selectTag;
             }
 
             set
             {
-                this.dWdY3Bh6sp = value;
+                this._selectTag = value;
                 this.RaisePropertyChanged("SelectTag");
             }
         }

@@ -17,10 +17,10 @@ namespace DalraRex.ViewModel
         private Dictionary<string, Dictionary<string, object>> rftYsVIbCL;
         private Dictionary<string, Dictionary<string, string>> dJ6YxDKMiI;
         private Dictionary<string, string> P30Ycm4otK;
-        private System.Collections.ObjectModel.ObservableCollection<ParentClass> LSYYrY4RbX;
+        private System.Collections.ObjectModel.ObservableCollection<ParentClass> _realAllocationFeedBackCollection;
         private bool CTIYMI74Ea;
-        private ParentClass pTJYlAWjQ3;
-        private object dWdY3Bh6sp;
+        private ParentClass _selectItemFeedBack;
+        private object _selectTag;
         private Dictionary<string, ParentClass> selectedRows = new Dictionary<string, ParentClass>();
         /// <summary>The declaration month of the chosen BA / BG record (the delete and save checks count that month's rows).</summary>
         private string m7uYwMhF1o;

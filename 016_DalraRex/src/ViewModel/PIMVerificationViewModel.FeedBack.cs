@@ -31,12 +31,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return this.aBUOadLvb8;
+                return this._realAllocationFeedBackCollection;
             }
 
             set
             {
-                this.aBUOadLvb8 = value;
+                this._realAllocationFeedBackCollection = value;
                 RaisePropertyChanged("RealAllocationFeedBackCollection");
             }
         }
@@ -48,12 +48,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return this.DfdOBnDNKr;
+                return this._selectItemFeedBack;
             }
 
             set
             {
-                DfdOBnDNKr = value;
+                _selectItemFeedBack = value;
                 this.RaisePropertyChanged("SelectItemFeedBack");            
 
             }
@@ -65,11 +65,11 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return this.jNcOfLffVB;
+                return this._isAllJlfkSelected;
             }
             set
             {
-                this.jNcOfLffVB = value;
+                this._isAllJlfkSelected = value;
                 this.RaisePropertyChanged("IsAllJlfkSelected");
             }
         }
@@ -223,12 +223,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return this.TGxOzr6h81;
+                return this._selectSb_ymCollection;
             }
 
             set
             {
-                this.TGxOzr6h81 = value;
+                this._selectSb_ymCollection = value;
                 RaisePropertyChanged("SelectSb_ymCollection");
 
             }
@@ -240,12 +240,12 @@ namespace DalraRex.ViewModel
         { 
             get
             {
-                return this.SdvdeFs2Dv;
+                return this._selectCollection;
             }
 
             set
             {
-                this.SdvdeFs2Dv = value;
+                this._selectCollection = value;
                 RaisePropertyChanged("SelectCollection");
             }
         }
@@ -256,12 +256,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return this.BJKdhwW9ns;
+                return this._selectSb_ymCollectionItem;
             }
 
             set
             {
-                this.BJKdhwW9ns = value;
+                this._selectSb_ymCollectionItem = value;
                 this.RaisePropertyChanged("SelectSb_ymCollectionItem");
 
             }
@@ -277,10 +277,10 @@ namespace DalraRex.ViewModel
                 // Reading this property empties SelectCollection as a side effect, so every
                 // binding refresh of the column set clears the current results.
                 SelectCollection.Clear();
-                return Oc6dtcSst0;
+                return _gridColumnsCollection1;
             }
 
-            set { Oc6dtcSst0 = value; }
+            set { _gridColumnsCollection1 = value; }
         }
         #endregion
         #region IsSelectedColumn

@@ -33,51 +33,51 @@ namespace DalraRex.ViewModel
 
         public Visibility BtnAdjustVisibility
         {
-            get { return M0qOqQxLgu; }
+            get { return _btnAdjustVisibility; }
             set
             {
-                M0qOqQxLgu = value;
+                _btnAdjustVisibility = value;
                 this.RaisePropertyChanged(() => this.BtnAdjustVisibility);
             }
         }
         public Visibility BtnDownloadTemplateVisibility
         {
-            get { return J6ZOo65qVu; }
+            get { return _btnDownloadTemplateVisibility; }
             set
             {
-                J6ZOo65qVu = value;
+                _btnDownloadTemplateVisibility = value;
                 this.RaisePropertyChanged(() => this.BtnDownloadTemplateVisibility);
             }
         }
 
         public Visibility BtnSb_noSortVisibility
         {
-            get { return w8DOm7AnRG; }
-            set { w8DOm7AnRG = value; this.RaisePropertyChanged(() => this.BtnSb_noSortVisibility); }
+            get { return _btnSb_noSortVisibility; }
+            set { _btnSb_noSortVisibility = value; this.RaisePropertyChanged(() => this.BtnSb_noSortVisibility); }
         }
 
         public Visibility BtnTryCalculateVisibility
         {
-            get { return IakOvNCbyB; }
-            set { IakOvNCbyB = value; this.RaisePropertyChanged(() => this.BtnTryCalculateVisibility); }
+            get { return _btnTryCalculateVisibility; }
+            set { _btnTryCalculateVisibility = value; this.RaisePropertyChanged(() => this.BtnTryCalculateVisibility); }
         }
 
         public Visibility BtnTotalVisibility
         {
-            get { return ffbO9dZCna; }
-            set { ffbO9dZCna = value; this.RaisePropertyChanged(() => this.BtnTotalVisibility); }
+            get { return _btnTotalVisibility; }
+            set { _btnTotalVisibility = value; this.RaisePropertyChanged(() => this.BtnTotalVisibility); }
         }
 
         public Visibility SearchVisibility
         {
-            set { HMSOVXN5xA = value; this.RaisePropertyChanged(() => this.SearchVisibility); }
-            get { return HMSOVXN5xA; }
+            set { _searchVisibility = value; this.RaisePropertyChanged(() => this.SearchVisibility); }
+            get { return _searchVisibility; }
         }
 
         public Visibility BtnCustomCollectionVisibility
         {
-            set { cVIOLTddmU = value; this.RaisePropertyChanged(() => this.BtnCustomCollectionVisibility); }
-            get { return cVIOLTddmU; }
+            set { _btnCustomCollectionVisibility = value; this.RaisePropertyChanged(() => this.BtnCustomCollectionVisibility); }
+            get { return _btnCustomCollectionVisibility; }
         }
         #endregion
 
@@ -90,7 +90,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return bDaO0Y7xJj;
+                return _asEntity;
             }
             set
             {
@@ -98,12 +98,12 @@ namespace DalraRex.ViewModel
                 // against that first value rather than the previous one.
                 if (mYAOw2orWs == null)
                 {
-                    mYAOw2orWs = bDaO0Y7xJj;
+                    mYAOw2orWs = _asEntity;
                 }
-                bDaO0Y7xJj = value;
+                _asEntity = value;
                 // Reference comparison: only a different object than the captured one triggers the
                 // re-run; assigning the same instance again does nothing.
-                if (bDaO0Y7xJj != mYAOw2orWs)
+                if (_asEntity != mYAOw2orWs)
                 {
                     // Dispatcher.Invoke runs the post-binding step synchronously on the UI thread,
                     // so a setter called from a worker thread blocks until it finishes.
@@ -127,17 +127,17 @@ namespace DalraRex.ViewModel
                 // Every read of this property empties DeclarationsCollection, so adding columns
                 // through it also clears the rows; reading it after loading data would wipe them.
                 DeclarationsCollection.Clear();
-                return LWqOQX2fc2;
+                return _gridColumnsCollection;
             }
             set
             {
-                LWqOQX2fc2 = value;
+                _gridColumnsCollection = value;
             }
         }
 
         public ObservableCollection<ParentClass> DeclarationsCollection
         {
-            get { return O41OX8X0n1; }
+            get { return _declarationsCollection; }
             set
             {
                 // On an empty collection a placeholder holding one jlsb_info is built, but the
@@ -145,10 +145,10 @@ namespace DalraRex.ViewModel
                 // gets stored.
                 if (value.Count == 0)
                 {
-                    O41OX8X0n1 = new ObservableCollection<ParentClass>() { new jlsb_info() };
+                    _declarationsCollection = new ObservableCollection<ParentClass>() { new jlsb_info() };
                 }
                 // A null value throws at value.Count above before reaching this assignment.
-                O41OX8X0n1 = value;
+                _declarationsCollection = value;
                 RaisePropertyChanged("DeclarationsCollection");
             }
         }
@@ -176,10 +176,10 @@ namespace DalraRex.ViewModel
 
         public ObservableCollection<ColumnTemp> ColumnsTab2Decalre
         {
-            get { return kLMOxnW7CZ; }
+            get { return _columnsTab2Decalre; }
             set
             {
-                kLMOxnW7CZ = value;
+                _columnsTab2Decalre = value;
                 RaisePropertyChanged("ColumnsTab2Decalre");
             }
         }
@@ -200,19 +200,19 @@ namespace DalraRex.ViewModel
         /// </summary>
         public bool WaitImg
         {
-            get { return tQlOPM53m7; }
+            get { return _waitImg; }
             set
             {
-                tQlOPM53m7 = value;
+                _waitImg = value;
                 RaisePropertyChanged(() => this.WaitImg);
             }
         }
         public bool TabControlCkeck
         {
-            get { return WAfORvRnEp; }
+            get { return _tabControlCkeck; }
             set
             {
-                WAfORvRnEp = value;
+                _tabControlCkeck = value;
                 RaisePropertyChanged(() => this.TabControlCkeck);
             }
         }
@@ -235,16 +235,16 @@ namespace DalraRex.ViewModel
         /// </summary>
         public Dictionary<string, string> DeclarationColumns
         {
-            get { return yRSOrupgiH; }
-            set { yRSOrupgiH = value; }
+            get { return _declarationColumns; }
+            set { _declarationColumns = value; }
         }
         /// <summary>
         /// 实体下属字段记录
         /// </summary>
         public Dictionary<string, Dictionary<string, object>> EntityXml
         {
-            get { return CahOM5M5Lf; }
-            set { CahOM5M5Lf = value; }
+            get { return _entityXml; }
+            set { _entityXml = value; }
         }
         /// <summary>
         /// 实体名对应的实体属性
@@ -257,8 +257,8 @@ namespace DalraRex.ViewModel
 
         public string DeclarationSorting
         {
-            get { return z8qdnv7tuS; }
-            set { z8qdnv7tuS = value; }
+            get { return _declarationSorting; }
+            set { _declarationSorting = value; }
         }
 
         #region 分页属性
@@ -269,10 +269,10 @@ namespace DalraRex.ViewModel
         /// </summary>
         public int NMax
         {
-            get { return wG7OSwdPI1; }
+            get { return _nMax; }
             set
             {
-                wG7OSwdPI1 = value;
+                _nMax = value;
                 RaisePropertyChanged(() => this.NMax);
             }
         }
@@ -289,10 +289,10 @@ namespace DalraRex.ViewModel
         /// </summary>
         public ComboBoxItem SearchSelectedItem
         {
-            get { return ijXOupYm0d; }
+            get { return _searchSelectedItem; }
             set
             {
-                ijXOupYm0d = value;
+                _searchSelectedItem = value;
                 RaisePropertyChanged(() => this.SearchSelectedItem);
             }
         }
@@ -304,10 +304,10 @@ namespace DalraRex.ViewModel
         /// </summary>
         public string QueryContent
         {
-            get { return b6SONGijlK; }
+            get { return _queryContent; }
             set
             {
-                b6SONGijlK = value;
+                _queryContent = value;
                 RaisePropertyChanged(() => this.QueryContent);
             }
         }
@@ -411,10 +411,10 @@ namespace DalraRex.ViewModel
         /// </summary>
         public int PageSize
         {
-            get { return cT6OkOevSy; }
+            get { return _pageSize; }
             set
             {
-                cT6OkOevSy = value;
+                _pageSize = value;
                 RaisePropertyChanged(() => this.PageSize);
             }
         }
@@ -424,10 +424,10 @@ namespace DalraRex.ViewModel
         /// </summary>
         public int PageCurrent
         {
-            get { return Lh3O3wL4vo; }
+            get { return _pageCurrent; }
             set
             {
-                Lh3O3wL4vo = value;
+                _pageCurrent = value;
                 RaisePropertyChanged(() => this.PageCurrent);
             }
         }

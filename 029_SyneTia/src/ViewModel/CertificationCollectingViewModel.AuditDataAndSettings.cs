@@ -281,13 +281,13 @@ namespace SyneTia.ViewModel
             );
             // The map is cleared before loading, so a failed or empty load leaves it empty rather
             // than stale.
-            if (BKyG49bi6j != null)
+            if (_fKColumns != null)
             {
-                BKyG49bi6j.Clear();
+                _fKColumns.Clear();
             }
             else
             {
-                BKyG49bi6j = new Dictionary<string, string>();
+                _fKColumns = new Dictionary<string, string>();
             }
 
             // LoadEntitiesDictionary returns null when the file cannot be read, and in that case
@@ -302,7 +302,7 @@ namespace SyneTia.ViewModel
             foreach (Dictionary<string, string> properties in enumColumns)
             {
                 // Add throws if two matching entries share a key.
-                BKyG49bi6j.Add(properties[(string)HiddenString(20402)], properties[(string)HiddenString(3360)]);
+                _fKColumns.Add(properties[(string)HiddenString(20402)], properties[(string)HiddenString(3360)]);
             }
         }
 

@@ -38,9 +38,9 @@ namespace SyneTia.ViewModel
             csTGdNkHWC = new List<string>();
             _ListBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
             _PageSizeList = new List<int>();
-            zFVGCMoTlb = string.Empty;
+            _copyRight = string.Empty;
             _pageSize = 200;
-            BKyG49bi6j = new Dictionary<string, string>();
+            _fKColumns = new Dictionary<string, string>();
             QwuGpElSDN = "单证汇总表列表";
             _checkBoxs = new List<TextBlock>();
             _dataCollection = new ObservableCollection<IDataInfo>();
@@ -160,9 +160,9 @@ namespace SyneTia.ViewModel
             this.csTGdNkHWC = new List<string>();
             this._ListBoxItems = new ObservableCollection<ListBoxItemClickWPF>();
             this._PageSizeList = new List<int>();
-            this.zFVGCMoTlb = string.Empty;
+            this._copyRight = string.Empty;
             this._pageSize = 200;
-            this.BKyG49bi6j = new Dictionary<string, string>();
+            this._fKColumns = new Dictionary<string, string>();
             this.QwuGpElSDN = "单证汇总表列表";
             this._checkBoxs = new List<TextBlock>();
             this._dataCollection = new ObservableCollection<IDataInfo>();

@@ -29,10 +29,10 @@ namespace SyneTia.ViewModel
         /// </summary>
         public bool WaitImg
         {
-            get { return Mv5GElI8ss; }
+            get { return _waitImg; }
             set 
             {
-                Mv5GElI8ss = value;
+                _waitImg = value;
                 RaisePropertyChanged("WaitImg");
             }
         }
@@ -41,8 +41,8 @@ namespace SyneTia.ViewModel
         /// </summary>
         public Dictionary<string, string> FKColumns
         {
-            get { return BKyG49bi6j; }
-            set { BKyG49bi6j = value; }
+            get { return _fKColumns; }
+            set { _fKColumns = value; }
         }
         /// <summary>
         /// 反馈查询条件
@@ -277,10 +277,10 @@ namespace SyneTia.ViewModel
         /// </summary>
         public string CopyRight
         {
-            get { return zFVGCMoTlb; }
+            get { return _copyRight; }
             set
             {
-                zFVGCMoTlb = value;
+                _copyRight = value;
                 RaisePropertyChanged("CopyRight");
             }
         }

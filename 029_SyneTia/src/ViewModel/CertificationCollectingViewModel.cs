@@ -424,13 +424,13 @@ namespace SyneTia.ViewModel {
 		private string _filterTextMsg;
 		// obfuscated fields the pieces use, typed as used
 		private string RR6GKqdEG8;
-		private string zFVGCMoTlb;
+		private string _copyRight;
 		private string QwuGpElSDN;
 		private List<string> csTGdNkHWC;
 		private List<string> TDRGSoaTiC;
 		private Visibility S5FGG6E2Cu;
-		private bool Mv5GElI8ss;
-		private Dictionary<string, string> BKyG49bi6j;
+		private bool _waitImg;
+		private Dictionary<string, string> _fKColumns;
 		private DetailEntities.SC.dzydfk_info BGQGoiaFsN;
 		private ListBoxItemClickWPF Wi9GXPDL1m;
 		private ListBoxItemClickWPF P5MGIScKRV;
