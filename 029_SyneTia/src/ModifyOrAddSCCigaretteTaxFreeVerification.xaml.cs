@@ -170,7 +170,7 @@ namespace SyneTia
         [MethodImpl(MethodImplOptions.NoInlining)]      
         internal static void InitializeRuntime()
         {            
-            vMDyYVlmFHGgP7IiIJF.EdL8pSlo1jL9bUWrK3K.QsyktULzxwbx6();             
+            Bootstrap.Bootstrapper.Warmup();             
         }
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]		

@@ -28,7 +28,7 @@ namespace CaldaNia
         internal static void SetHeadTranToken(object head, object value) { ((Head)head).TRAN_TOKEN = (string)value; }
         internal static void SetHeadToken(object head, object value) { SetHeadTranToken(head, value); }
         internal static void SetHeadTokenId(object head, object value) { SetHeadTranToken(head, value); }
-        internal static void BBTw76FACRN98oIDUT(object head, object value) { SetHeadTranToken(head, value); }
+        internal static void SetHeadTransactionToken(object head, object value) { SetHeadTranToken(head, value); }
         internal static void SetHeadTranSeq(object head, object value) { ((Head)head).TRAN_SEQ = (string)value; }
         internal static void SetHeadTranDate(object head, object value) { ((Head)head).TRAN_DATE = (string)value; }
         internal static void SetHeadRtnStatusInfo(object head, object value) { ((Head)head).RTN_STATUS_INFO = (RtnStatusInfo)value; }
@@ -89,7 +89,7 @@ namespace CaldaNia
         internal static bool ContainsText(object text, object part) { return ((string)text).Contains((string)part); }
         internal static bool StringContains(object text, object part) { return ContainsText(text, part); }
         internal static bool ContainsString(object text, object part) { return ContainsText(text, part); }
-        internal static bool Iq3g9oaaunnQJkean7q(object text, object part) { return ContainsText(text, part); }
+        internal static bool TextContains(object text, object part) { return ContainsText(text, part); }
         internal static bool MatchesString(object text, object pattern) { return Regex.IsMatch((string)text, (string)pattern); }
         internal static bool FileExists(object path) { return File.Exists((string)path); }
         internal static object GetBaseDirectory(object domain) { return ((AppDomain)domain).BaseDirectory; }

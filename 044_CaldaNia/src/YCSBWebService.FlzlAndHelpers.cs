@@ -54,7 +54,7 @@ namespace CaldaNia
                 // anything. Callers must handle a null result as well as a JObject.
                 return null;
             }
-            else if (Iq3g9oaaunnQJkean7q(responseString, LookupString(390)))
+            else if (TextContains(responseString, LookupString(390)))
             {
                 // When this check passes, the token response itself is parsed and returned, and no
                 // request is built. Callers get the service's own JSON in place of a business
@@ -72,7 +72,7 @@ namespace CaldaNia
                 // field is filled in the same way, in the same order.
                 SetHeadTranId(header, LookupString(2208));
                 SetHeadTranSwCode(header, Common.GlobalSystemParam.TheAreaCode);
-                BBTw76FACRN98oIDUT(header, responseString);
+                SetHeadTransactionToken(header, responseString);
                 // A new Guid is made for every request, so two calls never share a sequence value.
                 // The format string comes from the resource table, not from a literal.
                 SetHeadTranSeq(header, CreateGuid().ToString((string)LookupString(352)));
@@ -123,7 +123,7 @@ namespace CaldaNia
             {
                 return null;
             }
-            else if (Iq3g9oaaunnQJkean7q(responseString, LookupString(390)))
+            else if (TextContains(responseString, LookupString(390)))
             {
                 return (JObject)ParseJsonObject(responseString);
             }
@@ -136,7 +136,7 @@ namespace CaldaNia
                 // type, the method is the same as ZYSP_DOWN.
                 SetHeadTranId(header, LookupString(2240));
                 SetHeadTranSwCode(header, Common.GlobalSystemParam.TheAreaCode);
-                BBTw76FACRN98oIDUT(header, responseString);
+                SetHeadTransactionToken(header, responseString);
                 SetHeadTranSeq(header, CreateGuid().ToString((string)LookupString(352)));
                 SetHeadTranDate(header, GetCurrentTime().ToString((string)LookupString(358)));
                 Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
@@ -175,7 +175,7 @@ namespace CaldaNia
             {
                 return null;
             }
-            else if (Iq3g9oaaunnQJkean7q(responseString, LookupString(390)))
+            else if (TextContains(responseString, LookupString(390)))
             {
                 return (JObject)ParseJsonObject(responseString);
             }
@@ -188,7 +188,7 @@ namespace CaldaNia
                 // operations.
                 SetHeadTranId(header, LookupString(2258));
                 SetHeadTranSwCode(header, Common.GlobalSystemParam.TheAreaCode);
-                BBTw76FACRN98oIDUT(header, responseString);
+                SetHeadTransactionToken(header, responseString);
                 SetHeadTranSeq(header, CreateGuid().ToString((string)LookupString(352)));
                 SetHeadTranDate(header, GetCurrentTime().ToString((string)LookupString(358)));
                 Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
@@ -227,7 +227,7 @@ namespace CaldaNia
             {
                 return null;
             }
-            else if (Iq3g9oaaunnQJkean7q(responseString, LookupString(390)))
+            else if (TextContains(responseString, LookupString(390)))
             {
                 return (JObject)ParseJsonObject(responseString);
             }
@@ -240,7 +240,7 @@ namespace CaldaNia
                 // operations.
                 SetHeadTranId(header, LookupString(2278));
                 SetHeadTranSwCode(header, Common.GlobalSystemParam.TheAreaCode);
-                BBTw76FACRN98oIDUT(header, responseString);
+                SetHeadTransactionToken(header, responseString);
                 SetHeadTranSeq(header, CreateGuid().ToString((string)LookupString(352)));
                 SetHeadTranDate(header, GetCurrentTime().ToString((string)LookupString(358)));
                 Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();

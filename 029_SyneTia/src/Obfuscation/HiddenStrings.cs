@@ -36,11 +36,11 @@ namespace StringResources
 }
 
 // Plain no-op stand-in for the obfuscator runtime's start-up call made by Program.InitializeRuntime.
-namespace vMDyYVlmFHGgP7IiIJF
+namespace Bootstrap
 {
-    internal static class EdL8pSlo1jL9bUWrK3K
+    internal static class Bootstrapper
     {
-        internal static void QsyktULzxwbx6()
+        internal static void Warmup()
         {
         }
     }

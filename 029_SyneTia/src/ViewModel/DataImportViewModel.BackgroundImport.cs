@@ -101,9 +101,9 @@ namespace SyneTia.ViewModel
                 LRiqQISGdu = 0;
                 Dictionary<string, Dictionary<string, object>> actdic = new Dictionary<string, Dictionary<string, object>>();
                 List<string> SCHLlist = new List<string>();
-                // This cast throws when t5tq9t972M is not an IList<T> for the T chosen by the
+                // This cast throws when importedDataItems is not an IList<T> for the T chosen by the
                 // caller. The catch below then reports a failed import.
-                IList<T> dataItemLists = (IList<T>)t5tq9t972M;
+                IList<T> dataItemLists = (IList<T>)importedDataItems;
                 //主键字段名
                 string ColumnName = new CertificationCollectingBizLogic().GetEntityColums(kh3qlfKydd, AsEntity.GetType().Name).First().Key;
                 using (DataTable data = CommonFunctions.ToDataTable(dataItemLists))
@@ -139,11 +139,11 @@ namespace SyneTia.ViewModel
                             if (dataRowEnumerable.Count() > 0)
                             {
                                 BorderThicknessVisibility = Visibility.Collapsed;
-                                // -1 marks a failed import. The text appended to chvquv8UI2 makes
+                                // -1 marks a failed import. The text appended to importErrors makes
                                 // the completed handler show the error instead of counts.
                                 Gk8qSlWgt2 = -1;
-                                chvquv8UI2.Append("已存在重复记录，请检查数据合法性从新导入！");
-                                ImportDataErrowString = chvquv8UI2.ToString();
+                                importErrors.Append("已存在重复记录，请检查数据合法性从新导入！");
+                                ImportDataErrowString = importErrors.ToString();
                                 IsOpenFlyImportDataErrow = true;
                                 VBXUJktYR = false;
                                 return;
@@ -250,7 +250,7 @@ namespace SyneTia.ViewModel
                 // The delete and the insert only run when no cancel is pending. On cancel the
                 // worker is disposed and nothing is written, even though rows were already
                 // counted.
-                if (!this.RVkqPw2DLc.CancellationPending)
+                if (!this.importWorker.CancellationPending)
                 {
                     // Deletes run before the insert, so a replaced record is never present twice.
                     if (SCHLlist.Count > 0)
@@ -267,7 +267,7 @@ namespace SyneTia.ViewModel
 
                 else
                 {
-                    this.RVkqPw2DLc.Dispose();
+                    this.importWorker.Dispose();
                     return;
                 }
 
@@ -280,9 +280,9 @@ namespace SyneTia.ViewModel
                 BorderThicknessVisibility = Visibility.Collapsed;
 
                 Gk8qSlWgt2 = -1;
-                chvquv8UI2.Append("导入失败！");
-                chvquv8UI2.Append("请检察数据是否合法！");
-                ImportDataErrowString = chvquv8UI2.ToString();
+                importErrors.Append("导入失败！");
+                importErrors.Append("请检察数据是否合法！");
+                ImportDataErrowString = importErrors.ToString();
                 IsOpenFlyImportDataErrow = true;
                 VBXUJktYR = false;
             }
@@ -297,14 +297,14 @@ namespace SyneTia.ViewModel
         {
             // The worker and its handlers are created only once, so repeated imports do not attach
             // the handlers again.
-            if (this.RVkqPw2DLc == null)
+            if (this.importWorker == null)
             {
                 //实例化线程
-                this.RVkqPw2DLc = new BackgroundWorker();
+                this.importWorker = new BackgroundWorker();
                 //设置可用于取消异步操作
-                this.RVkqPw2DLc.WorkerSupportsCancellation = true;
-                this.RVkqPw2DLc.DoWork += new DoWorkEventHandler(bgWorker_DoWork);
-                this.RVkqPw2DLc.RunWorkerCompleted += new RunWorkerCompletedEventHandler(workerImportData_Completed);
+                this.importWorker.WorkerSupportsCancellation = true;
+                this.importWorker.DoWork += new DoWorkEventHandler(bgWorker_DoWork);
+                this.importWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(workerImportData_Completed);
             }
             BorderThicknessVisibility = Visibility.Visible;
             // A new run starts only when HolqiufAx7 is not visible. Otherwise only the error
@@ -313,7 +313,7 @@ namespace SyneTia.ViewModel
             {
                 Gk8qSlWgt2 = 0;
                 LRiqQISGdu = 0;
-                this.RVkqPw2DLc.RunWorkerAsync();
+                this.importWorker.RunWorkerAsync();
             }
             else
             {
@@ -346,10 +346,10 @@ namespace SyneTia.ViewModel
             }
             BorderThicknessVisibility = Visibility.Collapsed;
             // Any collected error text takes priority over the success counts.
-            if (chvquv8UI2.Length > 0)
+            if (importErrors.Length > 0)
             {
                 ErrowDetailVisibility = Visibility.Visible;
-                ImportDataErrowString = chvquv8UI2.ToString();
+                ImportDataErrowString = importErrors.ToString();
                 return;
             }
             FlyImportDataResult = true;

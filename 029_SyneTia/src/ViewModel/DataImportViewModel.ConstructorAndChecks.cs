@@ -29,7 +29,7 @@ namespace SyneTia.ViewModel
             t53qNH9hNW = "";
             HolqiufAx7 = Visibility.Collapsed;
             NpMqywVjCZ = Visibility.Collapsed;
-            chvquv8UI2 = new StringBuilder();
+            importErrors = new StringBuilder();
             zg2qYVsiI9 = "";
             ComboxCollectionItemName = "";
         }

@@ -160,11 +160,11 @@ namespace SyneTia.ViewModel
         /// </summary>
         private void DataConvertCommand()
         {
-            // A busy RVkqPw2DLc means a conversion is already running, so the request is dropped
+            // A busy importWorker means a conversion is already running, so the request is dropped
             // instead of being queued.
-            if (RVkqPw2DLc != null)
+            if (importWorker != null)
             {
-                if (RVkqPw2DLc.IsBusy)
+                if (importWorker.IsBusy)
                 {
                     return;
                 }
@@ -210,8 +210,8 @@ namespace SyneTia.ViewModel
             {
                 // The shared error buffer and the previous result are cleared first, so messages
                 // and records from an earlier run never mix with this one.
-                CommInInfoCheckHelper.ClearString(chvquv8UI2);
-                t5tq9t972M = null;
+                CommInInfoCheckHelper.ClearString(importErrors);
+                importedDataItems = null;
                 // An error panel that is still visible means earlier problems are unresolved. The
                 // panel is reopened and the import stops here.
                 if (ErrowDetailVisibility == System.Windows.Visibility.Visible)
@@ -244,32 +244,32 @@ namespace SyneTia.ViewModel
                                 case DeclareSystemType.ForeignTrade:
                                     // The class name of AsEntity picks the generic DataImport
                                     // call. A new certificate type must be added both here and in
-                                    // SelectionChanged, otherwise t5tq9t972M stays null.
+                                    // SelectionChanged, otherwise importedDataItems stays null.
                                     switch (AsEntity.GetType().Name)
                                     {
                                         case "ProcessingOfMaterialsExemptionCertificateEntity":
-                                            t5tq9t972M = this.DataImport<ProcessingOfMaterialsExemptionCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ProcessingOfMaterialsExemptionCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "ProcessingOfMaterialsExemptionCertificateToWriteOffEntity":
-                                            t5tq9t972M = this.DataImport<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "ReturnShipmentBackTaxesCertificateEntity":
-                                            t5tq9t972M = this.DataImport<ReturnShipmentBackTaxesCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ReturnShipmentBackTaxesCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "EntrustExportCertificateEntity":
-                                            t5tq9t972M = this.DataImport<EntrustExportCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<EntrustExportCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "DelegateExportCertificateEntity":
-                                            t5tq9t972M = this.DataImport<DelegateExportCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<DelegateExportCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "ExportGoodsToDomesticSalesCertificateEntity":
-                                            t5tq9t972M = this.DataImport<ExportGoodsToDomesticSalesCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ExportGoodsToDomesticSalesCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "DeclarationOfTaxExemptionForExportCigarettesEntity":
-                                            t5tq9t972M = this.DataImport<DeclarationOfTaxExemptionForExportCigarettesEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<DeclarationOfTaxExemptionForExportCigarettesEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "DutyFreePurchaseCigarettesEntity":
-                                            t5tq9t972M = this.DataImport<DutyFreePurchaseCigarettesEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<DutyFreePurchaseCigarettesEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         default:
                                             break;
@@ -279,25 +279,25 @@ namespace SyneTia.ViewModel
                                     switch (AsEntity.GetType().Name)
                                     {
                                         case "ckts_sb_wmqyjljgmymszmsqb":
-                                            t5tq9t972M = this.DataImport<ckts_sb_wmqyjljgmymszmsqb>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ckts_sb_wmqyjljgmymszmsqb>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "ckts_sb_lljgmymshxzmsqb":
-                                            t5tq9t972M = this.DataImport<ckts_sb_lljgmymshxzmsqb>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ckts_sb_lljgmymshxzmsqb>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "tgbs_info":
-                                            t5tq9t972M = this.DataImport<tgbs_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<tgbs_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "wtck_info":
-                                            t5tq9t972M = this.DataImport<wtck_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<wtck_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "kjdl_info":
-                                            t5tq9t972M = this.DataImport<kjdl_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<kjdl_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "jyhx_info":
-                                            t5tq9t972M = this.DataImport<jyhx_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<jyhx_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         case "zyjy_info":
-                                            t5tq9t972M = this.DataImport<zyjy_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<zyjy_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
                                             break;
                                         default:
                                             break;
@@ -309,7 +309,7 @@ namespace SyneTia.ViewModel
                         }
                         else
                         {
-                            chvquv8UI2.Append("");
+                            importErrors.Append("");
                         }
                     }
                 }
@@ -318,20 +318,20 @@ namespace SyneTia.ViewModel
                 // when the buffer already has text, so there is none before the first message.
                 foreach (ExcelImportErrorInfo item in eeinfo)
                 {
-                    if (chvquv8UI2.Length > 0)
+                    if (importErrors.Length > 0)
                     {
-                        chvquv8UI2.Append("、\n");
+                        importErrors.Append("、\n");
                     }
-                    chvquv8UI2.Append(item.Remark);
+                    importErrors.Append(item.Remark);
                 }
 
                 // Any text in the buffer, whether from empty data or row errors, opens the error
                 // flyout and clears the busy flag. MbMS4738T runs only when no error was
                 // collected.
-                if (chvquv8UI2.Length > 0)
+                if (importErrors.Length > 0)
                 {
                     BorderThicknessVisibility = System.Windows.Visibility.Collapsed;
-                    ImportDataErrowString = chvquv8UI2.ToString();
+                    ImportDataErrowString = importErrors.ToString();
                     IsOpenFlyImportDataErrow = true;
                     VBXUJktYR = false;
                 }
@@ -345,8 +345,8 @@ namespace SyneTia.ViewModel
                 FileWrite.MessageWrite(ex, "ImportExceldata   in DataImportViewModel");
                 // The separator is written first, so the exception message follows any row errors
                 // already in the buffer.
-                chvquv8UI2.Append("、\n");
-                chvquv8UI2.Append("数据导入出现异常，检查数据是否规范！" + "\n");
+                importErrors.Append("、\n");
+                importErrors.Append("数据导入出现异常，检查数据是否规范！" + "\n");
                 BorderThicknessVisibility = System.Windows.Visibility.Collapsed;
                 VBXUJktYR = false;
             }

@@ -96,11 +96,11 @@ namespace SyneTia.ViewModel
         {
             // A cancel is requested only while the work is still running; setting DoWorkStop
             // alongside it gives the running work a second signal to stop.
-            if (RVkqPw2DLc != null)
+            if (importWorker != null)
             {
-                if (RVkqPw2DLc.IsBusy)
+                if (importWorker.IsBusy)
                 {
-                    RVkqPw2DLc.CancelAsync();
+                    importWorker.CancelAsync();
                     DoWorkStop = true;
                 }
             }

@@ -36,10 +36,10 @@ namespace SyneTia.ViewModel
         private List<string> filedNameLst;
         // obfuscated fields the pieces use, typed as used (declared nowhere)
         private List<string> zcIqXdchXw;
-        private BackgroundWorker RVkqPw2DLc;
+        private BackgroundWorker importWorker;
         private bool VBXUJktYR;
-        private StringBuilder chvquv8UI2;
-        private object t5tq9t972M;
+        private StringBuilder importErrors;
+        private object importedDataItems;
         private List<string> ueQqf6wOUX = new List<string>();
         private Dictionary<string, Dictionary<string, object>> kh3qlfKydd;
         private Dictionary<string, string> Yb8qd6Of5Q;

@@ -25,7 +25,7 @@ namespace SyneTia.ViewModel
 		public void FK_NewRead(List<string> listWjm)
 		{
 			u801BSaNjr = "";
-			SFt1NFy2lT = string.Empty;
+			taxPeriod = string.Empty;
 			I8b1iCd74R = string.Empty;
 			dDL1y6xdTk = string.Empty;
 			y6i1uFhZsY = string.Empty;
@@ -124,11 +124,11 @@ namespace SyneTia.ViewModel
 								// shown.
 								if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Skssqq))
 								{
-									SFt1NFy2lT = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Skssqq].ToString();
+									taxPeriod = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Skssqq].ToString();
 								}
 								else if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Kssj))
 								{
-									SFt1NFy2lT = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Kssj].ToString();
+									taxPeriod = FK_DataSet.Tables["SBInfo"].Rows[0][SBInfoField.Kssj].ToString();
 								}
 								if (FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Kpdm) && FK_DataSet.Tables["SBInfo"].Columns.Contains(SBInfoField.Sl))
 								{
@@ -187,7 +187,7 @@ namespace SyneTia.ViewModel
 									SBValues[3] = false;
 									SBValues[4] = stringBuilder2;
 									SBValues[5] = u801BSaNjr;
-									SBValues[6] = SFt1NFy2lT;
+									SBValues[6] = taxPeriod;
 									Read_SCNewXML(SBValues);
 								}
 								else
@@ -204,9 +204,9 @@ namespace SyneTia.ViewModel
 								}
 								else
 								{
-									// QIl1KcEI6v marks a successful read. It is cleared again
+									// readSucceeded marks a successful read. It is cleared again
 									// below when nothing is left to export.
-									QIl1KcEI6v = true;
+									readSucceeded = true;
 									if (M6J1TrjX3T)
 									{
 										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator = DK_DICT.Values.GetEnumerator())
@@ -246,10 +246,10 @@ namespace SyneTia.ViewModel
 											JhfplFeedBackText = num2;
 										}
 										QyhgdmText = "纳税人识别号：" + I8b1iCd74R;
-										if (SFt1NFy2lT.Length > 0)
+										if (taxPeriod.Length > 0)
 										{
 											SsqTextVisibility = Visibility.Visible;
-											string text = "税款所属期：" + SFt1NFy2lT;
+											string text = "税款所属期：" + taxPeriod;
 											SsqText = text;
 										}
 										// The flyout opens only if at least one summary line was
@@ -262,7 +262,7 @@ namespace SyneTia.ViewModel
 										else
 										{
 											ETRIMP_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
-											QIl1KcEI6v = false;
+											readSucceeded = false;
 										}
 									}
 									else
@@ -271,10 +271,10 @@ namespace SyneTia.ViewModel
 										// GetReadInInfoDataSet() rather than from the SBInfo row of the
 										// feedback file.
 										QyhgdmText = "纳税人识别号：" + GetReadInInfoDataSet().Tables[0].Rows[0]["MAINTAXPEENUM"].ToString().Trim();
-										if (SFt1NFy2lT.Length > 0)
+										if (taxPeriod.Length > 0)
 										{
 											SsqTextVisibility = Visibility.Visible;
-											string text2 = "税款所属期：" + SFt1NFy2lT;
+											string text2 = "税款所属期：" + taxPeriod;
 											SsqText = text2;
 										}
 										using (Dictionary<string, Declare>.ValueCollection.Enumerator enumerator2 = DK_DICT.Values.GetEnumerator())
@@ -301,7 +301,7 @@ namespace SyneTia.ViewModel
 											return;
 										}
 										ETRIMP_MessageBoxWPF.Show(null, "该征期下无可导出的发票数据！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
-										QIl1KcEI6v = false;
+										readSucceeded = false;
 									}
 								}
 							}
@@ -311,7 +311,7 @@ namespace SyneTia.ViewModel
 				catch (Exception ex)
 				{
 					// Exceptions are logged, reported to the user and clear the success flag.
-					QIl1KcEI6v = false;
+					readSucceeded = false;
 					CommonFunctions.WriteExceptionLog(ex, "新接口反馈文件读取异常");
 					ETRIMP_MessageBoxWPF.Show(null, "解析反馈文件失败！", ETRIMP_MessageBoxCaption.Confirmation, ETRIMP_MessageBoxIcon.None, ETRIMP_MessageBoxButtons.OK);
 				}

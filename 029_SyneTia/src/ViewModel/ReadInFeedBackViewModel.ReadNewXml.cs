@@ -76,7 +76,7 @@ namespace SyneTia.ViewModel
 
                 GlobalSystemParam.SysinfKZList = _certificationCollectingBizLogic.QueryData<Entities.PlatFormEntities.EnterpriseKZEntity>("SELECT * FROM [XZTFHHZRYJETXX] WHERE XZLX='电话查得'");
 
-                _certificationCollectingQuery.MergeAllUSXZCH_U_SB_010701(u801BSaNjr, SFt1NFy2lT);
+                _certificationCollectingQuery.MergeAllUSXZCH_U_SB_010701(u801BSaNjr, taxPeriod);
 
                 if (string.IsNullOrEmpty(GetReadInInfoDataSet().Tables[0].Rows[0]["BWLBDM"].ToString().Trim()))
                 {
@@ -98,7 +98,7 @@ namespace SyneTia.ViewModel
                     //显示查询结果，绑定到dgGridData上
                     login_BindDataGrid((DataSet)_certificationCollectingQuery.QuerySbhzwjcl());
                 }
-                if (QIl1KcEI6v)
+                if (readSucceeded)
                 {
                     IsSecuessReadInFlyoutPanel = true;
                     return;

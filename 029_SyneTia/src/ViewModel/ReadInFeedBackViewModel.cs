@@ -185,7 +185,7 @@ namespace SyneTia.ViewModel
         private bool _isFinish = true;
         // obfuscated fields the pieces use, typed as used (declared nowhere)
         private string u801BSaNjr;
-        private string SFt1NFy2lT;
+        private string taxPeriod;
         private string I8b1iCd74R;
         private string dDL1y6xdTk;
         private string y6i1uFhZsY;
@@ -194,7 +194,7 @@ namespace SyneTia.ViewModel
         private string CCG1mR7aux;
         private string d4v1F2cpjq;
         private bool M6J1TrjX3T;
-        private bool QIl1KcEI6v;
+        private bool readSucceeded;
 
         private DataSet CertificatioApply
         {
