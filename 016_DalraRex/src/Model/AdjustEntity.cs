@@ -292,7 +292,7 @@ namespace DalraRex.Model
 
         private static string GetString(int id)
         {
-            return (string)StringResources.HiddenStrings.Get(id);
+            return StringResources.HiddenStrings.Get(id);
         }
     }
 }

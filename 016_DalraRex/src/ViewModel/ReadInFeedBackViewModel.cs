@@ -60,8 +60,8 @@ namespace DalraRex.ViewModel
                 // throws into the outer catch.
                 if (MNA7XHqJiQ != "" || HOp7cwZg4o != "")
                 {
-                    if ((yk372umqDm().Tables[0].Rows[0][(string)HiddenString(3724)].ToString() != MNA7XHqJiQ)
-                        || (yk372umqDm().Tables[0].Rows[0][(string)HiddenString(3744)].ToString() != HOp7cwZg4o))
+                    if ((yk372umqDm().Tables[0].Rows[0][HiddenString(3724)].ToString() != MNA7XHqJiQ)
+                        || (yk372umqDm().Tables[0].Rows[0][HiddenString(3744)].ToString() != HOp7cwZg4o))
                     {
                         _bizLogic.Updatehzxx(MNA7XHqJiQ, HOp7cwZg4o);
                     }
@@ -72,9 +72,9 @@ namespace DalraRex.ViewModel
                 if (xlN7Q43rMy.Trim() != "")
                 {
                     // The mail record is updated only when the state query returns 0.
-                    if (_bizLogic.GetEmailState((string)HiddenString(3764), (string)HiddenString(3786) + xlN7Q43rMy + (string)HiddenString(3808) + fac70ihypJ) == 0)
+                    if (_bizLogic.GetEmailState(HiddenString(3764), HiddenString(3786) + xlN7Q43rMy + HiddenString(3808) + fac70ihypJ) == 0)
                     {
-                        _bizLogic.UpdateEmailState(fac70ihypJ, xlN7Q43rMy, (string)HiddenString(3840));
+                        _bizLogic.UpdateEmailState(fac70ihypJ, xlN7Q43rMy, HiddenString(3840));
                     }
                 }
 
@@ -150,7 +150,7 @@ namespace DalraRex.ViewModel
             }
             catch (Exception err)
             {
-                LogHelper.LogError(err, (string)HiddenString(3698));
+                LogHelper.LogError(err, HiddenString(3698));
             }
             finally
             {

@@ -34,7 +34,7 @@ namespace DalraRex.ViewModel
             txm_ym = new Dictionary<string, string>();
             foreach (DataRow row in ds_dec.Tables[0].Rows)
             {
-                txm_ym.Add(row["original_ciq_no"].ToString(), (string)"Y");
+                txm_ym.Add(row["original_ciq_no"].ToString(), "Y");
             }
             DataSet ds = _bizLogic.GetLastYM_nosw_dec();
             if (ds != null)

@@ -156,7 +156,7 @@ namespace SyneTia.ViewModel
         /// <returns>字符串</returns>
         internal static string LookupString(int id)
         {
-            return (string)StringResources.HiddenStrings.Get(id);
+            return StringResources.HiddenStrings.Get(id);
         }
     }
 }
