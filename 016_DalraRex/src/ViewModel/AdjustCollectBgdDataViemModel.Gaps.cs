@@ -114,7 +114,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>After a tick: the tick-all follows.</summary>
-        private void PvQp6ARVIJ()
+        private void RefreshCheckAll()
         {
             AllChangeCheck();
         }

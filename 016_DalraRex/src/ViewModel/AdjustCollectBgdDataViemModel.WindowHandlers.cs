@@ -40,7 +40,7 @@ namespace DalraRex.ViewModel
             }
             // Runs after every click, ticked or not, so dependent state follows the current
             // selection.
-            PvQp6ARVIJ();
+            RefreshCheckAll();
         }
         private void ShowBGDWindows(Window win)
         {

@@ -249,7 +249,7 @@ namespace DalraRex.ViewModel
             {
                 if (reMnQlIlJV == null)
                 {
-                    reMnQlIlJV = yJ9nFjtEvj;
+                    reMnQlIlJV = CancelWindow;
                 }
                 return new RelayCommand<Window>(reMnQlIlJV);
             }

@@ -90,7 +90,7 @@ namespace DalraRex.ViewModel
         private Action<System.Windows.Window> reMnQlIlJV;
 
         private void aqbnWiviMO() { WaitImg = true; }
-        private void iN9nArMGUs() { WaitImg = true; }
+        private void ShowWaitImg() { WaitImg = true; }
 
         /// <summary>Loads the statistics of the handed rows (on a worker: the loading reports through the dispatcher).</summary>
         public void LoadData()
@@ -112,14 +112,14 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Cancel: the window closes.</summary>
-        private void yJ9nFjtEvj(System.Windows.Window window)
+        private void CancelWindow(System.Windows.Window window)
         {
             if (window != null) window.Close();
         }
 
         /// <summary>Hand-over of the saved declarations to the platform service. No service client is part of this
         /// program: the hand-over is written to the log.</summary>
-        private void WCFnd0M620(ObservableCollection<CkbgdAndJkbgdEntity> rows)
+        private void HandOverToPlatform(ObservableCollection<CkbgdAndJkbgdEntity> rows)
         {
             ETRIMP_Common.CommonFunctions.WriteLog("AdjustTwo upload: " + (rows == null ? 0 : rows.Count) + " declaration lines");
         }

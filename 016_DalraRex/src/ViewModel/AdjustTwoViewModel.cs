@@ -33,7 +33,7 @@ namespace DalraRex.ViewModel
         public void InsertAllData(Window window, string bgdData, List<DateTime> DateTime)
         {
             TJEnter = false;
-            Application.Current.Dispatcher.Invoke(new Action(iN9nArMGUs));
+            Application.Current.Dispatcher.Invoke(new Action(ShowWaitImg));
 
             //得到当前月汇率
             HlJkbgd = new ObservableCollection<HlCodeEntity>(_bizLogic.SelectHlCodeData<HlCodeEntity>(DateTime.Min()));
@@ -301,7 +301,7 @@ namespace DalraRex.ViewModel
             }
 
             //向wcf上传数据
-            WCFnd0M620(AllDataCollection);
+            HandOverToPlatform(AllDataCollection);
             System.Action showMessageAction = () =>
             {
                 WindowsNotification windowsNotification = new WindowsNotification(string.Format(WindowsNotificationText.UploadSuccessForm, (ckCount + jkCount), CommonHelper.GetNomenclatureText("调整数据")));

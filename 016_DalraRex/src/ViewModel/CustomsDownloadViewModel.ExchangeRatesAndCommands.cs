@@ -263,7 +263,7 @@ namespace DalraRex.ViewModel
 
         private void OnProcessCommand()
         {
-            viYCFsrbbJ();
+            ProcessRates();
         }
 
         private void OnDetailsCommand()
@@ -361,7 +361,7 @@ namespace DalraRex.ViewModel
             IsDisplayDetailsButton = Visibility.Collapsed;
             DownResult = "";
             DownInfo = "";
-            viYCFsrbbJ();
+            ProcessRates();
         }
 
         #endregion

@@ -368,7 +368,7 @@ namespace DalraRex.ViewModel
 
         /// <summary>处理 (.ExchangeRatesAndCommands OnProcessCommand, OnRetryCommand): the rate step of the downloaded declarations (.ImportDeclarationDetail QKhC21wkim), off
         /// the window's thread; a failure is logged and ends the step.</summary>
-        private void viYCFsrbbJ()
+        private void ProcessRates()
         {
             Task.Factory.StartNew(() =>
             {

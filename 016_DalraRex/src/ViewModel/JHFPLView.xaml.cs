@@ -201,7 +201,7 @@ namespace DalraRex.ViewModel
             System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = true), new object[0]);
             // Short pause so the wait indicator can render before the blocking delete call starts.
             Thread.Sleep(80);
-            Ky9tcxNIcF();
+            DeleteCheckedRows();
             System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => WaitImg = false), new object[0]);
             // Clearing the checked set and reloading the table run after the indicator is lowered,
             // so the grid refresh reflects the rows left after deletion.

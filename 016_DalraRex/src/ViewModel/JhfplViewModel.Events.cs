@@ -97,7 +97,7 @@ namespace DalraRex.ViewModel
                 }
 
                 if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null && CRgXHBP3AU(((jlba_info)SelectItem)) != Constant.filing_status_0
-                    || SelectTag.Equals(FplType.FPLBG.ToString()) && SelectItemFeedBack != null && ssVbLCFypm(((jlbg_info)SelectItemFeedBack)) != Constant.filing_status_0)
+                    || SelectTag.Equals(FplType.FPLBG.ToString()) && SelectItemFeedBack != null && GetJlbgFilingStatus(((jlbg_info)SelectItemFeedBack)) != Constant.filing_status_0)
                 {
                     tips = Constant.Can_only_be_revoked_when_the_filing_status;
                 }
@@ -106,7 +106,7 @@ namespace DalraRex.ViewModel
                 // the id are doubled so the value stays inside the SQL string literal, and a null
                 // id becomes an empty string before Replace is called.
                 if (SelectTag.Equals(FplType.FPLBA.ToString()) && SelectItem != null
-                    && _bizLogic.GetDataCount(Constant.Table_Declaration, "qd_id = '" + (c0DAaxfL7r(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
+                    && _bizLogic.GetDataCount(Constant.Table_Declaration, "qd_id = '" + (GetJlbaKey(((jlba_info)SelectItem)) ?? string.Empty).Replace("'", "''") + "'") > 0)
                 {
                     tips = Constant.Generated_declaration_cannot_be_revoked;
                 }
@@ -122,7 +122,7 @@ namespace DalraRex.ViewModel
                     if (SelectTag.Equals(FplType.FPLBA.ToString()))
                     {
                         ((RevocationViewModel)c1.DataContext).Tag = 1;
-                        ((RevocationViewModel)c1.DataContext).FillInitData(c0DAaxfL7r(((jlba_info)SelectItem)));
+                        ((RevocationViewModel)c1.DataContext).FillInitData(GetJlbaKey(((jlba_info)SelectItem)));
                     }
                     else if (SelectTag.Equals(FplType.FPLBG.ToString()))
                     {

@@ -112,7 +112,7 @@ namespace DalraRex.ViewModel
         /// <summary>
         /// Deletes the checked rows (selectedRows, keyed by primary key) from the chosen record type's table.
         /// </summary>
-        private void Ky9tcxNIcF()
+        private void DeleteCheckedRows()
         {
             if (selectedRows.Count == 0)
                 return;
@@ -139,7 +139,7 @@ namespace DalraRex.ViewModel
         /// <summary>
         /// The key of the chosen BA row (the declarations name it in qd_id; the revocation dialog is filled by it, as the BG branch passes its key).
         /// </summary>
-        private static string c0DAaxfL7r(Entities.SC.PIMVerificationEntities.jlba_info row)
+        private static string GetJlbaKey(Entities.SC.PIMVerificationEntities.jlba_info row)
         {
             return row.GetPrimaryKeyValue();
         }

@@ -43,7 +43,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Filing status of a planning allocation change.</summary>
-        private string ssVbLCFypm(jlbg_info row)
+        private string GetJlbgFilingStatus(jlbg_info row)
         {
             return row.archive_status;
         }

@@ -394,7 +394,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand<MetroWindow>(this.IsaDb6aLRi);
+                return new RelayCommand<MetroWindow>(this.DeleteCheckedRecords);
             }
         }
         public ICommand BtnImportCommand

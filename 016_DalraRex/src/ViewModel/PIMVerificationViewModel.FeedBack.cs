@@ -175,7 +175,7 @@ namespace DalraRex.ViewModel
         }
         public ICommand BtnFKModifyCommand
         {
-            get { return new RelayCommand<MetroWindow>(urnOD8cdFa); }
+            get { return new RelayCommand<MetroWindow>(ModifyFeedback); }
         }
         
         public ICommand BtnFKPrintCommand
@@ -184,7 +184,7 @@ namespace DalraRex.ViewModel
             {
                 if (HS1d9U6KGg == null)
                 {
-                    HS1d9U6KGg = qjAOOwsI4K;
+                    HS1d9U6KGg = PrintFeedback;
                 }
 
                 return new RelayCommand(HS1d9U6KGg);
@@ -207,7 +207,7 @@ namespace DalraRex.ViewModel
             {
                 if (W58dLnSqDy == null)
                 {
-                    W58dLnSqDy = Nb6O6xaH7y;
+                    W58dLnSqDy = ConfirmFeedback;
                 }
 
                 return new RelayCommand(W58dLnSqDy);
@@ -288,7 +288,7 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                return new RelayCommand(s5gOT5MJ5j);
+                return new RelayCommand(LoadSelectedMonth);
             }
         }
         #endregion
@@ -330,7 +330,7 @@ namespace DalraRex.ViewModel
         /// clears the declaration list, and on the HXSB tab it clears the field list; both return
         /// early.
         /// </summary>
-        private void fTbDeW74I2()
+        private void ResetTabColumns()
         {
             if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
             {                                 

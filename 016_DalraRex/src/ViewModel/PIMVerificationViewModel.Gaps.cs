@@ -155,7 +155,7 @@ namespace DalraRex.ViewModel
             // 核销查询: the tab's lists reset (first commit's GetColumnsDecalre), then it offers the months of the 核销申报 list
             if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
             {
-                fTbDeW74I2();
+                ResetTabColumns();
                 SelectSb_ymCollection = new ObservableCollection<ColumnTemp>(ColumnsDecalre);
             }
             QueryData();

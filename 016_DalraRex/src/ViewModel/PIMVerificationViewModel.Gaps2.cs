@@ -69,7 +69,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Delete: the checked rows of the current record type go, by primary key, after a confirmation.</summary>
-        private void IsaDb6aLRi(MetroWindow w)
+        private void DeleteCheckedRecords(MetroWindow w)
         {
             if (FVhOpLlfZf == null || FVhOpLlfZf.Count == 0 || AsEntity == null) return;
             if (ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(w, "确定删除选中的数据？", ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.Warning,
@@ -91,13 +91,13 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Feedback modify: the exchange-rate feedback dialog for the chosen row.</summary>
-        private void urnOD8cdFa(MetroWindow w)
+        private void ModifyFeedback(MetroWindow w)
         {
             ShowDbRatesFeedbackWindow(false);
         }
 
         /// <summary>Feedback print.</summary>
-        private void qjAOOwsI4K()
+        private void PrintFeedback()
         {
             PrintDeclarationForm();
         }
@@ -111,7 +111,7 @@ namespace DalraRex.ViewModel
 
         /// <summary>Confirm: the balance-inquiry feedback confirmation opened from this screen (FeedBackint 1: it clears
         /// this screen's ticks when done).</summary>
-        private void Nb6O6xaH7y()
+        private void ConfirmFeedback()
         {
             var confirmFlag = new WPF_ConfirmFlag();
             confirmFlag.Owner = Application.Current.Windows.Cast<Window>().FirstOrDefault(x => x.IsActive);
@@ -121,7 +121,7 @@ namespace DalraRex.ViewModel
 
         /// <summary>核销查询: a month chosen in its list loads that month's page (LoadPageData, whose RestoreSelection fills
         /// SelectCollection on this tab).</summary>
-        private void s5gOT5MJ5j()
+        private void LoadSelectedMonth()
         {
             QueryData();
         }
@@ -133,14 +133,14 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Query from the first page (isKeep: stay on the current page).</summary>
-        private void M9QnNeg7lv(bool isKeep)
+        private void QueryFromFirstPage(bool isKeep)
         {
             if (!isKeep) PageCurrent = 1;
             GetTableData();
         }
 
         /// <summary>Cancels the link of the checked rows to their verification report.</summary>
-        private void lLPnu3qwru()
+        private void CancelReportLink()
         {
             if (AsEntity == null) return;
             string table = AsEntity.GetType().Name;
@@ -149,7 +149,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Refresh: ticks cleared, rows reloaded.</summary>
-        private void pJ2ni8ixjg()
+        private void RefreshRows()
         {
             ClearCheckBox();
             GetTableData();

@@ -105,7 +105,7 @@ namespace DalraRex.ViewModel
         #region 查询
         private void Query(MetroWindow c)
         {
-            M9QnNeg7lv(false);
+            QueryFromFirstPage(false);
         }
         #endregion
         #region 取消已关联核报信息
@@ -208,7 +208,7 @@ namespace DalraRex.ViewModel
                         Thread.Sleep(80);
                         try
                         {
-                            lLPnu3qwru();
+                            CancelReportLink();
                         }
                         catch (Exception err)
                         {
@@ -255,7 +255,7 @@ namespace DalraRex.ViewModel
         #region 刷新
         private void Refresh()
         {
-            pJ2ni8ixjg();
+            RefreshRows();
         }
         #endregion
     }

@@ -172,25 +172,25 @@ namespace DalraRex.ViewModel
         private System.Windows.Window YHMhcgviNV;
 
         /// <summary>A query needs a month (yyyy or yyyyMM).</summary>
-        private bool JJ87bxd8r()
+        private bool HasQueryMonth()
         {
             return !string.IsNullOrEmpty(SbYm) && SbYm.Length >= 4;
         }
 
         /// <summary>The mask shows while the query runs.</summary>
-        private void pLKrrq5hM()
+        private void ShowQueryMask()
         {
             BorderThicknessVisibility = System.Windows.Visibility.Visible;
         }
 
         /// <summary>The small window closed: the polling stops.</summary>
-        private void q2n9erWbf()
+        private void StopPolling()
         {
             if (feedbackTimer != null) StopTimer(feedbackTimer);
         }
 
         /// <summary>Leaves for the business details: the window closes.</summary>
-        private void JVMrhhMjYmfDULEk1ZD(System.Windows.Window window)
+        private void LeaveForDetails(System.Windows.Window window)
         {
             if (window != null) window.Close();
         }
@@ -202,7 +202,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>The read rows' text cells are trimmed.</summary>
-        private void Ua6skqlrG(DataTable table)
+        private void TrimTextCells(DataTable table)
         {
             DataColumn_Trim(table);
         }

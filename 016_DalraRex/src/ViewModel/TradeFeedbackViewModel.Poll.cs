@@ -19,19 +19,19 @@ namespace DalraRex.ViewModel
         private string SWhhV4ycL6 = string.Empty;
 
         /// <summary>Approved: the receipt is downloaded and read in.</summary>
-        private void aNFS6LbmH()
+        private void DownloadApprovedReceipt()
         {
             DownloadFeedbackFile();
         }
 
         /// <summary>The receipt file read in (StartReadFeedbackFile's task).</summary>
-        private void oA7icxgwt()
+        private void ReadReceiptFile()
         {
             ReadInAuditingFeedbackFile();
         }
 
         /// <summary>A receipt row added again under the next number.</summary>
-        private string sepLIL2fR(DataRow row)
+        private string AddReceiptRowAgain(DataRow row)
         {
             string[] columns = row.Table.Columns.Cast<DataColumn>().Where(c => c.ColumnName != "sb_no").Select(c => c.ColumnName).ToArray();
             return "INSERT INTO [SBYZQ_QD] (" + string.Join(",", columns.Select(c => "[" + c + "]")) + ",[sb_no]) VALUES ("

@@ -73,7 +73,7 @@ namespace DalraRex.ViewModel
                     {
                         return;
                     }
-                    Application.Current.Dispatcher.Invoke(new Action(aNFS6LbmH));
+                    Application.Current.Dispatcher.Invoke(new Action(DownloadApprovedReceipt));
                 }
                 else if ("F0" == statuExempCode)
                 {
@@ -117,7 +117,7 @@ namespace DalraRex.ViewModel
                 ZtText = "读取回执文件";
                 // The receipt read runs on a pool thread. Exceptions thrown inside that task are
                 // not caught by the catch block here.
-                Task.Factory.StartNew(new Action(oA7icxgwt));
+                Task.Factory.StartNew(new Action(ReadReceiptFile));
             }
             catch (Exception ex)
             {
@@ -215,7 +215,7 @@ namespace DalraRex.ViewModel
                         // carry on across both result sets without restarting.
                         FeedBackMaxSb_no = (string)_bizLogic.个位数字加1操作(FeedBackMaxSb_no);
                         //批量插入数据
-                        sqlList.Add(sepLIL2fR(saveItem));
+                        sqlList.Add(AddReceiptRowAgain(saveItem));
                     }
                 }
                 int CountZC = 0;

@@ -195,14 +195,14 @@ namespace DalraRex.ViewModel
             try
             {
                 YHMhcgviNV = c;
-                if (!JJ87bxd8r())
+                if (!HasQueryMonth())
                 {
                     return;
                 }
 
                 IsOk = false;
                 IsRefresh = true;
-                Application.Current.Dispatcher.Invoke(new Action(pLKrrq5hM));
+                Application.Current.Dispatcher.Invoke(new Action(ShowQueryMask));
                 LocalSbym = SbYm;
 
                 YZQRecordInfo dr = new YZQRecordInfo();

@@ -41,7 +41,7 @@ namespace DalraRex.ViewModel
                 {
                     c.DialogResult = false;//点查看结果窗体直接关闭就行, 否则窗体再show不出来
                 }
-                q2n9erWbf();
+                StopPolling();
             }
         }
 
@@ -49,7 +49,7 @@ namespace DalraRex.ViewModel
         {
             if (BorderThicknessVisibility != Visibility.Visible)
             {
-                JVMrhhMjYmfDULEk1ZD(c);
+                LeaveForDetails(c);
             }
         }
 

@@ -151,7 +151,7 @@ namespace DalraRex.ViewModel
             }
 
             // These steps run after all rows are added, since they work over the whole table.
-            Ua6skqlrG(table);
+            TrimTextCells(table);
             CmcodeMbClForXml(tableNode, codeMap, table);
         
             // Defaults are written to every row, overwriting any value read from the file.
