@@ -41,8 +41,8 @@ namespace SyneTia
 
 		private bool _contentLoaded;
 		
-		// the obfuscator's runtime hook, declared nowhere (as Program.hGNfIFG0CghAKbAU6j3): nothing to run
-		private static void QKMf2BGyunW32fs9m4f(object window)
+		// the obfuscator's runtime hook, declared nowhere (as Program.RuntimeHook): nothing to run
+		private static void RuntimeHook(object window)
 		{
 		}
 
@@ -50,7 +50,7 @@ namespace SyneTia
 		public ModifyOrAddSCCigaretteTaxFreeVerification()
 		{
 			InitializeRuntime();
-			QKMf2BGyunW32fs9m4f( this);
+			RuntimeHook( this);
 			InitializeComponent();
 		}
 				

@@ -14,7 +14,7 @@ namespace SyneTia
         {
             // Runs before the generated initializer so the runtime hook is in place first.
             InitializeRuntime();
-            hGNfIFG0CghAKbAU6j3(this);
+            RuntimeHook(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -54,7 +54,7 @@ namespace SyneTia
         }
 
         // Obfuscator runtime hook the constructor calls: a plain no-op stand-in.
-        static void hGNfIFG0CghAKbAU6j3(object o) { }
+        static void RuntimeHook(object o) { }
     }
 
 }

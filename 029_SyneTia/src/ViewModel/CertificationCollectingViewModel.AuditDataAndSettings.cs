@@ -297,8 +297,8 @@ namespace SyneTia.ViewModel
                 return;
             }
 
-            var list = entitiesValueObjects.Values.Where(hcpMCkOkA3);
-            var enumColumns = list.Where(wipM3HENBe);
+            var list = entitiesValueObjects.Values.Where(HasBothKeys);
+            var enumColumns = list.Where(HasForeignKeyText);
             foreach (Dictionary<string, string> properties in enumColumns)
             {
                 // Add throws if two matching entries share a key.
@@ -349,7 +349,7 @@ namespace SyneTia.ViewModel
                         foreach (XmlElement itemOfEntities in entities)
                         {
                             Dictionary<string, string> properties = itemOfEntities.Attributes.Cast<XmlAttribute>()
-                                                                     .ToDictionary<XmlAttribute, string, string>(MKVMHnsS9j, mmBMZxKsHv);
+                                                                     .ToDictionary<XmlAttribute, string, string>(MKVMHnsS9j, GetAttributeValue);
                             if (itemOfEntities.SelectSingleNode(languageName) != null)
                             {
                                 var node = itemOfEntities.SelectSingleNode(languageName);

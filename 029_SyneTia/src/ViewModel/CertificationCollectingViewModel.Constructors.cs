@@ -273,7 +273,7 @@ namespace SyneTia.ViewModel
                 Action reQuery = null;
 
                 if (reQuery == null)
-                    reQuery = new Action(t5AM89Kc8B);
+                    reQuery = new Action(StartLoadData);
 
                 // BeginInvoke queues the refresh on the UI dispatcher and returns at once. The
                 // table updates later, after the current UI work finishes, not before QueryTable

@@ -47,13 +47,13 @@ namespace SyneTia.ViewModel
                     return;
                 }
 
-                aViEg7SlwIdQI71t7CY selectedFilter = new aViEg7SlwIdQI71t7CY();
+                MarkedPropertyFilter selectedFilter = new MarkedPropertyFilter();
                 // If the entity type lacks this property, GetProperty returns null and the
                 // non-deletable check below is skipped entirely, so every selected record passes.
-                selectedFilter.jMVyryXdpT = entityType.GetProperty((string)HiddenString(9084));
+                selectedFilter.MarkedProperty = entityType.GetProperty((string)HiddenString(9084));
 
                 //选中数据中存在不可删除的数据时，后续操作停止
-                if (selectedFilter.jMVyryXdpT != null && SelectedDC.Values.Count(selectedFilter.zncyk31tUo) > 0)
+                if (selectedFilter.MarkedProperty != null && SelectedDC.Values.Count(selectedFilter.IsMarked) > 0)
                 {
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)HiddenString(25992), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示,
                         ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Warning, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes);
@@ -74,7 +74,7 @@ namespace SyneTia.ViewModel
                 {
                     // The deletion runs on a worker task; the continuation is attached with no
                     // options, so it also runs when the deletion task faults.
-                    Task.Factory.StartNew(new Action(Q2X6UQmOsB)).ContinueWith(new Action<Task>(QueryTaskCompleted));
+                    Task.Factory.StartNew(new Action(DeleteSelectedWorker)).ContinueWith(new Action<Task>(QueryTaskCompleted));
                 }
             }
             catch (Exception ex)
@@ -311,8 +311,8 @@ namespace SyneTia.ViewModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadData()
         {
-            xpdJo1HzWQOyYwaqvjU pageResult = new xpdJo1HzWQOyYwaqvjU();
-            pageResult.IRAiwxLk9f = this;
+            PageResult pageResult = new PageResult();
+            pageResult.Owner = this;
 
             // Wait blocks until the UI thread has cleared the grid and shown the wait image, so
             // the fetch never races the clear.
@@ -320,18 +320,18 @@ namespace SyneTia.ViewModel
 
             SleepThread(100);
 
-            pageResult.C7ZiVKFNoC = new ObservableCollection<CertificationEntities.IDataInfo>();
+            pageResult.Rows = new ObservableCollection<CertificationEntities.IDataInfo>();
             // For a version matching neither case, the page stays empty with a total of 0.
-            pageResult.xdvixmASDJ = 0;
+            pageResult.Total = 0;
 
             switch (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType)
             {
                 case ETRIMP_Common.CommonEnum.DeclareSystemType.ForeignTrade:
                     // The total record count comes back through the out parameter for paging.
-                    pageResult.C7ZiVKFNoC = QueryWMCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
+                    pageResult.Rows = QueryWMCertificationData(PageSize, PageCurrent, out pageResult.Total);
                     break;
                 case ETRIMP_Common.CommonEnum.DeclareSystemType.Manufacturing:
-                    pageResult.C7ZiVKFNoC = QuerySCCertificationData(PageSize, PageCurrent, out pageResult.xdvixmASDJ);
+                    pageResult.Rows = QuerySCCertificationData(PageSize, PageCurrent, out pageResult.Total);
                     break;
                 default:
                     break;
@@ -339,7 +339,7 @@ namespace SyneTia.ViewModel
 
             // Publishes the fetched page on the UI thread and waits, so ShowCollection is filled
             // before it is copied below.
-            Application.Current.Dispatcher.BeginInvoke(new Action(pageResult.EBKiL02nfl), new object[0]).Wait();
+            Application.Current.Dispatcher.BeginInvoke(new Action(pageResult.Apply), new object[0]).Wait();
 
             // Copied to a list so the loop below does not enumerate the bound collection directly.
             List<CertificationEntities.IDataInfo> currentPage = ShowCollection.ToList();

@@ -817,19 +817,19 @@ namespace SyneTia.ViewModel
             return (string)GetNodeName(attribute);
         }
 
-        private static string mmBMZxKsHv(XmlAttribute attribute)
+        private static string GetAttributeValue(XmlAttribute attribute)
         {
             return (string)GetNodeValue(attribute);
         }
 
         // the entities that carry both keys LoadXMLSetting reads
-        private static bool hcpMCkOkA3(Dictionary<string, string> properties)
+        private static bool HasBothKeys(Dictionary<string, string> properties)
         {
             return properties.ContainsKey((string)HiddenString(20402)) && properties.ContainsKey((string)HiddenString(3360));
         }
 
         // of those, the ones whose foreign-key text is set
-        private static bool wipM3HENBe(Dictionary<string, string> properties)
+        private static bool HasForeignKeyText(Dictionary<string, string> properties)
         {
             return !string.IsNullOrEmpty(properties[(string)HiddenString(3360)]);
         }
@@ -846,13 +846,13 @@ namespace SyneTia.ViewModel
         }
 
         // QueryTable's refresh: LoadData waits on the dispatcher, so it runs on a worker task
-        private void t5AM89Kc8B()
+        private void StartLoadData()
         {
             Task.Factory.StartNew(LoadData);
         }
 
         // DeleteSelected's worker: each selected record deleted from the entity's table by its key
-        private void Q2X6UQmOsB()
+        private void DeleteSelectedWorker()
         {
             string tableName = XtHelper.GetXtName(AsEntity.GetType().Name, CommonEnum.XtHelperType.WMCertification);
             foreach (IDataInfo dataInfo in SelectedDC.Values.ToList())
@@ -868,27 +868,27 @@ namespace SyneTia.ViewModel
         }
 
         // LoadData's page (the decompiler's closure class)
-        private sealed class xpdJo1HzWQOyYwaqvjU
+        private sealed class PageResult
         {
-            public CertificationCollectingViewModel IRAiwxLk9f;
-            public ObservableCollection<IDataInfo> C7ZiVKFNoC;
-            public int xdvixmASDJ;
+            public CertificationCollectingViewModel Owner;
+            public ObservableCollection<IDataInfo> Rows;
+            public int Total;
 
-            public void EBKiL02nfl()
+            public void Apply()
             {
-                IRAiwxLk9f.ShowCollection = C7ZiVKFNoC;
-                IRAiwxLk9f.NMax = xdvixmASDJ;
+                Owner.ShowCollection = Rows;
+                Owner.NMax = Total;
             }
         }
 
         // DeleteSelected's filter (the decompiler's closure class): records whose marked property is set may not be deleted
-        private sealed class aViEg7SlwIdQI71t7CY
+        private sealed class MarkedPropertyFilter
         {
-            public PropertyInfo jMVyryXdpT;
+            public PropertyInfo MarkedProperty;
 
-            public bool zncyk31tUo(IDataInfo dataInfo)
+            public bool IsMarked(IDataInfo dataInfo)
             {
-                return IsNotEmpty(jMVyryXdpT.GetValue(dataInfo, null));
+                return IsNotEmpty(MarkedProperty.GetValue(dataInfo, null));
             }
         }
 }
