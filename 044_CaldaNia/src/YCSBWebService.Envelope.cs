@@ -33,7 +33,7 @@ namespace CaldaNia
         internal static void SetHeadTranDate(object head, object value) { ((Head)head).TRAN_DATE = (string)value; }
         internal static void SetHeadRtnStatusInfo(object head, object value) { ((Head)head).RTN_STATUS_INFO = (RtnStatusInfo)value; }
         internal static void SetHeadStatus(object head, object value) { SetHeadRtnStatusInfo(head, value); }
-        internal static void D7QXwoieWvohROkps0(object head, object value) { SetHeadRtnStatusInfo(head, value); }
+        internal static void SetHeadReturnStatus(object head, object value) { SetHeadRtnStatusInfo(head, value); }
         internal static void SetHeadRtnDataInfo(object head, object value) { ((Head)head).RTN_DATA_INFO = (RtnDataInfo)value; }
         internal static void SetHeadExpand(object head, object value) { ((Head)head).EXPAND = (Expand)value; }
 

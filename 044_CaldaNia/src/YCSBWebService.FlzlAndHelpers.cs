@@ -84,7 +84,7 @@ namespace CaldaNia
                 // header still carries both fields.
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
-                D7QXwoieWvohROkps0(header, rtnStatusInfo);
+                SetHeadReturnStatus(header, rtnStatusInfo);
                 Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 // The paging fields are also set to empty strings. This operation does not page,
                 // but the fields stay present in the JSON.
@@ -142,7 +142,7 @@ namespace CaldaNia
                 Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
-                D7QXwoieWvohROkps0(header, rtnStatusInfo);
+                SetHeadReturnStatus(header, rtnStatusInfo);
                 Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 SetPageNum(rtnDataInfo, "");
                 SetPageTotalNum(rtnDataInfo, "");
@@ -194,7 +194,7 @@ namespace CaldaNia
                 Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
-                D7QXwoieWvohROkps0(header, rtnStatusInfo);
+                SetHeadReturnStatus(header, rtnStatusInfo);
                 Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 SetPageNum(rtnDataInfo, "");
                 SetPageTotalNum(rtnDataInfo, "");
@@ -246,7 +246,7 @@ namespace CaldaNia
                 Entities.EVBEVELEntities.RtnStatusInfo rtnStatusInfo = new Entities.EVBEVELEntities.RtnStatusInfo();
                 SetRtnStatusCode(rtnStatusInfo, "");
                 SetRtnStatusMsg(rtnStatusInfo, "");
-                D7QXwoieWvohROkps0(header, rtnStatusInfo);
+                SetHeadReturnStatus(header, rtnStatusInfo);
                 Entities.EVBEVELEntities.RtnDataInfo rtnDataInfo = new Entities.EVBEVELEntities.RtnDataInfo();
                 SetPageNum(rtnDataInfo, "");
                 SetPageTotalNum(rtnDataInfo, "");
