@@ -86,8 +86,8 @@ namespace DalraRex.ViewModel {
             // Every header-derived field is reset so values from a previous package cannot carry
             // into this import when a column is absent.
             this.YO9hiSetsc = string.Empty;
-            this.p1nhuBtUMH = string.Empty;
-            this.jL0hNX2SDM = string.Empty;
+            this.auditor = string.Empty;
+            this.contractNo = string.Empty;
             this.eIMhaNCRFR = string.Empty;
             this.Ip5hBTGvPU = 0;
             this.dGchfC5T2Q = string.Empty;
@@ -95,7 +95,7 @@ namespace DalraRex.ViewModel {
             this.QE4ter4ci8 = "";
             numSzchx = 0;
             numHxbgd = 0;
-            piGthxlOqG = new DataSet();
+            receiptDataSet = new DataSet();
             try {
                 try {
                     // Upd_fk_path stores the unpack folder before any file in it is read.
@@ -117,32 +117,32 @@ namespace DalraRex.ViewModel {
                         return;
                     }
                     using (FileStream stream = new FileStream(SBPath + "\\SB_HEAD.xml", FileMode.Open)) {
-                        piGthxlOqG.ReadXml(stream);
+                        receiptDataSet.ReadXml(stream);
                     }
-                    if (piGthxlOqG == null || piGthxlOqG.Tables.Count == 0 || piGthxlOqG.Tables["SB_HEAD"] == null || piGthxlOqG.Tables["SB_HEAD"].Rows.Count == 0) {
+                    if (receiptDataSet == null || receiptDataSet.Tables.Count == 0 || receiptDataSet.Tables["SB_HEAD"] == null || receiptDataSet.Tables["SB_HEAD"].Rows.Count == 0) {
                         App.Current.Dispatcher.Invoke(new Action(ShowFeedbackHeadEmpty));
                         return;
                     }
-                    DataTable headTable = piGthxlOqG.Tables["SB_HEAD"];
+                    DataTable headTable = receiptDataSet.Tables["SB_HEAD"];
                     if (headTable.Columns.Contains("SHR")) {
-                        p1nhuBtUMH = headTable.Rows[0]["SHR"].ToString();
+                        auditor = headTable.Rows[0]["SHR"].ToString();
                     }
                     if (headTable.Columns.Contains("ZH")) {
                         eIMhaNCRFR = headTable.Rows[0]["ZH"].ToString();
                     }
                     if (headTable.Columns.Contains("HTBH")) {
-                        jL0hNX2SDM = headTable.Rows[0]["HTBH"].ToString().Trim();
+                        contractNo = headTable.Rows[0]["HTBH"].ToString().Trim();
                     }
                     // MYFS is mandatory. Without it the import stops before any table is loaded.
                     if (headTable.Columns.Contains("MYFS")) {
-                        OmohSHSyw8 = headTable.Rows[0]["MYFS"].ToString();
+                        tradeMode = headTable.Rows[0]["MYFS"].ToString();
                     } else {
                         App.Current.Dispatcher.Invoke(new Action(ShowTradeModeColumnMissing));
                         return;
                     }
                     // The switch below assigns fkType only for the single letters A to F. Any
                     // other value that passes this check leaves fkType unchanged.
-                    if (OmohSHSyw8.Length == 0 || !"A,B,C,D,E,F".Contains(OmohSHSyw8)) {
+                    if (tradeMode.Length == 0 || !"A,B,C,D,E,F".Contains(tradeMode)) {
                         App.Current.Dispatcher.Invoke(new Action(ShowTradeModeInvalid));
                         return;
                     }
@@ -163,7 +163,7 @@ namespace DalraRex.ViewModel {
                         QE4ter4ci8 = headTable.Rows[0]["ZXBZMC"].ToString().Trim();
                     }
                     // A maps to c, B to d and C to b, while D, E and F all share e.
-                    switch (OmohSHSyw8) {
+                    switch (tradeMode) {
                         case "A":
                             SysInformation.fkType = FkType.c;
                             break;
@@ -190,7 +190,7 @@ namespace DalraRex.ViewModel {
                     }
                     declareTables = new Dictionary<string, Declare>();
                     StringBuilder initialMessage = new StringBuilder();
-                    HxetnPNKtl = new object[7];
+                    readArgs = new object[7];
                     DataSet dSCYSP = _bizLogic.Sel_DataSet("AM_INVT_HEAD", "");
                     DataSet dSXEYSPQD = _bizLogic.Sel_DataSet("AM_CAP_VIO_SETUP", "");
                     DataSet dSLLPTB = _bizLogic.Sel_DataSet("AM_TAX_RATE_TABLE", "");
@@ -210,14 +210,14 @@ namespace DalraRex.ViewModel {
 
                     // Read_SCNewXML reads this array by position, so the slot order must stay as
                     // it is. Slot 3 starts as false.
-                    HxetnPNKtl[0] = SBPath;
-                    HxetnPNKtl[1] = xDoc;
-                    HxetnPNKtl[2] = declareTables;
-                    HxetnPNKtl[3] = false;
-                    HxetnPNKtl[4] = initialMessage;
-                    HxetnPNKtl[5] = OmohSHSyw8;
-                    HxetnPNKtl[6] = YO9hiSetsc;
-                    Read_SCNewXML(HxetnPNKtl);     //读取重点商品信息
+                    readArgs[0] = SBPath;
+                    readArgs[1] = xDoc;
+                    readArgs[2] = declareTables;
+                    readArgs[3] = false;
+                    readArgs[4] = initialMessage;
+                    readArgs[5] = tradeMode;
+                    readArgs[6] = YO9hiSetsc;
+                    Read_SCNewXML(readArgs);     //读取重点商品信息
                     // A false errflag means the read failed. The outer finally sets it back to
                     // true, so each run starts with it true.
                     if (!errflag) {
@@ -227,7 +227,7 @@ namespace DalraRex.ViewModel {
                         return;
                     }
 
-                    IkXtDGhrHm = true; //读取文件成功标志
+                    readSucceeded = true; //读取文件成功标志
 
                     StringBuilder impMessage = new StringBuilder();
                     foreach (Declare model in declareTables.Values) {
@@ -258,12 +258,12 @@ namespace DalraRex.ViewModel {
                     }
 
                     string userinfo = string.Empty;
-                    userinfo = "审核人：" + p1nhuBtUMH;
+                    userinfo = "审核人：" + auditor;
                     if (YO9hiSetsc.Length > 0) {
                         CollectSbym = YO9hiSetsc;
                         userinfo = userinfo + " -- 机代：" + YO9hiSetsc;
                     }
-                    IkXtDGhrHm = true; //读取文件成功标志
+                    readSucceeded = true; //读取文件成功标志
                     // FK_IMPORT runs only when at least one line was reported. Otherwise the
                     // success flag set above is cleared.
                     if (impMessage.ToString() != "") {
@@ -272,7 +272,7 @@ namespace DalraRex.ViewModel {
                         App.Current.Dispatcher.Invoke(new Action(() => {
                             MessageBox.Show("文件中无内容！");
                         }));
-                        IkXtDGhrHm = false;
+                        readSucceeded = false;
                     }
                 } catch (Exception ex) {
                     // Errors are only logged here, with no message box. The finally block still

@@ -23,15 +23,15 @@ namespace DalraRex.ViewModel
         private System.Action EcKtEaG7P4;
         private System.Action kjZt73i7Ei;
         private System.Timers.Timer feedbackTimer;
-        private DataSet piGthxlOqG;
+        private DataSet receiptDataSet;
         private string cbthzsVjQT;
         private string QE4ter4ci8;
-        private object[] HxetnPNKtl;
-        private bool IkXtDGhrHm;
+        private object[] readArgs;
+        private bool readSucceeded;
         private string YO9hiSetsc;
-        private string p1nhuBtUMH;
-        private string jL0hNX2SDM;
-        private string OmohSHSyw8;
+        private string auditor;
+        private string contractNo;
+        private string tradeMode;
         private string dGchfC5T2Q;
         private decimal Ip5hBTGvPU;
         // Polling interval in seconds (.WindowHandlers TimeStart); no file sets it, so it takes the 30 of .WindowHandlers's comment (0 would make Timer throw).
@@ -165,7 +165,7 @@ namespace DalraRex.ViewModel
             {
                 MessageBox.Show(bTran ? "反馈数据读入完成！" : "反馈数据读入失败！");
             }));
-            IkXtDGhrHm = bTran;
+            readSucceeded = bTran;
         }
 
         /// <summary>The window the query was started from.</summary>

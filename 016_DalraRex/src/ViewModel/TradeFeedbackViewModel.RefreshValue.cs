@@ -55,8 +55,8 @@ namespace DalraRex.ViewModel
                 }
                 // Index 3 of the flag array is set before the read, and Read_SCNewXML receives
                 // that array.
-                HxetnPNKtl[3] = true;
-                Read_SCNewXML(HxetnPNKtl);
+                readArgs[3] = true;
+                Read_SCNewXML(readArgs);
                 // A false errflag means the declaration file could not be read, so the refresh
                 // stops here. The finally block still runs and sets errflag back to true and
                 // ckbainfoCount to 0, so the next refresh starts clean even after this early
@@ -85,11 +85,11 @@ namespace DalraRex.ViewModel
                     rdbflag = false;
                 }
                 GlobalSystemParam.SysinfKZList = _bizLogic.GetAllBgdData<EnterpriseKZEntity>("select * from tb_enterprise_kz");
-                _bizLogic.UpdateScStatus(OmohSHSyw8, YO9hiSetsc);
+                _bizLogic.UpdateScStatus(tradeMode, YO9hiSetsc);
                 // Declaration handling runs only when the stored value is blank or whitespace.
                 if (string.IsNullOrEmpty(GetExeData().Tables[0].Rows[0][""].ToString().Trim()))
                 {
-                    _bizLogic.HandleBgd(jL0hNX2SDM);
+                    _bizLogic.HandleBgd(contractNo);
                 }
                 //是否报关单处理
                 bool isbgdhandle = _bizLogic.IsBgdHandle();
@@ -100,7 +100,7 @@ namespace DalraRex.ViewModel
                     //刷新统计界面信息
                     ScCountInfo((DataSet)_bizLogic.GetScCountInfo());
                 }
-                if (IkXtDGhrHm)
+                if (readSucceeded)
                 {
                     if (TabSelectIndex == 0)
                     {
