@@ -31,7 +31,7 @@ namespace DalraRex.ViewModel
         private IList<Entities.ExchangeRateEntities.HlCodeEntity> BZxbMKG6Sv;
         private IList<CurrencyType> vK0blTAI8O;
         private string wIqbr5imXQ;
-        private System.Data.DataTable femb3FWP1j;
+        private System.Data.DataTable dayRateTable;
         private List<string> CJcb4y0pJ2 = new List<string>();
         private List<string> CxDb8caMOC = new List<string>();
         private List<string> AqRbFe8yyw = new List<string>();

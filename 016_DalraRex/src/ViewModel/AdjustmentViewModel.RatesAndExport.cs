@@ -61,21 +61,21 @@ namespace DalraRex.ViewModel
                         var rateHelper = new ExchangeRateHelperLogic();
                         Task.Factory.StartNew(() =>
                         {
-                            femb3FWP1j = rateHelper.GetExchangeRate(queryDay);
+                            dayRateTable = rateHelper.GetExchangeRate(queryDay);
                         }).Wait();
                         msg = queryDay;
                     }
-                    if (femb3FWP1j == null)
+                    if (dayRateTable == null)
                     {
                         continue;
                     }
-                    if (femb3FWP1j.Rows.Count == 0)
+                    if (dayRateTable.Rows.Count == 0)
                     {
                         continue;
                     }
-                    for (var columnIndex = 1; columnIndex < femb3FWP1j.Columns.Count; columnIndex++)
+                    for (var columnIndex = 1; columnIndex < dayRateTable.Columns.Count; columnIndex++)
                     {
-                        var value = femb3FWP1j.Columns[columnIndex].ColumnName;
+                        var value = dayRateTable.Columns[columnIndex].ColumnName;
                         if (value == HiddenString(35374))
                         {
                             value = HiddenString(35382);
@@ -98,7 +98,7 @@ namespace DalraRex.ViewModel
                             {
                                 Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    item.calcul_exchange_rate = Convert.ToDecimal(femb3FWP1j.Rows[0][columnIndex]);
+                                    item.calcul_exchange_rate = Convert.ToDecimal(dayRateTable.Rows[0][columnIndex]);
                                 }));
                             }
                             break;

@@ -64,7 +64,7 @@ namespace DalraRex.ViewModel
                         // the checks below always see the result for this query date.
                         Task.Factory.StartNew(() =>
                         {
-                            VOUA8APn9p = GetExchangeRate(queryDay, queryDay);
+                            exchangeRateTable = GetExchangeRate(queryDay, queryDay);
                         }).Wait();
 
                         // This is updated even when the fetch returned null, so a failed date is
@@ -74,12 +74,12 @@ namespace DalraRex.ViewModel
 
                     // Null means the service returned no table text; the entry keeps its current
                     // value.
-                    if (VOUA8APn9p == null)
+                    if (exchangeRateTable == null)
                     {
                         continue;
                     }
 
-                    if (VOUA8APn9p.Rows.Count == 0)
+                    if (exchangeRateTable.Rows.Count == 0)
                     {
                         continue;
                     }
@@ -87,9 +87,9 @@ namespace DalraRex.ViewModel
                     int columnIndex;
                     // Column 0 is skipped; rates are looked up from column 1 onward by matching
                     // the column name to HLName.
-                    for (columnIndex = 1; columnIndex < VOUA8APn9p.Columns.Count; columnIndex++)
+                    for (columnIndex = 1; columnIndex < exchangeRateTable.Columns.Count; columnIndex++)
                     {
-                        string columnName = VOUA8APn9p.Columns[columnIndex].ColumnName;
+                        string columnName = exchangeRateTable.Columns[columnIndex].ColumnName;
 
                         if (columnName == "")
                         {
@@ -118,7 +118,7 @@ namespace DalraRex.ViewModel
                                 // catch stops the remaining entries.
                                 Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    hlModel.hl = Convert.ToDecimal(VOUA8APn9p.Rows[0][columnIndex]);
+                                    hlModel.hl = Convert.ToDecimal(exchangeRateTable.Rows[0][columnIndex]);
                                 }), new object[0]);
                             }
                             // The search stops at the first matching column, whether or not a

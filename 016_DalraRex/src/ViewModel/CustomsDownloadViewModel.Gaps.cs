@@ -60,7 +60,7 @@ namespace DalraRex.ViewModel
         private List<string> xS3ACuDjh4 = new List<string>();
         private int c9aIFgiPZ9;
         private int bYCI4MnlvX;
-        private System.Data.DataTable VOUA8APn9p;
+        private System.Data.DataTable exchangeRateTable;
         /// <summary>Appended to the line being worked on; removed from it when that step ends.</summary>
         private const string DownloadingMark = "……";
         private const string loadingTip = DownloadingMark;

@@ -289,13 +289,13 @@ namespace DalraRex.ViewModel
         {
             // The list is rebuilt on every call, so it always holds exactly these four entity
             // names.
-            siZ9eRCp65.Clear();
-            siZ9eRCp65.Add("PIM-海关编码表");
-            siZ9eRCp65.Add("PIM-核注清单备案表头");
-            siZ9eRCp65.Add("PIM-核注清单表头");
-            siZ9eRCp65.Add("PIM-进境报关单表头");
+            entityNames.Clear();
+            entityNames.Add("PIM-海关编码表");
+            entityNames.Add("PIM-核注清单备案表头");
+            entityNames.Add("PIM-核注清单表头");
+            entityNames.Add("PIM-进境报关单表头");
 
-            return siZ9eRCp65.Contains(entityName);
+            return entityNames.Contains(entityName);
         }
     }
 }

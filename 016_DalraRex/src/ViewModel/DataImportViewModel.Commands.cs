@@ -23,11 +23,11 @@ namespace DalraRex.ViewModel
             k2QvN2P4qC = new BizLogic();
             ilovBS6D3n = new string[] { "核放单", "出区核放单" };//Excel文件单证类型(核放单、出区核放单)
             cPlvzPlIpv = Visibility.Hidden;
-            siZ9eRCp65 = new List<string>();
+            entityNames = new List<string>();
             cDF9Y6jw0d = Visibility.Collapsed;
             ErrorBuilder = new StringBuilder();
             nf59I2kfFO = Visibility.Collapsed;
-            eQj94eUfaC = new Dictionary<string, DataRow>();
+            partRowCache = new Dictionary<string, DataRow>();
             tFN9F56EKc = true;
             Lh495rNdoo = new BizLogic();
             IuN9bXUaoV = true;

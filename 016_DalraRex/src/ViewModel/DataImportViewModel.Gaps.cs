@@ -21,9 +21,9 @@ namespace DalraRex.ViewModel
         /// <summary>The error text the worker collects: the same builder ImportData clears.</summary>
         private StringBuilder ErrorBuilder { get { return strbld; } set { strbld = value; } }
         private BizLogic Lh495rNdoo;
-        private List<string> siZ9eRCp65;
+        private List<string> entityNames;
         private string[] ilovBS6D3n;
-        private Dictionary<string, DataRow> eQj94eUfaC;
+        private Dictionary<string, DataRow> partRowCache;
         private BizLogic k2QvN2P4qC;
         private System.Windows.Visibility cPlvzPlIpv;
         private System.Windows.Visibility cDF9Y6jw0d;

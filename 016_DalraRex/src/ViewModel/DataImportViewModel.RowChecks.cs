@@ -52,9 +52,9 @@ namespace DalraRex.ViewModel
             CommonFunctions.ToDateTime(dicDateRow["maxdate"], "yyyyMMdd");
             // The lookup by part code is cached. A part that is not found is cached as null, so
             // later rows with the same code fail without running the query again.
-            if (eQj94eUfaC.ContainsKey(dicDateRow["ljitcode"]))
+            if (partRowCache.ContainsKey(dicDateRow["ljitcode"]))
             {
-                if (eQj94eUfaC[dicDateRow["ljitcode"]] == null)
+                if (partRowCache[dicDateRow["ljitcode"]] == null)
                 {
                     errorMsg = "该零件没有备案数据！";
                     boReturn = false;
@@ -71,33 +71,33 @@ namespace DalraRex.ViewModel
                 if (dr.Any())
                 {
                     // When several filing rows match, only the first one in table order is kept.
-                    eQj94eUfaC.Add(dicDateRow["ljitcode"], dr.First());
+                    partRowCache.Add(dicDateRow["ljitcode"], dr.First());
                 }
                 else
                 {
-                    eQj94eUfaC.Add(dicDateRow["ljitcode"], null);
+                    partRowCache.Add(dicDateRow["ljitcode"], null);
                     errorMsg = "该零件没有备案数据！";
                     boReturn = false;
                 }
             }
             // Fields are copied into the row only when the cached record belongs to the selected
             // enterprise.
-            if (eQj94eUfaC[dicDateRow["ljitcode"]] != null)
+            if (partRowCache[dicDateRow["ljitcode"]] != null)
             {
-                if (!eQj94eUfaC[dicDateRow["ljitcode"]]["enterprisecode"].Equals(_appSetting.SelectedGSDM))
+                if (!partRowCache[dicDateRow["ljitcode"]]["enterprisecode"].Equals(_appSetting.SelectedGSDM))
                 {
                     errorMsg = "零件不属于本企业！";
                     boReturn = false;
                 }
                 else
                 {
-                    dicDateRow["ljssz"] = eQj94eUfaC[dicDateRow["ljitcode"]]["ljssz"].ToString();
-                    dicDateRow["ljckwccs"] = eQj94eUfaC[dicDateRow["ljitcode"]]["ljckwccs"].ToString();
+                    dicDateRow["ljssz"] = partRowCache[dicDateRow["ljitcode"]]["ljssz"].ToString();
+                    dicDateRow["ljckwccs"] = partRowCache[dicDateRow["ljitcode"]]["ljckwccs"].ToString();
                     // Only this entity also takes end_qty and finish_date from the filing record.
                     if (SelectedEntityName.Equals("新设备备案表体表"))
                     {
-                        dicDateRow["ljtysl"] = eQj94eUfaC[dicDateRow["ljitcode"]]["end_qty"].ToString();
-                        dicDateRow["ljfinish_date"] = eQj94eUfaC[dicDateRow["ljitcode"]]["finish_date"].ToString();
+                        dicDateRow["ljtysl"] = partRowCache[dicDateRow["ljitcode"]]["end_qty"].ToString();
+                        dicDateRow["ljfinish_date"] = partRowCache[dicDateRow["ljitcode"]]["finish_date"].ToString();
                     }
                 }
             }

@@ -136,29 +136,29 @@ namespace DalraRex.ViewModel
                 // each type, so a record failing both reports the validation message; both run
                 // before the checked-row test, so they can block deletion even when nothing is
                 // checked.
-                if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
-                    && _bizLogic.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), true, "", "", "") > 0)
+                if (AsEntity.GetType().ToString().Contains("jlba_info") && baSbYm != null
+                    && _bizLogic.checkSbInfoCount("FPLBA", baSbYm.ToString(), true, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
-                if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
-                    && _bizLogic.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), true, "", "", "") > 0)
+                if (AsEntity.GetType().ToString().Contains("jlbg_info") && bgSbYm != null
+                    && _bizLogic.checkSbInfoCount("FPLBG", bgSbYm.ToString(), true, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据校验未通过，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
-                if (AsEntity.GetType().ToString().Contains("jlba_info") && m7uYwMhF1o != null
-                    && _bizLogic.checkSbInfoCount("FPLBA", m7uYwMhF1o.ToString(), false, "", "", "") > 0)
+                if (AsEntity.GetType().ToString().Contains("jlba_info") && baSbYm != null
+                    && _bizLogic.checkSbInfoCount("FPLBA", baSbYm.ToString(), false, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);
                     return;
                 }
-                if (AsEntity.GetType().ToString().Contains("jlbg_info") && bd4YQlJo5R != null
-                    && _bizLogic.checkSbInfoCount("FPLBG", bd4YQlJo5R.ToString(), false, "", "", "") > 0)
+                if (AsEntity.GetType().ToString().Contains("jlbg_info") && bgSbYm != null
+                    && _bizLogic.checkSbInfoCount("FPLBG", bgSbYm.ToString(), false, "", "", "") > 0)
                 {
                     ETRIMP_MessageBoxWPF.Show(c, "数据存在关联记录，不能删除", ETRIMP_MessageBoxCaption.Information,
                        ETRIMP_MessageBoxIcon.Exclamation, ETRIMP_MessageBoxButtons.OK);

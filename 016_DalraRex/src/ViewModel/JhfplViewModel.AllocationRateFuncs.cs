@@ -55,12 +55,12 @@ namespace DalraRex.ViewModel
             switch (asEntity.GetType().ToString())
             {
                 case Constant.EntFPLBA:
-                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(baSbYm), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(m7uYwMhF1o), true, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSql, GetPropertyValue(baSbYm), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
@@ -82,12 +82,12 @@ namespace DalraRex.ViewModel
                     }
                     break;
                 case Constant.EntFPLBG:
-                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(m7uYwMhF1o), false, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(baSbYm), false, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoSavePermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;
                     }
-                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(bd4YQlJo5R), true, "", "", "") > 0)
+                    if (_bizLogic.checkSbInfoCount(Constant.CheckPermissionSqlBG, GetPropertyValue(bgSbYm), true, "", "", "") > 0)
                     {
                         ETRIMP_MessageBoxWPF.Show((MetroWindow)null, Constant.NoEditPermission, ETRIMP_MessageBoxCaption.Prompt, ETRIMP_MessageBoxIcon.Warning, ETRIMP_MessageBoxButtons.OK);
                         return;

@@ -23,8 +23,8 @@ namespace DalraRex.ViewModel
         private object _selectTag;
         private Dictionary<string, ParentClass> selectedRows = new Dictionary<string, ParentClass>();
         /// <summary>The declaration month of the chosen BA / BG record (the delete and save checks count that month's rows).</summary>
-        private string m7uYwMhF1o;
-        private string bd4YQlJo5R;
+        private string baSbYm;
+        private string bgSbYm;
 
         /// <summary>
         /// The pager's page change reloads the page (as the verification pager's PageCurrentChanged runs its QueryData).

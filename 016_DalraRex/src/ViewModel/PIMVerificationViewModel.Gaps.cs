@@ -49,7 +49,7 @@ namespace DalraRex.ViewModel
         private ParentClass _selectItemFeedBack;
         private bool _isAllJlfkSelected;
         private object mYAOw2orWs;
-        private IList<int> pMbOiC9hV1 = new List<int>();
+        private IList<int> _pageSizeList = new List<int>();
         private Dictionary<string, ParentClass> FVhOpLlfZf = new Dictionary<string, ParentClass>();
         private Dictionary<string, ParentClass> _primaryKeyItems = new Dictionary<string, ParentClass>();
         private Dictionary<string, string> U28xqrD7GI = new Dictionary<string, string>();

@@ -441,20 +441,20 @@ namespace DalraRex.ViewModel
             {
                 // The default sizes 50, 100, 200, 300 and 500 are filled lazily on the first read
                 // of an empty list; a list assigned through the setter must not be null.
-                if (pMbOiC9hV1.Count == 0)
+                if (_pageSizeList.Count == 0)
                 {
 
                     // If the list assigned through the setter is read-only, these Add calls throw
                     // when it is empty.
-                    pMbOiC9hV1.Add(50); pMbOiC9hV1.Add(100);
-                    pMbOiC9hV1.Add(200); pMbOiC9hV1.Add(300);
-                    pMbOiC9hV1.Add(500);
+                    _pageSizeList.Add(50); _pageSizeList.Add(100);
+                    _pageSizeList.Add(200); _pageSizeList.Add(300);
+                    _pageSizeList.Add(500);
                 }
-                return pMbOiC9hV1;
+                return _pageSizeList;
             }
             set
             {
-                this.pMbOiC9hV1 = value;
+                this._pageSizeList = value;
                 RaisePropertyChanged(() => this.PageSizeList);
             }
         }
