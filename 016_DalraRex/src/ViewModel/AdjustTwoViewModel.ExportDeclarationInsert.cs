@@ -247,11 +247,11 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                if (reMnQlIlJV == null)
+                if (cancelWindowAction == null)
                 {
-                    reMnQlIlJV = CancelWindow;
+                    cancelWindowAction = CancelWindow;
                 }
-                return new RelayCommand<Window>(reMnQlIlJV);
+                return new RelayCommand<Window>(cancelWindowAction);
             }
         }
 

@@ -87,7 +87,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Cancel command's handler, made once.</summary>
-        private Action<System.Windows.Window> reMnQlIlJV;
+        private Action<System.Windows.Window> cancelWindowAction;
 
         private void aqbnWiviMO() { WaitImg = true; }
         private void ShowWaitImg() { WaitImg = true; }

@@ -182,12 +182,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                if (HS1d9U6KGg == null)
+                if (printFeedbackAction == null)
                 {
-                    HS1d9U6KGg = PrintFeedback;
+                    printFeedbackAction = PrintFeedback;
                 }
 
-                return new RelayCommand(HS1d9U6KGg);
+                return new RelayCommand(printFeedbackAction);
             }
         }
       
@@ -205,12 +205,12 @@ namespace DalraRex.ViewModel
         {
             get
             {
-                if (W58dLnSqDy == null)
+                if (confirmFeedbackAction == null)
                 {
-                    W58dLnSqDy = ConfirmFeedback;
+                    confirmFeedbackAction = ConfirmFeedback;
                 }
 
-                return new RelayCommand(W58dLnSqDy);
+                return new RelayCommand(confirmFeedbackAction);
             }
         }
 

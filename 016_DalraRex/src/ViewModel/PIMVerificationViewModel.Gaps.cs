@@ -54,8 +54,8 @@ namespace DalraRex.ViewModel
         private Dictionary<string, ParentClass> _primaryKeyItems = new Dictionary<string, ParentClass>();
         private Dictionary<string, string> U28xqrD7GI = new Dictionary<string, string>();
         private Action<Window> OPtdmbkOJu;
-        private Action HS1d9U6KGg;
-        private Action W58dLnSqDy;
+        private Action printFeedbackAction;
+        private Action confirmFeedbackAction;
         private readonly BizLogic cHLOAgSETr = new BizLogic();
         private readonly BizXMLLogic R7oOKyx2ee = new BizXMLLogic();
 

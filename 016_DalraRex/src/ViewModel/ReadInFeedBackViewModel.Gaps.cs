@@ -81,7 +81,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>The window the read was started from (closed before the detail view opens).</summary>
-        private System.Windows.Window hFk7rXff45;
+        private System.Windows.Window progressWindow;
 
         /// <summary>The last read found feedback files.</summary>
         public bool FeedBackSuccess { get; set; }

@@ -24,7 +24,7 @@ namespace DalraRex.ViewModel
             ProgressBarVisibility = Visibility.Visible;
             ReadInPageIsEnable = false;
 
-            hFk7rXff45 = window;//进度条
+            progressWindow = window;//进度条
 
             // The import runs on a worker thread, so the page stays blocked by the visible
             // progress bar and disabled page until it ends; the flags set above are what stop a
@@ -98,9 +98,9 @@ namespace DalraRex.ViewModel
             WPF_FeedbackInfoDisplay reviewFileWin = null;
 
             // The window stored when the import started is closed before the detail view opens.
-            if (hFk7rXff45 != null)
+            if (progressWindow != null)
             {
-                hFk7rXff45.Close();
+                progressWindow.Close();
             }
 
             reviewFileWin = new WPF_FeedbackInfoDisplay();
