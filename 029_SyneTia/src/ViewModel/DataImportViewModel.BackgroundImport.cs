@@ -98,7 +98,7 @@ namespace SyneTia.ViewModel
             {
                 // The skip counter is reset here as well as in StartImport, so a run that fails
                 // early still reports zero skipped rows.
-                LRiqQISGdu = 0;
+                failCount = 0;
                 Dictionary<string, Dictionary<string, object>> actdic = new Dictionary<string, Dictionary<string, object>>();
                 List<string> SCHLlist = new List<string>();
                 // This cast throws when importedDataItems is not an IList<T> for the T chosen by the
@@ -141,7 +141,7 @@ namespace SyneTia.ViewModel
                                 BorderThicknessVisibility = Visibility.Collapsed;
                                 // -1 marks a failed import. The text appended to importErrors makes
                                 // the completed handler show the error instead of counts.
-                                Gk8qSlWgt2 = -1;
+                                successCount = -1;
                                 importErrors.Append("已存在重复记录，请检查数据合法性从新导入！");
                                 ImportDataErrowString = importErrors.ToString();
                                 IsOpenFlyImportDataErrow = true;
@@ -198,7 +198,7 @@ namespace SyneTia.ViewModel
                         // counted as imported and inserted.
                         if (AsEntity.GetType().Name.Equals("jyhx_info") || AsEntity.GetType().Name.Equals("DeclarationOfTaxExemptionForExportCigarettesEntity"))
                         {
-                            Gk8qSlWgt2 = Gk8qSlWgt2 + 1;
+                            successCount = successCount + 1;
                             actdic.Add(row[ColumnName].ToString(), dics);
                         }
                         else
@@ -226,21 +226,21 @@ namespace SyneTia.ViewModel
                             {
                                 // In replace mode the first existing match is queued for deletion
                                 // and the new row is inserted under a fresh key. Otherwise the row
-                                // is only counted in LRiqQISGdu and not written.
+                                // is only counted in failCount and not written.
                                 if (this.IsConver)
                                 {
                                     SCHLlist.Add(aa[0][ColumnName].ToString());
-                                    Gk8qSlWgt2 = Gk8qSlWgt2 + 1;
+                                    successCount = successCount + 1;
                                     actdic.Add(row[ColumnName].ToString(), dics);
                                 }
                                 else
                                 {
-                                    LRiqQISGdu = LRiqQISGdu + 1;
+                                    failCount = failCount + 1;
                                 }
                             }
                             else
                             {
-                                Gk8qSlWgt2 = Gk8qSlWgt2 + 1;
+                                successCount = successCount + 1;
                                 actdic.Add(row[ColumnName].ToString(), dics);
                             }
                         }
@@ -279,7 +279,7 @@ namespace SyneTia.ViewModel
                 CommonFunctions.WriteExceptionLog(ex, MethodInfo.GetCurrentMethod().Name);
                 BorderThicknessVisibility = Visibility.Collapsed;
 
-                Gk8qSlWgt2 = -1;
+                successCount = -1;
                 importErrors.Append("导入失败！");
                 importErrors.Append("请检察数据是否合法！");
                 ImportDataErrowString = importErrors.ToString();
@@ -311,8 +311,8 @@ namespace SyneTia.ViewModel
             // flyout opens. Both counters are reset before each run.
             if (HolqiufAx7 != Visibility.Visible)
             {
-                Gk8qSlWgt2 = 0;
-                LRiqQISGdu = 0;
+                successCount = 0;
+                failCount = 0;
                 this.importWorker.RunWorkerAsync();
             }
             else
@@ -356,13 +356,13 @@ namespace SyneTia.ViewModel
 
             // The failure count appears only when at least one row was skipped, e.g.
             // "导入成功8条，失败2条".
-            if (LRiqQISGdu > 0)
+            if (failCount > 0)
             {
-                ImportDataRowsMsg = string.Format("导入成功{0}条，失败{1}条", Gk8qSlWgt2, LRiqQISGdu);
+                ImportDataRowsMsg = string.Format("导入成功{0}条，失败{1}条", successCount, failCount);
             }
             else
             {
-                ImportDataRowsMsg = string.Format("导入成功{0}条", Gk8qSlWgt2);
+                ImportDataRowsMsg = string.Format("导入成功{0}条", successCount);
             }
         }
 

@@ -238,7 +238,7 @@ namespace SyneTia.ViewModel
                             // Column mappings are read for the current entity type only and passed
                             // to DataImport together with the workbook.
                             Dictionary<string, Dictionary<string, string>> entityColums = new CertificationCollectingBizLogic().GetEntityColums(kh3qlfKydd, AsEntity.GetType().Name);
-                            Yb8qd6Of5Q = new Dictionary<string, string>();
+                            importColumnVisible = new Dictionary<string, string>();
                             switch (GlobalSystemParam.CurrentSBVersionType)
                             {
                                 case DeclareSystemType.ForeignTrade:
@@ -248,28 +248,28 @@ namespace SyneTia.ViewModel
                                     switch (AsEntity.GetType().Name)
                                     {
                                         case "ProcessingOfMaterialsExemptionCertificateEntity":
-                                            importedDataItems = this.DataImport<ProcessingOfMaterialsExemptionCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ProcessingOfMaterialsExemptionCertificateEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "ProcessingOfMaterialsExemptionCertificateToWriteOffEntity":
-                                            importedDataItems = this.DataImport<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ProcessingOfMaterialsExemptionCertificateToWriteOffEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "ReturnShipmentBackTaxesCertificateEntity":
-                                            importedDataItems = this.DataImport<ReturnShipmentBackTaxesCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ReturnShipmentBackTaxesCertificateEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "EntrustExportCertificateEntity":
-                                            importedDataItems = this.DataImport<EntrustExportCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<EntrustExportCertificateEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "DelegateExportCertificateEntity":
-                                            importedDataItems = this.DataImport<DelegateExportCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<DelegateExportCertificateEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "ExportGoodsToDomesticSalesCertificateEntity":
-                                            importedDataItems = this.DataImport<ExportGoodsToDomesticSalesCertificateEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ExportGoodsToDomesticSalesCertificateEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "DeclarationOfTaxExemptionForExportCigarettesEntity":
-                                            importedDataItems = this.DataImport<DeclarationOfTaxExemptionForExportCigarettesEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<DeclarationOfTaxExemptionForExportCigarettesEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "DutyFreePurchaseCigarettesEntity":
-                                            importedDataItems = this.DataImport<DutyFreePurchaseCigarettesEntity>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<DutyFreePurchaseCigarettesEntity>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         default:
                                             break;
@@ -279,25 +279,25 @@ namespace SyneTia.ViewModel
                                     switch (AsEntity.GetType().Name)
                                     {
                                         case "ckts_sb_wmqyjljgmymszmsqb":
-                                            importedDataItems = this.DataImport<ckts_sb_wmqyjljgmymszmsqb>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ckts_sb_wmqyjljgmymszmsqb>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "ckts_sb_lljgmymshxzmsqb":
-                                            importedDataItems = this.DataImport<ckts_sb_lljgmymshxzmsqb>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<ckts_sb_lljgmymshxzmsqb>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "tgbs_info":
-                                            importedDataItems = this.DataImport<tgbs_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<tgbs_info>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "wtck_info":
-                                            importedDataItems = this.DataImport<wtck_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<wtck_info>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "kjdl_info":
-                                            importedDataItems = this.DataImport<kjdl_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<kjdl_info>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "jyhx_info":
-                                            importedDataItems = this.DataImport<jyhx_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<jyhx_info>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         case "zyjy_info":
-                                            importedDataItems = this.DataImport<zyjy_info>(myds, entityColums, ref eeinfo, ref Yb8qd6Of5Q);
+                                            importedDataItems = this.DataImport<zyjy_info>(myds, entityColums, ref eeinfo, ref importColumnVisible);
                                             break;
                                         default:
                                             break;

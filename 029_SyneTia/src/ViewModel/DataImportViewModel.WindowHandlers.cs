@@ -12,7 +12,7 @@ namespace SyneTia.ViewModel
         {
             // The list is rebuilt on every call, so earlier entries never carry over; a system
             // type other than the two handled here leaves it empty.
-            Xw8qv8ELD4 = new ObservableCollection<ComboxModel>();
+            documentTypes = new ObservableCollection<ComboxModel>();
             // Both branches reuse the same IDs (39, 1745, 350, 400, 688, 880, 1284) under
             // different names, so the ID alone does not tell which system's document type was
             // chosen.
@@ -21,27 +21,27 @@ namespace SyneTia.ViewModel
                 ComboxModel cCModel = new ComboxModel();
                 cCModel.Name = "核注清单";
                 cCModel.ID = "39";
-                Xw8qv8ELD4.Add(cCModel);
+                documentTypes.Add(cCModel);
                 ComboxModel cCModels = new ComboxModel();
                 cCModels.Name = "核放注单";
                 cCModels.ID = "1745";
-                Xw8qv8ELD4.Add(cCModels);
+                documentTypes.Add(cCModels);
                 ComboxModel bg = new ComboxModel();
                 bg.Name = "特殊区域外发";
                 bg.ID = "350";
-                Xw8qv8ELD4.Add(bg);
+                documentTypes.Add(bg);
                 ComboxModel sg = new ComboxModel();
                 sg.Name = "特殊区域内发";
                 sg.ID = "400";
-                Xw8qv8ELD4.Add(sg);
+                documentTypes.Add(sg);
                 ComboxModel ry = new ComboxModel();
                 ry.Name = "二送一";
                 ry.ID = "688";
-                Xw8qv8ELD4.Add(ry);
+                documentTypes.Add(ry);
                 ComboxModel yd = new ComboxModel();
                 yd.Name = "移库单";
                 yd.ID = "1618";
-                Xw8qv8ELD4.Add(yd);
+                documentTypes.Add(yd);
                 // The last two entries are added only when the inspection feature is configured,
                 // and always after the base entries.
                 if (ETRIMP_Common.GlobalSystemParam.IsHaveJyhxFunction)
@@ -49,11 +49,11 @@ namespace SyneTia.ViewModel
                     ComboxModel jyd = new ComboxModel();
                     jyd.Name = " 检验检疫指令（进境）";
                     jyd.ID = "880";
-                    Xw8qv8ELD4.Add(jyd);
+                    documentTypes.Add(jyd);
                     ComboxModel zld = new ComboxModel();
                     zld.Name = "报关单";
                     zld.ID = "1284";
-                    Xw8qv8ELD4.Add(zld);
+                    documentTypes.Add(zld);
                 }
             }
             else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.YZBG)
@@ -61,33 +61,33 @@ namespace SyneTia.ViewModel
                 ComboxModel cCModel = new ComboxModel();
                 cCModel.Name = "核原单";
                 cCModel.ID = "39";
-                Xw8qv8ELD4.Add(cCModel);
+                documentTypes.Add(cCModel);
                 ComboxModel jd = new ComboxModel();
                 jd.Name = "结转单";
                 jd.ID = "1745";
-                Xw8qv8ELD4.Add(jd);
+                documentTypes.Add(jd);
                 ComboxModel hshd = new ComboxModel();
                 hshd.Name = "核损核扣单";
                 hshd.ID = "350";
-                Xw8qv8ELD4.Add(hshd);
+                documentTypes.Add(hshd);
                 ComboxModel cgd = new ComboxModel();
                 cgd.Name = "采购单";
                 cgd.ID = "400";
-                Xw8qv8ELD4.Add(cgd);
+                documentTypes.Add(cgd);
                 ComboxModel ccd = new ComboxModel();
                 ccd.Name = "出仓单";
                 ccd.ID = "688";
-                Xw8qv8ELD4.Add(ccd);
+                documentTypes.Add(ccd);
                 if (ETRIMP_Common.GlobalSystemParam.IsHaveJyhxFunction)
                 {
                     ComboxModel cyd = new ComboxModel();
                     cyd.Name = "出运单";
                     cyd.ID = "880";
-                    Xw8qv8ELD4.Add(cyd);
+                    documentTypes.Add(cyd);
                     ComboxModel zld = new ComboxModel();
                     zld.Name = "报关单";
                     zld.ID = "1284";
-                    Xw8qv8ELD4.Add(zld);
+                    documentTypes.Add(zld);
                 }
             }
         }

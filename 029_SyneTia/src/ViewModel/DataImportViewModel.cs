@@ -42,9 +42,9 @@ namespace SyneTia.ViewModel
         private object importedDataItems;
         private List<string> ueQqf6wOUX = new List<string>();
         private Dictionary<string, Dictionary<string, object>> kh3qlfKydd;
-        private Dictionary<string, string> Yb8qd6Of5Q;
-        private int LRiqQISGdu;
-        private int Gk8qSlWgt2;
+        private Dictionary<string, string> importColumnVisible;
+        private int failCount;
+        private int successCount;
         private DataOperationFunctions RDfqAFDwWw;
         private CertificationCollectingQuery krBqrfyHbQ;
         private Visibility HolqiufAx7;
@@ -55,7 +55,7 @@ namespace SyneTia.ViewModel
         private Dictionary<string, List<string>> dcdqIbGjJY;
         private string t53qNH9hNW;
         private string zg2qYVsiI9;
-        private ObservableCollection<ComboxModel> Xw8qv8ELD4;
+        private ObservableCollection<ComboxModel> documentTypes;
         private StringBuilder checkResultMsgSB = new StringBuilder();
         /// <summary>date fields not demanded by the import (none named)</summary>
         private List<string> dateTime = new List<string>();
