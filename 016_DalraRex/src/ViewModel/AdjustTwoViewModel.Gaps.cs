@@ -15,7 +15,7 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class AdjustTwoViewModel
     {
-        private readonly BizLogic txVn5w2N9v = new BizLogic();
+        private readonly BizLogic _bizLogic = new BizLogic();
             private ObservableCollection<AdjustEntity> _dataCollection = new ObservableCollection<AdjustEntity>();
         private ObservableCollection<TryCalculateEntity> _tryCalcEntity = new ObservableCollection<TryCalculateEntity>();
         private ObservableCollection<HLModelEntity> _comboBoxCollections_HL = new ObservableCollection<HLModelEntity>();
@@ -63,7 +63,7 @@ namespace DalraRex.ViewModel
         /// <summary>The month's exchange rates (data_HL_code) the amounts are converted with.</summary>
         private ObservableCollection<HlCodeEntity> HlJkbgd = new ObservableCollection<HlCodeEntity>();
 
-        /// <summary>The adjustment rows the collecting step hands over (AdjustCollectBgdDataViemModel.6/.9).</summary>
+        /// <summary>The adjustment rows the collecting step hands over (AdjustCollectBgdDataViemModel.WindowHandlers/.CommodityCodeCheck).</summary>
         public ObservableCollection<AdjustEntity> DataCollectionOne = new ObservableCollection<AdjustEntity>();
 
         /// <summary>The declaration dates of the collected rows (the rates are taken from the earliest month).</summary>
@@ -87,10 +87,10 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Cancel command's handler, made once.</summary>
-        private Action<System.Windows.Window> reMnQlIlJV;
+        private Action<System.Windows.Window> cancelWindowAction;
 
         private void aqbnWiviMO() { WaitImg = true; }
-        private void iN9nArMGUs() { WaitImg = true; }
+        private void ShowWaitImg() { WaitImg = true; }
 
         /// <summary>Loads the statistics of the handed rows (on a worker: the loading reports through the dispatcher).</summary>
         public void LoadData()
@@ -98,7 +98,7 @@ namespace DalraRex.ViewModel
             new System.Threading.Thread(DataLoad) { IsBackground = true }.Start();
         }
 
-        /// <summary>The same load, under the name AdjustCollectBgdDataViemModel.9 calls.</summary>
+        /// <summary>The same load, under the name AdjustCollectBgdDataViemModel.CommodityCodeCheck calls.</summary>
         public void SelectData()
         {
             LoadData();
@@ -112,14 +112,14 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>Cancel: the window closes.</summary>
-        private void yJ9nFjtEvj(System.Windows.Window window)
+        private void CancelWindow(System.Windows.Window window)
         {
             if (window != null) window.Close();
         }
 
         /// <summary>Hand-over of the saved declarations to the platform service. No service client is part of this
         /// program: the hand-over is written to the log.</summary>
-        private void WCFnd0M620(ObservableCollection<CkbgdAndJkbgdEntity> rows)
+        private void HandOverToPlatform(ObservableCollection<CkbgdAndJkbgdEntity> rows)
         {
             ETRIMP_Common.CommonFunctions.WriteLog("AdjustTwo upload: " + (rows == null ? 0 : rows.Count) + " declaration lines");
         }

@@ -22,16 +22,16 @@ namespace DalraRex.ViewModel
         /// Hidden-string lookup (a string table read by number, not in the repository): holds no
         /// strings and no decoder, and returns string.Empty.
         /// </summary>
-        private static string TtxEkKYZlIktaCWiG6s(int id)
+        private static string HiddenString(int id)
         {
             return string.Empty;
         }
-        private Dictionary<string, ParentClass> rAebHOpaH4 = new Dictionary<string, ParentClass>();
+        private Dictionary<string, ParentClass> selectedItemDic = new Dictionary<string, ParentClass>();
         private readonly BizLogic Ys5bspuVa3 = new BizLogic();
         private IList<Entities.ExchangeRateEntities.HlCodeEntity> BZxbMKG6Sv;
         private IList<CurrencyType> vK0blTAI8O;
         private string wIqbr5imXQ;
-        private System.Data.DataTable femb3FWP1j;
+        private System.Data.DataTable dayRateTable;
         private List<string> CJcb4y0pJ2 = new List<string>();
         private List<string> CxDb8caMOC = new List<string>();
         private List<string> AqRbFe8yyw = new List<string>();
@@ -117,7 +117,7 @@ namespace DalraRex.ViewModel
         /// <summary>The window the screen was opened over.</summary>
         public Window Owner { get; private set; }
 
-        /// <summary>Opens the screen's rows (PIMVerificationViewModel.9) in the adjustment mode: WaitBackgroundWork loads
+        /// <summary>Opens the screen's rows (PIMVerificationViewModel.CommandMethods) in the adjustment mode: WaitBackgroundWork loads
         /// the verification declaration feedback rows on a worker.</summary>
         public void SelectData(Window window)
         {
@@ -126,8 +126,8 @@ namespace DalraRex.ViewModel
             System.Threading.Tasks.Task.Factory.StartNew(() => WaitBackgroundWork(window));
         }
 
-        /// <summary>The chosen rows under the name .11 uses (keyed by primary key).</summary>
-        private Dictionary<string, ParentClass> SelectedItemDic { get { return rAebHOpaH4; } }
+        /// <summary>The chosen rows under the name .SelectionAndPopups uses (keyed by primary key).</summary>
+        private Dictionary<string, ParentClass> SelectedItemDic { get { return selectedItemDic; } }
 
         private ObservableCollection<ParentClass> _jltzNotInCollection = new ObservableCollection<ParentClass>();
         /// <summary>Ledger rows that have no matching declaration.</summary>
@@ -192,7 +192,7 @@ namespace DalraRex.ViewModel
             try
             {
                 var numbers = new List<string>();
-                foreach (var row in rAebHOpaH4.Values)
+                foreach (var row in selectedItemDic.Values)
                 {
                     var fk = row as hxbgd_fk;
                     if (fk != null && !string.IsNullOrEmpty(fk.bgd_no)) numbers.Add(fk.bgd_no);
@@ -236,8 +236,8 @@ namespace DalraRex.ViewModel
         /// <summary>Counts the chosen rows; the tick-all follows.</summary>
         private void SelectedCountMethod()
         {
-            SelectedCount = rAebHOpaH4.Count;
-            IsAllSelected = DataCollection.Count > 0 && rAebHOpaH4.Count == DataCollection.Count;
+            SelectedCount = selectedItemDic.Count;
+            IsAllSelected = DataCollection.Count > 0 && selectedItemDic.Count == DataCollection.Count;
         }
 
         private Visibility _sb_ymVisibility = Visibility.Collapsed, _cancelVisibility = Visibility.Collapsed,
@@ -297,7 +297,7 @@ namespace DalraRex.ViewModel
             set { _titleText = value; RaisePropertyChanged("TitleText"); }
         }
 
-        /// <summary>Whether this machine is on line (AdjustmentViewModel.7's IsConnected): the wininet check.</summary>
+        /// <summary>Whether this machine is on line (AdjustmentViewModel.RatesAndExport's IsConnected): the wininet check.</summary>
         [System.Runtime.InteropServices.DllImport("winInet.dll", EntryPoint = "InternetGetConnectedState")]
         private static extern bool DyV5tRPY7W(int description, int reservedValue);
 
@@ -332,7 +332,7 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>Rows that cannot be chosen are unticked (AdjustmentViewModel.10, on the UI thread).</summary>
+    /// <summary>Rows that cannot be chosen are unticked (AdjustmentViewModel.BackgroundWait, on the UI thread).</summary>
     public static class AdjustmentRowExtensions
     {
         public static void SetNoSelect(this ObservableCollection<ParentClass> rows)
@@ -344,7 +344,7 @@ namespace DalraRex.ViewModel
 
 namespace DalraRex.Model
 {
-    /// <summary>An invoice row whose exchange rate is looked up by its month (AdjustmentViewModel.7 LoadExchangeRates).</summary>
+    /// <summary>An invoice row whose exchange rate is looked up by its month (AdjustmentViewModel.RatesAndExport LoadExchangeRates).</summary>
     public class InvoiceRateItem : ElraDor.Helper.ObservableObject
     {
         public string ys_invoice_date { get; set; }

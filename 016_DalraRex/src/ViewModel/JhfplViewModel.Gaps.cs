@@ -12,19 +12,19 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class JhfplViewModel
     {
-        private readonly BizLogic Sk2YbNhyuJ = new BizLogic();
+        private readonly BizLogic _bizLogic = new BizLogic();
         private readonly BizXMLLogic z0cY2cJeFL = new BizXMLLogic();
         private Dictionary<string, Dictionary<string, object>> rftYsVIbCL;
         private Dictionary<string, Dictionary<string, string>> dJ6YxDKMiI;
         private Dictionary<string, string> P30Ycm4otK;
-        private System.Collections.ObjectModel.ObservableCollection<ParentClass> LSYYrY4RbX;
+        private System.Collections.ObjectModel.ObservableCollection<ParentClass> _realAllocationFeedBackCollection;
         private bool CTIYMI74Ea;
-        private ParentClass pTJYlAWjQ3;
-        private object dWdY3Bh6sp;
-        private Dictionary<string, ParentClass> WnNYEL2ckb = new Dictionary<string, ParentClass>();
+        private ParentClass _selectItemFeedBack;
+        private object _selectTag;
+        private Dictionary<string, ParentClass> selectedRows = new Dictionary<string, ParentClass>();
         /// <summary>The declaration month of the chosen BA / BG record (the delete and save checks count that month's rows).</summary>
-        private string m7uYwMhF1o;
-        private string bd4YQlJo5R;
+        private string baSbYm;
+        private string bgSbYm;
 
         /// <summary>
         /// The pager's page change reloads the page (as the verification pager's PageCurrentChanged runs its QueryData).
@@ -35,7 +35,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// The filter of a month column (ColumnCode holds the month, as the columns are built in JhfplViewModel.3).
+        /// The filter of a month column (ColumnCode holds the month, as the columns are built in JhfplViewModel.ColumnsAndQuery).
         /// </summary>
         private static string WhereCase(ColumnTemp item)
         {
@@ -110,14 +110,14 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>
-        /// Deletes the checked rows (WnNYEL2ckb, keyed by primary key) from the chosen record type's table.
+        /// Deletes the checked rows (selectedRows, keyed by primary key) from the chosen record type's table.
         /// </summary>
-        private void Ky9tcxNIcF()
+        private void DeleteCheckedRows()
         {
-            if (WnNYEL2ckb.Count == 0)
+            if (selectedRows.Count == 0)
                 return;
-            ParentClass first = System.Linq.Enumerable.First(WnNYEL2ckb.Values);
-            Sk2YbNhyuJ.DeleteByKeys(AsEntity.GetType().Name, first.GetPrimaryKeyName(), new List<string>(WnNYEL2ckb.Keys));
+            ParentClass first = System.Linq.Enumerable.First(selectedRows.Values);
+            _bizLogic.DeleteByKeys(AsEntity.GetType().Name, first.GetPrimaryKeyName(), new List<string>(selectedRows.Keys));
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace DalraRex.ViewModel
         /// <summary>
         /// The key of the chosen BA row (the declarations name it in qd_id; the revocation dialog is filled by it, as the BG branch passes its key).
         /// </summary>
-        private static string c0DAaxfL7r(Entities.SC.PIMVerificationEntities.jlba_info row)
+        private static string GetJlbaKey(Entities.SC.PIMVerificationEntities.jlba_info row)
         {
             return row.GetPrimaryKeyValue();
         }

@@ -15,47 +15,47 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class PIMVerificationViewModel
     {
-        private object bDaO0Y7xJj;
-        private ObservableCollection<DataGridColumn> LWqOQX2fc2 = new ObservableCollection<DataGridColumn>();
-        private ObservableCollection<ParentClass> O41OX8X0n1 = new ObservableCollection<ParentClass>();
+        private object _asEntity;
+        private ObservableCollection<DataGridColumn> _gridColumnsCollection = new ObservableCollection<DataGridColumn>();
+        private ObservableCollection<ParentClass> _declarationsCollection = new ObservableCollection<ParentClass>();
         private ObservableCollection<ColumnTemp> kqmOcjybdH = new ObservableCollection<ColumnTemp>();
-        private ColumnTemp AuGOsh3PSH;
-        private ObservableCollection<ColumnTemp> kLMOxnW7CZ = new ObservableCollection<ColumnTemp>();
+        private ColumnTemp _columnsDecalreItem;
+        private ObservableCollection<ColumnTemp> _columnsTab2Decalre = new ObservableCollection<ColumnTemp>();
         private ColumnTemp RRXOjhgiG8;
-        private bool tQlOPM53m7;
-        private bool WAfORvRnEp;
+        private bool _waitImg;
+        private bool _tabControlCkeck;
         private string UfcOytdaO5;
-        private Dictionary<string, string> yRSOrupgiH;
-        private Dictionary<string, Dictionary<string, object>> CahOM5M5Lf;
+        private Dictionary<string, string> _declarationColumns;
+        private Dictionary<string, Dictionary<string, object>> _entityXml;
         private Dictionary<string, Dictionary<string, string>> HFjOlpleFI;
-        private string z8qdnv7tuS;
-        private int wG7OSwdPI1;
-        private ComboBoxItem ijXOupYm0d;
-        private string b6SONGijlK;
-        private Visibility M0qOqQxLgu;
-        private int cT6OkOevSy;
-        private int Lh3O3wL4vo;
-        private Visibility J6ZOo65qVu;
-        private Visibility w8DOm7AnRG;
-        private Visibility IakOvNCbyB;
-        private Visibility ffbO9dZCna;
-        private Visibility HMSOVXN5xA;
-        private Visibility cVIOLTddmU;
-        private ObservableCollection<ColumnTemp> TGxOzr6h81 = new ObservableCollection<ColumnTemp>();
-        private ObservableCollection<ParentClass> SdvdeFs2Dv = new ObservableCollection<ParentClass>();
-        private ColumnTemp BJKdhwW9ns;
-        private ObservableCollection<DataGridColumn> Oc6dtcSst0 = new ObservableCollection<DataGridColumn>();
-        private ObservableCollection<ParentClass> aBUOadLvb8 = new ObservableCollection<ParentClass>();
-        private ParentClass DfdOBnDNKr;
-        private bool jNcOfLffVB;
+        private string _declarationSorting;
+        private int _nMax;
+        private ComboBoxItem _searchSelectedItem;
+        private string _queryContent;
+        private Visibility _btnAdjustVisibility;
+        private int _pageSize;
+        private int _pageCurrent;
+        private Visibility _btnDownloadTemplateVisibility;
+        private Visibility _btnSb_noSortVisibility;
+        private Visibility _btnTryCalculateVisibility;
+        private Visibility _btnTotalVisibility;
+        private Visibility _searchVisibility;
+        private Visibility _btnCustomCollectionVisibility;
+        private ObservableCollection<ColumnTemp> _selectSb_ymCollection = new ObservableCollection<ColumnTemp>();
+        private ObservableCollection<ParentClass> _selectCollection = new ObservableCollection<ParentClass>();
+        private ColumnTemp _selectSb_ymCollectionItem;
+        private ObservableCollection<DataGridColumn> _gridColumnsCollection1 = new ObservableCollection<DataGridColumn>();
+        private ObservableCollection<ParentClass> _realAllocationFeedBackCollection = new ObservableCollection<ParentClass>();
+        private ParentClass _selectItemFeedBack;
+        private bool _isAllJlfkSelected;
         private object mYAOw2orWs;
-        private IList<int> pMbOiC9hV1 = new List<int>();
+        private IList<int> _pageSizeList = new List<int>();
         private Dictionary<string, ParentClass> FVhOpLlfZf = new Dictionary<string, ParentClass>();
         private Dictionary<string, ParentClass> _primaryKeyItems = new Dictionary<string, ParentClass>();
         private Dictionary<string, string> U28xqrD7GI = new Dictionary<string, string>();
         private Action<Window> OPtdmbkOJu;
-        private Action HS1d9U6KGg;
-        private Action W58dLnSqDy;
+        private Action printFeedbackAction;
+        private Action confirmFeedbackAction;
         private readonly BizLogic cHLOAgSETr = new BizLogic();
         private readonly BizXMLLogic R7oOKyx2ee = new BizXMLLogic();
 
@@ -155,7 +155,7 @@ namespace DalraRex.ViewModel
             // 核销查询: the tab's lists reset (first commit's GetColumnsDecalre), then it offers the months of the 核销申报 list
             if (SelectTag.Equals(VerificationOperation.HXCX.ToString()))
             {
-                fTbDeW74I2();
+                ResetTabColumns();
                 SelectSb_ymCollection = new ObservableCollection<ColumnTemp>(ColumnsDecalre);
             }
             QueryData();

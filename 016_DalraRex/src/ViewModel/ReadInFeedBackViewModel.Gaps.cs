@@ -12,13 +12,13 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class ReadInFeedBackViewModel
     {
-        private readonly BizLogic ChJ7qUVity = new BizLogic();
+        private readonly BizLogic _bizLogic = new BizLogic();
 
         /// <summary>
         /// Hidden-string lookup (a string table read by number, not in the repository): holds no
         /// strings and no decoder, and returns string.Empty.
         /// </summary>
-        private static string fWJqHvtjAT9o6RZg4fy(int id)
+        private static string HiddenString(int id)
         {
             return string.Empty;
         }
@@ -43,8 +43,8 @@ namespace DalraRex.ViewModel
         /// <summary>False once a read fails; each run starts with it true.</summary>
         private bool errflag = true;
 
-        /// <summary>The logic object under the name .5 uses.</summary>
-        private BizLogic biz { get { return ChJ7qUVity; } }
+        /// <summary>The logic object under the name .TableControls uses.</summary>
+        private BizLogic biz { get { return _bizLogic; } }
 
         private System.Windows.Visibility progressBarVisibility = System.Windows.Visibility.Collapsed;
         /// <summary>The read's progress bar (a read in progress blocks a second one and the close).</summary>
@@ -62,26 +62,26 @@ namespace DalraRex.ViewModel
             set { readInPageIsEnable = value; RaisePropertyChanged("ReadInPageIsEnable"); }
         }
 
-        /// <summary>读入: the read of a feedback file (ReadInFiles, .10), from the read-in window.</summary>
+        /// <summary>读入: the read of a feedback file (ReadInFiles, .ReadInFiles), from the read-in window.</summary>
         public System.Windows.Input.ICommand ReadInFilesCommand
         {
             get { return new ElraDor.Helper.RelayCommand<System.Windows.Window>(ReadInFiles); }
         }
 
-        /// <summary>读入目录: the read of a folder of feedback files (ExecuteReadInCommand, .9).</summary>
+        /// <summary>读入目录: the read of a folder of feedback files (ExecuteReadInCommand, .ColumnsAndUpdate).</summary>
         public System.Windows.Input.ICommand ReadInDirectoryCommand
         {
             get { return new ElraDor.Helper.RelayCommand(ExecuteReadInCommand); }
         }
 
-        /// <summary>查看: the feedback details (ReadInFeedBackDatail, .10).</summary>
+        /// <summary>查看: the feedback details (ReadInFeedBackDatail, .ReadInFiles).</summary>
         public System.Windows.Input.ICommand FeedBackDetailCommand
         {
             get { return new ElraDor.Helper.RelayCommand(ReadInFeedBackDatail); }
         }
 
         /// <summary>The window the read was started from (closed before the detail view opens).</summary>
-        private System.Windows.Window hFk7rXff45;
+        private System.Windows.Window progressWindow;
 
         /// <summary>The last read found feedback files.</summary>
         public bool FeedBackSuccess { get; set; }

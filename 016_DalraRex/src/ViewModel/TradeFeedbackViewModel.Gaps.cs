@@ -16,28 +16,28 @@ namespace DalraRex.ViewModel
     /// </summary>
     public partial class TradeFeedbackViewModel
     {
-        private readonly BizLogic SQohgGMpIH = new BizLogic();
-        private Dictionary<string, Declare> Ca8tt0lKM7;
+        private readonly BizLogic _bizLogic = new BizLogic();
+        private Dictionary<string, Declare> declareTables;
         private System.Action O8etbj3wLk;
         private System.Action A0qt2irWAS;
         private System.Action EcKtEaG7P4;
         private System.Action kjZt73i7Ei;
-        private System.Timers.Timer tMKhbN2FNt;
-        private DataSet piGthxlOqG;
+        private System.Timers.Timer feedbackTimer;
+        private DataSet receiptDataSet;
         private string cbthzsVjQT;
         private string QE4ter4ci8;
-        private object[] HxetnPNKtl;
-        private bool IkXtDGhrHm;
+        private object[] readArgs;
+        private bool readSucceeded;
         private string YO9hiSetsc;
-        private string p1nhuBtUMH;
-        private string jL0hNX2SDM;
-        private string OmohSHSyw8;
+        private string auditor;
+        private string contractNo;
+        private string tradeMode;
         private string dGchfC5T2Q;
         private decimal Ip5hBTGvPU;
-        // Polling interval in seconds (.14 TimeStart); no file sets it, so it takes the 30 of .14's comment (0 would make Timer throw).
-        private int dr7h1ZGUxf = 30;
+        // Polling interval in seconds (.WindowHandlers TimeStart); no file sets it, so it takes the 30 of .WindowHandlers's comment (0 would make Timer throw).
+        private int pollIntervalSeconds = 30;
 
-        /// <summary>The feedback screen's first load (PIMVerificationViewModel.7 before it opens it).</summary>
+        /// <summary>The feedback screen's first load (PIMVerificationViewModel.PageAndTags before it opens it).</summary>
         public void InitData()
         {
             LoadData();
@@ -155,7 +155,7 @@ namespace DalraRex.ViewModel
         {
             bool bTran = true;
             var done = new HashSet<DataSet>();
-            foreach (Declare item in Ca8tt0lKM7.Values)
+            foreach (Declare item in declareTables.Values)
             {
                 if (item.Num == 0 || item.Ds == null || item.Ds.Tables.Count == 0 || !done.Add(item.Ds)) continue;
                 Update(item.Ds.Tables[0], item.TabName, ref bTran);
@@ -165,32 +165,32 @@ namespace DalraRex.ViewModel
             {
                 MessageBox.Show(bTran ? "反馈数据读入完成！" : "反馈数据读入失败！");
             }));
-            IkXtDGhrHm = bTran;
+            readSucceeded = bTran;
         }
 
         /// <summary>The window the query was started from.</summary>
         private System.Windows.Window YHMhcgviNV;
 
         /// <summary>A query needs a month (yyyy or yyyyMM).</summary>
-        private bool JJ87bxd8r()
+        private bool HasQueryMonth()
         {
             return !string.IsNullOrEmpty(SbYm) && SbYm.Length >= 4;
         }
 
         /// <summary>The mask shows while the query runs.</summary>
-        private void pLKrrq5hM()
+        private void ShowQueryMask()
         {
             BorderThicknessVisibility = System.Windows.Visibility.Visible;
         }
 
         /// <summary>The small window closed: the polling stops.</summary>
-        private void q2n9erWbf()
+        private void StopPolling()
         {
-            if (tMKhbN2FNt != null) StopTimer(tMKhbN2FNt);
+            if (feedbackTimer != null) StopTimer(feedbackTimer);
         }
 
         /// <summary>Leaves for the business details: the window closes.</summary>
-        private void JVMrhhMjYmfDULEk1ZD(System.Windows.Window window)
+        private void LeaveForDetails(System.Windows.Window window)
         {
             if (window != null) window.Close();
         }
@@ -202,7 +202,7 @@ namespace DalraRex.ViewModel
         }
 
         /// <summary>The read rows' text cells are trimmed.</summary>
-        private void Ua6skqlrG(DataTable table)
+        private void TrimTextCells(DataTable table)
         {
             DataColumn_Trim(table);
         }
@@ -255,6 +255,6 @@ namespace DalraRex.ViewModel
         }
     }
 
-    /// <summary>Where the feedback screen opens (PIMVerificationViewModel.7): its tab index.</summary>
+    /// <summary>Where the feedback screen opens (PIMVerificationViewModel.PageAndTags): its tab index.</summary>
     public enum FeedBackState { Import }
 }

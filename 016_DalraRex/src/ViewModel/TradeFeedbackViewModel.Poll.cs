@@ -1,7 +1,7 @@
-// Members TradeFeedbackViewModel.2 (the feedback poll: Timer_Elapsed -> T_time -> QueryStatus -> DownloadFeedbackFile, and the
+// Members TradeFeedbackViewModel.TimerAndDownload (the feedback poll: Timer_Elapsed -> T_time -> QueryStatus -> DownloadFeedbackFile, and the
 // uncalled ReadFeedbackData) names and that stand nowhere, written from those uses: the month the poll handles, the download's
-// answers, the step each outcome runs, and the receipt-list statements over the table .2 itself writes (SBYZQ_QD, its
-// columns GXSJ/YSDM/JYFH/申报年月, the number sb_no), values quoted as .2's own statements quote them.
+// answers, the step each outcome runs, and the receipt-list statements over the table .TimerAndDownload itself writes (SBYZQ_QD, its
+// columns GXSJ/YSDM/JYFH/申报年月, the number sb_no), values quoted as .TimerAndDownload's own statements quote them.
 using System;
 using System.Data;
 using System.Linq;
@@ -19,19 +19,19 @@ namespace DalraRex.ViewModel
         private string SWhhV4ycL6 = string.Empty;
 
         /// <summary>Approved: the receipt is downloaded and read in.</summary>
-        private void aNFS6LbmH()
+        private void DownloadApprovedReceipt()
         {
             DownloadFeedbackFile();
         }
 
         /// <summary>The receipt file read in (StartReadFeedbackFile's task).</summary>
-        private void oA7icxgwt()
+        private void ReadReceiptFile()
         {
             ReadInAuditingFeedbackFile();
         }
 
         /// <summary>A receipt row added again under the next number.</summary>
-        private string sepLIL2fR(DataRow row)
+        private string AddReceiptRowAgain(DataRow row)
         {
             string[] columns = row.Table.Columns.Cast<DataColumn>().Where(c => c.ColumnName != "sb_no").Select(c => c.ColumnName).ToArray();
             return "INSERT INTO [SBYZQ_QD] (" + string.Join(",", columns.Select(c => "[" + c + "]")) + ",[sb_no]) VALUES ("

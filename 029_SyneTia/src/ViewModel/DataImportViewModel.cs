@@ -36,15 +36,15 @@ namespace SyneTia.ViewModel
         private List<string> filedNameLst;
         // obfuscated fields the pieces use, typed as used (declared nowhere)
         private List<string> zcIqXdchXw;
-        private BackgroundWorker RVkqPw2DLc;
+        private BackgroundWorker importWorker;
         private bool VBXUJktYR;
-        private StringBuilder chvquv8UI2;
-        private object t5tq9t972M;
+        private StringBuilder importErrors;
+        private object importedDataItems;
         private List<string> ueQqf6wOUX = new List<string>();
         private Dictionary<string, Dictionary<string, object>> kh3qlfKydd;
-        private Dictionary<string, string> Yb8qd6Of5Q;
-        private int LRiqQISGdu;
-        private int Gk8qSlWgt2;
+        private Dictionary<string, string> importColumnVisible;
+        private int failCount;
+        private int successCount;
         private DataOperationFunctions RDfqAFDwWw;
         private CertificationCollectingQuery krBqrfyHbQ;
         private Visibility HolqiufAx7;
@@ -55,7 +55,7 @@ namespace SyneTia.ViewModel
         private Dictionary<string, List<string>> dcdqIbGjJY;
         private string t53qNH9hNW;
         private string zg2qYVsiI9;
-        private ObservableCollection<ComboxModel> Xw8qv8ELD4;
+        private ObservableCollection<ComboxModel> documentTypes;
         private StringBuilder checkResultMsgSB = new StringBuilder();
         /// <summary>date fields not demanded by the import (none named)</summary>
         private List<string> dateTime = new List<string>();
