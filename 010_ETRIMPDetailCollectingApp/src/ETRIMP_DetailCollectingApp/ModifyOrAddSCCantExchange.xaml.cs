@@ -10,7 +10,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddSCCantExchange()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdSCBnshInfoViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdSCBnshInfoViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
     }
 }

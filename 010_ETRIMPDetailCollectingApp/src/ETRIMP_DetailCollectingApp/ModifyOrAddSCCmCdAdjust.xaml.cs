@@ -11,7 +11,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddSCCmCdAdjust()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdSCCmdyInfoViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdSCCmdyInfoViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
     }
 }

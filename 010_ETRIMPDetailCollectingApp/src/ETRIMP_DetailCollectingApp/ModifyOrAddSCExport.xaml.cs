@@ -19,7 +19,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddSCExport()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.ModifyOrAddSCExportViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.ModifyOrAddSCExportViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
 
         #region 报关单

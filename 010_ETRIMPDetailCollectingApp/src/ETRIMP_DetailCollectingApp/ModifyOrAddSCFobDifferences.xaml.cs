@@ -12,7 +12,7 @@ namespace ETRIMP_DetailCollectingApp
 		{
 			PrepareWindow(this);
 			InitializeComponent();
-			DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdCysmViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+			DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdCysmViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
 		}
 
 		/// <summary>

@@ -16,7 +16,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddWMCantExchange()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdBnshInfoViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdBnshInfoViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddWMCmCdAdjust()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdCmdyInfoViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdCmdyInfoViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
     }
 }

@@ -20,7 +20,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddWMExportForeignExchange()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdCkshInfoViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdCkshInfoViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModityOrAddConditionExplain()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.InsertQksmViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.InsertQksmViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
     }
 }

@@ -1,4 +1,4 @@
-// The program's members that ObraRen DetailCollectingViewModel.6 calls and that stand nowhere:
+// The program's members that DetailCollectingViewModel.FieldLookups calls and that stand nowhere:
 // App.CurrentApp (the running program), its MainUI (the shell window) with the busy notice shown
 // while a bulk selection runs, and ErrorRecord (the exception log).
 using System;

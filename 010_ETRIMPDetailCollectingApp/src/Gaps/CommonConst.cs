@@ -1,4 +1,4 @@
-// Constants the detail-collection screen reads (DetailCollectingViewModel.8: serial renumbering,
+// Constants the detail-collection screen reads (DetailCollectingViewModel.RefreshAndCommands: serial renumbering,
 // declaration-period columns, exception kinds) that stand nowhere else. Column and table names
 // are those of the detail entities (002 DetailEntities); the rest are plain names chosen here.
 namespace ETRIMP_DetailCollectingApp

@@ -1,5 +1,5 @@
-// The DBTS (统计表申报) tab view model: the fields its pieces (ObraRen DBTSViewModel.cs/.2/.3, ETRIMP
-// DBTSViewModel.2) read and that are declared nowhere, and the helpers their constructor and queries
+// The DBTS (统计表申报) tab view model: the fields its pieces (ObraRen DBTSViewModel.cs/.QueryAndInput/.NOSortAndLeftShow, 
+// DBTSViewModel.Properties) read and that are declared nowhere, and the helpers their constructor and queries
 // call, written from what their results are used for.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Helpers of DetailCollectingViewModel that the constructor piece (ETRIMP .2), the table choice (ETRIMP .5
-// LoadView, .12 TableRadioChecked and its handlers, ObraRen .cs SetTabIndexAndTable / BuildGridColumns) call
+// Helpers of DetailCollectingViewModel that the constructor piece (.Constructor), the table choice (.LoadView
+// LoadView, .WindowOpeners TableRadioChecked and its handlers, ObraRen .cs SetTabIndexAndTable / BuildGridColumns) call
 // and that no piece declares, written as the DBTS and taxable-services constructors' helpers were: each does
 // the one job its uses show.
 using System;
@@ -27,8 +27,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             get { return ykUYPw1tI9; }
         }
 
-        #region constructor (ETRIMP .2)
-        /// <summary>the command properties (.8/.9) make their commands when read: nothing to set up here</summary>
+        #region constructor (.Constructor)
+        /// <summary>the command properties (.RefreshAndCommands/.QueryAndCommands) make their commands when read: nothing to set up here</summary>
         private static void InitializeCommands(DetailCollectingViewModel vm)
         {
         }
@@ -102,7 +102,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         /// <summary>
         /// 切换实体 (AsEntity's setter posts it): the field map (ObraRen .cs GetTableFields, which the archive and the
-        /// export read), the chosen table's columns, then ObraRen .2 Query: its buttons, its search items, its rows from
+        /// export read), the chosen table's columns, then .SettingAndQuery Query: its buttons, its search items, its rows from
         /// the first page
         /// </summary>
         private void ApplyEntity()
@@ -117,7 +117,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
         #endregion
 
-        #region table choice (ETRIMP .5, .12, ObraRen .cs)
+        #region table choice (.LoadView, .WindowOpeners, ObraRen .cs)
         /// <summary>
         /// 表格列: the columns of the chosen table in the local database (DeclarationColumns: field, caption)
         /// become the grid's columns (BuildGridColumns)

@@ -1,8 +1,8 @@
 // Piece of DetailCollectingViewModel written for the pieces brought in with it:
-// (the screen's query condition InputCollection is ObraRen .4's own now; its names stand in
-// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs; the constructor is piece .2, its helpers in
+// (the screen's query condition InputCollection is .InputCollectionAndBadData's own now; its names stand in
+// Gaps/DetailCollectingViewModel.InputCollection.Gaps.cs; the constructor is piece .Constructor, its helpers in
 // Gaps/DetailCollectingViewModel.Choice.Gaps.cs)
-// - the command handlers the command properties of ETRIMP .8/.9 name and no built piece declares,
+// - the command handlers the command properties of .RefreshAndCommands/.QueryAndCommands name and no built piece declares,
 //   each doing the job its name and command tell, through the pieces' own methods;
 // - the obfuscated helpers the ObraRen pieces call, typed and done as their uses show.
 using System;
@@ -23,20 +23,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class DetailCollectingViewModel : ObservableObject
     {
         #region commands of first-commit handlers that no command started
-        /// <summary>小计: the subtotal window of the chosen table (.12 ShowSubtotal)</summary>
+        /// <summary>小计: the subtotal window of the chosen table (.WindowOpeners ShowSubtotal)</summary>
         public System.Windows.Input.ICommand SubtotalCommand
         {
             get { return new RelayCommand(ShowSubtotal, () => AsEntity != null); }
         }
 
-        /// <summary>不达标存档: the chosen period's sub-standard rows to an Excel archive (.12 SaveBadDataExcelSafely, ObraRen .4 SaveBadzDataExcel)</summary>
+        /// <summary>不达标存档: the chosen period's sub-standard rows to an Excel archive (.WindowOpeners SaveBadDataExcelSafely, .InputCollectionAndBadData SaveBadzDataExcel)</summary>
         public System.Windows.Input.ICommand SaveBadzDataCommand
         {
             get { return new RelayCommand(SaveBadDataExcelSafely, () => AsEntity != null); }
         }
         #endregion
 
-        #region command handlers (ETRIMP .8/.9)
+        #region command handlers (.RefreshAndCommands/.QueryAndCommands)
         private void SearchItemSelectionChanged()
         {
             QueryData();
@@ -59,7 +59,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
-        /// <summary>修改: the dialog of the chosen table (.14 OpenModifyWindow)</summary>
+        /// <summary>修改: the dialog of the chosen table (.OpenModifyWindow)</summary>
         private void BtnModify()
         {
             OpenModifyWindow();
@@ -87,20 +87,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
-        /// <summary>导入: the import window of the chosen table (.11 ImportCom)</summary>
+        /// <summary>导入: the import window of the chosen table (.SearchAndImport ImportCom)</summary>
         private void BtnImport()
         {
             if (AsEntity != null)
                 ImportCom();
         }
 
-        /// <summary>数据导入: as 导入 (.11 ImportCom)</summary>
+        /// <summary>数据导入: as 导入 (.SearchAndImport ImportCom)</summary>
         private void DataImport()
         {
             BtnImport();
         }
 
-        /// <summary>导出: the export window of the chosen table (.12 ShowExport)</summary>
+        /// <summary>导出: the export window of the chosen table (.WindowOpeners ShowExport)</summary>
         private void BtnExport()
         {
             if (AsEntity != null)
@@ -109,7 +109,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         /// <summary>
         /// 购货企业导出 (the income table's button, shown in the online-filing edition): the export window of the table
-        /// (.12 ShowExport); no body of its own stands anywhere
+        /// (.WindowOpeners ShowExport); no body of its own stands anywhere
         /// </summary>
         private void GhqyExport()
         {
@@ -117,7 +117,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 报关单号查询 (ETRIMP .13 QueryByBgdNo): the rows whose bgd_no holds the typed number. The number becomes the
+        /// 报关单号查询 (.DeductAndNumberQuery QueryByBgdNo): the rows whose bgd_no holds the typed number. The number becomes the
         /// value of the condition "bgd_no like ?" (numberValue), which InputCollection takes, with its value among those
         /// it hands DataBizLogic.ConditionParameters, while the filter it shows (the text returned) is among the filters
         /// (noCols). Removing the filter or emptying the filters clears it.
@@ -221,9 +221,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         }
 
         /// <summary>
-        /// 数据合并: the rows of all ticked declaration periods, exported together: .12 ShowExport hands the export window
+        /// 数据合并: the rows of all ticked declaration periods, exported together: .WindowOpeners ShowExport hands the export window
         /// the ticked periods (SelectedDCLeftShow), whose rows it exports when no row is ticked (the merge window of
-        /// ObraRen .11 DataExportMethod, DataMerging, stands nowhere)
+        /// .AdvancedFilterAndExport DataExportMethod, DataMerging, stands nowhere)
         /// </summary>
         private void DataMerge()
         {
@@ -262,20 +262,20 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
         }
 
-        /// <summary>撤回明细单号: ETRIMP .15 ExCutRevokeBtn, under the name the command gives</summary>
+        /// <summary>撤回明细单号: .TabSwitchAndRevoke ExCutRevokeBtn, under the name the command gives</summary>
         private void DataCancellation()
         {
             ExCutRevokeBtn();
         }
 
         /// <summary>
-        /// the WM edition's renumbering that ExCutRevokeBtn runs: ObraRen .8 WMNOSort renumbers another product's
+        /// the WM edition's renumbering that ExCutRevokeBtn runs: .WMNOSort renumbers another product's
         /// settlement tables (left out, see the project file), so the WM revoke refuses here and ExCutRevokeBtn shows
         /// its failure notice
         /// </summary>
         private bool WMNOSort()
         {
-            throw new NotSupportedException("WMNOSort (ObraRen DetailCollectingViewModel.8) is not built");
+            throw new NotSupportedException("WMNOSort (DetailCollectingViewModel.WMNOSort) is not built");
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
-        // ObraRen .3 DeleteData: the delete statements of the ticked rows, gathered on the UI thread
+        // .SCQueryAndDelete DeleteData: the delete statements of the ticked rows, gathered on the UI thread
         private void lrRhbxoLo2()
         {
             foreach (Selected row in SelectedDC.Values)
@@ -426,7 +426,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             QueryData();
         }
 
-        // ObraRen .2 QueryData (and 小计, 预计算): the filter items' texts, taken before the condition is built; ObraRen .4
+        // .SettingAndQuery QueryData (and 小计, 预计算): the filter items' texts, taken before the condition is built; .InputCollectionAndBadData
         // InputCollection reads them as noCols (one field under two names) and empties them when the number's filter applies
         private List<string> MbQx6b9SYb
         {
@@ -439,7 +439,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return item.ShowText;
         }
 
-        // ObraRen .2 QueryData: the query run in the background (QueryDeclarations)
+        // .SettingAndQuery QueryData: the query run in the background (QueryDeclarations)
         private void JmLhS9dY3v()
         {
             QueryDeclarations();
@@ -457,13 +457,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             worker.RunWorkerAsync();
         }
 
-        // ObraRen .2 AllSelected: the selection map follows the ticked rows
+        // .SettingAndQuery AllSelected: the selection map follows the ticked rows
         private void qWFEFDUSE()
         {
             SelectedCustomsCollection();
         }
 
-        // ObraRen .2 Query: the buttons of the chosen entity, then (t7M1jw8Af) its first page
+        // .SettingAndQuery Query: the buttons of the chosen entity, then (t7M1jw8Af) its first page
         private void KsLchPg6Q(string name)
         {
             SetButtonVisibility(name);

@@ -1,8 +1,8 @@
-// Names piece ObraRen DetailCollectingViewModel.4 (the screen's query condition, InputCollection)
+// Names piece DetailCollectingViewModel.InputCollectionAndBadData (the screen's query condition, InputCollection)
 // uses and nothing declares, written from its uses:
 // - Properties.Resources: the SQL fragments of a .resx that stands nowhere. Each is the plainest
 //   text its use implies, with the columns of the code's other SQL (sb_ym/sb_pc of the period,
-//   ColumnTemp.ToFilterString; the connectors and bracket forms of the twin DBTSViewModel.2
+//   ColumnTemp.ToFilterString; the connectors and bracket forms of the twin DBTSViewModel.QueryAndInput
 //   InputCollection); a value is a ? mark whose value InputCollection records (ConditionValue) and
 //   hands the screen's DataBizLogic as ConditionParameters. A fragment whose filter nothing shows (deleted data, data kind, long/short
 //   term, haul, 2014 version) is empty: it adds no condition.

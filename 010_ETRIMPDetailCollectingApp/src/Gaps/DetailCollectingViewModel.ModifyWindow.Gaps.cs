@@ -1,4 +1,4 @@
-// Names the main screen's modify opener (ETRIMP DetailCollectingViewModel.14 OpenModifyWindow) uses and that stand
+// Names the main screen's modify opener (DetailCollectingViewModel.OpenModifyWindow) uses and that stand
 // nowhere, written from its uses: the dialogs' edition setters (the declare mode, the dialogs' isDeclare / IsDeclare),
 // the platform the WM dialogs are handed (the screen's PlatformProcessing), and its error report.
 using System;

@@ -1,5 +1,5 @@
-// Piece of ImportViewModel (the main screen's import window, opened by ETRIMP DetailCollectingViewModel.11 ImportCom)
-// written for its built pieces (ObraRen .cs, .2, .3, .6, ETRIMP .2): what they call and no piece declares.
+// Piece of ImportViewModel (the main screen's import window, opened by DetailCollectingViewModel.SearchAndImport ImportCom)
+// written for its built pieces (ObraRen .cs, .ImportWorker, .FieldValidation, .Commands, .FilePathAndImport): what they call and no piece declares.
 // - the window's entity (EntityName, which its openers set) and the constructor's steps (RegisterValidation,
 //   InitializeEntityXml, LoadLocalDataDictionary's InvokeAction/GetActionOwner/LoadCodeCaches, ReadOptionFlag);
 // - the worker's obfuscated fields, under their names beside the fields they are (as 012's import does), and its helpers;
@@ -27,7 +27,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>the chosen file</summary>
         private string utG4hJ4yWt { get { return FilePath; } }
 
-        /// <summary>the import's messages: a run with any is reported as failed (ETRIMP .2 _backgroundWorker_RunWorkerCompleted)</summary>
+        /// <summary>the import's messages: a run with any is reported as failed (.FilePathAndImport _backgroundWorker_RunWorkerCompleted)</summary>
         private readonly StringBuilder wggS16oRgi = new StringBuilder();
 
         private BackgroundWorker NvCSyCZdn9 { get { return _backgroundWorker; } set { _backgroundWorker = value; } }
@@ -141,13 +141,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         #endregion
 
         #region the worker's helpers
-        /// <summary>数据导入 starts the import (ETRIMP .2 Import)</summary>
+        /// <summary>数据导入 starts the import (.FilePathAndImport Import)</summary>
         private void wClXIWHIHq()
         {
             Import();
         }
 
-        /// <summary>the worker's body (ObraRen .2 worker_DoWork)</summary>
+        /// <summary>the worker's body (.ImportWorker worker_DoWork)</summary>
         private void _backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             worker_DoWork(sender, e);
@@ -210,7 +210,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return messages.Length == 0;
         }
 
-        /// <summary>the field check of the worker's rows (ObraRen .3 ValidateFieldValue)</summary>
+        /// <summary>the field check of the worker's rows (.FieldValidation ValidateFieldValue)</summary>
         private bool LbaX5MNkgP(string importType, string fieldName, object value, out string message)
         {
             return ValidateFieldValue(importType, fieldName, value, out message);
@@ -219,7 +219,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     }
 
     /// <summary>
-    /// The tables the worker writes another product's kinds to when not declaring (ObraRen ImportViewModel.2 names them
+    /// The tables the worker writes another product's kinds to when not declaring (ImportViewModel.ImportWorker names them
     /// ETRIMP_DetailCollectingApp.ViewModel.ViewModel.*): their names stand nowhere, empty as the kinds' constants
     /// </summary>
     internal static class ViewModel
@@ -243,7 +243,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     }
 
     /// <summary>
-    /// The import window's result texts (ETRIMP ImportViewModel.2: Util.GetString(UIconstant.*, counts)): their resource
+    /// The import window's result texts (ImportViewModel.FilePathAndImport: Util.GetString(UIconstant.*, counts)): their resource
     /// table stands nowhere, so, as the hidden-string lookups, GetString holds no strings and returns string.Empty
     /// </summary>
     internal static class Util

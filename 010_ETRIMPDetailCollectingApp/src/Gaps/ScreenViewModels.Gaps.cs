@@ -1,4 +1,4 @@
-// Members of the DBTS tab view model that DetailCollectingViewModel (ETRIMP .8 FillDataGridState) calls
+// Members of the DBTS tab view model that DetailCollectingViewModel (DetailCollectingViewModel.RefreshAndCommands FillDataGridState) calls
 // when the declare mode is switched and that no built piece holds: the declare mode handed on (its other
 // members stand in the DBTS pieces and Gaps/DBTSViewModel.Gaps.cs; the taxable-services tab's in
 // Gaps/TaxableServicesViewModel.Gaps.cs).

@@ -1,4 +1,4 @@
-// The view models ETRIMP TaxableServicesViewModel.8 hands its dialogs, written from its constructor
+// The view models TaxableServicesViewModel.BatchModifyImportExport hands its dialogs, written from its constructor
 // calls and property sets (they stand nowhere): ImportBack (window Import: the main screen's ImportViewModel, into the
 // tab's table), EtrimpInit (window Export: the tab's rows to Excel: the ticked rows, else the ticked periods,
 // else all; the columns the entity marks for export, else every column; the period range typed in the
@@ -18,7 +18,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
     /// 导入备案表数据 (window Import): the main screen's import view model (ObraRen ImportViewModel), whose worker
-    /// (ObraRen .2 worker_DoWork) writes the sheet into the table of the tab's entity (EntityName, "SC.gjys_sb" …)
+    /// (ImportViewModel.ImportWorker worker_DoWork) writes the sheet into the table of the tab's entity (EntityName, "SC.gjys_sb" …)
     /// </summary>
     public class ImportBack : ImportViewModel
     {

@@ -68,7 +68,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     /// <summary>
-    /// The dialog calls of the taxable-services opener (TaxableServicesViewModel.7), under the names it uses,
+    /// The dialog calls of the taxable-services opener (TaxableServicesViewModel.DetailModifyOrAddHandler), under the names it uses,
     /// onto the dialogs' own members.
     /// </summary>
     internal static class TaxableServicesDialogCalls

@@ -1,8 +1,8 @@
-// The taxable-services (应税服务) tab's command targets that ObraRen TaxableServicesViewModel.3 names
+// The taxable-services (应税服务) tab's command targets that TaxableServicesViewModel.LeftShowAndCommands names
 // and that stand nowhere, written from its command names and the tab's own pieces: refresh, add/modify
-// and double-click (the opener of ETRIMP TaxableServicesViewModel.7, which decides add or modify by the
+// and double-click (the opener of TaxableServicesViewModel.DetailModifyOrAddHandler, which decides add or modify by the
 // ticked/chosen row), delete, next page, row tick, table choice; the left-list filters and select-all
-// hooks. Modify, Delete, Import and Export run ETRIMP TaxableServicesViewModel.8's BatchModify, DeleteDC, Import and
+// hooks. Modify, Delete, Import and Export run TaxableServicesViewModel.BatchModifyImportExport's BatchModify, DeleteDC, Import and
 // Export (their dialogs' view models stand in Gaps/TaxableServicesDialogs.Filing.Gaps.cs).
 using System;
 using System.Collections.Generic;
@@ -64,7 +64,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             DetailModifyOrAddHandler();
         }
 
-        /// <summary>修改: ETRIMP .8 BatchModify (several ticked rows: the batch modify window; one or none: the opener)</summary>
+        /// <summary>修改: .BatchModifyImportExport BatchModify (several ticked rows: the batch modify window; one or none: the opener)</summary>
         private void Modify()
         {
             BatchModify();
@@ -108,7 +108,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             return string.IsNullOrEmpty(EntityName) ? string.Empty : EntityName.Substring(EntityName.LastIndexOf('.') + 1);
         }
 
-        /// <summary>删除: ETRIMP .8 DeleteDC (the ticked periods' rows, else the ticked rows, after a confirmation)</summary>
+        /// <summary>删除: .BatchModifyImportExport DeleteDC (the ticked periods' rows, else the ticked rows, after a confirmation)</summary>
         private void Delete()
         {
             DeleteDC();

@@ -1,4 +1,4 @@
-// What ETRIMP TaxableServicesViewModel.8 (batch modify, import, export, delete of the taxable-services
+// What TaxableServicesViewModel.BatchModifyImportExport (batch modify, import, export, delete of the taxable-services
 // tab's filing data) reads and what stands nowhere, written from its uses: the ticked-row map and the
 // shown columns under the names it reads, the single-row editor, the entity's column set (DataDic/TCode,
 // the pair the tab's column load already hands DetailCollectionBizLogic.GetEntityColums), the declared-data
@@ -18,7 +18,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 {
     public partial class TaxableServicesViewModel
     {
-        /// <summary>勾选的行 (the map SelectedCustomsCollection fills), under the name .8 reads</summary>
+        /// <summary>勾选的行 (the map SelectedCustomsCollection fills), under the name .BatchModifyImportExport reads</summary>
         private Dictionary<string, Selected> _SelectedDCRightModify
         {
             get { return buqbKIP0nl; }
@@ -30,7 +30,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             get { return DeclarationColumns; }
         }
 
-        /// <summary>批量修改中选中的列 (none chosen: null; .8 then hands the export no column)</summary>
+        /// <summary>批量修改中选中的列 (none chosen: null; .BatchModifyImportExport then hands the export no column)</summary>
         private ColumnTemp ModifyColumn;
 
         /// <summary>实体属性 (EntityProperty.xml, read by the tab's LoadEntityProperty)</summary>

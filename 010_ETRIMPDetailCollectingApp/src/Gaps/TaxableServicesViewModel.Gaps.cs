@@ -1,5 +1,5 @@
 // The taxable-services (应税服务) tab view model: the fields its pieces (ObraRen TaxableServicesViewModel.cs,
-// ETRIMP TaxableServicesViewModel.2) read and that are declared nowhere, the obfuscator's small call
+// TaxableServicesViewModel.ConstructorAndFields) read and that are declared nowhere, the obfuscator's small call
 // helpers (each does the one call its uses show), and the constructor/query helpers, written from what
 // their results are used for. The numbered texts (pDYkwt2Ai8WoNgoUnyv) go to the empty hidden-string
 // provider (string.Empty).
@@ -103,7 +103,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// <summary>
         /// 查询后: the page of the tab's rows is read and the wait shade goes. The rows are the entity's
         /// own table ("SC.gjys_sb" -> gjys_sb) of the chosen period (ColumnTemp.ToFilterString), all
-        /// periods when none is chosen. (ETRIMP TaxableServicesViewModel.3's QueryExecute reads *_Q views
+        /// periods when none is chosen. (TaxableServicesViewModel.QueriesAndDelete's QueryExecute reads *_Q views
         /// and SQLHelper clauses that stand nowhere; it is not built.)
         /// </summary>
         private void BY1U0Gr4tm()
@@ -296,7 +296,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             dispatcher.Invoke(callback);
         }
 
-        /// <summary>申报/未申报状态 (DetailCollectingViewModel.8 hands the screen's mode on)</summary>
+        /// <summary>申报/未申报状态 (DetailCollectingViewModel.RefreshAndCommands hands the screen's mode on)</summary>
         public void GriViewState(bool isDeclare)
         {
             IsDeclare = isDeclare;

@@ -1,4 +1,4 @@
-// Written for the build: what ObraRen TaxableServicesViewModel.2 (RefreshCollection, QueryData(sender, e, item),
+// Written for the build: what TaxableServicesViewModel.RefreshAndNOSort (RefreshCollection, QueryData(sender, e, item),
 // WMNOSort/SCNOSort) reads and no file declares. The row reads are extension members over the row interface,
 // served from the row itself; the renumbering calls point at DataBizLogic's serial helpers (GetNextSerialNo,
 // GetSqlStatementForDeclaration) under the names the piece calls. The batch goes through ExcuteSql(List<string>),

@@ -12,7 +12,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAdd()
         {
             InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.OffsetWinModificationViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.OffsetWinModificationViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
 
         }
 

@@ -39,7 +39,7 @@ namespace ETRIMP_DetailCollectingApp
         public ModifyOrAddDocumentConfirmation()
         {
             this.InitializeComponent();
-            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdDocumentConfirmationViewModel(); // the opener (.14 OpenModifyWindow) reads its view model from the window
+            DataContext = new ETRIMP_DetailCollectingApp.ViewModel.AddUpdDocumentConfirmationViewModel(); // the opener (DetailCollectingViewModel.OpenModifyWindow) reads its view model from the window
         }
         
         private void ModifyOrAddDocumentConfirmation_Loaded(object sender, RoutedEventArgs e)

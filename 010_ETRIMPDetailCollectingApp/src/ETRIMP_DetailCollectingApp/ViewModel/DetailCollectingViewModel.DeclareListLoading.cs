@@ -70,7 +70,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // other system type leaves the list empty after the Clear above.
                 ColumnsDecalre = new ObservableCollection<ColumnTemp>(Du5YJKCoHw.GetDeclare_WM<ColumnTemp>(isDec));
             }
-            // each period's filing state, as .8 sets it on the online-filing edition's periods (the revoke reads it)
+            // each period's filing state, as .RefreshAndCommands sets it on the online-filing edition's periods (the revoke reads it)
             if (!oiTxhwKkBF)
                 foreach (ColumnTemp colTemp in ColumnsDecalre)
                     colTemp.ColumnState = Du5YJKCoHw.GetDeclareStatus(colTemp.ColumnDate, colTemp.ColumnInt);

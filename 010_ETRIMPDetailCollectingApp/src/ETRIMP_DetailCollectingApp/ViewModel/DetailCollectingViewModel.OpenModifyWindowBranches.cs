@@ -1,4 +1,4 @@
-// The three branches of OpenModifyWindow moved out of DetailCollectingViewModel.14.cs (its first-commit file) so that
+// The three branches of OpenModifyWindow moved out of DetailCollectingViewModel.OpenModifyWindow.cs (its first-commit file) so that
 // its other branches are built (the modify command runs it); this file stays out of the build (see
 // ETRIMP_DetailCollectingApp.csproj). The method around them only holds them.
 using DetailEntities;
@@ -16,7 +16,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
     public partial class DetailCollectingViewModel : ObservableObject
     {
         /// <summary>
-        /// The branches of OpenModifyWindow (piece .14) whose dialogs cannot be built, moved aside: the SC tax table
+        /// The branches of OpenModifyWindow (piece .OpenModifyWindow) whose dialogs cannot be built, moved aside: the SC tax table
         /// (nsb_info), the WM export and the WM purchase dialogs.
         /// </summary>
         private void OpenModifyWindowBranches(Selected selected)

@@ -1,4 +1,4 @@
-// PrintReport, moved out of DetailCollectingViewModel.13.cs (its first-commit file) so that ShowDeduct and QueryByBgdNo
+// PrintReport, moved out of DetailCollectingViewModel.DeductAndNumberQuery.cs (its first-commit file) so that ShowDeduct and QueryByBgdNo
 // beside it are built; this file stays out of the build (see ETRIMP_DetailCollectingApp.csproj).
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// ExCutCreateInventory, ExCmdSuccessAccount and ExCutRecoverDeclare, moved out of DetailCollectingViewModel.15.cs (their
+// ExCutCreateInventory, ExCmdSuccessAccount and ExCutRecoverDeclare, moved out of DetailCollectingViewModel.TabSwitchAndRevoke.cs (their
 // first-commit file) so that ExCutRevokeBtn beside them is built; this file stays out of the build (see
 // ETRIMP_DetailCollectingApp.csproj).
 using System;
