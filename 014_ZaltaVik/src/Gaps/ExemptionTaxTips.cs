@@ -1,4 +1,4 @@
-// The tip texts and the exception handling ExemptionTaxViewModel.7 names (ExemptionTaxTipsHelper,
+// The tip texts and the exception handling ExemptionTaxViewModel.SubmitAndCancel names (ExemptionTaxTipsHelper,
 // OnlineDeclarationExceptionHelper, ExceptionHelper): they stood nowhere. The texts follow the cancel
 // prompt beside them ("确定要注销报关单{0}吗？"); nothing revealed the original wording.
 using System;

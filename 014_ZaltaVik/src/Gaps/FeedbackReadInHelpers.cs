@@ -1,4 +1,4 @@
-// Helpers the feedback read-in pieces (ViewModel/WinYZQFKViewModel.2-.24) name and that stand nowhere, written
+// Helpers the feedback read-in pieces (ViewModel/WinYZQFKViewModel.*.cs) name and that stand nowhere, written
 // from their uses. Texts and formats that nothing in the code reveals are chosen plainly (see s4-014rd notes).
 using System;
 using System.Collections.Generic;

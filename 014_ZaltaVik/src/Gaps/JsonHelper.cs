@@ -1,4 +1,4 @@
-// JSON helper the feedback read-in (WinYZQFKViewModel.13) calls; written from its use over Newtonsoft.Json.
+// JSON helper the feedback read-in (WinYZQFKViewModel.LoginAndSbzt) calls; written from its use over Newtonsoft.Json.
 using Newtonsoft.Json;
 
 namespace ZaltaVik.ViewModel

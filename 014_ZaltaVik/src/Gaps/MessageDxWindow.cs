@@ -1,4 +1,4 @@
-// The message dialog ExemptionTaxViewModel.5 calls (MessageDxWindow stood nowhere): a plain notice
+// The message dialog ExemptionTaxViewModel.ExemptionDeclarations calls (MessageDxWindow stood nowhere): a plain notice
 // and a success notice with a title, shown through the suite's message box.
 using ElraDor.WPFWindow;
 

@@ -1,4 +1,4 @@
-// Names of the customs-reply read (WinYZQFKViewModel.5 Read_SCNewXML) and its message box, used there and declared
+// Names of the customs-reply read (WinYZQFKViewModel.SCNewXmlRead Read_SCNewXML) and its message box, used there and declared
 // nowhere; written from that caller. Values chosen plainly because nothing in the code reveals them:
 // NameSpace is empty because the index is read with the plain path "ETRPR/ETRDATA" (its elements carry no
 // namespace), so its children are found with the empty one; the tables are their own names (SopInfo_ = the group).
@@ -37,7 +37,7 @@ namespace ZaltaVik.ViewModel
 namespace ZaltaVik.ViewModel
 {
     /// <summary>
-    /// The tables of the inspection feedback (WinYZQFKViewModel.15 fkxxWm_cl): each is read with GetData(name, "") and
+    /// The tables of the inspection feedback (WinYZQFKViewModel.WMFeedbackProcessing fkxxWm_cl): each is read with GetData(name, "") and
     /// names its Declare. Nothing in the code reveals them: each is its own name.
     /// </summary>
     internal static class SqlConst
@@ -84,7 +84,7 @@ namespace ZaltaVik.ViewModel
         public const string wfzhXml = "wfzh.xml";
     }
 
-    /// <summary>the inspection feedback's per-sheet step (WinYZQFKViewModel.15)</summary>
+    /// <summary>the inspection feedback's per-sheet step (WinYZQFKViewModel.WMFeedbackProcessing)</summary>
     internal static class CommonFunction
     {
         /// <summary>the sheet's count becomes the number of records the read found for it</summary>

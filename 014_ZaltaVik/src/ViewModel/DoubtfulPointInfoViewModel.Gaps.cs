@@ -21,9 +21,9 @@ namespace ZaltaVik.ViewModel
 {
     public partial class DoubtfulPointInfoViewModel
     {
-        /// <summary>疑点数据的逻辑 (created in the static constructor, .17)</summary>
+        /// <summary>疑点数据的逻辑 (created in the static constructor, .ListQuery)</summary>
         private static IntelligentBussinessInformationCheckScore AyAlIVDquE;
-        /// <summary>报文规范逻辑 (created in the static constructor, .17)</summary>
+        /// <summary>报文规范逻辑 (created in the static constructor, .ListQuery)</summary>
         private static IntelligentReportDataCheckLogic GyRlBMWvns;
         /// <summary>审核反馈成果 (property Ds)</summary>
         private DataSet CVoGpuFM8U;
@@ -51,7 +51,7 @@ namespace ZaltaVik.ViewModel
             });
         }
 
-        /// <summary>疑点处理: the screen's feedback records go to the doubt-handling dialog (ShowDoubtHandling, .18), which nothing opened.</summary>
+        /// <summary>疑点处理: the screen's feedback records go to the doubt-handling dialog (ShowDoubtHandling, .DoubtHandlingAndMessages), which nothing opened.</summary>
         public System.Windows.Input.ICommand DoubtHandlingCommand
         {
             get { return new ElraDor.Helper.RelayCommand(() => ShowDoubtHandling(shfkList.ToList())); }

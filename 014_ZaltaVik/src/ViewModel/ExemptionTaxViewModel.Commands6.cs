@@ -1,7 +1,7 @@
-// Members ExemptionTaxViewModel.6 (declaration return, print, receipts, confirmation) calls but that stand
+// Members ExemptionTaxViewModel.CommandHandlers (declaration return, print, receipts, confirmation) calls but that stand
 // nowhere in the repository, written from their uses: the bodies the dispatcher runs (busy indicator on/off,
-// the outcome notices of .8, the list re-read), the two closure classes, the selection check, and the
-// WinForms browser the print navigates (.8 NavigateWebPage).
+// the outcome notices of .ResultMessages, the list re-read), the two closure classes, the selection check, and the
+// WinForms browser the print navigates (.ResultMessages NavigateWebPage).
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -11,7 +11,7 @@ namespace ZaltaVik.ViewModel
 {
     public partial class ExemptionTaxViewModel
     {
-        // The commands of .6's handlers that nothing called: the window's buttons (海关单证上传 is its
+        // The commands of .CommandHandlers's handlers that nothing called: the window's buttons (海关单证上传 is its
         // Certificate button).
         public System.Windows.Input.ICommand ExecuteCommand
         {

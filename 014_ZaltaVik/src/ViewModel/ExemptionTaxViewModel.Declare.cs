@@ -1,5 +1,5 @@
-// Members ExemptionTaxViewModel.5 calls (declare, united-agent push) that stood nowhere, written from
-// their names and uses: the busy indicator (WaitImg, as .7's BeginWait/EndWait), the notices of each
+// Members ExemptionTaxViewModel.ExemptionDeclarations calls (declare, united-agent push) that stood nowhere, written from
+// their names and uses: the busy indicator (WaitImg, as .SubmitAndCancel's BeginWait/EndWait), the notices of each
 // outcome, and the single-document AI switch (GlobalSystemParam.IsSelnoLixAI, as 006 reads it).
 // Built together with .5.
 using System.Windows;

@@ -2,7 +2,7 @@
 // other pieces: the obfuscated command handlers joined to the methods that do each command's job, the
 // timers and counters the Tick handlers use, the hidden-string proxy, and the small helpers the
 // constructor and the queries call. Handlers whose job stands only in a piece still left out
-// (.5, .6) are joined in ExemptionTaxViewModel.Joins.cs, left out with those pieces.
+// (.ExemptionDeclarations, .CommandHandlers) are joined in ExemptionTaxViewModel.Joins.cs, left out with those pieces.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -32,7 +32,7 @@ namespace ZaltaVik.ViewModel
 
         private int _statusElapsed;
 
-        // Handlers of the commands of their own job left out with .5/.6/.7 (see ExemptionTaxViewModel.Joins.cs).
+        // Handlers of the commands of their own job left out with .ExemptionDeclarations/.CommandHandlers/.SubmitAndCancel (see ExemptionTaxViewModel.Joins.cs).
         private Action Bw2SkS9QXM;
         private Action VJPSDInprq;
         private Action OmuS5HUZ1s;
@@ -106,7 +106,7 @@ namespace ZaltaVik.ViewModel
             DeclarationProgressColumnsTable();
             DeclarationProgressColumns = h9yNKiaQL1;
             parameterset();
-            hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销 (.7)
+            hvgSzK5AWh = CancelDeclaration;               // FlowCancelCommand: 注销 (.SubmitAndCancel)
             JoinLeftOutCommands();
         }
 

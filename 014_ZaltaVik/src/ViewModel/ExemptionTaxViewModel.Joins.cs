@@ -1,4 +1,4 @@
-// Joins of the list's command handlers to the methods of .5/.6 that do their job, written from the
+// Joins of the list's command handlers to the methods of .ExemptionDeclarations/.CommandHandlers that do their job, written from the
 // command names and the methods' work.
 using Entities.YCSBEntities;
 
@@ -14,7 +14,7 @@ namespace ZaltaVik.ViewModel
             BZ5NduuSEL = () => { if (APTSLoxEVY()) System.Threading.Tasks.Task.Factory.StartNew(Cmd_GDQuery); };  // DQUploadCommand: 电子底单上传 (DQUploadSbData; the row it works on, then the blocking call off the UI thread)
             JqMN20DIbc = window => GetGDUrlPrint();       // PrintscreenCommand: 申报截图打印
             ExecuteCheckDoubtfulPoint = ShowDoubtfulPointInfo;
-            ExecuteToOfficialDeclaration = () => { if (APTSLoxEVY()) System.Threading.Tasks.Task.Factory.StartNew(DeclareExemptionTax); };  // 转正式申报: the chosen row first, as .7's checks take it
+            ExecuteToOfficialDeclaration = () => { if (APTSLoxEVY()) System.Threading.Tasks.Task.Factory.StartNew(DeclareExemptionTax); };  // 转正式申报: the chosen row first, as .SubmitAndCancel's checks take it
         }
     }
 }

@@ -1,6 +1,6 @@
-// The submit and cancel tasks ExemptionTaxViewModel.7 starts (yCMStjXxbx, twTSat5QRo) and the small
+// The submit and cancel tasks ExemptionTaxViewModel.SubmitAndCancel starts (yCMStjXxbx, twTSat5QRo) and the small
 // members its helpers call (EY7S9CaR8V, LqNS4ymQLJ, YfkaoOeEiysvkV6wpIo): they stood nowhere. Each task
-// runs the steps .7's helpers hold (busy indicator, the platform's "msg" = "1" answer, the notices, the
+// runs the steps .SubmitAndCancel's helpers hold (busy indicator, the platform's "msg" = "1" answer, the notices, the
 // requery). The platform that takes 初审打回 (submit) and 注销暂存 (cancel) is an outside service: its answer
 // comes from its stand-in (stubs/DeclarationPlatform), which refuses, so the tasks report the failure their
 // helpers name.

@@ -1,6 +1,6 @@
 // Members of the feedback window's view model (WinYZQFKViewModel.cs) and of the list command that opens
-// it (ExemptionTaxViewModel.6: Initial, YZQFK) that stand nowhere in the repository, written from their
-// callers. The window's 查询 runs the first commit's request/poll/download chain (.19, .2); 确定 on the
+// it (ExemptionTaxViewModel.CommandHandlers: Initial, YZQFK) that stand nowhere in the repository, written from their
+// callers. The window's 查询 runs the first commit's request/poll/download chain (.UpdateAndConfirm, .CommandsAndTimer); 确定 on the
 // finish panel that chain opens closes the window.
 using System;
 using System.Collections.Generic;
@@ -31,8 +31,8 @@ namespace ZaltaVik.ViewModel
             }
         }
 
-        /// <summary>查询: the window's button starts the first commit's chain (.19 Confirm: the check of the month and
-        /// document type, the request record, .19 Query's request and poll timer, then .2 QueryCommandExecute and
+        /// <summary>查询: the window's button starts the first commit's chain (.UpdateAndConfirm Confirm: the check of the month and
+        /// document type, the request record, .UpdateAndConfirm Query's request and poll timer, then .CommandsAndTimer QueryCommandExecute and
         /// FKDownloadCommandExecute, which downloads the feedback and reads it in).</summary>
         private void Query(Window window)
         {
@@ -40,7 +40,7 @@ namespace ZaltaVik.ViewModel
         }
 
         private bool _finishOpen;
-        /// <summary>The finish panel (flyout fofinish) is open: the chain's download ended (.2 FKDownloadCommandExecute).</summary>
+        /// <summary>The finish panel (flyout fofinish) is open: the chain's download ended (.CommandsAndTimer FKDownloadCommandExecute).</summary>
         public bool FinishOpen
         {
             get { return _finishOpen; }

@@ -1,7 +1,7 @@
-// Members of the feedback read-in pieces (WinYZQFKViewModel.2-.24) that are used there and declared nowhere,
+// Members of the feedback read-in pieces (the WinYZQFKViewModel pieces) that are used there and declared nowhere,
 // written from their uses: the logic fields (037 BizLogic, the fuller twin of 042 FeedBackClassLibrary: Get_Count_Ym,
 // Get_all_ds_by_ym, Upd_lj_tshz_fbfk, ChangeColumnName ...; 011 IntelligentBussinessInformationCheckScore: Sel_DataSet, Upd_fk_path,
-// ReadSystemMessageData, Get_Sql_Query, Upd_lj ...), the state of one read (.3 FK_NewRead) and its messages.
+// ReadSystemMessageData, Get_Sql_Query, Upd_lj ...), the state of one read (.FeedbackRead FK_NewRead) and its messages.
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -20,7 +20,7 @@ namespace ZaltaVik.ViewModel
         /// <summary>the feedback summary's counts and totals (037 BizLogic: TsCount, SelectAllRAT_matData, SelectByts_AmtData)</summary>
         private readonly TalviFen.BizLogic feedBackClassLibrary = new TalviFen.BizLogic();
 
-        // one read (.3 FK_NewRead): the tables read, the feedback data set, the header values
+        // one read (.FeedbackRead FK_NewRead): the tables read, the feedback data set, the header values
         private Dictionary<string, Declare> declareDict = new Dictionary<string, Declare>();
         private DataSet fkDataSet = new DataSet();
         private object[] scReadArgs;

@@ -1,4 +1,4 @@
-// Members of WinYZQFKViewModel.14 (fkxx_cl, the hand-pass feedback of the SC reply) used there and declared nowhere,
+// Members of WinYZQFKViewModel.FeedbackProcessing (fkxx_cl, the hand-pass feedback of the SC reply) used there and declared nowhere,
 // written from their uses. Built together with .14. GetText goes through the hidden-string provider
 // (p2Ztdq4TU0D1imLCa66, returns string.Empty): nothing decoded.
 using System;

@@ -1,4 +1,4 @@
-// Members of WinYZQFKViewModel.15 (fkxxWm_cl, the inspection feedback) used there and declared nowhere, written from
+// Members of WinYZQFKViewModel.WMFeedbackProcessing (fkxxWm_cl, the inspection feedback) used there and declared nowhere, written from
 // their uses. Built together with .15.
 using System.Collections.Generic;
 using ETRIMP_BusinessLogic;

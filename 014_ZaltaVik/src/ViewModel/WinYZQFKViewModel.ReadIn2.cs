@@ -1,11 +1,11 @@
-// Members the request/poll/download commands of the feedback read-in's version (WinYZQFKViewModel.2, .19) use
-// and that stand nowhere, written from their uses. Built with .2 (it names .2's DataStatusChangedCommandExecute
+// Members the request/poll/download commands of the feedback read-in's version (WinYZQFKViewModel.CommandsAndTimer, .UpdateAndConfirm) use
+// and that stand nowhere, written from their uses. Built with .CommandsAndTimer (it names .CommandsAndTimer's DataStatusChangedCommandExecute
 // and CoStartupTimer_Elapsed).
 namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel
     {
-        // the request/poll/download commands of the read-in's version (.2, .19)
+        // the request/poll/download commands of the read-in's version (.CommandsAndTimer, .UpdateAndConfirm)
         private readonly YzqFeedbackRecordLogic LEGY8B6AE = new YzqFeedbackRecordLogic();
         private readonly ETRIMP_BusinessLogic.PlatformProcessing FkXD1XoGB = new ETRIMP_BusinessLogic.PlatformProcessing();
         private System.Timers.Timer T9WdJSDFkx;

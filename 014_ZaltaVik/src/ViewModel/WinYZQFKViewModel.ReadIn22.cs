@@ -1,4 +1,4 @@
-// Members of WinYZQFKViewModel.22 (Load_SZSB / Load_FKInfo, the taxable-tax feedback of another version) used there
+// Members of WinYZQFKViewModel.LoadFeedbackInfo (Load_SZSB / Load_FKInfo, the taxable-tax feedback of another version) used there
 // and declared nowhere, written from their uses. Built together with .22.
 using System.Collections.Generic;
 using System.Windows;
@@ -22,7 +22,7 @@ namespace ZaltaVik.ViewModel
     }
 
     /// <summary>
-    /// the window's feedback requests in the form .22 calls them: (month, business kind, feedback kind) over 042's
+    /// the window's feedback requests in the form .LoadFeedbackInfo calls them: (month, business kind, feedback kind) over 042's
     /// YZQFeedbackLogic (request by feedback kind), and the last stored record of the taxable-tax feedback
     /// </summary>
     internal sealed class FeedbackWinLogic

@@ -1,6 +1,6 @@
-// Members of WinYZQFKViewModel.4 (Read_XML_SC: the reply's write-back, with the licence-status write-back
-// UpdateLicenceStatus, kept as written) and .20 (the window's callbacks) used there and declared nowhere, written from
-// their uses. Built together with .4/.20. The obfuscated fields name the state of one read: the feedback data set
+// Members of WinYZQFKViewModel.SCXmlAndDecrypt (Read_XML_SC: the reply's write-back, with the licence-status write-back
+// UpdateLicenceStatus, kept as written) and .WindowAndAlerts (the window's callbacks) used there and declared nowhere, written from
+// their uses. Built together with .SCXmlAndDecrypt/.WindowAndAlerts. The obfuscated fields name the state of one read: the feedback data set
 // (UA3dL17VPd = fkDataSet, whose Sysinf table carries the licence), the reply's argument arrays and the SC waybill values.
 using System;
 using System.Collections.Generic;
@@ -63,7 +63,7 @@ namespace ZaltaVik.ViewModel
                 dataBeans.WriteXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WMXML.xml"));
         }
 
-        // .20: the window's callbacks
+        // .WindowAndAlerts: the window's callbacks
         /// <summary>closing and logout stop the status poll</summary>
         private void XonSc80Ef() { StopStartupTimer(); }
         private void dT7jFpVeF() { StopStartupTimer(); }

@@ -1,5 +1,5 @@
-// Members of WinYZQFKViewModel.5 (Read_SCNewXML, the read of a customs reply package that .3 FK_NewRead calls) and of
-// .11, .12 (CmInfo_Cl), .16, .17 and .19 (Update) used there and declared nowhere, written from their uses. Built together with .5/.11/.12/.16/.17/.19.
+// Members of WinYZQFKViewModel.SCNewXmlRead (Read_SCNewXML, the read of a customs reply package that .FeedbackRead FK_NewRead calls) and of
+// .YzqXmlData, .CmInfoAndXxbq (CmInfo_Cl), .CollectionPeriodFeedback, .YearFeedback and .UpdateAndConfirm (Update) used there and declared nowhere, written from their uses. Built together with .SCNewXmlRead/.YzqXmlData/.CmInfoAndXxbq/.CollectionPeriodFeedback/.YearFeedback/.19.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,13 +12,13 @@ namespace ZaltaVik.ViewModel
 {
     public partial class WinYZQFKViewModel
     {
-        // .11 (GetYzqXmlData, CmcodeMbClForXml) calls the two logics through fields named as their types
+        // .YzqXmlData (GetYzqXmlData, CmcodeMbClForXml) calls the two logics through fields named as their types
         private readonly OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary FeedBackClassLibrary = new OnlineDeclarationAppAppBizLogic.FeedBackClassLibrary();
         private readonly DradaZo.IntelligentReportDataCheckLogic IntelligentReportDataCheckLogic = new DradaZo.IntelligentReportDataCheckLogic();
         /// <summary>the kind of declaration read ("cus", "gz9110" ...); nothing in this program's version sets it</summary>
         private string SblxEnum = string.Empty;
 
-        // .17 (the year feedback statements of the czqk/cfqk tables)
+        // .YearFeedback (the year feedback statements of the czqk/cfqk tables)
         /// <summary>the 调查员 code the statements are limited to; nothing in this program's version sets it (the statement then takes @xdm)</summary>
         private string WithDcyXdm = string.Empty;
         /// <summary>the item column of the period being fed back; nothing in this program's version sets it</summary>
@@ -154,7 +154,7 @@ namespace ZaltaVik.ViewModel
             LogService.WriteException(ex, "海关回执文件加载出错" + fileName);
         }
 
-        /// <summary>.16 Zs_dyfk_cl: the result view of a period feedback (the tables and counts)</summary>
+        /// <summary>.CollectionPeriodFeedback Zs_dyfk_cl: the result view of a period feedback (the tables and counts)</summary>
         private void lJhKMG8JD()
         {
             ShowFeedbackResult();

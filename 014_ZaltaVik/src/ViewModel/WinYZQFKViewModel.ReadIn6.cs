@@ -1,4 +1,4 @@
-// Members of WinYZQFKViewModel.6 (Read_NewXML, the read of the client's filled-in files that .3 FK_NewRead calls)
+// Members of WinYZQFKViewModel.WMAndNewXmlRead (Read_NewXML, the read of the client's filled-in files that .FeedbackRead FK_NewRead calls)
 // that are used there and declared nowhere, written from their uses. Built together with .6.
 // DecryptString goes through the hidden-string provider (p2Ztdq4TU0D1imLCa66, returns string.Empty): nothing decoded.
 using System;
@@ -90,7 +90,7 @@ namespace ZaltaVik.ViewModel
             LogService.WriteException(e, message);
         }
 
-        // Read_WMNewXML (.6): this program's own Update_vfp and the five helpers it calls. WinYZQFKViewModel.8's
+        // Read_WMNewXML (.WMAndNewXmlRead): this program's own Update_vfp and the five helpers it calls. WinYZQFKViewModel.VfpUpdate's
         // Update_vfp is another program's code (loViewModel/AJ31, AE03/AF02) and stays out.
 
         /// <summary>the local database the read rows are written to</summary>
