@@ -13,7 +13,7 @@ namespace ZaltaVik
             // exists, so no window opens.
             if (!new OnlineDeclarationAppAppBizLogic.DeclarationProgressBizLogic().CheckGlobleParam(args))
             {
-                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, string.Format(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(38990), ETRIMP_Common.GlobalSystemParam.SysName), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, string.Format(StringResources.HiddenStrings.Get(38990), ETRIMP_Common.GlobalSystemParam.SysName), ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.Information, ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.Yes);
                 return;
             }
 

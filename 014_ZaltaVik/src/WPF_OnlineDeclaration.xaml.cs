@@ -39,12 +39,12 @@ namespace ZaltaVik
                 WindowState = System.Windows.WindowState.Normal;
                 // The button image is swapped with each state change so the icon matches the
                 // action the next click will take.
-                BtnMaxImg.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(39132), System.UriKind.Relative));
+                BtnMaxImg.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(StringResources.HiddenStrings.Get(39132), System.UriKind.Relative));
             }
             else
             {
                 WindowState = System.Windows.WindowState.Maximized;
-                BtnMaxImg.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(39022), System.UriKind.Relative));
+                BtnMaxImg.Source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(StringResources.HiddenStrings.Get(39022), System.UriKind.Relative));
             }
         }
     }

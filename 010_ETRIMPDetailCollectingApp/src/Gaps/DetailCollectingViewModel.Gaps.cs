@@ -1,7 +1,7 @@
 // Fields and small obfuscator helpers of DetailCollectingViewModel that its pieces use and that are
 // declared in no piece. Each is typed as its uses need; a helper has a body only where its uses show
 // its job (a property get/set, a string comparison, a dispatcher call). The numbered text accessors
-// GetString / mbsYeL09GGLPFnpJwd go to the empty hidden-string provider (string.Empty).
+// GetString / HiddenString go to the empty hidden-string provider (string.Empty).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -82,12 +82,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         // numbered hidden-string accessors: the empty lookup provider
         private static string GetString(int index)
         {
-            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+            return StringResources.HiddenStrings.Get(index);
         }
 
-        private static string mbsYeL09GGLPFnpJwd(int index)
+        private static string HiddenString(int index)
         {
-            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+            return StringResources.HiddenStrings.Get(index);
         }
 
         // obfuscator wrappers whose uses show the job

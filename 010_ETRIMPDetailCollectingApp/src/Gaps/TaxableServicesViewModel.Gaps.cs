@@ -1,7 +1,7 @@
 // The taxable-services (应税服务) tab view model: the fields its pieces (ObraRen TaxableServicesViewModel.cs,
 // TaxableServicesViewModel.ConstructorAndFields) read and that are declared nowhere, the obfuscator's small call
 // helpers (each does the one call its uses show), and the constructor/query helpers, written from what
-// their results are used for. The numbered texts (pDYkwt2Ai8WoNgoUnyv) go to the empty hidden-string
+// their results are used for. The numbered texts (HiddenString) go to the empty hidden-string
 // provider (string.Empty).
 using System;
 using System.Collections.Generic;
@@ -155,9 +155,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             CommonFunctions.WriteLog(ex);
         }
 
-        private static object pDYkwt2Ai8WoNgoUnyv(int index)
+        private static object HiddenString(int index)
         {
-            return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(index);
+            return StringResources.HiddenStrings.Get(index);
         }
 
         private static void jWNJhl2UDJZXEWj5VQl(TaxableServicesViewModel vm, object propertyName)

@@ -42,10 +42,10 @@ namespace ZaltaVik.ViewModel
                 // least one row. Otherwise the user is told and the check stops before any column
                 // is read.
                 if (ds == null || ds.Tables.Count <= 0 || ds.Tables[0].Rows.Count <= 0
-                    || !ds.Tables.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166))
-                    || ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows.Count <= 0)
+                    || !ds.Tables.Contains(StringResources.HiddenStrings.Get(1166))
+                    || ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows.Count <= 0)
                 {
-                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12438),
+                    ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, StringResources.HiddenStrings.Get(12438),
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示信息, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.粗体感叹号,
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);
                     return false;
@@ -53,29 +53,29 @@ namespace ZaltaVik.ViewModel
 
                 // These are trimmed header values from row 0. They are reused for the messages and
                 // for the settings refresh at the end.
-                lssm = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178))
-                    ? ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim() : "";
-                gzmzs = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1194))
-                    ? ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1194)].ToString().Trim() : "";
-                gzbhs = ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212))
-                    ? ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212)].ToString().Trim() : "";
+                lssm = ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(1178))
+                    ? ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim() : "";
+                gzmzs = ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(1194))
+                    ? ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1194)].ToString().Trim() : "";
+                gzbhs = ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(1212))
+                    ? ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1212)].ToString().Trim() : "";
 
                 // Stops the check only when both the declaration and the system value are filled
                 // in and they differ. If either side is empty, the check falls through to the
                 // branch below instead.
-                if (ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178))
-                    && !string.IsNullOrEmpty(ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim())
-                    && !string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim())
-                    && ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim()
-                        != lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim())
+                if (ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(1178))
+                    && !string.IsNullOrEmpty(ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim())
+                    && !string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim())
+                    && ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim()
+                        != lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim())
                 {
-                    string tips = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12002)
-                        + ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim()
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12118)
-                        + (lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString() == ""
-                            ? p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12150)
-                            : lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString())
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12156);
+                    string tips = StringResources.HiddenStrings.Get(12002)
+                        + ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim()
+                        + StringResources.HiddenStrings.Get(12118)
+                        + (lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString() == ""
+                            ? StringResources.HiddenStrings.Get(12150)
+                            : lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString())
+                        + StringResources.HiddenStrings.Get(12156);
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, tips,
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示信息, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.粗体感叹号,
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);
@@ -84,15 +84,15 @@ namespace ZaltaVik.ViewModel
 
                 // Exactly one side empty is not an error. It marks the settings for a refresh and
                 // shows no prompt.
-                if (ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)))
+                if (ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(1178)))
                 {
-                    if (string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim())
-                        && !string.IsNullOrEmpty(ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim()))
+                    if (string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim())
+                        && !string.IsNullOrEmpty(ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim()))
                     {
                         flag = true;
                     }
-                    if (!string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim())
-                        && string.IsNullOrEmpty(ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1178)].ToString().Trim()))
+                    if (!string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim())
+                        && string.IsNullOrEmpty(ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1178)].ToString().Trim()))
                     {
                         flag = true;
                     }
@@ -100,18 +100,18 @@ namespace ZaltaVik.ViewModel
 
                 // Runs only when the system value is non-empty. The declaration column is compared
                 // with a differently named system column, and a mismatch stops the check.
-                if (!string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(11876)].ToString().Trim())
-                    && ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212))
-                    && ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212)].ToString().Trim()
-                        != lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(11876)].ToString().Trim())
+                if (!string.IsNullOrEmpty(lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(11876)].ToString().Trim())
+                    && ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(1212))
+                    && ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1212)].ToString().Trim()
+                        != lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(11876)].ToString().Trim())
                 {
-                    string tips = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12164)
-                        + ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1212)].ToString().Trim()
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12238)
-                        + (lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(11876)].ToString() == ""
-                            ? p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12150)
-                            : lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(11876)].ToString())
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12156);
+                    string tips = StringResources.HiddenStrings.Get(12164)
+                        + ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1212)].ToString().Trim()
+                        + StringResources.HiddenStrings.Get(12238)
+                        + (lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(11876)].ToString() == ""
+                            ? StringResources.HiddenStrings.Get(12150)
+                            : lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(11876)].ToString())
+                        + StringResources.HiddenStrings.Get(12156);
                     ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, tips,
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示信息, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.粗体感叹号,
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.确定);
@@ -121,17 +121,17 @@ namespace ZaltaVik.ViewModel
                 // Unlike the checks above, there is no emptiness guard, so an empty value on one
                 // side still counts as a difference. This is the only question whose confirmation
                 // sets flag.
-                if (ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1194))
-                    && ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1194)].ToString().Trim()
-                        != lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12270)].ToString().Trim())
+                if (ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(1194))
+                    && ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(1194)].ToString().Trim()
+                        != lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(12270)].ToString().Trim())
                 {
-                    string tips = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12290)
+                    string tips = StringResources.HiddenStrings.Get(12290)
                         + gzmzs
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12366)
-                        + (lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12270)].ToString() == ""
-                            ? p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12150)
-                            : lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12270)].ToString())
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12398);
+                        + StringResources.HiddenStrings.Get(12366)
+                        + (lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(12270)].ToString() == ""
+                            ? StringResources.HiddenStrings.Get(12150)
+                            : lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(12270)].ToString())
+                        + StringResources.HiddenStrings.Get(12398);
                     // The dialog returns bool?. Only an explicit true continues; false or a closed
                     // dialog (null) ends the check.
                     TipQuestion = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, tips,
@@ -149,18 +149,18 @@ namespace ZaltaVik.ViewModel
 
                 // The value from the system table is only a starting value. GetRdxxValue may
                 // overwrite it through the ref parameter before the comparison.
-                wnlsbh = lfWwz2YEi9().Tables[0].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12420)].ToString();
-                tfi2wXBUYY.GetRdxxValue(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12420), ref wnlsbh);
+                wnlsbh = lfWwz2YEi9().Tables[0].Rows[0][StringResources.HiddenStrings.Get(12420)].ToString();
+                tfi2wXBUYY.GetRdxxValue(StringResources.HiddenStrings.Get(12420), ref wnlsbh);
                 // The declaration value is trimmed but wnlsbh is not, so surrounding spaces in the
                 // system value still count as a mismatch.
-                if (ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Columns.Contains(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(34448))
-                    && ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(34448)].ToString().Trim() != wnlsbh)
+                if (ds.Tables[StringResources.HiddenStrings.Get(1166)].Columns.Contains(StringResources.HiddenStrings.Get(34448))
+                    && ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(34448)].ToString().Trim() != wnlsbh)
                 {
-                    string tips = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(34464)
-                        + ds.Tables[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1166)].Rows[0][p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(34448)].ToString().Trim()
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(34530)
-                        + (wnlsbh == "" ? p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12150) : wnlsbh)
-                        + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(12398);
+                    string tips = StringResources.HiddenStrings.Get(34464)
+                        + ds.Tables[StringResources.HiddenStrings.Get(1166)].Rows[0][StringResources.HiddenStrings.Get(34448)].ToString().Trim()
+                        + StringResources.HiddenStrings.Get(34530)
+                        + (wnlsbh == "" ? StringResources.HiddenStrings.Get(12150) : wnlsbh)
+                        + StringResources.HiddenStrings.Get(12398);
                     rdxxTip = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, tips,
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxCaption.提示信息, ElraDor.WPFWindow.ETRIMP_MessageBoxIcon.问号,
                                     ElraDor.WPFWindow.ETRIMP_MessageBoxButtons.是或否);
@@ -206,8 +206,8 @@ namespace ZaltaVik.ViewModel
                 foreach (DataRow item in sds.Tables[0].Rows)
                 {
                     // A row whose two columns are both empty adds no entry.
-                    if (item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)].ToString() == ""
-                        && item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString() == "")
+                    if (item[StringResources.HiddenStrings.Get(24034)].ToString() == ""
+                        && item[StringResources.HiddenStrings.Get(24048)].ToString() == "")
                     {
                         continue;
                     }
@@ -215,36 +215,36 @@ namespace ZaltaVik.ViewModel
                     // Each empty column is filled from the other. This writes back into the row of
                     // the returned DataSet, so callers sharing that table see the change. Example:
                     // ("", "A") becomes ("A", "A") and maps A to A.
-                    if (item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)].ToString() == ""
-                        && item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString() !="")
+                    if (item[StringResources.HiddenStrings.Get(24034)].ToString() == ""
+                        && item[StringResources.HiddenStrings.Get(24048)].ToString() !="")
                     {
-                        item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)] = item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString();
+                        item[StringResources.HiddenStrings.Get(24034)] = item[StringResources.HiddenStrings.Get(24048)].ToString();
                     }
 
-                    if (item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString() == ""
-                        && item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)].ToString() != "")
+                    if (item[StringResources.HiddenStrings.Get(24048)].ToString() == ""
+                        && item[StringResources.HiddenStrings.Get(24034)].ToString() != "")
                     {
-                        item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)] = item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)].ToString();
+                        item[StringResources.HiddenStrings.Get(24048)] = item[StringResources.HiddenStrings.Get(24034)].ToString();
                     }
 
                     // After the fill above, any row that reaches this point has both columns set,
                     // so the first column is the key.
-                    if (item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)].ToString() != "")
+                    if (item[StringResources.HiddenStrings.Get(24034)].ToString() != "")
                     {
                         // On duplicate keys the first row wins, and later rows with the same key
                         // are ignored instead of throwing from Add.
-                        if (!maps.ContainsKey(item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)].ToString()))
+                        if (!maps.ContainsKey(item[StringResources.HiddenStrings.Get(24034)].ToString()))
                         {
-                            maps.Add(item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24034)].ToString(),
-                           item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString());
+                            maps.Add(item[StringResources.HiddenStrings.Get(24034)].ToString(),
+                           item[StringResources.HiddenStrings.Get(24048)].ToString());
                         }
                     }
                     else
                     {
-                        if (!maps.ContainsKey(item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString()))
+                        if (!maps.ContainsKey(item[StringResources.HiddenStrings.Get(24048)].ToString()))
                         {
-                            maps.Add(item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString(),
-                           item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(24048)].ToString());
+                            maps.Add(item[StringResources.HiddenStrings.Get(24048)].ToString(),
+                           item[StringResources.HiddenStrings.Get(24048)].ToString());
                         }
                     }
                 }

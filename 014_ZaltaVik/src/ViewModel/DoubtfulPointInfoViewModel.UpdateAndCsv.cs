@@ -33,7 +33,7 @@ namespace ZaltaVik.ViewModel
             List<string> sqlist = new List<string>();
 
             sDate = GetNow();
-            sKeyCol = (string)kbqgQ4EaVwQX27bCUea(32108);
+            sKeyCol = (string)HiddenString(32108);
 
             for (int i = dt.Rows.Count - 1; i >= 0; i--)
             {
@@ -46,32 +46,32 @@ namespace ZaltaVik.ViewModel
                 if (state == DataRowState.Added)
                 {
                     string[] cols = new string[7];
-                    cols[0] = (string)kbqgQ4EaVwQX27bCUea(14510);
+                    cols[0] = (string)HiddenString(14510);
                     cols[1] = TabName;
-                    cols[2] = (string)kbqgQ4EaVwQX27bCUea(14538);
+                    cols[2] = (string)HiddenString(14538);
                     cols[3] = (string)fLCECU2srLQpF6kO0KZ(AyAlIVDquE, dt);
-                    cols[4] = (string)kbqgQ4EaVwQX27bCUea(14356);
+                    cols[4] = (string)HiddenString(14356);
                     cols[5] = (string)EBr2Cp2ONMqbKL9J0nY(AyAlIVDquE, dr);
-                    cols[6] = (string)kbqgQ4EaVwQX27bCUea(14098);
+                    cols[6] = (string)HiddenString(14098);
 
                     sSql = string.Concat(cols);
                     sqlist.Add(sSql);
                 }
                 else if (state == DataRowState.Modified)
                 {
-                    sSql = string.Concat(kbqgQ4EaVwQX27bCUea(15602), TabName, kbqgQ4EaVwQX27bCUea(32542), vjV22FGZTGIIEpoEXlC(dr, sDate));
+                    sSql = string.Concat(HiddenString(15602), TabName, HiddenString(32542), vjV22FGZTGIIEpoEXlC(dr, sDate));
 
                     if (sKeyCol != "")
                     {
                         object[] prm = new object[8];
                         prm[0] = sSql;
-                        prm[1] = kbqgQ4EaVwQX27bCUea(31836);
+                        prm[1] = HiddenString(31836);
                         prm[2] = sKeyCol;
-                        prm[3] = kbqgQ4EaVwQX27bCUea(30900);
+                        prm[3] = HiddenString(30900);
                         prm[4] = EscapeSql(dr[sKeyCol, DataRowVersion.Original]);
-                        prm[5] = kbqgQ4EaVwQX27bCUea(32556);
-                        prm[6] = EscapeSql(dr[(string)kbqgQ4EaVwQX27bCUea(32596)]);
-                        prm[7] = kbqgQ4EaVwQX27bCUea(13782);
+                        prm[5] = HiddenString(32556);
+                        prm[6] = EscapeSql(dr[(string)HiddenString(32596)]);
+                        prm[7] = HiddenString(13782);
 
                         sSql = string.Concat(prm);
                     }
@@ -79,9 +79,9 @@ namespace ZaltaVik.ViewModel
                     {
                         object[] cols2 = new object[4];
                         cols2[0] = sSql;
-                        cols2[1] = kbqgQ4EaVwQX27bCUea(32620);
-                        cols2[2] = EscapeSql(dr[(string)kbqgQ4EaVwQX27bCUea(32596)]);
-                        cols2[3] = kbqgQ4EaVwQX27bCUea(13782);
+                        cols2[1] = HiddenString(32620);
+                        cols2[2] = EscapeSql(dr[(string)HiddenString(32596)]);
+                        cols2[3] = HiddenString(13782);
 
                         sSql = string.Concat(cols2);
                     }
@@ -91,15 +91,15 @@ namespace ZaltaVik.ViewModel
                 else if (state == DataRowState.Deleted)
                 {
                     object[] delPrm = new object[9];
-                    delPrm[0] = kbqgQ4EaVwQX27bCUea(12696);
+                    delPrm[0] = HiddenString(12696);
                     delPrm[1] = TabName;
-                    delPrm[2] = kbqgQ4EaVwQX27bCUea(31836);
+                    delPrm[2] = HiddenString(31836);
                     delPrm[3] = sKeyCol;
-                    delPrm[4] = kbqgQ4EaVwQX27bCUea(30900);
+                    delPrm[4] = HiddenString(30900);
                     delPrm[5] = EscapeSql(dr[sKeyCol, DataRowVersion.Original]);
-                    delPrm[6] = kbqgQ4EaVwQX27bCUea(32662);
-                    delPrm[7] = EscapeSql(dr[(string)kbqgQ4EaVwQX27bCUea(32596), DataRowVersion.Original]);
-                    delPrm[8] = kbqgQ4EaVwQX27bCUea(13782);
+                    delPrm[6] = HiddenString(32662);
+                    delPrm[7] = EscapeSql(dr[(string)HiddenString(32596), DataRowVersion.Original]);
+                    delPrm[8] = HiddenString(13782);
 
                     sSql = string.Concat(delPrm);
                     sqlist.Add(sSql);
@@ -124,7 +124,7 @@ namespace ZaltaVik.ViewModel
 
             foreach (DataColumn postxt in dt.Columns)
             {
-                if (postxt.ColumnName == (string)kbqgQ4EaVwQX27bCUea(32704))
+                if (postxt.ColumnName == (string)HiddenString(32704))
                     continue;
 
                 if (K6lTcvGQQl4lLCOFFf2(postxt))
@@ -133,35 +133,35 @@ namespace ZaltaVik.ViewModel
                 if (oDnBrBGvOGFF1JyHVXg(postxt))
                     continue;
 
-                if (O6CXJpGx46vSqOv0WNl(TEoyoIGcStjbFrqmUtg(postxt), kbqgQ4EaVwQX27bCUea(32722)) >= 0)
+                if (O6CXJpGx46vSqOv0WNl(TEoyoIGcStjbFrqmUtg(postxt), HiddenString(32722)) >= 0)
                     continue;
 
-                if (O6CXJpGx46vSqOv0WNl(TEoyoIGcStjbFrqmUtg(postxt), kbqgQ4EaVwQX27bCUea(32728)) != -1)
+                if (O6CXJpGx46vSqOv0WNl(TEoyoIGcStjbFrqmUtg(postxt), HiddenString(32728)) != -1)
                     continue;
 
                 if (msg != "")
-                    msg += kbqgQ4EaVwQX27bCUea(12660);
+                    msg += HiddenString(12660);
 
                 string value = dr[postxt.ColumnName, DataRowVersion.Current].ToString();
 
                 if (postxt.DataType == typeof(string))
                 {
-                    msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(30900) + B5jISqG6OLMnNpiuv8a(AyAlIVDquE, value) + kbqgQ4EaVwQX27bCUea(13782);
+                    msg += postxt.ColumnName + HiddenString(30900) + B5jISqG6OLMnNpiuv8a(AyAlIVDquE, value) + HiddenString(13782);
                 }
                 else if (postxt.DataType == typeof(DateTime))
                 {
                     if (value == "")
-                        msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(32734) + kbqgQ4EaVwQX27bCUea(32740);
+                        msg += postxt.ColumnName + HiddenString(32734) + HiddenString(32740);
                     else
-                        msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(30900) + Convert.ToDateTime(value).ToString((string)kbqgQ4EaVwQX27bCUea(24374)) + kbqgQ4EaVwQX27bCUea(13782);
+                        msg += postxt.ColumnName + HiddenString(30900) + Convert.ToDateTime(value).ToString((string)HiddenString(24374)) + HiddenString(13782);
                 }
                 else if (postxt.DataType == typeof(bool))
                 {
-                    msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(30900) + eRZbjlGLllXRna0qapj(AyAlIVDquE, value) + kbqgQ4EaVwQX27bCUea(13782);
+                    msg += postxt.ColumnName + HiddenString(30900) + eRZbjlGLllXRna0qapj(AyAlIVDquE, value) + HiddenString(13782);
                 }
                 else
                 {
-                    msg += postxt.ColumnName + kbqgQ4EaVwQX27bCUea(32734);
+                    msg += postxt.ColumnName + HiddenString(32734);
 
                     if (value == "")
                         msg += 0;
@@ -170,7 +170,7 @@ namespace ZaltaVik.ViewModel
                 }
             }
 
-            msg += kbqgQ4EaVwQX27bCUea(32752) + suffix + kbqgQ4EaVwQX27bCUea(13782);
+            msg += HiddenString(32752) + suffix + HiddenString(13782);
 
             return msg;
         }

@@ -43,11 +43,11 @@ namespace ZaltaVik.ViewModel
                 {
                     if (IsSelnoLixEnabled())
                     {
-                        Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(SelectedDataItem.skssqy_nsrsbh, SelectedDataItem.sbym, SelectedDataItem.ycsb_id, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42102));
+                        Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(SelectedDataItem.skssqy_nsrsbh, SelectedDataItem.sbym, SelectedDataItem.ycsb_id, StringResources.HiddenStrings.Get(42102));
                         // When the upload result holds this key, the method ends loading and
                         // returns, so the finished tip, the screenshot capture and the requery
                         // are all skipped.
-                        if (uploadResult.ContainsKey(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(894)))
+                        if (uploadResult.ContainsKey(StringResources.HiddenStrings.Get(894)))
                         {
                             Application.Current.Dispatcher.Invoke(new Action(ShowDeclareUploadedTip));
                             Application.Current.Dispatcher.Invoke(new Action(EndDeclareLoading));
@@ -57,15 +57,15 @@ namespace ZaltaVik.ViewModel
                         // The payload dictionary is extended with Add, so a key already returned
                         // by XtaiUpdataLoadingAmt would throw and land in the catch.
                         System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(SelectedDataItem.skssqy_nsrsbh, "", ETRIMP_Common.CommonEnum.EnterpriseExportType.正常企业);
-                        resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
-                        resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1332), SelectedDataItem.skssqy_nsrsbh);
+                        resultData.Add(StringResources.HiddenStrings.Get(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
+                        resultData.Add(StringResources.HiddenStrings.Get(1332), SelectedDataItem.skssqy_nsrsbh);
 
                         WebCommAddDataMsgEntity webCommAddDataMsgEntity = new WebCommAddDataMsgEntity();
                         webCommAddDataMsgEntity.msgTitle = "";
                         webCommAddDataMsgEntity.custProp = JsonConvert.SerializeObject(resultData);
 
                         WebCommAddEntity webCommAddEntity = new WebCommAddEntity();
-                        webCommAddEntity.msgType = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42132);
+                        webCommAddEntity.msgType = StringResources.HiddenStrings.Get(42132);
                         webCommAddEntity.entId = GlobalSystemParam.XTTSAISettings.EntId;
                         webCommAddEntity.baseObj = GlobalSystemParam.XTTSAISettings.BaseObj;
                         webCommAddEntity.reqFormId = SelectedDataItem.ycsb_id;
@@ -75,10 +75,10 @@ namespace ZaltaVik.ViewModel
                         // to the Msg13 and Msg14 messages used by the push.
                         webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg15.ToString();
                         webCommAddEntity.dataMsg = webCommAddDataMsgEntity;
-                        webCommAddEntity.wfTitle = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42144);
+                        webCommAddEntity.wfTitle = StringResources.HiddenStrings.Get(42144);
                         // The response is ignored, so a messaging failure does not stop the
                         // finished tip or the requery.
-                        _platformProcessing.XtaiInstantMessaging(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42164), webCommAddEntity);
+                        _platformProcessing.XtaiInstantMessaging(StringResources.HiddenStrings.Get(42164), webCommAddEntity);
                     }
 
                     Application.Current.Dispatcher.BeginInvoke(new Action(ShowDeclareFinishedTip)).Wait();
@@ -97,7 +97,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception ex)
             {
-                ETRIMP_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(35828));
+                ETRIMP_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, StringResources.HiddenStrings.Get(35828));
                 Application.Current.Dispatcher.BeginInvoke(new Action(ShowDeclareErrorTip)).Wait();
             }
             Application.Current.Dispatcher.Invoke(new Action(EndDeclareLoading));
@@ -143,10 +143,10 @@ namespace ZaltaVik.ViewModel
             {
                 if (IsSelnoLixEnabled())
                 {
-                    Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(kJ6ND3K0MW.skssqy_nsrsbh, kJ6ND3K0MW.sbym, kJ6ND3K0MW.ycsb_id, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43110));
+                    Dictionary<string, object> uploadResult = _platformProcessing.XtaiUploadMXToJaldaza(kJ6ND3K0MW.skssqy_nsrsbh, kJ6ND3K0MW.sbym, kJ6ND3K0MW.ycsb_id, StringResources.HiddenStrings.Get(43110));
                     // A marker key in the upload result means the data was already uploaded; the
                     // method ends the push loading state and returns.
-                    if (uploadResult.ContainsKey(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(894)))
+                    if (uploadResult.ContainsKey(StringResources.HiddenStrings.Get(894)))
                     {
                         Application.Current.Dispatcher.Invoke(new Action(ShowPushUploadedTip));
                         Application.Current.Dispatcher.Invoke(new Action(EndPushLoading));
@@ -155,8 +155,8 @@ namespace ZaltaVik.ViewModel
 
                     Dictionary<string, object> resultApiSelnoLix = null;
                     System.Collections.Generic.Dictionary<string, object> resultData = new PlatformProcessing().XtaiUpdataLoadingAmt(kJ6ND3K0MW.skssqy_nsrsbh, "", ETRIMP_Common.CommonEnum.EnterpriseExportType.正常企业);
-                    resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
-                    resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(1332), kJ6ND3K0MW.skssqy_nsrsbh);
+                    resultData.Add(StringResources.HiddenStrings.Get(42112), GlobalSystemParam.XTTSAISettings.EnterpriseAuthId);
+                    resultData.Add(StringResources.HiddenStrings.Get(1332), kJ6ND3K0MW.skssqy_nsrsbh);
 
                     var ydXXList = RnCNV0inCL.GetSyncYDBySbym(kJ6ND3K0MW.sbym);
                     if (ydXXList != null && ydXXList.Count > 0)
@@ -179,11 +179,11 @@ namespace ZaltaVik.ViewModel
                             // Counts are taken from the record list itself; the second and fourth
                             // entries are always zero here. For 12 records, the three count
                             // entries all hold 12.
-                            resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43120), ydXXList.Count);
-                            resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43134), 0);
-                            resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43154), ydXXList.Count);
-                            resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43176), 0);
-                            resultData.Add(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43202), ydXXList.Count);
+                            resultData.Add(StringResources.HiddenStrings.Get(43120), ydXXList.Count);
+                            resultData.Add(StringResources.HiddenStrings.Get(43134), 0);
+                            resultData.Add(StringResources.HiddenStrings.Get(43154), ydXXList.Count);
+                            resultData.Add(StringResources.HiddenStrings.Get(43176), 0);
+                            resultData.Add(StringResources.HiddenStrings.Get(43202), ydXXList.Count);
                             WebCommAddDataMsgEntity webCommAddDataMsg = new WebCommAddDataMsgEntity();
                             webCommAddDataMsg.msgTitle = "";
                             webCommAddDataMsg.custProp = JsonConvert.SerializeObject(resultData);
@@ -207,7 +207,7 @@ namespace ZaltaVik.ViewModel
                             }
 
                             WebCommAddEntity webCommAddEntity = new WebCommAddEntity();
-                            webCommAddEntity.msgType = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42132);
+                            webCommAddEntity.msgType = StringResources.HiddenStrings.Get(42132);
                             webCommAddEntity.entId = GlobalSystemParam.XTTSAISettings.EntId;
                             webCommAddEntity.baseObj = GlobalSystemParam.XTTSAISettings.BaseObj;
                             webCommAddEntity.taxpayerId = kJ6ND3K0MW.skssqy_nsrsbh;
@@ -216,8 +216,8 @@ namespace ZaltaVik.ViewModel
                             webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg14.ToString();
                             webCommAddEntity.custProp = fjInfo;
                             webCommAddEntity.dataMsg = webCommAddDataMsg;
-                            webCommAddEntity.wfTitle = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42144);
-                            resultApiSelnoLix = _platformProcessing.XtaiInstantMessaging(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42164), webCommAddEntity);
+                            webCommAddEntity.wfTitle = StringResources.HiddenStrings.Get(42144);
+                            resultApiSelnoLix = _platformProcessing.XtaiInstantMessaging(StringResources.HiddenStrings.Get(42164), webCommAddEntity);
                         }
                     }
                     else
@@ -227,7 +227,7 @@ namespace ZaltaVik.ViewModel
                         webCommAddDataMsg.custProp = JsonConvert.SerializeObject(resultData);
 
                         WebCommAddEntity webCommAddEntity = new WebCommAddEntity();
-                        webCommAddEntity.msgType = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42132);
+                        webCommAddEntity.msgType = StringResources.HiddenStrings.Get(42132);
                         webCommAddEntity.entId = GlobalSystemParam.XTTSAISettings.EntId;
                         webCommAddEntity.baseObj = GlobalSystemParam.XTTSAISettings.BaseObj;
                         webCommAddEntity.taxpayerId = kJ6ND3K0MW.skssqy_nsrsbh;
@@ -235,20 +235,20 @@ namespace ZaltaVik.ViewModel
                         webCommAddEntity.taxPeriod = kJ6ND3K0MW.sbym;
                         webCommAddEntity.reqFormIndex = ETRIMP_Common.CommonEnum.SelnoLixAIMsgCode.Msg13.ToString();
                         webCommAddEntity.dataMsg = webCommAddDataMsg;
-                        webCommAddEntity.wfTitle = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42144);
-                        resultApiSelnoLix = _platformProcessing.XtaiInstantMessaging(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(42164), webCommAddEntity);
+                        webCommAddEntity.wfTitle = StringResources.HiddenStrings.Get(42144);
+                        resultApiSelnoLix = _platformProcessing.XtaiInstantMessaging(StringResources.HiddenStrings.Get(42164), webCommAddEntity);
                     }
 
                     // Success is judged only by the presence of one key in the response; a null
                     // response or a missing key both count as failure.
-                    if (resultApiSelnoLix != null && resultApiSelnoLix.ContainsKey(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(858)))
+                    if (resultApiSelnoLix != null && resultApiSelnoLix.ContainsKey(StringResources.HiddenStrings.Get(858)))
                     {
                         //获取的申报截图
                         var shyd_fkList = RnCNV0inCL.GetYDNScreeshot(kJ6ND3K0MW.ycsb_id);
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
-                            string info = p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(9642) + shyd_fkList.skssqy_mc + p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43478) + shyd_fkList.skssqy_nsrsbh;
-                            MessageDxWindow.ShowSuccessMessage(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43550), info);
+                            string info = StringResources.HiddenStrings.Get(9642) + shyd_fkList.skssqy_mc + StringResources.HiddenStrings.Get(43478) + shyd_fkList.skssqy_nsrsbh;
+                            MessageDxWindow.ShowSuccessMessage(StringResources.HiddenStrings.Get(43550), info);
                         }));
                     }
                     else
@@ -262,7 +262,7 @@ namespace ZaltaVik.ViewModel
             }
             catch (Exception ex)
             {
-                ETRIMP_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(35854));
+                ETRIMP_ControlLibrary.Helper.LoggerHelper.WriteLogError(ex, StringResources.HiddenStrings.Get(35854));
                 Application.Current.Dispatcher.BeginInvoke(new Action(ShowPushErrorTip)).Wait();
                 Application.Current.Dispatcher.Invoke(new Action(EndPushLoadingOnError));
             }
@@ -274,7 +274,7 @@ namespace ZaltaVik.ViewModel
         /// </summary>
         private Dictionary<string, string> LoadColumnExcel()
         {
-            var data = new DeclarationProgressBizLogic().LoadEntitiesDictionary(p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(36488), p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(33876));
+            var data = new DeclarationProgressBizLogic().LoadEntitiesDictionary(StringResources.HiddenStrings.Get(36488), StringResources.HiddenStrings.Get(33876));
             Dictionary<string, string> d = new Dictionary<string, string>();
             if (null != data)
             {
@@ -282,11 +282,11 @@ namespace ZaltaVik.ViewModel
                 // checked fields are all non-empty become export columns; a duplicate key among
                 // them makes Dictionary.Add throw, which the push method's catch turns into the
                 // push error tip.
-                var dataColumn = data.Values.Where(row => row[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(36534)] == p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(43858) && row[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(33876)] != "" && row[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(32078)] != "" && row[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(33876)] != ""
-                && row[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(34594)] != "");
+                var dataColumn = data.Values.Where(row => row[StringResources.HiddenStrings.Get(36534)] == StringResources.HiddenStrings.Get(43858) && row[StringResources.HiddenStrings.Get(33876)] != "" && row[StringResources.HiddenStrings.Get(32078)] != "" && row[StringResources.HiddenStrings.Get(33876)] != ""
+                && row[StringResources.HiddenStrings.Get(34594)] != "");
                 foreach (var item in dataColumn)
                 {
-                    d.Add(item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(32078)], item[p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(33876)]);
+                    d.Add(item[StringResources.HiddenStrings.Get(32078)], item[StringResources.HiddenStrings.Get(33876)]);
                 }
             }
             return d;

@@ -65,9 +65,9 @@ namespace ZaltaVik.ViewModel
             get { return _currentDataSource ?? (_currentDataSource = new DeclarationDataSource(this)); }
         }
 
-        private static string NbTG0UUQMgu4SuxUIqU(int id)
+        private static string HiddenString(int id)
         {
-            return p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>查询: the search countdown, then the query on the tax platform.</summary>

@@ -122,7 +122,7 @@ namespace ZaltaVik.ViewModel
         /// <summary>
         /// 操作区时间控件的title
         /// </summary>
-        private string _mtssbymText = NbTG0UUQMgu4SuxUIqU(39678);
+        private string _mtssbymText = HiddenString(39678);
 
         /// <summary>
         /// 操作区时间控件的title
@@ -133,7 +133,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _mtssbymText = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39364));
+                RaisePropertyChanged(HiddenString(39364));
             }
         }
 
@@ -151,7 +151,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _tabTZName = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(41252));
+                RaisePropertyChanged(HiddenString(41252));
             }
         }
 
@@ -169,7 +169,7 @@ namespace ZaltaVik.ViewModel
              set 
              {
                 sbYm = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(148));
+                RaisePropertyChanged(HiddenString(148));
              } 
         }
 
@@ -187,7 +187,7 @@ namespace ZaltaVik.ViewModel
              set
              {
                  this._statusDic = value;
-                 this.RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39390));
+                 this.RaisePropertyChanged(HiddenString(39390));
              }
         }
 
@@ -205,7 +205,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _stateSelected = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(37846));
+                RaisePropertyChanged(HiddenString(37846));
             }
         }
 
@@ -223,7 +223,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _stateSelectedIndex = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39412));
+                RaisePropertyChanged(HiddenString(39412));
             }
         }
 
@@ -241,7 +241,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 this._isPreDeclarationCheck = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(37512));
+                RaisePropertyChanged(HiddenString(37512));
             }
         }
 
@@ -275,7 +275,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _dataGridColumns = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39452));
+                RaisePropertyChanged(HiddenString(39452));
             }
         }
 
@@ -293,7 +293,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 this._dataGridCollection = value;
-                this.RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39486));
+                this.RaisePropertyChanged(HiddenString(39486));
             } 
         }
 
@@ -311,7 +311,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 _selectedDataItem = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39526));
+                RaisePropertyChanged(HiddenString(39526));
             }
         }
 
@@ -335,7 +335,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 _pageCurrent = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(37760));
+                RaisePropertyChanged(HiddenString(37760));
             }
         }
 
@@ -354,7 +354,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 _pageSize = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(37786));
+                RaisePropertyChanged(HiddenString(37786));
             }
         }
 
@@ -373,7 +373,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 _nMax = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(37806));
+                RaisePropertyChanged(HiddenString(37806));
             }
         }
 
@@ -408,7 +408,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 _pageSizeList = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(37818));
+                RaisePropertyChanged(HiddenString(37818));
             }
         }
 
@@ -426,7 +426,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 this._waitImg = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(33794));
+                RaisePropertyChanged(HiddenString(33794));
             }
         }
 
@@ -444,7 +444,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _sDate = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39562));
+                RaisePropertyChanged(HiddenString(39562));
             }
         }
 
@@ -462,14 +462,14 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _eDate = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39576));
+                RaisePropertyChanged(HiddenString(39576));
             }
         }
 
         /// <summary>
         /// 操作区查询的内容(纳税人识别号、纳税人名称、随机码)
         /// </summary>
-        private string _searchContent = NbTG0UUQMgu4SuxUIqU(632);
+        private string _searchContent = HiddenString(632);
 
         /// <summary>
         /// 操作区查询的内容(纳税人识别号、纳税人名称、随机码)
@@ -480,7 +480,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 _searchContent = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39590));
+                RaisePropertyChanged(HiddenString(39590));
             }
         }
 
@@ -498,7 +498,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 this._searchEnable = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39620));
+                RaisePropertyChanged(HiddenString(39620));
             }
         }
 
@@ -516,7 +516,7 @@ namespace ZaltaVik.ViewModel
             set
             {
                 this._refreshEnable = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(39648));
+                RaisePropertyChanged(HiddenString(39648));
             }
         }
 
@@ -534,7 +534,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _detectJQVisibility = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(42728));
+                RaisePropertyChanged(HiddenString(42728));
             }
         }
 
@@ -552,7 +552,7 @@ namespace ZaltaVik.ViewModel
             set 
             { 
                 _dqUploadVisibility = value;
-                RaisePropertyChanged(NbTG0UUQMgu4SuxUIqU(42768));
+                RaisePropertyChanged(HiddenString(42768));
             }
         }
 
@@ -596,7 +596,7 @@ namespace ZaltaVik.ViewModel
             InitializeControls();
             SetDataGridColumns();//操作区DataGrid列头的查询条件和Header对应
             SetStatusDic();//操作区申报状态下拉框的数据源绑定
-            DeclarationProgressSorting = NbTG0UUQMgu4SuxUIqU(39702); //操作区主体数据的默认排序条件
+            DeclarationProgressSorting = HiddenString(39702); //操作区主体数据的默认排序条件
             SetDefualtValue();
 
             //设置定时器
@@ -624,13 +624,13 @@ namespace ZaltaVik.ViewModel
             // A state of more than five characters counts as declared only when its first five
             // characters match the marker string. A state of exactly five characters matches
             // neither branch, so the flag keeps its default value of false.
-            if (checkState.Length > 5 && checkState.Substring(0, 5).Equals(NbTG0UUQMgu4SuxUIqU(42808)))
+            if (checkState.Length > 5 && checkState.Substring(0, 5).Equals(HiddenString(42808)))
             {
                 // Going through the property rather than the field also reveals the action
                 // buttons, because the setter shows them whenever the flag becomes true.
                 IsHaveDeclareTheScreenshots = true;
             }
-            else if (checkState.Length < 5 && GlobalSystemParam.TheAreaCode.Equals(NbTG0UUQMgu4SuxUIqU(42822)))
+            else if (checkState.Length < 5 && GlobalSystemParam.TheAreaCode.Equals(HiddenString(42822)))
             {
                 IsHaveDeclareTheScreenshots = true;
             }

@@ -1,6 +1,6 @@
 // Members of WinYZQFKViewModel.FeedbackProcessing (fkxx_cl, the hand-pass feedback of the SC reply) used there and declared nowhere,
 // written from their uses. Built together with .14. GetText goes through the hidden-string provider
-// (p2Ztdq4TU0D1imLCa66, returns string.Empty): nothing decoded.
+// (StringResources, returns string.Empty): nothing decoded.
 using System;
 using System.Data;
 using System.Text;
@@ -14,7 +14,7 @@ namespace ZaltaVik.ViewModel
     {
         private static string GetText(int id)
         {
-            return p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>the local data the hand-pass feedback reads (its statements are hidden strings)</summary>

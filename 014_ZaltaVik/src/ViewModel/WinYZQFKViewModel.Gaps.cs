@@ -83,7 +83,7 @@ namespace ZaltaVik.ViewModel
         /// <summary>hidden strings: the program's provider (string.Empty)</summary>
         private static string GetResourceString(int id)
         {
-            return p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(id);
+            return StringResources.HiddenStrings.Get(id);
         }
     }
 

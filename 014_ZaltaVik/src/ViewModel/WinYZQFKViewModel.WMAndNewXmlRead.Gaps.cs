@@ -1,6 +1,6 @@
 // Members of WinYZQFKViewModel.WMAndNewXmlRead (Read_NewXML, the read of the client's filled-in files that .FeedbackRead FK_NewRead calls)
 // that are used there and declared nowhere, written from their uses. Built together with .6.
-// DecryptString goes through the hidden-string provider (p2Ztdq4TU0D1imLCa66, returns string.Empty): nothing decoded.
+// DecryptString goes through the hidden-string provider (StringResources, returns string.Empty): nothing decoded.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -20,7 +20,7 @@ namespace ZaltaVik.ViewModel
 
         private static string DecryptString(int id)
         {
-            return p2Ztdq4TU0D1imLCa66.jtn8ab4omtFGd8Q7H3r.WdmXGu4k0m(id);
+            return StringResources.HiddenStrings.Get(id);
         }
 
         /// <summary>gives a sheet's (cleared) data set the one table its rows are read into</summary>

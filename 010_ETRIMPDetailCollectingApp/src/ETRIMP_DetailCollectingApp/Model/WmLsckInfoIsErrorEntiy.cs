@@ -462,10 +462,10 @@ namespace ETRIMP_DetailCollectingApp.Model
         private static string GetText(int id)
         {
             // The id is resolved to a string through
-            // SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA and cast to string. Every setter
+            // StringResources.HiddenStrings.Get and cast to string. Every setter
             // passes its result to RaisePropertyChanged as the changed property's name. The cast
             // throws if the lookup returns something other than a string or null.
-            return (string)SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(id);
+            return (string)StringResources.HiddenStrings.Get(id);
         }
     }
 }

@@ -213,7 +213,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // Errors are logged and swallowed here. The grid keeps whatever it was last bound
                 // to.
-                fORVAL5uUXUKSmDp1X0(ex, mfEP5PZ0D1gOwqpdiwO(41906));
+                fORVAL5uUXUKSmDp1X0(ex, HiddenString(41906));
                 // Clears the wait indicator on failure as well, so the screen is not left showing
                 // it.
                 Application.Current.Dispatcher.Invoke(new Action(HideWaitImgOnError));
@@ -240,10 +240,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             catch (Exception ex)
             {
-                fORVAL5uUXUKSmDp1X0(ex, mfEP5PZ0D1gOwqpdiwO(6662));
+                fORVAL5uUXUKSmDp1X0(ex, HiddenString(6662));
                 // Unlike CancelSbWM, a failure is logged and then rethrown wrapped, so the caller
                 // has to handle the exception.
-                throw new System.Exception((string)mfEP5PZ0D1gOwqpdiwO(7412), ex);
+                throw new System.Exception((string)HiddenString(7412), ex);
             }
         }
 
@@ -260,13 +260,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // A count above zero for this month means the user must confirm before the
                 // withdrawal goes on.
-                var IsCancelPermission = BxXF1raFo2.RecordSql((string)mfEP5PZ0D1gOwqpdiwO(7272), string.Format((string)mfEP5PZ0D1gOwqpdiwO(41546), sb_ym));
+                var IsCancelPermission = BxXF1raFo2.RecordSql((string)HiddenString(7272), string.Format((string)HiddenString(41546), sb_ym));
                 if (IsCancelPermission > 0)
                 {
                     var IsCancel = false;
                     // Any answer other than OK counts as a cancel. The dialog runs on the UI
                     // thread, and the result is read after Invoke returns.
-                    Application.Current.Dispatcher.Invoke(new Action(() => { IsCancel = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)mfEP5PZ0D1gOwqpdiwO(14110), ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK) != ElraDor.WPFWindow.Buttons.Ok.ToString(); }));
+                    Application.Current.Dispatcher.Invoke(new Action(() => { IsCancel = ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)HiddenString(14110), ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK) != ElraDor.WPFWindow.Buttons.Ok.ToString(); }));
                     if (IsCancel)
                     {
                         // When the user cancels, the method returns false before any check or
@@ -276,10 +276,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 var TSCode = new Dictionary<string, string>()
                 {
-                     { (string)mfEP5PZ0D1gOwqpdiwO(35372), (string)mfEP5PZ0D1gOwqpdiwO(50580) },
-                     { (string)mfEP5PZ0D1gOwqpdiwO(6938), (string)mfEP5PZ0D1gOwqpdiwO(50420) },
-                     { (string)mfEP5PZ0D1gOwqpdiwO(7004), (string)mfEP5PZ0D1gOwqpdiwO(50352) },
-                     { (string)mfEP5PZ0D1gOwqpdiwO(7030), (string)mfEP5PZ0D1gOwqpdiwO(50374) }
+                     { (string)HiddenString(35372), (string)HiddenString(50580) },
+                     { (string)HiddenString(6938), (string)HiddenString(50420) },
+                     { (string)HiddenString(7004), (string)HiddenString(50352) },
+                     { (string)HiddenString(7030), (string)HiddenString(50374) }
                 };
                 // A batch that fails this check for these tables is refused. A message is shown
                 // and false is returned with nothing changed.
@@ -312,42 +312,42 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // original key. Every other key gets the four-argument overload with true.
                 foreach (var item in TSCode)
                 {
-                    if ((string)mfEP5PZ0D1gOwqpdiwO(6722) == item.Key)
+                    if ((string)HiddenString(6722) == item.Key)
                     {
-                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)mfEP5PZ0D1gOwqpdiwO(36192), (string)mfEP5PZ0D1gOwqpdiwO(36180)), item.Key, sb_ym, sb_pc));
+                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)HiddenString(36192), (string)HiddenString(36180)), item.Key, sb_ym, sb_pc));
                         continue;
                     }
-                    if ((string)mfEP5PZ0D1gOwqpdiwO(35372) == item.Key)
+                    if ((string)HiddenString(35372) == item.Key)
                     {
-                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)mfEP5PZ0D1gOwqpdiwO(36192), (string)mfEP5PZ0D1gOwqpdiwO(36180)), item.Key, sb_ym, sb_pc));
+                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)HiddenString(36192), (string)HiddenString(36180)), item.Key, sb_ym, sb_pc));
                         continue;
                     }
-                    if ((string)mfEP5PZ0D1gOwqpdiwO(6838) == item.Key)
+                    if ((string)HiddenString(6838) == item.Key)
                     {
-                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)mfEP5PZ0D1gOwqpdiwO(36192), (string)mfEP5PZ0D1gOwqpdiwO(36180)), item.Key, sb_ym, sb_pc));
+                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)HiddenString(36192), (string)HiddenString(36180)), item.Key, sb_ym, sb_pc));
                         continue;
                     }
-                    if ((string)mfEP5PZ0D1gOwqpdiwO(20372) == item.Key)
+                    if ((string)HiddenString(20372) == item.Key)
                     {
-                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)mfEP5PZ0D1gOwqpdiwO(36192), (string)mfEP5PZ0D1gOwqpdiwO(36180)), item.Key, sb_ym, sb_pc));
+                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)HiddenString(36192), (string)HiddenString(36180)), item.Key, sb_ym, sb_pc));
                         continue;
                     }
-                    if ((string)mfEP5PZ0D1gOwqpdiwO(20318) == item.Key)
+                    if ((string)HiddenString(20318) == item.Key)
                     {
-                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)mfEP5PZ0D1gOwqpdiwO(36192), (string)mfEP5PZ0D1gOwqpdiwO(36180)), item.Key, sb_ym, sb_pc));
+                        eventList.Add(BxXF1raFo2.UpdateSql(item.Key.Replace((string)HiddenString(36192), (string)HiddenString(36180)), item.Key, sb_ym, sb_pc));
                         continue;
                     }
                     eventList.Add(BxXF1raFo2.UpdateSql(item.Key, sb_ym, sb_pc, true));
                 }
                 // The undo rows are read before any collected statement runs, so they reflect the
                 // batch as it was before the withdrawal.
-                var unDoDt = (DataTable)BxXF1raFo2.GetUndoListQueryList((string)mfEP5PZ0D1gOwqpdiwO(35372), string.Format((string)mfEP5PZ0D1gOwqpdiwO(41572), sb_ym, sb_pc), "").Tables[0];
+                var unDoDt = (DataTable)BxXF1raFo2.GetUndoListQueryList((string)HiddenString(35372), string.Format((string)HiddenString(41572), sb_ym, sb_pc), "").Tables[0];
                 // This statement is keyed by month and batch joined with no separator. For
                 // example, "202401" and "01" give "20240101".
-                eventList.Add(BxXF1raFo2.UpdateSql((string)mfEP5PZ0D1gOwqpdiwO(35372), string.Concat(sb_ym, sb_pc)));
+                eventList.Add(BxXF1raFo2.UpdateSql((string)HiddenString(35372), string.Concat(sb_ym, sb_pc)));
                 foreach (DataRow dr in unDoDt.Rows)
                 {
-                    var rg = dr[(string)mfEP5PZ0D1gOwqpdiwO(6588)].ToString();
+                    var rg = dr[(string)HiddenString(6588)].ToString();
                     // Values of 18 characters or fewer are skipped, and so is an empty string from
                     // DBNull. A 20-character value splits into its first 10 characters and the
                     // remaining 10.
@@ -357,7 +357,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     }
                     // This runs once for each undo row while the loop goes on, before the
                     // collected statements are executed.
-                    XxouVAL8mYOmUE2Vghc(BxXF1raFo2, rg.Substring(0, 10), rg.Substring(10), dr[(string)mfEP5PZ0D1gOwqpdiwO(2190)].ToString());
+                    XxouVAL8mYOmUE2Vghc(BxXF1raFo2, rg.Substring(0, 10), rg.Substring(10), dr[(string)HiddenString(2190)].ToString());
                 }
                 // Success means the combined execution reported more than zero affected rows. Zero
                 // counts as a failure even when no exception occurred.
@@ -370,7 +370,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // Any exception, including one from the confirmation dialog or the checks, is
                 // logged, and false is returned instead of being thrown.
-                fORVAL5uUXUKSmDp1X0(ex, mfEP5PZ0D1gOwqpdiwO(49534));
+                fORVAL5uUXUKSmDp1X0(ex, HiddenString(49534));
                 return false;
             }
 
@@ -389,9 +389,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             Type type = e.GetType();
             // A result above zero blocks the change. The message box is shown directly, with no
             // dispatcher, so this must be called on the UI thread.
-            if (kkLVYILmyluTfRq4StE(BxXF1raFo2, type.GetProperty((string)mfEP5PZ0D1gOwqpdiwO(9890)).GetValue(e, null).ToString(), type.GetProperty((string)mfEP5PZ0D1gOwqpdiwO(10024)).GetValue(e, null).ToString()) > 0)
+            if (kkLVYILmyluTfRq4StE(BxXF1raFo2, type.GetProperty((string)HiddenString(9890)).GetValue(e, null).ToString(), type.GetProperty((string)HiddenString(10024)).GetValue(e, null).ToString()) > 0)
             {
-                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)mfEP5PZ0D1gOwqpdiwO(10038), ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
+                ElraDor.WPFWindow.ETRIMP_MessageBoxWPF.Show(null, (string)HiddenString(10038), ETRIMP_MessageBoxCaption.Tip, ETRIMP_MessageBoxIcon.Information, ETRIMP_MessageBoxButtons.OK);
                 return false;
             }
             return true;

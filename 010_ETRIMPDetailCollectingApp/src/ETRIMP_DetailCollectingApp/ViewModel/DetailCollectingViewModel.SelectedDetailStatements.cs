@@ -42,7 +42,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             foreach (var entry in SelectedDC)
             {
                 position++;
-                if ((string)gKK9mYgbIobpnqTenr0(((object)entry.Value).GetType()) == (string)mbsYeL09GGLPFnpJwd(460))
+                if ((string)gKK9mYgbIobpnqTenr0(((object)entry.Value).GetType()) == (string)HiddenString(460))
                 {
                     lastDeclarationIndex = position;
                 }
@@ -65,7 +65,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         continue;
                     }
 
-                    if (typeName == (string)mbsYeL09GGLPFnpJwd(460))
+                    if (typeName == (string)HiddenString(460))
                     {
                         DetailEntities.SC.hwcksb_info declaration = (DetailEntities.SC.hwcksb_info)(object)item.Value;
                         // The choice of this field decides whether the declaration is batched by
@@ -73,15 +73,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // statement sets when the batch is flushed.
                         if (hGVVkZYLagJoYltP9Ze(ULf1gDY5mTRqa4Hvlqm(declaration)))
                         {
-                            gZPU8wrE2ITPdKQ0ri8(plainKeys, mbsYeL09GGLPFnpJwd(8222), YB3iokY0YxKpp2aZZTH(declaration));
+                            gZPU8wrE2ITPdKQ0ri8(plainKeys, HiddenString(8222), YB3iokY0YxKpp2aZZTH(declaration));
                         }
                         else
                         {
-                            gZPU8wrE2ITPdKQ0ri8(linkedKeys, mbsYeL09GGLPFnpJwd(8222), ULf1gDY5mTRqa4Hvlqm(declaration));
+                            gZPU8wrE2ITPdKQ0ri8(linkedKeys, HiddenString(8222), ULf1gDY5mTRqa4Hvlqm(declaration));
                         }
 
                         // Queued for every declaration record, independent of the batching below.
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(460), BMxF6lrv34stJexkUNe(declaration)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(460), BMxF6lrv34stJexkUNe(declaration)));
 
                         // Flushes a batch every 5000 records, or at the last declaration record
                         // in the selection, so keys gathered since the last multiple of 5000 are
@@ -115,40 +115,40 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             }
                         }
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(486))
+                    else if (typeName == (string)HiddenString(486))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(486), qhtROLrstQy9HA1CN5f((DetailEntities.SC.cysm_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(486), qhtROLrstQy9HA1CN5f((DetailEntities.SC.cysm_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4242))
+                    else if (typeName == (string)HiddenString(4242))
                     {
                         DetailEntities.SC.cmdy_info commodity = (DetailEntities.SC.cmdy_info)(object)item.Value;
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4242), JxubohYggVk6pWjWMoi(commodity)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4242), JxubohYggVk6pWjWMoi(commodity)));
                         // Which commodity field is used, and which statement is queued, depends on
                         // whether the first field is empty.
                         if (hGVVkZYLagJoYltP9Ze(AQg6q7kQF8GvKjsecYX(commodity)))
                         {
-                            FqixLSHaUT.Add((string)a6AAVbk3KnESG6u4hPm(Du5YJKCoHw, ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(13010), llG8gukcsmWQ4h2nGCG(commodity))));
+                            FqixLSHaUT.Add((string)a6AAVbk3KnESG6u4hPm(Du5YJKCoHw, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), llG8gukcsmWQ4h2nGCG(commodity))));
                         }
                         else
                         {
-                            FqixLSHaUT.Add((string)UEZC3UkKAdw9HvQ7jIl(Du5YJKCoHw, ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(13010), AQg6q7kQF8GvKjsecYX(commodity))));
+                            FqixLSHaUT.Add((string)UEZC3UkKAdw9HvQ7jIl(Du5YJKCoHw, ucJbgXgUFFLfQpIhYMs(HiddenString(13010), AQg6q7kQF8GvKjsecYX(commodity))));
                         }
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(508))
+                    else if (typeName == (string)HiddenString(508))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(508), q6jCB3r08I7X9bZ0uUJ((DetailEntities.SC.cksh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(508), q6jCB3r08I7X9bZ0uUJ((DetailEntities.SC.cksh_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(530))
+                    else if (typeName == (string)HiddenString(530))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(530), PEGUZ0r5PACaAmd2Yyn((DetailEntities.SC.bnsh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(530), PEGUZ0r5PACaAmd2Yyn((DetailEntities.SC.bnsh_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4418))
+                    else if (typeName == (string)HiddenString(4418))
                     {
-                        FqixLSHaUT.Add((string)XnWspKkTa2xKviBRcqP(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4418), t43hJIkVfiu9SrXaqFV((DetailEntities.SC.hwck_ba)(object)item.Value)));
+                        FqixLSHaUT.Add((string)XnWspKkTa2xKviBRcqP(Du5YJKCoHw, HiddenString(4418), t43hJIkVfiu9SrXaqFV((DetailEntities.SC.hwck_ba)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4212))
+                    else if (typeName == (string)HiddenString(4212))
                     {
-                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4212), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
+                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(Du5YJKCoHw, HiddenString(4212), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
                     }
                 }
                 else if (GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.WM)
@@ -161,50 +161,50 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         continue;
                     }
 
-                    if (typeName == (string)mbsYeL09GGLPFnpJwd(1850))
+                    if (typeName == (string)HiddenString(1850))
                     {
                         // The boolean distinguishes the two record types handled through the same
                         // flag-deletion routine.
                         DeleteCkmxDataSetBgdFlag(item.Key, true);
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(1912))
+                    else if (typeName == (string)HiddenString(1912))
                     {
                         DeleteCkmxDataSetBgdFlag(item.Key, false);
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4242))
+                    else if (typeName == (string)HiddenString(4242))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4242), peEAwKYJMul24U66D6N((DetailEntities.WM.cmdy_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4242), peEAwKYJMul24U66D6N((DetailEntities.WM.cmdy_info)(object)item.Value)));
                     }
                     //新增商品信息表
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4524))
+                    else if (typeName == (string)HiddenString(4524))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4524), P8NQP8YQFqxlA3hFpZG((DetailEntities.WM.qksm_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4524), P8NQP8YQFqxlA3hFpZG((DetailEntities.WM.qksm_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(508))
+                    else if (typeName == (string)HiddenString(508))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(508), otR2juYGuG5ZkHNCnV4((DetailEntities.WM.cksh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(508), otR2juYGuG5ZkHNCnV4((DetailEntities.WM.cksh_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(530))
+                    else if (typeName == (string)HiddenString(530))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(530), uAlBd0YjTGje76jTV8A((DetailEntities.WM.bnsh_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(530), uAlBd0YjTGje76jTV8A((DetailEntities.WM.bnsh_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4558))
+                    else if (typeName == (string)HiddenString(4558))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4558), qCYQvGYkCv3ORVXlm7Y((DetailEntities.WM.cjsb_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4558), qCYQvGYkCv3ORVXlm7Y((DetailEntities.WM.cjsb_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4592))
+                    else if (typeName == (string)HiddenString(4592))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4592), BybypNkGUWWA6DlOh7o((DetailEntities.WM.ckba_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4592), BybypNkGUWWA6DlOh7o((DetailEntities.WM.ckba_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4490))
+                    else if (typeName == (string)HiddenString(4490))
                     {
-                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4490), IyF5rFYy906l7WPQUDM((DetailEntities.WM.hdqk_info)(object)item.Value)));
+                        FqixLSHaUT.Add((string)fwS89DYz0qZrnweHxhv(Du5YJKCoHw, HiddenString(4490), IyF5rFYy906l7WPQUDM((DetailEntities.WM.hdqk_info)(object)item.Value)));
                     }
-                    else if (typeName == (string)mbsYeL09GGLPFnpJwd(4212))
+                    else if (typeName == (string)HiddenString(4212))
                     {
                         // The table name passed here differs from the one used in the type
                         // comparison above it.
-                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(4464), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
+                        FqixLSHaUT.Add((string)XS5EdHkq6FdGpbKLBgm(Du5YJKCoHw, HiddenString(4464), ObrmfjkJGTJDOU1nNOW((DetailEntities.SC.shyd_fk)(object)item.Value)));
                     }
                 }
             }
@@ -213,7 +213,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // record has one of two specific types.
             if (oiTxhwKkBF)
             {
-                if (fWPpWwgTI5PXIlsYwy8(lastTypeName, mbsYeL09GGLPFnpJwd(1850)))
+                if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1850)))
                 {
                     // The DataSet is disposed on leaving the block. Flags are set only when the
                     // first table exists and has at least one row.
@@ -227,16 +227,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                     }
                 }
-                else if (fWPpWwgTI5PXIlsYwy8(lastTypeName, mbsYeL09GGLPFnpJwd(1912)))
+                else if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1912)))
                 {
                     // The invoice lists are loaded once, before the row loop. pairedInvoices stays
                     // null unless IsHaveDZPDFunction is set, and every later use is guarded by
                     // that same flag.
-                    IList<Invoice> orderInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(13976), PTdxqK1tg8));
+                    IList<Invoice> orderInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13976), PTdxqK1tg8));
                     IList<Invoice> pairedInvoices = null;
                     if (GlobalSystemParam.IsHaveDZPDFunction)
                     {
-                        pairedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(14366), PTdxqK1tg8));
+                        pairedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(14366), PTdxqK1tg8));
                     }
 
                     using (DataTable detailTable = (DataTable)Xm8MYhYnkFAfVEE4kOg(W8ieDNYxpdT41TG08tG(cvk9UFkhT6Cf25foxED(Du5YJKCoHw, PTdxqK1tg8)), 0))
@@ -254,7 +254,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 IEnumerable<Invoice> rowInvoices = orderInvoices.Where(rowMatch.HFO5gAjODQ);
                                 // Every First() call re-runs the Where query. Only the first
                                 // matching invoice is used.
-                                if (rowInvoices.Count() > 0 && utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), mbsYeL09GGLPFnpJwd(13970)))
+                                if (rowInvoices.Count() > 0 && utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                 {
                                     FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                     if (GlobalSystemParam.FENTALIXCompanyUsing)
@@ -266,7 +266,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 if (GlobalSystemParam.IsHaveDZPDFunction)
                                 {
                                     IEnumerable<Invoice> rowPaired = pairedInvoices.Where(rowMatch.IPH58Z0sMh);
-                                    if (rowPaired.Any() && fWPpWwgTI5PXIlsYwy8(FJXOOVkRx5uJLyssIeT(rowPaired.First()), mbsYeL09GGLPFnpJwd(13970)))
+                                    if (rowPaired.Any() && fWPpWwgTI5PXIlsYwy8(FJXOOVkRx5uJLyssIeT(rowPaired.First()), HiddenString(13970)))
                                     {
                                         FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(Du5YJKCoHw, ne8u0Yk265WaPc2R0XH(rowPaired.First()), false));
                                     }
@@ -299,11 +299,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             else
             {
-                if (fWPpWwgTI5PXIlsYwy8(lastTypeName, mbsYeL09GGLPFnpJwd(1850)))
+                if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1850)))
                 {
                     // The table is disposed after its rows are projected into the flag statement.
                     // A null table queues nothing.
-                    using (DataTable flagTable = (DataTable)ijXMIWkDd8YsmV2igA3(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(6722), mbsYeL09GGLPFnpJwd(6554), "", jrTxZxKLbv, mbsYeL09GGLPFnpJwd(7430), "", "", ""))
+                    using (DataTable flagTable = (DataTable)ijXMIWkDd8YsmV2igA3(Du5YJKCoHw, HiddenString(6722), HiddenString(6554), "", jrTxZxKLbv, HiddenString(7430), "", "", ""))
                     {
                         if (flagTable != null)
                         {
@@ -311,18 +311,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         }
                     }
                 }
-                else if (fWPpWwgTI5PXIlsYwy8(lastTypeName, mbsYeL09GGLPFnpJwd(1912)))
+                else if (fWPpWwgTI5PXIlsYwy8(lastTypeName, HiddenString(1912)))
                 {
-                    IList<Invoice> matchedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(13024), Sx1xRySXKQ));
+                    IList<Invoice> matchedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13024), Sx1xRySXKQ));
                     IList<Invoice> pairedInvoices = null;
                     if (GlobalSystemParam.IsHaveDZPDFunction)
                     {
-                        pairedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(13312), Sx1xRySXKQ));
+                        pairedInvoices = Du5YJKCoHw.QueryData<Invoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13312), Sx1xRySXKQ));
                     }
 
                     // The same column names used here are read from each row below. The columns
                     // must be present in this query's result.
-                    using (DataTable detailTable = (DataTable)ijXMIWkDd8YsmV2igA3(Du5YJKCoHw, mbsYeL09GGLPFnpJwd(6838), mbsYeL09GGLPFnpJwd(6588), mbsYeL09GGLPFnpJwd(2190), Sx1xRySXKQ, mbsYeL09GGLPFnpJwd(7462), mbsYeL09GGLPFnpJwd(13686), mbsYeL09GGLPFnpJwd(628), ""))
+                    using (DataTable detailTable = (DataTable)ijXMIWkDd8YsmV2igA3(Du5YJKCoHw, HiddenString(6838), HiddenString(6588), HiddenString(2190), Sx1xRySXKQ, HiddenString(7462), HiddenString(13686), HiddenString(628), ""))
                     {
                         if (detailTable != null)
                         {
@@ -337,7 +337,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                 // carry over to the next row.
                                 if (GlobalSystemParam.FENTALIXCompanyUsing && consumptionInvoices == null)
                                 {
-                                    consumptionInvoices = Du5YJKCoHw.QueryData<ConsumptionTaxInvoice>((string)ucJbgXgUFFLfQpIhYMs(mbsYeL09GGLPFnpJwd(13704), Sx1xRySXKQ));
+                                    consumptionInvoices = Du5YJKCoHw.QueryData<ConsumptionTaxInvoice>((string)ucJbgXgUFFLfQpIhYMs(HiddenString(13704), Sx1xRySXKQ));
                                 }
 
                                 if (rowInvoices.Any())
@@ -347,7 +347,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     // helper at 279 writes the result back into the in-memory
                                     // invoice. This means later rows that match the same invoice
                                     // work from the already-adjusted value, not the loaded one.
-                                    decimal amount = sg5ocwkyEmYnI2OcQDH(V0srw3kj2mTPedtvjol(rowInvoices.First()), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, mbsYeL09GGLPFnpJwd(2190)).ToString()), 2));
+                                    decimal amount = sg5ocwkyEmYnI2OcQDH(V0srw3kj2mTPedtvjol(rowInvoices.First()), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(2190)).ToString()), 2));
                                     // Wherever the comparison of a result against 0m holds, 0 is
                                     // used instead. The same substitution is applied to every
                                     // amount and tax below, and the queued statement and the
@@ -360,7 +360,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
                                     // Status is checked after the amount update, and again re-runs
                                     // the Where query on the adjusted list.
-                                    if (utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), mbsYeL09GGLPFnpJwd(13970)))
+                                    if (utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(rowInvoices.First()), HiddenString(13970)))
                                     {
                                         FqixLSHaUT.Add((string)fcBA8wkF0KghVjyAEXR(Du5YJKCoHw, hpMdgZkbtd8SY2KI2bp(rowInvoices.First()), RpX32ykNUPJSf9OXq4e(rowInvoices.First()), false));
                                         if (GlobalSystemParam.FENTALIXCompanyUsing)
@@ -374,15 +374,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     // and pairedTax are taken from the same row, with the same
                                     // 2-decimal handling.
                                     if (GlobalSystemParam.IsHaveDZPDFunction
-                                        && !vGd6w8rbteyHdBKYDOX(JILUjbYPj0useRaxL4B(row, mbsYeL09GGLPFnpJwd(13686)).ToString())
+                                        && !vGd6w8rbteyHdBKYDOX(JILUjbYPj0useRaxL4B(row, HiddenString(13686)).ToString())
                                         && pairedInvoices.Any())
                                     {
                                         IEnumerable<Invoice> rowPaired = pairedInvoices.Where(rowMatch.wxs5uVE3Yb);
                                         if (rowPaired.Any())
                                         {
                                             Invoice paired = pairedInvoices.First(rowMatch.TrT5Xfhydu);
-                                            decimal pairedAmount = sg5ocwkyEmYnI2OcQDH(V0srw3kj2mTPedtvjol(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, mbsYeL09GGLPFnpJwd(2190)).ToString()), 2));
-                                            decimal pairedTax = sg5ocwkyEmYnI2OcQDH(UaL1hRk1HnigNlSSc3F(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, mbsYeL09GGLPFnpJwd(628)).ToString()), 2));
+                                            decimal pairedAmount = sg5ocwkyEmYnI2OcQDH(V0srw3kj2mTPedtvjol(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(2190)).ToString()), 2));
+                                            decimal pairedTax = sg5ocwkyEmYnI2OcQDH(UaL1hRk1HnigNlSSc3F(paired), w8jCIOresPMdEsVlmTU(uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(628)).ToString()), 2));
                                             FqixLSHaUT.Add((string)HDOFHnkiJE0PR3i0dt7(Du5YJKCoHw, wYco6akEJnLo3R1M75C(pairedAmount, 0m) ? 0m : pairedAmount, ne8u0Yk265WaPc2R0XH(paired)));
                                             FqixLSHaUT.Add((string)eUhOvakuJMrWUljA0k2(Du5YJKCoHw, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax, ne8u0Yk265WaPc2R0XH(paired)));
                                             // The paired invoice is kept in step with the queued
@@ -390,7 +390,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                             // tax.
                                             nd7fR5kSYA05c4ojvB0(paired, wYco6akEJnLo3R1M75C(pairedAmount, 0m) ? 0m : pairedAmount);
                                             rUvYOnkxrFPwTuqdSs4(paired, wYco6akEJnLo3R1M75C(pairedTax, 0m) ? 0m : pairedTax);
-                                            if (utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(paired), mbsYeL09GGLPFnpJwd(13970)))
+                                            if (utmmeTg1XKYIfdZEJNM(FJXOOVkRx5uJLyssIeT(paired), HiddenString(13970)))
                                             {
                                                 FqixLSHaUT.Add((string)fl1LE3kd8dYvP1mwuoY(Du5YJKCoHw, ne8u0Yk265WaPc2R0XH(paired), false));
                                             }
@@ -405,7 +405,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                                     {
                                         // Unlike the other amounts, this row value is used without
                                         // the 2-decimal step.
-                                        decimal consumptionAmount = sg5ocwkyEmYnI2OcQDH(KUfqcuknHUldMFkfoDG(rowConsumption.First()), uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, mbsYeL09GGLPFnpJwd(2190)).ToString()));
+                                        decimal consumptionAmount = sg5ocwkyEmYnI2OcQDH(KUfqcuknHUldMFkfoDG(rowConsumption.First()), uNahYmkW6J5urpLmqud(JILUjbYPj0useRaxL4B(row, HiddenString(2190)).ToString()));
                                         FqixLSHaUT.Add((string)BCkayukah15pcfgKJHv(Du5YJKCoHw, wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount, aJQUGwklqapqfslMDee(rowConsumption.First())));
                                         XgJUYOk97EmLEn0sMa3(consumptionInvoices.Where(rowMatch.J9Z54Pd4mN).First(), wYco6akEJnLo3R1M75C(consumptionAmount, 0m) ? 0m : consumptionAmount);
                                     }
@@ -418,7 +418,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                             // As in the other path, platform statements go after the per-row ones.
                             // Here the call is made only when the detail table query did not
                             // throw, because it sits inside the using block.
-                            List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(true, false, (string)mbsYeL09GGLPFnpJwd(6722), (string)mbsYeL09GGLPFnpJwd(6838), "", true, Sx1xRySXKQ.ToString(), "");
+                            List<string> list1 = new PlatformProcessing().GetDzfpUpdateAddForJH(true, false, (string)HiddenString(6722), (string)HiddenString(6838), "", true, Sx1xRySXKQ.ToString(), "");
                             if (list1 != null && vXtamjrJLWKUYR6cSPh(list1) > 0)
                             {
                                 FqixLSHaUT.AddRange(list1);

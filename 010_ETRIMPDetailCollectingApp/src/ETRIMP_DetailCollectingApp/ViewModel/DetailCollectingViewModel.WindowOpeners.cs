@@ -34,9 +34,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // In the 淘帐 declare system, a matching entity code is swapped for another one, and
             // every later lookup of columns, required fields and comments uses the swapped code.
             if (ETRIMP_Common.GlobalSystemParam.CurrentSBVersionType == CommonEnum.DeclareSystemType.淘帐
-                && utmmeTg1XKYIfdZEJNM(mbsYeL09GGLPFnpJwd(4212), importanceNoticeCode))
+                && utmmeTg1XKYIfdZEJNM(HiddenString(4212), importanceNoticeCode))
             {
-                importanceNoticeCode = (string)mbsYeL09GGLPFnpJwd(4464);
+                importanceNoticeCode = (string)HiddenString(4464);
             }
             EntityTableCol = ttsY1ImhF2.GetEntityColums(KVcYnrbZZ6, importanceNoticeCode);
             if (EntityTableCol != null)
@@ -106,18 +106,18 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         private void OpenFirstApplication()
         {
-            string importanceNoticeCode = (string)mbsYeL09GGLPFnpJwd(18528);
+            string importanceNoticeCode = (string)HiddenString(18528);
             OpenApplication(importanceNoticeCode);
         }
 
         private void OpenSecondApplication()
         {
-            OpenApplication((string)mbsYeL09GGLPFnpJwd(18588));
+            OpenApplication((string)HiddenString(18588));
         }
 
         private void OpenThirdApplication()
         {
-            OpenApplication((string)mbsYeL09GGLPFnpJwd(18650));
+            OpenApplication((string)HiddenString(18650));
         }
 
         private void ColumnsAreaClick(ExCommandParameter e)
@@ -159,9 +159,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // Only these entity and button pairs turn off the account-books interface, and
                 // only in the 淘帐 system; every other case keeps it on.
                 if ((AsEntity is DetailEntities.WM.PurchaseDetailDeclarationEntity
-                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), mbsYeL09GGLPFnpJwd(1850)))
+                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), HiddenString(1850)))
                     || (AsEntity is DetailEntities.WM.ExportDetailDeclarationEntity
-                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), mbsYeL09GGLPFnpJwd(1912))))
+                        && fWPpWwgTI5PXIlsYwy8(XuHL5orhyxedDgi1JJn(e).ToString(), HiddenString(1912))))
                 {
                     IsAccountBooksInterface = false;
                 }
@@ -212,15 +212,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         {
             DownloadTemplate downloadTemplate;
             string entityName;
-            if (SelectTag.Equals(mbsYeL09GGLPFnpJwd(4146)))
+            if (SelectTag.Equals(HiddenString(4146)))
             {
                 entityName = (string)gKK9mYgbIobpnqTenr0(_asEntity.GetType());
             }
-            else if (SelectTag.Equals((string)mbsYeL09GGLPFnpJwd(6388)))
+            else if (SelectTag.Equals((string)HiddenString(6388)))
             {
                 entityName = (string)dxGDjlCkyhxaFQgUOyV(this.TaxableServicesViewModel);
             }
-            else if (SelectTag.Equals((string)mbsYeL09GGLPFnpJwd(5170)))
+            else if (SelectTag.Equals((string)HiddenString(5170)))
             {
                 entityName = (string)SOWdJ9CCk1I4DEUjawf(this.DBTSViewModel);
             }

@@ -45,16 +45,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             // One month value gets a fixed date appended directly, so it skips the next-month
             // arithmetic below.
-            if (rTYbU0grnKSbkm990uhU(strMiddle, MHcu3TggRrGGmPlZabeM(9276)))
+            if (rTYbU0grnKSbkm990uhU(strMiddle, HiddenString(9276)))
             {
-                strJCDateTxt = (string)yLmnkVgYSdGP7AaqISUE(strHeard, MHcu3TggRrGGmPlZabeM(61268));
+                strJCDateTxt = (string)yLmnkVgYSdGP7AaqISUE(strHeard, HiddenString(61268));
             }
             else
             {
                 // Otherwise the date is built as day one of the following month and stepped back
                 // one day, giving the last day of the record's month whatever its length; for
                 // month 02 of a leap year this yields the 29th.
-                strJCDateTxt = (string)YPH3vsgrMnGPkFRe9e3d(strHeard, MHcu3TggRrGGmPlZabeM(60156), (UQya8vgru8AmS9Auvsmo(strMiddle) + 1).ToString(), MHcu3TggRrGGmPlZabeM(61284));
+                strJCDateTxt = (string)YPH3vsgrMnGPkFRe9e3d(strHeard, HiddenString(60156), (UQya8vgru8AmS9Auvsmo(strMiddle) + 1).ToString(), HiddenString(61284));
                 var jcDate = hWsPJjgr8S1nGoOeNxqn(strJCDateTxt).AddDays(-1);
                 strJCDateTxt = jcDate.ToString();
             }
@@ -67,7 +67,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         /// </summary>
         private void UpdateCodeByRegistDate(bool isSetCode)
         {
-            var registryNo = (string)vyfwI1gYDHKqZCpb1W8D(yns97NOs5j, Y0yn4GggpVLS6HTm8Jqk(DataEntity).ToString((string)MHcu3TggRrGGmPlZabeM(6520)), XifmV9ggzd6BhHbiRl4r(DataEntity));
+            var registryNo = (string)vyfwI1gYDHKqZCpb1W8D(yns97NOs5j, Y0yn4GggpVLS6HTm8Jqk(DataEntity).ToString((string)HiddenString(6520)), XifmV9ggzd6BhHbiRl4r(DataEntity));
             var lj_date = ivyA6rgYjUQTo955TyGD(registryNo);
             // Nothing is looked up when the code on the record is empty.
             if (vL4JXugglyw9wkPKUOVM(r1vg60gg0lHNM6skpO4B(DataEntity)))
@@ -78,9 +78,9 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // date still matches; if several rules overlap, only the first row is used.
             var lst = ((DataTable)i3647BgYWhcvXSwnPpyT()).AsEnumerable().Where(x=> 
             {
-                return Convert.ToDateTime(x[(string)MHcu3TggRrGGmPlZabeM(56765)]) 
+                return Convert.ToDateTime(x[(string)HiddenString(56765)]) 
                 <= lj_date && 
-                Convert.ToDateTime(x[(string)MHcu3TggRrGGmPlZabeM(14399)]) 
+                Convert.ToDateTime(x[(string)HiddenString(14399)]) 
                 >= lj_date;
                 }).ToList();
 
@@ -88,7 +88,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 if (isSetCode)
                 {
-                    FuHcrrggxm51VFtcJCZJ(DataEntity, lst.First()[(string)MHcu3TggRrGGmPlZabeM(10130)].ToString());
+                    FuHcrrggxm51VFtcJCZJ(DataEntity, lst.First()[(string)HiddenString(10130)].ToString());
                 }
             }
             else
@@ -111,14 +111,14 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // watching it can tell that values are being filled here rather than typed by the
             // user.
             _isGetPopValueSbCmcode = true;
-            var registryNo = (string)vyfwI1gYDHKqZCpb1W8D(yns97NOs5j, Y0yn4GggpVLS6HTm8Jqk(DataEntity).ToString((string)MHcu3TggRrGGmPlZabeM(6520)), XifmV9ggzd6BhHbiRl4r(DataEntity));
+            var registryNo = (string)vyfwI1gYDHKqZCpb1W8D(yns97NOs5j, Y0yn4GggpVLS6HTm8Jqk(DataEntity).ToString((string)HiddenString(6520)), XifmV9ggzd6BhHbiRl4r(DataEntity));
             lj_date = ivyA6rgYjUQTo955TyGD(registryNo);
 
             var lst = ((DataTable)i3647BgYWhcvXSwnPpyT()).AsEnumerable().Where(x =>
             {
-                return Convert.ToDateTime(x[(string)MHcu3TggRrGGmPlZabeM(56765)])
+                return Convert.ToDateTime(x[(string)HiddenString(56765)])
                 <= lj_date &&
-                Convert.ToDateTime(x[(string)MHcu3TggRrGGmPlZabeM(14399)])
+                Convert.ToDateTime(x[(string)HiddenString(14399)])
                 >= lj_date;
             }).ToList();
 
@@ -132,29 +132,29 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // keyed on the record's own code and date, plus one of two further fields
                 // depending on whether relatedCode is empty.
                 var param = new Dictionary<string, object>();
-                param.Add((string)MHcu3TggRrGGmPlZabeM(19970), Kp8xssggLd2VONmG707q(DataEntity));
-                param.Add((string)MHcu3TggRrGGmPlZabeM(21860), Y0yn4GggpVLS6HTm8Jqk(DataEntity).ToString((string)MHcu3TggRrGGmPlZabeM(6520)));
+                param.Add((string)HiddenString(19970), Kp8xssggLd2VONmG707q(DataEntity));
+                param.Add((string)HiddenString(21860), Y0yn4GggpVLS6HTm8Jqk(DataEntity).ToString((string)HiddenString(6520)));
                 var isRelatedEmpty = vL4JXugglyw9wkPKUOVM(relatedCode);
                 if (isRelatedEmpty)
                 {
-                    param.Add((string)MHcu3TggRrGGmPlZabeM(6554), XOfq56grVZRlm0XisO6x(DataEntity));
+                    param.Add((string)HiddenString(6554), XOfq56grVZRlm0XisO6x(DataEntity));
                 }
                 else
                 {
-                    param.Add((string)MHcu3TggRrGGmPlZabeM(6570), LXnh3kgryoSY69TvdBS3(DataEntity));
+                    param.Add((string)HiddenString(6570), LXnh3kgryoSY69TvdBS3(DataEntity));
                 }
-                var table = csx99GrS52.SelectFromTableName((string)MHcu3TggRrGGmPlZabeM(6938), param);
+                var table = csx99GrS52.SelectFromTableName((string)HiddenString(6938), param);
                 if (RMsTvdgrgViWvg60klrY(WPVkZcgrf72ipNL7wJlL(table)) > 0)
                 {
-                    var code = DTsKtrgrYBhYugE4c1iU(q3RdyxgrrF2BV1PHqhUj(WPVkZcgrf72ipNL7wJlL(table), 0), MHcu3TggRrGGmPlZabeM(21878)).ToString();
+                    var code = DTsKtrgrYBhYugE4c1iU(q3RdyxgrrF2BV1PHqhUj(WPVkZcgrf72ipNL7wJlL(table), 0), HiddenString(21878)).ToString();
                     // The code from the query is accepted only if a rule for it is also valid on
                     // the registration date.
                     var codeLst = ((DataTable)i3647BgYWhcvXSwnPpyT()).AsEnumerable().Where(x =>
                     {
-                        return x[(string)MHcu3TggRrGGmPlZabeM(21878)].ToString() == code &&
-                        Convert.ToDateTime(x[(string)MHcu3TggRrGGmPlZabeM(56765)])
+                        return x[(string)HiddenString(21878)].ToString() == code &&
+                        Convert.ToDateTime(x[(string)HiddenString(56765)])
                         <= lj_date &&
-                        Convert.ToDateTime(x[(string)MHcu3TggRrGGmPlZabeM(14399)])
+                        Convert.ToDateTime(x[(string)HiddenString(14399)])
                         >= lj_date;
                     }).ToList();
 
@@ -164,8 +164,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // was supplied.
                         if (isRelatedEmpty && isFillTax)
                         {
-                            N2g22Zgg2o4Rsw3cXvOb(DataEntity, DTsKtrgrYBhYugE4c1iU(codeLst.First(), MHcu3TggRrGGmPlZabeM(10130)).ToString());
-                            LmlMCWggiCID5rCMWjuZ(DataEntity, DTsKtrgrYBhYugE4c1iU(codeLst.First(), MHcu3TggRrGGmPlZabeM(10146)).ToString());
+                            N2g22Zgg2o4Rsw3cXvOb(DataEntity, DTsKtrgrYBhYugE4c1iU(codeLst.First(), HiddenString(10130)).ToString());
+                            LmlMCWggiCID5rCMWjuZ(DataEntity, DTsKtrgrYBhYugE4c1iU(codeLst.First(), HiddenString(10146)).ToString());
                         }
                         row = codeLst.First();
                     }
@@ -175,7 +175,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                         // back null so the tax step below is skipped.
                         if (isMarkError)
                         {
-                            DataGridOneItemsSource.Add((string)MHcu3TggRrGGmPlZabeM(35658));
+                            DataGridOneItemsSource.Add((string)HiddenString(35658));
                             YD41y6gYyBfSD0CsKKDB(ErroEntity, true);
                         }
                         row = null;
@@ -185,7 +185,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     if (isMarkError)
                     {
-                        DataGridOneItemsSource.Add((string)MHcu3TggRrGGmPlZabeM(35658));
+                        DataGridOneItemsSource.Add((string)HiddenString(35658));
                         YD41y6gYyBfSD0CsKKDB(ErroEntity, true);
                     }
                     row = null;
@@ -194,10 +194,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
             if (row != null && isFillTax)
             {
-                LmlMCWggiCID5rCMWjuZ(DataEntity, DTsKtrgrYBhYugE4c1iU(row, MHcu3TggRrGGmPlZabeM(10146)).ToString());
-                N2g22Zgg2o4Rsw3cXvOb(DataEntity, DTsKtrgrYBhYugE4c1iU(row, MHcu3TggRrGGmPlZabeM(10130)).ToString());
+                LmlMCWggiCID5rCMWjuZ(DataEntity, DTsKtrgrYBhYugE4c1iU(row, HiddenString(10146)).ToString());
+                N2g22Zgg2o4Rsw3cXvOb(DataEntity, DTsKtrgrYBhYugE4c1iU(row, HiddenString(10130)).ToString());
 
-                var rateText = DTsKtrgrYBhYugE4c1iU(row, MHcu3TggRrGGmPlZabeM(34960)).ToString();
+                var rateText = DTsKtrgrYBhYugE4c1iU(row, HiddenString(34960)).ToString();
                 // A rate text of two characters or fewer is used as is; longer text is split on
                 // commas and only the first entry is kept.
                 object rate = IithLqgg1y5qLGSO1VM9(rateText) <= 2
@@ -206,27 +206,27 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 kGI3NlgYEpdmM1aQPh4s(DataEntity, Ro26TrgrkUE6Mudm0yvn(rate));
 
                 var taxes = SimplifyMergeTax.Get_tz_slSC(
-                    DTsKtrgrYBhYugE4c1iU(row, MHcu3TggRrGGmPlZabeM(19970)).ToString(),
+                    DTsKtrgrYBhYugE4c1iU(row, HiddenString(19970)).ToString(),
                     YKDQLpgrsZHJudl1aQ8d(DataEntity).ToString(),
-                    DTsKtrgrYBhYugE4c1iU(row, MHcu3TggRrGGmPlZabeM(33228)).ToString(),
-                    lj_date.ToString((string)MHcu3TggRrGGmPlZabeM(6520)));
+                    DTsKtrgrYBhYugE4c1iU(row, HiddenString(33228)).ToString(),
+                    lj_date.ToString((string)HiddenString(6520)));
                 // Rates returned by the merged-tax lookup override the one just set from the row;
                 // without them, the row's own value is used for the second rate.
                 if (taxes != null && WEmTs3gYNIm0P4ARrboA(taxes) > 0)
                 {
-                    kGI3NlgYEpdmM1aQPh4s(DataEntity, Ro26TrgrkUE6Mudm0yvn(taxes[(string)MHcu3TggRrGGmPlZabeM(20364)]));
-                    iexmYbgYbd0oytLJc6f5(DataEntity, Ro26TrgrkUE6Mudm0yvn(taxes[(string)MHcu3TggRrGGmPlZabeM(10446)]));
+                    kGI3NlgYEpdmM1aQPh4s(DataEntity, Ro26TrgrkUE6Mudm0yvn(taxes[(string)HiddenString(20364)]));
+                    iexmYbgYbd0oytLJc6f5(DataEntity, Ro26TrgrkUE6Mudm0yvn(taxes[(string)HiddenString(10446)]));
                 }
                 else
                 {
-                    iexmYbgYbd0oytLJc6f5(DataEntity, Ro26TrgrkUE6Mudm0yvn(DTsKtrgrYBhYugE4c1iU(row, MHcu3TggRrGGmPlZabeM(33228)).ToString()));
+                    iexmYbgYbd0oytLJc6f5(DataEntity, Ro26TrgrkUE6Mudm0yvn(DTsKtrgrYBhYugE4c1iU(row, HiddenString(33228)).ToString()));
                 }
 
                 // The code text is filled from the row only when it is empty, so text the user
                 // entered is kept.
                 if (ayt9cgVjl4 && vL4JXugglyw9wkPKUOVM(SbCmcodeText))
                 {
-                    SbCmcodeText = DTsKtrgrYBhYugE4c1iU(row, MHcu3TggRrGGmPlZabeM(19970)).ToString();
+                    SbCmcodeText = DTsKtrgrYBhYugE4c1iU(row, HiddenString(19970)).ToString();
                 }
             }
 
@@ -237,16 +237,16 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 // and values shorter than two characters.
                 if (Kp8xssggLd2VONmG707q(DataEntity) != null
                     && IithLqgg1y5qLGSO1VM9(Kp8xssggLd2VONmG707q(DataEntity)) >= 2
-                    && P7p66fgYTrwmKtvsJHIX(hs4fIxgrNtppBb70k946(Kp8xssggLd2VONmG707q(DataEntity), 0, 2), MHcu3TggRrGGmPlZabeM(61156)))
+                    && P7p66fgYTrwmKtvsJHIX(hs4fIxgrNtppBb70k946(Kp8xssggLd2VONmG707q(DataEntity), 0, 2), HiddenString(61156)))
                 {
-                    DataGridOneItemsSource.Add((string)MHcu3TggRrGGmPlZabeM(61164));
+                    DataGridOneItemsSource.Add((string)HiddenString(61164));
                     YD41y6gYyBfSD0CsKKDB(ErroEntity, true);
                 }
                 if (r1vg60gg0lHNM6skpO4B(DataEntity) != null
                     && IithLqgg1y5qLGSO1VM9(r1vg60gg0lHNM6skpO4B(DataEntity)) >= 2
-                    && P7p66fgYTrwmKtvsJHIX(hs4fIxgrNtppBb70k946(r1vg60gg0lHNM6skpO4B(DataEntity), 0, 2), MHcu3TggRrGGmPlZabeM(61156)))
+                    && P7p66fgYTrwmKtvsJHIX(hs4fIxgrNtppBb70k946(r1vg60gg0lHNM6skpO4B(DataEntity), 0, 2), HiddenString(61156)))
                 {
-                    DataGridOneItemsSource.Add((string)MHcu3TggRrGGmPlZabeM(61216));
+                    DataGridOneItemsSource.Add((string)HiddenString(61216));
                     rjQE9ngYAmEQLro1u7GC(ErroEntity, true);
                 }
             }

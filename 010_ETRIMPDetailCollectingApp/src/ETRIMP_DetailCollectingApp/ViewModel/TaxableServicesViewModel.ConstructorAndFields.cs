@@ -20,7 +20,7 @@ using System.Windows.Controls.Primitives;
 using System.Data.OleDb;
 using ETRIMP_InterfaceClassLibraryLogic;
 using DradaZo;
-using SxuSJoZZI4TCidj5AGO;
+using StringResources;
 
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
@@ -46,7 +46,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // This key is the same one the default-version branch below assigns through
             // EntityName. Writing the field directly skips the extra call the EntityName setter
             // makes.
-            entityName = (string)pDYkwt2Ai8WoNgoUnyv(4694);
+            entityName = (string)HiddenString(4694);
             itemNameList = new List<string>();
             entityXml = new Dictionary<string, Dictionary<string, object>>();
             declarationsCollection = new ObservableCollection<Selected>();
@@ -55,10 +55,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             declarationColumns = new Dictionary<string, string>();
             importanceCommanCollectionItem = new ColumnTemp();
             columnsDecalre = new ObservableCollection<ColumnTemp>();
-            searchItem = (string)pDYkwt2Ai8WoNgoUnyv(5078);
-            searchWatermark = (string)pDYkwt2Ai8WoNgoUnyv(5094);
+            searchItem = (string)HiddenString(5078);
+            searchWatermark = (string)HiddenString(5094);
 
-            listBoxItemClick = new ListBoxItemClickWPF((String)pDYkwt2Ai8WoNgoUnyv(5112));
+            listBoxItemClick = new ListBoxItemClickWPF((String)HiddenString(5112));
             listBoxItemClickCollection = new ObservableCollection<ListBoxItemClickWPF>();
             // Hidden still reserves the items' layout space, unlike Collapsed.
             clickItemsVisibility = Visibility.Hidden;
@@ -94,15 +94,15 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             if (GlobalSystemParam.CurrentSBVersionType != default(DeclareSystemType))
             {
                 SCFormVisibily = Visibility.Collapsed;
-                CheckTable = (string)pDYkwt2Ai8WoNgoUnyv(4614);
-                EntityName = (string)pDYkwt2Ai8WoNgoUnyv(4614);
-                TableName = (string)pDYkwt2Ai8WoNgoUnyv(4636);
+                CheckTable = (string)HiddenString(4614);
+                EntityName = (string)HiddenString(4614);
+                TableName = (string)HiddenString(4636);
             }
             else
             {
-                CheckTable = (string)pDYkwt2Ai8WoNgoUnyv(4694);
-                EntityName = (string)pDYkwt2Ai8WoNgoUnyv(4694);
-                TableName = (string)pDYkwt2Ai8WoNgoUnyv(4712);
+                CheckTable = (string)HiddenString(4694);
+                EntityName = (string)HiddenString(4694);
+                TableName = (string)HiddenString(4712);
                 ColumnIntVisibility = Visibility.Collapsed;
             }
             // The static instance is assigned only at the very end, so only a model that passed
@@ -190,7 +190,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 checkTable = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5398));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5398));
             }
         }
         /// <summary>
@@ -205,7 +205,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 isAllSelectedLeftShow = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(6196));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(6196));
             }
         }
         public DetailEntities.Selected SelectItem
@@ -217,7 +217,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 selectItem = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(3192));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3192));
             }
         }
         /// <summary>
@@ -232,7 +232,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 isHaveZeroTaxRate = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(40830));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(40830));
             }
         }
         /// <summary>
@@ -247,7 +247,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 scFormVisibily = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(40868));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(40868));
             }
         }
         /// <summary>
@@ -262,7 +262,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 btnNoSortVisibility = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(3706));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3706));
             }
         }
 
@@ -278,7 +278,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 groupByCurrentNum = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5296));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5296));
             }
         }
         public int YMWidth
@@ -290,7 +290,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 ymWidth = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(3174));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3174));
             }
         }
         /// <summary>
@@ -305,7 +305,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 showDataCurrentNum = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5334));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5334));
             }
         }
         /// <summary>
@@ -320,7 +320,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 columnIntVisibility = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(6022));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(6022));
             }
         }
 
@@ -392,7 +392,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                     declarationsCollection = emptyCollection;
                 }
                 declarationsCollection = value;
-                RaisePropertyChanged(DEaEZhZslc5ldvqKa70.ny4l5DgUEA(5422));
+                RaisePropertyChanged(HiddenStrings.Get(5422));
             }
         }
 
@@ -429,7 +429,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 importanceCommanCollectionItem = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5470));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5470));
             }
         }
         public int ImportanceCommanCollectionIndex
@@ -441,7 +441,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 importanceCommanCollectionIndex = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5534));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5534));
             }
         }
         /// <summary>
@@ -457,8 +457,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 columnsDecalre = value;
-                GroupByCurrentNum = string.Format(DEaEZhZslc5ldvqKa70.ny4l5DgUEA(5600), columnsDecalre.Count);
-                RaisePropertyChanged(DEaEZhZslc5ldvqKa70.ny4l5DgUEA(5612));
+                GroupByCurrentNum = string.Format(HiddenStrings.Get(5600), columnsDecalre.Count);
+                RaisePropertyChanged(HiddenStrings.Get(5612));
             }
         }
 
@@ -479,7 +479,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 {
                     BwJe0K22uUnnADUyAv8(DetailCollectingViewModel.instance, value);
                 }
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(3940));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(3940));
             }
         }
         /// <summary>
@@ -494,7 +494,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 isAllSelected = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5644));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5644));
             }
         }
 
@@ -510,7 +510,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 waitImg = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(202));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(202));
             }
         }
         /// <summary>
@@ -525,7 +525,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 searchItem = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5674));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5674));
             }
         }
 
@@ -541,7 +541,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 searchWatermark = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5740));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5740));
             }
         }
 
@@ -557,7 +557,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 searchVis = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5774));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5774));
             }
         }
         /// <summary>
@@ -572,7 +572,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             set
             {
                 queryBgdNo = value;
-                jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5796));
+                jWNJhl2UDJZXEWj5VQl(this, HiddenString(5796));
             }
         }
         #endregion

@@ -264,7 +264,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 
         internal static string GetString(int id)
         {
-            return (string)SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(id);
+            return (string)StringResources.HiddenStrings.Get(id);
         }
     }
 }

@@ -14,7 +14,7 @@ using System.Windows;
 using System.Windows.Interop;
 using Entities;
 using DetailEntities;
-using StringTable = SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70;
+using StringTable = StringResources.HiddenStrings;
 namespace ETRIMP_DetailCollectingApp.ViewModel
 {
 	public partial class ReportPrintViewModel : ObservableObject
@@ -46,57 +46,57 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 						// Two totals are computed over the first table of ds, each filtered by the
 						// period. They are converted from their string form, so a sum over no rows
 						// goes through ToString of a DBNull.
-						num4 = ETRIMP_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.ny4l5DgUEA(57396), StringTable.ny4l5DgUEA(57424) + declarePeriod + StringTable.ny4l5DgUEA(7456)).ToString());
-						val2 = ETRIMP_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.ny4l5DgUEA(57396), StringTable.ny4l5DgUEA(57448) + declarePeriod + StringTable.ny4l5DgUEA(7456)).ToString());
+						num4 = ETRIMP_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.Get(57396), StringTable.Get(57424) + declarePeriod + StringTable.Get(7456)).ToString());
+						val2 = ETRIMP_Common.CommonFunctions.ToDecimal(ds.Tables[0].Compute(StringTable.Get(57396), StringTable.Get(57448) + declarePeriod + StringTable.Get(7456)).ToString());
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57502), num4.ToString()));
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57522), val2.ToString()));
+						result.Add(new ReportParameter(StringTable.Get(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57502), num4.ToString()));
+						result.Add(new ReportParameter(StringTable.Get(57522), val2.ToString()));
 					}
 					else if (a == "16009044 (1)" || a == "16009040 (1)")
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 					}
 					else if (a == "sb04")
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 					}
 					else if (a == "tyfp1_2")
 					{
 						string[] columnNames = new string[30]
 						{
-							StringTable.ny4l5DgUEA(57560),
-							StringTable.ny4l5DgUEA(57588),
-							StringTable.ny4l5DgUEA(57616),
-							StringTable.ny4l5DgUEA(57650),
-							StringTable.ny4l5DgUEA(57684),
-							StringTable.ny4l5DgUEA(57718),
-							StringTable.ny4l5DgUEA(57752),
-							StringTable.ny4l5DgUEA(57786),
-							StringTable.ny4l5DgUEA(57818),
-							StringTable.ny4l5DgUEA(57842),
-							StringTable.ny4l5DgUEA(57872),
-							StringTable.ny4l5DgUEA(57900),
-							StringTable.ny4l5DgUEA(57926),
-							StringTable.ny4l5DgUEA(57952),
-							StringTable.ny4l5DgUEA(57976),
-							StringTable.ny4l5DgUEA(57998),
-							StringTable.ny4l5DgUEA(58020),
-							StringTable.ny4l5DgUEA(58054),
-							StringTable.ny4l5DgUEA(58088),
-							StringTable.ny4l5DgUEA(58122),
-							StringTable.ny4l5DgUEA(58156),
-							StringTable.ny4l5DgUEA(58190),
-							StringTable.ny4l5DgUEA(58224),
-							StringTable.ny4l5DgUEA(58258),
-							StringTable.ny4l5DgUEA(58290),
-							StringTable.ny4l5DgUEA(58322),
-							StringTable.ny4l5DgUEA(58354),
-							StringTable.ny4l5DgUEA(58384),
-							StringTable.ny4l5DgUEA(58414),
-							StringTable.ny4l5DgUEA(58446)
+							StringTable.Get(57560),
+							StringTable.Get(57588),
+							StringTable.Get(57616),
+							StringTable.Get(57650),
+							StringTable.Get(57684),
+							StringTable.Get(57718),
+							StringTable.Get(57752),
+							StringTable.Get(57786),
+							StringTable.Get(57818),
+							StringTable.Get(57842),
+							StringTable.Get(57872),
+							StringTable.Get(57900),
+							StringTable.Get(57926),
+							StringTable.Get(57952),
+							StringTable.Get(57976),
+							StringTable.Get(57998),
+							StringTable.Get(58020),
+							StringTable.Get(58054),
+							StringTable.Get(58088),
+							StringTable.Get(58122),
+							StringTable.Get(58156),
+							StringTable.Get(58190),
+							StringTable.Get(58224),
+							StringTable.Get(58258),
+							StringTable.Get(58290),
+							StringTable.Get(58322),
+							StringTable.Get(58354),
+							StringTable.Get(58384),
+							StringTable.Get(58414),
+							StringTable.Get(58446)
 						};
 						string[] values = new string[columnNames.Length];
 						for (int i = 0; i < values.Length; i++)
@@ -117,13 +117,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 									// other 28 stay as empty strings.
 									if ((i == 16 || i == 17) && string.IsNullOrEmpty(values[i]))
 									{
-										values[i] = StringTable.ny4l5DgUEA(2954);
+										values[i] = StringTable.Get(2954);
 									}
 								}
 							}
 						}
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 						for (int i = 0; i < columnNames.Length; i++)
 						{
 							result.Add(new ReportParameter(columnNames[i], values[i]));
@@ -132,25 +132,25 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 					else if (a == "sfdj1_2")
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 					}
 					else if (a == "sb06")
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 					}
-					else if (a == StringTable.ny4l5DgUEA(56996))
+					else if (a == StringTable.Get(56996))
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 						// This parameter holds only the year plus a trailing dash. For "202405" it
 						// is "2024-".
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58478), declarePeriod.Substring(0, 4) + "-"));
+						result.Add(new ReportParameter(StringTable.Get(58478), declarePeriod.Substring(0, 4) + "-"));
 					}
-					else if (a == StringTable.ny4l5DgUEA(7320) || a == StringTable.ny4l5DgUEA(57334) || a == StringTable.ny4l5DgUEA(37600) || a == StringTable.ny4l5DgUEA(37622) || a == StringTable.ny4l5DgUEA(19408) || a == "sb09_1" || a == "sb09_1_zb" || a == StringTable.ny4l5DgUEA(37670) || a == StringTable.ny4l5DgUEA(20686) || a == StringTable.ny4l5DgUEA(57356))
+					else if (a == StringTable.Get(7320) || a == StringTable.Get(57334) || a == StringTable.Get(37600) || a == StringTable.Get(37622) || a == StringTable.Get(19408) || a == "sb09_1" || a == "sb09_1_zb" || a == StringTable.Get(37670) || a == StringTable.Get(20686) || a == StringTable.Get(57356))
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 					}
 					else if (a == "sbb")
 					{
@@ -160,19 +160,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 						// "202405" the month is 5, which gives the second text.
 						if (System.Convert.ToInt32(declarePeriod.Substring(4, 2)) <= 3)
 						{
-							text = StringTable.ny4l5DgUEA(58500);
+							text = StringTable.Get(58500);
 						}
 						else if (System.Convert.ToInt32(declarePeriod.Substring(4, 2)) > 3 && System.Convert.ToInt32(declarePeriod.Substring(4, 2)) <= 6)
 						{
-							text = StringTable.ny4l5DgUEA(58506);
+							text = StringTable.Get(58506);
 						}
 						else if (System.Convert.ToInt32(declarePeriod.Substring(4, 2)) > 6 && System.Convert.ToInt32(declarePeriod.Substring(4, 2)) <= 9)
 						{
-							text = StringTable.ny4l5DgUEA(58512);
+							text = StringTable.Get(58512);
 						}
 						else
 						{
-							text = StringTable.ny4l5DgUEA(58518);
+							text = StringTable.Get(58518);
 						}
 						if (dsSysInfo != null && dsSysInfo.Tables.Count > 0)
 						{
@@ -180,12 +180,12 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 							// count is checked. When nsrmc1 is empty, the name comes from the
 							// other column.
 							string text2 = dsSysInfo.Tables[0].Rows[0]["nsrmc1"].ToString();
-							string value = ((!string.IsNullOrEmpty(text2)) ? text2 : dsSysInfo.Tables[0].Rows[0][StringTable.ny4l5DgUEA(58566)].ToString());
+							string value = ((!string.IsNullOrEmpty(text2)) ? text2 : dsSysInfo.Tables[0].Rows[0][StringTable.Get(58566)].ToString());
 							result.Add(new ReportParameter("nsrmc", value));
 						}
 						// This form takes only the four-digit year, not a full date.
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57542), declarePeriod.Substring(0, 4)));
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58586), text));
+						result.Add(new ReportParameter(StringTable.Get(57542), declarePeriod.Substring(0, 4)));
+						result.Add(new ReportParameter(StringTable.Get(58586), text));
 					}
 					else if (a == "sb00070300_1")
 					{
@@ -226,13 +226,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 						{
 							text3 = "本年度10月至12月";
 						}
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58586), text3));
+						result.Add(new ReportParameter(StringTable.Get(58586), text3));
 						string value3 = string.Empty;
 						if (dsSysInfo != null && dsSysInfo.Tables.Count > 0)
 						{
 							value3 = dsSysInfo.Tables[0].Rows[0]["ZZSZY"].ToString();
 						}
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58670), value3));
+						result.Add(new ReportParameter(StringTable.Get(58670), value3));
 					}
 					else if (a == "zzszyhmd2")
 					{
@@ -241,13 +241,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 						{
 							value4 = dsSysInfo.Tables[0].Rows[0]["ZZSZY"].ToString();
 						}
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58670), value4));
+						result.Add(new ReportParameter(StringTable.Get(58670), value4));
 					}
 				}
 				// The tab name is wrapped in "/#/" on both sides before the lookup, so only a
 				// whole entry matches. Without the delimiters, "sb01" would also match inside
 				// "sb01_nyj". Tabs found in the list get no scannable code.
-				if (!StringTable.ny4l5DgUEA(58690).Contains("/#/" + tabName + "/#/"))
+				if (!StringTable.Get(58690).Contains("/#/" + tabName + "/#/"))
 				{
 					reportPrint.PrintEwmcode(ETRIMP_DetailCollectingApp.Model.printEwmcodeFlag.ZSSB.ToString(), result);
 				}
@@ -260,8 +260,8 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 					if (a2 == "sb08" || a2 == "sb08_1" || a2 == "sb08_zb2" || a2 == "sb08_sl")
 					{
 						// In this system the date and key are added before the shared parameters.
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58764), declareKey));
+						result.Add(new ReportParameter(StringTable.Get(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(58764), declareKey));
 						List_Parameter(result, dsSysInfo);
 					}
 					else if (a2 == "sb13")
@@ -272,31 +272,31 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 					{
 						List_Parameter(result, dsSysInfo);
 					}
-					else if (a2 == StringTable.ny4l5DgUEA(7082))
+					else if (a2 == StringTable.Get(7082))
 					{
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 						// This parameter is always sent empty.
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58782), ""));
+						result.Add(new ReportParameter(StringTable.Get(58782), ""));
 						List_Parameter(result, dsSysInfo);
 					}
 					else if (a2 == "sb09_1" || a2 == "sb09_1_zb")
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 					}
 					else if (a2 == "sb09_1_sl")
 					{
 						List_Parameter(result, dsSysInfo);
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(57542), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
 					}
 					else if (a2 == "dwsyydwqsbqgsb")
 					{
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
-						result.Add(new ReportParameter(StringTable.ny4l5DgUEA(58764), declareKey));
+						result.Add(new ReportParameter(StringTable.Get(57472), declarePeriod.Substring(0, 4) + "-" + declarePeriod.Substring(4, 2) + "-01"));
+						result.Add(new ReportParameter(StringTable.Get(58764), declareKey));
 						// Single quotes in both values are doubled so a quote stays inside its SQL
 						// literal. The query combines four sums with union, and the result is read
 						// through GetTableCount as an int.
-						int num5 = bizLogic.GetTableCount(string.Format("SELECT sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<>'' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd='{1}' union select sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<> '' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd='{1}' ", EscapeSqlValue(declarePeriod), EscapeSqlValue(declareKey)), StringTable.ny4l5DgUEA(53542));
+						int num5 = bizLogic.GetTableCount(string.Format("SELECT sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<>'' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd='{1}' union select sum(cast(rid as decimal)) as sssr FROM dzsw_kj_lsqjsblb where isnull(rid,'')<> '' and nsrsbh='{0}' and jlnd='{1}' union select sum(cast(bfsj as decimal)) as sssr from view_kj_skzsmx where nsrsbh='{0}' and skzscd='{1}' ", EscapeSqlValue(declarePeriod), EscapeSqlValue(declareKey)), StringTable.Get(53542));
 						result.Add(new ReportParameter("SUMSBSRE", num5.ToString()));
 						List_Parameter(result, dsSysInfo);
 					}

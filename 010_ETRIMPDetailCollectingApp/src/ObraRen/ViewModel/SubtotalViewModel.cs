@@ -704,7 +704,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static string GetText(int id)
 		{
-			return SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(id);
+			return StringResources.HiddenStrings.Get(id);
 		}
 	}
 }

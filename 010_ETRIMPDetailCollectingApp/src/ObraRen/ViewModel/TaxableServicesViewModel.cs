@@ -19,13 +19,13 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public ObservableCollection<ListBoxItemClickWPF> ListBoxItems
         {
             get { return X4iLuicu7r; }
-            set { X4iLuicu7r = value; RaisePropertyChanged(SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(5820)); }
+            set { X4iLuicu7r = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(5820)); }
         }
 
         public Visibility EmptyFilterVisibility
         {
             get { return CouLXnmyas; }
-            set { CouLXnmyas = value; jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5848)); }
+            set { CouLXnmyas = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5848)); }
         }
 
         public string DeclarationSorting
@@ -37,19 +37,19 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
         public int PageCurrent
         {
             get { return T9RL4vITDW; }
-            set { T9RL4vITDW = value; jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5936)); }
+            set { T9RL4vITDW = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5936)); }
         }
 
         public int PageSize
         {
             get { return HPYL6NDi8m; }
-            set { HPYL6NDi8m = value; jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5962)); }
+            set { HPYL6NDi8m = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5962)); }
         }
 
         public int NMax
         {
             get { return XL3LgXsGwY; }
-            set { XL3LgXsGwY = value; jWNJhl2UDJZXEWj5VQl(this, pDYkwt2Ai8WoNgoUnyv(5982)); }
+            set { XL3LgXsGwY = value; jWNJhl2UDJZXEWj5VQl(this, HiddenString(5982)); }
         }
 
         public IList<int> PageSizeList
@@ -68,7 +68,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 }
                 return P2uL8gePWF;
             }
-            set { P2uL8gePWF = value; RaisePropertyChanged(SxuSJoZZI4TCidj5AGO.DEaEZhZslc5ldvqKa70.ny4l5DgUEA(5994)); }
+            set { P2uL8gePWF = value; RaisePropertyChanged(StringResources.HiddenStrings.Get(5994)); }
         }
 
         private bool LoadEntityProperty()
@@ -100,10 +100,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             // Only metadata rows that pass the check below become columns; the rest are skipped.
             foreach (var key in t6kblnE6H3.Keys)
             {
-                if (!X9onHx2uAv5FG3u66G3(t6kblnE6H3[key][(string) pDYkwt2Ai8WoNgoUnyv(6412)], pDYkwt2Ai8WoNgoUnyv(6434)))
+                if (!X9onHx2uAv5FG3u66G3(t6kblnE6H3[key][(string) HiddenString(6412)], HiddenString(6434)))
                     continue;
-                DeclarationColumns.Add(t6kblnE6H3[key][(string) pDYkwt2Ai8WoNgoUnyv(6446)].ToString(),
-                    t6kblnE6H3[key][(string) pDYkwt2Ai8WoNgoUnyv(6458)]);
+                DeclarationColumns.Add(t6kblnE6H3[key][(string) HiddenString(6446)].ToString(),
+                    t6kblnE6H3[key][(string) HiddenString(6458)]);
             }
         }
 
@@ -118,11 +118,11 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             DataGridTemplateColumn column;
 
             templateXaml = new StringBuilder();
-            templateXaml.Append(pDYkwt2Ai8WoNgoUnyv(40900));
-            templateXaml.Append(pDYkwt2Ai8WoNgoUnyv(40932));
-            templateXaml.Append(pDYkwt2Ai8WoNgoUnyv(41068));
-            templateXaml.Append(pDYkwt2Ai8WoNgoUnyv(41184));
-            templateXaml.Append(pDYkwt2Ai8WoNgoUnyv(41480));
+            templateXaml.Append(HiddenString(40900));
+            templateXaml.Append(HiddenString(40932));
+            templateXaml.Append(HiddenString(41068));
+            templateXaml.Append(HiddenString(41184));
+            templateXaml.Append(HiddenString(41480));
 
             cellTemplate = (DataTemplate) b3BjZ92dQhEtvEFCZPN(templateXaml.ToString());
 
@@ -133,10 +133,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             GlUqY92n1EHxsvTft2t(headerCheckBox, this);
 
             dUMhuI2lRRpSCJ7Gbud(headerCheckBox, System.Windows.Controls.Primitives.ButtonBase.CommandProperty,
-                new System.Windows.Data.Binding((string) pDYkwt2Ai8WoNgoUnyv(41514)));
+                new System.Windows.Data.Binding((string) HiddenString(41514)));
 
             dUMhuI2lRRpSCJ7Gbud(headerCheckBox, System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty,
-                new System.Windows.Data.Binding((string) pDYkwt2Ai8WoNgoUnyv(5644)));
+                new System.Windows.Data.Binding((string) HiddenString(5644)));
 
             column = new DataGridTemplateColumn();
 
@@ -175,10 +175,10 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
                 column = textColumn;
 
                 // Columns whose header matches either value get the extra setting below.
-                if (fBAK282IkgmftF0YmIU(Kb43Zt24KW2lgStULRB(column).ToString(), pDYkwt2Ai8WoNgoUnyv(6504)) ||
-                    fBAK282IkgmftF0YmIU(Kb43Zt24KW2lgStULRB(column).ToString(), pDYkwt2Ai8WoNgoUnyv(6512)))
+                if (fBAK282IkgmftF0YmIU(Kb43Zt24KW2lgStULRB(column).ToString(), HiddenString(6504)) ||
+                    fBAK282IkgmftF0YmIU(Kb43Zt24KW2lgStULRB(column).ToString(), HiddenString(6512)))
                 {
-                    WARqKM28CwdPgS0Q5Z5(ITGcuR2tB6eb2ms1Mlf(column), pDYkwt2Ai8WoNgoUnyv(6520));
+                    WARqKM28CwdPgS0Q5Z5(ITGcuR2tB6eb2ms1Mlf(column), HiddenString(6520));
                 }
 
                 GridColumnsCollection.Add(column);
@@ -289,7 +289,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             {
                 // Errors are passed to the handler and not rethrown, so the view model stays
                 // usable.
-                OimWug2B6O5R4l0P3ci(ex, pDYkwt2Ai8WoNgoUnyv(6662));
+                OimWug2B6O5R4l0P3ci(ex, HiddenString(6662));
             }
         }
 
@@ -318,7 +318,7 @@ namespace ETRIMP_DetailCollectingApp.ViewModel
             }
             catch (Exception ex)
             {
-                OimWug2B6O5R4l0P3ci(ex, pDYkwt2Ai8WoNgoUnyv(6662));
+                OimWug2B6O5R4l0P3ci(ex, HiddenString(6662));
             }
         }
 
