@@ -84,7 +84,7 @@ create table if not exists D_fpxx_nsrlx (FPCODE_ID text, FP_DM text, BP_NO text,
 create table if not exists wSBXT_sbtemp_dtl (wSBXT_sbtemp_dtl_ID text);
 create table if not exists tbBihl (sb_ym text, bicode text, hl decimal, isactive int);
 create table if not exists bgbm_info (sfz_y text);
--- the entry dialogs' checks and lookups that no line above ships (issue 58 item 9): the declared months the SC cysm,
+-- the entry dialogs' checks and lookups that no line above ships: the declared months the SC cysm,
 -- bnsh, cksh and cmdy dialogs count (sc_sb_info, declare_info, wft_bgd1_info) and the declarations the cysm dialog looks
 -- its numbers up in (sc_bgd_info); the table the WM cmdy dialog saves into (AddUpdCmdyInfoViewModel: the WM cmdy_info
 -- entity's columns); the monthly rates each dialog reads for a currency and a month (SC bnsh bilv_jsrq, WM cksh

@@ -1,5 +1,5 @@
 // Helpers the feedback read-in pieces (ViewModel/WinYZQFKViewModel.*.cs) name and that stand nowhere, written
-// from their uses. Texts and formats that nothing in the code reveals are chosen plainly (see s4-014rd notes).
+// from their uses. Texts and formats that nothing in the code reveals are chosen plainly.
 using System;
 using System.Collections.Generic;
 using System.Windows;
